@@ -1,0 +1,4 @@
+namespace Vallalia.Kanzlei.Scan {
+
+	public delegate void Finish(); 
+}

@@ -1,0 +1,8 @@
+namespace Vallalia.RemoteScan
+{
+	public interface IMessage
+	{
+		DataType DataType { get; }
+		byte[] ToByteArray();
+	}
+}

@@ -1,0 +1,35 @@
+#if !WINDOWS_RUNTIME
+using System.Security.Cryptography;
+using System.IO.Compression;
+using System.Timers;
+using System.Collections.Concurrent;
+using Timer = System.Timers.Timer;
+using Vallalia.Web;
+
+namespace Vallalia.Lizenzen
+{
+	public enum LicenseCheckResult
+	{
+		None = 0,
+		Ok = 1,
+		LicenceCorrupt = 2,
+		NoLicenses = 3,
+		ProgNotLicensed = 4,
+		MandNotLicensed = 5,
+		MaxCountReached = 6,
+		LicenseExpired = 7,
+		KanzleiGesperrt = 8,
+	}
+
+	public enum LicenseState
+	{
+		None = 0,
+		Corrupt = 1,
+		Outdated = 2,
+		Ok = 3,
+		KanzleiDisabled = 4,
+		ServiceDisabled = 5,
+		Empty = 6,
+	}
+}
+#endif

@@ -1,0 +1,71 @@
+namespace Vallalia.Lizenzen
+{
+	public enum WebFeatureId
+	{
+		Fibu            = 1,
+		/// <summary>
+		/// Fakturierung
+		/// </summary>
+		Faktura         = 2,
+		Kasse           = 3,
+		/// <summary>
+		/// Archiv-Suche
+		/// </summary>
+		Search          = 4,
+		/// <summary>
+		/// Workflow Management
+		/// </summary>
+		Workflow        = 5,
+		/// <summary>
+		/// Kontoauszugsmanager
+		/// </summary>
+		Kontoauszugsmanager = 6,
+		/// <summary>
+		/// Values are not consecutive: 7, 8, 10, 11 and 12 are unused and 9 follows 13, so members
+		/// must keep their explicit numbers.
+		/// </summary>
+		Zahlungsverkehr = 13,
+		Auswertungen    = 9,
+		WorkflowPruefer = 14,
+		WorkflowErfasser = 15,
+		FibuExcelExport = 16,
+		OposSuche = 17,
+        Kontoblatt = 18,
+    }
+
+	public enum ProgDefStatus
+	{
+		Clean,
+		Modified,
+		New,
+		Deleted,
+	}
+
+	/// <summary>
+	/// Codes 8 to 10 are produced by the client itself in ConvertException; the others come from
+	/// service faults.
+	/// </summary>
+	public enum TransactionErrorCode : int
+	{
+		Unknown = 0,
+		InvalidArgs = 1,
+		KeinVertrag = 2,
+		PlausiError = 3,
+		InvalidKanzleiKennung = 4,
+		UnpreparedTransaction = 5,
+		InternalError = 6,
+		InvalidTransactionData = 7,
+		CantConnect = 8,
+		Timeout = 9,
+		CommunicationError = 10
+	}
+
+	public enum Lizenzart : int
+	{
+		Unbekannt,
+		ETL,
+		vallalia,
+		Mandant,
+		hmsky,
+	}
+}

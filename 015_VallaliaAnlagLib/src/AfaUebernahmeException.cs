@@ -1,0 +1,16 @@
+using System;
+
+namespace Vallalia.Anlag.Lib
+{
+    public class AfaUebernahmeException : Exception
+    {
+        public AfaUebernahmeException(string text)
+            : base(text)
+        { }
+
+        public AfaUebernahmeException(string text, Exception ex)
+            : base(text, ex)
+        { }
+
+    }
+}

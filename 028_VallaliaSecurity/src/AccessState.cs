@@ -1,0 +1,22 @@
+namespace Vallalia.Security
+{
+	/// <summary>
+	/// Determines if an object's being managed has general access to
+	/// something like a webpage or an API.
+	/// </summary>
+	public enum AccessState : short
+	{
+		/// <summary>
+		/// Denies general access.
+		/// </summary>
+		Denied		= -1,
+		/// <summary>
+		/// Client did not request access.
+		/// </summary>
+		None		= 0,
+		/// <summary>
+		/// Allows general access.
+		/// </summary>
+		Allowed		= 1
+	}
+}

@@ -1,0 +1,21 @@
+namespace Vallalia.Security
+{
+	/// <summary>
+	/// Specifies the type of authentication requested.
+	/// </summary>
+	public enum AuthenticationMode
+	{
+		/// <summary>
+		/// Classic logging on (windows)
+		/// </summary>
+		ClassicSachbearbeiter,
+		/// <summary>
+		/// Classic loggin on (forms LO app)
+		/// </summary>
+		ClassicASP,
+		/// <summary>
+		/// Forms login on the website
+		/// </summary>
+		WebUser
+	}
+}

@@ -1,0 +1,35 @@
+using System.ComponentModel;
+
+namespace Vallalia.Bilanz.Auswertung
+{
+    /// <summary>
+    /// Anlagespiegel has no Description attribute, unlike the other members, so description lookups
+    /// get nothing for it.
+    /// </summary>
+    public enum Auswertung
+    {
+        /// <summary>
+        /// Undefinierter Wert
+        /// </summary>
+        Undefiniert,
+        /// <summary>
+        /// Bilanzgliederung
+        /// </summary>
+        [Description("Bilanz")]
+        BilanzGliederung,
+        /// <summary>
+        /// T-Kontenbilanz
+        /// </summary>
+        [Description("T-Kontenbilanz")]
+        TKontenBilanz,
+        /// <summary>
+        /// Kontennachweis
+        /// </summary>
+        [Description("Kontennachweis")]
+        Kontenausweis,
+        /// <summary>
+        /// Anlagespiegel
+        /// </summary>
+        Anlagespiegel
+    }
+}

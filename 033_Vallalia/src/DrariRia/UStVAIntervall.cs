@@ -1,0 +1,187 @@
+using System;
+using System.ComponentModel;
+using Vallalia.ComponentModel;
+
+namespace DrariRia
+{
+    /// <summary>
+    /// Business object: UStVAIntervall.
+    /// </summary>
+    [Serializable]
+    public class UStVAIntervall : BaseObject
+    {
+        private Mandant _mandant = default(Mandant);
+        private DateTime _gueltigAb = default(DateTime);
+        private UStVARhythmus _rhythmus = default(UStVARhythmus);
+        private bool _mandantLoaded = false;
+        private long _mandantId = default(long);
+
+
+        /// <summary>
+        /// Ctor
+        /// </summary>
+        public UStVAIntervall()
+        {
+        }
+
+        #region Properties
+
+        /// <summary>
+        /// Mandant.
+        /// </summary>
+        [Required(true)]
+        [OnReferredDeleted(DeleteReferrerAction.Cascade)]
+        [DefaultValue((string)null)]
+        virtual public Mandant Mandant
+        {
+            get
+            {
+                return _mandant;
+            }
+            set
+            {
+                // The reference is stored before MandantId is set, so the id setter sees a
+                // matching Mandant and doesn't unlink it.
+                if (!ReferenceEquals(this._mandant, value))
+                {
+                    _mandant = value;
+                    Changed = true;
+                    this.MandantId = (value != null) ? value.Id : 0;
+                    OnPropertyChanged(new PropertyChangedEventArgs("Mandant"));
+                }
+            }
+        }
+
+        /// <summary>
+        /// gueltigAb.
+        /// </summary>
+        [TypeConverter(typeof(DateConverter))]
+        [DisplayFormat("dd.MM.yyyy")]
+        virtual public DateTime GueltigAb
+        {
+            get
+            {
+                return _gueltigAb;
+            }
+            set
+            {
+                // DateTime comparison is by ticks, so changing only the time of day still marks
+                // the object changed, although "dd.MM.yyyy" shows the same date.
+                if (_gueltigAb != value)
+                {
+                    _gueltigAb = value;
+                    Changed = true;
+                    OnPropertyChanged(new PropertyChangedEventArgs("GueltigAb"));
+                }
+            }
+        }
+
+        /// <summary>
+        /// The Rhythmus.
+        /// </summary>
+        virtual public UStVARhythmus Rhythmus
+        {
+            get
+            {
+                return _rhythmus;
+            }
+            set
+            {
+                if (_rhythmus != value)
+                {
+                    _rhythmus = value;
+                    Changed = true;
+                    OnPropertyChanged(new PropertyChangedEventArgs("Rhythmus"));
+                }
+            }
+        }
+
+        [Browsable(false)]
+        public bool MandantLoaded
+        {
+            get
+            {
+                return _mandantLoaded;
+            }
+            set
+            {
+                _mandantLoaded = value;
+            }
+        }
+
+        /// <summary>
+        /// The Id of the Mandant.
+        /// </summary>
+        virtual public long MandantId
+        {
+            get
+            {
+                // An attached Mandant takes precedence over the stored id.
+                return (this.Mandant != null) ? this.Mandant.Id : _mandantId;
+            }
+            set
+            {
+                if (_mandantId == value)
+                    return;
+                _mandantId = value;
+                OnPropertyChanged("MandantId");
+                Changed = true;
+
+                // The nested Mandant = null writes 0, so the requested id is restored and
+                // announced again.
+                if (_mandant != null && _mandant.Id != value)
+                {
+                    this.Mandant = null;
+                    _mandantLoaded = false;
+                    _mandantId = value;
+                    OnPropertyChanged("MandantId");
+                }
+            }
+        }
+        /// <summary>
+        /// Attaches without Changed and without a MandantId notification, for loading.
+        /// MandantLoaded is untouched.
+        /// </summary>
+        protected internal void SetMandant(Mandant value, bool raisePropertyChanged)
+        {
+            _mandant = value;
+            if (value == null)
+                _mandantId = 0;
+            else
+                _mandantId = value.Id;
+
+            if (raisePropertyChanged)
+                OnPropertyChanged("Mandant");
+        }
+        #endregion
+
+        public static bool BaseObjectEquals(UStVAIntervall x, UStVAIntervall y)
+        {
+            return BaseObjectEquals(x, y, true, null);
+        }
+
+        /// <summary>
+        /// GueltigAb uses DateTime ==, which compares ticks: two entries for the same day with
+        /// different time parts are unequal.
+        /// </summary>
+        public static bool BaseObjectEquals(UStVAIntervall x, UStVAIntervall y,
+            bool treatNullAndEmptyArrayAsEqual, Predicate<string> ignoreProperty = null)
+        {
+            if (ReferenceEquals(x, y))
+                return true;
+
+            if (x == null || y == null)
+                return false;
+
+            if (!((ignoreProperty != null && ignoreProperty("MandantId")) || x.MandantId == y.MandantId))
+                return false;
+
+            if (!((ignoreProperty != null && ignoreProperty("GueltigAb")) || x.GueltigAb == y.GueltigAb))
+                return false;
+
+            if (!((ignoreProperty != null && ignoreProperty("Rhythmus")) || x.Rhythmus == y.Rhythmus))
+                return false;
+            return true;
+        }
+    }
+}

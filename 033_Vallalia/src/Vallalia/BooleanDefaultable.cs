@@ -1,0 +1,30 @@
+using System.ComponentModel;
+
+namespace Vallalia
+{
+	/// <summary>
+	/// replaces the nullable bool for Booleans used in lists/tables
+	/// e.g. SideInfoData
+	/// </summary>
+	[TypeConverter(typeof(ComponentModel.DescriptiveEnumConverter))]
+	public enum BooleanDefaultable
+	{
+		/// <summary>
+		/// standard behavior
+		/// </summary>
+		[Description("Standard")]
+		Default = 0,
+
+		/// <summary>
+		/// true
+		/// </summary>
+		[Description("Ja")]
+		True,
+
+		/// <summary>
+		/// false
+		/// </summary>
+		[Description("Nein")]
+		False
+	}
+}

@@ -1,0 +1,7 @@
+using Vallalia.ComponentModel;
+
+namespace Vallalia.Kanzlei {
+    public interface IAngelegenheit {
+       string Nummer { get; }
+    }
+}

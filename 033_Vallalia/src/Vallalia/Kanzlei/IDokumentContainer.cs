@@ -1,0 +1,7 @@
+using Vallalia.ComponentModel;
+
+namespace Vallalia.Kanzlei {
+    public interface IDokumentContainer {
+        Dokument Dokument { get; }
+    }
+}

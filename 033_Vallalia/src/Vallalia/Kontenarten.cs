@@ -1,0 +1,21 @@
+using System.ComponentModel;
+
+namespace Vallalia
+{
+    /// <summary>
+    /// Members without a Description attribute are shown under their member name, so Undefiniert
+    /// stays 0 and values follow declaration order.
+    /// </summary>
+    [TypeConverter(typeof(ComponentModel.DescriptiveEnumConverter))]
+    public enum Kontenarten
+    {
+        Undefiniert = 0,
+        Kreditor,
+        Debitor,
+        Geldkonto,
+        Wareneinkauf,
+        Warenverkauf,
+        Aufwand,
+        Ertrag,
+    }
+}

@@ -1,0 +1,512 @@
+using System.ComponentModel;
+
+namespace Vallalia
+{
+    /// <summary>
+    /// Every member after Undefiniert takes its number from its position, so the order here fixes
+    /// the stored values; new functions belong only at the end.
+    /// </summary>
+    [TypeConverter(typeof(ComponentModel.DescriptiveEnumConverter))]
+    public enum Kontenfunktionen
+    {
+        [Description("-")]
+        Undefiniert = 0,
+
+        [Description("Anlagevermögen")]
+        Anlagevermoegen,
+
+        Bank,
+
+        Bestandskonto,
+
+        /// <summary>
+        /// Sammelkonto and EB-Vortrag are separate functions for debtors and creditors, and one
+        /// account would carry only one of them.
+        /// </summary>
+        [Description("Debitoren Sammelkonto")]
+        Debitoren_Sammelkonto,
+
+        [Description("Debitoren EB-Vortrag")]
+        Debitoren_EBWert,
+
+        [Description("EG-Erlöse steuerfrei")]
+        EG_Erloese_steuerfrei,
+
+        [Description("Euro-Umrechnungsdifferenz")]
+        Euro_Umrechnungsdifferenz,
+
+        Gewerbesteuer,
+        Gewinnverteilung,
+
+        [Description("GewSt-Forderung")]
+        GSt_Forderung,
+
+        [Description("GewSt-Rückstellung")]
+        GSt_Rueckstellung,
+
+        [Description("GewSt-Vorauszahlung")]
+        GSt_Vorauszahlung,
+
+        Interimskonto,
+
+        [Description("JVZ-Vortrag")]
+        JVZ_Vortrag,
+
+        Kasse,
+
+        [Description("Kreditoren EB-Vortrag")]
+        Kreditoren_EBWert,
+
+        [Description("Kreditoren Sammelkonto")]
+        Kreditoren_Sammelkonto,
+
+        [Description("Körperschaftsteuer")]
+        Koerperschaftsteuer,
+
+        [Description("KöSt-Forderung")]
+        SolmeRex_Forderung,
+
+        [Description("KöSt-Rückstellung")]
+        SolmeRex_Rueckstellung,
+
+        [Description("KöSt-Vorauszahlung")]
+        SolmeRex_Vorauszahlung,
+
+        [Description("KöSt-Vorjahr")]
+        SolmeRex_Vorjahr,
+
+        [Description("Solidaritätszuschlag der KöSt")]
+        SolmeRex_Solidaritaetszuschlag,
+
+        [Description("Forderung Soli der KöSt")]
+        SolmeRex_SolZ_Forderung,
+
+        [Description("Rückstellung Soli der KöSt")]
+        SolmeRex_SolZ_Rueckstellung,
+
+        [Description("Vorauszahlung Soli der KöSt")]
+        SolmeRex_SolZ_Vorauszahlungen,
+
+        [Description("Soli der KöSt Vorjahr")]
+        SolmeRex_SolZ_Vorjahr,
+
+        [Description("Sachkonten EB-Vortrag")]
+        Sachkonten_EBWert,
+
+        Statistikkonto,
+
+        Steuerverrechnungskonto,
+
+        Umsatzsteuerkonto,
+        [Description("USt-Vorauszahlung")]
+        USt_Vorauszahlung,
+
+        Vorsteuerkonto,
+
+        /// <summary>
+        /// The member name is spelled Aktive_Rechnugnsabgrenzung while the label is correct;
+        /// renaming the member would change any text form that persists or parses the name.
+        /// </summary>
+        [Description("Aktive Rechnungsabgrenzung")]
+        Aktive_Rechnugnsabgrenzung,
+
+        [Description("Passive Rechnungsabgrenzung")]
+        Passive_Rechnungsabgrenzung,
+
+        [Description("Pool-GWG")]
+        PoolGWG,
+
+        [Description("GewSt neue Fassung")]
+        GSt_neue_Fassung,
+
+        /// <summary>
+        /// The IAB functions split into Soll and Haben sides and into Konto and G-Konto pairs, so a
+        /// posting needs the matching partner of each pair.
+        /// </summary>
+        [Description("Hinzurechnung IAB (Soll)")]
+        HinzurechnungIABSoll,
+
+        [Description("Hinzurechnung IAB (Haben)")]
+        HinzurechnungIABHaben,
+
+        [Description("Rückgängigmachung IAB (Konto)")]
+        RueckgaengigmachungIABKonto,
+
+        [Description("Rückgängigmachung IAB (G-Konto)")]
+        RueckgaengigmachungIABGKonto,
+
+        [Description("IAB Konto")]
+        IABKonto,
+
+        [Description("IAB G-Konto")]
+        IABGKonto,
+
+        Darlehenskonto,
+
+        [Description("Aktive latente Steuer")]
+        AktiveLatenteSteuer,
+
+        [Description("Passive latente Steuer")]
+        PassiveLatenteSteuer,
+
+        [Description("Ertrag latente Steuer")]
+        ErtragLatenteSteuer,
+
+        [Description("Aufwand latente Steuer")]
+        AufwandLatenteSteuer,
+        [Description("Passive latente Steuer (RST)")]
+        PassiveLatenteSteuerRST,
+
+        [Description("Aufwand latente Steuer (RST)")]
+        AufwandLatenteSteuerRST,
+
+        [Description("AHK-Minderung mit Kfz")]
+        AHKMinderungMitKfz,
+
+        [Description("AHK-Minderung ohne Kfz")]
+        AHKMinderungOhneKfz,
+
+        [Description("Leistungs-AfA Gegenkonto")]
+        LeistungsAfaGKonto,
+
+        [Description("Leistungs-AfA Konto")]
+        LeistungsAfaKonto,
+
+        /// <summary>
+        /// BG and BV pairs separate the book-gain case from the book-loss case for the same
+        /// disposal, and each sale has both an Erlöse and an Abgang member.
+        /// </summary>
+        [Description("Erlöse SA-Verkäufe (BG)")]
+        ErloesAnlagenVerkauf,
+
+        [Description("Erlöse SA-Verkäufe (BV)")]
+        ErloesAnlagenVerkaufBuchverlust,
+
+        [Description("Abgang SA (BG)")]
+        AbgangBuchGewinn,
+
+        [Description("Abgang SA (BV)")]
+        AbgangBuchVerlust,
+
+        [Description("Zuschreibung")]
+        Zuschreibung,
+
+        [Description("Korrektur BilMoG")]
+        KorrekturBilMoG,
+
+        [Description("Außerplanm. AfA")]
+        UebertragWGAusserplanmAfA,
+
+        [Description("IAB Bildung AHK (Konto)")]
+        IabBildungAhkKonto,
+
+        [Description("IAB Bildung AHK (G-Konto)")]
+        IabBildungAhkGKonto,
+
+        [Description("AHK-Alternativ")]
+        AhkAlternativ,
+
+        [Description("Betriebsprüfer-Anpassung")]
+        BpAnpassung,
+
+        /// <summary>
+        /// The label reads Abschreibung while the member is ManuelleAbschreibung, so searches by
+        /// label and by name give different text.
+        /// </summary>
+        [Description("Abschreibung")]
+        ManuelleAbschreibung,
+        /// <summary>
+        /// Privatkonto and Kapitalkonto have no Description and show their member names.
+        /// </summary>
+        Privatkonto,
+        Kapitalkonto,
+
+        [Description("Abgang IVG (BV)")]
+        AbgangIvgBv,
+
+        [Description("Abgang IVG (BG)")]
+        AbgangIvgBg,
+
+        [Description("Abgang FA (BV)")]
+        AbgangFaBv,
+
+        [Description("Abgang FA (BG)")]
+        AbgangFaBg,
+
+        [Description("Erlöse IVG-Verkäufe (BV)")]
+        ErloeseIvgVerkaufBv,
+
+        [Description("Erlöse IVG-Verkäufe (BG)")]
+        ErloeseIvgVerkaufBg,
+
+        [Description("Erlöse FA-Verkäufe (BV)")]
+        ErloeseFaVerkaufBv,
+
+        [Description("Erlöse FA-Verkäufe (BG)")]
+        ErloeseFaVerkaufBg,
+
+        [Description("EG-Erlös steuerfrei/SA-Verkäufe (BG)")]
+        EgErloesStFreiSaVerkaufBg,
+
+        [Description("EG-Erlös steuerfrei/SA-Verkäufe (BV)")]
+        EgErloesStFreiSaVerkaufBv,
+
+        /// <summary>
+        /// The VH block and the TH block below mirror each other, but not exactly: TH has
+        /// Kommanditkapital, Hafteinlage and Verlustausgleichskonto, and VH has no counterpart for
+        /// them.
+        /// </summary>
+        [Description("Festkapital (VH)")]
+        VHFestkapital,
+
+        [Description("Variables Kapital (VH)")]
+        VHVariablesKapital,
+
+        [Description("Verlustvortragskonto (VH)")]
+        VHVerlustvortragskonto,
+
+        [Description("Gesellschafterdarlehen als EK (VH)")]
+        VHGesellschafterdarlehenAlsEK,
+
+        [Description("steuerlicher Ausgleichsposten (VH)")]
+        VHSteuerlicherAusgleichsposten,
+
+        [Description("Darlehen mit FK-Charakter (VH)")]
+        VHDarlehenMitFKCharakter,
+
+        [Description("Forderungen (VH)")]
+        VHForderungen,
+
+        [Description("Verrechnungskonto Einzahlungsverpfl. (VH)")]
+        VHVerrechnungskontoEinzahlungsverpfl,
+
+        [Description("ausstehende Einlagen eingefordert (VH)")]
+        VHAusstehendeEinlagenEingefordert,
+
+        [Description("ausstehende Einlagen n. eingefordert (VH)")]
+        VHAusstehendeEinlagenNEingefordert,
+
+        [Description("Anteile an den Rücklagen (VH)")]
+        VHAnteileAnDenRuecklagen,
+
+        [Description("verr. n. d.Vermögenseinl. ged. Verlustanteil (VH)")]
+        VHVerrNDVermoegenseinlGedVerlustanteil,
+
+        [Description("verr. n. d. Vermögenseinl. ged. Entnahmen (VH)")]
+        VHVerrNDVermoegenseinlGedEntnahmen,
+
+        [Description("andere (VH)")]
+        VHAndere,
+
+        /// <summary>
+        /// This label holds two spaces before the parenthesis, so exact string comparison on the
+        /// text fails against a single-spaced version.
+        /// </summary>
+        [Description("Einlagen  (VH)")]
+        VHEinlagen,
+
+        [Description("Einlagen Grundstücksertrag (VH)")]
+        VHEinlagenGrundstuecksertrag,
+
+        [Description("Einlagen Privatsteuern (VH)")]
+        VHEinlagenPrivatsteuern,
+
+        [Description("Einlagen (Sacheinlagen zum BW) (VH)")]
+        VHEinlagenSacheinlagenZumBW,
+
+        [Description("Einlagen übrige Sacheinlagen (VH)")]
+        VHEinlagenUebrigeSacheinlagen,
+
+        [Description("Entnahmen (VH)")]
+        VHEntnahmen,
+
+        [Description("Entnahmen Privatsteuern (VH)")]
+        VHEntnahmenPrivatsteuern,
+
+        [Description("Entnahmen Sonderausgaben und AGB (VH)")]
+        VHEntnahmenSonderausgabenUndAGB,
+
+        [Description("Entnahmen Grundstücksaufwand (VH)")]
+        VHEntnahmenGrundstuecksaufwand,
+
+        [Description("Entnahmen unentgeltliche Wertabgaben (VH)")]
+        VHEntnahmenUnentgeltlicheWertabgaben,
+
+        [Description("Entnahmen Sachentnahmen zum BW (VH)")]
+        VHEntnahmenSachentnahmenZumBW,
+
+        [Description("Entnahmen übrige Sachentnahmen (VH)")]
+        VHEntnahmenUebrigeSachentnahmen,
+
+        [Description("Kapitaländerung d. Übertragung § 6b EStG RL (VH)")]
+        VHKapitalaenderungUebertragungPara6bEStGRL,
+
+        [Description("Ergebnisanteil (VH)")]
+        VHErgebnisanteil,
+
+        [Description("Umbuchungen auf andere Kapitalkonten (VH)")]
+        VHUmbuchungenAufAndereKapitalkonten,
+
+        [Description("andere Kapitalkontenanpassungen (VH)")]
+        VHAndereKapitalkontenanpassungen,
+
+        [Description("Festkapital (TH)")]
+        THFestkapital,
+
+        [Description("Kommanditkapital (TH)")]
+        THKommanditkapital,
+
+        [Description("Hafteinlage (TH)")]
+        THHafteinlage,
+
+        [Description("Variables Kapital (TH)")]
+        THVariablesKapital,
+
+        [Description("Verlustvortragskonto (TH)")]
+        THVerlustvortragskonto,
+
+        [Description("Verlustausgleichskonto (TH)")]
+        THVerlustausgleichskonto,
+
+        [Description("Gesellschafterdarlehen m. EK-Charakter (TH)")]
+        THGesellschafterdarlehenMEKCharakter,
+
+        [Description("steuerlicher Ausgleichsposten (TH)")]
+        THSteuerlicherAusgleichsposten,
+
+        [Description("Darlehen mit FK-Charakter (TH)")]
+        THDarlehenMitFKCharakter,
+
+        [Description("Forderungen (TH)")]
+        THForderungen,
+
+        [Description("Verrechnungskonto Einzahlungsverpflichtungen (TH)")]
+        THVerrechnungskontoEinzahlungsverpflichtungen,
+
+        [Description("ausstehende Einlagen eingefordert (TH)")]
+        THAusstehendeEinlagenEingefordert,
+
+        [Description("ausstehende Einlagen n. eingefordert (TH)")]
+        THAusstehendeEinlagenNEingefordert,
+
+        [Description("Anteile an den Rücklagen (TH)")]
+        THAnteileAnDenRuecklagen,
+
+        [Description("verr. n. d. Vermögenseinlagen ged.Verlustanteil (TH)")]
+        THVerrNDVermoegenseinlagenGedVerlustanteil,
+
+        /// <summary>
+        /// The label starts with ver. rather than verr. as in the VH counterpart, and the member
+        /// name follows it with VerND.
+        /// </summary>
+        [Description("ver. n. d. Vermögenseinlagen ged. Entnahmen (TH)")]
+        THVerNDVermoegenseinlagenGedEntnahmen,
+
+        [Description("Andere (TH)")]
+        THAndere,
+
+        [Description("Einlagen (TH)")]
+        THEinlagen,
+
+        [Description("Einlagen Grundstücksertrag (TH)")]
+        THEinlagenGrundstuecksertrag,
+
+        [Description("Einlagen Privatsteuern (TH)")]
+        THEinlagenPrivatsteuern,
+
+        [Description("Einlagen Sacheinlagen zum BW (TH)")]
+        THEinlagenSacheinlagenZumBW,
+
+        [Description("Einlagen übrige Sacheinlagen (TH)")]
+        THEinlagenUebrigeSacheinlagen,
+
+        [Description("Entnahmen (TH)")]
+        THEntnahmen,
+
+        [Description("Entnahmen Privatsteuern (TH)")]
+        THEntnahmenPrivatsteuern,
+
+        [Description("Entnahmen Sonderausgaben und AGB (TH)")]
+        THEntnahmenSonderausgabenUndAGB,
+
+        [Description("Entnahmen Grundstücksaufwand (TH)")]
+        THEntnahmenGrundstuecksaufwand,
+
+        [Description("Entnahmen unentgeltliche Wertabgaben (TH)")]
+        THEntnahmenUnentgeltlicheWertabgaben,
+
+        [Description("Entnahmen Sachentnahmen zum BW (TH)")]
+        THEntnahmenSachentnahmenZumBW,
+
+        [Description("Entnahmen übrige Sachentnahmen (TH)")]
+        THEntnahmenUebrigeSachentnahmen,
+
+        [Description("Kapitaländerung d. Übertragung e. § 6 b EStG RL (TH)")]
+        THKapitalaenderungUebertragungPara6bEStGRL,
+
+        [Description("Ergebnisanteil (TH)")]
+        THErgebnisanteil,
+
+        [Description("Umbuchungen auf andere Kapitalkonten (TH)")]
+        THUmbuchungenAufAndereKapitalkonten,
+
+        [Description("andere Kapitalkontenanpassungen (TH)")]
+        THAndereKapitalkontenanpassungen,
+
+        /// <summary>
+        /// Sondermeldung is labelled electronic and sits apart from SondermeldungDienstleistungen
+        /// further down; both exist as separate values.
+        /// </summary>
+        [Description("Sondermeldung Dienstleistungen (elektronisch)")]
+        Sondermeldung,
+
+        /// <summary>
+        /// The IAB follow-year members for years 2 and 3 are appended here, years 4 and 5 later, so
+        /// the yearly members are not contiguous in number.
+        /// </summary>
+        [Description("Hinzurechnung IAB Folgejahr 2 der Bildung (Haben)")]
+        HinzurechnungIABHabenJFj2,
+
+        [Description("Hinzurechnung IAB Folgejahr 3 der Bildung (Haben)")]
+        HinzurechnungIABHabenJFj3,
+
+        /// <summary>
+        /// This label holds two spaces before the parenthesis.
+        /// </summary>
+        [Description("Rückgängigmachung IAB Folgejahr 2 der Bildung  (Konto)")]
+        RueckgaengigmachungIABKontoFj2,
+
+        [Description("Rückgängigmachung IAB Folgejahr 3 der Bildung (Konto)")]
+        RueckgaengigmachungIABKontoFj3,
+
+        [Description("VSt-Abgrenzung")]
+        VStAbgrenzung,
+
+        [Description("USt-Abgrenzung")]
+        UStAbgrenzung,
+
+        [Description("Hinzurechnung IAB Folgejahr 4 der Bildung (Haben)")]
+        HinzurechnungIABHabenJFj4,
+
+        [Description("Rückgängigmachung IAB Folgejahr 4 der Bildung (Konto)")]
+        RueckgaengigmachungIABKontoFj4,
+
+        [Description("Sondermeldung Dienstleistungen")]
+        SondermeldungDienstleistungen,
+
+        [Description("Sondermeldung ig Fernverkäufe")]
+        SondermeldungIgFernverkaeufe,
+
+        [Description("Sondermeldung Dienstleistungen - feste Niederlassungen")]
+        SondermeldungDienstleistungenFesteNiederlassungen,
+
+        [Description("Sondermeldung ig Fernverkäufe aus anderen Mitgliedstaaten")]
+        SondermeldungIgFernverkaeufeAandereMitgliedstaaten,
+
+        [Description("Hinzurechnung IAB Folgejahr 5 der Bildung (Haben)")]
+        HinzurechnungIABHabenJFj5,
+
+        [Description("Rückgängigmachung IAB Folgejahr 5 der Bildung (Konto)")]
+        RueckgaengigmachungIABKontoFj5
+    }
+}

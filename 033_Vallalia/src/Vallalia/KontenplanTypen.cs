@@ -1,0 +1,17 @@
+using System.ComponentModel;
+
+namespace Vallalia
+{
+    /// <summary>
+    /// Numerisch is 0 and so is the default for an unset field.
+    /// </summary>
+    [TypeConverter(typeof(ComponentModel.DescriptiveEnumConverter))]
+    public enum KontenplanTypen
+    {
+        [Description("numerisch")]
+        Numerisch = 0,
+
+        [Description("alphanumerisch")]
+        Alpha
+    }
+}

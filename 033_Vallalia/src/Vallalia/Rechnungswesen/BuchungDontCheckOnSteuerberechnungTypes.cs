@@ -1,0 +1,18 @@
+using System;
+using Vallalia.ComponentModel;
+using System.ComponentModel;
+
+namespace Vallalia.Rechnungswesen {
+    /// <summary>
+    /// Backed by a byte, so at most eight flags fit. All three current flags together = 7.
+    /// </summary>
+    [Serializable]
+    [TypeConverter(typeof(DescriptiveEnumConverter))]
+    [Flags]
+    public enum BuchungDontCheckOnSteuerberechnungTypes : byte {
+        None = 0,
+        DontCheckSteuerschluessel = 0x1,
+        DontCheckBuchungKonten = 0x2,
+        DontCheckSkontoSameBetraege = 0x4,
+    }
+}

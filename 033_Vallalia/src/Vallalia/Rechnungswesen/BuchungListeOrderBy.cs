@@ -1,0 +1,29 @@
+using System;
+using Vallalia.ComponentModel;
+using System.ComponentModel;
+
+namespace Vallalia.Rechnungswesen {
+    /// <summary>
+    /// Default = 0 leaves the sort order to the list's standard behavior.
+    /// </summary>
+    [Serializable]
+    [TypeConverter(typeof(DescriptiveEnumConverter))]
+    public enum BuchungListeOrderBy {
+        [Description("Standard")]
+        Default = 0,
+        Nummer = 1,
+        Betrag = 2,
+        Belegnummer = 3,
+        Belegdatum = 4,
+        Buchungstext = 5,
+        [Description("Steuerschlüssel")]
+        Steuerschluessel = 6,
+        Kostenstelle = 7,
+        [Description("Kostenträger")]
+        Kostentraeger = 8,
+        [Description("USt-Id")]
+        UStId = 9,
+        [Description("OSS (One-Stop-Shop)")]
+        OSS = 10,
+    }
+}

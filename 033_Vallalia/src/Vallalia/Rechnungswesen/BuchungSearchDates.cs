@@ -1,0 +1,34 @@
+using System;
+using System.ComponentModel;
+using Vallalia.ComponentModel;
+
+namespace Vallalia.Rechnungswesen {
+    /// <summary>
+    /// This is not a flags enum. Combined choices such as 7 are separate values and cannot be built
+    /// by OR-ing 1, 2 and 3.
+    /// </summary>
+    [Serializable]
+    [TypeConverter(typeof(DescriptiveEnumConverter))]
+    public enum BuchungSearchDates {
+        [Description("Standard")]
+        Default = 0,
+        [Description("Belegdatum")]
+        OnlyBelegdatum = 1,
+        [Description("Leistungsdatum")]
+        OnlyLeistungsdatum = 2,
+        [Description("Rechnungseingang")]
+        OnlyRechnungseingang = 3,
+        [Description("Leistungsdatum + Rechnungseingang")]
+        LeistungsdatumRechnungseingang = 4,
+        [Description("Belegdatum + Leistungsdatum")]
+        BelegdatumLeistungsdatum = 5,
+        [Description("Belegdatum + Rechnungseingang")]
+        BelegdatumRechnungseingang = 6,
+        [Description("Belegdatum + Leistungsdatum + Rechnungseingang")]
+        BelegdatumLeistungsdatumRechnungseingang = 7,
+        /// <summary>
+        /// UStVA has no description, so the member name is shown as it stands.
+        /// </summary>
+        UStVA = 8,
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+
+namespace Vallalia.Rechnungswesen
+{
+    /// <summary>
+    /// Plain numbered values without Flags, so only one date kind applies at a time.
+    /// </summary>
+    [Serializable()]
+    public enum KontenDatesTypes
+    {
+        None = 0,
+        LoadingDate = 1,
+        LastErstelltGeaendertAm = 2,
+        StichtagZeitraumsdaten = 3
+    }
+}

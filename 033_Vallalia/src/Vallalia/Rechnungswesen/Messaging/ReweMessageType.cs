@@ -1,0 +1,15 @@
+namespace Vallalia.Rechnungswesen.Messaging
+{
+    public enum ReweMessageType
+    {
+        /// <summary>
+        /// Undefiniert is 0, the value an unset field holds.
+        /// </summary>
+        Undefiniert = 0,
+        BuchungenAddedOrChanged = 1,
+        BuchungenDeleted = 2,
+        KontenwerteChanged = 3,
+        MandantDashboardMsgDashboard = 4,
+        MandantDashboardMsgFibu = 5
+    }
+}

@@ -1,0 +1,23 @@
+using Vallalia.ComponentModel;
+using System.ComponentModel;
+
+namespace Vallalia
+{
+    /// <summary>
+    /// Art der Rechtsform
+    /// </summary>
+    [TypeConverter(typeof(DescriptiveEnumConverter))]
+    [Description("Rechtsformart")]
+    public enum RechtsformArten
+    {
+        /// <summary>
+        /// Undefiniert is the implicit default 0.
+        /// </summary>
+        Undefiniert,
+        Einzelunternehmen,
+        Personengesellschaft,
+        Kapitalgesellschaft,
+        Verein,
+        Genossenschaft
+    }
+}

@@ -1,0 +1,64 @@
+using System.ComponentModel;
+
+namespace Vallalia
+{
+    [TypeConverter(typeof(ComponentModel.DescriptiveEnumConverter))]
+    [Description("unterstützte Steuerarten")]
+    public enum Steuerarten
+    {
+        /// <summary>
+        /// Unbekannt is zero and marks an unset tax type.
+        /// </summary>
+        Unbekannt = 0,
+        Einkommensteuer = 1,
+        Gewerbesteuer = 2,
+        [Description("Körperschaftsteuer")]
+        Koerperschaftsteuer = 3,
+        Umsatzsteuer = 4,
+        Erbschaftsteuer = 5,
+        Grundsteuer = 6,
+        /// <summary>
+        /// The display text ESt1C differs from the member name EinkommensteuerBeschraenkt.
+        /// </summary>
+        [Description("ESt1C")]
+        EinkommensteuerBeschraenkt = 7,
+        [Description("EÜR")]
+        Euer = 8,
+        Kapitalertragsteuer = 9,
+        [Description("gesonderte Feststellungserklärung ESt1D")]
+        gesFeststellung = 10,
+        [Description("gesonderte und einheitliche Feststellungserklärung ESt1B")]
+        gueFeststellung = 11,
+        [Description("Anlage 34a zur Tarifbegünstigung des nicht entnommenen Gewinns")]
+        Anlage34a = 12,
+        [Description("Anlage 34a zur Tarifbegünstigung des nicht entnommenen Gewinns, für beschränkt Steuerpflichtige")]
+        Anlage34aBeschraenkt = 13,
+        Betriebssteuer = 14,
+        [Description("Betriebssteuer-Insolvenz")]
+        BetriebssteuerInsolvenz = 15,
+        [Description("Einkommensteuer Vorausberechnung")]
+        Vorausberechnung = 16,
+        Lohnsteuer = 17,
+        /// <summary>
+        /// Umsatzsteuervoranmeldung and Umsatzsteuervoranmeldung11tel have no Description, so they
+        /// are shown by their bare names.
+        /// </summary>
+        Umsatzsteuervoranmeldung =18,
+        Umsatzsteuervoranmeldung11tel =19,
+        [Description("Zerlegung des Gew-St-MB")]
+        GewerbesteuerZerlegung = 20,
+        [Description("Zerlegung der Körperschaftsteuer")]
+        KoerperschaftsteuerZerlegung = 21,
+        [Description("Einkommensteuer ZV")]
+        EinkommensteuerZusammenveranlagung = 22,
+        /// <summary>
+        /// Beteiligung, BelegNachreichung and Einspruch appear in the list of supported kinds but
+        /// are not taxes; numbers up to 25 are in use, so new members need 26 or more.
+        /// </summary>
+        Beteiligung = 23,
+        [Description("Nachreichung digitaler Anlagen")]
+        BelegNachreichung = 24,
+        [Description("Verarbeitung eines Einspruchs")]
+        Einspruch = 25
+    }
+}

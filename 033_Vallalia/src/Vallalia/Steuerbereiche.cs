@@ -1,0 +1,34 @@
+using System.ComponentModel;
+
+namespace Vallalia
+{
+    [TypeConverter(typeof(ComponentModel.DescriptiveEnumConverter))]
+    public enum Steuerbereiche
+    {
+        [Description("Undefiniert")]
+        Undefiniert = 0,
+        [Description("Umsatzsteuer")]
+        UST = 1,
+        [Description("Vorsteuer")]
+        VST = 2,
+        [Description("EU mit Vorsteuerabzug")]
+        EUmVST = 3,
+        [Description("EU ohne Vorsteuerabzug")]
+        EUoVST = 4,
+        /// <summary>
+        /// Display texts refer to §13B and §13A; A13 also has a trailing space in its text.
+        /// </summary>
+        [Description("§13B mit Vorsteuerabzug")]
+        B13mVST = 5,
+        [Description("§13B ohne Vorsteuerabzug")]
+        B13oVST = 6,
+        [Description("§13A ")]
+        A13 = 7,
+        [Description("Steuersperre")]        
+        Steuersperre = 8,
+        /// <summary>
+        /// Sondermeldung has no Description and is shown by its bare name.
+        /// </summary>
+        Sondermeldung = 9
+    }
+}

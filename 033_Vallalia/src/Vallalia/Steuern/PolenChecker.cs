@@ -1,0 +1,48 @@
+namespace Vallalia.Steuern
+{
+	internal class PolenChecker : CountryChecker
+	{
+		public override string Prefix
+		{
+			get
+			{
+				return "PL";
+			}
+		}
+
+		public override bool Check(string id, out string error)
+		{
+			error = null;
+			// Exactly 10 digits after the prefix, with no further checks.
+			if (!CheckLength(id, ref error, 10))
+				return false;
+			if (!CheckDigitsOnly(id, ref error))
+				return false;
+			return true;
+		}
+
+		public override string Name
+		{
+			get
+			{
+				return "Polen";
+			}
+		}
+
+		public override string[] ISOs
+		{ 
+			get
+			{
+				return new string[] { "PL" };
+			}
+        }
+
+		public override KnownLand Kennung
+		{
+			get
+			{
+				return KnownLand.Polen;
+			}
+		}
+	}
+}

@@ -1,0 +1,12 @@
+namespace Vallalia.Common.Ui.Controls
+{
+    /// <summary>
+    /// Sizing modes of the custom viewbox.
+    /// </summary>
+    public enum SizeMode
+    {
+        None,
+        Uniform,
+        UniformStretch
+    }
+}

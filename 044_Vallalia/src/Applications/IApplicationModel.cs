@@ -1,0 +1,53 @@
+namespace Vallalia.Applications
+{
+	/// <summary>
+	/// Schnitstelle für alle Anwendungen
+	/// </summary>
+	public interface IApplicationModel
+	{
+		#region Eigenschaften
+
+		/// <summary>
+		/// Liefert das Szenario der Anwendung
+		/// </summary>
+		ApplicationScenario ApplicationScenario { get; }
+
+		#endregion
+
+	}
+
+	/// <summary>
+	/// Mögliche Kontexte der Anwendungen
+	/// </summary>
+	public enum ApplicationScenario
+	{
+		/// <summary>
+		/// Nicht definiert
+		/// </summary>
+		Undefinied,
+		/// <summary>
+		/// Standard
+		/// </summary>
+		Default = Kanzlei,
+		/// <summary>
+		/// Die lokale Kanzleiinstallation
+		/// </summary>
+		Kanzlei = 1,
+		/// <summary>
+		/// Die kanzleilose eigenständige Version
+		/// </summary>
+		Asp,
+		/// <summary>
+		/// Die Onlineversion
+		/// </summary>
+		Online,
+		/// <summary>
+		/// Die Servicedienste im Dienstprozess
+		/// </summary>
+		Service,
+		/// <summary>
+		/// Essentielle Dienste werden im Standarddienstprozess ausgeführt
+		/// </summary>
+		Fake
+	}
+}

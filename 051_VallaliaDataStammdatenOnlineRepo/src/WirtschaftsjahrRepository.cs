@@ -1,0 +1,18 @@
+using Vallalia.BusinessObjects;
+using Vallalia.Data.Interfaces;
+using Vallalia.Data.Online;
+using Vallalia.Data.Stammdaten.Repositories;
+using DrariRia;
+
+
+namespace Vallalia.Data.Stammdaten.Online.Repositories
+{
+    public partial class WirtschaftsjahrRepository : OnlineRepositoryBase, IWirtschaftsjahrRepository
+    {
+        /// <summary>
+        /// Only hands the data factory to the base class, which the web-service lookups of this
+        /// repository go through.
+        /// </summary>
+        public WirtschaftsjahrRepository(OnlineDataFactory dataFactory) : base(dataFactory) { }
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace Vallalia.ServiceProcess {
+	[Serializable]
+	public enum ServiceNoticeSeverity {
+		Info, Warning, Error
+	}
+}

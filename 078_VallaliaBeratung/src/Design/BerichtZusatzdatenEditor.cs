@@ -1,0 +1,44 @@
+using System;
+using System.ComponentModel;
+using System.Windows.Forms.Design;
+using Vallalia.Beratung.Editable;
+
+namespace Vallalia.Beratung.Design
+{
+	internal class BerichtZusatzdatenEditor : ParameterEditor
+	{
+
+		private BerichtZusatzdatenControl control;
+
+
+		public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
+		{
+			// Only a decimal value on a BausteinEditableBase instance opens the drop-down; any
+			// other value goes unchanged to the base editor.
+			if (value is Decimal
+                    && context.Instance is BausteinEditableBase)
+			{
+                IWindowsFormsEditorService editorService = (IWindowsFormsEditorService) provider.GetService(typeof (IWindowsFormsEditorService));
+                BausteinEditableBase baustein = (BausteinEditableBase)context.Instance;
+
+				
+                // The control is built once per editor instance and reused, so it keeps the
+                // VallaliaLw of the first instance it was created for.
+                if (control == null)
+					control = new BerichtZusatzdatenControl(((BausteinEditableBase)context.Instance).VallaliaLw );
+
+				control.Selected = (decimal) value;
+				control.WindowsFormsEditorService = editorService;
+
+				editorService.DropDownControl(control);
+
+				// The selection is written to the property here as well as being returned as the
+				// new value.
+				context.PropertyDescriptor.SetValue(context.Instance, control.Selected);
+				value =  control.Selected;
+			}
+
+			return base.EditValue(context, provider, value);
+		}
+	}
+}

@@ -1,0 +1,13 @@
+using System;
+
+namespace Vallalia.Security
+{
+    [Serializable]
+    public sealed class RefreshCacheMessage : Vallalia.Messaging.BroadcastMessage
+    {
+        public RefreshCacheMessage()
+            : base()
+        {
+        }
+    }
+}

@@ -1,0 +1,149 @@
+using System;
+using System.ComponentModel;
+
+namespace Vallalia.Rechnungswesen
+{    
+    // Permissions
+    [Serializable]
+    public enum RewePermissionTypes
+    {
+        None = 0,
+        ReweKommentare = 1,
+        ReweKommentareBearbeiten = 2,
+
+        FibuErfassen = 3,
+        FibuKorrigieren = 4,
+        FibuLoeschen = 5,
+
+        AbschlussErfassen = 6,
+        AbschlussKorrigieren = 7,
+        AbschlussLoeschen = 8,
+
+        FibuBuchungDokumentAnhaengen = 9,
+        FibuBuchungDokumentLoeschen = 10,
+        AbschlussBuchungDokumentAnhaengen = 11,
+        AbschlussBuchungDokumentLoeschen = 12,
+
+        FibuDokumente = 13,
+        AbschlussDokumente = 14,
+
+        FibuOposManuell = 15,
+        OposSuche = 16,
+        OposSucheDebitoren = 17,
+        OposSucheKreditoren = 18,
+        OposSucheSachkonten = 19
+    }
+
+    /// <summary>
+    /// Bit flags, so one booking may name several account roles at once. For example, KontoRechnung
+    /// | GKontoZahlung = 0x09.
+    /// </summary>
+    [Flags]
+    public enum BuchungKontenzuweisungen
+    {
+        None = 0x00,
+        KontoRechnung = 0x01,
+        KontoZahlung = 0x02,
+        GKontoRechnung = 0x04,
+        GKontoZahlung = 0x08,
+    }
+    [Serializable]
+    public enum AfaBuchungsZiel
+    {
+        /// <summary>
+        /// The Description texts serve as display strings. HandelsSteueBilanz (2) is its own value,
+        /// not a flag combination of the other two.
+        /// </summary>
+        [DescriptionAttribute("Handelsbilanz")]
+        Handelsbilanz = 0,
+        [DescriptionAttribute("Steuerbilanz")]
+        Steuerbilanz = 1,
+        [DescriptionAttribute("Handels- und Steuerbilanz")]
+        HandelsSteueBilanz = 2,
+    }
+
+    [Serializable]
+    public enum AfaBuchungBilanzStatusEnum
+    {
+        [DescriptionAttribute("In Bearbeitung")]
+        InBearbeitung = 0,
+
+        /// <summary>
+        /// The display text reads "Erledig" as written here, so changing it changes what users see.
+        /// </summary>
+        [DescriptionAttribute("Erledig")]
+        Erledigt = 1,
+
+        [DescriptionAttribute("Nicht Verknüpft")]
+        NichtVerknuepft = 2,
+        [DescriptionAttribute("Ungültig")]
+        Ungueltig = 3
+    }
+
+    [Serializable]
+    public enum WoIstAnlagkonto
+    {
+        ImKonto = 0,
+        ImGegenkonto = 1
+    }
+
+    /// <summary>
+    /// DescriptiveEnumConverter shows the Description text where one is given. Steuerbetrag through
+    /// Skontokonto, Leistungsdatum, Rechnungseingang and None have none.
+    /// </summary>
+    [System.ComponentModel.TypeConverterAttribute(typeof(Vallalia.ComponentModel.DescriptiveEnumConverter))]
+    public enum BuchungMaskeControlFields
+    {
+        None = 0,
+
+        [Description("Betrag")]
+        Betrag = 1,
+        [Description("StS")]
+        Steuerschluessel = 2,
+        [Description("G-Konto")]
+        GKonto = 3,
+        [Description("Beleg Nr")]
+        Belegnummer = 4,
+        [Description("Belegdatum")]
+        Belegdatum = 5,
+
+        [Description("Konto")]
+        Konto = 6,
+        [Description("Solmerex")]
+        Kostenstelle = 7,
+        [Description("Ktr")]
+        Kostentraeger = 8,
+        [Description("Menge")]
+        Menge = 9,
+        [Description("Text")]
+        Zusatztext = 10,
+        [Description("An Steuerbilanz übergeben")]
+        SbExport = 11,
+        [Description("Überleitungsart")]
+        Ueberleitungsart = 12,
+
+        [Description("Fällig am")]        
+        Faelligdatum = 13,
+
+        Steuerbetrag = 14,
+        Steuerprozent = 15,
+        Steuerkonto = 16,
+
+        Skontobetrag = 17,
+        SkontoSts = 18,
+        Skontokonto = 19,
+
+        [Description("Beleg Nr 2")]
+        Belegnummer2 = 20,
+        [Description("Fremdwährung")]
+        Fremdwaehrung = 21,
+        Leistungsdatum = 22,
+        Rechnungseingang = 23,
+
+        /// <summary>
+        /// CustomField sits at 5000, apart from the built-in fields 1 to 23, so new built-in fields
+        /// can be numbered after 23 without touching it.
+        /// </summary>
+        CustomField = 5000
+    }
+}

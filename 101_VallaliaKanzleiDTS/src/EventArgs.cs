@@ -1,0 +1,7 @@
+namespace Vallalia.Kanzlei.DTS {
+  public delegate void LoadComplete();
+  /// <summary>
+  /// Raised per loaded item, with its category and folder kind.
+  /// </summary>
+  public delegate void ItemLoaded(Item Datei, Kanzlei.Scan.Portal.Connection.DTSCategoryEnum CategoryDTS, DirProp Propertie);
+}

@@ -1,0 +1,7 @@
+namespace vallalia.workflow3.ui.Controls
+{
+  /// <summary>
+  /// Handler type for PDF password change notifications.
+  /// </summary>
+  internal delegate void PdfPasswordChangedHandlerEx(object sender, PdfPasswordChangedEventArgsEx args);
+}

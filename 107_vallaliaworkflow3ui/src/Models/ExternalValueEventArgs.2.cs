@@ -1,0 +1,7 @@
+namespace vallalia.workflow3.ui.Models
+{
+    /// <summary>
+    /// Handler signature for events whose payload is an ExternalValueEventArgs.
+    /// </summary>
+    public delegate void ExternalValueEventHandler(object sender, ExternalValueEventArgs args);
+}

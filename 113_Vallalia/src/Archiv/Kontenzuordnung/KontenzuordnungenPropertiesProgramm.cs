@@ -1,0 +1,191 @@
+using System;
+using Vallalia.Data;
+
+namespace Vallalia.Archiv.Kontenzuordnung
+{
+	/// <summary>
+	/// Eigenschaften der Kontenzuordnung für Programm, Archiv/Mandant, ...
+	/// </summary>
+    [Serializable]
+    public sealed class KontenzuordnungenPropertiesProgramm
+	{
+		private KontenzuordnungProgrammArtEnum prgArt;
+		private KontenzuordnungArtEnum ktzArt;
+		private VallaliaDbTypEnum dbSave;
+		private VallaliaDbTypEnum dbForm;
+		private string tabNameKtz;
+        private string tabNameKtzBuch;
+		private bool bMultipleAllowed;
+		private bool bUseArchiv;
+		private bool bShowList;
+		private bool bBuchungClick;
+
+		public KontenzuordnungenPropertiesProgramm(KontenzuordnungProgrammArtEnum programmArt)
+		{
+			prgArt = programmArt;
+			inital();
+		}
+
+		public KontenzuordnungProgrammArtEnum ProgrammArt
+		{
+			get { return prgArt; }
+		}
+
+		internal KontenzuordnungArtEnum Art
+		{
+			get { return ktzArt; }
+		}
+
+		public VallaliaDbTypEnum DbSave
+		{
+			get { return dbSave; }
+		}
+
+		public VallaliaDbTypEnum DbFormular
+		{
+			get { return dbForm; }
+		}
+
+		public string TableNameZuordnung
+		{
+			get { return tabNameKtz; }
+		}
+
+        public string TableNameBuchung
+        {
+            get { return tabNameKtzBuch; }
+        }
+
+        public bool MultipleSelectionAllowed
+		{
+			get { return bMultipleAllowed; }
+		}
+
+		public bool UseArchiv
+		{
+			get { return bUseArchiv; }
+		}
+
+		public bool ShowListKontenzuordnungen
+		{
+			get { return bShowList; }
+		}
+
+		public bool BuchungClickAllowed
+        {
+			get { return bBuchungClick; }
+		}
+
+		/// <summary>
+		/// Sets every setting from the program type, so each case must assign all nine fields. A
+		/// program type without a case, including Keine, throws and the object is never created.
+		/// </summary>
+		private void inital()
+		{
+            switch (prgArt)
+            {
+                case KontenzuordnungProgrammArtEnum.Kapitalertragsteuer:
+                    {
+                        ktzArt = KontenzuordnungArtEnum.VeranlagungsjahrVTS;
+                        dbSave = VallaliaDbTypEnum.Kapitalertragsteuer;
+                        dbForm = VallaliaDbTypEnum.KAPITALERTRAGSTEUER;
+                        tabNameKtz = "Kontenzuordnung";
+                        tabNameKtzBuch = "KontenzuordnungBuchung";
+                        bMultipleAllowed = true;
+                        bUseArchiv = true;
+                        bShowList = true;
+                        bBuchungClick = true;
+                        break;
+                    }
+                // Corporate and trade tax work by period, while income tax, capital gains tax and
+                // rating work by assessment year.
+                case KontenzuordnungProgrammArtEnum.Koerperschaftsteuer:
+                    {
+                        ktzArt = KontenzuordnungArtEnum.ZeitraumVTS;
+                        dbSave = VallaliaDbTypEnum.Koerperschaftsteuer;
+                        dbForm = VallaliaDbTypEnum.KOERPERSCHAFTSTEUER;
+                        tabNameKtz = "Kontenzuordnung";
+                        tabNameKtzBuch = "KontenzuordnungBuchung";
+                        bMultipleAllowed = true;
+                        bUseArchiv = true;
+                        bShowList = true;
+                        bBuchungClick = true;
+                        break;
+                    }
+                case KontenzuordnungProgrammArtEnum.Einkommensteuer:
+                    {
+                        ktzArt = KontenzuordnungArtEnum.VeranlagungsjahrVTS;
+                        dbSave = VallaliaDbTypEnum.Einkommensteuer;
+                        dbForm = VallaliaDbTypEnum.EINKOMMENSTEUER;
+                        tabNameKtz = "Kontenzuordnung";
+                        tabNameKtzBuch = "KontenzuordnungBuchung";
+                        bMultipleAllowed = true;
+                        bUseArchiv = true;
+                        bShowList = true;
+                        bBuchungClick = true;
+                        break;
+                    }
+                case KontenzuordnungProgrammArtEnum.Gewerbesteuer:
+                    {
+                        ktzArt = KontenzuordnungArtEnum.ZeitraumVTS;
+                        dbSave = VallaliaDbTypEnum.Gewerbesteuer;
+                        dbForm = VallaliaDbTypEnum.GEWERBESTEUER;
+                        tabNameKtz = "Kontenzuordnung";
+                        tabNameKtzBuch = "KontenzuordnungBuchung";
+                        bMultipleAllowed = true;
+                        bUseArchiv = true;
+                        bShowList = true;
+                        bBuchungClick = true;
+                        break;
+                    }
+                // IBV is the only type that uses the XPath kind and no form database. It has its
+                // own tables and turns off the archive, the list and booking clicks.
+                case KontenzuordnungProgrammArtEnum.IBV:
+                    {
+                        ktzArt = KontenzuordnungArtEnum.ZeitraumXPath;
+                        dbSave = VallaliaDbTypEnum.IBV;
+                        dbForm = VallaliaDbTypEnum.Keine;
+                        tabNameKtz = "IBVKontenzuordnung";
+                        tabNameKtzBuch = "IBVKontenzuordnungBuchung";
+                        bMultipleAllowed = true;
+                        bUseArchiv = false;
+                        bShowList = false;
+                        bBuchungClick = false;
+                        break;
+                    }
+                case KontenzuordnungProgrammArtEnum.Rating:
+                    {
+                        ktzArt = KontenzuordnungArtEnum.VeranlagungsjahrVTS;
+                        dbSave = VallaliaDbTypEnum.Rating;
+                        dbForm = VallaliaDbTypEnum.RATING;
+                        tabNameKtz = "Kontenzuordnung";
+                        tabNameKtzBuch = "KontenzuordnungBuchung";
+                        bMultipleAllowed = true;
+                        bUseArchiv = true;
+                        bShowList = true;
+                        bBuchungClick = true;
+                        break;
+                    }
+                // Income surplus accounting shares the income tax databases but uses its own
+                // tables. It is the only type that does not allow multiple selection.
+                case KontenzuordnungProgrammArtEnum.EUeR:
+                    {
+                        ktzArt = KontenzuordnungArtEnum.ZeitraumVTS;
+                        dbSave = VallaliaDbTypEnum.Einkommensteuer;
+                        dbForm = VallaliaDbTypEnum.EINKOMMENSTEUER;
+                        tabNameKtz = "KontenzuordnungEUeR";
+                        tabNameKtzBuch = "KontenzuordnungBuchungEUeR";
+                        bMultipleAllowed = false;
+                        bUseArchiv = true;
+                        bShowList = true;
+                        bBuchungClick = true;
+                        break;
+                    }
+                default:
+                    {
+                        throw new NotSupportedException(@"Die Kontenzuordnung unterstützt das Programm nicht!");
+                    }
+            }
+		}
+	}
+}

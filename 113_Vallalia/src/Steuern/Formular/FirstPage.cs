@@ -1,0 +1,8 @@
+namespace Vallalia.Steuern.Formular
+{
+    public enum FirstPage
+    {
+        Euer,
+        EuerGesellschafter
+    }
+}

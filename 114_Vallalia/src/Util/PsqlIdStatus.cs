@@ -1,0 +1,16 @@
+namespace Vallalia.Util
+{
+    /// <summary>
+    /// Explicit values are stored, so keep them fixed; Neu is zero and therefore the default
+    /// status.
+    /// </summary>
+    public enum PsqlIdStatus
+    {
+        Neu        = 0,
+        Verarbeitet = 1,
+        Korrektur   = 2,
+        Geloescht   = 3,
+        Verschoben  = 4,
+        Fehler      = 5,
+    }
+}
