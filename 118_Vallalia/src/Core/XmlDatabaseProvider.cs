@@ -96,12 +96,10 @@ namespace Vallalia.Core
         {
             CreateInitialDatabaseIfNotExist<TEntity>();
 
-            var entityFromDatabase = GetEntityFromDatabase<TEntity>(entity.Id);
-            
             var entities = Read<TEntity>();
-            // When no record has this id, entityFromDatabase is the default value and nothing is
-            // removed.
-            entities.Remove(entityFromDatabase);
+            // The stored record with this id is taken out of the freshly read list; when no record
+            // has this id, nothing is removed.
+            entities.Remove(entities.FirstOrDefault(x => x.Id == entity.Id));
             
             // A record with this id still left in the list throws, so Save never writes a second
             // record with one id.
