@@ -5,6 +5,7 @@ using Vallalia.Common.OsTools.Annotations;
 
 namespace Vallalia.Common.OsTools.Diagnostics
 {
+    using Math = global::System.Math;
     /// <summary>
     /// Keeps every sample in memory so that Avg, Sum and N are always derived from the full
     /// history; the constructor's value counts as the first sample.

@@ -11,6 +11,7 @@ using Vallalia.Common.OsTools.Text;
 
 namespace Vallalia.Common.OsTools.Io
 {
+    using Math = global::System.Math;
     public static class FileExtensions
     {
         public static Version FileVersion(this Assembly assembly)

@@ -13,6 +13,7 @@ using Random = Vallalia.Common.OsTools.Text.Crypto.Random;
 
 namespace Vallalia.Common.OsTools.Io
 {
+    using Math = global::System.Math;
     [PublicAPI]
     public static class FileUtils
     {

@@ -14,6 +14,7 @@ using Vallalia.Common.OsTools.Text;
 
 namespace Vallalia.Common.OsTools.Io
 {
+    using Crypto = Vallalia.Common.OsTools.Text.Crypto;
     /// <summary>
     /// Wraps a single INI file through the Win32 private-profile API. When auto-locking is on,
     /// reads or writes run under a cross-process lock on the file built from FileName.

@@ -18,6 +18,7 @@ using Vallalia.Common.OsTools.Collections;
 
 namespace Vallalia.Common.OsTools.Io
 {
+  using Math = global::System.Math;
   // --- Variante 1: ohne übliche Netzwerk ---
   // CSV
   // Trennzeichen: "," EN,"LooStd", "3" 

@@ -6,6 +6,7 @@ using Vallalia.Common.OsTools.Annotations;
 
 namespace Vallalia.Common.OsTools.Io
 {
+    using Math = global::System.Math;
     [PublicAPI]
     public static class StreamUtils
     {
