@@ -50,7 +50,7 @@ namespace Vallalia.ApplicationServices
         public void SendApplicationMessage(byte[]/*!*/ serializedMessage)
         {
             new SecurityPermission(SecurityPermissionFlag.ControlPrincipal).Assert();
-            bool sameUser = this.originalUser.User == WindowsIdentity.GetCurrent().User;
+            bool sameUser = this.originalUser.Name == WindowsIdentity.GetCurrent().Name;
             CodeAccessPermission.RevertAssert();
             
             if (sameUser) {
@@ -71,7 +71,7 @@ namespace Vallalia.ApplicationServices
         public void SendObject(object/*!*/ o)
         {
             new SecurityPermission(SecurityPermissionFlag.ControlPrincipal).Assert();
-            bool sameUser = this.originalUser.User == WindowsIdentity.GetCurrent().User;
+            bool sameUser = this.originalUser.Name == WindowsIdentity.GetCurrent().Name;
             CodeAccessPermission.RevertAssert();
             
             if (sameUser) {
