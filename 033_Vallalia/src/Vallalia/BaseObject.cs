@@ -1,0 +1,228 @@
+using System;
+using System.ComponentModel;
+using System.Diagnostics;
+using Vallalia.ComponentModel;
+
+namespace Vallalia
+{
+	/// <summary>
+	/// Base of every persisted business object: the id and the audit fields every table carries
+	/// (erstelltvon, erstelltam, geaendertvon, geaendertam, erstelltvonfirmaid, geloescht), the
+	/// Changed flag, change notification, initialisation mode while loading and column validation.
+	/// </summary>
+	[Serializable]
+	[DebuggerDisplay("{GetType().Name,nq} Id: {Id} Changed: {Changed}")]
+	public abstract class BaseObject : IBaseObject, INotifyPropertyChanged, IDataErrorInfo, ISupportInitialize
+	{
+		private long _id;
+		private bool _changed;
+		private bool _geloescht;
+		private string _erstelltVon;
+		private DateTime _erstelltAm;
+		private string _geaendertVon;
+		private DateTime _geaendertAm;
+		private long _erstelltVonFirmaId;
+
+		[NonSerialized]
+		private int _initializing;
+
+		[NonSerialized]
+		private PropertyChangedEventHandler _propertyChanged;
+
+		protected BaseObject()
+		{
+		}
+
+		/// <summary>Occurs when a property value changes.</summary>
+		public event PropertyChangedEventHandler PropertyChanged
+		{
+			add { _propertyChanged += value; }
+			remove { _propertyChanged -= value; }
+		}
+
+		/// <summary>The primary key; 0 for an object that was never saved.</summary>
+		[Browsable(false)]
+		[ListBrowsable(false)]
+		public virtual long Id
+		{
+			get { return _id; }
+			set
+			{
+				if (_id != value)
+				{
+					_id = value;
+					OnPropertyChanged("Id");
+				}
+			}
+		}
+
+		/// <summary>True while the object holds changes that are not yet saved.</summary>
+		[Browsable(false)]
+		[ListBrowsable(false)]
+		public virtual bool Changed
+		{
+			get { return _changed; }
+			set
+			{
+				// While loading, setters run without marking the object dirty.
+				if (value && Initializing)
+					return;
+				_changed = value;
+			}
+		}
+
+		/// <summary>Marks the object as deleted; it is removed when it is saved.</summary>
+		[Browsable(false)]
+		[ListBrowsable(false)]
+		public virtual bool Geloescht
+		{
+			get { return _geloescht; }
+			set
+			{
+				if (_geloescht != value)
+				{
+					_geloescht = value;
+					Changed = true;
+					OnPropertyChanged("Geloescht");
+				}
+			}
+		}
+
+		[Browsable(false)]
+		[ListBrowsable(false)]
+		public virtual string ErstelltVon
+		{
+			get { return _erstelltVon; }
+			set { _erstelltVon = value; }
+		}
+
+		[Browsable(false)]
+		[ListBrowsable(false)]
+		public virtual DateTime ErstelltAm
+		{
+			get { return _erstelltAm; }
+			set { _erstelltAm = value; }
+		}
+
+		[Browsable(false)]
+		[ListBrowsable(false)]
+		public virtual string GeaendertVon
+		{
+			get { return _geaendertVon; }
+			set { _geaendertVon = value; }
+		}
+
+		[Browsable(false)]
+		[ListBrowsable(false)]
+		public virtual DateTime GeaendertAm
+		{
+			get { return _geaendertAm; }
+			set { _geaendertAm = value; }
+		}
+
+		/// <summary>The firm that created the object; 0 means it belongs to all firms.</summary>
+		[Browsable(false)]
+		[ListBrowsable(false)]
+		public virtual long ErstelltVonFirmaId
+		{
+			get { return _erstelltVonFirmaId; }
+			set { _erstelltVonFirmaId = value; }
+		}
+
+		/// <summary>True for an object that was never saved.</summary>
+		[Browsable(false)]
+		[ListBrowsable(false)]
+		public bool IsNew
+		{
+			get { return Id == 0; }
+		}
+
+		/// <summary>True between BeginInit and the matching EndInit.</summary>
+		[Browsable(false)]
+		[ListBrowsable(false)]
+		public bool Initializing
+		{
+			get { return _initializing > 0; }
+		}
+
+		/// <summary>Errors of all columns, one a line; empty when the object is valid.</summary>
+		[Browsable(false)]
+		[ListBrowsable(false)]
+		public virtual string Error
+		{
+			get
+			{
+				System.Text.StringBuilder sb = new System.Text.StringBuilder();
+				foreach (PropertyDescriptor property in TypeDescriptor.GetProperties(this))
+				{
+					string error = GetColumnError(property.Name);
+					if (!string.IsNullOrEmpty(error))
+						sb.AppendLine(error);
+				}
+				return sb.ToString().TrimEnd();
+			}
+		}
+
+		public virtual string this[string columnName]
+		{
+			get { return GetColumnError(columnName); }
+		}
+
+		/// <summary>The error of one column; a null or empty string means the column is valid.</summary>
+		protected virtual string GetColumnError(string columnName)
+		{
+			return string.Empty;
+		}
+
+		public void BeginInit()
+		{
+			_initializing++;
+			if (_initializing == 1)
+				BeginInitialize();
+		}
+
+		public void EndInit()
+		{
+			if (_initializing == 0)
+				return;
+			if (_initializing == 1)
+				EndInitialize();
+			_initializing--;
+		}
+
+		[EditorBrowsable(EditorBrowsableState.Advanced)]
+		protected virtual void BeginInitialize()
+		{
+		}
+
+		[EditorBrowsable(EditorBrowsableState.Advanced)]
+		protected virtual void EndInitialize()
+		{
+		}
+
+		protected void OnPropertyChanged(string propertyName)
+		{
+			OnPropertyChanged(new PropertyChangedEventArgs(propertyName));
+		}
+
+		protected virtual void OnPropertyChanged(PropertyChangedEventArgs e)
+		{
+			_propertyChanged?.Invoke(this, e);
+		}
+
+		/// <summary>Sets the audit fields of a save: creation on the first save, change afterwards.</summary>
+		public void Stamp(string user, DateTime now)
+		{
+			if (Id == 0 || ErstelltAm == DateTime.MinValue)
+			{
+				ErstelltVon = user;
+				ErstelltAm = now;
+			}
+			else
+			{
+				GeaendertVon = user;
+				GeaendertAm = now;
+			}
+		}
+	}
+}
