@@ -35,7 +35,8 @@ namespace C1.Win.C1FlexGrid
         int initCount;
         bool redraw = true;
         bool binding;
-        TextBox editor;
+        Control editor;
+        bool ownEditor;
         int editRow = -1, editCol = -1;
         Point scrollPosition;
         string styleInfo;
@@ -533,7 +534,7 @@ namespace C1.Win.C1FlexGrid
         public Control Editor
         {
             get => editor;
-            set => editor = value as TextBox;
+            set => editor = value;
         }
 
         public bool StartEditing() => StartEditing(row, col);
@@ -547,7 +548,18 @@ namespace C1.Win.C1FlexGrid
             if (e.Cancel) return false;
             Select(row, col);
             editRow = row; editCol = col;
-            editor = new TextBox { BorderStyle = System.Windows.Forms.BorderStyle.None, Text = GetDataDisplay(row, col), Bounds = GetCellRect(row, col) };
+            var custom = GetCellStyleDisplay(row, col).Editor;
+            ownEditor = custom == null;
+            editor = custom ?? new TextBox { BorderStyle = System.Windows.Forms.BorderStyle.None, Text = GetDataDisplay(row, col) };
+            if (editor is IC1EmbeddedEditor embedded)
+            {
+                embedded.C1EditorInitialize(GetData(row, col), null);
+                embedded.C1EditorUpdateBounds(GetCellRect(row, col));
+            }
+            else
+            {
+                editor.Bounds = GetCellRect(row, col);
+            }
             OnStartEdit(e);
             OnSetupEditor(e);
             Controls.Add(editor);
@@ -567,11 +579,12 @@ namespace C1.Win.C1FlexGrid
                 var ve = new ValidateEditEventArgs(r, c, GetCellCheck(r, c));
                 OnValidateEdit(ve);
                 if (ve.Cancel) return false;
-                if (!SetDataEdit(r, c, ed.Text, true)) return false;
+                var value = ed is IC1EmbeddedEditor embedded ? embedded.C1EditorGetValue() : ed.Text;
+                if (!SetDataEdit(r, c, value, true)) return false;
             }
             editor = null;
             Controls.Remove(ed);
-            ed.Dispose();
+            if (ownEditor) ed.Dispose();
             if (!cancel) OnAfterEdit(new RowColEventArgs(r, c));
             return true;
         }

@@ -135,3 +135,17 @@ namespace C1.Win.C1FlexGrid
         public void DrawCell() => DrawCell(DrawCellFlags.All);
     }
 }
+
+namespace C1.Win.C1FlexGrid
+{
+    /// <summary>A control used as a cell editor (CellStyle.Editor) that takes part in the grid's edit cycle.</summary>
+    public interface IC1EmbeddedEditor
+    {
+        void C1EditorInitialize(object value, System.Collections.IDictionary editorAttributes);
+        object C1EditorGetValue();
+        System.Drawing.Design.UITypeEditorEditStyle C1EditorGetStyle();
+        string C1EditorFormat(object value, string mask);
+        bool C1EditorKeyDownFinishEdit(System.Windows.Forms.KeyEventArgs e);
+        void C1EditorUpdateBounds(System.Drawing.Rectangle rc);
+    }
+}

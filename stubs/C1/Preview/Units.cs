@@ -51,6 +51,12 @@ namespace C1.C1Preview
         /// <summary>The length in the given unit (document units are taken as inches/100, the default of a print document).</summary>
         public double ConvertUnit(UnitTypeEnum to) => Utils.ConvertUnits(Value, UnitType, to, 96, 96);
 
+        /// <summary>The length in the given unit, pixels taken at the given resolution.</summary>
+        public double ConvertUnit(UnitTypeEnum to, float dpi) => Utils.ConvertUnits(Value, UnitType, to, dpi, dpi);
+
+        /// <summary>The length in the given unit, pixels of this unit at dpi and of the target at targetDpi (0: the same).</summary>
+        public double ConvertUnit(float dpi, UnitTypeEnum to, float targetDpi) => Utils.ConvertUnits(Value, UnitType, to, dpi, targetDpi);
+
         public static implicit operator Unit(string text) => new Unit(text);
         public static implicit operator Unit(double value) => new Unit(value, UnitTypeEnum.Document);
         public static explicit operator double(Unit u) => u.Value;
