@@ -1,0 +1,61 @@
+// Stands in for TX Text Control .NET for Windows Forms: TXTextControl.TextFieldCollection, the text fields of a
+// document. A field added is inserted at the current input position.
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace TXTextControl
+{
+    public class TextFieldCollection : IEnumerable
+    {
+        private readonly TextControlCore owner;
+        private readonly List<TextField> fields = new List<TextField>();
+
+        internal TextFieldCollection(TextControlCore owner) { this.owner = owner; }
+
+        internal List<TextField> Items => fields;
+
+        public int Count => fields.Count;
+
+        /// <summary>Inserts the field's text at the input position and adds the field.</summary>
+        public bool Add(TextField textField)
+        {
+            if (textField == null || textField.Owner != null) return false;
+            int at = owner.InputStart;
+            owner.ReplaceRange(at, 0, textField.Text);
+            foreach (var f in fields.Where(f => f.Start >= at)) f.Start += textField.Length;
+            textField.Start = at;
+            textField.Owner = owner;
+            if (textField.ID == 0) textField.ID = fields.Count == 0 ? 1 : fields.Max(f => f.ID) + 1;
+            fields.Add(textField);
+            return true;
+        }
+
+        /// <summary>Removes the field; its text stays in the document.</summary>
+        public bool Remove(TextField textField)
+        {
+            if (!fields.Remove(textField)) return false;
+            textField.Owner = null;
+            return true;
+        }
+
+        /// <summary>Removes the field, and its text too when <paramref name="keepText"/> is false.</summary>
+        public bool Remove(TextField textField, bool keepText)
+        {
+            if (!fields.Contains(textField)) return false;
+            if (!keepText)
+            {
+                owner.ReplaceRange(textField.Start, textField.Length, string.Empty);
+                owner.Shift(textField, -textField.Length);
+            }
+            return Remove(textField);
+        }
+
+        /// <summary>The field at the current input position, or null.</summary>
+        public TextField GetItem() => GetItem(owner.InputStart);
+
+        private TextField GetItem(int position) => fields.FirstOrDefault(f => position >= f.Start && position < f.Start + f.Length);
+
+        public IEnumerator GetEnumerator() => fields.GetEnumerator();
+    }
+}
