@@ -118,6 +118,7 @@ namespace SpreadsheetGear
         double ColumnWidth { get; set; }
         /// <summary>The width of the range in points.</summary>
         double Width { get; }
+        double Height { get; }
         void Merge();
         void AutoFit();
     }

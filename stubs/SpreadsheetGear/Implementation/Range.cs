@@ -298,6 +298,18 @@ namespace SpreadsheetGear.Implementation
             }
         }
 
+        /// <summary>Height of the range in points.</summary>
+        public double Height
+        {
+            get
+            {
+                double points = 0;
+                for (int r = Row; r <= LastRow; r++)
+                    points += Sheet.RowHeights.TryGetValue(r, out var h) ? h : Implementation.Worksheet.DefaultRowHeight;
+                return points;
+            }
+        }
+
         public IEnumerator GetEnumerator()
         {
             for (int r = Row; r <= LastRow; r++)
