@@ -145,7 +145,7 @@ namespace Galvira.FinTS
         }
 
         /// <summary>Asks the user for a TAN, showing the bank's challenge where there is one; null when cancelled.</summary>
-        public string GetTan(IFinDocket aDocket, FinContact aContact, FinTanProcInfo aTanProc, FinChallengeInfo aChallengeInfo)
+        public string GetTan(IFinDocket aDocket, FinContact aContact, FinTanProcessParameters aTanProc, FinChallengeInfo aChallengeInfo)
         {
             var aCredential = new FinCredential
             {

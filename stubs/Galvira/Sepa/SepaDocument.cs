@@ -74,6 +74,9 @@ namespace Galvira.Sepa
         }
     }
 
+    public class SepaCreditTransferPaymentInitiation : SepaPaymentInitiation { }
+    public class SepaDirectDebitPaymentInitiation : SepaPaymentInitiation { }
+
     public class SepaPaymentInformations : List<SepaPaymentInformation> { }
     public class SepaTransactionInformations : List<SepaTransactionInformation> { }
 
@@ -159,11 +162,11 @@ namespace Galvira.Sepa
                 throw new FormatException("Not a SEPA payment initiation document: " + sNs);
 
             XmlElement xMsg = _Child(xRoot, fCT ? "CstmrCdtTrfInitn" : "CstmrDrctDbtInitn");
-            var aInit = new SepaPaymentInitiation
+            SepaPaymentInitiation aInit = fCT ? (SepaPaymentInitiation)new SepaCreditTransferPaymentInitiation() : new SepaDirectDebitPaymentInitiation();
             {
-                MessageId = _Text(xMsg, "GrpHdr", "MsgId"),
-                InitiatingPartyName = _Text(xMsg, "GrpHdr", "InitgPty", "Nm")
-            };
+                aInit.MessageId = _Text(xMsg, "GrpHdr", "MsgId");
+                aInit.InitiatingPartyName = _Text(xMsg, "GrpHdr", "InitgPty", "Nm");
+            }
             string sCreDt = _Text(xMsg, "GrpHdr", "CreDtTm");
             if (sCreDt != null)
                 aInit.CreationDateTime = DateTime.Parse(sCreDt, CultureInfo.InvariantCulture);

@@ -56,6 +56,21 @@ namespace Galvira.Swift
 
         public void Add(string sLine) { m_vLines.Add(sLine); }
 
+        /// <summary>The lines joined by blanks, each cut to nLineLength; null when there is no text.</summary>
+        public string Pack(int nLineLength)
+        {
+            var v = new List<string>();
+            foreach (string s in m_vLines)
+            {
+                string t = (s ?? "").Trim();
+                if (t.Length > nLineLength)
+                    t = t.Substring(0, nLineLength);
+                if (t.Length > 0)
+                    v.Add(t);
+            }
+            return v.Count == 0 ? null : string.Join(" ", v);
+        }
+
         public override string ToString() { return string.Join(Environment.NewLine, m_vLines); }
     }
 }
