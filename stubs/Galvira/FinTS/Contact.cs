@@ -361,12 +361,13 @@ namespace Galvira.FinTS
             Acct = aHIUPD.GetAccount(2, true);
             if (Acct != null)
             {
-                Acct.SetFromUPD(true);
                 Acct.Currency = AcctCcy;
                 Acct.HolderName = aHIUPD.GetStringElement(7, 1);
                 string sIBAN = aHIUPD.GetStringElement(3, 1);
                 if (sIBAN != null)
                     Acct.IBAN = sIBAN;
+                // An account taken from the UPD cannot be changed any more.
+                Acct.SetFromUPD(true);
             }
         }
 

@@ -9,13 +9,16 @@ using System.Globalization;
 
 namespace Galvira.FinTS
 {
-    /// <summary>One two-step TAN procedure of HITANS (version 6 layout of the procedure group).</summary>
+    /// <summary>One two-step TAN procedure of HITANS (version 6 layout of the procedure group in the parameter element).</summary>
     public class FinTanProcessParameters
     {
+        /// <summary>The parameter element of HITANS: one-step allowed, several TAN orders, hash method, then the procedure groups.</summary>
+        public const int ParameterDEG = 5;
+
         public FinTanProcessParameters(FinSegment aHITANS, int nFirstGD)
         {
             int g = nFirstGD;
-            string S(int n) { return aHITANS.GetStringElement(4, g + n); }
+            string S(int n) { return aHITANS.GetStringElement(ParameterDEG, g + n); }
             int I(int n) { return FinUtil.TryParseInt32(S(n), 0); }
             SecurityFunction = I(0);
             TanProcess = I(1);
@@ -85,8 +88,8 @@ namespace Galvira.FinTS
             {
                 var v = new List<FinTanProcessParameters>();
                 FinSegment s = BankParamSegment;
-                if (s != null)
-                    for (int nGD = 4; nGD + 1 <= s.MaxGD(4); nGD += FinTanProcessParameters.GroupLength)
+                if (s != null && s.ElementExists(FinTanProcessParameters.ParameterDEG, 4))
+                    for (int nGD = 4; nGD + 1 <= s.MaxGD(FinTanProcessParameters.ParameterDEG); nGD += FinTanProcessParameters.GroupLength)
                         v.Add(new FinTanProcessParameters(s, nGD));
                 return v.ToArray();
             }

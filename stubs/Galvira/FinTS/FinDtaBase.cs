@@ -1,25 +1,13 @@
-// Stand-in for the core of the Galvira FinTS library (not served by any registry): shells written from what
-// 123_GalviraFinTS calls. Compiled into the library beside that part (see its part.props).
+// Stand-in for the DTA file base of the Galvira FinTS library's core (not served by any registry): record counts
+// and control sums of a DTAUS/DTAZV file, as FinDtaBuilder of 123_GalviraFinTS uses them.
+// Compiled into the library beside that part (see its part.props).
 #if GALVIRA_FINTS
 using System;
-using System.Collections.Generic;
-using Galvira.Swift;
 
 namespace Galvira.FinTS
 {
-
-
-
-
-
-
-
-
-
-
-
     /// <summary>The record counts and control sums a DTA file ends with.</summary>
-    public partial class FinDtaBase
+    public class FinDtaBase
     {
         protected FinDtaBase(int nHandbookVersion) { HandbookVersion = nHandbookVersion; }
 
@@ -47,29 +35,5 @@ namespace Galvira.FinTS
         public enum DtausType { CustomerCredit, CustomerDebit, BankCredit, BankDebit }
         public enum DateFormat { DDMMYY, DDMMYYYY, YYMMDD }
     }
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
 }
 #endif
