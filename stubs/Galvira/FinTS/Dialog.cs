@@ -94,7 +94,9 @@ namespace Galvira.FinTS
         public FinDialog(FinContact aContact)
         {
             Contact = aContact ?? throw new ArgumentNullException("aContact");
-            ProductName = "9FA6681DEC0CF3046BFC2F8A6";
+            // A product registration is given by the caller (FinOnlineBanking.ProductName); without one the
+            // library names itself.
+            ProductName = "GalviraFinTS";
             ProductVersion = "1.0";
             ProcPreparationVersion = aContact.GetInteger("ProcPreparationVersion", 3);
             DialogID = "0";

@@ -11,9 +11,11 @@ namespace Galvira.FinTS
     public enum FinCipher { TwoKeyTripleDES }
     [Flags]
     public enum FinDialogType { None=0, Standard=1, Sync=2, InitBankKey=4, InitUserKey=8, KeyChange=16, RefreshBPD=32, RefreshUPD=64, AnyAnonymous=InitBankKey }
-    public enum FinDocketIcon { Info, SendRecv, Success, Error, Fatal }
+    /// <summary>Docket icons; the value is the index in the docket's image list (Success, Info, Warning, Critical).</summary>
+    public enum FinDocketIcon { Success = 0, Info = 1, SendRecv = Info, Error = 2, Fatal = 3 }
+    /// <summary>States of the docket window; Visible is the mask of the states in which it is shown.</summary>
     [Flags]
-    public enum FinDocketState { None=0, Closed=1, Visible=2, Ready=Visible|4, Running=Visible|8, Cancelled=Visible|16, Finished=Visible|32 }
+    public enum FinDocketState { None = 0, Running = 1, Cancelled = 2, Finished = 4, Visible = Running | Cancelled | Finished, Ready = 8, Closed = 16 }
     public enum FinExchRateQuality { AdminIfAvail, Admin, Bank }
     public enum FinHash { Sha1, RipeMD160, Sha256, Sha384, Sha512, Sha256Sha256 }
     public enum FinMessageResult { Success, Error, ErrorPin, ErrorCustSysID, ErrorSignatureID, ErrorTanProcess, ErrorProcPrepVersion, MustChangePin, NewUserID }

@@ -263,9 +263,16 @@ namespace Galvira.FinTS
 
         protected override bool InsertScrollRef(string sScrollRef)
         {
-            // The continuation reference is the last element of every statement order version.
-            FinSegment aSeg = OrderSegment;
-            aSeg.SetStringElement(Math.Max(aSeg.MaxDEG + (aSeg.ElementExists(aSeg.MaxDEG, 1) ? 0 : 0), 3), 1, sScrollRef);
+            // The continuation reference is the last element of each statement order layout.
+            int nDEG;
+            switch (OrderType)
+            {
+                case "HKEKA": nDEG = OrderSegment.Version >= 3 ? 7 : 6; break;
+                case "HKEKP": nDEG = 6; break;
+                case "DKKKA": nDEG = 7; break;
+                default: return false;
+            }
+            OrderSegment.SetStringElement(nDEG, 1, sScrollRef);
             return true;
         }
     }
