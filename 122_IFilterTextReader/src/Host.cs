@@ -481,7 +481,8 @@ namespace IFilterTextReader
                     StartInfo =
                     {
                         UseShellExecute = false,
-                        FileName        = exePathAndName,
+                        // Looked up in the program folder first, as Windows does and Mono does not.
+                        FileName        = File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, exePathAndName)) ? Path.Combine(AppDomain.CurrentDomain.BaseDirectory, exePathAndName) : exePathAndName,
                         Arguments       = arguments + " /p " + pipeName,
                         CreateNoWindow  = true
                     }
