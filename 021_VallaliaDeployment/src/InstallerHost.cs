@@ -22,7 +22,7 @@ namespace Vallalia.Deployment
 				{
 					var srcFile = Path.Combine(installDir, i);
 					var destFile = Path.Combine(updDir, i);
-					IO.File.Copy(srcFile, destFile, true);
+					global::System.IO.File.Copy(srcFile, destFile, true);
 					logInfo?.Invoke("Datei kopiert: " + srcFile + " -> " + destFile);
 				}
 			}
