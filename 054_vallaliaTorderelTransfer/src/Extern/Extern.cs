@@ -1,0 +1,5 @@
+// The namespace that LedgerImport, ReceivableLedgerImport and AccountsReceivableLedger import; the helpers they
+// use from it (Limit) are declared in TorderelXmlFileBase.cs under vallalia.TorderelTransfer.
+namespace vallalia.TorderelTransfer.Extern
+{
+}
