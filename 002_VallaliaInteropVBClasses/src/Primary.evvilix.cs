@@ -5,7 +5,7 @@ using System.Runtime.InteropServices.ComTypes;
 
 namespace Vallalia.Interop.VBClasses
 {
-    internal sealed class __Anlagen_EventProvider : __Anlagen_Event, IDisposable
+    internal sealed partial class __Anlagen_EventProvider : __Anlagen_Event, IDisposable
     {
         private WeakReference m_wkConnectionPointContainer;
         private ArrayList m_aEventSinkHelpers;
@@ -117,7 +117,7 @@ namespace Vallalia.Interop.VBClasses
     /// either event adds its own helper, so the point is released only when the last helper of both
     /// kinds is gone.
     /// </summary>
-    internal sealed class __VorgangAnlagenCreator_EventProvider : __VorgangAnlagenCreator_Event, IDisposable
+    internal sealed partial class __VorgangAnlagenCreator_EventProvider : __VorgangAnlagenCreator_Event, IDisposable
     {
         private WeakReference m_wkConnectionPointContainer;
         private ArrayList m_aEventSinkHelpers;
@@ -260,7 +260,7 @@ namespace Vallalia.Interop.VBClasses
     /// Same pattern as the other providers: Progress and Status share one connection point and one
     /// helper list.
     /// </summary>
-    internal sealed class __MandantenAnlagen_EventProvider : __MandantenAnlagen_Event, IDisposable
+    internal sealed partial class __MandantenAnlagen_EventProvider : __MandantenAnlagen_Event, IDisposable
     {
         private WeakReference m_wkConnectionPointContainer;
         private ArrayList m_aEventSinkHelpers;

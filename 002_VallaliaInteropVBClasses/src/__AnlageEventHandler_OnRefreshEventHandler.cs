@@ -1,0 +1,14 @@
+#pragma warning disable 1591
+
+namespace Vallalia.Interop.VBClasses
+{
+    using System;
+    using System.Runtime.CompilerServices;
+    using System.Runtime.InteropServices;
+
+    /// <summary>
+    /// Handler of the OnRefresh event of __AnlageEventHandler.
+    /// </summary>
+    [ComVisible(false)]
+    public delegate void __AnlageEventHandler_OnRefreshEventHandler(bool A_1);
+}

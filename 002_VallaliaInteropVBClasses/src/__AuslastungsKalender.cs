@@ -1,0 +1,23 @@
+#pragma warning disable 1591
+
+namespace Vallalia.Interop.VBClasses
+{
+    using System;
+    using System.Runtime.CompilerServices;
+    using System.Runtime.InteropServices;
+
+    /// <summary>
+    /// Dispatch source interface of the component's events, as its sink helper receives them. The GUID is the
+    /// one the event provider looks up the connection point by; the DispIds follow the sink's order.
+    /// </summary>
+    [ComImport()]
+    [Guid("F0837DC2-591A-4023-80BD-0EE4256E39F5")]
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    [TypeLibType(((short)(TypeLibTypeFlags.FHidden | TypeLibTypeFlags.FNonExtensible | TypeLibTypeFlags.FDispatchable)))]
+    public interface __AuslastungsKalender
+    {
+        [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)]
+        [DispId(1)]
+        void Closed();
+    }
+}

@@ -1,0 +1,14 @@
+#pragma warning disable 1591
+
+namespace Vallalia.Interop.VBClasses
+{
+    using System;
+    using System.Runtime.CompilerServices;
+    using System.Runtime.InteropServices;
+
+    /// <summary>
+    /// Handler of the Closed event of __AuslastungsKalender.
+    /// </summary>
+    [ComVisible(false)]
+    public delegate void __AuslastungsKalender_ClosedEventHandler();
+}

@@ -1,0 +1,14 @@
+#pragma warning disable 1591
+
+namespace Vallalia.Interop.VBClasses
+{
+    using System;
+    using System.Runtime.CompilerServices;
+    using System.Runtime.InteropServices;
+
+    /// <summary>
+    /// Handler of the InitProgress event of __BelegMasterTransfer.
+    /// </summary>
+    [ComVisible(false)]
+    public delegate void __BelegMasterTransfer_InitProgressEventHandler(int A_1);
+}

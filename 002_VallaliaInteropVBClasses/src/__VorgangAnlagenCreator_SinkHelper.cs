@@ -1,0 +1,44 @@
+#pragma warning disable 1591
+
+namespace Vallalia.Interop.VBClasses
+{
+    using System;
+    using System.Runtime.CompilerServices;
+    using System.Runtime.InteropServices;
+
+    /// <summary>
+    /// Sink advised at the component's connection point; each event calls the delegate of the subscription.
+    /// </summary>
+    [TypeLibType(TypeLibTypeFlags.FHidden)]
+    [ClassInterface(ClassInterfaceType.None)]
+    public sealed class __VorgangAnlagenCreator_SinkHelper : __VorgangAnlagenCreator
+    {
+        public __VorgangAnlagenCreator_StatusEventHandler m_StatusDelegate;
+        public __VorgangAnlagenCreator_ProgressEventHandler m_ProgressDelegate;
+
+        public int m_dwCookie;
+
+        public void Status([In()] [MarshalAs(UnmanagedType.BStr)] String Text)
+        {
+            if (m_StatusDelegate != null)
+            {
+                m_StatusDelegate(Text);
+            }
+        }
+
+        public void Progress([In()] int Percent)
+        {
+            if (m_ProgressDelegate != null)
+            {
+                m_ProgressDelegate(Percent);
+            }
+        }
+
+        internal __VorgangAnlagenCreator_SinkHelper()
+        {
+            m_dwCookie = 0;
+            m_StatusDelegate = null;
+            m_ProgressDelegate = null;
+        }
+    }
+}
