@@ -13,7 +13,7 @@ namespace Vallalia.Net
         private Dictionary<int, VirtualChannelRequestMessage> pendingRequests;
         private Dictionary<int, FileStream> prozessFileRequests;
 
-        public DirectCopyClientChannel() : base("Vallalia.DCC", ChannelOption.CHANNEL_OPTION_ENCRYPT_RDP | ChannelOption.CHANNEL_OPTION_PRI_MED | ChannelOption.CHANNEL_OPTION_COMPRESS | ChannelOption.CHANNEL_OPTION_REMOTE_CONTROL_PERSISTENT) 
+        public DirectCopyClientChannel() : base("VL.DCC", ChannelOption.CHANNEL_OPTION_ENCRYPT_RDP | ChannelOption.CHANNEL_OPTION_PRI_MED | ChannelOption.CHANNEL_OPTION_COMPRESS | ChannelOption.CHANNEL_OPTION_REMOTE_CONTROL_PERSISTENT) 
         {
             
         }

@@ -21,7 +21,7 @@ namespace Vallalia.Net
         #endregion
 
         #region Konstruktor
-        public DirectScanClientChannel() : base("Vallalia.DSC", ChannelOption.CHANNEL_OPTION_ENCRYPT_RDP | ChannelOption.CHANNEL_OPTION_PRI_MED | ChannelOption.CHANNEL_OPTION_COMPRESS | ChannelOption.CHANNEL_OPTION_REMOTE_CONTROL_PERSISTENT) { }
+        public DirectScanClientChannel() : base("VL.DSC", ChannelOption.CHANNEL_OPTION_ENCRYPT_RDP | ChannelOption.CHANNEL_OPTION_PRI_MED | ChannelOption.CHANNEL_OPTION_COMPRESS | ChannelOption.CHANNEL_OPTION_REMOTE_CONTROL_PERSISTENT) { }
         #endregion
 
         #region Overrides of ClientVirtualChannel

@@ -1,5 +1,6 @@
 using System;
-using System.Threading;
+using System.IO;
+using System.Runtime.InteropServices;
 using RemoteDesktop;
 using Vallalia.Net;
 using Vallalia.Net.Messages;
@@ -8,7 +9,7 @@ using Xunit;
 namespace Vallalia.Tests.Dts
 {
     /// <summary>
-    /// Request and reply between the session side (ServerVirtualChannel) and a client plug-in channel
+    /// Requests and replies between the session side (ServerVirtualChannel) and the client plug-in channels
     /// (ClientVirtualChannel), over the local channel stand-in (stubs/RemoteDesktop).
     /// </summary>
     [Collection("RemoteDesktopChannels")]
@@ -16,51 +17,122 @@ namespace Vallalia.Tests.Dts
     {
         private sealed class EchoClientChannel : ClientVirtualChannel
         {
-            public EchoClientChannel(string name) : base(name, ChannelOption.CHANNEL_OPTION_ENCRYPT_RDP | ChannelOption.CHANNEL_OPTION_COMPRESS) { }
+            public EchoClientChannel() : base("VTEST", ChannelOption.CHANNEL_OPTION_ENCRYPT_RDP | ChannelOption.CHANNEL_OPTION_COMPRESS) { }
         }
 
-        [Fact]
-        public void ServerChannelGetsClientInfoReplyFromPlugin()
+        /// <summary>
+        /// What the plug-in's entry and channel manager do: publish the client's entry points, register the channel,
+        /// open it on connect and hand it the data that arrives.
+        /// </summary>
+        private sealed class PluginHost : IDisposable
         {
-            Environment.SetEnvironmentVariable("VALLALIA_RDS_CHANNELS", "local");
-            using (var rdp = new RdpClient())
+            private readonly RdpClient rdp = new RdpClient();
+            private VirtualChannelOpenEventHandler onOpen;
+            private VirtualChannelInitEventHandler onInit;
+            private ClientVirtualChannel channel;
+
+            public T Load<T>(Func<T> create) where T : ClientVirtualChannel
             {
-                // What VirtualChannelEntry publishes: Init, Open, Write, Close.
+                Environment.SetEnvironmentVariable("VALLALIA_RDS_CHANNELS", "local");
                 IntPtr ep = rdp.EntryPoints;
                 int size = IntPtr.Size;
                 AppDomain.CurrentDomain.SetData("vallalia.RDS.Client.EntryPoints", new[] {
-                    System.Runtime.InteropServices.Marshal.ReadIntPtr(ep, 8), System.Runtime.InteropServices.Marshal.ReadIntPtr(ep, 8 + size),
-                    System.Runtime.InteropServices.Marshal.ReadIntPtr(ep, 8 + 3 * size), System.Runtime.InteropServices.Marshal.ReadIntPtr(ep, 8 + 2 * size) });
+                    Marshal.ReadIntPtr(ep, 8), Marshal.ReadIntPtr(ep, 8 + size), Marshal.ReadIntPtr(ep, 8 + 3 * size), Marshal.ReadIntPtr(ep, 8 + 2 * size) });
                 var entry = VirtualChannelManager.EntryPoints;
-                var client = new EchoClientChannel("VTEST");
+                T client = create();
+                channel = client;
                 IntPtr init = IntPtr.Zero;
-                VirtualChannelOpenEventHandler onOpen = (h, e, data, len, total, flags) =>
+                onOpen = (h, e, data, len, total, flags) =>
                 {
                     if (e == ChannelEvent.CHANNEL_EVENT_DATA_RECEIVED)
                     {
                         var buf = new byte[len];
-                        System.Runtime.InteropServices.Marshal.Copy(data, buf, 0, (int)len);
+                        Marshal.Copy(data, buf, 0, (int)len);
                         client.ProcessIncomingData(buf, total, (DataFlag)((uint)flags & 3));
                     }
                     else
                         client.FreeWriteBuffer(data, e);
                 };
-                VirtualChannelInitEventHandler onInit = (h, e, data, len) =>
+                onInit = (h, e, data, len) =>
                 {
                     if (e == ChannelEvent.CHANNEL_EVENT_CONNECTED)
                         Assert.Equal(ChannelReturnCode.Ok, entry.Open(init, ref client.channelHandle, client.Name, onOpen));
                 };
                 Assert.Equal(ChannelReturnCode.Ok, entry.Init(ref init, new[] { client.ChannelDefinition }, 1, 1, onInit));
                 rdp.Connect("session-host");
+                return client;
+            }
 
+            public void Dispose()
+            {
+                channel?.Dispose();
+                rdp.Dispose();
+            }
+        }
+
+        [Fact]
+        public void ServerChannelGetsClientInfoReplyFromPlugin()
+        {
+            using (var host = new PluginHost())
+            {
+                host.Load(() => new EchoClientChannel());
                 using (var server = new ServerVirtualChannel("VTEST", null))
                 {
                     Assert.True(server.WaitForClientInfo(5000));
                     Assert.Equal(Environment.MachineName, server.ClientName);
                 }
-                client.Dispose();
-                GC.KeepAlive(onOpen);
-                GC.KeepAlive(onInit);
+            }
+        }
+
+        [Fact]
+        public void SessionCopiesClientFileThroughDirectCopyChannel()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "dcc-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                var content = new byte[10000];
+                new Random(7).NextBytes(content);
+                string clientFile = Path.Combine(dir, "beleg.pdf");
+                File.WriteAllBytes(clientFile, content);
+
+                using (var host = new PluginHost())
+                {
+                    DirectCopyClientChannel client = host.Load(() => new DirectCopyClientChannel());
+                    using (var server = new ServerVirtualChannel(client.Name, null))
+                    using (var copy = new MemoryStream())
+                    {
+                        Assert.True(server.WaitForClientInfo(5000));
+                        var open = new OpenFileRequest(clientFile, FileMode.Open, FileAccess.Read, FileShare.Read, 4096);
+                        server.SendRequest(open);
+                        Assert.True(open.WaitForReply(5000));
+                        Assert.Equal(content.Length, Assert.IsType<OpenFileReply>(open.Reply).Length);
+
+                        while (true)
+                        {
+                            var read = new ReadFileRequest(open.Id, 0, 4096);
+                            server.SendRequest(read);
+                            Assert.True(read.WaitForReply(5000));
+                            var reply = Assert.IsType<ReadFileReply>(read.Reply);
+                            if (reply.BytesRead == 0)
+                                break;
+                            copy.Write(reply.Buffer, 0, reply.BytesRead);
+                        }
+
+                        Assert.Equal(content, copy.ToArray());
+
+                        // A file that is not open answers with an error message.
+                        var stray = new LengthFileRequest(open.Id + 1000);
+                        server.SendRequest(stray);
+                        Assert.True(stray.WaitForReply(5000));
+                        Assert.IsType<System.Collections.Generic.KeyNotFoundException>(Assert.IsType<VirtualChannelErrorMessage>(stray.Reply).Error);
+                        server.SendRequest(new CloseFileRequest(open.Id));
+                    }
+                }
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
             }
         }
     }
