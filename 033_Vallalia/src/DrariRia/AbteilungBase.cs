@@ -3,6 +3,7 @@ namespace DrariRia
 	using System;
 	using System.ComponentModel;
 	using Vallalia.ComponentModel;
+	using Vallalia;
 
 	[Serializable]
 	[Firmenbezogen]

@@ -3,6 +3,7 @@ using DrariRia;
 using System.ComponentModel;
 using Vallalia.ComponentModel;
 using Vallalia.Modelling.BaseClasses;
+using Vallalia;
 
 namespace DrariRia {
     /// <summary>

@@ -4,6 +4,7 @@ using System.Linq;
 
 using Vallalia.ComponentModel;
 using Vallalia.Modelling.BaseClasses;
+using Vallalia;
 
 namespace DrariRia {
     /// <summary>

@@ -5,6 +5,7 @@ using Vallalia.ComponentModel;
 using Vallalia.BusinessObjects.Persistance;
 using DrariRia.Persistance;
 using Vallalia.BusinessObjects;
+using Vallalia;
 
 namespace DrariRia
 {

@@ -6,6 +6,7 @@ using System.Diagnostics;
 using Vallalia.ComponentModel;
 using Vallalia.DataClasses;
 using Vallalia.Interfaces.DataBases;
+using Vallalia;
 
 #endregion
 

@@ -8,6 +8,7 @@ using Vallalia.ComponentModel;
 using Vallalia.DataClasses;
 using Vallalia.Interfaces.DataBases;
 using Vallalia.Kanzlei;
+using Vallalia;
 
 #endregion
 

@@ -4,6 +4,7 @@ using System;
 using System.ComponentModel;
 using Vallalia.ComponentModel;
 using Vallalia.DataClasses;
+using Vallalia;
 
 #endregion
 

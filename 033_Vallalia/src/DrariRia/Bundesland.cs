@@ -11,6 +11,7 @@ using Vallalia.Common;
 using Vallalia.BusinessObjects;
 
 using Vallalia.Steuern;
+using Vallalia;
 
 
 namespace DrariRia

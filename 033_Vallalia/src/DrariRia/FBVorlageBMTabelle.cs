@@ -11,6 +11,7 @@ using IBase.BusinessObjects.Acl;
 using Vallalia.BusinessObjects;
 using Vallalia.Framework.BusinessObjects;
 using Vallalia.Kanzlei;
+using Vallalia;
 
 namespace DrariRia
 {	

@@ -9,6 +9,7 @@ using Vallalia.ComponentModel;
 using Vallalia.Utility;
 using Vallalia.Common;
 using Vallalia.BusinessObjects;
+using Vallalia;
 
 
 namespace DrariRia

@@ -3,6 +3,7 @@ using Vallalia.ComponentModel;
 using Vallalia.Interfaces;
 using System.ComponentModel;
 using System;
+using Vallalia;
 
 namespace DrariRia {
 	/// <summary>

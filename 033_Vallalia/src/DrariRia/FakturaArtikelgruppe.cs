@@ -1,6 +1,7 @@
 using System;
 using Vallalia.Rechnungswesen;
 using System.ComponentModel;
+using Vallalia;
 
 namespace DrariRia {
 	/// <summary>

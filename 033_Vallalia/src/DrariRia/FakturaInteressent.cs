@@ -1,6 +1,7 @@
 using System;
 using Vallalia.ComponentModel;
 using System.ComponentModel;
+using Vallalia;
 
 namespace DrariRia
 {

@@ -3,7 +3,6 @@ using System.Text;
 using Vallalia.ComponentModel;
 using Vallalia.AuthLib;
 using System.Diagnostics;
-using Vallalia.System;
 using System.IO;
 using Vallalia.ApplicationServices;
 using Vallalia.ApplicationServices.TypeRegistration;

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using Vallalia.ComponentModel;
 using System.Diagnostics;
+using Vallalia;
 
 namespace DrariRia
 {

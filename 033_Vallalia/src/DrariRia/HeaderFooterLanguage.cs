@@ -6,6 +6,7 @@ using System.Xml.Serialization;
 
 using System.ComponentModel;
 using System.Collections.ObjectModel;
+using Vallalia;
 
 namespace DrariRia
 {

@@ -2,6 +2,7 @@ using Vallalia.ComponentModel;
 using System;
 using System.ComponentModel;
 using System.Drawing.Design;
+using Vallalia;
 
 namespace DrariRia {
 	/// <summary>

@@ -7,6 +7,7 @@ namespace DrariRia {
 	using Vallalia.ComponentModel;
 	using Vallalia.Utils;
 	using Vallalia.Annotations;
+	using Vallalia;
 
 	/// <summary>
 	/// Klasse für Spezialisierung in Kontaktgruppe

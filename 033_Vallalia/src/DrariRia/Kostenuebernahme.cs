@@ -4,6 +4,7 @@ using System.Xml.Serialization;
 using Vallalia.Framework;
 using Vallalia.ComponentModel;
 using Vallalia.Framework.Data;
+using Vallalia;
 
 namespace DrariRia
 {

@@ -4,6 +4,7 @@ using System.Security.Permissions;
 using System.Xml.Serialization;
 
 using System.ComponentModel;
+using Vallalia;
 
 namespace DrariRia
 {

@@ -1,5 +1,4 @@
 using Vallalia.ComponentModel;
-using Vallalia.System;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -6,6 +6,7 @@ namespace DrariRia {
 	using Vallalia.ComponentModel;
 	using Vallalia.Utils;
 	using Vallalia.Annotations;
+	using Vallalia;
 
 	/// <summary>
 	/// Klasse für Kundeninfos, die per Synchronisation ausgetauscht wurden (Web-Handy)

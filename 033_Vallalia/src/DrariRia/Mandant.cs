@@ -10,6 +10,7 @@ namespace DrariRia
     using System.Collections.Generic;
     using System.ComponentModel;
     using System.Diagnostics;
+    using Vallalia;
 
     /// <summary>
     /// Stellt einen Mandanten dar.

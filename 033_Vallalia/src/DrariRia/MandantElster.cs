@@ -11,6 +11,7 @@ using Vallalia.ComponentModel;
 using Vallalia.ApplicationServices;
 using Vallalia.AuthLib;
 using Vallalia.Interop;
+using Vallalia;
 
 namespace DrariRia
 {

@@ -6,6 +6,7 @@ using Vallalia.Interfaces;
 using System.ComponentModel;
 using Vallalia.Common;
 using Vallalia.ComponentModel;
+using Vallalia;
 
 namespace DrariRia
 {

@@ -18,6 +18,7 @@ using Vallalia.ComponentModel;
 using Vallalia.Interfaces;
 using Vallalia.ApplicationServices;
 using Vallalia.Rechnungswesen;
+using Vallalia;
 
 namespace DrariRia {
 	[Serializable]

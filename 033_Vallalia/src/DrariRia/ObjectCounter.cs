@@ -6,6 +6,7 @@ namespace DrariRia {
 	using Vallalia.ComponentModel;
 	using Vallalia.Utils;
 	using Vallalia.Annotations;
+	using Vallalia;
 
 	/// <summary>
 	/// Klasse für Entitätszähler. Damit können pro Modul und bis zu 2 Schlüsselwerten die eindeutigen Nummern

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using Vallalia.ApplicationServices;
 using Vallalia.ComponentModel;
 using DrariRia;
+using Vallalia;
 
 namespace DrariRia
 {

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using Vallalia.Steuern;
 using Vallalia.ComponentModel;
 using System.Drawing.Design;
+using Vallalia;
 
 namespace DrariRia
 {

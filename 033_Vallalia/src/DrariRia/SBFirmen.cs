@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Diagnostics;
 using Vallalia.Rechnungswesen;
 using Vallalia.Security;
+using Vallalia;
 
 namespace DrariRia
 {

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using Vallalia.ApplicationServices;
 using Vallalia.ComponentModel;
 using Vallalia.Common;
+using Vallalia;
 
 namespace DrariRia
 {

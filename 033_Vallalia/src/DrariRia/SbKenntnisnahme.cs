@@ -6,6 +6,7 @@ namespace DrariRia {
 	using Vallalia.ComponentModel;
 	using Vallalia.Utils;
 	using Vallalia.Annotations;
+	using Vallalia;
 
 	/// <summary>
 	/// Klasse für die Speicherung der Kenntnisnahme vom Sachbearbeiter.

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Diagnostics;
 using Vallalia.ComponentModel;
+using Vallalia;
 
 namespace DrariRia
 {

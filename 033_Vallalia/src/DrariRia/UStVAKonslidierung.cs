@@ -3,6 +3,7 @@ namespace DrariRia
 	using System;
 	using System.ComponentModel;
 	using Vallalia.ComponentModel;
+	using Vallalia;
 
 	/// <summary>
 	/// Mandantenverbindungen zur Konsolidierung von UStVA-Daten

@@ -4,6 +4,7 @@ using Vallalia.ComponentModel;
 using Vallalia.Foundation.Core.ComponentModel;
 using DrariRia;
 using System.ComponentModel;
+using Vallalia;
 
 namespace DrariRia
 {

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Drawing.Design;
 using Vallalia.ComponentModel;
 using Vallalia.ObjectModel;
+using Vallalia;
 
 
 namespace DrariRia

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using Vallalia.ComponentModel;
 using System.Linq;
+using Vallalia;
 
 #pragma warning disable CS1591
 namespace DrariRia

@@ -6,7 +6,6 @@ using System.Xml.Serialization;
 using System.Reflection;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using Vallalia.System;
 using Vallalia.Interfaces;
 
 namespace Vallalia.ComponentModel

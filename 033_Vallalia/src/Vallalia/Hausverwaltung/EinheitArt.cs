@@ -1,5 +1,4 @@
 using System;
-using Vallalia.System;
 using System.Xml.Serialization;
 using System.Data.SqlClient;
 using Vallalia.IO;

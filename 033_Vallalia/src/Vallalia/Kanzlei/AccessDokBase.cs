@@ -1,6 +1,5 @@
 using System;
 using Vallalia.ComponentModel;
-using Vallalia.System;
 using System.ComponentModel;
 using Vallalia;
 

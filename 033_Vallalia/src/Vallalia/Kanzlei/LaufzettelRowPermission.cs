@@ -13,8 +13,6 @@ using Vallalia.Interfaces;
 using Vallalia.Kanzlei;
 using DrariRia;
 using DrariRia.Design;
-using Vallalia.System;
-using Vallalia.System.Linq;
 
 namespace Vallalia.Kanzlei
 {

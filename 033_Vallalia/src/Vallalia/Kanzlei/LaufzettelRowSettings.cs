@@ -10,8 +10,6 @@ using Vallalia.ComponentModel;
 using Vallalia.ComponentModel.Design;
 using Vallalia.Data;
 using Vallalia.Kanzlei;
-using Vallalia.System;
-using Vallalia.System.Linq;
 
 namespace Vallalia.Kanzlei
 {

@@ -12,8 +12,6 @@ using Vallalia.Data;
 using Vallalia.Kanzlei;
 using DrariRia;
 using DrariRia.Design;
-using Vallalia.System;
-using Vallalia.System.Linq;
 
 namespace Vallalia.Kanzlei
 {

@@ -3,7 +3,6 @@ using Vallalia.BusinessAccessLayer;
 using Vallalia.BusinessAccessLayer.AppLayer;
 using Vallalia.BusinessAccessLayer.IDALayer;
 using Vallalia.BusinessObjects;
-using Vallalia.System.Types;
 using Vallalia.Validation;
 using System;
 using System.ComponentModel;

@@ -4,7 +4,6 @@ using System.ComponentModel.Design;
 
 using Vallalia.ComponentModel;
 using Vallalia.Interfaces;
-using Vallalia.System;
 
 namespace Vallalia.Rechnungswesen
 {

@@ -2,7 +2,6 @@ using Vallalia.ApplicationServices;
 using Vallalia.ApplicationServices.Security;
 using Vallalia.ComponentModel;
 using DrariRia;
-using Vallalia.System;
 using System;
 using System.ComponentModel;
 using System.Data.DataModels;

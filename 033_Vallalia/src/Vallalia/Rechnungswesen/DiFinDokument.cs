@@ -3,7 +3,6 @@
 using System;
 using System.ComponentModel;
 
-using Vallalia.System.ComponentModel;
 using DC = Vallalia.ComponentModel;
 using Vallalia.OR.Queries;
 using Vallalia.OR.PersistenceServices;

@@ -1,6 +1,5 @@
 using System;
 using Vallalia.ComponentModel;
-using Vallalia.System;
 using Vallalia.ApplicationServices.Benutzerverwaltung;
 using Vallalia.ApplicationServices.Lizenzen;
 using Vallalia.AuthLib;

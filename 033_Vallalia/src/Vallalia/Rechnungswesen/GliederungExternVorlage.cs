@@ -1,6 +1,5 @@
 using System;
 using Vallalia.ComponentModel;
-using Vallalia.System;
 using Vallalia.AuthLib;
 using System.IO;
 using Vallalia.ApplicationServices.Benutzerverwaltung;

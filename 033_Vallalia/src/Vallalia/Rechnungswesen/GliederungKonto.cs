@@ -1,7 +1,6 @@
 using System;
 
 using Vallalia.ComponentModel;
-using Vallalia.System;
 using Vallalia.AuthLib;
 using Vallalia.ApplicationServices.Benutzerverwaltung;
 

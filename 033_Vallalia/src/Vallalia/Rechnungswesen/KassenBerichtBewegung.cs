@@ -4,7 +4,6 @@ using Vallalia.ApplicationServices;
 using Vallalia.ComponentModel;
 using Vallalia.Interfaces;
 using Vallalia.Serialization;
-using Vallalia.System;
 using Vallalia.Types;
 
 

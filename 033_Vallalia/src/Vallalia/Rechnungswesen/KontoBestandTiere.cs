@@ -1,6 +1,5 @@
 using System;
 
-using Vallalia.System.Collections.ObjectModel;
 using Vallalia.ComponentModel;
 
 namespace Vallalia.Rechnungswesen

@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 
 using Vallalia.ComponentModel;
-using Vallalia.System;
 
 namespace Vallalia.Rechnungswesen
 {

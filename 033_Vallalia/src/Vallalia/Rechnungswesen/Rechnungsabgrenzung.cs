@@ -4,7 +4,6 @@ using System.Drawing.Design;
 using Vallalia.AuthLib;
 using Vallalia.ApplicationServices;
 using Vallalia.Interfaces;
-using Vallalia.System;
 using Vallalia.ComponentModel;
 using DrariRia;
 

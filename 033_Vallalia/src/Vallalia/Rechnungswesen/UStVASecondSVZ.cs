@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using Vallalia.ComponentModel;
-using Vallalia.System;
 using DrariRia;
 using System.Drawing.Design;
 using System.Xml.Serialization;

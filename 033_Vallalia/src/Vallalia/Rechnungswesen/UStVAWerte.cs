@@ -4,6 +4,7 @@ using System;
 using System.ComponentModel;
 using Vallalia.ComponentModel;
 using DrariRia;
+using Vallalia;
 
 namespace Vallalia.Rechnungswesen
 {

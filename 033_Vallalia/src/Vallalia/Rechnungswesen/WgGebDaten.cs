@@ -11,6 +11,7 @@ using Vallalia.ApplicationServices.Services;
 using Vallalia.Validation;
 using Vallalia.Exceptions;
 using System.Design;
+using Vallalia;
 
 namespace Vallalia.Rechnungswesen
 {

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 
 using Vallalia.ComponentModel;
-using Vallalia.System;
 using Vallalia.ApplicationServices.Benutzerverwaltung;
 using DrariRia;
 

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.ComponentModel.Design;
 using Vallalia.Kanzlei;
 using DrariRia;
-using Vallalia.System;
 
 namespace Vallalia.Rechnungswesen
 {

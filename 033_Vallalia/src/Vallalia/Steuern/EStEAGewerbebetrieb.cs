@@ -5,6 +5,7 @@ namespace Vallalia.Steuern
   using Vallalia.Foundation;
   using Vallalia.BusinessObjects;
   using Vallalia.Steuern;
+  using Vallalia;
   
   
   

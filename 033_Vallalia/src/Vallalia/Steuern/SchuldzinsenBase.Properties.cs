@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 
 using Vallalia.ComponentModel;
-using Vallalia.System;
 
 
 namespace Vallalia.Steuern

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 
-using Vallalia.System;
 
 namespace Vallalia.Steuern
 {

@@ -3,7 +3,6 @@ namespace Vallalia.Steuern
 	#region Usings
 	using System;
 	using System.ComponentModel;
-	using Vallalia.System;
 	using Vallalia.ComponentModel;
 	using Vallalia.BusinessObjects;
 	using Vallalia.ApplicationServices;

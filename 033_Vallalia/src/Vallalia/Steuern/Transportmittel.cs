@@ -1,7 +1,6 @@
 using System;
 using Vallalia.ComponentModel;
 using DrariRia;
-using Vallalia.System;
 using System.ComponentModel;
 using Vallalia;
 

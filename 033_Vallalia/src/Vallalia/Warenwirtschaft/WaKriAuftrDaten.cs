@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.ComponentModel;
-using Vallalia.System;
 using Vallalia.ComponentModel;
 using Vallalia.Kanzlei;
 
