@@ -8,6 +8,7 @@ using System.Linq;
 using System.Security.Principal;
 using Vallalia.ComponentModel;
 using Vallalia.Security;
+using Vallalia;
 
 namespace DrariRia
 {

@@ -7,6 +7,7 @@ using Vallalia.ApplicationServices;
 using Vallalia.Common;
 using Vallalia.ComponentModel;
 using Vallalia.ComponentModel.Design;
+using Vallalia;
 
 namespace DrariRia
 {

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.Diagnostics.CodeAnalysis;
 using Vallalia.ComponentModel;
+using Vallalia;
 
 namespace DrariRia
 {

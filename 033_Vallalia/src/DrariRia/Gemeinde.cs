@@ -2,6 +2,7 @@ using System;
 using Vallalia.Steuern;
 using Vallalia.ComponentModel;
 using System.ComponentModel;
+using Vallalia;
 
 namespace DrariRia
 {

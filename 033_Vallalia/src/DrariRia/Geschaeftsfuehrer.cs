@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using Vallalia.ComponentModel;
+using Vallalia;
 
 namespace DrariRia
 {

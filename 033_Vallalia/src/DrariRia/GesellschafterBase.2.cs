@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Vallalia.ComponentModel;
 using Vallalia.Steuern;
 using Vallalia.Utils;
+using Vallalia;
 
 namespace DrariRia
 {

@@ -7,6 +7,7 @@ using System.Drawing;
 using System.Text;
 using System.Collections.ObjectModel;
 using System.Globalization;
+using Vallalia;
 
 namespace DrariRia
 {

@@ -2,6 +2,7 @@ using Vallalia.ComponentModel;
 using System;
 using System.ComponentModel;
 using System.Security.Permissions;
+using Vallalia;
 
 namespace DrariRia
 {

@@ -6,6 +6,7 @@ using Vallalia.ComponentModel;
 using Vallalia.Interfaces;
 using Vallalia.ObjectModel;
 using Vallalia.Properties;
+using Vallalia;
 
 namespace DrariRia
 {

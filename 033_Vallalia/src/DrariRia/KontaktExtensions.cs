@@ -3,6 +3,7 @@ namespace DrariRia
 	using System;
 	using System.Collections.Generic;
 	using System.Text;
+	using Vallalia;
 
 	/// <summary>
 	/// Erweiterung von IEnumerable<Kontakt> für Kontakte.

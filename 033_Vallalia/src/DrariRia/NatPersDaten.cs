@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using Vallalia.ComponentModel;
+using Vallalia;
 
 namespace DrariRia
 {

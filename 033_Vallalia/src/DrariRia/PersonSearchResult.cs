@@ -1,6 +1,7 @@
 using System;
 
 using Vallalia.Data;
+using Vallalia;
 
 namespace DrariRia
 {

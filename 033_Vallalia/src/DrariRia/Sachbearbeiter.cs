@@ -8,6 +8,7 @@ using System.Xml.Serialization;
 using Vallalia.Common;
 using Vallalia.ComponentModel;
 using Vallalia.Security;
+using Vallalia;
 
 namespace DrariRia
 {

@@ -2,6 +2,7 @@ using Vallalia.Rechnungswesen;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Vallalia;
 
 namespace DrariRia
 {
