@@ -1,0 +1,15 @@
+namespace Vallalia.Data
+{
+	/// <summary>
+	/// The kind of database server behind a connection.
+	/// </summary>
+	public enum ServerTypes
+	{
+		None = 0,
+		Access = 1,
+		MSSQL = 2,
+		MySQL = 3,
+		PostgreSQL = 4,
+		Firebird = 5,
+	}
+}
