@@ -159,7 +159,7 @@ namespace C1.Win.C1FlexGrid
                 return;
             }
             var list = ListBindingHelper.GetList(dataSource, dataMember) as IList;
-            var props = ListBindingHelper.GetListItemProperties(dataSource, dataMember, null);
+            var props = ItemProperties(list);
             binding = true;
             try
             {
@@ -198,6 +198,15 @@ namespace C1.Win.C1FlexGrid
             if (row < Rows.Fixed && Rows.Count > Rows.Fixed) row = rowSel = Rows.Fixed;
             if (col < Cols.Fixed && Cols.Count > Cols.Fixed) col = colSel = Cols.Fixed;
             Invalidate();
+        }
+
+        /// <summary>The properties of the bound list's items (a typed list's own, else those of the item type).</summary>
+        internal static PropertyDescriptorCollection ItemProperties(IList list)
+        {
+            if (list is ITypedList typed) return typed.GetItemProperties(null);
+            var type = list == null ? null : ListBindingHelper.GetListItemType(list);
+            if ((type == null || type == typeof(object)) && list != null && list.Count > 0) type = list[0]?.GetType();
+            return type == null ? PropertyDescriptorCollection.Empty : TypeDescriptor.GetProperties(type);
         }
 
         void BoundListChanged(object sender, ListChangedEventArgs e)

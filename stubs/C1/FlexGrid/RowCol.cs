@@ -87,7 +87,7 @@ namespace C1.Win.C1FlexGrid
             get
             {
                 if (boundProperty == null || grid.DataSource == null) return -1;
-                var props = ListBindingHelper.GetListItemProperties(grid.DataSource, grid.DataMember, null);
+                var props = C1FlexGridBase.ItemProperties(ListBindingHelper.GetList(grid.DataSource, grid.DataMember) as System.Collections.IList);
                 return props.IndexOf(boundProperty);
             }
         }

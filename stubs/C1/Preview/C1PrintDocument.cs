@@ -118,7 +118,7 @@ namespace C1.C1Preview
         public bool HasFragments => Fragments.Count > 0;
     }
 
-    public class PageCollection : IEnumerable<Page>
+    public class C1PageCollection : IEnumerable<Page>
     {
         internal readonly List<Page> items = new List<Page>();
         public int Count => items.Count;
@@ -129,7 +129,7 @@ namespace C1.C1Preview
 
     public class C1PrintDocument : Component
     {
-        readonly PageCollection pages = new PageCollection();
+        readonly C1PageCollection pages = new C1PageCollection();
         Page directPage;
 
         public C1PrintDocument()
@@ -148,7 +148,7 @@ namespace C1.C1Preview
         public DocumentInfo DocumentInfo { get; } = new DocumentInfo();
         public PageLayouts PageLayouts { get; } = new PageLayouts();
         public PageLayout PageLayout { get => PageLayouts.Default; set => PageLayouts.Default = value; }
-        public PageCollection Pages => pages;
+        public C1PageCollection Pages => pages;
         public bool AllowNonReflowableDocs { get; set; }
         public UnitTypeEnum DefaultUnit { get; set; } = UnitTypeEnum.Document;
         public UnitTypeEnum ResolvedUnit { get; set; } = UnitTypeEnum.Document;

@@ -164,7 +164,7 @@ namespace C1.C1Preview
         public abstract int Ordinal { get; }
     }
 
-    public enum TableSizingModeEnum { Default, Auto, UseSpecifiedWidth, Fixed }
+    public enum TableSizingModeEnum { Default, Auto, UseSpecifiedWidth, Fixed, Share }
 
     public class TableRow : TableVector
     {
@@ -311,6 +311,7 @@ namespace C1.C1Preview
         }
 
         public int StartIndex { get; }
+        public int Position => StartIndex;
         public int Count { get; }
         public Style Style { get; }
         public TableHeaderEnum Header { get; set; }

@@ -41,6 +41,7 @@ namespace C1.C1Preview
         public bool FontStrikeout { get => Font.Strikeout; set => Font = new Font(Font, value ? Font.Style | FontStyle.Strikeout : Font.Style & ~FontStyle.Strikeout); }
         public float TextAngle { get => Get(0f); set => Set(value); }
         public LineDef ShapeLine { get => Get<LineDef>(null); set => Set(value); }
+        public C1HyperlinkTextAttrs HyperlinkAttrs { get => Get<C1HyperlinkTextAttrs>(null); set => Set(value); }
         public ImageAlignDef ImageAlign => Own(() => new ImageAlignDef());
         public Unit MinHeight { get => Get(Unit.Auto); set => Set(value); }
 
@@ -64,6 +65,14 @@ namespace C1.C1Preview
             foreach (var kv in values) s.values[kv.Key] = kv.Value;
             return s;
         }
+    }
+
+    public class C1HyperlinkTextAttrs
+    {
+        public C1HyperlinkTextAttrs(Color backColor, Color foreColor, bool underline) { BackColor = backColor; ForeColor = foreColor; Underline = underline; }
+        public Color BackColor { get; }
+        public Color ForeColor { get; }
+        public bool Underline { get; }
     }
 
     public enum ImageAlignHorzEnum { Left, Center, Right }

@@ -55,7 +55,7 @@ namespace C1.C1Preview
         public double ConvertUnit(UnitTypeEnum to, float dpi) => Utils.ConvertUnits(Value, UnitType, to, dpi, dpi);
 
         /// <summary>The length in the given unit, pixels of this unit at dpi and of the target at targetDpi (0: the same).</summary>
-        public double ConvertUnit(float dpi, UnitTypeEnum to, float targetDpi) => Utils.ConvertUnits(Value, UnitType, to, dpi, targetDpi);
+        public double ConvertUnit(float dpi, UnitTypeEnum to, float targetDpi = 0) => Utils.ConvertUnits(Value, UnitType, to, dpi, targetDpi);
 
         public static implicit operator Unit(string text) => new Unit(text);
         public static implicit operator Unit(double value) => new Unit(value, UnitTypeEnum.Document);

@@ -1,5 +1,5 @@
 // Stand-in for ComponentOne C1Zip (C1.C1Zip), written from the callers. The zip archive work is done by the framework's
-// System.IO.Compression (ZipArchive); the compressed streams are zlib streams (header, deflate data, Adler-32) over DeflateStream.
+// System.IO.Compression (ZipArchive); the zlib streams are written as stored deflate blocks and read with DeflateStream.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -35,11 +35,14 @@ namespace C1.C1Zip
         }
     }
 
-    /// <summary>Writes zlib-compressed data to the base stream.</summary>
+    /// <summary>Writes zlib data to the base stream. The zlib header goes out with the first data, so the caller may write to
+    /// the base stream after creating the writer. Callers take the bytes before closing the writer, so each Write goes out at
+    /// once as a complete deflate block that any inflater reads; the blocks are stored (not compressed), which keeps every
+    /// block byte-aligned and readable on its own. Closing adds the final block and the Adler-32 checksum.</summary>
     public class C1ZStreamWriter : Stream
     {
         readonly Stream baseStream;
-        readonly DeflateStream deflate;
+        bool started;
         uint adler = 1;
         bool closed;
 
@@ -48,9 +51,24 @@ namespace C1.C1Zip
         public C1ZStreamWriter(Stream baseStream, CompressionLevelEnum level)
         {
             this.baseStream = baseStream;
+        }
+
+        void Start()
+        {
+            if (started) return;
+            started = true;
             baseStream.WriteByte(0x78);
-            baseStream.WriteByte(level == CompressionLevelEnum.BestCompression ? (byte)0xDA : level == CompressionLevelEnum.BestSpeed ? (byte)0x01 : (byte)0x9C);
-            deflate = new DeflateStream(baseStream, level == CompressionLevelEnum.BestSpeed || level == CompressionLevelEnum.NoCompression ? CompressionLevel.Fastest : CompressionLevel.Optimal, true);
+            baseStream.WriteByte(0x01);
+        }
+
+        void Block(byte[] buffer, int offset, int count, bool final)
+        {
+            baseStream.WriteByte(final ? (byte)1 : (byte)0);
+            baseStream.WriteByte((byte)count);
+            baseStream.WriteByte((byte)(count >> 8));
+            baseStream.WriteByte((byte)~count);
+            baseStream.WriteByte((byte)(~count >> 8));
+            baseStream.Write(buffer, offset, count);
         }
 
         public Stream BaseStream => baseStream;
@@ -62,22 +80,29 @@ namespace C1.C1Zip
 
         public override void Write(byte[] buffer, int offset, int count)
         {
+            Start();
             adler = Adler32.Update(adler, buffer, offset, count);
-            deflate.Write(buffer, offset, count);
+            while (count > 0)
+            {
+                int n = Math.Min(count, 0xFFFF);
+                Block(buffer, offset, n, false);
+                offset += n;
+                count -= n;
+            }
         }
 
-        public override void Flush() => deflate.Flush();
+        public override void Flush() => baseStream.Flush();
         public override int Read(byte[] buffer, int offset, int count) => throw new NotSupportedException();
         public override long Seek(long offset, SeekOrigin origin) => throw new NotSupportedException();
         public override void SetLength(long value) => throw new NotSupportedException();
 
-        /// <summary>Ends the deflate data and writes the checksum; the base stream stays open.</summary>
         protected override void Dispose(bool disposing)
         {
             if (disposing && !closed)
             {
                 closed = true;
-                deflate.Dispose();
+                Start();
+                Block(new byte[0], 0, 0, true);
                 baseStream.WriteByte((byte)(adler >> 24));
                 baseStream.WriteByte((byte)(adler >> 16));
                 baseStream.WriteByte((byte)(adler >> 8));
