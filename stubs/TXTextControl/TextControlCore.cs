@@ -1,6 +1,8 @@
-// Stands in for TX Text Control .NET for Windows Forms: the document behind TextControl and ServerTextControl.
-// The text and its formatting live in a WinForms RichTextBox; the text fields are kept beside it.
+// Stands in for TX Text Control .NET for Windows Forms: the document behind TextControl, ServerTextControl and the
+// text parts (headers, footers, text frames). The text and its character format live in a WinForms RichTextBox;
+// fields, targets, links, tables, images and frames are kept beside it as objects with their positions.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -13,18 +15,40 @@ namespace TXTextControl
         {
             Box = box;
             TextFields = new TextFieldCollection(this);
+            DocumentTargets = new DocumentTargetCollection(this);
+            DocumentLinks = new DocumentLinkCollection(this);
+            PageNumberFields = new PageNumberFieldCollection(this);
+            Tables = new TableCollection(this);
+            Images = new ImageCollection(this);
+            TextFrames = new TextFrameCollection(this);
+            Selection = new Selection(this);
+            ParagraphFormat = new ParagraphFormat();
         }
 
         internal RichTextBox Box { get; }
+        internal Selection Selection { get; }
         internal TextFieldCollection TextFields { get; }
+        internal DocumentTargetCollection DocumentTargets { get; }
+        internal DocumentLinkCollection DocumentLinks { get; }
+        internal PageNumberFieldCollection PageNumberFields { get; }
+        internal TableCollection Tables { get; }
+        internal ImageCollection Images { get; }
+        internal TextFrameCollection TextFrames { get; }
+        internal ParagraphFormat ParagraphFormat { get; }
         internal int InputStart => Box.SelectionStart;
+
+        /// <summary>Raised after the text changed through this document.</summary>
+        internal event EventHandler Changed;
 
         internal void ReplaceRange(int start, int length, string text)
         {
             int keepStart = Box.SelectionStart, keepLength = Box.SelectionLength;
+            start = Math.Max(0, Math.Min(start, Box.TextLength));
+            length = Math.Max(0, Math.Min(length, Box.TextLength - start));
             Box.Select(start, length);
-            Box.SelectedText = text;
+            Box.SelectedText = text ?? string.Empty;
             if (keepStart <= start) Box.Select(keepStart, keepLength);
+            Changed?.Invoke(this, EventArgs.Empty);
         }
 
         /// <summary>Moves the fields after <paramref name="field"/> by <paramref name="delta"/> characters.</summary>
@@ -38,15 +62,13 @@ namespace TXTextControl
         {
             if (string.IsNullOrEmpty(text)) return -1;
             if (start < 0) start = Box.SelectionStart + Box.SelectionLength;
-            var finds = RichTextBoxFinds.None;
-            if ((options & FindOptions.MatchCase) != 0) finds |= RichTextBoxFinds.MatchCase;
-            if ((options & FindOptions.FindWholeWordsOnly) != 0) finds |= RichTextBoxFinds.WholeWord;
             string all = Box.Text;
             if (start > all.Length) return -1;
             var comparison = (options & FindOptions.MatchCase) != 0 ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase;
-            int found = all.IndexOf(text, start, comparison);
-            while (found >= 0 && (finds & RichTextBoxFinds.WholeWord) != 0 && !IsWholeWord(all, found, text.Length))
-                found = all.IndexOf(text, found + 1, comparison);
+            bool whole = (options & FindOptions.FindWholeWordsOnly) != 0;
+            int found = (options & FindOptions.Reverse) != 0 ? all.LastIndexOf(text, Math.Max(0, Math.Min(start, all.Length - 1)), comparison) : all.IndexOf(text, start, comparison);
+            while (found >= 0 && whole && !IsWholeWord(all, found, text.Length))
+                found = found + 1 < all.Length ? all.IndexOf(text, found + 1, comparison) : -1;
             if (found >= 0 && (options & FindOptions.NoHighlight) == 0) Box.Select(found, text.Length);
             else if (found < 0 && (options & FindOptions.NoMessageBox) == 0 && Box.IsHandleCreated)
                 MessageBox.Show(Box, "Der Suchtext wurde nicht gefunden.");
@@ -56,31 +78,73 @@ namespace TXTextControl
         private static bool IsWholeWord(string all, int at, int length)
             => (at == 0 || !char.IsLetterOrDigit(all[at - 1])) && (at + length >= all.Length || !char.IsLetterOrDigit(all[at + length]));
 
-        internal void Load(string data, StringStreamType type)
+        internal void Clear()
         {
             TextFields.Items.Clear();
-            if (type == StringStreamType.RichTextFormat) Box.Rtf = data;
+            DocumentTargets.Items.Clear();
+            DocumentLinks.Items.Clear();
+            PageNumberFields.Items.Clear();
+            Tables.Items.Clear();
+            Images.Items.Clear();
+            TextFrames.Items.Clear();
+        }
+
+        internal void Load(string data, StringStreamType type)
+        {
+            Clear();
+            SetText(data, type);
+            Changed?.Invoke(this, EventArgs.Empty);
+        }
+
+        private void SetText(string data, StringStreamType type)
+        {
+            if (type == StringStreamType.RichTextFormat && data != null && data.TrimStart().StartsWith("{\\rtf")) Box.Rtf = data;
             else Box.Text = data ?? string.Empty;
         }
 
         internal void Save(out string data, StringStreamType type)
             => data = type == StringStreamType.RichTextFormat ? Box.Rtf : Box.Text;
 
-        internal void Load(Stream stream, StreamType type)
-        {
-            using (var reader = new StreamReader(stream))
-                Load(reader.ReadToEnd(), ToStringType(type));
-        }
+        internal void Load(Stream stream, StreamType type) => Load(Read(stream, type), ToStringType(type));
 
         internal void Save(Stream stream, StreamType type)
         {
-            Save(out string data, ToStringType(type));
-            var writer = new StreamWriter(stream);
-            writer.Write(data);
-            writer.Flush();
+            var bytes = Save(ToStringType(type));
+            stream.Write(bytes, 0, bytes.Length);
+            stream.Flush();
         }
 
-        /// <summary>Only plain text and RTF are read and written here; every other format is taken as RTF.</summary>
+        internal void Load(byte[] data, BinaryStreamType type) => Load(new MemoryStream(data), StreamType.InternalUnicodeFormat);
+
+        internal void Save(out byte[] data, BinaryStreamType type) => data = Save(StringStreamType.RichTextFormat);
+
+        /// <summary>Adds a document at the end, after a new paragraph when asked.</summary>
+        internal void Append(string text, StringStreamType type, AppendSettings settings)
+        {
+            var keepStart = Box.SelectionStart;
+            Box.Select(Box.TextLength, 0);
+            if ((settings & (AppendSettings.StartWithNewParagraph | AppendSettings.StartWithNewSection)) != 0 && Box.TextLength > 0) Box.SelectedText = "\n";
+            if (type == StringStreamType.RichTextFormat && text != null && text.TrimStart().StartsWith("{\\rtf")) Box.SelectedRtf = text;
+            else Box.SelectedText = text ?? string.Empty;
+            Box.Select(keepStart, 0);
+            Changed?.Invoke(this, EventArgs.Empty);
+        }
+
+        internal void Append(Stream stream, StreamType type, AppendSettings settings) => Append(Read(stream, type), ToStringType(type), settings);
+
+        private byte[] Save(StringStreamType type)
+        {
+            Save(out string text, type);
+            return System.Text.Encoding.UTF8.GetBytes(text);
+        }
+
+        private static string Read(Stream stream, StreamType type)
+        {
+            using (var reader = new StreamReader(stream, System.Text.Encoding.UTF8, true))
+                return reader.ReadToEnd();
+        }
+
+        /// <summary>Only plain text and RTF are read and written here; every other format is kept as RTF.</summary>
         private static StringStreamType ToStringType(StreamType type)
             => type == StreamType.PlainText ? StringStreamType.PlainText : StringStreamType.RichTextFormat;
     }

@@ -1,5 +1,7 @@
 // Stands in for TX Text Control .NET for Windows Forms: TXTextControl.TextField, a named field over a stretch of
-// the document's text. Its text is kept here and written into the control it belongs to.
+// the document's text. Its text is kept here and written into the document it belongs to.
+using System.Drawing;
+
 namespace TXTextControl
 {
     public class TextField
@@ -10,7 +12,7 @@ namespace TXTextControl
 
         public TextField(string text) { this.text = text ?? string.Empty; }
 
-        /// <summary>The control the field was added to, or null.</summary>
+        /// <summary>The document the field was added to, or null.</summary>
         internal TextControlCore Owner { get; set; }
 
         public string Name { get; set; } = string.Empty;
@@ -18,11 +20,24 @@ namespace TXTextControl
         public bool Editable { get; set; } = true;
         public bool Deleteable { get; set; } = true;
         public bool ShowActivated { get; set; }
+        public bool DoubledInputPosition { get; set; }
+        public bool IsSpellCheckingEnabled { get; set; } = true;
 
         /// <summary>Character index of the field's first character in the document (0-based).</summary>
         public int Start { get; internal set; }
 
         public int Length => text.Length;
+
+        /// <summary>Where the field's first character is shown in its control (empty when not in a shown document).</summary>
+        public Rectangle Bounds
+        {
+            get
+            {
+                if (Owner == null || !Owner.Box.IsHandleCreated) return Rectangle.Empty;
+                var p = Owner.Box.GetPositionFromCharIndex(Start);
+                return new Rectangle(p, new Size(0, Owner.Box.Font.Height));
+            }
+        }
 
         public string Text
         {
@@ -34,6 +49,15 @@ namespace TXTextControl
                 Owner?.Shift(this, value.Length - text.Length);
                 text = value;
             }
+        }
+
+        /// <summary>Scrolls the field into view and puts the input position at its start.</summary>
+        public bool ScrollTo()
+        {
+            if (Owner == null) return false;
+            Owner.Box.Select(Start, 0);
+            Owner.Box.ScrollToCaret();
+            return true;
         }
     }
 }

@@ -1,5 +1,5 @@
 // Stands in for TX Text Control .NET for Windows Forms: TXTextControl.TextFieldCollection, the text fields of a
-// document. A field added is inserted at the current input position.
+// document part. A field added is inserted at the current input position.
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -17,12 +17,15 @@ namespace TXTextControl
 
         public int Count => fields.Count;
 
+        /// <summary>A field can be added unless the input position lies inside another field.</summary>
+        public bool CanAdd => GetItem() == null;
+
         /// <summary>Inserts the field's text at the input position and adds the field.</summary>
         public bool Add(TextField textField)
         {
-            if (textField == null || textField.Owner != null) return false;
+            if (textField == null || textField.Owner != null || !CanAdd) return false;
             int at = owner.InputStart;
-            owner.ReplaceRange(at, 0, textField.Text);
+            owner.ReplaceRange(at, owner.Box.SelectionLength, textField.Text);
             foreach (var f in fields.Where(f => f.Start >= at)) f.Start += textField.Length;
             textField.Start = at;
             textField.Owner = owner;
@@ -51,11 +54,18 @@ namespace TXTextControl
             return Remove(textField);
         }
 
+        /// <summary>Removes all fields; their text stays.</summary>
+        public void Clear()
+        {
+            foreach (var f in fields) f.Owner = null;
+            fields.Clear();
+        }
+
         /// <summary>The field at the current input position, or null.</summary>
-        public TextField GetItem() => GetItem(owner.InputStart);
+        public TextField GetItem() => fields.FirstOrDefault(f => owner.InputStart >= f.Start && owner.InputStart < f.Start + f.Length);
 
-        private TextField GetItem(int position) => fields.FirstOrDefault(f => position >= f.Start && position < f.Start + f.Length);
+        public TextField GetItem(int id) => fields.FirstOrDefault(f => f.ID == id);
 
-        public IEnumerator GetEnumerator() => fields.GetEnumerator();
+        public IEnumerator GetEnumerator() => fields.ToList().GetEnumerator();
     }
 }
