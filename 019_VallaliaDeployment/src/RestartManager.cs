@@ -108,7 +108,7 @@ namespace Vallalia.Deployment
             internal struct RM_UNIQUE_PROCESS
             {
                 public int processId;                       // Process ID (PID)
-                public FILETIME processStartTime;           // Process creation time
+                public global::System.Runtime.InteropServices.ComTypes.FILETIME processStartTime;           // Process creation time
             }
 
             // http://msdn2.microsoft.com/en-us/library/aa373253.aspx

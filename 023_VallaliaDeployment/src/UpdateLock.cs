@@ -10,7 +10,7 @@ namespace Vallalia.Deployment
     /// installer host (or the service after its self-update) can take the session over.
     /// Lines: session id, client process id, start time (round-trip format).
     /// </summary>
-    internal static class UpdateLock
+    public static class UpdateLock
     {
         internal static string FileName => Path.Combine(AppInfo.DataDirectory, AppInfo.UpdateDirName, AppInfo.LockFileName);
 
@@ -60,7 +60,7 @@ namespace Vallalia.Deployment
                 File.SetLastWriteTimeUtc(FileName, DateTime.UtcNow);
         }
 
-        internal static void Delete()
+        public static void Delete()
         {
             try
             {

@@ -158,13 +158,13 @@ namespace Vallalia.Deployment
                         return false;
                     }
                 }
-                catch (System.Security.Cryptography.CryptographicException xc) when (xc.HResult == unchecked((int)0x80092009))
+                catch (global::System.Security.Cryptography.CryptographicException xc) when (xc.HResult == unchecked((int)0x80092009))
                 {
                     error = $"Die Installationsdatei {dest} hat keine digitale Signatur.";
                     LogWarning(error);
                     return false;
                 }
-                catch (System.Security.Cryptography.CryptographicException xc)
+                catch (global::System.Security.Cryptography.CryptographicException xc)
                 {
                     error = $"Die digitale Signatur der Installationsdatei {dest} konnte nicht überprüft werden: {xc.Message}";
                     LogWarning(error);
