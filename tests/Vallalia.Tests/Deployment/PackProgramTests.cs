@@ -16,6 +16,7 @@ namespace Vallalia.Tests.Deployment
                 Assert.Equal(0, BuiltProgram.Run(exe, "unpack", Path.GetTempPath()).ExitCode);
                 foreach (var n in names)
                     Assert.True(File.Exists(Path.Combine(dir, n)), n);
+                Assert.Equal(File.ReadAllBytes(BuiltProgram.Find("003_x64FilterReader", "x64FilterReader.exe")), File.ReadAllBytes(Path.Combine(dir, "x64FilterReader.exe")));
 
                 Assert.Equal(0, BuiltProgram.Run(exe, "delete", Path.GetTempPath()).ExitCode);
                 foreach (var n in names)
