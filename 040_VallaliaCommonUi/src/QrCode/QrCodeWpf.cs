@@ -57,7 +57,7 @@ namespace Vallalia.Common.Ui.QrCode
 		/// <returns>Barcode als BitmapSource-Objekt</returns>
 		public override BitmapSource GetGraphic(int pixelsPerModule)
 		{
-			return GetGraphic(pixelsPerModule, Main.VallaliaForegroundColor, Main.VallaliaBackgroundColor);
+			return GetGraphic(pixelsPerModule, Main.VallaliaForegroundColor, Main.VallaliaBackgroundColor, true);
 		}
 
 

@@ -8,6 +8,7 @@ using System.Windows.Media;
 
 namespace Vallalia.Common.Ui.Utils
 {
+    using Colors = System.Windows.Media.Colors;
 
     /// <summary>
     ///  画刷缓存。

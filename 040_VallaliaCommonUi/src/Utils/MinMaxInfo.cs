@@ -1,4 +1,5 @@
 using System.Runtime.InteropServices;
+using Point = Vallalia.Common.Ui.InputMonitor.WinApi.Point;
 
 namespace Vallalia.Common.Ui.Utils
 {
