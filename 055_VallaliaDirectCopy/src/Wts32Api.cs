@@ -9,12 +9,12 @@ namespace Vallalia.DirectCopy
     {
         internal static IntPtr OpenChannel(string channelName)
         {
-            return UnsafeNativeMethods.WTSVirtualChannelOpen(IntPtr.Zero, -1, channelName);
+            return Vallalia.Net.NativeMethods.WTSVirtualChannelOpen(IntPtr.Zero, -1, channelName);
         }
 
         internal static bool CloseChannel(IntPtr channel)
         {
-            return UnsafeNativeMethods.WTSVirtualChannelClose(channel);
+            return Vallalia.Net.NativeMethods.WTSVirtualChannelClose(channel);
         }
 
         internal static bool WriteToChannel(IntPtr channel, VirtualChannelMessage obj)
@@ -25,7 +25,7 @@ namespace Vallalia.DirectCopy
                 return false;
 
             int bytesWritten = 0;
-            if (!UnsafeNativeMethods.WTSVirtualChannelWrite(channel, buffer, bufferSize, ref bytesWritten))
+            if (!Vallalia.Net.NativeMethods.WTSVirtualChannelWrite(channel, buffer, bufferSize, ref bytesWritten))
                 return false;
 
             return bytesWritten == bufferSize;
@@ -39,7 +39,7 @@ namespace Vallalia.DirectCopy
             {
                 do
                 {
-                    if (!UnsafeNativeMethods.WTSVirtualChannelRead(channelPtr, timeOut, buffer, buffer.Length, ref bytesRead))
+                    if (!Vallalia.Net.NativeMethods.WTSVirtualChannelRead(channelPtr, timeOut, buffer, buffer.Length, ref bytesRead))
                         return null;
 
                     stream.Write(buffer, 0, bytesRead);
@@ -60,7 +60,7 @@ namespace Vallalia.DirectCopy
             byte[] buffer = new byte[1600];
             do
             {
-                UnsafeNativeMethods.WTSVirtualChannelRead(channelPtr, 100, buffer, buffer.Length, ref bytesRead);
+                Vallalia.Net.NativeMethods.WTSVirtualChannelRead(channelPtr, 100, buffer, buffer.Length, ref bytesRead);
                 Trace.WriteLine(string.Format("Direct.Copy: Read {0} bytes", bytesRead));
             } while (bytesRead == (int)buffer.Length);
 
