@@ -156,5 +156,34 @@ namespace Vallalia.Tests.Torderel
             Assert.Equal("12", entries[0].SelectSingleNode("l:costCategoryId", nsm).InnerText);
             Assert.Null(entries[1].SelectSingleNode("l:costCategoryId", nsm));
         }
+        [Fact]
+        public void ArchiveIndexRoundTrip()
+        {
+            var props = new Dictionary<string, string> { { "Belegnummer", "RE-17" } };
+            var documents = new List<Document>
+            {
+                new Document(DocumentType.OhneBelegtyp, Process.Festzuschreiben, Guid.Parse("0b9d2c4e-1a2b-4c3d-8e9f-001122334455"),
+                    new System.Collections.ObjectModel.Collection<Extension> { new Extension("Rechnung 17.pdf", ExtensionType.File, null) }),
+                new Document(DocumentType.OhneBelegtyp, Process.Festzuschreiben, Guid.Empty,
+                    new System.Collections.ObjectModel.Collection<Extension> { new Extension("buchung.xml", ExtensionType.AccountsPayableLedger, props) })
+            };
+            var archive = new Archive(4711, 10001, new System.Collections.ObjectModel.Collection<string> { "Vallalia", "DTS" }, documents, "DTS-Dokumente");
+            string file = Path.Combine(dir, Archive.XmlFileName);
+            vallalia.TorderelTransfer.XmlWriter.Write(archive, file, "vallalia - DTS", null);
+
+            using (var reader = new XmlTextReader(file))
+            {
+                reader.MoveToContent();
+                var read = (Archive)Archive.ReadContent(reader);
+                var back = read.Dokumente.ToList();
+                Assert.Equal("vallalia - DTS", read.GeneratingSystem);
+                Assert.Equal(2, back.Count);
+                Assert.Equal(documents[0].Guid, back[0].Guid);
+                Assert.Equal("Rechnung 17.pdf", back[0].Extension.Single().Dateiname);
+                Assert.Equal(ExtensionType.File, back[0].Extension.Single().Typ);
+                Assert.Equal(ExtensionType.AccountsPayableLedger, back[1].Extension.Single().Typ);
+                Assert.Equal("RE-17", back[1].Extension.Single().Properties["Belegnummer"]);
+            }
+        }
     }
 }
