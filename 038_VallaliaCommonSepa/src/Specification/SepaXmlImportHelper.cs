@@ -136,12 +136,12 @@ namespace Vallalia.Common.Sepa.Specification {
 				BatchBooking = element.ToChild(none + "BtchBookg").ToBool(),
 				RequestedCollectionDate = element.ToChild(none + "ReqdColltnDt").ToDateTime("yyyy-MM-dd", DateTime.MinValue),
 
-				PaymentSequenceType = element.ToChild(none + "PmtTpInf").ToChild(
-					none + "SeqTp").ToValue().Parse(),
+				PaymentSequenceType = SepaPaymentSequenceTypeExtension.Parse(element.ToChild(none + "PmtTpInf").ToChild(
+					none + "SeqTp").ToValue()),
 
-				LocalInstrumentCode = element.ToChild(none + "PmtTpInf").ToChild(
+				LocalInstrumentCode = SepaLocalInstrumentExtension.Parse(element.ToChild(none + "PmtTpInf").ToChild(
 					none + "LclInstrm").ToChild(
-					none + "Cd").ToValue().Parse(),
+					none + "Cd").ToValue()),
 
 				CreditorSchemeIdentification = element.ToChild(none + "CdtrSchmeId").ToChild(
 					none + "Id").ToChild(
