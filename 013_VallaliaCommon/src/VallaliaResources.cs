@@ -2,6 +2,7 @@ using System.Drawing;
 using Vallalia.Common.Properties;
 
 namespace Vallalia.Common;
+using vallalia = Vallalia.Common.Properties.vallalia;
 
 /// <summary>
 /// Values resolve per call against the generated resource class's culture.
