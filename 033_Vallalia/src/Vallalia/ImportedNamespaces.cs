@@ -1,7 +1,7 @@
 // Namespaces that files of this code import with a using directive and that hold no type of
 // this code base (their types lie in libraries that are not part of it). They are declared
 // here, empty, so that those directives resolve. Not declared: Vallalia.System (it would hide
-// the root System namespace from every file in Vallalia.*), and names that files use as
+// the root System namespace from every file in Vallalia.*), Vallalia.Annotations (files in Vallalia.* mean the toolkit's Annotations by it), and names that files use as
 // types (Table, Convert, File). Vallalia.Linq belongs to the toolkit.
 namespace Vallalia.Interfaces { }
 namespace Vallalia.Framework { }
@@ -16,7 +16,6 @@ namespace Vallalia.Framework.BusinessObjects.DataDictionary { }
 namespace IBase.BusinessObjects.Acl { }
 namespace Vallalia.Framework.BusinessObjects { }
 namespace Vallalia.Fachlich { }
-namespace Vallalia.Annotations { }
 namespace Vallalia.BaseObjectAttributes { }
 namespace Vallalia.ApplicationServices.Data { }
 namespace Vallalia.Persistence { }
