@@ -3,6 +3,7 @@ using System.ComponentModel;
 using Vallalia.ComponentModel;
 using System.Diagnostics;
 using Vallalia;
+using Kanzlei = Vallalia.Kanzlei;
 
 namespace DrariRia
 {

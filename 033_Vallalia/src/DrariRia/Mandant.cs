@@ -2760,12 +2760,12 @@ namespace DrariRia
 
 		#region Wirtschaftsjahr
 
-        private BindingListView<Wirtschaftsjahr> wirtschaftsjahre;
+        private Vallalia.ComponentModel.BindingListView<Wirtschaftsjahr> wirtschaftsjahre;
 
         /// <summary>
         /// Ruft die Wirtschaftsjahre bzw legt diese fest.
         /// </summary>
-        public BindingListView<Wirtschaftsjahr> Wirtschaftsjahre
+        public Vallalia.ComponentModel.BindingListView<Wirtschaftsjahr> Wirtschaftsjahre
         {
             get
             {
@@ -2773,7 +2773,7 @@ namespace DrariRia
                 {
                     // Created on first read and subscribed exactly once, so list changes surface
                     // on the Mandant from then on.
-                    this.wirtschaftsjahre = new BindingListView<Wirtschaftsjahr>();
+                    this.wirtschaftsjahre = new Vallalia.ComponentModel.BindingListView<Wirtschaftsjahr>();
                     this.wirtschaftsjahre.ListChanged += new ListChangedEventHandler(OnWirtschaftsjahreChanged);
                 }
 
@@ -2933,12 +2933,12 @@ namespace DrariRia
             }
         }
 
-        private BindingListView<MandantFoerderer> foerderer;
+        private Vallalia.ComponentModel.BindingListView<MandantFoerderer> foerderer;
 
         /// <summary>
         /// Ruft die Förderer bzw legt diese fest.
         /// </summary>
-        public BindingListView<MandantFoerderer> Foerderer
+        public Vallalia.ComponentModel.BindingListView<MandantFoerderer> Foerderer
         {
             get
             {
@@ -2946,7 +2946,7 @@ namespace DrariRia
                 {
                     // Created on first read and subscribed exactly once, so list changes surface
                     // on the Mandant from then on.
-                    this.foerderer = new BindingListView<MandantFoerderer>();
+                    this.foerderer = new Vallalia.ComponentModel.BindingListView<MandantFoerderer>();
                     this.foerderer.ListChanged += new ListChangedEventHandler(OnFoerdererChanged);
                 }
 
@@ -3156,12 +3156,12 @@ namespace DrariRia
 
 		#region MandantenGewinnverteilungskonten
 
-		private BindingListView<MandantGewinnverteilungskonto> jahresueberschusskonten;
+		private Vallalia.ComponentModel.BindingListView<MandantGewinnverteilungskonto> jahresueberschusskonten;
 
 		/// <summary>
 		/// Die Ergebnisverwendungskonten für die Gewinnverteilung.
 		/// </summary>
-		public BindingListView<MandantGewinnverteilungskonto> Jahresueberschusskonten
+		public Vallalia.ComponentModel.BindingListView<MandantGewinnverteilungskonto> Jahresueberschusskonten
 		{
 			get
 			{
@@ -3169,7 +3169,7 @@ namespace DrariRia
                 {
 					// Created on first read and subscribed exactly once, so list changes surface
 					// on the Mandant from then on.
-					this.jahresueberschusskonten = new BindingListView<MandantGewinnverteilungskonto>();
+					this.jahresueberschusskonten = new Vallalia.ComponentModel.BindingListView<MandantGewinnverteilungskonto>();
 					this.jahresueberschusskonten.ListChanged += new ListChangedEventHandler(OnJahresueberschusskontenChanged);
                 }
 
@@ -3202,12 +3202,12 @@ namespace DrariRia
 			OnPropertyChanged(string.Empty);
 		}
 
-		private BindingListView<MandantGewinnverteilungskonto> jahresfehlbetragkonten;
+		private Vallalia.ComponentModel.BindingListView<MandantGewinnverteilungskonto> jahresfehlbetragkonten;
 
 		/// <summary>
 		/// Die Ergebnisverwendungskonten für die Gewinnverteilung.
 		/// </summary>
-		public BindingListView<MandantGewinnverteilungskonto> Jahresfehlbetragkonten
+		public Vallalia.ComponentModel.BindingListView<MandantGewinnverteilungskonto> Jahresfehlbetragkonten
 		{
 			get
 			{
@@ -3215,7 +3215,7 @@ namespace DrariRia
                 {
 					// Created on first read and subscribed exactly once, so list changes surface
 					// on the Mandant from then on.
-					this.jahresfehlbetragkonten = new BindingListView<MandantGewinnverteilungskonto>();
+					this.jahresfehlbetragkonten = new Vallalia.ComponentModel.BindingListView<MandantGewinnverteilungskonto>();
 					this.jahresfehlbetragkonten.ListChanged += new ListChangedEventHandler(OnJahresfehlbetragkontenChanged);
                 }
 
@@ -3292,18 +3292,18 @@ namespace DrariRia
 
         #region Aufsichtsratsmitglieder
 
-        private BindingListView<Aufsichtsratsmitglied> aufsichtsratsmitglieder;
+        private Vallalia.ComponentModel.BindingListView<Aufsichtsratsmitglied> aufsichtsratsmitglieder;
 
         /// <summary>
         /// Ruft Aufsichtsratsmitglieder mit Person-Objekt bzw legt diese fest.
         /// </summary>
-        public BindingListView<Aufsichtsratsmitglied> Aufsichtsratsmitglieder
+        public Vallalia.ComponentModel.BindingListView<Aufsichtsratsmitglied> Aufsichtsratsmitglieder
         {
             get
             {
                 if (this.aufsichtsratsmitglieder == null)
                 {
-                    this.aufsichtsratsmitglieder = new BindingListView<Aufsichtsratsmitglied>();
+                    this.aufsichtsratsmitglieder = new Vallalia.ComponentModel.BindingListView<Aufsichtsratsmitglied>();
                 }
 
                 return this.aufsichtsratsmitglieder;
@@ -3331,18 +3331,18 @@ namespace DrariRia
             }
         }
 
-        private BindingListView<AufsichtsratsmitgliedBase> aufsichtsratsmitgliederBase;
+        private Vallalia.ComponentModel.BindingListView<AufsichtsratsmitgliedBase> aufsichtsratsmitgliederBase;
 
         /// <summary>
         /// Ruft Aufsichtsratsmitglieder mit PersonBase-Objekt bzw legt diese fest.
         /// </summary>
-        public BindingListView<AufsichtsratsmitgliedBase> AufsichtsratsmitgliederBase
+        public Vallalia.ComponentModel.BindingListView<AufsichtsratsmitgliedBase> AufsichtsratsmitgliederBase
         {
             get
             {
                 if (this.aufsichtsratsmitgliederBase == null)
                 {
-                    this.aufsichtsratsmitgliederBase = new BindingListView<AufsichtsratsmitgliedBase>();
+                    this.aufsichtsratsmitgliederBase = new Vallalia.ComponentModel.BindingListView<AufsichtsratsmitgliedBase>();
                 }
 
                 return this.aufsichtsratsmitgliederBase;

@@ -12,7 +12,7 @@ namespace Vallalia
 	/// </summary>
 	[Serializable]
 	[DebuggerDisplay("{GetType().Name,nq} Id: {Id} Changed: {Changed}")]
-	public abstract class BaseObject : IBaseObject, INotifyPropertyChanged, IDataErrorInfo, ISupportInitialize
+	public abstract class BaseObject : IBaseObject, INotifyPropertyChanged, IDataErrorInfo, ISupportInitialize, ITransactableObject
 	{
 		private long _id;
 		private bool _changed;
@@ -28,6 +28,9 @@ namespace Vallalia
 
 		[NonSerialized]
 		private PropertyChangedEventHandler _propertyChanged;
+
+		[NonSerialized]
+		private object[] _transactionCopy;
 
 		protected BaseObject()
 		{
@@ -208,6 +211,53 @@ namespace Vallalia
 		protected virtual void OnPropertyChanged(PropertyChangedEventArgs e)
 		{
 			_propertyChanged?.Invoke(this, e);
+		}
+
+		void ITransactableObject.Begin()
+		{
+			BeginTransaction();
+		}
+
+		void ITransactableObject.Commit()
+		{
+			CommitTranscation();
+		}
+
+		void ITransactableObject.Rollback()
+		{
+			RollbackTransaction();
+		}
+
+		/// <summary>Starts an edit that can be undone: keeps the bookkeeping fields to restore.</summary>
+		[EditorBrowsable(EditorBrowsableState.Advanced)]
+		protected virtual void BeginTransaction()
+		{
+			_transactionCopy = new object[] { _id, _changed, _geloescht, _erstelltVon, _erstelltAm, _geaendertVon, _geaendertAm, _erstelltVonFirmaId };
+		}
+
+		/// <summary>Ends the edit and keeps its changes.</summary>
+		[EditorBrowsable(EditorBrowsableState.Advanced)]
+		protected virtual void CommitTranscation()
+		{
+			_transactionCopy = null;
+		}
+
+		/// <summary>Ends the edit and restores the bookkeeping fields kept by BeginTransaction.</summary>
+		[EditorBrowsable(EditorBrowsableState.Advanced)]
+		protected virtual void RollbackTransaction()
+		{
+			object[] copy = _transactionCopy;
+			if (copy == null)
+				return;
+			_id = (long)copy[0];
+			_changed = (bool)copy[1];
+			_geloescht = (bool)copy[2];
+			_erstelltVon = (string)copy[3];
+			_erstelltAm = (DateTime)copy[4];
+			_geaendertVon = (string)copy[5];
+			_geaendertAm = (DateTime)copy[6];
+			_erstelltVonFirmaId = (long)copy[7];
+			_transactionCopy = null;
 		}
 
 		/// <summary>Sets the audit fields of a save: creation on the first save, change afterwards.</summary>

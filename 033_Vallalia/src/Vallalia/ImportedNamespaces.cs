@@ -4,6 +4,8 @@
 // the root System namespace from every file in Vallalia.*), Vallalia.Annotations (files in Vallalia.* mean the toolkit's Annotations by it), and names that files use as
 // types (Table, Convert, File). Vallalia.Linq belongs to the toolkit.
 namespace Vallalia.Interfaces { }
+namespace Vallalia.Utilities { }
+namespace Vallalia.Utilities.Serialisierung { }
 namespace Vallalia.Framework { }
 namespace Vallalia.BusinessObjects { }
 namespace Vallalia.Utility { }
