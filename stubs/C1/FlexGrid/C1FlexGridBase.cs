@@ -110,8 +110,12 @@ namespace C1.Win.C1FlexGrid
             get => scrollPosition;
             set
             {
-                scrollPosition = new Point(Math.Min(0, value.X), Math.Min(0, value.Y));
+                var p = new Point(Math.Min(0, value.X), Math.Min(0, value.Y));
+                if (p == scrollPosition) return;
+                var old = new CellRange(this, TopRow, LeftCol, TopRow, LeftCol);
+                scrollPosition = p;
                 Invalidate();
+                AfterScroll?.Invoke(this, new RangeEventArgs(old, new CellRange(this, TopRow, LeftCol, TopRow, LeftCol)));
             }
         }
 
@@ -223,10 +227,10 @@ namespace C1.Win.C1FlexGrid
                 if (row >= Rows.Count) row = rowSel = Rows.Count - 1;
                 Invalidate();
             }
-            OnAfterDataRefresh(e);
+            OnDataRefresh(e);
         }
 
-        protected virtual void OnAfterDataRefresh(ListChangedEventArgs e) => AfterDataRefresh?.Invoke(this, e);
+        protected virtual void OnDataRefresh(ListChangedEventArgs e) => AfterDataRefresh?.Invoke(this, e);
 
         internal void OnStructureChanged()
         {
@@ -415,7 +419,10 @@ namespace C1.Win.C1FlexGrid
 
         public CellRange GetCellRange(int row, int col) => new CellRange(this, row, col, row, col);
         public CellRange GetCellRange(int row1, int col1, int row2, int col2) => new CellRange(this, row1, col1, row2, col2);
-        public CellRange GetMergedRange(int row, int col) => GetCellRange(row, col);
+        public CellRange GetMergedRange(int row, int col) => GetMergedRange(row, col, true);
+
+        /// <summary>The range a cell shows in; cells are not merged here, so it is the cell itself.</summary>
+        public virtual CellRange GetMergedRange(int row, int col, bool clip) => GetCellRange(row, col);
 
         // ----- cursor and selection -----
 
@@ -521,6 +528,16 @@ namespace C1.Win.C1FlexGrid
         }
 
         public HitTestInfo HitTest(Point pt) => HitTest(pt.X, pt.Y);
+
+        /// <summary>The cell under the mouse pointer.</summary>
+        public HitTestInfo HitTest() => HitTest(PointToClient(MousePosition));
+
+        /// <summary>Repaints the cells of the range.</summary>
+        public void Invalidate(int row1, int col1, int row2, int col2)
+        {
+            if (row2 < row1 || col2 < col1 || row1 < 0 || col1 < 0 || row2 >= Rows.Count || col2 >= Cols.Count) return;
+            Invalidate(Rectangle.Union(GetCellRect(row1, col1), GetCellRect(row2, col2)));
+        }
 
         public HitTestInfo HitTest(int x, int y)
         {
@@ -628,7 +645,9 @@ namespace C1.Win.C1FlexGrid
             });
             Rows.items.RemoveRange(Rows.Fixed, data.Count);
             foreach (var kv in ordered) Rows.items.Add(kv.Key);
+            foreach (var c in Cols) c.Sort = SortFlags.None;
             for (int c = col1; c <= col2; c++) Cols[c].Sort = flags & (SortFlags.Ascending | SortFlags.Descending);
+            SortColumn = Cols[col1];
             Invalidate();
         }
 
@@ -641,10 +660,14 @@ namespace C1.Win.C1FlexGrid
             return string.Compare(Convert.ToString(a, CultureInfo.CurrentCulture), Convert.ToString(b, CultureInfo.CurrentCulture), ignoreCase, CultureInfo.CurrentCulture);
         }
 
+        /// <summary>The column the rows were last sorted by (or whose sort was shown), null if none.</summary>
+        public Column SortColumn { get; private set; }
+
         public void ShowSortAt(SortFlags flags, int col)
         {
             foreach (var c in Cols) c.Sort = SortFlags.None;
-            if (col >= 0 && col < Cols.Count) Cols[col].Sort = flags;
+            SortColumn = col >= 0 && col < Cols.Count ? Cols[col] : null;
+            if (SortColumn != null) SortColumn.Sort = flags;
             Invalidate();
         }
 
@@ -727,6 +750,7 @@ namespace C1.Win.C1FlexGrid
         }
 
         public void AutoSizeCol(int col) => AutoSizeCols(0, col, Rows.Count - 1, col, 0, AutoSizeFlags.None);
+        public void AutoSizeCol(int col, int extraSpace) => AutoSizeCols(0, col, Rows.Count - 1, col, extraSpace, AutoSizeFlags.None);
         public void AutoSizeCols() => AutoSizeCols(0, 0, Rows.Count - 1, Cols.Count - 1, 0, AutoSizeFlags.None);
         public void AutoSizeCols(int extraSpace) => AutoSizeCols(0, 0, Rows.Count - 1, Cols.Count - 1, extraSpace, AutoSizeFlags.None);
         public void AutoSizeCols(int col1, int col2, int extraSpace) => AutoSizeCols(0, col1, Rows.Count - 1, col2, extraSpace, AutoSizeFlags.None);
@@ -743,6 +767,7 @@ namespace C1.Win.C1FlexGrid
                     w = Math.Max(w, TextRenderer.MeasureText(GetDataDisplay(r, c), s.Font).Width);
                 }
                 Cols[c].Width = w + extraSpace + 4;
+                AfterResizeColumn?.Invoke(this, new RowColEventArgs(-1, c));
             }
             Invalidate();
         }
@@ -906,6 +931,8 @@ namespace C1.Win.C1FlexGrid
         public event RowColEventHandler CellChecked;
         public event RowColEventHandler BeforeCollapse;
         public event RowColEventHandler AfterCollapse;
+        public event RangeEventHandler AfterScroll;
+        public event RowColEventHandler AfterResizeColumn;
         public event RangeEventHandler BeforeSelChange;
         public event RangeEventHandler AfterSelChange;
         public event RangeEventHandler BeforeRowColChange;

@@ -150,6 +150,10 @@ namespace C1.C1Preview
         public PageLayout PageLayout { get => PageLayouts.Default; set => PageLayouts.Default = value; }
         public C1PageCollection Pages => pages;
         public bool AllowNonReflowableDocs { get; set; }
+        /// <summary>The resolution the document was made for (kept with it).</summary>
+        public float CreationDpi { get; set; } = 96;
+        /// <summary>A warning from loading the document; null when there is none.</summary>
+        public string WarningText { get; private set; }
         public UnitTypeEnum DefaultUnit { get; set; } = UnitTypeEnum.Document;
         public UnitTypeEnum ResolvedUnit { get; set; } = UnitTypeEnum.Document;
         public string TagOpenParen { get; set; } = "[";
