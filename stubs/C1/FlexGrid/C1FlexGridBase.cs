@@ -522,8 +522,8 @@ namespace C1.Win.C1FlexGrid
             if (show) ShowCell(row, col);
             var r = Rows[row];
             var c = Cols[col];
-            int x = col < Cols.Fixed ? c.Left + scrollPosition.X : c.Left;
-            int y = row < Rows.Fixed ? r.Top + scrollPosition.Y : r.Top;
+            int x = col < Cols.Fixed ? c.Left - scrollPosition.X : c.Left;
+            int y = row < Rows.Fixed ? r.Top - scrollPosition.Y : r.Top;
             return new Rectangle(x, y, c.WidthDisplay, r.HeightDisplay);
         }
 
@@ -542,17 +542,38 @@ namespace C1.Win.C1FlexGrid
         public HitTestInfo HitTest(int x, int y)
         {
             int hr = -1, hc = -1;
+            int[] tops = RowTops(), lefts = ColLefts();
             for (int i = 0; i < Rows.Count && hr < 0; i++)
-            {
-                var rc = GetCellRect(i, 0);
-                if (rc.Height > 0 && y >= rc.Top && y < rc.Bottom) hr = i;
-            }
+                if (Rows[i].HeightDisplay > 0 && y >= tops[i] && y < tops[i] + Rows[i].HeightDisplay) hr = i;
             for (int i = 0; i < Cols.Count && hc < 0; i++)
-            {
-                var rc = GetCellRect(0, i);
-                if (rc.Width > 0 && x >= rc.Left && x < rc.Right) hc = i;
-            }
+                if (Cols[i].WidthDisplay > 0 && x >= lefts[i] && x < lefts[i] + Cols[i].WidthDisplay) hc = i;
             return new HitTestInfo(hr, hc, new Point(x, y));
+        }
+
+        /// <summary>The top of each row on screen; fixed rows do not scroll.</summary>
+        int[] RowTops()
+        {
+            var tops = new int[Rows.Count];
+            int y = 0;
+            for (int i = 0; i < Rows.Count; i++)
+            {
+                tops[i] = i < Rows.Fixed ? y : y + scrollPosition.Y;
+                y += Rows[i].HeightDisplay;
+            }
+            return tops;
+        }
+
+        /// <summary>The left edge of each column on screen; fixed columns do not scroll.</summary>
+        int[] ColLefts()
+        {
+            var lefts = new int[Cols.Count];
+            int x = 0;
+            for (int i = 0; i < Cols.Count; i++)
+            {
+                lefts[i] = i < Cols.Fixed ? x : x + scrollPosition.X;
+                x += Cols[i].WidthDisplay;
+            }
+            return lefts;
         }
 
         // ----- editing -----
@@ -1031,6 +1052,18 @@ namespace C1.Win.C1FlexGrid
             base.OnMouseDown(e);
         }
 
+        /// <summary>The wheel scrolls by three rows, not past the last row.</summary>
+        protected override void OnMouseWheel(MouseEventArgs e)
+        {
+            int top = TopRow;
+            if (top >= 0)
+            {
+                int next = Math.Max(Rows.Fixed, Math.Min(Rows.Count - 1, top - Math.Sign(e.Delta) * 3));
+                if (next != top) TopRow = next;
+            }
+            base.OnMouseWheel(e);
+        }
+
         protected override void OnDoubleClick(EventArgs e)
         {
             base.OnDoubleClick(e);
@@ -1070,16 +1103,17 @@ namespace C1.Win.C1FlexGrid
             var g = e.Graphics;
             using (var b = new SolidBrush(Styles.EmptyArea.BackColor)) g.FillRectangle(b, ClientRectangle);
             var sel = Selection;
+            int[] tops = RowTops(), lefts = ColLefts();
             for (int r = 0; r < Rows.Count; r++)
             {
                 if (!Rows[r].Visible) continue;
-                var rowRect = GetCellRect(r, 0);
-                if (rowRect.Top > ClientSize.Height) break;
-                if (rowRect.Bottom < 0) continue;
+                int h = Rows[r].HeightDisplay;
+                if (r >= Rows.Fixed && tops[r] > ClientSize.Height) break;
+                if (tops[r] + h < 0) continue;
                 for (int c = 0; c < Cols.Count; c++)
                 {
                     if (!Cols[c].Visible) continue;
-                    var rc = GetCellRect(r, c);
+                    var rc = new Rectangle(lefts[c], tops[r], Cols[c].WidthDisplay, h);
                     if (ExtendLastCol && c == Cols.Count - 1) rc.Width = Math.Max(rc.Width, ClientSize.Width - rc.Left);
                     if (rc.Left > ClientSize.Width) break;
                     var style = GetCellStyleDisplay(r, c);

@@ -74,7 +74,7 @@ namespace C1.Win.C1FlexGrid
             {
                 int x = 0;
                 for (int i = 0; i < Index; i++) x += grid.Cols[i].WidthDisplay;
-                return x - grid.ScrollPosition.X;
+                return x + grid.ScrollPosition.X;
             }
         }
         public int Right => Left + WidthDisplay;
@@ -109,7 +109,7 @@ namespace C1.Win.C1FlexGrid
             {
                 int y = 0;
                 for (int i = 0; i < Index; i++) y += grid.Rows[i].HeightDisplay;
-                return y - grid.ScrollPosition.Y;
+                return y + grid.ScrollPosition.Y;
             }
         }
         public int Bottom => Top + HeightDisplay;
