@@ -221,9 +221,17 @@ namespace C1.Win.C1FlexGrid
             }
             else
             {
+                // Rows of items still in the list are kept (with their user data and styles), in the list's order.
                 var list = (IList)sender;
+                var old = new Dictionary<object, Row>();
+                for (int i = Rows.Fixed; i < Rows.items.Count; i++)
+                    if (Rows.items[i].DataSource != null && !old.ContainsKey(Rows.items[i].DataSource)) old[Rows.items[i].DataSource] = Rows.items[i];
                 Rows.items.RemoveRange(Rows.Fixed, Rows.items.Count - Rows.Fixed);
-                foreach (var item in list) Rows.items.Add(new Row(this) { DataSource = item });
+                foreach (var item in list)
+                {
+                    if (item != null && old.TryGetValue(item, out var kept)) { old.Remove(item); Rows.items.Add(kept); }
+                    else Rows.items.Add(new Row(this) { DataSource = item });
+                }
                 if (row >= Rows.Count) row = rowSel = Rows.Count - 1;
                 Invalidate();
             }
