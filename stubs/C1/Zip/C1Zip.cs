@@ -1,10 +1,12 @@
 // Stand-in for ComponentOne C1Zip (C1.C1Zip), written from the callers. The zip archive work is done by the framework's
-// System.IO.Compression (ZipArchive); the zlib streams are written as stored deflate blocks and read with DeflateStream.
+// System.IO.Compression (ZipArchive); the zlib streams (C1ZStreamWriter/Reader) by SharpZipLib's deflater and inflater.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
+using ICSharpCode.SharpZipLib.Zip.Compression;
+using ICSharpCode.SharpZipLib.Zip.Compression.Streams;
 
 namespace C1.C1Zip
 {
@@ -21,29 +23,14 @@ namespace C1.C1Zip
 
     public delegate void ZipProgressEventHandler(object sender, ZipProgressEventArgs e);
 
-    static class Adler32
-    {
-        public static uint Update(uint adler, byte[] buffer, int offset, int count)
-        {
-            uint a = adler & 0xFFFF, b = adler >> 16;
-            for (int i = 0; i < count; i++)
-            {
-                a = (a + buffer[offset + i]) % 65521;
-                b = (b + a) % 65521;
-            }
-            return (b << 16) | a;
-        }
-    }
-
-    /// <summary>Writes zlib data to the base stream. The zlib header goes out with the first data, so the caller may write to
-    /// the base stream after creating the writer. Callers take the bytes before closing the writer, so each Write goes out at
-    /// once as a complete deflate block that any inflater reads; the blocks are stored (not compressed), which keeps every
-    /// block byte-aligned and readable on its own. Closing adds the final block and the Adler-32 checksum.</summary>
+    /// <summary>Writes zlib data (header, deflate data, Adler-32) to the base stream, through SharpZipLib's deflater. Nothing is
+    /// written before the first data, so the caller may write to the base stream after creating the writer. Flush hands on
+    /// all data written so far in a form the reader can inflate (callers take the bytes before closing the writer);
+    /// closing ends the data and adds the checksum. The base stream stays open.</summary>
     public class C1ZStreamWriter : Stream
     {
         readonly Stream baseStream;
-        bool started;
-        uint adler = 1;
+        readonly DeflaterOutputStream deflate;
         bool closed;
 
         public C1ZStreamWriter(Stream baseStream) : this(baseStream, CompressionLevelEnum.DefaultCompression) { }
@@ -51,24 +38,7 @@ namespace C1.C1Zip
         public C1ZStreamWriter(Stream baseStream, CompressionLevelEnum level)
         {
             this.baseStream = baseStream;
-        }
-
-        void Start()
-        {
-            if (started) return;
-            started = true;
-            baseStream.WriteByte(0x78);
-            baseStream.WriteByte(0x01);
-        }
-
-        void Block(byte[] buffer, int offset, int count, bool final)
-        {
-            baseStream.WriteByte(final ? (byte)1 : (byte)0);
-            baseStream.WriteByte((byte)count);
-            baseStream.WriteByte((byte)(count >> 8));
-            baseStream.WriteByte((byte)~count);
-            baseStream.WriteByte((byte)(~count >> 8));
-            baseStream.Write(buffer, offset, count);
+            deflate = new DeflaterOutputStream(baseStream, new Deflater((int)level, false)) { IsStreamOwner = false };
         }
 
         public Stream BaseStream => baseStream;
@@ -78,20 +48,8 @@ namespace C1.C1Zip
         public override long Length => throw new NotSupportedException();
         public override long Position { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
 
-        public override void Write(byte[] buffer, int offset, int count)
-        {
-            Start();
-            adler = Adler32.Update(adler, buffer, offset, count);
-            while (count > 0)
-            {
-                int n = Math.Min(count, 0xFFFF);
-                Block(buffer, offset, n, false);
-                offset += n;
-                count -= n;
-            }
-        }
-
-        public override void Flush() => baseStream.Flush();
+        public override void Write(byte[] buffer, int offset, int count) => deflate.Write(buffer, offset, count);
+        public override void Flush() => deflate.Flush();
         public override int Read(byte[] buffer, int offset, int count) => throw new NotSupportedException();
         public override long Seek(long offset, SeekOrigin origin) => throw new NotSupportedException();
         public override void SetLength(long value) => throw new NotSupportedException();
@@ -101,39 +59,24 @@ namespace C1.C1Zip
             if (disposing && !closed)
             {
                 closed = true;
-                Start();
-                Block(new byte[0], 0, 0, true);
-                baseStream.WriteByte((byte)(adler >> 24));
-                baseStream.WriteByte((byte)(adler >> 16));
-                baseStream.WriteByte((byte)(adler >> 8));
-                baseStream.WriteByte((byte)adler);
+                deflate.Finish();
+                deflate.Dispose();
                 baseStream.Flush();
             }
             base.Dispose(disposing);
         }
     }
 
-    /// <summary>Reads zlib-compressed data from the base stream.</summary>
+    /// <summary>Reads zlib data from the base stream through SharpZipLib's inflater. The base stream stays open.</summary>
     public class C1ZStreamReader : Stream
     {
         readonly Stream baseStream;
-        DeflateStream deflate;
+        readonly InflaterInputStream inflate;
 
-        public C1ZStreamReader(Stream baseStream) { this.baseStream = baseStream; }
-
-        DeflateStream Inflater
+        public C1ZStreamReader(Stream baseStream)
         {
-            get
-            {
-                if (deflate == null)
-                {
-                    int cmf = baseStream.ReadByte(), flg = baseStream.ReadByte();
-                    if (cmf < 0 || flg < 0 || (cmf & 0x0F) != 8 || ((cmf << 8) | flg) % 31 != 0)
-                        throw new InvalidDataException("The stream holds no zlib data.");
-                    deflate = new DeflateStream(baseStream, CompressionMode.Decompress, true);
-                }
-                return deflate;
-            }
+            this.baseStream = baseStream;
+            inflate = new InflaterInputStream(baseStream) { IsStreamOwner = false };
         }
 
         public Stream BaseStream => baseStream;
@@ -142,7 +85,7 @@ namespace C1.C1Zip
         public override bool CanWrite => false;
         public override long Length => throw new NotSupportedException();
         public override long Position { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
-        public override int Read(byte[] buffer, int offset, int count) => Inflater.Read(buffer, offset, count);
+        public override int Read(byte[] buffer, int offset, int count) => inflate.Read(buffer, offset, count);
         public override void Flush() { }
         public override long Seek(long offset, SeekOrigin origin) => throw new NotSupportedException();
         public override void SetLength(long value) => throw new NotSupportedException();
@@ -150,7 +93,7 @@ namespace C1.C1Zip
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing) deflate?.Dispose();
+            if (disposing) inflate.Dispose();
             base.Dispose(disposing);
         }
     }
