@@ -133,15 +133,17 @@ namespace C1.Win.C1FlexGrid
             }
         }
 
-        /// <summary>The row's node; a row that is no node answers the node it belongs to.</summary>
+        /// <summary>The row's node. A row that is no node answers a leaf one level below the node it belongs to,
+        /// so that EnsureVisible and GetNode work from any row.</summary>
         public Node Node
         {
             get
             {
                 if (node != null) return node;
+                int level = 0;
                 for (int i = Index - 1; i >= grid.Rows.Fixed; i--)
-                    if (grid.Rows[i].node != null) return grid.Rows[i].node;
-                return null;
+                    if (grid.Rows[i].node != null) { level = grid.Rows[i].node.Level + 1; break; }
+                return new Node(this, true) { Level = level };
             }
         }
 

@@ -10,7 +10,10 @@ namespace C1.Win.C1FlexGrid
     {
         bool collapsed;
 
+        readonly bool leaf;
+
         internal Node(Row row) { Row = row; }
+        internal Node(Row row, bool leaf) { Row = row; this.leaf = leaf; }
 
         public Row Row { get; }
         public int Level { get; set; }
@@ -24,6 +27,7 @@ namespace C1.Win.C1FlexGrid
         {
             var rows = Row.grid.Rows;
             var list = new List<Row>();
+            if (leaf) return list;
             for (int i = Row.Index + 1; i < rows.Count; i++)
             {
                 var n = rows[i].OwnNode;
@@ -37,11 +41,15 @@ namespace C1.Win.C1FlexGrid
         {
             get
             {
+                // direct children: the subnodes whose parent this is, and the plain rows before the first subnode
                 int c = 0;
+                bool underSubnode = false;
                 foreach (var r in SubRows())
                 {
                     var n = r.OwnNode;
-                    if (n == null || n.Level == Level + 1 || n.Level > Level + 1 && n.GetNode(NodeTypeEnum.Parent) == this) c++;
+                    if (n == null) { if (!underSubnode) c++; continue; }
+                    underSubnode = true;
+                    if (n.GetNode(NodeTypeEnum.Parent) == this) c++;
                 }
                 return c;
             }
