@@ -99,6 +99,17 @@ namespace C1.C1Preview
         internal RenderFragment(RenderObject ro, Page page, double top, SizeD size)
         {
             RenderObject = ro; Page = page; Top = top; Size = size;
+            FirstRow = 0; RowCount = -1;
+        }
+
+        /// <summary>For a table split over pages: the rows on this page (header rows repeat besides).</summary>
+        internal int FirstRow { get; set; }
+        internal int RowCount { get; set; }
+
+        internal string Text()
+        {
+            if (RenderObject is RenderTable t && RowCount >= 0) return t.RowsText(FirstRow, RowCount);
+            return RenderObject.ContentTextForExport();
         }
 
         public RenderObject RenderObject { get; }
@@ -210,14 +221,44 @@ namespace C1.C1Preview
                 if (ro.LayoutChangeBefore?.PageLayout != null) layout = ro.LayoutChangeBefore.PageLayout;
                 var size = ro.CalcSize(Unit.Auto, ro.Height);
                 double usable = Usable(layout);
-                if (!newPage && page != null && y + size.Height > usable && page.HasFragments) newPage = true;
-                if (newPage || page == null)
+                if (ro is RenderTable table && table.SplitVertBehavior != SplitBehaviorEnum.Never && size.Height > usable - y)
                 {
-                    page = AddPage(layout);
-                    y = 0;
+                    // a table taller than the room left goes on row by row, repeating its page header rows
+                    if (newPage || page == null) { page = AddPage(layout); y = 0; }
+                    var heights = table.RowHeights();
+                    var header = table.RowGroups.GetPageHeader();
+                    double headerHeight = 0;
+                    if (header != null)
+                        for (int r = header.StartIndex; r < header.StartIndex + header.Count && r < heights.Length; r++) headerHeight += heights[r];
+                    int first = 0;
+                    double h = 0;
+                    for (int r = 0; r <= heights.Length; r++)
+                    {
+                        bool end = r == heights.Length;
+                        if (!end && (h + heights[r] <= usable - y || r == first))
+                        {
+                            h += heights[r];
+                            continue;
+                        }
+                        page.Fragments.Add(new RenderFragment(ro, page, y, new SizeD(size.Width, h)) { FirstRow = first, RowCount = r - first });
+                        if (end) { y += h; break; }
+                        page = AddPage(layout);
+                        y = 0;
+                        first = r;
+                        h = heights[r] + (header != null && r > header.StartIndex ? headerHeight : 0);
+                    }
                 }
-                page.Fragments.Add(new RenderFragment(ro, page, y, size));
-                y += size.Height;
+                else
+                {
+                    if (!newPage && page != null && y + size.Height > usable && page.HasFragments) newPage = true;
+                    if (newPage || page == null)
+                    {
+                        page = AddPage(layout);
+                        y = 0;
+                    }
+                    page.Fragments.Add(new RenderFragment(ro, page, y, size));
+                    y += size.Height;
+                }
                 breakNext = ro.BreakAfter == BreakEnum.Page || ro.LayoutChangeAfter is LayoutChangeNewPage;
                 if (ro.LayoutChangeAfter?.PageLayout != null) layout = ro.LayoutChangeAfter.PageLayout;
             }
@@ -331,7 +372,7 @@ namespace C1.C1Preview
                     float top = e.MarginBounds.Top;
                     foreach (var f in page.Fragments)
                     {
-                        var text = f.RenderObject is RenderObject ro ? ro.ContentTextForExport() : "";
+                        var text = f.Text();
                         e.Graphics.DrawString(text, f.RenderObject.Style.Font, Brushes.Black, new RectangleF(e.MarginBounds.Left, top, e.MarginBounds.Width, e.MarginBounds.Bottom - top));
                         top += (float)f.Size.Height;
                     }

@@ -78,7 +78,7 @@ namespace C1.Win.C1Preview
             foreach (var page in doc.Pages)
             {
                 if (page.PageNo > 1) sb.Append("\r\n").Append('-', 60).Append("\r\n");
-                foreach (var f in page.Fragments) sb.Append(f.RenderObject.ContentTextForExport()).Append("\r\n");
+                foreach (var f in page.Fragments) sb.Append(f.Text()).Append("\r\n");
             }
             view.Text = sb.ToString().Replace("\n", "\r\n").Replace("\r\r\n", "\r\n");
         }

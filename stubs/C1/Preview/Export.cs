@@ -115,7 +115,7 @@ namespace C1.C1Preview.Export
             {
                 var content = new StringBuilder("BT /F1 10 Tf 12 TL 56 800 Td\n");
                 foreach (var f in page.Fragments)
-                    foreach (var line in (f.RenderObject.ContentTextForExport() ?? "").Replace("\r", "").Split('\n'))
+                    foreach (var line in (f.Text() ?? "").Replace("\r", "").Split('\n'))
                         content.Append('(').Append(PdfEscape(line.Replace('\t', ' '))).Append(") Tj T*\n");
                 content.Append("ET");
                 pageIds.Add(next);

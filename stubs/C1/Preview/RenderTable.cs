@@ -19,6 +19,8 @@ namespace C1.C1Preview
             RowGroups = new TableVectorGroupCollection(this);
             ColGroups = new TableVectorGroupCollection(this);
             CellStyle = new Style { Parent = Style };
+            // a table goes on over pages unless told not to
+            SplitVertBehavior = SplitBehaviorEnum.SplitIfNeeded;
         }
 
         public RenderTable(C1PrintDocument document) : this() { Document = document; }
@@ -38,6 +40,47 @@ namespace C1.C1Preview
         {
             if (Rows.Count <= row) Rows.Count = row + 1;
             if (Cols.Count <= col) Cols.Count = col + 1;
+        }
+
+        /// <summary>The height of each row in document units: its set height, else its tallest cell.</summary>
+        internal double[] RowHeights()
+        {
+            var heights = new double[Rows.Count];
+            foreach (var kv in cells)
+            {
+                int r = kv.Key.Item1;
+                if (r >= heights.Length || kv.Value.RenderObject == null) continue;
+                var w = kv.Key.Item2 < Cols.Count ? Cols[kv.Key.Item2].Width : Unit.Auto;
+                heights[r] = Math.Max(heights[r], kv.Value.RenderObject.CalcSize(w, Unit.Auto).Height);
+            }
+            for (int r = 0; r < heights.Length; r++)
+            {
+                var set = Rows[r].Height;
+                if (!set.IsAuto && !set.IsEmpty && set.UnitType != UnitTypeEnum.Percent) heights[r] = set.ConvertUnit(UnitTypeEnum.Document);
+                if (!Rows[r].Visible) heights[r] = 0;
+            }
+            return heights;
+        }
+
+        /// <summary>The text of the header rows that repeat on each page and of the rows given.</summary>
+        internal string RowsText(int first, int count)
+        {
+            var header = RowGroups.GetPageHeader();
+            var rows = new List<int>();
+            if (header != null && first > header.StartIndex)
+                for (int r = header.StartIndex; r < header.StartIndex + header.Count; r++) rows.Add(r);
+            for (int r = first; r < first + count; r++) rows.Add(r);
+            var sb = new StringBuilder();
+            foreach (var r in rows)
+            {
+                if (sb.Length > 0) sb.Append(Environment.NewLine);
+                for (int c = 0; c < Cols.Count; c++)
+                {
+                    if (c > 0) sb.Append('\t');
+                    if (cells.TryGetValue((r, c), out var cell)) sb.Append(cell.ContentText());
+                }
+            }
+            return sb.ToString();
         }
 
         internal override string ContentText()
