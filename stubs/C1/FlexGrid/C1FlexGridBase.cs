@@ -213,11 +213,27 @@ namespace C1.Win.C1FlexGrid
             return type == null ? PropertyDescriptorCollection.Empty : TypeDescriptor.GetProperties(type);
         }
 
+        bool ItemTypeChanged(IList list)
+        {
+            var props = ItemProperties(list);
+            foreach (var c in Cols)
+                if (c.boundProperty != null && props.Find(c.boundProperty.Name, false)?.ComponentType != c.boundProperty.ComponentType) return true;
+            int browsable = 0;
+            foreach (PropertyDescriptor p in props) if (p.IsBrowsable) browsable++;
+            return AutoGenerateColumns && Cols.Count - Cols.Fixed != browsable;
+        }
+
         void BoundListChanged(object sender, ListChangedEventArgs e)
         {
             if (e.ListChangedType == ListChangedType.ItemChanged)
             {
                 Invalidate();
+            }
+            else if (e.ListChangedType == ListChangedType.PropertyDescriptorAdded || e.ListChangedType == ListChangedType.PropertyDescriptorDeleted
+                || e.ListChangedType == ListChangedType.PropertyDescriptorChanged || e.ListChangedType == ListChangedType.Reset && ItemTypeChanged((IList)sender))
+            {
+                // the items' properties changed (e.g. a binding source got a list of another type): bind anew
+                Bind();
             }
             else
             {
