@@ -1,4 +1,3 @@
-using Vallalia.Core.UI.Abstractions;
 using Microsoft.WindowsAPICodePack.Dialogs;
 using System;
 using System.Collections;
