@@ -21,6 +21,8 @@ namespace Vallalia.Core.UI.Validations.Entities
 
         bool IgnoreValidation { get; set; }
 
+        IEnumerable<Vallalia.Core.UI.ViewModels.IBindable> GetChildModels();
+
         bool GetHasErrorsWithChildren();
         bool HasErrorsByPropertyName(string propertyName);
         bool GetHasErrorsByPropertyNameWithChildren(string propertyName);
