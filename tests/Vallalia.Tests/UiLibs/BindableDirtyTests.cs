@@ -1,0 +1,59 @@
+using System.Collections.Generic;
+using Vallalia.Core.UI.Attributes;
+using Vallalia.Core.UI.ViewModels;
+using Xunit;
+
+namespace Vallalia.Tests.UiLibs
+{
+    public class BindableDirtyTests
+    {
+        class Posten : Bindable
+        {
+            private decimal _betrag;
+            private string _markierung;
+
+            public decimal Betrag { get => _betrag; set => SetProperty(ref _betrag, value); }
+
+            [IsDirtyIgnored]
+            public virtual string Markierung { get => _markierung; set => SetProperty(ref _markierung, value); }
+        }
+
+        class PostenOhneIgnore : Posten
+        {
+            // An override without the attribute makes the property count again.
+            public override string Markierung { get => base.Markierung; set => base.Markierung = value; }
+        }
+
+        class Beleg : Bindable
+        {
+            public Posten Posten { get; } = new Posten();
+
+            public override IEnumerable<IBindable> GetChildModels()
+            {
+                yield return Posten;
+            }
+        }
+
+        [Fact]
+        public void ChangesMarkDirtyExceptIgnoredAndChildrenAreFollowed()
+        {
+            var beleg = new Beleg();
+            Assert.False(beleg.GetIsDirtyWithChildren());
+
+            beleg.Posten.Markierung = "x";
+            Assert.False(beleg.Posten.IsDirty);
+            beleg.Posten.Betrag = 0m;
+            Assert.False(beleg.Posten.IsDirty);
+
+            beleg.Posten.Betrag = 12.5m;
+            Assert.False(beleg.IsDirty);
+            Assert.True(beleg.GetIsDirtyWithChildren());
+
+            beleg.ResetIsDirtyWithChildren();
+            Assert.False(beleg.GetIsDirtyWithChildren());
+
+            var ohne = new PostenOhneIgnore { Markierung = "y" };
+            Assert.True(ohne.IsDirty);
+        }
+    }
+}
