@@ -1,20 +1,4 @@
 using System;
-using System.Windows.Forms;
-
-using C1.C1Preview;
-using C1.Win.C1FlexGrid;
-
-using Vallalia.General.COM.Utils;
-
-using DrariRia;
-using DrariRia.Security;
-
-using Vallalia.Connector.ADO;
-using Vallalia.Connector.Common;
-
-using Vallalia.Rechnungswesen.Buchen;
-
-using Vallalia.Portal;
 
 namespace Vallalia.Fibu.Clearing
 {
