@@ -15,6 +15,8 @@ namespace Galvira.Swift
 
         public SwiftAmt Amount { get; }
         public decimal Value { get { return Amount.Value; } }
+        /// <summary>The signed value (negative for a debit balance).</summary>
+        public decimal DecValue { get { return Amount.Value; } }
         public string Currency { get { return Amount.Currency; } }
         public SwiftDate Date { get; }
         public SwiftTime Time { get; set; }

@@ -23,6 +23,12 @@ namespace Galvira.Swift
         public int Minute { get { return (m_nSeconds - 1) / 60 % 60; } }
         public int Second { get { return (m_nSeconds - 1) % 60; } }
 
+        /// <summary>The given day at this time of day.</summary>
+        public DateTime AddTime(DateTime tDate)
+        {
+            return IsNull ? tDate.Date : tDate.Date.AddHours(Hour).AddMinutes(Minute).AddSeconds(Second);
+        }
+
         public static SwiftTime Parse(string s)
         {
             if (string.IsNullOrEmpty(s))
