@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using Vallalia.C1.Controls;
 
 namespace Vallalia.BankFinaGem.Loader
 {
