@@ -2,6 +2,8 @@ using System;
 using System.ComponentModel;
 using Vallalia.ComponentModel;
 using System.Diagnostics;
+using Vallalia;
+using Kanzlei = Vallalia.Kanzlei;
 
 namespace DrariRia
 {

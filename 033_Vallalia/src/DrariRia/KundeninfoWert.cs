@@ -1,11 +1,11 @@
 using Vallalia.ComponentModel;
-using Vallalia.System;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Globalization;
 using System.Linq;
 using System.Text;
+using Vallalia;
 
 namespace DrariRia
 {

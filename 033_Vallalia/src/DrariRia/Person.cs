@@ -6,6 +6,8 @@ using System.Drawing.Design;
 using System.Linq;
 
 using HmdsCommon = Vallalia.Common;
+using Steuern = Vallalia.Steuern;
+using Vallalia;
 
 namespace DrariRia
 {
