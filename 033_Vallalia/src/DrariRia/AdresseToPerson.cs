@@ -10,7 +10,7 @@ namespace DrariRia
     /// sync direction.
     /// </summary>
     [Serializable]
-    public class AdresseToPerson: DrariRia.BaseObject
+    public class AdresseToPerson: Vallalia.BaseObject
     {
         #region Fields...
         private string _adresscode;

@@ -12,7 +12,7 @@ namespace DrariRia
     /// </summary>
     [Serializable]
     [DebuggerDisplay("{StrassePostfach,nq}; {PLZOrt,nq}")]
-    public abstract class Anschrift: DrariRia.BaseObject
+    public abstract class Anschrift: Vallalia.BaseObject
     {
         #region Fields...
         private string _abwName;

@@ -10,7 +10,7 @@ namespace DrariRia
     /// against the start.
     /// </summary>
     [Serializable]
-    public class Arbeitsunterbrechung: DrariRia.BaseObject
+    public class Arbeitsunterbrechung: Vallalia.BaseObject
     {
         #region Fields...
         private Arbeitsunterbrechungsarten _art;

@@ -17,7 +17,7 @@ namespace DrariRia
 {	
 	[Serializable()]
 	[ArchivStammsatz()]
-	public class FBDokumentVorlage : DrariRia.BaseObject
+	public class FBDokumentVorlage : Vallalia.BaseObject
 	{	
 		
 		#region Members

@@ -17,7 +17,7 @@ namespace DrariRia
 {	
 	[Serializable()]
 	[ArchivStammsatz()]
-	public class FBKorrBaustein : DrariRia.BaseObject
+	public class FBKorrBaustein : Vallalia.BaseObject
 	{	
 		
 		#region Members

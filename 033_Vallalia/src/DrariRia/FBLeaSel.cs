@@ -16,7 +16,7 @@ using Vallalia;
 namespace DrariRia
 {	
 	[Serializable()]
-	public class FBLeaSel : DrariRia.BaseObject
+	public class FBLeaSel : Vallalia.BaseObject
 	{	
 		
 		#region Members

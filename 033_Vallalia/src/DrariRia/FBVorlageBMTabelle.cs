@@ -17,7 +17,7 @@ namespace DrariRia
 {	
 	[Serializable()]
 	[ArchivStammsatz()]
-	public class FBVorlageBMTabelle : DrariRia.BaseObject
+	public class FBVorlageBMTabelle : Vallalia.BaseObject
 	{	
 		
 		#region Members

@@ -17,7 +17,7 @@ namespace DrariRia
 {	
 	[Serializable()]
 	[ArchivStammsatz()]
-	public class FBVorlagenGruppe : DrariRia.BaseObject
+	public class FBVorlagenGruppe : Vallalia.BaseObject
 	{	
 		
 		#region Members

@@ -16,7 +16,7 @@ using Vallalia;
 namespace DrariRia
 {	
 	[Serializable()]
-	public class FBZustSB : DrariRia.BaseObject
+	public class FBZustSB : Vallalia.BaseObject
 	{	
 		
 		#region Members

@@ -6,6 +6,7 @@ using System.Drawing.Design;
 using System.Linq;
 
 using HmdsCommon = Vallalia.Common;
+using Kanzlei = Vallalia.Kanzlei;
 using Steuern = Vallalia.Steuern;
 using Vallalia;
 

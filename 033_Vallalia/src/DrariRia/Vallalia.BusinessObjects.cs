@@ -11,7 +11,7 @@ namespace DrariRia
 	/// </summary>
 	[Serializable]
 	[Vallalia.ComponentModel.ArchivStammsatz()]
-	public abstract class OeffEinrichtung : global::Vallalia.StandardBusinessObjects.BaseObject
+	public abstract class OeffEinrichtung : Vallalia.BaseObject
 	{
 		/// <summary>
 		/// Each single reference keeps both the object and its id, plus a Loaded flag. This lets a

@@ -11,7 +11,7 @@ namespace DrariRia
     /// compare equal.
     /// </summary>
     [Serializable]
-    public class VerrechnungskontoZuordnung: DrariRia.BaseObject
+    public class VerrechnungskontoZuordnung: Vallalia.BaseObject
     {
         #region Fields...
         private Mandant _mandant;

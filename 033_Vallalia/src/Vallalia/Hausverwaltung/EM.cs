@@ -7,7 +7,7 @@ namespace Vallalia.Hausverwaltung
 	/// delivery settings.
 	/// </summary>
 	[Serializable]
-	public class EM : Vallalia.System.BaseObject
+	public class EM : Vallalia.BaseObject
 	{
 		public EM() : 
 				base()

@@ -7,7 +7,7 @@ namespace Vallalia.Hausverwaltung
 	/// a loaded object and as a bare id, so a row can exist before its references are loaded.
 	/// </summary>
 	[Serializable]
-	public class EinheitKostenposition : Vallalia.System.BaseObject
+	public class EinheitKostenposition : Vallalia.BaseObject
 	{
 		public EinheitKostenposition() : 
 				base()

@@ -6,7 +6,7 @@ namespace Vallalia.Hausverwaltung
 	/// Change-tracked occupant count of an Einheit valid from the date in Per.
 	/// </summary>
 	[Serializable]
-	public class EinheitPersonen : Vallalia.System.BaseObject
+	public class EinheitPersonen : Vallalia.BaseObject
 	{
 		public EinheitPersonen() : 
 				base()

@@ -6,7 +6,7 @@ namespace Vallalia.Hausverwaltung
 	/// Change-tracked value of a Zusatzfeld for one Einheit, kept as a string in Data.
 	/// </summary>
 	[Serializable]
-	public class EinheitZusatzfeld : Vallalia.System.BaseObject
+	public class EinheitZusatzfeld : Vallalia.BaseObject
 	{
 		public EinheitZusatzfeld() : 
 				base()

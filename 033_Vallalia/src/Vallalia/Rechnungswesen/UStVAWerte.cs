@@ -14,7 +14,7 @@ namespace Vallalia.Rechnungswesen
     /// assigning the current value leaves the object clean.
     /// </summary>
     [global::System.Serializable()]
-    public class UStVAWerte : global::Vallalia.ComponentModel.BaseObject
+    public class UStVAWerte : Vallalia.BaseObject
     {
         /// <summary>
         /// Create an instance of an 'UStVAWerte' with default values.

@@ -14,7 +14,7 @@ namespace Vallalia.Rechnungswesen
     /// really differs.
     /// </summary>
     [global::System.Serializable()]
-    public class VbErfassungenKorrektur : global::Vallalia.ComponentModel.BaseObject
+    public class VbErfassungenKorrektur : Vallalia.BaseObject
     {
         /// <summary>
         /// Create an instance of an 'VbErfassungenKorrektur' with default values.

@@ -22,7 +22,7 @@ namespace Vallalia.Rechnungswesen
 	/// is a no-op with no event.
 	/// </summary>
 	[global::System.Serializable]
-    public class WgGebDaten : global::Vallalia.Rechnungswesen.BaseObject
+    public class WgGebDaten : Vallalia.BaseObject
     {
 		#region BaseObject Attributes
 		

@@ -20,7 +20,7 @@ namespace Vallalia.Rechnungswesen
 	/// is a general Anschrift. Setters set Changed and raise PropertyChanged only on a real change.
 	/// </summary>
 	[global::System.Serializable]
-    public class WgGrStueckDaten : global::Vallalia.Rechnungswesen.BaseObject
+    public class WgGrStueckDaten : Vallalia.BaseObject
     {
 		#region BaseObject Attributes
 		

@@ -889,7 +889,7 @@ namespace Vallalia.Steuern
 	/// CascadeOrphaned for the child when this link is deleted.
 	/// </summary>
 	[Serializable()]		
-	public class ESt1CBerechnungKinder : Vallalia.BusinessObjects.BaseObject 
+	public class ESt1CBerechnungKinder : Vallalia.BaseObject 
 	{
 	    
 		#region Private Felder

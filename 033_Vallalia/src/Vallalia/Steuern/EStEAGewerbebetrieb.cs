@@ -13,7 +13,7 @@ namespace Vallalia.Steuern
   /// Wrappertyp fuer das Steuern/EStEAGewerbebetrieb EntityObjekt.
   /// </summary>
   [global::System.SerializableAttribute()]
-  public class EStEAGewerbebetrieb : Vallalia.BusinessObjects.BaseObject
+  public class EStEAGewerbebetrieb : Vallalia.BaseObject
   {
     /// <summary>
     /// Privates Feld fuer MandantNummer.

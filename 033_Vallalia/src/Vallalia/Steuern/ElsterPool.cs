@@ -2,7 +2,7 @@ namespace Vallalia.Steuern
 {
     /// <summary>Persistent object class of business object base library.</summary>
     [System.Serializable]
-    public class ElsterPool: global::Vallalia.BusinessObjects.BaseObjects.BaseObject
+    public class ElsterPool: Vallalia.BaseObject
     {
         #region Fields
 

@@ -3,7 +3,7 @@ namespace Vallalia.Steuern
     /// <summary>Persistent object class of business object base library.</summary>
     [System.Serializable]
     [Vallalia.ComponentModel.DokumentActivator("Vallalia.Kanzlei.ElsterPoolLogDokumentActivator, Vallalia.KanzleiLib, Version=1.0.0.0, Culture=neutral, PublicKeyToken=3d2226e8d0d9d6a8")]
-    public class ElsterPoolLog: global::Vallalia.BusinessObjects.BaseObjects.BaseObject
+    public class ElsterPoolLog: Vallalia.BaseObject
     {
         #region Fields
 

@@ -13,7 +13,7 @@ namespace Vallalia.Steuern
   /// Wrappertyp fuer das Steuern/Organgesellschaft EntityObjekt.
   /// </summary>
   [global::System.SerializableAttribute()]
-  public class OrgangesellschaftBase : Vallalia.BusinessObjects.BaseObject
+  public class OrgangesellschaftBase : Vallalia.BaseObject
   {
     /// <summary>
     /// Privates Feld fuer OrderKennung.

@@ -13,7 +13,7 @@ namespace Vallalia.Steuern
   /// Wrappertyp fuer das Steuern/Organschaft EntityObjekt.
   /// </summary>
   [global::System.SerializableAttribute()]
-  public class OrganschaftBase : Vallalia.BusinessObjects.BaseObject
+  public class OrganschaftBase : Vallalia.BaseObject
   {
     /// <summary>
     /// Privates Feld fuer IsOrgangesellschaft.
