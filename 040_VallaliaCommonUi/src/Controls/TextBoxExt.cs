@@ -292,10 +292,11 @@ namespace Vallalia.Common.Ui.Controls
         }
         
         /// <summary>
-        /// Write-only through the interface; reading goes through the class member.
+        /// Passes through to the class member.
         /// </summary>
         bool ITextInput.IsEnabled
         {
+            get => IsEnabled;
             set => IsEnabled = value;
         }
 

@@ -1,5 +1,4 @@
 using Vallalia.Common.Ui.Colors;
-using Vallalia.Core.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
