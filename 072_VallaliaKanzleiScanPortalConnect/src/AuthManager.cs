@@ -138,7 +138,7 @@ namespace Vallalia.Kanzlei.Scan.Portal.Connection
                 // Only the user id is URL-encoded; portal and session id go into the query
                 // unchanged.
                 var request = HttpWebRequest.Create(
-                    $"https://www.portal-server.example/asp.client/1.0.0.9.6/check_login.php?portal={auth.Kanzlei}&userid={HttpUtility.UrlEncode(auth.User)}&sessionid={auth.SessionId}&lang={Thread.CurrentThread.CurrentUICulture.IetfLanguageTag}");
+                    $"{Properties.Settings.Default.PortalServer}/check_login.php?portal={auth.Kanzlei}&userid={HttpUtility.UrlEncode(auth.User)}&sessionid={auth.SessionId}&lang={Thread.CurrentThread.CurrentUICulture.IetfLanguageTag}");
 
                 var result = new StringBuilder();
 
@@ -186,7 +186,7 @@ namespace Vallalia.Kanzlei.Scan.Portal.Connection
                 _statusDelegate.Invoke(AuthenticationStatusEnum.QueryServer,
                     Resources.RequestToAppSrv);
 
-                var request = HttpWebRequest.Create("https://www.portal-server.example/asp.client/1.0.0.9.6/setAppPw.php");
+                var request = HttpWebRequest.Create(Properties.Settings.Default.PortalServer + "/setAppPw.php");
 
                 var postOptions = new Collection<KeyValuePair<string, string>>
                 {
@@ -258,7 +258,7 @@ namespace Vallalia.Kanzlei.Scan.Portal.Connection
             {
                 _statusDelegate.Invoke(AuthenticationStatusEnum.QueryServer, Resources.RequestToAppSrv);
 
-                var request = HttpWebRequest.Create("https://www.portal-server.example/asp.client/1.0.0.9.6/anmeldung.php");
+                var request = HttpWebRequest.Create(Properties.Settings.Default.PortalServer + "/anmeldung.php");
 
                 var postOptions = new Collection<KeyValuePair<string, string>>
                 {

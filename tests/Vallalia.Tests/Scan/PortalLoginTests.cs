@@ -1,0 +1,71 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+using Vallalia.Kanzlei.Scan.Portal.Connection;
+using Vallalia.Stubs.Portal;
+using Xunit;
+using PortalSettings = Vallalia.Kanzlei.Scan.Portal.Connection.Properties.Settings;
+
+namespace Vallalia.Tests.Scan
+{
+    /// <summary>
+    /// The scan client's sign-in (AuthManager, as the login dialog starts it) against the portal stand-in.
+    /// </summary>
+    public class PortalLoginTests : IDisposable
+    {
+        private readonly PortalServer _portal;
+
+        public PortalLoginTests()
+        {
+            _portal = new PortalServer(Path.Combine(Path.GetTempPath(), "vallalia-portal-" + Guid.NewGuid().ToString("N")));
+            _portal.AddAccount(new PortalAccount { Portal = "kanzlei1", User = "mueller", Password = "geheim", Mandant = "10042", UserPerm = "Kunde", FullName = "Erika Müller" });
+            PortalSettings.Default.PortalServer = _portal.ScriptAddress;
+        }
+
+        public void Dispose() => _portal.Dispose();
+
+        private static List<KeyValuePair<AuthenticationStatusEnum, string>> SignIn(AuthManager manager, string password)
+        {
+            var steps = new List<KeyValuePair<AuthenticationStatusEnum, string>>();
+            using (var done = new ManualResetEventSlim())
+            {
+                manager.AuthenticateMandant("kanzlei1", "mueller", password, (status, message) =>
+                {
+                    lock (steps) steps.Add(new KeyValuePair<AuthenticationStatusEnum, string>(status, message));
+                    if (status == AuthenticationStatusEnum.FinishLogin || status == AuthenticationStatusEnum.FinishError)
+                        done.Set();
+                }, url => done.Set());
+                Assert.True(done.Wait(TimeSpan.FromSeconds(30)));
+            }
+            return steps;
+        }
+
+        [Fact]
+        public void LoginFillsTheClientsDataAndOpensASession()
+        {
+            var manager = new AuthManager();
+            var steps = SignIn(manager, "geheim");
+
+            Assert.Equal(AuthenticationStatusEnum.FinishLogin, steps[steps.Count - 1].Key);
+            var auth = manager.AuthenticationData;
+            Assert.True(auth.IsLogin);
+            Assert.Equal("10042", auth.Mandantnummer);
+            Assert.Equal("Erika Müller", auth.FullName);
+            Assert.False(auth.Sachbearbeiter);
+            Assert.True(AuthManager.IsAuthenticated(auth));
+        }
+
+        [Fact]
+        public void WrongPasswordIsRefused()
+        {
+            var manager = new AuthManager();
+            var steps = SignIn(manager, "falsch");
+
+            Assert.Contains(steps, s => s.Key == AuthenticationStatusEnum.Error);
+            Assert.Equal(AuthenticationStatusEnum.FinishError, steps[steps.Count - 1].Key);
+            Assert.False(manager.AuthenticationData.IsLogin);
+            Assert.False(AuthManager.IsAuthenticated(manager.AuthenticationData));
+        }
+    }
+}
