@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using TXTextControl;
+using Image = TXTextControl.Image;
 
 namespace Vallalia.Kanzlei.Text.Tx20
 {

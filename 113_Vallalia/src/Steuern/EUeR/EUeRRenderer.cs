@@ -345,7 +345,7 @@ namespace Vallalia.Steuern.EUeR
         private IEnumerable<RenderObject> RenderPage(bool a3)
         {
             int page = 0;
-            PageSettings psf = this.CreatePageSettings();
+            var psf = this.CreatePageSettings();
             // Renders the chain of forms starting at the Euer first page, in that order.
             foreach (RenderObject renderObject in Render(EUeRFormulare.FormulareForIds(this.EUeRFormulare.GetFormularChain(FirstPage.Euer)), psf.ToPageSettings().Bounds, a3))
             {

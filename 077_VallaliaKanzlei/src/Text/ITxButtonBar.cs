@@ -1,0 +1,13 @@
+// The project's own interface over the text control; 071 (InternalButtonBar) implements it.
+using System.Collections.Generic;
+using System.Collections;
+using System.ComponentModel;
+using System;
+
+namespace Vallalia.Kanzlei.Text
+{
+	public interface ITxButtonBar
+	{
+		bool IsDisposed { get; }
+	}
+}

@@ -1,0 +1,23 @@
+// The project's own interface over the text control; 071 (TargetItem) implements it.
+using C1.C1Zip;
+using System.Collections.Generic;
+using System.Collections;
+using System.ComponentModel;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+using System;
+using TXTextControl;
+using Vallalia.Framework;
+using Vallalia.Utility;
+
+namespace Vallalia.Kanzlei.Text
+{
+	public interface ITxTargetItem
+	{
+		string Kuerzel { get; set; }
+		bool UserEdit { get; set; }
+		string ValueSelektionKey { get; set; }
+		ITxDocumentTarget Target { get; }
+	}
+}

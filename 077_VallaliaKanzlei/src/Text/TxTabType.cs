@@ -1,0 +1,12 @@
+// The kind of a tab stop.
+namespace Vallalia.Kanzlei.Text
+{
+	public enum TxTabType
+	{
+		Left,
+		Center,
+		Right,
+		Decimal,
+		Bar
+	}
+}
