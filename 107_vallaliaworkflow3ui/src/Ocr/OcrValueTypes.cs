@@ -1,8 +1,3 @@
-using Vallalia.ExtractZugFerdLib.JsonConverter;
-using vallalia.workflow3.ui.Ocr.Client.Json;
-using vallalia.workflow3.ui.Ocr.Models;
-using vallalia.workflow3.ui.Ocr.Responses;
-using Newtonsoft.Json;
 
 namespace vallalia.workflow3.ui.Ocr
 {
