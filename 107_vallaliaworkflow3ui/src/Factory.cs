@@ -1,5 +1,4 @@
 using Vallalia.Workflow;
-using Vallalia.Workflow3.Objects;
 using vallalia.workflow3.ui.Properties;
 using vallalia.workflow3.ui.Helpers;
 using Vallalia.Common.Ui.Interfaces;

@@ -1,0 +1,33 @@
+namespace vallalia.workflow3.ui.Properties
+{
+    using System;
+    using System.Configuration;
+    using System.Diagnostics;
+    using Vallalia.Common.OsTools.Io;
+
+    /// <summary>
+    /// The user's settings of the workflow screens. SettingsNeedUpdate is true in a fresh store, so
+    /// Factory.UpgradeSettings pulls the settings of an earlier install forward once.
+    /// </summary>
+    [SettingsProvider(typeof(VallaliaSettingsProvider))]
+    internal sealed class Settings : ApplicationSettingsBase
+    {
+        private static Settings defaultInstance = (Settings)Synchronized(new Settings());
+
+        private Settings()
+        {
+            AppDomain.CurrentDomain.ProcessExit += (s, e) => Default.Save();
+        }
+
+        public static Settings Default => defaultInstance;
+
+        [UserScopedSetting]
+        [DebuggerNonUserCode]
+        [DefaultSettingValue("True")]
+        public bool SettingsNeedUpdate
+        {
+            get => (bool)this["SettingsNeedUpdate"];
+            set => this["SettingsNeedUpdate"] = value;
+        }
+    }
+}
