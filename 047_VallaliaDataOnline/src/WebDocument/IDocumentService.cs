@@ -107,12 +107,12 @@ namespace Vallalia.Data.Online.WebDocument
         [global::System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IDocumentService/LoadDokument", ReplyAction="http://tempuri.org/IDocumentService/LoadDokumentResponse")]
         [global::System.ServiceModel.FaultContractAttribute(typeof(Vallalia.Security.UnauthorizedAccessDetails), Action="http://tempuri.org/IDocumentService/LoadDokumentUnauthorizedAccessDetailsFau" +
             "lt", Name="UnauthorizedAccessDetails", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.Security")]
-        Vallalia.Data.Online.WebDocument.TransportBox LoadDokument(long dokumentId);
+        Vallalia.Data.TransportBox LoadDokument(long dokumentId);
         
         [global::System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="http://tempuri.org/IDocumentService/LoadDokument", ReplyAction="http://tempuri.org/IDocumentService/LoadDokumentResponse")]
         global::System.IAsyncResult BeginLoadDokument(long dokumentId, global::System.AsyncCallback callback, object asyncState);
         
-        Vallalia.Data.Online.WebDocument.TransportBox EndLoadDokument(global::System.IAsyncResult result);
+        Vallalia.Data.TransportBox EndLoadDokument(global::System.IAsyncResult result);
         
         /// <summary>
         /// The Checked variants take mandantId as their first parameter, ahead of the ids of the
@@ -122,12 +122,12 @@ namespace Vallalia.Data.Online.WebDocument
         [global::System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IDocumentService/LoadDokumentChecked", ReplyAction="http://tempuri.org/IDocumentService/LoadDokumentCheckedResponse")]
         [global::System.ServiceModel.FaultContractAttribute(typeof(Vallalia.Security.UnauthorizedAccessDetails), Action="http://tempuri.org/IDocumentService/LoadDokumentCheckedUnauthorizedAccessDet" +
             "ailsFault", Name="UnauthorizedAccessDetails", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.Security")]
-        Vallalia.Data.Online.WebDocument.TransportBox LoadDokumentChecked(long mandantId, long dokumentId);
+        Vallalia.Data.TransportBox LoadDokumentChecked(long mandantId, long dokumentId);
         
         [global::System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="http://tempuri.org/IDocumentService/LoadDokumentChecked", ReplyAction="http://tempuri.org/IDocumentService/LoadDokumentCheckedResponse")]
         global::System.IAsyncResult BeginLoadDokumentChecked(long mandantId, long dokumentId, global::System.AsyncCallback callback, object asyncState);
         
-        Vallalia.Data.Online.WebDocument.TransportBox EndLoadDokumentChecked(global::System.IAsyncResult result);
+        Vallalia.Data.TransportBox EndLoadDokumentChecked(global::System.IAsyncResult result);
 
         /// <summary>
         /// The reply body is a raw Stream. WCF can only return a stream as the whole message body,
@@ -167,12 +167,12 @@ namespace Vallalia.Data.Online.WebDocument
         [global::System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IDocumentService/CreateDokument", ReplyAction="http://tempuri.org/IDocumentService/CreateDokumentResponse")]
         [global::System.ServiceModel.FaultContractAttribute(typeof(Vallalia.Security.UnauthorizedAccessDetails), Action="http://tempuri.org/IDocumentService/CreateDokumentUnauthorizedAccessDetail" +
             "sFault", Name="UnauthorizedAccessDetails", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.Security")]
-        Vallalia.Data.Online.WebDocument.TransportBox CreateDokument(string fileName, System.Guid guid, System.DateTime lastWriteTime, Vallalia.DokumentHerkunft dokumentHerkunft, long personId, long mandantId, long fachbereichId, string bezeichnung, bool readOnly, Vallalia.Data.Online.WebDocument.TransportBox dokument);
+        Vallalia.Data.TransportBox CreateDokument(string fileName, System.Guid guid, System.DateTime lastWriteTime, Vallalia.DokumentHerkunft dokumentHerkunft, long personId, long mandantId, long fachbereichId, string bezeichnung, bool readOnly, Vallalia.Data.TransportBox dokument);
         
         [global::System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="http://tempuri.org/IDocumentService/CreateDokument", ReplyAction="http://tempuri.org/IDocumentService/CreateDokumentResponse")]
-        global::System.IAsyncResult BeginCreateDokument(string fileName, System.Guid guid, System.DateTime lastWriteTime, Vallalia.DokumentHerkunft dokumentHerkunft, long personId, long mandantId, long fachbereichId, string bezeichnung, bool readOnly, Vallalia.Data.Online.WebDocument.TransportBox dokument, global::System.AsyncCallback callback, object asyncState);
+        global::System.IAsyncResult BeginCreateDokument(string fileName, System.Guid guid, System.DateTime lastWriteTime, Vallalia.DokumentHerkunft dokumentHerkunft, long personId, long mandantId, long fachbereichId, string bezeichnung, bool readOnly, Vallalia.Data.TransportBox dokument, global::System.AsyncCallback callback, object asyncState);
         
-        Vallalia.Data.Online.WebDocument.TransportBox EndCreateDokument(global::System.IAsyncResult result);
+        Vallalia.Data.TransportBox EndCreateDokument(global::System.IAsyncResult result);
         
         /// <summary>
         /// This variant receives two client ids. mandantId comes first, as in the other Checked
@@ -182,22 +182,22 @@ namespace Vallalia.Data.Online.WebDocument
         [global::System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IDocumentService/CreateDokumentChecked", ReplyAction="http://tempuri.org/IDocumentService/CreateDokumentCheckedResponse")]
         [global::System.ServiceModel.FaultContractAttribute(typeof(Vallalia.Security.UnauthorizedAccessDetails), Action="http://tempuri.org/IDocumentService/CreateDokumentCheckedUnauthorizedAcce" +
             "ssDetailsFault", Name="UnauthorizedAccessDetails", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.Security")]
-        Vallalia.Data.Online.WebDocument.TransportBox CreateDokumentChecked(long mandantId, string fileName, System.Guid guid, System.DateTime lastWriteTime, Vallalia.DokumentHerkunft dokumentHerkunft, long personId, long dokumentMandantId, long wirtschaftsjahrId, long fachbereichId, string bezeichnung, bool readOnly, Vallalia.Data.Online.WebDocument.TransportBox dokument);
+        Vallalia.Data.TransportBox CreateDokumentChecked(long mandantId, string fileName, System.Guid guid, System.DateTime lastWriteTime, Vallalia.DokumentHerkunft dokumentHerkunft, long personId, long dokumentMandantId, long wirtschaftsjahrId, long fachbereichId, string bezeichnung, bool readOnly, Vallalia.Data.TransportBox dokument);
         
         [global::System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="http://tempuri.org/IDocumentService/CreateDokumentChecked", ReplyAction="http://tempuri.org/IDocumentService/CreateDokumentCheckedResponse")]
-        global::System.IAsyncResult BeginCreateDokumentChecked(long mandantId, string fileName, System.Guid guid, System.DateTime lastWriteTime, Vallalia.DokumentHerkunft dokumentHerkunft, long personId, long dokumentMandantId, long wirtschaftsjahrId, long fachbereichId, string bezeichnung, bool readOnly, Vallalia.Data.Online.WebDocument.TransportBox dokument, global::System.AsyncCallback callback, object asyncState);
+        global::System.IAsyncResult BeginCreateDokumentChecked(long mandantId, string fileName, System.Guid guid, System.DateTime lastWriteTime, Vallalia.DokumentHerkunft dokumentHerkunft, long personId, long dokumentMandantId, long wirtschaftsjahrId, long fachbereichId, string bezeichnung, bool readOnly, Vallalia.Data.TransportBox dokument, global::System.AsyncCallback callback, object asyncState);
         
-        Vallalia.Data.Online.WebDocument.TransportBox EndCreateDokumentChecked(global::System.IAsyncResult result);
+        Vallalia.Data.TransportBox EndCreateDokumentChecked(global::System.IAsyncResult result);
         
         [global::System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IDocumentService/CreateMandantDokument", ReplyAction="http://tempuri.org/IDocumentService/CreateMandantDokumentResponse")]
         [global::System.ServiceModel.FaultContractAttribute(typeof(Vallalia.Security.UnauthorizedAccessDetails), Action="http://tempuri.org/IDocumentService/CreateMandantDokumentUnauthorizedAcc" +
             "essDetailsFault", Name="UnauthorizedAccessDetails", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.Security")]
-        Vallalia.Data.Online.WebDocument.TransportBox CreateMandantDokument(long mandantId, Vallalia.Data.Online.WebDocument.TransportBox fileContent, string filename, System.DateTime dateiDatum, Vallalia.DokumentHerkunft herkunft, string dateiBezeichnung, bool readOnly, long wirtschaftsjahrId);
+        Vallalia.Data.TransportBox CreateMandantDokument(long mandantId, Vallalia.Data.TransportBox fileContent, string filename, System.DateTime dateiDatum, Vallalia.DokumentHerkunft herkunft, string dateiBezeichnung, bool readOnly, long wirtschaftsjahrId);
         
         [global::System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="http://tempuri.org/IDocumentService/CreateMandantDokument", ReplyAction="http://tempuri.org/IDocumentService/CreateMandantDokumentResponse")]
-        global::System.IAsyncResult BeginCreateMandantDokument(long mandantId, Vallalia.Data.Online.WebDocument.TransportBox fileContent, string filename, System.DateTime dateiDatum, Vallalia.DokumentHerkunft herkunft, string dateiBezeichnung, bool readOnly, long wirtschaftsjahrId, global::System.AsyncCallback callback, object asyncState);
+        global::System.IAsyncResult BeginCreateMandantDokument(long mandantId, Vallalia.Data.TransportBox fileContent, string filename, System.DateTime dateiDatum, Vallalia.DokumentHerkunft herkunft, string dateiBezeichnung, bool readOnly, long wirtschaftsjahrId, global::System.AsyncCallback callback, object asyncState);
         
-        Vallalia.Data.Online.WebDocument.TransportBox EndCreateMandantDokument(global::System.IAsyncResult result);
+        Vallalia.Data.TransportBox EndCreateMandantDokument(global::System.IAsyncResult result);
         
         /// <summary>
         /// The arrays wirtschaftsjahrIds and herkuenfte are serialized as given, and a null array
@@ -207,11 +207,11 @@ namespace Vallalia.Data.Online.WebDocument
         [global::System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IDocumentService/LoadMandantDokumente", ReplyAction="http://tempuri.org/IDocumentService/LoadMandantDokumenteResponse")]
         [global::System.ServiceModel.FaultContractAttribute(typeof(Vallalia.Security.UnauthorizedAccessDetails), Action="http://tempuri.org/IDocumentService/LoadMandantDokumenteUnauthorizedAccessD" +
             "etailsFault", Name="UnauthorizedAccessDetails", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.Security")]
-        Vallalia.Data.Online.WebDocument.TransportBox LoadMandantDokumente(long mandantId, long[] wirtschaftsjahrIds, bool doksOhneWj, Vallalia.DokumentHerkunft[] herkuenfte, bool loadDokument);
+        Vallalia.Data.TransportBox LoadMandantDokumente(long mandantId, long[] wirtschaftsjahrIds, bool doksOhneWj, Vallalia.DokumentHerkunft[] herkuenfte, bool loadDokument);
         
         [global::System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="http://tempuri.org/IDocumentService/LoadMandantDokumente", ReplyAction="http://tempuri.org/IDocumentService/LoadMandantDokumenteResponse")]
         global::System.IAsyncResult BeginLoadMandantDokumente(long mandantId, long[] wirtschaftsjahrIds, bool doksOhneWj, Vallalia.DokumentHerkunft[] herkuenfte, bool loadDokument, global::System.AsyncCallback callback, object asyncState);
         
-        Vallalia.Data.Online.WebDocument.TransportBox EndLoadMandantDokumente(global::System.IAsyncResult result);
+        Vallalia.Data.TransportBox EndLoadMandantDokumente(global::System.IAsyncResult result);
     }
 }

@@ -52,7 +52,7 @@ namespace Vallalia.Data.Online.WebFaktura {
             return base.Channel.GetLizenzen();
         }
         
-        public Vallalia.Data.Online.WebFaktura.TransportBox UpdateDxso(Vallalia.Data.Online.WebFaktura.TransportBox dxso) {
+        public Vallalia.Data.TransportBox UpdateDxso(Vallalia.Data.TransportBox dxso) {
             return base.Channel.UpdateDxso(dxso);
         }
         
@@ -60,183 +60,183 @@ namespace Vallalia.Data.Online.WebFaktura {
             base.Channel.SetActiveFirma(id);
         }
         
-        public Vallalia.Data.Online.WebFaktura.TransportBox LoadAllowedFirmen() {
+        public Vallalia.Data.TransportBox LoadAllowedFirmen() {
             return base.Channel.LoadAllowedFirmen();
         }
         
-        public Vallalia.Data.Online.WebFaktura.TransportBox LoadAllowedMandanten() {
+        public Vallalia.Data.TransportBox LoadAllowedMandanten() {
             return base.Channel.LoadAllowedMandanten();
         }
         
-        public Vallalia.Data.Online.WebFaktura.TransportBox LoadKunden(long mandantId) {
+        public Vallalia.Data.TransportBox LoadKunden(long mandantId) {
             return base.Channel.LoadKunden(mandantId);
         }
         
-        public void RemoveInteressent(Vallalia.Data.Online.WebFaktura.TransportBox kundeTb) {
+        public void RemoveInteressent(Vallalia.Data.TransportBox kundeTb) {
             base.Channel.RemoveInteressent(kundeTb);
         }
         
-        public Vallalia.Data.Online.WebFaktura.TransportBox CreateNewNpInteressent(long mandantId) {
+        public Vallalia.Data.TransportBox CreateNewNpInteressent(long mandantId) {
             return base.Channel.CreateNewNpInteressent(mandantId);
         }
         
-        public Vallalia.Data.Online.WebFaktura.TransportBox CreateNewJpInteressent(long mandantId) {
+        public Vallalia.Data.TransportBox CreateNewJpInteressent(long mandantId) {
             return base.Channel.CreateNewJpInteressent(mandantId);
         }
         
-        public Vallalia.Data.Online.WebFaktura.TransportBox SaveKunde(Vallalia.Data.Online.WebFaktura.TransportBox kundeTb) {
+        public Vallalia.Data.TransportBox SaveKunde(Vallalia.Data.TransportBox kundeTb) {
             return base.Channel.SaveKunde(kundeTb);
         }
         
-        public Vallalia.Data.Online.WebFaktura.TransportBox LoadArtikelgruppen(long mandantid) {
+        public Vallalia.Data.TransportBox LoadArtikelgruppen(long mandantid) {
             return base.Channel.LoadArtikelgruppen(mandantid);
         }
         
-        public Vallalia.Data.Online.WebFaktura.TransportBox LoadArtikelgruppe(long artikelgruppeId) {
+        public Vallalia.Data.TransportBox LoadArtikelgruppe(long artikelgruppeId) {
             return base.Channel.LoadArtikelgruppe(artikelgruppeId);
         }
         
-        public Vallalia.Data.Online.WebFaktura.TransportBox SaveArtikelgruppe(Vallalia.Data.Online.WebFaktura.TransportBox artikelgruppeBase) {
+        public Vallalia.Data.TransportBox SaveArtikelgruppe(Vallalia.Data.TransportBox artikelgruppeBase) {
             return base.Channel.SaveArtikelgruppe(artikelgruppeBase);
         }
         
-        public bool IsArtikelgruppennummerVerfuegbar(Vallalia.Data.Online.WebFaktura.TransportBox artikelgruppeBase, long mandantid) {
+        public bool IsArtikelgruppennummerVerfuegbar(Vallalia.Data.TransportBox artikelgruppeBase, long mandantid) {
             return base.Channel.IsArtikelgruppennummerVerfuegbar(artikelgruppeBase, mandantid);
         }
         
-        public void RemoveArtikelgruppe(Vallalia.Data.Online.WebFaktura.TransportBox artikelgruppe) {
+        public void RemoveArtikelgruppe(Vallalia.Data.TransportBox artikelgruppe) {
             base.Channel.RemoveArtikelgruppe(artikelgruppe);
         }
         
-        public void FakturaArtikelgruppeBaseUpdateExisting(Vallalia.Data.Online.WebFaktura.TransportBox artikelgruppen) {
+        public void FakturaArtikelgruppeBaseUpdateExisting(Vallalia.Data.TransportBox artikelgruppen) {
             base.Channel.FakturaArtikelgruppeBaseUpdateExisting(artikelgruppen);
         }
         
-        public Vallalia.Data.Online.WebFaktura.TransportBox LoadArtikelCollection(long firmaId, System.Nullable<long> artikelgruppeId) {
+        public Vallalia.Data.TransportBox LoadArtikelCollection(long firmaId, System.Nullable<long> artikelgruppeId) {
             return base.Channel.LoadArtikelCollection(firmaId, artikelgruppeId);
         }
         
-        public void LoadArtikelpreise(Vallalia.Data.Online.WebFaktura.TransportBox artikelCollection) {
+        public void LoadArtikelpreise(Vallalia.Data.TransportBox artikelCollection) {
             base.Channel.LoadArtikelpreise(artikelCollection);
         }
         
-        public Vallalia.Data.Online.WebFaktura.TransportBox FindArtikel(string artikelnummer, long firmaId) {
+        public Vallalia.Data.TransportBox FindArtikel(string artikelnummer, long firmaId) {
             return base.Channel.FindArtikel(artikelnummer, firmaId);
         }
         
-        public Vallalia.Data.Online.WebFaktura.TransportBox SaveArtikel(Vallalia.Data.Online.WebFaktura.TransportBox artikelBase) {
+        public Vallalia.Data.TransportBox SaveArtikel(Vallalia.Data.TransportBox artikelBase) {
             return base.Channel.SaveArtikel(artikelBase);
         }
         
-        public bool IsArtikelnummerVerfuegbar(Vallalia.Data.Online.WebFaktura.TransportBox artikelBase, long firmaId) {
+        public bool IsArtikelnummerVerfuegbar(Vallalia.Data.TransportBox artikelBase, long firmaId) {
             return base.Channel.IsArtikelnummerVerfuegbar(artikelBase, firmaId);
         }
         
-        public void RemoveArtikel(Vallalia.Data.Online.WebFaktura.TransportBox artikelBase) {
+        public void RemoveArtikel(Vallalia.Data.TransportBox artikelBase) {
             base.Channel.RemoveArtikel(artikelBase);
         }
         
-        public Vallalia.Data.Online.WebFaktura.TransportBox ChangeArtikelart(Vallalia.Data.Online.WebFaktura.TransportBox artikel, Vallalia.ArtikelArt newArtikelart) {
+        public Vallalia.Data.TransportBox ChangeArtikelart(Vallalia.Data.TransportBox artikel, Vallalia.ArtikelArt newArtikelart) {
             return base.Channel.ChangeArtikelart(artikel, newArtikelart);
         }
 
-        public Vallalia.Data.Online.WebFaktura.TransportBox CreateNewRechnung(long mandantId, Vallalia.Data.Online.WebFaktura.TransportBox kunde, Vallalia.Data.Online.WebFaktura.TransportBox wirtschaftsjahr) {
+        public Vallalia.Data.TransportBox CreateNewRechnung(long mandantId, Vallalia.Data.TransportBox kunde, Vallalia.Data.TransportBox wirtschaftsjahr) {
             return base.Channel.CreateNewRechnung(mandantId, kunde, wirtschaftsjahr);
         }
         
-        public Vallalia.Data.Online.WebFaktura.TransportBox CreateCopyNewRechnung(long mandantId, Vallalia.Data.Online.WebFaktura.TransportBox kunde, Vallalia.Data.Online.WebFaktura.TransportBox wirtschaftsjahr, Vallalia.Data.Online.WebFaktura.TransportBox origRechnungBase) {
+        public Vallalia.Data.TransportBox CreateCopyNewRechnung(long mandantId, Vallalia.Data.TransportBox kunde, Vallalia.Data.TransportBox wirtschaftsjahr, Vallalia.Data.TransportBox origRechnungBase) {
             return base.Channel.CreateCopyNewRechnung(mandantId, kunde, wirtschaftsjahr, origRechnungBase);
         }
         
-        public Vallalia.Data.Online.WebFaktura.TransportBox SetRechnungEndgueltig(Vallalia.Data.Online.WebFaktura.TransportBox rechnung, Vallalia.Data.Online.WebFaktura.TransportBox wirtschaftsjahr, Vallalia.Data.Online.WebFaktura.TransportBox allgemeineEinstellungen) {
+        public Vallalia.Data.TransportBox SetRechnungEndgueltig(Vallalia.Data.TransportBox rechnung, Vallalia.Data.TransportBox wirtschaftsjahr, Vallalia.Data.TransportBox allgemeineEinstellungen) {
             return base.Channel.SetRechnungEndgueltig(rechnung, wirtschaftsjahr, allgemeineEinstellungen);
         }
         
-        public Vallalia.Data.Online.WebFaktura.TransportBox LoadArchivSachkontenSimple(long kontenplanNr, System.DateTime stichtag, string searchFromNumber, int count, bool forward) {
+        public Vallalia.Data.TransportBox LoadArchivSachkontenSimple(long kontenplanNr, System.DateTime stichtag, string searchFromNumber, int count, bool forward) {
             return base.Channel.LoadArchivSachkontenSimple(kontenplanNr, stichtag, searchFromNumber, count, forward);
         }
         
-        public Vallalia.Data.Online.WebFaktura.TransportBox LoadSachkonto(long sachkontoId) {
+        public Vallalia.Data.TransportBox LoadSachkonto(long sachkontoId) {
             return base.Channel.LoadSachkonto(sachkontoId);
         }
         
-        public Vallalia.Data.Online.WebFaktura.TransportBox LoadSteuerschluessel(long[] stsIds) {
+        public Vallalia.Data.TransportBox LoadSteuerschluessel(long[] stsIds) {
             return base.Channel.LoadSteuerschluessel(stsIds);
         }
         
-        public Vallalia.Data.Online.WebFaktura.TransportBox LoadSingleSteuerschluessel(long steuerschluesselId) {
+        public Vallalia.Data.TransportBox LoadSingleSteuerschluessel(long steuerschluesselId) {
             return base.Channel.LoadSingleSteuerschluessel(steuerschluesselId);
         }
         
-        public Vallalia.Data.Online.WebFaktura.TransportBox LoadMandant(long mandantId) {
+        public Vallalia.Data.TransportBox LoadMandant(long mandantId) {
             return base.Channel.LoadMandant(mandantId);
         }
         
-        public Vallalia.Data.Online.WebFaktura.TransportBox LoadMandantRequiredProperties(Vallalia.Data.Online.WebFaktura.TransportBox mandant) {
+        public Vallalia.Data.TransportBox LoadMandantRequiredProperties(Vallalia.Data.TransportBox mandant) {
             return base.Channel.LoadMandantRequiredProperties(mandant);
         }
         
-        public Vallalia.Data.Online.WebFaktura.TransportBox SaveRechnung(Vallalia.Data.Online.WebFaktura.TransportBox rechnungBase, Vallalia.Data.Online.WebFaktura.TransportBox wirtschaftsjahr) {
+        public Vallalia.Data.TransportBox SaveRechnung(Vallalia.Data.TransportBox rechnungBase, Vallalia.Data.TransportBox wirtschaftsjahr) {
             return base.Channel.SaveRechnung(rechnungBase, wirtschaftsjahr);
         }
         
-        public Vallalia.Data.Online.WebFaktura.TransportBox LoadRechnungen(long mandantId) {
+        public Vallalia.Data.TransportBox LoadRechnungen(long mandantId) {
             return base.Channel.LoadRechnungen(mandantId);
         }
         
-        public Vallalia.Data.Online.WebFaktura.TransportBox LoadRechnungenEx(long mandantId, bool loadRechnungspositionen, bool loadDokument, System.DateTime rechnungsdatumVon, System.DateTime rechnungsdatumBis, System.Nullable<bool> bereitsVerbucht, System.Nullable<bool> onlyEndgueltig, System.Nullable<bool> bereitsTorderelExportiert) {
+        public Vallalia.Data.TransportBox LoadRechnungenEx(long mandantId, bool loadRechnungspositionen, bool loadDokument, System.DateTime rechnungsdatumVon, System.DateTime rechnungsdatumBis, System.Nullable<bool> bereitsVerbucht, System.Nullable<bool> onlyEndgueltig, System.Nullable<bool> bereitsTorderelExportiert) {
             return base.Channel.LoadRechnungenEx(mandantId, loadRechnungspositionen, loadDokument, rechnungsdatumVon, rechnungsdatumBis, bereitsVerbucht, onlyEndgueltig, bereitsTorderelExportiert);
         }
         
-        public Vallalia.Data.Online.WebFaktura.TransportBox LoadArtikel(long artikelId) {
+        public Vallalia.Data.TransportBox LoadArtikel(long artikelId) {
             return base.Channel.LoadArtikel(artikelId);
         }
         
-        public Vallalia.Data.Online.WebFaktura.TransportBox LoadRechnungspositionen(Vallalia.Data.Online.WebFaktura.TransportBox rechnungBase) {
+        public Vallalia.Data.TransportBox LoadRechnungspositionen(Vallalia.Data.TransportBox rechnungBase) {
             return base.Channel.LoadRechnungspositionen(rechnungBase);
         }
         
-        public Vallalia.Data.Online.WebFaktura.TransportBox LoadArtikelRequiredProperties(Vallalia.Data.Online.WebFaktura.TransportBox artikelBase) {
+        public Vallalia.Data.TransportBox LoadArtikelRequiredProperties(Vallalia.Data.TransportBox artikelBase) {
             return base.Channel.LoadArtikelRequiredProperties(artikelBase);
         }
         
-        public Vallalia.Data.Online.WebFaktura.TransportBox LoadLaender(System.DateTime stichtag) {
+        public Vallalia.Data.TransportBox LoadLaender(System.DateTime stichtag) {
             return base.Channel.LoadLaender(stichtag);
         }
         
-        public Vallalia.Data.Online.WebFaktura.TransportBox LoadMengenbezeichnungen(long firmaId) {
+        public Vallalia.Data.TransportBox LoadMengenbezeichnungen(long firmaId) {
             return base.Channel.LoadMengenbezeichnungen(firmaId);
         }
         
-        public Vallalia.Data.Online.WebFaktura.TransportBox SaveMengenbezeichnungen(Vallalia.Data.Online.WebFaktura.TransportBox mengenbezeichnung) {
+        public Vallalia.Data.TransportBox SaveMengenbezeichnungen(Vallalia.Data.TransportBox mengenbezeichnung) {
             return base.Channel.SaveMengenbezeichnungen(mengenbezeichnung);
         }
         
-        public Vallalia.Data.Online.WebFaktura.TransportBox RemoveMengenbezeichnung(Vallalia.Data.Online.WebFaktura.TransportBox mengenbezeichnung) {
+        public Vallalia.Data.TransportBox RemoveMengenbezeichnung(Vallalia.Data.TransportBox mengenbezeichnung) {
             return base.Channel.RemoveMengenbezeichnung(mengenbezeichnung);
         }
         
-        public Vallalia.Data.Online.WebFaktura.TransportBox LoadMandantPrivilegesOnline(long mandantId) {
+        public Vallalia.Data.TransportBox LoadMandantPrivilegesOnline(long mandantId) {
             return base.Channel.LoadMandantPrivilegesOnline(mandantId);
         }
         
-        public Vallalia.Data.Online.WebFaktura.TransportBox LoadConfig(Vallalia.Data.Online.WebFaktura.TransportBox mandant, string user) {
+        public Vallalia.Data.TransportBox LoadConfig(Vallalia.Data.TransportBox mandant, string user) {
             return base.Channel.LoadConfig(mandant, user);
         }
         
-        public Vallalia.Data.Online.WebFaktura.TransportBox SaveConfig(Vallalia.Data.Online.WebFaktura.TransportBox ini) {
+        public Vallalia.Data.TransportBox SaveConfig(Vallalia.Data.TransportBox ini) {
             return base.Channel.SaveConfig(ini);
         }
 
-        public Vallalia.Data.Online.WebFaktura.TransportBox LoadKundeFromPersonenkontoId(long persktoId, short standardnettotage) {
+        public Vallalia.Data.TransportBox LoadKundeFromPersonenkontoId(long persktoId, short standardnettotage) {
             return base.Channel.LoadKundeFromPersonenkontoId(persktoId, standardnettotage);
         }
         
-        public Vallalia.Data.Online.WebFaktura.TransportBox LoadKundeFromInteressentId(long interessentId, short standardnettotage) {
+        public Vallalia.Data.TransportBox LoadKundeFromInteressentId(long interessentId, short standardnettotage) {
             return base.Channel.LoadKundeFromInteressentId(interessentId, standardnettotage);
         }
         
-        public Vallalia.Data.Online.WebFaktura.TransportBox RemoveRechnung(Vallalia.Data.Online.WebFaktura.TransportBox rechnungBase, Vallalia.Data.Online.WebFaktura.TransportBox wirtschaftsjahr) {
+        public Vallalia.Data.TransportBox RemoveRechnung(Vallalia.Data.TransportBox rechnungBase, Vallalia.Data.TransportBox wirtschaftsjahr) {
             return base.Channel.RemoveRechnung(rechnungBase, wirtschaftsjahr);
         }
         
@@ -244,7 +244,7 @@ namespace Vallalia.Data.Online.WebFaktura {
             return base.Channel.LoadStandardNettotage(mandantId);
         }
         
-        public void SaveUserConfig(long mandantId, Vallalia.Data.Online.WebFaktura.TransportBox userConfig) {
+        public void SaveUserConfig(long mandantId, Vallalia.Data.TransportBox userConfig) {
             base.Channel.SaveUserConfig(mandantId, userConfig);
         }
         
@@ -252,7 +252,7 @@ namespace Vallalia.Data.Online.WebFaktura {
             return base.Channel.GetUser();
         }
         
-        public Vallalia.Data.Online.WebFaktura.TransportBox LoadPropertiesForTorderelTransfer(Vallalia.Data.Online.WebFaktura.TransportBox rechnungen) {
+        public Vallalia.Data.TransportBox LoadPropertiesForTorderelTransfer(Vallalia.Data.TransportBox rechnungen) {
             return base.Channel.LoadPropertiesForTorderelTransfer(rechnungen);
         }
         
@@ -264,51 +264,51 @@ namespace Vallalia.Data.Online.WebFaktura {
             return base.Channel.CountRechnungen(mandantId, von, bis);
         }
         
-        public System.IO.Stream CreateTorderelExtfZip(Vallalia.Data.Online.WebFaktura.TransportBox mandant, int datevberaternummer, int datevmandantennummer, System.DateTime belegdatumVon, System.DateTime belegdatumBis, Vallalia.Data.Online.WebFaktura.TransportBox wirtschaftsjahr, Vallalia.Data.Online.WebFaktura.TransportBox rechnungen) {
+        public System.IO.Stream CreateTorderelExtfZip(Vallalia.Data.TransportBox mandant, int datevberaternummer, int datevmandantennummer, System.DateTime belegdatumVon, System.DateTime belegdatumBis, Vallalia.Data.TransportBox wirtschaftsjahr, Vallalia.Data.TransportBox rechnungen) {
             return base.Channel.CreateTorderelExtfZip(mandant, datevberaternummer, datevmandantennummer, belegdatumVon, belegdatumBis, wirtschaftsjahr, rechnungen);
         }
         
-        public System.IO.Stream CreateTorderelDebitorenExport(Vallalia.Data.Online.WebFaktura.TransportBox mandant, int datevberaternummer, int datevmandantennummer, Vallalia.Data.Online.WebFaktura.TransportBox wirtschaftsjahr) {
+        public System.IO.Stream CreateTorderelDebitorenExport(Vallalia.Data.TransportBox mandant, int datevberaternummer, int datevmandantennummer, Vallalia.Data.TransportBox wirtschaftsjahr) {
             return base.Channel.CreateTorderelDebitorenExport(mandant, datevberaternummer, datevmandantennummer, wirtschaftsjahr);
         }
         
-        public Vallalia.Data.Online.WebFaktura.TransportBox ValidateRechnungenFuerExport(Vallalia.Data.Online.WebFaktura.TransportBox rechnungen) {
+        public Vallalia.Data.TransportBox ValidateRechnungenFuerExport(Vallalia.Data.TransportBox rechnungen) {
             return base.Channel.ValidateRechnungenFuerExport(rechnungen);
         }
         
-        public Vallalia.Data.Online.WebFaktura.TransportBox VerbucheRechnungen(Vallalia.Data.Online.WebFaktura.TransportBox mandant, Vallalia.Data.Online.WebFaktura.TransportBox rechnungen, Vallalia.Data.Online.WebFaktura.TransportBox wirtschaftsjahr) {
+        public Vallalia.Data.TransportBox VerbucheRechnungen(Vallalia.Data.TransportBox mandant, Vallalia.Data.TransportBox rechnungen, Vallalia.Data.TransportBox wirtschaftsjahr) {
             return base.Channel.VerbucheRechnungen(mandant, rechnungen, wirtschaftsjahr);
         }
         
-        public Vallalia.Data.Online.WebFaktura.TransportBox LoadExportprotokolle(long mandantId, System.Nullable<long> rechnungBaseId) {
+        public Vallalia.Data.TransportBox LoadExportprotokolle(long mandantId, System.Nullable<long> rechnungBaseId) {
             return base.Channel.LoadExportprotokolle(mandantId, rechnungBaseId);
         }
         
-        public Vallalia.Data.Online.WebFaktura.TransportBox LoadFibuUebergabeprotokolle(long mandantId, System.Nullable<long> rechnungBaseId) {
+        public Vallalia.Data.TransportBox LoadFibuUebergabeprotokolle(long mandantId, System.Nullable<long> rechnungBaseId) {
             return base.Channel.LoadFibuUebergabeprotokolle(mandantId, rechnungBaseId);
         }
         
-        public void MarkAsExported(Vallalia.Data.Online.WebFaktura.TransportBox rechnungen) {
+        public void MarkAsExported(Vallalia.Data.TransportBox rechnungen) {
             base.Channel.MarkAsExported(rechnungen);
         }
         
-        public void CreateProtokoll(Vallalia.Data.Online.WebFaktura.TransportBox mandant, int datevberaternummer, int datevmandantennummer, System.DateTime belegdatumVon, System.DateTime belegdatumBis, Vallalia.Data.Online.WebFaktura.TransportBox wirtschaftsjahr, Vallalia.FakturaExportart exportart, Vallalia.Data.Online.WebFaktura.TransportBox rechnungen, Vallalia.Data.Online.WebFaktura.TransportBox dxso) {
+        public void CreateProtokoll(Vallalia.Data.TransportBox mandant, int datevberaternummer, int datevmandantennummer, System.DateTime belegdatumVon, System.DateTime belegdatumBis, Vallalia.Data.TransportBox wirtschaftsjahr, Vallalia.FakturaExportart exportart, Vallalia.Data.TransportBox rechnungen, Vallalia.Data.TransportBox dxso) {
             base.Channel.CreateProtokoll(mandant, datevberaternummer, datevmandantennummer, belegdatumVon, belegdatumBis, wirtschaftsjahr, exportart, rechnungen, dxso);
         }
         
-        public Vallalia.Data.Online.WebFaktura.TransportBox C1PrinterCheck(short measurementDevice, bool usePrinterForDefaultPageSettings) {
+        public Vallalia.Data.TransportBox C1PrinterCheck(short measurementDevice, bool usePrinterForDefaultPageSettings) {
             return base.Channel.C1PrinterCheck(measurementDevice, usePrinterForDefaultPageSettings);
         }
         
-        public Vallalia.Data.Online.WebFaktura.TransportBox LoadAllgemeineEinstellungen(long mandantId, bool withRechnungslogo) {
+        public Vallalia.Data.TransportBox LoadAllgemeineEinstellungen(long mandantId, bool withRechnungslogo) {
             return base.Channel.LoadAllgemeineEinstellungen(mandantId, withRechnungslogo);
         }
         
-        public Vallalia.Data.Online.WebFaktura.TransportBox LoadAllgemeineEinstellungenEx(Vallalia.Data.Online.WebFaktura.TransportBox mandant, bool withRechnungslogo) {
+        public Vallalia.Data.TransportBox LoadAllgemeineEinstellungenEx(Vallalia.Data.TransportBox mandant, bool withRechnungslogo) {
             return base.Channel.LoadAllgemeineEinstellungenEx(mandant, withRechnungslogo);
         }
         
-        public Vallalia.Data.Online.WebFaktura.TransportBox SearchAutoCompleteArtikels(long mandantid, string searchTxt) {
+        public Vallalia.Data.TransportBox SearchAutoCompleteArtikels(long mandantid, string searchTxt) {
             return base.Channel.SearchAutoCompleteArtikels(mandantid, searchTxt);
         }
     }

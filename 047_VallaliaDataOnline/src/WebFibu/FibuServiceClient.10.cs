@@ -1,6 +1,4 @@
 namespace Vallalia.Data.Online.WebFibu {
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
     public partial class FibuServiceClient : System.ServiceModel.ClientBase<IFibuService>, IFibuService, IOnlineService {
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
         public TransportBox EndGetSachkontenForSelection(System.IAsyncResult result) {

@@ -26,7 +26,7 @@ namespace Vallalia.Data.Online.WebFibu {
         /// completed-event args read back.
         /// </summary>
         private object[] OnEndGetKontenplaene(System.IAsyncResult result) {
-            Vallalia.WebClientLib.TransportBox retVal = this.EndGetKontenplaene(result);
+            Vallalia.Data.TransportBox retVal = this.EndGetKontenplaene(result);
             return new object[] {
                     retVal};
         }
@@ -80,7 +80,7 @@ namespace Vallalia.Data.Online.WebFibu {
         /// Synchronous call over the shared channel: it blocks the calling thread and surfaces
         /// service faults as exceptions instead of through an event.
         /// </summary>
-        public Vallalia.WebClientLib.TransportBox GetTextbausteineArchiv(Vallalia.ArchivKennzeichnen archivKz) {
+        public Vallalia.Data.TransportBox GetTextbausteineArchiv(Vallalia.ArchivKennzeichnen archivKz) {
             return base.Channel.GetTextbausteineArchiv(archivKz);
         }
         
@@ -95,7 +95,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        public Vallalia.WebClientLib.TransportBox EndGetTextbausteineArchiv(System.IAsyncResult result) {
+        public Vallalia.Data.TransportBox EndGetTextbausteineArchiv(System.IAsyncResult result) {
             return base.Channel.EndGetTextbausteineArchiv(result);
         }
         
@@ -107,7 +107,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
         
         private object[] OnEndGetTextbausteineArchiv(System.IAsyncResult result) {
-            Vallalia.WebClientLib.TransportBox retVal = this.EndGetTextbausteineArchiv(result);
+            Vallalia.Data.TransportBox retVal = this.EndGetTextbausteineArchiv(result);
             return new object[] {
                     retVal};
         }
@@ -141,7 +141,7 @@ namespace Vallalia.Data.Online.WebFibu {
         /// includeArchiv is forwarded unchanged. What it adds to the client company's templates is
         /// decided by the service.
         /// </summary>
-        public Vallalia.WebClientLib.TransportBox GetTextbausteineMandant(long mandantId, bool includeArchiv) {
+        public Vallalia.Data.TransportBox GetTextbausteineMandant(long mandantId, bool includeArchiv) {
             return base.Channel.GetTextbausteineMandant(mandantId, includeArchiv);
         }
         
@@ -151,7 +151,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        public Vallalia.WebClientLib.TransportBox EndGetTextbausteineMandant(System.IAsyncResult result) {
+        public Vallalia.Data.TransportBox EndGetTextbausteineMandant(System.IAsyncResult result) {
             return base.Channel.EndGetTextbausteineMandant(result);
         }
         
@@ -165,7 +165,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
         
         private object[] OnEndGetTextbausteineMandant(System.IAsyncResult result) {
-            Vallalia.WebClientLib.TransportBox retVal = this.EndGetTextbausteineMandant(result);
+            Vallalia.Data.TransportBox retVal = this.EndGetTextbausteineMandant(result);
             return new object[] {
                     retVal};
         }
@@ -329,7 +329,7 @@ namespace Vallalia.Data.Online.WebFibu {
         /// id identifies a single record, unlike mandantId in the list calls, which selects a whole
         /// client company.
         /// </summary>
-        public Vallalia.WebClientLib.TransportBox GetKostenstelle(long id) {
+        public Vallalia.Data.TransportBox GetKostenstelle(long id) {
             return base.Channel.GetKostenstelle(id);
         }
         
@@ -339,7 +339,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        public Vallalia.WebClientLib.TransportBox EndGetKostenstelle(System.IAsyncResult result) {
+        public Vallalia.Data.TransportBox EndGetKostenstelle(System.IAsyncResult result) {
             return base.Channel.EndGetKostenstelle(result);
         }
         
@@ -352,7 +352,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
         
         private object[] OnEndGetKostenstelle(System.IAsyncResult result) {
-            Vallalia.WebClientLib.TransportBox retVal = this.EndGetKostenstelle(result);
+            Vallalia.Data.TransportBox retVal = this.EndGetKostenstelle(result);
             return new object[] {
                     retVal};
         }
@@ -386,17 +386,17 @@ namespace Vallalia.Data.Online.WebFibu {
         /// The returned box is what the service sends back after saving. Callers should carry on
         /// with it rather than with the box they passed in, which this client does not update.
         /// </summary>
-        public Vallalia.WebClientLib.TransportBox SaveKostenstelle(Vallalia.WebClientLib.TransportBox kostenstelle) {
+        public Vallalia.Data.TransportBox SaveKostenstelle(Vallalia.Data.TransportBox kostenstelle) {
             return base.Channel.SaveKostenstelle(kostenstelle);
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        public System.IAsyncResult BeginSaveKostenstelle(Vallalia.WebClientLib.TransportBox kostenstelle, System.AsyncCallback callback, object asyncState) {
+        public System.IAsyncResult BeginSaveKostenstelle(Vallalia.Data.TransportBox kostenstelle, System.AsyncCallback callback, object asyncState) {
             return base.Channel.BeginSaveKostenstelle(kostenstelle, callback, asyncState);
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        public Vallalia.WebClientLib.TransportBox EndSaveKostenstelle(System.IAsyncResult result) {
+        public Vallalia.Data.TransportBox EndSaveKostenstelle(System.IAsyncResult result) {
             return base.Channel.EndSaveKostenstelle(result);
         }
         
@@ -405,12 +405,12 @@ namespace Vallalia.Data.Online.WebFibu {
         /// but before the request is serialised can alter what gets sent.
         /// </summary>
         private System.IAsyncResult OnBeginSaveKostenstelle(object[] inValues, System.AsyncCallback callback, object asyncState) {
-            Vallalia.WebClientLib.TransportBox kostenstelle = ((Vallalia.WebClientLib.TransportBox)(inValues[0]));
+            Vallalia.Data.TransportBox kostenstelle = ((Vallalia.Data.TransportBox)(inValues[0]));
             return this.BeginSaveKostenstelle(kostenstelle, callback, asyncState);
         }
         
         private object[] OnEndSaveKostenstelle(System.IAsyncResult result) {
-            Vallalia.WebClientLib.TransportBox retVal = this.EndSaveKostenstelle(result);
+            Vallalia.Data.TransportBox retVal = this.EndSaveKostenstelle(result);
             return new object[] {
                     retVal};
         }
@@ -426,7 +426,7 @@ namespace Vallalia.Data.Online.WebFibu {
             }
         }
         
-        public void SaveKostenstelleAsync(Vallalia.WebClientLib.TransportBox kostenstelle) {
+        public void SaveKostenstelleAsync(Vallalia.Data.TransportBox kostenstelle) {
             this.SaveKostenstelleAsync(kostenstelle, null);
         }
         
@@ -434,7 +434,7 @@ namespace Vallalia.Data.Online.WebFibu {
         /// Fire-and-forget from the caller's view: success, failure and the saved box all come back
         /// via SaveKostenstelleCompleted.
         /// </summary>
-        public void SaveKostenstelleAsync(Vallalia.WebClientLib.TransportBox kostenstelle, object userState) {
+        public void SaveKostenstelleAsync(Vallalia.Data.TransportBox kostenstelle, object userState) {
             if ((this.onBeginSaveKostenstelleDelegate == null)) {
                 this.onBeginSaveKostenstelleDelegate = new System.ServiceModel.ClientBase<IFibuService>.BeginOperationDelegate(this.OnBeginSaveKostenstelle);
             }
@@ -453,7 +453,7 @@ namespace Vallalia.Data.Online.WebFibu {
         /// Returns every cost centre of the client company in one box. The size of the reply grows
         /// with the data, which matters for message size limits on the binding.
         /// </summary>
-        public Vallalia.WebClientLib.TransportBox GetKostenstellen(long mandantId) {
+        public Vallalia.Data.TransportBox GetKostenstellen(long mandantId) {
             return base.Channel.GetKostenstellen(mandantId);
         }
         
@@ -463,7 +463,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        public Vallalia.WebClientLib.TransportBox EndGetKostenstellen(System.IAsyncResult result) {
+        public Vallalia.Data.TransportBox EndGetKostenstellen(System.IAsyncResult result) {
             return base.Channel.EndGetKostenstellen(result);
         }
         
@@ -476,7 +476,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
         
         private object[] OnEndGetKostenstellen(System.IAsyncResult result) {
-            Vallalia.WebClientLib.TransportBox retVal = this.EndGetKostenstellen(result);
+            Vallalia.Data.TransportBox retVal = this.EndGetKostenstellen(result);
             return new object[] {
                     retVal};
         }
@@ -510,7 +510,7 @@ namespace Vallalia.Data.Online.WebFibu {
         /// Cost units for one client company. Their numbers are checked with
         /// ExistsKostentraegerNumber, not with the cost centre check.
         /// </summary>
-        public Vallalia.WebClientLib.TransportBox GetKostentraegers(long mandantId) {
+        public Vallalia.Data.TransportBox GetKostentraegers(long mandantId) {
             return base.Channel.GetKostentraegers(mandantId);
         }
         
@@ -520,7 +520,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        public Vallalia.WebClientLib.TransportBox EndGetKostentraegers(System.IAsyncResult result) {
+        public Vallalia.Data.TransportBox EndGetKostentraegers(System.IAsyncResult result) {
             return base.Channel.EndGetKostentraegers(result);
         }
         
@@ -533,7 +533,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
         
         private object[] OnEndGetKostentraegers(System.IAsyncResult result) {
-            Vallalia.WebClientLib.TransportBox retVal = this.EndGetKostentraegers(result);
+            Vallalia.Data.TransportBox retVal = this.EndGetKostentraegers(result);
             return new object[] {
                     retVal};
         }
@@ -686,7 +686,7 @@ namespace Vallalia.Data.Online.WebFibu {
         /// Fetches one group by its id. The async plumbing here stops at
         /// OnEndGetKostenstellengruppe.
         /// </summary>
-        public Vallalia.WebClientLib.TransportBox GetKostenstellengruppe(long id) {
+        public Vallalia.Data.TransportBox GetKostenstellengruppe(long id) {
             return base.Channel.GetKostenstellengruppe(id);
         }
         
@@ -696,7 +696,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        public Vallalia.WebClientLib.TransportBox EndGetKostenstellengruppe(System.IAsyncResult result) {
+        public Vallalia.Data.TransportBox EndGetKostenstellengruppe(System.IAsyncResult result) {
             return base.Channel.EndGetKostenstellengruppe(result);
         }
         
@@ -712,7 +712,7 @@ namespace Vallalia.Data.Online.WebFibu {
         /// Single-element result array, following the same convention as the other End wrappers.
         /// </summary>
         private object[] OnEndGetKostenstellengruppe(System.IAsyncResult result) {
-            Vallalia.WebClientLib.TransportBox retVal = this.EndGetKostenstellengruppe(result);
+            Vallalia.Data.TransportBox retVal = this.EndGetKostenstellengruppe(result);
             return new object[] {
                     retVal};
         }

@@ -1,7 +1,5 @@
 namespace Vallalia.Data.Online.WebFibu
 {
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     public partial class FibuServiceClient : System.ServiceModel.ClientBase<IFibuService>, IFibuService, IOnlineService {
         
         private void OnGetKostenstellengruppeCompleted(object state) {

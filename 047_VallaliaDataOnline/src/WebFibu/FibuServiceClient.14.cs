@@ -1,7 +1,5 @@
 namespace Vallalia.Data.Online.WebFibu {
     using System;
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     public partial class FibuServiceClient : System.ServiceModel.ClientBase<IFibuService>, IFibuService, IOnlineService {
         private void OnGetCulturesUsableCompleted(object state) {
             if ((this.GetCulturesUsableCompleted != null)) {

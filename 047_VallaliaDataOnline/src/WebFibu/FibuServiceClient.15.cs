@@ -10,8 +10,6 @@ namespace Vallalia.Data.Online.WebFibu
     using System.Threading;
     
     
-    [DebuggerStepThroughAttribute()]
-    [GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     public partial class FibuServiceClient : System.ServiceModel.ClientBase<IFibuService>, IFibuService, IOnlineService
     {
         public void LoadReportSettingsGroupsMandantAsync(

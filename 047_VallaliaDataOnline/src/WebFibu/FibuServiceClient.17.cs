@@ -16,7 +16,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        public Vallalia.Data.Online.WebFibu.TransportBox EndLoadKommentarObject(System.IAsyncResult result) {
+        public Vallalia.Data.TransportBox EndLoadKommentarObject(System.IAsyncResult result) {
             return base.Channel.EndLoadKommentarObject(result);
         }
         
@@ -35,7 +35,7 @@ namespace Vallalia.Data.Online.WebFibu {
             // A fault on the server or in the transport surfaces as an exception from this End
             // call. InvokeAsync catches it and hands it to the completed callback as Error, so it
             // is not thrown to the caller of the Async method.
-            Vallalia.Data.Online.WebFibu.TransportBox retVal = this.EndLoadKommentarObject(result);
+            Vallalia.Data.TransportBox retVal = this.EndLoadKommentarObject(result);
             // A one-element array, because the operation has exactly one return value. It becomes
             // e.Results, and the typed completed args read the TransportBox from it.
             return new object[] {
@@ -90,7 +90,7 @@ namespace Vallalia.Data.Online.WebFibu {
         /// <summary>
         /// Blocking form. It holds the calling thread for the whole round trip.
         /// </summary>
-        public Vallalia.Data.Online.WebFibu.TransportBox LoadKasseEinstellungen(long mandantId, long kontoId) {
+        public Vallalia.Data.TransportBox LoadKasseEinstellungen(long mandantId, long kontoId) {
             return base.Channel.LoadKasseEinstellungen(mandantId, kontoId);
         }
         
@@ -100,7 +100,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        public Vallalia.Data.Online.WebFibu.TransportBox EndLoadKasseEinstellungen(System.IAsyncResult result) {
+        public Vallalia.Data.TransportBox EndLoadKasseEinstellungen(System.IAsyncResult result) {
             return base.Channel.EndLoadKasseEinstellungen(result);
         }
         
@@ -114,7 +114,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
         
         private object[] OnEndLoadKasseEinstellungen(System.IAsyncResult result) {
-            Vallalia.Data.Online.WebFibu.TransportBox retVal = this.EndLoadKasseEinstellungen(result);
+            Vallalia.Data.TransportBox retVal = this.EndLoadKasseEinstellungen(result);
             return new object[] {
                     retVal};
         }
@@ -153,29 +153,29 @@ namespace Vallalia.Data.Online.WebFibu {
         /// timeout elapses. Avoid it on the UI thread; SaveKasseEinstellungenAsync is the
         /// non-blocking form.
         /// </summary>
-        public Vallalia.Data.Online.WebFibu.TransportBox SaveKasseEinstellungen(Vallalia.Data.Online.WebFibu.TransportBox einstellungen) {
+        public Vallalia.Data.TransportBox SaveKasseEinstellungen(Vallalia.Data.TransportBox einstellungen) {
             return base.Channel.SaveKasseEinstellungen(einstellungen);
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        public System.IAsyncResult BeginSaveKasseEinstellungen(Vallalia.Data.Online.WebFibu.TransportBox einstellungen, System.AsyncCallback callback, object asyncState) {
+        public System.IAsyncResult BeginSaveKasseEinstellungen(Vallalia.Data.TransportBox einstellungen, System.AsyncCallback callback, object asyncState) {
             return base.Channel.BeginSaveKasseEinstellungen(einstellungen, callback, asyncState);
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        public Vallalia.Data.Online.WebFibu.TransportBox EndSaveKasseEinstellungen(System.IAsyncResult result) {
+        public Vallalia.Data.TransportBox EndSaveKasseEinstellungen(System.IAsyncResult result) {
             return base.Channel.EndSaveKasseEinstellungen(result);
         }
         
         private System.IAsyncResult OnBeginSaveKasseEinstellungen(object[] inValues, System.AsyncCallback callback, object asyncState) {
             // The box is passed as a reference through the object array. No copy is made on the
             // client before serialization.
-            Vallalia.Data.Online.WebFibu.TransportBox einstellungen = ((Vallalia.Data.Online.WebFibu.TransportBox)(inValues[0]));
+            Vallalia.Data.TransportBox einstellungen = ((Vallalia.Data.TransportBox)(inValues[0]));
             return this.BeginSaveKasseEinstellungen(einstellungen, callback, asyncState);
         }
         
         private object[] OnEndSaveKasseEinstellungen(System.IAsyncResult result) {
-            Vallalia.Data.Online.WebFibu.TransportBox retVal = this.EndSaveKasseEinstellungen(result);
+            Vallalia.Data.TransportBox retVal = this.EndSaveKasseEinstellungen(result);
             return new object[] {
                     retVal};
         }
@@ -188,11 +188,11 @@ namespace Vallalia.Data.Online.WebFibu {
             }
         }
         
-        public void SaveKasseEinstellungenAsync(Vallalia.Data.Online.WebFibu.TransportBox einstellungen) {
+        public void SaveKasseEinstellungenAsync(Vallalia.Data.TransportBox einstellungen) {
             this.SaveKasseEinstellungenAsync(einstellungen, null);
         }
         
-        public void SaveKasseEinstellungenAsync(Vallalia.Data.Online.WebFibu.TransportBox einstellungen, object userState) {
+        public void SaveKasseEinstellungenAsync(Vallalia.Data.TransportBox einstellungen, object userState) {
             if ((this.onBeginSaveKasseEinstellungenDelegate == null)) {
                 this.onBeginSaveKasseEinstellungenDelegate = new BeginOperationDelegate(this.OnBeginSaveKasseEinstellungen);
             }
@@ -210,7 +210,7 @@ namespace Vallalia.Data.Online.WebFibu {
         /// <summary>
         /// wId is passed through unchanged. The client does no validation of any of the three ids.
         /// </summary>
-        public Vallalia.Data.Online.WebFibu.TransportBox LoadKasseZeitraumdaten(long mandantId, long kontoId, long wId) {
+        public Vallalia.Data.TransportBox LoadKasseZeitraumdaten(long mandantId, long kontoId, long wId) {
             return base.Channel.LoadKasseZeitraumdaten(mandantId, kontoId, wId);
         }
         
@@ -220,7 +220,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        public Vallalia.Data.Online.WebFibu.TransportBox EndLoadKasseZeitraumdaten(System.IAsyncResult result) {
+        public Vallalia.Data.TransportBox EndLoadKasseZeitraumdaten(System.IAsyncResult result) {
             return base.Channel.EndLoadKasseZeitraumdaten(result);
         }
         
@@ -234,7 +234,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
         
         private object[] OnEndLoadKasseZeitraumdaten(System.IAsyncResult result) {
-            Vallalia.Data.Online.WebFibu.TransportBox retVal = this.EndLoadKasseZeitraumdaten(result);
+            Vallalia.Data.TransportBox retVal = this.EndLoadKasseZeitraumdaten(result);
             return new object[] {
                     retVal};
         }
@@ -271,27 +271,27 @@ namespace Vallalia.Data.Online.WebFibu {
         /// <summary>
         /// Blocking form. Any reply data comes back only as the return value.
         /// </summary>
-        public Vallalia.Data.Online.WebFibu.TransportBox SaveKasseZeitraumdaten(Vallalia.Data.Online.WebFibu.TransportBox zrdata) {
+        public Vallalia.Data.TransportBox SaveKasseZeitraumdaten(Vallalia.Data.TransportBox zrdata) {
             return base.Channel.SaveKasseZeitraumdaten(zrdata);
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        public System.IAsyncResult BeginSaveKasseZeitraumdaten(Vallalia.Data.Online.WebFibu.TransportBox zrdata, System.AsyncCallback callback, object asyncState) {
+        public System.IAsyncResult BeginSaveKasseZeitraumdaten(Vallalia.Data.TransportBox zrdata, System.AsyncCallback callback, object asyncState) {
             return base.Channel.BeginSaveKasseZeitraumdaten(zrdata, callback, asyncState);
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        public Vallalia.Data.Online.WebFibu.TransportBox EndSaveKasseZeitraumdaten(System.IAsyncResult result) {
+        public Vallalia.Data.TransportBox EndSaveKasseZeitraumdaten(System.IAsyncResult result) {
             return base.Channel.EndSaveKasseZeitraumdaten(result);
         }
         
         private System.IAsyncResult OnBeginSaveKasseZeitraumdaten(object[] inValues, System.AsyncCallback callback, object asyncState) {
-            Vallalia.Data.Online.WebFibu.TransportBox zrdata = ((Vallalia.Data.Online.WebFibu.TransportBox)(inValues[0]));
+            Vallalia.Data.TransportBox zrdata = ((Vallalia.Data.TransportBox)(inValues[0]));
             return this.BeginSaveKasseZeitraumdaten(zrdata, callback, asyncState);
         }
         
         private object[] OnEndSaveKasseZeitraumdaten(System.IAsyncResult result) {
-            Vallalia.Data.Online.WebFibu.TransportBox retVal = this.EndSaveKasseZeitraumdaten(result);
+            Vallalia.Data.TransportBox retVal = this.EndSaveKasseZeitraumdaten(result);
             return new object[] {
                     retVal};
         }
@@ -304,11 +304,11 @@ namespace Vallalia.Data.Online.WebFibu {
             }
         }
         
-        public void SaveKasseZeitraumdatenAsync(Vallalia.Data.Online.WebFibu.TransportBox zrdata) {
+        public void SaveKasseZeitraumdatenAsync(Vallalia.Data.TransportBox zrdata) {
             this.SaveKasseZeitraumdatenAsync(zrdata, null);
         }
         
-        public void SaveKasseZeitraumdatenAsync(Vallalia.Data.Online.WebFibu.TransportBox zrdata, object userState) {
+        public void SaveKasseZeitraumdatenAsync(Vallalia.Data.TransportBox zrdata, object userState) {
             if ((this.onBeginSaveKasseZeitraumdatenDelegate == null)) {
                 this.onBeginSaveKasseZeitraumdatenDelegate = new BeginOperationDelegate(this.OnBeginSaveKasseZeitraumdaten);
             }
@@ -327,7 +327,7 @@ namespace Vallalia.Data.Online.WebFibu {
         /// Both dates go to the service exactly as given. The client does not check that vonDatum
         /// is on or before bisDatum, nor does it normalize DateTime.Kind.
         /// </summary>
-        public Vallalia.Data.Online.WebFibu.TransportBox LoadKasseBuchungen(long mandantId, long kontoId, System.DateTime vonDatum, System.DateTime bisDatum) {
+        public Vallalia.Data.TransportBox LoadKasseBuchungen(long mandantId, long kontoId, System.DateTime vonDatum, System.DateTime bisDatum) {
             return base.Channel.LoadKasseBuchungen(mandantId, kontoId, vonDatum, bisDatum);
         }
         
@@ -337,7 +337,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        public Vallalia.Data.Online.WebFibu.TransportBox EndLoadKasseBuchungen(System.IAsyncResult result) {
+        public Vallalia.Data.TransportBox EndLoadKasseBuchungen(System.IAsyncResult result) {
             return base.Channel.EndLoadKasseBuchungen(result);
         }
         
@@ -352,7 +352,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
         
         private object[] OnEndLoadKasseBuchungen(System.IAsyncResult result) {
-            Vallalia.Data.Online.WebFibu.TransportBox retVal = this.EndLoadKasseBuchungen(result);
+            Vallalia.Data.TransportBox retVal = this.EndLoadKasseBuchungen(result);
             return new object[] {
                     retVal};
         }
@@ -392,7 +392,7 @@ namespace Vallalia.Data.Online.WebFibu {
         /// fuerTage is sent as a plain string. The client neither parses nor checks it, and null is
         /// forwarded as is.
         /// </summary>
-        public Vallalia.Data.Online.WebFibu.TransportBox LoadKasseBuchungenEx(long mandantId, long kontoId, string fuerTage) {
+        public Vallalia.Data.TransportBox LoadKasseBuchungenEx(long mandantId, long kontoId, string fuerTage) {
             return base.Channel.LoadKasseBuchungenEx(mandantId, kontoId, fuerTage);
         }
         
@@ -402,7 +402,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        public Vallalia.Data.Online.WebFibu.TransportBox EndLoadKasseBuchungenEx(System.IAsyncResult result) {
+        public Vallalia.Data.TransportBox EndLoadKasseBuchungenEx(System.IAsyncResult result) {
             return base.Channel.EndLoadKasseBuchungenEx(result);
         }
         
@@ -416,7 +416,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
         
         private object[] OnEndLoadKasseBuchungenEx(System.IAsyncResult result) {
-            Vallalia.Data.Online.WebFibu.TransportBox retVal = this.EndLoadKasseBuchungenEx(result);
+            Vallalia.Data.TransportBox retVal = this.EndLoadKasseBuchungenEx(result);
             return new object[] {
                     retVal};
         }
@@ -455,7 +455,7 @@ namespace Vallalia.Data.Online.WebFibu {
         /// Loads the history of a single booking, addressed by mandantId and buchungId, rather than
         /// by account.
         /// </summary>
-        public Vallalia.Data.Online.WebFibu.TransportBox LoadKasseBuchungHistory(long mandantId, long buchungId) {
+        public Vallalia.Data.TransportBox LoadKasseBuchungHistory(long mandantId, long buchungId) {
             return base.Channel.LoadKasseBuchungHistory(mandantId, buchungId);
         }
         
@@ -465,7 +465,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        public Vallalia.Data.Online.WebFibu.TransportBox EndLoadKasseBuchungHistory(System.IAsyncResult result) {
+        public Vallalia.Data.TransportBox EndLoadKasseBuchungHistory(System.IAsyncResult result) {
             return base.Channel.EndLoadKasseBuchungHistory(result);
         }
         
@@ -477,7 +477,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
         
         private object[] OnEndLoadKasseBuchungHistory(System.IAsyncResult result) {
-            Vallalia.Data.Online.WebFibu.TransportBox retVal = this.EndLoadKasseBuchungHistory(result);
+            Vallalia.Data.TransportBox retVal = this.EndLoadKasseBuchungHistory(result);
             return new object[] {
                     retVal};
         }
@@ -515,7 +515,7 @@ namespace Vallalia.Data.Online.WebFibu {
         /// limit is an int, unlike the long ids, and is forwarded without a range check. Zero or
         /// negative values reach the service unchanged.
         /// </summary>
-        public Vallalia.Data.Online.WebFibu.TransportBox LoadKasseBuchungstexte(long mandantId, long kontoId, System.DateTime bisDatum, int limit) {
+        public Vallalia.Data.TransportBox LoadKasseBuchungstexte(long mandantId, long kontoId, System.DateTime bisDatum, int limit) {
             return base.Channel.LoadKasseBuchungstexte(mandantId, kontoId, bisDatum, limit);
         }
         
@@ -525,7 +525,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        public Vallalia.Data.Online.WebFibu.TransportBox EndLoadKasseBuchungstexte(System.IAsyncResult result) {
+        public Vallalia.Data.TransportBox EndLoadKasseBuchungstexte(System.IAsyncResult result) {
             return base.Channel.EndLoadKasseBuchungstexte(result);
         }
         
@@ -539,7 +539,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
         
         private object[] OnEndLoadKasseBuchungstexte(System.IAsyncResult result) {
-            Vallalia.Data.Online.WebFibu.TransportBox retVal = this.EndLoadKasseBuchungstexte(result);
+            Vallalia.Data.TransportBox retVal = this.EndLoadKasseBuchungstexte(result);
             return new object[] {
                     retVal};
         }
@@ -578,27 +578,27 @@ namespace Vallalia.Data.Online.WebFibu {
         /// Returns the box the service sends back. Any server-side changes to the saved bookings
         /// are visible only in this return value, not in the box that was passed in.
         /// </summary>
-        public Vallalia.Data.Online.WebFibu.TransportBox SaveKasseBuchungen(Vallalia.Data.Online.WebFibu.TransportBox buchungen) {
+        public Vallalia.Data.TransportBox SaveKasseBuchungen(Vallalia.Data.TransportBox buchungen) {
             return base.Channel.SaveKasseBuchungen(buchungen);
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        public System.IAsyncResult BeginSaveKasseBuchungen(Vallalia.Data.Online.WebFibu.TransportBox buchungen, System.AsyncCallback callback, object asyncState) {
+        public System.IAsyncResult BeginSaveKasseBuchungen(Vallalia.Data.TransportBox buchungen, System.AsyncCallback callback, object asyncState) {
             return base.Channel.BeginSaveKasseBuchungen(buchungen, callback, asyncState);
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        public Vallalia.Data.Online.WebFibu.TransportBox EndSaveKasseBuchungen(System.IAsyncResult result) {
+        public Vallalia.Data.TransportBox EndSaveKasseBuchungen(System.IAsyncResult result) {
             return base.Channel.EndSaveKasseBuchungen(result);
         }
         
         private System.IAsyncResult OnBeginSaveKasseBuchungen(object[] inValues, System.AsyncCallback callback, object asyncState) {
-            Vallalia.Data.Online.WebFibu.TransportBox buchungen = ((Vallalia.Data.Online.WebFibu.TransportBox)(inValues[0]));
+            Vallalia.Data.TransportBox buchungen = ((Vallalia.Data.TransportBox)(inValues[0]));
             return this.BeginSaveKasseBuchungen(buchungen, callback, asyncState);
         }
         
         private object[] OnEndSaveKasseBuchungen(System.IAsyncResult result) {
-            Vallalia.Data.Online.WebFibu.TransportBox retVal = this.EndSaveKasseBuchungen(result);
+            Vallalia.Data.TransportBox retVal = this.EndSaveKasseBuchungen(result);
             return new object[] {
                     retVal};
         }
@@ -612,11 +612,11 @@ namespace Vallalia.Data.Online.WebFibu {
             }
         }
         
-        public void SaveKasseBuchungenAsync(Vallalia.Data.Online.WebFibu.TransportBox buchungen) {
+        public void SaveKasseBuchungenAsync(Vallalia.Data.TransportBox buchungen) {
             this.SaveKasseBuchungenAsync(buchungen, null);
         }
         
-        public void SaveKasseBuchungenAsync(Vallalia.Data.Online.WebFibu.TransportBox buchungen, object userState) {
+        public void SaveKasseBuchungenAsync(Vallalia.Data.TransportBox buchungen, object userState) {
             if ((this.onBeginSaveKasseBuchungenDelegate == null)) {
                 this.onBeginSaveKasseBuchungenDelegate = new BeginOperationDelegate(this.OnBeginSaveKasseBuchungen);
             }
@@ -635,12 +635,12 @@ namespace Vallalia.Data.Online.WebFibu {
         /// Blocking, and returns nothing. A failure is reported only by an exception from the
         /// channel.
         /// </summary>
-        public void DeleteKasseBuchungen(Vallalia.Data.Online.WebFibu.TransportBox buchungen) {
+        public void DeleteKasseBuchungen(Vallalia.Data.TransportBox buchungen) {
             base.Channel.DeleteKasseBuchungen(buchungen);
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        public System.IAsyncResult BeginDeleteKasseBuchungen(Vallalia.Data.Online.WebFibu.TransportBox buchungen, System.AsyncCallback callback, object asyncState) {
+        public System.IAsyncResult BeginDeleteKasseBuchungen(Vallalia.Data.TransportBox buchungen, System.AsyncCallback callback, object asyncState) {
             // Starts the delete without waiting for it to finish. Completion is signalled through
             // the callback with the given state.
             return base.Channel.BeginDeleteKasseBuchungen(buchungen, callback, asyncState);

@@ -3,7 +3,7 @@ namespace Vallalia.Data.Online.WebFibu {
     
     public partial class FibuServiceClient : System.ServiceModel.ClientBase<IFibuService>, IFibuService, IOnlineService {
         
-        public void SaveKassenBerichteAsync(Vallalia.BusinessObjects.TransportBox kassenberichte, object userState) {
+        public void SaveKassenBerichteAsync(Vallalia.Data.TransportBox kassenberichte, object userState) {
             // The three delegates are created on first use and kept in fields, so later calls
             // reuse the same instances. The null checks are not synchronized.
             if ((this.onBeginSaveKassenBerichteDelegate == null)) {
@@ -26,7 +26,7 @@ namespace Vallalia.Data.Online.WebFibu {
         /// This is a synchronous call on the channel. It blocks until the service replies and
         /// throws any communication or fault exception directly.
         /// </summary>
-        public void DeleteKassenberichte(Vallalia.BusinessObjects.TransportBox kassenberichte) {
+        public void DeleteKassenberichte(Vallalia.Data.TransportBox kassenberichte) {
             base.Channel.DeleteKassenberichte(kassenberichte);
         }
         
@@ -35,7 +35,7 @@ namespace Vallalia.Data.Online.WebFibu {
         /// and callable.
         /// </summary>
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        public System.IAsyncResult BeginDeleteKassenberichte(Vallalia.BusinessObjects.TransportBox kassenberichte, System.AsyncCallback callback, object asyncState) {
+        public System.IAsyncResult BeginDeleteKassenberichte(Vallalia.Data.TransportBox kassenberichte, System.AsyncCallback callback, object asyncState) {
             return base.Channel.BeginDeleteKassenberichte(kassenberichte, callback, asyncState);
         }
         
@@ -50,7 +50,7 @@ namespace Vallalia.Data.Online.WebFibu {
         /// array.
         /// </summary>
         private System.IAsyncResult OnBeginDeleteKassenberichte(object[] inValues, System.AsyncCallback callback, object asyncState) {
-            Vallalia.BusinessObjects.TransportBox kassenberichte = ((Vallalia.BusinessObjects.TransportBox)(inValues[0]));
+            Vallalia.Data.TransportBox kassenberichte = ((Vallalia.Data.TransportBox)(inValues[0]));
             return this.BeginDeleteKassenberichte(kassenberichte, callback, asyncState);
         }
         
@@ -79,11 +79,11 @@ namespace Vallalia.Data.Online.WebFibu {
         /// Without a userState only one call of this operation should be outstanding at a time.
         /// With a null state, concurrent calls cannot be told apart in the completed event.
         /// </summary>
-        public void DeleteKassenberichteAsync(Vallalia.BusinessObjects.TransportBox kassenberichte) {
+        public void DeleteKassenberichteAsync(Vallalia.Data.TransportBox kassenberichte) {
             this.DeleteKassenberichteAsync(kassenberichte, null);
         }
         
-        public void DeleteKassenberichteAsync(Vallalia.BusinessObjects.TransportBox kassenberichte, object userState) {
+        public void DeleteKassenberichteAsync(Vallalia.Data.TransportBox kassenberichte, object userState) {
             // These delegates are created lazily and cached, like those of the other operations.
             // Each operation has its own three fields, so the operations never share delegates.
             if ((this.onBeginDeleteKassenberichteDelegate == null)) {
@@ -98,7 +98,7 @@ namespace Vallalia.Data.Online.WebFibu {
             base.InvokeAsync(this.onBeginDeleteKassenberichteDelegate, new object[] {
                         kassenberichte}, this.onEndDeleteKassenberichteDelegate, this.onDeleteKassenberichteCompletedDelegate, userState);
         }
-        public Vallalia.BusinessObjects.TransportBox LoadKassenBerichtBewegungen(long mandantId, long kassenberichtId) {
+        public Vallalia.Data.TransportBox LoadKassenBerichtBewegungen(long mandantId, long kassenberichtId) {
             return base.Channel.LoadKassenBerichtBewegungen(mandantId, kassenberichtId);
         }
         
@@ -108,7 +108,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        public Vallalia.BusinessObjects.TransportBox EndLoadKassenBerichtBewegungen(System.IAsyncResult result) {
+        public Vallalia.Data.TransportBox EndLoadKassenBerichtBewegungen(System.IAsyncResult result) {
             return base.Channel.EndLoadKassenBerichtBewegungen(result);
         }
         
@@ -125,7 +125,7 @@ namespace Vallalia.Data.Online.WebFibu {
             // The result goes into a one-element array.
             // LoadKassenBerichtBewegungenCompletedEventArgs receives this array as e.Results and
             // reads the value at index 0.
-            Vallalia.BusinessObjects.TransportBox retVal = this.EndLoadKassenBerichtBewegungen(result);
+            Vallalia.Data.TransportBox retVal = this.EndLoadKassenBerichtBewegungen(result);
             return new object[] {
                     retVal};
         }
@@ -162,23 +162,23 @@ namespace Vallalia.Data.Online.WebFibu {
                         mandantId,
                         kassenberichtId}, this.onEndLoadKassenBerichtBewegungenDelegate, this.onLoadKassenBerichtBewegungenCompletedDelegate, userState);
         }
-        public Vallalia.BusinessObjects.TransportBox SaveKassenBerichtBewegungen(long mandantId, Vallalia.BusinessObjects.TransportBox bewegungen) {
+        public Vallalia.Data.TransportBox SaveKassenBerichtBewegungen(long mandantId, Vallalia.Data.TransportBox bewegungen) {
             return base.Channel.SaveKassenBerichtBewegungen(mandantId, bewegungen);
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        public System.IAsyncResult BeginSaveKassenBerichtBewegungen(long mandantId, Vallalia.BusinessObjects.TransportBox bewegungen, System.AsyncCallback callback, object asyncState) {
+        public System.IAsyncResult BeginSaveKassenBerichtBewegungen(long mandantId, Vallalia.Data.TransportBox bewegungen, System.AsyncCallback callback, object asyncState) {
             return base.Channel.BeginSaveKassenBerichtBewegungen(mandantId, bewegungen, callback, asyncState);
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        public Vallalia.BusinessObjects.TransportBox EndSaveKassenBerichtBewegungen(System.IAsyncResult result) {
+        public Vallalia.Data.TransportBox EndSaveKassenBerichtBewegungen(System.IAsyncResult result) {
             return base.Channel.EndSaveKassenBerichtBewegungen(result);
         }
         
         private System.IAsyncResult OnBeginSaveKassenBerichtBewegungen(object[] inValues, System.AsyncCallback callback, object asyncState) {
             long mandantId = ((long)(inValues[0]));
-            Vallalia.BusinessObjects.TransportBox bewegungen = ((Vallalia.BusinessObjects.TransportBox)(inValues[1]));
+            Vallalia.Data.TransportBox bewegungen = ((Vallalia.Data.TransportBox)(inValues[1]));
             return this.BeginSaveKassenBerichtBewegungen(mandantId, bewegungen, callback, asyncState);
         }
         
@@ -187,7 +187,7 @@ namespace Vallalia.Data.Online.WebFibu {
         /// is not what this method returns.
         /// </summary>
         private object[] OnEndSaveKassenBerichtBewegungen(System.IAsyncResult result) {
-            Vallalia.BusinessObjects.TransportBox retVal = this.EndSaveKassenBerichtBewegungen(result);
+            Vallalia.Data.TransportBox retVal = this.EndSaveKassenBerichtBewegungen(result);
             return new object[] {
                     retVal};
         }
@@ -199,11 +199,11 @@ namespace Vallalia.Data.Online.WebFibu {
             }
         }
         
-        public void SaveKassenBerichtBewegungenAsync(long mandantId, Vallalia.BusinessObjects.TransportBox bewegungen) {
+        public void SaveKassenBerichtBewegungenAsync(long mandantId, Vallalia.Data.TransportBox bewegungen) {
             this.SaveKassenBerichtBewegungenAsync(mandantId, bewegungen, null);
         }
         
-        public void SaveKassenBerichtBewegungenAsync(long mandantId, Vallalia.BusinessObjects.TransportBox bewegungen, object userState) {
+        public void SaveKassenBerichtBewegungenAsync(long mandantId, Vallalia.Data.TransportBox bewegungen, object userState) {
             if ((this.onBeginSaveKassenBerichtBewegungenDelegate == null)) {
                 this.onBeginSaveKassenBerichtBewegungenDelegate = new System.ServiceModel.ClientBase<IFibuService>.BeginOperationDelegate(this.OnBeginSaveKassenBerichtBewegungen);
             }
@@ -217,12 +217,12 @@ namespace Vallalia.Data.Online.WebFibu {
                         mandantId,
                         bewegungen}, this.onEndSaveKassenBerichtBewegungenDelegate, this.onSaveKassenBerichtBewegungenCompletedDelegate, userState);
         }
-        public void DeleteKassenBerichtBewegungen(long mandantId, Vallalia.BusinessObjects.TransportBox bewegungen) {
+        public void DeleteKassenBerichtBewegungen(long mandantId, Vallalia.Data.TransportBox bewegungen) {
             base.Channel.DeleteKassenBerichtBewegungen(mandantId, bewegungen);
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        public System.IAsyncResult BeginDeleteKassenBerichtBewegungen(long mandantId, Vallalia.BusinessObjects.TransportBox bewegungen, System.AsyncCallback callback, object asyncState) {
+        public System.IAsyncResult BeginDeleteKassenBerichtBewegungen(long mandantId, Vallalia.Data.TransportBox bewegungen, System.AsyncCallback callback, object asyncState) {
             return base.Channel.BeginDeleteKassenBerichtBewegungen(mandantId, bewegungen, callback, asyncState);
         }
         
@@ -233,7 +233,7 @@ namespace Vallalia.Data.Online.WebFibu {
         
         private System.IAsyncResult OnBeginDeleteKassenBerichtBewegungen(object[] inValues, System.AsyncCallback callback, object asyncState) {
             long mandantId = ((long)(inValues[0]));
-            Vallalia.BusinessObjects.TransportBox bewegungen = ((Vallalia.BusinessObjects.TransportBox)(inValues[1]));
+            Vallalia.Data.TransportBox bewegungen = ((Vallalia.Data.TransportBox)(inValues[1]));
             return this.BeginDeleteKassenBerichtBewegungen(mandantId, bewegungen, callback, asyncState);
         }
         
@@ -249,11 +249,11 @@ namespace Vallalia.Data.Online.WebFibu {
             }
         }
         
-        public void DeleteKassenBerichtBewegungenAsync(long mandantId, Vallalia.BusinessObjects.TransportBox bewegungen) {
+        public void DeleteKassenBerichtBewegungenAsync(long mandantId, Vallalia.Data.TransportBox bewegungen) {
             this.DeleteKassenBerichtBewegungenAsync(mandantId, bewegungen, null);
         }
         
-        public void DeleteKassenBerichtBewegungenAsync(long mandantId, Vallalia.BusinessObjects.TransportBox bewegungen, object userState) {
+        public void DeleteKassenBerichtBewegungenAsync(long mandantId, Vallalia.Data.TransportBox bewegungen, object userState) {
             if ((this.onBeginDeleteKassenBerichtBewegungenDelegate == null)) {
                 this.onBeginDeleteKassenBerichtBewegungenDelegate = new System.ServiceModel.ClientBase<IFibuService>.BeginOperationDelegate(this.OnBeginDeleteKassenBerichtBewegungen);
             }
@@ -326,7 +326,7 @@ namespace Vallalia.Data.Online.WebFibu {
         /// Both vonDatum and bisDatum are serialized by WCF together with their DateTimeKind, so a
         /// Local value and a Utc value can reach the service as different instants.
         /// </summary>
-        public Vallalia.BusinessObjects.TransportBox LoadKasseDokumente(long mandantId, long kontoId, System.DateTime vonDatum, System.DateTime bisDatum) {
+        public Vallalia.Data.TransportBox LoadKasseDokumente(long mandantId, long kontoId, System.DateTime vonDatum, System.DateTime bisDatum) {
             return base.Channel.LoadKasseDokumente(mandantId, kontoId, vonDatum, bisDatum);
         }
         
@@ -336,7 +336,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        public Vallalia.BusinessObjects.TransportBox EndLoadKasseDokumente(System.IAsyncResult result) {
+        public Vallalia.Data.TransportBox EndLoadKasseDokumente(System.IAsyncResult result) {
             return base.Channel.EndLoadKasseDokumente(result);
         }
         
@@ -349,7 +349,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
         
         private object[] OnEndLoadKasseDokumente(System.IAsyncResult result) {
-            Vallalia.BusinessObjects.TransportBox retVal = this.EndLoadKasseDokumente(result);
+            Vallalia.Data.TransportBox retVal = this.EndLoadKasseDokumente(result);
             return new object[] {
                     retVal};
         }
@@ -384,7 +384,7 @@ namespace Vallalia.Data.Online.WebFibu {
                         vonDatum,
                         bisDatum}, this.onEndLoadKasseDokumenteDelegate, this.onLoadKasseDokumenteCompletedDelegate, userState);
         }
-        public Vallalia.BusinessObjects.TransportBox LoadKasseBuchungDokumente(long mandantId, long buchungId) {
+        public Vallalia.Data.TransportBox LoadKasseBuchungDokumente(long mandantId, long buchungId) {
             return base.Channel.LoadKasseBuchungDokumente(mandantId, buchungId);
         }
         
@@ -394,7 +394,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        public Vallalia.BusinessObjects.TransportBox EndLoadKasseBuchungDokumente(System.IAsyncResult result) {
+        public Vallalia.Data.TransportBox EndLoadKasseBuchungDokumente(System.IAsyncResult result) {
             return base.Channel.EndLoadKasseBuchungDokumente(result);
         }
         
@@ -405,7 +405,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
         
         private object[] OnEndLoadKasseBuchungDokumente(System.IAsyncResult result) {
-            Vallalia.BusinessObjects.TransportBox retVal = this.EndLoadKasseBuchungDokumente(result);
+            Vallalia.Data.TransportBox retVal = this.EndLoadKasseBuchungDokumente(result);
             return new object[] {
                     retVal};
         }
@@ -439,12 +439,12 @@ namespace Vallalia.Data.Online.WebFibu {
         /// The booking is sent as a TransportBox and the document only as its id. The document has
         /// to exist on the service already.
         /// </summary>
-        public void SaveKasseBuchungDokument(Vallalia.BusinessObjects.TransportBox buchung, long dokumentId) {
+        public void SaveKasseBuchungDokument(Vallalia.Data.TransportBox buchung, long dokumentId) {
             base.Channel.SaveKasseBuchungDokument(buchung, dokumentId);
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        public System.IAsyncResult BeginSaveKasseBuchungDokument(Vallalia.BusinessObjects.TransportBox buchung, long dokumentId, System.AsyncCallback callback, object asyncState) {
+        public System.IAsyncResult BeginSaveKasseBuchungDokument(Vallalia.Data.TransportBox buchung, long dokumentId, System.AsyncCallback callback, object asyncState) {
             return base.Channel.BeginSaveKasseBuchungDokument(buchung, dokumentId, callback, asyncState);
         }
         
@@ -454,7 +454,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
         
         private System.IAsyncResult OnBeginSaveKasseBuchungDokument(object[] inValues, System.AsyncCallback callback, object asyncState) {
-            Vallalia.BusinessObjects.TransportBox buchung = ((Vallalia.BusinessObjects.TransportBox)(inValues[0]));
+            Vallalia.Data.TransportBox buchung = ((Vallalia.Data.TransportBox)(inValues[0]));
             long dokumentId = ((long)(inValues[1]));
             return this.BeginSaveKasseBuchungDokument(buchung, dokumentId, callback, asyncState);
         }
@@ -475,11 +475,11 @@ namespace Vallalia.Data.Online.WebFibu {
             }
         }
         
-        public void SaveKasseBuchungDokumentAsync(Vallalia.BusinessObjects.TransportBox buchung, long dokumentId) {
+        public void SaveKasseBuchungDokumentAsync(Vallalia.Data.TransportBox buchung, long dokumentId) {
             this.SaveKasseBuchungDokumentAsync(buchung, dokumentId, null);
         }
         
-        public void SaveKasseBuchungDokumentAsync(Vallalia.BusinessObjects.TransportBox buchung, long dokumentId, object userState) {
+        public void SaveKasseBuchungDokumentAsync(Vallalia.Data.TransportBox buchung, long dokumentId, object userState) {
             if ((this.onBeginSaveKasseBuchungDokumentDelegate == null)) {
                 this.onBeginSaveKasseBuchungDokumentDelegate = new System.ServiceModel.ClientBase<IFibuService>.BeginOperationDelegate(this.OnBeginSaveKasseBuchungDokument);
             }
@@ -497,12 +497,12 @@ namespace Vallalia.Data.Online.WebFibu {
         /// The arguments have the same shape as in SaveKasseBuchungDokument. Only the operation
         /// name decides whether the link is added or removed.
         /// </summary>
-        public void DeleteKasseBuchungDokument(Vallalia.BusinessObjects.TransportBox buchung, long dokumentId) {
+        public void DeleteKasseBuchungDokument(Vallalia.Data.TransportBox buchung, long dokumentId) {
             base.Channel.DeleteKasseBuchungDokument(buchung, dokumentId);
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        public System.IAsyncResult BeginDeleteKasseBuchungDokument(Vallalia.BusinessObjects.TransportBox buchung, long dokumentId, System.AsyncCallback callback, object asyncState) {
+        public System.IAsyncResult BeginDeleteKasseBuchungDokument(Vallalia.Data.TransportBox buchung, long dokumentId, System.AsyncCallback callback, object asyncState) {
             return base.Channel.BeginDeleteKasseBuchungDokument(buchung, dokumentId, callback, asyncState);
         }
         
@@ -512,7 +512,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
         
         private System.IAsyncResult OnBeginDeleteKasseBuchungDokument(object[] inValues, System.AsyncCallback callback, object asyncState) {
-            Vallalia.BusinessObjects.TransportBox buchung = ((Vallalia.BusinessObjects.TransportBox)(inValues[0]));
+            Vallalia.Data.TransportBox buchung = ((Vallalia.Data.TransportBox)(inValues[0]));
             long dokumentId = ((long)(inValues[1]));
             return this.BeginDeleteKasseBuchungDokument(buchung, dokumentId, callback, asyncState);
         }
@@ -529,11 +529,11 @@ namespace Vallalia.Data.Online.WebFibu {
             }
         }
         
-        public void DeleteKasseBuchungDokumentAsync(Vallalia.BusinessObjects.TransportBox buchung, long dokumentId) {
+        public void DeleteKasseBuchungDokumentAsync(Vallalia.Data.TransportBox buchung, long dokumentId) {
             this.DeleteKasseBuchungDokumentAsync(buchung, dokumentId, null);
         }
         
-        public void DeleteKasseBuchungDokumentAsync(Vallalia.BusinessObjects.TransportBox buchung, long dokumentId, object userState) {
+        public void DeleteKasseBuchungDokumentAsync(Vallalia.Data.TransportBox buchung, long dokumentId, object userState) {
             if ((this.onBeginDeleteKasseBuchungDokumentDelegate == null)) {
                 this.onBeginDeleteKasseBuchungDokumentDelegate = new System.ServiceModel.ClientBase<IFibuService>.BeginOperationDelegate(this.OnBeginDeleteKasseBuchungDokument);
             }
@@ -551,12 +551,12 @@ namespace Vallalia.Data.Online.WebFibu {
         /// This returns the export as a stream rather than as a TransportBox. The caller owns the
         /// stream and must dispose of it after reading.
         /// </summary>
-        public System.IO.Stream ExportKasseBuchungen(long mandantId, Vallalia.BusinessObjects.TransportBox buchungIds, int torderelBerater, int torderelMandant, bool copyToVbMandant) {
+        public System.IO.Stream ExportKasseBuchungen(long mandantId, Vallalia.Data.TransportBox buchungIds, int torderelBerater, int torderelMandant, bool copyToVbMandant) {
             return base.Channel.ExportKasseBuchungen(mandantId, buchungIds, torderelBerater, torderelMandant, copyToVbMandant);
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        public System.IAsyncResult BeginExportKasseBuchungen(long mandantId, Vallalia.BusinessObjects.TransportBox buchungIds, int torderelBerater, int torderelMandant, bool copyToVbMandant, System.AsyncCallback callback, object asyncState) {
+        public System.IAsyncResult BeginExportKasseBuchungen(long mandantId, Vallalia.Data.TransportBox buchungIds, int torderelBerater, int torderelMandant, bool copyToVbMandant, System.AsyncCallback callback, object asyncState) {
             return base.Channel.BeginExportKasseBuchungen(mandantId, buchungIds, torderelBerater, torderelMandant, copyToVbMandant, callback, asyncState);
         }
         
@@ -569,7 +569,7 @@ namespace Vallalia.Data.Online.WebFibu {
             // The five casts follow the order of the public method's parameters. torderelBerater and
             // torderelMandant are both int, so swapping them in the array would not throw.
             long mandantId = ((long)(inValues[0]));
-            Vallalia.BusinessObjects.TransportBox buchungIds = ((Vallalia.BusinessObjects.TransportBox)(inValues[1]));
+            Vallalia.Data.TransportBox buchungIds = ((Vallalia.Data.TransportBox)(inValues[1]));
             int torderelBerater = ((int)(inValues[2]));
             int torderelMandant = ((int)(inValues[3]));
             bool copyToVbMandant = ((bool)(inValues[4]));
@@ -601,7 +601,7 @@ namespace Vallalia.Data.Online.WebFibu {
         /// This overload passes a null userState to the full ExportKasseBuchungenAsync overload,
         /// which this class defines elsewhere.
         /// </summary>
-        public void ExportKasseBuchungenAsync(long mandantId, Vallalia.BusinessObjects.TransportBox buchungIds, int torderelBerater, int torderelMandant, bool copyToVbMandant) {
+        public void ExportKasseBuchungenAsync(long mandantId, Vallalia.Data.TransportBox buchungIds, int torderelBerater, int torderelMandant, bool copyToVbMandant) {
             this.ExportKasseBuchungenAsync(mandantId, buchungIds, torderelBerater, torderelMandant, copyToVbMandant, null);
         }
     }

@@ -4,11 +4,9 @@ namespace Vallalia.Data.Online.WebFibu {
     using System;
     
     
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
-    public partial class FibuServiceClient : System.ServiceModel.ClientBase<Vallalia.Data.Online.WebFibu.IFibuService>, Vallalia.Data.Online.WebFibu.IFibuService, Vallalia.Data.Online.WebFibu.IOnlineService {
+    public partial class FibuServiceClient : System.ServiceModel.ClientBase<Vallalia.Data.Online.WebFibu.IFibuService>, Vallalia.Data.Online.WebFibu.IFibuService, Vallalia.Data.Online.IOnlineService {
     
-        public void ExportKasseBuchungenAsync(long mandantId, Vallalia.Transport.TransportBox buchungIds, int torderelBerater, int torderelMandant, bool copyToVbMandant, object userState) {
+        public void ExportKasseBuchungenAsync(long mandantId, Vallalia.Data.TransportBox buchungIds, int torderelBerater, int torderelMandant, bool copyToVbMandant, object userState) {
             if ((this.onBeginExportKasseBuchungenDelegate == null)) {
                 this.onBeginExportKasseBuchungenDelegate = new System.ServiceModel.ClientBase<IFibuService>.BeginOperationDelegate(this.OnBeginExportKasseBuchungen);
             }
@@ -26,28 +24,28 @@ namespace Vallalia.Data.Online.WebFibu {
                         copyToVbMandant}, this.onEndExportKasseBuchungenDelegate, this.onExportKasseBuchungenCompletedDelegate, userState);
         }
         
-        public Vallalia.Transport.TransportBox SaveKasseDxsoExport(Vallalia.Transport.TransportBox buchungen, Vallalia.Transport.TransportBox dxso) {
+        public Vallalia.Data.TransportBox SaveKasseDxsoExport(Vallalia.Data.TransportBox buchungen, Vallalia.Data.TransportBox dxso) {
             return base.Channel.SaveKasseDxsoExport(buchungen, dxso);
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        public System.IAsyncResult BeginSaveKasseDxsoExport(Vallalia.Transport.TransportBox buchungen, Vallalia.Transport.TransportBox dxso, System.AsyncCallback callback, object asyncState) {
+        public System.IAsyncResult BeginSaveKasseDxsoExport(Vallalia.Data.TransportBox buchungen, Vallalia.Data.TransportBox dxso, System.AsyncCallback callback, object asyncState) {
             return base.Channel.BeginSaveKasseDxsoExport(buchungen, dxso, callback, asyncState);
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        public Vallalia.Transport.TransportBox EndSaveKasseDxsoExport(System.IAsyncResult result) {
+        public Vallalia.Data.TransportBox EndSaveKasseDxsoExport(System.IAsyncResult result) {
             return base.Channel.EndSaveKasseDxsoExport(result);
         }
         
         private System.IAsyncResult OnBeginSaveKasseDxsoExport(object[] inValues, System.AsyncCallback callback, object asyncState) {
-            Vallalia.Transport.TransportBox buchungen = ((Vallalia.Transport.TransportBox)(inValues[0]));
-            Vallalia.Transport.TransportBox dxso = ((Vallalia.Transport.TransportBox)(inValues[1]));
+            Vallalia.Data.TransportBox buchungen = ((Vallalia.Data.TransportBox)(inValues[0]));
+            Vallalia.Data.TransportBox dxso = ((Vallalia.Data.TransportBox)(inValues[1]));
             return this.BeginSaveKasseDxsoExport(buchungen, dxso, callback, asyncState);
         }
         
         private object[] OnEndSaveKasseDxsoExport(System.IAsyncResult result) {
-            Vallalia.Transport.TransportBox retVal = this.EndSaveKasseDxsoExport(result);
+            Vallalia.Data.TransportBox retVal = this.EndSaveKasseDxsoExport(result);
             return new object[] {
                     retVal};
         }
@@ -59,11 +57,11 @@ namespace Vallalia.Data.Online.WebFibu {
             }
         }
         
-        public void SaveKasseDxsoExportAsync(Vallalia.Transport.TransportBox buchungen, Vallalia.Transport.TransportBox dxso) {
+        public void SaveKasseDxsoExportAsync(Vallalia.Data.TransportBox buchungen, Vallalia.Data.TransportBox dxso) {
             this.SaveKasseDxsoExportAsync(buchungen, dxso, null);
         }
         
-        public void SaveKasseDxsoExportAsync(Vallalia.Transport.TransportBox buchungen, Vallalia.Transport.TransportBox dxso, object userState) {
+        public void SaveKasseDxsoExportAsync(Vallalia.Data.TransportBox buchungen, Vallalia.Data.TransportBox dxso, object userState) {
             if ((this.onBeginSaveKasseDxsoExportDelegate == null)) {
                 this.onBeginSaveKasseDxsoExportDelegate = new System.ServiceModel.ClientBase<IFibuService>.BeginOperationDelegate(this.OnBeginSaveKasseDxsoExport);
             }
@@ -78,7 +76,7 @@ namespace Vallalia.Data.Online.WebFibu {
                         dxso}, this.onEndSaveKasseDxsoExportDelegate, this.onSaveKasseDxsoExportCompletedDelegate, userState);
         }
         
-        public Vallalia.Transport.TransportBox LoadKasseDxso(long mandantId, long dxsoId) {
+        public Vallalia.Data.TransportBox LoadKasseDxso(long mandantId, long dxsoId) {
             return base.Channel.LoadKasseDxso(mandantId, dxsoId);
         }
         
@@ -88,7 +86,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        public Vallalia.Transport.TransportBox EndLoadKasseDxso(System.IAsyncResult result) {
+        public Vallalia.Data.TransportBox EndLoadKasseDxso(System.IAsyncResult result) {
             return base.Channel.EndLoadKasseDxso(result);
         }
         
@@ -99,7 +97,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
         
         private object[] OnEndLoadKasseDxso(System.IAsyncResult result) {
-            Vallalia.Transport.TransportBox retVal = this.EndLoadKasseDxso(result);
+            Vallalia.Data.TransportBox retVal = this.EndLoadKasseDxso(result);
             return new object[] {
                     retVal};
         }
@@ -130,7 +128,7 @@ namespace Vallalia.Data.Online.WebFibu {
                         dxsoId}, this.onEndLoadKasseDxsoDelegate, this.onLoadKasseDxsoCompletedDelegate, userState);
         }
         
-        public Vallalia.Transport.TransportBox LoadPerson(long personId) {
+        public Vallalia.Data.TransportBox LoadPerson(long personId) {
             return base.Channel.LoadPerson(personId);
         }
         
@@ -140,7 +138,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        public Vallalia.Transport.TransportBox EndLoadPerson(System.IAsyncResult result) {
+        public Vallalia.Data.TransportBox EndLoadPerson(System.IAsyncResult result) {
             return base.Channel.EndLoadPerson(result);
         }
         
@@ -150,7 +148,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
         
         private object[] OnEndLoadPerson(System.IAsyncResult result) {
-            Vallalia.Transport.TransportBox retVal = this.EndLoadPerson(result);
+            Vallalia.Data.TransportBox retVal = this.EndLoadPerson(result);
             return new object[] {
                     retVal};
         }
@@ -336,7 +334,7 @@ namespace Vallalia.Data.Online.WebFibu {
                         number}, this.onEndGetKontoIdByNumberDelegate, this.onGetKontoIdByNumberCompletedDelegate, userState);
         }
         
-        public Vallalia.Transport.TransportBox CreateDebitor(long mandantId) {
+        public Vallalia.Data.TransportBox CreateDebitor(long mandantId) {
             return base.Channel.CreateDebitor(mandantId);
         }
         
@@ -346,7 +344,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        public Vallalia.Transport.TransportBox EndCreateDebitor(System.IAsyncResult result) {
+        public Vallalia.Data.TransportBox EndCreateDebitor(System.IAsyncResult result) {
             return base.Channel.EndCreateDebitor(result);
         }
         
@@ -356,7 +354,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
         
         private object[] OnEndCreateDebitor(System.IAsyncResult result) {
-            Vallalia.Transport.TransportBox retVal = this.EndCreateDebitor(result);
+            Vallalia.Data.TransportBox retVal = this.EndCreateDebitor(result);
             return new object[] {
                     retVal};
         }
@@ -386,7 +384,7 @@ namespace Vallalia.Data.Online.WebFibu {
                         mandantId}, this.onEndCreateDebitorDelegate, this.onCreateDebitorCompletedDelegate, userState);
         }
         
-        public Vallalia.Transport.TransportBox CreateKreditor(long mandantId) {
+        public Vallalia.Data.TransportBox CreateKreditor(long mandantId) {
             return base.Channel.CreateKreditor(mandantId);
         }
         
@@ -396,7 +394,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        public Vallalia.Transport.TransportBox EndCreateKreditor(System.IAsyncResult result) {
+        public Vallalia.Data.TransportBox EndCreateKreditor(System.IAsyncResult result) {
             return base.Channel.EndCreateKreditor(result);
         }
         
@@ -406,7 +404,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
         
         private object[] OnEndCreateKreditor(System.IAsyncResult result) {
-            Vallalia.Transport.TransportBox retVal = this.EndCreateKreditor(result);
+            Vallalia.Data.TransportBox retVal = this.EndCreateKreditor(result);
             return new object[] {
                     retVal};
         }
@@ -436,7 +434,7 @@ namespace Vallalia.Data.Online.WebFibu {
                         mandantId}, this.onEndCreateKreditorDelegate, this.onCreateKreditorCompletedDelegate, userState);
         }
         
-        public Vallalia.Transport.TransportBox CreateKreditorByModel(long mandantId, Vallalia.Data.Stammdaten.Models.KreditorCreationModel model) {
+        public Vallalia.Data.TransportBox CreateKreditorByModel(long mandantId, Vallalia.Data.Stammdaten.Models.KreditorCreationModel model) {
             return base.Channel.CreateKreditorByModel(mandantId, model);
         }
         
@@ -446,7 +444,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        public Vallalia.Transport.TransportBox EndCreateKreditorByModel(System.IAsyncResult result) {
+        public Vallalia.Data.TransportBox EndCreateKreditorByModel(System.IAsyncResult result) {
             return base.Channel.EndCreateKreditorByModel(result);
         }
         
@@ -457,7 +455,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
         
         private object[] OnEndCreateKreditorByModel(System.IAsyncResult result) {
-            Vallalia.Transport.TransportBox retVal = this.EndCreateKreditorByModel(result);
+            Vallalia.Data.TransportBox retVal = this.EndCreateKreditorByModel(result);
             return new object[] {
                     retVal};
         }
@@ -488,12 +486,12 @@ namespace Vallalia.Data.Online.WebFibu {
                         model}, this.onEndCreateKreditorByModelDelegate, this.onCreateKreditorByModelCompletedDelegate, userState);
         }
         
-        public bool CreateDebitorNumber(Vallalia.Transport.TransportBox debitor) {
+        public bool CreateDebitorNumber(Vallalia.Data.TransportBox debitor) {
             return base.Channel.CreateDebitorNumber(debitor);
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        public System.IAsyncResult BeginCreateDebitorNumber(Vallalia.Transport.TransportBox debitor, System.AsyncCallback callback, object asyncState) {
+        public System.IAsyncResult BeginCreateDebitorNumber(Vallalia.Data.TransportBox debitor, System.AsyncCallback callback, object asyncState) {
             return base.Channel.BeginCreateDebitorNumber(debitor, callback, asyncState);
         }
         
@@ -503,7 +501,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
         
         private System.IAsyncResult OnBeginCreateDebitorNumber(object[] inValues, System.AsyncCallback callback, object asyncState) {
-            Vallalia.Transport.TransportBox debitor = ((Vallalia.Transport.TransportBox)(inValues[0]));
+            Vallalia.Data.TransportBox debitor = ((Vallalia.Data.TransportBox)(inValues[0]));
             return this.BeginCreateDebitorNumber(debitor, callback, asyncState);
         }
         
@@ -520,11 +518,11 @@ namespace Vallalia.Data.Online.WebFibu {
             }
         }
         
-        public void CreateDebitorNumberAsync(Vallalia.Transport.TransportBox debitor) {
+        public void CreateDebitorNumberAsync(Vallalia.Data.TransportBox debitor) {
             this.CreateDebitorNumberAsync(debitor, null);
         }
         
-        public void CreateDebitorNumberAsync(Vallalia.Transport.TransportBox debitor, object userState) {
+        public void CreateDebitorNumberAsync(Vallalia.Data.TransportBox debitor, object userState) {
             if ((this.onBeginCreateDebitorNumberDelegate == null)) {
                 this.onBeginCreateDebitorNumberDelegate = new System.ServiceModel.ClientBase<IFibuService>.BeginOperationDelegate(this.OnBeginCreateDebitorNumber);
             }
@@ -538,12 +536,12 @@ namespace Vallalia.Data.Online.WebFibu {
                         debitor}, this.onEndCreateDebitorNumberDelegate, this.onCreateDebitorNumberCompletedDelegate, userState);
         }
         
-        public bool CreateKreditorNumber(Vallalia.Transport.TransportBox kreditor) {
+        public bool CreateKreditorNumber(Vallalia.Data.TransportBox kreditor) {
             return base.Channel.CreateKreditorNumber(kreditor);
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        public System.IAsyncResult BeginCreateKreditorNumber(Vallalia.Transport.TransportBox kreditor, System.AsyncCallback callback, object asyncState) {
+        public System.IAsyncResult BeginCreateKreditorNumber(Vallalia.Data.TransportBox kreditor, System.AsyncCallback callback, object asyncState) {
             return base.Channel.BeginCreateKreditorNumber(kreditor, callback, asyncState);
         }
         
@@ -553,7 +551,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
         
         private System.IAsyncResult OnBeginCreateKreditorNumber(object[] inValues, System.AsyncCallback callback, object asyncState) {
-            Vallalia.Transport.TransportBox kreditor = ((Vallalia.Transport.TransportBox)(inValues[0]));
+            Vallalia.Data.TransportBox kreditor = ((Vallalia.Data.TransportBox)(inValues[0]));
             return this.BeginCreateKreditorNumber(kreditor, callback, asyncState);
         }
         
@@ -570,7 +568,7 @@ namespace Vallalia.Data.Online.WebFibu {
             }
         }
         
-        public void CreateKreditorNumberAsync(Vallalia.Transport.TransportBox kreditor) {
+        public void CreateKreditorNumberAsync(Vallalia.Data.TransportBox kreditor) {
             this.CreateKreditorNumberAsync(kreditor, null);
         }
     }

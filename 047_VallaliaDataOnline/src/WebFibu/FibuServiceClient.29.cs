@@ -4,8 +4,6 @@ namespace Vallalia.Data.Online.WebFibu {
     using System;
     
     
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     public partial class FibuServiceClient : System.ServiceModel.ClientBase<IFibuService>, IFibuService, IOnlineService {
         public void SetActiveFirmaAsync(long id, object userState) {
             if ((this.onBeginSetActiveFirmaDelegate == null)) {

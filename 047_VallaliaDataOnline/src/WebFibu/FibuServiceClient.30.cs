@@ -1,6 +1,4 @@
 namespace Vallalia.Data.Online.WebFibu {
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     public partial class FibuServiceClient : System.ServiceModel.ClientBase<IFibuService>, IFibuService, IOnlineService {
         private void OnLoadFibuJahreswechselInfosCompleted(object state) {
             if ((this.LoadFibuJahreswechselInfosCompleted != null)) {
@@ -27,12 +25,12 @@ namespace Vallalia.Data.Online.WebFibu {
                         wirtschaftsjahrId}, this.onEndLoadFibuJahreswechselInfosDelegate, this.onLoadFibuJahreswechselInfosCompletedDelegate, userState);
         }
 
-        public bool DoFibuJahreswechsel(out string errorText, Vallalia.BusinessObjects.TransportBox settings) {
+        public bool DoFibuJahreswechsel(out string errorText, Vallalia.Data.TransportBox settings) {
             return base.Channel.DoFibuJahreswechsel(out errorText, settings);
         }
 
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        public System.IAsyncResult BeginDoFibuJahreswechsel(Vallalia.BusinessObjects.TransportBox settings, System.AsyncCallback callback, object asyncState) {
+        public System.IAsyncResult BeginDoFibuJahreswechsel(Vallalia.Data.TransportBox settings, System.AsyncCallback callback, object asyncState) {
             return base.Channel.BeginDoFibuJahreswechsel(settings, callback, asyncState);
         }
 
@@ -42,7 +40,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
 
         private System.IAsyncResult OnBeginDoFibuJahreswechsel(object[] inValues, System.AsyncCallback callback, object asyncState) {
-            Vallalia.BusinessObjects.TransportBox settings = ((Vallalia.BusinessObjects.TransportBox)(inValues[0]));
+            Vallalia.Data.TransportBox settings = ((Vallalia.Data.TransportBox)(inValues[0]));
             return this.BeginDoFibuJahreswechsel(settings, callback, asyncState);
         }
 
@@ -61,11 +59,11 @@ namespace Vallalia.Data.Online.WebFibu {
             }
         }
 
-        public void DoFibuJahreswechselAsync(Vallalia.BusinessObjects.TransportBox settings) {
+        public void DoFibuJahreswechselAsync(Vallalia.Data.TransportBox settings) {
             this.DoFibuJahreswechselAsync(settings, null);
         }
 
-        public void DoFibuJahreswechselAsync(Vallalia.BusinessObjects.TransportBox settings, object userState) {
+        public void DoFibuJahreswechselAsync(Vallalia.Data.TransportBox settings, object userState) {
             if ((this.onBeginDoFibuJahreswechselDelegate == null)) {
                 this.onBeginDoFibuJahreswechselDelegate = new System.ServiceModel.ClientBase<IFibuService>.BeginOperationDelegate(this.OnBeginDoFibuJahreswechsel);
             }
@@ -79,12 +77,12 @@ namespace Vallalia.Data.Online.WebFibu {
                         settings}, this.onEndDoFibuJahreswechselDelegate, this.onDoFibuJahreswechselCompletedDelegate, userState);
         }
 
-        public void SaveFibuJahreswechselKontenSelection(long mandantId, System.DateTime stichtag, Vallalia.BusinessObjects.TransportBox kontenIdSelection) {
+        public void SaveFibuJahreswechselKontenSelection(long mandantId, System.DateTime stichtag, Vallalia.Data.TransportBox kontenIdSelection) {
             base.Channel.SaveFibuJahreswechselKontenSelection(mandantId, stichtag, kontenIdSelection);
         }
 
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        public System.IAsyncResult BeginSaveFibuJahreswechselKontenSelection(long mandantId, System.DateTime stichtag, Vallalia.BusinessObjects.TransportBox kontenIdSelection, System.AsyncCallback callback, object asyncState) {
+        public System.IAsyncResult BeginSaveFibuJahreswechselKontenSelection(long mandantId, System.DateTime stichtag, Vallalia.Data.TransportBox kontenIdSelection, System.AsyncCallback callback, object asyncState) {
             return base.Channel.BeginSaveFibuJahreswechselKontenSelection(mandantId, stichtag, kontenIdSelection, callback, asyncState);
         }
 
@@ -96,7 +94,7 @@ namespace Vallalia.Data.Online.WebFibu {
         private System.IAsyncResult OnBeginSaveFibuJahreswechselKontenSelection(object[] inValues, System.AsyncCallback callback, object asyncState) {
             long mandantId = ((long)(inValues[0]));
             System.DateTime stichtag = ((System.DateTime)(inValues[1]));
-            Vallalia.BusinessObjects.TransportBox kontenIdSelection = ((Vallalia.BusinessObjects.TransportBox)(inValues[2]));
+            Vallalia.Data.TransportBox kontenIdSelection = ((Vallalia.Data.TransportBox)(inValues[2]));
             return this.BeginSaveFibuJahreswechselKontenSelection(mandantId, stichtag, kontenIdSelection, callback, asyncState);
         }
 
@@ -112,11 +110,11 @@ namespace Vallalia.Data.Online.WebFibu {
             }
         }
 
-        public void SaveFibuJahreswechselKontenSelectionAsync(long mandantId, System.DateTime stichtag, Vallalia.BusinessObjects.TransportBox kontenIdSelection) {
+        public void SaveFibuJahreswechselKontenSelectionAsync(long mandantId, System.DateTime stichtag, Vallalia.Data.TransportBox kontenIdSelection) {
             this.SaveFibuJahreswechselKontenSelectionAsync(mandantId, stichtag, kontenIdSelection, null);
         }
 
-        public void SaveFibuJahreswechselKontenSelectionAsync(long mandantId, System.DateTime stichtag, Vallalia.BusinessObjects.TransportBox kontenIdSelection, object userState) {
+        public void SaveFibuJahreswechselKontenSelectionAsync(long mandantId, System.DateTime stichtag, Vallalia.Data.TransportBox kontenIdSelection, object userState) {
             if ((this.onBeginSaveFibuJahreswechselKontenSelectionDelegate == null)) {
                 this.onBeginSaveFibuJahreswechselKontenSelectionDelegate = new System.ServiceModel.ClientBase<IFibuService>.BeginOperationDelegate(this.OnBeginSaveFibuJahreswechselKontenSelection);
             }
@@ -132,7 +130,7 @@ namespace Vallalia.Data.Online.WebFibu {
                         kontenIdSelection}, this.onEndSaveFibuJahreswechselKontenSelectionDelegate, this.onSaveFibuJahreswechselKontenSelectionCompletedDelegate, userState);
         }
 
-        public Vallalia.BusinessObjects.TransportBox LoadVorlagenMandant(long mandantId, Vallalia.ReweVorlagenTypen typ, bool loadDokBase) {
+        public Vallalia.Data.TransportBox LoadVorlagenMandant(long mandantId, Vallalia.ReweVorlagenTypen typ, bool loadDokBase) {
             return base.Channel.LoadVorlagenMandant(mandantId, typ, loadDokBase);
         }
 
@@ -142,7 +140,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
 
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        public Vallalia.BusinessObjects.TransportBox EndLoadVorlagenMandant(System.IAsyncResult result) {
+        public Vallalia.Data.TransportBox EndLoadVorlagenMandant(System.IAsyncResult result) {
             return base.Channel.EndLoadVorlagenMandant(result);
         }
 
@@ -154,7 +152,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
 
         private object[] OnEndLoadVorlagenMandant(System.IAsyncResult result) {
-            Vallalia.BusinessObjects.TransportBox retVal = this.EndLoadVorlagenMandant(result);
+            Vallalia.Data.TransportBox retVal = this.EndLoadVorlagenMandant(result);
             return new object[] {
                     retVal};
         }
@@ -186,7 +184,7 @@ namespace Vallalia.Data.Online.WebFibu {
                         loadDokBase}, this.onEndLoadVorlagenMandantDelegate, this.onLoadVorlagenMandantCompletedDelegate, userState);
         }
 
-        public Vallalia.BusinessObjects.TransportBox LoadVorlagenArchiv(Vallalia.ArchivKennzeichnen archiv, Vallalia.ReweVorlagenTypen typ, bool loadDokBase) {
+        public Vallalia.Data.TransportBox LoadVorlagenArchiv(Vallalia.ArchivKennzeichnen archiv, Vallalia.ReweVorlagenTypen typ, bool loadDokBase) {
             return base.Channel.LoadVorlagenArchiv(archiv, typ, loadDokBase);
         }
 
@@ -196,7 +194,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
 
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        public Vallalia.BusinessObjects.TransportBox EndLoadVorlagenArchiv(System.IAsyncResult result) {
+        public Vallalia.Data.TransportBox EndLoadVorlagenArchiv(System.IAsyncResult result) {
             return base.Channel.EndLoadVorlagenArchiv(result);
         }
 
@@ -208,7 +206,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
 
         private object[] OnEndLoadVorlagenArchiv(System.IAsyncResult result) {
-            Vallalia.BusinessObjects.TransportBox retVal = this.EndLoadVorlagenArchiv(result);
+            Vallalia.Data.TransportBox retVal = this.EndLoadVorlagenArchiv(result);
             return new object[] {
                     retVal};
         }
@@ -240,7 +238,7 @@ namespace Vallalia.Data.Online.WebFibu {
                         loadDokBase}, this.onEndLoadVorlagenArchivDelegate, this.onLoadVorlagenArchivCompletedDelegate, userState);
         }
 
-        public Vallalia.BusinessObjects.TransportBox LoadMaskeSettings(long mandantId) {
+        public Vallalia.Data.TransportBox LoadMaskeSettings(long mandantId) {
             return base.Channel.LoadMaskeSettings(mandantId);
         }
 
@@ -250,7 +248,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
 
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        public Vallalia.BusinessObjects.TransportBox EndLoadMaskeSettings(System.IAsyncResult result) {
+        public Vallalia.Data.TransportBox EndLoadMaskeSettings(System.IAsyncResult result) {
             return base.Channel.EndLoadMaskeSettings(result);
         }
 
@@ -260,7 +258,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
 
         private object[] OnEndLoadMaskeSettings(System.IAsyncResult result) {
-            Vallalia.BusinessObjects.TransportBox retVal = this.EndLoadMaskeSettings(result);
+            Vallalia.Data.TransportBox retVal = this.EndLoadMaskeSettings(result);
             return new object[] {
                     retVal};
         }
@@ -290,12 +288,12 @@ namespace Vallalia.Data.Online.WebFibu {
                         mandantId}, this.onEndLoadMaskeSettingsDelegate, this.onLoadMaskeSettingsCompletedDelegate, userState);
         }
 
-        public void SaveMaskeSettings(Vallalia.BusinessObjects.TransportBox settings) {
+        public void SaveMaskeSettings(Vallalia.Data.TransportBox settings) {
             base.Channel.SaveMaskeSettings(settings);
         }
 
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        public System.IAsyncResult BeginSaveMaskeSettings(Vallalia.BusinessObjects.TransportBox settings, System.AsyncCallback callback, object asyncState) {
+        public System.IAsyncResult BeginSaveMaskeSettings(Vallalia.Data.TransportBox settings, System.AsyncCallback callback, object asyncState) {
             return base.Channel.BeginSaveMaskeSettings(settings, callback, asyncState);
         }
 
@@ -305,7 +303,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
 
         private System.IAsyncResult OnBeginSaveMaskeSettings(object[] inValues, System.AsyncCallback callback, object asyncState) {
-            Vallalia.BusinessObjects.TransportBox settings = ((Vallalia.BusinessObjects.TransportBox)(inValues[0]));
+            Vallalia.Data.TransportBox settings = ((Vallalia.Data.TransportBox)(inValues[0]));
             return this.BeginSaveMaskeSettings(settings, callback, asyncState);
         }
 
@@ -321,11 +319,11 @@ namespace Vallalia.Data.Online.WebFibu {
             }
         }
 
-        public void SaveMaskeSettingsAsync(Vallalia.BusinessObjects.TransportBox settings) {
+        public void SaveMaskeSettingsAsync(Vallalia.Data.TransportBox settings) {
             this.SaveMaskeSettingsAsync(settings, null);
         }
 
-        public void SaveMaskeSettingsAsync(Vallalia.BusinessObjects.TransportBox settings, object userState) {
+        public void SaveMaskeSettingsAsync(Vallalia.Data.TransportBox settings, object userState) {
             if ((this.onBeginSaveMaskeSettingsDelegate == null)) {
                 this.onBeginSaveMaskeSettingsDelegate = new System.ServiceModel.ClientBase<IFibuService>.BeginOperationDelegate(this.OnBeginSaveMaskeSettings);
             }
@@ -339,7 +337,7 @@ namespace Vallalia.Data.Online.WebFibu {
                         settings}, this.onEndSaveMaskeSettingsDelegate, this.onSaveMaskeSettingsCompletedDelegate, userState);
         }
 
-        public Vallalia.BusinessObjects.TransportBox LoadMandantenDict(long[] mandantIds) {
+        public Vallalia.Data.TransportBox LoadMandantenDict(long[] mandantIds) {
             return base.Channel.LoadMandantenDict(mandantIds);
         }
 
@@ -349,7 +347,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
 
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        public Vallalia.BusinessObjects.TransportBox EndLoadMandantenDict(System.IAsyncResult result) {
+        public Vallalia.Data.TransportBox EndLoadMandantenDict(System.IAsyncResult result) {
             return base.Channel.EndLoadMandantenDict(result);
         }
 
@@ -359,7 +357,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
 
         private object[] OnEndLoadMandantenDict(System.IAsyncResult result) {
-            Vallalia.BusinessObjects.TransportBox retVal = this.EndLoadMandantenDict(result);
+            Vallalia.Data.TransportBox retVal = this.EndLoadMandantenDict(result);
             return new object[] {
                     retVal};
         }
@@ -389,7 +387,7 @@ namespace Vallalia.Data.Online.WebFibu {
                         mandantIds}, this.onEndLoadMandantenDictDelegate, this.onLoadMandantenDictCompletedDelegate, userState);
         }
 
-        public Vallalia.BusinessObjects.TransportBox LoadMandantWirtschaftsjahre(long mandantId) {
+        public Vallalia.Data.TransportBox LoadMandantWirtschaftsjahre(long mandantId) {
             return base.Channel.LoadMandantWirtschaftsjahre(mandantId);
         }
 
@@ -399,7 +397,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
 
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        public Vallalia.BusinessObjects.TransportBox EndLoadMandantWirtschaftsjahre(System.IAsyncResult result) {
+        public Vallalia.Data.TransportBox EndLoadMandantWirtschaftsjahre(System.IAsyncResult result) {
             return base.Channel.EndLoadMandantWirtschaftsjahre(result);
         }
 
@@ -409,7 +407,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
 
         private object[] OnEndLoadMandantWirtschaftsjahre(System.IAsyncResult result) {
-            Vallalia.BusinessObjects.TransportBox retVal = this.EndLoadMandantWirtschaftsjahre(result);
+            Vallalia.Data.TransportBox retVal = this.EndLoadMandantWirtschaftsjahre(result);
             return new object[] {
                     retVal};
         }

@@ -500,7 +500,7 @@ namespace Vallalia.Data.Online.WebFibu {
         /// The TransportBox goes into Results[0].
         /// </summary>
         private object[] OnEndLoadKontenwerteKumuliert(System.IAsyncResult result) {
-            Vallalia.Data.Online.WebFibu.TransportBox retVal = this.EndLoadKontenwerteKumuliert(result);
+            Vallalia.Data.TransportBox retVal = this.EndLoadKontenwerteKumuliert(result);
             return new object[] {
                     retVal};
         }
@@ -579,7 +579,7 @@ namespace Vallalia.Data.Online.WebFibu {
         /// Packs the TransportBox as the only result.
         /// </summary>
         private object[] OnEndLoadKontenwerteStichtag(System.IAsyncResult result) {
-            Vallalia.Data.Online.WebFibu.TransportBox retVal = this.EndLoadKontenwerteStichtag(result);
+            Vallalia.Data.TransportBox retVal = this.EndLoadKontenwerteStichtag(result);
             return new object[] {
                     retVal};
         }
@@ -655,7 +655,7 @@ namespace Vallalia.Data.Online.WebFibu {
         /// Packs the TransportBox at index 0.
         /// </summary>
         private object[] OnEndLoadKontenwerteWirtschaftsjahr(System.IAsyncResult result) {
-            Vallalia.Data.Online.WebFibu.TransportBox retVal = this.EndLoadKontenwerteWirtschaftsjahr(result);
+            Vallalia.Data.TransportBox retVal = this.EndLoadKontenwerteWirtschaftsjahr(result);
             return new object[] {
                     retVal};
         }

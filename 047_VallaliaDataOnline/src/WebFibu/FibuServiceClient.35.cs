@@ -22,7 +22,7 @@ namespace Vallalia.Data.Online.WebFibu {
         /// from Results at index 0.
         /// </summary>
         private object[] OnEndSearchKonto(System.IAsyncResult result) {
-            Vallalia.Data.Online.WebFibu.TransportBox retVal = this.EndSearchKonto(result);
+            Vallalia.Data.TransportBox retVal = this.EndSearchKonto(result);
             return new object[] {
                     retVal};
         }

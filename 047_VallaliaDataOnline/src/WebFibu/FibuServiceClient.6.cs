@@ -401,13 +401,13 @@ namespace Vallalia.Data.Online.WebFibu
         /// The bool result is what the service reports; transport failures throw instead of
         /// returning false.
         /// </summary>
-        public bool UploadStaFile(long mandantId, string fileName, Vallalia.Data.Online.WebFibu.TransportBox fileContent)
+        public bool UploadStaFile(long mandantId, string fileName, Vallalia.Data.TransportBox fileContent)
         {
             return base.Channel.UploadStaFile(mandantId, fileName, fileContent);
         }
 
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        public System.IAsyncResult BeginUploadStaFile(long mandantId, string fileName, Vallalia.Data.Online.WebFibu.TransportBox fileContent, System.AsyncCallback callback, object asyncState)
+        public System.IAsyncResult BeginUploadStaFile(long mandantId, string fileName, Vallalia.Data.TransportBox fileContent, System.AsyncCallback callback, object asyncState)
         {
             return base.Channel.BeginUploadStaFile(mandantId, fileName, fileContent, callback, asyncState);
         }
@@ -422,7 +422,7 @@ namespace Vallalia.Data.Online.WebFibu
         {
             long mandantId = ((long)(inValues[0]));
             string fileName = ((string)(inValues[1]));
-            Vallalia.Data.Online.WebFibu.TransportBox fileContent = ((Vallalia.Data.Online.WebFibu.TransportBox)(inValues[2]));
+            Vallalia.Data.TransportBox fileContent = ((Vallalia.Data.TransportBox)(inValues[2]));
             return this.BeginUploadStaFile(mandantId, fileName, fileContent, callback, asyncState);
         }
 
@@ -450,12 +450,12 @@ namespace Vallalia.Data.Online.WebFibu
             }
         }
 
-        public void UploadStaFileAsync(long mandantId, string fileName, Vallalia.Data.Online.WebFibu.TransportBox fileContent)
+        public void UploadStaFileAsync(long mandantId, string fileName, Vallalia.Data.TransportBox fileContent)
         {
             this.UploadStaFileAsync(mandantId, fileName, fileContent, null);
         }
 
-        public void UploadStaFileAsync(long mandantId, string fileName, Vallalia.Data.Online.WebFibu.TransportBox fileContent, object userState)
+        public void UploadStaFileAsync(long mandantId, string fileName, Vallalia.Data.TransportBox fileContent, object userState)
         {
             if ((this.onBeginUploadStaFileDelegate == null))
             {
@@ -621,7 +621,7 @@ namespace Vallalia.Data.Online.WebFibu
         /// <summary>
         /// Returns the service's TransportBox unchanged, or null if the service sends none.
         /// </summary>
-        public Vallalia.Data.Online.WebFibu.TransportBox LoadKamAuszug(long mandantId, long kamAuszugId)
+        public Vallalia.Data.TransportBox LoadKamAuszug(long mandantId, long kamAuszugId)
         {
             return base.Channel.LoadKamAuszug(mandantId, kamAuszugId);
         }
@@ -633,7 +633,7 @@ namespace Vallalia.Data.Online.WebFibu
         }
 
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        public Vallalia.Data.Online.WebFibu.TransportBox EndLoadKamAuszug(System.IAsyncResult result)
+        public Vallalia.Data.TransportBox EndLoadKamAuszug(System.IAsyncResult result)
         {
             return base.Channel.EndLoadKamAuszug(result);
         }
@@ -647,7 +647,7 @@ namespace Vallalia.Data.Online.WebFibu
 
         private object[] OnEndLoadKamAuszug(System.IAsyncResult result)
         {
-            Vallalia.Data.Online.WebFibu.TransportBox retVal = this.EndLoadKamAuszug(result);
+            Vallalia.Data.TransportBox retVal = this.EndLoadKamAuszug(result);
             return new object[] {
                         retVal};
         }
@@ -692,7 +692,7 @@ namespace Vallalia.Data.Online.WebFibu
         /// searchText and maxResults are forwarded without checks, so the service decides how to
         /// treat null or empty text and a non-positive limit.
         /// </summary>
-        public Vallalia.Data.Online.WebFibu.TransportBox SearchKostentraeger1(long wirtschaftsjahrid, System.DateTime stichtag, string searchText, int maxResults)
+        public Vallalia.Data.TransportBox SearchKostentraeger1(long wirtschaftsjahrid, System.DateTime stichtag, string searchText, int maxResults)
         {
             return base.Channel.SearchKostentraeger1(wirtschaftsjahrid, stichtag, searchText, maxResults);
         }
@@ -704,7 +704,7 @@ namespace Vallalia.Data.Online.WebFibu
         }
 
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        public Vallalia.Data.Online.WebFibu.TransportBox EndSearchKostentraeger1(System.IAsyncResult result)
+        public Vallalia.Data.TransportBox EndSearchKostentraeger1(System.IAsyncResult result)
         {
             return base.Channel.EndSearchKostentraeger1(result);
         }
@@ -722,7 +722,7 @@ namespace Vallalia.Data.Online.WebFibu
 
         private object[] OnEndSearchKostentraeger1(System.IAsyncResult result)
         {
-            Vallalia.Data.Online.WebFibu.TransportBox retVal = this.EndSearchKostentraeger1(result);
+            Vallalia.Data.TransportBox retVal = this.EndSearchKostentraeger1(result);
             return new object[] {
                         retVal};
         }

@@ -1,8 +1,6 @@
 namespace Vallalia.Data.Online.WebFibu {
     
     
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     public partial class FibuServiceClient : System.ServiceModel.ClientBase<IFibuService>, IFibuService, IOnlineService {
         
         public void SearchKostentraeger1Async(long wirtschaftsjahrid, System.DateTime stichtag, string searchText, int maxResults, object userState) {

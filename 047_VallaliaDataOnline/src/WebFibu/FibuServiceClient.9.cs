@@ -128,17 +128,17 @@ namespace Vallalia.Data.Online.WebFibu {
         /// Returns a TransportBox from the service rather than echoing the argument; callers should
         /// use the returned box after saving.
         /// </summary>
-        public Vallalia.Data.Online.WebFibu.TransportBox SaveMandantSettings(Vallalia.Data.Online.WebFibu.TransportBox mandantSettings) {
+        public Vallalia.Data.TransportBox SaveMandantSettings(Vallalia.Data.TransportBox mandantSettings) {
             return base.Channel.SaveMandantSettings(mandantSettings);
         }
         
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        public global::System.IAsyncResult BeginSaveMandantSettings(Vallalia.Data.Online.WebFibu.TransportBox mandantSettings, global::System.AsyncCallback callback, object asyncState) {
+        public global::System.IAsyncResult BeginSaveMandantSettings(Vallalia.Data.TransportBox mandantSettings, global::System.AsyncCallback callback, object asyncState) {
             return base.Channel.BeginSaveMandantSettings(mandantSettings, callback, asyncState);
         }
         
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        public Vallalia.Data.Online.WebFibu.TransportBox EndSaveMandantSettings(global::System.IAsyncResult result) {
+        public Vallalia.Data.TransportBox EndSaveMandantSettings(global::System.IAsyncResult result) {
             return base.Channel.EndSaveMandantSettings(result);
         }
         
@@ -147,7 +147,7 @@ namespace Vallalia.Data.Online.WebFibu {
         /// SaveMandantSettingsAsync.
         /// </summary>
         private global::System.IAsyncResult OnBeginSaveMandantSettings(object[] inValues, global::System.AsyncCallback callback, object asyncState) {
-            Vallalia.Data.Online.WebFibu.TransportBox mandantSettings = ((Vallalia.Data.Online.WebFibu.TransportBox)(inValues[0]));
+            Vallalia.Data.TransportBox mandantSettings = ((Vallalia.Data.TransportBox)(inValues[0]));
             return this.BeginSaveMandantSettings(mandantSettings, callback, asyncState);
         }
         
@@ -156,7 +156,7 @@ namespace Vallalia.Data.Online.WebFibu {
         /// receives this array as Results.
         /// </summary>
         private object[] OnEndSaveMandantSettings(global::System.IAsyncResult result) {
-            Vallalia.Data.Online.WebFibu.TransportBox retVal = this.EndSaveMandantSettings(result);
+            Vallalia.Data.TransportBox retVal = this.EndSaveMandantSettings(result);
             return new object[] {
                     retVal};
         }
@@ -175,14 +175,14 @@ namespace Vallalia.Data.Online.WebFibu {
         /// <summary>
         /// Convenience overload with a null userState.
         /// </summary>
-        public void SaveMandantSettingsAsync(Vallalia.Data.Online.WebFibu.TransportBox mandantSettings) {
+        public void SaveMandantSettingsAsync(Vallalia.Data.TransportBox mandantSettings) {
             this.SaveMandantSettingsAsync(mandantSettings, null);
         }
         
         /// <summary>
         /// Delegates are created on first use and then reused for every later call.
         /// </summary>
-        public void SaveMandantSettingsAsync(Vallalia.Data.Online.WebFibu.TransportBox mandantSettings, object userState) {
+        public void SaveMandantSettingsAsync(Vallalia.Data.TransportBox mandantSettings, object userState) {
             if ((this.onBeginSaveMandantSettingsDelegate == null)) {
                 this.onBeginSaveMandantSettingsDelegate = new BeginOperationDelegate(this.OnBeginSaveMandantSettings);
             }
@@ -199,7 +199,7 @@ namespace Vallalia.Data.Online.WebFibu {
         /// <summary>
         /// Takes no arguments; the options come from the service side only.
         /// </summary>
-        public Vallalia.Data.Online.WebFibu.TransportBox LoadGlobalOptions() {
+        public Vallalia.Data.TransportBox LoadGlobalOptions() {
             return base.Channel.LoadGlobalOptions();
         }
         
@@ -209,7 +209,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
         
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        public Vallalia.Data.Online.WebFibu.TransportBox EndLoadGlobalOptions(global::System.IAsyncResult result) {
+        public Vallalia.Data.TransportBox EndLoadGlobalOptions(global::System.IAsyncResult result) {
             return base.Channel.EndLoadGlobalOptions(result);
         }
         
@@ -226,7 +226,7 @@ namespace Vallalia.Data.Online.WebFibu {
         /// LoadGlobalOptionsCompletedEventArgs.
         /// </summary>
         private object[] OnEndLoadGlobalOptions(global::System.IAsyncResult result) {
-            Vallalia.Data.Online.WebFibu.TransportBox retVal = this.EndLoadGlobalOptions(result);
+            Vallalia.Data.TransportBox retVal = this.EndLoadGlobalOptions(result);
             return new object[] {
                     retVal};
         }
@@ -267,12 +267,12 @@ namespace Vallalia.Data.Online.WebFibu {
         /// One-way in effect for the caller: nothing is returned, but faults still surface as
         /// exceptions.
         /// </summary>
-        public void SaveGlobalOptions(Vallalia.Data.Online.WebFibu.TransportBox options) {
+        public void SaveGlobalOptions(Vallalia.Data.TransportBox options) {
             base.Channel.SaveGlobalOptions(options);
         }
         
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        public global::System.IAsyncResult BeginSaveGlobalOptions(Vallalia.Data.Online.WebFibu.TransportBox options, global::System.AsyncCallback callback, object asyncState) {
+        public global::System.IAsyncResult BeginSaveGlobalOptions(Vallalia.Data.TransportBox options, global::System.AsyncCallback callback, object asyncState) {
             return base.Channel.BeginSaveGlobalOptions(options, callback, asyncState);
         }
         
@@ -285,7 +285,7 @@ namespace Vallalia.Data.Online.WebFibu {
         /// Reads the single argument from index 0 of the array built in SaveGlobalOptionsAsync.
         /// </summary>
         private global::System.IAsyncResult OnBeginSaveGlobalOptions(object[] inValues, global::System.AsyncCallback callback, object asyncState) {
-            Vallalia.Data.Online.WebFibu.TransportBox options = ((Vallalia.Data.Online.WebFibu.TransportBox)(inValues[0]));
+            Vallalia.Data.TransportBox options = ((Vallalia.Data.TransportBox)(inValues[0]));
             return this.BeginSaveGlobalOptions(options, callback, asyncState);
         }
         
@@ -309,14 +309,14 @@ namespace Vallalia.Data.Online.WebFibu {
             }
         }
         
-        public void SaveGlobalOptionsAsync(Vallalia.Data.Online.WebFibu.TransportBox options) {
+        public void SaveGlobalOptionsAsync(Vallalia.Data.TransportBox options) {
             this.SaveGlobalOptionsAsync(options, null);
         }
         
         /// <summary>
         /// Cached delegates are built on the first call only.
         /// </summary>
-        public void SaveGlobalOptionsAsync(Vallalia.Data.Online.WebFibu.TransportBox options, object userState) {
+        public void SaveGlobalOptionsAsync(Vallalia.Data.TransportBox options, object userState) {
             if ((this.onBeginSaveGlobalOptionsDelegate == null)) {
                 this.onBeginSaveGlobalOptionsDelegate = new BeginOperationDelegate(this.OnBeginSaveGlobalOptions);
             }
@@ -335,12 +335,12 @@ namespace Vallalia.Data.Online.WebFibu {
         /// id is required. The remove flag is passed through as given; its effect is decided by the
         /// service.
         /// </summary>
-        public void MoveDtsKontoauszuege(long mandantId, Vallalia.Data.Online.WebFibu.TransportBox auszuege, bool remove) {
+        public void MoveDtsKontoauszuege(long mandantId, Vallalia.Data.TransportBox auszuege, bool remove) {
             base.Channel.MoveDtsKontoauszuege(mandantId, auszuege, remove);
         }
         
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        public global::System.IAsyncResult BeginMoveDtsKontoauszuege(long mandantId, Vallalia.Data.Online.WebFibu.TransportBox auszuege, bool remove, global::System.AsyncCallback callback, object asyncState) {
+        public global::System.IAsyncResult BeginMoveDtsKontoauszuege(long mandantId, Vallalia.Data.TransportBox auszuege, bool remove, global::System.AsyncCallback callback, object asyncState) {
             return base.Channel.BeginMoveDtsKontoauszuege(mandantId, auszuege, remove, callback, asyncState);
         }
         
@@ -356,7 +356,7 @@ namespace Vallalia.Data.Online.WebFibu {
             // Unboxing needs a boxed long exactly; a boxed int at this position would throw
             // InvalidCastException.
             long mandantId = ((long)(inValues[0]));
-            Vallalia.Data.Online.WebFibu.TransportBox auszuege = ((Vallalia.Data.Online.WebFibu.TransportBox)(inValues[1]));
+            Vallalia.Data.TransportBox auszuege = ((Vallalia.Data.TransportBox)(inValues[1]));
             bool remove = ((bool)(inValues[2]));
             return this.BeginMoveDtsKontoauszuege(mandantId, auszuege, remove, callback, asyncState);
         }
@@ -376,14 +376,14 @@ namespace Vallalia.Data.Online.WebFibu {
             }
         }
         
-        public void MoveDtsKontoauszuegeAsync(long mandantId, Vallalia.Data.Online.WebFibu.TransportBox auszuege, bool remove) {
+        public void MoveDtsKontoauszuegeAsync(long mandantId, Vallalia.Data.TransportBox auszuege, bool remove) {
             this.MoveDtsKontoauszuegeAsync(mandantId, auszuege, remove, null);
         }
         
         /// <summary>
         /// The three values below must stay in the order OnBeginMoveDtsKontoauszuege reads them.
         /// </summary>
-        public void MoveDtsKontoauszuegeAsync(long mandantId, Vallalia.Data.Online.WebFibu.TransportBox auszuege, bool remove, object userState) {
+        public void MoveDtsKontoauszuegeAsync(long mandantId, Vallalia.Data.TransportBox auszuege, bool remove, object userState) {
             if ((this.onBeginMoveDtsKontoauszuegeDelegate == null)) {
                 this.onBeginMoveDtsKontoauszuegeDelegate = new BeginOperationDelegate(this.OnBeginMoveDtsKontoauszuege);
             }
@@ -403,17 +403,17 @@ namespace Vallalia.Data.Online.WebFibu {
         /// stichtag is sent as a DateTime value; its Kind is serialized with it, so local and UTC
         /// values can arrive differently at the service.
         /// </summary>
-        public Vallalia.Data.Online.WebFibu.TransportBox ValidateKamBuchung(Vallalia.Data.Online.WebFibu.TransportBox buchung, global::System.DateTime stichtag) {
+        public Vallalia.Data.TransportBox ValidateKamBuchung(Vallalia.Data.TransportBox buchung, global::System.DateTime stichtag) {
             return base.Channel.ValidateKamBuchung(buchung, stichtag);
         }
         
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        public global::System.IAsyncResult BeginValidateKamBuchung(Vallalia.Data.Online.WebFibu.TransportBox buchung, global::System.DateTime stichtag, global::System.AsyncCallback callback, object asyncState) {
+        public global::System.IAsyncResult BeginValidateKamBuchung(Vallalia.Data.TransportBox buchung, global::System.DateTime stichtag, global::System.AsyncCallback callback, object asyncState) {
             return base.Channel.BeginValidateKamBuchung(buchung, stichtag, callback, asyncState);
         }
         
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        public Vallalia.Data.Online.WebFibu.TransportBox EndValidateKamBuchung(global::System.IAsyncResult result) {
+        public Vallalia.Data.TransportBox EndValidateKamBuchung(global::System.IAsyncResult result) {
             return base.Channel.EndValidateKamBuchung(result);
         }
         
@@ -421,7 +421,7 @@ namespace Vallalia.Data.Online.WebFibu {
         /// 0 is the entry box, 1 the key date, matching the array in ValidateKamBuchungAsync.
         /// </summary>
         private global::System.IAsyncResult OnBeginValidateKamBuchung(object[] inValues, global::System.AsyncCallback callback, object asyncState) {
-            Vallalia.Data.Online.WebFibu.TransportBox buchung = ((Vallalia.Data.Online.WebFibu.TransportBox)(inValues[0]));
+            Vallalia.Data.TransportBox buchung = ((Vallalia.Data.TransportBox)(inValues[0]));
             // DateTime is a value type, so this unbox fails if the slot ever holds null.
             global::System.DateTime stichtag = ((global::System.DateTime)(inValues[1]));
             return this.BeginValidateKamBuchung(buchung, stichtag, callback, asyncState);
@@ -432,7 +432,7 @@ namespace Vallalia.Data.Online.WebFibu {
         /// ValidateKamBuchungCompletedEventArgs.
         /// </summary>
         private object[] OnEndValidateKamBuchung(global::System.IAsyncResult result) {
-            Vallalia.Data.Online.WebFibu.TransportBox retVal = this.EndValidateKamBuchung(result);
+            Vallalia.Data.TransportBox retVal = this.EndValidateKamBuchung(result);
             return new object[] {
                     retVal};
         }
@@ -444,14 +444,14 @@ namespace Vallalia.Data.Online.WebFibu {
             }
         }
         
-        public void ValidateKamBuchungAsync(Vallalia.Data.Online.WebFibu.TransportBox buchung, global::System.DateTime stichtag) {
+        public void ValidateKamBuchungAsync(Vallalia.Data.TransportBox buchung, global::System.DateTime stichtag) {
             this.ValidateKamBuchungAsync(buchung, stichtag, null);
         }
         
         /// <summary>
         /// Delegates cached on first use; arguments are read back by position.
         /// </summary>
-        public void ValidateKamBuchungAsync(Vallalia.Data.Online.WebFibu.TransportBox buchung, global::System.DateTime stichtag, object userState) {
+        public void ValidateKamBuchungAsync(Vallalia.Data.TransportBox buchung, global::System.DateTime stichtag, object userState) {
             if ((this.onBeginValidateKamBuchungDelegate == null)) {
                 this.onBeginValidateKamBuchungDelegate = new BeginOperationDelegate(this.OnBeginValidateKamBuchung);
             }
@@ -539,7 +539,7 @@ namespace Vallalia.Data.Online.WebFibu {
         /// fehler is an out parameter filled by the service alongside the returned box; it comes
         /// first in the signature because the service contract declares it that way.
         /// </summary>
-        public Vallalia.Data.Online.WebFibu.TransportBox BookKamBuchungen(out Vallalia.Data.Online.WebFibu.TransportBox fehler, long mandantId, Vallalia.Data.Online.WebFibu.TransportBox buchungen) {
+        public Vallalia.Data.TransportBox BookKamBuchungen(out Vallalia.Data.TransportBox fehler, long mandantId, Vallalia.Data.TransportBox buchungen) {
             return base.Channel.BookKamBuchungen(out fehler, mandantId, buchungen);
         }
         
@@ -548,7 +548,7 @@ namespace Vallalia.Data.Online.WebFibu {
         /// EndBookKamBuchungen.
         /// </summary>
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        public global::System.IAsyncResult BeginBookKamBuchungen(long mandantId, Vallalia.Data.Online.WebFibu.TransportBox buchungen, global::System.AsyncCallback callback, object asyncState) {
+        public global::System.IAsyncResult BeginBookKamBuchungen(long mandantId, Vallalia.Data.TransportBox buchungen, global::System.AsyncCallback callback, object asyncState) {
             return base.Channel.BeginBookKamBuchungen(mandantId, buchungen, callback, asyncState);
         }
         
@@ -556,7 +556,7 @@ namespace Vallalia.Data.Online.WebFibu {
         /// fehler is assigned here from the reply together with the return value.
         /// </summary>
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        public Vallalia.Data.Online.WebFibu.TransportBox EndBookKamBuchungen(out Vallalia.Data.Online.WebFibu.TransportBox fehler, global::System.IAsyncResult result) {
+        public Vallalia.Data.TransportBox EndBookKamBuchungen(out Vallalia.Data.TransportBox fehler, global::System.IAsyncResult result) {
             return base.Channel.EndBookKamBuchungen(out fehler, result);
         }
         
@@ -565,7 +565,7 @@ namespace Vallalia.Data.Online.WebFibu {
         /// </summary>
         private global::System.IAsyncResult OnBeginBookKamBuchungen(object[] inValues, global::System.AsyncCallback callback, object asyncState) {
             long mandantId = ((long)(inValues[0]));
-            Vallalia.Data.Online.WebFibu.TransportBox buchungen = ((Vallalia.Data.Online.WebFibu.TransportBox)(inValues[1]));
+            Vallalia.Data.TransportBox buchungen = ((Vallalia.Data.TransportBox)(inValues[1]));
             return this.BeginBookKamBuchungen(mandantId, buchungen, callback, asyncState);
         }
         
@@ -576,10 +576,10 @@ namespace Vallalia.Data.Online.WebFibu {
         /// </summary>
         private object[] OnEndBookKamBuchungen(global::System.IAsyncResult result) {
             // Gives fehler a starting value; EndBookKamBuchungen overwrites it before it is used.
-            Vallalia.Data.Online.WebFibu.TransportBox fehler = this.GetDefaultValueForInitialization<Vallalia.Data.Online.WebFibu.TransportBox>();
+            Vallalia.Data.TransportBox fehler = this.GetDefaultValueForInitialization<Vallalia.Data.TransportBox>();
             // If this throws, the array is not built and the fault reaches the completed event as
             // Error.
-            Vallalia.Data.Online.WebFibu.TransportBox retVal = this.EndBookKamBuchungen(out fehler, result);
+            Vallalia.Data.TransportBox retVal = this.EndBookKamBuchungen(out fehler, result);
             return new object[] {
                     fehler,
                     retVal};
@@ -596,14 +596,14 @@ namespace Vallalia.Data.Online.WebFibu {
             }
         }
         
-        public void BookKamBuchungenAsync(long mandantId, Vallalia.Data.Online.WebFibu.TransportBox buchungen) {
+        public void BookKamBuchungenAsync(long mandantId, Vallalia.Data.TransportBox buchungen) {
             this.BookKamBuchungenAsync(mandantId, buchungen, null);
         }
         
         /// <summary>
         /// Only mandantId and buchungen are sent; fehler comes back in the completed event.
         /// </summary>
-        public void BookKamBuchungenAsync(long mandantId, Vallalia.Data.Online.WebFibu.TransportBox buchungen, object userState) {
+        public void BookKamBuchungenAsync(long mandantId, Vallalia.Data.TransportBox buchungen, object userState) {
             if ((this.onBeginBookKamBuchungenDelegate == null)) {
                 this.onBeginBookKamBuchungenDelegate = new BeginOperationDelegate(this.OnBeginBookKamBuchungen);
             }
@@ -622,7 +622,7 @@ namespace Vallalia.Data.Online.WebFibu {
         /// loadDebitoren selects which kind of personal accounts the service loads, and stichtag is
         /// passed as the reference date.
         /// </summary>
-        public Vallalia.Data.Online.WebFibu.TransportBox GetPersonenkontenSimple(long mandantId, bool loadDebitoren, global::System.DateTime stichtag) {
+        public Vallalia.Data.TransportBox GetPersonenkontenSimple(long mandantId, bool loadDebitoren, global::System.DateTime stichtag) {
             return base.Channel.GetPersonenkontenSimple(mandantId, loadDebitoren, stichtag);
         }
         
@@ -632,7 +632,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
         
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        public Vallalia.Data.Online.WebFibu.TransportBox EndGetPersonenkontenSimple(global::System.IAsyncResult result) {
+        public Vallalia.Data.TransportBox EndGetPersonenkontenSimple(global::System.IAsyncResult result) {
             return base.Channel.EndGetPersonenkontenSimple(result);
         }
         
@@ -651,7 +651,7 @@ namespace Vallalia.Data.Online.WebFibu {
         /// One-element result array for GetPersonenkontenSimpleCompletedEventArgs.
         /// </summary>
         private object[] OnEndGetPersonenkontenSimple(global::System.IAsyncResult result) {
-            Vallalia.Data.Online.WebFibu.TransportBox retVal = this.EndGetPersonenkontenSimple(result);
+            Vallalia.Data.TransportBox retVal = this.EndGetPersonenkontenSimple(result);
             return new object[] {
                     retVal};
         }
@@ -689,7 +689,7 @@ namespace Vallalia.Data.Online.WebFibu {
         /// <summary>
         /// Same as GetPersonenkontenSimple but without a key date.
         /// </summary>
-        public Vallalia.Data.Online.WebFibu.TransportBox GetPersonenkonten(long mandantId, bool loadDebitoren) {
+        public Vallalia.Data.TransportBox GetPersonenkonten(long mandantId, bool loadDebitoren) {
             return base.Channel.GetPersonenkonten(mandantId, loadDebitoren);
         }
         
@@ -699,7 +699,7 @@ namespace Vallalia.Data.Online.WebFibu {
         }
         
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        public Vallalia.Data.Online.WebFibu.TransportBox EndGetPersonenkonten(global::System.IAsyncResult result) {
+        public Vallalia.Data.TransportBox EndGetPersonenkonten(global::System.IAsyncResult result) {
             return base.Channel.EndGetPersonenkonten(result);
         }
         
@@ -716,7 +716,7 @@ namespace Vallalia.Data.Online.WebFibu {
         /// Wraps the single box for GetPersonenkontenCompletedEventArgs.
         /// </summary>
         private object[] OnEndGetPersonenkonten(global::System.IAsyncResult result) {
-            Vallalia.Data.Online.WebFibu.TransportBox retVal = this.EndGetPersonenkonten(result);
+            Vallalia.Data.TransportBox retVal = this.EndGetPersonenkonten(result);
             return new object[] {
                     retVal};
         }
@@ -753,7 +753,7 @@ namespace Vallalia.Data.Online.WebFibu {
         /// <summary>
         /// Loads general ledger accounts for one client; blocks until the reply arrives.
         /// </summary>
-        public Vallalia.Data.Online.WebFibu.TransportBox GetSachkontenForSelection(long mandantId) {
+        public Vallalia.Data.TransportBox GetSachkontenForSelection(long mandantId) {
             return base.Channel.GetSachkontenForSelection(mandantId);
         }
         

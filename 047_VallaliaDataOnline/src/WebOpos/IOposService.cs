@@ -39,25 +39,25 @@ namespace Vallalia.Data.Online.WebOpos {
             "", Name="UnauthorizedAccessDetails", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.Security")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.ServiceModel.OperationCanceledDetail), Action="http://tempuri.org/IOposService/LoadOposBelegByKontenIdsOperationCanceledDetailFa" +
             "ult", Name="OperationCanceledDetail", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.ServiceModel")]
-        Vallalia.Data.Online.WebOpos.TransportBox LoadOposBelegByKontenIds(long mandantId, Vallalia.Data.Online.WebOpos.TransportBox kontenIds);
+        Vallalia.Data.TransportBox LoadOposBelegByKontenIds(long mandantId, Vallalia.Data.TransportBox kontenIds);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IOposService/LoadOposKontoSumByKontenIds", ReplyAction="http://tempuri.org/IOposService/LoadOposKontoSumByKontenIdsResponse")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.Security.UnauthorizedAccessDetails), Action="http://tempuri.org/IOposService/LoadOposKontoSumByKontenIdsUnauthorizedAccessDetailsFa" +
             "ult", Name="UnauthorizedAccessDetails", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.Security")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.ServiceModel.OperationCanceledDetail), Action="http://tempuri.org/IOposService/LoadOposKontoSumByKontenIdsOperationCanceledDetailFau" +
             "lt", Name="OperationCanceledDetail", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.ServiceModel")]
-        Vallalia.Data.Online.WebOpos.TransportBox LoadOposKontoSumByKontenIds(long mandantId, Vallalia.KontenTypen? kontentyp, System.DateTime stichtag, Vallalia.Data.Online.WebOpos.TransportBox ktoIdsWithBelege, bool onlyOffen, long kontenplanId);
+        Vallalia.Data.TransportBox LoadOposKontoSumByKontenIds(long mandantId, Vallalia.KontenTypen? kontentyp, System.DateTime stichtag, Vallalia.Data.TransportBox ktoIdsWithBelege, bool onlyOffen, long kontenplanId);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IOposService/SaveMahnungSelection", ReplyAction="http://tempuri.org/IOposService/SaveMahnungSelectionResponse")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.Security.UnauthorizedAccessDetails), Action="http://tempuri.org/IOposService/SaveMahnungSelectionUnauthorizedAccessDetailsFault", Name="UnauthorizedAccessDetails", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.Security")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.ServiceModel.OperationCanceledDetail), Action="http://tempuri.org/IOposService/SaveMahnungSelectionOperationCanceledDetailFault", Name="OperationCanceledDetail", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.ServiceModel")]
-        void SaveMahnungSelection(long mandantId, Vallalia.Data.Online.WebOpos.TransportBox oposBelegId, bool isSaldoBestaetigung);
+        void SaveMahnungSelection(long mandantId, Vallalia.Data.TransportBox oposBelegId, bool isSaldoBestaetigung);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IOposService/LoadMahnungSelection", ReplyAction="http://tempuri.org/IOposService/LoadMahnungSelectionResponse")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.Security.UnauthorizedAccessDetails), Action="http://tempuri.org/IOposService/LoadMahnungSelectionUnauthorizedAccessDetailsFault", Name="UnauthorizedAccessDetails", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.Security")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.ServiceModel.OperationCanceledDetail), Action="http://tempuri.org/IOposService/LoadMahnungSelectionOperationCanceledDetailFault" +
             "", Name="OperationCanceledDetail", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.ServiceModel")]
-        Vallalia.Data.Online.WebOpos.TransportBox LoadMahnungSelection(long mandantId, bool isSaldoBestaetigung);
+        Vallalia.Data.TransportBox LoadMahnungSelection(long mandantId, bool isSaldoBestaetigung);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IOposService/SaveMahnungConfig", ReplyAction="http://tempuri.org/IOposService/SaveMahnungConfigResponse")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.Security.UnauthorizedAccessDetails), Action="http://tempuri.org/IOposService/SaveMahnungConfigUnauthorizedAccessDetailsFault", Name="UnauthorizedAccessDetails", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.Security")]
@@ -72,195 +72,195 @@ namespace Vallalia.Data.Online.WebOpos {
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IOposService/LoadMahnParameter", ReplyAction="http://tempuri.org/IOposService/LoadMahnParameterResponse")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.Security.UnauthorizedAccessDetails), Action="http://tempuri.org/IOposService/LoadMahnParameterUnauthorizedAccessDetailsFault", Name="UnauthorizedAccessDetails", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.Security")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.ServiceModel.OperationCanceledDetail), Action="http://tempuri.org/IOposService/LoadMahnParameterOperationCanceledDetailFault", Name="OperationCanceledDetail", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.ServiceModel")]
-        Vallalia.Data.Online.WebOpos.TransportBox LoadMahnParameter(long mandantId, bool createIfNotExists);
+        Vallalia.Data.TransportBox LoadMahnParameter(long mandantId, bool createIfNotExists);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IOposService/SaveMahnParameter", ReplyAction="http://tempuri.org/IOposService/SaveMahnParameterResponse")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.Security.UnauthorizedAccessDetails), Action="http://tempuri.org/IOposService/SaveMahnParameterUnauthorizedAccessDetailsFault", Name="UnauthorizedAccessDetails", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.Security")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.ServiceModel.OperationCanceledDetail), Action="http://tempuri.org/IOposService/SaveMahnParameterOperationCanceledDetailFault", Name="OperationCanceledDetail", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.ServiceModel")]
-        Vallalia.Data.Online.WebOpos.TransportBox SaveMahnParameter(Vallalia.Data.Online.WebOpos.TransportBox mahnParameter);
+        Vallalia.Data.TransportBox SaveMahnParameter(Vallalia.Data.TransportBox mahnParameter);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IOposService/LoadMahnungenByKontenIds", ReplyAction="http://tempuri.org/IOposService/LoadMahnungenByKontenIdsResponse")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.Security.UnauthorizedAccessDetails), Action="http://tempuri.org/IOposService/LoadMahnungenByKontenIdsUnauthorizedAccessDetails" +
             "Fault", Name="UnauthorizedAccessDetails", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.Security")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.ServiceModel.OperationCanceledDetail), Action="http://tempuri.org/IOposService/LoadMahnungenByKontenIdsOperationCanceledDetailF" +
             "ault", Name="OperationCanceledDetail", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.ServiceModel")]
-        Vallalia.Data.Online.WebOpos.TransportBox LoadMahnungenByKontenIds(Vallalia.Data.Online.WebOpos.TransportBox parameter, System.DateTime stichtag, Vallalia.Data.Online.WebOpos.TransportBox ktoIdsWithBelege, string kontoVon, string kontoBis, string kontoSelektion);
+        Vallalia.Data.TransportBox LoadMahnungenByKontenIds(Vallalia.Data.TransportBox parameter, System.DateTime stichtag, Vallalia.Data.TransportBox ktoIdsWithBelege, string kontoVon, string kontoBis, string kontoSelektion);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IOposService/LoadMahnungsdrucke", ReplyAction="http://tempuri.org/IOposService/LoadMahnungsdruckeResponse")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.Security.UnauthorizedAccessDetails), Action="http://tempuri.org/IOposService/LoadMahnungsdruckeUnauthorizedAccessDetailsFault" +
             "", Name="UnauthorizedAccessDetails", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.Security")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.ServiceModel.OperationCanceledDetail), Action="http://tempuri.org/IOposService/LoadMahnungsdruckeOperationCanceledDetailFault", Name="OperationCanceledDetail", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.ServiceModel")]
-        Vallalia.Data.Online.WebOpos.TransportBox LoadMahnungsdrucke(long mandantId, Vallalia.Data.Online.WebOpos.TransportBox kontenIds, string kontoVon, string kontoBis, string kontoSelektion);
+        Vallalia.Data.TransportBox LoadMahnungsdrucke(long mandantId, Vallalia.Data.TransportBox kontenIds, string kontoVon, string kontoBis, string kontoSelektion);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IOposService/SaveMahnungsdrucke", ReplyAction="http://tempuri.org/IOposService/SaveMahnungsdruckeResponse")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.Security.UnauthorizedAccessDetails), Action="http://tempuri.org/IOposService/SaveMahnungsdruckeUnauthorizedAccessDetailsFault", Name="UnauthorizedAccessDetails", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.Security")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.ServiceModel.OperationCanceledDetail), Action="http://tempuri.org/IOposService/SaveMahnungsdruckeOperationCanceledDetailFault", Name="OperationCanceledDetail", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.ServiceModel")]
-        Vallalia.Data.Online.WebOpos.TransportBox SaveMahnungsdrucke(Vallalia.Data.Online.WebOpos.TransportBox belegeWithDokId);
+        Vallalia.Data.TransportBox SaveMahnungsdrucke(Vallalia.Data.TransportBox belegeWithDokId);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IOposService/ResetMahnungsdrucke", ReplyAction="http://tempuri.org/IOposService/ResetMahnungsdruckeResponse")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.Security.UnauthorizedAccessDetails), Action="http://tempuri.org/IOposService/ResetMahnungsdruckeUnauthorizedAccessDetailsFault", Name="UnauthorizedAccessDetails", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.Security")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.ServiceModel.OperationCanceledDetail), Action="http://tempuri.org/IOposService/ResetMahnungsdruckeOperationCanceledDetailFault", Name="OperationCanceledDetail", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.ServiceModel")]
-        void ResetMahnungsdrucke(long mandantId, Vallalia.Data.Online.WebOpos.TransportBox drucke);
+        void ResetMahnungsdrucke(long mandantId, Vallalia.Data.TransportBox drucke);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IOposService/CalculateMahnbrief", ReplyAction="http://tempuri.org/IOposService/CalculateMahnbriefResponse")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.Security.UnauthorizedAccessDetails), Action="http://tempuri.org/IOposService/CalculateMahnbriefUnauthorizedAccessDetailsFault", Name="UnauthorizedAccessDetails", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.Security")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.ServiceModel.OperationCanceledDetail), Action="http://tempuri.org/IOposService/CalculateMahnbriefOperationCanceledDetailFault", Name="OperationCanceledDetail", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.ServiceModel")]
-        System.IO.Stream CalculateMahnbrief(Vallalia.Data.Online.WebOpos.TransportBox mahnParameter, Vallalia.Data.Online.WebOpos.TransportBox konto, System.DateTime stichtag, System.DateTime beruecksichtigtBis, System.DateTime zahlbarBis, long vorlageId, int? mahnstufe);
+        System.IO.Stream CalculateMahnbrief(Vallalia.Data.TransportBox mahnParameter, Vallalia.Data.TransportBox konto, System.DateTime stichtag, System.DateTime beruecksichtigtBis, System.DateTime zahlbarBis, long vorlageId, int? mahnstufe);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IOposService/CalculateSaldenbrief", ReplyAction="http://tempuri.org/IOposService/CalculateSaldenbriefResponse")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.Security.UnauthorizedAccessDetails), Action="http://tempuri.org/IOposService/CalculateSaldenbriefUnauthorizedAccessDetailsFault", Name="UnauthorizedAccessDetails", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.Security")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.ServiceModel.OperationCanceledDetail), Action="http://tempuri.org/IOposService/CalculateSaldenbriefOperationCanceledDetailFault", Name="OperationCanceledDetail", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.ServiceModel")]
-        System.IO.Stream CalculateSaldenbrief(Vallalia.Data.Online.WebOpos.TransportBox mahnParameter, Vallalia.Data.Online.WebOpos.TransportBox konto, System.DateTime stichtag, long vorlageId);
+        System.IO.Stream CalculateSaldenbrief(Vallalia.Data.TransportBox mahnParameter, Vallalia.Data.TransportBox konto, System.DateTime stichtag, long vorlageId);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IOposService/GetClearings", ReplyAction="http://tempuri.org/IOposService/GetClearingsResponse")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.Security.UnauthorizedAccessDetails), Action="http://tempuri.org/IOposService/GetClearingsUnauthorizedAccessDetailsFault", Name="UnauthorizedAccessDetails", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.Security")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.ServiceModel.OperationCanceledDetail), Action="http://tempuri.org/IOposService/GetClearingsOperationCanceledDetailFault", Name="OperationCanceledDetail", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.ServiceModel")]
-        Vallalia.Data.Online.WebOpos.TransportBox GetClearings(long mandantId, System.Nullable<System.DateTime> from, System.Nullable<System.DateTime> to);
+        Vallalia.Data.TransportBox GetClearings(long mandantId, System.Nullable<System.DateTime> from, System.Nullable<System.DateTime> to);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IOposService/GetTransactionsByClearingId", ReplyAction="http://tempuri.org/IOposService/GetTransactionsByClearingIdResponse")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.Security.UnauthorizedAccessDetails), Action="http://tempuri.org/IOposService/GetTransactionsByClearingIdUnauthorizedAccessDetailsF" +
             "ault", Name="UnauthorizedAccessDetails", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.Security")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.ServiceModel.OperationCanceledDetail), Action="http://tempuri.org/IOposService/GetTransactionsByClearingIdOperationCanceledDetailFa" +
             "ult", Name="OperationCanceledDetail", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.ServiceModel")]
-        Vallalia.Data.Online.WebOpos.TransportBox GetTransactionsByClearingId(long clearingBankId);
+        Vallalia.Data.TransportBox GetTransactionsByClearingId(long clearingBankId);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IOposService/GetOpos", ReplyAction="http://tempuri.org/IOposService/GetOposResponse")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.Security.UnauthorizedAccessDetails), Action="http://tempuri.org/IOposService/GetOposUnauthorizedAccessDetailsFault", Name="UnauthorizedAccessDetails", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.Security")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.ServiceModel.OperationCanceledDetail), Action="http://tempuri.org/IOposService/GetOposOperationCanceledDetailFault", Name="OperationCanceledDetail", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.ServiceModel")]
-        Vallalia.Data.Online.WebOpos.TransportBox GetOpos(long mandantId, Vallalia.Data.Rechnungswesen.Models.OposListType type, Vallalia.Rechnungswesen.OposPaymentState paymentState);
+        Vallalia.Data.TransportBox GetOpos(long mandantId, Vallalia.Data.Rechnungswesen.Models.OposListType type, Vallalia.Rechnungswesen.OposPaymentState paymentState);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IOposService/GetOposByKonto", ReplyAction="http://tempuri.org/IOposService/GetOposByKontoResponse")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.Security.UnauthorizedAccessDetails), Action="http://tempuri.org/IOposService/GetOposByKontoUnauthorizedAccessDetailsFault", Name="UnauthorizedAccessDetails", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.Security")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.ServiceModel.OperationCanceledDetail), Action="http://tempuri.org/IOposService/GetOposByKontoOperationCanceledDetailFault", Name="OperationCanceledDetail", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.ServiceModel")]
-        Vallalia.Data.Online.WebOpos.TransportBox GetOposByKonto(long mandantId, long kontoId, Vallalia.Data.Online.WebOpos.TransportBox buchungIds, Vallalia.Rechnungswesen.OposPaymentState paymentState);
+        Vallalia.Data.TransportBox GetOposByKonto(long mandantId, long kontoId, Vallalia.Data.TransportBox buchungIds, Vallalia.Rechnungswesen.OposPaymentState paymentState);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IOposService/GetOposForPayment", ReplyAction="http://tempuri.org/IOposService/GetOposForPaymentResponse")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.Security.UnauthorizedAccessDetails), Action="http://tempuri.org/IOposService/GetOposForPaymentUnauthorizedAccessDetailsFault", Name="UnauthorizedAccessDetails", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.Security")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.ServiceModel.OperationCanceledDetail), Action="http://tempuri.org/IOposService/GetOposForPaymentOperationCanceledDetailFault", Name="OperationCanceledDetail", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.ServiceModel")]
-        Vallalia.Data.Online.WebOpos.TransportBox GetOposForPayment(long mandantId, Vallalia.Fibu.Payments.Sepa.SepaPaymentType paymentType, System.DateTime stichtag, Vallalia.Data.Rechnungswesen.Models.OposFilterModel filter);
+        Vallalia.Data.TransportBox GetOposForPayment(long mandantId, Vallalia.Fibu.Payments.Sepa.SepaPaymentType paymentType, System.DateTime stichtag, Vallalia.Data.Rechnungswesen.Models.OposFilterModel filter);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IOposService/GetOposBelegSteuerInfo", ReplyAction="http://tempuri.org/IOposService/GetOposBelegSteuerInfoResponse")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.Security.UnauthorizedAccessDetails), Action="http://tempuri.org/IOposService/GetOposBelegSteuerInfoUnauthorizedAccessDetailsFau" +
             "lt", Name="UnauthorizedAccessDetails", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.Security")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.ServiceModel.OperationCanceledDetail), Action="http://tempuri.org/IOposService/GetOposBelegSteuerInfoOperationCanceledDetailFault" +
             "", Name="OperationCanceledDetail", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.ServiceModel")]
-        Vallalia.Data.Online.WebOpos.TransportBox GetOposBelegSteuerInfo(long[] zahlungsplanIds);
+        Vallalia.Data.TransportBox GetOposBelegSteuerInfo(long[] zahlungsplanIds);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IOposService/GetBankAccounts", ReplyAction="http://tempuri.org/IOposService/GetBankAccountsResponse")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.Security.UnauthorizedAccessDetails), Action="http://tempuri.org/IOposService/GetBankAccountsUnauthorizedAccessDetailsFault", Name="UnauthorizedAccessDetails", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.Security")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.ServiceModel.OperationCanceledDetail), Action="http://tempuri.org/IOposService/GetBankAccountsOperationCanceledDetailFault", Name="OperationCanceledDetail", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.ServiceModel")]
-        Vallalia.Data.Online.WebOpos.TransportBox GetBankAccounts(long mandantId);
+        Vallalia.Data.TransportBox GetBankAccounts(long mandantId);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IOposService/GetSteuerschluessel", ReplyAction="http://tempuri.org/IOposService/GetSteuerschluesselResponse")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.Security.UnauthorizedAccessDetails), Action="http://tempuri.org/IOposService/GetSteuerschluesselUnauthorizedAccessDetailsF" +
             "ault", Name="UnauthorizedAccessDetails", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.Security")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.ServiceModel.OperationCanceledDetail), Action="http://tempuri.org/IOposService/GetSteuerschluesselOperationCanceledDetailFaul" +
             "t", Name="OperationCanceledDetail", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.ServiceModel")]
-        Vallalia.Data.Online.WebOpos.TransportBox GetSteuerschluessel(long mandantId);
+        Vallalia.Data.TransportBox GetSteuerschluessel(long mandantId);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IOposService/GetDetailedOposBookings", ReplyAction="http://tempuri.org/IOposService/GetDetailedOposBookingsResponse")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.Security.UnauthorizedAccessDetails), Action="http://tempuri.org/IOposService/GetDetailedOposBookingsUnauthorizedAccessDetai" +
             "lsFault", Name="UnauthorizedAccessDetails", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.Security")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.ServiceModel.OperationCanceledDetail), Action="http://tempuri.org/IOposService/GetDetailedOposBookingsOperationCanceledDetailF" +
             "ault", Name="OperationCanceledDetail", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.ServiceModel")]
-        Vallalia.Data.Online.WebOpos.TransportBox GetDetailedOposBookings(long mandantId, long kontoId, string oposBelegNumber, bool loadDocuments);
+        Vallalia.Data.TransportBox GetDetailedOposBookings(long mandantId, long kontoId, string oposBelegNumber, bool loadDocuments);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IOposService/GetDetailedExportOposBookings", ReplyAction="http://tempuri.org/IOposService/GetDetailedExportOposBookingsResponse")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.Security.UnauthorizedAccessDetails), Action="http://tempuri.org/IOposService/GetDetailedExportOposBookingsUnauthorizedAcces" +
             "sDetailsFault", Name="UnauthorizedAccessDetails", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.Security")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.ServiceModel.OperationCanceledDetail), Action="http://tempuri.org/IOposService/GetDetailedExportOposBookingsOperationCancele" +
             "dDetailFault", Name="OperationCanceledDetail", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.ServiceModel")]
-        Vallalia.Data.Online.WebOpos.TransportBox GetDetailedExportOposBookings(long mandantId, long[] zahlungsplanIds);
+        Vallalia.Data.TransportBox GetDetailedExportOposBookings(long mandantId, long[] zahlungsplanIds);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IOposService/SaveClearing", ReplyAction="http://tempuri.org/IOposService/SaveClearingResponse")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.Security.UnauthorizedAccessDetails), Action="http://tempuri.org/IOposService/SaveClearingUnauthorizedAccessDetailsFault", Name="UnauthorizedAccessDetails", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.Security")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.ServiceModel.OperationCanceledDetail), Action="http://tempuri.org/IOposService/SaveClearingOperationCanceledDetailFault", Name="OperationCanceledDetail", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.ServiceModel")]
-        Vallalia.Data.Online.WebOpos.TransportBox SaveClearing(Vallalia.Data.Online.WebOpos.TransportBox clearings);
+        Vallalia.Data.TransportBox SaveClearing(Vallalia.Data.TransportBox clearings);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IOposService/SaveOposBookings", ReplyAction="http://tempuri.org/IOposService/SaveOposBookingsResponse")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.Security.UnauthorizedAccessDetails), Action="http://tempuri.org/IOposService/SaveOposBookingsUnauthorizedAccessDetailsFault" +
             "", Name="UnauthorizedAccessDetails", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.Security")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.ServiceModel.OperationCanceledDetail), Action="http://tempuri.org/IOposService/SaveOposBookingsOperationCanceledDetailFault", Name="OperationCanceledDetail", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.ServiceModel")]
-        Vallalia.Data.Online.WebOpos.TransportBox SaveOposBookings(Vallalia.Data.Online.WebOpos.TransportBox bookings);
+        Vallalia.Data.TransportBox SaveOposBookings(Vallalia.Data.TransportBox bookings);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IOposService/GetOposBelegBookingSummary", ReplyAction="http://tempuri.org/IOposService/GetOposBelegBookingSummaryResponse")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.Security.UnauthorizedAccessDetails), Action="http://tempuri.org/IOposService/GetOposBelegBookingSummaryUnauthorizedAccessD" +
             "etailsFault", Name="UnauthorizedAccessDetails", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.Security")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.ServiceModel.OperationCanceledDetail), Action="http://tempuri.org/IOposService/GetOposBelegBookingSummaryOperationCanceled" +
             "DetailFault", Name="OperationCanceledDetail", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.ServiceModel")]
-        Vallalia.Data.Online.WebOpos.TransportBox GetOposBelegBookingSummary(long mandantId, long[] oposBelegIds);
+        Vallalia.Data.TransportBox GetOposBelegBookingSummary(long mandantId, long[] oposBelegIds);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IOposService/GetZahlungsbelege", ReplyAction="http://tempuri.org/IOposService/GetZahlungsbelegeResponse")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.Security.UnauthorizedAccessDetails), Action="http://tempuri.org/IOposService/GetZahlungsbelegeUnauthorizedAccessDetailsFault" +
             "", Name="UnauthorizedAccessDetails", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.Security")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.ServiceModel.OperationCanceledDetail), Action="http://tempuri.org/IOposService/GetZahlungsbelegeOperationCanceledDetailFault", Name="OperationCanceledDetail", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.ServiceModel")]
-        Vallalia.Data.Online.WebOpos.TransportBox GetZahlungsbelege(long mandantId, long kontenplanId, Vallalia.Rechnungswesen.ZahlungsbelegSearchParameters parameters);
+        Vallalia.Data.TransportBox GetZahlungsbelege(long mandantId, long kontenplanId, Vallalia.Rechnungswesen.ZahlungsbelegSearchParameters parameters);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IOposService/GetBeleg", ReplyAction="http://tempuri.org/IOposService/GetBelegResponse")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.Security.UnauthorizedAccessDetails), Action="http://tempuri.org/IOposService/GetBelegUnauthorizedAccessDetailsFault", Name="UnauthorizedAccessDetails", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.Security")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.ServiceModel.OperationCanceledDetail), Action="http://tempuri.org/IOposService/GetBelegOperationCanceledDetailFault", Name="OperationCanceledDetail", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.ServiceModel")]
-        Vallalia.Data.Online.WebOpos.TransportBox GetBeleg(long id);
+        Vallalia.Data.TransportBox GetBeleg(long id);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IOposService/GetZahlungsplan", ReplyAction="http://tempuri.org/IOposService/GetZahlungsplanResponse")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.Security.UnauthorizedAccessDetails), Action="http://tempuri.org/IOposService/GetZahlungsplanUnauthorizedAccessDetailsFau" +
             "lt", Name="UnauthorizedAccessDetails", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.Security")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.ServiceModel.OperationCanceledDetail), Action="http://tempuri.org/IOposService/GetZahlungsplanOperationCanceledDetailFaul" +
             "t", Name="OperationCanceledDetail", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.ServiceModel")]
-        Vallalia.Data.Online.WebOpos.TransportBox GetZahlungsplan(long id);
+        Vallalia.Data.TransportBox GetZahlungsplan(long id);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IOposService/SaveBeleg", ReplyAction="http://tempuri.org/IOposService/SaveBelegResponse")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.Security.UnauthorizedAccessDetails), Action="http://tempuri.org/IOposService/SaveBelegUnauthorizedAccessDetailsFault", Name="UnauthorizedAccessDetails", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.Security")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.ServiceModel.OperationCanceledDetail), Action="http://tempuri.org/IOposService/SaveBelegOperationCanceledDetailFault", Name="OperationCanceledDetail", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.ServiceModel")]
-        Vallalia.Data.Online.WebOpos.TransportBox SaveBeleg(Vallalia.Data.Online.WebOpos.TransportBox beleg);
+        Vallalia.Data.TransportBox SaveBeleg(Vallalia.Data.TransportBox beleg);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IOposService/SaveZahlungsplan", ReplyAction="http://tempuri.org/IOposService/SaveZahlungsplanResponse")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.Security.UnauthorizedAccessDetails), Action="http://tempuri.org/IOposService/SaveZahlungsplanUnauthorizedAccessDetails" +
             "Fault", Name="UnauthorizedAccessDetails", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.Security")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.ServiceModel.OperationCanceledDetail), Action="http://tempuri.org/IOposService/SaveZahlungsplanOperationCanceledDetailFault" +
             "", Name="OperationCanceledDetail", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.ServiceModel")]
-        Vallalia.Data.Online.WebOpos.TransportBox SaveZahlungsplan(Vallalia.Data.Online.WebOpos.TransportBox plan);
+        Vallalia.Data.TransportBox SaveZahlungsplan(Vallalia.Data.TransportBox plan);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IOposService/ExistsOposBelegnummer", ReplyAction="http://tempuri.org/IOposService/ExistsOposBelegnummerResponse")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.Security.UnauthorizedAccessDetails), Action="http://tempuri.org/IOposService/ExistsOposBelegnummerUnauthorizedAccessDeta" +
             "ilsFault", Name="UnauthorizedAccessDetails", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.Security")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.ServiceModel.OperationCanceledDetail), Action="http://tempuri.org/IOposService/ExistsOposBelegnummerOperationCanceledDetailFa" +
             "ult", Name="OperationCanceledDetail", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.ServiceModel")]
-        Vallalia.Data.Online.WebOpos.TransportBox ExistsOposBelegnummer(long oposId, long ignoreBelegId, string belegNummer);
+        Vallalia.Data.TransportBox ExistsOposBelegnummer(long oposId, long ignoreBelegId, string belegNummer);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IOposService/GetOposPaymentPlanForMandant", ReplyAction="http://tempuri.org/IOposService/GetOposPaymentPlanForMandantResponse")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.Security.UnauthorizedAccessDetails), Action="http://tempuri.org/IOposService/GetOposPaymentPlanForMandantUnauthorized" +
             "AccessDetailsFault", Name="UnauthorizedAccessDetails", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.Security")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.ServiceModel.OperationCanceledDetail), Action="http://tempuri.org/IOposService/GetOposPaymentPlanForMandantOperationCanceled" +
             "DetailFault", Name="OperationCanceledDetail", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.ServiceModel")]
-        Vallalia.Data.Online.WebOpos.TransportBox GetOposPaymentPlanForMandant(long mandantId);
+        Vallalia.Data.TransportBox GetOposPaymentPlanForMandant(long mandantId);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IOposService/GetOposPaymentPlan", ReplyAction="http://tempuri.org/IOposService/GetOposPaymentPlanResponse")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.Security.UnauthorizedAccessDetails), Action="http://tempuri.org/IOposService/GetOposPaymentPlanUnauthorizedAccessDet" +
             "ailsFault", Name="UnauthorizedAccessDetails", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.Security")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.ServiceModel.OperationCanceledDetail), Action="http://tempuri.org/IOposService/GetOposPaymentPlanOperationCanceledDetai" +
             "lFault", Name="OperationCanceledDetail", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.ServiceModel")]
-        Vallalia.Data.Online.WebOpos.TransportBox GetOposPaymentPlan(long mandantId, long kontoId);
+        Vallalia.Data.TransportBox GetOposPaymentPlan(long mandantId, long kontoId);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IOposService/GetZahlungsbelegeForReporting", ReplyAction="http://tempuri.org/IOposService/GetZahlungsbelegeForReportingResponse")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.Security.UnauthorizedAccessDetails), Action="http://tempuri.org/IOposService/GetZahlungsbelegeForReportingUnauthorized" +
             "AccessDetailsFault", Name="UnauthorizedAccessDetails", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.Security")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.ServiceModel.OperationCanceledDetail), Action="http://tempuri.org/IOposService/GetZahlungsbelegeForReportingOperationCanceled" +
             "DetailFault", Name="OperationCanceledDetail", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.ServiceModel")]
-        Vallalia.Data.Online.WebOpos.TransportBox GetZahlungsbelegeForReporting(long mandantId, long kontenplanId, Vallalia.Rechnungswesen.ZahlungsbelegSearchParameters parameters, bool loadBelege, bool loadBuchungen);
+        Vallalia.Data.TransportBox GetZahlungsbelegeForReporting(long mandantId, long kontenplanId, Vallalia.Rechnungswesen.ZahlungsbelegSearchParameters parameters, bool loadBelege, bool loadBuchungen);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IOposService/GetOposBelegErfassungsInfo", ReplyAction="http://tempuri.org/IOposService/GetOposBelegErfassungsInfoResponse")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.Security.UnauthorizedAccessDetails), Action="http://tempuri.org/IOposService/GetOposBelegErfassungsInfoUnauthorizedAccess" +
             "DetailsFault", Name="UnauthorizedAccessDetails", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.Security")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.ServiceModel.OperationCanceledDetail), Action="http://tempuri.org/IOposService/GetOposBelegErfassungsInfoOperationCanceled" +
             "DetailFault", Name="OperationCanceledDetail", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.ServiceModel")]
-        Vallalia.Data.Online.WebOpos.TransportBox GetOposBelegErfassungsInfo(long mandantId, long planId);
+        Vallalia.Data.TransportBox GetOposBelegErfassungsInfo(long mandantId, long planId);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IOposService/GetExistingOposIdsByBuchungBilanzIds", ReplyAction="http://tempuri.org/IOposService/GetExistingOposIdsByBuchungBilanzIdsResponse")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.Security.UnauthorizedAccessDetails), Action="http://tempuri.org/IOposService/GetExistingOposIdsByBuchungBilanzIdsUnaut" +
             "horizedAccessDetailsFault", Name="UnauthorizedAccessDetails", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.Security")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.ServiceModel.OperationCanceledDetail), Action="http://tempuri.org/IOposService/GetExistingOposIdsByBuchungBilanzIdsOpera" +
             "tionCanceledDetailFault", Name="OperationCanceledDetail", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.ServiceModel")]
-        Vallalia.Data.Online.WebOpos.TransportBox GetExistingOposIdsByBuchungBilanzIds(long[] buchungBilanzIds);
+        Vallalia.Data.TransportBox GetExistingOposIdsByBuchungBilanzIds(long[] buchungBilanzIds);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IOposService/BalanceZahlungsplaene", ReplyAction="http://tempuri.org/IOposService/BalanceZahlungsplaeneResponse")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.Security.UnauthorizedAccessDetails), Action="http://tempuri.org/IOposService/BalanceZahlungsplaeneUnauthorizedAccessD" +
@@ -281,21 +281,21 @@ namespace Vallalia.Data.Online.WebOpos {
             "ilsFault", Name="UnauthorizedAccessDetails", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.Security")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.ServiceModel.OperationCanceledDetail), Action="http://tempuri.org/IOposService/FindPossibleBalancesOperationCanceledDetailFa" +
             "ult", Name="OperationCanceledDetail", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.ServiceModel")]
-        Vallalia.Data.Online.WebOpos.TransportBox FindPossibleBalances(long mandantId, long kontenplanId, System.DateTime stichtag);
+        Vallalia.Data.TransportBox FindPossibleBalances(long mandantId, long kontenplanId, System.DateTime stichtag);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IOposService/LoadPossibleBalances", ReplyAction="http://tempuri.org/IOposService/LoadPossibleBalancesResponse")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.Security.UnauthorizedAccessDetails), Action="http://tempuri.org/IOposService/LoadPossibleBalancesUnauthorizedAccessDe" +
             "tailsFault", Name="UnauthorizedAccessDetails", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.Security")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.ServiceModel.OperationCanceledDetail), Action="http://tempuri.org/IOposService/LoadPossibleBalancesOperationCanceledDetai" +
             "lFault", Name="OperationCanceledDetail", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.ServiceModel")]
-        Vallalia.Data.Online.WebOpos.TransportBox LoadPossibleBalances(long mandantId, long kontenplanId, System.DateTime stichtag);
+        Vallalia.Data.TransportBox LoadPossibleBalances(long mandantId, long kontenplanId, System.DateTime stichtag);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IOposService/GetOposBankAccounts", ReplyAction="http://tempuri.org/IOposService/GetOposBankAccountsResponse")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.Security.UnauthorizedAccessDetails), Action="http://tempuri.org/IOposService/GetOposBankAccountsUnauthorizedAccessD" +
             "etailsFault", Name="UnauthorizedAccessDetails", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.Security")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.ServiceModel.OperationCanceledDetail), Action="http://tempuri.org/IOposService/GetOposBankAccountsOperationCanceled" +
             "DetailFault", Name="OperationCanceledDetail", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.ServiceModel")]
-        Vallalia.Data.Online.WebOpos.TransportBox GetOposBankAccounts(long mandantId, long oposKontoId, System.Nullable<long> oposBelegId);
+        Vallalia.Data.TransportBox GetOposBankAccounts(long mandantId, long oposKontoId, System.Nullable<long> oposBelegId);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IOposService/GetOposName", ReplyAction="http://tempuri.org/IOposService/GetOposNameResponse")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.Security.UnauthorizedAccessDetails), Action="http://tempuri.org/IOposService/GetOposNameUnauthorizedAccessDetailsF" +
@@ -309,14 +309,14 @@ namespace Vallalia.Data.Online.WebOpos {
             "Fault", Name="UnauthorizedAccessDetails", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.Security")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.ServiceModel.OperationCanceledDetail), Action="http://tempuri.org/IOposService/RefreshOposKontoOperationCanceledDetailF" +
             "ault", Name="OperationCanceledDetail", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.ServiceModel")]
-        Vallalia.Data.Online.WebOpos.TransportBox RefreshOposKonto(Vallalia.Data.Online.WebOpos.TransportBox konto);
+        Vallalia.Data.TransportBox RefreshOposKonto(Vallalia.Data.TransportBox konto);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IOposService/GetOposIdByBuchung", ReplyAction="http://tempuri.org/IOposService/GetOposIdByBuchungResponse")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.Security.UnauthorizedAccessDetails), Action="http://tempuri.org/IOposService/GetOposIdByBuchungUnauthorizedAccessD" +
             "etailsFault", Name="UnauthorizedAccessDetails", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.Security")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.ServiceModel.OperationCanceledDetail), Action="http://tempuri.org/IOposService/GetOposIdByBuchungOperationCanceled" +
             "DetailFault", Name="OperationCanceledDetail", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.ServiceModel")]
-        long GetOposIdByBuchung(Vallalia.Data.Online.WebOpos.TransportBox buchung);
+        long GetOposIdByBuchung(Vallalia.Data.TransportBox buchung);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IOposService/SaveSepaBookings", ReplyAction="http://tempuri.org/IOposService/SaveSepaBookingsResponse")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.Security.UnauthorizedAccessDetails), Action="http://tempuri.org/IOposService/SaveSepaBookingsUnauthorizedAccessDe" +

@@ -8,7 +8,7 @@ namespace Vallalia.Data.Online.WebOpos {
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
-    public class OposServiceClient : System.ServiceModel.ClientBase<IOposService>, IOposService, Vallalia.Data.Online.Services.IOnlineService {
+    public class OposServiceClient : System.ServiceModel.ClientBase<IOposService>, IOposService, Vallalia.Data.Online.IOnlineService {
         
         public OposServiceClient() {
         }

@@ -1,0 +1,80 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Security;
+using System.ServiceModel;
+using System.ServiceModel.Channels;
+using Vallalia.Data.Online.Services;
+using Vallalia.Data.Online.WebDocument;
+using Vallalia.Data.Online.WebFaktura;
+using Vallalia.Data.Online.WebFibu;
+using Vallalia.Data.Online.WebOpos;
+using Vallalia.Data.Online.WebStamm;
+using Vallalia.Web;
+
+namespace Vallalia.Data.Online
+{
+  /// <summary>
+  /// Builds the clients of the online services at the addresses the environment names
+  /// (<see cref="AspEnvironment.GetServiceUri"/>: host and port from hmdasphost and hmdasphostport).
+  /// </summary>
+  public sealed class OnlineWebServiceCreator
+  {
+    private readonly AspEnvironment _environment;
+
+    public OnlineWebServiceCreator(AspEnvironment environment)
+    {
+      _environment = environment ?? throw new ArgumentNullException(nameof(environment));
+    }
+
+    public IEnumerable<IOnlineService> GetWebservices()
+    {
+      // The Stamm client comes first: the factory logs out only the first client on disposal.
+      var stamm = new StammdatenServiceClient(CreateBinding("WebStamm"), Address("WebStamm"));
+      Configure(stamm.ClientCredentials, stamm.Endpoint);
+      yield return stamm;
+      var fibu = new FibuServiceClient(CreateBinding("WebFibu"), Address("WebFibu"));
+      Configure(fibu.ClientCredentials, fibu.Endpoint);
+      yield return fibu;
+      var opos = new OposServiceClient(CreateBinding("WebOpos"), Address("WebOpos"));
+      Configure(opos.ClientCredentials, opos.Endpoint);
+      yield return opos;
+      var faktura = new FakturaServiceClient(CreateBinding("WebFaktura"), Address("WebFaktura"));
+      Configure(faktura.ClientCredentials, faktura.Endpoint);
+      yield return faktura;
+      var document = new DocumentServiceClient(CreateBinding("WebDocument"), Address("WebDocument"));
+      Configure(document.ClientCredentials, document.Endpoint);
+      yield return document;
+    }
+
+    private EndpointAddress Address(string relativeUri)
+    {
+      return new EndpointAddress(_environment.GetServiceUri(relativeUri));
+    }
+
+    private Binding CreateBinding(string relativeUri)
+    {
+      var https   = new Uri(_environment.GetServiceUri(relativeUri)).Scheme == Uri.UriSchemeHttps;
+      var binding = new BasicHttpBinding(https ? BasicHttpSecurityMode.Transport : BasicHttpSecurityMode.TransportCredentialOnly)
+      {
+        MaxReceivedMessageSize = 200 * 1024 * 1024,
+        SendTimeout            = TimeSpan.FromMinutes(15)
+      };
+      binding.Security.Transport.ClientCredentialType = HttpClientCredentialType.Basic;
+      binding.ReaderQuotas.MaxArrayLength             = (int) binding.MaxReceivedMessageSize;
+      if (https)
+      {
+        ServicePointManager.ServerCertificateValidationCallback = new RemoteCertificateValidationCallback(_environment.VerifyServiceCertificate);
+      }
+      return binding;
+    }
+
+    private void Configure(System.ServiceModel.Description.ClientCredentials credentials, System.ServiceModel.Description.ServiceEndpoint endpoint)
+    {
+      credentials.UserName.UserName = _environment.Berater + @"\" + _environment.User;
+      credentials.UserName.Password = _environment.Password;
+      // Each request carries the session id of OnlineSession in the HMDSESSIONID header.
+      endpoint.EndpointBehaviors.Add(new CustomHeaderEndpointBehavior());
+    }
+  }
+}
