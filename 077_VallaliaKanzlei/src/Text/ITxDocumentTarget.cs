@@ -10,6 +10,6 @@ namespace Vallalia.Kanzlei.Text
 {
 	public interface ITxDocumentTarget : ITxTextField
 	{
-
+		string TargetName { get; set; }
 	}
 }

@@ -8,6 +8,7 @@ namespace Vallalia.Kanzlei.Text
 {
 	public interface ITxFrameBase
 	{
+		int ID { get; set; }
 		string Name { get; set; }
 		Point Location { get; set; }
 		bool Moveable { get; set; }

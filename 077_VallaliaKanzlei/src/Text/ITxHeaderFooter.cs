@@ -8,21 +8,26 @@ namespace Vallalia.Kanzlei.Text
 {
 	public interface ITxHeaderFooter
 	{
+		bool ConnectedToPrevious { get; set; }
 		int Distance { get; set; }
 		int Section { get; }
 		ITxSelection Selection { get; }
 		ITxTableCollection Tables { get; }
 		ITxTextFieldCollection TextFields { get; }
+		ITxLineCollection Lines { get; }
 		ITxPageNumberFieldCollection PageNumberFields { get; }
 		ITxImageCollection Images { get; }
 		ITxTextCharCollection TextChars { get; }
 		ITxTextFrameCollection TextFrames { get; }
+		bool IsHeader { get; }
 		bool IsFirstPage { get; }
 		bool IsEven { get; }
 		bool Activate();
 		bool Deactivate();
+		void Select(int start, int length);
 		int Find(string text, int start);
 		bool InsertTextfield(string text);
 		bool ConvertToTextField(IEnumerable<string> searchTexte);
+		Rectangle GetLastTextCharBounds();
 	}
 }

@@ -8,6 +8,7 @@ namespace Vallalia.Kanzlei.Text
 {
 	public interface ITxHeaderFooterCollection
 	{
+		int Count { get; }
 		bool Add(bool isHeader, bool isFirstPage, bool isEven);
 		ITxHeaderFooter GetItem(bool isHeader, bool isFirstPage, bool isEven);
 		bool Remove(bool isHeader, bool isFirstPage, bool isEven);

@@ -8,6 +8,7 @@ namespace Vallalia.Kanzlei.Text
 {
 	public interface ITxImage : ITxFrameBase
 	{
+		Size Size { get; }
 		int ExportCompressionQuality { get; set; }
 		string ExportFileName { get; set; }
 		int ExportFilterIndex { get; set; }

@@ -9,7 +9,7 @@ using TXTextControl;
 
 namespace Vallalia.Kanzlei.Text
 {
-	public interface ITxImageCollection
+	public interface ITxImageCollection : IEnumerable<ITxImage>
 	{
 		int Count { get; }
 		ITxImage GetItem();

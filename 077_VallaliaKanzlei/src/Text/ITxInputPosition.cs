@@ -8,6 +8,7 @@ namespace Vallalia.Kanzlei.Text
 {
 	public interface ITxInputPosition
 	{
+		int Column { get; }
 		int Line { get; }
 		Point Location { get; }
 		int Page { get; }

@@ -8,6 +8,7 @@ namespace Vallalia.Kanzlei.Text
 {
 	public interface ITxLine
 	{
+		int Baseline { get; }
 		int Length { get; }
 		int Number { get; }
 		int Page { get; }

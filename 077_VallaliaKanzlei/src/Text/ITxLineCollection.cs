@@ -8,6 +8,7 @@ namespace Vallalia.Kanzlei.Text
 {
 	public interface ITxLineCollection
 	{
+		int Count { get; }
 		ITxLine this[int number] { get; }
 		ITxLine GetItem(Point location);
 		ITxLine GetItem(int textPosition);

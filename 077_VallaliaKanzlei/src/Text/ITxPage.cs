@@ -8,6 +8,7 @@ namespace Vallalia.Kanzlei.Text
 {
 	public interface ITxPage
 	{
+		Rectangle Bounds { get; }
 		int Length { get; }
 		int Number { get; }
 		int NumberInSection { get; }

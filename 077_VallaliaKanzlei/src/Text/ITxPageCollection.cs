@@ -8,6 +8,7 @@ namespace Vallalia.Kanzlei.Text
 {
 	public interface ITxPageCollection
 	{
+		int Count { get; }
 		ITxPage this[int number] { get; }
 		ITxPage GetItem();
 	}

@@ -10,6 +10,7 @@ namespace Vallalia.Kanzlei.Text
 {
 	public interface ITxPageNumberField : ITxTextField
 	{
+		bool ShowNumberOfPages { get; set; }
 		int StartNumber { get; set; }
 		bool? PageNumberDialog();
 	}

@@ -12,6 +12,7 @@ namespace Vallalia.Kanzlei.Text
 {
 	public interface ITxSelection
 	{
+		string Text { get; set; }
 		int Start { get; }
 		int Length { get; }
 		Boolean Bold { get; set; }

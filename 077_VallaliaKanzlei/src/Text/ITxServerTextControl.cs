@@ -13,10 +13,12 @@ namespace Vallalia.Kanzlei.Text
 {
 	public interface ITxServerTextControl
 	{
+		ITxSelection Selection { get; }
 		ITxInputPosition InputPosition { get; }
 		Size PageSize { get; set; }
 		Margins PageMargins { get; set; }
 		TxBeforeRebuildTargetAreaCallback BeforeRebuildTargetAreaCallback { get; set; }
+		ITxSectionCollection Sections { get; }
 		IEnumerable<ITxTextField> ExtendedTextFields { get; }
 		ITxTextFieldCollection TextFields { get; }
 		ITxDocumentLinkCollection DocumentLinks { get; }
@@ -36,6 +38,7 @@ namespace Vallalia.Kanzlei.Text
 		void SetInputPosition ( int page, int line, int column );
 		bool AddSection ( bool newPage );
 		int Find ( string text, int start );
+		void InsertKuerzel ( int kuerzelNr );
 		bool InsertTextfield ( string text );
 		bool ConvertToTextField ( IEnumerable<string> searchTexte );
 		Rectangle GetLastTextCharBounds ( );
@@ -46,6 +49,7 @@ namespace Vallalia.Kanzlei.Text
 		void PurgeSimple ( );
 		void CreateRtfImage(string imageFile, out string imageRtf);
 		void CreateRtfTableFromRenderTable ( C1PrintDocument doc, RenderTable renderTable, out string rtfTabelle );
+		void AppendFromString(string stringData, bool isRtf, bool startWithNewSection);
 		void AppendFromBinaryInternFormat(byte[] bytes, bool unicode, bool startWithNewSection);
 		void LoadFromString(string stringData, bool isRtf);
 		void LoadFromStringHtml(string htmlData);
@@ -73,5 +77,8 @@ namespace Vallalia.Kanzlei.Text
 		Font Font { get; set; }
 		Boolean Landscape { get; set; }
 		int Pages { get; }
+		ITxPageCollection GetPages();
+		void Print(System.Drawing.Printing.PrintDocument pd);
+		void Select(int start, int length);
 	}
 }

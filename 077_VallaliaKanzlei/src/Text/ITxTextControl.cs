@@ -18,10 +18,12 @@ namespace Vallalia.Kanzlei.Text
 	{
 		event System.EventHandler TextFieldEntered;
 		event System.EventHandler TextFieldLeft;
+		ITxButtonBar ButtonBar { get; set; }
 		ITxRulerBar RulerBar { get; set; }
 		ITxRulerBar VerticalRulerBar { get; set; }
 		ITxStatusBar StatusBar { get; set; }
 		TxDocumentLinkClickedCallback DocumentLinkClickedCallback { get; set; }
+		bool ReadOnly { get; set; }
 		bool ViewNormal { get; set; }
 		ITxHeaderFooter ActiveHeaderFooter { get; }
 		ITxTextFrame ActiveTextFrame { get; }
@@ -37,14 +39,14 @@ namespace Vallalia.Kanzlei.Text
 		void InsertImage();
 		void InsertFile();
 		void InsertTextFrame(int x, int y);
-		void InsertKuerzel(int kuerzelNr);
 		Point ClientPointToDocument(Point value);
 		Point DocumentPointToClient(Point value);
 		void PrintEx(string docName);
 		void TableInsertDialog();
-		void AppendFromString(string stringData, bool isRtf, bool startWithNewSection);
+		bool SpellCheckerEnabled { get; set; }
 		bool HyphenationEnabled { get; set; }
 		void SpellCheckDialog();
+		event EventHandler Changed;
 		event EventHandler InputPositionChanged;
 		bool IsDisposed { get; }
 		bool AllowUndo { get; set; }

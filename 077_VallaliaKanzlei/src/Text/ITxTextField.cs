@@ -10,6 +10,7 @@ namespace Vallalia.Kanzlei.Text
 {
 	public interface ITxTextField
 	{
+		int ID { get; set; }
 		string Name { get; set; }
 		string Text { get; set; }
 		int Start { get; }

@@ -8,6 +8,7 @@ namespace Vallalia.Kanzlei.Text
 {
 	public interface ITxTextFrame : ITxFrameBase
 	{
+		Color BackColor { get; set; }
 		int BorderWidth { get; set; }
 		ITxLineCollection Lines { get; }
 		ITxSelection Selection { get; }

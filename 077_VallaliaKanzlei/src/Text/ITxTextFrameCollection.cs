@@ -6,9 +6,11 @@ using System;
 
 namespace Vallalia.Kanzlei.Text
 {
-	public interface ITxTextFrameCollection
+	public interface ITxTextFrameCollection : IEnumerable<ITxTextFrame>
 	{
+		int Count { get; }
 		void Clear();
+		bool DeactivateItem();
 		ITxTextFrame GetItem();
 		bool Remove(ITxTextFrame textFrame);
 	}
