@@ -87,7 +87,7 @@ namespace Vallalia.Rechnungswesen.Gew
             grid.Styles.Frozen.DefinedElements &= ~StyleElementFlags.ForeColor;
             grid.Styles.Frozen.DefinedElements &= ~StyleElementFlags.BackColor;
 
-            grid.Styles.Normal.Border.Style = BorderStyleEnum.Dotted;
+            grid.Styles.Normal.Border.Style = C1.Win.C1FlexGrid.BorderStyleEnum.Dotted;
             grid.Styles.Normal.ForeColor = Color.Black;
             grid.Styles.Normal.BackColor = Color.WhiteSmoke;
             grid.Styles.EmptyArea.BackColor = Color.White;

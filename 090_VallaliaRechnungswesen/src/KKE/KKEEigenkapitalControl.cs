@@ -96,7 +96,7 @@ namespace Vallalia.Rechnungswesen.KKE
             //create styles
             this.sharedGrid.Styles.Frozen.DefinedElements &= ~StyleElementFlags.ForeColor;		//no custom fore colors in header
 			this.sharedGrid.Styles.Frozen.DefinedElements &= ~StyleElementFlags.BackColor;		//no custom back colors in header
-			this.sharedGrid.Styles.Normal.Border.Style = BorderStyleEnum.Dotted;
+			this.sharedGrid.Styles.Normal.Border.Style = C1.Win.C1FlexGrid.BorderStyleEnum.Dotted;
 			this.sharedGrid.Styles.Normal.ForeColor = Color.Black;
 			this.sharedGrid.Styles.Normal.BackColor = Color.WhiteSmoke;
 			this.sharedGrid.Styles.EmptyArea.BackColor = Color.White;
@@ -105,7 +105,7 @@ namespace Vallalia.Rechnungswesen.KKE
 
 			this.spreadGrid.Styles.Frozen.DefinedElements &= ~StyleElementFlags.ForeColor;			//no custom fore colors in header
 			this.spreadGrid.Styles.Frozen.DefinedElements &= ~StyleElementFlags.BackColor;			//no custom back colors in header
-			this.spreadGrid.Styles.Normal.Border.Style = BorderStyleEnum.Dotted;
+			this.spreadGrid.Styles.Normal.Border.Style = C1.Win.C1FlexGrid.BorderStyleEnum.Dotted;
 			this.spreadGrid.Styles.Normal.ForeColor = Color.Black;
 			this.spreadGrid.Styles.Normal.BackColor = Color.WhiteSmoke;
 			this.spreadGrid.Styles.EmptyArea.BackColor = Color.White;

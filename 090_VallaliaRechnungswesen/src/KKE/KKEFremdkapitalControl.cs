@@ -45,7 +45,7 @@ namespace Vallalia.Rechnungswesen.KKE
             sharedGrid.Styles.Frozen.DefinedElements &= ~StyleElementFlags.ForeColor;
             sharedGrid.Styles.Frozen.DefinedElements &= ~StyleElementFlags.BackColor;
 
-            sharedGrid.Styles.Normal.Border.Style = BorderStyleEnum.Dotted;
+            sharedGrid.Styles.Normal.Border.Style = C1.Win.C1FlexGrid.BorderStyleEnum.Dotted;
             sharedGrid.Styles.Normal.ForeColor = Color.Black;
             sharedGrid.Styles.Normal.BackColor = Color.WhiteSmoke;
 
@@ -57,7 +57,7 @@ namespace Vallalia.Rechnungswesen.KKE
             spreadGrid.Styles.Frozen.DefinedElements &= ~StyleElementFlags.ForeColor;
             spreadGrid.Styles.Frozen.DefinedElements &= ~StyleElementFlags.BackColor;
 
-            spreadGrid.Styles.Normal.Border.Style = BorderStyleEnum.Dotted;
+            spreadGrid.Styles.Normal.Border.Style = C1.Win.C1FlexGrid.BorderStyleEnum.Dotted;
             spreadGrid.Styles.Normal.ForeColor = Color.Black;
             spreadGrid.Styles.Normal.BackColor = Color.WhiteSmoke;
 
