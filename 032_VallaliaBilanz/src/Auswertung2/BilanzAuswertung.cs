@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing.Text;
 
-using Vallalia.Rechnungswesen.GliederungCalculator;
+using static Vallalia.Rechnungswesen.GliederungCalculator;
 
 namespace Vallalia.Bilanz.Auswertung2
 {

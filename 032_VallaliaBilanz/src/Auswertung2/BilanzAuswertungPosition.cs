@@ -1,6 +1,6 @@
 using Vallalia.Bilanz.Tools;
 using Vallalia.Rechnungswesen;
-using Vallalia.Rechnungswesen.GliederungCalculator;
+using static Vallalia.Rechnungswesen.GliederungCalculator;
 using System.Collections.Generic;
 using System.Drawing;
 

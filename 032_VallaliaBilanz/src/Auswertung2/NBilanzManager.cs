@@ -1,5 +1,5 @@
 using C1.C1Preview;
-using Vallalia.Rechnungswesen.GliederungCalculator;
+using static Vallalia.Rechnungswesen.GliederungCalculator;
 using System.Collections.Generic;
 
 namespace Vallalia.Bilanz.Auswertung2

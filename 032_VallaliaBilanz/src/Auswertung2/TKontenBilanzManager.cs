@@ -1,7 +1,7 @@
 using C1.C1Preview;
 using Vallalia.Bilanz.Auswertung2.Afa;
 using Vallalia.Bilanz.Tools;
-using Vallalia.Rechnungswesen.GliederungCalculator;
+using static Vallalia.Rechnungswesen.GliederungCalculator;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;

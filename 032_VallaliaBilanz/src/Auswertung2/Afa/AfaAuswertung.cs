@@ -1,4 +1,4 @@
-using Vallalia.Rechnungswesen.GliederungCalculator;
+using static Vallalia.Rechnungswesen.GliederungCalculator;
 using System;
 using System.Collections.Generic;
 

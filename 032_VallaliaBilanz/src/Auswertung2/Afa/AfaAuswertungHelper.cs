@@ -1,5 +1,5 @@
 using Vallalia.Anlag.Lib;
-using Vallalia.Rechnungswesen.GliederungCalculator;
+using static Vallalia.Rechnungswesen.GliederungCalculator;
 using Vallalia.StammDaten.BusinessObjects;
 using System.Collections.Generic;
 using System.Linq;

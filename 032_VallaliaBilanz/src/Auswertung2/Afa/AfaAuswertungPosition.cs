@@ -1,5 +1,5 @@
 using Vallalia.Bilanz.Tools;
-using Vallalia.Rechnungswesen.GliederungCalculator;
+using static Vallalia.Rechnungswesen.GliederungCalculator;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
