@@ -20,10 +20,10 @@ namespace DrariRia
 		private string _name;
 		private global::DrariRia.StrassenAnschrift _strAnschrift;
 		private global::DrariRia.PostfachAnschrift _postfach;
-		private global::Vallalia.BaseBusinessObjects.Bundesland _bundesland;
-		private readonly global::Vallalia.StandardBusinessObjects.StichtagZuordnungCollection<global::DrariRia.Bankverbindung> _bankverbindungen = new global::Vallalia.StandardBusinessObjects.StichtagZuordnungCollection<global::DrariRia.Bankverbindung>();
-		private readonly global::Vallalia.StandardBusinessObjects.StichtagZuordnungCollection<global::DrariRia.Aussenstelle> _aussenstellen = new global::Vallalia.StandardBusinessObjects.StichtagZuordnungCollection<global::DrariRia.Aussenstelle>();
-		private readonly global::Vallalia.StandardBusinessObjects.StichtagZuordnungCollection<global::DrariRia.Kontakt> _kontakte = new global::Vallalia.StandardBusinessObjects.StichtagZuordnungCollection<global::DrariRia.Kontakt>();
+		private global::DrariRia.Bundesland _bundesland;
+		private readonly global::Vallalia.StichtagZuordnungCollection<global::DrariRia.Bankverbindung> _bankverbindungen = new global::Vallalia.StichtagZuordnungCollection<global::DrariRia.Bankverbindung>();
+		private readonly global::Vallalia.StichtagZuordnungCollection<global::DrariRia.Aussenstelle> _aussenstellen = new global::Vallalia.StichtagZuordnungCollection<global::DrariRia.Aussenstelle>();
+		private readonly global::Vallalia.StichtagZuordnungCollection<global::DrariRia.Kontakt> _kontakte = new global::Vallalia.StichtagZuordnungCollection<global::DrariRia.Kontakt>();
 		private bool _strAnschriftLoaded;
 		private long _strAnschriftId;
 		private bool _postfachLoaded;
@@ -98,7 +98,7 @@ namespace DrariRia
         [global::Vallalia.ComponentModel.ListBrowsable(false)]
         [global::Vallalia.ComponentModel.OnReferredDeleted(global::Vallalia.ComponentModel.DeleteReferrerAction.SetNull)]
         [global::System.ComponentModel.DefaultValue(null)]
-		public virtual global::Vallalia.BaseBusinessObjects.Bundesland Bundesland
+		public virtual global::DrariRia.Bundesland Bundesland
 		{
 		    get { return _bundesland; }
 		    set 
@@ -115,19 +115,19 @@ namespace DrariRia
 
 		[global::System.ComponentModel.DisplayName("Bankverbindungen")]
 		[global::Vallalia.ComponentModel.ListBrowsable(false)]
-		public virtual global::Vallalia.StandardBusinessObjects.StichtagZuordnungCollection<global::DrariRia.Bankverbindung> Bankverbindungen
+		public virtual global::Vallalia.StichtagZuordnungCollection<global::DrariRia.Bankverbindung> Bankverbindungen
 		{
                     get { return _bankverbindungen; }
 		}
 
 		[global::System.ComponentModel.DisplayName("Aussenstellen")]
 		[global::Vallalia.ComponentModel.ListBrowsable(false)]
-		public virtual global::Vallalia.StandardBusinessObjects.StichtagZuordnungCollection<global::DrariRia.Aussenstelle> Aussenstellen
+		public virtual global::Vallalia.StichtagZuordnungCollection<global::DrariRia.Aussenstelle> Aussenstellen
 		{
                     get { return _aussenstellen; }
 		}
 
-		public virtual global::Vallalia.StandardBusinessObjects.StichtagZuordnungCollection<global::DrariRia.Kontakt> Kontakte
+		public virtual global::Vallalia.StichtagZuordnungCollection<global::DrariRia.Kontakt> Kontakte
 		{
                     get { return _kontakte; }
 		}
@@ -244,7 +244,7 @@ namespace DrariRia
         /// Loader counterpart of the Bundesland setter: it sets no Changed flag and raises the
         /// event only on request.
         /// </summary>
-        protected internal void SetBundesland(global::Vallalia.BaseBusinessObjects.Bundesland value, bool raisePropertyChanged)
+        protected internal void SetBundesland(global::DrariRia.Bundesland value, bool raisePropertyChanged)
         {
             _bundesland = value;
             if (value == null) _bundeslandId = 0L; else _bundeslandId = value.Id;
@@ -276,7 +276,7 @@ namespace DrariRia
         /// Adds an already dated assignment unchanged. The public overload builds the wrapper and
         /// then routes through here.
         /// </summary>
-        protected internal void AddBankverbindungen(global::Vallalia.StandardBusinessObjects.StichtagZuordnung<global::DrariRia.Bankverbindung> item)
+        protected internal void AddBankverbindungen(global::Vallalia.StichtagZuordnung<global::DrariRia.Bankverbindung> item)
         {
             _bankverbindungen.Add(item);
         }
@@ -285,33 +285,33 @@ namespace DrariRia
         /// Wraps the item with its validity range from gueltigAb to gueltigBis, and returns the
         /// wrapper so the caller can keep a handle to this particular assignment.
         /// </summary>
-        public global::Vallalia.StandardBusinessObjects.StichtagZuordnung<global::DrariRia.Bankverbindung> AddBankverbindungen(global::DrariRia.Bankverbindung item, global::System.DateTime gueltigAb, global::System.DateTime gueltigBis)
+        public global::Vallalia.StichtagZuordnung<global::DrariRia.Bankverbindung> AddBankverbindungen(global::DrariRia.Bankverbindung item, global::System.DateTime gueltigAb, global::System.DateTime gueltigBis)
         {
-            var stichtagItem = new global::Vallalia.StandardBusinessObjects.StichtagZuordnung<global::DrariRia.Bankverbindung>(item, gueltigAb, gueltigBis);
+            var stichtagItem = new global::Vallalia.StichtagZuordnung<global::DrariRia.Bankverbindung>(item, gueltigAb, gueltigBis);
             AddBankverbindungen(stichtagItem);
             return stichtagItem;
         }
 
-        protected internal void AddAussenstellen(global::Vallalia.StandardBusinessObjects.StichtagZuordnung<global::DrariRia.Aussenstelle> item)
+        protected internal void AddAussenstellen(global::Vallalia.StichtagZuordnung<global::DrariRia.Aussenstelle> item)
         {
             _aussenstellen.Add(item);
         }
 
-        public global::Vallalia.StandardBusinessObjects.StichtagZuordnung<global::DrariRia.Aussenstelle> AddAussenstellen(global::DrariRia.Aussenstelle item, global::System.DateTime gueltigAb, global::System.DateTime gueltigBis)
+        public global::Vallalia.StichtagZuordnung<global::DrariRia.Aussenstelle> AddAussenstellen(global::DrariRia.Aussenstelle item, global::System.DateTime gueltigAb, global::System.DateTime gueltigBis)
         {
-            var stichtagItem = new global::Vallalia.StandardBusinessObjects.StichtagZuordnung<global::DrariRia.Aussenstelle>(item, gueltigAb, gueltigBis);
+            var stichtagItem = new global::Vallalia.StichtagZuordnung<global::DrariRia.Aussenstelle>(item, gueltigAb, gueltigBis);
             AddAussenstellen(stichtagItem);
             return stichtagItem;
         }
 
-        protected internal void AddKontakte(global::Vallalia.StandardBusinessObjects.StichtagZuordnung<global::DrariRia.Kontakt> item)
+        protected internal void AddKontakte(global::Vallalia.StichtagZuordnung<global::DrariRia.Kontakt> item)
         {
             _kontakte.Add(item);
         }
 
-        public global::Vallalia.StandardBusinessObjects.StichtagZuordnung<global::DrariRia.Kontakt> AddKontakte(global::DrariRia.Kontakt item, global::System.DateTime gueltigAb, global::System.DateTime gueltigBis)
+        public global::Vallalia.StichtagZuordnung<global::DrariRia.Kontakt> AddKontakte(global::DrariRia.Kontakt item, global::System.DateTime gueltigAb, global::System.DateTime gueltigBis)
         {
-            var stichtagItem = new global::Vallalia.StandardBusinessObjects.StichtagZuordnung<global::DrariRia.Kontakt>(item, gueltigAb, gueltigBis);
+            var stichtagItem = new global::Vallalia.StichtagZuordnung<global::DrariRia.Kontakt>(item, gueltigAb, gueltigBis);
             AddKontakte(stichtagItem);
             return stichtagItem;
         }
@@ -411,7 +411,7 @@ namespace DrariRia
 	/// </summary>
 	[Serializable]
     [Vallalia.ComponentModel.PropertyDisplayOrder("Nummer|Behoerde|Ausstellungsdatum|GueltigBis")]
-	public class Pass : global::Vallalia.Personenstand.Urkunde
+	public class Pass : global::DrariRia.Urkunde
 	{
 		/// <summary>
 		/// A public parameterless constructor is needed, for example by code that creates instances
@@ -453,7 +453,7 @@ namespace DrariRia
 			}
 			// Alle Pflicht und Wert Eigenschaften vergleichen
 
-            if (!Vallalia.Personenstand.Urkunde.BaseObjectEquals(x, y, treatNullAndEmptyArrayAsEqual, null)) return false;
+            if (!DrariRia.Urkunde.BaseObjectEquals(x, y, treatNullAndEmptyArrayAsEqual, null)) return false;
 			return true;
 		}
 	}	

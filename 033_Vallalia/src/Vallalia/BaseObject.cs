@@ -203,6 +203,17 @@ namespace Vallalia
 		{
 		}
 
+		/// <summary>Sets a field; when the value differs, marks the object changed and raises PropertyChanged.</summary>
+		protected bool SetProperty<T>(ref T field, T value, string propertyName)
+		{
+			if (Equals(field, value))
+				return false;
+			field = value;
+			Changed = true;
+			OnPropertyChanged(propertyName);
+			return true;
+		}
+
 		protected void OnPropertyChanged(string propertyName)
 		{
 			OnPropertyChanged(new PropertyChangedEventArgs(propertyName));

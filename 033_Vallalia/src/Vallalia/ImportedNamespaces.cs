@@ -171,3 +171,4 @@ namespace Vallalia.Data.Api { }
 namespace Vallalia.Data.MetaData { }
 namespace Vallalia.Data.Jet { }
 namespace Vallalia.Common.OsDetection { }
+namespace Vallalia.Rechnungswesen.Stammdaten { }

@@ -68,7 +68,7 @@ namespace Vallalia.Rechnungswesen
     /// </summary>
     /// <param name="rf"></param>
     /// <returns></returns>
-    public Anzeigebereiche GetAnzeige(Vallalia.Rechnungswesen.Rechtsformen rf)
+    public Anzeigebereiche GetAnzeige(Vallalia.Rechtsformen rf)
     {
       Anzeigebereiche r;
       // The string is parsed again on every call. A Rechtsform without an exception uses the

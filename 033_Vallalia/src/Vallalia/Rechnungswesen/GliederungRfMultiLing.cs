@@ -17,7 +17,7 @@ namespace Vallalia.Rechnungswesen
         
         private Vallalia.Rechnungswesen.GliederungBase _gliederung;
         private Vallalia.Rechnungswesen.GliederungPosDatenBase _posDaten;
-        private Vallalia.Rechnungswesen.Rechtsformen _rF;
+        private Vallalia.Rechtsformen _rF;
         private string _cultureName;
         private string _gliederungstext;
         private bool _gliederungLoaded;
@@ -79,7 +79,7 @@ namespace Vallalia.Rechnungswesen
         /// RF is compared with != only, so any value of Rechtsformen is accepted unchecked.
         /// </summary>
         [Required(true)]
-        public virtual Vallalia.Rechnungswesen.Rechtsformen RF
+        public virtual Vallalia.Rechtsformen RF
         {
             get
             {

@@ -34,12 +34,12 @@ namespace Vallalia.Rechnungswesen
         private Vallalia.Rechnungswesen.Sachkonto _kontoFoerdermittel;
         private Vallalia.Rechnungswesen.Sachkonto _interimskonto;
         private Boolean _privatkonto;
-        private Vallalia.Rechnungswesen.Steuerbereiche _steuerbereich;
+        private Vallalia.Steuerbereiche _steuerbereich;
         private Vallalia.Rechnungswesen.Steuerschluessel _steuerschluessel;
         private String _xbrlKey;
         private Vallalia.Rechnungswesen.Sachkonto _umbKonto;
         private Decimal _umbKontoProzent;
-        private Vallalia.Rechnungswesen.SachkontoUmbKontotyp _umbKontoTyp;
+        private Vallalia.SachkontoUmbKontotyp _umbKontoTyp;
         private Vallalia.Rechnungswesen.Bestandsgruppe _bestandsgruppe;
         private Vallalia.Rechnungswesen.Sachkonto _interimskontoDebitor;
         private Vallalia.Rechnungswesen.Sachkonto _interimskontoKreditor;
@@ -367,7 +367,7 @@ namespace Vallalia.Rechnungswesen
         [global::System.ComponentModel.Category("Steuer")]
         [Description("Gültigkeitsbereich für einen Steuerschlüssel")]
         [global::Vallalia.ComponentModel.ListBrowsable(false)]
-        public virtual Vallalia.Rechnungswesen.Steuerbereiche Steuerbereich
+        public virtual Vallalia.Steuerbereiche Steuerbereich
         {
             get { return _steuerbereich; }
             set
@@ -454,7 +454,7 @@ namespace Vallalia.Rechnungswesen
             }
         }
 
-        public virtual Vallalia.Rechnungswesen.SachkontoUmbKontotyp UmbKontoTyp
+        public virtual Vallalia.SachkontoUmbKontotyp UmbKontoTyp
         {
             get { return _umbKontoTyp; }
             set

@@ -27,9 +27,9 @@ namespace Vallalia.Rechnungswesen
 		public string Name { get; set; }
 
 		/// <summary>
-		/// Gets or sets the tax area the tax code belongs to. See <see cref="Vallalia.Rechnungswesen.Steuerbereiche" />.
+		/// Gets or sets the tax area the tax code belongs to. See <see cref="Vallalia.Steuerbereiche" />.
 		/// </summary>
-		public Vallalia.Rechnungswesen.Steuerbereiche Steuerbereich { get; set; }
+		public Vallalia.Steuerbereiche Steuerbereich { get; set; }
 		
 	}
 }
