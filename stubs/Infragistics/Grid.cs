@@ -17,9 +17,6 @@ namespace Infragistics.Win
     public class FontData
     {
         public DefaultableBoolean Bold { get; set; }
-        public DefaultableBoolean Italic { get; set; }
-        public string Name { get; set; }
-        public float SizeInPoints { get; set; }
     }
 
     /// <summary>Colours, gradient, alignment and font of a grid element.</summary>
@@ -282,7 +279,7 @@ namespace Infragistics.Win.UltraWinGrid
         public bool Expanded { get; set; }
         public RowsCollection ChildRows { get; internal set; }
 
-        public UltraGridCell GetCell(string key) => new UltraGridCell(this, Band.Columns[key]);
+        internal UltraGridCell GetCell(string key) => new UltraGridCell(this, Band.Columns[key]);
 
         /// <summary>The row's cells by column index or key.</summary>
         public CellsCollection Cells => new CellsCollection(this);

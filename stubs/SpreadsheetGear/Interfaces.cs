@@ -34,7 +34,6 @@ namespace SpreadsheetGear
         IWorkbookSet WorkbookSet { get; }
         IWorksheets Worksheets { get; }
         INames Names { get; }
-        string FullName { get; }
         byte[] SaveToMemory(FileFormat fileFormat);
         void SaveAs(string fileName, FileFormat fileFormat);
         void Close();
@@ -60,8 +59,6 @@ namespace SpreadsheetGear
     public interface IName
     {
         string Name { get; }
-        string RefersTo { get; set; }
-        IRange RefersToRange { get; }
         void Delete();
     }
 
@@ -96,7 +93,6 @@ namespace SpreadsheetGear
         IRange Rows { get; }
         IRange Columns { get; }
         IRange Cells { get; }
-        string Address { get; }
         /// <summary>The value of the first cell; setting it sets every cell of the range.</summary>
         object Value { get; set; }
         string Formula { get; set; }
@@ -193,7 +189,6 @@ namespace SpreadsheetGear
         int GridlineColorIndex { get; set; }
         bool FreezePanes { get; set; }
         int SplitRows { get; set; }
-        int SplitColumns { get; set; }
     }
 
     public interface IWorkbookWindowInfo
