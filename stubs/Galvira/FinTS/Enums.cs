@@ -31,6 +31,7 @@ namespace Galvira.FinTS
     public enum FinTanMediaStatus { NotGiven=0, Active=1, Available=2, ActiveFollowupCard=3, AvailableFollowupCard=4, Blocked=5, Deleted=6 }
     public enum FinTanMediaType { All=0, Active=1, Available=2 }
     public enum FinDialogState { Offline, Online }
-    public enum FinCommService { None, TcpIp, Https }
+    /// <summary>Communication services with the codes of the bank parameter data (HIKOM) and chip cards.</summary>
+    public enum FinCommService { None = 0, TcpIp = 2, Https = 3 }
 }
 #endif

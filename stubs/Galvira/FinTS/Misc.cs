@@ -176,13 +176,13 @@ namespace Galvira.FinTS
         }
     }
 
-    /// <summary>The RDH versions (bit n = RDH-n).</summary>
+    /// <summary>The RDH versions: bit n-1 stands for RDH-n.</summary>
     [Flags]
     public enum FinBanksRdhVersionSet
     {
         None = 0,
-        RDH1 = 1 << 1, RDH2 = 1 << 2, RDH3 = 1 << 3, RDH4 = 1 << 4, RDH5 = 1 << 5,
-        RDH6 = 1 << 6, RDH7 = 1 << 7, RDH8 = 1 << 8, RDH9 = 1 << 9, RDH10 = 1 << 10,
+        RDH1 = 1 << 0, RDH2 = 1 << 1, RDH3 = 1 << 2, RDH4 = 1 << 3, RDH5 = 1 << 4,
+        RDH6 = 1 << 5, RDH7 = 1 << 6, RDH8 = 1 << 7, RDH9 = 1 << 8, RDH10 = 1 << 9,
         All = RDH1 | RDH2 | RDH3 | RDH4 | RDH5 | RDH6 | RDH7 | RDH8 | RDH9 | RDH10
     }
 
