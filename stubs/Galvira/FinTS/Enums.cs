@@ -6,7 +6,7 @@ using System;
 namespace Galvira.FinTS
 {
     public enum FinAcctStmtFormat { Null=0, MT940=1, ISO8583=2, PDF=3 }
-    public enum FinAcctTypeClass { Giro=0, DemandDepositAccount=0, CHECKING_ACCOUNT=0, Savings=1, SAVINGS_ACCOUNT=1, FixedtermDeposit=2, TermDeposits=2, TIME_DEPOSIT_ACCOUNT=2, Portfolio=3, PortfolioSecurities=3, SECURITIES_ACCOUNT=3, Loan=4, LOAN_ACCOUNT=4, CreditCard=5, CREDIT_CARD=5, FundsDepot=6, FondsPortfolio=6, FUND_ACCOUNT=6, BuildingSaving=7, HousingSavings=7, BUILDING_SOCIETY_ACCOUNT=7, Insurance=8, INSURANCE=8, OTHER=9, Unknown=-1 }
+    public enum FinAcctTypeClass { Giro=0, DemandDepositAccount=0, CHECKING_ACCOUNT=0, Savings=1, SAVINGS_ACCOUNT=1, FixedtermDeposit=2, TermDeposits=2, TIME_DEPOSIT_ACCOUNT=2, Portfolio=3, PortfolioSecurities=3, SECURITIES_ACCOUNT=3, Loan=4, LOAN_ACCOUNT=4, CreditCard=5, CREDIT_CARD=5, FundsDepot=6, FondsPortfolio=6, FUND_ACCOUNT=6, BuildingSaving=7, HousingSavings=7, BUILDING_SOCIETY_ACCOUNT=7, Insurance=8, INSURANCE=8, OTHER=9, Unknown=9 }
     public enum FinAuthenticateResult { Success, Cancelled, BadPassphrase, WrongPassphrase, WrongPassphraseOneTryLeft, WrongPassphraseTwoTriesLeft, WrongPassphraseThreeTriesLeft, WrongPassphraseNoTriesLeft, NoPassphrase, MustChangePassphrase, InitPassphraseFailed, MediaBlocked, NoSecurityMedia, WrongSecurityMedia, BadSecurityMediaID, AuthenticateSecureNotSupported }
     public enum FinCipher { TwoKeyTripleDES }
     [Flags]
