@@ -25,7 +25,6 @@ namespace Galvira.FinTS
     public class FinContact
     {
         private readonly Dictionary<string, string> m_vSettings = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-        private readonly List<FinSecureKey> m_vBankKeys = new List<FinSecureKey>();
         private FinBankParamData m_aBPD;
         private int m_nFinTSVersion;
         private int m_nSecurityProcVersion;
@@ -44,8 +43,6 @@ namespace Galvira.FinTS
             get { string s; return m_vSettings.TryGetValue(sName, out s) ? s : null; }
             set { if (value == null) m_vSettings.Remove(sName); else m_vSettings[sName] = value; }
         }
-
-        public IDictionary<string, string> Settings { get { return m_vSettings; } }
 
         public int GetInteger(string sName, int nDefault) { return FinUtil.TryParseInt32(this[sName], nDefault); }
         public void SetInteger(string sName, int nValue) { this[sName] = nValue.ToString(CultureInfo.InvariantCulture); }
@@ -180,32 +177,33 @@ namespace Galvira.FinTS
         public byte[] BankKeyFingerprint { get; set; }
         public FinHash FingerprintHashAlgorithm { get; set; }
 
+        /// <summary>A key of the bank, as the contact's security medium holds it.</summary>
         public FinSecureKey GetBankKey(FinSecureKeyType nKeyType)
         {
-            FinSecureKey aFound = null;
-            foreach (FinSecureKey aKey in m_vBankKeys)
-                if (aKey.KeyType == nKeyType && aKey.KeyState != FinSecureKeyState.Null)
-                    if (aFound == null || aKey.KeyState == FinSecureKeyState.Active)
-                        aFound = aKey;
-            if (aFound == null && SecurityMedia is FinSecurityMedia)
-                aFound = ((FinSecurityMedia)SecurityMedia).ObtainKey(this, nKeyType, 999, 999);
-            return aFound;
+            IFinSecurityMedia aMedia = SecurityMedia;
+            return aMedia == null ? null : aMedia.ObtainKey(this, nKeyType, 999, 999);
         }
 
-        /// <summary>Keeps a key the bank sent (state New until the user confirmed its fingerprint).</summary>
-        public void AddBankKey(FinSecureKey aKey) { m_vBankKeys.Add(aKey); }
-
-        /// <summary>The bank keys received become the active ones.</summary>
+        /// <summary>The bank keys received (state New) become the active ones.</summary>
         public void ActivateBankKeys()
         {
-            foreach (FinSecureKey aKey in m_vBankKeys)
-                if (aKey.KeyState == FinSecureKeyState.New)
-                    aKey.KeyState = FinSecureKeyState.Active;
+            foreach (FinSecureKeyType nType in new[] { FinSecureKeyType.BankCipheringKey, FinSecureKeyType.BankAuthenticationKey })
+            {
+                FinSecureKey aKey = GetBankKey(nType);
+                if (aKey != null && aKey.KeyState == FinSecureKeyState.New)
+                    SecurityMedia.ElevateKey(this, aKey, FinSecureKeyState.Active);
+            }
         }
 
+        /// <summary>Forgets the bank keys, so that the next dialog fetches them again.</summary>
         public void DeleteBankKeys()
         {
-            m_vBankKeys.Clear();
+            foreach (FinSecureKeyType nType in new[] { FinSecureKeyType.BankCipheringKey, FinSecureKeyType.BankAuthenticationKey })
+            {
+                FinSecureKey aKey;
+                while ((aKey = GetBankKey(nType)) != null)
+                    aKey.KeyState = FinSecureKeyState.Null;
+            }
             BankKeyFingerprint = null;
         }
 

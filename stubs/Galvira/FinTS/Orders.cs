@@ -151,7 +151,6 @@ namespace Galvira.FinTS
         public string Text { get; }
         public string[] Parameters { get; }
         public bool IsError { get { return Code >= 9000; } }
-        public bool IsWarning { get { return Code >= 3000 && Code < 9000; } }
 
         public override string ToString()
         {
