@@ -8,8 +8,10 @@ namespace Vallalia.Deployment
     /// <summary>
     /// The transport of the deployment contracts. The programs name their services with net.pipe
     /// addresses; Mono offers no named-pipe transport, so each such address is served over
-    /// net.tcp on 127.0.0.1. The port is the setting "Vallalia.Deployment.Port.{path}" or
-    /// "Vallalia.Deployment.BasePort" (default 47600) plus a number taken from the path.
+    /// net.tcp on 127.0.0.1. The port is the setting "Vallalia.Deployment.Port.{path}", or the base
+    /// port plus a number taken from the path. The base port is the environment variable
+    /// VALLALIA_DEPLOYMENT_BASEPORT (the service hands it on to the programs it starts), else the
+    /// setting "Vallalia.Deployment.BasePort", else 47600.
     /// </summary>
     public static class ServiceAddress
     {
@@ -41,7 +43,8 @@ namespace Vallalia.Deployment
         {
             if (int.TryParse(ConfigurationManager.AppSettings["Vallalia.Deployment.Port." + path], out var port))
                 return port;
-            if (!int.TryParse(ConfigurationManager.AppSettings["Vallalia.Deployment.BasePort"], out var basePort))
+            if (!int.TryParse(Environment.GetEnvironmentVariable("VALLALIA_DEPLOYMENT_BASEPORT"), out var basePort)
+                && !int.TryParse(ConfigurationManager.AppSettings["Vallalia.Deployment.BasePort"], out basePort))
                 basePort = DefaultBasePort;
             var hash = 0;
             foreach (var c in path.ToUpperInvariant())

@@ -51,6 +51,9 @@ namespace Vallalia.Tests.Deployment
         [Fact]
         public async Task ClientResumesTheSessionStartsTheInstallAndHearsItsCompletion()
         {
+            // A base port of its own, so runs side by side on this machine do not meet.
+            Environment.SetEnvironmentVariable("VALLALIA_DEPLOYMENT_BASEPORT", new Random().Next(20000, 40000).ToString());
+
             var sessionId = Guid.NewGuid();
             var installer = new Installer(sessionId);
             var address = ServiceAddress.Map(AppInfo.InstallServiceUri);

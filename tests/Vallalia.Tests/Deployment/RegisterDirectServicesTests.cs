@@ -8,6 +8,16 @@ using Xunit;
 
 namespace Vallalia.Tests.Deployment
 {
+    /// <summary>
+    /// Runs alone: the installer walks all processes, and on Mono (which reads a process name
+    /// only when asked) the name of one that ends meanwhile throws.
+    /// </summary>
+    [CollectionDefinition(nameof(ProcessWalk), DisableParallelization = true)]
+    public class ProcessWalk
+    {
+    }
+
+    [Collection(nameof(ProcessWalk))]
     public class RegisterDirectServicesTests
     {
         /// <summary>
@@ -16,7 +26,22 @@ namespace Vallalia.Tests.Deployment
         /// </summary>
         private sealed class InstallUtilRun : InstallerDirectServices
         {
-            internal void BeforeInstall() => OnBeforeInstall(new Hashtable());
+            internal void BeforeInstall()
+            {
+                // A process of the machine that ends during the walk is Mono's race, not the
+                // installer's: the walk is repeated then.
+                for (var attempt = 1; ; attempt++)
+                {
+                    try
+                    {
+                        OnBeforeInstall(new Hashtable());
+                        return;
+                    }
+                    catch (InvalidOperationException) when (attempt < 5)
+                    {
+                    }
+                }
+            }
         }
 
         [Fact]
