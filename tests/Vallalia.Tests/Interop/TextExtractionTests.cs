@@ -30,6 +30,33 @@ namespace Vallalia.Tests.Interop
         }
 
         [Fact]
+        public void ImageTextIsRecognisedThroughTheFilterReaderProgram()
+        {
+            var exe = BuiltProgram.Find("003_x64FilterReader", "x64FilterReader.exe");
+            var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".tif");
+            using (var bitmap = new System.Drawing.Bitmap(900, 160))
+            using (var g = System.Drawing.Graphics.FromImage(bitmap))
+            using (var font = new System.Drawing.Font(System.Drawing.FontFamily.GenericSansSerif, 48))
+            {
+                g.Clear(System.Drawing.Color.White);
+                g.DrawString("RECHNUNG 4711", font, System.Drawing.Brushes.Black, 20, 40);
+                bitmap.Save(file, System.Drawing.Imaging.ImageFormat.Tiff);
+            }
+            var helper = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "x64FilterReader.exe");
+            File.Copy(exe, helper, true);
+            try
+            {
+                Assert.True(IFilterTextReader.Host.Index(file, out string text));
+                Assert.Contains("RECHNUNG 4711", text);
+            }
+            finally
+            {
+                File.Delete(helper);
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
         public void MissingFileEndsTheHelperWithMinusOne()
         {
             var exe = BuiltProgram.Find("011_x86FilterReader", "x86FilterReader.exe");
