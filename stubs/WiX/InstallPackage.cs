@@ -1,7 +1,7 @@
 // Stands in for the WiX deployment library (Microsoft.Deployment.WindowsInstaller.Package.InstallPackage). There is no
 // Windows Installer here, so the package of this stand-in is a zip archive: the files under their install paths
 // (e.g. "Vallalia\ASP.Client\UpdateComponents.xml") and the File table as the entry "File.table", one row a line:
-// file key, install path and version, separated by tabs.
+// file key, install path and version, separated by tabs; optionally the Property table as "Property.table" (name, value).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -14,9 +14,11 @@ namespace Microsoft.Deployment.WindowsInstaller.Package
     public class InstallPackage : IDisposable
     {
         internal const string FileTableEntry = "File.table";
+        internal const string PropertyTableEntry = "Property.table";
 
         private ZipArchive archive;
         private readonly Dictionary<string, string[]> fileTable = new Dictionary<string, string[]>(StringComparer.Ordinal);
+        private readonly Dictionary<string, string> properties = new Dictionary<string, string>(StringComparer.Ordinal);
 
         public InstallPackage(string packagePath, DatabaseOpenMode openMode)
         {
@@ -31,6 +33,16 @@ namespace Microsoft.Deployment.WindowsInstaller.Package
                 throw new InstallerException(1620, "Das Installationspaket ist ungültig: " + ex.Message);
             }
             var table = archive.GetEntry(FileTableEntry) ?? throw new InstallerException(1620, "Das Installationspaket hat keine File-Tabelle.");
+            foreach (var row in ReadRows(table))
+                fileTable[row[0]] = new[] { row[0], row[1], row.Length > 2 ? row[2] : null };
+            var propertyTable = archive.GetEntry(PropertyTableEntry);
+            if (propertyTable != null)
+                foreach (var row in ReadRows(propertyTable))
+                    properties[row[0]] = row[1];
+        }
+
+        private static IEnumerable<string[]> ReadRows(ZipArchiveEntry table)
+        {
             using (var reader = new StreamReader(table.Open()))
             {
                 string line;
@@ -38,10 +50,13 @@ namespace Microsoft.Deployment.WindowsInstaller.Package
                 {
                     var row = line.Split('\t');
                     if (row.Length >= 2)
-                        fileTable[row[0]] = new[] { row[0], row[1], row.Length > 2 ? row[2] : null };
+                        yield return row;
                 }
             }
         }
+
+        /// <summary>A value of the Property table; null when the package does not set it.</summary>
+        internal string GetProperty(string name) => properties.TryGetValue(name, out var value) ? value : null;
 
         /// <summary>The folder that ExtractFiles writes into.</summary>
         public string WorkingDirectory { get; set; }

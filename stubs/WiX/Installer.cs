@@ -1,6 +1,7 @@
 // Stands in for the WiX deployment library (Microsoft.Deployment.WindowsInstaller.Installer). There is no Windows
 // Installer here: InstallProduct copies the files of a stand-in package (see InstallPackage) into the folder that the
-// command line's TARGETDIR property names, reporting progress and honouring a cancel through the external UI handler.
+// TARGETDIR property names (command line first, then the package's Property table), reporting progress and honouring a
+// cancel through the external UI handler.
 using System;
 using System.IO;
 using System.Linq;
@@ -54,13 +55,13 @@ namespace Microsoft.Deployment.WindowsInstaller
         public static void InstallProduct(string packagePath, string commandLine)
         {
             var target = Regex.Match(commandLine ?? string.Empty, "TARGETDIR=(\"[^\"]*\"|\\S+)", RegexOptions.IgnoreCase);
-            if (!target.Success)
-                throw new InstallerException(1603, "TARGETDIR ist nicht angegeben.");
-            var targetDir = target.Groups[1].Value.Trim('"');
-
-            Log("Installation von " + packagePath + " nach " + targetDir + " (" + commandLine + ")");
             using (var package = new InstallPackage(packagePath, DatabaseOpenMode.ReadOnly))
             {
+                var targetDir = target.Success ? target.Groups[1].Value.Trim('"') : package.GetProperty("TARGETDIR");
+                if (string.IsNullOrEmpty(targetDir))
+                    throw new InstallerException(1603, "TARGETDIR ist weder angegeben noch im Installationspaket gesetzt.");
+                Log("Installation von " + packagePath + " nach " + targetDir + " (" + commandLine + ")");
+
                 var keys = package.FileKeys.ToList();
                 Progress(0, keys.Count, 0);
                 foreach (var key in keys)
