@@ -59,7 +59,7 @@ namespace Vallalia.Tests.Interop
         [Fact]
         public void MissingFileEndsTheHelperWithMinusOne()
         {
-            var exe = BuiltProgram.Find("011_x86FilterReader", "x86FilterReader.exe");
+            var exe = BuiltProgram.Find("003_x64FilterReader", "x64FilterReader.exe");
             var result = BuiltProgram.Run(exe, "/f /nonexistent/file.txt /p unused");
             Assert.Equal(255, result.ExitCode);
         }
