@@ -9,6 +9,14 @@ using Xunit;
 namespace Vallalia.Tests.Dts
 {
     /// <summary>
+    /// The channel ends read through the thread pool; run alone, so other tests cannot starve it.
+    /// </summary>
+    [CollectionDefinition("RemoteDesktopChannels", DisableParallelization = true)]
+    public class RemoteDesktopChannelsCollection
+    {
+    }
+
+    /// <summary>
     /// Requests and replies between the session side (ServerVirtualChannel) and the client plug-in channels
     /// (ClientVirtualChannel), over the local channel stand-in (stubs/RemoteDesktop).
     /// </summary>
@@ -78,7 +86,7 @@ namespace Vallalia.Tests.Dts
                 host.Load(() => new EchoClientChannel());
                 using (var server = new ServerVirtualChannel("VTEST", null))
                 {
-                    Assert.True(server.WaitForClientInfo(5000));
+                    Assert.True(server.WaitForClientInfo(30000));
                     Assert.Equal(Environment.MachineName, server.ClientName);
                 }
             }
@@ -102,17 +110,17 @@ namespace Vallalia.Tests.Dts
                     using (var server = new ServerVirtualChannel(client.Name, null))
                     using (var copy = new MemoryStream())
                     {
-                        Assert.True(server.WaitForClientInfo(5000));
+                        Assert.True(server.WaitForClientInfo(30000));
                         var open = new OpenFileRequest(clientFile, FileMode.Open, FileAccess.Read, FileShare.Read, 4096);
                         server.SendRequest(open);
-                        Assert.True(open.WaitForReply(5000));
+                        Assert.True(open.WaitForReply(30000));
                         Assert.Equal(content.Length, Assert.IsType<OpenFileReply>(open.Reply).Length);
 
                         while (true)
                         {
                             var read = new ReadFileRequest(open.Id, 0, 4096);
                             server.SendRequest(read);
-                            Assert.True(read.WaitForReply(5000));
+                            Assert.True(read.WaitForReply(30000));
                             var reply = Assert.IsType<ReadFileReply>(read.Reply);
                             if (reply.BytesRead == 0)
                                 break;
@@ -124,7 +132,7 @@ namespace Vallalia.Tests.Dts
                         // A file that is not open answers with an error message.
                         var stray = new LengthFileRequest(open.Id + 1000);
                         server.SendRequest(stray);
-                        Assert.True(stray.WaitForReply(5000));
+                        Assert.True(stray.WaitForReply(30000));
                         Assert.IsType<System.Collections.Generic.KeyNotFoundException>(Assert.IsType<VirtualChannelErrorMessage>(stray.Reply).Error);
                         server.SendRequest(new CloseFileRequest(open.Id));
                     }
