@@ -110,8 +110,12 @@ namespace C1.Win.C1FlexGrid
             get => scrollPosition;
             set
             {
-                scrollPosition = new Point(Math.Min(0, value.X), Math.Min(0, value.Y));
+                var p = new Point(Math.Min(0, value.X), Math.Min(0, value.Y));
+                if (p == scrollPosition) return;
+                var old = new CellRange(this, TopRow, LeftCol, TopRow, LeftCol);
+                scrollPosition = p;
                 Invalidate();
+                AfterScroll?.Invoke(this, new RangeEventArgs(old, new CellRange(this, TopRow, LeftCol, TopRow, LeftCol)));
             }
         }
 
@@ -209,24 +213,48 @@ namespace C1.Win.C1FlexGrid
             return type == null ? PropertyDescriptorCollection.Empty : TypeDescriptor.GetProperties(type);
         }
 
+        bool ItemTypeChanged(IList list)
+        {
+            var props = ItemProperties(list);
+            foreach (var c in Cols)
+                if (c.boundProperty != null && props.Find(c.boundProperty.Name, false)?.ComponentType != c.boundProperty.ComponentType) return true;
+            int browsable = 0;
+            foreach (PropertyDescriptor p in props) if (p.IsBrowsable) browsable++;
+            return AutoGenerateColumns && Cols.Count - Cols.Fixed != browsable;
+        }
+
         void BoundListChanged(object sender, ListChangedEventArgs e)
         {
             if (e.ListChangedType == ListChangedType.ItemChanged)
             {
                 Invalidate();
             }
+            else if (e.ListChangedType == ListChangedType.PropertyDescriptorAdded || e.ListChangedType == ListChangedType.PropertyDescriptorDeleted
+                || e.ListChangedType == ListChangedType.PropertyDescriptorChanged || e.ListChangedType == ListChangedType.Reset && ItemTypeChanged((IList)sender))
+            {
+                // the items' properties changed (e.g. a binding source got a list of another type): bind anew
+                Bind();
+            }
             else
             {
+                // Rows of items still in the list are kept (with their user data and styles), in the list's order.
                 var list = (IList)sender;
+                var old = new Dictionary<object, Row>();
+                for (int i = Rows.Fixed; i < Rows.items.Count; i++)
+                    if (Rows.items[i].DataSource != null && !old.ContainsKey(Rows.items[i].DataSource)) old[Rows.items[i].DataSource] = Rows.items[i];
                 Rows.items.RemoveRange(Rows.Fixed, Rows.items.Count - Rows.Fixed);
-                foreach (var item in list) Rows.items.Add(new Row(this) { DataSource = item });
+                foreach (var item in list)
+                {
+                    if (item != null && old.TryGetValue(item, out var kept)) { old.Remove(item); Rows.items.Add(kept); }
+                    else Rows.items.Add(new Row(this) { DataSource = item });
+                }
                 if (row >= Rows.Count) row = rowSel = Rows.Count - 1;
                 Invalidate();
             }
-            OnAfterDataRefresh(e);
+            OnDataRefresh(e);
         }
 
-        protected virtual void OnAfterDataRefresh(ListChangedEventArgs e) => AfterDataRefresh?.Invoke(this, e);
+        protected virtual void OnDataRefresh(ListChangedEventArgs e) => AfterDataRefresh?.Invoke(this, e);
 
         internal void OnStructureChanged()
         {
@@ -415,7 +443,10 @@ namespace C1.Win.C1FlexGrid
 
         public CellRange GetCellRange(int row, int col) => new CellRange(this, row, col, row, col);
         public CellRange GetCellRange(int row1, int col1, int row2, int col2) => new CellRange(this, row1, col1, row2, col2);
-        public CellRange GetMergedRange(int row, int col) => GetCellRange(row, col);
+        public CellRange GetMergedRange(int row, int col) => GetMergedRange(row, col, true);
+
+        /// <summary>The range a cell shows in; cells are not merged here, so it is the cell itself.</summary>
+        public virtual CellRange GetMergedRange(int row, int col, bool clip) => GetCellRange(row, col);
 
         // ----- cursor and selection -----
 
@@ -515,27 +546,58 @@ namespace C1.Win.C1FlexGrid
             if (show) ShowCell(row, col);
             var r = Rows[row];
             var c = Cols[col];
-            int x = col < Cols.Fixed ? c.Left + scrollPosition.X : c.Left;
-            int y = row < Rows.Fixed ? r.Top + scrollPosition.Y : r.Top;
+            int x = col < Cols.Fixed ? c.Left - scrollPosition.X : c.Left;
+            int y = row < Rows.Fixed ? r.Top - scrollPosition.Y : r.Top;
             return new Rectangle(x, y, c.WidthDisplay, r.HeightDisplay);
         }
 
         public HitTestInfo HitTest(Point pt) => HitTest(pt.X, pt.Y);
 
+        /// <summary>The cell under the mouse pointer.</summary>
+        public HitTestInfo HitTest() => HitTest(PointToClient(MousePosition));
+
+        /// <summary>Repaints the cells of the range.</summary>
+        public void Invalidate(int row1, int col1, int row2, int col2)
+        {
+            if (row2 < row1 || col2 < col1 || row1 < 0 || col1 < 0 || row2 >= Rows.Count || col2 >= Cols.Count) return;
+            Invalidate(Rectangle.Union(GetCellRect(row1, col1), GetCellRect(row2, col2)));
+        }
+
         public HitTestInfo HitTest(int x, int y)
         {
             int hr = -1, hc = -1;
+            int[] tops = RowTops(), lefts = ColLefts();
             for (int i = 0; i < Rows.Count && hr < 0; i++)
-            {
-                var rc = GetCellRect(i, 0);
-                if (rc.Height > 0 && y >= rc.Top && y < rc.Bottom) hr = i;
-            }
+                if (Rows[i].HeightDisplay > 0 && y >= tops[i] && y < tops[i] + Rows[i].HeightDisplay) hr = i;
             for (int i = 0; i < Cols.Count && hc < 0; i++)
-            {
-                var rc = GetCellRect(0, i);
-                if (rc.Width > 0 && x >= rc.Left && x < rc.Right) hc = i;
-            }
+                if (Cols[i].WidthDisplay > 0 && x >= lefts[i] && x < lefts[i] + Cols[i].WidthDisplay) hc = i;
             return new HitTestInfo(hr, hc, new Point(x, y));
+        }
+
+        /// <summary>The top of each row on screen; fixed rows do not scroll.</summary>
+        int[] RowTops()
+        {
+            var tops = new int[Rows.Count];
+            int y = 0;
+            for (int i = 0; i < Rows.Count; i++)
+            {
+                tops[i] = i < Rows.Fixed ? y : y + scrollPosition.Y;
+                y += Rows[i].HeightDisplay;
+            }
+            return tops;
+        }
+
+        /// <summary>The left edge of each column on screen; fixed columns do not scroll.</summary>
+        int[] ColLefts()
+        {
+            var lefts = new int[Cols.Count];
+            int x = 0;
+            for (int i = 0; i < Cols.Count; i++)
+            {
+                lefts[i] = i < Cols.Fixed ? x : x + scrollPosition.X;
+                x += Cols[i].WidthDisplay;
+            }
+            return lefts;
         }
 
         // ----- editing -----
@@ -628,7 +690,9 @@ namespace C1.Win.C1FlexGrid
             });
             Rows.items.RemoveRange(Rows.Fixed, data.Count);
             foreach (var kv in ordered) Rows.items.Add(kv.Key);
+            foreach (var c in Cols) c.Sort = SortFlags.None;
             for (int c = col1; c <= col2; c++) Cols[c].Sort = flags & (SortFlags.Ascending | SortFlags.Descending);
+            SortColumn = Cols[col1];
             Invalidate();
         }
 
@@ -641,10 +705,14 @@ namespace C1.Win.C1FlexGrid
             return string.Compare(Convert.ToString(a, CultureInfo.CurrentCulture), Convert.ToString(b, CultureInfo.CurrentCulture), ignoreCase, CultureInfo.CurrentCulture);
         }
 
+        /// <summary>The column the rows were last sorted by (or whose sort was shown), null if none.</summary>
+        public Column SortColumn { get; private set; }
+
         public void ShowSortAt(SortFlags flags, int col)
         {
             foreach (var c in Cols) c.Sort = SortFlags.None;
-            if (col >= 0 && col < Cols.Count) Cols[col].Sort = flags;
+            SortColumn = col >= 0 && col < Cols.Count ? Cols[col] : null;
+            if (SortColumn != null) SortColumn.Sort = flags;
             Invalidate();
         }
 
@@ -727,6 +795,7 @@ namespace C1.Win.C1FlexGrid
         }
 
         public void AutoSizeCol(int col) => AutoSizeCols(0, col, Rows.Count - 1, col, 0, AutoSizeFlags.None);
+        public void AutoSizeCol(int col, int extraSpace) => AutoSizeCols(0, col, Rows.Count - 1, col, extraSpace, AutoSizeFlags.None);
         public void AutoSizeCols() => AutoSizeCols(0, 0, Rows.Count - 1, Cols.Count - 1, 0, AutoSizeFlags.None);
         public void AutoSizeCols(int extraSpace) => AutoSizeCols(0, 0, Rows.Count - 1, Cols.Count - 1, extraSpace, AutoSizeFlags.None);
         public void AutoSizeCols(int col1, int col2, int extraSpace) => AutoSizeCols(0, col1, Rows.Count - 1, col2, extraSpace, AutoSizeFlags.None);
@@ -743,6 +812,7 @@ namespace C1.Win.C1FlexGrid
                     w = Math.Max(w, TextRenderer.MeasureText(GetDataDisplay(r, c), s.Font).Width);
                 }
                 Cols[c].Width = w + extraSpace + 4;
+                AfterResizeColumn?.Invoke(this, new RowColEventArgs(-1, c));
             }
             Invalidate();
         }
@@ -906,6 +976,8 @@ namespace C1.Win.C1FlexGrid
         public event RowColEventHandler CellChecked;
         public event RowColEventHandler BeforeCollapse;
         public event RowColEventHandler AfterCollapse;
+        public event RangeEventHandler AfterScroll;
+        public event RowColEventHandler AfterResizeColumn;
         public event RangeEventHandler BeforeSelChange;
         public event RangeEventHandler AfterSelChange;
         public event RangeEventHandler BeforeRowColChange;
@@ -1004,6 +1076,18 @@ namespace C1.Win.C1FlexGrid
             base.OnMouseDown(e);
         }
 
+        /// <summary>The wheel scrolls by three rows, not past the last row.</summary>
+        protected override void OnMouseWheel(MouseEventArgs e)
+        {
+            int top = TopRow;
+            if (top >= 0)
+            {
+                int next = Math.Max(Rows.Fixed, Math.Min(Rows.Count - 1, top - Math.Sign(e.Delta) * 3));
+                if (next != top) TopRow = next;
+            }
+            base.OnMouseWheel(e);
+        }
+
         protected override void OnDoubleClick(EventArgs e)
         {
             base.OnDoubleClick(e);
@@ -1043,16 +1127,17 @@ namespace C1.Win.C1FlexGrid
             var g = e.Graphics;
             using (var b = new SolidBrush(Styles.EmptyArea.BackColor)) g.FillRectangle(b, ClientRectangle);
             var sel = Selection;
+            int[] tops = RowTops(), lefts = ColLefts();
             for (int r = 0; r < Rows.Count; r++)
             {
                 if (!Rows[r].Visible) continue;
-                var rowRect = GetCellRect(r, 0);
-                if (rowRect.Top > ClientSize.Height) break;
-                if (rowRect.Bottom < 0) continue;
+                int h = Rows[r].HeightDisplay;
+                if (r >= Rows.Fixed && tops[r] > ClientSize.Height) break;
+                if (tops[r] + h < 0) continue;
                 for (int c = 0; c < Cols.Count; c++)
                 {
                     if (!Cols[c].Visible) continue;
-                    var rc = GetCellRect(r, c);
+                    var rc = new Rectangle(lefts[c], tops[r], Cols[c].WidthDisplay, h);
                     if (ExtendLastCol && c == Cols.Count - 1) rc.Width = Math.Max(rc.Width, ClientSize.Width - rc.Left);
                     if (rc.Left > ClientSize.Width) break;
                     var style = GetCellStyleDisplay(r, c);
