@@ -11,7 +11,7 @@ namespace DrariRia
 	{
 		
 		private DrariRia.Person _person;
-		private readonly DrariRia.StichtagZuordnungCollection<DrariRia.GeschaeftsfuhrerVerguetung> _verguetung;
+		private readonly Vallalia.StichtagZuordnungCollection<DrariRia.GeschaeftsfuhrerVerguetung> _verguetung;
 		private bool _zeichnungsberechtigt;
 
 		// loading IDs
@@ -24,7 +24,7 @@ namespace DrariRia
 		{
 			// The collection is created once and is readonly. Verguetung therefore is never null,
 			// and callers can only change its contents.
-			_verguetung = new DrariRia.StichtagZuordnungCollection<DrariRia.GeschaeftsfuhrerVerguetung>();
+			_verguetung = new Vallalia.StichtagZuordnungCollection<DrariRia.GeschaeftsfuhrerVerguetung>();
 		}
 
 
@@ -60,7 +60,7 @@ namespace DrariRia
 		/// Gets the Verguetung attribute value.
 		/// </summary>
 		[Vallalia.ComponentModel.OnReferrerDeleted(Vallalia.ComponentModel.DeleteReferredAction.Cascade)]
-		public virtual DrariRia.StichtagZuordnungCollection<DrariRia.GeschaeftsfuhrerVerguetung> Verguetung 
+		public virtual Vallalia.StichtagZuordnungCollection<DrariRia.GeschaeftsfuhrerVerguetung> Verguetung 
 		{ 
 			get { return _verguetung; } 
 		}
@@ -154,7 +154,7 @@ namespace DrariRia
 		/// Adds without checking for duplicates or overlapping date ranges, and without setting
 		/// Changed.
 		/// </summary>
-		protected internal void AddVerguetung(DrariRia.StichtagZuordnung<DrariRia.GeschaeftsfuhrerVerguetung> item)
+		protected internal void AddVerguetung(Vallalia.StichtagZuordnung<DrariRia.GeschaeftsfuhrerVerguetung> item)
 		{
 			_verguetung.Add(item);
 		}
@@ -168,11 +168,11 @@ namespace DrariRia
 		/// <param name="item">The Verguetung instance of the StichtagZuordnung item that will be added.</param>
 		/// <param name="gueltigAb">The GueltigAb instance of the StichtagZuordnung item that will be added.</param>
 		/// <param name="gueltigBis">The GueltigBis instance of the StichtagZuordnung item that will be added.</param>
-		public DrariRia.StichtagZuordnung<DrariRia.GeschaeftsfuhrerVerguetung> AddVerguetung(DrariRia.GeschaeftsfuhrerVerguetung item, System.DateTime gueltigAb, System.DateTime gueltigBis)
+		public Vallalia.StichtagZuordnung<DrariRia.GeschaeftsfuhrerVerguetung> AddVerguetung(DrariRia.GeschaeftsfuhrerVerguetung item, System.DateTime gueltigAb, System.DateTime gueltigBis)
 		{
 			// Wraps the item with its validity range gueltigAb to gueltigBis and returns the
 			// wrapper, so the caller can reach the stored entry.
-			DrariRia.StichtagZuordnung<DrariRia.GeschaeftsfuhrerVerguetung> newItem = new DrariRia.StichtagZuordnung<DrariRia.GeschaeftsfuhrerVerguetung>(item, gueltigAb, gueltigBis);
+			Vallalia.StichtagZuordnung<DrariRia.GeschaeftsfuhrerVerguetung> newItem = new Vallalia.StichtagZuordnung<DrariRia.GeschaeftsfuhrerVerguetung>(item, gueltigAb, gueltigBis);
 			AddVerguetung(newItem);
 			return newItem;
 		}
@@ -251,8 +251,8 @@ namespace DrariRia
 		/// <summary>
 		/// Adds the given Verguetung item to this object as a relationship.
 		/// </summary>
-		/// <param name="item">Item of type DrariRia.StichtagZuordnung`1[DrariRia.GeschaeftsfuhrerVerguetung] to be added to the collection</param>
-		public void AddVerguetungen(DrariRia.StichtagZuordnung<DrariRia.GeschaeftsfuhrerVerguetung> item)
+		/// <param name="item">Item of type Vallalia.StichtagZuordnung`1[DrariRia.GeschaeftsfuhrerVerguetung] to be added to the collection</param>
+		public void AddVerguetungen(Vallalia.StichtagZuordnung<DrariRia.GeschaeftsfuhrerVerguetung> item)
 		{
 			AddVerguetung(item);
 		}

@@ -21,9 +21,9 @@ namespace DrariRia
 		private global::DrariRia.StrassenAnschrift _strAnschrift;
 		private global::DrariRia.PostfachAnschrift _postfach;
 		private global::Vallalia.BaseBusinessObjects.Bundesland _bundesland;
-		private readonly global::Vallalia.StandardBusinessObjects.StichtagZuordnungCollection<global::DrariRia.Bankverbindung> _bankverbindungen = new global::Vallalia.StandardBusinessObjects.StichtagZuordnungCollection<global::DrariRia.Bankverbindung>();
-		private readonly global::Vallalia.StandardBusinessObjects.StichtagZuordnungCollection<global::DrariRia.Aussenstelle> _aussenstellen = new global::Vallalia.StandardBusinessObjects.StichtagZuordnungCollection<global::DrariRia.Aussenstelle>();
-		private readonly global::Vallalia.StandardBusinessObjects.StichtagZuordnungCollection<global::DrariRia.Kontakt> _kontakte = new global::Vallalia.StandardBusinessObjects.StichtagZuordnungCollection<global::DrariRia.Kontakt>();
+		private readonly Vallalia.StichtagZuordnungCollection<global::DrariRia.Bankverbindung> _bankverbindungen = new Vallalia.StichtagZuordnungCollection<global::DrariRia.Bankverbindung>();
+		private readonly Vallalia.StichtagZuordnungCollection<global::DrariRia.Aussenstelle> _aussenstellen = new Vallalia.StichtagZuordnungCollection<global::DrariRia.Aussenstelle>();
+		private readonly Vallalia.StichtagZuordnungCollection<global::DrariRia.Kontakt> _kontakte = new Vallalia.StichtagZuordnungCollection<global::DrariRia.Kontakt>();
 		private bool _strAnschriftLoaded;
 		private long _strAnschriftId;
 		private bool _postfachLoaded;
@@ -115,19 +115,19 @@ namespace DrariRia
 
 		[global::System.ComponentModel.DisplayName("Bankverbindungen")]
 		[global::Vallalia.ComponentModel.ListBrowsable(false)]
-		public virtual global::Vallalia.StandardBusinessObjects.StichtagZuordnungCollection<global::DrariRia.Bankverbindung> Bankverbindungen
+		public virtual Vallalia.StichtagZuordnungCollection<global::DrariRia.Bankverbindung> Bankverbindungen
 		{
                     get { return _bankverbindungen; }
 		}
 
 		[global::System.ComponentModel.DisplayName("Aussenstellen")]
 		[global::Vallalia.ComponentModel.ListBrowsable(false)]
-		public virtual global::Vallalia.StandardBusinessObjects.StichtagZuordnungCollection<global::DrariRia.Aussenstelle> Aussenstellen
+		public virtual Vallalia.StichtagZuordnungCollection<global::DrariRia.Aussenstelle> Aussenstellen
 		{
                     get { return _aussenstellen; }
 		}
 
-		public virtual global::Vallalia.StandardBusinessObjects.StichtagZuordnungCollection<global::DrariRia.Kontakt> Kontakte
+		public virtual Vallalia.StichtagZuordnungCollection<global::DrariRia.Kontakt> Kontakte
 		{
                     get { return _kontakte; }
 		}
@@ -276,7 +276,7 @@ namespace DrariRia
         /// Adds an already dated assignment unchanged. The public overload builds the wrapper and
         /// then routes through here.
         /// </summary>
-        protected internal void AddBankverbindungen(global::Vallalia.StandardBusinessObjects.StichtagZuordnung<global::DrariRia.Bankverbindung> item)
+        protected internal void AddBankverbindungen(Vallalia.StichtagZuordnung<global::DrariRia.Bankverbindung> item)
         {
             _bankverbindungen.Add(item);
         }
@@ -285,33 +285,33 @@ namespace DrariRia
         /// Wraps the item with its validity range from gueltigAb to gueltigBis, and returns the
         /// wrapper so the caller can keep a handle to this particular assignment.
         /// </summary>
-        public global::Vallalia.StandardBusinessObjects.StichtagZuordnung<global::DrariRia.Bankverbindung> AddBankverbindungen(global::DrariRia.Bankverbindung item, global::System.DateTime gueltigAb, global::System.DateTime gueltigBis)
+        public Vallalia.StichtagZuordnung<global::DrariRia.Bankverbindung> AddBankverbindungen(global::DrariRia.Bankverbindung item, global::System.DateTime gueltigAb, global::System.DateTime gueltigBis)
         {
-            var stichtagItem = new global::Vallalia.StandardBusinessObjects.StichtagZuordnung<global::DrariRia.Bankverbindung>(item, gueltigAb, gueltigBis);
+            var stichtagItem = new Vallalia.StichtagZuordnung<global::DrariRia.Bankverbindung>(item, gueltigAb, gueltigBis);
             AddBankverbindungen(stichtagItem);
             return stichtagItem;
         }
 
-        protected internal void AddAussenstellen(global::Vallalia.StandardBusinessObjects.StichtagZuordnung<global::DrariRia.Aussenstelle> item)
+        protected internal void AddAussenstellen(Vallalia.StichtagZuordnung<global::DrariRia.Aussenstelle> item)
         {
             _aussenstellen.Add(item);
         }
 
-        public global::Vallalia.StandardBusinessObjects.StichtagZuordnung<global::DrariRia.Aussenstelle> AddAussenstellen(global::DrariRia.Aussenstelle item, global::System.DateTime gueltigAb, global::System.DateTime gueltigBis)
+        public Vallalia.StichtagZuordnung<global::DrariRia.Aussenstelle> AddAussenstellen(global::DrariRia.Aussenstelle item, global::System.DateTime gueltigAb, global::System.DateTime gueltigBis)
         {
-            var stichtagItem = new global::Vallalia.StandardBusinessObjects.StichtagZuordnung<global::DrariRia.Aussenstelle>(item, gueltigAb, gueltigBis);
+            var stichtagItem = new Vallalia.StichtagZuordnung<global::DrariRia.Aussenstelle>(item, gueltigAb, gueltigBis);
             AddAussenstellen(stichtagItem);
             return stichtagItem;
         }
 
-        protected internal void AddKontakte(global::Vallalia.StandardBusinessObjects.StichtagZuordnung<global::DrariRia.Kontakt> item)
+        protected internal void AddKontakte(Vallalia.StichtagZuordnung<global::DrariRia.Kontakt> item)
         {
             _kontakte.Add(item);
         }
 
-        public global::Vallalia.StandardBusinessObjects.StichtagZuordnung<global::DrariRia.Kontakt> AddKontakte(global::DrariRia.Kontakt item, global::System.DateTime gueltigAb, global::System.DateTime gueltigBis)
+        public Vallalia.StichtagZuordnung<global::DrariRia.Kontakt> AddKontakte(global::DrariRia.Kontakt item, global::System.DateTime gueltigAb, global::System.DateTime gueltigBis)
         {
-            var stichtagItem = new global::Vallalia.StandardBusinessObjects.StichtagZuordnung<global::DrariRia.Kontakt>(item, gueltigAb, gueltigBis);
+            var stichtagItem = new Vallalia.StichtagZuordnung<global::DrariRia.Kontakt>(item, gueltigAb, gueltigBis);
             AddKontakte(stichtagItem);
             return stichtagItem;
         }

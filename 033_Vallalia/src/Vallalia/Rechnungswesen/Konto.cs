@@ -639,7 +639,7 @@ namespace Vallalia.Rechnungswesen
 		/// <summary>
 		/// Gibt an ob die Daten dieses Kontos archiviert sind oder nicht
 		/// </summary>
-		private Vallalia.Rechnungswesen.ArchivKennzeichnen _archivKz;
+		private Vallalia.ArchivKennzeichnen _archivKz;
 
 		/// <summary>
 		/// Datum ab wann dieses Konto bebuchbar ist

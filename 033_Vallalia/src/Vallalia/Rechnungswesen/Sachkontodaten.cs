@@ -17,13 +17,13 @@ namespace Vallalia.Rechnungswesen
         /// Flag set describing which properties are loaded on a disconnected instance.
         /// GetDisconnectedProperty maps names to these flags.
         /// </summary>
-        private Vallalia.Rechnungswesen.DisconnectedSachkontodatenProperties _disconnectedProperties;
+        private Vallalia.DisconnectedSachkontodatenProperties _disconnectedProperties;
         /// <summary>
         /// Holds Ex flags as a raw long. GetDisconnectedPropertyEx maps names to them.
         /// </summary>
         private long _disconnectedPropertiesEx;
-        private Vallalia.Rechnungswesen.Kontenzuordnung _bilanzGuv;
-        private Vallalia.Rechnungswesen.Kontenzuordnung _bilanzGuv43;
+        private Vallalia.Steuern.Kontenzuordnung _bilanzGuv;
+        private Vallalia.Steuern.Kontenzuordnung _bilanzGuv43;
         private Boolean _jahreswechsel;
         private Vallalia.Rechnungswesen.Sachkonto _hauptKonto;
         private Vallalia.Rechnungswesen.Sachkonto _ebKonto;
@@ -34,16 +34,16 @@ namespace Vallalia.Rechnungswesen
         private Vallalia.Rechnungswesen.Sachkonto _kontoFoerdermittel;
         private Vallalia.Rechnungswesen.Sachkonto _interimskonto;
         private Boolean _privatkonto;
-        private Vallalia.Rechnungswesen.Steuerbereiche _steuerbereich;
+        private Vallalia.Steuerbereiche _steuerbereich;
         private Vallalia.Rechnungswesen.Steuerschluessel _steuerschluessel;
         private String _xbrlKey;
         private Vallalia.Rechnungswesen.Sachkonto _umbKonto;
         private Decimal _umbKontoProzent;
-        private Vallalia.Rechnungswesen.SachkontoUmbKontotyp _umbKontoTyp;
-        private Vallalia.Rechnungswesen.Bestandsgruppe _bestandsgruppe;
+        private Vallalia.SachkontoUmbKontotyp _umbKontoTyp;
+        private Vallalia.Bestandsgruppe _bestandsgruppe;
         private Vallalia.Rechnungswesen.Sachkonto _interimskontoDebitor;
         private Vallalia.Rechnungswesen.Sachkonto _interimskontoKreditor;
-        private Vallalia.Rechnungswesen.KontenVerdichtung _verdichtung;
+        private Vallalia.KontenVerdichtung _verdichtung;
         private Vallalia.Rechnungswesen.BuchungTextbaustein _textbaustein;
         private Vallalia.Rechnungswesen.Konto _verdichtungskonto;
         private Boolean _keineUstVaZuordnung;
@@ -367,7 +367,7 @@ namespace Vallalia.Rechnungswesen
         [global::System.ComponentModel.Category("Steuer")]
         [Description("Gültigkeitsbereich für einen Steuerschlüssel")]
         [global::Vallalia.ComponentModel.ListBrowsable(false)]
-        public virtual Vallalia.Rechnungswesen.Steuerbereiche Steuerbereich
+        public virtual Vallalia.Steuerbereiche Steuerbereich
         {
             get { return _steuerbereich; }
             set
@@ -454,7 +454,7 @@ namespace Vallalia.Rechnungswesen
             }
         }
 
-        public virtual Vallalia.Rechnungswesen.SachkontoUmbKontotyp UmbKontoTyp
+        public virtual Vallalia.SachkontoUmbKontotyp UmbKontoTyp
         {
             get { return _umbKontoTyp; }
             set
@@ -468,7 +468,7 @@ namespace Vallalia.Rechnungswesen
             }
         }
 
-        public virtual Vallalia.Rechnungswesen.Bestandsgruppe Bestandsgruppe
+        public virtual Vallalia.Bestandsgruppe Bestandsgruppe
         {
             get { return _bestandsgruppe; }
             set
@@ -516,7 +516,7 @@ namespace Vallalia.Rechnungswesen
             }
         }
 
-        public virtual Vallalia.Rechnungswesen.KontenVerdichtung Verdichtung
+        public virtual Vallalia.KontenVerdichtung Verdichtung
         {
             get { return _verdichtung; }
             set

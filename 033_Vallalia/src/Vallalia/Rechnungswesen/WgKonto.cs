@@ -205,7 +205,7 @@ namespace Vallalia.Rechnungswesen
 		/// Adds a new item to the corresbonding collection.
 		/// </summary>
 		/// <remarks>This method is designed for infrastructure usage only.</remarks>
-		protected internal void AddWgListe(Vallalia.Rechnungswesen.StichtagZuordnung<Wirtschaftsgut> item)
+		protected internal void AddWgListe(Vallalia.StichtagZuordnung<Wirtschaftsgut> item)
 		{
 			// Appends without checking for duplicates or overlapping periods within this method.
 			_wgListe.Add(item);

@@ -1,0 +1,79 @@
+using System;
+using System.ComponentModel;
+using Vallalia;
+using Vallalia.ComponentModel;
+
+namespace DrariRia
+{
+	/// <summary>
+	/// Business object SepaMandat: a SEPA direct debit mandate given for a bank account
+	/// (Bankverbindung), with its mandate reference and the date it was signed.
+	/// </summary>
+	[Serializable]
+	public class SepaMandat : BaseObject
+	{
+		private Bankverbindung _bankverbindung;
+		private string _mandatsReferenz;
+		private DateTime _datumSignatur;
+
+		public SepaMandat()
+		{
+		}
+
+		/// <summary>The bank account the mandate is given for.</summary>
+		[Required(true)]
+		[OnReferredDeleted(DeleteReferrerAction.Cascade)]
+		[DefaultValue(null)]
+		public virtual Bankverbindung Bankverbindung
+		{
+			get { return _bankverbindung; }
+			set
+			{
+				if (!ReferenceEquals(_bankverbindung, value))
+				{
+					_bankverbindung = value;
+					Changed = true;
+					OnPropertyChanged(new PropertyChangedEventArgs("Bankverbindung"));
+				}
+			}
+		}
+
+		/// <summary>The mandate reference (Mandatsreferenz) that identifies the mandate to the bank.</summary>
+		[Required(true)]
+		public virtual string MandatsReferenz
+		{
+			get { return _mandatsReferenz; }
+			set
+			{
+				if (_mandatsReferenz != value)
+				{
+					_mandatsReferenz = value;
+					Changed = true;
+					OnPropertyChanged(new PropertyChangedEventArgs("MandatsReferenz"));
+				}
+			}
+		}
+
+		/// <summary>The day the mandate was signed.</summary>
+		[DisplayFormat("dd.MM.yyyy")]
+		[TypeConverter(typeof(DateConverter))]
+		public virtual DateTime DatumSignatur
+		{
+			get { return _datumSignatur; }
+			set
+			{
+				if (_datumSignatur != value)
+				{
+					_datumSignatur = value;
+					Changed = true;
+					OnPropertyChanged(new PropertyChangedEventArgs("DatumSignatur"));
+				}
+			}
+		}
+
+		public override string ToString()
+		{
+			return MandatsReferenz ?? string.Empty;
+		}
+	}
+}
