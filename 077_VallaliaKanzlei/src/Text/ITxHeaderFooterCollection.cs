@@ -6,7 +6,7 @@ using System;
 
 namespace Vallalia.Kanzlei.Text
 {
-	public interface ITxHeaderFooterCollection
+	public interface ITxHeaderFooterCollection : IEnumerable<ITxHeaderFooter>
 	{
 		int Count { get; }
 		bool Add(bool isHeader, bool isFirstPage, bool isEven);

@@ -6,7 +6,7 @@ using System;
 
 namespace Vallalia.Kanzlei.Text
 {
-	public interface ITxLineCollection
+	public interface ITxLineCollection : IEnumerable<ITxLine>
 	{
 		int Count { get; }
 		ITxLine this[int number] { get; }

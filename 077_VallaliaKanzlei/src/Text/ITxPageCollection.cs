@@ -6,7 +6,7 @@ using System;
 
 namespace Vallalia.Kanzlei.Text
 {
-	public interface ITxPageCollection
+	public interface ITxPageCollection : IEnumerable<ITxPage>
 	{
 		int Count { get; }
 		ITxPage this[int number] { get; }

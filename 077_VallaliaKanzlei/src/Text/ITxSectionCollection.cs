@@ -7,7 +7,7 @@ using System;
 
 namespace Vallalia.Kanzlei.Text
 {
-	public interface ITxSectionCollection
+	public interface ITxSectionCollection : IEnumerable<ITxSection>
 	{
 		Int32 Count { get; }
 		ITxSection this [Int32 number] { get; }
