@@ -17,13 +17,13 @@ namespace Vallalia.Rechnungswesen
         /// Flag set describing which properties are loaded on a disconnected instance.
         /// GetDisconnectedProperty maps names to these flags.
         /// </summary>
-        private Vallalia.Rechnungswesen.DisconnectedSachkontodatenProperties _disconnectedProperties;
+        private Vallalia.DisconnectedSachkontodatenProperties _disconnectedProperties;
         /// <summary>
         /// Holds Ex flags as a raw long. GetDisconnectedPropertyEx maps names to them.
         /// </summary>
         private long _disconnectedPropertiesEx;
-        private Vallalia.Rechnungswesen.Kontenzuordnung _bilanzGuv;
-        private Vallalia.Rechnungswesen.Kontenzuordnung _bilanzGuv43;
+        private Vallalia.Kontenzuordnung _bilanzGuv;
+        private Vallalia.Kontenzuordnung _bilanzGuv43;
         private Boolean _jahreswechsel;
         private Vallalia.Rechnungswesen.Sachkonto _hauptKonto;
         private Vallalia.Rechnungswesen.Sachkonto _ebKonto;
@@ -40,10 +40,10 @@ namespace Vallalia.Rechnungswesen
         private Vallalia.Rechnungswesen.Sachkonto _umbKonto;
         private Decimal _umbKontoProzent;
         private Vallalia.SachkontoUmbKontotyp _umbKontoTyp;
-        private Vallalia.Rechnungswesen.Bestandsgruppe _bestandsgruppe;
+        private Vallalia.Bestandsgruppe _bestandsgruppe;
         private Vallalia.Rechnungswesen.Sachkonto _interimskontoDebitor;
         private Vallalia.Rechnungswesen.Sachkonto _interimskontoKreditor;
-        private Vallalia.Rechnungswesen.KontenVerdichtung _verdichtung;
+        private Vallalia.KontenVerdichtung _verdichtung;
         private Vallalia.Rechnungswesen.BuchungTextbaustein _textbaustein;
         private Vallalia.Rechnungswesen.Konto _verdichtungskonto;
         private Boolean _keineUstVaZuordnung;
@@ -468,7 +468,7 @@ namespace Vallalia.Rechnungswesen
             }
         }
 
-        public virtual Vallalia.Rechnungswesen.Bestandsgruppe Bestandsgruppe
+        public virtual Vallalia.Bestandsgruppe Bestandsgruppe
         {
             get { return _bestandsgruppe; }
             set
@@ -516,7 +516,7 @@ namespace Vallalia.Rechnungswesen
             }
         }
 
-        public virtual Vallalia.Rechnungswesen.KontenVerdichtung Verdichtung
+        public virtual Vallalia.KontenVerdichtung Verdichtung
         {
             get { return _verdichtung; }
             set
