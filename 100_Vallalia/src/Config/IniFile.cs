@@ -19,6 +19,7 @@ namespace Vallalia.Config
 		List<string> lines;
 		bool loadedExists;
 		DateTime loadedStamp;
+		long loadedLength;
 
 		public IniFile(string fileName)
 		{
@@ -55,8 +56,8 @@ namespace Vallalia.Config
 					if (lines == null) {
 						return true;
 					}
-					var exists = File.Exists(fileName);
-					return exists != loadedExists || (exists && File.GetLastWriteTimeUtc(fileName) != loadedStamp);
+					var info = new FileInfo(fileName);
+					return info.Exists != loadedExists || (info.Exists && (info.LastWriteTimeUtc != loadedStamp || info.Length != loadedLength));
 				}
 			}
 		}
@@ -226,9 +227,11 @@ namespace Vallalia.Config
 			if (!IsOutOfDate) {
 				return;
 			}
-			loadedExists = File.Exists(fileName);
+			var info = new FileInfo(fileName);
+			loadedExists = info.Exists;
 			if (loadedExists) {
-				loadedStamp = File.GetLastWriteTimeUtc(fileName);
+				loadedStamp = info.LastWriteTimeUtc;
+				loadedLength = info.Length;
 				lines = new List<string>(File.ReadAllLines(fileName, Encoding.Default));
 			} else {
 				lines = new List<string>();
@@ -238,8 +241,10 @@ namespace Vallalia.Config
 		void Save()
 		{
 			File.WriteAllLines(fileName, lines.ToArray(), Encoding.Default);
+			var info = new FileInfo(fileName);
 			loadedExists = true;
-			loadedStamp = File.GetLastWriteTimeUtc(fileName);
+			loadedStamp = info.LastWriteTimeUtc;
+			loadedLength = info.Length;
 		}
 
 		void Set(string section, string key, string value)

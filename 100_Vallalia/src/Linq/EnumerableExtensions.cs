@@ -1,0 +1,27 @@
+using System;
+using System.Collections.Generic;
+
+namespace Vallalia.Linq
+{
+	/// <summary>
+	/// Erweiterungen zu <see cref="IEnumerable{T}"/>, die System.Linq nicht bietet.
+	/// </summary>
+	public static class EnumerableExtensions
+	{
+		/// <summary>
+		/// Führt die Aktion für jedes Element der Folge in ihrer Reihenfolge aus.
+		/// </summary>
+		public static void ForEach<T>(this IEnumerable<T> source, Action<T> action)
+		{
+			if (source == null) {
+				throw new ArgumentNullException("source");
+			}
+			if (action == null) {
+				throw new ArgumentNullException("action");
+			}
+			foreach (var item in source) {
+				action(item);
+			}
+		}
+	}
+}
