@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
+using Vallalia.Interop;
 using Vallalia.Win32.Windows7API;
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;

@@ -7,7 +7,7 @@ namespace Vallalia.Interop
     /// <summary>
     /// Stellt nicht verwalteten Methoden bereit.
     /// </summary>
-    internal static class NativeMethods
+    internal static partial class NativeMethods
     {
         #region Value-Unmanaged Methods
 
