@@ -16,6 +16,14 @@ public sealed class VallaliaCfg : Vallalia.Config.VallaliaCfg
 		tdfPath = Path.Combine(WinhmdParentDirectory, @"winhmd\daten\vallalia");
 	}
 
+	/// <summary>
+	/// Liest die Konfigurationsdatei <paramref name="path"/>, wenn <paramref name="isFileName"/> gesetzt ist, sonst die des Laufwerks.
+	/// </summary>
+	public VallaliaCfg(string path, bool isFileName) : base(path, isFileName)
+	{
+		tdfPath = Path.Combine(WinhmdParentDirectory, @"winhmd\daten\vallalia");
+	}
+
 	public ServerTypes ArchivServerType
 	{
 		get { return (ServerTypes)base.ArchivServerType; }

@@ -3,7 +3,6 @@ namespace Vallalia.Data
     using Vallalia.Config;
     using Vallalia.Data.Jet;
     using Vallalia.IO;
-    using Vallalia.System;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
@@ -12,6 +11,7 @@ namespace Vallalia.Data
     using System.Diagnostics;
     using System.Diagnostics.CodeAnalysis;
     using System.IO;
+    using Path = System.IO.Path;
     using System.Reflection;
     using System.Threading;
     using System.Windows.Forms;

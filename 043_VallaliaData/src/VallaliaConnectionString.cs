@@ -155,12 +155,12 @@ namespace Vallalia.Data
     /// </summary>
     /// <param name="accessDbFullName">Access-Datenbankdatei.</param>
     /// <param name="dbTyp">Datenbanktyp.</param>
-    /// <param name="allowRedir">
+    /// <param name="redirected">
     /// Weiterleitungsdatei nutzen. Ist diese vorhanden, wird ein Datenbankserver als Ziel verwendet.
     /// </param>
-    /// <param name="useACE">Nutzung von Microsoft.ACE.OLEDB.12.0 gegenüber Microsoft.Jet.OLEDB.4.0</param>
-    /// <param name="allowPooling">Verbindungspool aktivieren.</param>
-    internal VallaliaConnectionString(string accessDbFullName, VallaliaDbTypEnum dbTyp, bool allowRedir, bool useACE, bool allowPooling)
+    /// <param name="dbEngineInstalled">Nutzung von Microsoft.ACE.OLEDB.12.0 gegenüber Microsoft.Jet.OLEDB.4.0</param>
+    /// <param name="poolingAvailable">Verbindungspool aktivieren.</param>
+    internal VallaliaConnectionString(string accessDbFullName, VallaliaDbTypEnum dbTyp, bool redirected, bool dbEngineInstalled, bool poolingAvailable)
     {
       // Rejects null and the empty string. Both would fail the character index below.
       if (String.IsNullOrEmpty(accessDbFullName)) {
@@ -181,8 +181,8 @@ namespace Vallalia.Data
         driveType = drive.DriveType;
       }
 
-      redirAllowed = allowRedir;
-      if (allowRedir) {
+      redirAllowed = redirected;
+      if (redirected) {
         // Reads the redirect file that belongs to this database file. Only a complete one switches
         // the connection to a server.
         this.redirInfo = new RedirFile(accessDbFullName);
@@ -209,12 +209,12 @@ namespace Vallalia.Data
       else {
         // True forces the vallalia registry path, with no registry lookup.
         this.adoConnectionString = VallaliaConnectionString.GetConnectionString(accessDbFullName,
-                                                                           useACE,
-                                                                           allowPooling,
+                                                                           dbEngineInstalled,
+                                                                           poolingAvailable,
                                                                            true
                                                                           );
         serverType = ServerTypes.Access;
-        this.usingACEDriver = useACE;
+        this.usingACEDriver = dbEngineInstalled;
       }
     }
 
