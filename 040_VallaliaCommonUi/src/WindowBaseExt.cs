@@ -18,6 +18,7 @@ using Vallalia.Common.Ui.Controls;
 using Vallalia.Common.Ui.Converters;
 using Vallalia.Common.Ui.Models;
 using Vallalia.Common.Ui.Utils;
+using Vallalia.Core.Wpf.Converters;
 using BooleanToVisibilityConverter = System.Windows.Controls.BooleanToVisibilityConverter;
 using Colors = System.Windows.Media.Colors;
 using Extensions = Vallalia.Common.Ui.Utils.Extensions;
@@ -931,7 +932,7 @@ namespace Vallalia.Common.Ui
 
         Border overlayBorder = new()
         {
-          Background = new SolidColorBrush(Colors.Black)
+          Background = new SolidColorBrush(System.Windows.Media.Colors.Black)
           {
             Opacity = 0.1
           },
@@ -1269,7 +1270,7 @@ namespace Vallalia.Common.Ui
     {
       // Holding Ctrl and Shift skips the overlay check, so the window closes even while an overlay
       // forbids closing.
-      if (Utilities.IsCtrlDown && Utilities.IsShiftDown)
+      if (Utils.Utilities.IsCtrlDown && Utils.Utilities.IsShiftDown)
       {
         base.OnClosing(e); // Notfall-Schliessungsarie (STRG-SHIFT) 
         return;

@@ -51,13 +51,13 @@ namespace Vallalia.Common.Ui.Controls
             // element gets a bar at (2,14) of size 96x4.
             if ((bool)AdornedElement.GetValue(FocusHandler.FieldJumpOnEnterProperty))
             {
-                var brush = new SolidColorBrush(Colors.GreenYellow) { Opacity = 0.8 };
+                var brush = new SolidColorBrush(System.Windows.Media.Colors.GreenYellow) { Opacity = 0.8 };
                 var pen = new Pen(brush, 1);
                 drawingContext.DrawRectangle(brush, pen, new Rect(new Point(2, adornedElementRect.Height - 6), new Size(adornedElementRect.Width - 4, 4)));
             }
             else if ((bool)AdornedElement.GetValue(FocusHandler.FocusNextOnEnterProperty))
             {
-                var brush = new SolidColorBrush(Colors.Yellow) { Opacity = 0.8 };
+                var brush = new SolidColorBrush(System.Windows.Media.Colors.Yellow) { Opacity = 0.8 };
                 var pen = new Pen(brush, 1);
                 drawingContext.DrawRectangle(brush, pen, new Rect(new Point(2, adornedElementRect.Height - 6), new Size(adornedElementRect.Width - 4, 4)));
             }

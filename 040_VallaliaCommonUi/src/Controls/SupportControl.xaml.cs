@@ -13,6 +13,7 @@ using Vallalia.Common.Ui.Utils;
 using Vallalia.Core.UI.Commands;
 using Vallalia.Core.UI.Utils;
 using Vallalia.Environments;
+using DelegateCommand = Vallalia.Core.UI.Commands.DelegateCommand;
 
 namespace Vallalia.Common.Ui.Controls
 {

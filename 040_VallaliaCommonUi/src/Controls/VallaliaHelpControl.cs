@@ -50,7 +50,7 @@ namespace Vallalia.Common.Ui.Controls
       UpdateLayout();
       InvalidateVisual();
 
-      _helpCanvasRect = GetRect(this, this);
+      _helpCanvasRect = this.GetRect(this);
       // Returns false without an overlay when the canvas has no measurable rectangle.
       if ( !_helpCanvasRect.HasValue ) return false;
 
@@ -147,7 +147,7 @@ namespace Vallalia.Common.Ui.Controls
         var foundTopic = !string.IsNullOrEmpty(topic);
         if ( hasHelp != null || foundTopic )
         {
-          var rect = GetRect(this, fe);
+          var rect = this.GetRect(fe);
           // Elements whose rectangle is not fully inside the overlay get no border.
           if ( rect.HasValue && _helpCanvasRect.Contains(rect) )
           {

@@ -113,7 +113,7 @@ namespace Vallalia.Common.Ui.Utils
         private static void SetVisibility(this Window window)
         {
             var anyOverlayVisible = window.IsAnyOverlayVisible();
-            foreach (var frameworkElement in window.FindChildren<DependencyObject>().WithPropertyValue(HideOnOverlayProperty, x => x).OfType<FrameworkElement>())
+            foreach (var frameworkElement in window.FindChildren<DependencyObject>().WithPropertyValue<bool>(HideOnOverlayProperty, x => x).OfType<FrameworkElement>())
             {
                 frameworkElement.Visibility = anyOverlayVisible ? Visibility.Hidden : Visibility.Visible;
             }
@@ -126,14 +126,14 @@ namespace Vallalia.Common.Ui.Utils
         public static bool IsAnyOverlayDisallowClosing(this Window window)
         {
             return window?.FindChildren<DependencyObject>()
-                .WithPropertyValue(IsOverlayerProperty, x => x).WithPropertyValue(AllowCloseOnOverlayProperty, x => !x).OfType<FrameworkElement>().Any(x => x.Visibility == Visibility.Visible) ?? false;
+                .WithPropertyValue<bool>(IsOverlayerProperty, x => x).WithPropertyValue<bool>(AllowCloseOnOverlayProperty, x => !x).OfType<FrameworkElement>().Any(x => x.Visibility == Visibility.Visible) ?? false;
         }
 
         public static bool IsAnyOverlayVisible(this Window window)
         {
             // Checks only each overlayer's own Visibility property, not whether its parents are
             // shown.
-            return window?.FindChildren<DependencyObject>().WithPropertyValue(IsOverlayerProperty, x => x).OfType<FrameworkElement>().Any(x => x.Visibility == Visibility.Visible) ?? false;
+            return window?.FindChildren<DependencyObject>().WithPropertyValue<bool>(IsOverlayerProperty, x => x).OfType<FrameworkElement>().Any(x => x.Visibility == Visibility.Visible) ?? false;
         }
     }
 }
