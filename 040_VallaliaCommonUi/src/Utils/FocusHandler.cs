@@ -172,7 +172,7 @@ namespace Vallalia.Common.Ui.Utils
             // current text. A field with an error keeps focus.
             UpdateBindingsForDependencyObject(fe);
 
-            if (Validation.GetHasError(fe))
+            if (System.Windows.Controls.Validation.GetHasError(fe))
             {
                 return false;
             }
@@ -622,6 +622,11 @@ namespace Vallalia.Common.Ui.Utils
             FirstBlock,
             LastBlock,
 
+            Left = Previous,
+            Right = Next,
+            Backwards = Previous,
+            Forwards = Next,
+
             /// <summary>
             /// None is kept apart from the movement values, and any other key maps to it.
             /// </summary>
@@ -734,7 +739,7 @@ namespace Vallalia.Common.Ui.Utils
 
             UpdateBindingsForDependencyObject(element);
 
-            if (Validation.GetHasError(element))
+            if (System.Windows.Controls.Validation.GetHasError(element))
             {
                 return false;
             }
@@ -758,7 +763,7 @@ namespace Vallalia.Common.Ui.Utils
 
             UpdateBindingsForDependencyObject(element);
 
-            if (Validation.GetHasError(element))
+            if (System.Windows.Controls.Validation.GetHasError(element))
             {
                 return false;
             }
