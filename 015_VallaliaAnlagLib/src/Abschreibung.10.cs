@@ -4,8 +4,6 @@ using System.Diagnostics;
 using System.Windows.Forms;
 using Vallalia.Common.DlgEx;
 using Vallalia.Messaging;
-using Vallalia.System;
-using Vallalia.System.FileMapping;
 using Vallalia.BusinessObjects.Common;
 using Vallalia.BusinessObjects;
 using Vallalia.BusinessObjects.Common.Querying;

@@ -9,8 +9,6 @@ namespace Vallalia.Anlag.Lib
     using Vallalia.Interop.Fibu;
     using Vallalia.Rechnungswesen;
     using Vallalia.Rechnungswesen.Buchen;
-    using Vallalia.System;
-    using Vallalia.System.Logging;
 
     internal partial class Abschreibung
     {

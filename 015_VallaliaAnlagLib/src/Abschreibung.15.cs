@@ -1,6 +1,5 @@
 using Vallalia.ApplicationServices;
 using Vallalia.Rechnungswesen;
-using Vallalia.System;
 using DrariRia.BusinessObjects;
 using DrariRia.ObjectModel;
 using System;

@@ -3,8 +3,6 @@ using Vallalia.Connector;
 using Vallalia.DrariRia.Enums;
 using Vallalia.DrariRia.Kanzlei;
 using Vallalia.Rechnungswesen;
-using Vallalia.System;
-using Vallalia.System.Interfaces;
 using System;
 using System.Data.Make2Query;
 
@@ -16,23 +14,8 @@ namespace Vallalia.Anlag.Lib
   /// Records partial disposals from a pooled asset group (Sammelposten). It keeps the depreciation
   /// method and the months depreciated in fields between calls.
   /// </summary>
-  internal class Abschreibung
+  internal partial class Abschreibung
   {
-    #region --> Private
-    private readonly AfaWirtschaftsgut wg;
-    private readonly AfaBerechnungEStG estg;
-    private AfaBerechnungEStG sonderafa;
-    private readonly AfaMandant afaMandant;
-    private readonly AfaAccessFibuBuchung fibuBuchung;
-    /// <summary>
-    /// Passed by ref to the depreciation calculators together with artAbschreibung, so the values
-    /// from the last calculation carry into each new entry.
-    /// </summary>
-    private int abgeschriebeneMonate;
-    #endregion
-
-    private ArtenAfa artAbschreibung;
-
     /// <summary>
     /// Builds one partial-disposal entry and adds it to wg. It throws when afaBuchung is null, so
     /// the caller must supply an existing depreciation entry.

@@ -199,6 +199,7 @@ namespace Vallalia.Anlag.Lib
             }
         }
 
+#if ANDERE_VERSION // other version of UpdateTeilabgangSB; the fuller one in Abschreibung.24.cs is built
         /// <summary>
         /// Recalculates a partial disposal. Cost is reduced by the disposed amount, book value by
         /// the deduction amount, and the running depreciation is zeroed while the method routine's
@@ -301,6 +302,7 @@ namespace Vallalia.Anlag.Lib
                 throw new Exception("Bisher keine Afa-Buchung vorhanden");
             }
         }
+#endif
 
         /// <summary>
         /// Recalculates an asset transfer entry using the same steps as a partial disposal. The

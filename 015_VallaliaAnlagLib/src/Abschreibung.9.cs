@@ -7,22 +7,8 @@ using Vallalia.TORDEREL;
 
 namespace Vallalia.Anlag.Lib;
 
-internal class Abschreibung
+internal partial class Abschreibung
 {
-	private readonly AfaWirtschaftsgut wg;
-
-	private readonly AfaBerechnungHGB hgb;
-
-	private readonly AfaMandant afaMandant;
-
-	private int abgeschriebeneMonate;
-
-	private decimal bemessungsgrundlage;
-
-	private decimal bemessungsgrundlageLin;
-
-	private ArtenAfa artAbschreibung;
-
 	private List<AfaAbschreibungsZeile> BerechneHB(bool mitPrognose, bool monatsberechnung)
 	{
 		// Month-by-month output is delegated unless the follow-up method is already monthly, in

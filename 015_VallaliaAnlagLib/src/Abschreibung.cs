@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Vallalia.Rechnungswesen;
-using Vallalia.System;
 using Vallalia.BusinessObjects;
 
 namespace Vallalia.Anlag.Lib
@@ -10,13 +9,17 @@ namespace Vallalia.Anlag.Lib
     {
         #region Variablen
 
-        private readonly Vallalia.Rechnungswesen.AfaWirtschaftsgut wg;
+        private readonly AfaWirtschaftsgut wg;
         private readonly Vallalia.Rechnungswesen.AfaBerechnungEStG estg;
         private readonly Vallalia.Rechnungswesen.AfaBerechnungHGB hgb;
         private Vallalia.Rechnungswesen.AfaBerechnungEStG sonderafa;
-        private readonly Vallalia.Rechnungswesen.AfaMandant afaMandant;
+        private readonly AfaMandant afaMandant;
         private readonly AfaAccessFibuBuchung fibuBuchung;
         private ArtenAfa artAbschreibung = ArtenAfa.SofortAufwand;
+        /// <summary>
+        /// Passed by ref to the depreciation calculators together with artAbschreibung, so the values
+        /// from the last calculation carry into each new entry.
+        /// </summary>
         private int abgeschriebeneMonate;
         private decimal bemessungsgrundlage;
         private decimal bemessungsgrundlageLin;

@@ -1,4 +1,5 @@
 using System;
+using Vallalia.Rechnungswesen;
 using System.Diagnostics.CodeAnalysis;
 
 namespace Vallalia.Anlag.Lib

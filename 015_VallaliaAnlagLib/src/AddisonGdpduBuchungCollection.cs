@@ -1,4 +1,5 @@
 using System;
+using Vallalia.Rechnungswesen;
 using System.Collections;
 using System.Collections.Generic;
 

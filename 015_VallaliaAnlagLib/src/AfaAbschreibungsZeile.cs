@@ -12,7 +12,6 @@ using Vallalia.Rechnungswesen;
 using Vallalia.Rechnungswesen.Buchen.Business;
 using Vallalia.Stamm;
 using vallalia.rechnungswesen.lib;
-using Vallalia.System;
 using DrariRia;
 
 namespace Vallalia.Anlag.Lib

@@ -10,7 +10,7 @@ using Vallalia.ApplicationServices;
 
 namespace Vallalia.Anlag.Lib
 {
-    public class AfaBuchungBilanzFibuManager: Vallalia.Rechnungswesen.BuchungBilanzManager
+    public partial class AfaBuchungBilanzFibuManager: Vallalia.Rechnungswesen.BuchungBilanzManager
     {
 	    /// <summary>
 	    /// Erstellt die AfA-Buchungen für Kostenstellen und Konten zu einem Konto

@@ -21,7 +21,7 @@ using DrariRia.Enums;
 
 namespace Vallalia.Anlag.Lib
 {
-    public class AfaBuchungBilanzFibuManager : BuchungBilanzManager
+    public partial class AfaBuchungBilanzFibuManager : BuchungBilanzManager
     {
         #region Hb
 

@@ -6,7 +6,6 @@ using Vallalia.BusinessObjects;
 using Vallalia.DALC;
 using Vallalia.Rechnungswesen;
 using Vallalia.Common;
-using Vallalia.System;
 using Vallalia.KanzleiLib;
 using Vallalia.Anlag.Lib.Steuererklaerung;
 using Vallalia.BusinessObjects.Base;

@@ -11,7 +11,7 @@ namespace Vallalia.Anlag.Lib
     /// <summary>
     /// Manager zur Anpassung der abgeschriebenen Wirtschaftsgüter und zur Übergabe an den Abschreibungsbuchungen
     /// </summary>
-    public class AfaBuchungBilanzManager : BuchungBilanzManager
+    public partial class AfaBuchungBilanzManager : BuchungBilanzManager
     {
         /// <summary>
         /// Books the year's depreciation for every asset account in positionen and returns five

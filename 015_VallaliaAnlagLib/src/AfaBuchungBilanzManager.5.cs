@@ -6,7 +6,6 @@ using DrariRia;
 using DrariRia.Models;
 using Vallalia.Rechnungswesen;
 using Vallalia.DALC;
-using Vallalia.System;
 
 
 namespace Vallalia.Anlag.Lib

@@ -1,6 +1,5 @@
 using Vallalia.Rechnungswesen;
 using DrariRia;
-using Vallalia.System;
 using System;
 using System.Collections.Generic;
 using System.Data.Common;

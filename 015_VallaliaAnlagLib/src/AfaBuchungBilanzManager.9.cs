@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Vallalia.Common;
 using Vallalia.Rechnungswesen;
 using Vallalia.Stamm;
-using Vallalia.System;
 
 namespace Vallalia.Anlag.Lib
 {

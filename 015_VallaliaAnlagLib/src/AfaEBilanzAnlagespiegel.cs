@@ -7,7 +7,6 @@ using Vallalia.Rechnungswesen.Buchen;
 using Vallalia.Rechnungswesen.Xbrl;
 using Vallalia.Rechnungswesen.Xbrl.Anlagenspiegel;
 using Vallalia.Rechnungswesen.Xbrl.Bilanz;
-using Vallalia.System;
 using Vallalia.XBRL;
 using DrariRia.Models;
 using System;

@@ -10,7 +10,6 @@ using Vallalia.Kanzlei;
 using Vallalia.KanzleiLib;
 using Vallalia.Rechnungswesen;
 using Vallalia.Rechnungswesen.Buchen;
-using Vallalia.System;
 using System;
 using System.Collections;
 using System.Collections.Generic;

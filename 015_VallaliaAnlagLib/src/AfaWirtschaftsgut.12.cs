@@ -19,7 +19,6 @@ using Vallalia.Common.Controls;
 using Vallalia.Rechnungswesen.Buchen;
 using Vallalia.Rechnungswesen.Lib;
 using DrariRia;
-using Vallalia.System.Serialization;
 
 namespace Vallalia.Anlag.Lib {
   public partial class AfaWirtschaftsgut : Rechnungswesen.Wirtschaftsgut, INotifyPropertyChanged {

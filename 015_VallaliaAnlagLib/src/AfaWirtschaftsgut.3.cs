@@ -13,7 +13,6 @@ using Vallalia.Rechnungswesen.Anlagen.Controls;
 using Vallalia.SecurityAgent;
 using DrariRia;
 using DrariRia.Models;
-using Vallalia.System;
 using Vallalia.TaxFolder;
 
 using System;

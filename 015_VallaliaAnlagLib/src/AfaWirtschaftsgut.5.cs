@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Vallalia.Connector.Backend;
 using C1.C1Preview;
-using Vallalia.System;
 using Vallalia.Connector;
 using Vallalia.Rechnungswesen;
 using System.Xml.Serialization;

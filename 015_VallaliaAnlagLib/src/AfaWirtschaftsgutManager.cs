@@ -6,8 +6,6 @@ using Vallalia.Kanzlei;
 using Vallalia.Rechnungswesen;
 using Vallalia.Stamm;
 using DrariRia;
-using Vallalia.System;
-using Vallalia.System.Logging;
 using System;
 using System.Collections.Generic;
 using System.Data;
