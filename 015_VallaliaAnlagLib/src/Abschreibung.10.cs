@@ -26,9 +26,6 @@ using Vallalia.COM.Interop;
 using Vallalia.Interop.Fibu;
 using System.Collections;
 using Vallalia.Common.Controls.Reports;
-using Vallalia.Anlag.Lib.Import;
-using Vallalia.Anlag.Lib.Wirtschaftsgut.Umsetzen;
-using Vallalia.Anlag.Lib.Wirtschaftsgut.BeforeSave;
 using Vallalia.Common.Controls.VallaliaControls;
 
 namespace Vallalia.Anlag.Lib

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Vallalia.Anlag.Lib.Enums;
 using Vallalia.COM.Interop;
 using Vallalia.KanzleiLib;
 using Vallalia.KanzleiLib.Common;

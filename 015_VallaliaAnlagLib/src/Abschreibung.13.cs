@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Vallalia.Anlag.Lib.Locks;
 using Vallalia.Connector;
 using Vallalia.Data;
 using Vallalia.DataReader;

@@ -3,8 +3,6 @@ using Vallalia.Rechnungswesen;
 using DrariRia.BusinessObjects;
 using DrariRia.ObjectModel;
 using System;
-using Vallalia.Anlag.Lib.Language.Beschriftung;
-using Vallalia.Anlag.Lib.Auswirkungsberechnung;
 
 namespace Vallalia.Anlag.Lib
 {

@@ -1,6 +1,3 @@
-using Vallalia.Anlag.Lib.Bewegungsdaten.AbschreibungAbweichend;
-using Vallalia.Anlag.Lib.Bewegungsdaten.AbschreibungGering;
-using Vallalia.Anlag.Lib.Bewegungsdaten.AbschreibungLinear;
 using Vallalia.Rechnungswesen;
 using System;
 

@@ -2,9 +2,6 @@ namespace Vallalia.Anlag.Lib
 {
     using System;
     using Vallalia.Framework;
-	using Vallalia.Anlag.Common;
-	using Vallalia.Anlag.Common.Lookup;
-	using Vallalia.AnlagBuchen.Kernel;
 	using Vallalia.ApplicationServices;
 	using Vallalia.BusinessObjects;
 	using Vallalia.DALC;

@@ -1,4 +1,3 @@
-using Vallalia.Anlag.Lib.Events;
 using Vallalia.ApplicationServices;
 using Vallalia.Connector.Manager;
 using Vallalia.Data;

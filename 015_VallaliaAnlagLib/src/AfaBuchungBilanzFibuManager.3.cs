@@ -7,7 +7,6 @@ using Vallalia.Agency.Domain;
 using Vallalia.Kanzlei.Logic.Domain;
 //$AnlagBegin xapx$
 using Vallalia.Anlag.Stammdaten;
-using Vallalia.Anlag.Domain;
 //$AnlagEnd xapx$
 using Vallalia.Utilities.Contract;
 using Vallalia.Utilities.Domain;

@@ -1,7 +1,3 @@
-using Vallalia.Anlag.Collections;
-using Vallalia.Anlag.Common.Controls;
-using Vallalia.Anlag.DALC;
-using Vallalia.Anlag.Models;
 using Vallalia.ApplicationServices;
 using Vallalia.BusinessObjects;
 using Vallalia.Common;

@@ -2,10 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 
-using Vallalia.Anlag.BusinessObjects;
-using Vallalia.Anlag.Database;
-using Vallalia.Anlag.Framework;
-using Vallalia.Anlag.Manager;
 
 using Vallalia.Common;
 

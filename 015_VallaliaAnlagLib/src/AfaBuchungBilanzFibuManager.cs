@@ -7,7 +7,6 @@ using Vallalia.DALC;
 using Vallalia.Rechnungswesen;
 using Vallalia.Common;
 using Vallalia.KanzleiLib;
-using Vallalia.Anlag.Lib.Steuererklaerung;
 using Vallalia.BusinessObjects.Base;
 using Vallalia.ApplicationServices.Exceptions;
 using Vallalia.COM.Interop;

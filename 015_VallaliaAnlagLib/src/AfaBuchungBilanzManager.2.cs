@@ -1,4 +1,3 @@
-using Vallalia.Anlag.Lib.Utils;
 using Vallalia.Common;
 using Vallalia.Rechnungswesen;
 using DrariRia;

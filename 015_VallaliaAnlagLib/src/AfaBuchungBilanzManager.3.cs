@@ -1,4 +1,3 @@
-using Vallalia.Anlag.BusinessObjects;
 using Vallalia.KanzleiLib.Entities;
 using Vallalia.KanzleiLib.Kanzlei;
 using Vallalia.Rechnungswesen;

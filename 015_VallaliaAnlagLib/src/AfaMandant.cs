@@ -1,9 +1,8 @@
-extern alias DotNet;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
-using DotNet::Vallalia.Utility;
+using Vallalia.Utility;
 using DrariRia;
 using Vallalia.Rechnungswesen;
 

@@ -1,6 +1,3 @@
-using Vallalia.Anlag.Lib.IO;
-using Vallalia.Anlag.Lib.Reader;
-using Vallalia.Anlag.Lib.Reporting;
 using Vallalia.ApplicationServices;
 using Vallalia.BusinessObjects;
 using Vallalia.Common;

@@ -1,4 +1,3 @@
-using Vallalia.Anlag.Lib.Properties;
 using Vallalia.AuthLib;
 using Vallalia.BusinessObjects;
 using Vallalia.Common;

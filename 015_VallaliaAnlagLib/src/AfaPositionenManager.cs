@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Threading;
-using Vallalia.Anlag.Lib.Format;
 using Vallalia.Data;
 using Vallalia.Rechnungswesen;
 using Vallalia.Rechnungswesen.Xbrl;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Vallalia.Rechnungswesen;
 using Vallalia.Stamm;
-using Vallalia.Anlagen.Base;
 using Vallalia.DAL;
 using Vallalia.Common;
 using Vallalia.Rechnungswesen.Xbrl.Anlagenspiegel;

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using Vallalia.Anlag.Lib.AfaAnlagespiegelPublizieren;
-using Vallalia.Anlag.Lib.Exceptions;
 using Vallalia.BusinessObjects;
 using Vallalia.Rechnungswesen;
 using VallaliaBasis;

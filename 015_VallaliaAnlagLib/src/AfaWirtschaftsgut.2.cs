@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using Vallalia.Anlag.Lib.Interfaces;
-using Vallalia.Anlag.Lib.Mapping;
-using Vallalia.Anlag.Lib.Reporting;
 using Vallalia.BusinessObjects;
 using Vallalia.ComponentModel;
 using Vallalia.Rechnungswesen;
