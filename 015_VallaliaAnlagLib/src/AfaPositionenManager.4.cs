@@ -1,6 +1,3 @@
-using Vallalia.Anlag.Lib.IO;
-using Vallalia.Anlag.Lib.Reader;
-using Vallalia.Anlag.Lib.Reporting;
 using Vallalia.ApplicationServices;
 using Vallalia.BusinessObjects;
 using Vallalia.Common;
@@ -10,7 +7,6 @@ using Vallalia.Kanzlei;
 using Vallalia.KanzleiLib;
 using Vallalia.Rechnungswesen;
 using Vallalia.Rechnungswesen.Buchen;
-using Vallalia.System;
 using System;
 using System.Collections;
 using System.Collections.Generic;
