@@ -99,10 +99,11 @@ namespace Infragistics.UltraGauge.Resources
         public double EndValue { get; set; }
     }
 
+    /// <summary>A coloured band of the scale; its bounds hold whatever number the caller set (int, double, decimal).</summary>
     public class RadialGaugeRange : BrushElementGroup
     {
-        public double StartValue { get; set; }
-        public double EndValue { get; set; }
+        public object StartValue { get; set; }
+        public object EndValue { get; set; }
         public double InnerExtentStart { get; set; }
         public double InnerExtentEnd { get; set; }
         public double OuterExtent { get; set; }
@@ -111,7 +112,7 @@ namespace Infragistics.UltraGauge.Resources
     /// <summary>A needle: a marker that points at its Value on the scale.</summary>
     public class RadialGaugeNeedle : BrushElementGroup
     {
-        public double Value { get; set; }
+        public object Value { get; set; }
         public int Precision { get; set; }
         public bool AllowDrag { get; set; }
         public double StartExtent { get; set; }
@@ -162,7 +163,7 @@ namespace Infragistics.Win.UltraWinGauge
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
-            var values = Gauges.OfType<RadialGauge>().SelectMany(g => g.Scales).SelectMany(s => s.Markers).Select(m => m.Value.ToString("N" + m.Precision));
+            var values = Gauges.OfType<RadialGauge>().SelectMany(g => g.Scales).SelectMany(s => s.Markers).Select(m => System.Convert.ToDecimal(m.Value).ToString("N" + m.Precision));
             TextRenderer.DrawText(e.Graphics, string.Join("  ", values), Font, ClientRectangle, ForeColor, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
         }
     }

@@ -1,6 +1,5 @@
 using System;
 
-using Vallalia.System;
 using Vallalia.BusinessObjects;
 
 namespace Vallalia.Rechnungswesen.Xbrl {
