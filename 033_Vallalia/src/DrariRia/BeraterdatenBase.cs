@@ -9,6 +9,7 @@ using Vallalia.DataClasses;
 using Vallalia.Interfaces.DataBases;
 using Vallalia.Kanzlei;
 using Vallalia;
+using Common = Vallalia.Common;
 
 #endregion
 
@@ -900,7 +901,7 @@ namespace DrariRia
       // Encoding.Default is the machine's ANSI code page on .NET Framework. Characters outside it
       // do not survive, and decoding under another code page yields different text.
       var pwBytes = Encoding.Default.GetBytes(text);
-      using (var menuWrapper = new Interop.VallaliaMenueWrapper())
+      using (var menuWrapper = new Vallalia.Interop.VallaliaMenueWrapper())
       {
         menuWrapper.Encode(pwBytes);
       }
@@ -926,7 +927,7 @@ namespace DrariRia
       }
       else
       {
-        using (var menuWrapper = new Interop.VallaliaMenueWrapper())
+        using (var menuWrapper = new Vallalia.Interop.VallaliaMenueWrapper())
         {
           menuWrapper.Decode(pwBytes);
         }

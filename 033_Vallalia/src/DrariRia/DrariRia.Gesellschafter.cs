@@ -116,7 +116,7 @@ namespace DrariRia
                         return true;
                     }
                     // Kontakte
-                    foreach (Kontakt altKto in Person.Kontakte)
+                    foreach (Kontakt altKto in (IEnumerable<Kontakt>)Person.Kontakte)
                     {
                         if (altKto.Id == 0 || altKto.Changed)
                         {

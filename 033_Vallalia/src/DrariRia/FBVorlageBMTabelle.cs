@@ -24,7 +24,7 @@ namespace DrariRia
 		
 		private DrariRia.FBVorlagenGruppe _gruppe;
 		private int _tabellenNummer ;
-		private DrariRia.BMTabellenHerkunft _tabellenHerkunft;
+		private Vallalia.BMTabellenHerkunft _tabellenHerkunft;
 
 		private bool _gruppeLoaded;
 		private long _gruppeId;
@@ -76,7 +76,7 @@ namespace DrariRia
 			}
 		}
 
-		public virtual DrariRia.BMTabellenHerkunft TabellenHerkunft
+		public virtual Vallalia.BMTabellenHerkunft TabellenHerkunft
 		{
 			get { return this._tabellenHerkunft; }
 			set

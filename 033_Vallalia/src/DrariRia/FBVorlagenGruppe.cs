@@ -24,7 +24,7 @@ namespace DrariRia
 		
 		private string _bezeichnung ;
 		private int _sortIndex ;
-		private DrariRia.FBVorlagenArt _vorlagenArt;
+		private Vallalia.FBVorlagenArt _vorlagenArt;
 		private DrariRia.FBVorlagenGruppe _hauptgruppe;
 		private DrariRia.Fachbereiche _fachbereich;
 		private Guid _gruppenGuid;
@@ -76,7 +76,7 @@ namespace DrariRia
 			}
 		}
 
-		public virtual DrariRia.FBVorlagenArt VorlagenArt
+		public virtual Vallalia.FBVorlagenArt VorlagenArt
 		{
 			get { return this._vorlagenArt; }
 			set

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
+using Vallalia;
 using Vallalia.ComponentModel.Design;
 using Vallalia.Security;
 using System.Linq;

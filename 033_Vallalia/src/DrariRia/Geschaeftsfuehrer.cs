@@ -81,7 +81,7 @@ namespace DrariRia
                         return true;
                     if (this.Person.Id == 0 || this.Person.Changed)
                         return true;
-                    foreach (Kontakt k in this.Person.Kontakte)
+                    foreach (Kontakt k in (IEnumerable<Kontakt>)this.Person.Kontakte)
                     {
                         if (k.Id == 0 || k.Changed)
                             return true;

@@ -53,7 +53,7 @@ namespace DrariRia
 			}
 		}
 		
-		public virtual DrariRia.GesellschafterKontoart Kontoart
+		public virtual Vallalia.GesellschafterKontoart Kontoart
 		{
 			get {return _kontoart;}
 			set

@@ -79,7 +79,7 @@ namespace DrariRia
 		}
 		
 		[Vallalia.ComponentModel.RequiredAttribute(true)]
-		public virtual DrariRia.ArchivKennzeichnen ArchivKz
+		public virtual Vallalia.ArchivKennzeichnen ArchivKz
 		{
 			get {return _archivKz;}
 			set
@@ -110,7 +110,7 @@ namespace DrariRia
 			}
 		}
 		
-		public virtual DrariRia.HeaderFooterBoxes BoxTyp
+		public virtual Vallalia.HeaderFooterBoxes BoxTyp
 		{
 			get {return _boxTyp;}
 			set
@@ -257,7 +257,7 @@ namespace DrariRia
 			}
 		}
 		
-		public virtual DrariRia.HeaderFooterProgramms Programms
+		public virtual Vallalia.HeaderFooterProgramms Programms
 		{
 			get {return _programms;}
 			set

@@ -186,7 +186,7 @@ namespace DrariRia
         {
             // Relation text from the enum's type converter followed by the person, e.g.
             // "<relation> <person>"; a null Person leaves a trailing space.
-            return System.ComponentModel.TypeDescriptor.GetConverter(typeof(DrariRia.Kindesverhaeltnisse)).ConvertToString(Verhaeltnis) + " " + Person;
+            return System.ComponentModel.TypeDescriptor.GetConverter(typeof(Vallalia.Kindesverhaeltnisse)).ConvertToString(Verhaeltnis) + " " + Person;
         }
 
         #endregion ToString

@@ -50,7 +50,7 @@ namespace DrariRia
 		private WorkflowPrueferGruppe workflowPrueferGruppe;
 
 		[Required(true)]
-		[ComponentModel.OnReferredDeleted(DeleteReferrerAction.Cascade)]
+		[Vallalia.ComponentModel.OnReferredDeleted(DeleteReferrerAction.Cascade)]
 		[DefaultValue(null)]
 		public virtual Person Person
 		{
@@ -74,7 +74,7 @@ namespace DrariRia
 		}
 
 		[Required(true)]
-		[ComponentModel.OnReferredDeleted(DeleteReferrerAction.Cascade)]
+		[Vallalia.ComponentModel.OnReferredDeleted(DeleteReferrerAction.Cascade)]
 		[DefaultValue(null)]
 		public virtual KundeninfoWert KundeninfoWert
 		{

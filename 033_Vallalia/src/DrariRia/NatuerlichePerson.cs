@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Vallalia;
+using Common = Vallalia.Common;
 
 namespace DrariRia
 {

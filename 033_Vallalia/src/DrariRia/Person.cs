@@ -1460,7 +1460,7 @@ namespace DrariRia
             // stichtag count; both bounds are inclusive, so an assignment from 01.01. to 31.12.
             // matches on 31.12. When ignoreDeleted is true, an entry is skipped if either the
             // assignment or the tax duty itself is marked deleted.
-            IEnumerable<Steuern.Steuerpflicht> pflichten = Steuerpflichten.
+            IEnumerable<Steuern.Steuerpflicht> pflichten = ((IEnumerable<StichtagZuordnung<Steuern.Steuerpflicht>>)Steuerpflichten).
                 Where(x => x.Eigenschaft != null && (!ignoreDeleted || (!x.Geloescht && !x.Eigenschaft.Geloescht)) && (x.GueltigAb <= stichtag.Date && x.GueltigBis >= stichtag.Date)).
                 Select(x => x.Eigenschaft);
             // The filter is materialized once when several arten are passed, because the outer

@@ -5,7 +5,7 @@ namespace DrariRia {
 	using Vallalia.Fachlich;
 	using Vallalia.ComponentModel;
 	using Vallalia.Utils;
-	using Vallalia.Annotations;
+	using Vallalia.Common.OsTools.Annotations;
 	using Vallalia;
 
 	/// <summary>

@@ -4,6 +4,7 @@ using System.Drawing.Design;
 using Vallalia.ComponentModel;
 using Vallalia.ObjectModel;
 using Vallalia;
+using Kanzlei = Vallalia.Kanzlei;
 
 
 namespace DrariRia

@@ -22,6 +22,8 @@ namespace Vallalia
 		private string _geaendertVon;
 		private DateTime _geaendertAm;
 		private long _erstelltVonFirmaId;
+		private bool _isInvalid;
+		private DateTime _timeStamp;
 
 		[NonSerialized]
 		private int _initializing;
@@ -269,6 +271,44 @@ namespace Vallalia
 			_geaendertAm = (DateTime)copy[6];
 			_erstelltVonFirmaId = (long)copy[7];
 			_transactionCopy = null;
+		}
+
+		/// <summary>
+		/// Marks a placeholder that stands for a record that could not be found (the entities'
+		/// Invalid objects); only the entity itself sets it.
+		/// </summary>
+		[Browsable(false)]
+		public virtual bool IsInvalid
+		{
+			get { return _isInvalid; }
+			protected set { _isInvalid = value; }
+		}
+
+		/// <summary>The row version the record had when it was loaded.</summary>
+		[Browsable(false)]
+		public virtual DateTime TimeStamp
+		{
+			get { return _timeStamp; }
+			set { _timeStamp = value; }
+		}
+
+		/// <summary>
+		/// A shallow copy of the object with the same field values; the copy has no
+		/// PropertyChanged listeners and no open transaction.
+		/// </summary>
+		public virtual object Clone()
+		{
+			BaseObject copy = (BaseObject)MemberwiseClone();
+			copy._propertyChanged = null;
+			copy._transactionCopy = null;
+			copy._initializing = 0;
+			return copy;
+		}
+
+		/// <summary>The handlers currently listening to PropertyChanged.</summary>
+		protected Delegate[] GetPropertyChangedInvocationList()
+		{
+			return _propertyChanged?.GetInvocationList() ?? new Delegate[0];
 		}
 
 		/// <summary>Sets the audit fields of a save: creation on the first save, change afterwards.</summary>

@@ -1,3 +1,6 @@
+// Files of every part name the master-data entities of DrariRia as Stammdaten.X (Stammdaten.Mandant,
+// Stammdaten.Sachbearbeiter, using Stammdaten;): that name stands for the DrariRia namespace.
+global using Stammdaten = global::DrariRia;
 // Namespaces that files of this code import with a using directive and that hold no type of
 // this code base (their types lie in libraries that are not part of it). They are declared
 // here, empty, so that those directives resolve. Not declared: Vallalia.System (it would hide
@@ -171,4 +174,13 @@ namespace Vallalia.Data.Api { }
 namespace Vallalia.Data.MetaData { }
 namespace Vallalia.Data.Jet { }
 namespace Vallalia.Common.OsDetection { }
-namespace Vallalia.Rechnungswesen.Stammdaten { }
+namespace Vallalia.Service { }
+namespace Vallalia.Service.DataAccess { }
+namespace Vallalia.Service.DomainModel { }
+namespace Vallalia.Service.DomainModel.Validation { }
+namespace Vallalia.Service.Utilities { }
+namespace Vallalia.Windows.Forms { }
+namespace Vallalia.Tools { }
+namespace Vallalia.Extensions { }
+namespace Vallalia.FibuErf { }
+namespace Vallalia.Genlib.Db { }

@@ -149,12 +149,12 @@ namespace Vallalia {
 
         #endregion
 
-        void ISupportInitialize.BeginInit() {
+        public void BeginInit() {
             // Events stay off between BeginInit and EndInit. Nothing is replayed afterwards, so
             // changes made during init are not announced.
             RaiseListChangedEvents = false;
         }
-        void ISupportInitialize.EndInit() {
+        public void EndInit() {
             RaiseListChangedEvents = true;
         }
     }

@@ -17,7 +17,7 @@ namespace Vallalia.Hausverwaltung
 		private Vallalia.Hausverwaltung.Einheit _einheit;
 		private Vallalia.Hausverwaltung.Kostenposition _kostenposition;
 		private bool _abrechnen;
-		private Vallalia.Interface.Hausverwaltung.HvAbrechnungsart _abrechnungsart;
+		private Vallalia.HvAbrechnungsart _abrechnungsart;
 		private decimal _anteil;
 		private bool _einheitLoaded;
 		private long _einheitId;
@@ -99,7 +99,7 @@ namespace Vallalia.Hausverwaltung
 		/// <summary>
 		/// Gets or sets the Abrechnungsart.
 		/// </summary>
-		public virtual Vallalia.Interface.Hausverwaltung.HvAbrechnungsart Abrechnungsart
+		public virtual Vallalia.HvAbrechnungsart Abrechnungsart
 		{
 			get { return _abrechnungsart; }
 			set 

@@ -19,7 +19,7 @@ namespace Vallalia.Hausverwaltung
     #region Variables
     private Vallalia.Hausverwaltung.Objekt _objekt;
     private System.DateTime _stichtag;
-    private Vallalia.Hausverwaltung.HvKostenanpassungFuer _anpassungFuer;
+    private Vallalia.HvKostenanpassungFuer _anpassungFuer;
     private Vallalia.Hausverwaltung.Kostenposition _kostenposition;
     private decimal _anpassungMaterial;
     private decimal _anpassungMaterialVermindert;
@@ -89,7 +89,7 @@ namespace Vallalia.Hausverwaltung
       }
     }
 
-    public virtual Vallalia.Hausverwaltung.HvKostenanpassungFuer AnpassungFuer
+    public virtual Vallalia.HvKostenanpassungFuer AnpassungFuer
     {
       get
       {

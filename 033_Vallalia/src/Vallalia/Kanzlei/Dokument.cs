@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Diagnostics;
 using Vallalia.Steuern;
 using Vallalia.Common;
-using Vallalia.File;
 using System.IO;
 using Vallalia.Interfaces;
 using Vallalia.Persistence;

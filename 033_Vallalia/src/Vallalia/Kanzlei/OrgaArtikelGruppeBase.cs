@@ -13,7 +13,7 @@ namespace Vallalia.Kanzlei
     /// </summary>
     [Serializable]
     [FirmenbezogenAttribute()]
-    public class OrgaArtikelGruppeBase : BaseObject, IArtikelFibuData, INotifyPropertyChanged, Vallalia.IFirmenbezogen
+    public class OrgaArtikelGruppeBase : BaseObject, IArtikelFibuData, INotifyPropertyChanged, Vallalia.Kanzlei.IFirmenbezogen
     {
         string _nummer;
         string _bezeichnung;

@@ -2,9 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing.Design;
 using Vallalia;
-using Vallalia.Convert;
-using Vallalia.Table;
-using Vallalia.System;
 using Vallalia.ApplicationServices;
 using Vallalia.Business;
 using Vallalia.JournalService;
@@ -17,7 +14,6 @@ using Vallalia.Windows.Forms;
 using Vallalia.Data;
 using Vallalia.Workflow;
 using Vallalia.ImanageApplication;
-using VallaliaWord = Vallalia.Word;
 
 namespace Vallalia.Kanzlei
 {

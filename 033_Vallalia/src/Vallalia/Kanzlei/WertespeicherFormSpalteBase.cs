@@ -5,7 +5,6 @@ using System.Design;
 using System.Security.Principal;
 using System.Xml.Serialization;
 using BaseObject = Vallalia.BaseObject;
-using Environment = Vallalia.Environment;
 using Vallalia.Kanzlei.BusinessObjects;
 using Vallalia.Utility;
 using Vallalia.ComponentModel;

@@ -30,7 +30,7 @@ namespace Vallalia.Rechnungswesen
     /// Created once in the constructor and never replaced, so callers may keep a reference to
     /// Zyklen. Entries are dated assignments of cycles, each with its own validity range.
     /// </summary>
-    private readonly global::Vallalia.ComponentModel.StichtagZuordnungCollection<global::Vallalia.Rechnungswesen.AfaBerechnungZyklus> _zyklen;
+    private readonly global::Vallalia.StichtagZuordnungCollection<global::Vallalia.Rechnungswesen.AfaBerechnungZyklus> _zyklen;
     private bool _zyklenLoaded;
 
     #endregion
@@ -39,7 +39,7 @@ namespace Vallalia.Rechnungswesen
     public AfaBerechnungEStG()
     {
 
-      this._zyklen = new global::Vallalia.ComponentModel.StichtagZuordnungCollection<global::Vallalia.Rechnungswesen.AfaBerechnungZyklus>();
+      this._zyklen = new global::Vallalia.StichtagZuordnungCollection<global::Vallalia.Rechnungswesen.AfaBerechnungZyklus>();
 
     }
     #endregion
@@ -187,7 +187,7 @@ namespace Vallalia.Rechnungswesen
         }
       }
     }
-    public virtual global::Vallalia.ComponentModel.StichtagZuordnungCollection<global::Vallalia.Rechnungswesen.AfaBerechnungZyklus> Zyklen
+    public virtual global::Vallalia.StichtagZuordnungCollection<global::Vallalia.Rechnungswesen.AfaBerechnungZyklus> Zyklen
     {
       get { return this._zyklen; }
     }
@@ -208,7 +208,7 @@ namespace Vallalia.Rechnungswesen
     /// Adds an already built assignment as it is. The public overload below builds one from dates
     /// and then calls this.
     /// </summary>
-    protected internal void AddZyklen(global::Vallalia.ComponentModel.StichtagZuordnung<global::Vallalia.Rechnungswesen.AfaBerechnungZyklus> item)
+    protected internal void AddZyklen(global::Vallalia.StichtagZuordnung<global::Vallalia.Rechnungswesen.AfaBerechnungZyklus> item)
     {
       this._zyklen.Add(item);
     }
@@ -217,9 +217,9 @@ namespace Vallalia.Rechnungswesen
     /// Wraps the cycle with its validity range and returns the wrapper so the caller can keep or
     /// later remove that exact entry. The dates are passed on unchecked here.
     /// </summary>
-    public global::Vallalia.ComponentModel.StichtagZuordnung<global::Vallalia.Rechnungswesen.AfaBerechnungZyklus> AddZyklen(AfaBerechnungZyklus item,System.DateTime gueltigAb,System.DateTime gueltigBis)
+    public global::Vallalia.StichtagZuordnung<global::Vallalia.Rechnungswesen.AfaBerechnungZyklus> AddZyklen(AfaBerechnungZyklus item,System.DateTime gueltigAb,System.DateTime gueltigBis)
     {
-      global::Vallalia.ComponentModel.StichtagZuordnung<global::Vallalia.Rechnungswesen.AfaBerechnungZyklus> result = new global::Vallalia.ComponentModel.StichtagZuordnung<global::Vallalia.Rechnungswesen.AfaBerechnungZyklus>(item,gueltigAb,gueltigBis);
+      global::Vallalia.StichtagZuordnung<global::Vallalia.Rechnungswesen.AfaBerechnungZyklus> result = new global::Vallalia.StichtagZuordnung<global::Vallalia.Rechnungswesen.AfaBerechnungZyklus>(item,gueltigAb,gueltigBis);
       this.AddZyklen(result);
       return result;
     }

@@ -26,7 +26,7 @@ namespace Vallalia.Rechnungswesen
     /// <summary>
     /// Created once in the constructor and never replaced. It holds the dated cycle assignments.
     /// </summary>
-    private readonly global::Vallalia.ComponentModel.StichtagZuordnungCollection<global::Vallalia.Rechnungswesen.AfaBerechnungZyklus> _zyklen;
+    private readonly global::Vallalia.StichtagZuordnungCollection<global::Vallalia.Rechnungswesen.AfaBerechnungZyklus> _zyklen;
     private bool _zyklenLoaded;
 
     #endregion
@@ -35,7 +35,7 @@ namespace Vallalia.Rechnungswesen
     public AfaBerechnungHGB()
     {
 
-      this._zyklen = new global::Vallalia.ComponentModel.StichtagZuordnungCollection<global::Vallalia.Rechnungswesen.AfaBerechnungZyklus>();
+      this._zyklen = new global::Vallalia.StichtagZuordnungCollection<global::Vallalia.Rechnungswesen.AfaBerechnungZyklus>();
 
     }
     #endregion
@@ -163,7 +163,7 @@ namespace Vallalia.Rechnungswesen
         }
       }
     }
-    public virtual global::Vallalia.ComponentModel.StichtagZuordnungCollection<global::Vallalia.Rechnungswesen.AfaBerechnungZyklus> Zyklen
+    public virtual global::Vallalia.StichtagZuordnungCollection<global::Vallalia.Rechnungswesen.AfaBerechnungZyklus> Zyklen
     {
       get { return this._zyklen; }
     }
@@ -179,7 +179,7 @@ namespace Vallalia.Rechnungswesen
     #endregion
     #region Methods
 
-    protected internal void AddZyklen(global::Vallalia.ComponentModel.StichtagZuordnung<global::Vallalia.Rechnungswesen.AfaBerechnungZyklus> item)
+    protected internal void AddZyklen(global::Vallalia.StichtagZuordnung<global::Vallalia.Rechnungswesen.AfaBerechnungZyklus> item)
     {
       this._zyklen.Add(item);
     }
@@ -188,9 +188,9 @@ namespace Vallalia.Rechnungswesen
     /// Builds the dated assignment, adds it through the protected overload, and returns it to the
     /// caller.
     /// </summary>
-    public global::Vallalia.ComponentModel.StichtagZuordnung<global::Vallalia.Rechnungswesen.AfaBerechnungZyklus> AddZyklen(AfaBerechnungZyklus item,System.DateTime gueltigAb,System.DateTime gueltigBis)
+    public global::Vallalia.StichtagZuordnung<global::Vallalia.Rechnungswesen.AfaBerechnungZyklus> AddZyklen(AfaBerechnungZyklus item,System.DateTime gueltigAb,System.DateTime gueltigBis)
     {
-      global::Vallalia.ComponentModel.StichtagZuordnung<global::Vallalia.Rechnungswesen.AfaBerechnungZyklus> result = new global::Vallalia.ComponentModel.StichtagZuordnung<global::Vallalia.Rechnungswesen.AfaBerechnungZyklus>(item,gueltigAb,gueltigBis);
+      global::Vallalia.StichtagZuordnung<global::Vallalia.Rechnungswesen.AfaBerechnungZyklus> result = new global::Vallalia.StichtagZuordnung<global::Vallalia.Rechnungswesen.AfaBerechnungZyklus>(item,gueltigAb,gueltigBis);
       this.AddZyklen(result);
       return result;
     }

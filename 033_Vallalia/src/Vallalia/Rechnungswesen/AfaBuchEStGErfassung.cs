@@ -6,7 +6,6 @@ using Vallalia.BusinessObjects;
 using Vallalia.Validation;
 using System;
 using System.ComponentModel;
-using static Vallalia.ApplicationInterfaces.VallaliaApplicationInterface;
 using System.Xml.Serialization;
 
 

@@ -4,8 +4,6 @@ using Vallalia.ComponentModel;
 using DrariRia;
 using System;
 using System.ComponentModel;
-using System.Data.DataModels;
-using System.Data.Database;
 
 
 namespace Vallalia.Rechnungswesen

@@ -1470,7 +1470,7 @@ namespace Vallalia.Rechnungswesen
             }
         }
 
-        internal protected void SetSteuerschluessel( DrariRia.Steuerschluessel value, bool raisePropertyChanged )
+        internal protected void SetSteuerschluessel( Vallalia.Rechnungswesen.Steuerschluessel value, bool raisePropertyChanged )
         {
             _steuerschluessel = value;
             if (value == null)
@@ -1528,7 +1528,7 @@ namespace Vallalia.Rechnungswesen
             }
         }
 
-        internal protected void SetKostenstelle( DrariRia.Kostenstelle value, bool raisePropertyChanged )
+        internal protected void SetKostenstelle( Vallalia.Rechnungswesen.Kostenstelle value, bool raisePropertyChanged )
         {
             _kostenstelle = value;
             if (value == null)
@@ -1586,7 +1586,7 @@ namespace Vallalia.Rechnungswesen
             }
         }
 
-        internal protected void SetKostentraeger( DrariRia.Kostenstelle value, bool raisePropertyChanged )
+        internal protected void SetKostentraeger( Vallalia.Rechnungswesen.Kostenstelle value, bool raisePropertyChanged )
         {
             _kostentraeger = value;
             if (value == null)

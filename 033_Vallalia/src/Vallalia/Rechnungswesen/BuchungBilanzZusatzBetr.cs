@@ -10,8 +10,6 @@ using Vallalia.DomainModel.Validation;
 using Vallalia.Service.DataAccess;
 using Vallalia.Service.DomainModel;
 using Vallalia.Service.DomainModel.Validation;
-using Vallalia.System.ComponentModel.Filtering;
-using Vallalia.System.Utilities;
 using Vallalia.Utilities;
 
 

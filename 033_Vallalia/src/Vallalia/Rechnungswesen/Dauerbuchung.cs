@@ -122,7 +122,7 @@ namespace Vallalia.Rechnungswesen
         /// Das Intervall in dem die Dauerbuchung ausgeführt wird. 
         /// </summary>
         [DC.Required(true)]        
-        public virtual Vallalia.Rechnungswesen.DauerbuchungIntervall Intervall
+        public virtual Vallalia.DauerbuchungIntervall Intervall
         {
             get { return _intervall; }
             set
@@ -164,7 +164,7 @@ namespace Vallalia.Rechnungswesen
         /// Manuell bedeutet das jeweilige Datum des Buchungsintervall
         /// </summary>        
         [DC.Required(true)]        
-        public virtual Vallalia.Rechnungswesen.DauerbuchungAusfuehrungstag Ausfuehrungstag
+        public virtual Vallalia.DauerbuchungAusfuehrungstag Ausfuehrungstag
         {
             get { return _ausfuehrungstag; }
             set
@@ -386,7 +386,7 @@ namespace Vallalia.Rechnungswesen
         /// Das Soll- / Haben- Kennzeichen der Dauerbuchung
         /// </summary>
         [DC.Required(true)]        
-        public virtual Vallalia.Rechnungswesen.SollHabenKennzeichen SollHaben
+        public virtual Vallalia.SollHabenKennzeichen SollHaben
         {
             get { return _sollHaben; }
             set
@@ -479,7 +479,7 @@ namespace Vallalia.Rechnungswesen
         /// <summary>
         /// Die Quelle von der die Buchung stammt
         /// </summary>        
-        public virtual Vallalia.Rechnungswesen.Buchungsquellen Quelle
+        public virtual Vallalia.Buchungsquellen Quelle
         {
             get { return _quelle; }
             set

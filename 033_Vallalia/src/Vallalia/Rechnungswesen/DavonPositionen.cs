@@ -113,7 +113,7 @@ namespace Vallalia.Rechnungswesen
       {
         // AppendText adds the "|" separator between pairs. An empty dictionary stores an empty
         // string rather than null.
-        result = result.AppendText("|") + string.Format("{0};{1}", (int)i, (int)anzeigeAusnahmeRf[i]);
+        result = Strings.AppendText(result, "|") + string.Format("{0};{1}", (int)i, (int)anzeigeAusnahmeRf[i]);
       }
       AnzeigeAusnahmeRf = result;
     }

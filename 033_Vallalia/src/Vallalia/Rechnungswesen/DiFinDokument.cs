@@ -88,7 +88,7 @@ namespace Vallalia.Rechnungswesen
         /// <summary>
         /// Der Zweck als Auswahl der möglichen Zwecke, den das Dokument im Rahmen der Sendung erfüllen soll
         /// </summary>        
-        public virtual Vallalia.Rechnungswesen.DiFinDokumentTypes DokumentTyp
+        public virtual Vallalia.DiFinDokumentTypes DokumentTyp
         {
             get { return _dokumentTyp; }
             set

@@ -4,6 +4,7 @@ namespace Vallalia.Rechnungswesen
 {
 	using System;
 	using System.ComponentModel;
+	using Vallalia.ComponentModel;
 	using System.Windows.Forms;
 	
 	using Vallalia.Ipro;
@@ -32,7 +33,6 @@ using Vallalia.Framework.Application.Data;
 using Vallalia.Framework.EncryptionLib;
 using Vallalia.Framework.ExceptionHandler;
 using Vallalia.Ipro.ObjectSerializer;
-using Namespace = Vallalia.Ipro.Core.Namespace;
 using Vallalia.Ipro.EventLogger;
 using Vallalia.Ipro.Client.Core;
 using Vallalia.Ipro.EventLoggerLib;

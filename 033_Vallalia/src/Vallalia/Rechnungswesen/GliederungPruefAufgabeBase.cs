@@ -22,7 +22,7 @@ namespace Vallalia.Rechnungswesen
         private Vallalia.Rechnungswesen.GliederungBase _gliederung;
         private Vallalia.Rechnungswesen.GliederungPosDatenBase _posDaten;
         private string _aufgabe;
-        private Vallalia.Rechnungswesen.GliederungPruefAufgabeTyp _typ;
+        private Vallalia.GliederungPruefAufgabeTyp _typ;
         private int _ordnungszahl;
         private bool _fettdruck;
         private int _foreColor;
@@ -111,7 +111,7 @@ namespace Vallalia.Rechnungswesen
         
         
         [Required(true)]
-        public virtual Vallalia.Rechnungswesen.GliederungPruefAufgabeTyp Typ
+        public virtual Vallalia.GliederungPruefAufgabeTyp Typ
         {
             get
             {

@@ -5,7 +5,6 @@ using Vallalia.ApplicationServices;
 using Vallalia.ComponentModel;
 using Vallalia.Interfaces;
 using DrariRia;
-using IComparable = Vallalia.Interfaces.IComparable;
 
 namespace Vallalia.Rechnungswesen
 {

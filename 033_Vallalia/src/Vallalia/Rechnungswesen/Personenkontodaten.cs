@@ -29,7 +29,7 @@ namespace Vallalia.Rechnungswesen
 #pragma warning restore 0169
 
 #pragma warning disable 0169
-		private Vallalia.Rechnungswesen.Zahlungskennzeichen _zahlungsart;
+		private Vallalia.Zahlungskennzeichen _zahlungsart;
 #pragma warning restore 0169
 
 #pragma warning disable 0169
@@ -121,7 +121,7 @@ namespace Vallalia.Rechnungswesen
 #pragma warning restore 0169
 
 #pragma warning disable 0169
-		private Vallalia.Rechnungswesen.LastschriftArten _lastschriftArt;
+		private Vallalia.LastschriftArten _lastschriftArt;
 #pragma warning restore 0169
 
 #pragma warning disable 0169
@@ -289,13 +289,13 @@ namespace Vallalia.Rechnungswesen
 		/// Zahlungsart dieses Personenkontos für den Zahlungsverkehr
 		/// </summary>
 		/// <remarks>
-		/// Siehe <see cref="Vallalia.Rechnungswesen.Zahlungskennzeichen"/>
+		/// Siehe <see cref="Vallalia.Zahlungskennzeichen"/>
 		/// (OneToMany_RelationObjectProperty)
 		/// </remarks>
 		[System.ComponentModel.Category("Zahlungsverkehr")]
 		[System.ComponentModel.Description("Zahlungsart dieses Personenkontos für den Zahlungsverkehr")]
 		[Vallalia.ComponentModel.ListBrowsable(false)]
-		public virtual Vallalia.Rechnungswesen.Zahlungskennzeichen Zahlungsart
+		public virtual Vallalia.Zahlungskennzeichen Zahlungsart
 		{
 			get { return _zahlungsart; }
 			set
@@ -848,10 +848,10 @@ namespace Vallalia.Rechnungswesen
 		/// Gibt an, wenn Einzugsermächtigung vorliegt.
 		/// </summary>
 		/// <remarks>
-		/// Siehe <see cref="Vallalia.Rechnungswesen.LastschriftArten"/>
+		/// Siehe <see cref="Vallalia.LastschriftArten"/>
 		/// (OneToMany_RelationObjectProperty)
 		/// </remarks>
-		public virtual Vallalia.Rechnungswesen.LastschriftArten LastschriftArt
+		public virtual Vallalia.LastschriftArten LastschriftArt
 		{
 			get { return _lastschriftArt; }
 			set

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Data.Mappings;
 using System.ComponentModel;
 using System.Xml.Serialization;
 namespace Vallalia.Rechnungswesen

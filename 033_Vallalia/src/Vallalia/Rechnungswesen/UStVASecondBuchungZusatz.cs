@@ -249,7 +249,7 @@ namespace  Vallalia.Rechnungswesen
 		/// <summary>
 		/// Typ der Buchung
 		/// </summary>
-		public virtual Vallalia.Rechnungswesen.BuchungBilZusatzBetraege Typ
+		public virtual Vallalia.BuchungBilZusatzBetraege Typ
 		{
 			get
 			{
@@ -357,7 +357,7 @@ namespace  Vallalia.Rechnungswesen
 		/// <summary>
 		/// Art der Migration
 		/// </summary>
-		public virtual Vallalia.Rechnungswesen.UStVASecondMigrationArt MigrationAltePgUStVA
+		public virtual Vallalia.UStVASecondMigrationArt MigrationAltePgUStVA
 		{
 			get
 			{

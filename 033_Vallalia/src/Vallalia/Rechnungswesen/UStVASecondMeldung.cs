@@ -135,7 +135,7 @@ namespace  Vallalia.Rechnungswesen
 		/// Voranmeldungszeitraum
 		/// </summary>
 		[Required(true)]
-		public virtual Vallalia.Rechnungswesen.UStVARhythmus VARhythmus
+		public virtual Vallalia.UStVARhythmus VARhythmus
         {
 			get
 			{
@@ -152,7 +152,7 @@ namespace  Vallalia.Rechnungswesen
 				}
 			}
 		}
-		private Vallalia.Rechnungswesen.UStVARhythmus _vARhythmus;
+		private Vallalia.UStVARhythmus _vARhythmus;
 		#endregion
 		#region VAZeitraum
 
@@ -324,7 +324,7 @@ namespace  Vallalia.Rechnungswesen
 		/// <summary>
 		/// Formularart
 		/// </summary>
-		public virtual Vallalia.Rechnungswesen.UStVAFormularArt Meldeart
+		public virtual Vallalia.UStVAFormularArt Meldeart
 		{
 			get
 			{
@@ -348,7 +348,7 @@ namespace  Vallalia.Rechnungswesen
 		/// <summary>
 		/// Abgabeart der Meldung
 		/// </summary>
-		public virtual Vallalia.Rechnungswesen.UStVAAbgabeart Abgabeart
+		public virtual Vallalia.UStVAAbgabeart Abgabeart
 		{
 			get
 			{

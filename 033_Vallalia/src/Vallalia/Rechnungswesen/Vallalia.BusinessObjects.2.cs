@@ -117,7 +117,7 @@ namespace Vallalia.Rechnungswesen
         /// Steuersatz
         /// </summary>
         [Vallalia.ComponentModel.RequiredAttribute(true)]
-        public virtual Vallalia.Rechnungswesen.LatenteSteuerSatz Steuersatz
+        public virtual Vallalia.LatenteSteuerSatz Steuersatz
         {
             get { return _steuersatz; }
             set

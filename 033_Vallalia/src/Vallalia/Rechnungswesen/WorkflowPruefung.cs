@@ -130,7 +130,7 @@ namespace Vallalia.Rechnungswesen {
 		}
 
 		/// <summary>Prüfstatus, entsprechend der Art des Workflows</summary>
-		public virtual Vallalia.Rechnungswesen.WorkflowPruefStatus PruefStatus {
+		public virtual Vallalia.WorkflowPruefStatus PruefStatus {
 			get {
 				return _pruefStatus;
 			}

@@ -12,7 +12,7 @@ namespace Vallalia.Steuern
 	public class DruckPaketItem:BaseObject
 	{
 		
-		private Vallalia.Steuern.Steuerarten _steuerart;
+		private Vallalia.Steuerarten _steuerart;
 		
 		private String _anlage;
 		
@@ -31,7 +31,7 @@ namespace Vallalia.Steuern
 		/// <summary>
 		/// Steuerart der Anlage
 		/// </summary>
-		public virtual Vallalia.Steuern.Steuerarten Steuerart
+		public virtual Vallalia.Steuerarten Steuerart
 		{
 			get { return _steuerart; }
 			set

@@ -14,7 +14,7 @@ namespace Vallalia.Steuern
 		
 		private String _printerName;
 		
-		private Vallalia.Steuern.Steuerarten _steuerart;
+		private Vallalia.Steuerarten _steuerart;
 		
 		private Int16 _duplex;
 		
@@ -76,7 +76,7 @@ namespace Vallalia.Steuern
 		/// Steuerart der Anlage
 		/// </summary>
 		[RequiredAttribute(true)]
-		public virtual Vallalia.Steuern.Steuerarten Steuerart
+		public virtual Vallalia.Steuerarten Steuerart
 		{
 			get { return _steuerart; }
 			set

@@ -13,7 +13,7 @@ namespace Vallalia.Steuern
         private global::DrariRia.Mandant _mandant;
         private global::DrariRia.SbBase _sachbearbeiter;
         private string _mandantName;
-        private global::Vallalia.Steuern.PoolMeldungArt _meldeArt;
+        private global::Vallalia.PoolMeldungArt _meldeArt;
         private short _uebermittlungsNummer;
         private string _meldeZeitraum;
         private System.DateTime _faelligkeit;
@@ -136,7 +136,7 @@ namespace Vallalia.Steuern
 
         ///<summary>Property für das Attribut MeldeArt</summary>
         [Vallalia.ComponentModel.RequiredAttribute(true)]
-        public virtual global::Vallalia.Steuern.PoolMeldungArt MeldeArt
+        public virtual global::Vallalia.PoolMeldungArt MeldeArt
         {
             get
             {

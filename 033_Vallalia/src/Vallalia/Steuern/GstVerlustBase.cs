@@ -28,18 +28,18 @@ namespace Vallalia.Steuern {
         private System.Decimal _verlustUebernahmeBGA;
         private System.Decimal _verlustWegSpaltungVorjahre;
         private System.Decimal _verlustWegSpaltunglfdJahr;
-        private Vallalia.Steuern.GstVerlustErfassungsart _verlustWeg8cSolmeRexGVorjahreErfass;
+        private Vallalia.GstVerlustErfassungsart _verlustWeg8cSolmeRexGVorjahreErfass;
         private System.Decimal _verlustWeg8cSolmeRexGVorjahreWert;
-        private Vallalia.Steuern.GstVerlustErfassungsart _verlustWeg8cSolmeRexGlfdJahrErfass;
+        private Vallalia.GstVerlustErfassungsart _verlustWeg8cSolmeRexGlfdJahrErfass;
         private System.Decimal _verlustWeg8cSolmeRexGlfdJahrWert;
-        private Vallalia.Steuern.GstVerlustErfassungsart _verlustWeg8cSolmeRexGVorjahreMuErfass;
+        private Vallalia.GstVerlustErfassungsart _verlustWeg8cSolmeRexGVorjahreMuErfass;
         private System.Decimal _verlustWeg8cSolmeRexGVorjahreMuWert;
-        private Vallalia.Steuern.GstVerlustErfassungsart _verlustWeg8cSolmeRexGlfdJahrMuErfass;
+        private Vallalia.GstVerlustErfassungsart _verlustWeg8cSolmeRexGlfdJahrMuErfass;
         private System.Decimal _verlustWeg8cSolmeRexGlfdJahrMuWert;
         private System.Decimal _verlustAusgGesVorjahr;
-        private Vallalia.Steuern.GstVerlustErfassungsart _verlustAusgGeslfdJahrErfass;
+        private Vallalia.GstVerlustErfassungsart _verlustAusgGeslfdJahrErfass;
         private System.Decimal _verlustAusgGeslfdJahrWert;
-        private Vallalia.Steuern.GstVerlustErfassungsart _anteilGewerbeertragGesNeulfdJahrErfass;
+        private Vallalia.GstVerlustErfassungsart _anteilGewerbeertragGesNeulfdJahrErfass;
         private System.Decimal _anteilGewerbeertragGesNeulfdJahrWert;
         private System.Decimal _verlustKuerzAendGesBestand;
         private System.Decimal _verlustAnsatz10Satz2;
@@ -220,7 +220,7 @@ namespace Vallalia.Steuern {
         /// <summary>
         ///   The VerlustWeg8cSolmeRexGVorjahreErfass.
         /// </summary>
-        public virtual Vallalia.Steuern.GstVerlustErfassungsart VerlustWeg8cSolmeRexGVorjahreErfass {
+        public virtual Vallalia.GstVerlustErfassungsart VerlustWeg8cSolmeRexGVorjahreErfass {
             get {
                 return this._verlustWeg8cSolmeRexGVorjahreErfass;
             }
@@ -256,7 +256,7 @@ namespace Vallalia.Steuern {
         /// <summary>
         ///   The VerlustWeg8cSolmeRexGlfdJahrErfass.
         /// </summary>
-        public virtual Vallalia.Steuern.GstVerlustErfassungsart VerlustWeg8cSolmeRexGlfdJahrErfass {
+        public virtual Vallalia.GstVerlustErfassungsart VerlustWeg8cSolmeRexGlfdJahrErfass {
             get {
                 return this._verlustWeg8cSolmeRexGlfdJahrErfass;
             }
@@ -291,7 +291,7 @@ namespace Vallalia.Steuern {
         /// <summary>
         ///   The VerlustWeg8cSolmeRexGVorjahreMuErfass.
         /// </summary>
-        public virtual Vallalia.Steuern.GstVerlustErfassungsart VerlustWeg8cSolmeRexGVorjahreMuErfass {
+        public virtual Vallalia.GstVerlustErfassungsart VerlustWeg8cSolmeRexGVorjahreMuErfass {
             get {
                 return this._verlustWeg8cSolmeRexGVorjahreMuErfass;
             }
@@ -325,7 +325,7 @@ namespace Vallalia.Steuern {
         /// <summary>
         ///   The VerlustWeg8cSolmeRexGlfdJahrMuErfass.
         /// </summary>
-        public virtual Vallalia.Steuern.GstVerlustErfassungsart VerlustWeg8cSolmeRexGlfdJahrMuErfass {
+        public virtual Vallalia.GstVerlustErfassungsart VerlustWeg8cSolmeRexGlfdJahrMuErfass {
             get {
                 return this._verlustWeg8cSolmeRexGlfdJahrMuErfass;
             }
@@ -377,7 +377,7 @@ namespace Vallalia.Steuern {
         /// <summary>
         ///   The VerlustAusgGeslfdJahrErfass.
         /// </summary>
-        public virtual Vallalia.Steuern.GstVerlustErfassungsart VerlustAusgGeslfdJahrErfass {
+        public virtual Vallalia.GstVerlustErfassungsart VerlustAusgGeslfdJahrErfass {
             get {
                 return this._verlustAusgGeslfdJahrErfass;
             }
@@ -411,7 +411,7 @@ namespace Vallalia.Steuern {
         /// <summary>
         ///   The AnteilGewerbeertragGesNeulfdJahrErfass.
         /// </summary>
-        public virtual Vallalia.Steuern.GstVerlustErfassungsart AnteilGewerbeertragGesNeulfdJahrErfass {
+        public virtual Vallalia.GstVerlustErfassungsart AnteilGewerbeertragGesNeulfdJahrErfass {
             get {
                 return this._anteilGewerbeertragGesNeulfdJahrErfass;
             }

@@ -48,7 +48,7 @@ namespace Vallalia.Steuern
     /// <summary>
     /// Privates Feld fuer AnschriftZuordnung.
     /// </summary>
-    private DrariRia.GstAnschrift _anschriftZuordnung;
+    private Vallalia.GstAnschrift _anschriftZuordnung;
 
     /// <summary>
     /// Privates Feld fuer BundeslandAbgabe.
@@ -63,7 +63,7 @@ namespace Vallalia.Steuern
     /// <summary>
     /// Privates Feld fuer SteuerRechtsform.
     /// </summary>
-    private Vallalia.Steuern.SteuerRechtsform _steuerRechtsform;
+    private Vallalia.SteuerRechtsform _steuerRechtsform;
 
     /// <summary>
     /// Privates Feld fuer PostfachAnschrift.
@@ -349,7 +349,7 @@ namespace Vallalia.Steuern
     /// <summary>
     /// Gets or sets the AnschriftZuordnung.
     /// </summary>
-    public virtual DrariRia.GstAnschrift AnschriftZuordnung
+    public virtual Vallalia.GstAnschrift AnschriftZuordnung
     {
       get
       {
@@ -410,7 +410,7 @@ namespace Vallalia.Steuern
     /// <summary>
     /// Gets or sets the SteuerRechtsform.
     /// </summary>
-    public virtual Vallalia.Steuern.SteuerRechtsform SteuerRechtsform
+    public virtual Vallalia.SteuerRechtsform SteuerRechtsform
     {
       get
       {

@@ -20,7 +20,7 @@ namespace Vallalia.Steuern
 		
 		private int _jahr;
 		
-		private Vallalia.Steuern.Steuerarten _steuerart;
+		private Vallalia.Steuerarten _steuerart;
 		
 		private int _maskenId;
 		
@@ -36,7 +36,7 @@ namespace Vallalia.Steuern
 		
 		private Vallalia.Kanzlei.DokBase _dokument;
 		
-		private Vallalia.Steuern.TextanlageVerwendung _verwendung;
+		private Vallalia.TextanlageVerwendung _verwendung;
 		
 		private String _bezeichnung;
 		
@@ -83,7 +83,7 @@ namespace Vallalia.Steuern
 		/// Steuerart der Anlage
 		/// </summary>
 		[RequiredAttribute(true)]
-		public virtual Vallalia.Steuern.Steuerarten Steuerart
+		public virtual Vallalia.Steuerarten Steuerart
 		{
 			get { return _steuerart; }
 			set
@@ -241,7 +241,7 @@ namespace Vallalia.Steuern
 		/// <summary>
 		/// Verwendungsart des Textes
 		/// </summary>
-		public virtual Vallalia.Steuern.TextanlageVerwendung Verwendung
+		public virtual Vallalia.TextanlageVerwendung Verwendung
 		{
 			get { return _verwendung; }
 			set

@@ -130,7 +130,7 @@ namespace Vallalia.Steuern {
 		}
 
 		[global::Vallalia.ComponentModel.Required(true)]
-		public virtual Vallalia.Steuern.GstWirtschaftsjahr
+		public virtual Vallalia.GstWirtschaftsjahr
 			Wirtschaftsjahr {
 			get { return _wirtschaftsjahr; }
 			set
@@ -379,7 +379,7 @@ FinanzamtId {
         private decimal _beteiligung;
         private decimal _gewinnanteil;
         private int _orderKennung;
-        private Vallalia.Steuern.GstWirtschaftsjahr _wirtschaftsjahr = null;
+        private Vallalia.GstWirtschaftsjahr _wirtschaftsjahr = null;
         private string _name = default(string);
         private string _vorname = default(string);
         private string _betriebName = default(string);
