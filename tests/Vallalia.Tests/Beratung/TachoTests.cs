@@ -108,6 +108,34 @@ namespace Vallalia.Tests.Beratung
         }
 
         [Fact]
+        public void DialSettingsAreStoredAndReadBack()
+        {
+            InGerman(() =>
+            {
+                var settings = new TachoSettings();
+                settings.Liquiditaet.YellowProz = 25;
+                settings.Ergebnis.UseManualVorjahr = true;
+                settings.Ergebnis.Vorjahr = 1234.5m;
+                settings.Aussenstaende.ForderungenVorjahr = -10m;
+                try
+                {
+                    TachoSettingsManager.SaveSettings(settings);
+                    var geladen = TachoSettingsManager.LoadSettings();
+
+                    Assert.Equal(25, geladen.Liquiditaet.YellowProz);
+                    Assert.True(geladen.Ergebnis.UseManualVorjahr);
+                    Assert.Equal(1234.5m, geladen.Ergebnis.Vorjahr);
+                    Assert.Equal(-10m, geladen.Aussenstaende.ForderungenVorjahr);
+                    Assert.False(geladen.Aussenstaende.UseManualVorjahr);
+                }
+                finally
+                {
+                    Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(@"Software\vallalia\BeratungsManagerTacho", false);
+                }
+            });
+        }
+
+        [Fact]
         public void UnknownSectionsAndBadNumbersKeepTheDefaults()
         {
             InGerman(() =>
