@@ -1,9 +1,10 @@
 using System;
-using Reflection = System.Reflection;
-using Windows = System.Windows.Forms;
 
 namespace Vallalia.Beratung.Wrapper.Schuldzinsen
 {
+    using Reflection = System.Reflection;
+    using Windows = System.Windows.Forms;
+
     static class SchuldzinsenManager
     {
         #region Methods (4)
