@@ -1,4 +1,3 @@
-using Vallalia.Anlag.Lib.Utils;
 using Vallalia.Common;
 using Vallalia.Rechnungswesen;
 using DrariRia;
@@ -11,7 +10,7 @@ namespace Vallalia.Anlag.Lib
     /// <summary>
     /// Manager zur Anpassung der abgeschriebenen Wirtschaftsgüter und zur Übergabe an den Abschreibungsbuchungen
     /// </summary>
-    public class AfaBuchungBilanzManager : BuchungBilanzManager
+    public partial class AfaBuchungBilanzManager : BuchungBilanzManager
     {
         /// <summary>
         /// Books the year's depreciation for every asset account in positionen and returns five
