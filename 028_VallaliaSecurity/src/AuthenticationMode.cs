@@ -16,6 +16,10 @@ namespace Vallalia.Security
 		/// <summary>
 		/// Forms login on the website
 		/// </summary>
-		WebUser
+		WebUser,
+		/// <summary>
+		/// Classic logging on where no database is configured; the accounts come from the old files
+		/// </summary>
+		ClassicFileFallback
 	}
 }
