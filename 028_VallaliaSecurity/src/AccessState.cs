@@ -17,6 +17,10 @@ namespace Vallalia.Security
 		/// <summary>
 		/// Allows general access.
 		/// </summary>
-		Allowed		= 1
+		Allowed		= 1,
+		/// <summary>
+		/// Same as <see cref="Allowed"/>; the name the account classes use.
+		/// </summary>
+		Granted		= Allowed
 	}
 }
