@@ -13,6 +13,7 @@ namespace Vallalia.Diagnostics
 		/// meaning.
 		/// </summary>
 		Info = 0,
+		Information = Info,
 		Warning = 1,
 		Error = 2,
 	}

@@ -42,6 +42,14 @@ namespace Vallalia.Diagnostics
 			// The 120 is passed to LogFile without being interpreted here.
 			logFile = new LogFile(laufwerk, appName, maxAgeInDays, 120);
 		}
+
+		/// <summary>
+		/// Erzeugt einen neuen <see cref="LogFileTraceListener"/> der die Daten in einer Protokolldatei im angegebenen Verzeichnis speichert.
+		/// </summary>
+		public LogFileTraceListener(string logDirectory, int maxAgeInDays)
+		{
+			logFile = LogFile.InDirectory(logDirectory, null, maxAgeInDays, 120);
+		}
 		
 		/// <summary>
 		/// Schreibt die Fehlernachricht in die Log-Datei.
