@@ -4,8 +4,6 @@ using System.Diagnostics;
 using System.Windows.Forms;
 using Vallalia.Common.DlgEx;
 using Vallalia.Messaging;
-using Vallalia.System;
-using Vallalia.System.FileMapping;
 using Vallalia.BusinessObjects.Common;
 using Vallalia.BusinessObjects;
 using Vallalia.BusinessObjects.Common.Querying;
@@ -28,9 +26,6 @@ using Vallalia.COM.Interop;
 using Vallalia.Interop.Fibu;
 using System.Collections;
 using Vallalia.Common.Controls.Reports;
-using Vallalia.Anlag.Lib.Import;
-using Vallalia.Anlag.Lib.Wirtschaftsgut.Umsetzen;
-using Vallalia.Anlag.Lib.Wirtschaftsgut.BeforeSave;
 using Vallalia.Common.Controls.VallaliaControls;
 
 namespace Vallalia.Anlag.Lib
