@@ -67,5 +67,56 @@ namespace Vallalia.Common
                 return Color.FromArgb(w.R * 95 / 100, w.G * 95 / 100, w.B * 97 / 100);
             }
         }
+
+        public Color FlexGridHeaderGradientBegin
+        {
+            get { return GridHeaderGradientBegin; }
+        }
+
+        /// <summary>The middle of the grid header gradient: half way between its begin and end.</summary>
+        public Color FlexGridHeaderGradientMiddle
+        {
+            get
+            {
+                Color a = GridHeaderGradientBegin, b = GridHeaderGradientEnd;
+                return Color.FromArgb((a.R + b.R) / 2, (a.G + b.G) / 2, (a.B + b.B) / 2);
+            }
+        }
+
+        public Color FlexGridHeaderGradientEnd
+        {
+            get { return GridHeaderGradientEnd; }
+        }
+
+        /// <summary>A header under the mouse is drawn like a selected tool strip button.</summary>
+        public Color FlexGridHeaderHoverGradientBegin
+        {
+            get { return ButtonSelectedGradientBegin; }
+        }
+
+        public Color FlexGridHeaderHoverGradientMiddle
+        {
+            get { return ButtonSelectedGradientMiddle; }
+        }
+
+        public Color FlexGridHeaderHoverGradientEnd
+        {
+            get { return ButtonSelectedGradientEnd; }
+        }
+
+        public Color FlexGridHeaderBorder
+        {
+            get { return GridHeaderBorder; }
+        }
+
+        public Color FlexGridEmptyArea
+        {
+            get { return GridEmptyArea; }
+        }
+
+        public Color FlexGridAlternate
+        {
+            get { return GridAlternate; }
+        }
     }
 }
