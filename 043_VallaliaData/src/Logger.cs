@@ -47,7 +47,7 @@ namespace Vallalia.Data
         }
 
         /// <summary>
-        /// Logged mit LogEntryType.Info.
+        /// Logged mit LogEntryType.Information.
         /// </summary>
         /// <param name="format">Format wie in String.Format</param>
         /// <param name="args">Argumente wie in String.Format</param>
@@ -65,7 +65,7 @@ namespace Vallalia.Data
             }
             LogApp();
             Trace.TraceInformation(entry);
-            return logFile.LogEntry(LogEntryType.Info, entry, false);
+            return logFile.LogEntry(LogEntryType.Information, entry, false);
         }
 
         /// <summary>
