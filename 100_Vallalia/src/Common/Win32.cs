@@ -16,6 +16,9 @@ namespace Vallalia.Common
 	{
 		private const int LocaleUserDefault = 0x0400;
 
+		/// <summary>Die Fensternachricht des Mausrads.</summary>
+		public const int WM_MOUSEWHEEL = 0x020A;
+
 		public enum BeepType
 		{
 			/// <summary>
