@@ -1,11 +1,8 @@
 using Vallalia.ApplicationServices;
 using Vallalia.Rechnungswesen;
-using Vallalia.System;
 using DrariRia.BusinessObjects;
 using DrariRia.ObjectModel;
 using System;
-using Vallalia.Anlag.Lib.Language.Beschriftung;
-using Vallalia.Anlag.Lib.Auswirkungsberechnung;
 
 namespace Vallalia.Anlag.Lib
 {
