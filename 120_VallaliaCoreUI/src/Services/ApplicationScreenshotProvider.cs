@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Windows;
 using System.Windows.Forms;
+using Vallalia.Core.UI.Utils;
 
 namespace Vallalia.Core.UI.Services
 {
