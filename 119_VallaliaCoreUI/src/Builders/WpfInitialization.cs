@@ -63,8 +63,21 @@ namespace Vallalia.Core.UI.Builders
 			}
 
 			return types
-				.Where(x => x.IsClass && !x.IsAbstract && typeof(IIoCService).IsAssignableFrom(x) && x.GetConstructor(Type.EmptyTypes) != null)
+				.Where(IsIoCService)
 				.Select(x => (IIoCService)Activator.CreateInstance(x));
+		}
+
+		private static bool IsIoCService(Type type)
+		{
+			try
+			{
+				return type.IsClass && !type.IsAbstract && typeof(IIoCService).IsAssignableFrom(type) && type.GetConstructor(Type.EmptyTypes) != null;
+			}
+			catch (Exception ex) when (ex is TypeLoadException or System.IO.FileNotFoundException)
+			{
+				// A type whose fields need an assembly that is not there is no service of this kind.
+				return false;
+			}
 		}
 	}
 }
