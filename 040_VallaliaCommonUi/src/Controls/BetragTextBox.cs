@@ -260,7 +260,7 @@ namespace Vallalia.Common.Ui.Controls
           SetValue(SollHabenProperty, SollHabenKennzeichen.Haben);
           Dispatcher.Delay(TimeSpan.FromMilliseconds(5), () =>
           {
-            Utilities.Send(Key.Return, UIElement.KeyUpEvent);
+            Utils.Utilities.Send(Key.Return, UIElement.KeyUpEvent);
           });
           return false;
         }

@@ -79,8 +79,8 @@ namespace Vallalia.Common.Ui.Controls
 				{
 					KontoCommand.Execute(Value);
 					Text = UnFormatted();
-					Utilities.Send(Key.Return, Keyboard.PreviewKeyDownEvent);
-					Utilities.Send(Key.Return, Keyboard.PreviewKeyUpEvent);
+					Utils.Utilities.Send(Key.Return, Keyboard.PreviewKeyDownEvent);
+					Utils.Utilities.Send(Key.Return, Keyboard.PreviewKeyUpEvent);
 				}));
 				return false;
 			}
