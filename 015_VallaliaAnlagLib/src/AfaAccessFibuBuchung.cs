@@ -67,6 +67,12 @@ namespace Vallalia.Anlag.Lib
 
         public decimal SonderAfaKumuliert { get; set; }
 
+        public decimal SonderAfaGesamt { get; set; }
+
+        public decimal SonderAfaRest { get; set; }
+
+        public DateTime SonderAfaStichtag { get; set; }
+
         public decimal AhkAbzugsbetrag { get; set; }
 
         public decimal IabMinderungAhk { get; set; }
@@ -131,6 +137,8 @@ namespace Vallalia.Anlag.Lib
 
         public long KostentraegerNummer { get; set; }
 
+        public int Steuerschluessel { get; set; }
+
         #endregion
 
         #region Verknüpfungen
@@ -160,6 +168,18 @@ namespace Vallalia.Anlag.Lib
 
         /// <summary>Source asset of a transfer (Umbuchung).</summary>
         public AfaWirtschaftsgut UmbuchungQuellWirtschaftsgut { get; set; }
+
+        /// <summary>Posting (HB) of the source asset that the transfer starts from; a new one when null.</summary>
+        public AfaBuchung UmbuchungQuellbuchungHb { get; set; }
+
+        /// <summary>Posting (SB) of the source asset that the transfer starts from; a new one when null.</summary>
+        public AfaBuchungEStG UmbuchungQuellbuchungSb { get; set; }
+
+        /// <summary>Remaining useful life in months that the source asset hands to the target (HB).</summary>
+        public int UmbuchungQuellWirtschaftsgutMonateRestnutzungHb { get; set; }
+
+        /// <summary>Remaining useful life in months that the source asset hands to the target (SB).</summary>
+        public int UmbuchungQuellWirtschaftsgutMonateRestnutzungSb { get; set; }
 
         public long AusUebernahmeWgNummer { get; set; }
 
