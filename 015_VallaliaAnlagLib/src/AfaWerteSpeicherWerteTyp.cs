@@ -14,6 +14,8 @@ namespace Vallalia.Anlag.Lib
         ExportToFibuArtKalk = 3,
         BereinigteMonatlicheAnzeige = 4,
         GliederungTimeStamp = 5,
+        /// <summary>Time stamp of the 2024 layout (Gliederung) of the master data update.</summary>
+        GliederungTimeStamp2024 = 11,
         KostenstellenPflicht = 6,
         RumpfWjTaggenau = 7,
         SteuerrechtWieHandelsrecht = 8,
