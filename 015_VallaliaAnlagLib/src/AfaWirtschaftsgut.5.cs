@@ -9,7 +9,7 @@ using Vallalia.Messaging;
 using Vallalia.Rechnungswesen.Buchen;
 using VallaliaBasis;
 using VallaliaBasis.IoC;
-using static Vallalia.Rechnungswesen.AfaWirtschaftsgut;
+using static Vallalia.Anlag.Lib.AfaWirtschaftsgut;
 
 namespace Vallalia.Anlag.Lib
 {

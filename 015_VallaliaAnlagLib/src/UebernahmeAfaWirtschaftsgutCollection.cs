@@ -31,7 +31,7 @@ namespace Vallalia.Anlag.Lib
 		private Dictionary<long, AccessAfaArt> accessAfaArten;
 		private string laufwerk;
 		private List<UebernahmeIAB> iabs;
-		private Dictionary<Vallalia.Rechnungswesen.AfaZeitraum, List<UebernahmeSteuerlichesVerzeichnis>> steurlichesVerz;
+		private Dictionary<AfaZeitraum, List<UebernahmeSteuerlichesVerzeichnis>> steurlichesVerz;
 		private int wirtschaftsjahrSteuerlichesVerzeichnis;
 		private DateTime uebernahmeStichtag;
 		private bool afaArtenAlteAnlag;
