@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
+using Vallalia.Rechnungswesen;
 using Vallalia.Foundation.BusinessObjects;
 
 namespace Vallalia.Anlag.Lib

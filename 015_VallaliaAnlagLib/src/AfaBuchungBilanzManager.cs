@@ -12,6 +12,11 @@ using System;
 
 namespace Vallalia.Anlag.Lib
 {
+    /// <summary>
+    /// Managerklasse zur Verarbeitung der eindeutigen Wirtschaftsgüter
+    /// in Buchungen, die das WG in der Handelsbilanz und in der Steuerbilanz
+    /// besitzt.
+    /// </summary>
     public partial class AfaBuchungBilanzManager : BuchungBilanzManager
     {
         #region Constructoren

@@ -7,6 +7,7 @@ namespace Vallalia.Anlag.Lib
 
 	using Vallalia.AuthLib;
 	using Vallalia.Data;
+	using Vallalia.Rechnungswesen;
 	using Vallalia.Data.Manager;
 	using Vallalia.Data.Messages;	
 	using Vallalia.DataService;
