@@ -1,8 +1,6 @@
 using Vallalia.Rechnungswesen;
 using System;
 using System.Collections.Generic;
-using BaseObject = Vallalia.ApplicationServices.BaseObject;
-using Math = Vallalia.AuthLib.Math;
 
 namespace Vallalia.Anlag.Lib
 {

@@ -11,7 +11,6 @@ using Vallalia.Framework.Common.Interfaces;
 using Vallalia.Interop.Fibu;
 using Vallalia.Labo.Lib.Manager;
 using Vallalia.Rechnungswesen;
-using AccessConstants = Vallalia.AccessDataManagerLib.AccessConstants;
 
 namespace Vallalia.Anlag.Lib
 {

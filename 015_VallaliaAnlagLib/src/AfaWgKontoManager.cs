@@ -4,7 +4,6 @@ using System.Data;
 using System.Data.Common;
 using Vallalia.Rechnungswesen;
 using Vallalia.Data;
-using Dokument = Vallalia.Kanzlei.Dokument;
 
 namespace Vallalia.Anlag.Lib
 {
