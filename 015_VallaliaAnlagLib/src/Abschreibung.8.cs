@@ -1,5 +1,4 @@
 using Vallalia.Rechnungswesen;
-using VallaliaBasis;
 using System;
 using System.Data.SqlClient;
 

@@ -3,7 +3,6 @@ using DrariRia;
 using System;
 using System.Collections.Generic;
 using System.Data.Common;
-using urn.AnlagBuchung;
 
 namespace Vallalia.Anlag.Lib
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using Vallalia.BusinessObjects;
 using Vallalia.Rechnungswesen;
-using VallaliaBasis;
 using VallaliaSecAgent;
 using VallaliaSecAgent.Initialization.BusinessObjects;
 
