@@ -132,7 +132,7 @@ namespace DrariRia
 						return "Geben Sie bitte eine Bezeichnung an.";
 					break;
 				case "Art":
-					if (this.Art == FirmenArt.unbekannt)
+					if (this.Art == Vallalia.FirmenArt.Unbekannt)
 						return "Geben Sie bitte die Art der Firma an.";
 					break;
 				case "FibuMandNrName":

@@ -24,6 +24,7 @@ namespace Vallalia
 		private long _erstelltVonFirmaId;
 		private bool _isInvalid;
 		private DateTime _timeStamp;
+		private bool _timeStampSpecified;
 
 		[NonSerialized]
 		private int _initializing;
@@ -290,6 +291,14 @@ namespace Vallalia
 		{
 			get { return _timeStamp; }
 			set { _timeStamp = value; }
+		}
+
+		/// <summary>Whether TimeStamp holds a row version (the XML serializer writes it only then).</summary>
+		[Browsable(false)]
+		public virtual bool TimeStampSpecified
+		{
+			get { return _timeStampSpecified; }
+			set { _timeStampSpecified = value; }
 		}
 
 		/// <summary>

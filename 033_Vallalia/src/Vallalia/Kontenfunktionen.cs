@@ -507,6 +507,9 @@ namespace Vallalia
         HinzurechnungIABHabenJFj5,
 
         [Description("Rückgängigmachung IAB Folgejahr 5 der Bildung (Konto)")]
-        RueckgaengigmachungIABKontoFj5
+        RueckgaengigmachungIABKontoFj5,
+        // EU revenues of the recapitulative statement (KontenfunktionenExtensions.IsZMKonto).
+        EG_Erloese_EU9,
+        EG_Erloese_EU10
     }
 }

@@ -17,7 +17,10 @@ namespace Vallalia
     Bericht = 1,
     Auswertung = 2,
     [Description("BWA-Gliederung")]
-    BWA = 3
+    BWA = 3,
+    // Callers name the balance-sheet outline (the plain Gliederung) Bilanz.
+    [Browsable(false)]
+    Bilanz = Gliederung
   }
 
   /// <summary>

@@ -29,6 +29,13 @@ namespace Vallalia
         /// <summary>
         /// Sondermeldung has no Description and is shown by its bare name.
         /// </summary>
-        Sondermeldung = 9
+        Sondermeldung = 9,
+        // Die Vorsteuerbereiche der Steuerschlüssel (Steuerschluessel.IsSteuerbereichVorsteuer).
+        VorsteuerNormal = 10,
+        VorsteuerRed = 11,
+        VorsteuerUSt1 = 12,
+        VorsteuerUSt2 = 13,
+        VorsteuerUSt3 = 14,
+        VorsteuerUSt4 = 15
     }
 }

@@ -37,14 +37,14 @@ public static class ReweExtensions
         var l = new List<BuchungBilanzTypen>();
         // undefiniert and Para5 appear in both conditions, so they yield both sheets; Para4Abs3
         // yields only Handelsbilanz, Para4Abs1 and Para5a only Steuerbilanz.
-        if (gewinnermittlung == RechtsformGewinnermittlung.Para5 || gewinnermittlung == RechtsformGewinnermittlung.undefiniert || gewinnermittlung == RechtsformGewinnermittlung.Para4Abs3)
+        if (gewinnermittlung == RechtsformGewinnermittlung.Para5 || gewinnermittlung == RechtsformGewinnermittlung.Undefiniert || gewinnermittlung == RechtsformGewinnermittlung.Para4Abs3)
         {
             if (!l.Contains(BuchungBilanzTypen.Handelsbilanz))
             {
                 l.Add(BuchungBilanzTypen.Handelsbilanz);
             }
         }
-        if (gewinnermittlung == RechtsformGewinnermittlung.Para4Abs1 || gewinnermittlung == RechtsformGewinnermittlung.Para5a || gewinnermittlung == RechtsformGewinnermittlung.undefiniert || gewinnermittlung == RechtsformGewinnermittlung.Para5)
+        if (gewinnermittlung == RechtsformGewinnermittlung.Para4Abs1 || gewinnermittlung == RechtsformGewinnermittlung.Para5a || gewinnermittlung == RechtsformGewinnermittlung.Undefiniert || gewinnermittlung == RechtsformGewinnermittlung.Para5)
         {
             if (!l.Contains(BuchungBilanzTypen.Steuerbilanz))
             {

@@ -117,7 +117,7 @@ namespace Vallalia.Rechnungswesen
 
       // Numeric plans accept only positive integers. Alpha plans allow at most Stellen characters,
       // and positions marked numerical must be digits.
-      if (kontenplan.Typ == KontenplanTypen.Numeric)
+      if (kontenplan.Typ == KontenplanTypen.Numerisch)
       {
         long l;
         if (!Int64.TryParse(nummer, out l))    // так можно проверить, что в строке число
