@@ -31,6 +31,9 @@ namespace Vallalia.Anlag.Stammdaten.Updater
 
 			foreach (var erlaubteSAfa in ErlaubteSAfas)
 			{
+				// Each entry searches its own pair, so a type found for an entry that stays unresolved is not carried over.
+				afaArt = null;
+				erlaubteSafaArt = null;
 				foreach(var gesetz in Gesetze)
 				{
 					if (afaArt is null)

@@ -54,5 +54,21 @@ namespace Vallalia.Tests.Anlag
             col.Add(Buchung(ContaxSatzart.Handelsrechtlich, 17, 0, 2021, 5000m, 1000m, 300m, 3700m));
             Assert.Equal(1300m, col.GenerateUebernahmebuchung().AfaKum);
         }
+
+        [Fact]
+        public void RemainingLifeLeavesOutTheTakeoverYear()
+        {
+            var wj = new ContaxWirtschaftsjahr { Beginn = new DateTime(2021, 1, 1), Ende = new DateTime(2021, 12, 31), Jahr = 2021 };
+
+            // Depreciation started in the takeover year (October): its 3 months are taken off 3 years 5 months.
+            var neu = new ContaxImportWirtschaftsgut(wj) { RestnutzungsdauerJahre = 3, RestnutzungsdauerMonate = 5, AfaBeginn = new DateTime(2021, 10, 1) };
+            Assert.Equal(38, neu.GetMonaterestnutzung());
+
+            // Started earlier: the whole year goes; a life that ends within it gives 0, not less.
+            var alt = new ContaxImportWirtschaftsgut(wj) { RestnutzungsdauerJahre = 2, RestnutzungsdauerMonate = 0, AfaBeginn = new DateTime(2018, 4, 1) };
+            Assert.Equal(12, alt.GetMonaterestnutzung());
+            var fast = new ContaxImportWirtschaftsgut(wj) { RestnutzungsdauerJahre = 0, RestnutzungsdauerMonate = 7, AfaBeginn = new DateTime(2018, 4, 1) };
+            Assert.Equal(0, fast.GetMonaterestnutzung());
+        }
     }
 }
