@@ -8,7 +8,8 @@ namespace Vallalia.Tests.Anlag
 {
     /// <summary>Content of the depreciation master-data update (AfaGesetzDatas of 016_VallaliaAnlagStammdatenUpdater):
     /// before the file is written, each allowed special depreciation is tied to its two depreciation types by Guid,
-    /// so that the target database can find them under its own ids.</summary>
+    /// so that the target database can find them under its own ids; a depreciation type (AfaAfaArt of 015) then
+    /// picks the validity, and with it the calculation, that holds on a date.</summary>
     public class AfaArtenUpdateTests
     {
         private static AfaAfaArt Art(long id)
@@ -43,6 +44,21 @@ namespace Vallalia.Tests.Anlag
             Assert.Equal(sonder.AfaArtGuid, erlaubt.SAfaArtGuid);
             Assert.Equal(Guid.Empty, ohneSonderArt.AfaArtGuid);
             Assert.Equal(Guid.Empty, ohneSonderArt.SAfaArtGuid);
+        }
+
+        [Fact]
+        public void DepreciationTypeFindsTheValidityOfTheAcquisitionDate()
+        {
+            var bis2019 = new AfaArtGueltigkeit { AfaArtGueltigVon = new DateTime(2009, 1, 1), AfaArtGueltigBis = new DateTime(2019, 12, 31) };
+            var ab2020 = new AfaArtGueltigkeit { AfaArtGueltigVon = new DateTime(2020, 1, 1), AfaArtGueltigBis = new DateTime(2022, 12, 31) };
+            var degressiv = Art(11);
+            degressiv.Gueltigkeiten.Add(new StichtagZuordnung<AfaArtGueltigkeit>(bis2019));
+            degressiv.Gueltigkeiten.Add(new StichtagZuordnung<AfaArtGueltigkeit>(ab2020));
+
+            Assert.Same(bis2019, degressiv.FindGueltigkeit(new DateTime(2019, 12, 31, 18, 0, 0)));
+            Assert.Same(ab2020, degressiv.FindGueltigkeit(new DateTime(2020, 1, 1)));
+            Assert.Null(degressiv.FindGueltigkeit(new DateTime(2023, 1, 2)));
+            Assert.Same(ab2020, degressiv.GetLastGueltigkeit(DateTime.Today));
         }
     }
 }
