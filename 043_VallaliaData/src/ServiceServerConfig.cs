@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using Path = System.IO.Path;
 using System.Text;
 using Vallalia.Config;
 using Vallalia.IO;

@@ -138,11 +138,12 @@ namespace Vallalia.Data
         /// <summary>
         /// Gibt das Verzeichnis der Rechnungswesen-Datenbank des Mandanten zurück.
         /// </summary>
-        public static string GetMandantenRewPfad(string laufwerk, int mandantennummer)
+        [CLSCompliant(false)]
+        public static string GetMandantenRewPfad(string laufwerk, uint mandantennummer)
         {
-            if (mandantennummer < 1)
-                throw new ArgumentOutOfRangeException(nameof(mandantennummer), mandantennummer, "Keine Mandantennummer angegeben.");
-            return Path.GetDirectoryName(VallaliaDbUtils.GetDatabasePath(VallaliaDbTypEnum.Mand, laufwerk, mandantennummer, true));
+            if (mandantennummer < 1 || mandantennummer > int.MaxValue)
+                throw new ArgumentOutOfRangeException(nameof(mandantennummer), mandantennummer, "Ungültige Mandantennummer.");
+            return Path.GetDirectoryName(VallaliaDbUtils.GetDatabasePath(VallaliaDbTypEnum.Mand, laufwerk, (int)mandantennummer, true));
         }
 
         /// <summary>
