@@ -7,8 +7,7 @@ namespace Vallalia.Security
 {
 	/// <summary>
 	/// Basis der Berechtigungen. Jede Berechtigung steht als statisches Feld ihrer Klasse und hängt unter ihrer
-	/// übergeordneten Berechtigung (<see cref="Parent"/>); eine verweigerte übergeordnete Berechtigung verweigert alle
-	/// darunter.
+	/// übergeordneten Berechtigung (<see cref="Parent"/>).
 	/// </summary>
 	[Serializable]
 	[DebuggerDisplay("{Id} {Bezeichnung}")]
@@ -132,12 +131,12 @@ namespace Vallalia.Security
 		}
 
 		/// <summary>
-		/// Ermittelt, ob <paramref name="holder"/> die Berechtigung hat. Eine eigene Einstellung des Benutzers gilt vor denen
-		/// seiner Gruppen; von den Gruppen erlaubt eine genügt, sonst verweigert eine verweigernde. Eine Einstellung für das
-		/// einzelne Objekt oder den Bereich gilt vor der für die ganze Firma. Ist eine übergeordnete Berechtigung verweigert,
-		/// ist es auch diese.
+		/// Ermittelt, ob <paramref name="holder"/> die Berechtigung hat: ohne Benutzerkonto verweigert, mit administrativer
+		/// Berechtigung erlaubt; sonst gilt die eigene Einstellung (erst für Bereich bzw. Objekt, dann für alle), danach
+		/// erlaubt die erste Gruppe, die es erlaubt; eine verweigernde Gruppe oder eine verweigerte übergeordnete
+		/// Berechtigung verweigern nur, wenn keine Gruppe erlaubt.
 		/// </summary>
-		/// <returns><see cref="AccessState.None"/>, wenn nirgends etwas eingestellt ist.</returns>
+		/// <returns><see cref="AccessState.None"/>, wenn nirgends etwas eingestellt ist (implizit erlaubt).</returns>
 		public static AccessState GetEffectiveRights(IPrivilegeHolder holder, IEnumerable<IGroup> groups, Privilege privilege, long firmaId, long objectId, int bereichNr, out string reason)
 		{
 			if (holder == null)
@@ -145,48 +144,85 @@ namespace Vallalia.Security
 			if (privilege == null)
 				throw new ArgumentNullException(nameof(privilege));
 
-			if (privilege.parent != null) {
-				AccessState parentState = GetEffectiveRights(holder, groups, privilege.parent, firmaId, objectId, bereichNr, out reason);
-				if (parentState == AccessState.Denied) {
-					reason = "Übergeordnete Berechtigung: " + reason;
+			if (!holder.HasRole) {
+				reason = string.Format("Implizit verweigert, denn {0} hat kein Benutzerkonto.", holder.Name);
+				return AccessState.Denied;
+			}
+
+			// Admin itself skips this check, otherwise the recursive call would never end.
+			if (privilege.id != PrivilegeId.Admin && GetEffectiveRights(holder, groups, GeneralPrivilege.Admin, firmaId, 0, 0, out _) == AccessState.Allowed) {
+				reason = "Implizit erlaubt durch administrative Berechtigung.";
+				return AccessState.Allowed;
+			}
+
+			PrivilegeKey specific = BuildKey(privilege, firmaId, objectId, bereichNr);
+			PrivilegeKey general = BuildKey(privilege, firmaId, 0, 0);
+			bool hasSpecific = !general.Equals(specific);
+			string alle = privilege.SupportsBereichNr && bereichNr != 0 ? " für alle Bereiche" : " für alle Objekte";
+
+			// 1. Eigene Einstellung, zuerst für den Bereich bzw. das Objekt, dann für alle.
+			switch (holder.GetPrivilege(specific)) {
+				case AccessState.Allowed:
+					reason = "Explizit erlaubt durch Benutzerkonto.";
+					return AccessState.Allowed;
+				case AccessState.Denied:
+					reason = "Verweigert durch Benutzerkonto.";
 					return AccessState.Denied;
+			}
+			if (hasSpecific) {
+				switch (holder.GetPrivilege(general)) {
+					case AccessState.Allowed:
+						reason = "Explizit erlaubt" + alle + " durch Benutzerkonto.";
+						return AccessState.Allowed;
+					case AccessState.Denied:
+						reason = "Verweigert" + alle + " durch Benutzerkonto.";
+						return AccessState.Denied;
 				}
 			}
 
-			var keys = new List<PrivilegeKey>(2);
-			keys.Add(BuildKey(privilege, firmaId, objectId, bereichNr));
-			PrivilegeKey general = BuildKey(privilege, firmaId, 0, 0);
-			if (!general.Equals(keys[0]))
-				keys.Add(general);
+			// 2. Übergeordnete Berechtigung; ihre Verweigerung gilt nur, wenn keine Gruppe erlaubt.
+			bool parentDenied = false;
+			string parentReason = null;
+			if (privilege.parent != null)
+				parentDenied = GetEffectiveRights(holder, groups, privilege.parent, firmaId, objectId, bereichNr, out parentReason) == AccessState.Denied;
 
-			foreach (PrivilegeKey key in keys) {
-				AccessState own = holder.GetPrivilege(key);
-				if (own != AccessState.None) {
-					reason = string.Format("{0} für {1} eingestellt.", own == AccessState.Allowed ? "Erlaubt" : "Verweigert", holder.Name);
-					return own;
-				}
-
-				string denyingGroup = null;
-				if (groups != null) {
-					foreach (IGroup group in groups) {
-						if (group == null)
-							continue;
-						AccessState state = group.GetPrivilege(key);
-						if (state == AccessState.Allowed) {
-							reason = "Erlaubt für die Gruppe " + group.Name + ".";
+			// 3. Gruppen: die erste erlaubende gilt.
+			string denial = null;
+			if (groups != null) {
+				foreach (IGroup group in groups) {
+					if (group == null)
+						continue;
+					switch (group.GetPrivilege(specific)) {
+						case AccessState.Allowed:
+							reason = "Explizit erlaubt durch Gruppe " + group.Name + ".";
 							return AccessState.Allowed;
+						case AccessState.Denied:
+							denial = (denial == null ? "Verweigert durch Gruppe " : denial + ", ") + group.Name;
+							break;
+					}
+					if (hasSpecific) {
+						switch (group.GetPrivilege(general)) {
+							case AccessState.Allowed:
+								reason = "Erlaubt" + alle + " durch Gruppe " + group.Name + ".";
+								return AccessState.Allowed;
+							case AccessState.Denied:
+								denial = (denial == null ? "Verweigert durch Gruppe " : denial + ", ") + group.Name + alle;
+								break;
 						}
-						if (state == AccessState.Denied && denyingGroup == null)
-							denyingGroup = group.Name;
 					}
 				}
-				if (denyingGroup != null) {
-					reason = "Verweigert für die Gruppe " + denyingGroup + ".";
-					return AccessState.Denied;
-				}
 			}
 
-			reason = "Nicht eingestellt.";
+			if (denial != null) {
+				reason = denial + ".";
+				return AccessState.Denied;
+			}
+			if (parentDenied) {
+				reason = "Verweigert, weil die übergeordnete Berechtigung " + privilege.parent.Bezeichnung + " verweigert ist: " + parentReason;
+				return AccessState.Denied;
+			}
+
+			reason = "Implizit erlaubt.";
 			return AccessState.None;
 		}
 

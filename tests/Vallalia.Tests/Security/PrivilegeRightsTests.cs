@@ -14,9 +14,9 @@ namespace Vallalia.Tests.Security
 
         private sealed class Holder : IGroup
         {
-            public Holder(string name) { Name = name; }
+            public Holder(string name, bool hasRole = false) { Name = name; HasRole = hasRole; }
             public string Name { get; }
-            public bool HasRole => false;
+            public bool HasRole { get; set; }
             public PrivilegeCollection Privileges { get; } = new PrivilegeCollection();
             public AccessState GetPrivilege(PrivilegeKey key) => Privileges[key];
             public void Set(Privilege privilege, int bereich, AccessState state) => Privileges[Privilege.BuildKey(privilege, Firma, 0, bereich)] = state;
@@ -44,9 +44,9 @@ namespace Vallalia.Tests.Security
         }
 
         [Fact]
-        public void OwnSettingWinsOverGroupsAndOneAllowingGroupIsEnough()
+        public void OwnSettingComesFirstThenTheFirstAllowingGroupAndAdminAllowsAll()
         {
-            var user = new Holder("Meier");
+            var user = new Holder("Meier", hasRole: true);
             var erlaubt = new Holder("Sekretariat");
             var verboten = new Holder("Aushilfen");
             erlaubt.Set(KanzleiPrivilege.CreateVorgang, 0, AccessState.Allowed);
@@ -58,23 +58,33 @@ namespace Vallalia.Tests.Security
 
             user.Set(KanzleiPrivilege.CreateVorgang, 0, AccessState.Denied);
             Assert.Equal(AccessState.Denied, Rights(user, KanzleiPrivilege.CreateVorgang, 0, erlaubt));
+
+            var admins = new Holder("Administratoren");
+            admins.Set(GeneralPrivilege.Admin, 0, AccessState.Allowed);
+            Assert.Equal(AccessState.Allowed, Rights(user, KanzleiPrivilege.CreateVorgang, 0, admins));
+
+            user.HasRole = false;
+            Assert.Equal(AccessState.Denied, Rights(user, KanzleiPrivilege.EditOwnVorgang, 0, erlaubt, admins));
         }
 
         [Fact]
-        public void DeniedParentDeniesTheChildAndAreaSettingComesBeforeTheFirmSetting()
+        public void AreaSettingComesBeforeTheFirmSettingAndADeniedParentYieldsToAnAllowingGroup()
         {
-            var user = new Holder("Meier");
+            var user = new Holder("Meier", hasRole: true);
             user.Set(KanzleiPrivilege.EditFremdVorgang, 0, AccessState.Allowed);
-            Assert.Equal(AccessState.Allowed, Rights(user, KanzleiPrivilege.EditFremdVorgang, 2));
-
             user.Set(KanzleiPrivilege.EditFremdVorgang, 2, AccessState.Denied);
             Assert.Equal(AccessState.Denied, Rights(user, KanzleiPrivilege.EditFremdVorgang, 2));
             Assert.Equal(AccessState.Allowed, Rights(user, KanzleiPrivilege.EditFremdVorgang, 3));
 
-            var gruppe = new Holder("Aushilfen");
-            gruppe.Set(KanzleiPrivilege.ViewFremdVorgang, 0, AccessState.Denied);
-            Assert.Equal(AccessState.Denied, Rights(user, KanzleiPrivilege.EditFremdVorgang, 3, gruppe));
-            Assert.Same(KanzleiPrivilege.EditFremdVorgang, Privilege.GetKnownPrivilege(PrivilegeId.EditFremdVorgang));
+            var aushilfen = new Holder("Aushilfen");
+            aushilfen.Set(KanzleiPrivilege.ViewFremdVorgang, 0, AccessState.Denied);
+            Assert.Equal(AccessState.Denied, Rights(user, KanzleiPrivilege.CreateFremdVorgang, 3, aushilfen));
+
+            var sekretariat = new Holder("Sekretariat");
+            sekretariat.Set(KanzleiPrivilege.CreateFremdVorgang, 3, AccessState.Allowed);
+            Assert.Equal(AccessState.Allowed, Rights(user, KanzleiPrivilege.CreateFremdVorgang, 3, aushilfen, sekretariat));
+            Assert.Equal(AccessState.Denied, Rights(user, KanzleiPrivilege.CreateFremdVorgang, 4, aushilfen, sekretariat));
+            Assert.Same(KanzleiPrivilege.CreateFremdVorgang, Privilege.GetKnownPrivilege(PrivilegeId.CreateFremdVorgang));
         }
     }
 }
