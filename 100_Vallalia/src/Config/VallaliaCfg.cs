@@ -617,6 +617,34 @@ namespace Vallalia.Config
 			set { ini.SetValue(DbServerSection, "Database", value); }
 		}
 		/// <summary>
+		/// SSL-Modus der Verbindung mit dem DB Server (leer: Standard des Treibers).
+		/// </summary>
+		public string PsqlSslMode
+		{
+			get { return ini.GetValue(DbServerSection, "SslMode"); }
+		}
+		/// <summary>
+		/// Gibt an, ob die Verbindung mit dem DB Server komprimiert wird.
+		/// </summary>
+		public bool PsqlUseCompression
+		{
+			get { return ini.GetValue<int>(DbServerSection, "Compression", 0) == 1; }
+		}
+		/// <summary>
+		/// Anhang an die Benutzernamen der Verbindung mit dem DB Server.
+		/// </summary>
+		public string PsqlUserNameSuffix
+		{
+			get { return ini.GetValue(DbServerSection, "UserNameSuffix"); }
+		}
+		/// <summary>
+		/// Gibt an, ob Verbindungen mit dem DB Server im Pool gehalten werden.
+		/// </summary>
+		public bool PsqlUsePooling
+		{
+			get { return ini.GetValue<int>(DbServerSection, "Pooling", 1) == 1; }
+		}
+		/// <summary>
 		/// Gibt true zurück, wenn Server-Einstellungen vorhanden sind.
 		/// </summary>
 		public bool DbServerConfigured

@@ -136,6 +136,52 @@ namespace Vallalia.IO
 			}
 		}
 
+		/// <summary>
+		/// Liefert den UNC-Namen, mit dem das Netzlaufwerk <paramref name="drive"/> („X:“) verbunden ist,
+		/// sonst <c>null</c> (auch wo es keine Windows-Netzlaufwerke gibt).
+		/// </summary>
+		public static string GetUNCName(string drive)
+		{
+			var buffer = new StringBuilder(1024);
+			int length = buffer.Capacity;
+			try
+			{
+				return NativeMethods.WNetGetConnection(drive, buffer, ref length) == 0 ? buffer.ToString() : null;
+			}
+			catch (DllNotFoundException) { return null; }
+			catch (EntryPointNotFoundException) { return null; }
+		}
+
+		/// <summary>
+		/// Gibt an, ob <paramref name="driveLetter"/> mit SUBST auf einen Ordner gelegt ist; dann steht
+		/// dieser Ordner in <paramref name="path"/>.
+		/// </summary>
+		public static bool IsSubstedDrive(char driveLetter, out string path)
+		{
+			path = null;
+			var buffer = new StringBuilder(1024);
+			try
+			{
+				if (NativeMethods.QueryDosDevice(driveLetter + ":", buffer, buffer.Capacity) == 0) return false;
+			}
+			catch (DllNotFoundException) { return false; }
+			catch (EntryPointNotFoundException) { return false; }
+			// SUBST-Laufwerke zeigen auf „\??\C:\Ordner“, alle anderen auf ein Gerät.
+			string target = buffer.ToString();
+			if (!target.StartsWith(@"\??\", StringComparison.Ordinal)) return false;
+			path = target.Substring(4);
+			return true;
+		}
+
+		private static class NativeMethods
+		{
+			[System.Runtime.InteropServices.DllImport("mpr.dll", CharSet = System.Runtime.InteropServices.CharSet.Unicode)]
+			internal static extern int WNetGetConnection(string localName, StringBuilder remoteName, ref int length);
+
+			[System.Runtime.InteropServices.DllImport("kernel32.dll", CharSet = System.Runtime.InteropServices.CharSet.Unicode, SetLastError = true)]
+			internal static extern int QueryDosDevice(string deviceName, StringBuilder targetPath, int max);
+		}
+
 		// The namespace Vallalia.IO reaches System.IO.Path's members through this class, as its files call Path.X.
 		public static string Combine(params string[] paths) { return System.IO.Path.Combine(paths); }
 		public static string GetFileName(string path) { return System.IO.Path.GetFileName(path); }
