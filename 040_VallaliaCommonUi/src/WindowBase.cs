@@ -12,7 +12,7 @@ using Vallalia.Common.Ui.Utils;
 namespace Vallalia.Common.Ui
 {
   /// <summary>
-  /// Base window of the WPF parts: a borderless window whose title bar is drawn by a derived class
+  /// Base window of the WPF parts: a window without system caption whose title bar is drawn by a derived class
   /// (<see cref="WindowBaseExt"/>), with zoom by Ctrl+mouse wheel, window buttons, the help mode and
   /// the stored size, position and zoom per window type (<see cref="Main.WindowSettingsPersistor"/>).
   /// </summary>
@@ -45,18 +45,10 @@ namespace Vallalia.Common.Ui
 
     public WindowBase()
     {
-      WindowStyle = WindowStyle.None;
+      // The chrome hides the system caption; the title bar is drawn by the derived window.
       SetWindowChrome(false);
       Loaded += (_, _) => WindowLoaded();
       PreviewMouseWheel += WindowBasePreviewMouseWheel;
-      DataContextChanged += (_, args) =>
-      {
-        // A view model that wants its window gets it whenever it becomes the DataContext.
-        if (args.NewValue is IWindowBaseViewModel viewModel && IsInitialized)
-        {
-          viewModel.SetWindow(this);
-        }
-      };
     }
 
     #region Properties
@@ -123,11 +115,13 @@ namespace Vallalia.Common.Ui
     /// </summary>
     public void SetHelping(bool isHelping)
     {
-      IsHelping = isHelping;
-      var helpCanvas = HelpCanvas;
-      if (helpCanvas != null)
+      // The canvas marks the elements of this window that have a help topic; without a canvas, or
+      // when it cannot be measured, help stays off.
+      VallaliaHelpControl helpCanvas = HelpCanvas;
+      IsHelping = isHelping && helpCanvas != null && helpCanvas.SetMode(true, this);
+      if (!IsHelping)
       {
-        helpCanvas.Visibility = isHelping ? Visibility.Visible : Visibility.Collapsed;
+        helpCanvas?.SetMode(false, this);
       }
     }
 

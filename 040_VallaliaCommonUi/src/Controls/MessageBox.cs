@@ -105,6 +105,13 @@ namespace Vallalia.Common.Ui.Controls
 
         private static void ShowInner(WindowBase owner, Message message)
         {
+            // Callers may be on a worker thread; the window is shown on its own.
+            if (owner != null && !owner.Dispatcher.CheckAccess())
+            {
+                owner.Dispatcher.BeginInvoke(new Action(() => ShowInner(owner, message)));
+                return;
+            }
+
             MessageBox control = owner?.GetChild<MessageBox>();
             if (control != null)
             {
