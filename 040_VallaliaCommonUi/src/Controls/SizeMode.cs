@@ -6,6 +6,7 @@ namespace Vallalia.Common.Ui.Controls
     public enum SizeMode
     {
         None,
+        Normal = None,
         Uniform,
         UniformStretch
     }
