@@ -1,4 +1,6 @@
 using System;
+using AuthenticationStatusEnum = Vallalia.Portal.Connection.AuthenticationStatusEnum;
+using AuthenticationStautsChanged = Vallalia.Portal.Connection.AuthenticationStautsChanged;
 using System.Collections.Generic;
 
 namespace Vallalia.Kanzlei.Scan.Portal.Connection

@@ -6,6 +6,7 @@ using Vallalia.Kanzlei.Scan.Portal.Connection;
 using Vallalia.Stubs.Portal;
 using Xunit;
 using PortalSettings = Vallalia.Kanzlei.Scan.Portal.Connection.Properties.Settings;
+using AuthenticationStatusEnum = Vallalia.Portal.Connection.AuthenticationStatusEnum;
 
 namespace Vallalia.Tests.Scan
 {
