@@ -13,7 +13,7 @@ namespace Vallalia.Stapelscan.V2
     /// </summary>
     internal class PortalConnector
     {
-        public static string PortalDiscovery => "https://portal.example/checkPortalUri.php";
+        public static string PortalDiscovery => System.Configuration.ConfigurationManager.AppSettings["PortalDiscovery"] ?? "https://portal.example/checkPortalUri.php";
 
         /// <summary>
         /// Stays null until a discovery call sets it; until then the derived addresses start with
