@@ -21,6 +21,7 @@ namespace Vallalia.Security
 		/// <summary>
 		/// Same as <see cref="Allowed"/>; the name the account classes use.
 		/// </summary>
-		Granted		= Allowed
+		Granted		= Allowed,
+		Full		= Allowed
 	}
 }

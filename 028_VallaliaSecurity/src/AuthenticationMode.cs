@@ -20,6 +20,14 @@ namespace Vallalia.Security
 		/// <summary>
 		/// Classic logging on where no database is configured; the accounts come from the old files
 		/// </summary>
-		ClassicFileFallback
+		ClassicFileFallback,
+		/// <summary>
+		/// Integrated logging on (the Windows account of the session)
+		/// </summary>
+		IntegrierteAnmeldung,
+		/// <summary>
+		/// Logging on with user name and password
+		/// </summary>
+		BenutzerName
 	}
 }

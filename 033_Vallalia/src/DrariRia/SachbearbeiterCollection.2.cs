@@ -12,7 +12,7 @@ namespace DrariRia
 	/// </summary>
     /// <typeparam name="T">Erforderlich, da sonst nicht serialisierbar. muss von Sachbearbeiter abgeleitet sein.</typeparam>
 	[Serializable]
-    public class SachbearbeiterCollection<T> : BindingListView<T>
+    public class SachbearbeiterCollection<T> : Vallalia.ComponentModel.BindingListView<T>
         where T : Sachbearbeiter
     {
         /// <summary>

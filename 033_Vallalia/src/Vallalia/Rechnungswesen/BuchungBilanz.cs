@@ -19,7 +19,7 @@ namespace Vallalia.Rechnungswesen
     private Tuple<long, BuchungMulti> multiBuchungVerrechnungTuple;
     private readonly BuchungBilanzZusatzBetraege zusatzBetraege;
     private readonly BuchungZusatzinfo zusatzInfo;
-    private readonly BindingListView<BuchungBilanzTeil> teilbuchungenAll;
+    private readonly Vallalia.ComponentModel.BindingListView<BuchungBilanzTeil> teilbuchungenAll;
     private readonly ReadOnlyCollection<BuchungBilanzTeil> teilbuchungenAllReadOnly;
     /// <summary>
     /// This cache is rebuilt on demand and so is not serialized. Every change to the split list
@@ -43,7 +43,7 @@ namespace Vallalia.Rechnungswesen
     {
       this.zusatzBetraege = new BuchungBilanzZusatzBetraege(this);
       this.zusatzInfo = new BuchungZusatzinfo(this);
-      this.teilbuchungenAll = new BindingListView<BuchungBilanzTeil>();
+      this.teilbuchungenAll = new Vallalia.ComponentModel.BindingListView<BuchungBilanzTeil>();
       this.teilbuchungenAll.ListChanged += this.teilbuchungenAll_ListChanged;
       this.teilbuchungenAllReadOnly = new ReadOnlyCollection<BuchungBilanzTeil>(this.teilbuchungenAll);
       this.temporaryGuid = Guid.NewGuid();
