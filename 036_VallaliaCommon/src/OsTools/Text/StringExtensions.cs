@@ -25,6 +25,11 @@ namespace Vallalia.Common.OsTools.Text
         public static string NullSet(this string value) => string.IsNullOrWhiteSpace(value) ? null : value;
 
         /// <summary>
+        /// Escapes the text for a URI component (null gives an empty text).
+        /// </summary>
+        public static string UrlEncode(this string value) => Uri.EscapeDataString(value ?? string.Empty);
+
+        /// <summary>
         /// Replaces every whitespace character by the replacement (default: removes them).
         /// </summary>
         public static string ReplaceSpaces(this string value, string replacement = "")
