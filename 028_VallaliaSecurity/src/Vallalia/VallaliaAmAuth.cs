@@ -729,7 +729,7 @@ if(current == null)
 throw new AccessDeniedException(Properties.Strings.NotLoggedIn);
 
 userName = current.DbUserName;
-password = SecureStringHelper.SecureStringToString(current.DbPassword);
+password = Vallalia.Common.Strings.SecureStringToString(current.DbPassword);
 }
 
 public static void RegisterAuthCallback(AuthenticationCallback callback)
@@ -870,7 +870,7 @@ switch(acc.LoginStatus)
 {
 case PSQLStatus.Ok:
 userName = sb.DbUserName;
-password = SecureStringHelper.SecureStringToString(sb.DbPassword);
+password = Vallalia.Common.Strings.SecureStringToString(sb.DbPassword);
 break;
 
 case PSQLStatus.KeineFirmen:

@@ -2,6 +2,8 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Text;
+using Vallalia.Common.OsTools.Io;
+using Vallalia.Common.OsTools.Text;
 
 namespace Vallalia.IO
 {
@@ -142,14 +144,11 @@ namespace Vallalia.IO
 		/// </summary>
 		public static string GetUNCName(string drive)
 		{
-			var buffer = new StringBuilder(1024);
-			int length = buffer.Capacity;
 			try
 			{
-				return NativeMethods.WNetGetConnection(drive, buffer, ref length) == 0 ? buffer.ToString() : null;
+				return FileUtils.GetFreigabeForLaufwerk(drive[0]).NullSet();
 			}
 			catch (DllNotFoundException) { return null; }
-			catch (EntryPointNotFoundException) { return null; }
 		}
 
 		/// <summary>
@@ -162,7 +161,7 @@ namespace Vallalia.IO
 			var buffer = new StringBuilder(1024);
 			try
 			{
-				if (NativeMethods.QueryDosDevice(driveLetter + ":", buffer, buffer.Capacity) == 0) return false;
+				if (Vallalia.Interop.NativeMethods.QueryDosDevice(driveLetter + ":", buffer, buffer.Capacity) == 0) return false;
 			}
 			catch (DllNotFoundException) { return false; }
 			catch (EntryPointNotFoundException) { return false; }
@@ -171,15 +170,6 @@ namespace Vallalia.IO
 			if (!target.StartsWith(@"\??\", StringComparison.Ordinal)) return false;
 			path = target.Substring(4);
 			return true;
-		}
-
-		private static class NativeMethods
-		{
-			[System.Runtime.InteropServices.DllImport("mpr.dll", CharSet = System.Runtime.InteropServices.CharSet.Unicode)]
-			internal static extern int WNetGetConnection(string localName, StringBuilder remoteName, ref int length);
-
-			[System.Runtime.InteropServices.DllImport("kernel32.dll", CharSet = System.Runtime.InteropServices.CharSet.Unicode, SetLastError = true)]
-			internal static extern int QueryDosDevice(string deviceName, StringBuilder targetPath, int max);
 		}
 
 		// The namespace Vallalia.IO reaches System.IO.Path's members through this class, as its files call Path.X.

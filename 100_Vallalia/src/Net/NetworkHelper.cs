@@ -27,14 +27,14 @@ namespace Vallalia.Net
 			IntPtr info = IntPtr.Zero;
 			try
 			{
-				if (NativeMethods.NetShareGetInfo(host, shareName, 2, out info) != 0 || info == IntPtr.Zero) return null;
-				return Marshal.PtrToStructure<NativeMethods.SHARE_INFO_2>(info).shi2_path;
+				if (Vallalia.Interop.NativeMethods.NetShareGetInfo(host, shareName, 2, out info) != 0 || info == IntPtr.Zero) return null;
+				return Marshal.PtrToStructure<Vallalia.Interop.NativeMethods.SHARE_INFO_2>(info).shi2_path;
 			}
 			catch (DllNotFoundException) { return null; }
 			catch (EntryPointNotFoundException) { return null; }
 			finally
 			{
-				if (info != IntPtr.Zero) NativeMethods.NetApiBufferFree(info);
+				if (info != IntPtr.Zero) Vallalia.Interop.NativeMethods.NetApiBufferFree(info);
 			}
 		}
 
@@ -57,28 +57,6 @@ namespace Vallalia.Net
 			if (host == "." || host == "127.0.0.1" || string.Equals(host, "localhost", StringComparison.OrdinalIgnoreCase)) host = Environment.MachineName;
 			int dot = host.IndexOf('.');
 			return dot > 0 ? host.Substring(0, dot) : host;
-		}
-
-		private static class NativeMethods
-		{
-			[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
-			internal struct SHARE_INFO_2
-			{
-				public string shi2_netname;
-				public uint shi2_type;
-				public string shi2_remark;
-				public uint shi2_permissions;
-				public uint shi2_max_uses;
-				public uint shi2_current_uses;
-				public string shi2_path;
-				public string shi2_passwd;
-			}
-
-			[DllImport("netapi32.dll", CharSet = CharSet.Unicode)]
-			internal static extern int NetShareGetInfo(string serverName, string netName, int level, out IntPtr bufPtr);
-
-			[DllImport("netapi32.dll")]
-			internal static extern int NetApiBufferFree(IntPtr buffer);
 		}
 	}
 }
