@@ -22,6 +22,10 @@ namespace Vallalia.Security
 		/// Same as <see cref="Allowed"/>; the name the account classes use.
 		/// </summary>
 		Granted		= Allowed,
-		Full		= Allowed
+		Full		= Allowed,
+		/// <summary>
+		/// Fixed by the definition of a built-in group; the user cannot change it.
+		/// </summary>
+		Consecutive	= 2
 	}
 }

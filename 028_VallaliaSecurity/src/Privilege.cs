@@ -118,6 +118,28 @@ namespace Vallalia.Security
 		/// Der Schlüssel, unter dem die Berechtigung für Firma, Objekt oder Bereich abgelegt ist. Werte, die die Berechtigung
 		/// nicht unterscheidet, fließen nicht ein.
 		/// </summary>
+		public static PrivilegeKey BuildKey(PrivilegeId privilege, long firmaId, long objectId, int bereich)
+		{
+			return BuildKey(GetKnownPrivilege(privilege), firmaId, objectId, bereich);
+		}
+
+		/// <summary>
+		/// Wie <see cref="GetEffectiveRights(IPrivilegeHolder, IEnumerable{IGroup}, Privilege, long, long, int, out string)"/>;
+		/// eine Firma eines durch Kennwort geschützten Mandanten bleibt aber verweigert.
+		/// </summary>
+		public static AccessState GetEffectiveRights(IPrivilegeHolder holder, IEnumerable<IGroup> groups, IDictionary<long, IProtectedMandant> protectedMandanten, Privilege privilege, long firmaId, long objectId, int bereichNr, out string reason)
+		{
+			if (protectedMandanten != null && firmaId != 0) {
+				foreach (IProtectedMandant mandant in protectedMandanten.Values) {
+					if (mandant.FirmaIds != null && Array.IndexOf(mandant.FirmaIds, firmaId) >= 0) {
+						reason = "Verweigert, denn der Mandant " + mandant.Name + " ist durch ein Kennwort geschützt.";
+						return AccessState.Denied;
+					}
+				}
+			}
+			return GetEffectiveRights(holder, groups, privilege, firmaId, objectId, bereichNr, out reason);
+		}
+
 		public static PrivilegeKey BuildKey(Privilege privilege, long firmaId, long objectId, int bereich)
 		{
 			if (privilege == null)

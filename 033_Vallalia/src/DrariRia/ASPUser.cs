@@ -417,7 +417,7 @@ namespace DrariRia
 		#region IEntity-Mitglieder
 		AccountType IEntity.EntityType
 		{
-			get { return AccountType.ASP; }
+			get { return AccountType.AspUser; }
 		}
 
 		string IEntity.TypeName

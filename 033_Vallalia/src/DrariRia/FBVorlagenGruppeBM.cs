@@ -18,7 +18,7 @@ namespace DrariRia
         {
             // Each new group gets its own Guid and is fixed to this template kind.
             GruppenGuid = Guid.NewGuid();
-            VorlagenArt = FBVorlagenArt.BeratungsManager;
+            VorlagenArt = Vallalia.FBVorlagenArt.BeratungsManager;
             this.untergruppen = new BindingListView<FBVorlagenGruppeBM>();
             this.beratungsManagerVorlagen = new BindingListView<FBVorlageBMTabelle>();
          }

@@ -18,7 +18,7 @@ namespace DrariRia
         {
             // Each new group gets its own Guid and is fixed to this template kind.
             GruppenGuid = Guid.NewGuid();
-            VorlagenArt = FBVorlagenArt.KorrBausteinBericht;
+            VorlagenArt = Vallalia.FBVorlagenArt.KorrBausteinBericht;
             this.untergruppen = new BindingListView<FBVorlagenGruppeBerBaustein>();
             this.berBausteine = new BindingListView<FBKorrBaustein>();
         }

@@ -19,7 +19,7 @@ namespace DrariRia
         {
             // Each new group gets its own Guid and is fixed to this template kind.
             GruppenGuid = Guid.NewGuid();
-            VorlagenArt = FBVorlagenArt.Dokument;
+            VorlagenArt = Vallalia.FBVorlagenArt.Dokument;
             this.untergruppen = new BindingListView<FBVorlagenGruppeDokument>();
             this.dokumentVorlagen = new BindingListView<FBDokumentVorlage>();
    

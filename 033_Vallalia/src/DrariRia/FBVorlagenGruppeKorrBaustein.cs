@@ -18,7 +18,7 @@ namespace DrariRia
         {
             // Each new group gets its own Guid and is fixed to this template kind.
             GruppenGuid = Guid.NewGuid();
-            VorlagenArt = FBVorlagenArt.KorrBaustein;
+            VorlagenArt = Vallalia.FBVorlagenArt.KorrBaustein;
             this.untergruppen = new BindingListView<FBVorlagenGruppeKorrBaustein>();
             this.korrBausteine = new BindingListView<FBKorrBaustein>();
          }

@@ -196,7 +196,7 @@ namespace DrariRia
                 if (perNatuerliche != null && perNatuerliche.Daten.Eigenschaft != null)
                 {
                     DescriptiveEnumConverter dec 
-                        = new DescriptiveEnumConverter(typeof(Geschlechter));
+                        = new DescriptiveEnumConverter(typeof(Vallalia.Geschlechter));
                     return dec.ConvertToString(
                         perNatuerliche.Daten.Eigenschaft.Geschlecht);
                 }

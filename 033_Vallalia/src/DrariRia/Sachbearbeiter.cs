@@ -865,9 +865,9 @@ namespace DrariRia
                 // Only a clerk with a server account who is not deleted counts as a user.
                 if (HasRole && Geloescht == false)
                 {
-                    return AccountType.User;
+                    return AccountType.Sachbearbeiter;
                 }
-                return AccountType.Application;
+                return AccountType.DisabledSachbearbeiter;
             }
         }
 

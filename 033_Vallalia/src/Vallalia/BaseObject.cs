@@ -227,6 +227,15 @@ namespace Vallalia
 			_propertyChanged?.Invoke(this, e);
 		}
 
+		/// <summary>
+		/// Raises PropertyChanged for a property whose value depends on another object, e.g. a posting's
+		/// open-item list when its additional info changes.
+		/// </summary>
+		internal void RaisePropertyChanged(string propertyName)
+		{
+			OnPropertyChanged(propertyName);
+		}
+
 		void ITransactableObject.Begin()
 		{
 			BeginTransaction();

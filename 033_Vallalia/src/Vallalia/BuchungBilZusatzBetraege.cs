@@ -46,5 +46,6 @@ namespace Vallalia
         SkontoSteuerRichtig,
         [Description("Skonto G-Konto")]
         SkontoGKontoRichtig,
+        SkontoGKontoFalsch,
     }
 }

@@ -8,6 +8,7 @@ namespace Vallalia {
 		/// </summary>
 		Unbekannt = 0,
 		Steuerkanzlei = 1,
-		Unternehmen = 2
+		Unternehmen = 2,
+		Hausverwaltung = 3
 	}
 }

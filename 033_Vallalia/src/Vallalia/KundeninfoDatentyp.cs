@@ -36,6 +36,9 @@ namespace Vallalia
 
         [Description("Workflow-Prüfer-Gruppe")]
         WorkflowPrueferGruppe,
-        Mehrfachauswahl
+        Mehrfachauswahl,
+        SachbearbeiterWKB,
+        WorkflowWKB,
+        WorkflowPruefer
     }
 }

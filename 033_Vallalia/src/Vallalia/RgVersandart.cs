@@ -17,6 +17,9 @@ namespace Vallalia
         ERechnung,
         [Description("vallalia.e-rechnung")]
         NetArchiv,
-        Mail
+        Mail,
+        Internet,
+        Papyrus,
+        Fax
     }
 }

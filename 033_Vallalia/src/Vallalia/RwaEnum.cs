@@ -110,7 +110,11 @@ namespace Vallalia
     [Description("Beginn ergänzende Angaben")]
     BeginnErgaenzendeAngaben = 26,
     [Description("Beginn Kreditwürdigkeitsprüfung")]
-    BeginnKreditwuerdigkeitspruefung = 27
+    BeginnKreditwuerdigkeitspruefung = 27,
+    UeberschriftHell = 28,
+    UeberschriftDunkel = 29,
+    UeberschriftDunkelFett = 30,
+    SummeBlattSeite = 31
 
 
   }

@@ -603,6 +603,7 @@ namespace Vallalia {
         Rabatt = 6,
         
         Vorschuss = 7,
+        Tabelle = 8,
     }
     
     /// <summary>

@@ -116,7 +116,7 @@ namespace Vallalia.Common
         /// <remarks>
         /// Leere Zeichenfolgen oder <c>null</c> werden unverändert zurückgeliefert.
         /// </remarks>
-        public static string AppendText(string text, string append)
+        public static string AppendText(this string text, string append)
         {
             if (!string.IsNullOrEmpty(text))
             {
@@ -135,7 +135,7 @@ namespace Vallalia.Common
         /// <remarks>
         /// Leere Zeichenfolgen oder <c>null</c> werden unverändert zurückgeliefert.
         /// </remarks>
-        public static string PrependText(string text, string prepend)
+        public static string PrependText(this string text, string prepend)
         {
             // Unlike AppendText, an empty separator also returns text unchanged.
             if (string.IsNullOrEmpty(text) || string.IsNullOrEmpty(prepend))

@@ -67,7 +67,7 @@ public class Datenaustausch : BaseObject
 				// A null Objekt resets the key to 0. This goes through the ObjektId setter, so an
 				// Id change also raises ObjektId and sets Changed.
 				ObjektId = value?.Id ?? 0;
-				OnPropertyChanged(new(nameof(Objekt)));
+				OnPropertyChanged(new PropertyChangedEventArgs(nameof(Objekt)));
 			}
 		}
 	}
@@ -88,7 +88,7 @@ public class Datenaustausch : BaseObject
 				// the record as modified. The same order holds for every setter of this record
 				// except ObjektId.
 				Changed = true;
-				OnPropertyChanged(new(nameof(Abrechnungsfirma)));
+				OnPropertyChanged(new PropertyChangedEventArgs(nameof(Abrechnungsfirma)));
 			}
 		}
 	}
@@ -107,7 +107,7 @@ public class Datenaustausch : BaseObject
 			{
 				_kundennummer = value;
 				Changed = true;
-				OnPropertyChanged(new(nameof(Kundennummer)));
+				OnPropertyChanged(new PropertyChangedEventArgs(nameof(Kundennummer)));
 			}
 		}
 	}
@@ -126,7 +126,7 @@ public class Datenaustausch : BaseObject
 			{
 				_liegenschaftnummer = value;
 				Changed = true;
-				OnPropertyChanged(new(nameof(Liegenschaftnummer)));
+				OnPropertyChanged(new PropertyChangedEventArgs(nameof(Liegenschaftnummer)));
 			}
 		}
 	}
@@ -146,7 +146,7 @@ public class Datenaustausch : BaseObject
 			{
 				_name = value;
 				Changed = true;
-				OnPropertyChanged(new(nameof(Name)));
+				OnPropertyChanged(new PropertyChangedEventArgs(nameof(Name)));
 			}
 		}
 	}
@@ -164,7 +164,7 @@ public class Datenaustausch : BaseObject
 			{
 				_strasseHausnummer = value;
 				Changed = true;
-				OnPropertyChanged(new(nameof(StrasseHausnummer)));
+				OnPropertyChanged(new PropertyChangedEventArgs(nameof(StrasseHausnummer)));
 			}
 		}
 	}
@@ -182,7 +182,7 @@ public class Datenaustausch : BaseObject
 			{
 				_pLZ = value;
 				Changed = true;
-				OnPropertyChanged(new(nameof(PLZ)));
+				OnPropertyChanged(new PropertyChangedEventArgs(nameof(PLZ)));
 			}
 		}
 	}
@@ -200,7 +200,7 @@ public class Datenaustausch : BaseObject
 			{
 				_ort = value;
 				Changed = true;
-				OnPropertyChanged(new(nameof(Ort)));
+				OnPropertyChanged(new PropertyChangedEventArgs(nameof(Ort)));
 			}
 		}
 	}
@@ -219,7 +219,7 @@ public class Datenaustausch : BaseObject
 			{
 				_kennzeichenMwSt = value;
 				Changed = true;
-				OnPropertyChanged(new(nameof(KennzeichenMwSt)));
+				OnPropertyChanged(new PropertyChangedEventArgs(nameof(KennzeichenMwSt)));
 			}
 		}
 	}
@@ -238,7 +238,7 @@ public class Datenaustausch : BaseObject
 			{
 				_ausweisLohnanteil = value;
 				Changed = true;
-				OnPropertyChanged(new(nameof(AusweisLohnanteil)));
+				OnPropertyChanged(new PropertyChangedEventArgs(nameof(AusweisLohnanteil)));
 			}
 		}
 	}
@@ -257,7 +257,7 @@ public class Datenaustausch : BaseObject
 			{
 				_umlageAusfallwagnis = value;
 				Changed = true;
-				OnPropertyChanged(new(nameof(UmlageAusfallwagnis)));
+				OnPropertyChanged(new PropertyChangedEventArgs(nameof(UmlageAusfallwagnis)));
 			}
 		}
 	}
@@ -277,7 +277,7 @@ public class Datenaustausch : BaseObject
 			{
 				_satzUmlageAusfallwagnis = value;
 				Changed = true;
-				OnPropertyChanged(new(nameof(SatzUmlageAusfallwagnis)));
+				OnPropertyChanged(new PropertyChangedEventArgs(nameof(SatzUmlageAusfallwagnis)));
 			}
 		}
 	}
@@ -296,7 +296,7 @@ public class Datenaustausch : BaseObject
 			{
 				_umlageNutzerwechselgebuehr = value;
 				Changed = true;
-				OnPropertyChanged(new(nameof(UmlageNutzerwechselgebuehr)));
+				OnPropertyChanged(new PropertyChangedEventArgs(nameof(UmlageNutzerwechselgebuehr)));
 			}
 		}
 	}
@@ -315,7 +315,7 @@ public class Datenaustausch : BaseObject
 			{
 				_kostenverdichtung = value;
 				Changed = true;
-				OnPropertyChanged(new(nameof(Kostenverdichtung)));
+				OnPropertyChanged(new PropertyChangedEventArgs(nameof(Kostenverdichtung)));
 			}
 		}
 	}
@@ -334,7 +334,7 @@ public class Datenaustausch : BaseObject
 			{
 				_brennstoffvorratsbewertung = value;
 				Changed = true;
-				OnPropertyChanged(new(nameof(Brennstoffvorratsbewertung)));
+				OnPropertyChanged(new PropertyChangedEventArgs(nameof(Brennstoffvorratsbewertung)));
 			}
 		}
 	}
@@ -353,7 +353,7 @@ public class Datenaustausch : BaseObject
 			{
 				_aSatzAnforderung = value;
 				Changed = true;
-				OnPropertyChanged(new(nameof(ASatzAnforderung)));
+				OnPropertyChanged(new PropertyChangedEventArgs(nameof(ASatzAnforderung)));
 			}
 		}
 	}
@@ -371,7 +371,7 @@ public class Datenaustausch : BaseObject
 			{
 				_emailASatz = value;
 				Changed = true;
-				OnPropertyChanged(new(nameof(EmailASatz)));
+				OnPropertyChanged(new PropertyChangedEventArgs(nameof(EmailASatz)));
 			}
 		}
 	}
@@ -390,7 +390,7 @@ public class Datenaustausch : BaseObject
 			{
 				_datenaustauschPer = value;
 				Changed = true;
-				OnPropertyChanged(new(nameof(DatenaustauschPer)));
+				OnPropertyChanged(new PropertyChangedEventArgs(nameof(DatenaustauschPer)));
 			}
 		}
 	}
@@ -408,7 +408,7 @@ public class Datenaustausch : BaseObject
 			{
 				_datentraeger = value;
 				Changed = true;
-				OnPropertyChanged(new(nameof(Datentraeger)));
+				OnPropertyChanged(new PropertyChangedEventArgs(nameof(Datentraeger)));
 			}
 		}
 	}
@@ -426,7 +426,7 @@ public class Datenaustausch : BaseObject
 			{
 				_eMail = value;
 				Changed = true;
-				OnPropertyChanged(new(nameof(EMail)));
+				OnPropertyChanged(new PropertyChangedEventArgs(nameof(EMail)));
 			}
 		}
 	}
@@ -444,7 +444,7 @@ public class Datenaustausch : BaseObject
 			{
 				_internet = value;
 				Changed = true;
-				OnPropertyChanged(new(nameof(Internet)));
+				OnPropertyChanged(new PropertyChangedEventArgs(nameof(Internet)));
 			}
 		}
 	}

@@ -598,7 +598,7 @@ namespace Vallalia.Kanzlei
                         RechtsformGroessenklassen groessenklasse = (RechtsformGroessenklassen)gkVal;
 
                         // Unlike legal forms, size classes are not de-duplicated here.
-                        if (groessenklasse != RechtsformGroessenklassen.Undefiniert)
+                        if (groessenklasse != RechtsformGroessenklassen.Keine)
                         {
                             groessenklassen.Add(groessenklasse);
                         }

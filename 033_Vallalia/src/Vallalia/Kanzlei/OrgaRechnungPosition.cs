@@ -377,7 +377,7 @@ namespace Vallalia.Kanzlei
 					break;
 			}
 
-			Kostenstelle ktr = artikel.ResolvedKTr;
+			Rechnungswesen.Kostenstelle ktr = artikel.ResolvedKTr;
 
 			// A resolved cost object wins; otherwise the article's stored number is used.
 			if (ktr == null)
@@ -385,7 +385,7 @@ namespace Vallalia.Kanzlei
 			else
 				this.KTrNr = (long?) ktr.Nummer;
 
-			Kostenstelle solmerex = artikel.ResolvedSolmeRex;
+			Rechnungswesen.Kostenstelle solmerex = artikel.ResolvedSolmeRex;
 
 			if (solmerex == null)
 				this.SolmeRexNr = artikel.ResolvedSolmeRexNr;

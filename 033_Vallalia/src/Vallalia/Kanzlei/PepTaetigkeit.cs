@@ -183,7 +183,7 @@ namespace Vallalia.Kanzlei
                     if (checkSachbearbeiter && !pt.Geloescht && pt.Sachbearbeiter.Count > 0)
                     {
                         this.taetigkeitSbCount++;
-                        Sachbearbeiter firstSb = pt.Sachbearbeiter[0];
+                        Sachbearbeiter firstSb = ((IList<Sachbearbeiter>)pt.Sachbearbeiter)[0];
                         PepTaetigkeit ptAlt;
                         if (this.taetigkeitFirstSbIdDict.TryGetValue(firstSb.Id, out ptAlt))
                             pt.InputErrorMessage = String.Format("SB {0} ({1}) ist in Tätigkeit {2} ({3}) bereits an erster Stelle zugeordnet",

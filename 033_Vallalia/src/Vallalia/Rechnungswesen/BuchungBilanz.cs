@@ -664,7 +664,7 @@ namespace Vallalia.Rechnungswesen
       counterKey1 = 0;
       counterType = ObjectCounterType.None;
       // If the type, the amount kind or the business year is missing, no counter is used.
-      if (typ == BuchungBilanzTypen.None || betragTyp == BuchungswertKennzeichen.None || wirtschaftsjahrId == 0)
+      if (typ == BuchungBilanzTypen.Undefiniert || betragTyp == BuchungswertKennzeichen.Unbekannt || wirtschaftsjahrId == 0)
         return false;
 
       if (typ != BuchungBilanzTypen.Finanzbuchhaltung)

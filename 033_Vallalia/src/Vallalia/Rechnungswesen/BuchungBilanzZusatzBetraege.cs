@@ -138,7 +138,7 @@ namespace Vallalia.Rechnungswesen
 
         public BuchungBilanzZusatzBetr CreateZusatz(BuchungBilZusatzBetraege typ)
         {
-            if (typ == BuchungBilZusatzBetraege.None)
+            if (typ == BuchungBilZusatzBetraege.Undefiniert)
             {
                 throw new ArgumentException("Keinen Zusatzbetragstypen angegeben.", "typ");
             }

@@ -64,7 +64,7 @@ namespace Vallalia.Rechnungswesen
 		/// </summary>
 		public BuchungZusatzInfoSondermeldungOSS(SondermeldungOSSUmsatzArten umsatzart)
 		{
-			if (umsatzart == SondermeldungOSSUmsatzArten.None)
+			if (umsatzart == SondermeldungOSSUmsatzArten.Unknown)
 				throw new ArgumentException("Keine Umsatzart angegeben.", "umsatzart");
 			Umsatzart = umsatzart;
 		}
@@ -282,7 +282,7 @@ namespace Vallalia.Rechnungswesen
 		{
 			if (buchOss == null)
 				throw new ArgumentNullException("buchOss");
-			if (buchOss.Umsatzart == SondermeldungOSSUmsatzArten.None)
+			if (buchOss.Umsatzart == SondermeldungOSSUmsatzArten.Unknown)
 				throw new ArgumentException("Keine Umsatzart in den übergebenen OSS Angaben gesetzt.", "buchOss");
 
 			BuchungZusatzInfoSondermeldungOSS result = new BuchungZusatzInfoSondermeldungOSS(buchOss.Umsatzart)

@@ -90,7 +90,7 @@ namespace Vallalia.Rechnungswesen
 		/// <summary>
 		/// Required. Deleting the referenced Mandant deletes this record with it.
 		/// </summary>
-		[RequiredAttribute(true)]
+		[@RequiredAttribute(true)]
 		[OnReferredDeletedAttribute(DeleteReferrerAction.Cascade)]
 		[DefaultValue((String)null)]
 		public virtual DrariRia.Mandant Mandant
@@ -117,7 +117,7 @@ namespace Vallalia.Rechnungswesen
 			}
 		}
 
-		[RequiredAttribute(true)]
+		[@RequiredAttribute(true)]
 		[OnReferredDeletedAttribute(DeleteReferrerAction.Cascade)]
 		[DefaultValue((String)null)]
 		public virtual DrariRia.Wirtschaftsjahr Wirtschaftsjahr

@@ -60,7 +60,7 @@ namespace Vallalia.Rechnungswesen
 		{
 		}
 
-		[RequiredAttribute(true)]
+		[@RequiredAttribute(true)]
 		[OnReferredDeletedAttribute(DeleteReferrerAction.Cascade)]
 		[DefaultValue((String)null)]
 		public virtual Bundesanzeiger Bundesanzeiger
@@ -84,7 +84,7 @@ namespace Vallalia.Rechnungswesen
 			}
 		}
 
-		[RequiredAttribute(true)]
+		[@RequiredAttribute(true)]
 		public virtual BundesanzeigerPosition BaPosition
 		{
 			get { return _baPosition; } 

@@ -20,7 +20,7 @@ namespace Vallalia.Rechnungswesen
       GliederungBerichtTypen typ)
       : base()
     {
-      if (typ == GliederungBerichtTypen.Undefined)
+      if (typ == GliederungBerichtTypen.None)
         throw new ArgumentException("Keinen Typen angegeben.", "typ");
 
       // The throw expression rejects null before anything is assigned to the base.
@@ -41,7 +41,7 @@ namespace Vallalia.Rechnungswesen
     internal GliederungBericht(Gliederung gliederung, GliederungBerichtTypen typ)
       : base()
     {
-      if (typ == GliederungBerichtTypen.Undefined)
+      if (typ == GliederungBerichtTypen.None)
         throw new ArgumentException("Keinen Typen angegeben.", "typ");
 
       Gliederung = (gliederung != null)

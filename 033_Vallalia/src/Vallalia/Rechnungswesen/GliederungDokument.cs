@@ -1525,7 +1525,7 @@ namespace Vallalia.Rechnungswesen
 			// and within a group in dictionary order, without sorting. Deleted comments are not
 			// filtered out here.
 			if ( 
-				zuordnung == GliederungKontoKommentar.ReweKommentarZuordnung.Undefiniert ||
+				zuordnung == GliederungKontoKommentar.ReweKommentarZuordnung.Keine ||
 				zuordnung == GliederungKontoKommentar.ReweKommentarZuordnung.Gliederungsposition 
 				)
 			{
@@ -1546,7 +1546,7 @@ namespace Vallalia.Rechnungswesen
 			}
 
 			if (
-				zuordnung == GliederungKontoKommentar.ReweKommentarZuordnung.Undefiniert ||
+				zuordnung == GliederungKontoKommentar.ReweKommentarZuordnung.Keine ||
 				zuordnung == GliederungKontoKommentar.ReweKommentarZuordnung.Konto
 				)
 			{
@@ -1566,7 +1566,7 @@ namespace Vallalia.Rechnungswesen
 			}
 
 			if (
-				zuordnung == GliederungKontoKommentar.ReweKommentarZuordnung.Undefiniert ||
+				zuordnung == GliederungKontoKommentar.ReweKommentarZuordnung.Keine ||
 				zuordnung == GliederungKontoKommentar.ReweKommentarZuordnung.Buchung
 				)
 			{
@@ -1586,7 +1586,7 @@ namespace Vallalia.Rechnungswesen
 			}
 
 			if (
-				zuordnung == GliederungKontoKommentar.ReweKommentarZuordnung.Undefiniert ||
+				zuordnung == GliederungKontoKommentar.ReweKommentarZuordnung.Keine ||
 				zuordnung == GliederungKontoKommentar.ReweKommentarZuordnung.Dauerbuchung
 				)
 			{
@@ -1606,7 +1606,7 @@ namespace Vallalia.Rechnungswesen
 			}
 
 			if (
-				zuordnung == GliederungKontoKommentar.ReweKommentarZuordnung.Undefiniert ||
+				zuordnung == GliederungKontoKommentar.ReweKommentarZuordnung.Keine ||
 				zuordnung == GliederungKontoKommentar.ReweKommentarZuordnung.Rechnungsabgrenzung
 				)
 			{
@@ -1626,7 +1626,7 @@ namespace Vallalia.Rechnungswesen
 			}
 
 			if (
-				zuordnung == GliederungKontoKommentar.ReweKommentarZuordnung.Undefiniert ||
+				zuordnung == GliederungKontoKommentar.ReweKommentarZuordnung.Keine ||
 				zuordnung == GliederungKontoKommentar.ReweKommentarZuordnung.KAMBuchung
 				)
 			{

@@ -29,7 +29,7 @@ namespace Vallalia.Rechnungswesen
       string vorlage)
       : base()
     {
-      if (typ == GliederungExternVorlageTyp.Undefined)
+      if (typ == GliederungExternVorlageTyp.Undefiniert)
         throw new ArgumentException("Ungültigen Typen angegeben.", "typ");
 
       if (string.IsNullOrEmpty(laufwerk))

@@ -453,7 +453,7 @@ namespace Vallalia.Rechnungswesen
                         // When accounts are switched on, a value transfer of Ohne would make the
                         // accounts contribute nothing, so it is raised to SaldoMitEB. This is
                         // skipped while the record is being loaded.
-                        if (!Initializing && WertUebernahmeKonten == GliederungWertUebernahmeKonten.Ohne && Position != null)
+                        if (!Initializing && WertUebernahmeKonten == GliederungWertUebernahmeKonten.None && Position != null)
                         {
                             WertUebernahmeKonten = GliederungWertUebernahmeKonten.SaldoMitEB;
                         }

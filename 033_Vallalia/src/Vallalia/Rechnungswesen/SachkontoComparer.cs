@@ -262,7 +262,7 @@ namespace Vallalia.Rechnungswesen
 
 			// Only the Plankonto format splits by Stellen. Every other format falls through to the
 			// plain string comparison below.
-			if (this.kontenplan.Typ == KontenplanFormatTypes.Plankonto)
+			if (this.kontenplan.Typ == KontenplanTypen.Numerisch)
 			{
 				bool x_is_sotring_number = long.TryParse(comparerOriginal_x, out long result_x);
 				bool has_x_dc_nummer = false;

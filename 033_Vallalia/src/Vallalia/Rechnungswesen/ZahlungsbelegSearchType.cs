@@ -14,6 +14,6 @@ namespace Vallalia.Rechnungswesen
 
     public enum ZahlungsbelegSearchBetragType
     {
-        Exact, LessEqualThan, GreaterEqualThan, DiscrepancyInPercentage
+        None, Exact, LessEqualThan, GreaterEqualThan, DiscrepancyInPercentage
     }
 }

@@ -14,7 +14,7 @@ namespace Vallalia.Security
         /// True unless the active Firma is a Hausverwaltung. With no account, or an active firm
         /// that is not a Firma, the comparison is false, so this returns true.
         /// </summary>
-        public static bool HasActiveFirmaArtikel(this IAccount account) => !((account?.ActiveFirma as Firma)?.Art == FirmaArten.Hausverwaltung);
+        public static bool HasActiveFirmaArtikel(this IAccount account) => !((account?.ActiveFirma as Firma)?.Art == FirmenArt.Hausverwaltung);
 
         /// <summary>
         /// Null when there is no account or the active firm is not a Firma.

@@ -1054,7 +1054,7 @@ namespace Vallalia.Security
 		AccountType IEntity.EntityType
 		{
 			// Built-in groups are reported as system accounts.
-			get { return !this.IsBuiltIn ? AccountType.Group : AccountType.SystemAccount; }
+			get { return !this.IsBuiltIn ? AccountType.CustomGroup : AccountType.BuiltInGroup; }
 		}
 
 		string IEntity.TypeName

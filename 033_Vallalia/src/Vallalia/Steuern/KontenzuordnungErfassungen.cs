@@ -188,7 +188,7 @@ namespace Vallalia.Steuern
 		private static string GetKey(long buchungId, BuchungBilZusatzBetraege zus)
 		{
 			var ret = buchungId.ToString();
-			if (zus != BuchungBilZusatzBetraege.None)
+			if (zus != BuchungBilZusatzBetraege.Undefiniert)
 				ret += string.Format(".{0}", zus);
 			return ret;
 		}

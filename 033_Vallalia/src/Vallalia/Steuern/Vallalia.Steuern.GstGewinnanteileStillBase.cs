@@ -379,7 +379,7 @@ FinanzamtId {
         private decimal _beteiligung;
         private decimal _gewinnanteil;
         private int _orderKennung;
-        private Vallalia.GstWirtschaftsjahr _wirtschaftsjahr = null;
+        private Vallalia.GstWirtschaftsjahr _wirtschaftsjahr;
         private string _name = default(string);
         private string _vorname = default(string);
         private string _betriebName = default(string);

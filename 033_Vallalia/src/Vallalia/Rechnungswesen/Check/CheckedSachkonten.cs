@@ -193,7 +193,7 @@ namespace Vallalia.Rechnungswesen.Check {
 		public Boolean IsCheckable(CheckedSachkontoPropertyTypes propertyType) {
 			// Returns false for Undefiniert and HauptKonto. HauptKonto is therefore never
 			// checkable, regardless of the client check further down.
-			if(CheckedSachkontoPropertyTypes.Undefiniert == propertyType) return false;
+			if(CheckedSachkontoPropertyTypes.None == propertyType) return false;
 			if(CheckedSachkontoPropertyTypes.HauptKonto == propertyType) return false;
 			// Each closing type drops the check field that does not exist for it. With Abschluss
 			// undefiniert, both BilanzGuv fields stay checkable.
@@ -211,10 +211,10 @@ namespace Vallalia.Rechnungswesen.Check {
 		/// Hier können Globale prüfeigenschaften an- und auch ausgeschaltet werden.
 		/// </remarks>
 		public Boolean IsCheckable(CheckedSachkontenGlobalTypes globalType) {
-			if(CheckedSachkontenGlobalTypes.Undefiniert == globalType) return false; // Wenn es ein unbekannter Typ ist.
+			if(CheckedSachkontenGlobalTypes.None == globalType) return false; // Wenn es ein unbekannter Typ ist.
 			// Global checks apply only when at most one side is an archive. The archive-to-archive
 			// factory sets both sides, so it never gets global checks.
-			if(ArchivKennzeichnen.Undefiniert != this.CurrentArchiv && ArchivKennzeichnen.Undefiniert != this.CompareArchiv) return false; // Beim Vergleich zweier Archive gibt es keine globalen Prüfungen.
+			if(ArchivKennzeichnen.None != this.CurrentArchiv && ArchivKennzeichnen.None != this.CompareArchiv) return false; // Beim Vergleich zweier Archive gibt es keine globalen Prüfungen.
 			return true;
 		}
 		#endregion // Externe Hilfsfunktionen für das hinzufügen, Entfernen und Prüfen von Konten

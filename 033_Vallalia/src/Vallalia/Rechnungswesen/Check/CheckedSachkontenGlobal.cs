@@ -12,7 +12,7 @@ namespace Vallalia.Rechnungswesen.Check {
 		/// CreateGlobal.
 		/// </summary>
 		internal CheckedSachkontenGlobal(CheckedSachkonten parent, CheckedSachkontenGlobalTypes globalType, String infoText) {
-			if(CheckedSachkontenGlobalTypes.Undefiniert == globalType) throw new ArgumentException("Keinen globalen Typen angegeben.", "globalType");
+			if(CheckedSachkontenGlobalTypes.None == globalType) throw new ArgumentException("Keinen globalen Typen angegeben.", "globalType");
 			if(null == parent) throw new ArgumentNullException("parent");
 			this.Parent = parent;
 			this.GlobalType = globalType;

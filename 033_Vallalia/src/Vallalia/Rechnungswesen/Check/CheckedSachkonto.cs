@@ -67,7 +67,7 @@ namespace Vallalia.Rechnungswesen.Check {
 			// A missing compare account (CompareKontoId 0) is never reported as differing, even
 			// when the account numbers differ.
 			get {
-				if(ArchivKennzeichnen.Undefiniert == this.Parent.CompareArchiv) return false; // Ohne Vergleichsarchiv gibt es keine Unterschiede in der Kontonummer.
+				if(ArchivKennzeichnen.None == this.Parent.CompareArchiv) return false; // Ohne Vergleichsarchiv gibt es keine Unterschiede in der Kontonummer.
 				if(!this.HasCompareKonto) return false; // Nicht im Vergleich vorhanden kann auch keine Verglichen werden.
 				// Plain ordinal comparison, so two null numbers count as equal and leading zeros
 				// or spacing count as a difference.

@@ -11,7 +11,7 @@ namespace Vallalia.Rechnungswesen.Check {
 		/// adds the instance to the parent's collections.
 		/// </summary>
 		internal CheckedSachkontoProperty(CheckedSachkonto parent, CheckedSachkontoPropertyTypes propertyType, String currentValueDisplay, String compareValueDisplay, String infoText) {
-			if(CheckedSachkontoPropertyTypes.Undefiniert == propertyType) throw new ArgumentException("Keine Eigenschaft angegeben.", "propertyType");
+			if(CheckedSachkontoPropertyTypes.None == propertyType) throw new ArgumentException("Keine Eigenschaft angegeben.", "propertyType");
 			if(null == parent) throw new ArgumentNullException("parent");
 			this.Parent = parent;
 			this.PropertyType = propertyType;

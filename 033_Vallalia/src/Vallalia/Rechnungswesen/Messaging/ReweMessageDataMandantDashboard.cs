@@ -13,8 +13,8 @@ namespace Vallalia.Rechnungswesen.Messaging {
 			// Only the two dashboard message types are accepted, and undefined program or action
 			// values are rejected, so every instance can be merged by type.
 			if(ReweMessageType.MandantDashboardMsgDashboard != typ && ReweMessageType.MandantDashboardMsgFibu != typ) throw new ArgumentException("Ungültige Typenangabe", "typ");
-			if(ReweMessageDataMandantDashboardPrograms.Undefiniert == program) throw new ArgumentException("Unbekannt Programm/Modul angabe.", "program");
-			if(ReweMessageDataMandantDashboardActions.Undefiniert == actions) throw new ArgumentException("Unbekannt Aktionsangabe.", "actions");
+			if(ReweMessageDataMandantDashboardPrograms.Unknown == program) throw new ArgumentException("Unbekannt Programm/Modul angabe.", "program");
+			if(ReweMessageDataMandantDashboardActions.None == actions) throw new ArgumentException("Unbekannt Aktionsangabe.", "actions");
 			this.Typ = typ;
 			this.Program = program;
 			this.Bis = bis;

@@ -1,0 +1,43 @@
+namespace Vallalia.Rechnungswesen
+{
+	/// <summary>Art eines vom Bilanzmanager gebuchten oder angeforderten Ergebnisses; 0 heißt: nichts angefordert.</summary>
+	public enum BilanzergebnisTyp
+	{
+		SbAfa = 1,
+		SbSAfa = 2,
+		SbAutoUmb = 3,
+		SbLatenteSteuern = 4,
+		RueckstellungSolmeRex = 5,
+		HbAfa = 6,
+		HbAutoUmb = 7,
+		HbLatenteSteuern = 8,
+		RueckstellungGewSt = 9,
+		HbIAB = 10,
+		SbGSt = 11,
+		SbSolmeRex = 12,
+		UStVA = 13,
+		USt = 14,
+		SbErgebnis = 15,
+		SbErgebnisVerteilt = 16,
+		SbIAB = 17,
+		HbGSt = 18,
+		HbSolmeRex = 19,
+		Schuldzins = 20,
+		HbUStVA = 21,
+		HbErgebnis = 22,
+		HbErgebnisVerteilt = 23,
+		RueckstellungSolmeRexSolz = 24,
+		RueckstellungSolmeRexTantiemen = 25,
+		HbSAfa = 26,
+		RueckstellungSolmeRexFordVj = 27,
+		RueckstellungSolmeRexSolzFordVj = 28,
+		FSt = 29,
+		KapSt = 30,
+		EkvGesamtergebnis = 31,
+		RueckstellungGSt = 32,
+		ErgebnisVerteilt = 33,
+		Ergebnis = 34,
+		ObjektErgebnisVerteilt = 35,
+		ObjektErgebnis = 36,
+	}
+}

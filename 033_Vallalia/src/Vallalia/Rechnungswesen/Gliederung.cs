@@ -1,0 +1,109 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Drawing;
+
+namespace Vallalia.Rechnungswesen
+{
+	/// <summary>
+	/// Eine Gliederung (Bilanz, GuV, BWA, ...) eines Mandanten oder der Vorlagen mit ihren Positionen.
+	/// </summary>
+	[Serializable]
+	public class Gliederung : GliederungBase
+	{
+		private readonly List<GliederungPosition> positionenAll = new List<GliederungPosition>();
+		private DateTime auswertungsdatum = DateTime.Today;
+		private bool changedForUserEdit;
+
+		/// <summary>
+		/// Alle Positionen, auch die gelöschten.
+		/// </summary>
+		internal ReadOnlyCollection<GliederungPosition> PositionenAll
+		{
+			get { return positionenAll.AsReadOnly(); }
+		}
+
+		/// <summary>
+		/// Gibt das Stichtagsdatum zurück, für das die Positionsdaten gelten, oder legt es fest.
+		/// </summary>
+		public DateTime Auswertungsdatum
+		{
+			get { return auswertungsdatum; }
+			set
+			{
+				if (auswertungsdatum != value)
+				{
+					auswertungsdatum = value;
+					ClearPositionCaches();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Zeigt an, ob Änderungen an der Gliederung als Benutzeränderung gelten.
+		/// </summary>
+		public bool ChangedForUserEdit
+		{
+			get { return changedForUserEdit; }
+			set { changedForUserEdit = value; }
+		}
+
+		/// <summary>
+		/// Der Schriftstil, mit dem Positionen ohne eigenen Schriftstil angezeigt werden.
+		/// </summary>
+		public new FontStyle FontStyleDefault
+		{
+			get { return (FontStyle)base.FontStyleDefault; }
+			set { base.FontStyleDefault = (int)value; }
+		}
+
+		/// <summary>
+		/// Die Schriftgröße, mit der Positionen ohne eigene Schriftgröße angezeigt werden.
+		/// </summary>
+		public float FontSizeDisplay
+		{
+			get { return FontSizeDefault > 0 ? (float)FontSizeDefault : 8f; }
+		}
+
+		/// <summary>
+		/// Die Schriftart, mit der Positionen ohne eigene Schriftart angezeigt werden.
+		/// </summary>
+		public string FontNameDisplay
+		{
+			get { return String.IsNullOrEmpty(FontNameDefault) ? "Arial" : FontNameDefault; }
+		}
+
+		/// <summary>
+		/// Sucht die nicht gelöschte Position mit der angegebenen Positionsnummer.
+		/// </summary>
+		public GliederungPosition FindPosition(int nummer)
+		{
+			return positionenAll.Find(p => !p.Geloescht && p.Nummer == nummer);
+		}
+
+		/// <summary>
+		/// Sucht die nicht gelöschte Position mit der angegebenen Id.
+		/// </summary>
+		public GliederungPosition FindPosition(long id)
+		{
+			return positionenAll.Find(p => !p.Geloescht && p.Id == id);
+		}
+
+		/// <summary>
+		/// Sucht die nicht gelöschte Position, die aus der Archivposition mit der angegebenen Id stammt.
+		/// </summary>
+		public GliederungPosition FindPositionByArchiv(long archivPositionId)
+		{
+			return positionenAll.Find(p => !p.Geloescht && p.ArchivPositionId == archivPositionId);
+		}
+
+		/// <summary>
+		/// Verwirft die zwischengespeicherten aktuellen Daten aller Positionen.
+		/// </summary>
+		public void ClearPositionCaches()
+		{
+			foreach (GliederungPosition position in positionenAll)
+				position.ClearPositionCaches();
+		}
+	}
+}
