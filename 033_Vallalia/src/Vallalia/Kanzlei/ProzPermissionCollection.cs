@@ -52,7 +52,7 @@ namespace Vallalia.Kanzlei
 			return perm;
 			}
 
-		public ProzPermissionItem AddPermission(Security.UserGroup group)
+		public ProzPermissionItem AddPermission(Vallalia.Security.UserGroup group)
 			{
 			if (group == null)
 				throw new ArgumentNullException(nameof(group));
@@ -294,7 +294,7 @@ namespace Vallalia.Kanzlei
 			}
 
 		public static ProzPermissionCollection Deserialize(
-			byte[] data, Security.UserAccounts accounts, long firmaId)
+			byte[] data, Vallalia.Security.UserAccounts accounts, long firmaId)
 			{
 			if (accounts == null)
 				throw new ArgumentNullException(nameof(accounts));
@@ -366,7 +366,7 @@ namespace Vallalia.Kanzlei
 
 				foreach (var data2 in result.groupPermissions)
 					{
-					Security.UserGroup sb = null;
+					Vallalia.Security.UserGroup sb = null;
 					foreach (var sb2 in accounts.Groups)
 						{
 						if (sb2.Id == data2.Key)
@@ -397,12 +397,12 @@ namespace Vallalia.Kanzlei
 		/// <summary>
 		/// Stellt fest, ob der Sachbearbeiter Mitglied der Gruppe ist
 		/// </summary>
-		public static bool GroupContainsSachbearbeiter(Security.UserGroup group, long sbId)
+		public static bool GroupContainsSachbearbeiter(Vallalia.Security.UserGroup group, long sbId)
 			{
 			if (group == null)
 				throw new ArgumentNullException(nameof(group));
 
-			if (group.BuiltInId == Security.BuiltInGroupId.SharedMailboxes)
+			if (group.BuiltInId == Vallalia.Security.BuiltInGroupId.SharedMailboxes)
 				return true;
 
 			return group.ContainsSachbearbeiter(sbId);
