@@ -59,7 +59,7 @@ namespace DrariRia {
             }
         }
         [DisplayName("Beschäftigungsbeginn")]
-        [TypeConverter(typeof(ComponentModel.DateConverter))]
+        [TypeConverter(typeof(Vallalia.ComponentModel.DateConverter))]
         [DisplayFormat("dd.MM.yyyy")]
         public virtual DateTime Beschaeftigungsbeginn
         {
@@ -75,7 +75,7 @@ namespace DrariRia {
             }
         }
         [DisplayName("Probezeit bis")]
-        [TypeConverter(typeof(ComponentModel.DateConverter))]
+        [TypeConverter(typeof(Vallalia.ComponentModel.DateConverter))]
         [DisplayFormat("dd.MM.yyyy")]
         public virtual DateTime ProbezeitBis
         {
@@ -91,7 +91,7 @@ namespace DrariRia {
             }
         }
         [DisplayName("Beschäftigungsende")]
-        [TypeConverter(typeof(ComponentModel.DateConverter))]
+        [TypeConverter(typeof(Vallalia.ComponentModel.DateConverter))]
         [DisplayFormat("dd.MM.yyyy")]
         public virtual DateTime Beschaeftigungsende
         {

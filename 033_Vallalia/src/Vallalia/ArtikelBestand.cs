@@ -3,6 +3,7 @@ using System.ComponentModel;
 using Vallalia;
 using Vallalia.ComponentModel;
 using DrariRia;
+using ArtikelBase = Vallalia.Kanzlei.ArtikelBase;
 
 namespace Vallalia
 {

@@ -4,6 +4,7 @@ namespace Vallalia.Rechnungswesen
 {
 	using System;
 	using System.ComponentModel;
+	using Vallalia.ComponentModel;
 	using System.Windows.Forms;
 	
 	using Vallalia.Ipro;
