@@ -162,7 +162,7 @@ namespace Vallalia.Kanzlei
 			set 
 			{
 				// The field starts at the enum value 0. GetColumnError rejects
-				// AuftragFieldBereiche.None, so a new instance fails validation until
+				// AuftragFieldBereiche.Kein, so a new instance fails validation until
 				// Auftragstypen is set.
 				if ((_auftragstypen != value)) 
 				{ 
@@ -305,7 +305,7 @@ namespace Vallalia.Kanzlei
 				case "Auftragstypen":
 					// Only the exact value None is rejected. Any other value, including an
 					// undefined number, passes.
-					if (Auftragstypen == AuftragFieldBereiche.None) { return ("Geben Sie an, für welchen Auftragstypen das Eingabefeld erscheinen soll."); }
+					if (Auftragstypen == AuftragFieldBereiche.Kein) { return ("Geben Sie an, für welchen Auftragstypen das Eingabefeld erscheinen soll."); }
 					break;
 			}
 			// Unknown column names and valid values both return an empty string, never null.

@@ -112,8 +112,8 @@ namespace Vallalia.Kanzlei
 				// The ReadOnlyAttribute has no public setter, so its private field is set through
 				// reflection. If the field is not found, the call is skipped and the attribute
 				// keeps its current value.
-				var field = readOnlyAttribute.GetType().GetField("isReadOnly", BindingFlags.NonPublic | BindingFlags.Instance);
-				field?.SetValue(readOnlyAttribute, !anlagSpalte.IsNumber);
+				var @field = readOnlyAttribute.GetType().GetField("isReadOnly", BindingFlags.NonPublic | BindingFlags.Instance);
+				@field?.SetValue(readOnlyAttribute, !anlagSpalte.IsNumber);
 
 				return anlagSpalte;
 			}
@@ -131,8 +131,8 @@ namespace Vallalia.Kanzlei
 
 				// Summenfeld nur bei Zahlen zulässig
 				var readOnlyAttribute = (ReadOnlyAttribute)TypeDescriptor.GetProperties(GetType())[nameof(Summe)].Attributes[typeof(ReadOnlyAttribute)];
-				var field = readOnlyAttribute.GetType().GetField("isReadOnly", BindingFlags.NonPublic | BindingFlags.Instance);
-				field?.SetValue(readOnlyAttribute, !value.IsNumber);
+				var @field = readOnlyAttribute.GetType().GetField("isReadOnly", BindingFlags.NonPublic | BindingFlags.Instance);
+				@field?.SetValue(readOnlyAttribute, !value.IsNumber);
 			}
 		}
 

@@ -40,7 +40,7 @@ namespace Vallalia.Kanzlei
         ///<summary>Lokale Variable für die Eigenschaft AllowedStates.</summary>
         private Byte[] _allowedStates =  null;
         ///<summary>Lokale Variable für die Eigenschaft Fortschreibung.</summary>
-        private AuftragFortschreibung _fortschreibung = null;
+        private AuftragFortschreibung _fortschreibung = AuftragFortschreibung.Keine;
 
         #endregion
 		#region CONSTANTS

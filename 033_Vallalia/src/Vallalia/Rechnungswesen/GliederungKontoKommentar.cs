@@ -26,7 +26,9 @@ namespace Vallalia.Rechnungswesen
             Buchung,
             Dauerbuchung,
             Rechnungsabgrenzung,
-            KAMBuchung
+            KAMBuchung,
+            /// <summary>Keine Zuordnung; als Filter (EnumerateAllKommentare) wählt es alle Zuordnungen.</summary>
+            Undefiniert = Keine
         }
 
         #region Properties
