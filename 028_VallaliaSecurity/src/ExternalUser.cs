@@ -52,9 +52,12 @@ namespace Vallalia.Security
 		/// None is 0, the default value of an uninitialised field.
 		/// </summary>
 		None,
-		Admin,
-		Everyone,
+		Administratoren,
+		Jeder,
 		ASPMandanten,
-		WebUser
+		WebUser,
+		Benutzer,
+		PowerUsers,
+		SharedMailboxes
 	}
 }

@@ -129,7 +129,7 @@ namespace Vallalia.Security
 			{
                 // The range check comes before the cast and IsDefined, so large stored ids never
                 // map to a built-in value. Ids outside the range yield None.
-                if (this.Id >= 0 && this.Id <= ushort.MaxValue && ((BuiltInGroupId)this.Id).IsDefined())
+                if (this.Id >= 0 && this.Id <= ushort.MaxValue && Enum.IsDefined(typeof(BuiltInGroupId), (BuiltInGroupId)this.Id))
                 {
                     return (BuiltInGroupId)this.Id;
                 }
