@@ -420,6 +420,14 @@ namespace DrariRia
                 return string.Empty;
             }
         }
+        /// <summary>
+        /// Zeigt an, ob die Anschrift in einem anderen Land als Deutschland liegt.
+        /// </summary>
+        public bool IsAusland()
+        {
+            return Land != null && !string.IsNullOrEmpty(Land.ISOCode2) && !string.Equals(Land.ISOCode2, "DE", System.StringComparison.OrdinalIgnoreCase);
+        }
+
         public string PLZOrt
         {
             // Trim drops the space when either part is empty or null; e.g. PLZ null and Ort "Bonn"

@@ -417,6 +417,16 @@ namespace DrariRia
         #endregion
 
 
+        public override Anschrift GetAnschrift(AnschriftTypes typ)
+        {
+            return typ == AnschriftTypes.Unternehmensanschrift ? AnschriftUntern?.Eigenschaft : base.GetAnschrift(typ);
+        }
+
+        public override string GetBrancheBeruf()
+        {
+            return Branche;
+        }
+
         public override string GetFullName()
         {
             return this.ToString().Trim();

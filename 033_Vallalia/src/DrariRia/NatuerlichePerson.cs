@@ -1130,6 +1130,22 @@ namespace DrariRia
             }
         }
 
+        public override Anschrift GetAnschrift(AnschriftTypes typ)
+        {
+            switch (typ)
+            {
+                case AnschriftTypes.Unternehmensanschrift: return AnschriftUntern?.Eigenschaft;
+                case AnschriftTypes.Urlaubsanschrift: return AnschriftUrlaub?.Eigenschaft;
+                case AnschriftTypes.Wohnanschrift: return AnschriftWohnort?.Eigenschaft;
+                default: return base.GetAnschrift(typ);
+            }
+        }
+
+        public override string GetBrancheBeruf()
+        {
+            return string.IsNullOrEmpty(BerufTaetig) ? BerufErlernt : BerufTaetig;
+        }
+
         public override string GetFullName()
         {
             // The order is Titel1, Vorname1, Vorname2, Titel2, Titel3, Name1, Name2, Titel4. Each

@@ -1421,6 +1421,46 @@ namespace DrariRia
         }
 
         /// <summary>
+        /// Gibt die Anschrift der angegebenen Art zurück oder null, wenn die Person keine solche hat.
+        /// </summary>
+        public virtual Anschrift GetAnschrift(AnschriftTypes typ)
+        {
+            switch (typ)
+            {
+                case AnschriftTypes.Postfachanschrift: return AnschriftPostfach?.Eigenschaft;
+                case AnschriftTypes.Lieferanschrift: return AnschriftLieferung?.Eigenschaft;
+                case AnschriftTypes.Abholanschrift: return AnschriftAbholung?.Eigenschaft;
+                case AnschriftTypes.Korrespondenzanschrift: return AnschriftZustelllung?.Eigenschaft;
+                case AnschriftTypes.Rechnungsanschrift: return AnschriftRechnung?.Eigenschaft;
+                default: return null;
+            }
+        }
+
+        /// <summary>
+        /// Gibt die erste vorhandene Anschrift in der Reihenfolge Korrespondenz-, Unternehmens-, Wohn-, Rechnungs-,
+        /// Postfach-, Liefer- und Abholanschrift zurück.
+        /// </summary>
+        public Anschrift GetBestAnschrift()
+        {
+            foreach (AnschriftTypes typ in new[] { AnschriftTypes.Korrespondenzanschrift, AnschriftTypes.Unternehmensanschrift, AnschriftTypes.Wohnanschrift,
+                AnschriftTypes.Rechnungsanschrift, AnschriftTypes.Postfachanschrift, AnschriftTypes.Lieferanschrift, AnschriftTypes.Abholanschrift })
+            {
+                Anschrift anschrift = GetAnschrift(typ);
+                if (anschrift != null)
+                    return anschrift;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Gibt den Beruf (natürliche Person) bzw. die Branche (juristische Person) zurück.
+        /// </summary>
+        public virtual string GetBrancheBeruf()
+        {
+            return string.Empty;
+        }
+
+        /// <summary>
         /// Ruft den Namen ab.
         /// </summary>
         public virtual string GetFullName()

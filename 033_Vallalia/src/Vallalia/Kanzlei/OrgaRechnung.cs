@@ -505,7 +505,7 @@ namespace Vallalia.Kanzlei
 				case "LastschriftBuchungId":
 					// Any ledger or direct-debit transfer data requires a ledger target. A
 					// direct-debit booking also needs its transfer date.
-					if (FibuTyp == KontoFibuTyp.Keine && (FibuUebernahmeAm != null || LastschriftUebernahmeAm != null
+					if (FibuTyp == Vallalia.FibuTyp.None && (FibuUebernahmeAm != null || LastschriftUebernahmeAm != null
 						|| LastschriftBuchung != null || LastschriftBuchungId > 0))
 						return "Bei einer Fibu- oder Lastschriftübernahme muss das Fibu-Ziel angegeben werden.";
 
@@ -625,7 +625,7 @@ namespace Vallalia.Kanzlei
 			if (anschrift == null)
 				anschrift = person.GetBestAnschrift();
 			Anschrift = anschrift;
-			RdStrasseNrZusatz = anschrift.GetStrasseNrOrPostfach();
+			RdStrasseNrZusatz = anschrift.StrassePostfach;
 			// Foreign postcode, town and country are upper-cased.
 			if (anschrift.IsAusland())
 			{
