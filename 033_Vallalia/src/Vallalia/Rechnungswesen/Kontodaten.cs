@@ -10,8 +10,14 @@ namespace Vallalia.Rechnungswesen
 	/// Brisk) oder an einen Projektkontakt vererbt werden.
 	/// </summary>
 	[Serializable]
-	abstract public class Kontodaten : BaseObject
+	abstract public class Kontodaten : BaseObject, IComparable
 	{
+		/// <summary>Dated records sort by the day they are valid from.</summary>
+		int IComparable.CompareTo(object obj)
+		{
+			return GueltigAb.CompareTo(((Kontodaten)obj).GueltigAb);
+		}
+
 		#region Felder
 		Konto _konto;
 		DateTime _gueltigAb;

@@ -14,8 +14,14 @@ namespace Vallalia.Rechnungswesen
     /// </summary>
     [Serializable()]
     [ArchivStammsatz()]
-    public class Steuerschluesseldaten : BaseObject, ISteuerschluesseldaten
+    public class Steuerschluesseldaten : BaseObject, IComparable, ISteuerschluesseldaten
     {
+        /// <summary>Dated records sort by the day they are valid from.</summary>
+        int IComparable.CompareTo(object obj)
+        {
+            return GueltigAb.CompareTo(((Steuerschluesseldaten)obj).GueltigAb);
+        }
+
         #region Private DataFields
 
         /// <summary>
