@@ -1,6 +1,9 @@
 using System;
 using AuthenticationStatusEnum = Vallalia.Portal.Connection.AuthenticationStatusEnum;
 using AuthenticationStautsChanged = Vallalia.Portal.Connection.AuthenticationStautsChanged;
+using PasswordResetDialog = Vallalia.Portal.Connection.PasswordResetDialog;
+using UnderConstructionForm = Vallalia.Portal.Connection.UnderConstructionForm;
+using UpdateForm = Vallalia.Portal.Connection.UpdateForm;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing;

@@ -8,7 +8,6 @@ using Vallalia.Portal.Connection.Portal;
 using Vallalia.Portal.Connection.Tacho;
 using Vallalia.Portal.Connection.Uploader;
 using Vallalia.Portal.Proxy.Api;
-using Vallalia.System;
 
 namespace Vallalia.Portal.Connection
 {

@@ -24,8 +24,7 @@ namespace Vallalia.Kanzlei.Scan
 			CheckAppSettings();
 			SetLanguage();
 
-			var traceListener = new Vallalia.Common.OsTools.Io.LogFileTraceListener(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "vallalia", "logs"), "ASPClient");
-			traceListener.RotateLogs(30);
+			var traceListener = new Vallalia.Diagnostics.LogFileTraceListener(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "vallalia", "logs"), 30);
 			Trace.Listeners.Add(traceListener);
 
 			ToolStripManager.Renderer = new VallaliaToolStripRenderer();
@@ -69,7 +68,7 @@ namespace Vallalia.Kanzlei.Scan
 					
 					if (autenticatDlg.Sachbearbeiter)
 					{
-						frm_Sachbearbeiter form = new frm_Sachbearbeiter(autenticatDlg);
+						frm_ScanAndSave form = new frm_ScanAndSave(autenticatDlg);
 						singleInstanceManager.ApplicationMessageReceived += form.OnApplicationMessageReceived;
 
 						Application.Run(form);
