@@ -1,4 +1,6 @@
 using Vallalia.Kanzlei.Scan.Portal.Connection.Properties;
+using ObserverStateEnum = Vallalia.Portal.Connection.ObserverStateEnum;
+using ObserverStateType = Vallalia.Portal.Connection.ObserverStateType;
 
 namespace Vallalia.Kanzlei.Scan.Portal.Connection
 {

@@ -5,6 +5,8 @@ using System.Net;
 using System.Text;
 using System.Xml;
 using Vallalia.Kanzlei.Scan.Portal.Connection;
+using DtsStatFile = Vallalia.Portal.Connection.DtsStatFile;
+using Mandant = Vallalia.Portal.Connection.Mandant;
 
 namespace Vallalia.Kanzlei.Scan.Portal.Connection
 {

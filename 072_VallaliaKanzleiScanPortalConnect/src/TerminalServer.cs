@@ -1,5 +1,6 @@
 using System.Net.NetworkInformation;
 using System.ComponentModel;
+using EventHelper = Vallalia.Portal.Connection.EventHelper;
 
 namespace Vallalia.Kanzlei.Scan.Portal.Connection
 {

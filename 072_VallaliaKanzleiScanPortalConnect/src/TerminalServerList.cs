@@ -4,6 +4,7 @@ using System.IO;
 using System.Net;
 using System.Text;
 using System.Threading;
+using ListError = Vallalia.Portal.Connection.ListError;
 
 namespace Vallalia.Kanzlei.Scan.Portal.Connection
 {

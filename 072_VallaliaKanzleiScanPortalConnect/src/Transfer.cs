@@ -6,6 +6,13 @@ using System.Text;
 using System.Threading;
 using Vallalia.Kanzlei.Scan.Portal.Connection;
 using Vallalia.Kanzlei.Scan.Portal.Connection.Properties;
+using DTSCategoryEnum = Vallalia.Portal.Connection.DtsCategoryEnum;
+using TransferComplete = Vallalia.Portal.Connection.TransferComplete;
+using TransferDocumentBM = Vallalia.Portal.Connection.TransferDocumentBM;
+using TransferDocumentDTS = Vallalia.Portal.Connection.TransferDocumentDTS;
+using TransferDocuments = Vallalia.Portal.Connection.TransferDocuments;
+using TransferStatusChanged = Vallalia.Portal.Connection.TransferStatusChanged;
+using TransferStatusEnum = Vallalia.Portal.Connection.TransferStatusEnum;
 
 
 namespace Vallalia.Kanzlei.Scan.Portal.Connection
@@ -151,7 +158,7 @@ namespace Vallalia.Kanzlei.Scan.Portal.Connection
                     Trace.TraceError( "DTSDocTransfer -> Error: " + e.Message + " InnerException:" + e.InnerException );
                 }
                 //DTS-Uploads
-                foreach( var dtsDoc in _transDocs.GetDTSDocumente() )
+                foreach( var dtsDoc in _transDocs.GetDtsDocumente() )
                 {
                     _transChanged.Invoke( dtsDoc, TransferStatusEnum.FileUploading,Resources.PrepareTransfer);
                     // Documents go one after another; a stop only ends the current document, and
@@ -201,7 +208,7 @@ namespace Vallalia.Kanzlei.Scan.Portal.Connection
 
                 // DTAUS documents with an .xml file are sent as type 12; all others send the
                 // category's numeric value.
-                if( doc.Category == DTSCategoryEnum.DTAUS && Path.GetExtension( doc.Filename ).Equals( ".xml", StringComparison.OrdinalIgnoreCase ) )
+                if( doc.Category == DTSCategoryEnum.Dtaus && Path.GetExtension( doc.Filename ).Equals( ".xml", StringComparison.OrdinalIgnoreCase ) )
                 {
                     addParameter( header, boundary, "art", 12.ToString()  );
                 }

@@ -4,6 +4,11 @@ using System.Windows.Forms;
 using Vallalia.Common;
 using System.Drawing;
 using C1.Win.C1FlexGrid;
+using DTSCategoryEnum = Vallalia.Portal.Connection.DtsCategoryEnum;
+using IFileErrorUpload = Vallalia.Portal.Connection.IFileErrorUpload;
+using TransferDocumentBM = Vallalia.Portal.Connection.TransferDocumentBM;
+using TransferDocumentBase = Vallalia.Portal.Connection.TransferDocumentBase;
+using TransferDocumentDTS = Vallalia.Portal.Connection.TransferDocumentDTS;
 
 namespace Vallalia.Kanzlei.Scan.Portal.Connection
 {
@@ -151,7 +156,7 @@ namespace Vallalia.Kanzlei.Scan.Portal.Connection
         {
             switch (cat)
             {
-                case DTSCategoryEnum.DTAUS:
+                case DTSCategoryEnum.Dtaus:
                     return Properties.Resources.CategorieNameFibuDTAUS;
                 case DTSCategoryEnum.Importdateien:
                     return Properties.Resources.CategorieNameFibuImportdateien;

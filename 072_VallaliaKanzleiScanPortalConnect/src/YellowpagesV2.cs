@@ -5,6 +5,7 @@ using System.IO;
 using System.Net;
 using System.Text;
 using System.Threading;
+using YellowePageAction = Vallalia.Portal.Connection.YellowePageAction;
 
 namespace Vallalia.Kanzlei.Scan.Portal.Connection
 {
