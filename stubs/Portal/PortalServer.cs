@@ -1,5 +1,5 @@
-// Stand-in for the tax office portal server (the client scripts anmeldung.php, check_login.php, upload_dts.php, ...
-// under ".../asp.client/<version>"), which can't be had: a small HTTP server on 127.0.0.1 that answers from its own
+// Stand-in for the tax office portal server (the discovery script checkPortalUri.php and the client scripts anmeldung.php,
+// check_login.php, upload_dts.php, ... under ".../asp.client/<version>"), which can't be had: a small HTTP server on 127.0.0.1 that answers from its own
 // store of accounts, sessions and uploaded files. The scan client is pointed at it through its PortalServer setting.
 using System;
 using System.Collections.Generic;
@@ -67,6 +67,9 @@ namespace Vallalia.Stubs.Portal
         /// <summary>The address of the client scripts, for the client's PortalServer setting.</summary>
         public string ScriptAddress => "http://127.0.0.1:" + Port + "/asp.client/1.0.0.9.6";
 
+        /// <summary>The address of the portal's discovery script, for the batch scan's PortalDiscovery setting.</summary>
+        public string DiscoveryAddress => "http://127.0.0.1:" + Port + "/checkPortalUri.php";
+
         public IList<PortalUpload> Uploads { get { lock (_uploads) return _uploads.ToArray(); } }
 
         public PortalAccount AddAccount(PortalAccount account)
@@ -115,9 +118,21 @@ namespace Vallalia.Stubs.Portal
                     return Session(query["sessionid"]) != null ? "1" : "0";
                 case "upload_dts.php":
                     return Upload(request);
+                case "checkPortalUri.php":
+                    return Discover(ReadForm(request)["portal"]);
                 default:
                     throw new InvalidOperationException("unknown script " + script);
             }
+        }
+
+        /// <summary>The server base address for a portal that has accounts here; nothing for another.</summary>
+        private string Discover(string portal)
+        {
+            lock (_accounts)
+                foreach (var account in _accounts)
+                    if (string.Equals(account.Portal, portal, StringComparison.OrdinalIgnoreCase))
+                        return "http://127.0.0.1:" + Port;
+            return string.Empty;
         }
 
         private PortalAccount Session(string sessionId)
