@@ -2,6 +2,7 @@
 
 namespace Vallalia.Data.Online.WebFibu {
     using System;
+    using Vallalia.Rechnungswesen;
     
     
     public partial class FibuServiceClient : System.ServiceModel.ClientBase<IFibuService>, IFibuService, IOnlineService {

@@ -68,10 +68,10 @@ namespace Vallalia.Data.Online.WebFibu
         void EndCheckPermission(System.IAsyncResult result);
 
         [System.ServiceModel.OperationContract]
-        bool CheckPermissionRewe(out string deniedText, long mandantId, RewePermissionTypes permission);
+        bool CheckPermissionRewe(out string deniedText, long mandantId, Vallalia.Rechnungswesen.RewePermissionTypes permission);
 
         [System.ServiceModel.OperationContract(AsyncPattern = true)]
-        System.IAsyncResult BeginCheckPermissionRewe(long mandantId, RewePermissionTypes permission, System.AsyncCallback callback, object asyncState);
+        System.IAsyncResult BeginCheckPermissionRewe(long mandantId, Vallalia.Rechnungswesen.RewePermissionTypes permission, System.AsyncCallback callback, object asyncState);
 
         bool EndCheckPermissionRewe(out string deniedText, System.IAsyncResult result);
 

@@ -1,0 +1,26 @@
+#pragma warning disable 1591
+namespace Vallalia.Data.Online.WebFibu
+{
+    /// <summary>
+    /// The rights of the signed-in user for one mandant, as LoadMandantPrivileges of the Fibu service returns them:
+    /// the flags its callers ask (documents of bookings, comments, cash book, account sheet, bank statement manager).
+    /// </summary>
+    [System.Runtime.Serialization.DataContract(Name = "FibuPrivilege")]
+    [System.Serializable]
+    public class FibuPrivilege
+    {
+        [System.Runtime.Serialization.DataMember] public bool FibuBuchungDokumentAnhaengen { get; set; }
+        [System.Runtime.Serialization.DataMember] public bool FibuBuchungDokumentLoeschen { get; set; }
+        [System.Runtime.Serialization.DataMember] public bool AbschlussBuchungDokumentAnhaengen { get; set; }
+        [System.Runtime.Serialization.DataMember] public bool AbschlussBuchungDokumentLoeschen { get; set; }
+        [System.Runtime.Serialization.DataMember] public bool ReweKommentare { get; set; }
+        [System.Runtime.Serialization.DataMember] public bool ReweKommentareBearbeiten { get; set; }
+        [System.Runtime.Serialization.DataMember] public bool StartKassenbuch { get; set; }
+        [System.Runtime.Serialization.DataMember] public bool StartKontoblatt { get; set; }
+        [System.Runtime.Serialization.DataMember] public bool KontoAbstimmen { get; set; }
+        [System.Runtime.Serialization.DataMember] public bool KontoauszugmanagerAdminMandantSettings { get; set; }
+        [System.Runtime.Serialization.DataMember] public bool KontoauszugmanagerBankbewegungenBuchen { get; set; }
+        [System.Runtime.Serialization.DataMember] public bool KontoauszugmanagerBankbewegungenLoeschen { get; set; }
+        [System.Runtime.Serialization.DataMember] public bool KontoauszugmanagerOnlineLoadlocalfiles { get; set; }
+    }
+}
