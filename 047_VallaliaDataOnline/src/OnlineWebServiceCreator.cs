@@ -42,9 +42,18 @@ namespace Vallalia.Data.Online
       var faktura = new FakturaServiceClient(CreateBinding("WebFaktura"), Address("WebFaktura"));
       Configure(faktura.ClientCredentials, faktura.Endpoint);
       yield return faktura;
-      var document = new DocumentServiceClient(CreateBinding("WebDocument"), Address("WebDocument"));
-      Configure(document.ClientCredentials, document.Endpoint);
-      yield return document;
+      yield return GetDocumentService(_environment);
+    }
+
+    /// <summary>
+    /// A document client of its own, as <see cref="DocumentClient"/> opens one outside the data factory.
+    /// </summary>
+    public static DocumentServiceClient GetDocumentService(AspEnvironment environment)
+    {
+      var creator  = new OnlineWebServiceCreator(environment);
+      var document = new DocumentServiceClient(creator.CreateBinding("WebDocument"), creator.Address("WebDocument"));
+      creator.Configure(document.ClientCredentials, document.Endpoint);
+      return document;
     }
 
     private EndpointAddress Address(string relativeUri)

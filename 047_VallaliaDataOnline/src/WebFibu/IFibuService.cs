@@ -203,10 +203,10 @@ namespace Vallalia.Data.Online.WebFibu
 
         bool EndCreateKreditorNumber(System.IAsyncResult result);
 
-        [System.ServiceModel.OperationContract]
+        [System.ServiceModel.OperationContract(Action = "http://tempuri.org/IOnlineService/CreateLock", ReplyAction = "http://tempuri.org/IOnlineService/CreateLockResponse")]
         System.Tuple<bool, string> CreateLock(string fileName, string programName);
 
-        [System.ServiceModel.OperationContract(AsyncPattern = true)]
+        [System.ServiceModel.OperationContract(AsyncPattern = true, Action = "http://tempuri.org/IOnlineService/CreateLock", ReplyAction = "http://tempuri.org/IOnlineService/CreateLockResponse")]
         System.IAsyncResult BeginCreateLock(string fileName, string programName, System.AsyncCallback callback, object asyncState);
 
         System.Tuple<bool, string> EndCreateLock(System.IAsyncResult result);
@@ -323,10 +323,10 @@ namespace Vallalia.Data.Online.WebFibu
 
         bool EndDeleteSachkonto(out string message, System.IAsyncResult result);
 
-        [System.ServiceModel.OperationContract]
+        [System.ServiceModel.OperationContract(IsOneWay = true, Action = "http://tempuri.org/IOnlineService/DestroySession")]
         void DestroySession(System.Guid sessionId);
 
-        [System.ServiceModel.OperationContract(AsyncPattern = true)]
+        [System.ServiceModel.OperationContract(IsOneWay = true, AsyncPattern = true, Action = "http://tempuri.org/IOnlineService/DestroySession")]
         System.IAsyncResult BeginDestroySession(System.Guid sessionId, System.AsyncCallback callback, object asyncState);
 
         void EndDestroySession(System.IAsyncResult result);
@@ -595,10 +595,10 @@ namespace Vallalia.Data.Online.WebFibu
 
         System.DateTime EndGetLetzteUStVAAbgabeDateTime(System.IAsyncResult result);
 
-        [System.ServiceModel.OperationContract]
+        [System.ServiceModel.OperationContract(Action = "http://tempuri.org/IOnlineService/GetLizenzen", ReplyAction = "http://tempuri.org/IOnlineService/GetLizenzenResponse")]
         Vallalia.Lizenzen.UserLizenzCollection GetLizenzen();
 
-        [System.ServiceModel.OperationContract(AsyncPattern = true)]
+        [System.ServiceModel.OperationContract(AsyncPattern = true, Action = "http://tempuri.org/IOnlineService/GetLizenzen", ReplyAction = "http://tempuri.org/IOnlineService/GetLizenzenResponse")]
         System.IAsyncResult BeginGetLizenzen(System.AsyncCallback callback, object asyncState);
 
         Vallalia.Lizenzen.UserLizenzCollection EndGetLizenzen(System.IAsyncResult result);
@@ -923,10 +923,10 @@ namespace Vallalia.Data.Online.WebFibu
 
         int EndIstUStVAMinderungMoeglich(out Vallalia.UStVAMinderungKonten minderungFuer, System.IAsyncResult result);
 
-        [System.ServiceModel.OperationContract]
+        [System.ServiceModel.OperationContract(IsOneWay = true, Action = "http://tempuri.org/IOnlineService/KeepAlive")]
         void KeepAlive(System.Guid sessionId);
 
-        [System.ServiceModel.OperationContract(AsyncPattern = true)]
+        [System.ServiceModel.OperationContract(IsOneWay = true, AsyncPattern = true, Action = "http://tempuri.org/IOnlineService/KeepAlive")]
         System.IAsyncResult BeginKeepAlive(System.Guid sessionId, System.AsyncCallback callback, object asyncState);
 
         void EndKeepAlive(System.IAsyncResult result);
@@ -1571,6 +1571,12 @@ namespace Vallalia.Data.Online.WebFibu
 
         TransportBox EndLoadReportFilesSimple(System.IAsyncResult result);
 
+        [System.ServiceModel.OperationContract]
+        TransportBox LoadReportFooters(Vallalia.ReportTypes[] types);
+
+        [System.ServiceModel.OperationContract(AsyncPattern = true)]
+        System.IAsyncResult BeginLoadReportFooters(Vallalia.ReportTypes[] types, System.AsyncCallback callback, object asyncState);
+
         TransportBox EndLoadReportFooters(System.IAsyncResult result);
 
         [System.ServiceModel.OperationContract]
@@ -1741,10 +1747,10 @@ namespace Vallalia.Data.Online.WebFibu
 
         void EndLoeschenUStVAMinderung(System.IAsyncResult result);
 
-        [System.ServiceModel.OperationContract]
+        [System.ServiceModel.OperationContract(IsOneWay = true, Action = "http://tempuri.org/IOnlineService/Logout")]
         void Logout();
 
-        [System.ServiceModel.OperationContract(AsyncPattern = true)]
+        [System.ServiceModel.OperationContract(IsOneWay = true, AsyncPattern = true, Action = "http://tempuri.org/IOnlineService/Logout")]
         System.IAsyncResult BeginLogout(System.AsyncCallback callback, object asyncState);
 
         void EndLogout(System.IAsyncResult result);
@@ -1837,10 +1843,10 @@ namespace Vallalia.Data.Online.WebFibu
 
         bool EndRecalculationBuchungenCanRecalculateAbDatum(out TransportBox abAndWhy, System.IAsyncResult result);
 
-        [System.ServiceModel.OperationContract]
+        [System.ServiceModel.OperationContract(Action = "http://tempuri.org/IOnlineService/RegisterSession", ReplyAction = "http://tempuri.org/IOnlineService/RegisterSessionResponse")]
         bool RegisterSession(System.Guid sessionId);
 
-        [System.ServiceModel.OperationContract(AsyncPattern = true)]
+        [System.ServiceModel.OperationContract(AsyncPattern = true, Action = "http://tempuri.org/IOnlineService/RegisterSession", ReplyAction = "http://tempuri.org/IOnlineService/RegisterSessionResponse")]
         System.IAsyncResult BeginRegisterSession(System.Guid sessionId, System.AsyncCallback callback, object asyncState);
 
         bool EndRegisterSession(System.IAsyncResult result);
@@ -1869,10 +1875,10 @@ namespace Vallalia.Data.Online.WebFibu
 
         void EndRemoveBuchungen(System.IAsyncResult result);
 
-        [System.ServiceModel.OperationContract]
+        [System.ServiceModel.OperationContract(IsOneWay = true, Action = "http://tempuri.org/IOnlineService/RemoveLock")]
         void RemoveLock(string fileName);
 
-        [System.ServiceModel.OperationContract(AsyncPattern = true)]
+        [System.ServiceModel.OperationContract(IsOneWay = true, AsyncPattern = true, Action = "http://tempuri.org/IOnlineService/RemoveLock")]
         System.IAsyncResult BeginRemoveLock(string fileName, System.AsyncCallback callback, object asyncState);
 
         void EndRemoveLock(System.IAsyncResult result);

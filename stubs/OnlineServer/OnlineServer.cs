@@ -1,0 +1,326 @@
+// Stand-in for the online services server (the Kanzlei services WebStamm, WebFibu, WebOpos, WebFaktura and WebDocument
+// that the clients of 047 reach at https://<hmdasphost>:<hmdasphostport>/<service>), which can't be had: a small
+// HTTPS server on 127.0.0.1 speaking SOAP 1.1 as the clients' basic HTTP binding does, with Basic credentials
+// "<berater>\<user>". It keeps its own accounts, sessions, file locks and bool settings; an operation it doesn't
+// offer is answered with a SOAP fault.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Security;
+using System.Net.Sockets;
+using System.Security.Authentication;
+using System.Security.Cryptography.X509Certificates;
+using System.Text;
+using System.Threading;
+using System.Xml;
+
+namespace Vallalia.Stubs.OnlineServer
+{
+    /// <summary>The online server: listens on 127.0.0.1 with the given certificate (it needs its private key).</summary>
+    public sealed class OnlineServer : IDisposable
+    {
+        private const string Tempuri = "http://tempuri.org/";
+        private const string SoapNs  = "http://schemas.xmlsoap.org/soap/envelope/";
+        private const string XsiNs   = "http://www.w3.org/2001/XMLSchema-instance";
+
+        private readonly X509Certificate2 _certificate;
+        private readonly object _sync = new object();
+        private readonly Dictionary<string, string> _accounts = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+        private readonly Dictionary<Guid, string> _sessions = new Dictionary<Guid, string>();
+        private readonly Dictionary<string, (string Account, string Program, DateTime Since)> _locks =
+            new Dictionary<string, (string, string, DateTime)>(StringComparer.OrdinalIgnoreCase);
+        private readonly Dictionary<string, bool> _settings = new Dictionary<string, bool>();
+        private TcpListener _listener;
+        private volatile bool _stopped;
+
+        public OnlineServer(X509Certificate2 certificate)
+        {
+            _certificate = certificate ?? throw new ArgumentNullException(nameof(certificate));
+        }
+
+        /// <summary>
+        /// A self-signed certificate with its private key for the given host, made with the openssl program (Mono has
+        /// no certificate request API); the clients accept it when its thumbprint is the environment's CertHash.
+        /// </summary>
+        public static X509Certificate2 CreateCertificate(string host)
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "vallalia-online-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                OpenSsl(dir, "req -x509 -newkey rsa:2048 -nodes -keyout key.pem -out cert.pem -days 2 -subj /CN=" + host);
+                OpenSsl(dir, "pkcs12 -export -in cert.pem -inkey key.pem -out cert.pfx -passout pass:online -keypbe PBE-SHA1-3DES -certpbe PBE-SHA1-3DES -macalg sha1");
+                return new X509Certificate2(File.ReadAllBytes(Path.Combine(dir, "cert.pfx")), "online", X509KeyStorageFlags.Exportable);
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        private static void OpenSsl(string dir, string arguments)
+        {
+            var start = new System.Diagnostics.ProcessStartInfo("openssl", arguments)
+            {
+                WorkingDirectory = dir, UseShellExecute = false, RedirectStandardError = true, RedirectStandardOutput = true
+            };
+            using (var process = System.Diagnostics.Process.Start(start))
+            {
+                var error = process.StandardError.ReadToEnd();
+                process.StandardOutput.ReadToEnd();
+                process.WaitForExit();
+                if (process.ExitCode != 0) throw new InvalidOperationException("openssl " + arguments + ": " + error);
+            }
+        }
+
+        /// <summary>The port it listens on after <see cref="Start"/>.</summary>
+        public int Port { get; private set; }
+
+        /// <summary>Adds an account; the clients sign in as "berater\user".</summary>
+        public void AddAccount(int berater, string user, string password)
+        {
+            lock (_sync) _accounts[berater + "\\" + user] = password;
+        }
+
+        /// <summary>The session ids registered and not yet destroyed.</summary>
+        public IList<Guid> Sessions
+        {
+            get { lock (_sync) return _sessions.Keys.ToList(); }
+        }
+
+        public void Start(int port = 0)
+        {
+            _listener = new TcpListener(IPAddress.Loopback, port);
+            _listener.Start();
+            Port = ((IPEndPoint)_listener.LocalEndpoint).Port;
+            new Thread(AcceptLoop) { IsBackground = true, Name = "OnlineServer" }.Start();
+        }
+
+        public void Dispose()
+        {
+            _stopped = true;
+            _listener?.Stop();
+        }
+
+        private void AcceptLoop()
+        {
+            while (!_stopped)
+            {
+                TcpClient client;
+                try { client = _listener.AcceptTcpClient(); }
+                catch (Exception) { return; }
+                new Thread(() => Serve(client)) { IsBackground = true }.Start();
+            }
+        }
+
+        private void Serve(TcpClient client)
+        {
+            try
+            {
+                using (client)
+                using (var ssl = new SslStream(client.GetStream(), false))
+                {
+                    ssl.AuthenticateAsServer(_certificate, false, SslProtocols.Tls12, false);
+                    while (!_stopped && HandleRequest(ssl)) { }
+                }
+            }
+            catch (Exception)
+            {
+                // The client closed the connection or the handshake failed.
+            }
+        }
+
+        /// <summary>Reads one HTTP request and answers it; false when the connection ends.</summary>
+        private bool HandleRequest(Stream stream)
+        {
+            var requestLine = ReadLine(stream);
+            if (string.IsNullOrEmpty(requestLine)) return false;
+            var headers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            for (var line = ReadLine(stream); !string.IsNullOrEmpty(line); line = ReadLine(stream))
+            {
+                var colon = line.IndexOf(':');
+                if (colon > 0) headers[line.Substring(0, colon).Trim()] = line.Substring(colon + 1).Trim();
+            }
+            if (headers.TryGetValue("Expect", out var expect) && expect.StartsWith("100", StringComparison.Ordinal))
+                Write(stream, "HTTP/1.1 100 Continue\r\n\r\n", null);
+            var length = headers.TryGetValue("Content-Length", out var cl) ? int.Parse(cl, CultureInfo.InvariantCulture) : 0;
+            var body = new byte[length];
+            for (var read = 0; read < length;)
+            {
+                var n = stream.Read(body, read, length - read);
+                if (n <= 0) return false;
+                read += n;
+            }
+
+            var account = Authenticate(headers);
+            if (account == null)
+            {
+                Write(stream, "HTTP/1.1 401 Unauthorized\r\nWWW-Authenticate: Basic realm=\"Vallalia\"\r\nContent-Length: 0\r\n\r\n", null);
+                return true;
+            }
+
+            headers.TryGetValue("SOAPAction", out var action);
+            action = (action ?? "").Trim('"');
+            string reply;
+            var status = "200 OK";
+            try
+            {
+                var doc = new XmlDocument();
+                doc.LoadXml(Encoding.UTF8.GetString(body));
+                var ns = new XmlNamespaceManager(doc.NameTable);
+                ns.AddNamespace("s", SoapNs);
+                var call = (XmlElement)doc.SelectSingleNode("/s:Envelope/s:Body/*", ns);
+                reply = Dispatch(account, action.Substring(action.LastIndexOf('/') + 1), call);
+                if (reply == null) status = "202 Accepted";
+            }
+            catch (Exception exc)
+            {
+                status = "500 Internal Server Error";
+                reply = "<s:Fault><faultcode>s:Client</faultcode><faultstring xml:lang=\"de-DE\">" + Escape(exc.Message) + "</faultstring></s:Fault>";
+            }
+
+            if (reply == null)
+            {
+                Write(stream, "HTTP/1.1 " + status + "\r\nContent-Length: 0\r\n\r\n", null);
+                return true;
+            }
+            var envelope = Encoding.UTF8.GetBytes("<s:Envelope xmlns:s=\"" + SoapNs + "\"><s:Body>" + reply + "</s:Body></s:Envelope>");
+            Write(stream, "HTTP/1.1 " + status + "\r\nContent-Type: text/xml; charset=utf-8\r\nContent-Length: " + envelope.Length + "\r\n\r\n", envelope);
+            return true;
+        }
+
+        private string Authenticate(IDictionary<string, string> headers)
+        {
+            if (!headers.TryGetValue("Authorization", out var value) || !value.StartsWith("Basic ", StringComparison.OrdinalIgnoreCase))
+                return null;
+            var pair = Encoding.UTF8.GetString(Convert.FromBase64String(value.Substring(6).Trim()));
+            var colon = pair.IndexOf(':');
+            if (colon < 0) return null;
+            var name = pair.Substring(0, colon);
+            lock (_sync)
+                return _accounts.TryGetValue(name, out var password) && password == pair.Substring(colon + 1) ? name : null;
+        }
+
+        /// <summary>Runs an operation; returns the response element, or null for a one-way operation.</summary>
+        private string Dispatch(string account, string operation, XmlElement call)
+        {
+            switch (operation)
+            {
+                case "RegisterSession":
+                    lock (_sync) _sessions[Guid.Parse(Arg(call, "sessionId"))] = account;
+                    return Result(operation, "true");
+                case "KeepAlive":
+                    lock (_sync)
+                        if (!_sessions.ContainsKey(Guid.Parse(Arg(call, "sessionId"))))
+                            throw new InvalidOperationException("Die Sitzung ist nicht angemeldet.");
+                    return null;
+                case "DestroySession":
+                    lock (_sync) _sessions.Remove(Guid.Parse(Arg(call, "sessionId")));
+                    return null;
+                case "Logout":
+                    lock (_sync)
+                        foreach (var id in _sessions.Where(x => x.Value == account).Select(x => x.Key).ToList())
+                            _sessions.Remove(id);
+                    return null;
+                case "CreateLock":
+                    return Result(operation, CreateLock(account, Arg(call, "fileName"), Arg(call, "programName")));
+                case "RemoveLock":
+                    lock (_sync)
+                    {
+                        var fileName = Arg(call, "fileName");
+                        if (_locks.TryGetValue(fileName, out var held) && held.Account == account)
+                            _locks.Remove(fileName);
+                    }
+                    return null;
+                case "LoadConfig":
+                case "LoadConfigAuthenticatedUser":
+                {
+                    var key = SettingKey(account, operation == "LoadConfig", call);
+                    bool value;
+                    lock (_sync)
+                        if (!_settings.TryGetValue(key, out value))
+                            value = XmlConvert.ToBoolean(Arg(call, "defaultValue"));
+                    return Result(operation, value ? "true" : "false");
+                }
+                case "SaveConfig":
+                case "SaveConfigAuthenticatedUser":
+                {
+                    var key = SettingKey(account, operation == "SaveConfig", call);
+                    lock (_sync) _settings[key] = XmlConvert.ToBoolean(Arg(call, "value"));
+                    return "<" + operation + "Response xmlns=\"" + Tempuri + "\"/>";
+                }
+                default:
+                    throw new NotSupportedException("Die Operation " + operation + " bietet dieser Server nicht an.");
+            }
+        }
+
+        /// <summary>(locked, text) as the clients read it: true while this account holds the lock, else who holds it.</summary>
+        private string CreateLock(string account, string fileName, string programName)
+        {
+            bool locked;
+            string text;
+            lock (_sync)
+            {
+                if (!_locks.TryGetValue(fileName, out var held) || held.Account == account)
+                {
+                    _locks[fileName] = (account, programName, held.Account == account ? held.Since : DateTime.Now);
+                    locked = true;
+                    text = "";
+                }
+                else
+                {
+                    locked = false;
+                    text = "Die Sperre wurde von \"" + held.Account + "\" (" + held.Program + ") um " + held.Since.ToString("t", CultureInfo.GetCultureInfo("de-DE")) + " gesetzt.";
+                }
+            }
+            return "<a:m_Item1>" + (locked ? "true" : "false") + "</a:m_Item1><a:m_Item2>" + Escape(text) + "</a:m_Item2>";
+        }
+
+        /// <summary>A setting of one mandant (or none), program, section and key; per user, or shared when no user is named.</summary>
+        private static string SettingKey(string account, bool userFromCall, XmlElement call)
+        {
+            var user = userFromCall ? Arg(call, "userName") ?? "" : account;
+            return string.Join("\u001f", Arg(call, "mandantId") ?? "", user, Arg(call, "programName"), Arg(call, "sectionName"), Arg(call, "keyName"));
+        }
+
+        private static string Arg(XmlElement call, string name)
+        {
+            var node = call.ChildNodes.OfType<XmlElement>().FirstOrDefault(x => x.LocalName == name);
+            if (node == null || node.GetAttribute("nil", XsiNs) == "true") return null;
+            return node.InnerText;
+        }
+
+        private static string Result(string operation, string content)
+        {
+            return "<" + operation + "Response xmlns=\"" + Tempuri + "\"><" + operation + "Result xmlns:a=\"http://schemas.datacontract.org/2004/07/System\" xmlns:i=\"" + XsiNs + "\">"
+                   + content + "</" + operation + "Result></" + operation + "Response>";
+        }
+
+        private static string Escape(string text) => SecurityElementEscape(text ?? "");
+
+        private static string SecurityElementEscape(string text) =>
+            text.Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;").Replace("\"", "&quot;");
+
+        private static string ReadLine(Stream stream)
+        {
+            var bytes = new List<byte>();
+            for (int b = stream.ReadByte(); b >= 0; b = stream.ReadByte())
+            {
+                if (b == '\n') return Encoding.ASCII.GetString(bytes.ToArray()).TrimEnd('\r');
+                bytes.Add((byte)b);
+            }
+            return bytes.Count == 0 ? null : Encoding.ASCII.GetString(bytes.ToArray());
+        }
+
+        private static void Write(Stream stream, string head, byte[] body)
+        {
+            var bytes = Encoding.ASCII.GetBytes(head);
+            stream.Write(bytes, 0, bytes.Length);
+            if (body != null) stream.Write(body, 0, body.Length);
+            stream.Flush();
+        }
+    }
+}
