@@ -36,6 +36,13 @@ namespace Vallalia
 
         [Description("Workflow-Prüfer-Gruppe")]
         WorkflowPrueferGruppe,
-        Mehrfachauswahl
+        Mehrfachauswahl,
+
+        /// <summary>
+        /// Values picked in a dialog and stored in PostgreSQL (KundeninfoWert.IsPsqlWert, IsDialogWert).
+        /// </summary>
+        SachbearbeiterWKB,
+        WorkflowWKB,
+        WorkflowPruefer
     }
 }
