@@ -37,10 +37,6 @@ namespace Vallalia
         [Description("Workflow-Prüfer-Gruppe")]
         WorkflowPrueferGruppe,
         Mehrfachauswahl,
-
-        /// <summary>
-        /// Values picked in a dialog and stored in PostgreSQL (KundeninfoWert.IsPsqlWert, IsDialogWert).
-        /// </summary>
         SachbearbeiterWKB,
         WorkflowWKB,
         WorkflowPruefer

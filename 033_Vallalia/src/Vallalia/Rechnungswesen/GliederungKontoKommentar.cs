@@ -26,9 +26,7 @@ namespace Vallalia.Rechnungswesen
             Buchung,
             Dauerbuchung,
             Rechnungsabgrenzung,
-            KAMBuchung,
-            /// <summary>Keine Zuordnung; als Filter (EnumerateAllKommentare) wählt es alle Zuordnungen.</summary>
-            Undefiniert = Keine
+            KAMBuchung
         }
 
         #region Properties
