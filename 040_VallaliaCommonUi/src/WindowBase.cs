@@ -108,6 +108,13 @@ namespace Vallalia.Common.Ui
     protected virtual Control LogoInner => null;
     protected virtual Border UpperBorderInner => null;
     protected StatusbarControl StatusbarControlInner => this.GetChild<StatusbarControl>();
+
+    /// <summary>
+    /// Loads the window's XAML; windows made from a page hand in their generated InitializeComponent.
+    /// </summary>
+    protected virtual void InitializeComponentInner()
+    {
+    }
     #endregion
 
     /// <summary>
@@ -257,7 +264,7 @@ namespace Vallalia.Common.Ui
       DragMove();
     }
 
-    protected virtual void LogoOnMouseDown(object sender, MouseButtonEventArgs e)
+    public virtual void LogoOnMouseDown(object sender, MouseButtonEventArgs e)
     {
       SystemCommands.ShowSystemMenu(this, PointToScreen(e.GetPosition(this)));
     }

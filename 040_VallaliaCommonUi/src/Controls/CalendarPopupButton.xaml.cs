@@ -27,7 +27,7 @@ namespace Vallalia.Common.Ui.Controls
 
     public CalendarPopupButton()
     {
-      this.LoadXamlFromUri("/vallalia.common.ui;component/controls/" + nameof(CalendarPopupButton).ToLower() + ".xaml");
+      this.LoadXamlFromUri("/Vallalia;component/040_vallaliacommonui/src/controls/" + nameof(CalendarPopupButton).ToLower() + ".xaml");
     }
 
     /// <summary>

@@ -1,4 +1,5 @@
 using Vallalia.Common.OsTools.Text;
+using Vallalia.Core.UI.Controls;
 using Vallalia.Common.Ui.Utils;
 using System;
 using System.Windows;
@@ -234,7 +235,7 @@ namespace Vallalia.Common.Ui.Controls
 			if (test.Length > 8)
 				return false;
 			if (test.Length == 8)
-				return test.TryParse(out _);
+				return test.TryParse(out DateTime _);
 
 			bool result = true;
 			if (test.Length > 0)

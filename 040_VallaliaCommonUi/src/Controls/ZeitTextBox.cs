@@ -3,6 +3,7 @@ using System.Windows;
 using System.Windows.Input;
 
 using Vallalia.Common.OsTools.Text;
+using Vallalia.Core.UI.Controls;
 
 namespace Vallalia.Common.Ui.Controls
 {
