@@ -31,6 +31,11 @@ namespace Vallalia.Core.Wpf {
 		}
 
 		/// <summary>
+		/// All visual descendants of type T, depth first.
+		/// </summary>
+		public static IEnumerable<T> FindVisualChildren<T>(this DependencyObject parent) where T : DependencyObject => parent.FindChildren().OfType<T>();
+
+		/// <summary>
 		/// The elements whose value of the boolean property passes the predicate.
 		/// </summary>
 		public static IEnumerable<DependencyObject> WithPropertyValue(this IEnumerable<DependencyObject> elements, DependencyProperty property, Func<bool, bool> predicate) {

@@ -1,5 +1,6 @@
 using System;
 using System.Reflection;
+using Vallalia.Core.UI.Controls.Dialogs;
 using Vallalia.Core.UI.Dialogs;
 using Vallalia.Environments;
 using Vallalia.Environments.Builders;
@@ -66,6 +67,7 @@ namespace Vallalia.Core.UI.Builders
 				// singleton.
 				collection.AddSingleton(wpfInit);
 				wpfInit.LoadIocAndRegisterServices(collection);
+				collection.AddSingleton<IVallaliaDialogService, VallaliaDialogService>();
 			});
 		}
 

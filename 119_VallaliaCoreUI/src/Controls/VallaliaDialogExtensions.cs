@@ -18,12 +18,12 @@ namespace Vallalia.Core.UI.Controls
 		{
 			if (button == null) return;
 
-            if (buttonStyleType == VallaliaDialogButtonStyleType.Primary)
+            if (buttonStyleType == VallaliaDialogButtonStyleType.PrimaryButton)
             {
                 // FindResource throws if the style key is absent from the application resources.
                 button.Style = (Style)Application.Current.FindResource("PrimaryButtonStyle");
             }
-            else if (buttonStyleType == VallaliaDialogButtonStyleType.Tertiary)
+            else if (buttonStyleType == VallaliaDialogButtonStyleType.TertiaryButton)
             {
                 button.Style = (Style)Application.Current.FindResource("TertiaryButtonStyle");
             }

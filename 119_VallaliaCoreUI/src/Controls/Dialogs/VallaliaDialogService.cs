@@ -511,7 +511,7 @@ namespace Vallalia.Core.UI.Controls.Dialogs
 			_exceptionOkButtonCommand = new DelegateCommand<IVallaliaDialog>(ExceptionOkButtonCommandCallback);
 			vallaliaExceptionDialog.VallaliaExceptionDialogSettings = GetVallaliaExceptionDialogSettings(exception, title, VallaliaDialogIcon.Error, _exceptionOkButtonCommand);
 
-            if (dialogPresentation == VallaliaDialogPresentation.External)
+            if (dialogPresentation == VallaliaDialogPresentation.ForceVallaliaWindow)
             {
 				VallaliaWindow? vallaliaWindowExtern = PutExternalDialogIntoWindow(vallaliaExceptionDialog, vallaliaExceptionDialog, vallaliaWindow); 
                 vallaliaWindowExtern.Padding = new Thickness(0);
@@ -582,7 +582,7 @@ namespace Vallalia.Core.UI.Controls.Dialogs
 				{
 					ButtonCommand = okButtonCommand,
 					ButtonText = MessageBoxExceptionVallaliaDialogTextResource.OkButton,
-					ButtonStyle = VallaliaDialogButtonStyleType.DefaultButton
+					ButtonStyle = VallaliaDialogButtonStyleType.Default
 				}
 			};
 		}
@@ -745,7 +745,7 @@ namespace Vallalia.Core.UI.Controls.Dialogs
 		/// Modeless display is always external, because an overlay cannot be shown without blocking
 		/// the owner window.
 		/// </summary>
-		public bool? Show(IViewModel dialogCaller, object dialog, Guid ownerId) => ShowDialogIntern(dialog, ownerId, VallaliaDialogPresentation.External, false);
+		public bool? Show(IViewModel dialogCaller, object dialog, Guid ownerId) => ShowDialogIntern(dialog, ownerId, VallaliaDialogPresentation.ForceVallaliaWindow, false);
 
         private bool? ShowDialogIntern(object dialog, Guid ownerId, VallaliaDialogPresentation dialogPresentation, bool isModal)
         {
@@ -763,7 +763,7 @@ namespace Vallalia.Core.UI.Controls.Dialogs
             // shown.
             SetDialogId(dialog, vallaliaDialog.DialogId);
 
-            if (dialogPresentation == VallaliaDialogPresentation.Embedded)
+            if (dialogPresentation == VallaliaDialogPresentation.ForceEmbedded)
             {
                 // zentriert den Dialog; wenn kein Owner gefunden wird, wird das MainWindow verwendet.
                 if (vallaliaWindow is null) vallaliaWindow = Application.Current.MainWindow as VallaliaWindow;
@@ -1047,7 +1047,7 @@ namespace Vallalia.Core.UI.Controls.Dialogs
             => ShowDialogVallaliaMessageBox(message, title, icon, null, dialogButton);
 
         public bool? ShowDialogVallaliaMessageBox(string message, string title, VallaliaDialogIcon icon, object owner, VallaliaDialogCommandWrapper dialogButton)
-            => ShowDialogVallaliaMessageBox(message, title, icon, owner, VallaliaDialogDefaultButton.DialogButton1, 
+            => ShowDialogVallaliaMessageBox(message, title, icon, owner, VallaliaDialogDefaultButton.Button1, 
                 VallaliaDialogCancelButton.None, dialogButton, null);
 
         public bool? ShowDialogVallaliaMessageBox(string message, string title, VallaliaDialogIcon icon,
@@ -1127,7 +1127,7 @@ namespace Vallalia.Core.UI.Controls.Dialogs
         /// InitDefaultButtonToClose fills button 1 with OK.
         /// </summary>
         public bool? ShowDialogVallaliaMessageBox(IViewModel dialogCaller, string message, string title, VallaliaDialogIcon icon, Guid ownerId)
-            => ShowDialogVallaliaMessageBox(dialogCaller, message, title, icon, ownerId, VallaliaDialogDefaultButton.DialogButton1, VallaliaDialogCancelButton.DialogButton2,
+            => ShowDialogVallaliaMessageBox(dialogCaller, message, title, icon, ownerId, VallaliaDialogDefaultButton.Button1, VallaliaDialogCancelButton.Button2,
                 null, null, null, null, VallaliaDialogPresentation.Default);
 
         public bool? ShowDialogVallaliaMessageBox(IViewModel dialogCaller, string message, string title, VallaliaDialogIcon icon, 
@@ -1136,7 +1136,7 @@ namespace Vallalia.Core.UI.Controls.Dialogs
         
         public bool? ShowDialogVallaliaMessageBox(IViewModel dialogCaller, string message, string title, VallaliaDialogIcon icon, Guid ownerId,
             VallaliaDialogCommandWrapper dialogButton1)
-            => ShowDialogVallaliaMessageBox(dialogCaller, message, title, icon, ownerId, VallaliaDialogDefaultButton.DialogButton1, VallaliaDialogCancelButton.DialogButton2,
+            => ShowDialogVallaliaMessageBox(dialogCaller, message, title, icon, ownerId, VallaliaDialogDefaultButton.Button1, VallaliaDialogCancelButton.Button2,
                 dialogButton1, null);
 
 		public bool? ShowDialogVallaliaMessageBox(IViewModel dialogCaller, string message, string title, VallaliaDialogIcon icon,
@@ -1189,7 +1189,7 @@ namespace Vallalia.Core.UI.Controls.Dialogs
 
 			IVallaliaWindow window = GetOwnerWindowByOwnerId(ownerId);
 
-			if (dialogPresentation == VallaliaDialogPresentation.External)
+			if (dialogPresentation == VallaliaDialogPresentation.ForceVallaliaWindow)
 				return CreateExternalMessageBoxDialog(vallaliaMessageBoxDialog, message, window);
 
             // With no owner found, the overlay is placed on the main window. If that is not a
@@ -1316,7 +1316,7 @@ namespace Vallalia.Core.UI.Controls.Dialogs
                 {
                     ButtonCommand = new DelegateCommand(DefaultButtonToCloseCallback),
                     ButtonText = MessageBoxExceptionVallaliaDialogTextResource.OkButton,
-                    ButtonStyle = VallaliaDialogButtonStyleType.DefaultButton
+                    ButtonStyle = VallaliaDialogButtonStyleType.Default
                 };
             }
         }

@@ -10,13 +10,13 @@ namespace Vallalia.Core.UI.Controls.Dialogs
     {
         private FolderBrowserDialogService _fileDialog;
 
-        public bool ShowNewFolderButton { get; set; }
+        public bool ShowNewFolderButton { get => _fileDialog.ShowNewFolderButton; set => _fileDialog.ShowNewFolderButton = value; }
 
-        public string SelectedPath { get; set; }
+        public string SelectedPath { get => _fileDialog.SelectedPath; set => _fileDialog.SelectedPath = value; }
 
-        public Environment.SpecialFolder RootFolder { get; set; }
+        public Environment.SpecialFolder RootFolder { get => _fileDialog.RootFolder; set => _fileDialog.RootFolder = value; }
 
-        public string Description { get; set; }
+        public string Description { get => _fileDialog.Description; set => _fileDialog.Description = value; }
 
         /// <summary>
         /// Settings go straight to the wrapped dialog, which is created once here and reused by
