@@ -33,7 +33,7 @@ namespace Vallalia.Core.UI.Controls
 			return GetValueWithFormattedString(control, originalValueText, control.GetFormattedString());
 		}
 
-		public static object GetValue(this Control control, string originalValueText)
+		public static dynamic GetValue(this Control control, string originalValueText)
 		{
 			return GetValueFromTextBox(control, originalValueText);
 		}

@@ -48,4 +48,9 @@ public abstract class NavigationViewModelBase : ViewModel, INavigationViewModel
     /// Status, ob die Initialisierung bereits abgeschlossen ist.
     /// </summary>
     public bool IsInitialized => this._isInitialized;
+
+    /// <summary>
+    /// Übergibt das anzuzeigende Objekt.
+    /// </summary>
+    public abstract void SetEntity<T>(T entity);
 }

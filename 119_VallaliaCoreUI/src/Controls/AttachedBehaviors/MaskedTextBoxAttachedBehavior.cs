@@ -90,7 +90,7 @@ namespace Vallalia.Core.UI.Controls.AttachedBehaviors
 		public static void SetPromptCharacter(DependencyObject dependencyObject, char value) { dependencyObject.SetValue(PromptCharacterProperty, value); }
 
 		public static readonly DependencyProperty LetterDisplayProperty = DependencyProperty.RegisterAttached("LetterDisplay", typeof(LetterDisplay), typeof(MaskedTextBoxAttachedBehavior),
-			new FrameworkPropertyMetadata(defaultValue: LetterDisplay.Original
+			new FrameworkPropertyMetadata(defaultValue: LetterDisplay.None
 				, flags: FrameworkPropertyMetadataOptions.BindsTwoWayByDefault
 				, propertyChangedCallback: OnInitializeTextBoxChanged));
 		public static LetterDisplay GetLetterDisplay(DependencyObject dependencyObject) { return (LetterDisplay)dependencyObject.GetValue(LetterDisplayProperty); }
@@ -289,8 +289,8 @@ namespace Vallalia.Core.UI.Controls.AttachedBehaviors
 		{
 			return GetLetterDisplay(dependencyObject) switch
 			{
-				LetterDisplay.Upper => displayText.ToUpper(),
-				LetterDisplay.Lower => displayText.ToLower(),
+				LetterDisplay.UpperCase => displayText.ToUpper(),
+				LetterDisplay.LowerCase => displayText.ToLower(),
 				_ => displayText
 			};
 		}

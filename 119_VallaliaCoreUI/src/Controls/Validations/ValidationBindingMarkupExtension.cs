@@ -81,11 +81,11 @@ public class ValidationBindingMarkupExtension : BindingMarkupExtensionBase
         if (base.ProvideValue(serviceProvider) == DependencyProperty.UnsetValue) return base.ProvideValue(serviceProvider);
 
         //encapsuling logic for standard controls
-        if (FieldValidation) AddValidationKey(ValidationType.Field);
+        if (FieldValidation) AddValidationKey(ValidationType.FieldValidation);
         // Keys are appended in the order field, entity, warning, and that becomes the order of the
         // converters in the pipeline.
-        if (EntityValidation) AddValidationKey(ValidationType.Entitiy);
-        if (WarningValidation) AddValidationKey(ValidationType.Warning);
+        if (EntityValidation) AddValidationKey(ValidationType.EntityValidation);
+        if (WarningValidation) AddValidationKey(ValidationType.WarningValidation);
 
         base.ProvideValue(serviceProvider);
 
@@ -103,15 +103,15 @@ public class ValidationBindingMarkupExtension : BindingMarkupExtensionBase
             {
                 switch (validation)
                 {
-                    case ValidationType.Field:
+                    case ValidationType.FieldValidation:
                         // Each converter gets the element and path so it can find the bound source
                         // object itself through reflection.
                         valPipe.AddConverter(new FieldValidationConverter(element, Binding.Path.Path, UseValidationOnLoading));
                         break;
-                    case ValidationType.Entitiy:
+                    case ValidationType.EntityValidation:
                         valPipe.AddConverter(new EntityValidationConverter(element, Binding.Path.Path, UseValidationOnLoading));
                         break;
-                    case ValidationType.Warning:
+                    case ValidationType.WarningValidation:
                         valPipe.AddConverter(new WarningValidationConverter(element, Binding.Path.Path, UseValidationOnLoading));
                         break;
                 }
