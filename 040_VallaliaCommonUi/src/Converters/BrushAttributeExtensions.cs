@@ -7,6 +7,8 @@ using BA = Vallalia.Common.OsTools.Attributes.BrushAttribute;
 
 namespace Vallalia.Common.Ui.Converters
     {
+        using Themes = Vallalia.Common.Ui.Models.Themes;
+
     /// <summary>Extensions that get a (theme dependent) Brush for a brush attribute. </summary>
     internal static class BrushAttributeExtensions
         {

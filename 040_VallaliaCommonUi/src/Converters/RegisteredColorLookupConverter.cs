@@ -11,6 +11,8 @@ using Vallalia.Common.Ui.Utils;
 
 namespace Vallalia.Common.Ui.Converters
 {
+    using Themes = Vallalia.Common.Ui.Models.Themes;
+
     /// <summary>
     /// Internen Suchlauf vornehmender <see cref="IValueConverter"/>.
     /// </summary>

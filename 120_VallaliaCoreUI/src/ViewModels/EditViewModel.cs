@@ -4,11 +4,9 @@ namespace Vallalia.Core.UI.ViewModels;
 
 using Attributes;
 using Commands;
-using Core.Abstractions.Mapping;
 using Core.Extensions;
 using Dialogs;
 using Environments;
-using Presenters;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
@@ -374,7 +372,7 @@ public abstract class EditViewModel : WindowViewModel, IEditViewModel
             // A success box appears only when ShowMsgOnSuccess is set and the message is not
             // blank. In that case closing is postponed until "Ok" is pressed. ShowMsgOnSuccess
             // with an empty message closes immediately instead.
-            if (((int) behaviour & (int) EditSaveBehaviour.ShowMsgOnSuccess) > 0 && !string.IsNullOrWhiteSpace(message))
+            if (((int) behaviour & (int) EditSaveBehaviour.ShowMessageOnSuccess) > 0 && !string.IsNullOrWhiteSpace(message))
             {
                 ShowMessageOnSuccess(message!, behaviour);
             }
