@@ -4,9 +4,11 @@ namespace Vallalia.Core.UI.ViewModels;
 
 using Attributes;
 using Commands;
+using Core.Abstractions.Mapping;
 using Core.Extensions;
 using Dialogs;
 using Environments;
+using Presenters;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
