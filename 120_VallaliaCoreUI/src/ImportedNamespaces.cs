@@ -3,3 +3,4 @@
 namespace Vallalia.Core.Abstractions.Mapping { }
 namespace Vallalia.Core.Entities.Extensions { }
 namespace Vallalia.Core.UI.Presenters { }
+namespace Vallalia.Core.UI.Framework { }
