@@ -374,7 +374,7 @@ public abstract class EditViewModel : WindowViewModel, IEditViewModel
             // A success box appears only when ShowMsgOnSuccess is set and the message is not
             // blank. In that case closing is postponed until "Ok" is pressed. ShowMsgOnSuccess
             // with an empty message closes immediately instead.
-            if (((int) behaviour & (int) EditSaveBehaviour.ShowMsgOnSuccess) > 0 && !string.IsNullOrWhiteSpace(message))
+            if (((int) behaviour & (int) EditSaveBehaviour.ShowMessageOnSuccess) > 0 && !string.IsNullOrWhiteSpace(message))
             {
                 ShowMessageOnSuccess(message!, behaviour);
             }
