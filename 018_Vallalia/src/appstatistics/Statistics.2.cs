@@ -1,6 +1,6 @@
 using System;
 using Vallalia.Common.Code;
-using Vallalia.Data.SQLite;
+using System.Data.SQLite;
 
 namespace vallalia.appstatistics
 {

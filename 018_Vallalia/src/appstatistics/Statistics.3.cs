@@ -1,7 +1,7 @@
 using System;
 using System.Globalization;
 using Vallalia.Common.Code;
-using Vallalia.Data.SQLite;
+using System.Data.SQLite;
 using ThirdParty = Vallalia.Common.Code.ThirdParty;
 
 namespace vallalia.appstatistics

@@ -1,5 +1,5 @@
 using System;
-using Vallalia.Data.SQLite;
+using System.Data.SQLite;
 using ThirdParty = Vallalia.Common.Code.ThirdParty;
 
 namespace vallalia.appstatistics
