@@ -7,6 +7,7 @@ namespace Vallalia.ApplicationServices
     using System.Runtime.InteropServices;
     using System.Threading;
     using Vallalia.Win32;
+    using NativeMethods = Vallalia.Interop.NativeMethods;
     using System.Diagnostics;
     using System.Windows.Forms;
     using System.Threading.Tasks;
@@ -48,7 +49,7 @@ namespace Vallalia.ApplicationServices
                 foreach (var windowHandle in WindowEnumerator.EnumWindows())
                 {
                     if (windowHandle != senderHWnd)
-                        Win32.UnsafeNativeMethods.PostMessage(windowHandle, message, wParam, lParam);
+                        Interop.UnsafeNativeMethods.PostMessage(windowHandle, message, wParam, lParam);
                 }
             });
         }

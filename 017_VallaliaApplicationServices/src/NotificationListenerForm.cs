@@ -6,7 +6,7 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Vallalia.Win32;
 using Vallalia.Win32.NativeTypes;
-using NativeMethods = Vallalia.Win32.NativeMethods;
+using NativeMethods = Vallalia.Interop.NativeMethods;
 
 namespace Vallalia.ApplicationServices
 {

@@ -4,7 +4,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using Vallalia.Win32;
-using NativeMethods = Vallalia.Win32.NativeMethods;
+using NativeMethods = Vallalia.Interop.NativeMethods;
 
 namespace Vallalia.ApplicationServices
 {

@@ -116,7 +116,7 @@ namespace Vallalia.ApplicationServices
                 return false;
 
             // wParam carries this process id and lParam the percent.
-            return Win32.UnsafeNativeMethods.PostMessage(
+            return Interop.UnsafeNativeMethods.PostMessage(
                 new HandleRef(this, this.launcherHWnd),
                 this.LM_SET_PROGRESS_VALUE,
                 new IntPtr(this.myPid),
@@ -143,7 +143,7 @@ namespace Vallalia.ApplicationServices
                     false);
                 // SendMessage blocks until the launcher has handled WM_COPYDATA, so both buffers
                 // can be freed in finally.
-                var result = Win32.NativeMethods.SendMessage(
+                var result = Interop.NativeMethods.SendMessage(
                     new HandleRef(this, this.launcherHWnd),
                     Win32.WindowMessages.WM_COPYDATA,
                     IntPtr.Zero,
@@ -164,13 +164,13 @@ namespace Vallalia.ApplicationServices
 
             // Close is posted both to the launcher's thread and to its window. The method returns
             // true whenever a handle is set, whatever the posts return.
-            Win32.UnsafeNativeMethods.PostThreadMessage(
+            Interop.UnsafeNativeMethods.PostThreadMessage(
                 this.launcherThreadId,
                 (uint) this.LM_CLOSE_SPLASH,
                 new IntPtr(this.myPid),
                 IntPtr.Zero);
 
-            Win32.UnsafeNativeMethods.PostMessage(
+            Interop.UnsafeNativeMethods.PostMessage(
                 new HandleRef(this, this.launcherHWnd),
                 this.LM_CLOSE_SPLASH,
                 new IntPtr(this.myPid),
@@ -271,7 +271,7 @@ namespace Vallalia.ApplicationServices
                     if (int.TryParse(arg.Substring(prefix.Length), out iHandle))
                     {
                         this.launcherHWnd = new IntPtr(iHandle);
-                        this.launcherThreadId = Win32.NativeMethods.GetWindowThreadProcessId(this.launcherHWnd, IntPtr.Zero);
+                        this.launcherThreadId = Interop.NativeMethods.GetWindowThreadProcessId(this.launcherHWnd, IntPtr.Zero);
                         if (this.launcherThreadId == 0)
                         {
                             this.launcherHWnd = IntPtr.Zero;
@@ -293,15 +293,15 @@ namespace Vallalia.ApplicationServices
         /// </summary>
         private void RegisterMessages()
         {
-            this.LM_GIVE_FEEDBACK = Win32.NativeMethods.RegisterWindowMessage(LM_GIVE_FEEDBACK_GUID);
-            this.LM_SET_PROGRESS_VALUE = Win32.NativeMethods.RegisterWindowMessage(LM_SET_PROGRESS_VALUE_GUID);
-            this.LM_CLOSE_SPLASH = Win32.NativeMethods.RegisterWindowMessage(LM_CLOSE_SPLASH_GUID);
-            this.CD_ID_SET_STATUS_TEXT = Win32.NativeMethods.RegisterWindowMessage(CD_ID_SET_STATUS_TEXT_GUID);
+            this.LM_GIVE_FEEDBACK = Interop.NativeMethods.RegisterWindowMessage(LM_GIVE_FEEDBACK_GUID);
+            this.LM_SET_PROGRESS_VALUE = Interop.NativeMethods.RegisterWindowMessage(LM_SET_PROGRESS_VALUE_GUID);
+            this.LM_CLOSE_SPLASH = Interop.NativeMethods.RegisterWindowMessage(LM_CLOSE_SPLASH_GUID);
+            this.CD_ID_SET_STATUS_TEXT = Interop.NativeMethods.RegisterWindowMessage(CD_ID_SET_STATUS_TEXT_GUID);
         }
 
         private void PostFeedback()
         {
-            Win32.UnsafeNativeMethods.PostThreadMessage(
+            Interop.UnsafeNativeMethods.PostThreadMessage(
                 this.launcherThreadId,
                 (uint) this.LM_GIVE_FEEDBACK,
                 new IntPtr(this.myPid),

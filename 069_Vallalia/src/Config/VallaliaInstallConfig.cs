@@ -5,6 +5,7 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
 using System.Runtime.Serialization;
+using Path = System.IO.Path;
 
 namespace Vallalia.Config
 {

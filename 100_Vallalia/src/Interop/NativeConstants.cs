@@ -10,5 +10,6 @@ namespace Vallalia.Interop
 		internal const int WM_DWMSENDICONICTHUMBNAIL = 0x0323;
 		internal const int WM_DWMSENDICONICLIVEPREVIEWBITMAP = 0x0326;
 		internal const int THBN_CLICKED = 0x1800;
+		internal const int ERROR_SUCCESS = 0;
 	}
 }

@@ -6,7 +6,7 @@ namespace Vallalia.Interop
 	/// <summary>
 	/// Funktionen des Desktop Window Managers (dwmapi.dll, ab Windows 7).
 	/// </summary>
-	static class UnsafeNativeMethods
+	static partial class UnsafeNativeMethods
 	{
 		[DllImport("dwmapi.dll")]
 		internal static extern int DwmSetIconicThumbnail(IntPtr hwnd, IntPtr hbitmap, uint flags);
