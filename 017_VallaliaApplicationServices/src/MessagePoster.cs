@@ -8,6 +8,7 @@ namespace Vallalia.ApplicationServices
     using System.Threading;
     using Vallalia.Win32;
     using NativeMethods = Vallalia.Interop.NativeMethods;
+    using NativeTypes = Vallalia.Win32.NativeTypes;
     using System.Diagnostics;
     using System.Windows.Forms;
     using System.Threading.Tasks;

@@ -152,6 +152,7 @@ namespace Vallalia.Interop
         Ipc = 3
     }
 
+#if ANDERE_VERSION // STGMFlags and STGFMT are built from 035_Vallalia/src/Interop/FormUtil.cs
     /// <summary>
     /// DIRECT, FAILIFTHERE and READ are zero, so they are the defaults and cannot be tested by bit.
     /// The access mode is the value masked with READWRITE_Bits. For example, 0x1012 &amp; 3 = 2
@@ -189,6 +190,7 @@ namespace Vallalia.Interop
         DOCFILE = 5
     }
 
+#endif
     internal enum STGTY
     {
         STORAGE = 1,

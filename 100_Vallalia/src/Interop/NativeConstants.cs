@@ -11,5 +11,7 @@ namespace Vallalia.Interop
 		internal const int WM_DWMSENDICONICLIVEPREVIEWBITMAP = 0x0326;
 		internal const int THBN_CLICKED = 0x1800;
 		internal const int ERROR_SUCCESS = 0;
+		internal const int WM_DRAWCLIPBOARD = 0x0308;
+		internal const int WM_CHANGECBCHAIN = 0x030D;
 	}
 }

@@ -7,7 +7,7 @@ using System.Runtime.InteropServices.ComTypes;
 using System.Windows.Forms;
 using Vallalia.Common;
 using Vallalia.Interop;
-using NativePoint = Vallalia.Common.NativePoint;
+using NativePoint = Vallalia.Interop.NativePoint;
 using IDataObject = System.Runtime.InteropServices.ComTypes.IDataObject;
 
 namespace Vallalia.Win32

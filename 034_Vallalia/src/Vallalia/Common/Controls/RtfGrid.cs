@@ -341,7 +341,7 @@ namespace Vallalia.Common.Controls
                 {
                     this.drawingRtfBox = new PrintableRichTextBox()
                     {
-                        BorderStyle = BorderStyle.None, ScrollBars = RichTextBoxScrollBars.Vertical, Visible = false
+                        BorderStyle = System.Windows.Forms.BorderStyle.None, ScrollBars = RichTextBoxScrollBars.Vertical, Visible = false
                     };
 
                     this.Controls.Add(this.drawingRtfBox);
@@ -358,7 +358,7 @@ namespace Vallalia.Common.Controls
                 {
                     this.editingRtfBox = new PrintableRichTextBox()
                     {
-                        BorderStyle = BorderStyle.None, ScrollBars = RichTextBoxScrollBars.Vertical, DetectUrls = this.detectUrls
+                        BorderStyle = System.Windows.Forms.BorderStyle.None, ScrollBars = RichTextBoxScrollBars.Vertical, DetectUrls = this.detectUrls
                     };
 
                     this.editingRtfBox.LinkClicked += new LinkClickedEventHandler(OnRtfBoxLinkClicked);
