@@ -39,6 +39,6 @@ namespace Vallalia.Interop
 
         void SetStateBits(int stateBits, int mask);
 
-        void Stat(out STATSTG statistics, int statFlag);
+        void Stat(out System.Runtime.InteropServices.ComTypes.STATSTG statistics, int statFlag);
     }
 }
