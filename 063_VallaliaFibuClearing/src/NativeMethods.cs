@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
+using Vallalia.Stamm;
 
 namespace Vallalia.Fibu.Clearing
 {

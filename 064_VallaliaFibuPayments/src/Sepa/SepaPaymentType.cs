@@ -9,7 +9,13 @@ namespace Vallalia.Fibu.Payments.Sepa
         ForderungAsBasicDirectDebit,
         ForderungAsCompanyDirectDebit,
         ForderungAsCreditTransfer,
-        Verbindlichkeiten
+        Verbindlichkeiten,
+
+        // The names the SEPA payment provider (065) uses for the same kinds, and the instant transfer.
+        DirectDebitEbicsCore = ForderungAsBasicDirectDebit,
+        DirectDebitEbicsB2b = ForderungAsCompanyDirectDebit,
+        CreditTransferEbicsSct = Verbindlichkeiten,
+        CreditTransferEbicsSctInstant
     }
 
     public static class SepaPaymentTypeExtension
@@ -26,6 +32,7 @@ namespace Vallalia.Fibu.Payments.Sepa
                 case SepaPaymentType.ForderungAsCompanyDirectDebit: return "Forderungen (Firmen-Lastschrift)";
                 case SepaPaymentType.ForderungAsCreditTransfer: return "Forderungen (Überweisung)";
                 case SepaPaymentType.Verbindlichkeiten: return "Verbindlichkeiten";
+                case SepaPaymentType.CreditTransferEbicsSctInstant: return "Verbindlichkeiten (Echtzeitüberweisung)";
             }
             // Reached by values outside the declared members, such as casts from stored integers.
             return "Unbekannt";
