@@ -47,7 +47,7 @@ namespace Vallalia.Fibu.Payments.Sepa
                     kvp.Key,
                     Settings.CreditorIdentifier,
                     SepaPaymentSequenceType.Recurring,
-                    SepaLocalInstrument.CreditorLastschrift);
+                    Settings.PaymentType == SepaPaymentType.DirectDebitEbicsB2b ? SepaLocalInstrument.B2B : SepaLocalInstrument.Core);
 
                 // Single-document execution gives one transaction per document. Otherwise the
                 // documents are netted per payee and mandate. The amounts are not negated, so

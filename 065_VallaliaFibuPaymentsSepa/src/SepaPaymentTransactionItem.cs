@@ -163,7 +163,7 @@ public sealed class SepaPaymentTransactionItem : ISepaPaymentTransactionItem
         var reference = string.IsNullOrWhiteSpace(existingPart)
             ? !string.IsNullOrWhiteSpace(item.Target.Kundennummer)
                 ? "KD:" + item.Target.Kundennummer
-                : item.Target.Type == PaymentTargetType.Kunde
+                : item.Target.Type == PaymentTargetType.Debitor
                     ? "KD:" + item.Target.Number
                     : string.Empty
             : existingPart;

@@ -34,8 +34,8 @@ namespace Vallalia.Fibu.Voranmeldung.Models
         /// <summary>
         /// Each entry pairs a filing rhythm with the date from which it applies.
         /// </summary>
-        List<(UStVARhythmus rhythmus, DateTime klardatum)> UStVaRhythmen { get; }
-        List<(UStVARhythmus rhythmus, DateTime klardatum)> ZMRhythmen { get; }
+        List<(UStVARhythmus rhythmus, DateTime beginn)> UStVaRhythmen { get; }
+        List<(UStVARhythmus rhythmus, DateTime beginn)> ZMRhythmen { get; }
 
         /// <summary>
         /// The flag for an extended filing deadline is passed in separately from the editable
@@ -46,7 +46,7 @@ namespace Vallalia.Fibu.Voranmeldung.Models
         /// Rebuilds the VAT return periods from rhythm and date pairs, so the input order and any
         /// gaps decide the result.
         /// </summary>
-        void SetMeldezeitraeume(IEnumerable<(UStVARhythmus Rhythmus, DateTime Klardatum)> rhythmen);
-        void SetZMMeldezeitraeume(IEnumerable<(UStVARhythmus rhythmus, DateTime klardatum)> rhythmen);
+        void SetMeldezeitraeume(IEnumerable<(UStVARhythmus rhythmus, DateTime beginn)> rhythmen);
+        void SetZMMeldezeitraeume(IEnumerable<(UStVARhythmus rhythmus, DateTime beginn)> rhythmen);
     }
 }

@@ -71,7 +71,7 @@ namespace Vallalia.Fibu.Voranmeldung.Models
                                 var sachkonto = sachkontenSimpleList.FindKontoById(kontoId);
                                 if (sachkonto != null)
                                 {
-                                    var typ = uStVaKennziffer.IsSteuer || uStVaKennziffer.HasSteuer ? UStVaKontoArt.Steuer : UStVaKontoArt.Standard;
+                                    var typ = uStVaKennziffer.IsSteuer || uStVaKennziffer.HasSteuer ? UStVaKontoArt.Steuer : UStVaKontoArt.Bemessungsgrundlage;
                                     if (!kontoIds.ContainsKey(sachkonto.Id))
                                     {
                                         kontoIds.Add(sachkonto.Id, typ);

@@ -30,9 +30,9 @@ public static class UStVaKontenzuordnungZeilenExtension
 
       if (item.Zeile.Kennziffern.Any(x => x.ZmRelevant))
       {
-        // With ZMArt.Keine every ZM-relevant row counts; otherwise only rows carrying a figure of
+        // With ZMArt.Undefiniert every ZM-relevant row counts; otherwise only rows carrying a figure of
         // the requested ZM type.
-        if (zMArt != ZMArt.Keine)
+        if (zMArt != ZMArt.Undefiniert)
         {
           if (!item.Zeile.Kennziffern.Any(x => x.ZmArt == zMArt))
           {

@@ -10,8 +10,6 @@ namespace Vallalia.Fibu.Voranmeldung.Models
     {
         Unknown = 0x0,
         Bemessungsgrundlage = 0x1,
-        Steuer = 0x2,
-        // The name the account assignment uses for an account of a base amount.
-        Standard = Bemessungsgrundlage
+        Steuer = 0x2
     }
 }

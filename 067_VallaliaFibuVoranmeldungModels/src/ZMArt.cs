@@ -17,8 +17,6 @@ namespace Vallalia.Fibu.Voranmeldung.Models
         /// Undefiniert stays 0 so an unset value falls back to it.
         /// </summary>
         [Description("Innergemeinschaftliche Dreiecksgeschäfte")]
-        InnergemeinschaftlicheDreiecksgeschaefte = 0x3,
-        // The name the account queries use for "no particular kind" (every ZM-relevant line).
-        Keine = Undefiniert
+        InnergemeinschaftlicheDreiecksgeschaefte = 0x3
     }
 }
