@@ -132,12 +132,12 @@ public static class UStVaKontenzuordnungZeilenExtension
         if (lstDependsOnZeilenIds == null)
         {
           // Zeilen auf denen andere Zeilen basieren
-          lstDependsOnZeilenIds = item.Zeile.Container.SelectMany(x => x.DependsOnZeilen)?.Where(x => x.Ignoriert == false && x.Excludiert == false)?.Select(x => x.zeile)?.ToList() ?? new List<long>();
+          lstDependsOnZeilenIds = item.Zeile.Container.SelectMany(x => x.DependsOnZeilen)?.Where(x => x.isPositiv == false && x.takefromSumme == false)?.Select(x => x.kz)?.ToList() ?? new List<long>();
         }
 
         // Per-account flag is the row's own reversal; the group key is the dependency check below.
         var betragDrehen = item.GetBetragDrehen();
-        // Rows with ignored or excluded dependency entries do not count as depended on.
+        // Only rows that a sum line subtracts (both flags false) count as depended on.
         var zeilenBetragDrehen = lstDependsOnZeilenIds.Contains((long)item.Zeile.Zeile);
 
         if (!erg.TryGetValue(zeilenBetragDrehen, out var lstKontenIds))
