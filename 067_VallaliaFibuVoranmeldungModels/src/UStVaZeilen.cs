@@ -15,7 +15,8 @@ namespace Vallalia.Fibu.Voranmeldung.Models
     /// tragen keine; Summenzeilen ohne Kennziffer rechnen über <see cref="UStVaZeile.DependsOnZeilen"/>:
     /// (Zeile, true, _) übernimmt die Steuer der Zeile, (Zeile, false, true) addiert sie, (Zeile, false, false)
     /// zieht sie ab. Umsatzzeilen drehen das Vorzeichen (Erlöse und Umsatzsteuer stehen im Haben),
-    /// Vorsteuerzeilen nicht. Zeilennummern nach dem Formular USt 1 A ab 2023.
+    /// Vorsteuerzeilen nicht. Die Sondervorauszahlung (Kz 39) rechnet wie eine Vorsteuer über ihr Konto; in welchem
+    /// Meldezeitraum sie abgezogen wird, wählt der Anwender. Zeilennummern nach dem Formular USt 1 A ab 2023.
     /// </remarks>
     [Serializable]
     public abstract class UStVaZeilen : IEnumerable<UStVaZeile>
@@ -300,7 +301,7 @@ namespace Vallalia.Fibu.Voranmeldung.Models
             z.Add(new UStVaZeile(45, 46, "Andere Steuerbeträge", "In Rechnungen unrichtig oder unberechtigt ausgewiesene Steuerbeträge (§ 14c UStG)", new[] { Umsatzsteuer(69, "Steuer § 14c") }, null));
             var summeSvz = z.Add(new UStVaZeile(47, 47, "Umsatzsteuer-Vorauszahlung/Überschuss", "Umsatzsteuer-Vorauszahlung/Überschuss", null,
                 new[] { Uebernehmen(44), Addieren(45), Addieren(46) }, true));
-            z.Add(new UStVaZeile(48, 48, "Abzug der Sondervorauszahlung", "Abzug der festgesetzten Sondervorauszahlung für Dauerfristverlängerung", new[] { abzugSvz = Kennzeichen(39, "Abzug der Sondervorauszahlung") }, null));
+            z.Add(new UStVaZeile(48, 48, "Abzug der Sondervorauszahlung", "Abzug der festgesetzten Sondervorauszahlung für Dauerfristverlängerung", new[] { abzugSvz = Vorsteuer(39, "Abzug der Sondervorauszahlung") }, null));
             z.Add(new UStVaZeile(49, 49, "Verbleibende Umsatzsteuer-Vorauszahlung", "Verbleibende Umsatzsteuer-Vorauszahlung / verbleibender Überschuss", new[] { zahllast = Summe(83, "Verbleibende Umsatzsteuer-Vorauszahlung") },
                 new[] { Uebernehmen(47), Abziehen(48) }, true));
 
