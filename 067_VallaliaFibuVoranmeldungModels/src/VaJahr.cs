@@ -1,4 +1,3 @@
-using Vallalia.BusinessObjects.BO;
 using Vallalia.Rechnungswesen;
 using DrariRia;
 using System;
