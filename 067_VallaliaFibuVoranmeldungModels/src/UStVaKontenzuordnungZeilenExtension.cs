@@ -30,9 +30,9 @@ public static class UStVaKontenzuordnungZeilenExtension
 
       if (item.Zeile.Kennziffern.Any(x => x.ZmRelevant))
       {
-        // With ZMArt.Keine every ZM-relevant row counts; otherwise only rows carrying a figure of
+        // With ZMArt.Undefiniert every ZM-relevant row counts; otherwise only rows carrying a figure of
         // the requested ZM type.
-        if (zMArt != ZMArt.Keine)
+        if (zMArt != ZMArt.Undefiniert)
         {
           if (!item.Zeile.Kennziffern.Any(x => x.ZmArt == zMArt))
           {
@@ -132,12 +132,12 @@ public static class UStVaKontenzuordnungZeilenExtension
         if (lstDependsOnZeilenIds == null)
         {
           // Zeilen auf denen andere Zeilen basieren
-          lstDependsOnZeilenIds = item.Zeile.Container.SelectMany(x => x.DependsOnZeilen)?.Where(x => x.Ignoriert == false && x.Excludiert == false)?.Select(x => x.zeile)?.ToList() ?? new List<long>();
+          lstDependsOnZeilenIds = item.Zeile.Container.SelectMany(x => x.DependsOnZeilen)?.Where(x => x.isPositiv == false && x.takefromSumme == false)?.Select(x => x.kz)?.ToList() ?? new List<long>();
         }
 
         // Per-account flag is the row's own reversal; the group key is the dependency check below.
         var betragDrehen = item.GetBetragDrehen();
-        // Rows with ignored or excluded dependency entries do not count as depended on.
+        // Only rows that a sum line subtracts (both flags false) count as depended on.
         var zeilenBetragDrehen = lstDependsOnZeilenIds.Contains((long)item.Zeile.Zeile);
 
         if (!erg.TryGetValue(zeilenBetragDrehen, out var lstKontenIds))
