@@ -28,6 +28,12 @@ namespace Vallalia.Security
 		/// <summary>
 		/// Logging on with user name and password
 		/// </summary>
-		BenutzerName
+		BenutzerName,
+		/// <summary>
+		/// Another version's names of the classic clerk logon, which the messaging service needs
+		/// </summary>
+		Server = ClassicSachbearbeiter,
+		Full = ClassicSachbearbeiter,
+		None = ClassicSachbearbeiter
 	}
 }

@@ -39,7 +39,13 @@ namespace Vallalia.Security
 		/// <summary>
 		///  An enabled user of type webuser
 		/// </summary>
-		WebUser
+		WebUser,
+		/// <summary>
+		/// Another version's names (workflow users)
+		/// </summary>
+		Unknown = None,
+		Desktop = Sachbearbeiter,
+		WebFrontend = WebUser
 	}
 
 	/// <summary>

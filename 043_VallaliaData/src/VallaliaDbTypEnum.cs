@@ -66,5 +66,9 @@ namespace Vallalia.Data
 		Ust = 58,
 		UstAnlag = 59,
 		UstVA = 60,
+		// Another version's names
+		Mandant = Mand,
+		Mandanten = Mand,
+		StarterPortable = Org,
 	}
 }

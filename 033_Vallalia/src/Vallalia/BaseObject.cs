@@ -241,6 +241,18 @@ namespace Vallalia
 			BeginTransaction();
 		}
 
+		/// <summary>Starts an edit that can be undone (see BeginTransaction).</summary>
+		public void Begin()
+		{
+			BeginTransaction();
+		}
+
+		/// <summary>Sets the firm that created the object, as read from the database.</summary>
+		public void SetFirmaId(long firmaId)
+		{
+			_erstelltVonFirmaId = firmaId;
+		}
+
 		void ITransactableObject.Commit()
 		{
 			CommitTranscation();

@@ -437,7 +437,10 @@ namespace Vallalia
 		Konsolidiert = 10,
 		/// <summary>Die Abgabe erfolgte im Konsolidierungsprogramm im Vorprogramm</summary>
 		[Description("Die Abgabekennzeichen wurden für eine Konsolidierung im Vorprogramm gespeichert ")]
-		Konsolidiert_VP = 11
+		Konsolidiert_VP = 11,
+		/// <summary>Another version's names for Undefiniert</summary>
+		[Browsable(false)] Undefined = Undefiniert,
+		[Browsable(false)] undefiniert = Undefiniert,
 	}
 
 	/// <summary>UStVA-Formularart</summary>
@@ -456,6 +459,12 @@ namespace Vallalia
 		/// <summary>Zusammenfassende Meldung ZM für Deutschland</summary>
 		[Description("Zusammenfassende Meldung Deutschland")]
 		ZMDeutschland = 3,
+		/// <summary>Another version's names: the UStVA (also a sub-client's second filing), the ZM and the Sondervorauszahlung</summary>
+		[Browsable(false)] Normal = UStVADeutschland,
+		[Browsable(false)] SecondMeldung = UStVADeutschland,
+		[Browsable(false)] ZusammenfassendMeldung = ZMDeutschland,
+		[Browsable(false)] ZM = ZMDeutschland,
+		[Browsable(false)] SVZ = SondervorauszahlungDeutschland,
 	}
 
 	/// <summary>UStVA-Konsoart</summary>
@@ -582,6 +591,13 @@ namespace Vallalia
 		/// <summary>Jahreszeitraum Anmeldung</summary>
 		[Description("Jährlich")]
 		Jahr = 3,
+		/// <summary>The period of the Sondervorauszahlung, which ends with the year</summary>
+		[Browsable(false)] Sondervorauszahlung = 4,
+		/// <summary>Another version's names</summary>
+		[Browsable(false)] Undefined = Keine,
+		[Browsable(false)] Monatlich = Monat,
+		[Browsable(false)] Quartalsweise = Quartal,
+		[Browsable(false)] Jaehrlich = Jahr,
 	}
 
 	/// <summary>UStVA-Art der Minderung</summary>

@@ -510,6 +510,13 @@ namespace Vallalia
         RueckgaengigmachungIABKontoFj5,
         // EU revenues of the recapitulative statement (KontenfunktionenExtensions.IsZMKonto).
         EG_Erloese_EU9,
-        EG_Erloese_EU10
+        EG_Erloese_EU10,
+
+        // Accounts of revenues from third countries, kept apart in the UStVA account assignment.
+        Drittland,
+
+        // Another version's name of Interimskonto.
+        [Browsable(false)]
+        KF_INTERIMS_DEBITOR = Interimskonto
     }
 }

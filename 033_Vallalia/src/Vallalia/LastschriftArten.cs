@@ -15,6 +15,12 @@ namespace Vallalia
         BasisLastschrift = 2,
 
         [Description("SEPA-Alternative für Abbuchung")]
-        FirmenLastschrift = 3
+        FirmenLastschrift = 3,
+
+        // Another version's names: SEPA core and B2B direct debit.
+        [Browsable(false)]
+        CORe = BasisLastschrift,
+        [Browsable(false)]
+        B2B = FirmenLastschrift
     }
 }

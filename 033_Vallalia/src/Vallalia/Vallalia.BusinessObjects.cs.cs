@@ -746,6 +746,10 @@ namespace Vallalia {
         
         [global::System.ComponentModel.DescriptionAttribute("Unteraufträge")]
         Unterauftrag = 2,
+        
+        /// <summary>Another version's name of Mandantenauftrag.</summary>
+        [global::System.ComponentModel.BrowsableAttribute(false)]
+        MdAuftrag = Mandantenauftrag,
     }
     
     /// <summary>

@@ -48,6 +48,10 @@ namespace Vallalia.Applications
 		/// <summary>
 		/// Essentielle Dienste werden im Standarddienstprozess ausgeführt
 		/// </summary>
-		Fake
+		Fake,
+		/// <summary>
+		/// Ein Testsystem
+		/// </summary>
+		Testsystem
 	}
 }
