@@ -7,6 +7,7 @@ using System.Text.Json.Serialization;
 
 namespace Vallalia.Fibu.Voranmeldung.Models
 {
+  using Config = DrariRia.Config;
   /// <summary>
   /// USt-Einstellungen, die die einzelnen Anwender in den Mandantenkonfigurationen einstellen können.
   /// </summary>

@@ -6,6 +6,7 @@ using DrariRia;
 
 namespace Vallalia.Fibu.Voranmeldung.Models
 {
+    using Config = DrariRia.Config;
     [Serializable]
     public class ZmSettings : INotifyPropertyChanged
     {
