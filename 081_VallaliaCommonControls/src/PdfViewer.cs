@@ -800,6 +800,17 @@ namespace Vallalia.Common.Controls
 		}
 
 		/// <summary>
+		/// Ctor that adds the viewer to the given container
+		/// </summary>
+		public PdfViewer(IContainer container)
+			: this()
+		{
+			if (container == null)
+				throw new ArgumentNullException("container");
+			container.Add(this);
+		}
+
+		/// <summary>
 		/// ShowToolbar - to show or hide the Acrobat Reader Toolbar
 		/// </summary>
 		[ Category("Behavior") ]
