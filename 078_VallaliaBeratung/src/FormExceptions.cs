@@ -15,7 +15,7 @@ namespace Vallalia.Beratung
     /// </summary>
     internal class FormExceptions : Form
     {
-        private readonly BindingListView<DisplayException> exceptions;
+        private readonly Vallalia.ComponentModel.BindingListView<DisplayException> exceptions;
         private ProfessionalFlexGrid grid;
         private Button beendenBn;
         private IContainer components = null;
@@ -30,7 +30,7 @@ namespace Vallalia.Beratung
             // Set after InitializeComponent so that the designer font does not override it.
             Font = SystemFonts.MessageBoxFont;
             CancelButton = beendenBn;
-            this.exceptions = new BindingListView<DisplayException>();
+            this.exceptions = new Vallalia.ComponentModel.BindingListView<DisplayException>();
             // A null sequence yields an empty list.
             foreach (var ex in exceptions ?? new KeyValuePair<BausteinKuerzelTyp, Exception>[0])
                 this.exceptions.Add(new DisplayException(ex.Key, ex.Value));

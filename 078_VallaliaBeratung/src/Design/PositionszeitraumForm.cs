@@ -15,7 +15,7 @@ namespace Vallalia.Beratung.Design
     internal class PositionszeitraumForm : PositionedForm
     {
         private string aufbau;
-        private readonly BindingListView<BausteinKuerzelPositionszeitraum.Positionszeitraum> zeitraumList;
+        private readonly Vallalia.ComponentModel.BindingListView<BausteinKuerzelPositionszeitraum.Positionszeitraum> zeitraumList;
         private Button abbrBn;
         private Button ueberBn;
         private Vallalia.Common.Controls.ProfessionalFlexGrid pzGrid;
