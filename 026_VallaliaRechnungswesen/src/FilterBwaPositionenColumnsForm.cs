@@ -82,7 +82,7 @@ namespace Vallalia.Rechnungswesen
 		/// bereichTxt through StartSetBereich, so the text stays the single result returned by
 		/// Selected.
 		/// </summary>
-		private readonly BindingListView<SelectedPos> selected;
+		private readonly Vallalia.ComponentModel.BindingListView<SelectedPos> selected;
 		/// <summary>
 		/// Reentrancy guard between the text box and the list. Bereich means the list is writing
 		/// the text, Selected means the text is rebuilding the list, and DoNothing blocks both
@@ -99,7 +99,7 @@ namespace Vallalia.Rechnungswesen
 
 			CancelButton = abbrBn;
 
-			selected = new BindingListView<SelectedPos>();
+			selected = new Vallalia.ComponentModel.BindingListView<SelectedPos>();
 			selected.ListChanged += (os, oe) => StartSetBereich();
 			selectedGrid.DataSource = selected;
 

@@ -24,7 +24,7 @@ namespace Vallalia.Rechnungswesen
 
         private readonly C1.Win.C1FlexGrid.Column colTextFirstLine;
 
-        private readonly Dictionary<ViewModes, BindingListView<DisplayTextbaustein>> viewBindLists;
+        private readonly Dictionary<ViewModes, Vallalia.ComponentModel.BindingListView<DisplayTextbaustein>> viewBindLists;
 
         private readonly Dictionary<DisplayTextbaustein, string> previews;
 
@@ -46,7 +46,7 @@ namespace Vallalia.Rechnungswesen
             // Escape runs abbrBn_Click, which clears the selection.
             this.CancelButton = this.abbrBn;
 
-            this.viewBindLists = new Dictionary<ViewModes, BindingListView<DisplayTextbaustein>>();
+            this.viewBindLists = new Dictionary<ViewModes, Vallalia.ComponentModel.BindingListView<DisplayTextbaustein>>();
             this.previews = new Dictionary<DisplayTextbaustein, string>();
             this.colTextFirstLine = this.grid.Cols["TextFirstLine"];
 
@@ -330,12 +330,12 @@ namespace Vallalia.Rechnungswesen
 
         private void CheckLoad(ViewModes mode)
         {
-            BindingListView<DisplayTextbaustein> bl;
+            Vallalia.ComponentModel.BindingListView<DisplayTextbaustein> bl;
             // Each tab's list is loaded from the service once and then reused from viewBindLists.
             // The client list is scoped to the posting's MandantId.
             if (!this.viewBindLists.TryGetValue(mode, out bl))
             {
-                bl = new BindingListView<DisplayTextbaustein>();
+                bl = new Vallalia.ComponentModel.BindingListView<DisplayTextbaustein>();
                 this.viewBindLists.Add(mode, bl);
                 switch (mode)
                 {
@@ -369,7 +369,7 @@ namespace Vallalia.Rechnungswesen
 
             if (!this.viewBindLists.TryGetValue(this.ViewMode, out var bl))
             {
-                bl = new BindingListView<DisplayTextbaustein>();
+                bl = new Vallalia.ComponentModel.BindingListView<DisplayTextbaustein>();
             }
 
             // displayingList makes grid_AfterSelChange ignore the selection events raised while

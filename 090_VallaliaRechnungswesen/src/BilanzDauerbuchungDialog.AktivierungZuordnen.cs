@@ -14,7 +14,7 @@ namespace Vallalia.Rechnungswesen
     internal class AktivierungZuordnenDialog : PositionedForm
     {
         private BuchungBaseManagement management;
-        private readonly BindingListView<IntervallListItem> luecken;
+        private readonly Vallalia.ComponentModel.BindingListView<IntervallListItem> luecken;
         private readonly int groupColIdx;
         private bool activated;
         private System.ComponentModel.IContainer components;
@@ -39,7 +39,7 @@ namespace Vallalia.Rechnungswesen
             }
             // Copies the input into a private list, so later removals never touch the caller's
             // sequence.
-            this.luecken = new BindingListView<IntervallListItem>(new List<IntervallListItem>(luecken));
+            this.luecken = new Vallalia.ComponentModel.BindingListView<IntervallListItem>(new List<IntervallListItem>(luecken));
             // An empty list would leave nothing to select, so it is rejected here rather than
             // opening an empty dialog.
             if (this.luecken.Count == 0)

@@ -23,7 +23,7 @@ namespace Vallalia.Rechnungswesen
         private readonly List<long> loadingDokuments;
         private readonly Column colDateiname;
         private readonly Column colBezeichnungUnbound;
-        private readonly BindingListView<Dokument> bindList;
+        private readonly Vallalia.ComponentModel.BindingListView<Dokument> bindList;
         private bool enableContextMenu;
         private long buchungBilanzId, buchungBilanzMandantId;
         private BuchungBilanzTypen buchungBilanzTyp;
@@ -44,7 +44,7 @@ namespace Vallalia.Rechnungswesen
             this.colBezeichnungUnbound = this.dokGrid.Cols["BezeichnungUnbound"];
             
 
-            this.bindList = new BindingListView<Dokument>();
+            this.bindList = new Vallalia.ComponentModel.BindingListView<Dokument>();
             this.dokGrid.DataSource = this.bindList;
 
             this.previewTimer.Stop();

@@ -19,7 +19,7 @@ namespace Vallalia.Rechnungswesen.Mahnwesen
 		private string vorauswahlKontoVon;
 		private string vorauswahlKontoBis;
 		private string vorauswahlKontoSelektion;
-		private readonly BindingListView<SelectableMahnungsdruck> druckList;
+		private readonly Vallalia.ComponentModel.BindingListView<SelectableMahnungsdruck> druckList;
 		private System.ComponentModel.IContainer components;
 		private Vallalia.Common.Controls.SelectionContextMenuStrip selectionContextMenuStrip;
 		private System.Windows.Forms.BindingSource selectableMahnungsdruckBindingSource;
@@ -42,7 +42,7 @@ namespace Vallalia.Rechnungswesen.Mahnwesen
 			this.vorauswahlKontoVon = vorauswahlKontoVon;
 			this.vorauswahlKontoBis = vorauswahlKontoBis;
 			this.vorauswahlKontoSelektion = vorauswahlKontoSelektion;
-			this.druckList = new BindingListView<SelectableMahnungsdruck>();
+			this.druckList = new Vallalia.ComponentModel.BindingListView<SelectableMahnungsdruck>();
 			this.selectableMahnungsdruckBindingSource.DataSource = this.druckList;
 		}
 
