@@ -1,0 +1,49 @@
+using Vallalia;
+using Vallalia.Kanzlei;
+using Xunit;
+
+namespace Vallalia.Tests.Kanzlei
+{
+    /// <summary>Invoices of the office (OrgaRechnung): positions from articles give their totals from quantity and
+    /// unit price, and the invoice sums net, VAT and gross per line or per tax rate.</summary>
+    public class OrgaRechnungTests
+    {
+        private static OrgaRechnungPosition Position(OrgaRechnung rechnung, decimal menge, decimal preis, decimal steuersatz)
+        {
+            var position = new OrgaRechnungPosition { Art = RgPosArt.Artikel, Steuersatz = steuersatz };
+            rechnung.AddPosition(position);
+            position.Artikel = new OrgaArtikel { Art = ArtikelArt.Einheit, Bezeichnung = "Beratung" };
+            position.SetEinzelpreis(preis);
+            position.SetMenge(menge);
+            return position;
+        }
+
+        [Fact]
+        public void PositionsFromArticlesGiveTheInvoiceTotals()
+        {
+            var rechnung = new OrgaRechnung { AutoCalcEnabled = true };
+            var beratung = Position(rechnung, 1.5m, 80m, 19m);
+            Position(rechnung, 1m, 0.03m, 19m);
+            Position(rechnung, 1m, 0.03m, 19m);
+            Position(rechnung, 2m, 10m, 7m);
+
+            Assert.Equal(120m, beratung.Gesamtbetrag);
+            // Per line: 120.00 * 19 % = 22.80, twice 0.03 * 19 % = 0.01 (0.0057), 20.00 * 7 % = 1.40.
+            Assert.Equal(140.06m, rechnung.NettoBetrag);
+            Assert.Equal(24.22m, rechnung.SteuerBetrag);
+            Assert.Equal(164.28m, rechnung.BruttoBetrag);
+
+            // Per tax rate: 120.06 * 19 % = 22.81 (22.8114), plus 1.40.
+            rechnung.StCalcArt = RgStCalcArt.Vertikal;
+            rechnung.Recalc();
+            Assert.Equal(24.21m, rechnung.SteuerBetrag);
+            Assert.Equal(164.27m, rechnung.BruttoBetrag);
+
+            // Gross prices: the tax is taken out of each rate's gross sum (19.17 of 120.06, 1.31 of 20.00).
+            rechnung.IsBrutto = true;
+            rechnung.Recalc();
+            Assert.Equal(140.06m, rechnung.BruttoBetrag);
+            Assert.Equal(20.48m, rechnung.SteuerBetrag);
+        }
+    }
+}
