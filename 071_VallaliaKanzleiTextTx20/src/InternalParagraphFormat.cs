@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.Drawing;
-using Vallalia.Kanzlei.Korrespondenz;
 
 namespace Vallalia.Kanzlei.Text.Tx20
 {

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Collections;
 using System.Drawing.Printing;
 using System.Collections.Generic;
-using Vallalia.Kanzlei.Korrespondenz;
 
 namespace Vallalia.Kanzlei.Text.Tx20
 {

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Drawing.Printing;
-using Vallalia.Kanzlei.Korrespondenz;
 
 namespace Vallalia.Kanzlei.Text.Tx20
 {

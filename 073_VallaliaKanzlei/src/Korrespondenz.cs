@@ -5,6 +5,7 @@ using Vallalia.Data;
 using Vallalia.Kanzlei.Postbuch;
 using Vallalia.Stamm.Kanzlei;
 using Microsoft.Win32;
+using Postbuecher = Vallalia.Kanzlei.Postbuch.Postbuecher;
 namespace Vallalia.Kanzlei
 {
     /// <summary>

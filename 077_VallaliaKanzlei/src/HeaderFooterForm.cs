@@ -16,7 +16,7 @@ namespace Vallalia.Kanzlei
         private readonly string laufwerk;
         private readonly bool showFooter;
         private readonly HeaderFooterProgramms programms;
-        private readonly BindingListView<DisplayHeaderFooter> bindList;
+        private readonly Vallalia.Common.BindingListView<DisplayHeaderFooter> bindList;
         private readonly long firstSelectedHeaderFooterId;
         private bool displayingList;
         private HeaderFooter? selected;
@@ -31,7 +31,7 @@ namespace Vallalia.Kanzlei
             this.showFooter = showFooter;
             this.programms = programms;
             firstSelectedHeaderFooterId = selectedHeaderFooterId;
-            this.bindList = new BindingListView<DisplayHeaderFooter>();
+            this.bindList = new Vallalia.Common.BindingListView<DisplayHeaderFooter>();
             grid.DataSource = bindList;
             keineBn.Visible = showButtonKeine;
             Text = showFooter ? "Fußzeile auswählen" : "Kopfzeile auswählen";

@@ -69,8 +69,8 @@ namespace Vallalia.Kanzlei.Text20
     private bool saved = false;
     private bool aspMode = false;
     readonly Dictionary<uint, long> previewMnrIds;
-    readonly BindingListView<DisplayHeaderFooter> startList;
-    readonly BindingListView<FilterProgramm> startFilterProgList;
+    readonly Vallalia.Common.BindingListView<DisplayHeaderFooter> startList;
+    readonly Vallalia.Common.BindingListView<FilterProgramm> startFilterProgList;
     Vallalia.Beratung.BausteinKuerzelCollection headerFooterKuerzel;
 
     public HeaderFooterEditorForm(string laufwerk, ArchivKennzeichnen archivKz)
@@ -97,9 +97,9 @@ namespace Vallalia.Kanzlei.Text20
       this.editPage.BackColor = base.BackColor;
       this.previewMnrIds = new Dictionary<uint, long>();
 
-      this.startList = new BindingListView<DisplayHeaderFooter>();
+      this.startList = new Vallalia.Common.BindingListView<DisplayHeaderFooter>();
       this.startGrid.DataSource = this.startList;
-      this.startFilterProgList = new BindingListView<FilterProgramm>();
+      this.startFilterProgList = new Vallalia.Common.BindingListView<FilterProgramm>();
       // Every change to the filter list restarts the 200 ms timer, so ticking several programs in
       // quick succession causes only one reload.
       this.startFilterProgList.ListChanged += (os, oe) =>

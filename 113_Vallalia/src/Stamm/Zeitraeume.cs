@@ -5,6 +5,7 @@ using System.Linq;
 using Vallalia.Data;
 using Vallalia.Config;
 using Vallalia.Stamm.Kanzlei;
+using VallaliaCfg = Vallalia.Data.VallaliaCfg;
 
 namespace Vallalia.Stamm
 {

@@ -18,7 +18,7 @@ namespace Vallalia.Kanzlei {
 	[Obsolete("BereichList verwenden.")]
 	[CLSCompliant(false)]
 	[EditorBrowsable(EditorBrowsableState.Never)]
-	public class Bereiche : BindingListView<Bereich>
+	public class Bereiche : Vallalia.Common.BindingListView<Bereich>
     {
         /// <summary>
         /// Sachbearbeiter number this list was filtered for; 0 means all, -1 skips the permission

@@ -1,3 +1,4 @@
+using System;
 using Vallalia;
 using Vallalia.Kanzlei;
 using Xunit;
@@ -10,10 +11,10 @@ namespace Vallalia.Tests.Kanzlei
     {
         private static OrgaRechnungPosition Position(OrgaRechnung rechnung, decimal menge, decimal preis, decimal steuersatz)
         {
-            var position = new OrgaRechnungPosition { Art = RgPosArt.Artikel, Steuersatz = steuersatz };
+            var position = new OrgaRechnungPosition { Art = RgPosArt.Artikel };
             rechnung.AddPosition(position);
-            position.Artikel = new OrgaArtikel { Art = ArtikelArt.Einheit, Bezeichnung = "Beratung" };
-            position.SetEinzelpreis(preis);
+            position.InitFromArtikel(new OrgaArtikel { Art = ArtikelArt.Einheit, Bezeichnung = "Beratung", Einzelpreis = preis });
+            position.Steuersatz = steuersatz;
             position.SetMenge(menge);
             return position;
         }
@@ -27,6 +28,7 @@ namespace Vallalia.Tests.Kanzlei
             Position(rechnung, 1m, 0.03m, 19m);
             Position(rechnung, 2m, 10m, 7m);
 
+            Assert.Equal("Beratung", beratung.Bezeichnung);
             Assert.Equal(120m, beratung.Gesamtbetrag);
             // Per line: 120.00 * 19 % = 22.80, twice 0.03 * 19 % = 0.01 (0.0057), 20.00 * 7 % = 1.40.
             Assert.Equal(140.06m, rechnung.NettoBetrag);
@@ -44,6 +46,28 @@ namespace Vallalia.Tests.Kanzlei
             rechnung.Recalc();
             Assert.Equal(140.06m, rechnung.BruttoBetrag);
             Assert.Equal(20.48m, rechnung.SteuerBetrag);
+        }
+
+        [Fact]
+        public void AValueFeeArticleIsChargedFromTheFeeTableOfItsDate()
+        {
+            // Table A (Beratung): 5/10 of the fee; 3,000.01 is charged at the next limit, 3,500.
+            var artikel = new OrgaArtikel { Art = ArtikelArt.Wert, Bezeichnung = "Beratung", StBVVTab = "A", SatzNenner = 10, MidSatz = 5m };
+            var rechnung = new OrgaRechnung { AutoCalcEnabled = true, Datum = new DateTime(2021, 3, 1) };
+            var position = new OrgaRechnungPosition { Art = RgPosArt.Artikel };
+            rechnung.AddPosition(position);
+            position.InitFromArtikel(artikel);
+            position.Steuersatz = 19m;
+            Assert.Equal(5m, position.Menge);
+
+            position.SetEinzelpreis(3000.01m);
+            Assert.Equal(127.50m, position.Gesamtbetrag);
+            Assert.Equal(151.73m, rechnung.BruttoBetrag);
+
+            // Before July 2020 the older fees apply (228 instead of 255 at 3,500).
+            rechnung.Datum = new DateTime(2020, 6, 30);
+            position.SetEinzelpreis(3000.01m);
+            Assert.Equal(114m, position.Gesamtbetrag);
         }
     }
 }
