@@ -1,5 +1,6 @@
 using System;
 using System.Data.Common;
+using Vallalia;
 using Vallalia.Connector;
 using Vallalia.Data;
 

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Data.Common;
 using System.IO;
 using System.Windows.Forms;
+using Vallalia;
 using Vallalia.BankFinaGem.Loader;
 using Vallalia.Common;
 using Vallalia.Steuern;

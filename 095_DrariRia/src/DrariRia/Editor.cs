@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Vallalia;
 using Vallalia.Rechnungswesen;
 using System.Windows.Forms;
 using Vallalia.Rechnungswesen.Lib;

@@ -1,3 +1,4 @@
+using Vallalia;
 using Vallalia.ComponentModel;
 using Vallalia.Common;
 using Vallalia.Rechnungswesen;

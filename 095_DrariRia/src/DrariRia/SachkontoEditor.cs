@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using Vallalia;
 using Vallalia.Rechnungswesen;
 using DrariRia.Design;
 using DrariRia.Import;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 
+using Vallalia;
 using Vallalia.BusinessObjects;
 using Vallalia.BusinessObjects.Collections;
 

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
+using Vallalia;
 using Vallalia.BusinessObjects;
 using Vallalia.Common;
 using Vallalia.ComponentModel;

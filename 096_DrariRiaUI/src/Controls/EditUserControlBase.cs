@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows;
+using Vallalia;
 
 namespace DrariRia.UI.Controls {
     public abstract class EditUserControlBase<T> : EditUserControlBase, INotifyPropertyChanged, IDataErrorInfo 

@@ -2,6 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
+using Vallalia;
 using Vallalia.Common.Ui.Utils;
 using Vallalia.Rechnungswesen;
 using DrariRia.UI.Models;

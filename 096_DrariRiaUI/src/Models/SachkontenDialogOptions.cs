@@ -1,3 +1,4 @@
+using Vallalia;
 using Vallalia.Rechnungswesen;
 
 namespace DrariRia.UI.Models

@@ -1,4 +1,5 @@
 using System;
+using Vallalia;
 
 namespace DrariRia.UI.Models
 {

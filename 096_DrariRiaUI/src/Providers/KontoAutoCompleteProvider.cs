@@ -1,3 +1,4 @@
+using Vallalia;
 using Vallalia.Data;
 using Vallalia.Rechnungswesen;
 using DrariRia.UI.Models;

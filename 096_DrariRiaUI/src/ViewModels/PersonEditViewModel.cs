@@ -1,3 +1,4 @@
+using Vallalia;
 using Vallalia.Common.OsTools.Diagnostics;
 using Vallalia.Common.OsTools.Misc;
 using Vallalia.Common.Ui.Controls;

@@ -1,3 +1,4 @@
+using Vallalia;
 using Vallalia.AuthLib;
 using Vallalia.BusinessObjects;
 using Vallalia.Common.OsTools.Collections;

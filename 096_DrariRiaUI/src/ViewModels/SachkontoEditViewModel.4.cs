@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Diagnostics;
 using System.Linq;
+using Vallalia;
 using Vallalia.Data;
 using Vallalia.Linq;
 using DrariRia.UI.Models;

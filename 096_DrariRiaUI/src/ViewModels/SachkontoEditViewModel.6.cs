@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
+using Vallalia;
 using Vallalia.Rechnungswesen;
 using Vallalia.Common.OsTools.Diagnostics;
 using Vallalia.Data.Ui;

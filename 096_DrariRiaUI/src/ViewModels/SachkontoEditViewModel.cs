@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Threading.Tasks;
+using Vallalia;
 using Vallalia.Common.OsTools.Diagnostics;
 using Vallalia.Data;
 using Vallalia.Data.Stammdaten.Repositories;

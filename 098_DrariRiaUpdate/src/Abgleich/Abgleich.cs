@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using Vallalia;
 using Vallalia.BusinessObjects.Validation;
 using Vallalia.Common;
 using Vallalia.Rechnungswesen;

@@ -1,4 +1,5 @@
 using DrariRia.Update.Abgleich.Objects;
+using Vallalia;
 using Vallalia.Rechnungswesen;
 
 namespace DrariRia.Update.Abgleich

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using DrariRia.Update.Abgleich.Objects;
 using C1.Win.C1FlexGrid;
 using System.Linq;
+using Vallalia;
 using Vallalia.Common;
 using Vallalia.DALC;
 using DrariRia.Update.Properties;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Vallalia;
 using Vallalia.Rechnungswesen;
 using Vallalia.Rechnungswesen.Xbrl;
 using DrariRia.Update.Abgleich.Objects;

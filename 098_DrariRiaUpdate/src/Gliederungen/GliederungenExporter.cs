@@ -1,3 +1,4 @@
+using Vallalia;
 namespace DrariRia.Update.Gliederungen {
     using System;
     using System.Collections.Generic;

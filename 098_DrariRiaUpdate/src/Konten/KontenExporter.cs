@@ -3,6 +3,7 @@ using System.ComponentModel;
 
 using C1.Win.C1FlexGrid;
 
+using Vallalia;
 using Vallalia.Rechnungswesen;
 
 using DrariRia.Update.Konten.Data;

@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using Vallalia;
 using Vallalia.Steuern;
 
 namespace DrariRia.Update.Laender

@@ -1,5 +1,6 @@
 using System.Data.Common;
 using DrariRia;
+using Vallalia;
 
 namespace DrariRia.Update.Rechtsformen
 {

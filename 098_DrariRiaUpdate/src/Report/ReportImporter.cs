@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data.Common;
+using Vallalia;
 using Vallalia.Data;
 using Vallalia.Rechnungswesen;
 using Vallalia.Rechnungswesen.Design;

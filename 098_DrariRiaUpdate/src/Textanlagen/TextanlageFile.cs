@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.IO;
+using Vallalia;
 using Vallalia.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 using Vallalia.Kanzlei;

@@ -4,6 +4,7 @@ using System.Data.OleDb;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
+using Vallalia;
 using Vallalia.Data;
 using Vallalia.Steuern;
 

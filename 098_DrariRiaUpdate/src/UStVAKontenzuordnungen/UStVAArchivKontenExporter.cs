@@ -1,3 +1,4 @@
+using Vallalia;
 using Vallalia.IO;
 using Vallalia.Rechnungswesen;
 using Vallalia.Steuern;

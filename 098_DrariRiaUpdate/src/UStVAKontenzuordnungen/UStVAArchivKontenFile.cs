@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
+using Vallalia;
 using Vallalia.IO;
 
 namespace DrariRia.Update.UStVAKontenzuordnungen

@@ -1,3 +1,4 @@
+using Vallalia;
 using Vallalia.Data;
 using Vallalia.IO;
 using Vallalia.Rechnungswesen;

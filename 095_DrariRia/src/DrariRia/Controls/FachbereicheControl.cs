@@ -10,6 +10,7 @@ using System.Text;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
 using C1.Win.C1FlexGrid.Util;
+using Vallalia;
 using Vallalia.Common;
 
 namespace DrariRia.Controls

@@ -1,4 +1,5 @@
 using C1.Win.C1FlexGrid;
+using Vallalia;
 using Vallalia.ComponentModel;
 using Vallalia.ComponentModel.Design;
 using System.Windows.Forms;

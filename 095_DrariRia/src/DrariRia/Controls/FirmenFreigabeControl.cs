@@ -1,4 +1,5 @@
 using System.Windows.Forms;
+using Vallalia;
 using Vallalia.ComponentModel;
 
 

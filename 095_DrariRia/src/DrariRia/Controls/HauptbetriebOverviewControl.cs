@@ -7,6 +7,7 @@ using System.Linq;
 
 using C1.Win.C1FlexGrid;
 
+using Vallalia;
 using Vallalia.Security;
 using DrariRia;
 using DrariRia.Design;

@@ -7,6 +7,7 @@ using System.Globalization;
 using System.Reflection;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
+using Vallalia;
 using Vallalia.ComponentModel;
 using Vallalia.Common.Controls;
 using Vallalia.Security;

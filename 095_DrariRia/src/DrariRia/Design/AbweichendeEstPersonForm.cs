@@ -8,6 +8,7 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
+using Vallalia;
 using Vallalia.Common;
 using Vallalia.Common.Controls;
 using Vallalia.ComponentModel;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using Vallalia;
 using Vallalia.Common;
 using Vallalia.Data;
 using Vallalia.VallaliaBasis;

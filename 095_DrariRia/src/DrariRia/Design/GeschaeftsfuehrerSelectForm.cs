@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using HBasis = Vallalia.BaseObject;
+using Vallalia;
 using Vallalia.BusinessObjects;
 using Vallalia.ComponentModel;
 using Vallalia.Common.Controls;

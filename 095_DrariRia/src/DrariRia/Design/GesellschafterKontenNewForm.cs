@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using Vallalia;
 using Vallalia.Common;
 using Vallalia.ComponentModel;
 using Vallalia.Stamm;

@@ -1,3 +1,4 @@
+using Vallalia;
 using Vallalia.ComponentModel;
 using Vallalia.Data;
 using Vallalia.Kanzlei;

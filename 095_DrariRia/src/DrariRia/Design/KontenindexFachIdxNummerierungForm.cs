@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Windows.Forms;
+using Vallalia;
 using Vallalia.Rechnungswesen;
 using Vallalia.ComponentModel;
 using System.ComponentModel;

@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
+using Vallalia;
 using Vallalia.Common;
 using Vallalia.Rechnungswesen;
 using DrariRia.Controls;

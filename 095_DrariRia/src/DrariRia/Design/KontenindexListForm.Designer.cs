@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
+using Vallalia;
 using Vallalia.BusinessObjects;
 using Vallalia.Common.Controls;
 using Vallalia.ComponentModel;

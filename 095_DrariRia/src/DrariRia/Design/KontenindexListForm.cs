@@ -1,5 +1,6 @@
 using C1.C1Preview;
 using C1.Win.C1FlexGrid;
+using Vallalia;
 using Vallalia.BusinessObjects;
 using Vallalia.Common;
 using Vallalia.ComponentModel;

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
+using Vallalia;
 using Vallalia.ComponentModel;
 using Vallalia.ComponentModel.Design;
 using Vallalia.Rechnungswesen;

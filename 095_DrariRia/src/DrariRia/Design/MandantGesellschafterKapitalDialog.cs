@@ -6,6 +6,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
+using Vallalia;
 using Vallalia.Common;
 using Vallalia.Common.Controls;
 using Vallalia.ComponentModel;

@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using Vallalia;
 namespace DrariRia.Design
 {
     partial class MandantRechtsformDialog

@@ -9,6 +9,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using System.Diagnostics;
+using Vallalia;
 using Vallalia.Anlag.Lib;
 using Vallalia.BusinessObjects;
 using Vallalia.Common;

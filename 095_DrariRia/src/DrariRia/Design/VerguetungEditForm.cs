@@ -1,3 +1,4 @@
+using Vallalia;
 namespace DrariRia.Design
 {
     using System;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Windows;
+using Vallalia;
 using Vallalia.Common.Ui.Utils;
 using Vallalia.Data;
 using Vallalia.Data.Stammdaten.Models;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Vallalia;
 using Vallalia.Rechnungswesen;
 using DrariRia;
 using Vallalia.Rechnungswesen.Xbrl;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Runtime.Serialization;
+using Vallalia;
 
 namespace DrariRia.Update.Konten.Data
 {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Runtime.Serialization;
+using Vallalia;
 
 namespace DrariRia.Update.Konten.Data
 {

@@ -7,6 +7,7 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
+using Vallalia;
 using Vallalia.BalanceControl;
 using Vallalia.BusinessObjects;
 using Vallalia.Common;

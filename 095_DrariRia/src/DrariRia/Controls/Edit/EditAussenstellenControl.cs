@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Reflection;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
+using Vallalia;
 using Vallalia.BusinessObjects;
 using Vallalia.ComponentModel;
 using Vallalia.Data;

@@ -11,6 +11,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using C1.Win.C1FlexGrid;
+using Vallalia;
 using Vallalia.Common;
 using Vallalia.System;
 using Vallalia.ComponentModel;

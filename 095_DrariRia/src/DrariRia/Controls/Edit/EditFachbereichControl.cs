@@ -1,3 +1,4 @@
+using Vallalia;
 using Vallalia.Common;
 using Vallalia.Kanzlei;
 using Vallalia.Kanzlei.Text;

@@ -1,3 +1,4 @@
+using Vallalia;
 namespace DrariRia.Controls.Edit {
 	using System;
 	using System.Collections.Generic;

@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Linq;
+using Vallalia;
 using Vallalia.BusinessObjects;
 using System.Windows.Forms;
 using Vallalia.PreviewBox;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Globalization;
 using System.Windows.Forms;
+using Vallalia;
 using Vallalia.ComponentModel;
 using Vallalia.Data;
 using DrariRia.Design;

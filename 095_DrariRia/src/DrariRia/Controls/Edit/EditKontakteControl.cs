@@ -5,6 +5,7 @@ using System.Collections;
 using System.Windows.Forms;
 using System.ComponentModel;
 using System.Reflection;
+using Vallalia;
 
 namespace DrariRia.Controls.Edit
 {

@@ -7,6 +7,7 @@ using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 
 using C1.Win.C1FlexGrid;
+using Vallalia;
 using Vallalia.BusinessLogic;
 using Vallalia.Common;
 using Vallalia.Connector;

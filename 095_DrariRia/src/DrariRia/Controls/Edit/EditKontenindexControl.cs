@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
+using Vallalia;
 using Vallalia.Common.Controls;
 using Vallalia.ComponentModel;
 using Vallalia.Properties;

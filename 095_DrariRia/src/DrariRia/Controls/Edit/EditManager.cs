@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using Vallalia;
 using Vallalia.ComponentModel;
 using Vallalia.Data;
 using Vallalia.Rechnungswesen;

@@ -1,6 +1,7 @@
 #define VBHMD_KRITERIEN
 
 using C1.Win.C1FlexGrid;
+using Vallalia;
 using Vallalia.VallaliaDALC;
 using Vallalia.ManagerBase;
 using DrariRia.Design;

@@ -1,4 +1,5 @@
 using C1.Win.C1FlexGrid;
+using Vallalia;
 using Vallalia.AppData;
 using Vallalia.BusinessObjects;
 using Vallalia.BusinessRules;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 
 using C1.Win.C1FlexGrid;
+using Vallalia;
 
 namespace DrariRia.Controls.Edit
 {

@@ -10,6 +10,7 @@ using System.IO;
 
 using C1.Win.C1FlexGrid;
 
+using Vallalia;
 using Vallalia.Annuitaet;
 using Vallalia.BusinessObjects;
 using Vallalia.BusinessObjects.MandantenManagement;

@@ -6,6 +6,7 @@ using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
 
+using Vallalia;
 using Vallalia.Anlag.Lib;
 using Vallalia.Common;
 using Vallalia.ComponentModel;

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using System.Reflection;
 using System.Collections;
 
+using Vallalia;
 using Vallalia.OE;
 using Vallalia.Properties;
 using Vallalia.System;

@@ -4,6 +4,7 @@ using System.Text;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using Vallalia;
 using Vallalia.Common;
 using Vallalia.Common.Controls;
 using C1.Win.C1FlexGrid;

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using System.Reflection;
 using System.Linq;
 using System.Drawing;
+using Vallalia;
 using Vallalia.Data;
 using Vallalia.Connector;
 using Vallalia.ComponentModel;

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Windows.Forms;
+using Vallalia;
 using Vallalia.C1.Controls;
 using Vallalia.Common;
 using Vallalia.Steuern;

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
+using Vallalia;
 using Vallalia.BusinessObjects;
 using Vallalia.Kanzlei;
 using DrariRia.Design;

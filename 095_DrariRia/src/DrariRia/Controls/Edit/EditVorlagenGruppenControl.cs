@@ -9,6 +9,7 @@ using System.Windows.Forms;
 
 using C1.Win.C1FlexGrid;
 
+using Vallalia;
 using Vallalia.Common;
 using Vallalia.Common.Controls;
 using DrariRia.BusinessObjects;

@@ -5,6 +5,7 @@ using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
 
+using Vallalia;
 using Vallalia.Common;
 using Vallalia.Properties;
 using Vallalia.ComponentModel;
