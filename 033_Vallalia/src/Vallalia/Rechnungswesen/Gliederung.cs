@@ -98,6 +98,60 @@ namespace Vallalia.Rechnungswesen
 		}
 
 		/// <summary>
+		/// Gibt die nicht gelöschten Positionen in ihrer Reihenfolge zurück.
+		/// </summary>
+		public ReadOnlyCollection<GliederungPosition> GetPositionen()
+		{
+			return new ReadOnlyCollection<GliederungPosition>(positionenAll.FindAll(p => !p.Geloescht));
+		}
+
+		/// <summary>
+		/// Fügt am Ende eine neue Position mit der angegebenen Positionsnummer hinzu.
+		/// </summary>
+		public GliederungPosition AddPosition(int nummer)
+		{
+			return AddPosition(nummer, GetPositionen().Count);
+		}
+
+		/// <summary>
+		/// Fügt eine neue Position mit der angegebenen Positionsnummer vor der nicht gelöschten Position mit dem Index
+		/// <paramref name="index"/> ein (am Ende, wenn der Index hinter der letzten liegt).
+		/// </summary>
+		/// <exception cref="ArgumentException">Es gibt schon eine nicht gelöschte Position mit der Nummer.</exception>
+		public GliederungPosition AddPosition(int nummer, int index)
+		{
+			if (FindPosition(nummer) != null)
+				throw new ArgumentException("Die Positionsnummer ist bereits vergeben.", nameof(nummer));
+			var position = new GliederungPosition();
+			position.Nummer = nummer;
+			position.Gliederung = this;
+			var positionen = GetPositionen();
+			if (index >= 0 && index < positionen.Count)
+				positionenAll.Insert(positionenAll.IndexOf(positionen[index]), position);
+			else
+				positionenAll.Add(position);
+			return position;
+		}
+
+		/// <summary>
+		/// Entfernt die Position: nie gespeicherte (Id 0) fallen aus der Liste, gespeicherte werden als gelöscht markiert,
+		/// damit das Löschen zurückgeschrieben werden kann.
+		/// </summary>
+		/// <returns><c>true</c>, falls die Position zur Gliederung gehörte und entfernt wurde.</returns>
+		public bool RemovePosition(GliederungPosition position)
+		{
+			if (position == null)
+				throw new ArgumentNullException(nameof(position));
+			if (!positionenAll.Contains(position) || position.Geloescht)
+				return false;
+			if (position.Id == 0)
+				positionenAll.Remove(position);
+			else
+				position.Geloescht = true;
+			return true;
+		}
+
+		/// <summary>
 		/// Verwirft die zwischengespeicherten aktuellen Daten aller Positionen.
 		/// </summary>
 		public void ClearPositionCaches()

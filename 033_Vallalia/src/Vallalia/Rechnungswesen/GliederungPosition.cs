@@ -61,6 +61,66 @@ namespace Vallalia.Rechnungswesen
 		}
 
 		/// <summary>
+		/// Die nicht gelöschten Daten der Position, nach Gültig-ab-Datum geordnet.
+		/// </summary>
+		public ReadOnlyCollection<GliederungPositionDaten> Daten
+		{
+			get { return new ReadOnlyCollection<GliederungPositionDaten>(datenAll.FindAll(item => !item.Geloescht)); }
+		}
+
+		/// <summary>
+		/// Überprüft, ob die Position für das angegebene Datum nicht gelöschte Daten besitzt.
+		/// </summary>
+		public bool ExistsDaten(DateTime gueltigAb)
+		{
+			return datenAll.Exists(item => item.GueltigAb.Date == gueltigAb.Date && !item.Geloescht);
+		}
+
+		/// <summary>
+		/// Fügt der Position für das angegebene Datum Daten hinzu. Bestehen schon Daten, werden die aktuell gültigen
+		/// geklont; die neuen Daten sind ungespeichert (Id 0).
+		/// </summary>
+		/// <exception cref="ArgumentException">Für das Datum existieren bereits Daten.</exception>
+		public GliederungPositionDaten AddDaten(DateTime gueltigAb)
+		{
+			if (ExistsDaten(gueltigAb))
+				throw new ArgumentException("Für das angegebene Datum existieren bereits Daten.", nameof(gueltigAb));
+			var lastData = CurrentDaten;
+			var newData = lastData != null ? (GliederungPositionDaten)lastData.Clone() : new GliederungPositionDaten(this, gueltigAb);
+			newData.Id = 0;
+			newData.Position = this;
+			newData.GueltigAb = gueltigAb;
+			datenAll.Add(newData);
+			datenAll.Sort();
+			ClearPositionCaches();
+			return newData;
+		}
+
+		/// <summary>
+		/// Entfernt die Daten: nie gespeicherte (Id 0) fallen aus der Liste, gespeicherte werden als gelöscht markiert.
+		/// Die letzten nicht gelöschten Daten bleiben stehen. Fallen Daten mit leerem Gültig-ab-Datum weg, gelten die
+		/// folgenden ab dem leeren Datum.
+		/// </summary>
+		/// <returns><c>true</c>, falls die Daten entfernt wurden.</returns>
+		public bool RemoveDaten(GliederungPositionDaten dat)
+		{
+			if (dat == null)
+				throw new ArgumentNullException(nameof(dat));
+			if (Daten.Count <= 1 || !datenAll.Contains(dat))
+				return false;
+			var isZeroDate = dat.GueltigAb == DateTime.MinValue;
+			if (dat.Id == 0)
+				datenAll.Remove(dat);
+			else
+				dat.Geloescht = true;
+			if (isZeroDate)
+				datenAll.Find(item => !item.Geloescht).GueltigAb = DateTime.MinValue;
+			datenAll.Sort();
+			ClearPositionCaches();
+			return true;
+		}
+
+		/// <summary>
 		/// Verwirft die zwischengespeicherten aktuellen Daten.
 		/// </summary>
 		public void ClearPositionCaches()
