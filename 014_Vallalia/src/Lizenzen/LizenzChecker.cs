@@ -19,6 +19,15 @@ namespace Vallalia.Lizenzen
 		MaxCountReached = 6,
 		LicenseExpired = 7,
 		KanzleiGesperrt = 8,
+		// The results the workflow service reports (106 WorkflowException.FromLicenceCheck names them).
+		MissingLizenz = 9,
+		MissingModule = 10,
+		MissingConfig = 11,
+		NoServer = 12,
+		NoVallaliaWorkflow = 13,
+		NotForMandant = 14,
+		Expired = 15,
+		ExceedCounter = 16,
 	}
 
 	public enum LicenseState

@@ -31,6 +31,9 @@ namespace Vallalia.Lizenzen
 		FibuExcelExport = 16,
 		OposSuche = 17,
         Kontoblatt = 18,
+        // The names 047's OnlineLicences uses for two of the features above (guessed from the names).
+        Auswertung = Auswertungen,
+        Opos = OposSuche,
     }
 
 	public enum ProgDefStatus
