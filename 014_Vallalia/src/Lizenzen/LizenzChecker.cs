@@ -28,6 +28,16 @@ namespace Vallalia.Lizenzen
 		NotForMandant = 14,
 		Expired = 15,
 		ExceedCounter = 16,
+		// The names 047's SecurityRepository uses for the results above (joined by their meaning), and two of its own.
+		Passed = Ok,
+		InvalidLicence = LicenceCorrupt,
+		NoLicence = NoLicenses,
+		ProgramUnlicensed = ProgNotLicensed,
+		MandantUnlicensed = MandNotLicensed,
+		LimitExceeded = MaxCountReached,
+		MandantExpired = LicenseExpired,
+		ZeroCount = 17,
+		MandantOutdated = 18,
 	}
 
 	public enum LicenseState

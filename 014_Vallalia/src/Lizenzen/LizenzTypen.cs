@@ -34,6 +34,8 @@ namespace Vallalia.Lizenzen
         // The names 047's OnlineLicences uses for two of the features above (guessed from the names).
         Auswertung = Auswertungen,
         Opos = OposSuche,
+        // 047's SecurityRepository names it beside Zahlungsverkehr; its number is not in the first commit (guessed: the next free one).
+        Bankkonten = 19,
     }
 
 	public enum ProgDefStatus

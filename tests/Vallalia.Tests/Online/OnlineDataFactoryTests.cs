@@ -1,6 +1,6 @@
-// ONLINE_DATA: 047's service clients and OnlineDataFactory are still out of the build (they wait for
-// Vallalia.Lizenzen.UserLizenzCollection of 014 and DrariRia.BankSearchParameters); define it, or drop this guard,
-// once they are in. The test passed here with those two types present.
+// ONLINE_DATA: 047's OnlineSession, OnlineDataFactory and the repositories on them are still out of the build (the Stamm
+// client they create waits for DrariRia.BankSearchParameters of 033); define it, or drop this guard, once they are in.
+// The test passed here with that type present.
 #if ONLINE_DATA
 using System;
 using System.Security.Cryptography.X509Certificates;
