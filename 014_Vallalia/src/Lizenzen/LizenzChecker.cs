@@ -19,6 +19,25 @@ namespace Vallalia.Lizenzen
 		MaxCountReached = 6,
 		LicenseExpired = 7,
 		KanzleiGesperrt = 8,
+		// The results the workflow service reports (106 WorkflowException.FromLicenceCheck names them).
+		MissingLizenz = 9,
+		MissingModule = 10,
+		MissingConfig = 11,
+		NoServer = 12,
+		NoVallaliaWorkflow = 13,
+		NotForMandant = 14,
+		Expired = 15,
+		ExceedCounter = 16,
+		// The names 047's SecurityRepository uses for the results above (joined by their meaning), and two of its own.
+		Passed = Ok,
+		InvalidLicence = LicenceCorrupt,
+		NoLicence = NoLicenses,
+		ProgramUnlicensed = ProgNotLicensed,
+		MandantUnlicensed = MandNotLicensed,
+		LimitExceeded = MaxCountReached,
+		MandantExpired = LicenseExpired,
+		ZeroCount = 17,
+		MandantOutdated = 18,
 	}
 
 	public enum LicenseState

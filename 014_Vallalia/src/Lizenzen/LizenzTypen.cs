@@ -31,6 +31,11 @@ namespace Vallalia.Lizenzen
 		FibuExcelExport = 16,
 		OposSuche = 17,
         Kontoblatt = 18,
+        // The names 047's OnlineLicences uses for two of the features above (guessed from the names).
+        Auswertung = Auswertungen,
+        Opos = OposSuche,
+        // 047's SecurityRepository names it beside Zahlungsverkehr; its number is not in the first commit (guessed: the next free one).
+        Bankkonten = 19,
     }
 
 	public enum ProgDefStatus
