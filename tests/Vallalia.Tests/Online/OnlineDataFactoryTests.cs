@@ -1,7 +1,3 @@
-// ONLINE_DATA: 047's OnlineSession, OnlineDataFactory and the repositories on them are still out of the build (the Stamm
-// client they create waits for DrariRia.BankSearchParameters of 033); define it, or drop this guard, once they are in.
-// The test passed here with that type present.
-#if ONLINE_DATA
 using System;
 using System.Security.Cryptography.X509Certificates;
 using System.Threading;
@@ -87,4 +83,3 @@ namespace Vallalia.Tests.Online
         }
     }
 }
-#endif
