@@ -236,11 +236,6 @@ namespace Vallalia
 			OnPropertyChanged(propertyName);
 		}
 
-		void ITransactableObject.Begin()
-		{
-			BeginTransaction();
-		}
-
 		/// <summary>Starts an edit that can be undone (see BeginTransaction).</summary>
 		public void Begin()
 		{

@@ -1,6 +1,6 @@
 using System;
-using System.ComponentModel;
 using Vallalia.Common.OsTools.Annotations;
+using Vallalia.Common.OsTools.Text;
 
 namespace Vallalia.Common.OsTools.Reflection
 {
@@ -8,21 +8,8 @@ namespace Vallalia.Common.OsTools.Reflection
 	public static class EnumExtensions
 	{
 		/// <summary>
-		/// The text of the member's <see cref="DescriptionAttribute"/>; without one, the member's name.
+		/// The text of the member's DescriptionAttribute; without one, the member's name (see <see cref="StringExtensions.GetEnumDescription(Enum)"/>).
 		/// </summary>
-		public static string Description(this Enum value)
-		{
-			if (value == null)
-			{
-				throw new ArgumentNullException(nameof(value));
-			}
-			var field = value.GetType().GetField(value.ToString());
-			if (field == null)
-			{
-				return value.ToString();
-			}
-			var attribute = (DescriptionAttribute)Attribute.GetCustomAttribute(field, typeof(DescriptionAttribute));
-			return attribute != null ? attribute.Description : value.ToString();
-		}
+		public static string Description(this Enum value) => value.GetEnumDescription();
 	}
 }
