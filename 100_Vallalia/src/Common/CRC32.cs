@@ -4,8 +4,8 @@ using System.Threading;
 namespace Vallalia.Common
 {
     /// <summary>
-    /// CRC-32 (IEEE 802.3, reflected polynomial 0xEDB88320) of files, e.g. to see whether a checked-out
-    /// working copy was changed.
+    /// CRC-32 (IEEE 802.3, Polynom 0xEDB88320) von Dateien, z. B. um zu sehen, ob eine ausgecheckte
+    /// Arbeitskopie geändert wurde.
     /// </summary>
     public static class CRC32
     {
@@ -25,7 +25,7 @@ namespace Vallalia.Common
         }
 
         /// <summary>
-        /// Reads the whole file and returns its CRC-32; the token can cancel between blocks.
+        /// Liest die ganze Datei und gibt ihre CRC-32 zurück; das Token kann zwischen den Blöcken abbrechen.
         /// </summary>
         public static uint FileCRC(string path, CancellationToken cancellationToken)
         {
