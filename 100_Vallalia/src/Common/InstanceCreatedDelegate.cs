@@ -1,6 +1,6 @@
 using System;
 
-namespace Vallalia.Common
+namespace Vallalia
 {
 	/// <summary>
 	/// Delegate for instant generic factory methods

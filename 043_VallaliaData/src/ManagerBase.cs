@@ -1,0 +1,160 @@
+using System;
+using System.Collections.Generic;
+using System.Data.Common;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+
+namespace Vallalia.Data
+{
+    /// <summary>
+    /// Basis aller Verwaltungsklassen (Manager): sie arbeiten über die Verbindung eines <see cref="ManagerPool"/> und damit in
+    /// dessen Transaktion.
+    /// </summary>
+    public abstract class ManagerBase : IDisposable
+    {
+        private readonly ManagerPool pool;
+        private readonly bool ownPool;
+
+        /// <summary>
+        /// Erstellt einen Manager mit einem eigenen Pool für das Laufwerk; der Pool wird mit dem Manager freigegeben.
+        /// </summary>
+        protected ManagerBase(string laufwerk)
+            : this(new ManagerPool(laufwerk), true)
+        {
+        }
+
+        /// <summary>
+        /// Erstellt einen Manager, der die Verbindung des Pools verwendet.
+        /// </summary>
+        protected ManagerBase(ManagerPool pool)
+            : this(pool ?? throw new ArgumentNullException(nameof(pool)), false)
+        {
+        }
+
+        /// <summary>
+        /// Erstellt einen Manager auf einer bestehenden Verbindung (Transaktion muss bereits eingerichtet sein).
+        /// </summary>
+        protected ManagerBase(string laufwerk, VallaliaDbConnection connection)
+            : this(new ManagerPool(laufwerk, connection), true)
+        {
+        }
+
+        private ManagerBase(ManagerPool pool, bool ownPool)
+        {
+            this.pool = pool;
+            this.ownPool = ownPool;
+        }
+
+        /// <summary>Der Pool, dessen Verbindung der Manager verwendet.</summary>
+        public ManagerPool Pool
+        {
+            get { return pool; }
+        }
+
+        /// <summary>Das zentrale Laufwerk der Installation.</summary>
+        public string Laufwerk
+        {
+            get { return pool.Laufwerk; }
+        }
+
+        /// <summary>Die Verbindung des Pools.</summary>
+        public VallaliaDbConnection Connection
+        {
+            get { return pool.Connection; }
+        }
+
+        /// <summary>Die Id der Standardfirma des angemeldeten Benutzers.</summary>
+        public long StandardFirmaId
+        {
+            get { return pool.StandardFirmaId; }
+        }
+
+        /// <summary>Der Manager des Typs <typeparamref name="T"/> aus demselben Pool.</summary>
+        public T GetManager<T>() where T : class
+        {
+            return pool.GetManager<T>();
+        }
+
+        /// <summary>
+        /// Der Manager aus demselben Pool, der Objekte des Typs <paramref name="objectType"/> verwaltet: bevorzugt der mit
+        /// dem Namen des Typs und "Manager", sonst der am weitesten abgeleitete.
+        /// </summary>
+        public ManagerBase GetManager(Type objectType)
+        {
+            if (objectType == null)
+                throw new ArgumentNullException(nameof(objectType));
+            Type managerType;
+            lock (managerTypes)
+            {
+                if (!managerTypes.TryGetValue(objectType, out managerType))
+                    managerTypes.Add(objectType, managerType = FindManagerType(objectType));
+            }
+            MethodInfo get = typeof(ManagerPool).GetMethod(nameof(ManagerPool.GetManager)).MakeGenericMethod(managerType);
+            return (ManagerBase)get.Invoke(pool, null);
+        }
+
+        private static readonly Dictionary<Type, Type> managerTypes = new Dictionary<Type, Type>();
+
+        private static Type FindManagerType(Type objectType)
+        {
+            Type managed = typeof(ManagerBase<>).MakeGenericType(objectType);
+            var candidates = LoadableTypes(managed.Assembly).Concat(objectType.Assembly == managed.Assembly ? Type.EmptyTypes : LoadableTypes(objectType.Assembly))
+                .Where(t => t.Name.EndsWith("Manager", StringComparison.Ordinal) && Manages(managed, t)).ToList();
+            Type managerType = candidates.FirstOrDefault(t => t.Name == objectType.Name + "Manager")
+                ?? candidates.FirstOrDefault(t => !candidates.Any(o => o != t && t.IsAssignableFrom(o)));
+            if (managerType == null)
+                throw new InvalidOperationException("Kein Manager für " + objectType.FullName + ".");
+            return managerType;
+        }
+
+        private static bool Manages(Type managed, Type type)
+        {
+            try
+            {
+                return !type.IsAbstract && managed.IsAssignableFrom(type);
+            }
+            catch (TypeLoadException)
+            {
+                return false;
+            }
+        }
+
+        private static IEnumerable<Type> LoadableTypes(Assembly assembly)
+        {
+            try
+            {
+                return assembly.GetTypes();
+            }
+            catch (ReflectionTypeLoadException ex)
+            {
+                // Typen, deren Abhängigkeiten fehlen (z. B. WPF unter Mono), verwaltet kein Manager.
+                return ex.Types.Where(t => t != null);
+            }
+        }
+
+        /// <summary>Startet eine Transaktion auf der Verbindung des Pools (<c>null</c>, wenn bereits eine läuft).</summary>
+        public VallaliaDbTransaction StartTransaction()
+        {
+            return pool.StartTransaction();
+        }
+
+        /// <summary>Erstellt einen Befehl, der abgebrochen wird, wenn <paramref name="cancellationToken"/> es verlangt.</summary>
+        protected DbCommand CreateCommand(string commandText, CancellationToken cancellationToken)
+        {
+            return pool.CreateCommand(commandText, cancellationToken);
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+
+        protected virtual void Dispose(bool disposing)
+        {
+            if (disposing && ownPool)
+                pool.Dispose();
+        }
+    }
+}

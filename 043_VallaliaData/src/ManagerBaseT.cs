@@ -1,0 +1,365 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data.Common;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using Vallalia.ComponentModel;
+
+namespace Vallalia.Data
+{
+    /// <summary>
+    /// Basis der Verwaltungsklassen einer Entität: lädt, speichert und löscht Objekte des Typs <typeparamref name="T"/>
+    /// in der Tabelle der Entität. Die Spalten sind die (klein geschriebenen) öffentlichen Eigenschaften einfacher Typen;
+    /// Gelöschte Objekte bleiben mit <c>geloescht = TRUE</c> in der Tabelle.
+    /// </summary>
+    /// <remarks>
+    /// Auf PostgreSQL legt der Manager die Tabelle beim ersten Zugriff an und ergänzt fehlende Spalten (das Schema).
+    /// </remarks>
+    public abstract class ManagerBase<T> : ManagerBase where T : BaseObject
+    {
+        private static readonly string[] baseColumns = { "Id", "Geloescht", "ErstelltVon", "ErstelltAm", "GeaendertVon", "GeaendertAm", "ErstelltVonFirmaId" };
+        private static readonly Dictionary<Type, PropertyInfo[]> columnCache = new Dictionary<Type, PropertyInfo[]>();
+        private static readonly HashSet<string> checkedTables = new HashSet<string>();
+
+        protected ManagerBase(string laufwerk)
+            : base(laufwerk)
+        {
+        }
+
+        protected ManagerBase(ManagerPool pool)
+            : base(pool)
+        {
+        }
+
+        protected ManagerBase(string laufwerk, VallaliaDbConnection connection)
+            : base(laufwerk, connection)
+        {
+        }
+
+        /// <summary>
+        /// Der Name der Tabelle: der klein geschriebene Name der Klasse, die direkt von <see cref="BaseObject"/> erbt.
+        /// </summary>
+        protected virtual string TableName
+        {
+            get
+            {
+                Type type = typeof(T);
+                while (type.BaseType != null && type.BaseType != typeof(BaseObject))
+                    type = type.BaseType;
+                return type.Name.ToLowerInvariant();
+            }
+        }
+
+        #region Laden
+
+        /// <summary>Lädt die nicht gelöschten Objekte mit den <paramref name="ids"/>, oder alle, wenn keine angegeben sind.</summary>
+        public Dictionary<long, T> LoadList(IEnumerable<long> ids)
+        {
+            return LoadList(ids, CancellationToken.None);
+        }
+
+        /// <inheritdoc cref="LoadList(IEnumerable{long})"/>
+        public Dictionary<long, T> LoadList(IEnumerable<long> ids, CancellationToken cancellationToken)
+        {
+            return Load(typeof(T), IdCondition(ids, out object[] values), values, CreateObject, null, false, cancellationToken);
+        }
+
+        /// <summary>Lädt die Objekte als <typeparamref name="TResult"/>.</summary>
+        public Dictionary<long, TResult> LoadList<TResult>(IEnumerable<long> ids) where TResult : T, new()
+        {
+            return LoadList<TResult>(ids, null, false);
+        }
+
+        /// <summary>Lädt alle nicht gelöschten Objekte als <typeparamref name="TResult"/>.</summary>
+        public Dictionary<long, TResult> LoadList<TResult>(CancellationToken cancellationToken) where TResult : T, new()
+        {
+            return Load(typeof(TResult), IdCondition(null, out object[] values), values, r => new TResult(), null, false, cancellationToken);
+        }
+
+        /// <summary>
+        /// Lädt die Objekte als <typeparamref name="TResult"/>; <paramref name="instanceCreated"/> erhält jedes geladene Objekt.
+        /// Mit <paramref name="loadListBrowsableProperties"/> werden nur die in Listen gezeigten Eigenschaften geladen.
+        /// </summary>
+        public Dictionary<long, TResult> LoadList<TResult>(IEnumerable<long> ids, InstanceCreatedDelegate<TResult> instanceCreated, bool loadListBrowsableProperties) where TResult : T, new()
+        {
+            return Load(typeof(TResult), IdCondition(ids, out object[] values), values, r => new TResult(), instanceCreated, loadListBrowsableProperties, CancellationToken.None);
+        }
+
+        /// <summary>Lädt ein Objekt mit allem, was es selbst speichert; <c>null</c>, wenn es die Id nicht gibt.</summary>
+        public virtual TResult LoadFull<TResult>(long id) where TResult : T, new()
+        {
+            return LoadList<TResult>(new[] { id }).TryGetValue(id, out TResult result) ? result : null;
+        }
+
+        /// <summary>Lädt ein Objekt zum Stichtag; die Basis kennt keine datierten Daten und lädt es wie <see cref="LoadFull{TResult}(long)"/>.</summary>
+        public virtual TResult LoadFull<TResult>(long id, DateTime stichtag) where TResult : T, new()
+        {
+            return LoadFull<TResult>(id);
+        }
+
+        /// <summary>
+        /// Lädt die nicht gelöschten Objekte, die <paramref name="condition"/> erfüllen (Platzhalter @Name, Werte der Reihe nach).
+        /// </summary>
+        protected Dictionary<long, T> LoadWhere(string condition, params object[] values)
+        {
+            return Load(typeof(T), "geloescht = FALSE AND (" + condition + ")", values, CreateObject, null, false, CancellationToken.None);
+        }
+
+        /// <summary>
+        /// Erstellt das Objekt für eine Zeile. Bei abstrakten Entitäten (Person, Konto) wählt der abgeleitete Manager hier
+        /// den Typ.
+        /// </summary>
+        protected virtual T CreateObject(DbDataReader reader)
+        {
+            return (T)Activator.CreateInstance(typeof(T));
+        }
+
+        private static string IdCondition(IEnumerable<long> ids, out object[] values)
+        {
+            long[] list = ids?.Distinct().ToArray() ?? new long[0];
+            values = new object[] { list };
+            if (list.Length == 0)
+                return "geloescht = FALSE";
+            return "geloescht = FALSE AND id IN (" + string.Join(", ", list.Select((id, i) => "@id" + i)) + ")";
+        }
+
+        private Dictionary<long, TResult> Load<TResult>(Type type, string condition, object[] values, Func<DbDataReader, TResult> create,
+            InstanceCreatedDelegate<TResult> instanceCreated, bool onlyListBrowsable, CancellationToken cancellationToken) where TResult : T
+        {
+            EnsureTable(type);
+            var result = new Dictionary<long, TResult>();
+            using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(Connection, "SELECT * FROM " + TableName + " WHERE " + condition, values))
+            {
+                var columnsByType = new Dictionary<Type, Dictionary<string, PropertyInfo>>();
+                while (reader.Read())
+                {
+                    cancellationToken.ThrowIfCancellationRequested();
+                    TResult obj = create(reader);
+                    if (!columnsByType.TryGetValue(obj.GetType(), out Dictionary<string, PropertyInfo> byName))
+                        columnsByType.Add(obj.GetType(), byName = GetColumns(obj.GetType())
+                            .Where(p => !onlyListBrowsable || p.Name == "Id" || IsListBrowsable(p)).ToDictionary(p => p.Name.ToLowerInvariant()));
+                    obj.BeginInit();
+                    for (int i = 0; i < reader.FieldCount; i++)
+                    {
+                        if (!reader.IsDBNull(i) && byName.TryGetValue(reader.GetName(i).ToLowerInvariant(), out PropertyInfo property))
+                            property.SetValue(obj, ToPropertyValue(reader.GetValue(i), property.PropertyType));
+                    }
+                    obj.EndInit();
+                    obj.Changed = false;
+                    result[obj.Id] = obj;
+                    instanceCreated?.Invoke(obj);
+                }
+            }
+            return result;
+        }
+
+        private static bool IsListBrowsable(PropertyInfo property)
+        {
+            var attribute = (ListBrowsableAttribute)Attribute.GetCustomAttribute(property, typeof(ListBrowsableAttribute));
+            return attribute == null || attribute.Browsable;
+        }
+
+        private static object ToPropertyValue(object value, Type type)
+        {
+            Type target = Nullable.GetUnderlyingType(type) ?? type;
+            if (target.IsInstanceOfType(value))
+                return value;
+            if (target.IsEnum)
+                return Enum.ToObject(target, Convert.ToInt64(value));
+            return Convert.ChangeType(value, target);
+        }
+
+        #endregion
+
+        #region Speichern
+
+        /// <summary>Speichert ein neues Objekt und setzt seine Id.</summary>
+        public void InsertNew(T obj)
+        {
+            if (obj == null)
+                throw new ArgumentNullException(nameof(obj));
+            EnsureTable(obj.GetType());
+            obj.Stamp(Environment.UserName, DateTime.Now);
+            var columns = GetColumns(obj.GetType()).Where(p => p.Name != "Id" || obj.Id != 0).ToList();
+            string sql = "INSERT INTO " + TableName + " (" + string.Join(", ", columns.Select(p => Quote(p.Name))) + ") VALUES ("
+                + string.Join(", ", columns.Select(p => "@" + p.Name)) + ") RETURNING id";
+            obj.Id = VallaliaDataConnector.ExecuteScalarLong(Connection, sql, columns.Select(p => ToDbValue(p.GetValue(obj))).ToArray());
+            obj.Changed = false;
+        }
+
+        /// <summary>Schreibt die Werte eines gespeicherten Objekts zurück.</summary>
+        /// <exception cref="VallaliaDbException">Die Zeile des Objekts gibt es nicht.</exception>
+        public void UpdateExisting(T obj)
+        {
+            if (obj == null)
+                throw new ArgumentNullException(nameof(obj));
+            EnsureTable(obj.GetType());
+            obj.Stamp(Environment.UserName, DateTime.Now);
+            var columns = GetColumns(obj.GetType()).Where(p => p.Name != "Id").ToList();
+            string sql = "UPDATE " + TableName + " SET " + string.Join(", ", columns.Select(p => Quote(p.Name) + " = @" + p.Name)) + " WHERE id = @Id";
+            var values = columns.Select(p => ToDbValue(p.GetValue(obj))).Concat(new object[] { obj.Id }).ToArray();
+            if (VallaliaDataConnector.ExecuteNonQuery(Connection, sql, values) == 0)
+                throw new VallaliaDbException(typeof(T).Name + " " + obj.Id + " gibt es nicht in " + TableName + ".");
+            obj.Changed = false;
+        }
+
+        /// <summary>Speichert ein Objekt: neu, geändert oder zum Löschen markiert.</summary>
+        public void Save(T obj)
+        {
+            if (obj == null)
+                throw new ArgumentNullException(nameof(obj));
+            if (obj.IsNew)
+            {
+                if (!obj.Geloescht)
+                    InsertNew(obj);
+            }
+            else if (obj.Geloescht)
+                RemoveExisting(obj);
+            else if (obj.Changed)
+                UpdateExisting(obj);
+        }
+
+        /// <summary>Speichert die Objekte der Reihe nach.</summary>
+        public void Save(IEnumerable<T> objs)
+        {
+            if (objs == null)
+                throw new ArgumentNullException(nameof(objs));
+            foreach (T obj in objs.ToList())
+                Save(obj);
+        }
+
+        /// <summary>Markiert das Objekt mit der Id als gelöscht.</summary>
+        public void RemoveExisting(long id)
+        {
+            SetGeloescht(id, true);
+        }
+
+        /// <summary>Markiert das Objekt als gelöscht.</summary>
+        public void RemoveExisting(T obj)
+        {
+            if (obj == null)
+                throw new ArgumentNullException(nameof(obj));
+            SetGeloescht(obj.Id, true);
+            obj.Geloescht = true;
+            obj.Changed = false;
+        }
+
+        /// <summary>Holt ein gelöschtes Objekt zurück.</summary>
+        public void Undelete(long id)
+        {
+            SetGeloescht(id, false);
+        }
+
+        private void SetGeloescht(long id, bool geloescht)
+        {
+            EnsureTable(typeof(T));
+            VallaliaDataConnector.ExecuteNonQuery(Connection, "UPDATE " + TableName + " SET geloescht = @Geloescht WHERE id = @Id", geloescht, id);
+        }
+
+        private static object ToDbValue(object value)
+        {
+            return value is DateTime date && date == DateTime.MinValue ? null : value;
+        }
+
+        #endregion
+
+        #region Schema
+
+        /// <summary>
+        /// Die gespeicherten Eigenschaften eines Typs: die öffentlichen les- und schreibbaren Eigenschaften einfacher Typen;
+        /// von <see cref="BaseObject"/> nur Id, Löschkennzeichen und Protokollfelder.
+        /// </summary>
+        private static PropertyInfo[] GetColumns(Type type)
+        {
+            lock (columnCache)
+            {
+                if (!columnCache.TryGetValue(type, out PropertyInfo[] columns))
+                {
+                    columns = type.GetProperties(BindingFlags.Public | BindingFlags.Instance)
+                        .Where(p => p.CanRead && p.CanWrite && p.GetSetMethod() != null && p.GetIndexParameters().Length == 0 && IsSimple(p.PropertyType))
+                        .Where(p => p.DeclaringType != typeof(BaseObject) || baseColumns.Contains(p.Name))
+                        .GroupBy(p => p.Name.ToLowerInvariant())
+                        .Select(g => g.OrderByDescending(p => Depth(p.DeclaringType)).First())
+                        .ToArray();
+                    columnCache.Add(type, columns);
+                }
+                return columns;
+            }
+        }
+
+        private static int Depth(Type type)
+        {
+            int depth = 0;
+            for (; type != null; type = type.BaseType)
+                depth++;
+            return depth;
+        }
+
+        private static bool IsSimple(Type type)
+        {
+            type = Nullable.GetUnderlyingType(type) ?? type;
+            return type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal) || type == typeof(DateTime)
+                || type == typeof(Guid) || type == typeof(byte[]);
+        }
+
+        private static string ColumnType(Type type)
+        {
+            type = Nullable.GetUnderlyingType(type) ?? type;
+            if (type.IsEnum)
+                return "integer";
+            switch (Type.GetTypeCode(type))
+            {
+                case TypeCode.Boolean: return "boolean NOT NULL DEFAULT FALSE";
+                case TypeCode.Byte:
+                case TypeCode.SByte:
+                case TypeCode.Int16: return "smallint";
+                case TypeCode.UInt16:
+                case TypeCode.Int32: return "integer";
+                case TypeCode.UInt32:
+                case TypeCode.Int64:
+                case TypeCode.UInt64: return "bigint";
+                case TypeCode.Single: return "real";
+                case TypeCode.Double: return "double precision";
+                case TypeCode.Decimal: return "numeric";
+                case TypeCode.DateTime: return "timestamp";
+                case TypeCode.Char:
+                case TypeCode.String: return "text";
+            }
+            return type == typeof(Guid) ? "uuid" : "bytea";
+        }
+
+        private static string Quote(string name)
+        {
+            return "\"" + name.ToLowerInvariant() + "\"";
+        }
+
+        /// <summary>
+        /// Legt auf PostgreSQL die Tabelle an, wenn es sie noch nicht gibt, und ergänzt die Spalten, die
+        /// <paramref name="type"/> speichert.
+        /// </summary>
+        private void EnsureTable(Type type)
+        {
+            if (Connection.ServerType != ServerTypes.PostgreSQL)
+                return;
+            string key = Connection.DataSource + "/" + Connection.Database + "/" + TableName + "/" + type.FullName;
+            lock (checkedTables)
+            {
+                if (checkedTables.Contains(key))
+                    return;
+            }
+            var sql = new StringBuilder("CREATE TABLE IF NOT EXISTS " + TableName + " (id bigserial PRIMARY KEY);");
+            foreach (PropertyInfo column in GetColumns(type).Where(p => p.Name != "Id"))
+                sql.Append(" ALTER TABLE " + TableName + " ADD COLUMN IF NOT EXISTS " + Quote(column.Name) + " " + ColumnType(column.PropertyType) + ";");
+            VallaliaDataConnector.ExecuteNonQuery(Connection, sql.ToString());
+            lock (checkedTables)
+            {
+                checkedTables.Add(key);
+            }
+        }
+
+        #endregion
+    }
+}
