@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Security.AccessControl;
 using System.Threading;
-using Vallalia.System;
 
 namespace Vallalia.Deployment
 {

@@ -8,7 +8,6 @@ using Vallalia.Photosatz.UI.Media;
 using Vallalia.Security.ASP;
 using DrariRia;
 using Vallalia.System.Subsystems;
-using Vallalia.System;
 
 namespace Vallalia.Security
 {

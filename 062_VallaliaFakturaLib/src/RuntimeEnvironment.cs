@@ -9,7 +9,6 @@ using Vallalia.IO;
 using Vallalia.Lizenz;
 using Vallalia.Rechnungswesen;
 using DrariRia;
-using Vallalia.System;
 using System;
 using System.Collections.Generic;
 using System.IO;

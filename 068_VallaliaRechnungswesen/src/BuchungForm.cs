@@ -32,7 +32,6 @@ using DrariRia.Common.UI;
 using DrariRia.Online;
 using DrariRia.UI.Models;
 using DrariRia.UI.Views.Starters;
-using Vallalia.System;
 using Vallalia.WebClientLib;
 using vallalia.WebClientLib.Services;
 using Newtonsoft.Json;

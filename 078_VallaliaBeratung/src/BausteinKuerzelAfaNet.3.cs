@@ -10,7 +10,6 @@ using Vallalia.DALC.Adapter;
 using Vallalia.ComponentModel;
 using Vallalia.Rechnungswesen;
 using Vallalia.Stamm;
-using Vallalia.System;
 using C1.C1Preview;
 using Vallalia.Beratung.Tabellarisch;
 using Vallalia.Beratung.Objects;

@@ -9,7 +9,6 @@ using Vallalia.Korrespondenz.DataProvider;
 using Vallalia.Korrespondenz.DataProvider.Enums;
 using Vallalia.Interfaces.Korrespondenz;
 using Vallalia.BusinessObjects.Korrespondenz;
-using Vallalia.System;
 using Vallalia.DALC;
 using Vallalia.Beratung.Tabellarisch.DataProvider.Enums;
 using Vallalia.Interfaces.Korrespondenz.Bausteine;

@@ -16,7 +16,6 @@ namespace Vallalia.Beratung
     using Vallalia.Rechnungswesen.Lib.Scripting;
     using Vallalia.Repositories.SQL;
     using Vallalia.StammdatenLib;
-    using Vallalia.System;
     using KorrespondenzLib.Helper;
     using Steuern.ValueObjects;
     using System;

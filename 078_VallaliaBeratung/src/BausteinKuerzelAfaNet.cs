@@ -12,7 +12,6 @@ using Vallalia.Interfaces;
 using Vallalia.Rechnungswesen.FibuAbschluss;
 using Vallalia.Rechnungswesen.Lib;
 using Vallalia.Security;
-using Vallalia.System;
 using TXTextControl;
 using WinForms = System.Windows.Forms;
 

@@ -41,7 +41,6 @@ using DrariRia.Controller;
 using Vallalia.StammLib.Adapter;
 using Vallalia.Steuer.Kontoauszug;
 using Vallalia.Steuer.Lohnsteuer.Feststellung;
-using Vallalia.System;
 using Vallalia.TaskManagement;
 using Vallalia.Tools;
 using Vallalia.VoranmeldungLib.Controller;

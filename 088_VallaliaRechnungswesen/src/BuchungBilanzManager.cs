@@ -16,7 +16,6 @@ using DrariRia;
 using Vallalia.Steuern;
 using Vallalia.Steuern.UStVA;
 using Vallalia.Steuern.UStVA.SaveData;
-using Vallalia.System;
 using System;
 using System.Collections.Generic;
 using System.Linq;

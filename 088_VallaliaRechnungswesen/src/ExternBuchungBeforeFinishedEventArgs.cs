@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Vallalia.AuthLib;
 using Vallalia.BusinessObjects.Buchhaltung;
-using Vallalia.System;
 
 namespace Vallalia.Rechnungswesen
 {

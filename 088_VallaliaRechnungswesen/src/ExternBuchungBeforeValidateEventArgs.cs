@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Vallalia.AuthLib;
 using Vallalia.BusinessObjects.Buchhaltung;
 using Vallalia.Rechnungswesen.Lib;
-using Vallalia.System;
 
 namespace Vallalia.Rechnungswesen
 {

@@ -22,7 +22,6 @@ using Vallalia.BusinessObjects.Rechnungswesen.Vermoegen;
 using Vallalia.BusinessObjects.USER;
 using Vallalia.Rechnungswesen.Design;
 
-using Vallalia.System;
 using Vallalia.Configs;
 using Vallalia.ComponentModel;
 using Vallalia.Korrespondenz;

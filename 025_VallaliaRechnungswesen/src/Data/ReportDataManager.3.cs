@@ -20,7 +20,6 @@ using Vallalia.Rechnungswesen.Buchungen;
 using Vallalia.Rechnungswesen.Design;
 using Vallalia.Rechnungswesen.Einstellungen;
 using Vallalia.Rechnungswesen.Korrespondenz.Bausteine;
-using Vallalia.System;
 using Vallalia.Wizards.Lohn;
 using Vallalia.Wizards.Potential2017;
 using System;

@@ -18,7 +18,6 @@ using Vallalia.ComponentModel;
 using Vallalia.DALC.Administration;
 using Vallalia.DALC.Shared;
 using Vallalia.DALC.Shared.RechnungswesenLight.ImportenListeInv;
-using Vallalia.System;
 using Vallalia.Translation;
 using Vallalia.Rechnungswesen.BuchungsSatzProtokoll;
 using Vallalia.Rechnungswesen.Data.ImportenPojo;

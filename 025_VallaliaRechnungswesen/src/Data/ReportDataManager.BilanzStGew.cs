@@ -13,7 +13,6 @@ using C1.C1Preview;
 using C1.C1Preview.RenderingSystems;
 using Vallalia.Anlag.Lib;
 using Vallalia.Rechnungswesen;
-using Vallalia.System;
 using Vallalia.Korrespondenz;
 using Vallalia.Rechnungswesen.AnlagBewegungstypenOrParam;
 using System.Security;

@@ -11,7 +11,6 @@ namespace Vallalia.Rechnungswesen.View
     using Vallalia.Rechnungswesen.Data;
     using Vallalia.Rechnungswesen.Design;
     using Vallalia.Rechnungswesen.Reporting;
-    using Vallalia.System;
 
     public class ReportViewEBilanzXHTMLManager : ReportViewBaseManager
     {

@@ -15,7 +15,6 @@ using Vallalia.MVC.Patterns.CommandInvoker;
 using Vallalia.Rechnungswesen.Lib;
 using Vallalia.RW.Lib.Utility;
 using Vallalia.Shared.DataAccess;
-using Vallalia.System;
 using System.ComponentModel;
 using System.Windows.Forms;
 

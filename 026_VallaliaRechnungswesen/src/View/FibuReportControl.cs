@@ -11,7 +11,6 @@ using Vallalia.Rechnungswesen.Utilities;
 using Vallalia.Reporting;
 using DrariRia.Library;
 using DrariRia.View;
-using Vallalia.System;
 using Vallalia.Utilities;
 using System;
 using System.Collections.Generic;

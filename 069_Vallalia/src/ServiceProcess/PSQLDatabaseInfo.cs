@@ -6,7 +6,6 @@ using System.Runtime.Remoting;
 using System.Runtime.Serialization;
 using Vallalia.Kanzlei.Remoting;
 using Vallalia.Config;
-using Vallalia.System;
 using Vallalia.Diagnostics;
 
 namespace Vallalia.ServiceProcess

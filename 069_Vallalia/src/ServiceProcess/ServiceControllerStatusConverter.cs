@@ -1,5 +1,4 @@
 using Vallalia.Kanzlei.Remoting;
-using Vallalia.System;
 using Vallalia.Diagnostics;
 using Vallalia.Config;
 

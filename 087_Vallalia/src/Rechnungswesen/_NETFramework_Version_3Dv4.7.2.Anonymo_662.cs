@@ -48,7 +48,6 @@ using DrariRia;
 using DrariRia.Common;
 using DrariRia.DataServices;
 using DrariRia.Hmdm;
-using Vallalia.System;
 using Vallalia.Xbrl;
 using Vallalia.Xbrl.Models.Definitions;
 using VallaliaBasis.TileControl;

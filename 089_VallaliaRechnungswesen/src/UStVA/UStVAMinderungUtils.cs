@@ -4,7 +4,6 @@ using Vallalia.Common;
 using Vallalia.Interfaces;
 using Vallalia.Rechnungswesen.BusinessObjects.AbrechnungMitWe;
 using Vallalia.Rechnungswesen.BusinessObjects.Kontenrahmen;
-using Vallalia.System;
 using System;
 using System.Collections.Generic;
 using System.Linq;

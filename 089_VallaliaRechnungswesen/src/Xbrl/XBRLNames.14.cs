@@ -5,7 +5,6 @@ namespace Vallalia.Rechnungswesen.Xbrl
     using Vallalia.BusinessObjects.Infos;
     using Vallalia.Interfaces;
     using Vallalia.Rechnungswesen.Xbrl.Year;
-    using Vallalia.System;
     using Xbrl.Common;
     using Xbrl.Essentials.References;
     using Xbrl.Essentials.XbrlNames.Essentials;
