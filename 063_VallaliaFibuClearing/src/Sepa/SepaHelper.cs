@@ -197,14 +197,14 @@ namespace Vallalia.Fibu.Clearing.Sepa
             int addDays = 0;
             switch (currSequenz)
             {
-                // Every listed sequence type adds one working day; Einzellastschrift and unknown
+                // Every listed sequence type adds one working day; NOTSET and unknown
                 // types keep addDays at 0.
-                case SepaSequenceTypes.Folgelastschrift:
-                case SepaSequenceTypes.Firmenlastschrift:
+                case SepaSequenceTypes.RCUR:
+                case SepaSequenceTypes.OOFF:
                     addDays = 1;
                     break;
-                case SepaSequenceTypes.Erstlastschrift:
-                case SepaSequenceTypes.Letztlastschrift:
+                case SepaSequenceTypes.FRST:
+                case SepaSequenceTypes.FNAL:
                     addDays = 1;
                     break;
                 default:
@@ -291,26 +291,26 @@ namespace Vallalia.Fibu.Clearing.Sepa
         }
 
         /// <summary>
-        /// Einzellastschrift and unlisted values map to N_A; Firmenlastschrift maps to OOFF.
+        /// NOTSET and unlisted values map to NotDefined.
         /// </summary>
         internal static SepaPaymentSequenceType GetSepaPaymentSequenceType(SepaSequenceTypes seqType)
         {
             switch (seqType)
             {
-                case SepaSequenceTypes.Einzellastschrift:
+                case SepaSequenceTypes.NOTSET:
                     break;
-                case SepaSequenceTypes.Erstlastschrift:
-                    return (SepaPaymentSequenceType.FRST);
-                case SepaSequenceTypes.Folgelastschrift:
-                    return (SepaPaymentSequenceType.RCUR);
-                case SepaSequenceTypes.Firmenlastschrift:
-                    return (SepaPaymentSequenceType.OOFF);
-                case SepaSequenceTypes.Letztlastschrift:
-                    return (SepaPaymentSequenceType.FNAL);
+                case SepaSequenceTypes.FRST:
+                    return (SepaPaymentSequenceType.FirstTime);
+                case SepaSequenceTypes.RCUR:
+                    return (SepaPaymentSequenceType.Recurring);
+                case SepaSequenceTypes.OOFF:
+                    return (SepaPaymentSequenceType.OnlyOnce);
+                case SepaSequenceTypes.FNAL:
+                    return (SepaPaymentSequenceType.Final);
                 default:
                     break;
             }
-            return (SepaPaymentSequenceType.N_A);
+            return (SepaPaymentSequenceType.NotDefined);
         }
 
         /// <summary>
