@@ -1,4 +1,3 @@
-using Vallalia.Fibu.Models;
 using Vallalia.Rechnungswesen;
 using System.Collections.Generic;
 using System.Linq;

@@ -211,7 +211,7 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels
                     case nameof(DefaultExportPath):
                         // In the server scenario a global export folder that exists is always
                         // required; the per-account paths are not checked there.
-                        if(ApplicationModelBase<DefaultApplicationModel>.CurrentInstance.ApplicationScenario == ApplicationScenario.VallaliaServer)
+                        if(ApplicationModelBase<DefaultApplicationModel>.CurrentInstance.ApplicationScenario == ApplicationScenario.Online)
                         {
                             if (string.IsNullOrWhiteSpace(DefaultExportPath) || !Directory.Exists(DefaultExportPath))
                             {
