@@ -111,7 +111,7 @@ namespace Vallalia.Rechnungswesen
                 }
 
                 var title = string.Empty;
-                if (sep.ZusatzBetrag == BuchungBilZusatzBetraege.Buchung)
+                if (sep.ZusatzBetrag == BuchungBilZusatzBetraege.Undefiniert)
                 {
                     // Falls back to the main booking when the row's original booking is not in the
                     // map; the title stays empty if the account matches none of its four accounts.
@@ -125,9 +125,9 @@ namespace Vallalia.Rechnungswesen
                     else if (sep.KontoId == bookMain.SammelGKontoId)
                         title = "Sammelkonto zu Gegenkonto";
                 }
-                else if (sep.ZusatzBetrag == BuchungBilZusatzBetraege.Skontoertrag)
+                else if (sep.ZusatzBetrag == BuchungBilZusatzBetraege.SkontoRichtig)
                     title = "Skonto";
-                else if (sep.ZusatzBetrag == BuchungBilZusatzBetraege.Umsatzsteuerkorrektur)
+                else if (sep.ZusatzBetrag == BuchungBilZusatzBetraege.SkontoSteuerRichtig)
                     title = "Steuer auf Skonto";
                 else
                     title = cenumConv.ConvertToString(sep.ZusatzBetrag);

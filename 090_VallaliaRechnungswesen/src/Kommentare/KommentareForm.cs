@@ -13,6 +13,7 @@ using Vallalia.Kanzlei;
 using System.Drawing.Imaging;
 
 namespace Vallalia.Rechnungswesen.Kommentare {
+    using Vallalia.ComponentModel; // BindingListView<T> of Vallalia.ComponentModel, not the derived one of Vallalia.Common
     /// <summary>
     /// Dialog for the notes of one assignment (report line, account or booking) in the selected
     /// fiscal year and key date. It can also work only on a list passed in by the caller
