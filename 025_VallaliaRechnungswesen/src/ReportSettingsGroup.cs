@@ -292,7 +292,7 @@ namespace Vallalia.Rechnungswesen
 				case ReportTypes.Fibu:
 					ReportSettingsFibu settingsFibu = (ReportSettingsFibu)settings;
 					// Fibu always keys under BilanzTyp Fibu, not under the settings' WertHerkunft.
-					bilanzTyp = BuchungBilanzTypen.Fibu;
+					bilanzTyp = BuchungBilanzTypen.Finanzbuchhaltung;
 					if (settingsFibu.TypeFibu == Vallalia.Rechnungswesen.Design.ReportFibuTypes.Kontenliste)
 						zusatzKrit = Vallalia.Common.Strings.AppendText(zusatzKrit, ReportUtils.SmallIsolator) + ((int)settingsFibu.ListeKto.Kontentyp).ToString();
 					else if (settingsFibu.TypeFibu == Vallalia.Rechnungswesen.Design.ReportFibuTypes.Oposliste)

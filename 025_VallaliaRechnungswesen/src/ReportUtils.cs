@@ -106,7 +106,7 @@ namespace Vallalia.Rechnungswesen
       // NOTE: Pr³fung muss vor FIBU-Pr³fung stehen, da FIBU==true nat³rlich mit RE-Bilanz geht!
       if (reportSettings != null && reportSettings.Type == ReportTypes.SOLMEREX)
         suffix = "_SOLMEREX";
-      else if (bilanzTyp == BuchungBilanzTypen.Fibu)
+      else if (bilanzTyp == BuchungBilanzTypen.Finanzbuchhaltung)
         suffix = "_FIBU";
       else if (bilanzTyp == BuchungBilanzTypen.Handelsrechtlich)
         {

@@ -209,7 +209,7 @@ namespace Vallalia.Rechnungswesen
             }
         }
 
-        public void ShowKontoblatt( Mandant mandant, BuchungBilanzTypen typ = BuchungBilanzTypen.Fibu, long wirtschaftsjahrId = 0, long kontoId = 0, long buchungId = 0 )
+        public void ShowKontoblatt( Mandant mandant, BuchungBilanzTypen typ = BuchungBilanzTypen.Finanzbuchhaltung, long wirtschaftsjahrId = 0, long kontoId = 0, long buchungId = 0 )
         {
             if (mandant == null) throw new ArgumentNullException("mandant");
 

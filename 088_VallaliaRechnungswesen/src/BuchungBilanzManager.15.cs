@@ -319,7 +319,7 @@ m.buchungunterid = ANY(@buchungunterids1)
 
                 // Bookings from clients without active Fibu, of another type or source, or
                 // deleted, get 0 and no query.
-                if (!hasFibu || buchung.Typ != BuchungBilanzTypen.Fibu || buchung.Quelle != Buchungsquellen.Programm || buchung.Geloescht)
+                if (!hasFibu || buchung.Typ != BuchungBilanzTypen.Finanzbuchhaltung || buchung.Quelle != Buchungsquellen.Programm || buchung.Geloescht)
                 {
                     buchung.VorprogrammKorrekturZaehler = 0;
                     continue;

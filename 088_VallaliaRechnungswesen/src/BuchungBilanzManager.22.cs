@@ -36,7 +36,7 @@ namespace Vallalia.Rechnungswesen
         {
             Dictionary<long, T> rv = new Dictionary<long, T>();
             Dictionary<string, IDbUser> cachedUsers = new Dictionary<string, IDbUser>();
-            BeforeLoadBuchungswerteEventArgs beforeLoadBuchungswerteData = new BeforeLoadBuchungswerteEventArgs(mandantId, BuchungBilanzTypen.Fibu, new[] { wirtschaftsjahrId }, beginn, ende, Array.Empty<long>());
+            BeforeLoadBuchungswerteEventArgs beforeLoadBuchungswerteData = new BeforeLoadBuchungswerteEventArgs(mandantId, BuchungBilanzTypen.Finanzbuchhaltung, new[] { wirtschaftsjahrId }, beginn, ende, Array.Empty<long>());
             OnBeforeLoadBuchungswerte(beforeLoadBuchungswerteData);
             // erst ganz frés gelöschte Buchungen, dann Teilbuchungen gelöschter Hauptbuchungen...
             for (int run = 0; run < 2; run++)
@@ -62,7 +62,7 @@ namespace Vallalia.Rechnungswesen
                 if (buchungen.Count > 0)
                 {
                     LoadZusatzbetraege(includeTeilBuchungen, Array.ConvertAll(buchungen.ToArray(), x => (BuchungBilanzZusatzBetraege)x), false, CancellationToken.None);
-                    Dictionary<long, BuchungKorrektur> korrekturen = LoadKorrekturenPg<BuchungKorrektur>(mandantId, BuchungBilanzTypen.Fibu, buchungen.Select(x => x.Id), false);
+                    Dictionary<long, BuchungKorrektur> korrekturen = LoadKorrekturenPg<BuchungKorrektur>(mandantId, BuchungBilanzTypen.Finanzbuchhaltung, buchungen.Select(x => x.Id), false);
                     foreach (T deletedBuchung in buchungen)
                     {
                         // Runs after run 0 has filled rv. A deleted main booking with deleted
@@ -137,7 +137,7 @@ namespace Vallalia.Rechnungswesen
 @"SELECT {0} 
 FROM {1} 
 WHERE mandantid = {2} AND wirtschaftsjahrid = {3} AND typ = {4} AND id IN({5})
-", StandardFieldList, StandardFromList, mandantId, wirtschaftsjahrIdDeleted, (int)BuchungBilanzTypen.Fibu, VallaliaDbUtils.JoinCollection(buchungenNachHauptbuchung.Keys)
+", StandardFieldList, StandardFromList, mandantId, wirtschaftsjahrIdDeleted, (int)BuchungBilanzTypen.Finanzbuchhaltung, VallaliaDbUtils.JoinCollection(buchungenNachHauptbuchung.Keys)
                     );
                     using (DbDataReader r = VallaliaDataConnector.ExecuteReader(Connection, sql))
                     {
@@ -183,7 +183,7 @@ WHERE mandantid = {2} AND wirtschaftsjahrid = {3} AND typ = {4} AND id IN({5})
             try
             {
                 Dictionary<long, BuchungGeloeschtSimple> rv = new Dictionary<long, BuchungGeloeschtSimple>();
-                BeforeLoadBuchungswerteEventArgs beforeLoadBuchungswerteData = new BeforeLoadBuchungswerteEventArgs(mandantId, BuchungBilanzTypen.Fibu, new[] { wirtschaftsjahrId }, DateTime.MinValue, DateTime.MinValue, Array.Empty<long>());
+                BeforeLoadBuchungswerteEventArgs beforeLoadBuchungswerteData = new BeforeLoadBuchungswerteEventArgs(mandantId, BuchungBilanzTypen.Finanzbuchhaltung, new[] { wirtschaftsjahrId }, DateTime.MinValue, DateTime.MinValue, Array.Empty<long>());
                 OnBeforeLoadBuchungswerte(beforeLoadBuchungswerteData);
                 // erst ganz frés gelöschte Buchungen, dann Teilbuchungen gelöschter Hauptbuchungen...
                 for (int run = 0; run < 2; run++)
@@ -244,7 +244,7 @@ WHERE mandantid = {2} AND wirtschaftsjahrid = {3} AND typ = {4} AND id IN({5})
                             (
     @"SELECT id, nummer 
 FROM buchungbilanzbase 
-WHERE hauptbuchungid IS NULL AND mandantid = {0} AND wirtschaftsjahrid = {1} AND typ = {2} AND betragtyp IN ({3}, {4}) AND id IN({5})", mandantId, wirtschaftsjahrIdDeleted, (int)BuchungBilanzTypen.Fibu, (int)BuchungBetragTypen.Normal, (int)BuchungBetragTypen.Sonstiges, VallaliaDbUtils.JoinCollection(bgbnummern.Keys)
+WHERE hauptbuchungid IS NULL AND mandantid = {0} AND wirtschaftsjahrid = {1} AND typ = {2} AND betragtyp IN ({3}, {4}) AND id IN({5})", mandantId, wirtschaftsjahrIdDeleted, (int)BuchungBilanzTypen.Finanzbuchhaltung, (int)BuchungBetragTypen.Normal, (int)BuchungBetragTypen.Sonstiges, VallaliaDbUtils.JoinCollection(bgbnummern.Keys)
                             );
                             using (DbCommand command = CreateCommand(sql, cancellationToken))
                             {
@@ -293,7 +293,7 @@ FROM buchungbilanzbase
 WHERE geloescht = true AND mandantid = {0} AND typ = {1} AND betragtyp IN ({2}, {3})
 AND {4}
 GROUP BY wirtschaftsjahrid
-", mandantId, (int)BuchungBilanzTypen.Fibu, (int)BuchungBetragTypen.Normal, (int)BuchungBetragTypen.Sonstiges
+", mandantId, (int)BuchungBilanzTypen.Finanzbuchhaltung, (int)BuchungBetragTypen.Normal, (int)BuchungBetragTypen.Sonstiges
                     , BuchungBilanzBaseManager.SqlBuchungZeitraum(Connection.ServerType, "", buchungSearchDate, new[] { wirtschaftsjahrId }, default(BuchungBilanzBaseManager.SqlBuchungZeitraumParamFlags))
                     );
                 // In welchen WJ gibt es überhaulpt gelöschte Buchungen? Sonst sparen wir uns die Umwege (der lastChange könnte entsprechend erstellt werden, wenn ja)
@@ -462,7 +462,7 @@ AND
 "
                     , sqlFields.Replace(StandardFromList + ".", "teil."), sql, mandantId, wirtschaftsjahrIdToCheck
                     , BuchungBilanzBaseManager.SqlBuchungZeitraum(Connection.ServerType, "teil", searchDate, new[] { wirtschaftsjahrId }, sqlBuchungZeitraumParams)
-                    , (int)BuchungBilanzTypen.Fibu, (int)BuchungBetragTypen.Normal, (int)BuchungBetragTypen.Sonstiges
+                    , (int)BuchungBilanzTypen.Finanzbuchhaltung, (int)BuchungBetragTypen.Normal, (int)BuchungBetragTypen.Sonstiges
                     );
 
                     }
@@ -493,7 +493,7 @@ AND
             KontenwertArt kwt;
             switch (typ)
             {
-                case BuchungBilanzTypen.Fibu: kwt = KontenwertArt.Fibu; break;
+                case BuchungBilanzTypen.Finanzbuchhaltung: kwt = KontenwertArt.Fibu; break;
                 case BuchungBilanzTypen.Debitoren: kwt = KontenwertArt.Debitor; break;
                 case BuchungBilanzTypen.Kreditoren: kwt = KontenwertArt.Kreditor; break;
                 // Only Fibu, Debitoren and Kreditoren have a matching stored account value type.

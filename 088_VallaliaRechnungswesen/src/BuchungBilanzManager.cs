@@ -145,7 +145,7 @@ namespace Vallalia.Rechnungswesen
 
             // Fibu bookings imported from the Pool program are locked against both correction and
             // deletion. The code-based checks above only block correction.
-            if (buchung.Typ == BuchungBilanzTypen.Fibu && buchung.Quelle == Buchungsquellen.ImportPool)
+            if (buchung.Typ == BuchungBilanzTypen.Finanzbuchhaltung && buchung.Quelle == Buchungsquellen.ImportPool)
             {
                 fehler.Add("Diese Buchung stammt aus der Datenübernahme Vorprogramm und kann nicht korrigiert oder gelöscht werden!");
                 return fehler;
@@ -586,7 +586,7 @@ namespace Vallalia.Rechnungswesen
                     // entry made after the first check is not seen by this manager.
                     if (!validateWjHasFibu.TryGetValue(hauptbuchung.WirtschaftsjahrId, out bool hasFibu))
                     {
-                        validateWjHasFibu.Add(hauptbuchung.WirtschaftsjahrId, hasFibu = HasBuchungen(hauptbuchung.MandantId, BuchungBilanzTypen.Fibu
+                        validateWjHasFibu.Add(hauptbuchung.WirtschaftsjahrId, hasFibu = HasBuchungen(hauptbuchung.MandantId, BuchungBilanzTypen.Finanzbuchhaltung
                             , null, new[] { hauptbuchung.WirtschaftsjahrId }));
                     }
                     if (hasFibu)
@@ -680,13 +680,13 @@ namespace Vallalia.Rechnungswesen
                     fehler.Add("Der Verrechnungsmandant wurde im Zeitraum des Belegdatums gesperrt.");
                     return fehler;
                 }
-                if (buchung.Wirtschaftsjahr.StatusFiBu == WirtschaftsjahrStatus.Gesperrt && buchung.Typ == BuchungBilanzTypen.Fibu)
+                if (buchung.Wirtschaftsjahr.StatusFiBu == WirtschaftsjahrStatus.Gesperrt && buchung.Typ == BuchungBilanzTypen.Finanzbuchhaltung)
                 {
                     fehler.Add("Der Verrechnungsmandant wurde im Zeitraum des Belegdatums gesperrt.");
                     return fehler;
                 }
 
-                if (buchung.Wirtschaftsjahr != null && buchung.Typ != BuchungBilanzTypen.Fibu)
+                if (buchung.Wirtschaftsjahr != null && buchung.Typ != BuchungBilanzTypen.Finanzbuchhaltung)
                 {
                     if (!new List<BuchungBilanzTypen>(buchung.Wirtschaftsjahr.AbschlussBilanz).Contains(buchung.Typ))
                     {

@@ -916,25 +916,25 @@ namespace Vallalia.Rechnungswesen
                             AddError(buchenErrors, eb.ExternArgs, "vallalia.fibu Aktivierung läuft gerade, buchen derzeit nicht möglich.");
                             continue;
                         }
-                        if (eb.Typ == BuchungBilanzTypen.Fibu && !isActive) //FIBU-Buchung
+                        if (eb.Typ == BuchungBilanzTypen.Finanzbuchhaltung && !isActive) //FIBU-Buchung
                         {
                             argsBuchungen.Remove(eb.ExternArgs);
                             AddError(buchenErrors, eb.ExternArgs, "Fibu-Erfassungen nicht möglich, die Fibu ist noch nicht freigeschaltet für den Mandanten");
                             continue;
                         }
-                        if (eb.Typ == BuchungBilanzTypen.Fibu && wj.StatusFiBu == WirtschaftsjahrStatus.Abgeschlossen)
+                        if (eb.Typ == BuchungBilanzTypen.Finanzbuchhaltung && wj.StatusFiBu == WirtschaftsjahrStatus.Abgeschlossen)
                         {
                             argsBuchungen.Remove(eb.ExternArgs);
                             AddError(buchenErrors, eb.ExternArgs, "Das Wirtschaftsjahr der Buchung ist für die Bilanz gesperrt");
                             continue;
                         }
-                        if (eb.Typ != BuchungBilanzTypen.Fibu && wj.Status == WirtschaftsjahrStatus.Abgeschlossen)
+                        if (eb.Typ != BuchungBilanzTypen.Finanzbuchhaltung && wj.Status == WirtschaftsjahrStatus.Abgeschlossen)
                         {
                             argsBuchungen.Remove(eb.ExternArgs);
                             AddError(buchenErrors, eb.ExternArgs, "Das Wirtschaftsjahr der Buchung ist für die Bilanz gesperrt");
                             continue;
                         }
-                        if (eb.Typ != BuchungBilanzTypen.Fibu && !buchungTypen.Contains(eb.Typ))
+                        if (eb.Typ != BuchungBilanzTypen.Finanzbuchhaltung && !buchungTypen.Contains(eb.Typ))
                         {
                             argsBuchungen.Remove(eb.ExternArgs);
                             AddError(buchenErrors, eb.ExternArgs, $"{eb.Typ} ist laut Gewinnermittlungsart des Mandanten unzulässig");
@@ -942,13 +942,13 @@ namespace Vallalia.Rechnungswesen
                         }
                         // Id 0 means a new booking, which needs the capture privilege; otherwise
                         // the correction privilege is needed.
-                        if (eb.Typ == BuchungBilanzTypen.Fibu && ((eb.Id == 0 && !CheckPrivileges(eb.MandantId, MandantPrivilege.FibuErfassen)) || (eb.Id != 0 && !CheckPrivileges(eb.MandantId, MandantPrivilege.BuchungKorrigieren))))
+                        if (eb.Typ == BuchungBilanzTypen.Finanzbuchhaltung && ((eb.Id == 0 && !CheckPrivileges(eb.MandantId, MandantPrivilege.FibuErfassen)) || (eb.Id != 0 && !CheckPrivileges(eb.MandantId, MandantPrivilege.BuchungKorrigieren))))
                         {
                             argsBuchungen.Remove(eb.ExternArgs);
                             AddError(buchenErrors, eb.ExternArgs, "Sie haben keine Berechtigung die Fibu Buchung zu erfassen oder zu korrigieren");
                             continue;
                         }
-                        if (eb.Typ!= BuchungBilanzTypen.Fibu && ((eb.Id == 0 && !CheckPrivileges(eb.MandantId, MandantPrivilege.AbschlussUmbuchen)) || (eb.Id != 0 && !CheckPrivileges(eb.MandantId, MandantPrivilege.AbschlussKorrigieren))))
+                        if (eb.Typ!= BuchungBilanzTypen.Finanzbuchhaltung && ((eb.Id == 0 && !CheckPrivileges(eb.MandantId, MandantPrivilege.AbschlussUmbuchen)) || (eb.Id != 0 && !CheckPrivileges(eb.MandantId, MandantPrivilege.AbschlussKorrigieren))))
                         {
                             argsBuchungen.Remove(eb.ExternArgs);
                             AddError(buchenErrors, eb.ExternArgs, "Sie haben keine Berechtigung die Fibu Buchung zu erfassen oder zu korrigieren");
@@ -1339,7 +1339,7 @@ namespace Vallalia.Rechnungswesen
             var bbarbKorrektur = new Dictionary<BuchungBilanzBase, BuchungBilanzBase>();
             foreach (ExternBuchung b in buchungenToCheck)  //only these with Hauptbuchung; not those with only Teilbuchungen
             {
-                if (!argsBuchungen.ContainsKey(b.ExternArgs) || b.Typ != BuchungBilanzTypen.Fibu)
+                if (!argsBuchungen.ContainsKey(b.ExternArgs) || b.Typ != BuchungBilanzTypen.Finanzbuchhaltung)
                     continue;
 
                 if (b.ExternTeilbuchungen.Count == 0)

@@ -336,9 +336,9 @@ namespace Vallalia.Rechnungswesen
                 using (BuchungBilanzManager buchungBilanzManager = new BuchungBilanzManager(Pool))
                 {
                     Dictionary<long, decimal> sachkontenFiBuSaldos = new Dictionary<long, decimal>();
-                    foreach (BuchungBilanzTypen typ in new[] { BuchungBilanzTypen.Fibu })
+                    foreach (BuchungBilanzTypen typ in new[] { BuchungBilanzTypen.Finanzbuchhaltung })
                     {
-                        if (typ == BuchungBilanzTypen.Fibu || settings.CurrentWirtschaftsjahr.AbschlussBilanz.Any(x => x == typ) || settings.NextWirtschaftsjahr.AbschlussBilanz.Any(x => x == typ))
+                        if (typ == BuchungBilanzTypen.Finanzbuchhaltung || settings.CurrentWirtschaftsjahr.AbschlussBilanz.Any(x => x == typ) || settings.NextWirtschaftsjahr.AbschlussBilanz.Any(x => x == typ))
                         {
                             if (typ != BuchungBilanzTypen.SteuerBilanz || settings.NextWirtschaftsjahr.AbschlussBilanz.Length != 1)
                             {
@@ -355,13 +355,13 @@ namespace Vallalia.Rechnungswesen
                                         case BuchungBilanzTypen.SteuerBilanz:
                                             OnStatusChanged(new StatusChangedEventArgs(strKontenBez + " (SB) werden geprüft...", -2));
                                             break;
-                                        case BuchungBilanzTypen.Fibu:
+                                        case BuchungBilanzTypen.Finanzbuchhaltung:
                                             OnStatusChanged(new StatusChangedEventArgs(strKontenBez + " (Fibu) werden geprüft...", -2));
                                             break;
                                     }
                                     Dictionary<long, BuchungBilanzKontenwert> currentKontenWerte;
                                     Dictionary<long, BuchungBilanzKontenwert> nextKontenWerte;
-                                    if (typ == BuchungBilanzTypen.Fibu)
+                                    if (typ == BuchungBilanzTypen.Finanzbuchhaltung)
                                     {
                                         currentKontenWerte = buchungBilanzManager.LoadKontenwerte(Array.Empty<long>(), settings.CurrentWirtschaftsjahr.MandantId, settings.CurrentWirtschaftsjahr.Id, typ, dt);
                                         nextKontenWerte = buchungBilanzManager.LoadKontenwerte(Array.Empty<long>(), settings.CurrentWirtschaftsjahr.MandantId, settings.NextWirtschaftsjahr.Id, typ, dt);
@@ -471,7 +471,7 @@ namespace Vallalia.Rechnungswesen
                                             soll += fibuSaldo;
                                         }
                                         decimal saldo = (currentKontenWert?.Saldo ?? decimal.Zero) - soll;
-                                        if (typ == BuchungBilanzTypen.Fibu)
+                                        if (typ == BuchungBilanzTypen.Finanzbuchhaltung)
                                         {
                                             // Dictionary.Add throws on a duplicate key. A konto id
                                             // must not appear in more than one of the Sachkonten,

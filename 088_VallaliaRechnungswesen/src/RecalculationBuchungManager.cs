@@ -53,7 +53,7 @@ namespace Vallalia.Rechnungswesen
             if (wirtschaftsjahr == null)
                 throw new ArgumentNullException("wirtschaftsjahr");
 
-            if (typ == BuchungBilanzTypen.Fibu)
+            if (typ == BuchungBilanzTypen.Finanzbuchhaltung)
             {
                 // A fiscal year can span two calendar years, so filings of both are checked, end
                 // year first. The first year with a filing decides the result, and the begin year
@@ -104,7 +104,7 @@ namespace Vallalia.Rechnungswesen
                 return false;
             }
 
-            if (typ == BuchungBilanzTypen.Fibu)
+            if (typ == BuchungBilanzTypen.Finanzbuchhaltung)
             {
                 // prüfe ob Buchungen existieren, welche nicht VP von EJ auf WJ überträgt
                 if (this.Pool.GetManager<BuchungBilanzManager>().HasBuchungen(
@@ -125,19 +125,19 @@ namespace Vallalia.Rechnungswesen
             }
 
             // Fibu locks are read from StatusFiBu, all other types from Status.
-            if ((typ == BuchungBilanzTypen.Fibu && wirtschaftsjahr.StatusFiBu == WirtschaftsjahrStatus.Splitted) || (typ != BuchungBilanzTypen.Fibu && wirtschaftsjahr.Status == WirtschaftsjahrStatus.Splitted))
+            if ((typ == BuchungBilanzTypen.Finanzbuchhaltung && wirtschaftsjahr.StatusFiBu == WirtschaftsjahrStatus.Splitted) || (typ != BuchungBilanzTypen.Finanzbuchhaltung && wirtschaftsjahr.Status == WirtschaftsjahrStatus.Splitted))
             {
                 whyNotOrWarning = Strings.AppendText(whyNotOrWarning, Environment.NewLine) + "Wirtschaftsjahr wurde für " + GetBezeichnungTyp(wirtschaftsjahr, typ) + " gesperrt.";
                 return false;
             }
 
             // Fibu and the other types need different permissions.
-            if ((typ == BuchungBilanzTypen.Fibu && !RewePermission.CheckPermissionUserRegistered(this.Pool, wirtschaftsjahr.MandantId, RewePermissionTypes.UStVAWirtschaftsjahrInaktivieren, out string fibuMessage)))
+            if ((typ == BuchungBilanzTypen.Finanzbuchhaltung && !RewePermission.CheckPermissionUserRegistered(this.Pool, wirtschaftsjahr.MandantId, RewePermissionTypes.UStVAWirtschaftsjahrInaktivieren, out string fibuMessage)))
             {
                 whyNotOrWarning = Strings.AppendText(whyNotOrWarning, Environment.NewLine) + "Keine Berechtigung " + GetBezeichnungTyp(wirtschaftsjahr, typ) + " zu verändern '" + fibuMessage + "'.";
                 return false;
             }
-            if ((typ != BuchungBilanzTypen.Fibu && !RewePermission.CheckPermissionUserRegistered(this.Pool, wirtschaftsjahr.MandantId, RewePermissionTypes.SonstigeBuchung, out string message)))
+            if ((typ != BuchungBilanzTypen.Finanzbuchhaltung && !RewePermission.CheckPermissionUserRegistered(this.Pool, wirtschaftsjahr.MandantId, RewePermissionTypes.SonstigeBuchung, out string message)))
             {
                 whyNotOrWarning = Strings.AppendText(whyNotOrWarning, Environment.NewLine) + "Keine Berechtigung " + GetBezeichnungTyp(wirtschaftsjahr, typ) + " zu verändern '" + message + "'.";
                 return false;
@@ -232,7 +232,7 @@ namespace Vallalia.Rechnungswesen
                 {
                     // Every such booking counts as an error, but its warning text is added only
                     // once.
-                    if (item.Typ == BuchungBilanzTypen.Fibu && item.Quelle == Buchungsquellen.Uebernommen)
+                    if (item.Typ == BuchungBilanzTypen.Finanzbuchhaltung && item.Quelle == Buchungsquellen.Uebernommen)
                     {
                         errors++;
                         var msg = $"In der {GetBezeichnungTyp(wirtschaftsjahr, item.Typ)} existieren Buchungen aus dem Vorprogramm, für diese Buchungen ist eine Neuberechnung nicht möglich.";
@@ -341,19 +341,19 @@ namespace Vallalia.Rechnungswesen
                                     break;
                                 }
                             }
-                            if (i.Typ == BuchungBilanzTypen.Fibu && i.Buchungscode == Buchungscodes.AusbuchungIst)
+                            if (i.Typ == BuchungBilanzTypen.Finanzbuchhaltung && i.Buchungscode == Buchungscodes.AusbuchungIst)
                             {
                                 bzErrors.Add((i, new List<string> { "Abgrenzungsbuchung (Einbuchung der Steuer)" }));
                                 change = false;
                                 break;
                             }
-                            else if (i.Typ == BuchungBilanzTypen.Fibu && i.Buchungscode == Buchungscodes.UmbuchungAusAbgrenzung)
+                            else if (i.Typ == BuchungBilanzTypen.Finanzbuchhaltung && i.Buchungscode == Buchungscodes.UmbuchungAusAbgrenzung)
                             {
                                 bzErrors.Add((i, new List<string> { "Abgrenzungsbuchung (Ausbuchung der Steuer)" }));
                                 change = false;
                                 break;
                             }
-                            else if (i.Typ == BuchungBilanzTypen.Fibu && bm.IsSteuerabgrenzungVerbund(new long[] { i.Id }, true).ContainsKey(i.Id))
+                            else if (i.Typ == BuchungBilanzTypen.Finanzbuchhaltung && bm.IsSteuerabgrenzungVerbund(new long[] { i.Id }, true).ContainsKey(i.Id))
                             {
                                 bzErrors.Add((i, new List<string> { "Buchung mit Abgrenzungsbuchungen (Ein-/Ausbuchungen der Steuer)" }));
                                 change = false;

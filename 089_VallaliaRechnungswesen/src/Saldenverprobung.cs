@@ -344,7 +344,7 @@ namespace Vallalia.Rechnungswesen
             {
                 // Fibu bookings show no Typ2 suffix; every other type shows it in parentheses,
                 // e.g. "HB (UMB)".
-                if (Typ.Equals(BuchungBilanzTypen.Fibu))
+                if (Typ.Equals(BuchungBilanzTypen.Finanzbuchhaltung))
                 {
                     return "Fibu";
                 }

@@ -135,7 +135,7 @@ namespace Vallalia.Rechnungswesen
 		{
 			// Fibu bookings accept only the EB or JvZ booking types; any other combination fails
 			// before an object is created.
-			if (buchungstyp == BuchungBilanzTypen.Fibu && buchungsart != BuchungswertKennzeichen.Eb
+			if (buchungstyp == BuchungBilanzTypen.Finanzbuchhaltung && buchungsart != BuchungswertKennzeichen.Eb
 				&& buchungsart != BuchungswertKennzeichen.JvZ)
 			{
 				throw new ArgumentException("Für die Fibu ist als Buchungsart nur EB oder JVZ möglich.", "buchungsart");
@@ -150,13 +150,13 @@ namespace Vallalia.Rechnungswesen
 				Belegdatum = this.ZeitraumBis,
 				BetragTyp = buchungsart,
 				SollHaben = SollHabenKennzeichen.S,
-				SbExport = buchungstyp == BuchungBilanzTypen.Normal || buchungstyp == BuchungBilanzTypen.Fibu,
+				SbExport = buchungstyp == BuchungBilanzTypen.Normal || buchungstyp == BuchungBilanzTypen.Finanzbuchhaltung,
 				Ueberleitungsart = buchungstyp == BuchungBilanzTypen.Normal
 					? BuchungUeberleitungsarten.HB
 					: BuchungUeberleitungsarten.FIBU
 			};
 
-			if (buchungstyp == BuchungBilanzTypen.Fibu)
+			if (buchungstyp == BuchungBilanzTypen.Finanzbuchhaltung)
 			{
 				// Only Fibu bookings get an empty correction period list; for other types the
 				// property keeps whatever BuchungBilanz initialises it to.
@@ -186,7 +186,7 @@ namespace Vallalia.Rechnungswesen
 				{
 					// Every setting is read separately for Fibu and non-Fibu, so the same mask
 					// settings can behave differently for the two booking types.
-					var isFibu = res.Typ == BuchungBilanzTypen.Fibu;
+					var isFibu = res.Typ == BuchungBilanzTypen.Finanzbuchhaltung;
 					// Incrementing needs a source with a nonzero Id, so a copy taken from an
 					// unsaved booking keeps its document number as it was.
 					if (MaskeSettings.GetIncreaseBeleg1(isFibu) && copyFrom.Id != 0)

@@ -31,7 +31,7 @@ namespace Vallalia.Rechnungswesen.Data
 			{
 				// This short tag for the value source appears only in the status text. Any source
 				// other than Fibu or SummenSaldenbilanz is shown as "HB".
-				string vallaliaType = this.settingsBilanz.WertHerkunft == Vallalia.BuchungBilanzTypen.Fibu ? "Fibu" : (this.settingsBilanz.WertHerkunft == Vallalia.BuchungBilanzTypen.SummenSaldenbilanz ? "SB" : "HB");
+				string vallaliaType = this.settingsBilanz.WertHerkunft == Vallalia.BuchungBilanzTypen.Finanzbuchhaltung ? "Fibu" : (this.settingsBilanz.WertHerkunft == Vallalia.BuchungBilanzTypen.SummenSaldenbilanz ? "SB" : "HB");
 				DataManager.OnStatusChanged(new Vallalia.ComponentModel.StatusChangedEventArgs("Lade Kapitalkontenentwicklung - " + vallaliaType + "...", Vallalia.ComponentModel.Progress.Indeterminate));
 
 				Vallalia.Rechnungswesen.KKE.KKEMandant kke = null;

@@ -298,7 +298,7 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Drucken
         private string ConvertAbstimmBereich(BuchungBilanzTypen? abstimmBereich)
         {
             // A null area or any other value prints as an empty cell.
-            if (abstimmBereich == BuchungBilanzTypen.Fibu) return "Fibu";
+            if (abstimmBereich == BuchungBilanzTypen.Finanzbuchhaltung) return "Fibu";
             if (abstimmBereich == BuchungBilanzTypen.Hr) return "HR";
             if (abstimmBereich == BuchungBilanzTypen.Sr) return "SR";
 

@@ -145,14 +145,14 @@ namespace Vallalia.Rechnungswesen.Maske
             // Fibu postings are read-only unless the Fibu form is active. Closing is checked
             // against the Fibu status for Fibu postings and against the general status for all
             // others.
-            if (buchung.Typ == BuchungBilanzTypen.Fibu && !management.IsFibuMaskeAktiv)
+            if (buchung.Typ == BuchungBilanzTypen.Finanzbuchhaltung && !management.IsFibuMaskeAktiv)
             {
                 readonlyText = "Fibu-Erfassungen können nicht bearbeitet werden.";
                 return true;
             }
 
-            if (buchung.Typ == BuchungBilanzTypen.Fibu && this.Wirtschaftsjahr.StatusFiBu == WirtschaftsjahrStatus.Geschlossen
-                || buchung.Typ != BuchungBilanzTypen.Fibu && this.Wirtschaftsjahr.Status == WirtschaftsjahrStatus.Geschlossen)
+            if (buchung.Typ == BuchungBilanzTypen.Finanzbuchhaltung && this.Wirtschaftsjahr.StatusFiBu == WirtschaftsjahrStatus.Geschlossen
+                || buchung.Typ != BuchungBilanzTypen.Finanzbuchhaltung && this.Wirtschaftsjahr.Status == WirtschaftsjahrStatus.Geschlossen)
             {
                 readonlyText = "Wirtschaftsjahr ist gesperrt.";
                 return true;
@@ -227,7 +227,7 @@ namespace Vallalia.Rechnungswesen.Maske
                 return false;
             }
 
-            if (buchung.Typ == BuchungBilanzTypen.Fibu)
+            if (buchung.Typ == BuchungBilanzTypen.Finanzbuchhaltung)
             {
                 if (buchung.Buchungscode == Buchungscodes.Abschreibung || buchung.Buchungscode == Buchungscodes.Anlagenzugang ||
                     buchung.Teilbuchungen.Any(x => x.Buchungscode == Buchungscodes.Abschreibung || x.Buchungscode == Buchungscodes.Anlagenzugang))
@@ -237,7 +237,7 @@ namespace Vallalia.Rechnungswesen.Maske
                 }
             }
 
-            if (buchung.Typ == BuchungBilanzTypen.Fibu && buchung.Quelle == Buchungsquellen.DatenImportPg)
+            if (buchung.Typ == BuchungBilanzTypen.Finanzbuchhaltung && buchung.Quelle == Buchungsquellen.DatenImportPg)
             {
                 warumNicht = "Diese Buchung stammt aus der Datenübernahme Vorprogramm und kann nicht korrigiert oder gelöscht werden!";
                 return false;
@@ -470,7 +470,7 @@ namespace Vallalia.Rechnungswesen.Maske
             if (buchung == null || Management == null)
                 throw new ArgumentNullException(nameof(buchung));
 
-            if (buchung.Typ != BuchungBilanzTypen.Fibu || buchung.BetragTyp == BuchungswertKennzeichen.KeinSaldo || !Wirtschaftsjahr.FWBuchungen)
+            if (buchung.Typ != BuchungBilanzTypen.Finanzbuchhaltung || buchung.BetragTyp == BuchungswertKennzeichen.KeinSaldo || !Wirtschaftsjahr.FWBuchungen)
                 return false;
 
             // Fremdwährungsbuchungen nur in den der BuchungMaske übergeordneten Anwendungen möglich.

@@ -21,7 +21,7 @@ namespace Vallalia.Rechnungswesen.Maske
         /// </summary>
         private bool FibuSettings
         {
-            get { return buchungstyp == BuchungBilanzTypen.Fibu; }
+            get { return buchungstyp == BuchungBilanzTypen.Finanzbuchhaltung; }
         }
     
         #region Konstruktor
@@ -176,16 +176,16 @@ namespace Vallalia.Rechnungswesen.Maske
             settingsCheckOposBelegnummerDiffDatesChk.Visible   = isFibuMaskeAktiv;
             settingsCheckOposBelegnummerChk.Visible            = isFibuMaskeAktiv;
             settingsSkontodatenVorgebenChk.Visible             = isFibuMaskeAktiv;
-            hideKorrekturspalteChk.Visible              = isFibuMaskeAktiv && buchungstyp == BuchungBilanzTypen.Fibu;
-            hideSondermeldungOSSSpalteChk.Visible       = isFibuMaskeAktiv && buchungstyp == BuchungBilanzTypen.Fibu;
-            hideUStVAKorrekturspalteChk.Visible         = isFibuMaskeAktiv && buchungstyp == BuchungBilanzTypen.Fibu;
-            hideUStVAMinderungspalteChk.Visible         = isFibuMaskeAktiv && buchungstyp == BuchungBilanzTypen.Fibu;
-            hideUStIdNummerspalteChk.Visible            = isFibuMaskeAktiv && buchungstyp == BuchungBilanzTypen.Fibu;
-            hideUStVA13BSpalteChk.Visible               = buchungstyp == BuchungBilanzTypen.Fibu;
-            hideLeistungsdatumspalteChk.Visible         = isFibuMaskeAktiv && buchungstyp == BuchungBilanzTypen.Fibu && management.Mandant.LeistungsdatumAktiv;
-            hideRechnungseingangspalteChk.Visible       = isFibuMaskeAktiv && buchungstyp == BuchungBilanzTypen.Fibu && management.Mandant.LeistungsdatumAktiv;
-            pruefenMonatlicheAfaBuchungChk.Visible      = isFibuMaskeAktiv && buchungstyp == BuchungBilanzTypen.Fibu;
-            skyMasterVorschlagKeinBuchungstextChk.Visible = isFibuMaskeAktiv && buchungstyp == BuchungBilanzTypen.Fibu &&
+            hideKorrekturspalteChk.Visible              = isFibuMaskeAktiv && buchungstyp == BuchungBilanzTypen.Finanzbuchhaltung;
+            hideSondermeldungOSSSpalteChk.Visible       = isFibuMaskeAktiv && buchungstyp == BuchungBilanzTypen.Finanzbuchhaltung;
+            hideUStVAKorrekturspalteChk.Visible         = isFibuMaskeAktiv && buchungstyp == BuchungBilanzTypen.Finanzbuchhaltung;
+            hideUStVAMinderungspalteChk.Visible         = isFibuMaskeAktiv && buchungstyp == BuchungBilanzTypen.Finanzbuchhaltung;
+            hideUStIdNummerspalteChk.Visible            = isFibuMaskeAktiv && buchungstyp == BuchungBilanzTypen.Finanzbuchhaltung;
+            hideUStVA13BSpalteChk.Visible               = buchungstyp == BuchungBilanzTypen.Finanzbuchhaltung;
+            hideLeistungsdatumspalteChk.Visible         = isFibuMaskeAktiv && buchungstyp == BuchungBilanzTypen.Finanzbuchhaltung && management.Mandant.LeistungsdatumAktiv;
+            hideRechnungseingangspalteChk.Visible       = isFibuMaskeAktiv && buchungstyp == BuchungBilanzTypen.Finanzbuchhaltung && management.Mandant.LeistungsdatumAktiv;
+            pruefenMonatlicheAfaBuchungChk.Visible      = isFibuMaskeAktiv && buchungstyp == BuchungBilanzTypen.Finanzbuchhaltung;
+            skyMasterVorschlagKeinBuchungstextChk.Visible = isFibuMaskeAktiv && buchungstyp == BuchungBilanzTypen.Finanzbuchhaltung &&
                                                             management.IsSkyMasterInUse;
 
             isInitializing = false;

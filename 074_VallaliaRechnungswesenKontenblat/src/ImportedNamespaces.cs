@@ -1,0 +1,8 @@
+// Namespaces that files of this part import and that no file declares (as 033's ImportedNamespaces.cs does for the
+// others), so that their using lines resolve.
+namespace Vallalia.Buchhaltung.DataProvider.I { }
+namespace Vallalia.Common.OsTools.Primitives { }
+namespace Vallalia.Rechnungswesen.DataProvider.I { }
+namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Models.AbstimmRegeln { }
+namespace Vallalia.Rechnungswesen.UI2 { }
+namespace Vallalia.Windows.DataProvider.I { }
