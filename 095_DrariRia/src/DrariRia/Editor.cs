@@ -8,7 +8,6 @@ using DrariRia.Design;
 using Vallalia.Fibu.Clearing;
 using Vallalia.ComponentModel;
 using System.Collections;
-using Vallalia.System;
 using DrariRia.Update;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.IO;

@@ -31,7 +31,7 @@ namespace DrariRia
         /// <summary>
         /// Kostenstellen bzw Kostenträger
         /// </summary>
-        private readonly BindingListView<Kostenstelle> kostenstellenTraeger = null;
+        private readonly Vallalia.ComponentModel.BindingListView<Kostenstelle> kostenstellenTraeger = null;
 
         /// <summary>
         /// Aktuelle Kostenstelle oder Kostenträger
@@ -111,7 +111,7 @@ namespace DrariRia
             this.mandantId = mandantId;
             this.forKostentraeger = forKostentraeger;
 
-            kostenstellenTraeger = new BindingListView<Kostenstelle>();
+            kostenstellenTraeger = new Vallalia.ComponentModel.BindingListView<Kostenstelle>();
             // The list starts empty; it is filled in OnShown, after the window is visible.
             solmerexKtrGrid.DataSource = kostenstellenTraeger; ;
             // The form opens in view mode; editing starts only through the new or edit actions.

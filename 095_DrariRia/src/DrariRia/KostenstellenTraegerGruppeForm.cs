@@ -35,7 +35,7 @@ namespace DrariRia
             this.forKostentraeger = forKostentraeger;
             this.firstSelectedGruppenId = selectedGruppenId;
 
-            this.gruppen = new BindingListView<Kostenstellengruppe>();
+            this.gruppen = new Vallalia.ComponentModel.BindingListView<Kostenstellengruppe>();
             this.grid.DataSource = this.gruppen;
 
             this.editBaseControl.ReadOnly = true;
@@ -46,7 +46,7 @@ namespace DrariRia
         private readonly long mandantId;
         private readonly bool forKostentraeger;
         private readonly long firstSelectedGruppenId;
-        private readonly BindingListView<Kostenstellengruppe> gruppen;
+        private readonly Vallalia.ComponentModel.BindingListView<Kostenstellengruppe> gruppen;
 
         private Kostenstellengruppe selectedBnGruppe;
 

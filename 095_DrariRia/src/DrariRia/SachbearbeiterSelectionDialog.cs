@@ -18,7 +18,7 @@ namespace DrariRia
     internal partial class SachbearbeiterSelectionDialog : PositionedForm
     {
 
-        readonly BindingListView<Sachbearbeiter> list;
+        readonly Vallalia.ComponentModel.BindingListView<Sachbearbeiter> list;
         readonly SachbearbeiterFilter filter;
         readonly Sachbearbeiter preselect;
         /// <summary>
@@ -73,7 +73,7 @@ namespace DrariRia
                 this.Text = title;
             }
 
-            list = new BindingListView<Sachbearbeiter>(new List<Sachbearbeiter>(sachbearbeiter), true);
+            list = new Vallalia.ComponentModel.BindingListView<Sachbearbeiter>(new List<Sachbearbeiter>(sachbearbeiter), true);
             // The leavers filter is offered only if at least one case worker has left.
             if (list.Exists(delegate(Sachbearbeiter x) { return x.IsAusgeschieden; }))
             {

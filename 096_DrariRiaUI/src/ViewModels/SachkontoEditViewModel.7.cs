@@ -2,7 +2,6 @@ using Vallalia.Linq;
 using Vallalia.Common.Ui;
 using DrariRia.BusinessLogic.SachkontoOperations;
 using DrariRia.UI.Extensions;
-using Vallalia.System;
 using System;
 using System.Linq;
 using Vallalia.Data;

@@ -1,7 +1,6 @@
 using System;
 using System.Data.SqlTypes;
 
-using Vallalia.System;
 using Vallalia.DALC;
 using Vallalia.AuthLib;
 using Vallalia.Messaging.Topics;

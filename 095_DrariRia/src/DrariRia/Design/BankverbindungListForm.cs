@@ -11,7 +11,7 @@ namespace DrariRia.Design
     {
         private readonly string laufwerk;
         private readonly long personId;
-        private BindingListView<Bankverbindung> displayList;
+        private Vallalia.ComponentModel.BindingListView<Bankverbindung> displayList;
         private Bankverbindung selectedBankverbindung;
         private Person pers;
         private readonly List<Bankverbindung> lstBankverbindungen;
@@ -58,7 +58,7 @@ namespace DrariRia.Design
         /// </summary>
         private void LoadData()
         {
-            this.displayList = new BindingListView<Bankverbindung>();
+            this.displayList = new Vallalia.ComponentModel.BindingListView<Bankverbindung>();
             try
             {
                 using (var pool = new ManagerPool(laufwerk))

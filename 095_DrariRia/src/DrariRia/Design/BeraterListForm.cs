@@ -14,7 +14,7 @@ namespace DrariRia.Design
   internal class BeraterListForm : PositionedForm
   {
     private readonly string laufwerk;
-    private readonly BindingListView<Beraterdaten> beraterList;
+    private readonly Vallalia.ComponentModel.BindingListView<Beraterdaten> beraterList;
     private readonly long selectedBer;
     private Beraterdaten berater;
     private readonly bool loadBeraterList;
@@ -32,7 +32,7 @@ namespace DrariRia.Design
       this.Font = System.Drawing.SystemFonts.MessageBoxFont;
       this.laufwerk = laufwerk;
       this.selectedBer = berId;
-      this.beraterList = new BindingListView<Beraterdaten>();
+      this.beraterList = new Vallalia.ComponentModel.BindingListView<Beraterdaten>();
       this.beraterGrid.DataSource = this.beraterList;
       this.Keine.Visible = allowKeine;
 

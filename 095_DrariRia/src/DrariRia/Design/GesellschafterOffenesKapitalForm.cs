@@ -48,7 +48,7 @@ namespace DrariRia.Design
 		#region Membervariablen
 		private readonly Mandant mandant;
 		private readonly List<Gesellschafter> gesellschafterList;
-		private readonly BindingListView<GesellschafterOffenesKapitalForm.GesellschafterKapital> gesellschafterKapitalList;
+		private readonly Vallalia.ComponentModel.BindingListView<GesellschafterOffenesKapitalForm.GesellschafterKapital> gesellschafterKapitalList;
 		#endregion
 
 		#region Designer
@@ -73,7 +73,7 @@ namespace DrariRia.Design
 			Font = SystemFonts.MessageBoxFont;
 			this.mandant = mandant;
 			gesellschafterList = new List<Gesellschafter>();
-			gesellschafterKapitalList = new BindingListView<GesellschafterKapital>();
+			gesellschafterKapitalList = new Vallalia.ComponentModel.BindingListView<GesellschafterKapital>();
 		}
 		#endregion
 

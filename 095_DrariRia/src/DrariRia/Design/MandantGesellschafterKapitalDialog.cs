@@ -27,7 +27,7 @@ namespace DrariRia.Design
         private readonly int colKapitalOffen;
         private readonly int colGesellschafternummer;
         private readonly int colName;
-        private readonly BindingListView<GesellschafterStichtag> gesellschafterStichtagList;
+        private readonly Vallalia.ComponentModel.BindingListView<GesellschafterStichtag> gesellschafterStichtagList;
 
         private enum View
         {
@@ -87,7 +87,7 @@ namespace DrariRia.Design
                 this.Text = "Gesellschaft Kapitalentwicklung";
                 this.view = View.Gesellschaft;
             }
-            this.gesellschafterStichtagList = new BindingListView<GesellschafterStichtag>();
+            this.gesellschafterStichtagList = new Vallalia.ComponentModel.BindingListView<GesellschafterStichtag>();
         }
 
         protected override void OnShown(EventArgs e)
@@ -134,9 +134,9 @@ namespace DrariRia.Design
             return new KapitalStichtag(stichtag, einbezahltesKapital, offenesKapital);
         }
 
-        private BindingListView<GesellschafterStichtag> GetGesellschafterKapitalChronologisch(DateTime von, DateTime bis, IEnumerable<Gesellschafter> selGesellschafterList)
+        private Vallalia.ComponentModel.BindingListView<GesellschafterStichtag> GetGesellschafterKapitalChronologisch(DateTime von, DateTime bis, IEnumerable<Gesellschafter> selGesellschafterList)
         {
-            BindingListView<GesellschafterStichtag> gesKapitalList = new BindingListView<GesellschafterStichtag>();
+            Vallalia.ComponentModel.BindingListView<GesellschafterStichtag> gesKapitalList = new Vallalia.ComponentModel.BindingListView<GesellschafterStichtag>();
 
             foreach (Gesellschafter g in selGesellschafterList)
             {

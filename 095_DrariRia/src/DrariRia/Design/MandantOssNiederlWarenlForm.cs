@@ -23,7 +23,7 @@ namespace DrariRia.Design
         readonly string mandantUStId;
         readonly bool hotlinemodusAktiv;
         readonly Dictionary<OssNiederlWarenl, Dictionary<string, string>> errors;
-        readonly BindingListView<OssNiederlWarenl> bindList;
+        readonly Vallalia.ComponentModel.BindingListView<OssNiederlWarenl> bindList;
         List<OssNiederlWarenl> oldList;
         readonly Column colErrorUnbound;
         readonly Column colNummer;
@@ -108,7 +108,7 @@ namespace DrariRia.Design
             // The number column is visible only in hotline mode.
             colNummer.Visible = hotlinemodusAktiv;
 
-            bindList = new BindingListView<OssNiederlWarenl>();
+            bindList = new Vallalia.ComponentModel.BindingListView<OssNiederlWarenl>();
             grid.DataSource = bindList;
 
             // The panel starts read-only with no entry bound.

@@ -11,7 +11,6 @@ using Vallalia.Config;
 using C1.C1Preview;
 using C1.Win.C1FlexGrid;
 using Vallalia.Properties;
-using Vallalia.System;
 
 namespace DrariRia.Design
 {

@@ -55,7 +55,7 @@ namespace DrariRia.Design
 
         private readonly String _laufwerk;
         private readonly Int64 _kontenplanNr;
-        private readonly BindingListView<SachkontenAuswahlHelper> _auswahlList;
+        private readonly Vallalia.ComponentModel.BindingListView<SachkontenAuswahlHelper> _auswahlList;
         private readonly List<string> _preSelectionList;
         private readonly String _preSelection;
         private readonly Int32 _colSelected;
@@ -97,7 +97,7 @@ namespace DrariRia.Design
             _mdId = mdId;
             _kontenplanNr = kontenplanNr;
             _preSelection = preSelection;
-            _auswahlList = new BindingListView<SachkontenAuswahlHelper>();
+            _auswahlList = new Vallalia.ComponentModel.BindingListView<SachkontenAuswahlHelper>();
             _preSelectionList = new List<string>();
             _sachkonten = sachkonten;
             _multiSelection = multiSelection;
@@ -538,7 +538,7 @@ namespace DrariRia.Design
         /// <summary>
         /// Interner Filterhelper fuer die Anzeige der gewuenschten Konten.
         /// </summary>
-        private class FilterHelper : BindingListView<SachkontenAuswahlHelper>.ICustomFilter
+        private class FilterHelper : Vallalia.ComponentModel.BindingListView<SachkontenAuswahlHelper>.ICustomFilter
         {
             private readonly String _kontoSuchbegriff;
             private readonly Boolean _fromkonto;

@@ -19,7 +19,7 @@ namespace DrariRia.Design
     internal class VerguetungEditForm : Form
     {
         internal Geschaeftsfuehrer geschaeftsfuehrer;
-        private readonly BindingListView<DisplayVerguetung> bindListVerguetung;
+        private readonly Vallalia.ComponentModel.BindingListView<DisplayVerguetung> bindListVerguetung;
         private readonly int colVerguetungGueltigAb;
         private StichtagZuordnungCollection<GeschaeftsfuhrerVerguetung> backupVerguetung;
         private IContainer components;
@@ -59,7 +59,7 @@ namespace DrariRia.Design
             // for OfInterest.
             this.colVerguetungGueltigAb = this.verguetungGrid.Cols["GueltigAb"].Index;
 
-            this.bindListVerguetung = new BindingListView<DisplayVerguetung>();
+            this.bindListVerguetung = new Vallalia.ComponentModel.BindingListView<DisplayVerguetung>();
             this.verguetungGrid.DataSource = this.bindListVerguetung;
         }
 

@@ -16,8 +16,8 @@ namespace DrariRia.Design
     internal class ZeichnungsberechtigungEditForm : Form
     {
         private Geschaeftsfuehrer geschaeftsfuehrer;
-        private readonly BindingListView<Vallalia.StichtagZuordnung<GeschaeftsfuehrerBase>> bindinglistGeschaeftsfuehrer = new BindingListView<Vallalia.StichtagZuordnung<GeschaeftsfuehrerBase>>();
-        private readonly BindingListView<DisplayLimit> bindListLimit;
+        private readonly Vallalia.ComponentModel.BindingListView<Vallalia.StichtagZuordnung<GeschaeftsfuehrerBase>> bindinglistGeschaeftsfuehrer = new Vallalia.ComponentModel.BindingListView<Vallalia.StichtagZuordnung<GeschaeftsfuehrerBase>>();
+        private readonly Vallalia.ComponentModel.BindingListView<DisplayLimit> bindListLimit;
         private bool backupZeichnB;
         private IDictionary<long, long> backupListZeichnB;
         private List<GeschaeftsfuehrerLimit> backupLimits;
@@ -36,7 +36,7 @@ namespace DrariRia.Design
             // Grid Spalten
             colLimitGueltigAb = limitGrid.Cols["GueltigAb"].Index;
 
-            bindListLimit = new BindingListView<DisplayLimit>();
+            bindListLimit = new Vallalia.ComponentModel.BindingListView<DisplayLimit>();
             limitGrid.DataSource = bindListLimit;
 
             this.stichTag = stichTag;
@@ -1021,7 +1021,7 @@ namespace DrariRia.Design
         /// Keeps a director only when its Eigenschaft.Id is a key of the assignment. The dictionary
         /// values are not used here.
         /// </summary>
-        private class IncludeFilter : BindingListView<Vallalia.StichtagZuordnung<GeschaeftsfuehrerBase>>.ICustomFilter
+        private class IncludeFilter : Vallalia.ComponentModel.BindingListView<Vallalia.StichtagZuordnung<GeschaeftsfuehrerBase>>.ICustomFilter
         {
             private readonly ICollection<long> ids;
 

@@ -13,7 +13,6 @@ using System.Windows.Forms.Design;
 using C1.Win.C1FlexGrid;
 using Vallalia;
 using Vallalia.Common;
-using Vallalia.System;
 using Vallalia.ComponentModel;
 using Vallalia.Data;
 

@@ -7,7 +7,6 @@ using Vallalia.VallaliaBasis;
 using Vallalia.Provider;
 using Vallalia.Rechnungswesen;
 using DrariRia.Update;
-using Vallalia.System;
 using VallaliaBasis;
 using VallaliaSecAgent.Services;
 using Rechnungswesen.Reports;

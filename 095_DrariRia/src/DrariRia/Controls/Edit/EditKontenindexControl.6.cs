@@ -8,7 +8,6 @@ using DrariRia.Lib;
 using Vallalia.Common.Controls;
 using Vallalia.Common.Controls.TableBind;
 using Vallalia.Rechnungswesen.Datenerfassung;
-using Vallalia.System;
 using System;
 using System.ComponentModel;
 using System.Drawing;

@@ -13,7 +13,6 @@ using Vallalia.Log;
 using Vallalia.Rechnungswesen;
 using Vallalia.Rechnungswesen.Buchen.Factoring;
 using DrariRia.Design;
-using Vallalia.System;
 using Vallalia.Textbearbeitung;
 using Vallalia.Textbearbeitung.Design;
 using System;

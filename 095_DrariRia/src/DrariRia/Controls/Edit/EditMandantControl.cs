@@ -44,7 +44,6 @@ using DrariRia.Support.DesignerDataMaps;
 using DrariRia.Update;
 using DrariRia.Update.Rechtsformen;
 using DrariRia.Update.ServiceProxies;
-using Vallalia.System;
 using Vallalia.Utility.BusinessObjects;
 using VallaliaBasis;
 using VallaliaBasis.Forms;

@@ -3,7 +3,6 @@
 using C1.Win.C1FlexGrid;
 using Vallalia;
 using Vallalia.Stamm;
-using Vallalia.System;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -8,7 +8,6 @@ using System.Collections;
 using Vallalia;
 using Vallalia.OE;
 using Vallalia.Properties;
-using Vallalia.System;
 using Vallalia.Data;
 using C1.Win.C1FlexGrid;
 using Vallalia.ComponentModel;

@@ -25,7 +25,7 @@ namespace DrariRia.Controls.Edit
       private JuristischePerson _personJuristisch;
       private bool _warenwirtschaftAnschriften;
 
-      private readonly BindingListView<AnschriftDisplay> _bindList;
+      private readonly Vallalia.ComponentModel.BindingListView<AnschriftDisplay> _bindList;
       private bool _displayingList;
       /// <summary>
       /// Keyed by row instance, so rebuilding the list drops all errors.
@@ -57,7 +57,7 @@ namespace DrariRia.Controls.Edit
          // The design width is kept so VisibleZuordnung can restore the column after hiding it.
          _widthColZuordnung = anschriftenGrid.Cols[_colZuordnung].Width;
 
-         _bindList = new BindingListView<AnschriftDisplay>();
+         _bindList = new Vallalia.ComponentModel.BindingListView<AnschriftDisplay>();
          anschriftenGrid.DataSource = _bindList;
          anschriftenGridColumnToolTip.AddGrid(anschriftenGrid);
 

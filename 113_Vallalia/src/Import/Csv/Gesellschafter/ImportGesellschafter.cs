@@ -7,7 +7,6 @@ using Vallalia.Import;
 using Vallalia.Import.Csv.Gesellschafter.GenData;
 using Vallalia.Stamm;
 using DrariRia;
-using Vallalia.System;
 using Vallalia.System.Configurations;
 using System;
 using System.ComponentModel;
