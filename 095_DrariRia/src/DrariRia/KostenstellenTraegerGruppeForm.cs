@@ -668,7 +668,7 @@ namespace DrariRia
             components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(KostenstellenTraegerGruppeForm));
             splitContainer = new SplitContainer();
-            grid = new Common.Controls.ProfessionalFlexGrid();
+            grid = new Vallalia.Common.Controls.ProfessionalFlexGrid();
             editBaseControl = new Controls.Edit.EditBaseControl();
             bezeichnungLb = new Label();
             bezeichnungTxt = new TextBox();
@@ -676,7 +676,7 @@ namespace DrariRia
             nummerTxt = new TextBox();
             bindingSource = new BindingSource(components);
             errorProvider = new ErrorProvider(components);
-            toolStrip = new Common.Controls.ToolStripEx();
+            toolStrip = new Vallalia.Common.Controls.ToolStripEx();
             newStripBn = new ToolStripButton();
             editStripBn = new ToolStripButton();
             editCancelStripBn = new ToolStripButton();
@@ -963,14 +963,14 @@ namespace DrariRia
         private System.ComponentModel.IContainer components;
         private SplitContainer splitContainer;
         private Controls.Edit.EditBaseControl editBaseControl;
-        private Common.Controls.ProfessionalFlexGrid grid;
+        private Vallalia.Common.Controls.ProfessionalFlexGrid grid;
         private Label bezeichnungLb;
         private TextBox bezeichnungTxt;
         private Label nummerLb;
         private TextBox nummerTxt;
         private BindingSource bindingSource;
         private ErrorProvider errorProvider;
-        private Common.Controls.ToolStripEx toolStrip;
+        private Vallalia.Common.Controls.ToolStripEx toolStrip;
         private ToolStripButton newStripBn;
         private ToolStripButton editStripBn;
         private ToolStripButton editCancelStripBn;

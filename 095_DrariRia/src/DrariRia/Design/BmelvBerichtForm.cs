@@ -36,7 +36,7 @@ namespace DrariRia.Design
         public BmelvBerichtForm(string laufwerk, Mandant mandant, Dictionary<int, BmelvBestand> bmelvBestand)
         {
             this.InitializeComponent();
-            this.BackColor = Common.VallaliaColorTable.StammBackColor;
+            this.BackColor = Vallalia.Common.VallaliaColorTable.StammBackColor;
             this.Font = SystemFonts.MessageBoxFont;
 
             this.laufwerk = laufwerk;

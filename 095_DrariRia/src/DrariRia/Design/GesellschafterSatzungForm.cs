@@ -23,7 +23,7 @@ namespace DrariRia.Design
 		{
 			InitializeComponent();
 
-			this.BackColor = Common.VallaliaColorTable.StammBackColor;
+			this.BackColor = Vallalia.Common.VallaliaColorTable.StammBackColor;
 			this.Font = SystemFonts.MessageBoxFont;
 
 			this.mandant = mandant;

@@ -20,7 +20,7 @@ namespace DrariRia.Design
   /// instances and lists the warnings and errors in the lower split panel, which stays collapsed
   /// while the list is empty.
   /// </summary>
-  class InstanceEditorForm : Common.PositionedForm
+  class InstanceEditorForm : Vallalia.Common.PositionedForm
   {
     private readonly List<ValidationResult> validationResults;
 
@@ -43,7 +43,7 @@ namespace DrariRia.Design
     private System.ComponentModel.IContainer components;
     private System.Windows.Forms.Button saveButton;
     private System.Windows.Forms.Button cancelButton;
-    private Common.Controls.PropertyGrid propertyGrid;
+    private Vallalia.Common.Controls.PropertyGrid propertyGrid;
     private System.Windows.Forms.ToolStrip toolStrip1;
     private System.Windows.Forms.ToolStripButton historyToolStripButton;
     private System.Windows.Forms.SplitContainer splitContainer;
@@ -370,7 +370,7 @@ namespace DrariRia.Design
       }
       catch (Exception ex)
       {
-        Common.ExceptionHandler.Show(this, ex);
+        Vallalia.Common.ExceptionHandler.Show(this, ex);
         return false;
       }
     }
@@ -509,7 +509,7 @@ namespace DrariRia.Design
       }
       catch (Exception ex)
       {
-        Common.ExceptionHandler.Show(this, ex);
+        Vallalia.Common.ExceptionHandler.Show(this, ex);
         return false;
       }
     }
@@ -573,7 +573,7 @@ namespace DrariRia.Design
       // selected.
       if (newElementDesc != null && newElementDesc.CreatedValue != null)
       {
-        int level = Common.Controls.PropertyGrid.GetLevel(e.ChangedItem);
+        int level = Vallalia.Common.Controls.PropertyGrid.GetLevel(e.ChangedItem);
         GridItem gridItem = propertyGrid.FindGridItem(newElementDesc.CreatedValue, level);
         if (gridItem != null)
         {
@@ -641,7 +641,7 @@ namespace DrariRia.Design
       System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(InstanceEditorForm));
       this.saveButton = new System.Windows.Forms.Button();
       this.cancelButton = new System.Windows.Forms.Button();
-      this.propertyGrid = new Common.Controls.PropertyGrid();
+      this.propertyGrid = new Vallalia.Common.Controls.PropertyGrid();
       this.toolStrip1 = new System.Windows.Forms.ToolStrip();
       this.expandToolStripButton = new System.Windows.Forms.ToolStripButton();
       this.collapseToolStripButton = new System.Windows.Forms.ToolStripButton();

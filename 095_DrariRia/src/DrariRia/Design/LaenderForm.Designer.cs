@@ -297,9 +297,9 @@ namespace DrariRia.Design
         #endregion
 
         private System.Windows.Forms.SplitContainer splitContainer;
-        private Common.Controls.ProfessionalFlexGrid laenderGrid;
+        private Vallalia.Common.Controls.ProfessionalFlexGrid laenderGrid;
 		private DrariRia.Controls.Edit.EditLandControl editLandControl;
-        private Common.Controls.ToolStripEx toolStrip;
+        private Vallalia.Common.Controls.ToolStripEx toolStrip;
         private System.Windows.Forms.ToolStripButton addLandStripBn;
         private System.Windows.Forms.ToolStripButton editLandStripBn;
         private System.Windows.Forms.ToolStripButton editCancelLandStripBn;

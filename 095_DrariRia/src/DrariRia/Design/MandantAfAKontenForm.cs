@@ -47,7 +47,7 @@ namespace DrariRia.Design
 
 			Font = SystemFonts.MessageBoxFont;
 
-			this.BackColor = Common.VallaliaColorTable.StammBackColor;
+			this.BackColor = Vallalia.Common.VallaliaColorTable.StammBackColor;
 
 			this.laufwerk = laufwerk;
 			this.mandant = mandant;

@@ -15,7 +15,7 @@ namespace DrariRia.Design
     internal class MandantentypBestaetigungsForm : Form, INotifyPropertyChanged
     {
         private IContainer components;
-        private Common.Controls.ProfessionalFlexGrid mandantenGrid;
+        private Vallalia.Common.Controls.ProfessionalFlexGrid mandantenGrid;
         private Button cancelButton;
         private Button saveButton;
         private Panel panel1;
@@ -27,7 +27,7 @@ namespace DrariRia.Design
         private readonly List<Mandant> _selected;
         private readonly int _colSelected;
         private BindingSource selfBindingSource;
-        private Common.Controls.SelectionContextMenuStrip selectionContextMenuStrip;
+        private Vallalia.Common.Controls.SelectionContextMenuStrip selectionContextMenuStrip;
 
         public MandantentypBestaetigungsForm(string laufwerk, List<Mandant> mandanten)
         {
@@ -182,8 +182,8 @@ namespace DrariRia.Design
         {
             components = new Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MandantentypBestaetigungsForm));
-            mandantenGrid = new Common.Controls.ProfessionalFlexGrid();
-            selectionContextMenuStrip = new Common.Controls.SelectionContextMenuStrip(components);
+            mandantenGrid = new Vallalia.Common.Controls.ProfessionalFlexGrid();
+            selectionContextMenuStrip = new Vallalia.Common.Controls.SelectionContextMenuStrip(components);
             mandantBindingSource = new BindingSource(components);
             cancelButton = new Button();
             saveButton = new Button();

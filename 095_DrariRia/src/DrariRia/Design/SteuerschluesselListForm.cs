@@ -9,7 +9,7 @@ namespace DrariRia.Design
     using Vallalia.ComponentModel;
     using Vallalia.Rechnungswesen;
 
-    internal partial class SteuerschluesselListForm : Common.PositionedForm
+    internal partial class SteuerschluesselListForm : Vallalia.Common.PositionedForm
     {
         private readonly string laufwerk;
         private readonly ArchivKennzeichnen archiv;
@@ -126,7 +126,7 @@ namespace DrariRia.Design
             }
             catch (Exception ex)
             {
-                Common.ExceptionHandler.Show(this, ex);
+                Vallalia.Common.ExceptionHandler.Show(this, ex);
                 this.Close();
             }
         }

@@ -304,7 +304,7 @@ namespace DrariRia.Controls.Edit
         private System.Windows.Forms.Label gueltigAbLabel;
         private System.Windows.Forms.BindingSource betriebsstaetteBindingSource;
         private System.Windows.Forms.ErrorProvider errorProvider;
-        private Common.Controls.SplitButton splitButton1;
+        private Vallalia.Common.Controls.SplitButton splitButton1;
         private System.Windows.Forms.ContextMenuStrip contextMenuStrip;
         private System.Windows.Forms.ToolStripMenuItem createUnternehmenToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem selectUnternehmenToolStripMenuItem;

@@ -1766,7 +1766,7 @@ namespace DrariRia.Controls.Edit
         private System.Windows.Forms.Panel annuitaetZusatzPanel;
         private System.Windows.Forms.Label rateLabel;
         private System.Windows.Forms.Panel allgeimeinPanel;
-        private Common.Controls.SplitButton zugangVonSplitButton;
+        private Vallalia.Common.Controls.SplitButton zugangVonSplitButton;
         private System.Windows.Forms.Label zinskontoLabel;
         private System.Windows.Forms.TextBox zinskontoTextBox;
         private System.Windows.Forms.Button ktoblattKontoButton;
@@ -1783,9 +1783,9 @@ namespace DrariRia.Controls.Edit
         private System.Windows.Forms.TabPage erfassungenTabPage;
         private DrariRia.Design.MdBestandDarlehenErfassungenControl mdBestandDarlehenErfassungenControl;
         private System.Windows.Forms.TabPage ratentilgungTabPage;
-        private Common.Controls.ProfessionalFlexGrid ratentilgungGrid;
+        private Vallalia.Common.Controls.ProfessionalFlexGrid ratentilgungGrid;
         private System.Windows.Forms.TabPage erfassungskorrekturTabPage;
-        private Common.Controls.ProfessionalFlexGrid erfassungskorrekturenGrid;
+        private Vallalia.Common.Controls.ProfessionalFlexGrid erfassungskorrekturenGrid;
         private System.Windows.Forms.BindingSource erfassungskorrekturenBindingSource;
         private System.Windows.Forms.ToolStrip korrekturToolStrip;
         private System.Windows.Forms.ToolStripButton addKorrekturToolStripButton;
@@ -1815,7 +1815,7 @@ namespace DrariRia.Controls.Edit
         private System.Windows.Forms.CheckBox kontenAusVpCheckBox;
         private System.Windows.Forms.Label kontoAusVpLabel;
         private System.Windows.Forms.TabPage sondertilgungTabPage;
-        private Common.Controls.ProfessionalFlexGrid sondertilgungGrid;
+        private Vallalia.Common.Controls.ProfessionalFlexGrid sondertilgungGrid;
         private System.Windows.Forms.BindingSource planSondertilgungBindingSource;
         private System.Windows.Forms.ToolStrip planSondertilgungToolStrip;
         private System.Windows.Forms.ToolStripButton addPlanSondertilgungToolStripButton;
@@ -1825,7 +1825,7 @@ namespace DrariRia.Controls.Edit
         private System.Windows.Forms.ToolStripLabel infoImageToolStripLabel;
         private System.Windows.Forms.TabPage sicherheitTabPage;
         private System.Windows.Forms.SplitContainer splitContainer1;
-        private Common.Controls.ProfessionalFlexGrid sicherheitenGrid;
+        private Vallalia.Common.Controls.ProfessionalFlexGrid sicherheitenGrid;
         private System.Windows.Forms.BindingSource sicherheitenBindingSource;
         private System.Windows.Forms.ToolStrip sicherheitToolStrip;
         private System.Windows.Forms.ToolStripDropDownButton addSicherheitToolStripDropDownButton;
@@ -1835,11 +1835,11 @@ namespace DrariRia.Controls.Edit
         private System.Windows.Forms.Panel hypothekPanel;
         private System.Windows.Forms.Panel grundschuldPanel;
         private System.Windows.Forms.Panel datumPanel;
-        private Common.Controls.Divider divider1;
+        private Vallalia.Common.Controls.Divider divider1;
         private System.Windows.Forms.BindingSource bankverbindungBindingSource;
         private System.Windows.Forms.ErrorProvider sicherheitenErrorProvider;
         private System.Windows.Forms.TabPage zinsintervallTabPage;
-        private Common.Controls.ProfessionalFlexGrid zinsintervallGrid;
+        private Vallalia.Common.Controls.ProfessionalFlexGrid zinsintervallGrid;
         private System.Windows.Forms.TabPage planungsuebersichtTabPage;
         private DrariRia.Design.MdBestandDarlehenErfassungenControl planungControl;
     }

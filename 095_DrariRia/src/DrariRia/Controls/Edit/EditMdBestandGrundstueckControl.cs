@@ -2078,7 +2078,7 @@ namespace DrariRia.Controls.Edit
         private TabPage allgemeinTabPage;
         private TabPage sicherheitTabPage;
         private SplitContainer splitContainer1;
-        private Common.Controls.ProfessionalFlexGrid sicherheitenGrid;
+        private Vallalia.Common.Controls.ProfessionalFlexGrid sicherheitenGrid;
         private ToolStrip sicherheitToolStrip;
         private ToolStripDropDownButton addSicherheitToolStripDropDownButton;
         private ToolStripButton removeSicherheitToolStripButton;
@@ -2109,7 +2109,7 @@ namespace DrariRia.Controls.Edit
         private Label datumBisLabel;
         private TextBox datumAbTextBox;
         private Label datumAbLabel;
-        private Common.Controls.Divider divider1;
+        private Vallalia.Common.Controls.Divider divider1;
         private ErrorProvider sicherheitenErrorProvider;
         private BindingSource sicherheitenBindingSource;
         private BindingSource bankverbindungBindingSource;
@@ -2134,11 +2134,11 @@ namespace DrariRia.Controls.Edit
         private BindingSource versicherungBindingSource;
         private ErrorProvider versicherungErrorProvider;
         private SplitContainer splitContainer2;
-        private Common.Controls.ProfessionalFlexGrid versicherungGrid;
+        private Vallalia.Common.Controls.ProfessionalFlexGrid versicherungGrid;
         private ToolStrip versicherungToolStrip;
         private ToolStripDropDownButton addVersicherungToolStripDropDownButton;
         private ToolStripButton removeVersicherungToolStripButton;
-        private Common.Controls.Divider divider2;
+        private Vallalia.Common.Controls.Divider divider2;
         private Panel versicherungPanel;
         #endregion
     }
