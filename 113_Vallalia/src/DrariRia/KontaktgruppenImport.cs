@@ -6,6 +6,7 @@ using System.Linq;
 using System.Threading;
 using Vallalia.Data;
 using Vallalia.Stamm;
+using Vallalia;
 
 namespace DrariRia
 {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using SpreadsheetGear;
 using System.Globalization;
+using Vallalia;
 
 namespace DrariRia
 {

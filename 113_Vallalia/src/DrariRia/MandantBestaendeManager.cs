@@ -1,6 +1,7 @@
 using Vallalia.Rechnungswesen;
 using System;
 using System.Collections.Generic;
+using Vallalia;
 
 namespace DrariRia
 {

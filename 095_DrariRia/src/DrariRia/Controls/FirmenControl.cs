@@ -10,6 +10,7 @@ using Vallalia.Common;
 using Vallalia.ComponentModel.Design;
 using Vallalia.Data;
 using C1.Win.C1FlexGrid;
+using Vallalia;
 
 namespace DrariRia.Controls
 {

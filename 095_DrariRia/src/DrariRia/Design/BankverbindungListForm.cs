@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Vallalia.Common;
 using Vallalia.ComponentModel;
+using Vallalia;
 
 namespace DrariRia.Design
 {

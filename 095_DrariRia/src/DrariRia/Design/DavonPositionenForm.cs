@@ -268,7 +268,7 @@ namespace DrariRia.Design {
 		/// Separate settings keys for MDI child, picker and edit window, so each keeps its own
 		/// layout.
 		/// </summary>
-		protected override string SettingsSubKeyName {
+		protected internal override string SettingsSubKeyName {
 			get {
 				if(this.IsMdiChild) {
 					return "MDIList";

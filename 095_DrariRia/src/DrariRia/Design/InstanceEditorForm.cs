@@ -156,7 +156,7 @@ namespace DrariRia.Design
     /// <summary>
     /// Stored settings are keyed by the concrete type name of the edited record.
     /// </summary>
-    protected override string SettingsSubKeyName
+    protected internal override string SettingsSubKeyName
     {
       get { return baseObject.GetType().Name; }
     }

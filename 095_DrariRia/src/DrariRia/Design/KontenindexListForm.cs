@@ -601,7 +601,7 @@ namespace DrariRia.Design
 		/// Separate settings keys keep window position and size apart for the MDI child, the
 		/// read-only picker and the edit window.
 		/// </summary>
-		protected override string SettingsSubKeyName
+		protected internal override string SettingsSubKeyName
 		{
 			get
 			{

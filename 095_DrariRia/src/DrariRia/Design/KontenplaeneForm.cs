@@ -162,7 +162,7 @@ namespace DrariRia.Design
 		#endregion
 
 		#region Eigenschaften
-		protected override string SettingsSubKeyName
+		protected internal override string SettingsSubKeyName
 		{
 			get
 			{

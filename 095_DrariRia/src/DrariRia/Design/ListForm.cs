@@ -1,4 +1,5 @@
 using Vallalia;
+using Vallalia.ComponentModel;
 namespace DrariRia.Design
 {
     using System;
@@ -131,7 +132,7 @@ namespace DrariRia.Design
         /// <summary>
         /// Form settings are stored per object type name, so each record type keeps its own layout.
         /// </summary>
-        protected override string SettingsSubKeyName
+        protected internal override string SettingsSubKeyName
         {
             get
             {

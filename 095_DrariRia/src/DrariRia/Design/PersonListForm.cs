@@ -106,7 +106,7 @@ namespace DrariRia.Design
         /// Gets the subkey name used.
         /// </summary>
         /// <value>The name of the subkey.</value>
-        protected override string SettingsSubKeyName
+        protected internal override string SettingsSubKeyName
         {
             get
             {

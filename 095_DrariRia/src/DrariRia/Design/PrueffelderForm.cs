@@ -131,7 +131,7 @@ namespace DrariRia.Design
         /// The layout settings are kept apart for the MDI child, the editable window and the
         /// picker, since each shows a different set of panels.
         /// </summary>
-        protected override string SettingsSubKeyName
+        protected internal override string SettingsSubKeyName
         {
             get
             {

@@ -43,7 +43,7 @@ namespace DrariRia.Design
             get { return this.selectedBnSteuerschluessel; }
         }
 
-        protected override string SettingsSubKeyName
+        protected internal override string SettingsSubKeyName
         {
             get { return this.IsMdiChild ? "MDIList" : "List"; }
         }

@@ -1,0 +1,83 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Vallalia;
+using Vallalia.Data;
+
+namespace DrariRia
+{
+    /// <summary>
+    /// Verwaltet die juristischen Personen und ihre Daten zum Stichtag (<see cref="JurPersDaten"/>, zugeordnet in der
+    /// Tabelle <c>juristischepersondaten</c>).
+    /// </summary>
+    public class JuristischePersonManager : ManagerBase<JuristischePerson>
+    {
+        private const string ZuordnungTable = "juristischepersondaten";
+        private const string PersonColumn = "juristischepersonid";
+
+        public JuristischePersonManager(string laufwerk)
+            : base(laufwerk)
+        {
+        }
+
+        public JuristischePersonManager(ManagerPool pool)
+            : base(pool)
+        {
+        }
+
+        public JuristischePersonManager(string laufwerk, VallaliaDbConnection connection)
+            : base(laufwerk, connection)
+        {
+        }
+
+        /// <summary>
+        /// Lädt die Daten der Person; sind sie schon geladen, nur mit <paramref name="reload"/> erneut.
+        /// </summary>
+        public void LoadDaten(JuristischePerson person, bool reload)
+        {
+            if (person == null)
+                throw new ArgumentNullException(nameof(person));
+            // DatenLoaded ist eine gespeicherte Spalte; ohne Id der Daten sind sie nicht geladen.
+            if (!person.DatenLoaded || reload || person.Daten.Eigenschaft == null || person.Daten.Eigenschaft.Id == 0)
+                LoadDaten(new[] { person });
+        }
+
+        internal void LoadDaten(IEnumerable<JuristischePerson> personen)
+        {
+            List<JuristischePerson> list = personen.ToList();
+            Dictionary<long, PersonManager.DatenZuordnung> zuordnungen = PersonManager.LoadZuordnungen(Connection, ZuordnungTable, PersonColumn, list.Select(p => p.Id).ToArray());
+            Dictionary<long, JurPersDaten> daten = zuordnungen.Count == 0 ? new Dictionary<long, JurPersDaten>()
+                : GetManager<JurPersDatenManager>().LoadList(zuordnungen.Values.Select(z => z.DatenId));
+            foreach (JuristischePerson person in list)
+            {
+                if (zuordnungen.TryGetValue(person.Id, out PersonManager.DatenZuordnung zuordnung) && daten.TryGetValue(zuordnung.DatenId, out JurPersDaten item))
+                    person.SetDaten(item, zuordnung.GueltigAb, zuordnung.GueltigBis);
+                person.DatenLoaded = true;
+            }
+        }
+
+        /// <summary>
+        /// Speichert die Person mit ihren Daten.
+        /// </summary>
+        public void SavePerson(JuristischePerson person)
+        {
+            GetManager<PersonManager>().SavePerson(person);
+        }
+
+        internal void SaveDaten(JuristischePerson person)
+        {
+            StichtagZuordnung<JurPersDaten> daten = person.Daten;
+            if (daten == null || daten.Eigenschaft == null)
+                return;
+            GetManager<JurPersDatenManager>().Save(daten.Eigenschaft);
+            if (daten.Eigenschaft.Id != 0)
+                PersonManager.SaveZuordnung(Connection, ZuordnungTable, PersonColumn, new PersonManager.DatenZuordnung
+                {
+                    PersonId = person.Id,
+                    DatenId = daten.Eigenschaft.Id,
+                    GueltigAb = daten.GueltigAb,
+                    GueltigBis = daten.GueltigBis,
+                });
+        }
+    }
+}

@@ -1,0 +1,280 @@
+using System;
+using System.Collections.Generic;
+using System.Data.Common;
+using System.Linq;
+using System.Threading;
+using Vallalia;
+using Vallalia.Data;
+
+namespace DrariRia
+{
+    /// <summary>
+    /// Verwaltet die Mandanten: Laden und Speichern des Mandanten mit seiner Person, seinen Wirtschaftsjahren,
+    /// Rechtsformen und Firmenfreigaben.
+    /// </summary>
+    public class MandantManager : ManagerBase<Mandant>
+    {
+        /// <summary>
+        /// Die Tabelle der Mandanten, für Abfragen der Aufrufer (<c>SELECT id FROM {StandardFromList} ...</c>).
+        /// </summary>
+        public const string StandardFromList = "mandant";
+
+        public MandantManager(string laufwerk)
+            : base(laufwerk)
+        {
+        }
+
+        public MandantManager(ManagerPool pool)
+            : base(pool)
+        {
+        }
+
+        public MandantManager(string laufwerk, VallaliaDbConnection connection)
+            : base(laufwerk, connection)
+        {
+        }
+
+        #region Laden
+
+        /// <summary>
+        /// Lädt die Mandanten mit den <paramref name="ids"/> als <typeparamref name="T"/>.
+        /// </summary>
+        public Dictionary<long, T> LoadMandantDict<T>(IEnumerable<long> ids) where T : Mandant, new()
+        {
+            return LoadList<T>(ids ?? new long[0]);
+        }
+
+        /// <summary>
+        /// Lädt einen Mandanten; <c>null</c>, wenn es ihn nicht gibt oder er gelöscht ist.
+        /// </summary>
+        public T LoadMandant<T>(long mandantId) where T : Mandant, new()
+        {
+            if (mandantId == 0)
+                return null;
+            return LoadMandantDict<T>(new[] { mandantId }).TryGetValue(mandantId, out T mandant) ? mandant : null;
+        }
+
+        /// <summary>
+        /// Lädt alle nicht gelöschten Mandanten, nach Nummer sortiert.
+        /// </summary>
+        public List<T> LoadMandanten<T>() where T : Mandant, new()
+        {
+            return LoadList<T>(CancellationToken.None).Values.OrderBy(m => m.Nummer).ToList();
+        }
+
+        /// <summary>
+        /// Lädt den Mandanten mit Person, Wirtschaftsjahren, Rechtsformen und Firmenfreigaben.
+        /// </summary>
+        public override TResult LoadFull<TResult>(long id)
+        {
+            TResult mandant = base.LoadFull<TResult>(id);
+            if (mandant != null)
+            {
+                LoadPerson(mandant, true);
+                LoadWirtschaftsjahre(mandant);
+                LoadRechtsform(mandant);
+                LoadFirmen(mandant);
+            }
+            return mandant;
+        }
+
+        /// <summary>
+        /// Die Id des Mandanten mit der <paramref name="nummer"/>; 0, wenn es keinen gibt.
+        /// </summary>
+        public long FindMandant(int nummer)
+        {
+            return LoadWhere("nummer = @Nummer", nummer).Keys.DefaultIfEmpty(0).Min();
+        }
+
+        /// <summary>
+        /// Die Mandantennummer des Mandanten mit der Id; 0, wenn es ihn nicht gibt.
+        /// </summary>
+        public int FindVbMandant(long mandantId)
+        {
+            Mandant mandant = LoadMandant<Mandant>(mandantId);
+            return mandant == null ? 0 : mandant.Nummer;
+        }
+
+        /// <summary>
+        /// Die Mandantennummer für den Abgleich: die abweichende Nummer (<see cref="Mandant.AbwVBMandantNr"/>),
+        /// wenn eine eingetragen ist, sonst die Nummer des Mandanten; 0, wenn es ihn nicht gibt.
+        /// </summary>
+        public int FindAbgleichVbMandant(long mandantId)
+        {
+            Mandant mandant = LoadMandant<Mandant>(mandantId);
+            if (mandant == null)
+                return 0;
+            return mandant.AbwVBMandantNr != 0 ? mandant.AbwVBMandantNr : mandant.Nummer;
+        }
+
+        /// <summary>
+        /// Lädt die Person des Mandanten mit ihren Daten, wenn sie noch nicht geladen ist.
+        /// </summary>
+        public void LoadPerson(Mandant mandant)
+        {
+            LoadPerson(mandant, false);
+        }
+
+        /// <summary>
+        /// Lädt die Person des Mandanten mit ihren Daten; ist sie schon geladen, nur mit <paramref name="reload"/> erneut.
+        /// </summary>
+        public void LoadPerson(Mandant mandant, bool reload)
+        {
+            if (mandant == null)
+                throw new ArgumentNullException(nameof(mandant));
+            // Das Ladekennzeichen allein genügt nicht: es ist eine gespeicherte Spalte und kommt mit dem Mandanten zurück.
+            if (mandant.PersonLoaded && !reload && (mandant.Person != null || mandant.PersonId == 0))
+                return;
+            Person person = mandant.PersonId == 0 ? null : GetManager<PersonManager>().LoadPerson(mandant.PersonId);
+            mandant.SetPerson(person, true);
+            mandant.PersonLoaded = true;
+        }
+
+        /// <summary>
+        /// Lädt die Personen der Mandanten mit ihren Daten.
+        /// </summary>
+        public void LoadPerson(IEnumerable<Mandant> mandanten, DateTime stichtag)
+        {
+            if (mandanten == null)
+                throw new ArgumentNullException(nameof(mandanten));
+            List<Mandant> list = mandanten.ToList();
+            Dictionary<long, Person> personen = GetManager<PersonManager>().LoadPersonen(list.Select(m => m.PersonId).Where(id => id != 0), false);
+            foreach (Mandant mandant in list)
+            {
+                personen.TryGetValue(mandant.PersonId, out Person person);
+                mandant.SetPerson(person, true);
+                mandant.PersonLoaded = true;
+            }
+        }
+
+        /// <summary>
+        /// Lädt die Wirtschaftsjahre des Mandanten, nach Beginn sortiert.
+        /// </summary>
+        public void LoadWirtschaftsjahre(Mandant mandant)
+        {
+            LoadWirtschaftsjahre(mandant, CancellationToken.None);
+        }
+
+        /// <inheritdoc cref="LoadWirtschaftsjahre(Mandant)"/>
+        public void LoadWirtschaftsjahre(Mandant mandant, CancellationToken cancellationToken)
+        {
+            if (mandant == null)
+                throw new ArgumentNullException(nameof(mandant));
+            List<Wirtschaftsjahr> jahre = GetManager<WirtschaftsjahrManager>().LoadByMandant(mandant.Id, cancellationToken);
+            var list = mandant.Wirtschaftsjahre;
+            bool raise = list.RaiseListChangedEvents;
+            list.RaiseListChangedEvents = false;
+            try
+            {
+                list.Clear();
+                foreach (Wirtschaftsjahr wj in jahre)
+                {
+                    wj.SetMandant(mandant, false);
+                    list.Add(wj);
+                }
+            }
+            finally
+            {
+                list.RaiseListChangedEvents = raise;
+            }
+            list.ResetBindings();
+            mandant.WirtschaftsjahreLoaded = true;
+        }
+
+        /// <summary>
+        /// Lädt die Rechtsformen des Mandanten (je mit ihrer Rechtsform).
+        /// </summary>
+        public void LoadRechtsform(Mandant mandant)
+        {
+            if (mandant == null)
+                throw new ArgumentNullException(nameof(mandant));
+            mandant.Rechtsformen.Clear();
+            RechtsformManager rechtsformManager = GetManager<RechtsformManager>();
+            foreach (MandantRechtsform rechtsform in GetManager<MandantRechtsformManager>().LoadByMandant(mandant.Id))
+            {
+                rechtsform.SetMandant(mandant, false);
+                if (rechtsform.RechtsformId != 0)
+                    rechtsform.SetRechtsform(rechtsformManager.LoadRechtsform(rechtsform.RechtsformId), false);
+                rechtsform.Changed = false;
+                mandant.Rechtsformen.Add(rechtsform);
+            }
+            mandant.SetMandantRechtsformLoaded();
+        }
+
+        /// <summary>
+        /// Lädt die Firmenfreigaben des Mandanten.
+        /// </summary>
+        public void LoadFirmen(Mandant mandant)
+        {
+            if (mandant == null)
+                throw new ArgumentNullException(nameof(mandant));
+            var firmen = mandant.Firmen;
+            bool raise = firmen.RaiseListChangedEvents;
+            firmen.RaiseListChangedEvents = false;
+            try
+            {
+                firmen.Clear();
+                foreach (MandantFirmen firma in GetManager<MandantFirmenManager>().LoadByMandant(mandant.Id))
+                    firmen.Add(firma);
+            }
+            finally
+            {
+                firmen.RaiseListChangedEvents = raise;
+            }
+            firmen.ResetBindings();
+            mandant.FirmenLoaded = true;
+        }
+
+        #endregion
+
+        #region Speichern
+
+        /// <summary>
+        /// Speichert den Mandanten: zuerst eine geladene Person (ein neuer Mandant erhält so ihre Id), dann den Mandanten,
+        /// dann die geladenen Wirtschaftsjahre, Rechtsformen und Firmenfreigaben.
+        /// </summary>
+        [ReadWriteDbAccess]
+        public void SaveMandant(Mandant mandant)
+        {
+            if (mandant == null)
+                throw new ArgumentNullException(nameof(mandant));
+            using (DbTransaction txn = Connection.StartTransaction())
+            {
+                if (mandant.Person != null)
+                    GetManager<PersonManager>().SavePerson(mandant.Person);
+                Save(mandant);
+                if (mandant.WirtschaftsjahreLoaded)
+                {
+                    WirtschaftsjahrManager wjManager = GetManager<WirtschaftsjahrManager>();
+                    foreach (Wirtschaftsjahr wj in mandant.Wirtschaftsjahre)
+                    {
+                        wj.MandantId = mandant.Id;
+                        wjManager.Save(wj);
+                    }
+                }
+                if (mandant.MandantRechtsformLoaded)
+                {
+                    MandantRechtsformManager rfManager = GetManager<MandantRechtsformManager>();
+                    foreach (MandantRechtsform rechtsform in mandant.Rechtsformen)
+                    {
+                        rechtsform.MandantId = mandant.Id;
+                        rfManager.Save(rechtsform);
+                    }
+                }
+                if (mandant.FirmenLoaded)
+                {
+                    MandantFirmenManager firmenManager = GetManager<MandantFirmenManager>();
+                    foreach (MandantFirmen firma in mandant.Firmen)
+                    {
+                        firma.MandantId = mandant.Id;
+                        firmenManager.Save(firma);
+                    }
+                }
+                if (txn != null)
+                    txn.Commit();
+            }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,83 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Vallalia;
+using Vallalia.Data;
+
+namespace DrariRia
+{
+    /// <summary>
+    /// Verwaltet die natürlichen Personen und ihre Daten zum Stichtag (<see cref="NatPersDaten"/>, zugeordnet in der
+    /// Tabelle <c>natuerlichepersondaten</c>).
+    /// </summary>
+    public class NatuerlichePersonManager : ManagerBase<NatuerlichePerson>
+    {
+        private const string ZuordnungTable = "natuerlichepersondaten";
+        private const string PersonColumn = "natuerlichepersonid";
+
+        public NatuerlichePersonManager(string laufwerk)
+            : base(laufwerk)
+        {
+        }
+
+        public NatuerlichePersonManager(ManagerPool pool)
+            : base(pool)
+        {
+        }
+
+        public NatuerlichePersonManager(string laufwerk, VallaliaDbConnection connection)
+            : base(laufwerk, connection)
+        {
+        }
+
+        /// <summary>
+        /// Lädt die Daten der Person; sind sie schon geladen, nur mit <paramref name="reload"/> erneut.
+        /// </summary>
+        public void LoadDaten(NatuerlichePerson person, bool reload)
+        {
+            if (person == null)
+                throw new ArgumentNullException(nameof(person));
+            // DatenLoaded ist eine gespeicherte Spalte; ohne Id der Daten sind sie nicht geladen.
+            if (!person.DatenLoaded || reload || person.Daten.Eigenschaft == null || person.Daten.Eigenschaft.Id == 0)
+                LoadDaten(new[] { person });
+        }
+
+        internal void LoadDaten(IEnumerable<NatuerlichePerson> personen)
+        {
+            List<NatuerlichePerson> list = personen.ToList();
+            Dictionary<long, PersonManager.DatenZuordnung> zuordnungen = PersonManager.LoadZuordnungen(Connection, ZuordnungTable, PersonColumn, list.Select(p => p.Id).ToArray());
+            Dictionary<long, NatPersDaten> daten = zuordnungen.Count == 0 ? new Dictionary<long, NatPersDaten>()
+                : GetManager<NatPersDatenManager>().LoadList(zuordnungen.Values.Select(z => z.DatenId));
+            foreach (NatuerlichePerson person in list)
+            {
+                if (zuordnungen.TryGetValue(person.Id, out PersonManager.DatenZuordnung zuordnung) && daten.TryGetValue(zuordnung.DatenId, out NatPersDaten item))
+                    person.SetDaten(item, zuordnung.GueltigAb, zuordnung.GueltigBis);
+                person.DatenLoaded = true;
+            }
+        }
+
+        /// <summary>
+        /// Speichert die Person mit ihren Daten.
+        /// </summary>
+        public void SavePerson(NatuerlichePerson person)
+        {
+            GetManager<PersonManager>().SavePerson(person);
+        }
+
+        internal void SaveDaten(NatuerlichePerson person)
+        {
+            StichtagZuordnung<NatPersDaten> daten = person.Daten;
+            if (daten == null || daten.Eigenschaft == null)
+                return;
+            GetManager<NatPersDatenManager>().Save(daten.Eigenschaft);
+            if (daten.Eigenschaft.Id != 0)
+                PersonManager.SaveZuordnung(Connection, ZuordnungTable, PersonColumn, new PersonManager.DatenZuordnung
+                {
+                    PersonId = person.Id,
+                    DatenId = daten.Eigenschaft.Id,
+                    GueltigAb = daten.GueltigAb,
+                    GueltigBis = daten.GueltigBis,
+                });
+        }
+    }
+}
