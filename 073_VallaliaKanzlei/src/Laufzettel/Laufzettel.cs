@@ -132,10 +132,10 @@ namespace Vallalia.Kanzlei.Laufzettel
             }
             switch (cell.DataDesc.Datentyp)
             {
-                case LaufzettelDataType.Text:
+                case LaufzettelDataType.String:
                     value4.ValueText = valueText;
                     break;
-                case LaufzettelDataType.Bool:
+                case LaufzettelDataType.Boolean:
                     bool.TryParse(valueText, out var valueBool);
                     value4.ValueNumeric = valueBool ? 1 : 0;
                     break;
@@ -169,7 +169,7 @@ namespace Vallalia.Kanzlei.Laufzettel
                         value4.ValueNumeric = Convert.ToInt32(valueInt);
                         break;
                     }
-                case LaufzettelDataType.Unknown:
+                case LaufzettelDataType.None:
                 default:
                     break;
             }
@@ -280,9 +280,9 @@ namespace Vallalia.Kanzlei.Laufzettel
             // empty for required-field checks.
             switch (cell.DataDesc.Datentyp)
             {
-                case LaufzettelDataType.Text:
+                case LaufzettelDataType.String:
                     return value3.ValueText;
-                case LaufzettelDataType.Bool:
+                case LaufzettelDataType.Boolean:
                     return value3.ValueNumeric != 0m;
                 case LaufzettelDataType.Decimal:
                     return value3.ValueNumeric == 0m ? null : value3.ValueNumeric.ToString("N2");
@@ -290,7 +290,7 @@ namespace Vallalia.Kanzlei.Laufzettel
                     return value3.ValueDate == DateTime.MinValue ? null : value3.ValueDate.ToString("dd.MM.yyyy");
                 case LaufzettelDataType.Integer:
                     return value3.ValueNumeric == 0m ? null : (object)Convert.ToInt32(value3.ValueNumeric);
-                case LaufzettelDataType.Unknown:
+                case LaufzettelDataType.None:
                 default:
                     return null;
             }

@@ -39,7 +39,7 @@ namespace Vallalia.Kanzlei.Laufzettel
                     var dataType = GetDataType(Funktion);
                     // A data type can be set freely only when the function has no fixed type;
                     // otherwise other values are ignored.
-                    if (dataType == LaufzettelDataType.Unknown || dataType == value)
+                    if (dataType == LaufzettelDataType.None || dataType == value)
                     {
                         base.Datentyp = value;
                     }
@@ -79,7 +79,7 @@ namespace Vallalia.Kanzlei.Laufzettel
                 case LaufzettelFunction.AccountingVerbleibtbetrag:
                     return LaufzettelDataType.Decimal;
                 default:
-                    return LaufzettelDataType.Unknown;
+                    return LaufzettelDataType.None;
             }
         }
     }
