@@ -190,7 +190,7 @@ namespace Vallalia.Kanzlei.Laufzettel
                 return null;
             }
             //Ausnahme ACErfNr
-            if (cell.DataDesc.Funktion == LaufzettelFunction.AccountingErfNr)
+            if (cell.DataDesc.Funktion == LaufzettelFunction.Erfassungsnummer)
             {
                 //Kostenstelle und Kostenträger und Konto auslesen
                 var konto = 0;
@@ -205,15 +205,15 @@ namespace Vallalia.Kanzlei.Laufzettel
                     {
                         continue;
                     }
-                    if (c.DataDesc.Funktion == LaufzettelFunction.AccountingKonto)
+                    if (c.DataDesc.Funktion == LaufzettelFunction.AuswahlKonto)
                     {
                         int.TryParse(GetCellValue(c)?.ToString(), out konto);
                     }
-                    else if (c.DataDesc.Funktion == LaufzettelFunction.AccountingKostenstelle)
+                    else if (c.DataDesc.Funktion == LaufzettelFunction.AuswahlKostenstelle)
                     {
                         int.TryParse(GetCellValue(c)?.ToString(), out kostenstelle);
                     }
-                    else if (c.DataDesc.Funktion == LaufzettelFunction.AccountingKostentraeger)
+                    else if (c.DataDesc.Funktion == LaufzettelFunction.AuswahlKostentraeger)
                     {
                         int.TryParse(GetCellValue(c)?.ToString(), out kostentraeger);
                     }
@@ -233,12 +233,12 @@ namespace Vallalia.Kanzlei.Laufzettel
                 return 0;
             }
             //Ausnahme Nettobetrag
-            if (cell.DataDesc.ReadOnly == true && cell.DataDesc.Funktion == LaufzettelFunction.RechnungNettoBetrag)
+            if (cell.DataDesc.ReadOnly == true && cell.DataDesc.Funktion == LaufzettelFunction.AusgabeRechnungsbetrag)
             {
                 return Rechnungsbetrag.ToString("N2");
             }
             //Ausnahme Verbleibt
-            if (cell.DataDesc.ReadOnly == true && cell.DataDesc.Funktion == LaufzettelFunction.AccountingVerbleibtbetrag)
+            if (cell.DataDesc.ReadOnly == true && cell.DataDesc.Funktion == LaufzettelFunction.AusgabeRechnungDifferenz)
             {
                 // Sums every amount cell in all rows, so a NettoBetrag of 1000 with amounts of 300
                 // and 200 leaves 500.00.
@@ -247,7 +247,7 @@ namespace Vallalia.Kanzlei.Laufzettel
                 {
                     foreach (LaufzettelDataDescription descriptions in cellValues[rowvalue].Keys)
                     {
-                        if (descriptions.Funktion == LaufzettelFunction.AccountingBetrag)
+                        if (descriptions.Funktion == LaufzettelFunction.EingabeBetragAufteilung)
                         {
                             tmpBetrag += cellValues[rowvalue][descriptions].ValueNumeric;
                         }

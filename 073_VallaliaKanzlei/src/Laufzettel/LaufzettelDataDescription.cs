@@ -63,20 +63,20 @@ namespace Vallalia.Kanzlei.Laufzettel
         /// <summary>
         /// These three are computed when read, so they are never stored or edited.
         /// </summary>
-        public bool ReadOnly => Funktion == LaufzettelFunction.RechnungNettoBetrag || Funktion == LaufzettelFunction.AccountingVerbleibtbetrag || Funktion == LaufzettelFunction.AccountingErfNr;
+        public bool ReadOnly => Funktion == LaufzettelFunction.AusgabeRechnungsbetrag || Funktion == LaufzettelFunction.AusgabeRechnungDifferenz || Funktion == LaufzettelFunction.Erfassungsnummer;
 
         private LaufzettelDataType GetDataType(LaufzettelFunction func)
         {
             switch (func)
             {
-                case LaufzettelFunction.AccountingKonto:
-                case LaufzettelFunction.AccountingKostenstelle:
-                case LaufzettelFunction.AccountingErfNr:
-                case LaufzettelFunction.AccountingKostentraeger:
+                case LaufzettelFunction.AuswahlKonto:
+                case LaufzettelFunction.AuswahlKostenstelle:
+                case LaufzettelFunction.Erfassungsnummer:
+                case LaufzettelFunction.AuswahlKostentraeger:
                     return LaufzettelDataType.Integer;
-                case LaufzettelFunction.AccountingBetrag:
-                case LaufzettelFunction.RechnungNettoBetrag:
-                case LaufzettelFunction.AccountingVerbleibtbetrag:
+                case LaufzettelFunction.EingabeBetragAufteilung:
+                case LaufzettelFunction.AusgabeRechnungsbetrag:
+                case LaufzettelFunction.AusgabeRechnungDifferenz:
                     return LaufzettelDataType.Decimal;
                 default:
                     return LaufzettelDataType.None;

@@ -30,6 +30,14 @@ namespace Vallalia.Kanzlei.Laufzettel
     }
 
     /// <summary>
+    /// Lädt alle Gruppen und die zugeordneten Sachbearbeiter
+    /// </summary>
+    public Dictionary<long, T> LoadGruppen<T>() where T : LaufzettelSbGruppe, new()
+    {
+      return LoadGruppen<T>(new long[0]);
+    }
+
+    /// <summary>
     /// Lädt die Gruppen mit den angegebenen IDs
     /// und die zugeordneten Sachbearbeiter
     /// </summary>
@@ -68,12 +76,12 @@ namespace Vallalia.Kanzlei.Laufzettel
         "sbbase as sb ON sb.geloescht = FALSE AND lsb.sachbearbeiterid = sb.id WHERE lsb.geloescht = FALSE AND lsb.sbgruppeid IN(" +
         VallaliaDbUtils.JoinCollection(sbGruppen.Keys, Connection.ServerType) + ")";
 
-      using (DbDataReader reader = Connection.ExecuteReader(sql))
+      using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(Connection, sql))
       {
         while (reader.Read())
         {
-          long gruppeId = reader.GetLong(0);
-          long sbId = reader.GetLong(1);
+          long gruppeId = VallaliaSQLValues.GetLong(reader, 0);
+          long sbId = VallaliaSQLValues.GetLong(reader, 1);
           List<long> sbuser;
           if (!gruppensb.TryGetValue(gruppeId, out sbuser))
           {
@@ -145,12 +153,12 @@ namespace Vallalia.Kanzlei.Laufzettel
       // Maps staff id to (link row id, deleted flag), including deleted links so they can be
       // revived instead of duplicated.
       var existingSb = new Dictionary<long, KeyValuePair<long, bool>>();
-      using (var reader = Connection.ExecuteReader("SELECT sachbearbeiterid, id, geloescht " +
+      using (var reader = VallaliaDataConnector.ExecuteReader(Connection, "SELECT sachbearbeiterid, id, geloescht " +
                                                    "FROM LaufzettelSb WHERE sbgruppeid = " + gruppe.Id))
       {
         while (reader.Read())
         {
-          existingSb.Add(reader.GetLong(0), new KeyValuePair<long, bool>(reader.GetLong(1), reader.GetBoolean(2)));
+          existingSb.Add(VallaliaSQLValues.GetLong(reader, 0), new KeyValuePair<long, bool>(VallaliaSQLValues.GetLong(reader, 1), reader.GetBoolean(2)));
         }
       }
 
@@ -189,12 +197,12 @@ namespace Vallalia.Kanzlei.Laufzettel
         ? " AND id NOT IN(" + VallaliaDbUtils.JoinCollection(seriennummern) + ") "
         : string.Empty;
 
-      using (var reader = Connection.ExecuteReader("SELECT id FROM LaufzettelSb WHERE geloescht = FALSE " +
+      using (var reader = VallaliaDataConnector.ExecuteReader(Connection, "SELECT id FROM LaufzettelSb WHERE geloescht = FALSE " +
                                                    filter + " and sbgruppeid = " + gruppe.Id))
       {
         while (reader.Read())
         {
-          deleteList.Add(reader.GetLong(0));
+          deleteList.Add(VallaliaSQLValues.GetLong(reader, 0));
         }
       }
 

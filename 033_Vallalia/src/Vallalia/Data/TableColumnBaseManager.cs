@@ -1,0 +1,44 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+
+namespace Vallalia.Data
+{
+    /// <summary>
+    /// Verwaltungsklasse für die gespeicherten Spalten einer Tabelle (<see cref="TableColumnBase"/>).
+    /// </summary>
+    public class TableColumnBaseManager : ManagerBase<TableColumnBase>
+    {
+        public TableColumnBaseManager(string laufwerk)
+            : base(laufwerk)
+        {
+        }
+
+        public TableColumnBaseManager(ManagerPool pool)
+            : base(pool)
+        {
+        }
+
+        [Obsolete("Wenn möglich, den Konstruktor mit ManagerPool oder Laufwerk verwenden.", false)]
+        [EditorBrowsable(EditorBrowsableState.Advanced)]
+        public TableColumnBaseManager(string laufwerk, VallaliaDbConnection connection)
+            : base(laufwerk, connection)
+        {
+        }
+
+        /// <summary>Lädt die nicht gelöschten Einträge der Tabelle.</summary>
+        public Dictionary<long, TableColumnBase> LoadByTabelle(long tabelleId)
+        {
+            return LoadWhere("tabelleid = @TabelleId", tabelleId);
+        }
+
+        /// <summary>Markiert die Einträge der Tabelle als gelöscht, deren Id nicht in <paramref name="keepIds"/> steht.</summary>
+        public void RemoveOthers(long tabelleId, IEnumerable<long> keepIds)
+        {
+            var keep = new HashSet<long>(keepIds);
+            foreach (long id in LoadByTabelle(tabelleId).Keys.Where(id => !keep.Contains(id)).ToList())
+                RemoveExisting(id);
+        }
+    }
+}
