@@ -52,7 +52,7 @@ namespace Vallalia.DirectCopy {
             this.wmdrive = wmdrive;
 
             VallaliaLizenzEnum lizenzResult = VallaliaLizenz.CheckLizenz(5300, 110, wmdrive);
-            if (lizenzResult != VallaliaLizenzEnum.LizenzOk) {
+            if (lizenzResult != VallaliaLizenzEnum.LizenzInOrdnung) {
                 MessageBox.Show(winHandle, "Direct.Services Lizenz nicht vorhanden.", "Lizenzprüfung");
                 return false;
             }

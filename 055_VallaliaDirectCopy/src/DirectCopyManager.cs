@@ -27,7 +27,7 @@ namespace Vallalia.DirectCopy {
         private void Initialize() {
             VallaliaLizenzEnum lizenzResult = VallaliaLizenz.CheckLizenz(5300, 110, wmdrive);
 
-            if (lizenzResult != VallaliaLizenzEnum.LizenzOk) {
+            if (lizenzResult != VallaliaLizenzEnum.LizenzInOrdnung) {
                 Trace.WriteLine(String.Format("Lizenz '{0}' nicht in Ordnung für Direct.Copy", lizenzResult));
                 return;
             }

@@ -3,5 +3,5 @@ namespace Vallalia.Kanzlei.DTS {
   /// <summary>
   /// Raised per loaded item, with its category and folder kind.
   /// </summary>
-  public delegate void ItemLoaded(Item Datei, Kanzlei.Scan.Portal.Connection.DTSCategoryEnum CategoryDTS, DirProp Propertie);
+  public delegate void ItemLoaded(Item Datei, DTSCategoryEnum CategoryDTS, DirProp Propertie);
 }

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using Vallalia.Kanzlei.DTS.Properties;
 using Vallalia.Kanzlei.Scan.Portal.Connection;
+using DTSCategoryUDEnum = Vallalia.Portal.Connection.DTSCategoryUDEnum;
 
 namespace Vallalia.Kanzlei.DTS
 {

@@ -51,6 +51,10 @@ namespace Vallalia.Kanzlei.DTS {
 
     // Xml-Paper-Specification
     xps = 55,
+    /// <summary>
+    /// No file type the loader hands on (ItemLoader skips it in upload folders); nothing here yields it yet.
+    /// </summary>
+    UNSPECIFIC,
     #endregion Officeformate
   };
 }

@@ -5,6 +5,7 @@ using System.IO;
 using System.Xml;
 
 using Vallalia.Kanzlei.Scan.Portal.Connection;
+using DTSCategoryUDEnum = Vallalia.Portal.Connection.DTSCategoryUDEnum;
 
 namespace Vallalia.Kanzlei.DTS
 {

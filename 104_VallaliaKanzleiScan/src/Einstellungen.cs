@@ -84,7 +84,7 @@ namespace Vallalia.Kanzlei.Scan
 
             if (!System.IO.File.Exists(LWU)) return false;
 
-            Vallalia.Utility.SimpleIniDocument doc = new Utility.SimpleIniDocument(LWU);
+            SimpleIniDocument doc = new SimpleIniDocument(LWU);
 
             if (!int.TryParse(doc.GetLineCached("BelegmasterII", "Active", "0"), out _activate)) return false;
             // Shifting Active by one means a file value of 1 selects the in-house server (2),

@@ -69,7 +69,7 @@ namespace Vallalia.Kanzlei.Scan.RemoteScan
                     hdr.Length = BitConverter.ToUInt32(buff1, 0);
                     hdr.Flags = (ChannelFlags)BitConverter.ToUInt32(buff1, 4);
                     ms.Write(buff1, hdrSize, BytesRead - hdrSize);
-                    if ((hdr.Flags & ChannelFlags.ChannelFlagLast) == ChannelFlags.ChannelFlagLast)
+                    if ((hdr.Flags & ChannelFlags.Last) == ChannelFlags.Last)
                     {
                         Trace.WriteLine("Reading End");
                         res = ms.ToArray();
@@ -77,7 +77,7 @@ namespace Vallalia.Kanzlei.Scan.RemoteScan
                     }
                     // With an error flag the loop ends; res stays null unless the same chunk was
                     // also marked as last, and the result is null.
-                    if ((hdr.Flags & ChannelFlags.ChannelFlagError) == ChannelFlags.ChannelFlagError)
+                    if ((hdr.Flags & ChannelFlags.Fail) == ChannelFlags.Fail)
                     {
                         ExtendedTrace.WriteLine("Reading Fail: Size({0})", hdr.Length);
                         ReadFinished = true;
