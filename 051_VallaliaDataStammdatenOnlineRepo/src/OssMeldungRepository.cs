@@ -17,7 +17,7 @@ namespace Vallalia.Data.Stammdaten.Online.Repositories
 		/// <summary>
 		/// Throws for every client id.
 		/// </summary>
-		public (DateTime date, string user, DateTime dateMapped, string userMapped)? LoadFirstAndLastOssMeldungen(long mandantId)
+		public (DateTime begin, string tvId, DateTime ende, string tvId1)? LoadFirstAndLastOssMeldungen(long mandantId)
 		{
 			throw new NotImplementedException();
 		}

@@ -7,7 +7,7 @@ using System.Threading;
 using Vallalia.Data;
 using Vallalia.Interfaces;
 using Vallalia.Lizenzen;
-using Vallalia.OsTools.Diagnostics;
+using Vallalia.Common.OsTools.Diagnostics;
 using Vallalia.Rechnungswesen;
 using Vallalia.Security;
 using DrariRia;

@@ -40,7 +40,7 @@ namespace Vallalia.Workflow
             if (person == null)
                 return;
 
-            Kontakte = new ObservableCollection<IKontakt>(person.Kontakte.Select(k => new KontaktModel(k)));
+            Kontakte = new ObservableCollection<IKontakt>(person.Kontakte.AsEnumerable<Kontakt>().Select(k => new KontaktModel(k)));
             // Only the best postal address is shown. Its fields stay null when there is none.
             var anschrift = person.GetBestAnschrift();
             Strasse = anschrift?.StrassePostfach;

@@ -16,35 +16,35 @@ namespace Vallalia.Workflow
 
             switch (kommunikationseintrag.Art)
             {
-                case Kontaktarten.telefon:
+                case Kontaktarten.Telefon:
                     Icon = "\uF095";
                     // Separators are removed so the link holds only the digits and any other
                     // characters.
                     Url = "tel://" + kommunikationseintrag.Nummer.Replace(" ", "").Replace("\\", "").Replace("/", "").Replace(".", "").Replace("-", "");
                     break;
 
-                case Kontaktarten.mobil:
+                case Kontaktarten.Mobil:
                     Icon = "\uF10B";
                     Url = "tel://" + kommunikationseintrag.Nummer.Replace(" ", "").Replace("\\", "").Replace("/", "").Replace(".", "").Replace("-", "");
                     break;
 
-                case Kontaktarten.telefax:
+                case Kontaktarten.Fax:
                     Icon = "\uF1AC";
                     Url = "fax://" + kommunikationseintrag.Nummer.Replace(" ", "").Replace("\\", "").Replace("/", "").Replace(".", "").Replace("-", "");
                     break;
 
-                case Kontaktarten.email:
+                case Kontaktarten.EMail:
                     Icon = "\uF003";
                     // The address is used unchanged. Unknown entries get no Url, so it stays null.
                     Url = "mailto://" + kommunikationseintrag.Nummer;
                     break;
 
-                case Kontaktarten.homepage:
+                case Kontaktarten.HomePage:
                     Icon = "\uF0AC";
                     Url = "http://" + kommunikationseintrag.Nummer;
                     break;
 
-                case Kontaktarten.unknown:
+                case Kontaktarten.Undefiniert:
                     Icon = "\uF0A1";
                     break;
             }

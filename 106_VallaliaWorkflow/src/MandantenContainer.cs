@@ -44,9 +44,9 @@ namespace Vallalia.Workflow
         /// Returns an empty array until SetDetails has supplied cost centres, so callers can
         /// enumerate without a null check.
         /// </summary>
-        public ICollection<Kostenstelle> Kostenstellen => this.kostenstellen?.Values ?? Array.Empty<Kostenstelle>();
+        public ICollection<Kostenstelle> Kostenstellen => (ICollection<Kostenstelle>)this.kostenstellen?.Values ?? Array.Empty<Kostenstelle>();
 
-        public ICollection<Kostenstelle> Kostentraeger => this.kostentraeger?.Values ?? Array.Empty<Kostenstelle>();
+        public ICollection<Kostenstelle> Kostentraeger => (ICollection<Kostenstelle>)this.kostentraeger?.Values ?? Array.Empty<Kostenstelle>();
 
 
         /// <summary>

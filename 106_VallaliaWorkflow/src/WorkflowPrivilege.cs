@@ -189,7 +189,7 @@ namespace Vallalia.Workflow
 					|| privilege.SupportsObjectId && mandantId > 0)
 					{
 						string reason;
-						if (Privilege.GetEffectiveRights(account, groups, privilege, firmaId, mandantId, 0, out reason) != AccessRights.Invisible)
+						if (Privilege.GetEffectiveRights(account, groups, privilege, firmaId, mandantId, 0, out reason) != AccessState.Denied)
 						{
 							// This privilege is visible, so move on to the next attribute of the
 							// same flag.

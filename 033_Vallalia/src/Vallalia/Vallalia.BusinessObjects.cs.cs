@@ -1013,6 +1013,14 @@ namespace Vallalia {
         
         [global::System.ComponentModel.DescriptionAttribute("Erfassung von Belegpositionen")]
         DetailPositionen = 2,
+        
+        // The names the workflow parts (106, 107, 108) use for the same three uses.
+        [global::System.ComponentModel.BrowsableAttribute(false)] None = KeinePositionen,
+        [global::System.ComponentModel.BrowsableAttribute(false)] NurEineBuchung = KeinePositionen,
+        [global::System.ComponentModel.BrowsableAttribute(false)] EinPosition = KeinePositionen,
+        [global::System.ComponentModel.BrowsableAttribute(false)] Summenrechnen = SummenPositionen,
+        [global::System.ComponentModel.BrowsableAttribute(false)] EineBuchungProPosition = DetailPositionen,
+        [global::System.ComponentModel.BrowsableAttribute(false)] JedePositionEinBuchungssatz = DetailPositionen,
     }
     
     /// <summary>

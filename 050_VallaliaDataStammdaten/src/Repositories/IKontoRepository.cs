@@ -120,7 +120,7 @@ namespace Vallalia.Data.Stammdaten.Repositories
 		long CopyArchivKontoToMandant(long mandantId, long archivKontoId);
 		#endregion
 		#endregion
-		bool ExistsSachkontoKontonummer(Rechnungswesen.Sachkonto konto, long kontenplanId, string nummer);
+		bool ExistsSachkontoKontonummer(Vallalia.Rechnungswesen.Sachkonto konto, long kontenplanId, string nummer);
 		bool IsKontoVerdichtbar(long kontoId);
 		bool IsKontoVerdichtet(long kontoId, DateTime stichtag);
 

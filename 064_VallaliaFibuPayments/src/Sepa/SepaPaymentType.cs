@@ -1,6 +1,7 @@
 namespace Vallalia.Fibu.Payments.Sepa
 {
     using System;
+    using System.ComponentModel;
 
     [Serializable]
     public enum SepaPaymentType
@@ -15,7 +16,14 @@ namespace Vallalia.Fibu.Payments.Sepa
         DirectDebitEbicsCore = ForderungAsBasicDirectDebit,
         DirectDebitEbicsB2b = ForderungAsCompanyDirectDebit,
         CreditTransferEbicsSct = Verbindlichkeiten,
-        CreditTransferEbicsSctInstant
+        CreditTransferEbicsSctInstant,
+
+        // The names 048's BankAccountKontoModel uses: debits collect receivables, "Incoming" pays incoming invoices.
+        // Guessed from its export paths and interim accounts (debits: debtor side; the two incoming: creditor side, transfer path).
+        [Browsable(false)] DirectDebits = ForderungAsBasicDirectDebit,
+        [Browsable(false)] DirectDebitsWithMandat = ForderungAsCompanyDirectDebit,
+        [Browsable(false)] Incoming = Verbindlichkeiten,
+        [Browsable(false)] FinanceIncoming = CreditTransferEbicsSctInstant
     }
 
     public static class SepaPaymentTypeExtension
@@ -37,5 +45,10 @@ namespace Vallalia.Fibu.Payments.Sepa
             // Reached by values outside the declared members, such as casts from stored integers.
             return "Unbekannt";
         }
+
+        /// <summary>
+        /// The label under the name 048's and 066's callers use.
+        /// </summary>
+        public static string GetName(this SepaPaymentType type) => type.ToText();
     }
 }

@@ -5,6 +5,7 @@ using System.ComponentModel;
 using DrariRia;
 
 namespace Vallalia.Data.Rechnungswesen.Models.Oss {
+  using Config = DrariRia.Config;
   /// <summary>
   /// Vereinfacht den Umgang mit den Konfigurationseinstellungen für Oss-Daten
   /// </summary>
