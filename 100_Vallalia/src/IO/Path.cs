@@ -48,6 +48,15 @@ namespace Vallalia.IO
 		/// </summary>
 		public static string FilterFileName(string fileName)
 		{
+			return FilterFileName(fileName, false);
+		}
+
+		/// <summary>
+		/// Filtert die in Dateinamen ungültigen Zeichen (auch „\“, „/“ und „:“): mit <paramref name="remove"/>
+		/// werden sie entfernt, sonst durch „_“ ersetzt.
+		/// </summary>
+		public static string FilterFileName(string fileName, bool remove)
+		{
 			if (fileName == null)
 			{
 				return null;
@@ -56,7 +65,14 @@ namespace Vallalia.IO
 			var result = new StringBuilder(fileName.Length);
 			foreach (char c in fileName)
 			{
-				result.Append(Array.IndexOf(invalid, c) >= 0 || c == '\\' || c == '/' || c == ':' ? '_' : c);
+				if (Array.IndexOf(invalid, c) >= 0 || c == '\\' || c == '/' || c == ':')
+				{
+					if (!remove) result.Append('_');
+				}
+				else
+				{
+					result.Append(c);
+				}
 			}
 			return result.ToString();
 		}

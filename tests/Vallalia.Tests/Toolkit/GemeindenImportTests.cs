@@ -1,0 +1,94 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using Vallalia.BankFinaGem.Loader;
+using Xunit;
+
+namespace Vallalia.Tests.Toolkit
+{
+    public class GemeindenImportTests
+    {
+        private static string TempDir()
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "vallalia-gem-" + Guid.NewGuid());
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+
+        [Fact]
+        public void AddisonRatesAreMergedIntoTheMasterData()
+        {
+            var dir = TempDir();
+            var culture = Thread.CurrentThread.CurrentUICulture;
+            try
+            {
+                Thread.CurrentThread.CurrentUICulture = CultureInfo.GetCultureInfo("de-DE");
+                var cells = Enumerable.Repeat("", 40).ToArray();
+                cells[0] = "9162000"; cells[1] = "München"; cells[7] = "80331"; cells[8] = "München";
+                cells[18] = "490"; cells[19] = "abc"; cells[20] = "480";
+                var csv = Path.Combine(dir, "addison.csv");
+                File.WriteAllText(csv, string.Join(";", cells) + "\r\n", Encoding.Default);
+
+                var gemeinden = new Dictionary<uint, GemeindeAdresse>();
+                var hebesaetze = new Dictionary<uint, GemeindeHebesaetze>();
+                string message;
+                var ok = new ImportManager(null, dir, false, null).ImportHebesaetzeAddison(csv, null, gemeinden, hebesaetze, out message);
+
+                Assert.True(ok, message);
+                Assert.Equal("09", gemeinden[9162000u].BundeslandNr);
+                var saetze = hebesaetze[9162000u];
+                Assert.Equal(490u, saetze.GetHebesatz(new GemeindeHebesatz { Ags = 9162000u, GueltigAbSet = new DateTime(2000, 1, 1) }).HebesatzGewerbe);
+                Assert.Equal(480u, saetze.GetHebesatz(new GemeindeHebesatz { Ags = 9162000u, GueltigAbSet = new DateTime(2002, 1, 1) }).HebesatzGewerbe);
+                Assert.False(saetze.ContainsSatz(new GemeindeHebesatz { Ags = 9162000u, GueltigAbSet = new DateTime(2001, 1, 1) }));
+
+                // A short first record stops the import.
+                File.WriteAllText(csv, "9162000;München\r\n", Encoding.Default);
+                Assert.Throws<InvalidOperationException>(() => new ImportManager(null, dir, false, null).ImportHebesaetzeAddison(csv, null, gemeinden, hebesaetze, out message));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentUICulture = culture;
+                Directory.Delete(dir, true);
+            }
+        }
+    
+
+        [Fact]
+        public void FixedWidthAddressesAreSplitByTheColumnsOfTheSettingsFile()
+        {
+            var dir = TempDir();
+            try
+            {
+                var archiv = Path.Combine(dir, "WINHMD\\DATEN\\archiv");
+                Directory.CreateDirectory(archiv);
+                Directory.CreateDirectory(Path.Combine(dir, "WINHMD\\DATEN\\ARCHIV"));
+                File.WriteAllText(Path.Combine(archiv, "gemeindenimporter.ini"),
+                    "; Spalten der Gemeindedatei\r\n[AllgemeineDatenGemeinden]\r\nSatzlaenge=60\r\n\r\n[GemeindeAdressenSpalten]\r\n0=Land\r\n2=Kreis\r\n3=Gemeinde\r\n6=BuFa\r\n10=PLZ\r\n15 = Name\r\n");
+                File.WriteAllText(Path.Combine(archiv, "fadatenimporter.ini"), "");
+                File.WriteAllText(Path.Combine(Path.Combine(dir, "WINHMD\\DATEN\\ARCHIV"), "gem01str.mdb"), "");
+                File.WriteAllText(Path.Combine(Path.Combine(dir, "WINHMD\\DATEN\\ARCHIV"), "fad01str.mdb"), "");
+                var data = Path.Combine(dir, "gemadr.txt");
+                File.WriteAllText(data, "091620914380331Muenchen".PadRight(60) + "\r\nzu kurz\r\n", Encoding.GetEncoding(1250));
+
+                Assert.True(ImportManager.PruefenStartbedingungen(null, dir));
+                Dictionary<uint, GemeindeAdresse> adressen;
+                Assert.True(new ImportManager(null, dir, false, null).ImportGemeindeAdressen(data, out adressen));
+
+                var adresse = Assert.Single(adressen.Values);
+                Assert.Equal(91620u, adresse.Ags);
+                Assert.Equal("9143", adresse.Bundesfinanzamtnummer);
+                Assert.Equal("80331", adresse.GemeindeNamePLZ);
+                Assert.Equal("Muenchen", adresse.GemeindeName.Trim());
+                Assert.Equal(60u, Werte.satzlaengeStammdatei);
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+    }
+}
