@@ -9,7 +9,7 @@ namespace DrariRia.Design
     using Vallalia.ComponentModel;
     using Vallalia.Rechnungswesen;
 
-    internal partial class SteuerschluesselListForm : Common.PositionedForm
+    internal partial class SteuerschluesselListForm : Vallalia.Common.PositionedForm
     {
         private readonly string laufwerk;
         private readonly ArchivKennzeichnen archiv;
@@ -43,7 +43,7 @@ namespace DrariRia.Design
             get { return this.selectedBnSteuerschluessel; }
         }
 
-        protected override string SettingsSubKeyName
+        protected internal override string SettingsSubKeyName
         {
             get { return this.IsMdiChild ? "MDIList" : "List"; }
         }
@@ -126,7 +126,7 @@ namespace DrariRia.Design
             }
             catch (Exception ex)
             {
-                Common.ExceptionHandler.Show(this, ex);
+                Vallalia.Common.ExceptionHandler.Show(this, ex);
                 this.Close();
             }
         }
