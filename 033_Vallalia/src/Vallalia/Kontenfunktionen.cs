@@ -515,6 +515,9 @@ namespace Vallalia
         // Accounts of revenues from third countries, kept apart in the UStVA account assignment.
         Drittland,
 
+        // Accounts whose open items allow a cash discount (065's OposFibuService, beside Anlagevermoegen).
+        Skontoberechtigung,
+
         // Another version's name of Interimskonto.
         [Browsable(false)]
         KF_INTERIMS_DEBITOR = Interimskonto

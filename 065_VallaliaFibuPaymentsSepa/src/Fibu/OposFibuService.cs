@@ -35,7 +35,7 @@ namespace Vallalia.Fibu.Payments.Sepa.Fibu
                 {
                     // Only these two account functions count; a missing account or one with no
                     // function is cached as false.
-                    if (sachKnt.Funktion == Kontenfunktionen.Anlagevermögen ||
+                    if (sachKnt.Funktion == Kontenfunktionen.Anlagevermoegen ||
                         sachKnt.Funktion == Kontenfunktionen.Skontoberechtigung)
                     {
                         __dicAnlagSkontoKonto.Add(kontoId, true);
