@@ -94,6 +94,39 @@ namespace Vallalia.Tests.Kanzlei
             }
         }
 
+        [Fact]
+        public void ClerkGroupKeepsOneLinkPerClerkWhenAClerkIsRemovedAndAddedAgain()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            using (VallaliaDbConnection con = Open())
+            using (var pool = new ManagerPool("W:", con))
+            {
+                var sbManager = pool.GetManager<SbBaseManager>();
+                var anna = new Sachbearbeiter(new FirmaCollection(new Firma[0]), 0) { Initialen = "AH" };
+                var bernd = new Sachbearbeiter(new FirmaCollection(new Firma[0]), 0) { Initialen = "BK" };
+                sbManager.InsertNew(anna);
+                sbManager.InsertNew(bernd);
+
+                var manager = pool.GetManager<LaufzettelSbGruppeManager>();
+                var gruppe = new LaufzettelSbGruppe { Bezeichnung = "Lohn" };
+                gruppe.ResetSachbearbeiter(new[] { anna, bernd });
+                manager.SaveGruppe(gruppe);
+
+                gruppe.ResetSachbearbeiter(new[] { anna });
+                manager.SaveGruppe(gruppe);
+                Assert.Equal(new[] { "AH" }, manager.LoadGruppen<LaufzettelSbGruppe>(new[] { gruppe.Id })[gruppe.Id].Sachbearbeiter.Select(sb => sb.Initialen));
+
+                gruppe.ResetSachbearbeiter(new[] { anna, bernd });
+                manager.SaveGruppe(gruppe);
+                var loaded = manager.LoadGruppen<LaufzettelSbGruppe>()[gruppe.Id];
+                Assert.Equal(new[] { "AH", "BK" }, loaded.Sachbearbeiter.Select(sb => sb.Initialen).OrderBy(i => i));
+                // The removed link was restored, not inserted a second time.
+                Assert.Equal(2, VallaliaDataConnector.ExecuteScalarInt(con, "SELECT COUNT(*) FROM laufzettelsb WHERE sbgruppeid = @Id", gruppe.Id));
+            }
+        }
+
         public void Dispose()
         {
             if (adminConnectionString == null)
