@@ -9,6 +9,18 @@ namespace Vallalia.Data
     /// </summary>
     public static class DataRecordExtensions
     {
+        /// <summary>Der Wert als long; DB null gibt 0 (wie <see cref="VallaliaSQLValues.GetLong(System.Data.Common.DbDataReader, int)"/>).</summary>
+        public static long GetLong(this System.Data.Common.DbDataReader reader, int ordinal)
+        {
+            return VallaliaSQLValues.GetLong(reader, ordinal);
+        }
+
+        /// <summary>Der Wert als int; DB null gibt 0.</summary>
+        public static int GetInt(this System.Data.Common.DbDataReader reader, int ordinal)
+        {
+            return VallaliaSQLValues.GetInt(reader, ordinal);
+        }
+
         #region Read methods.
 
         public static string ReadString(this IDataRecord reader, int ordinal, string defaultValue = null)

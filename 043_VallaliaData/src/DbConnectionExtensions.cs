@@ -8,6 +8,18 @@ namespace Vallalia.Data
 {
     public static class DbConnectionExtensions
     {
+        /// <summary>Führt eine parametrisierte Abfrage aus (Platzhalter @Name, Werte der Reihe nach).</summary>
+        public static DbDataReader ExecuteReader(this DbConnection connection, string parametrizedCommandText, params object[] parameters)
+        {
+            return VallaliaDataConnector.ExecuteReader(connection, parametrizedCommandText, parameters);
+        }
+
+        /// <summary>Führt eine parametrisierte Abfrage mit einem int-Ergebnis aus; keine Zeile oder NULL gibt 0.</summary>
+        public static int ExecuteScalarInt(this DbConnection connection, string parametrizedCommandText, params object[] parameters)
+        {
+            return VallaliaDataConnector.ExecuteScalarInt(connection, parametrizedCommandText, parameters);
+        }
+
         #region Extension methods.
 
         /// <summary>

@@ -55,7 +55,10 @@ namespace Vallalia.Data
 
         #region Laden
 
-        /// <summary>Lädt die nicht gelöschten Objekte mit den <paramref name="ids"/>, oder alle, wenn keine angegeben sind.</summary>
+        /// <summary>
+        /// Lädt die Objekte mit den <paramref name="ids"/>, auch gelöschte (die Aufrufer prüfen <see cref="BaseObject.Geloescht"/>),
+        /// oder alle nicht gelöschten, wenn keine angegeben sind.
+        /// </summary>
         public Dictionary<long, T> LoadList(IEnumerable<long> ids)
         {
             return LoadList(ids, CancellationToken.None);
@@ -123,7 +126,7 @@ namespace Vallalia.Data
             values = new object[] { list };
             if (list.Length == 0)
                 return "geloescht = FALSE";
-            return "geloescht = FALSE AND id IN (" + string.Join(", ", list.Select((id, i) => "@id" + i)) + ")";
+            return "id IN (" + string.Join(", ", list.Select((id, i) => "@id" + i)) + ")";
         }
 
         private Dictionary<long, TResult> Load<TResult>(Type type, string condition, object[] values, Func<DbDataReader, TResult> create,
