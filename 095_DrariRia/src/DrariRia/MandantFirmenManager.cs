@@ -6,7 +6,7 @@ using Vallalia.Data;
 namespace DrariRia
 {
     /// <summary>
-    /// Verwaltet Die Freigaben der Mandanten für die Firmen.
+    /// Verwaltet die Freigaben der Mandanten für die Firmen.
     /// </summary>
     public class MandantFirmenManager : ManagerBase<MandantFirmen>
     {

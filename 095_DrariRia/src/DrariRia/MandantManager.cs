@@ -63,7 +63,7 @@ namespace DrariRia
         }
 
         /// <summary>
-        /// Lädt den Mandanten mit Person, Wirtschaftsjahren, Rechtsformen und Firmenfreigaben.
+        /// Lädt den Mandanten mit Person, Wirtschaftsjahren, Rechtsformen, Satzungen und Firmenfreigaben.
         /// </summary>
         public override TResult LoadFull<TResult>(long id)
         {
@@ -73,6 +73,7 @@ namespace DrariRia
                 LoadPerson(mandant, true);
                 LoadWirtschaftsjahre(mandant);
                 LoadRechtsform(mandant);
+                LoadSatzung(mandant);
                 LoadFirmen(mandant);
             }
             return mandant;
@@ -202,6 +203,23 @@ namespace DrariRia
         }
 
         /// <summary>
+        /// Lädt die Satzungen des Mandanten.
+        /// </summary>
+        public void LoadSatzung(Mandant mandant)
+        {
+            if (mandant == null)
+                throw new ArgumentNullException(nameof(mandant));
+            mandant.Satzungen.Clear();
+            foreach (MandantSatzung satzung in GetManager<MandantSatzungManager>().LoadByMandant(mandant.Id))
+            {
+                satzung.SetMandant(mandant, false);
+                satzung.Changed = false;
+                mandant.Satzungen.Add(satzung);
+            }
+            mandant.SatzungenLoaded = true;
+        }
+
+        /// <summary>
         /// Lädt die Firmenfreigaben des Mandanten.
         /// </summary>
         public void LoadFirmen(Mandant mandant)
@@ -231,7 +249,7 @@ namespace DrariRia
 
         /// <summary>
         /// Speichert den Mandanten: zuerst eine geladene Person (ein neuer Mandant erhält so ihre Id), dann den Mandanten,
-        /// dann die geladenen Wirtschaftsjahre, Rechtsformen und Firmenfreigaben.
+        /// dann die geladenen Wirtschaftsjahre, Rechtsformen, Satzungen und Firmenfreigaben.
         /// </summary>
         [ReadWriteDbAccess]
         public void SaveMandant(Mandant mandant)
@@ -259,6 +277,15 @@ namespace DrariRia
                     {
                         rechtsform.MandantId = mandant.Id;
                         rfManager.Save(rechtsform);
+                    }
+                }
+                if (mandant.SatzungenLoaded)
+                {
+                    MandantSatzungManager satzungManager = GetManager<MandantSatzungManager>();
+                    foreach (MandantSatzung satzung in mandant.Satzungen)
+                    {
+                        satzung.MandantId = mandant.Id;
+                        satzungManager.Save(satzung);
                     }
                 }
                 if (mandant.FirmenLoaded)

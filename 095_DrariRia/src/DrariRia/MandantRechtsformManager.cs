@@ -6,7 +6,7 @@ using Vallalia.Data;
 namespace DrariRia
 {
     /// <summary>
-    /// Verwaltet Die Rechtsformen der Mandanten (je mit Gültigkeitsbeginn).
+    /// Verwaltet die Rechtsformen der Mandanten (je mit Gültigkeitsbeginn).
     /// </summary>
     public class MandantRechtsformManager : ManagerBase<MandantRechtsform>
     {

@@ -51,7 +51,11 @@ namespace DrariRia
             foreach (NatuerlichePerson person in list)
             {
                 if (zuordnungen.TryGetValue(person.Id, out PersonManager.DatenZuordnung zuordnung) && daten.TryGetValue(zuordnung.DatenId, out NatPersDaten item))
+                {
                     person.SetDaten(item, zuordnung.GueltigAb, zuordnung.GueltigBis);
+                    person.Daten.Id = zuordnung.Id;
+                    person.Daten.Changed = false;
+                }
                 person.DatenLoaded = true;
             }
         }
@@ -71,7 +75,7 @@ namespace DrariRia
                 return;
             GetManager<NatPersDatenManager>().Save(daten.Eigenschaft);
             if (daten.Eigenschaft.Id != 0)
-                PersonManager.SaveZuordnung(Connection, ZuordnungTable, PersonColumn, new PersonManager.DatenZuordnung
+                daten.Id = PersonManager.SaveZuordnung(Connection, ZuordnungTable, PersonColumn, new PersonManager.DatenZuordnung
                 {
                     PersonId = person.Id,
                     DatenId = daten.Eigenschaft.Id,

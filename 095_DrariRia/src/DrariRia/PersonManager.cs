@@ -78,6 +78,65 @@ namespace DrariRia
         }
 
         /// <summary>
+        /// Lädt die Bankverbindungen der Person (Tabelle <c>personbankverbindungen</c>); sind sie schon geladen, nur mit
+        /// <paramref name="reload"/> erneut.
+        /// </summary>
+        public void LoadBankverbindungen(Person person, bool reload)
+        {
+            if (person == null)
+                throw new ArgumentNullException(nameof(person));
+            // Das Ladekennzeichen ist eine gespeicherte Spalte; eine leere Liste wird darum erneut gelesen.
+            if (person.BankverbindungenLoaded && !reload && person.Bankverbindungen.Count > 0)
+                return;
+            List<DatenZuordnung> zuordnungen = LoadAllZuordnungen(Connection, BankverbindungenTable, "personid", BankverbindungenColumn, new[] { person.Id });
+            Dictionary<long, Bankverbindung> konten = zuordnungen.Count == 0 ? new Dictionary<long, Bankverbindung>()
+                : GetManager<BankverbindungManager>().LoadList(zuordnungen.Select(z => z.DatenId));
+            bool changed = person.Changed;
+            person.Bankverbindungen.Clear();
+            foreach (DatenZuordnung zuordnung in zuordnungen)
+            {
+                if (!konten.TryGetValue(zuordnung.DatenId, out Bankverbindung konto))
+                    continue;
+                StichtagZuordnung<Bankverbindung> item = person.AddBankverbindungen(konto, zuordnung.GueltigAb, zuordnung.GueltigBis);
+                item.Id = zuordnung.Id;
+                item.Changed = false;
+            }
+            person.BankverbindungenLoaded = true;
+            person.Changed = changed;
+        }
+
+        private const string BankverbindungenTable = "personbankverbindungen";
+        private const string BankverbindungenColumn = "bankverbindungenid";
+
+        private void SaveBankverbindungen(Person person)
+        {
+            BankverbindungManager manager = GetManager<BankverbindungManager>();
+            foreach (StichtagZuordnung<Bankverbindung> item in new List<StichtagZuordnung<Bankverbindung>>(person.Bankverbindungen))
+            {
+                if (item.Eigenschaft == null)
+                    continue;
+                if (item.Geloescht)
+                {
+                    if (item.Id != 0)
+                        RemoveZuordnung(Connection, BankverbindungenTable, "personid", BankverbindungenColumn, item.Id);
+                    continue;
+                }
+                manager.Save(item.Eigenschaft);
+                if (item.Id == 0 || item.Changed)
+                {
+                    item.Id = SaveZuordnung(Connection, BankverbindungenTable, "personid", BankverbindungenColumn, new DatenZuordnung
+                    {
+                        PersonId = person.Id,
+                        DatenId = item.Eigenschaft.Id,
+                        GueltigAb = item.GueltigAb,
+                        GueltigBis = item.GueltigBis,
+                    });
+                    item.Changed = false;
+                }
+            }
+        }
+
+        /// <summary>
         /// Ob die Person mit der Id eine natürliche Person ist.
         /// </summary>
         public bool IsPersonIdNatuerlich(long personId)
@@ -86,7 +145,7 @@ namespace DrariRia
         }
 
         /// <summary>
-        /// Speichert die Person und ihre Daten; eine neue Person erhält dabei ihre Id.
+        /// Speichert die Person mit ihren Daten und Bankverbindungen; eine neue Person erhält dabei ihre Id.
         /// </summary>
         [ReadWriteDbAccess]
         public void SavePerson(Person person)
@@ -100,6 +159,8 @@ namespace DrariRia
                     GetManager<NatuerlichePersonManager>().SaveDaten(natuerlich);
                 else if (person is JuristischePerson juristisch)
                     GetManager<JuristischePersonManager>().SaveDaten(juristisch);
+                if (person.BankverbindungenLoaded || person.Bankverbindungen.Count > 0)
+                    SaveBankverbindungen(person);
                 if (txn != null)
                     txn.Commit();
             }
@@ -108,11 +169,12 @@ namespace DrariRia
         #region Zuordnung der Daten
 
         /// <summary>
-        /// Eine Zuordnung der Daten zu einer Person, wie sie die Tabellen <c>natuerlichepersondaten</c> und
-        /// <c>juristischepersondaten</c> halten.
+        /// Eine Zuordnung zum Stichtag, wie sie die Tabellen <c>[besitzer][eigenschaft]</c> halten (z. B.
+        /// <c>natuerlichepersondaten</c> mit <c>natuerlichepersonid</c> und <c>datenid</c>).
         /// </summary>
         internal struct DatenZuordnung
         {
+            public long Id;
             public long PersonId;
             public long DatenId;
             public DateTime GueltigAb;
@@ -126,23 +188,34 @@ namespace DrariRia
         internal static Dictionary<long, DatenZuordnung> LoadZuordnungen(VallaliaDbConnection connection, string table, string personColumn, long[] personIds)
         {
             var result = new Dictionary<long, DatenZuordnung>();
+            foreach (DatenZuordnung zuordnung in LoadAllZuordnungen(connection, table, personColumn, "datenid", personIds))
+                result[zuordnung.PersonId] = zuordnung;
+            return result;
+        }
+
+        /// <summary>
+        /// Alle nicht gelöschten Zuordnungen der Besitzer, nach Beginn sortiert.
+        /// </summary>
+        internal static List<DatenZuordnung> LoadAllZuordnungen(VallaliaDbConnection connection, string table, string personColumn, string datenColumn, long[] personIds)
+        {
+            var result = new List<DatenZuordnung>();
             if (personIds.Length == 0)
                 return result;
-            EnsureZuordnungTable(connection, table, personColumn);
-            string sql = "SELECT " + personColumn + ", datenid, gueltigab, gueltigbis FROM " + table + " WHERE geloescht = FALSE AND " + personColumn
-                + " IN (" + string.Join(", ", personIds.Select((id, i) => "@id" + i)) + ") ORDER BY gueltigab";
+            EnsureZuordnungTable(connection, table, personColumn, datenColumn);
+            string sql = "SELECT id, " + personColumn + ", " + datenColumn + ", gueltigab, gueltigbis FROM " + table + " WHERE geloescht = FALSE AND " + personColumn
+                + " IN (" + string.Join(", ", personIds.Select((id, i) => "@id" + i)) + ") ORDER BY gueltigab, id";
             using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(connection, sql, new object[] { personIds }))
             {
                 while (reader.Read())
                 {
-                    var zuordnung = new DatenZuordnung
+                    result.Add(new DatenZuordnung
                     {
-                        PersonId = reader.GetInt64(0),
-                        DatenId = reader.GetInt64(1),
-                        GueltigAb = reader.IsDBNull(2) ? DateTime.MinValue : reader.GetDateTime(2),
-                        GueltigBis = reader.IsDBNull(3) ? DateTime.MaxValue : reader.GetDateTime(3),
-                    };
-                    result[zuordnung.PersonId] = zuordnung;
+                        Id = reader.GetInt64(0),
+                        PersonId = reader.GetInt64(1),
+                        DatenId = reader.GetInt64(2),
+                        GueltigAb = reader.IsDBNull(3) ? DateTime.MinValue : reader.GetDateTime(3),
+                        GueltigBis = reader.IsDBNull(4) ? DateTime.MaxValue : reader.GetDateTime(4),
+                    });
                 }
             }
             return result;
@@ -150,28 +223,43 @@ namespace DrariRia
 
         /// <summary>
         /// Ordnet der Person die Daten zu: die bestehende Zuordnung zu diesen Daten erhält den Zeitraum, sonst wird eine
-        /// neue angelegt.
+        /// neue angelegt. Gibt die Id der Zuordnung zurück.
         /// </summary>
-        internal static void SaveZuordnung(VallaliaDbConnection connection, string table, string personColumn, DatenZuordnung zuordnung)
+        internal static long SaveZuordnung(VallaliaDbConnection connection, string table, string personColumn, DatenZuordnung zuordnung)
         {
-            EnsureZuordnungTable(connection, table, personColumn);
-            object gueltigAb = zuordnung.GueltigAb == DateTime.MinValue ? null : (object)zuordnung.GueltigAb;
-            object gueltigBis = zuordnung.GueltigBis == DateTime.MinValue || zuordnung.GueltigBis == DateTime.MaxValue ? null : (object)zuordnung.GueltigBis;
-            int updated = VallaliaDataConnector.ExecuteNonQuery(connection,
-                "UPDATE " + table + " SET gueltigab = @GueltigAb, gueltigbis = @GueltigBis, geloescht = FALSE WHERE " + personColumn + " = @PersonId AND datenid = @DatenId",
-                gueltigAb, gueltigBis, zuordnung.PersonId, zuordnung.DatenId);
-            if (updated == 0)
-                VallaliaDataConnector.ExecuteNonQuery(connection,
-                    "INSERT INTO " + table + " (" + personColumn + ", datenid, gueltigab, gueltigbis) VALUES (@PersonId, @DatenId, @GueltigAb, @GueltigBis)",
-                    zuordnung.PersonId, zuordnung.DatenId, gueltigAb, gueltigBis);
+            return SaveZuordnung(connection, table, personColumn, "datenid", zuordnung);
         }
 
-        private static void EnsureZuordnungTable(VallaliaDbConnection connection, string table, string personColumn)
+        /// <inheritdoc cref="SaveZuordnung(VallaliaDbConnection, string, string, DatenZuordnung)"/>
+        internal static long SaveZuordnung(VallaliaDbConnection connection, string table, string personColumn, string datenColumn, DatenZuordnung zuordnung)
+        {
+            EnsureZuordnungTable(connection, table, personColumn, datenColumn);
+            object gueltigAb = zuordnung.GueltigAb == DateTime.MinValue ? null : (object)zuordnung.GueltigAb;
+            object gueltigBis = zuordnung.GueltigBis == DateTime.MinValue || zuordnung.GueltigBis == DateTime.MaxValue ? null : (object)zuordnung.GueltigBis;
+            object id = VallaliaDataConnector.ExecuteScalar(connection,
+                "UPDATE " + table + " SET gueltigab = @GueltigAb, gueltigbis = @GueltigBis, geloescht = FALSE WHERE " + personColumn + " = @PersonId AND "
+                + datenColumn + " = @DatenId RETURNING id",
+                gueltigAb, gueltigBis, zuordnung.PersonId, zuordnung.DatenId);
+            if (id != null && !(id is DBNull))
+                return Convert.ToInt64(id);
+            return VallaliaDataConnector.ExecuteScalarLong(connection,
+                "INSERT INTO " + table + " (" + personColumn + ", " + datenColumn + ", gueltigab, gueltigbis) VALUES (@PersonId, @DatenId, @GueltigAb, @GueltigBis) RETURNING id",
+                zuordnung.PersonId, zuordnung.DatenId, gueltigAb, gueltigBis);
+        }
+
+        /// <summary>Markiert die Zuordnung mit der Id als gelöscht.</summary>
+        internal static void RemoveZuordnung(VallaliaDbConnection connection, string table, string personColumn, string datenColumn, long id)
+        {
+            EnsureZuordnungTable(connection, table, personColumn, datenColumn);
+            VallaliaDataConnector.ExecuteNonQuery(connection, "UPDATE " + table + " SET geloescht = TRUE WHERE id = @Id", id);
+        }
+
+        private static void EnsureZuordnungTable(VallaliaDbConnection connection, string table, string personColumn, string datenColumn)
         {
             if (connection.ServerType != ServerTypes.PostgreSQL)
                 return;
             VallaliaDataConnector.ExecuteNonQuery(connection, "CREATE TABLE IF NOT EXISTS " + table + " (id bigserial PRIMARY KEY, " + personColumn
-                + " bigint NOT NULL, datenid bigint NOT NULL, gueltigab timestamp, gueltigbis timestamp, geloescht boolean NOT NULL DEFAULT FALSE)");
+                + " bigint NOT NULL, " + datenColumn + " bigint NOT NULL, gueltigab timestamp, gueltigbis timestamp, geloescht boolean NOT NULL DEFAULT FALSE)");
         }
 
         #endregion

@@ -107,6 +107,46 @@ namespace Vallalia.Tests.Stammdaten
             }
         }
 
+        [Fact]
+        public void BankAccountsOfAPersonAreSavedAndLoadedWithTheirBank()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            long personId;
+            using (VallaliaDbConnection con = Open())
+            using (var pool = new ManagerPool("W:", con))
+            {
+                var bank = new Bank { Name = "Sparkasse Nord", BIC = "NOLADE21XXX" };
+                pool.GetManager<BankManager>().InsertNew(bank);
+                var person = new JuristischePerson();
+                person.Daten.Eigenschaft.Name1 = "Schmidt GmbH";
+                person.AddBankverbindungen(new Bankverbindung { IBAN = "DE02120300000000202051", Bank = bank }, new DateTime(2024, 1, 1), DateTime.MaxValue);
+                person.AddBankverbindungen(new Bankverbindung { IBAN = "DE88100900001234567892" }, new DateTime(2025, 1, 1), DateTime.MaxValue);
+                pool.GetManager<PersonManager>().SavePerson(person);
+                personId = person.Id;
+
+                // A removed account is no longer assigned after the next save.
+                person.Bankverbindungen[1].Geloescht = true;
+                pool.GetManager<PersonManager>().SavePerson(person);
+            }
+
+            using (VallaliaDbConnection con = Open())
+            using (var pool = new ManagerPool("W:", con))
+            {
+                PersonManager manager = pool.GetManager<PersonManager>();
+                Person person = manager.LoadPerson(personId);
+                manager.LoadBankverbindungen(person, false);
+                Assert.Equal(1, person.Bankverbindungen.Count);
+                StichtagZuordnung<Bankverbindung> konto = person.Bankverbindungen[0];
+                Assert.Equal(new DateTime(2024, 1, 1), konto.GueltigAb);
+                Assert.Null(konto.Eigenschaft.Bank);
+                pool.GetManager<BankverbindungManager>().LoadBank(konto.Eigenschaft, false);
+                Assert.Equal("Sparkasse Nord", konto.Eigenschaft.Bank.Name);
+                Assert.Equal("DE02120300000000202051", konto.Eigenschaft.IBAN);
+            }
+        }
+
         private VallaliaDbConnection Open()
         {
             var server = new NpgsqlConnectionStringBuilder(adminConnectionString);

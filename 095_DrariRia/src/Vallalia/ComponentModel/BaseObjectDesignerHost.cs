@@ -2,18 +2,19 @@ using System;
 using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Vallalia.Validators;
 
 namespace Vallalia.ComponentModel
 {
 	/// <summary>
 	/// Der Standort (<see cref="ISite"/>) der Stammdaten-Editoren: stellt den Editoren, Typkonvertern und Prüfern eines
-	/// Fensters das Laufwerk, das Fenster für Dialoge, den <see cref="DataLayerService"/> und die Prüfer bereit.
+	/// Fensters das Laufwerk, das Fenster für Dialoge, den <see cref="DataLayerService"/> und die Prüfer bereit, die das
+	/// Fenster über <see cref="ValidatorService"/> hinzufügt.
 	/// </summary>
 	public class BaseObjectDesignerHost : ISite, IDisposable
 	{
 		private readonly IWin32Window dialogOwner;
 		private readonly string laufwerk;
+		private readonly DateTime validatorStichtag;
 		private readonly BaseObjectValidatorService validatorService;
 		private readonly Configuration config = new Configuration();
 		private DataLayerService dataService;
@@ -26,15 +27,19 @@ namespace Vallalia.ComponentModel
 
 		/// <param name="dialogOwner">Das Fenster, über dem die Dialoge der Editoren erscheinen.</param>
 		/// <param name="laufwerk">Das Laufwerk der Daten.</param>
-		/// <param name="validatorStichtag">Der Stichtag, zu dem die Prüfer der natürlichen Personen prüfen.</param>
+		/// <param name="validatorStichtag">Der Stichtag, zu dem die Prüfer prüfen.</param>
 		public BaseObjectDesignerHost(IWin32Window dialogOwner, string laufwerk, DateTime validatorStichtag)
 		{
 			this.dialogOwner = dialogOwner;
 			this.laufwerk = laufwerk;
+			this.validatorStichtag = validatorStichtag;
 			this.validatorService = new BaseObjectValidatorService(this);
-			this.validatorService.AddValidator(RequiredPropertyValidator.Default);
-			this.validatorService.AddValidator(new AnschriftValidator(this));
-			this.validatorService.AddValidator(new NatuerlichePersonValidator(this, validatorStichtag));
+		}
+
+		/// <summary>Der Stichtag, zu dem die Prüfer des Fensters prüfen (<see cref="DateTime.MinValue"/>: keiner).</summary>
+		public DateTime ValidatorStichtag
+		{
+			get { return validatorStichtag; }
 		}
 
 		/// <summary>Die Einstellungen der Listen dieses Fensters.</summary>

@@ -45,6 +45,12 @@ namespace Vallalia.ComponentModel
 
 		public IServiceProvider ServiceProvider { get; set; }
 
+		/// <summary>Die Beschreibung der Eigenschaft <paramref name="name"/> des Objekts (für die Prüfergebnisse).</summary>
+		protected static PropertyDescriptor GetProperty(object instance, string name)
+		{
+			return instance == null ? null : TypeDescriptor.GetProperties(instance)[name];
+		}
+
 		public virtual ValidationResult Validate(BaseObject instance, PropertyDescriptor parentProperty, PropertyDescriptor propertyDescriptor)
 		{
 			return ValidationResult.Ok;

@@ -871,19 +871,19 @@ namespace DrariRia.Controls.Edit
 					if (this.IndentState)
 					{
 						if (isOverImg)
-							e.Graphics.DrawImage(Vallalia.Properties.Resources.expand_hover2, 
+							e.Graphics.DrawImage(Images.expand_hover2, 
 								new Rectangle(1, 1, 16, 16), new Rectangle(0, 0, 16, 16), GraphicsUnit.Pixel);
 						else
-							e.Graphics.DrawImage(Vallalia.Properties.Resources.expand2,
+							e.Graphics.DrawImage(Images.expand2,
 								new Rectangle(1, 1, 16, 16), new Rectangle(0, 0, 16, 16), GraphicsUnit.Pixel);
 					}
 					else
 					{
 						if (isOverImg)
-							e.Graphics.DrawImage(Vallalia.Properties.Resources.collapse_hover2,
+							e.Graphics.DrawImage(Images.collapse_hover2,
 								new Rectangle(1, 1, 16, 16), new Rectangle(0, 0, 16, 16), GraphicsUnit.Pixel);
 						else
-							e.Graphics.DrawImage(Vallalia.Properties.Resources.collapse2,
+							e.Graphics.DrawImage(Images.collapse2,
 								new Rectangle(1, 1, 16, 16), new Rectangle(0, 0, 16, 16), GraphicsUnit.Pixel);
 					}
 					// The header text starts after the 20 pixel indent area, then 3 pixels of
@@ -908,7 +908,7 @@ namespace DrariRia.Controls.Edit
 				// values with no bound field.
 				if (!string.IsNullOrEmpty(this.unknowPropErrorText))
 				{
-					var img = Vallalia.Properties.Resources.Error;
+					var img = Images.Error;
 					e.Graphics.PageUnit = GraphicsUnit.Pixel;
 					e.Graphics.DrawImage(img, this.Width - img.Width, 0);
 				}

@@ -1,0 +1,11 @@
+using Vallalia;
+
+namespace DrariRia.Design
+{
+    /// <summary>
+    /// Der Filter der gelöschten Objekte für Listen beliebiger Objekte.
+    /// </summary>
+    internal class DeletedFilter : DeletedFilter<BaseObject>
+    {
+    }
+}
