@@ -3,3 +3,4 @@
 namespace Vallalia.BusinessObjects.CommonTypes { }
 namespace Vallalia.BusinessObjects.Rechnungswesen { }
 namespace Vallalia.Data.Rechnungswesen.Data { }
+namespace Vallalia.Repository { }

@@ -184,11 +184,11 @@ namespace Vallalia.Workflow
 
         public WorkflowPrivilege GetMandantPrivileges(IWorkflowUser user, long mandantId)
         {
-            // Null users and account types other than User and WebUser always get Empty. Nothing
+            // Null users and account types other than Sachbearbeiter and WebUser always get Empty. Nothing
             // is cached for them.
             switch (user?.Type)
             {
-                case AccountType.User:
+                case AccountType.Sachbearbeiter:
                 case AccountType.WebUser:
                     break;
                 default:
@@ -206,8 +206,8 @@ namespace Vallalia.Workflow
 
                 // LoadPrivileges runs while the lock is held, so slow loads serialise all
                 // privilege lookups.
-                dict.Add(mandantId, p = LoadPrivileges(user, mandantId));
-                return p;
+                dict.Add(mandantId, LoadPrivileges(user, mandantId));
+                return dict[mandantId];
             }
         }
 

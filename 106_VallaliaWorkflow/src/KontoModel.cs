@@ -22,6 +22,18 @@ namespace Vallalia.Workflow
         }
 
         /// <summary>
+        /// Ledger account with its tax key; the simple account's display values (as the chart shows them) come
+        /// before the current period's data and the account's own values.
+        /// </summary>
+        public KontoModel(Sachkonto sachkonto, SachkontoSimple sachkontoSimple, SteuerschluesselModel steuerschluessel)
+            : this(sachkonto ?? throw new ArgumentNullException(nameof(sachkonto)), sachkontoSimple?.DisplayNummer ?? sachkonto.Nummer,
+                  sachkontoSimple?.BezeichnungFremd ?? sachkonto.CurrentDaten?.BezeichnungFremd ?? sachkonto.BezeichnungFremd, sachkonto.BelegOnline)
+        {
+            Bezeichnung = sachkontoSimple?.BezeichnungFibu ?? sachkonto.CurrentDaten?.BezeichnungFibu ?? sachkonto.BezeichnungFibu;
+            Steuerschluessel = steuerschluessel;
+        }
+
+        /// <summary>
         /// The null check is inside the chained call, so it runs before personenkonto is
         /// dereferenced.
         /// </summary>
@@ -56,7 +68,7 @@ namespace Vallalia.Workflow
         public Konto Konto { get; }
         public PersonenDatenModel PersonenDaten { get; }
         /// <summary>
-        /// Never set by the constructor shown, so for person accounts it stays null.
+        /// Set for ledger accounts; for person accounts it stays null.
         /// </summary>
         public SteuerschluesselModel Steuerschluessel { get; }
     }

@@ -124,11 +124,11 @@ namespace Vallalia.Workflow
         /// Web accounts fall back to the stored base value instead of the user's own ids.
         /// </summary>
         [ReadOnly(true)]
-        public override long SachbearbeiterId => this.User != null && user.Type != AccountType.Web
+        public override long SachbearbeiterId => this.User != null && user.Type != AccountType.WebUser
             ? this.User.SbId : base.SachbearbeiterId;
 
         [ReadOnly(true)]
-        public override long WebAnwenderId => this.User != null && user.Type != AccountType.Web
+        public override long WebAnwenderId => this.User != null && user.Type != AccountType.WebUser
             ? this.User.WebId : base.WebAnwenderId;
 
         [ReadOnly(true)]

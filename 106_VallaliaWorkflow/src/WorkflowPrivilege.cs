@@ -242,23 +242,23 @@ namespace Vallalia.Workflow
 		}
 
 		/// <summary>
-		/// Default and Native modes need the installation drive to find the user; Integrated
-		/// ignores it.
+		/// The classic clerk and file logons need the installation drive to find the user; the web
+		/// user logon ignores it.
 		/// </summary>
 		private static IAccount GetAccount(string? laufwerk)
 		{
 			IAccount ret;
 			switch (AuthContext.Mode)
 			{
-				case AuthenticationMode.Default:
-				case AuthenticationMode.Native:
+				case AuthenticationMode.ClassicSachbearbeiter:
+				case AuthenticationMode.ClassicFileFallback:
 					if (string.IsNullOrEmpty(laufwerk))
 					{
 						throw new ArgumentException("Kein Installationslaufwerk angegeben.");
 					}
 					ret = AuthContext.GetAuthenticatedUser(laufwerk!, false);
 					break;
-				case AuthenticationMode.Integrated:
+				case AuthenticationMode.WebUser:
 					ret = AuthContext.GetAuthenticatedUser();
 					break;
 				default:

@@ -143,6 +143,14 @@ namespace Vallalia
 			get { return Id == 0; }
 		}
 
+		/// <summary>When the object was last saved: the change time, or the creation time if it was never changed.</summary>
+		[Browsable(false)]
+		[ListBrowsable(false)]
+		public DateTime LastSaveTime
+		{
+			get { return GeaendertAm > ErstelltAm ? GeaendertAm : ErstelltAm; }
+		}
+
 		/// <summary>True between BeginInit and the matching EndInit.</summary>
 		[Browsable(false)]
 		[ListBrowsable(false)]

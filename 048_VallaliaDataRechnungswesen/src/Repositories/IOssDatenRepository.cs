@@ -44,8 +44,8 @@ namespace Vallalia.Data.Rechnungswesen.Repositories
         Dictionary<long, Models.Oss.OssMeldungExport> LoadOssMeldungen(long mandantId, bool includeBuchungen, int jahr = 0, int quartal = 0);
         void SaveOssMeldungen(IEnumerable<Models.Oss.OssMeldungExport> ossMeldungenExporte);
 
-        Dictionary<long, Stammdaten.Config> LoadOssConfigs(long mandantId, string anwender, string programm, string abschnitt);
-        void SaveOssSetting(IEnumerable<Stammdaten.Config> configs);
+        Dictionary<long, DrariRia.Config> LoadOssConfigs(long mandantId, string anwender, string programm, string abschnitt);
+        void SaveOssSetting(IEnumerable<DrariRia.Config> configs);
 
         /// <summary>
         /// isPostgres picks the database flavour of the provider returned.

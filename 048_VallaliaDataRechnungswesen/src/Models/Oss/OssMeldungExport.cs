@@ -426,12 +426,12 @@ namespace Vallalia.Data.Rechnungswesen.Models.Oss
                     }
                 }
 
-                // Every sales type other than Undefiniert gets an entry, even without bookings, so
+                // Every sales type other than Unknown gets an entry, even without bookings, so
                 // the per-branch view always lists all sales types. The placeholder set holds one
                 // null branch, so readers must allow for a null OssNiederlWarenl.
                 foreach (SondermeldungOSSUmsatzArten ua in Enum.GetValues(typeof(SondermeldungOSSUmsatzArten)))
                 {
-                    if (ua != SondermeldungOSSUmsatzArten.Undefiniert && !_umsatzartenDict.ContainsKey(ua))
+                    if (ua != SondermeldungOSSUmsatzArten.Unknown && !_umsatzartenDict.ContainsKey(ua))
                     {
                         _umsatzartenDict.Add(ua, new HashSet<OssNiederlWarenl> { null });
                     }
