@@ -87,19 +87,19 @@ namespace Vallalia.Common
             {
                 case MessageBoxIcon.Hand: // aka Error
                     iconBox.Image = Resources.error.ToBitmap();
-                    beepType = Win32.BeepType.Icon_Hand;
+                    beepType = Win32.BeepType.IconHand;
                     break;
                 case MessageBoxIcon.Exclamation: // aka Warning
                     iconBox.Image = Resources.warning.ToBitmap();
-                    beepType = Win32.BeepType.Icon_Exclamation;
+                    beepType = Win32.BeepType.IconExclamation;
                     break;
                 case MessageBoxIcon.Asterisk: // aka Information
                     iconBox.Image = Resources.info.ToBitmap();
-                    beepType = Win32.BeepType.Icon_Asterisk;
+                    beepType = Win32.BeepType.IconAsterisk;
                     break;
                 case MessageBoxIcon.Question:
                     iconBox.Image = Resources.question.ToBitmap();
-                    beepType = Win32.BeepType.Icon_Question;
+                    beepType = Win32.BeepType.IconQuestion;
                     break;
                 case MessageBoxIcon.None:
                 default:

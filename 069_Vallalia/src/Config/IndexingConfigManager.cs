@@ -11,6 +11,7 @@ using System.Security.Cryptography;
 using System.Security.Principal;
 using System.Text;
 using System.Xml;
+using Path = System.IO.Path;
 
 namespace Vallalia.Config {
     /// <summary>

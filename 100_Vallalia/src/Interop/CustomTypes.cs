@@ -22,6 +22,9 @@ namespace Vallalia.Interop
     [Serializable, StructLayout(LayoutKind.Sequential)]
     internal struct MSG
     {
+        /// <summary>Die Nachricht, mit der ein inaktives Fenster per Mausklick aktiviert wird.</summary>
+        internal const int WM_MOUSEACTIVATE = 0x0021;
+
         public IntPtr Hwnd;
         public int Message;
         public IntPtr WParam;

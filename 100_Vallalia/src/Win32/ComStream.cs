@@ -146,7 +146,7 @@ namespace Vallalia.Win32
 		void IStream.Stat(out System.Runtime.InteropServices.ComTypes.STATSTG pstatstg, int grfStatFlag)
 		{
 			pstatstg = new System.Runtime.InteropServices.ComTypes.STATSTG();
-			pstatstg.type = (int)STGTY.STGTY_STREAM;
+			pstatstg.type = (int)Vallalia.Interop.STGTY.STREAM;
 
 			if (baseStream.CanSeek) {
 				pstatstg.cbSize = baseStream.Length;

@@ -1,0 +1,31 @@
+using System.Drawing;
+
+namespace Vallalia.Win32
+{
+	/// <summary>
+	/// Die Symbole (16x16) der eigenen Dateiformate. Wie bei Ressourcen liefert jeder Zugriff ein neues Bild;
+	/// die Bilder des ersten Commits fehlen, es sind leere Platzhalter.
+	/// </summary>
+	internal static class VallaliaFileIconsSmall
+	{
+		internal static Bitmap GenericDocument
+		{
+			get { return new Bitmap(16, 16); }
+		}
+
+		internal static Bitmap VallaliaDoc
+		{
+			get { return new Bitmap(16, 16); }
+		}
+
+		internal static Bitmap Mail
+		{
+			get { return new Bitmap(16, 16); }
+		}
+
+		internal static Bitmap Hci
+		{
+			get { return new Bitmap(16, 16); }
+		}
+	}
+}
