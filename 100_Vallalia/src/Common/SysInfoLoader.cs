@@ -13,7 +13,7 @@ namespace Vallalia.Common
     using Vallalia.Interop;
     using Vallalia.Win32;
     using Microsoft.Win32;
-    using MyOSVersion;
+    using MyOSVersion = Vallalia.Win32.MyOSVersion;
 
     /// <summary>
     /// Softwareumgebung und Laufwerkseigenschaften ermitteln
