@@ -39,7 +39,7 @@ namespace Vallalia.Kanzlei.Laufzettel
                     var dataType = GetDataType(Funktion);
                     // A data type can be set freely only when the function has no fixed type;
                     // otherwise other values are ignored.
-                    if (dataType == LaufzettelDataType.Unknown || dataType == value)
+                    if (dataType == LaufzettelDataType.None || dataType == value)
                     {
                         base.Datentyp = value;
                     }
@@ -63,23 +63,23 @@ namespace Vallalia.Kanzlei.Laufzettel
         /// <summary>
         /// These three are computed when read, so they are never stored or edited.
         /// </summary>
-        public bool ReadOnly => Funktion == LaufzettelFunction.RechnungNettoBetrag || Funktion == LaufzettelFunction.AccountingVerbleibtbetrag || Funktion == LaufzettelFunction.AccountingErfNr;
+        public bool ReadOnly => Funktion == LaufzettelFunction.AusgabeRechnungsbetrag || Funktion == LaufzettelFunction.AusgabeRechnungDifferenz || Funktion == LaufzettelFunction.Erfassungsnummer;
 
         private LaufzettelDataType GetDataType(LaufzettelFunction func)
         {
             switch (func)
             {
-                case LaufzettelFunction.AccountingKonto:
-                case LaufzettelFunction.AccountingKostenstelle:
-                case LaufzettelFunction.AccountingErfNr:
-                case LaufzettelFunction.AccountingKostentraeger:
+                case LaufzettelFunction.AuswahlKonto:
+                case LaufzettelFunction.AuswahlKostenstelle:
+                case LaufzettelFunction.Erfassungsnummer:
+                case LaufzettelFunction.AuswahlKostentraeger:
                     return LaufzettelDataType.Integer;
-                case LaufzettelFunction.AccountingBetrag:
-                case LaufzettelFunction.RechnungNettoBetrag:
-                case LaufzettelFunction.AccountingVerbleibtbetrag:
+                case LaufzettelFunction.EingabeBetragAufteilung:
+                case LaufzettelFunction.AusgabeRechnungsbetrag:
+                case LaufzettelFunction.AusgabeRechnungDifferenz:
                     return LaufzettelDataType.Decimal;
                 default:
-                    return LaufzettelDataType.Unknown;
+                    return LaufzettelDataType.None;
             }
         }
     }
