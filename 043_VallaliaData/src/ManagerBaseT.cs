@@ -165,7 +165,7 @@ namespace Vallalia.Data
             return attribute == null || attribute.Browsable;
         }
 
-        private static object ToPropertyValue(object value, Type type)
+        protected static object ToPropertyValue(object value, Type type)
         {
             Type target = Nullable.GetUnderlyingType(type) ?? type;
             if (target.IsInstanceOfType(value))
@@ -210,7 +210,7 @@ namespace Vallalia.Data
         }
 
         /// <summary>Speichert ein Objekt: neu, geändert oder zum Löschen markiert.</summary>
-        public void Save(T obj)
+        public virtual void Save(T obj)
         {
             if (obj == null)
                 throw new ArgumentNullException(nameof(obj));
@@ -235,19 +235,22 @@ namespace Vallalia.Data
         }
 
         /// <summary>Markiert das Objekt mit der Id als gelöscht.</summary>
-        public void RemoveExisting(long id)
+        /// <returns><c>true</c>, wenn es das Objekt gab und es nicht schon gelöscht war.</returns>
+        public virtual bool RemoveExisting(long id)
         {
-            SetGeloescht(id, true);
+            return SetGeloescht(id, true);
         }
 
         /// <summary>Markiert das Objekt als gelöscht.</summary>
-        public void RemoveExisting(T obj)
+        /// <returns><c>true</c>, wenn es das Objekt gab und es nicht schon gelöscht war.</returns>
+        public bool RemoveExisting(T obj)
         {
             if (obj == null)
                 throw new ArgumentNullException(nameof(obj));
-            SetGeloescht(obj.Id, true);
+            bool removed = RemoveExisting(obj.Id);
             obj.Geloescht = true;
             obj.Changed = false;
+            return removed;
         }
 
         /// <summary>Holt ein gelöschtes Objekt zurück.</summary>
@@ -256,10 +259,11 @@ namespace Vallalia.Data
             SetGeloescht(id, false);
         }
 
-        private void SetGeloescht(long id, bool geloescht)
+        private bool SetGeloescht(long id, bool geloescht)
         {
             EnsureTable(typeof(T));
-            VallaliaDataConnector.ExecuteNonQuery(Connection, "UPDATE " + TableName + " SET geloescht = @Geloescht WHERE id = @Id", geloescht, id);
+            return VallaliaDataConnector.ExecuteNonQuery(Connection, "UPDATE " + TableName + " SET geloescht = @Geloescht WHERE id = @Id AND geloescht <> @Bisher",
+                geloescht, id, geloescht) > 0;
         }
 
         private static object ToDbValue(object value)
@@ -276,7 +280,7 @@ namespace Vallalia.Data
         /// von <see cref="BaseObject"/> nur Id, Löschkennzeichen und Protokollfelder. Die Kennzeichen „…Loaded“, ob ein
         /// Bezug geladen ist, gehören zum Objekt im Speicher und werden nicht gespeichert.
         /// </summary>
-        private static PropertyInfo[] GetColumns(Type type)
+        protected static PropertyInfo[] GetColumns(Type type)
         {
             lock (columnCache)
             {

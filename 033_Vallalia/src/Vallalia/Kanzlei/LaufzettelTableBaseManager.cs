@@ -34,29 +34,6 @@ namespace Vallalia.Kanzlei
 		}
 
 		/// <summary>
-		/// Markiert die Laufzettel-Vorlage als gelöscht.
-		/// </summary>
-		/// <returns><c>true</c>, wenn es sie gab und sie nicht schon gelöscht war.</returns>
-		public new virtual bool RemoveExisting(long laufzetteltableBaseId)
-		{
-			if (!LoadList(new[] { laufzetteltableBaseId }).ContainsKey(laufzetteltableBaseId))
-				return false;
-			base.RemoveExisting(laufzetteltableBaseId);
-			return true;
-		}
-
-		/// <inheritdoc cref="RemoveExisting(long)"/>
-		public new bool RemoveExisting(LaufzettelTableBase laufzetteltableBase)
-		{
-			if (laufzetteltableBase == null)
-				throw new ArgumentNullException(nameof(laufzetteltableBase));
-			bool removed = RemoveExisting(laufzetteltableBase.Id);
-			laufzetteltableBase.Geloescht = true;
-			laufzetteltableBase.Changed = false;
-			return removed;
-		}
-
-		/// <summary>
 		/// Lädt die Tabellen der Vorlagen als <typeparamref name="T"/>, soweit sie noch nicht geladen sind.
 		/// </summary>
 		public void LoadTabelle<T>(IEnumerable items) where T : TableBase, new()

@@ -45,32 +45,15 @@ namespace Vallalia.Rechnungswesen
             get { return string.Join(", ", StandardFields.Select(p => StandardFromList + "." + p.Name.ToLowerInvariant())); }
         }
 
-        /// <summary>
-        /// Die Spalten der Buchung: ihre öffentlichen les- und schreibbaren Eigenschaften einfacher Typen, von
-        /// <see cref="BaseObject"/> nur Id, Löschkennzeichen und Protokollfelder (wie sie <see cref="ManagerBase{T}"/> speichert).
-        /// </summary>
+        /// <summary>Die Spalten der Buchung, wie sie <see cref="ManagerBase{T}"/> speichert, die Id zuerst.</summary>
         private static PropertyInfo[] StandardFields
         {
             get
             {
                 if (standardFields == null)
-                {
-                    string[] baseColumns = { "Id", "Geloescht", "ErstelltVon", "ErstelltAm", "GeaendertVon", "GeaendertAm", "ErstelltVonFirmaId" };
-                    standardFields = typeof(BuchungBilanzBase).GetProperties(BindingFlags.Public | BindingFlags.Instance)
-                        .Where(p => p.CanRead && p.CanWrite && p.GetSetMethod() != null && p.GetIndexParameters().Length == 0 && IsSimple(p.PropertyType))
-                        .Where(p => p.DeclaringType != typeof(BaseObject) || baseColumns.Contains(p.Name))
-                        .OrderBy(p => p.Name == "Id" ? 0 : 1)
-                        .ToArray();
-                }
+                    standardFields = GetColumns(typeof(BuchungBilanzBase)).OrderBy(p => p.Name == "Id" ? 0 : 1).ToArray();
                 return standardFields;
             }
-        }
-
-        private static bool IsSimple(Type type)
-        {
-            type = Nullable.GetUnderlyingType(type) ?? type;
-            return type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal) || type == typeof(DateTime)
-                || type == typeof(Guid) || type == typeof(byte[]);
         }
 
         /// <summary>Liest die Spalten von <see cref="StandardFieldList"/> ab der ersten Spalte in die Buchung.</summary>
@@ -94,14 +77,8 @@ namespace Vallalia.Rechnungswesen
             for (int i = 0; i < fields.Length; i++)
             {
                 object value = reader.GetValue(startIndex + i);
-                if (value == null || value is DBNull)
-                    continue;
-                Type target = Nullable.GetUnderlyingType(fields[i].PropertyType) ?? fields[i].PropertyType;
-                if (target.IsEnum)
-                    value = Enum.ToObject(target, Convert.ToInt64(value));
-                else if (!target.IsInstanceOfType(value))
-                    value = Convert.ChangeType(value, target);
-                fields[i].SetValue(buchung, value);
+                if (value != null && !(value is DBNull))
+                    fields[i].SetValue(buchung, ToPropertyValue(value, fields[i].PropertyType));
             }
             buchung.EndInit();
             buchung.Changed = false;
