@@ -353,7 +353,7 @@ namespace Vallalia.Anlag.Lib
 
             AfaBuchungEStG pAhkAbzug = wg.BuchungSbCollection.FindLetztenUebertragWg(zr.Beginn, fibuBuchung.Datum);
 
-            if (fibuBuchung.GrundAhkAbzug == AfaGrundAhkAbzug.keine)
+            if (fibuBuchung.GrundAhkAbzug == AfaGrundAhkAbzug.Kein)
                 throw new Exception("Der Grund des AHK-Abzugs muss angegeben werden");
 
 

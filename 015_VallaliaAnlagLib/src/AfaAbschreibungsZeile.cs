@@ -574,7 +574,7 @@ namespace Vallalia.Anlag.Lib
             get 
             {
                 // "Keiner" is shown as an empty string instead of its description.
-                if (basisBuchung.GrundAhkAbzug == AfaGrundAhkAbzug.Keiner)
+                if (basisBuchung.GrundAhkAbzug == AfaGrundAhkAbzug.Kein)
                 {
                     return string.Empty;
                 }

@@ -498,7 +498,7 @@ namespace Vallalia.Anlag.Lib
         {
             // No reason for the deduction: a contribution (Einlage) shows the text of its booking
             // type, every other booking shows empty text.
-            get { if (this.basisBuchung.GrundAhkAbzug == AfaGrundAhkAbzug.keine) { if (this.basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Einlage) { return converter.ConvertToString(AfaWgBuchungsart.Einlage); } return string.Empty; } return converter.ConvertToString(this.basisBuchung.GrundAhkAbzug); }
+            get { if (this.basisBuchung.GrundAhkAbzug == AfaGrundAhkAbzug.Kein) { if (this.basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Einlage) { return converter.ConvertToString(AfaWgBuchungsart.Einlage); } return string.Empty; } return converter.ConvertToString(this.basisBuchung.GrundAhkAbzug); }
         }
 
         private decimal bemessungsgrundlage;

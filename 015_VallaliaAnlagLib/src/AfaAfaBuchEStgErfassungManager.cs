@@ -47,12 +47,12 @@ namespace Vallalia.Anlag.Lib
             {
                 // Filters on AfaBuchungEStGId, not AfaBuchungId as for the commercial balance
                 // sheet data.
-                sql = "SELECT " + fieldList + " FROM " + fromList + " WHERE AfaBuchungEStGId in ( " + VallaliaDbUtils.JoinCollection(buchIds, ServerTypes.Oracle) + ")";
+                sql = "SELECT " + fieldList + " FROM " + fromList + " WHERE AfaBuchungEStGId in ( " + VallaliaDbUtils.JoinCollection(buchIds, ServerTypes.PostgreSQL) + ")";
             }
             else
             {
                 // Without includeDeleted, rows marked deleted are left out.
-                sql = "SELECT " + fieldList + " FROM " + fromList + " WHERE AfaBuchungEStGId in ( " + VallaliaDbUtils.JoinCollection(buchIds, ServerTypes.Oracle) + ") AND geloescht = false";
+                sql = "SELECT " + fieldList + " FROM " + fromList + " WHERE AfaBuchungEStGId in ( " + VallaliaDbUtils.JoinCollection(buchIds, ServerTypes.PostgreSQL) + ") AND geloescht = false";
             }
 
             // Deferred: the query runs on first enumeration, and the connection stays busy until

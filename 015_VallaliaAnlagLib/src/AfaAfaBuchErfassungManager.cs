@@ -46,14 +46,14 @@ namespace Vallalia.Anlag.Lib
 
             if (includeDeleted)
             {
-                // The IDs are placed straight into the IN list with Oracle formatting; an empty ID
+                // The IDs are placed straight into the IN list with PostgreSQL formatting; an empty ID
                 // list gives an empty IN clause.
-                sql = "SELECT " + fieldList + " FROM " + fromList + " WHERE AfaBuchungId in ( " + VallaliaDbUtils.JoinCollection(buchIds, ServerTypes.Oracle) + ")";
+                sql = "SELECT " + fieldList + " FROM " + fromList + " WHERE AfaBuchungId in ( " + VallaliaDbUtils.JoinCollection(buchIds, ServerTypes.PostgreSQL) + ")";
             }
             else
             {
                 // Without includeDeleted, rows marked deleted are filtered out.
-                sql = "SELECT " + fieldList + " FROM " + fromList + " WHERE AfaBuchungId in ( " + VallaliaDbUtils.JoinCollection(buchIds, ServerTypes.Oracle) + ") AND geloescht = false";
+                sql = "SELECT " + fieldList + " FROM " + fromList + " WHERE AfaBuchungId in ( " + VallaliaDbUtils.JoinCollection(buchIds, ServerTypes.PostgreSQL) + ") AND geloescht = false";
             }
 
             // Lazy iterator: the query runs only while the caller enumerates, and the reader stays

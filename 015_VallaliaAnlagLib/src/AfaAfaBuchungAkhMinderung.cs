@@ -16,7 +16,7 @@ namespace Vallalia.Anlag.Lib
         #endregion
 
         /// <summary>
-        /// Valid only with a non-zero amount and a reason other than Keine; negative amounts are
+        /// Valid only with a non-zero amount and a reason other than Kein; negative amounts are
         /// allowed.
         /// </summary>
         public bool IsValid
@@ -28,7 +28,7 @@ namespace Vallalia.Anlag.Lib
                     return false;
                 }
 
-                if (this.GrundAhkAbzug == AfaGrundAhkAbzug.Keine)
+                if (this.GrundAhkAbzug == AfaGrundAhkAbzug.Kein)
                 {
                     return false;
                 }

@@ -82,7 +82,7 @@ namespace Vallalia.Anlag.Lib
 
             // Rows are grouped by each item's own WirtschaftsgutId. Ids with no rows get no key,
             // so callers must use TryGetValue.
-            String sql = "SELECT " + StandardFieldList + " FROM " + StandardFromList + " WHERE wirtschaftsgutid in ( " + VallaliaDbUtils.JoinCollection(wgIds, ServerTypes.SqlServer) + ")";
+            String sql = "SELECT " + StandardFieldList + " FROM " + StandardFromList + " WHERE wirtschaftsgutid in ( " + VallaliaDbUtils.JoinCollection(wgIds, ServerTypes.MSSQL) + ")";
             if (!includeDeleted)
                 sql += " AND geloescht = false";
 

@@ -62,7 +62,7 @@ namespace Vallalia.Anlag.Lib
 				var result = new List<T>();
 
 				// An empty wgIds collection yields "IN ( )"; callers pass at least one id.
-				var sql = "SELECT " + StandardFieldList + " FROM " + StandardFromList + " WHERE WirtschaftsgutId in ( " + wgIds.JoinCollection(ServerTypes.MSAccess) + ")";
+				var sql = "SELECT " + StandardFieldList + " FROM " + StandardFromList + " WHERE WirtschaftsgutId in ( " + wgIds.JoinCollection(ServerTypes.Access) + ")";
 
 				if (!includeDeleted)
 					sql += " AND geloescht = false";

@@ -41,7 +41,7 @@ namespace Vallalia.Anlag.Lib
                 List<T> list = new List<T>();
                 // An empty wgIds gives an empty IN list. How that list is rendered depends on
                 // JoinCollection.
-                string sqlInClause = VallaliaDbUtils.JoinCollection(wgIds, ServerTypes.SqlServer);
+                string sqlInClause = VallaliaDbUtils.JoinCollection(wgIds, ServerTypes.MSSQL);
                 string sql = "SELECT " + StandardFieldList + " FROM " + StandardFromList + " WHERE WirtschaftsgutId in ( " + sqlInClause + ")";
                 if (!includeDeleted)
                 {

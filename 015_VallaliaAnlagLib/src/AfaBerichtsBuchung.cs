@@ -167,7 +167,7 @@ namespace Vallalia.Anlag.Lib
 				// With no reduction reason on the posting, a Zuschreibung still records
 				// BetriebsveraeusserungImJahr. Any other reason is recorded as given. Other
 				// posting types without a reason leave the list empty.
-				if (buchEst.GrundAhkAbzug == AfaGrundAhkAbzug.Keine)
+				if (buchEst.GrundAhkAbzug == AfaGrundAhkAbzug.Kein)
 				{
 					if (buchEst.AfaBuchungsart == AfaWgBuchungsart.Zuschreibung)
 					{
@@ -278,7 +278,7 @@ namespace Vallalia.Anlag.Lib
 
 				// Same reason rule as for the tax posting. A Zuschreibung without a reason records
 				// BetriebsveraeusserungImJahr.
-				if (buchHb.GrundAhkAbzug == AfaGrundAhkAbzug.Keine)
+				if (buchHb.GrundAhkAbzug == AfaGrundAhkAbzug.Kein)
 				{
 					if (buchHb.AfaBuchungsart == AfaWgBuchungsart.Zuschreibung)
 					{

@@ -381,7 +381,7 @@ namespace Vallalia.Anlag.Lib
                 {
                     summeZuschuesse += afabuch.AHKAbzugsbetrag;
 
-                    if (afabuch.GrundAhkAbzug == AfaGrundAhkAbzug.Keine)
+                    if (afabuch.GrundAhkAbzug == AfaGrundAhkAbzug.Kein)
                     {
                         verdichtetBuchung.AddGrundAhkAbzugsbetrag(AfaGrundAhkAbzug.Gewoehnliche);
                     }
@@ -402,9 +402,9 @@ namespace Vallalia.Anlag.Lib
                 else if (afabuch.AfaBuchungsart == AfaWgBuchungsart.Altbestand
                     || afabuch.AfaBuchungsart == AfaWgBuchungsart.AltbestandUnvollstaendig)
                 {
-                    if (afabuch.GrundAhkAbzug == AfaGrundAhkAbzug.Keine)
+                    if (afabuch.GrundAhkAbzug == AfaGrundAhkAbzug.Kein)
                     {
-                        verdichtetBuchung.ReplaceGrundAhkAbzugsbetrag(AfaGrundAhkAbzug.Keine, AfaGrundAhkAbzug.Gewoehnliche);
+                        verdichtetBuchung.ReplaceGrundAhkAbzugsbetrag(AfaGrundAhkAbzug.Kein, AfaGrundAhkAbzug.Gewoehnliche);
                     }
                     else
                     {

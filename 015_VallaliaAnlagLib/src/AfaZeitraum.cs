@@ -133,12 +133,12 @@ namespace Vallalia.Anlag.Lib
             sperrKzFibu = sperrKzVbFibu;
             if (!sperrKzFibu)
             {
-                sperrKzFibu = wj.StatusFiBu == WirtschaftsjahrStatus.GeschlossenFuerFiBu ? true : false;
+                sperrKzFibu = wj.StatusFiBu == WirtschaftsjahrStatus.Gesperrt ? true : false;
             }
             sperrKzBilanz = sperrKzVbJahresabschluss;
             if (!sperrKzBilanz)
             {
-                sperrKzBilanz = wj.Status == WirtschaftsjahrStatus.GeschlossenFuerManuelleAnpassung ? true : false;
+                sperrKzBilanz = wj.Status == WirtschaftsjahrStatus.Gesperrt ? true : false;
             }
             existsBilanzBuchungBase = existsBilanzBuchungen;
             this.isFibuMaskeAktiv = isFibuMaskeAktiv;
@@ -1053,7 +1053,7 @@ namespace Vallalia.Anlag.Lib
             foreach (AfaZeitraum zr in list)
             {
                 if (zr.BasisWirtschaftsjahr != null && 
-                    zr.BasisWirtschaftsjahr.Status == WirtschaftsjahrStatus.Neu)
+                    zr.BasisWirtschaftsjahr.Status == WirtschaftsjahrStatus.Aktuell)
                 {
                     return zr;
                 }
