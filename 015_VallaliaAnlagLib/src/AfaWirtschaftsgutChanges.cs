@@ -35,7 +35,7 @@ namespace Vallalia.Anlag.Lib
                 if (base.ChangedAfaArtHb != value)
                 {
                     base.ChangedAfaArtHb = value;
-                    base.ChangedTyp |= AfaWgChangedTyp.Afaart;
+                    base.ChangedTyp |= AfaWgChangedTyp.AfaArt;
                 }
             }
         }
@@ -53,7 +53,7 @@ namespace Vallalia.Anlag.Lib
                     base.ChangedAfaArtSb = value;
                     // The tax-balance method sets the Afaich flag, and
                     // GetValidWirtschaftsgutChanges checks that flag for the tax balance.
-                    base.ChangedTyp |= AfaWgChangedTyp.Afaich;
+                    base.ChangedTyp |= AfaWgChangedTyp.AfaArtHgb;
                 }
             }
         }
@@ -69,7 +69,7 @@ namespace Vallalia.Anlag.Lib
                 if (base.ChangedAfaArtSonder != value)
                 {
                     base.ChangedAfaArtSonder = value;
-                    base.ChangedTyp |= AfaWgChangedTyp.Afasons;
+                    base.ChangedTyp |= AfaWgChangedTyp.AfaArtSonder;
                 }
             }
         }
@@ -85,7 +85,7 @@ namespace Vallalia.Anlag.Lib
                 if (base.ChangedRndHb != value)
                 {
                     base.ChangedRndHb = value;
-                    base.ChangedTyp |= AfaWgChangedTyp.Rndhb;
+                    base.ChangedTyp |= AfaWgChangedTyp.RndHb;
                 }
             }
         }
@@ -101,7 +101,7 @@ namespace Vallalia.Anlag.Lib
                 if (base.ChangedRndSb != value)
                 {
                     base.ChangedRndSb = value;
-                    base.ChangedTyp |= AfaWgChangedTyp.Rndsb;
+                    base.ChangedTyp |= AfaWgChangedTyp.RndSb;
                 }
             }
         }
@@ -172,7 +172,7 @@ namespace Vallalia.Anlag.Lib
                 {
                     // For the tax balance only rounding (Rndsb) or method (Afaich) changes count;
                     // a special-method-only change returns null.
-                    if (change != null && ((change.ChangedTyp & AfaWgChangedTyp.Rndsb) == AfaWgChangedTyp.Rndsb || ((change.ChangedTyp & AfaWgChangedTyp.Afaich) == AfaWgChangedTyp.Afaich)))
+                    if (change != null && ((change.ChangedTyp & AfaWgChangedTyp.RndSb) == AfaWgChangedTyp.RndSb || ((change.ChangedTyp & AfaWgChangedTyp.AfaArtHgb) == AfaWgChangedTyp.AfaArtHgb)))
                     {
                         if (buchungsdatumneueBuchung >= change.GeaendertAb)
                         {
@@ -191,7 +191,7 @@ namespace Vallalia.Anlag.Lib
                 {
                     if (change != null)
                     {
-                        if ((change.ChangedTyp & AfaWgChangedTyp.Rndhb) == AfaWgChangedTyp.Rndhb || (change.ChangedTyp & AfaWgChangedTyp.Afaart) == AfaWgChangedTyp.Afaart)
+                        if ((change.ChangedTyp & AfaWgChangedTyp.RndHb) == AfaWgChangedTyp.RndHb || (change.ChangedTyp & AfaWgChangedTyp.AfaArt) == AfaWgChangedTyp.AfaArt)
                         {
                             if (buchungsdatumneueBuchung >= change.GeaendertAb)
                             {
@@ -222,7 +222,7 @@ namespace Vallalia.Anlag.Lib
             {
                 // Only a rounding change counts here; a method-only change leaves neueBuchung
                 // untouched.
-                if (change != null && ((change.ChangedTyp & AfaWgChangedTyp.Rndsb) == AfaWgChangedTyp.Rndsb) && neueBuchung.Buchungsdatum >= change.GeaendertAb)
+                if (change != null && ((change.ChangedTyp & AfaWgChangedTyp.RndSb) == AfaWgChangedTyp.RndSb) && neueBuchung.Buchungsdatum >= change.GeaendertAb)
                 {
                     // The months are replaced only once: if the base booking already carries this
                     // change, its remaining months are kept.
@@ -268,7 +268,7 @@ namespace Vallalia.Anlag.Lib
             
             if (eigeneBuchung == null || (eigeneBuchung != null && eigeneBuchung.Buchungsdatum < change.GeaendertAb))
             {
-                if (change != null && ((change.ChangedTyp & AfaWgChangedTyp.Rndhb) == AfaWgChangedTyp.Rndhb) && neueBuchung.Buchungsdatum >= change.GeaendertAb)
+                if (change != null && ((change.ChangedTyp & AfaWgChangedTyp.RndHb) == AfaWgChangedTyp.RndHb) && neueBuchung.Buchungsdatum >= change.GeaendertAb)
                 {
                     if (basisBuchung.WirtschaftsgutChangeId != change.Id)
                     {

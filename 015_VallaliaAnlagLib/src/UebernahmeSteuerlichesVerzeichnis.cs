@@ -118,10 +118,10 @@ namespace Vallalia.Anlag.Lib
       // empty value, gives KeinEuro.
       if (s == "1,- €")
       {
-        return AfaErinnerungswert.EinEuro;
+        return AfaErinnerungswert.man1Eur;
       }
 
-      return AfaErinnerungswert.KeinEuro;
+      return AfaErinnerungswert.man0Eur;
     }
 
     public string Bezeichnung
