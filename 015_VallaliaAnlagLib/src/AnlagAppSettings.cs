@@ -21,7 +21,7 @@ namespace Vallalia.Anlag.Lib
         /// Evaluated once, on first access to the type. A later change of the authentication mode
         /// does not switch the storage used by these properties.
         /// </summary>
-        protected static readonly bool AspMode = AuthContext.Mode == AuthenticationMode.Rsp;
+        protected static readonly bool AspMode = AuthContext.Mode == AuthenticationMode.ClassicASP;
         protected static readonly string Ansicht = "Ansicht";
 
         private const string RegKeyName = @"Software\vallalia\Vallalia.Anlag.Stamm";
