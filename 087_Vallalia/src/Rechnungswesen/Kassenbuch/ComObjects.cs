@@ -3,6 +3,7 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using Vallalia.Config;
 using Vallalia.Data;
+using VallaliaCfg = Vallalia.Data.VallaliaCfg;
 using DrariRia;
 using DrariRia.Models;
 using Vallalia.STOS;
