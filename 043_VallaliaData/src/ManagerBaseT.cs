@@ -44,6 +44,12 @@ namespace Vallalia.Data
         /// </summary>
         protected virtual string TableName
         {
+            get { return StandardFromList; }
+        }
+
+        /// <summary>Die Tabelle der Entität, wie sie in FROM-Klauseln der von Hand geschriebenen Abfragen steht.</summary>
+        public static string StandardFromList
+        {
             get
             {
                 Type type = typeof(T);
@@ -51,6 +57,55 @@ namespace Vallalia.Data
                     type = type.BaseType;
                 return type.Name.ToLowerInvariant();
             }
+        }
+
+        /// <summary>
+        /// Die gespeicherten Spalten der Entität mit der Tabelle davor, in der Reihenfolge, in der
+        /// <see cref="LoadFromReader(DbDataReader, T, int)"/> sie liest (die Id zuerst).
+        /// </summary>
+        public static string StandardFieldList
+        {
+            get { return string.Join(", ", StandardFields.Select(p => StandardFromList + "." + Quote(p.Name))); }
+        }
+
+        /// <summary>Die Zahl der Spalten von <see cref="StandardFieldList"/>.</summary>
+        public static int StandardFieldCount
+        {
+            get { return StandardFields.Length; }
+        }
+
+        private static PropertyInfo[] StandardFields
+        {
+            get { return GetColumns(typeof(T)).OrderBy(p => p.Name == "Id" ? 0 : 1).ToArray(); }
+        }
+
+        /// <summary>Liest die Spalten von <see cref="StandardFieldList"/> ab der ersten Spalte in das Objekt.</summary>
+        public static int LoadFromReader(DbDataReader reader, T obj)
+        {
+            return LoadFromReader(reader, obj, 0);
+        }
+
+        /// <summary>
+        /// Liest die Spalten von <see cref="StandardFieldList"/>, die ab <paramref name="offset"/> im Ergebnis stehen, in
+        /// das Objekt; danach gilt es als unverändert.
+        /// </summary>
+        /// <returns>Die Stelle hinter der letzten gelesenen Spalte.</returns>
+        public static int LoadFromReader(DbDataReader reader, T obj, int offset)
+        {
+            if (reader == null)
+                throw new ArgumentNullException(nameof(reader));
+            if (obj == null)
+                throw new ArgumentNullException(nameof(obj));
+            obj.BeginInit();
+            foreach (PropertyInfo property in StandardFields)
+            {
+                if (!reader.IsDBNull(offset))
+                    property.SetValue(obj, ToPropertyValue(reader.GetValue(offset), property.PropertyType));
+                offset++;
+            }
+            obj.EndInit();
+            obj.Changed = false;
+            return offset;
         }
 
         #region Laden
@@ -165,7 +220,7 @@ namespace Vallalia.Data
             return attribute == null || attribute.Browsable;
         }
 
-        protected static object ToPropertyValue(object value, Type type)
+        private static object ToPropertyValue(object value, Type type)
         {
             Type target = Nullable.GetUnderlyingType(type) ?? type;
             if (target.IsInstanceOfType(value))
@@ -280,7 +335,7 @@ namespace Vallalia.Data
         /// von <see cref="BaseObject"/> nur Id, Löschkennzeichen und Protokollfelder. Die Kennzeichen „…Loaded“, ob ein
         /// Bezug geladen ist, gehören zum Objekt im Speicher und werden nicht gespeichert.
         /// </summary>
-        protected static PropertyInfo[] GetColumns(Type type)
+        private static PropertyInfo[] GetColumns(Type type)
         {
             lock (columnCache)
             {

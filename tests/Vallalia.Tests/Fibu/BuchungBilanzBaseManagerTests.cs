@@ -76,8 +76,10 @@ namespace Vallalia.Tests.Fibu
                     Assert.False(gelesen.Changed);
                 }
 
-                manager.RemoveExisting(buchung);
-                Assert.Empty(manager.LoadList<BuchungBilanz>(new[] { buchung.Id }));
+                Assert.True(manager.RemoveExisting(buchung));
+                Assert.False(manager.RemoveExisting(buchung.Id));
+                Assert.DoesNotContain(buchung.Id, manager.LoadList<BuchungBilanz>(new long[0]).Keys);
+                Assert.True(manager.LoadList<BuchungBilanz>(new[] { buchung.Id })[buchung.Id].Geloescht);
             }
         }
 

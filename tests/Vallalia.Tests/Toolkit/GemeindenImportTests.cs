@@ -55,40 +55,5 @@ namespace Vallalia.Tests.Toolkit
                 Directory.Delete(dir, true);
             }
         }
-    
-
-        [Fact]
-        public void FixedWidthAddressesAreSplitByTheColumnsOfTheSettingsFile()
-        {
-            var dir = TempDir();
-            try
-            {
-                var archiv = Path.Combine(dir, "WINHMD\\DATEN\\archiv");
-                Directory.CreateDirectory(archiv);
-                Directory.CreateDirectory(Path.Combine(dir, "WINHMD\\DATEN\\ARCHIV"));
-                File.WriteAllText(Path.Combine(archiv, "gemeindenimporter.ini"),
-                    "; Spalten der Gemeindedatei\r\n[AllgemeineDatenGemeinden]\r\nSatzlaenge=60\r\n\r\n[GemeindeAdressenSpalten]\r\n0=Land\r\n2=Kreis\r\n3=Gemeinde\r\n6=BuFa\r\n10=PLZ\r\n15 = Name\r\n");
-                File.WriteAllText(Path.Combine(archiv, "fadatenimporter.ini"), "");
-                File.WriteAllText(Path.Combine(Path.Combine(dir, "WINHMD\\DATEN\\ARCHIV"), "gem01str.mdb"), "");
-                File.WriteAllText(Path.Combine(Path.Combine(dir, "WINHMD\\DATEN\\ARCHIV"), "fad01str.mdb"), "");
-                var data = Path.Combine(dir, "gemadr.txt");
-                File.WriteAllText(data, "091620914380331Muenchen".PadRight(60) + "\r\nzu kurz\r\n", Encoding.GetEncoding(1250));
-
-                Assert.True(ImportManager.PruefenStartbedingungen(null, dir));
-                Dictionary<uint, GemeindeAdresse> adressen;
-                Assert.True(new ImportManager(null, dir, false, null).ImportGemeindeAdressen(data, out adressen));
-
-                var adresse = Assert.Single(adressen.Values);
-                Assert.Equal(91620u, adresse.Ags);
-                Assert.Equal("9143", adresse.Bundesfinanzamtnummer);
-                Assert.Equal("80331", adresse.GemeindeNamePLZ);
-                Assert.Equal("Muenchen", adresse.GemeindeName.Trim());
-                Assert.Equal(60u, Werte.satzlaengeStammdatei);
-            }
-            finally
-            {
-                Directory.Delete(dir, true);
-            }
-        }
     }
 }

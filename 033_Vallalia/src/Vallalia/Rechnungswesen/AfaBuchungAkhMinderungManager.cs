@@ -23,24 +23,6 @@ namespace Vallalia.Rechnungswesen
         {
         }
 
-        /// <summary>Die Spalten der Tabelle für ein SELECT.</summary>
-        public static string StandardFieldList
-        {
-            get { return ManagerColumns<AfaBuchungAkhMinderung>.FieldList; }
-        }
-
-        /// <summary>Die Tabelle für ein SELECT.</summary>
-        public static string StandardFromList
-        {
-            get { return ManagerColumns<AfaBuchungAkhMinderung>.TableName; }
-        }
-
-        /// <summary>Füllt <paramref name="obj"/> aus den Spalten von <see cref="StandardFieldList"/> ab <paramref name="offset"/>.</summary>
-        public static int LoadFromReader(DbDataReader reader, AfaBuchungAkhMinderung obj, int offset)
-        {
-            return ManagerColumns<AfaBuchungAkhMinderung>.Load(reader, obj, offset);
-        }
-
         /// <summary>Lädt die HB-Buchung der Minderung, wenn sie noch nicht geladen ist oder <paramref name="force"/> gesetzt ist.</summary>
         public void LoadBuchungHb(AfaBuchungAkhMinderung obj, bool force)
         {

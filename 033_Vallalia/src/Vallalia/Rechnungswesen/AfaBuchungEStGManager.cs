@@ -22,23 +22,5 @@ namespace Vallalia.Rechnungswesen
             : base(laufwerk, connection)
         {
         }
-
-        /// <summary>Die Spalten der Tabelle für ein SELECT.</summary>
-        public static string StandardFieldList
-        {
-            get { return ManagerColumns<AfaBuchungEStG>.FieldList; }
-        }
-
-        /// <summary>Die Tabelle für ein SELECT.</summary>
-        public static string StandardFromList
-        {
-            get { return ManagerColumns<AfaBuchungEStG>.TableName; }
-        }
-
-        /// <summary>Füllt <paramref name="obj"/> aus den Spalten von <see cref="StandardFieldList"/> ab <paramref name="offset"/>.</summary>
-        public static int LoadFromReader(DbDataReader reader, AfaBuchungEStG obj, int offset)
-        {
-            return ManagerColumns<AfaBuchungEStG>.Load(reader, obj, offset);
-        }
     }
 }
