@@ -8,7 +8,6 @@ namespace Vallalia.ApplicationBlocks.Data { }
 namespace Vallalia.ApplicationFramework.StatusManager { }
 namespace Vallalia.Auftraege { }
 namespace Vallalia.AuswertungenLib.Properties.Resources { }
-namespace Vallalia.Authorization { }
 namespace Vallalia.Automatisierung.Lib { }
 namespace Vallalia.Automatisierung.Lib.Evaluation { }
 namespace Vallalia.BMF.Lib { }
@@ -60,7 +59,6 @@ namespace Vallalia.Rechnungswesen.Migration.Data { }
 namespace Vallalia.Rechnungswesen.NoriaDALC.Queries.Violations { }
 namespace Vallalia.Rechnungswesen.PC2.BilGlied { }
 namespace Vallalia.Rechnungswesen.PC2.Design { }
-namespace Vallalia.Rechnungswesen.Reporting { }
 namespace Vallalia.Rechnungswesen.RoleManagement { }
 namespace Vallalia.Rechnungswesen.SteuerlicheEinstellungen { }
 namespace Vallalia.Rechnungswesen.Uebertragung { }

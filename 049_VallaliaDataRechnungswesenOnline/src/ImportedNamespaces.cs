@@ -1,6 +1,5 @@
 // Namespaces that files of this part import and that no file declares (as 033's ImportedNamespaces.cs does for the
 // others), so that their using lines resolve.
 namespace Vallalia.BusinessObjects.CommonTypes { }
-namespace Vallalia.BusinessObjects.Rechnungswesen { }
 namespace Vallalia.Data.Rechnungswesen.Data { }
 namespace Vallalia.Repository { }

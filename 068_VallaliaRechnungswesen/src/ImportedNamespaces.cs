@@ -1,6 +1,5 @@
 // Namespaces that files of this part import and that no file declares (as 033's ImportedNamespaces.cs does for the
 // others), so that their using lines resolve.
-namespace Vallalia.Compression { }
 namespace DrariRia.Online { }
 namespace DrariRia.ProviderContracts { }
 namespace DrariRia.ProviderContracts.Abschluss { }
@@ -9,7 +8,6 @@ namespace DrariRia.ProviderContracts.KontoFilter { }
 namespace DrariRia.ProviderContracts.Payment { }
 namespace DrariRia.ProviderContracts.Uebergabe { }
 namespace DrariRia.ProviderContracts.Zahlungsaus { }
-namespace Vallalia.AuswertungenLib { }
 namespace Vallalia.BusinessObjects.Eai.Email { }
 namespace Vallalia.Common.OsTools.Configurations { }
 namespace Vallalia.Common.OsTools.Io.Networking { }

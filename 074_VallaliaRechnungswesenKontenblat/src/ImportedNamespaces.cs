@@ -4,5 +4,4 @@ namespace Vallalia.Buchhaltung.DataProvider.I { }
 namespace Vallalia.Common.OsTools.Primitives { }
 namespace Vallalia.Rechnungswesen.DataProvider.I { }
 namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Models.AbstimmRegeln { }
-namespace Vallalia.Rechnungswesen.UI2 { }
 namespace Vallalia.Windows.DataProvider.I { }

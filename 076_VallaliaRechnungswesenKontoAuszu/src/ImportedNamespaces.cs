@@ -4,4 +4,3 @@ namespace Vallalia.Common.OSTools { }
 namespace Vallalia.Common.OsTools.Ported { }
 namespace Vallalia.Common.Ui.ModelBase { }
 namespace Vallalia.Data.Graph { }
-namespace Vallalia.Rechnungswesen.UI2 { }

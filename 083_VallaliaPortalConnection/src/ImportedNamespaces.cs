@@ -3,7 +3,6 @@
 // so that those using directives resolve.
 namespace Vallalia.Portal.Connection.Uploader { }
 namespace Vallalia.Portal.Connection.Portal { }
-namespace Vallalia.Portal.Connection.Tacho { }
 namespace Vallalia.Portal.Proxy.Api { }
 namespace Vallalia.Portal.Proxy.Ws.Client { }
 namespace Vallalia.Portal.Proxy.Ws.Response { }

@@ -10,7 +10,6 @@ namespace Vallalia.BaseBusinessObjects { }
 namespace Vallalia.COM.Interop.AccessObjects { }
 namespace Vallalia.COMInterop { }
 namespace Vallalia.Common.HelperLib { }
-namespace Vallalia.Common.OSTools { }
 namespace Vallalia.Connector.VallaliaDbConn { }
 namespace Vallalia.Controllering.GmbH { }
 namespace Vallalia.Controllering.Vc { }

@@ -34,7 +34,6 @@ namespace Vallalia.Communications { }
 namespace Vallalia.ComponentModel.BLL { }
 namespace Vallalia.Connector.Ao840Client { }
 namespace Vallalia.Connector.Controller { }
-namespace Vallalia.DAL { }
 namespace Vallalia.DALC.Controller { }
 namespace Vallalia.DALC.Criteria { }
 namespace Vallalia.DALC.Finder { }

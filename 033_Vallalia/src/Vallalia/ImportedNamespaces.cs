@@ -172,7 +172,6 @@ namespace Vallalia.Framework.Utils { }
 namespace Vallalia.Framework.Security { }
 namespace Vallalia.Data.Api { }
 namespace Vallalia.Data.MetaData { }
-namespace Vallalia.Data.Jet { }
 namespace Vallalia.Common.OsDetection { }
 namespace Vallalia.Service { }
 namespace Vallalia.Service.DataAccess { }
