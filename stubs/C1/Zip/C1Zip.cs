@@ -14,10 +14,10 @@ namespace C1.C1Zip
 
     public class ZipProgressEventArgs : EventArgs
     {
-        public ZipProgressEventArgs(string fileName, long fileLength, long position) { FileName = fileName; FileLength = fileLength; Position = position; }
+        public ZipProgressEventArgs(string fileName, int fileLength, int position) { FileName = fileName; FileLength = fileLength; Position = position; }
         public string FileName { get; }
-        public long FileLength { get; }
-        public long Position { get; }
+        public int FileLength { get; }
+        public int Position { get; }
         public bool Cancel { get; set; }
     }
 
@@ -186,7 +186,7 @@ namespace C1.C1Zip
                     {
                         dst.Write(buffer, 0, n);
                         done += n;
-                        var e = new ZipProgressEventArgs(fileName, src.Length, done);
+                        var e = new ZipProgressEventArgs(fileName, (int)src.Length, (int)done);
                         owner.OnProgress(e);
                         if (e.Cancel) break;
                     }
