@@ -1,0 +1,492 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using Vallalia.Data;
+
+namespace Vallalia.Rechnungswesen
+{
+    /// <summary>
+    /// Verwaltet die Sachkonten (Tabelle konto) mit ihren datierten Daten (kontodaten) und ihren Kontonummern je
+    /// Kontenplan (kontonummernzuordnung). Konten eines Mandanten tragen dessen Id; Archivkonten (Mandant 0) das
+    /// Archivkennzeichen ihres Archivs. Ein Mandantenkonto, das aus dem Archiv übernommen wurde, verweist über
+    /// <see cref="Konto.ArchivKontoId"/> auf sein Archivkonto.
+    /// </summary>
+    public class SachkontenManager : ManagerBase<Sachkonto>
+    {
+        private readonly Dictionary<ArchivKennzeichnen, Dictionary<int, Steuerschluessel>> steuerschluessel =
+            new Dictionary<ArchivKennzeichnen, Dictionary<int, Steuerschluessel>>();
+
+        public SachkontenManager(string laufwerk)
+            : base(laufwerk)
+        {
+        }
+
+        public SachkontenManager(ManagerPool pool)
+            : base(pool)
+        {
+        }
+
+        public SachkontenManager(string laufwerk, VallaliaDbConnection connection)
+            : base(laufwerk, connection)
+        {
+        }
+
+        /// <summary>Platzhalter @p0, @p1, … für eine IN-Liste.</summary>
+        internal static string Placeholders(string prefix, int count)
+        {
+            return string.Join(", ", Enumerable.Range(0, count).Select(i => "@" + prefix + i));
+        }
+
+        #region Laden
+
+        /// <summary>Die Sachkonten des Mandanten mit ihren Daten.</summary>
+        public Sachkonten LoadSachkontenMandant(long mandantId)
+        {
+            return LoadSachkontenMandant(mandantId, CancellationToken.None);
+        }
+
+        /// <inheritdoc cref="LoadSachkontenMandant(long)"/>
+        public Sachkonten LoadSachkontenMandant(long mandantId, CancellationToken cancellationToken)
+        {
+            cancellationToken.ThrowIfCancellationRequested();
+            var konten = LoadWhere("mandantid = @MandantId AND typ = @Typ", mandantId, KontenTypen.Sachkonto).Values.ToList();
+            LoadSachkontodaten(konten);
+            return ToSachkonten(konten);
+        }
+
+        /// <summary>Die Sachkonten des Archivs mit ihren Daten und Kontonummern.</summary>
+        public Sachkonten LoadSachkontenArchiv(ArchivKennzeichnen archivKz)
+        {
+            return LoadSachkontenArchiv(archivKz, CancellationToken.None);
+        }
+
+        /// <inheritdoc cref="LoadSachkontenArchiv(ArchivKennzeichnen)"/>
+        public Sachkonten LoadSachkontenArchiv(ArchivKennzeichnen archivKz, CancellationToken cancellationToken)
+        {
+            cancellationToken.ThrowIfCancellationRequested();
+            var konten = LoadWhere("mandantid = 0 AND archivkz = @ArchivKz AND typ = @Typ", archivKz, KontenTypen.Sachkonto).Values.ToList();
+            LoadSachkontodaten(konten);
+            LoadKontenzuordnungen(konten);
+            return ToSachkonten(konten);
+        }
+
+        /// <summary>Ein Sachkonto mit Daten und Kontonummern; <c>null</c>, wenn es die Id nicht gibt.</summary>
+        public Sachkonto LoadSachkonto(long id)
+        {
+            if (!LoadList(new[] { id }).TryGetValue(id, out Sachkonto konto))
+                return null;
+            LoadSachkontodaten(new[] { konto });
+            LoadKontenzuordnungen(new[] { konto });
+            return konto;
+        }
+
+        /// <summary>Die Sachkonten mit den Ids, mit ihren Daten.</summary>
+        public Dictionary<long, Sachkonto> LoadSachkonten(IEnumerable<long> ids)
+        {
+            long[] list = (ids ?? Enumerable.Empty<long>()).ToArray();
+            if (list.Length == 0)
+                return new Dictionary<long, Sachkonto>();
+            Dictionary<long, Sachkonto> konten = LoadList(list);
+            LoadSachkontodaten(konten.Values);
+            return konten;
+        }
+
+        /// <summary>
+        /// Die Sachkonten mit den Ids unter den Konten des Mandanten (oder, für Mandant 0, des Archivs), mit ihren Daten.
+        /// </summary>
+        public Dictionary<long, Sachkonto> LoadSachkonten(long mandantId, ArchivKennzeichnen archivKz, IEnumerable<long> ids)
+        {
+            return LoadSachkonten(ids).Values.Where(k => !k.Geloescht && k.MandantId == mandantId && (mandantId != 0 || k.ArchivKz == archivKz))
+                .ToDictionary(k => k.Id);
+        }
+
+        /// <summary>Die Sachkonten des Mandanten als einfache Einträge mit der Kontonummer im Kontenplan und den Bezeichnungen zum Stichtag.</summary>
+        public Dictionary<long, SachkontoSimple> LoadSachkontenSimpleMandant(long mandantId, long kontenplanNr, DateTime stichtag)
+        {
+            return LoadSachkontenSimpleMandant(mandantId, kontenplanNr, stichtag, CancellationToken.None);
+        }
+
+        /// <inheritdoc cref="LoadSachkontenSimpleMandant(long, long, DateTime)"/>
+        public Dictionary<long, SachkontoSimple> LoadSachkontenSimpleMandant(long mandantId, long kontenplanNr, DateTime stichtag, CancellationToken cancellationToken)
+        {
+            Sachkonten konten = LoadSachkontenMandant(mandantId, cancellationToken);
+            LoadKontenzuordnungen(konten);
+            var result = new Dictionary<long, SachkontoSimple>();
+            foreach (Sachkonto konto in konten)
+            {
+                konto.Auswertungsdatum = stichtag;
+                string nummer = konto.GetKontonummer(kontenplanNr);
+                result.Add(konto.Id, new SachkontoSimple
+                {
+                    Id = konto.Id,
+                    Indexnummer = konto.Nummer,
+                    Kontonummer = string.IsNullOrEmpty(nummer) ? konto.Nummer : nummer,
+                    BezeichnungFibu = konto.CurrentDaten?.BezeichnungFibu ?? konto.BezeichnungFibu,
+                    BezeichnungJAB = konto.CurrentDaten?.BezeichnungJAB ?? konto.BezeichnungJAB,
+                    BezeichnungFremd = konto.CurrentDaten?.BezeichnungFremd ?? konto.BezeichnungFremd,
+                    BezeichnungFremdJAB = konto.CurrentDaten?.BezeichnungFremdJAB ?? konto.BezeichnungFremdJAB,
+                    Funktion = konto.Funktion,
+                    MandantId = konto.MandantId,
+                });
+            }
+            return result;
+        }
+
+        /// <summary>Lädt die datierten Daten der Konten.</summary>
+        public void LoadSachkontodaten(IEnumerable<Sachkonto> konten)
+        {
+            List<Sachkonto> list = konten.Where(k => k.Id != 0).ToList();
+            Dictionary<long, List<Sachkontodaten>> daten = GetManager<SachkontodatenManager>().LoadByKonten(list.Select(k => k.Id));
+            foreach (Sachkonto konto in list)
+            {
+                List<Sachkontodaten> items = daten.TryGetValue(konto.Id, out List<Sachkontodaten> found) ? found : new List<Sachkontodaten>();
+                foreach (Sachkontodaten item in items)
+                    item.SetKonto(konto, false);
+                items.Sort();
+#pragma warning disable CS0618
+                konto.SetDaten(items);
+#pragma warning restore CS0618
+                konto.DatenLoaded = true;
+            }
+        }
+
+        /// <summary>Lädt die Steuerschlüssel, die die Daten der Konten nennen.</summary>
+        public void LoadSachkontodatenSteuerschluessel(IEnumerable<Sachkonto> konten)
+        {
+            List<Sachkontodaten> daten = konten.SelectMany(k => k.Daten).Where(d => d.SteuerschluesselId != 0).ToList();
+            Dictionary<long, Steuerschluessel> schluessel = GetManager<SteuerschluesselManager>().LoadList(daten.Select(d => d.SteuerschluesselId));
+            foreach (Sachkontodaten item in daten)
+            {
+                if (schluessel.TryGetValue(item.SteuerschluesselId, out Steuerschluessel sts))
+                    item.SetSteuerschluessel(sts, false);
+            }
+        }
+
+        /// <summary>
+        /// Lädt die Kontonummern der Konten in allen Kontenplänen; mit <paramref name="reload"/> auch die der Konten, deren
+        /// Kontonummern schon geladen sind.
+        /// </summary>
+        public void LoadKontenzuordnungen(IEnumerable<Sachkonto> konten, bool reload)
+        {
+            List<Sachkonto> list = konten.Where(k => k.Id != 0 && (reload || !k.KontenzuordnungLoaded)).ToList();
+            if (list.Count == 0)
+                return;
+            Dictionary<long, List<KontoNummernZuordnung>> zuordnungen = GetManager<KontoNummernZuordnungManager>().LoadByKonten(list.Select(k => k.Id));
+            Dictionary<long, Kontenplan> plaene = GetManager<KontenplanManager>().CheckLoadKontenplaeneById(false);
+            foreach (Sachkonto konto in list)
+            {
+                var collection = new List<KeyValuePair<long, KontoNummernZuordnung>>();
+                if (zuordnungen.TryGetValue(konto.Id, out List<KontoNummernZuordnung> items))
+                {
+                    foreach (KontoNummernZuordnung item in items)
+                    {
+                        if (plaene.TryGetValue(item.KontenplanId, out Kontenplan plan))
+                            collection.Add(new KeyValuePair<long, KontoNummernZuordnung>(plan.Nummer, item));
+                    }
+                }
+#pragma warning disable CS0618
+                konto.SetKontonummern(collection);
+#pragma warning restore CS0618
+                konto.KontenzuordnungLoaded = true;
+            }
+        }
+
+        /// <inheritdoc cref="LoadKontenzuordnungen(IEnumerable{Sachkonto}, bool)"/>
+        public void LoadKontenzuordnungen(IEnumerable<Sachkonto> konten)
+        {
+            LoadKontenzuordnungen(konten, false);
+        }
+
+        /// <summary>Die Kontonummern der Konten des Mandanten: je Konto-Id die Paare (Kontenplannummer, Kontonummer).</summary>
+        public Dictionary<long, List<KeyValuePair<long, string>>> LoadKontenzuordnungMandant(long mandantId)
+        {
+            return LoadKontenzuordnungMandant(mandantId, CancellationToken.None);
+        }
+
+        /// <inheritdoc cref="LoadKontenzuordnungMandant(long)"/>
+        public Dictionary<long, List<KeyValuePair<long, string>>> LoadKontenzuordnungMandant(long mandantId, CancellationToken cancellationToken)
+        {
+            cancellationToken.ThrowIfCancellationRequested();
+            return LoadKontenzuordnung(LoadWhere("mandantid = @MandantId AND typ = @Typ", mandantId, KontenTypen.Sachkonto).Keys);
+        }
+
+        /// <summary>Die Kontonummern der Konten des Archivs: je Konto-Id die Paare (Kontenplannummer, Kontonummer).</summary>
+        public Dictionary<long, List<KeyValuePair<long, string>>> LoadKontenzuordnungArchiv(ArchivKennzeichnen archivKz)
+        {
+            return LoadKontenzuordnung(LoadWhere("mandantid = 0 AND archivkz = @ArchivKz AND typ = @Typ", archivKz, KontenTypen.Sachkonto).Keys);
+        }
+
+        private Dictionary<long, List<KeyValuePair<long, string>>> LoadKontenzuordnung(IEnumerable<long> kontoIds)
+        {
+            Dictionary<long, Kontenplan> plaene = GetManager<KontenplanManager>().CheckLoadKontenplaeneById(false);
+            var result = new Dictionary<long, List<KeyValuePair<long, string>>>();
+            foreach (var konto in GetManager<KontoNummernZuordnungManager>().LoadByKonten(kontoIds))
+            {
+                var list = konto.Value.Where(z => plaene.ContainsKey(z.KontenplanId) && !string.IsNullOrEmpty(z.Kontonummer) && z.Kontonummer != Sachkonto.NummerInvalid)
+                    .Select(z => new KeyValuePair<long, string>(plaene[z.KontenplanId].Nummer, z.Kontonummer)).ToList();
+                if (list.Count > 0)
+                    result.Add(konto.Key, list);
+            }
+            return result;
+        }
+
+        /// <summary>Die Kontenpläne nach Nummer.</summary>
+        public Dictionary<long, Kontenplan> LoadKontenplaene()
+        {
+            var result = new Dictionary<long, Kontenplan>();
+            foreach (Kontenplan plan in GetManager<KontenplanManager>().CheckLoadKontenplaeneById(true).Values.OrderBy(p => p.Id))
+            {
+                if (!result.ContainsKey(plan.Nummer))
+                    result.Add(plan.Nummer, plan);
+            }
+            return result;
+        }
+
+        /// <summary>Die Steuerschlüssel des Archivs nach Nummer, einmal je Manager gelesen.</summary>
+        public Dictionary<int, Steuerschluessel> CheckLoadSteuerschluessel(ArchivKennzeichnen archivKz)
+        {
+            if (!steuerschluessel.TryGetValue(archivKz, out Dictionary<int, Steuerschluessel> result))
+            {
+                result = new Dictionary<int, Steuerschluessel>();
+                foreach (Steuerschluessel sts in GetManager<SteuerschluesselManager>().LoadSteuerschluessel(archivKz).Values.OrderBy(s => s.Id))
+                {
+                    if (!result.ContainsKey(sts.Nummer))
+                        result.Add(sts.Nummer, sts);
+                }
+                steuerschluessel.Add(archivKz, result);
+            }
+            return result;
+        }
+
+        /// <summary>Die Steuerschlüssel des Vallalia-Archivs nach Nummer.</summary>
+        public Dictionary<int, Steuerschluessel> CheckLoadSteuerschluessel()
+        {
+            return CheckLoadSteuerschluessel(ArchivKennzeichnen.Vallalia);
+        }
+
+        /// <summary>Der jüngste Zeitpunkt, zu dem ein Sachkonto des Mandanten angelegt oder geändert wurde.</summary>
+        public DateTime? LoadMandantLastErstelltGeaendertAm(long mandantId)
+        {
+            DateTime? last = null;
+            foreach (Sachkonto konto in LoadWhere("mandantid = @MandantId AND typ = @Typ", mandantId, KontenTypen.Sachkonto).Values)
+            {
+                DateTime stamp = konto.GeaendertAm > konto.ErstelltAm ? konto.GeaendertAm : konto.ErstelltAm;
+                if (!last.HasValue || stamp > last.Value)
+                    last = stamp;
+            }
+            return last;
+        }
+
+        /// <summary>Ob der Mandant Sachkonten hat.</summary>
+        public bool ExistsSachkontenMandant(long mandantId)
+        {
+            return LoadWhere("mandantid = @MandantId AND typ = @Typ", mandantId, KontenTypen.Sachkonto).Count > 0;
+        }
+
+        /// <summary>Die aus dem Archiv übernommenen Konten des Mandanten: Archivkonto-Id → Konto-Id des Mandanten.</summary>
+        public Dictionary<long, long> LoadMandantenArchivKonten(long mandantId, bool loadDeleted)
+        {
+            return LoadMandantenArchivKonten(mandantId, loadDeleted, CancellationToken.None);
+        }
+
+        /// <inheritdoc cref="LoadMandantenArchivKonten(long, bool)"/>
+        public Dictionary<long, long> LoadMandantenArchivKonten(long mandantId, bool loadDeleted, CancellationToken cancellationToken)
+        {
+            cancellationToken.ThrowIfCancellationRequested();
+            var result = new Dictionary<long, long>();
+            foreach (Sachkonto konto in MandantKonten(mandantId, loadDeleted).OrderBy(k => k.Geloescht).ThenBy(k => k.Id))
+            {
+                if (konto.ArchivKontoId != 0 && !result.ContainsKey(konto.ArchivKontoId))
+                    result.Add(konto.ArchivKontoId, konto.Id);
+            }
+            return result;
+        }
+
+        /// <summary>Die Id des Mandantenkontos, das aus dem Archivkonto übernommen wurde; 0, wenn es keines gibt.</summary>
+        public long LoadMandantenArchivKonto(long mandantId, long archivKontoId)
+        {
+            return LoadMandantenArchivKonten(mandantId, false).TryGetValue(archivKontoId, out long id) ? id : 0;
+        }
+
+        private IEnumerable<Sachkonto> MandantKonten(long mandantId, bool withDeleted)
+        {
+            if (!withDeleted)
+                return LoadWhere("mandantid = @MandantId AND typ = @Typ", mandantId, KontenTypen.Sachkonto).Values;
+            // LoadWhere lässt gelöschte Konten aus: die Ids aller Konten des Mandanten, dann die Konten selbst.
+            var ids = new List<long>();
+            using (var reader = VallaliaDataConnector.ExecuteReader(Connection, "SELECT id FROM " + StandardFromList + " WHERE mandantid = @MandantId AND typ = @Typ",
+                mandantId, KontenTypen.Sachkonto))
+            {
+                while (reader.Read())
+                    ids.Add(reader.GetInt64(0));
+            }
+            return ids.Count == 0 ? Enumerable.Empty<Sachkonto>() : LoadList(ids).Values;
+        }
+
+        #endregion
+
+        #region Suchen
+
+        /// <summary>
+        /// Die Ids der Konten mit der Funktion: die des Mandanten oder, für Mandant 0, die des Archivs; mit einer
+        /// Kontenplannummer nur die Konten, die in dem Plan eine Kontonummer tragen.
+        /// </summary>
+        public List<long> FindKontoIdWithFunction(long mandantId, Kontenfunktionen funktion, long kontenplanNr, ArchivKennzeichnen archivKz)
+        {
+            return FindKontoIdWithFunction(mandantId, funktion, kontenplanNr, archivKz, CancellationToken.None);
+        }
+
+        /// <inheritdoc cref="FindKontoIdWithFunction(long, Kontenfunktionen, long, ArchivKennzeichnen)"/>
+        public List<long> FindKontoIdWithFunction(long mandantId, Kontenfunktionen funktion, long kontenplanNr, ArchivKennzeichnen archivKz, CancellationToken cancellationToken)
+        {
+            cancellationToken.ThrowIfCancellationRequested();
+            Dictionary<long, Sachkonto> konten = mandantId != 0
+                ? LoadWhere("mandantid = @MandantId AND typ = @Typ AND funktion = @Funktion", mandantId, KontenTypen.Sachkonto, funktion)
+                : LoadWhere("mandantid = 0 AND archivkz = @ArchivKz AND typ = @Typ AND funktion = @Funktion", archivKz, KontenTypen.Sachkonto, funktion);
+            if (kontenplanNr == 0)
+                return konten.Keys.OrderBy(id => id).ToList();
+            Dictionary<long, List<KeyValuePair<long, string>>> nummern = LoadKontenzuordnung(konten.Keys);
+            return konten.Keys.Where(id => nummern.TryGetValue(id, out var list) && list.Any(n => n.Key == kontenplanNr)).OrderBy(id => id).ToList();
+        }
+
+        /// <summary>
+        /// Die Konto-Ids zu den Kontonummern im Kontenplan: unter den Konten des Mandanten oder, für Mandant 0, des Archivs.
+        /// Nummern ohne Konto fehlen im Ergebnis.
+        /// </summary>
+        public Dictionary<string, long> FindKontoIdWithKontonummer(long mandantId, long kontenplanNr, ArchivKennzeichnen archivKz, List<string> kontonummern)
+        {
+            IEnumerable<long> ids = mandantId != 0
+                ? LoadWhere("mandantid = @MandantId AND typ = @Typ", mandantId, KontenTypen.Sachkonto).Keys
+                : LoadWhere("mandantid = 0 AND archivkz = @ArchivKz AND typ = @Typ", archivKz, KontenTypen.Sachkonto).Keys;
+            var wanted = new HashSet<string>(kontonummern ?? new List<string>());
+            var result = new Dictionary<string, long>();
+            foreach (var konto in LoadKontenzuordnung(ids).OrderBy(k => k.Key))
+            {
+                foreach (var nummer in konto.Value.Where(n => n.Key == kontenplanNr && wanted.Contains(n.Value)))
+                {
+                    if (!result.ContainsKey(nummer.Value))
+                        result.Add(nummer.Value, konto.Key);
+                }
+            }
+            return result;
+        }
+
+        #endregion
+
+        #region Speichern und Übernehmen
+
+        /// <summary>Speichert das Konto mit seinen Daten und, wenn geändert, seinen Kontonummern.</summary>
+        public void SaveSachkonto(Sachkonto konto)
+        {
+            if (konto == null)
+                throw new ArgumentNullException(nameof(konto));
+            Save(konto);
+            if (konto.Geloescht)
+                return;
+            var datenManager = GetManager<SachkontodatenManager>();
+            foreach (Sachkontodaten daten in konto.DatenAll)
+            {
+                if (daten.KontoId != konto.Id)
+                    daten.SetKonto(konto, false);
+                datenManager.Save(daten);
+            }
+            if (konto.ChangedKontenzuordnungen)
+            {
+                GetManager<KontoNummernZuordnungManager>().SaveKonto(konto);
+                konto.ChangedKontenzuordnungen = false;
+            }
+        }
+
+        /// <summary>Speichert die Konten mit ihren Daten und Kontonummern, in einer Transaktion.</summary>
+        public void SaveSachkonten(IEnumerable<Sachkonto> konten)
+        {
+            if (konten == null)
+                throw new ArgumentNullException(nameof(konten));
+            using (VallaliaDbTransaction transaction = StartTransaction())
+            {
+                foreach (Sachkonto konto in konten.ToList())
+                    SaveSachkonto(konto);
+                transaction?.Commit();
+            }
+        }
+
+        /// <summary>Übernimmt alle Konten des Vallalia-Archivs, die der Mandant noch nicht hat.</summary>
+        public List<long> ImportSachkontenMandant(long mandantId)
+        {
+            return ImportSachkontenMandant(mandantId, LoadWhere("mandantid = 0 AND archivkz = @ArchivKz AND typ = @Typ",
+                ArchivKennzeichnen.Vallalia, KontenTypen.Sachkonto).Keys);
+        }
+
+        /// <summary>
+        /// Übernimmt die Archivkonten mit den Ids in die Konten des Mandanten (mit Daten und Kontonummern), soweit er sie
+        /// nicht schon übernommen hat.
+        /// </summary>
+        /// <returns>Die Ids der neuen Konten des Mandanten.</returns>
+        public List<long> ImportSachkontenMandant(long mandantId, IEnumerable<long> archivKontoIds)
+        {
+            Dictionary<long, long> vorhanden = LoadMandantenArchivKonten(mandantId, false);
+            return CopyKonten(mandantId, archivKontoIds.Where(id => !vorhanden.ContainsKey(id)), true);
+        }
+
+        /// <summary>
+        /// Übernimmt die Konten mit den Ids eines anderen Mandanten (etwa eines Konsolidierungsmandanten) in die Konten des
+        /// Mandanten; ein Konto, das aus einem Archivkonto stammt, das der Mandant schon hat, wird nicht noch einmal angelegt.
+        /// </summary>
+        public List<long> ImportSachkontenMandant(long mandantId, long vonMandantId, IEnumerable<long> kontoIds)
+        {
+            Dictionary<long, long> vorhanden = LoadMandantenArchivKonten(mandantId, false);
+            var konten = LoadSachkonten(kontoIds).Values.Where(k => k.MandantId == vonMandantId && !k.Geloescht
+                && (k.ArchivKontoId == 0 || !vorhanden.ContainsKey(k.ArchivKontoId)));
+            return CopyKonten(mandantId, konten.Select(k => k.Id), false);
+        }
+
+        /// <summary>
+        /// Übernimmt die Konten des Kanzleiarchivs mit der Funktion, die im Kontenplan eine Kontonummer tragen.
+        /// </summary>
+        /// <returns>Die Ids der Konten des Mandanten mit der Funktion (die schon übernommenen eingeschlossen).</returns>
+        public List<long> ImportSachkontenWithFunctionFromKanzleiarchiv(long mandantId, Kontenfunktionen funktion, long kontenplanNr)
+        {
+            ImportSachkontenMandant(mandantId, FindKontoIdWithFunction(0, funktion, kontenplanNr, ArchivKennzeichnen.Kanzlei));
+            return FindKontoIdWithFunction(mandantId, funktion, kontenplanNr, ArchivKennzeichnen.None);
+        }
+
+        private List<long> CopyKonten(long mandantId, IEnumerable<long> ids, bool ausArchiv)
+        {
+            List<Sachkonto> quellen = LoadSachkonten(ids).Values.Where(k => !k.Geloescht).OrderBy(k => k.Id).ToList();
+            LoadKontenzuordnungen(quellen);
+            var neu = new List<Sachkonto>();
+            foreach (Sachkonto quelle in quellen)
+            {
+                var konto = new Sachkonto();
+                foreach (var property in typeof(Sachkonto).GetProperties().Where(p => p.CanRead && p.CanWrite && p.GetIndexParameters().Length == 0
+                    && p.DeclaringType != typeof(BaseObject) && (p.PropertyType.IsValueType || p.PropertyType == typeof(string))
+                    && !p.Name.EndsWith("Loaded", StringComparison.Ordinal) && p.Name != nameof(Sachkonto.Auswertungsdatum)))
+                {
+                    property.SetValue(konto, property.GetValue(quelle));
+                }
+                konto.MandantId = mandantId;
+                konto.ArchivKz = ArchivKennzeichnen.None;
+                konto.ArchivKontoId = ausArchiv ? quelle.Id : quelle.ArchivKontoId;
+                foreach (Sachkonto.Zuordnung zuordnung in quelle.Kontenzuordnung)
+                    konto.SetKontonummer(zuordnung.KontenplanId, zuordnung.Kontenplan, zuordnung.Kontonummer);
+                foreach (Sachkontodaten daten in quelle.Daten)
+                {
+#pragma warning disable CS0618
+                    konto.AddDaten(daten);
+#pragma warning restore CS0618
+                }
+                neu.Add(konto);
+            }
+            SaveSachkonten(neu);
+            return neu.Select(k => k.Id).ToList();
+        }
+
+        #endregion
+
+        private static Sachkonten ToSachkonten(IEnumerable<Sachkonto> konten)
+        {
+            return new Sachkonten(konten.OrderBy(k => k.Nummer, StringComparer.Ordinal).ThenBy(k => k.Id).ToList());
+        }
+    }
+}
