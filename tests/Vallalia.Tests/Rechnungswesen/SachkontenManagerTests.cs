@@ -1,0 +1,109 @@
+using System;
+using System.Linq;
+using Npgsql;
+using Vallalia.Data;
+using Vallalia.Rechnungswesen;
+using Xunit;
+
+namespace Vallalia.Tests.Rechnungswesen
+{
+    /// <summary>
+    /// A chart of accounts with its archive accounts saved, loaded and searched by number, and the accounts taken over by
+    /// a client, through the Rechnungswesen managers, against the PostgreSQL server that VALLALIA_TEST_PG names.
+    /// </summary>
+    public sealed class SachkontenManagerTests : IDisposable
+    {
+        private readonly string adminConnectionString = Environment.GetEnvironmentVariable("VALLALIA_TEST_PG");
+        private readonly string database = "vallalia_sk_" + Guid.NewGuid().ToString("N").Substring(0, 12);
+
+        public SachkontenManagerTests()
+        {
+            if (adminConnectionString != null)
+                Execute("CREATE DATABASE " + database);
+        }
+
+        [Fact]
+        public void AChartWithItsAccountsIsLoadedAndSearched()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            using (VallaliaDbConnection con = Open())
+            using (var pool = new ManagerPool("W:", con))
+            {
+                var plan = new Kontenplan { Nummer = 3, Bezeichnung = "SKR 03" };
+                pool.GetManager<KontenplanManager>().SaveKontenplan(plan);
+                pool.GetManager<SachkontenManager>().SaveSachkonten(new[]
+                {
+                    Archivkonto(plan, "1000", "Kasse", Kontenfunktionen.Kasse),
+                    Archivkonto(plan, "1200", "Bank", Kontenfunktionen.Bank),
+                    Archivkonto(plan, "4210", "Miete", Kontenfunktionen.Undefiniert),
+                });
+            }
+
+            using (VallaliaDbConnection con = Open())
+            using (var pool = new ManagerPool("W:", con))
+            {
+                var plan = pool.GetManager<KontenplanManager>().LoadKontenplanByNr(3);
+                Assert.Equal("SKR 03", plan.Bezeichnung);
+                Assert.Equal(new[] { "1000", "1200", "4210" }, pool.GetManager<KontenplanManager>().LoadKontenplanKontonummern(plan));
+
+                var manager = pool.GetManager<SachkontenManager>();
+                Sachkonten archiv = manager.LoadSachkontenArchiv(ArchivKennzeichnen.Vallalia);
+                archiv.Auswertungsdatum = new DateTime(2025, 6, 30);
+                Assert.Equal(3, archiv.Count);
+                Sachkonto bank = archiv.FindKontoByPlan(3, "1200");
+                Assert.Equal("Bank", bank.BezeichnungFibu);
+                Assert.Null(archiv.FindKontoByPlan(3, "1300"));
+                Assert.Equal(new[] { bank.Id }, manager.FindKontoIdWithFunction(0, Kontenfunktionen.Bank, 3, ArchivKennzeichnen.Vallalia));
+
+                // A client takes the archive accounts over and finds them under the chart's numbers.
+                const long mandantId = 41;
+                Assert.False(manager.ExistsSachkontenMandant(mandantId));
+                Assert.Equal(3, manager.ImportSachkontenMandant(mandantId).Count);
+                Assert.Empty(manager.ImportSachkontenMandant(mandantId));
+                Sachkonten eigene = manager.LoadSachkontenMandant(mandantId);
+                manager.LoadKontenzuordnungen(eigene);
+                long eigeneBank = manager.FindKontoIdWithKontonummer(mandantId, 3, ArchivKennzeichnen.None, new[] { "1200", "9999" }.ToList()).Single().Value;
+                Assert.Equal(bank.Id, eigene.FindKontoById(eigeneBank).ArchivKontoId);
+                Assert.Equal(eigeneBank, manager.LoadMandantenArchivKonto(mandantId, bank.Id));
+                Assert.Equal("1200", eigene.FindKontoById(eigeneBank).GetKontonummer(3));
+            }
+        }
+
+        private static Sachkonto Archivkonto(Kontenplan plan, string nummer, string bezeichnung, Kontenfunktionen funktion)
+        {
+            var konto = new Sachkonto { Nummer = nummer, ArchivKz = ArchivKennzeichnen.Vallalia, Funktion = funktion };
+            konto.SetKontonummer(plan, nummer);
+            konto.AddDaten(new DateTime(2025, 1, 1)).BezeichnungFibu = bezeichnung;
+            return konto;
+        }
+
+        private VallaliaDbConnection Open()
+        {
+            var server = new NpgsqlConnectionStringBuilder(adminConnectionString);
+            return new VallaliaDbConnection(server.Host, server.Port, server.Username, server.Password ?? string.Empty, database);
+        }
+
+        public void Dispose()
+        {
+            if (adminConnectionString == null)
+                return;
+            NpgsqlConnection.ClearAllPools();
+            Execute("DROP DATABASE IF EXISTS " + database + " WITH (FORCE)");
+        }
+
+        private void Execute(string sql)
+        {
+            using (var con = new NpgsqlConnection(adminConnectionString))
+            {
+                con.Open();
+                using (var cmd = con.CreateCommand())
+                {
+                    cmd.CommandText = sql;
+                    cmd.ExecuteNonQuery();
+                }
+            }
+        }
+    }
+}
