@@ -154,6 +154,14 @@ namespace Vallalia.Rechnungswesen
 		/// <summary>
 		/// Verwirft die zwischengespeicherten aktuellen Daten aller Positionen.
 		/// </summary>
+		/// <summary>Setzt die geladenen Positionen, ohne eine Änderung auszulösen.</summary>
+		internal void SetPositionen(IEnumerable<GliederungPosition> collection)
+		{
+			positionenAll.Clear();
+			positionenAll.AddRange(collection);
+			ClearPositionCaches();
+		}
+
 		public void ClearPositionCaches()
 		{
 			foreach (GliederungPosition position in positionenAll)

@@ -123,6 +123,15 @@ namespace Vallalia.Rechnungswesen
 		/// <summary>
 		/// Verwirft die zwischengespeicherten aktuellen Daten.
 		/// </summary>
+		/// <summary>Setzt die geladenen Daten, ohne eine Änderung auszulösen.</summary>
+		internal void SetDaten(IEnumerable<GliederungPositionDaten> collection)
+		{
+			datenAll.Clear();
+			datenAll.AddRange(collection);
+			datenAll.Sort();
+			ClearPositionCaches();
+		}
+
 		public void ClearPositionCaches()
 		{
 			currentDaten = null;
