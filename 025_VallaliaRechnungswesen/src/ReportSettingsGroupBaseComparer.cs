@@ -31,9 +31,9 @@ namespace Vallalia.Rechnungswesen
 			}
 			else if (x.ArchivKz != ArchivKennzeichnen.None && y.ArchivKz != ArchivKennzeichnen.None && x.ArchivKz != y.ArchivKz)
 			{
-				if (x.ArchivKz == ArchivKennzeichnen.Archiviert)
+				if (x.ArchivKz == ArchivKennzeichnen.Vallalia)
 					return -1;
-				else if (y.ArchivKz == ArchivKennzeichnen.Archiviert)
+				else if (y.ArchivKz == ArchivKennzeichnen.Vallalia)
 					return 1;
 			}
 			// Ties fall back to the name, ignoring case.

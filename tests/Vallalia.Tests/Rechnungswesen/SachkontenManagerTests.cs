@@ -71,6 +71,51 @@ namespace Vallalia.Tests.Rechnungswesen
             }
         }
 
+        [Fact]
+        public void ABalanceSheetOutlineWithItsAccountsIsImportedAndTakenOverByAClient()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            const long mandantId = 42;
+            using (VallaliaDbConnection con = Open())
+            using (var pool = new ManagerPool("W:", con))
+            {
+                var plan = new Kontenplan { Nummer = 3, Bezeichnung = "SKR 03" };
+                pool.GetManager<KontenplanManager>().SaveKontenplan(plan);
+                Sachkonto kasse = Archivkonto(plan, "1000", "Kasse", Kontenfunktionen.Kasse);
+                Sachkonto bank = Archivkonto(plan, "1200", "Bank", Kontenfunktionen.Bank);
+                pool.GetManager<SachkontenManager>().SaveSachkonten(new[] { kasse, bank });
+
+                var gliederung = new Gliederung { Nummer = 10, Bezeichnung = "Bilanz", Typ = Gliederungstyp.Bilanz };
+                foreach (var position in new[] { new { Nummer = 100, Konto = kasse }, new { Nummer = 200, Konto = bank } })
+                {
+                    GliederungPositionDaten daten = gliederung.AddPosition(position.Nummer).AddDaten(new DateTime(2025, 1, 1));
+                    daten.Kontenzuordnung = true;
+                    daten.AddKonto(position.Konto);
+                }
+                pool.GetManager<GliederungManager>().ImportGliederung(gliederung, ArchivKennzeichnen.Vallalia);
+            }
+
+            using (VallaliaDbConnection con = Open())
+            using (var pool = new ManagerPool("W:", con))
+            {
+                var manager = pool.GetManager<GliederungManager>();
+                Gliederung archiv = manager.LoadGliederung(10, 0);
+                Assert.Equal(new[] { 100, 200 }, archiv.GetPositionen().Select(p => p.Nummer));
+                Assert.Equal("1200", archiv.FindPosition(200).CurrentDaten.Konten.Single().Nummer);
+                Assert.Single(manager.LoadListArchiv(ArchivKennzeichnen.Vallalia));
+
+                // Taken over by a client, the positions point at the client's own copies of the accounts.
+                pool.GetManager<SachkontenManager>().ImportSachkontenMandant(mandantId);
+                manager.ImportGliederung(archiv, mandantId);
+                Gliederung eigene = manager.LoadGliederung(10, mandantId);
+                var konto = (Sachkonto)eigene.FindPosition(200).CurrentDaten.Konten.Single();
+                Assert.Equal(mandantId, konto.MandantId);
+                Assert.Equal(archiv.FindPosition(200).CurrentDaten.Konten.Single().Id, konto.ArchivKontoId);
+            }
+        }
+
         private static Sachkonto Archivkonto(Kontenplan plan, string nummer, string bezeichnung, Kontenfunktionen funktion)
         {
             var konto = new Sachkonto { Nummer = nummer, ArchivKz = ArchivKennzeichnen.Vallalia, Funktion = funktion };
