@@ -110,7 +110,17 @@ namespace Vallalia.Rechnungswesen
         /// <inheritdoc cref="LoadSachkontenSimpleMandant(long, long, DateTime)"/>
         public Dictionary<long, SachkontoSimple> LoadSachkontenSimpleMandant(long mandantId, long kontenplanNr, DateTime stichtag, CancellationToken cancellationToken)
         {
-            Sachkonten konten = LoadSachkontenMandant(mandantId, cancellationToken);
+            return ToSimple(LoadSachkontenMandant(mandantId, cancellationToken), kontenplanNr, stichtag);
+        }
+
+        /// <summary>Die Sachkonten des Archivs als einfache Einträge mit der Kontonummer im Kontenplan und den Bezeichnungen zum Stichtag.</summary>
+        public Dictionary<long, SachkontoSimple> LoadSachkontenSimpleArchiv(ArchivKennzeichnen archivKz, long kontenplanNr, DateTime stichtag)
+        {
+            return ToSimple(LoadSachkontenArchiv(archivKz), kontenplanNr, stichtag);
+        }
+
+        private Dictionary<long, SachkontoSimple> ToSimple(Sachkonten konten, long kontenplanNr, DateTime stichtag)
+        {
             LoadKontenzuordnungen(konten);
             var result = new Dictionary<long, SachkontoSimple>();
             foreach (Sachkonto konto in konten)
@@ -149,6 +159,103 @@ namespace Vallalia.Rechnungswesen
 #pragma warning restore CS0618
                 konto.DatenLoaded = true;
             }
+        }
+
+        /// <summary>Lädt die Konten, auf die die Daten der Konten verweisen (Hauptkonto, EB-Konto, Zinskonto, …).</summary>
+        public void LoadSachkontodatenReferencedKonten(IEnumerable<Sachkonto> konten)
+        {
+            var verweise = new (Func<Sachkontodaten, long> id, Action<Sachkontodaten, Sachkonto> set)[]
+            {
+                (d => d.HauptKontoId, (d, k) => d.SetHauptKonto(k, false)),
+                (d => d.EbKontoId, (d, k) => d.SetEbKonto(k, false)),
+                (d => d.ZinsKontoId, (d, k) => d.SetZinsKonto(k, false)),
+                (d => d.KontoAutoUmbId, (d, k) => d.SetKontoAutoUmb(k, false)),
+                (d => d.KontoLfdAfAId, (d, k) => d.SetKontoLfdAfA(k, false)),
+                (d => d.KontoSonderAfAId, (d, k) => d.SetKontoSonderAfA(k, false)),
+                (d => d.KontoFoerdermittelId, (d, k) => d.SetKontoFoerdermittel(k, false)),
+                (d => d.InterimskontoId, (d, k) => d.SetInterimskonto(k, false)),
+                (d => d.UmbKontoId, (d, k) => d.SetUmbKonto(k, false)),
+                (d => d.InterimskontoDebitorId, (d, k) => d.SetInterimskontoDebitor(k, false)),
+                (d => d.InterimskontoKreditorId, (d, k) => d.SetInterimskontoKreditor(k, false)),
+                (d => d.VerdichtungskontoId, (d, k) => d.SetVerdichtungskonto(k, false)),
+            };
+            List<Sachkontodaten> daten = konten.SelectMany(k => k.Daten).ToList();
+            Dictionary<long, Sachkonto> geladen = LoadSachkonten(daten.SelectMany(d => verweise.Select(v => v.id(d))).Where(id => id != 0).Distinct());
+            foreach (Sachkontodaten item in daten)
+            {
+                foreach (var verweis in verweise)
+                {
+                    if (geladen.TryGetValue(verweis.id(item), out Sachkonto konto))
+                        verweis.set(item, konto);
+                }
+            }
+        }
+
+        /// <summary>Lädt die Davon-Positionen der Daten der Konten; mit <paramref name="reload"/> auch schon geladene.</summary>
+        public void LoadSachkontodatenDavonPositionen(IEnumerable<Sachkonto> konten)
+        {
+            LoadSachkontodatenDavonPositionen(konten, false, CancellationToken.None);
+        }
+
+        /// <inheritdoc cref="LoadSachkontodatenDavonPositionen(IEnumerable{Sachkonto})"/>
+        public void LoadSachkontodatenDavonPositionen(IEnumerable<Sachkonto> konten, bool reload)
+        {
+            LoadSachkontodatenDavonPositionen(konten, reload, CancellationToken.None);
+        }
+
+        /// <inheritdoc cref="LoadSachkontodatenDavonPositionen(IEnumerable{Sachkonto})"/>
+        public void LoadSachkontodatenDavonPositionen(IEnumerable<Sachkonto> konten, bool reload, CancellationToken cancellationToken)
+        {
+            cancellationToken.ThrowIfCancellationRequested();
+            List<Sachkontodaten> daten = konten.SelectMany(k => k.Daten).Where(d => d.Id != 0 && (reload || !d.DavonPositionenLoaded)).ToList();
+            Dictionary<long, List<DavonPosSachkontoZuordnung>> zuordnungen = GetManager<DavonZuordnungManager>().LoadBySachkontodaten(daten.Select(d => d.Id));
+            Dictionary<long, DavonPositionen> positionen = GetManager<DavonPositionManager>().LoadList(null);
+            foreach (Sachkontodaten item in daten)
+            {
+                var liste = zuordnungen.TryGetValue(item.Id, out List<DavonPosSachkontoZuordnung> z)
+                    ? z.Where(x => positionen.ContainsKey(x.DavonPositionId)).Select(x => positionen[x.DavonPositionId]).ToList()
+                    : new List<DavonPositionen>();
+#pragma warning disable CS0618
+                item.SetDavonPositionen(liste);
+#pragma warning restore CS0618
+                item.DavonPositionenLoaded = true;
+            }
+        }
+
+        /// <summary>Die Davon-Positionen nach Nummer.</summary>
+        public Dictionary<int, DavonPositionen> LoadDavonPositionen()
+        {
+            var result = new Dictionary<int, DavonPositionen>();
+            foreach (DavonPositionen position in GetManager<DavonPositionManager>().LoadList(null).Values.OrderBy(p => p.Id))
+            {
+                if (!result.ContainsKey(position.DavonNr))
+                    result.Add(position.DavonNr, position);
+            }
+            return result;
+        }
+
+        /// <summary>Die Davon-Position mit der Id; <c>null</c>, wenn es sie nicht gibt.</summary>
+        public DavonPositionen LoadDavonPosition(long id)
+        {
+            return GetManager<DavonPositionManager>().LoadList(new[] { id }).TryGetValue(id, out DavonPositionen position) && !position.Geloescht ? position : null;
+        }
+
+        public void SaveDavonPosition(DavonPositionen position)
+        {
+            GetManager<DavonPositionManager>().Save(position);
+        }
+
+        public bool RemoveDavonPosition(DavonPositionen position)
+        {
+            return GetManager<DavonPositionManager>().RemoveExisting(position);
+        }
+
+        /// <summary>Ob eine andere Davon-Position die Nummer der Position schon trägt.</summary>
+        public bool ExistsDavonPositionNummer(DavonPositionen position)
+        {
+            if (position == null)
+                throw new ArgumentNullException(nameof(position));
+            return LoadDavonPositionen().TryGetValue(position.DavonNr, out DavonPositionen other) && other.Id != position.Id;
         }
 
         /// <summary>Lädt die Steuerschlüssel, die die Daten der Konten nennen.</summary>
@@ -278,6 +385,32 @@ namespace Vallalia.Rechnungswesen
             return last;
         }
 
+        /// <summary>Ob das Archiv Sachkonten hat.</summary>
+        public bool ExistsSachkontenArchiv(ArchivKennzeichnen archivKz)
+        {
+            return LoadWhere("mandantid = 0 AND archivkz = @ArchivKz AND typ = @Typ", archivKz, KontenTypen.Sachkonto).Count > 0;
+        }
+
+        /// <summary>Ob ein anderes Sachkonto desselben Mandanten (oder Archivs) die Indexnummer des Kontos schon trägt.</summary>
+        public bool ExistsSachkontoNummer(Sachkonto konto)
+        {
+            if (konto == null)
+                throw new ArgumentNullException(nameof(konto));
+            return LoadWhere("mandantid = @MandantId AND archivkz = @ArchivKz AND typ = @Typ AND nummer = @Nummer AND id <> @Id",
+                konto.MandantId, konto.ArchivKz, KontenTypen.Sachkonto, konto.Nummer, konto.Id).Count > 0;
+        }
+
+        /// <summary>Ob ein anderes Sachkonto desselben Mandanten (oder Archivs) die Kontonummer im Kontenplan schon trägt.</summary>
+        public bool ExistsSachkontoKontonummer(Sachkonto konto, long kontenplanId, string kontonummer)
+        {
+            if (konto == null)
+                throw new ArgumentNullException(nameof(konto));
+            var andere = LoadWhere("mandantid = @MandantId AND archivkz = @ArchivKz AND typ = @Typ AND id <> @Id",
+                konto.MandantId, konto.ArchivKz, KontenTypen.Sachkonto, konto.Id).Keys;
+            return GetManager<KontoNummernZuordnungManager>().LoadByKonten(andere).Values.SelectMany(z => z)
+                .Any(z => z.KontenplanId == kontenplanId && z.Kontonummer == kontonummer);
+        }
+
         /// <summary>Ob der Mandant Sachkonten hat.</summary>
         public bool ExistsSachkontenMandant(long mandantId)
         {
@@ -390,6 +523,11 @@ namespace Vallalia.Rechnungswesen
                 if (daten.KontoId != konto.Id)
                     daten.SetKonto(konto, false);
                 datenManager.Save(daten);
+                if (daten.ChangedDavonPositionen)
+                {
+                    GetManager<DavonZuordnungManager>().SaveDaten(daten);
+                    daten.ChangedDavonPositionen = false;
+                }
             }
             if (konto.ChangedKontenzuordnungen)
             {
@@ -483,6 +621,41 @@ namespace Vallalia.Rechnungswesen
         }
 
         #endregion
+
+        private sealed class DavonPositionManager : ManagerBase<DavonPositionen>
+        {
+            public DavonPositionManager(ManagerPool pool)
+                : base(pool)
+            {
+            }
+        }
+
+        private sealed class DavonZuordnungManager : ManagerBase<DavonPosSachkontoZuordnung>
+        {
+            public DavonZuordnungManager(ManagerPool pool)
+                : base(pool)
+            {
+            }
+
+            internal Dictionary<long, List<DavonPosSachkontoZuordnung>> LoadBySachkontodaten(IEnumerable<long> datenIds)
+            {
+                long[] ids = datenIds.Distinct().ToArray();
+                if (ids.Length == 0)
+                    return new Dictionary<long, List<DavonPosSachkontoZuordnung>>();
+                return LoadWhere("sachkontodatenid IN (" + Placeholders("d", ids.Length) + ")", ids.Cast<object>().ToArray()).Values
+                    .GroupBy(z => z.SachkontodatenId).ToDictionary(g => g.Key, g => g.ToList());
+            }
+
+            /// <summary>Legt die Zuordnungen der Daten so an, wie die Daten sie tragen; fehlende werden gelöscht.</summary>
+            internal void SaveDaten(Sachkontodaten daten)
+            {
+                var vorhanden = LoadBySachkontodaten(new[] { daten.Id }).Values.SelectMany(z => z).ToList();
+                foreach (DavonPositionen position in daten.DavonPositionen.Where(p => !vorhanden.Any(z => z.DavonPositionId == p.Id)))
+                    Save(new DavonPosSachkontoZuordnung { SachkontodatenId = daten.Id, DavonPositionId = position.Id });
+                foreach (DavonPosSachkontoZuordnung zuordnung in vorhanden.Where(z => !daten.DavonPositionen.Any(p => p.Id == z.DavonPositionId)))
+                    RemoveExisting(zuordnung);
+            }
+        }
 
         private static Sachkonten ToSachkonten(IEnumerable<Sachkonto> konten)
         {
