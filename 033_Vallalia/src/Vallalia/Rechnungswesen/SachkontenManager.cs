@@ -589,7 +589,47 @@ namespace Vallalia.Rechnungswesen
             return FindKontoIdWithFunction(mandantId, funktion, kontenplanNr, ArchivKennzeichnen.None);
         }
 
+        /// <summary>Übernimmt alle Konten des Vallalia-Archivs, die das Kanzleiarchiv noch nicht hat, in das Kanzleiarchiv.</summary>
+        public List<long> ImportSachkontenKanzlei()
+        {
+            return ImportSachkontenKanzlei(LoadWhere("mandantid = 0 AND archivkz = @ArchivKz AND typ = @Typ", ArchivKennzeichnen.Vallalia, KontenTypen.Sachkonto).Keys);
+        }
+
+        /// <summary>Übernimmt die Konten des Vallalia-Archivs mit den Ids, die das Kanzleiarchiv noch nicht hat, in das Kanzleiarchiv.</summary>
+        /// <returns>Die Ids der neuen Konten des Kanzleiarchivs.</returns>
+        public List<long> ImportSachkontenKanzlei(IEnumerable<long> archivKontoIds)
+        {
+            var vorhanden = new HashSet<long>(LoadWhere("mandantid = 0 AND archivkz = @ArchivKz AND typ = @Typ", ArchivKennzeichnen.Kanzlei, KontenTypen.Sachkonto)
+                .Values.Select(k => k.ArchivKontoId));
+            var ids = LoadSachkonten(archivKontoIds).Values.Where(k => k.MandantId == 0 && k.ArchivKz == ArchivKennzeichnen.Vallalia && !vorhanden.Contains(k.Id));
+            return CopyKonten(0, ids.Select(k => k.Id), true, ArchivKennzeichnen.Kanzlei);
+        }
+
+        /// <summary>Markiert die Konten mit ihren Daten und Kontonummern als gelöscht, in einer Transaktion.</summary>
+        public void RemoveSachkonten(IEnumerable<Sachkonto> konten)
+        {
+            if (konten == null)
+                throw new ArgumentNullException(nameof(konten));
+            using (VallaliaDbTransaction transaction = StartTransaction())
+            {
+                foreach (Sachkonto konto in konten.Where(k => k.Id != 0).ToList())
+                {
+                    foreach (Sachkontodaten daten in konto.DatenAll.Where(d => d.Id != 0))
+                        GetManager<SachkontodatenManager>().RemoveExisting(daten);
+                    foreach (KontoNummernZuordnung zuordnung in GetManager<KontoNummernZuordnungManager>().LoadByKonten(new[] { konto.Id }).Values.SelectMany(z => z))
+                        GetManager<KontoNummernZuordnungManager>().RemoveExisting(zuordnung);
+                    RemoveExisting(konto);
+                }
+                transaction?.Commit();
+            }
+        }
+
         private List<long> CopyKonten(long mandantId, IEnumerable<long> ids, bool ausArchiv)
+        {
+            return CopyKonten(mandantId, ids, ausArchiv, ArchivKennzeichnen.None);
+        }
+
+        private List<long> CopyKonten(long mandantId, IEnumerable<long> ids, bool ausArchiv, ArchivKennzeichnen archivKz)
         {
             List<Sachkonto> quellen = LoadSachkonten(ids).Values.Where(k => !k.Geloescht).OrderBy(k => k.Id).ToList();
             LoadKontenzuordnungen(quellen);
@@ -604,7 +644,7 @@ namespace Vallalia.Rechnungswesen
                     property.SetValue(konto, property.GetValue(quelle));
                 }
                 konto.MandantId = mandantId;
-                konto.ArchivKz = ArchivKennzeichnen.None;
+                konto.ArchivKz = archivKz;
                 konto.ArchivKontoId = ausArchiv ? quelle.Id : quelle.ArchivKontoId;
                 foreach (Sachkonto.Zuordnung zuordnung in quelle.Kontenzuordnung)
                     konto.SetKontonummer(zuordnung.KontenplanId, zuordnung.Kontenplan, zuordnung.Kontonummer);
