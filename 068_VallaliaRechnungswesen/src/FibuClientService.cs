@@ -26,7 +26,7 @@ namespace Vallalia.Rechnungswesen
         const int sachKtoListCount = 8000;
 
         private FibuClientService(Web.AspEnvironment environment,
-            Data.Online.WebFibu.FibuServiceClient client)
+            Vallalia.Data.Online.WebFibu.FibuServiceClient client)
         {
             if (environment == null)
             {
@@ -49,7 +49,7 @@ namespace Vallalia.Rechnungswesen
 
         internal bool IgnoreLogout { get; set; }
 
-        public Data.Online.WebFibu.FibuServiceClient Client { get; private set; }
+        public Vallalia.Data.Online.WebFibu.FibuServiceClient Client { get; private set; }
 
         #region Abstrahierte Repository Klassen für alte Hydra Rest Access
 
@@ -95,7 +95,7 @@ namespace Vallalia.Rechnungswesen
             return TransportCompressor.UnBox<Dictionary<long, Mandant>>(Client.LoadAllowedMandanten());
         }
 
-        public Data.Online.WebFibu.FibuPrivilege LoadMandantPrivileges(long mandantId)
+        public Vallalia.Data.Online.WebFibu.FibuPrivilege LoadMandantPrivileges(long mandantId)
         {
             if (mandantId <= 0)
             {
@@ -903,7 +903,7 @@ namespace Vallalia.Rechnungswesen
 
         public bool HasDokumentFibuPrivileg(long mandantId, bool checkDelete)
         {
-            Data.Online.WebFibu.FibuPrivilege privilege = LoadMandantPrivileges(mandantId);
+            Vallalia.Data.Online.WebFibu.FibuPrivilege privilege = LoadMandantPrivileges(mandantId);
             if (!checkDelete)
             {
                 return privilege.FibuBuchungDokumentAnhaengen;
@@ -916,7 +916,7 @@ namespace Vallalia.Rechnungswesen
 
         public bool HasDokumentAbschlussPrivileg(long mandantId, bool checkDelete)
         {
-            Data.Online.WebFibu.FibuPrivilege privilege = LoadMandantPrivileges(mandantId);
+            Vallalia.Data.Online.WebFibu.FibuPrivilege privilege = LoadMandantPrivileges(mandantId);
             if (!checkDelete)
             {
                 return privilege.AbschlussBuchungDokumentAnhaengen;
@@ -2063,7 +2063,7 @@ namespace Vallalia.Rechnungswesen
 
         internal static FibuClientService Create(Web.AspEnvironment environment)
         {
-            Data.Online.WebFibu.FibuServiceClient client = Data.Online.OnlineWebServiceCreator.GetFibuService(environment);
+            Vallalia.Data.Online.WebFibu.FibuServiceClient client = Vallalia.Data.Online.OnlineWebServiceCreator.GetFibuService(environment);
 
             return new FibuClientService(environment, client);
         }
@@ -2081,7 +2081,7 @@ namespace Vallalia.Rechnungswesen
                 {
                     return;
                 }
-                Client = Data.Online.OnlineWebServiceCreator.GetFibuService(Environment);
+                Client = Vallalia.Data.Online.OnlineWebServiceCreator.GetFibuService(Environment);
                 var binding = Client.Endpoint.Binding;
                 binding.OpenTimeout = TimeSpan.FromSeconds(5);
                 binding.SendTimeout = TimeSpan.FromSeconds(5);

@@ -8,6 +8,8 @@ using DrariRia;
 
 namespace Vallalia.Rechnungswesen
 {
+    using Config = DrariRia.Config;
+
     /// <summary>
     /// Einstellungen der PG-Maske.
     /// </summary>

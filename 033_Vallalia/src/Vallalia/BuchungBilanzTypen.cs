@@ -14,5 +14,7 @@ namespace Vallalia
         Handelsbilanz,
         Steuerbilanz,
         Finanzbuchhaltung,
+        /// <summary>AST-3-Bilanz (Zeitraum bis); the number after the existing members is a guess.</summary>
+        Ast3,
     }
 }

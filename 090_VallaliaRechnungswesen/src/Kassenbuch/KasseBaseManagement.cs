@@ -1,0 +1,752 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using DrariRia;
+using Vallalia.Kanzlei;
+using Vallalia.Web;
+
+namespace Vallalia.Rechnungswesen.Kassenbuch
+{
+    /// <summary>
+    /// Verwaltung eines Kassenbuchs: hält Mandant, Wirtschaftsjahr, Kassenkonto, Einstellungen und Zeitraumdaten der Kasse,
+    /// die Buchungen je Tag und die Einnahmen/Ausgaben bis zum Erfassungsdatum. Den Datenzugriff gibt die abgeleitete
+    /// Klasse (Online-Kasse über den Fibu-Dienst).
+    /// </summary>
+    public abstract class KasseBaseManagement
+    {
+        #region Felder
+
+        private readonly Mandant mandant;
+        private readonly List<Wirtschaftsjahr> wirtschaftsjahre;
+        private readonly Dictionary<DateTime, List<KassenBuchung>> buchungenJeTag = new Dictionary<DateTime, List<KassenBuchung>>();
+        private Dictionary<DateTime, KassenBericht> kassenberichte;
+        private readonly Dictionary<long, List<KassenBerichtBewegung>> bewegungenJeBericht = new Dictionary<long, List<KassenBerichtBewegung>>();
+
+        private Dictionary<long, SachkontoSimple> sachkonten;
+        private Dictionary<long, PersonenkontoSimple> debitoren;
+        private Dictionary<long, PersonenkontoSimple> kreditoren;
+        private Dictionary<long, Steuerschluessel> steuerschluesselById;
+        private Dictionary<long, KeyValuePair<long, string>> kostenstelleNrBez;
+        private Dictionary<long, KeyValuePair<long, string>> kostentraegerNrBez;
+
+        private DateTime datum;
+
+        #endregion
+
+        #region Konstruktor
+
+        protected KasseBaseManagement(Mandant mandant, IEnumerable<Wirtschaftsjahr> wirtschaftsjahre, DateTime datum, int? torderelBerater, int? torderelMandant)
+        {
+            if (mandant == null) throw new ArgumentNullException(nameof(mandant));
+            this.mandant = mandant;
+            this.wirtschaftsjahre = (wirtschaftsjahre ?? Enumerable.Empty<Wirtschaftsjahr>()).OrderBy(w => w.Beginndatum).ToList();
+            this.datum = datum;
+            this.TorderelBerater = torderelBerater;
+            this.TorderelMandant = torderelMandant;
+            this.Kassenkonto = new SachkontoSimple();
+            this.Einstellungen = new Kasse();
+            this.ZeitraumDaten = new KassenZeitraumdaten();
+        }
+
+        #endregion
+
+        #region Ereignisse
+
+        /// <summary>Eine Buchung wurde gewählt oder geändert (eine leere Buchung: keine gewählt).</summary>
+        public event Action<KassenBuchung> BuchungChanged;
+
+        /// <summary>Die Buchungen ab dem Datum haben sich geändert.</summary>
+        public event Action<DateTime> BuchungenChanged;
+
+        /// <summary>Der Status (endgültig) eines Kassenberichts des Datums hat sich geändert.</summary>
+        public event Action<DateTime> KassenberichtStatusChanged;
+
+        /// <summary>Die Anfangsbestände wurden geändert.</summary>
+        public event Action AnfangsbestaendeChanged;
+
+        /// <summary>Statustext für das Hauptfenster.</summary>
+        public event Action<string> StatusChanged;
+
+        public void OnBuchungChanged(KassenBuchung buchung)
+        {
+            BuchungChanged?.Invoke(buchung);
+        }
+
+        public void OnBuchungenChanged(DateTime datum)
+        {
+            BuchungenChanged?.Invoke(datum);
+        }
+
+        public void OnKassenberichtStatusChanged(DateTime datum)
+        {
+            KassenberichtStatusChanged?.Invoke(datum);
+        }
+
+        public void OnAnfangsBestaendeChanged()
+        {
+            AnfangsbestaendeChanged?.Invoke();
+        }
+
+        protected void OnStatusChanged(string text)
+        {
+            StatusChanged?.Invoke(text);
+        }
+
+        #endregion
+
+        #region Eigenschaften
+
+        public Mandant Mandant => mandant;
+
+        public List<Wirtschaftsjahr> Wirtschaftsjahre => wirtschaftsjahre;
+
+        public Wirtschaftsjahr Wirtschaftsjahr { get; private set; }
+
+        public SachkontoSimple Kassenkonto { get; private set; }
+
+        public Kasse Einstellungen { get; private set; }
+
+        /// <summary>Die Einstellungen der Kasse sind gespeichert (nicht neu).</summary>
+        public bool EinstellungenInitialized => Einstellungen != null && Einstellungen.Id > 0;
+
+        /// <summary>Kostenträger werden erfasst, wenn mit Kostenstellen gebucht wird und das Wirtschaftsjahr Kostenträger führt.</summary>
+        public bool EinstellungenMitKostentraeger => Einstellungen.MitKostenstellen && Wirtschaftsjahr != null && Wirtschaftsjahr.Kostentraeger;
+
+        public KassenZeitraumdaten ZeitraumDaten { get; set; }
+
+        /// <summary>Das Erfassungsdatum, innerhalb des Wirtschaftsjahres.</summary>
+        public DateTime Datum
+        {
+            get { return datum; }
+            set
+            {
+                if (Wirtschaftsjahr != null)
+                {
+                    if (value < Wirtschaftsjahr.Beginndatum) value = Wirtschaftsjahr.Beginndatum;
+                    if (value > Wirtschaftsjahr.Endedatum) value = Wirtschaftsjahr.Endedatum;
+                }
+                datum = value.Date;
+            }
+        }
+
+        /// <summary>Einnahmen vom Beginn des Wirtschaftsjahres bis zum Erfassungsdatum.</summary>
+        public decimal Einnahmen { get; set; }
+
+        /// <summary>Ausgaben vom Beginn des Wirtschaftsjahres bis zum Erfassungsdatum.</summary>
+        public decimal Ausgaben { get; set; }
+
+        /// <summary>Datum der letzten Buchung der Kasse im Wirtschaftsjahr (MinValue: keine).</summary>
+        public DateTime DatumBuchungenBis { get; set; }
+
+        /// <summary>Bis zu diesem Datum tragen die Buchungen das Übernahmekennzeichen (endgültig).</summary>
+        public DateTime DatumEndgueltigBis { get; set; }
+
+        /// <summary>Bis zu diesem Datum sind die Buchungen in die Finanzbuchhaltung übernommen.</summary>
+        public DateTime DatumInFibuBis { get; set; }
+
+        public int? TorderelBerater { get; }
+
+        public int? TorderelMandant { get; }
+
+        public Form HauptForm { get; set; }
+
+        public Dictionary<long, SachkontoSimple> Sachkonten => sachkonten ?? (sachkonten = LoadSachkonten() ?? new Dictionary<long, SachkontoSimple>());
+
+        public Dictionary<long, PersonenkontoSimple> Debitoren => debitoren ?? (debitoren = LoadDebitoren() ?? new Dictionary<long, PersonenkontoSimple>());
+
+        public Dictionary<long, PersonenkontoSimple> Kreditoren => kreditoren ?? (kreditoren = LoadKreditoren() ?? new Dictionary<long, PersonenkontoSimple>());
+
+        public Dictionary<long, Steuerschluessel> SteuerschluesselById => steuerschluesselById ?? (steuerschluesselById = LoadSteuerschluesselById() ?? new Dictionary<long, Steuerschluessel>());
+
+        public Dictionary<long, KeyValuePair<long, string>> KostenstelleNrBez
+        {
+            get
+            {
+                if (kostenstelleNrBez == null) ReloadKostenstellenTraegerNrBez();
+                return kostenstelleNrBez;
+            }
+        }
+
+        public Dictionary<long, KeyValuePair<long, string>> KostentraegerNrBez
+        {
+            get
+            {
+                if (kostentraegerNrBez == null) ReloadKostenstellenTraegerNrBez();
+                return kostentraegerNrBez;
+            }
+        }
+
+        public abstract bool OnlineKasse { get; }
+
+        public abstract string OfflineLaufwerk { get; }
+
+        #endregion
+
+        #region Stammdaten neu laden
+
+        public virtual void ReloadSachkonten()
+        {
+            sachkonten = null;
+        }
+
+        public virtual void ReloadDebitoren()
+        {
+            debitoren = null;
+        }
+
+        public virtual void ReloadKreditoren()
+        {
+            kreditoren = null;
+        }
+
+        public void ReloadKostenstellenTraegerNrBez()
+        {
+            LoadKostenstellenTraegerNrBez(out kostenstelleNrBez, out kostentraegerNrBez);
+            if (kostenstelleNrBez == null) kostenstelleNrBez = new Dictionary<long, KeyValuePair<long, string>>();
+            if (kostentraegerNrBez == null) kostentraegerNrBez = new Dictionary<long, KeyValuePair<long, string>>();
+        }
+
+        #endregion
+
+        #region Buchungsgrundlagen
+
+        public Wirtschaftsjahr FindWirtschaftsjahr(long id)
+        {
+            return wirtschaftsjahre.FirstOrDefault(w => w.Id == id);
+        }
+
+        public Wirtschaftsjahr FindWirtschaftsjahr(DateTime datum)
+        {
+            return wirtschaftsjahre.FirstOrDefault(w => w.Beginndatum <= datum && w.Endedatum >= datum);
+        }
+
+        /// <summary>
+        /// Wählt das Kassenkonto: lädt seine Einstellungen (neue, wenn keine gespeichert sind) und belegt das
+        /// Wirtschaftsjahr (das bisherige, sonst das des Erfassungsdatums, sonst das letzte).
+        /// </summary>
+        public void BelegenBuchungsgrundlagenKassenkonto(SachkontoSimple kassenkonto)
+        {
+            if (kassenkonto == null) throw new ArgumentNullException(nameof(kassenkonto));
+            Kassenkonto = kassenkonto;
+            Einstellungen = LoadKasseEinstellungen(mandant.Id, kassenkonto.Id)
+                ?? new Kasse { MandantId = mandant.Id, KontoId = kassenkonto.Id };
+            Wirtschaftsjahr wj = Wirtschaftsjahr ?? FindWirtschaftsjahr(datum) ?? wirtschaftsjahre.LastOrDefault();
+            if (wj != null)
+                BelegenBuchungsgrundlagenWirtschaftsjahr(wj);
+        }
+
+        /// <summary>Übernimmt geänderte Einstellungen der Kasse.</summary>
+        public void BelegenBuchungsgrundlagenEinstellungen(Kasse einstellungen)
+        {
+            if (einstellungen == null) throw new ArgumentNullException(nameof(einstellungen));
+            Einstellungen = einstellungen;
+        }
+
+        /// <summary>
+        /// Wechselt das Wirtschaftsjahr: lädt die Zeitraumdaten der Kasse, die Stände (endgültig, in Fibu, letzte Buchung)
+        /// und belegt das Erfassungsdatum neu.
+        /// </summary>
+        public void BelegenBuchungsgrundlagenWirtschaftsjahr(Wirtschaftsjahr wirtschaftsjahr)
+        {
+            if (wirtschaftsjahr == null) throw new ArgumentNullException(nameof(wirtschaftsjahr));
+            Wirtschaftsjahr = wirtschaftsjahr;
+            Einstellungen.WirtschaftsjahrId = wirtschaftsjahr.Id;
+            buchungenJeTag.Clear();
+            bewegungenJeBericht.Clear();
+            kassenberichte = null;
+
+            ZeitraumDaten = LoadKasseZeitraumdaten(mandant.Id, Kassenkonto.Id, wirtschaftsjahr.Id)
+                ?? new KassenZeitraumdaten { MandantId = mandant.Id, KontoId = Kassenkonto.Id, WirtschaftsjahrId = wirtschaftsjahr.Id };
+            DatumEndgueltigBis = GetKasseEndgültigFibuBis(mandant.Id, Kassenkonto.Id, wirtschaftsjahr.Id, false);
+            DatumInFibuBis = GetKasseEndgültigFibuBis(mandant.Id, Kassenkonto.Id, wirtschaftsjahr.Id, true);
+            DatumBuchungenBis = GetKasseLetztesBuchungsdatum(mandant.Id, Kassenkonto.Id, wirtschaftsjahr.Endedatum, false);
+            if (DatumBuchungenBis < wirtschaftsjahr.Beginndatum)
+                DatumBuchungenBis = DateTime.MinValue;
+
+            // Erfassungsdatum: heute im Jahr, sonst der Tag der letzten Buchung, sonst der Jahresbeginn.
+            if (DateTime.Today >= wirtschaftsjahr.Beginndatum && DateTime.Today <= wirtschaftsjahr.Endedatum)
+                Datum = DateTime.Today;
+            else if (DatumBuchungenBis != DateTime.MinValue)
+                Datum = DatumBuchungenBis;
+            else
+                Datum = wirtschaftsjahr.Beginndatum;
+        }
+
+        /// <summary>Rechnet die Einnahmen und Ausgaben bis zum Erfassungsdatum und liest dessen Buchungen.</summary>
+        public void BelegenBuchungsgrundlagenZuDatum()
+        {
+            decimal[] ea = GetKassenEinnahmenAusgabenInt(Datum);
+            Einnahmen = ea[0];
+            Ausgaben = ea[1];
+            LesenBuchungenZuDatum(Datum, Datum);
+        }
+
+        #endregion
+
+        #region Buchungen
+
+        /// <summary>Liest die Buchungen der Tage von..bis (neu) in den Zwischenspeicher.</summary>
+        public void LesenBuchungenZuDatum(DateTime vonDatum, DateTime bisDatum)
+        {
+            vonDatum = vonDatum.Date;
+            bisDatum = bisDatum.Date;
+            for (DateTime d = vonDatum; d <= bisDatum; d = d.AddDays(1))
+                buchungenJeTag[d] = new List<KassenBuchung>();
+            foreach (KassenBuchung b in LoadKasseBuchungen(mandant.Id, Kassenkonto.Id, vonDatum, bisDatum) ?? new List<KassenBuchung>())
+            {
+                if (!buchungenJeTag.TryGetValue(b.Datum.Date, out List<KassenBuchung> list))
+                    buchungenJeTag[b.Datum.Date] = list = new List<KassenBuchung>();
+                list.Add(b);
+            }
+            foreach (List<KassenBuchung> list in buchungenJeTag.Values)
+                list.Sort((x, y) => x.Beleg.CompareTo(y.Beleg));
+        }
+
+        /// <summary>Die Buchungen des Tages (gelesen, wenn sie noch nicht im Zwischenspeicher stehen).</summary>
+        public List<KassenBuchung> GetBuchungenFuerDatum(DateTime datum)
+        {
+            if (!buchungenJeTag.TryGetValue(datum.Date, out List<KassenBuchung> list))
+            {
+                LesenBuchungenZuDatum(datum, datum);
+                list = buchungenJeTag[datum.Date];
+            }
+            return list;
+        }
+
+        /// <summary>Die Buchungen des Tages aus dem Zwischenspeicher; false, wenn der Tag keine hat.</summary>
+        public bool TryGetBuchungenFuerDatum(DateTime datum, out List<KassenBuchung> buchungen)
+        {
+            return buchungenJeTag.TryGetValue(datum.Date, out buchungen) && buchungen.Count > 0;
+        }
+
+        /// <summary>Es gibt Buchungen am Tag (MinValue: im ganzen Wirtschaftsjahr).</summary>
+        public bool ContainsBuchungen(DateTime datum)
+        {
+            if (datum == DateTime.MinValue)
+                return GetBebuchteTage().Count > 0;
+            return GetBuchungenFuerDatum(datum).Count > 0;
+        }
+
+        /// <summary>Speichert eine Buchung und legt das gespeicherte Objekt in den Zwischenspeicher.</summary>
+        public KassenBuchung SaveKasseBuchungInt(KassenBuchung buchung, bool warnungStattInfo)
+        {
+            if (buchung == null) throw new ArgumentNullException(nameof(buchung));
+            List<KassenBuchung> saved = SaveKasseBuchungen(new List<KassenBuchung> { buchung });
+            KassenBuchung result = saved?.FirstOrDefault();
+            if (result == null)
+                return null;
+            foreach (List<KassenBuchung> list in buchungenJeTag.Values)
+                list.RemoveAll(b => b.Id == result.Id || ReferenceEquals(b, buchung));
+            List<KassenBuchung> tag = GetBuchungenFuerDatum(result.Datum);
+            if (!tag.Any(b => b.Id == result.Id))
+                tag.Add(result);
+            tag.Sort((x, y) => x.Beleg.CompareTo(y.Beleg));
+            if (result.Datum.Date > DatumBuchungenBis)
+                DatumBuchungenBis = result.Datum.Date;
+            return result;
+        }
+
+        /// <summary>Speichert mehrere Buchungen (Übernahmekennzeichen) und erneuert den Zwischenspeicher ihrer Tage.</summary>
+        public List<KassenBuchung> SaveKasseBuchungenInt(List<KassenBuchung> buchungen)
+        {
+            List<KassenBuchung> saved = SaveKasseBuchungen(buchungen) ?? new List<KassenBuchung>();
+            foreach (DateTime tag in saved.Select(b => b.Datum.Date).Distinct().ToList())
+                buchungenJeTag.Remove(tag);
+            return saved;
+        }
+
+        public void DeleteKasseBuchungInt(KassenBuchung buchung)
+        {
+            if (buchung == null) throw new ArgumentNullException(nameof(buchung));
+            DeleteKasseBuchungen(new List<KassenBuchung> { buchung });
+            if (buchungenJeTag.TryGetValue(buchung.Datum.Date, out List<KassenBuchung> list))
+                list.RemoveAll(b => b.Id == buchung.Id);
+            DatumBuchungenBis = GetKasseLetztesBuchungsdatum(mandant.Id, Kassenkonto.Id, Wirtschaftsjahr.Endedatum, false);
+            if (DatumBuchungenBis < Wirtschaftsjahr.Beginndatum)
+                DatumBuchungenBis = DateTime.MinValue;
+        }
+
+        /// <summary>Einnahmen [0] und Ausgaben [1] vom Beginn des Wirtschaftsjahres bis zum Datum.</summary>
+        public decimal[] GetKassenEinnahmenAusgabenInt(DateTime bisDatum)
+        {
+            return GetKassenEinnahmenAusgabenInt(Wirtschaftsjahr.Beginndatum, bisDatum);
+        }
+
+        /// <summary>Einnahmen [0] und Ausgaben [1] der Tage von..bis.</summary>
+        public decimal[] GetKassenEinnahmenAusgabenInt(DateTime vonDatum, DateTime bisDatum)
+        {
+            if (bisDatum < vonDatum)
+                return new decimal[2];
+            return GetKasseEinnahmenAusgaben(mandant.Id, Kassenkonto.Id, vonDatum, bisDatum) ?? new decimal[2];
+        }
+
+        /// <summary>Die Tage des Wirtschaftsjahres mit Buchungen, aufsteigend.</summary>
+        public IList<DateTime> GetBebuchteTage()
+        {
+            Dictionary<DateTime, int> tage = GetKasseBebuchteTage(mandant.Id, Kassenkonto.Id, Wirtschaftsjahr.Id);
+            return tage == null ? new List<DateTime>() : tage.Keys.OrderBy(d => d).ToList();
+        }
+
+        public DateTime GetLetztesBebuchtesDatum()
+        {
+            IList<DateTime> tage = GetBebuchteTage();
+            return tage.Count == 0 ? DateTime.MinValue : tage[tage.Count - 1];
+        }
+
+        /// <summary>Datum der letzten Buchung bis zum Datum (MinValue: bis Jahresende).</summary>
+        public DateTime GetLetztesBuchungsdatum(DateTime bisDatum, bool geloeschte)
+        {
+            if (bisDatum == DateTime.MinValue)
+                bisDatum = Wirtschaftsjahr.Endedatum;
+            return GetKasseLetztesBuchungsdatum(mandant.Id, Kassenkonto.Id, bisDatum, geloeschte);
+        }
+
+        public int GetLetzteBelegnummer(DateTime datum)
+        {
+            return GetKasseLetzteBelegnummer(mandant.Id, Wirtschaftsjahr.Id, Kassenkonto.Id, datum);
+        }
+
+        /// <summary>
+        /// Die nächste Belegnummer zum Datum: nach der letzten vergebenen Nummer bis zum Datum; ohne Buchungen die in den
+        /// Zeitraumdaten eingestellte Nummer plus eins.
+        /// </summary>
+        public int GetNaechsteBelegnummer(DateTime datum)
+        {
+            int letzte = GetLetzteBelegnummer(datum);
+            if (letzte <= 0)
+                letzte = ZeitraumDaten.Belegnummer;
+            return letzte + 1;
+        }
+
+        /// <summary>Erhöht die Belegnummern der Buchungen nach dem Datum ab der Belegnummer um den Wert.</summary>
+        public void UpdateBelegnummernInt(DateTime bisDatum, int wert, long belegNr)
+        {
+            UpdateBelegnummern(mandant.Id, Kassenkonto.Id, bisDatum, belegNr, wert);
+            foreach (DateTime tag in buchungenJeTag.Keys.Where(d => d > bisDatum.Date).ToList())
+                buchungenJeTag.Remove(tag);
+        }
+
+        #endregion
+
+        #region Einstellungen, Zeitraumdaten
+
+        public Kasse SaveKasseEinstellungenInt(bool warnungStattInfo)
+        {
+            Kasse saved = SaveKasseEinstellungen(Einstellungen);
+            if (saved != null)
+                Einstellungen = saved;
+            return saved;
+        }
+
+        public KassenZeitraumdaten SaveKasseZeitraumdatenInt(bool warnungStattInfo = false)
+        {
+            KassenZeitraumdaten saved = SaveKasseZeitraumdaten(ZeitraumDaten);
+            if (saved != null)
+                ZeitraumDaten = saved;
+            return saved;
+        }
+
+        public KassePrivilegeEnum GetKassePrivilegeInt()
+        {
+            return (KassePrivilegeEnum)GetKassePrivilege(mandant.Id);
+        }
+
+        #endregion
+
+        #region Kassenberichte
+
+        private Dictionary<DateTime, KassenBericht> Kassenberichte
+        {
+            get
+            {
+                if (kassenberichte == null)
+                    kassenberichte = LoadKassenBerichte(mandant.Id, Kassenkonto.Id, Wirtschaftsjahr.Beginndatum, Wirtschaftsjahr.Endedatum)
+                        ?? new Dictionary<DateTime, KassenBericht>();
+                return kassenberichte;
+            }
+        }
+
+        public bool TryGetKassenbericht(DateTime datum, out KassenBericht kassenbericht)
+        {
+            return Kassenberichte.TryGetValue(datum.Date, out kassenbericht);
+        }
+
+        public List<KassenBericht> GetKassenberichte(IComparer<KassenBericht> comparer)
+        {
+            List<KassenBericht> list = Kassenberichte.Values.ToList();
+            list.Sort(comparer);
+            return list;
+        }
+
+        /// <summary>Der Kassenbericht mit dem spätesten Datum, sonst ein leerer zum Tag vor Beginn des Wirtschaftsjahres.</summary>
+        public KassenBericht GetLetztenKassenbericht()
+        {
+            KassenBericht letzter = Kassenberichte.Values.OrderBy(k => k.Datum).LastOrDefault();
+            return letzter ?? new KassenBericht { Datum = Wirtschaftsjahr.Beginndatum.AddDays(-1) };
+        }
+
+        public KassenBericht SaveKassenBerichtInt(KassenBericht kassenbericht, bool warnungStattInfo = false)
+        {
+            if (kassenbericht == null) throw new ArgumentNullException(nameof(kassenbericht));
+            KassenBericht saved = SaveKassenberichte(new List<KassenBericht> { kassenbericht })?.FirstOrDefault();
+            if (saved != null)
+                Kassenberichte[saved.Datum.Date] = saved;
+            return saved;
+        }
+
+        public void DeleteKassenberichtInt(KassenBericht kassenbericht)
+        {
+            if (kassenbericht == null) throw new ArgumentNullException(nameof(kassenbericht));
+            DeleteKassenberichte(new List<KassenBericht> { kassenbericht });
+            Kassenberichte.Remove(kassenbericht.Datum.Date);
+            bewegungenJeBericht.Remove(kassenbericht.Id);
+        }
+
+        public List<KassenBerichtBewegung> GetKassenBerichtBewegungen(KassenBericht kassenbericht)
+        {
+            if (kassenbericht == null || kassenbericht.Id <= 0)
+                return new List<KassenBerichtBewegung>();
+            if (!bewegungenJeBericht.TryGetValue(kassenbericht.Id, out List<KassenBerichtBewegung> list))
+                bewegungenJeBericht[kassenbericht.Id] = list = LoadKassenBerichtBewegungen(mandant.Id, kassenbericht.Id) ?? new List<KassenBerichtBewegung>();
+            return list;
+        }
+
+        public List<KassenBerichtBewegung> SaveKassenBerichtBewegungenInt(DateTime datum, List<KassenBerichtBewegung> bewegungen)
+        {
+            List<KassenBerichtBewegung> saved = SaveKassenBerichtBewegungen(mandant.Id, bewegungen) ?? new List<KassenBerichtBewegung>();
+            if (TryGetKassenbericht(datum, out KassenBericht kb))
+                bewegungenJeBericht[kb.Id] = saved;
+            return saved;
+        }
+
+        public List<KassenBerichtBewegung> GetCloneKassenBerichtBewegungen(IEnumerable<KassenBerichtBewegung> bewegungen)
+        {
+            return bewegungen == null ? new List<KassenBerichtBewegung>() : bewegungen.Select(b => (KassenBerichtBewegung)b.Clone()).ToList();
+        }
+
+        /// <summary>Die Summen der Bewegungen eines Kassenberichts je Art.</summary>
+        public KassenberichtSummen GetKassenberichtSummen(IEnumerable<KassenBerichtBewegung> bewegungen)
+        {
+            var summen = new KassenberichtSummen();
+            foreach (KassenBerichtBewegung b in bewegungen ?? Enumerable.Empty<KassenBerichtBewegung>())
+            {
+                if (b.IsTeilbewegung)
+                    continue;
+                switch (b.Art)
+                {
+                    case KassenberichtBewegung.Betriebsausgaben: summen.Betriebsausgaben += b.Betrag; break;
+                    case KassenberichtBewegung.Barentnahmen: summen.BarEntnahmen += b.Betrag; break;
+                    case KassenberichtBewegung.Bareinlagen: summen.BarEinlagen += b.Betrag; break;
+                    case KassenberichtBewegung.Rechnungen: summen.Rechnungen += b.Betrag; break;
+                }
+            }
+            return summen;
+        }
+
+        /// <summary>Der gezählte Geldbestand des Zählprotokolls.</summary>
+        public decimal GetSummeZaehlprotokoll(KassenBericht kb)
+        {
+            if (kb == null)
+                return 0m;
+            return kb.Schein500 * 500m + kb.Schein200 * 200m + kb.Schein100 * 100m + kb.Schein50 * 50m + kb.Schein20 * 20m
+                + kb.Schein10 * 10m + kb.Schein5 * 5m + kb.Muenze2 * 2m + kb.Muenze1 * 1m + kb.Muenze50 * 0.5m + kb.Muenze20 * 0.2m
+                + kb.Muenze10 * 0.1m + kb.Muenze05 * 0.05m + kb.Muenze02 * 0.02m + kb.Muenze01 * 0.01m;
+        }
+
+        #endregion
+
+        #region Datenzugriff (abgeleitete Klasse)
+
+        public abstract Dictionary<long, Konto> CheckLoadKonten(IEnumerable<long> kontenIds, bool reload);
+        public abstract Dictionary<long, Steuerschluessel> CheckLoadSteuerschluessel(IEnumerable<long> stsIds);
+        protected abstract Dictionary<long, SachkontoSimple> LoadSachkonten();
+        protected abstract Dictionary<long, PersonenkontoSimple> LoadDebitoren();
+        protected abstract Dictionary<long, PersonenkontoSimple> LoadKreditoren();
+        protected abstract Dictionary<long, Steuerschluessel> LoadSteuerschluesselById();
+        protected abstract void LoadKostenstellenTraegerNrBez(out Dictionary<long, KeyValuePair<long, string>> kostenstellen, out Dictionary<long, KeyValuePair<long, string>> kostentraeger);
+        protected abstract Kasse LoadKasseEinstellungen(long mandantId, long kontoId);
+        protected abstract Kasse SaveKasseEinstellungen(Kasse einstellungen);
+        protected abstract KassenZeitraumdaten LoadKasseZeitraumdaten(long mandantId, long kontoId, long wjId);
+        protected abstract KassenZeitraumdaten SaveKasseZeitraumdaten(KassenZeitraumdaten zrdata);
+        protected abstract List<KassenBuchung> LoadKasseBuchungen(long mandantId, long kontoId, DateTime vonDatum, DateTime bisDatum);
+        protected abstract List<KassenBuchung> LoadKassebuchungenEx(long mandantId, long kontoId, string fuerTage);
+        protected abstract List<KassenBuchung> SaveKasseBuchungen(List<KassenBuchung> buchungen);
+        protected abstract void DeleteKasseBuchungen(List<KassenBuchung> buchungen);
+        protected abstract DateTime GetKasseEndgültigFibuBis(long mandantId, long kontoId, long wjId, bool inFibu);
+        protected abstract decimal[] GetKasseEinnahmenAusgaben(long mandantId, long kontoId, DateTime vonDatum, DateTime bisDatum);
+        protected abstract int GetKasseLetzteBelegnummer(long mandantId, long wirtschaftsjahrId, long kontoId, DateTime datum);
+        protected abstract DateTime GetKasseLetztesBuchungsdatum(long mandantId, long kontoId, DateTime datum, bool geloeschte);
+        protected abstract void UpdateBelegnummern(long mandantId, long kontoId, DateTime bisDatum, long belegNr, int wert);
+        protected abstract Dictionary<DateTime, int> GetKasseBebuchteTage(long mandantId, long kontoId, long wjId);
+        protected abstract Dictionary<DateTime, KassenBericht> LoadKassenBerichte(long mandantId, long kontoId, DateTime vonDatum, DateTime bisDatum);
+        protected abstract List<KassenBericht> SaveKassenberichte(List<KassenBericht> kassenberichte);
+        protected abstract void DeleteKassenberichte(List<KassenBericht> kassenberichte);
+        protected abstract List<KassenBerichtBewegung> LoadKassenBerichtBewegungen(long mandantId, long kassenberichtId);
+        protected abstract List<KassenBerichtBewegung> SaveKassenBerichtBewegungen(long mandantId, List<KassenBerichtBewegung> bewegungen);
+        protected abstract void DeleteKassenBerichtBewegungen(long mandantId, List<KassenBerichtBewegung> bewegungen);
+        protected abstract string GetKasseLizenznehmer(long mandantId);
+        protected abstract int GetKassePrivilege(long mandantId);
+        protected abstract DokBase CreateDokument(string fileName, DokumentHerkunft dokumentHerkunft, long mandantId, long wirtschaftsjahrId, string bezeichnung, bool readOnly);
+        protected abstract bool CheckLicenceNewKassenkonto(long mandantId, out int? licenseCheckResult);
+        public abstract List<KassenBuchung> LoadKasseBuchungHistory(long mandantId, long buchungId);
+        public abstract List<KassenBericht> LoadKassenBerichtHistory(long mandantId, long kassenberichtId);
+        public abstract List<KeyValuePair<DateTime, string>> LoadKasseBuchungstexte(long mandantId, long kontoId, DateTime bisDatum, int limit);
+        public abstract bool ShowMandantSachkontenDialog();
+        public abstract decimal? CalcBruttobetrag(decimal netto, long stsId, long kontoId, long gKontoId);
+        public abstract Dictionary<string, List<Dokument>> LoadKasseDokumente(long mandantId, long kontoId, DateTime vonDatum, DateTime bisDatum);
+        public abstract List<Dokument> LoadKasseBuchungDokumente(long mandantId, long buchungId);
+        public abstract void AddFileToKasseBuchung(KassenBuchung buchung, string file);
+        public abstract void RemoveDokumentFromKasseBuchung(KassenBuchung buchung, long dokumentId);
+        public abstract Stream ExportKasseBuchungen(long mandantId, IEnumerable<long> buchungIds, int torderelBerater, int torderelMandant, bool copyToVbMandant);
+        public abstract Dxso SaveKasseDxsoExport(List<KassenBuchung> buchungen, Dxso dxso);
+        public abstract Dxso LoadKasseDxso(long mandantId, long dxsoId);
+        public abstract void AsyncLoadDokumentContent(long mandantId, long dokumentId, ReadFromStream readFromStream, object userState);
+        public abstract Person LoadPerson(long personId);
+        public abstract Kontenplan LoadKontenplan(long kontenplanId);
+        public abstract string GetCurrentUserName();
+        public abstract bool IsFibuMaskeAktiv(long wirtschaftsjahrid);
+        public abstract long FindImportableArchivKontoForMandant(Wirtschaftsjahr wirtschaftsjahr, string ktoNr, out bool isHauptKonto);
+        public abstract long CopyArchivKontoToMandant(long mandantId, long archivKontoId);
+        public abstract Sachkonto SaveSachkonto(Sachkonto konto);
+        public abstract Dictionary<long, Sachkonto> LoadSachkonten(IEnumerable<long> kontenIds, bool loadKtoNrZuordnungen);
+        public abstract void ImportDebitorenKreditoren(long mandantId);
+        public abstract void ImportKostenstellenTraeger(long mandantId);
+        public abstract bool CheckShowDialogTextbausteine(KassenBuchung buchung, string searchText, bool showDialog, bool ifNoDataKeepKuerzel, out string parsedText);
+        public abstract bool CheckShowDialogTextbausteine(KassenBerichtBewegung bewegung, DateTime datum, string searchText, bool showDialog, bool ifNoDataKeepKuerzel, out string parsedText);
+
+        #endregion
+
+        #region Anzeige, Prüfungen
+
+        /// <summary>Nummer [0] und Bezeichnung [1] eines Sach- oder Personenkontos (leer, wenn unbekannt).</summary>
+        public string[] GetKontoFuerAnzeige(long kontoId)
+        {
+            if (kontoId > 0)
+            {
+                if (Sachkonten.TryGetValue(kontoId, out SachkontoSimple sk))
+                    return new[] { sk.DisplayNummer, sk.BezeichnungFibu };
+                PersonenkontoSimple pk = GetPersonenkonto(kontoId);
+                if (pk != null)
+                    return new[] { pk.DisplayNummer, pk.BezeichnungFibu };
+            }
+            return new[] { string.Empty, string.Empty };
+        }
+
+        /// <summary>Nummer [0] und Bezeichnung [1] eines Steuerschlüssels zum Erfassungsdatum (leer, wenn unbekannt).</summary>
+        public string[] GetSteuerschluesselFuerAnzeige(long steuerschluesselId)
+        {
+            if (steuerschluesselId > 0 && SteuerschluesselById.TryGetValue(steuerschluesselId, out Steuerschluessel sts))
+            {
+                Steuerschluesseldaten daten = sts.Daten?.Where(d => d.GueltigAb <= Datum).OrderBy(d => d.GueltigAb).LastOrDefault();
+                return new[] { sts.Nummer.ToString(), daten?.Bezeichnung ?? string.Empty };
+            }
+            return new[] { string.Empty, string.Empty };
+        }
+
+        /// <summary>Nummer [0] und Bezeichnung [1] einer Kostenstelle oder (<paramref name="kostentraeger"/>) eines Kostenträgers.</summary>
+        public string[] GetSolmerexKtrFuerAnzeige(long id, bool kostentraeger)
+        {
+            Dictionary<long, KeyValuePair<long, string>> liste = kostentraeger ? KostentraegerNrBez : KostenstelleNrBez;
+            if (id > 0 && liste.TryGetValue(id, out KeyValuePair<long, string> nrBez))
+                return new[] { nrBez.Key.ToString(), nrBez.Value };
+            return new[] { string.Empty, string.Empty };
+        }
+
+        public string[] GetKostenstelleFuerAnzeige(long kostenstelleId)
+        {
+            return GetSolmerexKtrFuerAnzeige(kostenstelleId, false);
+        }
+
+        public PersonenkontoSimple GetPersonenkonto(long kontoId)
+        {
+            if (Debitoren.TryGetValue(kontoId, out PersonenkontoSimple pk) || Kreditoren.TryGetValue(kontoId, out pk))
+                return pk;
+            return null;
+        }
+
+        public bool IsPersonenkonto(long kontoId)
+        {
+            return kontoId > 0 && GetPersonenkonto(kontoId) != null;
+        }
+
+        /// <summary>Prüft einen eingegebenen Betrag: eine Zahl größer als null mit höchstens zwei Nachkommastellen.</summary>
+        public bool CheckBetrag(string text, out decimal betrag, out string fehlermeldung)
+        {
+            fehlermeldung = null;
+            if (!decimal.TryParse(text, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.CurrentCulture, out betrag))
+            {
+                fehlermeldung = "Bitte geben Sie einen gültigen Betrag ein.";
+                return false;
+            }
+            if (betrag <= 0m)
+            {
+                fehlermeldung = "Der Betrag muss größer als 0 sein.";
+                return false;
+            }
+            if (decimal.Round(betrag, 2) != betrag)
+            {
+                fehlermeldung = "Der Betrag darf höchstens zwei Nachkommastellen haben.";
+                return false;
+            }
+            return true;
+        }
+
+        /// <summary>Das in den Einstellungen für die Art der Kassenberichtsbewegung hinterlegte Konto.</summary>
+        public long GetStandardKontoId(KassenberichtBewegung art)
+        {
+            switch (art)
+            {
+                case KassenberichtBewegung.Betriebsausgaben: return Einstellungen.KassenberichtBetriebsausgabenId;
+                case KassenberichtBewegung.Barentnahmen: return Einstellungen.KassenberichtBarentnahmenId;
+                case KassenberichtBewegung.Bareinlagen: return Einstellungen.KassenberichtBareinlagenId;
+                case KassenberichtBewegung.Rechnungen: return Einstellungen.KassenberichtRechnungenId;
+                default: return Einstellungen.KontoDurchlaufendePostenId;
+            }
+        }
+
+        /// <summary>
+        /// Die Kassenbuchung zu einer Bewegung des Kassenberichts: Bareinlagen sind Einnahmen, alle anderen Arten Ausgaben.
+        /// </summary>
+        public KassenBuchung ConvertBewegung(DateTime datum, KassenBerichtBewegung bewegung)
+        {
+            if (bewegung == null) throw new ArgumentNullException(nameof(bewegung));
+            return new KassenBuchung
+            {
+                MandantId = mandant.Id,
+                KontoId = Kassenkonto.Id,
+                WirtschaftsjahrId = Wirtschaftsjahr.Id,
+                Datum = datum,
+                Betrag = bewegung.Betrag,
+                Einnahme = bewegung.Art == KassenberichtBewegung.Bareinlagen,
+                Buchungstext = bewegung.Bewegungstext,
+                GegenkontoId = bewegung.GegenkontoId,
+                SteuerschluesselId = bewegung.SteuerschluesselId,
+                KostenstelleId = bewegung.KostenstelleId,
+                KostentraegerId = bewegung.KostentraegerId,
+            };
+        }
+
+        #endregion
+
+        #region Dokumente, Lizenz
+
+        public void AddFileToKasseBuchungInt(KassenBuchung buchung, string file)
+        {
+            AddFileToKasseBuchung(buchung, file);
+        }
+
+        public void RemoveDokumentFromKasseBuchungInt(KassenBuchung buchung, long dokumentId)
+        {
+            RemoveDokumentFromKasseBuchung(buchung, dokumentId);
+        }
+
+        public bool CheckLicenceNewKassenkontoInt(long mandantId, out int? licenseCheckResult)
+        {
+            return CheckLicenceNewKassenkonto(mandantId, out licenseCheckResult);
+        }
+
+        #endregion
+    }
+}
