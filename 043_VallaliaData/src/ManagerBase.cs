@@ -98,14 +98,19 @@ namespace Vallalia.Data
 
         private static Type FindManagerType(Type objectType)
         {
-            Type managed = typeof(ManagerBase<>).MakeGenericType(objectType);
-            var candidates = LoadableTypes(managed.Assembly).Concat(objectType.Assembly == managed.Assembly ? Type.EmptyTypes : LoadableTypes(objectType.Assembly))
-                .Where(t => t.Name.EndsWith("Manager", StringComparison.Ordinal) && Manages(managed, t)).ToList();
-            Type managerType = candidates.FirstOrDefault(t => t.Name == objectType.Name + "Manager")
-                ?? candidates.FirstOrDefault(t => !candidates.Any(o => o != t && t.IsAssignableFrom(o)));
-            if (managerType == null)
-                throw new InvalidOperationException("Kein Manager für " + objectType.FullName + ".");
-            return managerType;
+            // Managers of derived entities may manage their base (NatuerlichePersonManager is a PersonManager):
+            // the manager named after the type is looked for among the managers of its base types as well.
+            for (Type entity = objectType; entity != null && typeof(BaseObject).IsAssignableFrom(entity) && entity != typeof(BaseObject); entity = entity.BaseType)
+            {
+                Type managed = typeof(ManagerBase<>).MakeGenericType(entity);
+                var candidates = LoadableTypes(managed.Assembly).Concat(objectType.Assembly == managed.Assembly ? Type.EmptyTypes : LoadableTypes(objectType.Assembly))
+                    .Where(t => t.Name.EndsWith("Manager", StringComparison.Ordinal) && Manages(managed, t)).ToList();
+                Type managerType = candidates.FirstOrDefault(t => t.Name == objectType.Name + "Manager")
+                    ?? (entity == objectType ? candidates.FirstOrDefault(t => !candidates.Any(o => o != t && t.IsAssignableFrom(o))) : null);
+                if (managerType != null)
+                    return managerType;
+            }
+            throw new InvalidOperationException("Kein Manager für " + objectType.FullName + ".");
         }
 
         private static bool Manages(Type managed, Type type)

@@ -10,7 +10,7 @@ namespace DrariRia
     /// Verwaltet die juristischen Personen und ihre Daten zum Stichtag (<see cref="JurPersDaten"/>, zugeordnet in der
     /// Tabelle <c>juristischepersondaten</c>).
     /// </summary>
-    public class JuristischePersonManager : ManagerBase<JuristischePerson>
+    public class JuristischePersonManager : PersonManager
     {
         private const string ZuordnungTable = "juristischepersondaten";
         private const string PersonColumn = "juristischepersonid";

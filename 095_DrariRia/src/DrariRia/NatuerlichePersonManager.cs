@@ -10,7 +10,7 @@ namespace DrariRia
     /// Verwaltet die natürlichen Personen und ihre Daten zum Stichtag (<see cref="NatPersDaten"/>, zugeordnet in der
     /// Tabelle <c>natuerlichepersondaten</c>).
     /// </summary>
-    public class NatuerlichePersonManager : ManagerBase<NatuerlichePerson>
+    public class NatuerlichePersonManager : PersonManager
     {
         private const string ZuordnungTable = "natuerlichepersondaten";
         private const string PersonColumn = "natuerlichepersonid";

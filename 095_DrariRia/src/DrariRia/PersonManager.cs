@@ -166,6 +166,29 @@ namespace DrariRia
             }
         }
 
+        private const string KontakteTable = "personkontakte";
+        private const string KontakteColumn = "kontakteid";
+
+        /// <summary>
+        /// Ordnet der Person den Kontakt für den Zeitraum zu (Tabelle <c>personkontakte</c>); gibt die Id der Zuordnung zurück.
+        /// </summary>
+        public long AddKontakte(DateTime gueltigAb, DateTime gueltigBis, long personId, long kontaktId)
+        {
+            return SaveZuordnung(Connection, KontakteTable, "personid", KontakteColumn, new DatenZuordnung
+            {
+                PersonId = personId,
+                DatenId = kontaktId,
+                GueltigAb = gueltigAb,
+                GueltigBis = gueltigBis,
+            });
+        }
+
+        /// <summary>Markiert die Zuordnung eines Kontakts mit der Id als gelöscht.</summary>
+        public void RemoveKontakte(long zuordnungId)
+        {
+            RemoveZuordnung(Connection, KontakteTable, "personid", KontakteColumn, zuordnungId);
+        }
+
         #region Zuordnung der Daten
 
         /// <summary>
