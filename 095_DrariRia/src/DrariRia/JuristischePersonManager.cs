@@ -61,6 +61,19 @@ namespace DrariRia
         }
 
         /// <summary>
+        /// Lädt die Unternehmensanschrift der Person; ist sie schon geladen, nur mit <paramref name="reload"/> erneut.
+        /// </summary>
+        public void LoadAnschriftUntern(JuristischePerson person, bool reload)
+        {
+            if (person == null)
+                throw new ArgumentNullException(nameof(person));
+            if (person.AnschriftUnternLoaded && !reload)
+                return;
+            LoadAnschrift(person, nameof(JuristischePerson.AnschriftUntern), person.AnschriftUntern);
+            person.AnschriftUnternLoaded = true;
+        }
+
+        /// <summary>
         /// Speichert die Person mit ihren Daten.
         /// </summary>
         public void SavePerson(JuristischePerson person)

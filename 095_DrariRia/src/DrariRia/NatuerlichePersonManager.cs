@@ -61,6 +61,19 @@ namespace DrariRia
         }
 
         /// <summary>
+        /// Lädt den Wohnort der Person; ist sie schon geladen, nur mit <paramref name="reload"/> erneut.
+        /// </summary>
+        public void LoadAnschriftWohnort(NatuerlichePerson person, bool reload)
+        {
+            if (person == null)
+                throw new ArgumentNullException(nameof(person));
+            if (person.AnschriftWohnortLoaded && !reload)
+                return;
+            LoadAnschrift(person, nameof(NatuerlichePerson.AnschriftWohnort), person.AnschriftWohnort);
+            person.AnschriftWohnortLoaded = true;
+        }
+
+        /// <summary>
         /// Speichert die Person mit ihren Daten.
         /// </summary>
         public void SavePerson(NatuerlichePerson person)

@@ -161,6 +161,11 @@ namespace DrariRia
                     GetManager<JuristischePersonManager>().SaveDaten(juristisch);
                 if (person.BankverbindungenLoaded || person.Bankverbindungen.Count > 0)
                     SaveBankverbindungen(person);
+                SaveAnschrift(person, nameof(Person.AnschriftLieferung), person.AnschriftLieferung);
+                if (person is NatuerlichePerson wohnend)
+                    SaveAnschrift(person, nameof(NatuerlichePerson.AnschriftWohnort), wohnend.AnschriftWohnort);
+                else if (person is JuristischePerson unternehmen)
+                    SaveAnschrift(person, nameof(JuristischePerson.AnschriftUntern), unternehmen.AnschriftUntern);
                 if (txn != null)
                     txn.Commit();
             }
@@ -187,6 +192,90 @@ namespace DrariRia
         public void RemoveKontakte(long zuordnungId)
         {
             RemoveZuordnung(Connection, KontakteTable, "personid", KontakteColumn, zuordnungId);
+        }
+
+        /// <summary>
+        /// Lädt die Kontakte der Person (Tabelle <c>personkontakte</c>); sind sie schon geladen, nur mit <paramref name="reload"/> erneut.
+        /// </summary>
+        public void LoadKontakte(Person person, bool reload)
+        {
+            if (person == null)
+                throw new ArgumentNullException(nameof(person));
+            if (person.KontakteLoaded && !reload)
+                return;
+            List<DatenZuordnung> zuordnungen = LoadAllZuordnungen(Connection, KontakteTable, "personid", KontakteColumn, new[] { person.Id });
+            Dictionary<long, Kontakt> kontakte = zuordnungen.Count == 0 ? new Dictionary<long, Kontakt>()
+                : GetManager<KontaktManager>().LoadList(zuordnungen.Select(z => z.DatenId));
+            bool changed = person.Changed;
+            person.Kontakte.Clear();
+            foreach (DatenZuordnung zuordnung in zuordnungen)
+            {
+                if (!kontakte.TryGetValue(zuordnung.DatenId, out Kontakt kontakt))
+                    continue;
+                StichtagZuordnung<Kontakt> item = person.AddKontakte(kontakt, zuordnung.GueltigAb, zuordnung.GueltigBis);
+                item.Id = zuordnung.Id;
+                item.Changed = false;
+            }
+            person.KontakteLoaded = true;
+            person.Changed = changed;
+        }
+
+        /// <summary>
+        /// Lädt die Lieferanschrift der Person; ist sie schon geladen, nur mit <paramref name="reload"/> erneut.
+        /// </summary>
+        public void LoadAnschriftLieferung(Person person, bool reload)
+        {
+            if (person == null)
+                throw new ArgumentNullException(nameof(person));
+            if (person.AnschriftLieferungLoaded && !reload)
+                return;
+            LoadAnschrift(person, nameof(Person.AnschriftLieferung), person.AnschriftLieferung);
+            person.AnschriftLieferungLoaded = true;
+        }
+
+        private const string AnschriftColumn = "anschriftid";
+
+        /// <summary>
+        /// Lädt die Anschrift, die der Person in der Eigenschaft <paramref name="property"/> zugeordnet ist (Tabelle
+        /// <c>person</c> + Name der Eigenschaft, die zuletzt beginnende Zuordnung).
+        /// </summary>
+        internal void LoadAnschrift<TA>(Person person, string property, StichtagZuordnung<TA> zuordnung) where TA : Anschrift
+        {
+            List<DatenZuordnung> zuordnungen = LoadAllZuordnungen(Connection, "person" + property.ToLowerInvariant(), "personid", AnschriftColumn, new[] { person.Id });
+            if (zuordnungen.Count == 0)
+                return;
+            DatenZuordnung last = zuordnungen[zuordnungen.Count - 1];
+            if (GetManager<AnschriftManager>().LoadList(new[] { last.DatenId }).TryGetValue(last.DatenId, out Anschrift anschrift) && anschrift is TA typed)
+            {
+                bool changed = person.Changed;
+                zuordnung.Eigenschaft = typed;
+                zuordnung.GueltigAb = last.GueltigAb;
+                zuordnung.GueltigBis = last.GueltigBis;
+                zuordnung.Id = last.Id;
+                zuordnung.Changed = false;
+                person.Changed = changed;
+            }
+        }
+
+        /// <summary>
+        /// Speichert die Anschrift der Eigenschaft <paramref name="property"/> und ihre Zuordnung zur Person.
+        /// </summary>
+        internal void SaveAnschrift<TA>(Person person, string property, StichtagZuordnung<TA> zuordnung) where TA : Anschrift
+        {
+            if (zuordnung == null || zuordnung.Eigenschaft == null)
+                return;
+            GetManager<AnschriftManager>().Save(zuordnung.Eigenschaft);
+            if (zuordnung.Id == 0 || zuordnung.Changed)
+            {
+                zuordnung.Id = SaveZuordnung(Connection, "person" + property.ToLowerInvariant(), "personid", AnschriftColumn, new DatenZuordnung
+                {
+                    PersonId = person.Id,
+                    DatenId = zuordnung.Eigenschaft.Id,
+                    GueltigAb = zuordnung.GueltigAb,
+                    GueltigBis = zuordnung.GueltigBis,
+                });
+                zuordnung.Changed = false;
+            }
         }
 
         #region Zuordnung der Daten
