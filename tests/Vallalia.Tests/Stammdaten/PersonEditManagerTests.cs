@@ -1,0 +1,94 @@
+using System;
+using DrariRia;
+using DrariRia.Controls.Edit;
+using Npgsql;
+using Vallalia;
+using Vallalia.Data;
+using Xunit;
+
+namespace Vallalia.Tests.Stammdaten
+{
+    /// <summary>
+    /// A person saved the way the person editors save (EditManager.SavePersonSimple): the person, its contacts and its
+    /// address, then a change (new name, a removed contact) saved again and loaded back.
+    /// </summary>
+    public sealed class PersonEditManagerTests : IDisposable
+    {
+        private readonly string adminConnectionString = Environment.GetEnvironmentVariable("VALLALIA_TEST_PG");
+        private readonly string database = "vallalia_pe_" + Guid.NewGuid().ToString("N").Substring(0, 12);
+
+        public PersonEditManagerTests()
+        {
+            if (adminConnectionString != null)
+                Execute("CREATE DATABASE " + database);
+        }
+
+        [Fact]
+        public void EditedPersonIsSavedWithItsContactsAndAddress()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            long personId;
+            using (VallaliaDbConnection con = Open())
+            using (var pool = new ManagerPool("W:", con))
+            using (var manager = new EditManager(pool))
+            {
+                var person = new NatuerlichePerson();
+                person.Daten.Eigenschaft.Name1 = "Berger";
+                person.Daten.Eigenschaft.Vorname1 = "Jonas";
+                person.SetAnschriftWohnort(new StrassenAnschrift { Strasse = "Lindenweg", PLZ = "24103", Ort = "Kiel" }, new DateTime(2020, 1, 1), DateTime.MaxValue);
+                person.AddKontakte(new Kontakt { Art = Kontaktarten.Telefon, Nummer = "0431 123" }, DateTime.MinValue, DateTime.MaxValue);
+                person.AddKontakte(new Kontakt { Art = Kontaktarten.Telefon, Nummer = "0431 456" }, DateTime.MinValue, DateTime.MaxValue);
+                manager.SavePersonSimple(person);
+                personId = person.Id;
+                Assert.NotEqual(0, personId);
+
+                // The user renames the person and removes the second number.
+                person.Daten.Eigenschaft.Name1 = "Berger-Hansen";
+                person.Kontakte[1].Geloescht = true;
+                manager.SavePersonSimple(person);
+            }
+
+            using (VallaliaDbConnection con = Open())
+            using (var pool = new ManagerPool("W:", con))
+            {
+                var manager = pool.GetManager<NatuerlichePersonManager>();
+                var person = Assert.IsType<NatuerlichePerson>(manager.LoadPerson(personId));
+                Assert.Equal("Berger-Hansen", person.Name1);
+                manager.LoadKontakte(person, false);
+                Assert.Equal("0431 123", Assert.Single(person.Kontakte).Eigenschaft.Nummer);
+                manager.LoadAnschriftWohnort(person, false);
+                Assert.Equal("Kiel", person.AnschriftWohnort.Eigenschaft.Ort);
+                Assert.Equal(new DateTime(2020, 1, 1), person.AnschriftWohnort.GueltigAb);
+            }
+        }
+
+        private VallaliaDbConnection Open()
+        {
+            var server = new NpgsqlConnectionStringBuilder(adminConnectionString);
+            return new VallaliaDbConnection(server.Host, server.Port, server.Username, server.Password ?? string.Empty, database);
+        }
+
+        public void Dispose()
+        {
+            if (adminConnectionString == null)
+                return;
+            NpgsqlConnection.ClearAllPools();
+            Execute("DROP DATABASE IF EXISTS " + database + " WITH (FORCE)");
+        }
+
+        private void Execute(string sql)
+        {
+            using (var con = new NpgsqlConnection(adminConnectionString))
+            {
+                con.Open();
+                using (var cmd = con.CreateCommand())
+                {
+                    cmd.CommandText = sql;
+                    cmd.ExecuteNonQuery();
+                }
+            }
+        }
+    }
+}
