@@ -57,7 +57,8 @@ namespace Vallalia.Tests.Stammdaten
                 var person = Assert.IsType<NatuerlichePerson>(manager.LoadPerson(personId));
                 Assert.Equal("Berger-Hansen", person.Name1);
                 manager.LoadKontakte(person, false);
-                Assert.Equal("0431 123", Assert.Single(person.Kontakte).Eigenschaft.Nummer);
+                Assert.Equal(1, person.Kontakte.Count);
+                Assert.Equal("0431 123", person.Kontakte[0].Eigenschaft.Nummer);
                 manager.LoadAnschriftWohnort(person, false);
                 Assert.Equal("Kiel", person.AnschriftWohnort.Eigenschaft.Ort);
                 Assert.Equal(new DateTime(2020, 1, 1), person.AnschriftWohnort.GueltigAb);
