@@ -10,7 +10,7 @@ namespace DrariRia
     /// Verwaltet die juristischen Personen und ihre Daten zum Stichtag (<see cref="JurPersDaten"/>, zugeordnet in der
     /// Tabelle <c>juristischepersondaten</c>).
     /// </summary>
-    public class JuristischePersonManager : ManagerBase<JuristischePerson>
+    public class JuristischePersonManager : PersonManager
     {
         private const string ZuordnungTable = "juristischepersondaten";
         private const string PersonColumn = "juristischepersonid";
@@ -58,6 +58,19 @@ namespace DrariRia
                 }
                 person.DatenLoaded = true;
             }
+        }
+
+        /// <summary>
+        /// Lädt die Unternehmensanschrift der Person; ist sie schon geladen, nur mit <paramref name="reload"/> erneut.
+        /// </summary>
+        public void LoadAnschriftUntern(JuristischePerson person, bool reload)
+        {
+            if (person == null)
+                throw new ArgumentNullException(nameof(person));
+            if (person.AnschriftUnternLoaded && !reload)
+                return;
+            LoadAnschrift(person, nameof(JuristischePerson.AnschriftUntern), person.AnschriftUntern);
+            person.AnschriftUnternLoaded = true;
         }
 
         /// <summary>

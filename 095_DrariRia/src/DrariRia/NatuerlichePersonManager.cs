@@ -10,7 +10,7 @@ namespace DrariRia
     /// Verwaltet die natürlichen Personen und ihre Daten zum Stichtag (<see cref="NatPersDaten"/>, zugeordnet in der
     /// Tabelle <c>natuerlichepersondaten</c>).
     /// </summary>
-    public class NatuerlichePersonManager : ManagerBase<NatuerlichePerson>
+    public class NatuerlichePersonManager : PersonManager
     {
         private const string ZuordnungTable = "natuerlichepersondaten";
         private const string PersonColumn = "natuerlichepersonid";
@@ -58,6 +58,19 @@ namespace DrariRia
                 }
                 person.DatenLoaded = true;
             }
+        }
+
+        /// <summary>
+        /// Lädt den Wohnort der Person; ist sie schon geladen, nur mit <paramref name="reload"/> erneut.
+        /// </summary>
+        public void LoadAnschriftWohnort(NatuerlichePerson person, bool reload)
+        {
+            if (person == null)
+                throw new ArgumentNullException(nameof(person));
+            if (person.AnschriftWohnortLoaded && !reload)
+                return;
+            LoadAnschrift(person, nameof(NatuerlichePerson.AnschriftWohnort), person.AnschriftWohnort);
+            person.AnschriftWohnortLoaded = true;
         }
 
         /// <summary>
