@@ -70,5 +70,8 @@ namespace Vallalia.Data
 		Mandant = Mand,
 		Mandanten = Mand,
 		StarterPortable = Org,
+		Rewe = Rew,
+		Steuer = Steuern,
+		Stamm = Mand,
 	}
 }

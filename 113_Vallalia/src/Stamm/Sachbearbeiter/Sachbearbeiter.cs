@@ -10,6 +10,8 @@ using SBBerater = DrariRia.Sachbearbeiter;
 
 namespace Vallalia.Stamm.Sachbearbeiter
 {
+	using Kostenstelle = Vallalia.Rechnungswesen.Kostenstelle;
+
 	/// <summary>
 	/// Staff record as kept on the data drive. Deputy, cost centre and cost unit are held as
 	/// numbers; Copy syncs them with the newer staff objects for one firm.

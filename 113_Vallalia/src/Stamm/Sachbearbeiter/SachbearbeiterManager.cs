@@ -11,6 +11,7 @@ using Vallalia.Security;
 using Vallalia.Stamm.Kanzlei;
 using System.Text;
 using Vallalia.BusinessObjects;
+using Models = Vallalia.Stamm.Sachbearbeiter;
 
 namespace Vallalia.Stamm.Sachbearbeiter
 {
