@@ -143,7 +143,7 @@ namespace Vallalia.Stamm.Sachbearbeiter
             {
                 if (!String.IsNullOrEmpty(where))
                     where += " AND ";
-                where += "Nummer IN (" + VallaliaDbUtils.JoinCollection(sbs, ServerTypes.Mysql) + ")";
+                where += "Nummer IN (" + VallaliaDbUtils.JoinCollection(sbs, ServerTypes.MySQL) + ")";
             }
             String sqlSelect = mainQuery;
             if (!String.IsNullOrEmpty(where))
