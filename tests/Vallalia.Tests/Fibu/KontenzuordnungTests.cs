@@ -17,7 +17,7 @@ namespace Vallalia.Tests.Fibu
             position.Archiv.KontenListe.Add(new KontenzuordnungKonto(8400));
             Assert.Equal(KontenzuordnungTypEnum.Archiv, position.Typ);
 
-            Kontenzuordnung aktuell = position.Aktuell;
+            var aktuell = position.Aktuell;
             Assert.Equal(KontenzuordnungTypEnum.Archiv, position.Typ);
 
             aktuell.KontenListe.Remove(8400UL);
