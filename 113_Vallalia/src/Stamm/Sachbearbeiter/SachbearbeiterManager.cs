@@ -11,6 +11,7 @@ using Vallalia.Security;
 using Vallalia.Stamm.Kanzlei;
 using System.Text;
 using Vallalia.BusinessObjects;
+using Models = Vallalia.Stamm.Sachbearbeiter;
 
 namespace Vallalia.Stamm.Sachbearbeiter
 {
@@ -142,7 +143,7 @@ namespace Vallalia.Stamm.Sachbearbeiter
             {
                 if (!String.IsNullOrEmpty(where))
                     where += " AND ";
-                where += "Nummer IN (" + VallaliaDbUtils.JoinCollection(sbs, ServerTypes.Mysql) + ")";
+                where += "Nummer IN (" + VallaliaDbUtils.JoinCollection(sbs, ServerTypes.MySQL) + ")";
             }
             String sqlSelect = mainQuery;
             if (!String.IsNullOrEmpty(where))
