@@ -12,7 +12,7 @@ namespace Vallalia.Anlag.Lib
         public AfaWgDokumentManager(string laufwerk) : base(laufwerk)
         {
         }
-        public AfaWgDokumentManager(Vallalia.Main.ManagerPool pool) : base(pool)
+        public AfaWgDokumentManager(ManagerPool pool) : base(pool)
         {
         }
         /// <summary>

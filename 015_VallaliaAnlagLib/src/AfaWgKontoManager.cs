@@ -13,7 +13,7 @@ namespace Vallalia.Anlag.Lib
         {
 
         }
-        public AfaWgKontoManager(Vallalia.Main.ManagerPool pool) : base(pool)
+        public AfaWgKontoManager(ManagerPool pool) : base(pool)
         {
         }
 

@@ -1,0 +1,25 @@
+using Vallalia.Data;
+
+namespace Vallalia.Rechnungswesen
+{
+    /// <summary>
+    /// Verwaltungsklasse der Tabelle <see cref="WgGrStueckDaten"/> (Basis der Verwaltungsklasse der Anlagenbuchhaltung).
+    /// </summary>
+    public class WgGrStueckDatenManager : ManagerBase<WgGrStueckDaten>
+    {
+        public WgGrStueckDatenManager(string laufwerk)
+            : base(laufwerk)
+        {
+        }
+
+        public WgGrStueckDatenManager(ManagerPool pool)
+            : base(pool)
+        {
+        }
+
+        public WgGrStueckDatenManager(string laufwerk, VallaliaDbConnection connection)
+            : base(laufwerk, connection)
+        {
+        }
+    }
+}
