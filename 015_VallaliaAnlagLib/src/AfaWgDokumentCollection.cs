@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using Vallalia.ComponentModel;
 using Vallalia.Kanzlei;
-using Vallalia.Main;
 
 namespace Vallalia.Anlag.Lib
 {

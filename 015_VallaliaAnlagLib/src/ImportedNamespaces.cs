@@ -139,3 +139,4 @@ namespace Vallalia.KanzleiLib.Common { }
 namespace Vallalia.Labo.Lib.Manager { }
 namespace Vallalia.Rechnungswesen.Anlagen.Controls { }
 namespace Vallalia.Rechnungswesen.Constants { }
+namespace Vallalia.OPOS.BusinessObjects { }

@@ -1,0 +1,8 @@
+namespace Vallalia.Kanzlei {
+    /// <summary>
+    /// An object that holds one attachment.
+    /// </summary>
+    public interface IAttachmentContainer {
+        IAttachment Attachment { get; }
+    }
+}
