@@ -62,7 +62,7 @@ namespace Vallalia.Kanzlei
             {
                 // Null and empty count as equal here, so clearing an unset description does not
                 // mark the item changed.
-                if (!Common.Strings.Equals(vuVObjektBezeichnung, value, StringComparison.Ordinal, allowNullEqualsEmpty: true))
+                if (!Common.Strings.Equals(vuVObjektBezeichnung, value, StringComparison.Ordinal, nullEqualsEmpty: true))
                 {
                     vuVObjektBezeichnung = value;
                     Changed = true;

@@ -171,12 +171,19 @@ namespace C1.C1Zip
 
         public void Add(string fileName, string entryName)
         {
+            using (var src = File.OpenRead(fileName))
+                Add(src, entryName, fileName, File.GetLastWriteTime(fileName));
+        }
+
+        public void Add(Stream source, string entryName) => Add(source, entryName, entryName, DateTime.Now);
+
+        void Add(Stream src, string entryName, string fileName, DateTime lastWrite)
+        {
             using (var archive = owner.OpenArchive(ZipArchiveMode.Update))
             {
                 archive.GetEntry(entryName)?.Delete();
                 var entry = archive.CreateEntry(entryName, owner.Level);
-                entry.LastWriteTime = File.GetLastWriteTime(fileName);
-                using (var src = File.OpenRead(fileName))
+                entry.LastWriteTime = lastWrite;
                 using (var dst = entry.Open())
                 {
                     var buffer = new byte[81920];
