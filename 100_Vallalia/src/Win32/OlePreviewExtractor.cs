@@ -8,7 +8,6 @@ using System.Drawing.Imaging;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
-using Vallalia.Resources;
 using System.Drawing;
 using Microsoft.Win32;
 using System.ComponentModel.Design;

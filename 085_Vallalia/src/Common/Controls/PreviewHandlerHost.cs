@@ -84,8 +84,8 @@ namespace Vallalia.Common.Controls
 			Guid clsid = PreviewHandler.GetPreviewHandlerCLSID(extension);
 			PreviewHandler handler = clsid == Guid.Empty ? null : PreviewHandler.FromCLSID(clsid);
 			// The fallback is tried only when no registered handler could be created and the
-			// caller named a concrete format. Other has no known handler to try.
-			if (handler == null && format != PreviewHandler.KnownFileFormat.Other) {
+			// caller named a concrete format. Unknown has no known handler to try.
+			if (handler == null && format != PreviewHandler.KnownFileFormat.Unknown) {
 				Guid knownClsid = PreviewHandler.GetKnownHandlerCLSID(format);
 				// The fallback is skipped if it would retry the same CLSID that just failed, or if
 				// the format maps to no handler.

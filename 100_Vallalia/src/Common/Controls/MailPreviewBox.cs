@@ -10,6 +10,7 @@ using System.Windows.Forms.VisualStyles;
 using mshtml;
 
 using Vallalia.Net.Mail;
+using MailAddress = System.Net.Mail.MailAddress;
 using Vallalia.Properties;
 using System.Collections.Generic;
 using System.Collections.Specialized;
