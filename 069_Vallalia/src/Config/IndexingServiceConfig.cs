@@ -496,7 +496,7 @@ namespace Vallalia.Config {
                         }
                         break;
                     case "ServicePort":
-                        if (ServicePort < 1 || ServicePort >= 65534) {
+                        if (ServicePort < 1 || ServicePort > 65535) {
                             return "Die TCP-Portnummer für den entfernten Zugriff ist ungültig. Sie muss zwischen 1 und 65535 liegen.";
                         }
                         break;
