@@ -28,6 +28,7 @@ using WindowState = System.Windows.WindowState;
 
 namespace Vallalia.Common.Ui
 {
+  using AboutBox = Vallalia.Common.Ui.Controls.AboutBox; // the WPF control, not the static Vallalia.Common.AboutBox of the enclosing namespace
   /// <summary>
   /// Window-Implementierung von WindowBase, die Titelleiste, Statusleiste und zugehöriges Verhalten enthält.
   /// </summary>
