@@ -1,6 +1,6 @@
 namespace Vallalia.Kanzlei {
     /// <summary>
-    /// An object that holds one attachment.
+    /// An attachment view that wraps a stored attachment and hands it out.
     /// </summary>
     public interface IAttachmentContainer {
         IAttachment Attachment { get; }
