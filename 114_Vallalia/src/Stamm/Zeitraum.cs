@@ -7,6 +7,7 @@ namespace Vallalia.Stamm
     using System.Collections.Generic;
     using System.Diagnostics;
     using Vallalia.Stamm.Kanzlei;
+    using VallaliaCfg = Vallalia.Data.VallaliaCfg;
 
     /// <summary>
     /// Zeitraeume...
