@@ -25,6 +25,8 @@ namespace Vallalia.Common.Controls
         protected override void CreateSink()
         {
             base.CreateSink();
+            if (ActiveXInstance == null)
+                return;
             sink = new EventSink(this);
             cookie = new AxHost.ConnectionPointCookie(ActiveXInstance, sink, typeof(DWebBrowserEvents2));
         }
