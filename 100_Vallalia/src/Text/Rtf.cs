@@ -4,9 +4,9 @@ using System.Globalization;
 
 namespace Vallalia.Text
 {
-  public class Rtf
+  public static class Rtf
   {
-    public static string AddRtfHeader(string rtfText)
+    public static string AddRtfHeader(this string rtfText)
     {
       return AddRtfHeader(rtfText, null);
     }
