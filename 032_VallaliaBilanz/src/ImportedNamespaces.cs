@@ -3,6 +3,7 @@
 namespace Vallalia.Interfaces.BilanzViewLib { }
 namespace Vallalia.Interfaces.DumpViewLib { }
 namespace Vallalia.Interfaces.PositionViewLib { }
+namespace Vallalia.Interop.Utils { }
 namespace Vallalia.Kanzlei.Logging { }
 namespace Vallalia.Kanzlei.Text.C1Connector { }
 namespace Vallalia.KanzleiBase.Tools { }
