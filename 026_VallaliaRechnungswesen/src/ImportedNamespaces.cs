@@ -7,10 +7,12 @@ namespace Vallalia.BusinessObjects.DBIntf { }
 namespace Vallalia.BusinessObjects.Reporting { }
 namespace Vallalia.Common.Controls.FilterControl { }
 namespace Vallalia.Data.Rechnungswesen.DataFactories { }
+namespace Vallalia.Data.Rechnungswesen.Entities { }
 namespace Vallalia.ExtensionMethoden { }
 namespace Vallalia.MVC.Patterns { }
 namespace Vallalia.MVC.Patterns.CommandInvoker { }
 namespace Vallalia.RW.Lib.Utility { }
+namespace Vallalia.Rechnungswesen.Auswertungen { }
 namespace Vallalia.Rechnungswesen.Contracts { }
 namespace Vallalia.Rechnungswesen.Library { }
 namespace Vallalia.Rechnungswesen.StandIo { }

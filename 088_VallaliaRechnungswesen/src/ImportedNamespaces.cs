@@ -17,6 +17,7 @@ namespace Vallalia.BusinessObjects.ANLAGE_R { }
 namespace Vallalia.BusinessObjects.AktiveDokumente { }
 namespace Vallalia.BusinessObjects.Appelle { }
 namespace Vallalia.BusinessObjects.Batch { }
+namespace Vallalia.BusinessObjects.Buchhaltung { }
 namespace Vallalia.BusinessObjects.Enumerations { }
 namespace Vallalia.BusinessObjects.Listen.BookingBilanz { }
 namespace Vallalia.BusinessObjects.Universal { }
