@@ -12,7 +12,6 @@ namespace Vallalia.Beratung.Attributes { }
 namespace Vallalia.Beratung.Aufbereitung { }
 namespace Vallalia.Beratung.CalcGlobals { }
 namespace Vallalia.Beratung.Collections { }
-namespace Vallalia.Beratung.Control { }
 namespace Vallalia.Beratung.Db { }
 namespace Vallalia.Beratung.Dialoge { }
 namespace Vallalia.Beratung.Editoren { }

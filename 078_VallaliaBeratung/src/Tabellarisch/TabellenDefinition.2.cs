@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.Drawing.Design;
-using Vallalia.Beratung.Control;
 using Vallalia.Beratung.Design;
 using Vallalia.Beratung.Editable;
 using Vallalia.ComponentModel;
