@@ -8,7 +8,7 @@ namespace Vallalia.Tests.Beratung
         [Fact]
         public void ArgumentsOfAPlaceholderAreReadAndNamedByPosition()
         {
-            var arguments = new ArgumentCollection("2024, \"Köln, Rhein\", {4400, 4410}, true", TextTyp.Normal);
+            var arguments = new ArgumentCollection("2024, \"Köln, Rhein\", {4400, 4410}, ja", TextTyp.Normal);
             var names = new[] { ArgumentenNamen.Jahr, ArgumentenNamen.Text1, ArgumentenNamen.Nummern, ArgumentenNamen.Boolean1 };
             var named = new ArgumentNameCollection();
             for (int i = 0; i < arguments.Count; i++)
