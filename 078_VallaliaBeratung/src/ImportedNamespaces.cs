@@ -56,6 +56,9 @@ namespace Vallalia.Kanzlei.Bilanz.BusinessObjects { }
 namespace Vallalia.Kanzlei.BoBase { }
 namespace Vallalia.Kanzlei.Forms { }
 namespace Vallalia.Kanzlei.ManagerBase { }
+namespace Vallalia.Korrespondenz.Bausteine { }
+namespace Vallalia.Korrespondenz.Controls { }
+namespace Vallalia.Korrespondenz.UIComponents { }
 namespace Vallalia.Middleware.ClientServer.BM { }
 namespace Vallalia.Middleware.ClientServer.Kanzlei { }
 namespace Vallalia.Personen { }

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing.Design;
 using Vallalia.Beratung.Design;
+using Vallalia.ComponentModel;
 
 namespace Vallalia.Beratung.Tabellarisch
 {
