@@ -12,7 +12,6 @@ namespace Vallalia.Beratung.Attributes { }
 namespace Vallalia.Beratung.Aufbereitung { }
 namespace Vallalia.Beratung.CalcGlobals { }
 namespace Vallalia.Beratung.Collections { }
-namespace Vallalia.Beratung.Control { }
 namespace Vallalia.Beratung.Db { }
 namespace Vallalia.Beratung.Dialoge { }
 namespace Vallalia.Beratung.Editoren { }
@@ -57,6 +56,9 @@ namespace Vallalia.Kanzlei.Bilanz.BusinessObjects { }
 namespace Vallalia.Kanzlei.BoBase { }
 namespace Vallalia.Kanzlei.Forms { }
 namespace Vallalia.Kanzlei.ManagerBase { }
+namespace Vallalia.Korrespondenz.Bausteine { }
+namespace Vallalia.Korrespondenz.Controls { }
+namespace Vallalia.Korrespondenz.UIComponents { }
 namespace Vallalia.Middleware.ClientServer.BM { }
 namespace Vallalia.Middleware.ClientServer.Kanzlei { }
 namespace Vallalia.Personen { }
