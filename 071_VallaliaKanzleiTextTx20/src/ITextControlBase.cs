@@ -1,4 +1,4 @@
-using ParseBaustein;
+using static Vallalia.Kanzlei.Text.Tx20.ParseBaustein;
 using System.Collections.Generic;
 using System.Drawing;
 using TXTextControl;

@@ -15,7 +15,7 @@ namespace Vallalia.Kanzlei.Text.Tx20
     /// every property read, so callers should not expect reference equality between reads.
     /// </summary>
     [DesignerCategory ( "code" ), LicenseProvider ( typeof ( LicenseProvider ) )]
-    internal class InternalServerTextControl : ServerTextControl, ITxServerTextControl
+    internal class InternalServerTextControl : ServerTextControl, ITxServerTextControl, ITextControlBase
     {
         #region == Felder ==
         /// <summary>

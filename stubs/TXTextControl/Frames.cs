@@ -141,7 +141,8 @@ namespace TXTextControl
         /// <summary>Set while the frame is being edited.</summary>
         internal bool Active { get; set; }
 
-        public void Activate() => Active = true;
+        /// <summary>True when the frame is being edited afterwards.</summary>
+        public bool Activate() { Active = true; return true; }
 
         public int Find(string text, int start, FindOptions options) => core.Find(text, start, options);
     }

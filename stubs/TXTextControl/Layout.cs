@@ -146,9 +146,9 @@ namespace TXTextControl
 
         internal bool Active { get; set; }
 
-        public void Activate() => Active = true;
+        public bool Activate() { Active = true; return true; }
 
-        public void Deactivate() => Active = false;
+        public bool Deactivate() { Active = false; return true; }
 
         public int Find(string text, int start, FindOptions options) => core.Find(text, start, options);
     }
@@ -363,7 +363,19 @@ namespace TXTextControl
 
         public TextChar GetLastTextChar() => Count == 0 ? null : new TextChar(core, Count);
 
-        public IEnumerator<TextChar> GetEnumerator() => Enumerable.Range(1, Count).Select(n => new TextChar(core, n)).GetEnumerator();
+        public TextCharEnumerator GetEnumerator() => new TextCharEnumerator(Enumerable.Range(1, Count).Select(n => new TextChar(core, n)).GetEnumerator());
+        IEnumerator<TextChar> IEnumerable<TextChar>.GetEnumerator() => GetEnumerator();
+
+        public sealed class TextCharEnumerator : IEnumerator<TextChar>
+        {
+            readonly IEnumerator<TextChar> inner;
+            internal TextCharEnumerator(IEnumerator<TextChar> inner) { this.inner = inner; }
+            public TextChar Current => inner.Current;
+            object IEnumerator.Current => inner.Current;
+            public bool MoveNext() => inner.MoveNext();
+            public void Reset() => inner.Reset();
+            public void Dispose() => inner.Dispose();
+        }
 
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }

@@ -61,6 +61,12 @@ namespace TXTextControl
             fields.Clear();
         }
 
+        /// <summary>Removes all fields, and their text too when <paramref name="keepText"/> is false.</summary>
+        public void Clear(bool keepText)
+        {
+            foreach (var f in fields.ToList()) Remove(f, keepText);
+        }
+
         /// <summary>The field at the current input position, or null.</summary>
         public TextField GetItem() => fields.FirstOrDefault(f => owner.InputStart >= f.Start && owner.InputStart < f.Start + f.Length);
 

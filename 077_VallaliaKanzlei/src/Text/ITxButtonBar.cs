@@ -6,7 +6,7 @@ using System;
 
 namespace Vallalia.Kanzlei.Text
 {
-	public interface ITxButtonBar
+	public interface ITxButtonBar : IDisposable
 	{
 		bool IsDisposed { get; }
 	}

@@ -7,8 +7,9 @@ using TxRuler = TXTextControl.RulerBar;
 
 namespace Vallalia.Kanzlei.Text
 {
-	public interface ITxRulerBar
+	public interface ITxRulerBar : IDisposable
 	{
+		System.Windows.Forms.DockStyle Dock { get; set; }
 		bool IsDisposed { get; }
 		bool RulerAlignmentLeft { get; set; }
 	}

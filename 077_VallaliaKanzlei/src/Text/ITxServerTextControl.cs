@@ -48,7 +48,8 @@ namespace Vallalia.Kanzlei.Text
 		void FormatCellTextDistance ( bool onlyInnerTables );
 		void PurgeSimple ( );
 		void CreateRtfImage(string imageFile, out string imageRtf);
-		void CreateRtfTableFromRenderTable ( C1PrintDocument doc, RenderTable renderTable, out string rtfTabelle );
+		void CreateRtfTableFromRenderTable ( object c1PrintDocument, object c1RenderTable, out string rtfTabelle );
+		void FormatRtfTableFromBilanzauswertung ( int indentLeft, bool isTKontenBilanzWithHeader );
 		void AppendFromString(string stringData, bool isRtf, bool startWithNewSection);
 		void AppendFromBinaryInternFormat(byte[] bytes, bool unicode, bool startWithNewSection);
 		void LoadFromString(string stringData, bool isRtf);

@@ -6,7 +6,7 @@ using System;
 
 namespace Vallalia.Kanzlei.Text
 {
-	public interface ITxStatusBar
+	public interface ITxStatusBar : IDisposable
 	{
 		void SetText(string columnText, string lineText, string pageCounterText, string pageText, string sectionCounterText, string sectionText);
 		void SetVisibility(bool? showColumn, bool? showKeyStates, bool? showLanguage, bool? showLine, bool? showPage, bool? showSection, bool? showSectionCounter, bool? showZoom, bool? showZoomTrackBar);

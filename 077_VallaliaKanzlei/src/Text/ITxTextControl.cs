@@ -16,6 +16,24 @@ namespace Vallalia.Kanzlei.Text
 {
 	public interface ITxTextControl : ITxServerTextControl
 	{
+		void ClearUndo();
+		void Copy();
+		void Cut();
+		void Paste();
+		void Undo();
+		void Redo();
+		void Find();
+		void Replace();
+		void PrintPreview(string docName);
+		DialogResult FontDialog();
+		DialogResult FormattingStylesDialog();
+		DialogResult ImageAttributesDialog();
+		DialogResult LanguageDialog();
+		DialogResult ListFormatDialog();
+		DialogResult SectionFormatDialog(int activeTab);
+		DialogResult TabDialog();
+		DialogResult TableFormatDialog();
+		DialogResult TextFrameAttributesDialog();
 		event System.EventHandler TextFieldEntered;
 		event System.EventHandler TextFieldLeft;
 		ITxButtonBar ButtonBar { get; set; }

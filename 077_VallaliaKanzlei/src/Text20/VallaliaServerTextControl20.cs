@@ -160,9 +160,9 @@ namespace Vallalia.Kanzlei.Text20
             // iterates, and each pass creates fresh TxTextField20 objects.
             get
             {
-                foreach (var field in InternalControl.ExtendedTextFields)
+                foreach (var @field in InternalControl.ExtendedTextFields)
                 {
-                    yield return new TxTextField20(field);
+                    yield return new TxTextField20(@field);
                 }
             }
         }
