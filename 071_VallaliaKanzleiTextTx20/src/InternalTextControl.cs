@@ -530,7 +530,7 @@ namespace Vallalia.Kanzlei.Text.Tx20
 
     System.Collections.Generic.IEnumerable<ITxTextField> ITxServerTextControl.ExtendedTextFields
     {
-      get { foreach (TextField field in ExtendedTextFields) { yield return new InternalTextField(field); } }
+      get { foreach (TextField @field in ExtendedTextFields) { yield return new InternalTextField(@field); } }
     }
 
     /// <summary>

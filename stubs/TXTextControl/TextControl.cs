@@ -168,6 +168,7 @@ namespace TXTextControl
         public void Load(string fileName, StreamType type) { using (var s = File.OpenRead(fileName)) core.Load(s, type); }
         public void Save(string fileName, StreamType type) { using (var s = File.Create(fileName)) core.Save(s, type); }
         public void Save(string fileName, StreamType type, SaveSettings settings) => Save(fileName, type);
+        public void Save(Stream stream, StreamType type, SaveSettings settings) => Save(stream, type);
         public void Append(string data, StringStreamType type, AppendSettings settings) => core.Append(data, type, settings);
         public void Append(byte[] data, BinaryStreamType type, AppendSettings settings) => core.Append(new MemoryStream(data), StreamType.InternalUnicodeFormat, settings);
         public void Append(string fileName, StreamType type, LoadSettings settings, AppendSettings appendSettings) { using (var s = File.OpenRead(fileName)) core.Append(s, type, appendSettings); }
