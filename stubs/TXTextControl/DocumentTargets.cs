@@ -15,7 +15,7 @@ namespace TXTextControl
         public string TargetName { get; set; }
     }
 
-    public class DocumentTargetCollection : IEnumerable
+    public class DocumentTargetCollection : TextFieldCollectionBase, IEnumerable
     {
         private readonly TextControlCore owner;
 
@@ -51,7 +51,9 @@ namespace TXTextControl
 
         public DocumentTarget GetItem(int id) => Items.FirstOrDefault(t => t.ID == id);
 
-        public IEnumerator GetEnumerator() => Items.ToList().GetEnumerator();
+        internal override IEnumerable Fields => Items;
+
+        public new IEnumerator GetEnumerator() => Items.ToList().GetEnumerator();
     }
 
     /// <summary>A stretch of text that links to a document target.</summary>
@@ -62,7 +64,7 @@ namespace TXTextControl
         public DocumentTarget DocumentTarget { get; set; }
     }
 
-    public class DocumentLinkCollection : IEnumerable
+    public class DocumentLinkCollection : TextFieldCollectionBase, IEnumerable
     {
         private readonly TextControlCore owner;
 
@@ -94,7 +96,9 @@ namespace TXTextControl
 
         public DocumentLink GetItem(int id) => Items.FirstOrDefault(l => l.ID == id);
 
-        public IEnumerator GetEnumerator() => Items.ToList().GetEnumerator();
+        internal override IEnumerable Fields => Items;
+
+        public new IEnumerator GetEnumerator() => Items.ToList().GetEnumerator();
     }
 
     /// <summary>A field showing the number of the page it stands on.</summary>
@@ -116,7 +120,7 @@ namespace TXTextControl
         public Selection.DialogResult PageNumberDialog() => Selection.DialogResult.Cancelled;
     }
 
-    public class PageNumberFieldCollection : IEnumerable
+    public class PageNumberFieldCollection : TextFieldCollectionBase, IEnumerable
     {
         private readonly TextControlCore owner;
 
@@ -142,6 +146,8 @@ namespace TXTextControl
 
         public void Clear(bool keepText) { foreach (var f in Items.ToList()) Remove(f, keepText); }
 
-        public IEnumerator GetEnumerator() => Items.ToList().GetEnumerator();
+        internal override IEnumerable Fields => Items;
+
+        public new IEnumerator GetEnumerator() => Items.ToList().GetEnumerator();
     }
 }

@@ -89,6 +89,9 @@ namespace TXTextControl
 
         public int Count => Items.Count;
 
+        /// <summary>The section with the given number, counted from 1.</summary>
+        public Section this[int number] => Items[number - 1];
+
         /// <summary>Starts a new section at the input position; a new page begins there unless the break is a line break.</summary>
         public bool Add(SectionBreakKind kind) => Add(kind, Core.InputStart);
 

@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace TXTextControl
 {
-    public class TextFieldCollection : IEnumerable
+    public class TextFieldCollection : TextFieldCollectionBase, IEnumerable
     {
         private readonly TextControlCore owner;
         private readonly List<TextField> fields = new List<TextField>();
@@ -72,6 +72,28 @@ namespace TXTextControl
 
         public TextField GetItem(int id) => fields.FirstOrDefault(f => f.ID == id);
 
-        public IEnumerator GetEnumerator() => fields.ToList().GetEnumerator();
+        internal override IEnumerable Fields => fields;
+
+        public new IEnumerator GetEnumerator() => fields.ToList().GetEnumerator();
+    }
+
+    /// <summary>The common base of the field collections; its enumerator goes over a copy of the fields.</summary>
+    public abstract class TextFieldCollectionBase : IEnumerable
+    {
+        internal abstract IEnumerable Fields { get; }
+
+        public TextFieldEnumerator GetEnumerator() => new TextFieldEnumerator(Fields.Cast<object>().ToList().GetEnumerator());
+
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+
+        public sealed class TextFieldEnumerator : IEnumerator, System.IDisposable
+        {
+            private readonly IEnumerator inner;
+            internal TextFieldEnumerator(IEnumerator inner) { this.inner = inner; }
+            public object Current => inner.Current;
+            public bool MoveNext() => inner.MoveNext();
+            public void Reset() => inner.Reset();
+            public void Dispose() { }
+        }
     }
 }
