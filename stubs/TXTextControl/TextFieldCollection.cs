@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace TXTextControl
 {
-    public class TextFieldCollection : IEnumerable
+    public class TextFieldCollection : TextFieldCollectionBase, IEnumerable
     {
         private readonly TextControlCore owner;
         private readonly List<TextField> fields = new List<TextField>();
@@ -61,11 +61,39 @@ namespace TXTextControl
             fields.Clear();
         }
 
+        /// <summary>Removes all fields, and their text too when <paramref name="keepText"/> is false.</summary>
+        public void Clear(bool keepText)
+        {
+            foreach (var f in fields.ToList()) Remove(f, keepText);
+        }
+
         /// <summary>The field at the current input position, or null.</summary>
         public TextField GetItem() => fields.FirstOrDefault(f => owner.InputStart >= f.Start && owner.InputStart < f.Start + f.Length);
 
         public TextField GetItem(int id) => fields.FirstOrDefault(f => f.ID == id);
 
-        public IEnumerator GetEnumerator() => fields.ToList().GetEnumerator();
+        internal override IEnumerable Fields => fields;
+
+        public new IEnumerator GetEnumerator() => fields.ToList().GetEnumerator();
+    }
+
+    /// <summary>The common base of the field collections; its enumerator goes over a copy of the fields.</summary>
+    public abstract class TextFieldCollectionBase : IEnumerable
+    {
+        internal abstract IEnumerable Fields { get; }
+
+        public TextFieldEnumerator GetEnumerator() => new TextFieldEnumerator(Fields.Cast<object>().ToList().GetEnumerator());
+
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+
+        public sealed class TextFieldEnumerator : IEnumerator, System.IDisposable
+        {
+            private readonly IEnumerator inner;
+            internal TextFieldEnumerator(IEnumerator inner) { this.inner = inner; }
+            public object Current => inner.Current;
+            public bool MoveNext() => inner.MoveNext();
+            public void Reset() => inner.Reset();
+            public void Dispose() { }
+        }
     }
 }
