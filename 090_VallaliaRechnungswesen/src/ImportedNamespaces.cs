@@ -42,3 +42,4 @@ namespace Vallalia.TransferDokumenteVerwaltung { }
 namespace Vallalia.UStvaKorrektur { }
 namespace Vallalia.VallaliaControls { }
 namespace Vallalia.Wpf { }
+namespace Vallalia.Common.UI { }

@@ -147,7 +147,7 @@ namespace Vallalia.Data.Rechnungswesen.Models
             }
         }
 
-        public SkontoEditType DiscountType { get; private set; } = SkontoEditType.Gar_Nicht;
+        public SkontoEditType DiscountType { get; private set; } = SkontoEditType.None;
         public decimal? DiscountAmount
         {
             get => _discountAmount;
@@ -163,9 +163,9 @@ namespace Vallalia.Data.Rechnungswesen.Models
                         ? Math.Round(DiscountAmount.Value * 100 / BruttoPaymentAmount.Value, 3, MidpointRounding.AwayFromZero)
                         : (decimal?)null;
 
-                    // DiscountType records which value was entered last. OderPrio2 means the
-                    // amount, OderPrio1 means the percentage, and clearing either sets Gar_Nicht.
-                    DiscountType = _discountAmount != null ? SkontoEditType.OderPrio2 : SkontoEditType.Gar_Nicht;
+                    // DiscountType records which value was entered last: Amount means the
+                    // amount, Percentage the percentage, and clearing either sets None.
+                    DiscountType = _discountAmount != null ? SkontoEditType.Amount : SkontoEditType.None;
 
                     RaisePropertyChanged(nameof(DiscountAmount));
                     RaisePropertyChanged(nameof(DiscountPercentage));
@@ -187,7 +187,7 @@ namespace Vallalia.Data.Rechnungswesen.Models
                         ? Math.Round((BruttoPaymentAmount.Value * DiscountPercentage.Value)/100, 2, MidpointRounding.AwayFromZero)
                         : (decimal?)null;
 
-                    DiscountType = _discountPercentage != null ? SkontoEditType.OderPrio1 : SkontoEditType.Gar_Nicht;
+                    DiscountType = _discountPercentage != null ? SkontoEditType.Percentage : SkontoEditType.None;
 
                     RaisePropertyChanged(nameof(DiscountPercentage));
                     RaisePropertyChanged(nameof(DiscountAmount));

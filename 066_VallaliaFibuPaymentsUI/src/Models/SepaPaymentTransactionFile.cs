@@ -1,3 +1,4 @@
+using Vallalia.Fibu.Payments.Sepa;
 using Vallalia.Data.Rechnungswesen.Models;
 
 using System.Collections.Generic;

@@ -1,3 +1,4 @@
+using Vallalia.Fibu.Payments.Sepa;
 using Vallalia.Data.Rechnungswesen.Models;
 using Vallalia.Fibu.Payments.UI.Models;
 

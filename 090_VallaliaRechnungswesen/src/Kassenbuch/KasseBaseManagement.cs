@@ -730,6 +730,92 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
 
         #endregion
 
+        #region Druck
+
+        /// <summary>Ein neues Dokument der Kassenbuch-Listen: A4 hoch, Arial 9, Ränder 20 mm.</summary>
+        public C1.C1Preview.C1PrintDocument InitDocument(bool includeTimestamp)
+        {
+            this.druckZeitstempel = includeTimestamp;
+            var doc = new C1.C1Preview.C1PrintDocument();
+            doc.Style.FontName = "Arial";
+            doc.Style.FontSize = 9;
+            var ps = doc.PageLayouts.Default.PageSettings;
+            ps.PaperKind = System.Drawing.Printing.PaperKind.A4;
+            ps.Landscape = false;
+            ps.TopMargin = new C1.C1Preview.Unit(20, C1.C1Preview.UnitTypeEnum.Mm);
+            ps.BottomMargin = new C1.C1Preview.Unit(20, C1.C1Preview.UnitTypeEnum.Mm);
+            ps.LeftMargin = new C1.C1Preview.Unit(20, C1.C1Preview.UnitTypeEnum.Mm);
+            ps.RightMargin = new C1.C1Preview.Unit(20, C1.C1Preview.UnitTypeEnum.Mm);
+            return doc;
+        }
+
+        private bool druckZeitstempel;
+
+        /// <summary>
+        /// Seitenkopf: die Überschriftzeilen (die erste fett), dann Ersteller und Datum (mit Uhrzeit, wenn das Dokument mit
+        /// Zeitstempel angelegt wurde), Mandant und Seitennummer.
+        /// </summary>
+        public void HeaderDocument(C1.C1Preview.C1PrintDocument doc, string[] ueberschrift, string mandantbezeichnung)
+        {
+            int row = -1;
+            var head = new C1.C1Preview.RenderTable(doc);
+            int breite = Convert.ToInt16(doc.PageLayout.PageSettings.Width.Value - doc.PageLayout.PageSettings.LeftMargin.Value - doc.PageLayout.PageSettings.RightMargin.Value);
+            head.Cols[0].Width = "25mm";
+            head.Cols[1].Width = string.Format("{0}mm", breite - 25 - 12 - 30);
+            head.Cols[2].Width = "12mm";
+            head.Cols[3].Width = "30mm";
+            for (int i = 0; i < (ueberschrift?.Length ?? 0); i++)
+            {
+                row++;
+                head.Cells[row, 0].Text = ueberschrift[i];
+                head.Cells[row, 0].Style.TextAlignHorz = C1.C1Preview.AlignHorzEnum.Left;
+                head.Cells[row, 0].SpanCols = head.Cols.Count;
+                if (i == 0)
+                {
+                    head.Cells[row, 0].Style.FontBold = true;
+                    head.Cells[row, 0].Style.FontSize = 10;
+                }
+            }
+            row++;
+            head.Cells[row, 0].Text = " ";
+            row++;
+            BodyDocument(head, row, 0, "Erstellt durch:", C1.C1Preview.AlignHorzEnum.Left);
+            BodyDocument(head, row, 1, GetCurrentUserName() ?? string.Empty, C1.C1Preview.AlignHorzEnum.Left);
+            BodyDocument(head, row, 2, "Datum:", C1.C1Preview.AlignHorzEnum.Left);
+            BodyDocument(head, row, 3, druckZeitstempel ? DateTime.Now.ToString("g") : DateTime.Now.ToShortDateString(), C1.C1Preview.AlignHorzEnum.Right);
+            row++;
+            BodyDocument(head, row, 0, "Mandant:", C1.C1Preview.AlignHorzEnum.Left);
+            BodyDocument(head, row, 1, mandantbezeichnung, C1.C1Preview.AlignHorzEnum.Left);
+            BodyDocument(head, row, 2, "Seite:", C1.C1Preview.AlignHorzEnum.Left);
+            BodyDocument(head, row, 3, doc.TagOpenParen + "PageNo" + doc.TagCloseParen, C1.C1Preview.AlignHorzEnum.Right);
+            row++;
+            head.Cells[row, 0].Text = " ";
+            doc.PageLayout.PageHeader = head;
+        }
+
+        /// <summary>Seitenfuß: eine Linie und das Kassenkonto mit dem Wirtschaftsjahr.</summary>
+        public void FooterDocument(C1.C1Preview.C1PrintDocument doc)
+        {
+            var foot = new C1.C1Preview.RenderTable(doc);
+            foot.Rows.Insert(0, 1);
+            foot.RowGroups[0, 1].PageFooter = true;
+            foot.Cells[0, 0].Text = string.Format("Kasse {0} {1}{2}", Kassenkonto.DisplayNummer, Kassenkonto.BezeichnungFibu,
+                Wirtschaftsjahr == null ? string.Empty : string.Format(", {0:d} - {1:d}", Wirtschaftsjahr.Beginndatum, Wirtschaftsjahr.Endedatum));
+            foot.Cells[0, 0].Style.TextAlignHorz = C1.C1Preview.AlignHorzEnum.Left;
+            foot.Cells[0, 0].Style.Borders.Top = C1.C1Preview.LineDef.Default;
+            doc.PageLayout.PageFooter = foot;
+        }
+
+        /// <summary>Schreibt den Text in die Zelle der Tabelle, ausgerichtet und wahlweise fett.</summary>
+        public void BodyDocument(C1.C1Preview.RenderTable body, int row, int col, string text, C1.C1Preview.AlignHorzEnum align, bool bold = false)
+        {
+            body.Cells[row, col].Text = text;
+            body.Cells[row, col].Style.TextAlignHorz = align;
+            body.Cells[row, col].Style.FontBold = bold;
+        }
+
+        #endregion
+
         #region Dokumente, Lizenz
 
         public void AddFileToKasseBuchungInt(KassenBuchung buchung, string file)

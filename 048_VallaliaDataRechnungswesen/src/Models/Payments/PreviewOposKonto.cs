@@ -70,7 +70,7 @@ namespace Vallalia.Data.Rechnungswesen.Models.Payments
 
         public string FullName => Number + " " + Name;
 
-        public PaymentTargetType Type => KontoTyp == KontenTypen.Kreditor ? PaymentTargetType.Creditor : PaymentTargetType.Debitor;
+        public PaymentTargetType Type => KontoTyp == KontenTypen.Kreditor ? PaymentTargetType.Kreditor : PaymentTargetType.Debitor;
 
         public string Kundennummer { get; set; }
 
