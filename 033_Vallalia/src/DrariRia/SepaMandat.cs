@@ -15,6 +15,7 @@ namespace DrariRia
 		private Bankverbindung _bankverbindung;
 		private string _mandatsReferenz;
 		private DateTime _datumSignatur;
+		private string _sequenceType;
 
 		public SepaMandat()
 		{
@@ -67,6 +68,21 @@ namespace DrariRia
 					_datumSignatur = value;
 					Changed = true;
 					OnPropertyChanged(new PropertyChangedEventArgs("DatumSignatur"));
+				}
+			}
+		}
+
+		/// <summary>The SEPA sequence type of the mandate ("CORE", "B2B"; null: none given).</summary>
+		public virtual string SequenceType
+		{
+			get { return _sequenceType; }
+			set
+			{
+				if (_sequenceType != value)
+				{
+					_sequenceType = value;
+					Changed = true;
+					OnPropertyChanged(new PropertyChangedEventArgs("SequenceType"));
 				}
 			}
 		}
