@@ -2,6 +2,7 @@ using Vallalia.BusinessObjects;
 using Vallalia.Data.Online;
 using Vallalia.Data.Online.WebOpos;
 using Vallalia.Data.Rechnungswesen.Data;
+using Vallalia.Data.Rechnungswesen.Models;
 using Vallalia.Data.Rechnungswesen.Models.Payments;
 using Vallalia.Data.Rechnungswesen.Repositories;
 using Vallalia.Fibu.Payments.Sepa;
