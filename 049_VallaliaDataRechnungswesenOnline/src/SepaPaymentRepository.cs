@@ -82,7 +82,7 @@ namespace Vallalia.Data.Rechnungswesen.Online.Repositories
         /// </summary>
         /// <param name="model"><see cref="SavePaymentModel"/>-Instanz als Speichergrundlage.</param>
         /// <returns>Das Ergebnis der Buchung im Format (Success, ErrorMessage), ErrorMessage kann undefiniert sein, wenn Success==false ist.</returns>
-        public (bool Success, String ErrorMessage) SaveSepaBookings(SavePaymentModel model)
+        public (bool result, String message) SaveSepaBookings(SavePaymentModel model)
         {
             // The whole save is sent to the service in one call. Success and error text come back
             // as a tuple, and failures of the call itself are translated and thrown.
