@@ -67,7 +67,7 @@ namespace Vallalia.Beratung.Wrapper.Auswertungen
 
       MethodInfo mi = this.refObjectType.GetMethod( "LoadReports", new Type[] { typeof( ArchivKennzeichnen ), typeof( IEnumerable<ReportTypes> ) } );
 
-      foreach( ArchivKennzeichnen archivItem in new ArchivKennzeichnen[] { ArchivKennzeichnen.NichtArchiviert, ArchivKennzeichnen.Archiviert } )
+      foreach( ArchivKennzeichnen archivItem in new ArchivKennzeichnen[] { ArchivKennzeichnen.Kanzlei, ArchivKennzeichnen.Vallalia } )
       {
         IDictionary map = (IDictionary)mi.Invoke( this.refObject, new object[] { archivItem, new ReportTypes[] { } } );
 
