@@ -68,7 +68,7 @@ namespace Vallalia.Beratung.Design {
 				reportListControl.Init(laufwerk, new ReportArgumentsAfaESt());
 				using (ManagerPool mp = new ManagerPool(laufwerk)) {
 
-					reportListControl.LoadAndDisplay(mp, new ArchivKennzeichnen[] { ArchivKennzeichnen.VallaliaRech, ArchivKennzeichnen.KundeRech }, new ReportTypes[] {});
+					reportListControl.LoadAndDisplay(mp, new ArchivKennzeichnen[] { ArchivKennzeichnen.Vallalia, ArchivKennzeichnen.Kanzlei }, new ReportTypes[] {});
 					
 					// Guid.Empty means no preselection, so no report is loaded.
 					if (onStartSelectedAusw != Guid.Empty) {
