@@ -27,20 +27,16 @@ using Vallalia.VallaliaErrorMessage;
 using Vallalia.Rechnungswesen.Geschaeftsbedarf;
 using Vallalia.Rechnungswesen.Interfaces;
 using Vallalia.Rechnungswesen.Lib.Doppelte_Buchfuehrung;
-using Vallalia.Registry;
 using Vallalia.Rechnungswesen.Lib.Einnahme_Ueberschuss;
 using Vallalia.Rechnungswesen.Lib.Kostenstellen;
 using Vallalia.Rechnungswesen.Lib.Logging;
 using Vallalia.Rechnungswesen.Lib.UmsatzsteuervoranmeldungV2;
 using Vallalia.RechnungswesenTools.Auswertungen;
 using Vallalia.RechnungswesenTools.Reporting;
-using Vallalia.Rechtsform.Zusammenveranlagung;
 using Vallalia.Reporting;
 using Vallalia.SocketCommunication.Hup.Common.SQL;
 using DrariRia.Controller;
 using Vallalia.StammLib.Adapter;
-using Vallalia.Steuer.Kontoauszug;
-using Vallalia.Steuer.Lohnsteuer.Feststellung;
 using Vallalia.TaskManagement;
 using Vallalia.Tools;
 using Vallalia.VoranmeldungLib.Controller;
@@ -60,7 +56,6 @@ using System.Data;
 using System.Dynamic;
 using System.Linq;
 using System.Windows.Forms;
-using static Vallalia.BusinessObjects.Listen.BookingBilanz.GliederungenBilanzBuchungsListFilter;
 using static Vallalia.Rechnungswesen.BuchungBilanzManager;
 
 namespace Vallalia.Rechnungswesen

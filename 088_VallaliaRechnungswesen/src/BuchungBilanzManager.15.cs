@@ -10,7 +10,6 @@ using Vallalia.EXT.Sage;
 using Vallalia.FremdProgField;
 using Vallalia.Fibu.Voranmeldung.Models;
 using Vallalia.Fremdprogramme.EXT.FModul;
-using Vallalia.Helper.Html;
 using Vallalia.LoopingAccess;
 using Vallalia.Portal.Communicator;
 using Vallalia.Portal.Communicator.ManagerClient;

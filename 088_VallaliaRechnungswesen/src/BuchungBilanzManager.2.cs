@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Vallalia.ComponentModel;
 using Vallalia.DALC;
 using Vallalia.DALC.Criteria;
-using Vallalia.VallaliaSecAgent;
 
 namespace Vallalia.Rechnungswesen
 {

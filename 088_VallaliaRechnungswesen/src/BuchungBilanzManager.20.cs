@@ -7,7 +7,6 @@ using Vallalia.ComponentModel;
 using Vallalia.DALC;
 using Vallalia.BusinessObjects;
 using Vallalia.Hgb;
-using Vallalia.Rechnungswesen.Report;
 using Vallalia.Rechnungswesen.ExchangedEV;
 using Vallalia.Rechnungswesen.Plausibilitaet;
   

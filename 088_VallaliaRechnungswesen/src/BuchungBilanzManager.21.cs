@@ -6,8 +6,6 @@ using System.Linq;
 using Vallalia.ComponentModel;
 using Vallalia.Data;
 using Vallalia.DirectoryServices;
-using Vallalia.Fibu.Common;
-using Vallalia.Fibu.Common.Models;
 using Vallalia.Fibu.IEberghard;
 using Vallalia.Portal.Communicator.Models;
 using Vallalia.Rechnungswesen.Konstanten;

@@ -5,7 +5,6 @@ using Vallalia.Common;
 using Vallalia.ComponentModel;
 using Vallalia.Drawing;
 using Vallalia.IO;
-using Vallalia.Rechnungswesen.Common;
 using DrariRia;
 using System;
 using System.Collections.Generic;

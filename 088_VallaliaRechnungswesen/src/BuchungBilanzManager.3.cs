@@ -13,8 +13,6 @@ using Vallalia.Rechnungswesen.Operationalizations;
 using Vallalia.Rechnungswesen.UStVA;
 using Vallalia.Reporting;
 using Vallalia.Rechnungswesen.Parameterization;
-using Vallalia.Rechnungswesen.Stammdaten;
-using Vallalia.Rechnungswesen.Steuerabgrenzungen;
 using DrariRia;
 using Vallalia.Rechnungswesen.Kostenrechnung;
 using DrariRia.Basis;
@@ -29,11 +27,6 @@ namespace Vallalia.Rechnungswesen
         /// </summary>
         private readonly Dictionary<long, int?> validateMandUStVA2 = new Dictionary<long, int?>();
 
-        /// <summary>
-        /// When set, this generator is shared across validations. When null, each OSS validation
-        /// creates and disposes its own.
-        /// </summary>
-        internal OSSGenerator ValidationOSSGenerator { get; set; }
 
         private List<string> ValidateProperties(BuchungBilanz hauptBuchung, BuchungMaskeSettings settings)
         {

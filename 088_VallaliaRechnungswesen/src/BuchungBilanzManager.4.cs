@@ -40,7 +40,6 @@ namespace Vallalia.Rechnungswesen
 		/// instance.
 		/// </summary>
 		private readonly Dictionary<Int64, Boolean> validateWjHasFibu = new Dictionary<Int64, Boolean>();
-		private readonly Dictionary<Int64, Int32?> validateMandUStVA2 = new Dictionary<Int64, Int32?>();
 		private readonly Dictionary<Int64, Boolean> validateMandHasSolmeRex = new Dictionary<Int64, Boolean>();
 		private readonly Dictionary<Int64, (Boolean valid, String txtInvalid)> validateUStVASecondActivation = new Dictionary<Int64, (bool valid, String txtInvalid)>();
 		private readonly Dictionary<Int64, Dictionary<Int64, Sachkonto>> cacheMandSteuerKonten = new Dictionary<Int64, Dictionary<Int64, Sachkonto>>();

@@ -4,7 +4,6 @@ namespace Vallalia.Rechnungswesen
 
     using Vallalia.BaseObjects;
     using Vallalia.Buchen;
-    using Vallalia.Cache;
     using Vallalia.Documents;
     using Vallalia.Kanzlei;
     using DrariRia;

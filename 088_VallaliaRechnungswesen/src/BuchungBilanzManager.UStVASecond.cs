@@ -17,7 +17,6 @@ using Vallalia.Rechnungswesen.Opos;
 using Vallalia.Rechnungswesen.Rueckstellungen;
 using Vallalia.Rechnungswesen.TransferObjects;
 using Vallalia.Rechnungswesen.Ueberlaufsteuer;
-using Vallalia.Rechnungswesen.Util;
 using DrariRia;
 using System.Threading;
 using System.ComponentModel;
