@@ -186,7 +186,7 @@ namespace Vallalia.Rechnungswesen
       foreach (ArchivKennzeichnen arch in archive)
       {
         // Unbekannt and duplicate categories are dropped, so each category is loaded only once.
-        if (arch != ArchivKennzeichnen.Unbekannt && !archToLoad.Contains(arch))
+        if (arch != ArchivKennzeichnen.None && !archToLoad.Contains(arch))
         {
           archToLoad.Add(arch);
         }

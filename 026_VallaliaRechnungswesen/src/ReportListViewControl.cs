@@ -275,7 +275,7 @@ namespace Vallalia.Rechnungswesen
             {
                 // Ohne and duplicate archive values are dropped, so each archive is loaded only
                 // once.
-                if (ar != ArchivKennzeichnen.Ohne && !archiveList.Contains(ar))
+                if (ar != ArchivKennzeichnen.None && !archiveList.Contains(ar))
                     archiveList.Add(ar);
             }
 

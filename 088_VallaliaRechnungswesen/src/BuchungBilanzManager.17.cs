@@ -288,7 +288,7 @@ namespace Vallalia.Rechnungswesen
                     if (!string.IsNullOrEmpty(nr))
                     {
                         Dictionary<string, long> tmpDict = Pool.GetManager<SachkontenManager>()
-                                .FindKontoIdWithKontonummer(tmp.MandantId, kp.Nummer, ArchivKennzeichnen.Unknown, new List<string>(new string[] { nr }));
+                                .FindKontoIdWithKontonummer(tmp.MandantId, kp.Nummer, ArchivKennzeichnen.None, new List<string>(new string[] { nr }));
                         foreach (string tmpKtoNr in tmpDict.Keys)
                         {
                             if (tmpKtoNr == nr)
@@ -305,7 +305,7 @@ namespace Vallalia.Rechnungswesen
                         Pool.GetManager<SachkontenManager>()
                             .ImportSachkontenMandant(tmp.MandantId, buchung.MandantId, new long[] { sKId });
                         Dictionary<string, long> tmpDict = Pool.GetManager<SachkontenManager>()
-                                .FindKontoIdWithKontonummer(tmp.MandantId, kp.Nummer, ArchivKennzeichnen.Unknown, new List<string>(new string[] { nr }));
+                                .FindKontoIdWithKontonummer(tmp.MandantId, kp.Nummer, ArchivKennzeichnen.None, new List<string>(new string[] { nr }));
                         foreach (string tmpKtoNr in tmpDict.Keys)
                         {
                             if (tmpKtoNr == nr)

@@ -103,7 +103,7 @@ namespace Vallalia.Rechnungswesen
 									this.GetManager<WirtschaftsjahrManager>().LoadKontenplan(wj, true, cancellationToken);
 
 								// in Summe alle 'ET' ermitteln
-								List<long> etkonten = this.GetManager<SachkontenManager>().FindKontoIdWithFunction(mandantId, Kontenfunktionen.ET, wj.Kontenplan?.Nummer ?? 0, ArchivKennzeichnen.DieseKanzlei, cancellationToken);
+								List<long> etkonten = this.GetManager<SachkontenManager>().FindKontoIdWithFunction(mandantId, Kontenfunktionen.ET, wj.Kontenplan?.Nummer ?? 0, ArchivKennzeichnen.Kanzlei, cancellationToken);
 								if (etkonten.Count > 0)
 								{
 									Dictionary<long, BuchungBilanzKontenwert> dictEt;
@@ -320,7 +320,7 @@ namespace Vallalia.Rechnungswesen
 			{
 				List<BuchungBilanz> toSave = new List<BuchungBilanz>();
 
-				Steuerschluessel st = Steuerschluessel.FindSteuersperre(GetManager<SachkontenManager>().CheckLoadSteuerschluessel(ArchivKennzeichnen.Kanzleiarchiv).Values, wirtschaftsjahr.KontenplanId, wirtschaftsjahr.Endedatum);
+				Steuerschluessel st = Steuerschluessel.FindSteuersperre(GetManager<SachkontenManager>().CheckLoadSteuerschluessel(ArchivKennzeichnen.Kanzlei).Values, wirtschaftsjahr.KontenplanId, wirtschaftsjahr.Endedatum);
 
 				// vorh. Haupt.buchung loeschen
 				List<BuchungBilanz> ab = new List<BuchungBilanz>(LoadBuchungenAuto(mandantId, wirtschaftsjahr.Id, typ).Values);
@@ -596,13 +596,13 @@ namespace Vallalia.Rechnungswesen
 				bb.SollHaben = SollHabenKennzeichen.Soll;
 
                 // Missing function accounts are imported from the office archive for this client.
-                var kontenSachkonto = mgr.FindKontoIdWithFunction(mandantId, Kontenfunktionen.ST, wirtschaftsjahr.Kontenplan.Nummer, ArchivKennzeichnen.DieseKanzlei);
+                var kontenSachkonto = mgr.FindKontoIdWithFunction(mandantId, Kontenfunktionen.ST, wirtschaftsjahr.Kontenplan.Nummer, ArchivKennzeichnen.Kanzlei);
                 if (kontenSachkonto.Count == 0)
                 {
                     kontenSachkonto = mgr.ImportSachkontenWithFunctionFromKanzleiarchiv(mandantId, Kontenfunktionen.ST, wirtschaftsjahr.Kontenplan.Nummer);
                 }
 
-                var kontenGKonto = mgr.FindKontoIdWithFunction(mandantId, Kontenfunktionen.GWRST, wirtschaftsjahr.Kontenplan.Nummer, ArchivKennzeichnen.DieseKanzlei);
+                var kontenGKonto = mgr.FindKontoIdWithFunction(mandantId, Kontenfunktionen.GWRST, wirtschaftsjahr.Kontenplan.Nummer, ArchivKennzeichnen.Kanzlei);
                 if (kontenGKonto.Count == 0)
                 {
                     kontenGKonto = mgr.ImportSachkontenWithFunctionFromKanzleiarchiv(mandantId, Kontenfunktionen.GWRST, wirtschaftsjahr.Kontenplan.Nummer);
@@ -615,13 +615,13 @@ namespace Vallalia.Rechnungswesen
 			{
 				bb.SollHaben = SollHabenKennzeichen.Haben;
 
-                var kontenSachkonto = mgr.FindKontoIdWithFunction(mandantId, Kontenfunktionen.ST, wirtschaftsjahr.Kontenplan.Nummer, ArchivKennzeichnen.DieseKanzlei);
+                var kontenSachkonto = mgr.FindKontoIdWithFunction(mandantId, Kontenfunktionen.ST, wirtschaftsjahr.Kontenplan.Nummer, ArchivKennzeichnen.Kanzlei);
                 if (kontenSachkonto.Count == 0)
                 {
                     kontenSachkonto = mgr.ImportSachkontenWithFunctionFromKanzleiarchiv(mandantId, Kontenfunktionen.ST, wirtschaftsjahr.Kontenplan.Nummer);
                 }
 
-                var kontenGKonto = mgr.FindKontoIdWithFunction(mandantId, Kontenfunktionen.GWERST, wirtschaftsjahr.Kontenplan.Nummer, ArchivKennzeichnen.DieseKanzlei);
+                var kontenGKonto = mgr.FindKontoIdWithFunction(mandantId, Kontenfunktionen.GWERST, wirtschaftsjahr.Kontenplan.Nummer, ArchivKennzeichnen.Kanzlei);
                 if (kontenGKonto.Count == 0)
                 {
                     kontenGKonto = mgr.ImportSachkontenWithFunctionFromKanzleiarchiv(mandantId, Kontenfunktionen.GWERST, wirtschaftsjahr.Kontenplan.Nummer);

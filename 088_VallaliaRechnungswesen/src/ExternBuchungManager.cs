@@ -1637,7 +1637,7 @@ namespace Vallalia.Rechnungswesen
             {
                 // The client's accounts are loaded first; whatever remains is looked up again with
                 // client id 0.
-                foreach (Konto konto in Pool.GetManager<KontoManager>().LoadKonten(mandantId, ArchivKennzeichnen.Unbekannt, kontenIds.Keys, false).Values)
+                foreach (Konto konto in Pool.GetManager<KontoManager>().LoadKonten(mandantId, ArchivKennzeichnen.None, kontenIds.Keys, false).Values)
                 {
                     if (!usedKonten.ContainsKey(konto.Id))
                     {
@@ -1648,7 +1648,7 @@ namespace Vallalia.Rechnungswesen
             }
             if (kontenIds.Count > 0)
             {
-                foreach (Konto konto in Pool.GetManager<KontoManager>().LoadKonten(0, ArchivKennzeichnen.Unbekannt, kontenIds.Keys, false).Values)
+                foreach (Konto konto in Pool.GetManager<KontoManager>().LoadKonten(0, ArchivKennzeichnen.None, kontenIds.Keys, false).Values)
                 {
                     if (!usedKonten.ContainsKey(konto.Id))
                     {

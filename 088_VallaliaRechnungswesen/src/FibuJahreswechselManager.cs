@@ -150,7 +150,7 @@ namespace Vallalia.Rechnungswesen
                 // next plan. If there is none, an archived account from mandant 0 is imported, but
                 // only when exactly one candidate exists. With zero or several candidates nothing
                 // is imported.
-                List<long> sachkontenById = Pool.GetManager<SachkontenManager>().FindKontoIdWithFunction(nextWj.MandantId, kontenImport, nextWj.Kontenplan.Nummer, ArchivKennzeichnen.Keine);
+                List<long> sachkontenById = Pool.GetManager<SachkontenManager>().FindKontoIdWithFunction(nextWj.MandantId, kontenImport, nextWj.Kontenplan.Nummer, ArchivKennzeichnen.None);
                 if (sachkontenById.Count <= 0)
                 {
                     List<long> sachkonten2ById = Pool.GetManager<SachkontenManager>().FindKontoIdWithFunction(0, kontenImport, nextWj.Kontenplan.Nummer, ArchivKennzeichnen.Archiviert);
@@ -161,7 +161,7 @@ namespace Vallalia.Rechnungswesen
                         // rechecked.
                         if (!kontenImported)
                         {
-                            sachkontenById = Pool.GetManager<SachkontenManager>().FindKontoIdWithFunction(nextWj.MandantId, kontenImport, nextWj.Kontenplan.Nummer, ArchivKennzeichnen.Keine);
+                            sachkontenById = Pool.GetManager<SachkontenManager>().FindKontoIdWithFunction(nextWj.MandantId, kontenImport, nextWj.Kontenplan.Nummer, ArchivKennzeichnen.None);
                             kontenImported = (sachkontenById.Count > 0);
                         }
                     }
@@ -587,7 +587,7 @@ namespace Vallalia.Rechnungswesen
 				// accounts of the mandant and filter them in memory.
 				if (kontenIdSelection.Count < 2000)
 				{
-					sachkonten = Pool.GetManager<SachkontenManager>().LoadSachkonten(mandantId, ArchivKennzeichnen.Keine, kontenIdSelection.Keys).Values.ToList();
+					sachkonten = Pool.GetManager<SachkontenManager>().LoadSachkonten(mandantId, ArchivKennzeichnen.None, kontenIdSelection.Keys).Values.ToList();
 				}
 				else
 				{

@@ -174,7 +174,7 @@ namespace Vallalia.Import
                 if (steuerschlusselByNr == null)
                 {
                     steuerschlusselByNr = Pool.GetManager<SachkontenManager>().CheckLoadSteuerschluessel(
-                        ArchivKennzeichnen.Nicht_Archiviert);
+                        ArchivKennzeichnen.None);
                 }
                 return steuerschlusselByNr;
             }

@@ -206,7 +206,7 @@ namespace Vallalia.Rechnungswesen
                 // would make Add throw, so the two loads must stay disjoint.
                 foreach (Steuerschluessel stS in GetManager<SachkontenManager>().CheckLoadSteuerschluessel(ArchivKennzeichnen.Fibu).Values)
                     settings.PgSteuerschluessel.Add(stS.Id, stS);
-                foreach (Steuerschluessel stS in GetManager<SachkontenManager>().CheckLoadSteuerschluessel(ArchivKennzeichnen.Nein).Values)
+                foreach (Steuerschluessel stS in GetManager<SachkontenManager>().CheckLoadSteuerschluessel(ArchivKennzeichnen.None).Values)
                     settings.PgSteuerschluessel.Add(stS.Id, stS);
             }
             if (settings.VbSteuerschluessel == null)

@@ -681,7 +681,7 @@ namespace Vallalia.Rechnungswesen {
       // number. A duplicate number would make Add throw.
       if ( settings.PgSteuerschluessel == null ) {
         settings.PgSteuerschluessel = new SortedDictionary<Int64, Steuerschluessel>();
-        var steuerschluessel = GetManager<SachkontenManager>().CheckLoadSteuerschluessel( ArchivKennzeichnen.NichtArchiviert );
+        var steuerschluessel = GetManager<SachkontenManager>().CheckLoadSteuerschluessel( ArchivKennzeichnen.None );
         foreach ( var steuerschluessel2 in steuerschluessel.Values ) {
           settings.PgSteuerschluessel.Add( steuerschluessel2.Nummer, steuerschluessel2 );
         }

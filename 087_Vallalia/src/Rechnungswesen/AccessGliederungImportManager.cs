@@ -138,7 +138,7 @@ namespace Vallalia.Rechnungswesen
 		{
 			// Exactly one source is allowed: either a client (mandantId > 0) or an archive, never
 			// both and never neither.
-			if (archiv == ArchivKennzeichnen.Undefined && mandantId <= 0)
+			if (archiv == ArchivKennzeichnen.None && mandantId <= 0)
 			{
 				throw new ArgumentException("Es wurde weder ein Mandant noch ein Archiv angegeben.");
 			}
@@ -156,7 +156,7 @@ namespace Vallalia.Rechnungswesen
 
 		private VallaliaDbConnection CreateVbConnection()
 		{
-			if (this.archiv == ArchivKennzeichnen.Undefined)
+			if (this.archiv == ArchivKennzeichnen.None)
 			{
 				return new VallaliaDbConnection(this.laufwerk, VallaliaDbTypEnum.VBBase, (uint)this.mandantNr, true);
 			}
@@ -199,7 +199,7 @@ namespace Vallalia.Rechnungswesen
 				auswPosBaseData.AddRange(((AuswertungBWA)auswBaseData).Positionen.ToArray());
 				break;
 			}
-			if (this.archiv == ArchivKennzeichnen.Undefined)
+			if (this.archiv == ArchivKennzeichnen.None)
 			{
 				this.gliederung = new Gliederung(this.mandantId);
 			}

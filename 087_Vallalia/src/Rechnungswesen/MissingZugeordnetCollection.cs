@@ -84,7 +84,7 @@ namespace Vallalia.Rechnungswesen
 		/// Initializes a new instance of the <see cref="MissingZugeordnetCollection"/> class.
 		/// </summary>
 		/// <param name="mandantId">Mandant.Id (muss angegeben werden, wenn kein Mandant, dann 0).</param>
-		/// <param name="archiv">Archiv.Ordner (muss angegeben werden, wenn kein Archiv, dann <see cref="ArchivKennzeichnen.Keines"/>).</param>
+		/// <param name="archiv">Archiv.Ordner (muss angegeben werden, wenn kein Archiv, dann <see cref="ArchivKennzeichnen.None"/>).</param>
 		/// <param name="kontenplan">Der bestehende Kontenplan für die unten angegebenen PG Sachkonten.</param>
 		/// <param name="sachkonten">Die PG Sachkonten für einen Mandanten oder ein Archiv.</param>
 		/// <param name="vbKonten">Eine Liste von Konten aus dem VADIUM Bestand.</param>
@@ -101,11 +101,11 @@ namespace Vallalia.Rechnungswesen
 		{
 			// Exactly one of the two must be given: a mandant id other than 0, or an archive other
 			// than Keines.
-			if (mandantId == 0L && archiv == ArchivKennzeichnen.Keines)
+			if (mandantId == 0L && archiv == ArchivKennzeichnen.None)
 			{
 				throw new ArgumentException("Weder Mandant noch Archiv angegeben.");
 			}
-			if (mandantId != 0L && archiv != ArchivKennzeichnen.Keines)
+			if (mandantId != 0L && archiv != ArchivKennzeichnen.None)
 			{
 				throw new ArgumentException("Mandant und Archiv angegeben, es geht nur eines von beidem.");
 			}

@@ -696,7 +696,7 @@ namespace Vallalia.Rechnungswesen
                         var mandantId = VallaliaFibuAktivChecker.LoadMandantId(pool, Mandant);
 
                         // Archived accounts are excluded.
-                        var kontoIds = mgr.FindKontoIdWithFunction(mandantId, descrFunktion.Funktion, Kontenplan, Vallalia.ArchivKennzeichnen.NichtArchiviert);
+                        var kontoIds = mgr.FindKontoIdWithFunction(mandantId, descrFunktion.Funktion, Kontenplan, Vallalia.ArchivKennzeichnen.None);
                         // Always Steuerbilanz and general ledger accounts, whatever the caller
                         // uses elsewhere. An empty id list returns an empty array without loading
                         // values. LoadKontenWerte opens its own pool while this one is still open.

@@ -48,7 +48,7 @@ namespace Vallalia.Import.Csv.Umbuchungen
             {
                 konten = mgrSachkonten.LoadMandantenArchivKonten(mandantId, loadDeleted: false);
                 kontenplanKontenMandant = mgrSachkonten.LoadKontenzuordnungMandant(mandantId);
-                kontenplanKontenArchiv = mgrSachkonten.LoadKontenzuordnungArchiv(ArchivKennzeichnen.Nein);
+                kontenplanKontenArchiv = mgrSachkonten.LoadKontenzuordnungArchiv(ArchivKennzeichnen.None);
             }
 
             // Maps account numbers in the selected plan to account ids. Empty and "0" count as
@@ -206,7 +206,7 @@ namespace Vallalia.Import.Csv.Umbuchungen
                     kreditoren = mgrPersonenkonten.LoadKreditoren(toMandantId);
 
                     var mgrSteuerschluessel = pool.GetManager<SteuerschluesselManager>();
-                    steuerschluessel = mgrSteuerschluessel.LoadSteuerschluessel(ArchivKennzeichnen.Nein);
+                    steuerschluessel = mgrSteuerschluessel.LoadSteuerschluessel(ArchivKennzeichnen.None);
 
                     // These are the booking types the fiscal year's closing balance accepts; the
                     // Umbuchung/JVZ check below tests against this list.
