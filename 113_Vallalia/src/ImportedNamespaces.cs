@@ -12,3 +12,9 @@ namespace Vallalia.Stamm.Personal { }
 namespace Vallalia.Rechnungswesen.Zeilenbau { }
 namespace Vallalia.Security.ASP { }
 namespace Vallalia.OpenConnectorLib.Providers.Dtos.Kanzlei { }
+namespace Vallalia.Stamm.Verteiltabellen { }
+namespace Vallalia.EFC { }
+namespace Vallalia.Stamm.Models { }
+namespace Vallalia.Context { }
+namespace Vallalia.Interop.Kanzleiorganisation { }
+namespace Vallalia.Connector.DbFunctions { }

@@ -10,7 +10,7 @@ namespace Vallalia.Archiv.Kontenzuordnung
 	/// Kollektion der Kontenzuordnungen nach VZ und Position (VTS) 
 	/// </summary>
     [Serializable]
-    public class KontenzuordnungenVTS : IEnumerable
+    public class KontenzuordnungenVTS : KontenzuordnungenBase, IEnumerable
     {
     	private KontenzuordnungenPropertiesProgramm propProg;
     	private KontenzuordnungenProperties propKtz;
@@ -46,7 +46,7 @@ namespace Vallalia.Archiv.Kontenzuordnung
 		/// <summary>
 		/// Properties des Programms abfragen
 		/// </summary>
-		public KontenzuordnungenPropertiesProgramm ProgrammProperties
+		public override KontenzuordnungenPropertiesProgramm ProgrammProperties
 		{
 			get { return propProg; }
 		}
@@ -54,7 +54,7 @@ namespace Vallalia.Archiv.Kontenzuordnung
 		/// <summary>
 		/// Kontenzuordnungseigenschaften abfragen
 		/// </summary>
-		public KontenzuordnungenProperties Properties
+		public override KontenzuordnungenProperties Properties
 		{
 			get { return propKtz; }
 		}
