@@ -73,5 +73,10 @@ namespace Vallalia.Data
 		Rewe = Rew,
 		Steuer = Steuern,
 		Stamm = Mand,
+		Organisation = Org,
+		Archiv = RwArchiv,
+		Haushaltsdaten = Haus,
+		// guess: the central database holding the charts' tax keys
+		ZentraleDatenbank_V12_1 = RwArchiv,
 	}
 }

@@ -148,7 +148,7 @@ namespace Vallalia.Stamm
             AddToListen(new KontoArt(KontoArtEnum.GSt_neue_Fassung, "gn", tc.ConvertToString(KontoArtEnum.GSt_neue_Fassung), Kontenfunktionen.GSt_neue_Fassung));
 
             // The function code member is written with @ because "is" is a C# keyword.
-            AddToListen(new KontoArt(KontoArtEnum.HinzurechnungIABSoll, "is", tc.ConvertToString(KontoArtEnum.HinzurechnungIABSoll), Kontenfunktionen.@is));
+            AddToListen(new KontoArt(KontoArtEnum.HinzurechnungIABSoll, "is", tc.ConvertToString(KontoArtEnum.HinzurechnungIABSoll), Kontenfunktionen.HinzurechnungIABSoll));
 
             AddToListen(new KontoArt(KontoArtEnum.HinzurechnungIABHaben, "ih", tc.ConvertToString(KontoArtEnum.HinzurechnungIABHaben), Kontenfunktionen.HinzurechnungIABHaben));
 
@@ -209,7 +209,7 @@ namespace Vallalia.Stamm
             AddToListen(new KontoArt(KontoArtEnum.BpAnpassung, "bp", tc.ConvertToString(KontoArtEnum.BpAnpassung), Kontenfunktionen.BpAnpassung));
 
             // The function code member is written with @ because "as" is a C# keyword.
-            AddToListen(new KontoArt(KontoArtEnum.ManuelleAbschreibung, "as", tc.ConvertToString(KontoArtEnum.ManuelleAbschreibung), Kontenfunktionen.@as));
+            AddToListen(new KontoArt(KontoArtEnum.ManuelleAbschreibung, "as", tc.ConvertToString(KontoArtEnum.ManuelleAbschreibung), Kontenfunktionen.ManuelleAbschreibung));
 
             AddToListen(new KontoArt(KontoArtEnum.AbgangBuchGewinn, "ab", tc.ConvertToString(KontoArtEnum.AbgangBuchGewinn), Kontenfunktionen.AbgangBuchGewinn));
 

@@ -671,24 +671,24 @@ namespace Vallalia.Stamm
 
         public KontenVerdichtung ToKontenVerdichtung()
         {
-            // Null maps to the default, and the match ignores case, so "bd1" yields BD1. Any value
-            // not listed below also yields A.
+            // Null maps to the default, and the match ignores case, so "bd1" yields BelegUndDatum1. Any value
+            // not listed below also yields None.
             switch (Verdichtung?.ToUpper())
             {
                 case "D1":
-                    return KontenVerdichtung.D1;
+                    return KontenVerdichtung.Datum1;
 
                 case "BD1":
-                    return KontenVerdichtung.BD1;
+                    return KontenVerdichtung.BelegUndDatum1;
 
                 case "M":
-                    return KontenVerdichtung.M;
+                    return KontenVerdichtung.ProMonat;
 
                 case "K":
-                    return KontenVerdichtung.K;
+                    return KontenVerdichtung.ProKontendruck;
 
                 default:
-                    return KontenVerdichtung.A;
+                    return KontenVerdichtung.None;
             }
         }
 

@@ -34,8 +34,8 @@ namespace Vallalia.Stamm
             zuordnungArray = new KontoZuordnung[2];
             // Bilanz and GuV are the same objects as the array entries, so reference comparison
             // against the static members works for anything returned by a lookup.
-            Bilanz = zuordnungArray[0] = new KontoZuordnung(Kontenzuordnung.Bilanzkonto, "b", "Bilanz-Konto");
-            GuV = zuordnungArray[1] = new KontoZuordnung(Kontenzuordnung.GuVKonto, "g", "GuV-Konto");
+            Bilanz = zuordnungArray[0] = new KontoZuordnung(Kontenzuordnung.Bilanz, "b", "Bilanz-Konto");
+            GuV = zuordnungArray[1] = new KontoZuordnung(Kontenzuordnung.GuV, "g", "GuV-Konto");
         }
 
         private KontoZuordnung(Kontenzuordnung art, string kuerzel, string name)
@@ -225,7 +225,7 @@ namespace Vallalia.Stamm
             KontoZuordnung znr;
             if (TryGetKontoZuordnung(kuerzel, out znr))
                 return znr;
-            return new KontoZuordnung(Kontenzuordnung.Keine, kuerzel, null);
+            return new KontoZuordnung(Kontenzuordnung.Undefiniert, kuerzel, null);
         }
     }
 }

@@ -46,56 +46,56 @@ namespace Vallalia.Stamm
                     converter.ConvertToString(SteuerschluesselSteuerart.Undefiniert),
                     "kb", // "keine Bemessungsgrundlage"
                     Vallalia.Util.Steuerbereich.None,
-                    Steuerbereiche.Keine);
+                    Steuerbereiche.Undefiniert);
 
             var STEUER_UMSATZSTEUER = new SteuerschluesselArt(
                     SteuerschluesselSteuerart.Umsatzsteuer,
                     converter.ConvertToString(SteuerschluesselSteuerart.Umsatzsteuer),
                     "u",
                     Vallalia.Util.Steuerbereich.Ust,
-                    Steuerbereiche.Umsatzsteuer);
+                    Steuerbereiche.UST);
 
             var STEUER_VORSTEUER = new SteuerschluesselArt(
                     SteuerschluesselSteuerart.Vorsteuer,
                     converter.ConvertToString(SteuerschluesselSteuerart.Vorsteuer),
                     "v",
                     Vallalia.Util.Steuerbereich.Vst,
-                    Steuerbereiche.Vorsteuer);
+                    Steuerbereiche.VST);
 
             var STEUER_EG = new SteuerschluesselArt(
                     SteuerschluesselSteuerart.EG,
                     converter.ConvertToString(SteuerschluesselSteuerart.EG),
                     "e",
                     Vallalia.Util.Steuerbereich.EuMitVstAbzug,
-                    Steuerbereiche.EG);
+                    Steuerbereiche.EUmVST);
 
             var STEUER_EGoVST = new SteuerschluesselArt(
                     SteuerschluesselSteuerart.EGoVST,
                     converter.ConvertToString(SteuerschluesselSteuerart.EGoVST),
                     "r",
                     Vallalia.Util.Steuerbereich.EuOhneVstAbzug,
-                    Steuerbereiche.EGoVST);
+                    Steuerbereiche.EUoVST);
 
             var STEUER_PAR_13B_MIT_VORSTEUERABZUG = new SteuerschluesselArt(
                     SteuerschluesselSteuerart.Par13b_mit_Vorsteuerabzug,
                     converter.ConvertToString(SteuerschluesselSteuerart.Par13b_mit_Vorsteuerabzug),
                     "m",
                     Vallalia.Util.Steuerbereich.MitVstAbzug13b,
-                    Steuerbereiche.Par13b_mit_Vorsteuerabzug);
+                    Steuerbereiche.B13mVST);
 
             var STEUER_PAR_13B_OHNE_VORSTEUERABZUG = new SteuerschluesselArt(
                     SteuerschluesselSteuerart.Par13b_ohne_Vorsteuerabzug,
                     converter.ConvertToString(SteuerschluesselSteuerart.Par13b_ohne_Vorsteuerabzug),
                     "o",
                     Vallalia.Util.Steuerbereich.OhneVstAbzug13b,
-                    Steuerbereiche.Par13b_ohne_Vorsteuerabzug);
+                    Steuerbereiche.B13oVST);
 
             var STEUER_PAR_13A = new SteuerschluesselArt(
                     SteuerschluesselSteuerart.Par13a,
                     converter.ConvertToString(SteuerschluesselSteuerart.Par13a),
                     "a",
                     Vallalia.Util.Steuerbereich.Vst13a,
-                    Steuerbereiche.Par13a);
+                    Steuerbereiche.A13);
 
             var STEUER_STEUERSPERRE = new SteuerschluesselArt(
                     SteuerschluesselSteuerart.Steuersperre,

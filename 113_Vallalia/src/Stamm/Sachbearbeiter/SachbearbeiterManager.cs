@@ -11,10 +11,10 @@ using Vallalia.Security;
 using Vallalia.Stamm.Kanzlei;
 using System.Text;
 using Vallalia.BusinessObjects;
-using Models = Vallalia.Stamm.Sachbearbeiter;
 
 namespace Vallalia.Stamm.Sachbearbeiter
 {
+    using Models = Vallalia.Stamm.Sachbearbeiter;
 
     /// <summary>
     /// Loads and saves staff master data and links each loaded staff member to their deputy.
