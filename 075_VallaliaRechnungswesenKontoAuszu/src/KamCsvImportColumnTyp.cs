@@ -60,6 +60,8 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Data
         [Description("Einstellungen für diesen Mandanten (mandantenbezogen)")]
         Mandant,
         [Description("Einstellungen von vallalia")]
-        Vallalia
+        Vallalia,
+        [Browsable(false)]
+        Local = Kanzlei
     }
 }

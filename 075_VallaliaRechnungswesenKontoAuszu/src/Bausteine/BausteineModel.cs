@@ -1,0 +1,43 @@
+using System;
+using System.Globalization;
+using System.Reflection;
+using System.Text.RegularExpressions;
+
+namespace Vallalia.Rechnungswesen.KontoAuszugManager.Data.Bausteine
+{
+    /// <summary>
+    /// Text building blocks (Bausteine) of one use: fills variables of a proposal into booking texts.
+    /// </summary>
+    public sealed partial class BausteineModel
+    {
+        private static readonly CultureInfo German = CultureInfo.GetCultureInfo("de-DE");
+
+        /// <summary>
+        /// The value of <paramref name="prop"/> on <paramref name="obj"/> as text for the building
+        /// block: a string gets the text formats named in the block's Format (LTrim, RTrim,
+        /// De-Space, De-Tab, De-Line), another value is written with the Format as format string.
+        /// </summary>
+        public static string EvalProperty(object obj, PropertyInfo prop, ITextbaustein textbaustein)
+        {
+            var value = prop.GetValue(obj);
+            var format = textbaustein?.Format;
+            switch (value)
+            {
+                case null:
+                    return string.Empty;
+                case string s:
+                    if (string.IsNullOrEmpty(format)) return s;
+                    if (format.Contains("De-Tab")) s = s.Replace('\t', ' ');
+                    if (format.Contains("De-Line")) s = s.Replace("\r\n", " ").Replace('\r', ' ').Replace('\n', ' ');
+                    if (format.Contains("De-Space")) s = Regex.Replace(s, " {2,}", " ");
+                    if (format.Contains("LTrim")) s = s.TrimStart();
+                    if (format.Contains("RTrim")) s = s.TrimEnd();
+                    return s;
+                case IFormattable f:
+                    return f.ToString(string.IsNullOrEmpty(format) ? null : format, German);
+                default:
+                    return value.ToString();
+            }
+        }
+    }
+}
