@@ -71,9 +71,9 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Data
                     umsatz.ValutaDatum = camt53Umsatz.Valutadatum;
                     umsatz.Betrag = camt53Umsatz.Betrag.Betrag;
                     umsatz.WaehrungsArt = camt53Umsatz.Betrag.Waehrung;
-                    // Debit becomes "S" and everything else becomes "D". The same mapping is used
-                    // for the fee booking below.
-                    umsatz.SollHabenKz = camt53Umsatz.SollHaben == Camt53CreditDebitIndicator.Debit ? "S" : "D";
+                    // Debit becomes "D" and everything else "C", the MT940 codes the statement
+                    // bookings carry. The same mapping is used for the fee booking below.
+                    umsatz.SollHabenKz = camt53Umsatz.SollHaben == Camt53CreditDebitIndicator.Debit ? "D" : "C";
                     var lines = new SortedDictionary<int, string>();
                     if (!string.IsNullOrEmpty(camt53Umsatz.Kurztext)) lines.Add(0, camt53Umsatz.Kurztext);
                     KAMBuchung gebuchr = null;
@@ -94,8 +94,8 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Data
                             gebuchr.SollHabenKz = (camt53UmsatzDetails.BetragGebuehrSollHaben ??
                                                                       Camt53CreditDebitIndicator.Credit) ==
                                                                      Camt53CreditDebitIndicator.Debit
-                                ? "S"
-                                : "D";
+                                ? "D"
+                                : "C";
                             var gebuchrLines = new SortedDictionary<int, string>();
                             AddVerwendungszweckLines(gebuchrLines, camt53UmsatzDetails);
                             // The purpose text that the fee detail placed in line 00 moves to the

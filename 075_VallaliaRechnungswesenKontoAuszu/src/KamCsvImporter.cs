@@ -25,17 +25,17 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Data
 
             warnings = new List<string>();
 
-            var csv = new Vallalia.Common.OsTools.Io.CsvReader(fileName);
+            // The reader takes its cell separator when it is made.
+            var csv = new Vallalia.Common.OsTools.Io.CsvReader(fileName, cellDelimiter:
+                settings.TrennzeichenDatensatz.HasValue ? settings.TrennzeichenDatensatz.Value.ToString() : null);
             csv.HasHeader = csv.ReadStrict = false;
-            if (settings.TrennzeichenDatensatz.HasValue)
-                csv.DataSeparator = settings.TrennzeichenDatensatz.Value.ToString();
 
             // Column numbers in the settings start at 1, and the CSV fields start at 0.
             // ToDictionary throws if two columns have the same number.
             var columns = settings.Spalten.Where(i => i.Nummer.HasValue).ToDictionary(i => i.Nummer.Value - 1, j => j.Typ);
             List<KAMBuchung> buchungen = new List<KAMBuchung>();
 
-            var lines = csv.GetContent();
+            var lines = csv.GetContent().ToList();
             if (settings.ZeilennummerBeginn.HasValue)
                 if (settings.ZeilennummerBeginn.Value <= lines.Count)
                     lines.RemoveRange(0, (int)(settings.ZeilennummerBeginn.Value - 1));

@@ -9,6 +9,10 @@ namespace Vallalia.Common.Sepa.Camt53
         /// <summary>Money added to the account.</summary>
         CRDT,
         /// <summary>Money removed from the account.</summary>
-        DBIT
+        DBIT,
+        [System.ComponentModel.Browsable(false)]
+        Credit = CRDT,
+        [System.ComponentModel.Browsable(false)]
+        Debit = DBIT
     }
 }
