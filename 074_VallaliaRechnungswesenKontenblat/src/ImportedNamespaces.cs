@@ -5,3 +5,4 @@ namespace Vallalia.Common.OsTools.Primitives { }
 namespace Vallalia.Rechnungswesen.DataProvider.I { }
 namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Models.AbstimmRegeln { }
 namespace Vallalia.Windows.DataProvider.I { }
+namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Utilities { }

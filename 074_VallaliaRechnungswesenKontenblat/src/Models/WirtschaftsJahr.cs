@@ -11,6 +11,7 @@ using Vallalia.Common.Ui.Utils;
 using Vallalia.Data;
 using Vallalia.Rechnungswesen.Kontenblatt.Lib.Properties;
 using DrariRia;
+using IAutoCompleteProvider = Vallalia.Data.IAutoCompleteProvider;
 
 namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Models
 {
