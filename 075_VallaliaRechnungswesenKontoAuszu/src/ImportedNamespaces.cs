@@ -2,3 +2,6 @@
 // others), so that their using lines resolve.
 namespace Vallalia.BankverbindungInt { }
 namespace Vallalia.Common.SepaBasics { }
+namespace Vallalia.Rechnungswesen.BusinessObjects.DatenModelle { }
+namespace Vallalia.Rechnungswesen.BusinessObjects.Sepa { }
+namespace Vallalia.Rechnungswesen.BusinessObjects.Stammdaten { }

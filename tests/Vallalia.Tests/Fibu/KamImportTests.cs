@@ -85,5 +85,28 @@ namespace Vallalia.Tests.Fibu
             Assert.Equal(new[] { "C", "D" }, auszug.Umsaetze.Select(u => u.KamBuchung.SollHabenKz));
             Assert.Equal(210m, auszug.Auszug.EndeSaldo);
         }
+
+        [Fact]
+        public void Mt940StatementLinesBecomeBookingsWithTheirPurposeText()
+        {
+            var file = Path.Combine(m_sDir, "auszug.sta");
+            File.WriteAllLines(file, new[]
+            {
+                ":20:STARTUMS", ":25:COBADEFFXXX/DE89370400440532013000EUR", ":28C:245/1", ":60F:C261211EUR1000,00",
+                ":61:2612121212CR1000,50NTRFNONREF//B1", ":86:166?00GUTSCHRIFT?20Rechnung 4711",
+                ":61:2612121212DR120,00NMSCNONREF", ":86:005?00LASTSCHRIFT?20Miete", ":62F:C261212EUR1880,50"
+            }, KamClearingFile.CharEncoding);
+            var konto = Bankkonto();
+
+            Assert.True(KamClearingFile.Read(file, new List<KamClearingKonto> { konto }, false));
+
+            var umsaetze = Assert.Single(konto.Auszuege).Umsaetze;
+            Assert.Equal(2, umsaetze.Count);
+            Assert.Equal(1000.50m, umsaetze[0].Betrag);
+            Assert.Equal("C", umsaetze[0].KamBuchung.SollHabenKz);
+            Assert.Equal("TRF", umsaetze[0].KamBuchung.Buchungsschluessel);
+            Assert.Contains("Rechnung 4711", umsaetze[0].Text);
+            Assert.Equal("D", umsaetze[1].KamBuchung.SollHabenKz);
+        }
     }
 }
