@@ -126,7 +126,7 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Data
             return NotifiedBuchung?.GetUnsavedOposZahlungsPlaeneForKonto(kontoId);
         }
 
-        public IEnumerable<(long kontoId, BuchungZusatzinfoOpos opos)> GetPayedOposForKonto(long kontoId)
+        public IEnumerable<(long BuchungId, BuchungZusatzinfoOpos BuchungZusatzinfoOpos)> GetPayedOposForKonto(long kontoId)
         {
             return NotifiedBuchung?.GetPayedOposForKonto(kontoId);
         }

@@ -3,7 +3,7 @@ using Vallalia.Common.OsTools.Annotations;
 using Vallalia.Rechnungswesen.BusinessObjects.DatenModelle;
 using Vallalia.Rechnungswesen.BusinessObjects.Kasse;
 using Vallalia.Rechnungswesen.BusinessObjects.ZahlungsVerkehr;
-using Konto = Vallalia.Rechnungswesen.BusinessObjects.Finanzbuchhaltung.Konto;
+using Konto = Vallalia.Rechnungswesen.Konto;
 
 namespace Vallalia.Rechnungswesen.KontoAuszugManager.Data
 {

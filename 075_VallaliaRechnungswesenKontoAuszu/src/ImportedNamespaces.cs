@@ -5,3 +5,6 @@ namespace Vallalia.Common.SepaBasics { }
 namespace Vallalia.Rechnungswesen.BusinessObjects.DatenModelle { }
 namespace Vallalia.Rechnungswesen.BusinessObjects.Sepa { }
 namespace Vallalia.Rechnungswesen.BusinessObjects.Stammdaten { }
+namespace Vallalia.Rechnungswesen.BusinessObjects.Finanzbuchhaltung { }
+namespace Vallalia.Rechnungswesen.BusinessObjects.Kasse { }
+namespace Vallalia.Rechnungswesen.BusinessObjects.ZahlungsVerkehr { }
