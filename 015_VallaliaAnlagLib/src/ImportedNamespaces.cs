@@ -140,3 +140,5 @@ namespace Vallalia.Labo.Lib.Manager { }
 namespace Vallalia.Rechnungswesen.Anlagen.Controls { }
 namespace Vallalia.Rechnungswesen.Constants { }
 namespace Vallalia.OPOS.BusinessObjects { }
+namespace Vallalia.EFC { }
+namespace Vallalia.Stamm.Verteiltabellen { }

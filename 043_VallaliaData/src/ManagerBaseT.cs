@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Data;
 using System.Data.Common;
 using System.Linq;
 using System.Reflection;
@@ -146,6 +147,15 @@ namespace Vallalia.Data
             return Load(typeof(TResult), IdCondition(ids, out object[] values), values, r => new TResult(), instanceCreated, loadListBrowsableProperties, CancellationToken.None);
         }
 
+        /// <summary>
+        /// Lädt die Objekte zum Stichtag als <typeparamref name="TResult"/>; die Basis kennt keine datierten Daten und lädt sie
+        /// wie <see cref="LoadList{TResult}(IEnumerable{long}, InstanceCreatedDelegate{TResult}, bool)"/>.
+        /// </summary>
+        public virtual Dictionary<long, TResult> LoadList<TResult>(IEnumerable<long> ids, DateTime stichtag, InstanceCreatedDelegate<TResult> instanceCreated = null) where TResult : T, new()
+        {
+            return LoadList<TResult>(ids, instanceCreated, false);
+        }
+
         /// <summary>Lädt ein Objekt mit allem, was es selbst speichert; <c>null</c>, wenn es die Id nicht gibt.</summary>
         public virtual TResult LoadFull<TResult>(long id) where TResult : T, new()
         {
@@ -245,6 +255,7 @@ namespace Vallalia.Data
             string sql = "INSERT INTO " + TableName + " (" + string.Join(", ", columns.Select(p => Quote(p.Name))) + ") VALUES ("
                 + string.Join(", ", columns.Select(p => "@" + p.Name)) + ") RETURNING id";
             obj.Id = VallaliaDataConnector.ExecuteScalarLong(Connection, sql, columns.Select(p => ToDbValue(p.GetValue(obj))).ToArray());
+            WriteHistory(obj);
             obj.Changed = false;
         }
 
@@ -261,6 +272,7 @@ namespace Vallalia.Data
             var values = columns.Select(p => ToDbValue(p.GetValue(obj))).Concat(new object[] { obj.Id }).ToArray();
             if (VallaliaDataConnector.ExecuteNonQuery(Connection, sql, values) == 0)
                 throw new VallaliaDbException(typeof(T).Name + " " + obj.Id + " gibt es nicht in " + TableName + ".");
+            WriteHistory(obj);
             obj.Changed = false;
         }
 
@@ -324,6 +336,80 @@ namespace Vallalia.Data
         private static object ToDbValue(object value)
         {
             return value is DateTime date && date == DateTime.MinValue ? null : value;
+        }
+
+        #endregion
+
+        #region Historie
+
+        /// <summary>
+        /// Ob jede gespeicherte Fassung eines Objekts in der Historientabelle <see cref="StandardHistoryFromList"/> bleibt
+        /// (Spalte <c>&lt;tabelle&gt;id</c> mit der Id des Objekts, dann seine Spalten).
+        /// </summary>
+        protected virtual bool WritesHistory
+        {
+            get { return false; }
+        }
+
+        /// <summary>Die Historientabelle der Entität: der Tabellenname mit „history“ dahinter.</summary>
+        public static string StandardHistoryFromList
+        {
+            get { return StandardFromList + "history"; }
+        }
+
+        /// <summary>
+        /// Die Spalten einer Fassung in der Reihenfolge, in der <see cref="LoadFromHistoryReader(IDataReader, T, int)"/> sie
+        /// liest: die Id des Objekts, dann seine übrigen Spalten.
+        /// </summary>
+        public static string StandardHistoryFieldList
+        {
+            get
+            {
+                return string.Join(", ", new[] { StandardHistoryFromList + "." + Quote(HistoryParentColumn) }
+                    .Concat(StandardFields.Where(p => p.Name != "Id").Select(p => StandardHistoryFromList + "." + Quote(p.Name))));
+            }
+        }
+
+        private static string HistoryParentColumn
+        {
+            get { return StandardFromList + "id"; }
+        }
+
+        /// <summary>
+        /// Liest eine Fassung (die Spalten von <see cref="StandardHistoryFieldList"/> ab <paramref name="offset"/>) in das Objekt;
+        /// seine Id ist die des Objekts, dessen Fassung es ist.
+        /// </summary>
+        /// <returns>Die Stelle hinter der letzten gelesenen Spalte.</returns>
+        public static int LoadFromHistoryReader(IDataReader reader, T obj, int offset = 0)
+        {
+            if (reader == null)
+                throw new ArgumentNullException(nameof(reader));
+            if (obj == null)
+                throw new ArgumentNullException(nameof(obj));
+            obj.BeginInit();
+            if (!reader.IsDBNull(offset))
+                obj.Id = Convert.ToInt64(reader.GetValue(offset));
+            offset++;
+            foreach (PropertyInfo property in StandardFields.Where(p => p.Name != "Id"))
+            {
+                if (!reader.IsDBNull(offset))
+                    property.SetValue(obj, ToPropertyValue(reader.GetValue(offset), property.PropertyType));
+                offset++;
+            }
+            obj.EndInit();
+            obj.Changed = false;
+            return offset;
+        }
+
+        private void WriteHistory(T obj)
+        {
+            if (!WritesHistory || Connection.ServerType != ServerTypes.PostgreSQL)
+                return;
+            var columns = StandardFields.Where(p => p.Name != "Id").ToList();
+            string sql = "INSERT INTO " + StandardHistoryFromList + " (" + Quote(HistoryParentColumn) + ", "
+                + string.Join(", ", columns.Select(p => Quote(p.Name))) + ") VALUES (@Parent, "
+                + string.Join(", ", columns.Select(p => "@" + p.Name)) + ")";
+            VallaliaDataConnector.ExecuteNonQuery(Connection, sql, new object[] { obj.Id }.Concat(columns.Select(p => ToDbValue(p.GetValue(obj)))).ToArray());
         }
 
         #endregion
@@ -417,6 +503,12 @@ namespace Vallalia.Data
             var sql = new StringBuilder("CREATE TABLE IF NOT EXISTS " + TableName + " (id bigserial PRIMARY KEY);");
             foreach (PropertyInfo column in GetColumns(type).Where(p => p.Name != "Id"))
                 sql.Append(" ALTER TABLE " + TableName + " ADD COLUMN IF NOT EXISTS " + Quote(column.Name) + " " + ColumnType(column.PropertyType) + ";");
+            if (WritesHistory)
+            {
+                sql.Append(" CREATE TABLE IF NOT EXISTS " + StandardHistoryFromList + " (id bigserial PRIMARY KEY, " + Quote(HistoryParentColumn) + " bigint);");
+                foreach (PropertyInfo column in StandardFields.Where(p => p.Name != "Id"))
+                    sql.Append(" ALTER TABLE " + StandardHistoryFromList + " ADD COLUMN IF NOT EXISTS " + Quote(column.Name) + " " + ColumnType(column.PropertyType) + ";");
+            }
             VallaliaDataConnector.ExecuteNonQuery(Connection, sql.ToString());
             lock (checkedTables)
             {

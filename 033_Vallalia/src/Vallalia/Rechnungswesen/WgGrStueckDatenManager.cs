@@ -21,5 +21,11 @@ namespace Vallalia.Rechnungswesen
             : base(laufwerk, connection)
         {
         }
+
+        /// <summary>Jede gespeicherte Fassung bleibt in der Historientabelle (die Versionsliste der Anlagenbuchhaltung liest sie).</summary>
+        protected override bool WritesHistory
+        {
+            get { return true; }
+        }
     }
 }
