@@ -156,6 +156,12 @@ namespace Vallalia.Data
             return LoadList<TResult>(ids, instanceCreated, false);
         }
 
+        /// <inheritdoc cref="LoadList{TResult}(IEnumerable{long}, InstanceCreatedDelegate{TResult}, bool)"/>
+        public Dictionary<long, TResult> LoadList<TResult>(IEnumerable<long> ids, InstanceCreatedDelegate<TResult> instanceCreated, bool loadListBrowsableProperties, CancellationToken cancellationToken) where TResult : T, new()
+        {
+            return Load(typeof(TResult), IdCondition(ids, out object[] values), values, r => new TResult(), instanceCreated, loadListBrowsableProperties, cancellationToken);
+        }
+
         /// <summary>Lädt ein Objekt mit allem, was es selbst speichert; <c>null</c>, wenn es die Id nicht gibt.</summary>
         public virtual TResult LoadFull<TResult>(long id) where TResult : T, new()
         {
@@ -336,6 +342,87 @@ namespace Vallalia.Data
         private static object ToDbValue(object value)
         {
             return value is DateTime date && date == DateTime.MinValue ? null : value;
+        }
+
+        #endregion
+
+        #region Zuordnungen zum Stichtag
+
+        /// <summary>
+        /// Lädt die datierten Zuordnungen der Objekte <paramref name="ids"/> aus der Tabelle <paramref name="besitzerTabelle"/>
+        /// zur Eigenschaft <paramref name="eigenschaft"/>: Tabelle <c>besitzertabelle + eigenschaft</c> mit den Spalten
+        /// <c>besitzertabelle + "id"</c>, <c>eigenschaft + "id"</c>, gueltigab, gueltigbis, geloescht. Die zugeordneten
+        /// Objekte lädt der Aufrufer (nur <see cref="StichtagZuordnung{T}.EigenschaftId"/> ist gesetzt).
+        /// </summary>
+        /// <param name="nurAmStichtag">Nur die am <paramref name="stichtag"/> gültigen Zuordnungen (Annahme aus den Aufrufern).</param>
+        /// <param name="ohneGeloeschte">Gelöschte Zuordnungen weglassen; sonst kommen sie mit <c>Geloescht</c> (Annahme aus den Aufrufern).</param>
+        /// <returns>Je Besitzer-Id, die eine Zuordnung hat, ihre Zuordnungen nach Beginn.</returns>
+        protected Dictionary<long, StichtagZuordnungCollection<TEigenschaft>> LoadZuordnungCollection<TEigenschaft>(IEnumerable<long> ids, DateTime stichtag,
+            bool nurAmStichtag, string besitzerTabelle, string eigenschaft, bool ohneGeloeschte = false, CancellationToken cancellationToken = default(CancellationToken))
+            where TEigenschaft : BaseObject
+        {
+            var result = new Dictionary<long, StichtagZuordnungCollection<TEigenschaft>>();
+            long[] list = ids?.Distinct().ToArray() ?? new long[0];
+            if (list.Length == 0)
+                return result;
+            string tabelle = EnsureZuordnungTable(besitzerTabelle, eigenschaft);
+            string besitzerSpalte = Quote(besitzerTabelle + "id");
+            var sql = new StringBuilder("SELECT id, " + besitzerSpalte + ", " + Quote(eigenschaft + "id") + ", gueltigab, gueltigbis, geloescht FROM " + tabelle
+                + " WHERE " + besitzerSpalte + " IN (" + string.Join(", ", list.Select((id, i) => "@id" + i)) + ")");
+            var values = new List<object> { list };
+            if (ohneGeloeschte)
+                sql.Append(" AND geloescht = FALSE");
+            if (nurAmStichtag)
+            {
+                sql.Append(" AND (gueltigab IS NULL OR gueltigab <= @Stichtag) AND (gueltigbis IS NULL OR gueltigbis >= @Stichtag2)");
+                values.Add(stichtag.Date);
+                values.Add(stichtag.Date);
+            }
+            sql.Append(" ORDER BY gueltigab, id");
+            using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(Connection, sql.ToString(), values.ToArray()))
+            {
+                while (reader.Read())
+                {
+                    cancellationToken.ThrowIfCancellationRequested();
+                    var zuordnung = new StichtagZuordnung<TEigenschaft>(reader.IsDBNull(2) ? 0 : Convert.ToInt64(reader.GetValue(2)),
+                        reader.IsDBNull(3) ? DateTime.MinValue : reader.GetDateTime(3), reader.IsDBNull(4) ? DateTime.MaxValue : reader.GetDateTime(4));
+                    zuordnung.Id = Convert.ToInt64(reader.GetValue(0));
+                    zuordnung.Geloescht = !reader.IsDBNull(5) && reader.GetBoolean(5);
+                    zuordnung.Changed = false;
+                    long besitzer = Convert.ToInt64(reader.GetValue(1));
+                    if (!result.TryGetValue(besitzer, out StichtagZuordnungCollection<TEigenschaft> collection))
+                        result.Add(besitzer, collection = new StichtagZuordnungCollection<TEigenschaft>());
+                    collection.Add(zuordnung);
+                }
+            }
+            return result;
+        }
+
+        /// <summary>Speichert eine datierte Zuordnung (siehe <see cref="LoadZuordnungCollection{TEigenschaft}"/>).</summary>
+        /// <returns>Die Id der Zuordnung.</returns>
+        protected long AddZuordnung(string besitzerTabelle, string eigenschaft, long besitzerId, long eigenschaftId, DateTime gueltigAb, DateTime gueltigBis)
+        {
+            string tabelle = EnsureZuordnungTable(besitzerTabelle, eigenschaft);
+            return VallaliaDataConnector.ExecuteScalarLong(Connection, "INSERT INTO " + tabelle + " (" + Quote(besitzerTabelle + "id") + ", " + Quote(eigenschaft + "id")
+                + ", gueltigab, gueltigbis) VALUES (@Besitzer, @Eigenschaft, @GueltigAb, @GueltigBis) RETURNING id",
+                besitzerId, eigenschaftId, gueltigAb <= DateTime.MinValue ? null : (object)gueltigAb, gueltigBis >= DateTime.MaxValue.Date ? null : (object)gueltigBis);
+        }
+
+        /// <summary>Markiert eine datierte Zuordnung als gelöscht.</summary>
+        /// <returns><c>true</c>, wenn es sie gab und sie nicht schon gelöscht war.</returns>
+        protected bool RemoveZuordnung(string besitzerTabelle, string eigenschaft, long id)
+        {
+            string tabelle = EnsureZuordnungTable(besitzerTabelle, eigenschaft);
+            return VallaliaDataConnector.ExecuteNonQuery(Connection, "UPDATE " + tabelle + " SET geloescht = TRUE WHERE id = @Id AND geloescht = FALSE", id) > 0;
+        }
+
+        private string EnsureZuordnungTable(string besitzerTabelle, string eigenschaft)
+        {
+            string tabelle = (besitzerTabelle + eigenschaft).ToLowerInvariant();
+            if (Connection.ServerType == ServerTypes.PostgreSQL)
+                VallaliaDataConnector.ExecuteNonQuery(Connection, "CREATE TABLE IF NOT EXISTS " + tabelle + " (id bigserial PRIMARY KEY, " + Quote(besitzerTabelle + "id")
+                    + " bigint, " + Quote(eigenschaft + "id") + " bigint, gueltigab timestamp, gueltigbis timestamp, geloescht boolean NOT NULL DEFAULT FALSE)");
+            return tabelle;
         }
 
         #endregion
