@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Data;
 using System.Data.Common;
 using System.Linq;
 using System.Reflection;
@@ -146,6 +147,21 @@ namespace Vallalia.Data
             return Load(typeof(TResult), IdCondition(ids, out object[] values), values, r => new TResult(), instanceCreated, loadListBrowsableProperties, CancellationToken.None);
         }
 
+        /// <summary>
+        /// Lädt die Objekte zum Stichtag als <typeparamref name="TResult"/>; die Basis kennt keine datierten Daten und lädt sie
+        /// wie <see cref="LoadList{TResult}(IEnumerable{long}, InstanceCreatedDelegate{TResult}, bool)"/>.
+        /// </summary>
+        public virtual Dictionary<long, TResult> LoadList<TResult>(IEnumerable<long> ids, DateTime stichtag, InstanceCreatedDelegate<TResult> instanceCreated = null) where TResult : T, new()
+        {
+            return LoadList<TResult>(ids, instanceCreated, false);
+        }
+
+        /// <inheritdoc cref="LoadList{TResult}(IEnumerable{long}, InstanceCreatedDelegate{TResult}, bool)"/>
+        public Dictionary<long, TResult> LoadList<TResult>(IEnumerable<long> ids, InstanceCreatedDelegate<TResult> instanceCreated, bool loadListBrowsableProperties, CancellationToken cancellationToken) where TResult : T, new()
+        {
+            return Load(typeof(TResult), IdCondition(ids, out object[] values), values, r => new TResult(), instanceCreated, loadListBrowsableProperties, cancellationToken);
+        }
+
         /// <summary>Lädt ein Objekt mit allem, was es selbst speichert; <c>null</c>, wenn es die Id nicht gibt.</summary>
         public virtual TResult LoadFull<TResult>(long id) where TResult : T, new()
         {
@@ -245,6 +261,7 @@ namespace Vallalia.Data
             string sql = "INSERT INTO " + TableName + " (" + string.Join(", ", columns.Select(p => Quote(p.Name))) + ") VALUES ("
                 + string.Join(", ", columns.Select(p => "@" + p.Name)) + ") RETURNING id";
             obj.Id = VallaliaDataConnector.ExecuteScalarLong(Connection, sql, columns.Select(p => ToDbValue(p.GetValue(obj))).ToArray());
+            WriteHistory(obj);
             obj.Changed = false;
         }
 
@@ -261,6 +278,7 @@ namespace Vallalia.Data
             var values = columns.Select(p => ToDbValue(p.GetValue(obj))).Concat(new object[] { obj.Id }).ToArray();
             if (VallaliaDataConnector.ExecuteNonQuery(Connection, sql, values) == 0)
                 throw new VallaliaDbException(typeof(T).Name + " " + obj.Id + " gibt es nicht in " + TableName + ".");
+            WriteHistory(obj);
             obj.Changed = false;
         }
 
@@ -324,6 +342,161 @@ namespace Vallalia.Data
         private static object ToDbValue(object value)
         {
             return value is DateTime date && date == DateTime.MinValue ? null : value;
+        }
+
+        #endregion
+
+        #region Zuordnungen zum Stichtag
+
+        /// <summary>
+        /// Lädt die datierten Zuordnungen der Objekte <paramref name="ids"/> aus der Tabelle <paramref name="besitzerTabelle"/>
+        /// zur Eigenschaft <paramref name="eigenschaft"/>: Tabelle <c>besitzertabelle + eigenschaft</c> mit den Spalten
+        /// <c>besitzertabelle + "id"</c>, <c>eigenschaft + "id"</c>, gueltigab, gueltigbis, geloescht. Die zugeordneten
+        /// Objekte lädt der Aufrufer (nur <see cref="StichtagZuordnung{T}.EigenschaftId"/> ist gesetzt).
+        /// </summary>
+        /// <param name="nurAmStichtag">Nur die am <paramref name="stichtag"/> gültigen Zuordnungen (Annahme aus den Aufrufern).</param>
+        /// <param name="ohneGeloeschte">Gelöschte Zuordnungen weglassen; sonst kommen sie mit <c>Geloescht</c> (Annahme aus den Aufrufern).</param>
+        /// <returns>Je Besitzer-Id, die eine Zuordnung hat, ihre Zuordnungen nach Beginn.</returns>
+        protected Dictionary<long, StichtagZuordnungCollection<TEigenschaft>> LoadZuordnungCollection<TEigenschaft>(IEnumerable<long> ids, DateTime stichtag,
+            bool nurAmStichtag, string besitzerTabelle, string eigenschaft, bool ohneGeloeschte = false, CancellationToken cancellationToken = default(CancellationToken))
+            where TEigenschaft : BaseObject
+        {
+            var result = new Dictionary<long, StichtagZuordnungCollection<TEigenschaft>>();
+            long[] list = ids?.Distinct().ToArray() ?? new long[0];
+            if (list.Length == 0)
+                return result;
+            string tabelle = EnsureZuordnungTable(besitzerTabelle, eigenschaft);
+            string besitzerSpalte = Quote(besitzerTabelle + "id");
+            var sql = new StringBuilder("SELECT id, " + besitzerSpalte + ", " + Quote(eigenschaft + "id") + ", gueltigab, gueltigbis, geloescht FROM " + tabelle
+                + " WHERE " + besitzerSpalte + " IN (" + string.Join(", ", list.Select((id, i) => "@id" + i)) + ")");
+            var values = new List<object> { list };
+            if (ohneGeloeschte)
+                sql.Append(" AND geloescht = FALSE");
+            if (nurAmStichtag)
+            {
+                sql.Append(" AND (gueltigab IS NULL OR gueltigab <= @Stichtag) AND (gueltigbis IS NULL OR gueltigbis >= @Stichtag2)");
+                values.Add(stichtag.Date);
+                values.Add(stichtag.Date);
+            }
+            sql.Append(" ORDER BY gueltigab, id");
+            using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(Connection, sql.ToString(), values.ToArray()))
+            {
+                while (reader.Read())
+                {
+                    cancellationToken.ThrowIfCancellationRequested();
+                    var zuordnung = new StichtagZuordnung<TEigenschaft>(reader.IsDBNull(2) ? 0 : Convert.ToInt64(reader.GetValue(2)),
+                        reader.IsDBNull(3) ? DateTime.MinValue : reader.GetDateTime(3), reader.IsDBNull(4) ? DateTime.MaxValue : reader.GetDateTime(4));
+                    zuordnung.Id = Convert.ToInt64(reader.GetValue(0));
+                    zuordnung.Geloescht = !reader.IsDBNull(5) && reader.GetBoolean(5);
+                    zuordnung.Changed = false;
+                    long besitzer = Convert.ToInt64(reader.GetValue(1));
+                    if (!result.TryGetValue(besitzer, out StichtagZuordnungCollection<TEigenschaft> collection))
+                        result.Add(besitzer, collection = new StichtagZuordnungCollection<TEigenschaft>());
+                    collection.Add(zuordnung);
+                }
+            }
+            return result;
+        }
+
+        /// <summary>Speichert eine datierte Zuordnung (siehe <see cref="LoadZuordnungCollection{TEigenschaft}"/>).</summary>
+        /// <returns>Die Id der Zuordnung.</returns>
+        protected long AddZuordnung(string besitzerTabelle, string eigenschaft, long besitzerId, long eigenschaftId, DateTime gueltigAb, DateTime gueltigBis)
+        {
+            string tabelle = EnsureZuordnungTable(besitzerTabelle, eigenschaft);
+            return VallaliaDataConnector.ExecuteScalarLong(Connection, "INSERT INTO " + tabelle + " (" + Quote(besitzerTabelle + "id") + ", " + Quote(eigenschaft + "id")
+                + ", gueltigab, gueltigbis) VALUES (@Besitzer, @Eigenschaft, @GueltigAb, @GueltigBis) RETURNING id",
+                besitzerId, eigenschaftId, gueltigAb <= DateTime.MinValue ? null : (object)gueltigAb, gueltigBis >= DateTime.MaxValue.Date ? null : (object)gueltigBis);
+        }
+
+        /// <summary>Markiert eine datierte Zuordnung als gelöscht.</summary>
+        /// <returns><c>true</c>, wenn es sie gab und sie nicht schon gelöscht war.</returns>
+        protected bool RemoveZuordnung(string besitzerTabelle, string eigenschaft, long id)
+        {
+            string tabelle = EnsureZuordnungTable(besitzerTabelle, eigenschaft);
+            return VallaliaDataConnector.ExecuteNonQuery(Connection, "UPDATE " + tabelle + " SET geloescht = TRUE WHERE id = @Id AND geloescht = FALSE", id) > 0;
+        }
+
+        private string EnsureZuordnungTable(string besitzerTabelle, string eigenschaft)
+        {
+            string tabelle = (besitzerTabelle + eigenschaft).ToLowerInvariant();
+            if (Connection.ServerType == ServerTypes.PostgreSQL)
+                VallaliaDataConnector.ExecuteNonQuery(Connection, "CREATE TABLE IF NOT EXISTS " + tabelle + " (id bigserial PRIMARY KEY, " + Quote(besitzerTabelle + "id")
+                    + " bigint, " + Quote(eigenschaft + "id") + " bigint, gueltigab timestamp, gueltigbis timestamp, geloescht boolean NOT NULL DEFAULT FALSE)");
+            return tabelle;
+        }
+
+        #endregion
+
+        #region Historie
+
+        /// <summary>
+        /// Ob jede gespeicherte Fassung eines Objekts in der Historientabelle <see cref="StandardHistoryFromList"/> bleibt
+        /// (Spalte <c>&lt;tabelle&gt;id</c> mit der Id des Objekts, dann seine Spalten).
+        /// </summary>
+        protected virtual bool WritesHistory
+        {
+            get { return false; }
+        }
+
+        /// <summary>Die Historientabelle der Entität: der Tabellenname mit „history“ dahinter.</summary>
+        public static string StandardHistoryFromList
+        {
+            get { return StandardFromList + "history"; }
+        }
+
+        /// <summary>
+        /// Die Spalten einer Fassung in der Reihenfolge, in der <see cref="LoadFromHistoryReader(IDataReader, T, int)"/> sie
+        /// liest: die Id des Objekts, dann seine übrigen Spalten.
+        /// </summary>
+        public static string StandardHistoryFieldList
+        {
+            get
+            {
+                return string.Join(", ", new[] { StandardHistoryFromList + "." + Quote(HistoryParentColumn) }
+                    .Concat(StandardFields.Where(p => p.Name != "Id").Select(p => StandardHistoryFromList + "." + Quote(p.Name))));
+            }
+        }
+
+        private static string HistoryParentColumn
+        {
+            get { return StandardFromList + "id"; }
+        }
+
+        /// <summary>
+        /// Liest eine Fassung (die Spalten von <see cref="StandardHistoryFieldList"/> ab <paramref name="offset"/>) in das Objekt;
+        /// seine Id ist die des Objekts, dessen Fassung es ist.
+        /// </summary>
+        /// <returns>Die Stelle hinter der letzten gelesenen Spalte.</returns>
+        public static int LoadFromHistoryReader(IDataReader reader, T obj, int offset = 0)
+        {
+            if (reader == null)
+                throw new ArgumentNullException(nameof(reader));
+            if (obj == null)
+                throw new ArgumentNullException(nameof(obj));
+            obj.BeginInit();
+            if (!reader.IsDBNull(offset))
+                obj.Id = Convert.ToInt64(reader.GetValue(offset));
+            offset++;
+            foreach (PropertyInfo property in StandardFields.Where(p => p.Name != "Id"))
+            {
+                if (!reader.IsDBNull(offset))
+                    property.SetValue(obj, ToPropertyValue(reader.GetValue(offset), property.PropertyType));
+                offset++;
+            }
+            obj.EndInit();
+            obj.Changed = false;
+            return offset;
+        }
+
+        private void WriteHistory(T obj)
+        {
+            if (!WritesHistory || Connection.ServerType != ServerTypes.PostgreSQL)
+                return;
+            var columns = StandardFields.Where(p => p.Name != "Id").ToList();
+            string sql = "INSERT INTO " + StandardHistoryFromList + " (" + Quote(HistoryParentColumn) + ", "
+                + string.Join(", ", columns.Select(p => Quote(p.Name))) + ") VALUES (@Parent, "
+                + string.Join(", ", columns.Select(p => "@" + p.Name)) + ")";
+            VallaliaDataConnector.ExecuteNonQuery(Connection, sql, new object[] { obj.Id }.Concat(columns.Select(p => ToDbValue(p.GetValue(obj)))).ToArray());
         }
 
         #endregion
@@ -417,6 +590,12 @@ namespace Vallalia.Data
             var sql = new StringBuilder("CREATE TABLE IF NOT EXISTS " + TableName + " (id bigserial PRIMARY KEY);");
             foreach (PropertyInfo column in GetColumns(type).Where(p => p.Name != "Id"))
                 sql.Append(" ALTER TABLE " + TableName + " ADD COLUMN IF NOT EXISTS " + Quote(column.Name) + " " + ColumnType(column.PropertyType) + ";");
+            if (WritesHistory)
+            {
+                sql.Append(" CREATE TABLE IF NOT EXISTS " + StandardHistoryFromList + " (id bigserial PRIMARY KEY, " + Quote(HistoryParentColumn) + " bigint);");
+                foreach (PropertyInfo column in StandardFields.Where(p => p.Name != "Id"))
+                    sql.Append(" ALTER TABLE " + StandardHistoryFromList + " ADD COLUMN IF NOT EXISTS " + Quote(column.Name) + " " + ColumnType(column.PropertyType) + ";");
+            }
             VallaliaDataConnector.ExecuteNonQuery(Connection, sql.ToString());
             lock (checkedTables)
             {
