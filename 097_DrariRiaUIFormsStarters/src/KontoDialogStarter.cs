@@ -39,7 +39,7 @@ namespace DrariRia.UI.Forms.Starters
 
             switch (konto.Typ)
             {
-                case KontenTypen.Saldenkonto:
+                case KontenTypen.Sachkonto:
                     // The account may arrive as a plain Konto. Then the ledger editor receives the
                     // id and reloads the account as a Sachkonto itself.
                     Sachkonto sachkonto = konto as Sachkonto;
@@ -48,8 +48,8 @@ namespace DrariRia.UI.Forms.Starters
                         return (SachkontoDialogStarter.EditSachkonto(owner, konto.Id) == true);
                     }
                     return (SachkontoDialogStarter.EditSachkonto(owner, sachkonto) == true);
-                case KontenTypen.Debitorenkonto:
-                case KontenTypen.Kreditorenkonto:
+                case KontenTypen.Debitor:
+                case KontenTypen.Kreditor:
                     // Debitor and Kreditor accounts share the person-account dialog, which needs
                     // the client id as well as the account id.
                     Boolean? result = DrariRia.UI.Views.Starters.KontoDialogStarter.ShowPersonenkontoEditDialog(owner, konto.MandantId, konto.Id);

@@ -415,5 +415,847 @@ namespace Vallalia.Properties {
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
+        
+        internal static System.Drawing.Bitmap AddWertefeld {
+            get {
+                object obj = ResourceManager.GetObject("AddWertefeld", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap analog {
+            get {
+                object obj = ResourceManager.GetObject("analog", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static string AnschriftNoState {
+            get {
+                return ResourceManager.GetString("AnschriftNoState", resourceCulture);
+            }
+        }
+        
+        internal static string AnschriftPLZInvalid {
+            get {
+                return ResourceManager.GetString("AnschriftPLZInvalid", resourceCulture);
+            }
+        }
+        
+        internal static System.Drawing.Bitmap appicon {
+            get {
+                object obj = ResourceManager.GetObject("appicon", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap arrow_down {
+            get {
+                object obj = ResourceManager.GetObject("arrow_down", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap arrow_left {
+            get {
+                object obj = ResourceManager.GetObject("arrow_left", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap arrow_right {
+            get {
+                object obj = ResourceManager.GetObject("arrow_right", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap arrow_up {
+            get {
+                object obj = ResourceManager.GetObject("arrow_up", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap ArrowReturnLeft_Blue_16x16_72 {
+            get {
+                object obj = ResourceManager.GetObject("ArrowReturnLeft_Blue_16x16_72", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap ASPMandant {
+            get {
+                object obj = ResourceManager.GetObject("ASPMandant", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap AttachmentHS {
+            get {
+                object obj = ResourceManager.GetObject("AttachmentHS", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap AttachmentHSRed {
+            get {
+                object obj = ResourceManager.GetObject("AttachmentHSRed", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap ButtonJ {
+            get {
+                object obj = ResourceManager.GetObject("ButtonJ", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap ButtonM {
+            get {
+                object obj = ResourceManager.GetObject("ButtonM", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap CalcError {
+            get {
+                object obj = ResourceManager.GetObject("CalcError", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap CalculatorHS {
+            get {
+                object obj = ResourceManager.GetObject("CalculatorHS", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap Calendar8x8 {
+            get {
+                object obj = ResourceManager.GetObject("Calendar8x8", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap Calendar_scheduleHS {
+            get {
+                object obj = ResourceManager.GetObject("Calendar_scheduleHS", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap cellphone {
+            get {
+                object obj = ResourceManager.GetObject("cellphone", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap CheckedGreen {
+            get {
+                object obj = ResourceManager.GetObject("CheckedGreen", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap CheckedRed {
+            get {
+                object obj = ResourceManager.GetObject("CheckedRed", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap checkit {
+            get {
+                object obj = ResourceManager.GetObject("checkit", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static string ChildOfHimself {
+            get {
+                return ResourceManager.GetString("ChildOfHimself", resourceCulture);
+            }
+        }
+        
+        internal static System.Drawing.Bitmap Collapsed {
+            get {
+                object obj = ResourceManager.GetObject("Collapsed", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap Complete_OK {
+            get {
+                object obj = ResourceManager.GetObject("Complete_OK", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static string ConvertJur2NatWarning {
+            get {
+                return ResourceManager.GetString("ConvertJur2NatWarning", resourceCulture);
+            }
+        }
+        
+        internal static string ConvertNat2JurWarning {
+            get {
+                return ResourceManager.GetString("ConvertNat2JurWarning", resourceCulture);
+            }
+        }
+        
+        internal static System.Drawing.Bitmap ConvertPerson {
+            get {
+                object obj = ResourceManager.GetObject("ConvertPerson", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap CopyFolderHS {
+            get {
+                object obj = ResourceManager.GetObject("CopyFolderHS", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap cp_add {
+            get {
+                object obj = ResourceManager.GetObject("cp_add", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap cp_delete {
+            get {
+                object obj = ResourceManager.GetObject("cp_delete", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap customAuswahl {
+            get {
+                object obj = ResourceManager.GetObject("customAuswahl", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap CustomGroup {
+            get {
+                object obj = ResourceManager.GetObject("CustomGroup", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static string DeadNoBirthday {
+            get {
+                return ResourceManager.GetString("DeadNoBirthday", resourceCulture);
+            }
+        }
+        
+        internal static System.Drawing.Bitmap Delete {
+            get {
+                object obj = ResourceManager.GetObject("Delete", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap Delete32x32 {
+            get {
+                object obj = ResourceManager.GetObject("Delete32x32", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap DisabledUser {
+            get {
+                object obj = ResourceManager.GetObject("DisabledUser", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap doc_edit {
+            get {
+                object obj = ResourceManager.GetObject("doc_edit", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap doc_editCancel {
+            get {
+                object obj = ResourceManager.GetObject("doc_editCancel", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap doc_error {
+            get {
+                object obj = ResourceManager.GetObject("doc_error", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap doc_get {
+            get {
+                object obj = ResourceManager.GetObject("doc_get", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap doc_save {
+            get {
+                object obj = ResourceManager.GetObject("doc_save", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Icon EditIcon {
+            get {
+                object obj = ResourceManager.GetObject("EditIcon", resourceCulture);
+                return ((System.Drawing.Icon)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap EditTableHS {
+            get {
+                object obj = ResourceManager.GetObject("EditTableHS", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static string EhegatteIstKind {
+            get {
+                return ResourceManager.GetString("EhegatteIstKind", resourceCulture);
+            }
+        }
+        
+        internal static string EhegatteMissing {
+            get {
+                return ResourceManager.GetString("EhegatteMissing", resourceCulture);
+            }
+        }
+        
+        internal static string EhegatteZuJung {
+            get {
+                return ResourceManager.GetString("EhegatteZuJung", resourceCulture);
+            }
+        }
+        
+        internal static System.Drawing.Bitmap email {
+            get {
+                object obj = ResourceManager.GetObject("email", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static string ErneutLedig {
+            get {
+                return ResourceManager.GetString("ErneutLedig", resourceCulture);
+            }
+        }
+        
+        internal static System.Drawing.Bitmap Error {
+            get {
+                object obj = ResourceManager.GetObject("Error", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap Error8x8 {
+            get {
+                object obj = ResourceManager.GetObject("Error8x8", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap Expanded {
+            get {
+                object obj = ResourceManager.GetObject("Expanded", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static string FamilienstandVorGeburt {
+            get {
+                return ResourceManager.GetString("FamilienstandVorGeburt", resourceCulture);
+            }
+        }
+        
+        internal static System.Drawing.Bitmap faxhs {
+            get {
+                object obj = ResourceManager.GetObject("faxhs", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap FillUpHS {
+            get {
+                object obj = ResourceManager.GetObject("FillUpHS", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static string FirmaChanged {
+            get {
+                return ResourceManager.GetString("FirmaChanged", resourceCulture);
+            }
+        }
+        
+        internal static string GeschGesellBezeichnung {
+            get {
+                return ResourceManager.GetString("GeschGesellBezeichnung", resourceCulture);
+            }
+        }
+        
+        internal static string GeschGesellEntf {
+            get {
+                return ResourceManager.GetString("GeschGesellEntf", resourceCulture);
+            }
+        }
+        
+        internal static string GeschGesellHinzu {
+            get {
+                return ResourceManager.GetString("GeschGesellHinzu", resourceCulture);
+            }
+        }
+        
+        internal static string GeschGesellNeu {
+            get {
+                return ResourceManager.GetString("GeschGesellNeu", resourceCulture);
+            }
+        }
+        
+        internal static string GeschGesellNeuBestehend {
+            get {
+                return ResourceManager.GetString("GeschGesellNeuBestehend", resourceCulture);
+            }
+        }
+        
+        internal static System.Drawing.Bitmap GoldLock {
+            get {
+                object obj = ResourceManager.GetObject("GoldLock", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static string GueltigkeitDescription {
+            get {
+                return ResourceManager.GetString("GueltigkeitDescription", resourceCulture);
+            }
+        }
+        
+        internal static System.Drawing.Bitmap history {
+            get {
+                object obj = ResourceManager.GetObject("history", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap importexport {
+            get {
+                object obj = ResourceManager.GetObject("importexport", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap info16x16 {
+            get {
+                object obj = ResourceManager.GetObject("info16x16", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap Info_8x8 {
+            get {
+                object obj = ResourceManager.GetObject("Info_8x8", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static string KindAelterAlsEltern {
+            get {
+                return ResourceManager.GetString("KindAelterAlsEltern", resourceCulture);
+            }
+        }
+        
+        internal static System.Drawing.Bitmap korrekturbetrag {
+            get {
+                object obj = ResourceManager.GetObject("korrekturbetrag", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static string LedigMitGatten {
+            get {
+                return ResourceManager.GetString("LedigMitGatten", resourceCulture);
+            }
+        }
+        
+        internal static System.Drawing.Bitmap link {
+            get {
+                object obj = ResourceManager.GetObject("link", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap linkRot {
+            get {
+                object obj = ResourceManager.GetObject("linkRot", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static string MariedAfterDeath {
+            get {
+                return ResourceManager.GetString("MariedAfterDeath", resourceCulture);
+            }
+        }
+        
+        internal static string MariedHimself {
+            get {
+                return ResourceManager.GetString("MariedHimself", resourceCulture);
+            }
+        }
+        
+        internal static string MdLockedOut {
+            get {
+                return ResourceManager.GetString("MdLockedOut", resourceCulture);
+            }
+        }
+        
+        internal static System.Drawing.Bitmap Merge {
+            get {
+                object obj = ResourceManager.GetObject("Merge", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap MoveUpDown {
+            get {
+                object obj = ResourceManager.GetObject("MoveUpDown", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap NewDocument {
+            get {
+                object obj = ResourceManager.GetObject("NewDocument", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap NewFolderHS {
+            get {
+                object obj = ResourceManager.GetObject("NewFolderHS", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Icon NewIcon {
+            get {
+                object obj = ResourceManager.GetObject("NewIcon", resourceCulture);
+                return ((System.Drawing.Icon)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap Open {
+            get {
+                object obj = ResourceManager.GetObject("Open", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap openRemoteFolder {
+            get {
+                object obj = ResourceManager.GetObject("openRemoteFolder", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap paste {
+            get {
+                object obj = ResourceManager.GetObject("paste", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap pencil {
+            get {
+                object obj = ResourceManager.GetObject("pencil", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap pm2 {
+            get {
+                object obj = ResourceManager.GetObject("pm2", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static string Polygamy {
+            get {
+                return ResourceManager.GetString("Polygamy", resourceCulture);
+            }
+        }
+        
+        internal static System.Drawing.Bitmap PrintPreviewHS {
+            get {
+                object obj = ResourceManager.GetObject("PrintPreviewHS", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Icon Properties {
+            get {
+                object obj = ResourceManager.GetObject("Properties", resourceCulture);
+                return ((System.Drawing.Icon)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap PropertiesHS {
+            get {
+                object obj = ResourceManager.GetObject("PropertiesHS", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap Prozess {
+            get {
+                object obj = ResourceManager.GetObject("Prozess", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap PushPin {
+            get {
+                object obj = ResourceManager.GetObject("PushPin", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap Refresh {
+            get {
+                object obj = ResourceManager.GetObject("Refresh", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap RelationshipsHS {
+            get {
+                object obj = ResourceManager.GetObject("RelationshipsHS", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap RemoveWertefeld {
+            get {
+                object obj = ResourceManager.GetObject("RemoveWertefeld", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Icon RenameIcon {
+            get {
+                object obj = ResourceManager.GetObject("RenameIcon", resourceCulture);
+                return ((System.Drawing.Icon)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap Required {
+            get {
+                object obj = ResourceManager.GetObject("Required", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap Save {
+            get {
+                object obj = ResourceManager.GetObject("Save", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap Scanner_16 {
+            get {
+                object obj = ResourceManager.GetObject("Scanner_16", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap Scanner_24 {
+            get {
+                object obj = ResourceManager.GetObject("Scanner_24", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap schrank {
+            get {
+                object obj = ResourceManager.GetObject("schrank", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap search {
+            get {
+                object obj = ResourceManager.GetObject("search", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Icon SecurityLock {
+            get {
+                object obj = ResourceManager.GetObject("SecurityLock", resourceCulture);
+                return ((System.Drawing.Icon)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap SelectXP {
+            get {
+                object obj = ResourceManager.GetObject("SelectXP", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap ShowDeleted {
+            get {
+                object obj = ResourceManager.GetObject("ShowDeleted", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap sondertilgung {
+            get {
+                object obj = ResourceManager.GetObject("sondertilgung", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap sync {
+            get {
+                object obj = ResourceManager.GetObject("sync", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap textfield_add {
+            get {
+                object obj = ResourceManager.GetObject("textfield_add", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap textfield_delete {
+            get {
+                object obj = ResourceManager.GetObject("textfield_delete", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static string UnbekanntNachLedig {
+            get {
+                return ResourceManager.GetString("UnbekanntNachLedig", resourceCulture);
+            }
+        }
+        
+        internal static string UnbornDead {
+            get {
+                return ResourceManager.GetString("UnbornDead", resourceCulture);
+            }
+        }
+        
+        internal static System.Drawing.Bitmap user {
+            get {
+                object obj = ResourceManager.GetObject("user", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap user_edit {
+            get {
+                object obj = ResourceManager.GetObject("user_edit", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap user_vk {
+            get {
+                object obj = ResourceManager.GetObject("user_vk", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Icon Users {
+            get {
+                object obj = ResourceManager.GetObject("Users", resourceCulture);
+                return ((System.Drawing.Icon)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap vallalia {
+            get {
+                object obj = ResourceManager.GetObject("vallalia", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Icon vallaliaIcon {
+            get {
+                object obj = ResourceManager.GetObject("vallaliaIcon", resourceCulture);
+                return ((System.Drawing.Icon)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap vdb {
+            get {
+                object obj = ResourceManager.GetObject("vdb", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap Warning {
+            get {
+                object obj = ResourceManager.GetObject("Warning", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap Warning48x48 {
+            get {
+                object obj = ResourceManager.GetObject("Warning48x48", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap Warning8x8 {
+            get {
+                object obj = ResourceManager.GetObject("Warning8x8", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap web {
+            get {
+                object obj = ResourceManager.GetObject("web", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap WebUser {
+            get {
+                object obj = ResourceManager.GetObject("WebUser", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static string XIstEhegatteUndKindVonY {
+            get {
+                return ResourceManager.GetString("XIstEhegatteUndKindVonY", resourceCulture);
+            }
+        }
+
     }
 }

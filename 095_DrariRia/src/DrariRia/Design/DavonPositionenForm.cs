@@ -30,10 +30,10 @@ namespace DrariRia.Design {
 
 		private readonly long firstSelectedDavonId;
 
-		private readonly BindingListView<Rechnungswesen.DavonPositionen> bindList;
+		private readonly Vallalia.ComponentModel.BindingListView<Rechnungswesen.DavonPositionen> bindList;
 
 
-		private readonly BindingListView<DisplayRfAnzeigeAusnahme> bindListDvRfAusnahmen;
+		private readonly Vallalia.ComponentModel.BindingListView<DisplayRfAnzeigeAusnahme> bindListDvRfAusnahmen;
 
 		private readonly Dictionary<ExtendedTextBoxInfoControl, Binding> languageControls;
 
@@ -243,10 +243,10 @@ namespace DrariRia.Design {
 			this.bilRUGCb.DisplayMember = nameof(DisplayEnum.Bezeichnung);
 			this.bilRUGCb.ValueMember = nameof(DisplayEnum.Wert);
 
-			this.bindList = new BindingListView<Rechnungswesen.DavonPositionen>();
+			this.bindList = new Vallalia.ComponentModel.BindingListView<Rechnungswesen.DavonPositionen>();
 			this.davonGrid.DataSource = bindList;
 
-			this.bindListDvRfAusnahmen = new BindingListView<DisplayRfAnzeigeAusnahme>();
+			this.bindListDvRfAusnahmen = new Vallalia.ComponentModel.BindingListView<DisplayRfAnzeigeAusnahme>();
 			this.anzeigeAusnahmeRfGrid.DataSource = this.bindListDvRfAusnahmen;
 
 			this.toolStrip.Visible = editable;

@@ -118,7 +118,7 @@ namespace DrariRia.Design
 		private readonly string laufwerk;
 		private readonly bool editable;
 		private readonly long firstSelectedPlanId;
-		private readonly BindingListView<Kontenplan> bindList;
+		private readonly Vallalia.ComponentModel.BindingListView<Kontenplan> bindList;
 
         private readonly UserAgent _userAgent;
         private bool _goesInEditModeAfterLoad;
@@ -141,7 +141,7 @@ namespace DrariRia.Design
 			this.editable = editable;
 			this.firstSelectedPlanId = selectedPlanId;
 
-			this.bindList = new BindingListView<Kontenplan>();
+			this.bindList = new Vallalia.ComponentModel.BindingListView<Kontenplan>();
 			this.plaeneGrid.DataSource = this.bindList;
 
 			this.toolStrip.Visible = editable;

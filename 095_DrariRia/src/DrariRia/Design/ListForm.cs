@@ -193,7 +193,7 @@ namespace DrariRia.Design
                     {
                         // List events and binding stay off while filling, so the grid is not
                         // updated once per added item.
-                        BindingListView<BaseObject> list = new BindingListView<BaseObject>();
+                        Vallalia.ComponentModel.BindingListView<BaseObject> list = new Vallalia.ComponentModel.BindingListView<BaseObject>();
                         list.RaiseListChangedEvents = false;
                         currentSource = new BaseObjectBindingSource(t, list);
                         currentSource.SuspendBinding();
@@ -209,7 +209,7 @@ namespace DrariRia.Design
             // hidden records never show up.
             foreach (KeyValuePair<Type, BaseObjectBindingSource> pair in this.sources)
             {
-                BindingListView<BaseObject> dataSource = (BindingListView<BaseObject>)pair.Value.DataSource;
+                Vallalia.ComponentModel.BindingListView<BaseObject> dataSource = (Vallalia.ComponentModel.BindingListView<BaseObject>)pair.Value.DataSource;
                 if (!showDeleted)
                 {
                     dataSource.ApplyCustomFilter(this.filter);
@@ -227,7 +227,7 @@ namespace DrariRia.Design
         {
             foreach (KeyValuePair<Type, BaseObjectBindingSource> pair in this.sources)
             {
-                BindingListView<BaseObject> dataSource = (BindingListView<BaseObject>)pair.Value.DataSource;
+                Vallalia.ComponentModel.BindingListView<BaseObject> dataSource = (Vallalia.ComponentModel.BindingListView<BaseObject>)pair.Value.DataSource;
                 dataSource.RemoveFilter();
                 dataSource.ApplyCustomFilter(this.filter);
             }
@@ -449,7 +449,7 @@ namespace DrariRia.Design
             BaseObjectBindingSource bindingSource;
             if (!this.sources.TryGetValue(t, out bindingSource))
             {
-                BindingListView<BaseObject> list = new BindingListView<BaseObject>();
+                Vallalia.ComponentModel.BindingListView<BaseObject> list = new Vallalia.ComponentModel.BindingListView<BaseObject>();
                 bindingSource = new BaseObjectBindingSource(t, list);
                 this.sources.Add(t, bindingSource);
 
@@ -478,7 +478,7 @@ namespace DrariRia.Design
                 BaseObjectBindingSource bindingSource;
                 if (!this.sources.TryGetValue(t, out bindingSource))
                 {
-                    BindingListView<BaseObject> list = new BindingListView<BaseObject>();
+                    Vallalia.ComponentModel.BindingListView<BaseObject> list = new Vallalia.ComponentModel.BindingListView<BaseObject>();
                     bindingSource = new BaseObjectBindingSource(t, list);
                     this.sources.Add(t, bindingSource);
 

@@ -34,7 +34,7 @@ namespace DrariRia.Design
             InitializeComponent();
             _laufwerk = laufwerk ?? throw new ArgumentNullException(nameof(laufwerk));
 
-            ComponentModel.BindingListView<Mandant> list = new ComponentModel.BindingListView<Mandant>();
+            Vallalia.ComponentModel.BindingListView<Mandant> list = new Vallalia.ComponentModel.BindingListView<Mandant>();
             if(mandanten != null)
             {
                 foreach(Mandant m in mandanten)

@@ -9,7 +9,6 @@ using Vallalia.DALC;
 using Vallalia.DALC.Rechnungswesen;
 using Vallalia.BusinessObjects;
 using Vallalia.Common.Controls;
-using Vallalia.Controls.Resources;
 using Vallalia.Domcom;
 using C1.Win.C1FlexGrid;
 using Vallalia.Infrastructure.FennelSoft;

@@ -17,7 +17,6 @@ using static DrariRia.Controls.Edit.UiExtensions;
 
 using VallaliaBoStammdaten = DrariRia.BusinessLogic.ObjectModel;
 using static DrariRia.EditControlExtension;
-using Vallalia.System.Messaging.Messages;
 
 namespace DrariRia.Controls.Edit
 {

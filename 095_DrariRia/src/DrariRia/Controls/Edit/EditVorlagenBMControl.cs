@@ -93,7 +93,7 @@ namespace DrariRia.Controls.Edit
 
 		private string laufwerk;
 
-		private readonly BindingListView<FBVorlagenGruppeBM> backupGroups;
+		private readonly Vallalia.ComponentModel.BindingListView<FBVorlagenGruppeBM> backupGroups;
 
 		private List<TabelleSimple> bmList;
 
@@ -125,7 +125,7 @@ namespace DrariRia.Controls.Edit
 			}
 		}
 
-		public BindingListView<FBVorlagenGruppeBM> BackupGroups => backupGroups;
+		public Vallalia.ComponentModel.BindingListView<FBVorlagenGruppeBM> BackupGroups => backupGroups;
 
 		public EditVorlagenBMControl()
 		{
@@ -141,7 +141,7 @@ namespace DrariRia.Controls.Edit
 			// Must run after InitializeComponent, because the columns only exist once ColumnInfo
 			// is applied.
 			colHerkunft = bmTabellenGrid.Cols["Herkunft"].Index;
-			backupGroups = new BindingListView<FBVorlagenGruppeBM>();
+			backupGroups = new Vallalia.ComponentModel.BindingListView<FBVorlagenGruppeBM>();
 			SetStyleStamm();
 		}
 

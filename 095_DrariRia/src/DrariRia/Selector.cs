@@ -1,0 +1,59 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using Vallalia;
+using DrariRia.Design;
+
+namespace DrariRia
+{
+    /// <summary>
+    /// Startet die Auswahldialoge der Stammdaten. Jede Methode zeigt den Dialog modal und gibt true zurück, wenn der
+    /// Benutzer die Auswahl übernommen hat; nur dann wird das ref-Argument ersetzt.
+    /// </summary>
+    public static partial class Selector
+    {
+        /// <summary>Auswahl einer öffentlichen Einrichtung (Bank, Finanzamt, Gemeinde, Behörde) der Typen.</summary>
+        public static bool ShowDialogOeffEinrichtungen(IWin32Window owner, string laufwerk, OeffEinrichtungExtendedTypes typen,
+            ref OeffEinrichtung oeffEinrichtung)
+        {
+            using (var form = new OeffEinrichtungListForm(laufwerk, typen, oeffEinrichtung?.Id ?? 0))
+            {
+                if (form.ShowDialog(owner) != DialogResult.OK)
+                {
+                    return false;
+                }
+                // OK with no institution is the "none" button.
+                oeffEinrichtung = form.OeffEinrichtung?.OeffEinrichtung;
+                return true;
+            }
+        }
+
+        /// <summary>Auswahl einer Bankverbindung der Person.</summary>
+        public static bool ShowDialogBankverbindung(IWin32Window owner, string laufwerk, long personId, ref Bankverbindung bankverbindung)
+        {
+            using (var form = new BankverbindungListForm(laufwerk, personId))
+            {
+                if (form.ShowDialog(owner) != DialogResult.OK)
+                {
+                    return false;
+                }
+                bankverbindung = form.SelectedBankverbindung;
+                return true;
+            }
+        }
+
+        /// <summary>
+        /// Auswahl der Geschäftsführer, die zu den zugeordneten gehören; der Dialog schreibt die Auswahl in das Dictionary
+        /// (Geschäftsführer-Id auf Person-Id), ausgeschiedene und ausgeschlossene Personen zeigt er nicht.
+        /// </summary>
+        public static bool ShowDialogGeschaeftsfuehrerSelect(IWin32Window owner,
+            StichtagZuordnungCollection<GeschaeftsfuehrerBase> geschaeftsfuehrer, ref IDictionary<long, long> zugeordnete,
+            IList<long> exclude, DateTime stichtag)
+        {
+            using (var form = new GeschaeftsfuehrerSelectForm(geschaeftsfuehrer, ref zugeordnete, exclude, stichtag))
+            {
+                return form.ShowDialog(owner) == DialogResult.OK;
+            }
+        }
+    }
+}
