@@ -28,3 +28,4 @@ namespace Vallalia.Translations { }
 namespace Vallalia.UI.SDI.ControlCenter { }
 namespace Vallalia.Win.Framework { }
 namespace dcLibrary { }
+namespace Vallalia.Common.Modules { }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using Vallalia;
 using DrariRia.Design;
@@ -24,6 +25,31 @@ namespace DrariRia
                 }
                 // OK with no institution is the "none" button.
                 oeffEinrichtung = form.OeffEinrichtung?.OeffEinrichtung;
+                return true;
+            }
+        }
+
+        /// <summary>
+        /// Auswahl einer Person der Typen. Die Auswahlliste bietet keine neue Person an, <paramref name="allowCreate"/>
+        /// ändert daran nichts.
+        /// </summary>
+        public static bool ShowDialogPersonen(IWin32Window owner, string laufwerk, PersonExtendedTypes typen, bool allowCreate,
+            ref Person person)
+        {
+            return ShowDialogPersonen(owner, laufwerk, typen, allowCreate, false, ref person);
+        }
+
+        /// <summary>Wie oben; mit <paramref name="allowNone"/> übernimmt OK auch keine Person (dann <c>null</c>).</summary>
+        public static bool ShowDialogPersonen(IWin32Window owner, string laufwerk, PersonExtendedTypes typen, bool allowCreate,
+            bool allowNone, ref Person person)
+        {
+            using (var form = new PersonenSelectionForm(laufwerk, typen, allowNone, person == null ? null : new[] { person.Id }))
+            {
+                if (form.ShowDialog(owner) != DialogResult.OK)
+                {
+                    return false;
+                }
+                person = form.SelectedPersonen.FirstOrDefault();
                 return true;
             }
         }

@@ -34,7 +34,7 @@ namespace DrariRia.Controls
     [Description("Das Ereignis wird ausgelöst wenn eine Person selektiert wird")]
     public event EventHandler SelectionChanged;
 
-    private readonly BindingListView<PersonExtended> bindList;
+    private readonly Vallalia.ComponentModel.BindingListView<PersonExtended> bindList;
     private bool includeDeleted;
     private readonly ListFilter listFilter;
 
@@ -89,7 +89,7 @@ namespace DrariRia.Controls
       this.colOrtUnbound = this.personenGrid.Cols["OrtUnbound"].Index;
       this.colStrasseUnbound = this.personenGrid.Cols["StrasseUnbound"].Index;
       
-      this.bindList = new BindingListView<PersonExtended>();
+      this.bindList = new Vallalia.ComponentModel.BindingListView<PersonExtended>();
       this.listFilter = new ListFilter();
       this.headlineTexte = new Dictionary<PersonExtendedTypes, string>();
 			this._colfirmen = this.personenGrid.Cols["FirmaNrClip"].Index;
@@ -248,7 +248,7 @@ namespace DrariRia.Controls
       set { this.searchPanel.Visible = value; }
     }
 
-    internal BindingListView<PersonExtended> BindList
+    internal Vallalia.ComponentModel.BindingListView<PersonExtended> BindList
     {
       get { return this.bindList; }
     }
@@ -707,13 +707,13 @@ namespace DrariRia.Controls
 				}
 				else if (e.Col == colTypUnbound)
 				{
-					// Types other than Person and Erbgemeinschaft leave the cell empty.
+					// Types other than natural and juristic persons leave the cell empty.
 					switch (pe.PersonenTyp)
 					{
-						case PersonExtendedTypes.Person:
+						case PersonExtendedTypes.NatuerlichePersonen:
 							e.Value = "P";
 							break;
-						case PersonExtendedTypes.Erbgemeinschaft:
+						case PersonExtendedTypes.JuristischePersonen:
 							e.Value = "U";
 							break;
 					}
@@ -1135,7 +1135,7 @@ namespace DrariRia.Controls
 
     #region Nested types
 
-    private class ListFilter : BindingListView<PersonExtended>.ICustomFilter 
+    private class ListFilter : Vallalia.ComponentModel.BindingListView<PersonExtended>.ICustomFilter 
     {
       private string searchText;
       private bool emptySearchText;

@@ -20,7 +20,7 @@ namespace DrariRia.Design
         private readonly PersonExtendedTypes personenTypen;
 
         private readonly List<PersonExtended> asyncPersonen = null;
-        private readonly BindingListView<PersonExtended> bindList = null;
+        private readonly Vallalia.ComponentModel.BindingListView<PersonExtended> bindList = null;
         private readonly ListFilter listFilter = null;
 
         private List<long> selectIds = null;
@@ -41,7 +41,7 @@ namespace DrariRia.Design
         private System.Windows.Forms.Panel statusPanel = null;
         private System.Windows.Forms.Label statusLabel = null;
         private System.Windows.Forms.ProgressBar progressBar = null;
-        private ExtendedAsyncDbManager extendedAsyncDbManager = null;
+        private DrariRia.Controls.ExtendedAsyncDbManager extendedAsyncDbManager = null;
         private System.Windows.Forms.Timer asyncTimer = null;
         private System.Windows.Forms.Panel searchPanel = null;
         private System.Windows.Forms.TextBox searchTextBox = null;
@@ -78,7 +78,7 @@ namespace DrariRia.Design
             this.personenTypen = personenTypen;
 
             this.asyncPersonen = new List<PersonExtended>();
-            this.bindList = new BindingListView<PersonExtended>();
+            this.bindList = new Vallalia.ComponentModel.BindingListView<PersonExtended>();
             this.listFilter = new ListFilter();
         }
 
@@ -333,7 +333,7 @@ namespace DrariRia.Design
             }
         }
 
-        private void extendedAsyncDbManager_LoadedPersonen(object sender, ExtendedAsyncDbManager.AsyncLoadedPersonenEventArgs e)
+        private void extendedAsyncDbManager_LoadedPersonen(object sender, DrariRia.Controls.ExtendedAsyncDbManager.AsyncLoadedPersonenEventArgs e)
         {
             if (!this.IsDisposed)
             {
@@ -378,10 +378,10 @@ namespace DrariRia.Design
                 {
                     switch(person.PersonenTyp)
                     {
-                        case PersonExtendedTypes.Adresse:
+                        case PersonExtendedTypes.NatuerlichePersonen:
                             e.Value = "N";
                             break;
-                        case PersonExtendedTypes.Person:
+                        case PersonExtendedTypes.JuristischePersonen:
                             e.Value = "J";
                             break;
 
@@ -465,7 +465,7 @@ namespace DrariRia.Design
             this.statusPanel = new System.Windows.Forms.Panel();
             this.statusLabel = new System.Windows.Forms.Label();
             this.progressBar = new System.Windows.Forms.ProgressBar();
-            this.extendedAsyncDbManager = new DrariRia.Design.ExtendedAsyncDbManager();
+            this.extendedAsyncDbManager = new DrariRia.Controls.ExtendedAsyncDbManager();
             this.asyncTimer = new System.Windows.Forms.Timer(this.components);
             this.searchPanel = new System.Windows.Forms.Panel();
             this.searchTextBox = new System.Windows.Forms.TextBox();
@@ -553,7 +553,7 @@ namespace DrariRia.Design
             // 
             // extendedAsyncDbManager
             // 
-            this.extendedAsyncDbManager.LoadedPersonen += new System.EventHandler<DrariRia.Design.ExtendedAsyncDbManager.AsyncLoadedPersonenEventArgs>(this.extendedAsyncDbManager_LoadedPersonen);
+            this.extendedAsyncDbManager.LoadedPersonen += new System.EventHandler<DrariRia.Controls.ExtendedAsyncDbManager.AsyncLoadedPersonenEventArgs>(this.extendedAsyncDbManager_LoadedPersonen);
             this.extendedAsyncDbManager.Completed += new System.ComponentModel.AsyncCompletedEventHandler(this.extendedAsyncDbManager_Completed);
             // 
             // asyncTimer
@@ -630,7 +630,7 @@ namespace DrariRia.Design
 
         #region ListFilter
 
-        private class ListFilter : BindingListView<PersonExtended>.ICustomFilter
+        private class ListFilter : Vallalia.ComponentModel.BindingListView<PersonExtended>.ICustomFilter
         {
             private string searchText = null;
             private Boolean emptySearchText = false;
