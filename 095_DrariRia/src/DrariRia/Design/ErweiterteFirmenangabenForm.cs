@@ -743,7 +743,7 @@ namespace DrariRia.Design
             // 
             // bindingSource
             // 
-            this.bindingSource.DataSource = typeof(Vallalia.BusinessObjects.Mandant);
+            this.bindingSource.DataSource = typeof(Mandant);
             // 
             // kiStGroupBox
             // 

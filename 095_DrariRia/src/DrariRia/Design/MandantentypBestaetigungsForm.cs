@@ -5,6 +5,7 @@ using System.ComponentModel;
 using System.IO;
 using Vallalia.Common;
 using Vallalia.Config;
+using Vallalia;
 
 namespace DrariRia.Design
 {
