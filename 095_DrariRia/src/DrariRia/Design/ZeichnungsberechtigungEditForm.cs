@@ -71,7 +71,7 @@ namespace DrariRia.Design
             bindListLimit.RaiseListChangedEvents = true;
             bindListLimit.ResetBindings();
 
-            datenBindingSource.DataSource = geschaeftsfuehrer ?? typeof(Geschaeftsfuehrer);
+            datenBindingSource.DataSource = (object)geschaeftsfuehrer ?? typeof(Geschaeftsfuehrer);
             if (geschaeftsfuehrer != null)
             {
                 // Handlers are attached before the list is first filled, so that fill's
@@ -503,7 +503,7 @@ namespace DrariRia.Design
         private void LimitDisplay()
         {
             bindListLimit.ApplyCustomFilter(new DeletedFilter<DisplayLimit>());
-            limitBindingSource.DataSource = SelectedLimit ?? typeof(DisplayLimit);
+            limitBindingSource.DataSource = (object)SelectedLimit ?? typeof(DisplayLimit);
         }
 
         private void LimitRemove()
