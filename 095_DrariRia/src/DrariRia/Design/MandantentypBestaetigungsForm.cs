@@ -5,6 +5,7 @@ using System.ComponentModel;
 using System.IO;
 using Vallalia.Common;
 using Vallalia.Config;
+using Vallalia;
 
 namespace DrariRia.Design
 {
@@ -34,7 +35,7 @@ namespace DrariRia.Design
             InitializeComponent();
             _laufwerk = laufwerk ?? throw new ArgumentNullException(nameof(laufwerk));
 
-            ComponentModel.BindingListView<Mandant> list = new ComponentModel.BindingListView<Mandant>();
+            Vallalia.ComponentModel.BindingListView<Mandant> list = new Vallalia.ComponentModel.BindingListView<Mandant>();
             if(mandanten != null)
             {
                 foreach(Mandant m in mandanten)
