@@ -8,3 +8,16 @@ namespace Vallalia.Rechnungswesen.Xbrl.DeterminationOfTaxableIncomeSpec16 { }
 namespace Vallalia.Rechnungswesen.Xbrl.DeterminationOfTaxableIncomeSpec17 { }
 namespace Vallalia.Rechnungswesen.Xbrl.XbrlPara { }
 namespace Vallalia.Rechnungswesen.exFunc { }
+namespace Vallalia.BusinessObjects.Reports { }
+namespace Vallalia.Rechnungswesen.Xbrl.Year { }
+namespace Vallalia.Rechnungswesen.Xbrl.Common { }
+namespace Vallalia.Rechnungswesen.Xbrl.Essentials.References { }
+namespace Vallalia.Rechnungswesen.Xbrl.Essentials.XbrlNames.Essentials.Enum.AverageTaxRateDetermination { }
+namespace Vallalia.Rechnungswesen.Xbrl.Essentials.XbrlNames.Essentials.Enum.DeterminationOfTaxableIncomeSpec { }
+namespace Vallalia.Rechnungswesen.Xbrl.Essentials.XbrlNames.Essentials.Enum.MinRemunerationOfMgmtDetermination { }
+namespace Vallalia.Rechnungswesen.Xbrl.Essentials.XbrlSchema.Interfaces { }
+namespace Vallalia.Rechnungswesen.Xbrl.Essentials.XbrlSchema.ParseResults { }
+namespace Vallalia.Rechnungswesen.Xbrl.Essentials.XbrlTaxonomy.Interfaces { }
+namespace Vallalia.Rechnungswesen.Xbrl.Parameters.Definitions { }
+namespace Vallalia.Rechnungswesen.Xbrl.Generated.XbrlTds { }
+namespace Vallalia.Rechnungswesen.Xbrl.XbrlKeys { }

@@ -38,6 +38,10 @@ namespace Vallalia
         [Description("Umsatzkostenverfahren")]
         UKV,
         [Description("Anderes Gewinnermittlungsverfahren")]
-        Anderes
+        Anderes,
+        // Names of other versions of this enum that callers use (appended by the merge; see README).
+        [Browsable(false)] Gesamtkostenverfahren = GKV,
+        [Browsable(false)] Umsatzkostenverfahren = UKV,
+        [Browsable(false)] AndereKonten = Anderes
     }
 }

@@ -19,6 +19,8 @@ namespace Vallalia
         Mittel,
         [Description("Groß")]
         Gross,
-        Kleinst
+        Kleinst,
+        // Names of other versions of this enum that callers use (appended by the merge; see README).
+        [Browsable(false)] Kleinstunternehmen = Kleinst
     }
 }

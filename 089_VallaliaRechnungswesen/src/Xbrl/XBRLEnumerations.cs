@@ -1,3 +1,4 @@
+using System.ComponentModel;
 namespace Vallalia.Rechnungswesen.Xbrl
 {
     // XBRL
@@ -189,7 +190,9 @@ namespace Vallalia.Rechnungswesen.Xbrl
         None = 0,
 
         Plus = 1,
-        Minus = 2
+        Minus = 2,
+        // Names of other versions of this enum that callers use (appended by the merge; see README).
+        [Browsable(false)] Undefiniert = None
     }
 
     /// <summary>
@@ -303,7 +306,9 @@ namespace Vallalia.Rechnungswesen.Xbrl
         SteuerlicheGewinnermittlung = 6,
 
         [System.ComponentModel.Description("EÜR - Taxonomie")]
-        EUER = 7
+        EUER = 7,
+        // Names of other versions of this enum that callers use (appended by the merge; see README).
+        [Browsable(false)] None = Unknown
     }
 
     /// <summary>

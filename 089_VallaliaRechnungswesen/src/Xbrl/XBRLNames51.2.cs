@@ -7,8 +7,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
 {
     public abstract partial class XBRLNames
     {
-        [Serializable()]
-        private class XBRLNames51 : XBRLNames
+        private partial class XBRLNames51 : XBRLNames
         {
             #region variablen
 
@@ -16,25 +15,15 @@ namespace Vallalia.Rechnungswesen.Xbrl
             /// Lookup by element path gives the GCD key, and lookup by key gives the element. Both
             /// are read by the GetXbrlKeyGcd overloads.
             /// </summary>
-            protected readonly Dictionary<string, XbrlKeyGcd> gcdKeysString = new Dictionary<string, XbrlKeyGcd>();
-            protected readonly Dictionary<XbrlKeyGcd, XBRLName> gcdKeysEnum = new Dictionary<XbrlKeyGcd, XBRLName>();
 
-            protected readonly Dictionary<string, XBRLBranchen> xbrlBranchenString = new Dictionary<string, XBRLBranchen>();
-            protected readonly Dictionary<XBRLBranchen, string> xbrlBranchenEnum = new Dictionary<XBRLBranchen, string>();
 
-            protected readonly Dictionary<string, XbrlKeyFiscal> fiscalKeysString = new Dictionary<string, XbrlKeyFiscal>();
             /// <summary>
             /// Fiscal keys are held per category, because the same key resolves to different
             /// elements for GAAP, BRA and FI.
             /// </summary>
-            protected readonly Dictionary<XBRLCategoryTypes, Dictionary<XbrlKeyFiscal, XBRLName>> fiscalKeysEnum = new Dictionary<XBRLCategoryTypes, Dictionary<XbrlKeyFiscal, XBRLName>>();
 
-            protected readonly Dictionary<string, XBRLLegalForms> xbrlRechtformLegalForms = new Dictionary<string, XBRLLegalForms>();
 
-            protected readonly Dictionary<string, XBRLKindOfFinancialInstitutions> xbrlKindOfFinancialInstitutions = new Dictionary<string, XBRLKindOfFinancialInstitutions>();
 
-            protected readonly Dictionary<Vallalia.Rechtsformen, XBRLName> xbrlRechtsformenEnum = new Dictionary<Vallalia.Rechtsformen, XBRLName>();
-            protected readonly Dictionary<string, Vallalia.Rechtsformen> xbrlRechtsformenString = new Dictionary<string, Vallalia.Rechtsformen>();
             #endregion
             protected virtual void InitXbrlKeyFiscal()
             {

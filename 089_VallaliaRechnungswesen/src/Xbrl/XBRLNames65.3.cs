@@ -105,7 +105,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
 									|| name.EndsWith("genInfo.company.id.legalStatus.legalStatus.MUKapG")
 									|| name.EndsWith("genInfo.company.id.legalStatus.legalStatus.MUPersG")))
 							{
-								name = this.rfMitunternehmerLegalStatus;
+								name = rfMitunternehmerLegalStatus;
 								achtung = true;
 							}
 							// Checked as a separate if after the legalStatus block; achtung still
@@ -114,7 +114,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
 									|| name.EndsWith("genInfo.company.id.legalStatus.formerStatus.MUKapG")
 									|| name.EndsWith("genInfo.company.id.legalStatus.formerStatus.MUPersG")))
 							{
-								name = this.rfMitunternehmerFormerStatus;
+								name = rfMitunternehmerFormerStatus;
 								achtung = true;
 							}
 						}
@@ -303,11 +303,11 @@ namespace Vallalia.Rechnungswesen.Xbrl
 					XBRLName mitunternehmer = null;
 					if (!fuerFruehereRechtsform)
 					{
-						this.TryGetXbrl(this.rfMitunternehmerLegalStatus, out mitunternehmer);
+						this.TryGetXbrl(rfMitunternehmerLegalStatus, out mitunternehmer);
 					}
 					else
 					{
-						this.TryGetXbrl(this.rfMitunternehmerFormerStatus, out mitunternehmer);
+						this.TryGetXbrl(rfMitunternehmerFormerStatus, out mitunternehmer);
 					}
 
 					if (mitunternehmer != null)

@@ -7,10 +7,8 @@ namespace Vallalia.Rechnungswesen.Xbrl
 {
     public abstract partial class XBRLNames : IEnumerable<XBRLName>
     {
-        [Serializable]
-        private class XBRLNames54 : XBRLNames
+        private partial class XBRLNames54 : XBRLNames
         {
-            protected readonly Dictionary<string, XBRLKindOfFinancialInstitutions> xbrlKindOfFinancialInstitutions;
 
             /// <summary>
             /// Returns null for a name that is not in the table, because TryGetValue leaves the out

@@ -11,7 +11,6 @@ namespace Vallalia.Rechnungswesen.Xbrl
   /// <summary>
   /// Zuordnungstabelle: XBRL-Namen => Enumerationswerte
   /// </summary>
-  [Serializable()]
   public abstract partial class XBRLNames : IEnumerable<XBRLName>
   {
     #region XBRLNames 62
