@@ -14,10 +14,6 @@ namespace Vallalia {
 		/// <summary>Form des Jahresabschlusses als zusätzliche Form als Einnahme/Ausgaben-Rechnung.</summary>
 		[Description("4/3 Rechner")]
 		Guv = 2,
-        // Names of other versions of this enum that callers use (appended by the merge; see README).
-        [Browsable(false)] EUER = Guv,
-        [Browsable(false)] Euer = EUER,
-        [Browsable(false)] Einnahmenueberschussrechnung = EUER,
-        [Browsable(false)] EuerBilanz = EUER
-    }
+
+	}
 }

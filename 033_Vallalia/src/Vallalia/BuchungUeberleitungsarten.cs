@@ -18,18 +18,6 @@ namespace Vallalia
 		[Description("Wertanpassung u. Umgliederung")]
 		WertanUmgl = 4,
         // Names of other versions of this enum that callers use (appended by the merge; see README).
-        AnfangsbilanzEroeffungsbilanz = 5,
-        [Browsable(false)] Veraenderung = Wertanpassung,
-        [Browsable(false)] Ummittelbar = Wertanpassung,
-        [Browsable(false)] Wertaenderung = Wertanpassung,
-        [Browsable(false)] BilanzdifferenzAustausch = Wertanpassung,
-        [Browsable(false)] ReklassifizierungAustausch = Umgliederung,
-        [Browsable(false)] UmbuchungVeraenderung = WertanUmgl,
-        [Browsable(false)] UmgliederungUndUmittelbar = WertanUmgl,
-        [Browsable(false)] UmgliederungMitWertaenderung = WertanUmgl,
-        [Browsable(false)] UmgliederungMitWert = WertanUmgl,
-        [Browsable(false)] UmgliederungMitWertdifferenz = WertanUmgl,
-        [Browsable(false)] ReklassifizierungBilanzdifferenzAustausch = WertanUmgl,
-        [Browsable(false)] Unbekannt = Undefiniert
+        AnfangsbilanzEroeffungsbilanz = 5
     }
 }

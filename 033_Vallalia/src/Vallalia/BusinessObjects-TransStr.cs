@@ -856,10 +856,7 @@ namespace Vallalia
 		/// <summary>Betriebsvermögen</summary>
 		[Description("Betriebsvermögen")]
 		Betriebsvermoegen = 1,
-        // Names of other versions of this enum that callers use (appended by the merge; see README).
-        [Browsable(false)] Privat = Privatvermoegen,
-        [Browsable(false)] Betrieb = Betriebsvermoegen
-    }
+	}
 
 	/// <summary>
 	/// Versteuerungsart

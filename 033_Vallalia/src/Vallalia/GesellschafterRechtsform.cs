@@ -11,8 +11,6 @@ namespace Vallalia {
 		NatuerlichePerson = 1,
 		Personengesellschaft = 2,
 		[Description("Körperschaft")]
-		Koerperschaft = 3,
-        // Names of other versions of this enum that callers use (appended by the merge; see README).
-        [Browsable(false)] Natuerliche_Person = NatuerlichePerson
-    }
+		Koerperschaft = 3
+	}
 }

@@ -38,10 +38,6 @@ namespace Vallalia
         [Description("Umsatzkostenverfahren")]
         UKV,
         [Description("Anderes Gewinnermittlungsverfahren")]
-        Anderes,
-        // Names of other versions of this enum that callers use (appended by the merge; see README).
-        [Browsable(false)] Gesamtkostenverfahren = GKV,
-        [Browsable(false)] Umsatzkostenverfahren = UKV,
-        [Browsable(false)] AndereKonten = Anderes
+        Anderes
     }
 }

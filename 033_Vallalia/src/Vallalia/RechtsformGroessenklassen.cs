@@ -19,8 +19,6 @@ namespace Vallalia
         Mittel,
         [Description("Groß")]
         Gross,
-        Kleinst,
-        // Names of other versions of this enum that callers use (appended by the merge; see README).
-        [Browsable(false)] Kleinstunternehmen = Kleinst
+        Kleinst
     }
 }

@@ -19,12 +19,6 @@ namespace Vallalia
         [Description("Vereinsregister")]
         VR,
         [Description("Partnerschaftsregister")]
-        PR,
-        // Names of other versions of this enum that callers use (appended by the merge; see README).
-        [Browsable(false)] Handelsregister_A = HRA,
-        [Browsable(false)] Handelsregister_B = HRB,
-        [Browsable(false)] Genossenschaftsregister = GenR,
-        [Browsable(false)] Vereinsregister = VR,
-        [Browsable(false)] Partnerschaftsregister = PR
+        PR
     }
 }

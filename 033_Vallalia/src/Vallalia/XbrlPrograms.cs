@@ -12,8 +12,5 @@ namespace Vallalia {
         EBilanz,
         [Description("digitaler Finanzbericht")]
         DiFin,
-        // Names of other versions of this enum that callers use (appended by the merge; see README).
-        [Browsable(false)] Diskfin = DiFin,
-        [Browsable(false)] eBilanzUndEUER = EBilanz
     }
 }

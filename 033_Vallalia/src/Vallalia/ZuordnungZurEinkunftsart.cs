@@ -16,20 +16,5 @@ namespace Vallalia {
         EinkuenfteAusSelbststaendigerArbeit = 3,
         [Description("sonstige Fälle")]
         SonstigeFaelle = 4,
-        // Names of other versions of this enum that callers use (appended by the merge; see README).
-        [Browsable(false)] Forst = EinkuenfteAusLandUndForstwirtschaft,
-        [Browsable(false)] ForestryAndAgriculture = EinkuenfteAusLandUndForstwirtschaft,
-        [Browsable(false)] LAF = EinkuenfteAusLandUndForstwirtschaft,
-        [Browsable(false)] ForstUndLandwirtschaft = EinkuenfteAusLandUndForstwirtschaft,
-        [Browsable(false)] Gewerbebetrieb = EinkuenfteAusGewerbebetrieb,
-        [Browsable(false)] Trade = EinkuenfteAusGewerbebetrieb,
-        [Browsable(false)] TRADE = EinkuenfteAusGewerbebetrieb,
-        [Browsable(false)] Selbständig = EinkuenfteAusSelbststaendigerArbeit,
-        [Browsable(false)] SelfEmployment = EinkuenfteAusSelbststaendigerArbeit,
-        [Browsable(false)] SELFEMPLOYMENT = EinkuenfteAusSelbststaendigerArbeit,
-        [Browsable(false)] SelbstständigeArbeit = EinkuenfteAusSelbststaendigerArbeit,
-        [Browsable(false)] Sonstige = SonstigeFaelle,
-        [Browsable(false)] Other = SonstigeFaelle,
-        [Browsable(false)] OTHER = SonstigeFaelle
     }
 }

@@ -1,4 +1,3 @@
-using System.ComponentModel;
 namespace Vallalia.Rechnungswesen.Xbrl
 {
     // XBRL
@@ -190,9 +189,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
         None = 0,
 
         Plus = 1,
-        Minus = 2,
-        // Names of other versions of this enum that callers use (appended by the merge; see README).
-        [Browsable(false)] Undefiniert = None
+        Minus = 2
     }
 
     /// <summary>
@@ -306,9 +303,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
         SteuerlicheGewinnermittlung = 6,
 
         [System.ComponentModel.Description("EÜR - Taxonomie")]
-        EUER = 7,
-        // Names of other versions of this enum that callers use (appended by the merge; see README).
-        [Browsable(false)] None = Unknown
+        EUER = 7
     }
 
     /// <summary>

@@ -425,7 +425,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
                         // target name in another section does not count.
                         if (name.SectionType == this.SectionType &&
                             name.CategoryType == this.CategoryType &&
-                            name.AggregationRule != XBRLAggregationRules.Undefiniert &&
+                            name.AggregationRule != XBRLAggregationRules.None &&
                             !String.IsNullOrEmpty(name.AggregationTarget) &&
                             this.NameOriginal == name.AggregationTarget)
                         {

@@ -240,7 +240,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
 				// Only the two programs with their own rules are handled here. If a helper returns
 				// false, or the program is any other one, the decision goes to the base choice
 				// list.
-				if (program == XbrlPrograms.eBilanzUndEUER)
+				if (program == XbrlPrograms.EBilanz)
 				{
 					List<XBRLName> l;
 					if (GetChoiceItemsEBilanz(xn, out l))
@@ -326,7 +326,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
 						xxn = GetXbrlKeyGcd(item);
 						// For a cash-basis report only the EUER report types are offered. For
 						// every other closing type only the annual-statement types are offered.
-						if (abschluss == Abschlussarten.EUER)
+						if (abschluss == Abschlussarten.Guv)
 						{
 							if (xxn == XbrlKeyGcd.IdentifikationArtDesBerichtsEUER)
 								l.Add(item);
@@ -342,7 +342,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
 					foreach (var item in xn.Childs)
 					{
 						xxn = GetXbrlKeyGcd(item);
-						if (abschluss == Abschlussarten.EUER)
+						if (abschluss == Abschlussarten.Guv)
 						{
 							if (xxn == XbrlKeyGcd.BerichtsbestandteileEUEB || xxn == XbrlKeyGcd.BerichtsbestandteileEUES || xxn == XbrlKeyGcd.BerichtsbestandteileAndere)
 								l.Add(item);
@@ -367,7 +367,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
 						// For a cash-basis report no balance type is offered at all. The list
 						// comes back empty while the method still returns true, so the base list
 						// is not used.
-						if (abschluss != Abschlussarten.EUER)
+						if (abschluss != Abschlussarten.Guv)
 						{
 							if (xxn == XbrlKeyGcd.BilanzartJahresabschluss ||
 								xxn == XbrlKeyGcd.BilanzartEroeffnungsbilanz ||
@@ -389,7 +389,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
 					{
 						// The leading industry is left empty for cash-basis reports, while the
 						// general industry list remains available to them.
-						if (abschluss == Abschlussarten.EUER && fuehrend)
+						if (abschluss == Abschlussarten.Guv && fuehrend)
 							continue;
 						var xb = GetXbrlBranche(item.NameOriginal);
 						// Only the core taxonomy and the LUF industry are offered. Other
@@ -421,7 +421,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
 						xxn = GetXbrlKeyGcd(item);
 						// Cash-basis reports again get an empty list of accounting standards, and
 						// true is still returned.
-						if (abschluss != Abschlussarten.EUER)
+						if (abschluss != Abschlussarten.Guv)
 						{
 							switch (xxn)
 							{
@@ -438,7 +438,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
 				// For a cash-basis report the consolidation scope is fixed to the single choice
 				// "NichtEinzel". If that element cannot be resolved, this falls through and
 				// returns false, so the base list is used.
-				if (xxn == XbrlKeyGcd.IdentifikationKonsolidierungsumfang && abschluss == Abschlussarten.EUER)
+				if (xxn == XbrlKeyGcd.IdentifikationKonsolidierungsumfang && abschluss == Abschlussarten.Guv)
 				{
 					var c = GetXbrlKeyGcd(XbrlKeyGcd.IdentifikationKonsolidierungsumfangNichtEinzel);
 					if (c != null)

@@ -37,7 +37,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
                             XBRLLegalForms.SolmeRex);
                     // The boolean key marks former status. It is false here because this is the
                     // legalStatus element, not the formerStatus one.
-                    xbrlRechtsformenEnum[/*bisher*/ false].Add(Rechtsformen.AG, xbrlName);
+                    xbrlRechtsformenEnum[/*bisher*/ false].Add(Rechtsformen.Aktiengesellschaft, xbrlName);
                 }
                 // Former-status elements are only linked to their Rechtsformen value under the
                 // true key. They never get a tax-category entry in xbrlRechtformLegalForms, so
@@ -46,7 +46,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
                 // true but has no category.
                 if (TryGetXbrl("genInfo.company.id.legalStatus.formerStatus.AG", out xbrlName))
                 {
-                    xbrlRechtsformenEnum[/*bisher*/ true].Add(Rechtsformen.AG, xbrlName);
+                    xbrlRechtsformenEnum[/*bisher*/ true].Add(Rechtsformen.Aktiengesellschaft, xbrlName);
                 }
                 // AGKG is linked to a partnership category, PG, not SolmeRex, although its code begins
                 // like the AG element above.
@@ -64,20 +64,20 @@ namespace Vallalia.Rechnungswesen.Xbrl
                 if (TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.AGOHG", out xbrlName))
                 {
                     xbrlRechtformLegalForms.Add(xbrlName.NameOriginal, XBRLLegalForms.PG);
-                    xbrlRechtsformenEnum[/*bisher*/ false].Add(Rechtsformen.AGoHG, xbrlName);
+                    xbrlRechtsformenEnum[/*bisher*/ false].Add(Rechtsformen.AGOHG, xbrlName);
                 }
                 if (TryGetXbrl("genInfo.company.id.legalStatus.formerStatus.AGOHG", out xbrlName))
                 {
-                    xbrlRechtsformenEnum[/*bisher*/ true].Add(Rechtsformen.AGoHG, xbrlName);
+                    xbrlRechtsformenEnum[/*bisher*/ true].Add(Rechtsformen.AGOHG, xbrlName);
                 }
                 if (TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.GOHG", out xbrlName))
                 {
                     xbrlRechtformLegalForms.Add(xbrlName.NameOriginal, XBRLLegalForms.PG);
-                    xbrlRechtsformenEnum[/*bisher*/ false].Add(Rechtsformen.GoHG, xbrlName);
+                    xbrlRechtsformenEnum[/*bisher*/ false].Add(Rechtsformen.GOHG, xbrlName);
                 }
                 if (TryGetXbrl("genInfo.company.id.legalStatus.formerStatus.GOHG", out xbrlName))
                 {
-                    xbrlRechtsformenEnum[/*bisher*/ true].Add(Rechtsformen.GoHG, xbrlName);
+                    xbrlRechtsformenEnum[/*bisher*/ true].Add(Rechtsformen.GOHG, xbrlName);
                 }
                 // Public-law bodies such as this one get SolmeRex. The same holds for KOER, KOG, SJPR
                 // and KAOER below.
@@ -162,11 +162,11 @@ namespace Vallalia.Rechnungswesen.Xbrl
                 {
                     xbrlRechtformLegalForms.Add(xbrlName.NameOriginal,
                             XBRLLegalForms.EU);
-                    xbrlRechtsformenEnum[/*bisher*/ false].Add(Rechtsformen.EUNnaHGT, xbrlName);
+                    xbrlRechtsformenEnum[/*bisher*/ false].Add(Rechtsformen.EUNasHGT, xbrlName);
                 }
                 if (TryGetXbrl("genInfo.company.id.legalStatus.formerStatus.EUNasHGT", out xbrlName))
                 {
-                    xbrlRechtsformenEnum[/*bisher*/ true].Add(Rechtsformen.EUNnaHGT, xbrlName);
+                    xbrlRechtsformenEnum[/*bisher*/ true].Add(Rechtsformen.EUNasHGT, xbrlName);
                 }
                 // The element code and the Rechtsformen member are linked only through this block.
                 // Nothing in the names ties LFW to EUNwieGmbH, so renaming either side breaks the
@@ -174,42 +174,42 @@ namespace Vallalia.Rechnungswesen.Xbrl
                 if (TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.LFW", out xbrlName))
                 {
                     xbrlRechtformLegalForms.Add(xbrlName.NameOriginal, XBRLLegalForms.EU);
-                    xbrlRechtsformenEnum[/*bisher*/ false].Add(Rechtsformen.EUNwieGmbH, xbrlName);
+                    xbrlRechtsformenEnum[/*bisher*/ false].Add(Rechtsformen.LFW, xbrlName);
                 }
                 if (TryGetXbrl("genInfo.company.id.legalStatus.formerStatus.LFW", out xbrlName))
                 {
-                    xbrlRechtsformenEnum[/*bisher*/ true].Add(Rechtsformen.EUNwieGmbH, xbrlName);
+                    xbrlRechtsformenEnum[/*bisher*/ true].Add(Rechtsformen.LFW, xbrlName);
                 }
                 if (TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.LANDWG", out xbrlName))
                 {
                     xbrlRechtformLegalForms.Add(xbrlName.NameOriginal,
                             XBRLLegalForms.SolmeRex);
-                    xbrlRechtsformenEnum[/*bisher*/ false].Add(Rechtsformen.Landwirtschaftsgenossenschaft, xbrlName);
+                    xbrlRechtsformenEnum[/*bisher*/ false].Add(Rechtsformen.LANDWG, xbrlName);
                 }
                 if (TryGetXbrl("genInfo.company.id.legalStatus.formerStatus.LANDWG", out xbrlName))
                 {
-                    xbrlRechtsformenEnum[/*bisher*/ true].Add(Rechtsformen.Landwirtschaftsgenossenschaft, xbrlName);
+                    xbrlRechtsformenEnum[/*bisher*/ true].Add(Rechtsformen.LANDWG, xbrlName);
                 }
                 if (TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.EWG", out xbrlName))
                 {
                     xbrlRechtformLegalForms.Add(xbrlName.NameOriginal,
                             XBRLLegalForms.SolmeRex);
-                    xbrlRechtsformenEnum[/*bisher*/ false].Add(Rechtsformen.Erwerbs_und_Wirtschaftsgenossenschaft, xbrlName);
+                    xbrlRechtsformenEnum[/*bisher*/ false].Add(Rechtsformen.EWG, xbrlName);
                 }
                 if (TryGetXbrl("genInfo.company.id.legalStatus.formerStatus.EWG", out xbrlName))
                 {
-                    xbrlRechtsformenEnum[/*bisher*/ true].Add(Rechtsformen.Erwerbs_und_Wirtschaftsgenossenschaft, xbrlName);
+                    xbrlRechtsformenEnum[/*bisher*/ true].Add(Rechtsformen.EWG, xbrlName);
                 }
-                // EWI maps to Rechtsformen.EWIV and is flagged PG only.
+                // EWI maps to Rechtsformen.EWI and is flagged PG only.
                 if (TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.EWI", out xbrlName))
                 {
                     xbrlRechtformLegalForms.Add(xbrlName.NameOriginal,
                             XBRLLegalForms.PG);
-                    xbrlRechtsformenEnum[/*bisher*/ false].Add(Rechtsformen.EWIV, xbrlName);
+                    xbrlRechtsformenEnum[/*bisher*/ false].Add(Rechtsformen.EWI, xbrlName);
                 }
                 if (TryGetXbrl("genInfo.company.id.legalStatus.formerStatus.EWI", out xbrlName))
                 {
-                    xbrlRechtsformenEnum[/*bisher*/ true].Add(Rechtsformen.EWIV, xbrlName);
+                    xbrlRechtsformenEnum[/*bisher*/ true].Add(Rechtsformen.EWI, xbrlName);
                 }
                 if (TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.GBR", out xbrlName))
                 {
@@ -298,41 +298,41 @@ namespace Vallalia.Rechnungswesen.Xbrl
                 {
                     xbrlRechtformLegalForms.Add(xbrlName.NameOriginal,
                             XBRLLegalForms.SolmeRex);
-                    xbrlRechtsformenEnum[/*bisher*/ false].Add(Rechtsformen.NichtrechtsfähigerVerein, xbrlName);
+                    xbrlRechtsformenEnum[/*bisher*/ false].Add(Rechtsformen.NRV, xbrlName);
                 }
                 if (TryGetXbrl("genInfo.company.id.legalStatus.formerStatus.NRV", out xbrlName))
                 {
-                    xbrlRechtsformenEnum[/*bisher*/ true].Add(Rechtsformen.NichtrechtsfähigerVerein, xbrlName);
+                    xbrlRechtsformenEnum[/*bisher*/ true].Add(Rechtsformen.NRV, xbrlName);
                 }
                 if (TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.OERREL", out xbrlName))
                 {
                     xbrlRechtformLegalForms.Add(xbrlName.NameOriginal,
                             XBRLLegalForms.SolmeRex);
-                    xbrlRechtsformenEnum[/*bisher*/ false].Add(Rechtsformen.RechtsfähigeBerufsvertretung, xbrlName);
+                    xbrlRechtsformenEnum[/*bisher*/ false].Add(Rechtsformen.OERREL, xbrlName);
                 }
                 if (TryGetXbrl("genInfo.company.id.legalStatus.formerStatus.OERREL", out xbrlName))
                 {
-                    xbrlRechtsformenEnum[/*bisher*/ true].Add(Rechtsformen.RechtsfähigeBerufsvertretung, xbrlName);
+                    xbrlRechtsformenEnum[/*bisher*/ true].Add(Rechtsformen.OERREL, xbrlName);
                 }
                 if (TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.OERVERS", out xbrlName))
                 {
                     xbrlRechtformLegalForms.Add(xbrlName.NameOriginal,
                             XBRLLegalForms.SolmeRex);
-                    xbrlRechtsformenEnum[/*bisher*/ false].Add(Rechtsformen.RechtsfähigerVersicherungsverein, xbrlName);
+                    xbrlRechtsformenEnum[/*bisher*/ false].Add(Rechtsformen.OERVERS, xbrlName);
                 }
                 if (TryGetXbrl("genInfo.company.id.legalStatus.formerStatus.OERVERS", out xbrlName))
                 {
-                    xbrlRechtsformenEnum[/*bisher*/ true].Add(Rechtsformen.RechtsfähigerVersicherungsverein, xbrlName);
+                    xbrlRechtsformenEnum[/*bisher*/ true].Add(Rechtsformen.OERVERS, xbrlName);
                 }
                 if (TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.OEFSP", out xbrlName))
                 {
                     xbrlRechtformLegalForms.Add(xbrlName.NameOriginal,
                             XBRLLegalForms.SolmeRex);
-                    xbrlRechtsformenEnum[/*bisher*/ false].Add(Rechtsformen.RechtsfähigerVereinZurFörderungVonSportübungspielen, xbrlName);
+                    xbrlRechtsformenEnum[/*bisher*/ false].Add(Rechtsformen.OEFSP, xbrlName);
                 }
                 if (TryGetXbrl("genInfo.company.id.legalStatus.formerStatus.OEFSP", out xbrlName))
                 {
-                    xbrlRechtsformenEnum[/*bisher*/ true].Add(Rechtsformen.RechtsfähigerVereinZurFörderungVonSportübungspielen, xbrlName);
+                    xbrlRechtsformenEnum[/*bisher*/ true].Add(Rechtsformen.OEFSP, xbrlName);
                 }
                 if (TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.OHG", out xbrlName))
                 {
@@ -486,41 +486,41 @@ namespace Vallalia.Rechnungswesen.Xbrl
                 {
                     xbrlRechtformLegalForms.Add(xbrlName.NameOriginal,
                             XBRLLegalForms.SolmeRex);
-                    xbrlRechtsformenEnum[/*bisher*/ false].Add(Rechtsformen.Zusammenschluss_KÖR, xbrlName);
+                    xbrlRechtsformenEnum[/*bisher*/ false].Add(Rechtsformen.KAOER, xbrlName);
                 }
                 if (TryGetXbrl("genInfo.company.id.legalStatus.formerStatus.KAOER", out xbrlName))
                 {
-                    xbrlRechtsformenEnum[/*bisher*/ true].Add(Rechtsformen.Zusammenschluss_KÖR, xbrlName);
+                    xbrlRechtsformenEnum[/*bisher*/ true].Add(Rechtsformen.KAOER, xbrlName);
                 }
                 if (TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.UG", out xbrlName))
                 {
                     xbrlRechtformLegalForms.Add(xbrlName.NameOriginal,
                             XBRLLegalForms.SolmeRex);
-                    xbrlRechtsformenEnum[/*bisher*/ false].Add(Rechtsformen.UG_haftungsbeschränkt, xbrlName);
+                    xbrlRechtsformenEnum[/*bisher*/ false].Add(Rechtsformen.UG, xbrlName);
                 }
                 if (TryGetXbrl("genInfo.company.id.legalStatus.formerStatus.UG", out xbrlName))
                 {
-                    xbrlRechtsformenEnum[/*bisher*/ true].Add(Rechtsformen.UG_haftungsbeschränkt, xbrlName);
+                    xbrlRechtsformenEnum[/*bisher*/ true].Add(Rechtsformen.UG, xbrlName);
                 }
                 if (TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.ZK", out xbrlName))
                 {
                     xbrlRechtformLegalForms.Add(xbrlName.NameOriginal,
                             XBRLLegalForms.SolmeRex);
-                    xbrlRechtsformenEnum[/*bisher*/ false].Add(Rechtsformen.Zivilrechtlicher_Zusammenschluss, xbrlName);
+                    xbrlRechtsformenEnum[/*bisher*/ false].Add(Rechtsformen.ZK, xbrlName);
                 }
                 if (TryGetXbrl("genInfo.company.id.legalStatus.formerStatus.ZK", out xbrlName))
                 {
-                    xbrlRechtsformenEnum[/*bisher*/ true].Add(Rechtsformen.Zivilrechtlicher_Zusammenschluss, xbrlName);
+                    xbrlRechtsformenEnum[/*bisher*/ true].Add(Rechtsformen.ZK, xbrlName);
                 }
                 if (TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.EUNotherThanHGT", out xbrlName))
                 {
                     xbrlRechtformLegalForms.Add(xbrlName.NameOriginal,
                             XBRLLegalForms.EU);
-                    xbrlRechtsformenEnum[/*bisher*/ false].Add(Rechtsformen.EU_nichtHGT, xbrlName);
+                    xbrlRechtsformenEnum[/*bisher*/ false].Add(Rechtsformen.EUNotherThanHGT, xbrlName);
                 }
                 if (TryGetXbrl("genInfo.company.id.legalStatus.formerStatus.EUNotherThanHGT", out xbrlName))
                 {
-                    xbrlRechtsformenEnum[/*bisher*/ true].Add(Rechtsformen.EU_nichtHGT, xbrlName);
+                    xbrlRechtsformenEnum[/*bisher*/ true].Add(Rechtsformen.EUNotherThanHGT, xbrlName);
                 }
                 // This element is flagged EU only. It therefore counts as a sole proprietorship
                 // for category checks.
@@ -549,11 +549,11 @@ namespace Vallalia.Rechnungswesen.Xbrl
                 {
                     xbrlRechtformLegalForms.Add(xbrlName.NameOriginal,
                             XBRLLegalForms.SolmeRex);
-                    xbrlRechtsformenEnum[/*bisher*/ false].Add(Rechtsformen.Kreditgenossenschaft, xbrlName);
+                    xbrlRechtsformenEnum[/*bisher*/ false].Add(Rechtsformen.KREDITG, xbrlName);
                 }
                 if (TryGetXbrl("genInfo.company.id.legalStatus.formerStatus.KREDITG", out xbrlName))
                 {
-                    xbrlRechtsformenEnum[/*bisher*/ true].Add(Rechtsformen.Kreditgenossenschaft, xbrlName);
+                    xbrlRechtsformenEnum[/*bisher*/ true].Add(Rechtsformen.KREDITG, xbrlName);
                 }
                 // Both family foundation elements, FB here and FB43 below, are flagged EU only,
                 // unlike the plain Stiftung element, which is SolmeRex.
@@ -561,11 +561,11 @@ namespace Vallalia.Rechnungswesen.Xbrl
                 {
                     xbrlRechtformLegalForms.Add(xbrlName.NameOriginal,
                             XBRLLegalForms.EU);
-                    xbrlRechtsformenEnum[/*bisher*/ false].Add(Rechtsformen.Familienstiftung, xbrlName);
+                    xbrlRechtsformenEnum[/*bisher*/ false].Add(Rechtsformen.FB, xbrlName);
                 }
                 if (TryGetXbrl("genInfo.company.id.legalStatus.formerStatus.FB", out xbrlName))
                 {
-                    xbrlRechtsformenEnum[/*bisher*/ true].Add(Rechtsformen.Familienstiftung, xbrlName);
+                    xbrlRechtsformenEnum[/*bisher*/ true].Add(Rechtsformen.FB, xbrlName);
                 }
                 if (TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.FB43", out xbrlName))
                 {
@@ -595,11 +595,11 @@ namespace Vallalia.Rechnungswesen.Xbrl
                 {
                     xbrlRechtformLegalForms.Add(xbrlName.NameOriginal,
                             XBRLLegalForms.EU | XBRLLegalForms.SolmeRex | XBRLLegalForms.PG);
-                    xbrlRechtsformenEnum[/*bisher*/ false].Add(Rechtsformen.GemeinschaftNACHVertragsArten, xbrlName);
+                    xbrlRechtsformenEnum[/*bisher*/ false].Add(Rechtsformen.BNVA, xbrlName);
                 }
                 if (TryGetXbrl("genInfo.company.id.legalStatus.formerStatus.BNVA", out xbrlName))
                 {
-                    xbrlRechtsformenEnum[/*bisher*/ true].Add(Rechtsformen.GemeinschaftNACHVertragsArten, xbrlName);
+                    xbrlRechtsformenEnum[/*bisher*/ true].Add(Rechtsformen.BNVA, xbrlName);
                 }
                 if (TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.PA", out xbrlName))
                 {
@@ -709,7 +709,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
                 // The current-status names are added here and become reverse keys next to the
                 // former-status names. Both elements of one legal form map to the same
                 // Rechtsformen value, for example the current and former AG names both lead back
-                // to Rechtsformen.AG.
+                // to Rechtsformen.Aktiengesellschaft.
                 foreach (Rechtsformen e in xbrlRechtsformenEnum[false].Keys)
                 {
                     xbrlRechtsformenString.Add(xbrlRechtsformenEnum[false][e].NameOriginal, e);

@@ -64,13 +64,13 @@ namespace Vallalia.Rechnungswesen.Xbrl
 				// Income classes are keyed by the internal enum here. A class whose element is
 				// missing from the taxonomy has no entry, and its lookups return null.
 				if (TryGetXbrl("genInfo.company.id.incomeClassification.forestryAndAgriculture", out xbrl))
-					xbrlZuordnungZurEinkunftsartEnum.Add(ZuordnungZurEinkunftsart.Forst, xbrl);
+					xbrlZuordnungZurEinkunftsartEnum.Add(ZuordnungZurEinkunftsart.EinkuenfteAusLandUndForstwirtschaft, xbrl);
 				if (TryGetXbrl("genInfo.company.id.incomeClassification.trade", out xbrl))
-					xbrlZuordnungZurEinkunftsartEnum.Add(ZuordnungZurEinkunftsart.Gewerbebetrieb, xbrl);
+					xbrlZuordnungZurEinkunftsartEnum.Add(ZuordnungZurEinkunftsart.EinkuenfteAusGewerbebetrieb, xbrl);
 				if (TryGetXbrl("genInfo.company.id.incomeClassification.selfEmployment", out xbrl))
-					xbrlZuordnungZurEinkunftsartEnum.Add(ZuordnungZurEinkunftsart.Selbständig, xbrl);
+					xbrlZuordnungZurEinkunftsartEnum.Add(ZuordnungZurEinkunftsart.EinkuenfteAusSelbststaendigerArbeit, xbrl);
 				if (TryGetXbrl("genInfo.company.id.incomeClassification.other", out xbrl))
-					xbrlZuordnungZurEinkunftsartEnum.Add(ZuordnungZurEinkunftsart.Sonstige, xbrl);
+					xbrlZuordnungZurEinkunftsartEnum.Add(ZuordnungZurEinkunftsart.SonstigeFaelle, xbrl);
 
 				// The reverse map is built from the forward map, so both always hold the same
 				// pairs. Two classes sharing one NameOriginal would make Add throw.
@@ -819,13 +819,13 @@ namespace Vallalia.Rechnungswesen.Xbrl
 				TryGetXbrl("hbst.transfer.kind", out keyArt);
 				switch(art)
 				{
-					case BuchungUeberleitungsarten.Wertaenderung:
+					case BuchungUeberleitungsarten.Wertanpassung:
 						TryGetXbrl("hbst.transfer.kind.changeValue", out keyArtChoice);
 						break;
 					case BuchungUeberleitungsarten.Umgliederung:
 						TryGetXbrl("hbst.transfer.kind.reclassification", out keyArtChoice);
 						break;
-					case BuchungUeberleitungsarten.UmgliederungMitWertaenderung:
+					case BuchungUeberleitungsarten.WertanUmgl:
 						TryGetXbrl("hbst.transfer.kind.reclassificationChangeValue", out keyArtChoice);
 						break;
 					default:

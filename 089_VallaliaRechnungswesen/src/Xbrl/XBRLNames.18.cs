@@ -208,7 +208,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
                     if (GetChoiceItemsEBilanz(xn, out List<XBRLName> result))
                         return result;
                 }
-                else if (program == XbrlPrograms.Diskfin && GetChoiceItemsDiFin(xn, abschluss, out List<XBRLName> result))
+                else if (program == XbrlPrograms.DiFin && GetChoiceItemsDiFin(xn, abschluss, out List<XBRLName> result))
                 {
                     return result;
                 }
@@ -289,7 +289,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
                         gcd = GetXbrlKeyGcd(p);
                         // For Euer only the EUER report kind is kept. For any other statement only
                         // the JA kind is kept. Every other child is dropped.
-                        if (abschluss == Abschlussarten.Euer)
+                        if (abschluss == Abschlussarten.Guv)
                         {
                             if (gcd == XbrlKeyGcd.IdentifikationArtDesBerichtsEUER) l.Add(p);
                             continue;
@@ -309,7 +309,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
                     foreach (XBRLName p in xn.Childs)
                     {
                         gcd = GetXbrlKeyGcd(p);
-                        if (abschluss == Abschlussarten.Euer)
+                        if (abschluss == Abschlussarten.Guv)
                         {
                             // For Euer only these three element kinds are added. Unmatched
                             // children fall out of the switch and reach the end of the loop body
@@ -355,7 +355,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
                         // statement types matched by name, are offered. For Euer the loop adds
                         // nothing, so an empty list is returned with true and the base lookup is
                         // never consulted.
-                        if (abschluss != Abschlussarten.Euer)
+                        if (abschluss != Abschlussarten.Guv)
                         {
                             if (gcd == XbrlKeyGcd.BilanzartJahresabschluss
                                 || gcd == XbrlKeyGcd.BilanzartEroeffnungsbilanz
@@ -376,7 +376,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
                         // For Euer on the leading-industry element the list stays empty but still
                         // returns true. Otherwise only entries that GetXbrlBranche maps to
                         // Kerntaxonomie or LUF are offered.
-                        if (abschluss != Abschlussarten.Euer || !isBrancheFuehrend)
+                        if (abschluss != Abschlussarten.Guv || !isBrancheFuehrend)
                         {
                             XBRLBranchen b = GetXbrlBranche(p.NameOriginal);
                             if (b == XBRLBranchen.Kerntaxonomie || b == XBRLBranchen.LUF)
@@ -408,7 +408,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
                         gcd = GetXbrlKeyGcd(p);
                         // For Euer no accounting standard is offered, so an empty list is returned
                         // with true.
-                        if (abschluss != Abschlussarten.Euer)
+                        if (abschluss != Abschlussarten.Guv)
                         {
                             switch (gcd)
                             {
@@ -426,7 +426,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
                 // This applies only to Euer, where the single offered entry is the non-individual
                 // consolidation scope. If the taxonomy lacks that element, the method falls
                 // through and returns false, and the caller then uses the base list.
-                if (gcd == XbrlKeyGcd.IdentifikationKonsolidierungsumfang && abschluss == Abschlussarten.Euer)
+                if (gcd == XbrlKeyGcd.IdentifikationKonsolidierungsumfang && abschluss == Abschlussarten.Guv)
                 {
                     XBRLName xnN = GetXbrlKeyGcd(XbrlKeyGcd.IdentifikationKonsolidierungsumfangNichtEinzel);
                     if (xnN != null)

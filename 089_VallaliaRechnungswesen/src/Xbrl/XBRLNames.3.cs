@@ -190,10 +190,10 @@ namespace Vallalia.Rechnungswesen.Xbrl
             {
                 // Register types A and B both map to the single commercial-register entry. Any
                 // type not listed here returns null.
-                case Vallalia.Registerart.Handelsregister_A: case Vallalia.Registerart.Handelsregister_B: return GetXbrlKeyGcd(XbrlKeyGcd.RegistereintragRegisterartHandelsregister);
-                case Vallalia.Registerart.Genossenschaftsregister: return GetXbrlKeyGcd(XbrlKeyGcd.RegistereintragRegisterartGenossenschaftsregister);
-                case Vallalia.Registerart.Vereinsregister: return GetXbrlKeyGcd(XbrlKeyGcd.RegistereintragRegisterartVereinsregister);
-                case Vallalia.Registerart.Partnerschaftsregister: return GetXbrlKeyGcd(XbrlKeyGcd.RegistereintragRegisterartPartnerschaftsregister);
+                case Vallalia.Registerart.HRA: case Vallalia.Registerart.HRB: return GetXbrlKeyGcd(XbrlKeyGcd.RegistereintragRegisterartHandelsregister);
+                case Vallalia.Registerart.GenR: return GetXbrlKeyGcd(XbrlKeyGcd.RegistereintragRegisterartGenossenschaftsregister);
+                case Vallalia.Registerart.VR: return GetXbrlKeyGcd(XbrlKeyGcd.RegistereintragRegisterartVereinsregister);
+                case Vallalia.Registerart.PR: return GetXbrlKeyGcd(XbrlKeyGcd.RegistereintragRegisterartPartnerschaftsregister);
             }
             return null;
         }
@@ -205,9 +205,9 @@ namespace Vallalia.Rechnungswesen.Xbrl
         {
             switch (guvFormat)
             {
-                case RechtsformGewinnVerlustRechnung.Gesamtkostenverfahren: return GetXbrlKeyGcd(XbrlKeyGcd.GuVFormatGesamtkostenverfahren);
-                case RechtsformGewinnVerlustRechnung.Umsatzkostenverfahren: return GetXbrlKeyGcd(XbrlKeyGcd.GuVFormatUmsatzkostenverfahren);
-                case RechtsformGewinnVerlustRechnung.AndereKonten: return GetXbrlKeyGcd(XbrlKeyGcd.GuVFormatAndere);
+                case RechtsformGewinnVerlustRechnung.GKV: return GetXbrlKeyGcd(XbrlKeyGcd.GuVFormatGesamtkostenverfahren);
+                case RechtsformGewinnVerlustRechnung.UKV: return GetXbrlKeyGcd(XbrlKeyGcd.GuVFormatUmsatzkostenverfahren);
+                case RechtsformGewinnVerlustRechnung.Anderes: return GetXbrlKeyGcd(XbrlKeyGcd.GuVFormatAndere);
             }
             return null;
         }
@@ -218,7 +218,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
             {
                 case RechtsformGroessenklassen.Keine:
                     return GetXbrlKeyGcd(XbrlKeyGcd.UnternehmensinformationGroessenklasseKeine);
-                case RechtsformGroessenklassen.Kleinstunternehmen:
+                case RechtsformGroessenklassen.Kleinst:
                     // When the taxonomy version has no micro-company entry, the size class falls
                     // back to the small-company entry, so micro companies are reported as small.
                     XBRLName kleinst = GetXbrlKeyGcd(XbrlKeyGcd.UnternehmensinformationGroessenklasseKleinst);
@@ -242,12 +242,12 @@ namespace Vallalia.Rechnungswesen.Xbrl
         {
             switch (rechtsform)
             {
-                case GesellschafterRechtsform.Natuerliche_Person:
+                case GesellschafterRechtsform.NatuerlichePerson:
                     switch (vermoegensart)
                     {
-                        case Vermoegensart.Privat:
+                        case Vermoegensart.Privatvermoegen:
                             return GetXbrlKeyGcd(XbrlKeyGcd.GesellschafterRechtsformNatPrivat);
-                        case Vermoegensart.Betrieb:
+                        case Vermoegensart.Betriebsvermoegen:
                             return GetXbrlKeyGcd(XbrlKeyGcd.GesellschafterRechtsformNatBetrieb);
                     }
                     return null;

@@ -146,13 +146,13 @@ namespace Vallalia.Rechnungswesen.Xbrl
 
                 switch (art)
                 {
-                    case BuchungUeberleitungsarten.Veraenderung:
+                    case BuchungUeberleitungsarten.Wertanpassung:
                         TryGetXbrl("hbst.transfer.kind.changeValue", out keyArtChoice);
                         break;
                     case BuchungUeberleitungsarten.Umbuchung:
                         TryGetXbrl("hbst.transfer.kind.reclassification", out keyArtChoice);
                         break;
-                    case BuchungUeberleitungsarten.UmbuchungVeraenderung:
+                    case BuchungUeberleitungsarten.WertanUmgl:
                         TryGetXbrl("hbst.transfer.kind.reclassificationChangeValue", out keyArtChoice);
                         break;
                     // The opening-balance kind has no choice element here; it gets the same null

@@ -421,13 +421,13 @@ namespace Vallalia.Rechnungswesen.Xbrl
                 TryGetXbrl("hbst.transfer.kind", out keyArt);
                 switch (art)
                 {
-                    case BuchungUeberleitungsarten.Ummittelbar:
+                    case BuchungUeberleitungsarten.Wertanpassung:
                         TryGetXbrl("hbst.transfer.kind.changeValue", out keyArtChoice);
                         break;
                     case BuchungUeberleitungsarten.Umgliederung:
                         TryGetXbrl("hbst.transfer.kind.reclassification", out keyArtChoice);
                         break;
-                    case BuchungUeberleitungsarten.UmgliederungUndUmittelbar:
+                    case BuchungUeberleitungsarten.WertanUmgl:
                         TryGetXbrl("hbst.transfer.kind.reclassificationChangeValue", out keyArtChoice);
                         break;
                     default:

@@ -137,7 +137,7 @@ namespace Vallalia.Rechnungswesen.Xbrl {
 					// Both tables are keyed by the same taxonomy entry, so for every form found
 					// they stay in step; a form missing from the taxonomy is absent from both.
 					xbrlRechtformLegalForms.Add(op.NameOriginal, XBRLLegalForms.SolmeRex);
-					xbrlRechtsformenEnum.Add(Rechtsformen.AG, op);
+					xbrlRechtsformenEnum.Add(Rechtsformen.Aktiengesellschaft, op);
 				}
 				if (TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.AGKG", out op)) {
 					xbrlRechtformLegalForms.Add(op.NameOriginal, XBRLLegalForms.PG);
@@ -201,15 +201,15 @@ namespace Vallalia.Rechnungswesen.Xbrl {
 				// enum value is used as it stands.
 				if (TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.EWI", out op)) {
 					xbrlRechtformLegalForms.Add(op.NameOriginal, XBRLLegalForms.PG);
-					xbrlRechtsformenEnum.Add(Rechtsformen.EWII, op);
+					xbrlRechtsformenEnum.Add(Rechtsformen.EWI, op);
 				}
 				if (TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.GBR", out op)) {
 					xbrlRechtformLegalForms.Add(op.NameOriginal, XBRLLegalForms.PG);
-					xbrlRechtsformenEnum.Add(Rechtsformen.GBR, op);
+					xbrlRechtsformenEnum.Add(Rechtsformen.GbR, op);
 				}
 				if (TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.GMBH", out op)) {
 					xbrlRechtformLegalForms.Add(op.NameOriginal, XBRLLegalForms.SolmeRex);
-					xbrlRechtsformenEnum.Add(Rechtsformen.GMBH, op);
+					xbrlRechtsformenEnum.Add(Rechtsformen.GmbH, op);
 				}
 				if (TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.GKG", out op)) {
 					xbrlRechtformLegalForms.Add(op.NameOriginal, XBRLLegalForms.PG);
@@ -225,7 +225,7 @@ namespace Vallalia.Rechnungswesen.Xbrl {
 				}
 				if (TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.KGAA", out op)) {
 					xbrlRechtformLegalForms.Add(op.NameOriginal, XBRLLegalForms.SolmeRex | XBRLLegalForms.PG);
-					xbrlRechtsformenEnum.Add(Rechtsformen.KGAA, op);
+					xbrlRechtsformenEnum.Add(Rechtsformen.KGaA, op);
 				}
 				if (TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.KOG", out op)) {
 					xbrlRechtformLegalForms.Add(op.NameOriginal, XBRLLegalForms.SolmeRex);
@@ -319,7 +319,7 @@ namespace Vallalia.Rechnungswesen.Xbrl {
 				}
 				if (TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.VVAG", out op)) {
 					xbrlRechtformLegalForms.Add(op.NameOriginal, XBRLLegalForms.SolmeRex);
-					xbrlRechtsformenEnum.Add(Rechtsformen.VVAG, op);
+					xbrlRechtsformenEnum.Add(Rechtsformen.VVaG, op);
 				}
 				if (TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.KAOER", out op)) {
 					xbrlRechtformLegalForms.Add(op.NameOriginal, XBRLLegalForms.SolmeRex);
@@ -335,7 +335,7 @@ namespace Vallalia.Rechnungswesen.Xbrl {
 				}
 				if (TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.EUNotherThanHGT", out op)) {
 					xbrlRechtformLegalForms.Add(op.NameOriginal, XBRLLegalForms.EU);
-					xbrlRechtsformenEnum.Add(Rechtsformen.EU_Other_HGB, op);
+					xbrlRechtsformenEnum.Add(Rechtsformen.EUNotherThanHGT, op);
 				}
 				if (TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.soSB", out op)) {
 					xbrlRechtformLegalForms.Add(op.NameOriginal, XBRLLegalForms.EU);
@@ -347,7 +347,7 @@ namespace Vallalia.Rechnungswesen.Xbrl {
 				}
 				if (TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.KREDITG", out op)) {
 					xbrlRechtformLegalForms.Add(op.NameOriginal, XBRLLegalForms.SolmeRex);
-					xbrlRechtsformenEnum.Add(Rechtsformen.PfandbriefBank, op);
+					xbrlRechtsformenEnum.Add(Rechtsformen.KREDITG, op);
 				}
 				if (TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.FB43", out op)) {
 					xbrlRechtformLegalForms.Add(op.NameOriginal, XBRLLegalForms.EU);
@@ -359,7 +359,7 @@ namespace Vallalia.Rechnungswesen.Xbrl {
 				}
 				if (TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.BNVA", out op)) {
 					xbrlRechtformLegalForms.Add(op.NameOriginal, XBRLLegalForms.EU | XBRLLegalForms.SolmeRex | XBRLLegalForms.PG);
-					xbrlRechtsformenEnum.Add(Rechtsformen.BNvA, op);
+					xbrlRechtsformenEnum.Add(Rechtsformen.BNVA, op);
 				}
 				if (TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.PA", out op)) {
 					xbrlRechtformLegalForms.Add(op.NameOriginal, XBRLLegalForms.EU | XBRLLegalForms.SolmeRex | XBRLLegalForms.PG);

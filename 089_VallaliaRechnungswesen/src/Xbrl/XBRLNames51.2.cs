@@ -189,7 +189,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
                 if (this.TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.AG", out name))
                 {
                     this.xbrlRechtformLegalForms.Add(name.NameOriginal, XBRLLegalForms.SolmeRex);
-                    this.xbrlRechtsformenEnum.Add(Vallalia.Rechtsformen.AktiengesellschaftAG, name);
+                    this.xbrlRechtsformenEnum.Add(Vallalia.Rechtsformen.Aktiengesellschaft, name);
                 }
                 if (this.TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.AGKG", out name))
                 {
@@ -214,7 +214,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
                 if (this.TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.EG", out name))
                 {
                     this.xbrlRechtformLegalForms.Add(name.NameOriginal, XBRLLegalForms.SolmeRex);
-                    this.xbrlRechtsformenEnum.Add(Vallalia.Rechtsformen.eG_Eingetragenengenossenschaft, name);
+                    this.xbrlRechtsformenEnum.Add(Vallalia.Rechtsformen.EG, name);
                 }
                 if (this.TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.EV", out name))
                 {
@@ -234,22 +234,22 @@ namespace Vallalia.Rechnungswesen.Xbrl
                 if (this.TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.EWI", out name))
                 {
                     this.xbrlRechtformLegalForms.Add(name.NameOriginal, XBRLLegalForms.SolmeRex);
-                    this.xbrlRechtsformenEnum.Add(Vallalia.Rechtsformen.WohnungseigentuemerGemeinschaft, name);
+                    this.xbrlRechtsformenEnum.Add(Vallalia.Rechtsformen.EWI, name);
                 }
                 if (this.TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.GBR", out name))
                 {
                     this.xbrlRechtformLegalForms.Add(name.NameOriginal, XBRLLegalForms.PG);
-                    this.xbrlRechtsformenEnum.Add(Vallalia.Rechtsformen.GbRGesBuergResohIntGesellschaftsvertrag, name);
+                    this.xbrlRechtsformenEnum.Add(Vallalia.Rechtsformen.GbR, name);
                 }
                 if (this.TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.GMBH", out name))
                 {
                     this.xbrlRechtformLegalForms.Add(name.NameOriginal, XBRLLegalForms.SolmeRex);
-                    this.xbrlRechtsformenEnum.Add(Vallalia.Rechtsformen.GmbHGesellmitbeschraenkterHaftung, name);
+                    this.xbrlRechtsformenEnum.Add(Vallalia.Rechtsformen.GmbH, name);
                 }
                 if (this.TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.GKG", out name))
                 {
                     this.xbrlRechtformLegalForms.Add(name.NameOriginal, XBRLLegalForms.PG);
-                    this.xbrlRechtsformenEnum.Add(Vallalia.Rechtsformen.GesMitschraenkterHaftungUndKommanditGes, name);
+                    this.xbrlRechtsformenEnum.Add(Vallalia.Rechtsformen.GK, name);
                 }
                 if (this.TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.HAJP", out name))
                 {
@@ -259,7 +259,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
                 if (this.TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.KG", out name))
                 {
                     this.xbrlRechtformLegalForms.Add(name.NameOriginal, XBRLLegalForms.PG);
-                    this.xbrlRechtsformenEnum.Add(Vallalia.Rechtsformen.KommanditGesellschaft, name);
+                    this.xbrlRechtsformenEnum.Add(Vallalia.Rechtsformen.KG, name);
                 }
                 if (this.TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.KGAA", out name))
                 {
@@ -298,7 +298,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
                 if (this.TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.OHG", out name))
                 {
                     this.xbrlRechtformLegalForms.Add(name.NameOriginal, XBRLLegalForms.PG);
-                    this.xbrlRechtsformenEnum.Add(Vallalia.Rechtsformen.OffeneHandelsgesellschaft, name);
+                    this.xbrlRechtsformenEnum.Add(Vallalia.Rechtsformen.OHG, name);
                 }
                 if (this.TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.VOER", out name))
                 {
@@ -350,7 +350,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
                 if (this.TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.VVAG", out name))
                 {
                     this.xbrlRechtformLegalForms.Add(name.NameOriginal, XBRLLegalForms.SolmeRex);
-                    this.xbrlRechtsformenEnum.Add(Vallalia.Rechtsformen.VersichVereinAufGegenstitaet, name);
+                    this.xbrlRechtsformenEnum.Add(Vallalia.Rechtsformen.VVaG, name);
                 }
                 if (this.TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.FB43", out name))
                 {
@@ -365,7 +365,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
                 if (this.TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.BNVA", out name))
                 {
                     this.xbrlRechtformLegalForms.Add(name.NameOriginal, XBRLLegalForms.EU | XBRLLegalForms.SolmeRex | XBRLLegalForms.PG);
-                    this.xbrlRechtsformenEnum.Add(Vallalia.Rechtsformen.BGesNichtVerbAlsPersonenvereinigung, name);
+                    this.xbrlRechtsformenEnum.Add(Vallalia.Rechtsformen.BNVA, name);
                 }
                 if (this.TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.PA", out name))
                 {
@@ -380,7 +380,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
                 if (this.TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.LTD", out name))
                 {
                     this.xbrlRechtformLegalForms.Add(name.NameOriginal, XBRLLegalForms.EU | XBRLLegalForms.SolmeRex | XBRLLegalForms.PG);
-                    this.xbrlRechtsformenEnum.Add(Vallalia.Rechtsformen.FB43_LTD, name);
+                    this.xbrlRechtsformenEnum.Add(Vallalia.Rechtsformen.Limited, name);
                 }
                 if (this.TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.RHRA", out name))
                 {
@@ -606,7 +606,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
             {
                 if (!string.IsNullOrEmpty(name))
                 {
-                    if (category == XBRLCategoryTypes.None || category == XBRLCategoryTypes.GCD)
+                    if (category == XBRLCategoryTypes.Unknown || category == XBRLCategoryTypes.GCD)
                     {
                         if (name.EndsWith("genInfo.company.id.parent.idNo.type.companyId.HRN"))
                         {

@@ -142,7 +142,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
                     out xbrl))
                 {
                     this.xbrlZuordnungZurEinkunftsartEnum.Add(
-                        Vallalia.ZuordnungZurEinkunftsart.ForestryAndAgriculture,
+                        Vallalia.ZuordnungZurEinkunftsart.EinkuenfteAusLandUndForstwirtschaft,
                         xbrl);
                 }
                 if (TryGetXbrl(
@@ -150,7 +150,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
                     out xbrl))
                 {
                     this.xbrlZuordnungZurEinkunftsartEnum.Add(
-                        Vallalia.ZuordnungZurEinkunftsart.Trade,
+                        Vallalia.ZuordnungZurEinkunftsart.EinkuenfteAusGewerbebetrieb,
                         xbrl);
                 }
                 if (TryGetXbrl(
@@ -158,7 +158,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
                     out xbrl))
                 {
                     this.xbrlZuordnungZurEinkunftsartEnum.Add(
-                        Vallalia.ZuordnungZurEinkunftsart.SelfEmployment,
+                        Vallalia.ZuordnungZurEinkunftsart.EinkuenfteAusSelbststaendigerArbeit,
                         xbrl);
                 }
                 if (TryGetXbrl(
@@ -166,7 +166,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
                     out xbrl))
                 {
                     this.xbrlZuordnungZurEinkunftsartEnum.Add(
-                        Vallalia.ZuordnungZurEinkunftsart.Other,
+                        Vallalia.ZuordnungZurEinkunftsart.SonstigeFaelle,
                         xbrl);
                 }
                 // This builds the reverse map from the forward map, so it holds only the income
@@ -675,16 +675,16 @@ namespace Vallalia.Rechnungswesen.Xbrl
                 this.TryGetXbrl("hbst.transfer.kind", out keyArt);
                 switch (art)
                 {
-                    case BuchungUeberleitungsarten.Wertaenderung:
+                    case BuchungUeberleitungsarten.Wertanpassung:
                         this.TryGetXbrl("hbst.transfer.kind.changeValue", out keyArtChoice);
                         break;
                     case BuchungUeberleitungsarten.Umgliederung:
                         this.TryGetXbrl("hbst.transfer.kind.reclassification", out keyArtChoice);
                         break;
-                    case BuchungUeberleitungsarten.UmgliederungMitWert:
+                    case BuchungUeberleitungsarten.WertanUmgl:
                         this.TryGetXbrl("hbst.transfer.kind.reclassificationChangeValue", out keyArtChoice);
                         break;
-                    case BuchungUeberleitungsarten.Unbekannt:
+                    case BuchungUeberleitungsarten.Undefiniert:
                     default:
                         keyArtChoice = null;
                         break;

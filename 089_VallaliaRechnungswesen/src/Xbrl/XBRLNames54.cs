@@ -36,14 +36,14 @@ namespace Vallalia.Rechnungswesen.Xbrl
                     // true holds former-year codes. Each half is keyed by Rechtsformen, so one
                     // enum value can appear only once per half. Mapping a second taxonomy code to
                     // the same Rechtsformen in the same half would make Add fail.
-                    xbrlRechtsformenEnum[false].Add(Rechtsformen.AG, xn);
+                    xbrlRechtsformenEnum[false].Add(Rechtsformen.Aktiengesellschaft, xn);
                 }
                 // The former-year element is looked up separately from the current-year one.
                 // Either can exist without the other, so a legal form may appear in only one half
                 // of xbrlRechtsformenEnum.
                 if (TryGetXbrl("genInfo.company.id.legalStatus.formerStatus.AG", out xn)) // in former Year .. currrent legal form
                 {
-                    xbrlRechtsformenEnum[true].Add(Rechtsformen.AG, xn);
+                    xbrlRechtsformenEnum[true].Add(Rechtsformen.Aktiengesellschaft, xn);
                 }
                 if (TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.AGKG", out xn)) // in current Year .. currrent legal form -> PersG
                 {
@@ -188,15 +188,15 @@ namespace Vallalia.Rechnungswesen.Xbrl
                 }
                 if (TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.EWI", out xn)) // in current Year .. currrent legal form
                 {
-                    // The taxonomy code ends in EWI, while the enum value is Rechtsformen.EWIV.
+                    // The taxonomy code ends in EWI, while the enum value is Rechtsformen.EWI.
                     // The enum name therefore cannot be built from the code by string matching,
                     // and the mapping has to stay explicit here.
                     xbrlRechtformLegalForms.Add(xn.NameOriginal, XBRLLegalForms.PG);
-                    xbrlRechtsformenEnum[false].Add(Rechtsformen.EWIV, xn);
+                    xbrlRechtsformenEnum[false].Add(Rechtsformen.EWI, xn);
                 }
                 if (TryGetXbrl("genInfo.company.id.legalStatus.formerStatus.EWI", out xn)) // in former Year .. currrent legal form
                 {
-                    xbrlRechtsformenEnum[true].Add(Rechtsformen.EWIV, xn);
+                    xbrlRechtsformenEnum[true].Add(Rechtsformen.EWI, xn);
                 }
                 if (TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.GBR", out xn)) // in current Year .. currrent legal form
                 {
@@ -470,11 +470,11 @@ namespace Vallalia.Rechnungswesen.Xbrl
                 if (TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.VVAG", out xn)) // in current Year .. currrent legal form
                 {
                     xbrlRechtformLegalForms.Add(xn.NameOriginal, XBRLLegalForms.SolmeRex);
-                    xbrlRechtsformenEnum[false].Add(Rechtsformen.VVAG, xn);
+                    xbrlRechtsformenEnum[false].Add(Rechtsformen.VVaG, xn);
                 }
                 if (TryGetXbrl("genInfo.company.id.legalStatus.formerStatus.VVAG", out xn)) // in former Year .. currrent legal form
                 {
-                    xbrlRechtsformenEnum[true].Add(Rechtsformen.VVAG, xn);
+                    xbrlRechtsformenEnum[true].Add(Rechtsformen.VVaG, xn);
                 }
                 if (TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.KAOER", out xn)) // in current Year .. currrent legal form
                 {
@@ -600,11 +600,11 @@ namespace Vallalia.Rechnungswesen.Xbrl
                 if (TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.LTD", out xn)) // in current Year .. currrent legal form
                 {
                     xbrlRechtformLegalForms.Add(xn.NameOriginal, XBRLLegalForms.EU | XBRLLegalForms.SolmeRex | XBRLLegalForms.PG);
-                    xbrlRechtsformenEnum[false].Add(Rechtsformen.LTD, xn);
+                    xbrlRechtsformenEnum[false].Add(Rechtsformen.Limited, xn);
                 }
                 if (TryGetXbrl("genInfo.company.id.legalStatus.formerStatus.LTD", out xn)) // in former Year .. currrent legal form
                 {
-                    xbrlRechtsformenEnum[true].Add(Rechtsformen.LTD, xn);
+                    xbrlRechtsformenEnum[true].Add(Rechtsformen.Limited, xn);
                 }
                 if (TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.RHRA", out xn)) // in current Year .. currrent legal form
                 {

@@ -49,13 +49,13 @@ namespace Vallalia.Rechnungswesen.Xbrl
                 foreach (var rechtsform in new (string nameLegalForms, string nameFormerLegalForms, Rechtsformen branche)[]
                 {
                     ("genInfo.company.id.legalStatus.legalStatus.AG", "genInfo.company.id.legalStatus.formerStatus.AG",
-                        Rechtsformen.AG),
+                        Rechtsformen.Aktiengesellschaft),
                     ("genInfo.company.id.legalStatus.legalStatus.AGKG", "genInfo.company.id.legalStatus.formerStatus.AGKG",
                         Rechtsformen.KAG),
                     ("genInfo.company.id.legalStatus.legalStatus.AGOHG", "genInfo.company.id.legalStatus.formerStatus.AGOHG",
                         Rechtsformen.AGOHG),
                     ("genInfo.company.id.legalStatus.legalStatus.GOHG", "genInfo.company.id.legalStatus.formerStatus.GOHG",
-                        Rechtsformen.OHGA),
+                        Rechtsformen.GOHG),
                     ("genInfo.company.id.legalStatus.legalStatus.AOER", "genInfo.company.id.legalStatus.formerStatus.AOER",
                         Rechtsformen.AOER),
                     ("genInfo.company.id.legalStatus.legalStatus.ASG", "genInfo.company.id.legalStatus.formerStatus.ASG",
@@ -71,15 +71,15 @@ namespace Vallalia.Rechnungswesen.Xbrl
                     ("genInfo.company.id.legalStatus.legalStatus.EUN", "genInfo.company.id.legalStatus.formerStatus.EUN",
                         Rechtsformen.EU),
                     ("genInfo.company.id.legalStatus.legalStatus.EUNasHGT", "genInfo.company.id.legalStatus.formerStatus.EUNasHGT",
-                        Rechtsformen.EUNASHGT),
+                        Rechtsformen.EUNasHGT),
                     ("genInfo.company.id.legalStatus.legalStatus.LFW", "genInfo.company.id.legalStatus.formerStatus.LFW",
                         Rechtsformen.LFW),
                     ("genInfo.company.id.legalStatus.legalStatus.EWI", "genInfo.company.id.legalStatus.formerStatus.EWI",
-                        Rechtsformen.EWIV),
+                        Rechtsformen.EWI),
                     ("genInfo.company.id.legalStatus.legalStatus.GBR", "genInfo.company.id.legalStatus.formerStatus.GBR",
-                        Rechtsformen.GBR),
+                        Rechtsformen.GbR),
                     ("genInfo.company.id.legalStatus.legalStatus.GMBH", "genInfo.company.id.legalStatus.formerStatus.GMBH",
-                        Rechtsformen.GMBH),
+                        Rechtsformen.GmbH),
                     ("genInfo.company.id.legalStatus.legalStatus.GKG", "genInfo.company.id.legalStatus.formerStatus.GKG",
                         Rechtsformen.GK),
                     ("genInfo.company.id.legalStatus.legalStatus.HAJP", "genInfo.company.id.legalStatus.formerStatus.HAJP",
@@ -87,13 +87,13 @@ namespace Vallalia.Rechnungswesen.Xbrl
                     ("genInfo.company.id.legalStatus.legalStatus.KG", "genInfo.company.id.legalStatus.formerStatus.KG",
                         Rechtsformen.KG),
                     ("genInfo.company.id.legalStatus.legalStatus.KGAA", "genInfo.company.id.legalStatus.formerStatus.KGAA",
-                        Rechtsformen.KGAA),
+                        Rechtsformen.KGaA),
                     ("genInfo.company.id.legalStatus.legalStatus.KOG", "genInfo.company.id.legalStatus.formerStatus.KOG",
                         Rechtsformen.KOG),
                     ("genInfo.company.id.legalStatus.legalStatus.KOER", "genInfo.company.id.legalStatus.formerStatus.KOER",
                         Rechtsformen.KOER),
                     ("genInfo.company.id.legalStatus.legalStatus.NRV", "genInfo.company.id.legalStatus.formerStatus.NRV",
-                        Rechtsformen.NRMA),
+                        Rechtsformen.NRV),
                     ("genInfo.company.id.legalStatus.legalStatus.OERREL", "genInfo.company.id.legalStatus.formerStatus.OERREL",
                         Rechtsformen.OERREL),
                     ("genInfo.company.id.legalStatus.legalStatus.OERVERS", "genInfo.company.id.legalStatus.formerStatus.OERVERS",
@@ -127,19 +127,19 @@ namespace Vallalia.Rechnungswesen.Xbrl
                     ("genInfo.company.id.legalStatus.legalStatus.ST", "genInfo.company.id.legalStatus.formerStatus.ST",
                         Rechtsformen.STIFT),
                     ("genInfo.company.id.legalStatus.legalStatus.VVAG", "genInfo.company.id.legalStatus.formerStatus.VVAG",
-                        Rechtsformen.VVAG),
+                        Rechtsformen.VVaG),
                     ("genInfo.company.id.legalStatus.legalStatus.KAOER", "genInfo.company.id.legalStatus.formerStatus.KAOER",
                         Rechtsformen.KAOER),
                     ("genInfo.company.id.legalStatus.legalStatus.UG", "genInfo.company.id.legalStatus.formerStatus.UG",
                         Rechtsformen.UG),
                     ("genInfo.company.id.legalStatus.legalStatus.EUNotherThanHGT", "genInfo.company.id.legalStatus.formerStatus.EUNotherThanHGT",
-                        Rechtsformen.UGA),
+                        Rechtsformen.EUNotherThanHGT),
                     ("genInfo.company.id.legalStatus.legalStatus.soSB", "genInfo.company.id.legalStatus.formerStatus.soSB",
                         Rechtsformen.SBG),
                     ("genInfo.company.id.legalStatus.legalStatus.GK", "genInfo.company.id.legalStatus.formerStatus.GK",
                         Rechtsformen.GMX),
                     ("genInfo.company.id.legalStatus.legalStatus.FB", "genInfo.company.id.legalStatus.formerStatus.FB",
-                        Rechtsformen.FBP),
+                        Rechtsformen.FB),
                     ("genInfo.company.id.legalStatus.legalStatus.FB43", "genInfo.company.id.legalStatus.formerStatus.FB43",
                         Rechtsformen.SBA43),
                     ("genInfo.company.id.legalStatus.legalStatus.G43", "genInfo.company.id.legalStatus.formerStatus.G43",
@@ -151,7 +151,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
                                                 ("genInfo.company.id.legalStatus.legalStatus.SG", "genInfo.company.id.legalStatus.formerStatus.SG",
                         Rechtsformen.SG),
                         ("genInfo.company.id.legalStatus.legalStatus.LTD", "genInfo.company.id.legalStatus.formerStatus.LTD",
-                        Rechtsformen.LTD),
+                        Rechtsformen.Limited),
                         ("genInfo.company.id.legalStatus.legalStatus.RHRA", "genInfo.company.id.legalStatus.formerStatus.RHRA",
                         Rechtsformen.RHRA),
                         ("genInfo.company.id.legalStatus.legalStatus.RHRB", "genInfo.company.id.legalStatus.formerStatus.RHRB",
@@ -233,13 +233,13 @@ namespace Vallalia.Rechnungswesen.Xbrl
             protected virtual void InitXBRLZuordnungZurEinkunftsart()
             {
                 if (TryGetXbrl("genInfo.company.id.incomeClassification.forestryAndAgriculture", out var xbrl))
-                    xbrlZuordnungZurEinkunftsartEnum.Add(ZuordnungZurEinkunftsart.LAF, xbrl);
+                    xbrlZuordnungZurEinkunftsartEnum.Add(ZuordnungZurEinkunftsart.EinkuenfteAusLandUndForstwirtschaft, xbrl);
                 if (TryGetXbrl("genInfo.company.id.incomeClassification.trade", out xbrl))
-                    xbrlZuordnungZurEinkunftsartEnum.Add(ZuordnungZurEinkunftsart.TRADE, xbrl);
+                    xbrlZuordnungZurEinkunftsartEnum.Add(ZuordnungZurEinkunftsart.EinkuenfteAusGewerbebetrieb, xbrl);
                 if (TryGetXbrl("genInfo.company.id.incomeClassification.selfEmployment", out xbrl))
-                    xbrlZuordnungZurEinkunftsartEnum.Add(ZuordnungZurEinkunftsart.SELFEMPLOYMENT, xbrl);
+                    xbrlZuordnungZurEinkunftsartEnum.Add(ZuordnungZurEinkunftsart.EinkuenfteAusSelbststaendigerArbeit, xbrl);
                 if (TryGetXbrl("genInfo.company.id.incomeClassification.other", out xbrl))
-                    xbrlZuordnungZurEinkunftsartEnum.Add(ZuordnungZurEinkunftsart.OTHER, xbrl);
+                    xbrlZuordnungZurEinkunftsartEnum.Add(ZuordnungZurEinkunftsart.SonstigeFaelle, xbrl);
 
                 // This runs after all four lookups so the reverse map mirrors the forward map
                 // exactly. An income class whose element is missing appears in neither map.

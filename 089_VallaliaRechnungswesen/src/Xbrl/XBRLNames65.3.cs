@@ -433,13 +433,13 @@ namespace Vallalia.Rechnungswesen.Xbrl
 				this.TryGetXbrl("hbst.transfer.kind", out keyArt);
 				switch (art)
 				{
-					case BuchungUeberleitungsarten.BilanzdifferenzAustausch:
+					case BuchungUeberleitungsarten.Wertanpassung:
 						this.TryGetXbrl("hbst.transfer.kind.changeValue", out keyArtChoice);
 						break;
-					case BuchungUeberleitungsarten.ReklassifizierungAustausch:
+					case BuchungUeberleitungsarten.Umgliederung:
 						this.TryGetXbrl("hbst.transfer.kind.reclassification", out keyArtChoice);
 						break;
-					case BuchungUeberleitungsarten.ReklassifizierungBilanzdifferenzAustausch:
+					case BuchungUeberleitungsarten.WertanUmgl:
 						this.TryGetXbrl("hbst.transfer.kind.reclassificationChangeValue", out keyArtChoice);
 						break;
 					default:

@@ -197,7 +197,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
                     {
                         xkGcd = GetXbrlKeyGcd(item);
                         //Nur Einnahmen-Ueberschuss-Rechnung
-                        if (abschluss == Abschlussarten.Einnahmenueberschussrechnung)
+                        if (abschluss == Abschlussarten.Guv)
                         {
                             if (xkGcd == XbrlKeyGcd.IdentifikationArtDesBerichtsEUER)
                             {
@@ -221,7 +221,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
                     {
                         xkGcd = GetXbrlKeyGcd(item);
                         //Nur Einnahmen-Ueberschuss-Rechnung
-                        if (abschluss == Abschlussarten.Einnahmenueberschussrechnung)
+                        if (abschluss == Abschlussarten.Guv)
                         {
                             // For an income-surplus closing only the EÜR components and "other"
                             // remain; balance sheet and profit-and-loss components are dropped.
@@ -259,7 +259,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
                         // list is returned empty with true, and the base list is not used.
                         xkGcd = GetXbrlKeyGcd(item);
                         //Alle außer Einnahmen-Ueberschuss-Rechnung
-                        if (abschluss != Abschlussarten.Einnahmenueberschussrechnung)
+                        if (abschluss != Abschlussarten.Guv)
                         {
                             // Sporadische (einzige) oder regelmäßige (erstmalige) Einreichung
                             if (xkGcd == XbrlKeyGcd.BilanzartJahresabschluss
@@ -285,7 +285,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
                     foreach (XBRLName item in xn.Childs)
                     {
                         //Einnahmen-Ueberschuss-Rechnung und BrancheFuehrend: keine Auswahl
-                        if (abschluss == Abschlussarten.Einnahmenueberschussrechnung && bfuehrend == true)
+                        if (abschluss == Abschlussarten.Guv && bfuehrend == true)
                         {
                             continue;
                         }
@@ -324,7 +324,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
                         xkGcd = GetXbrlKeyGcd(item);
                         // For an income-surplus closing nothing is added, so the accounting
                         // standard list comes back empty with true.
-                        if (abschluss != Abschlussarten.Einnahmenueberschussrechnung)
+                        if (abschluss != Abschlussarten.Guv)
                         {
                             //Nur HGB, EBilanz oder Steuerrecht
                             if (xkGcd != XbrlKeyGcd.BilanzierungsstandardDeutschesHandelsrecht
@@ -340,7 +340,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
                 }
                 else if (xkGcd == XbrlKeyGcd.IdentifikationKonsolidierungsumfang)
                 {
-                    if (abschluss == Abschlussarten.Einnahmenueberschussrechnung)
+                    if (abschluss == Abschlussarten.Guv)
                     {
                         // For an income-surplus closing the consolidation scope is fixed to the
                         // single "not individual" entry; if that key cannot be resolved, the code

@@ -22,22 +22,22 @@ namespace Vallalia.Rechnungswesen.Xbrl
 				XBRLName xbrl;
 				if (TryGetXbrl("genInfo.company.id.incomeClassification.forestryAndAgriculture", out xbrl))
 				{
-					xbrlZuordnungZurEinkunftsartEnum.Add(ZuordnungZurEinkunftsart.ForstUndLandwirtschaft, xbrl);
+					xbrlZuordnungZurEinkunftsartEnum.Add(ZuordnungZurEinkunftsart.EinkuenfteAusLandUndForstwirtschaft, xbrl);
 				}
 
 				if (TryGetXbrl("genInfo.company.id.incomeClassification.trade", out xbrl))
 				{
-					xbrlZuordnungZurEinkunftsartEnum.Add(ZuordnungZurEinkunftsart.Gewerbebetrieb, xbrl);
+					xbrlZuordnungZurEinkunftsartEnum.Add(ZuordnungZurEinkunftsart.EinkuenfteAusGewerbebetrieb, xbrl);
 				}
 
 				if (TryGetXbrl("genInfo.company.id.incomeClassification.selfEmployment", out xbrl))
 				{
-					xbrlZuordnungZurEinkunftsartEnum.Add(ZuordnungZurEinkunftsart.SelbstständigeArbeit, xbrl);
+					xbrlZuordnungZurEinkunftsartEnum.Add(ZuordnungZurEinkunftsart.EinkuenfteAusSelbststaendigerArbeit, xbrl);
 				}
 
 				if (TryGetXbrl("genInfo.company.id.incomeClassification.other", out xbrl))
 				{
-					xbrlZuordnungZurEinkunftsartEnum.Add(ZuordnungZurEinkunftsart.Sonstige, xbrl);
+					xbrlZuordnungZurEinkunftsartEnum.Add(ZuordnungZurEinkunftsart.SonstigeFaelle, xbrl);
 				}
 
 				// The reverse table is keyed by NameOriginal. Two types sharing one original name
@@ -716,13 +716,13 @@ namespace Vallalia.Rechnungswesen.Xbrl
 				TryGetXbrl("hbst.transfer.kind", out keyArt);
 				switch (art)
 				{
-					case BuchungUeberleitungsarten.Wertaenderung:
+					case BuchungUeberleitungsarten.Wertanpassung:
 						TryGetXbrl("hbst.transfer.kind.changeValue", out keyArtChoice);
 						break;
 					case BuchungUeberleitungsarten.Umgliederung:
 						TryGetXbrl("hbst.transfer.kind.reclassification", out keyArtChoice);
 						break;
-					case BuchungUeberleitungsarten.UmgliederungMitWertdifferenz:
+					case BuchungUeberleitungsarten.WertanUmgl:
 						TryGetXbrl("hbst.transfer.kind.reclassificationChangeValue", out keyArtChoice);
 						break;
 					default:

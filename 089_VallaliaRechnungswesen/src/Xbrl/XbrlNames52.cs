@@ -31,7 +31,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
                     // The first map is keyed by the taxonomy's original name string, the second by
                     // the enum. Both receive the same XBRLName instance.
                     xbrlRechtformLegalForms.Add(name.NameOriginal, XBRLLegalForms.SolmeRex); // Aktiengesellschaft
-                    xbrlRechtsformenEnum.Add(Rechtsformen.AG, name);
+                    xbrlRechtsformenEnum.Add(Rechtsformen.Aktiengesellschaft, name);
                 }
                 if (TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.AGKG", out name))
                 {
@@ -113,12 +113,12 @@ namespace Vallalia.Rechnungswesen.Xbrl
                 if (TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.GBR", out name))
                 {
                     xbrlRechtformLegalForms.Add(name.NameOriginal, XBRLLegalForms.PG); // Gesellschaft bürgerlichen Rechts
-                    xbrlRechtsformenEnum.Add(Rechtsformen.GBR, name);
+                    xbrlRechtsformenEnum.Add(Rechtsformen.GbR, name);
                 }
                 if (TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.GMBH", out name))
                 {
                     xbrlRechtformLegalForms.Add(name.NameOriginal, XBRLLegalForms.SolmeRex); // Gesellschaft mit beschränkter Haftung
-                    xbrlRechtsformenEnum.Add(Rechtsformen.GMBH, name);
+                    xbrlRechtsformenEnum.Add(Rechtsformen.GmbH, name);
                 }
                 if (TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.GKG", out name))
                 {
@@ -140,7 +140,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
                     // Combined flags place the form in both the SolmeRex and PG groups, so a check
                     // against either flag matches it.
                     xbrlRechtformLegalForms.Add(name.NameOriginal, XBRLLegalForms.SolmeRex | XBRLLegalForms.PG); // Kommanditgesellschaft auf Aktien
-                    xbrlRechtsformenEnum.Add(Rechtsformen.KGAA, name);
+                    xbrlRechtsformenEnum.Add(Rechtsformen.KGaA, name);
                 }
                 if (TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.KOG", out name))
                 {
@@ -260,7 +260,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
                 if (TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.VVAG", out name))
                 {
                     xbrlRechtformLegalForms.Add(name.NameOriginal, XBRLLegalForms.SolmeRex); // "Versicherungsverein auf Gegenseitigkeit"
-                    xbrlRechtsformenEnum.Add(Rechtsformen.VVAG, name);
+                    xbrlRechtsformenEnum.Add(Rechtsformen.VVaG, name);
                 }
                 if (TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.KAOER", out name))
                 {
@@ -308,7 +308,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
                 if (TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.LTD", out name))
                 {
                     xbrlRechtformLegalForms.Add(name.NameOriginal, XBRLLegalForms.EU | XBRLLegalForms.SolmeRex | XBRLLegalForms.PG);
-                    xbrlRechtsformenEnum.Add(Rechtsformen.LTD, name);
+                    xbrlRechtsformenEnum.Add(Rechtsformen.Limited, name);
                 }
                 if (TryGetXbrl("genInfo.company.id.legalStatus.legalStatus.RHRA", out name))
                 {
@@ -340,8 +340,8 @@ namespace Vallalia.Rechnungswesen.Xbrl
                 // make Add throw here.
                 foreach (var item in xbrlRechtsformenEnum.Keys)
                 {
-                    // Example: the entry added for Rechtsformen.GMBH yields its NameOriginal as
-                    // the key and Rechtsformen.GMBH as the value, so a name read from a filing
+                    // Example: the entry added for Rechtsformen.GmbH yields its NameOriginal as
+                    // the key and Rechtsformen.GmbH as the value, so a name read from a filing
                     // resolves back to the enum.
                     xbrlRechtsformenString.Add(xbrlRechtsformenEnum[item].NameOriginal, item);
                 }

@@ -216,7 +216,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
                     foreach (var input in xn.Childs)
                     {
                         k = this.GetXbrlKeyGcd(input);
-                        if (abschluss == Abschlussarten.EuerBilanz)
+                        if (abschluss == Abschlussarten.Guv)
                         {
                             if (k == XbrlKeyGcd.IdentifikationArtDesBerichtsEUER)
                                 l.Add(input);
@@ -238,7 +238,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
                     foreach (var input in xn.Childs)
                     {
                         k = this.GetXbrlKeyGcd(input);
-                        if (abschluss == Abschlussarten.EuerBilanz)
+                        if (abschluss == Abschlussarten.Guv)
                         {
                             if (k == XbrlKeyGcd.BerichtsbestandteileEUEB ||
                                 k == XbrlKeyGcd.BerichtsbestandteileEUES ||
@@ -267,7 +267,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
                         // For an EÜR submission every statement type is skipped, so the result is
                         // an empty list that still counts as handled and does not fall back to the
                         // base list.
-                        if (abschluss == Abschlussarten.EuerBilanz)
+                        if (abschluss == Abschlussarten.Guv)
                             continue;
                         // Besides the two keyed statement types, three further types are admitted
                         // by element name.
@@ -290,7 +290,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
                     {
                         // For an EÜR submission the leading-industry choice stays empty, while the
                         // general industries list still offers its core and LUF entries.
-                        if (abschluss == Abschlussarten.EuerBilanz && b)
+                        if (abschluss == Abschlussarten.Guv && b)
                             continue;
                         var br = this.GetXbrlBranche(input.NameOriginal);
                         if (br == XBRLBranchen.Kerntaxonomie || br == XBRLBranchen.LUF)
@@ -319,7 +319,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
                         k = this.GetXbrlKeyGcd(xni);
                         // As with the statement type, an EÜR submission gets an empty
                         // accounting-standard list rather than the base class list.
-                        if (abschluss == Abschlussarten.EuerBilanz)
+                        if (abschluss == Abschlussarten.Guv)
                             continue;
                         switch (k)
                         {
@@ -336,7 +336,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
                 // the non-individual key. If that item cannot be found, nothing is returned here
                 // and the base class decides.
                 if (k == XbrlKeyGcd.IdentifikationKonsolidierungsumfang &&
-                    abschluss == Abschlussarten.EuerBilanz)
+                    abschluss == Abschlussarten.Guv)
                 {
                     var xni = this.GetXbrlKeyGcd(XbrlKeyGcd.IdentifikationKonsolidierungsumfangNichtEinzel);
                     if (xni != null)
