@@ -469,7 +469,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
 			/// </summary>
 			public override EBilanzVersionen Version
 			{
-				get { return EBilanzVersionen.Version63; }
+				get { return EBilanzVersionen.E509R21; }
 			}
 
 			/// <summary>

@@ -465,7 +465,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
             /// <summary>
             /// Das Versionsnummer von der E-Bilanz.
             /// </summary>
-            public override EBilanzVersionen Version { get { return EBilanzVersionen.V61_05; } }
+            public override EBilanzVersionen Version { get { return EBilanzVersionen.E509R15; } }
 
 
             #endregion
@@ -573,7 +573,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
             /// <summary>
             /// Das Versionsnummer von der E-Bilanz.
             /// </summary>
-            public override EBilanzVersionen Version { get { return EBilanzVersionen.V60_041; } }
+            public override EBilanzVersionen Version { get { return EBilanzVersionen.E509A; } }
             #endregion
 
             #region Rechtsformen

@@ -56,7 +56,7 @@ namespace Vallalia.Rechnungswesen.Xbrl {
                 IsInitializing = false;
             }
 
-            public override EBilanzVersionen Version { get { return EBilanzVersionen.V54; } }
+            public override EBilanzVersionen Version { get { return EBilanzVersionen.E507R32; } }
         }
 
 

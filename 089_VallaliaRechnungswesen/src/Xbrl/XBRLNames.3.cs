@@ -386,13 +386,13 @@ namespace Vallalia.Rechnungswesen.Xbrl
             }
 
             /// <summary>
-            /// This version of the catalogue always reports version V51.
+            /// This version of the catalogue always reports version E507A (the version the factory creates it for).
             /// </summary>
             public override EBilanzVersionen Version
             {
                 get
                 {
-                    return EBilanzVersionen.V51;
+                    return EBilanzVersionen.E507A;
                 }
             }
         }

@@ -337,7 +337,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
             #region Properties
             public override EBilanzVersionen Version
             {
-                get { return EBilanzVersionen.Eb52; }
+                get { return EBilanzVersionen.E507R21; }
             }
             #endregion
 

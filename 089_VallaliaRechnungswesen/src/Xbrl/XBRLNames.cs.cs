@@ -202,7 +202,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
             /// <summary>
             /// Identifies this name set as taxonomy version 5.3.
             /// </summary>
-            public override EBilanzVersionen Version => EBilanzVersionen.v5_3;
+            public override EBilanzVersionen Version => EBilanzVersionen.E507R22;
     
             #endregion
         }

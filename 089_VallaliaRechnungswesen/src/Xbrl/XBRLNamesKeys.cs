@@ -90,7 +90,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
             /// <summary>
             /// Identifies this table set as the V65 taxonomy version.
             /// </summary>
-            public override EBilanzVersionen Version { get { return EBilanzVersionen.V65; } }
+            public override EBilanzVersionen Version { get { return EBilanzVersionen.E509R32; } }
         }
 
 

@@ -182,7 +182,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
             /// <summary>
             /// Gibt die Version der XBRLNames an
             /// </summary>
-            public override EBilanzVersionen Version => EBilanzVersionen.TX64;
+            public override EBilanzVersionen Version => EBilanzVersionen.E509R31;
             #endregion
         }
         #endregion

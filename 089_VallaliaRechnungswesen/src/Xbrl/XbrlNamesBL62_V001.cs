@@ -73,7 +73,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
       /// <summary>
       /// Gibt die Versionsnr. zurück
       /// </summary>
-      public override EBilanzVersionen Version { get => EBilanzVersionen.V_62_BL; }
+      public override EBilanzVersionen Version { get => EBilanzVersionen.E509R16; }
       #endregion public / override / const / readonly
 
       #region protected (virtual) / readonly / variables
