@@ -16,6 +16,8 @@ namespace Vallalia
 		Wertanpassung = 2,
 		Umgliederung = 3,
 		[Description("Wertanpassung u. Umgliederung")]
-		WertanUmgl = 4
-	}
+		WertanUmgl = 4,
+        // Names of other versions of this enum that callers use (appended by the merge; see README).
+        AnfangsbilanzEroeffungsbilanz = 5
+    }
 }

@@ -11,7 +11,6 @@ namespace Vallalia.Rechnungswesen.Xbrl
   /// <summary>
   /// Zuordnungstabelle: XBRL-Namen => Enumerationswerte
   /// </summary>
-  [Serializable()]
   public abstract partial class XBRLNames : IEnumerable<XBRLName>
   {
     #region XBRLNames 62
@@ -74,7 +73,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
       /// <summary>
       /// Gibt die Versionsnr. zurück
       /// </summary>
-      public override EBilanzVersionen Version { get => EBilanzVersionen.V_62_BL; }
+      public override EBilanzVersionen Version { get => EBilanzVersionen.E509R16; }
       #endregion public / override / const / readonly
 
       #region protected (virtual) / readonly / variables
