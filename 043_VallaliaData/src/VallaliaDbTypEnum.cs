@@ -73,5 +73,6 @@ namespace Vallalia.Data
 		Rewe = Rew,
 		Steuer = Steuern,
 		Stamm = Mand,
+		None = Keine,
 	}
 }

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;
 using TXTextControl;
+using Vallalia.Beratung;
 
 namespace Vallalia.Kanzlei.Text.Tx20
 {

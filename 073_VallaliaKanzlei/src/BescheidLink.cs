@@ -43,7 +43,7 @@ namespace Vallalia.Kanzlei
 				// Built lazily once per BescheidId; a null field means "not yet built or
 				// invalidated".
 				if (defaultKommentar == null)
-					defaultKommentar = Text.Rtf.AddRtfHeader(@"Siehe {\b Bescheid Nr. " + BescheidId + "}");
+					defaultKommentar = Vallalia.Text.Rtf.AddRtfHeader(@"Siehe {\b Bescheid Nr. " + BescheidId + "}");
 
 				return defaultKommentar;
 			}

@@ -2,3 +2,6 @@
 // others), so that their using lines resolve.
 namespace Vallalia.IndexingService.Data { }
 namespace Vallalia.BusinessObjects.Baustein { }
+namespace Vallalia.Security.License { }
+namespace Vallalia.Kanzlei.BicConnector { }
+namespace Vallalia.IndexingLib { }
