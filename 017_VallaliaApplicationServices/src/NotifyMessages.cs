@@ -94,6 +94,8 @@ namespace Vallalia.ApplicationServices
             set => eingang = value;
         }
 
+        public virtual DateTime GeaendertAm { get; set; }
+
         public override string ToString()
         {
             string postbuch;

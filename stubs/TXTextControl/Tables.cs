@@ -26,7 +26,7 @@ namespace TXTextControl
         public VerticalAlignment VerticalAlignment { get; set; } = VerticalAlignment.alignTop;
     }
 
-    public class TableCell
+    public class TableCell : TextPart
     {
         internal TableCell(Table table, int row, int column) { Table = table; Row = row; Column = column; }
 
@@ -306,5 +306,13 @@ namespace TXTextControl
         public void Clear() => Items.Clear();
 
         public IEnumerator GetEnumerator() => Items.ToList().GetEnumerator();
+    }
+}
+
+namespace TXTextControl
+{
+    /// <summary>Stand-in for TX Text Control's TextPart: the common base of the parts of a document (here table cells).</summary>
+    public abstract class TextPart
+    {
     }
 }
