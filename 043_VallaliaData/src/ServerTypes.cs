@@ -11,5 +11,7 @@ namespace Vallalia.Data
 		MySQL = 3,
 		PostgreSQL = 4,
 		Firebird = 5,
+		// Another version's name
+		SqlServer = MSSQL,
 	}
 }

@@ -48,7 +48,7 @@ namespace TXTextControl
         public void Select() => Table.Selected = this;
     }
 
-    public class TableRow
+    public class TableRow : TextPart
     {
         internal TableRow(Table table, int row) { Table = table; Row = row; }
 

@@ -84,6 +84,7 @@ namespace TXTextControl
         public ViewMode ViewMode { get; set; } = ViewMode.PageView;
         public bool AllowUndo { get; set; } = true;
         public bool CanCopy => SelectionLength > 0;
+        public new bool CanPaste => !ReadOnly && base.CanPaste(DataFormats.GetFormat(DataFormats.Text));
         public bool DocumentTargetMarkers { get; set; }
         public bool IsSpellCheckingEnabled { get; set; }
         public bool IsHyphenationEnabled { get; set; }
