@@ -653,6 +653,12 @@ namespace Vallalia.Kanzlei.Reflection
       return type.GetProperty(name, BindingFlags.Public | BindingFlags.Instance, null, typeof(DokBase), Type.EmptyTypes, null);
     }
 
+    internal DokumentContainerInfo(DokumentContainer bereich, PropertyInfo propertyInfo, VallaliaLizenzKey lizenzKey, ASPUsage aspUsage)
+      : this(propertyInfo.ReflectedType.GetCustomAttribute<DisplayNameAttribute>()?.DisplayName ?? propertyInfo.ReflectedType.Name, bereich, lizenzKey, aspUsage)
+    {
+      this.PropertyInfo = propertyInfo;
+    }
+
     internal DokumentContainerInfo(string bezeichnung, DokumentContainer bereich, VallaliaLizenzKey lizenzKey, ASPUsage aspUsage)
     {
       this.Bezeichnung = bezeichnung;
