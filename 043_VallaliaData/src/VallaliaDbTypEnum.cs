@@ -78,5 +78,6 @@ namespace Vallalia.Data
 		Haushaltsdaten = Haus,
 		// guess: the central database holding the charts' tax keys
 		ZentraleDatenbank_V12_1 = RwArchiv,
+		None = Keine,
 	}
 }
