@@ -5,3 +5,8 @@ namespace Vallalia.BusinessObjects.Baustein { }
 namespace Vallalia.Security.License { }
 namespace Vallalia.Kanzlei.BicConnector { }
 namespace Vallalia.IndexingLib { }
+namespace Vallalia.Kommunikation { }
+namespace Vallalia.Kanzlei.ProzessDaten { }
+namespace Vallalia.Kanzlei.Pro { }
+namespace Vallalia.Kanzlei.WebPortal { }
+namespace Vallalia.Rechte { }

@@ -8,6 +8,7 @@ using System.Runtime.InteropServices;
 using Vallalia.Kanzlei.Postbuch;
 using Vallalia.KanzleiLib;
 using Vallalia.Stamm.Kanzlei;
+using Postbuecher = Vallalia.Kanzlei.Postbuch.Postbuecher;
 
 
 namespace Vallalia.Kanzlei.Bescheide

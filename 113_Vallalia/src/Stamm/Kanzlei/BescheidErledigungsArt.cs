@@ -14,7 +14,9 @@ namespace Vallalia.Stamm.Kanzlei
         Rechtsbehelf=3,
         Geprueft=4,
         Erledigt=5,
-        UngWeiter=6
+        UngWeiter=6,
+        // GUESS: appended; the locked state is used by 073's BescheidManager, its number is unknown.
+        Gesperrt=7
     }
 
     /// <summary>
