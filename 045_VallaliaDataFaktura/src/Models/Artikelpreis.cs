@@ -1,0 +1,23 @@
+using System;
+using DrariRia;
+
+namespace Vallalia.Data.Faktura.Models
+{
+    /// <summary>One price of an article, wrapping the stored price data (DbData).</summary>
+    [Serializable]
+    public class Artikelpreis
+    {
+        public Artikelpreis(FakturaArtikelpreisBase artikelpreisBase)
+        {
+            DbData = artikelpreisBase ?? throw new ArgumentNullException(nameof(artikelpreisBase));
+        }
+
+        public FakturaArtikelpreisBase DbData { get; }
+
+        public DateTime GueltigAb => DbData.GueltigAb;
+
+        public bool Standard => DbData.Standard;
+
+        public decimal Betrag => DbData.Betrag;
+    }
+}
