@@ -1,6 +1,7 @@
 using DrariRia;
 using SpreadsheetGear.CustomFunctions;
 using System;
+using Vallalia.Rechnungswesen.Xbrl;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
