@@ -21,7 +21,7 @@ namespace Vallalia.Data.Stammdaten.Repositories
 		/// </summary>
 		MandantRechtsform FindMandantRechtsform(long mandantId, DateTime stichtag);
 		Mandant GetMandant(long id);
-		string GetName(long id, bool includeNumber);
+		string GetName(long id, bool includeNumber = false);
 		string GetDataFolder(long mandantId);
 		Dictionary<long, MandantSearchResult> SearchMandanten(string searchText, int maxResult, MandantSearchParameters parameters = null, CancellationToken token = new CancellationToken());
 		IEnumerable<Mandant> GetMandanten(string searchText, int maxResult, MandantSearchParameters parameters = null, MandantTyp? typ = null, bool includeAusgetretene = false);

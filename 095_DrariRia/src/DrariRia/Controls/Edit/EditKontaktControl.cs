@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
+using Vallalia;
 using Vallalia.Common.Controls;
 using Vallalia.DALC;
 using Vallalia.Connector;
@@ -91,8 +92,8 @@ namespace DrariRia.Controls.Edit
                 SetBindings();
                 // PropertyChanged only covers later changes to Art, so the initial visibility is
                 // set here. With no Kontakt, the circular-mail row stays hidden.
-                rundschreibenLabel.Visible = kon != null && kon.Art == Kontaktarten.Email;
-                rundschreibenCheckBox.Visible = kon != null && kon.Art == Kontaktarten.Email;
+                rundschreibenLabel.Visible = kon != null && kon.Art == Kontaktarten.EMail;
+                rundschreibenCheckBox.Visible = kon != null && kon.Art == Kontaktarten.EMail;
                 // Reset after binding so that loading a Kontakt never counts as an edit.
                 Changed = false;
                 if (kontakt != null) kontakt.PropertyChanged += kontakt_PropertyChanged;
@@ -153,8 +154,8 @@ namespace DrariRia.Controls.Edit
             }
             if (string.Equals("Art", e.PropertyName, StringComparison.Ordinal))
             {
-                rundschreibenLabel.Visible = kontakt?.Art == Kontaktarten.Email;
-                rundschreibenCheckBox.Visible = kontakt?.Art == Kontaktarten.Email;
+                rundschreibenLabel.Visible = kontakt?.Art == Kontaktarten.EMail;
+                rundschreibenCheckBox.Visible = kontakt?.Art == Kontaktarten.EMail;
             }
         }
 

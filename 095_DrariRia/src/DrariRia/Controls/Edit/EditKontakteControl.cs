@@ -377,7 +377,7 @@ namespace DrariRia.Controls.Edit
             {
                 kontaktArt = value;
                 // The Art field is only offered when all Kontaktarten are allowed.
-                kontaktControl.VisibleArt = value == Kontaktarten.Nicht_belegt;
+                kontaktControl.VisibleArt = value == Kontaktarten.Undefiniert;
             }
         }
 
@@ -540,7 +540,7 @@ namespace DrariRia.Controls.Edit
                 {
                     if (!item.Geloescht && !item.Eigenschaft.Geloescht)
                     {
-                        if (this.KontaktArt == Kontaktarten.Nicht_belegt || item.Eigenschaft.Art == this.KontaktArt)
+                        if (this.KontaktArt == Kontaktarten.Undefiniert || item.Eigenschaft.Art == this.KontaktArt)
                         {
                             tmpList.Add(new KontaktDisplay(instance, item.Eigenschaft));
                             insertKontaktIds.Add(item.Eigenschaft.Id);
