@@ -84,14 +84,19 @@ namespace Vallalia.Data
         {
             if (objectType == null)
                 throw new ArgumentNullException(nameof(objectType));
+            return pool.GetManager(objectType);
+        }
+
+        /// <summary>The type of the manager for <paramref name="objectType"/> (cached), as <see cref="GetManager(Type)"/> picks it.</summary>
+        internal static Type ManagerTypeOf(Type objectType)
+        {
             Type managerType;
             lock (managerTypes)
             {
                 if (!managerTypes.TryGetValue(objectType, out managerType))
                     managerTypes.Add(objectType, managerType = FindManagerType(objectType));
             }
-            MethodInfo get = typeof(ManagerPool).GetMethod(nameof(ManagerPool.GetManager)).MakeGenericMethod(managerType);
-            return (ManagerBase)get.Invoke(pool, null);
+            return managerType;
         }
 
         private static readonly Dictionary<Type, Type> managerTypes = new Dictionary<Type, Type>();

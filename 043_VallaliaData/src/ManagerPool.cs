@@ -134,6 +134,25 @@ namespace Vallalia
         }
 
         /// <summary>
+        /// Gibt den Manager zurück, der Objekte des Typs <paramref name="objectType"/> verwaltet (wie
+        /// <see cref="ManagerBase.GetManager(Type)"/>).
+        /// </summary>
+        public ManagerBase GetManager(Type objectType)
+        {
+            if (objectType == null)
+                throw new ArgumentNullException(nameof(objectType));
+            MethodInfo get = typeof(ManagerPool).GetMethod(nameof(GetManager), Type.EmptyTypes).MakeGenericMethod(ManagerBase.ManagerTypeOf(objectType));
+            try
+            {
+                return (ManagerBase)get.Invoke(this, null);
+            }
+            catch (TargetInvocationException tiex) when (tiex.InnerException != null)
+            {
+                throw tiex.InnerException;
+            }
+        }
+
+        /// <summary>
         /// Startet eine Transaktion auf der Verbindung des Pools.
         /// </summary>
         /// <returns>Die neue Transaktion oder <c>null</c>, wenn auf der Verbindung bereits eine läuft; diese gilt dann weiter.</returns>

@@ -281,7 +281,7 @@ namespace DrariRia.Controls.Edit
 			Type type = instance.GetType();
 			using (ManagerPool pool = new ManagerPool(Laufwerk, connection))
 			{
-				MainManager manager = pool.GetManager(type);
+				ManagerBase manager = pool.GetManager(type);
 				Type managerType = manager.GetType();
 				if (StichtagInit.HasValue)
 				{

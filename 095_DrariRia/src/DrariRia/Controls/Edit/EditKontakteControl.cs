@@ -504,7 +504,7 @@ namespace DrariRia.Controls.Edit
                 {
                     if (inst.Instance.Id > 0L && !inst.KontakteLoaded())
                     {
-                        MainManager man = mp.GetManager(inst.InstanceType);
+                        Vallalia.Data.ManagerBase man = mp.GetManager(inst.InstanceType);
                         Type manType = man.GetType();
                         if (this.StichtagInit.HasValue)
                         {
@@ -711,7 +711,7 @@ namespace DrariRia.Controls.Edit
 
                 foreach (ObjectInstance inst in insts)
                 {
-                    MainManager man = mp.GetManager(inst.InstanceType);
+                    Vallalia.Data.ManagerBase man = mp.GetManager(inst.InstanceType);
                     KontaktManager km = mp.GetManager<KontaktManager>();
                     Type manType = man.GetType();
                     MethodInfo remove = manType.GetMethod("Remove" + inst.PropertyName, new Type[] { typeof(long) });
