@@ -377,7 +377,7 @@ namespace DrariRia.Controls.Edit
             {
                 kontaktArt = value;
                 // The Art field is only offered when all Kontaktarten are allowed.
-                kontaktControl.VisibleArt = value == Kontaktarten.Nicht_belegt;
+                kontaktControl.VisibleArt = value == Kontaktarten.Undefiniert;
             }
         }
 
@@ -504,7 +504,7 @@ namespace DrariRia.Controls.Edit
                 {
                     if (inst.Instance.Id > 0L && !inst.KontakteLoaded())
                     {
-                        MainManager man = mp.GetManager(inst.InstanceType);
+                        Vallalia.Data.ManagerBase man = mp.GetManager(inst.InstanceType);
                         Type manType = man.GetType();
                         if (this.StichtagInit.HasValue)
                         {
@@ -540,7 +540,7 @@ namespace DrariRia.Controls.Edit
                 {
                     if (!item.Geloescht && !item.Eigenschaft.Geloescht)
                     {
-                        if (this.KontaktArt == Kontaktarten.Nicht_belegt || item.Eigenschaft.Art == this.KontaktArt)
+                        if (this.KontaktArt == Kontaktarten.Undefiniert || item.Eigenschaft.Art == this.KontaktArt)
                         {
                             tmpList.Add(new KontaktDisplay(instance, item.Eigenschaft));
                             insertKontaktIds.Add(item.Eigenschaft.Id);
@@ -711,7 +711,7 @@ namespace DrariRia.Controls.Edit
 
                 foreach (ObjectInstance inst in insts)
                 {
-                    MainManager man = mp.GetManager(inst.InstanceType);
+                    Vallalia.Data.ManagerBase man = mp.GetManager(inst.InstanceType);
                     KontaktManager km = mp.GetManager<KontaktManager>();
                     Type manType = man.GetType();
                     MethodInfo remove = manType.GetMethod("Remove" + inst.PropertyName, new Type[] { typeof(long) });
