@@ -1,4 +1,4 @@
-namespace Vallalia.Kanzlei.Scan.ScanAndSave.DTS
+namespace Vallalia.Kanzlei.Scan.Portal.Connection
 {
     /// <summary>File types of the DTS upload as DTSProperties.GetItemTypFormFile tells them apart
     /// (by extension, else by content). Only compared, never stored.</summary>
