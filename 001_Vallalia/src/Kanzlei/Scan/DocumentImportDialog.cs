@@ -26,7 +26,7 @@ namespace Vallalia.Kanzlei.Scan
         private DTSProperties dtsProperties;
 
         private BmProperties bmProperties;
-        private BindingListView<ImportDocument> documents = new BindingListView<ImportDocument>();
+        private Vallalia.ComponentModel.BindingListView<ImportDocument> documents = new Vallalia.ComponentModel.BindingListView<ImportDocument>();
 
         private readonly ImportMode mode;
 
