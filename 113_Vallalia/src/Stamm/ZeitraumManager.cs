@@ -525,7 +525,7 @@ namespace Vallalia.Stamm
 
             SachkontenManager sachMgr = pool.GetManager<SachkontenManager> ();
             Dictionary<Int64, Kontenplan> kontenplaene = sachMgr.LoadKontenplaene ();
-            SortedDictionary<Int32, Steuerschluessel> steuerschluessel = sachMgr.CheckLoadSteuerschluessel (ArchivKennzeichnen.Nein);
+            SortedDictionary<Int32, Steuerschluessel> steuerschluessel = sachMgr.CheckLoadSteuerschluessel (ArchivKennzeichnen.None);
 
             Dictionary<Int64, List<KeyValuePair<Int64, String>>> zuordnungen = sachMgr.LoadKontenzuordnungMandant (mandant.Id);
             Dictionary<UInt64, Int64> sammelKonten = new Dictionary<UInt64, Int64> ();
@@ -700,7 +700,7 @@ namespace Vallalia.Stamm
 
             SachkontenManager sachMgr = pool.GetManager<SachkontenManager> ();
             Dictionary<Int64, Kontenplan> kontenplaene = sachMgr.LoadKontenplaene ();
-            SortedDictionary<Int32, Steuerschluessel> steuerschluessel = sachMgr.CheckLoadSteuerschluessel (ArchivKennzeichnen.Nein);
+            SortedDictionary<Int32, Steuerschluessel> steuerschluessel = sachMgr.CheckLoadSteuerschluessel (ArchivKennzeichnen.None);
 
             Dictionary<Int64, List<KeyValuePair<Int64, String>>> zuordnungen = sachMgr.LoadKontenzuordnungMandant (mandant.Id);
             Dictionary<UInt64, Int64> sammelKonten = new Dictionary<UInt64, Int64> ();
@@ -910,7 +910,7 @@ namespace Vallalia.Stamm
             // A client-wide tax block wins over the tax type of the period.
             if (vbMandant.Rechnungswesen.Steuersperre)
             {
-                pgWirtschaftsjahr.Versteuerungsart = Versteuerungsart.Steuerfrei;
+                pgWirtschaftsjahr.Versteuerungsart = Versteuerungsart.frei;
             }
             else
             {
@@ -925,8 +925,8 @@ namespace Vallalia.Stamm
                     case VersteuerungsartEnum.Ist:
                         pgWirtschaftsjahr.Versteuerungsart = Versteuerungsart.Soll;
                         break;
-                    case VersteuerungsartEnum.Gemischt:
-                        pgWirtschaftsjahr.Versteuerungsart = Versteuerungsart.Gemischt;
+                    case VersteuerungsartEnum.SollIst:
+                        pgWirtschaftsjahr.Versteuerungsart = Versteuerungsart.SollIst;
                         if (vbZeitraum.IstVersteuerungAb > 0.0M)
                         {
                             Int32 year = (Int32) Math.Floor (vbZeitraum.IstVersteuerungAb);
@@ -948,7 +948,7 @@ namespace Vallalia.Stamm
                         }
                         break;
                     // A period without its own tax type falls back to the client-wide setting.
-                    case VersteuerungsartEnum.Keine:
+                    case VersteuerungsartEnum.Unbekannt:
                     default:
                         switch (vbMandant.Rechnungswesen.Versteuerung)
                         {
@@ -960,7 +960,7 @@ namespace Vallalia.Stamm
                                 break;
                             case MandantVersteuerung.Undefiniert:
                             default:
-                                pgWirtschaftsjahr.Versteuerungsart = Versteuerungsart.Keine;
+                                pgWirtschaftsjahr.Versteuerungsart = Versteuerungsart.undefiniert;
                                 break;
                         }
                         break;
@@ -970,13 +970,13 @@ namespace Vallalia.Stamm
             switch (vbMandant.Rechnungswesen.UStVaIntervall)
             {
                 case UStVaIntervall.Monatlich:
-                    uStVARhythmus = UStVARhythmus.Monatlich;
+                    uStVARhythmus = UStVARhythmus.Monat;
                     break;
                 case UStVaIntervall.Vierteljaehrlich:
-                    uStVARhythmus = UStVARhythmus.Vierteljaehrlich;
+                    uStVARhythmus = UStVARhythmus.Quartal;
                     break;
                 case UStVaIntervall.KeineVoranmeldung:
-                    uStVARhythmus = UStVARhythmus.KeineVoranmeldung;
+                    uStVARhythmus = UStVARhythmus.Keine;
                     break;
                 case UStVaIntervall.Undefiniert:
                 default:
@@ -1156,7 +1156,7 @@ namespace Vallalia.Stamm
 
             // A fiscal year without a tax type gets no period, and 0 tells the caller that nothing
             // was created.
-            if (wj.Versteuerungsart == Versteuerungsart.Keine)
+            if (wj.Versteuerungsart == Versteuerungsart.undefiniert)
             {
                 return 0;
             }
@@ -1221,7 +1221,7 @@ namespace Vallalia.Stamm
             }
 
             decimal istVersteuerungAb = 0M;
-            VersteuerungsartEnum versteuerung = VersteuerungsartEnum.Keine;
+            VersteuerungsartEnum versteuerung = VersteuerungsartEnum.Unbekannt;
             switch (wj.Versteuerungsart)
             {
                 // Mirror of the crossed mapping in AssignWirtschaftsjahr; Gemischt is stored as
@@ -1232,7 +1232,7 @@ namespace Vallalia.Stamm
                 case Versteuerungsart.Soll:
                     versteuerung = VersteuerungsartEnum.Ist;
                     break;
-                case Versteuerungsart.Gemischt:
+                case Versteuerungsart.SollIst:
                     versteuerung = VersteuerungsartEnum.Soll;
                     if (wj.VersteuerungAb > DateTime.MinValue)
                     {
@@ -1243,14 +1243,14 @@ namespace Vallalia.Stamm
                         istVersteuerungAb /= 100;
                     }
                     break;
-                case Versteuerungsart.Keine:
+                case Versteuerungsart.undefiniert:
                 default:
-                    versteuerung = VersteuerungsartEnum.Keine;
+                    versteuerung = VersteuerungsartEnum.Unbekannt;
                     break;
             }
 
             Boolean isBilMog = false;
-            if (wj.Abschlussart == Abschlussarten.Handelsrecht)
+            if (wj.Abschlussart == Abschlussarten.Bilanz)
             {
                 // BilMoG is set only for commercial-law statements whose AbschlussBilanz has
                 // exactly two entries.

@@ -1,0 +1,27 @@
+using System;
+
+namespace Vallalia.Kanzlei
+{
+	/// <summary>
+	/// Ein Bereich (Kanzleiorganisation) mit seiner Nummer und seinem Pfad. Written from its callers
+	/// (BereichComparer, BereichWrapper, AuftragSettings); members other callers use are not yet here.
+	/// </summary>
+	[Serializable]
+	public class Bereich
+	{
+		public int Nummer { get; set; }
+
+		public string Name { get; set; }
+
+		/// <summary>Verzeichnis des Bereichs (dort liegt z.B. auftrag.ini).</summary>
+		public string Bereichspfad { get; set; }
+
+		/// <summary>Gibt an, ob der Bereich erreichbar ist.</summary>
+		public bool Available { get; set; }
+
+		public override string ToString()
+		{
+			return Name;
+		}
+	}
+}
