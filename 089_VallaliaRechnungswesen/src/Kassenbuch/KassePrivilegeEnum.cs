@@ -8,7 +8,9 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
     {
         StartKasse = 0x1,
         StartAnfangsbestaende = 0x2,
-        StartEinstellungen = 0x4
+        StartEinstellungen = 0x4,
+        // Guess: value not known; KassenHauptForm compares for equality (may open cash accounts, not the settings).
+        Kassenkonto = 0x8
     }
 
 }

@@ -135,11 +135,11 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
         //#####################################################################
 
         private bool AllgemeinPrivilege {
-            get { return (privileges & KassePrivilegeEnum.Allgemein) == KassePrivilegeEnum.Allgemein; }
+            get { return (privileges & KassePrivilegeEnum.StartEinstellungen) == KassePrivilegeEnum.StartEinstellungen; }
         }
 
         private bool AnfangsbestandPrivilege {
-            get { return (privileges & KassePrivilegeEnum.Anfangsbestand) == KassePrivilegeEnum.Anfangsbestand; }
+            get { return (privileges & KassePrivilegeEnum.StartAnfangsbestaende) == KassePrivilegeEnum.StartAnfangsbestaende; }
         }
 
         //#####################################################################
@@ -682,10 +682,10 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
         private void Textbox_Enter(object sender, EventArgs e)
         {
             if (sender == umsatzAnteilTextBox || sender == umsatz1AnteilTextBox || sender == anfangsbestandTextBox) {
-                KasseBaseManagement.FeldGotFocus((TextBox)sender, KasseFeldArtEnum.Currency);
+                KasseBaseManagement.FeldGotFocus((TextBox)sender, KasseFeldArtEnum.Decimal);
             }
             else if (sender == belegnummerTextBox || sender == kassenbuchseiteTextBox || sender == kassenberichtseiteTextBox) {
-                KasseBaseManagement.FeldGotFocus((TextBox)sender, KasseFeldArtEnum.Int);
+                KasseBaseManagement.FeldGotFocus((TextBox)sender, KasseFeldArtEnum.NumerischNurPositiv);
             }
         }
 
@@ -696,7 +696,7 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
             if (textBox == umsatzAnteilTextBox) {
                 // If FeldLostFocus returns true, the input is rejected and focus stays in the box.
                 // The model is updated only when the input is accepted.
-                e.Cancel = KasseBaseManagement.FeldLostFocus(textBox, KasseFeldArtEnum.Currency);
+                e.Cancel = KasseBaseManagement.FeldLostFocus(textBox, KasseFeldArtEnum.Decimal);
                 if (!e.Cancel) {
                     this.einstellungen.KassenberichtUmsaetzteAnteil = Convert.ToDecimal(textBox.Text);
                     // A share of exactly 100 % on the full rate removes the reduced-rate account
@@ -710,7 +710,7 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
                 }
             }
             else if (textBox == umsatz1AnteilTextBox) {
-                e.Cancel = KasseBaseManagement.FeldLostFocus(textBox, KasseFeldArtEnum.Currency);
+                e.Cancel = KasseBaseManagement.FeldLostFocus(textBox, KasseFeldArtEnum.Decimal);
                 if (!e.Cancel) {
                     this.einstellungen.KassenberichtUmsaetzeAnteil1 = Convert.ToDecimal(textBox.Text);
                     // This is the same rule for the reduced rate. At 100 %, the full-rate account
@@ -724,7 +724,7 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
                 }
             }
             else if (textBox == anfangsbestandTextBox) {
-                e.Cancel = KasseBaseManagement.FeldLostFocus(textBox, KasseFeldArtEnum.Currency);
+                e.Cancel = KasseBaseManagement.FeldLostFocus(textBox, KasseFeldArtEnum.Decimal);
                 if (!e.Cancel) {
                     // The period-data setters raise PropertyChanged, which marks the period data
                     // as changed and runs Pruefen.
@@ -732,19 +732,19 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
                 }
             }
             else if (textBox == belegnummerTextBox) {
-                e.Cancel = KasseBaseManagement.FeldLostFocus(textBox, KasseFeldArtEnum.Int);
+                e.Cancel = KasseBaseManagement.FeldLostFocus(textBox, KasseFeldArtEnum.NumerischNurPositiv);
                 if (!e.Cancel) {
                     this.zeitraumsdaten.Belegnummer = int.Parse(textBox.Text);
                 }
             }
             else if (textBox == kassenbuchseiteTextBox) {
-                e.Cancel = KasseBaseManagement.FeldLostFocus(textBox, KasseFeldArtEnum.Int);
+                e.Cancel = KasseBaseManagement.FeldLostFocus(textBox, KasseFeldArtEnum.NumerischNurPositiv);
                 if (!e.Cancel) {
                     this.zeitraumsdaten.Seitenummer = short.Parse(textBox.Text);
                 }
             }
             else if (textBox == kassenberichtseiteTextBox) {
-                e.Cancel = KasseBaseManagement.FeldLostFocus(textBox, KasseFeldArtEnum.Int);
+                e.Cancel = KasseBaseManagement.FeldLostFocus(textBox, KasseFeldArtEnum.NumerischNurPositiv);
                 if (!e.Cancel) {
                     this.zeitraumsdaten.Kassenbericht = short.Parse(textBox.Text);
                 }

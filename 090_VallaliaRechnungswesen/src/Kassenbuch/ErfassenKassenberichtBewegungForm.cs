@@ -61,25 +61,25 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
             // empty E/A.
             switch (art)
             {
-                case KassenberichtBewegung.KasseBetriebsausgaben:
+                case KassenberichtBewegung.Betriebsausgaben:
                     this.Text = "Erfassen Kassenberichtbewegungen (Betriebsausgaben)";
                     this.label1.Text = "Summe Betriebsausgaben";
                     this.eaTextBox.Text = "A";
                     break;
 
-                case KassenberichtBewegung.KasseBarentnahmen:
+                case KassenberichtBewegung.Barentnahmen:
                     this.Text = "Erfassen Kassenberichtbewegungen (Barentnahmen)";
                     this.label1.Text = "Summe Barentnahmen";
                     this.eaTextBox.Text = "A";
                     break;
 
-                case KassenberichtBewegung.KasseBareinlagen:
+                case KassenberichtBewegung.Bareinlagen:
                     this.Text = "Erfassen Kassenberichtbewegungen (Bareinlagen)";
                     this.label1.Text = "Summe Bareinlagen";
                     this.eaTextBox.Text = "E";
                     break;
 
-                case KassenberichtBewegung.KasseAbzugVstRechnungen:
+                case KassenberichtBewegung.Rechnungen:
                     this.Text = "Erfassen Kassenberichtbewegungen (Bereits versteuerte Rechnungen)";
                     this.label1.Text = "Summe bereits verst. Rechnungen";
                     this.eaTextBox.Text = "E";
@@ -523,26 +523,26 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
                 case "betragTextBox":
                     // The field kind for each box matches the one passed to FeldLostFocus in
                     // TextBox_Validating.
-                    KasseBaseManagement.FeldGotFocus(betragTextBox, KasseFeldArtEnum.Betrag);
+                    KasseBaseManagement.FeldGotFocus(betragTextBox, KasseFeldArtEnum.Decimal);
                     break;
 
                 case "stschlTextBox":
-                    KasseBaseManagement.FeldGotFocus(stschlTextBox, KasseFeldArtEnum.Pflichtfeld);
+                    KasseBaseManagement.FeldGotFocus(stschlTextBox, KasseFeldArtEnum.Numerisch);
                     break;
 
                 case "kontoTextBox":
                     if (!bewegung.ContainsTeilbewegungen)
                     {
-                        KasseBaseManagement.FeldGotFocus(kontoTextBox, KasseFeldArtEnum.Normal);
+                        KasseBaseManagement.FeldGotFocus(kontoTextBox, KasseFeldArtEnum.Text);
                     }
                     break;
 
                 case "solmerexTextBox":
-                    KasseBaseManagement.FeldGotFocus(solmerexTextBox, KasseFeldArtEnum.Pflichtfeld);
+                    KasseBaseManagement.FeldGotFocus(solmerexTextBox, KasseFeldArtEnum.Numerisch);
                     break;
 
                 case "textTextBox":
-                    KasseBaseManagement.FeldGotFocus(textTextBox, KasseFeldArtEnum.Normal);
+                    KasseBaseManagement.FeldGotFocus(textTextBox, KasseFeldArtEnum.Text);
                     break;
             }
         }
@@ -555,7 +555,7 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
             {
                 case "betragTextBox":
                     // A true result from FeldLostFocus cancels, and the focus stays in the box.
-                    e.Cancel = KasseBaseManagement.FeldLostFocus(t, KasseFeldArtEnum.Betrag);
+                    e.Cancel = KasseBaseManagement.FeldLostFocus(t, KasseFeldArtEnum.Decimal);
                     if (!e.Cancel)
                     {
                         decimal betrag;
@@ -577,7 +577,7 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
                     break;
 
                 case "stschlTextBox":
-                    e.Cancel = KasseBaseManagement.FeldLostFocus(t, KasseFeldArtEnum.Pflichtfeld);
+                    e.Cancel = KasseBaseManagement.FeldLostFocus(t, KasseFeldArtEnum.Numerisch);
                     if (!e.Cancel)
                     {
                         long pStId;
@@ -601,7 +601,7 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
                     break;
 
                 case "kontoTextBox":
-                    e.Cancel = KasseBaseManagement.FeldLostFocus(t, KasseFeldArtEnum.Normal);
+                    e.Cancel = KasseBaseManagement.FeldLostFocus(t, KasseFeldArtEnum.Text);
                     if (!e.Cancel)
                     {
                         // With parts, the box only shows "*" and no single offset account is
@@ -653,7 +653,7 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
                     break;
 
                 case "solmerexTextBox":
-                    e.Cancel = KasseBaseManagement.FeldLostFocus(t, KasseFeldArtEnum.Pflichtfeld);
+                    e.Cancel = KasseBaseManagement.FeldLostFocus(t, KasseFeldArtEnum.Numerisch);
                     if (!e.Cancel)
                     {
                         // The cost centre check gets the already validated offset account, so the
@@ -677,7 +677,7 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
                     break;
 
                 case "ktrTextBox":
-                    e.Cancel = KasseBaseManagement.FeldLostFocus(t, KasseFeldArtEnum.Pflichtfeld);
+                    e.Cancel = KasseBaseManagement.FeldLostFocus(t, KasseFeldArtEnum.Numerisch);
                     if (!e.Cancel)
                     {
                         long pKtrId;
@@ -701,7 +701,7 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
                     break;
 
                 case "textTextBox":
-                    e.Cancel = KasseBaseManagement.FeldLostFocus(t, KasseFeldArtEnum.Normal);
+                    e.Cancel = KasseBaseManagement.FeldLostFocus(t, KasseFeldArtEnum.Text);
                     if (!e.Cancel)
                     {
                         // The typed text is stored first. The text block check may then replace
@@ -922,7 +922,7 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
 
             // Focussieren
             this.ActiveControl = this.betragTextBox;
-            KasseBaseManagement.FeldGotFocus(betragTextBox, KasseFeldArtEnum.Betrag);
+            KasseBaseManagement.FeldGotFocus(betragTextBox, KasseFeldArtEnum.Decimal);
         }
 
         private bool BeendenBewegung()

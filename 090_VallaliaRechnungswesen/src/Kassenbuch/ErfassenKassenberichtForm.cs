@@ -325,22 +325,22 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
 
         private void betriebsausgabenButton_Click(object sender, EventArgs e)
         {
-            StartErfassenBewegungen(KassenberichtBewegung.Betriebsausgabe);
+            StartErfassenBewegungen(KassenberichtBewegung.Betriebsausgaben);
         }
 
         private void barentnahmenButton_Click(object sender, EventArgs e)
         {
-            StartErfassenBewegungen(KassenberichtBewegung.Barentnahme);
+            StartErfassenBewegungen(KassenberichtBewegung.Barentnahmen);
         }
 
         private void bareinlagenButton_Click(object sender, EventArgs e)
         {
-            StartErfassenBewegungen(KassenberichtBewegung.Bareinlage);
+            StartErfassenBewegungen(KassenberichtBewegung.Bareinlagen);
         }
 
         private void rechnungenButton_Click(object sender, EventArgs e)
         {
-            StartErfassenBewegungen(KassenberichtBewegung.VersteuerteRechnung);
+            StartErfassenBewegungen(KassenberichtBewegung.Rechnungen);
         }
 
         private void date_Click(object sender, EventArgs e)
@@ -735,16 +735,16 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
 
                     switch (art)
                     {
-                        case KassenberichtBewegung.Betriebsausgabe:
+                        case KassenberichtBewegung.Betriebsausgaben:
                             kassenberichtsumme.Betriebsausgaben = form.GetSumme();
                             break;
-                        case KassenberichtBewegung.Barentnahme:
+                        case KassenberichtBewegung.Barentnahmen:
                             kassenberichtsumme.BarEntnahmen = form.GetSumme();
                             break;
-                        case KassenberichtBewegung.Bareinlage:
+                        case KassenberichtBewegung.Bareinlagen:
                             kassenberichtsumme.BarEinlagen = form.GetSumme();
                             break;
-                        case KassenberichtBewegung.VersteuerteRechnung:
+                        case KassenberichtBewegung.Rechnungen:
                             kassenberichtsumme.Rechnungen = form.GetSumme();
                             break;
                     }
@@ -918,21 +918,21 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
                 var body_kbb = new RenderTable(doc);
                 body_kbb.BreakBefore = BreakEnum.Page;
                 DruckKassenberichtBewegungenHeader(doc, body_kbb);
-                if (CheckKassenberichtbewegungen(KassenberichtBewegung.Betriebsausgabe) > 0)
+                if (CheckKassenberichtbewegungen(KassenberichtBewegung.Betriebsausgaben) > 0)
                 {
-                    DruckkassenberichtBewegungBody(body_kbb, KassenberichtBewegung.Betriebsausgabe);
+                    DruckkassenberichtBewegungBody(body_kbb, KassenberichtBewegung.Betriebsausgaben);
                 }
-                if (CheckKassenberichtbewegungen(KassenberichtBewegung.Barentnahme) > 0)
+                if (CheckKassenberichtbewegungen(KassenberichtBewegung.Barentnahmen) > 0)
                 {
-                    DruckkassenberichtBewegungBody(body_kbb, KassenberichtBewegung.Barentnahme);
+                    DruckkassenberichtBewegungBody(body_kbb, KassenberichtBewegung.Barentnahmen);
                 }
-                if (CheckKassenberichtbewegungen(KassenberichtBewegung.Bareinlage) > 0)
+                if (CheckKassenberichtbewegungen(KassenberichtBewegung.Bareinlagen) > 0)
                 {
-                    DruckkassenberichtBewegungBody(body_kbb, KassenberichtBewegung.Bareinlage);
+                    DruckkassenberichtBewegungBody(body_kbb, KassenberichtBewegung.Bareinlagen);
                 }
-                if (CheckKassenberichtbewegungen(KassenberichtBewegung.VersteuerteRechnung) > 0)
+                if (CheckKassenberichtbewegungen(KassenberichtBewegung.Rechnungen) > 0)
                 {
-                    DruckkassenberichtBewegungBody(body_kbb, KassenberichtBewegung.VersteuerteRechnung);
+                    DruckkassenberichtBewegungBody(body_kbb, KassenberichtBewegung.Rechnungen);
                 }
                 doc.Body.Children.Add(body_kbb);
             }
@@ -1304,16 +1304,16 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
             body.Cells[rowindex, 0].SpanCols = body.Cols.Count - 1;
             switch (art)
             {
-                case KassenberichtBewegung.Betriebsausgabe:
+                case KassenberichtBewegung.Betriebsausgaben:
                     management.BodyDocument(body, rowindex, 0, "Betriebsausgaben", AlignHorzEnum.Left, true);
                     break;
-                case KassenberichtBewegung.Barentnahme:
+                case KassenberichtBewegung.Barentnahmen:
                     management.BodyDocument(body, rowindex, 0, "Barentnahmen", AlignHorzEnum.Left, true);
                     break;
-                case KassenberichtBewegung.Bareinlage:
+                case KassenberichtBewegung.Bareinlagen:
                     management.BodyDocument(body, rowindex, 0, "Bareinlagen", AlignHorzEnum.Left, true);
                     break;
-                case KassenberichtBewegung.VersteuerteRechnung:
+                case KassenberichtBewegung.Rechnungen:
                     management.BodyDocument(body, rowindex, 0, "Bar vereinnahmte Beträge von bereits versteuerten Rechnungen", AlignHorzEnum.Left, true);
                     break;
                 default:

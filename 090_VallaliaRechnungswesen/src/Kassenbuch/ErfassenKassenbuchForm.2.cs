@@ -40,7 +40,7 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
                // Substring(0,2)/Substring(3,2) parsing below then read the text as day and month.
                if(tb.Text.Length == 1) tb.Text = "0" + tb.Text + dateTimePicker1.Value.Month.ToString("00");
                else if (tb.Text.Length == 2) tb.Text = tb.Text + dateTimePicker1.Value.Month.ToString("00");
-               e.Cancel = KasseBaseManagement.FeldLostFocus(tb, KasseFeldArtEnum.Tag);
+               e.Cancel = KasseBaseManagement.FeldLostFocus(tb, KasseFeldArtEnum.DatumKurz);
                if (!e.Cancel)
                {
                   // The date is tried first in the calendar year the financial year starts in,
@@ -64,7 +64,7 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
                }
                break;
             case "betragTextBox":
-               e.Cancel = KasseBaseManagement.FeldLostFocus(tb, KasseFeldArtEnum.Betrag);
+               e.Cancel = KasseBaseManagement.FeldLostFocus(tb, KasseFeldArtEnum.Decimal);
                if (!e.Cancel)
                {
                   decimal neu;
@@ -84,7 +84,7 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
                }
                break;
             case "stschlTextBox":
-               e.Cancel = KasseBaseManagement.FeldLostFocus(tb, KasseFeldArtEnum.Kostenstelle);
+               e.Cancel = KasseBaseManagement.FeldLostFocus(tb, KasseFeldArtEnum.Numerisch);
                if (!e.Cancel)
                {
                   long neu;
@@ -105,7 +105,7 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
                }
                break;
             case "kontoTextBox":
-               e.Cancel = KasseBaseManagement.FeldLostFocus(tb, KasseFeldArtEnum.Gegenkonto);
+               e.Cancel = KasseBaseManagement.FeldLostFocus(tb, KasseFeldArtEnum.Text);
                if (!e.Cancel)
                {
                   // A split entry has no single offsetting account. The field shows "*" and
@@ -154,14 +154,14 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
                }
                break;
             case "oposBelegTextBox":
-               e.Cancel = KasseBaseManagement.FeldLostFocus(tb, KasseFeldArtEnum.Gegenkonto);
+               e.Cancel = KasseBaseManagement.FeldLostFocus(tb, KasseFeldArtEnum.Text);
                if (!e.Cancel)
                {
                   buchung.OposBelegnummer = oposBelegTextBox.Text;
                }
                break;
             case "solmerexTextBox":
-               e.Cancel = KasseBaseManagement.FeldLostFocus(tb, KasseFeldArtEnum.Kostenstelle);
+               e.Cancel = KasseBaseManagement.FeldLostFocus(tb, KasseFeldArtEnum.Numerisch);
                if (!e.Cancel)
                {
                   long solmerex;
@@ -185,7 +185,7 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
                }
                break;
             case "ktrTextBox":
-               e.Cancel = KasseBaseManagement.FeldLostFocus(tb, KasseFeldArtEnum.Kostenstelle);
+               e.Cancel = KasseBaseManagement.FeldLostFocus(tb, KasseFeldArtEnum.Numerisch);
                if (!e.Cancel)
                {
                   long ktr;
@@ -209,7 +209,7 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
                }
                break;
             case "textTextBox":
-               e.Cancel = KasseBaseManagement.FeldLostFocus(tb, KasseFeldArtEnum.Gegenkonto);
+               e.Cancel = KasseBaseManagement.FeldLostFocus(tb, KasseFeldArtEnum.Text);
                if (!e.Cancel)
                {
                   buchung.Buchungstext = textTextBox.Text;

@@ -800,12 +800,12 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
             if (this.tagDontActivate)
             {
                 this.ActiveControl = this.betragTextBox;
-                KasseBaseManagement.FeldGotFocus(this.betragTextBox, KasseFeldArtEnum.edit);
+                KasseBaseManagement.FeldGotFocus(this.betragTextBox, KasseFeldArtEnum.Decimal);
             }
             else
             {
                 this.ActiveControl = this.tagTextBox;
-                KasseBaseManagement.FeldGotFocus(this.tagTextBox, KasseFeldArtEnum.date);
+                KasseBaseManagement.FeldGotFocus(this.tagTextBox, KasseFeldArtEnum.DatumKurz);
             }
 
             this.tagDontActivate = false;
@@ -821,31 +821,31 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
             switch (name)
             {
             case "tagTextBox":
-                KasseBaseManagement.FeldGotFocus(this.tagTextBox, KasseFeldArtEnum.date);
+                KasseBaseManagement.FeldGotFocus(this.tagTextBox, KasseFeldArtEnum.DatumKurz);
                 break;
             case "betragTextBox":
-                KasseBaseManagement.FeldGotFocus(this.betragTextBox, KasseFeldArtEnum.edit);
+                KasseBaseManagement.FeldGotFocus(this.betragTextBox, KasseFeldArtEnum.Decimal);
                 break;
             case "stschlTextBox":
-                KasseBaseManagement.FeldGotFocus(this.stschlTextBox, KasseFeldArtEnum.code);
+                KasseBaseManagement.FeldGotFocus(this.stschlTextBox, KasseFeldArtEnum.Numerisch);
                 break;
             case "kontoTextBox":
                 if (!this.buchung.ContainsTeilbuchungen)
                 {
-                    KasseBaseManagement.FeldGotFocus(this.kontoTextBox, KasseFeldArtEnum.text);
+                    KasseBaseManagement.FeldGotFocus(this.kontoTextBox, KasseFeldArtEnum.Text);
                 }
                 break;
             case "oposBelegTextBox":
-                KasseBaseManagement.FeldGotFocus(this.oposBelegTextBox, KasseFeldArtEnum.text);
+                KasseBaseManagement.FeldGotFocus(this.oposBelegTextBox, KasseFeldArtEnum.Text);
                 break;
             case "solmerexTextBox":
-                KasseBaseManagement.FeldGotFocus(this.solmerexTextBox, KasseFeldArtEnum.code);
+                KasseBaseManagement.FeldGotFocus(this.solmerexTextBox, KasseFeldArtEnum.Numerisch);
                 break;
             case "ktrTextBox":
-                KasseBaseManagement.FeldGotFocus(this.ktrTextBox, KasseFeldArtEnum.code);
+                KasseBaseManagement.FeldGotFocus(this.ktrTextBox, KasseFeldArtEnum.Numerisch);
                 break;
             case "textTextBox":
-                KasseBaseManagement.FeldGotFocus(this.textTextBox, KasseFeldArtEnum.text);
+                KasseBaseManagement.FeldGotFocus(this.textTextBox, KasseFeldArtEnum.Text);
                 break;
             }
         }

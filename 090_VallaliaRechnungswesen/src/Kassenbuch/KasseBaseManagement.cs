@@ -557,6 +557,75 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
 
         #endregion
 
+        #region Eingabefelder
+
+        /// <summary>
+        /// Beim Betreten eines Eingabefelds wird sein Inhalt markiert, damit die Eingabe ihn ersetzt.
+        /// </summary>
+        public static void FeldGotFocus(TextBox textBox, KasseFeldArtEnum feldArt)
+        {
+            textBox.SelectAll();
+        }
+
+        /// <summary>
+        /// Prüft und formatiert die Eingabe beim Verlassen eines Felds nach seiner Art. True heißt: die Eingabe ist
+        /// ungültig, der Fokus bleibt im Feld. Leere Beträge und positive Zahlen werden zu 0, ein kurzes Datum (TTMM, TT.MM) wird zu TT.MM.
+        /// </summary>
+        public static bool FeldLostFocus(TextBox textBox, KasseFeldArtEnum feldArt)
+        {
+            string text = textBox.Text.Trim();
+            switch (feldArt)
+            {
+                case KasseFeldArtEnum.Decimal:
+                case KasseFeldArtEnum.DecimalNurPositiv:
+                    decimal betrag = 0m;
+                    if (text.Length > 0 && !decimal.TryParse(text, out betrag))
+                        return Ungueltig(textBox, "Bitte einen Betrag eingeben.");
+                    if (feldArt == KasseFeldArtEnum.DecimalNurPositiv && betrag < 0)
+                        return Ungueltig(textBox, "Der Betrag darf nicht negativ sein.");
+                    textBox.Text = betrag.ToString("N2");
+                    return false;
+
+                case KasseFeldArtEnum.Numerisch:
+                case KasseFeldArtEnum.NumerischNurPositiv:
+                    long zahl = 0;
+                    if (text.Length > 0 && !long.TryParse(text, out zahl))
+                        return Ungueltig(textBox, "Bitte eine Zahl eingeben.");
+                    if (feldArt == KasseFeldArtEnum.NumerischNurPositiv && zahl < 0)
+                        return Ungueltig(textBox, "Die Zahl darf nicht negativ sein.");
+                    textBox.Text = text.Length > 0 || feldArt == KasseFeldArtEnum.NumerischNurPositiv ? zahl.ToString() : string.Empty;
+                    return false;
+
+                case KasseFeldArtEnum.DatumKurz:
+                    string ziffern = new string(text.Where(char.IsDigit).ToArray());
+                    int tag, monat;
+                    if (ziffern.Length != 4 || !int.TryParse(ziffern.Substring(0, 2), out tag) || !int.TryParse(ziffern.Substring(2, 2), out monat)
+                        || monat < 1 || monat > 12 || tag < 1 || tag > DateTime.DaysInMonth(2000, monat))
+                        return Ungueltig(textBox, "Bitte ein Datum im Format TT.MM eingeben.");
+                    textBox.Text = string.Format("{0:00}.{1:00}.", tag, monat);
+                    return false;
+
+                case KasseFeldArtEnum.DatumNormal:
+                    DateTime datum;
+                    if (!DateTime.TryParse(text, out datum))
+                        return Ungueltig(textBox, "Bitte ein Datum eingeben.");
+                    textBox.Text = datum.ToString("dd.MM.yyyy");
+                    return false;
+
+                default:
+                    return false;
+            }
+        }
+
+        private static bool Ungueltig(TextBox textBox, string meldung)
+        {
+            MessageBox.Show(textBox.FindForm(), meldung, "Eingabe ungültig", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            textBox.SelectAll();
+            return true;
+        }
+
+        #endregion
+
         #region Datenzugriff (abgeleitete Klasse)
 
         public abstract Dictionary<long, Konto> CheckLoadKonten(IEnumerable<long> kontenIds, bool reload);

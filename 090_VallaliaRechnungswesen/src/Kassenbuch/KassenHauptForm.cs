@@ -118,7 +118,7 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
 
       // DialogStart is tested as a bit, so any privilege set that lacks this flag ends the form
       // right after it is shown.
-      if ((privilege & KassePrivilegeEnum.DialogStart) != KassePrivilegeEnum.DialogStart)
+      if ((privilege & KassePrivilegeEnum.StartKasse) != KassePrivilegeEnum.StartKasse)
       {
         AccessDeniedDialog.ShowDialog(this, "Sie haben keine Berechtigung die Kasse zu starten.");
         Close();

@@ -442,21 +442,21 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
 					DruckKassenberichtBewegungenHeader(doc, body3);
 					// Sections are always printed in this fixed order, and a type with no entries
 					// gets no section.
-					if (CheckKassenberichtbewegungen(KassenberichtBewegung.Betriebsausgabe) > 0)
+					if (CheckKassenberichtbewegungen(KassenberichtBewegung.Betriebsausgaben) > 0)
 					{
-						DruckkassenberichtBewegungBody(body3, KassenberichtBewegung.Betriebsausgabe);
+						DruckkassenberichtBewegungBody(body3, KassenberichtBewegung.Betriebsausgaben);
 					}
-					if (CheckKassenberichtbewegungen(KassenberichtBewegung.Barentnahme) > 0)
+					if (CheckKassenberichtbewegungen(KassenberichtBewegung.Barentnahmen) > 0)
 					{
-						DruckkassenberichtBewegungBody(body3, KassenberichtBewegung.Barentnahme);
+						DruckkassenberichtBewegungBody(body3, KassenberichtBewegung.Barentnahmen);
 					}
-					if (CheckKassenberichtbewegungen(KassenberichtBewegung.Bareinlage) > 0)
+					if (CheckKassenberichtbewegungen(KassenberichtBewegung.Bareinlagen) > 0)
 					{
-						DruckkassenberichtBewegungBody(body3, KassenberichtBewegung.Bareinlage);
+						DruckkassenberichtBewegungBody(body3, KassenberichtBewegung.Bareinlagen);
 					}
-					if (CheckKassenberichtbewegungen(KassenberichtBewegung.BarvereinnahmterechnungenBetr) > 0)
+					if (CheckKassenberichtbewegungen(KassenberichtBewegung.Rechnungen) > 0)
 					{
-						DruckkassenberichtBewegungBody(body3, KassenberichtBewegung.BarvereinnahmterechnungenBetr);
+						DruckkassenberichtBewegungBody(body3, KassenberichtBewegung.Rechnungen);
 					}
 					doc.Body.Children.Add(body3);
 				}
@@ -792,16 +792,16 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
 
 			switch (art)
 			{
-				case KassenberichtBewegung.Betriebsausgabe:
+				case KassenberichtBewegung.Betriebsausgaben:
 					management.BodyDocument(body, r, 0, "Betriebsausgaben", C1.C1Preview.AlignHorzEnum.Left, true);
 					break;
-				case KassenberichtBewegung.Barentnahme:
+				case KassenberichtBewegung.Barentnahmen:
 					management.BodyDocument(body, r, 0, "Barentnahmen", C1.C1Preview.AlignHorzEnum.Left, true);
 					break;
-				case KassenberichtBewegung.Bareinlage:
+				case KassenberichtBewegung.Bareinlagen:
 					management.BodyDocument(body, r, 0, "Bareinlagen", C1.C1Preview.AlignHorzEnum.Left, true);
 					break;
-				case KassenberichtBewegung.BarvereinnahmterechnungenBetr:
+				case KassenberichtBewegung.Rechnungen:
 					management.BodyDocument(body, r, 0, "Bar vereinnahmte Beträge von bereits versteuerten Rechnungen", C1.C1Preview.AlignHorzEnum.Left, true);
 					break;
 				default:

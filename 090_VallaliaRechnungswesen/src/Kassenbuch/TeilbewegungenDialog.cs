@@ -306,15 +306,15 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
         private void Textbox_Enter(object sender, EventArgs e)
         {
             if (sender == betragTextBox)
-                KasseBaseManagement.FeldGotFocus(betragTextBox, KasseFeldArtEnum.Betrag);
+                KasseBaseManagement.FeldGotFocus(betragTextBox, KasseFeldArtEnum.Decimal);
             else if (sender == stsTextBox)
-                KasseBaseManagement.FeldGotFocus(stsTextBox, KasseFeldArtEnum.Steuerschluessel);
+                KasseBaseManagement.FeldGotFocus(stsTextBox, KasseFeldArtEnum.Numerisch);
             else if (sender == kontoTextBox)
-                KasseBaseManagement.FeldGotFocus(kontoTextBox, KasseFeldArtEnum.Bewegungstext);
+                KasseBaseManagement.FeldGotFocus(kontoTextBox, KasseFeldArtEnum.Text);
             else if (sender == solmerexTextBox)
-                KasseBaseManagement.FeldGotFocus(solmerexTextBox, KasseFeldArtEnum.Steuerschluessel);
+                KasseBaseManagement.FeldGotFocus(solmerexTextBox, KasseFeldArtEnum.Numerisch);
             else if (sender == textTextBox)
-                KasseBaseManagement.FeldGotFocus(textTextBox, KasseFeldArtEnum.Bewegungstext);
+                KasseBaseManagement.FeldGotFocus(textTextBox, KasseFeldArtEnum.Text);
         }
 
         /// <summary>
@@ -326,7 +326,7 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
         {
             if (sender == betragTextBox)
             {
-                e.Cancel = KasseBaseManagement.FeldLostFocus(betragTextBox, KasseFeldArtEnum.Betrag);
+                e.Cancel = KasseBaseManagement.FeldLostFocus(betragTextBox, KasseFeldArtEnum.Decimal);
                 if (!e.Cancel)
                 {
                     if (management.CheckBetrag(betragTextBox.Text, out var betrag, out var message))
@@ -341,7 +341,7 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
             }
             if (sender == stsTextBox)
             {
-                e.Cancel = KasseBaseManagement.FeldLostFocus(stsTextBox, KasseFeldArtEnum.Steuerschluessel);
+                e.Cancel = KasseBaseManagement.FeldLostFocus(stsTextBox, KasseFeldArtEnum.Numerisch);
                 if (!e.Cancel)
                 {
                     if (management.CheckSteuerschluessel(stsTextBox.Text, out var id, out var stsNummer, out var message))
@@ -385,7 +385,7 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
             }
             if (sender == solmerexTextBox)
             {
-                e.Cancel = KasseBaseManagement.FeldLostFocus(solmerexTextBox, KasseFeldArtEnum.Steuerschluessel);
+                e.Cancel = KasseBaseManagement.FeldLostFocus(solmerexTextBox, KasseFeldArtEnum.Numerisch);
                 if (!e.Cancel)
                 {
                     if (management.CheckSolmerexKtr(solmerexTextBox.Text, false, currentTeilBewegung.GegenkontoId, out var id, out var solmerexNummer, out var message))
@@ -401,7 +401,7 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
             }
             if (sender == ktrTextBox)
             {
-                e.Cancel = KasseBaseManagement.FeldLostFocus(ktrTextBox, KasseFeldArtEnum.Steuerschluessel);
+                e.Cancel = KasseBaseManagement.FeldLostFocus(ktrTextBox, KasseFeldArtEnum.Numerisch);
                 if (!e.Cancel)
                 {
                     if (management.CheckSolmerexKtr(ktrTextBox.Text, true, currentTeilBewegung.GegenkontoId, out var id, out var ktrNummer, out var message))
@@ -418,7 +418,7 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
 
             if (sender == textTextBox)
             {
-                if (!KasseBaseManagement.FeldLostFocus(textTextBox, KasseFeldArtEnum.Bewegungstext))
+                if (!KasseBaseManagement.FeldLostFocus(textTextBox, KasseFeldArtEnum.Text))
                 {
                     currentTeilBewegung.Bewegungstext = textTextBox.Text;
                     if (management.CheckShowDialogTextbausteine(currentTeilBewegung, bericht.Datum, textTextBox.Text, false, false, out var text))

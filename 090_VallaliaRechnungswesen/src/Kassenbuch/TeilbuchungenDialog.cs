@@ -425,7 +425,7 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
                             decimal b;
                             // The typed amount is only used if the field accepts losing focus and
                             // parses. Otherwise the Opos dialog gets a null amount.
-                            if (!KasseBaseManagement.FeldLostFocus(betragTextBox, KasseFeldArtEnum.Betrag) &&
+                            if (!KasseBaseManagement.FeldLostFocus(betragTextBox, KasseFeldArtEnum.Decimal) &&
                                 management.CheckBetrag(betragTextBox.Text, out b, out errMsg))
                             {
                                 betrag = b;
@@ -515,43 +515,43 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
         {
             if (sender == betragTextBox)
             {
-                KasseBaseManagement.FeldGotFocus(betragTextBox, KasseFeldArtEnum.Betrag);
+                KasseBaseManagement.FeldGotFocus(betragTextBox, KasseFeldArtEnum.Decimal);
             }
             else
             {
                 if (sender == stsTextBox)
                 {
-                    KasseBaseManagement.FeldGotFocus(stsTextBox, KasseFeldArtEnum.Steuerschluessel);
+                    KasseBaseManagement.FeldGotFocus(stsTextBox, KasseFeldArtEnum.Numerisch);
                 }
                 else
                 {
                     if (sender == kontoTextBox)
                     {
-                        KasseBaseManagement.FeldGotFocus(kontoTextBox, KasseFeldArtEnum.Buchungstext);
+                        KasseBaseManagement.FeldGotFocus(kontoTextBox, KasseFeldArtEnum.Text);
                     }
                     else
                     {
                         if (sender == oposTextBox)
                         {
-                            KasseBaseManagement.FeldGotFocus(oposTextBox, KasseFeldArtEnum.Buchungstext);
+                            KasseBaseManagement.FeldGotFocus(oposTextBox, KasseFeldArtEnum.Text);
                         }
                         else
                         {
                             if (sender == solmerexTextBox)
                             {
-                                KasseBaseManagement.FeldGotFocus(solmerexTextBox, KasseFeldArtEnum.Steuerschluessel);
+                                KasseBaseManagement.FeldGotFocus(solmerexTextBox, KasseFeldArtEnum.Numerisch);
                             }
                             else
                             {
                                 if (sender == ktrTextBox)
                                 {
-                                    KasseBaseManagement.FeldGotFocus(ktrTextBox, KasseFeldArtEnum.Steuerschluessel);
+                                    KasseBaseManagement.FeldGotFocus(ktrTextBox, KasseFeldArtEnum.Numerisch);
                                 }
                                 else
                                 {
                                     if (sender == textTextBox)
                                     {
-                                        KasseBaseManagement.FeldGotFocus(textTextBox, KasseFeldArtEnum.Buchungstext);
+                                        KasseBaseManagement.FeldGotFocus(textTextBox, KasseFeldArtEnum.Text);
                                     }
                                 }
                             }
@@ -570,7 +570,7 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
         {
             if (sender == betragTextBox)
             {
-                e.Cancel = KasseBaseManagement.FeldLostFocus(betragTextBox, KasseFeldArtEnum.Betrag);
+                e.Cancel = KasseBaseManagement.FeldLostFocus(betragTextBox, KasseFeldArtEnum.Decimal);
                 if (!e.Cancel)
                 {
                     decimal betrag;
@@ -591,7 +591,7 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
             {
                 if (sender == stsTextBox)
                 {
-                    e.Cancel = KasseBaseManagement.FeldLostFocus(stsTextBox, KasseFeldArtEnum.Steuerschluessel);
+                    e.Cancel = KasseBaseManagement.FeldLostFocus(stsTextBox, KasseFeldArtEnum.Numerisch);
                     if (!e.Cancel)
                     {
                         long stsId;
@@ -658,7 +658,7 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
                     {
                         if (sender == oposTextBox)
                         {
-                            e.Cancel = KasseBaseManagement.FeldLostFocus(oposTextBox, KasseFeldArtEnum.Buchungstext);
+                            e.Cancel = KasseBaseManagement.FeldLostFocus(oposTextBox, KasseFeldArtEnum.Text);
                             if (!e.Cancel)
                             {
                                 // Kein Opos-Check, werden je nach Länge anders interpretiert.
@@ -670,7 +670,7 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
                         {
                             if (sender == solmerexTextBox)
                             {
-                                e.Cancel = KasseBaseManagement.FeldLostFocus(solmerexTextBox, KasseFeldArtEnum.Steuerschluessel);
+                                e.Cancel = KasseBaseManagement.FeldLostFocus(solmerexTextBox, KasseFeldArtEnum.Numerisch);
                                 if (!e.Cancel)
                                 {
                                     long solmerexId;
@@ -694,7 +694,7 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
                             {
                                 if (sender == ktrTextBox)
                                 {
-                                    e.Cancel = KasseBaseManagement.FeldLostFocus(ktrTextBox, KasseFeldArtEnum.Steuerschluessel);
+                                    e.Cancel = KasseBaseManagement.FeldLostFocus(ktrTextBox, KasseFeldArtEnum.Numerisch);
                                     if (!e.Cancel)
                                     {
                                         long ktrId;
@@ -718,7 +718,7 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
                                 {
                                     if (sender == textTextBox)
                                     {
-                                        e.Cancel = KasseBaseManagement.FeldLostFocus(textTextBox, KasseFeldArtEnum.Buchungstext);
+                                        e.Cancel = KasseBaseManagement.FeldLostFocus(textTextBox, KasseFeldArtEnum.Text);
                                         if (!e.Cancel)
                                         {
                                             // The text is stored before the check because

@@ -76,7 +76,7 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
 
         private void Textbox_Enter( object sender, EventArgs e )
         {
-            KasseBaseManagement.FeldGotFocus( (TextBox) sender, KasseFeldArtEnum.Zahl );
+            KasseBaseManagement.FeldGotFocus( (TextBox) sender, KasseFeldArtEnum.NumerischNurPositiv );
         }
 
         private void TextBox_Validating( object sender, CancelEventArgs e )

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using Vallalia.Rechnungswesen.Kommentare.ViewModels;
 
 namespace Vallalia.Rechnungswesen.Kommentare {
     /// <summary>
