@@ -112,7 +112,7 @@ namespace Vallalia.Rechnungswesen.UStVA
             // Only monthly bookings are checked. Each saved Id among them and their parts must
             // occur once, because Add throws on a duplicate key. Id 0 is skipped because unsaved
             // bookings have no Id to look up.
-            foreach (var buchung in buchungen.Where(x => x.Typ == BuchungBilanzTypen.Monatsbuchung).Distinct())
+            foreach (var buchung in buchungen.Where(x => x.Typ == BuchungBilanzTypen.Finanzbuchhaltung).Distinct())
             {
                 foreach (var obj in Enumerable.Union(new BuchungBilanzBase[] { buchung }, buchung.Teilbuchungen))
                     if (obj.Id != 0)
