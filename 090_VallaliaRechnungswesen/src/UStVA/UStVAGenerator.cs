@@ -282,7 +282,7 @@ namespace Vallalia.Rechnungswesen.UStVA
         //
         public List<Steuerschluessel> CheckLoadSteuerschluessel(ArchivKennzeichnen archivKz)
         {
-            if (archivKz == ArchivKennzeichnen.UnBekannt)
+            if (archivKz == ArchivKennzeichnen.None)
                 throw new ArgumentException("Kein Archiv angegeben.", nameof(archivKz));
 
             // The load runs inside the lock, so concurrent callers wait even for other archive
