@@ -61,3 +61,5 @@ namespace Vallalia.Xbrl.Models.Definitions { }
 namespace VallaliaBasis.TileControl { }
 namespace vallalia.StandardDialogs { }
 namespace vallalia.common.ostools { }
+namespace Vallalia.WX.Help { }
+namespace Vallalia.ExportToXml.Anlage { }

@@ -376,14 +376,14 @@ namespace Vallalia.Bilanz.Auswertung2
         }
 
         /// <summary>
-        /// Returns the value type to load and treats Undefined as Tageswert. The default is written
-        /// back into WertArt, so after the first call WertArt itself no longer reads Undefined.
+        /// Returns the value type to load and treats None as Fibu (the current value). The default is written
+        /// back into WertArt, so after the first call WertArt itself no longer reads None.
         /// </summary>
         internal KontenwertArt UseableWertArt()
         {
-            if (this.WertArt == KontenwertArt.Undefined)
+            if (this.WertArt == KontenwertArt.None)
             {
-                this.WertArt = KontenwertArt.Tageswert;
+                this.WertArt = KontenwertArt.Fibu;
             }
 
             return this.WertArt;

@@ -2,13 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Vallalia;
-using AL = Vallalia.Rechnungswesen.Abschluss.Language.Language;
 using Vallalia.Schulden;
 using Vallalia.Geldanlagen;
 using Vallalia.Anlag;
 using Vallalia.ExportToXml.Anlage;
 using Vallalia.Rechnungswesen.Xbrl;
-using Haushaltsmittel = Vallalia.Datenlieferant.HaushaltsmittelBase;
 using Vallalia.Rechnungswesen.Buchen;
 
 namespace Vallalia.Rechnungswesen {

@@ -605,19 +605,19 @@ namespace Vallalia.Rechnungswesen {
 				// Values of GliederungWertUebernahmeKonten that are not listed leave
 				// KontenwertByHgb at the default of Kontenwert.
 				switch(kontenwertByHgb) {
-					case GliederungWertUebernahmeKonten.EBWert:
+					case GliederungWertUebernahmeKonten.SaldoMitEB:
 						this.KontenwertByHgb = Kontenwert.SaldoMitEB;
 						break;
-					case GliederungWertUebernahmeKonten.LaufendWert:
+					case GliederungWertUebernahmeKonten.SaldoOhneEB:
 						this.KontenwertByHgb = Kontenwert.SaldoOhneEB;
 						break;
-					case GliederungWertUebernahmeKonten.JvzWertSoll:
+					case GliederungWertUebernahmeKonten.JVZSoll:
 						this.KontenwertByHgb = Kontenwert.JvzSoll;
 						break;
-					case GliederungWertUebernahmeKonten.JvzWertHaben:
+					case GliederungWertUebernahmeKonten.JVZHaben:
 						this.KontenwertByHgb = Kontenwert.JvzHaben;
 						break;
-					case GliederungWertUebernahmeKonten.EBKonto:
+					case GliederungWertUebernahmeKonten.EB:
 						this.KontenwertByHgb = Kontenwert.EB;
 						break;
 				}

@@ -205,7 +205,7 @@ public partial class GliederungCalculator : IDisposable
                     continue;
                 }
 
-                XbrlPositionwert? pw = WerteListe.FindPositionswert(xbrlPosition: pos);
+                XbrlPositionwert? pw = WerteListe.FindPositionswert(position: pos);
                 if (pw == null)
                 {
                     continue;

@@ -356,7 +356,7 @@ namespace Vallalia.Rechnungswesen
             private readonly Dictionary<CalcZeitraumKey, decimal?> xbrlWerte;
 
             internal XbrlKapitalfehlbetrag(Gliederungswerte gliederungswerte, XbrlPosition xbrlPosition, string bezeichnung, Dictionary<CalcZeitraum, decimal?> werte, bool fromVerbund)
-                : base(gliederungswerte, parent: null, werte: werte.Select(x => (key: x.Key, value: x.Value ?? decimal.Zero)).ToDictionary(x => x.key, x => x.value), fromVerbund)
+                : base(gliederungswerte, position: null, werte: werte.Select(x => (key: x.Key, value: x.Value ?? decimal.Zero)).ToDictionary(x => x.key, x => x.value), fromVerbund)
             {
                 XbrlPosition = xbrlPosition;
 
@@ -458,7 +458,7 @@ namespace Vallalia.Rechnungswesen
 			private readonly List<Positionkontenwert43Sonstige> konten;
 
 			internal Positionwert43Sonstige(Gliederungswerte gliederungswerte, Dictionary<CalcZeitraum, decimal> werte)
-				: base(gliederungswerte, parent: null, werte: werte, fromVerbund: false)
+				: base(gliederungswerte, position: null, werte: werte, fromVerbund: false)
 			{
 				konten = new List<Positionkontenwert43Sonstige>();
 			}
@@ -566,7 +566,7 @@ namespace Vallalia.Rechnungswesen
 			/// field, so base-level parent navigation does not reach the group.
 			/// </summary>
 			internal Positionkontenwert43Sonstige(Gliederungswerte gliederungswerte, Konto konto, Dictionary<CalcZeitraum, decimal> werte, Positionwert43Sonstige parent)
-				: base(gliederungswerte, parent: null, werte: werte, fromVerbund: false)
+				: base(gliederungswerte, position: null, werte: werte, fromVerbund: false)
 			{
 				this.konto = konto;
 				this.parent = parent;

@@ -82,7 +82,7 @@ namespace Vallalia.Rechnungswesen
 				throw new ArgumentNullException("managerPool");
 			}
 			CancellationToken.ThrowIfCancellationRequested();
-			if (!managerPool.GetManager<MandantManager>().LoadMandantDict<Mandant>(new long[1] { mandantId }, CancellationToken).TryGetValue(mandantId, out var value))
+			if (!managerPool.GetManager<MandantManager>().LoadMandantDict<Mandant>(new long[1] { mandantId }).TryGetValue(mandantId, out var value))
 			{
 				value = null;
 			}
@@ -331,7 +331,7 @@ namespace Vallalia.Rechnungswesen
 			// Depreciation data is skipped for cost center and cost unit outlines.
 			if (AfaLoadingState != AfaLoadingStates.Disable && gliederung.Typ != Gliederungstyp.Kostenstellen && gliederung.Typ != Gliederungstyp.Kostenträger)
 			{
-				afaPositionen.Add(mandantPgId, LoadMandantAfA(managerPool, mandantPgId, isKonsoMandant: false, stichtag));
+				afaPositionen.Add(mandantPgId, LoadMandantAfA(managerPool, mandantPgId, konsolidiert: false, stichtag));
 				if (AfaLoadingState == AfaLoadingStates.Konsolidierung)
 				{
 					foreach (long item in gliederungswerte.AfaLoadingKonsoMandantIds)
@@ -341,7 +341,7 @@ namespace Vallalia.Rechnungswesen
 						if (!afaPositionen.ContainsKey(item))
 						{
 							CheckLoadSachkontenMandant(managerPool, item, stichtag);
-							afaPositionen.Add(item, LoadMandantAfA(managerPool, item, isKonsoMandant: true, stichtag));
+							afaPositionen.Add(item, LoadMandantAfA(managerPool, item, konsolidiert: true, stichtag));
 						}
 					}
 				}
@@ -369,9 +369,9 @@ namespace Vallalia.Rechnungswesen
 				}
 				// The linked outline is evaluated on the same date as the main outline.
 				verbundGliederung.Auswertungsdatum = gliederung.Auswertungsdatum;
-				AddPositionswerte(managerPool, gliederungswerte, verbundGliederung, kontenplan, isVerbundGl: true, afaPositionen);
+				AddPositionswerte(managerPool, gliederungswerte, verbundGliederung, kontenplan, fromVerbund: true, afaPositionen);
 			}
-			AddPositionswerte(managerPool, gliederungswerte, gliederung, kontenplan, isVerbundGl: false, afaPositionen);
+			AddPositionswerte(managerPool, gliederungswerte, gliederung, kontenplan, fromVerbund: false, afaPositionen);
 			foreach (GliederungVerbund item3 in gliederung.Verbund)
 			{
 				if (item3.OnTop || !item3.IsValidVerbund)
@@ -390,7 +390,7 @@ namespace Vallalia.Rechnungswesen
 					gliederung.ChangedVerbund = changedVerbund2;
 				}
 				verbundGliederung2.Auswertungsdatum = gliederung.Auswertungsdatum;
-				AddPositionswerte(managerPool, gliederungswerte, verbundGliederung2, kontenplan, isVerbundGl: true, afaPositionen);
+				AddPositionswerte(managerPool, gliederungswerte, verbundGliederung2, kontenplan, fromVerbund: true, afaPositionen);
 			}
 			return gliederungswerte;
 		}

@@ -171,7 +171,7 @@ namespace Vallalia.Rechnungswesen
         if (this.kontenwerteByZeitraum.TryGetValue(gw.ZeitraumList[index], out zeitraumWerte) && zeitraumWerte.TryGetValue(ck.Konto.Id, out kontenwertSumme))
           summen.Add(gw.ZeitraumList[index], kontenwertSumme);
       }
-      Positionkontenwert positionkontenwert = new Positionkontenwert(gw, gp, ck.Konto, werte, fromVerbund, this.Vorzeichenwechsel(ck), ck.WechselKonto == WechselkontoStatus.Wechselkonto, summen);
+      Positionkontenwert positionkontenwert = new Positionkontenwert(gw, gp, ck.Konto, werte, fromVerbund, Vorzeichenwechsel(ck), ck.WechselKonto == WechselkontoStatus.Wechselkonto, summen);
       // Asset values are added only for accounts without a consolidation mandant, or while Afa
       // data is loaded for consolidation.
       if (ck.KonsMandantId == 0L || this.AfaLoadingState == AfaLoadingStates.Konsolidierung)
@@ -223,7 +223,7 @@ namespace Vallalia.Rechnungswesen
       Dictionary<CalcZeitraum, Dictionary<PersonenkontoSimple, Decimal>> personenkontenWerte;
       if (this.GetPersonenSammelkonten(gw.Stichtag, gw.ZeitraumList, ck.Konto, gp.Bereich, GliederungCalculator.ConvertToKontenwert(gp.CurrentDaten.WertUebernahmeKonten), new bool?(ck.WechselKonto == WechselkontoStatus.Wechselkonto), out personenkonten, out personenkontenWerte))
       {
-        bool vorzeichenWechsel = this.Vorzeichenwechsel(ck);
+        bool vorzeichenWechsel = Vorzeichenwechsel(ck);
         // Sorted with KontenSimpleComparer so personal accounts appear in a fixed order rather
         // than HashSet order.
         foreach (PersonenkontoSimple personenkontoSimple in personenkonten.OrderBy<PersonenkontoSimple, PersonenkontoSimple>(x => x, new KontenSimpleComparer<PersonenkontoSimple>()))
@@ -619,13 +619,13 @@ namespace Vallalia.Rechnungswesen
     {
       switch (uebnKto)
       {
-        case GliederungWertUebernahmeKonten.Saldo_mit_EB:
+        case GliederungWertUebernahmeKonten.SaldoMitEB:
           return Kontenwert.SaldoMitEB;
-        case GliederungWertUebernahmeKonten.Saldo_ohne_EB:
+        case GliederungWertUebernahmeKonten.SaldoOhneEB:
           return Kontenwert.SaldoOhneEB;
-        case GliederungWertUebernahmeKonten.JVZ_Soll:
+        case GliederungWertUebernahmeKonten.JVZSoll:
           return Kontenwert.JvzSoll;
-        case GliederungWertUebernahmeKonten.JVZ_Haben:
+        case GliederungWertUebernahmeKonten.JVZHaben:
           return Kontenwert.JvzHaben;
         case GliederungWertUebernahmeKonten.EB:
           return Kontenwert.EB;

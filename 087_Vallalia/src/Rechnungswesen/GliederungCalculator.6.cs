@@ -119,7 +119,7 @@ namespace Vallalia.Rechnungswesen
       // it is. Without one, the figure is recomputed from the section totals.
       foreach (var pW in pPW)
       {
-        if (pW.IsVisibleBy(new[] { zeitraum }))
+        if (pW.IsVisibleBy(new[] { zeitraum }, null))
         {
           if (pW.Position.CurrentDaten.Positionstyp == GliederungPositionstyp.SummeGewinnVerlust)
           {
@@ -239,7 +239,7 @@ namespace Vallalia.Rechnungswesen
         if (Gliederung.IsPositionGewinnkorrektur(pW.Position, onlyVisible: true))
         {
           // Visibility in either of the two balance types is enough to include the position.
-          if (pW.IsVisibleBy(new[] { zeitraumSteuerbilanz }) || pW.IsVisibleBy(new[] { zeitraumHandelsbilanz }))
+          if (pW.IsVisibleBy(new[] { zeitraumSteuerbilanz }, null) || pW.IsVisibleBy(new[] { zeitraumHandelsbilanz }, null))
           {
             foreach (var pwK in pW.Konten)
             {

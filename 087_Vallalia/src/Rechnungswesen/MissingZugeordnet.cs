@@ -49,7 +49,7 @@ namespace Vallalia.Rechnungswesen
         public long KontoNr
         {
             // Requires vbKonto to be set; unlike the descriptions, there is no empty fallback.
-            get { return vbKonto.Nummer; }
+            get { return (long)vbKonto.Nummer; }
         }
 
         public string Bezeichnung

@@ -554,10 +554,10 @@ namespace Vallalia.Rechnungswesen
 				konto.CurrentDaten.BezeichnungJAB = BalanceIndex.ConvertBezeichnung(mz.VbKonto.BezeichnungBilanz);
 				konto.CurrentDaten.BezeichnungFremd = BalanceIndex.ConvertBezeichnung(mz.VbKonto.FremdBezeichnungFibu);
 				konto.CurrentDaten.BezeichnungFremdJAB = BalanceIndex.ConvertBezeichnung(mz.VbKonto.FremdBezeichnungBilanz);
-				// With no legacy assignment, the value is Kontenzuordnung.None. Otherwise the
+				// With no legacy assignment, the value is Kontenzuordnung.Undefiniert. Otherwise the
 				// legacy value is cast directly to the enum.
-				konto.CurrentDaten.BilanzGuv = mz.VbKonto.KontoZuordnungOrg != null ? (Kontenzuordnung)mz.VbKonto.KontoZuordnungOrg.ZuordnungPg : Kontenzuordnung.None;
-				konto.CurrentDaten.BilanzGuv43 = mz.VbKonto.KontoZuordnungOrg43 != null ? (Kontenzuordnung)mz.VbKonto.KontoZuordnungOrg43.ZuordnungPg : Kontenzuordnung.None;
+				konto.CurrentDaten.BilanzGuv = mz.VbKonto.KontoZuordnungOrg != null ? (Kontenzuordnung)mz.VbKonto.KontoZuordnungOrg.ZuordnungPg : Kontenzuordnung.Undefiniert;
+				konto.CurrentDaten.BilanzGuv43 = mz.VbKonto.KontoZuordnungOrg43 != null ? (Kontenzuordnung)mz.VbKonto.KontoZuordnungOrg43.ZuordnungPg : Kontenzuordnung.Undefiniert;
 				konto.CurrentDaten.Jahreswechsel = mz.VbKonto.Jahreswechsel;
 				konto.CurrentDaten.Privatkonto = mz.VbKonto.Privatkonto;
 				konto.CurrentDaten.Steuerbereich = mz.VbKonto.Steuerbereich;

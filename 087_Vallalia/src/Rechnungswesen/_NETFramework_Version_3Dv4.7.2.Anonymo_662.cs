@@ -38,14 +38,12 @@ using Vallalia.Rechnungswesen.Uebersetzung;
 using Vallalia.Rechnungswesen.Vorperioden;
 using Vallalia.Rechnungswesen.Xbrl;
 using Vallalia.Rechnungswesen.Xbrl.Hgb;
-using Vallalia.Rechnungswesen.Xbrl.Hgb.Konfiguration.Einstellungen;
 using Vallalia.Rechnungswesen.Xbrl.Hgb.Win.Datenpruefung;
 using Vallalia.Rechnungswesen.Xbrl.Hgb.Win.Etax;
 using Vallalia.Rechnungswesen.Xbrl.Hgb.Win.Negativvorzeichen;
 using Vallalia.Rechnungswesen.Xbrl.XbrlRechLoeschung;
 using Vallalia.Rechnungswesen.Xbrl.XbrlUebernahme;
 using DrariRia;
-using DrariRia.Common;
 using DrariRia.DataServices;
 using DrariRia.Hmdm;
 using Vallalia.Xbrl;
@@ -56,8 +54,6 @@ using vallalia.rechnungswesen.lib;
 using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;
 using SpreadsheetGear;
-using Vallalia.Rechnungswesen.Xbrl.Gliederung;
-using Vallalia.Rechnungswesen.Xbrl.Konten;
 using Vallalia.Rechnungswesen.Xbrl.Sonderbilanzen;
 
 namespace Vallalia.Rechnungswesen
