@@ -530,7 +530,7 @@ namespace Vallalia.Bilanz.Auswertung2
                 // Prüfung ob die Davon Positionen hinzugefügt werden müssen.
                 else if (pkt != null
                     && einst.DavonPosition
-                    && pw.Position.CurrentDaten.DavonPosition != GliederungJahresansicht.Keine)
+                    && pw.Position.CurrentDaten.DavonPosition != GliederungJahresansicht.None)
                 {
                     Sachkonto kto = pkt.Konto as Sachkonto;
                     if (kto != null

@@ -494,7 +494,7 @@ namespace Vallalia.Bilanz.Auswertung2
         {
             // Returns true only when this row has the highest numbering level in its half of the
             // report (balance sheet or profit and loss) and at least two different levels occur
-            // there. Positions with GliederungNumerierung.Keine are ignored.
+            // there. Positions with GliederungNumerierung.None are ignored.
             int diff = (int)this.OriginalNummerierung;
             bool useDiff = true;
             BilanzBereich relevantBereich = (this.BilanzBereich == BilanzBereich.Aktiva || this.BilanzBereich == BilanzBereich.Passiva)
@@ -503,7 +503,7 @@ namespace Vallalia.Bilanz.Auswertung2
             var positions = auswertung.GetBilanzBereich(relevantBereich);
             foreach (var pos in positions)
             {
-                if (pos.OriginalNummerierung != GliederungNumerierung.Keine)
+                if (pos.OriginalNummerierung != GliederungNumerierung.None)
                 {
                     if ((int)pos.OriginalNummerierung > diff)
                         diff = (int)pos.OriginalNummerierung;

@@ -345,12 +345,12 @@ namespace Vallalia.Import
                 if (konsoMandWirtschJahr != null && konsoMandWirtschJahr.Kontenplan != null)
                 {
                     foreach (var debRef in sachkontenKonso[konsoMandant.Id].FindKontenByFunktion(
-                        Kontenfunktionen.Debitoren, konsoMandWirtschJahr.Kontenplan.Nummer))
+                        Kontenfunktionen.Debitoren_Sammelkonto, konsoMandWirtschJahr.Kontenplan.Nummer))
                     {
                         bebuchteKonten.Add(debRef.Id);
                     }
                     foreach (var kredRef in sachkontenKonso[konsoMandant.Id].FindKontenByFunktion(
-                        Kontenfunktionen.Kreditoren, konsoMandWirtschJahr.Kontenplan.Nummer))
+                        Kontenfunktionen.Kreditoren_Sammelkonto, konsoMandWirtschJahr.Kontenplan.Nummer))
                     {
                         bebuchteKonten.Add(kredRef.Id);
                     }
@@ -358,12 +358,12 @@ namespace Vallalia.Import
                 else
                 {
                     foreach (var debRef in sachkontenKonso[konsoMandant.Id].FindKontenByFunktion(
-                        Kontenfunktionen.Debitoren, wirtschaftsjahr.Kontenplan.Nummer))
+                        Kontenfunktionen.Debitoren_Sammelkonto, wirtschaftsjahr.Kontenplan.Nummer))
                     {
                         bebuchteKonten.Add(debRef.Id);
                     }
                     foreach (var kredRef in sachkontenKonso[konsoMandant.Id].FindKontenByFunktion(
-                        Kontenfunktionen.Kreditoren, wirtschaftsjahr.Kontenplan.Nummer))
+                        Kontenfunktionen.Kreditoren_Sammelkonto, wirtschaftsjahr.Kontenplan.Nummer))
                     {
                         bebuchteKonten.Add(kredRef.Id);
                     }
@@ -1360,7 +1360,7 @@ namespace Vallalia.Import
             Konto destKonto, BuchungBilanzTypen typ, DateTime jvzBelegdatum, DateTime ebBelegdatum)
         {
             // Sachkonten Debitoren und Kreditoren komplett ignorieren
-            if (!keinePersonenkontenUebernehmen && destKonto is Sachkonto skDest && (skDest.Funktion == Kontenfunktionen.Debitoren || skDest.Funktion == Kontenfunktionen.Kreditoren))
+            if (!keinePersonenkontenUebernehmen && destKonto is Sachkonto skDest && (skDest.Funktion == Kontenfunktionen.Debitoren_Sammelkonto || skDest.Funktion == Kontenfunktionen.Kreditoren_Sammelkonto))
             {
                 // When person accounts are imported, balances on ledger accounts with debtor or
                 // creditor function produce no postings. The person-account postings carry the

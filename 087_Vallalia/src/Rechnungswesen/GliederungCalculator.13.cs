@@ -386,7 +386,7 @@ namespace Vallalia.Rechnungswesen
                 {
                     hasFormel = false;
                     formelUebernahmeInSumme = false;
-                    formelAnzeigenWieSum = BooleanDefaultable.None;
+                    formelAnzeigenWieSum = BooleanDefaultable.Default;
                 }
                 else
                 {

@@ -509,7 +509,7 @@ public partial class GliederungCalculator : IDisposable
                 {
                     // For the federal gazette one explicit "no" on any linked HGB position
                     // suppresses all "of which" amounts of this position.
-                    if (this.XbrlPosition.Positionen.Any(x => x.CurrentDaten.BundesanzeigerDavonPos == BooleanDefaultable.Nein))
+                    if (this.XbrlPosition.Positionen.Any(x => x.CurrentDaten.BundesanzeigerDavonPos == BooleanDefaultable.False))
                     {
                         return list;
                     }
@@ -519,7 +519,7 @@ public partial class GliederungCalculator : IDisposable
                 // Bit 0x01 of the "of which" setting enables collection; for the gazette an
                 // explicit "yes" enables it as well.
                 if (this.XbrlPosition.Positionen.Any(x => ((int)x.CurrentDaten.DavonPosition & 0x01) != 0)
-                    || (fuerBundesanzeiger && this.XbrlPosition.Positionen.Any(x => x.CurrentDaten.BundesanzeigerDavonPos == BooleanDefaultable.Ja))
+                    || (fuerBundesanzeiger && this.XbrlPosition.Positionen.Any(x => x.CurrentDaten.BundesanzeigerDavonPos == BooleanDefaultable.True))
                     )
                 {
                     foreach (XbrlPositionkontenwert kontWert in this.Konten)
@@ -534,12 +534,12 @@ public partial class GliederungCalculator : IDisposable
                             // Entries flagged for the BilRUG outline apply only to BilRUG
                             // outlines, entries flagged "no" only to others; default entries apply
                             // to both.
-                            if (ds.BilRUG == BooleanDefaultable.Ja && !this.XbrlPosition.ParentList.Gliederung.IsBilRUG)
+                            if (ds.BilRUG == BooleanDefaultable.True && !this.XbrlPosition.ParentList.Gliederung.IsBilRUG)
                             {
                                 continue;
                             }
 
-                            if (ds.BilRUG == BooleanDefaultable.Nein && this.XbrlPosition.ParentList.Gliederung.IsBilRUG)
+                            if (ds.BilRUG == BooleanDefaultable.False && this.XbrlPosition.ParentList.Gliederung.IsBilRUG)
                             {
                                 continue;
                             }
@@ -639,7 +639,7 @@ public partial class GliederungCalculator : IDisposable
         IPositionwert? IPositionwert.Parent => Parent;
 
         /// <inheritdoc cref="IPositionwert.PositionNumerierung" />
-        GliederungNumerierung IPositionwert.PositionNumerierung => XbrlPosition?.Positionen?.FirstOrDefault(x => x.CurrentDaten?.Numerierung != GliederungNumerierung.Keine)?.CurrentDaten?.Numerierung ?? GliederungNumerierung.Keine;
+        GliederungNumerierung IPositionwert.PositionNumerierung => XbrlPosition?.Positionen?.FirstOrDefault(x => x.CurrentDaten?.Numerierung != GliederungNumerierung.None)?.CurrentDaten?.Numerierung ?? GliederungNumerierung.None;
 
         /// <inheritdoc cref="IPositionwert.PositionTyp" />
         GliederungPositionstyp IPositionwert.PositionTyp
@@ -731,7 +731,7 @@ public partial class GliederungCalculator : IDisposable
         bool IPositionwert.IsPositionSummenzeile => Gliederung.IsPositionstypSummenzeile(((IPositionwert)this).PositionTyp);
 
         /// <inheritdoc cref="IPositionwert.PositionDavonPosition" />
-        GliederungJahresansicht IPositionwert.PositionDavonPosition => XbrlPosition?.Positionen?.FirstOrDefault(x => x.CurrentDaten?.DavonPosition != GliederungJahresansicht.Keine)?.CurrentDaten?.DavonPosition ?? GliederungJahresansicht.Keine;
+        GliederungJahresansicht IPositionwert.PositionDavonPosition => XbrlPosition?.Positionen?.FirstOrDefault(x => x.CurrentDaten?.DavonPosition != GliederungJahresansicht.None)?.CurrentDaten?.DavonPosition ?? GliederungJahresansicht.None;
 
         /// <inheritdoc cref="IPositionwert.FontStyle" />
         System.Drawing.FontStyle IPositionwert.FontStyle => XbrlPosition?.Positionen?.FirstOrDefault()?.CurrentDaten?.FontStyle ?? System.Drawing.FontStyle.Regular;
@@ -815,7 +815,7 @@ public partial class GliederungCalculator : IDisposable
         GliederungBereich? IPositionwert.Bereich => hgbPos?.Bereich;
 
         /// <inheritdoc cref="IPositionwert.PositionNumerierung" />
-        GliederungNumerierung IPositionwert.PositionNumerierung => hgbPos?.CurrentDaten?.Numerierung ?? GliederungNumerierung.Keine;
+        GliederungNumerierung IPositionwert.PositionNumerierung => hgbPos?.CurrentDaten?.Numerierung ?? GliederungNumerierung.None;
 
         /// <inheritdoc cref="IPositionwert.PositionTyp" />
         GliederungPositionstyp IPositionwert.PositionTyp => hgbPos?.CurrentDaten?.Positionstyp ?? GliederungPositionstyp.Keine;
@@ -828,7 +828,7 @@ public partial class GliederungCalculator : IDisposable
 
 
         /// <inheritdoc cref="IPositionwert.PositionDavonPosition" />
-        GliederungJahresansicht IPositionwert.PositionDavonPosition => hgbPos?.CurrentDaten?.DavonPosition ?? GliederungJahresansicht.Keine;
+        GliederungJahresansicht IPositionwert.PositionDavonPosition => hgbPos?.CurrentDaten?.DavonPosition ?? GliederungJahresansicht.None;
 
         /// <inheritdoc cref="IPositionwert.FontStyle" />
         System.Drawing.FontStyle IPositionwert.FontStyle => hgbPos?.CurrentDaten?.FontStyle ?? System.Drawing.FontStyle.Regular;

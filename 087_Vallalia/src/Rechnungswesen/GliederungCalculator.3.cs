@@ -351,7 +351,7 @@ namespace Vallalia.Rechnungswesen
             if (gw.ListenTyp == GliederungCalculator.GliederungswerteListenTypen.Prueffelder)
                 list = Vallalia.Rechnungswesen.Gliederung.SortPrueffelder(list).ToList();
             else if (gw.ListenTyp == GliederungCalculator.GliederungswerteListenTypen.Anlagespiegel)
-                list = Vallalia.Rechnungswesen.Gliederung.SortZusatzauswertung(list, GliederungZusatzauswertung.Anlagegitter).ToList();
+                list = Vallalia.Rechnungswesen.Gliederung.SortZusatzauswertung(list, GliederungZusatzauswertung.Anlagenspiegel).ToList();
 
             var dicSections = new Dictionary<GliederungBereich, object>()
             {

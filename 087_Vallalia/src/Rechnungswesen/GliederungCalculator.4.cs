@@ -271,7 +271,7 @@ namespace Vallalia.Rechnungswesen
         betrachtung = new BetrachtungBilanz?(BetrachtungBilanz.Bilanz);
         Wirtschaftsjahr konsWirtschaftsjahr;
         // Years with a cash-basis result (EinnahmenUeberschussRechnung) use the tax balance sheet.
-        if (wirtschaftsjahr != null && wirtschaftsjahr.Gewinnermittlung == RechtsformGewinnermittlung.EinnahmenUeberschussRechnung)
+        if (wirtschaftsjahr != null && wirtschaftsjahr.Gewinnermittlung == RechtsformGewinnermittlung.Para4Abs3)
           betrachtung = new BetrachtungBilanz?(BetrachtungBilanz.Steuerbilanz);
         if (afaKonsMandId > 0L)
         {
@@ -350,7 +350,7 @@ namespace Vallalia.Rechnungswesen
         return false;
       }
       Sachkonto sachkonto = konto as Sachkonto;
-      if (sachkonto == null || sachkonto.Funktion != Kontenfunktionen.Debitoren && sachkonto.Funktion != Kontenfunktionen.Kreditoren)
+      if (sachkonto == null || sachkonto.Funktion != Kontenfunktionen.Debitoren_Sammelkonto && sachkonto.Funktion != Kontenfunktionen.Kreditoren_Sammelkonto)
       {
         personenkonten = null;
         personenkontenWerte = null;
@@ -402,7 +402,7 @@ namespace Vallalia.Rechnungswesen
               {
                 long sammelKontoId = 0;
                 List<PersonenkontoSimple> kontenListe = null;
-                if (sachkonto.Funktion == Kontenfunktionen.Debitoren)
+                if (sachkonto.Funktion == Kontenfunktionen.Debitoren_Sammelkonto)
                 {
                   Dictionary<DateTime, PersonenkontoSimpleList> debitorenByStichtag;
                   PersonenkontoSimpleList debitoren;
@@ -413,7 +413,7 @@ namespace Vallalia.Rechnungswesen
                   }
                   sammelKontoId = wj.SammelDebitorenId;
                 }
-                else if (sachkonto.Funktion == Kontenfunktionen.Kreditoren)
+                else if (sachkonto.Funktion == Kontenfunktionen.Kreditoren_Sammelkonto)
                 {
                   Dictionary<DateTime, PersonenkontoSimpleList> kreditorenByStichtag;
                   PersonenkontoSimpleList kreditoren;
@@ -474,7 +474,7 @@ namespace Vallalia.Rechnungswesen
                         }
                         if (wert.HasValue)
                         {
-                          if (sachkonto.Funktion == Kontenfunktionen.Debitoren)
+                          if (sachkonto.Funktion == Kontenfunktionen.Debitoren_Sammelkonto)
                           {
                             // When isWechselKonto is null or true, each personal account shows
                             // only on the side its sign fits: a negative balance is dropped on
@@ -483,7 +483,7 @@ namespace Vallalia.Rechnungswesen
                             if ((!isWechselKonto.HasValue || isWechselKonto.Value) && (bereich == GliederungBereich.Aktiv && wert.Value < Decimal.Zero || bereich == GliederungBereich.Passiv && wert.Value > Decimal.Zero))
                               wert = new Decimal?();
                           }
-                          else if (sachkonto.Funktion == Kontenfunktionen.Kreditoren)
+                          else if (sachkonto.Funktion == Kontenfunktionen.Kreditoren_Sammelkonto)
                           {
                             if ((!isWechselKonto.HasValue || isWechselKonto.Value) && (bereich == GliederungBereich.Aktiv && wert.Value < Decimal.Zero || bereich == GliederungBereich.Passiv && wert.Value > Decimal.Zero))
                               wert = new Decimal?();

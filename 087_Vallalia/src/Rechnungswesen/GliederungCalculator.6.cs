@@ -153,8 +153,8 @@ namespace Vallalia.Rechnungswesen
             if (wjCurr == null)
                 return decimal.Zero;
 
-            var zeitraumSBCurr = new CalcZeitraum(wjCurr.Beginndatum, endeDatum, KontenwertArt.Steuerbilanz);
-            var zeitraumHBCurr = new CalcZeitraum(wjCurr.Beginndatum, endeDatum, KontenwertArt.Handelsbilanz);
+            var zeitraumSBCurr = new CalcZeitraum(wjCurr.Beginndatum, endeDatum, KontenwertArt.BilanzST);
+            var zeitraumHBCurr = new CalcZeitraum(wjCurr.Beginndatum, endeDatum, KontenwertArt.Bilanz);
             var werteWork = werte;
             // Positions are recomputed only when neither SB nor HB is present, so werte must hold
             // both or neither. If only one is present, GetGewinnkorrekturInternal throws.
@@ -183,8 +183,8 @@ namespace Vallalia.Rechnungswesen
             var aktivaBef = decimal.Zero; var passivaBef = decimal.Zero;
             if (wjBef != null)
             {
-                var zeitraumSBBef = new CalcZeitraum(wjBef.Beginndatum, wjBef.Endedatum, KontenwertArt.Steuerbilanz);
-                var zeitraumHBBef = new CalcZeitraum(wjBef.Beginndatum, wjBef.Endedatum, KontenwertArt.Handelsbilanz);
+                var zeitraumSBBef = new CalcZeitraum(wjBef.Beginndatum, wjBef.Endedatum, KontenwertArt.BilanzST);
+                var zeitraumHBBef = new CalcZeitraum(wjBef.Beginndatum, wjBef.Endedatum, KontenwertArt.Bilanz);
                 werteWork = werte;
                 if (!werteWork.ZeitraumList.Contains(zeitraumSBBef) && !werteWork.ZeitraumList.Contains(zeitraumHBBef))
                 {
@@ -222,9 +222,9 @@ namespace Vallalia.Rechnungswesen
       if (!zeitraumHandelsbilanz.IsValid)
         throw new ArgumentException("Ungültigen HB Zeitraum angegeben.", "zeitraumHandelsbilanz");
 
-      if (zeitraumSteuerbilanz.WertArt != KontenwertArt.Steuerbilanz)
+      if (zeitraumSteuerbilanz.WertArt != KontenwertArt.BilanzST)
         throw new ArgumentException("SB Zeitraum ist nicht als SB deklariert.", "zeitraumSteuerbilanz");
-      if (zeitraumHandelsbilanz.WertArt != KontenwertArt.Handelsbilanz)
+      if (zeitraumHandelsbilanz.WertArt != KontenwertArt.Bilanz)
         throw new ArgumentException("HB Zeitraum ist nicht als HB deklariert.", "zeitraumHandelsbilanz");
       if (!werte.ZeitraumList.Contains(zeitraumSteuerbilanz))
         throw new InvalidOperationException("Der angegebene SB Zeitraum wurde nicht in der Werte Auflistung gefunden.");

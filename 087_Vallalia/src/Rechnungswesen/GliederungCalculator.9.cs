@@ -211,7 +211,7 @@ namespace Vallalia.Rechnungswesen
                 // Accounts with no number in this chart are not part of it and are never reported.
                 if (!string.IsNullOrEmpty(konto.GetKontonummer(kontenplan.Nummer)))
                 {
-                    if (abschlussart != Abschlussarten.NichtDefiniert)
+                    if (abschlussart != Abschlussarten.undefiniert)
                     {
                         // nur prüfen, wenn die Steuerung des Kontos zur Kontenprüfung der Gliederung passt
                         Kontenzuordnung steu = abschlussart == Abschlussarten.Bilanz ? konto.CurrentDaten.BilanzGuv : konto.CurrentDaten.BilanzGuv43;
@@ -397,7 +397,7 @@ namespace Vallalia.Rechnungswesen
                     // In the income statement, an account on several lines in different areas is
                     // allowed. Any area holding exactly one of its positions drops out of the
                     // list, so only repeats within the same area remain.
-                    if (gliederung.Abschlussart == Abschlussarten.GuV)
+                    if (gliederung.Abschlussart == Abschlussarten.Guv)
                     {   // in der GuV können auch Doppel-Zuordnungen erwünscht sein: 
                         // 1. Aufwand UND Ertrag bei OCI-Konten
                         // 2. Aufwand bei Konten im ordentlichen Ergebnis UND bei Steuern (die Position HGB ordentliches Ergebnis ist steuerungsrelevant)

@@ -855,7 +855,7 @@ namespace Vallalia.Rechnungswesen
                                         // Handelsbilanz values, even when the Steuerbilanz
                                         // structure was chosen above.
                                         var zeitraum = new GliederungCalculator.CalcZeitraum(WjBeginn, WjEnde,
-                                                            bewegungTyp == BuchungBilanzTypen.Steuerbilanz ? KontenwertArt.Steuerbilanz : KontenwertArt.Handelsbilanz);
+                                                            bewegungTyp == BuchungBilanzTypen.Steuerbilanz ? KontenwertArt.BilanzST : KontenwertArt.Bilanz);
                                         // The calculator must be loaded for this period before
                                         // GetWert or GetGewinnVerlust is called.
                                         calculator.Load(zeitraum, WjEnde);

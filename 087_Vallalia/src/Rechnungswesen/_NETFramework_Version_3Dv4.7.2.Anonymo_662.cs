@@ -408,13 +408,13 @@ namespace Vallalia.Rechnungswesen
 				Dictionary<int, DavonPositionen> dictionary = new Dictionary<int, DavonPositionen>();
 				if (Konten.Count > 0 || Kapitalfehlbetrag != null)
 				{
-					if (fuerBundesanzeiger && Position.CurrentDaten.BundesanzeigerDavonPos == BooleanDefaultable.Nein)
+					if (fuerBundesanzeiger && Position.CurrentDaten.BundesanzeigerDavonPos == BooleanDefaultable.False)
 					{
 						return result;
 					}
 					// Bit 1 of DavonPosition enables the split. For the Bundesanzeiger, Ja forces
 					// the split and Nein (checked above) suppresses it.
-					if (((int)Position.CurrentDaten.DavonPosition & 1) != 0 || (fuerBundesanzeiger && Position.CurrentDaten.BundesanzeigerDavonPos == BooleanDefaultable.Ja))
+					if (((int)Position.CurrentDaten.DavonPosition & 1) != 0 || (fuerBundesanzeiger && Position.CurrentDaten.BundesanzeigerDavonPos == BooleanDefaultable.True))
 					{
 						foreach (Positionkontenwert positionkontenwert in Konten)
 						{
@@ -426,7 +426,7 @@ namespace Vallalia.Rechnungswesen
 									// Entries marked Nein are used only in non-BilRUG structures,
 									// and entries marked Ja only in BilRUG ones. Any other value
 									// applies to both.
-									if ((davonPositionen.BilRUG != BooleanDefaultable.Nein || !Position.Gliederung.IsBilRUG) && (davonPositionen.BilRUG != BooleanDefaultable.Ja || Position.Gliederung.IsBilRUG))
+									if ((davonPositionen.BilRUG != BooleanDefaultable.False || !Position.Gliederung.IsBilRUG) && (davonPositionen.BilRUG != BooleanDefaultable.True || Position.Gliederung.IsBilRUG))
 									{
 										bool flag = false;
 										// An Anzeigebereich value not listed here leaves flag

@@ -261,7 +261,7 @@ namespace Vallalia.Rechnungswesen.Gew
             }
             else if (gewmandant.Typ == BuchungBilanzTypen.Steuerbilanz)
             {
-                kontenwertArt = KontenwertArt.Steuerbilanz;
+                kontenwertArt = KontenwertArt.BilanzST;
             }
             else if (gewmandant.Typ == BuchungBilanzTypen.Bwa)
             {
@@ -708,7 +708,7 @@ namespace Vallalia.Rechnungswesen.Gew
             }
             else if (mand.Typ == BuchungBilanzTypen.Steuerbilanz)
             {
-                kwart = KontenwertArt.Steuerbilanz;
+                kwart = KontenwertArt.BilanzST;
             }
             else if (mand.Typ == BuchungBilanzTypen.Bwa)
             {
