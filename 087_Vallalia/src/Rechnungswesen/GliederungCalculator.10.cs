@@ -45,7 +45,7 @@ namespace Vallalia.Rechnungswesen
                 }
 
                 //Aggregationsregel prüfen
-                if (!(simpleDoppelt || xbrlpos.Xbrl.AggregationRule != XBRLAggregationRules.NONE))
+                if (!(simpleDoppelt || xbrlpos.Xbrl.AggregationRule != XBRLAggregationRules.None))
                 {
                     continue;
                 }
@@ -296,7 +296,7 @@ namespace Vallalia.Rechnungswesen
                 foreach (XbrlPosition xpos in xbrlpos.GetFlatChildList())
                 {
                     //Aggregationsregel prüfen
-                    if (xpos.Xbrl.AggregationRule == XBRLAggregationRules.NONE)
+                    if (xpos.Xbrl.AggregationRule == XBRLAggregationRules.None)
                     { continue; }
                     if (xpos.KontenAll.Count == 0)
                     { continue; }

@@ -213,12 +213,12 @@ public partial class GliederungCalculator : IDisposable
 
                 switch (pos.Xbrl.AggregationRule)
                 {
-                    case XBRLAggregationRules.Positiv:
+                    case XBRLAggregationRules.Plus:
                         // The child is summed recursively, so its own subtree is aggregated by the
                         // same rules rather than read from its stored value.
                         wert += pw.GetWertSummePositionen(zr);
                         break;
-                    case XBRLAggregationRules.Negativ:
+                    case XBRLAggregationRules.Minus:
                         wert -= pw.GetWertSummePositionen(zr);
                         break;
                 }
@@ -247,7 +247,7 @@ public partial class GliederungCalculator : IDisposable
                 // A sum is only returned when at least one child carries a rule other than Keine;
                 // otherwise there is nothing to add and the result is null, meaning "no value"
                 // rather than 0.
-                if (XbrlPosition.ChildList.Any(x => x.Xbrl != null && x.Xbrl.AggregationRule != XBRLAggregationRules.Keine))
+                if (XbrlPosition.ChildList.Any(x => x.Xbrl != null && x.Xbrl.AggregationRule != XBRLAggregationRules.None))
                 {
                     return GetWertSummePositionen(zr);
                 }

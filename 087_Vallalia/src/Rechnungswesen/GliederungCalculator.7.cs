@@ -354,11 +354,11 @@ namespace Vallalia.Rechnungswesen
                             var aggregationWert = GetWert(stichtag, zeitraum, child, xbrlValues);
                             if (aggregationWert.HasValue)
                             {
-                                if (rule == XBRLAggregationRules.Add)
+                                if (rule == XBRLAggregationRules.Plus)
                                 {
                                     wert2 = (wert2 ?? decimal.Zero) + aggregationWert.Value;
                                 }
-                                else if (rule == XBRLAggregationRules.Subtract)
+                                else if (rule == XBRLAggregationRules.Minus)
                                 {
                                     wert2 = (wert2 ?? decimal.Zero) - aggregationWert.Value;
                                 }
@@ -647,7 +647,7 @@ namespace Vallalia.Rechnungswesen
                             // yields null.
                             if (aggregationWert.HasValue && aggregationWert.Value != decimal.Zero)
                             {
-                                wert = (wert ?? decimal.Zero) + (aggregationWert.Value * (posChild.Xbrl.AggregationRule == XBRLAggregationRules.Subtract ? -1 : 1));
+                                wert = (wert ?? decimal.Zero) + (aggregationWert.Value * (posChild.Xbrl.AggregationRule == XBRLAggregationRules.Minus ? -1 : 1));
                             }
                         }
                     }
