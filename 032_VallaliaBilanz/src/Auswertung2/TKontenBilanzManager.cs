@@ -175,11 +175,11 @@ namespace Vallalia.Bilanz.Auswertung2
             //find position for summenZeile
             foreach (BilanzAuswertungPosition pos in auswertung.AuswertungsPositionen)
             {
-                if (pos.Summenzeile == GliederungPositionstyp.BilanzSummeAktiv)
+                if (pos.Summenzeile == GliederungPositionstyp.SummeAktiva)
                 {
                     summeAktiva = pos;
                 }
-                if (pos.Summenzeile == GliederungPositionstyp.BilanzSummePassiv)
+                if (pos.Summenzeile == GliederungPositionstyp.SummePassiva)
                 {
                     summePassiva = pos;
                 }
@@ -333,7 +333,7 @@ namespace Vallalia.Bilanz.Auswertung2
         {
             // Defaults are for Aktiva: stop at the Aktiva total row and fill column 0; Passiva
             // switches to its own total row and column 1.
-            GliederungPositionstyp summenZeile = GliederungPositionstyp.BilanzSummeAktiv;
+            GliederungPositionstyp summenZeile = GliederungPositionstyp.SummeAktiva;
             int hKnoten = 0;
 
             bool withHeader = headerAktiva != null && headerPassiva != null;
@@ -341,7 +341,7 @@ namespace Vallalia.Bilanz.Auswertung2
 
             if (bereich == BilanzBereich.Passiva)
             {
-                summenZeile = GliederungPositionstyp.BilanzSummePassiv;
+                summenZeile = GliederungPositionstyp.SummePassiva;
                 hKnoten = 1;
             }
 

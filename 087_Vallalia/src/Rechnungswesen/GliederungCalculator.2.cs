@@ -95,7 +95,7 @@ namespace Vallalia.Rechnungswesen
 			if (sachkontenKanzlei == null)
 			{
 				SachkontenManager manager = managerPool.GetManager<SachkontenManager>();
-				sachkontenKanzlei = manager.LoadSachkontenArchiv(ArchivKennzeichnen.Nein, CancellationToken);
+				sachkontenKanzlei = manager.LoadSachkontenArchiv(ArchivKennzeichnen.Kanzlei, CancellationToken);
 			}
 			// The account assignments are loaded at most once; the flag is set even when the list
 			// is empty so the load is not retried.

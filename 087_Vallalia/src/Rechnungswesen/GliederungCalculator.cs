@@ -124,7 +124,7 @@ namespace Vallalia.Rechnungswesen
         /// Personal accounts take part only for the default layout type. Every other type loads
         /// general ledger accounts only.
         /// </summary>
-        public bool IgnorePersonenkonten { get { return Gliederung.Typ != default(GliederungTyp); } }
+        public bool IgnorePersonenkonten { get { return Gliederung.Typ != default(Gliederungstyp); } }
         public bool IgnoreStGew40Prozent
         {
             get { return (ignoreFlags & IgnoreFlags.IgnoreStGew40Prozent) != 0; }
@@ -257,7 +257,7 @@ namespace Vallalia.Rechnungswesen
             // Arbeit mit anderen Mandanten
             if (hauptmandant && gliederung.ArchivKz != ArchivKennzeichnen.Hauptkonten)
             {
-                if (gliederung.ArchivKz == ArchivKennzeichnen.Kanzleinummer)
+                if (gliederung.ArchivKz == ArchivKennzeichnen.Kanzlei)
                     CheckLoadSachkontenKanzlei(managerPool, false);
                 // The keys are copied first because the loop adds archive ids to the same
                 // dictionary, and a dictionary cannot be changed while it is being enumerated.
@@ -270,7 +270,7 @@ namespace Vallalia.Rechnungswesen
                         // With office numbering, the archive id is looked up again in the office
                         // chart, and that account's own archive id is used. Otherwise the client
                         // account found above is kept.
-                        if (gliederung.ArchivKz == ArchivKennzeichnen.Kanzleinummer) // Kanzleinummer
+                        if (gliederung.ArchivKz == ArchivKennzeichnen.Kanzlei) // Kanzleinummer
                             konto = sachkontenKanzlei.FindKontoById(konto.ArchivKontoId); // konto belassen bei Archivvorschau
                         if (konto != null && konto.ArchivKontoId > 0L)
                         {
