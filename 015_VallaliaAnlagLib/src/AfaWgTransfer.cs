@@ -4,6 +4,7 @@ using System.ComponentModel;
 using Vallalia.Common;
 using Vallalia.Stamm;
 using Vallalia.Rechnungswesen;
+using Konto = Vallalia.Stamm.Konto;
 
 namespace Vallalia.Anlag.Lib
 {

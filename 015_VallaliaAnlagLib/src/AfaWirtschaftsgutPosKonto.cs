@@ -2,6 +2,7 @@ using System;
 
 using Vallalia.Stamm;
 using Vallalia.Rechnungswesen;
+using Konto = Vallalia.Stamm.Konto;
 
 namespace Vallalia.Anlag.Lib {
 

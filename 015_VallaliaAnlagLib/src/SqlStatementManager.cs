@@ -694,9 +694,9 @@ namespace Vallalia.Anlag.Lib
                 throw new ArgumentException("mandId==0");
             }
             string tablename = string.Empty;
-            // Capital-gains returns keep their yearly calculations in est1cberechnung. Every other
+            // ESt1C returns (limited tax liability) keep their yearly calculations in est1cberechnung. Every other
             // tax type reads estberechnung. Both are joined to steuerberechnung by shared id.
-            if (steuerart == Steuerarten.EinkommensteuererklaerungKapitalerstaetze)
+            if (steuerart == Steuerarten.EinkommensteuerBeschraenkt)
             {
                 tablename = "est1cberechnung";
             }

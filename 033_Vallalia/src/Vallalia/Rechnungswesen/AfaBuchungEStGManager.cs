@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Data.Common;
 using Vallalia.Data;
 
@@ -21,6 +24,32 @@ namespace Vallalia.Rechnungswesen
         public AfaBuchungEStGManager(string laufwerk, VallaliaDbConnection connection)
             : base(laufwerk, connection)
         {
+        }
+
+        /// <summary>
+        /// Lädt die Wirtschaftsgüter der Buchungen in der Fassung, die am <paramref name="stichtag"/> galt
+        /// (nach <see cref="AfaBuchungEStG.WirtschaftsgutId"/>; eine Buchung ohne Wirtschaftsgut behält null).
+        /// </summary>
+        public void LoadWirtschaftsgut(IEnumerable<AfaBuchungEStG> buchungen, DateTime stichtag)
+        {
+            List<AfaBuchungEStG> liste = buchungen.Where(b => b != null).ToList();
+            Dictionary<long, Wirtschaftsgut> wgs = GetManager<WirtschaftsgutManager>().LoadList<Wirtschaftsgut>(
+                liste.Select(b => b.WirtschaftsgutId).Where(id => id != 0).Distinct().ToList(), stichtag);
+            foreach (AfaBuchungEStG buchung in liste)
+            {
+                bool changed = buchung.Changed;
+                buchung.Wirtschaftsgut = wgs.TryGetValue(buchung.WirtschaftsgutId, out Wirtschaftsgut wg) ? wg : null;
+                buchung.Changed = changed;
+                buchung.WirtschaftsgutLoaded = true;
+            }
+        }
+
+        /// <summary>Lädt das Wirtschaftsgut der Buchung; ein schon geladenes nur mit <paramref name="reload"/>.</summary>
+        public void LoadWirtschaftsgut(AfaBuchungEStG buchung, bool reload)
+        {
+            if (buchung == null || (buchung.WirtschaftsgutLoaded && !reload))
+                return;
+            LoadWirtschaftsgut(new[] { buchung }, DateTime.Now);
         }
     }
 }

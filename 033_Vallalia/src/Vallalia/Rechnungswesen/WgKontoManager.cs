@@ -1,3 +1,6 @@
+using System;
+using System.Linq;
+using System.Threading;
 using Vallalia.Data;
 
 namespace Vallalia.Rechnungswesen
@@ -20,6 +23,33 @@ namespace Vallalia.Rechnungswesen
         public WgKontoManager(string laufwerk, VallaliaDbConnection connection)
             : base(laufwerk, connection)
         {
+        }
+
+        /// <summary>
+        /// Lädt die (nicht gelöschten) Zuordnungen <see cref="WgKonto.WgListe"/> mit ihren Zeiträumen (Tabelle wgkontowgliste);
+        /// schon geladene nur mit <paramref name="reload"/> noch einmal.
+        /// </summary>
+        public void LoadWgListe(WgKonto obj, bool reload, CancellationToken cancellationToken = default(CancellationToken))
+        {
+            if (obj == null || (obj.WgListeLoaded && !reload))
+                return;
+            obj.WgListe.Clear();
+            if (obj.Id != 0 && LoadZuordnungCollection<Wirtschaftsgut>(new[] { obj.Id }, DateTime.Now, false, "wgkonto", "wgliste", true, cancellationToken)
+                .TryGetValue(obj.Id, out StichtagZuordnungCollection<Wirtschaftsgut> zuordnungen))
+            {
+                var list = Enumerable.Range(0, zuordnungen.Count).Select(i => zuordnungen[i]).ToList();
+                var elemente = GetManager<WirtschaftsgutManager>().LoadList(list.Select(z => z.EigenschaftId), cancellationToken);
+                foreach (StichtagZuordnung<Wirtschaftsgut> zuordnung in list)
+                {
+                    if (elemente.TryGetValue(zuordnung.EigenschaftId, out Wirtschaftsgut element))
+                    {
+                        zuordnung.Eigenschaft = element;
+                        zuordnung.Changed = false;
+                        obj.AddWgListe(zuordnung);
+                    }
+                }
+            }
+            obj.WgListeLoaded = true;
         }
     }
 }

@@ -27,5 +27,17 @@ namespace Vallalia.Rechnungswesen
         {
             get { return true; }
         }
+
+        /// <summary>Lädt die AfA-Art des Wirtschaftsguts (nach <see cref="Wirtschaftsgut.AfaArtId"/>); eine schon geladene nur mit <paramref name="reload"/>.</summary>
+        public void LoadAfaArt(Wirtschaftsgut wg, bool reload = false)
+        {
+            if (wg == null || (wg.AfaArtLoaded && !reload))
+                return;
+            long id = wg.AfaArtId;
+            bool changed = wg.Changed;
+            wg.AfaArt = id != 0 && GetManager<AfaArtManager>().LoadList(new[] { id }).TryGetValue(id, out AfaArt afaArt) ? afaArt : null;
+            wg.Changed = changed;
+            wg.AfaArtLoaded = true;
+        }
     }
 }

@@ -1,0 +1,23 @@
+using Vallalia.Security;
+
+namespace Vallalia.Data
+{
+    /// <summary>
+    /// Zugang zur Datenbank eines Laufwerks für Aufrufer, die ohne <see cref="ManagerPool"/> eigene Abfragen stellen.
+    /// </summary>
+    public static class MainManager
+    {
+        /// <summary>
+        /// Eine neue Verbindung zum Datenbankserver, der in der vallalia.cfg des Laufwerks eingetragen ist
+        /// (wie ein <see cref="ManagerPool"/> sie öffnet); der Aufrufer gibt sie frei.
+        /// </summary>
+        public static VallaliaDbConnection GetConnection(string laufwerk)
+        {
+            VallaliaCfg cfg = VallaliaCfgCache.GetCfg(laufwerk);
+            if (!cfg.DbServerConfigured || string.IsNullOrEmpty(cfg.DatabaseName))
+                throw new System.InvalidOperationException("Für das Laufwerk " + laufwerk + " ist keine PostgreSQL-Datenbank konfiguriert.");
+            AuthContext.GetDbCredentials(laufwerk, out string userName, out string password);
+            return new VallaliaDbConnection(cfg.DbServerAddress, cfg.DbServerPort, userName, password, cfg.DatabaseName);
+        }
+    }
+}
