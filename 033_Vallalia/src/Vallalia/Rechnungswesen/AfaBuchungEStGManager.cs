@@ -33,8 +33,10 @@ namespace Vallalia.Rechnungswesen
         public void LoadWirtschaftsgut(IEnumerable<AfaBuchungEStG> buchungen, DateTime stichtag)
         {
             List<AfaBuchungEStG> liste = buchungen.Where(b => b != null).ToList();
-            Dictionary<long, Wirtschaftsgut> wgs = GetManager<WirtschaftsgutManager>().LoadList<Wirtschaftsgut>(
-                liste.Select(b => b.WirtschaftsgutId).Where(id => id != 0).Distinct().ToList(), stichtag);
+            List<long> ids = liste.Select(b => b.WirtschaftsgutId).Where(id => id != 0).Distinct().ToList();
+            // Ohne Ids lädt LoadList alle Wirtschaftsgüter.
+            Dictionary<long, Wirtschaftsgut> wgs = ids.Count == 0 ? new Dictionary<long, Wirtschaftsgut>()
+                : GetManager<WirtschaftsgutManager>().LoadList<Wirtschaftsgut>(ids, stichtag);
             foreach (AfaBuchungEStG buchung in liste)
             {
                 bool changed = buchung.Changed;
