@@ -42,7 +42,7 @@ namespace Vallalia.Anlag.Lib
 
 		DateTime IAttachment.Datum
 		{
-			get { return mandantAttachment.DisplayDate; }
+			get { return mandantAttachment.ErstelltAm; }
 		}
 
 		Int64 IAttachment.Id

@@ -64,6 +64,12 @@ namespace Vallalia.Data
             get { return pool.Connection; }
         }
 
+        /// <summary>Die Art des Datenbankservers der Verbindung (für die SQL-Schreibweise der Abfragen).</summary>
+        public ServerTypes ServerType
+        {
+            get { return Connection.ServerType; }
+        }
+
         /// <summary>Die Id der Standardfirma des angemeldeten Benutzers.</summary>
         public long StandardFirmaId
         {
