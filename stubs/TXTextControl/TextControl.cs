@@ -126,6 +126,13 @@ namespace TXTextControl
 
         public int Find(string text, int start, FindOptions options) => core.Find(text, start, options);
 
+        /// <summary>Zoom in percent (TX counts 100 for full size); kept on the RichTextBox's factor.</summary>
+        public new int ZoomFactor
+        {
+            get => (int)Math.Round(base.ZoomFactor * 100);
+            set => base.ZoomFactor = value / 100f;
+        }
+
         /// <summary>The find dialog: asks for a text and selects its next occurrence.</summary>
         public void Find()
         {
