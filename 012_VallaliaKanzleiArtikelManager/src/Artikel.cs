@@ -213,9 +213,9 @@ namespace Vallalia.Kanzlei.ArtikelManager
 				{
 					// Only external transfers count: out adds, back in subtracts. Example: out 5,
 					// back 2 gives 3 rented.
-					if (b.BestandTransfer == ArtikelBestandTransfer.TransferOutExt)
+					if (b.BestandTransfer == ArtikelBestandTransfer.KundeAbgang)
 						vb += b.Menge;
-					else if (b.BestandTransfer == ArtikelBestandTransfer.BackInExt)
+					else if (b.BestandTransfer == ArtikelBestandTransfer.KundeZugang)
 						vb -= b.Menge;
 				}
 
@@ -235,9 +235,9 @@ namespace Vallalia.Kanzlei.ArtikelManager
 				{
 					// Only StockIn and StockOut change the stock; rental transfers are left out
 					// here and subtracted in VerfuegbarerBestand.
-					if (bs.BestandTransfer == ArtikelBestandTransfer.StockIn)
+					if (bs.BestandTransfer == ArtikelBestandTransfer.LieferantZugang)
 						b += bs.Menge;
-					else if (bs.BestandTransfer == ArtikelBestandTransfer.StockOut)
+					else if (bs.BestandTransfer == ArtikelBestandTransfer.LieferantAbgang)
 						b -= bs.Menge;
 				}
 
