@@ -12,6 +12,7 @@ using Vallalia.Security;
 using DrariRia;
 using DrariRia.Design;
 
+using Properties = global::Vallalia.Properties;
 namespace DrariRia.Controls
 {
   internal partial class HauptbetriebOverviewControl : UserControl

@@ -119,7 +119,7 @@ namespace DrariRia.Design
 				// choice from being cleared, and the other boxes follow through Format.
 				if (binding.Control == this.hgbCheckBox)
 				{
-					e.Value = GesellschafterGewinnaufteilung.Gesetzlich;
+					e.Value = GesellschafterGewinnaufteilung.GVnachHGB;
 					this.hgbCheckBox.Checked = true;
 				}
 				else if (binding.Control == this.satzungCheckBox)
@@ -150,7 +150,7 @@ namespace DrariRia.Design
 
 				if (binding.Control == this.hgbCheckBox)
 				{
-					e.Value = satzung.Gewinnverteilung == GesellschafterGewinnaufteilung.Gesetzlich;
+					e.Value = satzung.Gewinnverteilung == GesellschafterGewinnaufteilung.GVnachHGB;
 				}
 				else if (binding.Control == this.satzungCheckBox)
 				{
@@ -260,7 +260,7 @@ namespace DrariRia.Design
 							case GesellschafterGewinnaufteilung.Individuell:
 								e.Value = "Individuell";
 								break;
-							case GesellschafterGewinnaufteilung.Gesetzlich:
+							case GesellschafterGewinnaufteilung.GVnachHGB:
 								e.Value = "Gesetzlich nach HGB";
 								break;
 							case GesellschafterGewinnaufteilung.lt_Satzung:

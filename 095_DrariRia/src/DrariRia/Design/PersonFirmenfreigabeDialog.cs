@@ -11,6 +11,7 @@ using DrariRia.Firmenfreigabe;
 using System.Threading.Tasks;
 using System.Collections.Generic;
 
+using Properties = global::Vallalia.Properties;
 namespace DrariRia.Design
 {
 	internal sealed class PersonFirmenfreigabeDialog : PositionedForm

@@ -10,7 +10,7 @@ namespace DrariRia.Import {
 		/// <summary>
 		/// Any other gender value yields no salutation.
 		/// </summary>
-		public string Anrede { get { switch (_np.Geschlecht) { case Vallalia.Geschlechter.Mann: return "Herr"; case Vallalia.Geschlechter.Frau: return "Frau"; default: return null; } } }
+		public string Anrede { get { switch (_np.Geschlecht) { case Vallalia.Geschlechter.Maennlich: return "Herr"; case Vallalia.Geschlechter.Weiblich: return "Frau"; default: return null; } } }
 		public string Vorname { get { return _np.Vorname1; } }
         public string Name { get { return _np.Name1; } }
         public string Konfession { get { return new DescriptiveEnumConverter(typeof(Vallalia.Konfessionen)).ConvertToString(_np.Konfession); } }

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Vallalia.Rechnungswesen;
 using Vallalia.ComponentModel;
 
+using Data = global::Vallalia.Data;
 namespace DrariRia.Controls.Edit
 {
     partial class EditKontenindexControl : EditBaseControl

@@ -12,6 +12,7 @@ using Vallalia.Common;
 using Vallalia.ComponentModel;
 using Vallalia.Rechnungswesen;
 
+using Properties = global::Vallalia.Properties;
 namespace DrariRia.Controls.Edit
 {
     /// <summary>

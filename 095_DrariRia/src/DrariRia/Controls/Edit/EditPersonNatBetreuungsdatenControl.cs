@@ -9,6 +9,7 @@ using Vallalia.BusinessObjects;
 using Vallalia.Kanzlei;
 using DrariRia.Design;
 
+using Data = global::Vallalia.Data;
 namespace DrariRia.Controls.Edit {
     /// <summary>
     /// Steuerelement zur Anzeige der Betreuungsdaten einer Person in den Stammdaten

@@ -1026,7 +1026,7 @@ namespace DrariRia.Controls.Edit
                 {
                     return null;
                 }
-                if (this.SteuerArt != Steuerarten.KeineDefiniert)
+                if (this.SteuerArt != Steuerarten.Unbekannt)
                 {
                     return sd.Steuerpflichten.Find(delegate(Steuerpflicht item) { return item.Steuerart == this.SteuerArt; });
                 }
@@ -1335,7 +1335,7 @@ namespace DrariRia.Controls.Edit
                 Dictionary<DateTime, List<DateTime>> dict = this.GetGueltigAbBis(this.person);
                 foreach (SelectableSteuerarten ssa in SelectableSteuerarten.GetSteuerarten(this.person.GetType()))
                 {
-                    if (this.SteuerArt == Steuerarten.KeineDefiniert
+                    if (this.SteuerArt == Steuerarten.Unbekannt
                         || ssa.SteuerArten.Contains(this.SteuerArt))
                     {
                         foreach (DateTime gueltigAb in dict.Keys)
@@ -1360,7 +1360,7 @@ namespace DrariRia.Controls.Edit
                     dict = this.GetGueltigAbBis(this.Ehegatte);
                     foreach (SelectableSteuerarten ssa in SelectableSteuerarten.GetSteuerarten(this.Ehegatte.GetType()))
                     {
-                        if (this.SteuerArt == Steuerarten.KeineDefiniert
+                        if (this.SteuerArt == Steuerarten.Unbekannt
                             || ssa.SteuerArten.Contains(this.SteuerArt))
                         {
                             foreach (DateTime gueltigAb in dict.Keys)
@@ -1749,7 +1749,7 @@ namespace DrariRia.Controls.Edit
             }
             foreach (SelectableSteuerarten ssa in SelectableSteuerarten.GetSteuerarten(this.person.GetType()))
             {
-                if (this.SteuerArt == Steuerarten.KeineDefiniert
+                if (this.SteuerArt == Steuerarten.Unbekannt
                     || ssa.SteuerArten.Contains(this.SteuerArt))
                 {
                     ToolStripMenuItem stripItem = new ToolStripMenuItem(ssa.Bezeichnung, null, addSteuerpflicht_Click)

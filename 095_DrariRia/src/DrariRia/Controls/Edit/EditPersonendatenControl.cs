@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Vallalia.Common.Controls;
 using C1.Win.C1FlexGrid;
 
+using Data = global::Vallalia.Data;
 namespace DrariRia.Controls.Edit
 {
     [DesignerCategory("UserControl")]
