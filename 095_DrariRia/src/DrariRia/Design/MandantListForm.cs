@@ -17,7 +17,7 @@ namespace DrariRia.Design
     /// Dialog for choosing a client, with an optional edit pane. When editing is allowed, every way
     /// of leaving the form or switching the client goes through MandantSaveCheck first.
     /// </summary>
-    internal sealed class MandantListForm : PositionedForm, ComponentModel.Design.IStammChildForm, ComponentModel.Design.ISupportDebug
+    internal sealed class MandantListForm : PositionedForm, Vallalia.ComponentModel.Design.IStammChildForm, Vallalia.ComponentModel.Design.ISupportDebug
     {
         private readonly string _laufwerk;
         private readonly Int64 _selectedMandant;
@@ -528,7 +528,7 @@ namespace DrariRia.Design
 
         #region ISupportDebug Members
 
-        void ComponentModel.Design.ISupportDebug.EnterDebugMode()
+        void Vallalia.ComponentModel.Design.ISupportDebug.EnterDebugMode()
         {
             var mandant = mandantenControl.SelectedMandant;
             if (mandant == null)

@@ -11,7 +11,7 @@ using Vallalia.Security;
 
 namespace DrariRia.Design
 {
-    internal sealed partial class ZisForm : PositionedForm, ComponentModel.Design.IStammChildForm
+    internal sealed partial class ZisForm : PositionedForm, Vallalia.ComponentModel.Design.IStammChildForm
     {
         /// <summary>
         /// Edit shows the design toolbar. SelectWert and SelectGruppe show the OK/Cancel panel
