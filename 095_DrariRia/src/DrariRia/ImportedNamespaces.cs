@@ -127,3 +127,4 @@ namespace DrariRia.Controls.CheckListen.Mandant { }
 namespace Vallalia.Common.Lib.Collections { }
 namespace Vallalia.EfA.Client { }
 namespace Vallalia.Erwerb.Import { }
+namespace Vallalia.Framework.Util.LayoutDesigner.Layoutbausteine { }

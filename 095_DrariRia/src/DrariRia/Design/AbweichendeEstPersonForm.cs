@@ -20,7 +20,7 @@ namespace DrariRia.Design
 {
     public sealed class AbweichendeEstPersonForm : PositionedForm
     {
-        public class EstPersonenViewModel : BindingListView<EstPersonViewModel>
+        public class EstPersonenViewModel : Vallalia.ComponentModel.BindingListView<EstPersonViewModel>
         {
             private readonly Mandant _mandant;
             private readonly List<StichtagZuordnung<NatuerlichePerson>> _toRemove;

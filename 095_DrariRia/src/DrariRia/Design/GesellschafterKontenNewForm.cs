@@ -554,7 +554,7 @@ namespace DrariRia.Design
         /// writes the result straight into konten. Afterwards it marks the Gesellschafter as
         /// changed and refreshes the bound item.
         /// </summary>
-        private void KontenSelector(BindingListView<GesellschafterKonto> konten, GesellschafterKontoart art, List<Kontenfunktionen> kontenfunktionenFilter)
+        private void KontenSelector(Vallalia.ComponentModel.BindingListView<GesellschafterKonto> konten, GesellschafterKontoart art, List<Kontenfunktionen> kontenfunktionenFilter)
         {
             if (!_mandant.WirtschaftsjahreLoaded)
             {

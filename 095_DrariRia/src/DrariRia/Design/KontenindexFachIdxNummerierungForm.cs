@@ -27,7 +27,7 @@ namespace DrariRia.Design
 		private readonly ArchivKennzeichnen archiv;
 		private readonly long kontenplanNr;
 		private readonly List<long> kontenIds;
-		private readonly BindingListView<DisplayKonto> kontenList;
+		private readonly Vallalia.ComponentModel.BindingListView<DisplayKonto> kontenList;
 		private readonly DisplayKontoComparer kontenListComparer;
 		private readonly Dictionary<Kontenfachbereiche, DisplayEnum> kontenfachbereiche;
 		private KontenFileDatas vallaliaKontenFile;
@@ -97,7 +97,7 @@ namespace DrariRia.Design
 
 			// The grid keeps the order of kontenIds, not the order the accounts were loaded in.
 			this.kontenListComparer = new DisplayKontoComparer(kontenIds);
-			this.kontenList = new BindingListView<DisplayKonto>();
+			this.kontenList = new Vallalia.ComponentModel.BindingListView<DisplayKonto>();
 
 			this.kontenGrid.DataSource = this.kontenList;
 

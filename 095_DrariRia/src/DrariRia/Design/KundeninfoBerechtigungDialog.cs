@@ -491,7 +491,7 @@ namespace DrariRia.Design {
 		}
 
 		[Serializable]
-		internal class ZisGroupUserList : BindingListView<ZisGroupUser> {
+		internal class ZisGroupUserList : Vallalia.ComponentModel.BindingListView<ZisGroupUser> {
 			internal long SelectedGroupId { get; private set; }
 
 			/// <summary>
@@ -712,7 +712,7 @@ namespace DrariRia.Design {
 			public bool Changed { get; set; }
 		}
 
-		internal class EntityFilter : BindingListView<ZisGroupUser>.ICustomFilter {
+		internal class EntityFilter : Vallalia.ComponentModel.BindingListView<ZisGroupUser>.ICustomFilter {
 			private readonly ZisGroupUserList _users;
 
 			public EntityFilter(ZisGroupUserList entities) {

@@ -24,8 +24,8 @@ namespace DrariRia.Design
         private readonly Mandant mandant;
         private readonly bool changedBackup;
 
-        private BindingListView<MandantGewinnverteilungskonto> jahresueberschussKontoListBackup;
-        private BindingListView<MandantGewinnverteilungskonto> jahresfehlbetragKontoListBackup;
+        private Vallalia.ComponentModel.BindingListView<MandantGewinnverteilungskonto> jahresueberschussKontoListBackup;
+        private Vallalia.ComponentModel.BindingListView<MandantGewinnverteilungskonto> jahresfehlbetragKontoListBackup;
 
         private MandantGewinnverteilungskonto SelectedJahresueberschusskonto
         {
@@ -813,13 +813,13 @@ namespace DrariRia.Design
 
             // Backups are cloned after loading and before the grids are bound, so Cancel restores
             // exactly the state at opening.
-            jahresueberschussKontoListBackup = new BindingListView<MandantGewinnverteilungskonto>();
+            jahresueberschussKontoListBackup = new Vallalia.ComponentModel.BindingListView<MandantGewinnverteilungskonto>();
             foreach (MandantGewinnverteilungskonto item in this.mandant.Jahresueberschusskonten)
             {
                 jahresueberschussKontoListBackup.Add((MandantGewinnverteilungskonto)item.Clone());
             }
 
-            jahresfehlbetragKontoListBackup = new BindingListView<MandantGewinnverteilungskonto>();
+            jahresfehlbetragKontoListBackup = new Vallalia.ComponentModel.BindingListView<MandantGewinnverteilungskonto>();
             foreach (MandantGewinnverteilungskonto item in this.mandant.Jahresfehlbetragkonten)
             {
                 jahresfehlbetragKontoListBackup.Add((MandantGewinnverteilungskonto)item.Clone());
@@ -877,7 +877,7 @@ namespace DrariRia.Design
         /// The current account of the given row is removed, so the picker still offers it. The
         /// result goes to ExcludeKontenIds.
         /// </summary>
-        private List<long> PrepareForKontoFilter(MandantGewinnverteilungskonto konto, BindingListView<MandantGewinnverteilungskonto> list)
+        private List<long> PrepareForKontoFilter(MandantGewinnverteilungskonto konto, Vallalia.ComponentModel.BindingListView<MandantGewinnverteilungskonto> list)
         {
             List<long> permitKtoIds = new List<long>();
 

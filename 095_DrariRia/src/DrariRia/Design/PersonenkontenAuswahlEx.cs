@@ -33,8 +33,8 @@ namespace DrariRia.Design
         private readonly IEnumerable<long> firstSelectedKontenIds;
         private readonly string kontentypString;
         private KontenListe kontenMandant;
-        private readonly BindingListView<SelectablePersonenkonto> bindKontenMandant;
-        private BindingListView<SelectablePersonenkonto> bindKontenVorprogramm;
+        private readonly Vallalia.ComponentModel.BindingListView<SelectablePersonenkonto> bindKontenMandant;
+        private Vallalia.ComponentModel.BindingListView<SelectablePersonenkonto> bindKontenVorprogramm;
         private readonly KontenFilter filter;
         private SelectablePersonenkontoComparer comparer;
         private readonly Column colSelected;
@@ -114,7 +114,7 @@ namespace DrariRia.Design
             // The validity filter button is shown only with a fiscal year, because without one the
             // filter has no dates to compare.
             this.filterIgnoreKontoValidityToolStrip.Visible = wj != null;
-            this.bindKontenMandant = new BindingListView<SelectablePersonenkonto>();
+            this.bindKontenMandant = new Vallalia.ComponentModel.BindingListView<SelectablePersonenkonto>();
 
             keineBn.Visible = !multiSelect && allowKeine;
             colSelected.Visible = multiSelect;
@@ -135,7 +135,7 @@ namespace DrariRia.Design
 
         internal KontenFilter Filter => this.filter;
 
-        internal BindingListView<SelectablePersonenkonto> CurrentList
+        internal Vallalia.ComponentModel.BindingListView<SelectablePersonenkonto> CurrentList
         {
             get
             {
@@ -273,7 +273,7 @@ namespace DrariRia.Design
             // is not retried.
             if (mandantId > 0 && bindKontenVorprogramm == null && tabReiterControl.SelectedTab != mandantArchivPage)
             {
-                bindKontenVorprogramm = new BindingListView<SelectablePersonenkonto>();
+                bindKontenVorprogramm = new Vallalia.ComponentModel.BindingListView<SelectablePersonenkonto>();
                 try
                 {
                     Cursor = Cursors.WaitCursor;
@@ -1094,7 +1094,7 @@ namespace DrariRia.Design
         #endregion
         #region Nested class: SelectablePersonenkontoFilter
 
-        internal sealed class KontenFilter : BindingListView<SelectablePersonenkonto>.ICustomFilter
+        internal sealed class KontenFilter : Vallalia.ComponentModel.BindingListView<SelectablePersonenkonto>.ICustomFilter
         {
             private readonly bool _multiSelect;
             private readonly long _firstSelectedKontoId;

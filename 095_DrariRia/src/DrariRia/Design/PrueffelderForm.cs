@@ -25,7 +25,7 @@ namespace DrariRia.Design
         private readonly string laufwerk;
         private readonly bool editable;
         private readonly long firstSelectedPrueffeldId;
-        private readonly BindingListView<Prueffeld> prueffeldList;
+        private readonly Vallalia.ComponentModel.BindingListView<Prueffeld> prueffeldList;
 
         private Prueffeld selectedPrueffeldBn;
         private bool _goesInEditModeAfterLoad;
@@ -42,7 +42,7 @@ namespace DrariRia.Design
             this.laufwerk = laufwerk;
             this.editable = editable;
             this.firstSelectedPrueffeldId = selectedPrueffeldId;
-            this.prueffeldList = new BindingListView<Prueffeld>();
+            this.prueffeldList = new Vallalia.ComponentModel.BindingListView<Prueffeld>();
 
             this.pruefGrid.DataSource = this.prueffeldList;
             this.editControl.ReadOnly = true;

@@ -20,7 +20,7 @@ namespace DrariRia.Import
     [DefaultEvent("ImportFinished")]
     public class MandantenUebernahmeControl : UserControl
     {
-        private readonly BindingListView<MandantenAdresse> adressenList;
+        private readonly Vallalia.ComponentModel.BindingListView<MandantenAdresse> adressenList;
         private string laufwerk;
         private bool visibleSearchPanel;
         private bool visibleRechtsform;
@@ -173,7 +173,7 @@ namespace DrariRia.Import
 
 			// The grid binds through bindingSource to this list. Sorting by Mandantennummer raises
 			// a Reset, which triggers the row colouring in AdressenGrid_AfterDataRefresh.
-			bindingSource.DataSource = adressenList = new BindingListView<MandantenAdresse>();
+			bindingSource.DataSource = adressenList = new Vallalia.ComponentModel.BindingListView<MandantenAdresse>();
 			bindingSource.Sort = "Mandantennummer";
         }
 

@@ -17,7 +17,7 @@ namespace DrariRia.Controls.Edit
     {
         private string _laufwerk;
         private Mandant _mandant;
-        private BindingListView<BmelvBestand> _bmelvCode;
+        private Vallalia.ComponentModel.BindingListView<BmelvBestand> _bmelvCode;
         private Dictionary<BmelvHauptgruppe, List<int>> _hgCodes;
         private Dictionary<int, BmelvBestand> _bmelvBestand;
         private int? _code;
@@ -30,7 +30,7 @@ namespace DrariRia.Controls.Edit
             this.BackColor = VallaliaColorTable.StammBackColor;
             this.Font = SystemFonts.MessageBoxFont;
 
-            _bmelvCode = new BindingListView<BmelvBestand>();
+            _bmelvCode = new Vallalia.ComponentModel.BindingListView<BmelvBestand>();
 
             // Starts empty so Save and the report have a dictionary before any load succeeds.
             _bmelvBestand = new Dictionary<int, BmelvBestand>();
