@@ -30,7 +30,7 @@ namespace DrariRia.Design {
 
 		private readonly long firstSelectedDavonId;
 
-		private readonly Vallalia.ComponentModel.BindingListView<Rechnungswesen.DavonPositionen> bindList;
+		private readonly Vallalia.ComponentModel.BindingListView<Vallalia.Rechnungswesen.DavonPositionen> bindList;
 
 
 		private readonly Vallalia.ComponentModel.BindingListView<DisplayRfAnzeigeAusnahme> bindListDvRfAusnahmen;
@@ -243,7 +243,7 @@ namespace DrariRia.Design {
 			this.bilRUGCb.DisplayMember = nameof(DisplayEnum.Bezeichnung);
 			this.bilRUGCb.ValueMember = nameof(DisplayEnum.Wert);
 
-			this.bindList = new Vallalia.ComponentModel.BindingListView<Rechnungswesen.DavonPositionen>();
+			this.bindList = new Vallalia.ComponentModel.BindingListView<Vallalia.Rechnungswesen.DavonPositionen>();
 			this.davonGrid.DataSource = bindList;
 
 			this.bindListDvRfAusnahmen = new Vallalia.ComponentModel.BindingListView<DisplayRfAnzeigeAusnahme>();
@@ -642,7 +642,7 @@ namespace DrariRia.Design {
 				if(newDavon) {
 					this.bindList.Add(davon);
 				} else {
-					Rechnungswesen.DavonPositionen vorhAenderung = null;
+					Vallalia.Rechnungswesen.DavonPositionen vorhAenderung = null;
 					foreach(var vorhanden in this.bindList) {
 						if(vorhanden.Id == davon.Id) {
 							vorhAenderung = vorhanden;

@@ -16,7 +16,7 @@ namespace DrariRia.Design
         /// <summary>
         /// Das aktuelle Wirtschaftsjahr im Mandantenkontext.
         /// </summary>
-        private readonly Vallalia.Wirtschaftsjahr _wj;
+        private readonly DrariRia.Wirtschaftsjahr _wj;
         /// <summary>
         /// Das Laufwerk, in dem die Daten zu finden sind.
         /// </summary>
@@ -38,7 +38,7 @@ namespace DrariRia.Design
         /// <param name="mandant">Der Mandant, zu dem die Kontenzuordnungen gehören.</param>
         /// <param name="wj">Das Wirtschaftsjahr, für das die Kontenzuordnungen angelegt werden.</param>
         /// <param name="laufwerk">Das Laufwerk, in dem die Daten zu finden sind.</param>
-        public MandantKontenzuordnungenForm(Mandant mandant, Vallalia.Wirtschaftsjahr wj, string laufwerk)
+        public MandantKontenzuordnungenForm(Mandant mandant, DrariRia.Wirtschaftsjahr wj, string laufwerk)
         {
 			InitializeComponent();
 			// This is set after InitializeComponent, and the form scales by font
@@ -96,7 +96,7 @@ namespace DrariRia.Design
                 // its part is already loaded, so reopening the dialog does not load again.
                 if (_wj.Id > 0 && !_wj.MandantKontenzuordnungenLoaded)
                 {
-                    mp.GetManager<Vallalia.WirtschaftsjahrManager>().LoadMandantKontenzuordnungen(new Vallalia.Wirtschaftsjahr[] { _wj }, false, true);
+                    mp.GetManager<DrariRia.WirtschaftsjahrManager>().LoadMandantKontenzuordnungen(new DrariRia.Wirtschaftsjahr[] { _wj }, false, true);
                 }
                 // GetKontenString and GetKontenIds read Sachkonto on every assignment. Accounts
                 // are loaded for entries that refer to one (SachkontoId > 0) and do not have it
@@ -109,7 +109,7 @@ namespace DrariRia.Design
                 // and in KontenSelector.
                 if (_wj.Id > 0 && !_wj.KontenplanLoaded)
                 {
-                    mp.GetManager<Vallalia.WirtschaftsjahrManager>().LoadKontenplan(_wj, false);
+                    mp.GetManager<DrariRia.WirtschaftsjahrManager>().LoadKontenplan(_wj, false);
                 }
                 // This is the working copy that all edits go into. _wj is only updated from it in
                 // okButton_Click.

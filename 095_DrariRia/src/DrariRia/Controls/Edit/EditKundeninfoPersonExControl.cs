@@ -18,7 +18,7 @@ namespace DrariRia.Controls.Edit
         private string _laufwerk;
         private IContainer components;
         private EditKundeninfoPersonControl editKundeninfoPersonControl;
-        private Common.Controls.VisualStylePanel statusVisualStylePanel;
+        private Vallalia.Common.Controls.VisualStylePanel statusVisualStylePanel;
         private Label statusLabel;
         private ProgressBar progressBar;
 
