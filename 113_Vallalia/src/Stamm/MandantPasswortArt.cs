@@ -10,6 +10,12 @@ namespace Vallalia.Stamm
     {
         Allgemein = 0,
         Fibu,
-        Bilanz
+        Bilanz,
+        /// <summary>Name of another version for the client's main password (Allgemein).</summary>
+        [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
+        Normal = Allgemein,
+        /// <summary>Name of another version for the bookkeeping (main) password, checked as Allgemein.</summary>
+        [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
+        Buchhaltung = Allgemein
     }
 }

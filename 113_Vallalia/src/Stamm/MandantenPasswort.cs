@@ -115,7 +115,7 @@ namespace Vallalia.Stamm
 					{
 						// Ausnahme für Club-Version ohne Datenimport
 						if (art == MandantPasswortArt.Normal &&
-							((VallaliaCfg)VallaliaCfgCache.GetCfg(vallaliaLw)).EnableCentralOnlyMdPwCheck)
+							((Config.VallaliaCfg)VallaliaCfgCache.GetCfg(vallaliaLw)).EnableCentralOnlyMdPwCheck)
 						{
 							if (string.IsNullOrEmpty(password))
 							{

@@ -26,7 +26,11 @@ namespace Vallalia.Archiv.Kontenzuordnung
 		/// <summary>
 		/// 31 - Zeitraum-Art (XPath)
 		/// </summary>
-		ZeitraumXPath = 31
+		ZeitraumXPath = 31,
+
+		/// <summary>Spelling of KontenzuordnungManager.</summary>
+		[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
+		ZeitraumXpath = ZeitraumXPath
     }
 
 	/// <summary>
