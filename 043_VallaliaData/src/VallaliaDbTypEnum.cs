@@ -79,6 +79,13 @@ namespace Vallalia.Data
 		// guess: the central database holding the charts' tax keys
 		ZentraleDatenbank_V12_1 = RwArchiv,
 		None = Keine,
+		Adressen = Adr,
+		Adresse = Adr,
+		Adressendatenbank = Adr,
+		Addressdatenbank = Adr,
+		Organisationsdatenbank = Org,
+		Rechnungswesen = Rew,
+		REW = Rew,
 		// Another version's tax databases (113 KontenzuordnungenPropertiesProgramm): the save databases by the
 		// tax's name (guess); the form databases, corporate tax, IBV and rating have none here, so a
 		// connection to them refuses ("keine Datenbank gewählt").

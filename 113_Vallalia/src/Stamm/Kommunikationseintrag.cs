@@ -300,21 +300,21 @@ namespace Vallalia.Stamm {
         public static Vallalia.Kontaktarten ToKontaktart( string art )
         {
             if ( art == null )
-                return Vallalia.Kontaktarten.ohne;
+                return Vallalia.Kontaktarten.Undefiniert;
             else if (   art.StartsWith( "Telefon", StringComparison.OrdinalIgnoreCase ) 
                      || art.Equals("Analog", StringComparison.OrdinalIgnoreCase)
                      || art.Equals( "ISDN", StringComparison.OrdinalIgnoreCase ) )
 
-                return Vallalia.Kontaktarten.Telefonnummer;
+                return Vallalia.Kontaktarten.Telefon;
             else if ( art.StartsWith( "Telefax", StringComparison.OrdinalIgnoreCase ) )
-                return Vallalia.Kontaktarten.Telefaxnummer;
+                return Vallalia.Kontaktarten.Fax;
             else if ( art.StartsWith( "Handy", StringComparison.OrdinalIgnoreCase ) )
-                return Vallalia.Kontaktarten.Handynummer;
+                return Vallalia.Kontaktarten.Mobil;
             else if ( art.Equals( "eMail", StringComparison.OrdinalIgnoreCase ) )
-                return Vallalia.Kontaktarten.eMail;
+                return Vallalia.Kontaktarten.EMail;
             else if ( art.Equals( "Internet", StringComparison.OrdinalIgnoreCase ) )
-                return Vallalia.Kontaktarten.Internet;
-            return Vallalia.Kontaktarten.ohne;
+                return Vallalia.Kontaktarten.HomePage;
+            return Vallalia.Kontaktarten.Undefiniert;
         }
 
         /// <summary>
@@ -326,11 +326,11 @@ namespace Vallalia.Stamm {
         {
             switch ( art )
             {
-                case Vallalia.Kontaktarten.eMail: return "eMail";
-                case Vallalia.Kontaktarten.Handynummer: return isStandard ? "Handy 1" : "Handy";
-                case Vallalia.Kontaktarten.Telefaxnummer: return isStandard ? "Telefax 1" : "Telefax";
-                case Vallalia.Kontaktarten.Telefonnummer: return isStandard ? "Telefon 1" : "Telefon";
-                case Vallalia.Kontaktarten.Internet: return "Internet";
+                case Vallalia.Kontaktarten.EMail: return "eMail";
+                case Vallalia.Kontaktarten.Mobil: return isStandard ? "Handy 1" : "Handy";
+                case Vallalia.Kontaktarten.Fax: return isStandard ? "Telefax 1" : "Telefax";
+                case Vallalia.Kontaktarten.Telefon: return isStandard ? "Telefon 1" : "Telefon";
+                case Vallalia.Kontaktarten.HomePage: return "Internet";
                 default:
                     return string.Empty;
             }
