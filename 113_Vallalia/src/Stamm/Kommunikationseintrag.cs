@@ -207,7 +207,7 @@ namespace Vallalia.Stamm {
             get 
             {
                 // Matches exact names only, ignoring case. "Telefon 3" counts as other here, but
-                // ToKontaktart maps it to Telefonnummer by prefix. A null Art falls to default.
+                // ToKontaktart maps it to Telefon by prefix. A null Art falls to default.
                 if ( isPhoneOrFaxNumber == 0 )
                 {
                     switch ( Art?.ToLowerInvariant() )
@@ -293,8 +293,8 @@ namespace Vallalia.Stamm {
         }
         #endregion
         /// <summary>
-        /// Null or unknown names give ohne. Telefon, Telefax and Handy match by prefix, so "Telefon
-        /// 2" maps to Telefonnummer. "Pager" gives ohne, although IsPhoneOrFaxNumber counts it as a
+        /// Null or unknown names give Undefiniert. Telefon, Telefax and Handy match by prefix, so "Telefon
+        /// 2" maps to Telefon. "Pager" gives Undefiniert, although IsPhoneOrFaxNumber counts it as a
         /// number.
         /// </summary>
         public static Vallalia.Kontaktarten ToKontaktart( string art )
