@@ -13,5 +13,6 @@ namespace Vallalia.Data
 		Firebird = 5,
 		// Another version's name
 		SqlServer = MSSQL,
+		MicrosoftAccess = Access,
 	}
 }
