@@ -16,6 +16,7 @@ namespace DrariRia
 		private string _mandatsReferenz;
 		private DateTime _datumSignatur;
 		private string _sequenceType;
+		private DateTime _datumEndeMandat;
 
 		public SepaMandat()
 		{
@@ -83,6 +84,23 @@ namespace DrariRia
 					_sequenceType = value;
 					Changed = true;
 					OnPropertyChanged(new PropertyChangedEventArgs("SequenceType"));
+				}
+			}
+		}
+
+		/// <summary>The day the mandate ends (DateTime.MinValue: no end given).</summary>
+		[DisplayFormat("dd.MM.yyyy")]
+		[TypeConverter(typeof(DateConverter))]
+		public virtual DateTime DatumEndeMandat
+		{
+			get { return _datumEndeMandat; }
+			set
+			{
+				if (_datumEndeMandat != value)
+				{
+					_datumEndeMandat = value;
+					Changed = true;
+					OnPropertyChanged(new PropertyChangedEventArgs("DatumEndeMandat"));
 				}
 			}
 		}

@@ -25,7 +25,7 @@ public class BankAutoCompleteProvider : AutoCompleteProviderBase
     public override IList<ISearchResult> Search(string? searchText, int maxResults = 10)
     {
         var repo = ResolveRepository<IBankRepository>();
-        var result = repo.SearchBanken(searchText, maxResults);
+        var result = repo.SearchBanken(searchText, maxResults).Cast<ISearchResult>().ToList();
         if (!AllowEmptyResult) { return result; }
 
         // Typing "0" or the empty entry's name puts "none" first; otherwise it is appended. The

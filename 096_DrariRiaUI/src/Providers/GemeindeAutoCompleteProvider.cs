@@ -28,7 +28,7 @@ public class GemeindeAutoCompleteProvider : AutoCompleteProviderBase
     public override IList<ISearchResult> Search(string searchText, int maxResults = 10)
     {
         var gemeindeRepository = ResolveRepository<IGemeindeRepository>();
-        var result = gemeindeRepository.SearchGemeinden(searchText, maxResults);
+        var result = gemeindeRepository.SearchGemeinden(searchText, maxResults).Cast<ISearchResult>().ToList();
         if (!AllowEmptyResult) { return result; }
 
         // Typing "0" or the empty entry's name puts "none" first; otherwise it is appended. The

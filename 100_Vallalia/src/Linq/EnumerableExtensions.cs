@@ -23,5 +23,20 @@ namespace Vallalia.Linq
 				action(item);
 			}
 		}
+
+		/// <summary>
+		/// Gibt die Folge mit dem Element am Ende zurück (096 <c>SepaMandatEditControl</c> nimmt so
+		/// das erste Element der Folge, sonst das angehängte als Rückfall).
+		/// </summary>
+		public static IEnumerable<T> InsertItem<T>(this IEnumerable<T> source, T item)
+		{
+			if (source == null) {
+				throw new ArgumentNullException("source");
+			}
+			foreach (var element in source) {
+				yield return element;
+			}
+			yield return item;
+		}
 	}
 }

@@ -1,4 +1,3 @@
-using Vallalia.Common.OsTools.String;
 using Vallalia.Data;
 using Vallalia.Rechnungswesen;
 

@@ -1,5 +1,4 @@
 using Vallalia;
-using Vallalia.Common.OsTools.String;
 using Vallalia.Interfaces;
 using Vallalia.Rechnungswesen;
 

@@ -288,7 +288,7 @@ namespace Vallalia.Rechnungswesen
 		/// </summary>
 		/// <param name="dt">Das abzufragende Datum</param>
 		[Obsolete("FindDatenWithPlanId verwenden")]
-		private Steuerschluesseldaten FindDaten(DateTime dt)
+		public Steuerschluesseldaten FindDaten(DateTime dt)
 		{
 			// Unsaved keys (Id 0) may be queried without loaded data; saved keys must have their
 			// period data loaded first.

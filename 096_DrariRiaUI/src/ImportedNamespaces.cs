@@ -1,0 +1,12 @@
+// Namespaces that 096's files import and no file declares, declared empty so the using lines
+// resolve (as 033_Vallalia/src/Vallalia/ImportedNamespaces.cs does for the other parts).
+namespace Vallalia.Infrastructure.Domain.Repositories { }
+namespace DrariRia.UI.Converter { }
+namespace DrariRia.UI.Extensions { }
+namespace DrariRia.UI.Messages { }
+namespace DrariRia.BusinessLogic.SachkontoOperations { }
+namespace Vallalia.Common.Ui.Converter { }
+namespace Vallalia.Common.Ui.MvvmBase { }
+namespace Vallalia.Common.Ui.ViewModels { }
+namespace Vallalia.Rechnungswesen.DataOperations { }
+namespace Vallalia.Data.Search { }
