@@ -38,5 +38,19 @@ namespace Vallalia.Linq
 			}
 			yield return item;
 		}
+
+		/// <summary>
+		/// Gibt die Elemente der Folge als neue Liste zurück, mit dem Element an der Stelle
+		/// <paramref name="index"/> eingefügt (096 <c>PersonEditViewModel</c>: "unbekannt" vor den Ländern).
+		/// </summary>
+		public static IList<T> InsertItem<T>(this IEnumerable<T> source, int index, T item)
+		{
+			if (source == null) {
+				throw new ArgumentNullException("source");
+			}
+			var list = new List<T>(source);
+			list.Insert(index, item);
+			return list;
+		}
 	}
 }
