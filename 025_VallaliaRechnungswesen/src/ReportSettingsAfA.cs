@@ -36,7 +36,7 @@ namespace Vallalia.Rechnungswesen
 		}
 		#endregion
 
-		public override ReportTypes Type { get { return ReportTypes.Anlagen; }	}
+		public override ReportTypes Type { get { return ReportTypes.AfA; }	}
 
 		#region public properties
 		[DisplayName("Bilanzwert")]
@@ -61,9 +61,9 @@ namespace Vallalia.Rechnungswesen
 				// Only Handelsbilanz and Steuerbilanz are valid. Any other WertHerkunft, including
 				// default_Value after parsing an empty field, makes this getter throw.
 				if( this.WertHerkunft == BuchungBilanzTypen.Handelsbilanz )
-					return Vallalia.DokumentHerkunft.AnlagenHandelsbilanz;
+					return Vallalia.DokumentHerkunft.AfaAnlage;
 				else if( this.WertHerkunft == BuchungBilanzTypen.Steuerbilanz )
-					return Vallalia.DokumentHerkunft.AnlagenSteuerbilanz;
+					return Vallalia.DokumentHerkunft.AfaAnlage;
 				else
 					throw new InvalidOperationException( "Bilanzwert " + this.WertHerkunft.ToString() + " für diese Auswertung ungültig.");
 			}
@@ -250,7 +250,7 @@ namespace Vallalia.Rechnungswesen
 			if( settings.Length > 1 && int.TryParse( settings[1], out iHelp) )
 				WertHerkunft = (BuchungBilanzTypen)iHelp;
 			else
-				WertHerkunft = BuchungBilanzTypen.default_Value;
+				WertHerkunft = BuchungBilanzTypen.Undefiniert;
 		}
 
 		private string CreateOwnSettings()
@@ -260,7 +260,7 @@ namespace Vallalia.Rechnungswesen
 			ownSettings += ReportUtils.SmallIsolator;
 			// The default is written as an empty field, so the string stays short and
 			// TrimUnusedIsolators can drop the trailing separators.
-			if( WertHerkunft != BuchungBilanzTypen.default_Value )
+			if( WertHerkunft != BuchungBilanzTypen.Undefiniert )
 				ownSettings += (int)WertHerkunft;
 			ownSettings += ReportUtils.SmallIsolator;
 			ownSettings = ReportUtils.TrimUnusedIsolators( ownSettings, ReportUtils.SmallIsolator);

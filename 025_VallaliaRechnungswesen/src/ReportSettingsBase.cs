@@ -964,7 +964,7 @@ namespace Vallalia.Rechnungswesen
                     return (((ReportSettingsAfA)this).TypeAfA == ((ReportAfA)report).AfAType);
                 case ReportTypes.Stamm:
                     return (((ReportSettingsStamm)this).TypeStamm == ((ReportStamm)report).StammType);
-                case ReportTypes.Solmerex:
+                case ReportTypes.Kostenstellen:
                     return (((ReportSettingsSolmerex)this).TypeSolmerex == ((ReportSolmerex)report).SolmerexType);
                 // Report types without a specific type property are never considered matching.
                 default:

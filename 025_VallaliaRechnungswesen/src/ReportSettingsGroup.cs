@@ -276,7 +276,7 @@ namespace Vallalia.Rechnungswesen
 			if (settings == null)
 				throw new ArgumentNullException("settings");
 			reportId = report.Id;
-			bilanzTyp = BuchungBilanzTypen.None;
+			bilanzTyp = BuchungBilanzTypen.Undefiniert;
 			zusatzKrit = string.Empty;
 			if (settings.AtRuntimeViewType != Vallalia.ReportTypes.None)
 			{
@@ -312,7 +312,7 @@ namespace Vallalia.Rechnungswesen
 					ReportSettingsStamm settingsStamm = (ReportSettingsStamm)settings;
 					bilanzTyp = settingsStamm.WertHerkunft;
 					break;
-				case ReportTypes.Solmerex:
+				case ReportTypes.Kostenstellen:
 					ReportSettingsSolmerex settingsSolmerex = (ReportSettingsSolmerex)settings;
 					bilanzTyp = settingsSolmerex.WertHerkunft;
 					break;

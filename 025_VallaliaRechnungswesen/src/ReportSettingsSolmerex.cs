@@ -50,7 +50,7 @@ namespace Vallalia.Rechnungswesen
             // TypeSolmerex.
             get
             {
-                return ReportTypes.CustomKostenstelle;
+                return ReportTypes.Kostenstellen;
             }
         }
 
@@ -72,7 +72,7 @@ namespace Vallalia.Rechnungswesen
             {
                 // The value is fixed. The setter below discards whatever is assigned, so reading
                 // WertHerkunft after setting it always returns VstJahr.
-                return BuchungBilanzTypen.VstJahr;
+                return BuchungBilanzTypen.Finanzbuchhaltung;
             }
             // The assignment is ignored, so the fixed value from the getter stays in effect.
             set

@@ -104,7 +104,7 @@ namespace Vallalia.Rechnungswesen
       // Steuerlich, unless the settings are SOLMEREX.
       string suffix = String.Empty;
       // NOTE: Pr³fung muss vor FIBU-Pr³fung stehen, da FIBU==true nat³rlich mit RE-Bilanz geht!
-      if (reportSettings != null && reportSettings.Type == ReportTypes.SOLMEREX)
+      if (reportSettings != null && reportSettings.Type == ReportTypes.Kostenstellen)
         suffix = "_SOLMEREX";
       else if (bilanzTyp == BuchungBilanzTypen.Finanzbuchhaltung)
         suffix = "_FIBU";
@@ -131,7 +131,7 @@ namespace Vallalia.Rechnungswesen
         string fibuSubTitle = null;
         // For ReportFibuTypes.Unknown, neither title nor subtitle is set, so the name falls back
         // to the plain pattern plus suffix.
-        if ((reportSettings as ReportSettingsFibu).TypeFibu != ReportFibuTypes.Unknown)
+        if ((reportSettings as ReportSettingsFibu).TypeFibu != ReportFibuTypes.None)
           {
           var converter = new DescriptiveEnumConverter(typeof(ReportFibuTypes));
           fibuTitle = CreateQualifiedName(converter.ConvertToString((object)(reportSettings as ReportSettingsFibu).TypeFibu));
@@ -172,17 +172,17 @@ namespace Vallalia.Rechnungswesen
     /// <exception cref="ArgumentException">Exception.</exception>
     public static ReportBaseEx CreateReport(ReportTypes type)
       {
-      if (type == ReportTypes.Unknown)
+      if (type == ReportTypes.None)
         throw new ArgumentException(@"Keinen Typen angegebene.", nameof(type));
       // Every concrete ReportTypes value needs its own case here and in CreateSettings. A new type
       // that is missing from the switch ends in the default throw.
       switch (type)
         {
-        case ReportTypes.FIBU: return new ReportFibu();
+        case ReportTypes.Fibu: return new ReportFibu();
         case ReportTypes.Bilanz: return new ReportBilanz();
         case ReportTypes.AfA: return new ReportAfA();
         case ReportTypes.Stamm: return new ReportStamm();
-        case ReportTypes.SOLMEREX: return new ReportSolmerex();
+        case ReportTypes.Kostenstellen: return new ReportSolmerex();
         default:
           throw new ArgumentException(String.Format(@"Typ {0} noch unbehandelt.", type), nameof(type));
         } // switch
@@ -211,7 +211,7 @@ namespace Vallalia.Rechnungswesen
         {
         switch (report.Type)
           {
-          case ReportTypes.FIBU:
+          case ReportTypes.Fibu:
             // The "as" cast assumes that report.Type matches the runtime class of report.
             settings = new ReportSettingsFibu((report as ReportFibu).FibuType);
             break;
@@ -224,7 +224,7 @@ namespace Vallalia.Rechnungswesen
           case ReportTypes.Stamm:
             settings = new ReportSettingsStamm((report as ReportStamm).StammType);
             break;
-          case ReportTypes.SOLMEREX:
+          case ReportTypes.Kostenstellen:
             settings = new ReportSettingsSolmerex((report as ReportSolmerex).SolmerexType);
             break;
           default:
@@ -647,7 +647,7 @@ namespace Vallalia.Rechnungswesen
     /// The three isolators must be escaped first, so the stored text can later be split on them.
     /// The extra replacements run afterwards, in the dictionary's enumeration order.
     /// </summary>
-    internal static string ConvertToEscaping(string text, Dictionary<string, string> extendedEscaping)
+    internal static string ConvertToEscaping(string text, Dictionary<string, string> extendedEscaping = null)
       {
       if (String.IsNullOrEmpty(text))
         return text;
@@ -668,7 +668,7 @@ namespace Vallalia.Rechnungswesen
     /// Restores the isolators first and then applies the caller's mapping. The callers pass the
     /// reverse of the mapping used for escaping.
     /// </summary>
-    internal static string ConvertFromEscaping(string text, Dictionary<string, string> extendedEscaping)
+    internal static string ConvertFromEscaping(string text, Dictionary<string, string> extendedEscaping = null)
       {
       if (String.IsNullOrEmpty(text))
         return text;
@@ -961,7 +961,7 @@ namespace Vallalia.Rechnungswesen
                 })
               {
               // In a SOLMEREX context, only Sachkonten is offered.
-              if (runtimeType != ReportTypes.SOLMEREX || kontentyp == ReportKontenTypenExtended.Sachkonten)
+              if (runtimeType != ReportTypes.Kostenstellen || kontentyp == ReportKontenTypenExtended.Sachkonten)
                 {
                 // Settings are rebuilt on every pass. Reusing the mutated object would carry the
                 // previous account type into the next entry.
@@ -985,7 +985,7 @@ namespace Vallalia.Rechnungswesen
           support.ListeBwa.GliederungNr = gliederungNr;
           // For SOLMEREX, an unset cost-centre handling defaults to individual cost centres. A value
           // that is already set is kept.
-          if (runtimeType == ReportTypes.SOLMEREX && support.ListeBwa.KostenstellenHandling == ReportSettingsFibu.BwaListeKostenstellenHandling.Unknown)
+          if (runtimeType == ReportTypes.Kostenstellen && support.ListeBwa.KostenstellenHandling == ReportSettingsFibu.BwaListeKostenstellenHandling.Unknown)
             support.ListeBwa.KostenstellenHandling = ReportSettingsFibu.BwaListeKostenstellenHandling.EinzelKostenstellen;
           var target = new T();
           target.ReportId = report.Id;

@@ -347,7 +347,7 @@ namespace Vallalia.Rechnungswesen.Data
 				else if (rt.Type == ReportTimeTypes.Month)
 				{
 					DateTime endeMonth;
-					if (rt.RangeMonthType == ReportRangeMonthTypes.Relative)
+					if (rt.RangeMonthType == ReportTimeMonths.None)
 					{
 						if (!rt.StartRangeFromBeginWj)
 						{

@@ -831,7 +831,7 @@ namespace Vallalia.Rechnungswesen.Design
                 // Time settings are written only for period columns with a defined time type, or
                 // for due-date period columns.
                 if ((this.IsZeitraumColumn(this.columns[i].Type) && this.columns[i].Time.Type !=
-                     ReportTimeTypeColumn.Undefined) || this.IsFaelligkeitszeitraumColumn(this.columns[i].Type))
+                     ReportTimeTypes.None) || this.IsFaelligkeitszeitraumColumn(this.columns[i].Type))
                     {
                     help = Strings.AppendText(help, ReportUtils.SmallIsolator) + i + "=" +
                            this.columns[i].Time.CreateSettingsText();

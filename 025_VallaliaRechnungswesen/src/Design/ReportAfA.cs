@@ -1,0 +1,80 @@
+using System;
+using System.Collections.ObjectModel;
+
+namespace Vallalia.Rechnungswesen.Design
+{
+    /// <summary>
+    /// Design einer Auswertung der Art AfA (Unterart <see cref="AfAType"/>).
+    /// </summary>
+    [Serializable]
+    public class ReportAfA : ReportBaseEx
+    {
+        private ReportAfATypes subType;
+        private bool allowInTEuro;
+
+        /// <summary>Konstruktor</summary>
+        public ReportAfA()
+        {
+            this.Type = ReportTypes.AfA;
+        }
+
+        /// <summary>Unterart der Auswertung.</summary>
+        public ReportAfATypes AfAType
+        {
+            get { return this.subType; }
+            set
+            {
+                if (this.subType != value)
+                {
+                    this.subType = value;
+                    this.OnUnderlyingTypChanged(EventArgs.Empty);
+                }
+            }
+        }
+
+        public override Enum UnderlyingTyp
+        {
+            get { return this.AfAType; }
+        }
+
+        public override bool AllowInTEuro
+        {
+            get { return this.allowInTEuro; }
+            set { this.allowInTEuro = value; }
+        }
+
+        public override bool AllowRaster
+        {
+            get { return false; }
+        }
+
+        public override bool AllowKontenfremdbezeichnung
+        {
+            get { return false; }
+        }
+
+        public override ReadOnlyCollection<ReportColumnType> GetValidColumns()
+        {
+            return ReportValidColumns.Get("Afa");
+        }
+
+        public override bool IsZeitraumColumn(ReportColumnType column)
+        {
+            return false;
+        }
+
+        protected internal override void ParseSeparatSettings()
+        {
+            int sub;
+            bool inTEuro;
+            ReportValidColumns.Parse(this.SeparatSettings, out sub, out inTEuro);
+            this.subType = (ReportAfATypes)sub;
+            this.allowInTEuro = inTEuro;
+        }
+
+        protected internal override void CreateSeparatSettings()
+        {
+            this.SeparatSettings = ReportValidColumns.Create((int)this.subType, this.allowInTEuro);
+        }
+    }
+}

@@ -1,0 +1,206 @@
+using System;
+using System.ComponentModel;
+using Vallalia.Kanzlei;
+using Vallalia.Rechnungswesen.Design;
+
+namespace Vallalia.Rechnungswesen
+{
+    /// <summary>
+    /// Einstellungen der Fibu-Auswertungen (<see cref="ReportFibu"/>). Eigene Einstellung ist die Unterart;
+    /// dazu die Einstellungen der Liste, die zur Unterart gehört.
+    /// </summary>
+    [Serializable]
+    public sealed class ReportSettingsFibu : ReportSettingsBase
+    {
+        private ReportFibuTypes typeFibu;
+        private BuchungBilanzTypen wertHerkunft = BuchungBilanzTypen.Finanzbuchhaltung;
+        private bool useVerdichtungskonto;
+
+        internal ReportSettingsFibu(ReportFibuTypes typeFibu)
+        {
+            this.typeFibu = typeFibu;
+            this.ListeKto = new KtoListe();
+            this.ListeBwa = new BwaListe();
+            this.ListeOpos = new OposListe();
+        }
+
+        public override ReportTypes Type { get { return ReportTypes.Fibu; } }
+
+        /// <summary>Unterart der Auswertung.</summary>
+        public ReportFibuTypes TypeFibu
+        {
+            get { return this.typeFibu; }
+            set
+            {
+                if (this.typeFibu != value)
+                {
+                    this.typeFibu = value;
+                    this.OnPropertyChanged("TypeFibu");
+                }
+            }
+        }
+
+        public override BuchungBilanzTypen WertHerkunft
+        {
+            get { return this.wertHerkunft; }
+            set
+            {
+                if (this.wertHerkunft != value)
+                {
+                    this.wertHerkunft = value;
+                    this.OnPropertyChanged("WertHerkunft");
+                }
+            }
+        }
+
+        public override DokumentHerkunft AuswertungHerkunft
+        {
+            get { return DokumentHerkunft.Auswertung_Sonstige; }
+        }
+
+        public override ProzAuswertungstyp VallaliaMandantAuswertungstyp
+        {
+            get
+            {
+                // The Fibu types map to the catalogue entries of the same name; Kontenliste and
+                // Saldenbilanz to the Fibu balance list.
+                switch (this.TypeFibu)
+                {
+                    case ReportFibuTypes.Kontenliste:
+                    case ReportFibuTypes.Saldenbilanz:
+                        return ProzAuswertungstyp.FibuSaldenliste;
+                    case ReportFibuTypes.Erfassungsliste:
+                        return ProzAuswertungstyp.Erfassungsliste;
+                    case ReportFibuTypes.BWA:
+                        return ProzAuswertungstyp.BWA;
+                    case ReportFibuTypes.Oposliste:
+                        return ProzAuswertungstyp.Oposliste;
+                    case ReportFibuTypes.Dauerbuchungen:
+                        return ProzAuswertungstyp.Dauerbuchungen;
+                    case ReportFibuTypes.Rechnungsabgrenzungen:
+                        return ProzAuswertungstyp.Rechnungsabgrenzungen;
+                    case ReportFibuTypes.Infobrief:
+                        return ProzAuswertungstyp.Infobrief;
+                    default:
+                        return ProzAuswertungstyp.None;
+                }
+            }
+        }
+
+        public override bool UseVerdichtungskonto
+        {
+            get { return this.useVerdichtungskonto; }
+            set
+            {
+                if (this.useVerdichtungskonto != value)
+                {
+                    this.useVerdichtungskonto = value;
+                    this.OnPropertyChanged("UseVerdichtungskonto");
+                }
+            }
+        }
+
+        [DisplayName("Kontenliste")]
+        public KtoListe ListeKto { get; }
+
+        [DisplayName("BWA")]
+        public BwaListe ListeBwa { get; }
+
+        [DisplayName("OP-Liste")]
+        public OposListe ListeOpos { get; }
+
+        public override void ParseInheritedSettings(string inhString)
+        {
+            // Part 0: own settings (the type, the value origin, Verdichtungskonto); part 1: the list of the type.
+            string[] parts = (inhString ?? string.Empty).Split(new string[] { ReportUtils.BigIsolator }, StringSplitOptions.None);
+            string[] own = parts[0].Split(new string[] { ReportUtils.SmallIsolator }, StringSplitOptions.None);
+            int value;
+            if (int.TryParse(own[0], out value))
+                this.TypeFibu = (ReportFibuTypes)value;
+            if (own.Length > 1 && int.TryParse(own[1], out value))
+                this.WertHerkunft = (BuchungBilanzTypen)value;
+            if (own.Length > 2)
+                this.UseVerdichtungskonto = own[2] == "1";
+            if (parts.Length > 1)
+            {
+                if (this.TypeFibu == ReportFibuTypes.Kontenliste)
+                    this.ListeKto.Kontentyp = ParseEnum<ReportKontenTypenExtended>(parts[1], 0);
+                else if (this.TypeFibu == ReportFibuTypes.Oposliste)
+                    this.ListeOpos.Kontentyp = ParseEnum<ReportKontenTypenExtended>(parts[1], 0);
+                else if (this.TypeFibu == ReportFibuTypes.BWA)
+                {
+                    int nr;
+                    string[] bwa = parts[1].Split(new string[] { ReportUtils.SmallIsolator }, StringSplitOptions.None);
+                    if (int.TryParse(bwa[0], out nr))
+                        this.ListeBwa.GliederungNr = nr;
+                    this.ListeBwa.KostenstellenHandling = ParseEnum<BwaListeKostenstellenHandling>(parts[1], 1);
+                }
+            }
+        }
+
+        public override string CreateInheritedSettings()
+        {
+            string ret = (int)this.TypeFibu + ReportUtils.SmallIsolator + (int)this.WertHerkunft + ReportUtils.SmallIsolator
+                         + (this.UseVerdichtungskonto ? "1" : "0") + ReportUtils.BigIsolator;
+            if (this.TypeFibu == ReportFibuTypes.Kontenliste)
+                ret += (int)this.ListeKto.Kontentyp;
+            else if (this.TypeFibu == ReportFibuTypes.Oposliste)
+                ret += (int)this.ListeOpos.Kontentyp;
+            else if (this.TypeFibu == ReportFibuTypes.BWA)
+                ret += this.ListeBwa.GliederungNr + ReportUtils.SmallIsolator + (int)this.ListeBwa.KostenstellenHandling;
+            return ret + ReportUtils.BigIsolator;
+        }
+
+        internal static T ParseEnum<T>(string text, int index) where T : struct
+        {
+            string[] fields = (text ?? string.Empty).Split(new string[] { ReportUtils.SmallIsolator }, StringSplitOptions.None);
+            int value;
+            return index < fields.Length && int.TryParse(fields[index], out value) ? (T)Enum.ToObject(typeof(T), value) : default(T);
+        }
+
+        /// <summary>Behandlung der Kostenstellen in der BWA (Zahlen geraten).</summary>
+        public enum BwaListeKostenstellenHandling
+        {
+            [Description("-")]
+            Unknown = 0,
+            Gesamt = 1,
+            EinzelKostenstellen = 2,
+            SummenKostenstellen = 3,
+            ChefauswertungZusamm = 4,
+            ChefauswertungGetrennt = 5,
+        }
+
+        /// <summary>Einstellungen der Kontenliste.</summary>
+        [Serializable]
+        public sealed class KtoListe
+        {
+            internal KtoListe() { }
+
+            /// <summary>Kontentyp; <see cref="ReportKontenTypenExtended.Unknown"/>: bei der Auswahl wählen.</summary>
+            public ReportKontenTypenExtended Kontentyp { get; set; }
+        }
+
+        /// <summary>Einstellungen der BWA.</summary>
+        [Serializable]
+        public sealed class BwaListe
+        {
+            internal BwaListe() { }
+
+            /// <summary>Nummer der Gliederung.</summary>
+            public int GliederungNr { get; set; }
+
+            /// <summary>Behandlung der Kostenstellen.</summary>
+            public BwaListeKostenstellenHandling KostenstellenHandling { get; set; }
+        }
+
+        /// <summary>Einstellungen der OP-Liste.</summary>
+        [Serializable]
+        public sealed class OposListe
+        {
+            internal OposListe() { }
+
+            /// <summary>Kontentyp; <see cref="ReportKontenTypenExtended.Unknown"/>: bei der Auswahl wählen.</summary>
+            public ReportKontenTypenExtended Kontentyp { get; set; }
+        }
+    }
+}
