@@ -108,15 +108,15 @@ namespace Vallalia.Rechnungswesen
         suffix = "_SOLMEREX";
       else if (bilanzTyp == BuchungBilanzTypen.Finanzbuchhaltung)
         suffix = "_FIBU";
-      else if (bilanzTyp == BuchungBilanzTypen.Handelsrechtlich)
+      else if (bilanzTyp == BuchungBilanzTypen.Handelsbilanz)
         {
         // Within Handelsrechtlich, only the profit determination method picks "_43" over "_HB".
-        if (wirtschaftsjahr.Gewinnermittlung == RechtsformGewinnermittlung.EinAusRechner)
+        if (wirtschaftsjahr.Gewinnermittlung == RechtsformGewinnermittlung.Para4Abs3)
           suffix = "_43";
         else
           suffix = "_HB";
         }
-      else if (bilanzTyp == BuchungBilanzTypen.Steuerlich)
+      else if (bilanzTyp == BuchungBilanzTypen.Steuerbilanz)
         suffix = "_SB";
       // Only Fibu settings get the type title and account-type subtitle. Every other report uses
       // just the name, suffix, client number and timestamp.
@@ -1050,7 +1050,7 @@ namespace Vallalia.Rechnungswesen
           {
           // The tax profit statement is only offered for the tax balance. Otherwise the list stays
           // empty.
-          if (report.BilanzType == ReportBilanzTypes.SteuerlicheGewinnermittlung && bilanzTyp != BuchungBilanzTypen.Steuerlich)
+          if (report.BilanzType == ReportBilanzTypes.SteuerlicheGewinnermittlung && bilanzTyp != BuchungBilanzTypen.Steuerbilanz)
             return result;
           var support = (ReportSettingsBilanz)CreateSettings(report, setDefaultPrinter);
           support.WertHerkunft = bilanzTyp;
