@@ -329,9 +329,9 @@ namespace Vallalia.Rechnungswesen.Data
             {
                 // Total lines use id 0 and mandantId 0, so every table of this run shares one key
                 // per side.
-                case GliederungPositionstyp.SummeZusatzspaltenPassiva:
+                case GliederungPositionstyp.SummePassiva:
                     return this.CreateActionKey(ReportActionKeyTypes.IsSummePassiva, 0, 0);
-                case GliederungPositionstyp.SummeZusatzspaltenAktiva:
+                case GliederungPositionstyp.SummeAktiva:
                     return this.CreateActionKey(ReportActionKeyTypes.IsSummeAktiva, 0, 0);
                 // Other position types get no action key.
                 default:

@@ -16,6 +16,12 @@ namespace Vallalia.Rechnungswesen.Design
         private ReportColumnFormula formula = new ReportColumnFormula();
         private ReportColumnFixText fixText = new ReportColumnFixText();
 
+        /// <summary>
+        /// Kennung dieser Spalte zur Laufzeit (nicht gespeichert); Formeln können eine Spalte als {Kennung} statt
+        /// {OrderNr} angeben (<see cref="ReportFormulaParser"/>).
+        /// </summary>
+        public Guid RuntimeGuid { get; } = Guid.NewGuid();
+
         /// <summary>Position der Spalte in der Auswertung (0-basiert).</summary>
         public int OrderNr { get; set; }
 
