@@ -66,5 +66,17 @@ namespace Vallalia.Tests.Rechnungswesen
             Assert.Equal(new[] { eb, haben, formel }, design.Columns.ToArray());
             Assert.Equal("{0}+0-{1}", formel.Formula.Formula);
         }
+
+        [Fact]
+        public void AFormulaReadsTheValuesOfTheColumnsItNames()
+        {
+            var design = new ReportFibu { FibuType = ReportFibuTypes.Kontenliste };
+            design.AddColumn(ReportColumnType.KontoNr);
+            design.AddColumn(ReportColumnType.Saldo);
+
+            string formel = ReportFormulaParser.ParseFormula(design, "{1}*2+{7}", c => c.Type == ReportColumnType.Saldo ? "21" : "x");
+
+            Assert.Equal("21*2+!Unbekannte Deklaration!", formel);
+        }
     }
 }
