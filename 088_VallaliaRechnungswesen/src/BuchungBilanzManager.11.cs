@@ -112,7 +112,7 @@ WHERE buchungbilanzdokument.geloescht = FALSE
          BuchungBilanzTypen typ, IEnumerable<BuchungswertKennzeichen> typKzs, IEnumerable<long> kontenIds, out long groesse, CancellationToken cancellationToken)
       {
          if (mandantId <= 0) throw new ArgumentException("Ungültige Mandanten-Id angegeben.", nameof(mandantId));
-         if (typ == BuchungBilanzTypen.Unbekannt) throw new ArgumentException("Keinen Typ angegeben.", nameof(typ));
+         if (typ == BuchungBilanzTypen.Undefiniert) throw new ArgumentException("Keinen Typ angegeben.", nameof(typ));
 
          if (beginn == DateTime.MinValue) throw new ArgumentException("Kein Beginndatum angegeben.", nameof(beginn));
          if (ende == DateTime.MinValue) throw new ArgumentException("Kein Endedatum angegeben.", nameof(ende));
@@ -172,7 +172,7 @@ WHERE buchungbilanzdokument.geloescht = FALSE
       {
          if (mandantId <= 0) throw new ArgumentException("Ungültige Mandanten-Id angegeben.", nameof(mandantId));
          if (wirtschaftsjahrIds == null || !wirtschaftsjahrIds.Any()) throw new ArgumentException("Keine Wirtschaftsjahr-Ids angegeben.", nameof(wirtschaftsjahrIds));
-         if (typ == BuchungBilanzTypen.Unbekannt) throw new ArgumentException("Keinen Typ angegeben.", nameof(typ));
+         if (typ == BuchungBilanzTypen.Undefiniert) throw new ArgumentException("Keinen Typ angegeben.", nameof(typ));
 
          kontenIds = kontenIds?.Distinct().ToList();
 
@@ -207,7 +207,7 @@ GROUP BY date_part('year', belegdatum), date_part('month', belegdatum)
          if (beginn == DateTime.MinValue) throw new ArgumentException("Kein Beginndatum angegeben.", nameof(beginn));
          if (ende == DateTime.MinValue) throw new ArgumentException("Kein Endedatum angegeben.", nameof(ende));
          if (beginn > ende) throw new ArgumentException("Beginndatum darf nicht größer als das Endedatum sein.", nameof(beginn));
-         if (typ == BuchungBilanzTypen.Unbekannt) throw new ArgumentException("Keinen Typ angegeben.", nameof(typ));
+         if (typ == BuchungBilanzTypen.Undefiniert) throw new ArgumentException("Keinen Typ angegeben.", nameof(typ));
 
          kontenIds = kontenIds?.Distinct().ToList();
 

@@ -45,10 +45,10 @@ namespace Vallalia.Rechnungswesen
                 string sqlWhereTyp = " AND buchungbilanzbase.typ = " + (int)typ;
                 // A commercial balance (HandelsBilanz) also reads FibuBilanz rows, except the
                 // FibuBilanz correction bookings.
-                if (loadWithFibuToHbOrHbToSb && typ == BuchungBilanzTypen.HandelsBilanz)
+                if (loadWithFibuToHbOrHbToSb && typ == BuchungBilanzTypen.Handelsbilanz)
                     sqlWhereTyp = " AND (buchungbilanzbase.typ = " + (int)typ + " OR (buchungbilanzbase.typ = " + (int)(BuchungBilanzTypen.FibuBilanz) + " AND buchungbilanzbase.buchungscode <> " + (int)Buchungscodes.BuchungskorrekturFibu + ") ) ";
-                else if (loadWithFibuToHbOrHbToSb && typ == BuchungBilanzTypen.SteuerBilanz)
-                    sqlWhereTyp = " AND (buchungbilanzbase.typ = " + (int)typ + " OR (buchungbilanzbase.typ = " + (int)(BuchungBilanzTypen.FibuBilanz) + " AND buchungbilanzbase.buchungscode <> " + (int)Buchungscodes.BuchungskorrekturFibu + " AND buchungbilanzbase.sbexport = TRUE) OR (buchungbilanzbase.typ = " + (int)(BuchungBilanzTypen.HandelsBilanz) + " AND buchungbilanzbase.sbexport = TRUE)) ";
+                else if (loadWithFibuToHbOrHbToSb && typ == BuchungBilanzTypen.Steuerbilanz)
+                    sqlWhereTyp = " AND (buchungbilanzbase.typ = " + (int)typ + " OR (buchungbilanzbase.typ = " + (int)(BuchungBilanzTypen.FibuBilanz) + " AND buchungbilanzbase.buchungscode <> " + (int)Buchungscodes.BuchungskorrekturFibu + " AND buchungbilanzbase.sbexport = TRUE) OR (buchungbilanzbase.typ = " + (int)(BuchungBilanzTypen.Handelsbilanz) + " AND buchungbilanzbase.sbexport = TRUE)) ";
 
                 string sqlWhereBuchungcode = string.Empty;
                 // An empty code set adds no restriction at all, so every code is read.

@@ -180,7 +180,7 @@ namespace Vallalia.Rechnungswesen
 				foreach (BuchungBilanzTypen typ in typen)
 				{
 					cancellationToken.ThrowIfCancellationRequested();
-					if (typ == BuchungBilanzTypen.None)
+					if (typ == BuchungBilanzTypen.Undefiniert)
 						continue;
 					if (result.ContainsKey(typ))
 						continue;

@@ -299,7 +299,7 @@ namespace Vallalia.Rechnungswesen
 				if (umb.Id == 0L && umb.Nummer != 0L)
 					throw new ArgumentException("Eine neue Bilanzbuchung kann noch keine Nummer haben.", nameof(umb));
 
-				if (umb.Typ == BuchungBilanzTypen.None)
+				if (umb.Typ == BuchungBilanzTypen.Undefiniert)
 					throw new ArgumentException("Keinen Buchungstypen angegeben.", nameof(umb));
 
 				if (umb.BetragTyp == BuchungswertKennzeichen.None)

@@ -340,7 +340,7 @@ namespace Vallalia.Rechnungswesen
                     {
                         if (typ == BuchungBilanzTypen.Finanzbuchhaltung || settings.CurrentWirtschaftsjahr.AbschlussBilanz.Any(x => x == typ) || settings.NextWirtschaftsjahr.AbschlussBilanz.Any(x => x == typ))
                         {
-                            if (typ != BuchungBilanzTypen.SteuerBilanz || settings.NextWirtschaftsjahr.AbschlussBilanz.Length != 1)
+                            if (typ != BuchungBilanzTypen.Steuerbilanz || settings.NextWirtschaftsjahr.AbschlussBilanz.Length != 1)
                             {
                                 foreach ((KontenTypen dt, string strKontenBez) in new[] {
                                     (dt : KontenTypen.Sachkonten, strKontenBez: "Sachkonten"),
@@ -352,7 +352,7 @@ namespace Vallalia.Rechnungswesen
                                         case BuchungBilanzTypen.Handelsbilanz:
                                             OnStatusChanged(new StatusChangedEventArgs(strKontenBez + " (HB) werden geprüft...", -2));
                                             break;
-                                        case BuchungBilanzTypen.SteuerBilanz:
+                                        case BuchungBilanzTypen.Steuerbilanz:
                                             OnStatusChanged(new StatusChangedEventArgs(strKontenBez + " (SB) werden geprüft...", -2));
                                             break;
                                         case BuchungBilanzTypen.Finanzbuchhaltung:
@@ -366,7 +366,7 @@ namespace Vallalia.Rechnungswesen
                                         currentKontenWerte = buchungBilanzManager.LoadKontenwerte(Array.Empty<long>(), settings.CurrentWirtschaftsjahr.MandantId, settings.CurrentWirtschaftsjahr.Id, typ, dt);
                                         nextKontenWerte = buchungBilanzManager.LoadKontenwerte(Array.Empty<long>(), settings.CurrentWirtschaftsjahr.MandantId, settings.NextWirtschaftsjahr.Id, typ, dt);
                                     }
-                                    else if (typ == BuchungBilanzTypen.Handelsbilanz || typ == BuchungBilanzTypen.SteuerBilanz)
+                                    else if (typ == BuchungBilanzTypen.Handelsbilanz || typ == BuchungBilanzTypen.Steuerbilanz)
                                     {
                                         // The handler widens the load to every Buchungscode except
                                         // Startwert. It is detached in finally so later loads on

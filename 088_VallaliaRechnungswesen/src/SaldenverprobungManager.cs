@@ -467,7 +467,7 @@ namespace Vallalia.Rechnungswesen
 
         private Boolean LoadSaldo(Saldenverprobung sv, KontenTypen kontenTyp, Kontenfunktionen? funktion, out Dictionary<Int64, Decimal> kontenSalden, CancellationToken cancellationToken)
         {
-            if (sv.Wirtschaftsjahr == null || sv.Typ == BuchungBilanzTypen.Undefined)
+            if (sv.Wirtschaftsjahr == null || sv.Typ == BuchungBilanzTypen.Undefiniert)
             {
                 kontenSalden = new Dictionary<Int64, Decimal>();
                 return false;
@@ -536,7 +536,7 @@ namespace Vallalia.Rechnungswesen
         }
         private Boolean LoadOpos(Saldenverprobung sv, KontenTypen kontenTyp, out Dictionary<Int64, Decimal> kontenOpos, CancellationToken cancellationToken)
         {
-            if (sv.Wirtschaftsjahr == null || sv.Typ == BuchungBilanzTypen.Undefined)
+            if (sv.Wirtschaftsjahr == null || sv.Typ == BuchungBilanzTypen.Undefiniert)
             {
                 kontenOpos = new Dictionary<Int64, Decimal>();
                 return false;
@@ -636,7 +636,7 @@ namespace Vallalia.Rechnungswesen
         }
         private List<SaldenverprobungBuchung> LoadBuchungenUngleich0(Saldenverprobung sv, Dictionary<KontenTypen, Dictionary<Int64, (String ktoNr, String ktoBez)>> kontenNrBezs, CancellationToken cancellationToken)
         {
-            if (sv.Wirtschaftsjahr == null || sv.Typ == BuchungBilanzTypen.Undefined)
+            if (sv.Wirtschaftsjahr == null || sv.Typ == BuchungBilanzTypen.Undefiniert)
             {
                 return null;
             }

@@ -7,8 +7,6 @@ using Vallalia.Data;
 using Vallalia.Data.Stammdaten;
 using Vallalia.Korrespondenz;
 using Vallalia.Rechnungswesen.Kommentare;
-using DrariRia.Common.Data;
-using DrariRia.Common.UI;
 using Vallalia.Validierung;
 using Vallalia.Common.UI.PdfViewer;
 using Vallalia.Data.Rechnungswesen;

@@ -96,13 +96,13 @@ namespace Vallalia.Rechnungswesen
                     string text = string.Empty;
                     switch (buchung.Typ)
                     {
-                        case BuchungBilanzTypen.FIBU:
+                        case BuchungBilanzTypen.Finanzbuchhaltung:
                             text = "Fibu-";
                             break;
-                        case BuchungBilanzTypen.HB:
+                        case BuchungBilanzTypen.Handelsbilanz:
                             text = "HB-";
                             break;
-                        case BuchungBilanzTypen.SB:
+                        case BuchungBilanzTypen.Steuerbilanz:
                             text = "SB-";
                             break;
                     }
@@ -131,13 +131,13 @@ namespace Vallalia.Rechnungswesen
                     string text = string.Empty;
                     switch (buchung.Typ)
                     {
-                        case BuchungBilanzTypen.FIBU:
+                        case BuchungBilanzTypen.Finanzbuchhaltung:
                             text = "Fibu-";
                             break;
-                        case BuchungBilanzTypen.HB:
+                        case BuchungBilanzTypen.Handelsbilanz:
                             text = "HB-";
                             break;
-                        case BuchungBilanzTypen.SB:
+                        case BuchungBilanzTypen.Steuerbilanz:
                             text = "SB-";
                             break;
                     }
@@ -241,7 +241,7 @@ namespace Vallalia.Rechnungswesen
         {
             buchungBilanzId = 0;
             buchungBilanzMandantId = 0;
-            buchungBilanzTyp = BuchungBilanzTypen.NONE;
+            buchungBilanzTyp = BuchungBilanzTypen.Undefiniert;
             bindList.Clear();
             previewBox.Clear(string.Empty);
             // Iterates over a copy of the keys because entries are removed inside the loop.
@@ -464,7 +464,7 @@ namespace Vallalia.Rechnungswesen
             {
                 // FIBU documents need the Fibu privilege, HB and SB the Abschluss privilege; other
                 // types skip the permission check.
-                if (buchungBilanzTyp == BuchungBilanzTypen.FIBU)
+                if (buchungBilanzTyp == BuchungBilanzTypen.Finanzbuchhaltung)
                 {
                     if (!this.management.HasDokumentFibuPrivileg(buchungBilanzMandantId, true))
                     {
@@ -472,8 +472,8 @@ namespace Vallalia.Rechnungswesen
                         return;
                     }
                 }
-                else if (buchungBilanzTyp == BuchungBilanzTypen.HB
-                    || buchungBilanzTyp == BuchungBilanzTypen.SB)
+                else if (buchungBilanzTyp == BuchungBilanzTypen.Handelsbilanz
+                    || buchungBilanzTyp == BuchungBilanzTypen.Steuerbilanz)
                 {
                     if (!this.management.HasDokumentAbschlussPrivileg(buchungBilanzMandantId, true))
                     {

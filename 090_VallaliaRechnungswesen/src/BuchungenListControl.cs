@@ -23,7 +23,6 @@ using Vallalia.Rechnungswesen;
 using Vallalia.Rechnungswesen.UStVA;
 using Vallalia.Common.ExceptionHelper;
 using DrariRia;
-using DrariRia.Common.UI;
 using Vallalia.ExtractZugFerdData;
 
 using Newtonsoft.Json;

@@ -43,3 +43,12 @@ namespace Vallalia.UStvaKorrektur { }
 namespace Vallalia.VallaliaControls { }
 namespace Vallalia.Wpf { }
 namespace Vallalia.Common.UI { }
+namespace Vallalia.BusinessObjects.Kanzlei { }
+namespace Vallalia.BusinessObjects.Stammdaten { }
+namespace Vallalia.BusinessObjects.Stammdaten.OSS.Datendtos { }
+namespace Vallalia.BusinessObjects.Lizenz { }
+namespace Vallalia.BusinessObjects.Database { }
+namespace Vallalia.BusinessObjects.Report { }
+namespace Vallalia.BusinessObjects.Rechnungswesen.FibuFastForm { }
+namespace Vallalia.Rechnungswesen.Maske.Dokumente.Utils { }
+namespace Vallalia.Validierung { }

@@ -166,7 +166,7 @@ namespace Vallalia.Rechnungswesen
                         this.stichtagTextBox.Text = this.Verprobung.Stichtag.ToString("dd.MM.yyyy");
                         // Only set when a calculation is present. Setting it to null leaves the
                         // overlay's visibility unchanged.
-                        this.VisibleBilanzauswahl = this.Verprobung.Typ == BuchungBilanzTypen.None;
+                        this.VisibleBilanzauswahl = this.Verprobung.Typ == BuchungBilanzTypen.Undefiniert;
                     }
                     this.OnPropertyChanged(nameof(this.ValueBackground));
                     this.OnPropertyChanged(nameof(this.ValueForeground));
@@ -829,14 +829,14 @@ namespace Vallalia.Rechnungswesen
             if (this.Verprobung == null) { return; }
             // Same reload as refresh, but with Typ forced to Hb, which also takes the new
             // calculation out of the type-selection state.
-            this.OnLoadSaldenverprobung(new LoadSaldenverprobungEventArgs(this.Verprobung.MandantId, this.Verprobung.Wirtschaftsjahr, BuchungBilanzTypen.Hb, this.Verprobung.Stichtag));
+            this.OnLoadSaldenverprobung(new LoadSaldenverprobungEventArgs(this.Verprobung.MandantId, this.Verprobung.Wirtschaftsjahr, BuchungBilanzTypen.Handelsbilanz, this.Verprobung.Stichtag));
         }
 
         private void bilanzSbButton_Click(object sender, RoutedEventArgs e)
         {
             if (this.Verprobung == null) { return; }
             // Same as the Hb button, with Typ forced to Sb.
-            this.OnLoadSaldenverprobung(new LoadSaldenverprobungEventArgs(this.Verprobung.MandantId, this.Verprobung.Wirtschaftsjahr, BuchungBilanzTypen.Sb, this.Verprobung.Stichtag));
+            this.OnLoadSaldenverprobung(new LoadSaldenverprobungEventArgs(this.Verprobung.MandantId, this.Verprobung.Wirtschaftsjahr, BuchungBilanzTypen.Steuerbilanz, this.Verprobung.Stichtag));
         }
 
         private void OnLoadSaldenverprobung(LoadSaldenverprobungEventArgs e)

@@ -117,7 +117,7 @@ namespace Vallalia.Rechnungswesen.UStVA
 
                 try
                 {
-                    buchungen = man.LoadBuchungenBilanz(mdId, beginn, ende, BuchungBilanzTypen.FiBu, null, true, false);
+                    buchungen = man.LoadBuchungenBilanz(mdId, beginn, ende, BuchungBilanzTypen.Finanzbuchhaltung, null, true, false);
                 }
                 finally
                 {

@@ -45,7 +45,7 @@ namespace Vallalia.Rechnungswesen.Gew
 			{
 				// Undefiniert is the empty flag value, so OR-ing it in would change nothing; every
 				// other field is marked as user-edited on the sum row.
-				if (ff == GewinnverteilungFelder.Undefiniert)
+				if (ff == GewinnverteilungFelder.None)
 					continue;
 				this.Summe.UserEdit |= ff;
 			}
@@ -71,7 +71,7 @@ namespace Vallalia.Rechnungswesen.Gew
 			// Wirtschaftsjahr is accepted.
 			if (stichtag < wirtschaftsjahr.Beginndatum || stichtag > wirtschaftsjahr.Endedatum)
 				throw new ArgumentException( "Der Stichtag liegt außerhalb des Wirtschaftsjahres.", "stichtag");
-			if (typ == BuchungBilanzTypen.Nichts)
+			if (typ == BuchungBilanzTypen.Undefiniert)
 				throw new ArgumentException( "Keinen Typen angegeben.", "typ");
 			this.mandant = mandant;
 			this.wirtschaftsjahr = wirtschaftsjahr;
@@ -209,7 +209,7 @@ namespace Vallalia.Rechnungswesen.Gew
 			//
 			// altes saveQuote wird wiederhergestellt, wenn User vorher schon gesetzt hatte
 			//
-			if ((gew.UserEdit & GewinnverteilungFelder.Quote) != GewinnverteilungFelder.Undefiniert)
+			if ((gew.UserEdit & GewinnverteilungFelder.Quote) != GewinnverteilungFelder.None)
 				gew.Quote = saveQuote;
 			gew.EndInit();
 			// Set only after EndInit, so the values set during initialisation above are not

@@ -509,11 +509,11 @@ public class GewVerteilung : Gewinnverteilung
             this.ChangeUserEdit = true;
             if (onlyClear == null)
             {
-               this.UserEdit = GewinnverteilungFelder.Null;
-               this.BetraegeAusStammdaten = GewinnverteilungFelder.Null;
-               this.ProzenteAusStammdaten = GewinnverteilungFelder.Null;
+               this.UserEdit = GewinnverteilungFelder.None;
+               this.BetraegeAusStammdaten = GewinnverteilungFelder.None;
+               this.ProzenteAusStammdaten = GewinnverteilungFelder.None;
             }
-            else if (onlyClear.Value != GewinnverteilungFelder.Null)
+            else if (onlyClear.Value != GewinnverteilungFelder.None)
             {
                this.UserEdit &= ~onlyClear.Value;
                this.BetraegeAusStammdaten &= ~onlyClear.Value;
@@ -606,7 +606,7 @@ public class GewVerteilung : Gewinnverteilung
          return;
       }
 
-      GewinnverteilungFelder feld = GewinnverteilungFelder.Null;
+      GewinnverteilungFelder feld = GewinnverteilungFelder.None;
       bool restwertChanged = false;
       switch (propertyName)
       {
@@ -652,7 +652,7 @@ public class GewVerteilung : Gewinnverteilung
          break;
       }
 
-      if ((this.changeUserEdit) && (feld != GewinnverteilungFelder.Null))
+      if ((this.changeUserEdit) && (feld != GewinnverteilungFelder.None))
       {
          this.UserEdit |= feld;
       }

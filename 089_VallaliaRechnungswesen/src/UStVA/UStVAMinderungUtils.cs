@@ -41,7 +41,7 @@ namespace Vallalia.Rechnungswesen.UStVA
                 return false;
             }
 
-            if (bb.Typ != BuchungBilanzTypen.FIBU)
+            if (bb.Typ != BuchungBilanzTypen.Finanzbuchhaltung)
             {
                 whyNot = "UStVA-Minderung ist nur in der Finanzbuchhaltung möglich.";
                 return false;

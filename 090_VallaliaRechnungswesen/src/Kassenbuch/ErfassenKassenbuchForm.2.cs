@@ -10,7 +10,6 @@ using Vallalia.Data;
 using Vallalia.Common;
 using Vallalia.BusinessObjects;
 using Vallalia.Common.UI;
-using DrariRia.Common;
 using Vallalia.Rechnungswesen;
 using Vallalia.RW.Data;
 

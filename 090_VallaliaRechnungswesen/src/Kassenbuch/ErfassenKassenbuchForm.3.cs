@@ -16,7 +16,6 @@ using Vallalia.Fibu.Payments.UI;
 using Vallalia.Rechnungswesen.Lib;
 using Vallalia.Rechnungswesen.Lib.Mahnung;
 using DrariRia;
-using DrariRia.Common.UI;
 using System;
 using System.Data.Common;
 using System.Windows.Forms;

@@ -5,7 +5,6 @@ using Vallalia.Kanzlei;
 using Vallalia.Rechnungswesen.Lib;
 using System.IO;
 using Vallalia.Common;
-using Vallalia.Kanzlei.Common;
 using Vallalia.Common.BaseClasses;
 using System.Drawing;
 

@@ -9,7 +9,6 @@ using Vallalia.Common;
 using Vallalia.Interfaces;
 using Vallalia.Common.ClassExtenders;
 using Vallalia.Rechnungswesen.Objects;
-using Vallalia.Rechnungswesen.Common;
 
 namespace Vallalia.Rechnungswesen.Kassenbuch
 {

@@ -2,7 +2,6 @@ using Vallalia.BusinessObjects;
 using Vallalia.Data;
 using Vallalia.Rechnungswesen.Kostenstellen.Views;
 using DrariRia;
-using DrariRia.Common.UI.Customer;
 using System;
 using System.Collections.Generic;
 using System.Windows;

@@ -34,7 +34,7 @@ namespace Vallalia.Rechnungswesen.Maske
                 var dataSource = this.bindingSource.DataSource as DisplayErgebnis;
                 if (dataSource != null && dataSource.Typen.Length > 0)
                     return dataSource.Typen[0];
-                return BuchungBilanzTypen.Keine;
+                return BuchungBilanzTypen.Undefiniert;
             }
         }
 
@@ -48,7 +48,7 @@ namespace Vallalia.Rechnungswesen.Maske
                 var dataSource = this.bindingSource.DataSource as DisplayErgebnis;
                 if (dataSource != null && dataSource.Typen.Length > 1)
                     return dataSource.Typen[1];
-                return BuchungBilanzTypen.Keine;
+                return BuchungBilanzTypen.Undefiniert;
             }
         }
 

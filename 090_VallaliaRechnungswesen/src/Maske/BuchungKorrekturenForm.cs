@@ -25,7 +25,6 @@ using Vallalia.Rechnungswesen.Utils;
 using Vallalia.Rechnungswesen.Utils.SubForms;
 using Vallalia.Scan;
 using C1.Win.C1FlexGrid;
-using DrariRia.Common.UI;
 using LicenseUtils = Vallalia.Common.Security.LicenseUtils;
 using Vallalia.Rechnungswesen.Utils.Konsistenz;
 using System.Collections.Generic;

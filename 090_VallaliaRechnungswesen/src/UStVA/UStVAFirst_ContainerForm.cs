@@ -11,7 +11,6 @@ using Vallalia.Common.UI;
 using Vallalia.ComponentModel;
 using Vallalia.Rechnungswesen;
 
-using DrariRia.Common.UI;
 using Vallalia.Data.Stammdaten;
 using Vallalia.Data.Rechnungswesen;
 

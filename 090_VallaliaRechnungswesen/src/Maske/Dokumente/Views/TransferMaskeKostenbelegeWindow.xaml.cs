@@ -10,7 +10,6 @@ using Vallalia.Common.Ui;
 using Vallalia.Common.Ui.Controls;
 using Vallalia.Common.Ui.Utils;
 using Vallalia.Kanzlei;
-using Vallalia.Rechnungswesen.Common;
 using Vallalia.Rechnungswesen.Maske.Dokumente.ViewModels;
 
 namespace Vallalia.Rechnungswesen.Maske.Dokumente.Views
