@@ -8,7 +8,6 @@ using Vallalia.Data.Stammdaten;
 using Vallalia.Korrespondenz;
 using Vallalia.Rechnungswesen.Kommentare;
 using Vallalia.Validierung;
-using Vallalia.Common.UI.PdfViewer;
 using Vallalia.Data.Rechnungswesen;
 using Vallalia.Rechnungswesen.Maske;
 

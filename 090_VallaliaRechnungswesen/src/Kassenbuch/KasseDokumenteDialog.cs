@@ -78,7 +78,7 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
 
             try
             {
-                using (var status = new WorkerStatus(statusLabel, this))
+                using (var status = new WorkerStatus(statusLabel, this, null))
                 {
                     status.Cursor = Cursors.WaitCursor;
                     const string loadHint = "Dokumente werden geladen...";

@@ -72,19 +72,19 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
             ClearTempFiles();
             try
             {
-                BindingListView<Dokument> dokumente;
+                Vallalia.Common.BindingListView<Dokument> dokumente;
                 // Entries with no documents skip the database call and bind an empty list.
                 if (buchung.DokumenteCount > 0)
                 {
                     using (GetWorkerStatus())
                     {
-                        dokumente = new BindingListView<Dokument>(
+                        dokumente = new Vallalia.Common.BindingListView<Dokument>(
                             management.LoadKasseBuchungDokumente(buchung.MandantId, buchung.Id));
                     }
                 }
                 else
                 {
-                    dokumente = new BindingListView<Dokument>();
+                    dokumente = new Vallalia.Common.BindingListView<Dokument>();
                 }
 
                 foreach (Dokument dokument in dokumente)
@@ -105,7 +105,7 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
             {
                 ExceptionHandler.Show(this, ex, "Unbekannter Fehler beim laden der Dokumente.");
                 CurrentBuchung = null;
-                bindingSource.DataSource = new BindingListView<Dokument>();
+                bindingSource.DataSource = new Vallalia.Common.BindingListView<Dokument>();
             }
         }
 

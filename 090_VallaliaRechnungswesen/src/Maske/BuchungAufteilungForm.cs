@@ -33,7 +33,7 @@ namespace Vallalia.Rechnungswesen.Maske
         /// </summary>
         private sealed class DisplayableHauptbuchung : INotifyPropertyChanged
         {
-            private readonly BindingListView<BuchungBilanzTeil> aufteilungsbuchungen = new BindingListView<BuchungBilanzTeil>();
+            private readonly Vallalia.Common.BindingListView<BuchungBilanzTeil> aufteilungsbuchungen = new Vallalia.Common.BindingListView<BuchungBilanzTeil>();
             private readonly ReadOnlyCollection<BuchungBilanzTeil> aufteilungsbuchungenAsReadOnly;
             private BuchungBilanz eingangsbuchung;
             private IBuchungMaskeBaseManagement management;

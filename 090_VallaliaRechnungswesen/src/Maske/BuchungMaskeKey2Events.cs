@@ -28,20 +28,20 @@ namespace Vallalia.Rechnungswesen.Maske
                 throw new ArgumentNullException(nameof(management));
 
             // Betrag, Ust and UstBetrag count as manually entered values.
-            berechnungManual = Entry == BuchungMaskeControlFields.UstBetrag
+            berechnungManual = Entry == BuchungMaskeControlFields.Steuerbetrag
                             || Entry == BuchungMaskeControlFields.Betrag
-                            || Entry == BuchungMaskeControlFields.Ust;
+                            || Entry == BuchungMaskeControlFields.Steuerprozent;
             // Recalculation runs only for KzStk with a nonzero SteuerschluesselId; the manual
             // fields and every other field always disable it. The Ust empty-text case is already
             // covered by berechnungManual.
             if (berechnungManual
-                || (Entry != BuchungMaskeControlFields.KzStk
-                    && Entry != BuchungMaskeControlFields.Ust
-                    && Entry != BuchungMaskeControlFields.UstBetrag
+                || (Entry != BuchungMaskeControlFields.Steuerschluessel
+                    && Entry != BuchungMaskeControlFields.Steuerprozent
+                    && Entry != BuchungMaskeControlFields.Steuerbetrag
                     && Entry != BuchungMaskeControlFields.Betrag)
-                || (Entry == BuchungMaskeControlFields.Ust
+                || (Entry == BuchungMaskeControlFields.Steuerprozent
                     && String.IsNullOrEmpty(Control.Text))
-                || (Entry == BuchungMaskeControlFields.KzStk
+                || (Entry == BuchungMaskeControlFields.Steuerschluessel
                     && management.Buchung.SteuerschluesselId == 0))
             {
                 disableBerechnung = true;

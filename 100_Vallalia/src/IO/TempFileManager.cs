@@ -43,6 +43,18 @@ namespace Vallalia.IO
             }
         }
 
+        /// <summary>Deletes the file now; one that can't be deleted yet stays registered for deletion at process exit.</summary>
+        public static bool TryDeleteFile(string fileName)
+        {
+            if (Vallalia.IO.Path.TryDeleteFile(fileName))
+            {
+                RemoveTempFile(fileName);
+                return true;
+            }
+            AddTempFile(fileName);
+            return false;
+        }
+
         private static void DeleteAll()
         {
             KeyValuePair<string, bool>[] all;
