@@ -382,6 +382,14 @@ namespace C1.Win.C1FlexGrid
 
         public Row AddItem(object[] items) => AddItem(items, Cols.Fixed);
 
+        public Row AddItem(string item, int index)
+        {
+            var r = Rows.Insert(index);
+            var items = (item ?? "").Split('\t');
+            for (int i = 0; i < items.Length && Cols.Fixed + i < Cols.Count; i++) SetData(r.Index, Cols.Fixed + i, items[i], false);
+            return r;
+        }
+
         public Row AddItem(object[] items, int startCol)
         {
             var r = Rows.Add();
