@@ -43,7 +43,7 @@ namespace Vallalia.Rechnungswesen.Gew
 			//
 			foreach (GewinnverteilungFelder ff in Enum.GetValues( typeof( GewinnverteilungFelder)))
 			{
-				// Undefiniert is the empty flag value, so OR-ing it in would change nothing; every
+				// None is the empty flag value, so OR-ing it in would change nothing; every
 				// other field is marked as user-edited on the sum row.
 				if (ff == GewinnverteilungFelder.None)
 					continue;
