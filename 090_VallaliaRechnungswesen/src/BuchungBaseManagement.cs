@@ -9,6 +9,7 @@ using Vallalia.Korrespondenz;
 using Vallalia.Rechnungswesen.Kommentare;
 using Vallalia.Validierung;
 using Vallalia.Data.Rechnungswesen;
+using Vallalia.Common.OsTools.Annotations;
 using Vallalia.Rechnungswesen.Maske;
 
 namespace Vallalia.Rechnungswesen
