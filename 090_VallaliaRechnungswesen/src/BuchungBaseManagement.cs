@@ -133,8 +133,8 @@ namespace Vallalia.Rechnungswesen
 		{
 			// Fibu bookings accept only the EB or JvZ booking types; any other combination fails
 			// before an object is created.
-			if (buchungstyp == BuchungBilanzTypen.Finanzbuchhaltung && buchungsart != BuchungswertKennzeichen.Eb
-				&& buchungsart != BuchungswertKennzeichen.JvZ)
+			if (buchungstyp == BuchungBilanzTypen.Finanzbuchhaltung && buchungsart != BuchungswertKennzeichen.EB
+				&& buchungsart != BuchungswertKennzeichen.JVZ)
 			{
 				throw new ArgumentException("Für die Fibu ist als Buchungsart nur EB oder JVZ möglich.", "buchungsart");
 			}

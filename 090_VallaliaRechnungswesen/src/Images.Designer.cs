@@ -240,10 +240,11 @@ namespace Vallalia.Rechnungswesen {
             }
         }
 
-        internal static System.Drawing.Bitmap abschlussmaske {
+        // The callers set it as a form icon; the placeholder image is handed out as an icon.
+        internal static System.Drawing.Icon abschlussmaske {
             get {
                 object obj = ResourceManager.GetObject("abschlussmaske", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
+                return obj as System.Drawing.Icon ?? System.Drawing.Icon.FromHandle(((System.Drawing.Bitmap)(obj)).GetHicon());
             }
         }
 
