@@ -7,11 +7,9 @@ using Vallalia.Data;
 using Vallalia.Data.Stammdaten;
 using Vallalia.Korrespondenz;
 using Vallalia.Rechnungswesen.Kommentare;
-using DrariRia.Common.Data;
-using DrariRia.Common.UI;
 using Vallalia.Validierung;
-using Vallalia.Common.UI.PdfViewer;
 using Vallalia.Data.Rechnungswesen;
+using Vallalia.Common.OsTools.Annotations;
 using Vallalia.Rechnungswesen.Maske;
 
 namespace Vallalia.Rechnungswesen
@@ -135,8 +133,8 @@ namespace Vallalia.Rechnungswesen
 		{
 			// Fibu bookings accept only the EB or JvZ booking types; any other combination fails
 			// before an object is created.
-			if (buchungstyp == BuchungBilanzTypen.Finanzbuchhaltung && buchungsart != BuchungswertKennzeichen.Eb
-				&& buchungsart != BuchungswertKennzeichen.JvZ)
+			if (buchungstyp == BuchungBilanzTypen.Finanzbuchhaltung && buchungsart != BuchungswertKennzeichen.EB
+				&& buchungsart != BuchungswertKennzeichen.JVZ)
 			{
 				throw new ArgumentException("Für die Fibu ist als Buchungsart nur EB oder JVZ möglich.", "buchungsart");
 			}

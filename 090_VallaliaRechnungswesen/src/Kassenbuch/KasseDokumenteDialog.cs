@@ -5,7 +5,6 @@ using Vallalia.Kanzlei;
 using Vallalia.Rechnungswesen.Lib;
 using System.IO;
 using Vallalia.Common;
-using Vallalia.Kanzlei.Common;
 using Vallalia.Common.BaseClasses;
 using System.Drawing;
 
@@ -79,7 +78,7 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
 
             try
             {
-                using (var status = new WorkerStatus(statusLabel, this))
+                using (var status = new WorkerStatus(statusLabel, this, null))
                 {
                     status.Cursor = Cursors.WaitCursor;
                     const string loadHint = "Dokumente werden geladen...";
