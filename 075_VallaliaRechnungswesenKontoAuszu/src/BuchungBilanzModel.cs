@@ -262,7 +262,7 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Data
                 }
             }
             else if (e.PropertyName == nameof(ZusatzInfo) ||
-                e.PropertyName == nameof(OposList))
+                e.PropertyName == nameof(ZusatzInfo.OposList))
             {
                 // Split changes to ZusatzInfo or OposList are forwarded to the owner as the
                 // parent's own change of that name.
