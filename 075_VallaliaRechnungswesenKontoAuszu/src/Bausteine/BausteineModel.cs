@@ -12,6 +12,27 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Data.Bausteine
     {
         private static readonly CultureInfo German = CultureInfo.GetCultureInfo("de-DE");
 
+        private readonly string _json;
+
+        /// <summary>
+        /// The building blocks of one use as stored (JSON); an empty store gives a new model. The blocks are kept
+        /// as their stored text: the block classes they are read into (ConstantTemplate, Variable) are not in the
+        /// first commit.
+        /// </summary>
+        public BausteineModel(BausteineVerwendung verwendung, string json)
+        {
+            Verwendung = verwendung;
+            _json = json;
+            IsNew = string.IsNullOrEmpty(json);
+        }
+
+        public BausteineVerwendung Verwendung { get; }
+
+        /// <summary>No stored blocks were found for this use.</summary>
+        public bool IsNew { get; }
+
+        public string ToJson() => _json;
+
         /// <summary>
         /// The value of <paramref name="prop"/> on <paramref name="obj"/> as text for the building
         /// block: a string gets the text formats named in the block's Format (LTrim, RTrim,
