@@ -6,3 +6,4 @@ namespace Vallalia.Rechnungswesen.DataProvider.I { }
 namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Models.AbstimmRegeln { }
 namespace Vallalia.Windows.DataProvider.I { }
 namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Utilities { }
+namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Model { }
