@@ -24,21 +24,21 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Lib.Dialogs
             // KeyNotFoundException.
             _werties = new Dictionary<MatchReason, int>
                        {
-                               {MatchReason.PerskontoIban, score.PerskontoIban},
-                               {MatchReason.PerskontoName, score.PerskontoName},
-                               {MatchReason.PerskontoKundennummer, score.PerskontoKundennummer},
+                               {MatchReason.Iban, score.PerskontoIban},
+                               {MatchReason.Name, score.PerskontoName},
+                               {MatchReason.Kundennummer, score.PerskontoKundennummer},
                                {MatchReason.OposBelegnummer, score.OposBelegnummer},
-                               {MatchReason.OposBetragExact, score.OposBetragExact},
-                               {MatchReason.OposBetragNearly, score.OposBetragNearly},
+                               {MatchReason.OposBelegBetragExact, score.OposBetragExact},
+                               {MatchReason.OposBelegBetragSkonto, score.OposBetragNearly},
                                {MatchReason.OposZahlungsplanBetragExact, score.OposZahlungsplanBetragExact},
-                               {MatchReason.OposZahlungsplanBetragNearly, score.OposZahlungsplanBetragNearly},
+                               {MatchReason.OposZahlungsplanBetragSkonto, score.OposZahlungsplanBetragNearly},
                                {MatchReason.OposIban, score.OposIban},
                                {MatchReason.OposName, score.OposName},
                                {MatchReason.OposKundennummer, score.OposKundennummer},
                                {MatchReason.VerweisText, score.VerweisText},
                                {MatchReason.VerweisTextOhneBetrag, score.VerweisTextOhneBetrag},
                                {MatchReason.VerweisBetragExact, score.VerweisBetragExact},
-                               {MatchReason.VerweisBetragNearly, score.VerweisBetragNearly}
+                               {MatchReason.VerweisBetragSkonto, score.VerweisBetragNearly}
                        };
 
             InitializeComponent();
@@ -51,12 +51,12 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Lib.Dialogs
         /// before a value arrives; the constructor fills it before InitializeComponent.
         /// </summary>
         public static readonly DependencyProperty CurrentWahnsinnProperty =
-            DependencyProperty.Register("CurrentWahnsinn",  typeof (MoeglicheZuordnung), typeof (ScoreDetailsDialog), new PropertyMetadata(null, 
+            DependencyProperty.Register("CurrentWahnsinn",  typeof (KamZuordnung), typeof (ScoreDetailsDialog), new PropertyMetadata(null, 
             (o, args) => (o as ScoreDetailsDialog)?.WahnsinnChanged()));
 
-        public MoeglicheZuordnung CurrentWahnsinn
+        public KamZuordnung CurrentWahnsinn
         {
-            get { return (MoeglicheZuordnung) GetValue(CurrentWahnsinnProperty); }
+            get { return (KamZuordnung) GetValue(CurrentWahnsinnProperty); }
             set { SetValue(CurrentWahnsinnProperty, value); }
         }
 
