@@ -8,8 +8,8 @@ using Xunit;
 namespace Vallalia.Tests.Fibu
 {
     /// <summary>Bank statement manager (075): the booking made of a statement line's proposal is edited by the user
-    /// (split, open item paid, text typed over the generated one), its owner hears of each change, and a snapshot
-    /// taken before an edit gives the booking back.</summary>
+    /// (split, open item paid, text typed over the generated one), its owner hears of each change, it is kept for its
+    /// statement line, and a snapshot taken before an edit gives the booking back.</summary>
     public class KamBuchungModelTests
     {
         private sealed class Umsatz : INotifyBuchung
@@ -39,6 +39,11 @@ namespace Vallalia.Tests.Fibu
             // Paying the open item on the split reaches the statement line as a change of the booking's open items.
             teil.ZusatzInfo.OposListAdd(new BuchungZusatzinfoOpos { Belegnummer = "4711", Zahlungsbetrag = 97.50m, Skontobetrag = 2.50m });
             Assert.Contains("OposList", umsatz.Changes);
+
+            // The edited booking is kept for its statement line (as the manager saves it) with the split's open item.
+            var dump = new BuchungBilanzDump(245, buchung);
+            Assert.Equal("4711", Assert.Single(Assert.Single(dump.Teilbuchungen).OposList).Belegnummer);
+            Assert.Throws<ArgumentException>(() => new BuchungBilanzDump(0, buchung));
 
             var snapshot = buchung.Clown();
             // Typing over the generated text drops its template.
