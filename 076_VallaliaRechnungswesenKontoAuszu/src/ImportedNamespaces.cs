@@ -4,3 +4,4 @@ namespace Vallalia.Common.OSTools { }
 namespace Vallalia.Common.OsTools.Ported { }
 namespace Vallalia.Common.Ui.ModelBase { }
 namespace Vallalia.Data.Graph { }
+namespace Vallalia.Common.OsTools.Statistics { }
