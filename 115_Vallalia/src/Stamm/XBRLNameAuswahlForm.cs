@@ -119,13 +119,13 @@ namespace Vallalia.Stamm
 					// A header row is added whenever the category changes from the previous name
 					// (ignoring case), so names must arrive grouped by category. A category that
 					// recurs later gets a second header.
-					if (!string.Equals(category, xbrlName.Category, StringComparison.OrdinalIgnoreCase))
+					if (!string.Equals(category, xbrlName.CategoryType.ToString(), StringComparison.OrdinalIgnoreCase))
 					{
 						Row r = xbrlGrid.Rows.Add();
 						r.IsNode = true;
 						r.Style = this.styleCategory;
 						r[this.colBezeichnung] = conv.ConvertToString(xbrlName.CategoryType);
-						category = xbrlName.Category;
+						category = xbrlName.CategoryType.ToString();
 					}
 
 					Row row = xbrlGrid.Rows.Add();
