@@ -140,12 +140,12 @@ namespace Vallalia.Stamm
 					}
 
 					row[this.colBezeichnung] = xbrlName.Bezeichnung;
-					// MandatoryAccount sets both this column and the Kontennachweis column.
-					row[this.colRequired] = (xbrlName.Required == XBRLRequirements.Mandatory || xbrlName.Required == XBRLRequirements.MandatoryAccount) ? "X" : string.Empty;
-					row[this.colRequiredAccount] = (xbrlName.Required == XBRLRequirements.MandatoryAccount) ? "X" : string.Empty;
-					row[this.colRequiredSum] = (xbrlName.Required == XBRLRequirements.MandatorySumOnly) ? "X" : string.Empty;
-					row[this.colRequiredCalculated] = (xbrlName.Required == XBRLRequirements.MandatoryByCalculation) ? "X" : string.Empty;
-					row[this.colNotPermittedForSteuerlich] = (xbrlName.NotPermittedFor == XBRLNotPermittedFor.Steuerlich) ? "X" : string.Empty;
+					// RequiredAccount sets both this column and the Kontennachweis column.
+					row[this.colRequired] = (xbrlName.Required == XBRLRequirements.Required || xbrlName.Required == XBRLRequirements.RequiredAccount) ? "X" : string.Empty;
+					row[this.colRequiredAccount] = (xbrlName.Required == XBRLRequirements.RequiredAccount) ? "X" : string.Empty;
+					row[this.colRequiredSum] = (xbrlName.Required == XBRLRequirements.RequiredSum) ? "X" : string.Empty;
+					row[this.colRequiredCalculated] = (xbrlName.Required == XBRLRequirements.RequiredCalculated) ? "X" : string.Empty;
+					row[this.colNotPermittedForSteuerlich] = ((xbrlName.NotPermittedFor & XBRLNotPermittedForFlags.Steuerlich) != 0) ? "X" : string.Empty;
 					row[this.colFallbackPosition] = xbrlName.FallbackPosition ? "X" : string.Empty;
 				}
 
