@@ -184,3 +184,4 @@ namespace Vallalia.Extensions { }
 namespace Vallalia.FibuErf { }
 namespace Vallalia.Genlib.Db { }
 namespace Vallalia.Forms { }
+namespace Vallalia.Helpers { }

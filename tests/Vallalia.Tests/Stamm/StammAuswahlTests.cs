@@ -18,6 +18,7 @@ namespace Vallalia.Tests.Stamm
             using (var control = new SearchAdrControl())
             {
                 form.Controls.Add(control);
+                form.Show();
                 string clicked = null;
                 control.PhoneClick += (s, e) => clicked = "phone";
                 control.KdNrClick += (s, e) => clicked = "kdnr";
