@@ -119,13 +119,13 @@ namespace Vallalia.Stamm
 					// A header row is added whenever the category changes from the previous name
 					// (ignoring case), so names must arrive grouped by category. A category that
 					// recurs later gets a second header.
-					if (!string.Equals(category, xbrlName.Category, StringComparison.OrdinalIgnoreCase))
+					if (!string.Equals(category, xbrlName.CategoryType.ToString(), StringComparison.OrdinalIgnoreCase))
 					{
 						Row r = xbrlGrid.Rows.Add();
 						r.IsNode = true;
 						r.Style = this.styleCategory;
 						r[this.colBezeichnung] = conv.ConvertToString(xbrlName.CategoryType);
-						category = xbrlName.Category;
+						category = xbrlName.CategoryType.ToString();
 					}
 
 					Row row = xbrlGrid.Rows.Add();
@@ -140,12 +140,12 @@ namespace Vallalia.Stamm
 					}
 
 					row[this.colBezeichnung] = xbrlName.Bezeichnung;
-					// MandatoryAccount sets both this column and the Kontennachweis column.
-					row[this.colRequired] = (xbrlName.Required == XBRLRequirements.Mandatory || xbrlName.Required == XBRLRequirements.MandatoryAccount) ? "X" : string.Empty;
-					row[this.colRequiredAccount] = (xbrlName.Required == XBRLRequirements.MandatoryAccount) ? "X" : string.Empty;
-					row[this.colRequiredSum] = (xbrlName.Required == XBRLRequirements.MandatorySumOnly) ? "X" : string.Empty;
-					row[this.colRequiredCalculated] = (xbrlName.Required == XBRLRequirements.MandatoryByCalculation) ? "X" : string.Empty;
-					row[this.colNotPermittedForSteuerlich] = (xbrlName.NotPermittedFor == XBRLNotPermittedFor.Steuerlich) ? "X" : string.Empty;
+					// RequiredAccount sets both this column and the Kontennachweis column.
+					row[this.colRequired] = (xbrlName.Required == XBRLRequirements.Required || xbrlName.Required == XBRLRequirements.RequiredAccount) ? "X" : string.Empty;
+					row[this.colRequiredAccount] = (xbrlName.Required == XBRLRequirements.RequiredAccount) ? "X" : string.Empty;
+					row[this.colRequiredSum] = (xbrlName.Required == XBRLRequirements.RequiredSum) ? "X" : string.Empty;
+					row[this.colRequiredCalculated] = (xbrlName.Required == XBRLRequirements.RequiredCalculated) ? "X" : string.Empty;
+					row[this.colNotPermittedForSteuerlich] = ((xbrlName.NotPermittedFor & XBRLNotPermittedForFlags.Steuerlich) != 0) ? "X" : string.Empty;
 					row[this.colFallbackPosition] = xbrlName.FallbackPosition ? "X" : string.Empty;
 				}
 
