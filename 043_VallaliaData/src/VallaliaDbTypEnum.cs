@@ -86,19 +86,5 @@ namespace Vallalia.Data
 		Organisationsdatenbank = Org,
 		Rechnungswesen = Rew,
 		REW = Rew,
-		// Another version's tax databases (113 KontenzuordnungenPropertiesProgramm): the save databases by the
-		// tax's name (guess); the form databases, corporate tax, IBV and rating have none here, so a
-		// connection to them refuses ("keine Datenbank gewählt").
-		Einkommensteuer = Est,
-		Gewerbesteuer = Gst,
-		Kapitalertragsteuer = Kap,
-		EINKOMMENSTEUER = Keine,
-		GEWERBESTEUER = Keine,
-		KAPITALERTRAGSTEUER = Keine,
-		Koerperschaftsteuer = Keine,
-		KOERPERSCHAFTSTEUER = Keine,
-		IBV = Keine,
-		Rating = Keine,
-		RATING = Keine,
 	}
 }

@@ -92,7 +92,7 @@ namespace Vallalia.Stamm
             if (!System.Enum.IsDefined(typeof(EUeRSachverhaltEnum), sachverhalt))
                 throw new System.ComponentModel.InvalidEnumArgumentException("sachverhalt", (int)sachverhalt, typeof(EUeRSachverhaltEnum));
 
-            using (VallaliaDbConnection rewConn = new VallaliaDbConnection(laufwerk))
+            using (VallaliaDbConnection rewConn = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Rew, false))
                 return LoadSachverhalt(rewConn, kontenplan, sachverhalt);            
         }
     }

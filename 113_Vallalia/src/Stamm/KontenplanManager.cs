@@ -18,7 +18,7 @@ namespace Vallalia.Stamm
         {
             // The connection is disposed before returning, so the returned object must not depend
             // on it staying open.
-            using (VallaliaDbConnection rew = new VallaliaDbConnection(laufwerk))
+            using (VallaliaDbConnection rew = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Rew, false))
             {
                 // Only Nummer is preset; Bezeichnung and StellenSachkonten stay at their defaults
                 // unless a row is found.
@@ -67,7 +67,7 @@ namespace Vallalia.Stamm
             if (kontenplan == null) throw new System.ArgumentNullException("kontenplan", "Kein Kontenplan angegeben!");
 
             // Opens and closes its own connection around the single lookup.
-            using (VallaliaDbConnection rew = new VallaliaDbConnection(laufwerk))
+            using (VallaliaDbConnection rew = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Rew, false))
                 return LoadKontenplan(rew, kontenplan);
         }
 
@@ -132,7 +132,7 @@ namespace Vallalia.Stamm
 
             // The connection lives as long as the enumeration; abandoning a foreach disposes it,
             // but holding a started enumerator keeps it open.
-            using (VallaliaDbConnection rewConn = new VallaliaDbConnection(laufwerk))
+            using (VallaliaDbConnection rewConn = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Rew, false))
             {
                 foreach (T result in LoadKontenplaene<T>(rewConn))
                     yield return result;

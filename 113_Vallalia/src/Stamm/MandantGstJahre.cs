@@ -132,7 +132,7 @@ namespace Vallalia.Stamm
                             if(zeitraum == null)
                                 werte = new FeldWerte(SteuerArtEnum.Gewerbesteuer);
                             else
-                                werte = MandantenManager.GetFeldWerte(VallaliaDbTypEnum.Transfer, SteuerArtEnum.Gewerbesteuer, mand, (ushort)zeitraum.Nummer);
+                                werte = MandantenManager.GetFeldWerte(VallaliaDbTypEnum.Keine /* Transfer: no such database here, refuses */, SteuerArtEnum.Gewerbesteuer, mand, (ushort)zeitraum.Nummer);
                         }
                     }
                     return werte;
@@ -153,7 +153,7 @@ namespace Vallalia.Stamm
 					if (this.ktz == null)
 						this.ktz = KontenzuordnungManager.GetKontenzuordnungenVeranlagungsjahrVTS( 
 							Winmenue.ZentralesLaufwerk, mand.Rechnungswesen.GuVKonten, 
-							KontenzuordnungProgrammArtEnum.VTS, mand.Nummer, (ushort)jahr );
+							KontenzuordnungProgrammArtEnum.Keine /* VTS: no such program here; the list refuses it */, mand.Nummer, (ushort)jahr );
 					return this.ktz; 
 				}
 			}

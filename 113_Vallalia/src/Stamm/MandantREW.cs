@@ -1194,7 +1194,7 @@ namespace Vallalia.Stamm
 		{
 			get
 			{
-				return Vallalia.Data.VallaliaConnection.GetConnection(Vallalia.Data.VallaliaDbTypEnum.vallaliaNDebuMan, Vallalia.Config.Winmenue.ZentralesLaufwerk, mand.Nummer);
+				return Vallalia.Data.VallaliaConnection.GetConnection(Vallalia.Data.VallaliaDbTypEnum.Keine /* vallaliaNDebuMan: no such database here, refuses */, Vallalia.Config.Winmenue.ZentralesLaufwerk, mand.Nummer);
 			}
 		}
 		#endregion

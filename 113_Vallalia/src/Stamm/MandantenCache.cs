@@ -34,7 +34,7 @@ namespace Vallalia.Stamm
                 // Creating a fresh cache forces a load even when no entry could exist yet.
                 if (CreateCache() || !cache.TryGetValue(laufwerk, out MandantCollection<T> uBer))
                 {
-                    using (var cn = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Empty, true))
+                    using (var cn = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Org /* MandantenManager.GetMandanten reads the list through Org */, true))
                     {
                         uBer = new MandantCollection<T>(MandantenManager.LoadMandanten<T>(cn));
                     }

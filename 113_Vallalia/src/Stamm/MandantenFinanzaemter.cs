@@ -35,7 +35,7 @@ namespace Vallalia.Stamm
 
         private void Init(string laufwerk)
         {
-            using (var cn = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Empty, true))
+            using (var cn = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Org /* LoadSteuernummer reads through Org */, true))
             {
                 foreach (MandantenFinanzamt fa in SteuernummerManager.LoadSteuernummer(cn, mand.Nummer))
                 {

@@ -1406,7 +1406,7 @@ MandantenAfA.ExportArtFibu, MandantenAfA.WertVollabgang, MandantenAfA.KontoAHKMi
         /// <returns></returns>
         public static ulong GetBankKonto(string wmDrive, uint mandantennummer, uint bankleitzahl, ulong kontonummer)
         {
-            using (var man = new VallaliaDbConnection(wmDrive, VallaliaDbTypEnum.Man, mandantennummer, true))
+            using (var man = new VallaliaDbConnection(wmDrive, VallaliaDbTypEnum.Mand, mandantennummer, true))
             {
                 object retWert = VallaliaDataConnector.ExecuteScalar(man, "SELECT Kontonummer FROM Clearing WHERE Bankleitzahl = @blz AND Bankkontonummer = @kto", bankleitzahl, (double)kontonummer);
 
@@ -1442,7 +1442,7 @@ MandantenAfA.ExportArtFibu, MandantenAfA.WertVollabgang, MandantenAfA.KontoAHKMi
                 throw new ArgumentException("Mandantennummer darf nicht 0 sein.");
             }
 
-            using (var org = new VallaliaDbConnection(wmDrive, VallaliaDbTypEnum.Man, mandantennummer, true))
+            using (var org = new VallaliaDbConnection(wmDrive, VallaliaDbTypEnum.Mand, mandantennummer, true))
             {
                 return IsKonsolidierterMandant(org);
             }

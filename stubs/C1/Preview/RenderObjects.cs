@@ -214,6 +214,8 @@ namespace C1.C1Preview
     {
         public RenderImage() { }
         public RenderImage(Image image) { Image = image; }
+        // 113 Formular names the form image file and then sets Image itself; the name is not kept.
+        public RenderImage(string fileName) { }
         public RenderImage(C1PrintDocument document, Image image) : base(document) { Image = image; }
 
         public Image Image { get; set; }

@@ -269,7 +269,7 @@ namespace Vallalia.Archiv.Kontenzuordnung
 			if  (  art == KontenzuordnungArtEnum.ZeitraumXpath )
 			{
 				zeitrList = ZeitraumManager.GetZeitraeume( laufwerk, mdtNr, zeitraum.Beginn, zeitraum.Ende );
-				prop = programmArt == KontenzuordnungProgrammArtEnum.Harhvt || programmArt == KontenzuordnungProgrammArtEnum.EuEr
+				prop = programmArt == KontenzuordnungProgrammArtEnum.Harhvt || programmArt == KontenzuordnungProgrammArtEnum.EUeR
 					? new KontenzuordnungenProperties( mdtNr, zeitrList, zeitraum.Beginn, zeitraum.Ende, jahr )
 					: new KontenzuordnungenProperties( mdtNr, zeitrList, zeitraum.Beginn, zeitraum.Ende );
 
@@ -371,9 +371,9 @@ namespace Vallalia.Archiv.Kontenzuordnung
 			try
 			{
 				string[] tabNames = { "ArchivKontenzuordnung", "ArchivkontenzuordnungKonto" };
-                DbChecker.CheckTables( laufwerk, VallaliaDbTypEnum.Auswertungsverzeichnis, 0, tabNames );
+                DbChecker.CheckTables( laufwerk, VallaliaDbTypEnum.Keine /* Auswertungsverzeichnis: no such database here, refuses */, 0, tabNames );
 
-                using ( VallaliaDbConnection con = new VallaliaDbConnection( laufwerk, VallaliaDbTypEnum.Auswertungsverzeichnis, 0, true ) )
+                using ( VallaliaDbConnection con = new VallaliaDbConnection( laufwerk, VallaliaDbTypEnum.Keine /* Auswertungsverzeichnis: no such database here, refuses */, 0, true ) )
 				{
 					using ( DbDataReader dbReader = VallaliaDataConnector.ExecuteReader( con, @"
 SELECT A.Sheet, A.Zeile, A.Spalte, A.Runden, A.Nachkomma, A.Negativ, A.Anteil AS AntGesamt, A.Formular, 

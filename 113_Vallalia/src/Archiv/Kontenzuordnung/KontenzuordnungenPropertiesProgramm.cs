@@ -87,8 +87,8 @@ namespace Vallalia.Archiv.Kontenzuordnung
                 case KontenzuordnungProgrammArtEnum.Kapitalertragsteuer:
                     {
                         ktzArt = KontenzuordnungArtEnum.VeranlagungsjahrVTS;
-                        dbSave = VallaliaDbTypEnum.Kapitalertragsteuer;
-                        dbForm = VallaliaDbTypEnum.KAPITALERTRAGSTEUER;
+                        dbSave = VallaliaDbTypEnum.Kap;
+                        dbForm = VallaliaDbTypEnum.Keine; // KAPITALERTRAGSTEUER: no such form database here, refuses
                         tabNameKtz = "Kontenzuordnung";
                         tabNameKtzBuch = "KontenzuordnungBuchung";
                         bMultipleAllowed = true;
@@ -102,8 +102,8 @@ namespace Vallalia.Archiv.Kontenzuordnung
                 case KontenzuordnungProgrammArtEnum.Koerperschaftsteuer:
                     {
                         ktzArt = KontenzuordnungArtEnum.ZeitraumVTS;
-                        dbSave = VallaliaDbTypEnum.Koerperschaftsteuer;
-                        dbForm = VallaliaDbTypEnum.KOERPERSCHAFTSTEUER;
+                        dbSave = VallaliaDbTypEnum.Keine; // Koerperschaftsteuer: no such database here, refuses
+                        dbForm = VallaliaDbTypEnum.Keine; // KOERPERSCHAFTSTEUER: no such form database here, refuses
                         tabNameKtz = "Kontenzuordnung";
                         tabNameKtzBuch = "KontenzuordnungBuchung";
                         bMultipleAllowed = true;
@@ -115,8 +115,8 @@ namespace Vallalia.Archiv.Kontenzuordnung
                 case KontenzuordnungProgrammArtEnum.Einkommensteuer:
                     {
                         ktzArt = KontenzuordnungArtEnum.VeranlagungsjahrVTS;
-                        dbSave = VallaliaDbTypEnum.Einkommensteuer;
-                        dbForm = VallaliaDbTypEnum.EINKOMMENSTEUER;
+                        dbSave = VallaliaDbTypEnum.Est;
+                        dbForm = VallaliaDbTypEnum.Keine; // EINKOMMENSTEUER: no such form database here, refuses
                         tabNameKtz = "Kontenzuordnung";
                         tabNameKtzBuch = "KontenzuordnungBuchung";
                         bMultipleAllowed = true;
@@ -128,8 +128,8 @@ namespace Vallalia.Archiv.Kontenzuordnung
                 case KontenzuordnungProgrammArtEnum.Gewerbesteuer:
                     {
                         ktzArt = KontenzuordnungArtEnum.ZeitraumVTS;
-                        dbSave = VallaliaDbTypEnum.Gewerbesteuer;
-                        dbForm = VallaliaDbTypEnum.GEWERBESTEUER;
+                        dbSave = VallaliaDbTypEnum.Gst;
+                        dbForm = VallaliaDbTypEnum.Keine; // GEWERBESTEUER: no such form database here, refuses
                         tabNameKtz = "Kontenzuordnung";
                         tabNameKtzBuch = "KontenzuordnungBuchung";
                         bMultipleAllowed = true;
@@ -143,7 +143,7 @@ namespace Vallalia.Archiv.Kontenzuordnung
                 case KontenzuordnungProgrammArtEnum.IBV:
                     {
                         ktzArt = KontenzuordnungArtEnum.ZeitraumXPath;
-                        dbSave = VallaliaDbTypEnum.IBV;
+                        dbSave = VallaliaDbTypEnum.Keine; // IBV: no such database here, refuses
                         dbForm = VallaliaDbTypEnum.Keine;
                         tabNameKtz = "IBVKontenzuordnung";
                         tabNameKtzBuch = "IBVKontenzuordnungBuchung";
@@ -156,8 +156,8 @@ namespace Vallalia.Archiv.Kontenzuordnung
                 case KontenzuordnungProgrammArtEnum.Rating:
                     {
                         ktzArt = KontenzuordnungArtEnum.VeranlagungsjahrVTS;
-                        dbSave = VallaliaDbTypEnum.Rating;
-                        dbForm = VallaliaDbTypEnum.RATING;
+                        dbSave = VallaliaDbTypEnum.Keine; // Rating: no such database here, refuses
+                        dbForm = VallaliaDbTypEnum.Keine; // RATING: no such form database here, refuses
                         tabNameKtz = "Kontenzuordnung";
                         tabNameKtzBuch = "KontenzuordnungBuchung";
                         bMultipleAllowed = true;
@@ -171,8 +171,8 @@ namespace Vallalia.Archiv.Kontenzuordnung
                 case KontenzuordnungProgrammArtEnum.EUeR:
                     {
                         ktzArt = KontenzuordnungArtEnum.ZeitraumVTS;
-                        dbSave = VallaliaDbTypEnum.Einkommensteuer;
-                        dbForm = VallaliaDbTypEnum.EINKOMMENSTEUER;
+                        dbSave = VallaliaDbTypEnum.Est;
+                        dbForm = VallaliaDbTypEnum.Keine; // EINKOMMENSTEUER: no such form database here, refuses
                         tabNameKtz = "KontenzuordnungEUeR";
                         tabNameKtzBuch = "KontenzuordnungBuchungEUeR";
                         bMultipleAllowed = false;

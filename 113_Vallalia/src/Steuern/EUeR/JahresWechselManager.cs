@@ -89,7 +89,7 @@ namespace Vallalia.Steuern.EUeR
 
             StringBuilder sbSql = null;
 
-            using (VallaliaDbConnection conn = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.FibuDaten, mandant.Nummer, false))
+            using (VallaliaDbConnection conn = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Keine /* FibuDaten: no such database here, refuses */, mandant.Nummer, false))
             {
                 // This delete has no period filter. It runs for every period of the client, even
                 // when there is no previous period.

@@ -71,7 +71,7 @@ namespace Vallalia.Steuern.Formular
             if (werte != null)
             {
 
-                foreach (var item in werte)
+                foreach (FeldWert item in werte)
                 {
                     this.vts.AddWert(item.Koordinate, item.Wert);
                 }

@@ -215,7 +215,7 @@ namespace Vallalia.Steuern.Formular
             string datenTbl = SteuerArt.GetNameDatenTabelle(werte.SteuerArt, jahrOrZeitraum);
 
             // Only the Fin database has its table checked before the connection is opened.
-            if(VallaliaDbTyp == Data.VallaliaDbTypEnum.Fin)
+            if(VallaliaDbTyp == Data.VallaliaDbTypEnum.Keine /* Fin: no such database here */)
                 Data.DbChecker.CheckTables(laufwerk, VallaliaDbTyp, mandantenNummer, new string[]{datenTbl}, new string[]{"0000"}, null, true);
 
             using(Data.VallaliaDbConnection vallaliaConn = new Data.VallaliaDbConnection(laufwerk, VallaliaDbTyp, mandantenNummer, false))

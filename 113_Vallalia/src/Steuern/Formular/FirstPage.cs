@@ -3,6 +3,8 @@ namespace Vallalia.Steuern.Formular
     public enum FirstPage
     {
         Euer,
-        EuerGesellschafter
+        EuerGesellschafter,
+        // Read by Formulare.GetFirstFormular (the chain starts at the first-year form); guess: number not known.
+        Erstes_Jahr
     }
 }

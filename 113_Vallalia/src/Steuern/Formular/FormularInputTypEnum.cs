@@ -64,6 +64,11 @@ namespace Vallalia.Steuern.Formular
         [Description("Kein Druck (Text)")]
         Kein_Druck_Text = 20,
         [Description("Kein Druck (Datum)")]
-        Kein_Druck_Datum = 21
+        Kein_Druck_Datum = 21,
+        // Read by Formular (printed right-aligned like Zahl_Ohne_Nk); guess: the numbers are not known.
+        [Description("Zahl ohne Nachkommastellen (speziell)")]
+        SPECIAL_Zahl_Ohne_Nk = 22,
+        [Description("Zahl mit Nachkommastellen (speziell)")]
+        SPECIAL_Zahl_Mit_Nk = 23
     }
 }

@@ -27,39 +27,42 @@ namespace Vallalia.Steuern.Formular
         /// <returns></returns>
         public static VallaliaDbTypEnum GetMandDbFromSteuerArt(SteuerArtEnum stArt, ushort jahr)
         {
+            // The tax databases named here (SteuerXxxMand/SteuerXxxBerw) belong to another version and
+            // none of this version's databases is plainly the same; they give Keine, so a connection
+            // to them refuses ("Es wurde keine Datenbank gewählt!") instead of writing to a guessed one.
             // Steuerarten sind mit den Datenbanken noch gekoppelt
-            VallaliaDbTypEnum retVal = VallaliaDbTypEnum.SteuerUndefiniert;
+            VallaliaDbTypEnum retVal = VallaliaDbTypEnum.Keine;
             switch (stArt)
             {
                 case SteuerArtEnum.Eigenheimzulage:
-                    retVal = VallaliaDbTypEnum.SteuerEigenheimzulageMand;
+                    retVal = VallaliaDbTypEnum.Keine /* SteuerEigenheimzulageMand */;
                     break;
                 case SteuerArtEnum.Einkommensteuer:
-                    retVal = VallaliaDbTypEnum.SteuerEinkommensteuerMand;
+                    retVal = VallaliaDbTypEnum.Keine /* SteuerEinkommensteuerMand */;
                     break;
                 case SteuerArtEnum.Feststellung:
-                    retVal = VallaliaDbTypEnum.SteuerFeststellungMand;
+                    retVal = VallaliaDbTypEnum.Keine /* SteuerFeststellungMand */;
                     break;
                 case SteuerArtEnum.Gewerbesteuer:
                     // From 2005 on, trade tax shares the corporation tax database; this split must
                     // match GetDataDbFromSteuerArt and GetVtsPfad.
-                    if (jahr < 2005) { retVal = VallaliaDbTypEnum.SteuerGewerbesteuerMand; }
-                    else { retVal = VallaliaDbTypEnum.SteuerKoerperschaftsteuerMand; }
+                    if (jahr < 2005) { retVal = VallaliaDbTypEnum.Keine /* SteuerGewerbesteuerMand */; }
+                    else { retVal = VallaliaDbTypEnum.Keine /* SteuerKoerperschaftsteuerMand */; }
                     break;
                 case SteuerArtEnum.Kapitalertragsteuer:
-                    retVal = VallaliaDbTypEnum.SteuerKapitalertragsteuerMand;
+                    retVal = VallaliaDbTypEnum.Keine /* SteuerKapitalertragsteuerMand */;
                     break;
                 case SteuerArtEnum.Koerperschaftsteuer:
-                    retVal = VallaliaDbTypEnum.SteuerKoerperschaftsteuerMand;
+                    retVal = VallaliaDbTypEnum.Keine /* SteuerKoerperschaftsteuerMand */;
                     break;
                 case SteuerArtEnum.Lohnsteuerermaessigung:
-                    retVal = VallaliaDbTypEnum.SteuerLohnsteuerermaessigungMand;
+                    retVal = VallaliaDbTypEnum.Keine /* SteuerLohnsteuerermaessigungMand */;
                     break;
                 case SteuerArtEnum.Umsatzsteuer:
-                    retVal = VallaliaDbTypEnum.SteuerUmsaetzeMand;
+                    retVal = VallaliaDbTypEnum.Keine /* SteuerUmsaetzeMand */;
                     break;
             }
-            // Tax types not listed in the switch yield SteuerUndefiniert.
+            // Tax types not listed in the switch yield Keine.
             return retVal;
         }
 
@@ -72,34 +75,34 @@ namespace Vallalia.Steuern.Formular
         public static VallaliaDbTypEnum GetDataDbFromSteuerArt(SteuerArtEnum stArt, ushort jahr)
         {
             // Steuerarten sind mit den Datenbanken noch gekoppelt
-            VallaliaDbTypEnum retVal = VallaliaDbTypEnum.SteuerUndefiniert;
+            VallaliaDbTypEnum retVal = VallaliaDbTypEnum.Keine;
             switch (stArt)
             {
                 case SteuerArtEnum.Eigenheimzulage:
-                    retVal = VallaliaDbTypEnum.SteuerEigenheimzulageBerw;
+                    retVal = VallaliaDbTypEnum.Keine /* SteuerEigenheimzulageBerw */;
                     break;
                 case SteuerArtEnum.Einkommensteuer:
-                    retVal = VallaliaDbTypEnum.SteuerEinkommensteuerBerw;
+                    retVal = VallaliaDbTypEnum.Keine /* SteuerEinkommensteuerBerw */;
                     break;
                 case SteuerArtEnum.Feststellung:
-                    retVal = VallaliaDbTypEnum.SteuerFeststellungBerw;
+                    retVal = VallaliaDbTypEnum.Keine /* SteuerFeststellungBerw */;
                     break;
                 case SteuerArtEnum.Gewerbesteuer:
                     // Same year split as in GetMandDbFromSteuerArt, for the Berw databases.
-                    if (jahr < 2005) { retVal = VallaliaDbTypEnum.SteuerGewerbesteuerBerw; }
-                    else { retVal = VallaliaDbTypEnum.SteuerKoerperschaftsteuerBerw; }
+                    if (jahr < 2005) { retVal = VallaliaDbTypEnum.Keine /* SteuerGewerbesteuerBerw */; }
+                    else { retVal = VallaliaDbTypEnum.Keine /* SteuerKoerperschaftsteuerBerw */; }
                     break;
                 case SteuerArtEnum.Kapitalertragsteuer:
-                    retVal = VallaliaDbTypEnum.SteuerKapitalertragsteuerBerw;
+                    retVal = VallaliaDbTypEnum.Keine /* SteuerKapitalertragsteuerBerw */;
                     break;
                 case SteuerArtEnum.Koerperschaftsteuer:
-                    retVal = VallaliaDbTypEnum.SteuerKoerperschaftsteuerBerw;
+                    retVal = VallaliaDbTypEnum.Keine /* SteuerKoerperschaftsteuerBerw */;
                     break;
                 case SteuerArtEnum.Lohnsteuerermaessigung:
-                    retVal = VallaliaDbTypEnum.SteuerLohnsteuerermaessigungBerw;
+                    retVal = VallaliaDbTypEnum.Keine /* SteuerLohnsteuerermaessigungBerw */;
                     break;
                 case SteuerArtEnum.Umsatzsteuer:
-                    retVal = VallaliaDbTypEnum.SteuerUmsaetzeBerw;
+                    retVal = VallaliaDbTypEnum.Keine /* SteuerUmsaetzeBerw */;
                     break;
             }
             return retVal;
