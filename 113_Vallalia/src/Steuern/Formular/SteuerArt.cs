@@ -29,7 +29,7 @@ namespace Vallalia.Steuern.Formular
         {
             // The tax databases named here (SteuerXxxMand/SteuerXxxBerw) belong to another version and
             // none of this version's databases is plainly the same; they give Keine, so a connection
-            // to them refuses ("Es wurde keine Datenbank gewählt!") instead of writing to a guessed one.
+            // to them refuses (Keine names no database) instead of writing to a guessed one.
             // Steuerarten sind mit den Datenbanken noch gekoppelt
             VallaliaDbTypEnum retVal = VallaliaDbTypEnum.Keine;
             switch (stArt)
