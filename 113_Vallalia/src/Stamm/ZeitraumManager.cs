@@ -524,8 +524,8 @@ namespace Vallalia.Stamm
             }
 
             SachkontenManager sachMgr = pool.GetManager<SachkontenManager> ();
-            Dictionary<Int64, Kontenplan> kontenplaene = sachMgr.LoadKontenplaene ();
-            SortedDictionary<Int32, Steuerschluessel> steuerschluessel = sachMgr.CheckLoadSteuerschluessel (ArchivKennzeichnen.None);
+            Dictionary<Int64, Vallalia.Rechnungswesen.Kontenplan> kontenplaene = sachMgr.LoadKontenplaene ();
+            Dictionary<Int32, Vallalia.Rechnungswesen.Steuerschluessel> steuerschluessel = sachMgr.CheckLoadSteuerschluessel (ArchivKennzeichnen.None);
 
             Dictionary<Int64, List<KeyValuePair<Int64, String>>> zuordnungen = sachMgr.LoadKontenzuordnungMandant (mandant.Id);
             Dictionary<UInt64, Int64> sammelKonten = new Dictionary<UInt64, Int64> ();
@@ -699,8 +699,8 @@ namespace Vallalia.Stamm
             MandantenManager.LoadZeitraeume (vbPool.GetMand ((UInt32) vbMandantNr), vbMandant);
 
             SachkontenManager sachMgr = pool.GetManager<SachkontenManager> ();
-            Dictionary<Int64, Kontenplan> kontenplaene = sachMgr.LoadKontenplaene ();
-            SortedDictionary<Int32, Steuerschluessel> steuerschluessel = sachMgr.CheckLoadSteuerschluessel (ArchivKennzeichnen.None);
+            Dictionary<Int64, Vallalia.Rechnungswesen.Kontenplan> kontenplaene = sachMgr.LoadKontenplaene ();
+            Dictionary<Int32, Vallalia.Rechnungswesen.Steuerschluessel> steuerschluessel = sachMgr.CheckLoadSteuerschluessel (ArchivKennzeichnen.None);
 
             Dictionary<Int64, List<KeyValuePair<Int64, String>>> zuordnungen = sachMgr.LoadKontenzuordnungMandant (mandant.Id);
             Dictionary<UInt64, Int64> sammelKonten = new Dictionary<UInt64, Int64> ();
@@ -789,7 +789,7 @@ namespace Vallalia.Stamm
         }
 
 
-        private static void AssignWirtschaftsjahr (Stammdaten.Mandant pgMandant, Stammdaten.Wirtschaftsjahr pgWirtschaftsjahr, Mandant vbMandant, Zeitraum vbZeitraum, Dictionary<Int64, Kontenplan> kontenplaene, SortedDictionary<Int32, Steuerschluessel> steuerschluessel, Dictionary<UInt64, Int64> sammelKonten, Dictionary<KontoTantieme, Int64> tantiemeKonten)
+        private static void AssignWirtschaftsjahr (Stammdaten.Mandant pgMandant, Stammdaten.Wirtschaftsjahr pgWirtschaftsjahr, Mandant vbMandant, Zeitraum vbZeitraum, Dictionary<Int64, Vallalia.Rechnungswesen.Kontenplan> kontenplaene, Dictionary<Int32, Vallalia.Rechnungswesen.Steuerschluessel> steuerschluessel, Dictionary<UInt64, Int64> sammelKonten, Dictionary<KontoTantieme, Int64> tantiemeKonten)
         {
             if (pgMandant == null)
             {
@@ -835,17 +835,17 @@ namespace Vallalia.Stamm
             }
 
             // A lock flag overrides the current status set just above, so a locked period is
-            // always stored as closed.
+            // always stored as locked.
             if (vbZeitraum.SperrKzBilanz)
             {
-                pgWirtschaftsjahr.Status = WirtschaftsjahrStatus.Abgeschlossen;
+                pgWirtschaftsjahr.Status = WirtschaftsjahrStatus.Gesperrt;
             }
             if (vbZeitraum.SperrKzFibu)
             {
-                pgWirtschaftsjahr.StatusFiBu = WirtschaftsjahrStatus.Abgeschlossen;
+                pgWirtschaftsjahr.StatusFiBu = WirtschaftsjahrStatus.Gesperrt;
             }
 
-            if (kontenplaene.TryGetValue ((Int64) vbMandant.Rechnungswesen.Kontenrahmen, out Kontenplan kontenplan))
+            if (kontenplaene.TryGetValue ((Int64) vbMandant.Rechnungswesen.Kontenrahmen, out Vallalia.Rechnungswesen.Kontenplan kontenplan))
             {
                 pgWirtschaftsjahr.KontenplanId = kontenplan.Id;
             }
@@ -859,7 +859,7 @@ namespace Vallalia.Stamm
                 pgWirtschaftsjahr.SammelKreditorenId = pgKontoId;
             }
 
-            if (vbMandant.Rechnungswesen.SteuerschluesselDebitor > 0 && steuerschluessel.TryGetValue ((Int32)vbMandant.Rechnungswesen.SteuerschluesselDebitor, out Steuerschluessel stsSk))
+            if (vbMandant.Rechnungswesen.SteuerschluesselDebitor > 0 && steuerschluessel.TryGetValue ((Int32)vbMandant.Rechnungswesen.SteuerschluesselDebitor, out Vallalia.Rechnungswesen.Steuerschluessel stsSk))
             {
                 pgWirtschaftsjahr.StsDebitorenId = stsSk.Id;
             }
@@ -896,7 +896,7 @@ namespace Vallalia.Stamm
             {
                 case "dem":
                 case "dm":
-                    pgWirtschaftsjahr.Waehrung = Waehrung.DM;
+                    pgWirtschaftsjahr.Waehrung = Waehrung.DEM;
                     break;
                 case "ats":
                     pgWirtschaftsjahr.Waehrung = Waehrung.ATS;
@@ -1208,7 +1208,7 @@ namespace Vallalia.Stamm
             String waehrungCode = sEur_LS_NXG;
             switch (wj.Waehrung)
             {
-                case Waehrung.DM:
+                case Waehrung.DEM:
                     waehrungCode = sDem_LS_NXG;
                     break;
                 case Waehrung.ATS:
