@@ -1,8 +1,8 @@
 // Stand-in for the online services server (the Kanzlei services WebStamm, WebFibu, WebOpos, WebFaktura and WebDocument
 // that the clients of 047 reach at https://<hmdasphost>:<hmdasphostport>/<service>), which can't be had: a small
 // HTTPS server on 127.0.0.1 speaking SOAP 1.1 as the clients' basic HTTP binding does, with Basic credentials
-// "<berater>\<user>". It keeps its own accounts, sessions, file locks and bool settings; an operation it doesn't
-// offer is answered with a SOAP fault.
+// "<berater>\<user>". It keeps its own accounts, sessions, file locks, bool settings and clients (mandants: id,
+// number, name, for the master-data lookups); an operation it doesn't offer is answered with a SOAP fault.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -33,6 +33,7 @@ namespace Vallalia.Stubs.OnlineServer
         private readonly Dictionary<string, (string Account, string Program, DateTime Since)> _locks =
             new Dictionary<string, (string, string, DateTime)>(StringComparer.OrdinalIgnoreCase);
         private readonly Dictionary<string, bool> _settings = new Dictionary<string, bool>();
+        private readonly Dictionary<long, (long Number, string Name)> _mandanten = new Dictionary<long, (long, string)>();
         private TcpListener _listener;
         private volatile bool _stopped;
 
@@ -83,6 +84,12 @@ namespace Vallalia.Stubs.OnlineServer
         public void AddAccount(int berater, string user, string password)
         {
             lock (_sync) _accounts[berater + "\\" + user] = password;
+        }
+
+        /// <summary>Adds a client (mandant) to the master data the Stamm service reads.</summary>
+        public void AddMandant(long id, long number, string name)
+        {
+            lock (_sync) _mandanten[id] = (number, name);
         }
 
         /// <summary>The session ids registered and not yet destroyed.</summary>
@@ -251,6 +258,21 @@ namespace Vallalia.Stubs.OnlineServer
                     var key = SettingKey(account, operation == "SaveConfig", call);
                     lock (_sync) _settings[key] = XmlConvert.ToBoolean(Arg(call, "value"));
                     return "<" + operation + "Response xmlns=\"" + Tempuri + "\"/>";
+                }
+                case "GetIdByNumber":
+                {
+                    var number = XmlConvert.ToInt64(Arg(call, "number"));
+                    lock (_sync)
+                        return Result(operation, XmlConvert.ToString(_mandanten.Where(x => x.Value.Number == number).Select(x => x.Key).FirstOrDefault()));
+                }
+                case "GetMandantName":
+                {
+                    (long Number, string Name) mandant;
+                    lock (_sync)
+                        if (!_mandanten.TryGetValue(XmlConvert.ToInt64(Arg(call, "id")), out mandant))
+                            throw new InvalidOperationException("Der Mandant ist nicht vorhanden.");
+                    var name = XmlConvert.ToBoolean(Arg(call, "includeNumber")) ? mandant.Number + " " + mandant.Name : mandant.Name;
+                    return Result(operation, Escape(name));
                 }
                 default:
                     throw new NotSupportedException("Die Operation " + operation + " bietet dieser Server nicht an.");

@@ -9,7 +9,7 @@ namespace Vallalia.Data.Faktura.Models
         /// Adds nothing of its own; all state and rules come from the EinheitArtikel base built
         /// from the same artikelBase.
         /// </summary>
-        public LagerArtikel(Stammdaten.FakturaArtikelBase artikelBase)
+        public LagerArtikel(DrariRia.FakturaArtikelBase artikelBase)
             : base(artikelBase)
         { }
     }

@@ -11,7 +11,7 @@ namespace Vallalia.Data.Faktura.Models
         /// </summary>
         public Zeitgebuehr(FakturaArtikelBase artikelBase) : base (artikelBase)
         {
-            artikelBase.Art = ArtikelArt.Zeitgebühr;
+            artikelBase.Art = ArtikelArt.Zeit;
         }
     }
 }

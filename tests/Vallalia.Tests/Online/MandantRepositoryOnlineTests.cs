@@ -1,0 +1,44 @@
+using System;
+using System.Security.Cryptography.X509Certificates;
+using Vallalia.Applications;
+using Vallalia.Data.Online;
+using Vallalia.Data.Stammdaten.Online.Repositories;
+using Vallalia.Stubs.OnlineServer;
+using Vallalia.Web;
+using Xunit;
+
+namespace Vallalia.Tests.Online
+{
+    /// <summary>The online client repository (051) reads a client's number and name through the Stamm service.</summary>
+    public class MandantRepositoryOnlineTests : IDisposable
+    {
+        private readonly OnlineServer _server;
+        private readonly X509Certificate2 _certificate;
+
+        public MandantRepositoryOnlineTests()
+        {
+            _certificate = OnlineServer.CreateCertificate("127.0.0.1");
+            _server = new OnlineServer(_certificate);
+            _server.AddAccount(4711, "anna", "geheim");
+            _server.AddMandant(77, 10012, "Bäckerei Korn");
+            _server.Start();
+        }
+
+        public void Dispose() => _server.Dispose();
+
+        [Fact]
+        public void ClientIsFoundByNumberAndNamed()
+        {
+            var environment = new AspEnvironment(4711, "anna", "geheim", _server.Port, _certificate.GetCertHashString(), "127.0.0.1");
+            using (var factory = new OnlineDataFactory(DefaultApplicationModel.Register(ApplicationScenario.Online), environment))
+            using (var repository = new MandantRepository(factory))
+            {
+                var id = repository.GetIdByNumber(10012);
+                Assert.Equal(77, id);
+                Assert.Equal("10012 Bäckerei Korn", repository.GetName(id, true));
+                Assert.Equal("Bäckerei Korn", repository.GetName(id, false));
+                Assert.Equal(0, repository.GetIdByNumber(99999));
+            }
+        }
+    }
+}
