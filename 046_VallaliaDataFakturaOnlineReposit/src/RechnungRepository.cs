@@ -3,12 +3,10 @@ using System.Collections.Generic;
 using Vallalia.BusinessObjects;
 using Vallalia.Data.Faktura.Models;
 using Vallalia.Data.Online;
-using Vallalia.FakturaUtilities;
 using DrariRia;
 using Vallalia.Web;
 using TransportCompressor = Vallalia.Data.TransportCompressor;
 using WebFaktura = Vallalia.Data.Online.WebFaktura;
-using Vallalia.BusinessObjects.Tools;
 using Vallalia.Data.Online.WebDocument;
 
 namespace Vallalia.Data.Faktura.Online.Repositories

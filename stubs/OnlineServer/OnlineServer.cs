@@ -1,8 +1,10 @@
 // Stand-in for the online services server (the Kanzlei services WebStamm, WebFibu, WebOpos, WebFaktura and WebDocument
 // that the clients of 047 reach at https://<hmdasphost>:<hmdasphostport>/<service>), which can't be had: a small
 // HTTPS server on 127.0.0.1 speaking SOAP 1.1 as the clients' basic HTTP binding does, with Basic credentials
-// "<berater>\<user>". It keeps its own accounts, sessions, file locks, bool settings and clients (mandants: id,
-// number, name, for the master-data lookups); an operation it doesn't offer is answered with a SOAP fault.
+// "<berater>\<user>". It keeps its own accounts, sessions, file locks, bool settings, clients (mandants: id,
+// number, name, for the master-data lookups) and the invoices the Faktura service saves (as the clients' packed
+// objects: zlib over the binary formatter, read back with the types of the loaded client assembly); an operation it
+// doesn't offer is answered with a SOAP fault.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -34,6 +36,8 @@ namespace Vallalia.Stubs.OnlineServer
             new Dictionary<string, (string, string, DateTime)>(StringComparer.OrdinalIgnoreCase);
         private readonly Dictionary<string, bool> _settings = new Dictionary<string, bool>();
         private readonly Dictionary<long, (long Number, string Name)> _mandanten = new Dictionary<long, (long, string)>();
+        private readonly SortedDictionary<long, (long MandantId, byte[] Rechnung)> _rechnungen = new SortedDictionary<long, (long, byte[])>();
+        private long _lastId;
         private TcpListener _listener;
         private volatile bool _stopped;
 
@@ -274,9 +278,101 @@ namespace Vallalia.Stubs.OnlineServer
                     var name = XmlConvert.ToBoolean(Arg(call, "includeNumber")) ? mandant.Number + " " + mandant.Name : mandant.Name;
                     return Result(operation, Escape(name));
                 }
+                case "SaveRechnung":
+                    return BoxResult(operation, SaveRechnung(Unbox(call, "rechnungBase")));
+                case "LoadRechnungspositionen":
+                {
+                    var id = (long)Property(Property(Unbox(call, "rechnungBase"), "DbData"), "Id");
+                    lock (_sync)
+                        return BoxResult(operation, _rechnungen.TryGetValue(id, out var stored) ? Deserialize(stored.Rechnung) : null);
+                }
+                case "LoadRechnungen":
+                {
+                    var mandantId = XmlConvert.ToInt64(Arg(call, "mandantId"));
+                    var list = (System.Collections.IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(
+                        Type.GetType("Vallalia.Data.Faktura.Models.RechnungBase, Vallalia", true)));
+                    lock (_sync)
+                        foreach (var stored in _rechnungen.Values.Where(x => x.MandantId == mandantId))
+                            list.Add(Deserialize(stored.Rechnung));
+                    return BoxResult(operation, list);
+                }
                 default:
                     throw new NotSupportedException("Die Operation " + operation + " bietet dieser Server nicht an.");
             }
+        }
+
+        /// <summary>
+        /// Stores an invoice: it and its new lines get the next ids. Returns the stored invoice.
+        /// </summary>
+        private object SaveRechnung(object rechnung)
+        {
+            var data = Property(rechnung, "DbData");
+            lock (_sync)
+            {
+                if ((long)Property(data, "Id") == 0)
+                    data.GetType().GetProperty("Id").SetValue(data, ++_lastId);
+                foreach (var line in (System.Collections.IEnumerable)Property(rechnung, "Positionen"))
+                {
+                    var position = Property(line, "DbData");
+                    if ((long)Property(position, "Id") == 0)
+                        position.GetType().GetProperty("Id").SetValue(position, ++_lastId);
+                }
+                var bytes = Serialize(rechnung);
+                _rechnungen[(long)Property(data, "Id")] = ((long)Property(data, "MandantId"), bytes);
+                return Deserialize(bytes);
+            }
+        }
+
+        private static object Property(object target, string name) => target.GetType().GetProperty(name).GetValue(target);
+
+        /// <summary>The object packed in a TransportBox argument (its Content), or null.</summary>
+        private static object Unbox(XmlElement call, string name)
+        {
+            var box = call.ChildNodes.OfType<XmlElement>().FirstOrDefault(x => x.LocalName == name);
+            var content = box?.ChildNodes.OfType<XmlElement>().FirstOrDefault(x => x.LocalName == "Content");
+            if (content == null || content.GetAttribute("nil", XsiNs) == "true") return null;
+            using (var reader = new C1.C1Zip.C1ZStreamReader(new MemoryStream(Convert.FromBase64String(content.InnerText))))
+            using (var plain = new MemoryStream())
+            {
+                reader.CopyTo(plain);
+                return Deserialize(plain.ToArray());
+            }
+        }
+
+        private static byte[] Serialize(object content)
+        {
+            using (var stream = new MemoryStream())
+            {
+                new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(stream, content);
+                return stream.ToArray();
+            }
+        }
+
+        private static object Deserialize(byte[] bytes)
+        {
+            using (var stream = new MemoryStream(bytes))
+                return new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Deserialize(stream);
+        }
+
+        /// <summary>A TransportBox answer: the object packed as the clients pack it (nil for null).</summary>
+        private static string BoxResult(string operation, object content)
+        {
+            string inner;
+            if (content == null)
+                inner = "";
+            else
+                using (var packed = new MemoryStream())
+                {
+                    using (var writer = new C1.C1Zip.C1ZStreamWriter(packed))
+                    {
+                        var bytes = Serialize(content);
+                        writer.Write(bytes, 0, bytes.Length);
+                        writer.Flush();
+                        inner = "<a:Content>" + Convert.ToBase64String(packed.ToArray()) + "</a:Content><a:IsError>false</a:IsError>";
+                    }
+                }
+            return "<" + operation + "Response xmlns=\"" + Tempuri + "\"><" + operation + "Result xmlns:a=\"http://schemas.datacontract.org/2004/07/Vallalia.Data\" xmlns:i=\"" + XsiNs + "\""
+                   + (content == null ? " i:nil=\"true\"/>" : ">" + inner + "</" + operation + "Result>") + "</" + operation + "Response>";
         }
 
         /// <summary>(locked, text) as the clients read it: true while this account holds the lock, else who holds it.</summary>
