@@ -331,12 +331,9 @@ namespace Vallalia.Stubs.OnlineServer
             var box = call.ChildNodes.OfType<XmlElement>().FirstOrDefault(x => x.LocalName == name);
             var content = box?.ChildNodes.OfType<XmlElement>().FirstOrDefault(x => x.LocalName == "Content");
             if (content == null || content.GetAttribute("nil", XsiNs) == "true") return null;
+            // The packed data ends without the zlib trailer (the clients take it after Flush): read only what the formatter needs.
             using (var reader = new C1.C1Zip.C1ZStreamReader(new MemoryStream(Convert.FromBase64String(content.InnerText))))
-            using (var plain = new MemoryStream())
-            {
-                reader.CopyTo(plain);
-                return Deserialize(plain.ToArray());
-            }
+                return new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Deserialize(reader);
         }
 
         private static byte[] Serialize(object content)
