@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 using Vallalia.Data.Faktura.Models;
 using Vallalia.Data.Faktura.Online.Repositories;
+using Vallalia.Data.Faktura.Repositories;
 using Vallalia.Data.Online;
 using Vallalia.Data.Online.WebFaktura;
 using Vallalia.Security;
