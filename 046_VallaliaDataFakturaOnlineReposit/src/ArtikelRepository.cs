@@ -160,17 +160,17 @@ namespace Vallalia.Data.Faktura.Online.Repositories
             return TransportCompressor.UnBox<ArtikelBase>( data );
         }
 
-        public List<Mengenbezeichnung> LoadMengenbezeichnungen( long mandantid )
+        public List<FakturaMengenbezeichnung> LoadMengenbezeichnungen( long mandantid )
         {
             var data = ResolveWebservice<WebFaktura.FakturaServiceClient>().LoadMengenbezeichnungen( mandantid );
-            return TransportCompressor.UnBox<List<Mengenbezeichnung>>( data );
+            return TransportCompressor.UnBox<List<FakturaMengenbezeichnung>>( data );
         }
 
         /// <summary>
         /// Same Mandant rule as SaveArtikel: MandantId 0 throws before the call. The result is
         /// unboxed as T, so it must come back as the same type that was saved.
         /// </summary>
-        public T SaveMengenbezeichnungen<T>( T mengenbezeichnung ) where T : Mengenbezeichnung
+        public T SaveMengenbezeichnungen<T>( T mengenbezeichnung ) where T : FakturaMengenbezeichnung
         {
             if( mengenbezeichnung.MandantId == 0 )
                 throw new ArgumentException( "Mandantzuordnung fehlt.", "mengenbezeichnung" );
@@ -183,7 +183,7 @@ namespace Vallalia.Data.Faktura.Online.Repositories
         /// Returns what the service sends back, unboxed as T. There is no MandantId check here,
         /// unlike the save methods.
         /// </summary>
-        public T RemoveMengenbezeichnung<T>( T mengenbezeichnung ) where T : Mengenbezeichnung
+        public T RemoveMengenbezeichnung<T>( T mengenbezeichnung ) where T : FakturaMengenbezeichnung
         {
             var data = TransportCompressor.Box( mengenbezeichnung );
             data = ResolveWebservice<WebFaktura.FakturaServiceClient>().RemoveMengenbezeichnung( data );

@@ -60,10 +60,10 @@ namespace Vallalia.Data.Faktura.Repositories
         /// </summary>
         ArtikelBase ChangeArtikelart(ArtikelBase artikel, ArtikelArt newArtikelart);
 
-        List<Mengenbezeichnung> LoadMengenbezeichnungen(long mandantid);
+        List<FakturaMengenbezeichnung> LoadMengenbezeichnungen(long mandantid);
 
-        T SaveMengenbezeichnungen<T>(T mengenbezeichnung) where T : Mengenbezeichnung;
+        T SaveMengenbezeichnungen<T>(T mengenbezeichnung) where T : FakturaMengenbezeichnung;
 
-        T RemoveMengenbezeichnung<T>(T mengenbezeichnung) where T : Mengenbezeichnung;
+        T RemoveMengenbezeichnung<T>(T mengenbezeichnung) where T : FakturaMengenbezeichnung;
     }
 }
