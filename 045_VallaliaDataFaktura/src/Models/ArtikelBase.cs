@@ -20,6 +20,8 @@ namespace Vallalia.Data.Faktura.Models
 
         public ArtikelArt Art => DbData.Art;
 
+        public long MandantId => DbData.MandantId;
+
         public virtual bool Changed => DbData.Changed;
 
         [field: NonSerialized]
