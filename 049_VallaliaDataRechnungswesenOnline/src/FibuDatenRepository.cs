@@ -176,7 +176,7 @@ public sealed class FibuDatenRepository : OnlineRepositoryBase, IFibuDatenReposi
     /// <param name="errors">Liste mit fehlern, welch bei der Berechnung aufgetreten sind </param>
     /// <param name="infoTexte">Liste mit Informationstexte, welch bei der Berechnung aufgetreten sind </param>
     /// <returns>True wenn alle wichtigen Informationstexte berechnet werden konnten</returns>
-    public bool CalculateBuchung(ref BuchungBilanzBase buchung, out List<string> errors, out List<(bool KorrekturRequired, string InfoText)> infoTexte)
+    public bool CalculateBuchung(ref BuchungBilanzBase buchung, out List<string> errors, out List<(bool, string)> infoTexte)
     {
         if (buchung == null)
         {
