@@ -49,8 +49,8 @@ public abstract class FibuPaymentProviderBase : IFibuPaymentProvider
         // das verwendete Sepa-Mandat ermitteln (falls ZahlungTyp ein SEPA-Zahlungstyp ist).
         switch (Settings.PaymentType)
         {
-            case SepaPaymentType.SepaCore:
-            case SepaPaymentType.SepaB2B:
+            case SepaPaymentType.DirectDebitEbicsCore:
+            case SepaPaymentType.DirectDebitEbicsB2b:
                 result = sepaFiles
                         .SelectMany(x => x.TransactionItems)
                         .Select(x => x.ReferenceItem)

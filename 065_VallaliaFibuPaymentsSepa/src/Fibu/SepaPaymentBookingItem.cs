@@ -34,9 +34,9 @@ namespace Vallalia.Fibu.Payments.Sepa.Fibu
         {
             get
             {
-                // Direct debits book through the creditor interim account; every other payment
-                // type uses the debtor interim account.
-                if (_paymentType == SepaPaymentType.Sepa_Lastschrift)
+                // As in SepaPaymentProvider: the instant transfer books through the creditor interim
+                // account; every other payment type uses the debtor interim account.
+                if (_paymentType == SepaPaymentType.CreditTransferEbicsSctInstant)
                     return _dataItem.MandantTransferAccount.GetInterimKontoIdKreditor();
                 return _dataItem.MandantTransferAccount.GetInterimKontoIdDebitor();
             }

@@ -35,7 +35,7 @@ namespace Vallalia.Fibu.Payments.Sepa.Fibu
             // Kontokorrent clearing never carries a tax key; all other payment types may,
             // depending on the taxation mode below.
             var calculateGrossBookingAmount =
-                _settings.PaymentType != SepaPaymentType.ClearingKontokorrent;
+                _settings.PaymentType != SepaPaymentType.CreditTransferEbicsSctInstant;
 
             var versteuerungsart = _wj.Versteuerungsart;
             // True for every taxation mode except pure Netto, so discount postings then carry tax
@@ -314,12 +314,12 @@ namespace Vallalia.Fibu.Payments.Sepa.Fibu
             {
                 switch (_settings.PaymentType)
                 {
-                    case SepaPaymentType.CustomerDebitor:
-                    case SepaPaymentType.Collective:
+                    case SepaPaymentType.DirectDebitEbicsCore:
+                    case SepaPaymentType.DirectDebitEbicsB2b:
                         booking.SollHaben = betrag > 0 ? SollHabenKennzeichen.Haben : SollHabenKennzeichen.Soll;
                         break;
-                    case SepaPaymentType.SupplierKreditorSingle:
-                    case SepaPaymentType.ClearingKontokorrent:
+                    case SepaPaymentType.CreditTransferEbicsSct:
+                    case SepaPaymentType.CreditTransferEbicsSctInstant:
                         booking.SollHaben = betrag > 0 ? SollHabenKennzeichen.Soll : SollHabenKennzeichen.Haben;
                         break;
                     default:
@@ -330,12 +330,12 @@ namespace Vallalia.Fibu.Payments.Sepa.Fibu
             {
                 switch (_settings.PaymentType)
                 {
-                    case SepaPaymentType.CustomerDebitor:
-                    case SepaPaymentType.Collective:
-                    case SepaPaymentType.SupplierKreditorSingle:
+                    case SepaPaymentType.DirectDebitEbicsCore:
+                    case SepaPaymentType.DirectDebitEbicsB2b:
+                    case SepaPaymentType.CreditTransferEbicsSct:
                         booking.SollHaben = betrag > 0 ? SollHabenKennzeichen.Haben : SollHabenKennzeichen.Soll;
                         break;
-                    case SepaPaymentType.ClearingKontokorrent:
+                    case SepaPaymentType.CreditTransferEbicsSctInstant:
                         booking.SollHaben = betrag > 0 ? SollHabenKennzeichen.Soll : SollHabenKennzeichen.Haben;
                         break;
                     default:

@@ -37,8 +37,8 @@ namespace Vallalia.Fibu.Payments.UI.Models.Validations
         /// next.
         /// </summary>
         private bool RequireSteuerschluessel => DataItem.OposKonto.KontoTyp ==KontenTypen.Sachkonto &&
-                                                (_wj.Versteuerungsart == Versteuerungsart.ischVersteuerung
-                                                 || (_wj.Versteuerungsart == Versteuerungsart.isVersteuerungNachBereichen
+                                                (_wj.Versteuerungsart == Versteuerungsart.Ist
+                                                 || (_wj.Versteuerungsart == Versteuerungsart.SollIst
                                                      && DateTime.Today >= _wj.VersteuerungAb.Date));
 
         /// <summary>
@@ -67,8 +67,8 @@ namespace Vallalia.Fibu.Payments.UI.Models.Validations
             // the check entirely.
             switch (_paymentType)
             {
-                case SepaPaymentType.SepaCtXml:
-                case SepaPaymentType.SepaPainXml:
+                case SepaPaymentType.DirectDebitEbicsCore:
+                case SepaPaymentType.DirectDebitEbicsB2b:
                     if (DataItem.IsLoadingAlternativeSepaMandatRequired)
                         AddMessage(ref errorMessage, "FEHLER: Das alternative Sepamandat muss vorab geladen werden");
                     else if (DataItem.SelectedSepaMandat == null)
@@ -213,17 +213,17 @@ namespace Vallalia.Fibu.Payments.UI.Models.Validations
             else if (DataItem.BruttoPaymentAmount != DataItem.DetailedPaymentItems.Sum(x => x.Betrag))
                 AddMessage(ref errorMessage, "Summe der Aufteilung für die Zahlung ist fehlerhaft");
 
-            // Credit transfers must carry no direct-debit type. Pain direct debits must carry the
-            // payer type. Other payment types are not checked here.
+            // A core direct debit must carry the core type, a business direct debit the B2B type.
+            // Other payment types are not checked here.
             switch (_paymentType)
             {
-                case SepaPaymentType.SepaCtXml:
-                    if (DataItem.Lastschriftart != LastschriftArten.LASTSCHRIFTART_KEINE)
+                case SepaPaymentType.DirectDebitEbicsCore:
+                    if (DataItem.Lastschriftart != LastschriftArten.CORe)
                         AddMessage(ref errorMessage,
                             "Es ist eine falsche Lastschriftart am Oposkonto bzw. -beleg geschlüsselt.");
                     break;
-                case SepaPaymentType.SepaPainXml:
-                    if (DataItem.Lastschriftart != LastschriftArten.LASTSCHRIFTART_ZAHLUNGSPFLICHTIGER)
+                case SepaPaymentType.DirectDebitEbicsB2b:
+                    if (DataItem.Lastschriftart != LastschriftArten.B2B)
                         AddMessage(ref errorMessage,
                             "Es ist eine falsche Lastschriftart am Oposkonto bzw. -beleg geschlüsselt.");
                     break;
