@@ -87,6 +87,43 @@ namespace DrariRia
 			}
 		}
 
+		private DateTime _datumErsteLastschrift;
+		private DateTime _datumLetzteLastschrift;
+
+		/// <summary>The day of the first direct debit on the mandate (MinValue: not used yet).</summary>
+		[DisplayFormat("dd.MM.yyyy")]
+		[TypeConverter(typeof(DateConverter))]
+		public virtual DateTime DatumErsteLastschrift
+		{
+			get { return _datumErsteLastschrift; }
+			set
+			{
+				if (_datumErsteLastschrift != value)
+				{
+					_datumErsteLastschrift = value;
+					Changed = true;
+					OnPropertyChanged(new PropertyChangedEventArgs("DatumErsteLastschrift"));
+				}
+			}
+		}
+
+		/// <summary>The day of the latest direct debit on the mandate.</summary>
+		[DisplayFormat("dd.MM.yyyy")]
+		[TypeConverter(typeof(DateConverter))]
+		public virtual DateTime DatumLetzteLastschrift
+		{
+			get { return _datumLetzteLastschrift; }
+			set
+			{
+				if (_datumLetzteLastschrift != value)
+				{
+					_datumLetzteLastschrift = value;
+					Changed = true;
+					OnPropertyChanged(new PropertyChangedEventArgs("DatumLetzteLastschrift"));
+				}
+			}
+		}
+
 		public override string ToString()
 		{
 			return MandatsReferenz ?? string.Empty;

@@ -15,6 +15,9 @@ using Vallalia.Rechnungswesen;
 
 namespace Vallalia.Fibu.Payments.Sepa.Fibu;
 
+// The clearing entity of the bookkeeping, not the legacy Vallalia.Fibu.ClearingBuchung record.
+using ClearingBuchung = Vallalia.Rechnungswesen.ClearingBuchung;
+
 /// <summary>
 /// Die Klasse stellt einen Buchungs-Provider zur Zahlungsbelegung dar.
 /// </summary>

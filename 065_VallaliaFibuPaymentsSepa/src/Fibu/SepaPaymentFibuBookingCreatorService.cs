@@ -38,14 +38,14 @@ namespace Vallalia.Fibu.Payments.Sepa.Fibu
                 _settings.PaymentType != SepaPaymentType.CreditTransferEbicsSctInstant;
 
             var versteuerungsart = _wj.Versteuerungsart;
-            // True for every taxation mode except pure Netto, so discount postings then carry tax
+            // True for every taxation mode except tax-exempt, so discount postings then carry tax
             // keys and may need per-key separation.
-            var baseNetEntrySettings = versteuerungsart != Versteuerungsart.Netto;
+            var baseNetEntrySettings = versteuerungsart != Versteuerungsart.frei;
 
             // Den Steuerschluessel nur bei Bruttoversteuerung (bzw. vor dem Umstellungsdatum) an die Buchung haengen
             var bookTaxKey = calculateGrossBookingAmount
-                             && (versteuerungsart == Versteuerungsart.Brutto
-                                 || versteuerungsart == Versteuerungsart.NettoAb
+                             && (versteuerungsart == Versteuerungsart.Ist
+                                 || versteuerungsart == Versteuerungsart.SollIst
                                  && _wj.VersteuerungAb >= _settings.ClearingBookingDate);
 
             var sepaPaymentBookingItems =
@@ -135,7 +135,7 @@ namespace Vallalia.Fibu.Payments.Sepa.Fibu
                                                OposZahlungsplanId = zahlung.ZahlungsplanId,
                                                Zahlungsbetrag = zahlung.GroupedItems.Sum(x => x.NettoPaymentAmount),
                                                Skontobetrag = separateSkontoBooking ? 0 : zahlung.GroupedItems.Sum(x => x.DiscountAmount),
-                                               Quelle = Buchungsquellen.Clearing_Verarbeitung
+                                               Quelle = Buchungsquellen.Clearing
                                            };
 
                             item.AddOposBuchung(opos);
@@ -183,7 +183,7 @@ namespace Vallalia.Fibu.Payments.Sepa.Fibu
                                                    Buchung = skontoBooking,
                                                    OposZahlungsplanId = zahlung.ZahlungsplanId,
                                                    Skontobetrag = zahlung.GroupedItems.Sum(x => x.DiscountAmount),
-                                                   Quelle = Buchungsquellen.Clearing_Verarbeitung
+                                                   Quelle = Buchungsquellen.Clearing
                                                };
 
                                 item.AddOposBuchung(opos);
@@ -198,7 +198,7 @@ namespace Vallalia.Fibu.Payments.Sepa.Fibu
                     {
                         var skontoGroup = skontoGroups.Single();
 
-                        var skontoZusatz = booking.ZusatzBetraege.GetOrCreateZusatz(BuchungBilZusatzBetraege.Skonto);
+                        var skontoZusatz = booking.ZusatzBetraege.GetOrCreateZusatz(BuchungBilZusatzBetraege.SkontoRichtig);
 
                         decimal skontoBetraege = skontoGroup.Values.Sum(x => x.DiscountAmount);
 
@@ -238,7 +238,7 @@ namespace Vallalia.Fibu.Payments.Sepa.Fibu
                                            OposZahlungsplanId = zahlung.ZahlungsplanId,
                                            Zahlungsbetrag = zahlung.GroupedItems.Sum(x => x.NettoPaymentAmount),
                                            Skontobetrag = zahlung.GroupedItems.Sum(x => x.DiscountAmount),
-                                           Quelle = Buchungsquellen.Clearing_Verarbeitung
+                                           Quelle = Buchungsquellen.Clearing
                                        };
 
                         item.AddOposBuchung(opos);
@@ -357,10 +357,10 @@ namespace Vallalia.Fibu.Payments.Sepa.Fibu
                                       Belegdatum = _settings.ClearingBookingDate,
                                       Belegnummer = _settings.ClearingBookingDate.ToString("yyyyMMdd"),
                                       SbExport = true,
-                                      Typ = BuchungBilanzTypen.Debitorenbuchung,
-                                      BetragTyp = BuchungswertKennzeichen.Brutto,
-                                      Quelle = Buchungsquellen.Clearing_Verarbeitung,
-                                      Ueberleitungsart = BuchungUeberleitungsarten.Schwer,
+                                      Typ = BuchungBilanzTypen.Finanzbuchhaltung,
+                                      BetragTyp = BuchungswertKennzeichen.JVZ,
+                                      Quelle = Buchungsquellen.Clearing,
+                                      Ueberleitungsart = BuchungUeberleitungsarten.Undefiniert,
                                       Buchungscode = Buchungscodes.Sonstiges,
                                   };
 
