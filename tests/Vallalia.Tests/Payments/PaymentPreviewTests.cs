@@ -1,0 +1,90 @@
+using System;
+using System.Linq;
+using DrariRia;
+using Vallalia;
+using Vallalia.Data.Rechnungswesen.Models;
+using Vallalia.Data.Rechnungswesen.Models.Payments;
+using Vallalia.Fibu.Payments;
+using Vallalia.Fibu.Payments.Sepa;
+using Vallalia.Fibu.Payments.Sepa.Fibu;
+using Vallalia.Fibu.Payments.UI.Models.Validations;
+using Vallalia.Rechnungswesen;
+using Xunit;
+
+namespace Vallalia.Tests.Payments
+{
+    /// <summary>The payment preview items made from open items (048), as the payments window checks them before
+    /// paying (066 validators) and as 065 groups them into the postings of a payment transaction.</summary>
+    public class PaymentPreviewTests
+    {
+        private sealed class Konto : IPaymentMandantTransferAccount
+        {
+            public string AccountNumber => "532013000";
+            public string AccountOwner => "Steuerbüro Müller";
+            public bool IsValid() => true;
+            public long KontoId => 1200;
+            public string KontoNumber => "1200";
+            public string KontoName => "Bank";
+            public string DisplayName => "1200 Bank";
+            public string GetExportPath(SepaPaymentType paymentType) => null;
+            public long GetInterimKontoIdDebitor() => 1360;
+            public long GetInterimKontoIdKreditor() => 1361;
+            public string GetInterimKontoNumberDebitor() => "1360";
+            public string GetInterimKontoNumberKreditor() => "1361";
+            public string GetErrorMessage(SepaPaymentType type) => null;
+            public void Refresh(IPaymentMandantTransferAccount account) { }
+        }
+
+        private static PreviewOposKonto Lieferant(params string[] belege)
+        {
+            var konto = new PreviewOposKonto { Id = 70001, Number = "70001", Name = "Papier GmbH", KontoTyp = KontenTypen.Kreditor };
+            konto.DefaultBankverbindung = new Bankverbindung { IBAN = "DE02120300000000202051" };
+            long plan = 1;
+            foreach (var beleg in belege)
+                konto.Belege.Add(new PreviewOposBeleg(new OposZahlungsplan { Id = plan++ }) { BelegNumber = beleg, RemainingAmount = -100m, BelegAmount = -100m });
+            return konto;
+        }
+
+        [Fact]
+        public void AnItemWithoutAmountIsReportedAndLeftOutOfThePayment()
+        {
+            var items = PaymentPreviewDataItem.CreateFromOposKonto(Lieferant("4711", "4712")).ToList();
+            foreach (var item in items)
+            {
+                item.PayingBankAccount = new Konto();
+                item.ResetPaymentDetails();
+            }
+            items[0].BruttoPaymentAmount = -100m;
+            var wj = new Wirtschaftsjahr { Versteuerungsart = Versteuerungsart.Soll };
+
+            var validator = new SepaUeberweisungValidator(items, wj, SepaPaymentType.CreditTransferEbicsSct, false, null, null, null, null);
+
+            var error = Assert.Single(validator.ValidationErrors);
+            Assert.Equal("Beleg", error.TypeName);
+            Assert.Contains("Betrag", error.Message);
+            Assert.Same(items[0], Assert.Single(validator.GetValidItems()));
+        }
+
+        [Fact]
+        public void PostingsOfATransactionAreGroupedByTaxKeyOnTheInterimAccountOfThePaymentType()
+        {
+            var item = PaymentPreviewDataItem.CreateFromOposKonto(Lieferant("4711")).Single();
+            item.PayingBankAccount = new Konto();
+            item.DetailedPaymentItems.Add(new PaymentPreviewDetailsItem { Betrag = -60m, SteuerschluesselId = 9 });
+            item.DetailedPaymentItems.Add(new PaymentPreviewDetailsItem { Betrag = -30m, SteuerschluesselId = 9 });
+            item.DetailedPaymentItems.Add(new PaymentPreviewDetailsItem { Betrag = -10m, SteuerschluesselId = 8 });
+            var transaction = new SepaPaymentTransactionItem(item, false, true);
+
+            var settings = new SepaPaymentSettings(1) { PaymentType = SepaPaymentType.CreditTransferEbicsSctInstant };
+            var groups = new SepaPaymentFibuBookingCreatorService(settings, new Wirtschaftsjahr()).GetTransactionBookingItems(transaction);
+
+            Assert.Equal(2, groups.Count);
+            Assert.Equal(new[] { -90m, -10m }, groups.Select(g => g.NettoPaymentAmount));
+            Assert.All(groups, g => Assert.Equal(1361, g.InterimKontoId));
+            Assert.All(groups, g => Assert.Equal(70001, g.OposId));
+
+            settings.PaymentType = SepaPaymentType.CreditTransferEbicsSct;
+            Assert.Equal(1360, new SepaPaymentFibuBookingCreatorService(settings, new Wirtschaftsjahr()).GetTransactionBookingItems(transaction)[0].InterimKontoId);
+        }
+    }
+}
