@@ -2,3 +2,4 @@
 // ImportedNamespaces.cs does for the others), so that their using lines resolve.
 namespace Vallalia.Core.UI.Controls.WindowExtensions { }
 namespace Vallalia.Environments.Abstractions { }
+namespace Vallalia.Fibu.Payments.UI.Views.Starters { }

@@ -11,6 +11,9 @@ namespace Vallalia.Data.Rechnungswesen.Models
     {
         Sachkonten = 1,
         Debitoren,
-        Kreditoren
+        Kreditoren,
+
+        // The debtors and creditors together, the default of 066's open-item filter; its number is a guess.
+        Personenkonten
     }
 }

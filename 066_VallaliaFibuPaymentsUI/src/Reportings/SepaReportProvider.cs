@@ -6,6 +6,7 @@ using System.IO;
 using Vallalia.Common.Reporting;
 using Vallalia.Common.Reporting.Processing;
 using System.Collections.Generic;
+using Vallalia.Fibu.Payments.Sepa;
 using Vallalia.Fibu.Payments.Sepa.Reports;
 using Vallalia.Fibu.Payments.UI.Reportings.SepaTransactions;
 

@@ -30,7 +30,7 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels
         {
             ApplyFilterCommand = applyFilterCommand;
             ListType = OposListType.Personenkonten;
-            PaymentState = OposPaymentState.Open;
+            PaymentState = OposPaymentState.OnlyOpen;
         }
 
         #region Commands

@@ -14,7 +14,7 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels
     using Vallalia.Common.OsTools.Diagnostics;
     using Vallalia.Data.Rechnungswesen.Repositories;
 
-    using Fibu.Payments.UI.Views.Starters;
+    using Vallalia.Fibu.Payments.UI.Views.Starters;
 
 	using Rechnungswesen;
     /// <summary>
