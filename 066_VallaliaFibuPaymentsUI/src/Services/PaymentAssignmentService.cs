@@ -308,7 +308,7 @@ namespace Vallalia.Fibu.Payments.UI.Services
                 // Groups with a non-negative sum are cleared for creditor transfers and groups
                 // with a non-positive sum for other types, exactly as the retained filter reads;
                 // zero sums are cleared in both cases.
-                groupedUp = type == SepaPaymentType.BankTransferCreditor
+                groupedUp = type == SepaPaymentType.CreditTransferEbicsSct
                         ? groupedUp.Where(x => x.AssignedSum >= 0M)
                         : groupedUp.Where(x => x.AssignedSum <= 0M);
 
@@ -336,8 +336,8 @@ namespace Vallalia.Fibu.Payments.UI.Services
                     if (!x.IsAssigned) return;
                     // Creditor transfers clear assignments on accounts with positive balance;
                     // other types clear those on accounts with negative balance.
-                    if (type == SepaPaymentType.BankTransferCreditor && x.OposKonto.OposSaldo <= 0) return;
-                    if (type != SepaPaymentType.BankTransferCreditor && x.OposKonto.OposSaldo >= 0) return;
+                    if (type == SepaPaymentType.CreditTransferEbicsSct && x.OposKonto.OposSaldo <= 0) return;
+                    if (type != SepaPaymentType.CreditTransferEbicsSct && x.OposKonto.OposSaldo >= 0) return;
 
                     x.RemovePaymentInformation();
 
