@@ -8,6 +8,7 @@ using Vallalia.Fibu.Payments;
 using Vallalia.Fibu.Payments.Sepa;
 using Vallalia.Fibu.Payments.Sepa.Fibu;
 using Vallalia.Fibu.Payments.UI.Models.Validations;
+using Vallalia.Fibu.Payments.UI.Services;
 using Vallalia.Rechnungswesen;
 using Xunit;
 
@@ -85,6 +86,39 @@ namespace Vallalia.Tests.Payments
 
             settings.PaymentType = SepaPaymentType.CreditTransferEbicsSct;
             Assert.Equal(1360, new SepaPaymentFibuBookingCreatorService(settings, new Wirtschaftsjahr()).GetTransactionBookingItems(transaction)[0].InterimKontoId);
+        }
+    
+
+        [Fact]
+        public void OpenItemsGetAmountDiscountAndDateAndAnAccountInCreditIsLeftOut()
+        {
+            var ausfuehrung = DateTime.Today.AddDays(1);
+            var schuld = Lieferant("4711");
+            schuld.OposSaldo = -1190m;
+            schuld.Belege[0].RemainingAmount = -1190m;
+            schuld.Belege[0].DiscountDate = ausfuehrung.AddDays(5);
+            schuld.Belege[0].SkontoInProzent = 2m;
+            var guthaben = Lieferant("G7");
+            guthaben.Id = 70002;
+            guthaben.OposSaldo = 50m;
+            guthaben.Belege[0].RemainingAmount = 50m;
+            var items = PaymentPreviewDataItem.CreateFromOposKonto(schuld).Concat(PaymentPreviewDataItem.CreateFromOposKonto(guthaben)).ToList();
+            // the bookings of the items are loaded, so no repository is asked for them
+            items.ForEach(x => x.OposBelegBuchungen.Add(new OposBelegBuchungSummaryModel { BetragRechnung = x.RemainingAmount }));
+
+            new PaymentAssignmentService(1, new Konto(), ausfuehrung, null, PaymentAssignmentExecutionDateBehavior.UeberweisungLiquidityOptimized, 0)
+                .AssignPaymentInformation(items);
+
+            Assert.Equal(-1190m, items[0].BruttoPaymentAmount);
+            Assert.Equal(-23.80m, items[0].DiscountAmount);
+            Assert.Equal(ausfuehrung.AddDays(5), items[0].CustomExecutionDate);
+            Assert.Equal(50m, items[1].BruttoPaymentAmount);
+
+            var removed = PaymentAssignmentService.RemoveInvalidPaymentAssignments(SepaPaymentType.CreditTransferEbicsSct, InvalidPaymentRules.OnlyPositiveKontoSaldo, items);
+
+            Assert.Equal(Tuple.Create(0, 1), removed);
+            Assert.True(items[0].IsAssigned);
+            Assert.False(items[1].IsAssigned);
         }
     }
 }
