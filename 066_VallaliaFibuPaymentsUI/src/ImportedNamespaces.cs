@@ -3,3 +3,7 @@
 namespace Vallalia.Core.UI.Controls.WindowExtensions { }
 namespace Vallalia.Environments.Abstractions { }
 namespace Vallalia.Fibu.Payments.UI.Views.Starters { }
+namespace Vallalia.Fibu.Payments.UI.Model { }
+namespace Vallalia.Fibu.Payments.UI.Model.Suggestions { }
+namespace Vallalia.Fibu.Payments.UI.Utils { }
+namespace Vallalia.Fibu.Payments.UI.Utils.Extensions { }

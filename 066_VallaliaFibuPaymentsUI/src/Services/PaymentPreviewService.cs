@@ -119,7 +119,7 @@ namespace Vallalia.Fibu.Payments.UI.Services
                 bool loadSepaMandat = false;
                 // Only direct-debit types use mandates. All other types fall through to the branch
                 // that clears the mandate ids.
-                if (type == SepaPaymentType.Collecting || type == SepaPaymentType.PreNotification)
+                if (type == SepaPaymentType.DirectDebitEbicsCore || type == SepaPaymentType.DirectDebitEbicsB2b)
                 {
                     loadSepaMandat = true;
 
