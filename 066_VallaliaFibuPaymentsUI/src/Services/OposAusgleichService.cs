@@ -399,12 +399,12 @@ namespace Vallalia.Fibu.Payments.UI.Services
             // Every taxation type except Soll is treated as cash-basis tax here.
             bool isIstSteuer = versteuerung != Versteuerungsart.Soll;
             // Tax on cash discount applies only to debtor open-item accounts. It applies under
-            // IST, or under IstMitEUErwerbsbesteuerung when VersteuerungAb is on or after the
+            // Ist, or under SollIst when VersteuerungAb is on or after the
             // document date. && binds tighter than ||, so the date condition only affects the
             // second type.
             bool isSkontoSteuer = opos.Typ == KontenTypen.Debitor
-                                  && (versteuerung == Versteuerungsart.IST
-                                      || versteuerung == Versteuerungsart.IstMitEUErwerbsbesteuerung
+                                  && (versteuerung == Versteuerungsart.Ist
+                                      || versteuerung == Versteuerungsart.SollIst
                                       && referenz.Wirtschaftsjahr.VersteuerungAb >= referenz.Belegdatum);
 
             long kontenplanId = referenz.Wirtschaftsjahr.KontenplanId;
@@ -910,7 +910,7 @@ namespace Vallalia.Fibu.Payments.UI.Services
                 // no booking.
                 if (teilBuchung.KontoId == teilBuchung.GKontoId)
                 {
-                    referenz.HauptBuchung.RemoveTeilbuchung(teilBuchung);
+                    teilBuchung.HauptBuchung.RemoveTeilbuchung(teilBuchung);
                     continue;
                 }
 
@@ -923,7 +923,7 @@ namespace Vallalia.Fibu.Payments.UI.Services
 
                 if (isSkontoSingleBooking)
                 {
-                    BuchungBilanzZusatzBetr skonto = teilBuchung.ZusatzBetraege.GetOrCreateZusatz(BuchungBilZusatzBetraege.Skonto);
+                    BuchungBilanzZusatzBetr skonto = teilBuchung.ZusatzBetraege.GetOrCreateZusatz(BuchungBilZusatzBetraege.SkontoRichtig);
 
                     skonto.SteuerschluesselId = opos.GetOposAufteilungen().First().SteuerschluesselId ?? 0;
                     skonto.KontoId = opos.GetOposAufteilungen().First().SkontoKontoId ?? 0;
@@ -960,7 +960,7 @@ namespace Vallalia.Fibu.Payments.UI.Services
 
             if (skontoBetrag != decimal.Zero)
             {
-                BuchungBilanzZusatzBetr skonto = buchung.ZusatzBetraege.GetOrCreateZusatz(BuchungBilZusatzBetraege.Skonto);
+                BuchungBilanzZusatzBetr skonto = buchung.ZusatzBetraege.GetOrCreateZusatz(BuchungBilZusatzBetraege.SkontoRichtig);
 
                 skonto.SteuerschluesselId = bookingItem.GetOposAufteilungen().First().SteuerschluesselId ?? 0;
                 skonto.KontoId = bookingItem.GetOposAufteilungen().First().SkontoKontoId ?? 0;
@@ -1075,7 +1075,7 @@ namespace Vallalia.Fibu.Payments.UI.Services
 
                 if (sTeilBuchung.KontoId == sTeilBuchung.GKontoId)
                 {
-                    referenz.HauptBuchung.RemoveTeilbuchung(sTeilBuchung);
+                    sTeilBuchung.HauptBuchung.RemoveTeilbuchung(sTeilBuchung);
                 }
             }
 
@@ -1180,7 +1180,7 @@ namespace Vallalia.Fibu.Payments.UI.Services
                 throw new ArgumentNullException(nameof(buchung));
             }
 
-            if (buchung.SollHaben == SollHabenKennzeichen.Undefiniert)
+            if (buchung.SollHaben == SollHabenKennzeichen.Unbekannt)
             {
                 throw new ArgumentException("Die Buchung muss zwingend ein Soll-Haben-Kennzeichen haben", nameof(buchung));
             }
