@@ -22,7 +22,7 @@ namespace Vallalia.Fibu.Payments.UI.Helpers
             try
             {
                 // A blank key is passed as null so the help opens without a keyword.
-                Help.ShowHelp(null, helpFile, helpNavigator, !string.IsNullOrWhiteSpace(key) ? key : null);
+                System.Windows.Forms.Help.ShowHelp(null, helpFile, helpNavigator, !string.IsNullOrWhiteSpace(key) ? key : null);
             }
             catch (Exception exc)
             {
