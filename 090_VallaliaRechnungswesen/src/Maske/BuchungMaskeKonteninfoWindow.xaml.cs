@@ -171,7 +171,7 @@ namespace Vallalia.Rechnungswesen.Maske
                     {
                         kontoTab.IsSelected = true;
                     }
-                    else if (showField == BuchungMaskeControlFields.GegenKonto && GegenkontoVisible && gegenkontoTab != null)
+                    else if (showField == BuchungMaskeControlFields.GKonto && GegenkontoVisible && gegenkontoTab != null)
                     {
                         gegenkontoTab.IsSelected = true;
                     }
