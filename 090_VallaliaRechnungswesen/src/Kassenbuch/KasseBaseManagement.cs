@@ -682,6 +682,7 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
         public abstract Dictionary<long, Sachkonto> LoadSachkonten(IEnumerable<long> kontenIds, bool loadKtoNrZuordnungen);
         public abstract void ImportDebitorenKreditoren(long mandantId);
         public abstract void ImportKostenstellenTraeger(long mandantId);
+        public abstract OposZahlungsbeleg ShowDialogOpos(IWin32Window owner, KassenBuchung buchung, string belegnummer, PersonenkontoSimple konto, decimal betrag, out decimal skontobetrag);
         public abstract bool CheckShowDialogTextbausteine(KassenBuchung buchung, string searchText, bool showDialog, bool ifNoDataKeepKuerzel, out string parsedText);
         public abstract bool CheckShowDialogTextbausteine(KassenBerichtBewegung bewegung, DateTime datum, string searchText, bool showDialog, bool ifNoDataKeepKuerzel, out string parsedText);
 
@@ -760,6 +761,212 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
                 return false;
             }
             return true;
+        }
+
+        /// <summary>
+        /// Sucht das Gegenkonto zur eingegebenen Nummer unter den Sachkonten, bei Kassen mit Personenkonten auch unter Debitoren
+        /// und Kreditoren. Mit <paramref name="pruefeGueltigkeit"/> muss das Konto zum Erfassungsdatum gültig sein.
+        /// Ein leeres Feld ist kein Konto.
+        /// </summary>
+        public bool CheckKonto(string text, bool pruefeGueltigkeit, out IKontoSimple konto, out string fehlermeldung)
+        {
+            konto = null;
+            fehlermeldung = null;
+            string nummer = (text ?? string.Empty).Trim();
+            if (nummer.Length == 0)
+            {
+                fehlermeldung = "Bitte geben Sie ein Konto ein.";
+                return false;
+            }
+            konto = Sachkonten.Values.FirstOrDefault(k => k.DisplayNummer == nummer || k.Kontonummer == nummer);
+            if (konto == null && (Einstellungen == null || Einstellungen.MitPersonenkonten))
+                konto = (IKontoSimple)Debitoren.Values.FirstOrDefault(k => k.DisplayNummer == nummer || k.Nummer == nummer)
+                    ?? Kreditoren.Values.FirstOrDefault(k => k.DisplayNummer == nummer || k.Nummer == nummer);
+            if (konto == null)
+            {
+                fehlermeldung = string.Format("Das Konto {0} ist nicht vorhanden.", nummer);
+                return false;
+            }
+            if (konto.Id == Kassenkonto.Id)
+            {
+                fehlermeldung = "Das Kassenkonto kann nicht Gegenkonto sein.";
+                konto = null;
+                return false;
+            }
+            if (pruefeGueltigkeit && (konto.BeginnKonto.Date > Datum.Date && konto.BeginnKonto > DateTime.FromOADate(0)
+                || konto.EndeKonto > DateTime.FromOADate(0) && konto.EndeKonto.Date < Datum.Date))
+            {
+                fehlermeldung = string.Format("Das Konto {0} ist am {1:dd.MM.yyyy} nicht gültig.", nummer, Datum);
+                konto = null;
+                return false;
+            }
+            return true;
+        }
+
+        /// <summary>Wie <see cref="CheckKonto(string, bool, out IKontoSimple, out string)"/> für das Gegenkonto einer Kassenberichtsbewegung.</summary>
+        public bool CheckKonto(string text, bool pruefeGueltigkeit, KassenberichtBewegung art, out IKontoSimple konto, out string fehlermeldung)
+        {
+            return CheckKonto(text, pruefeGueltigkeit, out konto, out fehlermeldung);
+        }
+
+        /// <summary>
+        /// Sucht den Steuerschlüssel zur eingegebenen Nummer. Ein leeres Feld heißt: ohne Steuerschlüssel (Id und Nummer 0).
+        /// </summary>
+        public bool CheckSteuerschluessel(string text, out long steuerschluesselId, out int nummer, out string fehlermeldung)
+        {
+            steuerschluesselId = 0;
+            nummer = 0;
+            fehlermeldung = null;
+            string eingabe = (text ?? string.Empty).Trim();
+            if (eingabe.Length == 0)
+                return true;
+            if (!int.TryParse(eingabe, out int schluessel))
+            {
+                fehlermeldung = "Bitte geben Sie einen Steuerschlüssel als Zahl ein.";
+                return false;
+            }
+            if (schluessel == 0)
+                return true;
+            Steuerschluessel sts = SteuerschluesselById.Values.FirstOrDefault(s => s.Nummer == schluessel);
+            if (sts == null)
+            {
+                fehlermeldung = string.Format("Der Steuerschlüssel {0} ist nicht vorhanden.", schluessel);
+                return false;
+            }
+            steuerschluesselId = sts.Id;
+            nummer = sts.Nummer;
+            return true;
+        }
+
+        /// <summary>
+        /// Hat das Sachkonto zum Erfassungsdatum einen eigenen Steuerschlüssel, der vom erfassten abweicht, ersetzt er ihn
+        /// (true). Sonst bleibt der erfasste Steuerschlüssel (false).
+        /// </summary>
+        public bool CheckKontoSteuerschluessel(IKontoSimple konto, ref long steuerschluesselId)
+        {
+            Sachkontodaten daten = FindSachkontodaten(konto?.Id ?? 0);
+            if (daten == null || daten.SteuerschluesselId == 0 || daten.SteuerschluesselId == steuerschluesselId)
+                return false;
+            steuerschluesselId = daten.SteuerschluesselId;
+            return true;
+        }
+
+        /// <summary>
+        /// Sucht die Kostenstelle (oder mit <paramref name="kostentraeger"/> den Kostenträger) zur eingegebenen Nummer.
+        /// Ein leeres Feld übernimmt die Stammkostenstelle des Gegenkontos, sonst bleibt es ohne (Id und Nummer 0).
+        /// </summary>
+        public bool CheckSolmerexKtr(string text, bool kostentraeger, long gegenkontoId, out long id, out long nummer, out string fehlermeldung)
+        {
+            id = 0;
+            nummer = 0;
+            fehlermeldung = null;
+            Dictionary<long, KeyValuePair<long, string>> liste = kostentraeger ? KostentraegerNrBez : KostenstelleNrBez;
+            string eingabe = (text ?? string.Empty).Trim();
+            if (eingabe.Length == 0 || eingabe == "0")
+            {
+                Sachkontodaten daten = FindSachkontodaten(gegenkontoId);
+                long stammId = daten == null ? 0 : kostentraeger ? daten.KtrId : daten.SolmerexId;
+                if (stammId > 0 && liste.TryGetValue(stammId, out KeyValuePair<long, string> stamm))
+                {
+                    id = stammId;
+                    nummer = stamm.Key;
+                }
+                return true;
+            }
+            if (!long.TryParse(eingabe, out long nr))
+            {
+                fehlermeldung = "Bitte geben Sie eine Nummer ein.";
+                return false;
+            }
+            foreach (KeyValuePair<long, KeyValuePair<long, string>> eintrag in liste)
+            {
+                if (eintrag.Value.Key == nr)
+                {
+                    id = eintrag.Key;
+                    nummer = nr;
+                    return true;
+                }
+            }
+            fehlermeldung = string.Format(kostentraeger ? "Der Kostenträger {0} ist nicht vorhanden." : "Die Kostenstelle {0} ist nicht vorhanden.", nr);
+            return false;
+        }
+
+        /// <summary>Eine Buchung auf ein GuV-Konto braucht eine Kostenstelle, wenn die Kasse mit Kostenstellen arbeitet.</summary>
+        public bool IsKostenstelleRequired(long kontoId)
+        {
+            return Einstellungen != null && Einstellungen.MitKostenstellen && kontoId > 0
+                && Sachkonten.TryGetValue(kontoId, out SachkontoSimple konto) && konto.BilanzGuv == Kontenzuordnung.GuV;
+        }
+
+        /// <summary>Die Zeitraumdaten eines Sachkontos zum Erfassungsdatum (null bei Personenkonten oder unbekannten Konten).</summary>
+        private Sachkontodaten FindSachkontodaten(long kontoId)
+        {
+            if (kontoId <= 0 || !Sachkonten.ContainsKey(kontoId))
+                return null;
+            Dictionary<long, Konto> konten = CheckLoadKonten(new[] { kontoId }, false);
+            Sachkonto sachkonto = konten != null && konten.TryGetValue(kontoId, out Konto k) ? k as Sachkonto : null;
+            return sachkonto?.FindDaten(Datum);
+        }
+
+        /// <summary>Kontenauswahl (Sachkonten, bei Personenkonten auch Debitoren und Kreditoren), gefiltert mit dem Suchtext.</summary>
+        public bool FindKonto(IWin32Window owner, string suchtext, ref IKontoSimple konto)
+        {
+            IEnumerable<IKontoSimple> konten = Sachkonten.Values.Where(k => k.Id != Kassenkonto.Id).Cast<IKontoSimple>();
+            if (Einstellungen == null || Einstellungen.MitPersonenkonten)
+                konten = konten.Concat(Debitoren.Values).Concat(Kreditoren.Values);
+            IKontoSimple gewaehlt = konto;
+            object auswahl = ShowAuswahl(owner, "Konto auswählen", suchtext,
+                konten.Select(k => new SelectionSimpleForm.Selectable(k.DisplayNummer, k.BezeichnungFibu, k)),
+                s => gewaehlt != null && ((IKontoSimple)s.UserData).Id == gewaehlt.Id);
+            if (auswahl == null)
+                return false;
+            konto = (IKontoSimple)auswahl;
+            return true;
+        }
+
+        /// <summary>Auswahl eines Steuerschlüssels; gibt Id und Nummer des gewählten zurück.</summary>
+        public bool ShowDialogSteuerschluessel(IWin32Window owner, string suchtext, ref long steuerschluesselId, out int nummer)
+        {
+            nummer = 0;
+            long vorauswahl = steuerschluesselId;
+            object auswahl = ShowAuswahl(owner, "Steuerschlüssel auswählen", suchtext,
+                SteuerschluesselById.Values.OrderBy(s => s.Nummer)
+                    .Select(s => new SelectionSimpleForm.Selectable(s.Nummer.ToString(), GetSteuerschluesselFuerAnzeige(s.Id)[1], s)),
+                s => ((Steuerschluessel)s.UserData).Id == vorauswahl);
+            if (auswahl == null)
+                return false;
+            steuerschluesselId = ((Steuerschluessel)auswahl).Id;
+            nummer = ((Steuerschluessel)auswahl).Nummer;
+            return true;
+        }
+
+        /// <summary>Auswahl einer Kostenstelle (oder eines Kostenträgers); gibt Id und Nummer der gewählten zurück.</summary>
+        public bool ShowDialogKostenstelleTraeger(IWin32Window owner, bool kostentraeger, string suchtext, ref long id, out long nummer)
+        {
+            nummer = 0;
+            long vorauswahl = id;
+            Dictionary<long, KeyValuePair<long, string>> liste = kostentraeger ? KostentraegerNrBez : KostenstelleNrBez;
+            object auswahl = ShowAuswahl(owner, kostentraeger ? "Kostenträger auswählen" : "Kostenstelle auswählen", suchtext,
+                liste.OrderBy(e => e.Value.Key).Select(e => new SelectionSimpleForm.Selectable(e.Value.Key.ToString(), e.Value.Value, e.Key)),
+                s => (long)s.UserData == vorauswahl);
+            if (auswahl == null)
+                return false;
+            id = (long)auswahl;
+            nummer = liste[id].Key;
+            return true;
+        }
+
+        private static object ShowAuswahl(IWin32Window owner, string titel, string suchtext, IEnumerable<SelectionSimpleForm.Selectable> eintraege,
+            Func<SelectionSimpleForm.Selectable, bool> istVorauswahl)
+        {
+            List<SelectionSimpleForm.Selectable> liste = eintraege.ToList();
+            SelectionSimpleForm.Selectable vorauswahl = liste.FirstOrDefault(istVorauswahl);
+            using (var frm = new SelectionSimpleForm(liste, vorauswahl, suchtext ?? string.Empty, titel))
+            {
+                if (frm.ShowDialog(owner) == DialogResult.OK && frm.Selected != null)
+                    return frm.Selected.UserData;
+            }
+            return null;
         }
 
         /// <summary>Das in den Einstellungen für die Art der Kassenberichtsbewegung hinterlegte Konto.</summary>
@@ -895,6 +1102,25 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
         public void RemoveDokumentFromKasseBuchungInt(KassenBuchung buchung, long dokumentId)
         {
             RemoveDokumentFromKasseBuchung(buchung, dokumentId);
+        }
+
+        /// <summary>
+        /// Legt ein gedrucktes Kassendokument (Kassenbuch, Kassenbericht, Zählprotokoll) als PDF unter dem Namen beim Mandanten
+        /// im Wirtschaftsjahr ab und gibt die Id des Dokuments zurück.
+        /// </summary>
+        public int CreateKassenDokumentInt(C1.C1Preview.C1PrintDocument doc, string bezeichnung)
+        {
+            string datei = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".pdf");
+            try
+            {
+                doc.Export(datei);
+                DokBase dokument = CreateDokument(datei, DokumentHerkunft.Generiert, mandant.Id, Wirtschaftsjahr.Id, bezeichnung, true);
+                return dokument == null ? 0 : (int)dokument.Id;
+            }
+            finally
+            {
+                Vallalia.IO.TempFileManager.TryDeleteFile(datei);
+            }
         }
 
         public bool CheckLicenceNewKassenkontoInt(long mandantId, out int? licenseCheckResult)
