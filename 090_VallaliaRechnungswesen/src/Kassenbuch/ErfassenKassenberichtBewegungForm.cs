@@ -857,7 +857,7 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
                 long pStId;
                 int schluessel;
                 string fehlermeldung;
-                if (management.Wirtschaftsjahr.Versteuerungsart == Versteuerungsart.IstVersteuerung)
+                if (management.Wirtschaftsjahr.Versteuerungsart == Versteuerungsart.Ist)
                 {
                     // Loads a default tax key for new movements only under Ist-Versteuerung.
                     if (management.CheckSteuerschluessel(null, out pStId, out schluessel, out fehlermeldung))

@@ -1,0 +1,124 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using DrariRia;
+using Vallalia.Kanzlei;
+using Vallalia.Rechnungswesen;
+using Vallalia.Rechnungswesen.Kassenbuch;
+using Vallalia.Web;
+using Xunit;
+
+namespace Vallalia.Tests.Rechnungswesen
+{
+    /// <summary>
+    /// Cash book: a cash entry is checked as the entry dialogs check it (counter account, tax key)
+    /// and saved through the cash book's management into the postings of its day.
+    /// </summary>
+    public sealed class KassenbuchErfassungTests
+    {
+        [Fact]
+        public void CashEntryIsCheckedAndSavedIntoItsDay()
+        {
+            var wj = new Wirtschaftsjahr { Id = 3, Beginndatum = new DateTime(2024, 1, 1), Endedatum = new DateTime(2024, 12, 31) };
+            var m = new TestKasse(new Mandant { Id = 1 }, wj);
+            m.BelegenBuchungsgrundlagenKassenkonto(m.Kasse);
+            m.Datum = new DateTime(2024, 5, 2);
+
+            Assert.False(m.CheckKonto("4711", true, out IKontoSimple konto, out string meldung));
+            Assert.Contains("4711", meldung);
+            Assert.False(m.CheckKonto("1000", true, out konto, out meldung));  // the cash account itself
+            Assert.True(m.CheckKonto("4400", true, out konto, out meldung));
+            Assert.False(m.CheckSteuerschluessel("9", out long stsId, out int stsNr, out meldung));
+            Assert.True(m.CheckSteuerschluessel("3", out stsId, out stsNr, out meldung));
+
+            var buchung = new KassenBuchung { Datum = m.Datum, Betrag = 11.90m, Buchungstext = "Porto", GegenkontoId = konto.Id, SteuerschluesselId = stsId };
+            KassenBuchung gespeichert = m.SaveKasseBuchungInt(buchung, false);
+
+            Assert.Equal(new long[] { gespeichert.Id }, m.GetBuchungenFuerDatum(m.Datum).Select(b => b.Id).ToArray());
+            Assert.Equal(7L, stsId);
+        }
+
+        private sealed class TestKasse : KasseBaseManagement
+        {
+            private readonly Dictionary<long, SachkontoSimple> sachkonten = new Dictionary<long, SachkontoSimple>();
+            private readonly Dictionary<long, Steuerschluessel> steuerschluessel = new Dictionary<long, Steuerschluessel>();
+            private readonly List<KassenBuchung> saved = new List<KassenBuchung>();
+            private long lastId = 100;
+
+            public SachkontoSimple Kasse => sachkonten[10];
+
+            public TestKasse(Mandant mandant, Wirtschaftsjahr wj) : base(mandant, new[] { wj }, wj.Beginndatum, null, null)
+            {
+                sachkonten[10] = new SachkontoSimple { Id = 10, Kontonummer = "1000", BezeichnungFibu = "Kasse", MandantId = mandant.Id };
+                sachkonten[20] = new SachkontoSimple { Id = 20, Kontonummer = "4400", BezeichnungFibu = "Porto", MandantId = mandant.Id, BilanzGuv = Kontenzuordnung.GuV };
+                steuerschluessel[7] = new Steuerschluessel { Id = 7, Nummer = 3 };
+            }
+
+            protected override Kasse LoadKasseEinstellungen(long mandantId, long kontoId) => null;
+            protected override KassenZeitraumdaten LoadKasseZeitraumdaten(long mandantId, long kontoId, long wjId) => null;
+            protected override DateTime GetKasseEndgültigFibuBis(long mandantId, long kontoId, long wjId, bool inFibu) => DateTime.MinValue;
+            protected override DateTime GetKasseLetztesBuchungsdatum(long mandantId, long kontoId, DateTime datum, bool geloeschte) => DateTime.MinValue;
+            protected override void LoadKostenstellenTraegerNrBez(out Dictionary<long, KeyValuePair<long, string>> kostenstellen, out Dictionary<long, KeyValuePair<long, string>> kostentraeger)
+            {
+                kostenstellen = new Dictionary<long, KeyValuePair<long, string>>();
+                kostentraeger = new Dictionary<long, KeyValuePair<long, string>>();
+            }
+            public override bool OnlineKasse => false;
+            public override string OfflineLaufwerk => null;
+            public override Dictionary<long, Konto> CheckLoadKonten(IEnumerable<long> kontenIds, bool reload) => new Dictionary<long, Konto>();
+            public override Dictionary<long, Steuerschluessel> CheckLoadSteuerschluessel(IEnumerable<long> stsIds) => throw new NotSupportedException();
+            protected override Dictionary<long, SachkontoSimple> LoadSachkonten() => sachkonten;
+            protected override Dictionary<long, PersonenkontoSimple> LoadDebitoren() => new Dictionary<long, PersonenkontoSimple>();
+            protected override Dictionary<long, PersonenkontoSimple> LoadKreditoren() => new Dictionary<long, PersonenkontoSimple>();
+            protected override Dictionary<long, Steuerschluessel> LoadSteuerschluesselById() => steuerschluessel;
+            protected override Kasse SaveKasseEinstellungen(Kasse einstellungen) => throw new NotSupportedException();
+            protected override KassenZeitraumdaten SaveKasseZeitraumdaten(KassenZeitraumdaten zrdata) => throw new NotSupportedException();
+            protected override List<KassenBuchung> LoadKasseBuchungen(long mandantId, long kontoId, DateTime vonDatum, DateTime bisDatum) => saved.Where(b => b.Datum.Date >= vonDatum.Date && b.Datum.Date <= bisDatum.Date).ToList();
+            protected override List<KassenBuchung> LoadKassebuchungenEx(long mandantId, long kontoId, string fuerTage) => throw new NotSupportedException();
+            protected override List<KassenBuchung> SaveKasseBuchungen(List<KassenBuchung> buchungen) { foreach (var b in buchungen) if (b.Id == 0) b.Id = ++lastId; saved.AddRange(buchungen); return buchungen; }
+            protected override void DeleteKasseBuchungen(List<KassenBuchung> buchungen) => throw new NotSupportedException();
+            protected override decimal[] GetKasseEinnahmenAusgaben(long mandantId, long kontoId, DateTime vonDatum, DateTime bisDatum) => throw new NotSupportedException();
+            protected override int GetKasseLetzteBelegnummer(long mandantId, long wirtschaftsjahrId, long kontoId, DateTime datum) => throw new NotSupportedException();
+            protected override void UpdateBelegnummern(long mandantId, long kontoId, DateTime bisDatum, long belegNr, int wert) => throw new NotSupportedException();
+            protected override Dictionary<DateTime, int> GetKasseBebuchteTage(long mandantId, long kontoId, long wjId) => throw new NotSupportedException();
+            protected override Dictionary<DateTime, KassenBericht> LoadKassenBerichte(long mandantId, long kontoId, DateTime vonDatum, DateTime bisDatum) => throw new NotSupportedException();
+            protected override List<KassenBericht> SaveKassenberichte(List<KassenBericht> kassenberichte) => throw new NotSupportedException();
+            protected override void DeleteKassenberichte(List<KassenBericht> kassenberichte) => throw new NotSupportedException();
+            protected override List<KassenBerichtBewegung> LoadKassenBerichtBewegungen(long mandantId, long kassenberichtId) => throw new NotSupportedException();
+            protected override List<KassenBerichtBewegung> SaveKassenBerichtBewegungen(long mandantId, List<KassenBerichtBewegung> bewegungen) => throw new NotSupportedException();
+            protected override void DeleteKassenBerichtBewegungen(long mandantId, List<KassenBerichtBewegung> bewegungen) => throw new NotSupportedException();
+            protected override string GetKasseLizenznehmer(long mandantId) => throw new NotSupportedException();
+            protected override int GetKassePrivilege(long mandantId) => throw new NotSupportedException();
+            protected override DokBase CreateDokument(string fileName, DokumentHerkunft dokumentHerkunft, long mandantId, long wirtschaftsjahrId, string bezeichnung, bool readOnly) => throw new NotSupportedException();
+            protected override bool CheckLicenceNewKassenkonto(long mandantId, out int? licenseCheckResult) => throw new NotSupportedException();
+            public override List<KassenBuchung> LoadKasseBuchungHistory(long mandantId, long buchungId) => throw new NotSupportedException();
+            public override List<KassenBericht> LoadKassenBerichtHistory(long mandantId, long kassenberichtId) => throw new NotSupportedException();
+            public override List<KeyValuePair<DateTime, string>> LoadKasseBuchungstexte(long mandantId, long kontoId, DateTime bisDatum, int limit) => throw new NotSupportedException();
+            public override bool ShowMandantSachkontenDialog() => throw new NotSupportedException();
+            public override decimal? CalcBruttobetrag(decimal netto, long stsId, long kontoId, long gKontoId) => throw new NotSupportedException();
+            public override Dictionary<string, List<Dokument>> LoadKasseDokumente(long mandantId, long kontoId, DateTime vonDatum, DateTime bisDatum) => throw new NotSupportedException();
+            public override List<Dokument> LoadKasseBuchungDokumente(long mandantId, long buchungId) => throw new NotSupportedException();
+            public override void AddFileToKasseBuchung(KassenBuchung buchung, string file) => throw new NotSupportedException();
+            public override void RemoveDokumentFromKasseBuchung(KassenBuchung buchung, long dokumentId) => throw new NotSupportedException();
+            public override Stream ExportKasseBuchungen(long mandantId, IEnumerable<long> buchungIds, int torderelBerater, int torderelMandant, bool copyToVbMandant) => throw new NotSupportedException();
+            public override Dxso SaveKasseDxsoExport(List<KassenBuchung> buchungen, Dxso dxso) => throw new NotSupportedException();
+            public override Dxso LoadKasseDxso(long mandantId, long dxsoId) => throw new NotSupportedException();
+            public override void AsyncLoadDokumentContent(long mandantId, long dokumentId, ReadFromStream readFromStream, object userState) => throw new NotSupportedException();
+            public override Person LoadPerson(long personId) => throw new NotSupportedException();
+            public override Kontenplan LoadKontenplan(long kontenplanId) => throw new NotSupportedException();
+            public override string GetCurrentUserName() => throw new NotSupportedException();
+            public override bool IsFibuMaskeAktiv(long wirtschaftsjahrid) => throw new NotSupportedException();
+            public override long FindImportableArchivKontoForMandant(Wirtschaftsjahr wirtschaftsjahr, string ktoNr, out bool isHauptKonto) => throw new NotSupportedException();
+            public override long CopyArchivKontoToMandant(long mandantId, long archivKontoId) => throw new NotSupportedException();
+            public override Sachkonto SaveSachkonto(Sachkonto konto) => throw new NotSupportedException();
+            public override Dictionary<long, Sachkonto> LoadSachkonten(IEnumerable<long> kontenIds, bool loadKtoNrZuordnungen) => throw new NotSupportedException();
+            public override void ImportDebitorenKreditoren(long mandantId) => throw new NotSupportedException();
+            public override void ImportKostenstellenTraeger(long mandantId) => throw new NotSupportedException();
+            public override OposZahlungsbeleg ShowDialogOpos(IWin32Window owner, KassenBuchung buchung, string belegnummer, PersonenkontoSimple konto, decimal betrag, out decimal skontobetrag) => throw new NotSupportedException();
+            public override bool CheckShowDialogTextbausteine(KassenBuchung buchung, string searchText, bool showDialog, bool ifNoDataKeepKuerzel, out string parsedText) => throw new NotSupportedException();
+            public override bool CheckShowDialogTextbausteine(KassenBerichtBewegung bewegung, DateTime datum, string searchText, bool showDialog, bool ifNoDataKeepKuerzel, out string parsedText) => throw new NotSupportedException();
+        }
+    }
+}
