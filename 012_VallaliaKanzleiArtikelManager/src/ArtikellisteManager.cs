@@ -287,7 +287,7 @@ namespace Vallalia.Kanzlei.ArtikelManager
 			using (Graphics g = Graphics.FromHwnd(IntPtr.Zero))
 			{
 				// Uses the screen DPI of the desktop device context for the pixel conversion.
-				return (int)Math.Round(Utils.ConvertUnits(lengthInPixel, UnitTypeEnum.Pixel, UnitTypeEnum.Document, g.DpiX, 0));
+				return (int)Math.Round(C1.C1Preview.Utils.ConvertUnits(lengthInPixel, UnitTypeEnum.Pixel, UnitTypeEnum.Document, g.DpiX, 0));
 			}
 		}
 

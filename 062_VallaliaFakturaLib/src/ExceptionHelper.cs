@@ -16,16 +16,16 @@ namespace Vallalia.FakturaLib
 			// user.
 			switch (result.Type)
 			{
-				case OnlineExceptionType.ServerCommunication:
+				case OnlineExceptionType.Communication:
 					MessageBox.Show(owner, result.Message, "Kommunikation", MessageBoxButtons.OK, MessageBoxIcon.Error);
 					break;
 				case OnlineExceptionType.Transport:
 					MessageBox.Show(owner, result.Message, "Transport", MessageBoxButtons.OK, MessageBoxIcon.Error);
 					break;
-				case OnlineExceptionType.AccessDenied:
+				case OnlineExceptionType.Authentication:
 					AccessDeniedDialog.ShowDialog(owner, result.Message);
 					break;
-				case OnlineExceptionType.Unknown:
+				case OnlineExceptionType.Others:
 					// Only the unknown case passes the exception on, so the general error report
 					// gets the full error rather than a message.
 					ExceptionHandler.Show(owner, result.Exception);

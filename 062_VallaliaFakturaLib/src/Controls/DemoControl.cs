@@ -12,6 +12,7 @@ using Vallalia.FakturaLib.Properties;
 
 namespace Vallalia.FakturaLib.Controls
 {
+    using EventArgs = System.EventArgs;
     /// <summary>
     /// Print preview of a sample invoice or credit note, with extra toolbar buttons for document
     /// type, payment method and refresh.

@@ -15,6 +15,7 @@ using DrariRia.UI.Views.Starters;
 
 namespace Vallalia.FakturaLib.Controls
 {
+    using EventArgs = System.EventArgs;
     /// <summary>
     /// Artikel Editor Control.
     /// </summary>

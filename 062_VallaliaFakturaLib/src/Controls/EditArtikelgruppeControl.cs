@@ -12,6 +12,7 @@ using DrariRia.UI.Views.Starters;
 
 namespace Vallalia.FakturaLib.Controls
 {
+    using EventArgs = System.EventArgs;
     public partial class EditArtikelgruppeControl : UserControl
     {
         private Artikelgruppe _artikelgruppe;

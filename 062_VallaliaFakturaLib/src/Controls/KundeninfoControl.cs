@@ -8,6 +8,7 @@ using DrariRia;
 
 namespace Vallalia.FakturaLib.Controls
 {
+    using EventArgs = System.EventArgs;
     public partial class KundeninfoControl : UserControl
     {
         private RechnungBase _rechnung;

@@ -12,6 +12,7 @@ using Vallalia.FakturaLib.Properties;
 
 namespace Vallalia.FakturaLib.Controls
 {
+    using EventArgs = System.EventArgs;
     internal partial class RechnungenListControl : UserControl
     {
         #region Fields

@@ -31,6 +31,7 @@ using Vallalia.Data.Faktura.Repositories;
 
 namespace Vallalia.FakturaLib.Controls
 {
+    using EventArgs = System.EventArgs;
     public partial class RechnungsdruckControl : UserControl
     {
         /// <summary>

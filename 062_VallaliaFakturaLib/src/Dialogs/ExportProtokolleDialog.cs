@@ -22,6 +22,7 @@ using File = System.IO.File;
 
 namespace Vallalia.FakturaLib.Dialogs
 {
+    using EventArgs = System.EventArgs;
     internal sealed partial class ExportProtokolleDialog : PositionedForm
     {
         /// <summary>

@@ -12,6 +12,7 @@ using Vallalia.IO;
 
 namespace Vallalia.FakturaLib.Dialogs
 {
+    using EventArgs = System.EventArgs;
     /// <summary>
     /// Dialog zur Anzeige der Exportprotokolle.
     /// </summary>

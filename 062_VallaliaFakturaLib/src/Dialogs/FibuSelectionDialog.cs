@@ -12,6 +12,7 @@ using Vallalia.Rechnungswesen;
 
 namespace Vallalia.FakturaLib.Dialogs
 {
+    using EventArgs = System.EventArgs;
 	internal sealed class FibuSelectionDialog : Form
 	{
 		internal enum Selection

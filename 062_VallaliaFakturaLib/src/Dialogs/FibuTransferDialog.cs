@@ -12,6 +12,7 @@ using Vallalia.FakturaLib.Properties;
 
 namespace Vallalia.FakturaLib.Dialogs
 {
+    using EventArgs = System.EventArgs;
     internal sealed partial class FibuTransferDialog : Vallalia.Common.PositionedForm
     {     
         private readonly RuntimeEnvironment _runtimeEnvironment;

@@ -13,6 +13,7 @@ using Vallalia.Data.Faktura.Repositories;
 
 namespace Vallalia.FakturaLib.Dialogs
 {
+    using EventArgs = System.EventArgs;
     internal sealed partial class MengenbezeichnungstammDialog : Common.PositionedForm
     {
         private readonly RuntimeEnvironment _runtimeEnvironment;

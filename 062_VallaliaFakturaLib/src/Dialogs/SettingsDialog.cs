@@ -14,6 +14,7 @@ using Vallalia.Rechnungswesen;
 
 namespace Vallalia.FakturaLib.Dialogs
 {
+    using EventArgs = System.EventArgs;
 	/// <summary>
 	/// Dialog für die Einstellungen
 	/// </summary>
