@@ -96,5 +96,42 @@ namespace DrariRia
                     GueltigBis = daten.GueltigBis,
                 });
         }
+    
+        /// <summary>
+        /// Lädt alle Daten zum Stichtag der Person (jede Zuordnung mit ihrem Zeitraum), nach Beginn sortiert.
+        /// </summary>
+        public List<StichtagZuordnung<JurPersDaten>> LoadAllDaten(long personId, DateTime stichtag)
+        {
+            List<PersonManager.DatenZuordnung> zuordnungen = PersonManager.LoadAllZuordnungen(Connection, ZuordnungTable, PersonColumn, "datenid", new[] { personId });
+            var result = new List<StichtagZuordnung<JurPersDaten>>();
+            if (zuordnungen.Count == 0)
+                return result;
+            Dictionary<long, JurPersDaten> daten = GetManager<JurPersDatenManager>().LoadList<JurPersDaten>(zuordnungen.Select(z => z.DatenId).Distinct(), stichtag);
+            foreach (PersonManager.DatenZuordnung zuordnung in zuordnungen)
+            {
+                if (daten.TryGetValue(zuordnung.DatenId, out JurPersDaten item))
+                {
+                    var stichtagZuordnung = new StichtagZuordnung<JurPersDaten>(item, zuordnung.GueltigAb, zuordnung.GueltigBis);
+                    stichtagZuordnung.Id = zuordnung.Id;
+                    stichtagZuordnung.Changed = false;
+                    result.Add(stichtagZuordnung);
+                }
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Ob die juristische Person ein Einzelunternehmen ist: ein nicht gelöschter Mandant dieser Person hat den Typ
+        /// <see cref="MandantTyp.Einzelunternehmen"/>.
+        /// </summary>
+        public bool IsEinzelunternehmen(long personId)
+        {
+            if (personId == 0)
+                return false;
+            object found = VallaliaDataConnector.ExecuteScalar(Connection,
+                "SELECT 1 FROM " + ManagerBase<Mandant>.StandardFromList + " WHERE personid = @personid AND typ = @typ AND geloescht = FALSE LIMIT 1",
+                personId, (int)MandantTyp.Einzelunternehmen);
+            return found != null && found != DBNull.Value;
+        }
     }
 }

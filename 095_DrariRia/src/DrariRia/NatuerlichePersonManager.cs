@@ -96,5 +96,28 @@ namespace DrariRia
                     GueltigBis = daten.GueltigBis,
                 });
         }
+    
+        /// <summary>
+        /// Lädt alle Daten zum Stichtag der Person (jede Zuordnung mit ihrem Zeitraum), nach Beginn sortiert.
+        /// </summary>
+        public List<StichtagZuordnung<NatPersDaten>> LoadAllDaten(long personId, DateTime stichtag)
+        {
+            List<PersonManager.DatenZuordnung> zuordnungen = PersonManager.LoadAllZuordnungen(Connection, ZuordnungTable, PersonColumn, "datenid", new[] { personId });
+            var result = new List<StichtagZuordnung<NatPersDaten>>();
+            if (zuordnungen.Count == 0)
+                return result;
+            Dictionary<long, NatPersDaten> daten = GetManager<NatPersDatenManager>().LoadList<NatPersDaten>(zuordnungen.Select(z => z.DatenId).Distinct(), stichtag);
+            foreach (PersonManager.DatenZuordnung zuordnung in zuordnungen)
+            {
+                if (daten.TryGetValue(zuordnung.DatenId, out NatPersDaten item))
+                {
+                    var stichtagZuordnung = new StichtagZuordnung<NatPersDaten>(item, zuordnung.GueltigAb, zuordnung.GueltigBis);
+                    stichtagZuordnung.Id = zuordnung.Id;
+                    stichtagZuordnung.Changed = false;
+                    result.Add(stichtagZuordnung);
+                }
+            }
+            return result;
+        }
     }
 }

@@ -128,13 +128,13 @@ namespace DrariRia.Controls.Edit
                 this._bindListDaten.ListChanged += new ListChangedEventHandler(this.bindListDaten_ListChanged);
                 this.bindingSource.DataSource = this._bindListDaten;
 
-                this.natGeschlechtCb.DataSource = Enum.GetValues(typeof(Geschlechter));
-                this.jurGeschlechtCb.DataSource = Enum.GetValues(typeof(Geschlechter));
-                var cKon = new Vallalia.ComponentModel.DescriptiveEnumConverter(typeof(Konfessionen));
-                var inhalte = new List<Konfessionen>((Konfessionen[])Enum.GetValues(typeof(Konfessionen)));
-                // Religions are sorted ordinally by display text. Then unbekannt,
-                // nichtausgewiesen, keinekonfession and roemischkatholisch are moved to positions
-                // 0 to 3. Each move relies on the earlier inserts: removing an item shifts the
+                this.natGeschlechtCb.DataSource = Enum.GetValues(typeof(Vallalia.Geschlechter));
+                this.jurGeschlechtCb.DataSource = Enum.GetValues(typeof(Vallalia.Geschlechter));
+                var cKon = new Vallalia.ComponentModel.DescriptiveEnumConverter(typeof(Vallalia.Konfessionen));
+                var inhalte = new List<Vallalia.Konfessionen>((Vallalia.Konfessionen[])Enum.GetValues(typeof(Vallalia.Konfessionen)));
+                // Religions are sorted ordinally by display text. Then Unbekannt,
+                // KeineReligion and RoemischKatholisch are moved to positions
+                // 0 to 2 (this version has no "nicht ausgewiesen"). Each move relies on the earlier inserts: removing an item shifts the
                 // ones before it.
                 inhalte.Sort((x, y) =>
                 {
@@ -142,17 +142,14 @@ namespace DrariRia.Controls.Edit
                 });
 
                 // verschieben
-                inhalte.Remove(Konfessionen.unbekannt);
-                inhalte.Insert(0, Konfessionen.unbekannt);
+                inhalte.Remove(Vallalia.Konfessionen.Unbekannt);
+                inhalte.Insert(0, Vallalia.Konfessionen.Unbekannt);
 
-                inhalte.Remove(Konfessionen.nichtausgewiesen);
-                inhalte.Insert(1, Konfessionen.nichtausgewiesen);
+                inhalte.Remove(Vallalia.Konfessionen.KeineReligion);
+                inhalte.Insert(1, Vallalia.Konfessionen.KeineReligion);
 
-                inhalte.Remove(Konfessionen.keinekonfession);
-                inhalte.Insert(2, Konfessionen.keinekonfession);
-
-                inhalte.Remove(Konfessionen.roemischkatholisch);
-                inhalte.Insert(3, Konfessionen.roemischkatholisch);
+                inhalte.Remove(Vallalia.Konfessionen.RoemischKatholisch);
+                inhalte.Insert(2, Vallalia.Konfessionen.RoemischKatholisch);
 
                 this.natKonfessionCb.DataSource = inhalte;
             }
@@ -368,11 +365,11 @@ namespace DrariRia.Controls.Edit
         /// </summary>
         private void CreateDataMap()
         {
-            var converter = new Vallalia.ComponentModel.DescriptiveEnumConverter(typeof(Familienstaende));
-            var familienstaende = new Dictionary<Familienstaende, string>();
-            foreach (Familienstaende fs in Enum.GetValues(typeof(Familienstaende)))
+            var converter = new Vallalia.ComponentModel.DescriptiveEnumConverter(typeof(Vallalia.Familienstaende));
+            var familienstaende = new Dictionary<Vallalia.Familienstaende, string>();
+            foreach (Vallalia.Familienstaende fs in Enum.GetValues(typeof(Vallalia.Familienstaende)))
             {
-                if (fs == Familienstaende.unbekannt)
+                if (fs == Vallalia.Familienstaende.Unbekannt)
                 {
                     if (!_useLedigAsDefaultFamilienstand)
                         familienstaende.Add(fs, converter.ConvertToString(fs));
@@ -380,9 +377,9 @@ namespace DrariRia.Controls.Edit
                 else
                     familienstaende.Add(fs, converter.ConvertToString(fs));
             }
-            var cKon = new Vallalia.ComponentModel.DescriptiveEnumConverter(typeof(Konfessionen));
-            var konfessionen = new Dictionary<Konfessionen, string>();
-            foreach (Konfessionen fs in Enum.GetValues(typeof(Konfessionen)))
+            var cKon = new Vallalia.ComponentModel.DescriptiveEnumConverter(typeof(Vallalia.Konfessionen));
+            var konfessionen = new Dictionary<Vallalia.Konfessionen, string>();
+            foreach (Vallalia.Konfessionen fs in Enum.GetValues(typeof(Vallalia.Konfessionen)))
             {
                 konfessionen.Add(fs, cKon.ConvertToString(fs));
             }
@@ -445,9 +442,9 @@ namespace DrariRia.Controls.Edit
             {
                 foreach (var ed in this._person.DatenList)
                 {
-                    if (ed.NatFamilienstand == Familienstaende.unbekannt)
+                    if (ed.NatFamilienstand == Vallalia.Familienstaende.Unbekannt)
                     {
-                        ed.NatFamilienstand = Familienstaende.ledig;
+                        ed.NatFamilienstand = Vallalia.Familienstaende.Ledig;
                         if (ed.CurrentDaten)
                             OnUnbekanntNachLedig(EventArgs.Empty);
                     }
@@ -1072,16 +1069,16 @@ namespace DrariRia.Controls.Edit
                     {
                         if(string.Equals("NatFamilienstand", e.PropertyDescriptor.Name, StringComparison.OrdinalIgnoreCase))
                         {
-                            if(this.CurrentDisplayDaten.NatFamilienstand == Familienstaende.ledig || this.CurrentDisplayDaten.NatFamilienstand == Familienstaende.unbekannt)
+                            if(this.CurrentDisplayDaten.NatFamilienstand == Vallalia.Familienstaende.Ledig || this.CurrentDisplayDaten.NatFamilienstand == Vallalia.Familienstaende.Unbekannt)
                             {
                                 // Confirm only when a spouse is set and the old status was neither
                                 // ledig nor unbekannt; switching between ledig and unbekannt never
                                 // asks.
                                 if(this.CurrentDisplayDaten.NatEhegatte != null && 
-                                   this.CurrentDisplayDaten.NatFamilienstandOld != Familienstaende.ledig && 
-                                   this.CurrentDisplayDaten.NatFamilienstandOld != Familienstaende.unbekannt)
+                                   this.CurrentDisplayDaten.NatFamilienstandOld != Vallalia.Familienstaende.Ledig && 
+                                   this.CurrentDisplayDaten.NatFamilienstandOld != Vallalia.Familienstaende.Unbekannt)
                                 {
-                                    var conv = new Vallalia.ComponentModel.DescriptiveEnumConverter(typeof(Familienstaende));
+                                    var conv = new Vallalia.ComponentModel.DescriptiveEnumConverter(typeof(Vallalia.Familienstaende));
                                     if (MessageBox.Show(this.FindForm(), "Möchten Sie wirklich den Familienstand auf " + conv.ConvertToString(this.CurrentDisplayDaten.NatFamilienstand) + " ändern und damit den Ehegatten rausnehmen?", "Familienstand ändern?", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
                                     { 
                                             // Turn off change notification while restoring the old
