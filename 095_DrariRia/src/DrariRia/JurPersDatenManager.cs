@@ -27,7 +27,7 @@ namespace DrariRia
         }
     
         /// <summary>
-        /// Lädt die juristischen Personen, mit denen die Daten fusioniert sind, zum Stichtag und setzt sie, ohne die
+        /// Lädt die juristischen Personen, mit denen die Daten fusioniert sind, zum Stichtag mit ihren Daten und setzt sie, ohne die
         /// Daten als geändert zu markieren.
         /// </summary>
         public void LoadFusionMit(IEnumerable<JurPersDaten> daten, DateTime stichtag)
@@ -36,6 +36,8 @@ namespace DrariRia
             long[] ids = list.Select(d => d.FusionMitId).Where(id => id != 0).Distinct().ToArray();
             Dictionary<long, JuristischePerson> personen = ids.Length == 0 ? new Dictionary<long, JuristischePerson>()
                 : GetManager<JuristischePersonManager>().LoadList<JuristischePerson>(ids, stichtag);
+            if (personen.Count > 0)
+                GetManager<JuristischePersonManager>().LoadDaten(personen.Values);
             foreach (JurPersDaten item in list)
             {
                 personen.TryGetValue(item.FusionMitId, out JuristischePerson person);

@@ -27,7 +27,7 @@ namespace DrariRia
         }
     
         /// <summary>
-        /// Lädt die Ehegatten der Daten (als <typeparamref name="T"/>) und setzt sie, ohne die Daten als geändert zu markieren.
+        /// Lädt die Ehegatten der Daten (als <typeparamref name="T"/>, mit ihren Daten) und setzt sie, ohne die Daten als geändert zu markieren.
         /// </summary>
         public void LoadEhegatte<T>(IEnumerable<NatPersDaten> daten, InstanceCreatedDelegate<T> instanceCreated) where T : NatuerlichePerson, new()
         {
@@ -35,6 +35,8 @@ namespace DrariRia
             long[] ids = list.Select(d => d.EhegatteId).Where(id => id != 0).Distinct().ToArray();
             Dictionary<long, T> personen = ids.Length == 0 ? new Dictionary<long, T>()
                 : GetManager<NatuerlichePersonManager>().LoadList<T>(ids, instanceCreated, false);
+            if (personen.Count > 0)
+                GetManager<NatuerlichePersonManager>().LoadDaten(personen.Values.Cast<NatuerlichePerson>());
             foreach (NatPersDaten item in list)
             {
                 personen.TryGetValue(item.EhegatteId, out T ehegatte);
