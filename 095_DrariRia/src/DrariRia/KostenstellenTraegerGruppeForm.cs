@@ -12,6 +12,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 
+using Properties = global::Vallalia.Properties;
 namespace DrariRia
 {
     #region Basics

@@ -1288,6 +1288,15 @@ namespace DrariRia.Controls.Edit
         }
 
         /// <summary>
+        /// Legt das Laufwerk fest (ohne Stichtag: es gilt der aktuelle Zeitpunkt).
+        /// </summary>
+        /// <param name="laufwerk">Laufwerk</param>
+        public void Init(string laufwerk)
+        {
+            Init(laufwerk, null, null);
+        }
+
+        /// <summary>
         /// Legt den Stichtag und Laufwerk fest.
         /// </summary>
         /// <param name="laufwerk">Laufwerk</param>
