@@ -12,15 +12,6 @@ namespace Vallalia.Steuern.EUeR
         Undefiniert = 0,
         GemischtGebucht = 1,
         KorrekturErloes,
-        KorrekturWaren,
-        // Another version's names of the same numbers (MandantREW keeps the three kinds in slots value - 1).
-        [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
-        GewinnOhneSachverhalt = Undefiniert,
-        [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
-        Anlagevermögen = GemischtGebucht,
-        [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
-        Umlaufvermögen = KorrekturErloes,
-        [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
-        Sonstiges = KorrekturWaren
+        KorrekturWaren
     }
 }
