@@ -18,3 +18,5 @@ namespace Vallalia.Stamm.Models { }
 namespace Vallalia.Context { }
 namespace Vallalia.Interop.Kanzleiorganisation { }
 namespace Vallalia.Connector.DbFunctions { }
+namespace Vallalia.Stamm.Person { }
+namespace DrariRia.Exchange { }
