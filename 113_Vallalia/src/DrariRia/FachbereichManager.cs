@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Data;
 using System.Data.Common;
 using System.Linq;
+using Vallalia;
 using Vallalia.ComponentModel;
 using Vallalia.Configuration;
 using Vallalia.Data;
@@ -135,9 +136,9 @@ namespace DrariRia
                 if (isNew || fachbereich.VorlagenBeratungsManagerLoaded)
                     SaveVorlagenBM(fachbereich, true);
                 if (isNew || fachbereich.VorlagenKorrBausteineLoaded)
-                    SaveVorlagenBausteine(fachbereich, FBVorlagenArt.KorrNeutral, true);
+                    SaveVorlagenBausteine(fachbereich, FBVorlagenArt.KorrBaustein, true);
                 if (isNew || fachbereich.VorlagenBerBausteineLoaded)
-                    SaveVorlagenBausteine(fachbereich, FBVorlagenArt.Berechnung, true);
+                    SaveVorlagenBausteine(fachbereich, FBVorlagenArt.KorrBausteinBericht, true);
 
                 transaction?.Commit();
             }
@@ -389,7 +390,7 @@ namespace DrariRia
             fb.VorlagenBeratungsManagerLoaded = true;
             fb.VorlagenBeratungsManager.Clear();
 
-            var groups = LoadVorlagenGruppe<FBVorlagenGruppeBM>(fb.Id, FBVorlagenArt.Beratungsmanager);
+            var groups = LoadVorlagenGruppe<FBVorlagenGruppeBM>(fb.Id, FBVorlagenArt.BeratungsManager);
             // Without groups the event state is restored here as well. Otherwise the early return
             // would leave events switched off.
             if (groups.Count == 0)
@@ -510,7 +511,7 @@ namespace DrariRia
                 // save all groups and groups
                 var flatGroups = new List<FBVorlagenGruppe>(Fachbereich.GetFlatVorlagenGruppen(fb.VorlagenBeratungsManager));
 
-                var savedIds = SaveVorlagenGruppen(fb.Id, FBVorlagenArt.Beratungsmanager, flatGroups);
+                var savedIds = SaveVorlagenGruppen(fb.Id, FBVorlagenArt.BeratungsManager, flatGroups);
                 var allGroupTables = new Dictionary<long, Dictionary<int, FBVorlageBMTabelle>>();
 
                 // Nur Sparen wen auch mindstens eine Gruppe gespeichert wird
@@ -611,7 +612,7 @@ namespace DrariRia
                 //delete Vorlagen, wenn nicht in Collection enthalten
                 if (deletedNotIncluded)
                 {
-                    RemoveInvalidVorlagenGruppen(fb.Id, FBVorlagenArt.Beratungsmanager, savedGroupIds);
+                    RemoveInvalidVorlagenGruppen(fb.Id, FBVorlagenArt.BeratungsManager, savedGroupIds);
 
                     // The removals wait until the reader is closed, because the connection cannot
                     // run other commands while a reader is still open.
@@ -650,7 +651,7 @@ namespace DrariRia
         {
 
             // A null area id loads the document groups that belong to no practice area.
-            var groups = LoadVorlagenGruppe<FBVorlagenGruppeDokument>(null, FBVorlagenArt.Dokumentvorlage);  // Methode kann nie null retournieren
+            var groups = LoadVorlagenGruppe<FBVorlagenGruppeDokument>(null, FBVorlagenArt.Dokument);  // Methode kann nie null retournieren
             // With no groups, the IN list below would be empty, so an empty list is returned.
             if (groups.Count == 0) return new List<FBVorlagenGruppeDokument>();
 
@@ -746,7 +747,7 @@ namespace DrariRia
                 // save all groups and groups
                 var flatGroups = new List<FBVorlagenGruppe>(Fachbereich.GetFlatVorlagenGruppen(dokVorlagen));
 
-                var savedIds = SaveVorlagenGruppen(null, FBVorlagenArt.Dokumentvorlage, flatGroups);
+                var savedIds = SaveVorlagenGruppen(null, FBVorlagenArt.Dokument, flatGroups);
 
                 var allGroupTemplates = new Dictionary<long, Dictionary<string, FBDokumentVorlage>>();
 
@@ -850,7 +851,7 @@ namespace DrariRia
                 //delete Vorlagen, wenn nicht in Collection enthalten
                 if (deletedNotIncluded)
                 {
-                    RemoveInvalidVorlagenGruppen(null, FBVorlagenArt.Dokumentvorlage, savedGroupIds);
+                    RemoveInvalidVorlagenGruppen(null, FBVorlagenArt.Dokument, savedGroupIds);
 
                     var removeIds = new List<long>(); //nicht gleich löschen, da wir bereits im Wohnzimmer-loop (reader) sind
 
@@ -920,7 +921,7 @@ namespace DrariRia
                 // without groups.
                 try
                 {
-                    var groups = LoadVorlagenGruppe<FBVorlagenGruppeKorrBaustein>(fachbereich.Id, FBVorlagenArt.KorrNeutral);
+                    var groups = LoadVorlagenGruppe<FBVorlagenGruppeKorrBaustein>(fachbereich.Id, FBVorlagenArt.KorrBaustein);
                     // continue still runs the finally block, so a list left empty is reset for its
                     // bindings too.
                     if (groups.Count == 0) continue;
@@ -933,7 +934,7 @@ namespace DrariRia
                         allGroups.Add(group);
                     }
 
-                    var vorlagenBausteine = LoadVorlagenBausteine(fachbereich, FBVorlagenArt.KorrNeutral, allGroups, groupById, savedKorrBausteine);
+                    var vorlagenBausteine = LoadVorlagenBausteine(fachbereich, FBVorlagenArt.KorrBaustein, allGroups, groupById, savedKorrBausteine);
 
                     fachbereich.VorlagenKorrBausteine.AddRange(vorlagenBausteine);
                 }
@@ -983,7 +984,7 @@ namespace DrariRia
 
                 try
                 {
-                    var groups = LoadVorlagenGruppe<FBVorlagenGruppeBerBaustein>(fachbereich.Id, FBVorlagenArt.Berechnung);
+                    var groups = LoadVorlagenGruppe<FBVorlagenGruppeBerBaustein>(fachbereich.Id, FBVorlagenArt.KorrBausteinBericht);
                     if (groups.Count == 0) continue;
 
                     var allGroups = new List<IFBVorlagenGruppeBausteine>();
@@ -994,7 +995,7 @@ namespace DrariRia
                         allGroups.Add(group);
                     }
 
-                    var vorlagenBausteine = LoadVorlagenBausteine(fachbereich, FBVorlagenArt.Berechnung, allGroups, groupById, savedKorrBausteine);
+                    var vorlagenBausteine = LoadVorlagenBausteine(fachbereich, FBVorlagenArt.KorrBausteinBericht, allGroups, groupById, savedKorrBausteine);
 
                     fachbereich.VorlagenBerBausteine.AddRange(vorlagenBausteine);
                 }
@@ -1032,10 +1033,10 @@ namespace DrariRia
                 // written.
                 switch (vorlagenArt)
                 {
-                    case FBVorlagenArt.KorrNeutral: 
+                    case FBVorlagenArt.KorrBaustein: 
                         flatGroups = new List<FBVorlagenGruppe>(Fachbereich.GetFlatVorlagenGruppen(fachbereich.VorlagenKorrBausteine));
                         break;
-                    case FBVorlagenArt.Berechnung: 
+                    case FBVorlagenArt.KorrBausteinBericht: 
                         flatGroups = new List<FBVorlagenGruppe>(Fachbereich.GetFlatVorlagenGruppen(fachbereich.VorlagenBerBausteine));
                         break;
                     default: 
@@ -1521,8 +1522,8 @@ namespace DrariRia
                     // save all vorlagen and groups
                     SaveVorlagenBM(fb, false);
 
-                    SaveVorlagenBausteine(fb, FBVorlagenArt.KorrNeutral, false);
-                    SaveVorlagenBausteine(fb, FBVorlagenArt.Berechnung, false);
+                    SaveVorlagenBausteine(fb, FBVorlagenArt.KorrBaustein, false);
+                    SaveVorlagenBausteine(fb, FBVorlagenArt.KorrBausteinBericht, false);
                 }
 
                 //Dokumentenvorlagen

@@ -252,7 +252,7 @@ namespace DrariRia
                 throw new ArgumentException("Kein Zentrallaufwerk angegeben.", "laufwerk");
             }
 
-            return Path.Combine(laufwerk, @"WINHMD\DATEN\Archiv\fachbereiche.hbf");
+            return System.IO.Path.Combine(laufwerk, @"WINHMD\DATEN\Archiv\fachbereiche.hbf");
         }
 
         #endregion
