@@ -1,3 +1,4 @@
+using Vallalia;
 using Vallalia.Kanzlei;
 using System;
 using System.Collections.Generic;
