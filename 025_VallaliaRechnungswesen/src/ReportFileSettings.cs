@@ -120,7 +120,7 @@ namespace Vallalia.Rechnungswesen
 
       // Only a non-default source is written; an empty first field parses back to the default, so
       // changing the allowed list moves the default too.
-      if(WertHerkunft != BuchungBilanzTypen.Keine && WertHerkunft != defaultWertHerkunft)
+      if(WertHerkunft != BuchungBilanzTypen.Undefiniert && WertHerkunft != defaultWertHerkunft)
       {
         retVal += (int)WertHerkunft;
       }
@@ -192,7 +192,7 @@ namespace Vallalia.Rechnungswesen
       // flag is set; otherwise the list is empty.
       if (estArgs.IsValid == true)
       {
-        if (allowedFileTypes.HasFlag(ReportFileAllowedTypes.HGB) == true)
+        if (allowedFileTypes.HasFlag(ReportFileAllowedTypes.HB) == true)
         {
           retVal.Add(BuchungBilanzTypen.UnterjährigeBilanz);
         }
@@ -200,7 +200,7 @@ namespace Vallalia.Rechnungswesen
       }
       
       // Exactly HGB and nothing else allows no value source.
-      if(allowedFileTypes == ReportFileAllowedTypes.HGB)
+      if(allowedFileTypes == ReportFileAllowedTypes.HB)
       {
         return retVal.ToArray();
       }

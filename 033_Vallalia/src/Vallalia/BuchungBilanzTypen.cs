@@ -16,5 +16,8 @@ namespace Vallalia
         Finanzbuchhaltung,
         /// <summary>AST-3-Bilanz (Zeitraum bis); the number after the existing members is a guess.</summary>
         Ast3,
+        Anfangsbestand = 5, // guess: appended for ReportFileSettings (025)
+        Bilanz = 6, // guess: appended for ReportFileSettings (025)
+        UnterjährigeBilanz = 7, // guess: appended for ReportFileSettings (025)
     }
 }

@@ -27,6 +27,9 @@ namespace Vallalia
         [Description("Handelsbilanz")]
         HB = 4,
         [Description("Steuerbilanz")]
-        SB = 8
+        SB = 8,
+        Anfangsbestand = 16, // guess: appended for ReportFileSettings (025), next free flag
+        Bilanz = 32, // guess: appended for ReportFileSettings (025), next free flag
+        UnterjährigeBilanz = 64 // guess: appended for ReportFileSettings (025), next free flag
     }
 }

@@ -114,7 +114,24 @@ namespace Vallalia
     UeberschriftHell = 28,
     UeberschriftDunkel = 29,
     UeberschriftDunkelFett = 30,
-    SummeBlattSeite = 31
+    SummeBlattSeite = 31,
+    Leerzeile = 32, // guess: appended for SolmerexBwaPositionSimple (089)
+    Summe = 33, // guess: appended for SolmerexBwaPositionSimple (089)
+    Summe1 = 34, // guess: appended for SolmerexBwaPositionSimple (089)
+    Summe2 = 35, // guess: appended for SolmerexBwaPositionSimple (089)
+    Summe3 = 36, // guess: appended for SolmerexBwaPositionSimple (089)
+    Summe4 = 37, // guess: appended for SolmerexBwaPositionSimple (089)
+    Summe5 = 38, // guess: appended for SolmerexBwaPositionSimple (089)
+    Summe6 = 39, // guess: appended for SolmerexBwaPositionSimple (089)
+    Summe7 = 40, // guess: appended for SolmerexBwaPositionSimple (089)
+    Summe8 = 41, // guess: appended for SolmerexBwaPositionSimple (089)
+    Summe9 = 42, // guess: appended for SolmerexBwaPositionSimple (089)
+    Summe10 = 43, // guess: appended for SolmerexBwaPositionSimple (089)
+    Summe11 = 44, // guess: appended for SolmerexBwaPositionSimple (089)
+    Summe12 = 45, // guess: appended for SolmerexBwaPositionSimple (089)
+    Summe13 = 46, // guess: appended for SolmerexBwaPositionSimple (089)
+    Summenposition = 47, // guess: appended for SolmerexBwaPositionSimple (089)
+    Zwischenposition = 48, // guess: appended for SolmerexBwaPositionSimple (089)
 
 
   }

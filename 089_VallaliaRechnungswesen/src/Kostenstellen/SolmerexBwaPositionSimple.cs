@@ -222,7 +222,7 @@ namespace Vallalia.Rechnungswesen.Kostenstellen
                     case GliederungPositionstyp.Summe12:
                     case GliederungPositionstyp.Summe13:
                         return "S";
-                    case GliederungPositionstyp.Text:
+                    case GliederungPositionstyp.Textzeile:
                         return "T";
                     case GliederungPositionstyp.Summenposition:
                     case GliederungPositionstyp.Zwischenposition:
@@ -267,7 +267,7 @@ namespace Vallalia.Rechnungswesen.Kostenstellen
                     case GliederungPositionstyp.Summe12:
                     case GliederungPositionstyp.Summe13:
                         return "Summenzeile";
-                    case GliederungPositionstyp.Text:
+                    case GliederungPositionstyp.Textzeile:
                         return "Textzeile";
                     case GliederungPositionstyp.Summenposition:
                     case GliederungPositionstyp.Zwischenposition:
