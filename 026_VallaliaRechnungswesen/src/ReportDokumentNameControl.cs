@@ -20,7 +20,7 @@ namespace Vallalia.Rechnungswesen
 
             // Both callbacks are null here, so the setters leave the button disabled until a
             // callback is supplied.
-            this.DokNameMode = ReportDokumentNameModes.Default;
+            this.DokNameMode = ReportDokumentNameModes.None;
             this.DokNameInvokeCheckShowDialog = null;
             this.DokNameReportFileInvokeCheckShowDialog = null;
 
