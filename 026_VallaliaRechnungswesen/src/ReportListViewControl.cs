@@ -294,7 +294,7 @@ namespace Vallalia.Rechnungswesen
             Boolean spezial43Rechner, personengesellschaft;
             if (wirtschaftsjahr != null)
             {
-                spezial43Rechner = (wirtschaftsjahr.Gewinnermittlung == RechtsformGewinnermittlung.SpezJHEinnahmenUeberschussrechner43EStG && bilanzTyp == BuchungBilanzTypen.Handelsrecht);
+                spezial43Rechner = (wirtschaftsjahr.Gewinnermittlung == RechtsformGewinnermittlung.SpezJHEinnahmenUeberschussrechner43EStG && bilanzTyp == BuchungBilanzTypen.Handelsbilanz);
                 MandantRechtsform mandForm;
                 if (mandant.MandantRechtsformLoaded)
                 {
@@ -398,9 +398,9 @@ namespace Vallalia.Rechnungswesen
                         // The outline stored on the business year wins for the matching balance
                         // type. A stored id that is not in the list gives 0 and leads to the
                         // fallback below.
-                        if (wirtschaftsjahr != null && bilanzTyp == BuchungBilanzTypen.Handelsrecht && wirtschaftsjahr.GliederungHBId > 0)
+                        if (wirtschaftsjahr != null && bilanzTyp == BuchungBilanzTypen.Handelsbilanz && wirtschaftsjahr.GliederungHBId > 0)
                             gliederungHbNr = listGl.FirstOrDefault(x => x.Id == wirtschaftsjahr.GliederungHBId)?.Nummer ?? 0;
-                        else if (wirtschaftsjahr != null && bilanzTyp == BuchungBilanzTypen.Steuerrecht && wirtschaftsjahr.GliederungSBId > 0)
+                        else if (wirtschaftsjahr != null && bilanzTyp == BuchungBilanzTypen.Steuerbilanz && wirtschaftsjahr.GliederungSBId > 0)
                             gliederungHbNr = listGl.FirstOrDefault(x => x.Id == wirtschaftsjahr.GliederungSBId)?.Nummer ?? 0;
 
                         // The fallback is the outline whose Bezeichnung sorts first by ordinal
@@ -468,10 +468,10 @@ namespace Vallalia.Rechnungswesen
                         if (estArgs.IsValid && (afa.AllowedTypes & ReportAfATypesAllowed.EStR) == 0)
                             continue;
 
-                        if (bilanzTyp == BuchungBilanzTypen.Handelsrecht && (afa.AllowedTypes & ReportAfATypesAllowed.HBilR) == 0)
+                        if (bilanzTyp == BuchungBilanzTypen.Handelsbilanz && (afa.AllowedTypes & ReportAfATypesAllowed.HBilR) == 0)
                             continue;
 
-                        if (bilanzTyp == BuchungBilanzTypen.Steuerrecht && (afa.AllowedTypes & ReportAfATypesAllowed.StBilR) == 0)
+                        if (bilanzTyp == BuchungBilanzTypen.Steuerbilanz && (afa.AllowedTypes & ReportAfATypesAllowed.StBilR) == 0)
                             continue;
                     }
 
@@ -506,7 +506,7 @@ namespace Vallalia.Rechnungswesen
                         // passed.
                         if (spezial43Rechner && bilanz.BilanzType == ReportBilanzTypes.Umkehrung_Buchwerte)
                         {
-                            this.AddRow(reportComparer, bilanz, runtimeType, ReportUtils.View.GetSelectable<ReportViewSelectableBase>(true, bilanz, runtimeType, BuchungBilanzTypen.Steuerrecht, gliederungHbNr), listSelectColValue, isStartOfReportType);
+                            this.AddRow(reportComparer, bilanz, runtimeType, ReportUtils.View.GetSelectable<ReportViewSelectableBase>(true, bilanz, runtimeType, BuchungBilanzTypen.Steuerbilanz, gliederungHbNr), listSelectColValue, isStartOfReportType);
                         } else
                             this.AddRow(reportComparer, bilanz, runtimeType, ReportUtils.View.GetSelectable<ReportViewSelectableBase>(true, bilanz, runtimeType, bilanzTyp, gliederungHbNr), listSelectColValue, isStartOfReportType);
                     }

@@ -421,7 +421,7 @@ namespace Vallalia.Rechnungswesen.View
             List<DisplayableCulture> cultures = new List<DisplayableCulture>();
 
             var names = new List<string>();
-            foreach (string nm in Report?.GetLanguageCultures() ?? new string[0])
+            foreach (string nm in (IEnumerable<string>)Report?.GetLanguageCultures() ?? new string[0])
             {
                 // Empty names are skipped because the empty entry is added by CheckZusatz and not
                 // by this method.
