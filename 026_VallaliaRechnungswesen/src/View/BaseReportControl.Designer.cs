@@ -38,7 +38,7 @@ namespace Vallalia.Rechnungswesen.View
             this.printGroup = new System.Windows.Forms.GroupBox();
             this.panel1 = new System.Windows.Forms.Panel();
             this.label2 = new System.Windows.Forms.Label();
-            this.reportDokumentNameControl = new Vallalia.Rechnungswesen.View.ReportDokumentNameControl();
+            this.reportDokumentNameControl = new Vallalia.Rechnungswesen.ReportDokumentNameControl();
             this.label1 = new System.Windows.Forms.Label();
             this.headerFooterSameFontSizeChk = new System.Windows.Forms.CheckBox();
             this.headerFooterSameFontNameChk = new System.Windows.Forms.CheckBox();
