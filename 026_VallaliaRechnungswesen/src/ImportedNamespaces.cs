@@ -14,5 +14,6 @@ namespace Vallalia.MVC.Patterns.CommandInvoker { }
 namespace Vallalia.RW.Lib.Utility { }
 namespace Vallalia.Rechnungswesen.Auswertungen { }
 namespace Vallalia.Rechnungswesen.Contracts { }
+namespace Vallalia.Rechnungswesen.DataModel { }
 namespace Vallalia.Rechnungswesen.Library { }
 namespace Vallalia.Rechnungswesen.StandIo { }
