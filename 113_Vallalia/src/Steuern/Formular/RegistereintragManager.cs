@@ -25,7 +25,7 @@ namespace Vallalia.Steuern.Formular
             // iterieren ob Daten vorhanden sind, falls nicht ist kein Zeitraum vorhanden
             SteuerArtEnum stArt = SteuerArtEnum.Koerperschaftsteuer;
             // All periods are read through one corporation tax connection for the client.
-            using (VallaliaDbConnection conn = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Keine /* SteuerKoerperschaftsteuerMand: no such database here, refuses */, (uint)mandantNum, true))
+            using (VallaliaDbConnection conn = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.SteuerKoerperschaftsteuerMand, (uint)mandantNum, true))
             {
                 int count = zrs.Count;
                 for (int i = count - 1; i >= 0; i--)

@@ -27,42 +27,39 @@ namespace Vallalia.Steuern.Formular
         /// <returns></returns>
         public static VallaliaDbTypEnum GetMandDbFromSteuerArt(SteuerArtEnum stArt, ushort jahr)
         {
-            // The tax databases named here (SteuerXxxMand/SteuerXxxBerw) belong to another version and
-            // none of this version's databases is plainly the same; they give Keine, so a connection
-            // to them refuses (Keine names no database) instead of writing to a guessed one.
             // Steuerarten sind mit den Datenbanken noch gekoppelt
-            VallaliaDbTypEnum retVal = VallaliaDbTypEnum.Keine;
+            VallaliaDbTypEnum retVal = VallaliaDbTypEnum.SteuerUndefiniert;
             switch (stArt)
             {
                 case SteuerArtEnum.Eigenheimzulage:
-                    retVal = VallaliaDbTypEnum.Keine /* SteuerEigenheimzulageMand */;
+                    retVal = VallaliaDbTypEnum.SteuerEigenheimzulageMand;
                     break;
                 case SteuerArtEnum.Einkommensteuer:
-                    retVal = VallaliaDbTypEnum.Keine /* SteuerEinkommensteuerMand */;
+                    retVal = VallaliaDbTypEnum.SteuerEinkommensteuerMand;
                     break;
                 case SteuerArtEnum.Feststellung:
-                    retVal = VallaliaDbTypEnum.Keine /* SteuerFeststellungMand */;
+                    retVal = VallaliaDbTypEnum.SteuerFeststellungMand;
                     break;
                 case SteuerArtEnum.Gewerbesteuer:
                     // From 2005 on, trade tax shares the corporation tax database; this split must
                     // match GetDataDbFromSteuerArt and GetVtsPfad.
-                    if (jahr < 2005) { retVal = VallaliaDbTypEnum.Keine /* SteuerGewerbesteuerMand */; }
-                    else { retVal = VallaliaDbTypEnum.Keine /* SteuerKoerperschaftsteuerMand */; }
+                    if (jahr < 2005) { retVal = VallaliaDbTypEnum.SteuerGewerbesteuerMand; }
+                    else { retVal = VallaliaDbTypEnum.SteuerKoerperschaftsteuerMand; }
                     break;
                 case SteuerArtEnum.Kapitalertragsteuer:
-                    retVal = VallaliaDbTypEnum.Keine /* SteuerKapitalertragsteuerMand */;
+                    retVal = VallaliaDbTypEnum.SteuerKapitalertragsteuerMand;
                     break;
                 case SteuerArtEnum.Koerperschaftsteuer:
-                    retVal = VallaliaDbTypEnum.Keine /* SteuerKoerperschaftsteuerMand */;
+                    retVal = VallaliaDbTypEnum.SteuerKoerperschaftsteuerMand;
                     break;
                 case SteuerArtEnum.Lohnsteuerermaessigung:
-                    retVal = VallaliaDbTypEnum.Keine /* SteuerLohnsteuerermaessigungMand */;
+                    retVal = VallaliaDbTypEnum.SteuerLohnsteuerermaessigungMand;
                     break;
                 case SteuerArtEnum.Umsatzsteuer:
-                    retVal = VallaliaDbTypEnum.Keine /* SteuerUmsaetzeMand */;
+                    retVal = VallaliaDbTypEnum.SteuerUmsaetzeMand;
                     break;
             }
-            // Tax types not listed in the switch yield Keine.
+            // Tax types not listed in the switch yield SteuerUndefiniert.
             return retVal;
         }
 
@@ -75,34 +72,34 @@ namespace Vallalia.Steuern.Formular
         public static VallaliaDbTypEnum GetDataDbFromSteuerArt(SteuerArtEnum stArt, ushort jahr)
         {
             // Steuerarten sind mit den Datenbanken noch gekoppelt
-            VallaliaDbTypEnum retVal = VallaliaDbTypEnum.Keine;
+            VallaliaDbTypEnum retVal = VallaliaDbTypEnum.SteuerUndefiniert;
             switch (stArt)
             {
                 case SteuerArtEnum.Eigenheimzulage:
-                    retVal = VallaliaDbTypEnum.Keine /* SteuerEigenheimzulageBerw */;
+                    retVal = VallaliaDbTypEnum.SteuerEigenheimzulageBerw;
                     break;
                 case SteuerArtEnum.Einkommensteuer:
-                    retVal = VallaliaDbTypEnum.Keine /* SteuerEinkommensteuerBerw */;
+                    retVal = VallaliaDbTypEnum.SteuerEinkommensteuerBerw;
                     break;
                 case SteuerArtEnum.Feststellung:
-                    retVal = VallaliaDbTypEnum.Keine /* SteuerFeststellungBerw */;
+                    retVal = VallaliaDbTypEnum.SteuerFeststellungBerw;
                     break;
                 case SteuerArtEnum.Gewerbesteuer:
                     // Same year split as in GetMandDbFromSteuerArt, for the Berw databases.
-                    if (jahr < 2005) { retVal = VallaliaDbTypEnum.Keine /* SteuerGewerbesteuerBerw */; }
-                    else { retVal = VallaliaDbTypEnum.Keine /* SteuerKoerperschaftsteuerBerw */; }
+                    if (jahr < 2005) { retVal = VallaliaDbTypEnum.SteuerGewerbesteuerBerw; }
+                    else { retVal = VallaliaDbTypEnum.SteuerKoerperschaftsteuerBerw; }
                     break;
                 case SteuerArtEnum.Kapitalertragsteuer:
-                    retVal = VallaliaDbTypEnum.Keine /* SteuerKapitalertragsteuerBerw */;
+                    retVal = VallaliaDbTypEnum.SteuerKapitalertragsteuerBerw;
                     break;
                 case SteuerArtEnum.Koerperschaftsteuer:
-                    retVal = VallaliaDbTypEnum.Keine /* SteuerKoerperschaftsteuerBerw */;
+                    retVal = VallaliaDbTypEnum.SteuerKoerperschaftsteuerBerw;
                     break;
                 case SteuerArtEnum.Lohnsteuerermaessigung:
-                    retVal = VallaliaDbTypEnum.Keine /* SteuerLohnsteuerermaessigungBerw */;
+                    retVal = VallaliaDbTypEnum.SteuerLohnsteuerermaessigungBerw;
                     break;
                 case SteuerArtEnum.Umsatzsteuer:
-                    retVal = VallaliaDbTypEnum.Keine /* SteuerUmsaetzeBerw */;
+                    retVal = VallaliaDbTypEnum.SteuerUmsaetzeBerw;
                     break;
             }
             return retVal;
