@@ -15,7 +15,7 @@ namespace DrariRia.Update.Rechtsformen
 			RechtsformDatas rechtsformenDatas = new RechtsformDatas();
 			Dictionary<long, Rechtsform> rechtsformen = base.LoadRechtsformen();
 			foreach(Rechtsform rf in rechtsformen.Values) {
-				if(rf.RF != Vallalia.Rechtsformen.Unknown && rf.RF != Vallalia.Rechtsformen.Sonstigs) {
+				if(rf.RF != Vallalia.Rechtsformen.Unknown && rf.RF != Vallalia.Rechtsformen.Sonstige) {
 					Rechtsform r = (Rechtsform) rf.Clone(true);
 					r.ErstelltVonFirmaId = 0;
 					rechtsformenDatas.Rechtsformen.Add(r);

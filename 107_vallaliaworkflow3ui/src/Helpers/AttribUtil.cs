@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using vallalia.workflow3.ui.Models;
+using Vallalia.Workflow;
 
 namespace vallalia.workflow3.ui.Helpers
 {

@@ -2,6 +2,7 @@ using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using Vallalia.Common.OsTools.Attributes;
 using Vallalia.ComponentModel;
+using Vallalia.Workflow;
 
 namespace vallalia.workflow3.ui.Models
 {

@@ -3,5 +3,5 @@ namespace vallalia.workflow3.ui.Models
     /// <summary>
     /// Handler signature for events whose payload is an ExternalValueEventArgs.
     /// </summary>
-    public delegate void ExternalValueEventHandler(object sender, ExternalValueEventArgs args);
+    internal delegate void ExternalValueEventHandler(object sender, ExternalValueEventArgs args);
 }

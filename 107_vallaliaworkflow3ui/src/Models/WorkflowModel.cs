@@ -1,0 +1,28 @@
+using System.Windows;
+using Vallalia.ComponentModel;
+
+namespace vallalia.workflow3.ui.Models
+{
+    /// <summary>
+    /// The model of the workflow window that the documents (WorkflowItemModel) and the pickers hang on.
+    /// Only what the callers in this part use: the busy state and the window that owns dialogs.
+    /// </summary>
+    internal sealed class WorkflowModel : PropertyChangedNotifierObject
+    {
+        private bool _isBusy;
+
+        /// <summary>
+        /// Set while a document runs a long action (booking, reload, OCR); the window shows its busy state.
+        /// </summary>
+        public bool IsBusy
+        {
+            get => _isBusy;
+            set => SetProperty(ref _isBusy, value);
+        }
+
+        /// <summary>
+        /// The window that owns the dialogs the documents open.
+        /// </summary>
+        public Window ParentWindow { get; set; }
+    }
+}
