@@ -87,7 +87,7 @@ namespace Vallalia.Anlag.Lib
 
 		IAttachment IAttachmentContainer.Attachment
 		{
-			get { return mandantAttachment; }
+			get { return this; }
 		}
 
 		/// <summary>

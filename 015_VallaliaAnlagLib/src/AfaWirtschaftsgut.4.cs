@@ -380,7 +380,6 @@ namespace Vallalia.Anlag.Lib
             }
         }
 
-        bool erinnerungsWertHbChanged;
         public bool ErinnerungsWertHbChanged
         {
             get
@@ -425,7 +424,6 @@ namespace Vallalia.Anlag.Lib
             }
         }
 
-        bool erinnerungsWertSbChanged;
         public bool ErinnerungsWertSbChanged
         {
             get
@@ -458,7 +456,6 @@ namespace Vallalia.Anlag.Lib
             }
         }
 
-        bool alternativeAhkRemovedSb;
         public bool AlternativeAhkRemovedSb
         {
             get
@@ -507,7 +504,6 @@ namespace Vallalia.Anlag.Lib
             }
         }
 
-        bool alternativeAhkRemovedHb;
         public bool AlternativeAhkRemovedHb
         {
             get
@@ -792,7 +788,6 @@ namespace Vallalia.Anlag.Lib
             }
         }
 
-        bool altbestand;
         public bool Altbestand
         {
             get
@@ -805,7 +800,6 @@ namespace Vallalia.Anlag.Lib
             }
         }
 
-        bool altbestandsdatenVorhanden;
         public bool AltbestandsdatenVorhanden
         {
             get

@@ -363,6 +363,14 @@ namespace Vallalia {
         
         [global::System.ComponentModel.DescriptionAttribute("Minderungsbetrag")]
         Minderung = 6,
+        
+        Anschaffung = 7, // guess: appended for AfaAfaIabBuchungCollection.GetSortIndex (015)
+        Zugang = 8, // guess: appended for AfaAfaIabBuchungCollection.GetSortIndex (015)
+        Afa = 9, // guess: appended for AfaAfaIabBuchungCollection.GetSortIndex (015)
+        Abgang = 10, // guess: appended for AfaAfaIabBuchungCollection.GetSortIndex (015)
+        Kosten = 11, // guess: appended for AfaAfaIabBuchungCollection.GetSortIndex (015)
+        Ertrag = 12, // guess: appended for AfaAfaIabBuchungCollection.GetSortIndex (015)
+        SoEinnahme = 13, // guess: appended for AfaAfaIabBuchungCollection.GetSortIndex (015)
     }
     
     /// <summary>
