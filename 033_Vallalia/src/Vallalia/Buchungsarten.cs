@@ -13,6 +13,10 @@ namespace Vallalia
         JVZ,
         Handelsbilanz,
         Steuerbilanz,
-        Dauerbuchung
+        Dauerbuchung,
+        Zahlungsreihe = 6, // guess: appended for AfaAccessAfaBuchung (015)
+        Erfassung = 7, // guess: appended for AfaAccessAfaBuchung (015)
+        Jahresabschluss = 8, // guess: appended for AfaAccessAfaBuchung (015)
+        Uebergabeprotokoll = 9, // guess: appended for AfaAccessAfaBuchung (015)
     }
 }

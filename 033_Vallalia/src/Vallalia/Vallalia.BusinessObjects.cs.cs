@@ -45,6 +45,8 @@ namespace Vallalia {
         ///</summary>
         [global::System.ComponentModel.DescriptionAttribute("R 6.6 EStR")]
         Ersatz = 4,
+        
+        BetriebsveraeusserungImJahr = 5, // guess: appended for AfaBerichtsBuchung (015)
     }
     
     
