@@ -175,6 +175,48 @@ namespace Vallalia.Data
         }
 
         /// <summary>
+        /// Lädt die Objekte, auf die <paramref name="obj"/> über eine Id verweist (Eigenschaft X mit XId und XLoaded), mit den
+        /// Managern desselben Pools; schon geladene nur mit <paramref name="reload"/>. Verweise ohne Manager oder auf nicht
+        /// vorhandene Zeilen bleiben, wie sie sind; der Änderungsstand des Objekts bleibt.
+        /// </summary>
+        public void LoadAllProperties(T obj, bool reload)
+        {
+            if (obj == null)
+                throw new ArgumentNullException(nameof(obj));
+            bool changed = obj.Changed;
+            PropertyInfo[] properties = obj.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance);
+            foreach (PropertyInfo property in properties.Where(p => typeof(BaseObject).IsAssignableFrom(p.PropertyType) && p.CanWrite && p.GetIndexParameters().Length == 0))
+            {
+                PropertyInfo idProperty = properties.FirstOrDefault(p => p.Name == property.Name + "Id" && p.PropertyType == typeof(long));
+                PropertyInfo loadedProperty = properties.FirstOrDefault(p => p.Name == property.Name + "Loaded" && p.PropertyType == typeof(bool));
+                if (idProperty == null || loadedProperty == null)
+                    continue;
+                long id = (long)idProperty.GetValue(obj);
+                if (id < 1 || ((bool)loadedProperty.GetValue(obj) && !reload))
+                    continue;
+                ManagerBase manager;
+                try
+                {
+                    manager = GetManager(property.PropertyType);
+                }
+                catch (InvalidOperationException)
+                {
+                    continue;
+                }
+                MethodInfo loadList = manager.GetType().GetMethods().First(m => m.Name == nameof(LoadList) && !m.IsGenericMethodDefinition
+                    && m.GetParameters().Select(p => p.ParameterType).SequenceEqual(new[] { typeof(IEnumerable<long>) }));
+                var loaded = (System.Collections.IDictionary)loadList.Invoke(manager, new object[] { new[] { id } });
+                object value = loaded.Contains(id) ? loaded[id] : null;
+                if (value == null || !property.PropertyType.IsInstanceOfType(value))
+                    continue;
+                property.SetValue(obj, value);
+                if (loadedProperty.CanWrite)
+                    loadedProperty.SetValue(obj, true);
+            }
+            obj.Changed = changed;
+        }
+
+        /// <summary>
         /// Lädt die nicht gelöschten Objekte, die <paramref name="condition"/> erfüllen (Platzhalter @Name, Werte der Reihe nach).
         /// </summary>
         protected Dictionary<long, T> LoadWhere(string condition, params object[] values)
