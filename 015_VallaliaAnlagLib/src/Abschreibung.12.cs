@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using Vallalia.COM.Interop;
 using Vallalia.KanzleiLib;
 using Vallalia.KanzleiLib.Common;
+using Vallalia.Rechnungswesen;
 
 namespace Vallalia.Anlag.Lib
 {

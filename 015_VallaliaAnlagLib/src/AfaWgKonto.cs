@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using Vallalia.ComponentModel;
+using Vallalia.Rechnungswesen;
 
 namespace Vallalia.Anlag.Lib
 {

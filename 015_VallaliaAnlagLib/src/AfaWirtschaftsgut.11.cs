@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Windows.Forms;
+using Vallalia.Rechnungswesen;
 
 namespace Vallalia.Anlag.Lib
 {

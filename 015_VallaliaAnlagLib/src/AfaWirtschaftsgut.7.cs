@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using Vallalia.Rechnungswesen;
 
 namespace Vallalia.Anlag.Lib
 {

@@ -1,4 +1,5 @@
 using System;
+using Vallalia.Rechnungswesen;
 
 namespace Vallalia.Anlag.Lib
 {
