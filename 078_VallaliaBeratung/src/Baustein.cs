@@ -12,9 +12,6 @@ namespace Vallalia.Beratung
     using Vallalia.DALC;
     using Vallalia.BusinessObjects;
     using Vallalia.Connector;
-    using Vallalia.Settings;
-	using Vallalia.System.Environment;
-    using Vallalia.System.Texts;
     using Vallalia.Security;
     using Vallalia.Stamm;
     using Vallalia.Rechnungswesen;

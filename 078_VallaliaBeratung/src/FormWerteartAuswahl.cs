@@ -23,8 +23,8 @@ namespace Vallalia.Beratung
             descriptionLb.Text = description;
             selectableArtenList = new List<KontenwertArt>(selectableArten);
             fibuRadio.Visible = selectableArtenList.Contains(KontenwertArt.Fibu);
-            handelsbilanzRadio.Visible = selectableArtenList.Contains(KontenwertArt.Handelsbilanz);
-            steuerbilanzRadio.Visible = selectableArtenList.Contains(KontenwertArt.Steuerbilanz);
+            handelsbilanzRadio.Visible = selectableArtenList.Contains(KontenwertArt.Bilanz);
+            steuerbilanzRadio.Visible = selectableArtenList.Contains(KontenwertArt.BilanzST);
         }
 
         /// <summary>
@@ -50,17 +50,17 @@ namespace Vallalia.Beratung
         {
             // Reset on every click, so a value from an earlier attempt never survives. A checked
             // button counts only if its kind was passed in.
-            wertArt = KontenwertArt.Undefined;
+            wertArt = KontenwertArt.None;
             if(fibuRadio.Checked && selectableArtenList.Contains(KontenwertArt.Fibu))
                 wertArt = KontenwertArt.Fibu;
-            else if(handelsbilanzRadio.Checked && selectableArtenList.Contains(KontenwertArt.Handelsbilanz))
-                wertArt = KontenwertArt.Handelsbilanz;
-            else if(steuerbilanzRadio.Checked && selectableArtenList.Contains(KontenwertArt.Steuerbilanz))
-                wertArt = KontenwertArt.Steuerbilanz;
+            else if(handelsbilanzRadio.Checked && selectableArtenList.Contains(KontenwertArt.Bilanz))
+                wertArt = KontenwertArt.Bilanz;
+            else if(steuerbilanzRadio.Checked && selectableArtenList.Contains(KontenwertArt.BilanzST))
+                wertArt = KontenwertArt.BilanzST;
                 
             // The dialog has no cancel button and no control box, so it stays open until a listed
             // kind is chosen.
-            if (wertArt == KontenwertArt.Undefined)
+            if (wertArt == KontenwertArt.None)
             {
                 MessageBox.Show(this, "Bitte eine Werteart auswählen.", "Werteart auswählen", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             }

@@ -13,17 +13,17 @@ namespace Vallalia.Beratung
 	{
 		internal SteuerArtCollection()
 		{
-			Add(new SteuerArt(MandantFinanzamtSteuerArt.BST, "BSt", "Betriebssteuernummer"));
-			Add(new SteuerArt(MandantFinanzamtSteuerArt.FST, "FSt", "Einheitliche und gesonderte Feststellung"));
-			Add(new SteuerArt(MandantFinanzamtSteuerArt.EST, "ESt", "Einkommensteuer"));
-			Add(new SteuerArt(MandantFinanzamtSteuerArt.ESTE, "EStE", "Einkommensteuer Ehegatte"));
-			Add(new SteuerArt(MandantFinanzamtSteuerArt.ESST, "ESSt", "Erbschafts. und Schenkungssteuer"));
-			Add(new SteuerArt(MandantFinanzamtSteuerArt.GST, "GSt", "Gewerbesteuer"));
-			Add(new SteuerArt(MandantFinanzamtSteuerArt.GRDST, "GrdSt", "Grund. Gewerbesteuer"));
-			Add(new SteuerArt(MandantFinanzamtSteuerArt.SOLMEREX, "SolmeRex", "Körperschaftsteuer"));
-			Add(new SteuerArt(MandantFinanzamtSteuerArt.LST, "LSt", "Lohnsteuer"));
-			Add(new SteuerArt(MandantFinanzamtSteuerArt.UST, "USt", "Umsatzsteuer"));
-			Add(new SteuerArt(MandantFinanzamtSteuerArt.VERMST, "VermSt", "Vermögensteuer"));
+			Add(new SteuerArt(MandantFinanzamtSteuerArt.Betriebssteuernummer, "BSt", "Betriebssteuernummer"));
+			Add(new SteuerArt(MandantFinanzamtSteuerArt.Einheit_und_ges_Feststellung, "FSt", "Einheitliche und gesonderte Feststellung"));
+			Add(new SteuerArt(MandantFinanzamtSteuerArt.Einkommensteuer, "ESt", "Einkommensteuer"));
+			Add(new SteuerArt(MandantFinanzamtSteuerArt.Einkommensteuer_Ehegatte, "EStE", "Einkommensteuer Ehegatte"));
+			Add(new SteuerArt(MandantFinanzamtSteuerArt.Erbschafts_Schenkungssteuer, "ESSt", "Erbschafts. und Schenkungssteuer"));
+			Add(new SteuerArt(MandantFinanzamtSteuerArt.Gewerbesteuer, "GSt", "Gewerbesteuer"));
+			Add(new SteuerArt(MandantFinanzamtSteuerArt.Grund_Gewerbesteuer, "GrdSt", "Grund. Gewerbesteuer"));
+			Add(new SteuerArt(MandantFinanzamtSteuerArt.Koerperschaftsteuer, "SolmeRex", "Körperschaftsteuer"));
+			Add(new SteuerArt(MandantFinanzamtSteuerArt.Lohnsteuer, "LSt", "Lohnsteuer"));
+			Add(new SteuerArt(MandantFinanzamtSteuerArt.Umsatzsteuer, "USt", "Umsatzsteuer"));
+			Add(new SteuerArt(MandantFinanzamtSteuerArt.Vermoegensteuer, "VermSt", "Vermögensteuer"));
 		}
 
 		/// <summary>
