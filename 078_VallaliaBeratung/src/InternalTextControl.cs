@@ -526,7 +526,7 @@ namespace Vallalia.Beratung
 					if (disposeInternalControl)
 					{
 						if (textControl != null)
-							textControl.Dispose();
+							((IDisposable)textControl).Dispose();
 					}
 
 					textControl = null;
