@@ -17,7 +17,6 @@ using C1.C1Preview.Export;
 using System.Drawing;
 
 namespace Vallalia.Beratung {
-    [Serializable]
     partial class BausteinKuerzelAfaNet : BausteinKuerzelBase {
 
         #region AFA.NET

@@ -18,6 +18,9 @@ using C1.C1Preview;
 using System.Drawing.Printing;
 using Vallalia.Kanzlei.Text;
 using Vallalia.Beratung.Wrapper.Auswertungen.Tables;
+using ReportBaseEx = Vallalia.Beratung.Wrapper.Auswertungen.ReportBaseEx;
+using ReportSettingsBase = Vallalia.Beratung.Wrapper.Auswertungen.ReportSettingsBase;
+using ReportViewTxtManager = Vallalia.Beratung.Wrapper.Auswertungen.ReportViewTxtManager;
 
 namespace Vallalia.Beratung
 {

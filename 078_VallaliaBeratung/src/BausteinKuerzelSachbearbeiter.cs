@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using Vallalia.Interfaces;
-using Vallalia.Stamm.Adressen;
+using static Vallalia.Stamm.Adressen;
 using Vallalia.Beratung.Objects;
 
 namespace Vallalia.Beratung

@@ -2,7 +2,7 @@
 
 using System.ComponentModel;
 using Vallalia.Beratung.Design;
-using Vallalia.Beratung.Design.FormatEditor;
+using static Vallalia.Beratung.Design.FormatEditor;
 
 #endregion
 

@@ -6,6 +6,10 @@ using Vallalia.ComponentModel;
 using System;
 using System.ComponentModel;
 using System.Collections.Generic;
+using Auswertung = Vallalia.Bilanz.Auswertung2.Auswertung;
+using AnlagenspiegelArt = Vallalia.Bilanz.Auswertung2.AnlagenspiegelArt;
+using AuswertungsVerdichtung = Vallalia.Bilanz.Auswertung2.AuswertungsVerdichtung;
+using BilanzBereich = Vallalia.Bilanz.Auswertung2.BilanzBereich;
 
 
 namespace Vallalia.Beratung.Editable
@@ -376,7 +380,7 @@ namespace Vallalia.Beratung.Editable
         [Category("Davon-Positionen")]
         [DisplayName("Davon Positionen")]
         [Description("Definiert ob Davon Positionen angezeigt werden.")]
-        [TypeConverter(typeof(Design.JaNeinConverter))]
+        [TypeConverter(typeof(JaNeinConverter))]
         [RefreshProperties(RefreshProperties.All)]
         public bool NETDavonPosition
         {
@@ -389,7 +393,7 @@ namespace Vallalia.Beratung.Editable
         [Category("Davon-Positionen")]
         [DisplayName("Davon Positionen Vorjahr")]
         [Description("Definiert ob Davon Positionen im Vorjahr angezeigt werden.")]
-        [TypeConverter(typeof(Design.JaNeinConverter))]
+        [TypeConverter(typeof(JaNeinConverter))]
         [RefreshProperties(RefreshProperties.All)]
         public bool NETDavonPositionVorjahr
         {
@@ -426,7 +430,7 @@ namespace Vallalia.Beratung.Editable
         [Category("Darstellung")]
         [DisplayName("Pos. Bezeichnung ohne Leerzeilen")]
         [Description("Definiert ob bei den Positionsbezeichnungen die Leerzeilen entfernt werden sollen.")]
-        [TypeConverter(typeof(Design.JaNeinConverter))]
+        [TypeConverter(typeof(JaNeinConverter))]
         [RefreshProperties(RefreshProperties.All)]
         public bool NETRemoveNewLinesInBez
         {
@@ -476,7 +480,7 @@ namespace Vallalia.Beratung.Editable
         [Category("Darstellung")]
         [DisplayName("Zr. Überschrift Vollformat")]
         [Description("Definiert ob die Zeitraumsüberschriften im vollem Format ('tt.mm.jjjj') angezeigt werden sollen.")]
-        [TypeConverter(typeof(Design.JaNeinConverter))]
+        [TypeConverter(typeof(JaNeinConverter))]
         [RefreshProperties(RefreshProperties.All)]
         public bool NETHeaderDateFullFormat
         {
@@ -489,7 +493,7 @@ namespace Vallalia.Beratung.Editable
         [Category("Darstellung")]
         [DisplayName("Aktiva/Passiva Überschrift")]
         [Description("Definiert ob Aktiva/Passiva als Überschrift bei der T-Kontenbilanz erscheinen sollen.")]
-        [TypeConverter(typeof(Design.JaNeinConverter))]
+        [TypeConverter(typeof(JaNeinConverter))]
         [RefreshProperties(RefreshProperties.All)]
         public bool NETTKontenHeader
         {
@@ -502,7 +506,7 @@ namespace Vallalia.Beratung.Editable
         [Category("Konto")]
         [DisplayName("Mit Kontonummer")]
         [Description("Definiert ob Kontonummern angezeigt werden.")]
-        [TypeConverter(typeof(Design.JaNeinConverter))]
+        [TypeConverter(typeof(JaNeinConverter))]
         [RefreshProperties(RefreshProperties.All)]
         public bool NETKontoNummerAnzeigen
         {
@@ -515,7 +519,7 @@ namespace Vallalia.Beratung.Editable
         [Category("Konto")]
         [DisplayName("Leerzeilen vor Konten")]
         [Description("Definiert ob Leerzeilen vor dem Konto angezeigt werden.")]
-        [TypeConverter(typeof(Design.JaNeinConverter))]
+        [TypeConverter(typeof(JaNeinConverter))]
         [RefreshProperties(RefreshProperties.All)]
         public bool NETLeerzeilenVorKonten
         {
@@ -528,7 +532,7 @@ namespace Vallalia.Beratung.Editable
         [Category("Wert")]
         [DisplayName("Bis Stichtag")]
         [Description("Definiert ob die Werte nur bis zum Stichtag und nicht Wirtschaftsjahrende geliefert werden sollen.")]
-        [TypeConverter(typeof(Design.JaNeinConverter))]
+        [TypeConverter(typeof(JaNeinConverter))]
         [RefreshProperties(RefreshProperties.All)]
         public bool NETBisStichtag
         {
@@ -541,7 +545,7 @@ namespace Vallalia.Beratung.Editable
         [Category("Wert")]
         [DisplayName("Nur bewegte Positionen")]
         [Description("Definiert ob nur bewegte Positionen angezeigt werden.")]
-        [TypeConverter(typeof(Design.JaNeinConverter))]
+        [TypeConverter(typeof(JaNeinConverter))]
         [RefreshProperties(RefreshProperties.All)]
         public bool NETNurBewegtePositionen
         {
@@ -554,7 +558,7 @@ namespace Vallalia.Beratung.Editable
         [Category("Wert")]
         [DisplayName("Nur EB-Werte")]
         [Description("Definiert ob nur Eröffnungbilanz Werte genommen werden.")]
-        [TypeConverter(typeof(Design.JaNeinConverter))]
+        [TypeConverter(typeof(JaNeinConverter))]
         [RefreshProperties(RefreshProperties.All)]
         public bool NETNurEbWerte
         {
@@ -567,7 +571,7 @@ namespace Vallalia.Beratung.Editable
         [Category("Wert")]
         [DisplayName("Gruppensumme in Hauptspalte")]
         [Description("Definiert ob die Gruppensumme in der Hauptspalte ausgewiesen wird.")]
-        [TypeConverter(typeof(Design.JaNeinConverter))]
+        [TypeConverter(typeof(JaNeinConverter))]
         [RefreshProperties(RefreshProperties.All)]
         public bool NETGruppenSummeHauptspalte
         {
@@ -580,7 +584,7 @@ namespace Vallalia.Beratung.Editable
         [Category("Spalten")]
         [DisplayName("Vorspalte")]
         [Description("Definiert ob eine Vorspalte angezeigt wird.")]
-        [TypeConverter(typeof(Design.JaNeinConverter))]
+        [TypeConverter(typeof(JaNeinConverter))]
         [RefreshProperties(RefreshProperties.All)]
         public bool NETVorspalte
         {
@@ -593,7 +597,7 @@ namespace Vallalia.Beratung.Editable
         [Category("Spalten")]
         [DisplayName("Differenz")]
         [Description("Definiert ob die Differenz zum Vorjahr angezeigt wird.")]
-        [TypeConverter(typeof(Design.JaNeinConverter))]
+        [TypeConverter(typeof(JaNeinConverter))]
         [RefreshProperties(RefreshProperties.All)]
         public bool NETDifferenz
         {
@@ -606,7 +610,7 @@ namespace Vallalia.Beratung.Editable
         [Category("Spalten")]
         [DisplayName("Prozent Differenz")]
         [Description("Definiert ob die prozentuale Differenz zum Vorjahr angezeigt wird.")]
-        [TypeConverter(typeof(Design.JaNeinConverter))]
+        [TypeConverter(typeof(JaNeinConverter))]
         [RefreshProperties(RefreshProperties.All)]
         public bool NETProzent
         {
@@ -619,7 +623,7 @@ namespace Vallalia.Beratung.Editable
         [Category("Spalten")]
         [DisplayName("Prozent zur Summe")]
         [Description("Definiert ob der prozentuale Anteil der Position zur Summe angezeigt wird.")]
-        [TypeConverter(typeof(Design.JaNeinConverter))]
+        [TypeConverter(typeof(JaNeinConverter))]
         [RefreshProperties(RefreshProperties.All)]
         public bool NETProzentZurSumme
         {
@@ -632,7 +636,7 @@ namespace Vallalia.Beratung.Editable
         [Category("Spalten")]
         [DisplayName("Prozent zur Gruppe")]
         [Description("Definiert ob der prozentuale Anteil der Position zur Gruppe angezeigt wird.")]
-        [TypeConverter(typeof(Design.JaNeinConverter))]
+        [TypeConverter(typeof(JaNeinConverter))]
         [RefreshProperties(RefreshProperties.All)]
         public bool NETProzentZurGruppe
         {
@@ -645,7 +649,7 @@ namespace Vallalia.Beratung.Editable
         [Category("Vorjahre")]
         [DisplayName("Vorjahre Summieren")]
         [Description("Definiert ob Vorjahre summiert wird.")]
-        [TypeConverter(typeof(Design.JaNeinConverter))]
+        [TypeConverter(typeof(JaNeinConverter))]
         [RefreshProperties(RefreshProperties.All)]
         public bool NETVorjahreSummieren
         {
@@ -658,7 +662,7 @@ namespace Vallalia.Beratung.Editable
         [Category("Konto")]
         [DisplayName("Konto - und Frembezeichnung")]
         [Description("Definiert ob Konto- und Fremdbezeichnung angezeigt wird.")]
-        [TypeConverter(typeof(Design.JaNeinConverter))]
+        [TypeConverter(typeof(JaNeinConverter))]
         [RefreshProperties(RefreshProperties.All)]
         public bool NETKontoUndFremdbezeichnungAnzeigen
         {
@@ -671,7 +675,7 @@ namespace Vallalia.Beratung.Editable
         [Category("Konto")]
         [DisplayName("Nur Fremdbezeichnung")]
         [Description("Definiert ob nur die Fremdbezeichnung angezeigt wird.")]
-        [TypeConverter(typeof(Design.JaNeinConverter))]
+        [TypeConverter(typeof(JaNeinConverter))]
         [RefreshProperties(RefreshProperties.All)]
         public bool NETNurFremdbezeichnung
         {
@@ -684,7 +688,7 @@ namespace Vallalia.Beratung.Editable
         [Category("Konto")]
         [DisplayName("Zusatztext anzeigen")]
         [Description("Definiert ob der Zusatztext angezeigt wird.")]
-        [TypeConverter(typeof(Design.JaNeinConverter))]
+        [TypeConverter(typeof(JaNeinConverter))]
         [RefreshProperties(RefreshProperties.All)]
         public bool NETZusatzText
         {
@@ -697,7 +701,7 @@ namespace Vallalia.Beratung.Editable
         [Category("Vorjahre")]
         [DisplayName("Hauptspalte anpassen")]
         [Description("Definiert ob die Hauptspalte angepasst wird.")]
-        [TypeConverter(typeof(Design.JaNeinConverter))]
+        [TypeConverter(typeof(JaNeinConverter))]
         [RefreshProperties(RefreshProperties.All)]
         public bool NETHauptspalteAnpassen
         {
