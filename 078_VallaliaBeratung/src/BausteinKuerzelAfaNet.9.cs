@@ -25,7 +25,6 @@ namespace Vallalia.Beratung
     using System.Windows.Forms;
     using TXTextControl;
     using TXTextControl.DocumentServer;
-    using Bausteine = Steuern.Features.Bausteine;
 
     internal partial class BausteinKuerzelAfaNet : BausteinKuerzelBase
     {

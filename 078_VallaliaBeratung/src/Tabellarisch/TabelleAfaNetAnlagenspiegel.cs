@@ -11,9 +11,7 @@ using Vallalia.WTools.Extension;
 using VallaliaFramework;
 using Vallalia.WTools.ProgressWindow;
 using Vallalia.Korrespondenz.Controls;
-using AnlagenspiegelVariante = Vallalia.Beratung.Assistent.AnlagenspiegelAssistent.AnlagenspiegelVariante;
 
-using OBH = Vallalia.Beratung.Browser.Baetter.OutputBausteinHandler;
 using Vallalia.Beratung.MassenEditor;
 
 

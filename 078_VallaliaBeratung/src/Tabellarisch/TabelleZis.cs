@@ -11,10 +11,8 @@ using Vallalia.WTools.Extension;
 using VallaliaFramework;
 using Vallalia.WTools.ProgressWindow;
 using Vallalia.Korrespondenz.Controls;
-using AnlagenspiegelVariante = Vallalia.Beratung.Assistent.AnlagenspiegelAssistent.AnlagenspiegelVariante;
 using System.ComponentModel;
 
-using OBH = Vallalia.Beratung.Browser.Baetter.OutputBausteinHandler;
 using Vallalia.Beratung.MassenEditor;
 
 

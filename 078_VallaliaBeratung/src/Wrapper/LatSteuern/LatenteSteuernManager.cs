@@ -1,9 +1,10 @@
 using System;
-using Reflection = System.Reflection;
-using Windows = System.Windows.Forms;
 
 namespace Vallalia.Beratung.Wrapper.LatSteuern
 {
+    using Reflection = System.Reflection;
+    using Windows = System.Windows.Forms;
+
     static class LatenteSteuernManager
     {
         #region Methods (2)
