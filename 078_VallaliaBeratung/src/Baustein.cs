@@ -143,7 +143,7 @@ namespace Vallalia.Beratung
         private DateTime stichTagBilanz;
         private DateTime stichTagFibu;
         private DateTime stichTagFibuBeginn;
-        private KontenwertArt kontenwert = KontenwertArt.Handelsbilanz;
+        private KontenwertArt kontenwert = KontenwertArt.Bilanz;
         private bool isASP;
         VallaliaConnectionPool connPool;
         List<VallaliaDbConnection> mandPoolConnections = new List<VallaliaDbConnection>();
@@ -2024,7 +2024,7 @@ namespace Vallalia.Beratung
         /// </summary>
         public int GetStdBilanzGliederung(BausteinAdresse mandant, BausteinKuerzelTyp typ, bool? forSteuerbilanz)
         {
-            if (forSteuerbilanz == null) forSteuerbilanz = Kontenwert == KontenwertArt.Steuer;
+            if (forSteuerbilanz == null) forSteuerbilanz = Kontenwert == KontenwertArt.BilanzST;
             if (mandant.Typ == BausteinAdresse.BausteinAdresseTyp.VbMandant)
             {
                 int st = (int)mandant.VbMandant.Rechnungswesen.StdBilanzgliederung;

@@ -64,7 +64,7 @@ namespace Vallalia.Beratung
                 SortedDictionary<int, AfaWgKonto> konten = new SortedDictionary<int,AfaWgKonto>();
                 if( herkunft == AfaNetWgHerkunft.Selection )
                 {          
-                    foreach( AfaWgKonto wgKto in this.GetWgKonten( baustein, arguments, posCollection, AfaNetKtoHerkunft.Selection, wertArt == KontenwertArt.SteuerBilanz ) )
+                    foreach( AfaWgKonto wgKto in this.GetWgKonten( baustein, arguments, posCollection, AfaNetKtoHerkunft.Selection, wertArt == KontenwertArt.BilanzST ) )
                     {
                         // Add throws on a duplicate number, so this path relies on GetWgKonten
                         // having already removed duplicates.
@@ -99,7 +99,7 @@ namespace Vallalia.Beratung
             }
 
             // Any value art other than HandelsBilanz is treated as the tax balance sheet.
-            BetrachtungBilanz betrachtungBilanz = wertArt == KontenwertArt.HandelsBilanz ? BetrachtungBilanz.HandelsBilanz : BetrachtungBilanz.SteuerBilanz;
+            BetrachtungBilanz betrachtungBilanz = wertArt == KontenwertArt.Bilanz ? BetrachtungBilanz.HandelsBilanz : BetrachtungBilanz.SteuerBilanz;
 
             foreach (AfaWirtschaftsgut wg in wgListe)
             {
@@ -138,9 +138,9 @@ namespace Vallalia.Beratung
                     // values come from their child assets.
                     if (!wg.IsParent)
                     {
-                        if (wertArt == KontenwertArt.HandelsBilanz && (wg.BuchungenHbCount == 0 || wg.AltbestandOhneAhkHb))
+                        if (wertArt == KontenwertArt.Bilanz && (wg.BuchungenHbCount == 0 || wg.AltbestandOhneAhkHb))
                             continue;
-                        if (wertArt == KontenwertArt.SteuerBilanz && (wg.BuchungenSbCount == 0 || wg.AltbestandOhneAhkSb))
+                        if (wertArt == KontenwertArt.BilanzST && (wg.BuchungenSbCount == 0 || wg.AltbestandOhneAhkSb))
                             continue;
                     }
                 }
@@ -273,7 +273,7 @@ namespace Vallalia.Beratung
                                 && ( (wg.IAB && imVermDat.Year <= stichtag.Year)
                                     || imVermDat.Date <= stichtag.Date ))
                             {
-                                if (wertArt == KontenwertArt.SteuerBilanz)
+                                if (wertArt == KontenwertArt.BilanzST)
                                 {
                                     if (wg.AktuelleAfaArtSb != null && wg.AktuelleAfaArtSb.SonderAfaErlaubt)
                                         wirtschaftsgueter.Add(wg);
@@ -289,7 +289,7 @@ namespace Vallalia.Beratung
                             if (!wg.IsTemporaeresWg
                                 && zeitraum != null && zeitraum.Beginn.Date <= imVermDat && imVermDat <= zeitraum.Ende.Date)
                             {
-                                if (wertArt == KontenwertArt.SteuerBilanz)
+                                if (wertArt == KontenwertArt.BilanzST)
                                 {
                                     if (wg.AktuelleAfaArtSb != null && wg.AktuelleAfaArtSb.SonderAfaErlaubt)
                                         wirtschaftsgueter.Add(wg);

@@ -48,22 +48,22 @@ namespace Vallalia.Beratung
             switch (CheckKontenwertAuswahl(baustein, kwAuswahl))
             {
                 case KontenwertAuswahl.Handelsbilanz:
-                    kontenwert = KontenwertArt.Handelsbilanz;
+                    kontenwert = KontenwertArt.Bilanz;
                     break;
 
                 case KontenwertAuswahl.Steuerbilanz:
-                    kontenwert = KontenwertArt.Steuerbilanz;
+                    kontenwert = KontenwertArt.BilanzST;
                     break;
             }
             // Maps the account-value kind to the balance view used to load bookings. Any kind
             // other than Handelsbilanz or Steuerbilanz leaves the default view, Handel.
             switch (kontenwert)
             {
-                case KontenwertArt.Handelsbilanz:
+                case KontenwertArt.Bilanz:
                     bilanz = BetrachtungBilanz.Handel;
                     break;
 
-                case KontenwertArt.Steuerbilanz:
+                case KontenwertArt.BilanzST:
                     bilanz = BetrachtungBilanz.Steuer;
                     break;
             }
@@ -271,8 +271,8 @@ namespace Vallalia.Beratung
                                 {
                                     // Commercial and tax balance keep separate method codes. Any
                                     // other account-value kind leaves the cell empty.
-                                    if (kontenwert == KontenwertArt.Handelsbilanz) wert = actWg.AfaArtKuerzelHb;
-                                    else if (kontenwert == KontenwertArt.Steuerbilanz) wert = actWg.AfaArtKuerzelSb;
+                                    if (kontenwert == KontenwertArt.Bilanz) wert = actWg.AfaArtKuerzelHb;
+                                    else if (kontenwert == KontenwertArt.BilanzST) wert = actWg.AfaArtKuerzelSb;
                                 }
 
                                 werte[spalte][++row] = new Zellenwert(wert);
@@ -287,9 +287,9 @@ namespace Vallalia.Beratung
                             {
                                 AfaErstesJahr wert = AfaErstesJahr.keine;
 
-                                if (kontenwert == KontenwertArt.Handelsbilanz)
+                                if (kontenwert == KontenwertArt.Bilanz)
                                     wert = actWg.ErstesJahrHGB;
-                                else if (kontenwert == KontenwertArt.Steuerbilanz)
+                                else if (kontenwert == KontenwertArt.BilanzST)
                                     wert = actWg.ErstesJahr;
 
                                 // keine means no first-year rule, so the cell stays empty. Any
@@ -307,9 +307,9 @@ namespace Vallalia.Beratung
                             {
                                 int afaMonate = 0;
 
-                                if (kontenwert == KontenwertArt.Handelsbilanz)
+                                if (kontenwert == KontenwertArt.Bilanz)
                                     afaMonate = actWg.AfaMonateHGB;
-                                else if (kontenwert == KontenwertArt.Steuerbilanz)
+                                else if (kontenwert == KontenwertArt.BilanzST)
                                     afaMonate = actWg.AfaMonate;
 
                                 // The month count is shown even when it is 0. Only condensed
@@ -334,9 +334,9 @@ namespace Vallalia.Beratung
                             {
                                 AfaErinnerungswert wert = AfaErinnerungswert.keine;
 
-                                if (kontenwert == KontenwertArt.Handelsbilanz)
+                                if (kontenwert == KontenwertArt.Bilanz)
                                     wert = actWg.ErinnerungswertHGB;
-                                else if (kontenwert == KontenwertArt.Steuerbilanz)
+                                else if (kontenwert == KontenwertArt.BilanzST)
                                     wert = actWg.Erinnerungswert;
 
                                 if (actWg.IsVerdichtetGwg || wert == AfaErinnerungswert.keine)
@@ -355,8 +355,8 @@ namespace Vallalia.Beratung
                                 {
                                     // N2 gives two decimals, so a rate of 20 shows as 20.00 in the
                                     // current culture's format.
-                                    if (kontenwert == KontenwertArt.Handelsbilanz) wert = actWg.AfaArtSatzHb.ToString("N2");
-                                    else if (kontenwert == KontenwertArt.Steuerbilanz) wert = actWg.AfaArtSatzSb.ToString("N2");
+                                    if (kontenwert == KontenwertArt.Bilanz) wert = actWg.AfaArtSatzHb.ToString("N2");
+                                    else if (kontenwert == KontenwertArt.BilanzST) wert = actWg.AfaArtSatzSb.ToString("N2");
 
                                     // AfaLaufend abchecken - wenn 0 dann wird kein AfA-% markiert
                                     AfaBerichtsBuchung letztBuchung = CheckLoadWgAfaBerichtsBuchung(bzrStart, bzrStichtag, actWg, bilanz, filter, positionen);
@@ -375,8 +375,8 @@ namespace Vallalia.Beratung
                                 string wert = string.Empty;
                                 if (!actWg.IsVerdichtetGwg)
                                 {
-                                    if (kontenwert == KontenwertArt.Handelsbilanz) wert = actWg.AfaArtZusatzBezeichnungHb;
-                                    else if (kontenwert == KontenwertArt.Steuerbilanz) wert = actWg.AfaArtZusatzBezeichnungSb;
+                                    if (kontenwert == KontenwertArt.Bilanz) wert = actWg.AfaArtZusatzBezeichnungHb;
+                                    else if (kontenwert == KontenwertArt.BilanzST) wert = actWg.AfaArtZusatzBezeichnungSb;
                                 }
 
                                 werte[spalte][++row] = new Zellenwert(wert);

@@ -77,11 +77,11 @@ namespace Vallalia.Beratung
             switch (CheckKontenwertAuswahl(baustein, kontenwertAuswahl))
             {
                 case KontenwertAuswahl.Handelsbilanz:
-                    kwArt = KontenwertArt.Handelsbilanz;
+                    kwArt = KontenwertArt.Bilanz;
                     break;
 
                 case KontenwertAuswahl.Steuerbilanz:
-                    kwArt = KontenwertArt.Steuerbilanz;
+                    kwArt = KontenwertArt.BilanzST;
                     break;
             }
             BausteinFilterAfaNet filter = new BausteinFilterAfaNet(Typ);
@@ -92,7 +92,7 @@ namespace Vallalia.Beratung
             AfaWgPositionCollection afaWgPositionCollection = CheckLoadAfaPosCollection(baustein, baustein.BausteinAdresse, filter);
 
             // sortierte Liste der Wahlrechtskonten
-            List<AfaWgKonto> wgKonten = GetWgKonten(baustein, arguments, afaWgPositionCollection, herkunft, (kwArt == KontenwertArt.Steuerbilanz));
+            List<AfaWgKonto> wgKonten = GetWgKonten(baustein, arguments, afaWgPositionCollection, herkunft, (kwArt == KontenwertArt.BilanzST));
 
             // The plain overload is used here, so the totals are not needed.
             RtfTabellenCreator creator = GetKtoTabelleCreator(baustein, tabellenDefinition, kwArt, afaWgPositionCollection, wgKonten, false);
@@ -156,12 +156,12 @@ namespace Vallalia.Beratung
             VallaliaErfBereich bilBereich = VallaliaErfBereich.Handelsbilanz;
             switch (wertArt)
             {
-                case KontenwertArt.Handelsbilanz:
+                case KontenwertArt.Bilanz:
                     bilanzArt = BetrachtungBilanz.Handelsbilanz;
                     bilBereich = VallaliaErfBereich.Handelsbilanz;
                     break;
 
-                case KontenwertArt.Steuerbilanz:
+                case KontenwertArt.BilanzST:
                     bilanzArt = BetrachtungBilanz.Steuerbilanz;
                     bilBereich = VallaliaErfBereich.Steuerbilanz;
                     break;

@@ -30,12 +30,12 @@ namespace Vallalia.Beratung {
             var kontenwertAuswahl = (KontenwertAuswahl)(int)(arguments[ArgumentenNamen.Zahl5] != null ? arguments[ArgumentenNamen.Zahl5].Zahl : decimal.Zero);
             switch (CheckKontenwertAuswahl(baustein, kontenwertAuswahl)) {
                 case KontenwertAuswahl.Handelsbilanz: {
-                        kontenwertArt = KontenwertArt.Handelsbilanz;
+                        kontenwertArt = KontenwertArt.Bilanz;
                         sbOrHb = false;
                     }
                     break;
                 case KontenwertAuswahl.Steuerbilanz: {
-                        kontenwertArt = KontenwertArt.Steuerbilanz;
+                        kontenwertArt = KontenwertArt.BilanzST;
                         sbOrHb = true;
                     }
                     break;

@@ -174,7 +174,7 @@ namespace Vallalia.Beratung
                 // than a label.
                 if (baustein.Kontenwert == KontenwertArt.Bilanz)
                     result.Add("Handelsrecht");
-                else if (baustein.Kontenwert == KontenwertArt.Steuerrecht)
+                else if (baustein.Kontenwert == KontenwertArt.BilanzST)
                     result.Add("Steuerrecht");
                 else
                     result.Add(string.Empty);
@@ -244,7 +244,7 @@ namespace Vallalia.Beratung
                     return wertAuswahl;
 
                 using (FormWerteartAuswahl frm = new FormWerteartAuswahl(
-                    new[] { KontenwertArt.Bilanz, KontenwertArt.Steuerrecht }, "Auswahl Bereich vallalia.anlag",
+                    new[] { KontenwertArt.Bilanz, KontenwertArt.BilanzST }, "Auswahl Bereich vallalia.anlag",
                             "Bitte wählen Sie, aus welchem Bereich die Werte aus anlag³ herangezogen werden sollen."))
                 {
                     if (ShowDialog(baustein, frm) == WinForms.DialogResult.OK)
@@ -260,7 +260,7 @@ namespace Vallalia.Beratung
                             case KontenwertArt.Bilanz:
                                 result = KontenwertAuswahl.Handelsbilanz;
                                 break;
-                            case KontenwertArt.Steuerrecht:
+                            case KontenwertArt.BilanzST:
                                 result = KontenwertAuswahl.Steuerbilanz;
                                 break;
                             default:

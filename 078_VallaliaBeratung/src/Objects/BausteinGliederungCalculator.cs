@@ -115,7 +115,7 @@ namespace Vallalia.Beratung.Objects
                 {
                     case KontenwertArt.Summe:
                         return vbCalc.AddSpalte(ende);
-                    case KontenwertArt.Steuerbilanz:
+                    case KontenwertArt.BilanzST:
                         return vbCalc.AddSteuerbilanzSpalte(ende);
                     case KontenwertArt.Bewegung:
                         return vbCalc.AddFibuSpalte(beginn, ende);
