@@ -1,5 +1,6 @@
 // Namespaces that files of this part import and that no file declares (as 033's ImportedNamespaces.cs does for the
 // others), so that their using lines resolve.
+namespace KorrespondenzLib.Helper { }
 namespace Objects { }
 namespace Vallalia.Anlag.Data { }
 namespace Vallalia.Anlag.Lib.Buchungen.Data { }
@@ -25,6 +26,8 @@ namespace Vallalia.Beratung.Tags { }
 namespace Vallalia.Beratung.Text { }
 namespace Vallalia.Beratung.UserControls { }
 namespace Vallalia.Beratung.Wrapper.Auswertungen.Tables { }
+namespace Vallalia.Beratung.Wrapper.LatSteuern { }
+namespace Vallalia.Beratung.Wrapper.Schuldzinsen { }
 namespace Vallalia.Bilanz.Data { }
 namespace Vallalia.Bilanz.ImportMT940 { }
 namespace Vallalia.BilanzLib.Objects { }

@@ -66,7 +66,7 @@ namespace Vallalia.Beratung.Editable
     [Category("Beratungsmanager")]
     [DisplayName("Mit gesp. Ausw.")]
     [Description("Bestimmt ob die letzten Benutzer bezogenen gespeicherten Daten der Tabelle mit geladen werden sollen.")]
-    [TypeConverter(typeof (JaNeinConverter))]
+    [TypeConverter(typeof (Vallalia.ComponentModel.JaNeinConverter))]
     [RefreshProperties(RefreshProperties.All)]
     public override bool ParaBoolean1
     {
