@@ -21,7 +21,6 @@ namespace Vallalia.Beratung
 	using Vallalia.Interfaces;
 	using Vallalia.Rechnungswesen.Buchen;
 	using DrariRia;
-	using DrariRia.ManagerPool;
     using Vallalia.Security;
 	using C1.C1Preview;
 	using C1.C1Preview.Export;
