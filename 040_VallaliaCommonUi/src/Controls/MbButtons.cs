@@ -16,6 +16,10 @@ namespace Vallalia.Common.Ui.Controls
         Cancel = 0x10,
         Yes = 0x20,
         No = 0x40,
-        YesNo = 0x60
+        YesNo = 0x60,
+        // guess: appended for 096 KostenstelleEditViewModel (buttons A, B, C with their own text)
+        BtnA = 0x80,
+        BtnB = 0x100,
+        BtnC = 0x200
     }
 }

@@ -47,7 +47,7 @@ namespace DrariRia.UI.Models
             {
                 switch (Type)
                 {
-                    case AnschriftEditType.__Unknow:
+                    case AnschriftEditType.Unknown:
                     case AnschriftEditType.Postfachanschrift:
                         return false;
                     default: return true;
@@ -62,7 +62,7 @@ namespace DrariRia.UI.Models
                 {
                     case AnschriftEditType.Wohnanschrift:
                     case AnschriftEditType.Zustellanschrift:
-                    case AnschriftEditType.__Unknow:
+                    case AnschriftEditType.Unknown:
                     case AnschriftEditType.Urlaubsanschrift:
                         return false;
                     default: return true;

@@ -193,7 +193,7 @@ namespace DrariRia.UI.ViewModels
                 }
                 catch (Exception ex)
                 {
-                    Trace.TraceError($"{nameof(PersonenkontenViewModel)}.{nameof(Searching)}: {ex.Formatted()}");
+                    Trace.TraceError($"{nameof(KontenSelectViewModel)}.{nameof(Searching)}: {ex.Formatted()}");
                     ShowMessageBox(ex);
                 }
             });

@@ -415,7 +415,7 @@ namespace DrariRia.UI.ViewModels
                         },
                         "Löschen des Stammsatzes",
                         MbButtons.BtnB, MbButtons.BtnB,
-                        MbIcons.Information);
+                        MbIcons.Info);
                   }
                   else
                   {

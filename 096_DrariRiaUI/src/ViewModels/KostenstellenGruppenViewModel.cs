@@ -293,7 +293,7 @@ namespace DrariRia.UI.ViewModels
                         {
                             // Only items of type KontoSearchResult are picked up here, so for any
                             // other result type the selection stays null.
-                            SelectedItem = PagingData.ItemsSource.OfType<Rechnungswesen.KontoSearchResult>().FirstOrDefault();
+                            SelectedItem = PagingData.ItemsSource.OfType<Vallalia.Rechnungswesen.KontoSearchResult>().FirstOrDefault();
                         }
                     }));
                 }

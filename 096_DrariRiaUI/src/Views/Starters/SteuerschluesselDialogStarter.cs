@@ -17,7 +17,7 @@ namespace DrariRia.UI.Views.Starters
         /// Loads only the tax keys matching archivKz, which by default means non-archived ones, and
         /// then opens the picker.
         /// </summary>
-        public static bool SelectSteuerschluessel(Window owner, SteuerschluesselSelectionModel selectedItem, out SteuerschluesselSelectionModel selection, ArchivKennzeichnen archivKz = ArchivKennzeichnen.NichtArchiv, bool allowNoneSelection = false)
+        public static bool SelectSteuerschluessel(Window owner, SteuerschluesselSelectionModel selectedItem, out SteuerschluesselSelectionModel selection, ArchivKennzeichnen archivKz = ArchivKennzeichnen.None, bool allowNoneSelection = false)
         {
             return SelectSteuerschluessel(owner.ToWin32Window(), selectedItem, out selection, archivKz, allowNoneSelection);
         }
@@ -27,7 +27,7 @@ namespace DrariRia.UI.Views.Starters
             return SelectSteuerschluessel(owner.ToWin32Window(), steuerschluessels, selectedItem, out selection, allowNoneSelection);
         }
 
-        public static bool SelectSteuerschluessel(System.Windows.Interop.IWin32Window owner, SteuerschluesselSelectionModel selectedItem, out SteuerschluesselSelectionModel selection, ArchivKennzeichnen archivKz = ArchivKennzeichnen.NichtArchiv, bool allowNoneSelection = false)
+        public static bool SelectSteuerschluessel(System.Windows.Interop.IWin32Window owner, SteuerschluesselSelectionModel selectedItem, out SteuerschluesselSelectionModel selection, ArchivKennzeichnen archivKz = ArchivKennzeichnen.None, bool allowNoneSelection = false)
         {
             IList<SteuerschluesselSelectionModel> steuerschluessels;
             using (var repo = DataFactoryRegistrar.ResolveRepository<ISteuerschluesselRepository>())
