@@ -13,6 +13,7 @@ namespace DrariRia
 	public class SepaMandat : BaseObject
 	{
 		private Bankverbindung _bankverbindung;
+		private long _bankverbindungId;
 		private string _mandatsReferenz;
 		private DateTime _datumSignatur;
 		private string _sequenceType;
@@ -36,6 +37,21 @@ namespace DrariRia
 					_bankverbindung = value;
 					Changed = true;
 					OnPropertyChanged(new PropertyChangedEventArgs("Bankverbindung"));
+				}
+			}
+		}
+
+		/// <summary>The id of the bank account; the set Bankverbindung's id when there is one.</summary>
+		public virtual long BankverbindungId
+		{
+			get { return _bankverbindung?.Id ?? _bankverbindungId; }
+			set
+			{
+				if (_bankverbindungId != value)
+				{
+					_bankverbindungId = value;
+					Changed = true;
+					OnPropertyChanged(new PropertyChangedEventArgs("BankverbindungId"));
 				}
 			}
 		}

@@ -10,6 +10,7 @@ using Vallalia.BusinessObjects;
 using Vallalia.BusinessObjects.Collections;
 using Vallalia.ComponentModel;
 using Vallalia.Properties;
+using Vallalia;
 
 #endregion
 
@@ -176,10 +177,10 @@ namespace DrariRia.Controls
             group.ImageMap = new Dictionary<Kontaktarten, Image>
             {
                 { Kontaktarten.Telefon, Resources.analog},
-                { Kontaktarten.Handy, Resources.cellphone},
+                { Kontaktarten.Mobil, Resources.cellphone},
                 { Kontaktarten.EMail, Resources.email},
                 { Kontaktarten.Fax, Resources.faxhs},
-                { Kontaktarten.Web, Resources.web}
+                { Kontaktarten.HomePage, Resources.web}
             };
         }
 

@@ -7,6 +7,7 @@ using C1.Win.C1FlexGrid;
 using Vallalia.Common;
 using Vallalia.Common.Controls;
 using Vallalia.ComponentModel;
+using Vallalia;
 
 namespace DrariRia.Design
 {

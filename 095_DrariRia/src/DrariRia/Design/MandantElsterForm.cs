@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Vallalia.Common;
 using Vallalia.Config;
 using DrariRia.Controls.Edit;
+using Vallalia;
 
 namespace DrariRia.Design
 {

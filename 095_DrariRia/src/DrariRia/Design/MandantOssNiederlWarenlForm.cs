@@ -13,6 +13,7 @@ using Vallalia.Rechnungswesen;
 using Vallalia.Security;
 using DrariRia.Controls.Edit;
 using Vallalia.Steuern;
+using Vallalia;
 
 namespace DrariRia.Design
 {

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using Vallalia.BusinessObjects.Stammdaten;
 using Vallalia.Data;
 using Vallalia.UI;
+using Vallalia;
 
 namespace DrariRia.Controls.Edit
 {
