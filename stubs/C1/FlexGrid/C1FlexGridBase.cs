@@ -53,7 +53,7 @@ namespace C1.Win.C1FlexGrid
             Cols.Fixed = 1;
             Rows.Count = 1;
             Cols.Count = 1;
-            SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.Selectable, true);
+            SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.Selectable | ControlStyles.SupportsTransparentBackColor, true);
         }
 
         public RowCollection Rows { get; }
