@@ -40,8 +40,8 @@ namespace DrariRia.Import {
         /// in _steuer. Null means no such entry exists, while "" means an entry exists without a
         /// number.
         /// </summary>
-        public string Steuernummer { get { if (_steuer == null) { foreach (var st in _np.Steuerpflichten) { if (!st.Eigenschaft.Geloescht && !st.Eigenschaft.Geloescht && st.Eigenschaft.Steuerart == Vallalia.Steuerarten.EinkommensteuerVeranlagung) { _steuer = st; } } } if (_steuer == null) { return null; }  return _steuer.Eigenschaft.StNr ?? ""; } }
-		public string Finanzamt { get { if (_steuer == null) { foreach (var st in _np.Steuerpflichten) { if (!st.Eigenschaft.Geloescht && !st.Eigenschaft.Geloescht && st.Eigenschaft.Steuerart == Vallalia.Steuerarten.EinkommensteuerVeranlagung) { _steuer = st; } } } if (_steuer == null) { return null; }  return _steuer.Eigenschaft.FA?.Name ??  ""; } }
+        public string Steuernummer { get { if (_steuer == null) { foreach (var st in _np.Steuerpflichten) { if (!st.Eigenschaft.Geloescht && !st.Eigenschaft.Geloescht && st.Eigenschaft.Steuerart == Vallalia.Steuerarten.Einkommensteuer) { _steuer = st; } } } if (_steuer == null) { return null; }  return _steuer.Eigenschaft.StNr ?? ""; } }
+		public string Finanzamt { get { if (_steuer == null) { foreach (var st in _np.Steuerpflichten) { if (!st.Eigenschaft.Geloescht && !st.Eigenschaft.Geloescht && st.Eigenschaft.Steuerart == Vallalia.Steuerarten.Einkommensteuer) { _steuer = st; } } } if (_steuer == null) { return null; }  return _steuer.Eigenschaft.FA?.Name ??  ""; } }
 		public string Wohnanschrift { get { return _np.AnschriftWohnort.Eigenschaft.ToString(); } }
     }
 }
