@@ -115,7 +115,7 @@ namespace DrariRia.UI.Models
                 }
 
                 if (MessageBoxResult.Yes !=
-                    Common.Ui.Utils.Notifications.MessageBoxHandler.ConfirmMessage(
+                    Vallalia.Common.Ui.Utils.Notifications.MessageBoxHandler.ConfirmMessage(
                         "Soll der aktuell aktive Zeitraum tatsächlich gelöscht werden?",
                         "Löschen von Zeitraumsdaten"))
                 {
