@@ -45,15 +45,15 @@ namespace Vallalia.Common
 					}
 				case -2:
 					{
-						throw new VallaliaLicenseException(VallaliaLizenzEnum.HMDLIZENZ_NONE, "Lizenzdatei ist leer.");
+						throw new VallaliaLicenseException(VallaliaLizenzEnum.KeineLizenzdatei, "Lizenzdatei ist leer.");
 					}
 				case -3:
 					{
-						throw new VallaliaLicenseException(VallaliaLizenzEnum.HMDLIZENZ_NONE, "Lizenzdatei ist defekt.");
+						throw new VallaliaLicenseException(VallaliaLizenzEnum.KeineLizenzdatei, "Lizenzdatei ist defekt.");
 					}
 				case -4:
 					{
-						throw new VallaliaLicenseException(VallaliaLizenzEnum.HMDLIZENZ_UNKNOWN, "Unbekannter Fehler.");
+						throw new VallaliaLicenseException(VallaliaLizenzEnum.UnknownError, "Unbekannter Fehler.");
 					}
 				default:
 					{

@@ -199,19 +199,19 @@ namespace Vallalia.Common
                 // The inner exception of a failed type initialiser carries the real cause, so it
                 // is passed on in preference to the wrapper.
                 if (tie.InnerException != null)
-                    throw new VallaliaLicenseException(VallaliaLizenzEnum.UnexpectedError, 
+                    throw new VallaliaLicenseException(VallaliaLizenzEnum.UnknownError, 
                         tie.InnerException, tie.InnerException.Message);
-                else throw new VallaliaLicenseException(VallaliaLizenzEnum.UnexpectedError, tie, tie.Message);
+                else throw new VallaliaLicenseException(VallaliaLizenzEnum.UnknownError, tie, tie.Message);
             }
             catch (COMException com)
             {
                 // This COM error code is read as an incomplete local installation; every other COM
                 // error keeps its own message.
                 if (com.ErrorCode == -2147221164)
-                    throw new VallaliaLicenseException(VallaliaLizenzEnum.UnexpectedError,
+                    throw new VallaliaLicenseException(VallaliaLizenzEnum.UnknownError,
                      "Die lokale Installation ist unvollständig.");
                      
-                throw new VallaliaLicenseException(VallaliaLizenzEnum.UnexpectedError, com, com.Message);
+                throw new VallaliaLicenseException(VallaliaLizenzEnum.UnknownError, com, com.Message);
             }
 
             try
@@ -225,7 +225,7 @@ namespace Vallalia.Common
                 {
                     case 1:
                     case 2: break;
-                    default: throw new VallaliaLicenseException(VallaliaLizenzEnum.NoLic, "Unbekannte Lizenzdatei.");
+                    default: throw new VallaliaLicenseException(VallaliaLizenzEnum.KeineLizenzdatei, "Unbekannte Lizenzdatei.");
                 }
 
                 int lizenzart = BitConverter.ToInt16(data, 7);
@@ -242,13 +242,13 @@ namespace Vallalia.Common
                     case 3: throw new NotSupportedException("In einer Mandantenlizenz gibt es keine Anzahl Arbeitsplätze.");
 
                     default:
-                        throw new VallaliaLicenseException(VallaliaLizenzEnum.NoLic, "Unbekannte Lizenzart.");
+                        throw new VallaliaLicenseException(VallaliaLizenzEnum.KeineLizenzdatei, "Unbekannte Lizenzart.");
                 }
 
                 short anzLn = BitConverter.ToInt16(data, 25);
                 if (anzLn < 1)
                 {
-                    throw new VallaliaLicenseException(VallaliaLizenzEnum.NoLic, "Keine Lizenznehmer in der Lizenzdatei.");
+                    throw new VallaliaLicenseException(VallaliaLizenzEnum.KeineLizenzInLizenzdatei, "Keine Lizenznehmer in der Lizenzdatei.");
                 }
                 // The licensee list starts at offset 27, directly after its 16-bit count at offset
                 // 25. Each entry is a 16-bit length followed by that many bytes, so pos moves by
@@ -259,7 +259,7 @@ namespace Vallalia.Common
                     int lnLen = BitConverter.ToInt16(data, pos);
                     if (lnLen < 1)
                     {
-                        throw new VallaliaLicenseException(VallaliaLizenzEnum.NoLic, "Ungültiger Lizenznehmer in der Lizenzdatei.");
+                        throw new VallaliaLicenseException(VallaliaLizenzEnum.KeineLizenzdatei, "Ungültiger Lizenznehmer in der Lizenzdatei.");
                     }
 
                     // An entry length below 1 is rejected above, so pos always moves forward and
@@ -302,7 +302,7 @@ namespace Vallalia.Common
             }
             catch (ArgumentOutOfRangeException)
             {
-                throw new VallaliaLicenseException(VallaliaLizenzEnum.NoLic, "Die Lizenzdatei ist defekt.");
+                throw new VallaliaLicenseException(VallaliaLizenzEnum.KeineLizenzdatei, "Die Lizenzdatei ist defekt.");
             }
             catch (VallaliaLicenseException)
             {
@@ -408,7 +408,7 @@ namespace Vallalia.Common
             if (Mandantennummer != 0) return false;
 
             Lizenzarten lizenzArt = GetLizenzArt(appLw);
-            return lizenzArt == Lizenzarten.Einzellizenz;
+            return lizenzArt == Lizenzarten.ETL;
         }
 
         /// <summary>
@@ -460,7 +460,7 @@ namespace Vallalia.Common
                         laufwerk, programmNr, unterprogrammNr);
                     VallaliaLicenseException exc = VallaliaLicenseException.TranslateErrorCode(lizenz);
                     if (exc != null) throw exc;
-                    return (lizenz == VallaliaLizenzEnum.Ok);
+                    return (lizenz == VallaliaLizenzEnum.LizenzInOrdnung);
                 }
             }
             catch (VallaliaLicenseException)
@@ -481,7 +481,7 @@ namespace Vallalia.Common
         /// <returns><c>True</c>, wenn eine gültige Lizenz vorliegt.</returns>
         public static bool LizenzOk(VallaliaLizenzKey lizenzKey, string wmDrive)
         {
-            return CheckLizenz(lizenzKey, wmDrive) == VallaliaLizenzEnum.Ok;
+            return CheckLizenz(lizenzKey, wmDrive) == VallaliaLizenzEnum.LizenzInOrdnung;
         }
 
         /// <summary>
@@ -586,7 +586,7 @@ namespace Vallalia.Common
                 lizenzArt = VallaliaLizenzEnum.Other;
             }
 
-            if (lizenzArt != VallaliaLizenzEnum.Ok || lizEx != null)
+            if (lizenzArt != VallaliaLizenzEnum.LizenzInOrdnung || lizEx != null)
             {
                 using (LizenzMessageForm lizenzForm = new LizenzMessageForm(
                     laufwerk, key, lizenzArt, lizEx, false))
@@ -938,7 +938,7 @@ namespace Vallalia.Common
 
             try
             {
-                using (VallaliaDbConnection org = new VallaliaDbConnection(wmDrive, VallaliaDbTypEnum.WINSCHEMA, true))
+                using (VallaliaDbConnection org = new VallaliaDbConnection(wmDrive, VallaliaDbTypEnum.Org, true))
                 {
                     LoginMandant(org, mandantennummer, activate);
                 }
@@ -957,7 +957,7 @@ namespace Vallalia.Common
             }
             catch (Exception exc)
             {
-                throw new VallaliaLicenseException(VallaliaLizenzEnum.UnexpectedError, exc,
+                throw new VallaliaLicenseException(VallaliaLizenzEnum.UnknownError, exc,
                     string.Format(
                     "Die ASP-Lizenz des Mandanten Nummer {0} konnte nicht eingelesen werden.", mandantennummer));
             }
@@ -1001,7 +1001,7 @@ namespace Vallalia.Common
                         // the client. A missing row throws ArgumentException instead, which the
                         // callers pass through unchanged.
                         int lizenzart = VallaliaSQLValues.GetInt(reader, 0);
-                        if (lizenzart == 0) throw new VallaliaLicenseException(VallaliaLizenzEnum.NoLic,
+                        if (lizenzart == 0) throw new VallaliaLicenseException(VallaliaLizenzEnum.KeineLizenz,
                             string.Format("Dem Mandanten Nummer {0} wurde keine ASP-Lizenz zugeordnet.",
                             mandantennummer));
 
@@ -1021,7 +1021,7 @@ namespace Vallalia.Common
             }
             catch (Exception exc)
             {
-                throw new VallaliaLicenseException(VallaliaLizenzEnum.UnexpectedError, exc,
+                throw new VallaliaLicenseException(VallaliaLizenzEnum.UnknownError, exc,
                     string.Format(
                     "Die ASP-Lizenz des Mandanten Nummer {0} konnte nicht eingelesen werden.", mandantennummer));
             }
@@ -1044,7 +1044,7 @@ namespace Vallalia.Common
             }
             catch (Exception exc)
             {
-                throw new VallaliaLicenseException(VallaliaLizenzEnum.UnexpectedError, exc,
+                throw new VallaliaLicenseException(VallaliaLizenzEnum.UnknownError, exc,
                     "Lizenzdaten konnten nicht gespeichert werden.");
             }
 
@@ -1240,7 +1240,7 @@ namespace Vallalia.Common
                 {
                     if (origMandant != 0) SetMandantennummer(0, true);
 
-                    return CheckLizenz(lizenzKey, wmDrive) == VallaliaLizenzEnum.Ok;
+                    return CheckLizenz(lizenzKey, wmDrive) == VallaliaLizenzEnum.LizenzInOrdnung;
                 }
                 finally
                 {
@@ -1351,7 +1351,7 @@ namespace Vallalia.Common
                    VallaliaLizenzKey.GlobalMandPwCheck.Programm,
                    VallaliaLizenzKey.GlobalMandPwCheck.Unterprogramm);
 
-                return status == (short)Vallalia.Common.VallaliaLizenzEnum.Ok;
+                return status == (short)Vallalia.Common.VallaliaLizenzEnum.LizenzInOrdnung;
             }
         }
 
@@ -1439,7 +1439,7 @@ namespace Vallalia.Common
                     message = Vallalia.Common.Properties.Resources.NoPflege;
                     break;
 
-                case VallaliaLizenzEnum.Ok:
+                case VallaliaLizenzEnum.LizenzInOrdnung:
                     return true;
 
                 default:
@@ -1462,7 +1462,7 @@ namespace Vallalia.Common
         /// <returns><c>True</c>, wenn der Pflegevertrag gültig ist.</returns>
         public static bool CheckPflege(string laufwerk, VallaliaLizenzKey lizenzKey)
         {
-            return CheckPflege(lizenzKey, laufwerk) == VallaliaLizenzEnum.Ok;
+            return CheckPflege(lizenzKey, laufwerk) == VallaliaLizenzEnum.LizenzInOrdnung;
         }
 
         private static VallaliaLizenzEnum CheckPflege(VallaliaLizenzKey lizenzKey, string laufwerk)

@@ -95,6 +95,12 @@ namespace Vallalia.Common
         /// Gesuchte Unterlizenz nicht vorhanden.
         /// </summary>
         [Description("Gesuchte Unterlizenz nicht vorhanden.")]
-        UnterlizenzExistiertNicht = -6
+        UnterlizenzExistiertNicht = -6,
+
+        // guess: appended for VallaliaLizenz (Status, wenn Lizenznehmer, Kundennummer oder Lizenzart nicht ermittelt werden konnten)
+        Other = 1026,
+
+        // guess: appended for VallaliaLizenz (CheckPflegeUI: fehlender Pflegevertrag; welchen Wert die native Prüfung dafür liefert, zeigt der Code nicht)
+        NoInfo = 1027
     }
 }

@@ -206,6 +206,12 @@ namespace Vallalia.Common.Properties {
                 return ((System.Drawing.Icon)(obj));
             }
         }
+        internal static string NoPflege {
+            get {
+                return ResourceManager.GetString("NoPflege", resourceCulture);
+            }
+        }
+        
         internal static System.Drawing.Bitmap Attachment {
             get {
                 object obj = ResourceManager.GetObject("Attachment", resourceCulture);
