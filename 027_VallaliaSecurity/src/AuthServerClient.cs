@@ -51,7 +51,7 @@ namespace Vallalia.Security
 
 				// The first lookup in client mode fetches the current account from the server, so
 				// a freshly created client already knows who is signed in.
-				if (!agent.firstConnectDone && AuthContext.Mode == AuthenticationMode.Client) agent.QueryLoggedInUser();
+				if (!agent.firstConnectDone && AuthContext.Mode == AuthenticationMode.ClassicSachbearbeiter) agent.QueryLoggedInUser();
 				return agent;
 			}
 		}
@@ -156,7 +156,7 @@ namespace Vallalia.Security
 				// The authenticated user is only pushed into AuthContext when it differs from the
 				// one already stored for this drive, compared by reference.
 				if (this.loggedInAccount != AuthContext.GetAuthenticatedUser(laufwerk, false))
-					AuthContext.SetAuthenticatedUser(AuthenticationMode.Client, laufwerk, firmaId, this.loggedInAccount);
+					AuthContext.SetAuthenticatedUser(AuthenticationMode.ClassicSachbearbeiter, laufwerk, firmaId, this.loggedInAccount);
 				this.firstConnectDone = true;
 
 				return loggedInAccount;
@@ -258,7 +258,7 @@ namespace Vallalia.Security
 				if (account != null)
 				{
 					this.loggedInAccount = account;
-					AuthContext.SetAuthenticatedUser(AuthenticationMode.Client, laufwerk, stdFirma, account);
+					AuthContext.SetAuthenticatedUser(AuthenticationMode.ClassicSachbearbeiter, laufwerk, stdFirma, account);
 					// Raised synchronously on the calling thread while syncRoot is held; handlers
 					// that wait on another thread calling into this class would deadlock.
 					OnLoggedInUserChanged(new UserChangedEventArgs(laufwerk, stdFirma, account), false);
@@ -295,7 +295,7 @@ namespace Vallalia.Security
 				if (account != null)
 				{
 					this.loggedInAccount = account;
-					AuthContext.SetAuthenticatedUser(AuthenticationMode.Client, laufwerk, stdFirma, account);
+					AuthContext.SetAuthenticatedUser(AuthenticationMode.ClassicSachbearbeiter, laufwerk, stdFirma, account);
 				}
 
 				return account;
@@ -327,7 +327,7 @@ namespace Vallalia.Security
 					this.loggedInAccount = account;
 					// The fallback account has no standard Firma, so -1 is stored as the Firma ID,
 					// the same value used after logout.
-					AuthContext.SetAuthenticatedUser(AuthenticationMode.Client, laufwerk, -1, account);
+					AuthContext.SetAuthenticatedUser(AuthenticationMode.ClassicSachbearbeiter, laufwerk, -1, account);
 				}
 
 				return account != null;
@@ -473,7 +473,7 @@ namespace Vallalia.Security
 				this.loggedInAccount = null;
 				// The local state is cleared only after the server call returned; if both attempts
 				// throw, the client keeps its account.
-				AuthContext.SetAuthenticatedUser(AuthenticationMode.Client, laufwerk, -1, null);
+				AuthContext.SetAuthenticatedUser(AuthenticationMode.ClassicSachbearbeiter, laufwerk, -1, null);
 			}
 		}
 
@@ -522,7 +522,7 @@ namespace Vallalia.Security
 				sb, userGroups.ToArray(), ua.ProtectedMandanten)
 				{LoginStatus = currentAccount.LoginStatus};
 
-			AuthContext.SetAuthenticatedUser(AuthenticationMode.Client, this.Laufwerk, firmaId, account);
+			AuthContext.SetAuthenticatedUser(AuthenticationMode.ClassicSachbearbeiter, this.Laufwerk, firmaId, account);
 		}
 
 		#region Event handling
@@ -552,7 +552,7 @@ namespace Vallalia.Security
 		private void LoggedInChangedCallback(UserChangedEventArgs e)
 		{
 			this.loggedInAccount = e.Account;
-			AuthContext.SetAuthenticatedUser(AuthenticationMode.Client, this.laufwerk, e.StandardFirmaId, this.loggedInAccount);
+			AuthContext.SetAuthenticatedUser(AuthenticationMode.ClassicSachbearbeiter, this.laufwerk, e.StandardFirmaId, this.loggedInAccount);
 			OnLoggedInUserChanged(e, true);
 		}
 

@@ -19,12 +19,16 @@ namespace Vallalia.Security
 		private readonly Label errorLabel;
 
 		internal ChangePasswordForm(string wmDrive, int bereichNr, ProgAuthKey key)
+			: this("Kennwort ändern: " + key.ProgramName)
 		{
 			this.wmDrive = wmDrive;
 			this.bereichNr = bereichNr;
 			this.key = key;
+		}
 
-			Text = "Kennwort ändern: " + key.ProgramName;
+		private ChangePasswordForm(string title)
+		{
+			Text = title;
 			FormBorderStyle = FormBorderStyle.FixedDialog;
 			MaximizeBox = false;
 			MinimizeBox = false;

@@ -5,7 +5,7 @@ namespace Vallalia.Security
     /// </summary>
     public sealed class PostbuchPrivilege : Privilege
     {
-        private PostbuchPrivilege(PostbuchPrivilege parent, PrivilegeIDs id, string bezeichnung,
+        private PostbuchPrivilege(PostbuchPrivilege parent, PrivilegeId id, string bezeichnung,
             string beschreibung)
             : base(parent, id, bezeichnung, beschreibung)
         {
@@ -14,12 +14,18 @@ namespace Vallalia.Security
         /// <summary>
         /// True here, so FormatAccessDeniedMessage fills the area number into the denied text.
         /// </summary>
-        internal override bool SupportsBereichNr
+        public override bool SupportsBereichNr
         {
             get { return true; }
         }
 
-        internal override bool SupportsMandantNr
+        // Wie KanzleiPrivilege: je Firma, kein Objekt (früher SupportsMandantNr false).
+        public override bool SupportsFirmaId
+        {
+            get { return true; }
+        }
+
+        public override bool SupportsObjectId
         {
             get { return false; }
         }
@@ -29,40 +35,40 @@ namespace Vallalia.Security
         /// through an attachment-open permission.
         /// </summary>
         public static readonly PostbuchPrivilege Start =
-            new PostbuchPrivilege(null, PrivilegeIDs.StartPostbuch,
+            new PostbuchPrivilege(null, PrivilegeId.StartPostbuch,
             "Postbuch öffnen", "Gibt an, ob ein Benutzer überhaupt das Postbuch verwenden darf. " +
             "Bestimmt auch, ob ein Benutzer in der Liste der Anhänge Postbuch-Anhänge aufgelistet " +
             "bekommt. Ob er sie auch öffnen kann, ist weiter unten geregelt.");
 
         public static readonly PostbuchPrivilege CreateVorlEingang =
-            new PostbuchPrivilege(Start, PrivilegeIDs.CreateVPbEingang, "Vorläufige Posteingänge erstellen",
+            new PostbuchPrivilege(Start, PrivilegeId.CreateVPbEingang, "Vorläufige Posteingänge erstellen",
             "Gibt an, ob ein Benutzer neue vorläufige Posteingänge erstellen darf.");
 
         public static readonly PostbuchPrivilege CreateVorlAusgang =
-            new PostbuchPrivilege(Start, PrivilegeIDs.CreateVPbAusgang, "Vorläufige Postausgänge erstellen",
+            new PostbuchPrivilege(Start, PrivilegeId.CreateVPbAusgang, "Vorläufige Postausgänge erstellen",
             "Gibt an, ob ein Benutzer neue vorläufige Postausgänge erstellen darf.");
 
         public static readonly PostbuchPrivilege EditVorlEingang =
-            new PostbuchPrivilege(Start, PrivilegeIDs.EditVPbEingang, "Vorläufige Posteingänge verändern",
+            new PostbuchPrivilege(Start, PrivilegeId.EditVPbEingang, "Vorläufige Posteingänge verändern",
             "Gibt an, ob ein Benutzer bestehende vorläufige Posteingänge ändern darf.");
 
         public static readonly PostbuchPrivilege EditVorlAusgang =
-            new PostbuchPrivilege(Start, PrivilegeIDs.EditVPbAusgang, "Vorläufige Postausgänge verändern",
+            new PostbuchPrivilege(Start, PrivilegeId.EditVPbAusgang, "Vorläufige Postausgänge verändern",
             "Gibt an, ob ein Benutzer bestehende vorläufige Postausgänge ändern darf.");
 
         public static readonly PostbuchPrivilege DeleteVorlEingang =
-            new PostbuchPrivilege(Start, PrivilegeIDs.DeleteVPbEingang, "Vorläufige Posteingänge löschen",
+            new PostbuchPrivilege(Start, PrivilegeId.DeleteVPbEingang, "Vorläufige Posteingänge löschen",
             "Gibt an, ob ein Benutzer bestehende vorläufige Postausgänge löschen darf.");
 
         public static readonly PostbuchPrivilege DeleteVorlAusgang =
-            new PostbuchPrivilege(Start, PrivilegeIDs.DeleteVPbAusgang, "Vorläufige Postausgänge löschen",
+            new PostbuchPrivilege(Start, PrivilegeId.DeleteVPbAusgang, "Vorläufige Postausgänge löschen",
             "Gibt an, ob ein Benutzer bestehende vorläufige Postausgänge löschen darf.");
 
         /// <summary>
         /// Parent of the edit and delete attachment permissions for provisional entries.
         /// </summary>
         public static readonly PostbuchPrivilege OpenVorlAnhang =
-            new PostbuchPrivilege(Start, PrivilegeIDs.OpenVPbAnhang, "Vorläufige Postbuchanhänge öffnen",
+            new PostbuchPrivilege(Start, PrivilegeId.OpenVPbAnhang, "Vorläufige Postbuchanhänge öffnen",
             "Gibt an, ob ein Benutzer die Anhänge von vorläufigen Postbucheinträgen öffnen darf.");
 
         /// <summary>
@@ -70,27 +76,27 @@ namespace Vallalia.Security
         /// attachments beneath opening them.
         /// </summary>
         public static readonly PostbuchPrivilege EditVorlAnhang =
-            new PostbuchPrivilege(OpenVorlAnhang, PrivilegeIDs.EditVPbAnhang, "Vorläufige Postbuchanhänge ändern",
+            new PostbuchPrivilege(OpenVorlAnhang, PrivilegeId.EditVPbAnhang, "Vorläufige Postbuchanhänge ändern",
             "Gibt an, ob ein Benutzer die Anhänge von vorläufigen Postbucheinträgen ändern darf.");
 
         public static readonly PostbuchPrivilege DeleteVorlAnhang =
-            new PostbuchPrivilege(OpenVorlAnhang, PrivilegeIDs.DeleteVPbAnhang, "Vorläufige Postbuchanhänge löschen",
+            new PostbuchPrivilege(OpenVorlAnhang, PrivilegeId.DeleteVPbAnhang, "Vorläufige Postbuchanhänge löschen",
             "Gibt an, ob ein Benutzer die Anhänge von vorläufigen Postbucheinträgen löschen darf.");
 
         public static readonly PostbuchPrivilege CreateExternEingang =
-            new PostbuchPrivilege(Start, PrivilegeIDs.CreateEPbEingang, "Externe Posteingänge erstellen",
+            new PostbuchPrivilege(Start, PrivilegeId.CreateEPbEingang, "Externe Posteingänge erstellen",
             "Gibt an, ob ein Benutzer neue externe Posteingänge erstellen darf.");
 
         public static readonly PostbuchPrivilege CreateExternAusgang =
-            new PostbuchPrivilege(Start, PrivilegeIDs.CreateEPbAusgang, "Externe Postausgänge erstellen",
+            new PostbuchPrivilege(Start, PrivilegeId.CreateEPbAusgang, "Externe Postausgänge erstellen",
             "Gibt an, ob ein Benutzer neue externe Postausgänge erstellen darf.");
 
         public static readonly PostbuchPrivilege EditExternEingang =
-            new PostbuchPrivilege(Start, PrivilegeIDs.EditEPbEingang, "Externe Posteingänge verändern",
+            new PostbuchPrivilege(Start, PrivilegeId.EditEPbEingang, "Externe Posteingänge verändern",
             "Gibt an, ob ein Benutzer bestehende externe Posteingänge ändern darf.");
 
         public static readonly PostbuchPrivilege EditExternAusgang =
-            new PostbuchPrivilege(Start, PrivilegeIDs.EditEPbAusgang, "Externe Postausgänge verändern",
+            new PostbuchPrivilege(Start, PrivilegeId.EditEPbAusgang, "Externe Postausgänge verändern",
             "Gibt an, ob ein Benutzer bestehende externe Postausgänge ändern darf.");
 
         /// <summary>
@@ -98,11 +104,11 @@ namespace Vallalia.Security
         /// shown to users comes from the strings.
         /// </summary>
         public static readonly PostbuchPrivilege StornoExternEingang =
-            new PostbuchPrivilege(Start, PrivilegeIDs.StornoEPbEingang, "Externe Posteingänge löschen",
+            new PostbuchPrivilege(Start, PrivilegeId.StornoEPbEingang, "Externe Posteingänge löschen",
             "Gibt an, ob ein Benutzer bestehende externe Posteingänge löschen darf.");
 
         public static readonly PostbuchPrivilege StornoExternAusgang =
-            new PostbuchPrivilege(Start, PrivilegeIDs.StornoEPbAusgang, "Externe Postausgänge löschen",
+            new PostbuchPrivilege(Start, PrivilegeId.StornoEPbAusgang, "Externe Postausgänge löschen",
             "Gibt an, ob ein Benutzer bestehende externe Postausgänge löschen darf.");
 
         /// <summary>
@@ -110,46 +116,46 @@ namespace Vallalia.Security
         /// permission for attachments, with no edit or delete children.
         /// </summary>
         public static readonly PostbuchPrivilege OpenExternAnhang =
-            new PostbuchPrivilege(Start, PrivilegeIDs.OpenEPbAnhang, "Externe Postbuchanhänge öffnen",
+            new PostbuchPrivilege(Start, PrivilegeId.OpenEPbAnhang, "Externe Postbuchanhänge öffnen",
             "Gibt an, ob ein Benutzer die Anhänge von externen Postbucheinträgen öffnen darf.");
 
         public static readonly PostbuchPrivilege CreateInternEingang =
-            new PostbuchPrivilege(Start, PrivilegeIDs.CreateIPbEingang, "Interne Posteingänge erstellen",
+            new PostbuchPrivilege(Start, PrivilegeId.CreateIPbEingang, "Interne Posteingänge erstellen",
             "Gibt an, ob ein Benutzer neue interne Posteingänge erstellen darf.");
 
         public static readonly PostbuchPrivilege CreateInternAusgang =
-            new PostbuchPrivilege(Start, PrivilegeIDs.CreateIPbAusgang, "Interne Postausgänge erstellen",
+            new PostbuchPrivilege(Start, PrivilegeId.CreateIPbAusgang, "Interne Postausgänge erstellen",
             "Gibt an, ob ein Benutzer neue interne Postausgänge erstellen darf.");
 
         public static readonly PostbuchPrivilege EditInternEingang =
-            new PostbuchPrivilege(Start, PrivilegeIDs.EditIPbEingang, "Interne Posteingänge verändern",
+            new PostbuchPrivilege(Start, PrivilegeId.EditIPbEingang, "Interne Posteingänge verändern",
             "Gibt an, ob ein Benutzer bestehende interne Posteingänge ändern darf.");
 
         public static readonly PostbuchPrivilege EditInternAusgang =
-            new PostbuchPrivilege(Start, PrivilegeIDs.EditIPbAusgang, "Interne Postausgänge verändern",
+            new PostbuchPrivilege(Start, PrivilegeId.EditIPbAusgang, "Interne Postausgänge verändern",
             "Gibt an, ob ein Benutzer bestehende interne Postausgänge ändern darf.");
 
         public static readonly PostbuchPrivilege DeleteInternEingang =
-            new PostbuchPrivilege(Start, PrivilegeIDs.DeleteIPbEingang, "Interne Posteingänge löschen",
+            new PostbuchPrivilege(Start, PrivilegeId.DeleteIPbEingang, "Interne Posteingänge löschen",
             "Gibt an, ob ein Benutzer bestehende interne Posteingänge löschen darf.");
 
         public static readonly PostbuchPrivilege DeleteInternAusgang =
-            new PostbuchPrivilege(Start, PrivilegeIDs.DeleteIPbAusgang, "Interne Postausgänge löschen",
+            new PostbuchPrivilege(Start, PrivilegeId.DeleteIPbAusgang, "Interne Postausgänge löschen",
             "Gibt an, ob ein Benutzer bestehende interne Postausgänge löschen darf.");
 
         public static readonly PostbuchPrivilege OpenInternAnhang =
-            new PostbuchPrivilege(Start, PrivilegeIDs.OpenIPbAnhang, "Interne Postbuchanhänge öffnen",
+            new PostbuchPrivilege(Start, PrivilegeId.OpenIPbAnhang, "Interne Postbuchanhänge öffnen",
             "Gibt an, ob ein Benutzer die Anhänge von internen Postbucheinträgen öffnen darf.");
 
         /// <summary>
         /// Nested under OpenInternAnhang, the same arrangement as EditVorlAnhang.
         /// </summary>
         public static readonly PostbuchPrivilege EditInternAnhang =
-            new PostbuchPrivilege(OpenInternAnhang, PrivilegeIDs.EditIPbAnhang, "Interne Postbuchanhänge ändern",
+            new PostbuchPrivilege(OpenInternAnhang, PrivilegeId.EditIPbAnhang, "Interne Postbuchanhänge ändern",
             "Gibt an, ob ein Benutzer die Anhänge von internen Postbucheinträgen ändern darf.");
 
         public static readonly PostbuchPrivilege DeleteInternAnhang =
-            new PostbuchPrivilege(OpenInternAnhang, PrivilegeIDs.DeleteIPbAnhang, "Interne Postbuchanhänge löschen",
+            new PostbuchPrivilege(OpenInternAnhang, PrivilegeId.DeleteIPbAnhang, "Interne Postbuchanhänge löschen",
             "Gibt an, ob ein Benutzer die Anhänge von internen Postbucheinträgen löschen darf.");
 
         /// <summary>

@@ -50,7 +50,7 @@ namespace Vallalia.Security
 
     Boolean IUserAgentCom.CheckPermission(PrivilegeIDs PrivilegeId, Int32 BereichNr, Int32 Mandant, Boolean ShowAccessDenied, Int32 OwnerHWnd)
     {
-      var priv = Privilege.GetKnownPrivilege(PrivilegeId);
+      var priv = Privilege.GetKnownPrivilege((global::Vallalia.Security.PrivilegeId)PrivilegeId);
       if (priv == null)
       {
         Trace.TraceWarning("Die zu prüfende Berechtigung {0} ist unbekannt und wird daher erteilt.", PrivilegeId);
@@ -76,7 +76,7 @@ namespace Vallalia.Security
             UserAgent.ShowAccessDenied(FindAppWindow(VbWindow.FromHWnd(OwnerHWnd)));
           return false;
         }
-        if (acc.LoginStatus == PSQLStatus.ServerNotConfigured)
+        if (acc.LoginStatus == PSQLStatus.Unconfigured)
         {
           Trace.TraceWarning("Die Berechtigung {0} wurde erteilt, weil kein PSQL-Server konfiguriert ist.", priv.Bezeichnung, Mandant);
           return true;
@@ -105,7 +105,7 @@ namespace Vallalia.Security
       if (acc == null)
         throw new AccessDeniedException();
 
-      if (acc.LoginStatus == PSQLStatus.ServerNotConfigured)
+      if (acc.LoginStatus == PSQLStatus.Unconfigured)
         return 0;
       return FindMandantId(mandantennummer);
     }
@@ -184,7 +184,7 @@ namespace Vallalia.Security
         if (instances == null)
         {
           instances = new Dictionary<string, UserAgent>(StringComparer.OrdinalIgnoreCase);
-          AuthContext.Mode = AuthenticationMode.External;
+          AuthContext.Mode = AuthenticationMode.ClassicSachbearbeiter;
           AuthContext.RegisterAuthCallback(DoAuth);
         }
 
@@ -231,7 +231,7 @@ namespace Vallalia.Security
 
     static bool DoAuth(string laufwerk, AuthenticationMode mode)
     {
-      if (mode != AuthenticationMode.External) return false;
+      if (mode != AuthenticationMode.ClassicSachbearbeiter) return false;
       lock (syncRoot)
       {
         if (authenticating) return false;
@@ -537,7 +537,7 @@ namespace Vallalia.Security
         account = client.LoggedInUser;
         if (account != null)
         {
-          AuthContext.SetAuthenticatedUser(AuthenticationMode.External, laufwerk, AuthContext.GetStandardFirmaId(laufwerk), account);
+          AuthContext.SetAuthenticatedUser(AuthenticationMode.ClassicSachbearbeiter, laufwerk, AuthContext.GetStandardFirmaId(laufwerk), account);
           return true;
         }
         if (client.EnterFallbackMode())

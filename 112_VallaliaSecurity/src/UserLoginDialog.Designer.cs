@@ -163,7 +163,7 @@ namespace Vallalia.Security
             // 
             // bindingSource
             // 
-            this.bindingSource.DataSource = typeof(Vallalia.BusinessObjects.IAccessSachbearbeiter);
+            this.bindingSource.DataSource = typeof(Vallalia.Security.IAccessSachbearbeiter);
             // 
             // UserLoginDialog
             // 
