@@ -7,7 +7,6 @@ using Vallalia.Common;
 using Vallalia.Photosatz.UI.Media;
 using Vallalia.Security.ASP;
 using DrariRia;
-using Vallalia.System.Subsystems;
 
 namespace Vallalia.Security
 {
@@ -86,7 +85,7 @@ namespace Vallalia.Security
     {
       return Name;
     }
-    public PSQLStatus LoginStatus { get { return PSQLStatus.RTErr_LoginOK; } }
+    public PSQLStatus LoginStatus { get { return PSQLStatus.Ok; } }
 
     Firma activeFirma;
     public Firma ActiveFirma { get { return activeFirma; } internal set { activeFirma = value; } }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Vallalia.Data;
 using Vallalia.Diagnostics;
+using Vallalia.Security.Diagnostics;
 using DrariRia;
 using System.Security.Principal;
 using System.ComponentModel;
@@ -24,7 +25,7 @@ namespace Vallalia.Security {
             List<ASPUserMand> allowedMandanten;
             // Profile clients are loaded through an activator-created instance, presumably in a
             // separate process, which is disposed before the admin pool opens.
-            using(Interop.X86Activator activator = new Interop.X86Activator(false, AuthTrace.TraceSource)) {
+            using(Vallalia.Interop.X86Activator activator = new Vallalia.Interop.X86Activator(false, Tracer.TraceSource)) {
                 RemotableManager rm = activator.CreateInstance<RemotableManager>(laufwerk);
                 // Throws AccessDeniedException when the SID has no profile, so no master record is
                 // created for such users.
@@ -35,7 +36,7 @@ namespace Vallalia.Security {
             ASPUser user;
             UserAccounts ua;
             using(ManagerPool adminPool = new ManagerPool(laufwerk, true)) {
-                standardFirma = adminPool.StandardFirma;
+                standardFirma = adminPool.GetManager<FirmaManager>().LoadFull<Firma>(adminPool.StandardFirmaId);
                 // Must run before LoadAccounts so a newly inserted or undeleted user appears in
                 // the loaded accounts.
                 user = EnsureASPUser(windowsUser, adminPool);
@@ -44,21 +45,21 @@ namespace Vallalia.Security {
                 foreach(ASPUserMand mnd in allowedMandanten) {
                     // Maps each client number to its id; the lookup runs while the pool is still
                     // open.
-                    mnd.MandantId = mamgr.FindMandant(mnd.Nummer, false);
+                    mnd.MandantId = mamgr.FindMandant(mnd.Nummer);
                 }
             }
             // Re-reads the user from the account list so the instance carries the group
             // memberships used below.
             user = ua.FindAspUser(windowsUser.User);
             if(user == null) {
-                AuthTrace.TraceError("ASP Benutzer für das Konto {0} wurde nach Anlegen nicht gefunden.", windowsUser.User);
+                Tracer.TraceError("ASP Benutzer für das Konto {0} wurde nach Anlegen nicht gefunden.", windowsUser.User);
                 return null;
             }
             user.SetAllowedMandanten(allowedMandanten);
             AspAccount account = new AspAccount(user, ua.GetGroupsOf(user));
             account.ActiveFirma = standardFirma;
             // Firm id 0 is passed when the drive has no standard firm.
-            AuthContext.SetAuthenticatedUser(AuthenticationMode.Asp, laufwerk, standardFirma == null ? 0 : standardFirma.Id, account);
+            AuthContext.SetAuthenticatedUser(AuthenticationMode.ClassicASP, laufwerk, standardFirma == null ? 0 : standardFirma.Id, account);
             return account;
         }
 
@@ -69,14 +70,14 @@ namespace Vallalia.Security {
         /// Die statische Methode muss dabei aufgerufen worden sein, der Wert von <see cref="AuthContext.Mode"/> wird nicht überprüft.
         /// </remarks>
         public static void Register() {
-            AuthContext.Mode = AuthenticationMode.Asp;
+            AuthContext.Mode = AuthenticationMode.ClassicASP;
             AuthContext.RegisterAuthCallback(AuthenticationCallback);
         }
         /// <summary>
         /// Declines any mode other than Asp; a null result from Authenticate counts as failure.
         /// </summary>
         private static bool AuthenticationCallback(string laufwerk, AuthenticationMode mode) {
-            if(mode != AuthenticationMode.Asp) {
+            if(mode != AuthenticationMode.ClassicASP) {
                 return false;
             }
             return Authenticate(laufwerk) != null;
@@ -106,7 +107,7 @@ namespace Vallalia.Security {
             using(VallaliaDbTransaction trans = adminPool.StartTransaction()) {
                 if(!allOk) {
                     adminPool.GetManager<ASPUserBaseManager>().InsertNew(result);
-                    AuthTrace.TraceInformation("Stammdaten für ASP-Benutzer {0} erstellt.", result);
+                    Tracer.TraceInformation("Stammdaten für ASP-Benutzer {0} erstellt.", result);
                 }
                 else if(result.Geloescht) {
                     adminPool.GetManager<ASPUserBaseManager>().Undelete(result.Id);
@@ -114,7 +115,7 @@ namespace Vallalia.Security {
                     // Clears the change flag so the locally reset deletion flag is not treated as
                     // a pending edit.
                     result.Changed = false;
-                    AuthTrace.TraceInformation("Stammdaten des gelöschten ASP-Benutzers {0} wiederhergestellt.", result);
+                    Tracer.TraceInformation("Stammdaten des gelöschten ASP-Benutzers {0} wiederhergestellt.", result);
                 }
 
                 // ASP-Benutzerprofil
@@ -146,7 +147,7 @@ namespace Vallalia.Security {
                     int profil = conn.ExecuteScalarInt("SELECT ProfilID FROM AspUserProfiles WHERE UserSID = @SID", sid);
                     // A missing or non-positive profile id denies access.
                     if(profil < 1) {
-                        throw new AccessDeniedException(Messages.NoASPProfile);
+                        throw new AccessDeniedException(Properties.Strings.NoASPProfile);
                     }
                     using(var reader = conn.ExecuteReader(System.Data.CommandBehavior.SingleResult | System.Data.CommandBehavior.SequentialAccess, "SELECT MdNr, RightMask FROM ProfilMandanten WHERE ProfilId = @ProfilId", profil)) {
                         while(reader.Read()) {

@@ -26,6 +26,8 @@ namespace Vallalia.Security
 		/// <summary>
 		/// Fixed by the definition of a built-in group; the user cannot change it.
 		/// </summary>
-		Consecutive	= 2
+		Consecutive	= 2,
+		// guess: appended for AspAccount
+		Conditional	= 3
 	}
 }

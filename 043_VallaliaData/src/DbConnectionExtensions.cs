@@ -14,6 +14,12 @@ namespace Vallalia.Data
             return VallaliaDataConnector.ExecuteReader(connection, parametrizedCommandText, parameters);
         }
 
+        /// <summary>Führt eine parametrisierte Abfrage mit dem angegebenen <see cref="CommandBehavior"/> aus.</summary>
+        public static DbDataReader ExecuteReader(this DbConnection connection, CommandBehavior behaviour, string parametrizedCommandText, params object[] parameters)
+        {
+            return VallaliaDataConnector.ExecuteReader(connection, behaviour, parametrizedCommandText, parameters);
+        }
+
         /// <summary>Führt eine parametrisierte Abfrage mit einem int-Ergebnis aus; keine Zeile oder NULL gibt 0.</summary>
         public static int ExecuteScalarInt(this DbConnection connection, string parametrizedCommandText, params object[] parameters)
         {

@@ -85,6 +85,9 @@ namespace Vallalia.Data
 		SteuerLohnsteuerermaessigungBerw = 75,
 		SteuerUmsaetzeMand = 76,
 		SteuerUmsaetzeBerw = 77,
+		// guess: appended for AspMandantAuthenticator (the database of the ASP user profiles); VallaliaDbDefinition
+		// defines none, so a connection to it refuses.
+		PostgreSQLAsp = 78,
 		// Another version's names
 		Mandant = Mand,
 		Mandanten = Mand,

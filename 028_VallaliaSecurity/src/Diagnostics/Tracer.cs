@@ -85,6 +85,12 @@ namespace Vallalia.Security.Diagnostics
                 s.TraceEvent(TraceEventType.Verbose, 0, format, args);
         }
 
+        /// <summary>Die Quelle der Ablaufverfolgung (null, wenn der Host keine hinterlegt hat).</summary>
+        public static TraceSource TraceSource
+        {
+            get { return AuthSource; }
+        }
+
         /// <summary>
         /// The trace source is read from the AppDomain data slot "VallaliaAuthTraceSource", so the
         /// host must store a TraceSource there; a missing slot or an object of another type yields

@@ -10,6 +10,12 @@ namespace Vallalia.Security.Properties
 			get { return "Diese Methode ist im aktuellen Authentifizierungsmodus nicht zulässig."; }
 		}
 
+		// guess: the text is not in the first commit (AspMandantAuthenticator)
+		internal static string NoASPProfile
+		{
+			get { return "Für den Windows-Benutzer ist kein ASP-Profil eingerichtet."; }
+		}
+
 		internal static string NotLoggedIn
 		{
 			get { return "Es ist kein Benutzer angemeldet."; }

@@ -743,7 +743,7 @@ namespace Vallalia.Common
         /// </summary>
         /// <param name="value">Wert, der als Grundlage für <c>SecureString</c> dienen soll.</param>
         /// <returns>Ein <c>SecureString</c> für die angegebene Zeichenkette.</returns>
-        public static SecureString ToSecureString(string value)
+        public static SecureString ToSecureString(this string value)
         {
             if (string.IsNullOrEmpty(value))
             {
@@ -766,7 +766,7 @@ namespace Vallalia.Common
         /// </summary>
         /// <param name="password">Der zu konvertierende <see cref="SecureString"/>.</param>
         /// <returns>Die als <c>string</c> decodierte Version des sicheren Passworts.</returns>
-        public static string SecureStringToString(SecureString password)
+        public static string SecureStringToString(this SecureString password)
         {
             if (password == null)
             {
