@@ -383,11 +383,11 @@ namespace Vallalia.Security
 			if (privilege == null) throw new ArgumentNullException("privilege");
 		
 			string reason;
-			// Read and Write both count as granted; any other state denies. Each decision is
+			// Allowed and Read both count as granted; any other state denies. Each decision is
 			// traced together with its reason.
 			switch (Privilege.GetEffectiveRights(this, this.Groups, privilege, firmaId, objectId, bereichNr, out reason))
 			{
-				case AccessState.Write:
+				case AccessState.Allowed:
 				case AccessState.Read:
 			    	Trace.TraceInformation("Berechtigung {0} für {1} erteilt: {2}",privilege.FullName,this,reason);
 			    	return true;
@@ -435,8 +435,8 @@ namespace Vallalia.Security
 
 		AccessState IPrivilegeHolder.GetPrivilege(PrivilegeKey key)
 		{
-			// Without a psqlSb, every privilege key yields Write.
-			return this.psqlSb == null ? AccessState.Write : this.psqlSb.GetPrivilege(key);
+			// Without a psqlSb, every privilege key yields Allowed.
+			return this.psqlSb == null ? AccessState.Allowed : this.psqlSb.GetPrivilege(key);
 		}
 
 		PrivilegeCollection IPrivilegeHolder.Privileges

@@ -1,3 +1,4 @@
+using Vallalia.Security.Diagnostics;
 using System;
 using System.Collections.Generic;
 using System.Security.Principal;
@@ -89,7 +90,7 @@ namespace Vallalia.Security
 			if (Environment.Version.Major < 4)
 			{
 				AppDomain.CurrentDomain.AssemblyResolve += OnAssemblyResolve;
-				AuthTrace.TraceVerbose("Assembly resolver for CLR {0} registered.", Environment.Version);
+				Tracer.TraceVerbose("Assembly resolver for CLR {0} registered.", Environment.Version);
 			}
 		}
 
@@ -587,7 +588,7 @@ namespace Vallalia.Security
 					}
 					catch (Exception ex)
 					{
-						AuthTrace.TraceWarning("Event handler {0} on {1} caused an error:\r\n{2}",
+						Tracer.TraceWarning("Event handler {0} on {1} caused an error:\r\n{2}",
 							handlerCopy.Method, handlerCopy.Target, ex);
 					}
 				}, d);
@@ -609,7 +610,7 @@ namespace Vallalia.Security
 					}
 					catch (Exception ex)
 					{
-						AuthTrace.TraceWarning("Event handler {0} on {1} caused an error:\r\n{2}",
+						Tracer.TraceWarning("Event handler {0} on {1} caused an error:\r\n{2}",
 							handlerCopy.Method, handlerCopy.Target, ex);
 					}
 				}, d);

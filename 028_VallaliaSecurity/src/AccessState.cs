@@ -28,6 +28,8 @@ namespace Vallalia.Security
 		/// </summary>
 		Consecutive	= 2,
 		// guess: appended for AspAccount
-		Conditional	= 3
+		Conditional	= 3,
+		// guess: appended for Account
+		Read		= 4
 	}
 }

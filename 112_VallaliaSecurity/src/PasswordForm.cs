@@ -1,12 +1,13 @@
 using System;
 using System.Drawing;
+using System.Security;
 using System.Windows.Forms;
 
 namespace Vallalia.Security
 {
 	/// <summary>
-	/// Fragt das Kennwort eines Programmteils oder eines Mandanten ab (aus dem Aufrufer
-	/// <see cref="AuthAgent"/> geschrieben). OK schließt den Dialog nur, wenn die Kennwortprüfung
+	/// Fragt das Kennwort eines Programmteils oder eines Mandanten ab (aus den Aufrufern
+	/// <see cref="AuthAgent"/> und <see cref="UserAgent"/> geschrieben). OK schließt den Dialog nur, wenn die Kennwortprüfung
 	/// das eingegebene Kennwort annimmt.
 	/// </summary>
 	internal sealed class PasswordForm : Form
@@ -25,6 +26,21 @@ namespace Vallalia.Security
 			: this("Kennwort (" + art + ") für den Mandanten " + mandantennummer,
 				  pw => mdAuth.VerifyPassword(art, mandantennummer, pw))
 		{
+		}
+
+		/// <summary>Fragt das Administratorkennwort eines geschützten Mandanten ab (Aufrufer UserAgent.AuthorizeMandantAdmin).</summary>
+		internal PasswordForm(IProtectedMandant mand, Func<SecureString, bool> check)
+			: this("Administratorkennwort für den Mandanten " + (mand == null ? "" : mand.Nummer + " " + mand.Name),
+				  pw => check(ToSecureString(pw)))
+		{
+		}
+
+		private static SecureString ToSecureString(string text)
+		{
+			var result = new SecureString();
+			foreach (char c in text) result.AppendChar(c);
+			result.MakeReadOnly();
+			return result;
 		}
 
 		private PasswordForm(string text, Func<string, bool> check)
