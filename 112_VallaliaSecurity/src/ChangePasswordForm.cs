@@ -6,13 +6,18 @@ namespace Vallalia.Security
 {
 	/// <summary>
 	/// Ändert das Kennwort eines Programmteils (aus dem Aufrufer <c>AuthAgent.ChangePassword</c>
-	/// geschrieben). Die Kennwortprüfung prüft dabei das alte Kennwort.
+	/// geschrieben) oder eines Benutzerkontos über den AuthServer (Aufrufer <c>UserAgent.ShowChangePasswordDialog</c>).
+	/// Die Prüfung des alten Kennworts liegt bei der Kennwortprüfung bzw. beim AuthServer; ein Administrator setzt
+	/// das Kennwort ohne das alte (<see cref="AuthServerClient.SetUserPassword"/>).
 	/// </summary>
 	internal sealed class ChangePasswordForm : Form
 	{
 		private readonly string wmDrive;
 		private readonly int bereichNr;
 		private readonly ProgAuthKey key;
+		private readonly AuthServerClient client;
+		private readonly IEntity account;
+		private readonly bool isAdmin;
 		private readonly TextBox oldBox;
 		private readonly TextBox newBox;
 		private readonly TextBox repeatBox;
@@ -24,6 +29,15 @@ namespace Vallalia.Security
 			this.wmDrive = wmDrive;
 			this.bereichNr = bereichNr;
 			this.key = key;
+		}
+
+		internal ChangePasswordForm(AuthServerClient client, IEntity account, bool isAdmin)
+			: this("Kennwort ändern: " + account.Name)
+		{
+			this.client = client;
+			this.account = account;
+			this.isAdmin = isAdmin;
+			oldBox.Enabled = !isAdmin;
 		}
 
 		private ChangePasswordForm(string title)
@@ -65,6 +79,15 @@ namespace Vallalia.Security
 			}
 			try
 			{
+				if (client != null)
+				{
+					if (isAdmin)
+						client.SetUserPassword(account, newBox.Text);
+					else
+						client.ChangeUserPassword(account, oldBox.Text, newBox.Text);
+					DialogResult = DialogResult.OK;
+					return;
+				}
 				if (new InternalAuth(wmDrive).ChangePassword(wmDrive, (int)key.Key, bereichNr, oldBox.Text, newBox.Text))
 				{
 					DialogResult = DialogResult.OK;

@@ -8,6 +8,7 @@ using System.Threading;
 using Vallalia.Common;
 using Vallalia.Config;
 using Vallalia.Diagnostics;
+using Vallalia.Security.Diagnostics;
 using Vallalia.Interop;
 using System.Windows.Forms;
 
@@ -118,7 +119,7 @@ namespace Vallalia.Security
         if (mandIdDict == null) mandIdDict = new Dictionary<int, long>();
         else if (mandIdDict.TryGetValue(mandant, out id)) return id;
 
-        using (var act = new X86Activator(MandFinder.ShouldUseRemoting(), AuthTrace.TraceSource))
+        using (var act = new X86Activator(MandFinder.ShouldUseRemoting(), Tracer.TraceSource))
         using (var ff = act.CreateInstance<MandFinder>(laufwerk, act.RemotingActive))
         {
           try
@@ -654,7 +655,7 @@ namespace Vallalia.Security
     {
       if (isDisposing)
       {
-        AuthTrace.TraceInformation("COM-Clients werden nicht benachrichtig, {0} wurde bereits disposed.", this.GetType().Name);
+        Tracer.TraceInformation("COM-Clients werden nicht benachrichtig, {0} wurde bereits disposed.", this.GetType().Name);
         return;
       }
 
@@ -669,7 +670,7 @@ namespace Vallalia.Security
       {
         if (comClients.Count == 0)
         {
-          AuthTrace.TraceInformation("Kein COM-Client mehr vorhanden.");
+          Tracer.TraceInformation("Kein COM-Client mehr vorhanden.");
           return;
         }
       }
@@ -695,7 +696,7 @@ namespace Vallalia.Security
     {
       if (isDisposing)
       {
-        AuthTrace.TraceInformation("{0} wird bereits entsorgt, es werden keine Benachrichtigungen mehr ausgelöst.", this.GetType().Name);
+        Tracer.TraceInformation("{0} wird bereits entsorgt, es werden keine Benachrichtigungen mehr ausgelöst.", this.GetType().Name);
         return;
       }
 
@@ -709,11 +710,11 @@ namespace Vallalia.Security
       }
       catch (System.Reflection.TargetInvocationException x)
       {
-        AuthTrace.TraceWarning("Error invoking {0} on {1}: {2}", dlgt.Method, dlgt.Target, x.InnerException);
+        Tracer.TraceWarning("Error invoking {0} on {1}: {2}", dlgt.Method, dlgt.Target, x.InnerException);
       }
       catch (Exception x)
       {
-        AuthTrace.TraceWarning("Error invoking {0} on {1}: {2}", dlgt.Method, dlgt.Target, x);
+        Tracer.TraceWarning("Error invoking {0} on {1}: {2}", dlgt.Method, dlgt.Target, x);
       }
     }
 
