@@ -8,6 +8,7 @@ using System.Threading;
 using Vallalia.Common;
 using Vallalia.Config;
 using Vallalia.Diagnostics;
+using Vallalia.Security.Diagnostics;
 using Vallalia.Interop;
 using System.Windows.Forms;
 
@@ -50,7 +51,7 @@ namespace Vallalia.Security
 
     Boolean IUserAgentCom.CheckPermission(PrivilegeIDs PrivilegeId, Int32 BereichNr, Int32 Mandant, Boolean ShowAccessDenied, Int32 OwnerHWnd)
     {
-      var priv = Privilege.GetKnownPrivilege(PrivilegeId);
+      var priv = Privilege.GetKnownPrivilege((global::Vallalia.Security.PrivilegeId)PrivilegeId);
       if (priv == null)
       {
         Trace.TraceWarning("Die zu prüfende Berechtigung {0} ist unbekannt und wird daher erteilt.", PrivilegeId);
@@ -76,7 +77,7 @@ namespace Vallalia.Security
             UserAgent.ShowAccessDenied(FindAppWindow(VbWindow.FromHWnd(OwnerHWnd)));
           return false;
         }
-        if (acc.LoginStatus == PSQLStatus.ServerNotConfigured)
+        if (acc.LoginStatus == PSQLStatus.Unconfigured)
         {
           Trace.TraceWarning("Die Berechtigung {0} wurde erteilt, weil kein PSQL-Server konfiguriert ist.", priv.Bezeichnung, Mandant);
           return true;
@@ -105,7 +106,7 @@ namespace Vallalia.Security
       if (acc == null)
         throw new AccessDeniedException();
 
-      if (acc.LoginStatus == PSQLStatus.ServerNotConfigured)
+      if (acc.LoginStatus == PSQLStatus.Unconfigured)
         return 0;
       return FindMandantId(mandantennummer);
     }
@@ -118,7 +119,7 @@ namespace Vallalia.Security
         if (mandIdDict == null) mandIdDict = new Dictionary<int, long>();
         else if (mandIdDict.TryGetValue(mandant, out id)) return id;
 
-        using (var act = new X86Activator(MandFinder.ShouldUseRemoting(), AuthTrace.TraceSource))
+        using (var act = new X86Activator(MandFinder.ShouldUseRemoting(), Tracer.TraceSource))
         using (var ff = act.CreateInstance<MandFinder>(laufwerk, act.RemotingActive))
         {
           try
@@ -184,7 +185,7 @@ namespace Vallalia.Security
         if (instances == null)
         {
           instances = new Dictionary<string, UserAgent>(StringComparer.OrdinalIgnoreCase);
-          AuthContext.Mode = AuthenticationMode.External;
+          AuthContext.Mode = AuthenticationMode.ClassicSachbearbeiter;
           AuthContext.RegisterAuthCallback(DoAuth);
         }
 
@@ -231,7 +232,7 @@ namespace Vallalia.Security
 
     static bool DoAuth(string laufwerk, AuthenticationMode mode)
     {
-      if (mode != AuthenticationMode.External) return false;
+      if (mode != AuthenticationMode.ClassicSachbearbeiter) return false;
       lock (syncRoot)
       {
         if (authenticating) return false;
@@ -537,7 +538,7 @@ namespace Vallalia.Security
         account = client.LoggedInUser;
         if (account != null)
         {
-          AuthContext.SetAuthenticatedUser(AuthenticationMode.External, laufwerk, AuthContext.GetStandardFirmaId(laufwerk), account);
+          AuthContext.SetAuthenticatedUser(AuthenticationMode.ClassicSachbearbeiter, laufwerk, AuthContext.GetStandardFirmaId(laufwerk), account);
           return true;
         }
         if (client.EnterFallbackMode())
@@ -654,7 +655,7 @@ namespace Vallalia.Security
     {
       if (isDisposing)
       {
-        AuthTrace.TraceInformation("COM-Clients werden nicht benachrichtig, {0} wurde bereits disposed.", this.GetType().Name);
+        Tracer.TraceInformation("COM-Clients werden nicht benachrichtig, {0} wurde bereits disposed.", this.GetType().Name);
         return;
       }
 
@@ -669,7 +670,7 @@ namespace Vallalia.Security
       {
         if (comClients.Count == 0)
         {
-          AuthTrace.TraceInformation("Kein COM-Client mehr vorhanden.");
+          Tracer.TraceInformation("Kein COM-Client mehr vorhanden.");
           return;
         }
       }
@@ -695,7 +696,7 @@ namespace Vallalia.Security
     {
       if (isDisposing)
       {
-        AuthTrace.TraceInformation("{0} wird bereits entsorgt, es werden keine Benachrichtigungen mehr ausgelöst.", this.GetType().Name);
+        Tracer.TraceInformation("{0} wird bereits entsorgt, es werden keine Benachrichtigungen mehr ausgelöst.", this.GetType().Name);
         return;
       }
 
@@ -709,11 +710,11 @@ namespace Vallalia.Security
       }
       catch (System.Reflection.TargetInvocationException x)
       {
-        AuthTrace.TraceWarning("Error invoking {0} on {1}: {2}", dlgt.Method, dlgt.Target, x.InnerException);
+        Tracer.TraceWarning("Error invoking {0} on {1}: {2}", dlgt.Method, dlgt.Target, x.InnerException);
       }
       catch (Exception x)
       {
-        AuthTrace.TraceWarning("Error invoking {0} on {1}: {2}", dlgt.Method, dlgt.Target, x);
+        Tracer.TraceWarning("Error invoking {0} on {1}: {2}", dlgt.Method, dlgt.Target, x);
       }
     }
 
