@@ -19,5 +19,7 @@ namespace Vallalia
         Anfangsbestand = 5, // guess: appended for ReportFileSettings (025)
         Bilanz = 6, // guess: appended for ReportFileSettings (025)
         UnterjährigeBilanz = 7, // guess: appended for ReportFileSettings (025)
+        Ergebnis = 8, // guess: appended for MandantenManager.LoadBilanzergebnis (113)
+        ErgebnisSteuer = 9, // guess: appended for MandantenManager.LoadBilanzergebnis (113)
     }
 }

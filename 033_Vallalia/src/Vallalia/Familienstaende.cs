@@ -18,5 +18,6 @@ namespace Vallalia {
         Verwitwet = 4,
         [Description("dauernd getrennt lebend")]
         Getrennt = 5,
+        Vernunftsehe = 6, // guess: appended for AdressenManager.ConvertFamilienstand (113)
     }
 }

@@ -48,6 +48,14 @@ namespace Vallalia
       /// Konto wird in der Position Aktivierte Eigenleistungen dargestellt
       /// </summary>
       [Description("Aktivierte Eigenleistungen")]
-      AktivierteEigenleistungen =8
+      AktivierteEigenleistungen =8,
+      Sachumsatz = 9, // guess: appended for KontenConverter (113)
+      UStRelevantSoll = 10, // guess: appended for KontenConverter (113)
+      UStRelevantHaben = 11, // guess: appended for KontenConverter (113)
+      Istversteuerung = 12, // guess: appended for KontenConverter (113)
+      Erloese1_7 = 13, // guess: appended for KontenConverter (113)
+      Erloese2_19 = 14, // guess: appended for KontenConverter (113)
+      Erloese1_19 = 15, // guess: appended for KontenConverter (113)
+      Erloese2_7 = 16, // guess: appended for KontenConverter (113)
    }
 }

@@ -23,7 +23,8 @@ namespace Vallalia
         [Description("Tonnage Besteuerung (§ 5a)")]
         Para5a,
         [Description("Einnahmenüberschussrechnung (§ 4 Abs. 3)")]
-        Para4Abs3
+        Para4Abs3,
+        BilMoG = 5, // guess: appended for MandantenManager.GetGewinnermittlung (113)
     }
 
     /// <summary>
@@ -38,6 +39,7 @@ namespace Vallalia
         [Description("Umsatzkostenverfahren")]
         UKV,
         [Description("Anderes Gewinnermittlungsverfahren")]
-        Anderes
+        Anderes,
+        GvR_StandardGuV2000 = 4, // guess: appended for ZeitraumManager (113)
     }
 }

@@ -248,6 +248,27 @@ namespace DrariRia
         #region Speichern
 
         /// <summary>
+        /// Speichert die Wirtschaftsjahre des Mandanten (neue und geänderte).
+        /// </summary>
+        [ReadWriteDbAccess]
+        public void SaveWirtschaftsjahre(Mandant mandant)
+        {
+            if (mandant == null)
+                throw new ArgumentNullException(nameof(mandant));
+            using (DbTransaction txn = Connection.StartTransaction())
+            {
+                WirtschaftsjahrManager wjManager = GetManager<WirtschaftsjahrManager>();
+                foreach (Wirtschaftsjahr wj in mandant.Wirtschaftsjahre)
+                {
+                    wj.MandantId = mandant.Id;
+                    wjManager.Save(wj);
+                }
+                if (txn != null)
+                    txn.Commit();
+            }
+        }
+
+        /// <summary>
         /// Speichert den Mandanten: zuerst eine geladene Person (ein neuer Mandant erhält so ihre Id), dann den Mandanten,
         /// dann die geladenen Wirtschaftsjahre, Rechtsformen, Satzungen und Firmenfreigaben.
         /// </summary>

@@ -11,7 +11,7 @@ namespace Vallalia.Fibu
     {
         /// <summary>
         /// Parses a code with ordinal, case-insensitive matching, so "SV" and "sv" both give
-        /// VallaliaKontenArt.sv. Only exact whole-string matches count: surrounding spaces or extra
+        /// VallaliaKontenArt.SachkontenEBVortrag. Only exact whole-string matches count: surrounding spaces or extra
         /// characters are not trimmed, so " k" or "k1" give None. A null or empty input matches no
         /// code and also gives None; nothing here throws.
         /// </summary>
@@ -22,143 +22,143 @@ namespace Vallalia.Fibu
             // effect on the result as long as no code appears twice.
             if (string.Equals(kontenart, "k", System.StringComparison.OrdinalIgnoreCase))
             {
-                return VallaliaKontenArt.k;
+                return VallaliaKontenArt.Kasse;
             }
             if (string.Equals(kontenart, "b", System.StringComparison.OrdinalIgnoreCase))
             {
-                return VallaliaKontenArt.b;
+                return VallaliaKontenArt.Bank;
             }
             if (string.Equals(kontenart, "i", System.StringComparison.OrdinalIgnoreCase))
             {
-                return VallaliaKontenArt.i;
+                return VallaliaKontenArt.Interimskonto;
             }
             if (string.Equals(kontenart, "v", System.StringComparison.OrdinalIgnoreCase))
             {
-                return VallaliaKontenArt.v;
+                return VallaliaKontenArt.Vorsteuerkonto;
             }
             if (string.Equals(kontenart, "u", System.StringComparison.OrdinalIgnoreCase))
             {
-                return VallaliaKontenArt.u;
+                return VallaliaKontenArt.Umsatzsteuerkonto;
             }
             if (string.Equals(kontenart, "d", System.StringComparison.OrdinalIgnoreCase))
             {
-                return VallaliaKontenArt.d;
+                return VallaliaKontenArt.DebitorenSammelkonto;
             }
             if (string.Equals(kontenart, "c", System.StringComparison.OrdinalIgnoreCase))
             {
-                return VallaliaKontenArt.c;
+                return VallaliaKontenArt.KreditorenSammelkonto;
             }
             if (string.Equals(kontenart, "j", System.StringComparison.OrdinalIgnoreCase))
             {
-                return VallaliaKontenArt.j;
+                return VallaliaKontenArt.JVZVortrag;
             }
             if (string.Equals(kontenart, "sv", System.StringComparison.OrdinalIgnoreCase))
             {
-                return VallaliaKontenArt.sv;
+                return VallaliaKontenArt.SachkontenEBVortrag;
             }
             if (string.Equals(kontenart, "dv", System.StringComparison.OrdinalIgnoreCase))
             {
-                return VallaliaKontenArt.dv;
+                return VallaliaKontenArt.DebitorenEBVortrag;
             }
             if (string.Equals(kontenart, "cv", System.StringComparison.OrdinalIgnoreCase))
             {
-                return VallaliaKontenArt.cv;
+                return VallaliaKontenArt.KreditorenEBVortrag;
             }
             if (string.Equals(kontenart, "a", System.StringComparison.OrdinalIgnoreCase))
             {
-                return VallaliaKontenArt.a;
+                return VallaliaKontenArt.Anlagevermoegen;
             }
             if (string.Equals(kontenart, "g", System.StringComparison.OrdinalIgnoreCase))
             {
-                return VallaliaKontenArt.g;
+                return VallaliaKontenArt.Gewinnverteilung;
             }
             if (string.Equals(kontenart, "gw", System.StringComparison.OrdinalIgnoreCase))
             {
-                return VallaliaKontenArt.gw;
+                return VallaliaKontenArt.Gewerbesteuer;
             }
             if (string.Equals(kontenart, "gr", System.StringComparison.OrdinalIgnoreCase))
             {
-                return VallaliaKontenArt.gr;
+                return VallaliaKontenArt.GewerbesteuerRueckstellung;
             }
             if (string.Equals(kontenart, "gv", System.StringComparison.OrdinalIgnoreCase))
             {
-                return VallaliaKontenArt.gv;
+                return VallaliaKontenArt.GewerbesteuerVorrauszahlung;
             }
             if (string.Equals(kontenart, "gf", System.StringComparison.OrdinalIgnoreCase))
             {
-                return VallaliaKontenArt.gf;
+                return VallaliaKontenArt.GewerbesteuerForderungen;
             }
             if (string.Equals(kontenart, "uv", System.StringComparison.OrdinalIgnoreCase))
             {
-                return VallaliaKontenArt.uv;
+                return VallaliaKontenArt.UmsatzsteuerVorrauszahlungen;
             }
             if (string.Equals(kontenart, "ks", System.StringComparison.OrdinalIgnoreCase))
             {
-                return VallaliaKontenArt.ks;
+                return VallaliaKontenArt.Koerperschaftssteuer;
             }
             if (string.Equals(kontenart, "kr", System.StringComparison.OrdinalIgnoreCase))
             {
-                return VallaliaKontenArt.kr;
+                return VallaliaKontenArt.KoerperschaftssteuerRueckstellung;
             }
             if (string.Equals(kontenart, "kv", System.StringComparison.OrdinalIgnoreCase))
             {
-                return VallaliaKontenArt.kv;
+                return VallaliaKontenArt.KoerperschaftssteuerVorrauszahlung;
             }
             if (string.Equals(kontenart, "kf", System.StringComparison.OrdinalIgnoreCase))
             {
-                return VallaliaKontenArt.kf;
+                return VallaliaKontenArt.KoerperschaftssteuerForderungen;
             }
             if (string.Equals(kontenart, "sz", System.StringComparison.OrdinalIgnoreCase))
             {
-                return VallaliaKontenArt.sz;
+                return VallaliaKontenArt.KoerperschaftssteuerSolidaritaetszuschlagVorrauszahlungen;
             }
             if (string.Equals(kontenart, "sr", System.StringComparison.OrdinalIgnoreCase))
             {
-                return VallaliaKontenArt.sr;
+                return VallaliaKontenArt.KoerperschaftssteuerSolidaritaetszuschlag;
             }
             if (string.Equals(kontenart, "ss", System.StringComparison.OrdinalIgnoreCase))
             {
-                return VallaliaKontenArt.ss;
+                return VallaliaKontenArt.KoerperschaftssteuerSolidaritaetszuschlagRueckstellung;
             }
             if (string.Equals(kontenart, "sf", System.StringComparison.OrdinalIgnoreCase))
             {
-                return VallaliaKontenArt.sf;
+                return VallaliaKontenArt.KoerperschaftssteuerSolidaritaetszuschlagForderung;
             }
             if (string.Equals(kontenart, "fj", System.StringComparison.OrdinalIgnoreCase))
             {
-                return VallaliaKontenArt.fj;
+                return VallaliaKontenArt.KoerperschaftssteuerVorjahr;
             }
             if (string.Equals(kontenart, "sj", System.StringComparison.OrdinalIgnoreCase))
             {
-                return VallaliaKontenArt.sj;
+                return VallaliaKontenArt.KoerperschaftssteuerSolidaritaetszuschlagVorjahr;
             }
             if (string.Equals(kontenart, "eg", System.StringComparison.OrdinalIgnoreCase))
             {
-                return VallaliaKontenArt.eg;
+                return VallaliaKontenArt.EGErloeseSteuerfrei;
             }
             if (string.Equals(kontenart, "bk", System.StringComparison.OrdinalIgnoreCase))
             {
-                return VallaliaKontenArt.bk;
+                return VallaliaKontenArt.Bestandskonto;
             }
             if (string.Equals(kontenart, "eu", System.StringComparison.OrdinalIgnoreCase))
             {
-                return VallaliaKontenArt.eu;
+                return VallaliaKontenArt.EuroUmrechnungsdifferenz;
             }
             if (string.Equals(kontenart, "st", System.StringComparison.OrdinalIgnoreCase))
             {
-                return VallaliaKontenArt.st;
+                return VallaliaKontenArt.StatistikkontoBetrag;
             }
             if (string.Equals(kontenart, "sk", System.StringComparison.OrdinalIgnoreCase))
             {
-                return VallaliaKontenArt.sk;
+                return VallaliaKontenArt.Steuerverrechnungskonto;
             }
             if (string.Equals(kontenart, "dk", System.StringComparison.OrdinalIgnoreCase))
             {
-                return VallaliaKontenArt.dk;
+                return VallaliaKontenArt.Darlehnskonto;
             }
             // Any unrecognised code ends here, so callers cannot tell a missing value from an
             // unknown one; both become None.
-            return VallaliaKontenArt.None;
+            return VallaliaKontenArt.Undefiniert;
         }
 
         /// <summary>
@@ -171,73 +171,73 @@ namespace Vallalia.Fibu
             // entry in both methods; if it is left out here it falls through to the default.
             switch (kontenart)
             {
-                case VallaliaKontenArt.k:
+                case VallaliaKontenArt.Kasse:
                     return "k";
-                case VallaliaKontenArt.b:
+                case VallaliaKontenArt.Bank:
                     return "b";
-                case VallaliaKontenArt.i:
+                case VallaliaKontenArt.Interimskonto:
                     return "i";
-                case VallaliaKontenArt.v:
+                case VallaliaKontenArt.Vorsteuerkonto:
                     return "v";
-                case VallaliaKontenArt.u:
+                case VallaliaKontenArt.Umsatzsteuerkonto:
                     return "u";
-                case VallaliaKontenArt.d:
+                case VallaliaKontenArt.DebitorenSammelkonto:
                     return "d";
-                case VallaliaKontenArt.c:
+                case VallaliaKontenArt.KreditorenSammelkonto:
                     return "c";
-                case VallaliaKontenArt.j:
+                case VallaliaKontenArt.JVZVortrag:
                     return "j";
-                case VallaliaKontenArt.sv:
+                case VallaliaKontenArt.SachkontenEBVortrag:
                     return "sv";
-                case VallaliaKontenArt.dv:
+                case VallaliaKontenArt.DebitorenEBVortrag:
                     return "dv";
-                case VallaliaKontenArt.cv:
+                case VallaliaKontenArt.KreditorenEBVortrag:
                     return "cv";
-                case VallaliaKontenArt.a:
+                case VallaliaKontenArt.Anlagevermoegen:
                     return "a";
-                case VallaliaKontenArt.g:
+                case VallaliaKontenArt.Gewinnverteilung:
                     return "g";
-                case VallaliaKontenArt.gw:
+                case VallaliaKontenArt.Gewerbesteuer:
                     return "gw";
-                case VallaliaKontenArt.gr:
+                case VallaliaKontenArt.GewerbesteuerRueckstellung:
                     return "gr";
-                case VallaliaKontenArt.gv:
+                case VallaliaKontenArt.GewerbesteuerVorrauszahlung:
                     return "gv";
-                case VallaliaKontenArt.gf:
+                case VallaliaKontenArt.GewerbesteuerForderungen:
                     return "gf";
-                case VallaliaKontenArt.ks:
+                case VallaliaKontenArt.Koerperschaftssteuer:
                     return "ks";
-                case VallaliaKontenArt.kr:
+                case VallaliaKontenArt.KoerperschaftssteuerRueckstellung:
                     return "kr";
-                case VallaliaKontenArt.kv:
+                case VallaliaKontenArt.KoerperschaftssteuerVorrauszahlung:
                     return "kv";
-                case VallaliaKontenArt.kf:
+                case VallaliaKontenArt.KoerperschaftssteuerForderungen:
                     return "kf";
-                case VallaliaKontenArt.sz:
+                case VallaliaKontenArt.KoerperschaftssteuerSolidaritaetszuschlagVorrauszahlungen:
                     return "sz";
-                case VallaliaKontenArt.uv:
+                case VallaliaKontenArt.UmsatzsteuerVorrauszahlungen:
                     return "uv";
-                case VallaliaKontenArt.sr:
+                case VallaliaKontenArt.KoerperschaftssteuerSolidaritaetszuschlag:
                     return "sr";
-                case VallaliaKontenArt.sf:
+                case VallaliaKontenArt.KoerperschaftssteuerSolidaritaetszuschlagForderung:
                     return "sf";
-                case VallaliaKontenArt.ss:
+                case VallaliaKontenArt.KoerperschaftssteuerSolidaritaetszuschlagRueckstellung:
                     return "ss";
-                case VallaliaKontenArt.sj:
+                case VallaliaKontenArt.KoerperschaftssteuerSolidaritaetszuschlagVorjahr:
                     return "sj";
-                case VallaliaKontenArt.fj:
+                case VallaliaKontenArt.KoerperschaftssteuerVorjahr:
                     return "fj";
-                case VallaliaKontenArt.eg:
+                case VallaliaKontenArt.EGErloeseSteuerfrei:
                     return "eg";
-                case VallaliaKontenArt.bk:
+                case VallaliaKontenArt.Bestandskonto:
                     return "bk";
-                case VallaliaKontenArt.eu:
+                case VallaliaKontenArt.EuroUmrechnungsdifferenz:
                     return "eu";
-                case VallaliaKontenArt.st:
+                case VallaliaKontenArt.StatistikkontoBetrag:
                     return "st";
-                case VallaliaKontenArt.sk:
+                case VallaliaKontenArt.Steuerverrechnungskonto:
                     return "sk";
-                case VallaliaKontenArt.dk:
+                case VallaliaKontenArt.Darlehnskonto:
                     return "dk";
                 // None, and any value without a case of its own (including an integer cast to the
                 // enum), returns null rather than an empty string. Callers that write the result

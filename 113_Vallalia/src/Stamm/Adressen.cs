@@ -183,7 +183,7 @@ namespace Vallalia.Stamm {
                 if (((options & AdressLoaderFlags.Kommunikationsdaten) != 0)) {
                     this.LoadKommunikationsdaten(result);
                 }
-                if (((options & AdressLoaderFlags.Selektionen) != 0)) {
+                if (((options & AdressLoaderFlags.Selektionsarten) != 0)) {
                     this.LoadAdressSelektionen(result);
                 }
                 if ((options & AdressLoaderFlags.Verknuepfungen) != 0) {
@@ -589,7 +589,7 @@ namespace Vallalia.Stamm {
             VallaliaDbConnection hadr = this.adr as VallaliaDbConnection;
             // Any other connection type is treated as MSAccess and gets the non-PostgreSQL
             // statement.
-            ServerTypes serverType = hadr != null ? hadr.ServerType : ServerTypes.MSAccess;
+            ServerTypes serverType = hadr != null ? hadr.ServerType : ServerTypes.Access;
 
             this.getVerknuepfungen = this.adr.CreateCommand();
             string sql = "SELECT Adresscode, Verknuepfung, Adressbezug FROM AdressenVerknue WHERE ";

@@ -1106,22 +1106,20 @@ namespace Vallalia.Stamm
 		/// <summary>
 		/// Maps the enum to its short database code. Values without a mapping, including
 		/// Vernunftsehe, are stored as an empty string, and ConvertFamilienstand reads that back as
-		/// keine_Angabe.
+		/// Unbekannt. Verheiratet covers the registered partnership here, so "gl" is read but stored as "v".
 		/// </summary>
 		private static string GetDbFamilienstand(Familienstaende value)
 		{
 			switch (value)
 			{
-				case Familienstaende.ledig:
+				case Familienstaende.Ledig:
 					return "l";
-				case Familienstaende.verheiratet:
+				case Familienstaende.Verheiratet:
 					return "v";
-				case Familienstaende.geschieden:
+				case Familienstaende.Geschieden:
 					return "g";
-				case Familienstaende.verwitwet:
+				case Familienstaende.Verwitwet:
 					return "vw";
-				case Familienstaende.eingetrageneLebensgemeinschaft:
-					return "gl";
 				default:
 					return string.Empty;
 			}
@@ -1991,29 +1989,29 @@ AND B.PhoneNumber {(exact ? "=" : "LIKE")} @PhoneNumber";
 
 		/// <summary>
 		/// The comparison ignores case. "vs" can be read but is never written by
-		/// GetDbFamilienstand, and unknown codes become keine_Angabe.
+		/// GetDbFamilienstand, and unknown codes become Unbekannt.
 		/// </summary>
 		private static Familienstaende ConvertFamilienstand(string value)
 		{
 			if (string.IsNullOrEmpty(value))
-				return Familienstaende.keine_Angabe;
+				return Familienstaende.Unbekannt;
 
 			switch (value.ToLowerInvariant())
 			{
 				case "l":
-					return Familienstaende.ledig;
+					return Familienstaende.Ledig;
 				case "v":
-					return Familienstaende.verheiratet;
+					return Familienstaende.Verheiratet;
 				case "g":
-					return Familienstaende.geschieden;
+					return Familienstaende.Geschieden;
 				case "gl":
-					return Familienstaende.eingetrageneLebensgemeinschaft;
+					return Familienstaende.Verheiratet;
 				case "vw":
-					return Familienstaende.verwitwet;
+					return Familienstaende.Verwitwet;
 				case "vs":
 					return Familienstaende.Vernunftsehe;
 				default:
-					return Familienstaende.keine_Angabe;
+					return Familienstaende.Unbekannt;
 			}
 		}
 

@@ -19,18 +19,18 @@ namespace Vallalia.Stamm
       // to "9" map to a class; null, empty, padded or any other string yields NichtDefiniert.
       switch (klasse)
       {
-        case "9": return Kontenklassen.Bank;
-        case "8": return Kontenklassen.Saldiert;
-        case "7": return Kontenklassen.Konsolidierung;
-        case "6": return Kontenklassen.Ausserordentliche;
-        case "5": return Kontenklassen.Betriebsfremde;
-        case "4": return Kontenklassen.Leistungen;
-        case "3": return Kontenklassen.Bestandbewegungen;
-        case "2": return Kontenklassen.Betriebsbezogene;
-        case "1": return Kontenklassen.Ertraege;
-        case "0": return Kontenklassen.Aufwendungen;
+        case "9": return Kontenklassen.Klasse9;
+        case "8": return Kontenklassen.Klasse8;
+        case "7": return Kontenklassen.Klasse7;
+        case "6": return Kontenklassen.Klasse6;
+        case "5": return Kontenklassen.Klasse5;
+        case "4": return Kontenklassen.Klasse4;
+        case "3": return Kontenklassen.Klasse3;
+        case "2": return Kontenklassen.Klasse2;
+        case "1": return Kontenklassen.Klasse1;
+        case "0": return Kontenklassen.Klasse0;
         default:
-          return Kontenklassen.NichtDefiniert;
+          return Kontenklassen.None;
       }
     }
     /// <summary>
@@ -44,16 +44,16 @@ namespace Vallalia.Stamm
       // back into ConvertToKontenklasse gives NichtDefiniert again.
       switch (klasse)
       {
-        case Kontenklassen.Bank: return "9";
-        case Kontenklassen.Saldiert: return "8";
-        case Kontenklassen.Konsolidierung: return "7";
-        case Kontenklassen.Ausserordentliche: return "6";
-        case Kontenklassen.Betriebsfremde: return "5";
-        case Kontenklassen.Leistungen: return "4";
-        case Kontenklassen.Bestandbewegungen: return "3";
-        case Kontenklassen.Betriebsbezogene: return "2";
-        case Kontenklassen.Ertraege: return "1";
-        case Kontenklassen.Aufwendungen: return "0";
+        case Kontenklassen.Klasse9: return "9";
+        case Kontenklassen.Klasse8: return "8";
+        case Kontenklassen.Klasse7: return "7";
+        case Kontenklassen.Klasse6: return "6";
+        case Kontenklassen.Klasse5: return "5";
+        case Kontenklassen.Klasse4: return "4";
+        case Kontenklassen.Klasse3: return "3";
+        case Kontenklassen.Klasse2: return "2";
+        case Kontenklassen.Klasse1: return "1";
+        case Kontenklassen.Klasse0: return "0";
         default: return string.Empty;
       }
     }
@@ -68,7 +68,7 @@ namespace Vallalia.Stamm
       // indistinguishable from a real 0.
       switch (ggw)
       {
-        case 0: return KontenGegenstandswerte.Keine;
+        case 0: return KontenGegenstandswerte.None;
         case 1: return KontenGegenstandswerte.Sachumsatz;
         case 2: return KontenGegenstandswerte.UStRelevantSoll;
         case 3: return KontenGegenstandswerte.UStRelevantHaben;
@@ -78,7 +78,7 @@ namespace Vallalia.Stamm
         case 7: return KontenGegenstandswerte.Erloese1_19;
         case 8: return KontenGegenstandswerte.Erloese2_7;
         default:
-          return KontenGegenstandswerte.Keine;
+          return KontenGegenstandswerte.None;
       }
     }
     /// <summary>
@@ -92,7 +92,7 @@ namespace Vallalia.Stamm
       // ConvertToGegenstandswert is lossy for them.
       switch (ggw)
       {
-        case KontenGegenstandswerte.Keine: return 0;
+        case KontenGegenstandswerte.None: return 0;
         case KontenGegenstandswerte.Sachumsatz: return 1;
         case KontenGegenstandswerte.UStRelevantSoll: return 2;
         case KontenGegenstandswerte.UStRelevantHaben: return 3;

@@ -388,7 +388,7 @@ namespace Vallalia.Stamm
             // KontoArt null.
             if (!KontoArt.TryGetKontoArt(pgKonto.Funktion, out kontoArt))
             {
-                KontoArt.TryGetKontoArt(KontoArtEnum.Unknown, out kontoArt); // set default der Kontenart
+                KontoArt.TryGetKontoArt(KontoArtEnum.Keine_Belegung, out kontoArt); // set default der Kontenart
             }
 
             konto.KontoArt = kontoArt;

@@ -25,7 +25,8 @@ namespace Vallalia.Stamm
         Vermoegensteuer,
         Lohnsteuer,
         Grund_Gewerbesteuer,
-        Erbschafts_Schenkungssteuer
+        Erbschafts_Schenkungssteuer,
+        UmsatzsteuerVA // guess: appended for SteuernummerCollection.FindUStVAStNummer
     }
 
     /// <summary>

@@ -746,15 +746,15 @@ namespace Vallalia.Stamm
 		[CLSCompliant(false)] 
 		public EUeRKontenSachverhalt GetSachverhalt(string laufwerk, EUeRSachverhaltEnum sachverhalt)
 		{
-			// The array is indexed by enum value minus one, so Anlagevermögen, Umlaufvermögen and
-			// Sonstiges must stay the values 1 to 3 for slots 0 to 2. The entries are created
+			// The array is indexed by enum value minus one, so GemischtGebucht, KorrekturErloes and
+			// KorrekturWaren must stay the values 1 to 3 for slots 0 to 2 (as LoadSachverhalte fills them). The entries are created
 			// before loading because LoadSachverhalte fills them through ref parameters.
 			if(this.sachverhalte == null)
 			{
 				this.sachverhalte = new EUeRKontenSachverhalt[3];
-				this.sachverhalte[ (int)EUeRSachverhaltEnum.Anlagevermögen-1] = new EUeRKontenSachverhalt();
-				this.sachverhalte[ (int)EUeRSachverhaltEnum.Umlaufvermögen-1] = new EUeRKontenSachverhalt();
-				this.sachverhalte[ (int)EUeRSachverhaltEnum.Sonstiges-1]      = new EUeRKontenSachverhalt();
+				this.sachverhalte[ (int)EUeRSachverhaltEnum.GemischtGebucht-1] = new EUeRKontenSachverhalt();
+				this.sachverhalte[ (int)EUeRSachverhaltEnum.KorrekturErloes-1] = new EUeRKontenSachverhalt();
+				this.sachverhalte[ (int)EUeRSachverhaltEnum.KorrekturWaren-1]      = new EUeRKontenSachverhalt();
 				this.LoadSachverhalte();
 			}
 
@@ -764,9 +764,9 @@ namespace Vallalia.Stamm
 			{
 				switch(sachverhalt)
 				{
-					case EUeRSachverhaltEnum.Anlagevermögen:
-					case EUeRSachverhaltEnum.Umlaufvermögen:
-					case EUeRSachverhaltEnum.Sonstiges:
+					case EUeRSachverhaltEnum.GemischtGebucht:
+					case EUeRSachverhaltEnum.KorrekturErloes:
+					case EUeRSachverhaltEnum.KorrekturWaren:
 						// The archive side is read again on every call for the current chart of
 						// accounts, and a new merged object is returned. Changes to the result are
 						// therefore never written back to the client's data.
@@ -794,18 +794,18 @@ namespace Vallalia.Stamm
 			if(this.sachverhalte == null)
 			{
 				this.sachverhalte = new EUeRKontenSachverhalt[3];
-				this.sachverhalte[ (int)EUeRSachverhaltEnum.Anlagevermögen-1] = new EUeRKontenSachverhalt();
-				this.sachverhalte[ (int)EUeRSachverhaltEnum.Umlaufvermögen-1] = new EUeRKontenSachverhalt();
-				this.sachverhalte[ (int)EUeRSachverhaltEnum.Sonstiges-1]      = new EUeRKontenSachverhalt();
+				this.sachverhalte[ (int)EUeRSachverhaltEnum.GemischtGebucht-1] = new EUeRKontenSachverhalt();
+				this.sachverhalte[ (int)EUeRSachverhaltEnum.KorrekturErloes-1] = new EUeRKontenSachverhalt();
+				this.sachverhalte[ (int)EUeRSachverhaltEnum.KorrekturWaren-1]      = new EUeRKontenSachverhalt();
 				this.LoadSachverhalte();
 			}
 			if(this.sachverhalte != null)
 			{
 				switch(sv)
 				{
-					case EUeRSachverhaltEnum.Anlagevermögen:
-					case EUeRSachverhaltEnum.Umlaufvermögen:
-					case EUeRSachverhaltEnum.Sonstiges:
+					case EUeRSachverhaltEnum.GemischtGebucht:
+					case EUeRSachverhaltEnum.KorrekturErloes:
+					case EUeRSachverhaltEnum.KorrekturWaren:
 						// No archive values are merged in here. Fields left at zero stay zero.
 						return this.sachverhalte[ (int)sv-1 ];
 					default:
@@ -833,9 +833,9 @@ namespace Vallalia.Stamm
 				{
 					switch(Sachverhalt.Sachverhalt)
 					{
-						case EUeRSachverhaltEnum.Anlagevermögen:
-						case EUeRSachverhaltEnum.Umlaufvermögen:
-						case EUeRSachverhaltEnum.Sonstiges:
+						case EUeRSachverhaltEnum.GemischtGebucht:
+						case EUeRSachverhaltEnum.KorrekturErloes:
+						case EUeRSachverhaltEnum.KorrekturWaren:
 							this.sachverhalte[ (int)Sachverhalt.Sachverhalt-1 ].CopyFrom(Sachverhalt);
 							break;
 						default:
@@ -848,7 +848,7 @@ namespace Vallalia.Stamm
 
 		/// <summary>
 		/// Merges client settings with chart-of-accounts defaults field by field. A zero account
-		/// number (or GewinnOhneSachverhalt for the kind) on the client side counts as "not set"
+		/// number (or Undefiniert for the kind) on the client side counts as "not set"
 		/// and the archive value is used. For example, client KtVoll 0 and archive KtVoll 4400
 		/// gives 4400, while client 4410 keeps 4410. A value the client set is never overridden.
 		/// </summary>
@@ -856,9 +856,9 @@ namespace Vallalia.Stamm
 		{
 			EUeRKontenSachverhalt Mixed = new EUeRKontenSachverhalt();
 
-			// GewinnOhneSachverhalt on the client side counts as "no own choice", so the archive's
+			// Undefiniert on the client side counts as "no own choice", so the archive's
 			// kind takes its place.
-			if(MandantenSachverhalt.Sachverhalt == EUeRSachverhaltEnum.GewinnOhneSachverhalt)
+			if(MandantenSachverhalt.Sachverhalt == EUeRSachverhaltEnum.Undefiniert)
 			{
 				Mixed.Sachverhalt	= ArchivSachverhalt.Sachverhalt;
 			}

@@ -15,10 +15,10 @@ namespace Vallalia.Stamm
         private readonly Mandant mandant = null;
         private int anzArb;
         private int ortsGroesse;
-        private MandantIntervall intervall = null;
+        private MandantIntervall intervall;
         private int verkaufsFlaeche;
         private int gesFlaeche;
-        private MandantBranche branche = null;
+        private MandantBranche branche;
         private string beraterNr = null;
         /// <summary>
         /// Defaults to the day the object is created.

@@ -1937,7 +1937,7 @@ VALUES (@Mandantennummer, @EDBNrFibu, @EDMNrFibu, @EDBNrLohn, @EDMNrLohn, @EDBNr
             // gives Keine.
             if (vbMandant.Rechnungswesen.Abschluss == MandantAbschluss.GuV)
             {
-                return RechtsformGewinnermittlung.EUeR;
+                return RechtsformGewinnermittlung.Para4Abs3;
             }
 
             if (zeitraum != null)
@@ -1947,10 +1947,10 @@ VALUES (@Mandantennummer, @EDBNrFibu, @EDMNrFibu, @EDBNrLohn, @EDMNrLohn, @EDBNr
                     return RechtsformGewinnermittlung.BilMoG;
                 }
 
-                return RechtsformGewinnermittlung.Handelsrecht;
+                return RechtsformGewinnermittlung.Para5;
             }
 
-            return RechtsformGewinnermittlung.Keine;
+            return RechtsformGewinnermittlung.Undefiniert;
         }
 
         /// <summary>

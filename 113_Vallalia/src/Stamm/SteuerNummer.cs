@@ -70,7 +70,7 @@ namespace Vallalia.Stamm
 
             var fa = source?.FA;
             var type = TypeDescriptor.GetConverter(typeof(Steuerarten));
-            var faBankverbindung = fa?.Bankverbindungen?.FirstOrDefault();
+            var faBankverbindung = fa?.Bankverbindungen?.FirstOrDefault<DrariRia.Bankverbindung>();
 
             // Missing tax-office data becomes 0 or null; only the first bank account is used, and
             // an account number that does not parse becomes 0.

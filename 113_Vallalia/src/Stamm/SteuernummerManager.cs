@@ -31,7 +31,7 @@ namespace Vallalia.Stamm
                 foreach (MandantenFinanzamt mFinanzamt in steuernummernCollection)
                 {
                     string steuerart;
-                    if (mFinanzamt.SteuerArt == MandantFinanzamtSteuerArt.Unbekannt)
+                    if (mFinanzamt.SteuerArt == MandantFinanzamtSteuerArt.Undefiniert)
                     {
                         steuerart = "IdNr";
                     }
@@ -124,14 +124,14 @@ namespace Vallalia.Stamm
                     var steuerartString = VallaliaSQLValues.GetString(reader, 1);
                     var steuernummer = VallaliaSQLValues.GetString(reader, 2);
                     // A row is skipped if it has no office number, no kind or no number, or if its
-                    // kind text maps to Unbekannt. So an entry saved as "IdNr" comes back only if
+                    // kind text maps to Undefiniert. So an entry saved as "IdNr" comes back only if
                     // GetSteuerArtFromString maps it to a known kind.
                     if (finanzamtnummer > 0
                         && (!String.IsNullOrEmpty(steuerartString))
                         && (!String.IsNullOrEmpty(steuernummer)))
                     {
                         MandantFinanzamtSteuerArt steuerart = MandantenFinanzamt.GetSteuerArtFromString(steuerartString);
-                        if (steuerart != MandantFinanzamtSteuerArt.Unbekannt)
+                        if (steuerart != MandantFinanzamtSteuerArt.Undefiniert)
                         {
                             MandantenFinanzamt mandantenFinanzamt =
                                 new MandantenFinanzamt((uint)finanzamtnummer, steuernummer, steuerart);
@@ -169,7 +169,7 @@ namespace Vallalia.Stamm
             if (liste != null && liste.Count > 0)
             {
                 commnand += " WHERE MandantenFinanzamt.Mandantennummer IN (" +
-                              VallaliaDbUtils.JoinCollection(liste, ServerTypes.DBServer) + ")";
+                              VallaliaDbUtils.JoinCollection(liste, ServerTypes.PostgreSQL) + ")";
             }
 
             // Because of this ordering, each client's list is sorted by office, kind and number.

@@ -104,7 +104,8 @@ namespace Vallalia.Archiv.Kontenzuordnung
 		/// <summary>
 		/// Einnahmen-Überschussrechnung
 		/// </summary>
-		EUeR = 100
+		EUeR = 100,
+		Harhvt = 110 // guess: appended for KontenzuordnungManager
 	}
 
 	/// <summary>

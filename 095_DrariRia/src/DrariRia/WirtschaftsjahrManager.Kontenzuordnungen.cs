@@ -1,0 +1,29 @@
+using System.Collections.Generic;
+using System.Linq;
+
+namespace DrariRia
+{
+    public partial class WirtschaftsjahrManager
+    {
+        /// <summary>
+        /// Lädt die Kontenzuordnungen der (gespeicherten) Wirtschaftsjahre; schon geladene nur mit
+        /// <paramref name="reload"/> erneut, mit <paramref name="sachkonten"/> auch deren Sachkonten.
+        /// </summary>
+        public void LoadMandantKontenzuordnungen(IEnumerable<Wirtschaftsjahr> wirtschaftsjahre, bool reload = false, bool sachkonten = false)
+        {
+            Vallalia.MandantKontozuordnungManager manager = GetManager<Vallalia.MandantKontozuordnungManager>();
+            foreach (Wirtschaftsjahr wj in wirtschaftsjahre.Where(wj => wj != null && wj.Id > 0 && (reload || !wj.MandantKontenzuordnungenLoaded)))
+            {
+                wj.MandantKontenzuordnungen.Clear();
+                foreach (MandantKontozuordnung zuordnung in manager.LoadByWirtschaftsjahr(wj.Id))
+                {
+                    zuordnung.SetWirtschaftsjahr(wj, false);
+                    wj.MandantKontenzuordnungen.Add(zuordnung);
+                }
+                wj.MandantKontenzuordnungenLoaded = true;
+                if (sachkonten)
+                    manager.LoadSachkonten(wj.MandantKontenzuordnungen, reload);
+            }
+        }
+    }
+}
