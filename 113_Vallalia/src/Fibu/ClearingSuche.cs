@@ -237,7 +237,7 @@ namespace Vallalia.Fibu
                             sucheBasis.KzSollHaben = SollHabenKennzeichen.Soll;
                             break;
                         default:
-                            sucheBasis.KzSollHaben = SollHabenKennzeichen.UNDEF;
+                            sucheBasis.KzSollHaben = SollHabenKennzeichen.Unbekannt;
                             break;
                     }
                     sucheBasis.Steuerschluessel = (ushort)VallaliaSQLValues.GetShort(reader, "Steuerschluessel");

@@ -41,7 +41,7 @@ namespace Vallalia.Stamm
                 if (mndList.Count == 1)
                     sql += " WHERE Mandantengemeinde.MandantenNummer = " + mndList[0].ToString();
                 else if (mndList.Count > 0)
-                    sql += " WHERE Mandantengemeinde.MandantenNummer IN (" + VallaliaDbUtils.JoinCollection(mndList, ServerTypes.USQL) + ")";
+                    sql += " WHERE Mandantengemeinde.MandantenNummer IN (" + VallaliaDbUtils.JoinCollection(mndList, ServerTypes.PostgreSQL) + ")";
             }
             // Iterator method: the query runs only when enumeration starts, and the finally
             // disposes the reader when enumeration ends or is abandoned.

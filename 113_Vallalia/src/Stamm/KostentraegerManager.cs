@@ -42,7 +42,7 @@ namespace Vallalia.Stamm
 
             // The connection is opened only for this load and disposed when the list is returned,
             // so the returned objects hold no open connection.
-            using (var con = new VallaliaDbConnection(vallaliaLw, VallaliaDbTypEnum.RewSQL, mandant, true))
+            using (var con = new VallaliaDbConnection(vallaliaLw, VallaliaDbTypEnum.Rew, mandant, true))
                 return LoadKostentraeger(con);
         }
 
@@ -149,7 +149,7 @@ namespace Vallalia.Stamm
                 throw new ArgumentNullException(nameof(kt));
             // Unlike the load overload, this connection is opened with false as last argument; the
             // save runs on it and disposes it afterwards.
-            using (var con = new VallaliaDbConnection(vallaliaLw, VallaliaDbTypEnum.RewSQL, mandant, false))
+            using (var con = new VallaliaDbConnection(vallaliaLw, VallaliaDbTypEnum.Rew, mandant, false))
                 SaveKostentraeger(con, kt);
         }
 

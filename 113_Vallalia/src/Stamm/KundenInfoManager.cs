@@ -107,7 +107,7 @@ namespace Vallalia.Stamm
             // The IDs are joined into the SQL text in MS Access syntax rather than passed as
             // parameters.
             using (var readKundenInfoTypen = 
-                VallaliaDataConnector.ExecuteReader(hmdadr, "SELECT ID, GruppeID, Bezeichnung, Typ, Werte, Mussfeld FROM KundenInfoTyp WHERE ID IN (" + VallaliaDbUtils.JoinCollection(typenIds, ServerTypes.MsAccess) + ")"))
+                VallaliaDataConnector.ExecuteReader(hmdadr, "SELECT ID, GruppeID, Bezeichnung, Typ, Werte, Mussfeld FROM KundenInfoTyp WHERE ID IN (" + VallaliaDbUtils.JoinCollection(typenIds, ServerTypes.Access) + ")"))
             {
                 while (readKundenInfoTypen.Read())
                 {

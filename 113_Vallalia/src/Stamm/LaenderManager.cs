@@ -15,7 +15,7 @@ namespace Vallalia.Stamm
         {
             // This overload opens its own connection and disposes it after the load. The other
             // overload leaves the caller's connection undisposed.
-            using ( VallaliaDbConnection orgCon = new VallaliaDbConnection( vallaliaLw, VallaliaDbTypEnum.Orgadata, true ))
+            using ( VallaliaDbConnection orgCon = new VallaliaDbConnection( vallaliaLw, VallaliaDbTypEnum.Org, true ))
             {
                 return LoadLaender<T>(orgCon);
             }
