@@ -125,7 +125,7 @@ namespace Vallalia.Stamm
             // Time weighting uses only this partner's own shares. Capital weighting below needs
             // the dates of all partners, because every change in anyone's capital shifts the
             // proportions.
-            if (this.BerechnungsArt == GesellschafterBerechnungsArt.NachZeit)
+            if (this.BerechnungsArt == GesellschafterBerechnungsArt.NachZaehlerNenner)
                 return ges.GetBeteiligungByZeitraum(dKStart, ende, out zaehler, out nenner);
             // These are the sorted breakpoints of all partners. Each pair of neighbours forms an
             // interval in which every partner's capital is constant.
@@ -209,7 +209,7 @@ namespace Vallalia.Stamm
             Gesellschafter ges = this[index];
             if (ges.Geloescht)
                 return false;
-            if (this.BerechnungsArt == GesellschafterBerechnungsArt.NachZeit)
+            if (this.BerechnungsArt == GesellschafterBerechnungsArt.NachZaehlerNenner)
             {
                 GesellBeteiligung gb = ges.GetBeteiligungByDate(dDatum);
                 if (gb != null)
