@@ -556,8 +556,9 @@ namespace Vallalia.Stamm
             {
                 if (i < list.Count - 1)
                 {
+                    // A share stays in force until the next share's Ab date (exclusive end).
                     dVon = list[i].Ab;
-                    dBis = list[i].Ab;
+                    dBis = list[i + 1].Ab;
                 }
                 else
                 {
