@@ -6,6 +6,7 @@ using System.ComponentModel;
 using System.Diagnostics;
 using Vallalia.Windows.Forms.IO;
 using Vallalia.Diagnostics;
+using Vallalia.Security.Diagnostics;
 using System.IO;
 
 namespace Vallalia.Security
@@ -131,7 +132,7 @@ namespace Vallalia.Security
 				AspMandantAuthenticator.Register();
 			else
 				UserAgent.RegisterAuthCallback();
-			AuthTrace.TraceInformation( "AuthCallback registered from COM clients. Mode: {0}",
+			Tracer.TraceInformation( "AuthCallback registered from COM clients. Mode: {0}",
 				AuthContext.Mode );
 		}
 

@@ -179,6 +179,7 @@ namespace Vallalia.Service.DomainModel { }
 namespace Vallalia.Service.DomainModel.Validation { }
 namespace Vallalia.Service.Utilities { }
 namespace Vallalia.Windows.Forms { }
+namespace Vallalia.Windows.Forms.IO { }
 namespace Vallalia.Tools { }
 namespace Vallalia.Extensions { }
 namespace Vallalia.FibuErf { }
