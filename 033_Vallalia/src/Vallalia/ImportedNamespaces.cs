@@ -185,3 +185,9 @@ namespace Vallalia.FibuErf { }
 namespace Vallalia.Genlib.Db { }
 namespace Vallalia.Forms { }
 namespace Vallalia.Helpers { }
+namespace Vallalia.Kanzlei.Bausteine { }
+namespace Vallalia.Kanzlei.Bausteine.Controls { }
+namespace Vallalia.Stamm.Geschaeftspartner { }
+namespace Vallalia.Stamm.InfoSystem { }
+namespace Vallalia.Offline { }
+namespace Vallalia.Offline.Kanzlei { }

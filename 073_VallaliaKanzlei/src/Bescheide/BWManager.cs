@@ -220,7 +220,7 @@ namespace Vallalia.Kanzlei.Bescheide
                 }
                 else
                 {
-                    this.pbConn = new Data.VallaliaDbConnection( this.Laufwerk, Data.VallaliaDbTypEnum.PostbuchDB, true );
+                    this.pbConn = new Data.VallaliaDbConnection( this.Laufwerk, Data.VallaliaDbTypEnum.Postbuch, true );
                     this.ownPbConnection = true;
                     return this.pbConn;
                 }

@@ -42,7 +42,7 @@ namespace Vallalia.Kanzlei.Bescheide
             this.jahr = jahr;
             this.parent = parent;
             this.einkommensteuer = new SteuerFall(Steuerfaelle.Einkommensteuer, this);
-            this.feststellungserklaerung = new SteuerFall(Steuerfaelle.Feststellung, this);
+            this.feststellungserklaerung = new SteuerFall(Steuerfaelle.Feststellungserklaerung, this);
             this.gewerbesteuer = new SteuerFall(Steuerfaelle.Gewerbesteuer, this);
             this.umsatzsteuer = new SteuerFall(Steuerfaelle.Umsatzsteuer, this);
             this.koerperschaftsteuer = new SteuerFall(Steuerfaelle.Koerperschaftsteuer, this);
@@ -227,7 +227,7 @@ namespace Vallalia.Kanzlei.Bescheide
                 {
                     case Steuerfaelle.Einkommensteuer:
                         return Einkommensteuer;
-                    case Steuerfaelle.Feststellung:
+                    case Steuerfaelle.Feststellungserklaerung:
                         return Feststellungserklaerung;
                     case Steuerfaelle.Umsatzsteuer:
                         return Umsatzsteuer;

@@ -212,7 +212,7 @@ namespace Vallalia.Kanzlei.Bescheide
 
             if (faelle == null)
             {
-                list = new List<Steuerfaelle>() { Steuerfaelle.Einkommensteuer, Steuerfaelle.Feststellung, Steuerfaelle.Gewerbesteuer,
+                list = new List<Steuerfaelle>() { Steuerfaelle.Einkommensteuer, Steuerfaelle.Feststellungserklaerung, Steuerfaelle.Gewerbesteuer,
                     Steuerfaelle.Koerperschaftsteuer, Steuerfaelle.Umsatzsteuer, Steuerfaelle.None };
             }
             else
@@ -233,7 +233,7 @@ namespace Vallalia.Kanzlei.Bescheide
         internal void AutoPlanung(int bisJahr)
         {
             CreatePlanung(0, bisJahr, Steuerfaelle.Einkommensteuer, true);
-            CreatePlanung(0, bisJahr, Steuerfaelle.Feststellung, true);
+            CreatePlanung(0, bisJahr, Steuerfaelle.Feststellungserklaerung, true);
             CreatePlanung(0, bisJahr, Steuerfaelle.Gewerbesteuer, true);
             CreatePlanung(0, bisJahr, Steuerfaelle.Koerperschaftsteuer, true);
             CreatePlanung(0, bisJahr, Steuerfaelle.Umsatzsteuer, true);
