@@ -7,7 +7,7 @@ namespace Vallalia.ApplicationServices
 	/// has: its id, name, sizes, checksum and where it is stored.
 	/// </summary>
 	[Serializable]
-	public abstract class AttachmentBase
+	public abstract class AttachmentBase : Vallalia.Kanzlei.IAttachment
 	{
 		public virtual int Id { get; set; }
 
@@ -36,5 +36,32 @@ namespace Vallalia.ApplicationServices
 
 		/// <summary>True when the content is kept in PostgreSQL (through the document managers).</summary>
 		public virtual bool IsInPsql { get; set; }
+
+		// As an IAttachment (TempAttachmentCollection keys its copies by it): the name is the file
+		// name and the creation time the date. The content lies in the database, so there is no
+		// local file; renaming and deleting go through the owner, not the attachment (guess).
+		long Vallalia.Kanzlei.IAttachment.Id => Id;
+
+		string Vallalia.Kanzlei.IAttachment.FileName
+		{
+			get => Name;
+			set => Name = value;
+		}
+
+		DateTime Vallalia.Kanzlei.IAttachment.Datum => ErstelltAm;
+
+		string Vallalia.Kanzlei.IAttachment.LocalFileName => null;
+
+		private bool isDeleted;
+
+		bool Vallalia.Kanzlei.IAttachment.IsDeleted
+		{
+			get => isDeleted;
+			set => isDeleted = value;
+		}
+
+		bool Vallalia.Kanzlei.IAttachment.RenameAllowed => false;
+
+		bool Vallalia.Kanzlei.IAttachment.DeleteAllowed => false;
 	}
 }

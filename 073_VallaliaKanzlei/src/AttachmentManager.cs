@@ -352,7 +352,7 @@ namespace Vallalia.Kanzlei
 									{
 										// On MySQL connections this exception is taken as the end
 										// of the data. Other servers rethrow it.
-										if (connection.ServerType == ServerTypes.MySql)
+										if (connection.ServerType == ServerTypes.MySQL)
 										{
 											Trace.TraceWarning("IndexOutOfRangeException MySQL Connector Bug. BufLen: {0} Offset: {1} Read: {2}", bufferSize, offset, read);
 											break;
@@ -437,7 +437,7 @@ namespace Vallalia.Kanzlei
 										}
 										catch (IndexOutOfRangeException)
 										{
-											if (connection.ServerType == ServerTypes.MySql)
+											if (connection.ServerType == ServerTypes.MySQL)
 											{
 												Trace.TraceWarning("IndexOutOfRangeException MySQL Connector Bug. BufLen: {0} Offset: {1} Anhang: {2}", bufferSize, offset, attachment);
 												break;
@@ -610,19 +610,19 @@ namespace Vallalia.Kanzlei
 				if (vatt != null)
 				{
 					docId = vatt.Id;
-					accessDokType = AccessDokType.VorgangAnlage;
+					accessDokType = AccessDokType.Vorgang;
 					bereichNr = vatt.BereichNr;
 				}
 				else if (pbatt != null)
 				{
 					docId = pbatt.Id;
-					accessDokType = AccessDokType.PostbuchAnlage;
+					accessDokType = AccessDokType.Postbuch;
 					bereichNr = 0;
 				}
 				else if (mdatt != null)
 				{
 					docId = mdatt.Id;
-					accessDokType = AccessDokType.MandantAnlage;
+					accessDokType = AccessDokType.Mandant;
 					// For client attachments the client number takes the place of BereichNr in the
 					// lookup.
 					bereichNr = (int) mdatt.MdNummer;
@@ -630,7 +630,7 @@ namespace Vallalia.Kanzlei
 				else if (rgatt != null)
 				{
 					docId = rgatt.Id;
-					accessDokType = AccessDokType.RechnungAnlage;
+					accessDokType = AccessDokType.Rechnung;
 					bereichNr = rgatt.BereichNr;
 				}
 				else throw new ArgumentException("Kein Anhang angegeben.");

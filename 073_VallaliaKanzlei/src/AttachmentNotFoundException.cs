@@ -30,6 +30,18 @@ namespace Vallalia.Kanzlei
 		}
 
 		/// <summary>
+		/// Initialisiert eine neue Instanz von <see cref="AttachmentNotFoundException"/> mit eigener Meldung.
+		/// </summary>
+		/// <param name="attachment">Anhangsobjekt.</param>
+		/// <param name="message">Die Meldung.</param>
+		/// <param name="innerException">Die auslösende Ausnahme oder <see langword="null"/>.</param>
+		public AttachmentNotFoundException(AttachmentBase attachment, string message, Exception innerException)
+			: base(message, innerException)
+		{
+			this.attachment = attachment ?? throw new ArgumentNullException(nameof(attachment));
+		}
+
+		/// <summary>
 		/// Anhang-Objekt.
 		/// </summary>
 		public AttachmentBase Attachment => attachment;

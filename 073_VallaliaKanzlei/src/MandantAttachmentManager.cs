@@ -228,7 +228,7 @@ namespace Vallalia.Kanzlei
 				// An empty sequence adds no ZR condition and returns all rows that match the fixed
 				// filter.
 				if (lzr.Count > 0) 
-					sql += " AND ZR IN (" + VallaliaDbUtils.JoinCollection(lzr, ServerTypes.Mssql) + ")";
+					sql += " AND ZR IN (" + VallaliaDbUtils.JoinCollection(lzr, ServerTypes.MSSQL) + ")";
 			}
 
 			using (var reader = VallaliaDataConnector.ExecuteReader(rewConn, sql)) {

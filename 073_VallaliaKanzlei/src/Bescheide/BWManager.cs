@@ -237,7 +237,7 @@ namespace Vallalia.Kanzlei.Bescheide
                 }
                 else
                 {
-                    this.vcfgConn = new Data.VallaliaDbConnection( this.Laufwerk, Data.VallaliaDbTypEnum.StammdatenDB, true );
+                    this.vcfgConn = new Data.VallaliaDbConnection( this.Laufwerk, Data.VallaliaDbTypEnum.Stammdaten, true );
                     this.ownVcfgConnection = true;
                     return this.vcfgConn;
                 }
