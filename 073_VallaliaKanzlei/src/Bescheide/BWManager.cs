@@ -220,7 +220,7 @@ namespace Vallalia.Kanzlei.Bescheide
                 }
                 else
                 {
-                    this.pbConn = new Data.VallaliaDbConnection( this.Laufwerk, Data.VallaliaDbTypEnum.PostbuchDB, true );
+                    this.pbConn = new Data.VallaliaDbConnection( this.Laufwerk, Data.VallaliaDbTypEnum.Postbuch, true );
                     this.ownPbConnection = true;
                     return this.pbConn;
                 }
@@ -237,7 +237,7 @@ namespace Vallalia.Kanzlei.Bescheide
                 }
                 else
                 {
-                    this.vcfgConn = new Data.VallaliaDbConnection( this.Laufwerk, Data.VallaliaDbTypEnum.StammdatenDB, true );
+                    this.vcfgConn = new Data.VallaliaDbConnection( this.Laufwerk, Data.VallaliaDbTypEnum.Stammdaten, true );
                     this.ownVcfgConnection = true;
                     return this.vcfgConn;
                 }
