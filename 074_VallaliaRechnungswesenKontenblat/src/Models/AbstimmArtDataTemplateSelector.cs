@@ -38,13 +38,13 @@ sealed class AbstimmArtDataTemplateSelector : DataTemplateSelector
                 // Each case tries its own template, then Default, then the base result, so a
                 // partly configured selector still yields a template.
                 return Manuell ?? Default ?? base.SelectTemplate(item, container);
-            case Vallalia.AbstimmArt.AutoBetrag:
+            case Vallalia.AbstimmArt.AutoAbstimmungBetrag:
                 return AutoBetrag ?? Default ?? base.SelectTemplate(item, container);
-            case Vallalia.AbstimmArt.AutoBelegNr:
+            case Vallalia.AbstimmArt.AutoAbstimmungBeleg:
                 return AutoBelegNr ?? Default ?? base.SelectTemplate(item, container);
-            case Vallalia.AbstimmArt.AutoErfText:
+            case Vallalia.AbstimmArt.AutoAbstimmungErfText:
                 return AutoErfText ?? Default ?? base.SelectTemplate(item, container);
-            case Vallalia.AbstimmArt.AutoAlles:
+            case Vallalia.AbstimmArt.AutoAbstimmungGanzesKonto:
                 return AutoAlles ?? Default ?? base.SelectTemplate(item, container);
             // Reconciliation kinds without a case here fall through to Default.
             default:
