@@ -5,7 +5,6 @@ using Vallalia.Applications;
 using Vallalia.BusinessObjects;
 using Vallalia.Common;
 using Vallalia.Common.OsTools;
-using Vallalia.C1.Controls;
 using Vallalia.ComponentModel;
 using Vallalia.Data;
 using Vallalia.Data.Online;
@@ -70,7 +69,7 @@ namespace Vallalia.Rechnungswesen
 
 		private readonly AspEnvironment _environment;
 
-		private readonly BindingListView<Mandant> _mandantenList;
+		private readonly Vallalia.Common.BindingListView<Mandant> _mandantenList;
 		private FibuWindowManager _fibuWindowManager;
 
 		// Prevent single row selected change events when a (un-) databinding occurs
@@ -97,7 +96,7 @@ namespace Vallalia.Rechnungswesen
 
 			Icon = Properties.Resources.vallalia_fibuclient;
 
-			_mandantenList = new BindingListView<Mandant>();
+			_mandantenList = new Vallalia.Common.BindingListView<Mandant>();
 			this.mandantenGrid.DataSource = _mandantenList;
 
 			// This replaces the title set by the designer.

@@ -31,7 +31,7 @@ namespace Vallalia.Rechnungswesen {
         private Vallalia.Data.Online.WebDocument.DocumentClient documentService;
         private AspEnvironment environment;
         private readonly bool _onlyZahlungsverkehr;
-        private readonly BindingListView<Mandant> mandantenList;
+        private readonly Vallalia.Common.BindingListView<Mandant> mandantenList;
         private FibuWindowManager fibuWindowManager;
         private bool displayingList;
         private Vallalia.Lizenzen.UserLizenzCollection lizenzen;
@@ -55,7 +55,7 @@ namespace Vallalia.Rechnungswesen {
             this._onlyZahlungsverkehr = onlyZahlungsverkehr;
             this.Font = SystemFonts.MessageBoxFont;
             this.Icon = Vallalia.Rechnungswesen.Properties.Resources.vallalia_fibuclient;
-            mandantenList = new BindingListView<Mandant>();
+            mandantenList = new Vallalia.Common.BindingListView<Mandant>();
             mandantenGrid.DataSource = mandantenList;
             this.Text = string.Format("vallalia.onlinefibu");
         }

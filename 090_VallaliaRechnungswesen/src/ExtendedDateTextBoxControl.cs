@@ -2,7 +2,6 @@ using System.Windows.Forms;
 using System;
 using System.Windows.Input;
 using System.Globalization;
-using Vallalia.C1.Controls.Collections;
 using System.Windows.Controls;
 using System.ComponentModel;
 namespace Vallalia.Rechnungswesen

@@ -52,3 +52,5 @@ namespace Vallalia.BusinessObjects.Report { }
 namespace Vallalia.BusinessObjects.Rechnungswesen.FibuFastForm { }
 namespace Vallalia.Rechnungswesen.Maske.Dokumente.Utils { }
 namespace Vallalia.Validierung { }
+namespace Vallalia.FiBu.Payments.Db { }
+namespace Vallalia.FiBu.ViewModels.Extensions { }

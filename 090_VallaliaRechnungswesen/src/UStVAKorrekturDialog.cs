@@ -109,7 +109,7 @@ namespace Vallalia.Rechnungswesen
       foreach (UStVAAbgabe abgabe in abgabeliste)
       {
         abgabeGrid.AddItem(new object[] { date.ToString("MMMM yyyy"), abgabe.Abgabeart.ToString() });
-        if (abgabe.Abgabeart != UStVAAbgabeart.NichtAbgegeben)
+        if (abgabe.Abgabeart != UStVAAbgabeart.Undefiniert)
         {
           currentRow = abgabeGrid.Rows.Count - 1;
         }

@@ -54,8 +54,8 @@ namespace Vallalia.Rechnungswesen
 			var statusCol = showStatusFibu ? wjGrid.Cols [ "StatusFiBu" ] : wjGrid.Cols [ "Status" ];
 			statusCol.ImageAndText = false;
 			statusCol.ImageMap = new System.Collections.Generic.Dictionary<WirtschaftsjahrStatus, Image> ();
-			statusCol.ImageMap.Add ( WirtschaftsjahrStatus.Closed, Images.Locked );
-			statusCol.ImageMap.Add ( WirtschaftsjahrStatus.Checkmark, Images.Checkmark );
+			statusCol.ImageMap.Add ( WirtschaftsjahrStatus.Gesperrt, Images.Locked );
+			statusCol.ImageMap.Add ( WirtschaftsjahrStatus.Aktuell, Images.Checkmark );
 
 			// Verstecke die andere Statusspalte
 			var colToHide = showStatusFibu ? wjGrid.Cols [ "Status" ] : wjGrid.Cols [ "StatusFiBu" ];

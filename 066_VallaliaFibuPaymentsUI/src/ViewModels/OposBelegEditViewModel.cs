@@ -145,7 +145,7 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels {
 
             LastschriftArten = new List<KeyValuePair<LastschriftArten, string>>
             {
-                new KeyValuePair<LastschriftArten, string>(Vallalia.LastschriftArten.NichtDefiniert, "<laut Personenkonto>"),
+                new KeyValuePair<LastschriftArten, string>(Vallalia.LastschriftArten.Unbekannt, "<laut Personenkonto>"),
                 new KeyValuePair<LastschriftArten, string>(Vallalia.LastschriftArten.KeinVerfahren, "Kein Lastschriftverfahren"),
                 new KeyValuePair<LastschriftArten, string>(Vallalia.LastschriftArten.Basislastschrift, "Einzug (Basislastschrift)"),
                 new KeyValuePair<LastschriftArten, string>(Vallalia.LastschriftArten.Firmenlastschrift, "Abbuchung (Firmenlastschrift)")

@@ -28,7 +28,7 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels
         private readonly DateTime? _stichtag;
         private readonly long _oposId;
 
-        private OposPaymentState _paymentState = OposPaymentState.Open;
+        private OposPaymentState _paymentState = OposPaymentState.OnlyOpen;
         private long _currentOposId;
         private string? _oposName;
         private IList<OposZahlungsbeleg>? _zahlungsbelege;

@@ -10,7 +10,6 @@ using System.Windows;
 using System.Windows.Forms;
 using Vallalia.Applications;
 using Vallalia.BusinessObjects;
-using Vallalia.C1.Controls;
 using Vallalia.Common.OsTools.Configurations;
 using Vallalia.Common.OsTools.Diagnostics;
 using Vallalia.Common.OsTools.Io;

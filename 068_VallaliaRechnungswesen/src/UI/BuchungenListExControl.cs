@@ -6,7 +6,6 @@ using Vallalia.Rechnungswesen.UI2;
 using System.Diagnostics;
 using Vallalia;
 using Vallalia.AuswertungenLib;
-using Vallalia.C1.Controls;
 using DrariRia;
 using Vallalia.ApplicationServices;
 using C1.Win.C1FlexGrid.Util;

@@ -110,17 +110,17 @@ namespace Vallalia.Rechnungswesen.Kommentare {
         }
 
         /// <summary>
-        /// Resets the form to "no assignment". currentObjektId 0 and ReweKommentarZuordnung.None
+        /// Resets the form to "no assignment". currentObjektId 0 and ReweKommentarZuordnung.Keine
         /// disable every action that needs an object.
         /// </summary>
         public void ClearKommentare() {
             Text = string.Empty;
 
-            buchungSearchDate = BuchungSearchDates.None;
+            buchungSearchDate = BuchungSearchDates.Default;
 
             HideDetails(true);
 
-            currentZuordnung = GliederungKontoKommentar.ReweKommentarZuordnung.None;
+            currentZuordnung = GliederungKontoKommentar.ReweKommentarZuordnung.Keine;
             currentObjektId = 0;
 
             // Setting a type as data source keeps the grid columns bound while the grid shows no
@@ -152,7 +152,7 @@ namespace Vallalia.Rechnungswesen.Kommentare {
 
             // A missing assignment or an object id of zero or less shows an empty list rather than
             // loading anything.
-            if (zuordnung == GliederungKontoKommentar.ReweKommentarZuordnung.None || zuordnungObjektId <= 0) {
+            if (zuordnung == GliederungKontoKommentar.ReweKommentarZuordnung.Keine || zuordnungObjektId <= 0) {
                 ClearKommentare();
                 return;
             }
@@ -534,13 +534,13 @@ namespace Vallalia.Rechnungswesen.Kommentare {
 
             // New and paste need a target object, except in edit-only mode, where notes are
             // attached to the caller's list.
-            newStripButton.Enabled = pasteStripButton.Enabled = showDeletedStripButton.Enabled = pasteMenuItem.Enabled = OnlyEditDialog || (currentZuordnung != GliederungKontoKommentar.ReweKommentarZuordnung.None && currentObjektId > 0);
+            newStripButton.Enabled = pasteStripButton.Enabled = showDeletedStripButton.Enabled = pasteMenuItem.Enabled = OnlyEditDialog || (currentZuordnung != GliederungKontoKommentar.ReweKommentarZuordnung.Keine && currentObjektId > 0);
             // History exists only for saved notes. A note with Id 0 is not saved yet.
             historyStripButton.Enabled = historyMenuItem.Enabled = kommentar != null && kommentar.Id > 0;
             editStripButton.Enabled = deleteStripButton.Enabled = copyStripButton.Enabled = editMenuItem.Enabled = deleteMenuItem.Enabled = copyMenuItem.Enabled = kommentar != null && !kommentar.Geloescht;
             undeleteStripButton.Enabled = kommentar != null && kommentar.Geloescht;
             // Carry-over needs a previous year and a concrete object to copy into.
-            importStripButton.Enabled = isSelected && currentZuordnung != GliederungKontoKommentar.ReweKommentarZuordnung.None && currentObjektId > 0;
+            importStripButton.Enabled = isSelected && currentZuordnung != GliederungKontoKommentar.ReweKommentarZuordnung.Keine && currentObjektId > 0;
             infoBriefStripButton.Enabled = infoBriefEnabled;
             // In edit-only mode the year and key date strip is hidden and reload is disabled,
             // because there is nothing to reload from.

@@ -2,7 +2,6 @@ using Vallalia.BusinessObjects.History;
 using Vallalia.BusinessObjects.Kanzlei;
 using Vallalia.BusinessObjects.Lizenz;
 using Vallalia.BusinessObjects.Stammdaten;
-using Vallalia.C1.Controls;
 using Vallalia.Data;
 using Vallalia.Torderel.Model;
 using Vallalia.ExtractZugFerd;

@@ -1,5 +1,4 @@
 using Vallalia.BusinessObjects.Kanzlei;
-using Vallalia.C1.Controls;
 using Vallalia.FiBu.Buchung;
 using Vallalia.FiBu.IEModels.Exports.FibuKdnrTorderelPaths;
 using Vallalia.FiBu.ViewModels.Extensions;

@@ -1,4 +1,3 @@
-using Vallalia.C1;
 using Vallalia.Common;
 using Vallalia.Common.Ui;
 using Vallalia.Common.Ui.Interfaces;
