@@ -146,9 +146,9 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels {
             LastschriftArten = new List<KeyValuePair<LastschriftArten, string>>
             {
                 new KeyValuePair<LastschriftArten, string>(Vallalia.LastschriftArten.Unbekannt, "<laut Personenkonto>"),
-                new KeyValuePair<LastschriftArten, string>(Vallalia.LastschriftArten.KeinVerfahren, "Kein Lastschriftverfahren"),
-                new KeyValuePair<LastschriftArten, string>(Vallalia.LastschriftArten.Basislastschrift, "Einzug (Basislastschrift)"),
-                new KeyValuePair<LastschriftArten, string>(Vallalia.LastschriftArten.Firmenlastschrift, "Abbuchung (Firmenlastschrift)")
+                new KeyValuePair<LastschriftArten, string>(Vallalia.LastschriftArten.Keine, "Kein Lastschriftverfahren"),
+                new KeyValuePair<LastschriftArten, string>(Vallalia.LastschriftArten.BasisLastschrift, "Einzug (Basislastschrift)"),
+                new KeyValuePair<LastschriftArten, string>(Vallalia.LastschriftArten.FirmenLastschrift, "Abbuchung (Firmenlastschrift)")
             };
             _selectedLastschriftart = LastschriftArten.FirstOrDefault();
         }

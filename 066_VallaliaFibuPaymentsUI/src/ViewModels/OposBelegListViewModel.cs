@@ -92,7 +92,7 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels
                         OposName = repo.GetKontoName(_currentOposId, true) ?? "[Konto konnte nicht geladen werden]";
 
                     using (var repo = ResolveRepository<IFibuDatenRepository>())
-                        CanCreateOpos = repo.CheckPermissionRewe(_mandantId, RewePermissionTypes.Fibu_Fibu, out _);
+                        CanCreateOpos = repo.CheckPermissionRewe(_mandantId, RewePermissionTypes.FibuOposManuell, out _);
 
                     ReloadZahlungsbelege();
 

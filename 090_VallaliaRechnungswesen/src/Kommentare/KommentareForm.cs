@@ -434,7 +434,7 @@ namespace Vallalia.Rechnungswesen.Kommentare {
             // A null year is passed on as id 0.
             if (!management.IsLoadedKommentare((wj != null ? wj.Id : 0), buchungSearchDate, currentZuordnung, new long[] { currentObjektId })) {
                 try {
-                    using (var status = new WorkerStatus(statusLabel, this)) {
+                    using (var status = new WorkerStatus(statusLabel, this, null)) {
                         status.Text = "Kommentare werden geladen...";
                         status.Cursor = Cursors.WaitCursor;
 
@@ -669,7 +669,7 @@ namespace Vallalia.Rechnungswesen.Kommentare {
 
                 List<GliederungKontoKommentar> kommentare;
                 try {
-                    using (var status = new WorkerStatus(statusLabel, this)) {
+                    using (var status = new WorkerStatus(statusLabel, this, null)) {
                         status.Text = "Historie wird geladen...";
                         status.Cursor = Cursors.WaitCursor;
 
@@ -763,7 +763,7 @@ namespace Vallalia.Rechnungswesen.Kommentare {
 
             if (!OnlyEditDialog) {
                 try {
-                    using (var status = new WorkerStatus(statusLabel, this)) {
+                    using (var status = new WorkerStatus(statusLabel, this, null)) {
                         status.Text = "Kommentare werden gespeichert...";
                         status.Cursor = Cursors.WaitCursor;
 

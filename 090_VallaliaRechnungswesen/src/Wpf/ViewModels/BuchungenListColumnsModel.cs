@@ -222,7 +222,7 @@ namespace Vallalia.Rechnungswesen.Wpf.ViewModels
 			// A repository is resolved only when the caller passed none. The using block then
 			// disposes that one and never the caller's, because disposing a null variable is
 			// skipped.
-			using (IFibuDatenRepository fibu = fibuOpt == null ? Data.DataFactoryRegistrar.ResolveRepository<IFibuDatenRepository>(null) : null)
+			using (IFibuDatenRepository fibu = fibuOpt == null ? Vallalia.Data.DataFactoryRegistrar.ResolveRepository<IFibuDatenRepository>(null) : null)
 			{
 				IFibuDatenRepository fib = fibuOpt ?? fibu;
 
@@ -230,7 +230,7 @@ namespace Vallalia.Rechnungswesen.Wpf.ViewModels
 				isFibuAktiv = fib.IsFibuMaskeAktiv(wirtschaftsjahr.MandantId, wirtschaftsjahr.Endedatum);
 				// The reason text from the permission check is discarded. Only the boolean result
 				// is used.
-				hasKommentarPrivileg = fib.CheckPermissionRewe(wirtschaftsjahr.MandantId, RewePermissionTypes.EowKommentarUandern, out string _);
+				hasKommentarPrivileg = fib.CheckPermissionRewe(wirtschaftsjahr.MandantId, RewePermissionTypes.ReweKommentareBearbeiten, out string _);
 			}
 		}
 	}
