@@ -143,7 +143,7 @@ namespace Vallalia.Rechnungswesen.Kommentare {
             try {
                 kommentare = maskeManagement.Management.GetKommentare(maskeManagement.Management.KommentareWirtschaftsjahr, buchungSearchDate, ReweKommentarZuordnung.Beleg, buchungen.Where(i => i.BilanzBuchung != null).Select(i => i.BilanzBuchung.Id).ToArray());
                 kamKommentare = maskeManagement.Management.GetKommentare(null, BuchungSearchDates.EBilanzBuchungsdatum, ReweKommentarZuordnung.KamBuchung, buchungen.Where(i => i.KamBuchung != null).Select(i => i.KamBuchung.Id).ToArray());
-                vorlage = maskeManagement.Management.LoadKommentareSettings().TryGetValue(ReweKommentarConfigKey.StandardVorlage, out object vo) ? vo as ReweVorlagen : null;
+                vorlage = maskeManagement.Management.LoadKommentareSettings().TryGetValue(ReweKommentarConfigKey.StandardInfoBriefVorlage, out object vo) ? vo as ReweVorlagen : null;
             } catch (Exception ex) {
                 ExceptionHandler.Show(this, ex);
 
@@ -354,7 +354,7 @@ namespace Vallalia.Rechnungswesen.Kommentare {
                     // A failure to save the default template is reported but does not stop the
                     // dialog from returning its selection.
                     try {
-                        maskeManagement.Management.SaveKommentareSettings(new KeyValuePair<ReweKommentarConfigKey, object>(ReweKommentarConfigKey.StandardVorlage, vorlage.Vorlage));
+                        maskeManagement.Management.SaveKommentareSettings(new KeyValuePair<ReweKommentarConfigKey, object>(ReweKommentarConfigKey.StandardInfoBriefVorlage, vorlage.Vorlage));
                     } catch (Exception ex) {
                         ExceptionHandler.Show(this, ex, "Unbekannter Fehler beim Speichern der Standardeinstellungen.", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
                     }

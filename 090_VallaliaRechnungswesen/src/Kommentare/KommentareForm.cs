@@ -727,7 +727,7 @@ namespace Vallalia.Rechnungswesen.Kommentare {
             try {
                 var dict = management.LoadKommentareSettings();
                 object obj;
-                if (dict.TryGetValue(GliederungKontoKommentar.ReweKommentarConfigKey.KommentarSchrift, out obj)) {
+                if (dict.TryGetValue(GliederungKontoKommentar.ReweKommentarConfigKey.StandardSchrift, out obj)) {
                     // The font default is used only when it is stored as a string.
                     var font = obj as string;
                     if (font != null) {
@@ -735,7 +735,7 @@ namespace Vallalia.Rechnungswesen.Kommentare {
                     }
                 }
                 // The colour default is used only when it is stored as an int.
-                if (dict.TryGetValue(GliederungKontoKommentar.ReweKommentarConfigKey.KommentarFarbe, out obj) && obj is int) {
+                if (dict.TryGetValue(GliederungKontoKommentar.ReweKommentarConfigKey.StandardSchriftfarbe, out obj) && obj is int) {
                     var color = (int)obj;
                     kommentar.KommentarFarbe = color;
                 }
@@ -1106,8 +1106,8 @@ namespace Vallalia.Rechnungswesen.Kommentare {
             if (standardCheckBox.Checked) {
                 try {
                     management.SaveKommentareSettings(
-                        new KeyValuePair<GliederungKontoKommentar.ReweKommentarConfigKey, object>(GliederungKontoKommentar.ReweKommentarConfigKey.KommentarSchrift, editing.KommentarSchrift),
-                        new KeyValuePair<GliederungKontoKommentar.ReweKommentarConfigKey, object>(GliederungKontoKommentar.ReweKommentarConfigKey.KommentarFarbe, editing.KommentarFarbe));
+                        new KeyValuePair<GliederungKontoKommentar.ReweKommentarConfigKey, object>(GliederungKontoKommentar.ReweKommentarConfigKey.StandardSchrift, editing.KommentarSchrift),
+                        new KeyValuePair<GliederungKontoKommentar.ReweKommentarConfigKey, object>(GliederungKontoKommentar.ReweKommentarConfigKey.StandardSchriftfarbe, editing.KommentarFarbe));
                 } catch (Exception ex) {
                     ExceptionHandler.Show(this, ex, "Unbekannter Fehler beim Speichern der Standardeinstellungen.", icon: MessageBoxIcon.Warning);
                 }
