@@ -28,7 +28,7 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels
         private readonly DateTime? _stichtag;
         private readonly long _oposId;
 
-        private OposPaymentState _paymentState = OposPaymentState.Open;
+        private OposPaymentState _paymentState = OposPaymentState.OnlyOpen;
         private long _currentOposId;
         private string? _oposName;
         private IList<OposZahlungsbeleg>? _zahlungsbelege;
@@ -92,7 +92,7 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels
                         OposName = repo.GetKontoName(_currentOposId, true) ?? "[Konto konnte nicht geladen werden]";
 
                     using (var repo = ResolveRepository<IFibuDatenRepository>())
-                        CanCreateOpos = repo.CheckPermissionRewe(_mandantId, RewePermissionTypes.Fibu_Fibu, out _);
+                        CanCreateOpos = repo.CheckPermissionRewe(_mandantId, RewePermissionTypes.FibuOposManuell, out _);
 
                     ReloadZahlungsbelege();
 

@@ -110,17 +110,17 @@ namespace Vallalia.Rechnungswesen.Kommentare {
         }
 
         /// <summary>
-        /// Resets the form to "no assignment". currentObjektId 0 and ReweKommentarZuordnung.None
+        /// Resets the form to "no assignment". currentObjektId 0 and ReweKommentarZuordnung.Keine
         /// disable every action that needs an object.
         /// </summary>
         public void ClearKommentare() {
             Text = string.Empty;
 
-            buchungSearchDate = BuchungSearchDates.None;
+            buchungSearchDate = BuchungSearchDates.Default;
 
             HideDetails(true);
 
-            currentZuordnung = GliederungKontoKommentar.ReweKommentarZuordnung.None;
+            currentZuordnung = GliederungKontoKommentar.ReweKommentarZuordnung.Keine;
             currentObjektId = 0;
 
             // Setting a type as data source keeps the grid columns bound while the grid shows no
@@ -152,7 +152,7 @@ namespace Vallalia.Rechnungswesen.Kommentare {
 
             // A missing assignment or an object id of zero or less shows an empty list rather than
             // loading anything.
-            if (zuordnung == GliederungKontoKommentar.ReweKommentarZuordnung.None || zuordnungObjektId <= 0) {
+            if (zuordnung == GliederungKontoKommentar.ReweKommentarZuordnung.Keine || zuordnungObjektId <= 0) {
                 ClearKommentare();
                 return;
             }
@@ -434,7 +434,7 @@ namespace Vallalia.Rechnungswesen.Kommentare {
             // A null year is passed on as id 0.
             if (!management.IsLoadedKommentare((wj != null ? wj.Id : 0), buchungSearchDate, currentZuordnung, new long[] { currentObjektId })) {
                 try {
-                    using (var status = new WorkerStatus(statusLabel, this)) {
+                    using (var status = new WorkerStatus(statusLabel, this, null)) {
                         status.Text = "Kommentare werden geladen...";
                         status.Cursor = Cursors.WaitCursor;
 
@@ -534,13 +534,13 @@ namespace Vallalia.Rechnungswesen.Kommentare {
 
             // New and paste need a target object, except in edit-only mode, where notes are
             // attached to the caller's list.
-            newStripButton.Enabled = pasteStripButton.Enabled = showDeletedStripButton.Enabled = pasteMenuItem.Enabled = OnlyEditDialog || (currentZuordnung != GliederungKontoKommentar.ReweKommentarZuordnung.None && currentObjektId > 0);
+            newStripButton.Enabled = pasteStripButton.Enabled = showDeletedStripButton.Enabled = pasteMenuItem.Enabled = OnlyEditDialog || (currentZuordnung != GliederungKontoKommentar.ReweKommentarZuordnung.Keine && currentObjektId > 0);
             // History exists only for saved notes. A note with Id 0 is not saved yet.
             historyStripButton.Enabled = historyMenuItem.Enabled = kommentar != null && kommentar.Id > 0;
             editStripButton.Enabled = deleteStripButton.Enabled = copyStripButton.Enabled = editMenuItem.Enabled = deleteMenuItem.Enabled = copyMenuItem.Enabled = kommentar != null && !kommentar.Geloescht;
             undeleteStripButton.Enabled = kommentar != null && kommentar.Geloescht;
             // Carry-over needs a previous year and a concrete object to copy into.
-            importStripButton.Enabled = isSelected && currentZuordnung != GliederungKontoKommentar.ReweKommentarZuordnung.None && currentObjektId > 0;
+            importStripButton.Enabled = isSelected && currentZuordnung != GliederungKontoKommentar.ReweKommentarZuordnung.Keine && currentObjektId > 0;
             infoBriefStripButton.Enabled = infoBriefEnabled;
             // In edit-only mode the year and key date strip is hidden and reload is disabled,
             // because there is nothing to reload from.
@@ -669,7 +669,7 @@ namespace Vallalia.Rechnungswesen.Kommentare {
 
                 List<GliederungKontoKommentar> kommentare;
                 try {
-                    using (var status = new WorkerStatus(statusLabel, this)) {
+                    using (var status = new WorkerStatus(statusLabel, this, null)) {
                         status.Text = "Historie wird geladen...";
                         status.Cursor = Cursors.WaitCursor;
 
@@ -727,7 +727,7 @@ namespace Vallalia.Rechnungswesen.Kommentare {
             try {
                 var dict = management.LoadKommentareSettings();
                 object obj;
-                if (dict.TryGetValue(GliederungKontoKommentar.ReweKommentarConfigKey.KommentarSchrift, out obj)) {
+                if (dict.TryGetValue(GliederungKontoKommentar.ReweKommentarConfigKey.StandardSchrift, out obj)) {
                     // The font default is used only when it is stored as a string.
                     var font = obj as string;
                     if (font != null) {
@@ -735,7 +735,7 @@ namespace Vallalia.Rechnungswesen.Kommentare {
                     }
                 }
                 // The colour default is used only when it is stored as an int.
-                if (dict.TryGetValue(GliederungKontoKommentar.ReweKommentarConfigKey.KommentarFarbe, out obj) && obj is int) {
+                if (dict.TryGetValue(GliederungKontoKommentar.ReweKommentarConfigKey.StandardSchriftfarbe, out obj) && obj is int) {
                     var color = (int)obj;
                     kommentar.KommentarFarbe = color;
                 }
@@ -763,7 +763,7 @@ namespace Vallalia.Rechnungswesen.Kommentare {
 
             if (!OnlyEditDialog) {
                 try {
-                    using (var status = new WorkerStatus(statusLabel, this)) {
+                    using (var status = new WorkerStatus(statusLabel, this, null)) {
                         status.Text = "Kommentare werden gespeichert...";
                         status.Cursor = Cursors.WaitCursor;
 
@@ -1106,8 +1106,8 @@ namespace Vallalia.Rechnungswesen.Kommentare {
             if (standardCheckBox.Checked) {
                 try {
                     management.SaveKommentareSettings(
-                        new KeyValuePair<GliederungKontoKommentar.ReweKommentarConfigKey, object>(GliederungKontoKommentar.ReweKommentarConfigKey.KommentarSchrift, editing.KommentarSchrift),
-                        new KeyValuePair<GliederungKontoKommentar.ReweKommentarConfigKey, object>(GliederungKontoKommentar.ReweKommentarConfigKey.KommentarFarbe, editing.KommentarFarbe));
+                        new KeyValuePair<GliederungKontoKommentar.ReweKommentarConfigKey, object>(GliederungKontoKommentar.ReweKommentarConfigKey.StandardSchrift, editing.KommentarSchrift),
+                        new KeyValuePair<GliederungKontoKommentar.ReweKommentarConfigKey, object>(GliederungKontoKommentar.ReweKommentarConfigKey.StandardSchriftfarbe, editing.KommentarFarbe));
                 } catch (Exception ex) {
                     ExceptionHandler.Show(this, ex, "Unbekannter Fehler beim Speichern der Standardeinstellungen.", icon: MessageBoxIcon.Warning);
                 }
