@@ -52,7 +52,7 @@ namespace Vallalia.Rechnungswesen.Mahnwesen
             }
         }
 
-        protected override bool HasVallaliaLizenz
+        protected internal override bool HasVallaliaLizenz
         {
             get
             {
@@ -80,7 +80,7 @@ namespace Vallalia.Rechnungswesen.Mahnwesen
             }
         }
 
-        protected override bool IsEditorBriefeActivated
+        protected internal override bool IsEditorBriefeActivated
         {
             get
             {
@@ -88,7 +88,7 @@ namespace Vallalia.Rechnungswesen.Mahnwesen
             }
         }
 
-        protected override bool CanShowHelp
+        protected internal override bool CanShowHelp
         {
             get
             {
@@ -105,32 +105,32 @@ namespace Vallalia.Rechnungswesen.Mahnwesen
         }
 
 
-        protected override void SaveMahnungSelection(System.Collections.Generic.List<long> oposBelegId, bool isSaldoBestaetigung)
+        protected internal override void SaveMahnungSelection(System.Collections.Generic.List<long> oposBelegId, bool isSaldoBestaetigung)
         {
             oposService.SaveMahnungSelection(Mandant.Id, oposBelegId, isSaldoBestaetigung);
         }
 
-        protected override System.Collections.Generic.List<long> LoadMahnungSelection(bool isSaldoBestaetigung)
+        protected internal override System.Collections.Generic.List<long> LoadMahnungSelection(bool isSaldoBestaetigung)
         {
             return oposService.LoadMahnungSelection(Mandant.Id, isSaldoBestaetigung);
         }
 
-        protected override void SaveMahnungConfig(string abschnitt, string schluessel, string value)
+        protected internal override void SaveMahnungConfig(string abschnitt, string schluessel, string value)
         {
             oposService.SaveMahnungConfig(Mandant.Id, abschnitt, schluessel, value);
         }
 
-        protected override string LoadMahnungConfig(string abschnitt, string schluessel, string defaultValue)
+        protected internal override string LoadMahnungConfig(string abschnitt, string schluessel, string defaultValue)
         {
             return oposService.LoadMahnungConfig(Mandant.Id, abschnitt, schluessel, defaultValue);
         }
 
-        protected override MahnParameter LoadMahnParameter()
+        protected internal override MahnParameter LoadMahnParameter()
         {
             return oposService.LoadMahnParameter(Mandant.Id, true);
         }
 
-        protected override void SaveMahnParameter(MahnParameter parameter)
+        protected internal override void SaveMahnParameter(MahnParameter parameter)
         {
             if (parameter == null)
             {
@@ -144,12 +144,12 @@ namespace Vallalia.Rechnungswesen.Mahnwesen
             parameter.Changed = false;
         }
 
-        protected override System.Collections.Generic.Dictionary<long, MahnungKonto> LoadMahnungenByKontenIds(MahnParameter parameter, System.Collections.Generic.Dictionary<long, System.Collections.Generic.List<string>> ktoIdsWithBelege, string kontoVon, string kontoBis, string kontoSelektion)
+        protected internal override System.Collections.Generic.Dictionary<long, MahnungKonto> LoadMahnungenByKontenIds(MahnParameter parameter, System.Collections.Generic.Dictionary<long, System.Collections.Generic.List<string>> ktoIdsWithBelege, string kontoVon, string kontoBis, string kontoSelektion)
         {
             return oposService.LoadMahnungenByKontenIds(parameter, this.Stichtag, ktoIdsWithBelege, kontoVon, kontoBis, kontoSelektion);
         }
 
-        protected override System.Collections.Generic.Dictionary<long, OposKontoSum> LoadOposeByKontenIds(KontenTypen? kontentyp, System.DateTime stichtag, System.Collections.Generic.Dictionary<long, System.Collections.Generic.List<string>> ktoIdsWithBelege, bool onlyOffen)
+        protected internal override System.Collections.Generic.Dictionary<long, OposKontoSum> LoadOposeByKontenIds(KontenTypen? kontentyp, System.DateTime stichtag, System.Collections.Generic.Dictionary<long, System.Collections.Generic.List<string>> ktoIdsWithBelege, bool onlyOffen)
         {
             // get the kontenplanId from the current Wirtschaftsjahr
             long kpId = 0;
@@ -168,13 +168,13 @@ namespace Vallalia.Rechnungswesen.Mahnwesen
             return oposService.LoadOposKontoSumByKontenIds(Mandant.Id, kontentyp, stichtag, ktoIdsWithBelege, onlyOffen, kpId);
         }
 
-        protected override System.Collections.Generic.Dictionary<long, MahnungsdruckSimple> LoadMahnungsdrucke(System.Collections.Generic.IEnumerable<long> kontenIds, string kontoVon, string kontoBis, string kontoSelektion)
+        protected internal override System.Collections.Generic.Dictionary<long, MahnungsdruckSimple> LoadMahnungsdrucke(System.Collections.Generic.IEnumerable<long> kontenIds, string kontoVon, string kontoBis, string kontoSelektion)
         {
             return oposService.LoadMahnungsdrucke(Mandant.Id, kontenIds, kontoVon, kontoBis, kontoSelektion);
 
         }
 
-        protected override void SaveMahnungsdrucke(System.Collections.Generic.Dictionary<byte[], System.Collections.Generic.List<MahnungBeleg>> belege)
+        protected internal override void SaveMahnungsdrucke(System.Collections.Generic.Dictionary<byte[], System.Collections.Generic.List<MahnungBeleg>> belege)
         {
             if (belege == null)
             {
@@ -208,22 +208,22 @@ namespace Vallalia.Rechnungswesen.Mahnwesen
             }
         }
 
-        protected override void ResetMahnungsdrucke(System.Collections.Generic.IEnumerable<MahnungsdruckSimple> drucke)
+        protected internal override void ResetMahnungsdrucke(System.Collections.Generic.IEnumerable<MahnungsdruckSimple> drucke)
         {
             oposService.ResetMahnungsdrucke(Mandant.Id, drucke);
         }
 
-        protected override System.Collections.Generic.Dictionary<long, Vallalia.Rechnungswesen.ReweVorlagen> LoadMahnbriefVorlagenMandant()
+        protected internal override System.Collections.Generic.Dictionary<long, Vallalia.Rechnungswesen.ReweVorlagen> LoadMahnbriefVorlagenMandant()
         {
             return fibuService.LoadVorlagenMandant(Mandant.Id, ReweVorlagenTypen.Mahnbrief, false);
         }
 
-        protected override string GetErstelltDurch()
+        protected internal override string GetErstelltDurch()
         {
             return fibuService.GetLizenznehmer(Mandant.Id);
         }
 
-        protected override void CalculateMahnbrief(MahnParameter mahnParameter, MahnungKonto konto, ITxServerTextControl textControl, System.DateTime beruecksichtigtBis, System.DateTime zahlbarBis, long vorlageId, int? mahnstufe)
+        protected internal override void CalculateMahnbrief(MahnParameter mahnParameter, MahnungKonto konto, ITxServerTextControl textControl, System.DateTime beruecksichtigtBis, System.DateTime zahlbarBis, long vorlageId, int? mahnstufe)
         {
             // Clears the control first, so a null stream from the service leaves an empty letter
             // instead of the previous text.
@@ -249,7 +249,7 @@ namespace Vallalia.Rechnungswesen.Mahnwesen
         /// Same buffering as for dunning letters, but the reference date comes from the caller
         /// instead of Stichtag.
         /// </summary>
-        protected override void CalculateSaldenbrief(Vallalia.Rechnungswesen.MahnParameter mahnParameter, Vallalia.Rechnungswesen.Opos.OposKontoSum konto, System.DateTime stichtag, ITxServerTextControl textControl, long vorlageId)
+        protected internal override void CalculateSaldenbrief(Vallalia.Rechnungswesen.MahnParameter mahnParameter, Vallalia.Rechnungswesen.Opos.OposKontoSum konto, System.DateTime stichtag, ITxServerTextControl textControl, long vorlageId)
         {
             textControl.Text = string.Empty;
 
@@ -268,7 +268,7 @@ namespace Vallalia.Rechnungswesen.Mahnwesen
             }
         }
 
-        protected override void LoadDokument(long dokumentId, string fileName)
+        protected internal override void LoadDokument(long dokumentId, string fileName)
         {
             // File.Create overwrites an existing file at fileName.
             using (var stmDocument = documentService.LoadDokumentContent(Mandant.Id, dokumentId))
@@ -280,24 +280,24 @@ namespace Vallalia.Rechnungswesen.Mahnwesen
             }
         }
 
-        protected override void BeginWriteKz()
+        protected internal override void BeginWriteKz()
         {
         }
 
-        protected override void WriteKzPostbuch(System.Windows.Forms.IWin32Window owner, MahnungKonto konto, byte[] pdf)
+        protected internal override void WriteKzPostbuch(System.Windows.Forms.IWin32Window owner, MahnungKonto konto, byte[] pdf)
         {
         }
 
-        protected override void EndWriteKz()
+        protected internal override void EndWriteKz()
         {
         }
 
-        protected override bool ShowDialogEditorBriefe(System.Windows.Forms.IWin32Window owner)
+        protected internal override bool ShowDialogEditorBriefe(System.Windows.Forms.IWin32Window owner)
         {
             return false;
         }
 
-        protected override bool ShowDialogEditorBriefe(System.Windows.Forms.IWin32Window owner, ArchivKennzeichnen archiv)
+        protected internal override bool ShowDialogEditorBriefe(System.Windows.Forms.IWin32Window owner, ArchivKennzeichnen archiv)
         {
             // An explicit "Kein" archive is rejected even though the dialog is never shown.
             if (archiv == ArchivKennzeichnen.Kein)
@@ -308,7 +308,7 @@ namespace Vallalia.Rechnungswesen.Mahnwesen
             return false;
         }
 
-        protected override void ShowHelp()
+        protected internal override void ShowHelp()
         {
         }
 

@@ -29,7 +29,7 @@ namespace Vallalia.Rechnungswesen.UI
 		#region Eigenschaften
 
 		public override long NextWirtschaftsjahrId { get; set; }
-		protected override bool CanShowHelp { get { return false; } }
+		protected internal override bool CanShowHelp { get { return false; } }
 
 		#endregion
 
@@ -68,7 +68,7 @@ namespace Vallalia.Rechnungswesen.UI
 		/// <summary>
 		/// Help is not offered here: CanShowHelp returns false and this does nothing.
 		/// </summary>
-		protected override void ShowHelp()
+		protected internal override void ShowHelp()
 		{
 			return;
 		}

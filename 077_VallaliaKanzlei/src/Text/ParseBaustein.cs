@@ -1135,7 +1135,7 @@ namespace Vallalia.Kanzlei.Text
             }
         }
 
-        protected override void OnFontNeeded(FontNeededEventArgs e)
+        protected internal override void OnFontNeeded(FontNeededEventArgs e)
         {
             base.OnFontNeeded(e);
             // A font is created only when the base class supplied none and a parse is running.

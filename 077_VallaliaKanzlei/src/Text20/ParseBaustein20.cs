@@ -672,7 +672,7 @@ namespace Vallalia.Kanzlei.Text20
         /// or missing) within
         /// </summary>
         /// <param name="e">the broker-dataobject</param>
-        protected override void OnFontNeeded(FontNeededEventArgs e)
+        protected internal override void OnFontNeeded(FontNeededEventArgs e)
         {
             // The base class gets the first chance to supply a font; the selection font of the
             // current control is used only as a fallback.
