@@ -84,7 +84,7 @@ namespace Vallalia.Rechnungswesen
 		/// </summary>
 		[Browsable(false)]
 		[EditorBrowsable(EditorBrowsableState.Never)]
-		public sealed override BuchungBilanzTypen WertHerkunft { get; set; } = BuchungBilanzTypen.None;
+		public sealed override BuchungBilanzTypen WertHerkunft { get; set; } = BuchungBilanzTypen.Undefiniert;
 
 
 		/// <summary>

@@ -54,9 +54,9 @@ namespace Vallalia.Rechnungswesen
             row[colNummer.Index] = string.Empty;
             switch (konteItem.Key)
             {
-               case KontenTypen.Sachkonten: row[colBezeichnung.Index] = "Sachkonten"; break;
-               case KontenTypen.Debitoren: row[colBezeichnung.Index] = "Debitoren"; break;
-               case KontenTypen.Kreditoren: row[colBezeichnung.Index] = "Kreditoren"; break;
+               case KontenTypen.Sachkonto: row[colBezeichnung.Index] = "Sachkonten"; break;
+               case KontenTypen.Debitor: row[colBezeichnung.Index] = "Debitoren"; break;
+               case KontenTypen.Kreditor: row[colBezeichnung.Index] = "Kreditoren"; break;
             }
 
             foreach (var konto in konteItem)

@@ -12,7 +12,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using static Vallalia.Rechnungswesen.FilterForm;
 
 namespace Vallalia.Rechnungswesen
 {

@@ -17,3 +17,4 @@ namespace Vallalia.Rechnungswesen.Contracts { }
 namespace Vallalia.Rechnungswesen.DataModel { }
 namespace Vallalia.Rechnungswesen.Library { }
 namespace Vallalia.Rechnungswesen.StandIo { }
+namespace Vallalia.Rechnungswesen.Auswertungen.Ansichten { }

@@ -294,7 +294,7 @@ namespace Vallalia.Rechnungswesen
             Boolean spezial43Rechner, personengesellschaft;
             if (wirtschaftsjahr != null)
             {
-                spezial43Rechner = (wirtschaftsjahr.Gewinnermittlung == RechtsformGewinnermittlung.SpezJHEinnahmenUeberschussrechner43EStG && bilanzTyp == BuchungBilanzTypen.Handelsbilanz);
+                spezial43Rechner = (wirtschaftsjahr.Gewinnermittlung == RechtsformGewinnermittlung.Para4Abs3 && bilanzTyp == BuchungBilanzTypen.Handelsbilanz);
                 MandantRechtsform mandForm;
                 if (mandant.MandantRechtsformLoaded)
                 {

@@ -25,7 +25,7 @@ namespace Vallalia.Rechnungswesen.View
             CreateBindings();
 
             // The document name is checked through a dialog and defaults to the short description.
-            baseReportControl.DokNameMode = ReportDokumentNameModes.CheckShowDialogAndDokNameIsShortBez;
+            baseReportControl.DokNameMode = ReportDokumentNameModes.Afa;
 
             iabGebildetFuerListe = new List<IabGebildetFuerDisplayable>();
             wgListeGruppierungCb.DataSource = Enum.GetValues( typeof(ReportSettingsAfA.WgListeGruppierung) );

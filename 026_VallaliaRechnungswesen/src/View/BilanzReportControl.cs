@@ -270,7 +270,7 @@ namespace Vallalia.Rechnungswesen.View
             this.InitializeComponent();
             this.CreateBindings();
 
-            this.baseReportControl.DokNameMode = ReportDokumentNameModes.Profitabilitaetsrechnung;
+            this.baseReportControl.DokNameMode = ReportDokumentNameModes.Abschluss;
 
             this.gliederungen = new List<GliederungBase>();
 

@@ -1,5 +1,4 @@
 using C1.Win.C1FlexGrid;
-using Vallalia.Apps;
 using Vallalia.C1.Helpers;
 using Vallalia.Common.Controls;
 using Vallalia.ComponentModel;

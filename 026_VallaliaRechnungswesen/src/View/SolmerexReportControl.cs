@@ -46,7 +46,7 @@ namespace Vallalia.Rechnungswesen.View
             {
                 // The report type is taken from the report first, then from the settings, and
                 // otherwise falls back to Invalid. Unknown or invalid types give height 0.
-                Enum typ = Report?.UnderlyingTyp ?? (Enum)ReportSettings?.TypeSolmerex ?? ReportSolmerexTypes.Invalid;
+                Enum typ = Report?.UnderlyingTyp ?? (Enum)ReportSettings?.TypeSolmerex ?? ReportSolmerexTypes.None;
                 if (typ is ReportSolmerexTypes solmerexTyp)
                 {
                     switch (solmerexTyp)
@@ -243,7 +243,7 @@ namespace Vallalia.Rechnungswesen.View
             ktoDruckListeBindingSource.DataSource = typeof(ReportSettingsSolmerex.KtoDruckListe);
             // Missing settings, a missing report or an invalid type all show the empty page. No
             // settings object is bound then.
-            if (settings == null || report == null || report.SolmerexType == ReportSolmerexTypes.Invalid)
+            if (settings == null || report == null || report.SolmerexType == ReportSolmerexTypes.None)
                 ansichtTabControl.SelectedTab = emptyPage;
             else if (report.SolmerexType == ReportSolmerexTypes.UmbuchungsListe)
             {
@@ -424,7 +424,7 @@ namespace Vallalia.Rechnungswesen.View
             // The bindings are created before the combo boxes receive their data sources and value
             // members.
             CreateBindings();
-            baseReportControl.DokNameMode = ReportDokumentNameModes.Name | ReportDokumentNameModes.DatumVonBis;
+            baseReportControl.DokNameMode = ReportDokumentNameModes.Kostenstellen;
             gliederungen = new List<GliederungBase>();
             ktoDruckListeKontenChoiceBwaGliederungIdCb.DataSource = new List<GliederungBase>();
             ktoDruckListeKontenChoiceBwaGliederungIdCb.DisplayMember = "Bezeichnung";

@@ -33,7 +33,7 @@ namespace Vallalia.Rechnungswesen.View
             CreateBindings();
 
             // The list printouts use the admin naming mode for document names.
-            baseReportControl.DokNameMode = ReportDokumentNameModes.IsAdmPrintoutList;
+            baseReportControl.DokNameMode = ReportDokumentNameModes.Stamm;
 
             // === Sortieroptionen
             sachkontenSortDescCb.DataSource = DisplayableSort.GetItems().ToList();

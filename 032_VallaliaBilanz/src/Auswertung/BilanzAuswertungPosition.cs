@@ -205,7 +205,7 @@ namespace Vallalia.Bilanz.Auswertung
                 switch (Summenzeile)
                 {
                     case BilanzSummenzeile.BereichsSummenzeile:
-                    case BilanzSummenzeile.ZwischenSummenzeile:
+                    case BilanzSummenzeile.ZWISCHENSUMME:
                     case BilanzSummenzeile.GesamtSummenzeile:
                         return true;
                 }

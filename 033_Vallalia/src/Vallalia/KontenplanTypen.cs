@@ -12,6 +12,8 @@ namespace Vallalia
         Numerisch = 0,
 
         [Description("alphanumerisch")]
-        Alpha
+        Alpha,
+
+        Zweistellig = 2 // guess: appended for 026 FilterKontenControl
     }
 }

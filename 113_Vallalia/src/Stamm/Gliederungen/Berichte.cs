@@ -73,6 +73,12 @@ namespace Vallalia.Stamm.Gliederungen
         /// Dies wird benötigt, um die Jahresüberschuldaten in den BilZusatzauswertungsTypen richtig darzustellen.
         /// </summary>
         ZEILE_JAHRESUEBERSCHUSSGUV,
+        BereichsSummenzeile = 17, // guess: appended for 032 BilanzAuswertungPosition
+        GesamtSummenzeile = 18, // guess: appended for 032 BilanzAuswertungPosition
+        VorlaeufigsBereichsErgZwischensumme = 19, // guess: appended for 032 BilanzAuswertungPosition
+        VorlaeufigeEinzelZwischensumme = 20, // guess: appended for 032 BilanzAuswertungPosition
+        EndgueltigeEinzelZwischensumme = 21, // guess: appended for 032 BilanzAuswertungPosition
+        VorlaeufigeEinzelUnterZwischensumme = 22, // guess: appended for 032 BilanzAuswertungPosition
     }
 
     /// <summary>
