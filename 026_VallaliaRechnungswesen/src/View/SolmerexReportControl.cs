@@ -51,11 +51,11 @@ namespace Vallalia.Rechnungswesen.View
                 {
                     switch (solmerexTyp)
                     {
-                        case ReportSolmerexTypes.UmbuchungsListe:
+                        case ReportSolmerexTypes.Umbuchungsliste:
                             return 150;
-                        case ReportSolmerexTypes.KontenDruck:
+                        case ReportSolmerexTypes.Kontendruck:
                             return 250;
-                        case ReportSolmerexTypes.BwaKomplett:
+                        case ReportSolmerexTypes.BWAKomplettuebersicht:
                             return 220;
                     }
                 }
@@ -194,7 +194,7 @@ namespace Vallalia.Rechnungswesen.View
             // The repository is disposed when this block ends, including on the early return.
             using (var repo = DataFactoryRegistrar.ResolveRepository<IAuswertungRepository>())
             {
-                baseReportControl.LoadAndDisplay(repo, ReportTypes.KontenUndKostenstellen, mandant, wirtschaftsjahr);
+                baseReportControl.LoadAndDisplay(repo, ReportTypes.Kostenstellen, mandant, wirtschaftsjahr);
                 umbListeKostenstelleFilter.Init(mandant, false);
                 umbListeKostentraegerFilter.Init(mandant, true);
                 ktoDruckListeKostenstelleFilter.Init(mandant, false);
@@ -245,17 +245,17 @@ namespace Vallalia.Rechnungswesen.View
             // settings object is bound then.
             if (settings == null || report == null || report.SolmerexType == ReportSolmerexTypes.None)
                 ansichtTabControl.SelectedTab = emptyPage;
-            else if (report.SolmerexType == ReportSolmerexTypes.UmbuchungsListe)
+            else if (report.SolmerexType == ReportSolmerexTypes.Umbuchungsliste)
             {
                 umbListeBindingSource.DataSource = settings.ListeUmb;
                 ansichtTabControl.SelectedTab = umbListePage;
             }
-            else if (report.SolmerexType == ReportSolmerexTypes.KontenDruck)
+            else if (report.SolmerexType == ReportSolmerexTypes.Kontendruck)
             {
                 ktoDruckListeBindingSource.DataSource = settings.ListeKtoDruck;
                 ansichtTabControl.SelectedTab = ktoDruckListePage;
             }
-            else if (report.SolmerexType == ReportSolmerexTypes.BwaKomplett)
+            else if (report.SolmerexType == ReportSolmerexTypes.BWAKomplettuebersicht)
             {
                 bwaKompListeBindingSource.DataSource = settings.ListeBwaKomp;
                 ansichtTabControl.SelectedTab = bwaKompListePage;
@@ -281,7 +281,7 @@ namespace Vallalia.Rechnungswesen.View
             {
                 return;
             }
-            if (ReportSettings.TypeSolmerex == ReportSolmerexTypes.UmbuchungsListe)
+            if (ReportSettings.TypeSolmerex == ReportSolmerexTypes.Umbuchungsliste)
             {
                 // The cost-centre and cost-object filter controls are greyed out as soon as a
                 // selection text is entered. They are enabled again only when the selection is
@@ -289,19 +289,19 @@ namespace Vallalia.Rechnungswesen.View
                 umbListeKostenstelleFilter.Enabled = String.IsNullOrEmpty(ReportSettings.ListeUmb.KostenstelleSelektion);
                 umbListeKostentraegerFilter.Enabled = String.IsNullOrEmpty(ReportSettings.ListeUmb.KostentraegerSelektion);
             }
-            else if (ReportSettings.TypeSolmerex == ReportSolmerexTypes.KontenDruck)
+            else if (ReportSettings.TypeSolmerex == ReportSolmerexTypes.Kontendruck)
             {
                 ktoDruckListeKostenstelleFilter.Enabled = String.IsNullOrEmpty(ReportSettings.ListeKtoDruck.KostenstelleSelektion);
                 ktoDruckListeKostentraegerFilter.Enabled = String.IsNullOrEmpty(ReportSettings.ListeKtoDruck.KostentraegerSelektion);
                 // Account totals can only be chosen while the list is sorted by account.
-                ktoDruckListeKontensummenChk.Enabled = (ReportSettings.ListeKtoDruck.SortValue == ReportSettingsSolmerex.KtoDruckListeSortValues.Konto);
+                ktoDruckListeKontensummenChk.Enabled = (ReportSettings.ListeKtoDruck.SortValue == ReportSettingsSolmerex.KtoDruckListeSortValues.KontoGegenkonto);
                 // Only the input that matches the account choice is shown: the BWA Gliederung
                 // combo for BWAFormat, the account filter for Kontenauswahl. With any other
                 // choice, both panels are hidden.
                 ktoDruckListeKontenChoiceBwaGliederungIdPanel.Visible = (ReportSettings.ListeKtoDruck.KontenChoice == ReportSettingsSolmerex.KtoDruckListeKontenChoice.BWAFormat);
                 ktoDruckListeKontenChoiceKontenauswahlPanel.Visible = (ReportSettings.ListeKtoDruck.KontenChoice == ReportSettingsSolmerex.KtoDruckListeKontenChoice.Kontenauswahl);
             }
-            else if (ReportSettings.TypeSolmerex == ReportSolmerexTypes.BwaKomplett)
+            else if (ReportSettings.TypeSolmerex == ReportSolmerexTypes.BWAKomplettuebersicht)
             {
                 bwaKompListeKostenstelleFilter.Enabled = String.IsNullOrEmpty(ReportSettings.ListeBwaKomp.KostenstelleSelektion);
                 bwaKompListeKostentraegerFilter.Enabled = String.IsNullOrEmpty(ReportSettings.ListeBwaKomp.KostentraegerSelektion);

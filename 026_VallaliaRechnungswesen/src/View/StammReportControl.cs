@@ -101,13 +101,13 @@ namespace Vallalia.Rechnungswesen.View
                 {
                     switch (stammType)
                     {
-                        case ReportStammTypes.StammSachkontenListe:
-                        case ReportStammTypes.StammPersonenkontenListeKreditoren:
-                        case ReportStammTypes.StammPersonenkontenListeDebitoren:
-                        case ReportStammTypes.StammSolmerexKtrListe:
-                        case ReportStammTypes.StammSolmerexKtrGruppenListe:
-                        case ReportStammTypes.StammGruppeSolmerexKtrListe:
-                        case ReportStammTypes.StammGruppeSolmerexKtrListeMitHistorie:
+                        case ReportStammTypes.Sachkonten:
+                        case ReportStammTypes.Kreditoren:
+                        case ReportStammTypes.Debitoren:
+                        case ReportStammTypes.Kostenstellen:
+                        case ReportStammTypes.Kostentraeger:
+                        case ReportStammTypes.Kostenstellengruppen:
+                        case ReportStammTypes.Kostentraegergruppen:
                             // Every list type this control handles gets the same extra height.
                             // Types not listed here, including None, get 0.
                             return 300;
@@ -326,7 +326,7 @@ namespace Vallalia.Rechnungswesen.View
             {
                 // Sorted by number for the drop-down. This replaces the empty list from the
                 // constructor.
-                stammHotlineFromArchivKontenplanNrCb.DataSource = repos.GetKontenplaene().OrderBy(x => x.Nummer).ToList();
+                stammHotlineFromArchivKontenplanNrCb.DataSource = repos.GetKontenplaene(null).OrderBy(x => x.Nummer).ToList();
             }
         }
 
@@ -361,7 +361,7 @@ namespace Vallalia.Rechnungswesen.View
             {
                 ansichtTabControl.SelectedTab = emptyPage;
             }
-            else if (report.StammType == ReportStammTypes.StammSachkontenListe)
+            else if (report.StammType == ReportStammTypes.Sachkonten)
             {
                 // The sort combo is filled before the binding source gets its object. The bound
                 // SelectedItem can only match an entry that is already in the list, otherwise the
@@ -377,9 +377,9 @@ namespace Vallalia.Rechnungswesen.View
 
                 ansichtTabControl.SelectedTab = sachkontenPage;
 
-                sachkontenKontoFilter.Init(mandant, wirtschaftsjahr, KontenTypen.Sachkonto);
+                sachkontenKontoFilter.Init(mandant, wirtschaftsjahr, new[] { KontenTypen.Sachkonto });
             }
-            else if (report.StammType == ReportStammTypes.StammPersonenkontenListeKreditoren || report.StammType == ReportStammTypes.StammPersonenkontenListeDebitoren)
+            else if (report.StammType == ReportStammTypes.Kreditoren || report.StammType == ReportStammTypes.Debitoren)
             {
                 personenkontenSortColumnCb.DataSource = new List<ReportSettingsStamm.PropertyColumn>(reportSettings.ListePersonenkonten.PropertyColumns);
 
@@ -391,12 +391,12 @@ namespace Vallalia.Rechnungswesen.View
 
                 // Creditors and debtors share one page and one settings object
                 // (ListePersonenkonten); only the account type passed to the filter differs.
-                if (report.StammType == ReportStammTypes.StammPersonenkontenListeKreditoren)
-                    personenkontenKontoFilter.Init(mandant, wirtschaftsjahr, KontenTypen.Kreditor);
-                else if (report.StammType == ReportStammTypes.StammPersonenkontenListeDebitoren)
-                    personenkontenKontoFilter.Init(mandant, wirtschaftsjahr, KontenTypen.Debitor);
+                if (report.StammType == ReportStammTypes.Kreditoren)
+                    personenkontenKontoFilter.Init(mandant, wirtschaftsjahr, new[] { KontenTypen.Kreditor });
+                else if (report.StammType == ReportStammTypes.Debitoren)
+                    personenkontenKontoFilter.Init(mandant, wirtschaftsjahr, new[] { KontenTypen.Debitor });
             }
-            else if (report.StammType == ReportStammTypes.StammSolmerexKtrListe || report.StammType == ReportStammTypes.StammSolmerexKtrGruppenListe)
+            else if (report.StammType == ReportStammTypes.Kostenstellen || report.StammType == ReportStammTypes.Kostentraeger)
             {
                 kstktrSortColumnCb.DataSource = new List<ReportSettingsStamm.PropertyColumn>(reportSettings.ListeSolmerexKtr.PropertyColumns);
 
@@ -408,12 +408,12 @@ namespace Vallalia.Rechnungswesen.View
 
                 // The second argument switches the filter between single cost centres (false) and
                 // cost-centre groups (true).
-                if (report.StammType == ReportStammTypes.StammSolmerexKtrListe)
+                if (report.StammType == ReportStammTypes.Kostenstellen)
                     kstktrKstktrFilter.Init(mandant, false);
-                else if (report.StammType == ReportStammTypes.StammSolmerexKtrGruppenListe)
+                else if (report.StammType == ReportStammTypes.Kostentraeger)
                     kstktrKstktrFilter.Init(mandant, true);
             }
-            else if (report.StammType == ReportStammTypes.StammGruppeSolmerexKtrListe || report.StammType == ReportStammTypes.StammGruppeSolmerexKtrListeMitHistorie)
+            else if (report.StammType == ReportStammTypes.Kostenstellengruppen || report.StammType == ReportStammTypes.Kostentraegergruppen)
             {
                 gruppekstktrSortColumnCb.DataSource = new List<ReportSettingsStamm.PropertyColumn>(reportSettings.ListeSolmerexKtrGruppe.PropertyColumns);
 
