@@ -298,7 +298,7 @@ namespace Vallalia.Rechnungswesen.View
                 // Only the input that matches the account choice is shown: the BWA Gliederung
                 // combo for BWAFormat, the account filter for Kontenauswahl. With any other
                 // choice, both panels are hidden.
-                ktoDruckListeKontenChoiceBwaGliederungIdPanel.Visible = (ReportSettings.ListeKtoDruck.KontenChoice == ReportSettingsSolmerex.KtoDruckListeKontenChoice.BWAFormat);
+                ktoDruckListeKontenChoiceBwaGliederungIdPanel.Visible = (ReportSettings.ListeKtoDruck.KontenChoice == ReportSettingsSolmerex.KtoDruckListeKontenChoice.BWAGliederung);
                 ktoDruckListeKontenChoiceKontenauswahlPanel.Visible = (ReportSettings.ListeKtoDruck.KontenChoice == ReportSettingsSolmerex.KtoDruckListeKontenChoice.Kontenauswahl);
             }
             else if (ReportSettings.TypeSolmerex == ReportSolmerexTypes.BWAKomplettuebersicht)
