@@ -26,6 +26,10 @@ namespace Vallalia.Security
 		/// <summary>
 		/// Fixed by the definition of a built-in group; the user cannot change it.
 		/// </summary>
-		Consecutive	= 2
+		Consecutive	= 2,
+		// guess: appended for AspAccount
+		Conditional	= 3,
+		// guess: appended for Account
+		Read		= 4
 	}
 }
