@@ -1,5 +1,6 @@
 // Namespaces that files of this part import and that no file declares (as 033's ImportedNamespaces.cs does for the
 // others), so that their using lines resolve.
+namespace KorrespondenzLib.Helper { }
 namespace Objects { }
 namespace Vallalia.Anlag.Data { }
 namespace Vallalia.Anlag.Lib.Buchungen.Data { }
@@ -25,6 +26,8 @@ namespace Vallalia.Beratung.Tags { }
 namespace Vallalia.Beratung.Text { }
 namespace Vallalia.Beratung.UserControls { }
 namespace Vallalia.Beratung.Wrapper.Auswertungen.Tables { }
+namespace Vallalia.Beratung.Wrapper.LatSteuern { }
+namespace Vallalia.Beratung.Wrapper.Schuldzinsen { }
 namespace Vallalia.Bilanz.Data { }
 namespace Vallalia.Bilanz.ImportMT940 { }
 namespace Vallalia.BilanzLib.Objects { }
@@ -33,6 +36,7 @@ namespace Vallalia.Business.Abfrage { }
 namespace Vallalia.Business.Auftrag { }
 namespace Vallalia.Business.DataAdapter { }
 namespace Vallalia.BusinessObject.DataProvider { }
+namespace Vallalia.BusinessObjects.Korrespondenz { }
 namespace Vallalia.BusinessObjects.Migration { }
 namespace Vallalia.BusinessObjects.RechnungsWesen { }
 namespace Vallalia.BusinessObjects.RechnungsWesen.SachkontoInfo { }
@@ -50,14 +54,23 @@ namespace Vallalia.DataSources { }
 namespace Vallalia.DataSources.Schema { }
 namespace Vallalia.Framework.Forms { }
 namespace Vallalia.Hashing { }
+namespace Vallalia.Interfaces.Korrespondenz { }
+namespace Vallalia.Interfaces.Korrespondenz.Bausteine { }
+namespace Vallalia.Interfaces.Korrespondenz.Manager { }
+namespace Vallalia.Interfaces.Korrespondenz.Texte { }
 namespace Vallalia.Json { }
 namespace Vallalia.Kanzlei.Bilanz.Bilanzen { }
 namespace Vallalia.Kanzlei.Bilanz.BusinessObjects { }
 namespace Vallalia.Kanzlei.BoBase { }
 namespace Vallalia.Kanzlei.Forms { }
+namespace Vallalia.Kanzlei.Import { }
 namespace Vallalia.Kanzlei.ManagerBase { }
 namespace Vallalia.Korrespondenz.Bausteine { }
+namespace Vallalia.Korrespondenz.Bausteine.Manager { }
 namespace Vallalia.Korrespondenz.Controls { }
+namespace Vallalia.Korrespondenz.Controls.Bausteine.Tabellarisch { }
+namespace Vallalia.Korrespondenz.DataProvider { }
+namespace Vallalia.Korrespondenz.DataProvider.Enums { }
 namespace Vallalia.Korrespondenz.UIComponents { }
 namespace Vallalia.Middleware.ClientServer.BM { }
 namespace Vallalia.Middleware.ClientServer.Kanzlei { }
@@ -70,8 +83,11 @@ namespace Vallalia.Rechnungswesen.BilanzPos.AnlageVermoegen { }
 namespace Vallalia.Rechnungswesen.Buchen.BuchenStammdaten.Rechnungswesen { }
 namespace Vallalia.Rechnungswesen.FibuAbschluss { }
 namespace Vallalia.Rechnungswesen.GebAuszug { }
+namespace Vallalia.Rechnungswesen.Kontenrahmen.Kontenplaene { }
+namespace Vallalia.Rechnungswesen.Kontenrahmen.Kontenplaene.Itemtypen { }
 namespace Vallalia.Rechnungswesen.Lib.Scripting { }
 namespace Vallalia.Rechnungswesen.SachkontoZuordnungen { }
+namespace Vallalia.Rechnungswesen.Wirtschaftsgueter.Abschreibung { }
 namespace Vallalia.Rechnungswesen2 { }
 namespace Vallalia.Rechnungswesen2.Objects { }
 namespace Vallalia.Rechnungswesen2.Types.Verzeichnis { }
@@ -81,10 +97,13 @@ namespace Vallalia.Security.Authentication { }
 namespace Vallalia.Signatur { }
 namespace Vallalia.Stamm.Objects { }
 namespace Vallalia.Stand { }
+namespace Vallalia.Steuern.ValueObjects { }
+namespace Vallalia.Systemdaten { }
 namespace Vallalia.Texte { }
 namespace Vallalia.Util.ExtensionMethods { }
 namespace Vallalia.WTools { }
 namespace Vallalia.WTools.ArtikelEingabe { }
+namespace Vallalia.WTools.Extension { }
 namespace Vallalia.WTools.ProgressWindow { }
 namespace VallaliaFramework { }
 namespace VallaliaKorrespondenz.Bausteine { }

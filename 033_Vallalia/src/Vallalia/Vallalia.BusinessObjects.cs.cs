@@ -45,6 +45,8 @@ namespace Vallalia {
         ///</summary>
         [global::System.ComponentModel.DescriptionAttribute("R 6.6 EStR")]
         Ersatz = 4,
+        
+        BetriebsveraeusserungImJahr = 5, // guess: appended for AfaBerichtsBuchung (015)
     }
     
     
@@ -363,6 +365,14 @@ namespace Vallalia {
         
         [global::System.ComponentModel.DescriptionAttribute("Minderungsbetrag")]
         Minderung = 6,
+        
+        Anschaffung = 7, // guess: appended for AfaAfaIabBuchungCollection.GetSortIndex (015)
+        Zugang = 8, // guess: appended for AfaAfaIabBuchungCollection.GetSortIndex (015)
+        Afa = 9, // guess: appended for AfaAfaIabBuchungCollection.GetSortIndex (015)
+        Abgang = 10, // guess: appended for AfaAfaIabBuchungCollection.GetSortIndex (015)
+        Kosten = 11, // guess: appended for AfaAfaIabBuchungCollection.GetSortIndex (015)
+        Ertrag = 12, // guess: appended for AfaAfaIabBuchungCollection.GetSortIndex (015)
+        SoEinnahme = 13, // guess: appended for AfaAfaIabBuchungCollection.GetSortIndex (015)
     }
     
     /// <summary>
