@@ -91,9 +91,8 @@ namespace Vallalia.Util
             m_StBExport = false;
             m_AbstimmungZROriginal = 0;
             m_Datum2 = new DateTime(0L);
-            // The value named ErfBereichUnbekannt here belongs to VallaliaSollHaben, not
-            // VallaliaErfBereich, so it marks an unset debit/credit flag.
-            m_KzSollHaben = VallaliaSollHaben.ErfBereichUnbekannt;
+            // ERF_UNDEFINED marks an unset debit/credit flag.
+            m_KzSollHaben = VallaliaSollHaben.ERF_UNDEFINED;
             m_MandantMUeB = 0L;
             m_kzHerkunft = 0;
         }

@@ -98,7 +98,7 @@ namespace Vallalia.Util
         private void Einlesen(string laufwerk)
         {
             // Opens its own connection and disposes of it once reading is done.
-            using (VallaliaDbConnection con = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Fibu, m_MandantenNr, true))
+            using (VallaliaDbConnection con = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Rew, m_MandantenNr, true))
             {
                 Einlesen(con);
             }
@@ -273,13 +273,13 @@ namespace Vallalia.Util
                     erfKzSH = 0;
                     if (string.Compare(s_SH, "S", false) == 0)
                     {
-                        erfKzSH = VallaliaSollHaben.Soll;
+                        erfKzSH = VallaliaSollHaben.ERF_SOLL;
                     }
                     else if (string.Compare(s_SH, "H", false) == 0)
                     {
-                        erfKzSH = VallaliaSollHaben.Haben;
+                        erfKzSH = VallaliaSollHaben.ERF_HABEN;
                     }
-                    if (erfKzSH == VallaliaSollHaben.Haben || erfKzSH == VallaliaSollHaben.Soll)
+                    if (erfKzSH == VallaliaSollHaben.ERF_HABEN || erfKzSH == VallaliaSollHaben.ERF_SOLL)
                     {
                         // The main line carries the net amount. Example: Betrag 119 and
                         // Steuerbetrag 19 give 100, and the tax line carries the 19.
@@ -287,7 +287,7 @@ namespace Vallalia.Util
                         erfKonto = (ulong)VallaliaSQLValues.GetInt(rdr, ordKto);
                         erfGKonto = (ulong)VallaliaSQLValues.GetInt(rdr, ordGKto);
                         addErfassung((uint)n_erfNummer, erfKonto, erfGKonto, erfKzSH, d_diff, n_erfBereich,
-                            VallaliaErfType.Standard, n_erfDatum, s_Belegnummer, s_Belegnummer2, s_ErfText, n_ZeitJahr, n_Stschl, d_St, n_ktArt, n_gktArt);
+                            VallaliaErfType.STD, n_erfDatum, s_Belegnummer, s_Belegnummer2, s_ErfText, n_ZeitJahr, n_Stschl, d_St, n_ktArt, n_gktArt);
 
                         //Sammelkontenbuchung
                         if ((ulong)VallaliaSQLValues.GetInt(rdr, ordKtoSammel) > 0)
@@ -295,18 +295,18 @@ namespace Vallalia.Util
                             d_diff = VallaliaSQLValues.GetDecimal(rdr, ordKtoSammelBetrag);
                             erfKonto = (ulong)VallaliaSQLValues.GetInt(rdr, ordKtoSammel);
                             erfGKonto = (ulong)VallaliaSQLValues.GetInt(rdr, ordGKto);
-                            if (erfKzSH == VallaliaSollHaben.Soll)
+                            if (erfKzSH == VallaliaSollHaben.ERF_SOLL)
                             {
                                 //do nothing
                             }
-                            else if (erfKzSH == VallaliaSollHaben.Haben)
+                            else if (erfKzSH == VallaliaSollHaben.ERF_HABEN)
                             {
                                 // For Haben the collective-account amount is negated. For Soll it
                                 // is kept as stored.
                                 d_diff = 0 - d_diff;
                             }
                             addErfassung((uint)n_erfNummer, erfKonto, erfGKonto, erfKzSH, d_diff, n_erfBereich,
-                                VallaliaErfType.BetragSammelkonto, n_erfDatum, s_Belegnummer, s_Belegnummer2, s_ErfText, n_ZeitJahr, n_Stschl, d_St, n_ktArt, n_gktArt);
+                                VallaliaErfType.SAMMELKONTO, n_erfDatum, s_Belegnummer, s_Belegnummer2, s_ErfText, n_ZeitJahr, n_Stschl, d_St, n_ktArt, n_gktArt);
                         }
                         if ((ulong)VallaliaSQLValues.GetInt(rdr, ordGKtoSammel) > 0)
                         {
@@ -315,17 +315,17 @@ namespace Vallalia.Util
                             erfKonto = (ulong)VallaliaSQLValues.GetInt(rdr, ordKto);
                             switch (erfKzSH)
                             {
-                                case VallaliaSollHaben.Soll:
+                                case VallaliaSollHaben.ERF_SOLL:
                                     // The counter collective account uses the opposite rule: Soll
                                     // is negated and Haben is kept.
                                     d_diff = 0 - d_diff;
                                     break;
-                                case VallaliaSollHaben.Haben:
+                                case VallaliaSollHaben.ERF_HABEN:
                                     //nothing
                                     break;
                             }
                             addErfassung((uint)n_erfNummer, erfKonto, erfGKonto, erfKzSH, d_diff, n_erfBereich,
-                                VallaliaErfType.BetragSammelGegenkonto, n_erfDatum, s_Belegnummer, s_Belegnummer2, s_ErfText, n_ZeitJahr, n_Stschl, d_St, n_ktArt, n_gktArt);
+                                VallaliaErfType.SAMMELKONTOGEGENKONTO, n_erfDatum, s_Belegnummer, s_Belegnummer2, s_ErfText, n_ZeitJahr, n_Stschl, d_St, n_ktArt, n_gktArt);
                         }
 
                         //Steuerkonto (Zeile 2)
@@ -341,7 +341,7 @@ namespace Vallalia.Util
                             // Soll without the technical flip puts the tax account on the Konto
                             // side and records that in bKteHerkunft. The rebooking block reads it
                             // later when UmbKonto equals the tax account.
-                            if (erfKzSH == VallaliaSollHaben.Soll ^ bTechnKt)
+                            if (erfKzSH == VallaliaSollHaben.ERF_SOLL ^ bTechnKt)
                             {
                                 erfGKonto = (ulong)VallaliaSQLValues.GetInt(rdr, ordGKto);
                                 erfKonto = (ulong)VallaliaSQLValues.GetInt(rdr, ordStKonto);
@@ -354,7 +354,7 @@ namespace Vallalia.Util
                                 bKteHerkunft = false;
                             }
                             addErfassung((uint)n_erfNummer, erfKonto, erfGKonto, erfKzSH, d_diff, n_erfBereich,
-                                VallaliaErfType.Steuerkonto, n_erfDatum, s_Belegnummer, s_Belegnummer2, s_ErfText, n_ZeitJahr, 0, 0, 0, 0);
+                                VallaliaErfType.STEUER, n_erfDatum, s_Belegnummer, s_Belegnummer2, s_ErfText, n_ZeitJahr, 0, 0, 0, 0);
                         }
 
                         //Steuerkonto F / NF
@@ -374,7 +374,7 @@ namespace Vallalia.Util
                                 bTechnKt = true;
                             }
 
-                            if (erfKzSH == VallaliaSollHaben.Soll ^ bTechnKt)
+                            if (erfKzSH == VallaliaSollHaben.ERF_SOLL ^ bTechnKt)
                             {
                                 erfGKonto = (ulong)VallaliaSQLValues.GetInt(rdr, ordStKtonNF);
                                 erfKonto = (ulong)VallaliaSQLValues.GetInt(rdr, ordStKontoF);
@@ -385,7 +385,7 @@ namespace Vallalia.Util
                                 erfGKonto = (ulong)VallaliaSQLValues.GetInt(rdr, ordStKontoF);
                             }
                             addErfassung((uint)n_erfNummer, erfKonto, erfGKonto, erfKzSH, d_diff, n_erfBereich,
-            VallaliaErfType.SteuerkontoF, n_erfDatum, s_Belegnummer, s_Belegnummer2, s_ErfText, n_ZeitJahr, 0, 0, 0, 0);
+            VallaliaErfType.STEUER_NF, n_erfDatum, s_Belegnummer, s_Belegnummer2, s_ErfText, n_ZeitJahr, 0, 0, 0, 0);
                         }
 
                         //Steuerkonto VSt EG / USt EG
@@ -417,7 +417,7 @@ namespace Vallalia.Util
                                         break;
                                 }
                                 addErfassung((uint)n_erfNummer, erfKonto, erfGKonto, erfKzSH, d_diff, n_erfBereich,
-                                    VallaliaErfType.SteuerkontoUStEG, n_erfDatum, s_Belegnummer, s_Belegnummer2, s_ErfText, n_ZeitJahr, 0, 0, 0, 0);
+                                    VallaliaErfType.STEUER_EG, n_erfDatum, s_Belegnummer, s_Belegnummer2, s_ErfText, n_ZeitJahr, 0, 0, 0, 0);
                             }
                         }
 
@@ -442,7 +442,7 @@ namespace Vallalia.Util
                                     bTechnKt = true;
                                 }
 
-                                if (erfKzSH == VallaliaSollHaben.Soll ^ bTechnKt)
+                                if (erfKzSH == VallaliaSollHaben.ERF_SOLL ^ bTechnKt)
                                 {
                                     erfGKonto = stKonto2;
                                     erfKonto = stKonto1;
@@ -453,7 +453,7 @@ namespace Vallalia.Util
                                     erfGKonto = stKonto1;
                                 }
                                 addErfassung((uint)n_erfNummer, erfKonto, erfGKonto, erfKzSH, d_diff, n_erfBereich,
-                                    VallaliaErfType.SteuerkontoUStEG, n_erfDatum, s_Belegnummer, s_Belegnummer2, s_ErfText, n_ZeitJahr, 0, 0, 0, 0);
+                                    VallaliaErfType.STEUER_EG, n_erfDatum, s_Belegnummer, s_Belegnummer2, s_ErfText, n_ZeitJahr, 0, 0, 0, 0);
                             }
                         }
 
@@ -510,7 +510,7 @@ namespace Vallalia.Util
                             // the cash-discount account.
                             bSkontoHerkunft = erfKonto == skKonto;
                             addErfassung((uint)n_erfNummer, erfKonto, erfGKonto, erfKzSH, d_diff, n_erfBereich,
-                                VallaliaErfType.Skonto, n_erfDatum, s_Belegnummer, s_Belegnummer2, s_ErfText, n_ZeitJahr, n_Stschl, d_St, 0, 0);
+                                VallaliaErfType.SKONTO, n_erfDatum, s_Belegnummer, s_Belegnummer2, s_ErfText, n_ZeitJahr, n_Stschl, d_St, 0, 0);
 
                             // Reset so that an unknown account type in setSkontoKonten yields
                             // accounts 0 rather than the previous line's accounts.
@@ -525,7 +525,7 @@ namespace Vallalia.Util
                                 // positive.
                                 setSkontoKonten(nSkKontoTyp, erfKzSH, VallaliaSQLValues.GetDecimal(rdr, ordSkBetrag) > 0, skBasisKonto, skKonto, ref erfKonto, ref erfGKonto);
                                 addErfassung((uint)n_erfNummer, erfKonto, erfGKonto, erfKzSH, d_diff, n_erfBereich,
-                                    VallaliaErfType.SkontoSteuer, n_erfDatum, s_Belegnummer, s_Belegnummer2, s_ErfText, n_ZeitJahr, 0, 0, 0, 0);
+                                    VallaliaErfType.SKONTO_STEUER, n_erfDatum, s_Belegnummer, s_Belegnummer2, s_ErfText, n_ZeitJahr, 0, 0, 0, 0);
                             }
                         }
 
@@ -586,7 +586,7 @@ namespace Vallalia.Util
                                 }
 
                                 addErfassung((uint)n_erfNummer, erfKonto, erfGKonto, erfKzSH, d_diff, n_erfBereich,
-                                    VallaliaErfType.Umbuchung, n_erfDatum, s_Belegnummer, s_Belegnummer2, s_ErfText, n_ZeitJahr, n_Stschl, d_St, 0, 0);
+                                    VallaliaErfType.UMBUCHUNG, n_erfDatum, s_Belegnummer, s_Belegnummer2, s_ErfText, n_ZeitJahr, n_Stschl, d_St, 0, 0);
 
                                 // Reset so the tax part of the rebooking never reuses the amount
                                 // line's accounts.
@@ -609,7 +609,7 @@ namespace Vallalia.Util
                                     }
 
                                     addErfassung((uint)n_erfNummer, erfKonto, erfGKonto, erfKzSH, d_diff, n_erfBereich,
-                                        VallaliaErfType.Umbuchung, n_erfDatum, s_Belegnummer, s_Belegnummer2, s_ErfText, n_ZeitJahr, 0, 0, 0, 0);
+                                        VallaliaErfType.UMBUCHUNG, n_erfDatum, s_Belegnummer, s_Belegnummer2, s_ErfText, n_ZeitJahr, 0, 0, 0, 0);
                                 }
                             }
                         }
@@ -635,10 +635,10 @@ namespace Vallalia.Util
                     bBasisAlsGegenkonto = true;
                     break;
                 case 2:
-                    bBasisAlsGegenkonto = (nKZSH == VallaliaSollHaben.Soll) == bPositiv;
+                    bBasisAlsGegenkonto = (nKZSH == VallaliaSollHaben.ERF_SOLL) == bPositiv;
                     break;
                 case 3:
-                    bBasisAlsGegenkonto = (nKZSH == VallaliaSollHaben.Soll) != bPositiv;
+                    bBasisAlsGegenkonto = (nKZSH == VallaliaSollHaben.ERF_SOLL) != bPositiv;
                     break;
                 default:
                     return;
@@ -677,25 +677,25 @@ namespace Vallalia.Util
 
                 // The ledger account as Konto takes the posting's side. As Gegenkonto it takes the
                 // opposite side, and the other account becomes the counter-account.
-                if (erfKonto == m_KontoNr && nKZSH == VallaliaSollHaben.Soll)
+                if (erfKonto == m_KontoNr && nKZSH == VallaliaSollHaben.ERF_SOLL)
                 {
                     item.Gegenkonto = erfGKonto;
                     item.Gegenkontenart = nGKtArt;
                     item.BetragSoll = Betrag;
                 }
-                else if (erfGKonto == m_KontoNr && nKZSH == VallaliaSollHaben.Haben)
+                else if (erfGKonto == m_KontoNr && nKZSH == VallaliaSollHaben.ERF_HABEN)
                 {
                     item.Gegenkonto = erfKonto;
                     item.Gegenkontenart = nKtArt;
                     item.BetragSoll = Betrag;
                 }
-                else if (erfKonto == m_KontoNr && nKZSH == VallaliaSollHaben.Haben)
+                else if (erfKonto == m_KontoNr && nKZSH == VallaliaSollHaben.ERF_HABEN)
                 {
                     item.Gegenkonto = erfGKonto;
                     item.Gegenkontenart = nGKtArt;
                     item.BetragHaben = Betrag;
                 }
-                else if (erfGKonto == m_KontoNr && nKZSH == VallaliaSollHaben.Soll)
+                else if (erfGKonto == m_KontoNr && nKZSH == VallaliaSollHaben.ERF_SOLL)
                 {
                     item.Gegenkonto = erfKonto;
                     item.Gegenkontenart = nKtArt;
@@ -717,10 +717,10 @@ namespace Vallalia.Util
         /// The passed count only matters when it is greater than zero. Rows with KzHerkunft 99 are
         /// then excluded unless Gegenkonto is -1.
         /// </summary>
-        private string getErfSQLWhere(UInt32 nAnzahlBilanzErfassungen)
+        private string getErfSQLWhere(UInt32 nAnzahlBilanzErfassungen, ServerTypes serverType)
         {
-            string dtVon = VallaliaDbUtils.DateToSQL(m_Von, ServerTypes.All_but_SqlLite);
-            string dtBis = VallaliaDbUtils.DateToSQL(m_Bis, ServerTypes.All_but_SqlLite);
+            string dtVon = VallaliaDbUtils.DateToSQL(m_Von, serverType);
+            string dtBis = VallaliaDbUtils.DateToSQL(m_Bis, serverType);
             string kontoNr = m_KontoNr.ToString();
 
             string kztechn = "";
@@ -755,10 +755,10 @@ namespace Vallalia.Util
             {
                 if (!VallaliaDbUtils.IsTableInDatabase(con, "ErfassungenBilanz" + s_zr)) return "";
                 sub =       "SELECT Betrag,Datum1,Erfassungsnummer,Belegnummer1,Belegnummer2,Erfassungstext,Gegenkonto,Konto,KzBrutto,KzSollHaben,Skontobetrag,Skontokonto,SkontoKontobetrag,SkontoSteuerbetrag,SkontoSteuerkonto,SkontoSteuerKontobetrag,Steuerbetrag,SteuerbetragEG,Steuerkonto,SteuerKontobetrag,UmbBetrag,UmbBetragSteuer,UmbGKonto,UmbKonto,SteuerkontoF,SteuerkontoNF,SteuerkontoNFBetrag,SteuerkontoUStEG,SteuerkontoVStEG,SteuerkontoUStEGBetrag,Wirtschaftsjahr,KontoSammelkonto,GegenkontoSammelkonto,Kontobetrag,Gegenkontobetrag,Steuerschlüssel, SkontoSteuerschlüssel, SteuerProzent, SteuerProzentEG,SkontoSteuerProzent,2 AS Typ FROM ErfassungenBilanz" + s_zr;
-                sub += getErfSQLWhere(1);
+                sub += getErfSQLWhere(1, con.ServerType);
                 sub += " UNION ALL SELECT Betrag,Datum1,Erfassungsnummer,Belegnummer1,Belegnummer2,Erfassungstext,Gegenkonto,Konto,KzBrutto,KzSollHaben,Skontobetrag,Skontokonto,SkontoKontobetrag,SkontoSteuerbetrag,SkontoSteuerkonto,SkontoSteuerKontobetrag,Steuerbetrag,SteuerbetragEG,Steuerkonto,SteuerKontobetrag,UmbBetrag,UmbBetragSteuer,UmbGKonto,UmbKonto,SteuerkontoF,SteuerkontoNF,SteuerkontoNFBetrag,SteuerkontoUStEG,SteuerkontoVStEG,SteuerkontoUStEGBetrag,Wirtschaftsjahr,KontoSammelkonto,GegenkontoSammelkonto,Kontobetrag,Gegenkontobetrag,Steuerschlüssel, SkontoSteuerschlüssel, SteuerProzent, SteuerProzentEG,SkontoSteuerProzent";
                 sub = sub + " ,3 AS Typ FROM ErfassungenBilanzJVZ" + s_zr;
-                sub += getErfSQLWhere(1);
+                sub += getErfSQLWhere(1, con.ServerType);
             }
             else
             {
@@ -766,18 +766,18 @@ namespace Vallalia.Util
                 // KzHerkunft filter applies to the main table.
                 UInt32 nAnzErfBilanz = VallaliaDbUtils.RecordCount(con, "ErfassungenBilanz" + s_zr);
                 sub =       "SELECT Betrag,Datum1,Erfassungsnummer,Belegnummer1,Belegnummer2,Erfassungstext,Gegenkonto,Konto,KzBrutto,KzSollHaben,Skontobetrag,Skontokonto,SkontoKontobetrag,SkontoSteuerbetrag,SkontoSteuerkonto,SkontoSteuerKontobetrag,Steuerbetrag,SteuerbetragEG,Steuerkonto,SteuerKontobetrag,UmbBetrag,UmbBetragSteuer,UmbGKonto,UmbKonto,SteuerkontoF,SteuerkontoNF,SteuerkontoNFBetrag,SteuerkontoUStEG,SteuerkontoVStEG,SteuerkontoUStEGBetrag,Wirtschaftsjahr,KontoSammelkonto,GegenkontoSammelkonto,Kontobetrag,Gegenkontobetrag,Steuerschlüssel, SkontoSteuerschlüssel, SteuerProzent, SteuerProzentEG,SkontoSteuerProzent,1 AS Typ FROM Erfassungen" + s_zr;
-                sub += getErfSQLWhere(nAnzErfBilanz);
+                sub += getErfSQLWhere(nAnzErfBilanz, con.ServerType);
                 if (VallaliaDbUtils.IsTableInDatabase(con, "ErfassungenBilanz" + s_zr) && nAnzErfBilanz > 0)
                 {
                     sub = sub + " UNION ALL SELECT Betrag,Datum1,Erfassungsnummer,Belegnummer1,Belegnummer2,Erfassungstext,Gegenkonto,Konto,KzBrutto,KzSollHaben,Skontobetrag,Skontokonto,SkontoKontobetrag,SkontoSteuerbetrag,SkontoSteuerkonto,SkontoSteuerKontobetrag,Steuerbetrag,SteuerbetragEG,Steuerkonto,SteuerKontobetrag,UmbBetrag,UmbBetragSteuer,UmbGKonto,UmbKonto,SteuerkontoF,SteuerkontoNF,SteuerkontoNFBetrag,SteuerkontoUStEG,SteuerkontoVStEG,SteuerkontoUStEGBetrag,Wirtschaftsjahr,KontoSammelkonto,GegenkontoSammelkonto,Kontobetrag,Gegenkontobetrag,Steuerschlüssel, SkontoSteuerschlüssel, SteuerProzent, SteuerProzentEG,SkontoSteuerProzent";
                     sub = sub + " ,2 AS Typ FROM ErfassungenBilanz" + s_zr;
-                    sub += getErfSQLWhere(1);
+                    sub += getErfSQLWhere(1, con.ServerType);
                 }
                 if (VallaliaDbUtils.IsTableInDatabase(con, "ErfassungenBilanzJVZ" + s_zr))
                 {
                     sub = sub + " UNION ALL SELECT Betrag,Datum1,Erfassungsnummer,Belegnummer1,Belegnummer2,Erfassungstext,Gegenkonto,Konto,KzBrutto,KzSollHaben,Skontobetrag,Skontokonto,SkontoKontobetrag,SkontoSteuerbetrag,SkontoSteuerkonto,SkontoSteuerKontobetrag,Steuerbetrag,SteuerbetragEG,Steuerkonto,SteuerKontobetrag,UmbBetrag,UmbBetragSteuer,UmbGKonto,UmbKonto,SteuerkontoF,SteuerkontoNF,SteuerkontoNFBetrag,SteuerkontoUStEG,SteuerkontoVStEG,SteuerkontoUStEGBetrag,Wirtschaftsjahr,KontoSammelkonto,GegenkontoSammelkonto,Kontobetrag,Gegenkontobetrag,Steuerschlüssel, SkontoSteuerschlüssel, SteuerProzent, SteuerProzentEG,SkontoSteuerProzent";
                     sub = sub + " ,3 AS Typ FROM ErfassungenBilanzJVZ" + s_zr;
-                    sub += getErfSQLWhere(1);
+                    sub += getErfSQLWhere(1, con.ServerType);
                 }
             }
             sql += sub;

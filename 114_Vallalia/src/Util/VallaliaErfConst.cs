@@ -13,6 +13,7 @@ namespace Vallalia.Util
         Bilanz = 2,
         JVZ = 3,
         Steuerbilanz = 4,
+        ErfBereichUnbekannt = 5, // guess: appended for Erfassung
     }
 
     /// <summary>
@@ -31,6 +32,7 @@ namespace Vallalia.Util
         UMBUCHUNG_STEUER = 8,
         SAMMELKONTO = 9,
         SAMMELKONTOGEGENKONTO = 10,
+        ErfTypUnbekannt = 11, // guess: appended for Erfassung
     }
 
     /// <summary>
