@@ -79,6 +79,8 @@ namespace Vallalia.Archiv.Kontenzuordnung
 		/// </summary>
 		private short verwendung;
 
+		private bool ignoreEbWert;
+
         private KontenzuordnungKonten ktnList;
 
 		/// <summary>
@@ -212,6 +214,23 @@ namespace Vallalia.Archiv.Kontenzuordnung
 				}
 			}
 		}
+
+		/// <summary>
+		/// Eröffnungswerte der Konten nicht mitrechnen
+		/// </summary>
+		public bool IgnoreEbWert
+		{
+			get
+			{
+				return this.ignoreEbWert;
+			}
+			set
+			{
+				if (this.ignoreEbWert == value) return;
+				this.ignoreEbWert = value;
+				OnKontenzuordnungChanged(EventArgs.Empty);
+			}
+		}
 		
 		/// <summary>
 		/// Legt fest ob dieses Konto neu berechnet wurde oder nicht
@@ -248,7 +267,7 @@ namespace Vallalia.Archiv.Kontenzuordnung
 			decimal aggregatedCurrentValue = default(decimal);
 			foreach (KontenzuordnungKonto ktn in this.KontenListe)
 			{
-				aggregatedCurrentValue += ktn.GetValue(this.saldo); 
+				aggregatedCurrentValue += ktn.GetValue(this.saldo, this.IgnoreEbWert); 
 			}
 			if(this.anteil != 100)
 			{

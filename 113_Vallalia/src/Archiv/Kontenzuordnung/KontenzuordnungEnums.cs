@@ -137,7 +137,10 @@ namespace Vallalia.Archiv.Kontenzuordnung
 		/// <summary>
 		/// Mandant und Archiv nicht vorhanden unbekannt
 		/// </summary>
-		Keine = 4
+		Keine = 4,
+
+		Berechnung = 5, // guess: appended for KontenzuordnungManager
+		Leer = 6 // guess: appended for KontenzuordnungManager
 	}
 
 	/// <summary>

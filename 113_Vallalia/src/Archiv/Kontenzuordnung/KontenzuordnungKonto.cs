@@ -17,6 +17,7 @@ namespace Vallalia.Archiv.Kontenzuordnung
 
         private decimal valSoll;
         private decimal valHaben;
+        private decimal valEb;
 
         private bool bRecalc;
 
@@ -117,11 +118,30 @@ namespace Vallalia.Archiv.Kontenzuordnung
             this.bRecalc = false;
         }
 
+        internal void SetValue(decimal ebWert, decimal betragSoll, decimal betragHaben)
+        {
+            this.valEb = ebWert;
+            SetValue(betragSoll, betragHaben);
+        }
+
         public decimal GetValue(KontenzuordnungSaldoEnum saldoTyp)
+        {
+            return GetValue(saldoTyp, true);
+        }
+
+        /// <summary>
+        /// Like GetValue(saldoTyp); unless ignoreEbWert is set, the opening value counts in the
+        /// full balances (SollSaldo, HabenSaldo).
+        /// </summary>
+        public decimal GetValue(KontenzuordnungSaldoEnum saldoTyp, bool ignoreEbWert)
         {
             decimal val;
 
             val = 0;
+            if (!ignoreEbWert && (saldoTyp == KontenzuordnungSaldoEnum.SollSaldo || saldoTyp == KontenzuordnungSaldoEnum.HabenSaldo))
+            {
+                val += this.valEb;
+            }
             if (saldoTyp != KontenzuordnungSaldoEnum.NurHabenSaldo)
             {
                 val += this.valSoll;

@@ -1132,13 +1132,13 @@ ORDER BY A.Sheet, A.Zeile, A.Spalte, B.Konto" );
 						switch ( kb.ErfassungsArt )
 						{
 							case 'S':
-								kbBereich = VallaliaErfBereich.Sched;
+								kbBereich = VallaliaErfBereich.Steuerbilanz;
 								break;
 							case 'B':
-								kbBereich = VallaliaErfBereich.Hr1;
+								kbBereich = VallaliaErfBereich.Bilanz;
 								break;
 							case 'J':
-								kbBereich = VallaliaErfBereich.Hr2;
+								kbBereich = VallaliaErfBereich.JVZ;
 								break;
 							case 'F':
 							default:

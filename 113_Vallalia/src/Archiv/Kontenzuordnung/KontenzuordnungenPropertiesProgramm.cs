@@ -19,6 +19,7 @@ namespace Vallalia.Archiv.Kontenzuordnung
 		private bool bUseArchiv;
 		private bool bShowList;
 		private bool bBuchungClick;
+		private string tdfName;
 
 		public KontenzuordnungenPropertiesProgramm(KontenzuordnungProgrammArtEnum programmArt)
 		{
@@ -44,6 +45,14 @@ namespace Vallalia.Archiv.Kontenzuordnung
 		public VallaliaDbTypEnum DbFormular
 		{
 			get { return dbForm; }
+		}
+
+		/// <summary>
+		/// Tabellendefinitionsdatei der Zuordnungstabellen (winhmd\daten\vallalia); für keine Programmart gesetzt
+		/// </summary>
+		public string TdfName
+		{
+			get { return tdfName; }
 		}
 
 		public string TableNameZuordnung
