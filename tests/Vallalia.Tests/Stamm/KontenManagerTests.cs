@@ -44,7 +44,7 @@ namespace Vallalia.Tests.Stamm
             var server = new NpgsqlConnectionStringBuilder(adminConnectionString);
             using (var con = new VallaliaDbConnection(server.Host, server.Port, server.Username, server.Password ?? string.Empty, database))
             {
-                Konto bank = KontenManager.GetMandantKontenByArt(con, VallaliaKontenArt.Bank).Single();
+                Vallalia.Stamm.Konto bank = KontenManager.GetMandantKontenByArt(con, VallaliaKontenArt.Bank).Single();
                 Assert.Equal(1200UL, bank.Nummer);
                 Assert.Equal(KontoArtEnum.Bank, bank.KontoArt.Enum);
                 Assert.Equal(Kontenklassen.Klasse1, bank.Kontenklasse);
