@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.Drawing;
 using Vallalia.Common;
-using Vallalia.OpCodes;
 
 namespace Vallalia.Stamm.Kanzlei
 {

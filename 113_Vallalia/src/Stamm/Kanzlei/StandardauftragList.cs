@@ -5,7 +5,6 @@ using System.Diagnostics;
 using System.Collections.Generic;
 using System.ComponentModel;
 
-using Vallalia.Message;
 using Vallalia.BusinessObjects;
 
 namespace Vallalia.Stamm.Kanzlei
