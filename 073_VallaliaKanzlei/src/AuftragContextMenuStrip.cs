@@ -52,7 +52,7 @@ namespace Vallalia.Kanzlei
         [System.Obsolete("Property WmDrive verwenden.")]
         private string wmDrive;
         private Vallalia.Interop.INonModalAppManager nonModalManager;
-        private Security.AuthAgent authAgent;
+        private Vallalia.Security.AuthAgent authAgent;
         private CreateItemsArgs lastArgs;
 
         #endregion
@@ -686,7 +686,7 @@ namespace Vallalia.Kanzlei
                 this.nonModalManager = nonModalManager;
             }
 
-            authAgent = Security.AuthAgent.GetAgent(laufwerk);
+            authAgent = Vallalia.Security.AuthAgent.GetAgent(laufwerk);
 
             this.autoManage = autoManage;
             // Forces the shared licence flags to be read again on the next build, for example
