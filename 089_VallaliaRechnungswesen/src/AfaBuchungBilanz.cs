@@ -315,11 +315,11 @@ namespace Vallalia.Rechnungswesen
 				Sachkonto skKonto = (konto as Sachkonto);
 				Sachkonto Gskonto = (gegenkonto as Sachkonto);
 
-				if (skKonto != null && skKonto.Funktion == Kontenfunktionen.GWG_Pool)
+				if (skKonto != null && skKonto.Funktion == Kontenfunktionen.PoolGWG)
 				{
 					return true;
 				}
-				if (Gskonto != null && Gskonto.Funktion == Kontenfunktionen.GWG_Pool)
+				if (Gskonto != null && Gskonto.Funktion == Kontenfunktionen.PoolGWG)
 				{
 					return true;
 				}
@@ -343,7 +343,7 @@ namespace Vallalia.Rechnungswesen
 
 				if (skKonto.Funktion == Kontenfunktionen.Anlagen_im_Bau)
 				{
-					if (Gskonto.Funktion == Kontenfunktionen.Anlagen_im_Bau || Gskonto.Funktion == Kontenfunktionen.GWG_Pool)
+					if (Gskonto.Funktion == Kontenfunktionen.Anlagen_im_Bau || Gskonto.Funktion == Kontenfunktionen.PoolGWG)
 						return true;
 				}
 				return false;
@@ -370,7 +370,7 @@ namespace Vallalia.Rechnungswesen
 				Sachkonto skKonto = (konto as Sachkonto);
 				Sachkonto Gskonto = (gegenkonto as Sachkonto);
 
-				if ((Gskonto != null && Gskonto.Funktion == Kontenfunktionen.Manuelle_AfA) || (skKonto != null && skKonto.Funktion == Kontenfunktionen.Manuelle_AfA))
+				if ((Gskonto != null && Gskonto.Funktion == Kontenfunktionen.ManuelleAbschreibung) || (skKonto != null && skKonto.Funktion == Kontenfunktionen.ManuelleAbschreibung))
 				{
 					return true;
 				}
@@ -406,7 +406,7 @@ namespace Vallalia.Rechnungswesen
 				if (skKonto == null || Gskonto == null)
 					return false;
 
-				if (skKonto.Funktion == Kontenfunktionen.Korrektur_Anwendung_neues_Bilanzrecht || Gskonto.Funktion == Kontenfunktionen.Korrektur_Anwendung_neues_Bilanzrecht)
+				if (skKonto.Funktion == Kontenfunktionen.KorrekturBilMoG || Gskonto.Funktion == Kontenfunktionen.KorrekturBilMoG)
 				{
 					return true;
 				}
@@ -497,7 +497,7 @@ namespace Vallalia.Rechnungswesen
 		{
 			get
 			{
-				if (gegenkonto != null && gegenkonto is Sachkonto && (((Sachkonto)gegenkonto).Funktion == Kontenfunktionen.Anlagen_im_Bau || ((Sachkonto)gegenkonto).Funktion == Kontenfunktionen.GWG_Pool))
+				if (gegenkonto != null && gegenkonto is Sachkonto && (((Sachkonto)gegenkonto).Funktion == Kontenfunktionen.Anlagen_im_Bau || ((Sachkonto)gegenkonto).Funktion == Kontenfunktionen.PoolGWG))
 				{
 					return WoIstAnlagkonto.ImGegenkonto;
 				}

@@ -47,7 +47,7 @@ namespace Vallalia.Rechnungswesen
         isGwg = art.IsGWG;
       }
 
-      // Without a validity, both months are 0 and both follow-up types are KeineAfaFolgejahre.
+      // Without a validity, both months are 0 and both follow-up types are Keine.
       if (gueltigkeit != null)
       {
         gueltigAb = gueltigkeit.AfaArtGueltigVon;
@@ -56,8 +56,8 @@ namespace Vallalia.Rechnungswesen
         monateSb = gueltigkeit.BerechnungEStG != null ? gueltigkeit.BerechnungEStG.Abschreibungsdauer : 0;
         // Folgejahre is cast straight to ArtenAfa, so its stored numbers must match that enum's
         // values.
-        folgejahreSb = gueltigkeit.BerechnungEStG != null ? (ArtenAfa)gueltigkeit.BerechnungEStG.Folgejahre : ArtenAfa.KeineAfaFolgejahre;
-        folgejahreHb = gueltigkeit.BerechnungHGB != null ? (ArtenAfa)gueltigkeit.BerechnungHGB.Folgejahre : ArtenAfa.KeineAfaFolgejahre;
+        folgejahreSb = gueltigkeit.BerechnungEStG != null ? (ArtenAfa)gueltigkeit.BerechnungEStG.Folgejahre : ArtenAfa.Keine;
+        folgejahreHb = gueltigkeit.BerechnungHGB != null ? (ArtenAfa)gueltigkeit.BerechnungHGB.Folgejahre : ArtenAfa.Keine;
 
         this.gueltigkeit = gueltigkeit;
       }

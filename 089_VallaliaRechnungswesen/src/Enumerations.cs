@@ -60,6 +60,8 @@ namespace Vallalia.Rechnungswesen
         Steuerbilanz = 1,
         [DescriptionAttribute("Handels- und Steuerbilanz")]
         HandelsSteueBilanz = 2,
+        // guess: appended for AfaPosKtoWg.CheckHasBuchung
+        Alle = 3,
     }
 
     [Serializable]

@@ -21,5 +21,6 @@ namespace Vallalia
         UnterjährigeBilanz = 7, // guess: appended for ReportFileSettings (025)
         Ergebnis = 8, // guess: appended for MandantenManager.LoadBilanzergebnis (113)
         ErgebnisSteuer = 9, // guess: appended for MandantenManager.LoadBilanzergebnis (113)
+        Anlagevermoegen = 10, // guess: appended for AfaBuchungBilanzContainer.IsMergableEinlage (089)
     }
 }

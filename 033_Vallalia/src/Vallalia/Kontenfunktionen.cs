@@ -517,6 +517,48 @@ namespace Vallalia
 
         // Accounts whose open items allow a cash discount (065's OposFibuService, beside Anlagevermoegen).
         Skontoberechtigung,
+        // guess: appended for AfaBuchungBilanz.IsAnlagenAbgang
+        Abbau_Anlagevermoegen,
+        // guess: appended for AfaBuchungBilanz.IsAnlagenAbgang
+        Abbau_GWG_Pool,
+        // guess: appended for AfaBuchungBilanz.IsAnlagenAbgang
+        Zusammenfassung_ausserh_Mindestwerte_endete,
+        // guess: appended for AfaBuchungBilanz.IsAnlagenAbgang
+        Zusammenfassung_ausserh_Mindestwerte_laeuft,
+        // guess: appended for AfaBuchungBilanz.IsAnlagenAbgang
+        Zusammenfassung_ausserh_Mindestwerte_begann,
+        // guess: appended for AfaBuchungBilanz.IsAnlagenAbgang
+        Abgang_Sammelposten_MP,
+        // guess: appended for AfaBuchungBilanz
+        Investitionsabzugsbetrag,
+        // guess: appended for AfaBuchungBilanz
+        Aufloesung_Investitionsabzugsbetrag,
+        // guess: appended for AfaBuchungBilanz
+        BilanzAfa,
+        // guess: appended for AfaBuchungBilanz
+        Planmaessige_AfA,
+        // guess: appended for AfaBuchungBilanz
+        Erloese_Buchgewinn_Abgang_AV_EStG_34,
+        // guess: appended for AfaBuchungBilanz
+        Erloese_Buchgewinn_Abgang_AV_EStG_35,
+        // guess: appended for AfaBuchungBilanz
+        Erloese_Buchgewinn_Abgang_AV_SolmeRex_34,
+        // guess: appended for AfaBuchungBilanz
+        Erloese_Buchgewinn_Abgang_AV_SolmeRex_35,
+        // guess: appended for AfaBuchungBilanz
+        Erloese_Buchgewinn_Abgang_SoPo_MP,
+        // guess: appended for AfaBuchungBilanz
+        Erloese_Buchgewinn_Abgang_SoPo_WA,
+        // guess: appended for AfaBuchungBilanz
+        Erloese_Buchgewinn_Zuschreibung,
+        // guess: appended for AfaBuchungBilanz
+        Erloese_Buchgewinn_Zuschreibung_Bewertungsabschlaege,
+        // guess: appended for AfaBuchungBilanz
+        Anlagen_im_Bau,
+        // guess: appended for AfaBuchungBilanz
+        Buchung_mit_AfA_Besonderheit,
+        // guess: appended for AfaBuchungBilanz
+        Eigenkapital,
 
         // Another version's name of Interimskonto.
         [Browsable(false)]
