@@ -56,6 +56,17 @@ namespace Vallalia.Data.Online
       return document;
     }
 
+    /// <summary>
+    /// A Fibu client of its own, as FibuClientService.Create (068) opens one for the bookkeeping start.
+    /// </summary>
+    public static FibuServiceClient GetFibuService(AspEnvironment environment)
+    {
+      var creator = new OnlineWebServiceCreator(environment);
+      var fibu    = new FibuServiceClient(creator.CreateBinding("WebFibu"), creator.Address("WebFibu"));
+      creator.Configure(fibu.ClientCredentials, fibu.Endpoint);
+      return fibu;
+    }
+
     private EndpointAddress Address(string relativeUri)
     {
       return new EndpointAddress(_environment.GetServiceUri(relativeUri));

@@ -693,7 +693,7 @@ namespace Vallalia.Rechnungswesen
             }
             #endregion
             TransportBox buchungData = (TransportBox)TransportCompressor.Box(buchung);
-            return Client.GetKontenZuweisung(buchungData, mitEb, trueOposFalseSkonto);
+            return (BuchungKontenzuweisungen)Client.GetKontenZuweisung(buchungData, mitEb, trueOposFalseSkonto);
         }
 
         public decimal? BerechnungBrutto(decimal netto, BuchungBilanzBase buchung)

@@ -79,7 +79,7 @@ namespace Vallalia.Rechnungswesen
         /// <summary>
         /// Yields null, not an empty sequence, when no delegate is set.
         /// </summary>
-        IEnumerable<(long Belegnummer, BuchungZusatzinfoOpos Opos)> IBuchungBilanzModel.GetPayedOposForKonto(long kontoId)
+        IEnumerable<(long BuchungId, BuchungZusatzinfoOpos BuchungZusatzinfoOpos)> IBuchungBilanzModel.GetPayedOposForKonto(long kontoId)
             => this.GetPayedOposForKonto?.Invoke(kontoId);
         /// <summary>
         /// Part bookings report no unsaved payment plans and always return null.

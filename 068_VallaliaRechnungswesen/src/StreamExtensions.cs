@@ -1,0 +1,18 @@
+// Nicht im ersten Commit: FibuClientService liest Stream-Antworten des Fibu-Dienstes mit Read<T>();
+// wie dort in GetAfaBuchungBilanzContainer sind sie mit dem BinaryFormatter geschrieben.
+using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
+
+namespace Vallalia.Rechnungswesen
+{
+    internal static class StreamExtensions
+    {
+        /// <summary>
+        /// Liest das mit dem BinaryFormatter geschriebene Objekt aus dem Stream.
+        /// </summary>
+        public static T Read<T>(this Stream stream)
+        {
+            return (T)new BinaryFormatter().Deserialize(stream);
+        }
+    }
+}
