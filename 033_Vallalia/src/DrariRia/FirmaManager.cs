@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.Data.Common;
+using System.Linq;
 using Vallalia;
 using Vallalia.Data;
 
@@ -11,6 +14,26 @@ namespace DrariRia
         public FirmaManager(ManagerPool pool)
             : base(pool)
         {
+        }
+
+        /// <summary>
+        /// Lädt alle Firmen; gelöschte nur mit <paramref name="mitGeloeschten"/> (die Liste der Firmen blendet sie selbst aus).
+        /// </summary>
+        public FirmaCollection LoadFirmen(bool mitGeloeschten)
+        {
+            Dictionary<long, Firma> firmen = LoadList(null);
+            if (mitGeloeschten)
+            {
+                var ids = new List<long>();
+                using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(Connection, "SELECT id FROM " + TableName))
+                {
+                    while (reader.Read())
+                        ids.Add(System.Convert.ToInt64(reader.GetValue(0)));
+                }
+                if (ids.Count > 0)
+                    firmen = LoadList(ids);
+            }
+            return new FirmaCollection(firmen.Values.OrderBy(f => f.Id));
         }
     }
 }

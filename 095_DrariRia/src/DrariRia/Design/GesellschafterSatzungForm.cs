@@ -124,13 +124,13 @@ namespace DrariRia.Design
 				}
 				else if (binding.Control == this.satzungCheckBox)
 				{
-					e.Value = GesellschafterGewinnaufteilung.lt_Satzung;
+					e.Value = GesellschafterGewinnaufteilung.lautSatzung;
 					this.satzungCheckBox.Checked = true;
 					this.ltSatzungProzentTxt.ReadOnly = false;
 				}
 				else if (binding.Control == this.individuellCheckBox)
 				{
-					e.Value = GesellschafterGewinnaufteilung.Individuell;
+					e.Value = GesellschafterGewinnaufteilung.AndereAufteilung;
 					this.individuellCheckBox.Checked = true;
 				}
 			}
@@ -154,11 +154,11 @@ namespace DrariRia.Design
 				}
 				else if (binding.Control == this.satzungCheckBox)
 				{
-					e.Value = satzung.Gewinnverteilung == GesellschafterGewinnaufteilung.lt_Satzung;
+					e.Value = satzung.Gewinnverteilung == GesellschafterGewinnaufteilung.lautSatzung;
 				}
 				else if (binding.Control == this.individuellCheckBox)
 				{
-					e.Value = satzung.Gewinnverteilung == GesellschafterGewinnaufteilung.Individuell;
+					e.Value = satzung.Gewinnverteilung == GesellschafterGewinnaufteilung.AndereAufteilung;
 				}
 			}
 		}
@@ -181,7 +181,7 @@ namespace DrariRia.Design
 			MandantSatzung satzung = new MandantSatzung();
 			satzung.Mandant = this.mandant;
 			// A new entry starts as "Individuell" with no valid-from date set.
-			satzung.Gewinnverteilung = GesellschafterGewinnaufteilung.Individuell;
+			satzung.Gewinnverteilung = GesellschafterGewinnaufteilung.AndereAufteilung;
 			this.editSatzungList.Add(satzung);
 			// The grid has one fixed row, so a count above one means a data row exists to select.
 			if (this.satzungGrid.Rows.Count > 1)
@@ -242,7 +242,7 @@ namespace DrariRia.Design
 
 			if (satzung != null)
 			{
-				this.ltSatzungProzentTxt.ReadOnly = satzung.Gewinnverteilung != GesellschafterGewinnaufteilung.lt_Satzung;
+				this.ltSatzungProzentTxt.ReadOnly = satzung.Gewinnverteilung != GesellschafterGewinnaufteilung.lautSatzung;
 			}
 		}
 
@@ -257,13 +257,13 @@ namespace DrariRia.Design
 					{
 						switch (satzung.Gewinnverteilung)
 						{
-							case GesellschafterGewinnaufteilung.Individuell:
+							case GesellschafterGewinnaufteilung.AndereAufteilung:
 								e.Value = "Individuell";
 								break;
 							case GesellschafterGewinnaufteilung.GVnachHGB:
 								e.Value = "Gesetzlich nach HGB";
 								break;
-							case GesellschafterGewinnaufteilung.lt_Satzung:
+							case GesellschafterGewinnaufteilung.lautSatzung:
 								e.Value = "lt. Satzung";
 								break;
 						}

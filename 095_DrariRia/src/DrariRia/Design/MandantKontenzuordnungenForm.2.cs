@@ -113,7 +113,7 @@ namespace DrariRia.Design
                 }
                 // This is the working copy that all edits go into. _wj is only updated from it in
                 // okButton_Click.
-                Vallalia.MandantKontenzuordnungen kontenzuordnungen = new Vallalia.MandantKontenzuordnungen(_wj);
+                DrariRia.MandantKontenzuordnungen kontenzuordnungen = new DrariRia.MandantKontenzuordnungen(_wj);
                 kontenzuordnungen.AssignFrom(_wj.MandantKontenzuordnungen);
                 Vallalia.Rechnungswesen.SachkontenManager skm = mp.GetManager<Vallalia.Rechnungswesen.SachkontenManager>();
                 // The first time, the client's accounts are imported. After that, a re-import runs

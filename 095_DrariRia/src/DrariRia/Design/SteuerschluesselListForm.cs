@@ -55,11 +55,11 @@ namespace DrariRia.Design
         protected override void OnShown(EventArgs e)
         {
             base.OnShown(e);
-            if (this.archiv == ArchivKennzeichnen.NonArchived)
+            if (this.archiv == ArchivKennzeichnen.Vallalia)
             {
                 this.Text = "Steuerschlüssel (vallalia)";
             }
-            else if (this.archiv == ArchivKennzeichnen.Archived)
+            else if (this.archiv == ArchivKennzeichnen.Kanzlei)
             {
                 this.Text = "Steuerschlüssel (Kanzlei)";
             }
