@@ -498,7 +498,7 @@ namespace DrariRia.Design
             // 
             // datenBindingSource
             // 
-            this.datenBindingSource.DataSource = typeof(DrariRia.Design.Geschaeftsfuehrer);
+            this.datenBindingSource.DataSource = typeof(DrariRia.Geschaeftsfuehrer);
             // 
             // okBn
             // 
