@@ -367,7 +367,7 @@ namespace Vallalia.Rechnungswesen.Xbrl.Anlagenspiegel
                 // A leftover column with no aggregation rule is shown only if it sits directly
                 // under the value-development key; deeper non-aggregating items are left out of
                 // the result.
-                if (binh.AggregationRule == AggregationRuleCategory.None && binh.Key.Parent != this.KeyWertentwicklung)
+                if (binh.AggregationRule == XBRLAggregationRules.None && binh.Key.Parent != this.KeyWertentwicklung)
                     continue;
 
                 newEntwickWz31.Add(binh);
