@@ -32,14 +32,14 @@ namespace Vallalia.Rechnungswesen {
       // Only the two listed balance types are accepted; any other value of BuchungBilanzTypen
       // throws, so a new type has to be added here before it can be used.
       if (typ != BuchungBilanzTypen.Handelsbilanz 
-        && typ != BuchungBilanzTypen.TeilHandelsbilanz
+        && typ != BuchungBilanzTypen.Steuerbilanz
         ) {
         throw new ArgumentException("Nur Handels- oder Steuerbilanz erlaubt.", nameof(typ));
       }
 
       // Undefiniert counts as no closing type given and is rejected; every other Abschlussarten
       // value passes.
-      if (abschlussart == Abschlussarten.Undefiniert) {
+      if (abschlussart == Abschlussarten.undefiniert) {
         throw new ArgumentException("Keine Abschlussart angegeben.", nameof(abschlussart));
       }
 

@@ -69,7 +69,7 @@ namespace Vallalia.Rechnungswesen
         /// <summary>
         /// Das Suchdatum (laut Belegdatum oder Valutadatum).
         /// </summary>
-        public BuchungSearchDates SearchDate => LautBelegdatum ? BuchungSearchDates.Belegdatum : BuchungSearchDates.Valutadatum;
+        public BuchungSearchDates SearchDate => LautBelegdatum ? BuchungSearchDates.OnlyBelegdatum : BuchungSearchDates.Valutadatum;
 
         /// <summary>
         /// Die Fehler beim Laden der Berechnung.
@@ -373,8 +373,8 @@ namespace Vallalia.Rechnungswesen
                     switch (Typ2)
                     {
                         // EB1 and JVZ1 share one label, so both show as "EB/JVZ".
-                        case BuchungswertKennzeichen.EB1:
-                        case BuchungswertKennzeichen.JVZ1:
+                        case BuchungswertKennzeichen.EB:
+                        case BuchungswertKennzeichen.JVZ:
                             typStr += "EB/JVZ";
                             break;
 

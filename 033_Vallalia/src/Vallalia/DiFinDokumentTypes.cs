@@ -36,6 +36,9 @@ namespace Vallalia
         VersandIntern,
 
         [Description("externes Protokoll (falls es sowas mal beim Client gibt)")]
-        VersandExtern
+        VersandExtern,
+
+        [Description("Kapitalertragsteuererhebungsnachweis")]
+        B_KapitalertragsteuererhebungsNachweis = 9, // guess: appended for DiFinVersandExtended (089)
     }
 }

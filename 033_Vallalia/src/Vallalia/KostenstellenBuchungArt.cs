@@ -20,6 +20,11 @@ namespace Vallalia
         TabellenUmbuchungen,
 
         [Description("Automatische Umbuchungen")]
-        AutomatischeUmbuchungen
+        AutomatischeUmbuchungen,
+
+        Verrechnung = 5, // guess: appended for SolmerexBuchung (089)
+        Mittelumlage = 6, // guess: appended for SolmerexBuchung (089)
+        TinT = 7, // guess: appended for SolmerexBuchung (089)
+        Aufschlag = 8, // guess: appended for SolmerexBuchung (089)
     }
 }

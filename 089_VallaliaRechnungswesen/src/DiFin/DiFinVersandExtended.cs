@@ -30,9 +30,9 @@ namespace Vallalia.Rechnungswesen.DiFin
         /// Liste der erlaubten Dokumenttypen, welche eigenständig einem Versandvorgang hinzugefügt werden dürfen.
         /// </summary>
         public static readonly DiFinDokumentTypes[] ClientAnhaenge = new DiFinDokumentTypes[] { 
-                        DiFinDokumentTypes.AB_Sonstige, 
-                        DiFinDokumentTypes.AB_IdentifizierungsNachweis, 
-                        DiFinDokumentTypes.AB_PruefungsBerichtStbPdf,
+                        DiFinDokumentTypes.SONST, 
+                        DiFinDokumentTypes.IDENT, 
+                        DiFinDokumentTypes.JAPDF,
                         DiFinDokumentTypes.B_KapitalertragsteuererhebungsNachweis
         };
 
@@ -273,7 +273,7 @@ namespace Vallalia.Rechnungswesen.DiFin
         {
             // The bytes are stored as given and are not re-encoded. The caller must supply UTF-8,
             // which matches DefaultXbrlEncoding.
-            return AddDokumentXbrl(DiFinDokumentTypes.B_EbilanzXml, dokumentName, dokumentBytes);
+            return AddDokumentXbrl(DiFinDokumentTypes.XbrlXml, dokumentName, dokumentBytes);
         }
 
         /// <summary>
@@ -286,14 +286,14 @@ namespace Vallalia.Rechnungswesen.DiFin
         /// <param name="dokumentBytes">Dokument als Byteream.</param>
         public DiFinVersandExtendedDokument AddDokumentXbrlPdf(string dokumentName, byte[] dokumentBytes)
         {
-            return AddDokumentXbrl(DiFinDokumentTypes.B_EbilanzPdf, dokumentName, dokumentBytes);
+            return AddDokumentXbrl(DiFinDokumentTypes.XbrlPdf, dokumentName, dokumentBytes);
         }
 
         private DiFinVersandExtendedDokument AddDokumentXbrl(DiFinDokumentTypes dokType, string dokumentName, byte[] dokumentBytes)
         {
             // This guard keeps the private helper limited to the two XBRL types. Every other type
             // goes through AddDokument, which rejects exactly these two.
-            if (dokType != DiFinDokumentTypes.B_EbilanzXml && dokType != DiFinDokumentTypes.B_EbilanzPdf)
+            if (dokType != DiFinDokumentTypes.XbrlXml && dokType != DiFinDokumentTypes.XbrlPdf)
                 throw new ArgumentException("Keinen Xbrl Dokumenttypen angegeben.", "dokType");
 
             // XBRL documents have no attachment ID or MIME type. The document constructor does not
@@ -325,7 +325,7 @@ namespace Vallalia.Rechnungswesen.DiFin
         {
             // XBRL types are rejected here so they can only be added through AddDokumentXbrlXml or
             // AddDokumentXbrlPdf.
-            if (dokType == DiFinDokumentTypes.B_EbilanzPdf || dokType == DiFinDokumentTypes.B_EbilanzXml)
+            if (dokType == DiFinDokumentTypes.XbrlPdf || dokType == DiFinDokumentTypes.XbrlXml)
                 throw new ArgumentException("Xbrl Dokumentangabe nicht erlaubt.", "dokType");
 
             // The document constructor checks the name, the bytes and, for attachment types,
@@ -466,10 +466,10 @@ namespace Vallalia.Rechnungswesen.DiFin
             // it needs no attachment ID.
             switch (dokType)
             {
-                case DiFinDokumentTypes.AB_PruefungsBerichtStbPdf: return "JAPDF_";
-                case DiFinDokumentTypes.AB_PruefungsBerichtAbAb514: return "PRUEF_";
-                case DiFinDokumentTypes.AB_IdentifizierungsNachweis: return "IDENT_";
-                case DiFinDokumentTypes.AB_Sonstige: return "SONST_";
+                case DiFinDokumentTypes.JAPDF: return "JAPDF_";
+                case DiFinDokumentTypes.PRUEF: return "PRUEF_";
+                case DiFinDokumentTypes.IDENT: return "IDENT_";
+                case DiFinDokumentTypes.SONST: return "SONST_";
             }
 
             // Every type without a case above ends here, including the XBRL types and Unbekannt.

@@ -40,7 +40,7 @@ namespace Vallalia.Rechnungswesen.DiFin
         {
             // Unbekannt is rejected because a document without a type cannot be found through
             // GetDokument and breaks the one-document-per-type rule.
-            if (dokType == DiFinDokumentTypes.Unbekannt) throw new ArgumentException("Unbekannten Dokumententypen angegeben.", "dokType");
+            if (dokType == DiFinDokumentTypes.Unknown) throw new ArgumentException("Unbekannten Dokumententypen angegeben.", "dokType");
             if (string.IsNullOrEmpty(dokumentName)) throw new ArgumentException("Keinen Dokumentennamen angegeben.", "dokumentName");
 
             // The name and type are checked before these null checks, so with several invalid
@@ -54,7 +54,7 @@ namespace Vallalia.Rechnungswesen.DiFin
             this.DokumentName = dokumentName;
 
             //Dokumente mit einer Anhangs-Id
-            if (dokType != DiFinDokumentTypes.B_EbilanzXml && dokType != DiFinDokumentTypes.B_EbilanzPdf
+            if (dokType != DiFinDokumentTypes.XbrlXml && dokType != DiFinDokumentTypes.XbrlPdf
                     && dokType != DiFinDokumentTypes.B_KapitalertragsteuererhebungsNachweis)
             {
                 if (string.IsNullOrEmpty(anhangId)) throw new ArgumentException("Keine Anhangs-Id angegeben.", "anhangId");

@@ -13,14 +13,14 @@ namespace Vallalia.Rechnungswesen.Steuerabgrenzungen
         {
             // Only balance-sheet accounting passes this check. Every other type of closing is
             // rejected first.
-            if (wirtschaftsjahr.Abschlussart != Abschlussarten.BilanzBilanzierung)
+            if (wirtschaftsjahr.Abschlussart != Abschlussarten.Bilanz)
             {
                 whyNot = "Erfassen von Leistungsdatum/Rechnungseingang nur für Bilanzierer möglich.";
                 return false;
             }
 
-            if (wirtschaftsjahr.Versteuerungsart != Versteuerungsart.SollVersteuerung
-                    || (wirtschaftsjahr.Versteuerungsart == Versteuerungsart.SollIstPhasenuebergangsregelung
+            if (wirtschaftsjahr.Versteuerungsart != Versteuerungsart.Soll
+                    || (wirtschaftsjahr.Versteuerungsart == Versteuerungsart.SollIst
                             && stichtag >= wirtschaftsjahr.VersteuerungAb)) //Phasenübergangsregelung
             {
                 whyNot = "Erfassen von Leistungsdatum/Rechnungseingang nur für Soll-Versteuerer möglich.";
@@ -66,7 +66,7 @@ namespace Vallalia.Rechnungswesen.Steuerabgrenzungen
                 var s = k as Sachkonto;
                 // Cash accounts, opening-balance accounts and JVZ carry-forward accounts are not
                 // counted. Accounts that are neither Personenkonto nor Sachkonto are ignored.
-                if (s != null && !s.IsGeldkonto && !s.IsEbVortragKonto && s.Funktion != Kontenfunktionen.JvzVortragKonto)
+                if (s != null && !s.IsGeldkonto && !s.IsEbVortragKonto && s.Funktion != Kontenfunktionen.JVZ_Vortrag)
                 {
                     andereVatVerteiltMoeglich = true;
                     continue;

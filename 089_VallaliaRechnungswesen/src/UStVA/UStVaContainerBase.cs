@@ -126,7 +126,7 @@ namespace Vallalia.Rechnungswesen.UStVA
 
         private static UStVARhythmus GetAktuellenUStVAZMRhytmus(SortedDictionary<int, UStVARhythmus> rhytmusListe, int monat, int jahr)
         {
-            UStVARhythmus rhytmus = UStVARhythmus.Unbekannt;
+            UStVARhythmus rhytmus = UStVARhythmus.Undefined;
 
             // The month is clamped to 1..12 so that the lookup key stays a valid year-month value.
             if (monat < 1)

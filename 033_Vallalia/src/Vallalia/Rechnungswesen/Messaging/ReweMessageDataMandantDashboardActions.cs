@@ -33,5 +33,14 @@ namespace Vallalia.Rechnungswesen.Messaging
         BringToFront = 1048576L,
         MsgNotProcessed = 2097152L,
         ShowInfoBrief = 4194304L,
+        EBilanzWarningChanaged = 8388608L, // guess: appended for MandantDashboardMessengerBase (089)
+        VleCheckRequested = 16777216L, // guess: appended for MandantDashboardMessengerBase (089)
+        ZEBillCheckRequested = 33554432L, // guess: appended for MandantDashboardMessengerBase (089)
+        OeInv30Requested = 67108864L, // guess: appended for MandantDashboardMessengerBase (089)
+        P2PJournalBuchungenAdded = 134217728L, // guess: appended for MandantDashboardMessengerBase (089)
+        P2POffenerPostenzusammenfassungCreated = 268435456L, // guess: appended for MandantDashboardMessengerBase (089)
+        DokumentenMatch = 536870912L, // guess: appended for MandantDashboardMessengerBase (089)
+        PayPalPaymentsMatch = 1073741824L, // guess: appended for MandantDashboardMessengerBase (089)
+        DokumentArchiviert = 2147483648L, // guess: appended for MandantDashboardMessengerBase (089)
     }
 }
