@@ -21,3 +21,5 @@ namespace Vallalia.Rechnungswesen.Xbrl.Essentials.XbrlTaxonomy.Interfaces { }
 namespace Vallalia.Rechnungswesen.Xbrl.Parameters.Definitions { }
 namespace Vallalia.Rechnungswesen.Xbrl.Generated.XbrlTds { }
 namespace Vallalia.Rechnungswesen.Xbrl.XbrlKeys { }
+namespace Vallalia.Rechnungswesen.BusinessObjects.AbrechnungMitWe { }
+namespace Vallalia.Rechnungswesen.BusinessObjects.Kontenrahmen { }
