@@ -13,7 +13,7 @@ namespace Vallalia.Rechnungswesen.Xbrl {
         /// owner. The input sequence is enumerated twice, so it must return the same items both
         /// times.
         /// </summary>
-        internal XbrlWizardCategory(string sequenceName, bool allowAddDeleteSequence, string bezeichnung, XbrlWizardPrograms visible, IEnumerable<XbrlWizardItem> items) {
+        internal XbrlWizardCategory(string sequenceName, bool allowAddDeleteSequence, string bezeichnung, XbrlWizardPrograms visible, params XbrlWizardItem[] items) {
             if(sequenceName == null) { throw new ArgumentNullException(nameof(sequenceName)); }
             if(items == null) { throw new ArgumentNullException(nameof(items)); }
             this.SequenceName = sequenceName;
@@ -38,7 +38,7 @@ namespace Vallalia.Rechnungswesen.Xbrl {
         /// <summary>
         /// With no explicit XBRL check programs, RequiredXbrlCheck defaults to EBilanz.
         /// </summary>
-        internal XbrlWizardItem(string xbrlName, string bezeichnung, XbrlWizardPrograms readOnly, int indent, XbrlWizardPrograms required, XbrlWizardPrograms visible, IEnumerable<(XbrlWizardPrograms programs, string hilfeText)> hilfeText)
+        internal XbrlWizardItem(string xbrlName, string bezeichnung, XbrlWizardPrograms readOnly, int indent, XbrlWizardPrograms required, XbrlWizardPrograms visible, params (XbrlWizardPrograms programs, string hilfeText)[] hilfeText)
             : this(xbrlName, bezeichnung, readOnly, indent, required, visible, hilfeText, XbrlWizardPrograms.EBilanz) { }
 
         internal XbrlWizardItem(string xbrlName, string bezeichnung, XbrlWizardPrograms readOnly, int indent, XbrlWizardPrograms required, XbrlWizardPrograms visible, IEnumerable<(XbrlWizardPrograms programs, string hilfeText)> hilfeText, XbrlWizardPrograms requiredXbrlCheck) {
