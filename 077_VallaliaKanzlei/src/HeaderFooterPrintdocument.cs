@@ -1,7 +1,6 @@
 using System;
 using C1.C1Preview;
 using System.Linq;
-using Vallalia.Kanzlei.Bibliothek;
 
 namespace Vallalia.Kanzlei
 {

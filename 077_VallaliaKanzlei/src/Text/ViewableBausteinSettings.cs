@@ -2,9 +2,6 @@ using System;
 using System.Windows.Forms;
 
 using Vallalia.Kanzlei.Bausteine;
-using Vallalia.Kanzlei.Common;
-using Vallalia.Vollstreckung.BusinessObjects;
-using Vallalia.Registration.BusinessObjects;
 
 namespace Vallalia.Kanzlei.Text
 {

@@ -4,9 +4,7 @@ using System.Text;
 using System.Windows.Forms;
 using System.Data;
 
-using Vallalia.Foundation.Connector;
 using Vallalia.Common.Controls;
-using Vallalia.Globale.Definitionen;
 using Vallalia.ComponentModel;
 using System.ComponentModel;
 using C1.Win.C1FlexGrid;

@@ -8,8 +8,6 @@ using Vallalia.Common;
 using Vallalia.Connector;
 using Vallalia.IO;
 using Vallalia.Kanzlei.Bausteine;
-using Vallalia.Kanzlei.Controls;
-using Vallalia.Kanzlei.Interfaces;
 using Vallalia.Kanzlei.Text;
 using Vallalia.Kanzlei.Text.Dialogs;
 
