@@ -59,7 +59,7 @@ namespace Vallalia.Kanzlei.Text20
                 throw new ArgumentException("Weder Mandant noch Archiv angegeben.");
             if (mandantId != 0 && archiv != ArchivKennzeichnen.Mandanten)
                 throw new ArgumentException("Mandant und Archiv angegeben, es geht nur eines von beidem.");
-            if (vorlageTyp == ReweVorlagenTypen.None)
+            if (vorlageTyp == ReweVorlagenTypen.Unknown)
                 throw new ArgumentException("Keinen Vorlagentyp angegeben.", "vorlageTyp");
 
             this.Font = SystemFonts.MessageBoxFont;

@@ -64,7 +64,7 @@ namespace Vallalia.Kanzlei.Text20
             // None type throws only after the designer controls exist.
             this.InitializeComponent();
             if (string.IsNullOrEmpty(laufwerk)) throw new ArgumentException("Kein Zentrallaufwerk angegeben.", "laufwerk");
-            if (vorlageTyp == ReweVorlagenTypen.None) throw new ArgumentException("Keinen Vorlagentyp angegeben.", "vorlageTyp");
+            if (vorlageTyp == ReweVorlagenTypen.Unknown) throw new ArgumentException("Keinen Vorlagentyp angegeben.", "vorlageTyp");
             // This is set after InitializeComponent so that AutoScaleMode.Font rescales the
             // designer layout to the system message box font.
             this.Font = SystemFonts.MessageBoxFont;
@@ -124,7 +124,7 @@ namespace Vallalia.Kanzlei.Text20
                         {
                             // NotArchived entries are ignored here. Archive rows carry a null
                             // Mandant, which makes Category fall through to the archive labels.
-                            if (archiv != ArchivKennzeichnen.NotArchived)
+                            if (archiv != ArchivKennzeichnen.None)
                                 foreach (var vorlage in pool.GetManager<ReweVorlagenManager>().LoadVorlagenArchiv(archiv, this.vorlageTyp, false).Values)
                                     tmpList.Add(new SelectableVorlage(vorlage, null));
                         }
@@ -333,9 +333,9 @@ namespace Vallalia.Kanzlei.Text20
                     if (this.Mandant != null) return string.Format("M: {0} - {1}", this.Mandant.Nummer, this.Mandant.Bezeichnung);
                     switch (this.Vorlage.Archiv)
                     {
-                        case ArchivKennzeichnen.VallaliaArchiv:
+                        case ArchivKennzeichnen.Vallalia:
                             return "Archiv (vallalia)";
-                        case ArchivKennzeichnen.KanzleiArchiv:
+                        case ArchivKennzeichnen.Kanzlei:
                             return "Archiv (Kanzlei)";
                         default:
                             return "! UNBEKANNT !";
@@ -366,9 +366,9 @@ namespace Vallalia.Kanzlei.Text20
                 var res = 0;
                 if (res == 0 && this.Mandant != null && other.Mandant != null) res = this.Mandant.Nummer.CompareTo(other.Mandant.Nummer);
                 // Sortieren nach Archivsatz (Kein-Archiv vor Kanzlei-Archiv vor vallalia-Archiv)
-                if (this.Vorlage.Archiv != ArchivKennzeichnen.NotArchived && other.Vorlage.Archiv == ArchivKennzeichnen.NotArchived) res = 1;
-                else if (this.Vorlage.Archiv == ArchivKennzeichnen.NotArchived && other.Vorlage.Archiv != ArchivKennzeichnen.NotArchived) res = -1;
-                else if (this.Vorlage.Archiv != ArchivKennzeichnen.NotArchived && other.Vorlage.Archiv != ArchivKennzeichnen.NotArchived) res = other.Vorlage.Archiv.CompareTo(this.Vorlage.Archiv);
+                if (this.Vorlage.Archiv != ArchivKennzeichnen.None && other.Vorlage.Archiv == ArchivKennzeichnen.None) res = 1;
+                else if (this.Vorlage.Archiv == ArchivKennzeichnen.None && other.Vorlage.Archiv != ArchivKennzeichnen.None) res = -1;
+                else if (this.Vorlage.Archiv != ArchivKennzeichnen.None && other.Vorlage.Archiv != ArchivKennzeichnen.None) res = other.Vorlage.Archiv.CompareTo(this.Vorlage.Archiv);
                 // Sortieren nach Text.
                 if (res == 0) res = string.CompareOrdinal(this.Vorlage.Bezeichnung, other.Vorlage.Bezeichnung);
                 return res;
