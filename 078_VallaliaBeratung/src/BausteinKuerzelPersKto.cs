@@ -7,7 +7,7 @@ using Vallalia.BusinessObjects;
 using GuiKomponenten = Vallalia.KanzleiLib;
 using Vallalia.DALC;
 using Mandant = Vallalia.Kanzlei.Mandanten;
-using Vallalia.Stamm.Adressen;
+using static Vallalia.Stamm.Adressen;
 using Vallalia.Beratung.Objects;
 
 using Vallalia.Rechnungswesen;

@@ -4,6 +4,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
 
@@ -187,6 +188,40 @@ namespace C1.C1Preview
 
         public string Text { get; set; }
         internal override string ContentText() => Text;
+    }
+
+    /// <summary>A paragraph of text runs, each with its own style (written from 077's DifferenceControl).</summary>
+    public class RenderParagraph : RenderObject
+    {
+        public RenderParagraph() { Content = new ParagraphObjectCollection(this); }
+
+        public ParagraphObjectCollection Content { get; }
+        internal override string ContentText() => string.Concat(Content.Select(t => t.Text));
+    }
+
+    /// <summary>The runs of a <see cref="RenderParagraph"/>.</summary>
+    public class ParagraphObjectCollection : List<ParagraphText>
+    {
+        readonly RenderParagraph owner;
+
+        internal ParagraphObjectCollection(RenderParagraph owner) { this.owner = owner; }
+
+        public ParagraphText AddText(string text)
+        {
+            var run = new ParagraphText(text);
+            run.Style.Parent = owner.Style;
+            Add(run);
+            return run;
+        }
+    }
+
+    /// <summary>One text run of a paragraph.</summary>
+    public class ParagraphText
+    {
+        public ParagraphText(string text) { Text = text; }
+
+        public string Text { get; set; }
+        public Style Style { get; } = new Style();
     }
 
     public class RenderRichText : RenderObject
