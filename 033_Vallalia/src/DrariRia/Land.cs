@@ -190,6 +190,48 @@ namespace DrariRia
 			}
 		}
 
+		private KnownLand _kennung;
+		private string _pLZFormat;
+
+		/// <summary>Das bekannte Land, für das dieser Satz steht (<see cref="KnownLand.Custom"/> für eigene Länder).</summary>
+		[Description("Kennung des Landes.")]
+		public virtual KnownLand Kennung
+		{
+			get { return _kennung; }
+			set
+			{
+				if (_kennung != value)
+				{
+					_kennung = value;
+					Changed = true;
+					OnPropertyChanged(new PropertyChangedEventArgs("Kennung"));
+				}
+			}
+		}
+
+		/// <summary>Format der Postleitzahl.</summary>
+		[Description("Format der Postleitzahl.")]
+		public virtual string PLZFormat
+		{
+			get { return _pLZFormat; }
+			set
+			{
+				if (_pLZFormat != value)
+				{
+					_pLZFormat = value;
+					Changed = true;
+					OnPropertyChanged(new PropertyChangedEventArgs("PLZFormat"));
+				}
+			}
+		}
+
+		/// <summary>Ob das Land heute EU-Mitglied ist: <see cref="EULand"/>, innerhalb von <see cref="EULandAb"/> und <see cref="EULandBis"/>, soweit gesetzt.</summary>
+		public bool IstEULand()
+		{
+			DateTime heute = DateTime.Today;
+			return EULand && (EULandAb == DateTime.MinValue || EULandAb <= heute) && (EULandBis == DateTime.MinValue || EULandBis >= heute);
+		}
+
 		public override string ToString()
 		{
 			return Name ?? string.Empty;

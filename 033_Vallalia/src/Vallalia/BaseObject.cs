@@ -338,6 +338,23 @@ namespace Vallalia
 			return copy;
 		}
 
+		/// <summary>
+		/// A copy of the object. With <paramref name="deep"/> the objects and lists it holds are copied as well
+		/// (through serialization), so parent and child references point into the copy; without, as <see cref="Clone()"/>.
+		/// </summary>
+		public BaseObject Clone(bool deep)
+		{
+			if (!deep)
+				return (BaseObject)Clone();
+			using (var stream = new System.IO.MemoryStream())
+			{
+				var formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+				formatter.Serialize(stream, this);
+				stream.Position = 0;
+				return (BaseObject)formatter.Deserialize(stream);
+			}
+		}
+
 		/// <summary>The handlers currently listening to PropertyChanged.</summary>
 		protected Delegate[] GetPropertyChangedInvocationList()
 		{

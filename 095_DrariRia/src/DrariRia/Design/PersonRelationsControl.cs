@@ -42,11 +42,11 @@ namespace DrariRia.Design
         // Other relation types yield an empty string.
         switch (pr.Typ)
         {
-          case RelationTyp.Person:
+          case RelationTyp.PersonToPerson:
             return GetTagetFirmsReleaseString(pr, Tasks.GetPersonTasksByPersonId(pr.PersonId));
-          case RelationTyp.Mandant:
+          case RelationTyp.PersonToMandant:
             return GetTagetFirmsReleaseString(pr, Tasks.GetMandantTasksByMandantId(pr.MandantId));
-          case RelationTyp.Sachbearbeiter:
+          case RelationTyp.PersonToSachbearbeiter:
             return GetTagetFirmsReleaseString(pr, Tasks.GetSachbearbeiterTasksSachbearbeiterId(pr.SachbearbeiterId));
         }
 
@@ -185,7 +185,7 @@ namespace DrariRia.Design
       List<Relation> mandantRelations = pr.GetMandantRelations().ToList();
       if (personRelations.Count == 0 && mandantRelations.Count == 0)
         return;
-      if (pr.Typ == RelationTyp.Mandant)
+      if (pr.Typ == RelationTyp.PersonToMandant)
       {
         foreach (var prx in mandantRelations)
         {
@@ -221,13 +221,13 @@ namespace DrariRia.Design
           prRow[2] = _viewModel.GetTargetFirmsRelease(prx) ?? "";
           prRow.UserData = prx;
           // Sachbearbeiter rows never get a placeholder and stay leaves.
-          if (prx.Typ == RelationTyp.Sachbearbeiter)
+          if (prx.Typ == RelationTyp.PersonToSachbearbeiter)
           {
             continue;
           }
 
           // The root person is not expanded again below itself.
-          if (prx.PersonId == _viewModel.RootRelation?.PersonId && prx.Typ != RelationTyp.Mandant)
+          if (prx.PersonId == _viewModel.RootRelation?.PersonId && prx.Typ != RelationTyp.PersonToMandant)
           {
             continue;
           }

@@ -19,14 +19,14 @@ namespace Vallalia.ComponentModel
 			{
 				switch (fieldDef.FieldType)
 				{
-					case AuftragFieldType.Default:
-					case AuftragFieldType.Int:
-					case AuftragFieldType.Decimal:
-					case AuftragFieldType.Date:
-					case AuftragFieldType.Bool:
-					case AuftragFieldType.String:
+					case AuftragFieldType.Text:
+					case AuftragFieldType.Ganzzahl:
+					case AuftragFieldType.Datum:
+					case AuftragFieldType.MonatJahr:
+					case AuftragFieldType.Jahr:
+					case AuftragFieldType.CheckBox:
 						break;
-					case AuftragFieldType.Money:
+					case AuftragFieldType.Betrag:
 						// Descriptors are copied into a list because the collection from the base
 						// converter is read-only.
 						List<PropertyDescriptor> descriptors = new List<PropertyDescriptor>(properties.Cast<PropertyDescriptor>());

@@ -49,7 +49,7 @@ namespace Vallalia.Validators
 						DataService.LoadPropertyValue(anschrift, "Land");
 					}
 
-					if (anschrift.Land.Kennung == KnownLand.DE || String.Equals(anschrift.Land.ISOCode2, "de", StringComparison.OrdinalIgnoreCase))
+					if (anschrift.Land.Kennung == KnownLand.Deutschland || String.Equals(anschrift.Land.ISOCode2, "de", StringComparison.OrdinalIgnoreCase))
 					{
 						plzFormat = anschrift.Land.PLZFormat;
 					}

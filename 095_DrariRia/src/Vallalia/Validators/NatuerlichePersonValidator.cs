@@ -117,7 +117,6 @@ namespace Vallalia.Validators
 							break;
 						
 						case Familienstaende.Verheiratet:
-						case Familienstaende.Ghp:
 						case Familienstaende.Geschieden:
 						case Familienstaende.Verwitwet:
 							if (person.Ehegatte == null)
@@ -207,7 +206,7 @@ namespace Vallalia.Validators
 						{
 							results.Add(new ValidationResult(person, ValidationResult.Results.Error, Properties.Resources.ChildOfHimself));
 						}
-						else if (gebDt > DateTime.MinValue && eCh.Verhaeltnis == Kindesverhaeltnisse.Leiblich)
+						else if (gebDt > DateTime.MinValue && eCh.Verhaeltnis == Kindesverhaeltnisse.LeiblichesKind)
 						{
 							if (!eCh.PersonLoaded && dalc != null) dalc.LoadPropertyValue(eCh, "Person", false);
 							if (eCh.Person != null)
@@ -289,7 +288,7 @@ namespace Vallalia.Validators
 					dalc.LoadPropertyValue(anschrift, "Land");
 				}
 				// A missing country is treated like Germany, so such addresses also need a state.
-				if (anschrift.Land == null || anschrift.Land.Kennung == KnownLand.DE || String.Equals(anschrift.Land.ISOCode2, "de", StringComparison.OrdinalIgnoreCase))
+				if (anschrift.Land == null || anschrift.Land.Kennung == KnownLand.Deutschland || String.Equals(anschrift.Land.ISOCode2, "de", StringComparison.OrdinalIgnoreCase))
 				{
 					return new ValidationResult(anschrift, GetProperty(anschrift, "Bundesland"), ValidationResult.Results.Warning,
 					                            String.Format(Properties.Resources.AnschriftNoState, person.Name1, person.Vorname1));

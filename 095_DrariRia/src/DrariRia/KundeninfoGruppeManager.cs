@@ -1,0 +1,107 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Vallalia;
+using Vallalia.Data;
+
+namespace DrariRia
+{
+    /// <summary>
+    /// Verwaltet die Kundeninformationsgruppen: Hauptgruppen (ohne übergeordnete Gruppe), ihre Untergruppen und Werte.
+    /// </summary>
+    public class KundeninfoGruppeManager : ManagerBase<KundeninfoGruppe>
+    {
+        public KundeninfoGruppeManager(string laufwerk)
+            : base(laufwerk)
+        {
+        }
+
+        public KundeninfoGruppeManager(ManagerPool pool)
+            : base(pool)
+        {
+        }
+
+        /// <summary>
+        /// Lädt die nicht gelöschten Hauptgruppen, nach <see cref="KundeninfoGruppe.Sortindex"/> geordnet; mit
+        /// <paramref name="complete"/> jede mit ihren Untergruppen und Werten (<see cref="LoadComplete"/>).
+        /// </summary>
+        public List<KundeninfoGruppe> LoadHauptgruppen(bool complete)
+        {
+            List<KundeninfoGruppe> gruppen = LoadWhere("parentid = @parentid", 0L).Values.OrderBy(g => g.Sortindex).ToList();
+            if (complete)
+            {
+                foreach (KundeninfoGruppe gruppe in gruppen)
+                    LoadComplete(gruppe);
+            }
+            return gruppen;
+        }
+
+        /// <summary>Lädt eine Gruppe mit ihren Untergruppen und Werten; <c>null</c>, wenn es die Id nicht gibt.</summary>
+        public KundeninfoGruppe LoadFull(long id)
+        {
+            if (!LoadList(new[] { id }).TryGetValue(id, out KundeninfoGruppe gruppe))
+                return null;
+            LoadComplete(gruppe);
+            return gruppe;
+        }
+
+        /// <summary>
+        /// Lädt die Untergruppen (über alle Ebenen) und die Werte der Gruppe neu; der Änderungsstand der Gruppe bleibt.
+        /// </summary>
+        public void LoadComplete(KundeninfoGruppe gruppe)
+        {
+            if (gruppe == null)
+                throw new ArgumentNullException(nameof(gruppe));
+            bool changed = gruppe.Changed;
+            gruppe.Childs.Clear();
+            foreach (KundeninfoGruppe child in LoadWhere("parentid = @parentid", gruppe.Id).Values.OrderBy(g => g.Sortindex))
+            {
+                child.SetParent(gruppe, false);
+                child.ParentLoaded = true;
+                LoadComplete(child);
+                gruppe.Childs.Add(child);
+            }
+            gruppe.ChildsLoaded = true;
+
+            gruppe.Values.Clear();
+            foreach (KundeninfoWert wert in GetManager<KundeninfoWertManager>().LoadWerte(gruppe.Id))
+            {
+                wert.KundeninfoGruppe = gruppe;
+                wert.KundeninfoGruppeLoaded = true;
+                wert.Changed = false;
+                gruppe.Values.Add(wert);
+            }
+            gruppe.ValuesLoaded = true;
+            gruppe.Changed = changed;
+        }
+
+        /// <summary>Ob es eine nicht gelöschte Hauptgruppe mit der <paramref name="bezeichnung"/> gibt.</summary>
+        public bool Exists(string bezeichnung)
+        {
+            return LoadWhere("parentid = @parentid AND bezeichnung = @bezeichnung", 0L, bezeichnung).Count > 0;
+        }
+
+        /// <summary>Speichert die Gruppe mit ihren Untergruppen und Werten.</summary>
+        public override void Save(KundeninfoGruppe obj)
+        {
+            base.Save(obj);
+            if (obj.ChildsLoaded)
+            {
+                foreach (KundeninfoGruppe child in obj.Childs)
+                {
+                    child.SetParent(obj, false);
+                    Save(child);
+                }
+            }
+            if (obj.ValuesLoaded)
+            {
+                KundeninfoWertManager wertManager = GetManager<KundeninfoWertManager>();
+                foreach (KundeninfoWert wert in obj.Values)
+                {
+                    wert.KundeninfoGruppe = obj;
+                    wertManager.Save(wert);
+                }
+            }
+        }
+    }
+}
