@@ -74,6 +74,18 @@ namespace DrariRia
         }
 
         /// <summary>
+        /// Lädt die Unternehmensanschrift der Personen zum <paramref name="stichtag"/>.
+        /// </summary>
+        public void LoadAnschriftUntern(IEnumerable<JuristischePerson> personen, DateTime stichtag)
+        {
+            foreach (JuristischePerson person in personen)
+            {
+                LoadAnschrift(person, nameof(JuristischePerson.AnschriftUntern), person.AnschriftUntern, stichtag);
+                person.AnschriftUnternLoaded = true;
+            }
+        }
+
+        /// <summary>
         /// Speichert die Person mit ihren Daten.
         /// </summary>
         public void SavePerson(JuristischePerson person)

@@ -74,6 +74,43 @@ namespace DrariRia
         }
 
         /// <summary>
+        /// Lädt den Wohnort der Personen zum <paramref name="stichtag"/>.
+        /// </summary>
+        public void LoadAnschriftWohnort(IEnumerable<NatuerlichePerson> personen, DateTime stichtag)
+        {
+            foreach (NatuerlichePerson person in personen)
+            {
+                LoadAnschrift(person, nameof(NatuerlichePerson.AnschriftWohnort), person.AnschriftWohnort, stichtag);
+                person.AnschriftWohnortLoaded = true;
+            }
+        }
+
+        /// <summary>
+        /// Lädt die Unternehmensanschrift der Person; ist sie schon geladen, nur mit <paramref name="reload"/> erneut.
+        /// </summary>
+        public void LoadAnschriftUntern(NatuerlichePerson person, bool reload)
+        {
+            if (person == null)
+                throw new ArgumentNullException(nameof(person));
+            if (person.AnschriftUnternLoaded && !reload)
+                return;
+            LoadAnschrift(person, nameof(NatuerlichePerson.AnschriftUntern), person.AnschriftUntern);
+            person.AnschriftUnternLoaded = true;
+        }
+
+        /// <summary>
+        /// Lädt die Unternehmensanschrift der Personen zum <paramref name="stichtag"/>.
+        /// </summary>
+        public void LoadAnschriftUntern(IEnumerable<NatuerlichePerson> personen, DateTime stichtag)
+        {
+            foreach (NatuerlichePerson person in personen)
+            {
+                LoadAnschrift(person, nameof(NatuerlichePerson.AnschriftUntern), person.AnschriftUntern, stichtag);
+                person.AnschriftUnternLoaded = true;
+            }
+        }
+
+        /// <summary>
         /// Speichert die Person mit ihren Daten.
         /// </summary>
         public void SavePerson(NatuerlichePerson person)

@@ -241,7 +241,18 @@ namespace DrariRia
         /// </summary>
         internal void LoadAnschrift<TA>(Person person, string property, StichtagZuordnung<TA> zuordnung) where TA : Anschrift
         {
+            LoadAnschrift(person, property, zuordnung, null);
+        }
+
+        /// <summary>
+        /// Wie <see cref="LoadAnschrift{TA}(Person, string, StichtagZuordnung{TA})"/>; mit <paramref name="stichtag"/> die
+        /// zuletzt beginnende Zuordnung, die an dem Tag schon begonnen hat.
+        /// </summary>
+        internal void LoadAnschrift<TA>(Person person, string property, StichtagZuordnung<TA> zuordnung, DateTime? stichtag) where TA : Anschrift
+        {
             List<DatenZuordnung> zuordnungen = LoadAllZuordnungen(Connection, "person" + property.ToLowerInvariant(), "personid", AnschriftColumn, new[] { person.Id });
+            if (stichtag.HasValue)
+                zuordnungen = zuordnungen.Where(z => z.GueltigAb <= stichtag.Value).ToList();
             if (zuordnungen.Count == 0)
                 return;
             DatenZuordnung last = zuordnungen[zuordnungen.Count - 1];

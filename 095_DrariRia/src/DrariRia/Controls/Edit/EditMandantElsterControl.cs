@@ -146,7 +146,7 @@ namespace DrariRia.Controls.Edit
 			// Legacy settings are offered only for a loaded MandantElster with Id 0, i.e. one not
 			// yet stored. Saved records are never overwritten from the old table.
 			if (!mandant.MandantElsterLoaded || mandant.MandantElster==null || mandant.MandantElster.Id!=0) return;
-			using (var hdbc = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Kanzlei, true))
+			using (var hdbc = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Org, true))
 			{
 				using (var reader= Vallalia.Data.VallaliaDataConnector.ExecuteReader(hdbc,
 					"SELECT * FROM mandantenelster WHERE mandantennummer=?",
