@@ -111,6 +111,31 @@ namespace Vallalia
         }
 
         /// <summary>
+        /// Die Firmen der Installation, auch gelöschte (je Pool einmal geladen).
+        /// </summary>
+        public DrariRia.FirmaCollection Firmen
+        {
+            get
+            {
+                CheckDisposed();
+                if (firmen == null)
+                    firmen = GetManager<DrariRia.FirmaManager>().LoadFirmen(true);
+                return firmen;
+            }
+        }
+
+        private DrariRia.FirmaCollection firmen;
+
+        /// <summary>
+        /// Die Firma, in der der angemeldete Benutzer arbeitet (seine <see cref="StandardFirmaId"/>); <c>null</c>, wenn es sie
+        /// nicht gibt.
+        /// </summary>
+        public DrariRia.Firma CurrentFirma
+        {
+            get { return Firmen.TryGetValue(StandardFirmaId, out DrariRia.Firma firma) ? firma : null; }
+        }
+
+        /// <summary>
         /// Gibt den Manager des Typs <typeparamref name="T"/> zurück. Je Pool gibt es von jedem Typ eine Instanz; sie wird
         /// beim ersten Aufruf mit diesem Pool erstellt.
         /// </summary>

@@ -35,5 +35,29 @@ namespace DrariRia
             }
             return new FirmaCollection(firmen.Values.OrderBy(f => f.Id));
         }
+
+        /// <summary>
+        /// Lädt die Standardfreigaben der Firma: je nicht gelöschte Firma (auch sie selbst) einen Eintrag, die gespeicherte
+        /// Freigabe oder eine neue, inaktive.
+        /// </summary>
+        public void LoadStandardFirmafreigaben(Firma firma)
+        {
+            if (firma == null)
+                throw new System.ArgumentNullException(nameof(firma));
+            List<StandardFirmafreigabe> gespeichert = GetManager<StandardFirmafreigabeManager>().LoadFreigaben(firma.Id);
+            var freigaben = new StandardFirmafreigaben(firma);
+            foreach (Firma andere in LoadFirmen(false))
+            {
+                StandardFirmafreigabe freigabe = gespeichert.FirstOrDefault(f => f.FreizugebendeFirmaId == andere.Id);
+                if (freigabe == null)
+                {
+                    freigabe = new StandardFirmafreigabe { FirmaId = firma.Id, FreizugebendeFirmaId = andere.Id, Aktiv = false };
+                    freigabe.Changed = false;
+                }
+                freigaben.Add(freigabe);
+            }
+            firma.StandardFirmafreigaben = freigaben;
+            firma.StandardFirmafreigabenLoaded = true;
+        }
     }
 }
