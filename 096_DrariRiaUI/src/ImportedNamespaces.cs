@@ -10,3 +10,4 @@ namespace Vallalia.Common.Ui.MvvmBase { }
 namespace Vallalia.Common.Ui.ViewModels { }
 namespace Vallalia.Rechnungswesen.DataOperations { }
 namespace Vallalia.Data.Search { }
+namespace Vallalia.Common.OsTools.LogFile { }

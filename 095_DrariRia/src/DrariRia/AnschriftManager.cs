@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Data.Common;
+using System.Linq;
 using Vallalia;
 using Vallalia.Data;
 
@@ -36,6 +38,36 @@ namespace DrariRia
                     return reader.IsDBNull(i) ? (Anschrift)new StrassenAnschrift() : new PostfachAnschrift();
             }
             return new StrassenAnschrift();
+        }
+
+        /// <summary>
+        /// Lädt das Land der Anschriften. Länder haben keine Daten zum Stichtag; <paramref name="stichtag"/> ändert nichts am
+        /// Ergebnis.
+        /// </summary>
+        public void LoadLand(IEnumerable<Anschrift> anschriften, DateTime stichtag)
+        {
+            LoadLand<Land>(anschriften, null);
+        }
+
+        /// <summary>
+        /// Lädt das Land der Anschriften als <typeparamref name="TLand"/>; <paramref name="instanceCreated"/> erhält jedes
+        /// geladene Land. Der Änderungsstand der Anschriften bleibt.
+        /// </summary>
+        public void LoadLand<TLand>(IEnumerable<Anschrift> anschriften, InstanceCreatedDelegate<TLand> instanceCreated) where TLand : Land, new()
+        {
+            if (anschriften == null)
+                throw new ArgumentNullException(nameof(anschriften));
+            List<Anschrift> list = anschriften.Where(a => a != null).ToList();
+            long[] ids = list.Select(a => a.LandId).Where(id => id != 0).Distinct().ToArray();
+            Dictionary<long, TLand> laender = ids.Length == 0 ? new Dictionary<long, TLand>() : GetManager<LandManager>().LoadList<TLand>(ids, instanceCreated, false);
+            foreach (Anschrift anschrift in list)
+            {
+                bool changed = anschrift.Changed;
+                if (laender.TryGetValue(anschrift.LandId, out TLand land))
+                    anschrift.Land = land;
+                anschrift.LandLoaded = true;
+                anschrift.Changed = changed;
+            }
         }
     }
 }

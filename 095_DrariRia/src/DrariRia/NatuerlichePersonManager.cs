@@ -111,6 +111,62 @@ namespace DrariRia
         }
 
         /// <summary>
+        /// Lädt die Kinder der Person (alle Zuordnungen mit ihrem Zeitraum, nach Beginn); sind sie schon geladen, nur mit
+        /// <paramref name="reload"/> erneut. Die Personen der Kinder lädt <see cref="KindManager.LoadPerson"/>.
+        /// </summary>
+        public void LoadKinder(NatuerlichePerson person, bool reload)
+        {
+            if (person == null)
+                throw new ArgumentNullException(nameof(person));
+            if (person.KinderLoaded && !reload)
+                return;
+            bool changed = person.Changed;
+            person.Kinder.Clear();
+            List<PersonManager.DatenZuordnung> zuordnungen = PersonManager.LoadAllZuordnungen(Connection, KindManager.KinderTable, "personid", KindManager.KinderColumn, new[] { person.Id });
+            Dictionary<long, Kind> kinder = zuordnungen.Count == 0 ? new Dictionary<long, Kind>()
+                : GetManager<KindManager>().LoadList(zuordnungen.Select(z => z.DatenId));
+            foreach (PersonManager.DatenZuordnung zuordnung in zuordnungen)
+            {
+                if (kinder.TryGetValue(zuordnung.DatenId, out Kind kind))
+                {
+                    StichtagZuordnung<Kind> item = person.AddKinder(kind, zuordnung.GueltigAb, zuordnung.GueltigBis);
+                    item.Id = zuordnung.Id;
+                    item.Changed = false;
+                }
+            }
+            person.KinderLoaded = true;
+            person.Changed = changed;
+        }
+
+        /// <summary>
+        /// Speichert die Kinder der Person und ihre Zuordnungen; gelöschte Zuordnungen werden als gelöscht markiert.
+        /// </summary>
+        internal void SaveKinder(NatuerlichePerson person)
+        {
+            KindManager kindManager = GetManager<KindManager>();
+            foreach (StichtagZuordnung<Kind> zuordnung in person.Kinder)
+            {
+                if (zuordnung.Geloescht)
+                {
+                    if (zuordnung.Id != 0)
+                        PersonManager.RemoveZuordnung(Connection, KindManager.KinderTable, "personid", KindManager.KinderColumn, zuordnung.Id);
+                    continue;
+                }
+                if (zuordnung.Eigenschaft == null)
+                    continue;
+                kindManager.Save(zuordnung.Eigenschaft);
+                zuordnung.Id = PersonManager.SaveZuordnung(Connection, KindManager.KinderTable, "personid", KindManager.KinderColumn, new PersonManager.DatenZuordnung
+                {
+                    PersonId = person.Id,
+                    DatenId = zuordnung.Eigenschaft.Id,
+                    GueltigAb = zuordnung.GueltigAb,
+                    GueltigBis = zuordnung.GueltigBis,
+                });
+                zuordnung.Changed = false;
+            }
+        }
+
+        /// <summary>
         /// Speichert die Person mit ihren Daten.
         /// </summary>
         public void SavePerson(NatuerlichePerson person)

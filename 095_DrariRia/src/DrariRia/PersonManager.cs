@@ -164,6 +164,8 @@ namespace DrariRia
                 SaveAnschrift(person, nameof(Person.AnschriftLieferung), person.AnschriftLieferung);
                 if (person is NatuerlichePerson wohnend)
                     SaveAnschrift(person, nameof(NatuerlichePerson.AnschriftWohnort), wohnend.AnschriftWohnort);
+                if (person is NatuerlichePerson eltern && eltern.KinderLoaded)
+                    GetManager<NatuerlichePersonManager>().SaveKinder(eltern);
                 else if (person is JuristischePerson unternehmen)
                     SaveAnschrift(person, nameof(JuristischePerson.AnschriftUntern), unternehmen.AnschriftUntern);
                 if (txn != null)
@@ -342,6 +344,26 @@ namespace DrariRia
                 }
             }
             return result;
+        }
+
+        /// <summary>
+        /// Die Besitzer der nicht gelöschten Zuordnungen zu den Daten <paramref name="datenIds"/> (umgekehrt zu
+        /// <see cref="LoadAllZuordnungen"/>).
+        /// </summary>
+        internal static long[] LoadBesitzer(VallaliaDbConnection connection, string table, string personColumn, string datenColumn, long[] datenIds)
+        {
+            var result = new List<long>();
+            if (datenIds.Length == 0)
+                return result.ToArray();
+            EnsureZuordnungTable(connection, table, personColumn, datenColumn);
+            string sql = "SELECT DISTINCT " + personColumn + " FROM " + table + " WHERE geloescht = FALSE AND " + datenColumn
+                + " IN (" + string.Join(", ", datenIds.Select((id, i) => "@id" + i)) + ")";
+            using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(connection, sql, new object[] { datenIds }))
+            {
+                while (reader.Read())
+                    result.Add(reader.GetInt64(0));
+            }
+            return result.ToArray();
         }
 
         /// <summary>

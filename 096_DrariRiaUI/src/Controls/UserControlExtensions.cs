@@ -20,13 +20,13 @@ namespace DrariRia.UI.Controls
             return Window.GetWindow(control) as WindowBaseExt;
         }
 
-        public static void ShowMessageBox(this UserControl control, string message, string title = null, MbIcons icon = MbIcons.Information, string helpTopic = null, params MessageBoxButton[] buttons)
+        public static void ShowMessageBox(this UserControl control, string message, string title = null, MbIcons icon = MbIcons.Info, string helpTopic = null, params MessageBoxButton[] buttons)
         {
             // Nothing is shown when the control is null.
             control?.GetWindow().MsgBox(message, title, icon, helpTopic, buttons);
         }
 
-        public static void ShowMessageBox(this UserControl control, string message, Action<MbButtons> action, string title = null, MbButtons buttons = MbButtons.OK, MbButtons defaultButton = MbButtons.OK, MbIcons icon = MbIcons.Information, string helpTopic = null)
+        public static void ShowMessageBox(this UserControl control, string message, Action<MbButtons> action, string title = null, MbButtons buttons = MbButtons.Ok, MbButtons defaultButton = MbButtons.Ok, MbIcons icon = MbIcons.Info, string helpTopic = null)
         {
             control?.GetWindow().MsgBox(message, action, title, buttons, defaultButton, icon, helpTopic);
         }

@@ -31,7 +31,7 @@ namespace DrariRia.UI.Views.Starters
         {
             IList<SteuerschluesselSelectionModel> steuerschluessels;
             using (var repo = DataFactoryRegistrar.ResolveRepository<ISteuerschluesselRepository>())
-                steuerschluessels = repo.GetSteuerschluesselsForSelection(archivKz);
+                steuerschluessels = repo.GetSteuerschluesselsForSelection(archivKz, DateTime.Today, 0, false);
 
             return SelectSteuerschluessel(owner, steuerschluessels, selectedItem, out selection, allowNoneSelection);
         }
