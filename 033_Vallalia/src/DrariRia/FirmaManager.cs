@@ -37,7 +37,7 @@ namespace DrariRia
         }
 
         /// <summary>
-        /// Lädt die Standardfreigaben der Firma: je nicht gelöschte Firma (auch sie selbst) einen Eintrag, die gespeicherte
+        /// Lädt die Standardfreigaben der Firma: je nicht gelöschte Firma (auch sie selbst) einen Eintrag, die gespeicherte aktive
         /// Freigabe oder eine neue, inaktive.
         /// </summary>
         public void LoadStandardFirmafreigaben(Firma firma)

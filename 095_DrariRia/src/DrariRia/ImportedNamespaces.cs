@@ -128,3 +128,4 @@ namespace Vallalia.Common.Lib.Collections { }
 namespace Vallalia.EfA.Client { }
 namespace Vallalia.Erwerb.Import { }
 namespace Vallalia.Framework.Util.LayoutDesigner.Layoutbausteine { }
+namespace Vallalia.SystemZugriff.Manager { }

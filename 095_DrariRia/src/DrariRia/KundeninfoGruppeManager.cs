@@ -81,11 +81,11 @@ namespace DrariRia
             return LoadWhere("parentid = @parentid AND bezeichnung = @bezeichnung", 0L, bezeichnung).Count > 0;
         }
 
-        /// <summary>Speichert die Gruppe mit ihren Untergruppen und Werten.</summary>
+        /// <summary>Speichert die Gruppe mit ihren geladenen oder neu hinzugefügten Untergruppen und Werten.</summary>
         public override void Save(KundeninfoGruppe obj)
         {
             base.Save(obj);
-            if (obj.ChildsLoaded)
+            if (obj.ChildsLoaded || obj.Childs.Count > 0)
             {
                 foreach (KundeninfoGruppe child in obj.Childs)
                 {
@@ -93,7 +93,7 @@ namespace DrariRia
                     Save(child);
                 }
             }
-            if (obj.ValuesLoaded)
+            if (obj.ValuesLoaded || obj.Values.Count > 0)
             {
                 KundeninfoWertManager wertManager = GetManager<KundeninfoWertManager>();
                 foreach (KundeninfoWert wert in obj.Values)

@@ -222,6 +222,72 @@ namespace DrariRia
             person.Changed = changed;
         }
 
+        private const string BeziehungenTable = "personbeziehungen";
+        private const string BeziehungenColumn = "beziehungenid";
+
+        /// <summary>
+        /// Ordnet der Person die Beziehung für den Zeitraum zu (Tabelle <c>personbeziehungen</c>); gibt die Id der Zuordnung zurück.
+        /// </summary>
+        public long AddBeziehungen(DateTime gueltigAb, DateTime gueltigBis, long personId, long beziehungId)
+        {
+            return SaveZuordnung(Connection, BeziehungenTable, "personid", BeziehungenColumn, new DatenZuordnung
+            {
+                PersonId = personId,
+                DatenId = beziehungId,
+                GueltigAb = gueltigAb,
+                GueltigBis = gueltigBis,
+            });
+        }
+
+        /// <summary>Markiert die Zuordnung einer Beziehung mit der Id als gelöscht.</summary>
+        public void RemoveBeziehungen(long zuordnungId)
+        {
+            RemoveZuordnung(Connection, BeziehungenTable, "personid", BeziehungenColumn, zuordnungId);
+        }
+
+        /// <summary>
+        /// Lädt die Beziehungen der Person (alle Zuordnungen mit ihrem Zeitraum); sind sie schon geladen, nur mit
+        /// <paramref name="reload"/> erneut. Art und Person der Beziehungen lädt der <see cref="BeziehungManager"/>.
+        /// </summary>
+        public void LoadBeziehungen(Person person, bool reload)
+        {
+            if (person == null)
+                throw new ArgumentNullException(nameof(person));
+            if (person.BeziehungenLoaded && !reload)
+                return;
+            LoadBeziehungen(new[] { person }, null);
+        }
+
+        /// <summary>Lädt die Beziehungen der Personen, die am <paramref name="stichtag"/> gelten.</summary>
+        public void LoadBeziehungen(IEnumerable<Person> personen, DateTime stichtag)
+        {
+            LoadBeziehungen(personen, (DateTime?)stichtag);
+        }
+
+        private void LoadBeziehungen(IEnumerable<Person> personen, DateTime? stichtag)
+        {
+            foreach (Person person in personen)
+            {
+                List<DatenZuordnung> zuordnungen = LoadAllZuordnungen(Connection, BeziehungenTable, "personid", BeziehungenColumn, new[] { person.Id });
+                if (stichtag.HasValue)
+                    zuordnungen = zuordnungen.Where(z => z.GueltigAb <= stichtag.Value && z.GueltigBis >= stichtag.Value).ToList();
+                Dictionary<long, Beziehung> beziehungen = zuordnungen.Count == 0 ? new Dictionary<long, Beziehung>()
+                    : GetManager<BeziehungManager>().LoadList(zuordnungen.Select(z => z.DatenId));
+                bool changed = person.Changed;
+                person.Beziehungen.Clear();
+                foreach (DatenZuordnung zuordnung in zuordnungen)
+                {
+                    if (!beziehungen.TryGetValue(zuordnung.DatenId, out Beziehung beziehung))
+                        continue;
+                    StichtagZuordnung<Beziehung> item = person.AddBeziehungen(beziehung, zuordnung.GueltigAb, zuordnung.GueltigBis);
+                    item.Id = zuordnung.Id;
+                    item.Changed = false;
+                }
+                person.BeziehungenLoaded = true;
+                person.Changed = changed;
+            }
+        }
+
         /// <summary>
         /// Lädt die Lieferanschrift der Person; ist sie schon geladen, nur mit <paramref name="reload"/> erneut.
         /// </summary>

@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.Data.Common;
 using System.Linq;
 using Vallalia;
 using Vallalia.Data;
@@ -8,7 +6,7 @@ using Vallalia.Data;
 namespace DrariRia
 {
     /// <summary>
-    /// Verwaltet die Standardfreigaben einer Firma für andere Firmen. Eine gespeicherte, nicht gelöschte Freigabe ist aktiv.
+    /// Verwaltet die Standardfreigaben einer Firma für andere Firmen. Eine gespeicherte, nicht gelöschte Freigabe ist aktiv; ohne gespeicherte Freigabe ist eine Firma nicht freigegeben.
     /// </summary>
     public class StandardFirmafreigabeManager : ManagerBase<StandardFirmafreigabe>
     {
@@ -22,16 +20,10 @@ namespace DrariRia
         {
         }
 
-        /// <summary>Lädt die gespeicherten Freigaben der Firma, auch die gelöschten (inaktiven).</summary>
+        /// <summary>Lädt die gespeicherten, aktiven (nicht gelöschten) Freigaben der Firma.</summary>
         public List<StandardFirmafreigabe> LoadFreigaben(long firmaId)
         {
-            var ids = new List<long>();
-            using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(Connection, "SELECT id FROM " + TableName + " WHERE firmaid = @firmaid", firmaId))
-            {
-                while (reader.Read())
-                    ids.Add(Convert.ToInt64(reader.GetValue(0)));
-            }
-            return ids.Count == 0 ? new List<StandardFirmafreigabe>() : LoadList(ids).Values.OrderBy(f => f.Id).ToList();
+            return LoadWhere("firmaid = @firmaid", firmaId).Values.OrderBy(f => f.Id).ToList();
         }
     }
 }

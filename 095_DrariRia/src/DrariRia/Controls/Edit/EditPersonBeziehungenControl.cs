@@ -826,7 +826,7 @@ namespace DrariRia.Controls.Edit
         {
           Person pers = db.Beziehung.Person;
           // Person is replaced only when the dialog returns true.
-          if (Selector.ShowDialogPersonen(this, Laufwerk, PersonExtendedTypes.BeteiligterEmpfaenger,
+          if (Selector.ShowDialogPersonen(this, Laufwerk, PersonExtendedTypes.AllePersonen,
             AllowCreatePerson, ref pers))
             db.Beziehung.Person = pers;
         }
