@@ -164,6 +164,8 @@ namespace DrariRia
                 SaveAnschrift(person, nameof(Person.AnschriftLieferung), person.AnschriftLieferung);
                 if (person is NatuerlichePerson wohnend)
                     SaveAnschrift(person, nameof(NatuerlichePerson.AnschriftWohnort), wohnend.AnschriftWohnort);
+                if (person is NatuerlichePerson eltern && eltern.KinderLoaded)
+                    GetManager<NatuerlichePersonManager>().SaveKinder(eltern);
                 else if (person is JuristischePerson unternehmen)
                     SaveAnschrift(person, nameof(JuristischePerson.AnschriftUntern), unternehmen.AnschriftUntern);
                 if (txn != null)
@@ -220,6 +222,72 @@ namespace DrariRia
             person.Changed = changed;
         }
 
+        private const string BeziehungenTable = "personbeziehungen";
+        private const string BeziehungenColumn = "beziehungenid";
+
+        /// <summary>
+        /// Ordnet der Person die Beziehung für den Zeitraum zu (Tabelle <c>personbeziehungen</c>); gibt die Id der Zuordnung zurück.
+        /// </summary>
+        public long AddBeziehungen(DateTime gueltigAb, DateTime gueltigBis, long personId, long beziehungId)
+        {
+            return SaveZuordnung(Connection, BeziehungenTable, "personid", BeziehungenColumn, new DatenZuordnung
+            {
+                PersonId = personId,
+                DatenId = beziehungId,
+                GueltigAb = gueltigAb,
+                GueltigBis = gueltigBis,
+            });
+        }
+
+        /// <summary>Markiert die Zuordnung einer Beziehung mit der Id als gelöscht.</summary>
+        public void RemoveBeziehungen(long zuordnungId)
+        {
+            RemoveZuordnung(Connection, BeziehungenTable, "personid", BeziehungenColumn, zuordnungId);
+        }
+
+        /// <summary>
+        /// Lädt die Beziehungen der Person (alle Zuordnungen mit ihrem Zeitraum); sind sie schon geladen, nur mit
+        /// <paramref name="reload"/> erneut. Art und Person der Beziehungen lädt der <see cref="BeziehungManager"/>.
+        /// </summary>
+        public void LoadBeziehungen(Person person, bool reload)
+        {
+            if (person == null)
+                throw new ArgumentNullException(nameof(person));
+            if (person.BeziehungenLoaded && !reload)
+                return;
+            LoadBeziehungen(new[] { person }, null);
+        }
+
+        /// <summary>Lädt die Beziehungen der Personen, die am <paramref name="stichtag"/> gelten.</summary>
+        public void LoadBeziehungen(IEnumerable<Person> personen, DateTime stichtag)
+        {
+            LoadBeziehungen(personen, (DateTime?)stichtag);
+        }
+
+        private void LoadBeziehungen(IEnumerable<Person> personen, DateTime? stichtag)
+        {
+            foreach (Person person in personen)
+            {
+                List<DatenZuordnung> zuordnungen = LoadAllZuordnungen(Connection, BeziehungenTable, "personid", BeziehungenColumn, new[] { person.Id });
+                if (stichtag.HasValue)
+                    zuordnungen = zuordnungen.Where(z => z.GueltigAb <= stichtag.Value && z.GueltigBis >= stichtag.Value).ToList();
+                Dictionary<long, Beziehung> beziehungen = zuordnungen.Count == 0 ? new Dictionary<long, Beziehung>()
+                    : GetManager<BeziehungManager>().LoadList(zuordnungen.Select(z => z.DatenId));
+                bool changed = person.Changed;
+                person.Beziehungen.Clear();
+                foreach (DatenZuordnung zuordnung in zuordnungen)
+                {
+                    if (!beziehungen.TryGetValue(zuordnung.DatenId, out Beziehung beziehung))
+                        continue;
+                    StichtagZuordnung<Beziehung> item = person.AddBeziehungen(beziehung, zuordnung.GueltigAb, zuordnung.GueltigBis);
+                    item.Id = zuordnung.Id;
+                    item.Changed = false;
+                }
+                person.BeziehungenLoaded = true;
+                person.Changed = changed;
+            }
+        }
+
         /// <summary>
         /// Lädt die Lieferanschrift der Person; ist sie schon geladen, nur mit <paramref name="reload"/> erneut.
         /// </summary>
@@ -241,7 +309,18 @@ namespace DrariRia
         /// </summary>
         internal void LoadAnschrift<TA>(Person person, string property, StichtagZuordnung<TA> zuordnung) where TA : Anschrift
         {
+            LoadAnschrift(person, property, zuordnung, null);
+        }
+
+        /// <summary>
+        /// Wie <see cref="LoadAnschrift{TA}(Person, string, StichtagZuordnung{TA})"/>; mit <paramref name="stichtag"/> die
+        /// zuletzt beginnende Zuordnung, die an dem Tag schon begonnen hat.
+        /// </summary>
+        internal void LoadAnschrift<TA>(Person person, string property, StichtagZuordnung<TA> zuordnung, DateTime? stichtag) where TA : Anschrift
+        {
             List<DatenZuordnung> zuordnungen = LoadAllZuordnungen(Connection, "person" + property.ToLowerInvariant(), "personid", AnschriftColumn, new[] { person.Id });
+            if (stichtag.HasValue)
+                zuordnungen = zuordnungen.Where(z => z.GueltigAb <= stichtag.Value).ToList();
             if (zuordnungen.Count == 0)
                 return;
             DatenZuordnung last = zuordnungen[zuordnungen.Count - 1];
@@ -331,6 +410,26 @@ namespace DrariRia
                 }
             }
             return result;
+        }
+
+        /// <summary>
+        /// Die Besitzer der nicht gelöschten Zuordnungen zu den Daten <paramref name="datenIds"/> (umgekehrt zu
+        /// <see cref="LoadAllZuordnungen"/>).
+        /// </summary>
+        internal static long[] LoadBesitzer(VallaliaDbConnection connection, string table, string personColumn, string datenColumn, long[] datenIds)
+        {
+            var result = new List<long>();
+            if (datenIds.Length == 0)
+                return result.ToArray();
+            EnsureZuordnungTable(connection, table, personColumn, datenColumn);
+            string sql = "SELECT DISTINCT " + personColumn + " FROM " + table + " WHERE geloescht = FALSE AND " + datenColumn
+                + " IN (" + string.Join(", ", datenIds.Select((id, i) => "@id" + i)) + ")";
+            using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(connection, sql, new object[] { datenIds }))
+            {
+                while (reader.Read())
+                    result.Add(reader.GetInt64(0));
+            }
+            return result.ToArray();
         }
 
         /// <summary>
