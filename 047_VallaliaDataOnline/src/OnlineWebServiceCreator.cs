@@ -67,6 +67,17 @@ namespace Vallalia.Data.Online
       return fibu;
     }
 
+    /// <summary>
+    /// An OPOS client of its own, as OposClientService.Create (068) opens one for the bookkeeping start.
+    /// </summary>
+    public static OposServiceClient GetOposService(AspEnvironment environment)
+    {
+      var creator = new OnlineWebServiceCreator(environment);
+      var opos    = new OposServiceClient(creator.CreateBinding("WebOpos"), creator.Address("WebOpos"));
+      creator.Configure(opos.ClientCredentials, opos.Endpoint);
+      return opos;
+    }
+
     private EndpointAddress Address(string relativeUri)
     {
       return new EndpointAddress(_environment.GetServiceUri(relativeUri));

@@ -23,6 +23,7 @@ namespace Vallalia.Fibu.Kassenbuch.UI { }
 namespace Vallalia.Kanzlei.Dtos { }
 namespace Vallalia.KontoAuszugManagerLib { }
 namespace Vallalia.Kontoauszugmanager.Provider { }
+namespace Vallalia.Korrespondenz.Vorlagen { }
 namespace Vallalia.Kostenrechnung.BusinessObjects { }
 namespace Vallalia.Kostenrechnung.Data { }
 namespace Vallalia.Ostools.Locations { }

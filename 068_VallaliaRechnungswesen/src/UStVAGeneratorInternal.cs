@@ -18,22 +18,22 @@ namespace Vallalia.Rechnungswesen
 
 		private BuchungManagement Management { get; set; }
 
-		protected override bool LoadIsActiveUStVASecond(short year)
+		protected internal override bool LoadIsActiveUStVASecond(short year)
 		{
 			return this.Management.FibuService.IsActiveUStVASecond(this.MandantId, year);
 		}
 
-		protected override bool LoadIsUStVASecondActivationRunning(long mandantid, out string text)
+		protected internal override bool LoadIsUStVASecondActivationRunning(long mandantid, out string text)
 		{
 			return this.Management.FibuService.IsUStVASecondActivationRunning(mandantid, out text);
 		}
 
-		protected override DateTime GetLetzteUStVAAbgabeDateTime(long mandantId, int year)
+		protected internal override DateTime GetLetzteUStVAAbgabeDateTime(long mandantId, int year)
 		{
 			return this.Management.FibuService.GetLetzteUStVAAbgabeDateTime(mandantId, year);
 		}
 
-		protected override List<long> LoadIsMigrationAltePgUStVA(IEnumerable<long> buchungIds)
+		protected internal override List<long> LoadIsMigrationAltePgUStVA(IEnumerable<long> buchungIds)
 		{
 			return this.Management.FibuService.UStVASecond_IsMigrationAltePgUStVA(buchungIds);
 		}
@@ -43,7 +43,7 @@ namespace Vallalia.Rechnungswesen
 			return this.Management.FibuService.GetSteuerschluessels(archivKz).ToList();
 		}
 
-		protected override Dictionary<long, Vallalia.BusinessObjects.Konto> LoadKonten(IEnumerable<long> kontenIds)
+		protected override Dictionary<long, Konto> LoadKonten(IEnumerable<long> kontenIds)
 		{
 			if (kontenIds == null)
 				throw new ArgumentNullException("kontenIds");
@@ -90,7 +90,7 @@ namespace Vallalia.Rechnungswesen
 		private sealed class UStVAHelperFirst : UStVAHelper
 		{
 			private UStVAFirst_ContainerDoIt checkUStVA_ContainerDoIt;
-			private Dictionary<BuchungBilanz, (bool deleted, BuchungBilanz original)> checkUStVA_BuchungenMitOriginal;
+			private Dictionary<BuchungBilanz, (bool isOriginal, BuchungBilanz originalBuch)> checkUStVA_BuchungenMitOriginal;
 
 			internal UStVAHelperFirst(UStVAGeneratorInternal generator)
 			{
@@ -100,18 +100,18 @@ namespace Vallalia.Rechnungswesen
 			private UStVAGeneratorInternal Generator { get; set; }
 
 			/// <inheritdoc/>
-			protected override bool CheckZM(System.Windows.Forms.IWin32Window owner, Dictionary<BuchungBilanz, (bool deleted, BuchungBilanz original)> buchungenMitOriginal, bool showMsgBox)
+			protected internal override bool CheckZM(System.Windows.Forms.IWin32Window owner, Dictionary<BuchungBilanz, (bool isOriginal, BuchungBilanz originalBuch)> buchungenMitOriginal, bool showMsgBox)
 			{
 				return UStVAHandler.CheckZM(owner, buchungenMitOriginal, showMsgBox);
 			}
 
 			/// <inheritdoc/>
-			protected override bool Check13B(System.Windows.Forms.IWin32Window owner, Dictionary<BuchungBilanz, (bool deleted, BuchungBilanz original)> buchungenMitOriginal, bool showMsgBox)
+			protected internal override bool Check13B(System.Windows.Forms.IWin32Window owner, Dictionary<BuchungBilanz, (bool isOriginal, BuchungBilanz originalBuch)> buchungenMitOriginal, bool showMsgBox)
 			{
 				return UStVAHandler.Check13B(owner, buchungenMitOriginal, showMsgBox);
 			}
 
-			protected override bool IsUStVAInPool(IEnumerable<long> buchungIds, bool isRemoving)
+			protected internal override bool IsUStVAInPool(IEnumerable<long> buchungIds, bool isRemoving)
 			{
 				if (buchungIds == null)
 					throw new ArgumentNullException("buchungIds");
@@ -123,7 +123,7 @@ namespace Vallalia.Rechnungswesen
 				return this.Generator.Management.FibuService.UStVAFirst_CheckUStVAInPool(buchungIds, isRemoving);
 			}
 
-			protected override bool CheckUStVA(System.Windows.Forms.IWin32Window owner, Dictionary<BuchungBilanz, (bool deleted, BuchungBilanz original)> buchungenMitOriginal)
+			protected internal override bool CheckUStVA(System.Windows.Forms.IWin32Window owner, Dictionary<BuchungBilanz, (bool isOriginal, BuchungBilanz originalBuch)> buchungenMitOriginal)
 			{
 				// The state from a previous check is reset, so the later steps only act on the
 				// result of this check.
@@ -133,7 +133,7 @@ namespace Vallalia.Rechnungswesen
 				UStVAFirst_ContainerCheck checkDialoge = this.Generator.Management.FibuService.UStVAFirst_CheckUStVA(buchungenMitOriginal);
 				if (checkDialoge != null)
 				{
-					foreach (var buchung in from x in buchungenMitOriginal where !x.Value.deleted select x.Key)
+					foreach (var buchung in from x in buchungenMitOriginal where !x.Value.isOriginal select x.Key)
 					{
 						if (buchung.GetBuchungId() != 0L && buchung.UStVA13B != 0)
 						{
@@ -159,14 +159,14 @@ namespace Vallalia.Rechnungswesen
 				{
 					if (checkDialoge?.Ustvadialoge?.Any() == true)
 					{
-						if (!UStVAFirst_Handler.ShowDialog(owner, this.Generator.Management, buchungenMitOriginal.Select(x => (x.Key, x.Value.deleted)), checkDialoge, ref this.checkUStVA_ContainerDoIt))
+						if (!UStVAFirst_Handler.ShowDialog(owner, this.Generator.Management, buchungenMitOriginal.Select(x => (x.Key, x.Value.isOriginal)), checkDialoge, ref this.checkUStVA_ContainerDoIt))
 							return false;
 					}
 				}
 				return true;
 			}
 
-			protected override bool CheckUStVA_CheckDelPool(System.Windows.Forms.IWin32Window owner)
+			protected internal override bool CheckUStVA_CheckDelPool(System.Windows.Forms.IWin32Window owner)
 			{
 				if (this.checkUStVA_ContainerDoIt != null && this.checkUStVA_ContainerDoIt.LoeschenPoolUStVAZeitraeume?.Any() == true)
 				{
@@ -186,13 +186,13 @@ namespace Vallalia.Rechnungswesen
 				return true;
 			}
 
-			protected override void CheckUStVA_DoFirstUpdates()
+			protected internal override void CheckUStVA_DoFirstUpdates()
 			{
 				if (this.checkUStVA_ContainerDoIt != null && this.checkUStVA_ContainerDoIt.Korrekturen?.Any() == true)
 				{
 					foreach (var kvp in this.checkUStVA_BuchungenMitOriginal)
 					{
-						if (kvp.Value.original != null)
+						if (kvp.Value.originalBuch != null)
 						{
 							// Corrections are written before saving only for entries that have an
 							// earlier state, and only when a matching original or sub-entry can be
@@ -202,10 +202,10 @@ namespace Vallalia.Rechnungswesen
 							{
 								var buchungOrigModifiedOrRemoved = kvp.Key;
 								BuchungBilanzBase buchungOrigOriginal;
-								if (original.Key == kvp.Value.original.TemporaryGuid)
-									buchungOrigOriginal = kvp.Value.original;
+								if (original.Key == kvp.Value.originalBuch.TemporaryGuid)
+									buchungOrigOriginal = kvp.Value.originalBuch;
 								else
-									buchungOrigOriginal = kvp.Value.original.Teilbuchungen.FirstOrDefault(x => x.TemporaryGuid == original.Key);
+									buchungOrigOriginal = kvp.Value.originalBuch.Teilbuchungen.FirstOrDefault(x => x.TemporaryGuid == original.Key);
 
 								if (buchungOrigOriginal != null)
 								{
@@ -220,7 +220,7 @@ namespace Vallalia.Rechnungswesen
 				}
 			}
 
-			protected override void CheckUStVA_DoLastUpdates(IEnumerable<BuchungBilanz> savedBuchungen)
+			protected internal override void CheckUStVA_DoLastUpdates(IEnumerable<BuchungBilanz> savedBuchungen)
 			{
 				if (this.checkUStVA_ContainerDoIt != null && this.checkUStVA_ContainerDoIt.Korrekturen?.Any() == true)
 				{
@@ -245,12 +245,12 @@ namespace Vallalia.Rechnungswesen
 						{
 							var buchungOrigModifiedOrRemoved = kvp.Key;
 							BuchungBilanzBase buchungOrigOriginal = null;
-							if (kvp.Value.original != null)
+							if (kvp.Value.originalBuch != null)
 							{
-								if (br.Key == kvp.Value.original.TemporaryGuid)
-									buchungOrigOriginal = kvp.Value.original;
+								if (br.Key == kvp.Value.originalBuch.TemporaryGuid)
+									buchungOrigOriginal = kvp.Value.originalBuch;
 								else
-									buchungOrigOriginal = kvp.Value.original.Teilbuchungen.FirstOrDefault(x => x.TemporaryGuid == br.Key);
+									buchungOrigOriginal = kvp.Value.originalBuch.Teilbuchungen.FirstOrDefault(x => x.TemporaryGuid == br.Key);
 							}
 							// Here the original may be null, which covers entries that have no
 							// earlier state. The method writes every correction that is still
@@ -263,7 +263,7 @@ namespace Vallalia.Rechnungswesen
 				}
 			}
 
-			protected override void CheckUStVA_Clear()
+			protected internal override void CheckUStVA_Clear()
 			{
 				this.checkUStVA_ContainerDoIt = null;
 				this.checkUStVA_BuchungenMitOriginal = null;
@@ -323,7 +323,7 @@ namespace Vallalia.Rechnungswesen
 		private sealed class UStVAHelperSecond : UStVAHelper
 		{
 			private IEnumerable<(UStVASecondMeldung original, UStVASecondMeldung newMeldung)> loeschenMeldungenImPool;
-			private Dictionary<BuchungBilanz, (bool deleted, BuchungBilanz original)> checkUStVA_BuchungenMitOriginal;
+			private Dictionary<BuchungBilanz, (bool isOriginal, BuchungBilanz originalBuch)> checkUStVA_BuchungenMitOriginal;
 
 			internal UStVAHelperSecond(UStVAGeneratorInternal generator)
 			{
@@ -333,18 +333,18 @@ namespace Vallalia.Rechnungswesen
 			private UStVAGeneratorInternal Generator { get; set; }
 
 			/// <inheritdoc/>
-			protected override bool CheckZM(System.Windows.Forms.IWin32Window owner, Dictionary<BuchungBilanz, (bool deleted, BuchungBilanz original)> buchungenMitOriginal, bool showMsgBox)
+			protected internal override bool CheckZM(System.Windows.Forms.IWin32Window owner, Dictionary<BuchungBilanz, (bool isOriginal, BuchungBilanz originalBuch)> buchungenMitOriginal, bool showMsgBox)
 			{
 				return UStVAHandler.CheckZM(owner, buchungenMitOriginal, showMsgBox);
 			}
 
 			/// <inheritdoc/>
-			protected override bool Check13B(System.Windows.Forms.IWin32Window owner, Dictionary<BuchungBilanz, (bool deleted, BuchungBilanz original)> buchungenMitOriginal, bool showMsgBox)
+			protected internal override bool Check13B(System.Windows.Forms.IWin32Window owner, Dictionary<BuchungBilanz, (bool isOriginal, BuchungBilanz originalBuch)> buchungenMitOriginal, bool showMsgBox)
 			{
 				return UStVAHandler.Check13B(owner, buchungenMitOriginal, showMsgBox);
 			}
 
-			protected override bool IsUStVAInPool(IEnumerable<long> buchungIds, bool isRemoving)
+			protected internal override bool IsUStVAInPool(IEnumerable<long> buchungIds, bool isRemoving)
 			{
 				if (buchungIds == null)
 					throw new ArgumentNullException("buchungIds");
@@ -356,15 +356,15 @@ namespace Vallalia.Rechnungswesen
 				return this.Generator.Management.FibuService.UStVASecond_IsUStVAInPool(this.Generator.MandantId, buchungIds);
 			}
 
-			protected override bool CheckUStVA(System.Windows.Forms.IWin32Window owner, Dictionary<BuchungBilanz, (bool deleted, BuchungBilanz original)> buchungenMitOriginal)
+			protected internal override bool CheckUStVA(System.Windows.Forms.IWin32Window owner, Dictionary<BuchungBilanz, (bool isOriginal, BuchungBilanz originalBuch)> buchungenMitOriginal)
 			{
 				// The state from a previous check is reset, so the later steps only act on the
 				// result of this check.
 				this.loeschenMeldungenImPool = null;
 				this.checkUStVA_BuchungenMitOriginal = buchungenMitOriginal;
 
-				var korrekturDialoge = this.Generator.Management.FibuService.UStVASecond_CheckUStVADialoge(buchungenMitOriginal.Select(x => (x.Key, x.Value.deleted)));
-				foreach (var buchung in from x in buchungenMitOriginal where !x.Value.deleted select x.Key)
+				var korrekturDialoge = this.Generator.Management.FibuService.UStVASecond_CheckUStVADialoge(buchungenMitOriginal.Select(x => (x.Key, x.Value.isOriginal)));
+				foreach (var buchung in from x in buchungenMitOriginal where !x.Value.isOriginal select x.Key)
 				{
 					foreach (BuchungBilanzBase br in new BuchungBilanzBase[] { buchung }.Union(buchung.Teilbuchungen))
 					{
@@ -392,7 +392,7 @@ namespace Vallalia.Rechnungswesen
 					foreach (var buchungOrig in buchungenMitOriginal)
 					{
 						foreach (var br in GetBuchungenByGuids(new[] { buchungOrig.Key }, korrekturDialoge.Keys.ToList()))
-							buchungUStVAs.Add((br.Value, buchungOrig.Value.deleted || br.Value.Geloescht, korrekturDialoge[br.Key]));
+							buchungUStVAs.Add((br.Value, buchungOrig.Value.isOriginal || br.Value.Geloescht, korrekturDialoge[br.Key]));
 					}
 
 					var letzte13bEinstellung = this.Generator.Management.MaskeSettings?.Letzte13BEinstellung ?? 0;
@@ -414,7 +414,7 @@ namespace Vallalia.Rechnungswesen
 				return true;
 			}
 
-			protected override bool CheckUStVA_CheckDelPool(System.Windows.Forms.IWin32Window owner)
+			protected internal override bool CheckUStVA_CheckDelPool(System.Windows.Forms.IWin32Window owner)
 			{
 				if (this.loeschenMeldungenImPool != null && this.loeschenMeldungenImPool.Any())
 				{
@@ -445,15 +445,15 @@ namespace Vallalia.Rechnungswesen
 				return true;
 			}
 
-			protected override void CheckUStVA_DoFirstUpdates()
+			protected internal override void CheckUStVA_DoFirstUpdates()
 			{
 			}
 
-			protected override void CheckUStVA_DoLastUpdates(IEnumerable<BuchungBilanz> savedBuchungen)
+			protected internal override void CheckUStVA_DoLastUpdates(IEnumerable<BuchungBilanz> savedBuchungen)
 			{
 			}
 
-			protected override void CheckUStVA_Clear()
+			protected internal override void CheckUStVA_Clear()
 			{
 				this.loeschenMeldungenImPool = null;
 				this.checkUStVA_BuchungenMitOriginal = null;

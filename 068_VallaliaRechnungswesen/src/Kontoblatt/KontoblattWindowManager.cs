@@ -51,12 +51,12 @@ namespace Vallalia.Rechnungswesen.Kontoblatt
         #endregion
 
         #region Methods
-        public static void Show(FibuClientService fibuClientService, DrariRia.Mandant mandant, Vallalia.BuchungBilanzTypen typ = Vallalia.BuchungBilanzTypen.Buchung, long wirtschaftsjahrId = 0, long kontoId = 0, long buchungId = 0, DateTime? startDatum = null, DateTime? endeDatum = null)
+        public static void Show(FibuClientService fibuClientService, DrariRia.Mandant mandant, Vallalia.BuchungBilanzTypen typ = Vallalia.BuchungBilanzTypen.Finanzbuchhaltung, long wirtschaftsjahrId = 0, long kontoId = 0, long buchungId = 0, DateTime? startDatum = null, DateTime? endeDatum = null)
         {
             Show(fibuClientService, null, mandant, typ, wirtschaftsjahrId, kontoId, buchungId, startDatum, endeDatum);
         }
 
-        public static void Show(FibuClientService fibuClientService, OposClientService oposClientService, DrariRia.Mandant mandant, Vallalia.BuchungBilanzTypen typ = Vallalia.BuchungBilanzTypen.Buchung, long wirtschaftsjahrId = 0, long kontoId = 0, long buchungId = 0, DateTime? startDatum = null, DateTime? endeDatum = null)
+        public static void Show(FibuClientService fibuClientService, OposClientService oposClientService, DrariRia.Mandant mandant, Vallalia.BuchungBilanzTypen typ = Vallalia.BuchungBilanzTypen.Finanzbuchhaltung, long wirtschaftsjahrId = 0, long kontoId = 0, long buchungId = 0, DateTime? startDatum = null, DateTime? endeDatum = null)
         {
             lock (Locker)
             {
@@ -154,7 +154,7 @@ namespace Vallalia.Rechnungswesen.Kontoblatt
         {
             switch (typ)
             {
-                case Vallalia.BuchungBilanzTypen.Buchung:
+                case Vallalia.BuchungBilanzTypen.Finanzbuchhaltung:
                     return 0;
 
                 case Vallalia.BuchungBilanzTypen.BilanzAbgeschlossen:
