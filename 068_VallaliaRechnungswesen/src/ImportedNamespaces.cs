@@ -21,6 +21,7 @@ namespace Vallalia.Data.OposOnline.WebOpos { }
 namespace Vallalia.Dms30.Data { }
 namespace Vallalia.Fibu.Kassenbuch.UI { }
 namespace Vallalia.Kanzlei.Dtos { }
+namespace Vallalia.Kasse.UI.Dialoge { }
 namespace Vallalia.KontoAuszugManagerLib { }
 namespace Vallalia.Kontoauszugmanager.Provider { }
 namespace Vallalia.Korrespondenz.Vorlagen { }

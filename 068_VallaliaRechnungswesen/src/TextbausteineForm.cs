@@ -314,12 +314,12 @@ namespace Vallalia.Rechnungswesen
 
         private void CreateBindings()
         {
-            this.bindingSource.BeginInit();
+            ((System.ComponentModel.ISupportInitialize)this.bindingSource).BeginInit();
             // Binding to the type gives the text boxes a property schema before any row exists.
             this.bindingSource.DataSource = typeof(DisplayTextbaustein);
             this.suchnameTxt.DataBindings.Add("Text", this.bindingSource, "Suchname");
             this.previewTxt.DataBindings.Add("Text", this.bindingSource, "Preview");
-            this.bindingSource.EndInit();
+            ((System.ComponentModel.ISupportInitialize)this.bindingSource).EndInit();
         }
 
         private void RemoveBindings()

@@ -53,7 +53,7 @@ namespace Vallalia.Rechnungswesen.Anlag
 
             // Cost comes from the last HB booking only when the target includes the HB and its
             // acquisition booking is stored (Id > 0). Otherwise it comes from the last SB booking.
-            var hbZiel = container.AfaBuchungBilanz.AfaBuchungsziel == AfaBuchungsZiel.Hb || container.AfaBuchungBilanz.AfaBuchungsziel == AfaBuchungsZiel.Hb_Sb;
+            var hbZiel = container.AfaBuchungBilanz.AfaBuchungsziel == AfaBuchungsZiel.Handelsbilanz || container.AfaBuchungBilanz.AfaBuchungsziel == AfaBuchungsZiel.HandelsSteueBilanz;
 
             if (hbZiel && anschaffungsbuchungHb != null && anschaffungsbuchungHb.Id > 0)
             {

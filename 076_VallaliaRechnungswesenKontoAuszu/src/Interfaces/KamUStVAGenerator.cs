@@ -29,12 +29,12 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Lib.Interfaces
             this.dataModel = dataModel;
         }
 
-        protected override Dictionary<long, Vallalia.Rechnungswesen.BusinessObjects.Konto> LoadKonten(IEnumerable<long> kontenIds)
+        protected override Dictionary<long, Vallalia.Rechnungswesen.Konto> LoadKonten(IEnumerable<long> kontenIds)
         {
             return dataModel.Konten(kontenIds).ToDictionary(i => i.Id, i => i.Konto);
         }
 
-        protected override List<BusinessObjects.Steuerschluessel> LoadSteuerschluessel(Vallalia.ArchivKennzeichnen archivKz)
+        protected override List<Vallalia.Rechnungswesen.Steuerschluessel> LoadSteuerschluessel(Vallalia.ArchivKennzeichnen archivKz)
         {
             return DataFactory.ResolveRepository<Vallalia.Data.Stammdaten.Repositories.ISteuerschluesselRepository>().GetSteuerschluessels(archivKz).ToList();
         }
@@ -59,12 +59,12 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Lib.Interfaces
         {
         }
 
-        protected override bool LoadIsActiveUStVASecond(short year)
+        protected internal override bool LoadIsActiveUStVASecond(short year)
         {
             return false;
         }
 
-        protected override bool LoadIsUStVASecondActivationRunning(long mandantid, out string text)
+        protected internal override bool LoadIsUStVASecondActivationRunning(long mandantid, out string text)
         {
             text = null;
             return false;
@@ -73,12 +73,12 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Lib.Interfaces
         /// <summary>
         /// MinValue means no earlier submission is known to this tool.
         /// </summary>
-        protected override DateTime GetLetzteUStVAAbgabeDateTime(long mandantId, int year)
+        protected internal override DateTime GetLetzteUStVAAbgabeDateTime(long mandantId, int year)
         {
             return DateTime.MinValue;
         }
 
-        protected override List<long> LoadIsMigrationAltePgUStVA(IEnumerable<long> buchungIds)
+        protected internal override List<long> LoadIsMigrationAltePgUStVA(IEnumerable<long> buchungIds)
         {
             return null;
         }

@@ -682,7 +682,13 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
         public abstract Dictionary<long, Sachkonto> LoadSachkonten(IEnumerable<long> kontenIds, bool loadKtoNrZuordnungen);
         public abstract void ImportDebitorenKreditoren(long mandantId);
         public abstract void ImportKostenstellenTraeger(long mandantId);
-        public abstract OposZahlungsbeleg ShowDialogOpos(IWin32Window owner, KassenBuchung buchung, string belegnummer, PersonenkontoSimple konto, decimal betrag, out decimal skontobetrag);
+        // Only the offline cash book opens the open-item search (its callers ask !OnlineKasse first); the online
+        // KasseManagement (068) does not override it, so the base chooses no open item.
+        public virtual OposZahlungsbeleg ShowDialogOpos(IWin32Window owner, KassenBuchung buchung, string belegnummer, PersonenkontoSimple konto, decimal betrag, out decimal skontobetrag)
+        {
+            skontobetrag = 0m;
+            return null;
+        }
         public abstract bool CheckShowDialogTextbausteine(KassenBuchung buchung, string searchText, bool showDialog, bool ifNoDataKeepKuerzel, out string parsedText);
         public abstract bool CheckShowDialogTextbausteine(KassenBerichtBewegung bewegung, DateTime datum, string searchText, bool showDialog, bool ifNoDataKeepKuerzel, out string parsedText);
 
