@@ -92,7 +92,7 @@ namespace Vallalia.Fibu.Payments.UI.Helpers.Wpf {
             }
             // The 200 ms wait and Background priority give layout time to finish so the control
             // can accept focus; Focus must run on the dispatcher thread.
-            TaskHelper.Run(() => {
+            System.Threading.Tasks.Task.Run(() => {
                 Thread.Sleep(200);
                 element.Dispatcher.BeginInvoke(DispatcherPriority.Background, new Action(delegate {
                     element.Focus();
