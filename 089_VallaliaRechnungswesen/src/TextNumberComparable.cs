@@ -19,7 +19,7 @@ namespace Vallalia.Rechnungswesen
         /// <param name="text">Der Text.</param>
         /// <param name="checkIfNumber">true wenn es sich um eine Zahl handelt, ansonsten false.</param>
         /// <param name="userData">Die optionalen Benutzerdaten.</param>
-        public TextNumberComparable(string text, bool checkIfNumber, object userData = null)
+        public TextNumberComparable(string text, bool checkIfNumber = true, object userData = null)
         {
             // Interpolating turns a null text into an empty string, so text is never null and the
             // comparisons below need no null check.

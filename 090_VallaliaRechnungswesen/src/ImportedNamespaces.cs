@@ -54,3 +54,4 @@ namespace Vallalia.Rechnungswesen.Maske.Dokumente.Utils { }
 namespace Vallalia.Validierung { }
 namespace Vallalia.FiBu.Payments.Db { }
 namespace Vallalia.FiBu.ViewModels.Extensions { }
+namespace Vallalia.Common.UI.Extensions { }

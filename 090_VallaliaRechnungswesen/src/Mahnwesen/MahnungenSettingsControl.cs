@@ -98,7 +98,7 @@ internal class MahnungenSettingsControl : UserControl
     {
         // Begin and end init group the binding setup, so the source does not process each binding
         // while it is being added.
-        mahnParameterBindingSource.BeginInit();
+        ((ISupportInitialize)mahnParameterBindingSource).BeginInit();
 
         mahnbriefHoechsterStufeChk.DataBindings.Add("Checked", mahnParameterBindingSource,
             nameof(MahnParameter.MahnbriefHoechsterStufe), false, DataSourceUpdateMode.OnPropertyChanged);
@@ -109,7 +109,7 @@ internal class MahnungenSettingsControl : UserControl
         mahnungMindestbetragTxt.DataBindings.Add("Text", mahnParameterBindingSource,
             nameof(MahnParameter.MahnungMindestbetrag), true, DataSourceUpdateMode.OnPropertyChanged, null, "N2");
 
-        mahnParameterBindingSource.EndInit();
+        ((ISupportInitialize)mahnParameterBindingSource).EndInit();
     }
     /// <summary>
     /// Detaches the bindings to the parameter source. Dispose calls this after the parameter has

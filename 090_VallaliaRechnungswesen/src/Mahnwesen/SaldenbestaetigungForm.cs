@@ -138,7 +138,7 @@ namespace Vallalia.Rechnungswesen.Mahnwesen {
 			// DataSource afterwards.
 			filterBindingSource.DataSource = typeof(SaldenFilterSettings);
 
-			this.filterBindingSource.BeginInit();
+			((System.ComponentModel.ISupportInitialize)this.filterBindingSource).BeginInit();
 
 			this.filterSelektionTxt.DataBindings.Add("Text", this.filterBindingSource, "Selektion", false, DataSourceUpdateMode.OnPropertyChanged);
 			this.filterVonKontoTxt.DataBindings.Add("Text", this.filterBindingSource, "VonKonto", false, DataSourceUpdateMode.OnPropertyChanged);
@@ -146,7 +146,7 @@ namespace Vallalia.Rechnungswesen.Mahnwesen {
 			this.filterVonBelegTxt.DataBindings.Add("Text", this.filterBindingSource, "VonBelegNr", false, DataSourceUpdateMode.OnPropertyChanged);
 			this.filterBisBelegTxt.DataBindings.Add("Text", this.filterBindingSource, "BisBelegNr", false, DataSourceUpdateMode.OnPropertyChanged);
 
-			this.filterBindingSource.EndInit();
+			((System.ComponentModel.ISupportInitialize)this.filterBindingSource).EndInit();
 		}
 
 		private void RemoveBindings() {
@@ -215,9 +215,9 @@ namespace Vallalia.Rechnungswesen.Mahnwesen {
 			try {
 				opose.Clear();
 
-				KontenTypen[] kontenTypen = new KontenTypen[] { KontenTypen.Debitoren };
+				KontenTypen[] kontenTypen = new KontenTypen[] { KontenTypen.Debitor };
 				if(this.mahnParameter.SaldenbestaetigungKreditoren) {
-					kontenTypen = new KontenTypen[] { KontenTypen.Debitoren, KontenTypen.Kreditoren };
+					kontenTypen = new KontenTypen[] { KontenTypen.Debitor, KontenTypen.Kreditor };
 				}
 
 				foreach(KontenTypen kontenTyp in kontenTypen) {
@@ -291,10 +291,10 @@ namespace Vallalia.Rechnungswesen.Mahnwesen {
 					r.Height = 30;
 
 					switch(kontenTyp) {
-						case KontenTypen.Debitoren:
+						case KontenTypen.Debitor:
 							r.Style = styleListeDebitorenTitle;
 							break;
-						case KontenTypen.Kreditoren:
+						case KontenTypen.Kreditor:
 							r.Style = styleListeKreditorenTitle;
 							break;
 						default:
@@ -309,10 +309,10 @@ namespace Vallalia.Rechnungswesen.Mahnwesen {
 						case KontenTypen.Sachkonten:
 							r[this.colListeKontoBeleg.Index] = "Sachkonten";
 							break;
-						case KontenTypen.Debitoren:
+						case KontenTypen.Debitor:
 							r[this.colListeKontoBeleg.Index] = "Debitoren";
 							break;
-						case KontenTypen.Kreditoren:
+						case KontenTypen.Kreditor:
 							r[this.colListeKontoBeleg.Index] = "Kreditoren";
 							break;
 					}
@@ -393,10 +393,10 @@ namespace Vallalia.Rechnungswesen.Mahnwesen {
 						r[colListeOffen.Index] = (decimal)r[colListeOffen.Index] + offenKonto;
 
 						switch(kontenTyp) {
-							case KontenTypen.Debitoren:
+							case KontenTypen.Debitor:
 								r_beleg.Style = offenKonto < 0 ? styleListeDebitorenTitleNegativ : styleListeDebitorenTitle;
 								break;
-							case KontenTypen.Kreditoren:
+							case KontenTypen.Kreditor:
 								r_beleg.Style = offenKonto < 0 ? styleListeKreditorenTitleNegativ : styleListeKreditorenTitle;
 								break;
 							default:
@@ -426,10 +426,10 @@ namespace Vallalia.Rechnungswesen.Mahnwesen {
 							r_posten[colListeOffen.Index] = r_belegitem.Rest;
 
 							switch(kontenTyp) {
-								case KontenTypen.Debitoren:
+								case KontenTypen.Debitor:
 									r_posten.Style = r_belegitem.Rest < 0 ? styleListeDebitorenValueNegativ : styleListeDebitorenValue;
 									break;
-								case KontenTypen.Kreditoren:
+								case KontenTypen.Kreditor:
 									r_posten.Style = r_belegitem.Rest < 0 ? styleListeKreditorenValueNegativ : styleListeKreditorenValue;
 									break;
 								default:

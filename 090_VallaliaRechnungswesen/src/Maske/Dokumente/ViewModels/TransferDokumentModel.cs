@@ -536,8 +536,8 @@ namespace Vallalia.Rechnungswesen.Maske.Dokumente.ViewModels
 					// Only the allowed account type stays included. For example, with Debitoren
 					// allowed, ExcludeDebitoren is false and ExcludeKreditoren is true. With any
 					// other type, both are excluded.
-					parameters.ExcludeDebitoren = this.Daten.StammPersonenkontoAllowedTyp != KontenTypen.Debitoren;
-					parameters.ExcludeKreditoren = this.Daten.StammPersonenkontoAllowedTyp != KontenTypen.Kreditoren;
+					parameters.ExcludeDebitoren = this.Daten.StammPersonenkontoAllowedTyp != KontenTypen.Debitor;
+					parameters.ExcludeKreditoren = this.Daten.StammPersonenkontoAllowedTyp != KontenTypen.Kreditor;
 				}
 				// Ret
 				if (!setted)
@@ -548,7 +548,7 @@ namespace Vallalia.Rechnungswesen.Maske.Dokumente.ViewModels
 			var ret = new List<PersonenkontoSearchParameters>();
 			// The customer number search is used only for SkyMaster invoices on the debtor side,
 			// and only when the Mandant has SkymasterDebSchluessel set.
-			if (IsSpecialDokument == TransferSpecialDokumentTypes.SkyMasterRechnung && this.Daten.StammPersonenkontoAllowedTyp == KontenTypen.Debitoren && MainModel.Management.Mandant.SkymasterDebSchluessel)
+			if (IsSpecialDokument == TransferSpecialDokumentTypes.SkyMasterRechnung && this.Daten.StammPersonenkontoAllowedTyp == KontenTypen.Debitor && MainModel.Management.Mandant.SkymasterDebSchluessel)
 			{
 				var prms = create(true, false, false, false, false, false);
 				if (prms != null) ret.Add(prms);

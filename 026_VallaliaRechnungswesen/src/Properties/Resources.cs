@@ -1,0 +1,19 @@
+using System.Drawing;
+
+namespace Vallalia.Rechnungswesen.Properties
+{
+    /// <summary>
+    /// Bilder des Rechnungswesens, die die Designer-Dateien setzen. Weder diese Klasse noch die Bilddateien
+    /// sind im ersten Stand enthalten: jedes Bild ist ein leerer Platzhalter von 16x16 Punkten (siehe BUILD.md).
+    /// </summary>
+    internal static class Resources
+    {
+        private static Bitmap Blank() => new Bitmap(16, 16);
+
+        internal static Bitmap arrow_down => Blank();
+        internal static Bitmap arrow_left => Blank();
+        internal static Bitmap arrow_right => Blank();
+        internal static Bitmap arrow_up => Blank();
+        internal static Bitmap StatusInformation_16x => Blank();
+    }
+}
