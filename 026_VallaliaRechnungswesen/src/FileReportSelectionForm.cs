@@ -34,7 +34,7 @@ namespace Vallalia.Rechnungswesen
       try
       {
         this.Cursor = Cursors.WaitCursor;
-        this.reportListControl.LoadAndDisplay(new[] { ArchivKennzeichnen.Nein, ArchivKennzeichnen.Ja });
+        this.reportListControl.LoadAndDisplay(new[] { ArchivKennzeichnen.Vallalia, ArchivKennzeichnen.Kanzlei });
         // Only ids above zero are preselected.
         if (this.onStartSelectedFileId > 0L)
           this.reportListControl.SelectedFileId = this.onStartSelectedFileId;

@@ -4,8 +4,6 @@ using DynamicLoaderReportControl;
 using Vallalia.AuswertungenLib;
 using Vallalia.BusinessObjects;
 using Vallalia.BusinessObjects.DBIntf;
-using Vallalia.C1.Controls.Grid;
-using Vallalia.C1.Controls.Grid.VallaliaUtility;
 using Vallalia.Common.Controls.FilterControl;
 using Vallalia.Data;
 using Vallalia.Data.Rechnungswesen;
@@ -14,7 +12,6 @@ using Vallalia.MVC.Patterns;
 using Vallalia.MVC.Patterns.CommandInvoker;
 using Vallalia.Rechnungswesen.Lib;
 using Vallalia.RW.Lib.Utility;
-using Vallalia.Shared.DataAccess;
 using System.ComponentModel;
 using System.Windows.Forms;
 

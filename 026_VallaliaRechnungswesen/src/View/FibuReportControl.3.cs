@@ -7,15 +7,10 @@ using System.Windows.Forms;
 using Vallalia.ApplicationContext;
 using Vallalia.BusinessObjects;
 using Vallalia.BusinessObjects.Reporting;
-using Vallalia.C1.Controls;
 using Vallalia.Common.Controls;
 using Vallalia.Controls;
-using Vallalia.DbData;
 using Vallalia.Rechnungswesen.Design;
 using DrariRia;
-using DrariRia.Zeitraum;
-using Vallalia.Views.Controls;
-using Vallalia.Views.Controls.DistributeBreakFill;
 
 namespace Vallalia.Rechnungswesen.View
 {

@@ -1,15 +1,11 @@
 using C1.Win.C1FlexGrid;
-using Vallalia.C1.Helpers;
 using Vallalia.Common.Controls;
 using Vallalia.ComponentModel;
 using Vallalia.Rechnungswesen.Design;
 using Vallalia.Rechnungswesen.Lib;
 using Vallalia.Rechnungswesen.Library;
-using Vallalia.Rechnungswesen.Shared;
-using Vallalia.Rechnungswesen.Utilities;
 using Vallalia.Reporting;
 using DrariRia.Library;
-using DrariRia.View;
 using Vallalia.Utilities;
 using System;
 using System.Collections.Generic;
