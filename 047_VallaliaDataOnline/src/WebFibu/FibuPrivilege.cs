@@ -3,7 +3,7 @@ namespace Vallalia.Data.Online.WebFibu
 {
     /// <summary>
     /// The rights of the signed-in user for one mandant, as LoadMandantPrivileges of the Fibu service returns them:
-    /// the flags its callers ask (documents of bookings, comments, cash book, account sheet, bank statement manager).
+    /// the flags its callers ask (documents of bookings, comments, cash book, account sheet, dunning, bank statement manager).
     /// </summary>
     [System.Runtime.Serialization.DataContract(Name = "FibuPrivilege")]
     [System.Serializable]
@@ -17,6 +17,7 @@ namespace Vallalia.Data.Online.WebFibu
         [System.Runtime.Serialization.DataMember] public bool ReweKommentareBearbeiten { get; set; }
         [System.Runtime.Serialization.DataMember] public bool StartKassenbuch { get; set; }
         [System.Runtime.Serialization.DataMember] public bool StartKontoblatt { get; set; }
+        [System.Runtime.Serialization.DataMember] public bool StartMahnwesen { get; set; }
         [System.Runtime.Serialization.DataMember] public bool KontoAbstimmen { get; set; }
         [System.Runtime.Serialization.DataMember] public bool KontoauszugmanagerAdminMandantSettings { get; set; }
         [System.Runtime.Serialization.DataMember] public bool KontoauszugmanagerBankbewegungenBuchen { get; set; }

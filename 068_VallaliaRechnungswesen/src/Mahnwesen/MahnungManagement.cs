@@ -161,7 +161,7 @@ namespace Vallalia.Rechnungswesen.Mahnwesen
                 // Prefers the business year whose accounting status is in progress and falls back
                 // to the general status. SingleOrDefault throws if more than one year matches
                 // either test. If neither matches, kpId stays 0.
-                Wirtschaftsjahr wirtschaftsjahr = wirtschaftsjahre.SingleOrDefault(x => x.StatusFiBu == WirtschaftsjahrStatus.InBearbeitung) ?? wirtschaftsjahre.SingleOrDefault(x => x.Status == WirtschaftsjahrStatus.InBearbeitung);
+                Wirtschaftsjahr wirtschaftsjahr = wirtschaftsjahre.SingleOrDefault(x => x.StatusFiBu == WirtschaftsjahrStatus.Aktuell) ?? wirtschaftsjahre.SingleOrDefault(x => x.Status == WirtschaftsjahrStatus.Aktuell);
                 kpId = wirtschaftsjahr?.KontenplanId ?? 0;
             }
 
@@ -299,8 +299,8 @@ namespace Vallalia.Rechnungswesen.Mahnwesen
 
         protected internal override bool ShowDialogEditorBriefe(System.Windows.Forms.IWin32Window owner, ArchivKennzeichnen archiv)
         {
-            // An explicit "Kein" archive is rejected even though the dialog is never shown.
-            if (archiv == ArchivKennzeichnen.Kein)
+            // An explicit "Kein" archive (None) is rejected even though the dialog is never shown.
+            if (archiv == ArchivKennzeichnen.None)
             {
                 throw new System.ArgumentException("Kein Archiv angegeben", nameof(archiv));
             }
