@@ -21,8 +21,10 @@ namespace Vallalia.Data.OposOnline.WebOpos { }
 namespace Vallalia.Dms30.Data { }
 namespace Vallalia.Fibu.Kassenbuch.UI { }
 namespace Vallalia.Kanzlei.Dtos { }
+namespace Vallalia.Kasse.UI.Dialoge { }
 namespace Vallalia.KontoAuszugManagerLib { }
 namespace Vallalia.Kontoauszugmanager.Provider { }
+namespace Vallalia.Korrespondenz.Vorlagen { }
 namespace Vallalia.Kostenrechnung.BusinessObjects { }
 namespace Vallalia.Kostenrechnung.Data { }
 namespace Vallalia.Ostools.Locations { }
