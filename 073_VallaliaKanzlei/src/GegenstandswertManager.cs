@@ -335,7 +335,7 @@ VALUES (?, ?, ?, ?, ?, ?, 0, ?, ?, ?, ?, TRUE)";
 				throw new ArgumentException(nameof(vzr));
 
 			List<AuftragArtikel> artikelliste = new List<AuftragArtikel>();
-			using (VallaliaDbConnection vcfgCon = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Auftrag, bereichNr, true))
+			using (VallaliaDbConnection vcfgCon = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Vcfg, bereichNr, true))
 			{
 				// Articles are taken both for this address and VZR, and from entries with an empty
 				// address code and VZR 0; the second set of rows applies to the order as a whole.

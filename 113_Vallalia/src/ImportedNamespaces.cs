@@ -20,3 +20,4 @@ namespace Vallalia.Interop.Kanzleiorganisation { }
 namespace Vallalia.Connector.DbFunctions { }
 namespace Vallalia.Stamm.Person { }
 namespace DrariRia.Exchange { }
+namespace Vallalia.BusinessObjects.Formatters { }

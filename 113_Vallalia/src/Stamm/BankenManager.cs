@@ -136,11 +136,11 @@ namespace Vallalia.Stamm {
             } else if (bankleitzahlen == null) {
                 throw new ArgumentNullException(nameof(bankleitzahlen));
             }
-            // The codes are joined straight into the SQL text; an empty collection yields "IN ()".
+            // The codes are joined straight into the SQL text; an empty collection throws ArgumentException.
             string sql = string.Concat(
                          baseSql,
                          " WHERE Bankleitzahl IN (",
-                         VallaliaDbUtils.JoinCollection(bankleitzahlen),
+                         VallaliaDbUtils.JoinCollection(bankleitzahlen, org.ServerType),
                          ')'
                          );
             using (var reader = org.ExecuteReader(sql)) {

@@ -34,7 +34,7 @@ namespace Vallalia.Stamm
             // central database, so two connections are opened and both are disposed afterwards.
             using (Vallalia.Data.VallaliaDbConnection connection = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Organisation, 0u, true))
             {
-                using (Vallalia.Data.VallaliaDbConnection connection2 = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Zentral, 0u, true))
+                using (Vallalia.Data.VallaliaDbConnection connection2 = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Adr, 0u, true))
                 {
                     return GetGeschaeftsfuehrer(connection, connection2, Mandant);
                 }

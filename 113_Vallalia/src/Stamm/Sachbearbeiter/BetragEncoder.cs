@@ -88,5 +88,43 @@ namespace Vallalia.Stamm.Sachbearbeiter
          // The value is read as cents, e.g. 12345 gives 123.45.
          return (decimal) intValue / 100;
       }
+   
+      /// <summary>
+      /// Inverse of <see cref="DecodeBetrag"/> (SaveSachbearbeiter calls it): stores the cents
+      /// in three bytes, in one of the six orders, masked with a random key.
+      /// </summary>
+      public static int EncodeBetrag( decimal betrag )
+      {
+         if (betrag == 0)
+            return 0;
+
+         int cents = (int)decimal.Round( betrag * 100, MidpointRounding.AwayFromZero );
+         if (cents < 0 || cents > 0xFFFFFF)
+            throw new ArgumentOutOfRangeException( nameof(betrag) );
+
+         byte[] value = BitConverter.GetBytes( cents );
+         int index, key;
+         lock (random)
+         {
+            index = random.Next( 1, 7 );
+            key = random.Next( 0, 16 );
+         }
+
+         // Orders as in DecodeBetrag: order[i] is the cent byte stored at position i + 1.
+         int[] order = orders[index - 1];
+         byte check = (byte)( key + key * 16 );
+         byte[] result = new byte[4];
+         result[0] = (byte)( ( ( index << 5 ) | key ) ^ 228 );
+         result[1] = (byte)( value[order[0]] ^ 72 ^ check );
+         result[2] = (byte)( value[order[1]] ^ 8 ^ check );
+         result[3] = (byte)( value[order[2]] ^ 19 ^ check );
+         return BitConverter.ToInt32( result, 0 );
+      }
+
+      private static readonly Random random = new Random();
+
+      private static readonly int[][] orders = {
+         new[] { 0, 1, 2 }, new[] { 0, 2, 1 }, new[] { 1, 0, 2 },
+         new[] { 1, 2, 0 }, new[] { 2, 0, 1 }, new[] { 2, 1, 0 } };
    }
 }

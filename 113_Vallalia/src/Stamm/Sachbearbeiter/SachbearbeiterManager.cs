@@ -281,7 +281,7 @@ namespace Vallalia.Stamm.Sachbearbeiter
             if (org.ReadOnly)
                 throw new ArgumentException("Die Datenbankverbindung darf nicht schreibgeschützt sein.", nameof(org));
 
-            if (AuthContext.Mode != AuthenticationMode.Authenticated)
+            if (AuthContext.Mode != AuthenticationMode.ClassicSachbearbeiter)
                 throw new AccessDeniedException("Kein Sachbearbeiter angemeldet."); 
 
             // The logged-in user's name, cut to 50 characters, is stored as creator or last
