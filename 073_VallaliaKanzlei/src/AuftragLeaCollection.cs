@@ -9,9 +9,7 @@ namespace Vallalia.Kanzlei
 	using System.Runtime.Serialization;
 	using System.Text;
 
-	using Vallalia.Description;
 	using Vallalia.Interfaces;
-	using Vallalia.Stamm.Mandant;
 	using Vallalia.Stamm.Sachbearbeiter;
 
 	///<summary>Business Klasse für LEA Datensätze aggregiert nach Sachbearbeiter.</summary>

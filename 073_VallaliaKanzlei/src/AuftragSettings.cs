@@ -9,6 +9,8 @@ using Vallalia.Stamm.Kanzlei;
 
 namespace Vallalia.Kanzlei
 {
+    using AuftragStatus = Vallalia.Stamm.Kanzlei.AuftragStatus;
+
     /// <summary>
     /// Implements class <c>AuftragSettings</c>.
     /// </summary>
@@ -61,19 +63,19 @@ namespace Vallalia.Kanzlei
                     {
                         switch (status)
                         {
-                            case AuftragStatus.NotAvailable:
+                            case AuftragStatus.BelegeFehlen:
                                 text = "Belege fehlen";
                                 break;
-                            case AuftragStatus.Available:
+                            case AuftragStatus.BelegeDa:
                                 text = "Belege da";
                                 break;
-                            case AuftragStatus.InWork:
+                            case AuftragStatus.InArbeit:
                                 text = "In Arbeit";
                                 break;
-                            case AuftragStatus.WorkDone:
+                            case AuftragStatus.Fertig:
                                 text = "Fertig";
                                 break;
-                            case AuftragStatus.ReadyToBill:
+                            case AuftragStatus.Abgerechnet:
                                 text = "Abgerechnet";
                                 break;
                             default:
@@ -90,21 +92,21 @@ namespace Vallalia.Kanzlei
                     {
                         switch (status)
                         {
-                            case AuftragStatus.NotAvailable:
+                            case AuftragStatus.BelegeFehlen:
                                 stack = Color.Red;
                                 break;
-                            case AuftragStatus.Available:
+                            case AuftragStatus.BelegeDa:
                                 // FromWin32 reads the number as a Win32 COLORREF, with red in the
                                 // lowest byte.
                                 stack = ColorTranslator.FromWin32(0x99CC00);
                                 break;
-                            case AuftragStatus.InWork:
+                            case AuftragStatus.InArbeit:
                                 stack = ColorTranslator.FromWin32(0xFF9900);
                                 break;
-                            case AuftragStatus.WorkDone:
+                            case AuftragStatus.Fertig:
                                 stack = ColorTranslator.FromWin32(0xCC3333);
                                 break;
-                            case AuftragStatus.ReadyToBill:
+                            case AuftragStatus.Abgerechnet:
                                 stack = ColorTranslator.FromWin32(0x808080);
                                 break;
                             default:
@@ -127,16 +129,16 @@ namespace Vallalia.Kanzlei
             {
                 // These values must match the fallbacks in the ini branch, so both paths show the
                 // same result.
-                StatusTexte[(int)AuftragStatus.ReadyToBill] = "Abgerechnet";
-                StatusTexte[(int)AuftragStatus.Available] = "Belege da";
-                StatusTexte[(int)AuftragStatus.NotAvailable] = "Belege fehlen";
-                StatusTexte[(int)AuftragStatus.WorkDone] = "Fertig";
-                StatusTexte[(int)AuftragStatus.InWork] = "In Arbeit";
-                statusFarben[(int)AuftragStatus.ReadyToBill] = ColorTranslator.FromWin32(0x808080);
-                statusFarben[(int)AuftragStatus.Available] = ColorTranslator.FromWin32(0x99CC00);
-                statusFarben[(int)AuftragStatus.NotAvailable] = Color.Red;
-                statusFarben[(int)AuftragStatus.WorkDone] = ColorTranslator.FromWin32(0xCC3333);
-                statusFarben[(int)AuftragStatus.InWork] = ColorTranslator.FromWin32(0xFF9900);
+                StatusTexte[(int)AuftragStatus.Abgerechnet] = "Abgerechnet";
+                StatusTexte[(int)AuftragStatus.BelegeDa] = "Belege da";
+                StatusTexte[(int)AuftragStatus.BelegeFehlen] = "Belege fehlen";
+                StatusTexte[(int)AuftragStatus.Fertig] = "Fertig";
+                StatusTexte[(int)AuftragStatus.InArbeit] = "In Arbeit";
+                statusFarben[(int)AuftragStatus.Abgerechnet] = ColorTranslator.FromWin32(0x808080);
+                statusFarben[(int)AuftragStatus.BelegeDa] = ColorTranslator.FromWin32(0x99CC00);
+                statusFarben[(int)AuftragStatus.BelegeFehlen] = Color.Red;
+                statusFarben[(int)AuftragStatus.Fertig] = ColorTranslator.FromWin32(0xCC3333);
+                statusFarben[(int)AuftragStatus.InArbeit] = ColorTranslator.FromWin32(0xFF9900);
                 istColors = GetDefaultIstColors();
             }
         }
@@ -147,7 +149,7 @@ namespace Vallalia.Kanzlei
         /// <returns>Die zu <c>status</c> gehörige Hintergrundfarbe.</returns>
         public Color GetStatusfarbe(AuftragStatus status)
         {
-            if (status >= AuftragStatus.NotAvailable && status <= AuftragStatus.ReadyToBill)
+            if (status >= AuftragStatus.BelegeFehlen && status <= AuftragStatus.Abgerechnet)
             {
                 return statusFarben[(int)status];
             }
@@ -160,7 +162,7 @@ namespace Vallalia.Kanzlei
         /// <returns>Der zu <c>status</c> gehörige Anzeigetext.</returns>
         public string GetStatustext(AuftragStatus status)
         {
-            if (status >= AuftragStatus.NotAvailable && status <= AuftragStatus.ReadyToBill)
+            if (status >= AuftragStatus.BelegeFehlen && status <= AuftragStatus.Abgerechnet)
             {
                 return StatusTexte[(int)status];
             }

@@ -349,7 +349,7 @@ VALUES (@AnAbMeldung, @Nummer, @SbStatus, @Status, @StatusArt, @TerminId)",
 				{
 					// The list is written with a trailing ";". LoadSettings splits on "," or ";"
 					// and removes empty entries.
-					vorgb = VallaliaDbUtils.JoinCollection(settings.VorgBereiche, ";", ServerTypes.MSSqlServer) + ";";
+					vorgb = VallaliaDbUtils.JoinCollection(settings.VorgBereiche, ";", ServerTypes.MSSQL) + ";";
 				}
 				else
 				{

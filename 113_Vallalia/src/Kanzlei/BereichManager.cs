@@ -1,0 +1,46 @@
+using System;
+using Vallalia.Data;
+
+namespace Vallalia.Kanzlei
+{
+	/// <summary>
+	/// Lädt einen Bereich (Kanzleiorganisation) aus den Vorgangsbereichen der zentralen Datenbank (hmdorg).
+	/// Geschrieben nach den Aufrufern (AuftragSettings, AuftragContextMenuStrip).
+	/// </summary>
+	public static class BereichManager
+	{
+		/// <summary>
+		/// Lädt den Bereich mit der angegebenen Nummer; null, wenn es ihn nicht gibt.
+		/// </summary>
+		/// <param name="wmDrive">Das zentrale Laufwerk.</param>
+		/// <param name="bereichNr">Die Nummer des Bereichs.</param>
+		public static Bereich LoadBereich(string wmDrive, uint bereichNr)
+		{
+			return ToBereich(DbInfoCache.GetBereich(wmDrive, (int)bereichNr));
+		}
+
+		/// <summary>
+		/// Lädt den Bereich mit der angegebenen Nummer über eine offene Verbindung zur zentralen Datenbank;
+		/// null, wenn es ihn nicht gibt.
+		/// </summary>
+		public static Bereich LoadBereich(VallaliaDbConnection org, uint bereichNr)
+		{
+			if (org == null)
+				throw new ArgumentNullException(nameof(org));
+			return ToBereich(DbInfoManager.LoadBereiche(org).Find(b => b.Nummer == (int)bereichNr));
+		}
+
+		private static Bereich ToBereich(Vorgangsbereich bereich)
+		{
+			if (bereich == null)
+				return null;
+			return new Bereich
+			{
+				Nummer = bereich.Nummer,
+				Name = bereich.Name,
+				Bereichspfad = bereich.Bereichspfad,
+				Available = bereich.Available
+			};
+		}
+	}
+}
