@@ -38,7 +38,7 @@ namespace Vallalia.Stamm
             }
 
             VallaliaDbConnection con = conPool.GetMand((uint)mandantVbNr, true);
-            Rechnungswesen.KostenstelleManager rewSolmerexManager = managerPool.GetManager<Rechnungswesen.KostenstelleManager>();
+            Vallalia.Rechnungswesen.KostenstelleManager rewSolmerexManager = managerPool.GetManager<Vallalia.Rechnungswesen.KostenstelleManager>();
             // Dictionary.Add throws on a duplicate key, so duplicate ids or numbers from either
             // source abort the sync before anything is written.
             Dictionary<long, PgSolmerexGr> pgSolmerexGrById = new Dictionary<long, PgSolmerexGr>();
@@ -245,7 +245,7 @@ namespace Vallalia.Stamm
                 throw new ArgumentException("Ungültige Mandantennummer angegeben.", nameof(mandantVbNr));
             }
 
-            Rechnungswesen.KostenstelleManager rewSolmerexManager = managerPool.GetManager<Rechnungswesen.KostenstelleManager>();
+            Vallalia.Rechnungswesen.KostenstelleManager rewSolmerexManager = managerPool.GetManager<Vallalia.Rechnungswesen.KostenstelleManager>();
 
             var ksGruppeByNr = rewSolmerexManager.LoadKostenstellengruppenMandant(mandantPgId);
             var ktGruppeByNr = rewSolmerexManager.LoadKostentraegergruppenMandant(mandantPgId);

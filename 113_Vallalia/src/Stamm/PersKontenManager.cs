@@ -32,7 +32,7 @@ namespace Vallalia.Stamm
 		/// </summary>
 		public static PersKonten GetDebitoren(string laufwerk, uint mandant)
 		{
-			using (VallaliaDbConnection netCr = new VallaliaDbConnection(laufwerk,VallaliaDbTypEnum.NetCr, mandant, true))
+			using (VallaliaDbConnection netCr = new VallaliaDbConnection(laufwerk,VallaliaDbTypEnum.Mand, mandant, true))
 			{
 				return GetDebitoren(netCr);
 			}
@@ -43,7 +43,7 @@ namespace Vallalia.Stamm
     /// </summary>
     public static PersKonten GetDebitoren(string vallaliaLw, uint mandant, IEnumerable<ulong> kontenList)
     {
-      using (VallaliaDbConnection netCr = new VallaliaDbConnection(vallaliaLw, VallaliaDbTypEnum.NetCr, mandant, true))
+      using (VallaliaDbConnection netCr = new VallaliaDbConnection(vallaliaLw, VallaliaDbTypEnum.Mand, mandant, true))
       {
         return GetDebitoren(netCr, kontenList);
       }
@@ -114,7 +114,7 @@ namespace Vallalia.Stamm
     /// <param name="vallaliaLaufwerk">Laufwerk des Mandanten</param>
     /// <param name="mandantenNummer">Netcr-Mandant</param>
     /// <param name="debitor">Debitor mit Personenkonto.DebitorDaten != null</param>
-    [UsesTable(VallaliaDbTypEnum.NetCr, "bankenlastschriften")]
+    [UsesTable(VallaliaDbTypEnum.Mand, "bankenlastschriften")]
     public static void LoadBankenLastschriften(string vallaliaLaufwerk, uint mandantenNummer, PersKonto debitor)
     {
       // This overload rejects only Kreditoren. Any other type, and null, is passed on to the
@@ -124,7 +124,7 @@ namespace Vallalia.Stamm
         throw new ArgumentException("debitor");
       }
 
-      using (var netCr = new VallaliaDbConnection(vallaliaLaufwerk, VallaliaDbTypEnum.NetCr, mandantenNummer, true))
+      using (var netCr = new VallaliaDbConnection(vallaliaLaufwerk, VallaliaDbTypEnum.Mand, mandantenNummer, true))
       {
         LoadBankenLastschriften(netCr, debitor);
       }
@@ -257,7 +257,7 @@ namespace Vallalia.Stamm
 
 		public static int SaveDebitor(string wmDrive, uint mandNr, PersKonto konto)
 		{
-			using (VallaliaDbConnection netCr = new VallaliaDbConnection(wmDrive, VallaliaDbTypEnum.NetCr, mandNr, false))
+			using (VallaliaDbConnection netCr = new VallaliaDbConnection(wmDrive, VallaliaDbTypEnum.Mand, mandNr, false))
 			{
 				return SaveDebitor(netCr, konto);
 			}
@@ -480,7 +480,7 @@ namespace Vallalia.Stamm
 		/// </summary>
 		public static PersKonten GetKreditoren(string laufwerk, uint mandant)
 		{
-			using (VallaliaDbConnection netCr = new VallaliaDbConnection(laufwerk,VallaliaDbTypEnum.NetCr, mandant, true))
+			using (VallaliaDbConnection netCr = new VallaliaDbConnection(laufwerk,VallaliaDbTypEnum.Mand, mandant, true))
 			{
 				return GetKreditoren(netCr);
 			}
@@ -491,7 +491,7 @@ namespace Vallalia.Stamm
     /// </summary>
     public static PersKonten GetKreditoren(string vallaliaLw, uint mandant, IEnumerable<ulong> kontenList)
     {
-      using (VallaliaDbConnection netCr = new VallaliaDbConnection(vallaliaLw, VallaliaDbTypEnum.NetCr, mandant, true))
+      using (VallaliaDbConnection netCr = new VallaliaDbConnection(vallaliaLw, VallaliaDbTypEnum.Mand, mandant, true))
       {
         return GetKreditoren(netCr, kontenList);
       }
@@ -564,7 +564,7 @@ namespace Vallalia.Stamm
 
 		public static int SaveKreditor(string wmDrive, uint mandNr, PersKonto konto)
 		{
-			using (VallaliaDbConnection netCr = new VallaliaDbConnection(wmDrive, VallaliaDbTypEnum.NetCr, mandNr, false))
+			using (VallaliaDbConnection netCr = new VallaliaDbConnection(wmDrive, VallaliaDbTypEnum.Mand, mandNr, false))
 			{
 				return SaveKreditor(netCr, konto);
 			}
@@ -714,9 +714,9 @@ namespace Vallalia.Stamm
       bool ret = true;
       int count = 0;
       string cmdText;
-			// For ConvDb connections the Sachkonten table is not queried, so there only Kreditoren
+			// For ConvDb connections (this version has no conversion database: Keine) the Sachkonten table is not queried, so there only Kreditoren
 			// and Debitoren are checked.
-			if (con.DbTyp != VallaliaDbTypEnum.ConvDb)
+			if (con.DbTyp != VallaliaDbTypEnum.Keine)
 			{
 				cmdText = "Select count(Kontonummer) from Sachkonten where Kontonummer = @Kontonummer";
 				count = VallaliaDataConnector.ExecuteScalarInt(con, cmdText, (int)konto.Nummer);
