@@ -306,7 +306,7 @@ namespace Vallalia.Rechnungswesen.Mahnwesen {
 					// selection.
 					r[this.colListeSelected.Index] = null;
 					switch(kontenTyp) {
-						case KontenTypen.Sachkonten:
+						case KontenTypen.Sachkonto:
 							r[this.colListeKontoBeleg.Index] = "Sachkonten";
 							break;
 						case KontenTypen.Debitor:
