@@ -100,6 +100,7 @@ namespace vallalia.workflow3online {
     using Vallalia.Common.OsTools;
     using Vallalia.Common.OsTools.Diagnostics;
     using Vallalia.Common.OsTools.Io;
+    using Vallalia.Diagnostics;
     using Vallalia.Common.Ui;
     using Vallalia.Common.Ui.Dialogs;
     using Vallalia.Database;
