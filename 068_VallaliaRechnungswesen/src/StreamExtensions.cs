@@ -14,5 +14,15 @@ namespace Vallalia.Rechnungswesen
         {
             return (T)new BinaryFormatter().Deserialize(stream);
         }
+
+        /// <summary>
+        /// Liest das Objekt wie <see cref="Read{T}(Stream)"/>, sofern der Abbruch noch nicht angefordert ist
+        /// (der Workflow-Client, 108 WorkflowServiceClient, übergibt sein Abbruch-Token).
+        /// </summary>
+        public static T Read<T>(this Stream stream, System.Threading.CancellationToken cancellationToken)
+        {
+            cancellationToken.ThrowIfCancellationRequested();
+            return stream.Read<T>();
+        }
     }
 }
