@@ -67,7 +67,7 @@ namespace DrariRia.Update.Konten
 
         private void ExportPostgreKontenplan(ManagerPool managerPool, KontenFileDatas fileDatas)
         {
-            foreach (Rechnungswesen.Kontenplan kontenplan in managerPool.GetManager<KontenplanManager>().CheckLoadKontenplaeneById(false).Values)
+            foreach (Vallalia.Rechnungswesen.Kontenplan kontenplan in managerPool.GetManager<KontenplanManager>().CheckLoadKontenplaeneById(false).Values)
             {
                 // 0 stands for "no similar plan".
                 long aehnlichKontenplan = kontenplan.AehnlichKontenplan != null ? kontenplan.AehnlichKontenplan.Nummer : 0;
@@ -202,9 +202,9 @@ namespace DrariRia.Update.Konten
         {
             // Used to turn a plan Id into a plan Nummer, because exported plans are keyed by
             // Nummer.
-            Dictionary<long, Rechnungswesen.Kontenplan> allKontenplaene = managerPool.GetManager<KontenplanManager>().CheckLoadKontenplaeneById(false);
+            Dictionary<long, Vallalia.Rechnungswesen.Kontenplan> allKontenplaene = managerPool.GetManager<KontenplanManager>().CheckLoadKontenplaeneById(false);
 
-            foreach (Rechnungswesen.Steuerschluessel steuerschluessel in managerPool.GetManager<SteuerschluesselManager>().LoadSteuerschluessel(archivKz).Values)
+            foreach (Vallalia.Rechnungswesen.Steuerschluessel steuerschluessel in managerPool.GetManager<SteuerschluesselManager>().LoadSteuerschluessel(archivKz).Values)
             {
                 Data.Steuerschluessel newSteuerschluessel = new Data.Steuerschluessel(steuerschluessel.Nummer);
                 // Add throws if two Steuerschluessel share a Nummer.
@@ -250,7 +250,7 @@ namespace DrariRia.Update.Konten
                     // plan was exported; any other setting is dropped.
                     foreach (SteuerschluesseldatenPlan steuerschluesseldatenPlan in steuerschluesseldaten.Plaene)
                     {
-                        Rechnungswesen.Kontenplan kontenplan;
+                        Vallalia.Rechnungswesen.Kontenplan kontenplan;
                         Data.Kontenplan datenKontenplan;
                         if (allKontenplaene.TryGetValue(steuerschluesseldatenPlan.KontenplanId, out kontenplan)
                             && fileDatas.Kontenplaene.TryGetValue(kontenplan.Nummer, out datenKontenplan))

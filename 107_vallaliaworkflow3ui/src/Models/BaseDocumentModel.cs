@@ -7,7 +7,7 @@ namespace vallalia.workflow3.ui.Models
     /// the default value 0.
     /// </summary>
     enum Typ { Alle, [Description("Rechn. / Gutschr.")] Belege, Rechnungen, Gutschriften }
-    enum ExportZiele { None, Vallalia, Nesy, Torderel }
+    enum ExportZiele { None, Vallalia, Nesy, Torderel, CSV_XML /* guess: appended for 108 Ini.ExportZiel */ }
     /// <summary>
     /// Alle comes first, so an unset status means no filtering.
     /// </summary>
