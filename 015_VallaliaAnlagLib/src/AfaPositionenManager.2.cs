@@ -4,6 +4,7 @@ using Vallalia.ComponentModel;
 using Vallalia.DALC;
 using Vallalia.Rechnungswesen;
 using DrariRia;
+using Mandant = DrariRia.Mandant;
 using Vallalia.Stamm;
 using System;
 using System.Collections.Generic;

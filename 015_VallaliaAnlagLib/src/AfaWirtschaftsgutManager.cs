@@ -6,6 +6,7 @@ using Vallalia.Kanzlei;
 using Vallalia.Rechnungswesen;
 using Vallalia.Stamm;
 using DrariRia;
+using Mandant = DrariRia.Mandant;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -69,7 +69,7 @@ namespace Vallalia.Rechnungswesen
         /// <summary>
         /// Das Suchdatum (laut Belegdatum oder Valutadatum).
         /// </summary>
-        public BuchungSearchDates SearchDate => LautBelegdatum ? BuchungSearchDates.OnlyBelegdatum : BuchungSearchDates.Valutadatum;
+        public BuchungSearchDates SearchDate => LautBelegdatum ? BuchungSearchDates.OnlyBelegdatum : BuchungSearchDates.Default;
 
         /// <summary>
         /// Die Fehler beim Laden der Berechnung.

@@ -30,7 +30,5 @@ namespace Vallalia.Rechnungswesen {
         /// UStVA has no description, so the member name is shown as it stands.
         /// </summary>
         UStVA = 8,
-        /// <summary>Valutadatum.</summary>
-        Valutadatum = 9, // guess: appended for Saldenverprobung (089)
     }
 }
