@@ -176,20 +176,20 @@ namespace Vallalia.Beratung
         {
             get
             {
-                // A Vb closing kind outside the two mapped cases falls through to Unbekannt
+                // A Vb closing kind outside the two mapped cases falls through to undefiniert
                 // instead of the Pg branch, because the else-if is skipped once vbMandant is set.
                 if (vbMandant != null)
                 {
                     switch (vbMandant.Rechnungswesen.Abschluss)
                     {
-                        case Stamm.MandantAbschluss.Natuerlich:
-                            return Abschlussarten.Natuerlich;
-                        case Stamm.MandantAbschluss.ErstesGj:
-                            return Abschlussarten.ErstesGj;
+                        case Stamm.MandantAbschluss.Bilanzierer:
+                            return Abschlussarten.Bilanz;
+                        case Stamm.MandantAbschluss.GuV:
+                            return Abschlussarten.Guv;
                     }
                 }
                 else if (pgWirtschaftsjahr != null) return pgWirtschaftsjahr.Abschlussart;
-                return Abschlussarten.Unbekannt;
+                return Abschlussarten.undefiniert;
             }
         }
 
@@ -559,7 +559,7 @@ namespace Vallalia.Beratung
             DrariRia.Person pgPerson = GetPgPerson();
             if (pgPerson != null)
             {
-                Kontaktarten kontaktArt = Kontaktarten.Nichts;
+                Kontaktarten kontaktArt = Kontaktarten.Undefiniert;
                 switch (komWerte)
                 {
                     case KommunikationsWerte.Telefon:
@@ -570,13 +570,13 @@ namespace Vallalia.Beratung
                         kontaktArt = Kontaktarten.Fax;
                         break;
                     case KommunikationsWerte.EMail:
-                        kontaktArt = Kontaktarten.Email;
+                        kontaktArt = Kontaktarten.EMail;
                         break;
                     case KommunikationsWerte.Webadresse:
-                        kontaktArt = Kontaktarten.Internet;
+                        kontaktArt = Kontaktarten.HomePage;
                         break;
                 }
-                if (kontaktArt != Kontaktarten.Nichts)
+                if (kontaktArt != Kontaktarten.Undefiniert)
                 {
                     DrariRia.Kontakt kontakt = FindPgKontakt(pgPerson, kontaktArt);
                     if (kontakt != null)
