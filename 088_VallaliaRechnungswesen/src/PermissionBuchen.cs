@@ -26,7 +26,7 @@ namespace Vallalia.Rechnungswesen
                 {
                     // Falls back to a generic German text when the privilege supplies no message,
                     // so a denial never yields a null or empty deniedText.
-                    deniedText = privilege.GetAccessDeniedMessage();
+                    deniedText = privilege.GetAccessDeniedMessage(0);
                     if (String.IsNullOrEmpty(deniedText))
                     {
                         deniedText = "Sie besitzen nicht die erforderliche Berechtigung.";
@@ -45,7 +45,7 @@ namespace Vallalia.Rechnungswesen
             {
                 if (!AuthContext.CheckPermission(laufwerk, privilege, mandantId))
                 {
-                    deniedText = privilege.GetAccessDeniedMessage();
+                    deniedText = privilege.GetAccessDeniedMessage(0);
                     if (String.IsNullOrEmpty(deniedText))
                     {
                         deniedText = "Sie besitzen nicht die erforderliche Berechtigung.";

@@ -127,8 +127,8 @@ namespace Vallalia.Bilanz.Auswertung
                 // Report types not listed here leave the document body empty.
                 switch (auswertungsEinstellungen.AuswertungsTyp)
                 {
-                    case Auswertung.NBilanz:
-                    case Auswertung.NAufwandErtragsRechnung:
+                    case Auswertung.BilanzGliederung:
+                    case Auswertung.Kontenausweis:
                     case Auswertung.TKontenBilanz:
                         BilanzAuswertung bilanzAuswertung = GeneriereAuswertung(
                             wmdrive, mandantNr,

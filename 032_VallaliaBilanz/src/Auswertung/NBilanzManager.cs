@@ -42,7 +42,7 @@ namespace Vallalia.Bilanz.Auswertung
         {
             int i = 0;
             Dictionary<uint, decimal> ubertrag = new Dictionary<uint, decimal>();
-            RenderTable table = BilanzAuswertungHelper.CreateGliederungsTable(auswertungsEinstellungen, auswertung, maxWidthWerte, maxWidthNum, true);
+            RenderTable table = BilanzAuswertungHelper.CreateGliederungsTable(auswertungsEinstellungen, auswertung, maxWidthWerte, maxWidthNum, true, false);
             doc.Body.Children.Add(table);
 
             // Rows 0 and 1 belong to the table header, so positions start at row 2.
@@ -239,9 +239,9 @@ namespace Vallalia.Bilanz.Auswertung
 
             TableCell cellInfo = table.Cells[row, 0];
             cellInfo.SpanCols = cols;
-            cellInfo.Area.Children.Add(BilanzAuswertungHelper.CreateUbertrag(ubertrag, auswertung.DefaultStyle, "Übertrag", false, auswertung, maxWidthWerte, auswertungsEinstellungen));
+            cellInfo.Area.Children.Add(BilanzAuswertungHelper.CreateUbertrag(ubertrag, auswertung.DefaultStyle, "Übertrag", false, auswertung, maxWidthWerte, auswertungsEinstellungen, null));
 
-            table = BilanzAuswertungHelper.CreateGliederungsTable(auswertungsEinstellungen, auswertung, maxWidthWerte, maxWidthNum, true);
+            table = BilanzAuswertungHelper.CreateGliederungsTable(auswertungsEinstellungen, auswertung, maxWidthWerte, maxWidthNum, true, false);
 
             doc.Body.Children.Add(table);
 
@@ -274,7 +274,7 @@ namespace Vallalia.Bilanz.Auswertung
                 // and resets first so the next position is treated as the first of its block.
                 if (!pos.IsLast)
                 {
-                    table = BilanzAuswertungHelper.CreateGliederungsTable(auswertungsEinstellungen, auswertung, maxWidthWerte, maxWidthNum, true);
+                    table = BilanzAuswertungHelper.CreateGliederungsTable(auswertungsEinstellungen, auswertung, maxWidthWerte, maxWidthNum, true, false);
                     doc.Body.Children.Add(table);
 
                     row = 2;

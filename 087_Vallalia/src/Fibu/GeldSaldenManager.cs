@@ -124,7 +124,7 @@ namespace Vallalia.Fibu
                 tmpKonten = ClearingManager.LoadBankKonten<T>(mandRew, bankkonten);
 
                 vallaliaErrMsg = "Bankkontenwerte konnten nicht eingelesen werden: {0}";
-                var saldenHT = KontenManager.GetSaldoForKonten(mandRew, tmpKonten.Keys, Util.VallaliaErfBereich.Hauptbuch, zeitraumsbeginn, endeDatum);
+                var saldenHT = KontenManager.GetSaldoForKonten(mandRew, tmpKonten.Keys, Util.VallaliaErfBereich.Fibu, zeitraumsbeginn, endeDatum);
 
                 vallaliaErrMsg = "Clearingbuchungen konnten nicht eingelesen werden: {0}";
                 var balances = ClearingManager.LoadClearingSalden(mandRew, zeitraumsbeginn, endeDatum, bankkonten);

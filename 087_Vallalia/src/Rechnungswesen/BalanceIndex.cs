@@ -339,14 +339,14 @@ namespace Vallalia.Rechnungswesen
 
                         return VbKonto.BezeichnungFibu;
                     }
-                case DisconnectedSachkontodatenProperties.BezeichnungBilanz:
+                case DisconnectedSachkontodatenProperties.BezeichnungJAB:
                     {
                         if (!fromVb)
                             return PgKonto.BezeichnungJAB;
 
                         return VbKonto.BezeichnungBilanz;
                     }
-                case DisconnectedSachkontodatenProperties.Hauptkonto:
+                case DisconnectedSachkontodatenProperties.HauptKonto:
                     {
                         if (!fromVb)
                             return PgKonto.CurrentDaten.HauptKonto != null ? PgKonto.CurrentDaten.HauptKonto.GetKontonummer(_parentList.KontenplanNummer) : string.Empty;
@@ -356,42 +356,42 @@ namespace Vallalia.Rechnungswesen
                         // when nothing is linked.
                         return VbKonto.UnterkontoVon + string.Empty;
                     }
-                case DisconnectedSachkontodatenProperties.Konsolidierungskonto:
+                case DisconnectedSachkontodatenProperties.KonsoKonto:
                     {
                         if (!fromVb)
                             return PgKonto.CurrentDaten.KonsoKonto is Sachkonto ? ((Sachkonto)PgKonto.CurrentDaten.KonsoKonto).GetKontonummer(_parentList.KontenplanNummer) : string.Empty;
 
                         return VbKonto.KonsoKonto + string.Empty;
                     }
-                case DisconnectedSachkontodatenProperties.Eroeffnungsbilanzkonto:
+                case DisconnectedSachkontodatenProperties.EbKonto:
                     {
                         if (!fromVb)
                             return PgKonto.CurrentDaten.EbKonto != null ? PgKonto.CurrentDaten.EbKonto.GetKontonummer(_parentList.KontenplanNummer) : string.Empty;
 
                         return VbKonto.EbKonto + string.Empty;
                     }
-                case DisconnectedSachkontodatenProperties.AutoUmbKonto:
+                case DisconnectedSachkontodatenProperties.KontoAutoUmb:
                     {
                         if (!fromVb)
                             return PgKonto.CurrentDaten.KontoAutoUmb != null ? PgKonto.CurrentDaten.KontoAutoUmb.GetKontonummer(_parentList.KontenplanNummer) : string.Empty;
 
                         return VbKonto.KontoAutoUmb + string.Empty;
                     }
-                case DisconnectedSachkontodatenProperties.LaufendeAfa:
+                case DisconnectedSachkontodatenProperties.KontoLfdAfA:
                     {
                         if (!fromVb)
                             return PgKonto.CurrentDaten.KontoLfdAfA != null ? PgKonto.CurrentDaten.KontoLfdAfA.GetKontonummer(_parentList.KontenplanNummer) : string.Empty;
 
                         return VbKonto.KontolfdAfa + string.Empty;
                     }
-                case DisconnectedSachkontodatenProperties.SonderAfA:
+                case DisconnectedSachkontodatenProperties.KontoSonderAfA:
                     {
                         if (!fromVb)
                             return PgKonto.CurrentDaten.KontoSonderAfA != null ? PgKonto.CurrentDaten.KontoSonderAfA.GetKontonummer(_parentList.KontenplanNummer) : string.Empty;
 
                         return VbKonto.KontoSonderAfa + string.Empty;
                     }
-                case DisconnectedSachkontodatenProperties.Foerdermittelkonto:
+                case DisconnectedSachkontodatenProperties.KontoFoerdermittel:
                     {
                         if (!fromVb)
                             return PgKonto.CurrentDaten.KontoFoerdermittel != null ? PgKonto.CurrentDaten.KontoFoerdermittel.GetKontonummer(_parentList.KontenplanNummer) : string.Empty;
@@ -405,7 +405,7 @@ namespace Vallalia.Rechnungswesen
 
                         return VbKonto.Interimskonto + string.Empty;
                     }
-                case DisconnectedSachkontodatenProperties.KontoZuordnung:
+                case DisconnectedSachkontodatenProperties.BilanzGuv:
                     {
                         var converter = new DescriptiveEnumConverter(typeof(Kontenzuordnung));
                         if (!fromVb)
@@ -413,7 +413,7 @@ namespace Vallalia.Rechnungswesen
 
                         return converter.ConvertToString(VbKonto.KontoZuordnungOrg.ZuordnungPg);
                     }
-                case DisconnectedSachkontodatenProperties.KontoZuordnung43:
+                case DisconnectedSachkontodatenProperties.BilanzGuv43:
                     {
                         var converter = new DescriptiveEnumConverter(typeof(Kontenzuordnung));
                         if (!fromVb)
@@ -450,7 +450,7 @@ namespace Vallalia.Rechnungswesen
 
                         return VbKonto.StSchlNrOrg + string.Empty;
                     }
-                case DisconnectedSachkontodatenProperties.Davon:
+                case DisconnectedSachkontodatenProperties.DavonPositionen:
                     {
                         var davonNrs = fromVb ? GetDavonNrs(VbKonto.DavonPositionen) : GetDavonNrs(PgKonto.CurrentDaten.DavonPositionen);
                         var value = string.Empty;
@@ -460,14 +460,14 @@ namespace Vallalia.Rechnungswesen
                         }
                         return value;
                     }
-                case DisconnectedSachkontodatenProperties.FremdBezeichnungFibu:
+                case DisconnectedSachkontodatenProperties.BezeichnungFremd:
                     {
                         if (!fromVb)
                             return PgKonto.BezeichnungFremd;
 
                         return VbKonto.FremdBezeichnungFibu;
                     }
-                case DisconnectedSachkontodatenProperties.FremdBezeichnungBilanz:
+                case DisconnectedSachkontodatenProperties.BezeichnungFremdJAB:
                     {
                         if (!fromVb)
                             return PgKonto.BezeichnungFremdJAB;
@@ -496,7 +496,7 @@ namespace Vallalia.Rechnungswesen
 
                         return converter.ConvertToString(VbKonto.UmbKontoTyp);
                     }
-                case DisconnectedSachkontodatenProperties.Stammkostenstelle:
+                case DisconnectedSachkontodatenProperties.Solmerex:
                     {
                         // The cost centre is shown only for accounts with a client id and a loaded
                         // cost centre lookup. The newer system's id is matched against the Id of
@@ -523,7 +523,7 @@ namespace Vallalia.Rechnungswesen
                         }
                         return string.Empty;
                     }
-                case DisconnectedSachkontodatenProperties.Stammkostentraeger:
+                case DisconnectedSachkontodatenProperties.Ktr:
                     {
                         if (PgKonto.MandantId > 0 && _parentList.KostentraegerMandant != null)
                         {
@@ -566,7 +566,7 @@ namespace Vallalia.Rechnungswesen
 
             switch (property)
             {
-                case DisconnectedSachkontodatenExProperties.InterimskontoDebitor:
+                case DisconnectedSachkontodatenExProperties.InterimDebitor:
                     {
                         if (!fromVb)
                             return PgKonto.CurrentDaten.InterimskontoDebitor?.GetKontonummer(_parentList.KontenplanNummer);
@@ -578,7 +578,7 @@ namespace Vallalia.Rechnungswesen
 
                         return BankKonto?.InterimDeb.ToString(@"F0");
                     }
-                case DisconnectedSachkontodatenExProperties.InterimskontoKreditor:
+                case DisconnectedSachkontodatenExProperties.InterimKreditor:
                     {
                         if (!fromVb)
                             return PgKonto.CurrentDaten.InterimskontoKreditor?.GetKontonummer(_parentList.KontenplanNummer);
@@ -603,7 +603,7 @@ namespace Vallalia.Rechnungswesen
 
                         return converter.ConvertToString(VbKonto.ToKontenVerdichtung());
                     }
-                case DisconnectedSachkontodatenExProperties.TextbausteinNr:
+                case DisconnectedSachkontodatenExProperties.Textbaustein:
                     {
                         if (!fromVb)
                             return PgKonto.CurrentDaten.Textbaustein?.VbId.ToString(@"F0");
@@ -698,52 +698,52 @@ namespace Vallalia.Rechnungswesen
                             isDifferent = !string.Equals(ConvertBezeichnung(VbKonto.BezeichnungFibu), ConvertBezeichnung(PgKonto.GetKontoBezeichnungFibu(_parentList.KontenplanNummer, true)));
                         return isDifferent;
                     }
-                case DisconnectedSachkontodatenProperties.BezeichnungBilanz:
+                case DisconnectedSachkontodatenProperties.BezeichnungJAB:
                     {
                         var isDifferent = !string.Equals(ConvertBezeichnung(VbKonto.BezeichnungBilanz), ConvertBezeichnung(PgKonto.BezeichnungJAB));
                         if (isDifferent)
                             isDifferent = !string.Equals(ConvertBezeichnung(VbKonto.BezeichnungBilanz), ConvertBezeichnung(PgKonto.GetKontoBezeichnungJAB(_parentList.KontenplanNummer, true)));
                         return isDifferent;
                     }
-                case DisconnectedSachkontodatenProperties.FremdBezeichnungFibu:
+                case DisconnectedSachkontodatenProperties.BezeichnungFremd:
                     {
                         var isDifferent = !string.Equals(ConvertBezeichnung(VbKonto.FremdBezeichnungFibu), ConvertBezeichnung(PgKonto.BezeichnungFremd));
                         if (isDifferent)
                             isDifferent = !string.Equals(ConvertBezeichnung(VbKonto.FremdBezeichnungFibu), ConvertBezeichnung(PgKonto.GetKontoBezeichnungFremd(_parentList.KontenplanNummer, true)));
                         return isDifferent;
                     }
-                case DisconnectedSachkontodatenProperties.FremdBezeichnungBilanz:
+                case DisconnectedSachkontodatenProperties.BezeichnungFremdJAB:
                     {
                         var isDifferent = !string.Equals(ConvertBezeichnung(VbKonto.FremdBezeichnungBilanz), ConvertBezeichnung(PgKonto.BezeichnungFremdJAB));
                         if (isDifferent)
                             isDifferent = !string.Equals(ConvertBezeichnung(VbKonto.FremdBezeichnungBilanz), ConvertBezeichnung(PgKonto.GetKontoBezeichnungFremdJAB(_parentList.KontenplanNummer, true)));
                         return isDifferent;
                     }
-                case DisconnectedSachkontodatenProperties.Hauptkonto:
+                case DisconnectedSachkontodatenProperties.HauptKonto:
                     {
                         return IsDifferentKonto(VbKonto.UnterkontoVon, PgKonto.CurrentDaten.HauptKonto, true);
                     }
-                case DisconnectedSachkontodatenProperties.Konsolidierungskonto:
+                case DisconnectedSachkontodatenProperties.KonsoKonto:
                     {
                         return IsDifferentKonto(VbKonto.KonsoKonto, PgKonto.CurrentDaten.KonsoKonto, false);
                     }
-                case DisconnectedSachkontodatenProperties.Eroeffnungsbilanzkonto:
+                case DisconnectedSachkontodatenProperties.EbKonto:
                     {
                         return IsDifferentKonto(VbKonto.EbKonto, PgKonto.CurrentDaten.EbKonto, false);
                     }
-                case DisconnectedSachkontodatenProperties.AutoUmbKonto:
+                case DisconnectedSachkontodatenProperties.KontoAutoUmb:
                     {
                         return IsDifferentKonto(VbKonto.KontoAutoUmb, PgKonto.CurrentDaten.KontoAutoUmb, false);
                     }
-                case DisconnectedSachkontodatenProperties.LaufendeAfa:
+                case DisconnectedSachkontodatenProperties.KontoLfdAfA:
                     {
                         return IsDifferentKonto(VbKonto.KontolfdAfa, PgKonto.CurrentDaten.KontoLfdAfA, false);
                     }
-                case DisconnectedSachkontodatenProperties.SonderAfA:
+                case DisconnectedSachkontodatenProperties.KontoSonderAfA:
                     {
                         return IsDifferentKonto(VbKonto.KontoSonderAfa, PgKonto.CurrentDaten.KontoSonderAfA, false);
                     }
-                case DisconnectedSachkontodatenProperties.Foerdermittelkonto:
+                case DisconnectedSachkontodatenProperties.KontoFoerdermittel:
                     {
                         return IsDifferentKonto(VbKonto.KontoFoerdermittel, PgKonto.CurrentDaten.KontoFoerdermittel, false);
                     }
@@ -751,7 +751,7 @@ namespace Vallalia.Rechnungswesen
                     {
                         return IsDifferentKonto(VbKonto.Interimskonto, PgKonto.CurrentDaten.Interimskonto, false);
                     }
-                case DisconnectedSachkontodatenProperties.KontoZuordnung:
+                case DisconnectedSachkontodatenProperties.BilanzGuv:
                     {
                         // An undefined legacy assignment is never a difference and is never
                         // copied.
@@ -760,7 +760,7 @@ namespace Vallalia.Rechnungswesen
 
                         return VbKonto.KontoZuordnungOrg.ZuordnungPg != PgKonto.CurrentDaten.BilanzGuv;
                     }
-                case DisconnectedSachkontodatenProperties.KontoZuordnung43:
+                case DisconnectedSachkontodatenProperties.BilanzGuv43:
                     {
                         if (VbKonto.KontoZuordnungOrg43.ZuordnungPg == Kontenzuordnung.Undefiniert)
                             return false;
@@ -783,7 +783,7 @@ namespace Vallalia.Rechnungswesen
                     {
                         return IsDifferentSteuerschluessel(VbKonto.StSchlNrOrg, PgKonto.CurrentDaten.Steuerschluessel);
                     }
-                case DisconnectedSachkontodatenProperties.Davon:
+                case DisconnectedSachkontodatenProperties.DavonPositionen:
                     {
                         return IsDifferentDavonPositionen(VbKonto.DavonPositionen, PgKonto.CurrentDaten.DavonPositionen);
                     }
@@ -799,7 +799,7 @@ namespace Vallalia.Rechnungswesen
                     {
                         return VbKonto.UmbKontoTyp != PgKonto.CurrentDaten.UmbKontoTyp;
                     }
-                case DisconnectedSachkontodatenProperties.Stammkostenstelle:
+                case DisconnectedSachkontodatenProperties.Solmerex:
                     {
                         if (PgKonto.MandantId == 0 || _parentList.KostenstellenMandant == null)
                             return false;
@@ -811,7 +811,7 @@ namespace Vallalia.Rechnungswesen
                         return ((VbKonto.StammkostenStelle == 0 && PgKonto.CurrentDaten.SolmerexId != 0) ||
                             (VbKonto.StammkostenStelle != 0 && PgKonto.CurrentDaten.SolmerexId == 0 && _parentList.KostenstellenMandant.ContainsKey((long)VbKonto.StammkostenStelle)));
                     }
-                case DisconnectedSachkontodatenProperties.Stammkostentraeger:
+                case DisconnectedSachkontodatenProperties.Ktr:
                     {
                         if (PgKonto.MandantId == 0 || _parentList.KostentraegerMandant == null)
                             return false;
@@ -836,13 +836,13 @@ namespace Vallalia.Rechnungswesen
 
             switch (property)
             {
-                case DisconnectedSachkontodatenExProperties.InterimskontoDebitor:
+                case DisconnectedSachkontodatenExProperties.InterimDebitor:
                     {
                         // Without a legacy bank account, or with an interim account of 0, there is
                         // no difference, so these links are never cleared.
                         return BankKonto != null && BankKonto.InterimDeb != 0 && IsDifferentKonto(BankKonto.InterimDeb, PgKonto.CurrentDaten.InterimskontoDebitor, false);
                     }
-                case DisconnectedSachkontodatenExProperties.InterimskontoKreditor:
+                case DisconnectedSachkontodatenExProperties.InterimKreditor:
                     {
                         return BankKonto != null && BankKonto.InterimKred != 0 && IsDifferentKonto(BankKonto.InterimKred, PgKonto.CurrentDaten.InterimskontoKreditor, false);
                     }
@@ -854,7 +854,7 @@ namespace Vallalia.Rechnungswesen
                     {
                         return VbKonto.ToKontenVerdichtung() != PgKonto.CurrentDaten.Verdichtung;
                     }
-                case DisconnectedSachkontodatenExProperties.TextbausteinNr:
+                case DisconnectedSachkontodatenExProperties.Textbaustein:
                     {
                         // Both sides are compared as whole-number text. A missing text block
                         // counts as VbId 0.
@@ -965,39 +965,39 @@ namespace Vallalia.Rechnungswesen
                         case DisconnectedSachkontodatenProperties.BezeichnungFibu:
                             PgKonto.CurrentDaten.BezeichnungFibu = ConvertBezeichnung(VbKonto.BezeichnungFibu);
                             break;
-                        case DisconnectedSachkontodatenProperties.BezeichnungBilanz:
+                        case DisconnectedSachkontodatenProperties.BezeichnungJAB:
                             PgKonto.CurrentDaten.BezeichnungJAB = ConvertBezeichnung(VbKonto.BezeichnungBilanz);
                             break;
-                        case DisconnectedSachkontodatenProperties.Hauptkonto:
+                        case DisconnectedSachkontodatenProperties.HauptKonto:
                             // Linked accounts are resolved by number in the current chart of
                             // accounts. A number that cannot be found sets the link to null.
                             PgKonto.CurrentDaten.HauptKonto = _parentList.Sachkonten.FindKontoByPlan(_parentList.KontenplanNummer, VbKonto.UnterkontoVon + string.Empty);
                             break;
-                        case DisconnectedSachkontodatenProperties.Konsolidierungskonto:
+                        case DisconnectedSachkontodatenProperties.KonsoKonto:
                             PgKonto.CurrentDaten.KonsoKonto = _parentList.Sachkonten.FindKontoByPlan(_parentList.KontenplanNummer, VbKonto.KonsoKonto + string.Empty);
                             break;
-                        case DisconnectedSachkontodatenProperties.Eroeffnungsbilanzkonto:
+                        case DisconnectedSachkontodatenProperties.EbKonto:
                             PgKonto.CurrentDaten.EbKonto = _parentList.Sachkonten.FindKontoByPlan(_parentList.KontenplanNummer, VbKonto.EbKonto + string.Empty);
                             break;
-                        case DisconnectedSachkontodatenProperties.AutoUmbKonto:
+                        case DisconnectedSachkontodatenProperties.KontoAutoUmb:
                             PgKonto.CurrentDaten.KontoAutoUmb = _parentList.Sachkonten.FindKontoByPlan(_parentList.KontenplanNummer, VbKonto.KontoAutoUmb + string.Empty);
                             break;
-                        case DisconnectedSachkontodatenProperties.LaufendeAfa:
+                        case DisconnectedSachkontodatenProperties.KontoLfdAfA:
                             PgKonto.CurrentDaten.KontoLfdAfA = _parentList.Sachkonten.FindKontoByPlan(_parentList.KontenplanNummer, VbKonto.KontolfdAfa + string.Empty);
                             break;
-                        case DisconnectedSachkontodatenProperties.SonderAfA:
+                        case DisconnectedSachkontodatenProperties.KontoSonderAfA:
                             PgKonto.CurrentDaten.KontoSonderAfA = _parentList.Sachkonten.FindKontoByPlan(_parentList.KontenplanNummer, VbKonto.KontoSonderAfa + string.Empty);
                             break;
-                        case DisconnectedSachkontodatenProperties.Foerdermittelkonto:
+                        case DisconnectedSachkontodatenProperties.KontoFoerdermittel:
                             PgKonto.CurrentDaten.KontoFoerdermittel = _parentList.Sachkonten.FindKontoByPlan(_parentList.KontenplanNummer, VbKonto.KontoFoerdermittel + string.Empty);
                             break;
                         case DisconnectedSachkontodatenProperties.Interimskonto:
                             PgKonto.CurrentDaten.Interimskonto = _parentList.Sachkonten.FindKontoByPlan(_parentList.KontenplanNummer, VbKonto.Interimskonto + string.Empty);
                             break;
-                        case DisconnectedSachkontodatenProperties.KontoZuordnung:
+                        case DisconnectedSachkontodatenProperties.BilanzGuv:
                             PgKonto.CurrentDaten.BilanzGuv = VbKonto.KontoZuordnungOrg.ZuordnungPg;
                             break;
-                        case DisconnectedSachkontodatenProperties.KontoZuordnung43:
+                        case DisconnectedSachkontodatenProperties.BilanzGuv43:
                             PgKonto.CurrentDaten.BilanzGuv43 = VbKonto.KontoZuordnungOrg43.ZuordnungPg;
                             break;
                         case DisconnectedSachkontodatenProperties.Steuerbereich:
@@ -1014,7 +1014,7 @@ namespace Vallalia.Rechnungswesen
                             _parentList.Steuerschluessel.TryGetValue((int)VbKonto.StSchlNrOrg, out var sts);
                             PgKonto.CurrentDaten.Steuerschluessel = sts;
                             break;
-                        case DisconnectedSachkontodatenProperties.Davon:
+                        case DisconnectedSachkontodatenProperties.DavonPositionen:
                             // The loop runs over a copy, because removing items from the live
                             // collection while looping over it would fail.
                             foreach (var item in new List<DavonPositionen>(PgKonto.CurrentDaten.DavonPositionen))
@@ -1029,10 +1029,10 @@ namespace Vallalia.Rechnungswesen
                                     PgKonto.CurrentDaten.AddDavonPosition(davon);
                             }
                             break;
-                        case DisconnectedSachkontodatenProperties.FremdBezeichnungFibu:
+                        case DisconnectedSachkontodatenProperties.BezeichnungFremd:
                             PgKonto.CurrentDaten.BezeichnungFremd = ConvertBezeichnung(VbKonto.FremdBezeichnungFibu);
                             break;
-                        case DisconnectedSachkontodatenProperties.FremdBezeichnungBilanz:
+                        case DisconnectedSachkontodatenProperties.BezeichnungFremdJAB:
                             PgKonto.CurrentDaten.BezeichnungFremdJAB = ConvertBezeichnung(VbKonto.FremdBezeichnungBilanz);
                             break;
                         case DisconnectedSachkontodatenProperties.UmbKonto:
@@ -1044,7 +1044,7 @@ namespace Vallalia.Rechnungswesen
                         case DisconnectedSachkontodatenProperties.UmbKontoTyp:
                             PgKonto.CurrentDaten.UmbKontoTyp = VbKonto.UmbKontoTyp;
                             break;
-                        case DisconnectedSachkontodatenProperties.Stammkostenstelle:
+                        case DisconnectedSachkontodatenProperties.Solmerex:
                             if (PgKonto.MandantId > 0 && _parentList.KostenstellenMandant != null)
                             {
                                 // Legacy 0 clears the cost centre. An unknown nonzero number
@@ -1060,7 +1060,7 @@ namespace Vallalia.Rechnungswesen
                                 }
                             }
                             break;
-                        case DisconnectedSachkontodatenProperties.Stammkostentraeger:
+                        case DisconnectedSachkontodatenProperties.Ktr:
                             if (PgKonto.MandantId > 0 && _parentList.KostentraegerMandant != null)
                             {
                                 if (VbKonto.StammkostenTraeger == 0)
@@ -1097,7 +1097,7 @@ namespace Vallalia.Rechnungswesen
                     switch (value)
                     {
                         #region extended member(s)
-                        case DisconnectedSachkontodatenExProperties.InterimskontoDebitor:
+                        case DisconnectedSachkontodatenExProperties.InterimDebitor:
                             {
                                 // Without a bank account nothing is written, but the break still
                                 // lets the field be flagged as assigned. The difference check
@@ -1108,7 +1108,7 @@ namespace Vallalia.Rechnungswesen
                                 PgKonto.CurrentDaten.InterimskontoDebitor = _parentList.Sachkonten.FindKontoByPlan(_parentList.KontenplanNummer, string.Format("{0:F0}", BankKonto.InterimDeb));
                                 break;
                             }
-                        case DisconnectedSachkontodatenExProperties.InterimskontoKreditor:
+                        case DisconnectedSachkontodatenExProperties.InterimKreditor:
                             {
                                 if (BankKonto == null)
                                     break;
@@ -1122,7 +1122,7 @@ namespace Vallalia.Rechnungswesen
                         case DisconnectedSachkontodatenExProperties.Verdichtung:
                             PgKonto.CurrentDaten.Verdichtung = VbKonto.ToKontenVerdichtung();
                             break;
-                        case DisconnectedSachkontodatenExProperties.TextbausteinNr:
+                        case DisconnectedSachkontodatenExProperties.Textbaustein:
                             // Find returns null when no text block has this legacy id, so the link
                             // is cleared.
                             PgKonto.CurrentDaten.Textbaustein = _parentList.Textbausteine.Find(x => x.VbId == VbKonto.TextbausteinId);
@@ -1278,7 +1278,7 @@ namespace Vallalia.Rechnungswesen
             if (PgKonto.KamSachkonto.Bankverbindung == null)
             {
                 // When nothing matches, a new connection object is created and filled in below.
-                PgKonto.KamSachkonto.Bankverbindung = new Bankverbindung();
+                PgKonto.KamSachkonto.Bankverbindung = new DrariRia.Bankverbindung();
             }
 
             // An empty legacy IBAN leaves the existing IBAN untouched and does not clear it.

@@ -46,12 +46,12 @@ namespace Vallalia.Rechnungswesen
             int vbMandantNr = manPool.GetManager<MandantManager>().FindAbgleichVbMandant(mandantId);
             if (vbMandantNr <= 0) return null;
 
-            MandantBase vbMandant = MandantenManager.LoadMandant(conPool.GetOrg(), (uint)vbMandantNr);
+            MandantBase vbMandant = MandantenManager.LoadMandant(conPool.GetOrg(0), (uint)vbMandantNr);
             if (vbMandant == null || vbMandant.Rechnungswesen.Kontenrahmen == 0) return null;
 
             VallaliaDbConnection vbCon = conPool.GetMand(vbMandant.Nummer);
 
-            Konten vbKonten = KontenManager.GetKontenMandant(laufwerk, vbCon, vbMandant.Nummer, conPool.GetOrg(), null, conPool.GetRew());
+            Konten vbKonten = KontenManager.GetKontenMandant(laufwerk, vbCon, vbMandant.Nummer, conPool.GetOrg(0), null, conPool.GetRew());
 
             SortedDictionary<ulong, BankKonto> bankKonten = ClearingManager.LoadBankKonten<BankKonto>(vbCon);
 

@@ -84,7 +84,7 @@ namespace Vallalia.Rechnungswesen
             // is reported as null rather than as an error.
             if (vbMandantId <= 0) return null;
 
-            Mandant mandantVb = Stamm.MandantenManager.LoadMandant<Mandant>(conPool.GetOrg(0), (uint)vbMandantId);
+            Stamm.Mandant mandantVb = Stamm.MandantenManager.LoadMandant<Stamm.Mandant>(conPool.GetOrg(0), (uint)vbMandantId);
             // Without a chart of accounts there is nothing to compare against, so the result is
             // null.
             if (mandantVb == null || mandantVb.Rechnungswesen.Kontenrahmen == 0) return null;
@@ -93,7 +93,7 @@ namespace Vallalia.Rechnungswesen
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
-        public static MissingIndexe LoadMissingKontenMandant(string laufwerk, ManagerPool manPool, VallaliaConnectionPool conPool, long mandantId, Mandant mandantVb, DateTime von, DateTime bis)
+        public static MissingIndexe LoadMissingKontenMandant(string laufwerk, ManagerPool manPool, VallaliaConnectionPool conPool, long mandantId, Stamm.Mandant mandantVb, DateTime von, DateTime bis)
         {
             if (String.IsNullOrEmpty(laufwerk)) throw new ArgumentException("Kein Zentrallaufwerk angegeben.", nameof(laufwerk));
             if (mandantId == 0) throw new ArgumentException("Keine Mandanten-Id angegeben.", nameof(mandantId));

@@ -79,6 +79,9 @@ namespace Vallalia.Stamm.Gliederungen
         VorlaeufigeEinzelZwischensumme = 20, // guess: appended for 032 BilanzAuswertungPosition
         EndgueltigeEinzelZwischensumme = 21, // guess: appended for 032 BilanzAuswertungPosition
         VorlaeufigeEinzelUnterZwischensumme = 22, // guess: appended for 032 BilanzAuswertungPosition
+        klassenSumme = 23, // guess: appended for 032 NBilanzManager
+        ordnerSumme = 24, // guess: appended for 032 NBilanzManager
+        gleicheSumme = 25, // guess: appended for 032 NBilanzManager
     }
 
     /// <summary>
