@@ -122,7 +122,7 @@ namespace Vallalia.Rechnungswesen
             if (mandantVb.Anlagenbuchhaltung.KontoAHKMinderungfuerKfz > 0 && !konten.Contains(mandantVb.Anlagenbuchhaltung.KontoAHKMinderungfuerKfz)) konten.Add(mandantVb.Anlagenbuchhaltung.KontoAHKMinderungfuerKfz); //Konto AHK mit Minderungfuer Kfz
             // Profit-distribution accounts of the client are also always checked, whatever period
             // is asked for.
-            foreach (MandantGewinnverteilungskonto mv in Stamm.MandantenManager.LoadMandantGewinnverteilungskonten(laufwerk, mandantVb.Nummer))
+            foreach (Stamm.MandantGewinnverteilungskonto mv in Stamm.MandantenManager.LoadMandantGewinnverteilungskonten(laufwerk, mandantVb.Nummer))
             {
                 if (mv.Kontonummer > 0 && !konten.Contains((ulong)mv.Kontonummer)) konten.Add((ulong)mv.Kontonummer);
             }
@@ -133,7 +133,7 @@ namespace Vallalia.Rechnungswesen
             string sqlKonten = String.Empty;
             // The trailing " OR " lets this list be prefixed to the period condition. If the list
             // is empty the prefix is left out, so the SQL stays valid.
-            if (konten.Count > 0) sqlKonten = " sachkonten.kontonummer IN(" + VallaliaDbUtils.JoinCollection(konten, ServerTypes.MsSql) + ") OR ";
+            if (konten.Count > 0) sqlKonten = " sachkonten.kontonummer IN(" + VallaliaDbUtils.JoinCollection(konten, ServerTypes.MSSQL) + ") OR ";
 
             // A real period is only applied when 'bis' is neither MinValue nor MaxValue. Otherwise
             // every account of the client is checked.
@@ -285,7 +285,7 @@ namespace Vallalia.Rechnungswesen
 
             SachkontenManager man = manPool.GetManager<SachkontenManager>();
             List<long> archiveWork = new List<long>();            
-            var konVerw = man.LoadKontenzuordnungArchiv(ArchivKennzeichnen.FilterAnlage);
+            var konVerw = man.LoadKontenzuordnungArchiv(ArchivKennzeichnen.Vallalia);
 
             foreach (long kto in missingKonten)
             {
@@ -394,7 +394,7 @@ namespace Vallalia.Rechnungswesen
 
                 // Clients always use the tax keys of the general archive filter. Archives use
                 // their own tax keys.
-                stSchl = mp.GetManager<SteuerschluesselManager>().LoadSteuerschluessel(mandantId > 0 ? ArchivKennzeichnen.FilterAnlage : archiv);
+                stSchl = mp.GetManager<SteuerschluesselManager>().LoadSteuerschluessel(mandantId > 0 ? ArchivKennzeichnen.Vallalia : archiv);
                 davonPositionen = mp.GetManager<SachkontenManager>().LoadDavonPositionen();
             }
 
@@ -644,7 +644,7 @@ namespace Vallalia.Rechnungswesen
             {
                 if (kontenArchiv == null)
                 {
-                    kontenArchiv = mp.GetManager<SachkontenManager>().LoadSachkontenArchiv(ArchivKennzeichnen.FilterAnlage);
+                    kontenArchiv = mp.GetManager<SachkontenManager>().LoadSachkontenArchiv(ArchivKennzeichnen.Vallalia);
                     mp.GetManager<SachkontenManager>().LoadKontenzuordnungen(kontenArchiv);
                 }
                 Sachkonto archUKto = kontenArchiv.FindKontoByPlan(zugeordnete.Kontenplan.Nummer, hauptkonto.ToString());
