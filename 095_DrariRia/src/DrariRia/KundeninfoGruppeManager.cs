@@ -7,7 +7,10 @@ using Vallalia.Data;
 namespace DrariRia
 {
     /// <summary>
-    /// Verwaltet die Kundeninformationsgruppen: Hauptgruppen (ohne übergeordnete Gruppe), ihre Untergruppen und Werte.
+    /// Verwaltet die Kundeninformationsgruppen: Hauptgruppen (ohne übergeordnete Gruppe) und ihre Untergruppen. Die Werte
+    /// (<see cref="KundeninfoWert"/>) lädt und speichert er nicht: ihre berechneten Eigenschaften (z. B.
+    /// <see cref="KundeninfoWert.EigenePersonAuswahl"/>) werfen beim Lesen für andere Datentypen und passen nicht in die
+    /// Spalten, die <see cref="ManagerBase{T}"/> aus den Eigenschaften bildet.
     /// </summary>
     public class KundeninfoGruppeManager : ManagerBase<KundeninfoGruppe>
     {
@@ -23,7 +26,7 @@ namespace DrariRia
 
         /// <summary>
         /// Lädt die nicht gelöschten Hauptgruppen, nach <see cref="KundeninfoGruppe.Sortindex"/> geordnet; mit
-        /// <paramref name="complete"/> jede mit ihren Untergruppen und Werten (<see cref="LoadComplete"/>).
+        /// <paramref name="complete"/> jede mit ihren Untergruppen (<see cref="LoadComplete"/>).
         /// </summary>
         public List<KundeninfoGruppe> LoadHauptgruppen(bool complete)
         {
@@ -36,7 +39,7 @@ namespace DrariRia
             return gruppen;
         }
 
-        /// <summary>Lädt eine Gruppe mit ihren Untergruppen und Werten; <c>null</c>, wenn es die Id nicht gibt.</summary>
+        /// <summary>Lädt eine Gruppe mit ihren Untergruppen; <c>null</c>, wenn es die Id nicht gibt.</summary>
         public KundeninfoGruppe LoadFull(long id)
         {
             if (!LoadList(new[] { id }).TryGetValue(id, out KundeninfoGruppe gruppe))
@@ -46,7 +49,7 @@ namespace DrariRia
         }
 
         /// <summary>
-        /// Lädt die Untergruppen (über alle Ebenen) und die Werte der Gruppe neu; der Änderungsstand der Gruppe bleibt.
+        /// Lädt die Untergruppen der Gruppe (über alle Ebenen) neu; der Änderungsstand der Gruppe bleibt.
         /// </summary>
         public void LoadComplete(KundeninfoGruppe gruppe)
         {
@@ -62,16 +65,6 @@ namespace DrariRia
                 gruppe.Childs.Add(child);
             }
             gruppe.ChildsLoaded = true;
-
-            gruppe.Values.Clear();
-            foreach (KundeninfoWert wert in GetManager<KundeninfoWertManager>().LoadWerte(gruppe.Id))
-            {
-                wert.KundeninfoGruppe = gruppe;
-                wert.KundeninfoGruppeLoaded = true;
-                wert.Changed = false;
-                gruppe.Values.Add(wert);
-            }
-            gruppe.ValuesLoaded = true;
             gruppe.Changed = changed;
         }
 
@@ -81,7 +74,7 @@ namespace DrariRia
             return LoadWhere("parentid = @parentid AND bezeichnung = @bezeichnung", 0L, bezeichnung).Count > 0;
         }
 
-        /// <summary>Speichert die Gruppe mit ihren geladenen oder neu hinzugefügten Untergruppen und Werten.</summary>
+        /// <summary>Speichert die Gruppe mit ihren geladenen oder neu hinzugefügten Untergruppen.</summary>
         public override void Save(KundeninfoGruppe obj)
         {
             base.Save(obj);
@@ -91,15 +84,6 @@ namespace DrariRia
                 {
                     child.SetParent(obj, false);
                     Save(child);
-                }
-            }
-            if (obj.ValuesLoaded || obj.Values.Count > 0)
-            {
-                KundeninfoWertManager wertManager = GetManager<KundeninfoWertManager>();
-                foreach (KundeninfoWert wert in obj.Values)
-                {
-                    wert.KundeninfoGruppe = obj;
-                    wertManager.Save(wert);
                 }
             }
         }
