@@ -21,3 +21,5 @@ namespace Vallalia.Connector.DbFunctions { }
 namespace Vallalia.Stamm.Person { }
 namespace DrariRia.Exchange { }
 namespace Vallalia.BusinessObjects.Formatters { }
+namespace Vallalia.Data.CommandText { }
+namespace Vallalia.Data.DAL { }
