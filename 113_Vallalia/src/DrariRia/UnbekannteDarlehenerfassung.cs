@@ -10,13 +10,13 @@ namespace DrariRia
         #region Fields
 
         private readonly long konto;
-        private readonly Util.Erfassung erfassung;
+        private readonly Vallalia.Util.Erfassung erfassung;
 
         #endregion
 
         #region Constructors
 
-        internal UnbekannteDarlehenerfassung(long konto, Util.Erfassung erfassung)
+        internal UnbekannteDarlehenerfassung(long konto, Vallalia.Util.Erfassung erfassung)
         {
             this.konto = konto;
             this.erfassung = erfassung;
@@ -71,7 +71,7 @@ namespace DrariRia
         /// </summary>
         public long Gegenkonto
         {
-            get { return erfassung.Gegenkonto; }
+            get { return (long)erfassung.Gegenkonto; }
         }
 
         /// <summary> 
