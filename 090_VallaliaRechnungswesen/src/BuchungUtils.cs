@@ -20,7 +20,6 @@ using Vallalia.Rechnungswesen.Maske;
 using Vallalia.Rechnungswesen.UStVA;
 using Vallalia.Rechnungswesen.UStVA.Views;
 using Vallalia.Rechnungswesen.Wpf;
-using Vallalia.Rechnungswesen.Wpf.Properties;
 using Vallalia.Rechnungswesen.Wpf.ViewModels;
 using Vallalia.Rechnungswesen.Wpf.Views;
 using Vallalia.Steuern;

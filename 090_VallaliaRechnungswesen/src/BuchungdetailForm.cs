@@ -1,4 +1,3 @@
-using Vallalia.Rechnungswesen.Lib.Buchung;
 using System;
 using System.Drawing;
 using System.Windows.Forms;

@@ -21,9 +21,7 @@ using Vallalia.Fibu.Payments.UI;
 using Vallalia.Rechnungswesen.Lib;
 using Vallalia.Rechnungswesen;
 using Vallalia.Rechnungswesen.UStVA;
-using Vallalia.Common.ExceptionHelper;
 using DrariRia;
-using Vallalia.ExtractZugFerdData;
 
 using Newtonsoft.Json;
 

@@ -14,8 +14,6 @@ using Vallalia.Rechnungswesen;
 using Vallalia.RW.Data;
 
 using C1.Win.C1FlexGrid;
-using Vallalia.ExtractZugFerdData;
-using Vallalia.System.ExtensionMethods;
 
 namespace Vallalia.Rechnungswesen.Kassenbuch
 {

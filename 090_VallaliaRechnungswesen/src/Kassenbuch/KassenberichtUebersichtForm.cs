@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using Vallalia.Common;
 using Vallalia.Interfaces;
 using Vallalia.Common.ClassExtenders;
-using Vallalia.Rechnungswesen.Objects;
 
 namespace Vallalia.Rechnungswesen.Kassenbuch
 {

@@ -7,8 +7,6 @@ using Vallalia.BusinessObjects.Rechnungswesen.FibuFastForm;
 using Vallalia.BusinessObjects.Stammdaten;
 using Vallalia.Common;
 using Vallalia.Data.Stammdaten;
-using Vallalia.Rechnungswesen.UI.Buchen;
-using Vallalia.Steuern.Controls;
 using Vallalia.Applications;
 using System.IO;
 using Vallalia.IO;

@@ -5,37 +5,25 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Vallalia.BusinessObjects;
-using Vallalia.C1.Controls;
 using Vallalia.Common;
 using Vallalia.Common.Controls;
-using Vallalia.Common.C1;
-using Vallalia.Common.Utils;
 using Vallalia.Common.Datetime;
 using Vallalia.Data;
-using Vallalia.Common.Security;
 using Vallalia.Common.UI;
 using Vallalia.Core.UI.Abstractions;
-using Vallalia.Core.Util;
 using Vallalia.Data.Rechnungswesen;
 using Vallalia.Data.Stammdaten;
 using Vallalia.Fibu.Payments.UI;
 using Vallalia.RW.UI.Maske;
 using Vallalia.Rechnungswesen.Maske;
-using Vallalia.Rechnungswesen.Utils;
-using Vallalia.Rechnungswesen.Utils.SubForms;
 using Vallalia.Scan;
 using C1.Win.C1FlexGrid;
 using LicenseUtils = Vallalia.Common.Security.LicenseUtils;
-using Vallalia.Rechnungswesen.Utils.Konsistenz;
 using System.Collections.Generic;
 using Vallalia.BusinessObjects.Stammdaten;
 using System.Linq;
-using Vallalia.C1.Controls.BusinessClasses;
-using Vallalia.Common.UI.Security;
 using Vallalia.TorderelTransfer;
-using Vallalia.Rechnungswesen.Utils.Ustva;
 using Vallalia.BusinessObjects.Stammdaten.OSS.Datendtos;
-using Vallalia.Preview;
 
 #endregion
 

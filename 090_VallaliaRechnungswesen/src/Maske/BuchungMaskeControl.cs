@@ -7,7 +7,6 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using Vallalia.Common;
-using Vallalia.Common.Model;
 using Vallalia.ComponentModel;
 using Vallalia.Core.UI.Abstractions;
 using Vallalia.IO;

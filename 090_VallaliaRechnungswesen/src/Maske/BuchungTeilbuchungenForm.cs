@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Vallalia.Common.Controls;
 using C1.Win.C1FlexGrid;
-using Vallalia.Kontenrahmen;
 using Vallalia.Steuerung;
 using Vallalia.Tools;
 using System.Windows.Forms;

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using Buchungssaetze.Common;
 using C1.Win.C1FlexGrid.Extended;
 using Vallalia.DbUtils.LocalFileInfo;
 using Vallalia.Data;

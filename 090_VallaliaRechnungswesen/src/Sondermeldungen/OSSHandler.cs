@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Vallalia.Applications;
-using Vallalia.Common.Ui.Utils.Windows;
 using Vallalia.Common.Ui.ViewModels;
 using Vallalia.Data;
 using Vallalia.Data.Rechnungswesen.Repositories;

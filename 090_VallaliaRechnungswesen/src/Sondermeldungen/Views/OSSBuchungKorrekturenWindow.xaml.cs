@@ -6,7 +6,6 @@ using System.Windows.Input;
 using Vallalia.Common;
 using Vallalia.Common.Ui;
 using Vallalia.Common.Ui.Utils;
-using Vallalia.Common.Ui.Utils.Windows;
 using Vallalia.ComponentModel;
 using Vallalia.Data;
 using Vallalia.Data.Rechnungswesen.Repositories;

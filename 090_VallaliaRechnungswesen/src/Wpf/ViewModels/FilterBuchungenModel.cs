@@ -1,7 +1,6 @@
 using Vallalia.Data;
 using Vallalia.Data.Rechnungswesen.Repositories;
 using Vallalia.PdfToolbar.UsercontrolEx;
-using Vallalia.Runtime.Validation;
 using DrariRia;
 using DrariRia.UI.Providers;
 using System;
