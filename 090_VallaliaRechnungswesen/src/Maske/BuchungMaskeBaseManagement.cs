@@ -14,7 +14,6 @@ using Vallalia.BusinessObjects;
 using DrariRia;
 using Vallalia.Rechnungswesen;
 using Vallalia.Rechnungswesen.UStVA;
-using Vallalia.Rechnungswesen.Berechnungen.Steuern.StrategieVerteilung;
 
 namespace Vallalia.Rechnungswesen.Maske
 {
@@ -151,8 +150,8 @@ namespace Vallalia.Rechnungswesen.Maske
                 return true;
             }
 
-            if (buchung.Typ == BuchungBilanzTypen.Finanzbuchhaltung && this.Wirtschaftsjahr.StatusFiBu == WirtschaftsjahrStatus.Geschlossen
-                || buchung.Typ != BuchungBilanzTypen.Finanzbuchhaltung && this.Wirtschaftsjahr.Status == WirtschaftsjahrStatus.Geschlossen)
+            if (buchung.Typ == BuchungBilanzTypen.Finanzbuchhaltung && this.Wirtschaftsjahr.StatusFiBu == WirtschaftsjahrStatus.Gesperrt
+                || buchung.Typ != BuchungBilanzTypen.Finanzbuchhaltung && this.Wirtschaftsjahr.Status == WirtschaftsjahrStatus.Gesperrt)
             {
                 readonlyText = "Wirtschaftsjahr ist gesperrt.";
                 return true;

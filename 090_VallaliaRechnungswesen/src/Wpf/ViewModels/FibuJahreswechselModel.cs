@@ -1,6 +1,5 @@
 using Vallalia.Common.Ui;
 using Vallalia.Common.Ui.Controls;
-using Vallalia.Common.Ui.Controls.Infragistics;
 using Vallalia.Common.Ui.Utils;
 using Vallalia.ComponentModel;
 using DrariRia;
@@ -12,6 +11,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
+using MessageBoxButton = Vallalia.Common.Ui.Controls.MessageBoxButton;
 
 namespace Vallalia.Rechnungswesen.Wpf.ViewModels
 {
