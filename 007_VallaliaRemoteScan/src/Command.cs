@@ -12,7 +12,17 @@ namespace Vallalia.RemoteScan
 		GetSources,
 		Ok,
 		ScanStart,
-		ScanEnd
+		ScanEnd,
+		// guess: appended for 093 RemoteScanControllers (Antwort auf ServiceAvailible)
+		ServiceIsAvailible = 5,
+		// guess: appended for 093 RemoteScanControllers
+		SendSources = 6,
+		// guess: appended for 093 RemoteScanControllers
+		SendImages = 7,
+		// guess: appended for 093 RemoteScanControllers
+		SendImagesFinished = 8,
+		// guess: appended for 093 RemoteScanController
+		ClientVersion = 9
 	}
 
 	public enum ProtocolVersion

@@ -18,6 +18,13 @@ namespace Vallalia.Kanzlei.Scan
             _path = path;
         }
 
+        /// <summary>
+        /// Ein Bild ohne Datei (der Fernscan liefert die Bilder über den Kanal, 093 RemoteScanControllers).
+        /// </summary>
+        public ImageScannedEventArgs(Image img) : this(img, null)
+        {
+        }
+
         public Image Image
         {
             get { return _image; }

@@ -80,10 +80,10 @@ namespace Vallalia.Kanzlei.Scan.RemoteScan
             switch (cmdMessage.Version)
             {
                 // Unknown versions fall back to the version 0 protocol.
-                case ProtocolVersion.Version1:
+                case ProtocolVersion.V1:
                     controllerBase = new RemoteScanControllerV1(owner, channelPtr);
                     break;
-                case ProtocolVersion.Version0:
+                case ProtocolVersion.V0:
                 default:
                     controllerBase = new RemoteScanControllerV0(owner, channelPtr);
                     break;
@@ -131,7 +131,7 @@ namespace Vallalia.Kanzlei.Scan.RemoteScan
             bool retValue = true;
             ExtendedTrace.WriteLine("Check Lizenz for Direct.Scan");
 
-            VallaliaLizenzEnum lizenzEnum = VallaliaLizenzEnum.LizenzIOGueltig;
+            VallaliaLizenzEnum lizenzEnum = VallaliaLizenzEnum.LizenzInOrdnung;
             try
             {
                 // Any exception during the licence check counts as not licensed.
@@ -143,7 +143,7 @@ namespace Vallalia.Kanzlei.Scan.RemoteScan
                 return false;
             }
 
-            if (lizenzEnum != VallaliaLizenzEnum.LizenzIOGueltig)
+            if (lizenzEnum != VallaliaLizenzEnum.LizenzInOrdnung)
             {
                 ExtendedTrace.WriteLine(string.Format("Lizenz '{0}' nicht in Ordnung für Direct.Scan", lizenzEnum));
                 retValue = false;
