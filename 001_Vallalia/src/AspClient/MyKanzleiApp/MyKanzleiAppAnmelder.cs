@@ -63,21 +63,21 @@ namespace Vallalia.AspClient.MyKanzleiApp
             {
                 switch (status)
                 {
-                    case AuthenticationStatusEnum.CheckingPassword:
+                    case AuthenticationStatusEnum.QueryServer:
                         this.StatusLabel.Text = "Update Server";
                         break;
-                    case AuthenticationStatusEnum.ServerResponseHasPasswordHash:
+                    case AuthenticationStatusEnum.ReadResponse:
                         this.StatusLabel.Text = "Server antwortet";
                         break;
                     // Both failures show the message and close the dialog.
-                    case AuthenticationStatusEnum.AccessDenied:
-                    case AuthenticationStatusEnum.ServerResponseError:
+                    case AuthenticationStatusEnum.FinishError:
+                    case AuthenticationStatusEnum.Error:
                         this.StatusLabel.Text = "";
                         MessageBox.Show(this, $"{message}{Environment.NewLine}Die Einrichtung der App ist zur Zeit nicht möglich.{Environment.NewLine}Bitte informieren Sie Ihren Administrator.", "Update des Servers fehlgeschlagen", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         Close();
                         break;
 
-                    case AuthenticationStatusEnum.Ok:
+                    case AuthenticationStatusEnum.FinishLogin:
                         this.StatusLabel.Text = "";
                         // Must be visible before drawing, or DoQrCodeMagic returns early.
                         pictureBox1.Visible = true;
