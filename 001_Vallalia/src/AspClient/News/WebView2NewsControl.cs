@@ -16,7 +16,7 @@ namespace Vallalia.AspClient.News
     /// slide tabs on a timer. Each slide tab may hold several URLs, which are shown in order before
     /// moving to the next tab.
     /// </summary>
-    internal class WebView2NewsControl : UserControl
+    internal partial class WebView2NewsControl : UserControl
     {
         private const string NewsUrl = "https://www.portal.example/feed.php";
 
