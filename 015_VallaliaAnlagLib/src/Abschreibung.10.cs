@@ -642,7 +642,7 @@ namespace Vallalia.Anlag.Lib
             if (buchung.AfaBuchungsart == AfaWgBuchungsart.KalkulatorischeAfA)
                 gkNr = afaMandant.AfaAccessMandant.Mand.Anlagenbuchhaltung.KontoKalkAfA;
             // GWG
-            else if (pos.PositionsTyp == AfaPositionsTyp.Gwg)
+            else if (pos.PositionsTyp == AfaPositionsTyp.GWG)
             {
                 // An offset account set on the general-ledger account comes first. The
                 // low-value-asset account from the client settings is used only when that account
@@ -674,7 +674,7 @@ namespace Vallalia.Anlag.Lib
             if (buchung.AfaBuchungsart == AfaWgBuchungsart.KalkulatorischeAfA)
                 gkNr = afaMandant.AfaAccessMandant.Mand.Anlagenbuchhaltung.KontoKalkAfA;
             // GWG
-            else if (pos.PositionsTyp == AfaPositionsTyp.Gwg)
+            else if (pos.PositionsTyp == AfaPositionsTyp.GWG)
             {
                 if (k.Sachkonto != null && k.Sachkonto.KontolfdAfa != 0)
                     gkNr = k.Sachkonto.KontolfdAfa;

@@ -263,7 +263,7 @@ namespace Vallalia.Anlag.Lib
                     }
                 }
 
-                else if (hgb.Folgejahre == ArtenAfa.DegressivLinear)
+                else if (hgb.Folgejahre == ArtenAfa.WechselDegLin)
                 {
                     neueBuchungszeile.AfaLaufend = DegressivLinear.GetAbschreibung(berechnungsBasis, neueBuchungszeile, wg, hgb, aktzr.Beginn, aktzr.Ende, anschaffungsZr, ref artAbschreibung, ref abgeschriebeneMonate, ref planAbschreibungOzAk, true);
                 }
@@ -504,7 +504,7 @@ namespace Vallalia.Anlag.Lib
         {
             // Returns null when there are no tax rules or no follow-up depreciation type; callers
             // must handle null.
-            if (estg != null && estg.Folgejahre != ArtenAfa.None)
+            if (estg != null && estg.Folgejahre != ArtenAfa.Undefiniert)
             {
                 return BerechneSB(mitPrognose, monatlich, showAllGwg2Buchungen);
             }
@@ -514,7 +514,7 @@ namespace Vallalia.Anlag.Lib
 
         public List<AfaAbschreibungsZeileEStG> GetSBAfaExcludingBuchungen(List<AfaBuchungEStG> excludingBuchungen)
         {
-            if (estg != null && estg.Folgejahre != ArtenAfa.None)
+            if (estg != null && estg.Folgejahre != ArtenAfa.Undefiniert)
             {
                 return BerechneSBExcludingBuchungen(excludingBuchungen);
             }

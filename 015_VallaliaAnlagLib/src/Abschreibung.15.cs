@@ -19,8 +19,8 @@ namespace Vallalia.Anlag.Lib
 			// Settings on the asset override the general tax settings; NONE on the asset means the
 			// value comes from estg.
 			AfaErstesJahr erstesJahr = 
-				(wg.ErstesJahr == AfaErstesJahr.NONE)	? estg.ErstesJahr : wg.ErstesJahr;
-			AfaErinnerungswert erinnerung = (wg.Erinnerungswert == AfaErinnerungswert.NONE) ? estg.LetztesJahr : wg.Erinnerungswert;
+				(wg.ErstesJahr == AfaErstesJahr.Unbekannt)	? estg.ErstesJahr : wg.ErstesJahr;
+			AfaErinnerungswert erinnerung = (wg.Erinnerungswert == AfaErinnerungswert.Unbekannt) ? estg.LetztesJahr : wg.Erinnerungswert;
 			// Without an acquisition record a placeholder is built that carries only the period
 			// number, so handlers that read afaBuchungAnschaffung never see null.
 			if (afaBuchungAnschaffung == null)
@@ -260,22 +260,22 @@ namespace Vallalia.Anlag.Lib
 					MonateRestnutzung = afaBuchung.MonateRestnutzung
 				};
 
-				if(estg.Folgejahre == ArtenAfa.DEGRESSIV)	//degressiv
+				if(estg.Folgejahre == ArtenAfa.Degressiv)	//degressiv
 				{
 					newAfaBuchung.AfaLaufend = Degressiv.GetAbschreibungSB(afaBuchung, newAfaBuchung, wg, estg, zr.Beginn, zr.Ende, anschaffungZr,
                         ref artAbschreibung, ref abgeschriebeneMonate);
 				}
-				else if(estg.Folgejahre == ArtenAfa.LINEAR)		//linear
+				else if(estg.Folgejahre == ArtenAfa.Linear)		//linear
 				{
 					newAfaBuchung.AfaLaufend = Linear.GetAbschreibungSB(afaBuchung, newAfaBuchung, wg, estg, zr.Beginn, zr.Ende, anschaffungZr,
                         ref artAbschreibung, ref abgeschriebeneMonate);
 				}
-				else if(estg.Folgejahre == ArtenAfa.DEG_LIN)	// Degressiv-Linear
+				else if(estg.Folgejahre == ArtenAfa.WechselDegLin)	// Degressiv-Linear
 				{
 					newAfaBuchung.AfaLaufend = DegressivLinear.GetAbschreibungSB(afaBuchung, newAfaBuchung, wg, estg, zr.Beginn, zr.Ende, anschaffungZr,
                         ref artAbschreibung, ref abgeschriebeneMonate);
 				}
-                else if (estg.Folgejahre == ArtenAfa.LEISTUNG)	// Lineare Leistung
+                else if (estg.Folgejahre == ArtenAfa.Leistung)	// Lineare Leistung
 				{
 					newAfaBuchung.AfaLaufend = Leistung.GetAbschreibungSB(afaBuchung, newAfaBuchung, wg, estg, zr.Beginn, zr.Ende, anschaffungZr,
                         ref artAbschreibung, ref abgeschriebeneMonate);
@@ -436,17 +436,17 @@ namespace Vallalia.Anlag.Lib
 				if(newAfaBuchung.SonderafaRest < 0) newAfaBuchung.SonderafaRest = 0;
 			}
 
-			if(estg.Folgejahre == ArtenAfa.DEGRESSIV)
+			if(estg.Folgejahre == ArtenAfa.Degressiv)
 			{
 				newAfaBuchung.AfaLaufend = Degressiv.GetAbschreibungSB(afaBuchung, newAfaBuchung, wg, estg, zr.Beginn, zr.Ende, anschaffungZr,
                     ref artAbschreibung, ref abgeschriebeneMonate);
 			}
-			else if(estg.Folgejahre == ArtenAfa.LINEAR)
+			else if(estg.Folgejahre == ArtenAfa.Linear)
 			{
 				newAfaBuchung.AfaLaufend = Linear.GetAbschreibungSB(afaBuchung, newAfaBuchung, wg, estg, zr.Beginn, zr.Ende, anschaffungZr,
                     ref artAbschreibung, ref abgeschriebeneMonate);
 			}
-			else if(estg.Folgejahre == ArtenAfa.DEG_LIN)
+			else if(estg.Folgejahre == ArtenAfa.WechselDegLin)
 			{
 				newAfaBuchung.AfaLaufend = DegressivLinear.GetAbschreibungSB(afaBuchung, newAfaBuchung, wg, estg, zr.Beginn, zr.Ende, anschaffungZr,
                     ref artAbschreibung, ref abgeschriebeneMonate);

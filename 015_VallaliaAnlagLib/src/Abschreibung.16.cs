@@ -241,7 +241,7 @@ namespace Vallalia.Anlag.Lib
                     buch.AfaLaufend = Linear.GetAbschreibungSB(afaBuchung, buch, wg, estg, zr.Beginn,
                         zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
                 }
-                else if (estg.Folgejahre == ArtenAfa.DegressivLinear)
+                else if (estg.Folgejahre == ArtenAfa.WechselDegLin)
                 {
                     buch.AfaLaufend = DegressivLinear.GetAbschreibungSB(afaBuchung, buch, wg, estg, zr.Beginn,
                         zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
@@ -343,7 +343,7 @@ namespace Vallalia.Anlag.Lib
                 afaBuchung.AfaLaufend = Linear.GetAbschreibungSB(afaBuchung, afaBuchung, wg, estg, zr.Beginn,
                     zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
             }
-            else if (estg.Folgejahre == ArtenAfa.DegressivLinear)
+            else if (estg.Folgejahre == ArtenAfa.WechselDegLin)
             {
                 afaBuchung.AfaLaufend = DegressivLinear.GetAbschreibungSB(afaBuchung, afaBuchung, wg, estg, zr.Beginn,
                     zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
@@ -519,7 +519,7 @@ namespace Vallalia.Anlag.Lib
                 afaBuchung.AfaLaufend = Linear.GetAbschreibungSB(afaBuchung, afaBuchung, wg, estg, zr.Beginn,
                     zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
             }
-            else if (estg.Folgejahre == ArtenAfa.DegressivLinear)
+            else if (estg.Folgejahre == ArtenAfa.WechselDegLin)
             {
                 afaBuchung.AfaLaufend = DegressivLinear.GetAbschreibungSB(afaBuchung, afaBuchung, wg, estg, zr.Beginn,
                     zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
@@ -708,7 +708,7 @@ namespace Vallalia.Anlag.Lib
                 buch.AfaLaufend = Linear.GetAbschreibungSB(buch, buch, wg, estg, zr.Beginn,
                     zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
             }
-            else if (estg.Folgejahre == ArtenAfa.DegressivLinear)
+            else if (estg.Folgejahre == ArtenAfa.WechselDegLin)
             {
                 buch.AfaLaufend = DegressivLinear.GetAbschreibungSB(buch, buch, wg, estg, zr.Beginn,
                     zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);

@@ -190,7 +190,7 @@ namespace Vallalia.Anlag.Lib
 					&& (estGZiel.Folgejahre != ArtenAfa.Keine)
 					&& (fibuBuchung.UmbuchungQuellWirtschaftsgut.AbschreibungSb(afaMandant.ZeitraumCollection.GetPreviousZeitraum(zr)) == null))
 				{
-					if (!((afaBuchungAnschaffung.BuchwertAktuell == 1 && erinnerungZiel == AfaErinnerungswert.Erinnerungswert1)
+					if (!((afaBuchungAnschaffung.BuchwertAktuell == 1 && erinnerungZiel == AfaErinnerungswert.man1Eur)
 						|| (afaBuchungAnschaffung.BuchwertAktuell == 0 && erinnerungZiel == AfaErinnerungswert.Keine)
 						|| (afaBuchungAnschaffung.BuchwertAktuell == wg.ManuellerRestbuchwertSB && erinnerungZiel == AfaErinnerungswert.Manuell)))
 					{
@@ -260,7 +260,7 @@ namespace Vallalia.Anlag.Lib
 				if (afaBuchung.Buchungsdatum <= afaBuchungAnschaffung.SonderafaStichtag
 					&& afaBuchung.BuchwertAktuell - afaBuchung.AfaLaufend <= 0)
 				{
-					if (erinnerungZiel == AfaErinnerungswert.Erinnerungswert1)
+					if (erinnerungZiel == AfaErinnerungswert.man1Eur)
 					{
 						afaBuchung.AfaLaufend = afaBuchungAnschaffung.BuchwertAktuell - 1;
 					}
@@ -740,7 +740,7 @@ namespace Vallalia.Anlag.Lib
 					ref artAbschreibung,
 					ref abgeschriebeneMonate);
 			}
-			else if (estg.Folgejahre == ArtenAfa.DegressivLinear)
+			else if (estg.Folgejahre == ArtenAfa.WechselDegLin)
 			{
 				afaBuchungNeu.AfaLaufend = DegressivLinear.GetAbschreibungSB(afaBuchung,
 					afaBuchungNeu,

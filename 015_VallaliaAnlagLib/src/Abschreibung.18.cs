@@ -175,7 +175,7 @@ namespace Vallalia.Anlag.Lib
                 buchungIAB.AfaLaufend = Linear.GetAbschreibungSB(afaBuchung, buchungIAB, wg, estg, zr.Beginn,
                     zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
             }
-            else if (estg.Folgejahre == ArtenAfa.DegLinear)
+            else if (estg.Folgejahre == ArtenAfa.WechselDegLin)
             {
                 buchungIAB.AfaLaufend = DegressivLinear.GetAbschreibungSB(afaBuchung, buchungIAB, wg, estg, zr.Beginn,
                     zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
@@ -358,7 +358,7 @@ namespace Vallalia.Anlag.Lib
                     buchungMinderungAHK.AfaLaufend = Linear.GetAbschreibungSB(afaBuchung, buchungMinderungAHK, wg, estg, zr.Beginn,
                         zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
                 }
-                else if (estg.Folgejahre == ArtenAfa.DegLinear)
+                else if (estg.Folgejahre == ArtenAfa.WechselDegLin)
                 {
                     buchungMinderungAHK.AfaLaufend = DegressivLinear.GetAbschreibungSB(afaBuchung, buchungMinderungAHK, wg, estg,
                         zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
@@ -567,7 +567,7 @@ namespace Vallalia.Anlag.Lib
                     buchungMinderungAHK.AfaLaufend = Linear.GetAbschreibungSB(afaBuchung, buchungMinderungAHK, wg, estg,
                         zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
                 }
-                else if (estg.Folgejahre == ArtenAfa.DegLinear)
+                else if (estg.Folgejahre == ArtenAfa.WechselDegLin)
                 {
                     buchungMinderungAHK.AfaLaufend = DegressivLinear.GetAbschreibungSB(afaBuchung, buchungMinderungAHK, wg, estg,
                         zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);

@@ -267,14 +267,14 @@ namespace Vallalia.Anlag.Lib
             if (afaNew.BuchwertAktuell < 0M)
               switch (estg.LetztesJahr)
               {
-                case AfaErinnerungswert.Erinnerungswert0:
+                case AfaErinnerungswert.man0Eur:
                 case AfaErinnerungswert.AnschaffungsKosten:
                   afaNew.BuchwertAktuell = 0M;
                   break;
-                case AfaErinnerungswert.Erinnerungswert1:
+                case AfaErinnerungswert.man1Eur:
                   afaNew.BuchwertAktuell = 1M;
                   break;
-                case AfaErinnerungswert.ErinnerungswertIndividuel:
+                case AfaErinnerungswert.Manuell:
                   afaNew.BuchwertAktuell = wg.ManuellerRestbuchwertSB;
                   break;
               }

@@ -213,7 +213,7 @@ namespace Vallalia.Anlag.Lib
 						else
 							afaBuchungNeu.AfaLaufend = Linear.GetAbschreibungPoolGwg(afaBuchung, afaBuchungNeu, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
 					}
-					else if (hgb.Folgejahre == ArtenAfa.DegressivLinear)
+					else if (hgb.Folgejahre == ArtenAfa.WechselDegLin)
 						afaBuchungNeu.AfaLaufend = DegressivLinear.GetAbschreibung(afaBuchung, afaBuchungNeu, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
 					else if (hgb.Folgejahre == ArtenAfa.Leistung)
 						afaBuchungNeu.AfaLaufend = Leistung.GetAbschreibung(afaBuchung, afaBuchungNeu, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
@@ -293,7 +293,7 @@ namespace Vallalia.Anlag.Lib
 									case AfaErinnerungswert.MitErinnerungswertEUR:
 										afaBuchungNeu.BuchwertAktuell = 1.00M;
 										break;
-									case AfaErinnerungswert.MitErinnerungswertManuell:
+									case AfaErinnerungswert.Manuell:
 										afaBuchungNeu.BuchwertAktuell = wg.ManuellerRestbuchwertHB;
 										break;
 								}
@@ -478,7 +478,7 @@ namespace Vallalia.Anlag.Lib
 						else
 							afaBuchungNeu.AfaLaufend = Linear.GetAbschreibungPoolGwg(afaBuchung, afaBuchungNeu, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
 					}
-					else if (hgb.Folgejahre == ArtenAfa.DegressivLinear)
+					else if (hgb.Folgejahre == ArtenAfa.WechselDegLin)
 						afaBuchungNeu.AfaLaufend = DegressivLinear.GetAbschreibung(afaBuchung, afaBuchungNeu, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
 					else if (hgb.Folgejahre == ArtenAfa.Leistung)
 						afaBuchungNeu.AfaLaufend = Leistung.GetAbschreibung(afaBuchung, afaBuchungNeu, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);

@@ -343,10 +343,10 @@ namespace Vallalia.Anlag.Lib
                                     case AfaErinnerungswert.KeinenWert:
                                         kalk.BuchwertAktuell = 0;
                                         break;
-                                    case AfaErinnerungswert.mit1euro:
+                                    case AfaErinnerungswert.man1Eur:
                                         kalk.BuchwertAktuell = Decimal.One;
                                         break;
-                                    case AfaErinnerungswert.manuel:
+                                    case AfaErinnerungswert.Manuell:
                                         kalk.BuchwertAktuell = wg.ManuellerRestbuchwertSB;
                                         break;
                                 }

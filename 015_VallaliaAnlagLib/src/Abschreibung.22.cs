@@ -198,7 +198,7 @@ namespace Vallalia.Anlag.Lib
                             afaNeu.AfaLaufend = Linear.GetAbschreibungSB(this.wg.AnschaffungsbuchungSb, afaNeu, this.wg, this.estg, zr.Beginn, zr.Ende, anschaffungZr,
                                 ref this.artAbschreibung, ref this.abgeschriebeneMonate);
                         }
-                        else if (this.estg.Folgejahre == ArtenAfa.DegressivLinear)
+                        else if (this.estg.Folgejahre == ArtenAfa.WechselDegLin)
                         {
                             afaNeu.AfaLaufend = DegressivLinear.GetAbschreibungSB(this.wg.AnschaffungsbuchungSb, afaNeu, this.wg, this.estg, zr.Beginn, zr.Ende, anschaffungZr,
                                 ref this.artAbschreibung, ref this.abgeschriebeneMonate);
@@ -538,7 +538,7 @@ namespace Vallalia.Anlag.Lib
                             afaNeu.AfaLaufend = Linear.GetAbschreibungSB(afaBuchung, afaNeu, this.wg, this.estg, zr.Beginn, zr.Ende, anschaffungZr,
                                 ref this.artAbschreibung, ref this.abgeschriebeneMonate);
                         }
-                        else if (this.estg.Folgejahre == ArtenAfa.DegressivLinear)
+                        else if (this.estg.Folgejahre == ArtenAfa.WechselDegLin)
                         {
                             afaNeu.AfaLaufend = DegressivLinear.GetAbschreibungSB(afaBuchung, afaNeu, this.wg, this.estg, zr.Beginn, zr.Ende, anschaffungZr,
                                 ref this.artAbschreibung, ref this.abgeschriebeneMonate);
@@ -662,7 +662,7 @@ namespace Vallalia.Anlag.Lib
                             afaNeu.AfaLaufend = Linear.GetAbschreibungSB(afaBuchung, afaNeu, this.wg, this.estg, zr.Beginn, zr.Ende, anschaffungZr,
                                 ref this.artAbschreibung, ref this.abgeschriebeneMonate);
                         }
-                        else if (this.estg.Folgejahre == ArtenAfa.DegressivLinear)
+                        else if (this.estg.Folgejahre == ArtenAfa.WechselDegLin)
                         {
                             afaNeu.AfaLaufend = DegressivLinear.GetAbschreibungSB(afaBuchung, afaNeu, this.wg, this.estg, zr.Beginn, zr.Ende, anschaffungZr,
                                 ref this.artAbschreibung, ref this.abgeschriebeneMonate);
@@ -770,7 +770,7 @@ namespace Vallalia.Anlag.Lib
                             afaNeu.AfaLaufend = Linear.GetAbschreibungSB(afaBuchung, afaNeu, this.wg, this.estg, zr.Beginn, zr.Ende, anschaffungZr,
                                 ref this.artAbschreibung, ref this.abgeschriebeneMonate);
                         }
-                        else if (this.estg.Folgejahre == ArtenAfa.DegressivLinear)
+                        else if (this.estg.Folgejahre == ArtenAfa.WechselDegLin)
                         {
                             afaNeu.AfaLaufend = DegressivLinear.GetAbschreibungSB(afaBuchung, afaNeu, this.wg, this.estg, zr.Beginn, zr.Ende, anschaffungZr,
                                 ref this.artAbschreibung, ref this.abgeschriebeneMonate);

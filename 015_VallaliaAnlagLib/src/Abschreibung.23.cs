@@ -63,9 +63,9 @@ namespace Vallalia.Anlag.Lib
                                 // ManuellerRestbuchwertSB), if no months of useful life remain, or
                                 // if the book value is 0 while months still remain.
                                 if (wg.AbschreibungSb(prevZr) == null
-                                    && !(afaBuchung.BuchwertAktuell == 1 && erinnerung == AfaErinnerungswert.eins)
+                                    && !(afaBuchung.BuchwertAktuell == 1 && erinnerung == AfaErinnerungswert.man1Eur)
                                     && !(afaBuchung.BuchwertAktuell == 0 && erinnerung == AfaErinnerungswert.nulL)
-                                    && !(afaBuchung.BuchwertAktuell == wg.ManuellerRestbuchwertSB && erinnerung == AfaErinnerungswert.benutzerdefiniert)
+                                    && !(afaBuchung.BuchwertAktuell == wg.ManuellerRestbuchwertSB && erinnerung == AfaErinnerungswert.Manuell)
                                     && afaBuchung.MonateRestnutzung != 0
                                     //bei sofortabgaengen wird zuweilen quatsch erzeugt
                                      && !(afaBuchung.BuchwertAktuell == 0 && afaBuchung.MonateRestnutzung > 0)
@@ -146,11 +146,11 @@ namespace Vallalia.Anlag.Lib
                 // other disposal type leaves AfaLaufend at 0.
                 if (fibuBuchung.AfaWgBuchungsart == AfaWgBuchungsart.klAbgangTeilwert)
                 {
-                    if (estg.Folgejahre == ArtenAfa.degressiv)
+                    if (estg.Folgejahre == ArtenAfa.Degressiv)
                         rec.AfaLaufend = Degressiv.GetAbschreibungSB(afaBuchung, rec, wg, estg, zr.Beginn,
                                                                      zr.Ende,
                                                                      anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
-                    else if (estg.Folgejahre == ArtenAfa.linear)
+                    else if (estg.Folgejahre == ArtenAfa.Linear)
                     {
                         if (!wg.AktuelleAfaArtSb.IsPoolGwg)
                             rec.AfaLaufend = Linear.GetAbschreibungSB(afaBuchung, rec, wg, estg, zr.Beginn,
@@ -161,7 +161,7 @@ namespace Vallalia.Anlag.Lib
                                                                       zr.Ende,
                                                                       anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate, null);
                     }
-                    else if (estg.Folgejahre == ArtenAfa.DegressivLinear)
+                    else if (estg.Folgejahre == ArtenAfa.WechselDegLin)
                         rec.AfaLaufend = DegressivLinear.GetAbschreibungSB(afaBuchung, rec, wg, estg, zr.Beginn,
                                                                            zr.Ende,
                                                                            anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
@@ -177,10 +177,10 @@ namespace Vallalia.Anlag.Lib
                 // amount stands.
                 if (rec.Buchungsdatum <= afaBuchung.SonderafaStichtag && rec.BuchwertAktuell - rec.AfaLaufend <= 0)
                 {
-                    if (erinnerung == AfaErinnerungswert.eins)
+                    if (erinnerung == AfaErinnerungswert.man1Eur)
                         rec.AfaLaufend = afaBuchung.BuchwertAktuell - 1;
 
-                    if (erinnerung == AfaErinnerungswert.benutzerdefiniert)
+                    if (erinnerung == AfaErinnerungswert.Manuell)
                         rec.AfaLaufend = afaBuchung.BuchwertAktuell - wg.ManuellerRestbuchwertSB;
                 }
 
@@ -443,13 +443,13 @@ namespace Vallalia.Anlag.Lib
                 rec.SonderafaStichtag = afaBuchung.SonderafaStichtag;
             }
 
-            if (estg.Folgejahre == ArtenAfa.degressiv)
+            if (estg.Folgejahre == ArtenAfa.Degressiv)
                 rec.AfaLaufend = Degressiv.GetAbschreibungSB(afaBuchung, rec, wg, estg, zr.Beginn, zr.Ende,
                                                          anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
-            else if (estg.Folgejahre == ArtenAfa.linear)
+            else if (estg.Folgejahre == ArtenAfa.Linear)
                 rec.AfaLaufend = Linear.GetAbschreibungSB(afaBuchung, rec, wg, estg, zr.Beginn, zr.Ende,
                                                          anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
-            else if (estg.Folgejahre == ArtenAfa.DegressivLinear)
+            else if (estg.Folgejahre == ArtenAfa.WechselDegLin)
                 rec.AfaLaufend = DegressivLinear.GetAbschreibungSB(afaBuchung, rec, wg, estg, zr.Beginn, zr.Ende,
                                                          anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
 
@@ -594,22 +594,22 @@ namespace Vallalia.Anlag.Lib
 
                 buchungToChange.MonateRestnutzung = afaBuchung.MonateRestnutzung;
 
-                if (estg.Folgejahre == ArtenAfa.degressiv)
+                if (estg.Folgejahre == ArtenAfa.Degressiv)
                     buchungToChange.AfaLaufend = Degressiv.GetAbschreibungSB(afaBuchung, buchungToChange, wg, estg,
                                                                              zr.Beginn, zr.Ende,
                                                                              anschaffungZr, ref artAbschreibung,
                                                                              ref abgeschriebeneMonate);
-                else if (estg.Folgejahre == ArtenAfa.linear)
+                else if (estg.Folgejahre == ArtenAfa.Linear)
                     buchungToChange.AfaLaufend = Linear.GetAbschreibungSB(afaBuchung, buchungToChange, wg, estg,
                                                                           zr.Beginn, zr.Ende,
                                                                           anschaffungZr, ref artAbschreibung,
                                                                           ref abgeschriebeneMonate);
-                else if (estg.Folgejahre == ArtenAfa.DegressivLinear)
+                else if (estg.Folgejahre == ArtenAfa.WechselDegLin)
                     buchungToChange.AfaLaufend = DegressivLinear.GetAbschreibungSB(afaBuchung, buchungToChange, wg, estg,
                                                                                     zr.Beginn, zr.Ende,
                                                                                    anschaffungZr, ref artAbschreibung,
                                                                                    ref abgeschriebeneMonate);
-                else if (estg.Folgejahre == ArtenAfa.leistung)
+                else if (estg.Folgejahre == ArtenAfa.Leistung)
                     buchungToChange.AfaLaufend = Leistung.GetAbschreibungSB(afaBuchung, buchungToChange, wg, estg,
                                                                             zr.Beginn, zr.Ende,
                                                                             anschaffungZr, ref artAbschreibung,

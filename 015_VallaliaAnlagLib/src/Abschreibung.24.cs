@@ -155,7 +155,7 @@ namespace Vallalia.Anlag.Lib
                 buchungToChange.AfaLaufend = Linear.GetAbschreibungSB(afaBuchung, buchungToChange, wg, estg,
                     zr.Beginn, zr.Ende, anschaffungZr, out artAbschreibung, out abgeschriebeneMonate);
             }
-            else if (estg.Folgejahre == ArtenAfa.DegressivLinear)
+            else if (estg.Folgejahre == ArtenAfa.WechselDegLin)
             {
                 buchungToChange.AfaLaufend = DegressivLinear.GetAbschreibungSB(afaBuchung, buchungToChange, wg, estg,
                     zr.Beginn, zr.Ende, anschaffungZr, out artAbschreibung, out abgeschriebeneMonate);
@@ -298,7 +298,7 @@ namespace Vallalia.Anlag.Lib
                     buchungToChange.AfaLaufend = Linear.GetAbschreibungSB(neueBuchung, buchungToChange, wg,
                             estg, zr.Beginn, zr.Ende, anschaffungZr, out artAbschreibung, out abgeschriebeneMonate);
                 }
-                else if (estg.Folgejahre == ArtenAfa.DegressivLinear)
+                else if (estg.Folgejahre == ArtenAfa.WechselDegLin)
                 {
                     buchungToChange.AfaLaufend = DegressivLinear.GetAbschreibungSB(neueBuchung, buchungToChange, wg,
                             estg, zr.Beginn, zr.Ende, anschaffungZr, out artAbschreibung, out abgeschriebeneMonate);
@@ -526,7 +526,7 @@ namespace Vallalia.Anlag.Lib
                             estg, zr.Beginn, zr.Ende, anschaffungZr, out artAbschreibung, out abgeschriebeneMonate);
                     }
                 }
-                else if (estg.Folgejahre == ArtenAfa.DegressivLinear)
+                else if (estg.Folgejahre == ArtenAfa.WechselDegLin)
                 {
                     buchungToChange.AfaLaufend = DegressivLinear.GetAbschreibungSB(neueBuchung, buchungToChange, wg,
                         estg, zr.Beginn, zr.Ende, anschaffungZr, out artAbschreibung, out abgeschriebeneMonate);
@@ -679,7 +679,7 @@ namespace Vallalia.Anlag.Lib
                 buchungToChange.AfaLaufend = Linear.GetAbschreibungSB(neueBuchung, buchungToChange, wg,
                     estg, zr.Beginn, zr.Ende, anschaffungZr, out artAbschreibung, out abgeschriebeneMonate);
             }
-            else if (estg.Folgejahre == ArtenAfa.DegressivLinear)
+            else if (estg.Folgejahre == ArtenAfa.WechselDegLin)
             {
                 buchungToChange.AfaLaufend = DegressivLinear.GetAbschreibungSB(neueBuchung, buchungToChange, wg,
                     estg, zr.Beginn, zr.Ende, anschaffungZr, out artAbschreibung, out abgeschriebeneMonate);

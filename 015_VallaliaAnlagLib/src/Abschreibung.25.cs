@@ -85,7 +85,7 @@ namespace Vallalia.Anlag.Lib
                     }
                         
                 }
-                else if (estg.Folgejahre == ArtenAfa.DegLinear)
+                else if (estg.Folgejahre == ArtenAfa.WechselDegLin)
                 {
                     buchungToChange.AfaLaufend = DegressivLinear.GetAbschreibungSB(neueBuchung, buchungToChange, wg, estg, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
                 }
@@ -141,8 +141,8 @@ namespace Vallalia.Anlag.Lib
         /// </summary>
         private void UpdateAfaBuchungSB(AfaBuchungEStG buchungToChange, AfaBuchungEStG neueBuchung, AfaZeitraum zr, AfaZeitraum anschaffungZr, AfaBuchungEStG afaBuchungAnschaffung)
         {
-            AfaErstesJahr erstesJahr = wg.ErstesJahr == AfaErstesJahr.Undefiniert ? estg.ErstesJahr : wg.ErstesJahr;
-            AfaErinnerungswert erinnerung = wg.Erinnerungswert == AfaErinnerungswert.Undefiniert ? estg.LetztesJahr : wg.Erinnerungswert;
+            AfaErstesJahr erstesJahr = wg.ErstesJahr == AfaErstesJahr.Unbekannt ? estg.ErstesJahr : wg.ErstesJahr;
+            AfaErinnerungswert erinnerung = wg.Erinnerungswert == AfaErinnerungswert.Unbekannt ? estg.LetztesJahr : wg.Erinnerungswert;
             zr = afaMandant.ZeitraumCollection.GetZeitraumByDate(buchungToChange.Buchungsdatum);
 
             switch (buchungToChange.AfaBuchungsart)
@@ -364,7 +364,7 @@ namespace Vallalia.Anlag.Lib
                 {
                     buchungToChange.AfaLaufend = Linear.GetAbschreibungSB(neueBuchung, buchungToChange, wg, estg, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
                 }
-                else if (estg.Folgejahre == ArtenAfa.DegLinear)
+                else if (estg.Folgejahre == ArtenAfa.WechselDegLin)
                 {
                     buchungToChange.AfaLaufend = DegressivLinear.GetAbschreibungSB(neueBuchung, buchungToChange, wg, estg, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
                 }
@@ -519,7 +519,7 @@ namespace Vallalia.Anlag.Lib
                 {
                     buchungToChange.AfaLaufend = Linear.GetAbschreibungSB(afaBuchung, buchungToChange, wg, estg, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
                 }
-                else if (estg.Folgejahre == ArtenAfa.DegLinear)
+                else if (estg.Folgejahre == ArtenAfa.WechselDegLin)
                 {
                     buchungToChange.AfaLaufend = DegressivLinear.GetAbschreibungSB(afaBuchung, buchungToChange, wg, estg, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
                 }
@@ -698,7 +698,7 @@ namespace Vallalia.Anlag.Lib
                 {
                     buchungToChange.AfaLaufend = Linear.GetAbschreibungSB(neueBuchung, buchungToChange, wg, estg, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
                 }
-                else if (estg.Folgejahre == ArtenAfa.DegLinear)
+                else if (estg.Folgejahre == ArtenAfa.WechselDegLin)
                 {
                     buchungToChange.AfaLaufend = DegressivLinear.GetAbschreibungSB(neueBuchung, buchungToChange, wg, estg, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
                 }

@@ -446,7 +446,7 @@ namespace Vallalia.Anlag.Lib
                             ref abgeschriebeneMonate, null, ref bemessungsgrundlage);
                     }
                 }
-                else if (estg.Folgejahre == ArtenAfa.DegressivLineare)
+                else if (estg.Folgejahre == ArtenAfa.WechselDegLin)
                 {
                     TMPBUCH.AfaLaufend = DegressivLinear.GetAbschreibungSB(tmpAfaBuchung, TMPBUCH, wg, estg, aktPrognoseZr.Beginn, aktPrognoseZr.Ende, zeitraumAbschreibung, ref artAbschreibung,
                         ref abgeschriebeneMonate, ref bemessungsgrundlage, ref bemessungsgrundlageLin);
@@ -454,7 +454,7 @@ namespace Vallalia.Anlag.Lib
 
                 Abschreibung.ArtAbschreibung = artAbschreibung;
 
-                if (estg.Folgejahre == ArtenAfa.DegressivLineare)
+                if (estg.Folgejahre == ArtenAfa.WechselDegLin)
                 {
                     // In a degressive-linear row, the linear basis applies once the calculation
                     // has switched to linear.

@@ -34,7 +34,7 @@ namespace Vallalia.Anlag.Lib
                     if (!(afaBuchung.BuchwertAktuell == 1 && erinnerung == AfaErinnerungswert.Bruttozeitwert) &&
                         !(afaBuchung.BuchwertAktuell == 0m && erinnerung == AfaErinnerungswert.Bruttoabgang) &&
                         !(afaBuchung.BuchwertAktuell == wg.ManuellerRestbuchwertHB &&
-                           erinnerung == AfaErinnerungswert.ManuellerErinnerungswert))
+                           erinnerung == AfaErinnerungswert.Manuell))
                     {
                         if (afaBuchung.MonateRestnutzung != 0)
                         {
@@ -182,7 +182,7 @@ namespace Vallalia.Anlag.Lib
                     {
                         newAfaBuchung.AfaLaufend = (afaBuchung.BuchwertAktuell - 1);
                     }
-                    if (erinnerung == AfaErinnerungswert.ManuellerErinnerungswert)
+                    if (erinnerung == AfaErinnerungswert.Manuell)
                     {
                         newAfaBuchung.AfaLaufend = afaBuchung.BuchwertAktuell - wg.ManuellerRestbuchwertHB;
                     }

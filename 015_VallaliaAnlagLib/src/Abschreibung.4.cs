@@ -87,7 +87,7 @@ namespace Vallalia.Anlag.Lib
               Linear.GetAbschreibung(afaBuchungAbgang, newAfaBuchung, wg, hgb,
                                      zr.Beginn, zr.Ende, anschaffungZr, ref this.artAbschreibung, ref abgeschriebeneMonate);
           }
-          else if (hgb.Folgejahre == ArtenAfa.DegressivLinear)
+          else if (hgb.Folgejahre == ArtenAfa.WechselDegLin)
           {
             newAfaBuchung.AfaLaufend =
               DegressivLinear.GetAbschreibung(afaBuchungAbgang, newAfaBuchung, wg, hgb,
@@ -122,7 +122,7 @@ namespace Vallalia.Anlag.Lib
 
           switch (erinnerung)
           {
-            case AfaErinnerungswert.EUR_1:
+            case AfaErinnerungswert.man1Eur:
               // With a memo value of one euro, a disposal that would leave less than 1 on the
               // asset is moved into unplanned depreciation and the residual disposal becomes zero,
               // so the rest stays on the asset.
@@ -133,7 +133,7 @@ namespace Vallalia.Anlag.Lib
               }
               break;
 
-            case AfaErinnerungswert.EUR_0:
+            case AfaErinnerungswert.man0Eur:
               // With a memo value of zero, only a book value that would go negative drops the
               // residual disposal; no unplanned depreciation is recorded in this case.
               if ((newAfaBuchung.BuchwertAktuell - abgangRestbuchwert) < 0)
@@ -287,7 +287,7 @@ namespace Vallalia.Anlag.Lib
               Linear.GetAbschreibung(afaBuchungAbgang, newAfaBuchung, wg, hgb,
                                      zr.Beginn, zr.Ende, anschaffungZr, ref this.artAbschreibung, ref abgeschriebeneMonate);
           }
-          else if (hgb.Folgejahre == ArtenAfa.DegressivLinear)
+          else if (hgb.Folgejahre == ArtenAfa.WechselDegLin)
           {
             newAfaBuchung.AfaLaufend =
               DegressivLinear.GetAbschreibung(afaBuchungAbgang, newAfaBuchung, wg, hgb,
@@ -308,14 +308,14 @@ namespace Vallalia.Anlag.Lib
           decimal ausserPlanAfa = 0;
           switch (erinnerung)
           {
-            case AfaErinnerungswert.EUR_1:
+            case AfaErinnerungswert.man1Eur:
               if ((newAfaBuchung.BuchwertAktuell - abgangRestbuchwert) < 1)
               {
                 ausserPlanAfa = abgangRestbuchwert;
                 abgangRestbuchwert = 0;
               }
               break;
-            case AfaErinnerungswert.EUR_0:
+            case AfaErinnerungswert.man0Eur:
               if ((newAfaBuchung.BuchwertAktuell - abgangRestbuchwert) < 0)
               {
                 abgangRestbuchwert = 0;
@@ -451,7 +451,7 @@ namespace Vallalia.Anlag.Lib
           Linear.GetAbschreibung(afaBuchung, afaBuchung, wg, hgb,
                                  zr.Beginn, zr.Ende, anschaffungZr, ref this.artAbschreibung, ref abgeschriebeneMonate);
       }
-      else if (hgb.Folgejahre == ArtenAfa.DegressivLinear)
+      else if (hgb.Folgejahre == ArtenAfa.WechselDegLin)
       {
         afaBuchung.AfaLaufend =
           DegressivLinear.GetAbschreibung(afaBuchung, afaBuchung, wg, hgb,
@@ -565,7 +565,7 @@ namespace Vallalia.Anlag.Lib
           Linear.GetAbschreibung(afaBuchung, afaBuchung, wg, hgb,
                                  zr.Beginn, zr.Ende, anschaffungZr, ref this.artAbschreibung, ref abgeschriebeneMonate);
       }
-      else if (hgb.Folgejahre == ArtenAfa.DegressivLinear)
+      else if (hgb.Folgejahre == ArtenAfa.WechselDegLin)
       {
         afaBuchung.AfaLaufend =
           DegressivLinear.GetAbschreibung(afaBuchung, afaBuchung, wg, hgb,

@@ -115,7 +115,7 @@ internal partial class Abschreibung
                 {
                     afaBuchungNew.AfaLaufend = Linear.GetAbschreibung(wg.AnschaffungsbuchungHb, afaBuchungNew, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr, ref this.artAbschreibung, ref this.abgeschriebeneMonate);
                 }
-                else if (hgb.Folgejahre == ArtenAfa.DegressivLinear)
+                else if (hgb.Folgejahre == ArtenAfa.WechselDegLin)
                 {
                     afaBuchungNew.AfaLaufend = DegressivLinear.GetAbschreibung(wg.AnschaffungsbuchungHb, afaBuchungNew, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr, ref this.artAbschreibung, ref this.abgeschriebeneMonate);
                 }
@@ -325,7 +325,7 @@ internal partial class Abschreibung
                 {
                     afaBuchungNew.AfaLaufend = Linear.GetAbschreibung(afaBuchung, afaBuchungNew, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr, ref this.artAbschreibung, ref this.abgeschriebeneMonate);
                 }
-                else if (hgb.Folgejahre == ArtenAfa.DegressivLinear)
+                else if (hgb.Folgejahre == ArtenAfa.WechselDegLin)
                 {
                     afaBuchungNew.AfaLaufend = DegressivLinear.GetAbschreibung(afaBuchung, afaBuchungNew, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr, ref this.artAbschreibung, ref this.abgeschriebeneMonate);
                 }
@@ -451,7 +451,7 @@ internal partial class Abschreibung
             {
                 afaBuchungNew.AfaLaufend = Linear.GetAbschreibung(afaBuchung, afaBuchungNew, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr, ref this.artAbschreibung, ref this.abgeschriebeneMonate);
             }
-            else if (hgb.Folgejahre == ArtenAfa.DegressivLinear)
+            else if (hgb.Folgejahre == ArtenAfa.WechselDegLin)
             {
                 afaBuchungNew.AfaLaufend = DegressivLinear.GetAbschreibung(afaBuchung, afaBuchungNew, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr, ref this.artAbschreibung, ref this.abgeschriebeneMonate);
             }

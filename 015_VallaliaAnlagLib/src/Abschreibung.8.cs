@@ -56,7 +56,7 @@ namespace Vallalia.Anlag.Lib
             {
                 buchungToChange.AfaLaufend = Linear.GetAbschreibung(neueBuchung, buchungToChange, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
             }
-            else if (hgb.Folgejahre == ArtenAfa.degFolgeLin)
+            else if (hgb.Folgejahre == ArtenAfa.WechselDegLin)
             {
                 buchungToChange.AfaLaufend = DegressivLinear.GetAbschreibung(neueBuchung, buchungToChange, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
             }
@@ -158,7 +158,7 @@ namespace Vallalia.Anlag.Lib
             {
                 buchungToChange.AfaLaufend = Linear.GetAbschreibung(neueBuchung, buchungToChange, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
             }
-            else if (hgb.Folgejahre == ArtenAfa.degFolgeLin)
+            else if (hgb.Folgejahre == ArtenAfa.WechselDegLin)
             {
                 buchungToChange.AfaLaufend = DegressivLinear.GetAbschreibung(neueBuchung, buchungToChange, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
             }
@@ -238,11 +238,11 @@ namespace Vallalia.Anlag.Lib
                 {
                     buchungToChange.AfaLaufend = Linear.GetAbschreibung(neueBuchung, buchungToChange, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
                 }
-                else if (hgb.Folgejahre == ArtenAfa.degFolgeLin)
+                else if (hgb.Folgejahre == ArtenAfa.WechselDegLin)
                 {
                     buchungToChange.AfaLaufend = DegressivLinear.GetAbschreibung(neueBuchung, buchungToChange, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
                 }
-                else if (hgb.Folgejahre == ArtenAfa.leistung)
+                else if (hgb.Folgejahre == ArtenAfa.Leistung)
                 {
                     // Performance-based depreciation is handled only for transfers; the other
                     // update methods leave AfaLaufend unchanged for it.

@@ -318,11 +318,11 @@ internal partial class Abschreibung
 			}
 			// Only declining, straight-line and declining-to-straight-line methods compute a
 			// charge; for other methods AfaLaufend keeps its default.
-			if (hgb.Folgejahre == ArtenAfa._Degressiv)
+			if (hgb.Folgejahre == ArtenAfa.Degressiv)
 			{
 				afaBuchung3.AfaLaufend = Degressiv.GetAbschreibung(afaBuchung2, afaBuchung3, wg, hgb, aktPrognoseZr.Beginn, aktPrognoseZr.Ende, zeitraumByDate, ref artAbschreibung, ref abgeschriebeneMonate, ref bemessungsgrundlage, ref num2);
 			}
-			else if (hgb.Folgejahre == ArtenAfa._Linear)
+			else if (hgb.Folgejahre == ArtenAfa.Linear)
 			{
 				if (!wg.AktuelleAfaArtHb.IsPoolGwg)
 				{
@@ -333,16 +333,16 @@ internal partial class Abschreibung
 					afaBuchung3.AfaLaufend = Linear.GetAbschreibungPoolGwg(afaBuchung2, afaBuchung3, wg, hgb, aktPrognoseZr.Beginn, aktPrognoseZr.Ende, zeitraumByDate, ref artAbschreibung, ref abgeschriebeneMonate, null, ref bemessungsgrundlage);
 				}
 			}
-			else if (hgb.Folgejahre == ArtenAfa._DegressivLinear)
+			else if (hgb.Folgejahre == ArtenAfa.WechselDegLin)
 			{
 				afaBuchung3.AfaLaufend = DegressivLinear.GetAbschreibung(afaBuchung2, afaBuchung3, wg, hgb, aktPrognoseZr.Beginn, aktPrognoseZr.Ende, zeitraumByDate, ref artAbschreibung, ref abgeschriebeneMonate, ref bemessungsgrundlage, ref bemessungsgrundlageLin);
 			}
 			afaAbschreibungsZeile.ArtAbschreibung = artAbschreibung;
-			if (hgb.Folgejahre == ArtenAfa._DegressivLinear)
+			if (hgb.Folgejahre == ArtenAfa.WechselDegLin)
 			{
 				// In the combined method, the basis shown follows whichever method applied in this
 				// period.
-				if (artAbschreibung == ArtenAfa._Linear)
+				if (artAbschreibung == ArtenAfa.Linear)
 				{
 					afaAbschreibungsZeile.Bemessungsgrundlage = bemessungsgrundlageLin;
 				}

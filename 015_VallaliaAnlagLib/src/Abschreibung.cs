@@ -82,7 +82,7 @@ namespace Vallalia.Anlag.Lib
             // Settings on the asset take priority; the HGB calculation's defaults apply only when
             // the asset has none.
             var erstesJahr = wg.ErstesJahrHGB == AfaErstesJahr.Kein ? hgb.ErstesJahr : wg.ErstesJahrHGB;
-            var erinnerung = wg.ErinnerungswertHGB == AfaErinnerungswert.Keiner ? hgb.LetztesJahr : wg.ErinnerungswertHGB;
+            var erinnerung = wg.ErinnerungswertHGB == AfaErinnerungswert.Unbekannt ? hgb.LetztesJahr : wg.ErinnerungswertHGB;
             // When there is no acquisition entry, a placeholder tied to the current period number
             // stands in for it.
             if (afaBuchungAnschaffung == null)
@@ -333,7 +333,7 @@ namespace Vallalia.Anlag.Lib
                     b.AfaLaufend = Degressiv.GetAbschreibung(afaBuchung, b, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
                 else if (estg.Folgejahre == ArtenAfa.Linear)
                     b.AfaLaufend = Linear.GetAbschreibung(afaBuchung, b, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
-                else if (estg.Folgejahre == ArtenAfa.DegressivLinear)
+                else if (estg.Folgejahre == ArtenAfa.WechselDegLin)
                     b.AfaLaufend = DegressivLinear.GetAbschreibung(afaBuchung, b, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
                 else if (estg.Folgejahre == ArtenAfa.Leistung)
                     b.AfaLaufend = Leistung.GetAbschreibung(afaBuchung, b, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
@@ -487,7 +487,7 @@ namespace Vallalia.Anlag.Lib
                 b.AfaLaufend = Degressiv.GetAbschreibung(afaBuchung, b, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
             else if (estg.Folgejahre == ArtenAfa.Linear)
                 b.AfaLaufend = Linear.GetAbschreibung(afaBuchung, b, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
-            else if (estg.Folgejahre == ArtenAfa.DegressivLinear)
+            else if (estg.Folgejahre == ArtenAfa.WechselDegLin)
                 b.AfaLaufend = DegressivLinear.GetAbschreibung(afaBuchung, b, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
 
             b.Abschreibungsart = artAbschreibung;

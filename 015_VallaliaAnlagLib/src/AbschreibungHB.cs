@@ -81,11 +81,11 @@ namespace Vallalia.Anlag.Lib
                         {
                             buchungToChange.AfaLaufend = Linear.GetAbschreibung(neueBuchung, buchungToChange, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
                         }
-                        else if (hgb.Folgejahre == ArtenAfa.DegressivLinear)
+                        else if (hgb.Folgejahre == ArtenAfa.WechselDegLin)
                         {
                             buchungToChange.AfaLaufend = DegressivLinear.GetAbschreibung(neueBuchung, buchungToChange, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
                         }
-                        else if (hgb.Folgejahre == ArtenAfa.LeistungsAfa)
+                        else if (hgb.Folgejahre == ArtenAfa.Leistung)
                         {
                             buchungToChange.AfaLaufend = Leistung.GetAbschreibung(neueBuchung, buchungToChange, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
                         }
@@ -121,7 +121,7 @@ namespace Vallalia.Anlag.Lib
 								restbuchwert = 0;
 							}
 							break;
-                        case AfaErinnerungswert.ManuellerRestbuchwert:
+                        case AfaErinnerungswert.Manuell:
                             if (buchungToChange.BuchwertAktuell - restbuchwert < wg.ManuellerRestbuchwertHB)
                             {
                                 difference = restbuchwert;
@@ -308,11 +308,11 @@ namespace Vallalia.Anlag.Lib
                 {
                     buchungToChange.AfaLaufend = Linear.GetAbschreibung(afaBuchung, buchungToChange, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
                 }
-                else if (hgb.Folgejahre == ArtenAfa.DegressivLinear)
+                else if (hgb.Folgejahre == ArtenAfa.WechselDegLin)
                 {
                     buchungToChange.AfaLaufend = DegressivLinear.GetAbschreibung(afaBuchung, buchungToChange, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
                 }
-                else if (hgb.Folgejahre == ArtenAfa.LeistungsAfa)
+                else if (hgb.Folgejahre == ArtenAfa.Leistung)
                 {
                     buchungToChange.AfaLaufend = Leistung.GetAbschreibung(afaBuchung, buchungToChange, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
                 }
@@ -386,11 +386,11 @@ namespace Vallalia.Anlag.Lib
 				{
 					buchungToChange.AfaLaufend = Linear.GetAbschreibung(afaBuchung, buchungToChange, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
 				}
-				else if (hgb.Folgejahre == ArtenAfa.DegressivLinear)
+				else if (hgb.Folgejahre == ArtenAfa.WechselDegLin)
 				{
 					buchungToChange.AfaLaufend = DegressivLinear.GetAbschreibung(afaBuchung, buchungToChange, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
 				}
-				else if (hgb.Folgejahre == ArtenAfa.LeistungsAfa)
+				else if (hgb.Folgejahre == ArtenAfa.Leistung)
 				{
 					buchungToChange.AfaLaufend = Leistung.GetAbschreibung(afaBuchung, buchungToChange, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
 				}
@@ -493,7 +493,7 @@ namespace Vallalia.Anlag.Lib
 							{
 								afaBuchungNew.AfaLaufend = Linear.GetAbschreibung(afaBuchung, afaBuchungNew, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
 							}
-						else if (hgb.Folgejahre == ArtenAfa.DegressivLinear)
+						else if (hgb.Folgejahre == ArtenAfa.WechselDegLin)
 							{
 								afaBuchungNew.AfaLaufend = DegressivLinear.GetAbschreibung(afaBuchung, afaBuchungNew, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
 							}
@@ -646,7 +646,7 @@ namespace Vallalia.Anlag.Lib
 					{
 						afaBuchungNew.AfaLaufend = Linear.GetAbschreibung(afaBuchung, afaBuchungNew, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);						
 					}
-					else if (hgb.Folgejahre == ArtenAfa.DegressivLinear)
+					else if (hgb.Folgejahre == ArtenAfa.WechselDegLin)
 					{
 						afaBuchungNew.AfaLaufend = DegressivLinear.GetAbschreibung(afaBuchung, afaBuchungNew, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);						
 					}

@@ -120,10 +120,10 @@ namespace Vallalia.Anlag.Lib
                 decimal jahresAfa = 0;
                 switch(estg.Folgejahre)
                 {
-                    case ArtenAfa.DEGRESSIV:
+                    case ArtenAfa.Degressiv:
                         basisWg.AfaLaufend = Degressiv.GetAbschreibungSB(berechnungsBasis, basisWg, wg, estg, aktzr.Beginn, aktzr.Ende, wg.Anschaffungszeitraum, ref artAbschreibung, ref abgeschriebeneMonate, ref monatlicherGlaettungsbetrag, ref jahresAfa);
                         break;
-                    case ArtenAfa.LINEAR:
+                    case ArtenAfa.Linear:
                         if (!wg.AktuelleAfaArtSb.IsPoolGwg)
                         {
                             basisWg.AfaLaufend = Linear.GetAbschreibungSB(berechnungsBasis, basisWg, wg, estg, aktzr.Beginn, aktzr.Ende, afaStartZeitraum, ref artAbschreibung, ref abgeschriebeneMonate);
@@ -201,7 +201,7 @@ namespace Vallalia.Anlag.Lib
                             }
                         }
                         break;
-                    case ArtenAfa.DEGRESSIV_LINEAR:
+                    case ArtenAfa.WechselDegLin:
                         basisWg.AfaLaufend = DegressivLinear.GetAbschreibungSB(berechnungsBasis, basisWg, wg, estg, aktzr.Beginn, aktzr.Ende, afaStartZeitraum, ref artAbschreibung, ref abgeschriebeneMonate, ref jahresAfa, true);
                         break;
                 }

@@ -194,7 +194,7 @@ namespace Vallalia.Anlag.Lib
 				}
 			}
 			returnAfaBuchung.ErfText = bilanzBuchung.Zusatztext;
-			if (bilanzBuchung.Typ == BuchungBilanzTypen.BuchungsSteuerbilanz)
+			if (bilanzBuchung.Typ == BuchungBilanzTypen.Steuerbilanz)
 			{
 				// Tax balance bookings of a company whose profit determination is
 				// NichtDeklarationspflichtig are written as special balance bookings.
@@ -207,7 +207,7 @@ namespace Vallalia.Anlag.Lib
 				returnAfaBuchung.BuchungsArt = Buchungsarten.Buchung_SonBil;
 			}
 			
-			else if (bilanzBuchung.Typ == BuchungBilanzTypen.BuchungsHandelsbilanz)
+			else if (bilanzBuchung.Typ == BuchungBilanzTypen.Handelsbilanz)
 			{
 				returnAfaBuchung.BuchungsArt = Buchungsarten.Buchung_Bil;
 			}
@@ -334,7 +334,7 @@ namespace Vallalia.Anlag.Lib
 				}
 			}
 			returnAfaBuchung.ErfText = bilanzbuchung.BasisBuchung.Zusatztext;
-			if (bilanzbuchung.BasisBuchung.Typ == BuchungBilanzTypen.BuchungsSteuerbilanz)
+			if (bilanzbuchung.BasisBuchung.Typ == BuchungBilanzTypen.Steuerbilanz)
 			{
 				// Unlike the conversion above, a tax balance booking always maps to Buchung_Stb,
 				// whatever the profit determination.
@@ -345,7 +345,7 @@ namespace Vallalia.Anlag.Lib
 				returnAfaBuchung.BuchungsArt = Buchungsarten.Buchung_SonBil;
 			}
 
-			else if (bilanzbuchung.BasisBuchung.Typ == BuchungBilanzTypen.BuchungsHandelsbilanz)
+			else if (bilanzbuchung.BasisBuchung.Typ == BuchungBilanzTypen.Handelsbilanz)
 			{
 				returnAfaBuchung.BuchungsArt = Buchungsarten.Buchung_Bil;
 			}

@@ -162,11 +162,11 @@ namespace Vallalia.Anlag.Lib
                     // depreciation.
                     if (wirtschaftsgut.CheckIsGwgMonat(BetrachtungBilanz.Handelsbilanz) || wirtschaftsgut.CheckIsGwgJahrHb(hgb.BerechnungHGB))
                     {
-                        if (wirtschaftsgut.ErinnerungswertHGB == AfaErinnerungswert.EinEuro)
+                        if (wirtschaftsgut.ErinnerungswertHGB == AfaErinnerungswert.man1Eur)
                         {
                             davonLfdAfaZugang -= Decimal.One;
                         }
-                        else if (wirtschaftsgut.ErinnerungswertHGB == AfaErinnerungswert.ManuellerRestbuchwert)
+                        else if (wirtschaftsgut.ErinnerungswertHGB == AfaErinnerungswert.Manuell)
                         {
                             davonLfdAfaZugang -= wirtschaftsgut.ManuellerRestbuchwertHB;
                         }

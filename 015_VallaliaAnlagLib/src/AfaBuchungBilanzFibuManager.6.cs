@@ -466,7 +466,7 @@ namespace Vallalia.Anlag.Lib
             {
                 return null;
             }
-            if (pos.PositionsTyp == AfaPositionsTyp.GeringwertigeWG)
+            if (pos.PositionsTyp == AfaPositionsTyp.GWG)
             {
                 gKonto = mandant.Sachkonten.FindKontoById(mandant.KZAfAGwGId);
             }

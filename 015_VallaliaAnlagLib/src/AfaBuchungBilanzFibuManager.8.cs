@@ -212,7 +212,7 @@ namespace Vallalia.Anlag.Lib
                                                               2); // Export SB only for not calendar-years
                                 buchungBilanzAfa.SollHaben = SollHabenKennzeichen.VON_Haben_AN_Soll;
                                 buchungBilanzAfa.Steuerschluessel = sts99;
-                                buchungBilanzAfa.Typ = BuchungBilanzTypen.Steuer;
+                                buchungBilanzAfa.Typ = BuchungBilanzTypen.Steuerbilanz;
                                 buchungBilanzAfa.Ueberleitungsart = BuchungUeberleitungsarten.Buchung;
                                 buchungBilanzAfa.Wirtschaftsjahr = m.MonatsZeitraum.BasisWirtschaftsjahr;
                                 buchungBilanzAfa.Zusatztext = "Abgang RBW " + m.Ende.ToString("dd.MM.yyyy");
@@ -277,7 +277,7 @@ namespace Vallalia.Anlag.Lib
                                                             2), // Export SB only for not calendar-years
                                                SollHaben = SollHabenKennzeichen.VON_Haben_AN_Soll,
                                                Steuerschluessel = sts99,
-                                               Typ = BuchungBilanzTypen.Steuer,
+                                               Typ = BuchungBilanzTypen.Steuerbilanz,
                                                Ueberleitungsart = BuchungUeberleitungsarten.Buchung,
                                                Wirtschaftsjahr = m.MonatsZeitraum.BasisWirtschaftsjahr,
                                                Zusatztext = "Abgang RBW " + m.Ende.ToString("dd.MM.yyyy")
@@ -412,7 +412,7 @@ namespace Vallalia.Anlag.Lib
                                                               2); // Export SB only for not calendar-years
                                 buchungBilanzAfa.SollHaben = SollHabenKennzeichen.VON_Haben_AN_Soll;
                                 buchungBilanzAfa.Steuerschluessel = sts99;
-                                buchungBilanzAfa.Typ = BuchungBilanzTypen.Steuer;
+                                buchungBilanzAfa.Typ = BuchungBilanzTypen.Steuerbilanz;
                                 buchungBilanzAfa.Ueberleitungsart = BuchungUeberleitungsarten.Buchung;
                                 buchungBilanzAfa.Wirtschaftsjahr = m.MonatsZeitraum.BasisWirtschaftsjahr;
                                 buchungBilanzAfa.Zusatztext = "Abgang RBW " + m.Ende.ToString("dd.MM.yyyy");
@@ -476,7 +476,7 @@ namespace Vallalia.Anlag.Lib
                                                               2), // Export SB only for not calendar-years
                         SollHaben = SollHabenKennzeichen.VON_Haben_AN_Soll,
                         Steuerschluessel = sts99,
-                        Typ = BuchungBilanzTypen.Steuer,
+                        Typ = BuchungBilanzTypen.Steuerbilanz,
                         Ueberleitungsart = BuchungUeberleitungsarten.Buchung,
                         Wirtschaftsjahr = m.MonatsZeitraum.BasisWirtschaftsjahr,
                         Zusatztext = "Abgang RBW " + m.Ende.ToString("dd.MM.yyyy")

@@ -155,7 +155,7 @@ namespace Vallalia.Anlag.Lib
                     if (wgAbschreibungGes != null && wgAbschreibungGes.Count > 0)
                     {
                         // Gegenkonto für Afa
-                        if (positionen.FindPosition(wgKonto.Kontonummer).PositionsTyp == AfaPositionsTyp.AfAFahrzeuge)
+                        if (positionen.FindPosition(wgKonto.Kontonummer).PositionsTyp == AfaPositionsTyp.Fahrzeug)
                             kontoAhkMinderung = mandant.Sachkonten.FindKontoById(mandant.KZAhkMinderungFuerKfzId);
                         else
                             kontoAhkMinderung = mandant.Sachkonten.FindKontoById(mandant.KZAhkMinderungOhneKfzId);

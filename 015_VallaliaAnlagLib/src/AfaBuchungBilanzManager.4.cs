@@ -81,7 +81,7 @@ namespace Vallalia.Anlag.Lib
                 }
                 else
                 {
-                    b.Typ = BuchungBilanzTypen.Bilanz_HB;
+                    b.Typ = BuchungBilanzTypen.Handelsbilanz;
                     b.Ueberleitungsart = BuchungUeberleitungsarten.Hb;
                 }
                 b.WirtschaftsjahrId = zr.BasisWirtschaftsjahr.Id;

@@ -102,7 +102,7 @@ namespace Vallalia.Anlag.Lib
 								// With exactly one closing balance that balance's type is used,
 								// otherwise HB; for example ["StB"] gives StB, while ["HB","StB"]
 								// gives HB.
-								oldBuchung.Typ = zr.BasisWirtschaftsjahr.AbschlussBilanz.Length == 1 ? zr.BasisWirtschaftsjahr.AbschlussBilanz[0] : BuchungBilanzTypen.HB;
+								oldBuchung.Typ = zr.BasisWirtschaftsjahr.AbschlussBilanz.Length == 1 ? zr.BasisWirtschaftsjahr.AbschlussBilanz[0] : BuchungBilanzTypen.Handelsbilanz;
 								oldBuchung.Ueberleitungsart = BuchungUeberleitungsarten.ohneUeberleitung;
 								oldBuchung.Wirtschaftsjahr = zr.BasisWirtschaftsjahr;
 								oldBuchung.Zusatztext = string.IsNullOrWhiteSpace( afaBuchung.Buchungstext ) ? "Manuelle AfA-Korrektur " + zr.Ende.ToString( "dd.MM.yyyy" ) : afaBuchung.Buchungstext;
@@ -160,7 +160,7 @@ namespace Vallalia.Anlag.Lib
 				buch.SbExport = zr.BasisWirtschaftsjahr.AbschlussBilanz.Length != 2;
 				buch.SollHaben = SollHabenKennzeichen.Haben;
 				buch.Steuerschluessel = sts99;
-				buch.Typ = zr.BasisWirtschaftsjahr.AbschlussBilanz.Length == 1 ? zr.BasisWirtschaftsjahr.AbschlussBilanz[ 0 ] : BuchungBilanzTypen.HB;
+				buch.Typ = zr.BasisWirtschaftsjahr.AbschlussBilanz.Length == 1 ? zr.BasisWirtschaftsjahr.AbschlussBilanz[ 0 ] : BuchungBilanzTypen.Handelsbilanz;
 				buch.Ueberleitungsart = BuchungUeberleitungsarten.ohneUeberleitung;
 				buch.Wirtschaftsjahr = zr.BasisWirtschaftsjahr;
 				buch.Zusatztext = string.IsNullOrWhiteSpace( afaBuchung.Buchungstext ) ? "Manuelle AfA-Korrektur " + zr.Ende.ToString( "dd.MM.yyyy" ) : afaBuchung.Buchungstext;
@@ -261,7 +261,7 @@ namespace Vallalia.Anlag.Lib
 								oldBuchung.SbExport = zr.BasisWirtschaftsjahr.AbschlussBilanz.Length != 2;
 								oldBuchung.SollHaben = SollHabenKennzeichen.Haben;
 								oldBuchung.Steuerschluessel = sts99;
-								oldBuchung.Typ = BuchungBilanzTypen.FiBu;
+								oldBuchung.Typ = BuchungBilanzTypen.Finanzbuchhaltung;
 								oldBuchung.Ueberleitungsart = BuchungUeberleitungsarten.vollstaendig;
 								oldBuchung.Wirtschaftsjahr = zr.BasisWirtschaftsjahr;
 								oldBuchung.Zusatztext = "Abgang RBW " + zr.Ende.ToString( "dd.MM.yyyy" );
@@ -309,7 +309,7 @@ namespace Vallalia.Anlag.Lib
 					buch.SbExport = zr.BasisWirtschaftsjahr.AbschlussBilanz.Length != 2;
 					buch.SollHaben = SollHabenKennzeichen.Haben;
 					buch.Steuerschluessel = sts99;
-					buch.Typ = BuchungBilanzTypen.FiBu;
+					buch.Typ = BuchungBilanzTypen.Finanzbuchhaltung;
 					buch.Ueberleitungsart = BuchungUeberleitungsarten.vollstaendig;
 					buch.Wirtschaftsjahr = zr.BasisWirtschaftsjahr;
 					buch.Zusatztext = "Abgang RBW " + zr.Ende.ToString( "dd.MM.yyyy" );
@@ -400,7 +400,7 @@ namespace Vallalia.Anlag.Lib
 			buch.SbExport = zr.BasisWirtschaftsjahr.AbschlussBilanz.Length != 2;
 			buch.SollHaben = SollHabenKennzeichen.Haben;
 			buch.Steuerschluessel = sts99;
-			buch.Typ = BuchungBilanzTypen.FiBu;
+			buch.Typ = BuchungBilanzTypen.Finanzbuchhaltung;
 			buch.Ueberleitungsart = BuchungUeberleitungsarten.vollstaendig;
 			buch.Wirtschaftsjahr = zr.BasisWirtschaftsjahr;
 			buch.Zusatztext = string.IsNullOrWhiteSpace( afaBuchung.Buchungstext ) ? "Manuelle AfA-Korrektur " + zr.Ende.ToString( "dd.MM.yyyy" ) : afaBuchung.Buchungstext;
@@ -469,7 +469,7 @@ namespace Vallalia.Anlag.Lib
 				tmpbuch99_solmerex.SollHaben = SollHabenKennzeichen.Haben;
 				tmpbuch99_solmerex.Kostenstelle = kvp.Key;
 				tmpbuch99_solmerex.Steuerschluessel = sts99;
-				tmpbuch99_solmerex.Typ = zr.BasisWirtschaftsjahr.AbschlussBilanz.Length == 1 ? zr.BasisWirtschaftsjahr.AbschlussBilanz[ 0 ] : BuchungBilanzTypen.HB;
+				tmpbuch99_solmerex.Typ = zr.BasisWirtschaftsjahr.AbschlussBilanz.Length == 1 ? zr.BasisWirtschaftsjahr.AbschlussBilanz[ 0 ] : BuchungBilanzTypen.Handelsbilanz;
 				tmpbuch99_solmerex.Ueberleitungsart = BuchungUeberleitungsarten.ohneUeberleitung;
 				tmpbuch99_solmerex.Wirtschaftsjahr = zr.BasisWirtschaftsjahr;
 				tmpbuch99_solmerex.Zusatztext = "AHK-Minderung " + zr.Ende.ToString( "dd.MM.yyyy" );

@@ -192,7 +192,7 @@ namespace Vallalia.Anlag.Lib
             BuchungBilanzManager mgrBilanz = this.Pool.GetManager<BuchungBilanzManager>();
             // The type chosen here must match buch.Typ below, so that the earlier booking found
             // here is the one this run replaces.
-            Dictionary<long, BuchungBilanz> buchungen2 = mgrBilanz.LoadBuchungenBilanz(mandant.Id, zr.Beginn, zr.Ende, zr.BasisWirtschaftsjahr.AbschlussBilanz.Length == 1 ? zr.BasisWirtschaftsjahr.AbschlussBilanz[0] : BuchungBilanzTypen.BilanzSteuer, new BuchungswertKennzeichen[] { BuchungswertKennzeichen.Steuerrecht }, false, false, new long[] { kontoErsatz.Id, kontoGegenErsatz.Id });
+            Dictionary<long, BuchungBilanz> buchungen2 = mgrBilanz.LoadBuchungenBilanz(mandant.Id, zr.Beginn, zr.Ende, zr.BasisWirtschaftsjahr.AbschlussBilanz.Length == 1 ? zr.BasisWirtschaftsjahr.AbschlussBilanz[0] : BuchungBilanzTypen.Steuerbilanz, new BuchungswertKennzeichen[] { BuchungswertKennzeichen.Steuerrecht }, false, false, new long[] { kontoErsatz.Id, kontoGegenErsatz.Id });
 
             List<BuchungBilanz> l = null;
             foreach (BuchungBilanz b in buchungen2.Values)
@@ -230,7 +230,7 @@ namespace Vallalia.Anlag.Lib
             buch.Steuerschluessel = sts99;
             // With a single closing balance type that type is used; with none or several, the tax
             // balance is used.
-            buch.Typ = (zr.BasisWirtschaftsjahr.AbschlussBilanz.Length == 1) ? zr.BasisWirtschaftsjahr.AbschlussBilanz[0] : BuchungBilanzTypen.BilanzSteuer;
+            buch.Typ = (zr.BasisWirtschaftsjahr.AbschlussBilanz.Length == 1) ? zr.BasisWirtschaftsjahr.AbschlussBilanz[0] : BuchungBilanzTypen.Steuerbilanz;
             buch.Ueberleitungsart = Rechnungswesen.BuchungUeberleitungsarten.EBilanz;
             buch.Wirtschaftsjahr = zr.BasisWirtschaftsjahr;
             buch.Zusatztext = text;

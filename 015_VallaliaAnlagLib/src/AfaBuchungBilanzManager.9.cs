@@ -474,7 +474,7 @@ namespace Vallalia.Anlag.Lib
                                 abscheibungshb.Buchungsherkunft = Buchungsarten.AfaAnlageBerechnet;
                         }
                         // Records of type OhneAfa are never linked.
-                        if (abscheibungshb != null && abscheibungshb.Abschreibungsart != ArtenAfa.OhneAfa)
+                        if (abscheibungshb != null && abscheibungshb.Abschreibungsart != ArtenAfa.Keine)
                         {
                             abscheibungshb.Erfassungsnummer = (int)buchungbilanz.Nummer;
                             abscheibungshb.BilanzBuchung = buchungbilanz;
@@ -533,7 +533,7 @@ namespace Vallalia.Anlag.Lib
                                 if (afaSb != null)
                                     afaSb.Buchungsherkunft = Buchungsarten.AfaAnlageBerechnetSteuer;
                             }
-                            if (afaSb != null && afaSb.Abschreibungsart != ArtenAfa.OhneAfa)
+                            if (afaSb != null && afaSb.Abschreibungsart != ArtenAfa.Keine)
                             {
                                 afaSb.Erfassungsnummer = (int)buchungbilanz.Nummer;
                                 afaSb.BilanzBuchung = buchungbilanz;
@@ -567,7 +567,7 @@ namespace Vallalia.Anlag.Lib
                             if (abscheibungshb != null)
                                 abscheibungshb.Buchungsherkunft = Buchungsarten.AfaAnlageBerechnet;
                         }
-                        if (abscheibungshb != null && abscheibungshb.Abschreibungsart != ArtenAfa.OhneAfa)
+                        if (abscheibungshb != null && abscheibungshb.Abschreibungsart != ArtenAfa.Keine)
                         {
                             abscheibungshb.Erfassungsnummer = (int)buchungbilanz.Nummer;
                             abscheibungshb.BilanzBuchung = buchungbilanz;
@@ -609,7 +609,7 @@ namespace Vallalia.Anlag.Lib
                                 if (afaSb != null)
                                     afaSb.Buchungsherkunft = Buchungsarten.AfaAnlageBerechnetSteuer;
                             }
-                            if (afaSb != null && afaSb.Abschreibungsart != ArtenAfa.OhneAfa)
+                            if (afaSb != null && afaSb.Abschreibungsart != ArtenAfa.Keine)
                             {
                                 afaSb.BilanzBuchung = buchungbilanz;
                                 afaSb.Erfassungsnummer = (int)buchungbilanz.Nummer;

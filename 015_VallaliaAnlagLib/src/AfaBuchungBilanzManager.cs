@@ -73,7 +73,7 @@ namespace Vallalia.Anlag.Lib
             List<BuchungBilanz> buchungen = new List<BuchungBilanz>();
             Vallalia.Rechnungswesen.BuchungBilanzTypen mindestBuchungstyp = BuchungBilanzTypen.Handelsbilanz;
             Vallalia.Rechnungswesen.BuchungBilanzTypen buchungentyp = BuchungBilanzTypen.Handelsbilanz;
-            Buchungsarten mindestBuchungsart = Buchungsarten.JahresAbschluss;
+            Buchungsarten mindestBuchungsart = Buchungsarten.Jahresabschluss;
             progress("Abschlussbuchungen werden geladen.....", 55);
             #region Par Gewinnermittlung preüfen Mindestbuchungstyp
             // For buchungsart 3 under EÜR, SB postings are cleaned up at asset level while the
@@ -242,7 +242,7 @@ namespace Vallalia.Anlag.Lib
 
             AfaZeitraum zeitraum = mandant.ZeitraumCollection.GetZeitraumByDate(mandant.AktuellesWirtschaftsjahr.Ende.AddDays(1));
 
-            BuchungBilanzTypen buchungentyp = BuchungBilanzTypen.Undefined;
+            BuchungBilanzTypen buchungentyp = BuchungBilanzTypen.Undefiniert;
             List<long> buchungIds = new List<long>();
             int anzahlBuchungen = 0;
             int itemCount = 0;
@@ -441,7 +441,7 @@ namespace Vallalia.Anlag.Lib
             // sheets with an undefined balance sheet type.
             Vallalia.Rechnungswesen.BetrachtungBilanz betrachtung = Vallalia.Rechnungswesen.BetrachtungBilanz.HandelsSteueBilanz;
             Vallalia.Rechnungswesen.Buchungsarten buchungsartenBuchung = Vallalia.Rechnungswesen.Buchungsarten.ManuelleBuchung;
-            BuchungBilanzTypen bilTyp = BuchungBilanzTypen.Undefined;
+            BuchungBilanzTypen bilTyp = BuchungBilanzTypen.Undefiniert;
             Vallalia.Rechnungswesen.BuchungBilanzManager buchungsManager = GetManager<Vallalia.Rechnungswesen.BuchungBilanzManager>();
             
             

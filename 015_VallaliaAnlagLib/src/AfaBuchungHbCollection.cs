@@ -829,7 +829,7 @@ namespace Vallalia.Anlag.Lib
             {
                 return null;
             }
-            var jahresAfa = this.FindJahresAbschreibungsbuchung(datum, Buchungsarten.Finanzbuchhaltung);
+            var jahresAfa = this.FindJahresAbschreibungsbuchung(datum, Buchungsarten.Fibu);
 
             //wenn es keine Jahresabschreibung gibt kann ja auch keine Buchung änder gefunden werden
             if (jahresAfa == null)
@@ -1285,7 +1285,7 @@ namespace Vallalia.Anlag.Lib
                         {
                             // A JahresAfA is recalculated after a deleted Umbuchung only if a year
                             // booking from the general ledger exists at the period end.
-                            if (wg.BuchungHbCollection.FindJahresAbschreibungsbuchung(fibzZr.Ende, Buchungsarten.Finanzbuchhaltung) != null)
+                            if (wg.BuchungHbCollection.FindJahresAbschreibungsbuchung(fibzZr.Ende, Buchungsarten.Fibu) != null)
                             {
                                 this.AddItemToUpdate(buchung);
                             }

@@ -398,7 +398,7 @@ namespace Vallalia.Anlag.Lib
             decimal restwert = 0;
             // Residual value is 1 for the one-euro reminder, the manual value for an own reminder,
             // and 0 otherwise.
-            if (wg.Erinnerungswert == AfaErinnerungswert.Eine_Euro) {
+            if (wg.Erinnerungswert == AfaErinnerungswert.man1Eur) {
                 restwert = 1;
             }
             if (wg.Erinnerungswert == AfaErinnerungswert.Eigene_Erinnerung) {

@@ -1438,7 +1438,7 @@ namespace Vallalia.Anlag.Lib
                                 gegenKontoNr = stammMand.AfaAccessMandant.Mand.Anlagenbuchhaltung.KontoAfA;
 
                                 var wgPos = positionen.FindPosition(k.Kontonummer);
-                                if (wgPos != null && wgPos.PositionsTyp == AfaPositionsTyp.GeringwertigeWirtschaftsgueter)
+                                if (wgPos != null && wgPos.PositionsTyp == AfaPositionsTyp.GWG)
                                 {
                                     gegenKontoNr = stammMand.AfaAccessMandant.Mand.Anlagenbuchhaltung.KontoGWG;
                                 }
@@ -1605,7 +1605,7 @@ namespace Vallalia.Anlag.Lib
 
                                         if (fibuBuchungHbManAfa != null)
                                         {
-                                            if (positionen.FindPosition(k.Kontonummer).PositionsTyp == AfaPositionsTyp.GeringwertigeWirtschaftsgueter)
+                                            if (positionen.FindPosition(k.Kontonummer).PositionsTyp == AfaPositionsTyp.GWG)
                                             {
                                                 gegenKontoNr = stammMand.AfaAccessMandant.Mand.Anlagenbuchhaltung.KontoGWG;
                                             }
@@ -1756,7 +1756,7 @@ namespace Vallalia.Anlag.Lib
 
                                         if (fibuBuchungSbManAfa != null)
                                         {
-                                            if (positionen.FindPosition(k.Kontonummer).PositionsTyp == AfaPositionsTyp.GeringwertigeWirtschaftsgueter)
+                                            if (positionen.FindPosition(k.Kontonummer).PositionsTyp == AfaPositionsTyp.GWG)
                                             {
                                                 gegenKontoNr = stammMand.AfaAccessMandant.Mand.Anlagenbuchhaltung.KontoGWG;
                                             }
@@ -3407,7 +3407,7 @@ namespace Vallalia.Anlag.Lib
                 {
                     return gegenKontoNrBvOderBg;
                 }
-                if (positionen.FindPosition(k.Kontonummer).PositionsTyp == AfaPositionsTyp.ImmaterielleVermoegensGegenstaende)
+                if (positionen.FindPosition(k.Kontonummer).PositionsTyp == AfaPositionsTyp.Immateriell)
                 {
                     // A missing client counter account is imported from the archive first, and
                     // then read back.
@@ -3442,7 +3442,7 @@ namespace Vallalia.Anlag.Lib
                 {
                     return gegenKontoNrBvOderBg;
                 }
-                if (positionen.FindPosition(k.Kontonummer).PositionsTyp == AfaPositionsTyp.ImmaterielleVermoegensGegenstaende)
+                if (positionen.FindPosition(k.Kontonummer).PositionsTyp == AfaPositionsTyp.Immateriell)
                 {
                     if (stammMand.AfaAccessMandant.ImmateriellBgGegenkonto == 0)
                     {

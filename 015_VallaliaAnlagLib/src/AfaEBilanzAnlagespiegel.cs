@@ -55,15 +55,15 @@ namespace Vallalia.Anlag.Lib
             String BuchungArt = string.Empty;
             switch (buchungsart)
             {
-                case BuchungBilanzTypen.Handels:
+                case BuchungBilanzTypen.Handelsbilanz:
                     BuchungArt = "Handelsrecht";
                     break;
 
-                case BuchungBilanzTypen.Steuer:
+                case BuchungBilanzTypen.Steuerbilanz:
                     BuchungArt = "Steuerrecht";
                     break;
 
-                case BuchungBilanzTypen.Fibu:
+                case BuchungBilanzTypen.Finanzbuchhaltung:
                     BuchungArt = "Fibu";
                     break;
             }
@@ -486,13 +486,13 @@ namespace Vallalia.Anlag.Lib
             BetrachtungBilanz betrachtung = BetrachtungBilanz.Handelsbilanz;
             switch (buchungsart)
             {
-                case BuchungBilanzTypen.Handels:
+                case BuchungBilanzTypen.Handelsbilanz:
                 case BuchungBilanzTypen.HgBHb:
-                case BuchungBilanzTypen.Fibu:
+                case BuchungBilanzTypen.Finanzbuchhaltung:
                     betrachtung = BetrachtungBilanz.Handelsbilanz;
                     break;
 
-                case BuchungBilanzTypen.Steuer:
+                case BuchungBilanzTypen.Steuerbilanz:
                     betrachtung = BetrachtungBilanz.Steuerbilanz;
                     break;
             }

@@ -212,7 +212,7 @@ namespace Vallalia.Anlag.Lib
                             continue;
 
 
-                        if (wg.WgBeweglichkeit != AfaWgBeweglichkeit.Unbeweglich)
+                        if (wg.WgBeweglichkeit != AfaWgBeweglichkeit.unbeweglich)
                             continue;
                         
                         col.Add(new AfaInventarkarte(mandant, position, bereich, wg, betrachtung, stichtag));
@@ -226,7 +226,7 @@ namespace Vallalia.Anlag.Lib
                     // existence filters.
                     foreach (AfaWirtschaftsgut wg in bereich.GetWirtschaftsgueter(mandant.Steuerart))
                     {
-                        if (wg.WgBeweglichkeit != AfaWgBeweglichkeit.Beweglich)
+                        if (wg.WgBeweglichkeit != AfaWgBeweglichkeit.beweglich)
                             continue;
 
                         if (wg.AktuelleAfaArtSb == null)

@@ -343,47 +343,47 @@ namespace Vallalia.Anlag.Lib
                 // unchanged Ansatz or Abschreibung, gives 0.
                 switch (wg.ErinnerungsWertAltBeforeChangingErinnerungsWertSb)
                 {
-                    case AfaErinnerungswert.Kein:
+                    case AfaErinnerungswert.Unbekannt:
                         break;
-                    case AfaErinnerungswert.Ansatz:
+                    case AfaErinnerungswert.man1Eur:
                         switch (wg.Erinnerungswert)
                         {
-                            case AfaErinnerungswert.Kein:
-                            case AfaErinnerungswert.Abschreibung:
+                            case AfaErinnerungswert.Unbekannt:
+                            case AfaErinnerungswert.man0Eur:
                                 betrag = 1;
                                 break;
-                            case AfaErinnerungswert.Individuell:
+                            case AfaErinnerungswert.Manuell:
                                 betrag -= (double)wg.ManuellerRestbuchwertSB - 1;
                                 break;
                         }
 
                         break;
-                    case AfaErinnerungswert.Abschreibung:
+                    case AfaErinnerungswert.man0Eur:
                         switch (wg.Erinnerungswert)
                         {
-                            case AfaErinnerungswert.Ansatz:
+                            case AfaErinnerungswert.man1Eur:
                                 betrag -= 1;
                                 break;
-                            case AfaErinnerungswert.Kein:
+                            case AfaErinnerungswert.Unbekannt:
                                 betrag = 0;
                                 break;
-                            case AfaErinnerungswert.Individuell:
+                            case AfaErinnerungswert.Manuell:
                                 betrag -= (double)wg.ManuellerRestbuchwertSB;
                                 break;
                         }
 
                         break;
-                    case AfaErinnerungswert.Individuell:
+                    case AfaErinnerungswert.Manuell:
                         switch (wg.Erinnerungswert)
                         {
-                            case AfaErinnerungswert.Ansatz:
+                            case AfaErinnerungswert.man1Eur:
                                 betrag = (double)wg.ManuellerRestbuchwertSB - 1;
                                 break;
-                            case AfaErinnerungswert.Kein:
-                            case AfaErinnerungswert.Abschreibung:
+                            case AfaErinnerungswert.Unbekannt:
+                            case AfaErinnerungswert.man0Eur:
                                 betrag = (double)wg.ManuellerRestbuchwertSB;
                                 break;
-                            case AfaErinnerungswert.Individuell:
+                            case AfaErinnerungswert.Manuell:
                                 // Individuell to Individuell posts the difference between the old
                                 // absolute value and the new one. For example, 80 - 50 = 30.
                                 betrag = (double)(wg.ErinnerungsWertAbsolutAltBeforeChangingErinnerungsWertSb -
@@ -400,47 +400,47 @@ namespace Vallalia.Anlag.Lib
                 // residual value.
                 switch (wg.ErinnerungsWertAltBeforeChangingErinnerungsWertHb)
                 {
-                    case AfaErinnerungswert.Kein:
+                    case AfaErinnerungswert.Unbekannt:
                         break;
-                    case AfaErinnerungswert.Ansatz:
+                    case AfaErinnerungswert.man1Eur:
                         switch (wg.ErinnerungswertHGB)
                         {
-                            case AfaErinnerungswert.Kein:
-                            case AfaErinnerungswert.Abschreibung:
+                            case AfaErinnerungswert.Unbekannt:
+                            case AfaErinnerungswert.man0Eur:
                                 betrag = 1;
                                 break;
-                            case AfaErinnerungswert.Individuell:
+                            case AfaErinnerungswert.Manuell:
                                 betrag -= (double)wg.ManuellerRestbuchwertHB - 1;
                                 break;
                         }
 
                         break;
-                    case AfaErinnerungswert.Abschreibung:
+                    case AfaErinnerungswert.man0Eur:
                         switch (wg.ErinnerungswertHGB)
                         {
-                            case AfaErinnerungswert.Ansatz:
+                            case AfaErinnerungswert.man1Eur:
                                 betrag--;
                                 break;
-                            case AfaErinnerungswert.Kein:
+                            case AfaErinnerungswert.Unbekannt:
                                 betrag = 0;
                                 break;
-                            case AfaErinnerungswert.Individuell:
+                            case AfaErinnerungswert.Manuell:
                                 betrag -= (double)wg.ManuellerRestbuchwertHB;
                                 break;
                         }
 
                         break;
-                    case AfaErinnerungswert.Individuell:
+                    case AfaErinnerungswert.Manuell:
                         switch (wg.ErinnerungswertHGB)
                         {
-                            case AfaErinnerungswert.Ansatz:
+                            case AfaErinnerungswert.man1Eur:
                                 betrag = (double)wg.ManuellerRestbuchwertHB - 1;
                                 break;
-                            case AfaErinnerungswert.Kein:
-                            case AfaErinnerungswert.Abschreibung:
+                            case AfaErinnerungswert.Unbekannt:
+                            case AfaErinnerungswert.man0Eur:
                                 betrag = (double)wg.ManuellerRestbuchwertHB;
                                 break;
-                            case AfaErinnerungswert.Individuell:
+                            case AfaErinnerungswert.Manuell:
                                 betrag = (double)(wg.ErinnerungsWertAbsolutAltBeforeChangingErinnerungsWertHb -
                                          wg.ManuellerRestbuchwertHB);
                                 break;

@@ -440,12 +440,12 @@ namespace Vallalia.Anlag.Lib
                     // builds both, Hb first.
                     if (m.AktuellerAfaZeitraum.BasisWirtschaftsjahr != null && m.AktuellerAfaZeitraum.BasisWirtschaftsjahr.Gewinnermittlung == RechtsformGewinnermittlung.BilanzSteuerlich)
                     {
-                        col.EBilanzAnlagespiegelSb = eBilanzAnlagespiegel.CalculateAnlagespiegel(xbrlNames, m, col, BuchungBilanzTypen.Steuerlich);
+                        col.EBilanzAnlagespiegelSb = eBilanzAnlagespiegel.CalculateAnlagespiegel(xbrlNames, m, col, BuchungBilanzTypen.Steuerbilanz);
                     }
                     else
                     {
-                        col.EBilanzAnlagespiegelHb = eBilanzAnlagespiegel.CalculateAnlagespiegel(xbrlNames, m, col, BuchungBilanzTypen.Handelsrechtlich);
-                        col.EBilanzAnlagespiegelSb = eBilanzAnlagespiegel.CalculateAnlagespiegel(xbrlNames, m, col, BuchungBilanzTypen.Steuerlich);
+                        col.EBilanzAnlagespiegelHb = eBilanzAnlagespiegel.CalculateAnlagespiegel(xbrlNames, m, col, BuchungBilanzTypen.Handelsbilanz);
+                        col.EBilanzAnlagespiegelSb = eBilanzAnlagespiegel.CalculateAnlagespiegel(xbrlNames, m, col, BuchungBilanzTypen.Steuerbilanz);
                     }
                     // The cross-check runs only after the schedules for this call have been
                     // assigned. It is skipped on both early-exit paths above, which only log a

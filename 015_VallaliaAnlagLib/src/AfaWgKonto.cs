@@ -617,7 +617,7 @@ namespace Vallalia.Anlag.Lib
 				// are returned.
 				if (gueltigkeit != null)
 				{
-					if (gueltigkeit == null || gueltigkeit.BerechnungHGB.Folgejahre == ArtenAfa.KeineAfa)
+					if (gueltigkeit == null || gueltigkeit.BerechnungHGB.Folgejahre == ArtenAfa.Keine)
 					{
 						if (wg.FindBuchungHb(beginnZeitraum, endeZeitraum, AfaWgBuchungsart.Abgang) != null || 
 							wg.FindBuchungHb(beginnZeitraum, endeZeitraum, AfaWgBuchungsart.Umbuchung) != null)
@@ -642,7 +642,7 @@ namespace Vallalia.Anlag.Lib
 				// in the range.
 				if (gueltigkeit != null)
 				{
-					if (gueltigkeit == null || gueltigkeit.BerechnungEStG.Folgejahre == ArtenAfa.KeineAfa)
+					if (gueltigkeit == null || gueltigkeit.BerechnungEStG.Folgejahre == ArtenAfa.Keine)
 					{
 						if (wg.FindBuchungSb(beginnZeitraum, endeZeitraum, AfaWgBuchungsart.Abgang) != null || 
 							wg.FindBuchungSb(beginnZeitraum, endeZeitraum, AfaWgBuchungsart.Umbuchung) != null)
@@ -667,7 +667,7 @@ namespace Vallalia.Anlag.Lib
 				{
 					// Only depreciating assets that were fully transferred in the range are
 					// returned.
-					if (gueltigkeit == null || gueltigkeit.BerechnungHGB.Folgejahre != ArtenAfa.KeineAfa)
+					if (gueltigkeit == null || gueltigkeit.BerechnungHGB.Folgejahre != ArtenAfa.Keine)
 					{
 						// 28:Vollstaendiger Wertabgang
 						// Aufgrund Ticket #7122, Nicht für Gwg mit Vorprogrammangabe abschreiben, vollständige Übernahme wird als Wertabgang gesehen.
@@ -691,7 +691,7 @@ namespace Vallalia.Anlag.Lib
 				Rechnungswesen.AfaArtGueltigkeit gueltigkeit = wg.GetGueltigkeitHB();
 				if (gueltigkeit != null)
 				{
-					if (gueltigkeit == null || gueltigkeit.BerechnungHGB.Folgejahre != ArtenAfa.KeineAfa)
+					if (gueltigkeit == null || gueltigkeit.BerechnungHGB.Folgejahre != ArtenAfa.Keine)
 					{
 						// Assets whose depreciation starts on or after the period end and whose
 						// disposal, or else transfer, is booked before that start.
@@ -725,7 +725,7 @@ namespace Vallalia.Anlag.Lib
 				Rechnungswesen.AfaArtGueltigkeit gueltigkeit = wg.GetGueltigkeit();
 				if (gueltigkeit != null)
 				{
-					if (gueltigkeit == null || gueltigkeit.BerechnungEStG.Folgejahre != ArtenAfa.KeineAfa)
+					if (gueltigkeit == null || gueltigkeit.BerechnungEStG.Folgejahre != ArtenAfa.Keine)
 					{
 						// Tax counterpart of the late-start disposal rule; disposal preferred over
 						// transfer.
@@ -757,7 +757,7 @@ namespace Vallalia.Anlag.Lib
 				Rechnungswesen.AfaArtGueltigkeit gueltigkeit = wg.GetGueltigkeit();
 				if (gueltigkeit != null)
 				{
-					if (gueltigkeit == null || gueltigkeit.BerechnungEStG.Folgejahre != ArtenAfa.KeineAfa)
+					if (gueltigkeit == null || gueltigkeit.BerechnungEStG.Folgejahre != ArtenAfa.Keine)
 					{
 						// 28:Vollstaendiger Wertabgang
 						// Aufgrund Ticket #7122, Nicht für Gwg mit Vorprogrammangabe abschreiben, vollständige Übernahme wird als Wertabgang gesehen.

@@ -1855,7 +1855,7 @@ namespace Vallalia.Anlag.Lib
     {
       foreach (AfaWgPosition pos in this)
       {
-        if (pos.PositionsTyp == AfaPositionsTyp.PoolGwg)
+        if (pos.PositionsTyp == AfaPositionsTyp.GWGPool)
         {
           return pos;
         }
@@ -3244,7 +3244,7 @@ namespace Vallalia.Anlag.Lib
         {
           foreach (AfaWirtschaftsgut wg in konto.Wirtschaftsgueter)
           {
-            if (position.PositionsTyp == AfaPositionsTyp.PoolGwg)
+            if (position.PositionsTyp == AfaPositionsTyp.GWGPool)
             {
               if (von.Date <= wg.Anschaffungsdatum && wg.Anschaffungsdatum <= bis.Date)
               {
@@ -3269,7 +3269,7 @@ namespace Vallalia.Anlag.Lib
           {
             foreach (AfaWirtschaftsgut wg in eineKonto.Wirtschaftsgueter)
             {
-              if (!wg.HasParent && position.PositionsTyp == AfaPositionsTyp.PoolGwg)
+              if (!wg.HasParent && position.PositionsTyp == AfaPositionsTyp.GWGPool)
               {
                 if (von.Date <= wg.Anschaffungsdatum && wg.Anschaffungsdatum <= bis.Date)
                 {
@@ -3906,7 +3906,7 @@ namespace Vallalia.Anlag.Lib
       {
         foreach (AfaWirtschaftsgut wg in Wirtschaftsgueter)
         {
-          if (wg.WgBeweglichkeit == AfaWgBeweglichkeit.Beweglich)
+          if (wg.WgBeweglichkeit == AfaWgBeweglichkeit.beweglich)
           {
             if (wg.IsZugang(zugangsZr.Beginn, zugangsZr.Ende, betrachtung))
             {
@@ -3930,7 +3930,7 @@ namespace Vallalia.Anlag.Lib
       {
         foreach (AfaWirtschaftsgut wg in Wirtschaftsgueter)
         {
-          if (wg.WgBeweglichkeit == AfaWgBeweglichkeit.Beweglich)
+          if (wg.WgBeweglichkeit == AfaWgBeweglichkeit.beweglich)
           {
             if (wg.IsZugang(zugangsZr.Beginn, zugangsZr.Ende, betrachtung))
             {
@@ -4103,7 +4103,7 @@ namespace Vallalia.Anlag.Lib
       {
         foreach (AfaWirtschaftsgut wg in Wirtschaftsgueter)
         {
-          if (wg.WgBeweglichkeit == AfaWgBeweglichkeit.Beweglich)
+          if (wg.WgBeweglichkeit == AfaWgBeweglichkeit.beweglich)
           {
             if (wg.IsZugang(zugangsZr.Beginn, zugangsZr.Ende, betrachtung))
             {
@@ -4116,7 +4116,7 @@ namespace Vallalia.Anlag.Lib
       {
         foreach (AfaWirtschaftsgut wg in Wirtschaftsgueter)
         {
-          if (wg.WgBeweglichkeit == AfaWgBeweglichkeit.Beweglich)
+          if (wg.WgBeweglichkeit == AfaWgBeweglichkeit.beweglich)
           {
             if (wg.IsZugang(zugangsZr.Beginn, zugangsZr.Ende, betrachtung))
             {
@@ -4244,7 +4244,7 @@ namespace Vallalia.Anlag.Lib
                       {
                         //die DIV AfA darf nur bei Beweglichen und in den Dateifeldern AfaArt14, AfaArt15 (Grenzw. 2006+2007) keine = 0 Werte enthalten.
                         //d.h. es war ein Grenzwert angegeben worden.
-                        if (wg.WgBeweglichkeit == AfaWgBeweglichkeit.BeweglicherBetriebsvermoegen ||
+                        if (wg.WgBeweglichkeit == AfaWgBeweglichkeit.beweglich ||
                             wg.WgBeweglichkeit == AfaWgBeweglichkeit.Alle)//ist null
                         {
                           wert += wg.AbschreibungsBetragSb(zeitraum.Beginn, zeitraum.Ende);
@@ -4347,7 +4347,7 @@ namespace Vallalia.Anlag.Lib
                 {
                   foreach (AfaWirtschaftsgut wg in bereich.GetWirtschaftsgueter(steuerart))
                   {
-                    if (wg.WgBeweglichkeit == AfaWgBeweglichkeit.Beweglich)
+                    if (wg.WgBeweglichkeit == AfaWgBeweglichkeit.beweglich)
                     {
                       wert += wg.AbschreibungsBetragSb(zeitraum.Beginn, zeitraum.Ende);
                     }

@@ -762,7 +762,7 @@ namespace Vallalia.Anlag.Lib
             {
                 Degressiv.GetAbschreibungSB(prevBu, aktBu, this, abBerechnung, start, ende, this.Anschaffungszeitraum, ref artAfa, ref folgjahre, ref afaAbschreibung, ref selbtverwAbschreibung);
             }
-            else if (abBerechnung.Folgejahre == ArtenAfa.DegressivLinear)
+            else if (abBerechnung.Folgejahre == ArtenAfa.WechselDegLin)
             {
                 // The degressive-linear method reports which method applied this period, and the
                 // matching amount becomes the base; the return skips the shared assignment below.
@@ -944,7 +944,7 @@ namespace Vallalia.Anlag.Lib
             {
                 Degressiv.GetAbschreibung(prevBu, aktBu, this, abBerechnung, start, ende, this.Anschaffungszeitraum, ref artAfa, ref folgjahre, ref afaAbschreibung, ref selbtverwAbschreibung);
             }
-            else if (abBerechnung.Folgejahre == ArtenAfa.DegressivLinear)
+            else if (abBerechnung.Folgejahre == ArtenAfa.WechselDegLin)
             {
                 // The method that actually applied decides which amount becomes the base; the
                 // return skips the shared assignment below.

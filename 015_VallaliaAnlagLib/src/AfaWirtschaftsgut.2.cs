@@ -878,7 +878,7 @@ namespace Vallalia.Anlag.Lib
         {
             if (betrachtung == BetrachtungBilanz.Handelsbilanz)
             {
-                if (AfaArtKurzHb == ArtenAfa.KeineAfa)
+                if (AfaArtKurzHb == ArtenAfa.Keine)
                 {
                     return false;
                 }
@@ -900,7 +900,7 @@ namespace Vallalia.Anlag.Lib
 
             if (betrachtung == BetrachtungBilanz.Steuerbilanz)
             {
-                if (AfaArtKurzSb == ArtenAfa.KeineAfa)
+                if (AfaArtKurzSb == ArtenAfa.Keine)
                 {
                     return false;
                 }
@@ -924,7 +924,7 @@ namespace Vallalia.Anlag.Lib
                 bool hb = true;
                 bool sb = true;
 
-                if (AfaArtKurzHb == ArtenAfa.KeineAfa)
+                if (AfaArtKurzHb == ArtenAfa.Keine)
                 {
                     hb = false;
                 }
@@ -943,7 +943,7 @@ namespace Vallalia.Anlag.Lib
                     }
                 }
 
-                if (AfaArtKurzSb == ArtenAfa.KeineAfa)
+                if (AfaArtKurzSb == ArtenAfa.Keine)
                 {
                     sb = false;
                 }

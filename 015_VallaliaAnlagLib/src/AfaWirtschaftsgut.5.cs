@@ -324,7 +324,7 @@ namespace Vallalia.Anlag.Lib
             // Starts at 0, which stays the memo value for settings other than EuroWert and
             // ManuellerRestbuchwert.
             decimal buchwertErinnerung = new decimal();
-            Buchungsarten herkunft = Buchungsarten.FibuBuchung;
+            Buchungsarten herkunft = Buchungsarten.Fibu;
             // The book value that counts as fully written off: 1 for EuroWert, the manual residual
             // value for ManuellerRestbuchwert, and 0 for every other setting.
             switch (this.ErinnerungswertHGB)
@@ -332,7 +332,7 @@ namespace Vallalia.Anlag.Lib
                 case AfaErinnerungswert.EuroWert:
                     buchwertErinnerung = 1;
                     break;
-                case AfaErinnerungswert.ManuellerRestbuchwert:
+                case AfaErinnerungswert.Manuell:
                     buchwertErinnerung = this.ManuellerRestbuchwertHB;
                     break;
             }
@@ -360,7 +360,7 @@ namespace Vallalia.Anlag.Lib
                 // bookings the balance-sheet lock; any other origin counts as not locked.
                 switch (herkunft)
                 {
-                    case Buchungsarten.FibuBuchung:
+                    case Buchungsarten.Fibu:
                         return zr.SperrKzFibu;
                     case Buchungsarten.AfaBuchung:
                     case Buchungsarten.SteuerlicheBuchung:
@@ -375,7 +375,7 @@ namespace Vallalia.Anlag.Lib
                     return false;
                 switch (herkunft)
                 {
-                    case Buchungsarten.FibuBuchung:
+                    case Buchungsarten.Fibu:
                         return zr.SperrKzFibu;
                     case Buchungsarten.AfaBuchung:
                     case Buchungsarten.SteuerlicheBuchung:
@@ -388,14 +388,14 @@ namespace Vallalia.Anlag.Lib
         {
             DateTime buchungsdatum = DateTime.MinValue;
             decimal buchwertErinnerung = new decimal();
-            Buchungsarten herkunft = Buchungsarten.FibuBuchung;
+            Buchungsarten herkunft = Buchungsarten.Fibu;
             // Uses the tax-law memo setting and the manual residual value for the tax-law side.
             switch (this.Erinnerungswert)
             {
                 case AfaErinnerungswert.EuroWert:
                     buchwertErinnerung = 1;
                     break;
-                case AfaErinnerungswert.ManuellerRestbuchwert:
+                case AfaErinnerungswert.Manuell:
                     buchwertErinnerung = this.ManuellerRestbuchwertSB;
                     break;
             }
@@ -414,7 +414,7 @@ namespace Vallalia.Anlag.Lib
             {
                 switch (herkunft)
                 {
-                    case Buchungsarten.FibuBuchung:
+                    case Buchungsarten.Fibu:
                         return zr.SperrKzFibu;
                     case Buchungsarten.AfaBuchung:
                     case Buchungsarten.SteuerlicheBuchung:
@@ -429,7 +429,7 @@ namespace Vallalia.Anlag.Lib
                     return false;
                 switch (herkunft)
                 {
-                    case Buchungsarten.FibuBuchung:
+                    case Buchungsarten.Fibu:
                         return zr.SperrKzFibu;
                     case Buchungsarten.AfaBuchung:
                     case Buchungsarten.SteuerlicheBuchung:
@@ -453,7 +453,7 @@ namespace Vallalia.Anlag.Lib
                         case AfaErinnerungswert.EuroWert:
                             buchwertErinnerung = 1;
                             break;
-                        case AfaErinnerungswert.ManuellerRestbuchwert:
+                        case AfaErinnerungswert.Manuell:
                             buchwertErinnerung = this.ManuellerRestbuchwertHB;
                             break;
                     }
@@ -464,7 +464,7 @@ namespace Vallalia.Anlag.Lib
                         case AfaErinnerungswert.EuroWert:
                             buchwertErinnerung = 1;
                             break;
-                        case AfaErinnerungswert.ManuellerRestbuchwert:
+                        case AfaErinnerungswert.Manuell:
                             buchwertErinnerung = this.ManuellerRestbuchwertSB;
                             break;
                     }

@@ -69,9 +69,9 @@ namespace Vallalia.Anlag.Lib
 		private bool altbestandsdatenVorhanden = false;
 
 		#region Felder für Änderungen in 2022
-		private AfaErinnerungswert erinnerungsWertAltBeforeChangingErinnerungsWertHb = AfaErinnerungswert.Undefiniert;
+		private AfaErinnerungswert erinnerungsWertAltBeforeChangingErinnerungsWertHb = AfaErinnerungswert.Unbekannt;
 		private decimal erinnerungsWertAbsolutAltBeforeChangingErinnerungsWertHb = default(decimal);
-		private AfaErinnerungswert erinnerungsWertAltBeforeChangingErinnerungsWertSb = AfaErinnerungswert.Undefiniert;
+		private AfaErinnerungswert erinnerungsWertAltBeforeChangingErinnerungsWertSb = AfaErinnerungswert.Unbekannt;
 		private decimal erinnerungsWertAbsolutAltBeforeChangingErinnerungsWertSb = default(decimal);
 		#endregion
 

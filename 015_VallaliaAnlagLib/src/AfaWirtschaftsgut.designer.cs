@@ -287,7 +287,7 @@ namespace Vallalia.Anlag.Lib
                     }
 
                     if (typMonatlicheAuswertung != AuswertungMonatlichEnum.NichtMonatlich
-                        && AfaArtKurzHb != ArtenAfa.keine)
+                        && AfaArtKurzHb != ArtenAfa.Keine)
                     {
                         verdichtetBuchung.BuchwertAktuell -= zugangswertVorjahr;
 
@@ -313,10 +313,10 @@ namespace Vallalia.Anlag.Lib
 
             SetBerechnungsgrundlageHb(verdichtetBuchung, start, ende);
 
-            if (verdichtetBuchung.Buchungsdatum.Date < start.Date && AfaArtKurzHb == ArtenAfa.keine)
+            if (verdichtetBuchung.Buchungsdatum.Date < start.Date && AfaArtKurzHb == ArtenAfa.Keine)
             {
-                if (verdichtetBuchung.Abschreibungsart == ArtenAfa.keine
-                    || verdichtetBuchung.Abschreibungsart == ArtenAfa.unbekannt)
+                if (verdichtetBuchung.Abschreibungsart == ArtenAfa.Keine
+                    || verdichtetBuchung.Abschreibungsart == ArtenAfa.Undefiniert)
                 {
                     if (verdichtetBuchung.MonateRestnutzung == 0)
                     {
@@ -755,7 +755,7 @@ namespace Vallalia.Anlag.Lib
             }
 
             // Keine AfA bei GWG kon!
-            if (AfaArtKurzHb == ArtenAfa.unbekannt || AfaArtKurzHb == ArtenAfa.keine)
+            if (AfaArtKurzHb == ArtenAfa.Undefiniert || AfaArtKurzHb == ArtenAfa.Keine)
             {
                 return 0m;
             }
@@ -770,7 +770,7 @@ namespace Vallalia.Anlag.Lib
             decimal zugangsdiff = 0m;
 
             // Behandlung Degressiv oder lineare AfA
-            if (AfaArtKurzHb == ArtenAfa.degressiv || AfaArtKurzHb == ArtenAfa.linear)
+            if (AfaArtKurzHb == ArtenAfa.Degressiv || AfaArtKurzHb == ArtenAfa.Linear)
             {
                 // Keine AfA bei GWG kon
                 if (AktuelleAfaArtHb.IsGWG && bu.MonateRestnutzung == 0)
@@ -799,7 +799,7 @@ namespace Vallalia.Anlag.Lib
             }
 
             // Behandlung leitung nach Vorjahre
-            else if (AfaArtKurzHb == ArtenAfa.leistung)
+            else if (AfaArtKurzHb == ArtenAfa.Leistung)
             {
                 if (CheckHasBuchung(start, ende, AfaWgBuchungsart.Tausch, BetrachtungBilanz.Handelsbilanz))
                 {
@@ -829,7 +829,7 @@ namespace Vallalia.Anlag.Lib
             }
 
             // Keine AfA bei GWG kon!
-            if (AfaArtKurzSb == ArtenAfa.unbekannt || AfaArtKurzSb == ArtenAfa.keine)
+            if (AfaArtKurzSb == ArtenAfa.Undefiniert || AfaArtKurzSb == ArtenAfa.Keine)
             {
                 return 0m;
             }
@@ -844,7 +844,7 @@ namespace Vallalia.Anlag.Lib
             decimal zugangsdiff = 0m;
 
             // Behandlung Degressiv oder lineare AfA
-            if (AfaArtKurzSb == ArtenAfa.degressiv || AfaArtKurzSb == ArtenAfa.linear)
+            if (AfaArtKurzSb == ArtenAfa.Degressiv || AfaArtKurzSb == ArtenAfa.Linear)
             {
                 // Keine AfA bei GWG kon
                 if (AktuelleAfaArtSb.IsGWG && bu.MonateRestnutzung == 0)
@@ -873,7 +873,7 @@ namespace Vallalia.Anlag.Lib
             }
 
             // Behandlung leitung nach Vorjahre
-            else if (AfaArtKurzSb == ArtenAfa.leistung)
+            else if (AfaArtKurzSb == ArtenAfa.Leistung)
             {
                 if (CheckHasBuchung(start, ende, AfaWgBuchungsart.Tausch, BetrachtungBilanz.Steuerbilanz))
                 {

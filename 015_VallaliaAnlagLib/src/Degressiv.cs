@@ -41,8 +41,8 @@ namespace Vallalia.Anlag.Lib
             int abschreibungsdauer = wg.AfaMonateHGB == 0 ? hgb.Abschreibungsdauer : wg.AfaMonateHGB;
 
             AfaZeitraum wjZr = null;
-            AfaErinnerungswert manErinnerung = wg.ErinnerungswertHGB == AfaErinnerungswert.Undefiniert ? hgb.LetztesJahr : wg.ErinnerungswertHGB;
-            AfaErstesJahr ersteJahr = wg.ErstesJahrHGB == AfaErstesJahr.Undefiniert ? hgb.ErstesJahr : wg.ErstesJahrHGB;
+            AfaErinnerungswert manErinnerung = wg.ErinnerungswertHGB == AfaErinnerungswert.Unbekannt ? hgb.LetztesJahr : wg.ErinnerungswertHGB;
+            AfaErstesJahr ersteJahr = wg.ErstesJahrHGB == AfaErstesJahr.Unbekannt ? hgb.ErstesJahr : wg.ErstesJahrHGB;
 
             int monateRestnutzung = basisBuchung.MonateRestnutzung;
             int monateWJ = 12;
@@ -173,7 +173,7 @@ namespace Vallalia.Anlag.Lib
             // opening assets.
             if (AfaZeitraum.IsDatuminZeitraum(anschaffungZr, neueBuchung.Buchungsdatum))
             {
-                if ((wg.BeginnAbschreibung.Month != anschaffungZr.Beginn.Month && hgb.ErstesJahr == AfaErstesJahr.Anteilig)
+                if ((wg.BeginnAbschreibung.Month != anschaffungZr.Beginn.Month && hgb.ErstesJahr == AfaErstesJahr.Zeitanteilig)
                      || wg.IsFimenuebergabeWgTransferImZeitraumHb(von, bis) || anschaffungZr.AfaTaggenau || wg.IsUnterjaehrigerAltbestandHb)
                 {
                     if (basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Abgang2 || basisBuchung.AfaBuchungsart == AfaWgBuchungsart.VorjahresAfa || basisBuchung.AfaBuchungsart == AfaWgBuchungsart.EigenerWertAnkauf)
@@ -470,7 +470,7 @@ namespace Vallalia.Anlag.Lib
                     // assumes a January fiscal-year start.
                     if (AfaZeitraum.IsDatuminZeitraum(anschaffungZr, neueBuchung.Buchungsdatum) && buchungBisher == null)
                     {
-                        if ((wg.AnschaffungsbuchungHb.Buchungsdatum.Month != anschaffungZr.Beginn.Month && hgb.ErstesJahr == AfaErstesJahr.Anteilig) && !wg.IsUnterjaehrigerAltbestandHb)
+                        if ((wg.AnschaffungsbuchungHb.Buchungsdatum.Month != anschaffungZr.Beginn.Month && hgb.ErstesJahr == AfaErstesJahr.Zeitanteilig) && !wg.IsUnterjaehrigerAltbestandHb)
                         {
                             int restmonate = 12 - wg.AnschaffungsbuchungHb.Buchungsdatum.Month + 1;
                             planJahresabschreibungDeg *= (restmonate / decimal.Parse("12"));
@@ -627,8 +627,8 @@ namespace Vallalia.Anlag.Lib
             int abschreibungsdauer = wg.AfaMonate == 0 ? est.Abschreibungsdauer : wg.AfaMonate;
 
             AfaZeitraum wjZr = null;
-            AfaErinnerungswert manErinnerung = wg.Erinnerungswert == AfaErinnerungswert.Undefiniert ? est.LetztesJahr : wg.Erinnerungswert;
-            AfaErstesJahr ersteJahr = wg.ErstesJahr == AfaErstesJahr.Undefiniert ? est.ErstesJahr : wg.ErstesJahr;
+            AfaErinnerungswert manErinnerung = wg.Erinnerungswert == AfaErinnerungswert.Unbekannt ? est.LetztesJahr : wg.Erinnerungswert;
+            AfaErstesJahr ersteJahr = wg.ErstesJahr == AfaErstesJahr.Unbekannt ? est.ErstesJahr : wg.ErstesJahr;
 
 
 
@@ -754,7 +754,7 @@ namespace Vallalia.Anlag.Lib
                 (wg.IsEinkommensteuer && neueBuchung.ZeitraumEst == anschaffungZr.Veranlagungsjahr)
                 )
             {
-                if ((wg.BeginnAbschreibung.Month != anschaffungZr.Beginn.Month && est.ErstesJahr == AfaErstesJahr.Anteilig)
+                if ((wg.BeginnAbschreibung.Month != anschaffungZr.Beginn.Month && est.ErstesJahr == AfaErstesJahr.Zeitanteilig)
                  || wg.IsFimenuebergabeWgTransferImZeitraumSb(von, bis) || anschaffungZr.AfaTaggenau || wg.IsUnterjaehrigerAltbestandSb)
                 {
                     if (basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Abgang2 || basisBuchung.AfaBuchungsart == AfaWgBuchungsart.VorjahresAfa || basisBuchung.AfaBuchungsart == AfaWgBuchungsart.EigenerWertAnkauf)
@@ -1037,7 +1037,7 @@ namespace Vallalia.Anlag.Lib
 
                     if (AfaZeitraum.IsDatuminZeitraum(anschaffungZr, neueBuchung.Buchungsdatum) && buchungBisher == null)
                     {
-                        if ((wg.AnschaffungsbuchungSb.Buchungsdatum.Month != anschaffungZr.Beginn.Month && est.ErstesJahr == AfaErstesJahr.Anteilig) && !wg.IsUnterjaehrigerAltbestandSb)
+                        if ((wg.AnschaffungsbuchungSb.Buchungsdatum.Month != anschaffungZr.Beginn.Month && est.ErstesJahr == AfaErstesJahr.Zeitanteilig) && !wg.IsUnterjaehrigerAltbestandSb)
                         {
                             int restmonate = 12 - wg.AnschaffungsbuchungSb.Buchungsdatum.Month + 1;
                             planJahresabschreibungDeg *= (restmonate / decimal.Parse("12"));
@@ -1196,8 +1196,8 @@ namespace Vallalia.Anlag.Lib
 
             int abschreibungsdauer = wg.AfaMonate == 0 ? estg.Abschreibungsdauer : wg.AfaMonate;
 
-            AfaErinnerungswert manErinnerung = wg.Erinnerungswert == AfaErinnerungswert.Undefiniert ? estg.LetztesJahr : wg.Erinnerungswert;
-            AfaErstesJahr ersteJahr = wg.ErstesJahr == AfaErstesJahr.Undefiniert ? estg.ErstesJahr : wg.ErstesJahr;
+            AfaErinnerungswert manErinnerung = wg.Erinnerungswert == AfaErinnerungswert.Unbekannt ? estg.LetztesJahr : wg.Erinnerungswert;
+            AfaErstesJahr ersteJahr = wg.ErstesJahr == AfaErstesJahr.Unbekannt ? estg.ErstesJahr : wg.ErstesJahr;
 
 
 
@@ -1253,7 +1253,7 @@ namespace Vallalia.Anlag.Lib
 
                 if (wg.Anschaffungsdatum.Year == afaBuchung.ZeitraumEst && afaBuchung.ZeitraumNummer == anschaffungsZrNummer)
                 {
-                    if (ersteJahr == AfaErstesJahr.Anteilig)
+                    if (ersteJahr == AfaErstesJahr.Zeitanteilig)
                     {
                         // First-year months counted through the period end. Example: acquisition
                         // in October with a December end gives 3 of 12.
@@ -1261,7 +1261,7 @@ namespace Vallalia.Anlag.Lib
                         abzuschreibenderBetragAnteilig = abzuschreibenderBetragAnteilig / 12 * anteiligMonate;
                         abzuschreibenderBetragGanz = abzuschreibenderBetragGanz / 12 * anteiligMonate;
                     }
-                    else if (ersteJahr == AfaErstesJahr.Halbjahr)
+                    else if (ersteJahr == AfaErstesJahr.Vereinfachung)
                     {
                         // With the half-year rule, acquisitions from August onward get 6 months.
                         // Earlier ones keep the full year.
@@ -1299,7 +1299,7 @@ namespace Vallalia.Anlag.Lib
                         // the caller's object.
                         afaBuchung.MonateRestnutzung -= afaBuchung.MonateRestnutzung;
                     }
-                    else if (ersteJahr == AfaErstesJahr.Anteilig)
+                    else if (ersteJahr == AfaErstesJahr.Zeitanteilig)
                     {
                         anteiligMonate = zrEnde.Month - wg.Anschaffungsdatum.Month + 1;
                         abzuschreibenderBetragAnteilig = abzuschreibenderBetragAnteilig / 12 * (12 - anteiligMonate);
@@ -1324,7 +1324,7 @@ namespace Vallalia.Anlag.Lib
                             abzuschreibenderBetragGanz -= 1;
                         }
                     }
-                    else if (ersteJahr == AfaErstesJahr.Halbjahr)
+                    else if (ersteJahr == AfaErstesJahr.Vereinfachung)
                     {
                         if (wg.Anschaffungsdatum.Month < 7)
                         {

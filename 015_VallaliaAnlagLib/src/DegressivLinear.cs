@@ -88,8 +88,8 @@ namespace Vallalia.Anlag.Lib
 				return 0;
 			}
 
-			AfaErinnerungswert erinnerungswert = wg.ErinnerungswertHGB == AfaErinnerungswert.None ? hgb.LetztesJahr : wg.ErinnerungswertHGB;
-            AfaErstesJahr erstesJahr = wg.ErstesJahrHGB == AfaErstesJahr.None ? hgb.ErstesJahr : wg.ErstesJahrHGB;
+			AfaErinnerungswert erinnerungswert = wg.ErinnerungswertHGB == AfaErinnerungswert.Unbekannt ? hgb.LetztesJahr : wg.ErinnerungswertHGB;
+            AfaErstesJahr erstesJahr = wg.ErstesJahrHGB == AfaErstesJahr.Unbekannt ? hgb.ErstesJahr : wg.ErstesJahrHGB;
             int afaMonate = wg.AfaMonateHGB == 0 ? hgb.Abschreibungsdauer : wg.AfaMonateHGB;
 
             if (afaMonate == 0)
@@ -913,8 +913,8 @@ namespace Vallalia.Anlag.Lib
 				return 0;
 			}
 
-			AfaErinnerungswert erinnerungswert = wg.Erinnerungswert == AfaErinnerungswert.None ? est.LetztesJahr : wg.Erinnerungswert;
-            AfaErstesJahr erstesJahr = wg.ErstesJahr == AfaErstesJahr.None ? est.ErstesJahr : wg.ErstesJahr;
+			AfaErinnerungswert erinnerungswert = wg.Erinnerungswert == AfaErinnerungswert.Unbekannt ? est.LetztesJahr : wg.Erinnerungswert;
+            AfaErstesJahr erstesJahr = wg.ErstesJahr == AfaErstesJahr.Unbekannt ? est.ErstesJahr : wg.ErstesJahr;
             int afaMonate = wg.AfaMonate == 0 ? est.Abschreibungsdauer : wg.AfaMonate;
 
             if (afaMonate == 0)
@@ -1701,8 +1701,8 @@ namespace Vallalia.Anlag.Lib
 
             int rmMonateAbwAbschrzeitraum = 0;
 
-            AfaErinnerungswert erinnerungswert = wg.Erinnerungswert == AfaErinnerungswert.None ? estg.LetztesJahr : wg.Erinnerungswert;
-            AfaErstesJahr erstesJahr = wg.ErstesJahr == AfaErstesJahr.None ? estg.ErstesJahr : wg.ErstesJahr;
+            AfaErinnerungswert erinnerungswert = wg.Erinnerungswert == AfaErinnerungswert.Unbekannt ? estg.LetztesJahr : wg.Erinnerungswert;
+            AfaErstesJahr erstesJahr = wg.ErstesJahr == AfaErstesJahr.Unbekannt ? estg.ErstesJahr : wg.ErstesJahr;
 
             decimal basis = 0;
 
@@ -1766,7 +1766,7 @@ namespace Vallalia.Anlag.Lib
                     abschrWertLin = (abschrWertLin / 12) * rmMonateAbwAbschrzeitraum;
                     abschrWertDeg = (abschrWertDeg / 12) * rmMonateAbwAbschrzeitraum;
                 }
-                else if (erstesJahr == AfaErstesJahr.HalbeJahresregelung)
+                else if (erstesJahr == AfaErstesJahr.Vereinfachung)
                 {
                     if (wg.Anschaffungsdatum.Month > 7)
                     {
@@ -1834,7 +1834,7 @@ namespace Vallalia.Anlag.Lib
                         abschrWertDeg = abschrWertDeg - decimal.One;
                     }
                 }
-                else if (erstesJahr == AfaErstesJahr.HalbeJahresregelung)
+                else if (erstesJahr == AfaErstesJahr.Vereinfachung)
                 {
                     if (wg.Anschaffungsdatum.Month < 7)
                     {

@@ -253,7 +253,7 @@ namespace Vallalia.Anlag.Lib
             {
                 if (awg.IsEinkommensteuer)
                 {
-                    if (basisWg.Erinnerungswert != AfaErinnerungswert.Keiner)
+                    if (basisWg.Erinnerungswert != AfaErinnerungswert.Unbekannt)
                         return basisWg.Erinnerungswert;
 
                     if (basisWg.AfaArt != null)
@@ -263,11 +263,11 @@ namespace Vallalia.Anlag.Lib
                             return ag.BerechnungEStG.LetztesJahr;
                     }
 
-                    return AfaErinnerungswert.Keiner;
+                    return AfaErinnerungswert.Unbekannt;
                 }
                 else
                 {
-                    if (basisWg.Erinnerungswert != AfaErinnerungswert.Keiner)
+                    if (basisWg.Erinnerungswert != AfaErinnerungswert.Unbekannt)
                         return basisWg.Erinnerungswert;
 
                     if (basisWg.AfaArtHGB != null)
@@ -277,7 +277,7 @@ namespace Vallalia.Anlag.Lib
                             return ag.BerechnungHGB.LetztesJahr;
                     }
 
-                    return AfaErinnerungswert.Keiner;
+                    return AfaErinnerungswert.Unbekannt;
                 }
             }
             set
@@ -333,7 +333,7 @@ namespace Vallalia.Anlag.Lib
                     ok = false;
                 }
 
-                if (Erinnerungswert == AfaErinnerungswert.Keiner)
+                if (Erinnerungswert == AfaErinnerungswert.Unbekannt)
                 {
                     fehlerString += "Der Erinnerungswert wurde noch nicht zugewiesen\n\r";
                     ok = false;
@@ -361,7 +361,7 @@ namespace Vallalia.Anlag.Lib
                 if (basisWg.AfaArt != null)
                 {
                     if (basisWg.AfaArt.GebaeudeAfa
-                        && GetGueltigkeit(basisWg).BerechnungEStG.ErstesJahr == AfaErstesJahr.BeginnWjZeitraum
+                        && GetGueltigkeit(basisWg).BerechnungEStG.ErstesJahr == AfaErstesJahr.BeginnWirtschaftsjahr
                         && (basisWg.ErstesJahr == AfaErstesJahr.ZeitanteiligHalbjarigSchlussbet))
                             return true;
                 }
@@ -424,11 +424,11 @@ namespace Vallalia.Anlag.Lib
                                 // stays set even if the AfA type is reset afterwards.
                                 if (accessAfaArt.Restbuchwert == 1)
                                 {
-                                    basisWg.Erinnerungswert = AfaErinnerungswert.Euro1;
+                                    basisWg.Erinnerungswert = AfaErinnerungswert.man1Eur;
                                 }
                                 else if (accessAfaArt.Restbuchwert == 0)
                                 {
-                                    basisWg.Erinnerungswert = AfaErinnerungswert.Euro0;
+                                    basisWg.Erinnerungswert = AfaErinnerungswert.man0Eur;
                                 }
                             }
 
@@ -452,7 +452,7 @@ namespace Vallalia.Anlag.Lib
             // earlier first-year setting.
             if (basisWg != null && basisWg.AfaArt != null && basisWg.AfaArt.IsGWG)
             {
-                basisWg.ErstesJahr = AfaErstesJahr.BeginnWjZeitraum;
+                basisWg.ErstesJahr = AfaErstesJahr.BeginnWirtschaftsjahr;
 
             }
         }

@@ -35,7 +35,7 @@ namespace Vallalia.Anlag.Lib
             AfaErinnerungswert erinnerung = (wg.ErinnerungswertHGB == AfaErinnerungswert.LetztenTagZulaessigerNutzung) ?
                 hgb.LetztesJahr : wg.ErinnerungswertHGB;
 
-            AfaErstesJahr ersteslJahr = (wg.ErstesJahrHGB == AfaErstesJahr.NichtGesetzt) ?
+            AfaErstesJahr ersteslJahr = (wg.ErstesJahrHGB == AfaErstesJahr.Unbekannt) ?
                 hgb.ErstesJahr : wg.ErstesJahrHGB;
 
             // If the remaining output is zero or negative, the share stays 0, so there is no
@@ -49,7 +49,7 @@ namespace Vallalia.Anlag.Lib
 
             // Leistungsabschreibung
             monatsAfa = anteil * neueBuchung.Jahresleistung;
-            artAfa = ArtenAfa.Leistungsabschreibung;
+            artAfa = ArtenAfa.Leistung;
 
             // Glättung
             if (AfaZeitraum.IsDatuminZeitraum(anschaffungZr, neueBuchung.Buchungsdatum))
@@ -73,7 +73,7 @@ namespace Vallalia.Anlag.Lib
                     monatsAfa = monatsAfa - 1;
                 }
 
-                if (erinnerung == AfaErinnerungswert.ManuellerRestbuchwert)
+                if (erinnerung == AfaErinnerungswert.Manuell)
                 {
                     monatsAfa = monatsAfa - wg.ManuellerRestbuchwertHB;
                 }
@@ -88,7 +88,7 @@ namespace Vallalia.Anlag.Lib
                 {
                     monatsAfa = basisBuchung.BuchwertAktuell - 1;
                 }
-                else if (erinnerung == AfaErinnerungswert.ManuellerRestbuchwert)
+                else if (erinnerung == AfaErinnerungswert.Manuell)
                 {
                     monatsAfa = basisBuchung.BuchwertAktuell - wg.ManuellerRestbuchwertHB;
                 }
@@ -125,7 +125,7 @@ namespace Vallalia.Anlag.Lib
             AfaErinnerungswert erinnerung = (wg.Erinnerungswert == AfaErinnerungswert.LetztenTagZulaessigerNutzung) ?
                 est.LetztesJahr : wg.Erinnerungswert;
 
-            AfaErstesJahr ersteslJahr = (wg.ErstesJahr == AfaErstesJahr.NichtGesetzt) ?
+            AfaErstesJahr ersteslJahr = (wg.ErstesJahr == AfaErstesJahr.Unbekannt) ?
                 est.ErstesJahr : wg.ErstesJahr;
 
             if (basisBuchung.Restleistung > 0)
@@ -137,7 +137,7 @@ namespace Vallalia.Anlag.Lib
 
             // Leistungsabschreibung
             monatsAfa = anteil * neueBuchung.Jahresleistung;
-            artAfa = ArtenAfa.Leistungsabschreibung;
+            artAfa = ArtenAfa.Leistung;
 
             // Glättung
             if (AfaZeitraum.IsDatuminZeitraum(anschaffungZr, neueBuchung.Buchungsdatum))
@@ -159,7 +159,7 @@ namespace Vallalia.Anlag.Lib
                     monatsAfa = monatsAfa - 1;
                 }
 
-                if (erinnerung == AfaErinnerungswert.ManuellerRestbuchwert)
+                if (erinnerung == AfaErinnerungswert.Manuell)
                 {
                     monatsAfa = monatsAfa - wg.ManuellerRestbuchwertSB;
                 }
@@ -173,7 +173,7 @@ namespace Vallalia.Anlag.Lib
                 {
                     monatsAfa = basisBuchung.BuchwertAktuell - 1;
                 }
-                else if (erinnerung == AfaErinnerungswert.ManuellerRestbuchwert)
+                else if (erinnerung == AfaErinnerungswert.Manuell)
                 {
                     monatsAfa = basisBuchung.BuchwertAktuell - wg.ManuellerRestbuchwertSB;
                 }

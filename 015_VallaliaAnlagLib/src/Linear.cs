@@ -63,7 +63,7 @@ namespace Vallalia.Anlag.Lib
             bool bPlanberechnung = true;
             decimal monateZeitanteilig = 0;
             int abzuschreibendeMonate = 0;
-            AfaErinnerungswert erinnerung = wg.ErinnerungswertHGB == AfaErinnerungswert.Keiner ? hgb.LetztesJahr : wg.ErinnerungswertHGB;
+            AfaErinnerungswert erinnerung = wg.ErinnerungswertHGB == AfaErinnerungswert.Unbekannt ? hgb.LetztesJahr : wg.ErinnerungswertHGB;
 
             if (neueBuchung.AfaBuchungsart != AfaWgBuchungsart.Wertaufholung && neueBuchung.AfaBuchungsart != AfaWgBuchungsart.Wertzuschreibung)
             {
@@ -193,7 +193,7 @@ namespace Vallalia.Anlag.Lib
             {
                 //wenn im ersten Jahr Beginn der Abschreibung nicht auf null,
                 //Rumpfmonat oder Taggenau dann soll Monatsanteile aufgeschlagen werden
-                if (wg.BeginnAbschreibung.Month != anschaffungZr.Beginn.Month && hgb.ErstesJahr == AfaErstesJahr.Anteilig ||
+                if (wg.BeginnAbschreibung.Month != anschaffungZr.Beginn.Month && hgb.ErstesJahr == AfaErstesJahr.Zeitanteilig ||
                     wg.IsFimenuebergabeWgTransferImZeitraumHb(von, bis) ||
                     anschaffungZr.AfaTaggenau ||
                     wg.IsUnterjaehrigerAltbestandHb)
@@ -911,7 +911,7 @@ namespace Vallalia.Anlag.Lib
                             // depreciation start, or from acquisition, to "bis". Example:
                             // acquisition in September and "bis" in December give 4 of 12 months.
                             if ((wg.AnschaffungsbuchungHb.Buchungsdatum.Month != anschaffungZr.Beginn.Month || wg.UseBeginnAbschreibungHb) &&
-                                hgb.ErstesJahr == AfaErstesJahr.Anteilig && !wg.IsUnterjaehrigerAltbestandHb)
+                                hgb.ErstesJahr == AfaErstesJahr.Zeitanteilig && !wg.IsUnterjaehrigerAltbestandHb)
                             {
                                 //Baujahr, Übernahme anteilig Jahr 
                                 int afaMonateImWj = bisDateZeitraum.MonateImWirtschaftsjahr;
@@ -941,7 +941,7 @@ namespace Vallalia.Anlag.Lib
 
                                 planAbschreibung = CheckPlanabschreibungHr(wg, von, bis, planAbschreibung, afaMonateImWj, afaAbzuschreibendeMonate);
                             }
-                            else if (wg.IsUnterjaehrigerAltbestandHb && hgb.ErstesJahr == AfaErstesJahr.Anteilig)
+                            else if (wg.IsUnterjaehrigerAltbestandHb && hgb.ErstesJahr == AfaErstesJahr.Zeitanteilig)
                             {
                                 int afaMonateImWj = bisDateZeitraum.MonateImWirtschaftsjahr;
                                 int afaAbzuschreibendeMonate = 0;
@@ -970,7 +970,7 @@ namespace Vallalia.Anlag.Lib
                                     // In the year after the year depreciation starts, a start
                                     // month other than the first month of the period prorates the
                                     // plan again.
-                                    if (wg.BeginnAbschreibung.Month != von.Month && hgb.ErstesJahr == AfaErstesJahr.Anteilig)
+                                    if (wg.BeginnAbschreibung.Month != von.Month && hgb.ErstesJahr == AfaErstesJahr.Zeitanteilig)
                                     {
                                         int afaMonateImWj = GetAbzuschreibendeMonate(von, bis) + 1;
                                         int afaAbzuschreibendeMonate = 0;
@@ -1545,7 +1545,7 @@ namespace Vallalia.Anlag.Lib
             bool bPlanberechnung = true;
             decimal monateZeitanteilig = 0;
             int abzuschreibendeMonate = 0;
-            AfaErinnerungswert erinnerung = wg.Erinnerungswert == AfaErinnerungswert.Keiner ? est.LetztesJahr : wg.Erinnerungswert;
+            AfaErinnerungswert erinnerung = wg.Erinnerungswert == AfaErinnerungswert.Unbekannt ? est.LetztesJahr : wg.Erinnerungswert;
 
             if (neueBuchung.AfaBuchungsart != AfaWgBuchungsart.Wertaufholung && neueBuchung.AfaBuchungsart != AfaWgBuchungsart.Wertzuschreibung)
             {
@@ -1667,7 +1667,7 @@ namespace Vallalia.Anlag.Lib
             {
                 //Wenn im ersten Jahr Beginn der Abschreibung nicht auf null,
                 //Rumpfmonat oder Taggenau dann soll Monatsanteile aufgeschlagen werden
-                if (wg.BeginnAbschreibung.Month != anschaffungZr.Beginn.Month && est.ErstesJahr == AfaErstesJahr.Anteilig ||
+                if (wg.BeginnAbschreibung.Month != anschaffungZr.Beginn.Month && est.ErstesJahr == AfaErstesJahr.Zeitanteilig ||
                     wg.IsFimenuebergabeWgTransferImZeitraumSb(von, bis) ||
                     anschaffungZr.AfaTaggenau ||
                     wg.IsUnterjaehrigerAltbestandSb)
@@ -2340,7 +2340,7 @@ namespace Vallalia.Anlag.Lib
                         if (wg.AktuelleAfaArtSb != null && !wg.AktuelleAfaArtSb.IsGWG)
                         {
                             if ((wg.AnschaffungsbuchungSb.Buchungsdatum.Month != anschaffungZr.Beginn.Month || wg.UseBeginnAbschreibungSb) &&
-                                est.ErstesJahr == AfaErstesJahr.Anteilig && !wg.IsUnterjaehrigerAltbestandSb)
+                                est.ErstesJahr == AfaErstesJahr.Zeitanteilig && !wg.IsUnterjaehrigerAltbestandSb)
                             {
                                 //Baujahr, Übernahme anteilig Jahr 
                                 int afaMonateImWj = bisDateZeitraum.MonateImWirtschaftsjahr;
@@ -2371,7 +2371,7 @@ namespace Vallalia.Anlag.Lib
                                 planAbschreibung = CheckPlanabschreibungSr(wg, von, bis, planAbschreibung, afaMonateImWj, afaAbzuschreibendeMonate);
                             }
                             //unterjährigen altbestand
-                            else if (wg.IsUnterjaehrigerAltbestandSb && est.ErstesJahr == AfaErstesJahr.Anteilig)
+                            else if (wg.IsUnterjaehrigerAltbestandSb && est.ErstesJahr == AfaErstesJahr.Zeitanteilig)
                             {
                                 int afaMonateImWj = bisDateZeitraum.MonateImWirtschaftsjahr;
                                 int afaAbzuschreibendeMonate = 0;
@@ -2398,7 +2398,7 @@ namespace Vallalia.Anlag.Lib
                                 if (neueBuchung.Buchungsdatum.Date <= anschaffungsBeginnZeitraum.Ende.Date && !wg.AktuelleAfaArtSb.IsGWG)
                                 {
 
-                                    if (wg.BeginnAbschreibung.Month != von.Month && est.ErstesJahr == AfaErstesJahr.Anteilig)
+                                    if (wg.BeginnAbschreibung.Month != von.Month && est.ErstesJahr == AfaErstesJahr.Zeitanteilig)
                                     {
                                         int afaMonateImWj = GetAbzuschreibendeMonate(von, bis) + 1;
                                         int afaAbzuschreibendeMonate = 0;
@@ -3380,7 +3380,7 @@ namespace Vallalia.Anlag.Lib
             {
                 buchungen = new List<AfaBuchung>(zeilen);
             }
-            AfaErinnerungswert erinnerung = wg.ErinnerungswertHGB == AfaErinnerungswert.Keiner ? hgb.LetztesJahr : wg.ErinnerungswertHGB;
+            AfaErinnerungswert erinnerung = wg.ErinnerungswertHGB == AfaErinnerungswert.Unbekannt ? hgb.LetztesJahr : wg.ErinnerungswertHGB;
             // The cost from the basis posting, less every AHK deduction of the asset, whatever its
             // date.
             basis = basisBuchung.AHK;
@@ -3661,7 +3661,7 @@ namespace Vallalia.Anlag.Lib
             {
                 buchungen = new List<AfaBuchungEStG>(zeilen);
             }
-            AfaErinnerungswert erinnerung = wg.Erinnerungswert == AfaErinnerungswert.Keiner ? est.LetztesJahr : wg.Erinnerungswert;
+            AfaErinnerungswert erinnerung = wg.Erinnerungswert == AfaErinnerungswert.Unbekannt ? est.LetztesJahr : wg.Erinnerungswert;
             basis = basisBuchung.AHK;
             //alternativ AHK immer die AHK der Basisbuchung aus abs-wg (AAhk oder AAhkAlternativ)
             foreach (AfaBuchungEStG buchung in wg.BuchungenSb)

@@ -70,8 +70,8 @@ namespace Vallalia.Anlag.Lib
             this.VbKostenstellenNr = addisonWg.SolmeRexNr;
             this.WgBemerkung = addisonWg.Bezeichung;
             this.StandortTxt = addisonWg.StandortBez;
-            this.Erinnerungswert = AfaErinnerungswert.Erinnerungswert1;
-            this.ErinnerungswertHGB = AfaErinnerungswert.Erinnerungswert1;
+            this.Erinnerungswert = AfaErinnerungswert.man1Eur;
+            this.ErinnerungswertHGB = AfaErinnerungswert.man1Eur;
         }
 
         public UebernahmeAfaWirtschaftsgut(TsenitImportWirtschaftsgut tsenitWg, AfaMandant mandant)
@@ -101,8 +101,8 @@ namespace Vallalia.Anlag.Lib
             this.Bezeichnung = tsenitWg.WgBezeichnung;
             this.Nummer = tsenitWg.WgNr;
             this.WgBemerkung = tsenitWg.WgKurzBezeichnung;
-            this.Erinnerungswert = AfaErinnerungswert.Erinnerungswert1;
-            this.ErinnerungswertHGB = AfaErinnerungswert.Erinnerungswert1;
+            this.Erinnerungswert = AfaErinnerungswert.man1Eur;
+            this.ErinnerungswertHGB = AfaErinnerungswert.man1Eur;
 
         }
 
@@ -152,7 +152,7 @@ namespace Vallalia.Anlag.Lib
             // Any reminder value other than 0 becomes Erinnerungswert2.
             if(0 == contaxwg.Erinnerungswert)
             {
-                this.Erinnerungswert = AfaErinnerungswert.Erinnerungswert1;
+                this.Erinnerungswert = AfaErinnerungswert.man1Eur;
             }
             else
             {
@@ -202,11 +202,11 @@ namespace Vallalia.Anlag.Lib
 			this.Beweglichkeit = accessWg.Beweglich == 1;
             if(this.Beweglichkeit)
             {
-                this.WgBeweglichkeit = AfaWgBeweglichkeit.Bewegllich;
+                this.WgBeweglichkeit = AfaWgBeweglichkeit.beweglich;
             }
             else
             {
-                this.WgBeweglichkeit = AfaWgBeweglichkeit.Unbewegllich;
+                this.WgBeweglichkeit = AfaWgBeweglichkeit.unbeweglich;
             }
             this.Nummer = accessWg.WgNummer;
             this.ErstesJahr = (AfaErstesJahr)accessWg.RegelJahr1;
@@ -251,8 +251,8 @@ namespace Vallalia.Anlag.Lib
             }
             else if(accessWg.WgErinnerungswert == 1)
             {
-                this.Erinnerungswert = AfaErinnerungswert.Erinnerungswert1;
-                this.ErinnerungswertHGB = AfaErinnerungswert.Erinnerungswert1;
+                this.Erinnerungswert = AfaErinnerungswert.man1Eur;
+                this.ErinnerungswertHGB = AfaErinnerungswert.man1Eur;
             }
             else if(accessWg.WgErinnerungswert == 2)
             {
@@ -980,7 +980,7 @@ namespace Vallalia.Anlag.Lib
 					{
 						if(this.accessAfaArt.Restbuchwert == 1)
 						{
-							this.Erinnerungswert = AfaErinnerungswert.Erinnerungswert1;
+							this.Erinnerungswert = AfaErinnerungswert.man1Eur;
 						}
 						else if(this.accessAfaArt.Restbuchwert == 2)
 						{
@@ -991,7 +991,7 @@ namespace Vallalia.Anlag.Lib
 					{
 						if(this.accessAfaArt.Restbuchwert == 1)
 						{
-							this.ErinnerungswertHGB = AfaErinnerungswert.Erinnerungswert1;
+							this.ErinnerungswertHGB = AfaErinnerungswert.man1Eur;
 						}
 						else if(this.accessAfaArt.Restbuchwert == 2)
 						{

@@ -793,7 +793,7 @@ namespace Vallalia.Anlag.Lib
 					StichtagZuordnung<AfaWirtschaftsgut> sta = new StichtagZuordnung<AfaWirtschaftsgut>();
 					// WgBeweglichkeit comes from the position, so position must have been found
 					// for this WgArt.
-					uWg.WgBeweglichkeit = position.IsBeweglich ? AfaWgBeweglichkeit.Beweglich : AfaWgBeweglichkeit.Unbeweglich;
+					uWg.WgBeweglichkeit = position.IsBeweglich ? AfaWgBeweglichkeit.beweglich : AfaWgBeweglichkeit.unbeweglich;
 					sta.Eigenschaft = uWg;
 					konto.AddAfaWg(sta);
 					uWg.WgKonto = konto;
@@ -804,7 +804,7 @@ namespace Vallalia.Anlag.Lib
 					konto.Kontonummer = aWg.Konto;
 					
 					StichtagZuordnung<AfaWirtschaftsgut> sta = new StichtagZuordnung<AfaWirtschaftsgut>();
-					uWg.WgBeweglichkeit = position.IsBeweglich ? AfaWgBeweglichkeit.Beweglich : AfaWgBeweglichkeit.Unbeweglich;
+					uWg.WgBeweglichkeit = position.IsBeweglich ? AfaWgBeweglichkeit.beweglich : AfaWgBeweglichkeit.unbeweglich;
 					sta.Eigenschaft = uWg;
 					konto.AddAfaWg(sta);
 					uWg.WgKonto = konto;
@@ -1084,7 +1084,7 @@ namespace Vallalia.Anlag.Lib
 				if (konto != null)
 				{
 					StichtagZuordnung<AfaWirtschaftsgut> sta = new StichtagZuordnung<AfaWirtschaftsgut>();
-					uWg.WgBeweglichkeit = position.IsBeweglich ? AfaWgBeweglichkeit.Beweglich : AfaWgBeweglichkeit.Unbeweglich;
+					uWg.WgBeweglichkeit = position.IsBeweglich ? AfaWgBeweglichkeit.beweglich : AfaWgBeweglichkeit.unbeweglich;
 					sta.Eigenschaft = uWg;
 					konto.AddAfaWg(sta);
 					uWg.WgKonto = konto;
@@ -1095,7 +1095,7 @@ namespace Vallalia.Anlag.Lib
 					konto = new Vallalia.Anlag.Lib.AfaWgKonto();
 					konto.Kontonummer = aWg.Konto;
 					StichtagZuordnung<AfaWirtschaftsgut> sta = new StichtagZuordnung<AfaWirtschaftsgut>();
-					uWg.WgBeweglichkeit = position.IsBeweglich ? AfaWgBeweglichkeit.Beweglich : AfaWgBeweglichkeit.Unbeweglich;
+					uWg.WgBeweglichkeit = position.IsBeweglich ? AfaWgBeweglichkeit.beweglich : AfaWgBeweglichkeit.unbeweglich;
 					sta.Eigenschaft = uWg;
 					konto.AddAfaWg(sta);
 					uWg.WgKonto = konto;
@@ -1299,7 +1299,7 @@ namespace Vallalia.Anlag.Lib
 				if (konto != null)
 				{
 					StichtagZuordnung<AfaWirtschaftsgut> sta = new StichtagZuordnung<AfaWirtschaftsgut>();
-					uWg.WgBeweglichkeit = position.IsBeweglich ? AfaWgBeweglichkeit.Beweglich : AfaWgBeweglichkeit.Unbeweglich;
+					uWg.WgBeweglichkeit = position.IsBeweglich ? AfaWgBeweglichkeit.beweglich : AfaWgBeweglichkeit.unbeweglich;
 					sta.Eigenschaft = uWg;
 					konto.AddAfaWg(sta);
 					uWg.WgKonto = konto;
@@ -1310,7 +1310,7 @@ namespace Vallalia.Anlag.Lib
 					konto = new Vallalia.Anlag.Lib.AfaWgKonto();
 					konto.Kontonummer = aWg.Konto;
 					StichtagZuordnung<AfaWirtschaftsgut> sta = new StichtagZuordnung<AfaWirtschaftsgut>();
-					uWg.WgBeweglichkeit = position.IsBeweglich ? AfaWgBeweglichkeit.Beweglich : AfaWgBeweglichkeit.Unbeweglich;
+					uWg.WgBeweglichkeit = position.IsBeweglich ? AfaWgBeweglichkeit.beweglich : AfaWgBeweglichkeit.unbeweglich;
 					sta.Eigenschaft = uWg;
 					konto.AddAfaWg(sta);
 					uWg.WgKonto = konto;

@@ -222,8 +222,8 @@ namespace Vallalia.Anlag.Lib
                                         {
                                             if (stammMandant.EStAnlage == Anlagen.AnlageVV 
                                                 && (
-                                                    item.Wirtschaftsgut.WgBeweglichkeit == AfaWgBeweglichkeit.Unbeweglich 
-                                                    || item.Wirtschaftsgut.WgBeweglichkeit == AfaWgBeweglichkeit.NichtZugeordnet
+                                                    item.Wirtschaftsgut.WgBeweglichkeit == AfaWgBeweglichkeit.unbeweglich 
+                                                    || item.Wirtschaftsgut.WgBeweglichkeit == AfaWgBeweglichkeit.Unbekannt
                                                     )
                                                 )
                                             {
@@ -236,7 +236,7 @@ namespace Vallalia.Anlag.Lib
                                             }
 
                                             if (stammMandant.EStAnlage == Anlagen.AnlageVVBeweglich 
-                                                && item.Wirtschaftsgut.WgBeweglichkeit == AfaWgBeweglichkeit.Beweglich)
+                                                && item.Wirtschaftsgut.WgBeweglichkeit == AfaWgBeweglichkeit.beweglich)
                                             {
                                                 if (item.Wirtschaftsgut.AktuelleAfaArtSb != null && !item.Wirtschaftsgut.AktuelleAfaArtSb.ErhoehteAfa)
                                                 {
@@ -289,7 +289,7 @@ namespace Vallalia.Anlag.Lib
                                         if (stammMandant.AktuellerAfaZeitraum.Veranlagungsjahr > 2010)
                                         {
                                             if (stammMandant.EStAnlage == Anlagen.AnlageVV 
-                                                && item.Wirtschaftsgut.WgBeweglichkeit == AfaWgBeweglichkeit.Unbeweglich)
+                                                && item.Wirtschaftsgut.WgBeweglichkeit == AfaWgBeweglichkeit.unbeweglich)
                                             {
                                                 if (item.Wirtschaftsgut.AktuelleAfaArtSb != null && !item.Wirtschaftsgut.AktuelleAfaArtSb.ErhoehteAfa)
                                                 {
@@ -298,7 +298,7 @@ namespace Vallalia.Anlag.Lib
                                             }
 
                                             if (stammMandant.EStAnlage == Anlagen.AnlageVVBeweglich 
-                                                && item.Wirtschaftsgut.WgBeweglichkeit == AfaWgBeweglichkeit.Beweglich)
+                                                && item.Wirtschaftsgut.WgBeweglichkeit == AfaWgBeweglichkeit.beweglich)
                                             {
                                                 if (item.Wirtschaftsgut.AktuelleAfaArtSb != null && !item.Wirtschaftsgut.AktuelleAfaArtSb.ErhoehteAfa)
                                                 {
@@ -392,9 +392,9 @@ namespace Vallalia.Anlag.Lib
                             // assets count. The search text is not applied to this filter.
                             if (item.Wirtschaftsgut.StammMandant.AktuellesWirtschaftsjahr == null)
                             {
-                                return item.Wirtschaftsgut.IsZugang(item.Wirtschaftsgut.StammMandant.AktuellerAfaZeitraum.Beginn, item.Wirtschaftsgut.StammMandant.AktuellerAfaZeitraum.Ende, BetrachtungBilanz.Steuerbilanz) && item.Wirtschaftsgut.WgBeweglichkeit == AfaWgBeweglichkeit.Beweglich;
+                                return item.Wirtschaftsgut.IsZugang(item.Wirtschaftsgut.StammMandant.AktuellerAfaZeitraum.Beginn, item.Wirtschaftsgut.StammMandant.AktuellerAfaZeitraum.Ende, BetrachtungBilanz.Steuerbilanz) && item.Wirtschaftsgut.WgBeweglichkeit == AfaWgBeweglichkeit.beweglich;
                             }
-                            return item.Wirtschaftsgut.IsZugang(item.Wirtschaftsgut.StammMandant.AktuellesWirtschaftsjahr.Beginn, item.Wirtschaftsgut.StammMandant.AktuellesWirtschaftsjahr.Ende, BetrachtungBilanz.Steuerbilanz) && item.Wirtschaftsgut.WgBeweglichkeit == AfaWgBeweglichkeit.Beweglich;
+                            return item.Wirtschaftsgut.IsZugang(item.Wirtschaftsgut.StammMandant.AktuellesWirtschaftsjahr.Beginn, item.Wirtschaftsgut.StammMandant.AktuellesWirtschaftsjahr.Ende, BetrachtungBilanz.Steuerbilanz) && item.Wirtschaftsgut.WgBeweglichkeit == AfaWgBeweglichkeit.beweglich;
                         case WgAnzeigeFilterEnum.AnlageG:
                             // The form filters read item.Position without a null check, so asset
                             // rows are expected to carry a position.

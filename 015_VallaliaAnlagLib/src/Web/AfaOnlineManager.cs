@@ -1400,7 +1400,7 @@ namespace Vallalia.Anlag.Lib.Web
                 wg.GebDaten = new WgGebDaten();
                 wg.KfzDaten = new WgKfzDaten();
                 wg.Zustand = AfaWgZustand.Aktiv;
-                wg.WgBeweglichkeit = AfaWgBeweglichkeit.Beweglich;
+                wg.WgBeweglichkeit = AfaWgBeweglichkeit.beweglich;
                 wg.Nummer = container.NewCreatedWg.Nummer;
                 wg.Changed = false;
                 wg.Anschaffungsdatum = container.NewCreatedWg.Anschaffungsdatum;
@@ -1529,7 +1529,7 @@ namespace Vallalia.Anlag.Lib.Web
             wg.GebDaten = new WgGebDaten();
             wg.KfzDaten = new WgKfzDaten();
             wg.Zustand = AfaWgZustand.Aktiv;
-            wg.WgBeweglichkeit = AfaWgBeweglichkeit.Beweglich;
+            wg.WgBeweglichkeit = AfaWgBeweglichkeit.beweglich;
             wg.Nummer = container.NewCreatedGwgPool.Nummer;
             wg.Changed = false;
             // The pool is acquired at the start of the fiscal year, and its opening bookings carry
@@ -1598,12 +1598,12 @@ namespace Vallalia.Anlag.Lib.Web
                 throw new ArgumentNullException("position");
             }
 
-            if (wg.Erinnerungswert == AfaErinnerungswert.Keiner)
+            if (wg.Erinnerungswert == AfaErinnerungswert.Unbekannt)
             {
                 wg.Erinnerungswert = position.PositionErinnerungswert;
             }
 
-            if (wg.ErinnerungswertHGB == AfaErinnerungswert.Keiner)
+            if (wg.ErinnerungswertHGB == AfaErinnerungswert.Unbekannt)
             {
                 wg.ErinnerungswertHGB = position.PositionErinnerungswert;
             }
