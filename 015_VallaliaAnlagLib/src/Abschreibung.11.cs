@@ -122,7 +122,7 @@ namespace Vallalia.Anlag.Lib
             Buchungsarten buchungsArt = Buchungsarten.Abschreibung;
             double amount;
 
-            var conMandRead = new VallaliaDbConnection(pool.Laufwerk, VallaliaDbTypEnum.MandantenDb, true);
+            var conMandRead = new VallaliaDbConnection(pool.Laufwerk, VallaliaDbTypEnum.Mand, true);
             using (conMandRead)
             {
                 amount = 0;
@@ -304,7 +304,7 @@ namespace Vallalia.Anlag.Lib
             // PruefenArchivUebernahme. gkNr is passed by ref, so the caller sees the new account.
             // The flag compares AufwandErtrag with AbgangRestbuchwert rounded to two places, e.g.
             // 1234.567 becomes 1234.57.
-            var conMandRead = new VallaliaDbConnection(pool.Laufwerk, VallaliaDbTypEnum.MandantenDb, true);
+            var conMandRead = new VallaliaDbConnection(pool.Laufwerk, VallaliaDbTypEnum.Mand, true);
             using (conMandRead)
             {
                 amount = 0;

@@ -46,7 +46,7 @@ namespace Vallalia.Anlag.Lib
             // IAB and as AHKAbzugsbetrag of the new entry.
             decimal summeSBetrag = wg.IabXwgCollection.GetSummeMinderungssbetragImZeitraum(zr.Beginn, zr.Ende);
             buchungIAB.IAB = summeSBetrag;
-            buchungIAB.GrundAhkAbzug = AfaGrundAhkAbzug.Iab;
+            buchungIAB.GrundAhkAbzug = AfaGrundAhkAbzug.IAB;
 
             // Acquisition-period test. In fiscal-period mode the acquisition booking date must lie
             // in zr. In assessment-year mode the years must match.

@@ -371,7 +371,7 @@ internal partial class Abschreibung
         if (afaBuchung is not null)
         {
             // Any other deduction reason aborts the whole booking with an exception.
-            if (fibuBuchung.GrundAhkAbzug != AfaGrundAhkAbzug.StaatZuschuss)
+            if (fibuBuchung.GrundAhkAbzug != AfaGrundAhkAbzug.Zuschuss)
             {
                 // nur der Grund Zuschuss (R 6.5 (2) S.3 EStR) darf verbucht werde
                 throw new Exception("Im Handelsrecht darf nur der Grund Zuschuss (R 6.5 (2) S. 3 EStR) verbucht werden");

@@ -205,10 +205,10 @@ namespace Vallalia.Anlag.Lib
 				}
 				else
 				{
-					l_kk = mandant.Sachkonten.FindKontenByFunktion(Kontenfunktionen.VerlustDurchAnlagenAbgang, zr.BasisWirtschaftsjahr.Kontenplan.Nummer);
+					l_kk = mandant.Sachkonten.FindKontenByFunktion(Kontenfunktionen.AbgangBuchVerlust, zr.BasisWirtschaftsjahr.Kontenplan.Nummer);
 					if (l_kk == null || l_kk.Count == 0)
 					{
-						gRestbuchwertKonto = LoadArchivkonto(pool, mandant, zr, Kontenfunktionen.VerlustDurchAnlagenAbgang, SetProgress, CancellationPending);
+						gRestbuchwertKonto = LoadArchivkonto(pool, mandant, zr, Kontenfunktionen.AbgangBuchVerlust, SetProgress, CancellationPending);
 					}
 					else
 					{
@@ -251,10 +251,10 @@ namespace Vallalia.Anlag.Lib
 				}
 				else
 				{
-					l_kk = mandant.Sachkonten.FindKontenByFunktion(Kontenfunktionen.GewinnDurchAnlagenAbgang, zr.BasisWirtschaftsjahr.Kontenplan.Nummer);
+					l_kk = mandant.Sachkonten.FindKontenByFunktion(Kontenfunktionen.AbgangBuchGewinn, zr.BasisWirtschaftsjahr.Kontenplan.Nummer);
 					if (l_kk == null || l_kk.Count == 0)
 					{
-						gRestbuchwertKonto = LoadArchivkonto(pool, mandant, zr, Kontenfunktionen.GewinnDurchAnlagenAbgang, SetProgress, CancellationPending);
+						gRestbuchwertKonto = LoadArchivkonto(pool, mandant, zr, Kontenfunktionen.AbgangBuchGewinn, SetProgress, CancellationPending);
 					}
 					else
 					{
@@ -310,10 +310,10 @@ namespace Vallalia.Anlag.Lib
 				}
 				else
 				{
-					l_kk = mandant.Sachkonten.FindKontenByFunktion(Kontenfunktionen.VerlustDurchAnlagenAbgang, zr.BasisWirtschaftsjahr.Kontenplan.Nummer);
+					l_kk = mandant.Sachkonten.FindKontenByFunktion(Kontenfunktionen.AbgangBuchVerlust, zr.BasisWirtschaftsjahr.Kontenplan.Nummer);
 					if (l_kk == null || l_kk.Count == 0)
 					{
-						gRestbuchwertKonto = LoadArchivkonto(pool, mandant, zr, Kontenfunktionen.VerlustDurchAnlagenAbgang, SetProgress, CancellationPending);
+						gRestbuchwertKonto = LoadArchivkonto(pool, mandant, zr, Kontenfunktionen.AbgangBuchVerlust, SetProgress, CancellationPending);
 					}
 					else
 					{
@@ -355,10 +355,10 @@ namespace Vallalia.Anlag.Lib
 				}
 				else
 				{
-					l_kk = mandant.Sachkonten.FindKontenByFunktion(Kontenfunktionen.GewinnDurchAnlagenAbgang, zr.BasisWirtschaftsjahr.Kontenplan.Nummer);
+					l_kk = mandant.Sachkonten.FindKontenByFunktion(Kontenfunktionen.AbgangBuchGewinn, zr.BasisWirtschaftsjahr.Kontenplan.Nummer);
 					if (l_kk == null || l_kk.Count == 0)
 					{
-						gRestbuchwertKonto = LoadArchivkonto(pool, mandant, zr, Kontenfunktionen.GewinnDurchAnlagenAbgang, SetProgress, CancellationPending);
+						gRestbuchwertKonto = LoadArchivkonto(pool, mandant, zr, Kontenfunktionen.AbgangBuchGewinn, SetProgress, CancellationPending);
 					}
 					else
 					{

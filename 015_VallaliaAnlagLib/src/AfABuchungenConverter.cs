@@ -175,7 +175,7 @@ namespace Vallalia.Anlag.Lib
 			if (habenKonto is Sachkonto)
 			{
 				// Bei einem Gegenkonto = Anlagekonto muss ein Anlagekonto gebucht werden
-				if (((Sachkonto) habenKonto).Funktion == Kontenfunktionen.Anlage ||
+				if (((Sachkonto) habenKonto).Funktion == Kontenfunktionen.Anlagevermoegen ||
 				    ((Sachkonto) habenKonto).Funktion == Kontenfunktionen.Anlage_Koerperschaft)
 				{
 					// An asset account on the counter side takes precedence. When it is found, the
@@ -188,7 +188,7 @@ namespace Vallalia.Anlag.Lib
 			if (!returnAfaBuchung.AnlageKontoImGegenkonto)
 			{
 				if (sollKonto is Sachkonto &&
-				    ((Sachkonto) sollKonto).Funktion == Kontenfunktionen.Anlage | ((Sachkonto) sollKonto).Funktion == Kontenfunktionen.Anlage_Koerperschaft)
+				    ((Sachkonto) sollKonto).Funktion == Kontenfunktionen.Anlagevermoegen | ((Sachkonto) sollKonto).Funktion == Kontenfunktionen.Anlage_Koerperschaft)
 				{
 					returnAfaBuchung.HasAnlageKonto = true;
 				}
@@ -318,7 +318,7 @@ namespace Vallalia.Anlag.Lib
 			if (habenKonto is Sachkonto)
 			{
 				// Bei einem Gegenkonto = Anlagekonto muss ein Anlagekonto gebucht werden
-				if (((Sachkonto)habenKonto).Funktion == Kontenfunktionen.Anlage ||
+				if (((Sachkonto)habenKonto).Funktion == Kontenfunktionen.Anlagevermoegen ||
 					((Sachkonto)habenKonto).Funktion == Kontenfunktionen.Anlage_Koerperschaft)
 				{
 					returnAfaBuchung.AnlageKontoImGegenkonto = true;
@@ -328,7 +328,7 @@ namespace Vallalia.Anlag.Lib
 			if (!returnAfaBuchung.AnlageKontoImGegenkonto)
 			{
 				if (sollKonto is Sachkonto && 
-					((Sachkonto)sollKonto).Funktion == Kontenfunktionen.Anlage | ((Sachkonto)sollKonto).Funktion == Kontenfunktionen.Anlage_Koerperschaft)
+					((Sachkonto)sollKonto).Funktion == Kontenfunktionen.Anlagevermoegen | ((Sachkonto)sollKonto).Funktion == Kontenfunktionen.Anlage_Koerperschaft)
 				{
 					returnAfaBuchung.HasAnlageKonto = true;
 				}

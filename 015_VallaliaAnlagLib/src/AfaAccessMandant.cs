@@ -229,7 +229,7 @@ namespace Vallalia.Anlag.Lib
                     // Only the account kinds listed in this condition count as asset accounts.
                     // AnlageKontenNummern and every consumer of AnlagenKonten see exactly this
                     // set, so a new asset-related account kind has to be added here as well.
-                    if (konto.KontoArt.Enum == KontoArtEnum.Anlage ||
+                    if (konto.KontoArt.Enum == KontoArtEnum.Anlagevermoegen ||
                     konto.KontoArt.Enum == KontoArtEnum.Zugang ||
                     konto.KontoArt.Enum == KontoArtEnum.Anzahlung ||
                     konto.KontoArt.Enum == KontoArtEnum.AnzahlungsAbschreibung ||
@@ -252,7 +252,7 @@ namespace Vallalia.Anlag.Lib
                         }
                     }
 
-                    else if (konto.KontoArt.Enum == KontoArtEnum.JvzVortrag)
+                    else if (konto.KontoArt.Enum == KontoArtEnum.JVZ_Vortrag)
                     {
                         if (!this.jvzVortragKonten.ExistKonto(konto))
                         {

@@ -562,7 +562,7 @@ where T : AfaBuchungEStG, new()
 			parentAnschaffung.BuchwertAktuell = 0.0M;
 			parentAnschaffung.IAB = 0.0M;
 			parentAnschaffung.IABBetragRGM = 0.0M;
-			parentAnschaffung.IABGrundRGM = AfaIABGrundRGM.Keine;
+			parentAnschaffung.IABGrundRGM = AfaIABGrundRGM.Kein;
 			parentAnschaffung.Jahresleistung = 0.0M;
 			parentAnschaffung.KorrekturBilMoG = 0.0M;
 			parentAnschaffung.RestbuchwertBeginnWj = 0.0M;

@@ -265,7 +265,7 @@ namespace Vallalia.Anlag.Lib
                 {
                     buchungBilanzAfa = new BuchungBilanz
                                            {
-                                               Quelle = Buchungsquellen.ANA,
+                                               Quelle = Buchungsquellen.Anlag,
                                                Belegdatum = m.Ende,
                                                Betrag = abgangsBuch.AbgangRestbuchwert,
                                                BetragTyp = BuchungswertKennzeichen.ohneKennzeichen,
@@ -464,7 +464,7 @@ namespace Vallalia.Anlag.Lib
                 {
                     buchungBilanzAfa = new BuchungBilanz
                     {
-                        Quelle = Buchungsquellen.ANA,
+                        Quelle = Buchungsquellen.Anlag,
                         Belegdatum = m.Ende,
                         Betrag = abgangsBuch.AbgangRestbuchwert,
                         BetragTyp = BuchungswertKennzeichen.ohneKennzeichen,

@@ -98,7 +98,7 @@ namespace Vallalia.Anlag.Lib
             {
                 // falsch eingestellete Wirtschaftsjahre auffangen
                 if (betrachtung == BetrachtungBilanz.Handelsbilanz &&
-                    zr.BasisWirtschaftsjahr.Gewinnermittlung == RechtsformGewinnermittlung.Euer)
+                    zr.BasisWirtschaftsjahr.Gewinnermittlung == RechtsformGewinnermittlung.Para4Abs3)
                 {
                     // A cash-basis (EÜR) year has no commercial balance sheet, so both the view
                     // and the posting origin are switched to the tax side before any posting is

@@ -37,7 +37,7 @@ namespace Vallalia.Anlag.Lib
                     if (buchung == null)
                     {
                         buchung = new BuchungBilanz();
-                        buchung.Quelle = Buchungsquellen.Anlagenwirtschaft;
+                        buchung.Quelle = Buchungsquellen.Anlag;
                     }
 
                     buchung.Belegdatum = zr.Ende;
@@ -120,7 +120,7 @@ namespace Vallalia.Anlag.Lib
                     if (buchung == null)
                     {
                         buchung = new BuchungBilanz();
-                        buchung.Quelle = Buchungsquellen.Anlagenwirtschaft;
+                        buchung.Quelle = Buchungsquellen.Anlag;
                     }
 
                     buchung.Belegdatum = zr.Ende;
@@ -314,7 +314,7 @@ namespace Vallalia.Anlag.Lib
             abzughaben.Betrag = aUmlageBetrag;
             abzughaben.BetragTyp = BuchungswertKennzeichen.Wert;
             abzughaben.Buchungscode = Buchungscodes.IabAbzugHaben;
-            abzughaben.Quelle = Buchungsquellen.Anlagenwirtschaft;
+            abzughaben.Quelle = Buchungsquellen.Anlag;
             abzughaben.GKonto = iabKontoSoll;
             abzughaben.Konto = iabKontoHaben;
             abzughaben.Mandant = mandant;
@@ -444,7 +444,7 @@ namespace Vallalia.Anlag.Lib
                         else if (its.Key == 2)
                         {
                             stizus = "Hinzurechnung IAB §7g (2) EStG aus dem 2. vorangegangenen WJ";
-                            var iabhinzurechnungHabenkontoBez = mandant.Sachkonten.FindKontenByFunktion(Kontenfunktionen.AfaHinzurechnungIAB2Haben, zr.BasisWirtschaftsjahr.Kontenplan.Nummer);
+                            var iabhinzurechnungHabenkontoBez = mandant.Sachkonten.FindKontenByFunktion(Kontenfunktionen.HinzurechnungIABHabenJFj2, zr.BasisWirtschaftsjahr.Kontenplan.Nummer);
                             if (iabhinzurechnungHabenkontoBez != null && iabhinzurechnungHabenkontoBez.Count > 0)
                             {
                                 iabhinzurechnungshabenkonto = iabhinzurechnungHabenkontoBez[0];
@@ -455,13 +455,13 @@ namespace Vallalia.Anlag.Lib
                                 if (zuImportierenderArchivkonten == null)
                                     zuImportierenderArchivkonten = new List<Kontenfunktionen>();
 
-                                zuImportierenderArchivkonten.Add(Kontenfunktionen.AfaHinzurechnungIAB2Haben);
+                                zuImportierenderArchivkonten.Add(Kontenfunktionen.HinzurechnungIABHabenJFj2);
                             }
                         }
                         else if (its.Key == 3)
                         {
                             stizus = "Hinzurechnung IAB §7g (2) EStG aus dem 3. vorangegangenen WJ";
-                            var iabhinzurechnungHabenkontoBez = mandant.Sachkonten.FindKontenByFunktion(Kontenfunktionen.AfaHinzurechnungIAB3Haben, zr.BasisWirtschaftsjahr.Kontenplan.Nummer);
+                            var iabhinzurechnungHabenkontoBez = mandant.Sachkonten.FindKontenByFunktion(Kontenfunktionen.HinzurechnungIABHabenJFj3, zr.BasisWirtschaftsjahr.Kontenplan.Nummer);
                             if (iabhinzurechnungHabenkontoBez != null && iabhinzurechnungHabenkontoBez.Count > 0)
                             {
                                 iabhinzurechnungshabenkonto = iabhinzurechnungHabenkontoBez[0];
@@ -472,14 +472,14 @@ namespace Vallalia.Anlag.Lib
                                 if (zuImportierenderArchivkonten == null)
                                     zuImportierenderArchivkonten = new List<Kontenfunktionen>();
 
-                                zuImportierenderArchivkonten.Add(Kontenfunktionen.AfaHinzurechnungIAB3Haben);
+                                zuImportierenderArchivkonten.Add(Kontenfunktionen.HinzurechnungIABHabenJFj3);
                             }
                         }
 
                         else if (its.Key == 4)
                         {
                             stizus = "Hinzurechnung IAB §7g (2) EStG aus dem 4. vorangegangenen WJ";
-                            var iabhinzurechnungHabenkontoBez = mandant.Sachkonten.FindKontenByFunktion(Kontenfunktionen.AfaHinzurechnungIAB4Haben, zr.BasisWirtschaftsjahr.Kontenplan.Nummer);
+                            var iabhinzurechnungHabenkontoBez = mandant.Sachkonten.FindKontenByFunktion(Kontenfunktionen.HinzurechnungIABHabenJFj4, zr.BasisWirtschaftsjahr.Kontenplan.Nummer);
                             if (iabhinzurechnungHabenkontoBez != null && iabhinzurechnungHabenkontoBez.Count > 0)
                             {
                                 iabhinzurechnungshabenkonto = iabhinzurechnungHabenkontoBez[0];
@@ -490,13 +490,13 @@ namespace Vallalia.Anlag.Lib
                                 if (zuImportierenderArchivkonten == null)
                                     zuImportierenderArchivkonten = new List<Kontenfunktionen>();
 
-                                zuImportierenderArchivkonten.Add(Kontenfunktionen.AfaHinzurechnungIAB4Haben);
+                                zuImportierenderArchivkonten.Add(Kontenfunktionen.HinzurechnungIABHabenJFj4);
                             }
                         }
                         else if (its.Key == 5)
                         {
                             stizus = "Hinzurechnung IAB §7g (2) EStG aus dem 5. vorangegangenen WJ";
-                            var iabhinzurechnungHabenkontoBez = mandant.Sachkonten.FindKontenByFunktion(Kontenfunktionen.AfaHinzurechnungIAB5Haben, zr.BasisWirtschaftsjahr.Kontenplan.Nummer);
+                            var iabhinzurechnungHabenkontoBez = mandant.Sachkonten.FindKontenByFunktion(Kontenfunktionen.HinzurechnungIABHabenJFj5, zr.BasisWirtschaftsjahr.Kontenplan.Nummer);
                             if (iabhinzurechnungHabenkontoBez != null && iabhinzurechnungHabenkontoBez.Count > 0)
                             {
                                 iabhinzurechnungshabenkonto = iabhinzurechnungHabenkontoBez[0];
@@ -507,7 +507,7 @@ namespace Vallalia.Anlag.Lib
                                 if (zuImportierenderArchivkonten == null)
                                     zuImportierenderArchivkonten = new List<Kontenfunktionen>();
 
-                                zuImportierenderArchivkonten.Add(Kontenfunktionen.AfaHinzurechnungIAB5Haben);
+                                zuImportierenderArchivkonten.Add(Kontenfunktionen.HinzurechnungIABHabenJFj5);
                             }
                         }
                         else
@@ -560,19 +560,19 @@ namespace Vallalia.Anlag.Lib
                             }
                             else if (its.Key == 2)
                             {
-                                importiert.TryGetValue(Kontenfunktionen.AfaHinzurechnungIAB2Haben, out iabhinzurechnungshabenkonto);
+                                importiert.TryGetValue(Kontenfunktionen.HinzurechnungIABHabenJFj2, out iabhinzurechnungshabenkonto);
                             }
                             else if (its.Key == 3)
                             {
-                                importiert.TryGetValue(Kontenfunktionen.AfaHinzurechnungIAB3Haben, out iabhinzurechnungshabenkonto);
+                                importiert.TryGetValue(Kontenfunktionen.HinzurechnungIABHabenJFj3, out iabhinzurechnungshabenkonto);
                             }
                             else if (its.Key == 4)
                             {
-                                importiert.TryGetValue(Kontenfunktionen.AfaHinzurechnungIAB4Haben, out iabhinzurechnungshabenkonto);
+                                importiert.TryGetValue(Kontenfunktionen.HinzurechnungIABHabenJFj4, out iabhinzurechnungshabenkonto);
                             }
                             else if (its.Key == 5)
                             {
-                                importiert.TryGetValue(Kontenfunktionen.AfaHinzurechnungIAB5Haben, out iabhinzurechnungshabenkonto);
+                                importiert.TryGetValue(Kontenfunktionen.HinzurechnungIABHabenJFj5, out iabhinzurechnungshabenkonto);
                             }
                             else
                             {
@@ -632,7 +632,7 @@ namespace Vallalia.Anlag.Lib
                         // IAB-Hinzurechnung
                         BuchungBilanz abzughaben = new BuchungBilanz();
 
-                        abzughaben.Quelle = Buchungsquellen.Anlagenwirtschaft;
+                        abzughaben.Quelle = Buchungsquellen.Anlag;
                         abzughaben.Belegdatum = zr.Ende;
                         abzughaben.Betrag = aUmlageBetrag;
                         abzughaben.BetragTyp = BuchungswertKennzeichen.Wert;

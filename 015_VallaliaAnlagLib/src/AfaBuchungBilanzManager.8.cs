@@ -43,7 +43,7 @@ namespace Vallalia.Anlag.Lib
                             Sachkonto schKonto = afaMandant.Sachkonten.FindKontoById(erfbuch.AfaBuchung.BilanzBuchung.KontoId);
                             Sachkonto schGKonto = afaMandant.Sachkonten.FindKontoById(erfbuch.AfaBuchung.BilanzBuchung.GKontoId);
 
-                            if (schGKonto != null && (schGKonto.Funktion == Kontenfunktionen.Anlagenkonto ||
+                            if (schGKonto != null && (schGKonto.Funktion == Kontenfunktionen.Anlagevermoegen ||
                                  schGKonto.Funktion == Kontenfunktionen.Anlagenkonto_Ohne_USt))
                             {
                                 // The offset account is checked first, so a posting with asset
@@ -52,7 +52,7 @@ namespace Vallalia.Anlag.Lib
                                 if (bilanzBuchung.GKontoId != zielKonto.PgSachkonto.Id)
                                     bilanzBuchung.GKonto = zielKonto.PgSachkonto;
                             }
-                            else if (schKonto != null && (schKonto.Funktion == Kontenfunktionen.Anlagenkonto ||
+                            else if (schKonto != null && (schKonto.Funktion == Kontenfunktionen.Anlagevermoegen ||
                                 schKonto.Funktion == Kontenfunktionen.Anlagenkonto_Ohne_USt))
                             {
                                 if (bilanzBuchung.KontoId != zielKonto.PgSachkonto.Id)
@@ -89,13 +89,13 @@ namespace Vallalia.Anlag.Lib
                     Sachkonto schKonto = afaMandant.Sachkonten.FindKontoById(hbBuch.BilanzBuchung.KontoId);
                     Sachkonto schGKonto = afaMandant.Sachkonten.FindKontoById(hbBuch.BilanzBuchung.GKontoId);
 
-                    if (schGKonto != null && (schGKonto.Funktion == Kontenfunktionen.Anlagenkonto ||
+                    if (schGKonto != null && (schGKonto.Funktion == Kontenfunktionen.Anlagevermoegen ||
                      schGKonto.Funktion == Kontenfunktionen.Anlagenkonto_Ohne_USt))
                     {
                         if (bilanzBuchung.GKontoId != zielKonto.PgSachkonto.Id)
                             bilanzBuchung.GKonto = zielKonto.PgSachkonto;
                     }
-                    else if (schKonto != null && (schKonto.Funktion == Kontenfunktionen.Anlagenkonto ||
+                    else if (schKonto != null && (schKonto.Funktion == Kontenfunktionen.Anlagevermoegen ||
                         schKonto.Funktion == Kontenfunktionen.Anlagenkonto_Ohne_USt))
                     {
                         if (bilanzBuchung.KontoId != zielKonto.PgSachkonto.Id)
@@ -142,13 +142,13 @@ namespace Vallalia.Anlag.Lib
                                 Sachkonto schKonto = afaMandant.Sachkonten.FindKontoById(erfbuch.AfaBuchung.BilanzBuchung.KontoId);
                                 Sachkonto schGKonto = afaMandant.Sachkonten.FindKontoById(erfbuch.AfaBuchung.BilanzBuchung.GKontoId);
 
-                                if (schGKonto != null && (schGKonto.Funktion == Kontenfunktionen.Anlagenkonto ||
+                                if (schGKonto != null && (schGKonto.Funktion == Kontenfunktionen.Anlagevermoegen ||
                                 schGKonto.Funktion == Kontenfunktionen.Anlagenkonto_Ohne_USt))
                                 {
                                     if (bilanzBuchung.GKontoId != zielKonto.PgSachkonto.Id)
                                         bilanzBuchung.GKonto = zielKonto.PgSachkonto;
                                 }
-                                else if (schKonto != null && (schKonto.Funktion == Kontenfunktionen.Anlagenkonto ||
+                                else if (schKonto != null && (schKonto.Funktion == Kontenfunktionen.Anlagevermoegen ||
                                     schKonto.Funktion == Kontenfunktionen.Anlagenkonto_Ohne_USt))
                                 {
                                     if (bilanzBuchung.KontoId != zielKonto.PgSachkonto.Id)
@@ -174,13 +174,13 @@ namespace Vallalia.Anlag.Lib
                         Sachkonto schKonto1 = afaMandant.Sachkonten.FindKontoById(hbBuch.BilanzBuchung.KontoId);
                         Sachkonto schGKonto1 = afaMandant.Sachkonten.FindKontoById(hbBuch.BilanzBuchung.GKontoId);
 
-                        if (schGKonto1 != null && (schGKonto1.Funktion == Kontenfunktionen.Anlagenkonto ||
+                        if (schGKonto1 != null && (schGKonto1.Funktion == Kontenfunktionen.Anlagevermoegen ||
                             schGKonto1.Funktion == Kontenfunktionen.Anlagenkonto_Ohne_USt))
                         {
                             if (bilanzBuchung.GKontoId != zielKonto.PgSachkonto.Id)
                                 bilanzBuchung.GKonto = zielKonto.PgSachkonto;
                         }
-                        else if (schKonto1 != null && (schKonto1.Funktion == Kontenfunktionen.Anlagenkonto ||
+                        else if (schKonto1 != null && (schKonto1.Funktion == Kontenfunktionen.Anlagevermoegen ||
                          schKonto1.Funktion == Kontenfunktionen.Anlagenkonto_Ohne_USt))
                         {
                             if (bilanzBuchung.KontoId != zielKonto.PgSachkonto.Id)
@@ -217,9 +217,9 @@ namespace Vallalia.Anlag.Lib
             Sachkonto kontosoll = bilanzbuchung.Konto as Sachkonto;
             Sachkonto kontohaben = bilanzbuchung.GKonto as Sachkonto;
 
-            if ((kontosoll != null && (kontosoll.Funktion == Kontenfunktionen.Anlagenkonto ||
+            if ((kontosoll != null && (kontosoll.Funktion == Kontenfunktionen.Anlagevermoegen ||
                 kontosoll.Funktion == Kontenfunktionen.Anlagenkonto_Ohne_USt))
-                || kontohaben != null && (kontohaben.Funktion == Kontenfunktionen.Anlagenkonto ||
+                || kontohaben != null && (kontohaben.Funktion == Kontenfunktionen.Anlagevermoegen ||
                 kontohaben.Funktion == Kontenfunktionen.Anlagenkonto_Ohne_USt))
             {
                 return true;

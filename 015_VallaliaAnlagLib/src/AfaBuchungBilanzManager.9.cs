@@ -208,7 +208,7 @@ namespace Vallalia.Anlag.Lib
                                 transfer.PgAbgangSachkonto.Nummer, w.Nummer, w.Bezeichnung), percent);
 
                             buchung = new BuchungBilanz();
-                            buchung.Quelle = Buchungsquellen.Anlagenbuchung;
+                            buchung.Quelle = Buchungsquellen.Anlag;
                             buchung.Belegdatum = transfer.Stichtag;
                             // Both balance types post the tax entry's remaining disposal value;
                             // the commercial entry supplies no amount of its own.
@@ -253,7 +253,7 @@ namespace Vallalia.Anlag.Lib
                             afaManagerEst.UpdateExisting(sValue);
 
                             buchung = new BuchungBilanz();
-                            buchung.Quelle = Buchungsquellen.Anlagenbuchung;
+                            buchung.Quelle = Buchungsquellen.Anlag;
                             buchung.Belegdatum = transfer.Stichtag;
                             buchung.Betrag = sValue.AbgangRestbuchwert;
                             buchung.BetragTyp = BuchungswertKennzeichen.AnlagenSteuerbilyBetrag;
@@ -356,7 +356,7 @@ namespace Vallalia.Anlag.Lib
                                 transfer.PgZugangSachkonto.Nummer, wg.Nummer, wg.Bezeichnung), percent);
 
                             buchung = new BuchungBilanz();
-                            buchung.Quelle = Buchungsquellen.Anlagenbuchung;
+                            buchung.Quelle = Buchungsquellen.Anlag;
                             buchung.Belegdatum = transfer.Stichtag;
                             // The balance-sheet acquisition posts the current book value, a credit
                             // against the acquisition ledger account. It is booked in the target

@@ -1180,7 +1180,7 @@ namespace Vallalia.Anlag.Lib
 
 					if (d.AHKAbzugsbetrag >= 0) {
 						buchung.AHKAbzugsbetrag += d.AHKAbzugsbetrag;
-                        if (d.GrundAhkAbzug == AfaGrundAhkAbzug.Subvention) {
+                        if (d.GrundAhkAbzug == AfaGrundAhkAbzug.Zuschuss) {
                             buchung.AHKAbzugsbetragZuschuss += d.AHKAbzugsbetrag;
                         }
 					}

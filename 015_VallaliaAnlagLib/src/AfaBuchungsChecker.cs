@@ -346,7 +346,7 @@ namespace Vallalia.Anlag.Lib
 
                             if (buchungToCheck.Konto.Sachkonto != null)
                             {
-                                if (buchungToCheck.Konto.Sachkonto.KontoArt.Enum == Vallalia.Stamm.KontoArtEnum.Anlagenkonto)
+                                if (buchungToCheck.Konto.Sachkonto.KontoArt.Enum == Vallalia.Stamm.KontoArtEnum.Anlagevermoegen)
                                 {
                                     buchen = false;
                                 }
@@ -400,7 +400,7 @@ namespace Vallalia.Anlag.Lib
 
                             if (buchungToCheck.Konto.PgSachkonto != null)
                             {
-                                if (buchungToCheck.Konto.PgSachkonto.Funktion == Kontenfunktionen.Anlagenkonto)
+                                if (buchungToCheck.Konto.PgSachkonto.Funktion == Kontenfunktionen.Anlagevermoegen)
                                 {
                                     buchen = false;
                                 }
@@ -446,7 +446,7 @@ namespace Vallalia.Anlag.Lib
 
                             if (buchungToCheck.Gegenkonto.Sachkonto != null)
                             {
-                                if (buchungToCheck.Gegenkonto.Sachkonto.KontoArt.Enum == Vallalia.Stamm.KontoArtEnum.Anlagenkonto)
+                                if (buchungToCheck.Gegenkonto.Sachkonto.KontoArt.Enum == Vallalia.Stamm.KontoArtEnum.Anlagevermoegen)
                                 {
                                     buchen = false;
                                 }
@@ -512,7 +512,7 @@ namespace Vallalia.Anlag.Lib
 
                             if (buchungToCheck.Gegenkonto.PgSachkonto != null)
                             {
-                                if (buchungToCheck.Gegenkonto.PgSachkonto.Funktion == Kontenfunktionen.Anlagenkonto)
+                                if (buchungToCheck.Gegenkonto.PgSachkonto.Funktion == Kontenfunktionen.Anlagevermoegen)
                                 {
                                     buchen = false;
                                 }
@@ -650,7 +650,7 @@ namespace Vallalia.Anlag.Lib
                             && bu == Buchungsarten.Abschluss)
                         {
                             bu = (this.stammMandant.AktuellerAfaZeitraum.BasisWirtschaftsjahr.Gewinnermittlung ==
-                            RechtsformGewinnermittlung.Keine) ? Buchungsarten.AbschlussStEst : Buchungsarten.Abschluss;
+                            RechtsformGewinnermittlung.Undefiniert) ? Buchungsarten.AbschlussStEst : Buchungsarten.Abschluss;
                         }
 
                         if (bu == buchungToCheck.BuchungsArt &&

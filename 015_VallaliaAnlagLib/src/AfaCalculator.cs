@@ -61,7 +61,7 @@ namespace Vallalia.Anlag.Lib
                 return;
             }
 
-            using (var mandantenCon = new VallaliaDbConnection(pool.Laufwerk, VallaliaDbTypEnum.Mandant50, afaMandant.Nummer))
+            using (var mandantenCon = new VallaliaDbConnection(pool.Laufwerk, VallaliaDbTypEnum.Mand, afaMandant.Nummer))
             {
                 BuchenAbschreibung(mandantenCon, pool, afaMandant, positionen, wg, fibuBuchung);
             }
@@ -1385,9 +1385,9 @@ namespace Vallalia.Anlag.Lib
             var liAzfrNr = 0;
             using (var pool = new ManagerPool(laufwerk))
             {
-                using (var conRead = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Mandant50, stammMand.AfaAccessMandant.MandNummer))
+                using (var conRead = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Mand, stammMand.AfaAccessMandant.MandNummer))
                 {
-                    using (var conMandWrite = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Mandant50, stammMand.AfaAccessMandant.MandNummer))
+                    using (var conMandWrite = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Mand, stammMand.AfaAccessMandant.MandNummer))
                     {
                         var afaBuchungManager = pool.GetManager<AfaAfaBuchungManager>();
                         var abschreibungManager = pool.GetManager<AfaAfaBuchungEstManager>();
@@ -1883,9 +1883,9 @@ namespace Vallalia.Anlag.Lib
             var liAzfrNr = 0;
             using (var pool = new ManagerPool(laufwerk))
             {
-                using (var conRead = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Mandant50, stammMand.AfaAccessMandant.MandNummer))
+                using (var conRead = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Mand, stammMand.AfaAccessMandant.MandNummer))
                 {
-                    using (var conMandWrite = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Mandant50, stammMand.AfaAccessMandant.MandNummer))
+                    using (var conMandWrite = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Mand, stammMand.AfaAccessMandant.MandNummer))
                     {
                         var afaBuchungManager = pool.GetManager<AfaAfaBuchungManager>();
                         var abschreibungManager = pool.GetManager<AfaAfaBuchungEstManager>();
@@ -2564,7 +2564,7 @@ namespace Vallalia.Anlag.Lib
                 }
             }
 
-            using (var mandCon = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Mandant50, stammMand.AfaAccessMandant.MandNummer))
+            using (var mandCon = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Mand, stammMand.AfaAccessMandant.MandNummer))
             {
                 // Depreciation postings already in the ledger from the start date on are loaded
                 // before anything is deleted, so the later loops delete a fixed set.

@@ -72,7 +72,7 @@ namespace Vallalia.Anlag.Lib
             // matching GetBetrachtung, which forces the tax view in the same case.
             if (mandant.AktuellerAfaZeitraum != null &&
                 mandant.AktuellerAfaZeitraum.BasisWirtschaftsjahr != null &&
-                mandant.AktuellerAfaZeitraum.BasisWirtschaftsjahr.Gewinnermittlung == RechtsformGewinnermittlung.EnnRechner)
+                mandant.AktuellerAfaZeitraum.BasisWirtschaftsjahr.Gewinnermittlung == RechtsformGewinnermittlung.Para4Abs3)
             {
                 BuchungArt = "4/3 Rechner";
             }
@@ -497,7 +497,7 @@ namespace Vallalia.Anlag.Lib
                     break;
             }
 
-            if (wj != null && wj.Gewinnermittlung == RechtsformGewinnermittlung.EnnRechner)
+            if (wj != null && wj.Gewinnermittlung == RechtsformGewinnermittlung.Para4Abs3)
             {
                 betrachtung = BetrachtungBilanz.Steuerbilanz;
             }

@@ -438,7 +438,7 @@ namespace Vallalia.Anlag.Lib
                     // With tax-only balance sheet profit determination, only the tax schedule (Sb)
                     // is built and the commercial one (Hb) is left untouched. Every other method
                     // builds both, Hb first.
-                    if (m.AktuellerAfaZeitraum.BasisWirtschaftsjahr != null && m.AktuellerAfaZeitraum.BasisWirtschaftsjahr.Gewinnermittlung == RechtsformGewinnermittlung.BilanzSteuerlich)
+                    if (m.AktuellerAfaZeitraum.BasisWirtschaftsjahr != null && m.AktuellerAfaZeitraum.BasisWirtschaftsjahr.Gewinnermittlung == RechtsformGewinnermittlung.Para4Abs1)
                     {
                         col.EBilanzAnlagespiegelSb = eBilanzAnlagespiegel.CalculateAnlagespiegel(xbrlNames, m, col, BuchungBilanzTypen.Steuerbilanz);
                     }

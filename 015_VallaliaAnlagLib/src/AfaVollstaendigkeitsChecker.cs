@@ -684,7 +684,7 @@ namespace Vallalia.Anlag.Lib
 
                             if (mandant.AktuellerAfaZeitraum.IsBilmog)
                             {
-                                if (betrachtung == BetrachtungBilanz.HandelsBilanz)
+                                if (betrachtung == BetrachtungBilanz.Handelsbilanz)
                                 {
                                     buchungen = AccessDataManager.GetAfaFibuBuchungen(conn,
                                         kontenNrs,
@@ -750,7 +750,7 @@ namespace Vallalia.Anlag.Lib
                     // while the existence check above uses wjZeitraum.
                     if (mandant.AktuellesWirtschaftsjahr.BasisWirtschaftsjahr.AbschlussBilanz.Length == 2)
                     {
-                        if (betrachtung == BetrachtungBilanz.HandelsBilanz)
+                        if (betrachtung == BetrachtungBilanz.Handelsbilanz)
                         {
                             buchungenBilanzBase = bbm.LoadAnlagValidBuchungen(buchungSearchDate,
                                 mandant.Id, mandant.AktuellesWirtschaftsjahr.BasisWirtschaftsjahr.Id,
@@ -921,7 +921,7 @@ namespace Vallalia.Anlag.Lib
 
                 if (mandant.AktuellerAfaZeitraum.IsBilmog)
                 {
-                    if (betrachtung == BetrachtungBilanz.HandelsBilanz)
+                    if (betrachtung == BetrachtungBilanz.Handelsbilanz)
                     {
                         hb2Buchungen = AccessDataManager.GetAfaFibuBuchungen(conn,
                             kontoNummern,
@@ -954,7 +954,7 @@ namespace Vallalia.Anlag.Lib
             {
                 if (mandant.AktuellesWirtschaftsjahr.BasisWirtschaftsjahr.AbschlussBilanz.Length == 2)
                 {
-                    if (betrachtung == BetrachtungBilanz.HandelsBilanz)
+                    if (betrachtung == BetrachtungBilanz.Handelsbilanz)
                     {
                         hbBuchungenBilanzBase = bbm.LoadAnlagValidBuchungen(buchungSearchDate,
                             mandant.Id, mandant.AktuellesWirtschaftsjahr.BasisWirtschaftsjahr.Id,
@@ -992,7 +992,7 @@ namespace Vallalia.Anlag.Lib
                 if (checkStatus &&
                     hb2Buchungen != null &&
                     mandant.AktuellerAfaZeitraum.IsBilmog &&
-                    betrachtung == BetrachtungBilanz.HandelsBilanz &&
+                    betrachtung == BetrachtungBilanz.Handelsbilanz &&
                     !CheckExistingAnlagBuchung(hb2Buchungen, (int)BuchungsartOptions.Hb2Buchungen, afaKonto,
                         this.verknuepfteBuchungen, progressChanged, cancel))
                 {
@@ -1020,7 +1020,7 @@ namespace Vallalia.Anlag.Lib
 
                 if (checkStatus &&
                     hbBuchungenBilanzBase != null &&
-                    betrachtung == BetrachtungBilanz.HandelsBilanz &&
+                    betrachtung == BetrachtungBilanz.Handelsbilanz &&
                      !CheckExistingAnlagBuchungBilanz(hbBuchungenBilanzBase,
                         BuchungBilanzTypen.HB1, afaKonto))
                 {

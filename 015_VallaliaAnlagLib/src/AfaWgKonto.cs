@@ -933,7 +933,7 @@ namespace Vallalia.Anlag.Lib
 		{
 			// Only a GWG collective account can hold a pool. The parameter is a year compared with
 			// acquisition years.
-			if (this.Sachkonto.KontoArt.Enum == Stamm.KontoArtEnum.SammelpostenGwg)
+			if (this.Sachkonto.KontoArt.Enum == Stamm.KontoArtEnum.PoolGWG)
 			{
 				foreach (AfaWirtschaftsgut wg in this.Wirtschaftsgueter)
 				{

@@ -3747,7 +3747,7 @@ namespace Vallalia.Anlag.Lib
       decimal minderungsbetrag = 0;
       AfaBerichtsBuchung afaBuchung = null;
       // With RechtsformGewinnermittlung.EURechnung, buchungsart 3 is computed like 5.
-      if (buchungsart == 3 && wj.Gewinnermittlung == RechtsformGewinnermittlung.EURechnung)
+      if (buchungsart == 3 && wj.Gewinnermittlung == RechtsformGewinnermittlung.Para4Abs3)
       {
         buchungsart = 5;
       }

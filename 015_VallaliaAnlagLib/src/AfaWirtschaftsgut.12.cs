@@ -19,6 +19,7 @@ using Vallalia.Common.Controls;
 using Vallalia.Rechnungswesen.Buchen;
 using Vallalia.Rechnungswesen.Lib;
 using DrariRia;
+using Vallalia.Rechnungswesen;
 
 namespace Vallalia.Anlag.Lib {
   public partial class AfaWirtschaftsgut : Rechnungswesen.Wirtschaftsgut, INotifyPropertyChanged {

@@ -413,7 +413,7 @@ namespace Vallalia.Anlag.Lib
                     {
                         sumAHKAbzugsbetrag += ahkMinderung.AHKAbzugsbetrag;
 
-                        if (ahkMinderung.GrundAhkAbzug == AfaGrundAhkAbzug.Undefiniert)
+                        if (ahkMinderung.GrundAhkAbzug == AfaGrundAhkAbzug.Kein)
                         {
                             verdichteteBuchung.AddGrundAhkAbzugsbetrag(AfaGrundAhkAbzug.InvestZulage);
                         }
@@ -430,9 +430,9 @@ namespace Vallalia.Anlag.Lib
                     }
                     else if (ahkMinderung.AfaBuchungsart == AfaWgBuchungsart.SaldoOhneBemGrl || ahkMinderung.AfaBuchungsart == AfaWgBuchungsart.Saldo)
                     {
-                        if (ahkMinderung.GrundAhkAbzug == AfaGrundAhkAbzug.Undefiniert)
+                        if (ahkMinderung.GrundAhkAbzug == AfaGrundAhkAbzug.Kein)
                         {
-                            verdichteteBuchung.ReplaceGrundAhkAbzugsbetrag(AfaGrundAhkAbzug.Undefiniert, AfaGrundAhkAbzug.InvestZulage);
+                            verdichteteBuchung.ReplaceGrundAhkAbzugsbetrag(AfaGrundAhkAbzug.Kein, AfaGrundAhkAbzug.InvestZulage);
                         }
                         else
                         {

@@ -26,7 +26,7 @@ namespace Vallalia.Anlag.Lib
 
 
             // Any view other than HB gets the Steuerbilanz title.
-            string ueberschrift = betrachtung == BetrachtungBilanz.HB ? "Handelsbilanz" : "Steuerbilanz";
+            string ueberschrift = betrachtung == BetrachtungBilanz.Handelsbilanz ? "Handelsbilanz" : "Steuerbilanz";
             ueberschriftArray[0] = "Übernommene Wirtschaftsgüter " + ueberschrift;
             ueberschriftArray[1] = "";
 
@@ -61,7 +61,7 @@ namespace Vallalia.Anlag.Lib
             C1PrintDocument doc = InitDocument(false);
             string[] ueberschriftArray = new string[2];
 
-            string ueberschrift = betrachtung == BetrachtungBilanz.HB ? "Handelsbilanz" : "Steuerbilanz";
+            string ueberschrift = betrachtung == BetrachtungBilanz.Handelsbilanz ? "Handelsbilanz" : "Steuerbilanz";
             ueberschriftArray[0] = "Nicht übernommene Wirtschaftsgüter " + ueberschrift;
             ueberschriftArray[1] = "";
 
@@ -270,7 +270,7 @@ namespace Vallalia.Anlag.Lib
                 BodyDocument(body, row, 2, importierterWg.Anschaffungsdatum.ToShortDateString(), AlignHorzEnum.Right, false);
                 // Assets without a takeover posting for the chosen view keep only number,
                 // description and date; the value columns stay empty.
-                if (betrachtung == BetrachtungBilanz.HB)
+                if (betrachtung == BetrachtungBilanz.Handelsbilanz)
                 {
                     if (importierterWg.UebernahmeBuchungHb != null)
                     {
