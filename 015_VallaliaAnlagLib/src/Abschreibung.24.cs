@@ -148,22 +148,22 @@ namespace Vallalia.Anlag.Lib
             if (estg.Folgejahre == ArtenAfa.Degressiv)
             {
                 buchungToChange.AfaLaufend = Degressiv.GetAbschreibungSB(afaBuchung, buchungToChange, wg, estg,
-                    zr.Beginn, zr.Ende, anschaffungZr, out artAbschreibung, out abgeschriebeneMonate);
+                    zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
             }
             else if (estg.Folgejahre == ArtenAfa.Linear)
             {
                 buchungToChange.AfaLaufend = Linear.GetAbschreibungSB(afaBuchung, buchungToChange, wg, estg,
-                    zr.Beginn, zr.Ende, anschaffungZr, out artAbschreibung, out abgeschriebeneMonate);
+                    zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
             }
             else if (estg.Folgejahre == ArtenAfa.WechselDegLin)
             {
                 buchungToChange.AfaLaufend = DegressivLinear.GetAbschreibungSB(afaBuchung, buchungToChange, wg, estg,
-                    zr.Beginn, zr.Ende, anschaffungZr, out artAbschreibung, out abgeschriebeneMonate);
+                    zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
             }
             else if (estg.Folgejahre == ArtenAfa.Leistung)
             {
                 buchungToChange.AfaLaufend = Leistung.GetAbschreibungSB(afaBuchung, buchungToChange, wg, estg,
-                    zr.Beginn, zr.Ende, anschaffungZr, out artAbschreibung, out abgeschriebeneMonate);
+                    zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
             }
 
             // Geloeschte Zugangs-Buchungen duerfen keine negative laufende Afa erzeugen, daher "Nulls" hier uebergeben.
@@ -291,22 +291,22 @@ namespace Vallalia.Anlag.Lib
                 if (estg.Folgejahre == ArtenAfa.Degressiv)
                 {
                     buchungToChange.AfaLaufend = Degressiv.GetAbschreibungSB(neueBuchung, buchungToChange, wg,
-                        estg, zr.Beginn, zr.Ende, anschaffungZr, out artAbschreibung, out abgeschriebeneMonate);
+                        estg, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
                 }
                 else if (estg.Folgejahre == ArtenAfa.Linear)
                 {
                     buchungToChange.AfaLaufend = Linear.GetAbschreibungSB(neueBuchung, buchungToChange, wg,
-                            estg, zr.Beginn, zr.Ende, anschaffungZr, out artAbschreibung, out abgeschriebeneMonate);
+                            estg, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
                 }
                 else if (estg.Folgejahre == ArtenAfa.WechselDegLin)
                 {
                     buchungToChange.AfaLaufend = DegressivLinear.GetAbschreibungSB(neueBuchung, buchungToChange, wg,
-                            estg, zr.Beginn, zr.Ende, anschaffungZr, out artAbschreibung, out abgeschriebeneMonate);
+                            estg, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
                 }
                 else if (estg.Folgejahre == ArtenAfa.Leistung)
                 {
                     buchungToChange.AfaLaufend = Leistung.GetAbschreibungSB(neueBuchung, buchungToChange, wg,
-                            estg, zr.Beginn, zr.Ende, anschaffungZr, out artAbschreibung, out abgeschriebeneMonate);
+                            estg, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
                 }
 
                 // The book value loses the running depreciation, the unscheduled write-down and
@@ -510,7 +510,7 @@ namespace Vallalia.Anlag.Lib
                 if (estg.Folgejahre == ArtenAfa.Degressiv)
                 {
                     buchungToChange.AfaLaufend = Degressiv.GetAbschreibungSB(neueBuchung, buchungToChange, wg,
-                        estg, zr.Beginn, zr.Ende, anschaffungZr, out artAbschreibung, out abgeschriebeneMonate);
+                        estg, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
                 }
                 else if (estg.Folgejahre == ArtenAfa.Linear)
                 {
@@ -518,23 +518,23 @@ namespace Vallalia.Anlag.Lib
                     if (!wg.AktuelleAfaArtSb.IsPoolGwg)
                     {
                         buchungToChange.AfaLaufend = Linear.GetAbschreibungSB(neueBuchung, buchungToChange, wg,
-                            estg, zr.Beginn, zr.Ende, anschaffungZr, out artAbschreibung, out abgeschriebeneMonate);
+                            estg, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
                     }
                     else
                     {
                         buchungToChange.AfaLaufend = Linear.GetAbschreibungSbPoolGwg(neueBuchung, buchungToChange, wg,
-                            estg, zr.Beginn, zr.Ende, anschaffungZr, out artAbschreibung, out abgeschriebeneMonate);
+                            estg, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
                     }
                 }
                 else if (estg.Folgejahre == ArtenAfa.WechselDegLin)
                 {
                     buchungToChange.AfaLaufend = DegressivLinear.GetAbschreibungSB(neueBuchung, buchungToChange, wg,
-                        estg, zr.Beginn, zr.Ende, anschaffungZr, out artAbschreibung, out abgeschriebeneMonate);
+                        estg, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
                 }
                 else if (estg.Folgejahre == ArtenAfa.Leistung)
                 {
                     buchungToChange.AfaLaufend = Leistung.GetAbschreibungSB(neueBuchung, buchungToChange, wg,
-                        estg, zr.Beginn, zr.Ende, anschaffungZr, out artAbschreibung, out abgeschriebeneMonate);
+                        estg, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
                 }
                 else if (estg.Folgejahre == ArtenAfa.Keine)
                 {
@@ -672,22 +672,22 @@ namespace Vallalia.Anlag.Lib
             if (estg.Folgejahre == ArtenAfa.Degressiv)
             {
                 buchungToChange.AfaLaufend = Degressiv.GetAbschreibungSB(neueBuchung, buchungToChange, wg,
-                    estg, zr.Beginn, zr.Ende, anschaffungZr, out artAbschreibung, out abgeschriebeneMonate);
+                    estg, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
             }
             else if (estg.Folgejahre == ArtenAfa.Linear)
             {
                 buchungToChange.AfaLaufend = Linear.GetAbschreibungSB(neueBuchung, buchungToChange, wg,
-                    estg, zr.Beginn, zr.Ende, anschaffungZr, out artAbschreibung, out abgeschriebeneMonate);
+                    estg, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
             }
             else if (estg.Folgejahre == ArtenAfa.WechselDegLin)
             {
                 buchungToChange.AfaLaufend = DegressivLinear.GetAbschreibungSB(neueBuchung, buchungToChange, wg,
-                    estg, zr.Beginn, zr.Ende, anschaffungZr, out artAbschreibung, out abgeschriebeneMonate);
+                    estg, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
             }
             else if (estg.Folgejahre == ArtenAfa.Leistung)
             {
                 buchungToChange.AfaLaufend = Leistung.GetAbschreibungSB(neueBuchung, buchungToChange, wg,
-                    estg, zr.Beginn, zr.Ende, anschaffungZr, out artAbschreibung, out abgeschriebeneMonate);
+                    estg, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
             }
 
             // An unscheduled write-down carries no running depreciation. Only AusserPlanAfA lowers

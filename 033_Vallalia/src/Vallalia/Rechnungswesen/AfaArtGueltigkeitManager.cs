@@ -23,7 +23,7 @@ namespace Vallalia.Rechnungswesen
         }
 
         /// <summary>Lädt die EStG-Berechnung der Gültigkeit (nach <see cref="AfaArtGueltigkeit.BerechnungEStGId"/>); schon geladene nur mit <paramref name="reload"/>.</summary>
-        public void LoadBerechnungEStG(AfaArtGueltigkeit gueltigkeit, bool reload)
+        public void LoadBerechnungEStG(AfaArtGueltigkeit gueltigkeit, bool reload = false)
         {
             if (gueltigkeit == null || (gueltigkeit.BerechnungEStGLoaded && !reload))
                 return;
@@ -35,7 +35,7 @@ namespace Vallalia.Rechnungswesen
         }
 
         /// <summary>Lädt die HGB-Berechnung der Gültigkeit (nach <see cref="AfaArtGueltigkeit.BerechnungHGBId"/>); schon geladene nur mit <paramref name="reload"/>.</summary>
-        public void LoadBerechnungHGB(AfaArtGueltigkeit gueltigkeit, bool reload)
+        public void LoadBerechnungHGB(AfaArtGueltigkeit gueltigkeit, bool reload = false)
         {
             if (gueltigkeit == null || (gueltigkeit.BerechnungHGBLoaded && !reload))
                 return;

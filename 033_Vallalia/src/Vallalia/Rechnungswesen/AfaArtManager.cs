@@ -33,7 +33,7 @@ namespace Vallalia.Rechnungswesen
         /// Lädt die (nicht gelöschten) Gültigkeiten der AfA-Art mit ihren Zeiträumen in <see cref="AfaArt.Gueltigkeiten"/>;
         /// schon geladene nur mit <paramref name="reload"/> noch einmal.
         /// </summary>
-        public void LoadGueltigkeiten(AfaArt afaArt, bool reload, CancellationToken cancellationToken = default(CancellationToken))
+        public void LoadGueltigkeiten(AfaArt afaArt, bool reload = false, CancellationToken cancellationToken = default(CancellationToken))
         {
             if (afaArt == null || (afaArt.GueltigkeitenLoaded && !reload))
                 return;
