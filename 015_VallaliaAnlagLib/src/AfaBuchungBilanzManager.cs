@@ -109,7 +109,7 @@ namespace Vallalia.Anlag.Lib
                             if (buchung != null && buchung.BilanzBuchungId > 0)
                             {
                                 buchung.Erfassungsnummer = 0;
-                                buchung.Buchungsherkunft = Buchungsarten.Undefined;
+                                buchung.Buchungsherkunft = Buchungsarten.Undefiniert;
                             }
                         }
                         else
@@ -136,7 +136,7 @@ namespace Vallalia.Anlag.Lib
                             if (buchungEst != null && buchungEst.BilanzBuchungId > 0)
                             {
                                 buchungEst.Erfassungsnummer = 0;
-                                buchungEst.Buchungsherkunft = Buchungsarten.Undefined;
+                                buchungEst.Buchungsherkunft = Buchungsarten.Undefiniert;
                             }
                             else
                             {
@@ -154,7 +154,7 @@ namespace Vallalia.Anlag.Lib
                         {
                             buchungEstDummy.Erfassungsnummer = 0;
                             buchungEstDummy.BilanzBuchung = null;
-                            buchungEstDummy.Buchungsherkunft = Buchungsarten.Undefined;
+                            buchungEstDummy.Buchungsherkunft = Buchungsarten.Undefiniert;
                         }
                     }
                     else
@@ -165,7 +165,7 @@ namespace Vallalia.Anlag.Lib
                         {
                             buchungEstDummy.Erfassungsnummer = 0;
                             buchungEstDummy.BilanzBuchung = null;
-                            buchungEstDummy.Buchungsherkunft = Buchungsarten.Undefined;
+                            buchungEstDummy.Buchungsherkunft = Buchungsarten.Undefiniert;
                         }
                     }
                 }
@@ -291,7 +291,7 @@ namespace Vallalia.Anlag.Lib
                             {
                                 bilBuchung.Erfassungsnummer = 0;
                                 bilBuchung.BilanzBuchung = null;
-                                bilBuchung.Buchungsherkunft = Buchungsarten.Undefined;
+                                bilBuchung.Buchungsherkunft = Buchungsarten.Undefiniert;
                                 bManager.UpdateExisting(bilBuchung);
                             }
                             else
@@ -335,7 +335,7 @@ namespace Vallalia.Anlag.Lib
                             {
                                 bilBuchung.Erfassungsnummer = 0;
                                 bilBuchung.BilanzBuchungId = 0;
-                                bilBuchung.Buchungsherkunft = Buchungsarten.Undefined;
+                                bilBuchung.Buchungsherkunft = Buchungsarten.Undefiniert;
                                 bManager.UpdateExisting(bilBuchung);
                             }
                             else
@@ -348,7 +348,7 @@ namespace Vallalia.Anlag.Lib
                             {
                                 bilBuchung.Erfassungsnummer = 0;
                                 bilBuchung.BilanzBuchungId = 0;
-                                bilBuchung.Buchungsherkunft = Buchungsarten.Undefined;
+                                bilBuchung.Buchungsherkunft = Buchungsarten.Undefiniert;
                                 bManager.UpdateExisting(bilBuchung);
                                 // Reset after saving so the detached posting is not written a
                                 // second time as a pending change.
@@ -365,7 +365,7 @@ namespace Vallalia.Anlag.Lib
                             else
                             {
                                 bilBuchung.Erfassungsnummer = 0;
-                                bilBuchung.Buchungsherkunft = Buchungsarten.Undefined;
+                                bilBuchung.Buchungsherkunft = Buchungsarten.Undefiniert;
                                 bilBuchung.BilanzBuchungId = 0;
                                 bManager.UpdateExisting(bilBuchung);
                                 bilBuchung.Changed = false;

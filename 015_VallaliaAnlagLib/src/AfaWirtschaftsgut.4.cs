@@ -328,11 +328,11 @@ namespace Vallalia.Anlag.Lib
                 {
                     if (!Initializing && Id > 0)
                     {
-                        var buchung = BuchungHbCollection.FindJahresAbschreibungsbuchung(stammMand.AktuellerAfaZeitraum.Ende, Buchungsarten.ManuelleBuchung);
+                        var buchung = BuchungHbCollection.FindJahresAbschreibungsbuchung(stammMand.AktuellerAfaZeitraum.Ende, Buchungsarten.Manuell);
 
                         if (buchung == null)
                         {
-                            buchung = UnterjaehreigeJahresAbschreibungHb(stammMand.AktuellerAfaZeitraum.Beginn, stammMand.AktuellerAfaZeitraum.Ende, Buchungsarten.ManuelleBuchung);
+                            buchung = UnterjaehreigeJahresAbschreibungHb(stammMand.AktuellerAfaZeitraum.Beginn, stammMand.AktuellerAfaZeitraum.Ende, Buchungsarten.Manuell);
                         }
 
                         if (buchung != null)
@@ -360,11 +360,11 @@ namespace Vallalia.Anlag.Lib
                 {
                     if (!Initializing && Id > 0)
                     {
-                        var buchung = BuchungSbCollection.FindJahresAbschreibungsbuchung(stammMand.AktuellerAfaZeitraum.Ende, Buchungsarten.ManuelleBuchung);
+                        var buchung = BuchungSbCollection.FindJahresAbschreibungsbuchung(stammMand.AktuellerAfaZeitraum.Ende, Buchungsarten.Manuell);
 
                         if (buchung == null)
                         {
-                            buchung = UnterjaehreigeJahresAbschreibungSb(stammMand.AktuellerAfaZeitraum.Beginn, stammMand.AktuellerAfaZeitraum.Ende, Buchungsarten.ManuelleBuchung);
+                            buchung = UnterjaehreigeJahresAbschreibungSb(stammMand.AktuellerAfaZeitraum.Beginn, stammMand.AktuellerAfaZeitraum.Ende, Buchungsarten.Manuell);
                         }
 
                         if (buchung != null)
