@@ -739,7 +739,7 @@ namespace Vallalia.Anlag.Lib
                 if ((this.basisBuchung.WirtschaftsgutChange.ChangedTyp & WgChangedTyp.Rnd) == WgChangedTyp.Rnd)
                 { sReturn += " RND"; }
 
-                if ((this.basisBuchung.WirtschaftsgutChange.ChangedTyp & WgChangedTyp.AfaArt) == WgChangedTyp.AfaArt)
+                if ((this.basisBuchung.WirtschaftsgutChange.ChangedTyp & AfaWgChangedTyp.AfaArt) == AfaWgChangedTyp.AfaArt)
                 { sReturn += " AfA-Art"; }
 
                 return sReturn;

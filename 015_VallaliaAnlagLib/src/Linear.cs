@@ -3282,7 +3282,7 @@ namespace Vallalia.Anlag.Lib
                 return basisBuchung.MonateRestnutzung;
 
             decimal wgRndDauer = 0;
-            if (((ch.ChangedTyp & ChangeTypes.RndHb) == ChangeTypes.RndHb && buchungsDatumNeueBuchung >= ch.GeaendertAb))
+            if (((ch.ChangedTyp & AfaWgChangedTyp.RndHb) == AfaWgChangedTyp.RndHb && buchungsDatumNeueBuchung >= ch.GeaendertAb))
             {
                 AfaZeitraum neueZeitraum = wg.StammMandant.ZeitraumCollection.GetZeitraumByDate(buchungsDatumNeueBuchung);
                 bool istBeginnAllerSchluss = neueZeitraum != null ? ch.GeaendertAb == neueZeitraum.Beginn : false;
@@ -3319,7 +3319,7 @@ namespace Vallalia.Anlag.Lib
                 return basisBuchung.MonateRestnutzung;
 
             decimal wgRndDauer = 0;
-            if (((ch.ChangedTyp & ChangeTypes.RndSb) == ChangeTypes.RndSb && buchungsDatumNeueBuchung >= ch.GeaendertAb))
+            if (((ch.ChangedTyp & AfaWgChangedTyp.RndSb) == AfaWgChangedTyp.RndSb && buchungsDatumNeueBuchung >= ch.GeaendertAb))
             {
                 AfaZeitraum neueZeitraum = wg.StammMandant.ZeitraumCollection.GetZeitraumByDate(buchungsDatumNeueBuchung);
                 bool istBeginnAllerSchluss = neueZeitraum != null ? ch.GeaendertAb == neueZeitraum.Beginn : false;
