@@ -46,7 +46,7 @@ namespace Vallalia.Anlag.Lib
             // IAB and as AHKAbzugsbetrag of the new entry.
             decimal summeSBetrag = wg.IabXwgCollection.GetSummeMinderungssbetragImZeitraum(zr.Beginn, zr.Ende);
             buchungIAB.IAB = summeSBetrag;
-            buchungIAB.GrundAhkAbzug = AfaGrundAhkAbzug.Iab;
+            buchungIAB.GrundAhkAbzug = AfaGrundAhkAbzug.IAB;
 
             // Acquisition-period test. In fiscal-period mode the acquisition booking date must lie
             // in zr. In assessment-year mode the years must match.
@@ -175,7 +175,7 @@ namespace Vallalia.Anlag.Lib
                 buchungIAB.AfaLaufend = Linear.GetAbschreibungSB(afaBuchung, buchungIAB, wg, estg, zr.Beginn,
                     zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
             }
-            else if (estg.Folgejahre == ArtenAfa.DegLinear)
+            else if (estg.Folgejahre == ArtenAfa.WechselDegLin)
             {
                 buchungIAB.AfaLaufend = DegressivLinear.GetAbschreibungSB(afaBuchung, buchungIAB, wg, estg, zr.Beginn,
                     zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
@@ -358,7 +358,7 @@ namespace Vallalia.Anlag.Lib
                     buchungMinderungAHK.AfaLaufend = Linear.GetAbschreibungSB(afaBuchung, buchungMinderungAHK, wg, estg, zr.Beginn,
                         zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
                 }
-                else if (estg.Folgejahre == ArtenAfa.DegLinear)
+                else if (estg.Folgejahre == ArtenAfa.WechselDegLin)
                 {
                     buchungMinderungAHK.AfaLaufend = DegressivLinear.GetAbschreibungSB(afaBuchung, buchungMinderungAHK, wg, estg,
                         zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
@@ -567,7 +567,7 @@ namespace Vallalia.Anlag.Lib
                     buchungMinderungAHK.AfaLaufend = Linear.GetAbschreibungSB(afaBuchung, buchungMinderungAHK, wg, estg,
                         zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
                 }
-                else if (estg.Folgejahre == ArtenAfa.DegLinear)
+                else if (estg.Folgejahre == ArtenAfa.WechselDegLin)
                 {
                     buchungMinderungAHK.AfaLaufend = DegressivLinear.GetAbschreibungSB(afaBuchung, buchungMinderungAHK, wg, estg,
                         zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);

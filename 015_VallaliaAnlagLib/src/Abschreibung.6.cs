@@ -115,7 +115,7 @@ internal partial class Abschreibung
                 {
                     afaBuchungNew.AfaLaufend = Linear.GetAbschreibung(wg.AnschaffungsbuchungHb, afaBuchungNew, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr, ref this.artAbschreibung, ref this.abgeschriebeneMonate);
                 }
-                else if (hgb.Folgejahre == ArtenAfa.DegressivLinear)
+                else if (hgb.Folgejahre == ArtenAfa.WechselDegLin)
                 {
                     afaBuchungNew.AfaLaufend = DegressivLinear.GetAbschreibung(wg.AnschaffungsbuchungHb, afaBuchungNew, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr, ref this.artAbschreibung, ref this.abgeschriebeneMonate);
                 }
@@ -325,7 +325,7 @@ internal partial class Abschreibung
                 {
                     afaBuchungNew.AfaLaufend = Linear.GetAbschreibung(afaBuchung, afaBuchungNew, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr, ref this.artAbschreibung, ref this.abgeschriebeneMonate);
                 }
-                else if (hgb.Folgejahre == ArtenAfa.DegressivLinear)
+                else if (hgb.Folgejahre == ArtenAfa.WechselDegLin)
                 {
                     afaBuchungNew.AfaLaufend = DegressivLinear.GetAbschreibung(afaBuchung, afaBuchungNew, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr, ref this.artAbschreibung, ref this.abgeschriebeneMonate);
                 }
@@ -371,7 +371,7 @@ internal partial class Abschreibung
         if (afaBuchung is not null)
         {
             // Any other deduction reason aborts the whole booking with an exception.
-            if (fibuBuchung.GrundAhkAbzug != AfaGrundAhkAbzug.StaatZuschuss)
+            if (fibuBuchung.GrundAhkAbzug != AfaGrundAhkAbzug.Zuschuss)
             {
                 // nur der Grund Zuschuss (R 6.5 (2) S.3 EStR) darf verbucht werde
                 throw new Exception("Im Handelsrecht darf nur der Grund Zuschuss (R 6.5 (2) S. 3 EStR) verbucht werden");
@@ -451,7 +451,7 @@ internal partial class Abschreibung
             {
                 afaBuchungNew.AfaLaufend = Linear.GetAbschreibung(afaBuchung, afaBuchungNew, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr, ref this.artAbschreibung, ref this.abgeschriebeneMonate);
             }
-            else if (hgb.Folgejahre == ArtenAfa.DegressivLinear)
+            else if (hgb.Folgejahre == ArtenAfa.WechselDegLin)
             {
                 afaBuchungNew.AfaLaufend = DegressivLinear.GetAbschreibung(afaBuchung, afaBuchungNew, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr, ref this.artAbschreibung, ref this.abgeschriebeneMonate);
             }

@@ -175,7 +175,7 @@ namespace Vallalia.Anlag.Lib
 			if (habenKonto is Sachkonto)
 			{
 				// Bei einem Gegenkonto = Anlagekonto muss ein Anlagekonto gebucht werden
-				if (((Sachkonto) habenKonto).Funktion == Kontenfunktionen.Anlage ||
+				if (((Sachkonto) habenKonto).Funktion == Kontenfunktionen.Anlagevermoegen ||
 				    ((Sachkonto) habenKonto).Funktion == Kontenfunktionen.Anlage_Koerperschaft)
 				{
 					// An asset account on the counter side takes precedence. When it is found, the
@@ -188,13 +188,13 @@ namespace Vallalia.Anlag.Lib
 			if (!returnAfaBuchung.AnlageKontoImGegenkonto)
 			{
 				if (sollKonto is Sachkonto &&
-				    ((Sachkonto) sollKonto).Funktion == Kontenfunktionen.Anlage | ((Sachkonto) sollKonto).Funktion == Kontenfunktionen.Anlage_Koerperschaft)
+				    ((Sachkonto) sollKonto).Funktion == Kontenfunktionen.Anlagevermoegen | ((Sachkonto) sollKonto).Funktion == Kontenfunktionen.Anlage_Koerperschaft)
 				{
 					returnAfaBuchung.HasAnlageKonto = true;
 				}
 			}
 			returnAfaBuchung.ErfText = bilanzBuchung.Zusatztext;
-			if (bilanzBuchung.Typ == BuchungBilanzTypen.BuchungsSteuerbilanz)
+			if (bilanzBuchung.Typ == BuchungBilanzTypen.Steuerbilanz)
 			{
 				// Tax balance bookings of a company whose profit determination is
 				// NichtDeklarationspflichtig are written as special balance bookings.
@@ -207,7 +207,7 @@ namespace Vallalia.Anlag.Lib
 				returnAfaBuchung.BuchungsArt = Buchungsarten.Buchung_SonBil;
 			}
 			
-			else if (bilanzBuchung.Typ == BuchungBilanzTypen.BuchungsHandelsbilanz)
+			else if (bilanzBuchung.Typ == BuchungBilanzTypen.Handelsbilanz)
 			{
 				returnAfaBuchung.BuchungsArt = Buchungsarten.Buchung_Bil;
 			}
@@ -318,7 +318,7 @@ namespace Vallalia.Anlag.Lib
 			if (habenKonto is Sachkonto)
 			{
 				// Bei einem Gegenkonto = Anlagekonto muss ein Anlagekonto gebucht werden
-				if (((Sachkonto)habenKonto).Funktion == Kontenfunktionen.Anlage ||
+				if (((Sachkonto)habenKonto).Funktion == Kontenfunktionen.Anlagevermoegen ||
 					((Sachkonto)habenKonto).Funktion == Kontenfunktionen.Anlage_Koerperschaft)
 				{
 					returnAfaBuchung.AnlageKontoImGegenkonto = true;
@@ -328,13 +328,13 @@ namespace Vallalia.Anlag.Lib
 			if (!returnAfaBuchung.AnlageKontoImGegenkonto)
 			{
 				if (sollKonto is Sachkonto && 
-					((Sachkonto)sollKonto).Funktion == Kontenfunktionen.Anlage | ((Sachkonto)sollKonto).Funktion == Kontenfunktionen.Anlage_Koerperschaft)
+					((Sachkonto)sollKonto).Funktion == Kontenfunktionen.Anlagevermoegen | ((Sachkonto)sollKonto).Funktion == Kontenfunktionen.Anlage_Koerperschaft)
 				{
 					returnAfaBuchung.HasAnlageKonto = true;
 				}
 			}
 			returnAfaBuchung.ErfText = bilanzbuchung.BasisBuchung.Zusatztext;
-			if (bilanzbuchung.BasisBuchung.Typ == BuchungBilanzTypen.BuchungsSteuerbilanz)
+			if (bilanzbuchung.BasisBuchung.Typ == BuchungBilanzTypen.Steuerbilanz)
 			{
 				// Unlike the conversion above, a tax balance booking always maps to Buchung_Stb,
 				// whatever the profit determination.
@@ -345,7 +345,7 @@ namespace Vallalia.Anlag.Lib
 				returnAfaBuchung.BuchungsArt = Buchungsarten.Buchung_SonBil;
 			}
 
-			else if (bilanzbuchung.BasisBuchung.Typ == BuchungBilanzTypen.BuchungsHandelsbilanz)
+			else if (bilanzbuchung.BasisBuchung.Typ == BuchungBilanzTypen.Handelsbilanz)
 			{
 				returnAfaBuchung.BuchungsArt = Buchungsarten.Buchung_Bil;
 			}

@@ -208,7 +208,7 @@ namespace Vallalia.Anlag.Lib
                                 transfer.PgAbgangSachkonto.Nummer, w.Nummer, w.Bezeichnung), percent);
 
                             buchung = new BuchungBilanz();
-                            buchung.Quelle = Buchungsquellen.Anlagenbuchung;
+                            buchung.Quelle = Buchungsquellen.Anlag;
                             buchung.Belegdatum = transfer.Stichtag;
                             // Both balance types post the tax entry's remaining disposal value;
                             // the commercial entry supplies no amount of its own.
@@ -253,7 +253,7 @@ namespace Vallalia.Anlag.Lib
                             afaManagerEst.UpdateExisting(sValue);
 
                             buchung = new BuchungBilanz();
-                            buchung.Quelle = Buchungsquellen.Anlagenbuchung;
+                            buchung.Quelle = Buchungsquellen.Anlag;
                             buchung.Belegdatum = transfer.Stichtag;
                             buchung.Betrag = sValue.AbgangRestbuchwert;
                             buchung.BetragTyp = BuchungswertKennzeichen.AnlagenSteuerbilyBetrag;
@@ -356,7 +356,7 @@ namespace Vallalia.Anlag.Lib
                                 transfer.PgZugangSachkonto.Nummer, wg.Nummer, wg.Bezeichnung), percent);
 
                             buchung = new BuchungBilanz();
-                            buchung.Quelle = Buchungsquellen.Anlagenbuchung;
+                            buchung.Quelle = Buchungsquellen.Anlag;
                             buchung.Belegdatum = transfer.Stichtag;
                             // The balance-sheet acquisition posts the current book value, a credit
                             // against the acquisition ledger account. It is booked in the target
@@ -474,7 +474,7 @@ namespace Vallalia.Anlag.Lib
                                 abscheibungshb.Buchungsherkunft = Buchungsarten.AfaAnlageBerechnet;
                         }
                         // Records of type OhneAfa are never linked.
-                        if (abscheibungshb != null && abscheibungshb.Abschreibungsart != ArtenAfa.OhneAfa)
+                        if (abscheibungshb != null && abscheibungshb.Abschreibungsart != ArtenAfa.Keine)
                         {
                             abscheibungshb.Erfassungsnummer = (int)buchungbilanz.Nummer;
                             abscheibungshb.BilanzBuchung = buchungbilanz;
@@ -533,7 +533,7 @@ namespace Vallalia.Anlag.Lib
                                 if (afaSb != null)
                                     afaSb.Buchungsherkunft = Buchungsarten.AfaAnlageBerechnetSteuer;
                             }
-                            if (afaSb != null && afaSb.Abschreibungsart != ArtenAfa.OhneAfa)
+                            if (afaSb != null && afaSb.Abschreibungsart != ArtenAfa.Keine)
                             {
                                 afaSb.Erfassungsnummer = (int)buchungbilanz.Nummer;
                                 afaSb.BilanzBuchung = buchungbilanz;
@@ -567,7 +567,7 @@ namespace Vallalia.Anlag.Lib
                             if (abscheibungshb != null)
                                 abscheibungshb.Buchungsherkunft = Buchungsarten.AfaAnlageBerechnet;
                         }
-                        if (abscheibungshb != null && abscheibungshb.Abschreibungsart != ArtenAfa.OhneAfa)
+                        if (abscheibungshb != null && abscheibungshb.Abschreibungsart != ArtenAfa.Keine)
                         {
                             abscheibungshb.Erfassungsnummer = (int)buchungbilanz.Nummer;
                             abscheibungshb.BilanzBuchung = buchungbilanz;
@@ -609,7 +609,7 @@ namespace Vallalia.Anlag.Lib
                                 if (afaSb != null)
                                     afaSb.Buchungsherkunft = Buchungsarten.AfaAnlageBerechnetSteuer;
                             }
-                            if (afaSb != null && afaSb.Abschreibungsart != ArtenAfa.OhneAfa)
+                            if (afaSb != null && afaSb.Abschreibungsart != ArtenAfa.Keine)
                             {
                                 afaSb.BilanzBuchung = buchungbilanz;
                                 afaSb.Erfassungsnummer = (int)buchungbilanz.Nummer;

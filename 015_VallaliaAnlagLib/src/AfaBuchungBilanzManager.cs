@@ -73,7 +73,7 @@ namespace Vallalia.Anlag.Lib
             List<BuchungBilanz> buchungen = new List<BuchungBilanz>();
             Vallalia.Rechnungswesen.BuchungBilanzTypen mindestBuchungstyp = BuchungBilanzTypen.Handelsbilanz;
             Vallalia.Rechnungswesen.BuchungBilanzTypen buchungentyp = BuchungBilanzTypen.Handelsbilanz;
-            Buchungsarten mindestBuchungsart = Buchungsarten.JahresAbschluss;
+            Buchungsarten mindestBuchungsart = Buchungsarten.Jahresabschluss;
             progress("Abschlussbuchungen werden geladen.....", 55);
             #region Par Gewinnermittlung preüfen Mindestbuchungstyp
             // For buchungsart 3 under EÜR, SB postings are cleaned up at asset level while the
@@ -109,7 +109,7 @@ namespace Vallalia.Anlag.Lib
                             if (buchung != null && buchung.BilanzBuchungId > 0)
                             {
                                 buchung.Erfassungsnummer = 0;
-                                buchung.Buchungsherkunft = Buchungsarten.Undefined;
+                                buchung.Buchungsherkunft = Buchungsarten.Undefiniert;
                             }
                         }
                         else
@@ -136,7 +136,7 @@ namespace Vallalia.Anlag.Lib
                             if (buchungEst != null && buchungEst.BilanzBuchungId > 0)
                             {
                                 buchungEst.Erfassungsnummer = 0;
-                                buchungEst.Buchungsherkunft = Buchungsarten.Undefined;
+                                buchungEst.Buchungsherkunft = Buchungsarten.Undefiniert;
                             }
                             else
                             {
@@ -154,7 +154,7 @@ namespace Vallalia.Anlag.Lib
                         {
                             buchungEstDummy.Erfassungsnummer = 0;
                             buchungEstDummy.BilanzBuchung = null;
-                            buchungEstDummy.Buchungsherkunft = Buchungsarten.Undefined;
+                            buchungEstDummy.Buchungsherkunft = Buchungsarten.Undefiniert;
                         }
                     }
                     else
@@ -165,7 +165,7 @@ namespace Vallalia.Anlag.Lib
                         {
                             buchungEstDummy.Erfassungsnummer = 0;
                             buchungEstDummy.BilanzBuchung = null;
-                            buchungEstDummy.Buchungsherkunft = Buchungsarten.Undefined;
+                            buchungEstDummy.Buchungsherkunft = Buchungsarten.Undefiniert;
                         }
                     }
                 }
@@ -242,7 +242,7 @@ namespace Vallalia.Anlag.Lib
 
             AfaZeitraum zeitraum = mandant.ZeitraumCollection.GetZeitraumByDate(mandant.AktuellesWirtschaftsjahr.Ende.AddDays(1));
 
-            BuchungBilanzTypen buchungentyp = BuchungBilanzTypen.Undefined;
+            BuchungBilanzTypen buchungentyp = BuchungBilanzTypen.Undefiniert;
             List<long> buchungIds = new List<long>();
             int anzahlBuchungen = 0;
             int itemCount = 0;
@@ -291,7 +291,7 @@ namespace Vallalia.Anlag.Lib
                             {
                                 bilBuchung.Erfassungsnummer = 0;
                                 bilBuchung.BilanzBuchung = null;
-                                bilBuchung.Buchungsherkunft = Buchungsarten.Undefined;
+                                bilBuchung.Buchungsherkunft = Buchungsarten.Undefiniert;
                                 bManager.UpdateExisting(bilBuchung);
                             }
                             else
@@ -335,7 +335,7 @@ namespace Vallalia.Anlag.Lib
                             {
                                 bilBuchung.Erfassungsnummer = 0;
                                 bilBuchung.BilanzBuchungId = 0;
-                                bilBuchung.Buchungsherkunft = Buchungsarten.Undefined;
+                                bilBuchung.Buchungsherkunft = Buchungsarten.Undefiniert;
                                 bManager.UpdateExisting(bilBuchung);
                             }
                             else
@@ -348,7 +348,7 @@ namespace Vallalia.Anlag.Lib
                             {
                                 bilBuchung.Erfassungsnummer = 0;
                                 bilBuchung.BilanzBuchungId = 0;
-                                bilBuchung.Buchungsherkunft = Buchungsarten.Undefined;
+                                bilBuchung.Buchungsherkunft = Buchungsarten.Undefiniert;
                                 bManager.UpdateExisting(bilBuchung);
                                 // Reset after saving so the detached posting is not written a
                                 // second time as a pending change.
@@ -365,7 +365,7 @@ namespace Vallalia.Anlag.Lib
                             else
                             {
                                 bilBuchung.Erfassungsnummer = 0;
-                                bilBuchung.Buchungsherkunft = Buchungsarten.Undefined;
+                                bilBuchung.Buchungsherkunft = Buchungsarten.Undefiniert;
                                 bilBuchung.BilanzBuchungId = 0;
                                 bManager.UpdateExisting(bilBuchung);
                                 bilBuchung.Changed = false;
@@ -441,7 +441,7 @@ namespace Vallalia.Anlag.Lib
             // sheets with an undefined balance sheet type.
             Vallalia.Rechnungswesen.BetrachtungBilanz betrachtung = Vallalia.Rechnungswesen.BetrachtungBilanz.HandelsSteueBilanz;
             Vallalia.Rechnungswesen.Buchungsarten buchungsartenBuchung = Vallalia.Rechnungswesen.Buchungsarten.ManuelleBuchung;
-            BuchungBilanzTypen bilTyp = BuchungBilanzTypen.Undefined;
+            BuchungBilanzTypen bilTyp = BuchungBilanzTypen.Undefiniert;
             Vallalia.Rechnungswesen.BuchungBilanzManager buchungsManager = GetManager<Vallalia.Rechnungswesen.BuchungBilanzManager>();
             
             

@@ -61,7 +61,7 @@ namespace Vallalia.Anlag.Lib
                 return;
             }
 
-            using (var mandantenCon = new VallaliaDbConnection(pool.Laufwerk, VallaliaDbTypEnum.Mandant50, afaMandant.Nummer))
+            using (var mandantenCon = new VallaliaDbConnection(pool.Laufwerk, VallaliaDbTypEnum.Mand, afaMandant.Nummer))
             {
                 BuchenAbschreibung(mandantenCon, pool, afaMandant, positionen, wg, fibuBuchung);
             }
@@ -1385,9 +1385,9 @@ namespace Vallalia.Anlag.Lib
             var liAzfrNr = 0;
             using (var pool = new ManagerPool(laufwerk))
             {
-                using (var conRead = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Mandant50, stammMand.AfaAccessMandant.MandNummer))
+                using (var conRead = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Mand, stammMand.AfaAccessMandant.MandNummer))
                 {
-                    using (var conMandWrite = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Mandant50, stammMand.AfaAccessMandant.MandNummer))
+                    using (var conMandWrite = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Mand, stammMand.AfaAccessMandant.MandNummer))
                     {
                         var afaBuchungManager = pool.GetManager<AfaAfaBuchungManager>();
                         var abschreibungManager = pool.GetManager<AfaAfaBuchungEstManager>();
@@ -1438,7 +1438,7 @@ namespace Vallalia.Anlag.Lib
                                 gegenKontoNr = stammMand.AfaAccessMandant.Mand.Anlagenbuchhaltung.KontoAfA;
 
                                 var wgPos = positionen.FindPosition(k.Kontonummer);
-                                if (wgPos != null && wgPos.PositionsTyp == AfaPositionsTyp.GeringwertigeWirtschaftsgueter)
+                                if (wgPos != null && wgPos.PositionsTyp == AfaPositionsTyp.GWG)
                                 {
                                     gegenKontoNr = stammMand.AfaAccessMandant.Mand.Anlagenbuchhaltung.KontoGWG;
                                 }
@@ -1605,7 +1605,7 @@ namespace Vallalia.Anlag.Lib
 
                                         if (fibuBuchungHbManAfa != null)
                                         {
-                                            if (positionen.FindPosition(k.Kontonummer).PositionsTyp == AfaPositionsTyp.GeringwertigeWirtschaftsgueter)
+                                            if (positionen.FindPosition(k.Kontonummer).PositionsTyp == AfaPositionsTyp.GWG)
                                             {
                                                 gegenKontoNr = stammMand.AfaAccessMandant.Mand.Anlagenbuchhaltung.KontoGWG;
                                             }
@@ -1756,7 +1756,7 @@ namespace Vallalia.Anlag.Lib
 
                                         if (fibuBuchungSbManAfa != null)
                                         {
-                                            if (positionen.FindPosition(k.Kontonummer).PositionsTyp == AfaPositionsTyp.GeringwertigeWirtschaftsgueter)
+                                            if (positionen.FindPosition(k.Kontonummer).PositionsTyp == AfaPositionsTyp.GWG)
                                             {
                                                 gegenKontoNr = stammMand.AfaAccessMandant.Mand.Anlagenbuchhaltung.KontoGWG;
                                             }
@@ -1883,9 +1883,9 @@ namespace Vallalia.Anlag.Lib
             var liAzfrNr = 0;
             using (var pool = new ManagerPool(laufwerk))
             {
-                using (var conRead = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Mandant50, stammMand.AfaAccessMandant.MandNummer))
+                using (var conRead = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Mand, stammMand.AfaAccessMandant.MandNummer))
                 {
-                    using (var conMandWrite = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Mandant50, stammMand.AfaAccessMandant.MandNummer))
+                    using (var conMandWrite = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Mand, stammMand.AfaAccessMandant.MandNummer))
                     {
                         var afaBuchungManager = pool.GetManager<AfaAfaBuchungManager>();
                         var abschreibungManager = pool.GetManager<AfaAfaBuchungEstManager>();
@@ -2564,7 +2564,7 @@ namespace Vallalia.Anlag.Lib
                 }
             }
 
-            using (var mandCon = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Mandant50, stammMand.AfaAccessMandant.MandNummer))
+            using (var mandCon = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Mand, stammMand.AfaAccessMandant.MandNummer))
             {
                 // Depreciation postings already in the ledger from the start date on are loaded
                 // before anything is deleted, so the later loops delete a fixed set.
@@ -3407,7 +3407,7 @@ namespace Vallalia.Anlag.Lib
                 {
                     return gegenKontoNrBvOderBg;
                 }
-                if (positionen.FindPosition(k.Kontonummer).PositionsTyp == AfaPositionsTyp.ImmaterielleVermoegensGegenstaende)
+                if (positionen.FindPosition(k.Kontonummer).PositionsTyp == AfaPositionsTyp.Immateriell)
                 {
                     // A missing client counter account is imported from the archive first, and
                     // then read back.
@@ -3442,7 +3442,7 @@ namespace Vallalia.Anlag.Lib
                 {
                     return gegenKontoNrBvOderBg;
                 }
-                if (positionen.FindPosition(k.Kontonummer).PositionsTyp == AfaPositionsTyp.ImmaterielleVermoegensGegenstaende)
+                if (positionen.FindPosition(k.Kontonummer).PositionsTyp == AfaPositionsTyp.Immateriell)
                 {
                     if (stammMand.AfaAccessMandant.ImmateriellBgGegenkonto == 0)
                     {

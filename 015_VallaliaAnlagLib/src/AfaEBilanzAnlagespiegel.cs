@@ -55,15 +55,15 @@ namespace Vallalia.Anlag.Lib
             String BuchungArt = string.Empty;
             switch (buchungsart)
             {
-                case BuchungBilanzTypen.Handels:
+                case BuchungBilanzTypen.Handelsbilanz:
                     BuchungArt = "Handelsrecht";
                     break;
 
-                case BuchungBilanzTypen.Steuer:
+                case BuchungBilanzTypen.Steuerbilanz:
                     BuchungArt = "Steuerrecht";
                     break;
 
-                case BuchungBilanzTypen.Fibu:
+                case BuchungBilanzTypen.Finanzbuchhaltung:
                     BuchungArt = "Fibu";
                     break;
             }
@@ -72,7 +72,7 @@ namespace Vallalia.Anlag.Lib
             // matching GetBetrachtung, which forces the tax view in the same case.
             if (mandant.AktuellerAfaZeitraum != null &&
                 mandant.AktuellerAfaZeitraum.BasisWirtschaftsjahr != null &&
-                mandant.AktuellerAfaZeitraum.BasisWirtschaftsjahr.Gewinnermittlung == RechtsformGewinnermittlung.EnnRechner)
+                mandant.AktuellerAfaZeitraum.BasisWirtschaftsjahr.Gewinnermittlung == RechtsformGewinnermittlung.Para4Abs3)
             {
                 BuchungArt = "4/3 Rechner";
             }
@@ -486,18 +486,18 @@ namespace Vallalia.Anlag.Lib
             BetrachtungBilanz betrachtung = BetrachtungBilanz.Handelsbilanz;
             switch (buchungsart)
             {
-                case BuchungBilanzTypen.Handels:
+                case BuchungBilanzTypen.Handelsbilanz:
                 case BuchungBilanzTypen.HgBHb:
-                case BuchungBilanzTypen.Fibu:
+                case BuchungBilanzTypen.Finanzbuchhaltung:
                     betrachtung = BetrachtungBilanz.Handelsbilanz;
                     break;
 
-                case BuchungBilanzTypen.Steuer:
+                case BuchungBilanzTypen.Steuerbilanz:
                     betrachtung = BetrachtungBilanz.Steuerbilanz;
                     break;
             }
 
-            if (wj != null && wj.Gewinnermittlung == RechtsformGewinnermittlung.EnnRechner)
+            if (wj != null && wj.Gewinnermittlung == RechtsformGewinnermittlung.Para4Abs3)
             {
                 betrachtung = BetrachtungBilanz.Steuerbilanz;
             }

@@ -438,14 +438,14 @@ namespace Vallalia.Anlag.Lib
                     // With tax-only balance sheet profit determination, only the tax schedule (Sb)
                     // is built and the commercial one (Hb) is left untouched. Every other method
                     // builds both, Hb first.
-                    if (m.AktuellerAfaZeitraum.BasisWirtschaftsjahr != null && m.AktuellerAfaZeitraum.BasisWirtschaftsjahr.Gewinnermittlung == RechtsformGewinnermittlung.BilanzSteuerlich)
+                    if (m.AktuellerAfaZeitraum.BasisWirtschaftsjahr != null && m.AktuellerAfaZeitraum.BasisWirtschaftsjahr.Gewinnermittlung == RechtsformGewinnermittlung.Para4Abs1)
                     {
-                        col.EBilanzAnlagespiegelSb = eBilanzAnlagespiegel.CalculateAnlagespiegel(xbrlNames, m, col, BuchungBilanzTypen.Steuerlich);
+                        col.EBilanzAnlagespiegelSb = eBilanzAnlagespiegel.CalculateAnlagespiegel(xbrlNames, m, col, BuchungBilanzTypen.Steuerbilanz);
                     }
                     else
                     {
-                        col.EBilanzAnlagespiegelHb = eBilanzAnlagespiegel.CalculateAnlagespiegel(xbrlNames, m, col, BuchungBilanzTypen.Handelsrechtlich);
-                        col.EBilanzAnlagespiegelSb = eBilanzAnlagespiegel.CalculateAnlagespiegel(xbrlNames, m, col, BuchungBilanzTypen.Steuerlich);
+                        col.EBilanzAnlagespiegelHb = eBilanzAnlagespiegel.CalculateAnlagespiegel(xbrlNames, m, col, BuchungBilanzTypen.Handelsbilanz);
+                        col.EBilanzAnlagespiegelSb = eBilanzAnlagespiegel.CalculateAnlagespiegel(xbrlNames, m, col, BuchungBilanzTypen.Steuerbilanz);
                     }
                     // The cross-check runs only after the schedules for this call have been
                     // assigned. It is skipped on both early-exit paths above, which only log a
