@@ -60,7 +60,7 @@ namespace Vallalia.Kanzlei
                 throw new ArgumentNullException("mandantenauftrag");
             }
 
-            using (VallaliaDbConnection vorg = new VallaliaDbConnection(wmDrive, VallaliaDbTypEnum.Vorgang, bereichNr, true))
+            using (VallaliaDbConnection vorg = new VallaliaDbConnection(wmDrive, VallaliaDbTypEnum.Vorg, bereichNr, true))
             {
                 return GetAuftragVorgaenge(vorg, new[] {mandantenauftrag}, onlyWithStatus, onlyWithoutRg);
             }
@@ -197,7 +197,7 @@ namespace Vallalia.Kanzlei
                 if (onlyWithStatusList.Count > 0)
                 {
                     // An empty status list means no status filter.
-                    sql += "Status IN (" + VallaliaDbUtils.JoinCollection(onlyWithStatusList, ServerTypes.Jet) + ") AND ";
+                    sql += "Status IN (" + VallaliaDbUtils.JoinCollection(onlyWithStatusList, ServerTypes.Access) + ") AND ";
                 }
             }
             if (onlyWithoutRg)
@@ -238,7 +238,7 @@ namespace Vallalia.Kanzlei
         [ReadWriteDbAccess]
         public static int CreateVorgForAuftragEMail(IWin32Window owner, string wmDrive, uint bereichNr, IMandantenAuftrag auftrag)
         {
-            using (VallaliaDbConnection vorg = new VallaliaDbConnection(wmDrive, VallaliaDbTypEnum.Vorgang, bereichNr, false))
+            using (VallaliaDbConnection vorg = new VallaliaDbConnection(wmDrive, VallaliaDbTypEnum.Vorg, bereichNr, false))
             {
                 // Only an engagement from Stamm.Kanzlei is used directly. Any other kind is
                 // reloaded from the database.
@@ -303,7 +303,7 @@ namespace Vallalia.Kanzlei
         public static int CreateVorgForAuftragDoc(IWin32Window owner, string wmDrive, uint bereichNr,
                                                   Stamm.Kanzlei.MandantenAuftrag auftrag)
         {
-            using (VallaliaDbConnection vorg = new VallaliaDbConnection(wmDrive, VallaliaDbTypEnum.Vorgang, bereichNr, false))
+            using (VallaliaDbConnection vorg = new VallaliaDbConnection(wmDrive, VallaliaDbTypEnum.Vorg, bereichNr, false))
             {
                 return CreateVorgForAuftragDoc(owner, wmDrive, bereichNr, vorg, auftrag, null);
             }
@@ -361,7 +361,7 @@ namespace Vallalia.Kanzlei
         public static int CreateVorgForAuftragExcel(IWin32Window owner, string wmDrive, uint bereichNr,
                                                   Stamm.Kanzlei.MandantenAuftrag auftrag)
         {
-            using (VallaliaDbConnection vorg = new VallaliaDbConnection(wmDrive, VallaliaDbTypEnum.Vorgang, bereichNr, false))
+            using (VallaliaDbConnection vorg = new VallaliaDbConnection(wmDrive, VallaliaDbTypEnum.Vorg, bereichNr, false))
             {
                 return CreateVorgForAuftragExcel(owner, wmDrive, bereichNr, vorg, auftrag, null);
             }
@@ -422,7 +422,7 @@ namespace Vallalia.Kanzlei
         [ReadWriteDbAccess]
         public static void SetAuftragHalbFertig(string wmDrive, uint bereichNr, IMandantenAuftrag auftrag, bool isHalbFertig)
         {
-            using (VallaliaDbConnection vorg = new VallaliaDbConnection(wmDrive, VallaliaDbTypEnum.Vorgang, bereichNr, false))
+            using (VallaliaDbConnection vorg = new VallaliaDbConnection(wmDrive, VallaliaDbTypEnum.Vorg, bereichNr, false))
             {
                 // Checks first whether the standard order allows partly finished. Only then is the
                 // flag written.
@@ -611,7 +611,7 @@ namespace Vallalia.Kanzlei
 
             try
             {
-                using (VallaliaDbConnection vorg = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Vorgang, bereichNr, false))
+                using (VallaliaDbConnection vorg = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Vorg, bereichNr, false))
                 {
                     string sql;
 
@@ -782,7 +782,7 @@ namespace Vallalia.Kanzlei
                 throw new ArgumentNullException("auftrag");
             }
 
-            using (VallaliaDbConnection vorg = new VallaliaDbConnection(wmDrive, VallaliaDbTypEnum.Vorgang, bereichNr, false))
+            using (VallaliaDbConnection vorg = new VallaliaDbConnection(wmDrive, VallaliaDbTypEnum.Vorg, bereichNr, false))
             {
                 if (SetAuftragAbgerechnet(vorg, auftrag.Adresscode, auftrag.Auftragscode, auftrag.VZR))
                 {
@@ -1135,7 +1135,7 @@ namespace Vallalia.Kanzlei
                 sqlArchivProzess = "SELECT Nummer, Bezeichnung, Art FROM ProzessBereich WHERE "
                     + "(LoeschKz IS NULL OR LoeschKz = 0) AND (MdNr IS NULL OR MdNr = 0) "
                     + "AND (Adresscode IS NULL OR Adresscode = '') "
-                    + "AND Nummer IN (" + prozCheckListerNeu.Keys.JoinCollection(ServerTypes.Jet) + ") "
+                    + "AND Nummer IN (" + prozCheckListerNeu.Keys.JoinCollection(ServerTypes.Access) + ") "
                     + "ORDER BY Bezeichnung";
                 using (var rd = VallaliaDataConnector.ExecuteReader(chkl, sqlArchivProzess))
                 {
@@ -1159,10 +1159,10 @@ namespace Vallalia.Kanzlei
             // number in AuftragProzesse.
             if (prozPM2ListerNeu != null && prozPM2ListerNeu.Count > 0)
             {
-                using (VallaliaDbConnection pmProzVor = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Prozess, true))
+                using (VallaliaDbConnection pmProzVor = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.ProzessManager, true))
                 {
                     sqlArchivProzess = "SELECT id, Bezeichnung FROM PMProzessVorlage WHERE id IN ("
-                        + prozPM2ListerNeu.Keys.JoinCollection(ServerTypes.Jet) + ")";
+                        + prozPM2ListerNeu.Keys.JoinCollection(ServerTypes.Access) + ")";
                     // Without a client only templates that do not require one are offered.
                     if (!gotMandant)
                     {
@@ -1366,7 +1366,7 @@ namespace Vallalia.Kanzlei
                 // Deshalb werden zuerst die Rechnungen der betroffenen Adressen geladen.
                 string sql = "SELECT Firma, Rechnungsnummer, Adresscode FROM Rechnungen WHERE Adresscode IN ("
                          + dict.Keys.Select(x => x.Adresscode).Distinct(StringComparer.OrdinalIgnoreCase).ToArray()
-                         .JoinCollection(ServerTypes.Jet) + ")";
+                         .JoinCollection(ServerTypes.Access) + ")";
                 Stopwatch sw3 = Stopwatch.StartNew();
                 List<int> rgList2 = new List<int>();
                 Dictionary<long, string> adressDict = new Dictionary<long, string>();
@@ -1408,7 +1408,7 @@ namespace Vallalia.Kanzlei
                 // Rechnungen nur nach Rechnungsnummern suchen
                 sql = "SELECT Firma, RechnungsNr, Auftrag, VZR, SUM(Gesamtpreis) FROM Rechnungsdaten WHERE "
                     + "Auftrag IN (" + dict.Keys.Select(x => x.Auftragscode).Distinct(StringComparer.OrdinalIgnoreCase).ToArray()
-                    .JoinCollection(ServerTypes.Jet) + ")"
+                    .JoinCollection(ServerTypes.Access) + ")"
                     + " AND VZR IN (" + String.Join(", ", dict.Keys.Select(x => x.VZR).Distinct().Select(x => x.ToAccessString()).ToArray()) + ")"
                     + " AND RechnungsNr IN\r\n(";
                 sw3.Restart();
