@@ -24,7 +24,7 @@ namespace Vallalia.Kanzlei
 
             ArgChecker.CheckLaufwerk(laufwerk, false);
 
-            var account = AuthContext.GetAuthenticatedUser(laufwerk);
+            var account = AuthContext.GetAuthenticatedUser(laufwerk, true);
             if (account == null)
                 throw new AccessDeniedException();
 
@@ -39,7 +39,7 @@ namespace Vallalia.Kanzlei
 
             int sbNummer = account.SBNummer;
 
-            using (var vorg = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Vorgang, (uint)bereichNr))
+            using (var vorg = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Vorg, (uint)bereichNr))
             using (var t = vorg.StartTransaction())
             {
                 // Query

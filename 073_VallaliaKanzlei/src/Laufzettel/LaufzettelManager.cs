@@ -151,7 +151,7 @@ namespace Vallalia.Kanzlei.Laufzettel
 					this.LoadTabelle<TableBase>(list.Values);
 
 					// Mandant laden
-					this.LoadMandant<Mandant>(list.Values);
+					this.LoadMandant<DrariRia.Mandant>(list.Values);
 
 					// Aktuellen SB laden
 					this.LoadCurrentSb<SbBase>(list.Values);
