@@ -314,7 +314,7 @@ namespace Vallalia.Rechnungswesen.KKE
 					false,
 					null,
 					new KeyValuePair<string, string>("KontenIndizesFestkapital", "KontoFestkapital"),
-					new[] { MandantKontozuordnungen.Festkapital },
+					new[] { MandantKontozuordnungen.KkeFestkapital },
 					ebilanzVersion,
 					new[]
 					{
@@ -331,9 +331,9 @@ namespace Vallalia.Rechnungswesen.KKE
 					"Kommanditkapital",
 					new[] { GesellschafterHaftungsart.Teilhafter, },
 					false,
-					new[] { GesellschafterKontoart.Kommanditkapital, },
+					new[] { GesellschafterKontoart.KkeKommanditkapital, },
 					null,
-					new[] { MandantKontozuordnungen.Kommanditkapital },
+					new[] { MandantKontozuordnungen.KkeKommanditkapital },
 					ebilanzVersion,
 					new[]
 					{
@@ -351,7 +351,7 @@ namespace Vallalia.Rechnungswesen.KKE
 					false,
 					null,
 					new KeyValuePair<string, string>("KontenIndizesVariablesKapital", "KontoVariablesKapital"),
-					new[] { MandantKontozuordnungen.Gesellschafter },
+					new[] { MandantKontozuordnungen.KkeVariablesKapital },
 					ebilanzVersion,
 					new[]
 					{
@@ -366,9 +366,9 @@ namespace Vallalia.Rechnungswesen.KKE
 					"Verlustvortragskonto",
 					new[] { GesellschafterHaftungsart.Vollhafter, GesellschafterHaftungsart.Teilhafter, },
 					false,
-					new[] { GesellschafterKontoart.Verlustvortragskonto, },
+					new[] { GesellschafterKontoart.KkeVerlustvortragskonto, },
 					null,
-					new[] { MandantKontozuordnungen.Verlustvortragskonto },
+					new[] { MandantKontozuordnungen.KkeVerlustvortragskonto },
 					ebilanzVersion,
 					new[]
 					{
@@ -383,9 +383,9 @@ namespace Vallalia.Rechnungswesen.KKE
 					"Gesellschafterdarlehen als Eigenkapital",
 					new[] { GesellschafterHaftungsart.Vollhafter, GesellschafterHaftungsart.Teilhafter, },
 					false,
-					new[] { GesellschafterKontoart.GesellschafterdarlehenAlsEigenkapital, },
+					new[] { GesellschafterKontoart.KkeGesellschafterAlsEigenkapital, },
 					null,
-					new[] { MandantKontozuordnungen.GesellschafterdarlehenAlsEigenkapital },
+					new[] { MandantKontozuordnungen.KkeGesellschafterdarlehenAlsEigenkapital },
 					ebilanzVersion,
 					new[]
 					{
@@ -463,9 +463,9 @@ namespace Vallalia.Rechnungswesen.KKE
 						"Verrechnungskonto Einzahlungsverpflichtungen",
 						new[] { GesellschafterHaftungsart.Vollhafter, GesellschafterHaftungsart.Teilhafter, },
 						false,
-						new[] { GesellschafterKontoart.VerrechnungskontoEinzahlungsverpflichtungen },
+						new[] { GesellschafterKontoart.KkeVerrechnungskontoEinzahlungsverpflichtungen },
 						null,
-						new[] { MandantKontozuordnungen.VerrechnungskontoEinzahlungsverpflichtungen },
+						new[] { MandantKontozuordnungen.KkeVerrechnungskontoEinzahlungsverpflichtungen },
 						ebilanzVersion,
 						new[]
 						{
@@ -483,9 +483,9 @@ namespace Vallalia.Rechnungswesen.KKE
 					"Jahresüberschuss/-fehlbetrag i. S. des § 264c Abs. 2 HGB",
 					new[] { GesellschafterHaftungsart.Vollhafter, GesellschafterHaftungsart.Teilhafter, },
 					false,
-					new[] { GesellschafterKontoart.VortragRestgewinneErmitteltNachZahlungsbuchhaltung, GesellschafterKontoart.VortragRestverlusteErmitteltNachZahlungsbuchhaltung },
+					new[] { GesellschafterKontoart.Jahresueberschuss, GesellschafterKontoart.Jahresfehlbetrag },
 					null,
-					new[] { MandantKontozuordnungen.JahresueberschussFehlbetragGewinn, MandantKontozuordnungen.JahresueberschussFehlbetragVerlust },
+					new[] { MandantKontozuordnungen.KkeJahresueberschuss, MandantKontozuordnungen.KkeJahresfehlbetrag },
 					ebilanzVersion,
 					new[]
 					{
@@ -500,9 +500,9 @@ namespace Vallalia.Rechnungswesen.KKE
 					"steuerlicher Ausgleichsposten",
 					new[] { GesellschafterHaftungsart.Vollhafter, GesellschafterHaftungsart.Teilhafter, },
 					false,
-					new[] { GesellschafterKontoart.SteuerlicherAusgleichsposten, },
+					new[] { GesellschafterKontoart.KkeSteuerlicherAusgleichsposten, },
 					null,
-					new[] { MandantKontozuordnungen.SteuerlichenAusgleichsposten },
+					new[] { MandantKontozuordnungen.KkeSteuerlicherAusgleichsposten },
 					ebilanzVersion,
 					new[]
 					{
@@ -517,9 +517,9 @@ namespace Vallalia.Rechnungswesen.KKE
 					"Gewinn-/Verlustvortrag i. S. des § 264c Abs. 2 HGB",
 					new[] { GesellschafterHaftungsart.Vollhafter, GesellschafterHaftungsart.Teilhafter, },
 					false,
-					new[] { GesellschafterKontoart.VortragRestverlusteErmitteltNachSteuerbilanz, },
+					new[] { GesellschafterKontoart.KkeGewinnVerlustvortrag, },
 					null,
-					new[] { MandantKontozuordnungen.GewinnVerlustvortrag },
+					new[] { MandantKontozuordnungen.KkeGewinnVerlustvortrag },
 					ebilanzVersion,
 					new[]
 					{
@@ -535,7 +535,7 @@ namespace Vallalia.Rechnungswesen.KKE
 					"Bilanzgewinn / Bilanzverlust (Bilanz) i. S. des § 264c Abs. 2 HGB",
 					new[] { GesellschafterHaftungsart.Vollhafter, GesellschafterHaftungsart.Teilhafter, },
 					false,
-					new[] { GesellschafterKontoart.AusweisBilanzgewinnVerlust, },
+					new[] { GesellschafterKontoart.KkeBilanzgewinnVerlust, },
 					null,
 					null,
 					ebilanzVersion,
@@ -552,9 +552,9 @@ namespace Vallalia.Rechnungswesen.KKE
 					"Genussrechtskapital mit EK-Charakter",
 					new[] { GesellschafterHaftungsart.Vollhafter, GesellschafterHaftungsart.Teilhafter, },
 					false,
-					new[] { GesellschafterKontoart.GenusskapitalEkCharaktereigenschaften },
+					new[] { GesellschafterKontoart.KkeGenussrechtskapital },
 					null,
-					new[] { MandantKontozuordnungen.GenussrechtskapitalEigenkapitalCharakter },
+					new[] { MandantKontozuordnungen.KkeGenussrechtskapital },
 					ebilanzVersion,
 					new[]
 					{
@@ -569,9 +569,9 @@ namespace Vallalia.Rechnungswesen.KKE
 					"Nachrangiges Kapital (EK-Charakter)",
 					new[] { GesellschafterHaftungsart.Vollhafter, GesellschafterHaftungsart.Teilhafter, },
 					false,
-					new[] { GesellschafterKontoart.NachrangigesFremdkapitalCharakter },
+					new[] { GesellschafterKontoart.KkeNachrangigesKapital },
 					null,
-					new[] { MandantKontozuordnungen.NachrangigesKapitalEigenkapitalCharakter },
+					new[] { MandantKontozuordnungen.KkeNachrangigesKapital },
 					ebilanzVersion,
 					new[]
 					{
@@ -586,9 +586,9 @@ namespace Vallalia.Rechnungswesen.KKE
 					"Gewinnrücklagen/Ergebnisrücklagen",
 					new[] { GesellschafterHaftungsart.Vollhafter, GesellschafterHaftungsart.Teilhafter, },
 					false,
-					new[] { GesellschafterKontoart.GewinnErgebnisruecklagen },
+					new[] { GesellschafterKontoart.KkeGewinnErgebnisruecklagen },
 					null,
-					new[] { MandantKontozuordnungen.GewinnruecklagenErgebnisruecklagen },
+					new[] { MandantKontozuordnungen.KkeGewinnErgebnisRuecklagen },
 					ebilanzVersion,
 					new[]
 					{
@@ -603,9 +603,9 @@ namespace Vallalia.Rechnungswesen.KKE
 					"nicht eingeforderte ausstehende Einlage",
 					new[] { GesellschafterHaftungsart.Vollhafter, GesellschafterHaftungsart.Teilhafter },
 					false,
-					new[] { GesellschafterKontoart.NichtEingefordertAusstehendeEinlage },
+					new[] { GesellschafterKontoart.KkeNichtEingeforderteAustehendeEinlagen },
 					null,
-					new[] { MandantKontozuordnungen.NichtEingeforderteAusstehendeEinlage },
+					new[] { MandantKontozuordnungen.KkeNichtEingeforderteAustehendeEinlagen },
 					ebilanzVersion,
 					new[]
 					{
@@ -620,9 +620,9 @@ namespace Vallalia.Rechnungswesen.KKE
 					"Anteile an den Rücklagen",
 					new[] { GesellschafterHaftungsart.Vollhafter, GesellschafterHaftungsart.Teilhafter, },
 					false,
-					new[] { GesellschafterKontoart.AnteileRuecklagen },
+					new[] { GesellschafterKontoart.KkeAnteileAnDenRuecklagen },
 					null,
-					new[] { MandantKontozuordnungen.AnteileRuecklagen },
+					new[] { MandantKontozuordnungen.KkeAnteileAnDenRuecklagen },
 					ebilanzVersion,
 					new[]
 					{
@@ -637,9 +637,9 @@ namespace Vallalia.Rechnungswesen.KKE
 					"Währungsumrechnungsdifferenz",
 					new[] { GesellschafterHaftungsart.Vollhafter, GesellschafterHaftungsart.Teilhafter, },
 					false,
-					new[] { GesellschafterKontoart.Waehrungsumrechnungsdifferenzen },
+					new[] { GesellschafterKontoart.KkeWaehrungsumrechnungsdifferenz },
 					null,
-					new[] { MandantKontozuordnungen.Waehrungsumrechnungsdifferenz },
+					new[] { MandantKontozuordnungen.KkeWaehrungsumrechnungsdifferenz },
 					ebilanzVersion,
 					new[]
 					{
@@ -654,9 +654,9 @@ namespace Vallalia.Rechnungswesen.KKE
 					"Nachrangiges Kapital (Aktivseite)",
 					new[] { GesellschafterHaftungsart.Vollhafter, GesellschafterHaftungsart.Teilhafter, },
 					false,
-					new[] { GesellschafterKontoart.NachrangigesKapitalAktivseite },
+					new[] { GesellschafterKontoart.KkeNachrangigesKapitalAktiv },
 					null,
-					new[] { MandantKontozuordnungen.NachrangigesKapitalAktivseite },
+					new[] { MandantKontozuordnungen.KkeNachrangigesKapitalAktiv },
 					ebilanzVersion,
 					new[]
 					{
@@ -675,9 +675,9 @@ namespace Vallalia.Rechnungswesen.KKE
 						"ausstehende Einlagen nicht eingefordert",
 						new[] { GesellschafterHaftungsart.Vollhafter, GesellschafterHaftungsart.Teilhafter, },
 						false,
-						new[] { GesellschafterKontoart.AusstehendeEinlagenNichtEingefordert },
+						new[] { GesellschafterKontoart.KkeAusstehendeEinlagenNichtEingefordert },
 						null,
-						new[] { MandantKontozuordnungen.AusstehendeEinlagenNichtEingefordert },
+						new[] { MandantKontozuordnungen.KkeAusstehendeEinlagenNichtEingefordert },
 						ebilanzVersion,
 						new[]
 						{
@@ -693,9 +693,9 @@ namespace Vallalia.Rechnungswesen.KKE
 					"Dotationskapital",
 					new[] { GesellschafterHaftungsart.Vollhafter, GesellschafterHaftungsart.Teilhafter, },
 					false,
-					new[] { GesellschafterKontoart.Dotationskapital },
+					new[] { GesellschafterKontoart.KkeDotationskapital },
 					null,
-					new[] { MandantKontozuordnungen.Dotationskapital },
+					new[] { MandantKontozuordnungen.KkeDotationskapital },
 					ebilanzVersion,
 					new[]
 					{
@@ -712,9 +712,9 @@ namespace Vallalia.Rechnungswesen.KKE
 					"Einlagen stiller Gesellschafter (EK-Charakter)",
 					new[] { GesellschafterHaftungsart.Teilhafter, },
 					false,
-					new[] { GesellschafterKontoart.EinlagenStillerGesellschafterEkCharaktereigenschaften },
+					new[] { GesellschafterKontoart.KkeEinlagenStillerGesellschafter },
 					null,
-					new[] { MandantKontozuordnungen.EinlagenStillerGesellschafterEKCharakter },
+					new[] { MandantKontozuordnungen.KkeEinlagenStillerGesellschafter },
 					ebilanzVersion,
 					new[]
 					{
@@ -728,9 +728,9 @@ namespace Vallalia.Rechnungswesen.KKE
 					"Einlagen stiller Gesellschafter (Aktivseite)",
 					new[] { GesellschafterHaftungsart.Teilhafter, },
 					false,
-					new[] { GesellschafterKontoart.EinlagenStillerGesellschafterAktivseite },
+					new[] { GesellschafterKontoart.KkeEinlagenStillerGesellschafterAktiv },
 					null,
-					new[] { MandantKontozuordnungen.EinlagenStillerGesellschafterEigenkapitalCharakterAktivseite },
+					new[] { MandantKontozuordnungen.KkeEinlagenStillerGesellschafterAktiv },
 					ebilanzVersion,
 					new[]
 					{
@@ -751,9 +751,9 @@ namespace Vallalia.Rechnungswesen.KKE
 					"Darlehen mit FK-Charakter",
 					new[] { GesellschafterHaftungsart.Vollhafter, GesellschafterHaftungsart.Teilhafter, },
 					true,
-					new[] { GesellschafterKontoart.FremdkapitalEkCharaktereigenschaften, },
+					new[] { GesellschafterKontoart.KkeDarlehenMitFkCharakter, },
 					null,
-					new[] { MandantKontozuordnungen.DarlehenMitFremdkapitalCharakter },
+					new[] { MandantKontozuordnungen.KkeDarlehenMitFkCharakter },
 					ebilanzVersion,
 					new[]
 					{
@@ -767,9 +767,9 @@ namespace Vallalia.Rechnungswesen.KKE
 					"Forderungen",
 					new[] { GesellschafterHaftungsart.Vollhafter, GesellschafterHaftungsart.Teilhafter, },
 					true,
-					new[] { GesellschafterKontoart.Forderungskonto, },
+					new[] { GesellschafterKontoart.KkeForderungenFk, },
 					null,
-					new[] { MandantKontozuordnungen.Forderungen, },
+					new[] { MandantKontozuordnungen.KkeForderungenFk, },
 					ebilanzVersion,
 					new[]
 					{
@@ -787,9 +787,9 @@ namespace Vallalia.Rechnungswesen.KKE
 						"Verrechnungskonto Einzahlungsverpflichtungen",
 						new[] { GesellschafterHaftungsart.Vollhafter, GesellschafterHaftungsart.Teilhafter, },
 						true,
-						new[] { GesellschafterKontoart.VerrechnungskontoEinzahlungsverpflichtungen },
+						new[] { GesellschafterKontoart.KkeVerrechnungskontoEinzahlungsverpflichtungen },
 						null,
-						new[] { MandantKontozuordnungen.VerrechnungskontoEinzahlungsverpflichtungen },
+						new[] { MandantKontozuordnungen.KkeVerrechnungskontoEinzahlungsverpflichtungen },
 						ebilanzVersion,
 						new[]
 						{
@@ -804,9 +804,9 @@ namespace Vallalia.Rechnungswesen.KKE
 					"ausstehende Einlagen eingefordert",
 					new[] { GesellschafterHaftungsart.Vollhafter, GesellschafterHaftungsart.Teilhafter, },
 					true,
-					new[] { GesellschafterKontoart.EingeforderteAusstehendeEinlage },
+					new[] { GesellschafterKontoart.KkeAusstehendeEinlagenEingefordert },
 					null,
-					new[] { MandantKontozuordnungen.AusstehendeEinlageEingefordert },
+					new[] { MandantKontozuordnungen.KkeAusstehendeEinlagenEingefordert },
 					ebilanzVersion,
 					new[]
 					{
@@ -820,9 +820,9 @@ namespace Vallalia.Rechnungswesen.KKE
 					"andere",
 					new[] { GesellschafterHaftungsart.Vollhafter, GesellschafterHaftungsart.Teilhafter, },
 					true,
-					new[] { GesellschafterKontoart.Andere, },
+					new[] { GesellschafterKontoart.KkeAndere, },
 					null,
-					new[] { MandantKontozuordnungen.AndereKonten, },
+					new[] { MandantKontozuordnungen.KkeAndere, },
 					ebilanzVersion,
 					new[]
 					{

@@ -183,7 +183,7 @@ namespace Vallalia.Rechnungswesen.KKE
 
                 foreach (Vallalia.KKEEntwicklungsarten art in Enum.GetValues(typeof(Vallalia.KKEEntwicklungsarten)))
                 {
-                    if (art == Vallalia.KKEEntwicklungsarten.Invalid)
+                    if (art == Vallalia.KKEEntwicklungsarten.None)
                         continue;
 
                     Decimal? value;
@@ -225,7 +225,7 @@ namespace Vallalia.Rechnungswesen.KKE
 
                 foreach (Vallalia.KKEEntwicklungsarten art in Enum.GetValues(typeof(Vallalia.KKEEntwicklungsarten)))
                 {
-                    if (art == Vallalia.KKEEntwicklungsarten.Invalid)
+                    if (art == Vallalia.KKEEntwicklungsarten.None)
                         continue;
 
                     Decimal? value;

@@ -146,7 +146,7 @@ namespace Vallalia.Rechnungswesen.KKE
                 if (this.Einlagen != value)
                 {
                     this.SetFieldValue(KKEWertEigenkapital.KKEEigenBooleanProperties.IsDefinedEinlagen, ref this.einlagen, value);
-                    this.UserChanges |= KKEEntwicklungsarten.Einlagen;
+                    this.UserChanges |= KKEEntwicklungsarten.EinlagenErhoehung;
                     this.OnPropertyChanged("Einlagen");
                     this.OnPropertyChanged("Endbestand");
                 }
@@ -166,7 +166,7 @@ namespace Vallalia.Rechnungswesen.KKE
                 {
                     this.SetFieldValue(KKEWertEigenkapital.KKEEigenBooleanProperties.IsDefinedEntnahmen, ref this.entnahmen, value);
                     // Stored as a positive amount; Endbestand subtracts it.
-                    this.UserChanges |= KKEEntwicklungsarten.Entnahmen;
+                    this.UserChanges |= KKEEntwicklungsarten.EntnahmenVerminderung;
                     this.OnPropertyChanged("Entnahmen");
                     this.OnPropertyChanged("Endbestand");
                 }
@@ -265,11 +265,11 @@ namespace Vallalia.Rechnungswesen.KKE
                     value = this.Anfangsbestand;
                     return true;
 
-                case KKEEntwicklungsarten.Einlagen:
+                case KKEEntwicklungsarten.EinlagenErhoehung:
                     value = this.Einlagen;
                     return true;
 
-                case KKEEntwicklungsarten.Entnahmen:
+                case KKEEntwicklungsarten.EntnahmenVerminderung:
                     value = this.Entnahmen;
                     return true;
 
@@ -313,11 +313,11 @@ namespace Vallalia.Rechnungswesen.KKE
                     this.Anfangsbestand = value;
                     return true;
 
-                case KKEEntwicklungsarten.Einlagen:
+                case KKEEntwicklungsarten.EinlagenErhoehung:
                     this.Einlagen = value;
                     return true;
 
-                case KKEEntwicklungsarten.Entnahmen:
+                case KKEEntwicklungsarten.EntnahmenVerminderung:
                     this.Entnahmen = value;
                     return true;
 

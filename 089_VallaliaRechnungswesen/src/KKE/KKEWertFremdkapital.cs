@@ -102,7 +102,7 @@ namespace Vallalia.Rechnungswesen.KKE
                     this.SetFieldValue(KKEWertFremdkapital.KKEFremdBooleanProperties.IsDefinedErhoehung, ref this.erhoehung, value);
                     // Erhoehung is recorded under the Einlagen art. GetValue and SetValue use the
                     // same mapping, so code addressing Einlagen reaches this amount.
-                    this.UserChanges |= KKEEntwicklungsarten.Einlagen;
+                    this.UserChanges |= KKEEntwicklungsarten.EinlagenErhoehung;
                     this.OnPropertyChanged("Erhoehung");
                     this.OnPropertyChanged("Endbestand");
                 }
@@ -123,7 +123,7 @@ namespace Vallalia.Rechnungswesen.KKE
                     this.SetFieldValue(KKEWertFremdkapital.KKEFremdBooleanProperties.IsDefinedVerminderung, ref this.verminderung, value);
                     // Verminderung is recorded under the Entnahmen art, matching GetValue and
                     // SetValue.
-                    this.UserChanges |= KKEEntwicklungsarten.Entnahmen;
+                    this.UserChanges |= KKEEntwicklungsarten.EntnahmenVerminderung;
                     this.OnPropertyChanged("Verminderung");
                     this.OnPropertyChanged("Endbestand");
                 }
@@ -146,11 +146,11 @@ namespace Vallalia.Rechnungswesen.KKE
                     value = this.Anfangsbestand;
                     return true;
 
-                case KKEEntwicklungsarten.Einlagen:
+                case KKEEntwicklungsarten.EinlagenErhoehung:
                     value = this.Erhoehung;
                     return true;
 
-                case KKEEntwicklungsarten.Entnahmen:
+                case KKEEntwicklungsarten.EntnahmenVerminderung:
                     value = this.Verminderung;
                     return true;
                                 
@@ -177,11 +177,11 @@ namespace Vallalia.Rechnungswesen.KKE
                     this.Anfangsbestand = value;
                     return true;
 
-                case KKEEntwicklungsarten.Einlagen:
+                case KKEEntwicklungsarten.EinlagenErhoehung:
                     this.Erhoehung = value;
                     return true;
 
-                case KKEEntwicklungsarten.Entnahmen:
+                case KKEEntwicklungsarten.EntnahmenVerminderung:
                     this.Verminderung = value;
                     return true;
                 

@@ -209,7 +209,7 @@ namespace Vallalia.Rechnungswesen.KKE
                             || entw.Kontenart.Equals(KKEKontenarten.Kommanditkapital))) {
                             isImportAllowed = false;
                         }
-                        if (kkeEigenkapitalControl.SelectedColumn != KKEEntwicklungsarten.Einlage) {
+                        if (kkeEigenkapitalControl.SelectedColumn != KKEEntwicklungsarten.EinlagenErhoehung) {
                             isImportAllowed = false;
                         }
                         // The two import items are set only inside the valid-entry branch. Without
@@ -218,7 +218,7 @@ namespace Vallalia.Rechnungswesen.KKE
                         // Taking over the result share is offered only on the
                         // GewinnverteilungOderVERGV column, because that is the column
                         // ImportErgebnisverwendung writes.
-                        ergebnisverwendungStripMenu.Enabled = kkeEigenkapitalControl.SelectedColumn == KKEEntwicklungsarten.GewinnverteilungOderVERGV;
+                        ergebnisverwendungStripMenu.Enabled = kkeEigenkapitalControl.SelectedColumn == KKEEntwicklungsarten.Ergebnisanteil;
                     }
                 }
             } else if (contextMenuStrip.SourceControl == kkeFremdkapitalControl) {
@@ -237,11 +237,11 @@ namespace Vallalia.Rechnungswesen.KKE
                                 || entw.Kontenart.Equals(KKEKontenarten.Kommanditkapital))) {
                             isImportAllowed = false;
                         }
-                        if (kkeFremdkapitalControl.SelectedColumn != KKEEntwicklungsarten.Einlage) {
+                        if (kkeFremdkapitalControl.SelectedColumn != KKEEntwicklungsarten.EinlagenErhoehung) {
                             isImportAllowed = false;
                         }
                         importStammdatenStripMenu.Enabled = isImportAllowed;
-                        ergebnisverwendungStripMenu.Enabled = kkeFremdkapitalControl.SelectedColumn == KKEEntwicklungsarten.GewinnverteilungOderVERGV;
+                        ergebnisverwendungStripMenu.Enabled = kkeFremdkapitalControl.SelectedColumn == KKEEntwicklungsarten.Ergebnisanteil;
                     }
                 }
             }
@@ -322,7 +322,7 @@ namespace Vallalia.Rechnungswesen.KKE
                 // Only the first matching partner is taken. If none matches, the value stays as it
                 // is, but the refresh and change event still happen.
                 if (item.GesellschafterId == container.Gesellschafter.Id) {
-                    entw.SetValue(KKEEntwicklungsarten.GewinnverteilungOderVERGV, item.ErgebnisanteilGesamt);
+                    entw.SetValue(KKEEntwicklungsarten.Ergebnisanteil, item.ErgebnisanteilGesamt);
                     break;
                 }
             }

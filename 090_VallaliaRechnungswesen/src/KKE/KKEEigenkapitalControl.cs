@@ -885,8 +885,8 @@ namespace Vallalia.Rechnungswesen.KKE
 			{
 				case colAnfangsbestand: return KKEEntwicklungsarten.Anfangsbestand;
 
-				case colEinlagen: return KKEEntwicklungsarten.Einlagen;
-				case colEntnahmen: return KKEEntwicklungsarten.Entnahmen;
+				case colEinlagen: return KKEEntwicklungsarten.EinlagenErhoehung;
+				case colEntnahmen: return KKEEntwicklungsarten.EntnahmenVerminderung;
 				case colKapitalAenderungUebertragungPara6bEStGRuecklage: return KKEEntwicklungsarten.KapitalAenderungUebertragungPara6bEStGRuecklage;
 				case colErgebnisanteil: return KKEEntwicklungsarten.Ergebnisanteil;
 				case colUmbuchungenAufAndereKapitalkonten: return KKEEntwicklungsarten.UmbuchungenAufAndereKapitalkonten;

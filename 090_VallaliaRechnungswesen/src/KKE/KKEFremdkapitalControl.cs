@@ -697,7 +697,7 @@ namespace Vallalia.Rechnungswesen.KKE
             KKEEntwicklungsarten art = GetArt(propertyName);
             decimal? value;
 
-            if (art != KKEEntwicklungsarten.Keine && de.Wertentwicklung.GetValue(art, out value))
+            if (art != KKEEntwicklungsarten.None && de.Wertentwicklung.GetValue(art, out value))
             {
                 data = value;
                 formatted = (!value.HasValue) ? string.Empty : ((decimal)value).ToString("N2");
@@ -758,7 +758,7 @@ namespace Vallalia.Rechnungswesen.KKE
 
             KKEEntwicklungsarten art = GetArt(propertyName);
             // Non-amount columns are rejected before the model is touched.
-            if (art == KKEEntwicklungsarten.Keine)
+            if (art == KKEEntwicklungsarten.None)
             {
                 return false;
             }
@@ -793,11 +793,11 @@ namespace Vallalia.Rechnungswesen.KKE
             switch (propertyName)
             {
                 case colAnfangsbestand: return KKEEntwicklungsarten.Anfangsbestand;
-                case colErhoehung: return KKEEntwicklungsarten.Erhoehung;
-                case colVerminderung: return KKEEntwicklungsarten.Verminderung;
+                case colErhoehung: return KKEEntwicklungsarten.EinlagenErhoehung;
+                case colVerminderung: return KKEEntwicklungsarten.EntnahmenVerminderung;
             }
 
-            return KKEEntwicklungsarten.Keine;
+            return KKEEntwicklungsarten.None;
         }
 
         #region ---------------------------------------- EREIGNISSE ----------------------------------------

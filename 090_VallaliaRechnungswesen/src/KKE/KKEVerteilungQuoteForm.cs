@@ -150,7 +150,7 @@ namespace Vallalia.Rechnungswesen.KKE
         foreach(KKEEntwicklungsarten item in Enum.GetValues(typeof(KKEEntwicklungsarten)))
         {
           if(this.kontenArt.IsValid && this.mandant != null
-            && item != KKEEntwicklungsarten.Invalid)
+            && item != KKEEntwicklungsarten.None)
           {
             bool contains = false;
             decimal? tmp = null;
@@ -504,7 +504,7 @@ namespace Vallalia.Rechnungswesen.KKE
       // The edit icon marks stored amounts the user changed for this kind, checked by the flag bit
       // in UserChanges.
       if(c[0].Index == e.Col && d.Entwicklung.GetValue(item, out db)
-        && (d.Entwicklung.UserChanges & item) != KKEEntwicklungsarten.Invalid)
+        && (d.Entwicklung.UserChanges & item) != KKEEntwicklungsarten.None)
       {
         e.Image = this.imageUserEdit;
       }
