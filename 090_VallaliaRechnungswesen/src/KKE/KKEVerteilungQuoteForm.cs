@@ -30,9 +30,9 @@ namespace Vallalia.Rechnungswesen.KKE
 
     private Image imageUserEdit;
 
-    readonly BindingListView<DisplayableGesellschafter> gesellschafter;
+    readonly Vallalia.Common.BindingListView<DisplayableGesellschafter> gesellschafter;
 
-    readonly BindingListView<DisplayableEntwicklungsarten> entwicklungsarten;
+    readonly Vallalia.Common.BindingListView<DisplayableEntwicklungsarten> entwicklungsarten;
 
     readonly Dictionary<KKEEntwicklungsarten, Column[]> entwicklungsartenGesellColumns;
 
@@ -47,11 +47,11 @@ namespace Vallalia.Rechnungswesen.KKE
       this.Font = SystemFonts.MessageBoxFont;
       this.imageUserEdit = Images.stift;
 
-      this.gesellschafter = new BindingListView<DisplayableGesellschafter>();
+      this.gesellschafter = new Vallalia.Common.BindingListView<DisplayableGesellschafter>();
       this.gesellschafter.ListChanged += this.gesellschafter_ListChanged;
       this.gesellGrid.DataSource = this.gesellschafter;
 
-      this.entwicklungsarten = new BindingListView<DisplayableEntwicklungsarten>();
+      this.entwicklungsarten = new Vallalia.Common.BindingListView<DisplayableEntwicklungsarten>();
       this.entwicklungsarten.ListChanged += this.entwicklungsarten_ListChanged;
       this.entwArtGrid.DataSource = this.entwicklungsarten;
       this.entwicklungsartenGesellColumns = new Dictionary<KKEEntwicklungsarten,Column[]>();

@@ -40,7 +40,7 @@ namespace C1.Win.C1FlexGrid
         int editRow = -1, editCol = -1;
         Point scrollPosition;
         string styleInfo;
-        BorderStyleEnum borderStyle = BorderStyleEnum.Fixed3D;
+        Util.BaseControls.BorderStyleEnum borderStyle = Util.BaseControls.BorderStyleEnum.Fixed3D;
         DrawModeEnum drawMode = DrawModeEnum.Normal;
 
         public C1FlexGridBase()
@@ -92,7 +92,7 @@ namespace C1.Win.C1FlexGrid
         public string EditMask { get; set; }
         public object Tag2 { get; set; }
 
-        public virtual BorderStyleEnum BorderStyle { get => borderStyle; set { borderStyle = value; Invalidate(); } }
+        public virtual Util.BaseControls.BorderStyleEnum BorderStyle { get => borderStyle; set { borderStyle = value; Invalidate(); } }
         public virtual DrawModeEnum DrawMode { get => drawMode; set { drawMode = value; Invalidate(); } }
 
         public bool Redraw

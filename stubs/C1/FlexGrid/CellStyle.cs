@@ -91,6 +91,7 @@ namespace C1.Win.C1FlexGrid
         public Color Color { get; set; } = SystemColors.ControlDark;
         public int Width { get; set; } = 1;
         public BorderDirEnum Direction { get; set; } = BorderDirEnum.Both;
+        public BorderStyleEnum Style { get; set; } = BorderStyleEnum.Flat;
     }
 
     public class CellStyleCollection : IEnumerable<CellStyle>

@@ -25,6 +25,7 @@ namespace C1.Win.C1FlexGrid
     public enum NodeTypeEnum { Root, Parent, FirstChild, LastChild, FirstSibling, LastSibling, NextSibling, PreviousSibling }
     public enum TextDirectionEnum { Normal, Up, Down }
     public enum BorderDirEnum { Both, Horizontal, Vertical }
+    public enum BorderStyleEnum { None, Flat, Dotted }
     public enum AutoSizeFlags { None = 0, IgnoreHidden = 1, IgnoreMerged = 2, SameSize = 4 }
 
     [Flags]

@@ -20,6 +20,7 @@ namespace Vallalia.Common.Controls
   using System.IO;
   using C1.Win.C1FlexGrid;
   using C1.Win.C1FlexGrid.Util.BaseControls;
+  using BorderStyleEnum = C1.Win.C1FlexGrid.Util.BaseControls.BorderStyleEnum;
 
   /// <summary>
   /// C1FlexGrid mit Schnickschnack-Header
