@@ -470,7 +470,7 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
                 // With accounts and USt, a new part starts with the tax key that
                 // CheckSteuerschluessel returns for a null input.
                 if (management.Einstellungen.MitKonten &&
-                    management.Wirtschaftsjahr.Versteuerungsart == Versteuerungsart.USt &&
+                    management.Wirtschaftsjahr.Versteuerungsart is Versteuerungsart.Soll or Versteuerungsart.Ist or Versteuerungsart.SollIst &&
                     management.CheckSteuerschluessel(null, out var ustId, out _, out _))
                     currentTeilBewegung.SteuerschluesselId = ustId;
 
@@ -480,7 +480,7 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
             betragTextBox.Text = BetragToString(currentTeilBewegung.Betrag);
             // This uses the same A/E mapping as the grid column in DisplayList, so keep the two in
             // step.
-            eaTextBox.Text = (hauptbewegung.Art == KassenberichtBewegung.Einnahme || hauptbewegung.Art == KassenberichtBewegung.Privateinlage
+            eaTextBox.Text = (hauptbewegung.Art == KassenberichtBewegung.Rechnungen || hauptbewegung.Art == KassenberichtBewegung.Bareinlagen
                 ? "A"
                 : "E");
             var text = management.GetSteuerschluesselFuerAnzeige(currentTeilBewegung.SteuerschluesselId);
@@ -555,7 +555,7 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
                     else
                     {
                         row[betragColIdx] = BetragToString(tb.Betrag);
-                        row[eaColIdx] = (hauptbewegung.Art == KassenberichtBewegung.Einnahme || hauptbewegung.Art == KassenberichtBewegung.Privateinlage
+                        row[eaColIdx] = (hauptbewegung.Art == KassenberichtBewegung.Rechnungen || hauptbewegung.Art == KassenberichtBewegung.Bareinlagen
                             ? "A"
                             : "E");
                         row[stsColIdx] = tb.SteuerschluesselId > 0
