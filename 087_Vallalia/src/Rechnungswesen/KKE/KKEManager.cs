@@ -617,13 +617,13 @@ namespace Vallalia.Rechnungswesen.KKE
 							ekKke.Einlagen = db.EinlagenErhoehung;
 						if ((db.UserEdit & KKEEntwicklungsarten.EntnahmenVerminderung) != 0)
 							ekKke.Entnahmen = db.EntnahmenVerminderung;
-						if ((db.UserEdit & KKEEntwicklungsarten.KapAendUeberPara6b) != 0)
+						if ((db.UserEdit & KKEEntwicklungsarten.KapitalAenderungUebertragungPara6bEStGRuecklage) != 0)
 							ekKke.KapitalAenderungUebertragungPara6bEStGRuecklage = db.KapAendUeberPara6b;
 						if ((db.UserEdit & KKEEntwicklungsarten.Ergebnisanteil) != 0)
 							ekKke.Ergebnisanteil = db.Ergebnisanteil;
-						if ((db.UserEdit & KKEEntwicklungsarten.UmbAufAndKapKto) != 0)
+						if ((db.UserEdit & KKEEntwicklungsarten.UmbuchungenAufAndereKapitalkonten) != 0)
 							ekKke.UmbuchungenAufAndereKapitalkonten = db.UmbAufAndereKapKto;
-						if ((db.UserEdit & KKEEntwicklungsarten.AndereKapAnp) != 0)
+						if ((db.UserEdit & KKEEntwicklungsarten.AndereKapitalkontenanpassungen) != 0)
 							ekKke.AndereKapitalkontenanpassungen = db.AndereKapAnp;
 						// UserChanges is replaced in full by the stored flags, not merged with
 						// them.
@@ -778,8 +778,8 @@ namespace Vallalia.Rechnungswesen.KKE
 				// Stays null unless the account kind lists both carry-forward kinds.
 				Dictionary<long, GesellschafterKontoart> jvzCombined = null;
 				// Für Ergebnisvortrags-Konten werden Gewinn- und Verlustvorträge einzeln zugeordnet, absolut und nicht als Saldo
-				if (kapital.Kontenart.GesellschafterKonten.Contains(GesellschafterKontoart.Ergebnisvortrag)
-					&& kapital.Kontenart.GesellschafterKonten.Contains(GesellschafterKontoart.ErgebnisVortrag2))
+				if (kapital.Kontenart.GesellschafterKonten.Contains(GesellschafterKontoart.Jahresueberschuss)
+					&& kapital.Kontenart.GesellschafterKonten.Contains(GesellschafterKontoart.Jahresfehlbetrag))
 				{
 					jvzCombined = new Dictionary<long, GesellschafterKontoart>();
 					if (!mand.Mandant.JahresueberschusskontenLoaded)
@@ -792,12 +792,12 @@ namespace Vallalia.Rechnungswesen.KKE
 					foreach (var konto in mand.Mandant.Jahresueberschusskonten)
 					{
 						if (!jvzCombined.ContainsKey(konto.KontoId))
-							jvzCombined.Add(konto.KontoId, GesellschafterKontoart.Ergebnisvortrag);
+							jvzCombined.Add(konto.KontoId, GesellschafterKontoart.Jahresueberschuss);
 					}
 					foreach (var konto in mand.Mandant.Jahresfehlbetragkonten)
 					{
 						if (!jvzCombined.ContainsKey(konto.KontoId))
-							jvzCombined.Add(konto.KontoId, GesellschafterKontoart.ErgebnisVortrag2);
+							jvzCombined.Add(konto.KontoId, GesellschafterKontoart.Jahresfehlbetrag);
 					}
 				}
 				// IDs aller Konten der Kontenart merken
