@@ -30,9 +30,9 @@ namespace Vallalia.Rechnungswesen.KKE
 
     private Image imageUserEdit;
 
-    readonly BindingListView<DisplayableGesellschafter> gesellschafter;
+    readonly Vallalia.Common.BindingListView<DisplayableGesellschafter> gesellschafter;
 
-    readonly BindingListView<DisplayableEntwicklungsarten> entwicklungsarten;
+    readonly Vallalia.Common.BindingListView<DisplayableEntwicklungsarten> entwicklungsarten;
 
     readonly Dictionary<KKEEntwicklungsarten, Column[]> entwicklungsartenGesellColumns;
 
@@ -47,11 +47,11 @@ namespace Vallalia.Rechnungswesen.KKE
       this.Font = SystemFonts.MessageBoxFont;
       this.imageUserEdit = Images.stift;
 
-      this.gesellschafter = new BindingListView<DisplayableGesellschafter>();
+      this.gesellschafter = new Vallalia.Common.BindingListView<DisplayableGesellschafter>();
       this.gesellschafter.ListChanged += this.gesellschafter_ListChanged;
       this.gesellGrid.DataSource = this.gesellschafter;
 
-      this.entwicklungsarten = new BindingListView<DisplayableEntwicklungsarten>();
+      this.entwicklungsarten = new Vallalia.Common.BindingListView<DisplayableEntwicklungsarten>();
       this.entwicklungsarten.ListChanged += this.entwicklungsarten_ListChanged;
       this.entwArtGrid.DataSource = this.entwicklungsarten;
       this.entwicklungsartenGesellColumns = new Dictionary<KKEEntwicklungsarten,Column[]>();
@@ -150,7 +150,7 @@ namespace Vallalia.Rechnungswesen.KKE
         foreach(KKEEntwicklungsarten item in Enum.GetValues(typeof(KKEEntwicklungsarten)))
         {
           if(this.kontenArt.IsValid && this.mandant != null
-            && item != KKEEntwicklungsarten.Invalid)
+            && item != KKEEntwicklungsarten.None)
           {
             bool contains = false;
             decimal? tmp = null;
@@ -504,7 +504,7 @@ namespace Vallalia.Rechnungswesen.KKE
       // The edit icon marks stored amounts the user changed for this kind, checked by the flag bit
       // in UserChanges.
       if(c[0].Index == e.Col && d.Entwicklung.GetValue(item, out db)
-        && (d.Entwicklung.UserChanges & item) != KKEEntwicklungsarten.Invalid)
+        && (d.Entwicklung.UserChanges & item) != KKEEntwicklungsarten.None)
       {
         e.Image = this.imageUserEdit;
       }
