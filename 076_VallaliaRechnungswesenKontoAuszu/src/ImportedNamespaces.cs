@@ -5,3 +5,5 @@ namespace Vallalia.Common.OsTools.Ported { }
 namespace Vallalia.Common.Ui.ModelBase { }
 namespace Vallalia.Data.Graph { }
 namespace Vallalia.Common.OsTools.Statistics { }
+namespace Vallalia.Rechnungswesen.KontoAuszugManager.Data.Fibu { }
+namespace Vallalia.Rechnungswesen.KontoAuszugManager.Lib.Models.Bausteine { }
