@@ -91,7 +91,7 @@ namespace Vallalia.FakturaLib
         {
             if (Mandant == null) throw new InvalidOperationException("Kein Mandant definiert.");
             var wj = Mandant.FindWirtschaftsjahr(stichtag);
-            return wj != null && wj.Versteuerungsart == Versteuerungsart.Kleinunternehmer;
+            return wj != null && wj.Versteuerungsart == Versteuerungsart.frei;
         }
 
         public void SetStatus(object sender, StatusChangedEventArgs e)
@@ -258,7 +258,7 @@ namespace Vallalia.FakturaLib
         internal void ShowHelp(Control ctrl, HelpNavigator helpNavigator, string key)
         {
             if (!string.IsNullOrEmpty(_helpFile))
-                Help.ShowHelp(ctrl, _helpFile, helpNavigator, !string.IsNullOrEmpty(key) ? key : null);
+                System.Windows.Forms.Help.ShowHelp(ctrl, _helpFile, helpNavigator, !string.IsNullOrEmpty(key) ? key : null);
             else
                 MessageBox.Show("Hilfedatei nicht gefunden!", "Hilfedatei", MessageBoxButtons.OK, MessageBoxIcon.Stop);
         }

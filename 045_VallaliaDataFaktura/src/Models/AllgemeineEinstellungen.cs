@@ -21,5 +21,8 @@ namespace Vallalia.Data.Faktura.Models
         public int TorderelBeraternummer { get; set; }
 
         public int TorderelMandantennummer { get; set; }
+
+        /// <summary>Set when a member was changed; RuntimeEnvironment.SaveConfig saves only then.</summary>
+        public bool Changed { get; set; }
     }
 }
