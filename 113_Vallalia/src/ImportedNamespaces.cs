@@ -23,3 +23,4 @@ namespace DrariRia.Exchange { }
 namespace Vallalia.BusinessObjects.Formatters { }
 namespace Vallalia.Data.CommandText { }
 namespace Vallalia.Data.DAL { }
+namespace DrariRia.Kreditorenstamm { }

@@ -73,7 +73,7 @@ namespace DrariRia {
             }
             // Every constructor accepts only loans of the annuity kind. Items for other loan kinds
             // cannot be built through this class.
-            if (darlehen.Art != MdBestandDarlehenart.Annuitätendarlehen) {
+            if (darlehen.Art != Vallalia.MdBestandDarlehenart.Annuitaet) {
                 throw new System.ArgumentException("Es handelt sich bei diesem Darlehen um kein Annuitätendarlehen.");
             }
             // This line is generated from master data and not from a booking. It is flagged as
@@ -99,7 +99,7 @@ namespace DrariRia {
             if (darlehen == null) {
                 throw new System.ArgumentNullException("darlehen");
             }
-            if (darlehen.Art != MdBestandDarlehenart.Annuitätendarlehen) {
+            if (darlehen.Art != Vallalia.MdBestandDarlehenart.Annuitaet) {
                 throw new System.ArgumentException("Es handelt sich bei diesem Darlehen um kein Annuitätendarlehen.");
             }
             // Booked lines need a booking record, because the date, amount, text and number are
@@ -164,7 +164,7 @@ namespace DrariRia {
             if (darlehen == null) {
                 throw new System.ArgumentNullException("darlehen");
             }
-            if (darlehen.Art != MdBestandDarlehenart.Annuitätendarlehen) {
+            if (darlehen.Art != Vallalia.MdBestandDarlehenart.Annuitaet) {
                 throw new System.ArgumentException("Es handelt sich bei diesem Darlehen um kein Annuitätendarlehen.");
             }
             // Planned instalments need their interest line for the same reason as booked ones.
@@ -198,7 +198,7 @@ namespace DrariRia {
             if (darlehen == null) {
                 throw new System.ArgumentNullException("darlehen");
             }
-            if (darlehen.Art != MdBestandDarlehenart.Annuitätendarlehen) {
+            if (darlehen.Art != Vallalia.MdBestandDarlehenart.Annuitaet) {
                 throw new System.ArgumentException("Es handelt sich bei diesem Darlehen um kein Annuitätendarlehen.");
             }
             this.isPlanungsitem = true;

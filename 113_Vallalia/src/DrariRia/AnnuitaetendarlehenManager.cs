@@ -10,6 +10,7 @@ using System.Drawing;
 
 namespace DrariRia
 {
+    using TableRow = C1.C1Preview.TableRow;
 	public static class AnnuitaetendarlehenManager
 	{
 		// ------------------------------------------------------------------
@@ -35,13 +36,13 @@ namespace DrariRia
 		/// <summary>
 		/// Liefert die Tilgungs- und Zinsbewegungen eines Annuitätendarlehens.
 		/// </summary>
-		public static AnnuitaetendarlehenCollection LoadAnnuitaetendarlehenCollection(MdBestandDarlehen darlehen, ManagerPool pool)
+		public static AnnuitaetendarlehenCollection LoadAnnuitaetendarlehenCollection(MdBestandDarlehen darlehen, Vallalia.ManagerPool pool)
 		{
 			if ((object)darlehen == null)
 			{
 				throw new ArgumentNullException(nameof(darlehen));
 			}
-			if (darlehen.Art != MdBestandDarlehenart.Annuitaetendarlehen)
+			if (darlehen.Art != MdBestandDarlehenart.Annuitaet)
 			{
 				throw new InvalidOperationException("Das Darlehen ist keine Annuität.");
 			}
@@ -465,7 +466,7 @@ namespace DrariRia
 		/// they are not yet loaded, so that the account number lookups and the report header can
 		/// read them. Must run before the fiscal year is checked.
 		/// </summary>
-		private static void CheckLoadablePropertys(MdBestandDarlehen darlehen, ManagerPool pool)
+		private static void CheckLoadablePropertys(MdBestandDarlehen darlehen, Vallalia.ManagerPool pool)
 		{
 			if ((object)pool == null)
 			{
@@ -853,7 +854,7 @@ namespace DrariRia
 			{
 				throw new System.ArgumentNullException("darlehen");
 			}
-			if (darlehen.Art != MdBestandDarlehenart.Annuitaetendarlehen)
+			if (darlehen.Art != MdBestandDarlehenart.Annuitaet)
 			{
 				throw new InvalidOperationException("Das Darlehen ist keine Annuität.");
 			}

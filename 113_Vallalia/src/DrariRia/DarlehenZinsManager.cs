@@ -172,7 +172,7 @@ namespace DrariRia
 
                 #region Annuitätendarlehen
                 
-                if(darlehen.Art == MdBestandDarlehenart.Annuitaetendarlehen)
+                if(darlehen.Art == MdBestandDarlehenart.Annuitaet)
                 {
                     AnnuitaetendarlehenCollection darlehenCollections = AnnuitaetendarlehenManager.LoadAnnuitaetendarlehenCollection(darlehen, pool);
                     AnnuitaetendarlehenManager.CalcComplete(darlehenCollections);
@@ -182,7 +182,7 @@ namespace DrariRia
 
                 #region Tilgungsdarlehen
 
-                if (darlehen.Art == MdBestandDarlehenart.Tilgungsdarlehen)
+                if (darlehen.Art == MdBestandDarlehenart.ZinsTilgung)
                 {
                     TilgungsdarlehenCollection darlehenCollections = TilgungsdarlehenManager.LoadTilgungsdarlehenCollection(darlehen, pool);
                     TilgungsdarlehenManager.CalcComplete(darlehenCollections);

@@ -32,7 +32,7 @@ namespace DrariRia
                if (darlehen == null)
                     throw new ArgumentNullException(nameof(darlehen));
                // Only loans of type Tilgungsdarlehen are allowed.
-               if (darlehen.Art != MdBestandDarlehenart.Tilgungsdarlehen)
+               if (darlehen.Art != Vallalia.MdBestandDarlehenart.ZinsTilgung)
                     throw new ArgumentException("Es handelt sich bei diesem Darlehen um kein Tilgungsdarlehen.");
                if (erfassung == null)
                     throw new ArgumentNullException(nameof(erfassung));
@@ -59,7 +59,7 @@ namespace DrariRia
           {
                if (darlehen == null)
                     throw new ArgumentNullException(nameof(darlehen));
-               if (darlehen.Art != MdBestandDarlehenart.Tilgungsdarlehen)
+               if (darlehen.Art != Vallalia.MdBestandDarlehenart.ZinsTilgung)
                     throw new ArgumentException("Es handelt sich bei diesem Darlehen um kein Tilgungsdarlehen.");
                // Planning rows have no booking, so every property that reads from the booking
                // throws NotSupportedException for them.

@@ -13,6 +13,7 @@ using static DrariRia.TilgungsdarlehenManager;
 
 namespace DrariRia
 {
+    using TableRow = C1.C1Preview.TableRow;
     /// <summary>
     /// Builds a loan's schedule either from booked entries on the loan and interest accounts or as
     /// a month-by-month plan, and renders both as landscape A4 reports.
@@ -64,7 +65,7 @@ namespace DrariRia
         {
             if (darlehen == null) throw new ArgumentNullException(nameof(darlehen));
 
-            if (darlehen.Art != MdBestandDarlehenart.Tilgungsdarlehen)
+            if (darlehen.Art != MdBestandDarlehenart.ZinsTilgung)
                 throw new InvalidOperationException("Das Darlehen ist keine Tilgungsdarlehen.");
 
             if (pool == null) throw new ArgumentNullException(nameof(pool));
@@ -644,7 +645,7 @@ namespace DrariRia
         {
             if (darlehen == null) throw new ArgumentNullException(nameof(darlehen));
 
-            if (darlehen.Art != MdBestandDarlehenart.Tilgungsdarlehen)
+            if (darlehen.Art != MdBestandDarlehenart.ZinsTilgung)
                 throw new InvalidOperationException("Das Darlehen ist keine Tilgungsdarlehen.");
 
             TilgungsdarlehenCollection collection = null;

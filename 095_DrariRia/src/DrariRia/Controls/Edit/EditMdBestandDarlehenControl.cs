@@ -420,7 +420,7 @@ namespace DrariRia.Controls.Edit
         {
             if (darlehen.Art == MdBestandDarlehenart.Annuitaet)
                 mdBestandDarlehenErfassungenControl.DisplayAnnuitaet(GetAnnuitaetendarlehenCollection(darlehen, reload));
-            else if (darlehen.Art == MdBestandDarlehenart.Tilgung)
+            else if (darlehen.Art == MdBestandDarlehenart.ZinsTilgung)
                             mdBestandDarlehenErfassungenControl.DisplayTilgung(GetTilgungsdarlehenCollection(darlehen, reload));
         }
 
@@ -428,7 +428,7 @@ namespace DrariRia.Controls.Edit
         {
             if (darlehen.Art == MdBestandDarlehenart.Annuitaet)
                 planungControl.DisplayPlanungAnnuitaet(GetPlanungAnnuitaetendarlehenCollection(darlehen, reload));
-            else if (darlehen.Art == MdBestandDarlehenart.Tilgung)
+            else if (darlehen.Art == MdBestandDarlehenart.ZinsTilgung)
                             planungControl.DisplayPlanungTilgung(GetPlanungTilgungsdarlehenCollection(darlehen, reload));
         }
 
@@ -445,7 +445,7 @@ namespace DrariRia.Controls.Edit
             {
                 DisplayRaten(false);
             }
-            else if (darlehen.Art == MdBestandDarlehenart.Tilgung)
+            else if (darlehen.Art == MdBestandDarlehenart.ZinsTilgung)
             {
                 DisplayTilgung(false);
             }
@@ -543,7 +543,7 @@ namespace DrariRia.Controls.Edit
             // For any loan type other than annuity or repayment, the amount already paid stays 0.
             if (darlehen.Art == MdBestandDarlehenart.Annuitaet)
                 geleistet = GetAnnuitaetendarlehenCollection(darlehen, false).SummeSondertilgung;
-            else if (darlehen.Art == MdBestandDarlehenart.Tilgung)
+            else if (darlehen.Art == MdBestandDarlehenart.ZinsTilgung)
                 geleistet = GetTilgungsdarlehenCollection(darlehen, false).SummeSondertilgung;
 
             // The remaining amount is the allowed maximum minus the special repayments already
@@ -586,7 +586,7 @@ namespace DrariRia.Controls.Edit
                     annuitaetZusatzPanel.Visible = true;
                     tilgungZusatzPanel.Visible = false;
                     break;
-                case MdBestandDarlehenart.Tilgung:
+                case MdBestandDarlehenart.ZinsTilgung:
                     ratentilgungTabPage.Text = "Tilgung";
                     ratentilgungGrid.Cols[colRTBetrag].Width = 0;
                     ratentilgungGrid.Cols[colRTProzentsatz].Width = -1;
