@@ -129,3 +129,5 @@ namespace Vallalia.EfA.Client { }
 namespace Vallalia.Erwerb.Import { }
 namespace Vallalia.Framework.Util.LayoutDesigner.Layoutbausteine { }
 namespace Vallalia.SystemZugriff.Manager { }
+namespace Vallalia.Security.Permissions { }
+namespace Vallalia.Basis.Security { }
