@@ -288,6 +288,94 @@ namespace DrariRia
             }
         }
 
+        private const string SteuerpflichtenTable = "personsteuerpflichten";
+        private const string SteuerpflichtenColumn = "steuerpflichtenid";
+
+        /// <summary>
+        /// Ordnet der Person die Steuerpflicht für den Zeitraum zu (Tabelle <c>personsteuerpflichten</c>); gibt die Id der Zuordnung zurück.
+        /// </summary>
+        public long AddSteuerpflichten(DateTime gueltigAb, DateTime gueltigBis, long personId, long steuerpflichtId)
+        {
+            return SaveZuordnung(Connection, SteuerpflichtenTable, "personid", SteuerpflichtenColumn, new DatenZuordnung
+            {
+                PersonId = personId,
+                DatenId = steuerpflichtId,
+                GueltigAb = gueltigAb,
+                GueltigBis = gueltigBis,
+            });
+        }
+
+        /// <summary>Markiert die Zuordnung einer Steuerpflicht mit der Id als gelöscht.</summary>
+        public void RemoveSteuerpflichten(long zuordnungId)
+        {
+            RemoveZuordnung(Connection, SteuerpflichtenTable, "personid", SteuerpflichtenColumn, zuordnungId);
+        }
+
+        /// <summary>
+        /// Alle Steuerpflichten der Person (jede Zuordnung mit ihrem Zeitraum), nach Beginn; Finanzamt und Gemeinde lädt der
+        /// <see cref="Vallalia.Steuern.SteuerpflichtManager"/>.
+        /// </summary>
+        public List<StichtagZuordnung<Vallalia.Steuern.Steuerpflicht>> LoadAllSteuerpflichten(long personId, DateTime stichtag)
+        {
+            List<DatenZuordnung> zuordnungen = LoadAllZuordnungen(Connection, SteuerpflichtenTable, "personid", SteuerpflichtenColumn, new[] { personId });
+            var result = new List<StichtagZuordnung<Vallalia.Steuern.Steuerpflicht>>();
+            if (zuordnungen.Count == 0)
+                return result;
+            Dictionary<long, Vallalia.Steuern.Steuerpflicht> steuerpflichten = GetManager<Vallalia.Steuern.SteuerpflichtManager>().LoadList(zuordnungen.Select(z => z.DatenId));
+            foreach (DatenZuordnung zuordnung in zuordnungen)
+            {
+                if (!steuerpflichten.TryGetValue(zuordnung.DatenId, out Vallalia.Steuern.Steuerpflicht steuerpflicht))
+                    continue;
+                var item = new StichtagZuordnung<Vallalia.Steuern.Steuerpflicht>(steuerpflicht, zuordnung.GueltigAb, zuordnung.GueltigBis);
+                item.Id = zuordnung.Id;
+                item.Changed = false;
+                result.Add(item);
+            }
+            return result;
+        }
+
+        /// <summary>Lädt die Steuerpflichten der Person; sind sie schon geladen, nur mit <paramref name="reload"/> erneut.</summary>
+        public void LoadSteuerpflichten(Person person, bool reload)
+        {
+            if (person == null)
+                throw new ArgumentNullException(nameof(person));
+            if (person.SteuerpflichtenLoaded && !reload)
+                return;
+            LoadSteuerpflichten(new[] { person }, null);
+        }
+
+        /// <summary>Lädt die Steuerpflichten der Personen; schon geladene nur mit <paramref name="reload"/> erneut.</summary>
+        public void LoadSteuerpflichten(IEnumerable<Person> personen, bool reload)
+        {
+            LoadSteuerpflichten(personen.Where(p => reload || !p.SteuerpflichtenLoaded).ToList(), null);
+        }
+
+        /// <summary>Lädt die Steuerpflichten der Personen, die am <paramref name="stichtag"/> gelten.</summary>
+        public void LoadSteuerpflichten(IEnumerable<Person> personen, DateTime stichtag)
+        {
+            LoadSteuerpflichten(personen, (DateTime?)stichtag);
+        }
+
+        private void LoadSteuerpflichten(IEnumerable<Person> personen, DateTime? stichtag)
+        {
+            foreach (Person person in personen)
+            {
+                List<StichtagZuordnung<Vallalia.Steuern.Steuerpflicht>> zuordnungen = LoadAllSteuerpflichten(person.Id, stichtag ?? DateTime.Now);
+                if (stichtag.HasValue)
+                    zuordnungen = zuordnungen.Where(z => z.GueltigAb <= stichtag.Value && z.GueltigBis >= stichtag.Value).ToList();
+                bool changed = person.Changed;
+                person.Steuerpflichten.Clear();
+                foreach (StichtagZuordnung<Vallalia.Steuern.Steuerpflicht> zuordnung in zuordnungen)
+                {
+                    StichtagZuordnung<Vallalia.Steuern.Steuerpflicht> item = person.AddSteuerpflichten(zuordnung.Eigenschaft, zuordnung.GueltigAb, zuordnung.GueltigBis);
+                    item.Id = zuordnung.Id;
+                    item.Changed = false;
+                }
+                person.SteuerpflichtenLoaded = true;
+                person.Changed = changed;
+            }
+        }
+
         /// <summary>
         /// Lädt die Lieferanschrift der Person; ist sie schon geladen, nur mit <paramref name="reload"/> erneut.
         /// </summary>
