@@ -122,7 +122,7 @@ public class KontoAutoCompleteProvider : AutoCompleteProviderBase, ISelectionAut
     /// <summary>
     /// Set inline because neither constructor assigns it.
     /// </summary>
-    protected override ISearchResult EmptyResult { get; } = new KontoSearchResult(0, null, "Kein Konto", KontenTypen.Bilanz, false, 0);
+    protected override ISearchResult EmptyResult { get; } = new KontoSearchResult(0, null, "Kein Konto", KontenTypen.Sachkonto, false, 0, null, null);
 
     #region Search-Parameter
 

@@ -42,8 +42,8 @@ namespace DrariRia.UI.Views.Starters
                 case KontenTypen.Sachkonto:
                     return ShowSachkontoEditDialog(owner, kontoId, mandantId);
 
-                case KontenTypen.Debitorkonto:
-                case KontenTypen.Kreditorkonto:
+                case KontenTypen.Debitor:
+                case KontenTypen.Kreditor:
                     // Personal accounts can only be edited within a client, so a missing mandantId
                     // throws here. A Sachkonto accepts a null mandantId.
                     if (!mandantId.HasValue)
