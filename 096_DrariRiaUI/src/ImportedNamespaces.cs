@@ -11,3 +11,17 @@ namespace Vallalia.Common.Ui.ViewModels { }
 namespace Vallalia.Rechnungswesen.DataOperations { }
 namespace Vallalia.Data.Search { }
 namespace Vallalia.Common.OsTools.LogFile { }
+namespace Vallalia.Interfaces.Core { }
+namespace Vallalia.Common.OsTools.Extensions { }
+namespace Vallalia.Common.OsTools.IO { }
+namespace Vallalia.Common.Ui.Services.History { }
+namespace Vallalia.Events { }
+namespace Vallalia.Navigation { }
+namespace DrariRia.UI.Localization { }
+namespace Vallalia.Rechnungswesen.Autobuchung { }
+namespace Vallalia.Rechnungswesen.Budget { }
+namespace Vallalia.Localization { }
+namespace Vallalia.Parameters { }
+namespace Vallalia.SecurityObjects { }
+namespace Vallalia.Windows.CommonControls { }
+namespace Microsoft.WindowsAPICodePack.Shell { }

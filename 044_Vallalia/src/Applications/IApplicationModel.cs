@@ -52,6 +52,8 @@ namespace Vallalia.Applications
 		/// <summary>
 		/// Ein Testsystem
 		/// </summary>
-		Testsystem
+		Testsystem,
+		// guess: appended for 096 PersonenkontenViewModel (the sync option is hidden in this scenario)
+		FirmSoftCS
 	}
 }

@@ -96,7 +96,7 @@ namespace DrariRia.UI.ViewModels
                     {
                         using (var rep = ResolveRepository<IFibuStammRepository>())
                         {
-                            _wj = rep.GetCurrentFibuWirtschaftsjahr(_mandantId);
+                            _wj = rep.GetCurrentFibuWirtschaftsjahr(_mandantId, true, false);
                         }
                     }
                 }

@@ -377,7 +377,7 @@ internal partial class SachkontoEditViewModel
                         return;
                     }
 
-                    var konto = repository.CopySachkonto(_konto, SelectedKontenplan, NewKontoNummer, out message);
+                    var konto = repository.CopySachkonto(_konto, SelectedKontenplan, NewKontoNummer, false, out message);
 
                     if (konto is null)
                     {

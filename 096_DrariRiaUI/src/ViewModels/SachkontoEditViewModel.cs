@@ -289,7 +289,7 @@ namespace DrariRia.UI.ViewModels
 							// If copying throws, the error is only traced and _konto stays null,
 							// so the blank account below is created instead and the dialog still
 							// opens.
-							_konto = repository.CopySachkonto(options.ReferenzKonto, _wj?.Kontenplan, null, out string _);
+							_konto = repository.CopySachkonto(options.ReferenzKonto, _wj?.Kontenplan, null, true, out string _);
 						}
 						catch (Exception ex)
 						{

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Windows;
+using Vallalia;
 using Vallalia.Common.Ui.Utils;
 using Vallalia.Data;
 using Vallalia.Data.Stammdaten.Repositories;
