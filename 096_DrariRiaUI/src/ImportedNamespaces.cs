@@ -25,3 +25,5 @@ namespace Vallalia.Parameters { }
 namespace Vallalia.SecurityObjects { }
 namespace Vallalia.Windows.CommonControls { }
 namespace Microsoft.WindowsAPICodePack.Shell { }
+namespace Vallalia.Data.Ui { }
+namespace Vallalia.AuthLib.Extensions { }

@@ -34,7 +34,7 @@ namespace DrariRia.UI.ViewModels
         private Task Initialize(long? kontoId)
         {
             this.SetArchiveValueCommand = new DelegateCommand<SachkontoDisconnectedProperties>(
-               this.SetArchivePropertyValue);
+               p => this.SetPropertyValue(p, true));
             this.HideInfoCommand = new DelegateCommand(o => { this._forceHideMessage = true; this.ShowInfoMessage = false; });
             this.AddDavonPositionCommand = new DelegateCommand(o => { this.AddDavonPosition(); }, o => this.SelectedAddableDavonPosition != null);
             this.RemoveDavonPositionCommand = new DelegateCommand<DavonPositionen>(this.RemoveDavonPosition, o => this.SelectedDavonPosition != null);
@@ -230,13 +230,13 @@ namespace DrariRia.UI.ViewModels
 
                     //Initialize values
                     this.IsArchivKonto = this._konto.MandantId == 0;
-                    this.IsVallaliaArchivKonto = this._konto.ArchivKz == ArchivKennzeichnen.VallaliaArchiv;
+                    this.IsVallaliaArchivKonto = this._konto.ArchivKz == ArchivKennzeichnen.Vallalia;
                     // This is true when no archive account was loaded, which happens when
                     // ArchivKontoId is zero or less.
                     this.HasArchivKonto = this.ArchivKonto == null;
                     // Bank-statement settings (KAM) apply only to cash accounts that belong to a
                     // client. The path commands are enabled through HasKam.
-                    this.HasKam = this._konto.Funktion == Kontenfunktionen.Kasse && !this.IsArchivKonto;
+                    this.HasKam = this._konto.Funktion == Vallalia.Kontenfunktionen.Kasse && !this.IsArchivKonto;
 
 
                     this.Indexnummer = _konto.Nummer;
@@ -293,7 +293,7 @@ namespace DrariRia.UI.ViewModels
             {
                 if (!this.Kontenfunktionen.Any(x => x.Key == this._konto.Funktion))
                 {
-                    this.Kontenfunktionen.Add(new KeyValuePair<Kontenfunktionen, string>(this._konto.Funktion, this._konto.Funktion.GetEnumDescription()));
+                    this.Kontenfunktionen.Add(new KeyValuePair<Vallalia.Kontenfunktionen, string>(this._konto.Funktion, this._konto.Funktion.GetEnumDescription()));
                 }
 
                 // The navigation property and the ArchivKonto property can each hold an archive
@@ -301,14 +301,14 @@ namespace DrariRia.UI.ViewModels
                 var skA = this._konto.ArchivKonto as Sachkonto;
                 if (skA != null && !this.Kontenfunktionen.Any(x => x.Key == skA.Funktion))
                 {
-                    this.Kontenfunktionen.Add(new KeyValuePair<Kontenfunktionen, string>(skA.Funktion, skA.Funktion.GetEnumDescription()));
+                    this.Kontenfunktionen.Add(new KeyValuePair<Vallalia.Kontenfunktionen, string>(skA.Funktion, skA.Funktion.GetEnumDescription()));
                 }
 
                 if (this._konto.CurrentDaten.HauptKonto != null)
                 {
                     if (!this.Kontenfunktionen.Any(x => x.Key == this._konto.CurrentDaten.HauptKonto.Funktion))
                     {
-                        this.Kontenfunktionen.Add(new KeyValuePair<Kontenfunktionen, string>(this._konto.CurrentDaten.HauptKonto.Funktion, this._konto.CurrentDaten.HauptKonto.Funktion.GetEnumDescription()));
+                        this.Kontenfunktionen.Add(new KeyValuePair<Vallalia.Kontenfunktionen, string>(this._konto.CurrentDaten.HauptKonto.Funktion, this._konto.CurrentDaten.HauptKonto.Funktion.GetEnumDescription()));
                     }
                 }
 
@@ -316,7 +316,7 @@ namespace DrariRia.UI.ViewModels
                 {
                     if (!this.Kontenfunktionen.Any(x => x.Key == optionalCheckKto.Funktion))
                     {
-                        this.Kontenfunktionen.Add(new KeyValuePair<Kontenfunktionen, string>(optionalCheckKto.Funktion, optionalCheckKto.Funktion.GetEnumDescription()));
+                        this.Kontenfunktionen.Add(new KeyValuePair<Vallalia.Kontenfunktionen, string>(optionalCheckKto.Funktion, optionalCheckKto.Funktion.GetEnumDescription()));
                     }
                 }
 
@@ -324,7 +324,7 @@ namespace DrariRia.UI.ViewModels
                 {
                     if (!this.Kontenfunktionen.Any(x => x.Key == this.ArchivKonto.Funktion))
                     {
-                        this.Kontenfunktionen.Add(new KeyValuePair<Kontenfunktionen, string>(this.ArchivKonto.Funktion, this.ArchivKonto.Funktion.GetEnumDescription()));
+                        this.Kontenfunktionen.Add(new KeyValuePair<Vallalia.Kontenfunktionen, string>(this.ArchivKonto.Funktion, this.ArchivKonto.Funktion.GetEnumDescription()));
                     }
                 }
             });

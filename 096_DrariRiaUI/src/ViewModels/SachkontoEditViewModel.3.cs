@@ -38,6 +38,7 @@ using Vallalia.Rechnungswesen.Budget;
 using static Vallalia.Rechnungswesen.BuchungTextbaustein;
 using Microsoft.WindowsAPICodePack.Dialogs;
 using Point = System.Windows.Point;
+using EnumHelper = Vallalia.Common.OsTools.Misc.EnumHelper;
 
 namespace DrariRia.UI.ViewModels
 {
@@ -73,7 +74,7 @@ namespace DrariRia.UI.ViewModels
             }
         }
 
-        public bool IsOnlineVersion => Vallalia.Applications.ApplicationModelBase<Applications.DefaultApplicationModel>.CurrentInstance.ApplicationScenario == Vallalia.Applications.ApplicationScenario.Online;
+        public bool IsOnlineVersion => Vallalia.Applications.ApplicationModelBase<Vallalia.Applications.DefaultApplicationModel>.CurrentInstance.ApplicationScenario == Vallalia.Applications.ApplicationScenario.Online;
         public bool IsKanzleiVersion => !IsOnlineVersion;
 
         public bool IsVerdichtbar
@@ -125,14 +126,14 @@ namespace DrariRia.UI.ViewModels
                 kontenFunktionen.Add(new KeyValuePair<Kontenfunktionen, string>(funktion, funktion.GetEnumDescription()));
             }
 
-            // The functions are sorted by their display description. After that, Sonstige is moved
+            // The functions are sorted by their display description. After that, Undefiniert is moved
             // to the top so that it becomes the default picked at the end of this method.
             kontenFunktionen = kontenFunktionen.OrderBy(x => x.Value).ToList();
 
-            // KeyValuePair is a struct, so when Sonstige is absent this yields
+            // KeyValuePair is a struct, so when Undefiniert is absent this yields
             // default(KeyValuePair). That value is normally not in the list, so the Contains check
-            // skips the move. SingleOrDefault throws if Sonstige appears more than once.
-            var empty = kontenFunktionen.SingleOrDefault(x => Equals(x.Key, Vallalia.Kontenfunktionen.Sonstige));
+            // skips the move. SingleOrDefault throws if Undefiniert appears more than once.
+            var empty = kontenFunktionen.SingleOrDefault(x => Equals(x.Key, Vallalia.Kontenfunktionen.Undefiniert));
 
             if (kontenFunktionen.Contains(empty))
             {
@@ -180,25 +181,25 @@ namespace DrariRia.UI.ViewModels
 
             KontoAutoCompleteProvider = new KontoAutoCompleteProvider(_mandantId, kontenplanId, _stichtag)
             {
-                IncludeSachkontenArchiv = _konto.ArchivKz == ArchivKennzeichnen.Archiv || _mandantId > 0,
-                IncludeSachkontenVallaliaArchiv = _konto.ArchivKz == ArchivKennzeichnen.VallaliaKonsolidierungsArchiv
+                IncludeSachkontenArchiv = _konto.ArchivKz == ArchivKennzeichnen.Kanzlei || _mandantId > 0,
+                IncludeSachkontenVallaliaArchiv = _konto.ArchivKz == ArchivKennzeichnen.Vallalia
             };
 
             // The interim provider copies the archive flags of the main provider, so both must be
             // created in this order. It additionally restricts results to accounts with the
-            // ZwischenKonsFonds function.
+            // Interimskonto function.
             InterimKontoAutoCompleteProvider = new KontoAutoCompleteProvider(_mandantId, kontenplanId, _stichtag)
             {
                 IncludeSachkontenArchiv = KontoAutoCompleteProvider.IncludeSachkontenArchiv,
                 IncludeSachkontenVallaliaArchiv = KontoAutoCompleteProvider.IncludeSachkontenVallaliaArchiv,
-                KontenFunktion = Vallalia.Kontenfunktionen.ZwischenKonsFonds
+                KontenFunktion = Vallalia.Kontenfunktionen.Interimskonto
             };
 
             // This is the same instance as KontoAutoCompleteProvider, not a copy. Changing its
             // settings affects both fields.
             VerdichtungsKontoAutoCompleteProvider = KontoAutoCompleteProvider;
 
-            KostenstellenAutoCompleteProvider = new KostenstellenAutoCompleteProvider(_mandantId);
+            KostenstellenAutoCompleteProvider = new KostenstellenAutoCompleteProvider(_mandantId, false);
             // The second argument switches the same provider type from cost centres to cost units.
             KostentraegerAutoCompleteProvider = new KostenstellenAutoCompleteProvider(_mandantId, true);
         }
@@ -551,7 +552,7 @@ namespace DrariRia.UI.ViewModels
 
         private void KontoNummerZuordnungChanging(object sender, PropertyChangedEventArgs args)
         {
-            SetCustomPropertyValue(SachkontoDisconnectedProperties.KontenplanZuordnungen);
+            SetPropertyValue(SachkontoDisconnectedProperties.KontenplanZuordnungen, false);
         }
 
         protected override void SetTitle()
@@ -577,7 +578,7 @@ namespace DrariRia.UI.ViewModels
 
                 // The change is recorded before it is announced. ApplyHauptkontoSettings then runs
                 // last, so it sees the new main account.
-                SetCustomPropertyValue(SachkontoDisconnectedProperties.Hauptkonto);
+                SetPropertyValue(SachkontoDisconnectedProperties.Hauptkonto, false);
                 OnPropertyChanged(nameof(UnterkontoVon));
 
                 ApplyHauptkontoSettings();
@@ -638,7 +639,7 @@ namespace DrariRia.UI.ViewModels
                 if (_selectedKontenzuordnung.Key != value.Key)
                 {
                     _selectedKontenzuordnung = value;
-                    SetCustomPropertyValue(SachkontoDisconnectedProperties.Kontenzuordnung);
+                    SetPropertyValue(SachkontoDisconnectedProperties.Kontenzuordnung, false);
                     OnPropertyChanged(nameof(SelectedKontenzuordnung));
                 }
             }
@@ -652,7 +653,7 @@ namespace DrariRia.UI.ViewModels
                 if (_selectedKontenzuordnung43.Key != value.Key)
                 {
                     _selectedKontenzuordnung43 = value;
-                    SetCustomPropertyValue(SachkontoDisconnectedProperties.Kontenzuordnung43);
+                    SetPropertyValue(SachkontoDisconnectedProperties.Kontenzuordnung43, false);
                     OnPropertyChanged(nameof(SelectedKontenzuordnung43));
                 }
             }
@@ -666,7 +667,7 @@ namespace DrariRia.UI.ViewModels
                 if (_selectedKontenart.Key != value.Key)
                 {
                     _selectedKontenart = value;
-                    SetCustomPropertyValue(SachkontoDisconnectedProperties.Kontenart);
+                    SetPropertyValue(SachkontoDisconnectedProperties.Kontenart, false);
                     OnPropertyChanged(nameof(SelectedKontenart));
                 }
             }
@@ -680,7 +681,7 @@ namespace DrariRia.UI.ViewModels
                 if (_selectedKontenfunktion.Key != value.Key)
                 {
                     _selectedKontenfunktion = value;
-                    SetCustomPropertyValue(SachkontoDisconnectedProperties.Funktion);
+                    SetPropertyValue(SachkontoDisconnectedProperties.Funktion, false);
                     OnPropertyChanged(nameof(SelectedKontenfunktion));
                     // CanIgnoreUstVa depends on the selected function, so its notification is
                     // raised together with this property's.
@@ -697,7 +698,7 @@ namespace DrariRia.UI.ViewModels
                 if (_selectedKontenklasse.Key != value.Key)
                 {
                     _selectedKontenklasse = value;
-                    SetCustomPropertyValue(SachkontoDisconnectedProperties.Klasse);
+                    SetPropertyValue(SachkontoDisconnectedProperties.Klasse, false);
                     OnPropertyChanged(nameof(SelectedKontenklasse));
                 }
             }
@@ -711,7 +712,7 @@ namespace DrariRia.UI.ViewModels
                 if (_selectedGegenstandswertBilanz.Key != value.Key)
                 {
                      _selectedGegenstandswertBilanz = value;
-                    SetCustomPropertyValue(SachkontoDisconnectedProperties.GegenstandswertBilanz);
+                    SetPropertyValue(SachkontoDisconnectedProperties.GegenstandswertBilanz, false);
                     OnPropertyChanged(nameof(SelectedGegenstandswertBilanz));
                 }
             }
@@ -725,7 +726,7 @@ namespace DrariRia.UI.ViewModels
                 if (_selectedGegenstandswert43.Key != value.Key)
                 {
                     _selectedGegenstandswert43 = value;
-                    SetCustomPropertyValue(SachkontoDisconnectedProperties.Gegenstandswert43);
+                    SetPropertyValue(SachkontoDisconnectedProperties.Gegenstandswert43, false);
                     OnPropertyChanged(nameof(SelectedGegenstandswert43));
                 }
             }
@@ -739,7 +740,7 @@ namespace DrariRia.UI.ViewModels
                 if (_selectedKapKontenEntwicklungsart.Key != value.Key)
                 {
                     _selectedKapKontenEntwicklungsart = value;
-                    SetCustomPropertyValue(SachkontoDisconnectedProperties.Kapitalkontenentwicklung);
+                    SetPropertyValue(SachkontoDisconnectedProperties.Kapitalkontenentwicklung, false);
                     OnPropertyChanged("SelectedKapKontenEntwicklungsart");
                 }
             }
@@ -753,7 +754,7 @@ namespace DrariRia.UI.ViewModels
                 if (_selectedSteuerbereich.Key != value.Key)
                 {
                     _selectedSteuerbereich = value;
-                    SetCustomPropertyValue(SachkontoDisconnectedProperties.Steuerbereich);
+                    SetPropertyValue(SachkontoDisconnectedProperties.Steuerbereich, false);
                     OnPropertyChanged(nameof(SelectedSteuerbereich));
                 }
             }
@@ -770,7 +771,7 @@ namespace DrariRia.UI.ViewModels
                 }
 
                 _steuerschluessel = value;
-                SetCustomPropertyValue(SachkontoDisconnectedProperties.Steuerschluessel);
+                SetPropertyValue(SachkontoDisconnectedProperties.Steuerschluessel, false);
                 OnPropertyChanged(nameof(Steuerschluessel));
             }
         }

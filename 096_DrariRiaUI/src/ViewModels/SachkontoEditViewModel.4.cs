@@ -36,7 +36,7 @@ namespace DrariRia.UI.ViewModels
                     _erweiterteBezeichnung = value;
                     // The flag must be set before notifying, so handlers reacting to the change
                     // already see this field as edited.
-                    SetCustomPropertyValue(SachkontoDisconnectedProperties.BezeichnungErweitert);
+                    SetPropertyValue(SachkontoDisconnectedProperties.BezeichnungErweitert, false);
                     OnPropertyChanged(nameof(ErweiterteBezeichnung));
                 }
             }
@@ -54,7 +54,7 @@ namespace DrariRia.UI.ViewModels
                 if (_bezeichnungFibu != value)
                 {
                     _bezeichnungFibu = value;
-                    SetCustomPropertyValue(SachkontoDisconnectedProperties.BezeichnungFibu);
+                    SetPropertyValue(SachkontoDisconnectedProperties.BezeichnungFibu, false);
                     OnPropertyChanged(nameof(BezeichnungFibu));
                 }
             }
@@ -72,7 +72,7 @@ namespace DrariRia.UI.ViewModels
                 if (_bezeichnungAbschluss != value)
                 {
                     _bezeichnungAbschluss = value;
-                    SetCustomPropertyValue(SachkontoDisconnectedProperties.BezeichnungAbschluss);
+                    SetPropertyValue(SachkontoDisconnectedProperties.BezeichnungAbschluss, false);
                     OnPropertyChanged(nameof(BezeichnungAbschluss));
                 }
             }
@@ -90,7 +90,7 @@ namespace DrariRia.UI.ViewModels
                 if (_fremdbezeichnungFibu != value)
                 {
                     _fremdbezeichnungFibu = value;
-                    SetCustomPropertyValue(SachkontoDisconnectedProperties.BezeichnungFremdFibu);
+                    SetPropertyValue(SachkontoDisconnectedProperties.BezeichnungFremdFibu, false);
                     OnPropertyChanged(nameof(FremdbezeichnungFibu));
                 }
             }
@@ -108,7 +108,7 @@ namespace DrariRia.UI.ViewModels
                 if (_fremdbezeichnungAbschluss != value)
                 {
                     _fremdbezeichnungAbschluss = value;
-                    SetCustomPropertyValue(SachkontoDisconnectedProperties.BezeichnungFremdAbschluss);
+                    SetPropertyValue(SachkontoDisconnectedProperties.BezeichnungFremdAbschluss, false);
                     OnPropertyChanged(nameof(FremdbezeichnungAbschluss));
                 }
             }
@@ -126,7 +126,7 @@ namespace DrariRia.UI.ViewModels
                 if (_bemerkungen != value)
                 {
                     _bemerkungen = value;
-                    SetCustomPropertyValue(SachkontoDisconnectedProperties.Information);
+                    SetPropertyValue(SachkontoDisconnectedProperties.Information, false);
                     OnPropertyChanged(nameof(Bemerkungen));
                 }
             }
@@ -144,7 +144,7 @@ namespace DrariRia.UI.ViewModels
                 if (_selektion != value)
                 {
                     _selektion = value;
-                    SetCustomPropertyValue(SachkontoDisconnectedProperties.Selektion);
+                    SetPropertyValue(SachkontoDisconnectedProperties.Selektion, false);
                     OnPropertyChanged(nameof(Selektion));
                 }
             }
@@ -162,7 +162,7 @@ namespace DrariRia.UI.ViewModels
                 if (_validFrom != value)
                 {
                     _validFrom = value;
-                    SetCustomPropertyValue(SachkontoDisconnectedProperties.DatumVon);
+                    SetPropertyValue(SachkontoDisconnectedProperties.DatumVon, false);
                     OnPropertyChanged(nameof(ValidFrom));
                     // Both date bounds are re-announced so that any validation comparing ValidFrom
                     // with ValidTo runs again on the other field too. For example, if the start is
@@ -184,7 +184,7 @@ namespace DrariRia.UI.ViewModels
                 if (_validTo != value)
                 {
                     _validTo = value;
-                    SetCustomPropertyValue(SachkontoDisconnectedProperties.DatumBis);
+                    SetPropertyValue(SachkontoDisconnectedProperties.DatumBis, false);
                     OnPropertyChanged(nameof(ValidTo));
                     // This mirrors ValidFrom, so editing the end date re-evaluates the start date
                     // as well.
@@ -205,7 +205,7 @@ namespace DrariRia.UI.ViewModels
                 if (_isFibuJahreswechsel != value)
                 {
                     _isFibuJahreswechsel = value;
-                    SetCustomPropertyValue(SachkontoDisconnectedProperties.IsJahreswechsel);
+                    SetPropertyValue(SachkontoDisconnectedProperties.IsJahreswechsel, false);
                     OnPropertyChanged(nameof(IsFibuJahreswechsel));
                 }
             }
@@ -223,7 +223,7 @@ namespace DrariRia.UI.ViewModels
                 if (_isAbstimmen != value)
                 {
                     _isAbstimmen = value;
-                    SetCustomPropertyValue(SachkontoDisconnectedProperties.IsAbstimmen);
+                    SetPropertyValue(SachkontoDisconnectedProperties.IsAbstimmen, false);
                     OnPropertyChanged(nameof(IsAbstimmen));
                 }
             }
@@ -241,7 +241,7 @@ namespace DrariRia.UI.ViewModels
                 if (_isOposAnzeige != value)
                 {
                     _isOposAnzeige = value;
-                    SetCustomPropertyValue(SachkontoDisconnectedProperties.HasOpos);
+                    SetPropertyValue(SachkontoDisconnectedProperties.HasOpos, false);
                     OnPropertyChanged(nameof(IsOposAnzeige));
                 }
             }
@@ -259,7 +259,7 @@ namespace DrariRia.UI.ViewModels
                 if (_isWorkflow != value)
                 {
                     _isWorkflow = value;
-                    SetCustomPropertyValue(SachkontoDisconnectedProperties.HasWorkflow);
+                    SetPropertyValue(SachkontoDisconnectedProperties.HasWorkflow, false);
                     OnPropertyChanged(nameof(IsWorkflow));
                 }
             }
@@ -277,7 +277,7 @@ namespace DrariRia.UI.ViewModels
                 if (_useMengen != value)
                 {
                     _useMengen = value;
-                    SetCustomPropertyValue(SachkontoDisconnectedProperties.HasMenge);
+                    SetPropertyValue(SachkontoDisconnectedProperties.HasMenge, false);
                     OnPropertyChanged(nameof(UseMengen));
                 }
             }
@@ -295,7 +295,7 @@ namespace DrariRia.UI.ViewModels
                 if (_ignoreUstVa != value)
                 {
                     _ignoreUstVa = value;
-                    SetCustomPropertyValue(SachkontoDisconnectedProperties.IgnoreUstVa);
+                    SetPropertyValue(SachkontoDisconnectedProperties.IgnoreUstVa, false);
                     OnPropertyChanged(nameof(IgnoreUstVa));
                 }
             }
@@ -309,8 +309,8 @@ namespace DrariRia.UI.ViewModels
                 // functions. This property raises no change notification itself, so it relies on
                 // whoever changes SelectedKontenfunktion to announce it.
                 return 
-                    SelectedKontenfunktion.Key == Kontenfunktionen.UstPfl || 
-                    SelectedKontenfunktion.Key == Kontenfunktionen.UstAbz;
+                    SelectedKontenfunktion.Key == Vallalia.Kontenfunktionen.Umsatzsteuerkonto || 
+                    SelectedKontenfunktion.Key == Vallalia.Kontenfunktionen.Vorsteuerkonto;
             }
         }
 
@@ -325,7 +325,7 @@ namespace DrariRia.UI.ViewModels
                 if (_isFakturaRelevant != value)
                 {
                   _isFakturaRelevant = value;
-                  SetCustomPropertyValue(SachkontoDisconnectedProperties.IsFakturaRelevant);
+                  SetPropertyValue(SachkontoDisconnectedProperties.IsFakturaRelevant, false);
                   OnPropertyChanged(nameof(IsFakturaRelevant));
                 }
             }
@@ -342,7 +342,7 @@ namespace DrariRia.UI.ViewModels
                 if (_isWorkflowRelevant != value)
                 {
                   _isWorkflowRelevant = value;
-                  SetCustomPropertyValue(SachkontoDisconnectedProperties.IsWorkflowRelevant);
+                  SetPropertyValue(SachkontoDisconnectedProperties.IsWorkflowRelevant, false);
                   OnPropertyChanged(nameof(IsWorkflowRelevant));
                 }
             }
@@ -360,7 +360,7 @@ namespace DrariRia.UI.ViewModels
                 if (_kontoEb != value)
                 {
                     _kontoEb = value;
-                    SetCustomPropertyValue(SachkontoDisconnectedProperties.EbKonto);
+                    SetPropertyValue(SachkontoDisconnectedProperties.EbKonto, false);
                     OnPropertyChanged(nameof(KontoEb));
                 }
             }
@@ -378,7 +378,7 @@ namespace DrariRia.UI.ViewModels
                 if (_kontoKonsolidierung != value)
                 {
                     _kontoKonsolidierung = value;
-                    SetCustomPropertyValue(SachkontoDisconnectedProperties.Konsokonto);
+                    SetPropertyValue(SachkontoDisconnectedProperties.Konsokonto, false);
                     OnPropertyChanged(nameof(KontoKonsolidierung));
                 }
             }
@@ -396,7 +396,7 @@ namespace DrariRia.UI.ViewModels
                 if (_kontoVerdichtung != value)
                 {
                     _kontoVerdichtung = value;
-                    SetCustomPropertyValue(SachkontoDisconnectedProperties.Verdichtungskonto);
+                    SetPropertyValue(SachkontoDisconnectedProperties.Verdichtungskonto, false);
                     // The new account is validated after the field and its change flag are set,
                     // and before listeners are notified. Listeners therefore see the validation
                     // result of the new value.
@@ -418,7 +418,7 @@ namespace DrariRia.UI.ViewModels
                 if (_kontoAutoUmbuchung != value)
                 {
                     _kontoAutoUmbuchung = value;
-                    SetCustomPropertyValue(SachkontoDisconnectedProperties.KontoAutoUmbuchung);
+                    SetPropertyValue(SachkontoDisconnectedProperties.KontoAutoUmbuchung, false);
                     OnPropertyChanged(nameof(KontoAutoUmbuchung));
                 }
             }
@@ -436,7 +436,7 @@ namespace DrariRia.UI.ViewModels
                 if (_kontoLaufendeAfA != value)
                 {
                     _kontoLaufendeAfA = value;
-                    SetCustomPropertyValue(SachkontoDisconnectedProperties.KontoLaufendeAfa);
+                    SetPropertyValue(SachkontoDisconnectedProperties.KontoLaufendeAfa, false);
                     OnPropertyChanged(nameof(KontoLaufendeAfA));
                 }
             }
@@ -454,7 +454,7 @@ namespace DrariRia.UI.ViewModels
                 if (_kontoSonderAfa != value)
                 {
                     _kontoSonderAfa = value;
-                    SetCustomPropertyValue(SachkontoDisconnectedProperties.KontoSonderAfa);
+                    SetPropertyValue(SachkontoDisconnectedProperties.KontoSonderAfa, false);
                     OnPropertyChanged(nameof(KontoSonderAfa));
                 }
             }
@@ -472,7 +472,7 @@ namespace DrariRia.UI.ViewModels
                 if (_kontoFoerdermittel != value)
                 {
                     _kontoFoerdermittel = value;
-                    SetCustomPropertyValue(SachkontoDisconnectedProperties.KontoFoerdermittel);
+                    SetPropertyValue(SachkontoDisconnectedProperties.KontoFoerdermittel, false);
                     OnPropertyChanged(nameof(KontoFoerdermittel));
                 }
             }
@@ -490,7 +490,7 @@ namespace DrariRia.UI.ViewModels
                 if (_kontoInterim != value)
                 {
                     _kontoInterim = value;
-                    SetCustomPropertyValue(SachkontoDisconnectedProperties.InterimsKonto);
+                    SetPropertyValue(SachkontoDisconnectedProperties.InterimsKonto, false);
                     OnPropertyChanged(nameof(KontoInterim));
                 }
             }
@@ -508,7 +508,7 @@ namespace DrariRia.UI.ViewModels
                 if (_kontoInterimDebitor != value)
                 {
                     _kontoInterimDebitor = value;
-                    SetCustomPropertyValue(SachkontoDisconnectedProperties.InterimsKontoDebitor);
+                    SetPropertyValue(SachkontoDisconnectedProperties.InterimsKontoDebitor, false);
                     OnPropertyChanged(nameof(KontoInterimDebitor));
                 }
             }
@@ -526,7 +526,7 @@ namespace DrariRia.UI.ViewModels
                 if (_kontoInterimKreditor != value)
                 {
                     _kontoInterimKreditor = value;
-                    SetCustomPropertyValue(SachkontoDisconnectedProperties.InterimsKontoKreditor);
+                    SetPropertyValue(SachkontoDisconnectedProperties.InterimsKontoKreditor, false);
                     OnPropertyChanged(nameof(KontoInterimKreditor));
                 }
             }
@@ -544,7 +544,7 @@ namespace DrariRia.UI.ViewModels
                 if (_kostenstelle != value)
                 {
                     _kostenstelle = value;
-                    SetCustomPropertyValue(SachkontoDisconnectedProperties.Kostenstelle);
+                    SetPropertyValue(SachkontoDisconnectedProperties.Kostenstelle, false);
                     OnPropertyChanged(nameof(Kostenstelle));
                 }
             }
@@ -562,7 +562,7 @@ namespace DrariRia.UI.ViewModels
                 if (_kostentraeger != value)
                 {
                     _kostentraeger = value;
-                    SetCustomPropertyValue(SachkontoDisconnectedProperties.Kostentraeger);
+                    SetPropertyValue(SachkontoDisconnectedProperties.Kostentraeger, false);
                     OnPropertyChanged(nameof(Kostentraeger));
                 }
             }
@@ -580,7 +580,7 @@ namespace DrariRia.UI.ViewModels
                 if (_kontoUmbuchung != value)
                 {
                     _kontoUmbuchung = value;
-                    SetCustomPropertyValue(SachkontoDisconnectedProperties.UmbuchungKonto);
+                    SetPropertyValue(SachkontoDisconnectedProperties.UmbuchungKonto, false);
                     OnPropertyChanged(nameof(KontoUmbuchung));
                 }
             }
@@ -601,7 +601,7 @@ namespace DrariRia.UI.ViewModels
                 if (_selectedUmbuchungsFunktion.Key != value.Key)
                 {
                     _selectedUmbuchungsFunktion = value;
-                    SetCustomPropertyValue(SachkontoDisconnectedProperties.UmbuchungKontoTyp);
+                    SetPropertyValue(SachkontoDisconnectedProperties.UmbuchungKontoTyp, false);
                     OnPropertyChanged(nameof(SelectedUmbuchungsFunktion));
                 }
             }
@@ -621,7 +621,7 @@ namespace DrariRia.UI.ViewModels
                 if (_selectedVerdichtung.Key != value.Key)
                 {
                     _selectedVerdichtung = value;
-                    SetCustomPropertyValue(SachkontoDisconnectedProperties.Verdichtung);
+                    SetPropertyValue(SachkontoDisconnectedProperties.Verdichtung, false);
                     OnPropertyChanged(nameof(SelectedVerdichtung));
                 }
             }
@@ -639,7 +639,7 @@ namespace DrariRia.UI.ViewModels
                 if (_selectedTextbaustein != value)
                 {
                     _selectedTextbaustein = value;
-                    SetCustomPropertyValue(SachkontoDisconnectedProperties.Textbaustein);
+                    SetPropertyValue(SachkontoDisconnectedProperties.Textbaustein, false);
                     OnPropertyChanged(nameof(SelectedTextbaustein));
                 }
             }
@@ -661,7 +661,7 @@ namespace DrariRia.UI.ViewModels
                 if (_selectedWaehrung != value)
                 {
                     _selectedWaehrung = value;
-                    SetCustomPropertyValue(SachkontoDisconnectedProperties.Waehrung);
+                    SetPropertyValue(SachkontoDisconnectedProperties.Waehrung, false);
                     OnPropertyChanged(nameof(SelectedWaehrung));
                 }
             }
@@ -682,7 +682,7 @@ namespace DrariRia.UI.ViewModels
                 if (_umbuchungProzent != value)
                 {
                     _umbuchungProzent = value;
-                    SetCustomPropertyValue(SachkontoDisconnectedProperties.UmbuchungKontoProzent);
+                    SetPropertyValue(SachkontoDisconnectedProperties.UmbuchungKontoProzent, false);
                     OnPropertyChanged(nameof(UmbuchungProzent));
                 }
             }

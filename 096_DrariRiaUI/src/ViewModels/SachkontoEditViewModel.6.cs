@@ -15,7 +15,7 @@ using Vallalia.Common.Ui;
 using Vallalia.Data;
 using System.Windows;
 using Vallalia.Interfaces;
-using Vallalia.Application;
+using Vallalia.Applications;
 using Vallalia.AuthLib;
 using Vallalia.AuthLib.Extensions;
 using DrariRia.UI.Extensions;
@@ -23,60 +23,8 @@ using DrariRia.UI.Extensions;
 
 namespace DrariRia.UI.ViewModels
 {
-	internal class SachkontoEditViewModel : DialogEditViewModelBase
+	internal partial class SachkontoEditViewModel : DialogEditViewModelBase
 	{
-        bool _isSettingArchiveValue;
-
-		public Sachkontodaten CurrentDaten { get; set; }
-        public Sachkonto ArchivKonto { get; set; }
-        public IList<BuchungTextbaustein> Textbausteine { get; set; }
-		public IList<Currency> Waehrungen { get; set; }
-		public DisconnectedSachkontoProperties SachkontoProperties { get; set; }
-		public DisconnectedSachkontodatenProperties SachkontodatenProperties { get; set; }
-		public DisconnectedSachkontodatenExProperties SachkontodatenExProperties { get; set; }
-		public ISearchResult UnterkontoVon { get; set; }
-
-		public KeyValuePair<Kontenfachbereiche, string> SelectedFachbereich { get; set; }
-		public KeyValuePair<Kontenzuordnung, string> SelectedKontenzuordnung { get; set; }
-		public KeyValuePair<Kontenzuordnung, string> SelectedKontenzuordnung43 { get; set; }
-        public KeyValuePair<Kontenarten, string> SelectedKontenart { get; set; }
-        public KeyValuePair<Kontenfunktionen, string> SelectedKontenfunktion { get; set; }
-        public KeyValuePair<Kontenklassen, string> SelectedKontenklasse { get; set; }
-        public KeyValuePair<KontenGegenstandswerte, string> SelectedGegenstandswertBilanz { get; set; }
-        public KeyValuePair<KontenGegenstandswerte, string> SelectedGegenstandswert43 { get; set; }
-        public KeyValuePair<KKEEntwicklungsarten, string> SelectedKapKontenEntwicklungsart { get; set; }
-        public ISearchResult Steuerschluessel { get; set; }
-		public string ErweiterteBezeichnung { get; set; }
-		public string BezeichnungFibu { get; set; }
-		public string BezeichnungAbschluss { get; set; }
-		public string FremdbezeichnungFibu { get; set; }
-		public string FremdbezeichnungAbschluss { get; set; }
-		public string Selektion { get; set; }
-		public bool IsFibuJahreswechsel { get; set; }
-		public bool IsAbstimmen { get; set; }
-		public bool IsOposAnzeige { get; set; }
-		public bool IsWorkflow { get; set; }
-		public bool UseMengen { get; set; }
-		public bool IgnoreUstVa { get; set; }
-		public ISearchResult KontoEb { get; set; }
-		public ISearchResult KontoKonsolidierung { get; set; }
-		public ISearchResult KontoVerdichtung { get; set; }
-		public ISearchResult KontoAutoUmbuchung { get; set; }
-		public ISearchResult KontoLaufendeAfA { get; set; }
-		public ISearchResult KontoSonderAfa { get; set; }
-		public ISearchResult KontoFoerdermittel { get; set; }
-		public ISearchResult KontoInterim { get; set; }
-		public ISearchResult KontoInterimDebitor { get; set; }
-		public ISearchResult KontoInterimKreditor { get; set; }
-		public ISearchResult Kostenstelle { get; set; }
-		public ISearchResult Kostentraeger { get; set; }
-		public ISearchResult KontoUmbuchung { get; set; }
-		public KeyValuePair<SachkontoUmbKontotyp, string> SelectedUmbuchungsFunktion { get; set; }
-		public KeyValuePair<KontenVerdichtung, string> SelectedVerdichtung { get; set; }
-		public BuchungTextbaustein SelectedTextbaustein { get; set; }
-		public Currency SelectedWaehrung { get; set; }
-		public decimal UmbuchungProzent { get; set; }
-		public IList<DavonPositionen> DavonPositionen { get; set; }
 
 		void ApplyHauptkontoSettings()
 		{

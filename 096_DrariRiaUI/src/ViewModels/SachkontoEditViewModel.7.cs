@@ -1,3 +1,4 @@
+using Vallalia;
 using Vallalia.Linq;
 using Vallalia.Common.Ui;
 using DrariRia.BusinessLogic.SachkontoOperations;

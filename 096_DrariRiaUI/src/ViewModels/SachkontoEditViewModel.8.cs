@@ -1,3 +1,4 @@
+using Vallalia;
 using Vallalia.BusinessObjects;
 using Vallalia.Common.Ui.Controls;
 using Vallalia.Common.OsTools.Diagnostics;
@@ -275,7 +276,7 @@ internal partial class SachkontoEditViewModel
             // nothing is changed.
             if (DavonPositionen.Any(x => x.DavonNr == SelectedAddableDavonPosition.DavonNr))
             {
-                ShowMessageBox("Die ausgewählte Davon-Position wurde bereits hinzugefügt", "Hinzufügen einer Davon-Position", MbIcons.MbInformation);
+                ShowMessageBox("Die ausgewählte Davon-Position wurde bereits hinzugefügt", "Hinzufügen einer Davon-Position", MbIcons.Info);
 
                 return;
             }
@@ -365,7 +366,7 @@ internal partial class SachkontoEditViewModel
                     // before anything is written.
                     if (SelectedKontenplan is null)
                     {
-                        ShowMessageBox("Es muss ein Kontenplan für die Prüfung der neuen Kontonummer ausgewählt sein.", "Kopiere Konto", MbIcons.MbExclamation);
+                        ShowMessageBox("Es muss ein Kontenplan für die Prüfung der neuen Kontonummer ausgewählt sein.", "Kopiere Konto", MbIcons.Warning);
                         return;
                     }
 
@@ -373,7 +374,7 @@ internal partial class SachkontoEditViewModel
                     // number never reaches CopySachkonto.
                     if (SachkontoFormatNummer.CheckFormatKontonummer(SelectedKontenplan, NewKontoNummer, out string message) == false)
                     {
-                        ShowMessageBox(message ?? "Die neue Kontonummer entspricht nicht dem geforderten Format.", "Kopiere Konto", MbIcons.MbError);
+                        ShowMessageBox(message ?? "Die neue Kontonummer entspricht nicht dem geforderten Format.", "Kopiere Konto", MbIcons.Error);
                         return;
                     }
 
@@ -381,7 +382,7 @@ internal partial class SachkontoEditViewModel
 
                     if (konto is null)
                     {
-                        ShowMessageBox(message ?? "Das Konto konnte nicht erfolgreich kopiert werden", "Kopiere Konto", MbIcons.MbError);
+                        ShowMessageBox(message ?? "Das Konto konnte nicht erfolgreich kopiert werden", "Kopiere Konto", MbIcons.Error);
                         return;
                     }
 
@@ -389,16 +390,16 @@ internal partial class SachkontoEditViewModel
                     {
                         // The message here is still the one returned by CopySachkonto, which may
                         // be null; in that case the generic text is shown.
-                        ShowMessageBox(message ?? "Das Konto konnte kopiert, aber nicht gespeichert werden", "Kopiere Konto", MbIcons.MbError);
+                        ShowMessageBox(message ?? "Das Konto konnte kopiert, aber nicht gespeichert werden", "Kopiere Konto", MbIcons.Error);
                         return;
                     }
 
                     ShowMessageBox("Das Konto wurde erfolgreich kopiert. Soll das neue Konto nun zur Bearbeitung aufgerufen werden?",
                         b =>
                         {
-                            // MbMore is the "yes" choice; MbMore1 is the default, so a plain
+                            // BtnA is the "yes" choice; BtnB is the default, so a plain
                             // confirm keeps the current account open.
-                            if (b == MbButtons.MbMore)
+                            if (b == MbButtons.BtnA)
                             {
                                 var vm = new SachkontoEditViewModel(konto.Id, konto.MandantId);
                                 // The same dialog window is reused; the new view model replaces
@@ -409,9 +410,9 @@ internal partial class SachkontoEditViewModel
                             }
                         },
                         "Kopiere Konto",
-                        MbButtons.MbMore | MbButtons.MbMore1,
-                        MbButtons.MbMore1,
-                        MbIcons.MbQuestion);
+                        MbButtons.BtnA | MbButtons.BtnB,
+                        MbButtons.BtnB,
+                        MbIcons.Question);
                 }
             }
             catch (Exception ex)
@@ -445,13 +446,13 @@ internal partial class SachkontoEditViewModel
             ShowMessageBox(
                 "Soll das Konto unwiederbringlich gelöscht werden?",
                 "Löschen des Kontos",
-                MbIcons.MbQuestion,
+                MbIcons.Question,
                 null,
                 new[]
                 {
-                    new MessageBoxButton(MbButtons.MbMore, "Ja, wenn möglich Konto löschen", b => DeleteKonto(true),
+                    new MessageBoxButton(MbButtons.BtnA, "Ja, wenn möglich Konto löschen", b => DeleteKonto(true),
                         "Das Konto wird dabei unwiederbringlich gelöscht, sofern bisher keine Buchungen auf dem Konto vorgenommen worden sind."),
-                    new MessageBoxButton(MbButtons.MbMore1, "Nein, um Gottes Willen!", null, "Das Löschen des Kontos wird abgebrochen.", isDefault: true),
+                    new MessageBoxButton(MbButtons.BtnB, "Nein, um Gottes Willen!", null, "Das Löschen des Kontos wird abgebrochen.", isDefault: true),
                 });
         }
         else
@@ -473,13 +474,13 @@ internal partial class SachkontoEditViewModel
                             ShowMessageBox("Das Konto wurde erfolgreich gelöscht",
                                 b => Close(true, false),
                                 "Löschen des Kontos",
-                                MbButtons.MbOk,
-                                MbButtons.MbOk,
-                                MbIcons.MbInformation);
+                                MbButtons.Ok,
+                                MbButtons.Ok,
+                                MbIcons.Info);
                         }
                         else
                         {
-                            ShowMessageBox(message, "Löschen des Kontos", MbIcons.MbExclamation);
+                            ShowMessageBox(message, "Löschen des Kontos", MbIcons.Warning);
                         }
                     }
                 }

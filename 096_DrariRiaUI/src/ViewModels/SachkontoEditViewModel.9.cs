@@ -46,7 +46,7 @@ namespace DrariRia.UI.ViewModels
 
                 ShowMessageBox(message, "Prüfung der Sachkontonummer", MbIcons.Question,
                     null,
-                    new MessageBoxButton(MbButtons.OK,
+                    new MessageBoxButton(MbButtons.Ok,
                         "Ja, ich möchte das Konto trotzdem anlegen",
                         b =>
                         {
@@ -494,7 +494,7 @@ namespace DrariRia.UI.ViewModels
                         checkKam = true;
                         break;
                     case nameof(SelectedKontenzuordnung):
-                        if (SelectedKontenzuordnung.Key == Kontenzuordnung.Undefined)
+                        if (SelectedKontenzuordnung.Key == Kontenzuordnung.Undefiniert)
                         {
                             error = "Die Kontenzuordnung darf nicht undefiniert sein.";
                         }
@@ -502,7 +502,7 @@ namespace DrariRia.UI.ViewModels
                         checkFunction = true;
                         break;
                     case nameof(SelectedKontenzuordnung43):
-                        if (SelectedKontenzuordnung43.Key == Kontenzuordnung.Undefined)
+                        if (SelectedKontenzuordnung43.Key == Kontenzuordnung.Undefiniert)
                         {
                             error = "Die Kontenzuordnung 4/3 darf nicht undefiniert sein.";
                         }
@@ -511,7 +511,7 @@ namespace DrariRia.UI.ViewModels
                         break;
                     case nameof(KontoInterim):
                         if (HasKam && KontoInterim != null &&
-                            !(KontoInterim is KontoSearchResult x1 && x1.Funktion == Kontenfunktionen.Interim))
+                            !(KontoInterim is KontoSearchResult x1 && x1.Funktion == Vallalia.Kontenfunktionen.Interimskonto))
                         {
                             error = "Das ausgewählte Konto hat keine Funktion als Interimskonto";
                         }
@@ -520,7 +520,7 @@ namespace DrariRia.UI.ViewModels
                         break;
                     case nameof(KontoInterimDebitor):
                         if (HasKam && KontoInterimDebitor != null &&
-                            !(KontoInterimDebitor is KontoSearchResult x2 && x2.Funktion == Kontenfunktionen.Interim))
+                            !(KontoInterimDebitor is KontoSearchResult x2 && x2.Funktion == Vallalia.Kontenfunktionen.Interimskonto))
                         {
                             error = "Das ausgewählte Konto hat keine Funktion als Interimskonto";
                         }
@@ -529,7 +529,7 @@ namespace DrariRia.UI.ViewModels
                         break;
                     case nameof(KontoInterimKreditor):
                         if (HasKam && KontoInterimKreditor != null &&
-                            !(KontoInterimKreditor is KontoSearchResult x3 && x3.Funktion == Kontenfunktionen.Interim))
+                            !(KontoInterimKreditor is KontoSearchResult x3 && x3.Funktion == Vallalia.Kontenfunktionen.Interimskonto))
                         {
                             error = "Das ausgewählte Konto hat keine Funktion als Interimskonto";
                         }
