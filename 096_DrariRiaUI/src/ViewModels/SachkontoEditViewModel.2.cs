@@ -230,7 +230,7 @@ namespace DrariRia.UI.ViewModels
 
                     //Initialize values
                     this.IsArchivKonto = this._konto.MandantId == 0;
-                    this.IsVallaliaArchivKonto = this._konto.ArchivKz == ArchivKennzeichnen.Vallalia;
+                    this.IsVallaliaArchivKonto = this._konto.ArchivKz == Vallalia.ArchivKennzeichnen.Vallalia;
                     // This is true when no archive account was loaded, which happens when
                     // ArchivKontoId is zero or less.
                     this.HasArchivKonto = this.ArchivKonto == null;

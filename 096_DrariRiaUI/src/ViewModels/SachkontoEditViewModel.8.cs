@@ -43,30 +43,30 @@ internal partial class SachkontoEditViewModel
 
                     switch ((DisconnectedSachkontodatenProperties)value)
                     {
-                        case DisconnectedSachkontodatenProperties.UnterkontoVon:
+                        case DisconnectedSachkontodatenProperties.HauptKonto:
                             UnterkontoVon = KontoAutoCompleteProvider.SearchById(archiveKonto.HauptKontoId, true);
                             break;
                         case DisconnectedSachkontodatenProperties.BezeichnungFibu:
                             BezeichnungFibu = ArchivKonto.GetKontoBezeichnungFibuById(_wj.KontenplanId, false);
                             break;
-                        case DisconnectedSachkontodatenProperties.BezeichnungAbschluss:
+                        case DisconnectedSachkontodatenProperties.BezeichnungJAB:
                             BezeichnungAbschluss = ArchivKonto.GetKontoBezeichnungJABById(_wj.KontenplanId, false);
                             break;
-                        case DisconnectedSachkontodatenProperties.FremdbezeichnungFibu:
+                        case DisconnectedSachkontodatenProperties.BezeichnungFremd:
                             FremdbezeichnungFibu = ArchivKonto.GetKontoBezeichnungFremdById(_wj.KontenplanId, false);
                             break;
-                        case DisconnectedSachkontodatenProperties.KontoKonsolidierung:
+                        case DisconnectedSachkontodatenProperties.KonsoKonto:
                             KontoKonsolidierung = KontoAutoCompleteProvider.SearchById(archiveKonto.KonsoKontoId, true);
                             break;
-                        case DisconnectedSachkontodatenProperties.Kostenstelle:
+                        case DisconnectedSachkontodatenProperties.Solmerex:
                             if (HasArchivKonto == false)
                                 Kostenstelle = KostenstellenAutoCompleteProvider.SearchById(archiveKonto.SolmerexId, true);
                             break;
-                        case DisconnectedSachkontodatenProperties.Kostentraeger:
+                        case DisconnectedSachkontodatenProperties.Ktr:
                             if (HasArchivKonto == false)
                                 Kostentraeger = KostentraegerAutoCompleteProvider.SearchById(archiveKonto.KtrId, true);
                             break;
-                        case DisconnectedSachkontodatenProperties.KontenzuordnungBilanz:
+                        case DisconnectedSachkontodatenProperties.BilanzGuv:
                             // Falls back to the first entry when the archived key has no match:
                             // the default is inserted after the filtered matches, so
                             // FirstOrDefault returns the match if there is one, otherwise the
@@ -76,7 +76,7 @@ internal partial class SachkontoEditViewModel
                                 .InsertItem(Kontenzuordnungen.FirstOrDefault())
                                 .FirstOrDefault();
                             break;
-                        case DisconnectedSachkontodatenProperties.KontenzuordnungJettcode:
+                        case DisconnectedSachkontodatenProperties.BilanzGuv43:
                             SelectedKontenzuordnung43 = Kontenzuordnungen43
                                 .Where(x => x.Key == archiveKonto.BilanzGuv43)
                                 .InsertItem(Kontenzuordnungen43.FirstOrDefault())
@@ -85,7 +85,7 @@ internal partial class SachkontoEditViewModel
                         case DisconnectedSachkontodatenProperties.Jahreswechsel:
                             IsFibuJahreswechsel = archiveKonto.Jahreswechsel;
                             break;
-                        case DisconnectedSachkontodatenProperties.KontoEb:
+                        case DisconnectedSachkontodatenProperties.EbKonto:
                             KontoEb = KontoAutoCompleteProvider.SearchById(archiveKonto.EbKontoId, true);
                             break;
                         case DisconnectedSachkontodatenProperties.Steuerbereich:
@@ -97,7 +97,7 @@ internal partial class SachkontoEditViewModel
                         case DisconnectedSachkontodatenProperties.Steuerschluessel:
                             Steuerschluessel = SteuerschluesselAutoCompleteProvider.SearchById(archiveKonto.SteuerschluesselId, true);
                             break;
-                        case DisconnectedSachkontodatenProperties.PositionenDavon:
+                        case DisconnectedSachkontodatenProperties.DavonPositionen:
                             // The list is taken from the archive account's current data rather
                             // than from archiveKonto, sorted by number, and then normalised like
                             // the edited positions.
@@ -106,34 +106,34 @@ internal partial class SachkontoEditViewModel
                                 .ToList();
                             CleanupDavonPosition(DavonPositionen);
                             break;
-                        case DisconnectedSachkontodatenProperties.KontoAutoUmbuchung:
+                        case DisconnectedSachkontodatenProperties.KontoAutoUmb:
                             KontoAutoUmbuchung = KontoAutoCompleteProvider.SearchById(archiveKonto.KontoAutoUmbId, true);
                             break;
-                        case DisconnectedSachkontodatenProperties.KontoLaufendeAfA:
+                        case DisconnectedSachkontodatenProperties.KontoLfdAfA:
                             KontoLaufendeAfA = KontoAutoCompleteProvider.SearchById(archiveKonto.KontoLfdAfAId, true);
                             break;
-                        case DisconnectedSachkontodatenProperties.KontoSonderAfa:
+                        case DisconnectedSachkontodatenProperties.KontoSonderAfA:
                             KontoSonderAfa = KontoAutoCompleteProvider.SearchById(archiveKonto.KontoSonderAfAId, true);
                             break;
                         case DisconnectedSachkontodatenProperties.KontoFoerdermittel:
                             KontoFoerdermittel = KontoAutoCompleteProvider.SearchById(archiveKonto.KontoFoerdermittelId, true);
                             break;
-                        case DisconnectedSachkontodatenProperties.KontoInterim:
+                        case DisconnectedSachkontodatenProperties.Interimskonto:
                             KontoInterim = KontoAutoCompleteProvider.SearchById(archiveKonto.InterimskontoId, true);
                             break;
-                        case DisconnectedSachkontodatenProperties.KontoUmbuchung:
+                        case DisconnectedSachkontodatenProperties.UmbKonto:
                             KontoUmbuchung = KontoAutoCompleteProvider.SearchById(archiveKonto.UmbKontoId, true);
                             break;
-                        case DisconnectedSachkontodatenProperties.UmbuchungProzent:
+                        case DisconnectedSachkontodatenProperties.UmbKontoProzent:
                             UmbuchungProzent = archiveKonto.UmbKontoProzent;
                             break;
-                        case DisconnectedSachkontodatenProperties.Umbuchungsfunktion:
+                        case DisconnectedSachkontodatenProperties.UmbKontoTyp:
                             SelectedUmbuchungsFunktion = Umbuchungsfunktionen
                                 .Where(x => x.Key == archiveKonto.UmbKontoTyp)
                                 .InsertItem(Umbuchungsfunktionen.FirstOrDefault())
                                 .FirstOrDefault();
                             break;
-                        case DisconnectedSachkontodatenProperties.FremdbezeichnungAbschluss:
+                        case DisconnectedSachkontodatenProperties.BezeichnungFremdJAB:
                             FremdbezeichnungAbschluss = ArchivKonto.GetKontoBezeichnungFremdJABById(_wj.KontenplanId, false);
                             break;
                         default:
@@ -179,25 +179,25 @@ internal partial class SachkontoEditViewModel
 
                     switch ((DisconnectedSachkontodatenExProperties)value)
                     {
-                        case DisconnectedSachkontodatenExProperties.KontoInterimDebitor:
+                        case DisconnectedSachkontodatenExProperties.InterimDebitor:
                             KontoInterimDebitor = KontoAutoCompleteProvider.SearchById(archiveKonto.InterimskontoDebitorId, true);
                             break;
-                        case DisconnectedSachkontodatenExProperties.KontoInterimKreditor:
+                        case DisconnectedSachkontodatenExProperties.InterimKreditor:
                             KontoInterimKreditor = KontoAutoCompleteProvider.SearchById(archiveKonto.InterimskontoKreditorId, true);
                             break;
                         case DisconnectedSachkontodatenExProperties.Abstimmen:
                             IsAbstimmen = archiveKonto.Abstimmen;
                             break;
-                        case DisconnectedSachkontodatenExProperties.KontoVerdichtung:
+                        case DisconnectedSachkontodatenExProperties.Verdichtung:
                             SelectedVerdichtung = Verdichtungen
                                 .Where(x => x.Key == archiveKonto.Verdichtung)
                                 .InsertItem(Verdichtungen.FirstOrDefault())
                                 .FirstOrDefault();
                             break;
-                        case DisconnectedSachkontodatenExProperties.KontoVerdichtungsKonto:
+                        case DisconnectedSachkontodatenExProperties.Verdichtungskonto:
                             KontoVerdichtung = KontoAutoCompleteProvider.SearchById(archiveKonto.VerdichtungskontoId, true);
                             break;
-                        case DisconnectedSachkontodatenExProperties.ErweiterteBezeichnung:
+                        case DisconnectedSachkontodatenExProperties.KontobezeichnungErweitert:
                             ErweiterteBezeichnung = archiveKonto.KontobezeichnungErweitert;
                             break;
                         case DisconnectedSachkontodatenExProperties.Selektion:
@@ -210,7 +210,7 @@ internal partial class SachkontoEditViewModel
                             // An unknown or missing text block id falls back to the first entry.
                             SelectedTextbaustein = Textbausteine.FirstOrDefault(x => x.Id == archiveKonto.TextbausteinId) ?? Textbausteine.FirstOrDefault();
                             break;
-                        case DisconnectedSachkontodatenExProperties.Waehrung:
+                        case DisconnectedSachkontodatenExProperties.WaehrungIsoAlpha:
                             // The archived ISO code is upper-cased before comparison; a null code
                             // or an unknown currency falls back to the first currency.
                             SelectedWaehrung = Waehrungen.FirstOrDefault(x => x.IsoAlphaCode == archiveKonto.WaehrungIsoAlpha?.ToUpper()) ?? Waehrungen.FirstOrDefault();
@@ -264,7 +264,7 @@ internal partial class SachkontoEditViewModel
 
             // Any change to the positions counts as a user edit and detaches them from the
             // archive.
-            SetSachkontodatenValue((int)DisconnectedSachkontodatenProperties.PositionenDavon, false);
+            SetSachkontodatenValue((int)DisconnectedSachkontodatenProperties.DavonPositionen, false);
         }
     }
 
@@ -288,7 +288,7 @@ internal partial class SachkontoEditViewModel
 
             DavonPositionen = list.OrderBy(x => x.DavonNr).ToList();
 
-            SetSachkontodatenValue((int)DisconnectedSachkontodatenProperties.PositionenDavon, false);
+            SetSachkontodatenValue((int)DisconnectedSachkontodatenProperties.DavonPositionen, false);
 
             // Clears the selection so that the same position cannot be added twice in a row.
             SelectedAddableDavonPosition = null;
