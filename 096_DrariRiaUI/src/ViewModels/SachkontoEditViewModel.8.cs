@@ -1,3 +1,4 @@
+using Vallalia;
 using Vallalia.BusinessObjects;
 using Vallalia.Common.Ui.Controls;
 using Vallalia.Common.OsTools.Diagnostics;
@@ -42,30 +43,30 @@ internal partial class SachkontoEditViewModel
 
                     switch ((DisconnectedSachkontodatenProperties)value)
                     {
-                        case DisconnectedSachkontodatenProperties.UnterkontoVon:
+                        case DisconnectedSachkontodatenProperties.HauptKonto:
                             UnterkontoVon = KontoAutoCompleteProvider.SearchById(archiveKonto.HauptKontoId, true);
                             break;
                         case DisconnectedSachkontodatenProperties.BezeichnungFibu:
                             BezeichnungFibu = ArchivKonto.GetKontoBezeichnungFibuById(_wj.KontenplanId, false);
                             break;
-                        case DisconnectedSachkontodatenProperties.BezeichnungAbschluss:
+                        case DisconnectedSachkontodatenProperties.BezeichnungJAB:
                             BezeichnungAbschluss = ArchivKonto.GetKontoBezeichnungJABById(_wj.KontenplanId, false);
                             break;
-                        case DisconnectedSachkontodatenProperties.FremdbezeichnungFibu:
+                        case DisconnectedSachkontodatenProperties.BezeichnungFremd:
                             FremdbezeichnungFibu = ArchivKonto.GetKontoBezeichnungFremdById(_wj.KontenplanId, false);
                             break;
-                        case DisconnectedSachkontodatenProperties.KontoKonsolidierung:
+                        case DisconnectedSachkontodatenProperties.KonsoKonto:
                             KontoKonsolidierung = KontoAutoCompleteProvider.SearchById(archiveKonto.KonsoKontoId, true);
                             break;
-                        case DisconnectedSachkontodatenProperties.Kostenstelle:
+                        case DisconnectedSachkontodatenProperties.Solmerex:
                             if (HasArchivKonto == false)
                                 Kostenstelle = KostenstellenAutoCompleteProvider.SearchById(archiveKonto.SolmerexId, true);
                             break;
-                        case DisconnectedSachkontodatenProperties.Kostentraeger:
+                        case DisconnectedSachkontodatenProperties.Ktr:
                             if (HasArchivKonto == false)
                                 Kostentraeger = KostentraegerAutoCompleteProvider.SearchById(archiveKonto.KtrId, true);
                             break;
-                        case DisconnectedSachkontodatenProperties.KontenzuordnungBilanz:
+                        case DisconnectedSachkontodatenProperties.BilanzGuv:
                             // Falls back to the first entry when the archived key has no match:
                             // the default is inserted after the filtered matches, so
                             // FirstOrDefault returns the match if there is one, otherwise the
@@ -75,7 +76,7 @@ internal partial class SachkontoEditViewModel
                                 .InsertItem(Kontenzuordnungen.FirstOrDefault())
                                 .FirstOrDefault();
                             break;
-                        case DisconnectedSachkontodatenProperties.KontenzuordnungJettcode:
+                        case DisconnectedSachkontodatenProperties.BilanzGuv43:
                             SelectedKontenzuordnung43 = Kontenzuordnungen43
                                 .Where(x => x.Key == archiveKonto.BilanzGuv43)
                                 .InsertItem(Kontenzuordnungen43.FirstOrDefault())
@@ -84,7 +85,7 @@ internal partial class SachkontoEditViewModel
                         case DisconnectedSachkontodatenProperties.Jahreswechsel:
                             IsFibuJahreswechsel = archiveKonto.Jahreswechsel;
                             break;
-                        case DisconnectedSachkontodatenProperties.KontoEb:
+                        case DisconnectedSachkontodatenProperties.EbKonto:
                             KontoEb = KontoAutoCompleteProvider.SearchById(archiveKonto.EbKontoId, true);
                             break;
                         case DisconnectedSachkontodatenProperties.Steuerbereich:
@@ -96,7 +97,7 @@ internal partial class SachkontoEditViewModel
                         case DisconnectedSachkontodatenProperties.Steuerschluessel:
                             Steuerschluessel = SteuerschluesselAutoCompleteProvider.SearchById(archiveKonto.SteuerschluesselId, true);
                             break;
-                        case DisconnectedSachkontodatenProperties.PositionenDavon:
+                        case DisconnectedSachkontodatenProperties.DavonPositionen:
                             // The list is taken from the archive account's current data rather
                             // than from archiveKonto, sorted by number, and then normalised like
                             // the edited positions.
@@ -105,34 +106,34 @@ internal partial class SachkontoEditViewModel
                                 .ToList();
                             CleanupDavonPosition(DavonPositionen);
                             break;
-                        case DisconnectedSachkontodatenProperties.KontoAutoUmbuchung:
+                        case DisconnectedSachkontodatenProperties.KontoAutoUmb:
                             KontoAutoUmbuchung = KontoAutoCompleteProvider.SearchById(archiveKonto.KontoAutoUmbId, true);
                             break;
-                        case DisconnectedSachkontodatenProperties.KontoLaufendeAfA:
+                        case DisconnectedSachkontodatenProperties.KontoLfdAfA:
                             KontoLaufendeAfA = KontoAutoCompleteProvider.SearchById(archiveKonto.KontoLfdAfAId, true);
                             break;
-                        case DisconnectedSachkontodatenProperties.KontoSonderAfa:
+                        case DisconnectedSachkontodatenProperties.KontoSonderAfA:
                             KontoSonderAfa = KontoAutoCompleteProvider.SearchById(archiveKonto.KontoSonderAfAId, true);
                             break;
                         case DisconnectedSachkontodatenProperties.KontoFoerdermittel:
                             KontoFoerdermittel = KontoAutoCompleteProvider.SearchById(archiveKonto.KontoFoerdermittelId, true);
                             break;
-                        case DisconnectedSachkontodatenProperties.KontoInterim:
+                        case DisconnectedSachkontodatenProperties.Interimskonto:
                             KontoInterim = KontoAutoCompleteProvider.SearchById(archiveKonto.InterimskontoId, true);
                             break;
-                        case DisconnectedSachkontodatenProperties.KontoUmbuchung:
+                        case DisconnectedSachkontodatenProperties.UmbKonto:
                             KontoUmbuchung = KontoAutoCompleteProvider.SearchById(archiveKonto.UmbKontoId, true);
                             break;
-                        case DisconnectedSachkontodatenProperties.UmbuchungProzent:
+                        case DisconnectedSachkontodatenProperties.UmbKontoProzent:
                             UmbuchungProzent = archiveKonto.UmbKontoProzent;
                             break;
-                        case DisconnectedSachkontodatenProperties.Umbuchungsfunktion:
+                        case DisconnectedSachkontodatenProperties.UmbKontoTyp:
                             SelectedUmbuchungsFunktion = Umbuchungsfunktionen
                                 .Where(x => x.Key == archiveKonto.UmbKontoTyp)
                                 .InsertItem(Umbuchungsfunktionen.FirstOrDefault())
                                 .FirstOrDefault();
                             break;
-                        case DisconnectedSachkontodatenProperties.FremdbezeichnungAbschluss:
+                        case DisconnectedSachkontodatenProperties.BezeichnungFremdJAB:
                             FremdbezeichnungAbschluss = ArchivKonto.GetKontoBezeichnungFremdJABById(_wj.KontenplanId, false);
                             break;
                         default:
@@ -178,25 +179,25 @@ internal partial class SachkontoEditViewModel
 
                     switch ((DisconnectedSachkontodatenExProperties)value)
                     {
-                        case DisconnectedSachkontodatenExProperties.KontoInterimDebitor:
+                        case DisconnectedSachkontodatenExProperties.InterimDebitor:
                             KontoInterimDebitor = KontoAutoCompleteProvider.SearchById(archiveKonto.InterimskontoDebitorId, true);
                             break;
-                        case DisconnectedSachkontodatenExProperties.KontoInterimKreditor:
+                        case DisconnectedSachkontodatenExProperties.InterimKreditor:
                             KontoInterimKreditor = KontoAutoCompleteProvider.SearchById(archiveKonto.InterimskontoKreditorId, true);
                             break;
                         case DisconnectedSachkontodatenExProperties.Abstimmen:
                             IsAbstimmen = archiveKonto.Abstimmen;
                             break;
-                        case DisconnectedSachkontodatenExProperties.KontoVerdichtung:
+                        case DisconnectedSachkontodatenExProperties.Verdichtung:
                             SelectedVerdichtung = Verdichtungen
                                 .Where(x => x.Key == archiveKonto.Verdichtung)
                                 .InsertItem(Verdichtungen.FirstOrDefault())
                                 .FirstOrDefault();
                             break;
-                        case DisconnectedSachkontodatenExProperties.KontoVerdichtungsKonto:
+                        case DisconnectedSachkontodatenExProperties.Verdichtungskonto:
                             KontoVerdichtung = KontoAutoCompleteProvider.SearchById(archiveKonto.VerdichtungskontoId, true);
                             break;
-                        case DisconnectedSachkontodatenExProperties.ErweiterteBezeichnung:
+                        case DisconnectedSachkontodatenExProperties.KontobezeichnungErweitert:
                             ErweiterteBezeichnung = archiveKonto.KontobezeichnungErweitert;
                             break;
                         case DisconnectedSachkontodatenExProperties.Selektion:
@@ -209,7 +210,7 @@ internal partial class SachkontoEditViewModel
                             // An unknown or missing text block id falls back to the first entry.
                             SelectedTextbaustein = Textbausteine.FirstOrDefault(x => x.Id == archiveKonto.TextbausteinId) ?? Textbausteine.FirstOrDefault();
                             break;
-                        case DisconnectedSachkontodatenExProperties.Waehrung:
+                        case DisconnectedSachkontodatenExProperties.WaehrungIsoAlpha:
                             // The archived ISO code is upper-cased before comparison; a null code
                             // or an unknown currency falls back to the first currency.
                             SelectedWaehrung = Waehrungen.FirstOrDefault(x => x.IsoAlphaCode == archiveKonto.WaehrungIsoAlpha?.ToUpper()) ?? Waehrungen.FirstOrDefault();
@@ -263,7 +264,7 @@ internal partial class SachkontoEditViewModel
 
             // Any change to the positions counts as a user edit and detaches them from the
             // archive.
-            SetSachkontodatenValue((int)DisconnectedSachkontodatenProperties.PositionenDavon, false);
+            SetSachkontodatenValue((int)DisconnectedSachkontodatenProperties.DavonPositionen, false);
         }
     }
 
@@ -275,7 +276,7 @@ internal partial class SachkontoEditViewModel
             // nothing is changed.
             if (DavonPositionen.Any(x => x.DavonNr == SelectedAddableDavonPosition.DavonNr))
             {
-                ShowMessageBox("Die ausgewählte Davon-Position wurde bereits hinzugefügt", "Hinzufügen einer Davon-Position", MbIcons.MbInformation);
+                ShowMessageBox("Die ausgewählte Davon-Position wurde bereits hinzugefügt", "Hinzufügen einer Davon-Position", MbIcons.Info);
 
                 return;
             }
@@ -287,7 +288,7 @@ internal partial class SachkontoEditViewModel
 
             DavonPositionen = list.OrderBy(x => x.DavonNr).ToList();
 
-            SetSachkontodatenValue((int)DisconnectedSachkontodatenProperties.PositionenDavon, false);
+            SetSachkontodatenValue((int)DisconnectedSachkontodatenProperties.DavonPositionen, false);
 
             // Clears the selection so that the same position cannot be added twice in a row.
             SelectedAddableDavonPosition = null;
@@ -365,7 +366,7 @@ internal partial class SachkontoEditViewModel
                     // before anything is written.
                     if (SelectedKontenplan is null)
                     {
-                        ShowMessageBox("Es muss ein Kontenplan für die Prüfung der neuen Kontonummer ausgewählt sein.", "Kopiere Konto", MbIcons.MbExclamation);
+                        ShowMessageBox("Es muss ein Kontenplan für die Prüfung der neuen Kontonummer ausgewählt sein.", "Kopiere Konto", MbIcons.Warning);
                         return;
                     }
 
@@ -373,15 +374,15 @@ internal partial class SachkontoEditViewModel
                     // number never reaches CopySachkonto.
                     if (SachkontoFormatNummer.CheckFormatKontonummer(SelectedKontenplan, NewKontoNummer, out string message) == false)
                     {
-                        ShowMessageBox(message ?? "Die neue Kontonummer entspricht nicht dem geforderten Format.", "Kopiere Konto", MbIcons.MbError);
+                        ShowMessageBox(message ?? "Die neue Kontonummer entspricht nicht dem geforderten Format.", "Kopiere Konto", MbIcons.Error);
                         return;
                     }
 
-                    var konto = repository.CopySachkonto(_konto, SelectedKontenplan, NewKontoNummer, out message);
+                    var konto = repository.CopySachkonto(_konto, SelectedKontenplan, NewKontoNummer, false, out message);
 
                     if (konto is null)
                     {
-                        ShowMessageBox(message ?? "Das Konto konnte nicht erfolgreich kopiert werden", "Kopiere Konto", MbIcons.MbError);
+                        ShowMessageBox(message ?? "Das Konto konnte nicht erfolgreich kopiert werden", "Kopiere Konto", MbIcons.Error);
                         return;
                     }
 
@@ -389,16 +390,16 @@ internal partial class SachkontoEditViewModel
                     {
                         // The message here is still the one returned by CopySachkonto, which may
                         // be null; in that case the generic text is shown.
-                        ShowMessageBox(message ?? "Das Konto konnte kopiert, aber nicht gespeichert werden", "Kopiere Konto", MbIcons.MbError);
+                        ShowMessageBox(message ?? "Das Konto konnte kopiert, aber nicht gespeichert werden", "Kopiere Konto", MbIcons.Error);
                         return;
                     }
 
                     ShowMessageBox("Das Konto wurde erfolgreich kopiert. Soll das neue Konto nun zur Bearbeitung aufgerufen werden?",
                         b =>
                         {
-                            // MbMore is the "yes" choice; MbMore1 is the default, so a plain
+                            // BtnA is the "yes" choice; BtnB is the default, so a plain
                             // confirm keeps the current account open.
-                            if (b == MbButtons.MbMore)
+                            if (b == MbButtons.BtnA)
                             {
                                 var vm = new SachkontoEditViewModel(konto.Id, konto.MandantId);
                                 // The same dialog window is reused; the new view model replaces
@@ -409,9 +410,9 @@ internal partial class SachkontoEditViewModel
                             }
                         },
                         "Kopiere Konto",
-                        MbButtons.MbMore | MbButtons.MbMore1,
-                        MbButtons.MbMore1,
-                        MbIcons.MbQuestion);
+                        MbButtons.BtnA | MbButtons.BtnB,
+                        MbButtons.BtnB,
+                        MbIcons.Question);
                 }
             }
             catch (Exception ex)
@@ -445,13 +446,13 @@ internal partial class SachkontoEditViewModel
             ShowMessageBox(
                 "Soll das Konto unwiederbringlich gelöscht werden?",
                 "Löschen des Kontos",
-                MbIcons.MbQuestion,
+                MbIcons.Question,
                 null,
                 new[]
                 {
-                    new MessageBoxButton(MbButtons.MbMore, "Ja, wenn möglich Konto löschen", b => DeleteKonto(true),
+                    new MessageBoxButton(MbButtons.BtnA, "Ja, wenn möglich Konto löschen", b => DeleteKonto(true),
                         "Das Konto wird dabei unwiederbringlich gelöscht, sofern bisher keine Buchungen auf dem Konto vorgenommen worden sind."),
-                    new MessageBoxButton(MbButtons.MbMore1, "Nein, um Gottes Willen!", null, "Das Löschen des Kontos wird abgebrochen.", isDefault: true),
+                    new MessageBoxButton(MbButtons.BtnB, "Nein, um Gottes Willen!", null, "Das Löschen des Kontos wird abgebrochen.", isDefault: true),
                 });
         }
         else
@@ -473,13 +474,13 @@ internal partial class SachkontoEditViewModel
                             ShowMessageBox("Das Konto wurde erfolgreich gelöscht",
                                 b => Close(true, false),
                                 "Löschen des Kontos",
-                                MbButtons.MbOk,
-                                MbButtons.MbOk,
-                                MbIcons.MbInformation);
+                                MbButtons.Ok,
+                                MbButtons.Ok,
+                                MbIcons.Info);
                         }
                         else
                         {
-                            ShowMessageBox(message, "Löschen des Kontos", MbIcons.MbExclamation);
+                            ShowMessageBox(message, "Löschen des Kontos", MbIcons.Warning);
                         }
                     }
                 }

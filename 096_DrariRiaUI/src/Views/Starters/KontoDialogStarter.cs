@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Windows;
+using Vallalia;
 using Vallalia.Common.Ui.Utils;
 using Vallalia.Data;
 using Vallalia.Data.Stammdaten.Repositories;
@@ -42,8 +43,8 @@ namespace DrariRia.UI.Views.Starters
                 case KontenTypen.Sachkonto:
                     return ShowSachkontoEditDialog(owner, kontoId, mandantId);
 
-                case KontenTypen.Debitorkonto:
-                case KontenTypen.Kreditorkonto:
+                case KontenTypen.Debitor:
+                case KontenTypen.Kreditor:
                     // Personal accounts can only be edited within a client, so a missing mandantId
                     // throws here. A Sachkonto accepts a null mandantId.
                     if (!mandantId.HasValue)
