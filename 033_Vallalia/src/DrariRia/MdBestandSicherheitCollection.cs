@@ -1,5 +1,4 @@
 using System;
-using System.Text;
 using Vallalia;
 using Vallalia.ComponentModel;
 
@@ -10,16 +9,12 @@ namespace DrariRia
     /// auf diesen Bestand.
     /// </summary>
     [Serializable]
-    public class MdBestandSicherheitCollection : BindingListView<MdBestandSicherheit>
+    public class MdBestandSicherheitCollection : MdBestandListeBase<MdBestandSicherheit>
     {
-        private readonly MdBestandBase bestand;
-
         public MdBestandSicherheitCollection(MdBestandBase bestand)
+            : base(bestand)
         {
-            this.bestand = bestand ?? throw new ArgumentNullException(nameof(bestand));
         }
-
-        public MdBestandBase Bestand => bestand;
 
         /// <summary>
         /// Legt eine neue Sicherheit der Art <paramref name="art"/> an und hängt sie an die Liste.
@@ -31,49 +26,10 @@ namespace DrariRia
             return sicherheit;
         }
 
-        /// <summary>
-        /// <c>true</c>, wenn eine Sicherheit der Liste geändert, neu oder als gelöscht markiert ist.
-        /// </summary>
-        public bool Changed
+        protected override void Zuordnen(MdBestandSicherheit item)
         {
-            get
-            {
-                foreach (MdBestandSicherheit sicherheit in this)
-                {
-                    if (sicherheit.Changed)
-                        return true;
-                }
-                return false;
-            }
-        }
-
-        /// <summary>
-        /// Die Fehler der nicht gelöschten Sicherheiten, einer je Zeile; leer, wenn alle gültig sind.
-        /// </summary>
-        public string Error
-        {
-            get
-            {
-                var sb = new StringBuilder();
-                foreach (MdBestandSicherheit sicherheit in this)
-                {
-                    if (sicherheit.Geloescht)
-                        continue;
-                    string error = sicherheit.Error;
-                    if (!string.IsNullOrEmpty(error))
-                        sb.AppendLine(error);
-                }
-                return sb.ToString().TrimEnd();
-            }
-        }
-
-        protected override void InsertItem(int index, MdBestandSicherheit item)
-        {
-            if (item == null) throw new ArgumentNullException(nameof(item));
-
-            if (item.BestandBase != bestand)
-                item.BestandBase = bestand;
-            base.InsertItem(index, item);
+            if (item.BestandBase != Bestand)
+                item.BestandBase = Bestand;
         }
     }
 }

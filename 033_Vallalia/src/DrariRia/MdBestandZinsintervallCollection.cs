@@ -1,5 +1,4 @@
 using System;
-using System.Text;
 using Vallalia;
 using Vallalia.ComponentModel;
 
@@ -9,16 +8,12 @@ namespace DrariRia
     /// Die Zinsintervalle eines Darlehens (Zinssatz je Zeitraum). Jeder Eintrag der Liste verweist auf diesen Bestand.
     /// </summary>
     [Serializable]
-    public class MdBestandZinsintervallCollection : BindingListView<MdBestandZinsintervall>
+    public class MdBestandZinsintervallCollection : MdBestandListeBase<MdBestandZinsintervall>
     {
-        private readonly MdBestandBase bestand;
-
         public MdBestandZinsintervallCollection(MdBestandBase bestand)
+            : base(bestand)
         {
-            this.bestand = bestand ?? throw new ArgumentNullException(nameof(bestand));
         }
-
-        public MdBestandBase Bestand => bestand;
 
         /// <summary>
         /// Legt einen neuen Eintrag an und hängt ihn an die Liste.
@@ -28,42 +23,6 @@ namespace DrariRia
             var item = new MdBestandZinsintervall();
             Add(item);
             return item;
-        }
-
-        /// <summary>
-        /// <c>true</c>, wenn ein Eintrag der Liste geändert, neu oder als gelöscht markiert ist.
-        /// </summary>
-        public bool Changed
-        {
-            get
-            {
-                foreach (MdBestandZinsintervall item in this)
-                {
-                    if (item.Changed)
-                        return true;
-                }
-                return false;
-            }
-        }
-
-        /// <summary>
-        /// Die Fehler der nicht gelöschten Einträge, einer je Zeile; leer, wenn alle gültig sind.
-        /// </summary>
-        public string Error
-        {
-            get
-            {
-                var sb = new StringBuilder();
-                foreach (MdBestandZinsintervall item in this)
-                {
-                    if (item.Geloescht)
-                        continue;
-                    string error = item.Error;
-                    if (!string.IsNullOrEmpty(error))
-                        sb.AppendLine(error);
-                }
-                return sb.ToString().TrimEnd();
-            }
         }
 
         /// <summary>
@@ -88,13 +47,10 @@ namespace DrariRia
             return FindZinsintervall(datum);
         }
 
-        protected override void InsertItem(int index, MdBestandZinsintervall item)
+        protected override void Zuordnen(MdBestandZinsintervall item)
         {
-            if (item == null) throw new ArgumentNullException(nameof(item));
-
-            if (item.BestandBase != bestand)
-                item.BestandBase = bestand;
-            base.InsertItem(index, item);
+            if (item.BestandBase != Bestand)
+                item.BestandBase = Bestand;
         }
     }
 }
