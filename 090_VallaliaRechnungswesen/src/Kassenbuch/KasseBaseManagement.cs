@@ -682,8 +682,8 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
         public abstract Dictionary<long, Sachkonto> LoadSachkonten(IEnumerable<long> kontenIds, bool loadKtoNrZuordnungen);
         public abstract void ImportDebitorenKreditoren(long mandantId);
         public abstract void ImportKostenstellenTraeger(long mandantId);
-        // Only the offline cash book opens the open-item search (its callers ask !OnlineKasse first); the online
-        // KasseManagement (068) does not override it, so the base chooses no open item.
+        // Nur die Offline-Kasse öffnet die OP-Suche (die Aufrufer fragen zuerst !OnlineKasse); die Online-
+        // KasseManagement (068) überschreibt sie nicht, daher wählt die Basis keinen offenen Posten.
         public virtual OposZahlungsbeleg ShowDialogOpos(IWin32Window owner, KassenBuchung buchung, string belegnummer, PersonenkontoSimple konto, decimal betrag, out decimal skontobetrag)
         {
             skontobetrag = 0m;
