@@ -596,6 +596,10 @@ namespace Vallalia.Security {
         [CheckedBy("vallalia.workflow")]
         public static readonly MandantPrivilege VallaliaMandantMandantStarten = new MandantPrivilege(Orga, PrivilegeId.VallaliaMandantMandantStarten, "vallalia.mandant starten", "Gibt an, ob ein Benutzer vallalia.mandant verwenden darf.");
 
+        // guess: written for 066 OposBelegSearchViewModel (PrivilegeId.OposSuche; not listed in All, which the first commit
+        // keeps by hand).
+        public static readonly MandantPrivilege OposSuche = new MandantPrivilege(StartFibu, PrivilegeId.OposSuche, "OPOS-Suche", "Gibt an, ob ein Benutzer in den offenen Posten eines Mandanten suchen darf.");
+
         /// <summary>
         /// Must stay the last static field. Static initializers run in textual order, so any
         /// privilege declared after this array would be null inside it. A new privilege is listed

@@ -31,7 +31,9 @@ namespace Vallalia.Rechnungswesen
         OposSuche = 16,
         OposSucheDebitoren = 17,
         OposSucheKreditoren = 18,
-        OposSucheSachkonten = 19
+        OposSucheSachkonten = 19,
+        // guess: appended for 066 OposBelegEditViewModel (cancelling an open-item booking)
+        Stornieren_OP_Buchung = 20
     }
 
     /// <summary>

@@ -22,6 +22,8 @@ namespace Vallalia
         [Description("Manuelle Stornierung")]
         OposRemoving,
         [Description("Verbuchung von Oposdifferenzen")]
-        OposDifferenz
+        OposDifferenz,
+        // guess: appended for 066 OposBelegListViewModel (a booking entered on an existing open-item document)
+        Belegbuchung
     }
 }

@@ -64,7 +64,7 @@ namespace Vallalia.Fibu.Payments.UI.Services
 					LimitResultCount = 2,
 					BetragType = (searchRules & OposSearchRules.SearchAbsoluterBetrag) > 0
 						? ZahlungsbelegSearchBetragType.AbsoluterBetragWithPositiveNegativeResult
-						: ZahlungsbelegSearchBetragType.Exakt
+						: ZahlungsbelegSearchBetragType.Exact
 				};
 
 			if ((searchRules & OposSearchRules.CanChangeSollHaben) == 0)
@@ -195,7 +195,7 @@ namespace Vallalia.Fibu.Payments.UI.Services
 				{
 					BelegnummerExact = belegNummer,
 					LimitResultCount = 2,
-					BetragType = (searchRules & OposSearchRules.SearchAbsoluterBetrag) > 0 ? ZahlungsbelegSearchBetragType.AbsoluterBetragWithPositiveNegativeResult : ZahlungsbelegSearchBetragType.Exakt
+					BetragType = (searchRules & OposSearchRules.SearchAbsoluterBetrag) > 0 ? ZahlungsbelegSearchBetragType.AbsoluterBetragWithPositiveNegativeResult : ZahlungsbelegSearchBetragType.Exact
 				};
 
 			if ((searchRules & OposSearchRules.CanChangeSollHaben) == 0)
@@ -446,7 +446,7 @@ namespace Vallalia.Fibu.Payments.UI.Services
 
 		private SollHabenKennzeichen GetSollHabenKennzeichen(KontenTypen kontoTyp, decimal betrag)
 		{
-			if (kontoTyp == KontenTypen.Personal)
+			if (kontoTyp != KontenTypen.Sachkonto)
 			{
 				return betrag > 0.0m ? SollHabenKennzeichen.Haben : SollHabenKennzeichen.Soll;
 			}

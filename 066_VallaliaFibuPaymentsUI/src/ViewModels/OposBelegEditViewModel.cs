@@ -246,7 +246,7 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels {
                 try {
                     IsBusy = true;
 
-                    IsOnline = DataFactoryRegistrar.Current.ApplicationScenario == Applications.ApplicationScenario.OnlineApp;
+                    IsOnline = DataFactoryRegistrar.Current.ApplicationScenario == Applications.ApplicationScenario.Online;
                     using(var repo = ResolveRepository<IMandantRepository>()) {
                         Title = "Oposbeleg anlegen: " + repo.GetName(_mandantId);
                     }
@@ -276,7 +276,7 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels {
                 try {
                     IsBusy = true;
 
-                    IsOnline = DataFactoryRegistrar.Current.ApplicationScenario == Applications.ApplicationScenario.OnlineApp;
+                    IsOnline = DataFactoryRegistrar.Current.ApplicationScenario == Applications.ApplicationScenario.Online;
                     using(var repo = ResolveRepository<IFibuDatenRepository>()) {
                         CanStornoErfassung = repo.CheckPermissionRewe(_mandantId, RewePermissionTypes.Stornieren_OP_Buchung, out _);
                     }
@@ -296,12 +296,12 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels {
                         if (EditItem?.OposBeleg == null) {
                             ShowMessageBox("Der angeforderte Oposbeleg bzw. -zahlungsplan wurde nicht gefunden.", buttons => {
                                 Close(null, false);
-                            }, "Laden", MbButtons.OK, MbButtons.OK, MbIcons.Error);
+                            }, "Laden", MbButtons.Ok, MbButtons.Ok, MbIcons.Error);
                             return;
                         }
 
                         using(var kRepo = repo.ResolveRepository<IKontoRepository>()) {
-                            Title = "Oposbeleg bearbeiten: " + (kRepo.GetKontoName(EditItem.OposBeleg.KontoId) ?? "[Konto konnte nicht geladen werden]");
+                            Title = "Oposbeleg bearbeiten: " + (kRepo.GetKontoName(EditItem.OposBeleg.KontoId, true) ?? "[Konto konnte nicht geladen werden]");
                         }
                         InitializeBanken(EditItem.OposBeleg.KontoId);
                         InitializeMandate();
@@ -813,7 +813,7 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels {
                     using(var repo = ResolveRepository<IOposBelegRepository>()) {
                         // Bookings are looked up by client, account and document number, not by
                         // plan id.
-                        detail = repo.GetDetailedOposBookings(_mandantId, _kontoId, BelegNumber);
+                        detail = repo.GetDetailedOposBookings(_mandantId, _kontoId, BelegNumber, true);
                     }
                     Erfassungen = detail;
                     _erfassungenLoaded = true;
@@ -939,7 +939,7 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels {
                         Zahlungsbetrag = erfassung.PaymentAmount == null || erfassung.PaymentAmount == decimal.Zero
                             ? decimal.Zero
                             : -erfassung.PaymentAmount.Value,
-                        Type = OposBuchungType.Stornierung
+                        Type = OposBuchungType.OposRemoving
                     };
                     repo.SaveOposBookings(new OposBuchung[] { reVerbuch });
                 }
@@ -1026,7 +1026,7 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels {
                         }
                         if(EditItem?.OposBeleg == null) {
                             ShowMessageBox("Der Zahlungsplan bzw. Oposbeleg konnte für das Speichern nicht ermittelt werden.",
-                                caption: "Speichern", icon: MbIcons.Stop);
+                                title: "Speichern", icon: MbIcons.Error);
                             return false;
                         }
 
@@ -1039,7 +1039,7 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels {
                             // case, and the document being edited is excluded by reference.
                             if(_unsavedPlaene.Any(x => x.OposBeleg != null && x.OposBelegId == 0 && x.OposBeleg.KontoId == EditItem.OposBeleg.KontoId && !ReferenceEquals(x.OposBeleg, EditItem.OposBeleg) && string.Equals(BelegNumber?.Trim(), x.OposBeleg.Belegnummer, StringComparison.OrdinalIgnoreCase))) {
                                 ShowMessageBox("Die Belegnummer ist bereits für einen noch nicht gespeicherten Beleg in Verwendung. Es muss eine andere Belegnummer vergeben werden.",
-                                    caption: "Speichern", icon: MbIcons.Stop);
+                                    title: "Speichern", icon: MbIcons.Error);
                                 return false;
                             }
                             // Passes the own document id, so the stored document itself does not
@@ -1057,13 +1057,13 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels {
                                     ShowMessageBox("Ein Beleg mit dieser Belegnummer ist bereits vorhanden" +
                                         (remainingAmount == decimal.Zero ? " und ausgeglichen" : string.Empty) +
                                         ". Soll der vorhandene Beleg weiter verwendet werden?",
-                                        "Speichern", MbIcons.Stop, null,
-                                        new MessageBoxButton(MbButtons.OK, "Vorhandenen Beleg verwenden", o => ApplyExistingBeleg(found, quickExit), "Beleg verwenden und Dialog schließen", true),
+                                        "Speichern", MbIcons.Error, null,
+                                        new MessageBoxButton(MbButtons.Ok, "Vorhandenen Beleg verwenden", o => ApplyExistingBeleg(found, quickExit), "Beleg verwenden und Dialog schließen", true),
                                         new MessageBoxButton(MbButtons.Cancel, "Belegnummer anpassen", o => ApplyExistingBeleg(null, quickExit), null, false));
                                 }
                                 else {
                                     ShowMessageBox("Die Belegnummer ist bereits in Verwendung. Es muss eine andere Belegnummer vergeben werden.",
-                                        caption: "Speichern", icon: MbIcons.Stop);
+                                        title: "Speichern", icon: MbIcons.Error);
                                 }
                                 // Always returns false when a duplicate exists, whether or not
                                 // reuse is offered.
@@ -1074,7 +1074,7 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels {
                         EditItem.OposBeleg.Belegnummer = BelegNumber?.Trim();
                         EditItem.OposBeleg.Bemerkung = Remarks;
                         // NullSet is applied to Tag only. Remarks are stored as entered.
-                        EditItem.OposBeleg.Selektion = NullSet(Tag);
+                        EditItem.OposBeleg.Selektion = Tag.NullSet();
                         EditItem.OposBeleg.IsMahnsperre = IsMahnsperre;
                         EditItem.OposBeleg.IsZahlungssperre = IsZahlungssperre;
                         EditItem.OposBeleg.AbwLastschriftart = SelectedLastschriftart.Key;
@@ -1129,7 +1129,7 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels {
             else {
                 // Choosing "Belegnummer anpassen" keeps the dialog open and returns focus to the
                 // form after a short delay.
-                Owner.Dispatcher.Delay(TimeSpan.FromMilliseconds(150), () => Owner.FocusFirstElement(false));
+                Owner.Dispatcher.Delay(TimeSpan.FromMilliseconds(150), () => FocusHandler.FocusFirstElement(Owner, false));
             }
         }
 

@@ -359,11 +359,11 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels
                 var reloadRequired = false;
                 // A found item may be already settled and so missing under the current filter; the
                 // list is reloaded with all states and awaited before searching it.
-                if (PaymentState != OposPaymentState.Any)
+                if (PaymentState != OposPaymentState.All)
                 {
                     
                     reloadRequired = true;
-                    TaskHelper.Await(ReloadZahlungsbelegeAsTask(OposPaymentState.Any), true);
+                    TaskHelper.Await(ReloadZahlungsbelegeAsTask(OposPaymentState.All), true);
                 }
                     
                 var zb = Zahlungsbelege.FirstOrDefault(i => i.BelegId == model.FoundBeleg.Id);

@@ -26,7 +26,7 @@ using DrariRia;
 using DrariRia.UI.Providers;
 using static System.Environment;
 using EE = Vallalia.Common.OsTools.Diagnostics.DiagnosticsExtensions;
-using SE = Vallalia.Common.OsTools.Text.StringExtensions;
+using SE = Vallalia.Core.UI.Controls.ControlFormattingExtensions;
 
 
 namespace Vallalia.Fibu.Payments.UI.ViewModels
@@ -57,7 +57,7 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels
         private bool _showErfassungsText;
 
         private DateTime? _rechnungsdatum;
-        private OposPaymentState _paymentState = OposPaymentState.Offen;
+        private OposPaymentState _paymentState = OposPaymentState.OnlyOpen;
         private long? _kontoId;
         private string _kontoName;
         private string _kontoSelektion;
@@ -528,8 +528,8 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels
                                     $"{msg}{NewLine}Das Programm wird beendet.",
                                     _ => Close(),
                                     "Keine Lizenz vorhanden",
-                                    MbButtons.OK,
-                                    MbButtons.OK,
+                                    MbButtons.Ok,
+                                    MbButtons.Ok,
                                     MbIcons.Error);
                                 return;
                             }
@@ -543,9 +543,9 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels
 
                     using (var repoF = ResolveRepository<IFibuDatenRepository>())
                     {
-                        CanSearchDebitoren = repoF.CheckPermissionRewe(_mandantId, RewePermissionTypes.DebitorAnzeigen, out string _);
-                        CanSearchKreditoren = repoF.CheckPermissionRewe(_mandantId, RewePermissionTypes.KreditorAnzeigen, out string _);
-                        CanSearchSachkonten = repoF.CheckPermissionRewe(_mandantId, RewePermissionTypes.SachkontoAnzeigen, out string _);
+                        CanSearchDebitoren = repoF.CheckPermissionRewe(_mandantId, RewePermissionTypes.OposSucheDebitoren, out string _);
+                        CanSearchKreditoren = repoF.CheckPermissionRewe(_mandantId, RewePermissionTypes.OposSucheKreditoren, out string _);
+                        CanSearchSachkonten = repoF.CheckPermissionRewe(_mandantId, RewePermissionTypes.OposSucheSachkonten, out string _);
 
                         // At least one of the three account-type permissions is required,
                         // otherwise the window closes.
@@ -555,8 +555,8 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels
                                 $"{((Privilege)MandantPrivilege.OposSuche).GetAccessDeniedMessage(0)}{NewLine}Das Programm wird beendet.",
                                 _ => Close(),
                                 "Keine Berechtigung vorhanden",
-                                MbButtons.OK,
-                                MbButtons.OK,
+                                MbButtons.Ok,
+                                MbButtons.Ok,
                                 MbIcons.Error);
 
                             return;
@@ -873,9 +873,9 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels
                 "Verwendung des Restbetrages",
                 MbIcons.Question,
                 null,
-                new MessageBoxButton("\uF00D", "Abbrechen", b => {}, "Es soll ein anderer Beleg ausgewählt werden.", isDefaulted: false),
-                new MessageBoxButton("\uF295", "Als Skonto verbuchen", b => ApplySelection(restBetrag), skontoInfo, isDefaulted: true),
-                new MessageBoxButton("\uF153", "Als Zahlbetrag offen lassen", b => ApplySelection(0m), "Den Restbetrag als offenen Zahlbetrag stehen lassen.", isDefaulted: false));
+                new MessageBoxButton("\uF00D", "Abbrechen", b => {}, "Es soll ein anderer Beleg ausgewählt werden.", isDefault: false),
+                new MessageBoxButton("\uF295", "Als Skonto verbuchen", b => ApplySelection(restBetrag), skontoInfo, isDefault: true),
+                new MessageBoxButton("\uF153", "Als Zahlbetrag offen lassen", b => ApplySelection(0m), "Den Restbetrag als offenen Zahlbetrag stehen lassen.", isDefault: false));
         }
 
         /// <summary>

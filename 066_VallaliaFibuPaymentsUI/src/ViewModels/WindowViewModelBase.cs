@@ -30,6 +30,24 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels
         /// </summary>
         public virtual bool HasValidationErrors => ValidationErrors.Count > 0;
 
+        private string _busyMessage;
+
+        /// <summary>
+        /// Text, der während <c>IsBusy</c> anzeigt, woran gerade gearbeitet wird (OposBelegSearchViewModel setzt ihn).
+        /// </summary>
+        public string BusyMessage
+        {
+            get => _busyMessage;
+            set
+            {
+                if (_busyMessage != value)
+                {
+                    _busyMessage = value;
+                    OnPropertyChanged(nameof(BusyMessage));
+                }
+            }
+        }
+
         /// <summary>
         /// Setzt bzw. entfernt den Validations-Fehler eines Feldes; ein leerer Text entfernt ihn.
         /// </summary>

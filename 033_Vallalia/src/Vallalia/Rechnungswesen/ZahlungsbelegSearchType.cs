@@ -9,11 +9,17 @@ namespace Vallalia.Rechnungswesen
         /// </summary>
         BetragBased = Default,
         DebitorBased,
-        KreditorBased
+        KreditorBased,
+        // guess: appended for 066 OposSearchService (payments into the bank account)
+        Incoming,
+        // guess: appended for 066 OposSearchService (payments out of the bank account)
+        Outgoing
     }
 
     public enum ZahlungsbelegSearchBetragType
     {
-        None, Exact, LessEqualThan, GreaterEqualThan, DiscrepancyInPercentage
+        None, Exact, LessEqualThan, GreaterEqualThan, DiscrepancyInPercentage,
+        // guess: appended for 066 OposSearchService (amount by its absolute value, items of either sign)
+        AbsoluterBetragWithPositiveNegativeResult
     }
 }
