@@ -258,8 +258,6 @@ namespace Vallalia.Rechnungswesen.View
         Label label17;
         ComboBox gliedListeKommentareCb;
 
-        public ReportSettingsBilanz ReportSettings { get; set; }
-
         /// <summary>
         /// The designer controls must exist before CreateBindings runs, because the bindings attach
         /// to the binding sources and controls that InitializeComponent creates. The readonly lists

@@ -1,21 +1,6 @@
 namespace Vallalia.Rechnungswesen.View {
   partial class FibuReportControl {
-    /// <summary>
-    /// Required designer variable.
-    /// </summary>
-    private System.ComponentModel.IContainer components = null;
-
-
-    /// <summary> 
-    /// Clean up any resources being used.
-    /// </summary>
-    /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
-    protected override void Dispose(bool disposing) {
-      if(disposing && (components != null)) {
-        components.Dispose();
-      }
-      base.Dispose(disposing);
-    }
+    // components and Dispose stand in FibuReportControl.cs and FibuReportControl.4.cs.
 
     #region Component Designer generated code
 

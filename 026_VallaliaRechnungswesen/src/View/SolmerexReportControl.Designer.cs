@@ -94,8 +94,8 @@ namespace Vallalia.Rechnungswesen.View
             this.umbListeKostentraegerSelektionTxt = new System.Windows.Forms.TextBox();
             this.umbListeKostenstelleSelektionLb = new System.Windows.Forms.Label();
             this.umbListeKostenstelleSelektionTxt = new System.Windows.Forms.TextBox();
-            this.umbListeKostentraegerFilter = new Vallalia.Rechnungswesen.View.FilterSolmerexKtrControl();
-            this.umbListeKostenstelleFilter = new Vallalia.Rechnungswesen.View.FilterSolmerexKtrControl();
+            this.umbListeKostentraegerFilter = new Vallalia.Rechnungswesen.FilterSolmerexKtrControl();
+            this.umbListeKostenstelleFilter = new Vallalia.Rechnungswesen.FilterSolmerexKtrControl();
             this.umbListeDatumBisTxt = new System.Windows.Forms.TextBox();
             this.umbListeDatumBisLb = new System.Windows.Forms.Label();
             this.umbListeDatumVonTxt = new System.Windows.Forms.TextBox();
@@ -105,7 +105,7 @@ namespace Vallalia.Rechnungswesen.View
             this.ktoDruckListePage = new System.Windows.Forms.TabPage();
             this.ktoDruckListeKontenChoicePanel = new System.Windows.Forms.Panel();
             this.ktoDruckListeKontenChoiceKontenauswahlPanel = new System.Windows.Forms.Panel();
-            this.ktoDruckListeKontenChoiceKontenauswahlFilter = new Vallalia.Rechnungswesen.View.FilterKontenControl();
+            this.ktoDruckListeKontenChoiceKontenauswahlFilter = new Vallalia.Rechnungswesen.FilterKontenControl();
             this.label1 = new System.Windows.Forms.Label();
             this.ktoDruckListeKontenChoiceBwaGliederungIdPanel = new System.Windows.Forms.Panel();
             this.ktoDruckListeKontenChoiceBwaGliederungIdCb = new System.Windows.Forms.ComboBox();
@@ -123,8 +123,8 @@ namespace Vallalia.Rechnungswesen.View
             this.ktoDruckListeKostentraegerSelektionTxt = new System.Windows.Forms.TextBox();
             this.ktoDruckListeKostenstelleSelektionLb = new System.Windows.Forms.Label();
             this.ktoDruckListeKostenstelleSelektionTxt = new System.Windows.Forms.TextBox();
-            this.ktoDruckListeKostentraegerFilter = new Vallalia.Rechnungswesen.View.FilterSolmerexKtrControl();
-            this.ktoDruckListeKostenstelleFilter = new Vallalia.Rechnungswesen.View.FilterSolmerexKtrControl();
+            this.ktoDruckListeKostentraegerFilter = new Vallalia.Rechnungswesen.FilterSolmerexKtrControl();
+            this.ktoDruckListeKostenstelleFilter = new Vallalia.Rechnungswesen.FilterSolmerexKtrControl();
             this.ktoDruckListeDatumBisTxt = new System.Windows.Forms.TextBox();
             this.ktoDruckListeDatumBisLb = new System.Windows.Forms.Label();
             this.ktoDruckListeDatumVonTxt = new System.Windows.Forms.TextBox();
@@ -136,7 +136,7 @@ namespace Vallalia.Rechnungswesen.View
             this.bwaKompListeGliederungIdCb = new System.Windows.Forms.ComboBox();
             this.bwaKompListePositionenLb = new System.Windows.Forms.Label();
             this.bwaKompListeDatumVonLb = new System.Windows.Forms.Label();
-            this.bwaKompListePositionenColumnsControl = new Vallalia.Rechnungswesen.View.FilterBwaPositionenColumnsControl();
+            this.bwaKompListePositionenColumnsControl = new Vallalia.Rechnungswesen.FilterBwaPositionenColumnsControl();
             this.bwaKompListeGliederungIdLb = new System.Windows.Forms.Label();
             this.bwaKompListeKostentraegerGruppenauswertungChk = new System.Windows.Forms.CheckBox();
             this.bwaKompListeDatumVonTxt = new System.Windows.Forms.TextBox();
@@ -150,8 +150,8 @@ namespace Vallalia.Rechnungswesen.View
             this.bwaKompListeKostenstelleLb = new System.Windows.Forms.Label();
             this.bwaKompListeKostenstelleSelektionTxt = new System.Windows.Forms.TextBox();
             this.bwaKompListeKumuVjChk = new System.Windows.Forms.CheckBox();
-            this.bwaKompListeKostentraegerFilter = new Vallalia.Rechnungswesen.View.FilterSolmerexKtrControl();
-            this.bwaKompListeKostenstelleFilter = new Vallalia.Rechnungswesen.View.FilterSolmerexKtrControl();
+            this.bwaKompListeKostentraegerFilter = new Vallalia.Rechnungswesen.FilterSolmerexKtrControl();
+            this.bwaKompListeKostenstelleFilter = new Vallalia.Rechnungswesen.FilterSolmerexKtrControl();
             this.toolTip = new System.Windows.Forms.ToolTip(this.components);
             this.umbListeBindingSource = new System.Windows.Forms.BindingSource(this.components);
             this.ktoDruckListeBindingSource = new System.Windows.Forms.BindingSource(this.components);
