@@ -350,7 +350,7 @@ namespace Vallalia.Rechnungswesen
                             {
                                 // Capital-account balances are removed for any client that is not
                                 // a partnership.
-                                if (report.BilanzType == ReportBilanzTypes.Kapital_V || report.BilanzType == ReportBilanzTypes.Kapital_V_Erfolgs)
+                                if (report.BilanzType == ReportBilanzTypes.Kapitalkontenentwicklung)
                                     return true;
                             }
                         }
@@ -390,7 +390,7 @@ namespace Vallalia.Rechnungswesen
                 {
                     // The balance outline number is resolved only once, from the first balance
                     // report. Later balance reports reuse it.
-                    if (rp.Type == ReportTypes.Balance && gliederungHbNr == 0)
+                    if (rp.Type == ReportTypes.Bilanz && gliederungHbNr == 0)
                     {
                         if (listGl == null)
                             listGl = new List<GliederungBase>(auswDisp.LoadGliederungListMandant(mandant.Id, true, new Gliederungstyp[] { Gliederungstyp.Bilanz }).Values);
@@ -411,7 +411,7 @@ namespace Vallalia.Rechnungswesen
                             gliederungHbNr = listGl[0].Nummer;
                         }
                     }
-                    else if (rp.Type == ReportTypes.BWAWithMode || rp.Type == ReportTypes.BWAWithModeAfterSOLMEREX)
+                    else if (rp.Type == ReportTypes.Fibu || rp.Type == ReportTypes.Kostenstellen)
                     {
                         if (gliederungBwaNr == 0)
                         {
@@ -465,13 +465,13 @@ namespace Vallalia.Rechnungswesen
                     {
                         // An AfA report is skipped when the current mode (income-tax arguments,
                         // commercial balance or tax balance) is not among its allowed types.
-                        if (estArgs.IsValid && (afa.AllowedTypes & ReportAfATypesAllowed.EStR) == 0)
+                        if (estArgs.IsValid && (afa.AllowedTypes & ReportAfAAllowedTypes.ESt) == 0)
                             continue;
 
-                        if (bilanzTyp == BuchungBilanzTypen.Handelsbilanz && (afa.AllowedTypes & ReportAfATypesAllowed.HBilR) == 0)
+                        if (bilanzTyp == BuchungBilanzTypen.Handelsbilanz && (afa.AllowedTypes & ReportAfAAllowedTypes.HB) == 0)
                             continue;
 
-                        if (bilanzTyp == BuchungBilanzTypen.Steuerbilanz && (afa.AllowedTypes & ReportAfATypesAllowed.StBilR) == 0)
+                        if (bilanzTyp == BuchungBilanzTypen.Steuerbilanz && (afa.AllowedTypes & ReportAfAAllowedTypes.SB) == 0)
                             continue;
                     }
 
@@ -693,14 +693,14 @@ namespace Vallalia.Rechnungswesen
             // The runtime view type is used only when the report allows one, its own type was not
             // requested, and the allowed target type was requested. Otherwise the result is
             // Undefined.
-            if (report.AtRuntimeViewTypeAllowed == ReportTypes.Undefined || types == null || !types.Any())
-                return ReportTypes.Undefined;
+            if (report.AtRuntimeViewTypeAllowed == ReportTypes.None || types == null || !types.Any())
+                return ReportTypes.None;
 
             if (types.Contains(report.Type))
-                return ReportTypes.Undefined;
+                return ReportTypes.None;
 
             if (!types.Contains(report.AtRuntimeViewTypeAllowed))
-                return ReportTypes.Undefined;
+                return ReportTypes.None;
 
             // Das durch AtRuntimeViewType definierten Ziel muss im typesForView drin sein...
             return report.AtRuntimeViewTypeAllowed;

@@ -11,6 +11,7 @@ namespace Vallalia.Rechnungswesen.Design
     {
         private ReportAfATypes subType;
         private bool allowInTEuro;
+        private ReportAfAAllowedTypes allowedTypes = ReportAfAAllowedTypes.ESt | ReportAfAAllowedTypes.HB | ReportAfAAllowedTypes.SB;
 
         /// <summary>Konstruktor</summary>
         public ReportAfA()
@@ -30,6 +31,16 @@ namespace Vallalia.Rechnungswesen.Design
                     this.OnUnderlyingTypChanged(EventArgs.Empty);
                 }
             }
+        }
+
+        /// <summary>
+        /// Arten (Einkommensteuer, Handels-, Steuerbilanz), in denen die Auswertung angeboten wird;
+        /// die Auswahlliste lässt sie sonst weg. Vorgabe: alle (geraten).
+        /// </summary>
+        public ReportAfAAllowedTypes AllowedTypes
+        {
+            get { return this.allowedTypes; }
+            set { this.allowedTypes = value; }
         }
 
         public override Enum UnderlyingTyp

@@ -30,5 +30,7 @@ namespace Vallalia.Rechnungswesen.Design
     Anlagengitter,
     [Description("Eröffnungsbilanz")]
     Eroeffnungsbilanz,
+    // guess: appended for 026 ReportListViewControl (left out while the Fibu is inactive)
+    AfA_CAFM,
   }
 }

@@ -37,5 +37,11 @@ namespace Vallalia.Rechnungswesen.Design
     Ueberleitungsrechnung,
     Ergebnisverwendung,
     Kapitalkontenentwicklung,
+    // guess: appended for 026 ReportListViewControl (book-value balances, left out for 4(3) cash-basis clients)
+    Buchwerte,
+    // guess: appended for 026 ReportListViewControl
+    NachBuchwerte,
+    // guess: appended for 026 ReportListViewControl (reversed book-value balance)
+    Umkehrung_Buchwerte,
   }
 }

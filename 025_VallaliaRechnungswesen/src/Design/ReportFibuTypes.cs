@@ -29,5 +29,11 @@ namespace Vallalia.Rechnungswesen.Design
     [Description("Info-Brief")]
     Infobrief,
     Saldenbilanz,
+    // guess: appended for 026 ReportListViewControl (Fibu-value reports, left out while the Fibu is inactive)
+    FibuWerte,
+    // guess: appended for 026 ReportListViewControl
+    FibuSALDEN,
+    // guess: appended for 026 ReportListViewControl
+    FibuKONTEN,
   }
 }
