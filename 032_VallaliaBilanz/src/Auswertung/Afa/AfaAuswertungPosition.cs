@@ -603,7 +603,7 @@ namespace Vallalia.Bilanz.Auswertung.Afa
                                             ? string.Format("{0} {1}", konto.Konto, konto.Bezeichnung)
                                             : konto.Bezeichnung;
                         TextFormatFlags flags = TextFormatFlags.TextBoxControl | TextFormatFlags.WordBreak;
-                        Size sz = InternalTextRenderer.MeasureText(sKonto, f2, proposedSize, flags);
+                        var sz = InternalTextRenderer.MeasureText(sKonto, f2, proposedSize, flags);
                         kontoSum += sz.Height;
                     }
                     // With more than one account, two more line heights are added, in the
