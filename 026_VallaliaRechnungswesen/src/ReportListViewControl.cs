@@ -692,7 +692,7 @@ namespace Vallalia.Rechnungswesen
 
             // The runtime view type is used only when the report allows one, its own type was not
             // requested, and the allowed target type was requested. Otherwise the result is
-            // Undefined.
+            // None.
             if (report.AtRuntimeViewTypeAllowed == ReportTypes.None || types == null || !types.Any())
                 return ReportTypes.None;
 

@@ -43,6 +43,12 @@ namespace Vallalia.Rechnungswesen.Design
             set { this.allowedTypes = value; }
         }
 
+        /// <summary>
+        /// Auswertung für den Investitionsabzugsbetrag: die Auswahl "IAB gebildet für" der
+        /// WG-Liste wird nur dann angeboten. Vorgabe false (geraten; nichts setzt den Wert).
+        /// </summary>
+        public bool IabAuswertung { get; set; }
+
         public override Enum UnderlyingTyp
         {
             get { return this.AfAType; }

@@ -118,26 +118,26 @@ namespace Vallalia.Rechnungswesen.View
             get
             {
                 // The report's own type wins. Without a report the type comes from the settings,
-                // and with neither it is Undefined. An enum that is not a ReportAfATypes yields 0.
-                Enum typ = Report?.UnderlyingTyp ?? (Enum)ReportSettings?.TypeAfA ?? ReportAfATypes.Undefined;
+                // and with neither it is None. An enum that is not a ReportAfATypes yields 0.
+                Enum typ = Report?.UnderlyingTyp ?? (Enum)ReportSettings?.TypeAfA ?? ReportAfATypes.None;
                 if (typ is ReportAfATypes afaTyp)
                 {
                     switch (afaTyp)
                     {
-                        case ReportAfATypes.Undefined:
+                        case ReportAfATypes.None:
                             break;
-                        case ReportAfATypes.Fremdmittelkonto:
-                        case ReportAfATypes.IAB_Liste:
+                        case ReportAfATypes.Foerderung:
+                        case ReportAfATypes.Investitionsabzugsbetrag:
                             // The third-party funds and IAB list pages need less room than the
                             // asset list page. Keep these heights in step with the page chosen in
                             // SetBindings.
                             return 160;
-                        case ReportAfATypes.VerifikationsListeEinWg:
-                        case ReportAfATypes.FuerKurzbrief:
-                        case ReportAfATypes.KompletteListe:
-                        case ReportAfATypes.VerifikationsListeMehrereWg:
-                        case ReportAfATypes.VerifikationsListeEinNachweis:
-                        case ReportAfATypes.FuerSachbearbeiter:
+                        case ReportAfATypes.WgListe:
+                        case ReportAfATypes.Abschreibungslisten:
+                        case ReportAfATypes.EntwicklungAnlag:
+                        case ReportAfATypes.SteuerlichesVerzeichnis:
+                        case ReportAfATypes.Anlagengitter:
+                        case ReportAfATypes.Eroeffnungsbilanz:
                             return 310;
                     }
                 }
@@ -369,7 +369,7 @@ namespace Vallalia.Rechnungswesen.View
         {
             using (IAuswertungRepository rp = DataFactoryRegistrar.ResolveRepository<IAuswertungRepository>(null))
             {
-                baseReportControl.LoadAndDisplay(rp, ReportTypes.ReportAfA, mandant, wirtschaftsjahr);
+                baseReportControl.LoadAndDisplay(rp, ReportTypes.AfA, mandant, wirtschaftsjahr);
 
                 // The cost centre filters are initialised with false and the cost object filters
                 // with true, on both pages.
@@ -451,34 +451,34 @@ namespace Vallalia.Rechnungswesen.View
             fmListeBindingSource.DataSource = typeof(ReportSettingsAfA.FmListe);
             iabListeBindingSource.DataSource = typeof(ReportSettingsAfA.IabListe);
 
-            // Without settings, without a report, or with type Undefined, the empty page is shown
+            // Without settings, without a report, or with type None, the empty page is shown
             // and nothing is bound.
-            if ((settings == null) || (report == null) || (report.AfAType == ReportAfATypes.Undefined))
+            if ((settings == null) || (report == null) || (report.AfAType == ReportAfATypes.None))
             {
                 ansichtTabControl.SelectedTab = emptyPage;
             }
-            else if ( (report.AfAType == ReportAfATypes.FuerKurzbrief) ||
-                 (report.AfAType == ReportAfATypes.KompletteListe) ||
-                 (report.AfAType == ReportAfATypes.VerifikationsListeEinWg) ||
-                 (report.AfAType == ReportAfATypes.VerifikationsListeMehrereWg) ||
-                 (report.AfAType == ReportAfATypes.VerifikationsListeEinNachweis) ||
-                 (report.AfAType == ReportAfATypes.FuerSachbearbeiter) )
+            else if ( (report.AfAType == ReportAfATypes.Abschreibungslisten) ||
+                 (report.AfAType == ReportAfATypes.EntwicklungAnlag) ||
+                 (report.AfAType == ReportAfATypes.WgListe) ||
+                 (report.AfAType == ReportAfATypes.SteuerlichesVerzeichnis) ||
+                 (report.AfAType == ReportAfATypes.Anlagengitter) ||
+                 (report.AfAType == ReportAfATypes.Eroeffnungsbilanz) )
             {
                 wgListeBindingSource.DataSource = settings.ListeWg;
                 ansichtTabControl.SelectedTab = wgListePage;
             } 
-            else if ( report.AfAType == ReportAfATypes.Fremdmittelkonto )
+            else if ( report.AfAType == ReportAfATypes.Foerderung )
             {
                 fmListeBindingSource.DataSource = settings.ListeFm;
                 ansichtTabControl.SelectedTab = fmListePage;
             }
-            else if ( report.AfAType == ReportAfATypes.IAB_Liste )
+            else if ( report.AfAType == ReportAfATypes.Investitionsabzugsbetrag )
             {
                 iabListeBindingSource.DataSource = settings.ListeIab;
                 ansichtTabControl.SelectedTab = iabListePage;
                 // The filter choice is only shown when the IAB list is grouped by AfA type.
                 // iabCb_SelectionChangeCommitted updates this again when the type changes.
-                iabListeFilterPanel.Visible = (settings.ListeIab.Typ == ReportSettingsAfA.IabListeTyp.GruppierungAfAArt);
+                iabListeFilterPanel.Visible = (settings.ListeIab.Typ == ReportSettingsAfA.IabListeTyp.IabBildungHinzurechnungRueckgaengigmachung);
             }
             // Runs after binding, so the lock state always reflects the current settings.
             CheckReadOnly();
@@ -556,7 +556,7 @@ namespace Vallalia.Rechnungswesen.View
                 ReportSettingsAfA settings = ReportSettings;
                 if (settings != null)
                 {
-                    iabListeFilterPanel.Visible = ( settings.ListeIab.Typ == ReportSettingsAfA.IabListeTyp.GruppierungAfAArt );
+                    iabListeFilterPanel.Visible = ( settings.ListeIab.Typ == ReportSettingsAfA.IabListeTyp.IabBildungHinzurechnungRueckgaengigmachung );
                 }
             }
         }
