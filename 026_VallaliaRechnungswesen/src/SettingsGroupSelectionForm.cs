@@ -120,14 +120,14 @@ namespace Vallalia.Rechnungswesen {
                     if (reportsSettingsGroup == null)
                         return;
 
-                    // The report catalogue (COPY and Archiv together) is loaded only once per
+                    // The report catalogue (both archives together) is loaded only once per
                     // dialog and then reused for every later selection. It is only loaded when the
                     // first package shown has at least one ReportId.
                     if (previewReports == null) {
                         hatPreviews = reportsSettingsGroup.Items.Any(x => x.ReportId > 0);
                         if (hatPreviews)
-                            previewReports = repo.LoadReports(ArchivKennzeichnen.COPY, Array.Empty<ReportTypes>(), reportLoadParameters)
-                                .Union(repo.LoadReports(ArchivKennzeichnen.Archiv, Array.Empty<ReportTypes>(), reportLoadParameters))
+                            previewReports = repo.LoadReports(ArchivKennzeichnen.Vallalia, Array.Empty<ReportTypes>(), reportLoadParameters)
+                                .Union(repo.LoadReports(ArchivKennzeichnen.Kanzlei, Array.Empty<ReportTypes>(), reportLoadParameters))
                                 .ToDictionary(x => x.Key, x => x.Value);
                     }
                 }
@@ -160,17 +160,17 @@ namespace Vallalia.Rechnungswesen {
                             case ReportTypes.Fibu:
                                 tabPage.Text = "Fibu";
                                 break;
-                            case ReportTypes.Abschluss:
+                            case ReportTypes.Bilanz:
                                 tabPage.Text = "Abschluss";
                                 break;
-                            case ReportTypes.AnlagevermoegenVerzeichnis:
+                            case ReportTypes.AfA:
                                 tabPage.Text = "AfA";
                                 break;
-                            case ReportTypes.DatenerfassungsProtokoll:
+                            case ReportTypes.Stamm:
                                 tabPage.Text = "Listen";
                                 break;
 
-                            case ReportTypes.Kostenstelle:
+                            case ReportTypes.Kostenstellen:
                                 tabPage.Text = "Kostenstellen";
                                 break;
                             default:
@@ -179,22 +179,21 @@ namespace Vallalia.Rechnungswesen {
 
                         }
 
-                        // Egal and OnlyCompleteSettingsGroup add no suffix, so their tab shows
+                        // Other balance types add no suffix, so their tab shows
                         // only the report type name.
                         switch (pageInfo.bilanzTyp) {
-                            case BuchungBilanzTypen.HB:
+                            case BuchungBilanzTypen.Handelsbilanz:
                                 tabPage.Text += " - HB";
                                 break;
-                            case BuchungBilanzTypen.SB:
+                            case BuchungBilanzTypen.Steuerbilanz:
                                 tabPage.Text += " - SB";
                                 break;
-                            case BuchungBilanzTypen.Egal: break;
-                            case BuchungBilanzTypen.OnlyCompleteSettingsGroup: break;
+                            case BuchungBilanzTypen.Undefiniert: break;
                         }
 
-                        // Every tab lists both COPY and Archiv reports, limited to one report type
+                        // Every tab lists the reports of both archives, limited to one report type
                         // and one balance type. The settings group is then applied to filter them.
-                        reportListCtl.LoadAndDisplay(new ArchivKennzeichnen[] { ArchivKennzeichnen.COPY, ArchivKennzeichnen.Archiv }, new ReportTypes[] { pageInfo.reportType }, reportLoadParameters, mandant, wirtschaftsjahr, pageInfo.bilanzTyp, estArgs);
+                        reportListCtl.LoadAndDisplay(new ArchivKennzeichnen[] { ArchivKennzeichnen.Vallalia, ArchivKennzeichnen.Kanzlei }, new ReportTypes[] { pageInfo.reportType }, reportLoadParameters, mandant, wirtschaftsjahr, pageInfo.bilanzTyp, estArgs);
                         reportListCtl.SettingsGroup = (reportsSettingsGroup, true);
                         reportListCtl.ReportsVisibility(true, true);
 
@@ -216,7 +215,7 @@ namespace Vallalia.Rechnungswesen {
 
                     reportListCtl.Dock = DockStyle.Fill;
                     tabPage.Controls.Add(reportListCtl);
-                    reportListCtl.LoadAndDisplay( new Vallalia.ArchivKennzeichnen[] { Vallalia.ArchivKennzeichnen.COPY , Vallalia.ArchivKennzeichnen.Archiv}, mandant, wirtschaftsjahr, estArgs);
+                    reportListCtl.LoadAndDisplay( new Vallalia.ArchivKennzeichnen[] { Vallalia.ArchivKennzeichnen.Vallalia , Vallalia.ArchivKennzeichnen.Kanzlei}, mandant, wirtschaftsjahr, estArgs);
                     reportListCtl.SettingsGroup = reportsSettingsGroup;
                     reportListCtl.ReportsVisibility(true);
                     if (reportListCtl.ReportsVisible())
