@@ -11,6 +11,7 @@ namespace Vallalia.Rechnungswesen.Design
     {
         private ReportAfATypes subType;
         private bool allowInTEuro;
+        private ReportAfAAllowedTypes allowedTypes = ReportAfAAllowedTypes.ESt | ReportAfAAllowedTypes.HB | ReportAfAAllowedTypes.SB;
 
         /// <summary>Konstruktor</summary>
         public ReportAfA()
@@ -31,6 +32,22 @@ namespace Vallalia.Rechnungswesen.Design
                 }
             }
         }
+
+        /// <summary>
+        /// Arten (Einkommensteuer, Handels-, Steuerbilanz), in denen die Auswertung angeboten wird;
+        /// die Auswahlliste lässt sie sonst weg. Vorgabe: alle (geraten).
+        /// </summary>
+        public ReportAfAAllowedTypes AllowedTypes
+        {
+            get { return this.allowedTypes; }
+            set { this.allowedTypes = value; }
+        }
+
+        /// <summary>
+        /// Auswertung für den Investitionsabzugsbetrag: die Auswahl "IAB gebildet für" der
+        /// WG-Liste wird nur dann angeboten. Vorgabe false (geraten; nichts setzt den Wert).
+        /// </summary>
+        public bool IabAuswertung { get; set; }
 
         public override Enum UnderlyingTyp
         {
