@@ -278,7 +278,7 @@ namespace Vallalia.Kanzlei
 			LanguageCulture = null;
 			HeaderFooter hf = new HeaderFooter();
 			hf.Kenner = Guid.NewGuid();
-			hf.BoxTyp = HeaderFooterBoxes.OneCenter;
+			hf.BoxTyp = HeaderFooterBoxes.One;
             hf.WidthBoxLeft = new decimal(0.3);
             hf.WidthBoxRight = new decimal(0.3);
             hf.BlackLine = false;
@@ -367,7 +367,7 @@ namespace Vallalia.Kanzlei
 		{
 			switch (hf.BoxTyp)
 			{
-				case HeaderFooterBoxes.ThreeBoxes:
+				case HeaderFooterBoxes.Three:
 					{
 						leftSplitter.Visible = true;
 						leftPanel.Visible = true;
@@ -416,7 +416,7 @@ namespace Vallalia.Kanzlei
 						}
 					}
 					break;
-				case HeaderFooterBoxes.OneCenter:
+				case HeaderFooterBoxes.One:
 					{
 						leftSplitter.Visible = false;
 						leftPanel.Visible = false;
@@ -448,7 +448,7 @@ namespace Vallalia.Kanzlei
 						}
 					}
 					break;
-				case HeaderFooterBoxes.TwoLeftRight:
+				case HeaderFooterBoxes.Two:
 					{
 						leftSplitter.Visible = true;
 						leftPanel.Visible = true;

@@ -458,7 +458,7 @@ namespace Vallalia.Kanzlei
             txHf.Select(0, 0);
             switch (hf.BoxTyp)
             {
-                case HeaderFooterBoxes.RightLeft:
+                case HeaderFooterBoxes.Three:
                     // Each box type builds a one-row table with 1, 2 or 3 columns. When the table
                     // cannot be created, txTable stays null and the caller stops without writing
                     // any content.
@@ -504,7 +504,7 @@ namespace Vallalia.Kanzlei
                         }
                     }
                     break;
-                case HeaderFooterBoxes.Middle:
+                case HeaderFooterBoxes.One:
                     if (txHf.Tables.Add(1, 1))
                     {
                         txHf.Select(0, -1);
@@ -522,7 +522,7 @@ namespace Vallalia.Kanzlei
                         }
                     }
                     break;
-                case HeaderFooterBoxes.LeftRight:
+                case HeaderFooterBoxes.Two:
                     if (txHf.Tables.Add(1, 2))
                     {
                         txHf.Select(0, -1);
@@ -794,7 +794,7 @@ namespace Vallalia.Kanzlei
                 // are not parsed here.
                 if (bausteinParser != null && columnText.Contains("#"))
                 {
-                    columnText = bausteinParser.ParseBausteine(columnText, TextTyp.Rtf);
+                    columnText = bausteinParser.ParseBausteine(columnText, TextTyp.RTF);
                 }
 
                 RenderRichText richText = new RenderRichText(columnText);
@@ -841,7 +841,7 @@ namespace Vallalia.Kanzlei
             columnImages = new SortedDictionary<int, IList<HeaderFooterImage>>();
             switch (hf.BoxTyp)
             {
-                case HeaderFooterBoxes.RightLeft:
+                case HeaderFooterBoxes.Three:
                     {
                         table = new RenderTable();
                         table.Rows.Count = 1;
@@ -884,7 +884,7 @@ namespace Vallalia.Kanzlei
                         columnImages.Add(2, ihf.GetImagesRight());
                         break;
                     }
-                case HeaderFooterBoxes.Middle:
+                case HeaderFooterBoxes.One:
                     {
                         table = new RenderTable();
                         table.Rows.Count = 1;
@@ -903,7 +903,7 @@ namespace Vallalia.Kanzlei
                         columnImages.Add(0, ihf.GetImagesMiddle());
                         break;
                     }
-                case HeaderFooterBoxes.LeftRight:
+                case HeaderFooterBoxes.Two:
                     {
                         table = new RenderTable();
                         table.Rows.Count = 1;

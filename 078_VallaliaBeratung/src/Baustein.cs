@@ -1125,7 +1125,7 @@ namespace Vallalia.Beratung
             if (arguments[ArgumentenNamen.MonatFest] != null)
             {
                 monate = (Monate)(byte)arguments[ArgumentenNamen.MonatFest].Zahl;
-                if (monate >= Monate.Jan && monate <= Monate.Dez)
+                if (monate >= Monate.Januar && monate <= Monate.Dezember)
                 {
                     // A fixed month is turned into an offset relative to the month of dtErmittelt,
                     // so the month search below lands on that month in the target fiscal year.
@@ -2676,9 +2676,9 @@ namespace Vallalia.Beratung
                 if (AuthContext.Mode != AuthenticationMode.WebUser)
                 {
                     if (mand != 0)
-                        a = AdressenManager.LoadAdresse<Adresse>(GetMand(mand), adresscode, AdressLoaderFlags.FirmendatenLandWebsiteEmailBankverbindungen);
+                        a = AdressenManager.LoadAdresse<Adresse>(GetMand(mand), adresscode, AdressLoaderFlags.Kommunikationsdaten | AdressLoaderFlags.Bankverbindungen);
                     else
-                        a = AdressenManager.LoadAdresse<Adresse>(GetConnPool().GetAdr(0, true), adresscode, AdressLoaderFlags.FirmendatenLandWebsiteEmailBankverbindungen);
+                        a = AdressenManager.LoadAdresse<Adresse>(GetConnPool().GetAdr(0, true), adresscode, AdressLoaderFlags.Kommunikationsdaten | AdressLoaderFlags.Bankverbindungen);
                 }
                 if (a != null)
                     rt = new BausteinAnschrift(a, GetLand(a.Land));
@@ -2876,10 +2876,10 @@ namespace Vallalia.Beratung
             {
                 switch (bescheidDefinition.WJMethod)
                 {
-                    case WJSettings.WJBeginn:
+                    case WJSettings.UseBegin:
                         jahr = z.Beginn.Year;
                         break;
-                    case WJSettings.WJEnde:
+                    case WJSettings.UseEnd:
                         jahr = z.Ende.Year;
                         break;
                 }

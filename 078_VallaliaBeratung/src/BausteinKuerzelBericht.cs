@@ -795,7 +795,7 @@ namespace Vallalia.Beratung
                             // An entry limited to BilRUG or non-BilRUG applies only to a structure
                             // with the matching flag. A structure without the flag accepts all
                             // entries.
-                            if (davonpos.BilRUG != BooleanDefaultable.Empty && gliederung.IsBilRUG.HasValue)
+                            if (davonpos.BilRUG != BooleanDefaultable.Default && gliederung.IsBilRUG.HasValue)
                             {
                                 if (davonpos.BilRUG == BooleanDefaultable.True && !gliederung.IsBilRUG.Value)
                                     continue;

@@ -597,12 +597,12 @@ namespace Vallalia.Beratung
                     // A client setting of Default takes the adviser's report form. If both stay
                     // undetermined, the singular or plural check is skipped.
                     if (singular == BooleanDefaultable.Default && baustein.BausteinAdresse.PgMandant.Berater != null)
-                        singular = baustein.BausteinAdresse.PgMandant.Berater.BerichtsformSingular ? BooleanDefaultable.TrueConst : BooleanDefaultable.FalseConst;
+                        singular = baustein.BausteinAdresse.PgMandant.Berater.BerichtsformSingular ? BooleanDefaultable.True : BooleanDefaultable.False;
                     if (singular != BooleanDefaultable.Default)
                     {
-                        if (bforMandant.Value && singular != BooleanDefaultable.TrueConst)
+                        if (bforMandant.Value && singular != BooleanDefaultable.True)
                             return false;
-                        if (!bforMandant.Value && singular != BooleanDefaultable.FalseConst)
+                        if (!bforMandant.Value && singular != BooleanDefaultable.False)
                             return false;
                     }
                 }

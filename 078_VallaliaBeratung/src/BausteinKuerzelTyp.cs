@@ -139,7 +139,7 @@ namespace Vallalia.Beratung
         public static readonly BausteinKuerzelTyp MdBerBeschaeftigte = new BausteinKuerzelTyp(30, "MdBerBeschaeftigte", "Md Ber Beschaeftigte", BausteinProgrammKategorien.Bericht);
         public static readonly BausteinKuerzelTyp MdBerDelkredere = new BausteinKuerzelTyp(31, "MdBerDelkredere", "Md Ber Delkredere", BausteinProgrammKategorien.Bericht);
         public static readonly BausteinKuerzelTyp MdBerBetriebsflaeche = new BausteinKuerzelTyp(32, "MdBerBetriebsflaeche", "Md Ber Betriebsflaeche", BausteinProgrammKategorien.Bericht);
-        public static readonly BausteinKuerzelTyp MdBerGewaehrleistung = new BausteinKuerzelTyp(33, "MdBerGewaehrleistung", "Md Ber Gewaehrleistung", BausteinProgrammKategorien.Bericht);
+        public static readonly BausteinKuerzelTyp MdBerGewaehrleistung1 = new BausteinKuerzelTyp(33, "MdBerGewaehrleistung1", "Md Ber Gewaehrleistung 1", BausteinProgrammKategorien.Bericht);
         public static readonly BausteinKuerzelTyp MdBerGegenstandUnter = new BausteinKuerzelTyp(34, "MdBerGegenstandUnter", "Md Ber Gegenstand Unter", BausteinProgrammKategorien.Bericht);
         public static readonly BausteinKuerzelTyp MdBerGeschaeftsjahr = new BausteinKuerzelTyp(35, "MdBerGeschaeftsjahr", "Md Ber Geschaeftsjahr", BausteinProgrammKategorien.Bericht);
         public static readonly BausteinKuerzelTyp MdBerZusatzdaten = new BausteinKuerzelTyp(36, "MdBerZusatzdaten", "Md Ber Zusatzdaten", BausteinProgrammKategorien.Bericht);
@@ -311,5 +311,21 @@ namespace Vallalia.Beratung
         public static readonly BausteinKuerzelTyp BeschFeststellung = new BausteinKuerzelTyp(202, "BeschFeststellung", "Besch Feststellung", BausteinProgrammKategorien.GruppeMandant);
         public static readonly BausteinKuerzelTyp PageNo = new BausteinKuerzelTyp(203, "PageNo", "Page No", BausteinProgrammKategorien.Standard);
         public static readonly BausteinKuerzelTyp PageCount = new BausteinKuerzelTyp(204, "PageCount", "Page Count", BausteinProgrammKategorien.Standard);
+        // guess: 205-218 appended for the second to fourth titles, second salutations, second
+        // warranty and second voucher number that BausteinKuerzelCollection adds
+        public static readonly BausteinKuerzelTyp MandantTitel2 = new BausteinKuerzelTyp(205, "MandantTitel2", "Mandant Titel 2", BausteinProgrammKategorien.GruppeMandant);
+        public static readonly BausteinKuerzelTyp MandantTitel3 = new BausteinKuerzelTyp(206, "MandantTitel3", "Mandant Titel 3", BausteinProgrammKategorien.GruppeMandant);
+        public static readonly BausteinKuerzelTyp MandantTitel4 = new BausteinKuerzelTyp(207, "MandantTitel4", "Mandant Titel 4", BausteinProgrammKategorien.GruppeMandant);
+        public static readonly BausteinKuerzelTyp MandantBriefanrede2 = new BausteinKuerzelTyp(208, "MandantBriefanrede2", "Mandant Briefanrede 2", BausteinProgrammKategorien.GruppeMandant);
+        public static readonly BausteinKuerzelTyp MdBerGewaehrleistung2 = new BausteinKuerzelTyp(209, "MdBerGewaehrleistung2", "Md Ber Gewaehrleistung 2", BausteinProgrammKategorien.Bericht);
+        public static readonly BausteinKuerzelTyp GesellTitel2 = new BausteinKuerzelTyp(210, "GesellTitel2", "Gesell Titel 2", BausteinProgrammKategorien.GruppeGesellschafter);
+        public static readonly BausteinKuerzelTyp GesellTitel3 = new BausteinKuerzelTyp(211, "GesellTitel3", "Gesell Titel 3", BausteinProgrammKategorien.GruppeGesellschafter);
+        public static readonly BausteinKuerzelTyp GesellTitel4 = new BausteinKuerzelTyp(212, "GesellTitel4", "Gesell Titel 4", BausteinProgrammKategorien.GruppeGesellschafter);
+        public static readonly BausteinKuerzelTyp GesellBriefanrede2 = new BausteinKuerzelTyp(213, "GesellBriefanrede2", "Gesell Briefanrede 2", BausteinProgrammKategorien.GruppeGesellschafter);
+        public static readonly BausteinKuerzelTyp AdrTitel2 = new BausteinKuerzelTyp(214, "AdrTitel2", "Adr Titel 2", BausteinProgrammKategorien.GruppeAdresse);
+        public static readonly BausteinKuerzelTyp AdrTitel3 = new BausteinKuerzelTyp(215, "AdrTitel3", "Adr Titel 3", BausteinProgrammKategorien.GruppeAdresse);
+        public static readonly BausteinKuerzelTyp AdrTitel4 = new BausteinKuerzelTyp(216, "AdrTitel4", "Adr Titel 4", BausteinProgrammKategorien.GruppeAdresse);
+        public static readonly BausteinKuerzelTyp AdrBriefanrede2 = new BausteinKuerzelTyp(217, "AdrBriefanrede2", "Adr Briefanrede 2", BausteinProgrammKategorien.GruppeAdresse);
+        public static readonly BausteinKuerzelTyp OPOSMhngBelegNr2 = new BausteinKuerzelTyp(218, "OPOSMhngBelegNr2", "OPOSMhng Beleg Nr 2", BausteinProgrammKategorien.Mahnung);
     }
 }

@@ -368,7 +368,7 @@ namespace Vallalia.Kanzlei.Mahnwesen
                 }
             }
 
-            protected override void OnBausteinFilter(BausteinFilterEventArgs e)
+            protected internal override void OnBausteinFilter(BausteinFilterEventArgs e)
             {
                 base.OnBausteinFilter(e);
             }
@@ -454,7 +454,7 @@ namespace Vallalia.Kanzlei.Mahnwesen
             /// </summary>
             [PropertyOrder(10)]
             [Editor(typeof(FormatEditor), typeof(UITypeEditor))]
-            [FormatEditor.FormatAttribute(FormatEditor.FormatTyp.Datum)]
+            [FormatEditor.FormatAttribute(FormatEditor.FormatTyp.DateTime)]
             public override string ParaFormat
             {
                 get

@@ -46,7 +46,7 @@ namespace Vallalia.Kanzlei.Text
                 row.Tag = s;
                 switch (esb.StopFormat)
                 {
-                    case StopFormatTypes.Date:
+                    case StopFormatTypes.DateTime:
                         // Prefills today's date in dd.MM.yyyy, the same form that CellEndEdit
                         // normalises typed dates to.
                         if (row.Cells[1].Value == null)
@@ -129,7 +129,7 @@ namespace Vallalia.Kanzlei.Text
             DateTime datum;
             // Normalises typed dates, e.g. "010224" to "01.02.2024". Input that parses with none
             // of the formats stays as typed.
-            if (esb.StopFormat == StopFormatTypes.Date &&
+            if (esb.StopFormat == StopFormatTypes.DateTime &&
                 DateTime.TryParseExact(s,
                     new string[] { "ddMMyy", "ddMMyyyy", "dd.MM.yy", "dd.MM.yyyy" }, null,
                     System.Globalization.DateTimeStyles.None, out datum))

@@ -156,7 +156,7 @@ namespace Vallalia.Kanzlei.Text20
         var dconv = new DescriptiveEnumConverter(typeof(HeaderFooterProgramms));
         foreach (HeaderFooterProgramms hfp in Enum.GetValues(typeof(HeaderFooterProgramms)))
         {
-          if (hfp == HeaderFooterProgramms.Unbestimmt) continue;
+          if (hfp == HeaderFooterProgramms.None) continue;
           this.startFilterProgList.Add(new FilterProgramm(hfp, dconv.ConvertToString(hfp), false));
         }
       }
@@ -200,12 +200,12 @@ namespace Vallalia.Kanzlei.Text20
       {
         this.startList.Clear();
 
-        var filterSel = HeaderFooterProgramms.Unbestimmt;
+        var filterSel = HeaderFooterProgramms.None;
         // Unbestimmt means no program filter. The selected program values are summed and cast back
         // to the enum, so the result is a combination only if each value is a distinct bit. For
         // example, selecting 1 and 4 gives 5.
-        if (this.startFilterProgList.Any(x => x.Selected && x.Programm != HeaderFooterProgramms.Unbestimmt))
-          filterSel = (HeaderFooterProgramms)this.startFilterProgList.Where(x => x.Selected && x.Programm != HeaderFooterProgramms.Unbestimmt).Select(x => (Int32)x.Programm).Sum();
+        if (this.startFilterProgList.Any(x => x.Selected && x.Programm != HeaderFooterProgramms.None))
+          filterSel = (HeaderFooterProgramms)this.startFilterProgList.Where(x => x.Selected && x.Programm != HeaderFooterProgramms.None).Select(x => (Int32)x.Programm).Sum();
 
         using (var hfm = new HeaderFooterManager(this.laufwerk))
         {

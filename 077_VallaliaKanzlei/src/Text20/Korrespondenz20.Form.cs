@@ -18,6 +18,7 @@ using System.Collections.Generic;
 using Vallalia.Kanzlei.Text;
 using Vallalia.Kanzlei.Text20;
 using Path = System.IO.Path;
+using Mandant = DrariRia.Mandant;
 
 namespace Vallalia.Kanzlei.Text20
 {
