@@ -6,7 +6,6 @@ using System.Globalization;
 using System.Security.Permissions;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
-using Vallalia.C1.Controls;
 using Vallalia.Beratung;
 using Vallalia.Beratung.Editable;
 using Vallalia.Common;

@@ -2,7 +2,6 @@ using C1.C1Preview;
 using C1.Win.C1FlexGrid;
 using Vallalia.Beratung;
 using Vallalia.Common;
-using Vallalia.Kanzlei.Common;
 using Vallalia.Kanzlei.Text;
 using Vallalia.Kanzlei.Text20;
 using DrariRia;

@@ -36,6 +36,34 @@ namespace Vallalia.Beratung
         }
 
         /// <summary>
+        /// The number of the placeholder kind; the collection and the text controls look
+        /// placeholders up and insert them by it.
+        /// </summary>
+        public int KuerzelNr
+        {
+            get { return this.typ.Nummer; }
+        }
+
+        /// <summary>
+        /// The code of the placeholder kind, the text between the hash marks.
+        /// </summary>
+        public string KuerzelName
+        {
+            get { return this.typ.Kuerzel; }
+        }
+
+        /// <summary>
+        /// A copy of the placeholder that belongs to no collection yet (the collection's filter
+        /// adds copies, so the originals keep their own collection).
+        /// </summary>
+        public virtual object Clone()
+        {
+            BausteinKuerzelBase copy = (BausteinKuerzelBase)this.MemberwiseClone();
+            copy.collection = null;
+            return copy;
+        }
+
+        /// <summary>
         /// The collection that holds this placeholder; set when it is added.
         /// </summary>
         public BausteinKuerzelCollection Collection

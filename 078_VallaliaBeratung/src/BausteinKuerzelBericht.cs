@@ -475,7 +475,7 @@ namespace Vallalia.Beratung
                     {
                         if (arguments[ArgumentenNamen.Jahr] != null)
                             arguments.Remove(arguments[ArgumentenNamen.Jahr]);
-                        arguments.Add(new ArgumentName(new Argument(zrCheck.ToString(), ArgumentWerteTyp.Decimal), ArgumentenNamen.Jahr));
+                        arguments.Add(new ArgumentName(new Argument(zrCheck.ToString(), ArgumentWerteTyp.Zahl), ArgumentenNamen.Jahr));
                         DateTime beginn, ende;
                         // Dates are always resolved against the first client, so all clients share
                         // that client's fiscal periods.
@@ -608,7 +608,7 @@ namespace Vallalia.Beratung
                     // The flag is inverted so that it means "fiscal-year end" for TryGetZeitraum,
                     // the same way wjEnde is used elsewhere.
                     bisStichTag = !((SpaltenDefinitionWert)ktoSpalte).BisStichtag;
-                    arguments2.Add(new ArgumentName(new Argument(((SpaltenDefinitionWert)ktoSpalte).Zeitraum.ToString(), ArgumentWerteTyp.Decimal), ArgumentenNamen.Jahr));
+                    arguments2.Add(new ArgumentName(new Argument(((SpaltenDefinitionWert)ktoSpalte).Zeitraum.ToString(), ArgumentWerteTyp.Zahl), ArgumentenNamen.Jahr));
                 }
                 baustein.TryGetZeitraum(arguments2, mandanten[0], Typ, stichtag, bisStichTag, out DateTime beginn, out DateTime ende);
                 // The prior period is the one ending the day before this period starts. The

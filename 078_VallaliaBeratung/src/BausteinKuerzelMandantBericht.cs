@@ -117,7 +117,7 @@ namespace Vallalia.Beratung
 				// a single legal form gets DateTime.MinValue and the date placeholder prints
 				// empty.
 				bausteinBerichtsdaten.RechtsformAenderungsdatum = mrFrueher != null ? mr.GueltigAb : DateTime.MinValue;
-				bausteinBerichtsdaten.GuVFormat = zr != null && zr.PgZeitraum != null ? zr.PgZeitraum.GewinnVerlustRechnung : RechtsformGewinnVerlustRechnung.Unbekannt;
+				bausteinBerichtsdaten.GuVFormat = zr != null && zr.PgZeitraum != null ? zr.PgZeitraum.GewinnVerlustRechnung : RechtsformGewinnVerlustRechnung.Undefiniert;
 			}
 
 			if(bausteinBerichtsdaten != null)
@@ -249,7 +249,7 @@ namespace Vallalia.Beratung
 				}
 				else if (this.Typ == BausteinKuerzelTyp.MdBerGuVFormat)
 				{
-					if (bausteinBerichtsdaten.GuVFormat == RechtsformGewinnVerlustRechnung.Unbekannt)
+					if (bausteinBerichtsdaten.GuVFormat == RechtsformGewinnVerlustRechnung.Undefiniert)
 						ret.Add(string.Empty);
 					else
 					{

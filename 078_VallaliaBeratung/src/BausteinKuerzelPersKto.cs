@@ -88,7 +88,7 @@ namespace Vallalia.Beratung
                     {
                         // The result is keyed by account number; its values are the ids passed to
                         // the loader.
-                        var debitorenIds = kontenManager.GetIdsByNumbers(ids, baustein.BausteinAdresse.PgMandant.Id, KontenTypen.Debitoren);
+                        var debitorenIds = kontenManager.GetIdsByNumbers(ids, baustein.BausteinAdresse.PgMandant.Id, KontenTypen.Debitor);
                         ids.RemoveAll(x => debitorenIds.ContainsKey(x));
                         if (debitorenIds.Count > 0)
                             debs = new BausteinKonten(xxxManager.LoadPersonenkonten<Rechnungswesen.Personenkonten<Rechnungswesen.Personenkonto>, Rechnungswesen.Personenkonto>(baustein.BausteinAdresse.PgMandant.Id, ArchivKennzeichnen.Normal, debitorenIds.Values));
@@ -98,7 +98,7 @@ namespace Vallalia.Beratung
                     // second query.
                     if (ids.Count > 0)
                     {
-                        var kreditorenIds = kontenManager.GetIdsByNumbers(ids, baustein.BausteinAdresse.PgMandant.Id, KontenTypen.Kreditoren);
+                        var kreditorenIds = kontenManager.GetIdsByNumbers(ids, baustein.BausteinAdresse.PgMandant.Id, KontenTypen.Kreditor);
                         ids.RemoveAll(x => kreditorenIds.ContainsKey(x));
                         if (kreditorenIds.Count > 0)
                             kreds = new BausteinKonten(xxxManager.LoadPersonenkonten<Rechnungswesen.Personenkonten<Rechnungswesen.Personenkonto>, Rechnungswesen.Personenkonto>(baustein.BausteinAdresse.PgMandant.Id, ArchivKennzeichnen.Normal, kreditorenIds.Values));

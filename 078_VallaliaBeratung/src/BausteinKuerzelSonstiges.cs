@@ -609,7 +609,7 @@ namespace Vallalia.Beratung
                 BausteinZeitraum zeitr = baustein.GetZeitraeume(baustein.BausteinAdresse).GetZeitraumByDate(baustein.StichTagBilanz);
                 if (zeitr != null
                     && zeitr.PgZeitraum != null
-                    && zeitr.PgZeitraum.Groessenklasse != RechtsformGroessenklassen.None
+                    && zeitr.PgZeitraum.Groessenklasse != RechtsformGroessenklassen.Keine
                     && selGroessenklassen.Count > 0)
                 {
                     // The size class is only checked when the period has a class other than None

@@ -1,13 +1,9 @@
 using Vallalia.Beratung;
 using Vallalia.Beratung.Design;
 using Vallalia.Beratung.Editable;
-using Vallalia.Beratung.Forms;
-using Vallalia.Beratung.Kuerzel.Forms.Editable;
 using Vallalia.Beratung.Objects;
-using Vallalia.Beratung.Objects.Editable;
 using Vallalia.ComponentModel;
 using Vallalia.IO;
-using Vallalia.Kanzlei.CultureResources.LvaBausteine;
 using Vallalia.Kanzlei.Text;
 using Vallalia.Kanzlei.Text20;
 using Vallalia.Rechnungswesen;
@@ -282,7 +278,7 @@ namespace Vallalia.Kanzlei.Mahnwesen
         {
             if (rechnungsanschriftVerwenden && args.Person.AnschriftRechnung != null && args.Person.AnschriftRechnung.Eigenschaft != null)
             {
-                args.PgUseAnschrift = BausteinAnschriftTypen.Rechnung;
+                args.PgUseAnschrift = BausteinAnschriftTypen.Rechnungsanschrift;
             }
 
             // A type already chosen, whether by the billing rule or earlier, is left unchanged.
@@ -295,15 +291,15 @@ namespace Vallalia.Kanzlei.Mahnwesen
 
                 if (np.AnschriftUntern != null && np.AnschriftUntern.Eigenschaft != null)
                 {
-                    args.PgUseAnschrift = BausteinAnschriftTypen.Unternehmen;
+                    args.PgUseAnschrift = BausteinAnschriftTypen.Unternehmensanschrift;
                 }
                 else if (np.AnschriftWohnort != null && np.AnschriftWohnort.Eigenschaft != null)
                 {
-                    args.PgUseAnschrift = BausteinAnschriftTypen.Heim;
+                    args.PgUseAnschrift = BausteinAnschriftTypen.Wohnanschrift;
                 }
                 else if (np.AnschriftPostfach != null && np.AnschriftPostfach.Eigenschaft != null)
                 {
-                    args.PgUseAnschrift = BausteinAnschriftTypen.Postfach;
+                    args.PgUseAnschrift = BausteinAnschriftTypen.Postfachanschrift;
                 }
             }
             else if (args.Person is JuristischePerson)
@@ -312,11 +308,11 @@ namespace Vallalia.Kanzlei.Mahnwesen
 
                 if (jp.AnschriftUntern != null && jp.AnschriftUntern.Eigenschaft != null)
                 {
-                    args.PgUseAnschrift = BausteinAnschriftTypen.Unternehmen;
+                    args.PgUseAnschrift = BausteinAnschriftTypen.Unternehmensanschrift;
                 }
                 else if (jp.AnschriftPostfach != null && jp.AnschriftPostfach.Eigenschaft != null)
                 {
-                    args.PgUseAnschrift = BausteinAnschriftTypen.Postfach;
+                    args.PgUseAnschrift = BausteinAnschriftTypen.Postfachanschrift;
                 }
             }
         }

@@ -3,7 +3,6 @@ using Vallalia.Common.Controls;
 using Vallalia.Kanzlei;
 using Vallalia.Kanzlei.Properties;
 using Vallalia.Kanzlei.Text.Controls;
-using DrariRia.Beratung.DataAccess;
 using System;
 using System.ComponentModel;
 using System.Drawing;

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 
-using Vallalia.OutputControl;
 using Vallalia.Beratung;
 using Vallalia.Security;
 using Vallalia.Stamm;
@@ -18,7 +17,6 @@ using StreamType=TXTextControl.StreamType;
 using Path=System.IO.Path;
 using Vallalia.Common;
 using Vallalia.IO;
-using Vallalia.Kanzlei.Bef;
 using Vallalia.Kanzlei.Properties;
 using Vallalia.Common.Controls;
 using BusinessObjects = Vallalia.BusinessObjects;

@@ -116,10 +116,10 @@ namespace Vallalia.Kanzlei.Text20
 
       switch (archivKz)
       {
-        case ArchivKennzeichnen.VallaliaArchiv:
+        case ArchivKennzeichnen.Vallalia:
           this.Text = "Kopf-/Fußzeilen einrichten - vallalia Archiv";
           break;
-        case ArchivKennzeichnen.Kanzverwaltung:
+        case ArchivKennzeichnen.Kanzlei:
           this.Text = "Kopf-/Fußzeilen einrichten - Kanzleiarchiv";
           break;
       }
@@ -596,10 +596,10 @@ namespace Vallalia.Kanzlei.Text20
               string arch = "Unbekanntes Archiv";
               switch (hf.ArchivKz)
               {
-                case ArchivKennzeichnen.VallaliaArchiv:
+                case ArchivKennzeichnen.Vallalia:
                   arch = "vallalia Archiv";
                   break;
-                case ArchivKennzeichnen.Kanzverwaltung:
+                case ArchivKennzeichnen.Kanzlei:
                   arch = "Kanzleiarchiv";
                   break;
               }

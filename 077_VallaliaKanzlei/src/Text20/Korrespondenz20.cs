@@ -35,7 +35,7 @@ namespace Vallalia.Kanzlei.Text20
             // passed to the form without any check.
             if (String.IsNullOrEmpty(laufwerk))
                 throw new ArgumentException("Kein Zentrallaufwerk angegeben.","laufwerk");
-            if (vorlageTyp == ReweVorlagenTypen.Undefined)
+            if (vorlageTyp == ReweVorlagenTypen.Unknown)
                 throw new ArgumentException("Keinen Vorlagentyp angegeben.","vorlageTyp");
 
             using (ReweVorlagenTxtSelectionForm form = new ReweVorlagenTxtSelectionForm(laufwerk, mandantIds, archive, vorlageTyp, allowKeine))
@@ -71,7 +71,7 @@ namespace Vallalia.Kanzlei.Text20
             if (mandantId != 0 && archiv != 0)
                 throw new ArgumentException("Mandant und Archiv angegeben, es geht nur eines von beidem.");
 
-            if (vorlageTyp == ReweVorlagenTypen.Undefined)
+            if (vorlageTyp == ReweVorlagenTypen.Unknown)
                 throw new ArgumentException("Keinen Vorlagentyp angegeben.","vorlageTyp");
 
             // The caller owns the returned form and must dispose it; ShowDialogEditorReweVorlagen

@@ -69,15 +69,15 @@ namespace Vallalia.Kanzlei.Text20
             }
             // Exactly one owner is allowed: either a client (non-zero id) or the archive. Both
             // set, or neither set, is rejected.
-            if ((mandantId == 0) && (archiv == ArchivKennzeichnen.Nein))
+            if ((mandantId == 0) && (archiv == ArchivKennzeichnen.None))
             {
                 throw new ArgumentException("Weder Mandant noch Archiv angegeben.");
             }
-            if ((mandantId != 0) && (archiv != ArchivKennzeichnen.Nein))
+            if ((mandantId != 0) && (archiv != ArchivKennzeichnen.None))
             {
                 throw new ArgumentException("Mandant und Archiv angegeben, es geht nur eines von beidem.");
             }
-            if (vorlageTyp == ReweVorlagenTypen.none)
+            if (vorlageTyp == ReweVorlagenTypen.Unknown)
             {
                 throw new ArgumentException("Keinen Vorlagentyp angegeben.", nameof(vorlageTyp));
             }

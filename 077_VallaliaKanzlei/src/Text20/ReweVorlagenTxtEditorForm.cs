@@ -55,9 +55,9 @@ namespace Vallalia.Kanzlei.Text20
             // neither. Every later branch on mandantId > 0 versus archiv relies on this pairing.
             if (string.IsNullOrEmpty(laufwerk))
                 throw new ArgumentException("Kein Zentrallaufwerk angegeben.", "laufwerk");
-            if (mandantId == 0 && archiv == ArchivKennzeichnen.Mandanten)
+            if (mandantId == 0 && archiv == ArchivKennzeichnen.None)
                 throw new ArgumentException("Weder Mandant noch Archiv angegeben.");
-            if (mandantId != 0 && archiv != ArchivKennzeichnen.Mandanten)
+            if (mandantId != 0 && archiv != ArchivKennzeichnen.None)
                 throw new ArgumentException("Mandant und Archiv angegeben, es geht nur eines von beidem.");
             if (vorlageTyp == ReweVorlagenTypen.Unknown)
                 throw new ArgumentException("Keinen Vorlagentyp angegeben.", "vorlageTyp");
@@ -96,7 +96,7 @@ namespace Vallalia.Kanzlei.Text20
             this.Refresh();
             // Editing a shared archive needs the EditGliederungen privilege on the drive. For a
             // client, access is checked below instead: loading the client record must succeed.
-            if (this.archiv != ArchivKennzeichnen.Mandanten && !AuthContext.CheckPermission(this.laufwerk, CentralPrivilege.EditGliederungen, false))
+            if (this.archiv != ArchivKennzeichnen.None && !AuthContext.CheckPermission(this.laufwerk, CentralPrivilege.EditGliederungen, false))
             {
                 AccessDeniedDialog.ShowDialog(this, "Sie haben keine Berechtigung die Vorlagen zu bearbeiten.");
 
@@ -110,13 +110,13 @@ namespace Vallalia.Kanzlei.Text20
                 {
                     switch (this.archiv)
                     {
-                        case ArchivKennzeichnen.VallaliaArchiv:
+                        case ArchivKennzeichnen.Vallalia:
                             this.Text += " - vallalia Archiv";
                             break;
-                        case ArchivKennzeichnen.Kanzleiarchiv:
+                        case ArchivKennzeichnen.Kanzlei:
                             this.Text += " - Kanzleiarchiv";
                             break;
-                        case ArchivKennzeichnen.Mandanten:
+                        case ArchivKennzeichnen.None:
                             DrariRia.Mandant man;
                             // An empty result means the client does not exist or the user may not
                             // see it. Both cases close the window.
@@ -241,7 +241,7 @@ namespace Vallalia.Kanzlei.Text20
                 // The copy source can always be either shared archive. The current client's own
                 // templates are offered only when a client is set.
                 IEnumerable<long> mandanten = null;
-                IEnumerable<ArchivKennzeichnen> archive = new ArchivKennzeichnen[] { ArchivKennzeichnen.VallaliaArchiv, ArchivKennzeichnen.Kanzleiarchiv };
+                IEnumerable<ArchivKennzeichnen> archive = new ArchivKennzeichnen[] { ArchivKennzeichnen.Vallalia, ArchivKennzeichnen.Kanzlei };
                 if (this.mandantId > 0)
                     mandanten = new long[] { this.mandantId };
                 using (ReweVorlagenTxtSelectionForm dlg = new ReweVorlagenTxtSelectionForm(this.laufwerk, mandanten, archive, this.vorlageTyp, false))

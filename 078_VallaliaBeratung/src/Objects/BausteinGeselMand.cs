@@ -525,7 +525,7 @@ namespace Vallalia.Beratung.Objects
 				if(pgGesell != null)
 					return pgGesell.Rechtsform;
 				else
-					return GesellschafterRechtsform.Unbekannt;
+					return GesellschafterRechtsform.Undefiniert;
 			}
 		}
 

@@ -677,7 +677,7 @@ namespace Vallalia.Beratung.Objects
 				else if (pgPos != null)
 					return pgPos.CurrentDaten.Numerierung;
 
-				return GliederungNumerierung.keine;
+				return GliederungNumerierung.None;
 			}
 		}
 
