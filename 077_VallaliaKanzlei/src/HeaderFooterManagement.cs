@@ -587,7 +587,7 @@ namespace Vallalia.Kanzlei
             #endregion
 
             txHf.Select(0, -1);
-            foreach (Bausteintext bt in Baustein.GetBausteine(txHf.Selection.Text, bausteine, TextTyp.Text))
+            foreach (Bausteintext bt in Baustein.GetBausteine(txHf.Selection.Text, bausteine, TextTyp.Normal))
             {
                 replaceList.Add(bt.CompleteText);
             }

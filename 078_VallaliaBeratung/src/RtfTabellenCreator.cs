@@ -336,7 +336,7 @@ namespace Vallalia.Beratung
                     int idx = renderTable.Rows.Count;
                     renderTable.Rows[idx].Style.Font = new Font("Arial", 1f);
                     renderTable.Rows[idx].CellStyle.Font = new Font("Arial", 1f);
-                    if ((this.tabellenDefinition.Anzeige & TabellenAnzeigeArten.MitSummenzeile) == TabellenAnzeigeArten.MitSummenzeile)
+                    if ((this.tabellenDefinition.Anzeige & TabellenAnzeigeArten.MitSumme) == TabellenAnzeigeArten.MitSumme)
                         this.DesignLastRowAsSum(renderTable, false);
                 }
 
@@ -751,7 +751,7 @@ namespace Vallalia.Beratung
         private void Titel(RenderTable renderTable)
         {
             this.titelZeile = -1;
-            if ((tabellenDefinition.Anzeige & TabellenAnzeigeArten.MitTitelzeile) == TabellenAnzeigeArten.MitTitelzeile)
+            if ((tabellenDefinition.Anzeige & TabellenAnzeigeArten.MitTitel) == TabellenAnzeigeArten.MitTitel)
             {
                 this.titelZeile = 0;
                 renderTable.Rows.Insert(titelZeile);
@@ -785,7 +785,7 @@ namespace Vallalia.Beratung
                     renderTable.Cells[titelZeile, c].RenderObject = text;
                     renderTable.Cells[titelZeile, c].Style.Borders.Bottom = new LineDef(this.unitRahmen, Color.Black, System.Drawing.Drawing2D.DashStyle.Solid);
 
-                    if ((tabellenDefinition.Anzeige & TabellenAnzeigeArten.MitFarbigerTitelzeile) == TabellenAnzeigeArten.MitFarbigerTitelzeile)
+                    if ((tabellenDefinition.Anzeige & TabellenAnzeigeArten.MitTitelSchattiert) == TabellenAnzeigeArten.MitTitelSchattiert)
                         renderTable.Cells[titelZeile, c].Style.BackColor = this.ColorTitleBack;
                 }
 
@@ -907,7 +907,7 @@ namespace Vallalia.Beratung
         private void Summe(RenderTable renderTable, Boolean gruppieren)
         {
             this.summenZeile = -1;
-            if ((tabellenDefinition.Anzeige & TabellenAnzeigeArten.MitSummenzeile) == TabellenAnzeigeArten.MitSummenzeile)
+            if ((tabellenDefinition.Anzeige & TabellenAnzeigeArten.MitSumme) == TabellenAnzeigeArten.MitSumme)
             {
                 for (int i = 0; i < tabellenDefinition.Spalten.Count; i++)
                 {
@@ -1124,15 +1124,15 @@ namespace Vallalia.Beratung
                     if (!checkVorjahreswert)
                     {
                         decimal.TryParse(value.Wert, out betrag);
-                        if ((tabellenDefinition.Anzeige & TabellenAnzeigeArten.NurAktiv) == TabellenAnzeigeArten.NurAktiv
+                        if ((tabellenDefinition.Anzeige & TabellenAnzeigeArten.MitPositiven) == TabellenAnzeigeArten.MitPositiven
                             && betrag > decimal.Zero)
                             return true;
 
-                        if ((tabellenDefinition.Anzeige & TabellenAnzeigeArten.NurPassiv) == TabellenAnzeigeArten.NurPassiv
+                        if ((tabellenDefinition.Anzeige & TabellenAnzeigeArten.MitNegativen) == TabellenAnzeigeArten.MitNegativen
                             && betrag < decimal.Zero)
                             return true;
 
-                        if ((tabellenDefinition.Anzeige & TabellenAnzeigeArten.NurNullWerte) == TabellenAnzeigeArten.NurNullWerte
+                        if ((tabellenDefinition.Anzeige & TabellenAnzeigeArten.MitSaldo0) == TabellenAnzeigeArten.MitSaldo0
                             && betrag == decimal.Zero)
                             return true;
                     }

@@ -158,7 +158,7 @@ namespace Vallalia.Kanzlei.Text.Controls
 
             Bausteintext bt;
             object editable = null;
-            if (!Baustein.TryGetBaustein(field, GetBausteinCollection(), TextTyp.Text, out bt))
+            if (!Baustein.TryGetBaustein(field, GetBausteinCollection(), TextTyp.Normal, out bt))
                 return;
             object data = bt.Objekt;
             BeforeBausteinEditableBaseShowedEventArgs eva = new BeforeBausteinEditableBaseShowedEventArgs(bt);
