@@ -99,7 +99,7 @@ namespace Vallalia.Beratung
             }
 
             // Any value art other than HandelsBilanz is treated as the tax balance sheet.
-            BetrachtungBilanz betrachtungBilanz = wertArt == KontenwertArt.Bilanz ? BetrachtungBilanz.HandelsBilanz : BetrachtungBilanz.SteuerBilanz;
+            BetrachtungBilanz betrachtungBilanz = wertArt == KontenwertArt.Bilanz ? BetrachtungBilanz.Handelsbilanz : BetrachtungBilanz.Steuerbilanz;
 
             foreach (AfaWirtschaftsgut wg in wgListe)
             {

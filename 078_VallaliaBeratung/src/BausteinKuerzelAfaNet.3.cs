@@ -36,7 +36,7 @@ namespace Vallalia.Beratung
             // Tabellenname
             string tabellenName = arguments[ArgumentenNamen.Tabelle] != null ? arguments[ArgumentenNamen.Tabelle].Text : string.Empty;
             KontenwertArt kontenwert = baustein.Kontenwert;
-            BetrachtungBilanz bilanz = BetrachtungBilanz.Handel;
+            BetrachtungBilanz bilanz = BetrachtungBilanz.Handelsbilanz;
             // A missing argument counts as 0, so each option falls back to the enum member with
             // value 0. Zahl1 picks the asset source, Zahl5 the balance choice and Zahl6 the
             // consolidation override.
@@ -60,11 +60,11 @@ namespace Vallalia.Beratung
             switch (kontenwert)
             {
                 case KontenwertArt.Bilanz:
-                    bilanz = BetrachtungBilanz.Handel;
+                    bilanz = BetrachtungBilanz.Handelsbilanz;
                     break;
 
                 case KontenwertArt.BilanzST:
-                    bilanz = BetrachtungBilanz.Steuer;
+                    bilanz = BetrachtungBilanz.Steuerbilanz;
                     break;
             }
 

@@ -628,7 +628,7 @@ namespace Vallalia.Beratung
                 {
                     if ((konto.Kontonummer + "") == posKonto.Nummer)
                     {
-                        if (konto.HasValidWirtschaftsgueter(beginn, ende, BetrachtungBilanz.Steuerrechtlich))
+                        if (konto.HasValidWirtschaftsgueter(beginn, ende, BetrachtungBilanz.Steuerbilanz))
                         {
                             list.Add(konto);
                         }
