@@ -355,7 +355,7 @@ namespace Vallalia.Beratung
                 {
                     // A web login has no desktop to show the form on, so the runtime choice yields
                     // no directors rather than opening a dialog.
-                    if (Vallalia.Security.AuthContext.Mode == Vallalia.Security.AuthenticationMode.WebLogin) return new BausteinGeschaeftsfuehrer[0];
+                    if (Vallalia.Security.AuthContext.Mode == Vallalia.Security.AuthenticationMode.WebUser) return new BausteinGeschaeftsfuehrer[0];
                     using (
                         FormGeschaeftsfuehrer form = new FormGeschaeftsfuehrer(AllGeschaeftsfuehrer)
                         )
