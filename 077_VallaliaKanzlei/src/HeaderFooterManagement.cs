@@ -2,7 +2,6 @@ using C1.C1Preview;
 using C1.Win.C1FlexGrid;
 using Vallalia.Beratung;
 using Vallalia.Common;
-using Vallalia.Kanzlei.Common;
 using Vallalia.Kanzlei.Text;
 using Vallalia.Kanzlei.Text20;
 using DrariRia;
@@ -458,7 +457,7 @@ namespace Vallalia.Kanzlei
             txHf.Select(0, 0);
             switch (hf.BoxTyp)
             {
-                case HeaderFooterBoxes.RightLeft:
+                case HeaderFooterBoxes.Three:
                     // Each box type builds a one-row table with 1, 2 or 3 columns. When the table
                     // cannot be created, txTable stays null and the caller stops without writing
                     // any content.
@@ -504,7 +503,7 @@ namespace Vallalia.Kanzlei
                         }
                     }
                     break;
-                case HeaderFooterBoxes.Middle:
+                case HeaderFooterBoxes.One:
                     if (txHf.Tables.Add(1, 1))
                     {
                         txHf.Select(0, -1);
@@ -522,7 +521,7 @@ namespace Vallalia.Kanzlei
                         }
                     }
                     break;
-                case HeaderFooterBoxes.LeftRight:
+                case HeaderFooterBoxes.Two:
                     if (txHf.Tables.Add(1, 2))
                     {
                         txHf.Select(0, -1);
@@ -588,7 +587,7 @@ namespace Vallalia.Kanzlei
             #endregion
 
             txHf.Select(0, -1);
-            foreach (Bausteintext bt in Baustein.GetBausteine(txHf.Selection.Text, bausteine, TextTyp.Text))
+            foreach (Bausteintext bt in Baustein.GetBausteine(txHf.Selection.Text, bausteine, TextTyp.Normal))
             {
                 replaceList.Add(bt.CompleteText);
             }
@@ -794,7 +793,7 @@ namespace Vallalia.Kanzlei
                 // are not parsed here.
                 if (bausteinParser != null && columnText.Contains("#"))
                 {
-                    columnText = bausteinParser.ParseBausteine(columnText, TextTyp.Rtf);
+                    columnText = bausteinParser.ParseBausteine(columnText, TextTyp.RTF);
                 }
 
                 RenderRichText richText = new RenderRichText(columnText);
@@ -841,7 +840,7 @@ namespace Vallalia.Kanzlei
             columnImages = new SortedDictionary<int, IList<HeaderFooterImage>>();
             switch (hf.BoxTyp)
             {
-                case HeaderFooterBoxes.RightLeft:
+                case HeaderFooterBoxes.Three:
                     {
                         table = new RenderTable();
                         table.Rows.Count = 1;
@@ -884,7 +883,7 @@ namespace Vallalia.Kanzlei
                         columnImages.Add(2, ihf.GetImagesRight());
                         break;
                     }
-                case HeaderFooterBoxes.Middle:
+                case HeaderFooterBoxes.One:
                     {
                         table = new RenderTable();
                         table.Rows.Count = 1;
@@ -903,7 +902,7 @@ namespace Vallalia.Kanzlei
                         columnImages.Add(0, ihf.GetImagesMiddle());
                         break;
                     }
-                case HeaderFooterBoxes.LeftRight:
+                case HeaderFooterBoxes.Two:
                     {
                         table = new RenderTable();
                         table.Rows.Count = 1;

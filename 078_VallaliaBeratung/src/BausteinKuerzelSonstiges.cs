@@ -597,19 +597,19 @@ namespace Vallalia.Beratung
                     // A client setting of Default takes the adviser's report form. If both stay
                     // undetermined, the singular or plural check is skipped.
                     if (singular == BooleanDefaultable.Default && baustein.BausteinAdresse.PgMandant.Berater != null)
-                        singular = baustein.BausteinAdresse.PgMandant.Berater.BerichtsformSingular ? BooleanDefaultable.TrueConst : BooleanDefaultable.FalseConst;
+                        singular = baustein.BausteinAdresse.PgMandant.Berater.BerichtsformSingular ? BooleanDefaultable.True : BooleanDefaultable.False;
                     if (singular != BooleanDefaultable.Default)
                     {
-                        if (bforMandant.Value && singular != BooleanDefaultable.TrueConst)
+                        if (bforMandant.Value && singular != BooleanDefaultable.True)
                             return false;
-                        if (!bforMandant.Value && singular != BooleanDefaultable.FalseConst)
+                        if (!bforMandant.Value && singular != BooleanDefaultable.False)
                             return false;
                     }
                 }
                 BausteinZeitraum zeitr = baustein.GetZeitraeume(baustein.BausteinAdresse).GetZeitraumByDate(baustein.StichTagBilanz);
                 if (zeitr != null
                     && zeitr.PgZeitraum != null
-                    && zeitr.PgZeitraum.Groessenklasse != RechtsformGroessenklassen.None
+                    && zeitr.PgZeitraum.Groessenklasse != RechtsformGroessenklassen.Keine
                     && selGroessenklassen.Count > 0)
                 {
                     // The size class is only checked when the period has a class other than None

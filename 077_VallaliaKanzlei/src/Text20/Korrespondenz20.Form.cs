@@ -5,12 +5,10 @@ using System.IO;
 using System.Windows.Forms;
 using Vallalia.Common;
 using Vallalia.Common.Controls;
-using Vallalia.Common.WinForms;
 using Vallalia.Data;
 using Vallalia.IO;
 using Vallalia.Interop.Kanzleiorganisation;
 using Vallalia.Kanzlei.Properties;
-using Vallalia.Kanzlei.Txt.Rendering;
 using Vallalia.Security;
 using Vallalia.Stamm;
 using DrariRia;
@@ -18,6 +16,7 @@ using System.Collections.Generic;
 using Vallalia.Kanzlei.Text;
 using Vallalia.Kanzlei.Text20;
 using Path = System.IO.Path;
+using Mandant = DrariRia.Mandant;
 
 namespace Vallalia.Kanzlei.Text20
 {
