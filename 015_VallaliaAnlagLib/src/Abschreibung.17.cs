@@ -37,7 +37,7 @@ namespace Vallalia.Anlag.Lib
 
 			// Settings on the source asset win; the EStG calculation values are used only when the
 			// asset itself says Keine or KeinErinnerungswert.
-			AfaErstesJahr erstesJahrZiel = fibuBuchung.UmbuchungQuellWirtschaftsgut.ErstesJahr == AfaErstesJahr.Keine ?
+			AfaErstesJahr erstesJahrZiel = fibuBuchung.UmbuchungQuellWirtschaftsgut.ErstesJahr == AfaErstesJahr.Unbekannt ?
 				estGZiel.ErstesJahr : fibuBuchung.UmbuchungQuellWirtschaftsgut.ErstesJahr;
 
 			AfaErinnerungswert erinnerungZiel = fibuBuchung.UmbuchungQuellWirtschaftsgut.Erinnerungswert == AfaErinnerungswert.KeinErinnerungswert ?
@@ -191,7 +191,7 @@ namespace Vallalia.Anlag.Lib
 					&& (fibuBuchung.UmbuchungQuellWirtschaftsgut.AbschreibungSb(afaMandant.ZeitraumCollection.GetPreviousZeitraum(zr)) == null))
 				{
 					if (!((afaBuchungAnschaffung.BuchwertAktuell == 1 && erinnerungZiel == AfaErinnerungswert.man1Eur)
-						|| (afaBuchungAnschaffung.BuchwertAktuell == 0 && erinnerungZiel == AfaErinnerungswert.Keine)
+						|| (afaBuchungAnschaffung.BuchwertAktuell == 0 && erinnerungZiel == AfaErinnerungswert.Unbekannt)
 						|| (afaBuchungAnschaffung.BuchwertAktuell == wg.ManuellerRestbuchwertSB && erinnerungZiel == AfaErinnerungswert.Manuell)))
 					{
 						if ((afaBuchungAnschaffung.MonateRestnutzung != 0)

@@ -1,7 +1,5 @@
 using Vallalia.BusinessObjects;
 using Vallalia.Connector;
-using Vallalia.DrariRia.Enums;
-using Vallalia.DrariRia.Kanzlei;
 using Vallalia.Rechnungswesen;
 using System;
 using System.Data.Make2Query;
@@ -90,7 +88,7 @@ namespace Vallalia.Anlag.Lib
             newBuchung.AfaLaufend = Degressiv.GetAbschreibungSB(lastBuchung, newBuchung, wg, estg, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
           else if (estg.Folgejahre == ArtenAfa.Linear)
             newBuchung.AfaLaufend = Linear.GetAbschreibungSB(lastBuchung, newBuchung, wg, estg, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
-          else if (estg.Folgejahre == ArtenAfa.DegressivLinear)
+          else if (estg.Folgejahre == ArtenAfa.WechselDegLin)
             newBuchung.AfaLaufend = DegressivLinear.GetAbschreibungSB(lastBuchung, newBuchung, wg, estg, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
 
           newBuchung.Abschreibungsart = artAbschreibung;
@@ -145,14 +143,14 @@ namespace Vallalia.Anlag.Lib
           // back and added to AfaAbgaengeWj instead; under Null_Euro it is dropped.
           switch (erinnerung)
           {
-            case AfaErinnerungswert.Ein_Euro:
+            case AfaErinnerungswert.man1Eur:
               if (newBuchung.BuchwertAktuell - abgangWert < 1.0M)
               {
                 erinnerungswert = abgangWert;
                 abgangWert = 0;
               }
               break;
-            case AfaErinnerungswert.Null_Euro:
+            case AfaErinnerungswert.man0Eur:
               if (newBuchung.BuchwertAktuell - abgangWert < 0)
                 abgangWert = 0;
               break;
@@ -300,7 +298,7 @@ namespace Vallalia.Anlag.Lib
             newBuchung.AfaLaufend = Degressiv.GetAbschreibungSB(lastBuchung, newBuchung, wg, estg, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
           else if (estg.Folgejahre == ArtenAfa.Linear)
             newBuchung.AfaLaufend = Linear.GetAbschreibungSB(lastBuchung, newBuchung, wg, estg, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
-          else if (estg.Folgejahre == ArtenAfa.DegressivLinear)
+          else if (estg.Folgejahre == ArtenAfa.WechselDegLin)
             newBuchung.AfaLaufend = DegressivLinear.GetAbschreibungSB(lastBuchung, newBuchung, wg, estg, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
 
           newBuchung.BuchwertAktuell = lastBuchung.BuchwertAktuell - newBuchung.AfaLaufend;
@@ -319,14 +317,14 @@ namespace Vallalia.Anlag.Lib
 
           switch (erinnerung)
           {
-            case AfaErinnerungswert.Ein_Euro:
+            case AfaErinnerungswert.man1Eur:
               if ((newBuchung.BuchwertAktuell - abgangWert) < 1.0M)
               {
                 erinnerungswert = abgangWert;
                 abgangWert = 0;
               }
               break;
-            case AfaErinnerungswert.Null_Euro:
+            case AfaErinnerungswert.man0Eur:
               if ((newBuchung.BuchwertAktuell - abgangWert) < 0)
                 abgangWert = 0;
               break;

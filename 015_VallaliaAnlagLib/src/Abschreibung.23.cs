@@ -64,7 +64,7 @@ namespace Vallalia.Anlag.Lib
                                 // if the book value is 0 while months still remain.
                                 if (wg.AbschreibungSb(prevZr) == null
                                     && !(afaBuchung.BuchwertAktuell == 1 && erinnerung == AfaErinnerungswert.man1Eur)
-                                    && !(afaBuchung.BuchwertAktuell == 0 && erinnerung == AfaErinnerungswert.nulL)
+                                    && !(afaBuchung.BuchwertAktuell == 0 && erinnerung == AfaErinnerungswert.man0Eur)
                                     && !(afaBuchung.BuchwertAktuell == wg.ManuellerRestbuchwertSB && erinnerung == AfaErinnerungswert.Manuell)
                                     && afaBuchung.MonateRestnutzung != 0
                                     //bei sofortabgaengen wird zuweilen quatsch erzeugt

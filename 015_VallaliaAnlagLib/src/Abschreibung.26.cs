@@ -121,7 +121,7 @@ namespace Vallalia.Anlag.Lib
         // The previous year's depreciation is only backfilled when a previous period exists, the
         // method is not UeberprueftNachModernisierung, the acquisition is not in this period and
         // the previous year has no depreciation yet.
-        if (zrVorjahr != null && estg.Folgejahre != Vallalia.Rechnungswesen.ArtenAfa.UeberprueftNachModernisierung)
+        if (zrVorjahr != null && estg.Folgejahre != ArtenAfa.UeberprueftNachModernisierung)
           if (!AfaZeitraum.IsDatuminZeitraum(zr, wg.AnschaffungsbuchungSb.Buchungsdatum))
             if (wg.AbschreibungSb(zrVorjahr) == null)
             {
@@ -171,7 +171,7 @@ namespace Vallalia.Anlag.Lib
       // above.
       buchungToChange.BuchwertAktuell = neueBuchung.BuchwertAktuell + buchungToChange.Zugang;
 
-      if (estg.Folgejahre == Vallalia.Rechnungswesen.ArtenAfa.Degressiv)
+      if (estg.Folgejahre == ArtenAfa.Degressiv)
         buchungToChange.AfaLaufend = Degressiv.GetAbschreibungSB(neueBuchung,
           buchungToChange,
           wg,
@@ -181,11 +181,11 @@ namespace Vallalia.Anlag.Lib
           anschaffungZr,
           ref artAbschreibung,
           ref abgeschriebeneMonate);
-      else if (estg.Folgejahre == Vallalia.Rechnungswesen.ArtenAfa.Linear)
+      else if (estg.Folgejahre == ArtenAfa.Linear)
         buchungToChange.AfaLaufend = Linear.GetAbschreibungSB(neueBuchung, buchungToChange,
           wg, estg, zr.Beginn, zr.Ende,
           anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
-      else if (estg.Folgejahre == Vallalia.Rechnungswesen.ArtenAfa.Degressiv_Linear)
+      else if (estg.Folgejahre == ArtenAfa.Degressiv_Linear)
         buchungToChange.AfaLaufend = DegressivLinear.GetAbschreibungSB(neueBuchung, buchungToChange,
           wg, estg, zr.Beginn, zr.Ende,
           anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
@@ -372,7 +372,7 @@ namespace Vallalia.Anlag.Lib
 
         // Same backfill rule as for additions: only when there is a previous period, it lacks
         // depreciation and the acquisition lies before this period.
-        if (zrVorjahr != null && estg.Folgejahre != Vallalia.Rechnungswesen.ArtenAfa.UeberprueftNachModernisierung)
+        if (zrVorjahr != null && estg.Folgejahre != ArtenAfa.UeberprueftNachModernisierung)
           if (!AfaZeitraum.IsDatuminZeitraum(zr, wg.AnschaffungsbuchungSb.Buchungsdatum))
             if (wg.AbschreibungSb(zrVorjahr) == null)
             {
@@ -504,7 +504,7 @@ namespace Vallalia.Anlag.Lib
             wg.IABMinderungsbetragManuell = wg.IabHinzurechnungsbetrag;
       }
 
-      if (estg.Folgejahre == Vallalia.Rechnungswesen.ArtenAfa.Degressiv)
+      if (estg.Folgejahre == ArtenAfa.Degressiv)
         buchungToChange.AfaLaufend = Degressiv.GetAbschreibungSB(neueBuchung,
           buchungToChange,
           wg,
@@ -514,11 +514,11 @@ namespace Vallalia.Anlag.Lib
           anschaffungZr,
           ref artAbschreibung,
           ref abgeschriebeneMonate);
-      else if (estg.Folgejahre == Vallalia.Rechnungswesen.ArtenAfa.Linear)
+      else if (estg.Folgejahre == ArtenAfa.Linear)
         buchungToChange.AfaLaufend = Linear.GetAbschreibungSB(neueBuchung, buchungToChange,
           wg, estg, zr.Beginn, zr.Ende,
           anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
-      else if (estg.Folgejahre == Vallalia.Rechnungswesen.ArtenAfa.Degressiv_Linear)
+      else if (estg.Folgejahre == ArtenAfa.Degressiv_Linear)
         buchungToChange.AfaLaufend = DegressivLinear.GetAbschreibungSB(neueBuchung, buchungToChange,
           wg, estg, zr.Beginn, zr.Ende,
           anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);

@@ -145,7 +145,7 @@ namespace Vallalia.Anlag.Lib
                                                                                   anschaffungZr, ref artAbschreibung,
                                                                                   ref abgeschriebeneMonate);
                     }
-                    else if (hgb.Folgejahre == ArtenAfa.Gwg)
+                    else if (hgb.Folgejahre == ArtenAfa.GWG)
                     {
                         if (!wg.AktuelleAfaArtHb.IsPoolGwg)
                         {
@@ -291,7 +291,7 @@ namespace Vallalia.Anlag.Lib
                                                                                       anschaffungZr, ref artAbschreibung,
                                                                                       ref abgeschriebeneMonate);
                     }
-                    else if (hgb.Folgejahre == ArtenAfa.Gwg)
+                    else if (hgb.Folgejahre == ArtenAfa.GWG)
                     {
                         newAfaBuchung.AfaLaufend = Linear.GetAbschreibung(afaBuchung, newAfaBuchung, wg, hgb, zr.Beginn, zr.Ende,
                                                                             anschaffungZr, ref artAbschreibung,
@@ -388,7 +388,7 @@ namespace Vallalia.Anlag.Lib
                                                                                       anschaffungZr, ref artAbschreibung,
                                                                                       ref abgeschriebeneMonate);
                     }
-                    else if (hgb.Folgejahre == ArtenAfa.Gwg)
+                    else if (hgb.Folgejahre == ArtenAfa.GWG)
                     {
                         newAfaBuchung.AfaLaufend = Linear.GetAbschreibung(afaBuchung, newAfaBuchung, wg, hgb, zr.Beginn, zr.Ende,
                                                                             anschaffungZr, ref artAbschreibung,
@@ -476,7 +476,7 @@ namespace Vallalia.Anlag.Lib
                                                                                       anschaffungZr, ref artAbschreibung,
                                                                                       ref abgeschriebeneMonate);
                     }
-                    else if (hgb.Folgejahre == ArtenAfa.Gwg)
+                    else if (hgb.Folgejahre == ArtenAfa.GWG)
                     {
                         newAfaBuchung.AfaLaufend = Linear.GetAbschreibung(afaBuchung, newAfaBuchung, wg, hgb, zr.Beginn, zr.Ende,
                                                                             anschaffungZr, ref artAbschreibung,
@@ -555,7 +555,7 @@ namespace Vallalia.Anlag.Lib
                                                                                       anschaffungZr, ref artAbschreibung,
                                                                                       ref abgeschriebeneMonate);
                     }
-                    else if (hgb.Folgejahre == ArtenAfa.Gwg)
+                    else if (hgb.Folgejahre == ArtenAfa.GWG)
                     {
                         newAfaBuchung.AfaLaufend = Linear.GetAbschreibung(afaBuchung, newAfaBuchung, wg, hgb, zr.Beginn, zr.Ende,
                                                                             anschaffungZr, ref artAbschreibung,

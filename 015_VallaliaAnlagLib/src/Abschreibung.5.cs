@@ -5,7 +5,6 @@ using Vallalia.BusinessObjects.ModulFactory;
 using Vallalia.KanzleiLib.Bilanzinformationen;
 using Vallalia.Komponenten;
 using Vallalia.Rechnungswesen;
-using Vallalia.Rechnungswesen.Stammdaten;
 using Vallalia.Steuern;
 using DrariRia.CommonTableClasses;
 using DrariRia.Models;
@@ -124,7 +123,7 @@ namespace Vallalia.Anlag.Lib
             {
                 buch.AfaLaufend = Linear.GetAbschreibung(buch, buch, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
             }
-            else if (estg.Folgejahre == ArtenAfa.DegressivLinear)
+            else if (estg.Folgejahre == ArtenAfa.WechselDegLin)
             {
                 buch.AfaLaufend = DegressivLinear.GetAbschreibung(buch, buch, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
             }
@@ -169,11 +168,11 @@ namespace Vallalia.Anlag.Lib
                 return null;
 
             // Bei 0 steht im neuen Wirtschaftsgut die Form wie im alten Wirtschaftsgut.
-            AfaErstesJahr erstesJahr = fibuBuchung.UmbuchungQuellWirtschaftsgut.ErstesJahrHGB == AfaErstesJahr.Keines ?
+            AfaErstesJahr erstesJahr = fibuBuchung.UmbuchungQuellWirtschaftsgut.ErstesJahrHGB == AfaErstesJahr.Unbekannt ?
                 berechnungHb.ErstesJahr : fibuBuchung.UmbuchungQuellWirtschaftsgut.ErstesJahrHGB;
 
             // Bei 0 steht im neuen Wirtschaftsgut die Form wie im alten Wirtschaftsgut.
-            AfaErinnerungswert erinnerung = fibuBuchung.UmbuchungQuellWirtschaftsgut.ErinnerungswertHGB == AfaErinnerungswert.Keine ?
+            AfaErinnerungswert erinnerung = fibuBuchung.UmbuchungQuellWirtschaftsgut.ErinnerungswertHGB == AfaErinnerungswert.Unbekannt ?
                 berechnungHb.LetztesJahr : fibuBuchung.UmbuchungQuellWirtschaftsgut.ErinnerungswertHGB;
 
             // Wenn es bereits eine Buchung gibt in der quelle diese sonst New
@@ -299,8 +298,8 @@ namespace Vallalia.Anlag.Lib
                 {
                     if (berechnungHb.Folgejahre != ArtenAfa.Keine && fibuBuchung.UmbuchungQuellWirtschaftsgut.AbschreibungHb(afaMandant.ZeitraumCollection.GetPreviousZeitraum(zr)) == null)
                     {
-                        if (!(letzeBuchung.BuchwertAktuell == 1 && erinnerung == AfaErinnerungswert.Eins) &&  // keine Gewinnumkehr bei Wert 1
-                        !(letzeBuchung.BuchwertAktuell == 0 && erinnerung == AfaErinnerungswert.Null) &&     // keine Gewinnumkehr bei Wert 0
+                        if (!(letzeBuchung.BuchwertAktuell == 1 && erinnerung == AfaErinnerungswert.man1Eur) &&  // keine Gewinnumkehr bei Wert 1
+                        !(letzeBuchung.BuchwertAktuell == 0 && erinnerung == AfaErinnerungswert.man0Eur) &&     // keine Gewinnumkehr bei Wert 0
                         !(letzeBuchung.BuchwertAktuell == wg.ManuellerRestbuchwertHB && erinnerung == AfaErinnerungswert.EigenReserved) // keine Gewinnumkehr bei RBW
                         )
                         {
@@ -358,7 +357,7 @@ namespace Vallalia.Anlag.Lib
                 // value remains. Example: book value 800 with memory value 1 gives 799.
                 if (quellBuchung.Buchungsdatum <= letzeBuchung.SonderafaStichtag && quellBuchung.BuchwertAktuell - quellBuchung.AfaLaufend <= 0)
                 {
-                    if (erinnerung == AfaErinnerungswert.Eins)
+                    if (erinnerung == AfaErinnerungswert.man1Eur)
                     {
                         quellBuchung.AfaLaufend = letzeBuchung.BuchwertAktuell - 1;
                     }

@@ -593,7 +593,7 @@ internal partial class Abschreibung
             Buchungsdatum = fibuBuchung.Datum,
             Abschreibungsart = afaBuchung.Abschreibungsart,
             AfaLaufend = fibuBuchung.LfdAfaKorrektur,
-            Buchungsherkunft = Buchungsarten.ManuellAngelegt,
+            Buchungsherkunft = Buchungsarten.Manuell,
             RestbuchwertEndeW = fibuBuchung.Restbuchwert,
             Buchungstext = fibuBuchung.ErfText
         };

@@ -389,8 +389,8 @@ namespace Vallalia.Anlag.Lib
         {
             // Asset-level settings for the first year and the reminder value take precedence. The
             // commercial-balance defaults apply only when the asset setting is KEINS.
-            var erstesJahr = this.wg.ErstesJahrHGB == AfaErstesJahr.KEINS ? this.hgb.ErstesJahr : this.wg.ErstesJahrHGB;
-            var erinnerung = this.wg.ErinnerungswertHGB == AfaErinnerungswert.KEINS ? this.hgb.LetztesJahr : wg.ErinnerungswertHGB;
+            var erstesJahr = this.wg.ErstesJahrHGB == AfaErstesJahr.Unbekannt ? this.hgb.ErstesJahr : this.wg.ErstesJahrHGB;
+            var erinnerung = this.wg.ErinnerungswertHGB == AfaErinnerungswert.Unbekannt ? this.hgb.LetztesJahr : wg.ErinnerungswertHGB;
 
             // zr passed in by the caller is replaced by the period that contains the booking date,
             // so every update works in the booking's own period.

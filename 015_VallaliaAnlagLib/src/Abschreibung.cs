@@ -81,7 +81,7 @@ namespace Vallalia.Anlag.Lib
             var zeile = default(AfaAbschreibungsZeile);
             // Settings on the asset take priority; the HGB calculation's defaults apply only when
             // the asset has none.
-            var erstesJahr = wg.ErstesJahrHGB == AfaErstesJahr.Kein ? hgb.ErstesJahr : wg.ErstesJahrHGB;
+            var erstesJahr = wg.ErstesJahrHGB == AfaErstesJahr.Unbekannt ? hgb.ErstesJahr : wg.ErstesJahrHGB;
             var erinnerung = wg.ErinnerungswertHGB == AfaErinnerungswert.Unbekannt ? hgb.LetztesJahr : wg.ErinnerungswertHGB;
             // When there is no acquisition entry, a placeholder tied to the current period number
             // stands in for it.

@@ -69,7 +69,7 @@ namespace Vallalia.Anlag.Lib
                     if (item.ZrNr == bz.ZrNr && item.Basisbuchung.WirtschaftsgutId == bz.Basisbuchung.WirtschaftsgutId && item.Basisbuchung.AfaBuchungsart == bz.Basisbuchung.AfaBuchungsart)
                     {
                         if (item.
-                            Basisbuchung.AfaBuchungsart == Rechnungswesen.AfaWgBuchungsart.AbgangVerkauf ||
+                            Basisbuchung.AfaBuchungsart == Rechnungswesen.AfaWgBuchungsart.Abgang_Verkauf ||
                             item.Basisbuchung.AfaBuchungsart == Rechnungswesen.AfaWgBuchungsart.Abgang)
                         {
                             // Acquisition costs are overwritten, not added, while additions in the
@@ -226,7 +226,7 @@ namespace Vallalia.Anlag.Lib
                     item.Buchungsdatum = wg.Anschaffungsdatum;
                 }
                 else
-                    if (item.AfaBuchungsart == Rechnungswesen.AfaWgBuchungsart.Abgang || item.AfaBuchungsart == Rechnungswesen.AfaWgBuchungsart.AbgangVerkauf || item.AfaBuchungsart == Rechnungswesen.AfaWgBuchungsart.AfaAbgang)
+                    if (item.AfaBuchungsart == Rechnungswesen.AfaWgBuchungsart.Abgang || item.AfaBuchungsart == Rechnungswesen.AfaWgBuchungsart.Abgang_Verkauf || item.AfaBuchungsart == Rechnungswesen.AfaWgBuchungsart.AfaAbgang)
                 {
                     // Disposal rows lose their running depreciation, and their key date also stays
                     // at its default, so all disposals of one period merge into one row.
@@ -270,7 +270,7 @@ namespace Vallalia.Anlag.Lib
                         item.Buchungsdatum = wg.Anschaffungsdatum;
                     }
                     else
-                        if (item.AfaBuchungsart == Rechnungswesen.AfaWgBuchungsart.Abgang || item.AfaBuchungsart == Rechnungswesen.AfaWgBuchungsart.AbgangVerkauf || item.AfaBuchungsart == Rechnungswesen.AfaWgBuchungsart.AfaAbgang)
+                        if (item.AfaBuchungsart == Rechnungswesen.AfaWgBuchungsart.Abgang || item.AfaBuchungsart == Rechnungswesen.AfaWgBuchungsart.Abgang_Verkauf || item.AfaBuchungsart == Rechnungswesen.AfaWgBuchungsart.AfaAbgang)
                     {
                         // When fuer is false, disposals are moved to the start of the acquisition
                         // period and grouped under that date.

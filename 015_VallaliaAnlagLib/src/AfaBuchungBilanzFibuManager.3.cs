@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Vallalia.Rechnungswesen;
 using Vallalia.Authorization;
-using Vallalia.C1.StammdatenC1;
 using Vallalia.Agency.Domain;
 using Vallalia.Kanzlei.Logic.Domain;
 //$AnlagBegin xapx$

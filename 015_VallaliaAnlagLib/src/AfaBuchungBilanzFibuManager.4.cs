@@ -387,7 +387,7 @@ namespace Vallalia.Anlag.Lib {
 							// current write-off period, can start a correction.
 							if ((letzteAb != null) && (letzteAb.Buchungsdatum > mandant.AktuellerAfaZeitraum.Beginn) && (letzteAb.AfaBuchungsart == abschreibung)) {
 								//Entfernen der künstlich zum Berechnen erstellten AfaBuchung (muss entfernt werden, da sonst die richtige AfA-Buchung nicht dazu addiert werden kann
-								if ((letzteAb.Buchungsherkunft == Buchungsarten.Afa) && (letzteAb.Erfassungsnummer == 0)) {
+								if ((letzteAb.Buchungsherkunft == Buchungsarten.AfA) && (letzteAb.Erfassungsnummer == 0)) {
 									// A booking is removed only if it was created by the
 									// calculation (origin Afa, no entry number) and has no live
 									// balance posting, that is, none, not loaded, or deleted. It
@@ -477,7 +477,7 @@ namespace Vallalia.Anlag.Lib {
 
 					if ((letzteAb != null) && (letzteAb.Buchungsdatum > mandant.AktuellerAfaZeitraum.Beginn) && (letzteAb.AfaBuchungsart == abschreibung)) {
 						//Entfernen der künstlich zum Berechnen erstellten AfaBuchung (muss entfernt werden, da sonst die richtige AfA-Buchung nicht dazu addiert werden kann
-						if (letzteAb.Buchungsherkunft == Buchungsarten.Afa) {
+						if (letzteAb.Buchungsherkunft == Buchungsarten.AfA) {
 							if ((letzteAb.BilanzBuchungId == 0) || ((letzteAb.BilanzBuchungId > 0) && ((letzteAb.BilanzBuchung == null) || ((letzteAb.BilanzBuchung != null) && letzteAb.BilanzBuchung.Geloescht)))) {
 								// On this path the entry number is checked together with the date
 								// range, with the same effect as in the child branch.

@@ -199,7 +199,7 @@ namespace Vallalia.Anlag.Lib
                                 buchungBilanzAfa = bb.Value;
                                 buchungBilanzAfa.Belegdatum = m.Ende;
                                 buchungBilanzAfa.Betrag = abgangsBuch.AbgangRestbuchwert;
-                                buchungBilanzAfa.BetragTyp = BuchungswertKennzeichen.ohneKennzeichen;
+                                buchungBilanzAfa.BetragTyp = BuchungswertKennzeichen.Unbekannt;
                                 buchungBilanzAfa.Buchungscode = Buchungscodes.j;
                                 buchungBilanzAfa.GKonto = abgangGegenkonto;
                                 buchungBilanzAfa.Konto = k.PgSachkonto;
@@ -268,7 +268,7 @@ namespace Vallalia.Anlag.Lib
                                                Quelle = Buchungsquellen.Anlag,
                                                Belegdatum = m.Ende,
                                                Betrag = abgangsBuch.AbgangRestbuchwert,
-                                               BetragTyp = BuchungswertKennzeichen.ohneKennzeichen,
+                                               BetragTyp = BuchungswertKennzeichen.Unbekannt,
                                                Buchungscode = Buchungscodes.j,
                                                GKonto = abgangGegenkonto,
                                                Konto = k.PgSachkonto,
@@ -399,7 +399,7 @@ namespace Vallalia.Anlag.Lib
                                 buchungBilanzAfa = bb.Value;
                                 buchungBilanzAfa.Belegdatum = m.Ende;
                                 buchungBilanzAfa.Betrag = abgangsBuch.AbgangRestbuchwert;
-                                buchungBilanzAfa.BetragTyp = BuchungswertKennzeichen.ohneKennzeichen;
+                                buchungBilanzAfa.BetragTyp = BuchungswertKennzeichen.Unbekannt;
                                 buchungBilanzAfa.Buchungscode = Buchungscodes.j;
                                 buchungBilanzAfa.GKonto = abgangGegenkonto;
                                 buchungBilanzAfa.Konto = k.PgSachkonto;
@@ -467,7 +467,7 @@ namespace Vallalia.Anlag.Lib
                         Quelle = Buchungsquellen.Anlag,
                         Belegdatum = m.Ende,
                         Betrag = abgangsBuch.AbgangRestbuchwert,
-                        BetragTyp = BuchungswertKennzeichen.ohneKennzeichen,
+                        BetragTyp = BuchungswertKennzeichen.Unbekannt,
                         Buchungscode = Buchungscodes.j,
                         GKonto = abgangGegenkonto,
                         Konto = k.PgSachkonto,

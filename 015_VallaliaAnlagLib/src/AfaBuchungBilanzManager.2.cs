@@ -104,7 +104,7 @@ namespace Vallalia.Anlag.Lib
                     // and the posting origin are switched to the tax side before any posting is
                     // built.
                     betrachtung = BetrachtungBilanz.Steuerbilanz;
-                    herkunft = Buchungsarten.Steuerrecht;
+                    herkunft = Buchungsarten.Steuerbilanz;
                 }
 
                 foreach (AfaWgKonto wgKonto in positionen.Konten)

@@ -4,7 +4,6 @@ using Vallalia.Rechnungswesen;
 using Vallalia.Rechnungswesen.Buchen;
 using Vallalia.Rechnungswesen.Enums;
 using VALLALIA.Basis.AnlagLib.Managers;
-using Mandant.DS;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
@@ -762,12 +761,12 @@ namespace Vallalia.Anlag.Lib
                     if (betrachtung == BetrachtungBilanz.Steuerbilanz)
                     {
                         //bei Buchungsliste muss der bilanz typ mit versendet werden
-                        bilanz.Typ =zr.BasisWirtschaftsjahr.AbschlussBilanz.Length == 1 ?  zr.BasisWirtschaftsjahr.AbschlussBilanz[0] : BuchungBilanzTypen.Steuerrechtlich;
+                        bilanz.Typ =zr.BasisWirtschaftsjahr.AbschlussBilanz.Length == 1 ?  zr.BasisWirtschaftsjahr.AbschlussBilanz[0] : BuchungBilanzTypen.Steuerbilanz;
                         bilanz.Ueberleitungsart = BuchungUeberleitungsarten.Steuerrechtlich;
                     }
                     else
                     {
-                        bilanz.Typ = BuchungBilanzTypen.Handelsrechtlich;
+                        bilanz.Typ = BuchungBilanzTypen.Handelsbilanz;
                         bilanz.Ueberleitungsart = BuchungUeberleitungsarten.Handelsrechtlich;
                     }
 

@@ -174,7 +174,7 @@ namespace Vallalia.Anlag.Lib
                     //noch komplett das anlage jahr ist wird im WG zeitfenster 
                     //buchung vergangenes jahr, HB die dummy afa vom vergangenen jahr gelöscht
                     //damit der wert auf null definiert wird.
-                    if (herkunft == Buchungsarten.HB)
+                    if (herkunft == Buchungsarten.Handelsbilanz)
                     {
                         // The dummy depreciation is removed before the existing booking is looked
                         // up, so a leftover dummy cannot be mistaken for a real booking to

@@ -71,8 +71,8 @@ namespace Vallalia.Anlag.Lib
             AfaBuchungEStG buchungEstDummy = null;
 
             List<BuchungBilanz> buchungen = new List<BuchungBilanz>();
-            Vallalia.Rechnungswesen.BuchungBilanzTypen mindestBuchungstyp = BuchungBilanzTypen.Handelsbilanz;
-            Vallalia.Rechnungswesen.BuchungBilanzTypen buchungentyp = BuchungBilanzTypen.Handelsbilanz;
+            BuchungBilanzTypen mindestBuchungstyp = BuchungBilanzTypen.Handelsbilanz;
+            BuchungBilanzTypen buchungentyp = BuchungBilanzTypen.Handelsbilanz;
             Buchungsarten mindestBuchungsart = Buchungsarten.Jahresabschluss;
             progress("Abschlussbuchungen werden geladen.....", 55);
             #region Par Gewinnermittlung preüfen Mindestbuchungstyp
@@ -94,7 +94,7 @@ namespace Vallalia.Anlag.Lib
             }
             #endregion
             //HB setzen
-            if(mindestBuchungstyp == Vallalia.Rechnungswesen.BuchungBilanzTypen.Handelsbilanz)
+            if(mindestBuchungstyp == BuchungBilanzTypen.Handelsbilanz)
             {
                 progress("Zu löschende Buchung der HB werden geladen.....", 25);
                 foreach (AfaWirtschaftsgut wg in kpdColl.Wirtschaftsgueter)
@@ -123,7 +123,7 @@ namespace Vallalia.Anlag.Lib
                     }
                 }
             }
-            if (mindestBuchungstyp == Vallalia.Rechnungswesen.BuchungBilanzTypen.Steuerbilanz) //Steuerbilanz
+            if (mindestBuchungstyp == BuchungBilanzTypen.Steuerbilanz) //Steuerbilanz
             {
                 progress("Zu löschende Buchung der SB werden geladen.....", 25);
                 foreach (AfaWirtschaftsgut wg in kpdColl.Wirtschaftsgueter)
@@ -439,21 +439,21 @@ namespace Vallalia.Anlag.Lib
 
             // Without buchungsart 3 or 5, postings are built as manual postings for both balance
             // sheets with an undefined balance sheet type.
-            Vallalia.Rechnungswesen.BetrachtungBilanz betrachtung = Vallalia.Rechnungswesen.BetrachtungBilanz.HandelsSteueBilanz;
-            Vallalia.Rechnungswesen.Buchungsarten buchungsartenBuchung = Vallalia.Rechnungswesen.Buchungsarten.ManuelleBuchung;
+            BetrachtungBilanz betrachtung = BetrachtungBilanz.HandelsSteueBilanz;
+            Buchungsarten buchungsartenBuchung = Buchungsarten.ManuelleBuchung;
             BuchungBilanzTypen bilTyp = BuchungBilanzTypen.Undefiniert;
             Vallalia.Rechnungswesen.BuchungBilanzManager buchungsManager = GetManager<Vallalia.Rechnungswesen.BuchungBilanzManager>();
             
             
             if (buchungsart == 3)
             {
-                buchungsartenBuchung = Vallalia.Rechnungswesen.Buchungsarten.JahresAbschluss;
+                buchungsartenBuchung = Buchungsarten.JahresAbschluss;
                 betrachtung = BetrachtungBilanz.Handelsbilanz;
                 bilTyp = BuchungBilanzTypen.Handelsbilanz;
 
             } else if (buchungsart == 5)
             {
-                buchungsartenBuchung = Vallalia.Rechnungswesen.Buchungsarten.JahresAbschlussHST;
+                buchungsartenBuchung = Buchungsarten.JahresAbschlussHST;
                 betrachtung = BetrachtungBilanz.Steuerbilanz;
                 bilTyp = BuchungBilanzTypen.Steuerbilanz;
             }

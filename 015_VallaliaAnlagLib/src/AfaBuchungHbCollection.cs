@@ -683,7 +683,7 @@ namespace Vallalia.Anlag.Lib
                             {
                                 // A placeholder booking is recognised by having no origin and no
                                 // Erfassungsnummer.
-                                return item.Buchungsherkunft == Buchungsarten.Keine 
+                                return item.Buchungsherkunft == Buchungsarten.Undefiniert 
                                     && item.Erfassungsnummer == 0;
                             }
                         }

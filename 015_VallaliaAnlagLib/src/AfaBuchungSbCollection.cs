@@ -439,7 +439,7 @@ namespace Vallalia.Anlag.Lib
             }
             return this.list.Find(delegate(AfaBuchungEStG item) {
                 if (item.AfaBuchungsart == AfaWgBuchungsart.Abschreibung) {
-                    if (item.Buchungsdatum.Date == endZeitraum.Date && item.Buchungsherkunft == Buchungsarten.Keine) {
+                    if (item.Buchungsdatum.Date == endZeitraum.Date && item.Buchungsherkunft == Buchungsarten.Undefiniert) {
                         return (item.Erfassungsnummer == 0);
                     }
                 }

@@ -63,7 +63,7 @@ namespace Vallalia.Anlag.Lib
             {
                 if (buchungsherkunft == 3)
                 {
-                    ba = Buchungsarten.Abschluss;
+                    ba = Buchungsarten.Jahresabschluss;
 
                     if (!stammMandant.AktuellerAfaZeitraum.IsBilmog)
                     {
@@ -103,7 +103,7 @@ namespace Vallalia.Anlag.Lib
             {
                 if (buchungsherkunft == 3)
                 {
-                    ba = Buchungsarten.Abschluss;
+                    ba = Buchungsarten.Jahresabschluss;
 
                     if (!stammMandant.AktuellerAfaZeitraum.IsBilmog)
                     {
@@ -152,7 +152,7 @@ namespace Vallalia.Anlag.Lib
             {
                 if (buchungsherkunft == 3)
                 {
-                    ba = Buchungsarten.Abschluss;
+                    ba = Buchungsarten.Jahresabschluss;
 
                     if (!stammMandant.AktuellerAfaZeitraum.IsBilmog)
                     {
@@ -647,10 +647,10 @@ namespace Vallalia.Anlag.Lib
                         // urspünglich untersucht da bei Abschlussbuchungen das Flag entstehensgrundlage (Herkunft) falsch gesetzt war.
                         if (sbBuchung.BilanzBuchungId > 0 && this.stammMandant.AktuellerAfaZeitraum != null
                             && this.stammMandant.AktuellerAfaZeitraum.BasisWirtschaftsjahr != null
-                            && bu == Buchungsarten.Abschluss)
+                            && bu == Buchungsarten.Jahresabschluss)
                         {
                             bu = (this.stammMandant.AktuellerAfaZeitraum.BasisWirtschaftsjahr.Gewinnermittlung ==
-                            RechtsformGewinnermittlung.Undefiniert) ? Buchungsarten.AbschlussStEst : Buchungsarten.Abschluss;
+                            RechtsformGewinnermittlung.Undefiniert) ? Buchungsarten.AbschlussStEst : Buchungsarten.Jahresabschluss;
                         }
 
                         if (bu == buchungToCheck.BuchungsArt &&
@@ -721,7 +721,7 @@ namespace Vallalia.Anlag.Lib
                         ba = Util.Buchungsarten.AnlBuchPr;
                     }
                 }
-                else if (buchungToCheck.BuchungsArt == Buchungsarten.Abschluss)
+                else if (buchungToCheck.BuchungsArt == Buchungsarten.Jahresabschluss)
                 {
                     ba = Util.Buchungsarten.BuchProg;
                 }

@@ -308,13 +308,13 @@ namespace Vallalia.Anlag.Lib
       {
         spaltenNamen.Add("Mandantnr.");
       }
-      if (buchungsart == Buchungsarten.Handelsrecht)
+      if (buchungsart == Buchungsarten.Handelsbilanz)
       {
         // The header list is changed in place by the callee, so the same list must not be reused
         // for a second export.
         ExportEBanzAnlagHb(mandant, positionen, zielpfad, selectedZeitraum, spaltenNamen);
       }
-      else if (buchungsart == Buchungsarten.Steuerrecht)
+      else if (buchungsart == Buchungsarten.Steuerbilanz)
       {
         ExportEBanzAnlagSb(mandant, positionen, zielpfad, selectedZeitraum, spaltenNamen);
       }

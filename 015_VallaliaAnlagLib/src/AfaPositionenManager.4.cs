@@ -2,7 +2,6 @@ using Vallalia.ApplicationServices;
 using Vallalia.BusinessObjects;
 using Vallalia.Common;
 using Vallalia.Data;
-using Vallalia.DrariRia.Models;
 using Vallalia.Kanzlei;
 using Vallalia.KanzleiLib;
 using Vallalia.Rechnungswesen;
@@ -634,7 +633,7 @@ namespace Vallalia.Anlag.Lib
                     mandantManager.ImportArchivkontenToMandanten(mandant, kontenplan, allKontonrToCheck);
                 
                 // Kontoids
-                Dictionary<string, long> kontonrCounter = sachkontoManager.FindKontoIdWithKontonummer(mandant.Id, kontenplan.Nummer, ArchivKennzeichnen.Kein_Archiv, allKontonrToCheck);
+                Dictionary<string, long> kontonrCounter = sachkontoManager.FindKontoIdWithKontonummer(mandant.Id, kontenplan.Nummer, ArchivKennzeichnen.None, allKontonrToCheck);
                 List<long> wgIds = null;
 
                 // Zuweisung der Kontoids zu den Wirtschaftsgütern

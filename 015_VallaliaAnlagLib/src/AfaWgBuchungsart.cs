@@ -666,6 +666,13 @@ namespace Vallalia.Rechnungswesen
         Übertragsonderabschreibung,
         IABAuflösung,
         Überführungszugang,
-        AbschreibungMitÜbernahmewert50Prozent
+        AbschreibungMitÜbernahmewert50Prozent,
+        AfaAbgang = 647, // guess: appended for 015 AfaAbschreibungsZeileCollection.cs
+        AfaReDatumIrrelevant = 648, // guess: appended for 015 AfaAbschreibungsZeileCollection.cs
+        AfaReRelevantAlt = 649, // guess: appended for 015 AfaAbschreibungsZeileCollection.cs
+        AfaTeilabgang = 650, // guess: appended for 015 AfaAbschreibungsZeileCollection.cs
+        JahrAnfangsbestand = 651, // guess: appended for 015 AfaAbschreibungsZeileCollection.cs
+        JahrNeuAnschaffung = 652, // guess: appended for 015 AfaAbschreibungsZeileCollection.cs
+        VorprogrammJahr1 = 653, // guess: appended for 015 WirtschaftsgutConverter.cs
     }
 }

@@ -780,7 +780,7 @@ namespace Vallalia.Anlag.Lib
 			{
 				// Needs both a depreciation booking within the year and an IAB cost reduction in
 				// the range.
-				if (wg.UnterjaehreigeJahresAbschreibungSb(beginnZeitraum, endeZeitraum, Buchungsarten.Afa) != null && wg.FindBuchungSb(beginnZeitraum, endeZeitraum, AfaWgBuchungsart.AHKMinderungIab) != null)
+				if (wg.UnterjaehreigeJahresAbschreibungSb(beginnZeitraum, endeZeitraum, Buchungsarten.AfA) != null && wg.FindBuchungSb(beginnZeitraum, endeZeitraum, AfaWgBuchungsart.AHKMinderungIab) != null)
 					yield return wg;
 			}
 		}

@@ -9,7 +9,6 @@ using Vallalia.DALC.WObjects;
 using Vallalia.DALC;
 using Vallalia.RobotDA01;
 
-using Vallalia.C1.Controls;
 using Vallalia.KanzleiLib;
 using Vallalia.Messaging;
 
@@ -533,7 +532,7 @@ namespace Vallalia.Anlag.Lib {
       base.IABDatum = DateTime.MinValue;
       base.IABErfNr = 0;
       base.IABFunktion = String.Empty;
-      base.IABGrundRGM = AfaIABGrundRGM.Keine;
+      base.IABGrundRGM = AfaIABGrundRGM.Kein;
       base.IABJahrTeilwRGM = 0;
       base.IABJahrVollRGM = 0;
       base.IABMinderungsbetragManuell = 0;
@@ -550,7 +549,7 @@ namespace Vallalia.Anlag.Lib {
     /// </summary>
     private void BelegeRGMWerte() {
       switch (IABGrundRGM) {
-        case AfaIABGrundRGM.Keine:
+        case AfaIABGrundRGM.Kein:
           IABBetragVollRGM = 0;
           IABJahrVollRGM = 0;
           IABRgmWirtschaftsjahrIdId = 0;

@@ -567,10 +567,10 @@ namespace Vallalia.Anlag.Lib
             // Only Handelsbilanz reads the commercial-law setting; Steuerbilanz and
             // HandelsSteueBilanz both use the tax-law one.
             if (betrachtung == BetrachtungBilanz.Handelsbilanz)
-                return (this.ErinnerungswertHGB != AfaErinnerungswert.Restbuchwert && ErinnerungswertHGB != AfaErinnerungswert.Nichts);
+                return (this.ErinnerungswertHGB != AfaErinnerungswert.Restbuchwert && ErinnerungswertHGB != AfaErinnerungswert.Unbekannt);
 
             // Editable only for settings that carry a memo value, not for Restbuchwert or Nichts.
-            return (this.Erinnerungswert != AfaErinnerungswert.Restbuchwert && Erinnerungswert != AfaErinnerungswert.Nichts);
+            return (this.Erinnerungswert != AfaErinnerungswert.Restbuchwert && Erinnerungswert != AfaErinnerungswert.Unbekannt);
         }
         #endregion privat Properties
 

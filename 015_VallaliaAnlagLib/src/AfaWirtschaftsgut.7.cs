@@ -298,7 +298,7 @@ namespace Vallalia.Anlag.Lib
                     // book value negative while adjusted display is on, it falls back to the
                     // opening value. For example, 100 − 150 gives −50, which is replaced by
                     // RestbuchwertBeginnWj.
-                    if (typMonatlicheAuswertung != AuswertungMonatlichEnum.NichtMonatlich && AfaArtKurzSb != ArtenAfa.Gwg)
+                    if (typMonatlicheAuswertung != AuswertungMonatlichEnum.NichtMonatlich && AfaArtKurzSb != ArtenAfa.GWG)
                     {
                         verdichteteBuchung.BuchwertAktuell -= summeZugaengeUnterjaehrigImZeitraum;
 
@@ -334,10 +334,10 @@ namespace Vallalia.Anlag.Lib
             this.SetBerechnungsgrundlageSb(verdichteteBuchung, start, ende);
 
             // Abgangsdatum
-            if (verdichteteBuchung.Buchungsdatum.Date < start.Date && AfaArtKurzSb == ArtenAfa.Gwg)
+            if (verdichteteBuchung.Buchungsdatum.Date < start.Date && AfaArtKurzSb == ArtenAfa.GWG)
             {
                 // letzte Abjahr in differnzierten gwg
-                if (verdichteteBuchung.Abschreibungsart == ArtenAfa.Gwg || verdichteteBuchung.Abschreibungsart == ArtenAfa.Undefiniert)
+                if (verdichteteBuchung.Abschreibungsart == ArtenAfa.GWG || verdichteteBuchung.Abschreibungsart == ArtenAfa.Undefiniert)
                 {
                     // For a GWG in its last year, with no useful life left, the opening value
                     // equals the current book value and the original AHK equals AHK.

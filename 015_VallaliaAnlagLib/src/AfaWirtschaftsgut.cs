@@ -64,7 +64,7 @@ namespace Vallalia.Anlag.Lib
         private bool wgNummerChanged = false;
 		private long wgNummerOld = 0;
 	    
-        private AfaPlanungChangesEnum planungChanges = AfaPlanungChangesEnum.None;
+        private AfaPlanungChangesEnum planungChanges = AfaPlanungChangesEnum.Keine;
         private bool iabMinderungManualNull = false;
 		private bool altbestandsdatenVorhanden = false;
 

@@ -78,7 +78,7 @@ namespace Vallalia.Anlag.Lib
          using ( DbDataReader reader = VallaliaDataConnector
                         .ExecuteReader( Connection, System.Data.CommandBehavior.SingleResult, "SELECT " + StandardFieldList +
                                           " FROM " + StandardFromList +
-                                          " WHERE ChangedWirtschaftsgutId in ( " + VallaliaDbUtils.JoinCollection( wgIds, ServerTypes.Postgres ) + ")" + ( includeDeleted == false ? " AND geloescht = false" : "" ) ) )
+                                          " WHERE ChangedWirtschaftsgutId in ( " + VallaliaDbUtils.JoinCollection( wgIds, ServerTypes.PostgreSQL ) + ")" + ( includeDeleted == false ? " AND geloescht = false" : "" ) ) )
          {
             while ( reader.Read() )
             {

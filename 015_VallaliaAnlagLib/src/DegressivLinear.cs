@@ -1782,7 +1782,7 @@ namespace Vallalia.Anlag.Lib
             if (afaBuchung.MonateRestnutzung < 12 && afaBuchung.MonateRestnutzung > 0)
             {
                 // Folgezeitraum -> Restnutzungsdauer < 12 --> Restnutzungsdauer greift
-                if (erstesJahr == AfaErstesJahr.Keine)
+                if (erstesJahr == AfaErstesJahr.Unbekannt)
                 {
                     abschrWertLin = (abschrWertLin / 12) * afaBuchung.MonateRestnutzung;
                     abschrWertDeg = (abschrWertDeg / 12) * afaBuchung.MonateRestnutzung;

@@ -15,5 +15,6 @@ namespace Vallalia.Anlag.Lib
         /// <summary>Methode2</summary>
         [Description("Methode2")]
         Methode2,
+        Keine = 3, // guess: appended for 015 AfaWgKonto.cs, AfaWirtschaftsgut.6.cs
     }
 }

@@ -207,7 +207,7 @@ namespace Vallalia.Anlag.Lib
             {
                 if (awg.IsEinkommensteuer)
                 {
-                    if (basisWg.ErstesJahr != AfaErstesJahr.Keine)
+                    if (basisWg.ErstesJahr != AfaErstesJahr.Unbekannt)
                         return basisWg.ErstesJahr;
 
                     if (basisWg.AfaArt != null)
@@ -217,11 +217,11 @@ namespace Vallalia.Anlag.Lib
                             return ag.BerechnungEStG.ErstesJahr;
                     }
 
-                    return AfaErstesJahr.Keine;
+                    return AfaErstesJahr.Unbekannt;
                 }
                 else
                 {
-                    if (basisWg.ErstesJahr != AfaErstesJahr.Keine)
+                    if (basisWg.ErstesJahr != AfaErstesJahr.Unbekannt)
                         return basisWg.ErstesJahr;
 
                     if (basisWg.AfaArtHGB != null)
@@ -231,7 +231,7 @@ namespace Vallalia.Anlag.Lib
                             return ag.BerechnungHGB.ErstesJahr;
                     }
 
-                    return AfaErstesJahr.Keine;
+                    return AfaErstesJahr.Unbekannt;
                 }
             }
             set
@@ -327,7 +327,7 @@ namespace Vallalia.Anlag.Lib
                     ok = false;
                 }
 
-                if (ErstesJahr == AfaErstesJahr.Keine)
+                if (ErstesJahr == AfaErstesJahr.Unbekannt)
                 {
                     fehlerString += "Es wurde noch keine Behandlung für das erste Jahr zugewiesen\n\r";
                     ok = false;

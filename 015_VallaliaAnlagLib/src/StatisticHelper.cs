@@ -13,7 +13,7 @@ namespace Vallalia.Anlag.Lib
         /// </summary>
         public static void CollectStatistics(String laufwerk, int feature)
         {
-            if (AuthContext.Mode == AuthenticationMode.Nothing)
+            if (AuthContext.Mode == AuthenticationMode.None)
             {
                 return;
             }

@@ -134,7 +134,7 @@ namespace Vallalia.Anlag.Lib
                 // Any other origin, including unmapped new enum values, maps to Keine instead of
                 // throwing.
                 default:
-                    return Buchungsarten.Keine;
+                    return Buchungsarten.Undefiniert;
             }
         }
     }

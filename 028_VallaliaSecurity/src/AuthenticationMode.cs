@@ -34,6 +34,9 @@ namespace Vallalia.Security
 		/// </summary>
 		Server = ClassicSachbearbeiter,
 		Full = ClassicSachbearbeiter,
-		None = ClassicSachbearbeiter
+		None = ClassicSachbearbeiter,
+		AuthDB = 6, // guess: appended for 015 AfaMandantManager.cs
+		Cloud = 7, // guess: appended for 015 StatisticHelper.cs
+		MandantDB = 8, // guess: appended for 015 AfaMandantManager.cs
 	}
 }

@@ -108,5 +108,10 @@ namespace Vallalia.Data
 		Organisationsdatenbank = Org,
 		Rechnungswesen = Rew,
 		REW = Rew,
+		Access = 79, // guess: appended for 015 AfaPositionenManager.6.cs
+		ArchivDb = 80, // guess: appended for 015 Abschreibung.10.cs
+		EigenesJet = 81, // guess: appended for 015 Abschreibung.14.cs
+		VallaliaDb = 82, // guess: appended for 015 Abschreibung.10.cs
+		VallaliaStammDb = 83, // guess: appended for 015 AfaAfaBuchungManager.cs
 	}
 }

@@ -13,7 +13,8 @@ namespace Vallalia.Rechnungswesen
     {
       Hinweis = 1,
       Warnung = 2,
-      Fehler = 3
+      Fehler = 3,
+      Error = 4, // guess: appended for 015 AfaOnlineManager.cs
     }
 
     private AfaWebMessageTyp messageTyp;

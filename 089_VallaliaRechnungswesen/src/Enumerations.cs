@@ -86,7 +86,9 @@ namespace Vallalia.Rechnungswesen
     public enum WoIstAnlagkonto
     {
         ImKonto = 0,
-        ImGegenkonto = 1
+        ImGegenkonto = 1,
+        Habenseitig = 2, // guess: appended for 015 AfaOnlineManager.cs
+        Sollseitig = 3, // guess: appended for 015 AfaOnlineManager.cs
     }
 
     /// <summary>

@@ -18,6 +18,20 @@ namespace Vallalia
 		[Description("Wertanpassung u. Umgliederung")]
 		WertanUmgl = 4,
         // Names of other versions of this enum that callers use (appended by the merge; see README).
-        AnfangsbilanzEroeffungsbilanz = 5
+        AnfangsbilanzEroeffungsbilanz = 5,
+        Bilanz = 6, // guess: appended for 015 AfaBuchungBilanzManager.6.cs
+        Buchung = 7, // guess: appended for 015 AfaBuchungBilanzFibuManager.8.cs
+        Handelsbilanz = 8, // guess: appended for 015 AfaBuchungBilanzManager.2.cs
+        Handelsrechtlich = 9, // guess: appended for 015 AfaBuchungBilanzManager.3.cs
+        Hb = 10, // guess: appended for 015 AfaBuchungBilanzManager.4.cs
+        Logisch = 11, // guess: appended for 015 AfaBuchungBilanzManager.6.cs
+        Nicht = 12, // guess: appended for 015 AfaBuchungBilanzFibuManager.6.cs
+        StSb = 13, // guess: appended for 015 AfaBuchungBilanzManager.4.cs
+        Steuerbilanz = 14, // guess: appended for 015 AfaBuchungBilanzManager.2.cs
+        Steuerrechtlich = 15, // guess: appended for 015 AfaBuchungBilanzManager.3.cs
+        Ueberleitet = 16, // guess: appended for 015 AfaBuchungBilanzFibuManager.7.cs
+        Unveraendert = 17, // guess: appended for 015 AfaBuchungBilanzManager.9.cs
+        ohneUeberleitung = 18, // guess: appended for 015 AfaBuchungBilanzManager.5.cs
+        vollstaendig = 19, // guess: appended for 015 AfaBuchungBilanzManager.5.cs
     }
 }

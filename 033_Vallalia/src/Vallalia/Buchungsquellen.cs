@@ -72,6 +72,13 @@ namespace Vallalia
         [Description("Import SBS Lohn")]
         ImportSBSLohn = 32,
         [Description("Autom. Buchungen aus UStVA/SVZ")]
-        UStVAVerbuchung = 33
+        UStVAVerbuchung = 33,
+        AfA360 = 34, // guess: appended for 015 AfaBuchungBilanzFibuManager.6.cs
+        Afa = 35, // guess: appended for 015 AfaBuchungBilanzFibuManager.7.cs
+        Anlagen = 36, // guess: appended for 015 AfaBuchungBilanzManager.3.cs
+        AnlagenloderManuell = 37, // guess: appended for 015 AfaBuchungBilanzManager.2.cs
+        Wirtschaftsgüter = 38, // guess: appended for 015 AfaBuchungBilanzManager.4.cs
+        automatisch_erzeugt = 39, // guess: appended for 015 AfaBuchungBilanzManager.5.cs
+        üAbschluss = 40, // guess: appended for 015 AfaBuchungBilanzManager.7.cs
     }
 }

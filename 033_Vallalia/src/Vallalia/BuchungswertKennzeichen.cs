@@ -18,6 +18,18 @@ namespace Vallalia
         [Description("EB-Wert")]
         EB = 3,
         [Description("Umbuchung Betriebsprüfung")]
-        BP = 4
+        BP = 4,
+        Absolutwert = 5, // guess: appended for 015 AfaBuchungBilanzFibuManager.7.cs
+        AnlagenSteuerbilyBetrag = 6, // guess: appended for 015 AfaBuchungBilanzManager.9.cs
+        Brutto = 7, // guess: appended for 015 AbschreibungsListenManager.cs
+        Buchwert = 8, // guess: appended for 015 AfaBuchungBilanzManager.3.cs
+        Einzelbuchung = 9, // guess: appended for 015 AfaBuchungBilanzManager.cs
+        Mandantenwaehrung = 10, // guess: appended for 015 AfaBuchungBilanzFibuManager.6.cs
+        Soll = 11, // guess: appended for 015 AfaBuchungBilanzManager.4.cs
+        Steuerrecht = 12, // guess: appended for 015 AfaBuchungBilanzManager.7.cs
+        Vorsteuer = 13, // guess: appended for 015 AfaBuchungBilanzManager.2.cs
+        Wert = 14, // guess: appended for 015 AfaBuchungBilanzManager.6.cs
+        absolut = 15, // guess: appended for 015 AfaBuchungBilanzManager.5.cs
+        ii = 16, // guess: appended for 015 AfaWirtschaftsgut.cs
     }
 }

@@ -562,6 +562,45 @@ namespace Vallalia
 
         // Another version's name of Interimskonto.
         [Browsable(false)]
-        KF_INTERIMS_DEBITOR = Interimskonto
+        KF_INTERIMS_DEBITOR = Interimskonto,
+        Abgangskonto = 182, // guess: appended for 015 AfaBuchungsChecker.cs
+        AbgrenzungLiquiditaetVor = 183, // guess: appended for 015 AfaMandantManager.cs
+        Afa = 184, // guess: appended for 015 AfaWirtschaftsgutManager.cs
+        AfaIabKontoHaben = 185, // guess: appended for 015 AfaBuchungBilanzManager.6.cs
+        AfaIabKontoSoll = 186, // guess: appended for 015 AfaBuchungBilanzManager.6.cs
+        AfaSalden = 187, // guess: appended for 015 AfaWirtschaftsgutManager.cs
+        Anlage_Koerperschaft = 188, // guess: appended for 015 AfABuchungenConverter.cs
+        AnlagenabgangssachkontoIVMetallbau = 189, // guess: appended for 015 AfaOnlineManager.cs
+        AnlagenabgangssachkontoIVSWieL = 190, // guess: appended for 015 AfaOnlineManager.cs
+        AnlagenabgangssachkontoIVStandard = 191, // guess: appended for 015 AfaOnlineManager.cs
+        AnlagenabgangssachkontoL = 192, // guess: appended for 015 AfaOnlineManager.cs
+        AnlagenabgangssachkontoMetallbau = 193, // guess: appended for 015 AfaOnlineManager.cs
+        AnlagenabgangssachkontoS = 194, // guess: appended for 015 AfaOnlineManager.cs
+        Anlagenkonto_Ohne_USt = 195, // guess: appended for 015 AfaBuchungBilanzManager.8.cs
+        AoKosten = 196, // guess: appended for 015 AfaVollstaendigkeitsChecker.cs
+        FertigeErzeugnisse = 197, // guess: appended for 015 AfaBuchungBilanzManager.7.cs
+        Fremdwaehrungssachkonto = 198, // guess: appended for 015 AfaOnlineManager.cs
+        FunktionserweiterungssachkontoIVMetallbau = 199, // guess: appended for 015 AfaOnlineManager.cs
+        FunktionserweiterungssachkontoIVSWieL = 200, // guess: appended for 015 AfaOnlineManager.cs
+        FunktionserweiterungssachkontoIVStandard = 201, // guess: appended for 015 AfaOnlineManager.cs
+        FunktionserweiterungssachkontoL = 202, // guess: appended for 015 AfaOnlineManager.cs
+        FunktionserweiterungssachkontoMetallbau = 203, // guess: appended for 015 AfaOnlineManager.cs
+        FunktionserweiterungssachkontoS = 204, // guess: appended for 015 AfaOnlineManager.cs
+        GewinnDurchGeschaeftswertAbgang = 205, // guess: appended for 015 AbschreibungsListenManager.cs
+        GewinnDurchZeitlichBefristetRechtAbgang = 206, // guess: appended for 015 AbschreibungsListenManager.cs
+        GwgSofortAfa = 207, // guess: appended for 015 AfaOnlineManager.cs
+        InvestitionsZulaGewinnErsFolgeRueckg = 208, // guess: appended for 015 AfaBuchungBilanzManager.7.cs
+        InvestitionsZulaGewinnErsFolgeRueckg2WJ = 209, // guess: appended for 015 AfaBuchungBilanzManager.7.cs
+        InvestitionsZulaGewinnErsFolgeRueckg3WJ = 210, // guess: appended for 015 AfaBuchungBilanzManager.7.cs
+        InvestitionsZulaGewinnErsFolgeRueckg4WJ = 211, // guess: appended for 015 AfaBuchungBilanzManager.7.cs
+        InvestitionsZulaGewinnErsFolgeRueckg5WJ = 212, // guess: appended for 015 AfaBuchungBilanzManager.7.cs
+        InvestitionsZulaGewinnErsFolgeRueckgGKonto = 213, // guess: appended for 015 AfaBuchungBilanzManager.7.cs
+        OrdKosten = 214, // guess: appended for 015 AfaVollstaendigkeitsChecker.cs
+        Sachkonto = 215, // guess: appended for 015 AfaOnlineManager.cs
+        StaendigeGewinnRueckl = 216, // guess: appended for 015 AfaOnlineManager.cs
+        VerlustDurchGeschaeftswertAbgang = 217, // guess: appended for 015 AbschreibungsListenManager.cs
+        VerlustDurchZeitlichBefristetRechtAbgang = 218, // guess: appended for 015 AbschreibungsListenManager.cs
+        Verweiskonto = 219, // guess: appended for 015 AfaVollstaendigkeitsChecker.cs
+        Vorraete = 220, // guess: appended for 015 AfaBuchungBilanzManager.7.cs
     }
 }

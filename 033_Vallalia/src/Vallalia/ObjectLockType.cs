@@ -65,6 +65,7 @@ namespace Vallalia
         /// it.
         /// </summary>
         [Description("vallalia.fibu UStVA 2 Aktivierung")]
-        UStVASecondActivation
+        UStVASecondActivation,
+        Anlagenbuchhaltung = 20, // guess: appended for 015 AfaMandantManager.cs
     }
 }

@@ -25,6 +25,9 @@ namespace Vallalia
         [Description("Einnahmenüberschussrechnung (§ 4 Abs. 3)")]
         Para4Abs3,
         BilMoG = 5, // guess: appended for MandantenManager.GetGewinnermittlung (113)
+        EUEÜR = 6, // guess: appended for 015 AfaBuchungBilanzManager.cs
+        Est = 7, // guess: appended for 015 AfaBuchungBilanzManager.3.cs
+        NichtDeklarationspflichtig = 8, // guess: appended for 015 AfABuchungenConverter.cs
     }
 
     /// <summary>

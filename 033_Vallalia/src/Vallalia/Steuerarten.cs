@@ -59,6 +59,10 @@ namespace Vallalia
         [Description("Nachreichung digitaler Anlagen")]
         BelegNachreichung = 24,
         [Description("Verarbeitung eines Einspruchs")]
-        Einspruch = 25
+        Einspruch = 25,
+        AllEST = 26, // guess: appended for 015 AfaWgPosition.cs
+        Alle = 27, // guess: appended for 015 AfaWgEstBereich.cs
+        EStGSt = 28, // guess: appended for 015 BerichtsdatenLoader.cs
+        StaetigBeschraenktSt = 29, // guess: appended for 015 BerichtsdatenLoader.cs
     }
 }

@@ -47,6 +47,14 @@ namespace Vallalia {
         Ersatz = 4,
         
         BetriebsveraeusserungImJahr = 5, // guess: appended for AfaBerichtsBuchung (015)
+        AbgangAbbruch = 6, // guess: appended for 015 UebernahmeAfaWirtschaftsgut.cs
+        AhkMinderung = 7, // guess: appended for 015 UebernahmeAfaWirtschaftsgutCollection.cs
+        Anschaffungskosten = 8, // guess: appended for 015 Abschreibung.17.cs
+        Gewoehnliche = 9, // guess: appended for 015 AfaWirtschaftsgut.designer.cs
+        InvestZulage = 10, // guess: appended for 015 AfaWirtschaftsgut.7.cs
+        Sonstiges = 11, // guess: appended for 015 UebernahmeAfaWirtschaftsgut.cs
+        Verkauf = 12, // guess: appended for 015 UebernahmeAfaWirtschaftsgut.cs
+        ihrsl = 13, // guess: appended for 015 AfaOnlineManager.cs
     }
     
     
@@ -138,6 +146,16 @@ namespace Vallalia {
         ///</summary>
         [global::System.ComponentModel.DescriptionAttribute("Auf Antrag teilweise / im Jahr")]
         AntragTeilweise = 10,
+        BetriebsvermoegensVergleich = 11, // guess: appended for 015 AfaWirtschaftsgut.12.cs
+        DurchgefuehrteSBABewertung = 12, // guess: appended for 015 AfaWirtschaftsgut.12.cs
+        GWG = 13, // guess: appended for 015 AfaWirtschaftsgut.12.cs
+        MindererGewinnTeilwAnschGem = 14, // guess: appended for 015 AfaWirtschaftsgut.12.cs
+        RueckgaengigSondReducTatsAnsch = 15, // guess: appended for 015 AfaWirtschaftsgut.12.cs
+        UeberNutzungWirtschaftsgut = 16, // guess: appended for 015 AfaWirtschaftsgut.12.cs
+        UeberschreitendenGewinns2320AO = 17, // guess: appended for 015 AfaWirtschaftsgut.12.cs
+        UeberschreitungGewinnSaetze = 18, // guess: appended for 015 AfaWirtschaftsgut.12.cs
+        UebersteigenSchwellwerte = 19, // guess: appended for 015 AfaWirtschaftsgut.12.cs
+        VollGWG = 20, // guess: appended for 015 AfaWirtschaftsgut.12.cs
     }
     
     /// <summary>
@@ -268,6 +286,56 @@ namespace Vallalia {
         ///Keine
         ///</summary>
         Keine = 5,
+        Abschreibungsaufwand = 6, // guess: appended for 015 AfaWirtschaftsgutManager.cs
+        AfA_ohne_DIP = 7, // guess: appended for 015 AfaBuchungSbCollection.cs
+        AfaFehlerfrei = 8, // guess: appended for 015 AbschreibungHB.cs
+        AfaIaWirtschaftsgutDegressivLinXKZ = 9, // guess: appended for 015 Abschreibung.7.cs
+        AfaIaWirtschaftsgutDegressivXKZ = 10, // guess: appended for 015 Abschreibung.7.cs
+        AfaIaWirtschaftsgutKeineAfaXKZ = 11, // guess: appended for 015 Abschreibung.7.cs
+        AfaIaWirtschaftsgutLeistungXKZ = 12, // guess: appended for 015 Abschreibung.7.cs
+        AfaIaWirtschaftsgutLinearXKZ = 13, // guess: appended for 015 Abschreibung.7.cs
+        Afayx = 14, // guess: appended for 015 Abschreibung.12.cs
+        BerechnungDegressiv = 15, // guess: appended for 015 Abschreibung.3.cs
+        BesonderesVerfahren = 16, // guess: appended for 015 Abschreibung.21.cs
+        Bewegliche = 17, // guess: appended for 015 AfaBuchungHbCollection.cs
+        BildungGwg = 18, // guess: appended for 015 Abschreibung.27.cs
+        Degressiv25 = 19, // guess: appended for 015 Abschreibung.4.cs
+        DegressivGenau = 20, // guess: appended for 015 UebernahmeAfaWirtschaftsgutCollection.cs
+        DegressivPercent = 21, // guess: appended for 015 Abschreibung.5.cs
+        Degressiv_Immer = 22, // guess: appended for 015 AfaAbschreibungsZeileEStG.cs
+        DegressiveIndividual = 23, // guess: appended for 015 AbschreibungHB.cs
+        DegressiveLk = 24, // guess: appended for 015 AfaWirtschaftsgut.3.cs
+        Doppelndlk = 25, // guess: appended for 015 AfaWirtschaftsgut.3.cs
+        Fallend = 26, // guess: appended for 015 AfaWgPositionCollection.cs
+        GESAMT = 27, // guess: appended for 015 Abschreibung.15.cs
+        GWG = 28, // guess: appended for 015 Abschreibung.25.cs, Abschreibung.27.cs ...
+        Gebaeudelinear = 29, // guess: appended for 015 Abschreibung.22.cs
+        IndividuelleRestnutzung = 30, // guess: appended for 015 Linear.cs
+        KeineAfaFolgejahre = 31, // guess: appended for 015 AfaWirtschaftsgut.9.cs
+        KeineBuchung = 32, // guess: appended for 015 AfaBuchungBilanzFibuManager.7.cs
+        KeineFolgejahre = 33, // guess: appended for 015 AfaWirtschaftsgut.8.cs
+        LinDegr = 34, // guess: appended for 015 Abschreibung.20.cs
+        LinearPercent = 35, // guess: appended for 015 Abschreibung.5.cs
+        Linear_Deg = 36, // guess: appended for 015 Abschreibung.19.cs
+        LineareIndividuel = 37, // guess: appended for 015 AbschreibungHB.cs
+        NachgeholteAfa = 38, // guess: appended for 015 DegressivLinear.cs
+        Normal = 39, // guess: appended for 015 Degressiv.cs
+        NormaleAfa = 40, // guess: appended for 015 DegressivLinear.cs
+        Proportional = 41, // guess: appended for 015 AfaAbschreibungsZeile.cs
+        SofortAufwand = 42, // guess: appended for 015 Abschreibung.cs
+        Sofortabschreibung = 43, // guess: appended for 015 Abschreibung.2.cs, Abschreibung.9.cs
+        SofortigeVollAbschreibung = 44, // guess: appended for 015 Abschreibung.3.cs
+        Sonder = 45, // guess: appended for 015 Abschreibung.18.cs
+        SonderAfa_ohne_DIP = 46, // guess: appended for 015 AfaBuchungSbCollection.cs
+        TorderelWieVorjahr = 47, // guess: appended for 015 AfaWgPositionCollection.cs
+        Umbuchung = 48, // guess: appended for 015 AfaWirtschaftsgut.3.cs
+        Zyklen = 49, // guess: appended for 015 AfaWgPositionCollection.cs
+        _Monatliche = 50, // guess: appended for 015 Abschreibung.9.cs
+        geringwertig = 51, // guess: appended for 015 Abschreibung.28.cs
+        linFolgeDegr = 52, // guess: appended for 015 Abschreibung.8.cs
+        linFolgeLin = 53, // guess: appended for 015 Abschreibung.8.cs
+        rest = 54, // guess: appended for 015 Abschreibung.8.cs
+        tatsandschAbschreibung = 55, // guess: appended for 015 Abschreibung.23.cs
     }
     
     /// <summary>
@@ -300,6 +368,19 @@ namespace Vallalia {
         ///</summary>
         [global::System.ComponentModel.DescriptionAttribute("Beginn Wirtschaftsjahr")]
         BeginnWirtschaftsjahr = 3,
+        Ganz = 4, // guess: appended for 015 Degressiv.cs
+        Ganzes = 5, // guess: appended for 015 AfaWgEstBereich.cs
+        MINDERUNG_DER_ANSCHAFFUNGSKOSTEN = 6, // guess: appended for 015 Abschreibung_GenerateZeileSb.cs
+        Manuell = 7, // guess: appended for 015 Linear.cs
+        Mindestabschreibung = 8, // guess: appended for 015 AfaWirtschaftsgut.2.cs
+        Mitte = 9, // guess: appended for 015 Abschreibung.16.cs
+        MonatsGenauerVerteilungszeitraum = 10, // guess: appended for 015 Abschreibung.13.cs
+        PERIODENGERECHT = 11, // guess: appended for 015 Abschreibung_GenerateZeileSb.cs
+        TaggenauePerAnschaffung = 12, // guess: appended for 015 DegressivLinear.cs
+        VoellePeriode = 13, // guess: appended for 015 Abschreibung.4.cs
+        Voll = 14, // guess: appended for 015 AfaWgKonto.cs
+        ZeitanteiligHalbjarigSchlussbet = 15, // guess: appended for 015 ImportWirtschaftsgut.cs
+        vollstaendig = 16, // guess: appended for 015 UebernahmeAfaWirtschaftsgutCollection.cs
     }
     
     /// <summary>
@@ -329,6 +410,41 @@ namespace Vallalia {
         /// This is for a value entered by hand, so no fixed amount is tied to it.
         /// </summary>
         Manuell = 3,
+        AnschaffungsKosten = 4, // guess: appended for 015 Abschreibung.19.cs
+        Ausnahme = 5, // guess: appended for 015 AfaWirtschaftsgut.4.cs
+        Bruttoabgang = 6, // guess: appended for 015 Abschreibung.3.cs
+        Bruttozeitwert = 7, // guess: appended for 015 Abschreibung.3.cs
+        DESSAU = 8, // guess: appended for 015 AfaBuchungHbCollection.cs
+        EigenReserved = 9, // guess: appended for 015 Abschreibung.5.cs
+        Eigene_Erinnerung = 10, // guess: appended for 015 AfaBuchungSbCollection.cs
+        EigenerWert = 11, // guess: appended for 015 AfaAbschreibungsZeileEStG.cs
+        Einheitswert = 12, // guess: appended for 015 AfaAbschreibungsZeileEStG.cs, Degressiv.cs
+        Erinnerung = 13, // guess: appended for 015 Abschreibung.24.cs, AfaWirtschaftsgutManager.cs
+        Erinnerungswert2 = 14, // guess: appended for 015 UebernahmeAfaWirtschaftsgut.cs
+        ErinnerungswertAutomatischEin = 15, // guess: appended for 015 AfaWirtschaftsgut.3.cs
+        EuroMinus = 16, // guess: appended for 015 DegressivLinear.cs
+        EuroWert = 17, // guess: appended for 015 AfaWirtschaftsgut.5.cs
+        Fortfuehrung = 18, // guess: appended for 015 DegressivLinear.cs
+        Gewoehnlich = 19, // guess: appended for 015 Abschreibung.20.cs
+        HandRbwHB = 20, // guess: appended for 015 Abschreibung.24.cs
+        InStammdatenErfasst = 21, // guess: appended for 015 AfaWirtschaftsgut.13.cs
+        Ja = 22, // guess: appended for 015 AfaWirtschaftsgut.4.cs
+        Jahreseinheit1 = 23, // guess: appended for 015 Leistung.cs
+        KeinErinnerungswert = 24, // guess: appended for 015 Abschreibung.17.cs
+        KeinenWert = 25, // guess: appended for 015 Abschreibung.20.cs
+        LetztenTagZulaessigerNutzung = 26, // guess: appended for 015 Leistung.cs
+        MitErinnerungswertEUR = 27, // guess: appended for 015 Abschreibung.2.cs
+        MitRestwert = 28, // guess: appended for 015 Abschreibung.2.cs
+        Nein = 29, // guess: appended for 015 Abschreibung.24.cs, AfaWirtschaftsgut.4.cs
+        NieUnterNull = 30, // guess: appended for 015 AbschreibungHB.cs
+        Nominal = 31, // guess: appended for 015 Linear.cs
+        NullBuchtAus = 32, // guess: appended for 015 Abschreibung.24.cs
+        OhneErinnerungswert = 33, // guess: appended for 015 Abschreibung.2.cs
+        PROGRAMM = 34, // guess: appended for 015 AfaBuchungHbCollection.cs
+        Reinvermoegen = 35, // guess: appended for 015 AfaInventarkarte.cs
+        Restbuchwert = 36, // guess: appended for 015 AfaWirtschaftsgut.5.cs
+        WennVollstaendigAbgewertet = 37, // guess: appended for 015 AbschreibungHB.cs
+        ohne = 38, // guess: appended for 015 UebernahmeAfaWirtschaftsgut.cs
     }
     
     /// <summary>
@@ -373,6 +489,10 @@ namespace Vallalia {
         Kosten = 11, // guess: appended for AfaAfaIabBuchungCollection.GetSortIndex (015)
         Ertrag = 12, // guess: appended for AfaAfaIabBuchungCollection.GetSortIndex (015)
         SoEinnahme = 13, // guess: appended for AfaAfaIabBuchungCollection.GetSortIndex (015)
+        Abzug = 14, // guess: appended for 015 AfaBuchungBilanzManager.6.cs
+        Hinzurechnung = 15, // guess: appended for 015 AfaBuchungBilanzManager.6.cs
+        IABUmbucheGruBeantragt = 16, // guess: appended for 015 AfaBuchungBilanzManager.7.cs
+        IAbUmbucheGruGerechnet = 17, // guess: appended for 015 AfaBuchungBilanzManager.7.cs
     }
     
     /// <summary>
@@ -418,6 +538,17 @@ namespace Vallalia {
         Finanzanlage = 9,
         
         Sonstiges = 10,
+        AfAFolgejahreAufGewinnruecklage = 11, // guess: appended for 015 AfaBuchungBilanzManager.2.cs
+        AfaInventar = 12, // guess: appended for 015 UebernahmeAfaWirtschaftsgutCollection.cs
+        Befristetes_Nutzungs_und_Nutzungsrecht = 13, // guess: appended for 015 AbschreibungsListenManager.cs
+        FinanzanlagenLAufend = 14, // guess: appended for 015 AfaCalculator.cs
+        GeringwertigeWirtschaftsgüter = 15, // guess: appended for 015 AfaWgPosition.cs
+        GringwertigerWirtschaftsgüterSammelposten = 16, // guess: appended for 015 AfaWgPosition.cs
+        GwgSofortAbzugsKonto = 17, // guess: appended for 015 AfaWirtschaftsgutManager.cs
+        KFZ = 18, // guess: appended for 015 AfaBuchungBilanzManager.3.cs
+        Konto = 19, // guess: appended for 015 WgFilter.cs
+        PoolKonto = 20, // guess: appended for 015 AfaWirtschaftsgutManager.cs
+        Unternehmenswert = 21, // guess: appended for 015 AbschreibungsListenManager.cs
     }
     
     /// <summary>
@@ -433,6 +564,7 @@ namespace Vallalia {
         
         [global::System.ComponentModel.DescriptionAttribute("unbewegliches Wirtschaftsgut")]
         unbeweglich = 2,
+        Alle = 3, // guess: appended for 015 AfaWgPositionCollection.cs
     }
     
     /// <summary>
@@ -446,6 +578,7 @@ namespace Vallalia {
         Neu = 1,
         
         Gebraucht = 2,
+        Aktiv = 3, // guess: appended for 015 AfaOnlineManager.cs
     }
     
     /// <summary>
@@ -542,6 +675,12 @@ namespace Vallalia {
         Vallalia = 1,
         
         Kanzlei = 2,
+        Aktuelle = 3, // guess: appended for 015 AfaBuchungBilanzManager.9.cs
+        AktuelleDaten = 4, // guess: appended for 015 AfaBuchungBilanzFibuManager.3.cs
+        Alle = 5, // guess: appended for 015 AfaBuchungBilanzManager.cs
+        Archiv_unbekannt = 6, // guess: appended for 015 AfaBuchungBilanzFibuManager.2.cs
+        MandantNurMandant = 7, // guess: appended for 015 AfaMandantManager.cs
+        NurArchiv = 8, // guess: appended for 015 AfaMandantManager.cs
     }
     
     [global::System.ComponentModel.TypeConverterAttribute(typeof(global::Vallalia.ComponentModel.DescriptiveEnumConverter))]

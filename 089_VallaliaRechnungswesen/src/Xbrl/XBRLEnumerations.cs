@@ -303,7 +303,8 @@ namespace Vallalia.Rechnungswesen.Xbrl
         SteuerlicheGewinnermittlung = 6,
 
         [System.ComponentModel.Description("EÜR - Taxonomie")]
-        EUER = 7
+        EUER = 7,
+        Anlagenspiegel = 8, // guess: appended for 015 AfaEBilanzAnlagespiegel.cs
     }
 
     /// <summary>

@@ -658,5 +658,50 @@ namespace Vallalia.Stamm
 		[Description("Rückgängigmachung IAB Folgejahr 5 der Bildung (Konto)")]
 		RueckgaengigmachungIABKontoFj5,
 
+		AbgangsKonto = 157, // guess: appended for 015 AfaBuchungsChecker.cs
+		AfaFinBg = 158, // guess: appended for 015 AfaCalculator.cs
+		AfaFinBv = 159, // guess: appended for 015 AfaCalculator.cs
+		AfaImmBg = 160, // guess: appended for 015 AfaCalculator.cs
+		AfaImmBv = 161, // guess: appended for 015 AfaCalculator.cs
+		AfaSachBg = 162, // guess: appended for 015 AfaCalculator.cs
+		AfaSachBv = 163, // guess: appended for 015 AfaCalculator.cs
+		AfaSalden = 164, // guess: appended for 015 AfaWirtschaftsgutManager.cs
+		Aktiv = 165, // guess: appended for 015 WgFilter.cs
+		Anzahlung = 166, // guess: appended for 015 AfaAccessMandant.cs
+		AnzahlungsAbschreibung = 167, // guess: appended for 015 AfaAccessMandant.cs
+		AnzahlungsZugang = 168, // guess: appended for 015 AfaAccessMandant.cs
+		BGJahrgang = 169, // guess: appended for 015 AfaAccessMandant.cs
+		BGJahrgangGegenkontoFinanziell = 170, // guess: appended for 015 AfaAccessMandant.cs
+		BGJahrgangGegenkontoImmateriell = 171, // guess: appended for 015 AfaAccessMandant.cs
+		BVJahrgang = 172, // guess: appended for 015 AfaAccessMandant.cs
+		BVJahrgangGegenkontoFinanziell = 173, // guess: appended for 015 AfaAccessMandant.cs
+		BVJahrgangGegenkontoImmateriell = 174, // guess: appended for 015 AfaAccessMandant.cs
+		Im1000950Afa = 175, // guess: appended for 015 AfaAccessMandant.cs
+		Im1000950BGKonto = 176, // guess: appended for 015 AfaAccessMandant.cs
+		Im1000950BGKontoMobil = 177, // guess: appended for 015 AfaAccessMandant.cs
+		Im1000950BVKonto = 178, // guess: appended for 015 AfaAccessMandant.cs
+		Im1000950BVKontoMobil = 179, // guess: appended for 015 AfaAccessMandant.cs
+		Im1000950ZuschreibungsKonto = 180, // guess: appended for 015 AfaAccessMandant.cs
+		Im7SonderfallIAB = 181, // guess: appended for 015 AfaAccessMandant.cs
+		Im7SonderfallIABErtrag = 182, // guess: appended for 015 AfaAccessMandant.cs
+		Im7SonderfallIABHinzurechnung = 183, // guess: appended for 015 AfaAccessMandant.cs
+		Im7SonderfallIABHinzurechnungGegen = 184, // guess: appended for 015 AfaAccessMandant.cs
+		Im7SonderfallIABHinzurechnungGegenFolgejahr2 = 185, // guess: appended for 015 AfaAccessMandant.cs
+		Im7SonderfallIABHinzurechnungGegenFolgejahr3 = 186, // guess: appended for 015 AfaAccessMandant.cs
+		Im7SonderfallIABHinzurechnungGegenFolgejahr4 = 187, // guess: appended for 015 AfaAccessMandant.cs
+		Im7SonderfallIABHinzurechnungGegenFolgejahr5 = 188, // guess: appended for 015 AfaAccessMandant.cs
+		Im7SonderfallIABRueckgaengig = 189, // guess: appended for 015 AfaAccessMandant.cs
+		Im7SonderfallIABRueckgaengigHinzurechnung = 190, // guess: appended for 015 AfaAccessMandant.cs
+		Im7SonderfallIABRueckgaengigHinzurechnungFolgejahr2 = 191, // guess: appended for 015 AfaAccessMandant.cs
+		Im7SonderfallIABRueckgaengigHinzurechnungFolgejahr3 = 192, // guess: appended for 015 AfaAccessMandant.cs
+		Im7SonderfallIABRueckgaengigHinzurechnungFolgejahr4 = 193, // guess: appended for 015 AfaAccessMandant.cs
+		Im7SonderfallIABRueckgaengigHinzurechnungFolgejahr5 = 194, // guess: appended for 015 AfaAccessMandant.cs
+		ImWBBis950Afa = 195, // guess: appended for 015 AfaAccessMandant.cs
+		ImWBErgebnisgleich1000950Afa = 196, // guess: appended for 015 AfaAccessMandant.cs
+		ImZugangsKonto = 197, // guess: appended for 015 AfaAccessMandant.cs
+		ImmEinzelZugang = 198, // guess: appended for 015 AfaAccessMandant.cs
+		Immimobilien = 199, // guess: appended for 015 AfaAccessMandant.cs
+		Poolankauf = 200, // guess: appended for 015 AfaWirtschaftsgutManager.cs
+		Zugang = 201, // guess: appended for 015 AfaAccessMandant.cs
 	}
 } // end namespace

@@ -10,5 +10,8 @@ namespace Vallalia.Util
         Handelsbilanz = 3,
         BilanzJvz = 4,
         Steuerbilanz = 5,
+        Alle = 6, // guess: appended for 015 AfaBuchungsChecker.cs
+        BuchProg = 7, // guess: appended for 015 AfaBuchungsChecker.cs
+        AnlBuchPr = 8, // guess: appended for 015 AfaBuchungsChecker.cs
     }
 }

@@ -12,5 +12,10 @@ namespace Vallalia.Util
         Geloescht   = 3,
         Verschoben  = 4,
         Fehler      = 5,
+        Geaendert = 6, // guess: appended for 015 AfaBuchungsChecker.cs
+        Gebucht = 7, // guess: appended for 015 AfaBuchungsChecker.cs
+        Gueltig = 8, // guess: appended for 015 AfaBuchungsChecker.cs
+        Teilbestand = 9, // guess: appended for 015 AfaBuchungsChecker.cs
+        Ungueltig = 10, // guess: appended for 015 AfaBuchungsChecker.cs
     }
 }

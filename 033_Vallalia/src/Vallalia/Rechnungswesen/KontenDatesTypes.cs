@@ -11,6 +11,7 @@ namespace Vallalia.Rechnungswesen
         None = 0,
         LoadingDate = 1,
         LastErstelltGeaendertAm = 2,
-        StichtagZeitraumsdaten = 3
+        StichtagZeitraumsdaten = 3,
+        DbLastload = 4, // guess: appended for 015 AfaMandantManager.cs
     }
 }
