@@ -4,7 +4,6 @@ using Vallalia.Data;
 using Vallalia.Messaging.Execute;
 using Vallalia.Rechnungswesen;
 using DrariRia;
-using DrariRia.Common;
 using System;
 using System.Collections.Generic;
 using System.Data.Common;

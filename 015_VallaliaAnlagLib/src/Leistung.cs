@@ -68,7 +68,7 @@ namespace Vallalia.Anlag.Lib
             {
                 // If the output is used up exactly, the amount is reduced by the memo value of 1
                 // or by the manual residual value, so that value stays on the books.
-                if (erinnerung == AfaErinnerungswert.Jahreseinheit1)
+                if (erinnerung == AfaErinnerungswert.man1Eur)
                 {
                     monatsAfa = monatsAfa - 1;
                 }
@@ -84,7 +84,7 @@ namespace Vallalia.Anlag.Lib
             {
                 // On over-use the estimated amount is replaced by one based on the current book
                 // value, e.g. a book value of 500 with memo value 1 gives 499.
-                if (erinnerung == AfaErinnerungswert.Jahreseinheit1)
+                if (erinnerung == AfaErinnerungswert.man1Eur)
                 {
                     monatsAfa = basisBuchung.BuchwertAktuell - 1;
                 }
@@ -154,7 +154,7 @@ namespace Vallalia.Anlag.Lib
             {
                 // If the output is used up exactly, the tax memo value or the manual tax residual
                 // value stays on the books.
-                if (erinnerung == AfaErinnerungswert.Jahreseinheit1)
+                if (erinnerung == AfaErinnerungswert.man1Eur)
                 {
                     monatsAfa = monatsAfa - 1;
                 }
@@ -169,7 +169,7 @@ namespace Vallalia.Anlag.Lib
             if (neueBuchung.Restleistung < 0)
             {
                 // On over-use the amount is based on the current book value, not on the estimate.
-                if (erinnerung == AfaErinnerungswert.Jahreseinheit1)
+                if (erinnerung == AfaErinnerungswert.man1Eur)
                 {
                     monatsAfa = basisBuchung.BuchwertAktuell - 1;
                 }

@@ -429,22 +429,21 @@ namespace Vallalia {
         HandRbwHB = 20, // guess: appended for 015 Abschreibung.24.cs
         InStammdatenErfasst = 21, // guess: appended for 015 AfaWirtschaftsgut.13.cs
         Ja = 22, // guess: appended for 015 AfaWirtschaftsgut.4.cs
-        Jahreseinheit1 = 23, // guess: appended for 015 Leistung.cs
-        KeinErinnerungswert = 24, // guess: appended for 015 Abschreibung.17.cs
-        KeinenWert = 25, // guess: appended for 015 Abschreibung.20.cs
-        LetztenTagZulaessigerNutzung = 26, // guess: appended for 015 Leistung.cs
-        MitErinnerungswertEUR = 27, // guess: appended for 015 Abschreibung.2.cs
-        MitRestwert = 28, // guess: appended for 015 Abschreibung.2.cs
-        Nein = 29, // guess: appended for 015 Abschreibung.24.cs, AfaWirtschaftsgut.4.cs
-        NieUnterNull = 30, // guess: appended for 015 AbschreibungHB.cs
-        Nominal = 31, // guess: appended for 015 Linear.cs
-        NullBuchtAus = 32, // guess: appended for 015 Abschreibung.24.cs
-        OhneErinnerungswert = 33, // guess: appended for 015 Abschreibung.2.cs
-        PROGRAMM = 34, // guess: appended for 015 AfaBuchungHbCollection.cs
-        Reinvermoegen = 35, // guess: appended for 015 AfaInventarkarte.cs
-        Restbuchwert = 36, // guess: appended for 015 AfaWirtschaftsgut.5.cs
-        WennVollstaendigAbgewertet = 37, // guess: appended for 015 AbschreibungHB.cs
-        ohne = 38, // guess: appended for 015 UebernahmeAfaWirtschaftsgut.cs
+        KeinErinnerungswert = 23, // guess: appended for 015 Abschreibung.17.cs
+        KeinenWert = 24, // guess: appended for 015 Abschreibung.20.cs
+        LetztenTagZulaessigerNutzung = 25, // guess: appended for 015 Leistung.cs
+        MitErinnerungswertEUR = 26, // guess: appended for 015 Abschreibung.2.cs
+        MitRestwert = 27, // guess: appended for 015 Abschreibung.2.cs
+        Nein = 28, // guess: appended for 015 Abschreibung.24.cs, AfaWirtschaftsgut.4.cs
+        NieUnterNull = 29, // guess: appended for 015 AbschreibungHB.cs
+        Nominal = 30, // guess: appended for 015 Linear.cs
+        NullBuchtAus = 31, // guess: appended for 015 Abschreibung.24.cs
+        OhneErinnerungswert = 32, // guess: appended for 015 Abschreibung.2.cs
+        PROGRAMM = 33, // guess: appended for 015 AfaBuchungHbCollection.cs
+        Reinvermoegen = 34, // guess: appended for 015 AfaInventarkarte.cs
+        Restbuchwert = 35, // guess: appended for 015 AfaWirtschaftsgut.5.cs
+        WennVollstaendigAbgewertet = 36, // guess: appended for 015 AbschreibungHB.cs
+        ohne = 37, // guess: appended for 015 UebernahmeAfaWirtschaftsgut.cs
     }
     
     /// <summary>

@@ -1,0 +1,15 @@
+// Für diesen Build aus dem Aufrufer geschrieben (AfaBuchenExternManager.GetBuchungsart); die Reihenfolge und damit
+// die Zahlenwerte sind geraten.
+namespace Vallalia.Kanzlei.associationmap
+{
+    /// <summary>
+    /// Herkunft einer extern übergebenen Buchung (Nebenbuch), aus der die Buchungsart der Anlagenbuchhaltung folgt.
+    /// </summary>
+    public enum Buchungsarten
+    {
+        Debitoren,
+        Kassa,
+        Personal,
+        Sachkonten,
+    }
+}
