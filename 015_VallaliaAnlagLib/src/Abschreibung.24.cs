@@ -87,7 +87,7 @@ namespace Vallalia.Anlag.Lib
                 // addition goes straight into the book value, and the remaining months come from
                 // the change.
                 if (change != null
-                    && (change.ChangedTyp & WGChangedTyp.Gebrauchsdauer) == WGChangedTyp.Gebrauchsdauer
+                    && (change.ChangedTyp & AfaWgChangedTyp.RndSb) == AfaWgChangedTyp.RndSb
                     && buchungToChange.Buchungsdatum >= change.GeaendertAb)
                 {
                     buchungToChange.BuchwertAktuell = afaBuchung.BuchwertAktuell + buchungToChange.Zugang;

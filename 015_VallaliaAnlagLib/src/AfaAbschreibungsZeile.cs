@@ -761,11 +761,11 @@ namespace Vallalia.Anlag.Lib
                 str += basisBuchung.WirtschaftsgutChange.GeaendertAb.ToShortDateString();
                 // ChangedTyp is a flag set, so a single change can append both " RND" and "
                 // AfA-Art".
-                if ((basisBuchung.WirtschaftsgutChange.ChangedTyp & WirtschaftsgutChangesTyp.Rnd) == WirtschaftsgutChangesTyp.Rnd)
+                if ((basisBuchung.WirtschaftsgutChange.ChangedTyp & AfaWgChangedTyp.RndHb) == AfaWgChangedTyp.RndHb)
                 {
                     str += " RND";
                 }
-                if ((basisBuchung.WirtschaftsgutChange.ChangedTyp & WirtschaftsgutChangesTyp.Afa) == WirtschaftsgutChangesTyp.Afa)
+                if ((basisBuchung.WirtschaftsgutChange.ChangedTyp & AfaWgChangedTyp.AfaArtHgb) == AfaWgChangedTyp.AfaArtHgb)
                 {
                     str += " AfA-Art";
                 }

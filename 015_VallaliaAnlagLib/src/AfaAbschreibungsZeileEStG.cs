@@ -736,7 +736,7 @@ namespace Vallalia.Anlag.Lib
 
                 // ChangedTyp is a flag set. Each flag that is set appends its own label after the
                 // date.
-                if ((this.basisBuchung.WirtschaftsgutChange.ChangedTyp & WgChangedTyp.Rnd) == WgChangedTyp.Rnd)
+                if ((this.basisBuchung.WirtschaftsgutChange.ChangedTyp & AfaWgChangedTyp.RndSb) == AfaWgChangedTyp.RndSb)
                 { sReturn += " RND"; }
 
                 if ((this.basisBuchung.WirtschaftsgutChange.ChangedTyp & AfaWgChangedTyp.AfaArt) == AfaWgChangedTyp.AfaArt)

@@ -30,12 +30,20 @@ namespace Vallalia.Anlag.Lib
         }
         #endregion
 
+        /// <summary>
+        /// Erfassungsdaten zu einer Buchung laden (ohne gelöschte); so rufen AfaCalculator und AfaBuchungBilanzFibuManager auf.
+        /// </summary>
+        public IEnumerable<T> LoadBuchungsSbrfassung<T>(long buchId) where T : AfaAfaBuchEStgErfassung, new()
+        {
+            return LoadBuchungsSbrfassung<T>(new[] { buchId }, false);
+        }
+
         #region public IEnumerable<T> LoadBuchungsSbrfassung<T>(IEnumerable<long> buchIds, bool includeDeleted) where T : AfaAfaBuchEStgErfassung, new()
 
         /// <summary>
         /// Zusätzliche StB-Erfassungsdaten im Detail zu ausgewählten Buchungen laden
         /// </summary>
-        public IEnumerable<T> LoadBuchungsSbrfassung<T>(IEnumerable<long> buchIds, bool includeDeleted) where T : AfaAfaBuchEStgErfassung, new()
+        public IEnumerable<T> LoadBuchungsSbrfassung<T>(IEnumerable<long> buchIds, bool includeDeleted = false) where T : AfaAfaBuchEStgErfassung, new()
         {
             // Uses the tax (EStG) field and table lists, so LoadFromReader reads from column 0.
             string fieldList = AfaBuchEStGErfassungManager.StandardFieldList;

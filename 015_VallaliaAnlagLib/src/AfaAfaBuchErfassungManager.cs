@@ -30,12 +30,20 @@ namespace Vallalia.Anlag.Lib
         }
         #endregion
 
+        /// <summary>
+        /// Erfassungsdaten zu einer Buchung laden (ohne gelöschte); so rufen AfaCalculator und AfaBuchungBilanzFibuManager auf.
+        /// </summary>
+        public IEnumerable<T> LoadBuchungsHbErfassung<T>(long buchId) where T : AfaAfaBuchErfassung, new()
+        {
+            return LoadBuchungsHbErfassung<T>(new[] { buchId }, false);
+        }
+
         #region public IEnumerable<T> LoadBuchungsHbErfassung<T>(IEnumerable<long> buchIds, bool includeDeleted) where T : AfaAfaBuchErfassung, new()
 
         /// <summary>
         /// Zusätzliche HB-Erfassungsdaten im Detail zu ausgewählten Buchungen laden
         /// </summary>
-        public IEnumerable<T> LoadBuchungsHbErfassung<T>(IEnumerable<long> buchIds, bool includeDeleted) where T : AfaAfaBuchErfassung, new()
+        public IEnumerable<T> LoadBuchungsHbErfassung<T>(IEnumerable<long> buchIds, bool includeDeleted = false) where T : AfaAfaBuchErfassung, new()
         {
             // Standard field and table lists of the base manager, so LoadFromReader finds the
             // columns at offset 0.

@@ -42,7 +42,7 @@ namespace Vallalia.Anlag.Lib
 		/// <param name="wgIds">IDs of <see cref="AfaWirtschaftsgut">Wirtschaftsgüter</see> to load.</param>
 		/// <param name="includeDeleted">Flag indicating whether bookings marked as deleted should also be returned</param>
 		/// <returns>List of <see cref="AfaBuchungEStG"/> matching the specified criteria.</returns>
-		public IEnumerable<T> LoadBuchungen<T>(IEnumerable<long> wgIds, bool includeDeleted)
+		public IEnumerable<T> LoadBuchungen<T>(IEnumerable<long> wgIds, bool includeDeleted = false)
 			where T : AfaBuchungEStG, new()
 		{
 			return LoadBuchungen<T>(wgIds, includeDeleted, CancellationToken.None);

@@ -21,7 +21,7 @@ namespace Vallalia.Anlag.Lib
         {
         }
 
-        public IEnumerable<T> LoadBuchungen<T>(IEnumerable<long> wgIds, bool includeDeleted) where T : AfaBuchung, new()
+        public IEnumerable<T> LoadBuchungen<T>(IEnumerable<long> wgIds, bool includeDeleted = false) where T : AfaBuchung, new()
         {
             return LoadBuchungen<T>(wgIds, includeDeleted, CancellationToken.None);
         }

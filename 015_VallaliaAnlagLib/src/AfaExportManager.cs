@@ -485,17 +485,17 @@ namespace Vallalia.Anlag.Lib
     {
       if (afaArtGuid.Equals(new Guid("cb8ebbc1-afa8-4ee0-a239-62d1681dac42")))
       {
-        return (int) AfaArten.Linear;
+        return (int) ArtenAfa.Linear;
       }
       if (afaArtGuid.Equals(new Guid("dd0922fd-b070-4171-8522-e3580201fa68")))
       {
-        return (int)AfaArten.PolErmittelt;
+        return (int)ArtenAfa.PolErmittelt;
       }
       if (afaArtGuid.Equals(new Guid("064df348-4c3c-44fe-8731-19ef7cec5882")))
       {
-        return (int)AfaArten.Degressiv;
+        return (int)ArtenAfa.Degressiv;
       }
-      return (int) AfaArten.Linear;
+      return (int) ArtenAfa.Linear;
     }
 
     /// <summary>

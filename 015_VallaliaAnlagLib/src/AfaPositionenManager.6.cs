@@ -558,7 +558,7 @@ namespace Vallalia.Anlag.Lib
                     if (buchung != null)
                     {
                         buchungsArt = AfaWgBuchungsart.AfaSbKalk;
-                        this.SetKalkAfaKonten(wg, out gkNr, out kontoNr);
+                        SetKalkAfaKonten(wg, out gkNr, out kontoNr);
                     }
                     else if (wg.StammMandant.WerteSpeicherCollection.GetWertByType(AfaWerteSpeicherWerteTyp.ExportToFibuArtDirekt).WertBool) //Konfiguration: Direkte Methode
                     {
@@ -567,7 +567,7 @@ namespace Vallalia.Anlag.Lib
                     else if (wg.StammMandant.WerteSpeicherCollection.GetWertByType(AfaWerteSpeicherWerteTyp.ExportToFibuArtKalk).WertBool) //Konfiguration: Kalkulatorische Methode
                     {
                         buchungsArt = AfaWgBuchungsart.AfaSbKalk;
-                        this.SetKalkAfaKonten(wg, out gkNr, out kontoNr);
+                        SetKalkAfaKonten(wg, out gkNr, out kontoNr);
                     }
                 }
 
@@ -585,7 +585,7 @@ namespace Vallalia.Anlag.Lib
                             if (buchung != null)
                             {
                                 buchungsArt = AfaWgBuchungsart.AfaSbKalk;
-                                this.SetKalkAfaKonten(wg, out gkNr, out kontoNr);
+                                SetKalkAfaKonten(wg, out gkNr, out kontoNr);
                             }
                             else if (wg.StammMandant.WerteSpeicherCollection.GetWertByType(AfaWerteSpeicherWerteTyp.ExportToFibuArtDirekt).WertBool) //Konfiguration: Direkte Methode
                             {
@@ -594,7 +594,7 @@ namespace Vallalia.Anlag.Lib
                             else if (wg.StammMandant.WerteSpeicherCollection.GetWertByType(AfaWerteSpeicherWerteTyp.ExportToFibuArtKalk).WertBool) //Konfiguration: Kalkulatorische Methode
                             {
                                 buchungsArt = AfaWgBuchungsart.AfaSbKalk;
-                                this.SetKalkAfaKonten(wg, out gkNr, out kontoNr);
+                                SetKalkAfaKonten(wg, out gkNr, out kontoNr);
                             }
                         }
 

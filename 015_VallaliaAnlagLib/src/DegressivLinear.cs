@@ -619,7 +619,7 @@ namespace Vallalia.Anlag.Lib
 
                 if (tmpChange != null)
                 {
-                    if (tmpChange.ChangedTyp.HasFlag(AfaWirtschaftsgutChangesTyp.RestnutzungHB) && tmpChange.GeaendertAb <= neueBuchung.Buchungsdatum)
+                    if (tmpChange.ChangedTyp.HasFlag(AfaWgChangedTyp.RndHb) && tmpChange.GeaendertAb <= neueBuchung.Buchungsdatum)
                     {
                         if (neueBuchung.MonateRestnutzung > 0)
                         {
@@ -1451,7 +1451,7 @@ namespace Vallalia.Anlag.Lib
 
                 if (tmpChange != null)
                 {
-                    if (tmpChange.ChangedTyp.HasFlag(AfaWirtschaftsgutChangesTyp.RestnutzungSB) && tmpChange.GeaendertAb <= neueBuchung.Buchungsdatum)
+                    if (tmpChange.ChangedTyp.HasFlag(AfaWgChangedTyp.RndSb) && tmpChange.GeaendertAb <= neueBuchung.Buchungsdatum)
                     {
                         if (neueBuchung.MonateRestnutzung > 0)
                         {

@@ -130,7 +130,7 @@ namespace Vallalia.Anlag.Lib
                     }
                 }
                 //Jahresabschreibungsbetrag mit HGB berechnen
-                if (hgb.Abschreibungsdauer == wg.AfaMonateHGB || ((chd != null && (chd.ChangedTyp & ChangeTypes.GbdAfaHb) == ChangeTypes.GbdAfaHb) && neueBuchung.Buchungsdatum >= chd.GeaendertAb))
+                if (hgb.Abschreibungsdauer == wg.AfaMonateHGB || ((chd != null && (chd.ChangedTyp & AfaWgChangedTyp.RndHb) == AfaWgChangedTyp.RndHb) && neueBuchung.Buchungsdatum >= chd.GeaendertAb))
                 {
                     dProzLin = hgb.DegAfaMaxProzent;
                 }
@@ -1606,7 +1606,7 @@ namespace Vallalia.Anlag.Lib
                     }
                 }
                 //Jahresabschreibungsbetrag mit EStG berechnen
-                if (est.Abschreibungsdauer == wg.AfaMonate || ((chd != null && (chd.ChangedTyp & ChangeTypes.GbdAfaSb) == ChangeTypes.GbdAfaSb) && neueBuchung.Buchungsdatum >= chd.GeaendertAb))
+                if (est.Abschreibungsdauer == wg.AfaMonate || ((chd != null && (chd.ChangedTyp & AfaWgChangedTyp.RndSb) == AfaWgChangedTyp.RndSb) && neueBuchung.Buchungsdatum >= chd.GeaendertAb))
                 {
                     dProzLin = est.DegAfaMaxProzent;
                 }
@@ -3156,7 +3156,7 @@ namespace Vallalia.Anlag.Lib
                     {
                         if (wg.AktuelleAfaArtHb != null && wg.AktuelleAfaArtHb.GebaeudeAfa)
                         {
-                            if (hgb.Abschreibungsdauer == wg.AfaMonateHGB || ((changedIndicator != null && (changedIndicator.ChangedTyp & ChangeTypes.GbdAfaHb) == ChangeTypes.GbdAfaHb) && buchungsDatumNeueBuchung >= changedIndicator.GeaendertAb))
+                            if (hgb.Abschreibungsdauer == wg.AfaMonateHGB || ((changedIndicator != null && (changedIndicator.ChangedTyp & AfaWgChangedTyp.RndHb) == AfaWgChangedTyp.RndHb) && buchungsDatumNeueBuchung >= changedIndicator.GeaendertAb))
                             {
                                 gebaeudeAfaProz = hgb.DegAfaMaxProzent;
                             }
@@ -3182,7 +3182,7 @@ namespace Vallalia.Anlag.Lib
                         //Hr-Plan-Afa für Plan 3 bei geringstwertigen im RW
                         else if (bTageHack)
                         {
-                            dumbAfaBetrag = (anschaffungsKosten / dShouldTage) * buchungsZeitraum.ActualDaysInAfaWirschaftsjahr;
+                            dumbAfaBetrag = (anschaffungsKosten / dShouldTage) * (decimal)buchungsZeitraum.ActualDaysInAfaWirschaftsjahr;
                         }
                         else if (wgRndDauer > 0)
                         {
@@ -3204,7 +3204,7 @@ namespace Vallalia.Anlag.Lib
                     {
                         if (wg.AktuelleAfaArtSb != null && wg.AktuelleAfaArtSb.GebaeudeAfa)
                         {
-                            if (estg.Abschreibungsdauer == wg.AfaMonate || ((changedIndicator != null && (changedIndicator.ChangedTyp & ChangeTypes.GbdAfaSb) == ChangeTypes.GbdAfaSb) && buchungsDatumNeueBuchung >= changedIndicator.GeaendertAb))
+                            if (estg.Abschreibungsdauer == wg.AfaMonate || ((changedIndicator != null && (changedIndicator.ChangedTyp & AfaWgChangedTyp.RndSb) == AfaWgChangedTyp.RndSb) && buchungsDatumNeueBuchung >= changedIndicator.GeaendertAb))
                             {
                                 gebaeudeAfaProz = estg.DegAfaMaxProzent;
                             }
@@ -3223,7 +3223,7 @@ namespace Vallalia.Anlag.Lib
                         }
                         else if (bTageHack)
                         {
-                            dumbAfaBetrag = (anschaffungsKosten / dShouldTage) * buchungsZeitraum.ActualDaysInAfaWirschaftsjahr;
+                            dumbAfaBetrag = (anschaffungsKosten / dShouldTage) * (decimal)buchungsZeitraum.ActualDaysInAfaWirschaftsjahr;
 
                         }
                         else if (wgRndDauer > 0)

@@ -336,6 +336,7 @@ namespace Vallalia {
         linFolgeLin = 53, // guess: appended for 015 Abschreibung.8.cs
         rest = 54, // guess: appended for 015 Abschreibung.8.cs
         tatsandschAbschreibung = 55, // guess: appended for 015 Abschreibung.23.cs
+        PolErmittelt = 56, // guess: appended for 015 AfaExportManager.cs
     }
     
     /// <summary>

@@ -57,13 +57,13 @@ namespace Vallalia.Rechnungswesen
         }
 
         /// <summary>Lädt das Land des Gesetzes (nach <see cref="AfaGesetz.AfaGesetzLandId"/>); schon geladenes nur mit <paramref name="reload"/>.</summary>
-        public void LoadAfaGesetzLand(AfaGesetz gesetz, bool reload)
+        public void LoadAfaGesetzLand(AfaGesetz gesetz, bool reload, CancellationToken cancellationToken = default(CancellationToken))
         {
             if (gesetz == null || (gesetz.AfaGesetzLandLoaded && !reload))
                 return;
             long id = gesetz.AfaGesetzLandId;
             bool changed = gesetz.Changed;
-            gesetz.AfaGesetzLand = id != 0 && GetManager<LandManager>().LoadList(new[] { id }).TryGetValue(id, out Land land) ? land : null;
+            gesetz.AfaGesetzLand = id != 0 && GetManager<LandManager>().LoadList(new[] { id }, cancellationToken).TryGetValue(id, out Land land) ? land : null;
             gesetz.Changed = changed;
             gesetz.AfaGesetzLandLoaded = true;
         }
