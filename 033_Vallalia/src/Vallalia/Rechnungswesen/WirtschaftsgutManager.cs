@@ -64,5 +64,142 @@ namespace Vallalia.Rechnungswesen
             wg.Changed = changed;
             wg.AfaArtSonderLoaded = true;
         }
+    
+
+        /// <summary>Lädt die Kostenstelle (nach <see cref="Wirtschaftsgut.KostenstelleId"/>); schon geladen nur mit <paramref name="reload"/>.</summary>
+        public void LoadKostenstelle(Wirtschaftsgut wg, bool reload = false)
+        {
+            if (wg == null || (wg.KostenstelleLoaded && !reload))
+                return;
+            Kostenstelle wert = LoadVerweis<Kostenstelle, KostenstelleManager>(wg.KostenstelleId);
+            bool changed = wg.Changed;
+            if (wert != null)
+                wg.Kostenstelle = wert;
+            wg.KostenstelleLoaded = true;
+            wg.Changed = changed;
+        }
+
+        /// <summary>Lädt den Kostenträger (nach <see cref="Wirtschaftsgut.KostentraegerId"/>); schon geladen nur mit <paramref name="reload"/>.</summary>
+        public void LoadKostentraeger(Wirtschaftsgut wg, bool reload = false)
+        {
+            if (wg == null || (wg.KostentraegerLoaded && !reload))
+                return;
+            Kostenstelle wert = LoadVerweis<Kostenstelle, KostenstelleManager>(wg.KostentraegerId);
+            bool changed = wg.Changed;
+            if (wert != null)
+                wg.Kostentraeger = wert;
+            wg.KostentraegerLoaded = true;
+            wg.Changed = changed;
+        }
+
+        /// <summary>Lädt die Gebäudedaten (nach <see cref="Wirtschaftsgut.GebDatenId"/>); schon geladen nur mit <paramref name="reload"/>.</summary>
+        public void LoadGebDaten(Wirtschaftsgut wg, bool reload = false)
+        {
+            if (wg == null || (wg.GebDatenLoaded && !reload))
+                return;
+            WgGebDaten wert = LoadVerweis<WgGebDaten, WgGebDatenManager>(wg.GebDatenId);
+            bool changed = wg.Changed;
+            if (wert != null)
+                wg.GebDaten = wert;
+            wg.GebDatenLoaded = true;
+            wg.Changed = changed;
+        }
+
+        /// <summary>Lädt die Grundstücksdaten (nach <see cref="Wirtschaftsgut.GrStueckDatenId"/>); schon geladen nur mit <paramref name="reload"/>.</summary>
+        public void LoadGrStueckDaten(Wirtschaftsgut wg, bool reload = false)
+        {
+            if (wg == null || (wg.GrStueckDatenLoaded && !reload))
+                return;
+            WgGrStueckDaten wert = LoadVerweis<WgGrStueckDaten, WgGrStueckDatenManager>(wg.GrStueckDatenId);
+            bool changed = wg.Changed;
+            if (wert != null)
+                wg.GrStueckDaten = wert;
+            wg.GrStueckDatenLoaded = true;
+            wg.Changed = changed;
+        }
+
+        /// <summary>Lädt die Kfz-Daten (nach <see cref="Wirtschaftsgut.KfzDatenId"/>); schon geladen nur mit <paramref name="reload"/>.</summary>
+        public void LoadKfzDaten(Wirtschaftsgut wg, bool reload = false)
+        {
+            if (wg == null || (wg.KfzDatenLoaded && !reload))
+                return;
+            WgKfzDaten wert = LoadVerweis<WgKfzDaten, WgKfzDatenManager>(wg.KfzDatenId);
+            bool changed = wg.Changed;
+            if (wert != null)
+                wg.KfzDaten = wert;
+            wg.KfzDatenLoaded = true;
+            wg.Changed = changed;
+        }
+
+        /// <summary>Lädt das übergeordnete Wirtschaftsgut (nach <see cref="Wirtschaftsgut.ParentWgId"/>); schon geladen nur mit <paramref name="reload"/>.</summary>
+        public void LoadParentWg(Wirtschaftsgut wg, bool reload = false)
+        {
+            if (wg == null || (wg.ParentWgLoaded && !reload))
+                return;
+            Wirtschaftsgut wert = LoadVerweis<Wirtschaftsgut, WirtschaftsgutManager>(wg.ParentWgId);
+            bool changed = wg.Changed;
+            if (wert != null)
+                wg.ParentWg = wert;
+            wg.ParentWgLoaded = true;
+            wg.Changed = changed;
+        }
+
+        /// <summary>Lädt das Quell-Wirtschaftsgut einer Übergabe (nach <see cref="Wirtschaftsgut.UebergabeQuellWirtschaftsgutId"/>); schon geladen nur mit <paramref name="reload"/>.</summary>
+        public void LoadUebergabeQuellWirtschaftsgut(Wirtschaftsgut wg, bool reload = false)
+        {
+            if (wg == null || (wg.UebergabeQuellWirtschaftsgutLoaded && !reload))
+                return;
+            Wirtschaftsgut wert = LoadVerweis<Wirtschaftsgut, WirtschaftsgutManager>(wg.UebergabeQuellWirtschaftsgutId);
+            bool changed = wg.Changed;
+            if (wert != null)
+                wg.UebergabeQuellWirtschaftsgut = wert;
+            wg.UebergabeQuellWirtschaftsgutLoaded = true;
+            wg.Changed = changed;
+        }
+
+        /// <summary>Lädt den Quellmandanten einer Übergabe (nach <see cref="Wirtschaftsgut.UebergabeQuellmandantId"/>); schon geladen nur mit <paramref name="reload"/>.</summary>
+        public void LoadUebergabeQuellmandant(Wirtschaftsgut wg, bool reload = false)
+        {
+            if (wg == null || (wg.UebergabeQuellmandantLoaded && !reload))
+                return;
+            global::DrariRia.Mandant wert = LoadVerweis<global::DrariRia.Mandant, global::DrariRia.MandantManager>(wg.UebergabeQuellmandantId);
+            bool changed = wg.Changed;
+            if (wert != null)
+                wg.UebergabeQuellmandant = wert;
+            wg.UebergabeQuellmandantLoaded = true;
+            wg.Changed = changed;
+        }
+
+        /// <summary>Lädt das Abgangskonto bei Gewinn (nach <see cref="Wirtschaftsgut.AbgangskontoGewinnId"/>); schon geladen nur mit <paramref name="reload"/>.</summary>
+        public void LoadAbgangskontoGewinn(Wirtschaftsgut wg, bool reload = false)
+        {
+            if (wg == null || (wg.AbgangskontoGewinnLoaded && !reload))
+                return;
+            Sachkonto wert = LoadVerweis<Sachkonto, SachkontenManager>(wg.AbgangskontoGewinnId);
+            bool changed = wg.Changed;
+            if (wert != null)
+                wg.AbgangskontoGewinn = wert;
+            wg.AbgangskontoGewinnLoaded = true;
+            wg.Changed = changed;
+        }
+
+        /// <summary>Lädt das Abgangskonto bei Verlust (nach <see cref="Wirtschaftsgut.AbgangskontoVerlustId"/>); schon geladen nur mit <paramref name="reload"/>.</summary>
+        public void LoadAbgangskontoVerlust(Wirtschaftsgut wg, bool reload = false)
+        {
+            if (wg == null || (wg.AbgangskontoVerlustLoaded && !reload))
+                return;
+            Sachkonto wert = LoadVerweis<Sachkonto, SachkontenManager>(wg.AbgangskontoVerlustId);
+            bool changed = wg.Changed;
+            if (wert != null)
+                wg.AbgangskontoVerlust = wert;
+            wg.AbgangskontoVerlustLoaded = true;
+            wg.Changed = changed;
+        }
+
+        /// <summary>Das Objekt mit der Id über den Manager desselben Pools; null ohne Id oder ohne Zeile.</summary>
+        private TObjekt LoadVerweis<TObjekt, TManager>(long id) where TObjekt : BaseObject where TManager : ManagerBase<TObjekt>
+        {
+            return id > 0 && GetManager<TManager>().LoadList(new[] { id }).TryGetValue(id, out TObjekt wert) ? wert : null;
+        }
     }
 }
