@@ -185,7 +185,7 @@ namespace Vallalia.Anlag.Lib
         buchungToChange.AfaLaufend = Linear.GetAbschreibungSB(neueBuchung, buchungToChange,
           wg, estg, zr.Beginn, zr.Ende,
           anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
-      else if (estg.Folgejahre == ArtenAfa.Degressiv_Linear)
+      else if (estg.Folgejahre == ArtenAfa.WechselDegLin)
         buchungToChange.AfaLaufend = DegressivLinear.GetAbschreibungSB(neueBuchung, buchungToChange,
           wg, estg, zr.Beginn, zr.Ende,
           anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
@@ -518,7 +518,7 @@ namespace Vallalia.Anlag.Lib
         buchungToChange.AfaLaufend = Linear.GetAbschreibungSB(neueBuchung, buchungToChange,
           wg, estg, zr.Beginn, zr.Ende,
           anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
-      else if (estg.Folgejahre == ArtenAfa.Degressiv_Linear)
+      else if (estg.Folgejahre == ArtenAfa.WechselDegLin)
         buchungToChange.AfaLaufend = DegressivLinear.GetAbschreibungSB(neueBuchung, buchungToChange,
           wg, estg, zr.Beginn, zr.Ende,
           anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);

@@ -90,7 +90,7 @@ namespace Vallalia.Anlag.Lib
                 CheckWgKostenstellenKostenTraeger(mandant, positionen.Wirtschaftsgueter);
 
                 // Betrachtung SB und Rechtsform ist ESt 
-                if (betrachtung == BetrachtungBilanz.Bilanzsteuerrechtlich && zr.BasisWirtschaftsjahr.Gewinnermittlung == RechtsformGewinnermittlung.Est)
+                if (betrachtung == BetrachtungBilanz.Steuerbilanz && zr.BasisWirtschaftsjahr.Gewinnermittlung == RechtsformGewinnermittlung.Est)
                 {
                     betrachtung = BetrachtungBilanz.Steuerbilanz;
                     herkunft = Buchungsarten.SteuernC;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Vallalia.Common;
 using Vallalia.Rechnungswesen;
 using Vallalia.Stamm;
+using Steuerschluessel = Vallalia.Rechnungswesen.Steuerschluessel;
 
 namespace Vallalia.Anlag.Lib
 {

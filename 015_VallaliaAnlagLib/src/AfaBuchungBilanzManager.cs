@@ -440,14 +440,14 @@ namespace Vallalia.Anlag.Lib
             // Without buchungsart 3 or 5, postings are built as manual postings for both balance
             // sheets with an undefined balance sheet type.
             BetrachtungBilanz betrachtung = BetrachtungBilanz.HandelsSteueBilanz;
-            Buchungsarten buchungsartenBuchung = Buchungsarten.ManuelleBuchung;
+            Buchungsarten buchungsartenBuchung = Buchungsarten.Manuell;
             BuchungBilanzTypen bilTyp = BuchungBilanzTypen.Undefiniert;
             Vallalia.Rechnungswesen.BuchungBilanzManager buchungsManager = GetManager<Vallalia.Rechnungswesen.BuchungBilanzManager>();
             
             
             if (buchungsart == 3)
             {
-                buchungsartenBuchung = Buchungsarten.JahresAbschluss;
+                buchungsartenBuchung = Buchungsarten.Jahresabschluss;
                 betrachtung = BetrachtungBilanz.Handelsbilanz;
                 bilTyp = BuchungBilanzTypen.Handelsbilanz;
 

@@ -10,6 +10,7 @@ using Vallalia.Data;
 using Vallalia.Interop.Fibu;
 using Vallalia.Rechnungswesen;
 using Vallalia.Stamm;
+using Steuerschluessel = Vallalia.Rechnungswesen.Steuerschluessel;
 
 namespace Vallalia.Anlag.Lib
 {

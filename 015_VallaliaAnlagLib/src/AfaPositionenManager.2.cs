@@ -6,6 +6,7 @@ using Vallalia.Rechnungswesen;
 using DrariRia;
 using Mandant = DrariRia.Mandant;
 using Vallalia.Stamm;
+using Kontenplan = Vallalia.Rechnungswesen.Kontenplan;
 using System;
 using System.Collections.Generic;
 using System.Linq;

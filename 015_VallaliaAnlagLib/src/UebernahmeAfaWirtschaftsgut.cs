@@ -2294,7 +2294,7 @@ namespace Vallalia.Anlag.Lib
 
                 // When the view includes the Handelsbilanz, the HB AHK is checked; otherwise the
                 // SB AHK is checked.
-                if (this.addisonWg.Betrachtung == BetrachtungBilanz.HandelsbilanzHisSteuerbilanz ||
+                if (this.addisonWg.Betrachtung == BetrachtungBilanz.HandelsSteueBilanz ||
                     this.addisonWg.Betrachtung == BetrachtungBilanz.HandelsSteueBilanz)
                 {
                     return this.addisonWg.AhkEndeWj > decimal.Zero;

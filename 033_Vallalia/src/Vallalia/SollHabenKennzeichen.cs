@@ -14,6 +14,8 @@ namespace Vallalia
         /// </summary>
         Unbekannt = 0,
         Soll = 1,
-        Haben = 2
+        Haben = 2,
+        VON_Haben_AN_Soll = 3, // guess: appended for 015 AfaBuchungBilanzFibuManager.8.cs
+        SollHaben = 4, // guess: appended for 015 AfaBuchungBilanzManager.2.cs
     }
 }

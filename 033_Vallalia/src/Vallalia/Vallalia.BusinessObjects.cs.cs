@@ -337,6 +337,7 @@ namespace Vallalia {
         rest = 54, // guess: appended for 015 Abschreibung.8.cs
         tatsandschAbschreibung = 55, // guess: appended for 015 Abschreibung.23.cs
         PolErmittelt = 56, // guess: appended for 015 AfaExportManager.cs
+        UeberprueftNachModernisierung = 57, // guess: appended for 015 Abschreibung.26.cs
     }
     
     /// <summary>

@@ -274,8 +274,9 @@ namespace Vallalia.Rechnungswesen
         /// Lädt die Kontonummern der Konten in allen Kontenplänen; mit <paramref name="reload"/> auch die der Konten, deren
         /// Kontonummern schon geladen sind.
         /// </summary>
-        public void LoadKontenzuordnungen(IEnumerable<Sachkonto> konten, bool reload)
+        public void LoadKontenzuordnungen(IEnumerable<Sachkonto> konten, bool reload, CancellationToken cancellationToken = default(CancellationToken))
         {
+            cancellationToken.ThrowIfCancellationRequested();
             List<Sachkonto> list = konten.Where(k => k.Id != 0 && (reload || !k.KontenzuordnungLoaded)).ToList();
             if (list.Count == 0)
                 return;
@@ -299,7 +300,7 @@ namespace Vallalia.Rechnungswesen
             }
         }
 
-        /// <inheritdoc cref="LoadKontenzuordnungen(IEnumerable{Sachkonto}, bool)"/>
+        /// <inheritdoc cref="LoadKontenzuordnungen(IEnumerable{Sachkonto}, bool, CancellationToken)"/>
         public void LoadKontenzuordnungen(IEnumerable<Sachkonto> konten)
         {
             LoadKontenzuordnungen(konten, false);
