@@ -14,7 +14,6 @@ namespace Vallalia.Rechnungswesen
       Hinweis = 1,
       Warnung = 2,
       Fehler = 3,
-      Error = 4, // guess: appended for 015 AfaOnlineManager.cs
     }
 
     private AfaWebMessageTyp messageTyp;

@@ -116,7 +116,7 @@ namespace Vallalia.Anlag.Lib.Web
             {
                 container.AddAfaWebMeldung(new AfaWebMessage(
                     string.Format("Konto mit der Nummer {0} konnte nicht gefunden werden.", kontoNummerString),
-                    AfaWebMessage.AfaWebMessageTyp.Error));
+                    AfaWebMessage.AfaWebMessageTyp.Fehler));
                 return false;
             }
 
@@ -1065,7 +1065,7 @@ namespace Vallalia.Anlag.Lib.Web
                 {
                     afaContainer.AddAfaWebMeldung(new AfaWebMessage(
                         string.Format("Es konne kein Wirtschaftsgut mit der ID {0} gefunden werden!", afaContainer.SelWgId),
-                        AfaWebMessage.AfaWebMessageTyp.Error));
+                        AfaWebMessage.AfaWebMessageTyp.Fehler));
                     return false;
                 }
 
@@ -1106,7 +1106,7 @@ namespace Vallalia.Anlag.Lib.Web
 
                             afaContainer.AddAfaWebMeldung(new AfaWebMessage(
                                 strFehlermeldung,
-                                AfaWebMessage.AfaWebMessageTyp.Error));
+                                AfaWebMessage.AfaWebMessageTyp.Fehler));
 
                             return false;
                         }
@@ -1181,7 +1181,7 @@ namespace Vallalia.Anlag.Lib.Web
                             string strFehlermeldung = string.Format("Die Zuschreibung über {0}€ ist höher als die kumulierte AfA {1}€ des Wirtschaftsgutes {2} {3}", this.fibuBuchung.NettoBetrag, verdichteteBuchung.AfaKum, wg.Nummer, wg.Bezeichnung);
                             afaContainer.AddAfaWebMeldung(new AfaWebMessage(
                                 strFehlermeldung,
-                                AfaWebMessage.AfaWebMessageTyp.Error));
+                                AfaWebMessage.AfaWebMessageTyp.Fehler));
 
                             return false;
                         }
@@ -1254,7 +1254,7 @@ namespace Vallalia.Anlag.Lib.Web
                                             {
                                                 afaContainer.AddAfaWebMeldung(new AfaWebMessage(
                                                     string.Format("Zugänge können bei GWG's mit der Abschreibungsdauer {0} nur im Jahr der Anschaffung zugewiesen werden!", berechnungEStG.Abschreibungsdauer == 12 ? "12 Monate" : "1 Monat"),
-                                                    AfaWebMessage.AfaWebMessageTyp.Error));
+                                                    AfaWebMessage.AfaWebMessageTyp.Fehler));
 
                                                 return false;
                                             }
@@ -1271,7 +1271,7 @@ namespace Vallalia.Anlag.Lib.Web
                                             {
                                                 afaContainer.AddAfaWebMeldung(new AfaWebMessage(
                                                     string.Format("Zugänge können bei GWG's mit der Abschreibungsdauer {0} nur im Jahr der Anschaffung zugewiesen werden!", berechnungHGB.Abschreibungsdauer == 12 ? "12 Monate" : "1 Monat"),
-                                                    AfaWebMessage.AfaWebMessageTyp.Error));
+                                                    AfaWebMessage.AfaWebMessageTyp.Fehler));
 
                                                 return false;
                                             }
@@ -1353,7 +1353,7 @@ namespace Vallalia.Anlag.Lib.Web
             }
             catch(Exception ex)
             {
-                afaContainer.AddAfaWebMeldung(new AfaWebMessage(ex.ToString(), AfaWebMessage.AfaWebMessageTyp.Error));
+                afaContainer.AddAfaWebMeldung(new AfaWebMessage(ex.ToString(), AfaWebMessage.AfaWebMessageTyp.Fehler));
                 return false;
             }
         }
@@ -1465,7 +1465,7 @@ namespace Vallalia.Anlag.Lib.Web
                     // On this return and the one below, IsNewGwgPool stays true.
                     container.AddAfaWebMeldung(new AfaWebMessage(
                         "Es konnte keine Position gefunden werden die den Typ GWG-Pool hat",
-                        AfaWebMessage.AfaWebMessageTyp.Error));
+                        AfaWebMessage.AfaWebMessageTyp.Fehler));
 
                     return false;
                 }
@@ -1478,7 +1478,7 @@ namespace Vallalia.Anlag.Lib.Web
                 {
                     container.AddAfaWebMeldung(new AfaWebMessage(
                         "Das Konto konnte nicht angelegt werden",
-                        AfaWebMessage.AfaWebMessageTyp.Error));
+                        AfaWebMessage.AfaWebMessageTyp.Fehler));
 
                     return false;
                 }
@@ -1498,7 +1498,7 @@ namespace Vallalia.Anlag.Lib.Web
             {
                 container.AddAfaWebMeldung(new AfaWebMessage(
                     "Das Konto konnte nicht angelegt werden",
-                    AfaWebMessage.AfaWebMessageTyp.Error));
+                    AfaWebMessage.AfaWebMessageTyp.Fehler));
 
                 return false;
             }
