@@ -13,7 +13,7 @@ namespace Vallalia.Rechnungswesen
     {
       Hinweis = 1,
       Warnung = 2,
-      Fehler = 3
+      Fehler = 3,
     }
 
     private AfaWebMessageTyp messageTyp;
