@@ -131,3 +131,4 @@ namespace Vallalia.Framework.Util.LayoutDesigner.Layoutbausteine { }
 namespace Vallalia.SystemZugriff.Manager { }
 namespace Vallalia.Security.Permissions { }
 namespace Vallalia.Basis.Security { }
+namespace DrariRia.Objects { }

@@ -1,3 +1,4 @@
+using Vallalia;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
@@ -30,7 +31,7 @@ namespace DrariRia.Design {
             ForeColor = VallaliaColorTable.StammForeColor;
         }
 
-        public Stammdaten.Firma Firma {
+        public Firma Firma {
             get {
                 return editFirmaControl.Firma;
             }

@@ -1,3 +1,4 @@
+using Vallalia;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
@@ -314,7 +315,7 @@ namespace DrariRia.Design
                 // A failure here only leaves the default title; the grid below is filled anyway.
                 using (ManagerPool managerPool = new ManagerPool(this.laufwerk))
                 {
-                    if (this.missingZugeordnete.Archiv == ArchivKennzeichnen.VallaliaAlt)
+                    if (this.missingZugeordnete.Archiv == ArchivKennzeichnen.Vallalia)
 					{
 						this.Text = "Zuordnung alter Sachkonten (vallalia) laut Kontenplan " + this.missingZugeordnete.Kontenplan;
 				    }

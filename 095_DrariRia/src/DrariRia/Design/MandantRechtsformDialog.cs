@@ -1,3 +1,4 @@
+using Vallalia;
 using System;
 using System.Drawing;
 using System.Windows.Forms;

@@ -1,3 +1,4 @@
+using Vallalia;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -25,7 +25,7 @@ namespace DrariRia.Design
         }
 
         private readonly string _laufwerk;
-        private readonly ComponentModel.BindingListView<KundeninfoGruppe> _groups;
+        private readonly Vallalia.ComponentModel.BindingListView<KundeninfoGruppe> _groups;
         private ZisForm.Mode _modus;
         private readonly long _preSelId;
         private readonly bool _closeOnSelection;
@@ -53,7 +53,7 @@ namespace DrariRia.Design
             Text = headerText;
 
             _laufwerk = laufwerk;
-            _groups = new ComponentModel.BindingListView<KundeninfoGruppe>();
+            _groups = new Vallalia.ComponentModel.BindingListView<KundeninfoGruppe>();
             _preSelId = preSelId;
             _closeOnSelection = closeOnSelection;
             editKundeninfoControl.Init(laufwerk);

@@ -1,3 +1,4 @@
+using Vallalia;
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;

@@ -20,7 +20,7 @@ namespace DrariRia.Controls.Edit {
 	[DesignerCategory("UserControl")]
 	[Description("Steuerelement für die Eingabe der Firma in die Stammdaten")]
 	public partial class EditFirmaControl : EditBaseControl {
-		private Vallalia.BusinessObjects.Firma firma;
+		private DrariRia.Firma firma;
 		private List<Mandant> mandanten;
 		private List<Mandant> sbMandanten;
 		private long origFibuMd;
@@ -63,18 +63,18 @@ namespace DrariRia.Controls.Edit {
 		}
 
 		/// <summary>
-		/// Bearbeitete Vallalia.BusinessObjects.Firma; null wenn keine gesetzt ist.
+		/// Bearbeitete DrariRia.Firma; null wenn keine gesetzt ist.
 		/// </summary>
 		[Browsable(false)]
 		[DesignerSerializationVisibilityAttribute(DesignerSerializationVisibility.Hidden)]
-		public Vallalia.BusinessObjects.Firma Firma {
+		public DrariRia.Firma Firma {
 			get { return firma; }
 		}
 
 		/// <summary>
 		/// Optional einen Firma zum Bearbeiten.
 		/// </summary>
-		public void SetFirma(Vallalia.BusinessObjects.Firma firm, ManagerPool pool) {
+		public void SetFirma(DrariRia.Firma firm, ManagerPool pool) {
 			// Passing the same instance again does nothing. The Firma is not reloaded and the
 			// client cache is kept.
 			if (!object.ReferenceEquals(firma, firm)) {
@@ -567,7 +567,7 @@ namespace DrariRia.Controls.Edit {
 			// 
 			// bindingSource
 			// 
-			this.bindingSource.DataSource = typeof(Vallalia.BusinessObjects.Firma);
+			this.bindingSource.DataSource = typeof(DrariRia.Firma);
 			// 
 			// label1
 			// 

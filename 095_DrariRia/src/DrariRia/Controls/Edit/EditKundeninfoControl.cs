@@ -1,6 +1,7 @@
 using C1.Win.C1FlexGrid;
 using Vallalia;
 using Vallalia.ComponentModel;
+using Vallalia.Common.Controls;
 using Vallalia.Connector;
 using Vallalia.Data;
 using Vallalia.Kanzlei;
@@ -10,14 +11,12 @@ using DrariRia.Controls;
 using DrariRia.Controls.Edit;
 using DrariRia.Design;
 using mainlib;
-using Mandant;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
-using Win32;
 
 namespace DrariRia.Controls.Edit
 {

@@ -1,3 +1,4 @@
+using Vallalia;
 using C1.Win.C1FlexGrid;
 using System;
 using System.Collections.Generic;

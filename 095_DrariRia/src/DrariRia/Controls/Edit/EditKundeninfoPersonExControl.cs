@@ -1,3 +1,4 @@
+using Vallalia;
 using Vallalia.DALC;
 using Vallalia.Messaging;
 using Vallalia.Security;

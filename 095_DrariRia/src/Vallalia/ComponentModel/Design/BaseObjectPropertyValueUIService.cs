@@ -80,7 +80,6 @@ namespace Vallalia.ComponentModel.Design {
 						switch (result.Result) {
 							case ValidationResult.Results.Warning:
 							case ValidationResult.Results.Error:
-							case ValidationResult.Results.ErrorAndMessageBox:
 								items.Add(new ValidatorUIItem(result,
 									new PropertyValueUIItemInvokeHandler(validator.OnUIItemDoubleClick)));
 								break;
