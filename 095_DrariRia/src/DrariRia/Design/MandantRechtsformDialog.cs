@@ -66,7 +66,7 @@ namespace DrariRia.Design
 
             this.CreateBindings();
             this.registerartCb.DataSource = Enum.GetValues(typeof(Registerart));
-            this.bindingList = new ComponentModel.BindingListView<RechtsformItem>();
+            this.bindingList = new Vallalia.ComponentModel.BindingListView<RechtsformItem>();
             this.files = new Dictionary<long, string>();
             this.branchenList = new List<Rechnungswesen.Xbrl.XBRLBranche>();
             // NullBranche comes first so an entry without a branch still matches an item in the

@@ -57,9 +57,9 @@ namespace Vallalia.ComponentModel {
 			if (string.IsNullOrEmpty(value)) return null;
 			Kontakt k = new Kontakt();
 			if (value.Contains("@")) {
-				k.Art = Kontaktarten.Email;
+				k.Art = Kontaktarten.EMail;
 			} else if (value.IndexOf("www.", StringComparison.OrdinalIgnoreCase) > -1 || value.IndexOf("http", StringComparison.OrdinalIgnoreCase) > -1) {
-				k.Art = Kontaktarten.Homepage;
+				k.Art = Kontaktarten.HomePage;
 			} else
 				k.Art = Kontaktarten.Telefon;
 			k.Nummer = value;

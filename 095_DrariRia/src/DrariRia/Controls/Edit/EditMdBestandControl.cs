@@ -33,7 +33,7 @@ namespace DrariRia.Controls.Edit
       bestandartDesc = new Vallalia.ComponentModel.DescriptiveEnumConverter(typeof(MdBestandart));
       foreach (MdBestandart art in Enum.GetValues(typeof(MdBestandart)))
       {
-        if (art != MdBestandart.Unbekannt)
+        if (art != MdBestandart.Keine)
         {
           BestandToolStripMenuItem toolStripItem = new BestandToolStripMenuItem(
             bestandartDesc.ConvertToString(art),
@@ -41,7 +41,7 @@ namespace DrariRia.Controls.Edit
             null,
             addBestandToolStripDropDownButton_Click);
           // Only loans and land have a detail editor, so other types are listed but disabled.
-          if (art != MdBestandart.Darlehen && art != MdBestandart.Grundstück)
+          if (art != MdBestandart.Darlehen && art != MdBestandart.Grundstueck)
             toolStripItem.Enabled = false;
           addBestandToolStripDropDownButton.DropDownItems.Add(toolStripItem);
         }
@@ -172,7 +172,7 @@ namespace DrariRia.Controls.Edit
       if (bestandBase is MdBestandDarlehen)
         newRow[colBestand] = bestandartDesc.ConvertToString(MdBestandart.Darlehen);
       else if (bestandBase is MdBestandGrundstueck)
-        newRow[colBestand] = bestandartDesc.ConvertToString(MdBestandart.Grundstück);
+        newRow[colBestand] = bestandartDesc.ConvertToString(MdBestandart.Grundstueck);
       newRow[colBezeichnung] = bestandBase.Bezeichnung;
       newRow.UserData = bestandBase;
     }
@@ -207,7 +207,7 @@ namespace DrariRia.Controls.Edit
       case MdBestandart.Darlehen:
         bestandBase = mandantBestaende.AddNewDarlehen();
         break;
-      case MdBestandart.Grundstück:
+      case MdBestandart.Grundstueck:
         bestandBase = mandantBestaende.AddNewGrundstueck();
         break;
       }
@@ -263,7 +263,7 @@ namespace DrariRia.Controls.Edit
       BestandToolStripMenuItem menuItem = sender as BestandToolStripMenuItem;
       // The drop-down button shares this handler; a click on the button itself has no
       // BestandToolStripMenuItem sender and is ignored.
-      if (menuItem != null && menuItem.Bestandart != MdBestandart.Unbekannt)
+      if (menuItem != null && menuItem.Bestandart != MdBestandart.Keine)
       {
         AddNewBestand(menuItem.Bestandart);
       }

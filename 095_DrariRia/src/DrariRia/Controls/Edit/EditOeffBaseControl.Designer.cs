@@ -412,7 +412,7 @@ namespace DrariRia.Controls.Edit
 			// editKontakteControl
 			// 
 			this.editKontakteControl.Dock = System.Windows.Forms.DockStyle.Fill;
-			this.editKontakteControl.KontaktArt = Vallalia.Kontaktarten.Unspecified;
+			this.editKontakteControl.KontaktArt = Vallalia.Kontaktarten.Undefiniert;
 			this.editKontakteControl.Location = new System.Drawing.Point(3, 3);
 			this.editKontakteControl.Name = "editKontakteControl";
 			this.editKontakteControl.SelectedKontaktId = 0L;
