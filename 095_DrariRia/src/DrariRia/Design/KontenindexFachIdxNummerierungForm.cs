@@ -11,7 +11,7 @@ using System.IO;
 using System.Drawing;
 using Vallalia.Common.Controls;
 using DrariRia.Update.Konten;
-using DrariRia.Update.UpdateFile;
+using static DrariRia.Update.UpdateFile;
 using Vallalia.Common;
 
 namespace DrariRia.Design
@@ -68,10 +68,10 @@ namespace DrariRia.Design
 
 			// Exactly one owner is allowed: either a client (mandantId not 0) or an archive, never
 			// both and never neither.
-			if (mandantId == 0 && archiv == ArchivKennzeichnen.Unbekannt)
+			if (mandantId == 0 && archiv == ArchivKennzeichnen.None)
 				throw new ArgumentException("Weder Mandant noch Archiv angegeben.");
 
-			if (mandantId != 0 && archiv != ArchivKennzeichnen.Unbekannt)
+			if (mandantId != 0 && archiv != ArchivKennzeichnen.None)
 				throw new ArgumentException("Mandant und Archiv angegeben, es geht nur eines von beidem.");
 
 			// At least one id is required. The comparer and the loaders both work from this list.
