@@ -19,5 +19,10 @@ namespace DrariRia.Design
         {
             throw new NotSupportedException();
         }
+
+        // Nothing is loaded, so there is nothing to release.
+        public override void Dispose()
+        {
+        }
     }
 }
