@@ -147,5 +147,6 @@ namespace C1.Win.C1FlexGrid
         string C1EditorFormat(object value, string mask);
         bool C1EditorKeyDownFinishEdit(System.Windows.Forms.KeyEventArgs e);
         void C1EditorUpdateBounds(System.Drawing.Rectangle rc);
+        bool C1EditorValueIsValid();
     }
 }
