@@ -22,9 +22,9 @@ namespace DrariRia.Import.Kundeninfo
             this.InitializeComponent();
         }
 
-        [DefaultValue(typeof(BorderStyleEnum), "XpThemes")]
+        [DefaultValue(typeof(C1.Win.C1FlexGrid.Util.BaseControls.BorderStyleEnum), "XpThemes")]
         [DebuggerNonUserCode]
-        public BorderStyleEnum BorderStyle
+        public C1.Win.C1FlexGrid.Util.BaseControls.BorderStyleEnum BorderStyle
         {
             get { return zisGrid.BorderStyle; }
             set { zisGrid.BorderStyle = value; }
