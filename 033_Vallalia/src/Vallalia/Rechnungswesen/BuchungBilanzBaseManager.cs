@@ -25,6 +25,92 @@ namespace Vallalia.Rechnungswesen
         {
         }
 
+        #region Nummerierung
+
+        /// <summary>
+        /// Nummeriert die Buchungen in der Reihenfolge der Liste ab <paramref name="startNr"/> und schreibt die Nummern der
+        /// gespeicherten Buchungen zurück.
+        /// </summary>
+        public void ReOrderBuchungen(List<BuchungBilanzBase> buchungen, int startNr)
+        {
+            if (buchungen == null)
+                throw new System.ArgumentNullException(nameof(buchungen));
+            long nummer = startNr;
+            foreach (BuchungBilanzBase buchung in buchungen)
+            {
+                buchung.Nummer = nummer++;
+                if (buchung.Id > 0)
+                    WriteNummer(buchung.Id, buchung.Nummer);
+            }
+        }
+
+        /// <summary>
+        /// Nummeriert die nicht gelöschten Buchungen des Mandanten mit dem Typ und den Betragstypen je Wirtschaftsjahr lückenlos
+        /// ab 1, in der Reihenfolge ihrer bisherigen Nummern.
+        /// </summary>
+        /// <returns>Die neuen Nummern nach der Id der Buchung.</returns>
+        public Dictionary<long, long> ReOrderBuchungen(long mandantId, BuchungBilanzTypen typ, IEnumerable<long> wirtschaftsjahrIds, IEnumerable<BuchungswertKennzeichen> betragTypen)
+        {
+            var result = new Dictionary<long, long>();
+            long[] wjIds = wirtschaftsjahrIds?.Distinct().ToArray() ?? new long[0];
+            BuchungswertKennzeichen[] betragTypenList = betragTypen?.Distinct().ToArray() ?? new BuchungswertKennzeichen[0];
+            if (wjIds.Length == 0 || betragTypenList.Length == 0)
+                return result;
+
+            var values = new List<object> { mandantId, typ };
+            values.AddRange(wjIds.Cast<object>());
+            values.AddRange(betragTypenList.Cast<object>());
+            string sql = "SELECT id, wirtschaftsjahrid, nummer FROM " + StandardFromList
+                + " WHERE geloescht = FALSE AND mandantid = @MandantId AND typ = @Typ"
+                + " AND wirtschaftsjahrid IN (" + SachkontenManager.Placeholders("wj", wjIds.Length) + ")"
+                + " AND betragtyp IN (" + SachkontenManager.Placeholders("bt", betragTypenList.Length) + ")"
+                + " ORDER BY wirtschaftsjahrid, nummer, id";
+            var rows = new List<(long Id, long WjId, long Nummer)>();
+            using (var reader = VallaliaDataConnector.ExecuteReader(Connection, sql, values.ToArray()))
+            {
+                while (reader.Read())
+                    rows.Add((System.Convert.ToInt64(reader.GetValue(0)), System.Convert.ToInt64(reader.GetValue(1)),
+                        reader.IsDBNull(2) ? 0L : System.Convert.ToInt64(reader.GetValue(2))));
+            }
+            long lastWjId = -1;
+            long nummer = 0;
+            foreach (var row in rows)
+            {
+                if (row.WjId != lastWjId)
+                {
+                    lastWjId = row.WjId;
+                    nummer = 0;
+                }
+                nummer++;
+                if (row.Nummer != nummer)
+                    WriteNummer(row.Id, nummer);
+                result.Add(row.Id, nummer);
+            }
+            return result;
+        }
+
+        private void WriteNummer(long id, long nummer)
+        {
+            VallaliaDataConnector.ExecuteNonQuery(Connection, "UPDATE " + StandardFromList + " SET nummer = @Nummer WHERE id = @Id", nummer, id);
+        }
+
+        #endregion
+
+        /// <summary>Die Ids der Sachkonten, auf die im Wirtschaftsjahr des Mandanten gebucht wurde (Konto oder Gegenkonto).</summary>
+        public List<long> LoadBebuchteKonten(long mandantId, long wirtschaftsjahrId)
+        {
+            string sql = "SELECT DISTINCT k.id FROM konto k WHERE k.typ = @Typ AND k.id IN ("
+                + "SELECT b.kontoid FROM " + StandardFromList + " b WHERE b.geloescht = FALSE AND b.mandantid = @MandantId AND b.wirtschaftsjahrid = @WirtschaftsjahrId"
+                + " UNION SELECT b.gkontoid FROM " + StandardFromList + " b WHERE b.geloescht = FALSE AND b.mandantid = @MandantId2 AND b.wirtschaftsjahrid = @WirtschaftsjahrId2)";
+            var result = new List<long>();
+            using (var reader = VallaliaDataConnector.ExecuteReader(Connection, sql, KontenTypen.Sachkonto, mandantId, wirtschaftsjahrId, mandantId, wirtschaftsjahrId))
+            {
+                while (reader.Read())
+                    result.Add(System.Convert.ToInt64(reader.GetValue(0)));
+            }
+            return result;
+        }
+
         #region Zwischenspeicher
 
         // Die Zwischenspeicher leben so lange wie der Manager (eine Buchungsverarbeitung); geladen wird je Id einmal.
