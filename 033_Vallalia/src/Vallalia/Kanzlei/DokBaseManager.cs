@@ -1,0 +1,27 @@
+using Vallalia.Data;
+
+namespace Vallalia.Kanzlei
+{
+    /// <summary>
+    /// Verwaltet die Dokumente (Tabelle dokbase); die Spaltenliste und das Einlesen einer Zeile für die von Hand geschriebenen
+    /// Abfragen (StandardFieldList, StandardFromList, LoadFromReader) gibt <see cref="ManagerBase{T}"/>.
+    /// </summary>
+    /// <remarks>Für diesen Build aus den Aufrufern geschrieben.</remarks>
+    public class DokBaseManager : ManagerBase<DokBase>
+    {
+        public DokBaseManager(string laufwerk)
+            : base(laufwerk)
+        {
+        }
+
+        public DokBaseManager(ManagerPool pool)
+            : base(pool)
+        {
+        }
+
+        public DokBaseManager(string laufwerk, VallaliaDbConnection connection)
+            : base(laufwerk, connection)
+        {
+        }
+    }
+}

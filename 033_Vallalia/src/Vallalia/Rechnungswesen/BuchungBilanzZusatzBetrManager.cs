@@ -1,0 +1,27 @@
+using Vallalia.Data;
+
+namespace Vallalia.Rechnungswesen
+{
+    /// <summary>
+    /// Verwaltet die Zusatzbeträge der Buchungen (Tabelle buchungbilanzzusatzbetr); die Spaltenliste und das Einlesen einer Zeile für die von Hand geschriebenen
+    /// Abfragen (StandardFieldList, StandardFromList, LoadFromReader) gibt <see cref="ManagerBase{T}"/>.
+    /// </summary>
+    /// <remarks>Für diesen Build aus den Aufrufern geschrieben.</remarks>
+    public class BuchungBilanzZusatzBetrManager : ManagerBase<BuchungBilanzZusatzBetr>
+    {
+        public BuchungBilanzZusatzBetrManager(string laufwerk)
+            : base(laufwerk)
+        {
+        }
+
+        public BuchungBilanzZusatzBetrManager(ManagerPool pool)
+            : base(pool)
+        {
+        }
+
+        public BuchungBilanzZusatzBetrManager(string laufwerk, VallaliaDbConnection connection)
+            : base(laufwerk, connection)
+        {
+        }
+    }
+}
