@@ -295,7 +295,7 @@ namespace Vallalia.Kanzlei.DTS
 
             if (!lvImages.SmallImageList.Images.ContainsKey(item.Extension))
             {
-                Image img = Win32.GetAssociatedIcon(item.Extension);
+                Image img = Common.Win32.GetAssociatedIcon(item.Extension, false);
 
                 if (img != null)
                     lvImages.SmallImageList.Images.Add(item.Extension, img);
@@ -342,7 +342,7 @@ namespace Vallalia.Kanzlei.DTS
             {
                 if (!lvImages.SmallImageList.Images.ContainsKey(item.Extension))
                 {
-                    Image img = Win32.GetAssociatedIcon(item.Extension);
+                    Image img = Common.Win32.GetAssociatedIcon(item.Extension, false);
 
                     if (img != null)
                         lvImages.SmallImageList.Images.Add(item.Extension, img);
