@@ -32,11 +32,9 @@ namespace Vallalia.Kanzlei.Scan {
 		}
 
 		[UnmanagedFunctionPointer(CallingConvention.StdCall)]
-		[ResourceExposure(ResourceScope.Process)]
 		private delegate ReturnCodes DllRegisterServerDelegate();
 		
 		[UnmanagedFunctionPointer(CallingConvention.StdCall)]
-		[ResourceExposure(ResourceScope.Process)]
 		private delegate ReturnCodes DllUnregisterServerDelegate();
 
 		/// <summary>
