@@ -157,7 +157,7 @@ namespace vallalia.workflow3online.Web {
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(Vallalia.KontenTypen))]
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(Vallalia.ArchivKennzeichnen))]
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(byte[]))]
-        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(vallalia.workflow3.data.WorkflowLicenceType))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(Vallalia.Workflow.WorkflowLicence))]
         bool CheckPermission(object user, Vallalia.Security.PrivilegeId mandantPrivilegeId, long mandantId);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IWorkflowService/FilterByPermission", ReplyAction="http://tempuri.org/IWorkflowService/FilterByPermissionResponse")]
@@ -350,7 +350,7 @@ namespace vallalia.workflow3online.Web {
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IWorkflowService/CheckWebLicence", ReplyAction="http://tempuri.org/IWorkflowService/CheckWebLicenceResponse")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.Security.UnauthorizedAccessDetails), Action="http://tempuri.org/IWorkflowService/CheckWebLicenceUnauthor" +
             "izedAccessDetailsFault", Name="UnauthorizedAccessDetails", Namespace="http://schemas.datacontract.org/2004/07/Vallalia.Security")]
-        Vallalia.Lizenzen.LicenseCheckResult CheckWebLicence(long mandantId, vallalia.workflow3.data.WorkflowLicenceType workflowLicenceType);
+        Vallalia.Lizenzen.LicenseCheckResult CheckWebLicence(long mandantId, Vallalia.Workflow.WorkflowLicence workflowLicenceType);
 
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IWorkflowService/SavePositions", ReplyAction="http://tempuri.org/IWorkflowService/SavePositionsResponse")]
         [System.ServiceModel.FaultContractAttribute(typeof(Vallalia.Security.UnauthorizedAccessDetails), Action="http://tempuri.org/IWorkflowService/SavePositionsUnauthori" +

@@ -1067,7 +1067,7 @@ namespace vallalia.workflow3online.Web {
             return this.Channel.FindMandantProzess(mandantId);
         }
         
-        public global::Vallalia.Lizenzen.LicenseCheckResult CheckWebLicence(long mandantId, vallalia.workflow3.data.WorkflowLicenceType workflowLicenceType) {
+        public global::Vallalia.Lizenzen.LicenseCheckResult CheckWebLicence(long mandantId, Vallalia.Workflow.WorkflowLicence workflowLicenceType) {
             return this.Channel.CheckWebLicence(mandantId, workflowLicenceType);
         }
         
