@@ -155,9 +155,7 @@ namespace Vallalia.Kanzlei.Scan.WIA
 								var bitmap = (Bitmap)Image.FromFile(imageFiles[i].FileName);
 								try
 								{
-									// This branch passes 100 - PictureQuality to the blank check,
-									// while the TIFF branches pass PictureQuality unchanged.
-									if (Settings.SuppressBlankImages && bitmap.IsBlankPage(100 - source.PictureQuality))
+									if (Settings.SuppressBlankImages && bitmap.IsBlankPage(source.PictureQuality))
 									{
 										image = null;
 										jpegPath = null;
