@@ -30,5 +30,6 @@ namespace Vallalia.Rechnungswesen {
         /// UStVA has no description, so the member name is shown as it stands.
         /// </summary>
         UStVA = 8,
+        Unbenutzt_None = 9, // guess: appended for FilterBuchungenModel (090), which leaves it out of its list
     }
 }

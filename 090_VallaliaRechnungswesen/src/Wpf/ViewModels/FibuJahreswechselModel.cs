@@ -428,7 +428,7 @@ namespace Vallalia.Rechnungswesen.Wpf.ViewModels
                     }
                 }
 
-                window.MsgBox("Der Jahreswechsel wurde durchgeführt.", (button) => CloseInternal(true), "Jahreswechsel durchgeführt", button: MbButtons.Ok, captionButtonDefault: MbButtons.Ok, icon: MbIcons.Information);
+                window.MsgBox("Der Jahreswechsel wurde durchgeführt.", (button) => CloseInternal(true), "Jahreswechsel durchgeführt", button: MbButtons.Ok, captionButtonDefault: MbButtons.Ok, icon: MbIcons.Info);
             }
             catch (Exception ex)
             {

@@ -228,7 +228,7 @@ namespace Vallalia.Rechnungswesen.Wpf.ViewModels
 				DatumVon = new FilterBuchungenItemModel<DateTime>("datVon", true, "von", "ab welchem Datum die Ergebnisse geliefert werden sollen", DateTime.MinValue),
 				DatumBis = new FilterBuchungenItemModel<DateTime>("datBis", true, "bis", "bis zu welchem Datum die Ergebnisse geliefert werden sollen", DateTime.MinValue),
 
-				ZeitraumLaut = new FilterBuchungenItemModel<BuchungSearchDates>("zeitLaut", false, "Zeitraum laut", "Soll für die Suche nach den Buchungen z.B. das Leistungsdatum mit einbezogen werden.", BuchungSearchDates.Buchungsdatum),
+				ZeitraumLaut = new FilterBuchungenItemModel<BuchungSearchDates>("zeitLaut", false, "Zeitraum laut", "Soll für die Suche nach den Buchungen z.B. das Leistungsdatum mit einbezogen werden.", BuchungSearchDates.Default),
 
 				Konto = new FilterBuchungenItemModel<ISearchResult>("kto", true, "Konto", "Alle Buchungen in dem angegebenes Konto zum tragen kommt", null),
 				KontoDirect = new FilterBuchungenItemModel<bool>("ktoDir", true, null, "Bestimmt ob das Konto nur im Konto und Gegenkonto der Buchung direkt gesucht werden soll, ohne Beachtung von Steuerkonto, Skontokonto etc", false),
@@ -241,14 +241,14 @@ namespace Vallalia.Rechnungswesen.Wpf.ViewModels
 				Kostentraeger = new FilterBuchungenItemModel<ISearchResult>("ktr", true, "Kostenträger", "Alle Buchungen in denen angegebene Kostenträger gesetzt wurde", null),
 
 				Betrag = new FilterBuchungenItemModel<decimal>("betr", true, "Betrag", "Sucht nach angegebenem Buchungsbetrag",-0),
-				BetragEqual = new FilterBuchungenItemModel<BooleanDefaultable>("betrEq", true, null, "Soll genau nach dem Betrag gesucht werden oder größere/kleinere Beträge", BooleanDefaultable._default),
-				BetragSHKz = new FilterBuchungenItemModel<SollHabenKennzeichen>("betrSh", true, null, "Explizite Suche des Betrages als Soll oder Haben Angabe in der Buchung.", SollHabenKennzeichen.unbestimmt),
+				BetragEqual = new FilterBuchungenItemModel<BooleanDefaultable>("betrEq", true, null, "Soll genau nach dem Betrag gesucht werden oder größere/kleinere Beträge", BooleanDefaultable.Default),
+				BetragSHKz = new FilterBuchungenItemModel<SollHabenKennzeichen>("betrSh", true, null, "Explizite Suche des Betrages als Soll oder Haben Angabe in der Buchung.", SollHabenKennzeichen.Unbekannt),
 
-				Herkunft = new FilterBuchungenItemModel<BuchungListeQuellen>("herk", true, "Herkunft",null,BuchungListeQuellen.All_Buchung_Provision),
+				Herkunft = new FilterBuchungenItemModel<BuchungListeQuellen>("herk", true, "Herkunft",null,BuchungListeQuellen.None),
 
-				OrderBy = new FilterBuchungenItemModel<BuchungListeOrderBy>("order", true, "Sortierung", null, BuchungListeOrderBy.Buchungsnummer),
+				OrderBy = new FilterBuchungenItemModel<BuchungListeOrderBy>("order", true, "Sortierung", null, BuchungListeOrderBy.Nummer),
 				OrderByDescending = new FilterBuchungenItemModel<bool>("orderDesc", true, null, null, true),
-				HasKommentare = new FilterBuchungenItemModel<BooleanDefaultable>("kom", true, "Kommentare", null,BooleanDefaultable._default),
+				HasKommentare = new FilterBuchungenItemModel<BooleanDefaultable>("kom", true, "Kommentare", null,BooleanDefaultable.Default),
 
 				UStIdNummer = new FilterBuchungenItemModel<string>("ustid", true, "USt-Id", "Sucht in den Buchungen ob die angegebene USt-Id Nummer dort angegeben wurde.", string.Empty),
 				UStVAKorrekturen = new FilterBuchungenItemModel<bool?>("ustkorr", true, "UStVA Korrektur",null,null),
@@ -507,7 +507,7 @@ namespace Vallalia.Rechnungswesen.Wpf.ViewModels
 				isFibuAktiv = repo.IsFibuMaskeAktiv(wirtschaftsjahr.MandantId, wirtschaftsjahr.Endedatum);
 
 				string msg;
-				hasKommentarPrivileg = repo.CheckPermissionRewe(wirtschaftsjahr.MandantId, RewePermissionTypes.Kommentieren, out msg);
+				hasKommentarPrivileg = repo.CheckPermissionRewe(wirtschaftsjahr.MandantId, RewePermissionTypes.ReweKommentareBearbeiten, out msg);
 			}
 		}
 
