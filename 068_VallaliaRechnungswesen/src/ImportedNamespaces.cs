@@ -22,11 +22,17 @@ namespace Vallalia.Dms30.Data { }
 namespace Vallalia.Fibu.Kassenbuch.UI { }
 namespace Vallalia.Kanzlei.Dtos { }
 namespace Vallalia.Kasse.UI.Dialoge { }
-namespace Vallalia.KontoAuszugManagerLib { }
 namespace Vallalia.Kontoauszugmanager.Provider { }
+namespace Vallalia.KontoAuszugManagerLib { }
+namespace Vallalia.Korrespondenz.BusinessObjects { }
+namespace Vallalia.Korrespondenz.Lib { }
+namespace Vallalia.Korrespondenz.Providers { }
 namespace Vallalia.Korrespondenz.Vorlagen { }
+namespace Vallalia.Korrespondenz.WordBased.Controls { }
+namespace Vallalia.Korrespondenz.WordBased.Data { }
 namespace Vallalia.Kostenrechnung.BusinessObjects { }
 namespace Vallalia.Kostenrechnung.Data { }
+namespace Vallalia.Lib { }
 namespace Vallalia.Ostools.Locations { }
 namespace Vallalia.Rechnungswesen.BelegPreview { }
 namespace Vallalia.Rechnungswesen.BelegPreview.BelegPreviewServiceReference { }
@@ -34,6 +40,11 @@ namespace Vallalia.Rechnungswesen.Buchungserfassung { }
 namespace Vallalia.Rechnungswesen.Diverses.Provider { }
 namespace Vallalia.Rechnungswesen.Diverses.Providers.AddIn.Diamant { }
 namespace Vallalia.Rechnungswesen.KassenBuch { }
+namespace Vallalia.Rechnungswesen.Kosten { }
+namespace Vallalia.Rechnungswesen.Kosten.Madas { }
+namespace Vallalia.Rechnungswesen.Kosten.Providers { }
+namespace Vallalia.Rechnungswesen.Kosten.TravelManager { }
+namespace Vallalia.Rechnungswesen.Kosten.Zap { }
 namespace Vallalia.Rechnungswesen.NewWizard { }
 namespace Vallalia.Rechnungswesen.RKSV.ExportProvider { }
 namespace Vallalia.Rechnungswesen.RKSV.ExportUI { }
@@ -43,5 +54,5 @@ namespace Vallalia.Rechnungswesen.UI2 { }
 namespace Vallalia.Rechnungswesen.UI2.Addins { }
 namespace Vallalia.Rechnungswesen.UI2.Properties { }
 namespace Vallalia.Rechnungswesen.Zahlungsverkehr { }
-namespace Vallalia.WebClientLib.WebFibu42 { }
 namespace vallalia.WebClientLib.Services { }
+namespace Vallalia.WebClientLib.WebFibu42 { }

@@ -18,7 +18,6 @@ using Vallalia.Data.Online.WebStamm;
 using Vallalia.Data.OposOnline.OposWeb;
 using Vallalia.Data.OposOnline.WebOpos;
 using Vallalia.Data.Rechnungswesen;
-using Vallalia.Environment;
 using Vallalia.Fibu.Kassenbuch.UI;
 using Vallalia.Kontoauszugmanager.Provider;
 using Vallalia.Korrespondenz.BusinessObjects;

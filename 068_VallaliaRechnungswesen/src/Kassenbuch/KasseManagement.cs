@@ -362,7 +362,7 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
         public override bool ShowMandantSachkontenDialog()
         {
             if (this.Mandant == null) return false;
-            return KontoDialogStarter.ShowMandantSachkontenDialog(this.HauptForm, this.Mandant.Id, this.Wirtschaftsjahr, false, true);
+            return KontoDialogStarter.ShowMandantSachkontenDialog(new Vallalia.Common.Ui.Utils.WindowWrapper(this.HauptForm.Handle), this.Mandant.Id, this.Wirtschaftsjahr, false, true);
         }
 
 
