@@ -432,19 +432,19 @@ namespace Vallalia.Rechnungswesen.Gew
             // Restverteilung and ErgebnisanteilGesamt give Keine, so they open no Konten form.
             if (this.GetData(gew, this.grid.Cols[this.grid.Col].Name, out data, out formatted, out userEdit, out importStammdatenBetrag, out importStammdatenProzent, out feld))
             {
-                if (feld != GewinnverteilungFelder.Keine)
+                if (feld != GewinnverteilungFelder.None)
                     this.ShowFormKonten(gew, feld, false);
             }
         }
 
         private void importStammdatenBetragStripMenu_Click(object sender, EventArgs e)
         {
-            this.ImportStammdatenwert(GewStammdatenImport.EUR);
+            this.ImportStammdatenwert(GewStammdatenImport.Betrag);
         }
 
         private void importStammdatenProzentStripMenu_Click(object sender, EventArgs e)
         {
-            this.ImportStammdatenwert(GewStammdatenImport.Prozent);
+            this.ImportStammdatenwert(GewStammdatenImport.Prozentsatz);
         }
 
         /// <summary>
@@ -470,7 +470,7 @@ namespace Vallalia.Rechnungswesen.Gew
                 case GewinnverteilungFelder.Darlehensverzinsung:
                 case GewinnverteilungFelder.Gebrauchsueberlassung:
                 case GewinnverteilungFelder.SonstigeVerguetung:
-                    gew.SetStammdatenwert(feld, this.mandant.Stichtag, import == GewStammdatenImport.Prozent ? GewStammdatenImport.Prozent : GewStammdatenImport.EUR);
+                    gew.SetStammdatenwert(feld, this.mandant.Stichtag, import == GewStammdatenImport.Prozentsatz ? GewStammdatenImport.Prozentsatz : GewStammdatenImport.Betrag);
                     break;
                 default:
                     return;
@@ -503,7 +503,7 @@ namespace Vallalia.Rechnungswesen.Gew
                 case colAnteilAmRestlJahresBilanzErg:
                     return GewinnverteilungFelder.AnteilAmRestlJahresBilanzErg;
                 default:
-                    return GewinnverteilungFelder.Keine;
+                    return GewinnverteilungFelder.None;
             }
         }
         /// <summary>
@@ -572,7 +572,7 @@ namespace Vallalia.Rechnungswesen.Gew
             GewinnverteilungFelder feld;
             if (this.GetData(gew, this.grid.Cols[this.grid.Col].Name, out data, out formatted, out userEdit, out importStammdatenBetrag, out importStammdatenProzent, out feld))
             {
-                if (feld != GewinnverteilungFelder.Keine)
+                if (feld != GewinnverteilungFelder.None)
                     this.ShowFormKonten(gew, feld, true);
             }
         }
@@ -755,10 +755,10 @@ namespace Vallalia.Rechnungswesen.Gew
             switch (propertyName)
             {
                 case colGesellschafter:                   
-                    string gesVrl = isSum ? "Summe" : gew.Gesellschafter.Person != null ? gew.Gesellschafter.Nummer + " - " + gew.Gesellschafter.Person.GetFullName() : gew.Gesellschafter.Nummer;
+                    string gesVrl = isSum ? "Summe" : gew.Gesellschafter.Person != null ? gew.Gesellschafter.Nummer + " - " + gew.Gesellschafter.Person.GetFullName() : gew.Gesellschafter.Nummer.ToString();
                     data = gesVrl;
                     formatted = gesVrl;
-                    feld = GewinnverteilungFelder.Keine;
+                    feld = GewinnverteilungFelder.None;
                     userEdit = false;
                     importStammdatenBetrag = false;
                     importStammdatenProzent = false;
@@ -820,7 +820,7 @@ namespace Vallalia.Rechnungswesen.Gew
                     formatted = gew.Restverteilung.ToString("N2");
                     // Restverteilung and ErgebnisanteilGesamt report Keine: they have no account
                     // assignment and no import.
-                    feld = GewinnverteilungFelder.Keine;
+                    feld = GewinnverteilungFelder.None;
                     userEdit = false;
                     importStammdatenBetrag = false;
                     importStammdatenProzent = false;
@@ -844,7 +844,7 @@ namespace Vallalia.Rechnungswesen.Gew
                 case colErgebnisanteilGesamt:
                     data = gew.ErgebnisanteilGesamt;
                     formatted = gew.ErgebnisanteilGesamt.ToString("N2");
-                    feld = GewinnverteilungFelder.Keine;
+                    feld = GewinnverteilungFelder.None;
                     userEdit = false;
                     importStammdatenBetrag = false;
                     importStammdatenProzent = false;
@@ -854,7 +854,7 @@ namespace Vallalia.Rechnungswesen.Gew
                 default:
                     data = null;
                     formatted = null;
-                    feld = GewinnverteilungFelder.Keine;
+                    feld = GewinnverteilungFelder.None;
                     userEdit = false;
                     importStammdatenBetrag = false;
                     importStammdatenProzent = false;

@@ -124,13 +124,13 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
                     // Flags this description as differing from the archive entry; it is set only
                     // when the user changed the text, so untouched descriptions keep their flag as
                     // loaded.
-                    KontoMandant.CurrentDaten.DisconnectedProperties |= DisconnectedSachkontodatenProperties.Fibu;
+                    KontoMandant.CurrentDaten.DisconnectedProperties |= DisconnectedSachkontodatenProperties.BezeichnungFibu;
                     KontoMandant.CurrentDaten.BezeichnungFibu = bezeichnungFibuTxt.Text;
                 }
                 if (KontoMandant.CurrentDaten.BezeichnungFremd != bezeichnungFremdTxt.Text)
                 {
                     // Same rule as the Fibu description, using the Fremd flag.
-                    KontoMandant.CurrentDaten.DisconnectedProperties |= DisconnectedSachkontodatenProperties.Fremd;
+                    KontoMandant.CurrentDaten.DisconnectedProperties |= DisconnectedSachkontodatenProperties.BezeichnungFremd;
                     KontoMandant.CurrentDaten.BezeichnungFremd = bezeichnungFremdTxt.Text;
                 }
 

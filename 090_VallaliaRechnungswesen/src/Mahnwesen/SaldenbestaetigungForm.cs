@@ -756,7 +756,7 @@ namespace Vallalia.Rechnungswesen.Mahnwesen {
 				List<OposKontoSumBeleg> belegeInView = GetBelegeInView(onlySelected: true);
 
 				// Only ticked documents that are visible are saved. Distinct removes repeated ids.
-				this.management.SaveMahnungSelection(belegeInView.Select(x => x.OposBelegId).Distinct().ToList(), useTran: true);
+				this.management.SaveMahnungSelection(belegeInView.Select(x => x.OposBelegId).Distinct().ToList(), isSaldoBestaetigung: true);
 			}
 			catch(Exception exception) {
 				ClientExceptionHelper.ShowError(this, exception);
@@ -770,7 +770,7 @@ namespace Vallalia.Rechnungswesen.Mahnwesen {
 
 				GetBelegeInView(onlySelected: true);
 
-				List<long> oposBelegIds = this.management.LoadMahnungSelection(useTran: true);
+				List<long> oposBelegIds = this.management.LoadMahnungSelection(isSaldoBestaetigung: true);
 
 				// An empty stored selection clears all marks instead of checking nothing.
 				if(oposBelegIds.Count == 0)

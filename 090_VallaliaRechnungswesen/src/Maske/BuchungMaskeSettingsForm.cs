@@ -142,7 +142,7 @@ namespace Vallalia.Rechnungswesen.Maske
             // unchecked, so at most one is checked after loading.
             settingsCheckOposBelegnummerDiffDatesChk.Checked    
                                                         = (management.MaskeSettings.CheckOposBelegnummer == BooleanDefaultable.True);
-            settingsCheckOposBelegnummerChk.Checked     = (management.MaskeSettings.CheckOposBelegnummer == BooleanDefaultable.TrueOrFalse);
+            settingsCheckOposBelegnummerChk.Checked     = (management.MaskeSettings.CheckOposBelegnummer == BooleanDefaultable.True);
             settingsCheckFaelligkeitsdatumGutschriftChk.Checked 
                                                         = management.MaskeSettings.CheckFaelligkeitsdatumGutschrift;
             settingsIgnoreKostenstelleEmptyChk.Checked  = management.MaskeSettings.IgnoreKostenstelleEmpty;
@@ -156,7 +156,7 @@ namespace Vallalia.Rechnungswesen.Maske
             pruefenAuslUStIdChk.Checked                 = management.MaskeSettings.PruefenAuslUStId;
             // Same tri-state rule as the Konto/Gegenkonto pair in settingsChks_CheckedChanged.
             showInListKontoKontoChk.Checked             = management.MaskeSettings.ShowInListeBuchungKonto == BooleanDefaultable.True;
-            showInListKontoGegenkontoChk.Checked        = management.MaskeSettings.ShowInListeBuchungKonto == BooleanDefaultable.TrueOrFalse;
+            showInListKontoGegenkontoChk.Checked        = management.MaskeSettings.ShowInListeBuchungKonto == BooleanDefaultable.True;
             pruefenMonatlicheAfaBuchungChk.Checked      = management.MaskeSettings.PruefenMonatlicheAfaBuchung;
             skyMasterVorschlagKeinBuchungstextChk.Checked
                                                         = management.MaskeSettings.SkyMasterVorschlagKeinBuchungstext;
@@ -236,7 +236,7 @@ namespace Vallalia.Rechnungswesen.Maske
             else if (sender == settingsCheckOposBelegnummerChk)
             {
                 management.MaskeSettings.CheckOposBelegnummer
-                        = settingsCheckOposBelegnummerChk.Checked ? BooleanDefaultable.TrueOrFalse : BooleanDefaultable.False;
+                        = settingsCheckOposBelegnummerChk.Checked ? BooleanDefaultable.True : BooleanDefaultable.False;
             }
             else if (sender == settingsCheckFaelligkeitsdatumGutschriftChk)
             {
@@ -307,7 +307,7 @@ namespace Vallalia.Rechnungswesen.Maske
                     }
                     else if (sender == showInListKontoGegenkontoChk && showInListKontoGegenkontoChk.Checked)
                     {
-                        management.MaskeSettings.ShowInListeBuchungKonto   = BooleanDefaultable.TrueOrFalse;
+                        management.MaskeSettings.ShowInListeBuchungKonto   = BooleanDefaultable.True;
 
                         showInListKontoKontoChk.Checked                    = false;
                     }
