@@ -16,7 +16,7 @@ namespace Vallalia.Rechnungswesen.UStVA.ViewModels
 
 		internal UStVASecond_Container13bModel(short vorbelegung13b)
 		{
-			this.Sachverhalte = UStVA13BSachverhalt.GetSachverhalte().Where(x => x.Type != TypeEnum.None).Select(x => new UStVASecond_Container13bItemModel(x)).ToList().AsReadOnly();
+			this.Sachverhalte = UStVA13BSachverhalt.GetSachverhalte().Where(x => x.Type != UStVA13BSachverhaltType.None).Select(x => new UStVASecond_Container13bItemModel(x)).ToList().AsReadOnly();
 			this.Selected13b = this.Sachverhalte.FirstOrDefault(x => x.NummerPg == vorbelegung13b);
 			// Recorded so Initialize13b applies the container default only when the booking
 			// started without a case.
