@@ -55,4 +55,24 @@ namespace Vallalia.Rechnungswesen.Wpf.ViewModels
         [Description("Keine Übergabe an die Steuerbilanz")]
         AusschlussSb = 2
     }
+    /// <summary>
+    /// One posting row of the WPF booking list (not in the first commit; written for this build from its callers:
+    /// the list's cell and drag-and-drop event args carry it, the OSS and UStVA row models derive from it). Only the
+    /// display callbacks and the change notification the derived rows use are here.
+    /// </summary>
+    public class BuchungenListBuchungModel : INotifyPropertyChanged
+    {
+        /// <summary>Display text of a tax key (number or name), as IBuchungBaseManagement.GetDisplaySteuerschluessel.</summary>
+        public delegate string GetDisplaySteuerschluesselDelegate(long stsId, bool bezeichnung, System.DateTime stichtag, long kontenplanId);
+
+        /// <summary>Display text of an account (number or name), as IBuchungBaseManagement.GetDisplayKonto.</summary>
+        public delegate string GetDisplayKontoDelegate(long kontoId, bool bezeichnung);
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        protected void OnPropertyChanged(string propertyName)
+        {
+            this.PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
+    }
 }
