@@ -82,7 +82,7 @@ namespace Vallalia.Rechnungswesen
 				// The tax data valid on the receipt date is preferred. When there is no entry, or
 				// no data matches that date, the current data is used.
 				var datum = (buchung != null ? sachkonto.FindDaten(buchung.Belegdatum) : null) ?? sachkonto.CurrentDaten;
-				if (datum.Steuerbereich == Steuerbereiche.Sperre)
+				if (datum.Steuerbereich == Steuerbereiche.Steuersperre)
 					result += toolTip ? "Steuersperre" : "99";
 				else
 				{
@@ -294,7 +294,7 @@ namespace Vallalia.Rechnungswesen
 			// The usage statistics counters are recorded before the search so that they are
 			// counted even when nothing is found. The success counter is recorded only after a hit
 			// in the receipt field.
-			if (entry == BuchungMaskeControlFields.Beleg)
+			if (entry == BuchungMaskeControlFields.Belegnummer)
 			{
 				if (string.IsNullOrEmpty(searchBeleg))
 					management.Management.SetStatistik(1201014);
@@ -317,7 +317,7 @@ namespace Vallalia.Rechnungswesen
 			}
 			if (found)
 			{
-				if (entry == BuchungMaskeControlFields.Beleg)
+				if (entry == BuchungMaskeControlFields.Belegnummer)
 					management.Management.SetStatistik(1201016);
 				return true;
 			}
@@ -400,7 +400,7 @@ namespace Vallalia.Rechnungswesen
 			if (management.Management.DataFactory.ApplicationModel.ApplicationScenario != Vallalia.Applications.ApplicationScenario.ViewModelDesign && DataFactoryRegistrar.Current == null)
 				DataFactoryRegistrar.Register(management.Management.DataFactory);
 
-			if (entry == BuchungMaskeControlFields.Soll)
+			if (entry == BuchungMaskeControlFields.Betrag)
 			{
 				if (searchBetrag == decimal.Zero)
 					management.Management.SetStatistik(1201011);
@@ -413,7 +413,7 @@ namespace Vallalia.Rechnungswesen
 			var rule = GetOposSearchRule(buchung, true);
 			if (service.FindByBetrag(owner, buchung, rule))
 			{
-				if (entry == BuchungMaskeControlFields.Soll)
+				if (entry == BuchungMaskeControlFields.Betrag)
 					management.Management.SetStatistik(1201013);
 				return true;
 			}
@@ -638,7 +638,7 @@ namespace Vallalia.Rechnungswesen
 						// A VAT ID check is needed when revenue or EU intra-community accounts are
 						// posted against a debtor, or against another general ledger account. In
 						// the second case the entry's own VAT ID is used.
-						if (skonto != null && (skonto.Funktion == Kontenfunktionen.ProduktErloese || skonto.Funktion == Kontenfunktionen.EUSteuerfreiInnergem ||
+						if (skonto != null && (skonto.Funktion == Kontenfunktionen.ProduktErloese || skonto.Funktion == Kontenfunktionen.EG_Erloese_steuerfrei ||
 							skonto.Funktion == Kontenfunktionen.EUSteuerpflichtInnergem))
 						{
 							if (pgkonto != null && pgkonto.Typ == KontenTypen.Debitor)
@@ -654,7 +654,7 @@ namespace Vallalia.Rechnungswesen
 								id = buchung.IdNummerBinnenmarkt;
 							}
 						}
-						else if (sgkonto != null && (sgkonto.Funktion == Kontenfunktionen.ProduktErloese || sgkonto.Funktion == Kontenfunktionen.EUSteuerfreiInnergem ||
+						else if (sgkonto != null && (sgkonto.Funktion == Kontenfunktionen.ProduktErloese || sgkonto.Funktion == Kontenfunktionen.EG_Erloese_steuerfrei ||
 							sgkonto.Funktion == Kontenfunktionen.EUSteuerpflichtInnergem))
 						{
 							if (pkonto != null && pkonto.Typ == KontenTypen.Debitor)
@@ -793,7 +793,7 @@ namespace Vallalia.Rechnungswesen
 							if (szw == null && zw.SteuerschluesselId > 0L)
 								management.CheckLoadSteuerschluessel(new long[] { zw.SteuerschluesselId }).TryGetValue(zw.SteuerschluesselId, out szw);
 							var sszw = szw?.FindDatenWithPlanId(BuchungBilanz.GetDatumBuchungSteuer(buchung), management.Wirtschaftsjahr.KontenplanId);
-							if (sszw != null && sszw.Steuerbereich != Steuerbereiche.Sperre &&
+							if (sszw != null && sszw.Steuerbereich != Steuerbereiche.Steuersperre &&
 								string.IsNullOrEmpty(buchung.IdNummerBinnenmarkt))
 							{
 								// A reverse-charge additional amount with an active tax key fills
@@ -934,7 +934,7 @@ namespace Vallalia.Rechnungswesen
 			var ret = OposAusgleichStarter.ShowAsDialog(owner, buchungBilanz, null, rect);
 			// For Save and OnlyShowOnValidationError, a confirmed dialog still has to produce the
 			// clearing entries to count as success.
-			if (behaviour != BuchungOposAusgleichBehaviour.ShowDialog)
+			if (behaviour != BuchungOposAusgleichBehaviour.Show)
 				return ret == true && CreateOposBuchungen(hbuchung, out ausgleichsBuchungen, out error);
 			return ret;
 		}
@@ -1232,11 +1232,11 @@ namespace Vallalia.Rechnungswesen
 
 			using (var dialog = new KommentareForm(management))
 			{
-				var sd = BuchungSearchDates.Belegdatum;
+				var sd = BuchungSearchDates.OnlyBelegdatum;
 				// Comments of another financial year are searched by posting date instead of
 				// receipt date.
 				if (buchung.WirtschaftsjahrId != (management.KommentareWirtschaftsjahr?.Id ?? 0L))
-					sd = BuchungSearchDates.Buchungsdatum;
+					sd = BuchungSearchDates.Default;
 				dialog.Text = buchung.Zusatztext;
 				dialog.DisplayKommentare(sd, GliederungKontoKommentar.ReweKommentarZuordnung.Buchung, buchung.ZusatzInfo.Kommentare, infoBriefEnabled, createNew);
 				dialog.ShowDialog(owner);

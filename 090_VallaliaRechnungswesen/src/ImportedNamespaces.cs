@@ -55,3 +55,4 @@ namespace Vallalia.Validierung { }
 namespace Vallalia.FiBu.Payments.Db { }
 namespace Vallalia.FiBu.ViewModels.Extensions { }
 namespace Vallalia.Common.UI.Extensions { }
+namespace Vallalia.Rechnungswesen.UStVA.Views { }

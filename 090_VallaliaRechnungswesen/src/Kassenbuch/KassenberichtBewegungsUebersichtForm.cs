@@ -144,7 +144,7 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
 
             // Withdrawals and transfers count as outgoing ("A"), everything else as incoming
             // ("E").
-            if (_bewegung.Art == KassenberichtBewegung.Entnahme || _bewegung.Art == KassenberichtBewegung.Umbuchung)
+            if (_bewegung.Art == KassenberichtBewegung.Barentnahmen || _bewegung.Art == KassenberichtBewegung.Umbuchung)
             {
                 grid.SetData(idx, 2, "A");
             }

@@ -30,12 +30,12 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
 			// personal accounts are enabled.
 			if ((management.Debitoren != null) && (management.Debitoren.Count > 0) && management.Einstellungen.MitPersonenkonten)
 			{
-				listBox1.Items.Add(new ListItem(Kontenarten.Debitoren, "Debitoren"));
+				listBox1.Items.Add(new ListItem(Kontenarten.Debitor, "Debitoren"));
 			}
 
 			if ((management.Kreditoren != null) && (management.Kreditoren.Count > 0) && management.Einstellungen.MitPersonenkonten)
 			{
-				listBox1.Items.Add(new ListItem(Kontenarten.Kreditoren, "Kreditoren"));
+				listBox1.Items.Add(new ListItem(Kontenarten.Kreditor, "Kreditoren"));
 			}
 		}
 
