@@ -144,13 +144,13 @@ namespace Vallalia.Rechnungswesen
 				MandantId = Mandant.Id,
 				WirtschaftsjahrId = Wirtschaftsjahr.Id,
 				Typ = buchungstyp,
-				Quelle = Buchungsquellen.VallaliaMaske,
+				Quelle = Buchungsquellen.Dialogerfassung,
 				Belegdatum = this.ZeitraumBis,
 				BetragTyp = buchungsart,
-				SollHaben = SollHabenKennzeichen.S,
+				SollHaben = SollHabenKennzeichen.Soll,
 				SbExport = buchungstyp == BuchungBilanzTypen.Normal || buchungstyp == BuchungBilanzTypen.Finanzbuchhaltung,
 				Ueberleitungsart = buchungstyp == BuchungBilanzTypen.Normal
-					? BuchungUeberleitungsarten.HB
+					? BuchungUeberleitungsarten.Hb
 					: BuchungUeberleitungsarten.FIBU
 			};
 
