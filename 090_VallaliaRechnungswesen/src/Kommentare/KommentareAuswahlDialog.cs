@@ -14,7 +14,7 @@ using Vallalia.Rechnungswesen.KontoAuszugManager;
 using Vallalia.Rechnungswesen.KontoAuszugManager.Data;
 using Vallalia.Security;
 using DrariRia;
-using static Vallalia.Rechnungswesen.Kommentare.GliederungKontoKommentar;
+using static Vallalia.Rechnungswesen.GliederungKontoKommentar;
 using static Vallalia.Rechnungswesen.Kommentare.KommentareForm;
 
 namespace Vallalia.Rechnungswesen.Kommentare {
