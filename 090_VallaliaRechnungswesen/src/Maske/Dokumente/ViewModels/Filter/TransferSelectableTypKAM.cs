@@ -12,7 +12,7 @@ namespace Vallalia.Rechnungswesen.Maske.Dokumente.ViewModels.Filter
     private bool isSelectedIsExtern;
 
     internal TransferSelectableTypKAM(bool isSelected, bool isSelectedNormal, bool isSelectedIsExtern, bool withIsSelectedIsExtern)
-      : base(TransferDokumentTyp.KM, "vallalia.kam", isSelected)
+      : base(TransferDokumentTyp.KAM, "vallalia.kam", isSelected)
     {
       // The property setters run here, so IsSelected is recomputed from the sub-options and may
       // override the isSelected passed to the base.

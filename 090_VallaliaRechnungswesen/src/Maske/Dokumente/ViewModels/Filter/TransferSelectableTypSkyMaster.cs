@@ -10,7 +10,7 @@ namespace Vallalia.Rechnungswesen.Maske.Dokumente.ViewModels.Filter
         private bool isSelectedKostenbeleg;
         private bool onlyWithoutBetrag;
 
-        internal TransferSelectableTypSkyMaster(bool isSelected, bool isSelectedDebitorrechnung, bool isSelectedKreditorrechnung, bool isSelectedKostenbeleg, bool onlyWithoutBetrag) : base(TransferDokumentTyp.skymaster, "vallalia.skymaster", isSelected)
+        internal TransferSelectableTypSkyMaster(bool isSelected, bool isSelectedDebitorrechnung, bool isSelectedKreditorrechnung, bool isSelectedKostenbeleg, bool onlyWithoutBetrag) : base(TransferDokumentTyp.SkyMaster, "vallalia.skymaster", isSelected)
         {
             // The property setters run with the fields still false, so ticking a sub-option here
             // already calls CheckIsSelected and can overwrite the isSelected passed to the base
