@@ -88,10 +88,39 @@ namespace Vallalia.Security.Interop
             m_ConnectionPointContainer = (System.Runtime.InteropServices.ComTypes.IConnectionPointContainer)tmp_connectionPointContainer;
         }
         // Methods
+        ~__AuthAgent_EventProvider()
+        {
+            Cleanup();
+        }
         public void Dispose()
         {
-            this.Finalize();
+            Cleanup();
             System.GC.SuppressFinalize(this);
+        }
+        // Detaches every sink and releases the connection point (what the finalizer does).
+        private void Cleanup()
+        {
+            System.Threading.Monitor.Enter(this);
+            try
+            {
+                if (m_ConnectionPoint != null)
+                {
+                    foreach (Vallalia.Security.Interop.__AuthAgent_SinkHelper tmp_SinkHelper in m_aEventSinkHelpers)
+                    {
+                        m_ConnectionPoint.Unadvise(tmp_SinkHelper.m_dwCookie);
+                    }
+                    System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
+                    m_ConnectionPoint = null;
+                    m_aEventSinkHelpers = null;
+                }
+            }
+            catch (System.Exception)
+            {
+            }
+            finally
+            {
+                System.Threading.Monitor.Exit(this);
+            }
         }
     }
 }

@@ -346,6 +346,22 @@ public sealed class FibuDatenRepository : OnlineRepositoryBase, IFibuDatenReposi
     }
 
     /// <summary>
+    /// Lädt die Buchungen anhand Ids über den Fibu-Dienst, wahlweise mit den Teilbuchungen der Hauptbuchungen
+    /// bzw. den Hauptbuchungen der Teilbuchungen.
+    /// </summary>
+    public Dictionary<long, BuchungBilanzBase> LoadBuchungenBase(IEnumerable<long> buchungIds, bool loadTeilbuchungenForHauptbuchung, bool loadHauptbuchungForTeilbuchungen)
+    {
+        try
+        {
+            return ResolveWebservice<FibuServiceClient>().LoadBuchungen(buchungIds?.ToArray(), loadTeilbuchungenForHauptbuchung, loadHauptbuchungForTeilbuchungen).Read<Dictionary<long, BuchungBilanzBase>>();
+        }
+        catch (Exception ex)
+        {
+            throw TranslateException(ex);
+        }
+    }
+
+    /// <summary>
     /// Lädt die Buchungen anhand Ids aus der Datenbank.
     /// </summary>
     /// <param name="buchungsIds">Auflistung der Ids der Buchungen, welche geladen werden sollen.</param>

@@ -167,5 +167,32 @@ namespace Vallalia.Rechnungswesen
 			foreach (GliederungPosition position in positionenAll)
 				position.ClearPositionCaches();
 		}
+
+		/// <summary>
+		/// Die Kulturen zu den angegebenen Namen, nach Namen sortiert; unbekannte Namen werden übergangen.
+		/// </summary>
+		public static SortedDictionary<string, System.Globalization.CultureInfo> GetCulturesUsable(IEnumerable<string> culturesNames)
+		{
+			if (culturesNames == null)
+				throw new ArgumentNullException(nameof(culturesNames));
+
+			var result = new SortedDictionary<string, System.Globalization.CultureInfo>(StringComparer.OrdinalIgnoreCase);
+			foreach (string name in culturesNames)
+			{
+				if (string.IsNullOrEmpty(name))
+					continue;
+				System.Globalization.CultureInfo culture;
+				try
+				{
+					culture = System.Globalization.CultureInfo.GetCultureInfo(name);
+				}
+				catch (System.Globalization.CultureNotFoundException)
+				{
+					continue;
+				}
+				result[culture.Name] = culture;
+			}
+			return result;
+		}
 	}
 }
