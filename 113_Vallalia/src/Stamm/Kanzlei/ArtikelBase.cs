@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using Vallalia.Kanzlei;
 
 namespace Vallalia.Stamm.Kanzlei
@@ -9,7 +10,7 @@ namespace Vallalia.Stamm.Kanzlei
     /// die abgeleitete Artikel liefern.
     /// </summary>
     [Serializable]
-    public abstract class ArtikelBase
+    public abstract class ArtikelBase : INotifyPropertyChanged
     {
         private readonly GebuehrenArten art;
 
@@ -37,5 +38,19 @@ namespace Vallalia.Stamm.Kanzlei
         /// Angelegenheit, die der Artikel erzeugt (null, wenn keine).
         /// </summary>
         protected abstract IAngelegenheit AngelegenheitCore { get; }
+
+        /// <summary>
+        /// Tritt ein, wenn sich eine Eigenschaft des Artikels ändert.
+        /// </summary>
+        [field: NonSerialized]
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        /// <summary>
+        /// Löst <see cref="PropertyChanged"/> für die angegebene Eigenschaft aus.
+        /// </summary>
+        protected void OnPropertyChanged(string propertyName)
+        {
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
     }
 }
