@@ -16,6 +16,8 @@ using Microsoft.Win32;
 
 namespace Vallalia.Kanzlei
 {
+	using Postbuecher = global::Vallalia.Kanzlei.Postbuch.Postbuecher;
+
 	/// <summary>
 	/// 
 	/// </summary>
@@ -308,7 +310,7 @@ namespace Vallalia.Kanzlei
 		/// <returns></returns>
 		public static List<T> LoadErinnerungen<T>(string laufwerk, DateTime von, DateTime bis, int sbNummer) where T : ErinnerungBase, new()
 		{
-			using (VallaliaDbConnection info = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Kanzlei, true))
+			using (VallaliaDbConnection info = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Info, true))
 			{
 				return new List<T>(LoadErinnerungen<T>(info, von, bis, sbNummer));
 			}

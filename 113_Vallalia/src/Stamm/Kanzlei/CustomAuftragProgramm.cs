@@ -27,7 +27,7 @@ namespace Vallalia.Stamm.Kanzlei
                     // kept. That is the application icon if nothing was set before.
                     if ( File.Exists (this.fullFileName))
                     {
-                        Bitmap icon = Win32.GetFileIcon (this.fullFileName, false);
+                        Bitmap icon = Vallalia.Common.Win32.GetFileIcon (this.fullFileName, false);
                         if ( icon != null )
                             this.Image = icon;
                     }

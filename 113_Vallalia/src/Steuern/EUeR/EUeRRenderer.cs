@@ -10,6 +10,8 @@ using System.Windows.Forms;
 
 namespace Vallalia.Steuern.EUeR
 {
+    using Formular = Vallalia.Steuern.Formular.Formular;
+
     /// <summary>
     /// Renders income-surplus return forms into C1 print documents; it disposes the form set only
     /// when Init(uint, int) loaded it.
@@ -327,7 +329,7 @@ namespace Vallalia.Steuern.EUeR
                 yield break;
             }
 
-            foreach (var item in EUeRFormulare)
+            foreach (Formular item in EUeRFormulare)
             {
                 item.Offset = def.ColEUeR;
                 foreach (FormularFeld ff in item.Felder)

@@ -8,6 +8,9 @@ using DrariRia;
 
 namespace Vallalia.Import.Csv.Gesellschafter
 {
+    using Land = DrariRia.Land;
+    using Bank = DrariRia.Bank;
+
     /// <summary>
     /// Static entry points for the shareholder CSV import: CreateImportGesellschafter builds and
     /// validates the rows, SaveImportGesellschafter writes the client and creates missing addresses

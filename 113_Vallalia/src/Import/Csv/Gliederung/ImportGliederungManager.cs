@@ -6,6 +6,8 @@ using Vallalia.Stamm;
 
 namespace Vallalia.Import.Csv.Gliederung
 {
+    using Kontenplan = Vallalia.Rechnungswesen.Kontenplan;
+
 
   /// <summary>
   /// Eigene Objekte im BO-Gliederungsmanager gekapselt<br />
