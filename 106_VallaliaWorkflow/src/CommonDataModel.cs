@@ -323,7 +323,7 @@ namespace Vallalia.Workflow
         public LicenseCheckResult CheckLicence(WorkflowLicence license)
         {
             // Online mode skips the check and always reports a valid licence.
-            return OnlineMode ? LicenseCheckResult.ValidLicence : CheckLicenceCore(license);
+            return OnlineMode ? LicenseCheckResult.Ok : CheckLicenceCore(license);
         }
 
         protected abstract LicenseCheckResult CheckLicenceCore(WorkflowLicence license);
