@@ -28,7 +28,7 @@ namespace DrariRia.Update.Abgleich
         /// field, so it must be set before they are called.
         /// </summary>
         Objects.PackageGliederung currentPackage;
-        readonly BindingListView<PropertyGliederung> gliederungProperties;
+        readonly Vallalia.ComponentModel.BindingListView<PropertyGliederung> gliederungProperties;
         readonly CellStyle styleDifferent;
         readonly Column colValueOldSimpleDisplay;
         readonly Column colValueNewSimpleDisplay;
@@ -76,7 +76,7 @@ namespace DrariRia.Update.Abgleich
             this.styleDifferent.ForeColor = Color.Blue;
 
             //Ich verwende hier keinen direkten Binding zur Datenquelle, da der Indizierte Default-Zugriff über String bei LINQ Probleme bereitet
-            this.gliederungProperties = new BindingListView<PropertyGliederung>();
+            this.gliederungProperties = new Vallalia.ComponentModel.BindingListView<PropertyGliederung>();
             this.gliedPropGrid.DataSource = this.gliederungProperties;
 
             this.BackColor = VallaliaColorTable.StammBackColor;

@@ -31,7 +31,7 @@ namespace DrariRia.Update.Abgleich.Objects
       this.property = property;
 
       // Preselected only when the firm kept the setting linked to the reference.
-      Selected = (gliederung.DisconnectedProperties & property) == 0;
+      Selected = (gliederung.DisconnectedProperties & (int)property) == 0;
 
       object valueOlt;
       SelectedDisabled = !gliederung.GetDisconnectedPropertyValue(property, true, out valueOlt) || SelectedDisabled;

@@ -34,7 +34,7 @@ namespace DrariRia.Update.Abgleich.Objects
       this.property = property;
 
       // Preselected unless the firm has disconnected this setting.
-      Selected = (position.DisconnectedProperties & property) == 0;
+      Selected = (position.DisconnectedProperties & (int)property) == 0;
 
       object valueOlt;
       object valueNew = null;
