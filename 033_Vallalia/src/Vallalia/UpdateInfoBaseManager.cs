@@ -1,0 +1,21 @@
+using Vallalia.Data;
+
+namespace Vallalia
+{
+	/// <summary>
+	/// Verwaltungsklasse für <see cref="UpdateInfoBase"/>.
+	/// </summary>
+	/// <remarks>Für diesen Build aus dem Aufrufer geschrieben (098 UpdateInfoManager).</remarks>
+	public class UpdateInfoBaseManager : ManagerBase<UpdateInfoBase>
+	{
+		public UpdateInfoBaseManager(string laufwerk)
+			: base(laufwerk)
+		{
+		}
+
+		public UpdateInfoBaseManager(ManagerPool pool)
+			: base(pool)
+		{
+		}
+	}
+}
