@@ -91,7 +91,7 @@ namespace Vallalia.Rechnungswesen
 
                 // The default mode is used when the search date matches none of the listed cases.
                 GetKontenwerSqlValueModus modus = GetKontenwerSqlValueModus.RechnungsdatumValueAndDatumsbereiche;
-                if (bbe.BuchungSearchDate == BuchungSearchDates.BelegDatum)
+                if (bbe.BuchungSearchDate == BuchungSearchDates.OnlyBelegdatum)
                 {
                     modus = GetKontenwerSqlValueModus.EreignisdatumValueAndBelegdatumDatumsbereiche;
                 }
@@ -306,7 +306,7 @@ namespace Vallalia.Rechnungswesen
                 }
 
                 GetKontenwerSqlValueModus modus = GetKontenwerSqlValueModus.RechnungsdatumValueAndDatumsbereiche;
-                if (bbe.BuchungSearchDate == BuchungSearchDates.BelegDatum)
+                if (bbe.BuchungSearchDate == BuchungSearchDates.OnlyBelegdatum)
                 {
                     modus = GetKontenwerSqlValueModus.EreignisdatumValueAndBelegdatumDatumsbereiche;
                 }

@@ -62,7 +62,7 @@ namespace Vallalia.Rechnungswesen
 							{
 								// tritt auf wenn ebenfalls viele Konten für den bis datum ben. wurden.
 								Dictionary<long, object> checkKto = new Dictionary<long, object>();
-								foreach (long kontoId in this.LoadBebuchteKonten(mandantId, wirtschaftsjahrId, KontenTypen.Sachkonto, BuchungSearchDates.Belegdatum, cancellationToken))
+								foreach (long kontoId in this.LoadBebuchteKonten(mandantId, wirtschaftsjahrId, KontenTypen.Sachkonto, BuchungSearchDates.OnlyBelegdatum, cancellationToken))
 								{
 									if (checkKto.ContainsKey(kontoId) == false)
 										checkKto.Add(kontoId, null);

@@ -281,7 +281,7 @@ ORDER BY buch.buchSchema ASC, buch.isTeilbuchung ASC, buch.nummer ASC, buch.korr
 
                         // Rows without a matching extra produce Typ None and are not stored. Per
                         // type, only the first row in sort order is kept.
-                        if (findZusatz.Typ != BuchungBilZusatzBetraege.None)
+                        if (findZusatz.Typ != BuchungBilZusatzBetraege.Undefiniert)
                         {
                             if (!dic.ContainsKey(findZusatz.Typ))
                             {

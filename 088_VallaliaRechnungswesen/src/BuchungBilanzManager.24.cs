@@ -141,9 +141,9 @@ namespace Vallalia.Rechnungswesen
 			// When both accounts are general-ledger accounts without a tax area, no special case
 			// applies.
 			if ((skt != null)
-				&& (skt.CurrentDaten.Steuerbereich == Steuerbereiche.Keine)
+				&& (skt.CurrentDaten.Steuerbereich == Steuerbereiche.Undefiniert)
 				&& (sgkt != null)
-				&& (sgkt.CurrentDaten.Steuerbereich == Steuerbereiche.Keine)
+				&& (sgkt.CurrentDaten.Steuerbereich == Steuerbereiche.Undefiniert)
 				)
 			{
 				stsForType = BerechnungSteuerFor.None;
@@ -157,7 +157,7 @@ namespace Vallalia.Rechnungswesen
 				if (buchung.Steuerschluessel != null)
 				{
 					var chkStsDat = buchung.Steuerschluessel.FindDatenWithPlanId(stichtag, kontenplan != null ? kontenplan.Id : 0);
-					if (chkStsDat != null && chkStsDat.Steuerbereich == Steuerbereiche.Umsatzsteuer)
+					if (chkStsDat != null && chkStsDat.Steuerbereich == Steuerbereiche.UST)
 					{
 						if (skt != null || sgkt != null)
 						{
@@ -296,9 +296,9 @@ namespace Vallalia.Rechnungswesen
 			var pgkt = gkt as Personenkonto;
 
 			if (skt != null
-				&& skt.CurrentDaten.Steuerbereich == Steuerbereiche.Keine
+				&& skt.CurrentDaten.Steuerbereich == Steuerbereiche.Undefiniert
 				&& sgkt != null
-				&& sgkt.CurrentDaten.Steuerbereich == Steuerbereiche.Keine
+				&& sgkt.CurrentDaten.Steuerbereich == Steuerbereiche.Undefiniert
 				)
 			{
 				stsForType = BerechnungSteuerFor.None;
@@ -330,8 +330,8 @@ namespace Vallalia.Rechnungswesen
 		{
 			switch (steuerbereich)
 			{
-				case Steuerbereiche.Umsatzsteuer:
-				case Steuerbereiche.Vorsteuer:
+				case Steuerbereiche.UST:
+				case Steuerbereiche.VST:
 					// A zero rate means no tax entry and no error.
 					if (stsDat.Steuersatz == 0)
 						return BerechnungResults.None;
@@ -351,7 +351,7 @@ namespace Vallalia.Rechnungswesen
 					// Input tax and every taxation mode except Soll_Buch post to the due account.
 					// Soll_Buch starts with the not-due account and may switch depending on the
 					// accounts involved.
-					if (steuerbereich == Steuerbereiche.Vorsteuer || versteuerungsart == Versteuerungsart.Soll || versteuerungsart == Versteuerungsart.keine || versteuerungsart == Versteuerungsart.Default)
+					if (steuerbereich == Steuerbereiche.VST || versteuerungsart == Versteuerungsart.Soll || versteuerungsart == Versteuerungsart.keine || versteuerungsart == Versteuerungsart.Default)
 						stsDatKontoId = stsDat.KontoFaelligId;
 					else if (versteuerungsart == Versteuerungsart.Soll_Buch)
 					{
@@ -528,7 +528,7 @@ namespace Vallalia.Rechnungswesen
 
 					break;
 
-				case Steuerbereiche.Keine:
+				case Steuerbereiche.Undefiniert:
 				case Steuerbereiche.FNF:
 					return BerechnungResults.None;	//keine Steuerberechnung nötig
 			}

@@ -297,10 +297,10 @@ namespace Vallalia.Rechnungswesen
                        && bilZusatz.Buchung.SollHaben == SollHabenKennzeichen.Soll)
                        || (bilZusatz.Buchung.GKonto.Typ == KontenTypen.Aufwand
                        && bilZusatz.Buchung.SollHaben == SollHabenKennzeichen.Soll
-                       && bilZusatz.Buchung.Steuerschluessel.FindDatenWithPlanId(stichtag, kontenplan?.Id ?? 0)?.Steuerbereich == Steuerbereiche.Umsatzsteuer)
+                       && bilZusatz.Buchung.Steuerschluessel.FindDatenWithPlanId(stichtag, kontenplan?.Id ?? 0)?.Steuerbereich == Steuerbereiche.UST)
                        || (bilZusatz.Buchung.GKonto.Typ == KontenTypen.Aufwand
                        && bilZusatz.Buchung.SollHaben == SollHabenKennzeichen.Haben
-                       && bilZusatz.Buchung.Steuerschluessel.FindDatenWithPlanId(stichtag, kontenplan?.Id ?? 0)?.Steuerbereich != Steuerbereiche.Umsatzsteuer)
+                       && bilZusatz.Buchung.Steuerschluessel.FindDatenWithPlanId(stichtag, kontenplan?.Id ?? 0)?.Steuerbereich != Steuerbereiche.UST)
                        )
                     {
                         // Gutschrift: _btr_skonto_bet.
@@ -319,7 +319,7 @@ namespace Vallalia.Rechnungswesen
         [EditorBrowsable(EditorBrowsableState.Never)]
         protected virtual BerechnungResults BerechnungSkonto(Kontenplan kontenplan, BuchungBilanzZusatzBetraege bilZusatz, Steuerbereiche steuerbereich, ISteuerschluesseldaten stsDat, Versteuerungsart versteuerungsart, bool skontoForKonto, DateTime stichtag)
         {
-            BuchungBilanzZusatzBetr skonto = bilZusatz[BuchungBilZusatzBetraege.Skonto];
+            BuchungBilanzZusatzBetr skonto = bilZusatz[BuchungBilZusatzBetraege.SkontoRichtig];
             if (skonto == null)
                 return BerechnungResults.None;
 
@@ -567,7 +567,7 @@ namespace Vallalia.Rechnungswesen
         {
             skontoSteuerBetrag = 0;
 
-            BuchungBilanzZusatzBetr skonto = bilZusatz[BuchungBilZusatzBetraege.Skonto];
+            BuchungBilanzZusatzBetr skonto = bilZusatz[BuchungBilZusatzBetraege.SkontoRichtig];
             if (skonto == null)
                 return BerechnungResults.None;
 
@@ -575,7 +575,7 @@ namespace Vallalia.Rechnungswesen
             // skonto steuernt skonto
             if (stsDat.Steuersatz != 0)
             {
-                if (steuerbereich == Steuerbereiche.Umsatzsteuer || steuerbereich == Steuerbereiche.Grunderwerbsteuer || steuerbereich == Steuerbereiche.Unbewegt)
+                if (steuerbereich == Steuerbereiche.UST || steuerbereich == Steuerbereiche.Grunderwerbsteuer || steuerbereich == Steuerbereiche.Unbewegt)
                 {
                     decimal ratio = (decimal)stsDat.Steuersatz / 100;
                     // The tax is taken out of the gross discount. Example: 11.90 at 19 % gives

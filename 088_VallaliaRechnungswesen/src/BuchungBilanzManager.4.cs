@@ -302,7 +302,7 @@ namespace Vallalia.Rechnungswesen
 				if (umb.Typ == BuchungBilanzTypen.Undefiniert)
 					throw new ArgumentException("Keinen Buchungstypen angegeben.", nameof(umb));
 
-				if (umb.BetragTyp == BuchungswertKennzeichen.None)
+				if (umb.BetragTyp == BuchungswertKennzeichen.Unbekannt)
 					throw new ArgumentException("Keine Buchungsart angegeben.", nameof(umb));
 
 				// Sub-bookings are only one level deep.

@@ -414,7 +414,7 @@ namespace Vallalia.Rechnungswesen
                     switch (buchung.Typ)
                     {
                         case BuchungBilanzTypen.Bilanz:
-                            artenBerechnung.Add(KontenwertArt.HB);
+                            artenBerechnung.Add(KontenwertArt.Bilanz);
                             artenBerechnung.Add(KontenwertArt.StbS);
                             artenBerechnung.Add(KontenwertArt.StbH);
                             break;
@@ -428,9 +428,9 @@ namespace Vallalia.Rechnungswesen
                     }
                     // A tax posting also changes the HB values, even when its type is StbS or
                     // StbH.
-                    if (buchung.Buchungscode == Buchungscodes.Steuerbuchung && !artenBerechnung.Contains(KontenwertArt.HB))
+                    if (buchung.Buchungscode == Buchungscodes.Steuerbuchung && !artenBerechnung.Contains(KontenwertArt.Bilanz))
                     {
-                        artenBerechnung.Add(KontenwertArt.HB);
+                        artenBerechnung.Add(KontenwertArt.Bilanz);
                     }
                     // Join
                     var buchungArten = new List<KontenwertArt>(arten.Arten);

@@ -394,16 +394,16 @@ namespace Vallalia.Rechnungswesen
                     ISteuerschluesseldaten steuer = skSteuerschl?.FindDatenWithPlanId(stichtag, kontenplan?.Id ?? 0);
                     if (steuer != null && steuer.Steuerbereich != Steuerbereiche.Vsteuer_STL)
                     {
-                        if (skSkonto != null && skSkonto.CurrentDaten.Steuerbereich != Steuerbereiche.Vsteuer_STL && skSkonto.CurrentDaten.Steuerbereich != Steuerbereiche.unbestimmt && steuer.Steuerbereich != skSkonto.CurrentDaten.Steuerbereich)
+                        if (skSkonto != null && skSkonto.CurrentDaten.Steuerbereich != Steuerbereiche.Vsteuer_STL && skSkonto.CurrentDaten.Steuerbereich != Steuerbereiche.Undefiniert && steuer.Steuerbereich != skSkonto.CurrentDaten.Steuerbereich)
                         {
-                            if (skSkonto.CurrentDaten.Steuerbereich != Steuerbereiche.Vsteuer || !(Steuerschluessel.IsSteuerbereichVorsteuer(steuer.Steuerbereich)))
+                            if (skSkonto.CurrentDaten.Steuerbereich != Steuerbereiche.VST || !(Steuerschluessel.IsSteuerbereichVorsteuer(steuer.Steuerbereich)))
                             {
                                 return BerechnungResults.SteuerbereicheDifferent;
                             }
                         }
-                        if (skGSkonto != null && skGSkonto.CurrentDaten.Steuerbereich != Steuerbereiche.Vsteuer_STL && skGSkonto.CurrentDaten.Steuerbereich != Steuerbereiche.unbestimmt && steuer.Steuerbereich != skGSkonto.CurrentDaten.Steuerbereich)
+                        if (skGSkonto != null && skGSkonto.CurrentDaten.Steuerbereich != Steuerbereiche.Vsteuer_STL && skGSkonto.CurrentDaten.Steuerbereich != Steuerbereiche.Undefiniert && steuer.Steuerbereich != skGSkonto.CurrentDaten.Steuerbereich)
                         {
-                            if (skGSkonto.CurrentDaten.Steuerbereich != Steuerbereiche.Vsteuer || !(Steuerschluessel.IsSteuerbereichVorsteuer(steuer.Steuerbereich)))
+                            if (skGSkonto.CurrentDaten.Steuerbereich != Steuerbereiche.VST || !(Steuerschluessel.IsSteuerbereichVorsteuer(steuer.Steuerbereich)))
                             {
                                 return BerechnungResults.SteuerbereicheDifferent;
                             }

@@ -47,5 +47,46 @@ namespace Vallalia
         [Description("Skonto G-Konto")]
         SkontoGKontoRichtig,
         SkontoGKontoFalsch,
+        Waehrung = 20, // guess: appended for 088 BuchungBilanzManager.21.cs
+        Waehrungskurs = 21, // guess: appended for 088 BuchungBilanzManager.21.cs
+        Waehrungsbetrag = 22, // guess: appended for 088 BuchungBilanzManager.21.cs
+        SkontiUmsatzsteuer = 23, // guess: appended for 088 BuchungBilanzManager.21.cs
+        SkontiVorsteuer = 24, // guess: appended for 088 BuchungBilanzManager.21.cs
+        Gegenbuchung = 25, // guess: appended for 088 BuchungBilanzManager.23.cs
+        SkontoZhl = 26, // guess: appended for 088 BuchungBilanzManager.23.cs
+        BerichtigungSkonto = 27, // guess: appended for 088 BuchungBilanzManager.23.cs
+        AbzugSkonto = 28, // guess: appended for 088 BuchungBilanzManager.23.cs
+        RueckbezahlungSkonto = 29, // guess: appended for 088 BuchungBilanzManager.23.cs
+        GbpTrans = 30, // guess: appended for 088 BuchungBilanzManager.23.cs
+        GbpTransWeiter = 31, // guess: appended for 088 BuchungBilanzManager.23.cs
+        Umbuchung = 32, // guess: appended for 088 BuchungBilanzManager.23.cs
+        UmbuchungWeiter = 33, // guess: appended for 088 BuchungBilanzManager.23.cs
+        VstAbzug = 34, // guess: appended for 088 BuchungBilanzManager.23.cs
+        VstAbzugMitteilung = 35, // guess: appended for 088 BuchungBilanzManager.23.cs
+        VstAbzugWeiter = 36, // guess: appended for 088 BuchungBilanzManager.23.cs
+        VstAbzugMitteilungWeiter = 37, // guess: appended for 088 BuchungBilanzManager.23.cs
+        SonstigeSteuern = 38, // guess: appended for 088 BuchungBilanzManager.23.cs
+        Steuerrueckstellung = 39, // guess: appended for 088 BuchungBilanzManager.23.cs
+        Steuerabgrenzung = 40, // guess: appended for 088 BuchungBilanzManager.23.cs
+        Steuerpflicht13b = 41, // guess: appended for 088 BuchungBilanzManager.23.cs
+        FnfBtrStFKto = 42, // guess: appended for 088 BuchungBilanzManager.24.cs
+        FnfBtrStFKto_VortragKto = 43, // guess: appended for 088 BuchungBilanzManager.24.cs
+        SteuerBetrag = 44, // guess: appended for 088 BuchungBilanzManager.24.cs
+        SkontoBtrPVKSolmerex = 45, // guess: appended for 088 BuchungBilanzManager.24.cs
+        EErwStBetrag = 46, // guess: appended for 088 BuchungBilanzManager.24.cs
+        EErwEStBetrag = 47, // guess: appended for 088 BuchungBilanzManager.24.cs
+        UmbSchuldYesNetto = 48, // guess: appended for 088 BuchungBilanzManager.25.cs
+        UmbForderYesNetto = 49, // guess: appended for 088 BuchungBilanzManager.25.cs
+        UmbSchuldNoNetto = 50, // guess: appended for 088 BuchungBilanzManager.25.cs
+        UmbForderNoNetto = 51, // guess: appended for 088 BuchungBilanzManager.25.cs
+        UmbSchuldAllNoBrutto = 52, // guess: appended for 088 BuchungBilanzManager.25.cs
+        UmbForderAllNoBrutto = 53, // guess: appended for 088 BuchungBilanzManager.25.cs
+        UmbSchuldNoSteuer = 54, // guess: appended for 088 BuchungBilanzManager.25.cs
+        UmbForderNoSteuer = 55, // guess: appended for 088 BuchungBilanzManager.25.cs
+        SkontoAufwand = 56, // guess: appended for 088 BuchungBilanzManager.25.cs
+        AllginUmbNettoZuBrutto = 57, // guess: appended for 088 BuchungBilanzManager.25.cs
+        SkontoSteuerZusatz = 58, // guess: appended for 088 BuchungBilanzManager.25.cs
+        ZBetragSkonto = 59, // guess: appended for 088 BuchungBilanzManager.CheckBerechnung.cs
+        ZBetragUst = 60, // guess: appended for 088 BuchungBilanzManager.CheckBerechnung.cs
     }
 }

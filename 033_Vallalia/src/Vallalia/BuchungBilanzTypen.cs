@@ -35,5 +35,21 @@ namespace Vallalia
         JvzH = 21, // guess: appended for 015 AbschreibungsListenManager.cs
         JvzSB = 22, // guess: appended for 015 AbschreibungsListenManager.cs
         VorabBerechneteDaten = 23, // guess: appended for 015 AfaBuchungBilanzFibuManager.6.cs
+        EB = 24, // guess: appended for 088 BuchungBilanzManager.10.cs
+        GuV = 25, // guess: appended for 088 BuchungBilanzManager.10.cs
+        MultiBuchung = 26, // guess: appended for 088 BuchungBilanzManager.12.cs
+        FibuBilanz = 27, // guess: appended for 088 BuchungBilanzManager.14.cs
+        Umbuchung = 28, // guess: appended for 088 BuchungBilanzManager.16.cs
+        SK = 29, // guess: appended for 088 BuchungBilanzManager.18.cs
+        Korrektur = 30, // guess: appended for 088 BuchungBilanzManager.19.cs
+        Journal = 31, // guess: appended for 088 BuchungBilanzManager.21.cs
+        Debitoren = 32, // guess: appended for 088 BuchungBilanzManager.22.cs
+        Kreditoren = 33, // guess: appended for 088 BuchungBilanzManager.22.cs
+        Uebergang = 34, // guess: appended for 088 BuchungBilanzManager.3.cs
+        Splittung = 35, // guess: appended for 088 BuchungBilanzManager.5.cs
+        VER = 36, // guess: appended for 088 BuchungBilanzManager.6.cs
+        StbS = 37, // guess: appended for 088 BuchungBilanzManager.8.cs
+        StbH = 38, // guess: appended for 088 BuchungBilanzManager.8.cs
+        MA2 = 39, // guess: appended for 088 BuchungBilanzManager.cs
     }
 }

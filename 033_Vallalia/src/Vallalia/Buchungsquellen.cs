@@ -80,5 +80,18 @@ namespace Vallalia
         Wirtschaftsgüter = 38, // guess: appended for 015 AfaBuchungBilanzManager.4.cs
         automatisch_erzeugt = 39, // guess: appended for 015 AfaBuchungBilanzManager.5.cs
         üAbschluss = 40, // guess: appended for 015 AfaBuchungBilanzManager.7.cs
+        Programm = 41, // guess: appended for 088 BuchungBilanzManager.15.cs
+        Rechnungswesen = 42, // guess: appended for 088 BuchungBilanzManager.18.cs
+        VollbeschreibungNeueBuchung = 43, // guess: appended for 088 BuchungBilanzManager.21.cs
+        NeueBuchungFromWorkflow = 44, // guess: appended for 088 BuchungBilanzManager.6.cs
+        NeueBuchungFromWorkflow_OCR = 45, // guess: appended for 088 BuchungBilanzManager.6.cs
+        UstVAKorrekturAutoSplit = 46, // guess: appended for 088 BuchungBilanzManager.7.cs
+        PortalReisekostenabrechnung = 47, // guess: appended for 088 BuchungBilanzManager.7.cs
+        PortalRechnungBuecher = 48, // guess: appended for 088 BuchungBilanzManager.7.cs
+        Vortragsabgleich = 49, // guess: appended for 088 BuchungBilanzManager.9.cs
+        Warenwirtschaft = 50, // guess: appended for 088 BuchungBilanzManager.UStVASecond.cs
+        ImportPool = 51, // guess: appended for 088 BuchungBilanzManager.cs
+        UistVa = 52, // guess: appended for 088 BuchungBilanzManager.cs
+        AbcHG = 53, // guess: appended for 088 BuchungBilanzManager.cs
     }
 }

@@ -31,5 +31,23 @@ namespace Vallalia
         Wert = 14, // guess: appended for 015 AfaBuchungBilanzManager.6.cs
         absolut = 15, // guess: appended for 015 AfaBuchungBilanzManager.5.cs
         ii = 16, // guess: appended for 015 AfaWirtschaftsgut.cs
+        Jahresveraenderung = 17, // guess: appended for 088 BuchungBilanzManager.10.cs
+        EnderartInBilanzUndGuv = 18, // guess: appended for 088 BuchungBilanzManager.10.cs
+        EnderartInBilanzAlsUmbuchung = 19, // guess: appended for 088 BuchungBilanzManager.10.cs
+        Eroeffnungsbilanzwert = 20, // guess: appended for 088 BuchungBilanzManager.10.cs
+        AFA = 21, // guess: appended for 088 BuchungBilanzManager.13.cs
+        AK = 22, // guess: appended for 088 BuchungBilanzManager.13.cs
+        Sollwert = 23, // guess: appended for 088 BuchungBilanzManager.17.cs
+        Buchungsbetrag = 24, // guess: appended for 088 BuchungBilanzManager.18.cs
+        Netto = 25, // guess: appended for 088 BuchungBilanzManager.19.cs
+        Buchung_UmbuchungErfassungKostenrechnung = 26, // guess: appended for 088 BuchungBilanzManager.2.cs
+        Buchung_UmbuchungErfassung = 27, // guess: appended for 088 BuchungBilanzManager.2.cs
+        Steuerlatent = 28, // guess: appended for 088 BuchungBilanzManager.20.cs
+        Erfassungshilfe = 29, // guess: appended for 088 BuchungBilanzManager.20.cs
+        Bilanz = 30, // guess: appended for 088 BuchungBilanzManager.8.cs
+        Gebucht = 31, // guess: appended for 088 BuchungBilanzManager.9.cs
+        UmbuchungJVZ = 32, // guess: appended for 088 BuchungBilanzManager.CheckBerechnung.cs
+        Haben = 33, // guess: appended for 088 BuchungBilanzManager.CheckBerechnung.cs
+        AbschreibungSozial = 34, // guess: appended for 088 BuchungBilanzManager.CheckBerechnung.cs
     }
 }

@@ -27,6 +27,14 @@ namespace Vallalia
       /// 
       /// In einem Opos-Datensatz stellt die Boolsche Eigenschaft Debitor/Kreditor==true diesen Typen dar.
       /// </summary>
-      Kreditor = 2
+      Kreditor = 2,
+      All = 3, // guess: appended for 088 BuchungBilanzManager.10.cs
+      Personenkonto = 4, // guess: appended for 088 BuchungBilanzManager.23.cs
+      Aufwand = 5, // guess: appended for 088 BuchungBilanzManager.25.cs
+      Unbekannt = 6, // guess: appended for 088 BuchungBilanzManager.6.cs
+      Aktiv = 7, // guess: appended for 088 BuchungBilanzManager.6.cs
+      Passiv = 8, // guess: appended for 088 BuchungBilanzManager.6.cs
+      Kostenrechnung = 9, // guess: appended for 088 BuchungBilanzManager.7.cs
+      SachFibu = 10, // guess: appended for 088 BuchungBilanzManager.cs
    }
 }

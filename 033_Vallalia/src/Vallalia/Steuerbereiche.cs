@@ -36,6 +36,22 @@ namespace Vallalia
         VorsteuerUSt1 = 12,
         VorsteuerUSt2 = 13,
         VorsteuerUSt3 = 14,
-        VorsteuerUSt4 = 15
+        VorsteuerUSt4 = 15,
+        ImportBesonders = 16, // guess: appended for 088 BuchungBilanzManager.23.cs
+        EUSteuerpflichtig = 17, // guess: appended for 088 BuchungBilanzManager.23.cs
+        OSS = 18, // guess: appended for 088 BuchungBilanzManager.24.cs
+        InnergemeinschaftlicherErwerb = 19, // guess: appended for 088 BuchungBilanzManager.24.cs
+        InnergemeinschaftlicheLieferung = 20, // guess: appended for 088 BuchungBilanzManager.24.cs
+        IgErwerbOhneUmsatzsteuer = 21, // guess: appended for 088 BuchungBilanzManager.24.cs
+        IgLieferungOhneUmsatzsteuer = 22, // guess: appended for 088 BuchungBilanzManager.24.cs
+        Dreiecksgeschaeft = 23, // guess: appended for 088 BuchungBilanzManager.24.cs
+        FNF = 24, // guess: appended for 088 BuchungBilanzManager.24.cs
+        AnpassungMwstSatz = 25, // guess: appended for 088 BuchungBilanzManager.25.cs
+        Grunderwerbsteuer = 26, // guess: appended for 088 BuchungBilanzManager.25.cs
+        Unbewegt = 27, // guess: appended for 088 BuchungBilanzManager.25.cs
+        Vsteuer_STL = 28, // guess: appended for 088 BuchungBilanzManager.CheckBerechnung.cs
+        Vsteuer_OSS = 29, // guess: appended for 088 BuchungBilanzManager.CheckBerechnung.cs
+        AutomatischeVerrechnung = 30, // guess: appended for 088 BuchungBilanzManager.cs
+        AutomatischeVerrechnungNurInWeltspalte = 31, // guess: appended for 088 BuchungBilanzManager.cs
     }
 }

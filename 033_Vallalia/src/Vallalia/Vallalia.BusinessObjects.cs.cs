@@ -682,6 +682,11 @@ namespace Vallalia {
         Archiv_unbekannt = 6, // guess: appended for 015 AfaBuchungBilanzFibuManager.2.cs
         MandantNurMandant = 7, // guess: appended for 015 AfaMandantManager.cs
         NurArchiv = 8, // guess: appended for 015 AfaMandantManager.cs
+        Dises = 9, // guess: appended for 088 BuchungBilanzManager.10.cs
+        KanzleiarchivFindenImportieren = 10, // guess: appended for 088 BuchungBilanzManager.19.cs
+        LiveVeraendern = 11, // guess: appended for 088 BuchungBilanzManager.23.cs
+        Aktiv = 12, // guess: appended for 088 BuchungBilanzManager.25.cs
+        NichtGeloeschteDaten = 13, // guess: appended for 088 BuchungBilanzManager.CheckBerechnung.cs
     }
     
     [global::System.ComponentModel.TypeConverterAttribute(typeof(global::Vallalia.ComponentModel.DescriptiveEnumConverter))]

@@ -30,5 +30,18 @@ namespace Vallalia.Rechnungswesen {
         /// UStVA has no description, so the member name is shown as it stands.
         /// </summary>
         UStVA = 8,
+        EreignisDatumAnlageDatum = 9, // guess: appended for 088 BuchungBilanzManager.10.cs
+        Anlagedatum = 10, // guess: appended for 088 BuchungBilanzManager.10.cs
+        BelegDatumAnlageDatum = 11, // guess: appended for 088 BuchungBilanzManager.10.cs
+        RStart = 12, // guess: appended for 088 BuchungBilanzManager.22.cs
+        NotSet = 13, // guess: appended for 088 BuchungBilanzManager.22.cs
+        AnfangsbestandSoll = 14, // guess: appended for 088 BuchungBilanzManager.22.cs
+        BisSoll = 15, // guess: appended for 088 BuchungBilanzManager.22.cs
+        BisHaben = 16, // guess: appended for 088 BuchungBilanzManager.22.cs
+        AnfangsbestandHaben = 17, // guess: appended for 088 BuchungBilanzManager.22.cs
+        BisOhneJVZ = 18, // guess: appended for 088 BuchungBilanzManager.22.cs
+        AnfangsbestandOhneJVZ = 19, // guess: appended for 088 BuchungBilanzManager.22.cs
+        Stichtag = 20, // guess: appended for 088 BuchungBilanzManager.22.cs
+        GeanderetOderErstelltAm = 21, // guess: appended for 088 BuchungBilanzManager.5.cs
     }
 }
