@@ -38,5 +38,6 @@ namespace Vallalia.Security
 		AuthDB = 6, // guess: appended for 015 AfaMandantManager.cs
 		Cloud = 7, // guess: appended for 015 StatisticHelper.cs
 		MandantDB = 8, // guess: appended for 015 AfaMandantManager.cs
+		AspNet = 9, // guess: appended for 088 BuchungBilanzManager.4.cs
 	}
 }

@@ -463,7 +463,7 @@ namespace Vallalia.Rechnungswesen
         // is written as 1234.50.
         string filter = " buchungbilanzbase.betrag " + op + " " + bbe.ListeBuchungSearchBetrag.ToString("F").Replace(",", ".") + " ";
         // Keine means either side. Any other value also requires sollhaben to match.
-        if (bbe.ListeBuchungSearchBetragSHKz != SollHabenKennzeichen.Keine)
+        if (bbe.ListeBuchungSearchBetragSHKz != SollHabenKennzeichen.Unbekannt)
         {
           filter = $" ({filter} AND buchungbilanzbase.sollhaben = {(int)bbe.ListeBuchungSearchBetragSHKz}) ";
         }

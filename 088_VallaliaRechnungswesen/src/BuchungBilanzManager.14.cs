@@ -383,10 +383,10 @@ namespace Vallalia.Rechnungswesen
                     // means greater than, Default means less than.
                     switch (evt.ListeBuchungSearchBetragEqual)
                     {
-                        case BooleanDefaultable.No:
+                        case BooleanDefaultable.False:
                             Operator = "=";
                             break;
-                        case BooleanDefaultable.Yes:
+                        case BooleanDefaultable.True:
                             Operator = ">";
                             break;
                         case BooleanDefaultable.Default:
@@ -402,7 +402,7 @@ namespace Vallalia.Rechnungswesen
 
                     // Unknown checks the amount only. Any other value also requires the matching
                     // debit or credit side on the same row.
-                    if (evt.ListeBuchungSearchBetragSHKz != SollHabenKennzeichen.Unknown)
+                    if (evt.ListeBuchungSearchBetragSHKz != SollHabenKennzeichen.Unbekannt)
                     {
                         sqlBetrag1 = string.Format(" ({0} AND buchungbilanzbase.sollhaben = {1}) ", sqlBetrag1, (int)evt.ListeBuchungSearchBetragSHKz);
                     }
@@ -637,7 +637,7 @@ FROM
                 {
                     switch (evt.ListeBuchungOrderBy)
                     {
-                        case BuchungListeOrderBy.Nr:
+                        case BuchungListeOrderBy.Nummer:
                             // Nr follows ListeBuchungDescending, the flag that also flips the
                             // start and end numbers. All other orders follow
                             // ListeBuchungOrderByDescending.
@@ -651,7 +651,7 @@ FROM
                             // the main key repeats.
                             buchungbilanzbaseSQL = buchungbilanzbaseSQL + " ORDER BY buchungbilanzbase.betrag " + (evt.ListeBuchungOrderByDescending ? "DESC" : "ASC") + ", buchungbilanzbase.nummer " + (evt.ListeBuchungOrderByDescending ? "DESC" : "ASC") + " ";
                             break;
-                        case BuchungListeOrderBy.BelegNr:
+                        case BuchungListeOrderBy.Belegnummer:
                             buchungbilanzbaseSQL = buchungbilanzbaseSQL + " ORDER BY buchungbilanzbase.belegnummer " + (evt.ListeBuchungOrderByDescending ? "DESC" : "ASC") + ", buchungbilanzbase.nummer " + (evt.ListeBuchungOrderByDescending ? "DESC" : "ASC") + " ";
                             break;
                         case BuchungListeOrderBy.Datum:
@@ -663,15 +663,15 @@ FROM
                         case BuchungListeOrderBy.UstVASegement:
                             buchungbilanzbaseSQL = buchungbilanzbaseSQL + " ORDER BY buchungbilanzbase.IdNummerBinnenmarkt " + (evt.ListeBuchungOrderByDescending ? "DESC" : "ASC") + ", buchungbilanzbase.nummer " + (evt.ListeBuchungOrderByDescending ? "DESC" : "ASC") + " ";
                             break;
-                        case BuchungListeOrderBy.STS:
+                        case BuchungListeOrderBy.Steuerschluessel:
                             // Bookings with no tax key come first in ascending order and last in
                             // descending order.
                             buchungbilanzbaseSQL = buchungbilanzbaseSQL + " LEFT JOIN steuerschluessel AS sts ON sts.id = buchungbilanzbase.steuerschluesselid ORDER BY sts.nummer " + (evt.ListeBuchungOrderByDescending ? "DESC NULLS LAST" : "ASC NULLS FIRST") + ", buchungbilanzbase.nummer " + (evt.ListeBuchungOrderByDescending ? "DESC" : "ASC") + " ";
                             break;
-                        case BuchungListeOrderBy.Solmerex:
+                        case BuchungListeOrderBy.Kostenstelle:
                             buchungbilanzbaseSQL = buchungbilanzbaseSQL + " LEFT JOIN kostenstelle AS solmerex ON solmerex.id = buchungbilanzbase.kostenstelleid ORDER BY solmerex.nummer " + (evt.ListeBuchungOrderByDescending ? "DESC NULLS LAST" : "ASC NULLS FIRST") + ", buchungbilanzbase.nummer " + (evt.ListeBuchungOrderByDescending ? "DESC" : "ASC") + " ";
                             break;
-                        case BuchungListeOrderBy.Ktr:
+                        case BuchungListeOrderBy.Kostentraeger:
                             buchungbilanzbaseSQL = buchungbilanzbaseSQL + " LEFT JOIN kostenstelle AS ktr ON ktr.id = buchungbilanzbase.kostentraegerid ORDER BY ktr.nummer " + (evt.ListeBuchungOrderByDescending ? "DESC NULLS LAST" : "ASC NULLS FIRST") + ", buchungbilanzbase.nummer " + (evt.ListeBuchungOrderByDescending ? "DESC" : "ASC") + " ";
                             break;
                         case BuchungListeOrderBy.OssLand:

@@ -82,7 +82,7 @@ namespace Vallalia.Rechnungswesen
                 // Multibuchungsverrechnungen laden
                 //
                 Dictionary<long, BuchungMulti> dictMV = LoadMultiBuchung<BuchungMulti>(dictIds[id],
-                    BuchungMultiArt.MultiBuchungVerrechnung, id, dictWjIds[id], dictTypen[id]);
+                    BuchungMultiArt.Verrechnung, id, dictWjIds[id], dictTypen[id]);
 
                 foreach (BuchungBilanz buch in dictBuchs[id])
                 {

@@ -37,7 +37,7 @@ namespace Vallalia.Rechnungswesen
 			DateTime da = wj.Endedatum;
 			// Cash-basis profit (Gewinnermittlung43) needs extra handling of opening balances
 			// below; balance-sheet years do not.
-			bool ueberschussRechnung = wj.Gewinnermittlung == RechtsformGewinnermittlung.Gewinnermittlung43;
+			bool ueberschussRechnung = wj.Gewinnermittlung == RechtsformGewinnermittlung.Para4Abs3;
 			List<long> kontoIdsGuv = null;
 			foreach (BuchungBilanzTypen typ in typen)
 			{
@@ -434,7 +434,7 @@ namespace Vallalia.Rechnungswesen
 				}
 				return;
 			}
-			if (wirtschaftsjahr.Gewinnermittlung == RechtsformGewinnermittlung.Gewinnermittlung43)
+			if (wirtschaftsjahr.Gewinnermittlung == RechtsformGewinnermittlung.Para4Abs3)
 			{
 				foreach (var item in valueDictionary.Keys)
 				{
@@ -457,7 +457,7 @@ namespace Vallalia.Rechnungswesen
 			using (var trans = this.StartTransaction())
 			{
 				List<BuchungBilanz> toSave = new List<BuchungBilanz>();
-				if (valueDictionary.TryGetValue(RueckstellungTyp.GewerbesteuerRueckstellung, out decimal gwkRstWert))
+				if (valueDictionary.TryGetValue(RueckstellungTyp.Gewerbesteuer, out decimal gwkRstWert))
 				{
 					var bb = SetRueckstellungenGSt(mandantId, wirtschaftsjahr, gwkRstWert, typ, out string err);
 					if (bb != null)
@@ -466,7 +466,7 @@ namespace Vallalia.Rechnungswesen
 					}
 					else
 					{
-						errorNotGenerated.Add(RueckstellungTyp.GewerbesteuerRueckstellung, err);
+						errorNotGenerated.Add(RueckstellungTyp.Gewerbesteuer, err);
 					}
 				}
 				// Corporate tax, solidarity surcharge, bonus and receivable bookings apply only to
@@ -477,7 +477,7 @@ namespace Vallalia.Rechnungswesen
 						|| rechtsform.Rechtsform.Art == RechtsformArten.Kapitalgesellschaft
 						|| rechtsform.Rechtsform.Art == RechtsformArten.NurStiftung)
 					{
-						if (valueDictionary.TryGetValue(RueckstellungTyp.KoerperschaftsteuerRueckstellung, out decimal solmerexRstWert))
+						if (valueDictionary.TryGetValue(RueckstellungTyp.Körperschaftsteuer, out decimal solmerexRstWert))
 						{
 							var bb = SetRueckstellungenSolmeRex(mandantId, wirtschaftsjahr, solmerexRstWert, typ, out string err);
 							if (bb != null)
@@ -486,10 +486,10 @@ namespace Vallalia.Rechnungswesen
 							}
 							else
 							{
-								errorNotGenerated.Add(RueckstellungTyp.KoerperschaftsteuerRueckstellung, err);
+								errorNotGenerated.Add(RueckstellungTyp.Körperschaftsteuer, err);
 							}
 						}
-						if (valueDictionary.TryGetValue(RueckstellungTyp.SolidaritaetszuschlagRueckstellung, out decimal soliRstWert))
+						if (valueDictionary.TryGetValue(RueckstellungTyp.Soli, out decimal soliRstWert))
 						{
 							var bb = SetRueckstellungenSoli(mandantId, wirtschaftsjahr, soliRstWert, typ, out string err);
 							if (bb != null)
@@ -498,11 +498,11 @@ namespace Vallalia.Rechnungswesen
 							}
 							else
 							{
-								errorNotGenerated.Add(RueckstellungTyp.SolidaritaetszuschlagRueckstellung, err);
+								errorNotGenerated.Add(RueckstellungTyp.Soli, err);
 							}
 						}
 						// Unlike the other types, a zero bonus creates no booking at all.
-						if (valueDictionary.TryGetValue(RueckstellungTyp.TantiemeVorstand, out decimal vorstandsTantiemeRstWert) && vorstandsTantiemeRstWert != Decimal.Zero)
+						if (valueDictionary.TryGetValue(RueckstellungTyp.Tantieme, out decimal vorstandsTantiemeRstWert) && vorstandsTantiemeRstWert != Decimal.Zero)
 						{
 							var bb = SetRueckstellungTantieme(mandantId, wirtschaftsjahr, vorstandsTantiemeRstWert, typ, out string err);
 							if (bb != null)
@@ -511,7 +511,7 @@ namespace Vallalia.Rechnungswesen
 							}
 							else
 							{
-								errorNotGenerated.Add(RueckstellungTyp.TantiemeVorstand, err);
+								errorNotGenerated.Add(RueckstellungTyp.Tantieme, err);
 							}
 						}
 						// PM-1794: Forderungen

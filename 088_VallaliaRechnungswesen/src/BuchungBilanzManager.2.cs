@@ -52,7 +52,7 @@ namespace Vallalia.Rechnungswesen
                     if (illegalSummenkonto)
                         OnValidationFaultyField(new ValidationFaultyFieldEventArgs(buchung, BuchungMaskeControlFields.Konto));
                     else
-                        OnValidationFaultyField(new ValidationFaultyFieldEventArgs(buchung, BuchungMaskeControlFields.G_Konto));
+                        OnValidationFaultyField(new ValidationFaultyFieldEventArgs(buchung, BuchungMaskeControlFields.GKonto));
 
                     return false;
                 }
@@ -78,7 +78,7 @@ namespace Vallalia.Rechnungswesen
                         if (ebJVZKonto)
                             OnValidationFaultyField(new ValidationFaultyFieldEventArgs(buchung, BuchungMaskeControlFields.Konto));
                         else
-                            OnValidationFaultyField(new ValidationFaultyFieldEventArgs(buchung, BuchungMaskeControlFields.G_Konto));
+                            OnValidationFaultyField(new ValidationFaultyFieldEventArgs(buchung, BuchungMaskeControlFields.GKonto));
 
                         return false;
                     }
@@ -91,13 +91,13 @@ namespace Vallalia.Rechnungswesen
                     if (sachkonto.Funktion == Kontenfunktionen.Geldkonto && gkonto.Funktion == Kontenfunktionen.Geldkonto)
                     {
                         berechnungsFehler = "Es dürfen keine 2 Geldkonten miteinander verbucht werden.";
-                        OnValidationFaultyField(new ValidationFaultyFieldEventArgs(buchung, BuchungMaskeControlFields.G_Konto));
+                        OnValidationFaultyField(new ValidationFaultyFieldEventArgs(buchung, BuchungMaskeControlFields.GKonto));
                         return false;
                     }
                     if (sachkonto.Funktion == Kontenfunktionen.Kassenkonto && gkonto.Funktion == Kontenfunktionen.Kassenkonto)
                     {
                         berechnungsFehler = "Es dürfen keine 2 Kassenkonten miteinander verbucht werden.";
-                        OnValidationFaultyField(new ValidationFaultyFieldEventArgs(buchung, BuchungMaskeControlFields.G_Konto));
+                        OnValidationFaultyField(new ValidationFaultyFieldEventArgs(buchung, BuchungMaskeControlFields.GKonto));
                         return false;
                     }
                 }
@@ -125,7 +125,7 @@ namespace Vallalia.Rechnungswesen
                                     else
                                         berechnungsFehler = "Keine Belegnummer angegeben.";
 
-                                    OnValidationFaultyField(new ValidationFaultyFieldEventArgs(buchung, BuchungMaskeControlFields.BelegNr));
+                                    OnValidationFaultyField(new ValidationFaultyFieldEventArgs(buchung, BuchungMaskeControlFields.Belegnummer));
                                     return false;
                                 }
                                 else if (gkonto != null && gkonto.AnzeigeOpos)
@@ -135,7 +135,7 @@ namespace Vallalia.Rechnungswesen
                                     else
                                         berechnungsFehler = "Keine Belegnummer angegeben.";
 
-                                    OnValidationFaultyField(new ValidationFaultyFieldEventArgs(buchung, BuchungMaskeControlFields.BelegNr));
+                                    OnValidationFaultyField(new ValidationFaultyFieldEventArgs(buchung, BuchungMaskeControlFields.Belegnummer));
                                     return false;
                                 }
                             }
@@ -157,7 +157,7 @@ namespace Vallalia.Rechnungswesen
                                 else
                                     berechnungsFehler = "Es dürfen keine 2 Personenkonten miteinander verbucht werden.";
 
-                                OnValidationFaultyField(new ValidationFaultyFieldEventArgs(buchung, BuchungMaskeControlFields.G_Konto));
+                                OnValidationFaultyField(new ValidationFaultyFieldEventArgs(buchung, BuchungMaskeControlFields.GKonto));
                                 return false;
                             }
                             else if (buchung.HauptbuchungSplitt == null && buchung.HauptbuchungSplittId <= 0 && String.IsNullOrEmpty(buchung.Belegnummer))
@@ -170,7 +170,7 @@ namespace Vallalia.Rechnungswesen
                                     else
                                         berechnungsFehler = "Keine Belegnummer angegeben.";
 
-                                    OnValidationFaultyField(new ValidationFaultyFieldEventArgs(buchung, BuchungMaskeControlFields.BelegNr));
+                                    OnValidationFaultyField(new ValidationFaultyFieldEventArgs(buchung, BuchungMaskeControlFields.Belegnummer));
                                     return false;
                                 }
                             }
@@ -230,14 +230,14 @@ namespace Vallalia.Rechnungswesen
                     if (buchung.GKonto.Buchungssperre)
                     {
                         berechnungsFehler = "Gegenkonto '" + ValidateGetDisplayableKontonummer(buchung.Wirtschaftsjahr, buchung.GKonto) + "' ist mit Buchungssperre belegt.";
-                        OnValidationFaultyField(new ValidationFaultyFieldEventArgs(buchung, BuchungMaskeControlFields.G_Konto));
+                        OnValidationFaultyField(new ValidationFaultyFieldEventArgs(buchung, BuchungMaskeControlFields.GKonto));
                         return false;
                     }
                     else if (buchung.GKonto.BeginnKonto > DateTime.FromOADate(0) && buchung.GKonto.BeginnKonto > buchung.Belegdatum ||
                         buchung.GKonto.EndeKonto > DateTime.FromOADate(0) && buchung.GKonto.EndeKonto < buchung.Belegdatum)
                     {
                         berechnungsFehler = "Gegenkonto '" + ValidateGetDisplayableKontonummer(buchung.Wirtschaftsjahr, buchung.GKonto) + "' kann zum Buchungsdatum nicht bebucht werden.";
-                        OnValidationFaultyField(new ValidationFaultyFieldEventArgs(buchung, BuchungMaskeControlFields.G_Konto));
+                        OnValidationFaultyField(new ValidationFaultyFieldEventArgs(buchung, BuchungMaskeControlFields.GKonto));
                         return false;
                     }
                 }
@@ -320,7 +320,7 @@ namespace Vallalia.Rechnungswesen
                             else
                                 berechnungsFehler = "In Verbindung mit Kostenstellen kann nur ein GuV-Konto bebucht werden.";
 
-                            OnValidationFaultyField(new ValidationFaultyFieldEventArgs(buchung, BuchungMaskeControlFields.G_Konto));
+                            OnValidationFaultyField(new ValidationFaultyFieldEventArgs(buchung, BuchungMaskeControlFields.GKonto));
                             return false;
                         }
                         else if (k1 == Kontenzuordnung.GuV || k2 == Kontenzuordnung.GuV)
@@ -477,7 +477,7 @@ namespace Vallalia.Rechnungswesen
                 {
                     berechnungsFehler = "Fremdwährungsbuchungen sind nur in Verbindung mit Personenkonten möglich.";
                     // The counter-account field is marked even when only Konto is filled in.
-                    OnValidationFaultyField(new ValidationFaultyFieldEventArgs(hauptbuchung, BuchungMaskeControlFields.G_Konto));
+                    OnValidationFaultyField(new ValidationFaultyFieldEventArgs(hauptbuchung, BuchungMaskeControlFields.GKonto));
                     return false;
                 }
             }

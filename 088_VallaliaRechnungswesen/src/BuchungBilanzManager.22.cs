@@ -409,7 +409,7 @@ GROUP BY wirtschaftsjahrid
                             // ToString("F") formats using the current culture, so a decimal comma
                             // becomes a point for SQL. For example 1234,5 turns into 1234.50.
                             sql += " AND bTrue.betrag " + op + " " + bbe.ListeBuchungSearchBetrag.ToString("F").Replace(",", ".") + " ";
-                            if (bbe.ListeBuchungSearchBetragSHKz != SollHabenKennzeichen.Default)
+                            if (bbe.ListeBuchungSearchBetragSHKz != SollHabenKennzeichen.Unbekannt)
                             {
                                 sql += string.Format(" AND bTrue.sollhaben = {0} ", (int)bbe.ListeBuchungSearchBetragSHKz);
                             }

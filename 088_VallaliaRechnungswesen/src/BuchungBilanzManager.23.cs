@@ -175,9 +175,9 @@ namespace Vallalia.Rechnungswesen {
             Vallalia.Versteuerungsart versteuerungsArt = buchung.Wirtschaftsjahr.Versteuerungsart;
             // With accrual taxation and a switch date, entries on or after the date are treated as
             // cash taxation, earlier ones as the small-business mode.
-            if (versteuerungsArt == Vallalia.Versteuerungsart.Sollversteuerung && buchung.Wirtschaftsjahr.VersteuerungAb > DateTime.MinValue) {
+            if (versteuerungsArt == Vallalia.Versteuerungsart.Soll && buchung.Wirtschaftsjahr.VersteuerungAb > DateTime.MinValue) {
                 if (stichtag >= buchung.Wirtschaftsjahr.VersteuerungAb) {
-                    versteuerungsArt = Vallalia.Versteuerungsart.Istversteuerung;
+                    versteuerungsArt = Vallalia.Versteuerungsart.Ist;
                 }
                 else {
                     versteuerungsArt = Vallalia.Versteuerungsart.KleinunternehmerIR;

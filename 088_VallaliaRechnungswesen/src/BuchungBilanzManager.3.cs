@@ -32,7 +32,7 @@ namespace Vallalia.Rechnungswesen
         {
             List<string> errs = new List<string>();
 
-            if (hauptBuchung.SollHaben == SollHabenKennzeichen.Empty)
+            if (hauptBuchung.SollHaben == SollHabenKennzeichen.Unbekannt)
             {
                 errs.Add("Soll / Haben Kennzeichen nicht gesetzt.");
                 OnValidationFaultyField(new ValidationFaultyFieldEventArgs(hauptBuchung, BuchungMaskeControlFields.SollHaben));
@@ -119,7 +119,7 @@ namespace Vallalia.Rechnungswesen
                             OnValidationFaultyField(new ValidationFaultyFieldEventArgs(teilBuchung, BuchungMaskeControlFields.Konto));
                             break;
                         }
-                        if (teilBuchung.SollHaben == SollHabenKennzeichen.Empty)
+                        if (teilBuchung.SollHaben == SollHabenKennzeichen.Unbekannt)
                         {
                             errs.Add("Soll / Haben Kennzeichen in einer Teilbuchung nicht gesetzt.");
                             OnValidationFaultyField(new ValidationFaultyFieldEventArgs(teilBuchung, BuchungMaskeControlFields.SollHaben));
@@ -156,12 +156,12 @@ namespace Vallalia.Rechnungswesen
                 if (hauptBuchung.Belegdatum == DateTime.MinValue)
                 {
                     errs.Add("Kein Beginn angegeben.");
-                    OnValidationFaultyField(new ValidationFaultyFieldEventArgs(hauptBuchung, BuchungMaskeControlFields.BelegDatum));
+                    OnValidationFaultyField(new ValidationFaultyFieldEventArgs(hauptBuchung, BuchungMaskeControlFields.Belegdatum));
                 }
                 else if (hauptBuchung.Wirtschaftsjahr.Beginndatum > hauptBuchung.Belegdatum || hauptBuchung.Wirtschaftsjahr.Endedatum < hauptBuchung.Belegdatum)
                 {
                     errs.Add("Beginn außerhalb des Wirtschaftszeitraumes.");
-                    OnValidationFaultyField(new ValidationFaultyFieldEventArgs(hauptBuchung, BuchungMaskeControlFields.BelegDatum));
+                    OnValidationFaultyField(new ValidationFaultyFieldEventArgs(hauptBuchung, BuchungMaskeControlFields.Belegdatum));
                 }
                 else if (hauptBuchung.Faelligdatum > DateTime.MinValue && hauptBuchung.Faelligdatum < hauptBuchung.Belegdatum)
                 {
@@ -186,14 +186,14 @@ namespace Vallalia.Rechnungswesen
                 if (hauptBuchung.Belegdatum == DateTime.MinValue)
                 {
                     errs.Add("Kein Belegdatum angegeben.");
-                    OnValidationFaultyField(new ValidationFaultyFieldEventArgs(hauptBuchung, BuchungMaskeControlFields.BelegDatum));
+                    OnValidationFaultyField(new ValidationFaultyFieldEventArgs(hauptBuchung, BuchungMaskeControlFields.Belegdatum));
                 }
                 else if (hauptBuchung.Wirtschaftsjahr != null &&
                     (hauptBuchung.Wirtschaftsjahr.Beginndatum > hauptBuchung.Belegdatum
                     || hauptBuchung.Wirtschaftsjahr.Endedatum < hauptBuchung.Belegdatum))
                 {
                     errs.Add("Belegdatum außerhalb des Wirtschaftszeitraumes.");
-                    OnValidationFaultyField(new ValidationFaultyFieldEventArgs(hauptBuchung, BuchungMaskeControlFields.BelegDatum));
+                    OnValidationFaultyField(new ValidationFaultyFieldEventArgs(hauptBuchung, BuchungMaskeControlFields.Belegdatum));
                 }
             }
 
@@ -337,8 +337,8 @@ namespace Vallalia.Rechnungswesen
                     // Collects every rule violation for this date so all messages are added, while
                     // the faulty field event is raised only once per date.
                     bool hasErrors = false;
-                    if ((buchung.Typ == BuchungBilanzTypen.Finanzbuchhaltung && wj.StatusFiBu == WirtschaftsjahrStatus.Locked)
-                    || (buchung.Typ != BuchungBilanzTypen.Finanzbuchhaltung && wj.Status == WirtschaftsjahrStatus.Locked))
+                    if ((buchung.Typ == BuchungBilanzTypen.Finanzbuchhaltung && wj.StatusFiBu == WirtschaftsjahrStatus.Gesperrt)
+                    || (buchung.Typ != BuchungBilanzTypen.Finanzbuchhaltung && wj.Status == WirtschaftsjahrStatus.Gesperrt))
                     {
                         errs.Add($"{name} zum {Datum:dd.MM.yyyy} kann nicht erfasst werden, zugehörige Wirtschaftsjahr ist gesperrt.");
                         hasErrors = true;

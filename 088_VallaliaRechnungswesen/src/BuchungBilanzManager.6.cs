@@ -435,7 +435,7 @@ namespace Vallalia.Rechnungswesen
 
         // A deleted booking, or one with no account assignment on either side, keeps no open
         // items.
-        if (b.Geloescht || (kontoZuwSpalteHaben == BuchungKontenzuweisungen.KeineKontenzuweisung && kontoZuwSpalteSoll == BuchungKontenzuweisungen.KeineKontenzuweisung))
+        if (b.Geloescht || (kontoZuwSpalteHaben == BuchungKontenzuweisungen.None && kontoZuwSpalteSoll == BuchungKontenzuweisungen.None))
         {
           if (existingBuchungOpose.Count > 0)
           {
@@ -449,7 +449,7 @@ namespace Vallalia.Rechnungswesen
         {
           var kontoZuw = oposEb ? kontoZuwSpalteSoll : kontoZuwSpalteHaben;
           
-          if (kontoZuw != BuchungKontenzuweisungen.KeineKontenzuweisung)
+          if (kontoZuw != BuchungKontenzuweisungen.None)
           {
             var iBuchung = b as IBuchung;
             if (iBuchung != null)

@@ -30,7 +30,7 @@ namespace Vallalia.Rechnungswesen
 
             // Open items are only built for the credit account or the contra account; a debit-only
             // assignment returns an empty list.
-            bool doIt = ((useZuw & (BuchungKontenzuweisungen.Haben | BuchungKontenzuweisungen.GegenKonto)) != 0);
+            bool doIt = ((useZuw & (BuchungKontenzuweisungen.Haben | BuchungKontenzuweisungen.Gegenkonto)) != 0);
             
             IBuchung iBuchung = buchung as IBuchung;
 
@@ -56,7 +56,7 @@ namespace Vallalia.Rechnungswesen
             if (doIt && iBuchung != null && iBuchung.ZusatzInfo.OposListCount > 0)
             {
                 long ktoId = 0;
-                if ((useZuw & BuchungKontenzuweisungen.GegenKonto) != 0)
+                if ((useZuw & BuchungKontenzuweisungen.Gegenkonto) != 0)
                 {
                     ktoId = buchung.GKontoId;
                 }
@@ -152,7 +152,7 @@ namespace Vallalia.Rechnungswesen
             else if (doIt)
             {
                 OposBuchungBeleg ob = null;
-                if ((useZuw & BuchungKontenzuweisungen.GegenKonto) != 0)
+                if ((useZuw & BuchungKontenzuweisungen.Gegenkonto) != 0)
                 {
                     ob = existingBuchungOpose.Find((OposBuchungBeleg x) =>
                       { return x.KontoId == buchung.GKontoId && string.Equals(x.Belegnummer, buchung.Belegnummer, StringComparison.OrdinalIgnoreCase) && x.Zahlungsbetrag != 0; });

@@ -362,7 +362,7 @@ WHERE mgk.geloescht = FALSE AND mgk.mandantid = {mandantId}";
 					if (wj.Status != WirtschaftsjahrStatus.Geschlossen)
 					{
 						DateTime endedatum = wj.Endedatum;
-						bool wirtschaftsjahrIsEuer = wj.Gewinnermittlung == RechtsformGewinnermittlung.Euer;
+						bool wirtschaftsjahrIsEuer = wj.Gewinnermittlung == RechtsformGewinnermittlung.Para4Abs3;
 
 						var bilanzTypenWj = new List<BuchungBilanzTypen>(typen);
 						// A cash-basis (Euer) year has no tax balance sheet, so only the
@@ -643,7 +643,7 @@ WHERE mgk.geloescht = FALSE AND mgk.mandantid = {mandantId}";
 			// lade Mandant Informationen
 			var wirtschaftsjahre = new Dictionary<long, KeyValuePair<DateTime, bool>>();
 			foreach (var wj in GetManager<WirtschaftsjahrManager>().LoadMandantWirtschaftsjahre(mandantId, false).Values)
-				wirtschaftsjahre.Add(wj.Id, new KeyValuePair<DateTime, bool>(wj.Endedatum, wj.Gewinnermittlung == RechtsformGewinnermittlung.Euer));
+				wirtschaftsjahre.Add(wj.Id, new KeyValuePair<DateTime, bool>(wj.Endedatum, wj.Gewinnermittlung == RechtsformGewinnermittlung.Para4Abs3));
 
 			var bilanzergebnisManager = GetManager<BilanzergebnisManager>();
 			foreach (long wjId in buchungenJeWj.Keys)

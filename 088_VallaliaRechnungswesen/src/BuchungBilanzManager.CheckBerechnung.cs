@@ -243,7 +243,7 @@ namespace Vallalia.Rechnungswesen
                     return BerechnungResults.None;
                 if (!checkSteuerschluessel)
                     return BerechnungResults.None;
-                if (versteuerungsart == Versteuerungsart.IstVersteuerung)
+                if (versteuerungsart == Versteuerungsart.Ist)
                 {
                     if ((skSkonto != null && skSkonto.Funktion.IsGeldkonto()) || (skGSkonto != null && skGSkonto.Funktion.IsGeldkonto()))
                         return BerechnungResults.None;

@@ -48,6 +48,18 @@ namespace Vallalia.Rechnungswesen
         KontoZahlung = 0x02,
         GKontoRechnung = 0x04,
         GKontoZahlung = 0x08,
+        CreditorOPOS = 0x10, // guess: appended for 088 BuchungBilanzManager.2.cs
+        DebitorOPOS = 0x20, // guess: appended for 088 BuchungBilanzManager.2.cs
+        Gegenkonto = 0x40, // guess: appended for 088 BuchungBilanzManager.25.cs
+        Konto = 0x80, // guess: appended for 088 BuchungBilanzManager.25.cs
+        Haben = 0x100, // guess: appended for 088 BuchungBilanzManager.6.cs
+        Haben8000_CastBuchungRevertOrigWerte = 0x200, // guess: appended for 088 BuchungBilanzManager.6.cs
+        Soll = 0x400, // guess: appended for 088 BuchungBilanzManager.6.cs
+        Soll80000_CastBuchungRevertOrigWerte = 0x800, // guess: appended for 088 BuchungBilanzManager.6.cs
+        Geldkonto = 0x2000, // guess: appended for 088 BuchungBilanzManager.UStVASecond.cs
+        Sachkonto = 0x4000, // guess: appended for 088 BuchungBilanzManager.UStVASecond.cs
+        OposKonto = 0x8000, // guess: appended for 088 BuchungBilanzManager.UStVASecond.cs
+        KreditOpos = 0x10000, // guess: appended for 088 BuchungBilanzManager.UStVASecond.cs
     }
     [Serializable]
     public enum AfaBuchungsZiel
@@ -150,6 +162,10 @@ namespace Vallalia.Rechnungswesen
         /// CustomField sits at 5000, apart from the built-in fields 1 to 23, so new built-in fields
         /// can be numbered after 23 without touching it.
         /// </summary>
-        CustomField = 5000
+        CustomField = 5000,
+        SollHaben = 5001, // guess: appended for 088 BuchungBilanzManager.3.cs
+        GueltigBis = 5002, // guess: appended for 088 BuchungBilanzManager.3.cs
+        SteuerPositiv13BGZ = 5003, // guess: appended for 088 BuchungBilanzManager.3.cs
+        SondermeldungOSS = 5004, // guess: appended for 088 BuchungBilanzManager.3.cs
     }
 }

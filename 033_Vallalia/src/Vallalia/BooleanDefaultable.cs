@@ -25,6 +25,9 @@ namespace Vallalia
 		/// false
 		/// </summary>
 		[Description("Nein")]
-		False
+		False,
+		Equal = 3, // guess: appended for 088 BuchungBilanzManager.12.cs
+		Greater = 4, // guess: appended for 088 BuchungBilanzManager.12.cs
+		Less = 5, // guess: appended for 088 BuchungBilanzManager.12.cs
 	}
 }

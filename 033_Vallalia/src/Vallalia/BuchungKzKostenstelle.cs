@@ -15,6 +15,8 @@ namespace Vallalia
         Gegenkonto,
 
         [Description("vom Konto")]
-        Konto
+        Konto,
+        Soll = 3, // guess: appended for 088 BuchungBilanzManager.4.cs
+        HabenOrGegenkonto = 4, // guess: appended for 088 BuchungBilanzManager.4.cs
     }
 }

@@ -31,6 +31,7 @@ namespace Vallalia
         ZMAbgabe,
 
         [Description("Abgrenzungsbuchung (Ein-/Ausbuchung der Steuer)")]
-        Steuerabgrenzung
+        Steuerabgrenzung,
+        Splittung = 8, // guess: appended for 088 BuchungBilanzManager.5.cs
     }
 }

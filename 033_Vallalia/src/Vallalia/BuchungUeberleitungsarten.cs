@@ -33,5 +33,8 @@ namespace Vallalia
         Unveraendert = 17, // guess: appended for 015 AfaBuchungBilanzManager.9.cs
         ohneUeberleitung = 18, // guess: appended for 015 AfaBuchungBilanzManager.5.cs
         vollstaendig = 19, // guess: appended for 015 AfaBuchungBilanzManager.5.cs
+        Bestandskonten = 20, // guess: appended for 088 BuchungBilanzManager.18.cs
+        AutoUeberleitung = 21, // guess: appended for 088 BuchungBilanzManager.19.cs
+        KeinUeberleiten = 22, // guess: appended for 088 BuchungBilanzManager.9.cs
     }
 }

@@ -18,6 +18,7 @@ namespace Vallalia
 		Unvollstaendig = 1,
 
 		[Description("Ungeklärt")]
-		Ungeklaert = 2
+		Ungeklaert = 2,
+		Manuell = 3, // guess: appended for 088 BuchungBilanzManager.4.cs
 	}
 }

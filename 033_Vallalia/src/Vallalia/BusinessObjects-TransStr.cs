@@ -277,6 +277,7 @@ namespace Vallalia
 		/// <summary>vallalia.KAM (Vordefiniertes Dokument)</summary>
 		[Description("vallalia.kam")]
 		KAM = 16,
+		BuchhaltungsDokument = 17, // guess: appended for 088 BuchungBilanzManager.8.cs
 	}
 
 	/// <summary>
@@ -510,6 +511,10 @@ namespace Vallalia
 		/// <summary> Für die Korrektur wird keine UStVA Korrektur gebildet (Benutzt für die entgeltberichtigung) </summary>
 		[Description("Die Korrektur löst keine UStVAKorrektur aus")]
 		KeineVerrechnungDatum = 6,
+		Unknown = 7, // guess: appended for 088 BuchungBilanzManager.14.cs
+		Storniert = 8, // guess: appended for 088 BuchungBilanzManager.14.cs
+		KorrekturMinderung = 9, // guess: appended for 088 BuchungBilanzManager.7.cs
+		KorrekturMehrung = 10, // guess: appended for 088 BuchungBilanzManager.7.cs
 	}
 
 	/// <summary>Korrekturart der UStVA</summary>
@@ -559,6 +564,7 @@ namespace Vallalia
 		Storno = 1,
 		/// <summary> Akuelle UStVA-Daten sind Korrigiert </summary>
 		Korrektur = 2,
+		Aenderung = 3, // guess: appended for 088 BuchungBilanzManager.UStVASecond.cs
 	}
 
 	/// <summary>SVZ-Art</summary>
@@ -878,6 +884,14 @@ namespace Vallalia
 		/// <summary>Soll-/Istversteuerer</summary>
 		[Description("Soll-/Istversteuerer")]
 		SollIst = 4,
+		KleinunternehmerIR = 5, // guess: appended for 088 BuchungBilanzManager.23.cs
+		Datenerfassung = 6, // guess: appended for 088 BuchungBilanzManager.23.cs
+		Soll_Buch = 7, // guess: appended for 088 BuchungBilanzManager.24.cs
+		keine = 8, // guess: appended for 088 BuchungBilanzManager.24.cs
+		Default = 9, // guess: appended for 088 BuchungBilanzManager.24.cs
+		Vereinnahmungsseitig = 10, // guess: appended for 088 BuchungBilanzManager.25.cs
+		Konsequent = 11, // guess: appended for 088 BuchungBilanzManager.3.cs
+		KeineVersteuerung = 12, // guess: appended for 088 BuchungBilanzManager.CheckBerechnung.cs
 	}
 
 	/// <summary>

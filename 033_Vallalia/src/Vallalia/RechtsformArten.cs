@@ -18,6 +18,8 @@ namespace Vallalia
         Personengesellschaft,
         Kapitalgesellschaft,
         Verein,
-        Genossenschaft
+        Genossenschaft,
+        KonzernUS = 6, // guess: appended for 088 BuchungBilanzManager.18.cs
+        NurStiftung = 7, // guess: appended for 088 BuchungBilanzManager.18.cs
     }
 }

@@ -28,6 +28,9 @@ namespace Vallalia
         EUEÜR = 6, // guess: appended for 015 AfaBuchungBilanzManager.cs
         Est = 7, // guess: appended for 015 AfaBuchungBilanzManager.3.cs
         NichtDeklarationspflichtig = 8, // guess: appended for 015 AfABuchungenConverter.cs
+        Bilanz = 9, // guess: appended for 088 BuchungBilanzManager.18.cs
+        B = 10, // guess: appended for 088 BuchungBilanzManager.8.cs
+        A = 11, // guess: appended for 088 BuchungBilanzManager.8.cs
     }
 
     /// <summary>

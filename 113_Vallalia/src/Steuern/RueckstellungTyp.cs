@@ -11,6 +11,8 @@ namespace Vallalia.Steuern
         Soli,
         Tantieme,
         SolmeRexForderung,
-        SolmeRexForderungSolz
+        SolmeRexForderungSolz,
+        KoerperschaftsteuerForderung = 7, // guess: appended for 088 BuchungBilanzManager.18.cs
+        SolidaritaetszuschlagForderung = 8, // guess: appended for 088 BuchungBilanzManager.18.cs
     }
 }

@@ -10,6 +10,8 @@ namespace Vallalia.Rechnungswesen.Messaging
         BuchungenDeleted = 2,
         KontenwerteChanged = 3,
         MandantDashboardMsgDashboard = 4,
-        MandantDashboardMsgFibu = 5
+        MandantDashboardMsgFibu = 5,
+        Geaendert = 6, // guess: appended for 088 BuchungBilanzManager.4.cs
+        SaveBuchung = 7, // guess: appended for 088 BuchungBilanzManager.UStVASecond.cs
     }
 }
