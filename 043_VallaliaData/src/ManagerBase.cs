@@ -156,7 +156,7 @@ namespace Vallalia.Data
         }
 
         /// <summary>Erstellt einen Befehl, der abgebrochen wird, wenn <paramref name="cancellationToken"/> es verlangt.</summary>
-        protected DbCommand CreateCommand(string commandText, CancellationToken cancellationToken)
+        protected DbCommand CreateCommand(string commandText, CancellationToken cancellationToken = default)
         {
             return pool.CreateCommand(commandText, cancellationToken);
         }

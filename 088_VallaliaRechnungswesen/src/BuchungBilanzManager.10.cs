@@ -516,8 +516,8 @@ namespace Vallalia.Rechnungswesen
                         switch (shk)
                         {
                             // Rows with any other debit/credit flag are ignored.
-                            case Soll: { kwert.JvzSoll += value; break; }
-                            case Haben: { kwert.JvzHaben += value; break; }
+                            case SollHabenKennzeichen.Soll: { kwert.JvzSoll += value; break; }
+                            case SollHabenKennzeichen.Haben: { kwert.JvzHaben += value; break; }
                         }
                         break;
                     }
@@ -530,16 +530,16 @@ namespace Vallalia.Rechnungswesen
                         {
                             switch (shk)
                             {
-                                case Soll: { kwert.JvzSoll += value; break; }
-                                case Haben: { kwert.JvzHaben += value; break; }
+                                case SollHabenKennzeichen.Soll: { kwert.JvzSoll += value; break; }
+                                case SollHabenKennzeichen.Haben: { kwert.JvzHaben += value; break; }
                             }
                             break;
                         }
 
                         switch (shk)
                         {
-                            case Soll: { kwert.UmbSoll += value; break; }
-                            case Haben: { kwert.UmbHaben += value; break; }
+                            case SollHabenKennzeichen.Soll: { kwert.UmbSoll += value; break; }
+                            case SollHabenKennzeichen.Haben: { kwert.UmbHaben += value; break; }
                         }
                         break;
                     }
@@ -548,7 +548,7 @@ namespace Vallalia.Rechnungswesen
                     {
                         // The opening balance is kept as one signed number: debit adds and credit
                         // subtracts. For example, debit 100 and credit 30 give an EB of 70.
-                        decimal ebErg = shk == Soll ? value : -value;
+                        decimal ebErg = shk == SollHabenKennzeichen.Soll ? value : -value;
                         kwert.EB += ebErg;
                         break;
                     }
@@ -599,7 +599,7 @@ namespace Vallalia.Rechnungswesen
                 KontenwertArt kontoWertArt = default;
                 switch (bu.Typ)
                 {
-                    case EB:
+                    case BuchungBilanzTypen.EB:
                         {
                             kontoWertArt = KontenwertArt.EBWert;
                             break;
@@ -609,7 +609,7 @@ namespace Vallalia.Rechnungswesen
                             kontoWertArt = KontenwertArt.GuVWert;
                             break;
                         }
-                    case UMB:
+                    case BuchungBilanzTypen.Umbuchung:
                         {
                             kontoWertArt = KontenwertArt.UmbuchungsWert;
                             break;

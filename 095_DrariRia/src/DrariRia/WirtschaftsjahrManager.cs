@@ -41,7 +41,7 @@ namespace DrariRia
         /// Die Ids der Wirtschaftsjahre des Mandanten, die den Zeitraum von <paramref name="von"/> bis <paramref name="bis"/>
         /// berühren, nach Beginn sortiert.
         /// </summary>
-        public List<long> LoadWirtschaftsjahrIds(long mandantId, DateTime von, DateTime bis)
+        public List<long> LoadWirtschaftsjahrIds(long mandantId, DateTime von, DateTime bis, CancellationToken cancellationToken = default)
         {
             return LoadWhere("mandantid = @MandantId AND beginndatum <= @Bis AND endedatum >= @Von", mandantId, bis, von)
                 .Values.OrderBy(wj => wj.Beginndatum).Select(wj => wj.Id).ToList();
