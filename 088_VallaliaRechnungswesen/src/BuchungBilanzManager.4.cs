@@ -491,7 +491,7 @@ namespace Vallalia.Rechnungswesen
 								// this is checked earlier.
 								buchung.Nummer = this.GetNextBuchungNumber(buchung, ref objCountUsed);
 
-								this.InsertNew(buchung);
+								base.InsertNew(buchung);
 
 								// The object counter is advanced only after a successful insert,
 								// and only when GetNextBuchungNumber reported that it used the

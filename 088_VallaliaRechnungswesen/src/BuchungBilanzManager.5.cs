@@ -170,7 +170,7 @@ LIMIT 1";
 					if (teil.Id > 0)
 					{
 						deletedTeile.Add(teil);
-						UpdateExisting(teil);
+						base.UpdateExisting(teil);
 
 						// Open-item entries are removed only for deleted parts that do not have
 						// IgnoreOpos set. Dictionary.Add throws if the same part Id appears twice
@@ -236,14 +236,14 @@ LIMIT 1";
 
 					try
 					{
-						InsertNew(teil);
+						base.InsertNew(teil);
 					}
 					catch
 					{
 						// vielleicht eine falsche Nummer gehabt, dann noch einmal LaodMaxNummer, wenn trotzdem Fehler entsteht, dann raduz
 						nextNummer = LoadMaxNummerForInsertTeilbuchung(umb) + 1; // wenn das schon wieder schief geht, dann eben nicht
 						teil.Nummer = nextNummer.Value;
-						InsertNew(teil);
+						base.InsertNew(teil);
 					}
 					newBuchung = true;
 				}
@@ -253,7 +253,7 @@ LIMIT 1";
 					// SaveBuchungBilanzZusatzbetraege copies it onto every extra amount of this
 					// part, so amounts written in this pass carry the new counter.
 					teil.KorrekturZaehler++; // neuen Offset füer die ZusatzBetraege erzeugen
-					UpdateExisting(teil);
+					base.UpdateExisting(teil);
 				}
 
 				SaveBuchungBilanzZusatzbetraege(teil.ZusatzBetraege, newBuchung, allZusaetze, cancellationToken);
@@ -272,7 +272,7 @@ LIMIT 1";
 					if (teil.Nummer != i)
 					{
 						teil.Nummer = i;
-						UpdateExisting(teil);
+						base.UpdateExisting(teil);
 					}
 					i++;
 				}

@@ -572,12 +572,12 @@ namespace Vallalia.Rechnungswesen
 							if (teilbuchung.Id > 0)
 							{
 								teilbuchung.Geloescht = true;
-								UpdateExisting(teilbuchung);
+								base.UpdateExisting(teilbuchung);
 							}
 						}
 
 						buchung.Geloescht = true;
-						UpdateExisting(buchung);
+						base.UpdateExisting(buchung);
 						// A linked multi-posting is only collected here. It is removed after the
 						// recalculation, inside the same transaction.
 						if (checkRemoveMultis && buchung.MultiBuchungVerrechnung != null && buchung.MultiBuchungVerrechnung.Id > 0 && !buchung.MultiBuchungVerrechnung.Geloescht)
