@@ -302,7 +302,7 @@ namespace Vallalia.Rechnungswesen
 				if (umb.Typ == BuchungBilanzTypen.Undefiniert)
 					throw new ArgumentException("Keinen Buchungstypen angegeben.", nameof(umb));
 
-				if (umb.BetragTyp == BuchungswertKennzeichen.None)
+				if (umb.BetragTyp == BuchungswertKennzeichen.Unbekannt)
 					throw new ArgumentException("Keine Buchungsart angegeben.", nameof(umb));
 
 				// Sub-bookings are only one level deep.
@@ -491,7 +491,7 @@ namespace Vallalia.Rechnungswesen
 								// this is checked earlier.
 								buchung.Nummer = this.GetNextBuchungNumber(buchung, ref objCountUsed);
 
-								this.InsertNew(buchung);
+								base.InsertNew(buchung);
 
 								// The object counter is advanced only after a successful insert,
 								// and only when GetNextBuchungNumber reported that it used the
