@@ -1,4 +1,7 @@
+using System.Collections.Generic;
+using System.Linq;
 using Vallalia.Data;
+using Vallalia.Kanzlei;
 
 namespace Vallalia.Rechnungswesen
 {
@@ -20,6 +23,25 @@ namespace Vallalia.Rechnungswesen
         public WgDokumentManager(string laufwerk, VallaliaDbConnection connection)
             : base(laufwerk, connection)
         {
+        }
+
+        /// <summary>
+        /// Lädt die Dokumente der Einträge als <typeparamref name="TDokument"/> (nach <see cref="WgDokument.DokumentId"/>);
+        /// <paramref name="instanceCreated"/> erhält jedes geladene. Der Änderungsstand der Einträge bleibt.
+        /// </summary>
+        public void LoadDokument<TDokument>(IEnumerable<WgDokument> wgDokumente, InstanceCreatedDelegate<TDokument> instanceCreated = null) where TDokument : DokBase, new()
+        {
+            List<WgDokument> liste = wgDokumente.Where(d => d.DokumentId != 0).ToList();
+            if (liste.Count == 0)
+                return;
+            Dictionary<long, TDokument> dokumente = GetManager<DokBaseManager>().LoadList(liste.Select(d => d.DokumentId), instanceCreated, false);
+            foreach (WgDokument wgDokument in liste)
+            {
+                bool changed = wgDokument.Changed;
+                if (dokumente.TryGetValue(wgDokument.DokumentId, out TDokument dokument))
+                    wgDokument.SetDokument(dokument, false);
+                wgDokument.Changed = changed;
+            }
         }
     }
 }
