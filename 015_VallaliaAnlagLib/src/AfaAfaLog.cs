@@ -66,7 +66,7 @@ namespace Vallalia.Anlag.Lib
             get
             {
                 if (image == null)
-                    image = Win32.GetAssociatedIcon(Path.GetExtension(AfaDok.Dateiname), false);
+                    image = Common.Win32.GetAssociatedIcon(Path.GetExtension(AfaDok.Dateiname), false);
 
                 return image;
             }

@@ -1,4 +1,6 @@
+using System.Threading;
 using Vallalia.Data;
+using Vallalia.Kanzlei;
 
 namespace Vallalia.Rechnungswesen
 {
@@ -20,6 +22,30 @@ namespace Vallalia.Rechnungswesen
         public AfaLogManager(string laufwerk, VallaliaDbConnection connection)
             : base(laufwerk, connection)
         {
+        }
+
+        /// <summary>Lädt das Log-Dokument (nach <see cref="AfaLog.AfaDokId"/>); ein schon geladenes nur mit <paramref name="reload"/>.</summary>
+        public void LoadAfaDok(AfaLog log, bool reload = false, CancellationToken cancellationToken = default(CancellationToken))
+        {
+            if (log == null || (log.AfaDokLoaded && !reload))
+                return;
+            long id = log.AfaDokId;
+            bool changed = log.Changed;
+            log.AfaDok = id != 0 && GetManager<DokBaseManager>().LoadList<Dokument>(new[] { id }, null, false, cancellationToken).TryGetValue(id, out Dokument dok) ? dok : null;
+            log.Changed = changed;
+            log.AfaDokLoaded = true;
+        }
+
+        /// <summary>Lädt die Quelldatei (nach <see cref="AfaLog.QuellDateiId"/>); eine schon geladene nur mit <paramref name="reload"/>.</summary>
+        public void LoadQuellDatei(AfaLog log, bool reload = false, CancellationToken cancellationToken = default(CancellationToken))
+        {
+            if (log == null || (log.QuellDateiLoaded && !reload))
+                return;
+            long id = log.QuellDateiId;
+            bool changed = log.Changed;
+            log.QuellDatei = id != 0 && GetManager<DokBaseManager>().LoadList<Dokument>(new[] { id }, null, false, cancellationToken).TryGetValue(id, out Dokument dok) ? dok : null;
+            log.Changed = changed;
+            log.QuellDateiLoaded = true;
         }
     }
 }
