@@ -286,7 +286,7 @@ namespace Vallalia.Anlag.Lib
       }
     }
 
-    public bool SaveBuchungen(AfaAfaIabBuchungCollection buchungen, ProgressChangedDelegate progressChanged, CancelDelegate cancel)
+    public bool SaveBuchungen(AfaAfaIabBuchungCollection buchungen, ProgressChangedDelegate progressChanged = null, CancelDelegate cancel = null)
     {
       ProgressChangedDelegate pc = delegate(string statusText, int percentComplete)
       {

@@ -3351,7 +3351,7 @@ namespace Vallalia.Anlag.Lib
         /// Entry point for pooled low-value assets in the commercial balance when the caller does
         /// not need the basis back.
         /// </summary>
-        internal static decimal GetAbschreibungPoolGwg(AfaBuchung basisBuchung, AfaBuchung neueBuchung, AfaWirtschaftsgut wg, AfaBerechnungHGB hgb, DateTime von, DateTime bis, AfaZeitraum anschaffungZr, ref ArtenAfa artAbschreibung, ref int abgeschriebeneMonate, IEnumerable<AfaBuchung> zeilen)
+        internal static decimal GetAbschreibungPoolGwg(AfaBuchung basisBuchung, AfaBuchung neueBuchung, AfaWirtschaftsgut wg, AfaBerechnungHGB hgb, DateTime von, DateTime bis, AfaZeitraum anschaffungZr, ref ArtenAfa artAbschreibung, ref int abgeschriebeneMonate, IEnumerable<AfaBuchung> zeilen = null)
         {
             decimal basis = decimal.Zero;
             return GetAbschreibungPoolGwg(basisBuchung, neueBuchung, wg, hgb, von, bis, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate, zeilen, ref basis);
@@ -3629,7 +3629,7 @@ namespace Vallalia.Anlag.Lib
         /// Entry point for pooled low-value assets in the tax balance when the caller does not need
         /// the basis back.
         /// </summary>
-        internal static decimal GetAbschreibungSbPoolGwg(AfaBuchungEStG basisBuchung, AfaBuchungEStG neueBuchung, AfaWirtschaftsgut wg, AfaBerechnungEStG est, DateTime von, DateTime bis, AfaZeitraum anschaffungZr, ref ArtenAfa artAbschreibung, ref int abgeschriebeneMonate, IEnumerable<AfaBuchungEStG> zeilen)
+        internal static decimal GetAbschreibungSbPoolGwg(AfaBuchungEStG basisBuchung, AfaBuchungEStG neueBuchung, AfaWirtschaftsgut wg, AfaBerechnungEStG est, DateTime von, DateTime bis, AfaZeitraum anschaffungZr, ref ArtenAfa artAbschreibung, ref int abgeschriebeneMonate, IEnumerable<AfaBuchungEStG> zeilen = null)
         {
             decimal basis = decimal.Zero;
             return GetAbschreibungSbPoolGwg(basisBuchung, neueBuchung, wg, est, von, bis, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate, zeilen, ref basis);

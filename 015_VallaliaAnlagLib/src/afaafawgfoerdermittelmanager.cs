@@ -27,7 +27,7 @@ namespace Vallalia.Anlag.Lib
         /// Groups the subsidies of all assets of one client by WirtschaftsgutId; assets without
         /// subsidies get no key, so callers must use TryGetValue.
         /// </summary>
-        public Dictionary<long, List<AfaAfaWgFoerdermittel>> LoadMandantenWirtschaftsgutFoerderMittel(long mandId, bool includeDeleted)
+        public Dictionary<long, List<AfaAfaWgFoerdermittel>> LoadMandantenWirtschaftsgutFoerderMittel(long mandId, bool includeDeleted = false)
         {
             string sql = $"SELECT {WgFoerdermittelManager.StandardFieldList} FROM {WgFoerdermittelManager.StandardFromList} WHERE mandantid = {mandId}";
             if (!includeDeleted)

@@ -145,11 +145,11 @@ namespace Vallalia.Rechnungswesen
         }
 
         /// <summary>Lädt das Quell-Wirtschaftsgut einer Übergabe (nach <see cref="Wirtschaftsgut.UebergabeQuellWirtschaftsgutId"/>); schon geladen nur mit <paramref name="reload"/>.</summary>
-        public void LoadUebergabeQuellWirtschaftsgut(Wirtschaftsgut wg, bool reload = false)
+        public void LoadUebergabeQuellWirtschaftsgut(Wirtschaftsgut wg, bool reload = false, CancellationToken cancellationToken = default(CancellationToken))
         {
             if (wg == null || (wg.UebergabeQuellWirtschaftsgutLoaded && !reload))
                 return;
-            Wirtschaftsgut wert = LoadVerweis<Wirtschaftsgut, WirtschaftsgutManager>(wg.UebergabeQuellWirtschaftsgutId);
+            Wirtschaftsgut wert = LoadVerweis<Wirtschaftsgut, WirtschaftsgutManager>(wg.UebergabeQuellWirtschaftsgutId, cancellationToken);
             bool changed = wg.Changed;
             if (wert != null)
                 wg.UebergabeQuellWirtschaftsgut = wert;
@@ -158,11 +158,11 @@ namespace Vallalia.Rechnungswesen
         }
 
         /// <summary>Lädt den Quellmandanten einer Übergabe (nach <see cref="Wirtschaftsgut.UebergabeQuellmandantId"/>); schon geladen nur mit <paramref name="reload"/>.</summary>
-        public void LoadUebergabeQuellmandant(Wirtschaftsgut wg, bool reload = false)
+        public void LoadUebergabeQuellmandant(Wirtschaftsgut wg, bool reload = false, CancellationToken cancellationToken = default(CancellationToken))
         {
             if (wg == null || (wg.UebergabeQuellmandantLoaded && !reload))
                 return;
-            global::DrariRia.Mandant wert = LoadVerweis<global::DrariRia.Mandant, global::DrariRia.MandantManager>(wg.UebergabeQuellmandantId);
+            global::DrariRia.Mandant wert = LoadVerweis<global::DrariRia.Mandant, global::DrariRia.MandantManager>(wg.UebergabeQuellmandantId, cancellationToken);
             bool changed = wg.Changed;
             if (wert != null)
                 wg.UebergabeQuellmandant = wert;
@@ -197,9 +197,9 @@ namespace Vallalia.Rechnungswesen
         }
 
         /// <summary>Das Objekt mit der Id über den Manager desselben Pools; null ohne Id oder ohne Zeile.</summary>
-        private TObjekt LoadVerweis<TObjekt, TManager>(long id) where TObjekt : BaseObject where TManager : ManagerBase<TObjekt>
+        private TObjekt LoadVerweis<TObjekt, TManager>(long id, CancellationToken cancellationToken = default(CancellationToken)) where TObjekt : BaseObject where TManager : ManagerBase<TObjekt>
         {
-            return id > 0 && GetManager<TManager>().LoadList(new[] { id }).TryGetValue(id, out TObjekt wert) ? wert : null;
+            return id > 0 && GetManager<TManager>().LoadList(new[] { id }, cancellationToken).TryGetValue(id, out TObjekt wert) ? wert : null;
         }
     }
 }
