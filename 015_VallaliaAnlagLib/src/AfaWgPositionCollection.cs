@@ -123,7 +123,7 @@ namespace Vallalia.Anlag.Lib
     /// <summary>
     /// Erlaubte Sonder-AfA's dieser Collection.
     /// </summary>
-    public List<AfaAfaArtErlaubteSAfa> GetErlaubteSonderafas(AfaArt afaArt)
+    public List<AfaAfaArtErlaubteSAfa> GetErlaubteSonderafas(AfaArt afaArt = null)
     {
       List<AfaAfaArtErlaubteSAfa> liste = new List<AfaAfaArtErlaubteSAfa>();
       if (afaAfaArtErlaubteSAfasDict == null)

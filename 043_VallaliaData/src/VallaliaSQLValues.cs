@@ -34,6 +34,12 @@ namespace Vallalia.Data
         }
 
         [DebuggerNonUserCode]
+        public static string GetString(IDataReader reader, string name)
+        {
+            return GetString(reader as DbDataReader, name);
+        }
+
+        [DebuggerNonUserCode]
         public static string GetString(DbDataReader reader, int ordinal)
         {
             return GetString(reader, ordinal, string.Empty);
@@ -196,6 +202,12 @@ namespace Vallalia.Data
         public static DateTime GetDateTime(IDataReader reader, int ordinal)
         {
             return GetDateTime(reader as DbDataReader, ordinal);
+        }
+
+        [DebuggerNonUserCode]
+        public static DateTime GetDateTime(IDataReader reader, string name)
+        {
+            return GetDateTime(reader as DbDataReader, name);
         }
 
         [DebuggerNonUserCode]
@@ -638,6 +650,12 @@ namespace Vallalia.Data
         public static long GetLong(IDataReader reader, int ordinal)
         {
             return GetLong(reader as DbDataReader, ordinal);
+        }
+
+        [DebuggerNonUserCode]
+        public static long GetLong(IDataReader reader, string name)
+        {
+            return GetLong(reader as DbDataReader, name);
         }
 
         [DebuggerNonUserCode]
