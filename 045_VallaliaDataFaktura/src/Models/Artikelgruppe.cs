@@ -33,5 +33,53 @@ namespace Vallalia.Data.Faktura.Models
         public string Nummer => DbData.Nummer;
 
         public string Bezeichnung => DbData.Bezeichnung;
+
+        /// <summary>
+        /// A copy to edit (062's group editor keeps the original as its backup): its own copy of the stored data,
+        /// the same articles, parent and subgroups.
+        /// </summary>
+        public Artikelgruppe Copy()
+        {
+            var copy = new Artikelgruppe((FakturaArtikelgruppeBase)DbData.Clone(), ArtikelCollection, Parent);
+            copy.Childs.AddRange(Childs);
+            return copy;
+        }
+
+        /// <summary>
+        /// Sets the revenue account of the given type on all subgroups (at every depth) and returns the stored data
+        /// of those that changed, for the caller to write.
+        /// </summary>
+        public IEnumerable<FakturaArtikelgruppeBase> SetErloeskonto(long sachkontoId, Erloeskontotyp typ)
+        {
+            var changed = new List<FakturaArtikelgruppeBase>();
+            foreach (var child in Childs)
+            {
+                var data = child.DbData;
+                long before;
+                switch (typ)
+                {
+                    case Erloeskontotyp.Inland:
+                        before = data.ErloeskontoInlandId;
+                        data.ErloeskontoInlandId = sachkontoId;
+                        break;
+                    case Erloeskontotyp.Eu:
+                        before = data.ErloeskontoEGId;
+                        data.ErloeskontoEGId = sachkontoId;
+                        break;
+                    case Erloeskontotyp.Ausland:
+                        before = data.ErloeskontoAuslandId;
+                        data.ErloeskontoAuslandId = sachkontoId;
+                        break;
+                    default:
+                        before = data.ErloeskontoDreizehnBId;
+                        data.ErloeskontoDreizehnBId = sachkontoId;
+                        break;
+                }
+                if (before != sachkontoId)
+                    changed.Add(data);
+                changed.AddRange(child.SetErloeskonto(sachkontoId, typ));
+            }
+            return changed;
+        }
     }
 }

@@ -14,6 +14,9 @@ namespace Vallalia.Data.Faktura.Models
 
         public string ProtokollDateiname { get; set; }
 
+        /// <summary>When the transfer was made (the dialog lists the newest first).</summary>
+        public DateTime Datum { get; set; }
+
         /// <summary>Where the log was saved locally for display.</summary>
         public string Protokollpfad { get; set; }
     }

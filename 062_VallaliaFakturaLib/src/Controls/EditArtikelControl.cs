@@ -9,6 +9,7 @@ using Vallalia.Data;
 using Vallalia.Data.Faktura.Models;
 using Vallalia.Data.Faktura.Models.Extensions;
 using Vallalia.Data.Faktura.Repositories;
+using Mengenbezeichnung = DrariRia.FakturaMengenbezeichnung;
 using Vallalia.FakturaLib.Properties;
 using Vallalia.Rechnungswesen;
 using DrariRia.UI.Views.Starters;

@@ -195,7 +195,7 @@ namespace Vallalia.FakturaLib.Dialogs
 							break;
 						}
 
-						var sachkontenSimple = repo.LoadArchivSachkontenSimple(kontenplanNummer, now);
+						var sachkontenSimple = repo.LoadArchivSachkontenSimple(kontenplanNummer, now, null, int.MaxValue, true);
 						foreach (var sachkontoSimple in sachkontenSimple.Values)
 						{
 							items.Add(new Selectable(sachkontoSimple.DisplayNummer, sachkontoSimple.BezeichnungFibu, sachkontoSimple.Id, sachkontoSimple));
@@ -213,7 +213,7 @@ namespace Vallalia.FakturaLib.Dialogs
 						{
 							// Only current entries are offered. The label is null when no data
 							// exists for today's chart of accounts.
-							if (schluessel.ArchivKz == ArchivKennzeichnen.Aktuell)
+							if (schluessel.ArchivKz == ArchivKennzeichnen.Aktuelle)
 							{
 								items.Add(new Selectable(schluessel.Nummer.ToString(),
 									schluessel.FindDatenWithPlanId(DateTime.Now, _runtimeEnvironment.GetKontenplanId(DateTime.Now))?.Bezeichnung,

@@ -78,7 +78,7 @@ namespace Vallalia.FakturaLib.Dialogs
             {
                 //Rechnungen der letzten 12 Monate ab dem aktuellem Monat
                 e.Result = rechnungRepository.LoadRechnungen(_runtimeEnvironment.Mandant.Id, false, false, DateTime.Now.AddYears(-1),
-                    DateTime.MaxValue, null, true);
+                    DateTime.MaxValue, null, true, null);
             }
 
             loadBackgroundWorker.ReportProgress(-1, string.Empty);

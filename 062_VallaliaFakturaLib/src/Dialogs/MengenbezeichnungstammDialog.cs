@@ -10,6 +10,7 @@ using Vallalia.Data.Faktura;
 using Vallalia.Data.Faktura.Annotations;
 using Vallalia.Data.Faktura.Models;
 using Vallalia.Data.Faktura.Repositories;
+using Mengenbezeichnung = DrariRia.FakturaMengenbezeichnung;
 
 namespace Vallalia.FakturaLib.Dialogs
 {
