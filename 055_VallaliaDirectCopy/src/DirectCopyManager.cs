@@ -6,6 +6,7 @@ using System.Diagnostics;
 using Vallalia.Common;
 using Vallalia.DirectCopy.Messages;
 using System.Windows.Forms;
+using LoadForm = Vallalia.Kanzlei.Scan.LoadForm;
 
 namespace Vallalia.DirectCopy {
     public class DirectCopyManager {
