@@ -51,5 +51,6 @@ namespace Vallalia
         StbS = 37, // guess: appended for 088 BuchungBilanzManager.8.cs
         StbH = 38, // guess: appended for 088 BuchungBilanzManager.8.cs
         MA2 = 39, // guess: appended for 088 BuchungBilanzManager.cs
+        Zweikreis = 40, // guess: appended for 089 UStVAMinderungChecker.cs
     }
 }

@@ -515,6 +515,7 @@ namespace Vallalia
 		Storniert = 8, // guess: appended for 088 BuchungBilanzManager.14.cs
 		KorrekturMinderung = 9, // guess: appended for 088 BuchungBilanzManager.7.cs
 		KorrekturMehrung = 10, // guess: appended for 088 BuchungBilanzManager.7.cs
+		Korrekturbuchung = 11, // guess: appended for 089 UStVAMinderungChecker.cs
 	}
 
 	/// <summary>Korrekturart der UStVA</summary>
