@@ -54,13 +54,13 @@ namespace Vallalia.Rechnungswesen
 
         #region Berechnung
 
-        protected override void CheckBerechnung(out List<(bool IsError, string Text)> infoTexte)
+        protected override void CheckBerechnung(out List<(bool, string)> infoTexte)
         {
             var result = CheckBerechnung(Buchung, out infoTexte);
             SetBuchung(result);
         }
 
-        public override BuchungBilanzBase CheckBerechnung(BuchungBilanzBase buchung, out List<(bool IsError, string Text)> infoTexte)
+        public override BuchungBilanzBase CheckBerechnung(BuchungBilanzBase buchung, out List<(bool, string)> infoTexte)
         {
             if(buchung == null)
             {
