@@ -22,7 +22,8 @@ namespace Vallalia.Kanzlei.Scan
             // If the Kanzlei value is not a number, TryParse leaves kanzleinr at 0 and the
             // environment is built with 0.
             int.TryParse(auth.Kanzlei, out kanzleinr);
-            _aspEnv = new AspEnvironment(kanzleinr, auth.User, auth.Password, auth.Webserviceport, auth.WebserviceCertHash);
+            _aspEnv = new AspEnvironment(kanzleinr, auth.User, auth.Password, auth.Webserviceport, auth.WebserviceCertHash,
+                new Uri(Portal.Connection.Properties.Settings.Default.PortalServer).Host);
 
             // 60000 ms is one keep-alive per minute. This is a Windows Forms timer, so the ticks
             // run on the UI thread that created this object.
