@@ -5,7 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Vallalia.ComponentModel;
 using Vallalia.Rechnungswesen.Maske;
-using Vallalia.Rechnungswesen.Maske.BuchungMaskeControlsManagement;
+using static Vallalia.Rechnungswesen.Maske.BuchungMaskeControlsManagement;
 using DrariRia.UI.Models;
 using DrariRia.UI.Views.Starters;
 
