@@ -31,7 +31,7 @@ namespace Vallalia.Anlag.Lib
         #endregion
 
         /// <summary>
-        /// Erfassungsdaten zu einer Buchung laden (ohne gelöschte); so rufen AfaCalculator und AfaBuchungBilanzFibuManager auf.
+        /// Loads the entry data of one booking (deleted ones left out), as AfaCalculator and AfaBuchungBilanzFibuManager call it.
         /// </summary>
         public IEnumerable<T> LoadBuchungsSbrfassung<T>(long buchId) where T : AfaAfaBuchEStgErfassung, new()
         {
