@@ -316,24 +316,24 @@ namespace Vallalia.Rechnungswesen
       //----------------------------------------------------------------
       // SQL - BUCHUNGSQUELLEN-FILTER Ermittlung
       //----------------------------------------------------------------
-      if (bbe.ListeBuchungQuellen.HasFlag(BuchungQuellen.AC) || bbe.ListeBuchungQuellen.HasFlag(BuchungQuellen.Mahnstufen) ||
-        bbe.ListeBuchungQuellen.HasFlag(BuchungQuellen.Fakturierung) || bbe.ListeBuchungQuellen.HasFlag(BuchungQuellen.Kassenbuch))
+      if (bbe.ListeBuchungQuellen.HasFlag(BuchungListeQuellen.AC) || bbe.ListeBuchungQuellen.HasFlag(BuchungListeQuellen.Mahnstufen) ||
+        bbe.ListeBuchungQuellen.HasFlag(BuchungListeQuellen.AusFaktura) || bbe.ListeBuchungQuellen.HasFlag(BuchungListeQuellen.AusKasse))
       {
         string sqlWhereBuchungsquellen = string.Empty;
 
         // AC and Mahnstufen are both matched through the art column of the booking's non-deleted
         // multi lines. Their conditions are ORed into one EXISTS.
-        if (bbe.ListeBuchungQuellen.HasFlag(BuchungQuellen.AC) || bbe.ListeBuchungQuellen.HasFlag(BuchungQuellen.Mahnstufen))
+        if (bbe.ListeBuchungQuellen.HasFlag(BuchungListeQuellen.AC) || bbe.ListeBuchungQuellen.HasFlag(BuchungListeQuellen.Mahnstufen))
         {
           string artfilter = string.Empty;
-          if (bbe.ListeBuchungQuellen.HasFlag(BuchungQuellen.AC))
+          if (bbe.ListeBuchungQuellen.HasFlag(BuchungListeQuellen.AC))
           {
-            artfilter = artfilter.AppendText(" OR ") + $" (art = {(int)BestandsartZusatzmerkmale.AC_Kreditor}) ";
+            artfilter = artfilter.AppendText(" OR ") + $" (art = {(int)BuchungMultiArt.AC_Kreditor}) ";
           }
 
-          if (bbe.ListeBuchungQuellen.HasFlag(BuchungQuellen.Mahnstufen))
+          if (bbe.ListeBuchungQuellen.HasFlag(BuchungListeQuellen.Mahnstufen))
           {
-            artfilter = artfilter.AppendText(" OR ") + $" (art = {(int)BestandsartZusatzmerkmale.Mahnkosten_Kreditor}) ";
+            artfilter = artfilter.AppendText(" OR ") + $" (art = {(int)BuchungMultiArt.Mahnkosten_Kreditor}) ";
           }
 
           sqlWhereBuchungsquellen = sqlWhereBuchungsquellen.AppendText(" OR ") + $" (buchungbilanzbase.typ = {(int)BuchungBilanzTypen.MultiBuchung} AND EXISTS (SELECT 1 FROM buchungmultibase AS multi WHERE multi.geloescht = FALSE AND multi.buchunghauptid = buchungbilanzbase.id AND ({artfilter}))) ";
@@ -341,18 +341,18 @@ namespace Vallalia.Rechnungswesen
 
         // Mahnstufen additionally admits bookings that are the starting booking of a non-deleted
         // accrual of the same mandant.
-        if (bbe.ListeBuchungQuellen.HasFlag(BuchungQuellen.Mahnstufen))
+        if (bbe.ListeBuchungQuellen.HasFlag(BuchungListeQuellen.Mahnstufen))
         {
           // RAE-Mahnkostenzuordnung herausnehmen....
           sqlWhereBuchungsquellen = sqlWhereBuchungsquellen.AppendText(" OR ") + $" (buchungbilanzbase.typ = {(int)BuchungBilanzTypen.MultiBuchung} AND EXISTS (SELECT 1 FROM rechnungsabgrenzung AS rec WHERE rec.geloescht = FALSE AND rec.mandantid = {bbe.MandantId} AND rec.anfangsbuchungid = buchungbilanzbase.id)) ";
         }
 
-        if (bbe.ListeBuchungQuellen.HasFlag(BuchungQuellen.Fakturierung))
+        if (bbe.ListeBuchungQuellen.HasFlag(BuchungListeQuellen.AusFaktura))
         {
           sqlWhereBuchungsquellen = sqlWhereBuchungsquellen.AppendText(" OR ") + $" (buchungbilanzbase.typ = {(int)BuchungBilanzTypen.MultiBuchung} AND EXISTS (SELECT 1 FROM fakturarechnungserfassungbase AS fak WHERE fak.geloescht = FALSE AND fak.erfassungid = buchungbilanzbase.id)) ";
         }
 
-        if (bbe.ListeBuchungQuellen.HasFlag(BuchungQuellen.Kassenbuch))
+        if (bbe.ListeBuchungQuellen.HasFlag(BuchungListeQuellen.AusKasse))
         {
           // Cash book entries are restricted to the selected fiscal years and linked through
           // fibuerfassungid.

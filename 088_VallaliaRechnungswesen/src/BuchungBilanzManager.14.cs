@@ -273,21 +273,21 @@ namespace Vallalia.Rechnungswesen
                 {
                     // Source filters check the main booking only. Selected sources are joined with
                     // OR, and each one also requires a FibuBilanz row.
-                    if (evt.ListeBuchungQuellen.HasFlag(SqlParts.BuchungQuelle.Anlagenbuchung) || evt.ListeBuchungQuellen.HasFlag(SqlParts.BuchungQuelle.Rechnungsabgrenzung) || evt.ListeBuchungQuellen.HasFlag(SqlParts.BuchungQuelle.Rechnungserfassung) || evt.ListeBuchungQuellen.HasFlag(SqlParts.BuchungQuelle.Kassenbuche))
+                    if (evt.ListeBuchungQuellen.HasFlag(BuchungListeQuellen.Anlagenbuchung) || evt.ListeBuchungQuellen.HasFlag(BuchungListeQuellen.AusRechnungsabrenzungen) || evt.ListeBuchungQuellen.HasFlag(BuchungListeQuellen.AusFaktura) || evt.ListeBuchungQuellen.HasFlag(BuchungListeQuellen.AusKasse))
                     {
                         string sqlBuchungsquellen1 = string.Empty;
 
 
                         // Asset (Anlage) and accrual (RAG) bookings are recognised by
                         // buchungmultibase rows that point to the main booking.
-                        if (evt.ListeBuchungQuellen.HasFlag(SqlParts.BuchungQuelle.Anlagenbuchung) || evt.ListeBuchungQuellen.HasFlag(SqlParts.BuchungQuelle.Rechnungsabgrenzung))
+                        if (evt.ListeBuchungQuellen.HasFlag(BuchungListeQuellen.Anlagenbuchung) || evt.ListeBuchungQuellen.HasFlag(BuchungListeQuellen.AusRechnungsabrenzungen))
                         {
                             string sqlAnlagenbew = string.Empty;
-                            if (evt.ListeBuchungQuellen.HasFlag(SqlParts.BuchungQuelle.Anlagenbuchung))
-                                sqlAnlagenbew = Common.Strings.AppendText(sqlAnlagenbew, " OR ") + string.Format(" (art = {0}) ", (int)BuchungsArt.Anlage);
+                            if (evt.ListeBuchungQuellen.HasFlag(BuchungListeQuellen.Anlagenbuchung))
+                                sqlAnlagenbew = Common.Strings.AppendText(sqlAnlagenbew, " OR ") + string.Format(" (art = {0}) ", (int)BuchungMultiArt.Anlage);
 
-                            if (evt.ListeBuchungQuellen.HasFlag(SqlParts.BuchungQuelle.Rechnungsabgrenzung))
-                                sqlAnlagenbew = Common.Strings.AppendText(sqlAnlagenbew, " OR ") + string.Format(" (art = {0}) ", (int)BuchungsArt.RAG);
+                            if (evt.ListeBuchungQuellen.HasFlag(BuchungListeQuellen.AusRechnungsabrenzungen))
+                                sqlAnlagenbew = Common.Strings.AppendText(sqlAnlagenbew, " OR ") + string.Format(" (art = {0}) ", (int)BuchungMultiArt.Rechnungsabgrenzung);
 
                             sqlBuchungsquellen1 = Common.Strings.AppendText(sqlBuchungsquellen1, " OR ") + string.Format(" (buchungbilanzbase.typ = {0} AND EXISTS (SELECT 1 FROM buchungmultibase AS multi WHERE multi.geloescht = FALSE AND multi.buchunghauptid = buchungbilanzbase.id AND ({1}))) ", (int)BuchungBilanzTypen.FibuBilanz, sqlAnlagenbew);
                         }
@@ -295,18 +295,18 @@ namespace Vallalia.Rechnungswesen
                         // Rechnungsabgrenzung also matches directly through the starting booking
                         // of the accrual. This is combined with OR with the buchungmultibase test
                         // above.
-                        if (evt.ListeBuchungQuellen.HasFlag(SqlParts.BuchungQuelle.Rechnungsabgrenzung))
+                        if (evt.ListeBuchungQuellen.HasFlag(BuchungListeQuellen.AusRechnungsabrenzungen))
                         {
 
                             sqlBuchungsquellen1 = Common.Strings.AppendText(sqlBuchungsquellen1, " OR ") + string.Format(" (buchungbilanzbase.typ = {0} AND EXISTS (SELECT 1 FROM rechnungsabgrenzung AS rec WHERE rec.geloescht = FALSE AND rec.mandantid = {1} AND rec.anfangsbuchungid = buchungbilanzbase.id)) ", (int)BuchungBilanzTypen.FibuBilanz, mandantId);
                         }
 
-                        if (evt.ListeBuchungQuellen.HasFlag(SqlParts.BuchungQuelle.Rechnungserfassung))
+                        if (evt.ListeBuchungQuellen.HasFlag(BuchungListeQuellen.AusFaktura))
                         {
                             sqlBuchungsquellen1 = Common.Strings.AppendText(sqlBuchungsquellen1, " OR ") + string.Format(" (buchungbilanzbase.typ = {0} AND EXISTS (SELECT 1 FROM fakturarechnungserfassungbase AS fak WHERE fak.geloescht = FALSE AND fak.erfassungid = buchungbilanzbase.id)) ", (int)BuchungBilanzTypen.FibuBilanz);
                         }
 
-                        if (evt.ListeBuchungQuellen.HasFlag(SqlParts.BuchungQuelle.Kassenbuche))
+                        if (evt.ListeBuchungQuellen.HasFlag(BuchungListeQuellen.AusKasse))
                         {
                             // Cash book links are limited to the wirtschaftsjahrIds argument, not
                             // to evt.WirtschaftsjahrIds.

@@ -63,7 +63,7 @@ SELECT
 (CASE WHEN m.buchunghauptid = ANY(@buchunghauptids2) THEN m.buchunghauptid ELSE m.buchungunterid END) AS buchungid, 
 m.id AS multiId
 FROM buchungmultibase AS m 
-WHERE m.geloescht = FALSE AND m.art = {(int)MultiBuchungArten.NORMAL} 
+WHERE m.geloescht = FALSE AND m.art = {(int)BuchungMultiArt.Verrechnung} 
 AND
 (
 m.buchunghauptid = ANY(@buchunghauptids1)
@@ -185,7 +185,7 @@ m.buchungunterid = ANY(@buchungunterids1)
                             sqlTyp = $" AND buchungbilanzbase.typ = {typen[0]}";
                             if (typen.Count > 1)
                             {
-                                sqlTyp = " AND buchungbilanzbase.typ IN (" + typen.JoinCollection() + ") ";
+                                sqlTyp = " AND buchungbilanzbase.typ IN (" + VallaliaDbUtils.JoinCollection(typen) + ") ";
                             }
                         }
 
@@ -196,11 +196,11 @@ m.buchungunterid = ANY(@buchungunterids1)
                             // the SQL filter.
                             if (!buchungscodes.Contains(0))
                             {
-                                sqlBuchungscode = " AND buchungscode IN(" + buchungscodes.JoinCollection() + ") ";
+                                sqlBuchungscode = " AND buchungscode IN(" + VallaliaDbUtils.JoinCollection(buchungscodes) + ") ";
                             }
                             else
                             {
-                                sqlBuchungscode = " AND (buchungscode IS NULL OR buchungscode IN(" + buchungscodes.JoinCollection() + ") ) ";
+                                sqlBuchungscode = " AND (buchungscode IS NULL OR buchungscode IN(" + VallaliaDbUtils.JoinCollection(buchungscodes) + ") ) ";
                             }
                         }
 

@@ -536,7 +536,7 @@ namespace Vallalia.Rechnungswesen
             var sql = string.Format(@"
 SELECT buchunghauptid, buchungunterid 
 FROM buchungmultibase
-WHERE geloescht = FALSE AND art = {0} AND buchunghauptid IN ({1})", (int)BuchungMultibaseArten.Steuerausgleich, VallaliaDbUtils.JoinCollection(buchungIds));
+WHERE geloescht = FALSE AND art = {0} AND buchunghauptid IN ({1})", (int)BuchungMultiArt.Steuerabgrenzung, VallaliaDbUtils.JoinCollection(buchungIds));
             if (!searchOnlyASAusloeser)
             {
                 sql = string.Format(@"
@@ -550,7 +550,7 @@ WHERE geloescht = FALSE AND art = {1} AND buchunghauptid IN
 (
     SELECT buchunghauptid FROM buchungmultibase WHERE geloescht = FALSE AND art = {2} AND buchungunterid IN ({3})
 )",
-sql, (int)BuchungMultibaseArten.Steuerausgleich, (int)BuchungMultibaseArten.Steuerausgleich, VallaliaDbUtils.JoinCollection(buchungIds));
+sql, (int)BuchungMultiArt.Steuerabgrenzung, (int)BuchungMultiArt.Steuerabgrenzung, VallaliaDbUtils.JoinCollection(buchungIds));
             }
 
             using (var dr = VallaliaDataConnector.ExecuteReader(Connection, sql))

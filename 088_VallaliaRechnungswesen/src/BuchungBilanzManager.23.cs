@@ -229,7 +229,7 @@ namespace Vallalia.Rechnungswesen {
                     bool bCheckSteu = true;
                     IBuchung bChk = buchung as IBuchung;
                     if (bChk != null) {
-                        bCheckSteu = (bChk.ZusatzInfo.DontCheckOnSteuerberechnung & BuchungZusatzInfo.ZusatzSteuerberechnung.NotSetSTS) == 0;
+                        bCheckSteu = (bChk.ZusatzInfo.DontCheckOnSteuerberechnung & BuchungDontCheckOnSteuerberechnungTypes.DontCheckSteuerschluessel) == 0;
                     }
                     if (bCheckSteu) {
                         // Wenn STS nicht von Konto gilt aber angegeben, dann muss er aktuell sein

@@ -546,7 +546,7 @@ namespace Vallalia.Rechnungswesen
                 // The check can be bypassed with the VorsteuertreuerKonto flag in the booking's
                 // additional information.
                 IBuchung iBuchung = bilZusatz.Buchung as IBuchung;
-                if (iBuchung == null || (iBuchung.ZusatzInfo.DontCheckOnSteuerberechnung & Buchungcodes.VorsteuertreuerKonto) == 0)
+                if (iBuchung == null || (iBuchung.ZusatzInfo.DontCheckOnSteuerberechnung & BuchungDontCheckOnSteuerberechnungTypes.DontCheckSkontoSameBetraege) == 0)
                 {
                     // The discount and the expense must not both carry an amount on the same side,
                     // because that would post the same money twice on one account.

@@ -649,9 +649,9 @@ LIMIT 1";
 
 						HashSet<long> delIds = new HashSet<long>();
 						string strSqlAbgren = $@" 
-SELECT id FROM {BuchungMultiBaseManager.StandardFromList} WHERE geloescht = FALSE AND art = {(int)BuchungMultiArt.Splittung} AND buchunghauptid IN ({holeIds.JoinCollection()})
+SELECT id FROM {BuchungMultiBaseManager.StandardFromList} WHERE geloescht = FALSE AND art = {(int)BuchungMultiArt.Splittung} AND buchunghauptid IN ({VallaliaDbUtils.JoinCollection(holeIds)})
 UNION
-SELECT id FROM {BuchungMultiBaseManager.StandardFromList} WHERE geloescht = FALSE AND art = {(int)BuchungMultiArt.Splittung} AND buchungunterid IN ({holeIds.JoinCollection()}) 
+SELECT id FROM {BuchungMultiBaseManager.StandardFromList} WHERE geloescht = FALSE AND art = {(int)BuchungMultiArt.Splittung} AND buchungunterid IN ({VallaliaDbUtils.JoinCollection(holeIds)}) 
 ";
 						using (DbCommand cmd = CreateCommand(strSqlAbgren, cancellationToken))
 						using (DbDataReader rdr = cmd.ExecuteReader())

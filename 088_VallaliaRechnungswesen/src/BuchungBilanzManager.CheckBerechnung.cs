@@ -36,7 +36,7 @@ namespace Vallalia.Rechnungswesen
                     // The missing-account check applies only to postings that implement IBuchung
                     // and do not carry the Kontoangabe flag in DontCheckOnSteuerberechnung; other
                     // posting types skip this check entirely.
-                    if ((buchung.ZusatzInfo.DontCheckOnSteuerberechnung & DontCheckOnSteuerberechnung.Kontoangabe) == 0)
+                    if ((buchung.ZusatzInfo.DontCheckOnSteuerberechnung & BuchungDontCheckOnSteuerberechnungTypes.DontCheckBuchungKonten) == 0)
                     {
                         if (bilZusatz.Buchung.KontoId == 0 || bilZusatz.Buchung.GKontoId == 0)
                         {
@@ -171,8 +171,8 @@ namespace Vallalia.Rechnungswesen
             bool checkKontoangabe = true;
             if (buchung is IBuchung buch)
             {
-                checkSteuerschluessel = (buch.ZusatzInfo.DontCheckOnSteuerberechnung & DontCheckOnSteuerberechnung.Steuerschluessel) == 0;
-                checkKontoangabe = (buch.ZusatzInfo.DontCheckOnSteuerberechnung & DontCheckOnSteuerberechnung.Kontoangabe) == 0;
+                checkSteuerschluessel = (buch.ZusatzInfo.DontCheckOnSteuerberechnung & BuchungDontCheckOnSteuerberechnungTypes.DontCheckSteuerschluessel) == 0;
+                checkKontoangabe = (buch.ZusatzInfo.DontCheckOnSteuerberechnung & BuchungDontCheckOnSteuerberechnungTypes.DontCheckBuchungKonten) == 0;
             }
             if (checkKontoangabe)
             {

@@ -82,5 +82,16 @@ namespace DrariRia
 		{
 			Wert = value == null ? null : Convert.ToString(value, CultureInfo.InvariantCulture);
 		}
+
+		/// <summary>Vergleicht die gespeicherten Werte zweier Einträge (ohne Id und Zustand).</summary>
+		public static bool BaseObjectEquals(Config x, Config y)
+		{
+			if (ReferenceEquals(x, y))
+				return true;
+			if (x == null || y == null)
+				return false;
+			return x.MandantId == y.MandantId && x.Anwender == y.Anwender && x.Programm == y.Programm
+				&& x.Abschnitt == y.Abschnitt && x.Schluessel == y.Schluessel && x.Wert == y.Wert;
+		}
 	}
 }

@@ -28,7 +28,7 @@ namespace DrariRia
         /// <summary>
         /// Lädt den Kontenplan des Wirtschaftsjahres; ist er schon geladen, nur mit <paramref name="reload"/> erneut.
         /// </summary>
-        public void LoadKontenplan(Wirtschaftsjahr wirtschaftsjahr, bool reload)
+        public void LoadKontenplan(Wirtschaftsjahr wirtschaftsjahr, bool reload, System.Threading.CancellationToken cancellationToken = default)
         {
             if (wirtschaftsjahr == null)
                 return;

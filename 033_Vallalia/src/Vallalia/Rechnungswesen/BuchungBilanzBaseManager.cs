@@ -99,11 +99,21 @@ namespace Vallalia.Rechnungswesen
         /// <summary>Die Ids der Sachkonten, auf die im Wirtschaftsjahr des Mandanten gebucht wurde (Konto oder Gegenkonto).</summary>
         public List<long> LoadBebuchteKonten(long mandantId, long wirtschaftsjahrId)
         {
+            return LoadBebuchteKonten(mandantId, wirtschaftsjahrId, KontenTypen.Sachkonto, BuchungSearchDates.OnlyBelegdatum);
+        }
+
+        /// <summary>
+        /// Die Ids der Konten der Kontenart, auf die im Wirtschaftsjahr des Mandanten gebucht wurde (Konto oder Gegenkonto).
+        /// Die Buchungen zählen nach ihrem Wirtschaftsjahr; <paramref name="buchungSearchDate"/> ändert daran nichts.
+        /// </summary>
+        public List<long> LoadBebuchteKonten(long mandantId, long wirtschaftsjahrId, KontenTypen kontenTyp, BuchungSearchDates buchungSearchDate,
+            System.Threading.CancellationToken cancellationToken = default)
+        {
             string sql = "SELECT DISTINCT k.id FROM konto k WHERE k.typ = @Typ AND k.id IN ("
                 + "SELECT b.kontoid FROM " + StandardFromList + " b WHERE b.geloescht = FALSE AND b.mandantid = @MandantId AND b.wirtschaftsjahrid = @WirtschaftsjahrId"
                 + " UNION SELECT b.gkontoid FROM " + StandardFromList + " b WHERE b.geloescht = FALSE AND b.mandantid = @MandantId2 AND b.wirtschaftsjahrid = @WirtschaftsjahrId2)";
             var result = new List<long>();
-            using (var reader = VallaliaDataConnector.ExecuteReader(Connection, sql, KontenTypen.Sachkonto, mandantId, wirtschaftsjahrId, mandantId, wirtschaftsjahrId))
+            using (var reader = VallaliaDataConnector.ExecuteReader(Connection, sql, kontenTyp, mandantId, wirtschaftsjahrId, mandantId, wirtschaftsjahrId))
             {
                 while (reader.Read())
                     result.Add(System.Convert.ToInt64(reader.GetValue(0)));

@@ -19,6 +19,9 @@ namespace Vallalia.Rechnungswesen {
         [Description("aus vallalia.faktura")]
         AusFaktura = 0x04,
         [Description("aus vallalia.kasse")]
-        AusKasse = 0x08
+        AusKasse = 0x08,
+        Anlagenbuchung = 0x10, // guess: appended for 088 BuchungBilanzManager.14.cs
+        AC = 0x20, // guess: appended for 088 BuchungBilanzManager.12.cs
+        Mahnstufen = 0x40, // guess: appended for 088 BuchungBilanzManager.12.cs
     }
 }

@@ -144,7 +144,7 @@ namespace Vallalia.Rechnungswesen
         }
 
         /// <summary>Lädt die datierten Daten der Konten.</summary>
-        public void LoadSachkontodaten(IEnumerable<Sachkonto> konten)
+        public void LoadSachkontodaten(IEnumerable<Sachkonto> konten, System.Threading.CancellationToken cancellationToken = default)
         {
             List<Sachkonto> list = konten.Where(k => k.Id != 0).ToList();
             Dictionary<long, List<Sachkontodaten>> daten = GetManager<SachkontodatenManager>().LoadByKonten(list.Select(k => k.Id));

@@ -1,0 +1,45 @@
+using System.Collections.Generic;
+using System.Linq;
+using Vallalia;
+using Vallalia.Data;
+
+namespace DrariRia
+{
+    /// <summary>
+    /// Verwaltet die Konfigurationseinträge (<see cref="Config"/>) je Mandant, Anwender, Programm und Abschnitt.
+    /// </summary>
+    /// <remarks>Für diesen Build aus den Aufrufern geschrieben (BuchungBilanzManager).</remarks>
+    public class ConfigManager : ManagerBase<Config>
+    {
+        public ConfigManager(string laufwerk)
+            : base(laufwerk)
+        {
+        }
+
+        public ConfigManager(ManagerPool pool)
+            : base(pool)
+        {
+        }
+
+        public ConfigManager(string laufwerk, VallaliaDbConnection connection)
+            : base(laufwerk, connection)
+        {
+        }
+
+        /// <summary>
+        /// Lädt die nicht gelöschten Einträge des Mandanten und Anwenders für Programm und Abschnitt; ein leerer Anwender
+        /// steht für die Einträge, die für alle Anwender gelten.
+        /// </summary>
+        /// <returns>Die Einträge nach ihrer Id.</returns>
+        public Dictionary<long, TConfig> LoadConfigs<TConfig>(long mandantId, string anwender, string programm, string abschnitt)
+            where TConfig : Config
+        {
+            string condition = "mandantid = @MandantId AND programm = @Programm AND abschnitt = @Abschnitt AND "
+                + (string.IsNullOrEmpty(anwender) ? "(anwender IS NULL OR anwender = '')" : "anwender = @Anwender");
+            Dictionary<long, Config> loaded = string.IsNullOrEmpty(anwender)
+                ? LoadWhere(condition, mandantId, programm, abschnitt)
+                : LoadWhere(condition, mandantId, programm, abschnitt, anwender);
+            return loaded.Values.OfType<TConfig>().ToDictionary(c => c.Id);
+        }
+    }
+}

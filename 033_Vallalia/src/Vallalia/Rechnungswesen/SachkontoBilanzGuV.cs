@@ -1,0 +1,13 @@
+namespace Vallalia.Rechnungswesen
+{
+    /// <summary>
+    /// Zuordnung eines Sachkontos zu Bilanz oder GuV, wie sie in den Spalten bilanzguv/bilanzguv43 der Sachkontodaten steht
+    /// (1 = Bilanz, 2 = GuV).
+    /// </summary>
+    /// <remarks>Für diesen Build aus den Aufrufern geschrieben (BuchungBilanzManager).</remarks>
+    public enum SachkontoBilanzGuV
+    {
+        /// <summary>Das Konto gehört zur GuV.</summary>
+        GuVpflichtig = 2,
+    }
+}
