@@ -295,9 +295,9 @@ namespace Vallalia.Rechnungswesen
 
             // Für die Datenintegrität Berechnung(buchung) muss am Ende stehen
             BerechnungResults berechnungsErgebnis = Berechnung(buchung, berechnungsStichtag);
-            // Only Erfolg_NeueBerechnung counts as success. Every other result is turned into one
+            // Only None (no error found) counts as success. Every other result is turned into one
             // or more error texts.
-            if (berechnungsErgebnis != BerechnungResults.Erfolg_NeueBerechnung)
+            if (berechnungsErgebnis != BerechnungResults.None)
             {
                 fehler.AddRange(GetBerechnungErrorTexte(berechnungsErgebnis));
             }
@@ -716,7 +716,7 @@ namespace Vallalia.Rechnungswesen
             // calculation date. Its errors are prefixed with "Verrechnungsbuchung: " so the user
             // can tell them apart.
             BerechnungResults berechnungsErgebnis = Berechnung(buchung, buchung.Belegdatum);
-            if (berechnungsErgebnis != BerechnungResults.Erfolg_NeueBerechnung)
+            if (berechnungsErgebnis != BerechnungResults.None)
             {
                 foreach (var err in GetBerechnungErrorTexte(berechnungsErgebnis))
                 {

@@ -303,7 +303,7 @@ namespace Vallalia.Rechnungswesen
 
                     // Non-OK results go to the error list and the item is not saved.
                     var r = bm.Berechnung(item, item.Belegdatum);
-                    if (r != BuchungBilanzManager.BerechnungResults.OK)
+                    if (r != BuchungBilanzManager.BerechnungResults.None)
                     {
                         bzErrors.Add((item, BuchungBilanzManager.GetBerechnungErrorTexte(r)));
                         continue;
