@@ -1,0 +1,42 @@
+using System.Collections.Generic;
+using System.Linq;
+using Vallalia.Data;
+
+namespace Vallalia.Rechnungswesen
+{
+    /// <summary>
+    /// Lädt Konten gleich welcher Art nach ihrer Id.
+    /// </summary>
+    /// <remarks>
+    /// Für diesen Build aus den Aufrufern geschrieben (BuchungBilanzManager). Geladen werden Sachkonten; Personenkonten haben
+    /// in diesem Build keinen Manager und fehlen im Ergebnis (wie bei <see cref="BuchungBilanzBaseManager.CacheLoadKonto"/>).
+    /// </remarks>
+    public class KontoManager : ManagerBase<Konto>
+    {
+        public KontoManager(string laufwerk)
+            : base(laufwerk)
+        {
+        }
+
+        public KontoManager(ManagerPool pool)
+            : base(pool)
+        {
+        }
+
+        public KontoManager(string laufwerk, VallaliaDbConnection connection)
+            : base(laufwerk, connection)
+        {
+        }
+
+        /// <summary>Die Konten mit den Ids; mit <paramref name="loadSachkontoKtoNrZuord"/> samt den Kontonummern der Sachkonten.</summary>
+        public Dictionary<long, Konto> LoadKonten(IEnumerable<long> kontoIds, bool loadSachkontoKtoNrZuord)
+        {
+            var sachkontenManager = GetManager<SachkontenManager>();
+            Dictionary<long, Sachkonto> sachkonten = sachkontenManager.LoadSachkonten(kontoIds.Where(id => id != 0).Distinct())
+                .Where(p => p.Value.Typ == KontenTypen.Sachkonto).ToDictionary(p => p.Key, p => p.Value);
+            if (loadSachkontoKtoNrZuord && sachkonten.Count > 0)
+                sachkontenManager.LoadKontenzuordnungen(sachkonten.Values);
+            return sachkonten.ToDictionary(p => p.Key, p => (Konto)p.Value);
+        }
+    }
+}
