@@ -422,7 +422,7 @@ namespace Vallalia.Anlag.Lib
                                         // depreciation is posted without checking for a disposal
                                         // first. If that posting changes nothing, the result falls
                                         // back to whether a disposal was deleted in the ledger.
-                                        changed = UpdateNachAbschreibungHb(pool, ref ba, ref zrNr, ref buchen, ref fehlerArray, gkNr, buchMgr, ak, b);
+                                        changed = UpdateNachAbschreibungHb(pool, wg, ref ba, ref zrNr, ref buchen, ref fehlerArray, gkNr, buchMgr, ak, b);
                                         ret = !ret ? changed : ret;
                                         if (ret)
                                             continue;
@@ -455,7 +455,7 @@ namespace Vallalia.Anlag.Lib
                                     // uses its own account.
                                     if (gkNr <= 0)
                                         continue;
-                                    changed = UpdateNachAbschreibungHb(pool, ref ba, ref zrNr, ref buchen, ref fehlerArray, gkNr, buchMgr, ak, b);
+                                    changed = UpdateNachAbschreibungHb(pool, wg, ref ba, ref zrNr, ref buchen, ref fehlerArray, gkNr, buchMgr, ak, b);
                                     ret = !ret ? changed : ret;
                                     continue;
                                 }
@@ -470,7 +470,7 @@ namespace Vallalia.Anlag.Lib
                                 // they are dated on or before the ledger booking.
                                 if (fibuBuchung.Datum >= b.Buchungsdatum)
                                 {
-                                    changed = UpdateNachVollabgangHb(pool, conMandWrite, positionen, ref ba, ref zrNr, ref buchen, ref fehlerArray, ref gkNr, buchMgr, erfBuchMgr, ak, b);
+                                    changed = UpdateNachVollabgangHb(pool, conMandWrite, positionen, wg, ref ba, ref zrNr, ref buchen, ref fehlerArray, ref gkNr, buchMgr, erfBuchMgr, ak, b);
                                     ret = !ret ? changed : ret;
                                     continue;
                                 }

@@ -31,7 +31,7 @@ namespace Vallalia.Anlag.Lib
                 BuchenInstanzCreator.CreateBuchenInstanz(pool, ref ba, ref buchen, b.Buchungsherkunft, b.ZeitraumNummer, ref zrNr, this.afaMandant);
                 if (buchen != null)
                 {
-                    KK = k.Kontonummer;
+                    KK = (ulong)k.Kontonummer;
                     // For EntnahmezuLasteStiller the posting goes to KontoKalkAV of the
                     // Anlagenbuchhaltung, not to the account of k.
                     if (b.AfaBuchungsart == AfaWgBuchungsart.EntnahmezuLasteStiller)
@@ -132,7 +132,7 @@ namespace Vallalia.Anlag.Lib
                     {
                         if (bs.AfaBuchungsart == AfaWgBuchungsart.Abschreibung || bs.AfaBuchungsart == AfaWgBuchungsart.EntnahmezuLasteStiller)
                         {
-                            KK = k.Kontonummer;
+                            KK = (ulong)k.Kontonummer;
                             if (bs.AfaBuchungsart == AfaWgBuchungsart.EntnahmezuLasteStiller)
                             {
                                 KK = afaMandant.AfaAccessMandant.Mand.Anlagenbuchhaltung.KontoKalkAV;
@@ -315,7 +315,7 @@ namespace Vallalia.Anlag.Lib
                     {
                         if (bs.AfaBuchungsart == AfaWgBuchungsart.Abschreibung || bs.AfaBuchungsart == AfaWgBuchungsart.EntnahmezuLasteStiller)
                         {
-                            KK = k.Kontonummer;
+                            KK = (ulong)k.Kontonummer;
                             if (bs.AfaBuchungsart == AfaWgBuchungsart.EntnahmezuLasteStiller)
                             {
                                 KK = afaMandant.AfaAccessMandant.Mand.Anlagenbuchhaltung.KontoKalkAV;
@@ -457,11 +457,11 @@ namespace Vallalia.Anlag.Lib
                 {
                     vbZr = afaMandant.ZeitraumCollection.GetVbZeitraumByDate(b.Buchungsdatum);
                     if (vbZr != null)
-                        zrNummer = vbZr.Nummer;
+                        zrNummer = (int)vbZr.Nummer;
                 }
                 else
                 {
-                    zrNummer = zeitraum.Nummer;
+                    zrNummer = (int)zeitraum.Nummer;
                 }
             }
 

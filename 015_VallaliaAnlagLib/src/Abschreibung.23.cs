@@ -329,7 +329,7 @@ namespace Vallalia.Anlag.Lib
 
             // The asset change is only linked if it changes acquisition cost and takes effect on
             // or before the booking date.
-            if ((changesNeu != null) && ((changesNeu.ChangedTyp & ChangedTyp.AHK) == ChangedTyp.AHK)
+            if ((changesNeu != null) && ((changesNeu.ChangedTyp & AfaWgChangedTyp.AHK) == AfaWgChangedTyp.AHK)
                 && rec.Buchungsdatum >= changesNeu.GeaendertAb)
                 rec.WirtschaftsgutChange = changesNeu;
 
@@ -536,7 +536,7 @@ namespace Vallalia.Anlag.Lib
 
             var changesNeu = wg.GetChangeAtZeitpunkt(zr.Beginn, zr.Ende);
 
-            if ((changesNeu != null) && ((changesNeu.ChangedTyp & ChangedTyp.AHK) == ChangedTyp.AHK)
+            if ((changesNeu != null) && ((changesNeu.ChangedTyp & AfaWgChangedTyp.AHK) == AfaWgChangedTyp.AHK)
                 && rec.Buchungsdatum >= changesNeu.GeaendertAb)
                 rec.WirtschaftsgutChange = changesNeu;
 

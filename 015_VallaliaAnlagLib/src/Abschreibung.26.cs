@@ -152,13 +152,13 @@ namespace Vallalia.Anlag.Lib
         buchungToChange.AHKUrspruenglich = neueBuchung.AHKUrspruenglich;
       buchungToChange.IAB = neueBuchung.IAB;
 
-      if (Framework.DateAndTime.AfaZeitraum.IsSameZeitraum(afaMandant.ZeitraumCollection,
+      if (AfaZeitraum.IsSameZeitraum(afaMandant.ZeitraumCollection,
           buchungToChange.Buchungsdatum,
           neueBuchung.Buchungsdatum))
       {
         // Within the acquisition period the start value comes from the commercial balance sheet
         // acquisition entry, not from neueBuchung.
-        if (Framework.DateAndTime.AfaZeitraum.IsDatuminZeitraum(anschaffungZr, buchungToChange.Buchungsdatum))
+        if (AfaZeitraum.IsDatuminZeitraum(anschaffungZr, buchungToChange.Buchungsdatum))
           buchungToChange.RestbuchwertBeginnWj = wg.AnschaffungsbuchungHb.RestbuchwertBeginnWj;
         else
           buchungToChange.RestbuchwertBeginnWj = neueBuchung.RestbuchwertBeginnWj;

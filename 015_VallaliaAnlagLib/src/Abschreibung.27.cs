@@ -11,7 +11,6 @@ using Vallalia.Rechnungswesen.Lib;
 
 namespace Vallalia.Anlag.Lib
 {
-    using HasChangeTyp = Vallalia.Rechnungswesen.HasChangeTyp;
 
     internal partial class Abschreibung
     {
@@ -116,7 +115,7 @@ namespace Vallalia.Anlag.Lib
                 // changed remaining life.
                 tmpChange = wg.GetChangeAtZeitpunkt(tmpAfaBuchung.Buchungsdatum, DateTime.MaxValue);
                 if (tmpChange != null)
-                    if ((tmpChange.ChangedTyp & HasChangeTyp.ChangeZeitpunkt) == HasChangeTyp.ChangeZeitpunkt && tmpAfaBuchung.WirtschaftsgutChangeId != tmpChange.Id && tmpChange.GeaendertAb <= tmpAfaBuchung.Buchungsdatum)
+                    if ((tmpChange.ChangedTyp & AfaWgChangedTyp.RndSb) == AfaWgChangedTyp.RndSb && tmpAfaBuchung.WirtschaftsgutChangeId != tmpChange.Id && tmpChange.GeaendertAb <= tmpAfaBuchung.Buchungsdatum)
                     {
                         tmpAfaBuchung.WirtschaftsgutChange = tmpChange;
                         tmpAfaBuchung.MonateRestnutzung = tmpChange.ChangedRndSb;
@@ -125,7 +124,7 @@ namespace Vallalia.Anlag.Lib
 
             // Abschreibung generieren
             while ((tmpAfaBuchung.MonateRestnutzung > 0 && tmpAfaBuchung.BuchwertAktuell > 0)
-                || tmpChange != null && (tmpChange.GeaendertAb >= tmpAfaBuchung.Buchungsdatum && ((tmpChange.ChangedTyp & HasChangeTyp.ChangeZeitpunkt) == HasChangeTyp.ChangeZeitpunkt && tmpAfaBuchung.MonateRestnutzung == 0)))
+                || tmpChange != null && (tmpChange.GeaendertAb >= tmpAfaBuchung.Buchungsdatum && ((tmpChange.ChangedTyp & AfaWgChangedTyp.RndSb) == AfaWgChangedTyp.RndSb && tmpAfaBuchung.MonateRestnutzung == 0)))
             {
                 // The loop continues while months and book value remain, or while a pending
                 // ChangeZeitpunkt change still has to restart a schedule whose months have run
@@ -245,7 +244,7 @@ namespace Vallalia.Anlag.Lib
                 };
 
                 // prüfen ob Tilgungsende vor dem Prognosezeitraum liegt oder innerhalb (Prognose muss dann abgeändert werden)
-                if (tmpChange != null && (tmpChange.ChangedTyp & HasChangeTyp.ChangeZeitpunkt) == HasChangeTyp.ChangeZeitpunkt && tmpChange.GeaendertAb <= tmpAb && tmpAfaBuchung.MonateRestnutzung == 0)
+                if (tmpChange != null && (tmpChange.ChangedTyp & AfaWgChangedTyp.RndSb) == AfaWgChangedTyp.RndSb && tmpChange.GeaendertAb <= tmpAb && tmpAfaBuchung.MonateRestnutzung == 0)
                 {
                     // The change takes effect within this forecast period, so the row is dated at
                     // the period end and the base restarts with the changed remaining life.

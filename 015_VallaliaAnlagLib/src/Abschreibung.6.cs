@@ -542,7 +542,7 @@ internal partial class Abschreibung
         AfaWirtschaftsgutChanges change = wg.GetChangeAtZeitpunkt(zr.Beginn, zr.Ende);
         // The asset change is linked only if it touches master data and is already in effect at
         // the booking date.
-        if (change is not null && change.ChangedTyp.HasFlag(WirtschaftsgutChangeType.Grunddaten))
+        if (change is not null && change.ChangedTyp.HasFlag(AfaWgChangedTyp.Grunddaten))
         {
             if (afaBuchungNew.Buchungsdatum >= change.GeaendertAb)
             {
@@ -614,7 +614,7 @@ internal partial class Abschreibung
         afaBuchungNew.BilanzBuchung = fibuBuchung.BilanzBuchung;
         afaBuchungNew.GrundAhkAbzug = fibuBuchung.GrundAhkAbzug;
         AfaWirtschaftsgutChanges change = wg.GetChangeAtZeitpunkt(zr.Beginn, zr.Ende);
-        if (change is not null && change.ChangedTyp.HasFlag(WirtschaftsgutChangeType.Grunddaten))
+        if (change is not null && change.ChangedTyp.HasFlag(AfaWgChangedTyp.Grunddaten))
         {
             if (afaBuchungNew.Buchungsdatum >= change.GeaendertAb)
             {

@@ -75,7 +75,7 @@ namespace Vallalia.Anlag.Lib
                     buchungToChange.MonateRestnutzung = neueBuchung.MonateRestnutzung;
                     if (this.hgb.Folgejahre == ArtenAfa.AfaIaWirtschaftsgutDegressivXKZ)
                     {
-                        buchungToChange.AfaLaufend = Vallalia.Anlag.Lib.Berechnung.Degressiv.GetAbschreibung(neueBuchung,
+                        buchungToChange.AfaLaufend = Degressiv.GetAbschreibung(neueBuchung,
                             buchungToChange, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr,
                             ref artAbschreibung, ref abgeschriebeneMonate);
                     }
@@ -83,26 +83,26 @@ namespace Vallalia.Anlag.Lib
                     {
                         if (!this.wg.AktuelleAfaArtHb.IsPoolGwg)
                         {
-                            buchungToChange.AfaLaufend = Vallalia.Anlag.Lib.Berechnung.Linear.GetAbschreibung(neueBuchung,
+                            buchungToChange.AfaLaufend = Linear.GetAbschreibung(neueBuchung,
                                 buchungToChange, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr,
                                 ref artAbschreibung, ref abgeschriebeneMonate);
                         }
                         else
                         {
-                            buchungToChange.AfaLaufend = Vallalia.Anlag.Lib.Berechnung.Linear.GetAbschreibungPoolGwg(neueBuchung,
+                            buchungToChange.AfaLaufend = Linear.GetAbschreibungPoolGwg(neueBuchung,
                                 buchungToChange, this.wg, hgb, zr.Beginn, zr.Ende, anschaffungZr,
                                 ref artAbschreibung, ref abgeschriebeneMonate);
                         }
                     }
                     else if (this.hgb.Folgejahre == ArtenAfa.AfaIaWirtschaftsgutDegressivLinXKZ)
                     {
-                        buchungToChange.AfaLaufend = Vallalia.Anlag.Lib.Berechnung.DegressivLinear.GetAbschreibung(neueBuchung,
+                        buchungToChange.AfaLaufend = DegressivLinear.GetAbschreibung(neueBuchung,
                             buchungToChange, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr,
                                 ref artAbschreibung, ref abgeschriebeneMonate);
                     }
                     else if (this.hgb.Folgejahre == ArtenAfa.AfaIaWirtschaftsgutLeistungXKZ)
                     {
-                        buchungToChange.AfaLaufend = Vallalia.Anlag.Lib.Berechnung.Leistung.GetAbschreibung(
+                        buchungToChange.AfaLaufend = Leistung.GetAbschreibung(
                             neueBuchung, buchungToChange, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr,
                                 ref artAbschreibung, ref abgeschriebeneMonate);
                     }
@@ -229,25 +229,25 @@ namespace Vallalia.Anlag.Lib
                 buchungToChange.MonateRestnutzung = neueBuchung.MonateRestnutzung;
                 if (this.hgb.Folgejahre == ArtenAfa.AfaIaWirtschaftsgutDegressivXKZ)
                 {
-                    buchungToChange.AfaLaufend = Vallalia.Anlag.Lib.Berechnung.Degressiv.GetAbschreibung(neueBuchung,
+                    buchungToChange.AfaLaufend = Degressiv.GetAbschreibung(neueBuchung,
                         buchungToChange, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr,
                         ref artAbschreibung, ref abgeschriebeneMonate);
                 }
                 else if (this.hgb.Folgejahre == ArtenAfa.AfaIaWirtschaftsgutLinearXKZ)
                 {
-                    buchungToChange.AfaLaufend = Vallalia.Anlag.Lib.Berechnung.Linear.GetAbschreibung(neueBuchung,
+                    buchungToChange.AfaLaufend = Linear.GetAbschreibung(neueBuchung,
                         buchungToChange, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr,
                         ref artAbschreibung, ref abgeschriebeneMonate);
                 }
                 else if (this.hgb.Folgejahre == ArtenAfa.AfaIaWirtschaftsgutDegressivLinXKZ)
                 {
-                    buchungToChange.AfaLaufend = Vallalia.Anlag.Lib.Berechnung.DegressivLinear.GetAbschreibung(neueBuchung,
+                    buchungToChange.AfaLaufend = DegressivLinear.GetAbschreibung(neueBuchung,
                         buchungToChange, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr,
                             ref artAbschreibung, ref abgeschriebeneMonate);
                 }
                 else if (this.hgb.Folgejahre == ArtenAfa.AfaIaWirtschaftsgutLeistungXKZ)
                 {
-                    buchungToChange.AfaLaufend = Vallalia.Anlag.Lib.Berechnung.Leistung.GetAbschreibung(
+                    buchungToChange.AfaLaufend = Leistung.GetAbschreibung(
                         neueBuchung, buchungToChange, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr,
                             ref artAbschreibung, ref abgeschriebeneMonate);
                 }
@@ -319,7 +319,7 @@ namespace Vallalia.Anlag.Lib
                 buchungToChange.BuchwertAktuell = neueBuchung.BuchwertAktuell;
                 if (this.hgb.Folgejahre == ArtenAfa.AfaIaWirtschaftsgutDegressivXKZ)
                 {
-                    buchungToChange.AfaLaufend = Vallalia.Anlag.Lib.Berechnung.Degressiv.GetAbschreibung(neueBuchung,
+                    buchungToChange.AfaLaufend = Degressiv.GetAbschreibung(neueBuchung,
                         buchungToChange, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr,
                         ref artAbschreibung, ref abgeschriebeneMonate);
                 }
@@ -327,26 +327,26 @@ namespace Vallalia.Anlag.Lib
                 {
                     if (!this.wg.AktuelleAfaArtHb.IsPoolGwg)
                     {
-                        buchungToChange.AfaLaufend = Vallalia.Anlag.Lib.Berechnung.Linear.GetAbschreibung(neueBuchung,
+                        buchungToChange.AfaLaufend = Linear.GetAbschreibung(neueBuchung,
                             buchungToChange, wg, this.hgb, zr.Beginn, zr.Ende, anschaffungZr,
                             ref this.artAbschreibung, ref this.abgeschriebeneMonate);
                     }
                     else
                     {
-                        buchungToChange.AfaLaufend = Vallalia.Anlag.Lib.Berechnung.Linear.GetAbschreibungPoolGwg(neueBuchung,
+                        buchungToChange.AfaLaufend = Linear.GetAbschreibungPoolGwg(neueBuchung,
                             buchungToChange, this.wg, hgb, zr.Beginn, zr.Ende, anschaffungZr,
                             ref artAbschreibung, ref abgeschriebeneMonate);
                     }
                 }
                 else if (this.hgb.Folgejahre == ArtenAfa.AfaIaWirtschaftsgutDegressivLinXKZ)
                 {
-                    buchungToChange.AfaLaufend = Vallalia.Anlag.Lib.Berechnung.DegressivLinear.GetAbschreibung(neueBuchung,
+                    buchungToChange.AfaLaufend = DegressivLinear.GetAbschreibung(neueBuchung,
                         buchungToChange, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr,
                             ref artAbschreibung, ref abgeschriebeneMonate);
                 }
                 else if (this.hgb.Folgejahre == ArtenAfa.AfaIaWirtschaftsgutLeistungXKZ)
                 {
-                    buchungToChange.AfaLaufend = Vallalia.Anlag.Lib.Berechnung.Leistung.GetAbschreibung(
+                    buchungToChange.AfaLaufend = Leistung.GetAbschreibung(
                         neueBuchung, buchungToChange, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr,
                             ref artAbschreibung, ref abgeschriebeneMonate);
                 }
@@ -494,25 +494,25 @@ namespace Vallalia.Anlag.Lib
             // calculation itself receives the commercial settings (hgb).
             if (this.estg.Folgejahre == ArtenAfa.AfaIaWirtschaftsgutDegressivXKZ)
             {
-                buchungToChange.AfaLaufend = Vallalia.Anlag.Lib.Berechnung.Degressiv.GetAbschreibung(neueBuchung,
+                buchungToChange.AfaLaufend = Degressiv.GetAbschreibung(neueBuchung,
                     buchungToChange, this.wg, this.hgb, zr.Beginn, zr.Ende, anschaffungZr,
                     ref this.artAbschreibung, ref this.abgeschriebeneMonate);
             }
             else if (this.estg.Folgejahre == ArtenAfa.AfaIaWirtschaftsgutLinearXKZ)
             {
-                buchungToChange.AfaLaufend = Vallalia.Anlag.Lib.Berechnung.Linear.GetAbschreibung(neueBuchung,
+                buchungToChange.AfaLaufend = Linear.GetAbschreibung(neueBuchung,
                      buchungToChange, this.wg, this.hgb, zr.Beginn, zr.Ende, anschaffungZr,
                      ref this.artAbschreibung, ref this.abgeschriebeneMonate);
             }
             else if (this.estg.Folgejahre == ArtenAfa.AfaIaWirtschaftsgutDegressivLinXKZ)
             {
-                buchungToChange.AfaLaufend = Vallalia.Anlag.Lib.Berechnung.DegressivLinear.GetAbschreibung(neueBuchung,
+                buchungToChange.AfaLaufend = DegressivLinear.GetAbschreibung(neueBuchung,
                     buchungToChange, this.wg, this.hgb, zr.Beginn, zr.Ende, anschaffungZr,
                     ref this.artAbschreibung, ref this.abgeschriebeneMonate);
             }
             else if (this.estg.Folgejahre == ArtenAfa.AfaIaWirtschaftsgutLeistungXKZ)
             {
-                buchungToChange.AfaLaufend = Vallalia.Anlag.Lib.Berechnung.Leistung.GetAbschreibung(
+                buchungToChange.AfaLaufend = Leistung.GetAbschreibung(
                     neueBuchung, buchungToChange, this.wg, this.hgb, zr.Beginn, zr.Ende, anschaffungZr,
                     ref this.artAbschreibung, ref this.abgeschriebeneMonate);
             }
@@ -647,19 +647,19 @@ namespace Vallalia.Anlag.Lib
             {
                 if (this.hgb.Folgejahre == ArtenAfa.AfaIaWirtschaftsgutDegressivXKZ)
                 {
-                    buchungToChange.AfaLaufend = Vallalia.Anlag.Lib.Berechnung.Degressiv.GetAbschreibung(neueBuchung,
+                    buchungToChange.AfaLaufend = Degressiv.GetAbschreibung(neueBuchung,
                         buchungToChange, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr,
                         ref artAbschreibung, ref abgeschriebeneMonate);
                 }
                 else if (this.hgb.Folgejahre == ArtenAfa.AfaIaWirtschaftsgutLinearXKZ)
                 {
-                    buchungToChange.AfaLaufend = Vallalia.Anlag.Lib.Berechnung.Linear.GetAbschreibung(neueBuchung,
+                    buchungToChange.AfaLaufend = Linear.GetAbschreibung(neueBuchung,
                         buchungToChange, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr,
                         ref artAbschreibung, ref abgeschriebeneMonate);
                 }
                 else if (this.hgb.Folgejahre == ArtenAfa.AfaIaWirtschaftsgutDegressivLinXKZ)
                 {
-                    buchungToChange.AfaLaufend = Vallalia.Anlag.Lib.Berechnung.DegressivLinear.GetAbschreibung(neueBuchung,
+                    buchungToChange.AfaLaufend = DegressivLinear.GetAbschreibung(neueBuchung,
                         buchungToChange, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr,
                             ref artAbschreibung, ref abgeschriebeneMonate);
                 }

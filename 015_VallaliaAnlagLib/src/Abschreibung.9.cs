@@ -78,7 +78,7 @@ internal partial class Abschreibung
 			afaWirtschaftsgutChanges = wg.GetChangeAtZeitpunkt(afaBuchung2.Buchungsdatum, DateTime.MaxValue);
 			// Applies a remaining-life change once: only when it is not yet linked to this booking
 			// and took effect on or before the booking date.
-			if (afaWirtschaftsgutChanges != null && (afaWirtschaftsgutChanges.ChangedTyp & AfaWirtschaftsgutChanges.WirtschaftsgutChange.Rnd) == AfaWirtschaftsgutChanges.WirtschaftsgutChange.Rnd && afaBuchung2.WirtschaftsgutChangeId != ((BaseObject)afaWirtschaftsgutChanges).Id && afaWirtschaftsgutChanges.GeaendertAb <= afaBuchung2.Buchungsdatum)
+			if (afaWirtschaftsgutChanges != null && (afaWirtschaftsgutChanges.ChangedTyp & AfaWgChangedTyp.RndHb) == AfaWgChangedTyp.RndHb && afaBuchung2.WirtschaftsgutChangeId != ((BaseObject)afaWirtschaftsgutChanges).Id && afaWirtschaftsgutChanges.GeaendertAb <= afaBuchung2.Buchungsdatum)
 			{
 				afaBuchung2.WirtschaftsgutChange = afaWirtschaftsgutChanges;
 				afaBuchung2.MonateRestnutzung = afaWirtschaftsgutChanges.ChangedRndHb;
@@ -88,7 +88,7 @@ internal partial class Abschreibung
 		uint maxZeitraumnummer = afaMandant.ZeitraumCollection.MaxZeitraumnummer;
 		// Runs while life and book value remain, or while a pending remaining-life change dated on
 		// or after the last booking still has to restart an exhausted asset.
-		while ((afaBuchung2.MonateRestnutzung > 0 && afaBuchung2.BuchwertAktuell > decimal.Zero) || (afaWirtschaftsgutChanges != null && ((afaWirtschaftsgutChanges.ChangedTyp & AfaWirtschaftsgutChanges.WirtschaftsgutChange.Rnd) == AfaWirtschaftsgutChanges.WirtschaftsgutChange.Rnd && afaWirtschaftsgutChanges.GeaendertAb >= afaBuchung2.Buchungsdatum && afaBuchung2.MonateRestnutzung == 0)))
+		while ((afaBuchung2.MonateRestnutzung > 0 && afaBuchung2.BuchwertAktuell > decimal.Zero) || (afaWirtschaftsgutChanges != null && ((afaWirtschaftsgutChanges.ChangedTyp & AfaWgChangedTyp.RndHb) == AfaWgChangedTyp.RndHb && afaWirtschaftsgutChanges.GeaendertAb >= afaBuchung2.Buchungsdatum && afaBuchung2.MonateRestnutzung == 0)))
 		{
 			AfaZeitraum aktPrognoseZr = afaMandant.ZeitraumCollection.GetZeitraumByDate(afaBuchung2.Buchungsdatum);
 			if (aktPrognoseZr != null)
@@ -171,7 +171,7 @@ internal partial class Abschreibung
 			afaAbschreibungsZeile.RestbuchwertAktuell = afaBuchung2.BuchwertAktuell;
 			afaAbschreibungsZeile.AHKAlternativ = afaBuchung2.AHKAlternativ;
 			afaAbschreibungsZeile.ZrNr = (int)aktPrognoseZr.Nummer;
-			if (afaWirtschaftsgutChanges != null && (afaWirtschaftsgutChanges.ChangedTyp & AfaWirtschaftsgutChanges.WirtschaftsgutChange.Rnd) == AfaWirtschaftsgutChanges.WirtschaftsgutChange.Rnd && afaWirtschaftsgutChanges.GeaendertAb <= dateTime2 && afaBuchung2.MonateRestnutzung == 0)
+			if (afaWirtschaftsgutChanges != null && (afaWirtschaftsgutChanges.ChangedTyp & AfaWgChangedTyp.RndHb) == AfaWgChangedTyp.RndHb && afaWirtschaftsgutChanges.GeaendertAb <= dateTime2 && afaBuchung2.MonateRestnutzung == 0)
 			{
 				afaAbschreibungsZeile.Buchungsdatum = dateTime2;
 				afaBuchung2.WirtschaftsgutChange = afaWirtschaftsgutChanges;

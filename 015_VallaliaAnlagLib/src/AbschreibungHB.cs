@@ -238,7 +238,7 @@ namespace Vallalia.Anlag.Lib
                     if(change != null)
                     {
                         
-                        if((change.ChangedTyp & AfaWirtschaftsgutChanges.ChangedTypen.MonateRestnutzung) == AfaWirtschaftsgutChanges.ChangedTypen.MonateRestnutzung && buchungToChange.Buchungsdatum >= change.GeaendertAb)
+                        if((change.ChangedTyp & AfaWgChangedTyp.RndHb) == AfaWgChangedTyp.RndHb && buchungToChange.Buchungsdatum >= change.GeaendertAb)
                         {
                             buchungToChange.BuchwertAktuell = afaBuchung.BuchwertAktuell + buchungToChange.Zugang;
                             restlaufzeit = change.ChangedRndHb;

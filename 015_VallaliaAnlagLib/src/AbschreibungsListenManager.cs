@@ -63,7 +63,7 @@ namespace Vallalia.Anlag.Lib
 						Vallalia.Rechnungswesen.BuchungBilanz bs = CreateAfaFibuBuchungBilanz(null, revBetrag, m, gRestbuchwertKonto, gKonto, wg.Kostenstelle, mandant, sts99, buchText);
 						if (bs != null)
 						{
-							if (Berechnung(bs, m.Ende) == BerechnungResults.OK)
+							if (Berechnung(bs, m.Ende) == BerechnungResults.None)
 							{
 								if (bs.Id == 0 || bs.Changed)
 								{
@@ -96,7 +96,7 @@ namespace Vallalia.Anlag.Lib
 					}
 					else
 					{
-						buchText = hb.Buchungsherkunft;
+						buchText = hb.Buchungsherkunft.ToString();
 						// Reverses what hb already posted: 500 becomes -500 and -200 becomes 200.
 						revBetrag = hb.AfaGebucht;
 						if (revBetrag > 0)
@@ -114,7 +114,7 @@ namespace Vallalia.Anlag.Lib
 							Vallalia.Rechnungswesen.BuchungBilanz bs = CreateAfaFibuBuchungBilanz(null, revBetrag, m, gRestbuchwertKonto, gKonto, wg.Kostenstelle, mandant, sts99, buchText);
 							if (bs != null)
 							{
-								if (Berechnung(bs, m.Ende) == BerechnungResults.OK)
+								if (Berechnung(bs, m.Ende) == BerechnungResults.None)
 								{
 									if (bs.Id == 0 || bs.Changed)
 									{
@@ -143,7 +143,7 @@ namespace Vallalia.Anlag.Lib
 		private bool RemoveAbschreibungenGwg1MonatHb(AfaMandant mandant, AfaBuchung b)
 		{
 			// Removes only the balance posting linked to b; b itself stays.
-			Vallalia.Rechnungswesen.BuchungBilanz buBil = b.BilanzBuchung;
+			Vallalia.Rechnungswesen.BuchungBilanz buBil = (Vallalia.Rechnungswesen.BuchungBilanz)b.BilanzBuchung;
 			base.RemoveBuchungBilanz(buBil);
 			return true;
 		}
@@ -154,7 +154,7 @@ namespace Vallalia.Anlag.Lib
 		/// <summary>
 		/// Gegenkonto bei Abgang
 		/// </summary>
-		internal static Sachkonto GetAbgangGegenkontoHb(ManagerPool pool, AfaBuchung b, AfaWgKonto k, AfaWgPositionCollection positionen, AfaMandant mandant, AfaZeitraum zr, AfaWirtschaftsgut wg, ProgressChangedDelegate SetProgress, CancelDelegate CancellationPending)
+		internal static Sachkonto GetAbgangGegenkontoHb(ManagerPool pool, AfaBuchung b, AfaWgKonto k, AfaWgPositionCollection positionen, AfaMandant mandant, AfaZeitraum zr, AfaWirtschaftsgut wg, ProgressChangedDelegate SetProgress, CancelDelegate CancellationPending = null)
 		{
 			// Cancellation returns null before any account is looked up or imported.
 			if (CancellationPending != null && CancellationPending())
@@ -400,7 +400,7 @@ namespace Vallalia.Anlag.Lib
 		/// accrual types. Each booking is grouped by its account id and again by its offset account
 		/// id.
 		/// </summary>
-		internal static Dictionary<BuchungBilanzTypen, Dictionary<long, List<BuchungBilanz>>> CheckLoadJvzBuchungen(ManagerPool pool, AfaMandant mandant, ProgressChangedDelegate progressChanged, CancelDelegate cancel)
+		internal static Dictionary<BuchungBilanzTypen, Dictionary<long, List<BuchungBilanz>>> CheckLoadJvzBuchungen(ManagerPool pool, AfaMandant mandant, ProgressChangedDelegate progressChanged = null, CancelDelegate cancel = null)
 		{
 			Dictionary<BuchungBilanzTypen, Dictionary<long, List<BuchungBilanz>>> buchungen = new Dictionary<BuchungBilanzTypen, Dictionary<long, List<BuchungBilanz>>>();
 

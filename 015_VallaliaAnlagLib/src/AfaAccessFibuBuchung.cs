@@ -139,6 +139,20 @@ namespace Vallalia.Anlag.Lib
 
         public int Steuerschluessel { get; set; }
 
+        /// <summary>Kostenstelle der Buchung (aus der Bilanzbuchung).</summary>
+        public AfaKostenstelle AfaKostenstelle { get; set; }
+
+        /// <summary>Kostenträger der Buchung (aus der Bilanzbuchung).</summary>
+        public AfaKostenstelle AfaKostentraeger { get; set; }
+
+        /// <summary>Die Zusatzbeträge der Bilanzbuchung nach ihrer Art; null ohne.</summary>
+        public System.Collections.Generic.Dictionary<BuchungBilZusatzBetraege, BuchungBilanzZusatzBetr> BuchungBilanzZusatzBetraege { get; private set; }
+
+        public void SetBuchungBilanzZusatzBetraege(System.Collections.Generic.Dictionary<BuchungBilZusatzBetraege, BuchungBilanzZusatzBetr> zusatzbetraege)
+        {
+            this.BuchungBilanzZusatzBetraege = zusatzbetraege;
+        }
+
         #endregion
 
         #region Verknüpfungen
@@ -182,6 +196,9 @@ namespace Vallalia.Anlag.Lib
         public int UmbuchungQuellWirtschaftsgutMonateRestnutzungSb { get; set; }
 
         public long AusUebernahmeWgNummer { get; set; }
+
+        /// <summary>IAB-Zuordnung, deren Berechnung eine Änderung der AHK anpasst; null für alle des Wirtschaftsguts.</summary>
+        public AfaAfaWirtschaftsgutAfaIab WgIabToChange { get; set; }
 
         #endregion
 
@@ -232,6 +249,9 @@ namespace Vallalia.Anlag.Lib
         public bool BuchenZugangAhkMinderung { get; set; }
 
         public bool WgInVergangenheit { get; set; }
+
+        /// <summary>Das Anschaffungsdatum der JVZ-Buchung wurde geändert.</summary>
+        public bool JvzAnschaffungsdatumChanged { get; set; }
 
         #endregion
     }

@@ -180,12 +180,12 @@ namespace Vallalia.Anlag.Lib
 						(wgIds.Count <
 						 100
 							 ? (" AND afa.wirtschaftsgutid IN( " +
-								 wgIds.JoinCollection() + " ) ")
+								 VallaliaDbUtils.JoinCollection(wgIds) + " ) ")
 							 : string.Empty),
 						(ids.Count <
 						 1000
 							 ? (" AND buch.id IN( " +
-								 ids.JoinCollection() + " ) ")
+								 VallaliaDbUtils.JoinCollection(ids) + " ) ")
 							 : string.Empty),
 						BuchungBilanzBaseManager.StandardFieldList.Replace(
 							BuchungBilanzBaseManager.StandardFromList,
@@ -197,12 +197,12 @@ namespace Vallalia.Anlag.Lib
 						(wgIds.Count <
 						 100
 							 ? (" AND afa.wirtschaftsgutid IN( " +
-								 wgIds.JoinCollection() + " ) ")
+								 VallaliaDbUtils.JoinCollection(wgIds) + " ) ")
 							 : string.Empty),
 						(ids.Count <
 						 1000
 							 ? (" AND buch.id IN( " +
-								 ids.JoinCollection() + " ) ")
+								 VallaliaDbUtils.JoinCollection(ids) + " ) ")
 							 : string.Empty));
 
 				using (var cmd = CreateCommand(sql, cancellationToken))

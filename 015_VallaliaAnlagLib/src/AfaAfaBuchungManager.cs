@@ -508,7 +508,7 @@ namespace Vallalia.Anlag.Lib
                                     && (buchung.AfaBuchungsart != AfaWgBuchungsart.Feststellung))
                             {
                                 AfaAccessFibuBuchung zuBuchung = new AfaAccessFibuBuchung();
-                                zuBuchung.BilmogKorrektur = true;
+                                zuBuchung.IsKorrekturBilmog = true;
                                 zuBuchung.AfaWgBuchungsart = buchung.AfaBuchungsart;
                                 zuBuchung.AfaWgNr = wg.Nummer;
                                 zuBuchung.AnzahlKorrekturen = buchung.AnzahlKorrektur;

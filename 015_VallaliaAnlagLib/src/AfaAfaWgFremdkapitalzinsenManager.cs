@@ -168,7 +168,7 @@ namespace Vallalia.Anlag.Lib
 
 				// Runs after the database commit, so the in-memory state is accepted only once the
 				// write has gone through.
-				zins.Commit();
+				((ITransactableObject)zins).Commit();
 
 				pcd("Fremdkapitalinsen gespeichert...", -3);
 			}

@@ -112,7 +112,7 @@ namespace Vallalia.Anlag.Lib
                             BerechnungResults results = buchungBilanzHbMgr.Berechnung(bilanzBuchung, bilanzBuchung.Belegdatum);
                             // Any calculation error aborts the method. The transaction is then
                             // disposed without a commit, so no change is persisted.
-                            if (results != BerechnungResults.Ok)
+                            if (results != BerechnungResults.None)
                             {
                                 throw new InvalidOperationException(string.Join(Environment.NewLine, GetBerechnungErrorTexte(results)));
                             }
@@ -159,7 +159,7 @@ namespace Vallalia.Anlag.Lib
                 ///
                 /// Den Neuen Anfangsbestand nicht vergessen aufgrund von neuer Abschreibung
                 ///
-                buchungBilanzHbMgr.CheckDoCalculation(changedList.Union(geloeschtList));
+                buchungBilanzHbMgr.CheckDoCalculation(changedList.Union(geloeschtList), BuchungBilanzManager.CalculationActions.None);
 
                 // The commit is the last step. Any exception before it leaves all changes of this
                 // method uncommitted.
@@ -346,7 +346,7 @@ namespace Vallalia.Anlag.Lib
                                 // new or changed. A posting with an Id that is marked deleted is
                                 // restored before the save. If the calculation fails, the posting
                                 // is not saved but is still linked through SetBuchungBilanzFibu.
-                                if (buchungBilanzMgr.Berechnung(fibuBuchungBilanz, monat.Ende) == BuchungBilanzManager.BerechnungResults.Ok)
+                                if (buchungBilanzMgr.Berechnung(fibuBuchungBilanz, monat.Ende) == BuchungBilanzManager.BerechnungResults.None)
                                 {
                                     if (fibuBuchungBilanz.Id == 0 || fibuBuchungBilanz.Changed)
                                     {
@@ -411,7 +411,7 @@ namespace Vallalia.Anlag.Lib
                             throw new Exception("Abschreibung konnte nicht in vallalia.fibu gebucht werden");
                         }
 
-                        if (buchungBilanzMgr.Berechnung(fibuBuchungBilanz, monat.Ende) == BuchungBilanzManager.BerechnungResults.Ok)
+                        if (buchungBilanzMgr.Berechnung(fibuBuchungBilanz, monat.Ende) == BuchungBilanzManager.BerechnungResults.None)
                         {
                             if (fibuBuchungBilanz.Id == 0 || fibuBuchungBilanz.Changed)
                             {
@@ -502,7 +502,7 @@ namespace Vallalia.Anlag.Lib
                             throw new Exception("Abschreibung konnte nicht in vallalia.fibu gebucht werden");
                         }
 
-                        if (buchungBilanzMgr.Berechnung(fibuBuchungBilanz, monat.Ende) == BuchungBilanzManager.BerechnungResults.Ok)
+                        if (buchungBilanzMgr.Berechnung(fibuBuchungBilanz, monat.Ende) == BuchungBilanzManager.BerechnungResults.None)
                         {
                             if (fibuBuchungBilanz.Id == 0 || fibuBuchungBilanz.Changed)
                             {
@@ -563,7 +563,7 @@ namespace Vallalia.Anlag.Lib
                                 throw new Exception("Abschreibung konnte nicht in vallalia.fibu gebucht werden");
                             }
 
-                            if (buchungBilanzMgr.Berechnung(fibuBuchungBilanz, monat.Ende) == BuchungBilanzManager.BerechnungResults.Ok)
+                            if (buchungBilanzMgr.Berechnung(fibuBuchungBilanz, monat.Ende) == BuchungBilanzManager.BerechnungResults.None)
                             {
                                 if (fibuBuchungBilanz.Id == 0 || fibuBuchungBilanz.Changed)
                                 {

@@ -188,7 +188,7 @@ namespace Vallalia.Anlag.Lib
                                 // Saved only when the calculation succeeded and the posting is new
                                 // or changed; a previously deleted posting is undeleted first so
                                 // the same Id is reused.
-                                if (b.Berechnung(afw, monat.Ende) == BuchungBilanzManager.BerechnungResults.EverythingFine)
+                                if (b.Berechnung(afw, monat.Ende) == BuchungBilanzManager.BerechnungResults.None)
                                 {
                                     if (afw.Id == 0 || afw.Changed)
                                     {
@@ -252,7 +252,7 @@ namespace Vallalia.Anlag.Lib
                                 throw new Exception("Abschreibung konnte nicht in vallalia.fibu gebucht werden");
                             }
 
-                            if (b.Berechnung(afw, m.Ende) == BuchungBilanzManager.BerechnungResults.EverythingFine)
+                            if (b.Berechnung(afw, m.Ende) == BuchungBilanzManager.BerechnungResults.None)
                             {
                                 if (afw.Id == 0 || afw.Changed)
                                 {
@@ -320,7 +320,7 @@ namespace Vallalia.Anlag.Lib
                         throw new Exception("Abschreibung konnte nicht in vallalia.fibu gebucht werden");
                     }
 
-                    if (b.Berechnung(afw, oldm.Ende) == BuchungBilanzManager.BerechnungResults.EverythingFine)
+                    if (b.Berechnung(afw, oldm.Ende) == BuchungBilanzManager.BerechnungResults.None)
                     {
                         if (afw.Id == 0 || afw.Changed)
                         {

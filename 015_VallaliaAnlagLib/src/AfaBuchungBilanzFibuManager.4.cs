@@ -33,13 +33,13 @@ namespace Vallalia.Anlag.Lib {
 			// Every progress report also polls the cancel delegate, which is invoked without a
 			// null check, so callers must always pass one. The progress callback itself may be
 			// null.
-			ProgressChangedDelegate setProgress = delegate(ProgressChangedEventArgs progress) {
-				if (cancel.Invoke(new CancelEventArgs())) {
+			ProgressChangedDelegate setProgress = delegate(string statusText, int percentComplete) {
+				if (cancel.Invoke()) {
 					cancelled = true;
 				}
 
 				if (progressChanged != null) {
-					progressChanged(progress);
+					progressChanged(statusText, percentComplete);
 				}
 			};
 			cancelled = false;
@@ -108,7 +108,7 @@ namespace Vallalia.Anlag.Lib {
 									// A posting is only saved when it is new or changed. A
 									// previously deleted one is restored before saving, so its id
 									// is reused rather than duplicated.
-									if (buchBilMgr.Berechnung(bb, m.Ende) == BuchungBilanzManager.BerechnungResults.Ok) {
+									if (buchBilMgr.Berechnung(bb, m.Ende) == BuchungBilanzManager.BerechnungResults.None) {
 										if ((bb.Id == 0) || bb.Changed) {
 											if ((bb.Id != 0) && bb.Geloescht) {
 												bb.Geloescht = false;
@@ -137,7 +137,7 @@ namespace Vallalia.Anlag.Lib {
 											AfaBuchung manAfaKorrektur = wg.GetManuelleAfaKorrekturHb(this.Pool, m.Ende, m.Ende);
 											if (manAfaKorrektur != null) {
 												bb = CreateAfaAnpassungFibuBuchungBilanz(afaBuchungenBilanzBase, manAfaKorrektur.AfaLaufend, m, gKonto, gPKonto, null, mandant, sts99, string.IsNullOrWhiteSpace(manAfaKorrektur.Buchungstext) ? "Manuelle AfA-Korrektur " + m.Ende.ToString("dd.MM.yyyy") : manAfaKorrektur.Buchungstext);
-												if (buchBilMgr.Berechnung(bb, m.Ende) == BuchungBilanzManager.BerechnungResults.Ok) {
+												if (buchBilMgr.Berechnung(bb, m.Ende) == BuchungBilanzManager.BerechnungResults.None) {
 													if ((bb.Id == 0) || bb.Changed) {
 														if ((bb.Id != 0) && bb.Geloescht) {
 															bb.Geloescht = false;
@@ -173,7 +173,7 @@ namespace Vallalia.Anlag.Lib {
 					// are posted for it either.
 					if (!direkt && abzuschreibenderBetrag != 0) {
 						BuchungBilanz bb = CreateAfaFibuBuchungBilanz(afaBuchungenBilanzBase, abzuschreibenderBetrag, m, gKonto, gPKonto, null, mandant, sts99, "AfA " + m.Ende.ToString("dd.MM.yyyy"));
-						if (buchBilMgr.Berechnung(bb, m.Ende) == BuchungBilanzManager.BerechnungResults.Ok) {
+						if (buchBilMgr.Berechnung(bb, m.Ende) == BuchungBilanzManager.BerechnungResults.None) {
 							if ((bb.Id == 0) || bb.Changed) {
 								if ((bb.Id != 0) && bb.Geloescht) {
 									bb.Geloescht = false;
@@ -238,7 +238,7 @@ namespace Vallalia.Anlag.Lib {
 
 								if (abzuschreibenderBetrag != 0) {
 									BuchungBilanz bb = CreateAfaFibuBuchungBilanz(afaBuchungenBilanzBase, abzuschreibenderBetrag, m, gKonto, gPKonto, null, mandant, sts99, "AfA " + m.Ende.ToString("dd.MM.yyyy"));
-									if (buchBilMgr.Berechnung(bb, m.Ende) == BuchungBilanzManager.BerechnungResults.Ok) {
+									if (buchBilMgr.Berechnung(bb, m.Ende) == BuchungBilanzManager.BerechnungResults.None) {
 										if ((bb.Id == 0) || bb.Changed) {
 											if ((bb.Id != 0) && bb.Geloescht) {
 												bb.Geloescht = false;
@@ -261,7 +261,7 @@ namespace Vallalia.Anlag.Lib {
 											AfaBuchungEStG manAfaKorrektur = wg.GetManuelleAfaKorrekturSb(this.Pool, m.Ende, m.Ende);
 											if (manAfaKorrektur != null) {
 												bb = CreateAfaAnpassungFibuBuchungBilanz(afaBuchungenBilanzBase, manAfaKorrektur.AfaLaufend, m, gKonto, gPKonto, null, mandant, sts99, string.IsNullOrWhiteSpace(manAfaKorrektur.Buchungstext) ? "Manuelle AfA-Korrektur " + m.Ende.ToString("dd.MM.yyyy") : manAfaKorrektur.Buchungstext);
-												if (buchBilMgr.Berechnung(bb, m.Ende) == BuchungBilanzManager.BerechnungResults.Ok) {
+												if (buchBilMgr.Berechnung(bb, m.Ende) == BuchungBilanzManager.BerechnungResults.None) {
 													if ((bb.Id == 0) || bb.Changed) {
 														if ((bb.Id != 0) && bb.Geloescht) {
 															bb.Geloescht = false;
@@ -288,7 +288,7 @@ namespace Vallalia.Anlag.Lib {
 
 					if (!direkt && abzuschreibenderBetrag != 0) {
 						BuchungBilanz bb = CreateAfaFibuBuchungBilanz(afaBuchungenBilanzBase, abzuschreibenderBetrag, m, gKonto, gPKonto, null, mandant, sts99, "AfA " + m.Ende.ToString("dd.MM.yyyy"));
-						if (buchBilMgr.Berechnung(bb, m.Ende) == BuchungBilanzManager.BerechnungResults.Ok) {
+						if (buchBilMgr.Berechnung(bb, m.Ende) == BuchungBilanzManager.BerechnungResults.None) {
 							if ((bb.Id == 0) || bb.Changed) {
 								if ((bb.Id != 0) && bb.Geloescht) {
 									bb.Geloescht = false;
@@ -471,7 +471,7 @@ namespace Vallalia.Anlag.Lib {
 						// The balance posting is loaded here so that the deleted check below sees
 						// its real state. Without it, the write-off amount would come out too
 						// high.
-						Dictionary<long, BuchungBilanzBase> dict = this.Pool.GetManager<BuchungBilanzBaseManager>().LoadBuchungen(new long[] { letzteAb.BilanzBuchungId }, false, false);
+						Dictionary<long, BuchungBilanzBase> dict = this.Pool.GetManager<BuchungBilanzBaseManager>().LoadList(new long[] { letzteAb.BilanzBuchungId });
 						letzteAb.BilanzBuchung = dict.FirstOrDefault().Value;
 					}
 

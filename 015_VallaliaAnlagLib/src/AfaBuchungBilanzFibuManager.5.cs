@@ -182,7 +182,7 @@ namespace Vallalia.Anlag.Lib
 					    // If the id is not found, FirstOrDefault yields a default pair, so
 					    // BilanzBuchung becomes null. The manual-removal check below then treats
 					    // the booking as having no ledger entry.
-					    buch.BilanzBuchung = Pool.GetManager<BuchungBilanzBaseManager>().LoadBuchungen(new List<long>() { buch.BilanzBuchungId }).FirstOrDefault().Value;
+					    buch.BilanzBuchung = Pool.GetManager<BuchungBilanzBaseManager>().LoadList(new List<long>() { buch.BilanzBuchungId }).FirstOrDefault().Value;
 				    }
 
 				    if (null != buch && buch.Buchungsdatum > mandant.AktuellerAfaZeitraum.Beginn && buch.AfaBuchungsart == abschreibung)

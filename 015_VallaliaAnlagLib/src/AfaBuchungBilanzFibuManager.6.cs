@@ -24,10 +24,10 @@ namespace Vallalia.Anlag.Lib
             // Wraps the caller's progress callback so every progress report also polls the cancel
             // delegate. The result lands in the captured cancelled flag, but the loops below never
             // read it.
-            Vallalia.Common.ProgressChangedDelegate pc = delegate(int Pos, int AnzSaetze, bool Done, int Flags)
+            Vallalia.Common.ProgressChangedDelegate pc = delegate(string statusText, int percentComplete)
             {
                 if (progressChanged != null)
-                    progressChanged(Pos, AnzSaetze, Done, Flags);
+                    progressChanged(statusText, percentComplete);
                 if (cancel != null)
                     cancelled = cancel();
             };

@@ -254,12 +254,12 @@ namespace Vallalia.Anlag.Lib
 
 							AfaDespa = 0.0M;
 
-							AfaAccessFibuBuchung hilf = new AfaAccessFibuBuchung();
+							AfaAccessFibuBuchung hilfKind = new AfaAccessFibuBuchung();
 
-							hilf.AfaWgBuchungsart = buchungsart;
-							hilf.Datum = m.Ende;
-							hilf.BuchungHbSb = BetrachtungBilanz.Handelsbilanz;
-							hilf.BuchungsArt = Buchungsarten.Automatisch;
+							hilfKind.AfaWgBuchungsart = buchungsart;
+							hilfKind.Datum = m.Ende;
+							hilfKind.BuchungHbSb = BetrachtungBilanz.Handelsbilanz;
+							hilfKind.BuchungsArt = Buchungsarten.Automatisch;
 
 							AfaBuchung ab2 = child.LetzteBuchungHb(m.Ende);
 							// The operator precedence matters here: the booking qualifies either
@@ -297,13 +297,13 @@ namespace Vallalia.Anlag.Lib
 								// 1,200.00 and booked 1,000.00 adds 200.00.
 								if (!ab2.Geloescht && ab2.AfaLaufend != ab2.AfaGebucht)
 								{
-									hilf.Erfassungsnummer = ab2.Erfassungsnummer;
-									hilf.IsKorrektur = true;
+									hilfKind.Erfassungsnummer = ab2.Erfassungsnummer;
+									hilfKind.IsKorrektur = true;
 									AfaDespa = ab2.AfaLaufend - ab2.AfaGebucht;
 								}
 							}
 
-							AfaCalculator.BuchenAbschreibung(base.Pool, mandant, positionen, child, hilf);
+							AfaCalculator.BuchenAbschreibung(base.Pool, mandant, positionen, child, hilfKind);
 							// The bookings are reloaded after BuchenAbschreibung so that the
 							// amount read below reflects what was just booked and not the cached
 							// state.
@@ -341,7 +341,7 @@ namespace Vallalia.Anlag.Lib
 					// below and the conversion for the correction see its current deleted state.
 					if (ab1 != null && ab1.BilanzBuchungId > 0)
 					{
-						var bbbl = base.Pool.GetManager<BuchungBilanzBaseManager>().LoadBuchungen(new long[] { ab1.BilanzBuchungId });
+						var bbbl = base.Pool.GetManager<BuchungBilanzBaseManager>().LoadList(new long[] { ab1.BilanzBuchungId });
 						// If the id resolves to nothing, FirstOrDefault yields a default pair
 						// whose Value is null, and that null is handled as an orphaned posting.
 						ab1.BilanzBuchung = bbbl.FirstOrDefault().Value;
@@ -503,12 +503,12 @@ namespace Vallalia.Anlag.Lib
 
 							AfaDespaSb = 0.0M;
 
-							AfaAccessFibuBuchung hilf = new AfaAccessFibuBuchung();
+							AfaAccessFibuBuchung hilfKind = new AfaAccessFibuBuchung();
 
-							hilf.AfaWgBuchungsart = buchungsart;
-							hilf.Datum = m.Ende;
-							hilf.BuchungHbSb = BetrachtungBilanz.Steuerbilanz;
-							hilf.BuchungsArt = Buchungsarten.Automatisch;
+							hilfKind.AfaWgBuchungsart = buchungsart;
+							hilfKind.Datum = m.Ende;
+							hilfKind.BuchungHbSb = BetrachtungBilanz.Steuerbilanz;
+							hilfKind.BuchungsArt = Buchungsarten.Automatisch;
 
 							AfaBuchungEStG ab2 = child.LetzteBuchungSb(m.Ende);
 							if (ab2 != null	&&
@@ -533,13 +533,13 @@ namespace Vallalia.Anlag.Lib
 								}
 								if (!ab2.Geloescht && ab2.AfaLaufend != ab2.AfaGebucht)
 								{
-									hilf.Erfassungsnummer = ab2.Erfassungsnummer;
-									hilf.IsKorrektur = true;
+									hilfKind.Erfassungsnummer = ab2.Erfassungsnummer;
+									hilfKind.IsKorrektur = true;
 									AfaDespaSb = ab2.AfaLaufend - ab2.AfaGebucht;
 								}
 							}
 
-							AfaCalculator.BuchenAbschreibung(base.Pool, mandant, positionen, child, hilf);
+							AfaCalculator.BuchenAbschreibung(base.Pool, mandant, positionen, child, hilfKind);
 							child.RefreshAfaBuchungenSb(AfaLoader.LoadAfaBuchungenSB(base.Pool, child.Id).Values);
 
 							if (AfaDespaSb != 0.0M)
@@ -570,7 +570,7 @@ namespace Vallalia.Anlag.Lib
 					AfaBuchungEStG ab1 = wg.LetzteBuchungSb(m.Ende);
 					if (ab1 != null && ab1.BilanzBuchungId > 0)
 					{
-						var bbbl = base.Pool.GetManager<BuchungBilanzBaseManager>().LoadBuchungen(new long[] { ab1.BilanzBuchungId });
+						var bbbl = base.Pool.GetManager<BuchungBilanzBaseManager>().LoadList(new long[] { ab1.BilanzBuchungId });
 						ab1.BilanzBuchung = bbbl.FirstOrDefault().Value;
 					}
 					if (ab1 != null &&
@@ -766,7 +766,7 @@ namespace Vallalia.Anlag.Lib
 					// Only a posting that was actually created gets saved. A posting that already
 					// exists but was deleted is restored first, so saving does not leave it marked
 					// deleted.
-					if (buchBilMgr.Berechnung(buchBil, monat.Ende) == BuchungBilanzManager.BerechnungResults.BuchungAngelegt)
+					if (buchBilMgr.Berechnung(buchBil, monat.Ende) == BuchungBilanzManager.BerechnungResults.None)
 					{
 						if (buchBil.Id == 0 || buchBil.Changed)
 						{

@@ -106,7 +106,7 @@ namespace Vallalia.Anlag.Lib
 
                         // Save the buchung for update
                         if (buchBilMgr.Berechnung(fibuBuchung, monat.Ende) ==
-                            BerechnungResults.Result_0)
+                            BerechnungResults.None)
                         {
                             // Save the AfA and check flags
                             if (fibuBuchung.Id == 0 || fibuBuchung.Changed)
@@ -218,7 +218,7 @@ namespace Vallalia.Anlag.Lib
                                 buchungBilanzAfa.Zusatztext = "Abgang RBW " + m.Ende.ToString("dd.MM.yyyy");
 
                                 if (Berechnung(buchungBilanzAfa, m.Ende) ==
-                                    BerechnungResults.Result_0)
+                                    BerechnungResults.None)
                                 {
                                     // Save the AfA and check flags
                                     if (buchungBilanzAfa.Id == 0 ||
@@ -288,7 +288,7 @@ namespace Vallalia.Anlag.Lib
                     buchungBilanzAfa.WirtschaftsgutSbId = wg.Id;
 
                     if (Berechnung(buchungBilanzAfa, m.Ende) ==
-                        BerechnungResults.Result_0)
+                        BerechnungResults.None)
                     {
                         // Save the AfA and check flags
                         if (buchungBilanzAfa.Id == 0 ||
@@ -418,7 +418,7 @@ namespace Vallalia.Anlag.Lib
                                 buchungBilanzAfa.Zusatztext = "Abgang RBW " + m.Ende.ToString("dd.MM.yyyy");
 
                                 if (Berechnung(buchungBilanzAfa, m.Ende) ==
-                                    BerechnungResults.Result_0)
+                                    BerechnungResults.None)
                                 {
                                     // Save the AfA and check flags
                                     if (buchungBilanzAfa.Id == 0 ||
@@ -487,7 +487,7 @@ namespace Vallalia.Anlag.Lib
                     buchungBilanzAfa.WirtschaftsgutHbId = wg.Id;
 
                     if (Berechnung(buchungBilanzAfa, m.Ende) ==
-                        BerechnungResults.Result_0)
+                        BerechnungResults.None)
                     {
                         // Save the AfA and check flags
                         if (buchungBilanzAfa.Id == 0 ||
@@ -641,7 +641,7 @@ namespace Vallalia.Anlag.Lib
                         }
 
                         // Gegenkonto of the direct-afa is the AfAVSonder of the position now (instead of an Erloeskonto)
-                        AfaPosition position = positionen.FindPosition(konto.Kontonummer);
+                        AfaWgPosition position = positionen.FindPosition(konto.Kontonummer);
                         // The counter account of the direct AfA is the special AfA account of the
                         // position, as the comment above notes; without it nothing can be booked
                         // and the result so far is returned.

@@ -399,7 +399,7 @@ namespace Vallalia.Anlag.Lib
 
             if (bilBuch != null)
             {
-              if (Berechnung(bilBuch, monat.Ende) == BerechnungResults.Success)
+              if (Berechnung(bilBuch, monat.Ende) == BerechnungResults.None)
               {
                 // Saves only a new or changed balance posting. A previously deleted one is
                 // undeleted first, so it is not saved while still marked deleted.
@@ -492,7 +492,7 @@ namespace Vallalia.Anlag.Lib
 
                 if (bilBuch != null)
                 {
-                  if (Berechnung(bilBuch, monat.Ende) == BerechnungResults.Success)
+                  if (Berechnung(bilBuch, monat.Ende) == BerechnungResults.None)
                   {
                     if ((bilBuch.Id == 0) || bilBuch.Changed)
                     {
@@ -548,7 +548,7 @@ namespace Vallalia.Anlag.Lib
                                                mandant, sts99, text);
 
               if (bilBuch != null &&
-                  Berechnung(bilBuch, monat.Ende) == BerechnungResults.Success)
+                  Berechnung(bilBuch, monat.Ende) == BerechnungResults.None)
               {
                 if ((bilBuch.Id == 0) || bilBuch.Changed)
                 {
@@ -681,7 +681,7 @@ namespace Vallalia.Anlag.Lib
 
                 if (bilBuch != null)
                 {
-                  if (Berechnung(bilBuch, monat.Ende) == BerechnungResults.Success)
+                  if (Berechnung(bilBuch, monat.Ende) == BerechnungResults.None)
                   {
                     if ((bilBuch.Id == 0) || bilBuch.Changed)
                     {
@@ -730,7 +730,7 @@ namespace Vallalia.Anlag.Lib
                                               mandant, sts99, text);
 
               if (bilBuch != null &&
-                  Berechnung(bilBuch, monat.Ende) == BerechnungResults.Success)
+                  Berechnung(bilBuch, monat.Ende) == BerechnungResults.None)
               {
                 if ((bilBuch.Id == 0) || bilBuch.Changed)
                 {
@@ -812,7 +812,7 @@ namespace Vallalia.Anlag.Lib
 
             if (bilBuch != null)
             {
-              if (Berechnung(bilBuch, monat.Ende) == BerechnungResults.Success)
+              if (Berechnung(bilBuch, monat.Ende) == BerechnungResults.None)
               {
                 if ((bilBuch.Id == 0) || bilBuch.Changed)
                 {
@@ -896,7 +896,7 @@ namespace Vallalia.Anlag.Lib
                                                 mandant, sts99, text);
                 if (bilBuch != null)
                 {
-                  if (Berechnung(bilBuch, monat.Ende) == BerechnungResults.Success)
+                  if (Berechnung(bilBuch, monat.Ende) == BerechnungResults.None)
                   {
                     if ((bilBuch.Id == 0) || bilBuch.Changed)
                     {
@@ -948,7 +948,7 @@ namespace Vallalia.Anlag.Lib
                                               mandant, sts99, text);
 
               if (bilBuch != null &&
-                  Berechnung(bilBuch, monat.Ende) == BerechnungResults.Success)
+                  Berechnung(bilBuch, monat.Ende) == BerechnungResults.None)
               {
                 if ((bilBuch.Id == 0) || bilBuch.Changed)
                 {

@@ -160,7 +160,7 @@ namespace Vallalia.Anlag.Lib
                 // cancellation still get their balances recalculated.
                 if (buchungen.Count > 0)
                 {
-                    buchungMgr.CheckDoCalculation(buchungen);
+                    buchungMgr.CheckDoCalculation(buchungen, BuchungBilanzManager.CalculationActions.None);
                 }
             }
 
@@ -605,7 +605,7 @@ namespace Vallalia.Anlag.Lib
                         macro.RemoveBuchungBilanz(deletedBookings);
                     }
 
-                    macro.CheckDoCalculation(updatedBookings.Union(deletedBookings));
+                    macro.CheckDoCalculation(updatedBookings.Union(deletedBookings), BuchungBilanzManager.CalculationActions.None);
                     // Without a transaction, changes are not committed here and the method simply
                     // returns.
                     if (transaction is null)

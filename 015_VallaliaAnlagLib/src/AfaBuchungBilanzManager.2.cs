@@ -454,7 +454,7 @@ namespace Vallalia.Anlag.Lib
                             // The posting is saved only when the calculation succeeds and the
                             // record is new or changed. Saved postings are removed from the stale
                             // set so they survive the cleanup after the loop.
-                            if (harMgr.Berechnung(buchung, zr.Ende) == BuchungBilanzManager.BerechnungResults.Success)
+                            if (harMgr.Berechnung(buchung, zr.Ende) == BuchungBilanzManager.BerechnungResults.None)
                             {
                                 if (buchung.Id == 0 || buchung.Changed)
                                 {
@@ -508,7 +508,7 @@ namespace Vallalia.Anlag.Lib
                             }
                             buchung.Wirtschaftsjahr = zr.BasisWirtschaftsjahr;
                             buchung.Zusatztext = "Jahres-AfA " + zr.Ende.ToString("dd.MM.yyyy");
-                            if (harMgr.Berechnung(buchung, zr.Ende) == BuchungBilanzManager.BerechnungResults.Success)
+                            if (harMgr.Berechnung(buchung, zr.Ende) == BuchungBilanzManager.BerechnungResults.None)
                             {
                                 if (buchung.Id == 0 || buchung.Changed)
                                 {
@@ -570,7 +570,7 @@ namespace Vallalia.Anlag.Lib
                             buchung.Ueberleitungsart = BuchungUeberleitungsarten.Steuerbilanz;
                             buchung.Wirtschaftsjahr = zr.BasisWirtschaftsjahr;
                             buchung.Zusatztext = "AHK-Minderung " + zr.Ende.ToString("dd.MM.yyyy");
-                            if (harMgr.Berechnung(buchung, zr.Ende) == BuchungBilanzManager.BerechnungResults.Success)
+                            if (harMgr.Berechnung(buchung, zr.Ende) == BuchungBilanzManager.BerechnungResults.None)
                             {
                                 if (buchung.Id == 0 || buchung.Changed)
                                 {

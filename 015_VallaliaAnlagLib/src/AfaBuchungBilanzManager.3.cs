@@ -643,7 +643,7 @@ namespace Vallalia.Anlag.Lib
 
                 if (buchungsListeLoeschen.Count > 0)
                 {
-                    buchBilMgr.RemoveBuchungBilanz(buchungsListeLoeschen, BuchungBilanzManager.CalculationActions.CalculateAndSave);
+                    buchBilMgr.RemoveBuchungBilanz(buchungsListeLoeschen, BuchungBilanzManager.CalculationActions.None);
                 }
 
                 sums[0] = Ges;
@@ -684,7 +684,7 @@ namespace Vallalia.Anlag.Lib
             }
             finally
             {
-                buchBilMgr.CheckDoCalculation(buchungsListe, BuchungBilanzManager.CalculationActions.CalculateAndSave);
+                buchBilMgr.CheckDoCalculation(buchungsListe, BuchungBilanzManager.CalculationActions.None);
             }
 
             // Access data is saved only after the balance-sheet calculation in finally, and only
@@ -775,7 +775,7 @@ namespace Vallalia.Anlag.Lib
 
                     BuchungBilanzManager.BerechnungResults res = buchBilMgr.Berechnung(bilanz, zr.Ende);
 
-                    if (res == BuchungBilanzManager.BerechnungResults.Succeeded)
+                    if (res == BuchungBilanzManager.BerechnungResults.None)
                     {
                         if (bilanz.Id == 0 || bilanz.Changed)
                         {
@@ -788,7 +788,7 @@ namespace Vallalia.Anlag.Lib
                                 buchBilMgr.Undelete(bilanz.Id);
                             }
 
-                            buchBilMgr.SaveBuchungBilanz(new BuchungBilanz[] { bilanz}, BuchungBilanzManager.CalculationActions.CalculateAndSave);
+                            buchBilMgr.SaveBuchungBilanz(new BuchungBilanz[] { bilanz}, BuchungBilanzManager.CalculationActions.None);
                             liste.Add(bilanz);
                         }
                         //damit die buchung nach der bilanzrechnung nicht gelöscht wird

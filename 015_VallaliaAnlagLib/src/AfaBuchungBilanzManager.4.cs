@@ -86,7 +86,7 @@ namespace Vallalia.Anlag.Lib
                 }
                 b.WirtschaftsjahrId = zr.BasisWirtschaftsjahr.Id;
                 b.Zusatztext = "Sonder-AfA " + zr.Ende.ToString("dd.MM.yyyy");
-                if (managerNeu.Berechnung(b, zr.Ende) == BuchungBilanzManager.BerechnungResults.OK)
+                if (managerNeu.Berechnung(b, zr.Ende) == BuchungBilanzManager.BerechnungResults.None)
                 {
                     if (b.Id == 0 || b.Changed)
                     {
@@ -128,7 +128,7 @@ namespace Vallalia.Anlag.Lib
                 progressChanged(text, progress);
                 if (cancelled)
                 {
-                    throw new VallaliaCancelException();
+                    throw new OperationCanceledException();
                 }
             }
 
@@ -462,7 +462,7 @@ namespace Vallalia.Anlag.Lib
                             b.Ueberleitungsart = BuchungUeberleitungsarten.StSb;
                             b.Wirtschaftsjahr = zr.BasisWirtschaftsjahr;
                             b.Zusatztext = "Abgang RBW " + zr.Ende.ToString("dd.MM.yyyy");
-                            if (managerNeu.Berechnung(b, zr.Ende) == BuchungBilanzManager.BerechnungResults.OK)
+                            if (managerNeu.Berechnung(b, zr.Ende) == BuchungBilanzManager.BerechnungResults.None)
                             {
                                 if (b.Id == 0 || b.Changed)
                                 {
@@ -511,7 +511,7 @@ namespace Vallalia.Anlag.Lib
                     b.Ueberleitungsart = BuchungUeberleitungsarten.StSb;
                     b.Wirtschaftsjahr = zr.BasisWirtschaftsjahr;
                     b.Zusatztext = "Abgang RBW " + zr.Ende.ToString("dd.MM.yyyy");
-                    if (managerNeu.Berechnung(b, zr.Ende) == BuchungBilanzManager.BerechnungResults.OK)
+                    if (managerNeu.Berechnung(b, zr.Ende) == BuchungBilanzManager.BerechnungResults.None)
                     {
                         if (b.Id == 0 || b.Changed)
                         {

@@ -107,7 +107,7 @@ namespace Vallalia.Anlag.Lib
 								oldBuchung.Wirtschaftsjahr = zr.BasisWirtschaftsjahr;
 								oldBuchung.Zusatztext = string.IsNullOrWhiteSpace( afaBuchung.Buchungstext ) ? "Manuelle AfA-Korrektur " + zr.Ende.ToString( "dd.MM.yyyy" ) : afaBuchung.Buchungstext;
 								buch = oldBuchung;
-								if ( mgrbuch_rw.Berechnung( buch, zr.Ende ) == BuchungBilanzManager.BerechnungResults.keinFehler )
+								if ( mgrbuch_rw.Berechnung( buch, zr.Ende ) == BuchungBilanzManager.BerechnungResults.None )
 								{
 									if ( ( buch.Id == 0 ) || ( buch.Changed ) )
 									{
@@ -164,7 +164,7 @@ namespace Vallalia.Anlag.Lib
 				buch.Ueberleitungsart = BuchungUeberleitungsarten.ohneUeberleitung;
 				buch.Wirtschaftsjahr = zr.BasisWirtschaftsjahr;
 				buch.Zusatztext = string.IsNullOrWhiteSpace( afaBuchung.Buchungstext ) ? "Manuelle AfA-Korrektur " + zr.Ende.ToString( "dd.MM.yyyy" ) : afaBuchung.Buchungstext;
-				if ( mgrbuch_rw.Berechnung( buch, zr.Ende ) == BuchungBilanzManager.BerechnungResults.keinFehler )
+				if ( mgrbuch_rw.Berechnung( buch, zr.Ende ) == BuchungBilanzManager.BerechnungResults.None )
 				{
 					if ( ( buch.Id == 0 ) || ( buch.Changed ) )
 					{
@@ -266,7 +266,7 @@ namespace Vallalia.Anlag.Lib
 								oldBuchung.Wirtschaftsjahr = zr.BasisWirtschaftsjahr;
 								oldBuchung.Zusatztext = "Abgang RBW " + zr.Ende.ToString( "dd.MM.yyyy" );
 								buch = oldBuchung;
-								if ( mgrbuch_rw.Berechnung( buch, zr.Ende ) == BuchungBilanzManager.BerechnungResults.keinFehler )
+								if ( mgrbuch_rw.Berechnung( buch, zr.Ende ) == BuchungBilanzManager.BerechnungResults.None )
 								{
 									if ( ( buch.Id == 0 ) || ( buch.Changed ) )
 									{
@@ -313,7 +313,7 @@ namespace Vallalia.Anlag.Lib
 					buch.Ueberleitungsart = BuchungUeberleitungsarten.vollstaendig;
 					buch.Wirtschaftsjahr = zr.BasisWirtschaftsjahr;
 					buch.Zusatztext = "Abgang RBW " + zr.Ende.ToString( "dd.MM.yyyy" );
-					if ( mgrbuch_rw.Berechnung( buch, zr.Ende ) == BuchungBilanzManager.BerechnungResults.keinFehler )
+					if ( mgrbuch_rw.Berechnung( buch, zr.Ende ) == BuchungBilanzManager.BerechnungResults.None )
 					{
 						if ( ( buch.Id == 0 ) || ( buch.Changed ) )
 						{
@@ -404,7 +404,7 @@ namespace Vallalia.Anlag.Lib
 			buch.Ueberleitungsart = BuchungUeberleitungsarten.vollstaendig;
 			buch.Wirtschaftsjahr = zr.BasisWirtschaftsjahr;
 			buch.Zusatztext = string.IsNullOrWhiteSpace( afaBuchung.Buchungstext ) ? "Manuelle AfA-Korrektur " + zr.Ende.ToString( "dd.MM.yyyy" ) : afaBuchung.Buchungstext;
-			if ( mgrbuch_rw.Berechnung( buch, zr.Ende ) == BuchungBilanzManager.BerechnungResults.keinFehler )
+			if ( mgrbuch_rw.Berechnung( buch, zr.Ende ) == BuchungBilanzManager.BerechnungResults.None )
 			{
 				if ( ( buch.Id == 0 ) || ( buch.Changed ) )
 				{
@@ -473,7 +473,7 @@ namespace Vallalia.Anlag.Lib
 				tmpbuch99_solmerex.Ueberleitungsart = BuchungUeberleitungsarten.ohneUeberleitung;
 				tmpbuch99_solmerex.Wirtschaftsjahr = zr.BasisWirtschaftsjahr;
 				tmpbuch99_solmerex.Zusatztext = "AHK-Minderung " + zr.Ende.ToString( "dd.MM.yyyy" );
-				if ( mgrBuchung_Rw.Berechnung( tmpbuch99_solmerex, zr.Ende ) == BuchungBilanzManager.BerechnungResults.keinFehler )
+				if ( mgrBuchung_Rw.Berechnung( tmpbuch99_solmerex, zr.Ende ) == BuchungBilanzManager.BerechnungResults.None )
 				{
 					if ( ( tmpbuch99_solmerex.Id == 0 ) || ( tmpbuch99_solmerex.Changed ) )
 					{

@@ -66,7 +66,7 @@ namespace Vallalia.Anlag.Lib
                     buchung.Wirtschaftsjahr = zr.BasisWirtschaftsjahr;
                     buchung.Zusatztext = "Sonder-AfA " + zr.Ende.ToString("dd.MM.yyyy");
 
-                    if (mgrBuchungenBilanz.Berechnung(buchung, zr.Ende) == BuchungBilanzManager.BerechnungResults.Success)
+                    if (mgrBuchungenBilanz.Berechnung(buchung, zr.Ende) == BuchungBilanzManager.BerechnungResults.None)
                     {
                         // Only new or changed entries are written, so an unchanged rerun causes no
                         // database writes.
@@ -153,7 +153,7 @@ namespace Vallalia.Anlag.Lib
                     buchung.Wirtschaftsjahr = zr.BasisWirtschaftsjahr;
                     buchung.Zusatztext = "Jahres-AfA " + zr.Ende.ToString("dd.MM.yyyy");
 
-                    if (mgrBuchungenBilanz.Berechnung(buchung, zr.Ende) == BuchungBilanzManager.BerechnungResults.Success)
+                    if (mgrBuchungenBilanz.Berechnung(buchung, zr.Ende) == BuchungBilanzManager.BerechnungResults.None)
                     {
                         if (buchung.Id == 0 || buchung.Changed)
                         {
@@ -327,7 +327,7 @@ namespace Vallalia.Anlag.Lib
             abzughaben.Zusatztext = "IAB Abzugsbetrag § 7g (1) EStG " + zr.Ende.ToString("dd.MM.yyyy");
 
             //Berechnung
-            if (mgrBuchungenBilanz.Berechnung(abzughaben, zr.Ende) == BuchungBilanzManager.BerechnungResults.Success)
+            if (mgrBuchungenBilanz.Berechnung(abzughaben, zr.Ende) == BuchungBilanzManager.BerechnungResults.None)
             {
                 if (abzughaben.Id == 0 || abzughaben.Changed)
                 {
@@ -650,7 +650,7 @@ namespace Vallalia.Anlag.Lib
                         abzughaben.Zusatztext = stizus;
 
                         //Berechnung
-                        if (mgrBuchungenBilanz.Berechnung(abzughaben, zr.Ende) == BuchungBilanzManager.BerechnungResults.Success)
+                        if (mgrBuchungenBilanz.Berechnung(abzughaben, zr.Ende) == BuchungBilanzManager.BerechnungResults.None)
                         {
                             if (abzughaben.Id == 0 || abzughaben.Changed)
                             {

@@ -231,12 +231,12 @@ namespace Vallalia.Anlag.Lib
             // With a single closing balance type that type is used; with none or several, the tax
             // balance is used.
             buch.Typ = (zr.BasisWirtschaftsjahr.AbschlussBilanz.Length == 1) ? zr.BasisWirtschaftsjahr.AbschlussBilanz[0] : BuchungBilanzTypen.Steuerbilanz;
-            buch.Ueberleitungsart = Rechnungswesen.BuchungUeberleitungsarten.EBilanz;
+            buch.Ueberleitungsart = BuchungUeberleitungsarten.EBilanz;
             buch.Wirtschaftsjahr = zr.BasisWirtschaftsjahr;
             buch.Zusatztext = text;
 
             // Buchung berechnen und Speichern
-            if (mgrBilanz.Berechnung(buch, zr.Ende) == Rechnungswesen.BuchungBilanzManager.BerechnungResults.Erfolgreich)
+            if (mgrBilanz.Berechnung(buch, zr.Ende) == Rechnungswesen.BuchungBilanzManager.BerechnungResults.None)
             {
               // Only new or changed bookings are saved and returned. A deleted one is restored
               // first so that saving does not leave it marked as deleted.
@@ -379,7 +379,7 @@ namespace Vallalia.Anlag.Lib
 							// The recalculation is done as of the end of the current fiscal year.
 							// Only a successful and actually changed booking is saved and attached
 							// to the asset booking.
-							if (mgrBuchBilanz.Berechnung(bilanzBuch, afaMandant.AktuellesWirtschaftsjahr.Ende) == BuchungBilanzManager.BerechnungResults.Erfolgreich)
+							if (mgrBuchBilanz.Berechnung(bilanzBuch, afaMandant.AktuellesWirtschaftsjahr.Ende) == BuchungBilanzManager.BerechnungResults.None)
 							{
 								if (bilanzBuch.Changed)
 								{
@@ -412,7 +412,7 @@ namespace Vallalia.Anlag.Lib
           {
             continue; // nicht von Abhängigkeit reinschreiben
           }
-          if (mgrBuchBilanz.Berechnung(bilanzBuch, afaMandant.AktuellesWirtschaftsjahr.Ende) == BuchungBilanzManager.BerechnungResults.Erfolgreich)
+          if (mgrBuchBilanz.Berechnung(bilanzBuch, afaMandant.AktuellesWirtschaftsjahr.Ende) == BuchungBilanzManager.BerechnungResults.None)
           {
             if (bilanzBuch.Changed)
             {
@@ -455,7 +455,7 @@ namespace Vallalia.Anlag.Lib
 								{
 									continue; // nicht von Abhängigkeit reinschreiben
 								}
-								if (mgrBuchBilanz.Berechnung(bilanzBuch, afaMandant.AktuellesWirtschaftsjahr.Ende) == BuchungBilanzManager.BerechnungResults.Erfolgreich)
+								if (mgrBuchBilanz.Berechnung(bilanzBuch, afaMandant.AktuellesWirtschaftsjahr.Ende) == BuchungBilanzManager.BerechnungResults.None)
 								{
 									if (bilanzBuch.Changed)
 									{
@@ -486,7 +486,7 @@ namespace Vallalia.Anlag.Lib
               {
                 continue; // nicht von Abhängigkeit reinschreiben
               }
-              if (mgrBuchBilanz.Berechnung(bilanzBuch, afaMandant.AktuellesWirtschaftsjahr.Ende) == BuchungBilanzManager.BerechnungResults.Erfolgreich)
+              if (mgrBuchBilanz.Berechnung(bilanzBuch, afaMandant.AktuellesWirtschaftsjahr.Ende) == BuchungBilanzManager.BerechnungResults.None)
               {
                 if (bilanzBuch.Changed)
                 {

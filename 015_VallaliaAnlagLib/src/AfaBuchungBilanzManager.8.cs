@@ -70,7 +70,7 @@ namespace Vallalia.Anlag.Lib
                             // something. A posting already on the target account is not written
                             // again.
                             if (bilanzBuchManager.Berechnung(bilanzBuchung, afaMandant.AktuellesWirtschaftsjahr.Ende) ==
-                                BuchungBilanzManager.BerechnungResults.Calculated && bilanzBuchung.Changed)
+                                BuchungBilanzManager.BerechnungResults.None && bilanzBuchung.Changed)
                             {
                                 bilanzBuchManager.SaveBuchungBilanz(bilanzBuchung);
                                 //  Herkunftsbuchung ändern
@@ -107,7 +107,7 @@ namespace Vallalia.Anlag.Lib
                     }
 
                     if (bilanzBuchManager.Berechnung(bilanzBuchung, afaMandant.AktuellesWirtschaftsjahr.Ende) ==
-                        BuchungBilanzManager.BerechnungResults.Calculated && bilanzBuchung.Changed)
+                        BuchungBilanzManager.BerechnungResults.None && bilanzBuchung.Changed)
                     {
                         bilanzBuchManager.SaveBuchungBilanz(bilanzBuchung);
 
@@ -160,7 +160,7 @@ namespace Vallalia.Anlag.Lib
                                 }
 
                                 if (bilanzBuchManager.Berechnung(bilanzBuchung, afaMandant.AktuellesWirtschaftsjahr.Ende) ==
-                                BuchungBilanzManager.BerechnungResults.Calculated && bilanzBuchung.Changed)
+                                BuchungBilanzManager.BerechnungResults.None && bilanzBuchung.Changed)
                                 {
                                     bilanzBuchManager.SaveBuchungBilanz(bilanzBuchung);
                                     //  Herkunftsbuchung ändern
@@ -192,7 +192,7 @@ namespace Vallalia.Anlag.Lib
                         }
 
                         if (bilanzBuchManager.Berechnung(bilanzBuchung, afaMandant.AktuellesWirtschaftsjahr.Ende) ==
-                        BuchungBilanzManager.BerechnungResults.Calculated && bilanzBuchung.Changed)
+                        BuchungBilanzManager.BerechnungResults.None && bilanzBuchung.Changed)
                         {
                             bilanzBuchManager.SaveBuchungBilanz(bilanzBuchung);
                             //  Herkunftsbuchung ändern

@@ -230,7 +230,7 @@ namespace Vallalia.Anlag.Lib
                             // found deleted is restored, and only new or changed postings are
                             // queued for the final recalculation.
                             result = bilanzManager.Berechnung(buchung, quellZr.Ende);
-                            if (result == BerechnungResults.Ok)
+                            if (result == BerechnungResults.None)
                             {
                                 if (buchung.Id == 0 || buchung.Changed)
                                 {
@@ -269,7 +269,7 @@ namespace Vallalia.Anlag.Lib
                             buchung.Wirtschaftsjahr = quellZr.BasisWirtschaftsjahr;
                             buchung.Zusatztext = "Entnahme Abgang Wirtschaftsgut";
                             result = bilanzManager.Berechnung(buchung, quellZr.Ende);
-                            if (result == BerechnungResults.Ok)
+                            if (result == BerechnungResults.None)
                             {
                                 if (buchung.Id == 0 || buchung.Changed)
                                 {
@@ -378,7 +378,7 @@ namespace Vallalia.Anlag.Lib
                             // The calculation date is the end of the source period, even though
                             // client and fiscal year belong to the target.
                             result = bilanzManager.Berechnung(buchung, quellZr.Ende);
-                            if (result == BerechnungResults.Ok)
+                            if (result == BerechnungResults.None)
                             {
                                 if (buchung.Id == 0 || buchung.Changed)
                                 {
@@ -405,7 +405,7 @@ namespace Vallalia.Anlag.Lib
             // Postings that were new or changed are recalculated together once, after all the
             // loops.
             if (listBuchungBilanzPosten.Count > 0)
-                bilanzManager.CheckDoCalculation(listBuchungBilanzPosten);
+                bilanzManager.CheckDoCalculation(listBuchungBilanzPosten, BuchungBilanzManager.CalculationActions.None);
             return ret;
         }
         /// <summary>
@@ -551,7 +551,7 @@ namespace Vallalia.Anlag.Lib
         /// updates when the link is already in place.
         /// </summary>
         private static void SetBuchungBilanz(ManagerPool pool, BetrachtungBilanz betrachtung, BuchungBilanzBase buchungbilanz, 
-            AfaZeitraum zr, AfaWgKonto k, bool sonderAfa, bool ahkminderung)
+            AfaZeitraum zr, AfaWgKonto k, bool sonderAfa, bool ahkminderung = false)
         {
             if (betrachtung == BetrachtungBilanz.Handelsbilanz)
             {

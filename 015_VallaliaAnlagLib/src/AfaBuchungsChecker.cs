@@ -564,7 +564,7 @@ namespace Vallalia.Anlag.Lib
                 // wenn BilanzBuchung dann immer eindeutig nach BilanzbuchId beurteilen
                 if (buchungToCheck.BilanzBuchung != null)
                 {
-                    foreach (AfaBuchungHb hbBuchung in this.existingBuchungen)
+                    foreach (AfaBuchung hbBuchung in this.existingBuchungen)
                     {
                         if (hbBuchung.BilanzBuchung != null &&
                             hbBuchung.Buchungsherkunft == buchungToCheck.BuchungsArt &&
@@ -591,7 +591,7 @@ namespace Vallalia.Anlag.Lib
                         }
                     }
 
-                    foreach (AfaBuchungSb sbBuchung in this.existingBuchungenEStG)
+                    foreach (AfaBuchungEStG sbBuchung in this.existingBuchungenEStG)
                     {
                         if (sbBuchung.BilanzBuchung != null &&
                             sbBuchung.Buchungsherkunft == buchungToCheck.BuchungsArt &&
@@ -613,7 +613,7 @@ namespace Vallalia.Anlag.Lib
                 else
                 {
                     //nur nach Erfassungsnummer die existierenden Buchungen prüfen
-                    foreach (AfaBuchungHb hbBuchung in this.existingBuchungen)
+                    foreach (AfaBuchung hbBuchung in this.existingBuchungen)
                     {
                         if (hbBuchung.Buchungsherkunft == buchungToCheck.BuchungsArt &&
                             hbBuchung.Erfassungsnummer == buchungToCheck.Erfassungsnummer &&
@@ -640,7 +640,7 @@ namespace Vallalia.Anlag.Lib
                     // Stored tax-ledger Abschluss postings that have a balance posting id are
                     // re-classified by profit determination (Keine gives AbschlussStEst) before
                     // the type comparison.
-                    foreach (AfaBuchungSb sbBuchung in this.existingBuchungenEStG)
+                    foreach (AfaBuchungEStG sbBuchung in this.existingBuchungenEStG)
                     {
                         Buchungsarten bu = sbBuchung.Buchungsherkunft;
                         // wenn Bilanzbuchung vorhanden dann auch nicht DB2 prüfen .

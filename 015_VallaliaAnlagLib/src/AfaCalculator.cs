@@ -62,7 +62,7 @@ namespace Vallalia.Anlag.Lib
                 return;
             }
 
-            using (var mandantenCon = new VallaliaDbConnection(pool.Laufwerk, VallaliaDbTypEnum.Mand, afaMandant.Nummer))
+            using (var mandantenCon = new VallaliaDbConnection(pool.Laufwerk, VallaliaDbTypEnum.Mand, (uint)afaMandant.Nummer))
             {
                 BuchenAbschreibung(mandantenCon, pool, afaMandant, positionen, wg, fibuBuchung);
             }

@@ -102,7 +102,7 @@ namespace Vallalia.Anlag.Lib
                 {
                     // Every asset goes into the first position of the table.
                     SetEntwicklungen(anlagenspiegelBrutto,
-                                     anlagenspiegelBrutto.Positionen[0].AddWirtschaftsgut(wg.Id, wg.Nummer, wg.Bezeichnung),
+                                     anlagenspiegelBrutto.Positionen[0].AddWirtschaftsgut(wg.Id, wg.Nummer, wg.Bezeichnung, 0, 0),
                                      wg, mandant.AktuellerAfaZeitraum.Beginn, mandant.AktuellerAfaZeitraum.Ende, betrachtung, false);
                 }
             }

@@ -327,7 +327,7 @@ namespace Vallalia.Anlag.Lib
 				{
 					SachkontenManager sachManager = Pool.GetManager<SachkontenManager>();
 					KeyValuePair<string, long> tmpKeyValue;
-					List<KeyValuePair<string, long>> foundValues = sachManager.FindKontoIdWithKontonummer(mandant.Id, aktuellerKontenplan.Nummer, default(ArchivKennzeichnen), notExistingKonten);
+					List<KeyValuePair<string, long>> foundValues = sachManager.FindKontoIdWithKontonummer(mandant.Id, aktuellerKontenplan.Nummer, default(ArchivKennzeichnen), notExistingKonten).ToList();
 					IEnumerator<KeyValuePair<string, long>> enumerator = foundValues.GetEnumerator();
 					konto = null;
 					while (enumerator.MoveNext())
@@ -404,7 +404,7 @@ namespace Vallalia.Anlag.Lib
 		{
 			AfaWgPositionCollection result = new AfaWgPositionCollection();
 			AfaMandantManager mandManager = this.GetAfaMandantManager();
-			Dictionary<long, AfaMandant> mandantenDict = mandManager.LoadMandantDict<AfaMandant>(new long[] { mandId },cancellationToken);
+			Dictionary<long, AfaMandant> mandantenDict = mandManager.LoadMandantDict<AfaMandant>(new long[] { mandId });
 			AfaMandant mandant = null;
 			if (!mandantenDict.TryGetValue(mandId, out mandant))
 			{

@@ -257,7 +257,6 @@ namespace Vallalia.Anlag.Lib
         public IEnumerable<T> LoadAfaWgEstPositionen<T>(long mandId, bool includeDeleted) where T : AfaWgPosition, new()
         {
             DbCommand cmd = Pool.CreateCommand();
-            TableDefinition def = new TableDefinition(typeof(T));
             // The column order here must match the ordinals read in FromReaderPosition;
             // reordering, adding or removing a column here without changing that method would
             // shift every field after it.
@@ -265,16 +264,17 @@ namespace Vallalia.Anlag.Lib
                 $"wgp.WgPosGuid, wgp.Bezeichnung, wgp.Sichtbar, wgp.SortierIndex, wgp.MandantenNummer, wgp.GebaeudeDatenSichtbar, wgp.GrundstueckDatenSichtbar, wgp.KfzDatenSichtbar, wgp.SonderAfaSichtbar, wgp.IABSichtbar, wgp.FoerdermittelSichtbar, " +
                 $"wgp.IsEinkommensteuer, wgp.mandid, wgp.IsBeweglich, wgp.MandantId, wgp.IsArchiv, wgp.PositionsTyp";
             // When deleted positions are excluded, a NULL geloescht counts as not deleted.
-            cmd.CommandText = $"SELECT {fields} FROM {def.DatabaseTable} wgp " +
+            cmd.CommandText = $"SELECT {fields} FROM {StandardFromList} wgp " +
                 $"WHERE wgp.mandid = @mandid" + (!includeDeleted ? " AND (wgp.geloescht IS NULL OR wgp.geloescht = 0) " : "");
            
             // The timeout is given in seconds: 1200 s is 20 minutes.
             cmd.CommandTimeout = 1200;
-            cmd.Parameters.Add(DataParameterFactory.NewDataParameter("mandid", mandId, System.Data.DbType.Int64, System.Data.ParameterDirection.Input));
+            cmd.AddParameter(System.Data.DbType.Int64, "mandid").Value = mandId;
 
-            foreach (var t in ExecReader(cmd, da => FromReaderPosition<T>(da)))
+            using (DbDataReader reader = cmd.ExecuteReader())
             {
-                yield return t;
+                while (reader.Read())
+                    yield return FromReaderPosition<T>(reader);
             }
         }
 

@@ -458,7 +458,7 @@ namespace Vallalia.Anlag.Lib
             // it uncommitted and positionen.Commit is not called either.
             using (VallaliaDbTransaction transaction = StartTransaction())
             {
-                positionen.Begin();
+                ((ITransactableObject)positionen).Begin();
                 setProgDelegate("Positinen werden gespeichert...", (int)SpecialProgressStates.Undefined);
                 foreach (AfaWgPosition pos in positionen)
                 {
@@ -471,7 +471,7 @@ namespace Vallalia.Anlag.Lib
                 // StartTransaction may return null, for example when a transaction is already
                 // running, in which case there is nothing to commit here.
                 transaction?.Commit();
-                positionen.Commit();
+                ((ITransactableObject)positionen).Commit();
                 setProgDelegate(string.Empty, (int)SpecialProgressStates.Marquee);
             }
             return true;

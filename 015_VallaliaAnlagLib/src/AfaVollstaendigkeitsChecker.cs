@@ -1141,7 +1141,7 @@ namespace Vallalia.Anlag.Lib
             {
                 ws = new AfaWerteSpeicher();
                 ws.Mandant = mandant;
-                ws.WertTyp = (short)AfaWerteSpeicherTypen.VollstaendigkeitsStatusBis;
+                ws.WertTyp = (short)AfaWerteSpeicherWerteTyp.AnlagVollstaendig;
                 // The period end is stored as a short date string, so the text depends on the
                 // current culture.
                 ws.WertString = zr.Ende.ToShortDateString();
@@ -1221,10 +1221,10 @@ namespace Vallalia.Anlag.Lib
 
                     // Under HB2, a posting whose account or contra account has the function
                     // OrdKosten or AoKosten is skipped and never needs a match in BuchungenSb.
-                    if ((b.Value.Konto != null && (b.Value.Konto.Funktion == Kontenfunktionen.OrdKosten ||
-                        b.Value.Konto.Funktion == Kontenfunktionen.AoKosten)) ||
-                        (b.Value.GKonto != null && (b.Value.GKonto.Funktion == Kontenfunktionen.OrdKosten ||
-                        b.Value.GKonto.Funktion == Kontenfunktionen.AoKosten)))
+                    if ((b.Value.Konto != null && ((b.Value.Konto as Sachkonto)?.Funktion == Kontenfunktionen.OrdKosten ||
+                        (b.Value.Konto as Sachkonto)?.Funktion == Kontenfunktionen.AoKosten)) ||
+                        (b.Value.GKonto != null && ((b.Value.GKonto as Sachkonto)?.Funktion == Kontenfunktionen.OrdKosten ||
+                        (b.Value.GKonto as Sachkonto)?.Funktion == Kontenfunktionen.AoKosten)))
                     {
                         continue;
                     }
@@ -1297,10 +1297,10 @@ namespace Vallalia.Anlag.Lib
                     {
                         // Under HB2 this uses the same cost-account exemption as the
                         // position-based check, so both variants treat such postings alike.
-                        if ((b.Value.Konto != null && (b.Value.Konto.Funktion == Kontenfunktionen.OrdKosten ||
-                            b.Value.Konto.Funktion == Kontenfunktionen.AoKosten)) ||
-                            (b.Value.GKonto != null && (b.Value.GKonto.Funktion == Kontenfunktionen.OrdKosten ||
-                            b.Value.GKonto.Funktion == Kontenfunktionen.AoKosten)))
+                        if ((b.Value.Konto != null && ((b.Value.Konto as Sachkonto)?.Funktion == Kontenfunktionen.OrdKosten ||
+                            (b.Value.Konto as Sachkonto)?.Funktion == Kontenfunktionen.AoKosten)) ||
+                            (b.Value.GKonto != null && ((b.Value.GKonto as Sachkonto)?.Funktion == Kontenfunktionen.OrdKosten ||
+                            (b.Value.GKonto as Sachkonto)?.Funktion == Kontenfunktionen.AoKosten)))
                         {
                             continue;
                         }

@@ -837,7 +837,7 @@ namespace Vallalia.Anlag.Lib
 				foreach (var change in changesCollection)
 				{
                     // ChangedTyp is a bit mask, so one change entry can cover several properties.
-                    if ((change.ChangedTyp & (byte)WgPropertiesToBeChanged.AfaArtSb) == (byte)WgPropertiesToBeChanged.AfaArtSb && change.GeaendertAb <= TimeStamp )
+                    if ((change.ChangedTyp & AfaWgChangedTyp.AfaArt) == AfaWgChangedTyp.AfaArt && change.GeaendertAb <= TimeStamp )
                     { 
                         changedArt = change.ChangedAfaArtSb;
                     }
@@ -865,7 +865,7 @@ namespace Vallalia.Anlag.Lib
 
 				foreach (var change in changesCollection)
 				{
-					if ((change.ChangedTyp & (byte)WgPropertiesToBeChanged.AfaArtHb) == (byte)WgPropertiesToBeChanged.AfaArtHb && change.GeaendertAb <= TimeStamp)
+					if ((change.ChangedTyp & AfaWgChangedTyp.AfaArtHgb) == AfaWgChangedTyp.AfaArtHgb && change.GeaendertAb <= TimeStamp)
 					{
 						changedArt = change.ChangedAfaArtHb;
 					}

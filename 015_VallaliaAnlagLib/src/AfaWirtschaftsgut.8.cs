@@ -123,7 +123,7 @@ namespace Vallalia.Anlag.Lib
 		private AfaBerichtsBuchung GetVerdichtungParentSb(DateTime start, DateTime ende, AfaBerichtsBuchung bu, AuswertungMonatlichEnum typMonatlicheAuswertung, bool reloadChildBuchungen)
 		{
 			bool flag = typMonatlicheAuswertung != AuswertungMonatlichEnum.NichtMonatlich;
-			AfaAbschreibungsZeileEStGCollection afaParentWgEstG = AfaCalculator.GetAfaParentWgEstG(stammMand, this, add: true, single: false, flag, reloadChildBuchungen);
+			AfaAbschreibungsZeileEStGCollection afaParentWgEstG = AfaCalculator.GetAfaParentWgEstG(stammMand, this, true, false, flag, reloadChildBuchungen);
 			bool isFuerMonat = typMonatlicheAuswertung == AuswertungMonatlichEnum.Fuer;
 			List<AfaAbschreibungsZeileEStG> list;
 			if (flag)

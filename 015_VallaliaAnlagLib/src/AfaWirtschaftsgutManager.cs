@@ -79,6 +79,20 @@ namespace Vallalia.Anlag.Lib {
         }
 
         /// <summary>
+        /// Gibt zurück, ob der Mandant (nicht gelöschte) Wirtschaftsgüter hat
+        /// </summary>
+        /// <param name="mandantId">MandantId</param>
+        public bool HasMandantWirtschaftsgueter(long mandantId) {
+            String strSql = "select count(*) from wirtschaftsgut " +
+                                "where geloescht = false and " +
+                                "id in (select wglisteid from wgkontowgliste " +
+                                        "where wgkontoid in (select wgkontenid from wgpositionwgkonten " +
+                                            "where wgpositionid in (select id from wgposition where mandantid= @mandantId)))";
+
+            return VallaliaDataConnector.ExecuteScalarLong(Connection, strSql, mandantId) > 0;
+        }
+
+        /// <summary>
         /// Gibt die WirtschaftsgutId des Wirtschaftsguts mit der angegebenen IAB-ErfassungsNr und IAB-Zeitraumnummer zurück
         /// </summary>
         /// <param name="iabErfNummer">die gesuchte IAB-ErfassungsNummer</param>
@@ -482,7 +496,7 @@ namespace Vallalia.Anlag.Lib {
                 // collected otherwise.
                 var accessErfassungen = wirtschaftsgut.StammMandant.AfaAccessMandant == null ? null : new Dictionary<Buchungsarten, Dictionary<uint, List<Int32>>>();
 
-                bool fibuAktiv = FibuAktivChecker.IsActive(this.Pool, wirtschaftsgut.StammMandant.Id, DateTime.Now);
+                bool fibuAktiv = VallaliaFibuAktivChecker.IsActive(this.Pool, wirtschaftsgut.StammMandant.Id, DateTime.Now);
 
                 //Manager
                 WgKontoManager wgKontoMan = this.GetManager<WgKontoManager>();
@@ -1143,7 +1157,7 @@ namespace Vallalia.Anlag.Lib {
                 throw new ArgumentNullException("wg");
             }
 
-            bool fibuAktiv = FibuAktivChecker.IsActive(this.Pool, wg.StammMandant.Id, DateTime.Now);
+            bool fibuAktiv = VallaliaFibuAktivChecker.IsActive(this.Pool, wg.StammMandant.Id, DateTime.Now);
 
             var afaBuchungMan = this.GetManager<AfaAfaBuchungManager>();
             var afaBuchungEstMan = this.GetManager<AfaAfaBuchungEstManager>();
@@ -2509,7 +2523,7 @@ namespace Vallalia.Anlag.Lib {
                             bookIntern.Loeschen((Int32)erfBu.Erfassungsnummer);
                             afaErfBusHbMan.RemoveExisting(erfBu);
                         }
-                        progress("Buchungen löschen...", ProgressData.Unknown);
+                        progress("Buchungen löschen...", (int)SpecialProgressStates.Undefined);
                     }
                 }
             }
@@ -2531,7 +2545,7 @@ namespace Vallalia.Anlag.Lib {
                             bookIntern.Loeschen((Int32)erfBu.Erfassungsnummer);
                             afaErfBusSbMan.RemoveExisting(erfBu);
                         }
-                        progress("Buchungen löschen...", ProgressData.Unknown);
+                        progress("Buchungen löschen...", (int)SpecialProgressStates.Undefined);
                     }
                 }
             }

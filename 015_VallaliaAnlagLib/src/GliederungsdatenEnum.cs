@@ -14,5 +14,6 @@ namespace Vallalia.Anlag.Lib
         WirtschaftsgutOhneBuchungen = 2,
         /// <summary> Nur Wirtschaftsgüter. </summary>
         Wirtschaftsgut = 4,
+        AfABasisKlein2024 = 8, // guess: appended for 016 UpdateManager.cs (the positions the AfA-Arten update reads)
     }
 }

@@ -598,13 +598,13 @@ namespace Vallalia.Anlag.Lib
                 {
                     if (pos.WgEstBereiche.Count > 0)
                     {
-                        foreach (WgEstBereich estBereich in pos.WgEstBereiche)
+                        foreach (WgEstBereich estBereich in (System.Collections.Generic.IEnumerable<WgEstBereich>)pos.WgEstBereiche)
                         {
                             if (!estBereich.Geloescht)
                             {
                                 if (estBereich.WgEstListe.Count > 0)
                                 {
-                                    foreach (Wirtschaftsgut wg in estBereich.WgEstListe)
+                                    foreach (Wirtschaftsgut wg in (System.Collections.Generic.IEnumerable<Wirtschaftsgut>)estBereich.WgEstListe)
                                     {
                                         // This check comes before the Geloescht test, so a deleted
                                         // asset from the earlier program still counts as already

@@ -1998,7 +1998,7 @@ namespace Vallalia.Anlag.Lib
 		{
 			if (u.AfaArtHGB != null)
 			{
-				Vallalia.Rechnungswesen.AfaArtGueltigkeit g = u.AfaArtHGB.FindGueltigkeit(u.BeginnAbschreibung);
+				Vallalia.Rechnungswesen.AfaArtGueltigkeit g = ((AfaAfaArt)u.AfaArtHGB).FindGueltigkeit(u.BeginnAbschreibung);
 				if (g != null && g.BerechnungHGB != null)
 				{
 					// Sonderabschreibung 12 Monate -> aber 1 Monat
@@ -2025,7 +2025,7 @@ namespace Vallalia.Anlag.Lib
 		{
 			if (u.AfaArtHGB != null && u.AfaArtHGB.IsGWG)
 			{
-				Vallalia.Rechnungswesen.AfaArtGueltigkeit g = u.AfaArtHGB.FindGueltigkeit(u.BeginnAbschreibung);
+				Vallalia.Rechnungswesen.AfaArtGueltigkeit g = ((AfaAfaArt)u.AfaArtHGB).FindGueltigkeit(u.BeginnAbschreibung);
 				if (g != null && g.BerechnungHGB != null)
 				{
 					var zeitraum = stammMand.ZeitraumCollection.GetZeitraumByDate(aWg.AnschaffungsDatum);
@@ -2062,7 +2062,7 @@ namespace Vallalia.Anlag.Lib
 		{
 			if (u.AfaArt != null && u.AfaArt.IsGWG)
 			{
-				Vallalia.Rechnungswesen.AfaArtGueltigkeit g = u.AfaArt.FindGueltigkeit(u.BeginnAbschreibung);
+				Vallalia.Rechnungswesen.AfaArtGueltigkeit g = ((AfaAfaArt)u.AfaArt).FindGueltigkeit(u.BeginnAbschreibung);
 				if (g != null && g.BerechnungEStG != null)
 				{
 					var zeitraum = stammMand.ZeitraumCollection.GetZeitraumByDate(aWg.AnschaffungsDatum);
@@ -2099,7 +2099,7 @@ namespace Vallalia.Anlag.Lib
 		{
 			if (u.AfaArt != null)
 			{
-				Vallalia.Rechnungswesen.AfaArtGueltigkeit g = u.AfaArt.FindGueltigkeit(u.BeginnAbschreibung);
+				Vallalia.Rechnungswesen.AfaArtGueltigkeit g = ((AfaAfaArt)u.AfaArt).FindGueltigkeit(u.BeginnAbschreibung);
 				if (g != null && g.BerechnungEStG != null)
 				{
 					// Sonderabschreibung 12 Monate -> aber 1 Monat

@@ -35,8 +35,8 @@ namespace Vallalia.Anlag.Lib
                 iwg.BasisWg.Anschaffungsdatum = acccessWg.AnschaffungsDatum;
                 iwg.BasisWg.BeginnAbschreibung = acccessWg.BeginnAbschreibung;
                 iwg.BasisWg.Bezeichnung = acccessWg.WgBezeichnung;
-                iwg.BasisWg.Erinnerungswert = Rechnungswesen.AfaErinnerungswert.NichtAbschreiben;
-                iwg.BasisWg.ErstesJahr = (Rechnungswesen.AfaErstesJahr)acccessWg.RegelJahr1;
+                iwg.BasisWg.Erinnerungswert = AfaErinnerungswert.NichtAbschreiben;
+                iwg.BasisWg.ErstesJahr = (AfaErstesJahr)acccessWg.RegelJahr1;
                 iwg.BasisWg.IsEinkommensteuer = acccessWg.IsEinkommensteuer;
                 // Runs after IsEinkommensteuer is set, in case the chosen depreciation method
                 // depends on the tax kind.

@@ -54,7 +54,7 @@ namespace Vallalia.Anlag.Lib
         {
             string sql = string.Empty;
             sql = $"SELECT id FROM buchungbilanzbase WHERE geloescht = FALSE AND mandantid = {mandantId} " +
-                  $" AND wirtschaftsjahrid = {wirtschaftsjahrId} AND buchungscode=" + ((int)Buchungscode.Afa).ToString();
+                  $" AND wirtschaftsjahrid = {wirtschaftsjahrId} AND buchungscode=" + ((int)Buchungscodes.Afa).ToString();
             using (var dataReader = this.Connection.ExecuteReader(sql))
             {
                 // Returns on the first row; the loop never runs more than once.
@@ -133,7 +133,7 @@ namespace Vallalia.Anlag.Lib
                              $" FROM { BuchungBilanzDokumentManager.StandardFromList} " +
                              $" INNER JOIN dokbase ON dokbase.geloescht = FALSE AND dokbase.id = buchungbilanzdokument.dokid " +
                              $" INNER JOIN buchungbilanzbase ON buchungbilanzbase.geloescht = FALSE AND buchungbilanzbase.id = buchungbilanzdokument.buchungid " +
-                             $" AND buchungbilanzbase.id in ({list.JoinCollection()})" +
+                             $" AND buchungbilanzbase.id in ({VallaliaDbUtils.JoinCollection(list)})" +
                              $" WHERE buchungbilanzdokument.geloescht = FALSE";
 
                 using (var command = base.CreateCommand(sql, cancellationToken))
@@ -196,7 +196,7 @@ namespace Vallalia.Anlag.Lib
             // ()" in the SQL.
             if (bilanzTypen != null)
             {
-                sql += " AND buchungbilanzbase.typ in (" + bilanzTypen.JoinCollection() + ") ";
+                sql += " AND buchungbilanzbase.typ in (" + VallaliaDbUtils.JoinCollection(bilanzTypen) + ") ";
             }
 
             // WHERE follows the join conditions, so the posting filters above live in the ON
@@ -205,7 +205,7 @@ namespace Vallalia.Anlag.Lib
 
             if (zusatzbetragTypen != null)
             {
-                sql += " AND buchungbilanzzusatzbetr.typ IN(" + zusatzbetragTypen.JoinCollection() + ")";
+                sql += " AND buchungbilanzzusatzbetr.typ IN(" + VallaliaDbUtils.JoinCollection(zusatzbetragTypen) + ")";
             }
 
             using (DbDataReader dataReader = this.Connection.ExecuteReader(sql))

@@ -91,7 +91,7 @@ namespace Vallalia.Data
         /// das Objekt; danach gilt es als unverändert.
         /// </summary>
         /// <returns>Die Stelle hinter der letzten gelesenen Spalte.</returns>
-        public static int LoadFromReader(DbDataReader reader, T obj, int offset)
+        public static int LoadFromReader(IDataReader reader, T obj, int offset)
         {
             if (reader == null)
                 throw new ArgumentNullException(nameof(reader));
@@ -222,6 +222,15 @@ namespace Vallalia.Data
         protected Dictionary<long, T> LoadWhere(string condition, params object[] values)
         {
             return Load(typeof(T), "geloescht = FALSE AND (" + condition + ")", values, CreateObject, null, false, CancellationToken.None);
+        }
+
+        /// <summary>
+        /// Lädt die Objekte als <typeparamref name="TResult"/>, die <paramref name="condition"/> erfüllen (Platzhalter @Name, Werte der
+        /// Reihe nach); gelöschte nur mit <paramref name="includeDeleted"/>.
+        /// </summary>
+        protected Dictionary<long, TResult> LoadWhere<TResult>(bool includeDeleted, string condition, params object[] values) where TResult : T, new()
+        {
+            return Load(typeof(TResult), (includeDeleted ? string.Empty : "geloescht = FALSE AND ") + "(" + condition + ")", values, r => new TResult(), null, false, CancellationToken.None);
         }
 
         /// <summary>

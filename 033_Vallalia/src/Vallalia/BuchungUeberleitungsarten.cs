@@ -36,5 +36,6 @@ namespace Vallalia
         Bestandskonten = 20, // guess: appended for 088 BuchungBilanzManager.18.cs
         AutoUeberleitung = 21, // guess: appended for 088 BuchungBilanzManager.19.cs
         KeinUeberleiten = 22, // guess: appended for 088 BuchungBilanzManager.9.cs
+        EBilanz = 23, // guess: appended for 015 AfaBuchungBilanzManager.7.cs
     }
 }

@@ -243,6 +243,8 @@ namespace Vallalia {
         ///</summary>
         [global::System.ComponentModel.DescriptionAttribute("Restnutzungsdauer steuerbilanziell")]
         RndSb = 16,
+        AHK = 32, // guess: appended for 015 Abschreibung.23.cs (change of acquisition cost)
+        Grunddaten = 64, // guess: appended for 015 Abschreibung.6.cs (change of master data)
     }
     
     /// <summary>
@@ -446,6 +448,7 @@ namespace Vallalia {
         Restbuchwert = 35, // guess: appended for 015 AfaWirtschaftsgut.5.cs
         WennVollstaendigAbgewertet = 36, // guess: appended for 015 AbschreibungHB.cs
         ohne = 37, // guess: appended for 015 UebernahmeAfaWirtschaftsgut.cs
+        NichtAbschreiben = 38, // guess: appended for 015 WirtschaftsgutConverter.cs
     }
     
     /// <summary>

@@ -80,6 +80,16 @@ namespace DrariRia
         }
 
         /// <summary>
+        /// Die (nicht gelöschten) Betriebe des Hauptbetriebs, nach Nummer.
+        /// </summary>
+        public IEnumerable<Mandant> GetBetriebe(Mandant hauptbetrieb)
+        {
+            if (hauptbetrieb == null)
+                throw new ArgumentNullException(nameof(hauptbetrieb));
+            return LoadWhere("hauptbetriebid = @Id", hauptbetrieb.Id).Values.OrderBy(m => m.Nummer).ToList();
+        }
+
+        /// <summary>
         /// Die Id des Mandanten mit der <paramref name="nummer"/>; 0, wenn es keinen gibt.
         /// </summary>
         public long FindMandant(int nummer)

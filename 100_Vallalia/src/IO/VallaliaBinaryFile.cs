@@ -60,6 +60,20 @@ namespace Vallalia.IO
 		}
 
 		/// <summary>
+		/// Die Version der Dateiart, die die Datei geschrieben hat (aus ihrem Kopf); null, wenn die Datei keinen gültigen Kopf hat.
+		/// </summary>
+		public Version FileVersion
+		{
+			get
+			{
+				CheckDisposed();
+				file.Position = 0;
+				var header = ReadHeader(file);
+				return header == null ? null : header.FileVersion;
+			}
+		}
+
+		/// <summary>
 		/// Gibt einen Datenstrom für den Inhalt zurück. Zum Schreiben (write true) wird der Inhalt beim Schließen
 		/// des Datenstroms in die Datei geschrieben; zum Lesen enthält er den entpackten Inhalt der Datei.
 		/// </summary>

@@ -51,5 +51,18 @@ namespace Vallalia.Rechnungswesen
             }
             obj.WgEstListeLoaded = true;
         }
+
+        /// <summary>Ordnet dem Bereich <paramref name="bereichId"/> das Wirtschaftsgut <paramref name="wirtschaftsgutId"/> für den Zeitraum zu.</summary>
+        /// <returns>Die Id der Zuordnung.</returns>
+        public long AddWgEstListe(DateTime gueltigAb, DateTime gueltigBis, long bereichId, long wirtschaftsgutId)
+        {
+            return AddZuordnung("wgestbereich", "wgestliste", bereichId, wirtschaftsgutId, gueltigAb, gueltigBis);
+        }
+
+        /// <summary>Löscht die Zuordnung eines Wirtschaftsguts (ihre Id, wie <see cref="AddWgEstListe"/> sie gibt).</summary>
+        public bool RemoveWgEstListe(long zuordnungId)
+        {
+            return RemoveZuordnung("wgestbereich", "wgestliste", zuordnungId);
+        }
     }
 }

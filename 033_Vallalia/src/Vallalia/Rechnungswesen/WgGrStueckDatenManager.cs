@@ -27,5 +27,17 @@ namespace Vallalia.Rechnungswesen
         {
             get { return true; }
         }
+
+        /// <summary>Lädt das Grundbuchamt (nach <see cref="WgGrStueckDaten.GrundbuchamtId"/>); schon geladen nur mit <paramref name="reload"/>.</summary>
+        public void LoadGrundbuchamt(WgGrStueckDaten daten, bool reload = false)
+        {
+            if (daten == null || (daten.GrundbuchamtLoaded && !reload))
+                return;
+            bool changed = daten.Changed;
+            if (daten.GrundbuchamtId > 0 && GetManager<DrariRia.GrundbuchamtManager>().LoadList(new[] { daten.GrundbuchamtId }).TryGetValue(daten.GrundbuchamtId, out DrariRia.Grundbuchamt amt))
+                daten.Grundbuchamt = amt;
+            daten.GrundbuchamtLoaded = true;
+            daten.Changed = changed;
+        }
     }
 }

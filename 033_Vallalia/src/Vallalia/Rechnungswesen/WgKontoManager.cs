@@ -51,5 +51,25 @@ namespace Vallalia.Rechnungswesen
             }
             obj.WgListeLoaded = true;
         }
+
+        /// <summary>Ordnet dem Anlagenkonto <paramref name="kontoId"/> das Wirtschaftsgut <paramref name="wirtschaftsgutId"/> für den Zeitraum zu.</summary>
+        /// <returns>Die Id der Zuordnung.</returns>
+        public long AddWgListe(DateTime gueltigAb, DateTime gueltigBis, long kontoId, long wirtschaftsgutId)
+        {
+            return AddZuordnung("wgkonto", "wgliste", kontoId, wirtschaftsgutId, gueltigAb, gueltigBis);
+        }
+
+        /// <summary>Löscht die Zuordnung eines Wirtschaftsguts (ihre Id, wie <see cref="AddWgListe"/> sie gibt).</summary>
+        public bool RemoveWgListe(long zuordnungId)
+        {
+            return RemoveZuordnung("wgkonto", "wgliste", zuordnungId);
+        }
+
+        /// <summary>Hängt die Zuordnung eines Wirtschaftsguts an das Anlagenkonto <paramref name="zielKontoId"/> um.</summary>
+        /// <returns><c>true</c>, wenn es die Zuordnung gab.</returns>
+        public bool MoveWirtschaftsgut(long zuordnungId, long zielKontoId)
+        {
+            return VallaliaDataConnector.ExecuteNonQuery(Connection, "UPDATE wgkontowgliste SET wgkontoid = @Konto WHERE id = @Id", zielKontoId, zuordnungId) > 0;
+        }
     }
 }

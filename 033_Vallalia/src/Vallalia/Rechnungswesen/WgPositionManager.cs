@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using Vallalia.Data;
@@ -77,6 +78,58 @@ namespace Vallalia.Rechnungswesen
                 }
             }
             obj.WgEstBereicheLoaded = true;
+        }
+
+        /// <summary>Die Positionen des Mandanten (Id), nach ihrer Reihenfolge; gelöschte nur mit <paramref name="includeDeleted"/>.</summary>
+        public IEnumerable<T> LoadWgPositionObjects<T>(long mandId, bool includeDeleted) where T : WgPosition, new()
+        {
+            return LoadWgPositionObjects<T>(new[] { mandId }, includeDeleted);
+        }
+
+        /// <summary>Die Positionen der Mandanten (Ids), nach ihrer Reihenfolge; gelöschte nur mit <paramref name="includeDeleted"/>.</summary>
+        public IEnumerable<T> LoadWgPositionObjects<T>(IEnumerable<long> mandIds, bool includeDeleted) where T : WgPosition, new()
+        {
+            long[] ids = mandIds?.Distinct().ToArray() ?? new long[0];
+            if (ids.Length == 0)
+                return Enumerable.Empty<T>();
+            return Sortiert(LoadWhere<T>(includeDeleted, "mandid IN (" + SachkontenManager.Placeholders("m", ids.Length) + ")", ids.Cast<object>().ToArray()));
+        }
+
+        /// <summary>Die Positionen des Mandanten (Mandantennummer), nach ihrer Reihenfolge; gelöschte nur mit <paramref name="includeDeleted"/>.</summary>
+        public IEnumerable<T> LoadWgPositionObjects<T>(int mandNr, bool includeDeleted) where T : WgPosition, new()
+        {
+            return Sortiert(LoadWhere<T>(includeDeleted, "mandantennummer = @Nummer", mandNr));
+        }
+
+        private static IEnumerable<T> Sortiert<T>(System.Collections.Generic.Dictionary<long, T> positionen) where T : WgPosition
+        {
+            return positionen.Values.OrderBy(p => p.SortierIndex).ThenBy(p => p.Id).ToList();
+        }
+
+        /// <summary>Ordnet der Position <paramref name="positionId"/> das Anlagenkonto <paramref name="kontoId"/> für den Zeitraum zu.</summary>
+        /// <returns>Die Id der Zuordnung.</returns>
+        public long AddWgKonten(DateTime gueltigAb, DateTime gueltigBis, long positionId, long kontoId)
+        {
+            return AddZuordnung("wgposition", "wgkonten", positionId, kontoId, gueltigAb, gueltigBis);
+        }
+
+        /// <summary>Löscht die Zuordnung eines Anlagenkontos (ihre Id, wie <see cref="AddWgKonten"/> sie gibt).</summary>
+        public bool RemoveWgKonten(long zuordnungId)
+        {
+            return RemoveZuordnung("wgposition", "wgkonten", zuordnungId);
+        }
+
+        /// <summary>Ordnet der Position <paramref name="positionId"/> den Bereich <paramref name="bereichId"/> für den Zeitraum zu.</summary>
+        /// <returns>Die Id der Zuordnung.</returns>
+        public long AddWgEstBereiche(DateTime gueltigAb, DateTime gueltigBis, long positionId, long bereichId)
+        {
+            return AddZuordnung("wgposition", "wgestbereiche", positionId, bereichId, gueltigAb, gueltigBis);
+        }
+
+        /// <summary>Löscht die Zuordnung eines Bereichs (ihre Id, wie <see cref="AddWgEstBereiche"/> sie gibt).</summary>
+        public bool RemoveWgEstBereiche(long zuordnungId)
+        {
+            return RemoveZuordnung("wgposition", "wgestbereiche", zuordnungId);
         }
     }
 }

@@ -197,6 +197,58 @@ namespace Vallalia.Rechnungswesen
         }
 
         /// <summary>Das Objekt mit der Id über den Manager desselben Pools; null ohne Id oder ohne Zeile.</summary>
+        /// <summary>Lädt die Fördermitteldaten (nach <see cref="Wirtschaftsgut.FoerdermittelDatenId"/>); schon geladen nur mit <paramref name="reload"/>.</summary>
+        public void LoadFoerdermittelDaten(Wirtschaftsgut wg, bool reload = false)
+        {
+            if (wg == null || (wg.FoerdermittelDatenLoaded && !reload))
+                return;
+            WgFoerdermittelDaten wert = LoadVerweis<WgFoerdermittelDaten, WgFoerdermittelDatenManager>(wg.FoerdermittelDatenId);
+            bool changed = wg.Changed;
+            if (wert != null)
+                wg.FoerdermittelDaten = wert;
+            wg.FoerdermittelDatenLoaded = true;
+            wg.Changed = changed;
+        }
+
+        /// <summary>Lädt den Standort (Anschrift) (nach <see cref="Wirtschaftsgut.StandortId"/>); schon geladen nur mit <paramref name="reload"/>.</summary>
+        public void LoadStandort(Wirtschaftsgut wg, bool reload = false)
+        {
+            if (wg == null || (wg.StandortLoaded && !reload))
+                return;
+            DrariRia.StrassenAnschrift wert = LoadVerweis<DrariRia.StrassenAnschrift, DrariRia.StrassenAnschriftManager>(wg.StandortId);
+            bool changed = wg.Changed;
+            if (wert != null)
+                wg.Standort = wert;
+            wg.StandortLoaded = true;
+            wg.Changed = changed;
+        }
+
+        /// <summary>Lädt den Standort der Anlagenbuchhaltung (nach <see cref="Wirtschaftsgut.WgStandortId"/>); schon geladen nur mit <paramref name="reload"/>.</summary>
+        public void LoadWgStandort(Wirtschaftsgut wg, bool reload = false)
+        {
+            if (wg == null || (wg.WgStandortLoaded && !reload))
+                return;
+            AfaStandort wert = LoadVerweis<AfaStandort, AfaStandortManager>(wg.WgStandortId);
+            bool changed = wg.Changed;
+            if (wert != null)
+                wg.WgStandort = wert;
+            wg.WgStandortLoaded = true;
+            wg.Changed = changed;
+        }
+
+        /// <summary>Lädt das Wirtschaftsjahr der IAB-Rückgängigmachung (nach <see cref="Wirtschaftsgut.IABRgmWirtschaftsjahrIdId"/>); schon geladen nur mit <paramref name="reload"/>.</summary>
+        public void LoadIABRgmWirtschaftsjahrId(Wirtschaftsgut wg, bool reload = false)
+        {
+            if (wg == null || (wg.IABRgmWirtschaftsjahrIdLoaded && !reload))
+                return;
+            DrariRia.Wirtschaftsjahr wert = LoadVerweis<DrariRia.Wirtschaftsjahr, DrariRia.WirtschaftsjahrManager>(wg.IABRgmWirtschaftsjahrIdId);
+            bool changed = wg.Changed;
+            if (wert != null)
+                wg.IABRgmWirtschaftsjahrId = wert;
+            wg.IABRgmWirtschaftsjahrIdLoaded = true;
+            wg.Changed = changed;
+        }
+
         private TObjekt LoadVerweis<TObjekt, TManager>(long id, CancellationToken cancellationToken = default(CancellationToken)) where TObjekt : BaseObject where TManager : ManagerBase<TObjekt>
         {
             return id > 0 && GetManager<TManager>().LoadList(new[] { id }, cancellationToken).TryGetValue(id, out TObjekt wert) ? wert : null;

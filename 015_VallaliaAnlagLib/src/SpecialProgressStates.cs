@@ -1,0 +1,13 @@
+namespace Vallalia.Anlag.Lib
+{
+    /// <summary>
+    /// Besondere Werte, die statt eines Prozentwerts an den Fortschritt gemeldet werden (als <c>int</c>).
+    /// </summary>
+    public enum SpecialProgressStates
+    {
+        /// <summary>Kein Fortschritt in Prozent bekannt.</summary>
+        Undefined = -1, // guess: written for AfaPositionenManager.4
+        /// <summary>Laufende Anzeige ohne Prozentwert (AfaCalculator meldet dafür -3).</summary>
+        Marquee = -3,
+    }
+}

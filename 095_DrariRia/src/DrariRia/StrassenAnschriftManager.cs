@@ -1,0 +1,34 @@
+using Vallalia;
+using Vallalia.Data;
+
+namespace DrariRia
+{
+    /// <summary>
+    /// Verwaltet die Straßenanschriften (Tabelle <c>anschrift</c>, wie <see cref="AnschriftManager"/>).
+    /// </summary>
+    public class StrassenAnschriftManager : ManagerBase<StrassenAnschrift>
+    {
+        public StrassenAnschriftManager(string laufwerk)
+            : base(laufwerk)
+        {
+        }
+
+        public StrassenAnschriftManager(ManagerPool pool)
+            : base(pool)
+        {
+        }
+
+        public StrassenAnschriftManager(string laufwerk, VallaliaDbConnection connection)
+            : base(laufwerk, connection)
+        {
+        }
+
+        /// <summary>
+        /// Lädt das Land der Anschrift.
+        /// </summary>
+        public void LoadLand(StrassenAnschrift anschrift)
+        {
+            GetManager<AnschriftManager>().LoadLand<Land>(new Anschrift[] { anschrift }, null);
+        }
+    }
+}
