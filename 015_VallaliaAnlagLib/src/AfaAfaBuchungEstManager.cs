@@ -62,7 +62,7 @@ namespace Vallalia.Anlag.Lib
 				var result = new List<T>();
 
 				// An empty wgIds collection yields "IN ( )"; callers pass at least one id.
-				var sql = "SELECT " + StandardFieldList + " FROM " + StandardFromList + " WHERE WirtschaftsgutId in ( " + wgIds.JoinCollection(ServerTypes.Access) + ")";
+				var sql = "SELECT " + StandardFieldList + " FROM " + StandardFromList + " WHERE WirtschaftsgutId in ( " + VallaliaDbUtils.JoinCollection(wgIds) + ")";
 
 				if (!includeDeleted)
 					sql += " AND geloescht = false";

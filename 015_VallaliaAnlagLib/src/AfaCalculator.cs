@@ -2294,7 +2294,7 @@ namespace Vallalia.Anlag.Lib
                             {
                                 // Disposals are posted to the account of the asset's previous-year
                                 // AfA account. Assets without a matching position are skipped.
-                                var position = positionen.FindWirtschaftsgutKonto(wg.VorjahrAfaKontoId);
+                                var position = positionen.FindWirtschaftsgutKonto(wg.Id);
                                 if (position != null)
                                 {
                                     if (isBilmog)

@@ -51,7 +51,7 @@ namespace Vallalia.Anlag.Lib
             {
                 var mm = pool.GetManager<AfaMandantManager>();
 
-                if (mm.StandardFirma == null)
+                if (pool.CurrentFirma == null)
                 {
                     throw new Exception("Firma konnte nicht gefunden werden");
                 }
@@ -115,7 +115,7 @@ namespace Vallalia.Anlag.Lib
                 {
                     AfaMandantManager mm = new AfaMandantManager(laufwerk);
 
-                    if (mm.StandardFirma == null)
+                    if (pool.CurrentFirma == null)
                     {
                         throw new Exception("Firma konnte nicht gefunden werden");
                     }
@@ -160,7 +160,7 @@ namespace Vallalia.Anlag.Lib
 
             var mm = pool.GetManager<AfaMandantManager>();
 
-            if (mm.StandardFirma == null)
+            if (pool.CurrentFirma == null)
             {
                 throw new Exception("Firma konnte nicht gefunden werden");
             }

@@ -56,8 +56,8 @@ namespace Vallalia.Anlag.Lib
             chng.ChangedAfaArtHb = (AfaArt)alleGesetze.FindAfaArtPerId( chng.ChangedAfaArtHbId );
             chng.ChangedAfaArtSonder = (AfaArt)alleGesetze.FindAfaArtPerId( chng.ChangedAfaArtSonderId );
 
-            chng.GeaendertSachbearbeiter = Sachbearbeiter.FindFromUserId( chng.GeaendertVon );
-            chng.ErstelltSachbearbeiter = Sachbearbeiter.FindFromUserId( chng.ErstelltVon );
+            chng.GeaendertSachbearbeiter = Pool.Sachbearbeiter.FindFromUserId( chng.GeaendertVon );
+            chng.ErstelltSachbearbeiter = Pool.Sachbearbeiter.FindFromUserId( chng.ErstelltVon );
 
             // Cleared last so the lookups assigned above are not counted as unsaved edits of the
             // freshly loaded record.

@@ -127,6 +127,22 @@ namespace Vallalia
         private DrariRia.FirmaCollection firmen;
 
         /// <summary>
+        /// Die (nicht gelöschten) Sachbearbeiter der Installation (je Pool einmal geladen).
+        /// </summary>
+        public DrariRia.SachbearbeiterCollection Sachbearbeiter
+        {
+            get
+            {
+                CheckDisposed();
+                if (sachbearbeiter == null)
+                    sachbearbeiter = new DrariRia.SachbearbeiterCollection(new List<DrariRia.Sachbearbeiter>(GetManager<DrariRia.SachbearbeiterManager>().LoadList(null).Values));
+                return sachbearbeiter;
+            }
+        }
+
+        private DrariRia.SachbearbeiterCollection sachbearbeiter;
+
+        /// <summary>
         /// Die Firma, in der der angemeldete Benutzer arbeitet (seine <see cref="StandardFirmaId"/>); <c>null</c>, wenn es sie
         /// nicht gibt.
         /// </summary>

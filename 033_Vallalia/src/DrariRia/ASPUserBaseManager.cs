@@ -12,5 +12,13 @@ namespace DrariRia
             : base(pool)
         {
         }
+
+        /// <summary>
+        /// Alle (nicht gelöschten) ASP-Benutzer.
+        /// </summary>
+        public ASPUserCollection LoadAllUsers()
+        {
+            return new ASPUserCollection(LoadList<ASPUser>(null, null, false));
+        }
     }
 }

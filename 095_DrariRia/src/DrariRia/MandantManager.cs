@@ -230,6 +230,27 @@ namespace DrariRia
         }
 
         /// <summary>
+        /// Lädt die Förderer des Mandanten (je mit der fördernden Person).
+        /// </summary>
+        public void LoadFoerderer(Mandant mandant)
+        {
+            if (mandant == null)
+                throw new ArgumentNullException(nameof(mandant));
+            mandant.Foerderer.Clear();
+            List<MandantFoerderer> foerderer = GetManager<MandantFoerdererManager>().LoadByMandant(mandant.Id);
+            Dictionary<long, Person> personen = GetManager<PersonManager>().LoadPersonen(foerderer.Select(f => f.FoerdererId).Where(id => id > 0), false);
+            foreach (MandantFoerderer eintrag in foerderer)
+            {
+                if (personen.TryGetValue(eintrag.FoerdererId, out Person person))
+                    eintrag.Foerderer = person;
+                eintrag.FoerdererLoaded = true;
+                eintrag.Changed = false;
+                mandant.Foerderer.Add(eintrag);
+            }
+            mandant.FoerdererLoaded = true;
+        }
+
+        /// <summary>
         /// Lädt die Firmenfreigaben des Mandanten.
         /// </summary>
         public void LoadFirmen(Mandant mandant)
