@@ -62,7 +62,7 @@ namespace Vallalia.Anlag.Lib
 				var result = new List<T>();
 
 				// An empty wgIds collection yields "IN ( )"; callers pass at least one id.
-				var sql = "SELECT " + StandardFieldList + " FROM " + StandardFromList + " WHERE WirtschaftsgutId in ( " + wgIds.JoinCollection(ServerTypes.Access) + ")";
+				var sql = "SELECT " + StandardFieldList + " FROM " + StandardFromList + " WHERE WirtschaftsgutId in ( " + VallaliaDbUtils.JoinCollection(wgIds) + ")";
 
 				if (!includeDeleted)
 					sql += " AND geloescht = false";
@@ -180,12 +180,12 @@ namespace Vallalia.Anlag.Lib
 						(wgIds.Count <
 						 100
 							 ? (" AND afa.wirtschaftsgutid IN( " +
-								 wgIds.JoinCollection() + " ) ")
+								 VallaliaDbUtils.JoinCollection(wgIds) + " ) ")
 							 : string.Empty),
 						(ids.Count <
 						 1000
 							 ? (" AND buch.id IN( " +
-								 ids.JoinCollection() + " ) ")
+								 VallaliaDbUtils.JoinCollection(ids) + " ) ")
 							 : string.Empty),
 						BuchungBilanzBaseManager.StandardFieldList.Replace(
 							BuchungBilanzBaseManager.StandardFromList,
@@ -197,12 +197,12 @@ namespace Vallalia.Anlag.Lib
 						(wgIds.Count <
 						 100
 							 ? (" AND afa.wirtschaftsgutid IN( " +
-								 wgIds.JoinCollection() + " ) ")
+								 VallaliaDbUtils.JoinCollection(wgIds) + " ) ")
 							 : string.Empty),
 						(ids.Count <
 						 1000
 							 ? (" AND buch.id IN( " +
-								 ids.JoinCollection() + " ) ")
+								 VallaliaDbUtils.JoinCollection(ids) + " ) ")
 							 : string.Empty));
 
 				using (var cmd = CreateCommand(sql, cancellationToken))

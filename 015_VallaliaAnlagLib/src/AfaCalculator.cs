@@ -62,7 +62,7 @@ namespace Vallalia.Anlag.Lib
                 return;
             }
 
-            using (var mandantenCon = new VallaliaDbConnection(pool.Laufwerk, VallaliaDbTypEnum.Mand, afaMandant.Nummer))
+            using (var mandantenCon = new VallaliaDbConnection(pool.Laufwerk, VallaliaDbTypEnum.Mand, (uint)afaMandant.Nummer))
             {
                 BuchenAbschreibung(mandantenCon, pool, afaMandant, positionen, wg, fibuBuchung);
             }
@@ -2294,7 +2294,7 @@ namespace Vallalia.Anlag.Lib
                             {
                                 // Disposals are posted to the account of the asset's previous-year
                                 // AfA account. Assets without a matching position are skipped.
-                                var position = positionen.FindWirtschaftsgutKonto(wg.VorjahrAfaKontoId);
+                                var position = positionen.FindWirtschaftsgutKonto(wg.Id);
                                 if (position != null)
                                 {
                                     if (isBilmog)

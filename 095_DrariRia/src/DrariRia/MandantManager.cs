@@ -80,6 +80,16 @@ namespace DrariRia
         }
 
         /// <summary>
+        /// Die (nicht gelöschten) Betriebe des Hauptbetriebs, nach Nummer.
+        /// </summary>
+        public IEnumerable<Mandant> GetBetriebe(Mandant hauptbetrieb)
+        {
+            if (hauptbetrieb == null)
+                throw new ArgumentNullException(nameof(hauptbetrieb));
+            return LoadWhere("hauptbetriebid = @Id", hauptbetrieb.Id).Values.OrderBy(m => m.Nummer).ToList();
+        }
+
+        /// <summary>
         /// Die Id des Mandanten mit der <paramref name="nummer"/>; 0, wenn es keinen gibt.
         /// </summary>
         public long FindMandant(int nummer)
@@ -217,6 +227,27 @@ namespace DrariRia
                 mandant.Satzungen.Add(satzung);
             }
             mandant.SatzungenLoaded = true;
+        }
+
+        /// <summary>
+        /// Lädt die Förderer des Mandanten (je mit der fördernden Person).
+        /// </summary>
+        public void LoadFoerderer(Mandant mandant)
+        {
+            if (mandant == null)
+                throw new ArgumentNullException(nameof(mandant));
+            mandant.Foerderer.Clear();
+            List<MandantFoerderer> foerderer = GetManager<MandantFoerdererManager>().LoadByMandant(mandant.Id);
+            Dictionary<long, Person> personen = GetManager<PersonManager>().LoadPersonen(foerderer.Select(f => f.FoerdererId).Where(id => id > 0), false);
+            foreach (MandantFoerderer eintrag in foerderer)
+            {
+                if (personen.TryGetValue(eintrag.FoerdererId, out Person person))
+                    eintrag.Foerderer = person;
+                eintrag.FoerdererLoaded = true;
+                eintrag.Changed = false;
+                mandant.Foerderer.Add(eintrag);
+            }
+            mandant.FoerdererLoaded = true;
         }
 
         /// <summary>
