@@ -60,6 +60,10 @@ namespace Vallalia.Rechnungswesen
         Sachkonto = 0x4000, // guess: appended for 088 BuchungBilanzManager.UStVASecond.cs
         OposKonto = 0x8000, // guess: appended for 088 BuchungBilanzManager.UStVASecond.cs
         KreditOpos = 0x10000, // guess: appended for 088 BuchungBilanzManager.UStVASecond.cs
+        Personen = 0x20000, // guess: appended for 090 BuchungUtils
+        GPersonen = 0x40000, // guess: appended for 090 BuchungUtils
+        Sachkonten = 0x80000, // guess: appended for 090 BuchungUtils
+        GSachkonten = 0x100000, // guess: appended for 090 BuchungUtils
     }
     [Serializable]
     public enum AfaBuchungsZiel

@@ -88,5 +88,6 @@ namespace Vallalia
         SkontoSteuerZusatz = 58, // guess: appended for 088 BuchungBilanzManager.25.cs
         ZBetragSkonto = 59, // guess: appended for 088 BuchungBilanzManager.CheckBerechnung.cs
         ZBetragUst = 60, // guess: appended for 088 BuchungBilanzManager.CheckBerechnung.cs
+        ReverseChargeIgSonstigeLeistung = 61, // guess: appended for 090 BuchungUtils
     }
 }

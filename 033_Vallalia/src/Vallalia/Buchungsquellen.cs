@@ -93,5 +93,7 @@ namespace Vallalia
         ImportPool = 51, // guess: appended for 088 BuchungBilanzManager.cs
         UistVa = 52, // guess: appended for 088 BuchungBilanzManager.cs
         AbcHG = 53, // guess: appended for 088 BuchungBilanzManager.cs
+        Scan = 54, // guess: appended for 090 BuchungUtils
+        PlugIn = 55, // guess: appended for 090 BuchungUtils
     }
 }

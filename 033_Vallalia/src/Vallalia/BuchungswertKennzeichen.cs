@@ -49,5 +49,7 @@ namespace Vallalia
         UmbuchungJVZ = 32, // guess: appended for 088 BuchungBilanzManager.CheckBerechnung.cs
         Haben = 33, // guess: appended for 088 BuchungBilanzManager.CheckBerechnung.cs
         AbschreibungSozial = 34, // guess: appended for 088 BuchungBilanzManager.CheckBerechnung.cs
+        OPoSeldo = 35, // guess: appended for 090 BuchungUtils
+        OPoSeldoEEuro = 36, // guess: appended for 090 BuchungUtils
     }
 }

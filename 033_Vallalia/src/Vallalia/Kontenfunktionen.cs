@@ -647,5 +647,8 @@ namespace Vallalia
         AutomatischeVerrechnung_Dauerzahlerprozess_DRV_BVV = 263, // guess: appended for 088 BuchungBilanzManager.cs
         AutomatischeVerrechnung_Dauerzahlerprozess_SV = 264, // guess: appended for 088 BuchungBilanzManager.cs
         AutomatischeVerrechnung_Fusion = 265, // guess: appended for 088 BuchungBilanzManager.cs
+        EinnahmeAusAnlagenabgang = 266, // guess: appended for 090 BuchungUtils
+        ProduktErloese = 267, // guess: appended for 090 BuchungUtils
+        EUSteuerpflichtInnergem = 268, // guess: appended for 090 BuchungUtils
     }
 }

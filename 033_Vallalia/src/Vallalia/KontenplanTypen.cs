@@ -14,6 +14,7 @@ namespace Vallalia
         [Description("alphanumerisch")]
         Alpha,
 
-        Zweistellig = 2 // guess: appended for 026 FilterKontenControl
+        Zweistellig = 2, // guess: appended for 026 FilterKontenControl
+        Deu = 3, // guess: appended for 090 BuchungUtils
     }
 }

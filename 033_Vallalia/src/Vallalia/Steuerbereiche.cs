@@ -53,5 +53,13 @@ namespace Vallalia
         Vsteuer_OSS = 29, // guess: appended for 088 BuchungBilanzManager.CheckBerechnung.cs
         AutomatischeVerrechnung = 30, // guess: appended for 088 BuchungBilanzManager.cs
         AutomatischeVerrechnungNurInWeltspalte = 31, // guess: appended for 088 BuchungBilanzManager.cs
+        InnergemEUSteuerpflichtEU = 32, // guess: appended for 090 BuchungUtils
+        InnergemEUSteuerpflichtEUAnders = 33, // guess: appended for 090 BuchungUtils
+        InnergemEUSteuerfreiEU = 34, // guess: appended for 090 BuchungUtils
+        AusserhalbEU = 35, // guess: appended for 090 BuchungUtils
+        AusserhalbEUSteuerfrei = 36, // guess: appended for 090 BuchungUtils
+        PauschalisierungLandForst = 37, // guess: appended for 090 BuchungUtils
+        Innergemeinschaftlich = 38, // guess: appended for 090 BuchungUtils
+        SonstigeLeistung = 39, // guess: appended for 090 BuchungUtils
     }
 }

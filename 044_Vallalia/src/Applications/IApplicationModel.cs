@@ -54,6 +54,10 @@ namespace Vallalia.Applications
 		/// </summary>
 		Testsystem,
 		// guess: appended for 096 PersonenkontenViewModel (the sync option is hidden in this scenario)
-		FirmSoftCS
+		FirmSoftCS,
+		// guess: appended for 090 BuchungUtils (the view-model design scenario)
+		ViewModelDesign,
+		// guess: appended for 090 BuchungIdNummerForm (the client that stores document bytes with the booking)
+		ClusterClient
 	}
 }

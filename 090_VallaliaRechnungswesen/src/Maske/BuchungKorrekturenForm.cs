@@ -18,7 +18,6 @@ using Vallalia.RW.UI.Maske;
 using Vallalia.Rechnungswesen.Maske;
 using Vallalia.Scan;
 using C1.Win.C1FlexGrid;
-using LicenseUtils = Vallalia.Common.Security.LicenseUtils;
 using System.Collections.Generic;
 using Vallalia.BusinessObjects.Stammdaten;
 using System.Linq;
