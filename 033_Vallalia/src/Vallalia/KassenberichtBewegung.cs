@@ -37,6 +37,7 @@ namespace Vallalia
       /// <summary>
       ///     Rechnungen im Zeitraum
       /// </summary>
-      [Description("Vereinnahme bereits versteuerte Rechnungen")] Rechnungen = 4
+      [Description("Vereinnahme bereits versteuerte Rechnungen")] Rechnungen = 4,
+      Umbuchung = 5 // guess: appended for 090 KassenberichtBewegungsUebersichtForm
    }
 }

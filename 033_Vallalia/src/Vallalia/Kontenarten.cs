@@ -17,5 +17,6 @@ namespace Vallalia
         Warenverkauf,
         Aufwand,
         Ertrag,
+        Sachkonten = 8, // guess: appended for 090 KontenArtAuswahlDialog
     }
 }

@@ -326,7 +326,8 @@ namespace Vallalia.Rechnungswesen.Xbrl
         RequiredCalculated = 3,
 
         [System.ComponentModel.Description("Mussfeld, Kontennachweis erwünscht")]
-        RequiredAccount = 4  
+        RequiredAccount = 4,
+        its_forbidden = 5 // guess: appended for 090 XbrlBVVControl (positions whose amounts are read-only)
     }
 
     /// <summary>

@@ -21,7 +21,7 @@ namespace Vallalia.Rechnungswesen.Maske
             // current choice gets focus, so Enter confirms it unchanged.
             switch (this.buchung.BelegdatumTyp)
             {
-                case BuchungBelegdatumTypen.Leistungsdatum:
+                case BuchungBelegdatumTypen.Leistung:
                     this.leistungsdatumBn.BackColor = SystemColors.Highlight;
                     this.leistungsdatumBn.Focus();
                     break;
@@ -29,11 +29,11 @@ namespace Vallalia.Rechnungswesen.Maske
                     this.belegeingangBn.BackColor = SystemColors.Highlight;
                     this.belegeingangBn.Focus();
                     break;
-                case BuchungBelegdatumTypen.Wertstellungsdatum:
+                case BuchungBelegdatumTypen.Wertstellung:
                     this.wertstellungsdatumBn.BackColor = SystemColors.Highlight;
                     this.wertstellungsdatumBn.Focus();
                     break;
-                // Beleg and any unlisted value both highlight the Belegdatum button.
+                // None (standard Belegdatum) and any unlisted value both highlight the Belegdatum button.
                 default:
                     this.belegdatumBn.BackColor = SystemColors.Highlight;
                     this.belegdatumBn.Focus();
@@ -59,14 +59,14 @@ namespace Vallalia.Rechnungswesen.Maske
         /// </summary>
         private void belegdatumBn_Click(object sender, EventArgs e)
         {
-            this.buchung.BelegdatumTyp = BuchungBelegdatumTypen.Beleg;
+            this.buchung.BelegdatumTyp = BuchungBelegdatumTypen.None;
             this.DialogResult = DialogResult.OK;
             this.Close();
         }
 
         private void leistungsdatumBn_Click(object sender, EventArgs e)
         {
-            this.buchung.BelegdatumTyp = BuchungBelegdatumTypen.Leistungsdatum;
+            this.buchung.BelegdatumTyp = BuchungBelegdatumTypen.Leistung;
             this.DialogResult = DialogResult.OK;
             this.Close();
         }
@@ -80,7 +80,7 @@ namespace Vallalia.Rechnungswesen.Maske
 
         private void wertstellungsdatumBn_Click(object sender, EventArgs e)
         {
-            this.buchung.BelegdatumTyp = BuchungBelegdatumTypen.Wertstellungsdatum;
+            this.buchung.BelegdatumTyp = BuchungBelegdatumTypen.Wertstellung;
             this.DialogResult = DialogResult.OK;
             this.Close();
         }

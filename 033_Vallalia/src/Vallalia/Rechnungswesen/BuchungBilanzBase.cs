@@ -332,6 +332,28 @@ namespace Vallalia.Rechnungswesen
         }
 
         /// <summary>
+        /// Zuordnung des Belegdatums (standard Belegdatum, Leistungsdatum, Belegeingang, Wertstellungsdatum).
+        /// Für diesen Build ergänzt: die BuchungDatuemerForm (090) liest und setzt sie; sie wird nicht gespeichert.
+        /// </summary>
+        public virtual BuchungBelegdatumTypen BelegdatumTyp
+        {
+            get
+            {
+                return _belegdatumTyp;
+            }
+            set
+            {
+                if ((_belegdatumTyp != value))
+                {
+                    _belegdatumTyp = value;
+                    Changed = true;
+                    OnPropertyChanged(new PropertyChangedEventArgs("BelegdatumTyp"));
+                }
+            }
+        }
+        private BuchungBelegdatumTypen _belegdatumTyp;
+
+        /// <summary>
         /// Zusatztext
         /// </summary>
         
