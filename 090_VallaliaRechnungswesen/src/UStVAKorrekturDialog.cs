@@ -155,7 +155,7 @@ namespace Vallalia.Rechnungswesen
 
     /// <summary>
     /// A deleted booking maps to the storno variant of the chosen month. With neither option
-    /// checked the result is InMonat.
+    /// checked the result is OriginalMonat.
     /// </summary>
     private UStVAKorrektur GetKorrektur()
     {
@@ -163,17 +163,17 @@ namespace Vallalia.Rechnungswesen
       {
         if (buchung.Geloescht)
         {
-          return UStVAKorrektur.Storno;
+          return UStVAKorrektur.GeloeschtNaechsterMonat;
         }
 
-        return UStVAKorrektur.NachMonat;
+        return UStVAKorrektur.NaechsterMonat;
       }
 
       if (buchung.Geloescht)
       {
-        return UStVAKorrektur.StornoInMonat;
+        return UStVAKorrektur.GeloeschtOriginalMonat;
       }
-      return UStVAKorrektur.InMonat;
+      return UStVAKorrektur.OriginalMonat;
     }
 
 

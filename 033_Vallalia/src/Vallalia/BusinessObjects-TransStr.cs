@@ -278,6 +278,7 @@ namespace Vallalia
 		[Description("vallalia.kam")]
 		KAM = 16,
 		BuchhaltungsDokument = 17, // guess: appended for 088 BuchungBilanzManager.8.cs
+		EMA = 18, // guess: appended for 090 TransferSelectableTypWorkflow (the workflow filter entry over Workflow_Debitorrechnung/_Kreditorrechnung/_Unsortiert)
 	}
 
 	/// <summary>

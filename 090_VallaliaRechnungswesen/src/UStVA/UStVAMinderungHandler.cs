@@ -51,7 +51,7 @@ namespace Vallalia.Rechnungswesen.UStVA
             [Obsolete("Eigenschaft FibuStammRepository verwenden")]
             private IFibuStammRepository _fibuStammRepository;
             [Obsolete("Eigenschaft FibuDatenRepository verwenden")]
-            private Data.Rechnungswesen.Repositories.IFibuDatenRepository _fibuDatenRepository;
+            private Vallalia.Data.Rechnungswesen.Repositories.IFibuDatenRepository _fibuDatenRepository;
 
             internal OwnUStVAMinderungChecker(IWin32Window owner, IBuchungBaseManagement management)
             {
@@ -65,8 +65,8 @@ namespace Vallalia.Rechnungswesen.UStVA
             /// </summary>
             private IFibuStammRepository FibuStammRepository =>
                 _fibuStammRepository ?? (_fibuStammRepository = DataFactoryRegistrar.ResolveRepository<IFibuStammRepository>());
-            private Data.Rechnungswesen.Repositories.IFibuDatenRepository FibuDatenRepository =>
-                _fibuDatenRepository ?? (_fibuDatenRepository = DataFactoryRegistrar.ResolveRepository<Data.Rechnungswesen.Repositories.IFibuDatenRepository>());
+            private Vallalia.Data.Rechnungswesen.Repositories.IFibuDatenRepository FibuDatenRepository =>
+                _fibuDatenRepository ?? (_fibuDatenRepository = DataFactoryRegistrar.ResolveRepository<Vallalia.Data.Rechnungswesen.Repositories.IFibuDatenRepository>());
 
             protected override bool AskShouldWeDo(string text, string caption)
             {
