@@ -496,44 +496,44 @@ namespace Vallalia.Rechnungswesen.Maske
                 case BuchungMaskeControlFields.Leistungsdatum: return ReadInternalDateTime(buchung.Leistungsdatum, formatted);
                 case BuchungMaskeControlFields.Rechnungseingang: return ReadInternalDateTime(buchung.Rechnungseingang, formatted);
                 case BuchungMaskeControlFields.Belegnummer: return buchung.Belegnummer;
-                case BuchungMaskeControlFields.Offenebelegnummer: return buchung.Belegnummer2;
-                case BuchungMaskeControlFields.KtoNr:
-                case BuchungMaskeControlFields.GKtoNr:
+                case BuchungMaskeControlFields.Belegnummer2: return buchung.Belegnummer2;
+                case BuchungMaskeControlFields.Konto:
+                case BuchungMaskeControlFields.GKonto:
                     return ReadInternalKonten(this.management,
                         buchung,
                         ReadInternalKontenId(buchung, uet, false),
                         ReadInternalKontenId(buchung, uet, true),
-                        formatted, uet == BuchungMaskeControlFields.GKtoNr);
-                case BuchungMaskeControlFields.Uebleitungsart:
+                        formatted, uet == BuchungMaskeControlFields.GKonto);
+                case BuchungMaskeControlFields.Ueberleitungsart:
                     var converter = new DescriptiveEnumConverter(typeof(BuchungUeberleitungsarten));
                     return converter.ConvertToString(buchung.Ueberleitungsart);
-                case BuchungMaskeControlFields.SbImportExport:
+                case BuchungMaskeControlFields.SbExport:
                     return buchung.SbExport ? "1" : "0";
-                case BuchungMaskeControlFields.SteuerschlNr:
+                case BuchungMaskeControlFields.Steuerschluessel:
                     if (buchung.SteuerschluesselId <= 0)
                         return string.Empty;
-                    return management.GetDisplaySteuerschluessel(buchung.SteuerschluesselId, false, enbr: BuchungBilanz.GetDatumBuchungSteuer(buchung), kontenplanId: Wirtschaftsjahr.KontenplanId);
-                case BuchungMaskeControlFields.SolmerexNr:
+                    return management.GetDisplaySteuerschluessel(buchung.SteuerschluesselId, false, stichtag: BuchungBilanz.GetDatumBuchungSteuer(buchung), kontenplanId: Wirtschaftsjahr.KontenplanId);
+                case BuchungMaskeControlFields.Kostenstelle:
                     if (buchung.KostenstelleId <= 0)
                         return string.Empty;
                     return management.GetDisplayKostenstelleTraeger(buchung.KostenstelleId, false);
-                case BuchungMaskeControlFields.KtrNr:
+                case BuchungMaskeControlFields.Kostentraeger:
                     if (buchung.KostentraegerId <= 0)
                         return string.Empty;
                     return management.GetDisplayKostenstelleTraeger(buchung.KostentraegerId, false);
-                case BuchungMaskeControlFields.MeNr:
+                case BuchungMaskeControlFields.Menge:
                     if (buchung.Menge == 0)
                         return string.Empty;
                     return buchung.Menge.ToString("N4");
                 case BuchungMaskeControlFields.Steuerbetrag:
-                case BuchungMaskeControlFields.Steuerprozentsatz:
-                case BuchungMaskeControlFields.Steuermgkonto:
+                case BuchungMaskeControlFields.Steuerprozent:
+                case BuchungMaskeControlFields.Steuerkonto:
                     return ReadInternalSteuer(management, buchung, uet);
                 case BuchungMaskeControlFields.Skontobetrag:
-                case BuchungMaskeControlFields.Skontosteuerschlnr:
-                case BuchungMaskeControlFields.Skontomgkonto:
+                case BuchungMaskeControlFields.SkontoSts:
+                case BuchungMaskeControlFields.Skontokonto:
                     return ReadInternalSkonto(management, buchung, uet);
-                case BuchungMaskeControlFields.Fremdwkurs:
+                case BuchungMaskeControlFields.Fremdwaehrung:
                     // A rate is shown only when a currency is set and the rate is non-zero. This
                     // field cannot be written through WriteField.
                     if (buchung.FremdwaehrungLandId == 0 || buchung.FremdwaehrungKurs == decimal.Zero)
@@ -596,7 +596,7 @@ namespace Vallalia.Rechnungswesen.Maske
             if (zBetraege == null)
                 return string.Empty;
 
-            BuchungBilanzZusatzBetr zBetrag = zBetraege[BuchungBilZusatzBetraege.MwSt];
+            BuchungBilanzZusatzBetr zBetrag = zBetraege[BuchungBilZusatzBetraege.Steuer];
             if (zBetrag == null)
                 return string.Empty;
 
@@ -605,13 +605,13 @@ namespace Vallalia.Rechnungswesen.Maske
                 case BuchungMaskeControlFields.Steuerbetrag:
                     return zBetrag.Betrag.ToString("N2");
 
-                case BuchungMaskeControlFields.Steuerprozentsatz:
+                case BuchungMaskeControlFields.Steuerprozent:
                     return zBetrag.Prozentsatz.ToString("N2");
 
-                case BuchungMaskeControlFields.Steuermgkonto:
+                case BuchungMaskeControlFields.Steuerkonto:
                     if (zBetrag.KontoId == 0)
                         return string.Empty;
-                    return management.GetDisplayKonto(zBetrag.KontoId);
+                    return management.GetDisplayKonto(zBetrag.KontoId, false);
             }
             return string.Empty;
         }
@@ -628,24 +628,24 @@ namespace Vallalia.Rechnungswesen.Maske
 
             // The tax-on-discount entry takes precedence over the plain discount entry. The plain
             // discount amount is stored with the opposite sign, so it is negated for display.
-            BuchungBilanzZusatzBetr zBetrag = zBetraege[BuchungBilZusatzBetraege.SkontoSteuer] ?? zBetraege[BuchungBilZusatzBetraege.Skonto];
+            BuchungBilanzZusatzBetr zBetrag = zBetraege[BuchungBilZusatzBetraege.SkontoSteuerRichtig] ?? zBetraege[BuchungBilZusatzBetraege.SkontoRichtig];
             if (zBetrag == null)
                 return string.Empty;
 
             switch (uet)
             {
                 case BuchungMaskeControlFields.Skontobetrag:
-                    return (zBetrag.Betrag * (zBetrag.Typ == BuchungBilZusatzBetraege.Skonto ? -1 : 1)).ToString("N2");
+                    return (zBetrag.Betrag * (zBetrag.Typ == BuchungBilZusatzBetraege.SkontoRichtig ? -1 : 1)).ToString("N2");
 
-                case BuchungMaskeControlFields.Skontosteuerschlnr:
+                case BuchungMaskeControlFields.SkontoSts:
                     if (zBetrag.SteuerschluesselId <= 0)
                         return string.Empty;
-                    return management.GetDisplaySteuerschluessel(zBetrag.SteuerschluesselId, false, enbr: BuchungBilanz.GetDatumBuchungSteuer(buchung), kontenplanId: management.Wirtschaftsjahr.KontenplanId);
+                    return management.GetDisplaySteuerschluessel(zBetrag.SteuerschluesselId, false, stichtag: BuchungBilanz.GetDatumBuchungSteuer(buchung), kontenplanId: management.Wirtschaftsjahr.KontenplanId);
 
-                case BuchungMaskeControlFields.Skontomgkonto:
+                case BuchungMaskeControlFields.Skontokonto:
                     if (zBetrag.KontoId == 0)
                         return string.Empty;
-                    return management.GetDisplayKonto(zBetrag.KontoId);
+                    return management.GetDisplayKonto(zBetrag.KontoId, false);
             }
             return string.Empty;
         }
@@ -668,7 +668,7 @@ namespace Vallalia.Rechnungswesen.Maske
 
             // A linked clearing account is shown by putting the multi-account prefix before the
             // displayed account.
-            return ((kontoMultiId != 0 ? BuchungUtils.KzKtoMulti : string.Empty) + management.GetDisplayKonto(kontoId));
+            return ((kontoMultiId != 0 ? BuchungUtils.KzKtoMulti : string.Empty) + management.GetDisplayKonto(kontoId, false));
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
@@ -685,8 +685,8 @@ namespace Vallalia.Rechnungswesen.Maske
                 var buchHaupt = buchung as BuchungBilanz;
                 if (buchHaupt != null && buchHaupt.MultiBuchungVerrechnung != null)
                 {
-                    if ((uet == BuchungMaskeControlFields.GKtoNr && buchHaupt.MultiBuchungVerrechnung.IstGKontoVerrechnungskonto) ||
-                        (uet == BuchungMaskeControlFields.KtoNr && !buchHaupt.MultiBuchungVerrechnung.IstGKontoVerrechnungskonto))
+                    if ((uet == BuchungMaskeControlFields.GKonto && buchHaupt.MultiBuchungVerrechnung.IstGKontoVerrechnungskonto) ||
+                        (uet == BuchungMaskeControlFields.Konto && !buchHaupt.MultiBuchungVerrechnung.IstGKontoVerrechnungskonto))
                     {
                         checkBuchung = buchHaupt.MultiBuchungVerrechnung.GetLinkedBuchung(buchHaupt);
                     }
@@ -695,12 +695,12 @@ namespace Vallalia.Rechnungswesen.Maske
 
             switch (uet)
             {
-                case BuchungMaskeControlFields.GKtoNr:
+                case BuchungMaskeControlFields.GKonto:
                     if (checkBuchung == null)
                         return 0;
                     return checkBuchung.GKontoId;
 
-                case BuchungMaskeControlFields.KtoNr:
+                case BuchungMaskeControlFields.Konto:
                     if (checkBuchung == null)
                         return 0;
                     return checkBuchung.KontoId;
@@ -749,7 +749,7 @@ namespace Vallalia.Rechnungswesen.Maske
                             if (buchung.Betrag != betrag || buchung.SollHaben != sollhaben)
                             {
                                 buchung.Betrag = betrag;
-                                if (sollhaben != SollHabenKennzeichen.Undefiniert)
+                                if (sollhaben != SollHabenKennzeichen.Unbekannt)
                                     buchung.SollHaben = sollhaben;
                                 CheckBerechnung();
                             }
@@ -852,13 +852,13 @@ namespace Vallalia.Rechnungswesen.Maske
                     this.OnSetData(new BuchungMaskeSetEventArgs(uet));
                     return BuchungMaskeSetResults.True;
 
-                case BuchungMaskeControlFields.Offenebelegnummer:
+                case BuchungMaskeControlFields.Belegnummer2:
                     this.buchung.Belegnummer2 = value ?? string.Empty;
                     this.OnSetData(new BuchungMaskeSetEventArgs(uet));
                     return BuchungMaskeSetResults.True;
 
-                case BuchungMaskeControlFields.KtoNr:
-                case BuchungMaskeControlFields.GKtoNr:
+                case BuchungMaskeControlFields.Konto:
+                case BuchungMaskeControlFields.GKonto:
                     {
                         BuchungMaskeSetResults result = BuchungMaskeSetResults.False;
 
@@ -880,7 +880,7 @@ namespace Vallalia.Rechnungswesen.Maske
                         return result;
                     }
 
-                case BuchungMaskeControlFields.Uebleitungsart:
+                case BuchungMaskeControlFields.Ueberleitungsart:
                     if (buchung.Typ != BuchungBilanzTypen.Sachkonto)
                         return BuchungMaskeSetResults.False;
 
@@ -903,7 +903,7 @@ namespace Vallalia.Rechnungswesen.Maske
                     }
                     return BuchungMaskeSetResults.False;
 
-                case BuchungMaskeControlFields.SbImportExport:
+                case BuchungMaskeControlFields.SbExport:
                     {
                         string uebcode = value ?? string.Empty;
                         // Only "1" and "0" are accepted, the same values ReadField returns for
@@ -922,7 +922,7 @@ namespace Vallalia.Rechnungswesen.Maske
                     }
                     return BuchungMaskeSetResults.False;
 
-                case BuchungMaskeControlFields.SteuerschlNr:
+                case BuchungMaskeControlFields.Steuerschluessel:
                     {
                         string stsnr = (value ?? string.Empty).Trim();
                         long stsId;
@@ -939,7 +939,7 @@ namespace Vallalia.Rechnungswesen.Maske
                         return BuchungMaskeSetResults.False;
                     }
 
-                case BuchungMaskeControlFields.SolmerexNr:
+                case BuchungMaskeControlFields.Kostenstelle:
                     {
                         string kstktrnr = (value ?? string.Empty).Trim();
                         long solmerexId;
@@ -952,7 +952,7 @@ namespace Vallalia.Rechnungswesen.Maske
                         return BuchungMaskeSetResults.False;
                     }
 
-                case BuchungMaskeControlFields.KtrNr:
+                case BuchungMaskeControlFields.Kostentraeger:
                     {
                         string kstktrnr = (value ?? string.Empty).Trim();
                         long ktrId;
@@ -965,7 +965,7 @@ namespace Vallalia.Rechnungswesen.Maske
                         return BuchungMaskeSetResults.False;
                     }
 
-                case BuchungMaskeControlFields.MeNr:
+                case BuchungMaskeControlFields.Menge:
                     {
                         decimal menge = 0;
                         // Empty input clears the quantity to 0. Unlike the other fields, no
@@ -980,12 +980,12 @@ namespace Vallalia.Rechnungswesen.Maske
 
                 // diese Felder sind nicht zu schreiben (nur direkt in der Buchung über die Eigenschaft Zusatzbetraege)
                 case BuchungMaskeControlFields.Steuerbetrag:
-                case BuchungMaskeControlFields.Steuerprozentsatz:
-                case BuchungMaskeControlFields.Steuermgkonto:
+                case BuchungMaskeControlFields.Steuerprozent:
+                case BuchungMaskeControlFields.Steuerkonto:
                 case BuchungMaskeControlFields.Skontobetrag:
-                case BuchungMaskeControlFields.Skontosteuerschlnr:
-                case BuchungMaskeControlFields.Skontomgkonto:
-                case BuchungMaskeControlFields.Fremdwkurs:
+                case BuchungMaskeControlFields.SkontoSts:
+                case BuchungMaskeControlFields.Skontokonto:
+                case BuchungMaskeControlFields.Fremdwaehrung:
                     return BuchungMaskeSetResults.False;
 
                 default:
@@ -1002,7 +1002,7 @@ namespace Vallalia.Rechnungswesen.Maske
 
             // Setting an offset account is refused while the main posting has partial postings.
             // Clearing it (kontoId 0) is still allowed.
-            if (uet == BuchungMaskeControlFields.GKtoNr && kontoId > 0)
+            if (uet == BuchungMaskeControlFields.GKonto && kontoId > 0)
             {
                 var buchautoInput = buchung as BuchungBilanz;
                 if (buchautoInput != null && buchautoInput.Teilbuchungen.Count > 0)
@@ -1037,7 +1037,7 @@ namespace Vallalia.Rechnungswesen.Maske
 
             switch (uet)
             {
-                case BuchungMaskeControlFields.GKtoNr:
+                case BuchungMaskeControlFields.GKonto:
                     if (saveToBuchung != null && saveToBuchung.GKontoId != kontoId)
                     {
                         var info = saveToBuchung as IBuchung;
@@ -1070,7 +1070,7 @@ namespace Vallalia.Rechnungswesen.Maske
                     }
                     break;
 
-                case BuchungMaskeControlFields.KtoNr:
+                case BuchungMaskeControlFields.Konto:
                     if (saveToBuchung != null && saveToBuchung.KontoId != kontoId)
                     {
                         var info = saveToBuchung as IBuchung;

@@ -62,7 +62,7 @@ namespace Vallalia.Rechnungswesen.Maske
 			controlsManagement.EntryMouseDownFirst += controlsManagement_EntryMouseDownFirst;
 			controlsManagement.AddEntry(BuchungMaskeControlFields.Betrag, betragTxt, betragLb, betragPanel);
 			controlsManagement.AddEntry(BuchungMaskeControlFields.Steuerschluessel, steuerschluesselTxt, steuerschluesselLb, steuerschluesselPanel);
-			controlsManagement.AddEntry(BuchungMaskeControlFields.Gegenkonto, gKontoTxt, gKontoLb, gKontoPanel);
+			controlsManagement.AddEntry(BuchungMaskeControlFields.GKonto, gKontoTxt, gKontoLb, gKontoPanel);
 			controlsManagement.AddEntry(BuchungMaskeControlFields.Belegnummer, belegnummerTxt, belegnummerLb, belegnummerPanel);
 			controlsManagement.AddEntry(BuchungMaskeControlFields.Belegnummer2, belegnummer2Txt, belegnummer2Lb, belegnummer2Panel);
 			controlsManagement.AddEntry(BuchungMaskeControlFields.Belegdatum, belegdatumTxt, belegdatumLb, belegdatumPanel);
@@ -78,7 +78,7 @@ namespace Vallalia.Rechnungswesen.Maske
 			controlsManagement.AddEntry(BuchungMaskeControlFields.Steuerprozent, steuerprozentTxt, steuerprozentLb, steuerprozentPanel);
 			controlsManagement.AddEntry(BuchungMaskeControlFields.Steuerkonto, steuerkontoTxt, steuerkontoLb, steuerkontoPanel);
 			controlsManagement.AddEntry(BuchungMaskeControlFields.Skontobetrag, skontobetragTxt, skontobetragLb, skontobetragPanel);
-			controlsManagement.AddEntry(BuchungMaskeControlFields.SkontoSteuerschluessel, skontoStsTxt, skontoStsLb, skontoStsPanel);
+			controlsManagement.AddEntry(BuchungMaskeControlFields.SkontoSts, skontoStsTxt, skontoStsLb, skontoStsPanel);
 			controlsManagement.AddEntry(BuchungMaskeControlFields.Skontokonto, skontokontoTxt, skontokontoLb, skontokontoPanel);
 			controlsManagement.AddEntry(BuchungMaskeControlFields.Fremdwaehrung, fremdwaehrungTxt, fremdwaehrungLb, fremdwaehrungPanel);
 			controlsManagement.AddEntry(BuchungMaskeControlFields.Leistungsdatum, leistungsdatumTxt, leistungsdatumLb, leistungsdatumPanel);
@@ -337,7 +337,7 @@ namespace Vallalia.Rechnungswesen.Maske
 						case BuchungMaskeControlFields.Konto:
 							this.controlsManagement.SetReadOnly(uet, isModelBuchung || keinDA || bb == null);
 							break;
-						case BuchungMaskeControlFields.Gegenkonto:
+						case BuchungMaskeControlFields.GKonto:
 							this.controlsManagement.SetReadOnly(uet, keinDA || bb == null);
 							break;
 						case BuchungMaskeControlFields.Betrag:
@@ -944,7 +944,7 @@ namespace Vallalia.Rechnungswesen.Maske
 										txt,
 									};
 									this.ShowFormErrors(errs);
-									var ctrl = ControlsManagement.GetEditControl(BuchungMaskeControlFields.Gegenkonto);
+									var ctrl = ControlsManagement.GetEditControl(BuchungMaskeControlFields.GKonto);
 									if (ctrl != null)
 										ctrl.Focus();
 								}
@@ -1342,13 +1342,13 @@ namespace Vallalia.Rechnungswesen.Maske
 			if (keyData == this.maskeManagement.Keys.Selection
 					|| (this.management.HasVerrechnungskonten && (useVk = (keyData == this.maskeManagement.Keys.SelectionVk))))
 			{
-				if (uet == BuchungMaskeControlFields.Gegenkonto && this.maskeManagement.BuchungHaupt.Teilbuchungen.Count > 0)
+				if (uet == BuchungMaskeControlFields.GKonto && this.maskeManagement.BuchungHaupt.Teilbuchungen.Count > 0)
 				{
 					var resShow = this.ShowBuchungsaufteilung(0, true, true);
 					if (!resShow.HasValue)
 						bJump = true;
 				}
-				else if (uet == BuchungMaskeControlFields.Gegenkonto && this.maskeManagement.Buchung.FremdwaehrungLandId != 0)
+				else if (uet == BuchungMaskeControlFields.GKonto && this.maskeManagement.Buchung.FremdwaehrungLandId != 0)
 				{
 					if (this.ShowFremdwaehrung(uet))
 						displayValue = true;
@@ -1398,7 +1398,7 @@ namespace Vallalia.Rechnungswesen.Maske
 					displayValue = true;
 				}
 			}
-			else if (keyData == this.maskeManagement.Keys.SkontoManuell && uet == BuchungMaskeControlFields.Gegenkonto)
+			else if (keyData == this.maskeManagement.Keys.SkontoManuell && uet == BuchungMaskeControlFields.GKonto)
 			{
 				if (this.management.IsFibuMaskeAktiv)
 				{
@@ -1420,7 +1420,7 @@ namespace Vallalia.Rechnungswesen.Maske
 			{
 				bJump = true;
 
-				if (uet == BuchungMaskeControlFields.Gegenkonto)
+				if (uet == BuchungMaskeControlFields.GKonto)
 				{
                     Boolean? oposChanged = null;
                     var isModel = this.maskeManagement.BuchungHaupt as BuchungBilanzModel;
@@ -1654,7 +1654,7 @@ namespace Vallalia.Rechnungswesen.Maske
             if (this.ShowDialogFremdwaehrung(betrag))
             {
 				this.controlsManagement.ReadValue(this.maskeManagement, BuchungMaskeControlFields.Betrag, null, true);
-				this.controlsManagement.ReadValue(this.maskeManagement, BuchungMaskeControlFields.Gegenkonto, null, true);
+				this.controlsManagement.ReadValue(this.maskeManagement, BuchungMaskeControlFields.GKonto, null, true);
 				this.controlsManagement.ReadValue(this.maskeManagement, BuchungMaskeControlFields.Belegdatum, null, false);
 				this.controlsManagement.ReadValue(this.maskeManagement, BuchungMaskeControlFields.Belegnummer, null, false);
 				this.controlsManagement.ReadValue(this.maskeManagement, BuchungMaskeControlFields.Zusatztext, null, false);
@@ -1813,7 +1813,7 @@ namespace Vallalia.Rechnungswesen.Maske
 			Boolean int_bp_Weiter = false;
 			Boolean displayValue = false;
 
-			if (e.Entry != BuchungMaskeControlFields.Unknown)
+			if (e.Entry != BuchungMaskeControlFields.None)
 			{
 				// After a jump to Konto from Betrag, the next Return in Konto goes back to Betrag
 				// once.
@@ -1858,7 +1858,7 @@ namespace Vallalia.Rechnungswesen.Maske
 							{
 								switch (ma)
 								{
-									case BuchungMaskeControlFields.Unknown:
+									case BuchungMaskeControlFields.None:
 									case BuchungMaskeControlFields.SbExport:
 										break;
 									default:
@@ -2000,7 +2000,7 @@ namespace Vallalia.Rechnungswesen.Maske
 									int_bp_Weiter = true;
 							}
 						}
-						else if (e.Entry == BuchungMaskeControlFields.Gegenkonto)
+						else if (e.Entry == BuchungMaskeControlFields.GKonto)
 						{
 							res = BuchungUtils.ShowDialogSearchOpos(this, this.maskeManagement, this.maskeManagement.BuchungHaupt, e.Entry, e.Control.Text);
 							if (res)
@@ -2039,7 +2039,7 @@ namespace Vallalia.Rechnungswesen.Maske
 				{
 					switch (e.Entry)
 					{
-						case BuchungMaskeControlFields.Gegenkonto:
+						case BuchungMaskeControlFields.GKonto:
 						case BuchungMaskeControlFields.Konto:
 							KeyFunctionKonten(e.Control, e.Entry, e.KeyEvent.KeyData, out int_bp_Back, out displayValue);
 							break;
@@ -2109,7 +2109,7 @@ namespace Vallalia.Rechnungswesen.Maske
 				// is missing, it moves on normally.
 				if (int_bp_Weiter)
 				{
-					Control ctrl = ControlsManagement.GetEditControl(BuchungMaskeControlFields.Gegenkonto);
+					Control ctrl = ControlsManagement.GetEditControl(BuchungMaskeControlFields.GKonto);
 					if (ctrl != null)
 						ctrl.Focus();
 					else
@@ -2133,7 +2133,7 @@ namespace Vallalia.Rechnungswesen.Maske
 
 			this.controlsManagement.ReadValue(this.maskeManagement, e.Entry, false, true);
 
-			if (e.Entry != BuchungMaskeControlFields.Unknown && e.Entry != BuchungMaskeControlFields.Konto)
+			if (e.Entry != BuchungMaskeControlFields.None && e.Entry != BuchungMaskeControlFields.Konto)
 				this.backToBetragOnReturn = false;
 		}
 
@@ -2169,13 +2169,13 @@ namespace Vallalia.Rechnungswesen.Maske
 				{
 					this.maskeManagement.BuchungInterface.ZusatzInfo.DontCheckOnSteuerberechnung = BuchungDontCheckOnSteuerberechnungTypes.Sts;
 				}
-				else if (e.Entry == BuchungMaskeControlFields.Konto || e.Entry == BuchungMaskeControlFields.Gegenkonto)
+				else if (e.Entry == BuchungMaskeControlFields.Konto || e.Entry == BuchungMaskeControlFields.GKonto)
 				{
 					this.maskeManagement.BuchungInterface.ZusatzInfo.DontCheckOnSteuerberechnung = BuchungDontCheckOnSteuerberechnungTypes.KontoGegenkontoAktiv;
 					// If a tax key is set and the other account is still empty, the tax key is
 					// kept when one account is entered.
 					if (this.maskeManagement.BuchungInterface.SteuerschluesselId != 0 
-							&& ((e.Entry == BuchungMaskeControlFields.Gegenkonto && this.maskeManagement.BuchungInterface.KontoId == 0)
+							&& ((e.Entry == BuchungMaskeControlFields.GKonto && this.maskeManagement.BuchungInterface.KontoId == 0)
 									|| (e.Entry == BuchungMaskeControlFields.Konto && this.maskeManagement.BuchungInterface.GKontoId == 0)))
 					{
 						this.maskeManagement.BuchungInterface.ZusatzInfo.DontCheckOnSteuerberechnung |= BuchungDontCheckOnSteuerberechnungTypes.GegenkontoGesetzt;
@@ -2185,14 +2185,14 @@ namespace Vallalia.Rechnungswesen.Maske
 						var skSteuerKontoHasAutosteuer = new List<(BuchungMaskeControlFields field, Int64 id)>()
 						{
 							(BuchungMaskeControlFields.Konto, this.maskeManagement.BuchungInterface.KontoId),
-							(BuchungMaskeControlFields.Gegenkonto, this.maskeManagement.BuchungInterface.GKontoId),
+							(BuchungMaskeControlFields.GKonto, this.maskeManagement.BuchungInterface.GKontoId),
 						}.Select(x =>
 						{
 							if (x.id == 0)
-								return BuchungMaskeControlFields.Unknown;
+								return BuchungMaskeControlFields.None;
 							Konto ko;
 							if (!this.maskeManagement.Management.CheckLoadKonten(new long[] { x.id }, false).TryGetValue(x.id, out ko))
-								return BuchungMaskeControlFields.Unknown;
+								return BuchungMaskeControlFields.None;
 							var sa = ko as Sachkonto;
 							if (sa != null)
 							{
@@ -2201,9 +2201,9 @@ namespace Vallalia.Rechnungswesen.Maske
 										&& (skData.SteuerschluesselId > 0 || sa.IsEbVortragKonto || sa.Funktion == Kontenfunktionen.Ergebnis))
 									return x.field;
 							}
-							return BuchungMaskeControlFields.Unknown;
+							return BuchungMaskeControlFields.None;
 						});
-						var first = skSteuerKontoHasAutosteuer.Where(x => x != BuchungMaskeControlFields.Unknown).ToArray();
+						var first = skSteuerKontoHasAutosteuer.Where(x => x != BuchungMaskeControlFields.None).ToArray();
 						// When exactly one of the accounts carries an automatic tax key, an EB
 						// carry-forward or a profit function, and it is not the field just left,
 						// the tax key on the posting is kept.
@@ -2215,19 +2215,19 @@ namespace Vallalia.Rechnungswesen.Maske
 				}
 				try
 				{
-					if (e.Entry == BuchungMaskeControlFields.Konto || e.Entry == BuchungMaskeControlFields.Gegenkonto)
+					if (e.Entry == BuchungMaskeControlFields.Konto || e.Entry == BuchungMaskeControlFields.GKonto)
 					{
                         var input = new List<(BuchungMaskeControlFields from, Int64 konto, Int64 other, BuchungMaskeControlFields write)>
                         {
-                            (BuchungMaskeControlFields.Konto, this.maskeManagement.BuchungInterface.KontoId, this.maskeManagement.BuchungInterface.GKontoId, BuchungMaskeControlFields.Gegenkonto),
-                            (BuchungMaskeControlFields.Gegenkonto, this.maskeManagement.BuchungInterface.GKontoId, this.maskeManagement.BuchungInterface.KontoId, BuchungMaskeControlFields.Konto),
+                            (BuchungMaskeControlFields.Konto, this.maskeManagement.BuchungInterface.KontoId, this.maskeManagement.BuchungInterface.GKontoId, BuchungMaskeControlFields.GKonto),
+                            (BuchungMaskeControlFields.GKonto, this.maskeManagement.BuchungInterface.GKontoId, this.maskeManagement.BuchungInterface.KontoId, BuchungMaskeControlFields.Konto),
                         };
 						// A personal account's collective Sachkonto is filled into the other field
 						// only for new, editable, non-model postings with both account fields
 						// writable.
 						if (this.maskeManagement.ReadOnly(out _)
 							|| this.ControlsManagement.IsReadOnly(BuchungMaskeControlFields.Konto)
-							|| this.ControlsManagement.IsReadOnly(BuchungMaskeControlFields.Gegenkonto)
+							|| this.ControlsManagement.IsReadOnly(BuchungMaskeControlFields.GKonto)
 							|| this.maskeManagement.BuchungInterface is BuchungBilanzModel
 							|| ((IBuchungBase)this.maskeManagement.BuchungInterface).Id != 0)
 							input.Clear();
@@ -2283,7 +2283,7 @@ namespace Vallalia.Rechnungswesen.Maske
 					}
 				}
 
-				if (e.Entry == BuchungMaskeControlFields.Gegenkonto || e.Entry == BuchungMaskeControlFields.Konto)
+				if (e.Entry == BuchungMaskeControlFields.GKonto || e.Entry == BuchungMaskeControlFields.Konto)
 				{
 					var text = e.Control?.Text ?? String.Empty;
 					// If writing the account cleared the text the user had typed, focus goes back
@@ -2298,7 +2298,7 @@ namespace Vallalia.Rechnungswesen.Maske
 				}
 			}
 
-			if (e.Entry == BuchungMaskeControlFields.Gegenkonto || e.Entry == BuchungMaskeControlFields.Konto)
+			if (e.Entry == BuchungMaskeControlFields.GKonto || e.Entry == BuchungMaskeControlFields.Konto)
 			{
 				BuchungUtils.ShowOrCloseKonteninfos(this, this.maskeManagement, false, e.Entry);
 			}

@@ -323,7 +323,7 @@ namespace Vallalia.Rechnungswesen.Maske
                 return BuchungMaskeControlFields.CustomControl;
             }
 
-            return BuchungMaskeControlFields.NONE;
+            return BuchungMaskeControlFields.None;
         }
 
         /// <summary>
@@ -572,11 +572,11 @@ namespace Vallalia.Rechnungswesen.Maske
                 CheckBox ck = control as CheckBox;
 
                 long? kontoIdBeforeWrite = null;
-                if (uet == BuchungMaskeControlFields.KontoNummer)
+                if (uet == BuchungMaskeControlFields.Konto)
                 {
                     kontoIdBeforeWrite = maskeManagement.Buchung.KontoId;
                 }
-                else if (uet == BuchungMaskeControlFields.GegenKontoNummer)
+                else if (uet == BuchungMaskeControlFields.GKonto)
                 {
                     kontoIdBeforeWrite = maskeManagement.Buchung.GKontoId;
                 }
@@ -608,7 +608,7 @@ namespace Vallalia.Rechnungswesen.Maske
                 // WriteValue, and that field triggers none of these branches.
                 if (kontoIdBeforeWrite != null)
                 {
-                    if (maskeManagement.Buchung.Faelligdatum == DateTime.MinValue || kontoIdBeforeWrite.Value != (uet == BuchungMaskeControlFields.GegenKontoNummer ? maskeManagement.Buchung.GKontoId : maskeManagement.Buchung.KontoId))
+                    if (maskeManagement.Buchung.Faelligdatum == DateTime.MinValue || kontoIdBeforeWrite.Value != (uet == BuchungMaskeControlFields.GKonto ? maskeManagement.Buchung.GKontoId : maskeManagement.Buchung.KontoId))
                     {
                         this.CheckFaelligkeitsdatum(maskeManagement);
                     }
@@ -624,7 +624,7 @@ namespace Vallalia.Rechnungswesen.Maske
                 // Textbaustein nur setzen wenn noch kein Textbaustein benutzt wurde oder das Konto geändert wurde
                 if (kontoIdBeforeWrite != null)
                 {
-                    if (maskeManagement.Buchung.TextbausteinId == 0 || kontoIdBeforeWrite.Value != (uet == BuchungMaskeControlFields.GegenKontoNummer ? maskeManagement.Buchung.GKontoId : maskeManagement.Buchung.KontoId))
+                    if (maskeManagement.Buchung.TextbausteinId == 0 || kontoIdBeforeWrite.Value != (uet == BuchungMaskeControlFields.GKonto ? maskeManagement.Buchung.GKontoId : maskeManagement.Buchung.KontoId))
                     {
                         this.CheckTextbaustein(maskeManagement, false, true, false);
                     }
@@ -642,7 +642,7 @@ namespace Vallalia.Rechnungswesen.Maske
                 {
                     this.ReadValue(maskeManagement, uet, true, false);
 
-                    if (uet == BuchungMaskeControlFields.SteuerschluesselNummer)
+                    if (uet == BuchungMaskeControlFields.Steuerschluessel)
                     {
                         this.ReadValue(maskeManagement, BuchungMaskeControlFields.BerechnungsGrundlage, true, false);
                     }
