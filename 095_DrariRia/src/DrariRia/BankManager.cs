@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Data.Common;
 using Vallalia;
 using Vallalia.Data;
 
@@ -6,7 +8,7 @@ namespace DrariRia
     /// <summary>
     /// Verwaltet die Banken (Tabelle der öffentlichen Einrichtungen).
     /// </summary>
-    public class BankManager : ManagerBase<Bank>
+    public class BankManager : OeffEinrichtungManager
     {
         public BankManager(string laufwerk)
             : base(laufwerk)
@@ -21,6 +23,20 @@ namespace DrariRia
         public BankManager(string laufwerk, VallaliaDbConnection connection)
             : base(laufwerk, connection)
         {
+        }
+
+        /// <summary>Die Zeilen dieses Managers sind Objekte vom Typ <see cref="Bank"/>.</summary>
+        protected override OeffEinrichtung CreateObject(DbDataReader reader)
+        {
+            return new Bank();
+        }
+
+        /// <summary>
+        /// Lädt die Bank-Objekte mit den <paramref name="ids"/> (keine: alle nicht gelöschten).
+        /// </summary>
+        public new Dictionary<long, Bank> LoadList(IEnumerable<long> ids)
+        {
+            return LoadList<Bank>(ids);
         }
     }
 }

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using Vallalia;
 using Vallalia.Data;
 
@@ -45,6 +47,36 @@ namespace DrariRia
                 bankverbindung.Changed = changed;
             }
             bankverbindung.BankLoaded = true;
+        }
+
+        /// <summary>
+        /// Lädt die Banken der Bankverbindungen. Eine Bank hat keine Daten zum Stichtag; <paramref name="stichtag"/> ändert nichts.
+        /// </summary>
+        public void LoadBank(IEnumerable<Bankverbindung> bankverbindungen, DateTime stichtag)
+        {
+            LoadBank<Bank>(bankverbindungen);
+        }
+
+        /// <summary>
+        /// Lädt die Banken der Bankverbindungen als <typeparamref name="TBank"/>; <paramref name="instanceCreated"/> erhält jede
+        /// geladene. Der Änderungsstand der Bankverbindungen bleibt.
+        /// </summary>
+        public void LoadBank<TBank>(IEnumerable<Bankverbindung> bankverbindungen, InstanceCreatedDelegate<TBank> instanceCreated = null) where TBank : Bank, new()
+        {
+            if (bankverbindungen == null)
+                throw new ArgumentNullException(nameof(bankverbindungen));
+            List<Bankverbindung> liste = bankverbindungen.Where(b => b != null).ToList();
+            long[] ids = liste.Where(b => b.BankId != 0).Select(b => b.BankId).Distinct().ToArray();
+            Dictionary<long, TBank> banken = ids.Length == 0 ? new Dictionary<long, TBank>()
+                : GetManager<BankManager>().LoadList(ids, instanceCreated, false);
+            foreach (Bankverbindung bankverbindung in liste)
+            {
+                bool changed = bankverbindung.Changed;
+                if (banken.TryGetValue(bankverbindung.BankId, out TBank bank))
+                    bankverbindung.Bank = bank;
+                bankverbindung.BankLoaded = true;
+                bankverbindung.Changed = changed;
+            }
         }
     }
 }

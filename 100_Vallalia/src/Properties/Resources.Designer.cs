@@ -758,7 +758,7 @@ namespace Vallalia.Properties {
         
         internal static System.Drawing.Bitmap Error {
             get {
-                object obj = ResourceManager.GetObject("Error", resourceCulture);
+                object obj = ResourceManager.GetObject("Error_Bitmap", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
@@ -976,7 +976,7 @@ namespace Vallalia.Properties {
         
         internal static System.Drawing.Bitmap paste {
             get {
-                object obj = ResourceManager.GetObject("paste", resourceCulture);
+                object obj = ResourceManager.GetObject("paste_Bitmap", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
@@ -1218,7 +1218,7 @@ namespace Vallalia.Properties {
         
         internal static System.Drawing.Bitmap Warning {
             get {
-                object obj = ResourceManager.GetObject("Warning", resourceCulture);
+                object obj = ResourceManager.GetObject("Warning_Bitmap", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }

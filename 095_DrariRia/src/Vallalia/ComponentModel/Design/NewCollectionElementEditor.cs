@@ -8,7 +8,6 @@ using Vallalia;
 using System.ComponentModel.Design;
 using Vallalia.ComponentModel.Design;
 using Vallalia.BusinessObjects;
-using Vallalia.C1.Controls.PropertyGridView;
 using DrariRia.Design;
 
 namespace Vallalia.ComponentModel.Design
