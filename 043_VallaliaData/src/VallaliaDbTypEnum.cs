@@ -113,5 +113,6 @@ namespace Vallalia.Data
 		EigenesJet = 81, // guess: appended for 015 Abschreibung.14.cs
 		VallaliaDb = 82, // guess: appended for 015 Abschreibung.10.cs
 		VallaliaStammDb = 83, // guess: appended for 015 AfaAfaBuchungManager.cs
+		Glob = 84, // guess: appended for 115 GeldverkehrManager (the global database of MandantenClearing)
 	}
 }

@@ -12,6 +12,7 @@ using Vallalia.Rechte;
 using Vallalia.Stamm.Kanzlei;
 using Vallalia.Stamm;
 using Vallalia.Workflow;
+using Postbuecher = global::Vallalia.Kanzlei.Postbuch.Postbuecher;
 
 namespace Vallalia.Kanzlei
 {
@@ -644,7 +645,7 @@ namespace Vallalia.Kanzlei
 				// ignored.
 				if (this.ownSbDaten == null)
 				{
-					return VorgangPrioritaet.Normal;
+					return VorgangPrioritaet.Mittel;
 				}
 
 				return this.ownSbDaten.Prioritaet;
@@ -758,7 +759,7 @@ namespace Vallalia.Kanzlei
 			{
 				// Id2 means different things depending on the origin. Herkunft must therefore be
 				// set before this property, or the setter is ignored.
-				if (Herkunft == NotizHerkunft.Postbuch)
+				if (Herkunft == NotizHerkunft.Posteingang)
 				{
 					return (Postbuecher)base.Id2;
 				}
@@ -767,7 +768,7 @@ namespace Vallalia.Kanzlei
 			}
 			set
 			{
-				if (Herkunft == NotizHerkunft.Postbuch)
+				if (Herkunft == NotizHerkunft.Posteingang)
 				{
 					this.Id2 = (int)value;
 				}
@@ -779,7 +780,7 @@ namespace Vallalia.Kanzlei
 		{
 			get
 			{
-				if (this.Herkunft == NotizHerkunft.MandatenAuftrag)
+				if (this.Herkunft == NotizHerkunft.Auftrag)
 				{
 					// For customer orders, Id2 holds the period in the form produced by
 					// ToJahrMonat.
@@ -790,7 +791,7 @@ namespace Vallalia.Kanzlei
 			}
 			set
 			{
-				if (this.Herkunft == NotizHerkunft.MandatenAuftrag)
+				if (this.Herkunft == NotizHerkunft.Auftrag)
 				{
 					this.Id2 = value.ToJahrMonat();
 				}
@@ -802,7 +803,7 @@ namespace Vallalia.Kanzlei
 		{
 			get
 			{
-				if (this.Herkunft == NotizHerkunft.MandatenAuftrag)
+				if (this.Herkunft == NotizHerkunft.Auftrag)
 				{
 					return this.Id1;
 				}
@@ -1060,13 +1061,13 @@ namespace Vallalia.Kanzlei
 		{
 			switch (this.Herkunft)
 			{
-				case NotizHerkunft.Postbuch:
+				case NotizHerkunft.Posteingang:
 					// The origin is linkable only when a positive reference number exists.
 					this.herkunftText = "Postbuch " + PostbuecherConverter.GetKuerzel(this.Postbuch) + "/" + this.Id1;
 					this.herkunftLinkable = this.Id1 > 0;
 					break;
 
-				case NotizHerkunft.Infosystem:
+				case NotizHerkunft.Kalender:
 					this.herkunftText = "vallalia.infosystem";
 					this.herkunftLinkable = this.Id1 > 0;
 					break;
@@ -1076,12 +1077,12 @@ namespace Vallalia.Kanzlei
 					this.herkunftLinkable = false;
 					break;
 
-				case NotizHerkunft.Bescheid:
+				case NotizHerkunft.Bescheide:
 					this.herkunftText = "Bescheid " + this.Id1;
 					this.herkunftLinkable = this.Id1 > 0;
 					break;
 
-				case NotizHerkunft.MandatenAuftrag:
+				case NotizHerkunft.Auftrag:
 					this.herkunftText = "Mandantenauftrag " + this.Auftragscode + "/" + this.AuftragVZR;
 					// A customer order is linkable only when the area number, period, address code
 					// and order code are all present.
@@ -1089,7 +1090,7 @@ namespace Vallalia.Kanzlei
 						!String.IsNullOrEmpty(this.Adresscode) && !String.IsNullOrEmpty(this.Auftragscode);
 					break;
 
-				case NotizHerkunft.AnfrageMandant:
+				case NotizHerkunft.Ticket:
 					this.herkunftText = "Ticket #" + this.Id1;
 					this.herkunftLinkable = this.Id1 > 0;
 					break;

@@ -9,6 +9,8 @@ using Vallalia.Stamm.InfoSystem;
 using Vallalia.Offline;
 using Vallalia.ComponentModel;
 using Vallalia.Offline.Kanzlei;
+using Bank = Vallalia.Stamm.Bank;
+using Finanzamt = Vallalia.Stamm.Finanzamt;
 
 namespace Vallalia.Kanzlei
 {

@@ -35,12 +35,12 @@ namespace Vallalia.Stamm
         /// sucht müssen diese Daten auf jeden Fall bereits abgerufen wurden sein.
         /// </para>
         /// </remarks>
-        public List<Person> FindPersonen(String searchFor, SearchFlags flags)
+        public List<DrariRia.Person> FindPersonen(String searchFor, SearchFlags flags)
         {
             // Null or empty search returns an empty list without any database access.
             if (string.IsNullOrEmpty(searchFor))
             {
-                return new List<Person>();
+                return new List<DrariRia.Person>();
             }
 
             List<long> foundIds = new List<long>();
@@ -86,9 +86,9 @@ namespace Vallalia.Stamm
             if (foundIds.Count > 0) // Es wurden Personen gefunden
             {
                 // Loaded with the current time as reference date.
-                return new List<Person>(this.LoadList(foundIds, DateTime.Now, false, true).Values);
+                return new List<DrariRia.Person>(this.LoadPersonen(foundIds, false).Values);
             }
-            return new List<Person>();
+            return new List<DrariRia.Person>();
         } 
         #endregion
     }

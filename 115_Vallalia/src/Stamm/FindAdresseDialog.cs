@@ -125,12 +125,12 @@ namespace Vallalia.Stamm
 
         private void FindByKdNr()
         {
-            FindByAdrData(SearchFlags.External | SearchFlags.SearchAddress);
+            FindByAdrData(SearchFlags.InKdNr);
         }
 
         private void FindByName()
         {
-            FindByAdrData(SearchFlags.NameOrKdNr | SearchFlags.MatchSubstringOfName | SearchFlags.MatchSubstringOfKdNr);
+            FindByAdrData(SearchFlags.InName | SearchFlags.InAdresscode);
         }
 
         private void FindByAdrData(SearchFlags flags)

@@ -93,7 +93,7 @@ namespace Vallalia.Stamm.Clearing
 
             // Read from the config for the drive only, so this value does not depend on client or
             // account.
-            Vallalia.Config.VallaliaCfg cfg = new VallaliaCfg(vallaliaLw);
+            Vallalia.Config.VallaliaCfg cfg = new Vallalia.Config.VallaliaCfg(vallaliaLw);
             settings.SteuerungsdateiKontoErw = cfg.VallaliaBankoSteuerungsdatei;
 
             LoadKontoauszugsManagerDaten(vallaliaLw, mandant, settings);
@@ -225,7 +225,7 @@ namespace Vallalia.Stamm.Clearing
                 }
             }
 
-            Vallalia.Config.VallaliaCfg cfg = new VallaliaCfg(vallaliaLw);
+            Vallalia.Config.VallaliaCfg cfg = new Vallalia.Config.VallaliaCfg(vallaliaLw);
             cfg.VallaliaBankoSteuerungsdatei = settings.SteuerungsdateiKontoErw;
 
             SaveKontoauszugsManagerDaten(vallaliaLw, mandant, settings);

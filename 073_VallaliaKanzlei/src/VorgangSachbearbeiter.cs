@@ -1,0 +1,25 @@
+// Für diesen Build aus den Aufrufern (Notiz, NotizManager) geschrieben.
+using System;
+
+namespace Vallalia.Kanzlei
+{
+	/// <summary>
+	/// Ein am Vorgang beteiligter Sachbearbeiter mit seinen Vorgangsdaten (Planung, Priorität).
+	/// </summary>
+	[Serializable]
+	public class VorgangSachbearbeiter : NotizSachbearbeiter
+	{
+		public VorgangSachbearbeiter()
+		{
+		}
+
+		public VorgangSachbearbeiter(DrariRia.Sachbearbeiter sachbearbeiter, Notiz vorgang)
+		{
+			if (sachbearbeiter == null)
+				throw new ArgumentNullException(nameof(sachbearbeiter));
+
+			Sachbearbeiter = sachbearbeiter;
+			Notiz = vorgang;
+		}
+	}
+}
