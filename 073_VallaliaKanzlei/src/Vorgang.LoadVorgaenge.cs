@@ -90,8 +90,8 @@ namespace Vallalia.Kanzlei
 
             // Exactly one of the two connections is opened; the other stays null and the using
             // blocks skip it.
-            using (RemoteConnection rvorg = (executeInternal ? null : VallaliaConnection.GetRemoteConnection(laufwerk, VallaliaDbTypEnum.Vorgang, (uint)bereichNr)))
-            using (VallaliaDbConnection vorg = (rvorg == null ? new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Vorgang, (uint)bereichNr, true) : null))
+            using (RemoteConnection rvorg = (executeInternal ? null : VallaliaConnection.GetRemoteConnection(laufwerk, VallaliaDbTypEnum.Vorg, (uint)bereichNr)))
+            using (VallaliaDbConnection vorg = (rvorg == null ? new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Vorg, (uint)bereichNr, true) : null))
             {
                 List<T> retval;
                 if (rvorg == null)
@@ -192,7 +192,7 @@ namespace Vallalia.Kanzlei
             where T : LeaErfassungBase, new()
         {
             // Opens its own connection to the Vorgang database for this one call.
-            using (VallaliaDbConnection vorg = new VallaliaDbConnection(wmDrive, VallaliaDbTypEnum.Vorgang, (uint)bereichNr, true))
+            using (VallaliaDbConnection vorg = new VallaliaDbConnection(wmDrive, VallaliaDbTypEnum.Vorg, (uint)bereichNr, true))
             {
                 return LoadVorgaenge<T>(vorg, adresscode);
             }
@@ -219,7 +219,7 @@ namespace Vallalia.Kanzlei
                 "FROM Vorgänge WHERE ";
             // On the SQL Server both sides are compared in lower case; other servers compare the
             // column directly with the lower-cased code.
-            if (vorg.ServerType == ServerTypes.SQL_Server)
+            if (vorg.ServerType == ServerTypes.MSSQL)
                 query += "LOWER(Vorgänge.Adresscode) = @Adresscode";
             else query += "Vorgänge.Adresscode = @Adresscode";
             // Newest entries first, and the ID breaks ties within the same date.
@@ -442,7 +442,7 @@ namespace Vallalia.Kanzlei
         {
             List<T> list;
             // The remote query is always built with the Btr_MSSQL syntax.
-            string query = GetSqlString(ServerTypes.Btr_MSSQL, vonDatum, bisDatum, adresscodes,
+            string query = GetSqlString(ServerTypes.MSSQL, vonDatum, bisDatum, adresscodes,
                 sachbearbeiter, status, auftragscodes, leaTypIds);
 
             using (DataTable dt = vorg.ExecuteQuery(query))
@@ -506,7 +506,7 @@ namespace Vallalia.Kanzlei
                 {
                     // On the SQL Server the codes are lowered before comparing; null or empty
                     // codes are passed on unchanged.
-                    if (vorg.ServerType == ServerTypes.SQL_Server)
+                    if (vorg.ServerType == ServerTypes.MSSQL)
                     {
                         List<string> lowerCaseAdrCodes = new List<string>(coll.Count);
                         foreach (string adrCode in adresscodes)
@@ -639,7 +639,7 @@ namespace Vallalia.Kanzlei
                     coll = new List<int>(sachbearbeiter);
 
                 if (coll.Count > 0)
-                    query += "Vorgänge.SachbearbNr IN (" + VallaliaDbUtils.JoinCollection(coll, ServerTypes.Btr_MSSQL) + ") AND ";
+                    query += "Vorgänge.SachbearbNr IN (" + VallaliaDbUtils.JoinCollection(coll, ServerTypes.MSSQL) + ") AND ";
             }
             if (leaTypIds != null)
             {
@@ -662,13 +662,13 @@ namespace Vallalia.Kanzlei
                 if (statusValues.Count > 0)
                 {
                     // Only the SQL Server side upper-cases the column before comparing.
-                    if (serverType == ServerTypes.SQL_Server)
+                    if (serverType == ServerTypes.MSSQL)
                     {
-                        query += "UPPER(Vorgänge.Status) IN (" + VallaliaDbUtils.JoinCollection(statusValues, ServerTypes.Btr_MSSQL) + ") AND ";
+                        query += "UPPER(Vorgänge.Status) IN (" + VallaliaDbUtils.JoinCollection(statusValues, ServerTypes.MSSQL) + ") AND ";
                     }
                     else
                     {
-                        query += "Vorgänge.Status IN (" + VallaliaDbUtils.JoinCollection(statusValues, ServerTypes.Btr_MSSQL) + ") AND ";
+                        query += "Vorgänge.Status IN (" + VallaliaDbUtils.JoinCollection(statusValues, ServerTypes.MSSQL) + ") AND ";
                     }
                 }
             }
@@ -682,7 +682,7 @@ namespace Vallalia.Kanzlei
                 {
                     // On the SQL Server the codes are lowered before comparing; null or empty
                     // codes are passed on unchanged.
-                    if (serverType == ServerTypes.SQL_Server)
+                    if (serverType == ServerTypes.MSSQL)
                     {
                         List<string> lowerCaseAdrCodes = new List<string>(coll.Count);
                         foreach (string adrCode in adresscodes)
@@ -710,7 +710,7 @@ namespace Vallalia.Kanzlei
                 if (coll.Count > 0)
                 {
                     // Order codes are lowered on the SQL Server in the same way as address codes.
-                    if (serverType == ServerTypes.SQL_Server)
+                    if (serverType == ServerTypes.MSSQL)
                     {
                         List<string> lowerCaseAdrCodes = new List<string>(coll.Count);
                         foreach (string adrCode in coll)
@@ -760,7 +760,7 @@ namespace Vallalia.Kanzlei
             where T : LeaErfassungBase, new()
         {
             // Opens its own connection to the Vorgang database for this one call.
-            using (VallaliaDbConnection vorg = new VallaliaDbConnection(wmDrive, VallaliaDbTypEnum.Vorgang, bereichNr, true))
+            using (VallaliaDbConnection vorg = new VallaliaDbConnection(wmDrive, VallaliaDbTypEnum.Vorg, bereichNr, true))
             {
                 return LoadVorgaenge<T>(vorg, vorgangIds);
             }
@@ -778,7 +778,7 @@ namespace Vallalia.Kanzlei
             where T : LeaErfassungBase, new()
         {
             // Opens its own connection to the Vorgang database for this one call.
-            using (VallaliaDbConnection vorg = new VallaliaDbConnection(wmDrive, VallaliaDbTypEnum.Vorgang, (uint)bereichNr, true))
+            using (VallaliaDbConnection vorg = new VallaliaDbConnection(wmDrive, VallaliaDbTypEnum.Vorg, (uint)bereichNr, true))
             {
                 return LoadVorgaenge<T>(vorg, vorgangIds);
             }
@@ -810,7 +810,7 @@ namespace Vallalia.Kanzlei
                 "Vorgänge.Status, Vorgänge.BeginDatum, Vorgänge.GesprPartner, Vorgänge.Zeit, Vorgänge.GesamtBetrag, Vorgänge.RechnungsNr, Vorgänge.Firma, " +
                 "Vorgänge.RechnungsDatum, Vorgänge.RechnungsPosition, Vorgänge.RgErloesAnteil, Vorgänge.ArtikelNr, Vorgänge.KurzInfo, " +
                 "Vorgänge.AnzahlAnlagen, Vorgänge.Kategorie, Vorgänge.Menge, Vorgänge.Einzelbetrag " +
-                "FROM Vorgänge WHERE Vorgänge.ID IN (" + VallaliaDbUtils.JoinCollection(ids, ServerTypes.Btr_MSSQL) + ")";
+                "FROM Vorgänge WHERE Vorgänge.ID IN (" + VallaliaDbUtils.JoinCollection(ids, ServerTypes.MSSQL) + ")";
             // Newest entries first, and the ID breaks ties within the same date.
             query += " ORDER BY Vorgänge.BeginDatum DESC, Vorgänge.ID DESC";
 
@@ -905,7 +905,7 @@ namespace Vallalia.Kanzlei
                 return true;
 
             // The same ID list is reused for the long-text query.
-            string idClip = VallaliaDbUtils.JoinCollection(dict.Keys, ServerTypes.Btr_MSSQL);
+            string idClip = VallaliaDbUtils.JoinCollection(dict.Keys, ServerTypes.MSSQL);
             string query = "SELECT Vorgänge.ID, Vorgänge.Adresscode, Vorgänge.LeistungsNr, Vorgänge.Auftrag, Vorgänge.VZR, Vorgänge.SachbearbNr, " +
                 "Vorgänge.Status, Vorgänge.BeginDatum, Vorgänge.GesprPartner, Vorgänge.Zeit, Vorgänge.GesamtBetrag, Vorgänge.RechnungsNr, Vorgänge.Firma, " +
                 "Vorgänge.RechnungsDatum, Vorgänge.RechnungsPosition, Vorgänge.RgErloesAnteil, Vorgänge.ArtikelNr, Vorgänge.KurzInfo, " +
@@ -975,7 +975,7 @@ namespace Vallalia.Kanzlei
                 return true;
 
             // The same ID list is reused for the long-text query.
-            string idClip = VallaliaDbUtils.JoinCollection(dict.Keys, ServerTypes.Btr_MSSQL);
+            string idClip = VallaliaDbUtils.JoinCollection(dict.Keys, ServerTypes.MSSQL);
             string query = "SELECT Vorgänge.ID, Vorgänge.Adresscode, Vorgänge.LeistungsNr, Vorgänge.Auftrag, Vorgänge.VZR, Vorgänge.SachbearbNr, " +
                 "Vorgänge.Status, Vorgänge.BeginDatum, Vorgänge.GesprPartner, Vorgänge.Zeit, Vorgänge.GesamtBetrag, Vorgänge.RechnungsNr, Vorgänge.Firma, " +
                 "Vorgänge.RechnungsDatum, Vorgänge.RechnungsPosition, Vorgänge.RgErloesAnteil, Vorgänge.ArtikelNr, Vorgänge.KurzInfo, " +
@@ -1029,7 +1029,7 @@ namespace Vallalia.Kanzlei
             string query = "SELECT DISTINCT GesprPartner FROM Vorgänge WHERE ";
             // On the SQL Server both sides are compared in lower case; other servers compare the
             // column directly with the lower-cased code.
-            if (vorg.ServerType == ServerTypes.SQL_Server)
+            if (vorg.ServerType == ServerTypes.MSSQL)
                 query += "LOWER(Adresscode) = @Adresscode";
             else query += "Adresscode = @Adresscode";
             query += " ORDER BY GesprPartner";
@@ -1037,11 +1037,11 @@ namespace Vallalia.Kanzlei
             DataTable dt = null;
             // With a remote connection, the code is inlined as an SQL literal, because the remote
             // call takes no parameters.
-            using (var rconn = VallaliaConnection.GetRemoteConnection(laufwerk, vorg))
+            using (var rconn = VallaliaConnection.GetRemoteConnection(laufwerk, vorg.DbTyp, vorg.MandantVorgangsNummer))
             {
                 if (rconn != null)
                 {
-                    query = query.Replace("@Adresscode", VallaliaDbUtils.StringToSQL(adresscode, ServerTypes.Btr_MSSQL, true));
+                    query = query.Replace("@Adresscode", VallaliaDbUtils.StringToSQL(adresscode, ServerTypes.MSSQL, true));
                     dt = rconn.ExecuteQuery(query);
                 }
             }
@@ -1085,7 +1085,7 @@ namespace Vallalia.Kanzlei
                 "FROM VorgangAnlage WHERE ID IN (" + VallaliaDbUtils.JoinCollection(attachmentIds) + ")";
 
             // The connection stays open until the enumeration ends or is disposed.
-            using (VallaliaDbConnection vorg = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Vorgang, (uint)bereichNr, true))
+            using (VallaliaDbConnection vorg = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Vorg, (uint)bereichNr, true))
             using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(vorg, CommandBehavior.SingleResult | CommandBehavior.SequentialAccess, query))
             {
                 while (reader.Read())
@@ -1145,7 +1145,7 @@ namespace Vallalia.Kanzlei
             IEnumerable<int> attachmentIds, string extraCrit)
         {
             ArgChecker.CheckLaufwerk(laufwerk, false);
-            using (VallaliaDbConnection vorg = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Vorgang, (uint)bereichNr, true))
+            using (VallaliaDbConnection vorg = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Vorg, (uint)bereichNr, true))
             {
                 var attachments = EnumerateAttachments(vorg, attachmentIds, extraCrit);
                 foreach (var attachment in attachments)
@@ -1285,7 +1285,7 @@ namespace Vallalia.Kanzlei
                 + "B.LeistungsNr, B.Auftrag, B.VZR";
             string crit = "FROM (VorgangAnlage A INNER JOIN Vorgänge B ON A.VorgangID = B.ID)";
             // The address code is inlined as an SQL literal.
-            string where = "WHERE A.Typ = 1 AND B.Adresscode = " + VallaliaDbUtils.StringToSQL(adresscode, ServerTypes.Btr_MSSQL);
+            string where = "WHERE A.Typ = 1 AND B.Adresscode = " + VallaliaDbUtils.StringToSQL(adresscode, ServerTypes.MSSQL);
             ArrayList args;
             if (auftragscodes != null)
             {
@@ -1295,7 +1295,7 @@ namespace Vallalia.Kanzlei
 
                 // An empty code list means no order filter.
                 if (coll.Count > 0)
-                    where += " AND B.Auftrag IN (" + VallaliaDbUtils.JoinCollection(auftragscodes, ",", ServerTypes.Btr_MSSQL) + ")";
+                    where += " AND B.Auftrag IN (" + VallaliaDbUtils.JoinCollection(auftragscodes, ",", ServerTypes.MSSQL) + ")";
             }
 
             args = new ArrayList(2);
@@ -1358,7 +1358,7 @@ namespace Vallalia.Kanzlei
         {
             // Throws on an invalid drive before any connection is made.
             ArgChecker.CheckLaufwerk(laufwerk, false);
-            using (VallaliaDbConnection vorg = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Vorgang, (uint)bereichNr, true))
+            using (VallaliaDbConnection vorg = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Vorg, (uint)bereichNr, true))
             {
                 return LoadText(vorg, id, out text);
             }
@@ -1443,7 +1443,7 @@ namespace Vallalia.Kanzlei
             List<int> vorgIds = new List<int>();
 
             string query = "SELECT VorgangID, Offshore, Zusatztaetigkeit, FahrtID, UebernachtungID, MitfahrerIDs " +
-                "FROM VorgInfo WHERE VorgangID IN (" + VallaliaDbUtils.JoinCollection(ids, ServerTypes.Btr_MSSQL) + ")";
+                "FROM VorgInfo WHERE VorgangID IN (" + VallaliaDbUtils.JoinCollection(ids, ServerTypes.MSSQL) + ")";
             using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(vorg, query))
             {
                 while (reader.Read())
@@ -1521,7 +1521,7 @@ namespace Vallalia.Kanzlei
             ArgChecker.CheckAdresscode(adresscode);
 
             var attachments = EnumerateAttachments(vorg, null,
-                "B.Adresscode = " + VallaliaDbUtils.StringToSQL(adresscode, ServerTypes.Btr_MSSQL));
+                "B.Adresscode = " + VallaliaDbUtils.StringToSQL(adresscode, ServerTypes.MSSQL));
             foreach (var attachment in attachments)
             {
                 yield return attachment;
@@ -1655,7 +1655,7 @@ namespace Vallalia.Kanzlei
             where T : VorgangAttachment, new()
         {
             ArgChecker.CheckLaufwerk(laufwerk, false);
-            using (VallaliaDbConnection vorg = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Vorgang, (uint)bereichNr, true))
+            using (VallaliaDbConnection vorg = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Vorg, (uint)bereichNr, true))
             {
                 return LoadAttachments<T>(vorg, bereichNr, vorgangIds);
             }
@@ -1852,7 +1852,7 @@ namespace Vallalia.Kanzlei
                 throw new ArgumentNullException("vorg");
 
             // The signed-in user is returned so that callers can record who made the change.
-            authenticatedUser = AuthContext.GetAuthenticatedUser(laufwerk);
+            authenticatedUser = AuthContext.GetAuthenticatedUser(laufwerk, false);
             if (authenticatedUser == null)
                 throw new AccessDeniedException("Kein Benutzer angemeldet.");
 
