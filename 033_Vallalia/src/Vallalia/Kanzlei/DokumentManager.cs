@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using Vallalia.Common;
 using Vallalia.Data;
 
 namespace Vallalia.Kanzlei
@@ -48,6 +49,29 @@ namespace Vallalia.Kanzlei
             };
             InsertNew(dokument);
             return dokument;
+        }
+
+        /// <summary>
+        /// Schreibt den Inhalt des Dokuments in die Datei (lädt ihn, wenn er fehlt).
+        /// </summary>
+        /// <returns>false, wenn <paramref name="cancelCallback"/> vor dem Schreiben abbricht.</returns>
+        public bool SaveToFile(Dokument dokument, string fileName, ProgressChangedDelegate progressCallback, CancelDelegate cancelCallback)
+        {
+            if (dokument == null)
+                throw new ArgumentNullException(nameof(dokument));
+
+            byte[] inhalt = dokument.Chunks;
+            if (inhalt == null && dokument.Id != 0)
+            {
+                LoadList<Dokument>(new[] { dokument.Id }).TryGetValue(dokument.Id, out Dokument geladen);
+                inhalt = geladen?.Chunks;
+            }
+            if (cancelCallback != null && cancelCallback())
+                return false;
+
+            File.WriteAllBytes(fileName, inhalt ?? new byte[0]);
+            progressCallback?.Invoke(string.Empty, 100);
+            return true;
         }
 
         /// <summary>Die Id des (nicht gelöschten) Dokuments mit dem Guid; 0, wenn es keines gibt.</summary>
