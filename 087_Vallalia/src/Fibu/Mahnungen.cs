@@ -61,7 +61,7 @@ namespace Vallalia.Fibu
                 {
                     // Only debtors with reminder letters switched off are skipped; creditor
                     // accounts always pass.
-                    if (kt.Typ != PersKontenTyp.Debitor || kt.DebitorDaten.Mahnbrief != Mahnbrief.Nein)
+                    if (kt.Typ != PersKontenTyp.Debitor || kt.DebitorDaten.Mahnbrief != Mahnbrief.Mahnsperre)
                     {
                         // Accounts without open items produce no entry.
                         if (!offenePosten.TryGetValue(kt.Nummer, out var ops))
@@ -177,7 +177,7 @@ namespace Vallalia.Fibu
             // or beyond four go there whenever that level is selected.
             if (ngeMahnStufe > (int)Mahnstufen.Vier)
             {
-                ngeMahnStufe = (int)Mahnstufen.Judikat;
+                ngeMahnStufe = (int)Mahnstufen.Anwalt;
             }
             switch (ngeMahnStufe)
             {
@@ -215,7 +215,7 @@ namespace Vallalia.Fibu
                         }
                         break;
                     }
-                case (int)Mahnstufen.Judikat:
+                case (int)Mahnstufen.Anwalt:
                     if (mahnParameter[(Mahnstufen)ngeMahnStufe].Ausgewaehlt || mahnParameter[Mahnstufen.Alle].Ausgewaehlt)
                     {
                         mahnung.Mahnstufe = (int)ngeMahnStufe;

@@ -648,7 +648,7 @@ public partial class GliederungCalculator : IDisposable
             {
                 if (XbrlPosition == null)
                 {
-                    return GliederungPositionstyp.Keine;
+                    return GliederungPositionstyp.None;
                 }
 
                 // With a single linked HGB position its configured type wins over any type derived
@@ -667,11 +667,11 @@ public partial class GliederungCalculator : IDisposable
                 }
                 else if (XbrlPosition.Xbrl.NamesList.IsBeginnAktiva(XbrlPosition.Xbrl))
                 {
-                    return GliederungPositionstyp.AktivaBegin;
+                    return GliederungPositionstyp.BeginnAktiva;
                 }
                 else if (XbrlPosition.Xbrl.NamesList.IsBeginnPassiva(XbrlPosition.Xbrl))
                 {
-                    return GliederungPositionstyp.PassivaBegin;
+                    return GliederungPositionstyp.BeginnPassiva;
                 }
                 else if (XbrlPosition.Xbrl.NamesList.GetXbrlKeyFiscal(XbrlKeyFiscal.Bilanz_DavonEinlagenZurueckgefordert, XbrlPosition.Xbrl.CategoryType) == XbrlPosition.Xbrl)
                 {
@@ -691,31 +691,31 @@ public partial class GliederungCalculator : IDisposable
                 }
                 else if (XbrlPosition.Xbrl.NamesList.IsBeginnBetrieblichAufwand(XbrlPosition.Xbrl))
                 {
-                    return GliederungPositionstyp.BilanzFrAufwand;
+                    return GliederungPositionstyp.BeginnAufwand;
                 }
                 else if (XbrlPosition.Xbrl.NamesList.IsBeginnBetrieblichErtrag(XbrlPosition.Xbrl))
                 {
-                    return GliederungPositionstyp.BilanzFrErtrag;
+                    return GliederungPositionstyp.BeginnErtrag;
                 }
                 else if (XbrlPosition.Xbrl.NamesList.IsBeginnSteuerlichKuerzungen(XbrlPosition.Xbrl))
                 {
-                    return GliederungPositionstyp.SteuerlichKuerzungen;
+                    return GliederungPositionstyp.BeginnSteuerlGewinnKorrektur;
                 }
                 else if (XbrlPosition.Xbrl.NamesList.IsBeginnSteuerlichZurechnungen(XbrlPosition.Xbrl))
                 {
-                    return GliederungPositionstyp.SteuerlichZurechnungen;
+                    return GliederungPositionstyp.BeginnSteuerlGewinnHinzurechnung;
                 }
                 else if (XbrlPosition.Xbrl.NamesList.IsBeginnErgaenzendeAngaben(XbrlPosition.Xbrl))
                 {
-                    return GliederungPositionstyp.ErgaenzendeAngaben;
+                    return GliederungPositionstyp.BeginnErgaenzendeAngaben;
                 }
                 else if (XbrlPosition.Xbrl.NamesList.IsKreditwuerdigkeitspruefung(XbrlPosition.Xbrl))
                 {
-                    return GliederungPositionstyp.Kreditwuerdigkeitspruefung;
+                    return GliederungPositionstyp.BeginnKreditwuerdigkeitspruefung;
                 }
                 else
                 {
-                    return GliederungPositionstyp.Keine;
+                    return GliederungPositionstyp.None;
                 }
             }
         }
@@ -818,7 +818,7 @@ public partial class GliederungCalculator : IDisposable
         GliederungNumerierung IPositionwert.PositionNumerierung => hgbPos?.CurrentDaten?.Numerierung ?? GliederungNumerierung.None;
 
         /// <inheritdoc cref="IPositionwert.PositionTyp" />
-        GliederungPositionstyp IPositionwert.PositionTyp => hgbPos?.CurrentDaten?.Positionstyp ?? GliederungPositionstyp.Keine;
+        GliederungPositionstyp IPositionwert.PositionTyp => hgbPos?.CurrentDaten?.Positionstyp ?? GliederungPositionstyp.None;
 
         /// <inheritdoc cref="IPositionwert.IsPositionBilRUG" />
         bool IPositionwert.IsPositionBilRUG => hgbPos?.Gliederung?.IsBilRUG ?? false;

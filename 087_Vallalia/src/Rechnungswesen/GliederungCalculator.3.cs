@@ -198,14 +198,14 @@ namespace Vallalia.Rechnungswesen
                     XBRLSections? section = new XBRLSections?();
                     switch (gliederungPosition.CurrentDaten.Positionstyp)
                     {
-                        case GliederungPositionstyp.AktivaAnfang:
-                        case GliederungPositionstyp.AktivaEnde:
+                        case GliederungPositionstyp.BeginnAktiva:
+                        case GliederungPositionstyp.SummeAktiva:
                         case GliederungPositionstyp.AktivaSaldoAnfang:
                         case GliederungPositionstyp.AktivaSaldoEnde:
                             section = new XBRLSections?(XBRLSections.BalanceSheetAssets);
                             break;
-                        case GliederungPositionstyp.PassivaAnfang:
-                        case GliederungPositionstyp.PassivaEnde:
+                        case GliederungPositionstyp.BeginnPassiva:
+                        case GliederungPositionstyp.SummePassiva:
                         case GliederungPositionstyp.GuVaAnfang:
                         case GliederungPositionstyp.GuVaEnde:
                             section = new XBRLSections?(XBRLSections.BalanceSheetLiabilities);
@@ -248,12 +248,12 @@ namespace Vallalia.Rechnungswesen
                                 {
                                     switch (nextPosition.CurrentDaten.Positionstyp)
                                     {
-                                        case Vallalia.GliederungPositionstyp.AktivaAnfang:
-                                        case Vallalia.GliederungPositionstyp.AktivaEnde:
+                                        case Vallalia.GliederungPositionstyp.BeginnAktiva:
+                                        case Vallalia.GliederungPositionstyp.SummeAktiva:
                                             section = new XBRLSections?(XBRLSections.BalanceSheetAssets);
                                             break;
-                                        case Vallalia.GliederungPositionstyp.PassivaAnfang:
-                                        case Vallalia.GliederungPositionstyp.PassivaEnde:
+                                        case Vallalia.GliederungPositionstyp.BeginnPassiva:
+                                        case Vallalia.GliederungPositionstyp.SummePassiva:
                                             section = new XBRLSections?(XBRLSections.BalanceSheetLiabilities);
                                             break;
                                         case Vallalia.GliederungPositionstyp.GuVkAnfang:

@@ -38,7 +38,7 @@ namespace Vallalia.Rechnungswesen
       // counts as visible.
       foreach (var item in list)
       {
-        if (item.CurrentDaten.Positionstyp == GliederungPositionstyp.KapitalEigenkapital && item.Bereich == GliederungBereich.Passiva)
+        if (item.CurrentDaten.Positionstyp == GliederungPositionstyp.Kapital && item.Bereich == GliederungBereich.Passiva)
         {
           var vis = IsVisible(item, stichtag);
           if (!vis.HasValue || vis.Value == true)

@@ -1027,7 +1027,7 @@ namespace Vallalia.Fibu.OPOS
             var belegFeld = "Belegnummer";
             // Document numbers are lowercased below. On OLEDB the column is lowercased too, so the
             // comparison does not depend on case there.
-            if (con.ServerType == ServerTypes.OLEDB)
+            if (con.ServerType == ServerTypes.Access)
             {
                 belegFeld = "LOWER(Belegnummer)";
             }
@@ -2006,12 +2006,12 @@ namespace Vallalia.Fibu.OPOS
             var tableKontoNummerName = string.Empty;
             // Only debtors and creditors are mapped to a table. The join on the account number
             // keeps only items of that account type.
-            if (kontenTyp == PersKontenTyp.Debitoren)
+            if (kontenTyp == PersKontenTyp.Debitor)
             {
                 tableName = "Debitoren";
                 tableKontoNummerName = "Debitorennummer";
             }
-            else if (kontenTyp == PersKontenTyp.Kreditoren)
+            else if (kontenTyp == PersKontenTyp.Kreditor)
             {
                 tableName = "Kreditoren";
                 tableKontoNummerName = "Kreditorennummer";
