@@ -52,5 +52,8 @@ namespace Vallalia
         StbH = 38, // guess: appended for 088 BuchungBilanzManager.8.cs
         MA2 = 39, // guess: appended for 088 BuchungBilanzManager.cs
         Zweikreis = 40, // guess: appended for 089 UStVAMinderungChecker.cs
+        Alle = 41, // guess: appended for 087 GliederungCalculator
+        OhneEBSaldoaenderungen = 42, // guess: appended for 087 GliederungCalculator
+        OhneEBUmbuchungen = 43, // guess: appended for 087 GliederungCalculator
     }
 }

@@ -25,5 +25,11 @@ namespace Vallalia
         Kreditor = 10, // guess: appended for 088 BuchungBilanzManager.22.cs
         StbS = 11, // guess: appended for 088 BuchungBilanzManager.8.cs
         StbH = 12, // guess: appended for 088 BuchungBilanzManager.8.cs
+        Jahresabschluss = 13, // guess: appended for 087 GliederungCalculator
+        Monatsabschluss = 14, // guess: appended for 087 GliederungCalculator
+        Saldo = 15, // guess: appended for 087 GliederungCalculator
+        SummeAlle = 16, // guess: appended for 087 GliederungCalculator
+        SummeOhneEBSaldoaenderungen = 17, // guess: appended for 087 GliederungCalculator
+        SummeOhneEBUmbuchungen = 18, // guess: appended for 087 GliederungCalculator
     }
 }

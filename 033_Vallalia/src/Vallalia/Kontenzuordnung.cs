@@ -16,5 +16,6 @@ namespace Vallalia
 
         [Description("GuV-Konto")]
         GuV,
+        BilanzGuv, // guess: appended for 087 GliederungCalculator
     }
 }

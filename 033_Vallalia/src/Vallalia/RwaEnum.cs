@@ -36,7 +36,8 @@ namespace Vallalia
     [Description("Alle Bilanz-Konten müssen zugeordnet sein")]
     Bilanz = 2,
     [Description("Keine Prüfung")]
-    Keine = 3
+    Keine = 3,
+    Offen = 4, // guess: appended for 087 GliederungCalculator
   }
 
   /// <summary>

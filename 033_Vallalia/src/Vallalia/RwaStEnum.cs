@@ -76,7 +76,8 @@ namespace Vallalia
     [Description("JVZ Haben")]
     JVZHaben = 4,
     [Description("EB Wert")]
-    EB = 5
+    EB = 5,
+    UebernahmeBelassen_Aufrunden = 6, // guess: appended for 087 GliederungCalculator
   }
 
   /// <summary>
@@ -95,7 +96,13 @@ namespace Vallalia
     [Description("Nicht bei Summenzeilen mit einbeziehen")]
     NichtInSum = 3,
     [Description("40% des Kontenwertes übernehmen")]
-    KtoWertProz40 = 4
+    KtoWertProz40 = 4,
+    Aufwand = 5, // guess: appended for 087 GliederungCalculator
+    Ertrag = 6, // guess: appended for 087 GliederungCalculator
+    CheckboxManuell = 7, // guess: appended for 087 GliederungCalculator
+    EintragBilanzJA = 8, // guess: appended for 087 GliederungCalculator
+    SummeAusunterpositionFormelBeruecksichtigen = 9, // guess: appended for 087 GliederungCalculator
+    Vorzeichenumkehrung = 10, // guess: appended for 087 GliederungCalculator
   }
 
   /// <summary>
@@ -114,7 +121,10 @@ namespace Vallalia
     [Description("E-Bilanz")]
     InXbrl = 3,
     [Description("Summe steuerl. Gew. Hinzurechnung / Korrektur")]
-    InSteuerlGew = 4
+    InSteuerlGew = 4,
+    Aktiva2Passiva2 = 5, // guess: appended for 087 GliederungCalculator
+    FuellzeileErzeugen = 6, // guess: appended for 087 GliederungCalculator
+    JahresabschlussErsatzbilanzwertUeFormel = 7, // guess: appended for 087 GliederungCalculator
   }
 
   #region GST

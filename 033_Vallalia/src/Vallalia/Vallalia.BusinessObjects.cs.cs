@@ -639,6 +639,23 @@ namespace Vallalia {
         
         [global::System.ComponentModel.DescriptionAttribute("Passiva + GuV")]
         PassivaGundV = 7,
+        Aktiva = 8, // guess: appended for 087 GliederungCalculator
+        Passiva = 9, // guess: appended for 087 GliederungCalculator
+        AktivaPnL = 10, // guess: appended for 087 GliederungCalculator
+        PassivaPnL = 11, // guess: appended for 087 GliederungCalculator
+        BewGwv = 12, // guess: appended for 087 GliederungCalculator
+        Unbekannt = 13, // guess: appended for 087 GliederungCalculator
+        AktivUndPassiv = 14, // guess: appended for 087 GliederungCalculator
+        Dreispaltig = 15, // guess: appended for 087 GliederungCalculator
+        GuV = 16, // guess: appended for 087 GliederungCalculator
+        GuV2 = 17, // guess: appended for 087 GliederungCalculator
+        Arbeitsbilanz = 18, // guess: appended for 087 GliederungCalculator
+        Auswertungen = 19, // guess: appended for 087 GliederungCalculator
+        Basis = 20, // guess: appended for 087 GliederungCalculator
+        Bilanz = 21, // guess: appended for 087 GliederungCalculator
+        BilanzGuv = 22, // guess: appended for 087 GliederungCalculator
+        BilanzGuv2 = 23, // guess: appended for 087 GliederungCalculator
+        FibuGuV = 24, // guess: appended for 087 GliederungCalculator
     }
     
     /// <summary>

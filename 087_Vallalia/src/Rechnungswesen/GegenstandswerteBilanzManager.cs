@@ -455,7 +455,7 @@ namespace Vallalia.Rechnungswesen
             }
 
             cz = new GliederungCalculator.CalcZeitraum(werte.Wirtschaftsjahr.Beginndatum, werte.Stichtag, kwArt,
-                           werte.Eroeffnungsbilanz ? GliederungCalculator.Kontenwert.EB : GliederungCalculator.Kontenwert.Saldo);
+                           werte.Eroeffnungsbilanz ? GliederungCalculator.Kontenwert.EB : GliederungCalculator.Kontenwert.SaldoMitEB);
             // The layout values are loaded only once per period.
             if (!gc.IsLoaded(cz))
             {

@@ -42,7 +42,7 @@ namespace Vallalia.Rechnungswesen {
 				{ (xbrlValues.XbrlNames.GetXbrlKeyFiscal(XbrlKeyFiscal.FiscalPositiveNetIncome, category), allPositions.FirstOrDefault(x => x.Position.CurrentDaten.Positionstyp == GliederungPositionstyp.JahresueberschussPosition), false, false) },
 				{ (xbrlValues.XbrlNames.GetXbrlKeyFiscal(XbrlKeyFiscal.FiscalNegativeNetIncome, category), allPositions.FirstOrDefault(x => x.Position.CurrentDaten.Positionstyp == GliederungPositionstyp.JahresfehlbetragPosition), false, false) }
 			};
-			if (category == XBRLCategoryTypes.cat_hgb) {
+			if (category == XBRLCategoryTypes.GAAP) {
 				// 20211108: Im GCD gibt es keine entsprechenden Einträge,
 				//           ergo die Prüfung für HGB durchführen.
 				if (hgbWerte.IsXbrl && hgbWerte.BaseGliederung.Id == xbrlValues.BaseGliederung.Id) {

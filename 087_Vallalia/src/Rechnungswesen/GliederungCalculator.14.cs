@@ -561,7 +561,7 @@ public partial class GliederungCalculator : IDisposable
                                 case Anzeigebereiche.FibuGuV:
                                     add = this.XbrlPosition.Bereich == GliederungBereich.Guv || this.XbrlPosition.Bereich == GliederungBereich.FibuGuv;
                                     break;
-                                case Anzeigebereiche.Keine:
+                                case Anzeigebereiche.None:
                                     add = true;
                                     break;
                                 case Anzeigebereiche.GuV2:

@@ -24,7 +24,7 @@ namespace Vallalia.Rechnungswesen
 				KontenDate = 
 				{
 					[KontenDatesTypes.Angelegt] = DateTime.Now,
-					[KontenDatesTypes.StichtagLoaded] = stichtag
+					[KontenDatesTypes.StichtagZeitraumsdaten] = stichtag
 				}
 			};
 		}

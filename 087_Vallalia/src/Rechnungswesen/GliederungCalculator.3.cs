@@ -202,22 +202,22 @@ namespace Vallalia.Rechnungswesen
                         case GliederungPositionstyp.SummeAktiva:
                         case GliederungPositionstyp.AktivaSaldoAnfang:
                         case GliederungPositionstyp.AktivaSaldoEnde:
-                            section = new XBRLSections?(XBRLSections.BalanceSheetAssets);
+                            section = new XBRLSections?(XBRLSections.Bilanz);
                             break;
                         case GliederungPositionstyp.BeginnPassiva:
                         case GliederungPositionstyp.SummePassiva:
                         case GliederungPositionstyp.GuVaAnfang:
                         case GliederungPositionstyp.GuVaEnde:
-                            section = new XBRLSections?(XBRLSections.BalanceSheetLiabilities);
+                            section = new XBRLSections?(XBRLSections.Bilanz);
                             break;
                         case GliederungPositionstyp.PassivaSaldoAnfang:
                         case GliederungPositionstyp.PassivaSaldoEnde:
                         case GliederungPositionstyp.GuVkAnfang:
                         case GliederungPositionstyp.GuVkEnde:
-                            section = new XBRLSections?(XBRLSections.IncomeStatementByNature);
+                            section = new XBRLSections?(XBRLSections.GewinnUndVerlustrechnung);
                             break;
                         case GliederungPositionstyp.GuVkGvAnfang:
-                            section = new XBRLSections?(XBRLSections.IncomeStatementResultAllocation);
+                            section = new XBRLSections?(XBRLSections.Ergebnisverwendung);
                             break;
                         case GliederungPositionstyp.UeberschussverwendungAnfang:
                             section = new XBRLSections?(XBRLSections.IncomeStatementResultAvailable);
@@ -250,18 +250,18 @@ namespace Vallalia.Rechnungswesen
                                     {
                                         case Vallalia.GliederungPositionstyp.BeginnAktiva:
                                         case Vallalia.GliederungPositionstyp.SummeAktiva:
-                                            section = new XBRLSections?(XBRLSections.BalanceSheetAssets);
+                                            section = new XBRLSections?(XBRLSections.Bilanz);
                                             break;
                                         case Vallalia.GliederungPositionstyp.BeginnPassiva:
                                         case Vallalia.GliederungPositionstyp.SummePassiva:
-                                            section = new XBRLSections?(XBRLSections.BalanceSheetLiabilities);
+                                            section = new XBRLSections?(XBRLSections.Bilanz);
                                             break;
                                         case Vallalia.GliederungPositionstyp.GuVkAnfang:
                                         case Vallalia.GliederungPositionstyp.GuVkEnde:
-                                            section = new XBRLSections?(XBRLSections.IncomeStatementByNature);
+                                            section = new XBRLSections?(XBRLSections.GewinnUndVerlustrechnung);
                                             break;
                                         case Vallalia.GliederungPositionstyp.GuVkGvAnfang:
-                                            section = new XBRLSections?(XBRLSections.IncomeStatementResultAllocation);
+                                            section = new XBRLSections?(XBRLSections.Ergebnisverwendung);
                                             break;
                                         case Vallalia.GliederungPositionstyp.UeberschussverwendungAnfang:
                                             section = new XBRLSections?(XBRLSections.IncomeStatementResultAvailable);

@@ -94,7 +94,7 @@ namespace Vallalia.Rechnungswesen
 					}
 				}
 				String xbrlBranche = (rechtsform.XbrlBranche ?? String.Empty).Trim();										
-				if (position.CurrentDaten.RfBranchenSichtbarkeit != (long)XBRLBranchen.None && !String.IsNullOrEmpty(xbrlBranche))
+				if (position.CurrentDaten.RfBranchenSichtbarkeit != (long)XBRLBranchen.Undefiniert && !String.IsNullOrEmpty(xbrlBranche))
 				{
 					XBRLBranchen xFlags = (XBRLBranchen)position.CurrentDaten.RfBranchenSichtbarkeit;
 					// The industry value is a space-separated list. One entry whose flag is set in

@@ -374,10 +374,10 @@ namespace Vallalia.Rechnungswesen
                 {
                     switch (pos.CurrentDaten.FormelWertuebernahme)
                     {
-                        case GliederungWertuebernahmeFormel.AktivaPassiva:
+                        case GliederungWertuebernahmeFormel.InSumAP:
                             allowFormelWert = (bereich == GliederungBereich.Aktiva || bereich == GliederungBereich.Passiva);
                             break;
-                        case GliederungWertuebernahmeFormel.ErtragAufwand:
+                        case GliederungWertuebernahmeFormel.InSumGuV:
                             allowFormelWert = (bereich == GliederungBereich.Ertrag || bereich == GliederungBereich.Aufwand);
                             break;
                         case GliederungWertuebernahmeFormel.Aktiva2Passiva2:

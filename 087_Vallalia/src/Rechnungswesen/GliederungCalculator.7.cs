@@ -62,7 +62,7 @@ namespace Vallalia.Rechnungswesen
                 // Accounts default to the Wechselkonto status when the position has a
                 // Gliederungswechsel target but no explicit Wechselkonten; a Wechselkonto flag on
                 // the individual assignment overrides this default.
-                var wechselkontoStandard = (position.CurrentDaten.Gliederungswechsel != null && !position.CurrentDaten.HasWechselkonten) ? WechselkontoStatus.Wechselkonto : WechselkontoStatus.Hauptposition;
+                var wechselkontoStandard = (position.CurrentDaten.Gliederungswechsel != null && !position.CurrentDaten.HasWechselkonten) ? WechselkontoStatus.Wechselkonto : WechselkontoStatus.None;
                 foreach (var kontenzuordnung in position.CurrentDaten.Kontenzuordnungen)
                 {
                     // The first assignment of an account wins; a later assignment of the same
@@ -299,7 +299,7 @@ namespace Vallalia.Rechnungswesen
                 var formelen = new List<GliederungPosition>();
                 foreach (var pos in posForWert.Positionen)
                 {
-                    if (pos.CurrentDaten.FormelErlauben && pos.CurrentDaten.FormelWertuebernahme == GliederungWertuebernahmeFormel.Xbrl 
+                    if (pos.CurrentDaten.FormelErlauben && pos.CurrentDaten.FormelWertuebernahme == GliederungWertuebernahmeFormel.InXbrl 
                         && !string.IsNullOrEmpty(pos.CurrentDaten.Formel)) formelen.Add(pos);
                 }
                 // Sources are tried in order: assigned accounts, then XBRL formulas, then child
@@ -396,7 +396,7 @@ namespace Vallalia.Rechnungswesen
             // between them has a value, the result is cleared so the amount is not reported twice.
             if (wert2.HasValue && posForWert.Xbrl.CategoryType == XBRLCategoryTypes.JahresabPeriod && posForWert.Xbrl.Parent != null)
             {
-                if (posForWert.Xbrl.NamesList.GetXbrlKeyFiscal(posForWert.Xbrl) == XbrlKeyFiscal.Jahresergebnis)
+                if (posForWert.Xbrl.NamesList.GetXbrlKeyFiscal(posForWert.Xbrl) == XbrlKeyFiscal.JahresueberschussFehlbetrag)
                 {
                     var fehlbetrag = posForWert.Xbrl.NamesList.GetGuVJahresuberschussFehlbetrag(posForWert.Xbrl.CategoryType);
                     if (fehlbetrag != null && posForWert.Xbrl.Parent == fehlbetrag.Parent)

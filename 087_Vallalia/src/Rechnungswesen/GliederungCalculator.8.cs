@@ -124,7 +124,7 @@ namespace Vallalia.Rechnungswesen {
 
             var zeitraum1 = zeitraum;
 			if (useStGewKorrektur) {
-				zeitraum1 = new CalcZeitraum(zeitraum.Beginn, zeitraum.Ende, KontenwertArt.Steuerlich, zeitraum.MandantId, zeitraum.MandantNr, zeitraum.Kontenwert, zeitraum.KonsoOrgValues);
+				zeitraum1 = new CalcZeitraum(zeitraum.Beginn, zeitraum.Ende, KontenwertArt.BilanzST, zeitraum.MandantId, zeitraum.MandantNr, zeitraum.Kontenwert, zeitraum.KonsoOrgValues);
 				if (!IsLoaded(zeitraum1)) {
 					Load(zeitraum1, stichtag);
 				}

@@ -145,7 +145,7 @@ namespace Vallalia.Rechnungswesen
         /// <summary>
         /// Only DiFin maps to an XBRL program. Every other program gives 0.
         /// </summary>
-        private XbrlPrograms ProgrammXbrl { get { return Programm == CalculationProgramme.DiFin ? XbrlPrograms.FsaeKosten : 0; } }
+        private XbrlPrograms ProgrammXbrl { get { return Programm == CalculationProgramme.DiFin ? XbrlPrograms.DiFin : 0; } }
 
         /// <summary>
         /// Verdichtungskonto bei Konsolidierungskonten nutzen

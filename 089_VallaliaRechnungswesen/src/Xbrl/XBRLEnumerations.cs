@@ -91,6 +91,12 @@ namespace Vallalia.Rechnungswesen.Xbrl
         ErgaenzendeAngaben = 25,
         [System.ComponentModel.DescriptionAttribute("Steuerlicher Betriebsvermögensvergleich")]
         SteuerlicherBetriebsvermoegensvergleich = 26,
+        IncomeStatementResultAvailable = 27, // guess: appended for 087 GliederungCalculator
+        None = 28, // guess: appended for 087 GliederungCalculator
+        SonstigeAngaben = 29, // guess: appended for 087 GliederungCalculator
+        StRefOtherLegalValuation = 30, // guess: appended for 087 GliederungCalculator
+        SteuerlicherMehrgewinn = 31, // guess: appended for 087 GliederungCalculator
+        XML_UF_Info = 32, // guess: appended for 087 GliederungCalculator
     }
 
 
@@ -305,6 +311,13 @@ namespace Vallalia.Rechnungswesen.Xbrl
         [System.ComponentModel.Description("EÜR - Taxonomie")]
         EUER = 7,
         Anlagenspiegel = 8, // guess: appended for 015 AfaEBilanzAnlagespiegel.cs
+        Credit = 9, // guess: appended for 087 GliederungCalculator
+        Forecast = 10, // guess: appended for 087 GliederungCalculator
+        JahresabPeriod = 11, // guess: appended for 087 GliederungCalculator
+        LAKontoAlt = 12, // guess: appended for 087 GliederungCalculator
+        Recon = 13, // guess: appended for 087 GliederungCalculator
+        Standard = 14, // guess: appended for 087 GliederungCalculator
+        TaxPeriod = 15, // guess: appended for 087 GliederungCalculator
     }
 
     /// <summary>
@@ -351,5 +364,25 @@ namespace Vallalia.Rechnungswesen.Xbrl
         EUER_SummeErtrag = 13,
         EUER_SummeSteuerlZurechnung = 14,
         EUER_SummeSteuerlAbrechnung = 15,
+        Aktiv = 16, // guess: appended for 087 GliederungCalculator
+        Passiv = 17, // guess: appended for 087 GliederungCalculator
+        Bilanz_DavonEinlagenZurueckgefordert = 18, // guess: appended for 087 GliederungCalculator
+        Bilanz_DavonKommanditkapitalAfsL = 19, // guess: appended for 087 GliederungCalculator
+        Bilanz_Eigenkapital = 20, // guess: appended for 087 GliederungCalculator
+        Bilanz_Fremdkapital = 21, // guess: appended for 087 GliederungCalculator
+        FiscalBalanceSheetProfit = 22, // guess: appended for 087 GliederungCalculator
+        FiscalCarryOverInStatementOfChangesEquityBalance = 23, // guess: appended for 087 GliederungCalculator
+        FiscalCarryOverIncomeStatementBalanceNetIncome = 24, // guess: appended for 087 GliederungCalculator
+        FiscalCarryOverIncomeStatementBalanceNetLoss = 25, // guess: appended for 087 GliederungCalculator
+        FiscalNegativeNetIncome = 26, // guess: appended for 087 GliederungCalculator
+        FiscalPositiveNetIncome = 27, // guess: appended for 087 GliederungCalculator
+        FiscalProfitCarriedForward = 28, // guess: appended for 087 GliederungCalculator
+        GuV_KosteMaterialaufwand = 29, // guess: appended for 087 GliederungCalculator
+        GuV_KosteUmsatzaufwand = 30, // guess: appended for 087 GliederungCalculator
+        NachtraegeZeitraumEnde = 31, // guess: appended for 087 GliederungCalculator
+        NachtraegeZeitraumStart = 32, // guess: appended for 087 GliederungCalculator
+        Nachtrag = 33, // guess: appended for 087 GliederungCalculator
+        SonstigeAngabenOhne346a = 34, // guess: appended for 087 GliederungCalculator
+        UnternehmensKoerperschaft = 35, // guess: appended for 087 GliederungCalculator
     }
 }

@@ -335,6 +335,11 @@ namespace Vallalia.Rechnungswesen.Xbrl {
 		GesellschafterGruppeTeilhafterTreuhaender,
 		GesellschafterGruppeTeilhafterTreuhaenderFuerHaftTreugeber,
 		BerichtsbestandteileSteuerlicherBetriebsvermoegensvergleich,
+		AccountantEmployment, // guess: appended for 087 GliederungCalculator
+		DormantCompany, // guess: appended for 087 GliederungCalculator
+		FinancialStatementPreparationOpinion, // guess: appended for 087 GliederungCalculator
+		GcdBilanzgewinn, // guess: appended for 087 GliederungCalculator
+		GcdJahresueberschuss, // guess: appended for 087 GliederungCalculator
 	}
 
 	/// <summary>
@@ -379,7 +384,10 @@ namespace Vallalia.Rechnungswesen.Xbrl {
 		FirmensitzLandIsoNum,
 		UnternehmensbankverbindungBankHausanschriftStrNr,
 		UnternehmensbankverbindungBankHausanschriftPLZ,
-		UnternehmensbankverbindungBankHausanschriftOrt
+		UnternehmensbankverbindungBankHausanschriftOrt,
+		AlleXBRL_EURO, // guess: appended for 087 GliederungCalculator
+		BilanzsummeVerlustvortrag, // guess: appended for 087 GliederungCalculator
+		ab3101, // guess: appended for 087 GliederungCalculator
 	}
 
 	/// <summary>

@@ -13,5 +13,8 @@ namespace Vallalia.Rechnungswesen
         LastErstelltGeaendertAm = 2,
         StichtagZeitraumsdaten = 3,
         DbLastload = 4, // guess: appended for 015 AfaMandantManager.cs
+        Angelegt = 5, // guess: appended for 087 GliederungCalculator
+        Anzeige = 6, // guess: appended for 087 GliederungCalculator
+        LetztesCheckdatumVorgabekonten = 7, // guess: appended for 087 GliederungCalculator
     }
 }
