@@ -169,6 +169,135 @@ namespace Vallalia.Rechnungswesen
 		}
 
 		/// <summary>
+		/// Zeigt an, ob die XBRL-Schlüssel aller Versionen an den Positionsdaten geladen sind
+		/// (<see cref="GliederungManager.LoadGliederungXbrlKeys"/>).
+		/// </summary>
+		public bool XbrlKeysLoaded { get; set; }
+
+		/// <summary>
+		/// Die Gliederungen, mit denen diese im Verbund steht.
+		/// </summary>
+		public List<GliederungVerbund> Verbund { get; } = new List<GliederungVerbund>();
+
+		/// <summary>
+		/// Zeigt an, ob der Verbund geändert wurde.
+		/// </summary>
+		public bool ChangedVerbund { get; set; }
+
+		/// <summary>
+		/// Ob Positionen des Typs Summenzeilen sind: Gruppen-, Zwischen- und alle Summen-Typen
+		/// (geschrieben für diesen Build aus den Aufrufern im GliederungCalculator).
+		/// </summary>
+		public static bool IsPositionstypSummenzeile(GliederungPositionstyp typ)
+		{
+			switch (typ)
+			{
+				case GliederungPositionstyp.Gruppensumme:
+				case GliederungPositionstyp.Zwischensumme:
+				case GliederungPositionstyp.SummeAktiva:
+				case GliederungPositionstyp.SummePassiva:
+				case GliederungPositionstyp.SummeGuV:
+				case GliederungPositionstyp.SummeErtrag:
+				case GliederungPositionstyp.SummeAufwand:
+				case GliederungPositionstyp.SummeGuVFehlbetrag:
+				case GliederungPositionstyp.SummeGuVUeberschuss:
+				case GliederungPositionstyp.SummeSteuerlGewinnHinzurechnung:
+				case GliederungPositionstyp.SummeSteuerlGewinnKorrektur:
+				case GliederungPositionstyp.SummeBlattSeite:
+				case GliederungPositionstyp.Summe:
+				case GliederungPositionstyp.Summe1:
+				case GliederungPositionstyp.Summe2:
+				case GliederungPositionstyp.Summe3:
+				case GliederungPositionstyp.Summe4:
+				case GliederungPositionstyp.Summe5:
+				case GliederungPositionstyp.Summe6:
+				case GliederungPositionstyp.Summe7:
+				case GliederungPositionstyp.Summe8:
+				case GliederungPositionstyp.Summe9:
+				case GliederungPositionstyp.Summe10:
+				case GliederungPositionstyp.Summe11:
+				case GliederungPositionstyp.Summe12:
+				case GliederungPositionstyp.Summe13:
+				case GliederungPositionstyp.Summenposition:
+				case GliederungPositionstyp.Summe2Aktiva:
+				case GliederungPositionstyp.Summe2Passiva:
+				case GliederungPositionstyp.SummeErgebnisrechnung:
+				case GliederungPositionstyp.SummeGewinnVerlust:
+				case GliederungPositionstyp.SummeJahresfehlbetrag:
+				case GliederungPositionstyp.SummeJahresueberschuss:
+					return true;
+				default:
+					return false;
+			}
+		}
+
+		/// <summary>
+		/// Das Zeichen der <paramref name="nummer"/>-ten Position (ab 1) in der Numerierungsart: A, B, C / I, II, III /
+		/// 1, 2, 3 / a, b, c / aa, ab, ac; leer bei <see cref="GliederungNumerierung.None"/> oder einer Nummer unter 1.
+		/// </summary>
+		public static string GetNummerierung(GliederungNumerierung numerierung, int nummer)
+		{
+			if (nummer < 1)
+				return string.Empty;
+			switch (numerierung)
+			{
+				case GliederungNumerierung.Numerierung1: return Buchstaben(nummer).ToUpperInvariant();
+				case GliederungNumerierung.Numerierung2: return Roemisch(nummer);
+				case GliederungNumerierung.Numerierung3: return nummer.ToString(System.Globalization.CultureInfo.InvariantCulture);
+				case GliederungNumerierung.Numerierung4: return Buchstaben(nummer);
+				case GliederungNumerierung.Numerierung5: return "a" + Buchstaben(nummer);
+				default: return string.Empty;
+			}
+		}
+
+		private static string Buchstaben(int nummer)
+		{
+			// 1 = a ... 26 = z, 27 = aa, 28 = ab, ...
+			string text = string.Empty;
+			while (nummer > 0)
+			{
+				nummer--;
+				text = (char)('a' + nummer % 26) + text;
+				nummer /= 26;
+			}
+			return text;
+		}
+
+		private static string Roemisch(int nummer)
+		{
+			int[] werte = { 1000, 900, 500, 400, 100, 90, 50, 40, 10, 9, 5, 4, 1 };
+			string[] zeichen = { "M", "CM", "D", "CD", "C", "XC", "L", "XL", "X", "IX", "V", "IV", "I" };
+			var text = new System.Text.StringBuilder();
+			for (int i = 0; i < werte.Length; i++)
+			{
+				while (nummer >= werte[i])
+				{
+					text.Append(zeichen[i]);
+					nummer -= werte[i];
+				}
+			}
+			return text.ToString();
+		}
+
+		/// <summary>
+		/// Liest die Formelangaben der aktuellen Daten: ob die Position eine Formel hat, ob deren Wert in eine Summe
+		/// übernommen wird (Wertübernahme Formel Summe Aktiva/Passiva, GuV oder steuerl. Gewinn) und ob sie wie eine Summe
+		/// angezeigt wird.
+		/// </summary>
+		public static void IsPositionFormelUebernahmeInSumme(GliederungPosition position, out bool hasFormel, out bool formelUebernahmeInSumme, out BooleanDefaultable formelAnzeigenWieSum)
+		{
+			if (position == null)
+				throw new ArgumentNullException(nameof(position));
+			GliederungPositionDaten daten = position.CurrentDaten;
+			hasFormel = daten != null && daten.FormelErlauben && !string.IsNullOrEmpty(daten.Formel);
+			formelUebernahmeInSumme = hasFormel
+				&& (daten.FormelWertuebernahme == GliederungWertuebernahmeFormel.InSumAP
+					|| daten.FormelWertuebernahme == GliederungWertuebernahmeFormel.InSumGuV
+					|| daten.FormelWertuebernahme == GliederungWertuebernahmeFormel.InSteuerlGew);
+			formelAnzeigenWieSum = daten != null ? daten.FormelAnzeigenWieSum : BooleanDefaultable.Default;
+		}
+
+		/// <summary>
 		/// Die Kulturen zu den angegebenen Namen, nach Namen sortiert; unbekannte Namen werden übergangen.
 		/// </summary>
 		public static SortedDictionary<string, System.Globalization.CultureInfo> GetCulturesUsable(IEnumerable<string> culturesNames)

@@ -164,6 +164,29 @@ namespace Vallalia.Rechnungswesen
             gliederung.Changed = false;
         }
 
+        /// <summary>
+        /// Lädt die XBRL-Schlüssel aller E-Bilanz-Versionen (gliederungxbrlkey) zu den Positionsdaten der Gliederung und
+        /// setzt <see cref="Gliederung.XbrlKeysLoaded"/> (geschrieben für diesen Build aus den Aufrufern im GliederungCalculator).
+        /// </summary>
+        public void LoadGliederungXbrlKeys(Gliederung gliederung)
+        {
+            if (gliederung == null)
+                throw new ArgumentNullException(nameof(gliederung));
+            var datenById = new Dictionary<long, GliederungPositionDaten>();
+            foreach (GliederungPosition position in gliederung.GetPositionen())
+                foreach (GliederungPositionDaten daten in position.DatenAll)
+                    datenById[daten.Id] = daten;
+            foreach (GliederungXbrlKey key in GetManager<XbrlKeyManager>().LoadByGliederung(gliederung.Id))
+            {
+                if (datenById.TryGetValue(key.PosDatenId, out GliederungPositionDaten daten) && daten.XbrlKeys != null)
+                {
+                    daten.XbrlKeys[key.EBilanzVersion] = key.XbrlKey;
+                    daten.XbrlKeys.Changed = false;
+                }
+            }
+            gliederung.XbrlKeysLoaded = true;
+        }
+
         #endregion
 
         #region Übernehmen
@@ -308,6 +331,19 @@ namespace Vallalia.Rechnungswesen
                     return new Dictionary<long, List<GliederungPositionDaten>>();
                 return LoadWhere("positionid IN (" + SachkontenManager.Placeholders("p", ids.Length) + ")", ids.Cast<object>().ToArray()).Values
                     .GroupBy(d => d.PositionId).ToDictionary(g => g.Key, g => g.ToList());
+            }
+        }
+
+        private sealed class XbrlKeyManager : ManagerBase<GliederungXbrlKey>
+        {
+            public XbrlKeyManager(ManagerPool pool)
+                : base(pool)
+            {
+            }
+
+            internal List<GliederungXbrlKey> LoadByGliederung(long gliederungId)
+            {
+                return LoadWhere("gliederungid = @GliederungId", gliederungId).Values.ToList();
             }
         }
 

@@ -136,5 +136,98 @@ namespace Vallalia.Rechnungswesen
 		{
 			currentDaten = null;
 		}
+
+		/// <summary>
+		/// Der Text der Position nach den aktuellen Daten (geschrieben für diesen Build aus den Aufrufern im GliederungCalculator).
+		/// </summary>
+		public string Gliederungstext
+		{
+			get { return CurrentDaten?.Gliederungstext; }
+		}
+
+		/// <summary>
+		/// Ob die Position nach ihrem Positionstyp eine Summenzeile ist (siehe <see cref="Rechnungswesen.Gliederung.IsPositionstypSummenzeile"/>).
+		/// </summary>
+		public bool IsSummenzeile
+		{
+			get { return CurrentDaten != null && Rechnungswesen.Gliederung.IsPositionstypSummenzeile(CurrentDaten.Positionstyp); }
+		}
+
+		/// <summary>
+		/// Ob die Position einen Wert zeigen kann: Text-, Leer-, Überschrifts- und Beginnzeilen zeigen keinen
+		/// (geschrieben für diesen Build aus den Aufrufern im GliederungCalculator; die Auswahl der Typen ist eine Annahme).
+		/// </summary>
+		public bool CanDisplayValue
+		{
+			get
+			{
+				if (CurrentDaten == null)
+					return false;
+				switch (CurrentDaten.Positionstyp)
+				{
+					case GliederungPositionstyp.Textzeile:
+					case GliederungPositionstyp.Leerzeile:
+					case GliederungPositionstyp.UeberschriftHell:
+					case GliederungPositionstyp.UeberschriftDunkel:
+					case GliederungPositionstyp.UeberschriftDunkelFett:
+						return false;
+				}
+				return BereichVonBeginn(CurrentDaten.Positionstyp) == null;
+			}
+		}
+
+		/// <summary>
+		/// Die Zielposition des Gliederungswechsels der aktuellen Daten (leer, wenn es keine gibt).
+		/// </summary>
+		public List<GliederungPosition> GliederungswechselList
+		{
+			get
+			{
+				var list = new List<GliederungPosition>();
+				if (CurrentDaten?.Gliederungswechsel is GliederungPosition wechsel)
+					list.Add(wechsel);
+				return list;
+			}
+		}
+
+		/// <summary>
+		/// Der Bereich, in dem die Position steht: ihn eröffnet die letzte Beginn-Position (Beginn Aktiva, Beginn Passiva,
+		/// Beginn GuV, ...) vor ihr oder sie selbst; vor der ersten Beginn-Position <see cref="GliederungBereich.None"/>.
+		/// </summary>
+		public GliederungBereich Bereich
+		{
+			get
+			{
+				if (Gliederung == null)
+					return BereichVonBeginn(CurrentDaten?.Positionstyp ?? GliederungPositionstyp.None) ?? GliederungBereich.None;
+				GliederungBereich bereich = GliederungBereich.None;
+				foreach (GliederungPosition position in Gliederung.GetPositionen())
+				{
+					GliederungBereich? beginn = BereichVonBeginn(position.CurrentDaten?.Positionstyp ?? GliederungPositionstyp.None);
+					if (beginn.HasValue)
+						bereich = beginn.Value;
+					if (position == this)
+						break;
+				}
+				return bereich;
+			}
+		}
+
+		private static GliederungBereich? BereichVonBeginn(GliederungPositionstyp typ)
+		{
+			switch (typ)
+			{
+				case GliederungPositionstyp.BeginnAktiva: return GliederungBereich.Aktiva;
+				case GliederungPositionstyp.BeginnPassiva: return GliederungBereich.Passiva;
+				case GliederungPositionstyp.BeginnErtrag: return GliederungBereich.Ertrag;
+				case GliederungPositionstyp.BeginnAufwand: return GliederungBereich.Aufwand;
+				case GliederungPositionstyp.BeginnGuV: return GliederungBereich.GuV;
+				case GliederungPositionstyp.BeginnSteuerlGewinnHinzurechnung:
+				case GliederungPositionstyp.BeginnSteuerlGewinnKorrektur: return GliederungBereich.SteuernGewinn;
+				case GliederungPositionstyp.BeginnErgaenzendeAngaben: return GliederungBereich.Ergaenzung;
+				case GliederungPositionstyp.BeginnKreditwuerdigkeitspruefung: return GliederungBereich.Kreditwuerdigkeitspruefung;
+				default: return null;
+			}
+		}
 	}
 }
