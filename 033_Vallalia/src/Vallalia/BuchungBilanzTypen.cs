@@ -54,5 +54,8 @@ namespace Vallalia
         Zweikreis = 40, // guess: appended for 089 UStVAMinderungChecker.cs
         Eroeffnung = 41, // guess: appended for 090 BuchungUtils
         Jahreswechsel = 42, // guess: appended for 090 BuchungUtils
+        Alle = 43, // guess: appended for 087 GliederungCalculator
+        OhneEBSaldoaenderungen = 44, // guess: appended for 087 GliederungCalculator
+        OhneEBUmbuchungen = 45, // guess: appended for 087 GliederungCalculator
     }
 }

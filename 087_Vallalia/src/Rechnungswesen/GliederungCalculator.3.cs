@@ -198,26 +198,26 @@ namespace Vallalia.Rechnungswesen
                     XBRLSections? section = new XBRLSections?();
                     switch (gliederungPosition.CurrentDaten.Positionstyp)
                     {
-                        case GliederungPositionstyp.AktivaAnfang:
-                        case GliederungPositionstyp.AktivaEnde:
+                        case GliederungPositionstyp.BeginnAktiva:
+                        case GliederungPositionstyp.SummeAktiva:
                         case GliederungPositionstyp.AktivaSaldoAnfang:
                         case GliederungPositionstyp.AktivaSaldoEnde:
-                            section = new XBRLSections?(XBRLSections.BalanceSheetAssets);
+                            section = new XBRLSections?(XBRLSections.Bilanz);
                             break;
-                        case GliederungPositionstyp.PassivaAnfang:
-                        case GliederungPositionstyp.PassivaEnde:
+                        case GliederungPositionstyp.BeginnPassiva:
+                        case GliederungPositionstyp.SummePassiva:
                         case GliederungPositionstyp.GuVaAnfang:
                         case GliederungPositionstyp.GuVaEnde:
-                            section = new XBRLSections?(XBRLSections.BalanceSheetLiabilities);
+                            section = new XBRLSections?(XBRLSections.Bilanz);
                             break;
                         case GliederungPositionstyp.PassivaSaldoAnfang:
                         case GliederungPositionstyp.PassivaSaldoEnde:
                         case GliederungPositionstyp.GuVkAnfang:
                         case GliederungPositionstyp.GuVkEnde:
-                            section = new XBRLSections?(XBRLSections.IncomeStatementByNature);
+                            section = new XBRLSections?(XBRLSections.GewinnUndVerlustrechnung);
                             break;
                         case GliederungPositionstyp.GuVkGvAnfang:
-                            section = new XBRLSections?(XBRLSections.IncomeStatementResultAllocation);
+                            section = new XBRLSections?(XBRLSections.Ergebnisverwendung);
                             break;
                         case GliederungPositionstyp.UeberschussverwendungAnfang:
                             section = new XBRLSections?(XBRLSections.IncomeStatementResultAvailable);
@@ -248,20 +248,20 @@ namespace Vallalia.Rechnungswesen
                                 {
                                     switch (nextPosition.CurrentDaten.Positionstyp)
                                     {
-                                        case Vallalia.GliederungPositionstyp.AktivaAnfang:
-                                        case Vallalia.GliederungPositionstyp.AktivaEnde:
-                                            section = new XBRLSections?(XBRLSections.BalanceSheetAssets);
+                                        case Vallalia.GliederungPositionstyp.BeginnAktiva:
+                                        case Vallalia.GliederungPositionstyp.SummeAktiva:
+                                            section = new XBRLSections?(XBRLSections.Bilanz);
                                             break;
-                                        case Vallalia.GliederungPositionstyp.PassivaAnfang:
-                                        case Vallalia.GliederungPositionstyp.PassivaEnde:
-                                            section = new XBRLSections?(XBRLSections.BalanceSheetLiabilities);
+                                        case Vallalia.GliederungPositionstyp.BeginnPassiva:
+                                        case Vallalia.GliederungPositionstyp.SummePassiva:
+                                            section = new XBRLSections?(XBRLSections.Bilanz);
                                             break;
                                         case Vallalia.GliederungPositionstyp.GuVkAnfang:
                                         case Vallalia.GliederungPositionstyp.GuVkEnde:
-                                            section = new XBRLSections?(XBRLSections.IncomeStatementByNature);
+                                            section = new XBRLSections?(XBRLSections.GewinnUndVerlustrechnung);
                                             break;
                                         case Vallalia.GliederungPositionstyp.GuVkGvAnfang:
-                                            section = new XBRLSections?(XBRLSections.IncomeStatementResultAllocation);
+                                            section = new XBRLSections?(XBRLSections.Ergebnisverwendung);
                                             break;
                                         case Vallalia.GliederungPositionstyp.UeberschussverwendungAnfang:
                                             section = new XBRLSections?(XBRLSections.IncomeStatementResultAvailable);

@@ -38,7 +38,7 @@ namespace Vallalia.Rechnungswesen
       // counts as visible.
       foreach (var item in list)
       {
-        if (item.CurrentDaten.Positionstyp == GliederungPositionstyp.KapitalEigenkapital && item.Bereich == GliederungBereich.Passiva)
+        if (item.CurrentDaten.Positionstyp == GliederungPositionstyp.Kapital && item.Bereich == GliederungBereich.Passiva)
         {
           var vis = IsVisible(item, stichtag);
           if (!vis.HasValue || vis.Value == true)
@@ -374,10 +374,10 @@ namespace Vallalia.Rechnungswesen
                 {
                     switch (pos.CurrentDaten.FormelWertuebernahme)
                     {
-                        case GliederungWertuebernahmeFormel.AktivaPassiva:
+                        case GliederungWertuebernahmeFormel.InSumAP:
                             allowFormelWert = (bereich == GliederungBereich.Aktiva || bereich == GliederungBereich.Passiva);
                             break;
-                        case GliederungWertuebernahmeFormel.ErtragAufwand:
+                        case GliederungWertuebernahmeFormel.InSumGuV:
                             allowFormelWert = (bereich == GliederungBereich.Ertrag || bereich == GliederungBereich.Aufwand);
                             break;
                         case GliederungWertuebernahmeFormel.Aktiva2Passiva2:
