@@ -105,7 +105,7 @@ namespace Vallalia.Beratung
                 return base.LoadMandantSachkonten(managerPool, mandantId);
             }
 
-            protected override AfaWgPositionCollection LoadMandantAfA(ManagerPool managerPool, Vallalia.Data.VallaliaConnectionPool connPool, long mandantId, bool konsolidiert, DateTime stichtag)
+            protected override AfaWgPositionCollection LoadMandantAfA(ManagerPool managerPool, long mandantId, bool konsolidiert, DateTime stichtag)
             {
                 // The cached depreciation collection is built for StichTagBilanz (see
                 // GetAfaCollection), so it is reused only when the requested day is exactly that
@@ -118,7 +118,7 @@ namespace Vallalia.Beratung
                         return baustein.GetAfaCollection(mand, konsolidiert);
                     }
                 }
-                return base.LoadMandantAfA(managerPool, connPool, mandantId, konsolidiert, stichtag);
+                return base.LoadMandantAfA(managerPool, mandantId, konsolidiert, stichtag);
             }
 
             protected override void Dispose(bool disposing)

@@ -6,7 +6,6 @@ using Vallalia.Interfaces;
 using Vallalia.BusinessObjects;
 using GuiKomponenten = Vallalia.KanzleiLib;
 using Vallalia.DALC;
-using Mandant = Vallalia.Kanzlei.Mandanten;
 using static Vallalia.Stamm.Adressen;
 using Vallalia.Beratung.Objects;
 

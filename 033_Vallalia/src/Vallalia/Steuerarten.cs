@@ -64,5 +64,8 @@ namespace Vallalia
         Alle = 27, // guess: appended for 015 AfaWgEstBereich.cs
         EStGSt = 28, // guess: appended for 015 BerichtsdatenLoader.cs
         StaetigBeschraenktSt = 29, // guess: appended for 015 BerichtsdatenLoader.cs
+        GewStMg = 30, // guess: appended for 078 BausteinGeselMand.cs
+        ESt2 = 31, // guess: appended for 078 BausteinGeselMand.cs
+        Ertragsteuer = 32, // guess: appended for 078 BausteinGeselMand.cs
     }
 }

@@ -10,6 +10,7 @@ using Vallalia.Common.Controls;
 using Vallalia.Korrespondenz;
 using Vallalia.Kanzlei.Text20;
 using DrariRia;
+using BausteinTypes = Vallalia.Kanzlei.Text.Korrespondenz.BausteinTypes;
 
 namespace Vallalia.Kanzlei.Text
 {

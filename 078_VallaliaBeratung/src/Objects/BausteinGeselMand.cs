@@ -77,18 +77,18 @@ namespace Vallalia.Beratung.Objects
 						// the enum value 0.
 						switch(pgSteuerpflicht.Steuerart)
 						{
-							case Steuerarten.ESt:
-								return Vallalia.Stamm.MandantFinanzamtSteuerArt.KÖSt;
-							case Steuerarten.SolmeRex:
+							case Steuerarten.Einkommensteuer:
+								return Vallalia.Stamm.MandantFinanzamtSteuerArt.Koerperschaftsteuer;
+							case Steuerarten.Koerperschaftsteuer:
 								return Vallalia.Stamm.MandantFinanzamtSteuerArt.ÜSt;
-							case Steuerarten.GewSt:
-								return Vallalia.Stamm.MandantFinanzamtSteuerArt.GewSt;
+							case Steuerarten.Gewerbesteuer:
+								return Vallalia.Stamm.MandantFinanzamtSteuerArt.Gewerbesteuer;
 							case Steuerarten.GewStMg:
 								return Vallalia.Stamm.MandantFinanzamtSteuerArt.GewStMessbetrag;
-							case Steuerarten.USt:
-								return Vallalia.Stamm.MandantFinanzamtSteuerArt.USt;
+							case Steuerarten.Umsatzsteuer:
+								return Vallalia.Stamm.MandantFinanzamtSteuerArt.Umsatzsteuer;
 							case Steuerarten.ESt2:
-								return Vallalia.Stamm.MandantFinanzamtSteuerArt.LSt;
+								return Vallalia.Stamm.MandantFinanzamtSteuerArt.Lohnsteuer;
 							case Steuerarten.Ertragsteuer:
 								return Vallalia.Stamm.MandantFinanzamtSteuerArt.EStV;
 						}

@@ -26,7 +26,10 @@ namespace Vallalia.Stamm
         Lohnsteuer,
         Grund_Gewerbesteuer,
         Erbschafts_Schenkungssteuer,
-        UmsatzsteuerVA // guess: appended for SteuernummerCollection.FindUStVAStNummer
+        UmsatzsteuerVA, // guess: appended for SteuernummerCollection.FindUStVAStNummer
+        ÜSt, // guess: appended for 078 BausteinGeselMand.cs
+        GewStMessbetrag, // guess: appended for 078 BausteinGeselMand.cs
+        EStV // guess: appended for 078 BausteinGeselMand.cs
     }
 
     /// <summary>
