@@ -1097,7 +1097,7 @@ namespace Vallalia.Kanzlei
             }
             else
             {
-                double l = Utils.ConvertUnits(pageLayout.PageSettings.LeftMargin.Value, pageLayout.PageSettings.LeftMargin.Units, unit, 0f, 0f);
+                double l = C1.C1Preview.Utils.ConvertUnits(pageLayout.PageSettings.LeftMargin.Value, pageLayout.PageSettings.LeftMargin.Units, unit, 0f, 0f);
                 value -= l;
             }
 
@@ -1107,7 +1107,7 @@ namespace Vallalia.Kanzlei
             }
             else
             {
-                double ri = Utils.ConvertUnits(pageLayout.PageSettings.RightMargin.Value, pageLayout.PageSettings.RightMargin.Units, unit, 0f, 0f);
+                double ri = C1.C1Preview.Utils.ConvertUnits(pageLayout.PageSettings.RightMargin.Value, pageLayout.PageSettings.RightMargin.Units, unit, 0f, 0f);
                 value -= ri;
             }
         }

@@ -902,7 +902,7 @@ namespace Vallalia.Beratung
         {
             if(mandant.VbMandant != null)
             {
-                if(mandant.VbMandant.Rechnungswesen.Abschluss == MandantAbschluss.BilMoG)
+                if(mandant.VbMandant.Rechnungswesen.Abschluss == MandantAbschluss.Bilanzierer)
                 {
                     BausteinZeitraeume zeitraeume = baustein.GetZeitraeume(mandant);
                     BausteinZeitraum aktuellerZeitraum = zeitraeume.GetZeitraumByDate(baustein.StichTagBilanz);
@@ -913,7 +913,7 @@ namespace Vallalia.Beratung
             {
                 BausteinZeitraeume zeitraeume = baustein.GetZeitraeume(mandant);
                 BausteinZeitraum aktuellerZeitraum = zeitraeume.GetZeitraumByDate(baustein.StichTagBilanz);
-                if (aktuellerZeitraum != null && aktuellerZeitraum.PgZeitraum != null && aktuellerZeitraum.PgZeitraum.Abschlussart == Abschlussarten.BilMoG && aktuellerZeitraum.BilMoG) return true;
+                if (aktuellerZeitraum != null && aktuellerZeitraum.PgZeitraum != null && aktuellerZeitraum.PgZeitraum.Abschlussart == Abschlussarten.Bilanz && aktuellerZeitraum.BilMoG) return true;
             }
             return false;
         }
@@ -1681,7 +1681,7 @@ namespace Vallalia.Beratung
                         mgr.LoadGeschaeftsfuehrer(bausteinAdresse.PgMandant);
                     NatuerlichePersonManager nMgr = GetManagerPool().GetManager<NatuerlichePersonManager>();
                     JuristischePersonManager jMgr = GetManagerPool().GetManager<JuristischePersonManager>();
-                    foreach (GeschaeftsfuehrerBase geschFr in bausteinAdresse.PgMandant.Geschaeftsfuehrer)
+                    foreach (GeschaeftsfuehrerBase geschFr in (IEnumerable<GeschaeftsfuehrerBase>)bausteinAdresse.PgMandant.Geschaeftsfuehrer)
                     {
                         NatuerlichePerson natPers = geschFr.Person as NatuerlichePerson;
                         JuristischePerson jurPers = geschFr.Person as JuristischePerson;
@@ -1726,7 +1726,7 @@ namespace Vallalia.Beratung
                     JuristischePersonManager jMgr = GetManagerPool().GetManager<JuristischePersonManager>();
                     StrassenAnschriftManager stAn = GetManagerPool().GetManager<StrassenAnschriftManager>();
                     SteuerpflichtManager sMgr = GetManagerPool().GetManager<SteuerpflichtManager>();
-                    foreach (GesellschafterBase gesFr in bausteinAdresse.PgMandant.Gesellschafter)
+                    foreach (GesellschafterBase gesFr in (IEnumerable<GesellschafterBase>)bausteinAdresse.PgMandant.Gesellschafter)
                     {
                         NatuerlichePerson natPers = gesFr.Person as NatuerlichePerson;
                         JuristischePerson jurPers = gesFr.Person as JuristischePerson;
@@ -1905,7 +1905,7 @@ namespace Vallalia.Beratung
             else
             {
                 List<DrariRia.Finanzamt> list = new List<DrariRia.Finanzamt>();
-                FinanzamtManager mgr = GetManagerPool().GetManager<FinanzamtManager>();
+                DrariRia.FinanzamtManager mgr = GetManagerPool().GetManager<DrariRia.FinanzamtManager>();
                 Dictionary<long, DrariRia.Finanzamt> gems = mgr.LoadList((IEnumerable<long>)new long[0]);
                 List<OeffEinrichtung> oeLst = new List<OeffEinrichtung>();
                 foreach (DrariRia.Finanzamt g in gems.Values)
@@ -2028,7 +2028,7 @@ namespace Vallalia.Beratung
             if (mandant.Typ == BausteinAdresse.BausteinAdresseTyp.VbMandant)
             {
                 int st = (int)mandant.VbMandant.Rechnungswesen.StdBilanzgliederung;
-                if (mandant.VbMandant.Rechnungswesen.Abschluss == MandantAbschluss.BilMoG)
+                if (mandant.VbMandant.Rechnungswesen.Abschluss == MandantAbschluss.Bilanzierer)
                 {
                     BausteinZeitraeume zeitraeume = GetZeitraeume(mandant);
                     BausteinZeitraum aktuellerZeitraum = zeitraeume.GetZeitraumByDate(StichTagBilanz);

@@ -106,8 +106,8 @@ namespace Vallalia.Beratung
                 }
 
                 settings.PaperKind = PaperKind.Custom;
-                settings.PageWidth = (int)Utils.ConvertUnits(size.Width, UnitTypeEnum.Twip, UnitTypeEnum.Daxel);
-                settings.PageHeight = (int)Utils.ConvertUnits(size.Height, UnitTypeEnum.Twip, UnitTypeEnum.Daxel);
+                settings.PageWidth = (int)C1.C1Preview.Utils.ConvertUnits(size.Width, UnitTypeEnum.Twip, UnitTypeEnum.Daxel);
+                settings.PageHeight = (int)C1.C1Preview.Utils.ConvertUnits(size.Height, UnitTypeEnum.Twip, UnitTypeEnum.Daxel);
 
                 // workaround: set to 0 if sum of top and bottom is >= pageheight
                 if ((margin.Top + margin.Bottom) >= size.Height) margin.Top = 0;
@@ -117,7 +117,7 @@ namespace Vallalia.Beratung
                 // turns negative.
                 if (margin.Top > headerOffset) dTop = margin.Top - headerOffset;
 
-                dTop = Utils.ConvertUnits(dTop, UnitTypeEnum.Twip, UnitTypeEnum.Daxel);
+                dTop = C1.C1Preview.Utils.ConvertUnits(dTop, UnitTypeEnum.Twip, UnitTypeEnum.Daxel);
 
                 float dMargin = 1;
                 // Limits are in Daxel, after conversion: above 60 (portrait) or 40 (landscape) the
@@ -125,10 +125,10 @@ namespace Vallalia.Beratung
                 if (!landscape) dMargin = dTop > 60 ? (float)1.9 : 1;
                 else dMargin = dTop > 40 ? (float)1.9 : 1;
 
-                settings.MarginLeft = (int)Utils.ConvertUnits(margin.Left, UnitTypeEnum.Twip, UnitTypeEnum.Daxel);
-                settings.MarginRight = (int)Utils.ConvertUnits(margin.Right, UnitTypeEnum.Twip, UnitTypeEnum.Daxel);
+                settings.MarginLeft = (int)C1.C1Preview.Utils.ConvertUnits(margin.Left, UnitTypeEnum.Twip, UnitTypeEnum.Daxel);
+                settings.MarginRight = (int)C1.C1Preview.Utils.ConvertUnits(margin.Right, UnitTypeEnum.Twip, UnitTypeEnum.Daxel);
                 settings.MarginTop = (int)(dTop / dMargin);
-                settings.MarginBottom = (int)Utils.ConvertUnits(margin.Bottom, UnitTypeEnum.Twip, UnitTypeEnum.Daxel);
+                settings.MarginBottom = (int)C1.C1Preview.Utils.ConvertUnits(margin.Bottom, UnitTypeEnum.Twip, UnitTypeEnum.Daxel);
             }
 
             ReportDataManager reportDataManager = baustein.GetAuswManager().GetReportDataManager();

@@ -90,7 +90,7 @@ namespace Vallalia.Beratung
                         var debitorenIds = kontenManager.GetIdsByNumbers(ids, baustein.BausteinAdresse.PgMandant.Id, KontenTypen.Debitor);
                         ids.RemoveAll(x => debitorenIds.ContainsKey(x));
                         if (debitorenIds.Count > 0)
-                            debs = new BausteinKonten(xxxManager.LoadPersonenkonten<Rechnungswesen.Personenkonten<Rechnungswesen.Personenkonto>, Rechnungswesen.Personenkonto>(baustein.BausteinAdresse.PgMandant.Id, ArchivKennzeichnen.Normal, debitorenIds.Values));
+                            debs = new BausteinKonten(xxxManager.LoadPersonenkonten<Rechnungswesen.Personenkonten<Rechnungswesen.Personenkonto>, Rechnungswesen.Personenkonto>(baustein.BausteinAdresse.PgMandant.Id, ArchivKennzeichnen.None, debitorenIds.Values));
                     }
 
                     // Skipped when every number was already found as a debtor, which saves the
@@ -100,7 +100,7 @@ namespace Vallalia.Beratung
                         var kreditorenIds = kontenManager.GetIdsByNumbers(ids, baustein.BausteinAdresse.PgMandant.Id, KontenTypen.Kreditor);
                         ids.RemoveAll(x => kreditorenIds.ContainsKey(x));
                         if (kreditorenIds.Count > 0)
-                            kreds = new BausteinKonten(xxxManager.LoadPersonenkonten<Rechnungswesen.Personenkonten<Rechnungswesen.Personenkonto>, Rechnungswesen.Personenkonto>(baustein.BausteinAdresse.PgMandant.Id, ArchivKennzeichnen.Normal, kreditorenIds.Values));
+                            kreds = new BausteinKonten(xxxManager.LoadPersonenkonten<Rechnungswesen.Personenkonten<Rechnungswesen.Personenkonto>, Rechnungswesen.Personenkonto>(baustein.BausteinAdresse.PgMandant.Id, ArchivKennzeichnen.None, kreditorenIds.Values));
                     }
 
                     // Debtors always come first, so a number present in both sets resolves to the

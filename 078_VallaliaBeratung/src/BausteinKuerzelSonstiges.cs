@@ -139,8 +139,8 @@ namespace Vallalia.Beratung
                     dpiX = graphics1.DpiX;
                 }
 
-                double widthPixel = Utils.ConvertUnits((double)width, UnitTypeEnum.Cm, UnitTypeEnum.Pixel, 0, dpiX);
-                double heightPixel = Utils.ConvertUnits((double)height, UnitTypeEnum.Cm, UnitTypeEnum.Pixel, 0, dpiX);
+                double widthPixel = C1.C1Preview.Utils.ConvertUnits((double)width, UnitTypeEnum.Cm, UnitTypeEnum.Pixel, 0, dpiX);
+                double heightPixel = C1.C1Preview.Utils.ConvertUnits((double)height, UnitTypeEnum.Cm, UnitTypeEnum.Pixel, 0, dpiX);
                 // Size.Empty is passed only when both dimensions are zero or less; if just one is
                 // zero, a size with that dimension set to 0 is passed on. For example, 5 cm wide
                 // with no height gives a size whose height is 0.
@@ -922,8 +922,8 @@ namespace Vallalia.Beratung
             {
                 dpiX = graphics1.DpiX;
             }
-            int imgW = Convert.ToInt32(Utils.ConvertUnits((double)width, UnitTypeEnum.Cm, UnitTypeEnum.Pixel, 0, dpiX));
-            int imgH = Convert.ToInt32(Utils.ConvertUnits((double)height, UnitTypeEnum.Cm, UnitTypeEnum.Pixel, 0, dpiX));
+            int imgW = Convert.ToInt32(C1.C1Preview.Utils.ConvertUnits((double)width, UnitTypeEnum.Cm, UnitTypeEnum.Pixel, 0, dpiX));
+            int imgH = Convert.ToInt32(C1.C1Preview.Utils.ConvertUnits((double)height, UnitTypeEnum.Cm, UnitTypeEnum.Pixel, 0, dpiX));
 
             //Cache mustr wg erstellung der Exel-Instanz und zurück true
             bool cacheBackup = baustein.InThread;

@@ -610,7 +610,7 @@ namespace Vallalia.Beratung
             {
                 // Breite is stored in hundredths of a millimetre and is converted to pixels at the
                 // screen DPI, so it can be compared with TextRenderer widths.
-                int pixelBreite = (int)Math.Round(Utils.ConvertUnits((double)spalte.Breite, UnitTypeEnum.HundredthMillimeter, UnitTypeEnum.Pixel, 0f, dpiX));
+                int pixelBreite = (int)Math.Round(C1.C1Preview.Utils.ConvertUnits((double)spalte.Breite, UnitTypeEnum.HundredthMillimeter, UnitTypeEnum.Pixel, 0f, dpiX));
                 int currPixelBreite = TextRenderer.MeasureText(wert, this.font).Width;
                 if (currPixelBreite > pixelBreite)
                 {

@@ -53,7 +53,7 @@ namespace DrariRia
         /// Lädt das Land der Anschriften als <typeparamref name="TLand"/>; <paramref name="instanceCreated"/> erhält jedes
         /// geladene Land. Der Änderungsstand der Anschriften bleibt.
         /// </summary>
-        public void LoadLand<TLand>(IEnumerable<Anschrift> anschriften, InstanceCreatedDelegate<TLand> instanceCreated) where TLand : Land, new()
+        public void LoadLand<TLand>(IEnumerable<Anschrift> anschriften, InstanceCreatedDelegate<TLand> instanceCreated = null) where TLand : Land, new()
         {
             if (anschriften == null)
                 throw new ArgumentNullException(nameof(anschriften));

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using Vallalia;
 using Vallalia.Data;
 
@@ -45,6 +47,25 @@ namespace DrariRia
                 bankverbindung.Changed = changed;
             }
             bankverbindung.BankLoaded = true;
+        }
+            /// <summary>
+        /// Lädt die Banken der Bankverbindungen mit einer Abfrage (wie <see cref="AnschriftManager.LoadLand{TLand}"/> die Länder).
+        /// </summary>
+        public void LoadBank<TBank>(IEnumerable<Bankverbindung> bankverbindungen, InstanceCreatedDelegate<TBank> instanceCreated = null) where TBank : Bank, new()
+        {
+            if (bankverbindungen == null)
+                throw new ArgumentNullException(nameof(bankverbindungen));
+            List<Bankverbindung> list = bankverbindungen.Where(b => b != null).ToList();
+            long[] ids = list.Select(b => b.BankId).Where(id => id != 0).Distinct().ToArray();
+            Dictionary<long, TBank> banken = ids.Length == 0 ? new Dictionary<long, TBank>() : GetManager<BankManager>().LoadList<TBank>(ids, instanceCreated, false);
+            foreach (Bankverbindung bankverbindung in list)
+            {
+                bool changed = bankverbindung.Changed;
+                if (banken.TryGetValue(bankverbindung.BankId, out TBank bank))
+                    bankverbindung.Bank = bank;
+                bankverbindung.BankLoaded = true;
+                bankverbindung.Changed = changed;
+            }
         }
     }
 }

@@ -1,0 +1,83 @@
+using System;
+using System.Collections.Generic;
+using System.Data.Common;
+using System.Linq;
+using Vallalia.Data;
+
+namespace Vallalia.Rechnungswesen
+{
+    /// <summary>
+    /// Verwaltet die Personenkonten (Debitoren und Kreditoren) in der Tabelle konto, neben den Sachkonten des
+    /// <see cref="SachkontenManager"/>. Eine Zeile wird nach ihrem Typ als <see cref="Debitor"/> oder <see cref="Kreditor"/>
+    /// angelegt. Für diesen Build aus den Aufrufern geschrieben.
+    /// </summary>
+    public class PersonenkontenManager : ManagerBase<Personenkonto>
+    {
+        public PersonenkontenManager(string laufwerk)
+            : base(laufwerk)
+        {
+        }
+
+        public PersonenkontenManager(ManagerPool pool)
+            : base(pool)
+        {
+        }
+
+        public PersonenkontenManager(string laufwerk, VallaliaDbConnection connection)
+            : base(laufwerk, connection)
+        {
+        }
+
+        /// <summary>Debitor oder Kreditor nach der Spalte typ.</summary>
+        protected override Personenkonto CreateObject(DbDataReader reader)
+        {
+            int ordinal = reader.GetOrdinal("typ");
+            if (!reader.IsDBNull(ordinal) && Convert.ToInt32(reader.GetValue(ordinal)) == (int)KontenTypen.Kreditor)
+                return new Kreditor();
+            return new Debitor();
+        }
+
+        /// <summary>Die Personenkonten mit den Ids.</summary>
+        public TList LoadPersonenkonten<TList, TKonto>(IEnumerable<long> ids)
+            where TList : Personenkonten<TKonto>, new()
+            where TKonto : Personenkonto
+        {
+            long[] list = (ids ?? Enumerable.Empty<long>()).Distinct().ToArray();
+            var result = new TList();
+            if (list.Length == 0)
+                return result;
+            string condition = "typ IN (@Debitor, @Kreditor) AND id IN (" + SachkontenManager.Placeholders("id", list.Length) + ")";
+            var values = new List<object> { KontenTypen.Debitor, KontenTypen.Kreditor };
+            values.AddRange(list.Cast<object>());
+            result.AddRange(LoadWhere(condition, values.ToArray()).Values.OfType<TKonto>().OrderBy(k => k.Nummer));
+            return result;
+        }
+
+        /// <summary>
+        /// Die Personenkonten mit den Ids unter den Konten des Mandanten (oder, für Mandant 0, des Archivs).
+        /// </summary>
+        public TList LoadPersonenkonten<TList, TKonto>(long mandantId, ArchivKennzeichnen archivKz, IEnumerable<long> ids)
+            where TList : Personenkonten<TKonto>, new()
+            where TKonto : Personenkonto
+        {
+            var result = new TList();
+            result.AddRange(LoadPersonenkonten<TList, TKonto>(ids).Where(k => k.MandantId == mandantId && (mandantId != 0 || k.ArchivKz == archivKz)).ToList());
+            return result;
+        }
+
+        /// <summary>
+        /// Die Personenkonten des Typs (Debitor oder Kreditor) des Mandanten (oder, für Mandant 0, des Archivs).
+        /// </summary>
+        public TList LoadPersonenkonten<TList, TKonto>(long mandantId, ArchivKennzeichnen archivKz, KontenTypen typ)
+            where TList : Personenkonten<TKonto>, new()
+            where TKonto : Personenkonto
+        {
+            var result = new TList();
+            Dictionary<long, Personenkonto> konten = mandantId != 0
+                ? LoadWhere("mandantid = @MandantId AND typ = @Typ", mandantId, typ)
+                : LoadWhere("mandantid = 0 AND archivkz = @ArchivKz AND typ = @Typ", archivKz, typ);
+            result.AddRange(konten.Values.OfType<TKonto>().OrderBy(k => k.Nummer));
+            return result;
+        }
+    }
+}
