@@ -153,12 +153,12 @@ namespace Vallalia.Beratung
             // Any value type other than the two cases below falls back to the commercial balance
             // view and area.
             BetrachtungBilanz bilanzArt = BetrachtungBilanz.Handelsbilanz;
-            VallaliaErfBereich bilBereich = VallaliaErfBereich.Handelsbilanz;
+            VallaliaErfBereich bilBereich = VallaliaErfBereich.Bilanz;
             switch (wertArt)
             {
                 case KontenwertArt.Bilanz:
                     bilanzArt = BetrachtungBilanz.Handelsbilanz;
-                    bilBereich = VallaliaErfBereich.Handelsbilanz;
+                    bilBereich = VallaliaErfBereich.Bilanz;
                     break;
 
                 case KontenwertArt.BilanzST:
@@ -233,7 +233,7 @@ namespace Vallalia.Beratung
                             // In an asset schedule, a period without the BilMoG flag reads its
                             // balance from the commercial area even when the tax view is selected.
                             if(anlagenspiegel && !sz.BilMoG && bilBereich == VallaliaErfBereich.Steuerbilanz)
-                                bereich = VallaliaErfBereich.Handelsbilanz;
+                                bereich = VallaliaErfBereich.Bilanz;
 
                             KontoWert kWert = LoadKontenwerte(baustein, bereich, ss, s, wg);
                             if (kWert != null)
@@ -248,7 +248,7 @@ namespace Vallalia.Beratung
                             // opening value, so both columns read from the same area.
                             VallaliaErfBereich bereich = bilBereich;
                             if (anlagenspiegel && !sz.BilMoG && bilBereich == VallaliaErfBereich.Steuerbilanz)
-                                bereich = VallaliaErfBereich.Handelsbilanz;
+                                bereich = VallaliaErfBereich.Bilanz;
 
                             KontoWert kWert = LoadKontenwerte(baustein, bereich, ss, s, wg);
                             if (kWert != null)

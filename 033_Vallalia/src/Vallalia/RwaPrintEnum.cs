@@ -101,7 +101,9 @@ namespace Vallalia
     [Description("Stammdaten-Auswertungen")]
     AuswStamm = 0x10,
     [Description("Kostenstellen-Auswertungen")]
-    AuswSolmerex = 0x20
+    AuswSolmerex = 0x20,
+    // appended for 077 HeaderFooterControl ("Alle Programme"): every program of the flags above
+    All = Bericht | AuswBilanz | AuswFibu | AuswAfa | AuswStamm | AuswSolmerex
   }
 
   /// <summary>

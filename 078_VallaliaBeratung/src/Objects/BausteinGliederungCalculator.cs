@@ -113,11 +113,11 @@ namespace Vallalia.Beratung.Objects
                 // treat 0 as "skip".
                 switch (kontenwert)
                 {
-                    case KontenwertArt.Summe:
+                    case KontenwertArt.Bilanz:
                         return vbCalc.AddSpalte(ende);
                     case KontenwertArt.BilanzST:
                         return vbCalc.AddSteuerbilanzSpalte(ende);
-                    case KontenwertArt.Bewegung:
+                    case KontenwertArt.Fibu:
                         return vbCalc.AddFibuSpalte(beginn, ende);
                 }
             }
@@ -144,9 +144,9 @@ namespace Vallalia.Beratung.Objects
                 // Value types other than Bewegung and Summe give no BWA column, and 0 is returned.
                 switch (kontenwert)
                 {
-                    case KontenwertArt.Bewegung:
+                    case KontenwertArt.Fibu:
                         return vbCalcBwa.AddSpalte(beginn, ende);
-                    case KontenwertArt.Summe:
+                    case KontenwertArt.Bilanz:
                         return vbCalcBwa.AddSpalteBilanz(beginn, ende);
                 }
             }
@@ -332,7 +332,7 @@ namespace Vallalia.Beratung.Objects
                 {
                     // Bewegung columns are already limited to the range from begin to end, so no
                     // subtraction is needed.
-                    if (kontenwert == KontenwertArt.Bewegung)
+                    if (kontenwert == KontenwertArt.Fibu)
                     {
                         ret = vbCalc.GetWert(col, (int)pos.ID);
                     }
@@ -471,7 +471,7 @@ namespace Vallalia.Beratung.Objects
                 BausteinZeitraum zeitraum = zeitraeume.GetZeitraumByDate(beginn);
                 if (zeitraum != null)
                 {
-                    if (kontenwert == KontenwertArt.Bewegung)
+                    if (kontenwert == KontenwertArt.Fibu)
                         ret = vbCalc.GetWertForKonto(col, (int)pos.ID, Convert.ToDecimal(konto.Nummer));
                     else
                     {
@@ -536,7 +536,7 @@ namespace Vallalia.Beratung.Objects
         public List<BausteinKonto> GetKonten(Baustein baustein, BausteinAdresse mandant, DateTime beginn, DateTime ende, bool nurBewegte, BausteinGliederungPosition pos, IEnumerable<Tuple<long, long>> kostenstellenIdOrNr, IEnumerable<Tuple<long, long>> kostentraegerIdOrNr, KontenwertArt kontenwert)
         {
             if (vbCalc != null && pos.VbPos != null)
-                return GetKontenVb(baustein, mandant, kontenwert == KontenwertArt.Bewegung ? beginn : DateTime.MinValue, ende, nurBewegte, pos, kontenwert);
+                return GetKontenVb(baustein, mandant, kontenwert == KontenwertArt.Fibu ? beginn : DateTime.MinValue, ende, nurBewegte, pos, kontenwert);
             else if (vbCalcBwa != null && pos.VbPosBwa != null)
                 return GetKontenVbBwa(baustein, mandant, beginn, ende, nurBewegte, pos, GetSolmerexKtrVb(baustein, mandant, kostenstellenIdOrNr, kostentraegerIdOrNr), kontenwert);
             else if (pgCalc != null && pos.PgPos != null)
@@ -657,7 +657,7 @@ namespace Vallalia.Beratung.Objects
             GliederungCalculator.CalcZeitraum? c = null;
             // GuV/BWA structures use the Fibu reference date. All others use the balance sheet
             // reference date.
-            var dt = pgCalc.Gliederung.Typ == Gliederungstyp.GuVBwa ? baustein.StichTagFibu : baustein.StichTagBilanz;
+            var dt = pgCalc.Gliederung.Typ == Gliederungstyp.BWA ? baustein.StichTagFibu : baustein.StichTagBilanz;
             // Only for moved accounts is a period loaded. Accounts whose value in it is zero are
             // skipped.
             if (nurBewegte)

@@ -77,14 +77,14 @@ namespace Vallalia.Beratung.Objects
             else return decimal.Zero;
         }
 
-        public bool GetMitZinsen(int? mahnstufe)
+        public bool GetMitZinsen(int? mahnstufe = null)
         {
             if (vbMahnParameter != null) return vbMahnParameter[(Vallalia.Fibu.Mahnstufen)(mahnstufe ?? 0)].MitZinsen;
             else if (pgMahnParameter != null) return pgMahnParameter.GetMitZinsen(mahnstufe);
             else return false;
         }
 
-        public decimal GetZinssatz(int? mahnstufe)
+        public decimal GetZinssatz(int? mahnstufe = null)
         {
             if (vbMahnParameter != null) return vbMahnParameter[(Vallalia.Fibu.Mahnstufen)(mahnstufe ?? 0)].Zinsen;
             else if (pgMahnParameter != null) return pgMahnParameter.GetZinssatz(mahnstufe);
@@ -226,14 +226,14 @@ namespace Vallalia.Beratung.Objects
             get { return vbKonto; }
         }
 
-        public decimal GetSummeRest(IEnumerable<string> belegeGet)
+        public decimal GetSummeRest(IEnumerable<string> belegeGet = null)
         {
             if (vbKonto != null) return vbKonto.GetSummeRest(belegeGet);
             else if (pgKonto != null) return pgKonto.GetSummeRest(belegeGet);
             else return decimal.Zero;
         }
 
-        public decimal GetSummeZinsen(IEnumerable<string> belegeGet)
+        public decimal GetSummeZinsen(IEnumerable<string> belegeGet = null)
         {
             if (vbKonto != null) return vbKonto.GetSummeZinsen(belegeGet);
             else if (pgKonto != null) return pgKonto.GetSummeZinsen(belegeGet);
@@ -261,7 +261,7 @@ namespace Vallalia.Beratung.Objects
         /// <summary>
         /// A null stage is passed to the Vb source as stage 0 and to the Pg source as null.
         /// </summary>
-        public decimal GetZhlgMahngebuehr(int? mahnstufe)
+        public decimal GetZhlgMahngebuehr(int? mahnstufe = null)
         {
             if (vbKonto != null) return vbKonto.GetZhlgMahngebuehr((Vallalia.Fibu.Mahnstufen)(mahnstufe ?? 0));
             else if (pgKonto != null) return pgKonto.GetZhlgMahngebuehr(mahnstufe);

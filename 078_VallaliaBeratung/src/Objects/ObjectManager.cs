@@ -147,10 +147,10 @@ namespace Vallalia.Beratung.Objects
                             BetrachtungBilanz typ;
                             switch (wertArt)
                             {
-                                case KontenwertArt.KumGeschaeftsjahr:
+                                case KontenwertArt.Bilanz:
                                     typ = BetrachtungBilanz.Handelsbilanz;
                                     break;
-                                case KontenwertArt.KumGeschaeftsjahrSt:
+                                case KontenwertArt.BilanzST:
                                     typ = BetrachtungBilanz.Steuerbilanz;
                                     break;
                                 // Only the two cumulative fiscal-year kinds map to a balance view.
@@ -199,7 +199,7 @@ namespace Vallalia.Beratung.Objects
             // not cached.
             if (this.baustein.BausteinAdresse.IsPg)
             {
-                Dictionary<long, DavonPositionen> list = this.baustein.GetManagerPoolEx().GetManager<SachkontenManager>().LoadDavonPositionen();
+                Dictionary<int, DavonPositionen> list = this.baustein.GetManagerPoolEx().GetManager<SachkontenManager>().LoadDavonPositionen();
                 foreach (DavonPositionen dp in list.Values)
                 {
                     result.Add(new BausteinDavonPosition(dp));
@@ -232,11 +232,11 @@ namespace Vallalia.Beratung.Objects
                 switch (typ)
                 {
                     // teilweise nur über Wirtschaftsjahr abzufragen
-                    case Gliederungstyp.BilanzstrukturBilanz:
+                    case Gliederungstyp.Bilanz:
                         gliederungen = AuswertungManager.LoadBilanzAuswertungen<AuswertungBase>(this.baustein.GetMand(mandant.VbMandant.Nummer))
                             .Select(x => new BausteinGliederungSimple(x)).ToList();
                         break;
-                    case Gliederungstyp.BWAKUST:
+                    case Gliederungstyp.BWA:
                         gliederungen = AuswertungManager.LoadBWAAuswertungen<AuswertungBase>(this.baustein.GetMand(mandant.VbMandant.Nummer))
                             .Select(x => new BausteinGliederungSimple(x)).ToList();
                         break;
@@ -411,7 +411,7 @@ namespace Vallalia.Beratung.Objects
                         {
                             foreach (var erfassung in erf)
                             {
-                                if (erfassung.Bereich == Vallalia.Util.VallaliaErfBereich.BilanzAll)
+                                if (erfassung.Bereich == Vallalia.Util.VallaliaErfBereich.Bilanz)
                                 {
                                     kw.UmbSoll += erfassung.BetragSoll;
                                     kw.UmbHaben += erfassung.BetragHaben;
@@ -466,14 +466,14 @@ namespace Vallalia.Beratung.Objects
 
                 if (dict.Count > 0)
                 {
-                    VallaliaErfBereich bereich = VallaliaErfBereich.BilanzAll;
+                    VallaliaErfBereich bereich = VallaliaErfBereich.Bilanz;
                     switch (typ)
                     {
                         case BuchungBilanzTypen.Handelsbilanz:
-                            bereich = VallaliaErfBereich.BilanzAll;
+                            bereich = VallaliaErfBereich.Bilanz;
                             break;
                         case BuchungBilanzTypen.Steuerbilanz:
-                            bereich = VallaliaErfBereich.BilanzSteuer;
+                            bereich = VallaliaErfBereich.Steuerbilanz;
                             break;
                         case BuchungBilanzTypen.GuV:
                             bereich = VallaliaErfBereich.Guv;
@@ -515,14 +515,14 @@ namespace Vallalia.Beratung.Objects
                     if (wjVon != null && wjBis != null && ((beginn.Date == wjVon.Beginndatum.Date || beginn.Day == 1) && (ende.Date == wjBis.Endedatum.Date || ende.Day == DateTime.DaysInMonth(ende.Year, ende.Month))))
                     {
                         // via Jahresverkehrszahlen
-                        KontenwertArt buchBilanz = KontenwertArt.KumGeschaeftsjahr;
+                        KontenwertArt buchBilanz = KontenwertArt.Bilanz;
                         switch (typ)
                         {
                             case BuchungBilanzTypen.Handelsbilanz:
-                                buchBilanz = KontenwertArt.KumGeschaeftsjahr;
+                                buchBilanz = KontenwertArt.Bilanz;
                                 break;
                             case BuchungBilanzTypen.Steuerbilanz:
-                                buchBilanz = KontenwertArt.KumGeschaeftsjahrSt;
+                                buchBilanz = KontenwertArt.BilanzST;
                                 break;
                             case BuchungBilanzTypen.GuV:
                                 buchBilanz = KontenwertArt.Saldo;
@@ -672,7 +672,7 @@ namespace Vallalia.Beratung.Objects
                 Dictionary<string, object> belege = (belegnummern ?? new string[0]).Distinct(StringComparer.OrdinalIgnoreCase).ToDictionary(x => x, x => (object)null, StringComparer.OrdinalIgnoreCase);
                 OPOSCollection opose = OPOSManager.GetOpos(this.baustein.GetMand(mandant.VbMandant.Nummer), personenkontenNr, stichtag);
 
-                List<OPOS> filtered = new List<OPOS>(opose);
+                List<Vallalia.Fibu.OPOS.OPOS> filtered = new List<Vallalia.Fibu.OPOS.OPOS>(opose);
                 // Applied only when document numbers were given. Each item is cast to OPOSBeleg
                 // and its number matched case-insensitively.
                 if (belege.Count > 0)

@@ -11,7 +11,7 @@ namespace Vallalia.Beratung.Tabellarisch
     /// </summary>
     [Serializable]
     [DebuggerDisplay("{Erkennung}: {Bezeichnung}")]
-    public sealed class TabellenSpaltenTypen
+    public struct TabellenSpaltenTypen : IEquatable<TabellenSpaltenTypen>
     {
         private readonly string bezeichnung;
         private readonly string erkennung;
@@ -65,6 +65,42 @@ namespace Vallalia.Beratung.Tabellarisch
         public override string ToString()
         {
             return this.bezeichnung;
+        }
+
+        /// <summary>
+        /// False for default(TabellenSpaltenTypen), the value of a column that is not set.
+        /// </summary>
+        public bool IsValid
+        {
+            get { return this.erkennung != null; }
+        }
+
+        /// <summary>
+        /// Kinds are the same when their codes are the same.
+        /// </summary>
+        public bool Equals(TabellenSpaltenTypen other)
+        {
+            return string.Equals(this.erkennung, other.erkennung);
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is TabellenSpaltenTypen && Equals((TabellenSpaltenTypen)obj);
+        }
+
+        public override int GetHashCode()
+        {
+            return this.erkennung == null ? 0 : this.erkennung.GetHashCode();
+        }
+
+        public static bool operator ==(TabellenSpaltenTypen x, TabellenSpaltenTypen y)
+        {
+            return x.Equals(y);
+        }
+
+        public static bool operator !=(TabellenSpaltenTypen x, TabellenSpaltenTypen y)
+        {
+            return !x.Equals(y);
         }
 
         // Titles and codes of the common kinds are a guess from the member names.
