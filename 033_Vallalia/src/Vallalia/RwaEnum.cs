@@ -36,7 +36,8 @@ namespace Vallalia
     [Description("Alle Bilanz-Konten müssen zugeordnet sein")]
     Bilanz = 2,
     [Description("Keine Prüfung")]
-    Keine = 3
+    Keine = 3,
+    Offen = 4, // guess: appended for 087 GliederungCalculator
   }
 
   /// <summary>
@@ -132,6 +133,92 @@ namespace Vallalia
     Summe13 = 46, // guess: appended for SolmerexBwaPositionSimple (089)
     Summenposition = 47, // guess: appended for SolmerexBwaPositionSimple (089)
     Zwischenposition = 48, // guess: appended for SolmerexBwaPositionSimple (089)
+    // A to V: the calculator tests ranges after D (four members), R and U (one member each), so the letters stand in order.
+    A = 49, // guess: appended for 087 GliederungCalculator
+    B = 50, // guess: appended for 087 GliederungCalculator
+    C = 51, // guess: appended for 087 GliederungCalculator
+    D = 52, // guess: appended for 087 GliederungCalculator
+    E = 53, // guess: appended for 087 GliederungCalculator
+    F = 54, // guess: appended for 087 GliederungCalculator
+    G = 55, // guess: appended for 087 GliederungCalculator
+    H = 56, // guess: appended for 087 GliederungCalculator
+    I = 57, // guess: appended for 087 GliederungCalculator
+    J = 58, // guess: appended for 087 GliederungCalculator
+    K = 59, // guess: appended for 087 GliederungCalculator
+    L = 60, // guess: appended for 087 GliederungCalculator
+    M = 61, // guess: appended for 087 GliederungCalculator
+    N = 62, // guess: appended for 087 GliederungCalculator
+    O = 63, // guess: appended for 087 GliederungCalculator
+    P = 64, // guess: appended for 087 GliederungCalculator
+    Q = 65, // guess: appended for 087 GliederungCalculator
+    R = 66, // guess: appended for 087 GliederungCalculator
+    S = 67, // guess: appended for 087 GliederungCalculator
+    T = 68, // guess: appended for 087 GliederungCalculator
+    U = 69, // guess: appended for 087 GliederungCalculator
+    V = 70, // guess: appended for 087 GliederungCalculator
+    Normal = 71, // guess: appended for 087 GliederungCalculator
+    Alpha = 72, // guess: appended for 087 GliederungCalculator
+    Ergebnisverwendung = 73, // guess: appended for 087 GliederungCalculator
+    Konto = 74, // guess: appended for 087 GliederungCalculator
+    Spalte = 75, // guess: appended for 087 GliederungCalculator
+    Manuell = 76, // guess: appended for 087 GliederungCalculator
+    Differenz = 77, // guess: appended for 087 GliederungCalculator
+    SachkontenSaldo = 78, // guess: appended for 087 GliederungCalculator
+    SachkontenSaldoK = 79, // guess: appended for 087 GliederungCalculator
+    AktivaSaldoAnfang = 80, // guess: appended for 087 GliederungCalculator
+    AktivaSaldoEnde = 81, // guess: appended for 087 GliederungCalculator
+    PassivaSaldoAnfang = 82, // guess: appended for 087 GliederungCalculator
+    PassivaSaldoEnde = 83, // guess: appended for 087 GliederungCalculator
+    Aktivtausch = 84, // guess: appended for 087 GliederungCalculator
+    Passivtausch = 85, // guess: appended for 087 GliederungCalculator
+    GuVaAnfang = 86, // guess: appended for 087 GliederungCalculator
+    GuVaEnde = 87, // guess: appended for 087 GliederungCalculator
+    GuVkAnfang = 88, // guess: appended for 087 GliederungCalculator
+    GuVkEnde = 89, // guess: appended for 087 GliederungCalculator
+    GuVkGvAnfang = 90, // guess: appended for 087 GliederungCalculator
+    GuVkGvEnde = 91, // guess: appended for 087 GliederungCalculator
+    UeberschussverwendungAnfang = 92, // guess: appended for 087 GliederungCalculator
+    GuVSaldo1 = 93, // guess: appended for 087 GliederungCalculator
+    GuVSaldo3 = 94, // guess: appended for 087 GliederungCalculator
+    Summe2Aktiva = 95, // guess: appended for 087 GliederungCalculator
+    Summe2Passiva = 96, // guess: appended for 087 GliederungCalculator
+    SummeErgebnisrechnung = 97, // guess: appended for 087 GliederungCalculator
+    SummeGewinnVerlust = 98, // guess: appended for 087 GliederungCalculator
+    SummeJahresfehlbetrag = 99, // guess: appended for 087 GliederungCalculator
+    SummeJahresueberschuss = 100, // guess: appended for 087 GliederungCalculator
+    TextfeldVergleichszahlen = 101, // guess: appended for 087 GliederungCalculator
+    UeberschriftI = 102, // guess: appended for 087 GliederungCalculator
+    UeberschriftII = 103, // guess: appended for 087 GliederungCalculator
+    UeberschriftIII = 104, // guess: appended for 087 GliederungCalculator
+    UeberschriftIV = 105, // guess: appended for 087 GliederungCalculator
+    UeberschriftVII = 106, // guess: appended for 087 GliederungCalculator
+    UeberschriftVIII = 107, // guess: appended for 087 GliederungCalculator
+    UeberschriftIX = 108, // guess: appended for 087 GliederungCalculator
+    UeberschriftX = 109, // guess: appended for 087 GliederungCalculator
+    UeberschriftXI = 110, // guess: appended for 087 GliederungCalculator
+    UeberschriftXII = 111, // guess: appended for 087 GliederungCalculator
+    UeberschriftXIII = 112, // guess: appended for 087 GliederungCalculator
+    UeberschriftXIV = 113, // guess: appended for 087 GliederungCalculator
+    UeberschriftXV = 114, // guess: appended for 087 GliederungCalculator
+    UeberschriftXVI = 115, // guess: appended for 087 GliederungCalculator
+    UeberschriftXVII = 116, // guess: appended for 087 GliederungCalculator
+    UeberschriftXVIII = 117, // guess: appended for 087 GliederungCalculator
+    UeberschriftXXI = 118, // guess: appended for 087 GliederungCalculator
+    BilanzEigenkapital = 119, // guess: appended for 087 GliederungCalculator
+    BilanzFremdkapital = 120, // guess: appended for 087 GliederungCalculator
+    BilanzPassivaDavonEinlagenZurueckgefordert = 121, // guess: appended for 087 GliederungCalculator
+    BilanzPassivaDavonKommanditkapitalAfsL = 122, // guess: appended for 087 GliederungCalculator
+    GuVMaterialaufwandWareneinsatz = 123, // guess: appended for 087 GliederungCalculator
+    GuVUmsatzaufwandErloese = 124, // guess: appended for 087 GliederungCalculator
+    BilanzgewinnPosition = 125, // guess: appended for 087 GliederungCalculator
+    BilVermoegensrechnungBilanzgewinnPosition = 126, // guess: appended for 087 GliederungCalculator
+    BilVermoegensrechnungBilanzverlustPosition = 127, // guess: appended for 087 GliederungCalculator
+    JahresueberschussPosition = 128, // guess: appended for 087 GliederungCalculator
+    JahresfehlbetragPosition = 129, // guess: appended for 087 GliederungCalculator
+    GBfortEigenkapitalSonstigePosition = 130, // guess: appended for 087 GliederungCalculator
+    GBfortVerbindlichkeitenLangfristigPosition = 131, // guess: appended for 087 GliederungCalculator
+    GBfortVerbindlichkeitenRueckstellungenRechnungsabgrenzungPosition = 132, // guess: appended for 087 GliederungCalculator
+    EigenkapitalaufstellungKonditionalFehlbetrag = 133, // guess: appended for 087 GliederungCalculator
 
 
   }
