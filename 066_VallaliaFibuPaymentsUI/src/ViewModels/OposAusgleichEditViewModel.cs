@@ -79,7 +79,7 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels
 			#region Auto Complete Provider...
 
 			KontoAutoCompleteProvider = new KontoAutoCompleteProvider(_buchung.Wirtschaftsjahr);
-			KostenstellenAutoCompleteProvider = new KostenstellenAutoCompleteProvider(_buchung.MandantId);
+			KostenstellenAutoCompleteProvider = new KostenstellenAutoCompleteProvider(_buchung.MandantId, false);
 			KostentraegerAutoCompleteProvider = new KostenstellenAutoCompleteProvider(_buchung.MandantId, true);
 			SteuerschluesselAutoCompleteProvider = new SteuerschluesselAutoCompleteProvider(_buchung.Wirtschaftsjahr?.KontenplanId ?? 0) { AllowEmptyResult = true };
 
@@ -446,7 +446,7 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels
 					}
 					using (var repo = ResolveRepository<ISteuerschluesselRepository>())
 					{
-						Steuerschluessels = repo.GetSteuerschluessels();
+						Steuerschluessels = repo.GetSteuerschluessels(ArchivKennzeichnen.None);
 					}
 
 					// The collection is bound to the view, so it is changed only on the Owner's
@@ -502,7 +502,7 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels
 
 					using (var repo = ResolveRepository<IOposBelegRepository>())
 					{
-						Erfassungen = repo.GetDetailedOposBookings(_buchung.MandantId, _konto.Id, DataItem.Belegnummer);
+						Erfassungen = repo.GetDetailedOposBookings(_buchung.MandantId, _konto.Id, DataItem.Belegnummer, false);
 					}
 
 					_erfassungenLoaded = true;
@@ -664,7 +664,7 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels
 					calculator.AddPartialValue(x.Betrag, y => x.Betrag = y);
 				});
 
-				calculator.CalcAndSetValues(EditZahlungsbetrag);
+				calculator.CalcAndSetValues(EditZahlungsbetrag, 2);
 			}
 		}
 
@@ -701,7 +701,7 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels
 					});
 				}
 
-				calculator.CalcAndSetValues(EditSkontobetrag);
+				calculator.CalcAndSetValues(EditSkontobetrag, 2);
 			}
 		}
 

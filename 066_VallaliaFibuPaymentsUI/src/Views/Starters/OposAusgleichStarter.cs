@@ -8,7 +8,6 @@ using Vallalia.Common.Ui.Utils;
 using Vallalia.Fibu.Payments.UI.ViewModels;
 using Vallalia.Fibu.Payments.UI.Views;
 
-using Vallalia.PreviewBox.Utils;
 using Vallalia.Rechnungswesen;
 
 using Microsoft.Extensions.Logging;
