@@ -12,5 +12,6 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Zinsrechnung
         /// </summary>
         [Description("Kumuliert")]
         Kumuliert = 0,
+        Kollektiv = 1, // guess: appended for 074 ZinsSatz
     }
 }

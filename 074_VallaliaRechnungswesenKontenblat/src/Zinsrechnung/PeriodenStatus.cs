@@ -26,7 +26,9 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Zinsrechnung
         /// <summary>
         /// Flag zur Anzeige von Zinsperiodenwechsel
         /// </summary>
-        Periodenwechsel = 0x04
+        Periodenwechsel = 0x04,
+
+        RegulärerIntervallstart = 0x08, // guess: appended for 074 ZinsRechner
 
     }
 }

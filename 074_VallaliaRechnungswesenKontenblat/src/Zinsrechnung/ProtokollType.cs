@@ -9,6 +9,7 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Zinsrechnung
         Einlage = 0,
         Zinstermin = 1,
         Zinswechsel = 2,
-        KontoStand = 3
+        KontoStand = 3,
+        None = 4 // guess: appended for 074 ZinsRechner
     }
 }

@@ -18,5 +18,7 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Zinsrechnung
         [Method("VzGerman")]
         [Duration(360)]
         Deutsch = 0,
+
+        Ist = 1, // guess: appended for 074 ZinsSatz (no Method/Duration: exact days, 365/366 a year)
     }
 }

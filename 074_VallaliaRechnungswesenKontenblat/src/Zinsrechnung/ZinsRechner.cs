@@ -5,10 +5,9 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using Vallalia.Common.OsTools.Annotations;
-using Vallalia.Common.OsTools.Interfaces;
+using Vallalia.Common.OsTools.Attributes;
 using Vallalia.Common.OsTools.Primitives;
 using Vallalia.Common.OsTools.Reflection;
-using Vallalia.Common.OsTools.String;
 using Vallalia.Interfaces;
 
 namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Zinsrechnung
@@ -77,7 +76,7 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Zinsrechnung
         /// <summary>
         /// German convention caps the month end at day 30. February stays at 28 or 29.
         /// </summary>
-        internal static DateTime LetzterBuchhalterischerImMonat(this DateTime dt, VerzinsungsTyp verzinsungsTyp) { return new DateTime(dt.Year, dt.Month, verzinsungsTyp == VerzinsungsTyp.German ? Math.Min(30, DateTime.DaysInMonth(dt.Year, dt.Month)) : DateTime.DaysInMonth(dt.Year, dt.Month)); }
+        internal static DateTime LetzterBuchhalterischerImMonat(this DateTime dt, VerzinsungsTyp verzinsungsTyp) { return new DateTime(dt.Year, dt.Month, verzinsungsTyp == VerzinsungsTyp.Deutsch ? Math.Min(30, DateTime.DaysInMonth(dt.Year, dt.Month)) : DateTime.DaysInMonth(dt.Year, dt.Month)); }
 
         internal static List<ZinsPeriode> ErmittlePerioden(IEnumerable<ZinsSatz> zinssaetze, DateTime startWirtschaftsjahr, DateTime endeWirtschaftsjahr)
         {
@@ -104,7 +103,7 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Zinsrechnung
                                     while (naechsterZinstermin <= periodenEnde) {
                                         ZinsSatz prevZinssatz = zinssaetze.FirstOrDefault(x => x.EditGueltigAb > zinssatz.EditGueltigAb);
                                         var      prev         = r.Count > 0 ? r[r.Count - 1] : null;
-                                        var      periodenStatus        = prev != null ? prev.PeriodenTyp != ZinsPeriodenTyp.Monatlich ? PeriodenStatus.Periodenwechsel : PeriodenStatus.RegulärerIntervallstart : PeriodenStatus.Unassigned;
+                                        var      periodenStatus        = prev != null ? prev.PeriodenTyp != ZinsPeriodenTyp.Monatlich ? PeriodenStatus.Periodenwechsel : PeriodenStatus.RegulärerIntervallstart : PeriodenStatus.None;
                                         if (prev != null && prev.Satz != zinssatz.Satz) periodenStatus |= PeriodenStatus.Zinswechsel;
                                         r.Add(new ZinsPeriode(periodenStatus, ZinsPeriodenTyp.Monatlich, naechsterZinstermin,
                                             PeriodenEnde(naechsterZinstermin, zinsJahr, zinssatz.ZinsPeriodenTyp.Value, prevZinssatz?.EditGueltigAb).LetzterBuchhalterischerImMonat(zinssatz.VerzinsungsTyp.Value),
@@ -125,7 +124,7 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Zinsrechnung
                                     while (naechsterZinstermin < periodenEnde) {
                                         ZinsSatz prevZinssatz = zinssaetze.FirstOrDefault(x => x.EditGueltigAb > zinssatz.EditGueltigAb);
                                         var      prev         = r.Count > 0 ? r[r.Count - 1] : null;
-                                        var      periodenStatus        = prev != null ? prev.PeriodenTyp != ZinsPeriodenTyp.ViertelJaehrlich ? PeriodenStatus.Periodenwechsel : PeriodenStatus.RegulärerIntervallstart : PeriodenStatus.Unassigned;
+                                        var      periodenStatus        = prev != null ? prev.PeriodenTyp != ZinsPeriodenTyp.ViertelJaehrlich ? PeriodenStatus.Periodenwechsel : PeriodenStatus.RegulärerIntervallstart : PeriodenStatus.None;
                                         if (prev != null && prev.Satz != zinssatz.Satz) periodenStatus |= PeriodenStatus.Zinswechsel;
                                         r.Add(new ZinsPeriode(periodenStatus, ZinsPeriodenTyp.ViertelJaehrlich, naechsterZinstermin,
                                             PeriodenEnde(naechsterZinstermin, zinsJahr, zinssatz.ZinsPeriodenTyp.Value, prevZinssatz?.EditGueltigAb).LetzterBuchhalterischerImMonat(zinssatz.VerzinsungsTyp.Value),
@@ -140,7 +139,7 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Zinsrechnung
                                     while (naechsterZinstermin < periodenEnde) {
                                         ZinsSatz prevZinssatz = zinssaetze.FirstOrDefault(x => x.EditGueltigAb > zinssatz.EditGueltigAb);
                                         var      prev         = r.Count > 0 ? r[r.Count - 1] : null;
-                                        var      periodenStatus        = prev != null ? prev.PeriodenTyp != ZinsPeriodenTyp.HalbJaehrlich ? PeriodenStatus.Periodenwechsel : PeriodenStatus.RegulärerIntervallstart : PeriodenStatus.Unassigned;
+                                        var      periodenStatus        = prev != null ? prev.PeriodenTyp != ZinsPeriodenTyp.HalbJaehrlich ? PeriodenStatus.Periodenwechsel : PeriodenStatus.RegulärerIntervallstart : PeriodenStatus.None;
                                         if (prev != null && prev.Satz != zinssatz.Satz) periodenStatus |= PeriodenStatus.Zinswechsel;
                                         r.Add(new ZinsPeriode(periodenStatus, ZinsPeriodenTyp.HalbJaehrlich, naechsterZinstermin,
                                             PeriodenEnde(naechsterZinstermin, zinsJahr, zinssatz.ZinsPeriodenTyp.Value, prevZinssatz?.EditGueltigAb).LetzterBuchhalterischerImMonat(zinssatz.VerzinsungsTyp.Value),
@@ -155,7 +154,7 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Zinsrechnung
                                     while (naechsterZinstermin < periodenEnde) {
                                         ZinsSatz prevZinssatz = zinssaetze.FirstOrDefault(x => x.EditGueltigAb > zinssatz.EditGueltigAb);
                                         var      prev         = r.Count > 0 ? r[r.Count - 1] : null;
-                                        var      periodenStatus        = prev != null ? prev.PeriodenTyp != ZinsPeriodenTyp.Jaehrlich ? PeriodenStatus.Periodenwechsel : PeriodenStatus.RegulärerIntervallstart : PeriodenStatus.Unassigned;
+                                        var      periodenStatus        = prev != null ? prev.PeriodenTyp != ZinsPeriodenTyp.Jaehrlich ? PeriodenStatus.Periodenwechsel : PeriodenStatus.RegulärerIntervallstart : PeriodenStatus.None;
                                         if (prev != null && prev.Satz != zinssatz.Satz) periodenStatus |= PeriodenStatus.Zinswechsel;
                                         // Yearly periods are collected in liste and added to r
                                         // after the loop, unlike the other types, which add to r

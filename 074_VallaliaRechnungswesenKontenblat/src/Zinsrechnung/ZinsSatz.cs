@@ -213,7 +213,7 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Zinsrechnung
         public ZinsSatz(DateTime ab, decimal satz, VerzinsungsTyp? verzinsungsTyp, BerechnungsMethoden? berechnungsMethode, ZinsPeriodenTyp? periodenTyp)
 		{
 			// Null falls back to Ist, so the date adjustment below always runs.
-			VerzinsungsTyp = verzinsungsTyp ?? Interfaces.VerzinsungsTyp.Ist;
+			VerzinsungsTyp = verzinsungsTyp ?? Zinsrechnung.VerzinsungsTyp.Ist;
 
 			if (VerzinsungsTyp.HasValue)
 			{
@@ -227,8 +227,8 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Zinsrechnung
 			}
 			EditGueltigAb = ab.Date;
 			EditSatz = satz;
-			BerechnungsMethode = berechnungsMethode ?? Interfaces.BerechnungsMethoden.Kollektiv;
-			ZinsPeriodenTyp = periodenTyp ?? Interfaces.ZinsPeriodenTyp.Monatlich;
+			BerechnungsMethode = berechnungsMethode ?? Zinsrechnung.BerechnungsMethoden.Kollektiv;
+			ZinsPeriodenTyp = periodenTyp ?? Zinsrechnung.ZinsPeriodenTyp.Monatlich;
 		}
 
 		public event PropertyChangedEventHandler PropertyChanged;

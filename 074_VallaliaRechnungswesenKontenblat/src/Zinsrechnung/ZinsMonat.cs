@@ -1,0 +1,21 @@
+using System;
+
+namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Zinsrechnung
+{
+    /// <summary>
+    /// Ein Abschnitt (Monat, Quartal oder Halbjahr) eines Zinsjahres von Beginn bis Ende. Für diesen Build
+    /// aus dem Aufrufer ZinsRechner geschrieben.
+    /// </summary>
+    internal sealed class ZinsMonat
+    {
+        public ZinsMonat(DateTime beginn, DateTime ende)
+        {
+            Beginn = beginn;
+            Ende = ende;
+        }
+
+        public DateTime Beginn { get; }
+
+        public DateTime Ende { get; }
+    }
+}
