@@ -51,16 +51,17 @@ namespace Vallalia
 
         /// <summary>
         /// Erstellt einen Pool, dessen Manager die übergebene Verbindung verwenden. Der Pool schließt sie nicht.
+        /// Ohne Verbindung (<c>null</c>, wie die Bearbeitungs-Controls sie weiterreichen) öffnet der Pool eine eigene.
         /// </summary>
         /// <param name="laufwerk">Das zentrale Laufwerk der Installation.</param>
-        /// <param name="connection">Die offene Verbindung zur Datenbank.</param>
+        /// <param name="connection">Die offene Verbindung zur Datenbank oder <c>null</c>.</param>
         public ManagerPool(string laufwerk, VallaliaDbConnection connection)
         {
             if (string.IsNullOrEmpty(laufwerk))
                 throw new ArgumentException("Kein Laufwerk angegeben.", nameof(laufwerk));
             this.laufwerk = laufwerk;
-            this.connection = connection ?? throw new ArgumentNullException(nameof(connection));
-            this.ownConnection = false;
+            this.connection = connection;
+            this.ownConnection = connection == null;
         }
 
         /// <summary>
