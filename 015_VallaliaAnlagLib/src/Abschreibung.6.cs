@@ -6,7 +6,6 @@ using Vallalia.Core;
 using Vallalia.DALC;
 using Vallalia.Rechnungswesen;
 
-using static Vallalia.Rechnungswesen.RechnungswesenStatic;
 
 /// <summary>
 /// Erstellt Abschreibungen reiner D-Mandant
