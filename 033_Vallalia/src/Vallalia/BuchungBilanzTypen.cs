@@ -52,7 +52,7 @@ namespace Vallalia
         StbH = 38, // guess: appended for 088 BuchungBilanzManager.8.cs
         MA2 = 39, // guess: appended for 088 BuchungBilanzManager.cs
         Zweikreis = 40, // guess: appended for 089 UStVAMinderungChecker.cs
-        Eroeffnung = 41, // guess: appended for 090 BuchungUtils
-        Jahreswechsel = 42, // guess: appended for 090 BuchungUtils
+        Eroeffnung = 44, // guess: appended for 090 BuchungUtils (41-43 are taken by glied12 for 087 GliederungCalculator)
+        Jahreswechsel = 45, // guess: appended for 090 BuchungUtils
     }
 }

@@ -205,7 +205,7 @@ namespace Vallalia.Rechnungswesen.Maske
 			BuchungMaskeSetIncompleteActions actions;
 			// Parses the current text into ids so the account dialog opens with that account
 			// preselected.
-			maske.WriteKonten(data, BuchungMaskeFields.GKonto, out id, out kontotypId, out actions);
+			maske.WriteKonten(data, BuchungMaskeControlFields.GKonto, out id, out kontotypId, out actions);
 
 			var kontotyp = BuchungUtils.GetPreSelectedKontentyp(maske.Management.Wirtschaftsjahr.Kontenplan, data);
 			if (maske.ShowDialogKonten(kontotyp, false, new[] { KontenTypen.Konto }, ref id, ref kontotypId))
@@ -263,27 +263,27 @@ namespace Vallalia.Rechnungswesen.Maske
 		/// </summary>
 		private bool ReadField(BuchungBilanzTeil teil, int col, bool formatted, out string data)
 		{
-			var field = BuchungMaskeFields.None;
+			var field = BuchungMaskeControlFields.None;
 			if (col == colBetrag.Index)
-				field = BuchungMaskeFields.Betrag;
+				field = BuchungMaskeControlFields.Betrag;
 			else if (col == colGKonto.Index)
-				field = BuchungMaskeFields.GKonto;
+				field = BuchungMaskeControlFields.GKonto;
 			else if (col == colBelegnummer.Index)
-				field = BuchungMaskeFields.Belegnummer;
+				field = BuchungMaskeControlFields.Belegnummer;
 			else if (col == colStS.Index)
-				field = BuchungMaskeFields.Steuerschluessel;
+				field = BuchungMaskeControlFields.Steuerschluessel;
 			else if (col == colSolmerex.Index)
-				field = BuchungMaskeFields.Kostenstelle;
+				field = BuchungMaskeControlFields.Kostenstelle;
 			else if (col == colKtr.Index)
-				field = BuchungMaskeFields.Kostentraeger;
+				field = BuchungMaskeControlFields.Kostentraeger;
 			else if (col == colMenge.Index)
-				field = BuchungMaskeFields.Menge;
+				field = BuchungMaskeControlFields.Menge;
 			else if (col == colFaelligdatum.Index)
-				field = BuchungMaskeFields.Faelligdatum;
+				field = BuchungMaskeControlFields.Faelligdatum;
 			else if (col == colZusatztext.Index)
-				field = BuchungMaskeFields.Zusatztext;
+				field = BuchungMaskeControlFields.Zusatztext;
 
-			if (field != BuchungMaskeFields.None)
+			if (field != BuchungMaskeControlFields.None)
 			{
 				var maske = GetMaskeTeil(teil);
 				data = maske.ReadField(field, formatted);
@@ -296,27 +296,27 @@ namespace Vallalia.Rechnungswesen.Maske
 
 		private bool WriteField(BuchungBilanzTeil teil, int col, string data)
 		{
-			var field = BuchungMaskeFields.None;
+			var field = BuchungMaskeControlFields.None;
 			if (col == colBetrag.Index)
-				field = BuchungMaskeFields.Betrag;
+				field = BuchungMaskeControlFields.Betrag;
 			else if (col == colGKonto.Index)
-				field = BuchungMaskeFields.GKonto;
+				field = BuchungMaskeControlFields.GKonto;
 			else if (col == colBelegnummer.Index)
-				field = BuchungMaskeFields.Belegnummer;
+				field = BuchungMaskeControlFields.Belegnummer;
 			else if (col == colStS.Index)
-				field = BuchungMaskeFields.Steuerschluessel;
+				field = BuchungMaskeControlFields.Steuerschluessel;
 			else if (col == colSolmerex.Index)
-				field = BuchungMaskeFields.Kostenstelle;
+				field = BuchungMaskeControlFields.Kostenstelle;
 			else if (col == colKtr.Index)
-				field = BuchungMaskeFields.Kostentraeger;
+				field = BuchungMaskeControlFields.Kostentraeger;
 			else if (col == colMenge.Index)
-				field = BuchungMaskeFields.Menge;
+				field = BuchungMaskeControlFields.Menge;
 			else if (col == colFaelligdatum.Index)
-				field = BuchungMaskeFields.Faelligdatum;
+				field = BuchungMaskeControlFields.Faelligdatum;
 			else if (col == colZusatztext.Index)
-				field = BuchungMaskeFields.Zusatztext;
+				field = BuchungMaskeControlFields.Zusatztext;
 
-			if (field != BuchungMaskeFields.None)
+			if (field != BuchungMaskeControlFields.None)
 			{
 				var maske = GetMaskeTeil(teil);
 				maske.WriteField(field, data);
