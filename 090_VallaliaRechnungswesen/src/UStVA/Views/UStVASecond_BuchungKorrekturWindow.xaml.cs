@@ -125,9 +125,9 @@ namespace Vallalia.Rechnungswesen.UStVA.Views
 
                             stss = new Dictionary<long, Steuerschluessel>();
                             ktos = new Dictionary<long, IKontoSimple>();
-                            // latestIfNotExist lets a posting whose fiscal year is missing fall
-                            // back to the latest year, so account numbers can still be formatted.
-                            wj = stammRep.GetWirtschaftsjahr(this.Buchung.Buchung.MandantId, this.Buchung.Buchung.WirtschaftsjahrId, latestIfNotExist: true);
+                            // The year is loaded with its chart of accounts, whose number formats
+                            // the account numbers; a missing year leaves wj null (chart number 0).
+                            wj = stammRep.GetWirtschaftsjahr(this.Buchung.Buchung.MandantId, this.Buchung.Buchung.WirtschaftsjahrId, loadKontenplan: true);
 
                             // Highest counter first, so the newest correction is listed at the
                             // top.
