@@ -113,10 +113,10 @@ namespace Vallalia.Rechnungswesen.Sondermeldungen.Views
                     string GetStatusFromOss(BuchungSondermeldungOSS oss)
                     {
                         // Parts are joined with " - ", for example "<correction status> - Ist
-                        // gemeldet.". When the correction status is Keiner, only the reporting
+                        // gemeldet.". When the correction status is None, only the reporting
                         // part is shown.
                         string status = string.Empty;
-                        if (oss.Korrekturstatus != SondermeldungOSSKorrekturstatuse.Keiner)
+                        if (oss.Korrekturstatus != SondermeldungOSSKorrekturstatuse.None)
                         {
                             status = Strings.AppendText(status, " - ") + new DescriptiveEnumConverter(typeof(SondermeldungOSSKorrekturstatuse) ).ConvertToString(oss.Korrekturstatus);
                         }
