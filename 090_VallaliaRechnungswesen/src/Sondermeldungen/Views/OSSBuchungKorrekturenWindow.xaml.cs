@@ -78,10 +78,10 @@ namespace Vallalia.Rechnungswesen.Sondermeldungen.Views
                     // effects.
                     fibuStammRepo.GetWirtschaftsjahr(Buchung.Buchung.MandantId, Buchung.Buchung.WirtschaftsjahrId, true);
                     var laender = landRepo.GetLaenderRewe().ToDictionary(x => x.Id, x => x);
-                    // Supplier and customer entries are merged by id. The first entry for each id
+                    // The entries of both kinds (fixed establishment, other facility) are merged by id. The first entry for each id
                     // wins and later duplicates are dropped.
-                    var niederWarenl = fibuDatenRepo.LoadSondermeldungOSSMandantNiederlWarenl(Buchung.Buchung.MandantId, SonderMeldungOSSArtNiederWarenl.Lieferant)
-                        .Values.Union(fibuDatenRepo.LoadSondermeldungOSSMandantNiederlWarenl(Buchung.Buchung.MandantId, SonderMeldungOSSArtNiederWarenl.Kunde).Values).GroupBy(x => x.Id, x => x).ToDictionary(x => x.Key, x => x.First()); //die Ids sind nur innerhalb des Mandanten bzw. Lieferant/Kunde eindeutig. First() bedeutet hier die Dubletten zu ignorieren.
+                    var niederWarenl = fibuDatenRepo.LoadSondermeldungOSSMandantNiederlWarenl(Buchung.Buchung.MandantId, SonderMeldungOSSArtNiederWarenl.FesteNiederlassung)
+                        .Values.Union(fibuDatenRepo.LoadSondermeldungOSSMandantNiederlWarenl(Buchung.Buchung.MandantId, SonderMeldungOSSArtNiederWarenl.AndereEinrichtung).Values).GroupBy(x => x.Id, x => x).ToDictionary(x => x.Key, x => x.First()); //die Ids sind nur innerhalb des Mandanten bzw. Lieferant/Kunde eindeutig. First() bedeutet hier die Dubletten zu ignorieren.
 
                     //im Dispatcher weiterarbeiten der UI-Thread, nur der darf meist UI-Controls ändern.
                     foreach (var oss in ossListe.OrderByDescending(x => x.Zaehler))
