@@ -52,10 +52,10 @@ namespace Vallalia
         StbH = 38, // guess: appended for 088 BuchungBilanzManager.8.cs
         MA2 = 39, // guess: appended for 088 BuchungBilanzManager.cs
         Zweikreis = 40, // guess: appended for 089 UStVAMinderungChecker.cs
-        Eroeffnung = 41, // guess: appended for 090 BuchungUtils
-        Jahreswechsel = 42, // guess: appended for 090 BuchungUtils
-        Alle = 43, // guess: appended for 087 GliederungCalculator
-        OhneEBSaldoaenderungen = 44, // guess: appended for 087 GliederungCalculator
-        OhneEBUmbuchungen = 45, // guess: appended for 087 GliederungCalculator
+        Alle = 41, // guess: appended for 087 GliederungCalculator
+        OhneEBSaldoaenderungen = 42, // guess: appended for 087 GliederungCalculator
+        OhneEBUmbuchungen = 43, // guess: appended for 087 GliederungCalculator
+        Eroeffnung = 44, // guess: appended for 090 BuchungUtils
+        Jahreswechsel = 45, // guess: appended for 090 BuchungUtils
     }
 }
