@@ -38,5 +38,19 @@ namespace Vallalia.Rechnungswesen
                 sachkontenManager.LoadKontenzuordnungen(sachkonten.Values);
             return sachkonten.ToDictionary(p => p.Key, p => (Konto)p.Value);
         }
+
+        /// <summary>
+        /// Die Konten mit den Ids unter den Konten des Mandanten (oder, für Mandant 0, des Archivs); mit
+        /// <paramref name="loadSachkontoKtoNrZuord"/> samt den Kontonummern der Sachkonten.
+        /// </summary>
+        public Dictionary<long, Konto> LoadKonten(long mandantId, ArchivKennzeichnen archivKz, IEnumerable<long> kontoIds, bool loadSachkontoKtoNrZuord)
+        {
+            var sachkontenManager = GetManager<SachkontenManager>();
+            Dictionary<long, Sachkonto> sachkonten = sachkontenManager.LoadSachkonten(mandantId, archivKz, kontoIds.Where(id => id != 0).Distinct())
+                .Where(p => p.Value.Typ == KontenTypen.Sachkonto).ToDictionary(p => p.Key, p => p.Value);
+            if (loadSachkontoKtoNrZuord && sachkonten.Count > 0)
+                sachkontenManager.LoadKontenzuordnungen(sachkonten.Values);
+            return sachkonten.ToDictionary(p => p.Key, p => (Konto)p.Value);
+        }
     }
 }
