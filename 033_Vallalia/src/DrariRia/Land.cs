@@ -13,6 +13,14 @@ namespace DrariRia
 	[PropertyDisplayOrder("Name|ISOCode2|ISOCodeNum|BezeichnungStaatsangehoerigkeit|Waehrung|WaehrungBez|EULand|EULandAb|EULandBis")]
 	public class Land : BaseObject
 	{
+		/// <summary>Die Umsatzsteuersätze des Landes; <c>null</c>, solange sie nicht geladen sind (LandManager.LoadUmsatzsteuerList).</summary>
+		[Browsable(false)]
+		public UmsatzsteuerLandCollection UmsatzsteuerCollection { get; set; }
+
+		/// <summary>Ob die Umsatzsteuersätze geladen sind.</summary>
+		[Browsable(false)]
+		public bool UmsatzsteuerListLoaded => UmsatzsteuerCollection != null;
+
 		private string _name;
 		private string _iSOCode2;
 		private string _iSOCodeNum;

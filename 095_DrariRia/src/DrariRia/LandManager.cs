@@ -61,5 +61,23 @@ namespace DrariRia
         {
             return LoadLaender(geloeschte);
         }
+
+        /// <summary>Lädt die Umsatzsteuersätze des Landes (<see cref="Land.UmsatzsteuerCollection"/>).</summary>
+        public void LoadUmsatzsteuerList(Land land)
+        {
+            if (land == null)
+                throw new ArgumentNullException(nameof(land));
+            var collection = new UmsatzsteuerLandCollection();
+            if (land.Id != 0)
+            {
+                foreach (UmsatzsteuerLand satz in GetManager<UmsatzsteuerLandManager>().LoadByLand(land.Id))
+                {
+                    satz.Land = land;
+                    satz.Changed = false;
+                    collection.Add(satz);
+                }
+            }
+            land.UmsatzsteuerCollection = collection;
+        }
     }
 }
