@@ -15,6 +15,7 @@ namespace Vallalia
         FesteNiederlassung = 1,
 
         [Description("Andere Einrichtung")]
-        AndereEinrichtung = 2
+        AndereEinrichtung = 2,
+        Warenlieferer = 3, // guess: appended for 089 OSSGenerator.cs
     }
 }

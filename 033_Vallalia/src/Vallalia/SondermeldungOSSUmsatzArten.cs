@@ -26,6 +26,8 @@ namespace Vallalia
         /// domestic distance sales uses the full word.
         /// </summary>
         [Description("Umsätze für aus anderen Mitgliedstaaten durchgeführte innergem. Fernverkäufe")]
-        IglFernverkaeufeAusAnderenMitgliedsstaaten
+        IglFernverkaeufeAusAnderenMitgliedsstaaten,
+        KonsignationTversMitLiefHinterUrspr = 5, // guess: appended for 089 OSSGenerator.cs
+        KonsignationTversOhneLiefHinterUrspr = 6, // guess: appended for 089 OSSGenerator.cs
     }
 }

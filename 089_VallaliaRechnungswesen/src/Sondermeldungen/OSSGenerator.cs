@@ -118,7 +118,7 @@ namespace Vallalia.Rechnungswesen.Sondermeldungen
                 try
                 {
                     // hole, falls nötig, den Steuerschlüssel
-                    var steuerschluessel = CheckLoadSteuerschluessel(ArchivKennzeichnen.HEUTE)
+                    var steuerschluessel = CheckLoadSteuerschluessel(ArchivKennzeichnen.Aktuelle)
                         .FirstOrDefault(x => x.Id == buchung.SteuerschluesselId);
                     if (steuerschluessel != null)
                     {
@@ -194,7 +194,7 @@ namespace Vallalia.Rechnungswesen.Sondermeldungen
             #endregion
 
             // ein OSS Steuerschlüssel muss gesetzt sein
-            if (datenSteuerschluessel.Steuerbereich != Steuerbereiche.OSS_BESTIMMUNGS_URSPRUNGSLAND)
+            if (datenSteuerschluessel.Steuerbereich != Steuerbereiche.OSS)
             {
                 // Any tax area other than OSS means not OSS and no error.
                 error = null;
@@ -210,7 +210,7 @@ namespace Vallalia.Rechnungswesen.Sondermeldungen
                 return false;
             }
 
-            if (buchung.Typ != BuchungBilanzTypen.BFIBU)
+            if (buchung.Typ != BuchungBilanzTypen.Finanzbuchhaltung)
             {
                 error = "Laut Steuerschlüssel soll eine OSS (One-Stop-Shop) Verbuchung erfolgen, dies ist nur in der Finanzbuchhaltung zulässig.";
                 return false;
@@ -242,9 +242,9 @@ namespace Vallalia.Rechnungswesen.Sondermeldungen
                 return false;
             }
 
-            // Accounts with any function other than UN_TelematikDienste may be used only from the
+            // Accounts with any function other than Sondermeldung (electronic services) may be used only from the
             // cut-off date in the code onward, measured by the tax date.
-            if (kontenSondermeldung.Funktion != Kontenfunktionen.UN_TelematikDienste
+            if (kontenSondermeldung.Funktion != Kontenfunktionen.Sondermeldung
                     && BuchungBilanz.GetDatumBuchungSteuer(buchung) < new System.DateTime(2021, 7, 1))
             {
                 DescriptiveEnumConverter converterFunktionen = new DescriptiveEnumConverter(typeof(Kontenfunktionen));
@@ -336,7 +336,7 @@ namespace Vallalia.Rechnungswesen.Sondermeldungen
                 list.Add(text);
             }
 
-            if (ossDaten.Umsatzart == SondermeldungOSSUmsatzArten.Unbekannt)
+            if (ossDaten.Umsatzart == SondermeldungOSSUmsatzArten.Unknown)
             {
                 if (!simpleErrors)
                     _setError("Umsatzart", "Unbekannt Umsatzsatzart bei den OSS (One-Stop-Shop) Daten.");
@@ -556,7 +556,7 @@ namespace Vallalia.Rechnungswesen.Sondermeldungen
                         else
                             _setError("NiederWarenlObjId", $"Die Niederlassung/Warenlieferer '{nieder.HandelsnameLand}' darf nur bis Buchungsdatum {nieder.GueltigBis:d} verwendet werden.");
                     }
-                    else if (nieder.Art == SonderMeldungOSSArtNiederWarenl.Niederlassung && ossDaten.Umsatzart != SondermeldungOSSUmsatzArten.KonsignationTversOhneLiefHinterUrspr && ossDaten.Umsatzart != SondermeldungOSSUmsatzArten.KonsignationTversMitLiefHinterUrspr)
+                    else if (nieder.Art == SonderMeldungOSSArtNiederWarenl.FesteNiederlassung && ossDaten.Umsatzart != SondermeldungOSSUmsatzArten.KonsignationTversOhneLiefHinterUrspr && ossDaten.Umsatzart != SondermeldungOSSUmsatzArten.KonsignationTversMitLiefHinterUrspr)
                     {
                         if (!simpleErrors)
                             _setError("NiederWarenlObjId", $"Die Niederlassung '{nieder.HandelsnameLand}', bei den OSS (One-Stop-Shop) Daten, ist bei der Umsatzart '" + new DescriptiveEnumConverter(typeof(SondermeldungOSSUmsatzArten)).ConvertToString(ossDaten.Umsatzart) + "' unzulässig.");
@@ -872,7 +872,7 @@ namespace Vallalia.Rechnungswesen.Sondermeldungen
         /// <returns>Die Steuerschlüssel, wenn nicht vorhanden dann eine leere Liste.</returns>
         public List<Steuerschluessel> CheckLoadSteuerschluessel(ArchivKennzeichnen archivKz)
         {
-            if (archivKz == ArchivKennzeichnen.Unbekannt)
+            if (archivKz == ArchivKennzeichnen.None)
                 throw new ArgumentException("Kein Archiv angegeben.", nameof(archivKz));
 
             // ein bisschen Locking

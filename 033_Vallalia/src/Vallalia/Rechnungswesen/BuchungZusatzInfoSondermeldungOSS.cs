@@ -41,7 +41,9 @@ namespace Vallalia.Rechnungswesen
 		public enum UrsprungslandPossibles
 		{
 			None = 0,
-			UrsprungslandIsAllowed = 1
+			UrsprungslandIsAllowed = 1,
+			ImpossibleOurLand = 2, // guess: appended for 089 OSSGenerator.cs
+			ImpossibleDestinationland = 3, // guess: appended for 089 OSSGenerator.cs
 		}
 
 		private OssZuooleanProperties booleanProperty;
