@@ -39,5 +39,6 @@ namespace Vallalia.Security
 		Cloud = 7, // guess: appended for 015 StatisticHelper.cs
 		MandantDB = 8, // guess: appended for 015 AfaMandantManager.cs
 		AspNet = 9, // guess: appended for 088 BuchungBilanzManager.4.cs
+		AddIn = 10, // guess: appended for 087 GliederungCalculator
 	}
 }

@@ -20,7 +20,11 @@ namespace Vallalia
     BWA = 3,
     // Callers name the balance-sheet outline (the plain Gliederung) Bilanz.
     [Browsable(false)]
-    Bilanz = Gliederung
+    Bilanz = Gliederung,
+    KostenUndLeistungsrechnung = 4, // guess: appended for 087 GliederungCalculator
+    Kostenstellen = 5, // guess: appended for 087 GliederungCalculator
+    Kostenträger = 6, // guess: appended for 087 GliederungCalculator
+    FibuLinkGuV = 7, // guess: appended for 087 GliederungCalculator
   }
 
   /// <summary>

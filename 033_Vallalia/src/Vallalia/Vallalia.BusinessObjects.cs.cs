@@ -704,6 +704,7 @@ namespace Vallalia {
         LiveVeraendern = 11, // guess: appended for 088 BuchungBilanzManager.23.cs
         Aktiv = 12, // guess: appended for 088 BuchungBilanzManager.25.cs
         NichtGeloeschteDaten = 13, // guess: appended for 088 BuchungBilanzManager.CheckBerechnung.cs
+        Hauptkonten = 14, // guess: appended for 087 GliederungCalculator
     }
     
     [global::System.ComponentModel.TypeConverterAttribute(typeof(global::Vallalia.ComponentModel.DescriptiveEnumConverter))]

@@ -39,6 +39,17 @@ namespace Vallalia.Rechnungswesen {
 				set { lautBelegdatum = value; }
 			}
 
+			private bool convertToBilanzType;
+
+			/// <summary>
+			/// Ob die Werte des Zeitraums in der Bilanzanzeige geladen werden; gesetzt, sobald ein Laden BIL meldet
+			/// (geschrieben für diesen Build aus dem Aufrufer in GliederungCalculator.cs).
+			/// </summary>
+			public bool ConvertToBilanzType {
+				readonly get { return convertToBilanzType; }
+				set { convertToBilanzType = value; }
+			}
+
 			/// <summary>
 			/// Erzeugt ein Zeitraum Objekt ab dem Zeitpunkt <paramref name="beginn"/>
 			/// bis zum Datum <paramref name="ende"/> wobei alle bis zum Datum realisierten

@@ -33,7 +33,7 @@ namespace Vallalia.Rechnungswesen
         {
             if (calcKonto == null) throw new ArgumentNullException(nameof(calcKonto));
             var result = calcKonto.Position.CurrentDaten.Vorzeichenwechsel;
-            if (calcKonto.Position.Gliederung.Typ == Gliederungstyp.Hgb && calcKonto.Position.Bereich != GliederungBereich.GuV && calcKonto.Position.Bereich != GliederungBereich.SteuernGewinn)
+            if (calcKonto.Position.Gliederung.Typ == Gliederungstyp.Bilanz && calcKonto.Position.Bereich != GliederungBereich.GuV && calcKonto.Position.Bereich != GliederungBereich.SteuernGewinn)
             {
                 // For HGB balance-sheet positions (not GuV, not SteuernGewinn) the stored sign
                 // flag is inverted, except for accounts pulled in from a Gliederungswechsel

@@ -237,7 +237,7 @@ namespace Vallalia.Rechnungswesen
                         ((BaseObject)gliederungPosition.CurrentDaten).Changed = datenChanged;
                         gliederungPosition.CurrentDaten.XbrlKeys.Changed = keysChanged;
                     }
-                    else if (assignedXbrlName.VallaliaIntern != XbrlKeyIntern.InternNoEBilanz)
+                    else if (assignedXbrlName.VallaliaIntern != XbrlKeyIntern.NoEBilanz)
                     {
                         if (!gliederungPositionsAssignedByXBRLNames.TryGetValue(assignedXbrlName, out List<GliederungPosition> assignedPositions))
                         {
@@ -254,7 +254,7 @@ namespace Vallalia.Rechnungswesen
             {
                 // No XbrlPosition is created for categories, for "no E-Bilanz" items or for
                 // children of a choice item. FindPosition therefore returns null for these.
-                if (xbrlName.CategoryType == XBRLCategoryTypes.Categories || xbrlName.VallaliaIntern == XbrlKeyIntern.InternNoEBilanz || (xbrlName.Parent != null && xbrlName.Parent.IsChoice))
+                if (xbrlName.CategoryType == XBRLCategoryTypes.Categories || xbrlName.VallaliaIntern == XbrlKeyIntern.NoEBilanz || (xbrlName.Parent != null && xbrlName.Parent.IsChoice))
                 {
                     continue;
                 }
@@ -525,7 +525,7 @@ namespace Vallalia.Rechnungswesen
                     // one decides.
                     if (xbrls.TryGetXbrl(positionDaten.XbrlKeys[versionToCheck], out XBRLName xbrlName))
                     {
-                        if (xbrlName.Required == XBRLRequirements.RequiredForSums)
+                        if (xbrlName.Required == XBRLRequirements.RequiredSum)
                         {
                             whyUnauthorized = "Die Position ist laut Xbrl ein Summenmussfeld und darf kein Konto enthalten, bitte eine Unterposition verwenden.";
                             return false;

@@ -318,6 +318,8 @@ namespace Vallalia.Rechnungswesen.Xbrl
         Recon = 13, // guess: appended for 087 GliederungCalculator
         Standard = 14, // guess: appended for 087 GliederungCalculator
         TaxPeriod = 15, // guess: appended for 087 GliederungCalculator
+        Categories = 16, // guess: appended for 087 XbrlPositionen
+        Domains = 17, // guess: appended for 087 XbrlPositionen
     }
 
     /// <summary>
