@@ -341,6 +341,7 @@ namespace Vallalia
         [Browsable(false)] sonst_SB = 1172,
         [Browsable(false)] sonstigePersonenmehrheit = 1173,
         [Browsable(false)] sonstigeRechtsform_PG = 1174,
-        [Browsable(false)] vKDSreg = 1175
+        [Browsable(false)] vKDSreg = 1175,
+        [Browsable(false)] Mandant = 1176, // guess: appended for 087 GliederungCalculator
     }
 }

@@ -298,6 +298,33 @@ namespace Vallalia.Rechnungswesen
 		}
 
 		/// <summary>
+		/// Die Kulturen, in denen Positionstexte der Gliederung (aller Rechtsformen) hinterlegt sind, nach Namen sortiert
+		/// (geschrieben für diesen Build aus dem Aufrufer im GliederungCalculator).
+		/// </summary>
+		public static SortedDictionary<string, System.Globalization.CultureInfo> GetCulturesUsable(Gliederung gliederung)
+		{
+			if (gliederung == null)
+				throw new ArgumentNullException(nameof(gliederung));
+			var names = new List<string>();
+			foreach (GliederungPosition position in gliederung.GetPositionen())
+				foreach (GliederungPositionDaten daten in position.Daten)
+					if (daten.Languages != null)
+						names.AddRange(daten.Languages.GetCultureNames());
+			return GetCulturesUsable(names);
+		}
+
+		/// <summary>
+		/// Die Kultur zum Namen; <c>null</c>, wenn der Name leer oder unbekannt ist.
+		/// </summary>
+		public static System.Globalization.CultureInfo GetCulture(string cultureName)
+		{
+			SortedDictionary<string, System.Globalization.CultureInfo> cultures = GetCulturesUsable(new[] { cultureName });
+			foreach (System.Globalization.CultureInfo culture in cultures.Values)
+				return culture;
+			return null;
+		}
+
+		/// <summary>
 		/// Die Kulturen zu den angegebenen Namen, nach Namen sortiert; unbekannte Namen werden übergangen.
 		/// </summary>
 		public static SortedDictionary<string, System.Globalization.CultureInfo> GetCulturesUsable(IEnumerable<string> culturesNames)
