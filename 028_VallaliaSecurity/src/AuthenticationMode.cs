@@ -40,5 +40,6 @@ namespace Vallalia.Security
 		MandantDB = 8, // guess: appended for 015 AfaMandantManager.cs
 		AspNet = 9, // guess: appended for 088 BuchungBilanzManager.4.cs
 		KanzleiView = 10, // guess: appended for 078 BausteinKuerzelCollection.cs
+		AddIn = 11, // guess: appended for 087 GliederungCalculator
 	}
 }
