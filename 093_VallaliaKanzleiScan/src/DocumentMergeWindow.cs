@@ -342,7 +342,7 @@ namespace Vallalia.Kanzlei.Scan
 							int framecount = img.GetFrameCount(FrameDimension.Page);
 							if (framecount > 1)
 							{
-								bw.ReportProgress(currentProgress, new ReportItem(ReportStatus.ImageSplitStart));
+								bw.ReportProgress(currentProgress, new ReportItem(ReportStatus.ImageSplitStart, null));
 								for (int i = 0; i < framecount; i++)
 								{
 									img.SelectActiveFrame(FrameDimension.Page, i);
@@ -384,7 +384,7 @@ namespace Vallalia.Kanzlei.Scan
 									// reports 50 to the load form.
 									bw.ReportProgress((int)(((100f / framecount)) * i), new ReportItem(ReportStatus.ImageSplitAdd, pbTemp));
 								}
-								bw.ReportProgress(currentProgress, new ReportItem(ReportStatus.ImageSplitEnd));
+								bw.ReportProgress(currentProgress, new ReportItem(ReportStatus.ImageSplitEnd, null));
 								img.Dispose();
 								// FromFile keeps the file locked until the image is disposed, so
 								// dispose must come before delete.

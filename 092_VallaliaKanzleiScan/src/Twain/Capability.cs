@@ -62,7 +62,7 @@ internal sealed class Capability  : CriticalFinalizerObject, IDisposable {
     /// No container is allocated here; the handle stays zero, which suits a query of the
     /// capability.
     /// </summary>
-    public Capability(TwainMemManager memManager, Capabilities cap) : this(memManager, cap, ContainerType.TWON_DONTCARE16) {
+    public Capability(TwainMemManager memManager, Capabilities cap) : this(memManager, cap, ContainerType.DontCare) {
 
     }
 
@@ -72,7 +72,7 @@ internal sealed class Capability  : CriticalFinalizerObject, IDisposable {
     /// <param name="memManager"></param>
     /// <param name="cap"></param>
     /// <param name="value"></param>
-    public Capability(TwainMemManager memManager, Capabilities cap, bool value) : this(memManager, cap, ContainerType.TWON_ONEVALUE) {
+    public Capability(TwainMemManager memManager, Capabilities cap, bool value) : this(memManager, cap, ContainerType.OneValue) {
 
         var container = new TW_ONEVALUE(value);
 
@@ -96,7 +96,7 @@ internal sealed class Capability  : CriticalFinalizerObject, IDisposable {
     /// <param name="memManager"></param>
     /// <param name="cap"></param>
     /// <param name="value"></param>
-    public Capability(TwainMemManager memManager, Capabilities cap, ushort value) : this(memManager, cap, ContainerType.TWON_ONEVALUE) {
+    public Capability(TwainMemManager memManager, Capabilities cap, ushort value) : this(memManager, cap, ContainerType.OneValue) {
         
         var container = new TW_ONEVALUE( value);
 
@@ -116,7 +116,7 @@ internal sealed class Capability  : CriticalFinalizerObject, IDisposable {
     /// <param name="memManager"></param>
     /// <param name="cap"></param>
     /// <param name="value"></param>
-    public Capability(TwainMemManager memManager, Capabilities cap, float value) : this(memManager, cap, ContainerType.TWON_ONEVALUE) {
+    public Capability(TwainMemManager memManager, Capabilities cap, float value) : this(memManager, cap, ContainerType.OneValue) {
 
 
         var container = new TW_ONEVALUE( value );
@@ -135,7 +135,7 @@ internal sealed class Capability  : CriticalFinalizerObject, IDisposable {
     /// <summary>
     /// Constructs a new instance with a CONTAINER_ ONEVALUE container
     /// </summary>
-    public Capability(TwainMemManager memManager, System.Drawing.RectangleF frame) : this(memManager, Capabilities.ICAP_FRAMES, ContainerType.TWON_ONEVALUE) {
+    public Capability(TwainMemManager memManager, System.Drawing.RectangleF frame) : this(memManager, Capabilities.Frames, ContainerType.OneValue) {
 
 
         // The frame is placed in a one-value container.
