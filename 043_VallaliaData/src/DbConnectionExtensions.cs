@@ -26,6 +26,12 @@ namespace Vallalia.Data
             return VallaliaDataConnector.ExecuteScalarInt(connection, parametrizedCommandText, parameters);
         }
 
+        /// <summary>Führt eine parametrisierte Abfrage mit einem long-Ergebnis aus; keine Zeile oder NULL gibt 0.</summary>
+        public static long ExecuteScalarLong(this DbConnection connection, string parametrizedCommandText, params object[] parameters)
+        {
+            return VallaliaDataConnector.ExecuteScalarLong(connection, parametrizedCommandText, parameters);
+        }
+
         #region Extension methods.
 
         /// <summary>

@@ -24,10 +24,10 @@ namespace DrariRia.Update.UStVAKontenzuordnungen
 
             using (var tran = base.Pool.Connection.StartTransaction())
             {
-                var currentErstattung = LoadArchivKontenzuordnungen(new int[0], new[] { KontenzuordnungProgram.KapKap }, ArchivKennzeichnen.Echt).ToList();
+                var currentErstattung = LoadArchivKontenzuordnungen(new int[0], new[] { KontenzuordnungProgram.UmsatzsteuerVoranmeldung }, ArchivKennzeichnen.Echt).ToList();
                 currentErstattung.RemoveAll(zo => zo.Geloescht);
 
-                var currentBerfreiung = LoadArchivKontenzuordnungen(new int[0], new[] { KontenzuordnungProgram.KapKap }, ArchivKennzeichnen.Test).ToList();
+                var currentBerfreiung = LoadArchivKontenzuordnungen(new int[0], new[] { KontenzuordnungProgram.UmsatzsteuerVoranmeldung }, ArchivKennzeichnen.Test).ToList();
                 currentBerfreiung.RemoveAll(zo => zo.Geloescht);
 
                 foreach (var kontenzuordnung in fileKontozuordnungen.GetZuordnungen())
@@ -89,7 +89,7 @@ namespace DrariRia.Update.UStVAKontenzuordnungen
                     }
                     else
                     {
-                        existingKzVallalia.Konten.Add(new Steuern.KontenzuordnungKonto { Konto = konto });
+                        existingKzVallalia.Konten.Add(new Vallalia.Steuern.KontenzuordnungKonto { Konto = konto });
                     }
                 }
             }

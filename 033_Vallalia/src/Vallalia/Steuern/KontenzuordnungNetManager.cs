@@ -1,0 +1,64 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Vallalia.Data;
+using Vallalia.Rechnungswesen;
+
+namespace Vallalia.Steuern
+{
+    /// <summary>
+    /// Kontenzuordnungen (Tabelle kontenzuordnungnet) mit ihren Konten (<see cref="KontenzuordnungKontoManager"/>).
+    /// </summary>
+    /// <remarks>
+    /// Für diesen Build aus den Aufrufern geschrieben (098 UStVA-Archivkonten). Archivzuordnungen haben MandantId 0 und ihr
+    /// Archivkennzeichen.
+    /// </remarks>
+    public class KontenzuordnungNetManager : ManagerBase<KontenzuordnungNet>
+    {
+        public KontenzuordnungNetManager(string laufwerk)
+            : base(laufwerk)
+        {
+        }
+
+        public KontenzuordnungNetManager(ManagerPool pool)
+            : base(pool)
+        {
+        }
+
+        /// <summary>
+        /// Die Archivzuordnungen der Programme im Archiv, samt ihren Konten-Zeilen; gelöschte eingeschlossen (die Aufrufer
+        /// filtern sie). Eine leere Liste <paramref name="jahre"/> heißt: alle Jahre.
+        /// </summary>
+        public IEnumerable<KontenzuordnungNet> LoadArchivKontenzuordnungen(int[] jahre, KontenzuordnungProgram[] programme, ArchivKennzeichnen archivKz)
+        {
+            if (programme == null) throw new ArgumentNullException(nameof(programme));
+            if (programme.Length == 0)
+                return new List<KontenzuordnungNet>();
+            var values = new List<object> { (int)archivKz };
+            values.AddRange(programme.Select(p => (object)(int)p));
+            string condition = "mandantid = 0 AND archivkz = @a AND program IN (" + SachkontenManager.Placeholders("p", programme.Length) + ")";
+            if (jahre != null && jahre.Length > 0)
+            {
+                condition += " AND jahr IN (" + SachkontenManager.Placeholders("j", jahre.Length) + ")";
+                values.AddRange(jahre.Select(j => (object)j));
+            }
+            List<KontenzuordnungNet> result = LoadWhere<KontenzuordnungNet>(true, condition, values.ToArray()).Values.ToList();
+            GetManager<KontenzuordnungKontoManager>().LoadKonten(result);
+            return result;
+        }
+
+        /// <summary>Speichert die Zuordnung und ihre Konten-Zeilen.</summary>
+        public override void Save(KontenzuordnungNet obj)
+        {
+            if (obj == null)
+                throw new ArgumentNullException(nameof(obj));
+            base.Save(obj);
+            var kontoManager = GetManager<KontenzuordnungKontoManager>();
+            foreach (KontenzuordnungKonto kzKonto in obj.Konten.Enumerate.ToList())
+            {
+                kzKonto.KontenzuordnungId = obj.Id;
+                kontoManager.Save(kzKonto);
+            }
+        }
+    }
+}
