@@ -143,7 +143,7 @@ namespace DrariRia.Update.UStVAVerbuchung
 
         private static void LoadKonten(ManagerPool pool, UStVAKonten vallaliaVerbuchung)
         {
-            var dict = pool.GetManager<SachkontenManager>().LoadKonten(new List<long> { vallaliaVerbuchung.KontoForderungId,
+            var dict = pool.GetManager<KontoManager>().LoadKonten(new List<long> { vallaliaVerbuchung.KontoForderungId,
                                                                                                     vallaliaVerbuchung.KontoVerbindlichkeitId,
                                                                                                     vallaliaVerbuchung.GegenkontoId,
                                                                                                     vallaliaVerbuchung.GegenkontoSVZId}, false);
