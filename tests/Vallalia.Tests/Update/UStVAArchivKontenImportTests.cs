@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using DrariRia.Update.UStVAKontenzuordnungen;
+using DrariRia.Update.UStVAVerbuchung;
 using Npgsql;
 using Vallalia.Data;
 using Vallalia.Rechnungswesen;
@@ -64,6 +65,39 @@ namespace Vallalia.Tests.Update
                 Assert.Equal(2024, test[0].Jahr);
                 Assert.Equal(echt[0].Id, test[0].ArchivKontenzuordnungId);
                 Assert.Equal(konto.Id, test[0].Konten.EnumerateValid.Single().KontoId);
+            }
+        }
+
+        [Fact]
+        public void ThePostingAccountsFileIsImportedIntoBothArchives()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            var datas = new UStVAVerbuchung();
+            datas.Add(new UStVAVerbuchungData(ArchivKennzeichnen.Test, "1545", "1780", "1789", "1791"));
+            using (var writer = new UStVAVerbuchungFile(file, FileMode.Create, FileAccess.Write, FileShare.None))
+                writer.Save(datas);
+
+            var server = new NpgsqlConnectionStringBuilder(adminConnectionString);
+            using (var con = new VallaliaDbConnection(server.Host, server.Port, server.Username, server.Password ?? string.Empty, database))
+            using (var pool = new ManagerPool("W:", con))
+            {
+                var forderung = new Sachkonto { Nummer = "1545", ArchivKz = ArchivKennzeichnen.Kanzlei };
+                var gegenkonto = new Sachkonto { Nummer = "1789", ArchivKz = ArchivKennzeichnen.Kanzlei };
+                pool.GetManager<SachkontenManager>().SaveSachkonten(new[] { forderung, gegenkonto });
+                pool.GetManager<UStVAKontenManager>().LoadList(new long[0]);
+
+                using (var reader = new UStVAVerbuchungFile(file, FileMode.Open, FileAccess.Read, FileShare.Read))
+                    reader.ImportVerbuchung(pool);
+
+                UStVAKonten echt = pool.GetManager<UStVAWerteManager>().LoadArchivVerbuchung(ArchivKennzeichnen.Echt);
+                UStVAKonten test = pool.GetManager<UStVAWerteManager>().LoadArchivVerbuchung(ArchivKennzeichnen.Test);
+                Assert.Equal(forderung.Id, echt.KontoForderungId);
+                Assert.Equal(gegenkonto.Id, echt.GegenkontoId);
+                Assert.Equal(0, echt.KontoVerbindlichkeitId);
+                Assert.NotEqual(0, test.Id);
+                Assert.Equal(forderung.Id, test.KontoForderungId);
             }
         }
 
