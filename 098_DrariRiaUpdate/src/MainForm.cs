@@ -70,7 +70,7 @@ namespace DrariRia.Update
                     {
                         foreach (UpdateMenu mi in menuList)
                         {
-                            bool haveNewUpdate = mi.File.GetFileVersion(vallaliaLw) <= umgr.LoadUpdateVersion(mi.ProgNr);
+                            bool haveNewUpdate = mi.File.GetFileVersion(vallaliaLw) <= umgr.LoadUpdateVersion((int)mi.ProgNr);
                             mi.Status = haveNewUpdate ? UpdateStatus.Ok : UpdateStatus.None;
                             mi.Selected = !haveNewUpdate;
                             if (!haveNewUpdate)
@@ -689,7 +689,7 @@ namespace DrariRia.Update
                         {
                             version = new Version();
                         }
-                        pool.GetManager<UpdateInfoManager>().SaveUpdateVersion(mi.ProgNr, version);
+                        pool.GetManager<UpdateInfoManager>().SaveUpdateVersion((int)mi.ProgNr, version);
                         mi.Selected = false;
                     }
                 }

@@ -81,7 +81,7 @@ namespace DrariRia.Update
                {
                   if (um.File.LizenzOk(vallaliaLw))
                   {
-                     if (um.File.GetFileVersion(vallaliaLw) > uiManager.LoadUpdateVersion(um.ProgNr))
+                     if (um.File.GetFileVersion(vallaliaLw) > uiManager.LoadUpdateVersion((int)um.ProgNr))
                      {
                         return true;
                      }
