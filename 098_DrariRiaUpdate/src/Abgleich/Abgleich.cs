@@ -55,7 +55,7 @@ namespace DrariRia.Update.Abgleich
 		private readonly long mandantId;
 
 		// Liste der Gliederungen der aktuellen Ansicht
-		private readonly ComponentModel.BindingListView<ChangeableGliederung> bindList;
+		private readonly Vallalia.ComponentModel.BindingListView<ChangeableGliederung> bindList;
 
 		// Image für das ImageMap
 		private Image imageStift;
@@ -104,7 +104,7 @@ namespace DrariRia.Update.Abgleich
 
 			this.imageStift = Properties.Resources.stift;
 
-			this.bindList = new ComponentModel.BindingListView<ChangeableGliederung>();
+			this.bindList = new Vallalia.ComponentModel.BindingListView<ChangeableGliederung>();
 			this.grid.DataSource = this.bindList;
 		}
 
