@@ -707,8 +707,8 @@ namespace Vallalia {
         LiveVeraendern = 11, // guess: appended for 088 BuchungBilanzManager.23.cs
         Aktiv = 12, // guess: appended for 088 BuchungBilanzManager.25.cs
         NichtGeloeschteDaten = 13, // guess: appended for 088 BuchungBilanzManager.CheckBerechnung.cs
-        Echt = 14, // guess: appended for 098 UStVAArchivKontenImporter.cs
-        Test = 15, // guess: appended for 098 UStVAArchivKontenImporter.cs
+        Echt = 15, // guess: appended for 098 UStVAArchivKontenImporter.cs
+        Test = 16, // guess: appended for 098 UStVAArchivKontenImporter.cs
     }
     
     [global::System.ComponentModel.TypeConverterAttribute(typeof(global::Vallalia.ComponentModel.DescriptiveEnumConverter))]
