@@ -708,6 +708,8 @@ namespace Vallalia {
         Aktiv = 12, // guess: appended for 088 BuchungBilanzManager.25.cs
         NichtGeloeschteDaten = 13, // guess: appended for 088 BuchungBilanzManager.CheckBerechnung.cs
         Hauptkonten = 14, // guess: appended for 087 GliederungCalculator
+        Echt = 15, // guess: appended for 098 UStVAArchivKontenImporter.cs
+        Test = 16, // guess: appended for 098 UStVAArchivKontenImporter.cs
     }
     
     [global::System.ComponentModel.TypeConverterAttribute(typeof(global::Vallalia.ComponentModel.DescriptiveEnumConverter))]
