@@ -19,6 +19,7 @@ namespace Vallalia
         /// </summary>
         Zentral,
         Debitor,
-        Kreditor
+        Kreditor,
+        NatuerlichePerson = 4 // guess: appended for 062 KundenListControl (next free bit)
     }
 }

@@ -779,6 +779,7 @@ namespace Vallalia {
         
         Vorschuss = 7,
         Tabelle = 8,
+        Rollartikel = 9, // guess: appended for 045 CopyManager
     }
     
     /// <summary>

@@ -9,20 +9,50 @@ namespace Vallalia.Data.Faktura.Models
     /// callers (TextArtikel, PreisartikelBase, CopyManager, IArtikelRepository).
     /// </summary>
     [Serializable]
-    public abstract class ArtikelBase : INotifyPropertyChanged
+    public abstract class ArtikelBase : INotifyPropertyChanged, IDataErrorInfo
     {
         protected ArtikelBase(FakturaArtikelBase artikelBase)
         {
             DbData = artikelBase ?? throw new ArgumentNullException(nameof(artikelBase));
         }
 
-        public FakturaArtikelBase DbData { get; }
+        public FakturaArtikelBase DbData { get; private set; }
 
         public ArtikelArt Art => DbData.Art;
 
         public long MandantId => DbData.MandantId;
 
         public virtual bool Changed => DbData.Changed;
+
+        // Written for this build from 062's callers (article list): the article's number and name, and the group
+        // that holds it (set by Artikelgruppe.Add).
+        public string Nummer => DbData.Nummer;
+
+        public string Bezeichnung => DbData.Bezeichnung;
+
+        public Artikelgruppe Artikelgruppe { get; internal set; }
+
+        // The article's input errors are those of its stored data (062's article dialog asks them before a save).
+        string IDataErrorInfo.Error => ((IDataErrorInfo)DbData).Error;
+
+        string IDataErrorInfo.this[string columnName] => ((IDataErrorInfo)DbData)[columnName];
+
+        /// <summary>A copy to edit (062's article editor keeps the original as its backup): its own copy of the stored
+        /// data, the same group and price list. Written for this build from that caller.</summary>
+        public ArtikelBase Copy()
+        {
+            var copy = (ArtikelBase)MemberwiseClone();
+            copy.DbData = (FakturaArtikelBase)DbData.Clone();
+            copy.PropertyChanged = null;
+            return copy;
+        }
+
+        /// <summary>Takes the article out of the group that holds it.</summary>
+        public void RemoveFromArtikelgruppe()
+        {
+            Artikelgruppe?.ArtikelCollection.Remove(this);
+            Artikelgruppe = null;
+        }
 
         [field: NonSerialized]
         public event PropertyChangedEventHandler PropertyChanged;

@@ -12,6 +12,8 @@ namespace Vallalia.Data.Faktura.Models
 
         public void Add(ArtikelBase artikel) => _artikel.Add(artikel);
 
+        public bool Remove(ArtikelBase artikel) => _artikel.Remove(artikel);
+
         public IEnumerable<ArtikelBase> GetEnumerable() => _artikel;
 
         /// <summary>True when an article of the collection has this number.</summary>

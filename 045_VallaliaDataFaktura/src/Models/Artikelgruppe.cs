@@ -15,16 +15,28 @@ namespace Vallalia.Data.Faktura.Models
         {
             DbData = artikelgruppeBase ?? throw new ArgumentNullException(nameof(artikelgruppeBase));
             ArtikelCollection = artikelCollection ?? new ArtikelCollection();
-            Parent = parent;
+            _parent = parent;
             if (parent != null)
                 DbData.Parent = parent.DbData;
         }
 
-        public FakturaArtikelgruppeBase DbData { get; }
+        public FakturaArtikelgruppeBase DbData { get; private set; }
 
         public ArtikelCollection ArtikelCollection { get; }
 
-        public Artikelgruppe Parent { get; }
+        /// <summary>The parent group; setting it (null: a main group) also sets it in the stored data.</summary>
+        public Artikelgruppe Parent
+        {
+            get => _parent;
+            set
+            {
+                _parent?.Childs.Remove(this);
+                _parent = value;
+                DbData.Parent = value?.DbData;
+            }
+        }
+
+        private Artikelgruppe _parent;
 
         public List<Artikelgruppe> Childs { get; } = new List<Artikelgruppe>();
 
@@ -33,6 +45,23 @@ namespace Vallalia.Data.Faktura.Models
         public string Nummer => DbData.Nummer;
 
         public string Bezeichnung => DbData.Bezeichnung;
+
+        // Written for this build from 062's article dialog: whether the stored data was changed, and the switch to the
+        // record a save returns.
+        public bool Changed => DbData.Changed;
+
+        public void UpdateDbDataReference(FakturaArtikelgruppeBase dbData)
+        {
+            DbData = dbData ?? throw new ArgumentNullException(nameof(dbData));
+        }
+
+        /// <summary>Puts an article into this group (written for this build from 062's article list).</summary>
+        public void Add(ArtikelBase artikel)
+        {
+            ArtikelCollection.Add(artikel);
+            artikel.Artikelgruppe = this;
+            artikel.DbData.Artikelgruppe = DbData;
+        }
 
         /// <summary>
         /// A copy to edit (062's group editor keeps the original as its backup): its own copy of the stored data,

@@ -14,7 +14,11 @@ namespace Vallalia.Data.Faktura.Models
 
         public FakturaArtikelpreisBase DbData { get; }
 
-        public DateTime GueltigAb => DbData.GueltigAb;
+        public DateTime GueltigAb
+        {
+            get => DbData.GueltigAb;
+            set => DbData.GueltigAb = value; // setter written for this build from 062's article editor
+        }
 
         public bool Standard => DbData.Standard;
 

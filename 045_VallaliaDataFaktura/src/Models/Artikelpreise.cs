@@ -25,6 +25,39 @@ namespace Vallalia.Data.Faktura.Models
             return preis;
         }
 
+        /// <summary>The amount of the standard price valid today (the latest one from before today), 0 when there is
+        /// none. Written for this build from 062's article list.</summary>
+        public decimal StandardEinzelpreis
+        {
+            get
+            {
+                Artikelpreis gueltig = null;
+                foreach (Artikelpreis preis in _preise)
+                    if (preis.Standard && preis.GueltigAb <= DateTime.Today && (gueltig == null || preis.GueltigAb > gueltig.GueltigAb))
+                        gueltig = preis;
+                return gueltig?.Betrag ?? 0m;
+            }
+        }
+
+        /// <summary>The first input error of a price, null when there is none (written for this build from 062's
+        /// article dialog).</summary>
+        public string Error
+        {
+            get
+            {
+                foreach (Artikelpreis preis in _preise)
+                {
+                    string error = ((System.ComponentModel.IDataErrorInfo)preis.DbData).Error;
+                    if (!string.IsNullOrEmpty(error))
+                        return error;
+                }
+                return null;
+            }
+        }
+
+        /// <summary>Takes a price out of the list (written for this build from 062's article editor).</summary>
+        public bool Remove(Artikelpreis preis) => _preise.Remove(preis);
+
         public IEnumerator<Artikelpreis> GetEnumerator() => _preise.GetEnumerator();
 
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();

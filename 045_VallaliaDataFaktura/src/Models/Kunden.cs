@@ -14,5 +14,12 @@ namespace Vallalia.Data.Faktura.Models
         public bool Remove(Kunde kunde) => _kunden.Remove(kunde);
 
         public IEnumerable<Kunde> GetEnumerable() => _kunden;
+
+        // Written for this build from 062's customer list.
+        /// <summary>The entry of the list that is this customer (the same instance or the same stored data).</summary>
+        public Kunde GetKunde(Kunde kunde) => _kunden.Find(x => ReferenceEquals(x, kunde) || ReferenceEquals(x.DbData, kunde?.DbData));
+
+        /// <summary>Sorts by name (guess: the list's order is named nowhere).</summary>
+        public void Sort() => _kunden.Sort((x, y) => string.Compare(x.Name, y.Name, StringComparison.CurrentCultureIgnoreCase));
     }
 }

@@ -25,7 +25,7 @@ namespace Vallalia.Data.Faktura.Statics
 
             switch (artikelBase.Art)
             {
-                case ArtikelArt.Einheitsartikel:
+                case ArtikelArt.Einheit:
                     EinheitArtikel artikel = new EinheitArtikel(fakturaArtikelBase);
 
                     // Prices are copied only when the source actually carries them. A source
@@ -49,7 +49,7 @@ namespace Vallalia.Data.Faktura.Statics
 
 
                 // Text items carry no prices, so only the base settings are copied.
-                case ArtikelArt.Textartikel:
+                case ArtikelArt.Text:
                     return new TextArtikel(fakturaArtikelBase);
 
                 // Any other Art throws, so a new ArtikelArt value needs its own case here.

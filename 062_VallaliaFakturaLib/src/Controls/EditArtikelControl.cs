@@ -141,7 +141,7 @@ namespace Vallalia.FakturaLib.Controls
             this.artikelartComboBox.DataSource = new List<ArtikelArt>()
             {
                 ArtikelArt.Einheit,
-                ArtikelArt.Zeitbuchung,
+                ArtikelArt.Zeit,
                 ArtikelArt.Text,
             };
 
@@ -259,7 +259,7 @@ namespace Vallalia.FakturaLib.Controls
                     };
                     break;
 
-                case ArtikelArt.Zeitbuchung:
+                case ArtikelArt.Zeit:
                     this._artikel = new Zeitgebuehr(
                         new Stammdaten.FakturaArtikelBase
                         {

@@ -155,7 +155,7 @@ namespace Vallalia.FakturaLib.Controls
                 this.bezeichnungTextBox.ReadOnly = false;
             }
 
-            if (_rechnungsposition?.Artikel?.Art == ArtikelArt.Dienstleistung)
+            if (_rechnungsposition?.Artikel?.Art == ArtikelArt.Zeit)
             {
                 this.mengeLabel.Text = "Zeit";
                 this.mengeTextBox.Input = ExtendedTextBox.InputType.Time;

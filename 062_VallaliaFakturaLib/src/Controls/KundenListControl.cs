@@ -235,8 +235,8 @@ namespace Vallalia.FakturaLib.Controls
                     && kunde.Typ == Kundentyp.Interessent 
                     && kunde.InteressentDbData != null
                     && kunde.InteressentDbData?.Id == k.InteressentDbData?.Id
-                    || k.Typ == Kundentyp.Person 
-                    && kunde.Typ == Kundentyp.Person
+                    || k.Typ == Kundentyp.Kunde 
+                    && kunde.Typ == Kundentyp.Kunde
                     && kunde.PersonenkontoDbData != null
                     && kunde.PersonenkontoDbData?.Id == k.PersonenkontoDbData?.Id)
                 {

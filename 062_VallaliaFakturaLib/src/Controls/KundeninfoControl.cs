@@ -103,8 +103,8 @@ namespace Vallalia.FakturaLib.Controls
                 {Kontaktarten.Telefon, Properties.Resources.analog},
                 {Kontaktarten.Fax, Properties.Resources.faxhs },
                 {Kontaktarten.Mobil, Properties.Resources.cellphone },
-                {Kontaktarten.Email, Properties.Resources.email },
-                {Kontaktarten.Webadresse, Properties.Resources.web }
+                {Kontaktarten.EMail, Properties.Resources.email },
+                {Kontaktarten.HomePage, Properties.Resources.web }
             };
         }
         private void kunde_Click(object sender, EventArgs e)

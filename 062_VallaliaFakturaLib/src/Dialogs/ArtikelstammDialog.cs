@@ -99,7 +99,7 @@ namespace Vallalia.FakturaLib.Dialogs
 
             artikelHiddenTabsTabControl.SelectedTab = editArtikelTabPage;
             // New articles from the list always start as standard articles in the given group.
-            editArtikelControl.CreateNew(e.Artikelgruppe, ArtikelArt.Standardartikel);
+            editArtikelControl.CreateNew(e.Artikelgruppe, ArtikelArt.Einheit);
         }
 
         private void artikelListControl_CopyArtikel(object sender, ArtikelEventArgs e)

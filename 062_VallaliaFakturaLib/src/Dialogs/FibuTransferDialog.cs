@@ -321,7 +321,7 @@ namespace Vallalia.FakturaLib.Dialogs
 
         private void bookingArchiveToolStripButton_Click(object sender, EventArgs e)
         {
-            using (var dlg = new FibuProtokolleDialog(_runtimeEnvironment))
+            using (var dlg = new FibuProtokolleDialog(_runtimeEnvironment, null))
                 dlg.ShowDialog(this);
         }
 
@@ -331,13 +331,13 @@ namespace Vallalia.FakturaLib.Dialogs
             if (g == null)
                 return;
 
-            if (e.Action == Common.Controls.CheckActions.CheckAll)
+            if (e.Action == Common.Controls.CheckActions.Check)
             {
                 CheckAllRechnungen(true);
                 return;
             }
 
-            if (e.Action == Common.Controls.CheckActions.CheckNone)
+            if (e.Action == Common.Controls.CheckActions.Uncheck)
             {
                 CheckAllRechnungen(false);
                 return;
@@ -351,14 +351,14 @@ namespace Vallalia.FakturaLib.Dialogs
                 if (invoice == null)
                     continue;
 
-                if (e.Action == Common.Controls.CheckActions.Check)
+                if (e.Action == Common.Controls.CheckActions.CheckSelected)
                 {
                     if (!_selected.Contains(invoice))
                         _selected.Add(invoice);
                     g.SetData(r, _colSelected, true);
                 }
 
-                if (e.Action == Common.Controls.CheckActions.UnCheck)
+                if (e.Action == Common.Controls.CheckActions.UncheckSelected)
                 {
                     if (_selected.Contains(invoice))
                         _selected.Remove(invoice);

@@ -110,7 +110,7 @@ namespace Vallalia.FakturaLib.Dialogs
             // 
             // bindingSource
             // 
-            this.bindingSource.DataSource = typeof(Vallalia.Data.Faktura.Models.Mengenbezeichnung);
+            this.bindingSource.DataSource = typeof(DrariRia.FakturaMengenbezeichnung);
             // 
             // kurzbezExtendedTextBox
             // 

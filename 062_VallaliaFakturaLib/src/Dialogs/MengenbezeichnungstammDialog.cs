@@ -28,11 +28,11 @@ namespace Vallalia.FakturaLib.Dialogs
             _runtimeEnvironment = runtimeEnvironment ?? throw new ArgumentNullException(nameof(runtimeEnvironment)); ;
             _mengenbezeichnungen = new BindingListView<Mengenbezeichnung>();
 
-            // ArtikelArt.Artikel is the only choice, matching the Artikelart that
+            // ArtikelArt.Einheit is the only choice, matching the Artikelart that
             // AddNewMengenbezeichnung assigns.
             artComboBox.DataSource = new List<ArtikelArt>
             {
-                ArtikelArt.Artikel
+                ArtikelArt.Einheit
             };
         }
 
@@ -99,7 +99,7 @@ namespace Vallalia.FakturaLib.Dialogs
 
             Mengenbezeichnung mengenbezeichnung = new Mengenbezeichnung
             {
-                Artikelart = ArtikelArt.Artikel,
+                Artikelart = ArtikelArt.Einheit,
                 MandantId = _runtimeEnvironment.Mandant.Id,
                 Changed = true
             };
@@ -395,7 +395,7 @@ namespace Vallalia.FakturaLib.Dialogs
                         SaveMengenbezeichnungAsync();
                         break;
                     case DialogResult.No:
-                        mengenbezeichnung.CancelEdit();
+                        ((ITransactableObject)mengenbezeichnung).Rollback();
                         break;
                     default:
                         e.Cancel = true;
