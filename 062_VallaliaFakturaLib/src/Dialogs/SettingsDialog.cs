@@ -442,7 +442,7 @@ namespace Vallalia.FakturaLib.Dialogs
 						// A new logo starts centred.
 						_config.AllgemeineEinstellungen.Rechnungslogo = new Logo
 						{
-							HorizontalAlignment = LogoHorizontalAlignment.Zentriert,
+							HorizontalAlignment = LogoHorizontalAlignment.Center,
 							Bildname = op.SafeFileName,
 							Bild = bitmap
 						};
