@@ -19,12 +19,6 @@ namespace Vallalia.Data.Faktura.Models
         TorderelExtfExport,
 
         [Description("DATEVconnect online")]
-        TorderelOnline,
-
-        [Description("CSV")]
-        Csv, // guess: appended for 062 SettingsDialog
-
-        [Description("Excel")]
-        Excel // guess: appended for 062 SettingsDialog
+        TorderelOnline
     }
 }
