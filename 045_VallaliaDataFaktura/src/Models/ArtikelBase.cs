@@ -18,7 +18,11 @@ namespace Vallalia.Data.Faktura.Models
 
         public FakturaArtikelBase DbData { get; private set; }
 
-        public ArtikelArt Art => DbData.Art;
+        public ArtikelArt Art
+        {
+            get => DbData.Art;
+            set { DbData.Art = value; OnPropertyChanged(nameof(Art)); } // setter written for this build: 062's article editor binds it
+        }
 
         public long MandantId => DbData.MandantId;
 
@@ -26,9 +30,17 @@ namespace Vallalia.Data.Faktura.Models
 
         // Written for this build from 062's callers (article list): the article's number and name, and the group
         // that holds it (set by Artikelgruppe.Add).
-        public string Nummer => DbData.Nummer;
+        public string Nummer
+        {
+            get => DbData.Nummer;
+            set { DbData.Nummer = value; OnPropertyChanged(nameof(Nummer)); }
+        }
 
-        public string Bezeichnung => DbData.Bezeichnung;
+        public string Bezeichnung
+        {
+            get => DbData.Bezeichnung;
+            set { DbData.Bezeichnung = value; OnPropertyChanged(nameof(Bezeichnung)); }
+        }
 
         public Artikelgruppe Artikelgruppe { get; internal set; }
 
