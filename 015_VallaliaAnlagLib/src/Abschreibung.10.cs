@@ -227,6 +227,44 @@ namespace Vallalia.Anlag.Lib
             }
         }
 
+        /// <summary>
+        /// Bucht die Fibu-Buchung in die Handelsbilanz des Wirtschaftsguts: die Anlagebuchung entsteht nach der Buchungsart
+        /// der Fibu-Buchung auf der letzten Buchung bis zu ihrem Datum, wird mit ihren Folgebuchungen gespeichert und mit
+        /// der Fibu abgeglichen; gehört das Wirtschaftsgut zu einem Pool-/GWG-Sammelposten, wird dieser neu kumuliert.
+        /// </summary>
+        [ReadWriteDbAccess]
+        internal void BuchenHB(VallaliaDbConnection conMand, ManagerPool pool, AfaWgPositionCollection positionen)
+        {
+            AfaZeitraum zr = afaMandant.ZeitraumCollection.GetZeitraumByDate(fibuBuchung.Datum);
+            AfaBuchung anschaffung = wg.AnschaffungsbuchungHb;
+            AfaZeitraum anschaffungZr = anschaffung == null ? zr : afaMandant.ZeitraumCollection.GetZeitraumByDate(anschaffung.Buchungsdatum);
+            AfaBuchung basis = wg.LetzteBuchungHb(fibuBuchung.Datum);
+            wg.TemporaereBasisbuchungHb = basis == null ? null : GetBasisbuchungHb(basis, wg);
+
+            CreateAfaBuchung(basis, zr, anschaffungZr, anschaffung);
+
+            AfaAfaBuchungManager buchMgr = pool.GetManager<AfaAfaBuchungManager>();
+            UpdateAnlagBuchungen(wg, zr, anschaffungZr, buchMgr);
+
+            short ba = 1;
+            bool fibuMaske = zr.FibuMaskeAktiv;
+            if (afaMandant.AfaAccessMandant != null && conMand != null && !fibuMaske)
+            {
+                CheckUpdateFibuHb(pool, conMand, wg, positionen, zr, ref ba);
+            }
+            else if (fibuMaske)
+            {
+                if (sts99 == null)
+                    throw new Exception("StS99 konnte nicht gefunden werden.");
+                pool.GetManager<AfaBuchungBilanzFibuManager>().CheckUpdateFibuHb(afaMandant, wg, fibuBuchung, positionen, zr, sts99);
+            }
+
+            if (wg.AfaParentWg != null)
+            {
+                KumulierePoolGwgParentHb(pool, conMand, positionen, zr, anschaffungZr, ref ba, buchMgr, fibuMaske);
+            }
+        }
+
         private bool KumulierePoolGwgParentHb(ManagerPool pool, VallaliaDbConnection mandCon, AfaWgPositionCollection positionen, AfaZeitraum zr, AfaZeitraum anschaffungZr, ref short ba, AfaAfaBuchungManager buchMgr, bool fibuMaske)
         {
             AfaWirtschaftsgutManager wirtschaftsgutMgr = pool.GetManager<AfaWirtschaftsgutManager>();

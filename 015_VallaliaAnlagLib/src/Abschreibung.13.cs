@@ -540,6 +540,40 @@ namespace Vallalia.Anlag.Lib
 
         }
 
+        /// <summary>
+        /// Bucht die Fibu-Buchung in die Steuerbilanz des Wirtschaftsguts, wie <see cref="BuchenHB(VallaliaDbConnection, ManagerPool, AfaWgPositionCollection)"/>
+        /// in die Handelsbilanz.
+        /// </summary>
+        [ReadWriteDbAccess]
+        internal void BuchenSB(VallaliaDbConnection conMandWrite, ManagerPool pool, AfaWgPositionCollection positionen)
+        {
+            AfaZeitraum zr = afaMandant.ZeitraumCollection.GetZeitraumByDate(fibuBuchung.Datum);
+            AfaBuchungEStG anschaffung = wg.AnschaffungsbuchungSb;
+            AfaZeitraum anschaffungZr = anschaffung == null ? zr : afaMandant.ZeitraumCollection.GetZeitraumByDate(anschaffung.Buchungsdatum);
+            AfaBuchungEStG basis = wg.LetzteBuchungSb(fibuBuchung.Datum);
+            wg.TemporaereBasisbuchungSb = basis == null ? null : GetBasisbuchungSb(basis, wg);
+
+            CreateAfaBuchungSB(basis, zr, anschaffungZr, anschaffung);
+
+            AfaAfaBuchungEstManager buchMgr = pool.GetManager<AfaAfaBuchungEstManager>();
+            UpdateAnlagBuchungenSb(wg, zr, anschaffungZr, buchMgr);
+
+            short ba = 1;
+            bool fibuMaske = zr.FibuMaskeAktiv;
+            if (afaMandant.AfaAccessMandant != null && conMandWrite != null && !fibuMaske)
+            {
+                CheckUpdateFibuSb(pool, conMandWrite, wg, positionen, zr, ref ba);
+            }
+            else if (fibuMaske)
+            {
+                if (sts99 == null)
+                    throw new Exception("StS99 konnte nicht gefunden werden.");
+                pool.GetManager<AfaBuchungBilanzFibuManager>().CheckUpdateFibuSb(afaMandant, wg, fibuBuchung, positionen, zr, sts99);
+            }
+
+            KumulierePoolGwgParentSb(pool, conMandWrite, positionen, zr, anschaffungZr, buchMgr, ref ba, fibuMaske);
+        }
+
         private bool KumulierePoolGwgParentSb(ManagerPool pool, VallaliaDbConnection conMandWrite, AfaWgPositionCollection positionen, AfaZeitraum zr, AfaZeitraum anschaffungZr, AfaAfaBuchungEstManager buchMgr, ref short ba, bool fibuMaske)
         {
             if (wg.AfaParentWg != null)

@@ -429,12 +429,12 @@ namespace Vallalia.Anlag.Lib
 		
 		protected internal virtual Debitoren LoadDebitoren(long mandantId)
 		{
-			return Pool.GetManager<PersonenkontenManager>().LoadDebitoren(mandantId);
+			return Pool.GetManager<PersonenkontenManager>().LoadPersonenkonten<Debitoren, Debitor>(mandantId, ArchivKennzeichnen.MandantNurMandant, KontenTypen.Debitor);
 		}
 		
 		protected internal virtual Kreditoren LoadKreditoren(long mandantId)
 		{
-			return Pool.GetManager<PersonenkontenManager>().LoadKreditoren(mandantId);
+			return Pool.GetManager<PersonenkontenManager>().LoadPersonenkonten<Kreditoren, Kreditor>(mandantId, ArchivKennzeichnen.MandantNurMandant, KontenTypen.Kreditor);
 		}
 		
 		/// <summary>

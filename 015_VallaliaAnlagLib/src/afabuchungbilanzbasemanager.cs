@@ -232,6 +232,69 @@ namespace Vallalia.Anlag.Lib
         }
 
         /// <summary>
+        /// Lädt die Hauptbuchungen des Mandanten im Suchzeitraum des Wirtschaftsjahres, deren Konto oder Gegenkonto ein
+        /// Anlagekonto ist (Sachkonto mit der Funktion Anlagevermögen oder Anlagevermögen Körperschaft, wie der
+        /// AfABuchungenConverter es erkennt). HB1 liest die Handelsbilanz-, HB2 die Steuerbilanzbuchungen (die HB2 wird
+        /// gegen die Steuerbuchungen der Anlage geprüft). Konto und Gegenkonto werden aus <paramref name="sachkonten"/> gesetzt.
+        /// </summary>
+        public Dictionary<long, BuchungBilanzBase> LoadAnlagValidBuchungen(BuchungSearchDates buchungSearchDate, long mandantId, long wirtschaftsjahrId,
+                                                                          BuchungBilanzTypen typ, Sachkonten sachkonten)
+        {
+            var anlagKonten = new Dictionary<long, Sachkonto>();
+            var konten = new Dictionary<long, Sachkonto>();
+            foreach (Sachkonto konto in sachkonten)
+            {
+                konten[konto.Id] = konto;
+                if (konto.Funktion == Kontenfunktionen.Anlagevermoegen || konto.Funktion == Kontenfunktionen.Anlage_Koerperschaft)
+                {
+                    anlagKonten[konto.Id] = konto;
+                }
+            }
+
+            if (anlagKonten.Count == 0)
+            {
+                return new Dictionary<long, BuchungBilanzBase>();
+            }
+
+            BuchungBilanzTypen bilanzTyp = typ == BuchungBilanzTypen.HB1 ? BuchungBilanzTypen.Handelsbilanz
+                                         : typ == BuchungBilanzTypen.HB2 ? BuchungBilanzTypen.Steuerbilanz : typ;
+            var values = new List<object> { mandantId, (int)bilanzTyp };
+            var kontoNamen = new List<string>();
+            var gKontoNamen = new List<string>();
+            int i = 0;
+            foreach (long id in anlagKonten.Keys)
+            {
+                kontoNamen.Add("@K" + i);
+                values.Add(id);
+                i++;
+            }
+            foreach (long id in anlagKonten.Keys)
+            {
+                gKontoNamen.Add("@K" + i);
+                values.Add(id);
+                i++;
+            }
+
+            string condition = "buchungbilanzbase.mandantid = @MandantId AND buchungbilanzbase.typ = @Typ AND buchungbilanzbase.hauptbuchungid IS NULL" +
+                               " AND " + SqlBuchungZeitraum(this.Connection.ServerType, "buchungbilanzbase", buchungSearchDate, new long[] { wirtschaftsjahrId }, SqlBuchungZeitraumParamFlags.None) +
+                               " AND (buchungbilanzbase.kontoid IN (" + string.Join(", ", kontoNamen) + ") OR buchungbilanzbase.gkontoid IN (" + string.Join(", ", gKontoNamen) + "))";
+            Dictionary<long, BuchungBilanzBase> buchungen = LoadWhere(condition, values.ToArray());
+            foreach (BuchungBilanzBase buchung in buchungen.Values)
+            {
+                if (konten.TryGetValue(buchung.KontoId, out Sachkonto konto))
+                {
+                    buchung.Konto = konto;
+                }
+                if (konten.TryGetValue(buchung.GKontoId, out Sachkonto gKonto))
+                {
+                    buchung.GKonto = gKonto;
+                }
+            }
+
+            return buchungen;
+        }
+
+        /// <summary>
         /// Konvertiert die Art der Buchungsklasse.
         /// </summary>
         public static AfaBuchungBilanzBase ConvertToAfaBuchungBilanzBase(BuchungBilanzBase buchung)

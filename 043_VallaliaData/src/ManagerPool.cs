@@ -153,6 +153,37 @@ namespace Vallalia
         }
 
         /// <summary>
+        /// Der Sachbearbeiter des angemeldeten Benutzers (nach seiner SB-Nummer); <c>null</c>, wenn niemand angemeldet ist.
+        /// </summary>
+        public DrariRia.Sachbearbeiter LoggedInSachbearbeiter
+        {
+            get
+            {
+                IAccount account = AuthContext.GetAuthenticatedUser(laufwerk, false);
+                return account == null ? null : Sachbearbeiter.FindWithNummer(account.SBNummer);
+            }
+        }
+
+        /// <summary>
+        /// Der ASP-Benutzer des angemeldeten Benutzers (nach seinem Benutzernamen); <c>null</c>, wenn niemand angemeldet ist.
+        /// </summary>
+        public DrariRia.ASPUser LoggedInASPUser
+        {
+            get
+            {
+                IAccount account = AuthContext.GetAuthenticatedUser(laufwerk, false);
+                if (account == null)
+                    return null;
+                foreach (DrariRia.ASPUser user in GetManager<DrariRia.ASPUserBaseManager>().LoadAllUsers())
+                {
+                    if (string.Equals(user.Benutzername, account.Name, StringComparison.OrdinalIgnoreCase))
+                        return user;
+                }
+                return null;
+            }
+        }
+
+        /// <summary>
         /// Gibt den Manager des Typs <typeparamref name="T"/> zurück. Je Pool gibt es von jedem Typ eine Instanz; sie wird
         /// beim ersten Aufruf mit diesem Pool erstellt.
         /// </summary>
