@@ -240,18 +240,32 @@ namespace Vallalia.Anlag.Lib
         public Dictionary<long, BuchungBilanzBase> LoadAnlagValidBuchungen(BuchungSearchDates buchungSearchDate, long mandantId, long wirtschaftsjahrId,
                                                                           BuchungBilanzTypen typ, Sachkonten sachkonten)
         {
-            var anlagKonten = new Dictionary<long, Sachkonto>();
-            var konten = new Dictionary<long, Sachkonto>();
+            var anlagKontoIds = new List<long>();
             foreach (Sachkonto konto in sachkonten)
             {
-                konten[konto.Id] = konto;
                 if (konto.Funktion == Kontenfunktionen.Anlagevermoegen || konto.Funktion == Kontenfunktionen.Anlage_Koerperschaft)
                 {
-                    anlagKonten[konto.Id] = konto;
+                    anlagKontoIds.Add(konto.Id);
                 }
             }
 
-            if (anlagKonten.Count == 0)
+            return LoadAnlagValidBuchungen(buchungSearchDate, mandantId, wirtschaftsjahrId, anlagKontoIds, typ, sachkonten);
+        }
+
+        /// <summary>
+        /// Wie <see cref="LoadAnlagValidBuchungen(BuchungSearchDates, long, long, BuchungBilanzTypen, Sachkonten)"/>, aber nur
+        /// die Buchungen, deren Konto oder Gegenkonto das (Anlage-)Konto <paramref name="kontoId"/> ist.
+        /// </summary>
+        public Dictionary<long, BuchungBilanzBase> LoadAnlagValidBuchungen(BuchungSearchDates buchungSearchDate, long mandantId, long wirtschaftsjahrId,
+                                                                          long kontoId, BuchungBilanzTypen typ, Sachkonten sachkonten)
+        {
+            return LoadAnlagValidBuchungen(buchungSearchDate, mandantId, wirtschaftsjahrId, new List<long> { kontoId }, typ, sachkonten);
+        }
+
+        private Dictionary<long, BuchungBilanzBase> LoadAnlagValidBuchungen(BuchungSearchDates buchungSearchDate, long mandantId, long wirtschaftsjahrId,
+                                                                           List<long> kontoIds, BuchungBilanzTypen typ, Sachkonten sachkonten)
+        {
+            if (kontoIds.Count == 0)
             {
                 return new Dictionary<long, BuchungBilanzBase>();
             }
@@ -261,24 +275,26 @@ namespace Vallalia.Anlag.Lib
             var values = new List<object> { mandantId, (int)bilanzTyp };
             var kontoNamen = new List<string>();
             var gKontoNamen = new List<string>();
-            int i = 0;
-            foreach (long id in anlagKonten.Keys)
+            for (int i = 0; i < kontoIds.Count; i++)
             {
                 kontoNamen.Add("@K" + i);
-                values.Add(id);
-                i++;
+                values.Add(kontoIds[i]);
             }
-            foreach (long id in anlagKonten.Keys)
+            for (int i = 0; i < kontoIds.Count; i++)
             {
-                gKontoNamen.Add("@K" + i);
-                values.Add(id);
-                i++;
+                gKontoNamen.Add("@G" + i);
+                values.Add(kontoIds[i]);
             }
 
             string condition = "buchungbilanzbase.mandantid = @MandantId AND buchungbilanzbase.typ = @Typ AND buchungbilanzbase.hauptbuchungid IS NULL" +
                                " AND " + SqlBuchungZeitraum(this.Connection.ServerType, "buchungbilanzbase", buchungSearchDate, new long[] { wirtschaftsjahrId }, SqlBuchungZeitraumParamFlags.None) +
                                " AND (buchungbilanzbase.kontoid IN (" + string.Join(", ", kontoNamen) + ") OR buchungbilanzbase.gkontoid IN (" + string.Join(", ", gKontoNamen) + "))";
             Dictionary<long, BuchungBilanzBase> buchungen = LoadWhere(condition, values.ToArray());
+            var konten = new Dictionary<long, Sachkonto>();
+            foreach (Sachkonto konto in sachkonten)
+            {
+                konten[konto.Id] = konto;
+            }
             foreach (BuchungBilanzBase buchung in buchungen.Values)
             {
                 if (konten.TryGetValue(buchung.KontoId, out Sachkonto konto))
