@@ -8,8 +8,8 @@ namespace Vallalia.Rechnungswesen
     /// Lädt Konten gleich welcher Art nach ihrer Id.
     /// </summary>
     /// <remarks>
-    /// Für diesen Build aus den Aufrufern geschrieben (BuchungBilanzManager). Geladen werden Sachkonten; Personenkonten haben
-    /// in diesem Build keinen Manager und fehlen im Ergebnis (wie bei <see cref="BuchungBilanzBaseManager.CacheLoadKonto"/>).
+    /// Für diesen Build aus den Aufrufern geschrieben (BuchungBilanzManager). Sachkonten kommen über den
+    /// <see cref="SachkontenManager"/>, Debitoren und Kreditoren über den <see cref="PersonenkontenManager"/>.
     /// </remarks>
     public class KontoManager : ManagerBase<Konto>
     {
@@ -36,7 +36,10 @@ namespace Vallalia.Rechnungswesen
                 .Where(p => p.Value.Typ == KontenTypen.Sachkonto).ToDictionary(p => p.Key, p => p.Value);
             if (loadSachkontoKtoNrZuord && sachkonten.Count > 0)
                 sachkontenManager.LoadKontenzuordnungen(sachkonten.Values);
-            return sachkonten.ToDictionary(p => p.Key, p => (Konto)p.Value);
+            Dictionary<long, Konto> result = sachkonten.ToDictionary(p => p.Key, p => (Konto)p.Value);
+            foreach (Personenkonto konto in GetManager<PersonenkontenManager>().LoadPersonenkonten<Personenkonten<Personenkonto>, Personenkonto>(kontoIds.Where(id => id != 0 && !result.ContainsKey(id))))
+                result[konto.Id] = konto;
+            return result;
         }
 
         /// <summary>
@@ -50,7 +53,10 @@ namespace Vallalia.Rechnungswesen
                 .Where(p => p.Value.Typ == KontenTypen.Sachkonto).ToDictionary(p => p.Key, p => p.Value);
             if (loadSachkontoKtoNrZuord && sachkonten.Count > 0)
                 sachkontenManager.LoadKontenzuordnungen(sachkonten.Values);
-            return sachkonten.ToDictionary(p => p.Key, p => (Konto)p.Value);
+            Dictionary<long, Konto> result = sachkonten.ToDictionary(p => p.Key, p => (Konto)p.Value);
+            foreach (Personenkonto konto in GetManager<PersonenkontenManager>().LoadPersonenkonten<Personenkonten<Personenkonto>, Personenkonto>(mandantId, archivKz, kontoIds.Where(id => id != 0 && !result.ContainsKey(id))))
+                result[konto.Id] = konto;
+            return result;
         }
     }
 }
