@@ -15,7 +15,7 @@ namespace DrariRia
 	{
 		/// <summary>Die Umsatzsteuersätze des Landes; <c>null</c>, solange sie nicht geladen sind (LandManager.LoadUmsatzsteuerList).</summary>
 		[Browsable(false)]
-		public UmsatzsteuerLandCollection UmsatzsteuerCollection { get; set; }
+		public UmsatzsteuersatzCollection UmsatzsteuerCollection { get; set; }
 
 		/// <summary>Ob die Umsatzsteuersätze geladen sind.</summary>
 		[Browsable(false)]

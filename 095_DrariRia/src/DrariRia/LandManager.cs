@@ -67,7 +67,7 @@ namespace DrariRia
         {
             if (land == null)
                 throw new ArgumentNullException(nameof(land));
-            var collection = new UmsatzsteuerLandCollection();
+            var collection = new UmsatzsteuersatzCollection();
             if (land.Id != 0)
             {
                 foreach (UmsatzsteuerLand satz in GetManager<UmsatzsteuerLandManager>().LoadByLand(land.Id))
