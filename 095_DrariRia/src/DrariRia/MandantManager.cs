@@ -251,6 +251,45 @@ namespace DrariRia
         }
 
         /// <summary>
+        /// Lädt die (nicht gelöschten) Zuordnungen der Gesellschafter des Mandanten mit ihren Zeiträumen (Tabelle
+        /// mandantgesellschafter), je mit dem Gesellschafter und den Mandanten seiner Sonder-, Ergänzungs- und Negativbilanz.
+        /// </summary>
+        public void LoadGesellschafter(Mandant mandant)
+        {
+            if (mandant == null)
+                throw new ArgumentNullException(nameof(mandant));
+            mandant.Gesellschafter.Clear();
+            if (mandant.Id != 0 && LoadZuordnungCollection<GesellschafterBase>(new[] { mandant.Id }, DateTime.Now, false, "mandant", "gesellschafter", true)
+                .TryGetValue(mandant.Id, out StichtagZuordnungCollection<GesellschafterBase> zuordnungen))
+            {
+                var list = Enumerable.Range(0, zuordnungen.Count).Select(i => zuordnungen[i]).ToList();
+                Dictionary<long, Gesellschafter> elemente = GetManager<GesellschafterManager>().LoadList<Gesellschafter>(list.Select(z => z.EigenschaftId));
+                Dictionary<long, Mandant> bilanzMandanten = LoadList<Mandant>(elemente.Values
+                    .SelectMany(g => new[] { g.MandantSonderbilanzId, g.MandantErgaenzungsbilanzId, g.MandantNegativbilanzId }).Where(id => id > 0));
+                foreach (StichtagZuordnung<GesellschafterBase> zuordnung in list)
+                {
+                    if (elemente.TryGetValue(zuordnung.EigenschaftId, out Gesellschafter element))
+                    {
+                        if (bilanzMandanten.TryGetValue(element.MandantSonderbilanzId, out Mandant sonderbilanz))
+                            element.SetMandantSonderbilanz(sonderbilanz, false);
+                        if (bilanzMandanten.TryGetValue(element.MandantErgaenzungsbilanzId, out Mandant ergaenzungsbilanz))
+                            element.SetMandantErgaenzungsbilanz(ergaenzungsbilanz, false);
+                        if (bilanzMandanten.TryGetValue(element.MandantNegativbilanzId, out Mandant negativbilanz))
+                            element.SetMandantNegativbilanz(negativbilanz, false);
+                        element.Changed = false;
+                        zuordnung.Eigenschaft = element;
+                        zuordnung.Changed = false;
+#pragma warning disable 618 // SetBeteiligung ist nur für das Laden bestimmt
+                        element.SetBeteiligung(mandant, zuordnung);
+#pragma warning restore 618
+                        mandant.AddGesellschafter(zuordnung);
+                    }
+                }
+            }
+            mandant.GesellschafterLoaded = true;
+        }
+
+        /// <summary>
         /// Lädt die Firmenfreigaben des Mandanten.
         /// </summary>
         public void LoadFirmen(Mandant mandant)
