@@ -86,16 +86,19 @@ namespace Vallalia.Data
 
         protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior)
         {
+            SqlFragmentParameters.Bind(BaseCommand);
             return BaseCommand.ExecuteReader(behavior);
         }
 
         public override int ExecuteNonQuery()
         {
+            SqlFragmentParameters.Bind(BaseCommand);
             return BaseCommand.ExecuteNonQuery();
         }
 
         public override object ExecuteScalar()
         {
+            SqlFragmentParameters.Bind(BaseCommand);
             return BaseCommand.ExecuteScalar();
         }
 

@@ -199,7 +199,7 @@ namespace Vallalia.Data
             if (connection == null)
                 throw new ArgumentNullException(nameof(connection));
             if (connection is VallaliaDbConnection vc)
-                return vc.CreateCommand(CommandType.Text, parametrizedCommandText, parameters);
+                return SqlFragmentParameters.Bind(vc.CreateCommand(CommandType.Text, parametrizedCommandText, parameters));
 
             if (string.IsNullOrEmpty(parametrizedCommandText))
                 throw new ArgumentException("Kein CommandText angegeben.");
@@ -211,7 +211,7 @@ namespace Vallalia.Data
                 foreach (var value in QueryParser.Flatten(parameters))
                     AddParam(cmd, value, serverType);
             }
-            return cmd;
+            return SqlFragmentParameters.Bind(cmd);
         }
 
         /// <summary>
@@ -274,7 +274,7 @@ namespace Vallalia.Data
             {
                 if (part.Length == 0)
                     continue;
-                if (part.StartsWith("@") && !part.StartsWith("@@") && !quoted)
+                if (part.StartsWith("@") && !part.StartsWith("@@") && !quoted && !SqlFragmentParameters.IsRegistered(part))
                 {
                     if (found++ == index)
                         return part.Substring(1);

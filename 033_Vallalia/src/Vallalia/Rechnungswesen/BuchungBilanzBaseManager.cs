@@ -8,7 +8,7 @@ namespace Vallalia.Rechnungswesen
     /// Datenzugriff der Rechnungswesen-Buchungen (Tabelle buchungbilanzbase); die Spaltenliste und das Einlesen einer Zeile
     /// für die von Hand geschriebenen Abfragen (StandardFieldList, LoadFromReader) gibt <see cref="ManagerBase{T}"/>.
     /// </summary>
-    public class BuchungBilanzBaseManager : ManagerBase<BuchungBilanzBase>
+    public partial class BuchungBilanzBaseManager : ManagerBase<BuchungBilanzBase>
     {
         public BuchungBilanzBaseManager(string laufwerk)
             : base(laufwerk)
