@@ -79,20 +79,6 @@ namespace Vallalia.Anlag.Lib {
         }
 
         /// <summary>
-        /// Gibt zurück, ob der Mandant (nicht gelöschte) Wirtschaftsgüter hat
-        /// </summary>
-        /// <param name="mandantId">MandantId</param>
-        public bool HasMandantWirtschaftsgueter(long mandantId) {
-            String strSql = "select count(*) from wirtschaftsgut " +
-                                "where geloescht = false and " +
-                                "id in (select wglisteid from wgkontowgliste " +
-                                        "where wgkontoid in (select wgkontenid from wgpositionwgkonten " +
-                                            "where wgpositionid in (select id from wgposition where mandantid= @mandantId)))";
-
-            return VallaliaDataConnector.ExecuteScalarLong(Connection, strSql, mandantId) > 0;
-        }
-
-        /// <summary>
         /// Gibt die WirtschaftsgutId des Wirtschaftsguts mit der angegebenen IAB-ErfassungsNr und IAB-Zeitraumnummer zurück
         /// </summary>
         /// <param name="iabErfNummer">die gesuchte IAB-ErfassungsNummer</param>

@@ -29,6 +29,22 @@ namespace Vallalia.Rechnungswesen
             get { return true; }
         }
 
+        /// <summary>
+        /// Gibt zurück, ob der Mandant (nicht gelöschte) Wirtschaftsgüter hat
+        /// </summary>
+        /// <param name="mandantId">MandantId</param>
+        public bool HasMandantWirtschaftsgueter(long mandantId, CancellationToken cancellationToken = default(CancellationToken))
+        {
+            cancellationToken.ThrowIfCancellationRequested();
+            string strSql = "select count(*) from wirtschaftsgut " +
+                                "where geloescht = false and " +
+                                "id in (select wglisteid from wgkontowgliste " +
+                                        "where wgkontoid in (select wgkontenid from wgpositionwgkonten " +
+                                            "where wgpositionid in (select id from wgposition where mandantid= @mandantId)))";
+
+            return VallaliaDataConnector.ExecuteScalarLong(Connection, strSql, mandantId) > 0;
+        }
+
         /// <summary>Lädt die AfA-Art des Wirtschaftsguts (nach <see cref="Wirtschaftsgut.AfaArtId"/>); eine schon geladene nur mit <paramref name="reload"/>.</summary>
         public void LoadAfaArt(Wirtschaftsgut wg, bool reload = false, CancellationToken cancellationToken = default(CancellationToken))
         {
