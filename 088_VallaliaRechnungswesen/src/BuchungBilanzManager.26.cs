@@ -345,7 +345,7 @@ namespace Vallalia.Rechnungswesen
                 long wsgutId = default;
                 // This reads the same row a second time only to get year and month; the other
                 // values it returns are thrown away.
-                FromReaderGetKontenwerSql(reader, ref kId, ref value, ref sHKz, ref bwKzKonto, ref bCdKt, ref bkTyp, ref bBzBetr, ref bCdKtZsTxt, ref jahr, ref monat, ref bwKzKost, ref bwKostKontoId, ref wsgutId);
+                FromReaderGetKontenwerSql(reader, out kId, out value, out sHKz, out bwKzKonto, out bCdKt, out bkTyp, out bBzBetr, out bCdKtZsTxt, out jahr, out monat, out bwKzKost, out bwKostKontoId, out wsgutId);
             }
 
             foreach (var item2 in current.Keys)

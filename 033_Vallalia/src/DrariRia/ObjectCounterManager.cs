@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Vallalia;
 using Vallalia.Data;
 
@@ -43,6 +44,14 @@ namespace DrariRia
                 counter.Nummer = nummer;
                 UpdateExisting(counter);
             }
+        }
+
+        /// <summary>
+        /// Der (nicht gelöschte) Zähler der Art <paramref name="modul"/> zum Schlüssel <paramref name="key1"/>, oder <c>null</c>.
+        /// </summary>
+        public ObjectCounter LoadCounter(ObjectCounterType modul, long key1)
+        {
+            return LoadWhere("modul = @Modul AND key1 = @Key1", modul, key1).Values.OrderBy(x => x.Id).FirstOrDefault();
         }
     }
 }

@@ -180,8 +180,8 @@ namespace Vallalia.Rechnungswesen
 
         /// <summary>
         /// Abfrage der Kontenwerte eines Mandanten: je Konto, Soll/Haben, Wertkennzeichen, Buchungscode, Buchungstyp,
-        /// Zusatzbetrag, Buchungscodezusatz, Jahr, Monat, Kostenstellenkennzeichen, Kostenstelle, Kostenträger und
-        /// Wirtschaftsgut die Summe der Beträge (gelesen mit <see cref="FromReaderGetKontenwerSql(DbDataReader, out long, out decimal, out SollHabenKennzeichen, out BuchungswertKennzeichen, out Buchungscodes, out BuchungBilanzTypen, out BuchungBilZusatzBetraege, out string, out int, out int, out BuchungKzKostenstelle, out long, out long)"/>).
+        /// Zusatzbetrag, Buchungscodezusatz, Jahr, Monat, Kostenstellenkennzeichen, Kostenstelle und Kostenträger
+        /// die Summe der Beträge (gelesen mit <see cref="FromReaderGetKontenwerSql(DbDataReader, out long, out decimal, out SollHabenKennzeichen, out BuchungswertKennzeichen, out Buchungscodes, out BuchungBilanzTypen, out BuchungBilZusatzBetraege, out string, out int, out int, out BuchungKzKostenstelle, out long, out long)"/>).
         /// Eine Buchung ergibt die Zeilen von BuchungBilanzSeperated: Konto (Betrag Konto), Gegenkonto (Betrag
         /// Gegenkonto, Soll/Haben gedreht) und je Zusatzbetrag dessen Konto. Teilbuchungen zählen mit ihren eigenen
         /// Konten. Die Id-Listen stehen als Array-Parameter in <paramref name="arrayParameters"/>, die der Aufrufer bindet.
@@ -267,7 +267,7 @@ namespace Vallalia.Rechnungswesen
 
             var sql = new StringBuilder();
             sql.Append("SELECT x.kontoid, SUM(x.wert) AS wert, x.sollhaben, x.betragtyp, x.buchungscode, x.typ, x.zusatzbetrag, x.buchungscodezusatz, ")
-               .Append("x.jahr, x.monat, x.kzkostenstelle, x.kostenstelleid, x.kostentraegerid, 0 AS wirtschaftsgutid FROM (");
+               .Append("x.jahr, x.monat, x.kzkostenstelle, x.kostenstelleid, x.kostentraegerid FROM (");
             // Konto
             sql.Append("SELECT b.kontoid AS kontoid, (CASE WHEN ").Append(ohneTeilbetraege).Append(" THEN b.betrag ELSE b.betragkonto END) AS wert, ")
                .Append("b.sollhaben AS sollhaben, ").Append(Felder("0")).Append(" FROM buchungbilanzbase b WHERE ").Append(where);
@@ -305,19 +305,6 @@ namespace Vallalia.Rechnungswesen
             out BuchungBilZusatzBetraege zusatzBetrag, out string buchungscodeZusatz, out int jahr, out int monat,
             out BuchungKzKostenstelle kzKostenstelle, out long kostenstelleId, out long kostentraegerId)
         {
-            long wirtschaftsgutId = 0;
-            kontoId = 0; wert = 0; sollHaben = 0; buchungswertKennzeichen = 0; buchungscode = 0; typ = 0; zusatzBetrag = 0;
-            buchungscodeZusatz = null; jahr = 0; monat = 0; kzKostenstelle = 0; kostenstelleId = 0; kostentraegerId = 0;
-            FromReaderGetKontenwerSql(reader, ref kontoId, ref wert, ref sollHaben, ref buchungswertKennzeichen, ref buchungscode, ref typ,
-                ref zusatzBetrag, ref buchungscodeZusatz, ref jahr, ref monat, ref kzKostenstelle, ref kostenstelleId, ref kostentraegerId, ref wirtschaftsgutId);
-        }
-
-        /// <summary>Liest eine Zeile von <see cref="GetKontenwerSql"/>, mit dem Wirtschaftsgut.</summary>
-        public static void FromReaderGetKontenwerSql(DbDataReader reader, ref long kontoId, ref decimal wert, ref SollHabenKennzeichen sollHaben,
-            ref BuchungswertKennzeichen buchungswertKennzeichen, ref Buchungscodes buchungscode, ref BuchungBilanzTypen typ,
-            ref BuchungBilZusatzBetraege zusatzBetrag, ref string buchungscodeZusatz, ref int jahr, ref int monat,
-            ref BuchungKzKostenstelle kzKostenstelle, ref long kostenstelleId, ref long kostentraegerId, ref long wirtschaftsgutId)
-        {
             kontoId = Convert.ToInt64(reader.GetValue(0));
             wert = reader.IsDBNull(1) ? 0m : Convert.ToDecimal(reader.GetValue(1));
             sollHaben = (SollHabenKennzeichen)Int(reader, 2);
@@ -331,7 +318,6 @@ namespace Vallalia.Rechnungswesen
             kzKostenstelle = (BuchungKzKostenstelle)Int(reader, 10);
             kostenstelleId = reader.IsDBNull(11) ? 0 : Convert.ToInt64(reader.GetValue(11));
             kostentraegerId = reader.IsDBNull(12) ? 0 : Convert.ToInt64(reader.GetValue(12));
-            wirtschaftsgutId = reader.IsDBNull(13) ? 0 : Convert.ToInt64(reader.GetValue(13));
         }
 
         private static int Int(DbDataReader reader, int ordinal)

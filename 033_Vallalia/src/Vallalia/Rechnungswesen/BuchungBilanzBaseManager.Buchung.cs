@@ -1,0 +1,142 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using DrariRia;
+using Vallalia.Data;
+
+namespace Vallalia.Rechnungswesen
+{
+    /// <summary>
+    /// Nummern, Prüfungen und Zwischenspeicher der Buchungen, die der BuchungBilanzManager beim Speichern und Prüfen
+    /// ruft. Für diesen Build aus den Aufrufern geschrieben.
+    /// </summary>
+    public partial class BuchungBilanzBaseManager
+    {
+        private readonly Dictionary<long, Land> cacheLaender = new Dictionary<long, Land>();
+
+        /// <summary>Das Land mit der Id (zwischengespeichert); <c>null</c> für die Id 0 und unbekannte Ids.</summary>
+        public Land CacheLoadLand(long landId)
+        {
+            if (landId == 0)
+                return null;
+            if (!cacheLaender.TryGetValue(landId, out Land land))
+            {
+                land = GetManager<LandManager>().LoadLand(landId);
+                cacheLaender.Add(landId, land);
+            }
+            return land;
+        }
+
+        /// <summary>Schreibt eine geänderte, gespeicherte Buchung zurück.</summary>
+        public void Update(BuchungBilanzBase buchung)
+        {
+            if (buchung == null) throw new ArgumentNullException(nameof(buchung));
+            UpdateExisting(buchung);
+        }
+
+        /// <summary>
+        /// Ermittelt für die Buchungen das Datum, nach dem sie in die UStVA gehen (BuchungBilanz.InvestigateUStVAPreferredDate);
+        /// Wirtschaftsjahr und Steuerschlüssel werden dazu geladen, wo sie fehlen.
+        /// </summary>
+        public void InvestigateUStVAPreferredDate(IEnumerable<BuchungBilanzBase> buchungen)
+        {
+            if (buchungen == null) throw new ArgumentNullException(nameof(buchungen));
+            foreach (BuchungBilanzBase buchung in buchungen)
+            {
+                if (buchung.Wirtschaftsjahr == null && buchung.WirtschaftsjahrId > 0)
+                    buchung.Wirtschaftsjahr = CacheLoadWirtschaftsjahr(buchung.WirtschaftsjahrId);
+                if (buchung.SteuerschluesselId > 0 && buchung.Steuerschluessel == null)
+                    buchung.Steuerschluessel = CacheLoadSteuerschluesselById(buchung.SteuerschluesselId);
+                BuchungBilanz.InvestigateUStVAPreferredDate(buchung, out _, out _, out _);
+            }
+        }
+
+        /// <summary>
+        /// Ob die Nummern der Buchung aus einem Zähler kommen (BuchungBilanz.ObjectCounterIsUseable, die Fibu des Mandanten aktiv
+        /// im Wirtschaftsjahr) und welcher: <paramref name="counterType"/> und die Id des Zählers in <paramref name="counterId"/>
+        /// (0, solange es zu dem Schlüssel noch keinen Zähler gibt).
+        /// </summary>
+        public bool ObjectCounterIsUseable(BuchungBilanzBase buchung, ref ObjectCounterType counterType, ref long counterId)
+        {
+            if (buchung == null) throw new ArgumentNullException(nameof(buchung));
+            bool fibuAktiv = buchung.WirtschaftsjahrId > 0 && VallaliaFibuAktivChecker.IsActive(Pool, buchung.WirtschaftsjahrId);
+            if (!BuchungBilanz.ObjectCounterIsUseable(buchung.Typ, buchung.BetragTyp, buchung.WirtschaftsjahrId, fibuAktiv, out counterType, out long key1))
+                return false;
+            ObjectCounter counter = GetManager<ObjectCounterManager>().LoadCounter(counterType, key1);
+            counterId = counter?.Id ?? 0;
+            return counter != null;
+        }
+
+        /// <summary>
+        /// Die nächste Nummer einer neuen Hauptbuchung: aus dem Zähler, wenn er dafür gilt (dann ist <paramref name="objCountUsed"/>
+        /// true und der Aufrufer setzt den Zähler nach dem Einfügen), sonst die höchste vergebene Nummer des Mandanten im
+        /// Wirtschaftsjahr und Buchungstyp (auch gelöschter Buchungen) plus 1.
+        /// </summary>
+        public long GetNextBuchungNumber(BuchungBilanzBase buchung, ref bool objCountUsed)
+        {
+            if (buchung == null) throw new ArgumentNullException(nameof(buchung));
+            object max = VallaliaDataConnector.ExecuteScalar(Connection,
+                "SELECT MAX(nummer) FROM " + StandardFromList + " WHERE hauptbuchungid IS NULL AND mandantid = @MandantId AND wirtschaftsjahrid = @WirtschaftsjahrId AND typ = @Typ",
+                buchung.MandantId, buchung.WirtschaftsjahrId, buchung.Typ);
+            long next = (max == null || max is DBNull ? 0L : Convert.ToInt64(max)) + 1;
+
+            ObjectCounterType counterType = ObjectCounterType.None;
+            long counterId = 0;
+            objCountUsed = false;
+            if (ObjectCounterIsUseable(buchung, ref counterType, ref counterId))
+            {
+                ObjectCounter counter = GetManager<ObjectCounterManager>().LoadList(new[] { counterId }).Values.FirstOrDefault();
+                if (counter != null)
+                {
+                    objCountUsed = true;
+                    next = Math.Max(next, counter.Nummer + 1);
+                }
+            }
+            return next;
+        }
+
+        /// <summary>
+        /// Gibt es Buchungen des Mandanten vom Typ <paramref name="typ"/> in den Wirtschaftsjahren? Leere oder fehlende Listen
+        /// schränken nicht ein. <paramref name="kontoIds"/>: nur Buchungen auf (Gegen-)Konten davon; <paramref name="geloeschte"/>:
+        /// gelöschte mitzählen; <paramref name="ausgenommeneQuellen"/>: Buchungen dieser Herkunft zählen nicht.
+        /// </summary>
+        public bool HasBuchungen(long mandantId, BuchungBilanzTypen typ, IEnumerable<BuchungswertKennzeichen> betragTypen,
+            IEnumerable<long> wirtschaftsjahrIds, IEnumerable<long> kontoIds = null, bool geloeschte = false,
+            IEnumerable<Buchungsquellen> ausgenommeneQuellen = null)
+        {
+            var sql = new StringBuilder("SELECT 1 FROM " + StandardFromList + " b WHERE b.mandantid = @MandantId AND b.typ = @Typ");
+            var values = new List<object> { mandantId, typ };
+            if (!geloeschte)
+                sql.Append(" AND b.geloescht = FALSE");
+            int[] arten = betragTypen?.Select(x => (int)x).Distinct().ToArray() ?? new int[0];
+            if (arten.Length > 0)
+            {
+                sql.Append(" AND b.betragtyp IN (").Append(SachkontenManager.Placeholders("a", arten.Length)).Append(")");
+                values.AddRange(arten.Cast<object>());
+            }
+            long[] wjIds = wirtschaftsjahrIds?.Distinct().ToArray() ?? new long[0];
+            if (wjIds.Length > 0)
+            {
+                sql.Append(" AND b.wirtschaftsjahrid IN (").Append(SachkontenManager.Placeholders("w", wjIds.Length)).Append(")");
+                values.AddRange(wjIds.Cast<object>());
+            }
+            long[] konten = kontoIds?.Distinct().ToArray() ?? new long[0];
+            if (konten.Length > 0)
+            {
+                sql.Append(" AND (b.kontoid IN (").Append(SachkontenManager.Placeholders("k", konten.Length))
+                   .Append(") OR b.gkontoid IN (").Append(SachkontenManager.Placeholders("g", konten.Length)).Append("))");
+                values.AddRange(konten.Cast<object>());
+                values.AddRange(konten.Cast<object>());
+            }
+            int[] quellen = ausgenommeneQuellen?.Select(x => (int)x).Distinct().ToArray() ?? new int[0];
+            if (quellen.Length > 0)
+            {
+                sql.Append(" AND COALESCE(b.quelle, 0) NOT IN (").Append(SachkontenManager.Placeholders("q", quellen.Length)).Append(")");
+                values.AddRange(quellen.Cast<object>());
+            }
+            sql.Append(" LIMIT 1");
+            return VallaliaDataConnector.ExecuteScalar(Connection, sql.ToString(), values.ToArray()) != null;
+        }
+    }
+}
