@@ -568,7 +568,7 @@ namespace Vallalia.Rechnungswesen
                         FROM {StandardFromList}
                         INNER JOIN ustvasecondbuchung AS ub ON ub.geloescht = FALSE AND ub.buchungid = buchungbilanzbase.id
                         INNER JOIN ustvasecondmeldungbuchung AS meldBuch ON meldBuch.geloescht = FALSE AND meldBuch.ustvabuchungid = ub.id
-                        INNER JOIN ustvasecondmeldung AS meld ON meld.geloescht = FALSE AND meld.id = meldBuch.meldungid AND meld.mandantid = {bbe.MandantId} AND meld.meldeart = {(int)Umsatzsteuer2000Meldeart.MasterVA}
+                        INNER JOIN ustvasecondmeldung AS meld ON meld.geloescht = FALSE AND meld.id = meldBuch.meldungid AND meld.mandantid = {bbe.MandantId} AND meld.meldeart = {(int)UStVAFormularArt.UStVADeutschland}
                         WHERE buchungbilanzbase.geloescht = FALSE AND buchungbilanzbase.mandantid = {bbe.MandantId} AND buchungbilanzbase.wirtschaftsjahrid IN( {VallaliaDbUtils.JoinCollection(bbe.WirtschaftsjahrIds)} )
                             AND ((date_part('year', meld.VAKlardatum) * 100) + date_part('month', meld.VAKlardatum)) = {bbe.ListeBuchungSearchUStVAKorrekturenZeitraum}
                     )";
@@ -577,10 +577,10 @@ namespace Vallalia.Rechnungswesen
           string filter;
 
           // false selects uncorrected bookings, meaning the status is NULL or
-          // Nicht_Berücksichtigen. The period sub-filter does not apply here.
+          // Unknown. The period sub-filter does not apply here.
           if (!bbe.ListeBuchungSearchUStVAKorrekturen.Value)
           {
-            filter = $" (buchungbilanzbase.UStVAKorrekturStatus IS NULL OR buchungbilanzbase.UStVAKorrekturStatus = {(int)UStVAKorrekturStatus.Nicht_Berücksichtigen}) ";
+            filter = $" (buchungbilanzbase.UStVAKorrekturStatus IS NULL OR buchungbilanzbase.UStVAKorrekturStatus = {(int)UStVAKorrektur.Unknown}) ";
           }
           else
           {
@@ -596,7 +596,7 @@ namespace Vallalia.Rechnungswesen
             }
             else // both
             {
-              filter = $" (buchungbilanzbase.UStVAKorrekturStatus IS NOT NULL AND buchungbilanzbase.UStVAKorrekturStatus <> {(int)UStVAKorrekturStatus.Nicht_Berücksichtigen} {zeitraumSubFilters} ) ";
+              filter = $" (buchungbilanzbase.UStVAKorrekturStatus IS NOT NULL AND buchungbilanzbase.UStVAKorrekturStatus <> {(int)UStVAKorrektur.Unknown} {zeitraumSubFilters} ) ";
             }
           }
 

@@ -499,7 +499,7 @@ namespace Vallalia.Rechnungswesen
                         FROM {StandardFromList}
                         INNER JOIN ustvasecondbuchung AS ub ON ub.geloescht = FALSE AND ub.buchungid = buchungbilanzbase.id
                         INNER JOIN ustvasecondmeldungbuchung AS meldBuch ON meldBuch.geloescht = FALSE AND meldBuch.ustvabuchungid = ub.id
-                        INNER JOIN ustvasecondmeldung AS meld ON meld.geloescht = FALSE AND meld.id = meldBuch.meldungid AND meld.mandantid = {evt.MandantId} AND meld.meldeart = {(int)UStVAMeldekennzahl.Korrekturanteil}
+                        INNER JOIN ustvasecondmeldung AS meld ON meld.geloescht = FALSE AND meld.id = meldBuch.meldungid AND meld.mandantid = {evt.MandantId} AND meld.meldeart = {(int)UStVAFormularArt.UStVADeutschland}
                         WHERE buchungbilanzbase.geloescht = FALSE AND buchungbilanzbase.mandantid = {evt.MandantId} AND buchungbilanzbase.wirtschaftsjahrid IN( {VallaliaDbUtils.JoinCollection(evt.WirtschaftsjahrIds)} )
                             AND ((date_part('year', meld.VAKlardatum) * 100) + date_part('month', meld.VAKlardatum)) = {evt.ListeBuchungSearchUStVAKorrekturenZeitraum}
                     )";

@@ -79,5 +79,23 @@ namespace Vallalia.Rechnungswesen
             result.AddRange(konten.Values.OfType<TKonto>().OrderBy(k => k.Nummer));
             return result;
         }
+
+        /// <summary>Lädt die datierten Daten der Personenkonten (wie <see cref="SachkontenManager.LoadSachkontodaten"/>).</summary>
+        public void LoadPersonenkontodaten(IEnumerable<Personenkonto> konten)
+        {
+            List<Personenkonto> list = konten.Where(k => k.Id != 0).ToList();
+            Dictionary<long, List<Personenkontodaten>> daten = GetManager<PersonenkontodatenManager>().LoadByKonten(list.Select(k => k.Id));
+            foreach (Personenkonto konto in list)
+            {
+                List<Personenkontodaten> items = daten.TryGetValue(konto.Id, out List<Personenkontodaten> found) ? found : new List<Personenkontodaten>();
+                foreach (Personenkontodaten item in items)
+                    item.SetKonto(konto, false);
+                items.Sort();
+#pragma warning disable CS0618
+                konto.SetDaten(items);
+#pragma warning restore CS0618
+                konto.DatenLoaded = true;
+            }
+        }
     }
 }
