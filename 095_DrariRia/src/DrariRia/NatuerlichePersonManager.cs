@@ -86,6 +86,19 @@ namespace DrariRia
         }
 
         /// <summary>
+        /// Lädt die Urlaubsanschrift der Person; ist sie schon geladen, nur mit <paramref name="reload"/> erneut.
+        /// </summary>
+        public void LoadAnschriftUrlaub(NatuerlichePerson person, bool reload)
+        {
+            if (person == null)
+                throw new ArgumentNullException(nameof(person));
+            if (person.AnschriftUrlaubLoaded && !reload)
+                return;
+            LoadAnschrift(person, nameof(NatuerlichePerson.AnschriftUrlaub), person.AnschriftUrlaub);
+            person.AnschriftUrlaubLoaded = true;
+        }
+
+        /// <summary>
         /// Lädt die Unternehmensanschrift der Person; ist sie schon geladen, nur mit <paramref name="reload"/> erneut.
         /// </summary>
         public void LoadAnschriftUntern(NatuerlichePerson person, bool reload)

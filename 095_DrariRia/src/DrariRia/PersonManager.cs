@@ -389,6 +389,45 @@ namespace DrariRia
             person.AnschriftLieferungLoaded = true;
         }
 
+        /// <summary>
+        /// Lädt die Abholanschrift der Person; ist sie schon geladen, nur mit <paramref name="reload"/> erneut.
+        /// </summary>
+        public void LoadAnschriftAbholung(Person person, bool reload)
+        {
+            if (person == null)
+                throw new ArgumentNullException(nameof(person));
+            if (person.AnschriftAbholungLoaded && !reload)
+                return;
+            LoadAnschrift(person, nameof(Person.AnschriftAbholung), person.AnschriftAbholung);
+            person.AnschriftAbholungLoaded = true;
+        }
+
+        /// <summary>
+        /// Lädt die Rechnungsanschrift der Person; ist sie schon geladen, nur mit <paramref name="reload"/> erneut.
+        /// </summary>
+        public void LoadAnschriftRechnung(Person person, bool reload)
+        {
+            if (person == null)
+                throw new ArgumentNullException(nameof(person));
+            if (person.AnschriftRechnungLoaded && !reload)
+                return;
+            LoadAnschrift(person, nameof(Person.AnschriftRechnung), person.AnschriftRechnung);
+            person.AnschriftRechnungLoaded = true;
+        }
+
+        /// <summary>
+        /// Lädt die Zustellanschrift der Person; ist sie schon geladen, nur mit <paramref name="reload"/> erneut.
+        /// </summary>
+        public void LoadAnschriftZustelllung(Person person, bool reload)
+        {
+            if (person == null)
+                throw new ArgumentNullException(nameof(person));
+            if (person.AnschriftZustelllungLoaded && !reload)
+                return;
+            LoadAnschrift(person, nameof(Person.AnschriftZustelllung), person.AnschriftZustelllung);
+            person.AnschriftZustelllungLoaded = true;
+        }
+
         private const string AnschriftColumn = "anschriftid";
 
         /// <summary>
