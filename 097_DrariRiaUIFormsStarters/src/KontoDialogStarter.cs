@@ -1,5 +1,6 @@
 using System;
 using System.Windows;
+using Vallalia;
 using Vallalia.Common.Ui.Utils;
 using Vallalia.Config;
 using Vallalia.Data;

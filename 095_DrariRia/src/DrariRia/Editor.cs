@@ -132,7 +132,7 @@ namespace DrariRia
             // untouched. With aplyOnly the caller's instance itself is edited and nothing protects
             // it on cancel.
             if (!aplyOnly)
-                instance = instance.Clone();
+                instance = (BaseObject)instance.Clone();
             // A host is created only when none was passed in. A using block on null is allowed, so
             // only this locally created host is disposed. A supplied designerHost stays owned by
             // the caller and remains usable afterwards.
