@@ -37,5 +37,24 @@ namespace DrariRia
         {
             return LoadList<T>(ids).Values.ToList();
         }
+
+        /// <summary>
+        /// Lädt das Land der Beraterdaten als <typeparamref name="TLand"/> (jedes Land einmal). Der Änderungsstand der
+        /// Beraterdaten bleibt.
+        /// </summary>
+        public void LoadLand<TLand>(IEnumerable<BeraterdatenBase> beraterdaten) where TLand : Land, new()
+        {
+            List<BeraterdatenBase> list = beraterdaten.Where(b => b != null).ToList();
+            long[] ids = list.Select(b => b.LandId).Where(id => id != 0).Distinct().ToArray();
+            Dictionary<long, TLand> laender = ids.Length == 0 ? new Dictionary<long, TLand>() : GetManager<LandManager>().LoadList<TLand>(ids);
+            foreach (BeraterdatenBase berater in list)
+            {
+                bool changed = berater.Changed;
+                if (laender.TryGetValue(berater.LandId, out TLand land))
+                    berater.SetLand(land, false);
+                berater.LandLoaded = true;
+                berater.Changed = changed;
+            }
+        }
     }
 }

@@ -213,6 +213,25 @@ namespace DrariRia
         }
 
         /// <summary>
+        /// Lädt die Beraterdaten der Mandanten als <typeparamref name="T"/> (jede einmal); <paramref name="instanceCreated"/>
+        /// erhält jede geladene. Der Änderungsstand der Mandanten bleibt.
+        /// </summary>
+        public void LoadBerater<T>(IEnumerable<Mandant> mandanten, InstanceCreatedDelegate<T> instanceCreated) where T : Beraterdaten, new()
+        {
+            if (mandanten == null)
+                throw new ArgumentNullException(nameof(mandanten));
+            List<Mandant> list = mandanten.Where(m => m != null).ToList();
+            long[] ids = list.Select(m => m.BeraterId).Where(id => id != 0).Distinct().ToArray();
+            Dictionary<long, T> berater = ids.Length == 0 ? new Dictionary<long, T>() : GetManager<BeraterdatenManager>().LoadList<T>(ids, instanceCreated, false);
+            foreach (Mandant mandant in list)
+            {
+                if (berater.TryGetValue(mandant.BeraterId, out T item))
+                    mandant.SetBerater(item, false);
+                mandant.BeraterLoaded = true;
+            }
+        }
+
+        /// <summary>
         /// Lädt die Satzungen des Mandanten.
         /// </summary>
         public void LoadSatzung(Mandant mandant)

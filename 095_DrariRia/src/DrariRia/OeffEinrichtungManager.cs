@@ -67,6 +67,27 @@ namespace DrariRia
         }
 
         /// <summary>
+        /// Lädt die noch nicht geladenen Straßenanschriften der Einrichtungen als <typeparamref name="TAnschrift"/> (in
+        /// einer Abfrage für alle).
+        /// </summary>
+        public void LoadStrAnschrift<TAnschrift>(IEnumerable<OeffEinrichtung> oeffEinrichtungen) where TAnschrift : StrassenAnschrift, new()
+        {
+            if (oeffEinrichtungen == null)
+                throw new ArgumentNullException(nameof(oeffEinrichtungen));
+            List<OeffEinrichtung> list = oeffEinrichtungen.Where(o => o != null && !o.StrAnschriftLoaded).ToList();
+            long[] ids = list.Select(o => o.StrAnschriftId).Where(id => id != 0).Distinct().ToArray();
+            Dictionary<long, TAnschrift> anschriften = ids.Length == 0 ? new Dictionary<long, TAnschrift>() : GetManager<StrassenAnschriftManager>().LoadList<TAnschrift>(ids);
+            foreach (OeffEinrichtung oeffEinrichtung in list)
+            {
+                bool changed = oeffEinrichtung.Changed;
+                if (anschriften.TryGetValue(oeffEinrichtung.StrAnschriftId, out TAnschrift anschrift))
+                    oeffEinrichtung.StrAnschrift = anschrift;
+                oeffEinrichtung.StrAnschriftLoaded = true;
+                oeffEinrichtung.Changed = changed;
+            }
+        }
+
+        /// <summary>
         /// Lädt die Postfachanschrift der Einrichtung; ist sie schon geladen, nur mit <paramref name="reload"/> erneut.
         /// </summary>
         public void LoadPostfach(OeffEinrichtung oeffEinrichtung, bool reload)

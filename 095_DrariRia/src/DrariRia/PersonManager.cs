@@ -389,6 +389,39 @@ namespace DrariRia
             person.AnschriftLieferungLoaded = true;
         }
 
+        /// <summary>
+        /// Lädt alle Anschriften der Person (die der Person und die ihrer Art: Wohnort, Unternehmens- und Urlaubsanschrift
+        /// bzw. Unternehmensanschrift); schon geladene nur mit <paramref name="reload"/> erneut. Mit
+        /// <paramref name="loadLand"/> auch die Länder der Anschriften.
+        /// </summary>
+        public void LoadAnschriften(Person person, bool loadLand, bool reload)
+        {
+            if (person == null)
+                throw new ArgumentNullException(nameof(person));
+            if (reload || !person.AnschriftPostfachLoaded) { LoadAnschrift(person, nameof(Person.AnschriftPostfach), person.AnschriftPostfach); person.AnschriftPostfachLoaded = true; }
+            if (reload || !person.AnschriftLieferungLoaded) { LoadAnschrift(person, nameof(Person.AnschriftLieferung), person.AnschriftLieferung); person.AnschriftLieferungLoaded = true; }
+            if (reload || !person.AnschriftAbholungLoaded) { LoadAnschrift(person, nameof(Person.AnschriftAbholung), person.AnschriftAbholung); person.AnschriftAbholungLoaded = true; }
+            if (reload || !person.AnschriftZustelllungLoaded) { LoadAnschrift(person, nameof(Person.AnschriftZustelllung), person.AnschriftZustelllung); person.AnschriftZustelllungLoaded = true; }
+            if (reload || !person.AnschriftRechnungLoaded) { LoadAnschrift(person, nameof(Person.AnschriftRechnung), person.AnschriftRechnung); person.AnschriftRechnungLoaded = true; }
+            if (person is NatuerlichePerson nat)
+            {
+                if (reload || !nat.AnschriftWohnortLoaded) { LoadAnschrift(nat, nameof(NatuerlichePerson.AnschriftWohnort), nat.AnschriftWohnort); nat.AnschriftWohnortLoaded = true; }
+                if (reload || !nat.AnschriftUnternLoaded) { LoadAnschrift(nat, nameof(NatuerlichePerson.AnschriftUntern), nat.AnschriftUntern); nat.AnschriftUnternLoaded = true; }
+                if (reload || !nat.AnschriftUrlaubLoaded) { LoadAnschrift(nat, nameof(NatuerlichePerson.AnschriftUrlaub), nat.AnschriftUrlaub); nat.AnschriftUrlaubLoaded = true; }
+            }
+            else if (person is JuristischePerson jur)
+            {
+                if (reload || !jur.AnschriftUnternLoaded) { LoadAnschrift(jur, nameof(JuristischePerson.AnschriftUntern), jur.AnschriftUntern); jur.AnschriftUnternLoaded = true; }
+            }
+            if (loadLand)
+            {
+                List<Anschrift> anschriften = ((AnschriftTypes[])Enum.GetValues(typeof(AnschriftTypes))).Select(person.GetAnschrift)
+                    .Where(a => a != null && a.LandId != 0).Distinct().ToList();
+                if (anschriften.Count > 0)
+                    GetManager<AnschriftManager>().LoadLand<Land>(anschriften);
+            }
+        }
+
         private const string AnschriftColumn = "anschriftid";
 
         /// <summary>

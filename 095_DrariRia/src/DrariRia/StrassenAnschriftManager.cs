@@ -30,5 +30,17 @@ namespace DrariRia
         {
             GetManager<AnschriftManager>().LoadLand<Land>(new Anschrift[] { anschrift }, null);
         }
+
+        /// <summary>
+        /// Lädt das Land der Anschrift; ist es schon geladen, nur mit <paramref name="reload"/> erneut.
+        /// </summary>
+        public void LoadLand(StrassenAnschrift anschrift, bool reload)
+        {
+            if (anschrift == null)
+                throw new System.ArgumentNullException(nameof(anschrift));
+            if (anschrift.LandLoaded && !reload)
+                return;
+            LoadLand(anschrift);
+        }
     }
 }
