@@ -35,7 +35,7 @@ namespace Vallalia.Rechnungswesen
 
             var boolKpForcedInc = false;
 
-            var xps = new Vallalia.Rechnungswesen.Xbrl.XbrlPositionen(xbrlValues.XbrlNames, xbrlValues.BaseGliederung);
+            var xps = new Vallalia.Rechnungswesen.XbrlPositionen(xbrlValues.XbrlNames, xbrlValues.BaseGliederung);
             xps.Init(managerPool);
 
             GliederungCalculator.Gliederungswerte xbrlPositionwerte = new GliederungCalculator.Gliederungswerte(true, mandantPg, CheckLoadSachkontenMandant(managerPool, xbrlValues.MandantId, xbrlValues.Stichtag), kontenplan, gliederung, zeitraeume, xbrlValues.Stichtag, GliederungCalculator.GliederungswerteListenTypen.Default, GliederungCalculator.AfaLoadingStates.Disable, null);
@@ -44,7 +44,7 @@ namespace Vallalia.Rechnungswesen
             if (XbrlValuesManager.GetCategory(xbrlValues) == XBRLCategoryTypes.Standard)
                 return xbrlPositionwerte;
 
-            var ret = new List<(GliederungPosition Pos, Vallalia.Rechnungswesen.Xbrl.XbrlPosition XbrlPos)>();
+            var ret = new List<(GliederungPosition Pos, Vallalia.Rechnungswesen.XbrlPosition XbrlPos)>();
 
             // Without layout sorting, rows follow the XBRL element order, and each tuple has a
             // null layout position. With layout sorting, rows follow the layout, and the XBRL

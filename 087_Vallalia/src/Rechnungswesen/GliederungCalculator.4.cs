@@ -268,7 +268,7 @@ namespace Vallalia.Rechnungswesen
       BetrachtungBilanz? betrachtung = new BetrachtungBilanz?();
       if (wertArt == KontenwertArt.Jahresabschluss)
       {
-        betrachtung = new BetrachtungBilanz?(BetrachtungBilanz.Bilanz);
+        betrachtung = new BetrachtungBilanz?(BetrachtungBilanz.HandelsSteueBilanz);
         Wirtschaftsjahr konsWirtschaftsjahr;
         // Years with a cash-basis result (EinnahmenUeberschussRechnung) use the tax balance sheet.
         if (wirtschaftsjahr != null && wirtschaftsjahr.Gewinnermittlung == RechtsformGewinnermittlung.Para4Abs3)
@@ -277,7 +277,7 @@ namespace Vallalia.Rechnungswesen
         {
           // For a consolidation mandant whose fiscal year has only a Handelsbilanz closing, no
           // Betrachtung is returned, so its assets count as zero.
-          if (betrachtung == BetrachtungBilanz.Bilanz && (konsWirtschaftsjahr = this.CheckLoadMandant(managerPool, afaKonsMandId)?.FindWirtschaftsjahr(stichtag)) != null && konsWirtschaftsjahr.AbschlussBilanz.Length == 1 && konsWirtschaftsjahr.AbschlussBilanz[0] == BuchungBilanzTypen.Handelsbilanz)
+          if (betrachtung == BetrachtungBilanz.HandelsSteueBilanz && (konsWirtschaftsjahr = this.CheckLoadMandant(managerPool, afaKonsMandId)?.FindWirtschaftsjahr(stichtag)) != null && konsWirtschaftsjahr.AbschlussBilanz.Length == 1 && konsWirtschaftsjahr.AbschlussBilanz[0] == BuchungBilanzTypen.Handelsbilanz)
             betrachtung = new BetrachtungBilanz?();
         }
       }

@@ -71,7 +71,7 @@ namespace Vallalia.Rechnungswesen
 			if (stichtag > DateTime.FromOADate(0) && position.GueltigBis > DateTime.FromOADate(0) && position.GueltigBis < stichtag)
 				return false;
 
-			if (version != null && position.Gliederung.TaxonomieTyp != TaxonomieTypes.IFRS
+			if (version != null && (TaxonomieTypes)position.Gliederung.TaxonomieTyp != TaxonomieTypes.IFRS
 				&& position.Gliederung.XbrlKeysLoaded)
 			{
 				string key = position.CurrentDaten.XbrlKeys[version.Value];

@@ -453,7 +453,8 @@ namespace Vallalia.Rechnungswesen
             // preparation opinion includes the accountant-employment choice gets empty
             // Aktiv/Passiv totals instead of zero, and Nachtrag or Körperschaft positions get zero
             // when the Sonstige Angaben without 346a are zero.
-            if(xbrlValues != null && position.Xbrl.IsBereichBilanz && xbrlValues.XbrlNames.Version >= XBRLVersions.BilMoG)
+            // Every taxonomy version of EBilanzVersionen postdates BilMoG; HGB_54 is the lowest number.
+            if(xbrlValues != null && position.Xbrl.IsBereichBilanz && xbrlValues.XbrlNames.Version >= EBilanzVersionen.HGB_54)
             {
                 // DGPos-278 / CW-285 / CW-286
                 // CW-285: BS/PSposition ist abstrakt und hat Keiner summeFinanzkenn.: FldPosition muss = 0 gesetzt sein 

@@ -176,7 +176,7 @@ namespace Vallalia.Rechnungswesen
                         }
                     }
                 }
-                if (gliederung.Id > 0 && gliederung.TaxonomieTyp != XbrlTaxonomieTypes.NichtDefiniert && !gliederung.XbrlKeysLoaded)
+                if (gliederung.Id > 0 && (TaxonomieTypes)gliederung.TaxonomieTyp != TaxonomieTypes.None && !gliederung.XbrlKeysLoaded)
                     managerPool.GetManager<GliederungManager>().LoadGliederungXbrlKeys(gliederung);
             }
             // Maps each account Id to every position that lists it, including duplicates, whatever
@@ -328,7 +328,7 @@ namespace Vallalia.Rechnungswesen
                     rechtsform.Rechtsform = managerPool.GetManager<RechtsformManager>().LoadRechtsform(rechtsform.RechtsformId);
                     rechtsform.Changed = changed;
                 }
-                if (gliederung.Id > 0 && gliederung.TaxonomieTyp != XbrlTaxonomieTypes.NichtDefiniert && !gliederung.XbrlKeysLoaded)
+                if (gliederung.Id > 0 && (TaxonomieTypes)gliederung.TaxonomieTyp != TaxonomieTypes.None && !gliederung.XbrlKeysLoaded)
                     managerPool.GetManager<GliederungManager>().LoadGliederungXbrlKeys(gliederung);
             }
             // Z. werden ermittelt mit wie vielen Gliederungspositionen die Konten verknüpft sind
@@ -531,7 +531,7 @@ namespace Vallalia.Rechnungswesen
                     rechtsform.Rechtsform = managerPool.GetManager<RechtsformManager>().LoadRechtsform(rechtsform.RechtsformId);
                     rechtsform.Changed = changed;
                 }
-                if (gliederung.Id > 0 && gliederung.TaxonomieTyp != XbrlTaxonomieTypes.NichtDefiniert && !gliederung.XbrlKeysLoaded)
+                if (gliederung.Id > 0 && (TaxonomieTypes)gliederung.TaxonomieTyp != TaxonomieTypes.None && !gliederung.XbrlKeysLoaded)
                     managerPool.GetManager<GliederungManager>().LoadGliederungXbrlKeys(gliederung);
             }
 

@@ -468,7 +468,7 @@ namespace Vallalia.Rechnungswesen
             AfaWgPositionCollection tmp;
             using (AfaPositionenManager afaPositionenManager = new AfaPositionenManager(managerPool))
             {
-                tmp = afaPositionenManager.GetPositionen(mand, afaAccessMandant, GliederungsdatenEnum.Anlagegut, konsolidiert, sachkontenMandPg);
+                tmp = afaPositionenManager.GetPositionen(mand, afaAccessMandant, GliederungsdatenEnum.Wirtschaftsgut, konsolidiert, sachkontenMandPg);
             }
             return tmp;
         }

@@ -479,7 +479,7 @@ namespace Vallalia.Rechnungswesen
             {
                 throw new ArgumentNullException("positionDaten");
             }
-            else if (positionDaten.Position.Gliederung.TaxonomieTyp == TaxonomieTypen.Gobd)
+            else if ((TaxonomieTypes)positionDaten.Position.Gliederung.TaxonomieTyp == TaxonomieTypes.Gobd)
             {
                 whyUnauthorized = null;
                 return true;

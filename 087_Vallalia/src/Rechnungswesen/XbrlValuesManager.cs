@@ -451,7 +451,7 @@ namespace Vallalia.Rechnungswesen
     /// <param name="values"><see cref="XbrlValues"/>-Instanz, für die die Informationen geschrieben werden sollen</param>
     /// <returns>Anzeiger, der die Art der Werte der zu buchenden Konten angibt</returns>
     [EditorBrowsable(EditorBrowsableState.Never)]
-    public static XBRLCategoryTypes GetCategory(XbrlValues values)
+    public static XBRLCategoryTypes GetCategory(this XbrlValues values)
     {
       if (values == null) { throw new ArgumentNullException("values"); }
 
@@ -1016,7 +1016,7 @@ namespace Vallalia.Rechnungswesen
     /// <param name="xn"><see cref="XBRLName"/>-Instanz</param>
     /// <returns>Anzeiger, ob das Feld zulässig geschrieben werden kann</returns>
     [EditorBrowsable(EditorBrowsableState.Never)]
-    public static Boolean ValidElement(XbrlValues values, XBRLName xn)
+    public static Boolean ValidElement(this XbrlValues values, XBRLName xn)
     {
       if (values == null) { throw new ArgumentNullException("values"); }
       if (xn == null) { throw new ArgumentNullException("xn"); }

@@ -26,6 +26,10 @@ namespace Vallalia.Rechnungswesen.Xbrl {
         public BuchungBilanzTypen BilanzWerte { get; set; }
         public Gliederung BaseGliederung { get; set; }
         public XbrlBVV BVV { get; set; }
+        /// <summary>Asset schedule of the report; null when the report has none.</summary>
+        public Anlagenspiegel.XbrlAnlagenspiegelTabelle Anlagenspiegel { get; set; }
+        /// <summary>Capital account development of the partners.</summary>
+        public XbrlValueKke Kapitalkontenentwicklung { get; } = new XbrlValueKke();
 
         /// <summary>Top level values; children hang below them.</summary>
         public List<XbrlValue> Values { get { return this.values; } }
@@ -81,6 +85,10 @@ namespace Vallalia.Rechnungswesen.Xbrl {
             public XBRLName Xbrl { get; }
             public string Wert { get; set; }
             public string WertVorjahr { get; set; }
+            /// <summary>True when the user typed the value in; it then overrides the calculated one.</summary>
+            public bool UserEdit { get; set; }
+            /// <summary>True when a prior-year value is entered.</summary>
+            public bool HasValueVorjahr { get { return !String.IsNullOrEmpty(this.WertVorjahr); } }
             public string Footnote { get; set; }
             /// <summary>Id under which the footnote is written into the XML of one export.</summary>
             public string TemporaryFootnoteXmlKey { get; set; }
@@ -93,6 +101,70 @@ namespace Vallalia.Rechnungswesen.Xbrl {
             }
 
             public override string ToString() { return this.Xbrl.NameOriginal + "=" + this.Wert; }
+        }
+
+        /// <summary>A balance-sheet account with its balance, exported under its XBRL position.</summary>
+        [Serializable]
+        public sealed class XbrlValueKonto {
+            public XbrlValueKonto(XbrlValue position, string kontonummer, string kontobezeichnung) {
+                this.Position = position ?? throw new ArgumentNullException(nameof(position));
+                this.Kontonummer = kontonummer;
+                this.Kontobezeichnung = kontobezeichnung;
+            }
+
+            public XbrlValue Position { get; }
+            public string Kontonummer { get; }
+            public string Kontobezeichnung { get; }
+            public decimal? Saldo { get; set; }
+            public decimal? SaldoVj { get; set; }
+            public decimal? Ueberleitung { get; set; }
+            public decimal? UeberleitungVj { get; set; }
+        }
+
+        /// <summary>Capital account development: one entry per partner.</summary>
+        [Serializable]
+        public sealed class XbrlValueKke {
+            public List<XbrlValueKkeGes> Gesellschafter { get; } = new List<XbrlValueKkeGes>();
+            /// <summary>True when the development is part of the report.</summary>
+            public bool IsActive { get; set; }
+        }
+
+        /// <summary>Capital accounts of one partner.</summary>
+        [Serializable]
+        public sealed class XbrlValueKkeGes {
+            public XbrlValueKkeGes(string partnerKey) { this.PartnerKey = partnerKey; }
+
+            /// <summary>Partner key written as typed member of the contexts.</summary>
+            public string PartnerKey { get; }
+            public List<XbrlValueKkeGesKtoEntw> Entwicklungen { get; } = new List<XbrlValueKkeGesKtoEntw>();
+
+            public IEnumerable<XbrlValueKkeGesKtoEntw> GetAlleEntwicklung() { return this.Entwicklungen; }
+        }
+
+        /// <summary>Development of one account kind of a partner.</summary>
+        [Serializable]
+        public sealed class XbrlValueKkeGesKtoEntw {
+            private readonly Dictionary<XbrlKeyKke, decimal> werte = new Dictionary<XbrlKeyKke, decimal>();
+
+            public XbrlValueKkeGesKtoEntw(XbrlValueKkeGes gesellschafter, XBRLName xbrlKontenart, XbrlKeyKke startKey, bool isEigenkapital) {
+                this.Gesellschafter = gesellschafter ?? throw new ArgumentNullException(nameof(gesellschafter));
+                this.XbrlKontenart = xbrlKontenart ?? throw new ArgumentNullException(nameof(xbrlKontenart));
+                this.StartKey = startKey;
+                this.IsEigenkapital = isEigenkapital;
+            }
+
+            public XbrlValueKkeGes Gesellschafter { get; }
+            /// <summary>Account kind (member of the account-kind dimension).</summary>
+            public XBRLName XbrlKontenart { get; }
+            /// <summary>Element from which the development is written.</summary>
+            public XbrlKeyKke StartKey { get; }
+            /// <summary>Equity account (true) or other capital account.</summary>
+            public bool IsEigenkapital { get; }
+            /// <summary>Context id: one per partner and account kind.</summary>
+            public string ContextId { get { return "KKE_" + this.Gesellschafter.PartnerKey + "_" + this.XbrlKontenart.NameOriginal; } }
+
+            public decimal? GetValue(XbrlKeyKke key) { return this.werte.TryGetValue(key, out decimal d) ? d : (decimal?)null; }
+            public void SetValue(XbrlKeyKke key, decimal? value) { if (value.HasValue) { this.werte[key] = value.Value; } else { this.werte.Remove(key); } }
         }
     }
 }

@@ -90,6 +90,16 @@ namespace DrariRia
         }
 
         /// <summary>
+        /// Die Ids der Mandanten einer Konsolidierung: der Hauptbetrieb selbst und seine (nicht gelöschten) Betriebe.
+        /// </summary>
+        public List<long> LoadKonsolidierungsMandantenIds(long hauptbetriebId)
+        {
+            var ids = new List<long> { hauptbetriebId };
+            ids.AddRange(LoadWhere("hauptbetriebid = @Id", hauptbetriebId).Keys.Where(id => id != hauptbetriebId).OrderBy(id => id));
+            return ids;
+        }
+
+        /// <summary>
         /// Die Id des Mandanten mit der <paramref name="nummer"/>; 0, wenn es keinen gibt.
         /// </summary>
         public long FindMandant(int nummer)

@@ -32,5 +32,24 @@ namespace DrariRia
         {
             return LoadWhere("mandantid = @MandantId", mandantId).Values.OrderBy(x => x.Id).ToList();
         }
+
+        /// <summary>
+        /// Lädt den Mandanten des Eintrags über seine MandantId; ein schon geladener nur mit <paramref name="reload"/>.
+        /// Der Änderungsstand des Eintrags bleibt.
+        /// </summary>
+        public void LoadMandant(MandantRechtsform rechtsform, bool reload)
+        {
+            if (rechtsform == null)
+                throw new System.ArgumentNullException(nameof(rechtsform));
+            if ((rechtsform.Mandant != null && !reload) || rechtsform.MandantId <= 0)
+                return;
+            Mandant mandant;
+            GetManager<MandantManager>().LoadList(new[] { rechtsform.MandantId }).TryGetValue(rechtsform.MandantId, out mandant);
+            if (mandant == null)
+                return;
+            bool changed = rechtsform.Changed;
+            rechtsform.Mandant = mandant;
+            rechtsform.Changed = changed;
+        }
     }
 }

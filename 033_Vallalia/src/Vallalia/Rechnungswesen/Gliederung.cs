@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Drawing;
+using System.Linq;
 
 namespace Vallalia.Rechnungswesen
 {
@@ -183,6 +184,67 @@ namespace Vallalia.Rechnungswesen
 		/// Zeigt an, ob der Verbund geändert wurde.
 		/// </summary>
 		public bool ChangedVerbund { get; set; }
+
+		/// <summary>
+		/// Ordnet die Positionen für die Prüffeldliste: die Positionen eines Prüffelds folgen aufeinander, an der Stelle
+		/// der ersten von ihnen; Positionen ohne Prüffeld bleiben an ihrem Platz, sonst bleibt die Reihenfolge
+		/// (geschrieben für diesen Build aus dem Aufrufer im GliederungCalculator, der aufeinanderfolgende Zeilen
+		/// desselben Prüffelds zusammenfasst; Regel geraten).
+		/// </summary>
+		public static IEnumerable<GliederungPosition> SortPrueffelder(IEnumerable<GliederungPosition> positionen)
+		{
+			if (positionen == null)
+				throw new ArgumentNullException(nameof(positionen));
+			var list = positionen.ToList();
+			var done = new HashSet<GliederungPosition>();
+			foreach (GliederungPosition position in list)
+			{
+				if (!done.Add(position))
+					continue;
+				yield return position;
+				long prueffeldId = position.CurrentDaten?.PrueffeldId ?? 0;
+				if (prueffeldId == 0)
+					continue;
+				foreach (GliederungPosition weitere in list)
+				{
+					if (!done.Contains(weitere) && (weitere.CurrentDaten?.PrueffeldId ?? 0) == prueffeldId)
+					{
+						done.Add(weitere);
+						yield return weitere;
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// Ordnet die Positionen für eine Zusatzauswertung: zuerst die der Auswertung zugeordneten, dann die übrigen,
+		/// je in der Reihenfolge der Gliederung (geschrieben für diesen Build aus dem Aufrufer im GliederungCalculator;
+		/// Regel geraten).
+		/// </summary>
+		public static IEnumerable<GliederungPosition> SortZusatzauswertung(IEnumerable<GliederungPosition> positionen, GliederungZusatzauswertung zusatzauswertung)
+		{
+			if (positionen == null)
+				throw new ArgumentNullException(nameof(positionen));
+			var list = positionen.ToList();
+			return list.Where(p => p.CurrentDaten?.Zusatzauswertung == zusatzauswertung)
+				.Concat(list.Where(p => p.CurrentDaten?.Zusatzauswertung != zusatzauswertung)).ToList();
+		}
+
+		/// <summary>
+		/// Ob die Position in die Gewinnkorrektur (Unterschied Steuer- zu Handelsbilanz) eingeht: eine Position der Aktiva
+		/// oder Passiva, die keine Summenzeile ist; mit <paramref name="onlyVisible"/> nur, wenn sie einen Wert zeigen kann
+		/// (geschrieben für diesen Build aus dem Aufrufer im GliederungCalculator; Regel geraten).
+		/// </summary>
+		public static bool IsPositionGewinnkorrektur(GliederungPosition position, bool onlyVisible)
+		{
+			if (position == null)
+				throw new ArgumentNullException(nameof(position));
+			if (position.Bereich != GliederungBereich.Aktiva && position.Bereich != GliederungBereich.Passiva)
+				return false;
+			if (position.IsSummenzeile)
+				return false;
+			return !onlyVisible || position.CanDisplayValue;
+		}
 
 		/// <summary>
 		/// Ob Positionen des Typs Summenzeilen sind: Gruppen-, Zwischen- und alle Summen-Typen

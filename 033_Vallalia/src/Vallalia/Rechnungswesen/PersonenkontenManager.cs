@@ -79,5 +79,32 @@ namespace Vallalia.Rechnungswesen
             result.AddRange(konten.Values.OfType<TKonto>().OrderBy(k => k.Nummer));
             return result;
         }
+
+        /// <summary>
+        /// Die Personenkonten des Typs (Debitor oder Kreditor) des Mandanten als einfache Konten nach Id;
+        /// das Sammelkonto aus den Kontodaten zum <paramref name="stichtag"/>, soweit geladen.
+        /// </summary>
+        public Dictionary<long, PersonenkontoSimple> LoadPersonenkontenSimpleMandant(long mandantId, KontenTypen typ, DateTime stichtag, System.Threading.CancellationToken cancellationToken)
+        {
+            cancellationToken.ThrowIfCancellationRequested();
+            var result = new Dictionary<long, PersonenkontoSimple>();
+            foreach (Personenkonto konto in LoadWhere("mandantid = @MandantId AND typ = @Typ", mandantId, typ).Values.OrderBy(k => k.Nummer))
+            {
+                cancellationToken.ThrowIfCancellationRequested();
+                konto.Auswertungsdatum = stichtag;
+                result[konto.Id] = new PersonenkontoSimple
+                {
+                    Id = konto.Id,
+                    Nummer = konto.Nummer,
+                    BezeichnungFibu = konto.BezeichnungFibu,
+                    Typ = konto.Typ,
+                    SammelKontoId = konto.CurrentDaten?.SammelKontoId ?? 0,
+                    MandantId = konto.MandantId,
+                    BeginnKonto = konto.BeginnKonto,
+                    EndeKonto = konto.EndeKonto
+                };
+            }
+            return result;
+        }
     }
 }
