@@ -2022,7 +2022,7 @@ namespace Vallalia.Beratung
         /// Bericht or Auswertungen. Failing that, the Bericht event decides. Other address types
         /// get 0.
         /// </summary>
-        public int GetStdBilanzGliederung(BausteinAdresse mandant, BausteinKuerzelTyp typ, bool? forSteuerbilanz)
+        public int GetStdBilanzGliederung(BausteinAdresse mandant, BausteinKuerzelTyp typ, bool? forSteuerbilanz = null)
         {
             if (forSteuerbilanz == null) forSteuerbilanz = Kontenwert == KontenwertArt.BilanzST;
             if (mandant.Typ == BausteinAdresse.BausteinAdresseTyp.VbMandant)
@@ -2080,7 +2080,7 @@ namespace Vallalia.Beratung
         /// The period is found by StichTagFibu, not StichTagBilanz, and only Auswertungen skips the
         /// period outline. When no number comes from the period, BwaNeeded decides.
         /// </summary>
-        public int GetStdBwaGliederung(BausteinAdresse mandant, BausteinKuerzelTyp typ)
+        public int GetStdBwaGliederung(BausteinAdresse mandant, BausteinKuerzelTyp typ = null)
         {
             if (mandant.Typ == BausteinAdresse.BausteinAdresseTyp.VbMandant)
             {

@@ -424,7 +424,7 @@ namespace Vallalia.Beratung
                 {
                     switch (gesell.Rechtsform)
                     {
-                        case Vallalia.Beratung.GesellschafterRechtsform.NatPerson:
+                        case Vallalia.GesellschafterRechtsform.NatuerlichePerson:
 
                             // Stays null when the shareholder has no PgGesell or no capital at the
                             // date. The plain "Natürliche Person" text is then used.
@@ -446,11 +446,11 @@ namespace Vallalia.Beratung
                                 result.Add("Natürliche Person");
                             break;
 
-                        case Vallalia.Beratung.GesellschafterRechtsform.Personengesellschaft:
+                        case Vallalia.GesellschafterRechtsform.Personengesellschaft:
                             result.Add("Personengesellschaft");
                             break;
 
-                        case Vallalia.Beratung.GesellschafterRechtsform.Koerperschaft:
+                        case Vallalia.GesellschafterRechtsform.Koerperschaft:
                             result.Add("Körperschaft");
                             break;
 

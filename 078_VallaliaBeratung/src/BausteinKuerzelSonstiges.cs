@@ -4,6 +4,7 @@ namespace Vallalia.Beratung
 	using System.Collections.Generic;
 	using System.Text.RegularExpressions;
 	using System.Drawing;
+	using Image = System.Drawing.Image;
 	using System.Windows.Forms;
 	using System.IO;
 	using System.Reflection;

@@ -222,7 +222,7 @@ namespace Vallalia.Beratung
         }
 
 
-        static internal String GetTabelle(Baustein baustein, C1PrintDocument doc, RenderTable renderTable, Boolean? useTx20)
+        static internal String GetTabelle(Baustein baustein, C1PrintDocument doc, RenderTable renderTable, Boolean? useTx20 = null)
         {
             String rtf = String.Empty;
             // An empty table, or one with only an empty first cell, gives an empty string, and no

@@ -58,5 +58,27 @@ namespace Vallalia.Rechnungswesen
                 result[konto.Id] = konto;
             return result;
         }
+
+        /// <summary>
+        /// Die Ids der (nicht gelöschten) Konten des Typs des Mandanten mit den Nummern, nach Nummer; Nummern ohne Konto
+        /// fehlen im Ergebnis.
+        /// </summary>
+        public Dictionary<string, long> GetIdsByNumbers(IEnumerable<string> nummern, long mandantId, KontenTypen typ)
+        {
+            string[] list = (nummern ?? Enumerable.Empty<string>()).Where(n => !string.IsNullOrEmpty(n)).Distinct().ToArray();
+            var result = new Dictionary<string, long>();
+            if (list.Length == 0)
+                return result;
+            var values = new List<object> { mandantId, typ };
+            values.AddRange(list);
+            using (System.Data.Common.DbDataReader reader = VallaliaDataConnector.ExecuteReader(Connection,
+                "SELECT id, nummer FROM konto WHERE geloescht = FALSE AND mandantid = @MandantId AND typ = @Typ AND nummer IN ("
+                + SachkontenManager.Placeholders("n", list.Length) + ")", values.ToArray()))
+            {
+                while (reader.Read())
+                    result[System.Convert.ToString(reader.GetValue(1))] = System.Convert.ToInt64(reader.GetValue(0));
+            }
+            return result;
+        }
     }
 }
