@@ -41,5 +41,10 @@ namespace Vallalia.Security
 		AspNet = 9, // guess: appended for 088 BuchungBilanzManager.4.cs
 		KanzleiView = 10, // guess: appended for 078 BausteinKuerzelCollection.cs
 		AddIn = 11, // guess: appended for 087 GliederungCalculator
+		Korrespondenz = 12, // guess: appended for 078 BausteinKuerzelAuswertung.cs/BausteinKuerzelStop.cs
+		Dummy = 13, // guess: appended for 078 BausteinKuerzelMandant.cs
+		Service = 14, // guess: appended for 078 BausteinKuerzelBeraterdaten.cs
+		CustomScriptMode = 15, // guess: appended for 078 BausteinKuerzelSonstiges.cs
+		VallaliaNet = 16, // guess: appended for 078 BausteinKuerzelGesellschafter.cs
 	}
 }

@@ -33,17 +33,17 @@ namespace Vallalia.Kanzlei.Mahnwesen
         /// <summary>
         /// Zahlungseingang berücksichtigt bis
         /// </summary>
-        static readonly internal BausteinKuerzelTyp TypBeruecksichtigtBis = new BausteinKuerzelTyp(901, "MhngBerueBis", "Zahlungseingang berücksichtigt bis", BausteinProgrammKategorien.MahnKto);
+        static readonly internal BausteinKuerzelTyp TypBeruecksichtigtBis = new BausteinKuerzelTyp(901, "MhngBerueBis", "Zahlungseingang berücksichtigt bis", BausteinProgrammKategorien.Mahnung);
 
         /// <summary>
         /// Zahlbar bis
         /// </summary>
-        static readonly internal BausteinKuerzelTyp TypZahlbarBis = new BausteinKuerzelTyp(902, "MhngZhlgBis", "Zahlbar bis", BausteinProgrammKategorien.MahnKto);
+        static readonly internal BausteinKuerzelTyp TypZahlbarBis = new BausteinKuerzelTyp(902, "MhngZhlgBis", "Zahlbar bis", BausteinProgrammKategorien.Mahnung);
 
         /// <summary>
         /// Stichtag Saldenbestätigung
         /// </summary>
-        static readonly internal BausteinKuerzelTyp TypSaldenbeStichtag = new BausteinKuerzelTyp(903, "MhngZhlgSaldenbeStich", "Stichtag Saldenbestätigung", BausteinProgrammKategorien.MahnKto);
+        static readonly internal BausteinKuerzelTyp TypSaldenbeStichtag = new BausteinKuerzelTyp(903, "MhngZhlgSaldenbeStich", "Stichtag Saldenbestätigung", BausteinProgrammKategorien.Mahnung);
 
         /// <summary>
         /// The collection is built only on the first call. Later calls return the cached collection
@@ -53,7 +53,7 @@ namespace Vallalia.Kanzlei.Mahnwesen
         {
             if (MahnwesenBausteinManager.bausteine == null)
             {
-                MahnwesenBausteinManager.bausteine = new BausteinKuerzelCollection(laufwerk, false).GetKuerzelByKategorie(BausteinProgrammKategorien.MahnKto);
+                MahnwesenBausteinManager.bausteine = new BausteinKuerzelCollection(laufwerk, false).GetKuerzelByKategorie(BausteinProgrammKategorien.Mahnung);
 
                 // The three date placeholders are appended after the stored MahnKto placeholders.
                 // Without them, templates that use these placeholders would have no value source

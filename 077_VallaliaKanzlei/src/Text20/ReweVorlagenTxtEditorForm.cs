@@ -120,7 +120,7 @@ namespace Vallalia.Kanzlei.Text20
                             DrariRia.Mandant man;
                             // An empty result means the client does not exist or the user may not
                             // see it. Both cases close the window.
-                            if (!mp.GetManager<MandantManager>().LoadMandantDict(new long[] { this.mandantId }).TryGetValue(this.mandantId, out man))
+                            if (!mp.GetManager<MandantManager>().LoadMandantDict<DrariRia.Mandant>(new long[] { this.mandantId }).TryGetValue(this.mandantId, out man))
                             {
                                 AccessDeniedDialog.ShowDialog(this, "Mandant konnte nicht geladen werden, eventuell haben Sie keine Berechtigungen auf diesen Mandanten.");
 

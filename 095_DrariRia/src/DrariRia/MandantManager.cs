@@ -213,6 +213,18 @@ namespace DrariRia
         }
 
         /// <summary>
+        /// Lädt die Beraterdaten des Mandanten; sind sie schon geladen, nur mit <paramref name="reload"/> erneut.
+        /// </summary>
+        public void LoadBerater(Mandant mandant, bool reload)
+        {
+            if (mandant == null)
+                throw new ArgumentNullException(nameof(mandant));
+            if (mandant.BeraterLoaded && !reload)
+                return;
+            LoadBerater<Beraterdaten>(new[] { mandant }, null);
+        }
+
+        /// <summary>
         /// Lädt die Beraterdaten der Mandanten als <typeparamref name="T"/> (jede einmal); <paramref name="instanceCreated"/>
         /// erhält jede geladene. Der Änderungsstand der Mandanten bleibt.
         /// </summary>

@@ -34,13 +34,13 @@ namespace DrariRia
         /// <summary>
         /// Lädt das Land der Anschrift; ist es schon geladen, nur mit <paramref name="reload"/> erneut.
         /// </summary>
-        public void LoadLand(StrassenAnschrift anschrift, bool reload)
+        public void LoadLand(Anschrift anschrift, bool reload)
         {
             if (anschrift == null)
                 throw new System.ArgumentNullException(nameof(anschrift));
             if (anschrift.LandLoaded && !reload)
                 return;
-            LoadLand(anschrift);
+            GetManager<AnschriftManager>().LoadLand<Land>(new[] { anschrift }, null);
         }
     }
 }
