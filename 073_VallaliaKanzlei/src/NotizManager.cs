@@ -27,6 +27,7 @@ using Vallalia.Stamm.Kanzlei;
 using DrariRia;
 using DrariRia.Models;
 using Vallalia.Text;
+using Postbuecher = global::Vallalia.Kanzlei.Postbuch.Postbuecher;
 
 using SbBase = DrariRia.SbBase;
 

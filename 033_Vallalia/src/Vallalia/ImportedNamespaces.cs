@@ -192,3 +192,5 @@ namespace Vallalia.Stamm.Geschaeftspartner { }
 namespace Vallalia.Stamm.InfoSystem { }
 namespace Vallalia.Offline { }
 namespace Vallalia.Offline.Kanzlei { }
+namespace Vallalia.Kanzlei.ApplicationServices { }
+namespace Vallalia.Import.Csv.Gesellschafter.GenData { }

@@ -57,6 +57,8 @@ namespace Vallalia.Rechnungswesen
         /// <summary>
         /// Bit 40 is the highest one in use, so a new member takes the next free power of two.
         /// </summary>
-        PositionsSichtbarkeit = 0x10000000000L
+        PositionsSichtbarkeit = 0x10000000000L,
+        // guess: appended for 113 Import/Csv/Gliederung/GliederungPosition (a position that did not assign accounts before the import)
+        IstAltpositionKontenzuordnung = 0x20000000000L
     }
 }

@@ -15,6 +15,26 @@ namespace Vallalia.Rechnungswesen
 		private DateTime auswertungsdatum = DateTime.Today;
 		private bool changedForUserEdit;
 
+		public Gliederung()
+		{
+		}
+
+		/// <summary>
+		/// Eine neue, leere Gliederung des Mandanten (geschrieben für diesen Build aus dem Aufrufer 113 ImportGliederungManager).
+		/// </summary>
+		public Gliederung(long mandantId)
+		{
+			MandantId = mandantId;
+		}
+
+		/// <summary>
+		/// Eine neue, leere Gliederung des Archivs (geschrieben für diesen Build aus dem Aufrufer 113 ImportGliederungManager).
+		/// </summary>
+		public Gliederung(ArchivKennzeichnen archivKz)
+		{
+			ArchivKz = archivKz;
+		}
+
 		/// <summary>
 		/// Alle Positionen, auch die gelöschten.
 		/// </summary>

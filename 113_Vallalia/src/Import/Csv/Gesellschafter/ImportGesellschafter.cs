@@ -7,10 +7,10 @@ using Vallalia.Import;
 using Vallalia.Import.Csv.Gesellschafter.GenData;
 using Vallalia.Stamm;
 using DrariRia;
-using Vallalia.System.Configurations;
 using System;
 using System.ComponentModel;
 using System.Reflection;
+using Bankverbindung = DrariRia.Bankverbindung;
 
 namespace Vallalia.Import.Csv.Gesellschafter
 {

@@ -31,10 +31,10 @@ namespace Vallalia.Import.Csv.Gliederung
     /// <param name="settings">Importeinstellungen für die zu lesende CSV-Datei. Ergebnis ist das Datum der letzen Veränderung.</param>
     /// <param name="kontenplan">Kontenplan auf den sich die Konten beziehen.</param>
     /// <param name="gliederungId">Id der zu ladenden Gliederung für den Import. 0 erzeugt eine neue leere Gliederung.</param>
-    /// <param name="toArchiv">Archiv, auf den sich die Konten und die Gliederung beziehen. Falls nicht <c>ArchivKennzeichnen.NichtDefiniert</c> darf auch
+    /// <param name="toArchiv">Archiv, auf den sich die Konten und die Gliederung beziehen. Falls nicht <c>ArchivKennzeichnen.None</c> darf auch
     /// <paramref name="toMandantId"/> nicht <c>0</c> sein.</param>
     /// <param name="toMandantId">Mandantennummer, auf der sich die Konten und die Gliederung beziehen. Falls nicht <c>0</c> darf auch <paramref name="toArchiv"/>
-    /// nicht <c>ArchivKennzeichnen.NichtDefiniert</c> sein.</param>
+    /// nicht <c>ArchivKennzeichnen.None</c> sein.</param>
     /// <param name="sachkonten">Sachkonten auf die sich die Kontenzuordnung beziehen. Falls <c>null</c>, werden diese mit dem Aufruf von 
     /// <see cref="SachkontenManager.LoadSachkontenArchiv"/> oder <see cref="SachkontenManager.LoadSachkontenMandant" /> ermittelt.</param>
     /// <returns> Eine neue Instanz der <see cref="ImportGliederung"/>-Klasse, aus dem die Ergebnisse des Imports ausgelesen werden können. </returns>
@@ -51,8 +51,8 @@ namespace Vallalia.Import.Csv.Gliederung
       if (kontenplan == null) throw new ArgumentNullException("kontenplan");
       if (gliederungId < 0) throw new ArgumentException("Ungültige Gliederungs-Id übergeben.", "gliederungId");
       // Exactly one of archive and client must be given; these two checks together enforce that.
-      if (toArchiv != ArchivKennzeichnen.NichtDefiniert && toMandantId != 0) throw new ArgumentException("Es wurde Archiv und Mandant angegeben, zulässig ist nur eines von beidem.");
-      if (toArchiv == ArchivKennzeichnen.NichtDefiniert && toMandantId == 0) throw new ArgumentException("Es wurde weder Archiv noch Mandant angegeben, eines von beidem muss angegeben sein.");
+      if (toArchiv != ArchivKennzeichnen.None && toMandantId != 0) throw new ArgumentException("Es wurde Archiv und Mandant angegeben, zulässig ist nur eines von beidem.");
+      if (toArchiv == ArchivKennzeichnen.None && toMandantId == 0) throw new ArgumentException("Es wurde weder Archiv noch Mandant angegeben, eines von beidem muss angegeben sein.");
 
       Vallalia.Rechnungswesen.Gliederung boGliederung;
 

@@ -23,9 +23,9 @@ namespace Vallalia.Import.Csv.Konten
         throw new ArgumentNullException("kontenplan");
       // Exactly one target is allowed: either an archive or a client id, never both and never
       // neither.
-      if (toArchiv != ArchivKennzeichnen.keine && toMandantId != 0)
+      if (toArchiv != ArchivKennzeichnen.None && toMandantId != 0)
         throw new ArgumentException("Es wurde Archiv und Mandant angegeben, zulässig ist nur eines von beidem.");
-      if (toArchiv == ArchivKennzeichnen.keine && toMandantId == 0)
+      if (toArchiv == ArchivKennzeichnen.None && toMandantId == 0)
         throw new ArgumentException("Es wurde weder Archiv noch Mandant angegeben, eines von beidem muss angegeben sein.");
 
       List<ImportKonto> lRet = new List<ImportKonto>();
@@ -41,7 +41,7 @@ namespace Vallalia.Import.Csv.Konten
       {
         // Tax keys for a client are loaded from the client archive marker, not from toArchiv,
         // which is always keine in that case.
-        ArchivKennzeichnen archiv = toMandantId > 0 ? ArchivKennzeichnen.mandant : toArchiv;
+        ArchivKennzeichnen archiv = toMandantId > 0 ? ArchivKennzeichnen.None : toArchiv;
         steuerschluessel = pool.GetManager<Rechnungswesen.SteuerschluesselManager>().LoadSteuerschluessel(archiv);
         Rechnungswesen.SachkontenManager ksMan = pool.GetManager<Rechnungswesen.SachkontenManager>();
         if (existingKonten == null)

@@ -29,22 +29,22 @@ namespace Vallalia.Import.Csv.Umbuchungen
 
             // Konto and G-Konto have no target property and are the exceptions listed in
             // PropertyInfoRequired. Number 2 is not used.
-            properties.Add((property = new UmbuchungProperty(1, 101, false, "Konto", category, Konto, null)).Nummer, property);
+            properties.Add((property = new UmbuchungProperty(1, 101, false, "Konto", category, PropertyType.Konto, null)).Nummer, property);
             PropertyKonto = property;
-            properties.Add((property = new UmbuchungProperty(3, 103, false, "G-Konto", category, Konto, null)).Nummer, property);
+            properties.Add((property = new UmbuchungProperty(3, 103, false, "G-Konto", category, PropertyType.Konto, null)).Nummer, property);
             PropertyGKonto = property;
-            properties.Add((property = new UmbuchungProperty(4, 104, false, "Belegnummer", category, String, buchungType.GetProperty(nameof(BuchungBilanzBase.Belegnummer)))).Nummer, property);
-            properties.Add((property = new UmbuchungProperty(13, 105, false, "Belegnummer 2", category, String, buchungType.GetProperty(nameof(BuchungBilanzBase.Belegnummer2)))).Nummer, property);
-            properties.Add((property = new UmbuchungProperty(5, 106, true, "Belegdatum", category, DateTime, buchungType.GetProperty(nameof(BuchungBilanzBase.Belegdatum)))).Nummer, property);
-            properties.Add((property = new UmbuchungProperty(6, 107, true, "Betrag", category, Decimal, buchungType.GetProperty(nameof(BuchungBilanzBase.Betrag)))).Nummer, property);
+            properties.Add((property = new UmbuchungProperty(4, 104, false, "Belegnummer", category, PropertyType.String, buchungType.GetProperty(nameof(BuchungBilanzBase.Belegnummer)))).Nummer, property);
+            properties.Add((property = new UmbuchungProperty(13, 105, false, "Belegnummer 2", category, PropertyType.String, buchungType.GetProperty(nameof(BuchungBilanzBase.Belegnummer2)))).Nummer, property);
+            properties.Add((property = new UmbuchungProperty(5, 106, true, "Belegdatum", category, PropertyType.DateTime, buchungType.GetProperty(nameof(BuchungBilanzBase.Belegdatum)))).Nummer, property);
+            properties.Add((property = new UmbuchungProperty(6, 107, true, "Betrag", category, PropertyType.Decimal, buchungType.GetProperty(nameof(BuchungBilanzBase.Betrag)))).Nummer, property);
             properties.Add((property = new UmbuchungProperty(7, 108, true, "Soll / Haben", category, new PropertyTypeEnum(typeof(SollHabenKennzeichen), "Soll / Haben"), buchungType.GetProperty(nameof(BuchungBilanzBase.SollHaben)))).Nummer, property);
             PropertySollHaben = property;
-            properties.Add((property = new UmbuchungProperty(12, 109, false, "Steuerschlüssel", category, Steuerschluessel, buchungType.GetProperty(nameof(BuchungBilanzBase.Steuerschluessel)))).Nummer, property);
+            properties.Add((property = new UmbuchungProperty(12, 109, false, "Steuerschlüssel", category, PropertyType.Steuerschluessel, buchungType.GetProperty(nameof(BuchungBilanzBase.Steuerschluessel)))).Nummer, property);
             properties.Add((property = new UmbuchungProperty(8, 110, true, "Buchungstyp", category, new PropertyTypeEnum(typeof(BuchungBilanzTypen), "Buchungstyp"), buchungType.GetProperty(nameof(BuchungBilanzBase.Typ)))).Nummer, property);
             properties.Add((property = new UmbuchungProperty(9, 111, true, "Buchungsart", category, new PropertyTypeEnum(typeof(BuchungswertKennzeichen), "Buchungsart"), buchungType.GetProperty(nameof(BuchungBilanzBase.BetragTyp)))).Nummer, property);
             properties.Add((property = new UmbuchungProperty(10, 112, true, "Überleitungsart", category, new PropertyTypeEnum(typeof(BuchungUeberleitungsarten), "Überleitungsarten"), buchungType.GetProperty(nameof(BuchungBilanzBase.Ueberleitungsart)))).Nummer, property);
-            properties.Add((property = new UmbuchungProperty(14, 113, true, "Fälligkeitsdatum", category, DateTime, buchungType.GetProperty(nameof(BuchungBilanzBase.Faelligdatum)))).Nummer, property);
-            properties.Add((property = new UmbuchungProperty(11, 114, false, "An Steuerbilanz", category, Boolean, buchungType.GetProperty(nameof(BuchungBilanzBase.SbExport)))).Nummer, property);
+            properties.Add((property = new UmbuchungProperty(14, 113, true, "Fälligkeitsdatum", category, PropertyType.DateTime, buchungType.GetProperty(nameof(BuchungBilanzBase.Faelligdatum)))).Nummer, property);
+            properties.Add((property = new UmbuchungProperty(11, 114, false, "An Steuerbilanz", category, PropertyType.Boolean, buchungType.GetProperty(nameof(BuchungBilanzBase.SbExport)))).Nummer, property);
         }
 
         /// <summary>
@@ -108,14 +108,14 @@ namespace Vallalia.Import.Csv.Umbuchungen
                 // A value that is not a string gives null here and so is passed on unchanged to
                 // the base handling.
                 str = value as String;
-                if (!String.IsNullOrEmpty(str))
+                if (!string.IsNullOrEmpty(str))
                 {
-                    if (String.Equals(str, "S", StringComparison.OrdinalIgnoreCase))
+                    if (string.Equals(str, "S", StringComparison.OrdinalIgnoreCase))
                     {
                         value = SollHabenKennzeichen.Soll;
                         result = true;
                     }
-                    else if (String.Equals(str, "H", StringComparison.OrdinalIgnoreCase))
+                    else if (string.Equals(str, "H", StringComparison.OrdinalIgnoreCase))
                     {
                         value = SollHabenKennzeichen.Haben;
                         result = true;

@@ -90,21 +90,21 @@ namespace Vallalia.Import.Csv.Wirtschaftsgueter
 
             // Assigning to property inside the Add call keeps that entry reachable, so the next
             // line can publish it through a static field.
-            properties.Add((property = new WirtschaftsgutProperty(1, 101, true, "Nummer", category, Int64, wgType.GetProperty(nameof(Wirtschaftsgut.Nummer)))).Nummer, property);
+            properties.Add((property = new WirtschaftsgutProperty(1, 101, true, "Nummer", category, PropertyType.Int64, wgType.GetProperty(nameof(Wirtschaftsgut.Nummer)))).Nummer, property);
             PropertyWirtschaftsgutNummer = property;
-            properties.Add((property = new WirtschaftsgutProperty(2, 102, true, "Beeichnung", category, String, wgType.GetProperty(nameof(Wirtschaftsgut.Bezeichnung)))).Nummer, property);
-            properties.Add((property = new WirtschaftsgutProperty(3, 103, true, "Anschaffungsdatum", category, DateTime, wgType.GetProperty(nameof(Wirtschaftsgut.Anschaffungsdatum)))).Nummer, property);
-            properties.Add((property = new WirtschaftsgutProperty(4, 104, true, "BeginnAbschreibung", category, DateTime, wgType.GetProperty(nameof(Wirtschaftsgut.BeginnAbschreibung)))).Nummer, property);
-            properties.Add((property = new WirtschaftsgutProperty(5, 105, false, "Seriennummer", category, String, wgType.GetProperty(nameof(Wirtschaftsgut.Seriennummer)))).Nummer, property);
-            properties.Add((property = new WirtschaftsgutProperty(6, 106, false, "Kostenstelle", category, Kostenstelle, wgType.GetProperty(nameof(Wirtschaftsgut.Kostenstelle)))).Nummer, property);
+            properties.Add((property = new WirtschaftsgutProperty(2, 102, true, "Beeichnung", category, PropertyType.String, wgType.GetProperty(nameof(Wirtschaftsgut.Bezeichnung)))).Nummer, property);
+            properties.Add((property = new WirtschaftsgutProperty(3, 103, true, "Anschaffungsdatum", category, PropertyType.DateTime, wgType.GetProperty(nameof(Wirtschaftsgut.Anschaffungsdatum)))).Nummer, property);
+            properties.Add((property = new WirtschaftsgutProperty(4, 104, true, "BeginnAbschreibung", category, PropertyType.DateTime, wgType.GetProperty(nameof(Wirtschaftsgut.BeginnAbschreibung)))).Nummer, property);
+            properties.Add((property = new WirtschaftsgutProperty(5, 105, false, "Seriennummer", category, PropertyType.String, wgType.GetProperty(nameof(Wirtschaftsgut.Seriennummer)))).Nummer, property);
+            properties.Add((property = new WirtschaftsgutProperty(6, 106, false, "Kostenstelle", category, PropertyType.Kostenstelle, wgType.GetProperty(nameof(Wirtschaftsgut.Kostenstelle)))).Nummer, property);
             // This column has the same value type and the same target property as column 6, only
             // the label differs.
-            properties.Add((property = new WirtschaftsgutProperty(7, 107, false, "Kostentraeger", category, Kostenstelle, wgType.GetProperty(nameof(Wirtschaftsgut.Kostenstelle)))).Nummer, property);
-            properties.Add((property = new WirtschaftsgutProperty(8, 108, false, "Zustand", category, new PropertyTypeEnum(typeof(AfaWgZustand), "Zustand"), wgType.GetProperty(nameof(Wirtschaftsgut.AfaWgZustand)))).Nummer, property);
-            properties.Add((property = new WirtschaftsgutProperty(9, 109, false, "Erinnerungswert SB", category, new PropertyTypeEnum(typeof(AfaErinnerungswert), "Erinnerungswert SB"), wgType.GetProperty(nameof(Wirtschaftsgut.AfaErinnerungswert)))).Nummer, property);
-            properties.Add((property = new WirtschaftsgutProperty(10, 110, false, "Erinnerungswert HB", category, new PropertyTypeEnum(typeof(AfaErinnerungswert), "Erinnerungswert HB"), wgType.GetProperty(nameof(Wirtschaftsgut.AfaErinnerungswertHGB)))).Nummer, property);
-            properties.Add((property = new WirtschaftsgutProperty(11, 111, false, "Bemerkung", category, String, wgType.GetProperty(nameof(Wirtschaftsgut.WgBemerkung)))).Nummer, property);
-            properties.Add((property = new WirtschaftsgutProperty(12, 112, false, "Beweglichkeit", category, new PropertyTypeEnum(typeof(AfaWgBeweglichkeit), "Beweglichkeit"), wgType.GetProperty(nameof(Wirtschaftsgut.AfaWgBeweglichkeit)))).Nummer, property);
+            properties.Add((property = new WirtschaftsgutProperty(7, 107, false, "Kostentraeger", category, PropertyType.Kostenstelle, wgType.GetProperty(nameof(Wirtschaftsgut.Kostenstelle)))).Nummer, property);
+            properties.Add((property = new WirtschaftsgutProperty(8, 108, false, "Zustand", category, new PropertyTypeEnum(typeof(AfaWgZustand), "Zustand"), wgType.GetProperty(nameof(Wirtschaftsgut.Zustand)))).Nummer, property);
+            properties.Add((property = new WirtschaftsgutProperty(9, 109, false, "Erinnerungswert SB", category, new PropertyTypeEnum(typeof(AfaErinnerungswert), "Erinnerungswert SB"), wgType.GetProperty(nameof(Wirtschaftsgut.Erinnerungswert)))).Nummer, property);
+            properties.Add((property = new WirtschaftsgutProperty(10, 110, false, "Erinnerungswert HB", category, new PropertyTypeEnum(typeof(AfaErinnerungswert), "Erinnerungswert HB"), wgType.GetProperty(nameof(Wirtschaftsgut.ErinnerungswertHGB)))).Nummer, property);
+            properties.Add((property = new WirtschaftsgutProperty(11, 111, false, "Bemerkung", category, PropertyType.String, wgType.GetProperty(nameof(Wirtschaftsgut.WgBemerkung)))).Nummer, property);
+            properties.Add((property = new WirtschaftsgutProperty(12, 112, false, "Beweglichkeit", category, new PropertyTypeEnum(typeof(AfaWgBeweglichkeit), "Beweglichkeit"), wgType.GetProperty(nameof(Wirtschaftsgut.WgBeweglichkeit)))).Nummer, property);
             // The AfA-Art columns have no target property (null) and are listed in
             // PropertyInfoRequired as exceptions. Their values have to be taken by reading the
             // static fields.
@@ -114,11 +114,11 @@ namespace Vallalia.Import.Csv.Wirtschaftsgueter
             PropertyAfaArtSb = property;
             properties.Add((property = new WirtschaftsgutProperty(15, 115, false, "Sonder-AfA", category, new PropertyTypeEnum(typeof(ImportAfaArtEnum), "Sonder-AfA"), null)).Nummer, property);
             PropertyAfaArtSonder = property;
-            properties.Add((property = new WirtschaftsgutProperty(16, 116, false, "Erstes Jahr HB", category, new PropertyTypeEnum(typeof(AfaErstesJahr), "Erstes Jahr HB"), wgType.GetProperty(nameof(Wirtschaftsgut.AfaErstesJahrHGB)))).Nummer, property);
-            properties.Add((property = new WirtschaftsgutProperty(17, 117, false, "Erstes Jahr SB", category, new PropertyTypeEnum(typeof(AfaErstesJahr), "Erstes Jahr SB"), wgType.GetProperty(nameof(Wirtschaftsgut.AfaErstesJahr)))).Nummer, property);
-            properties.Add((property = new WirtschaftsgutProperty(18, 118, true, "Gesamt Nutzungsdauer HB", category, Int32, wgType.GetProperty(nameof(Wirtschaftsgut.AfaMonateHBG)))).Nummer, property);
-            properties.Add((property = new WirtschaftsgutProperty(19, 119, true, "Gesamt Nutzungsdauer SB", category, Int32, wgType.GetProperty(nameof(Wirtschaftsgut.AfaMonate)))).Nummer, property);
-            properties.Add((property = new WirtschaftsgutProperty(20, 120, false, "Standort ", category, String, wgType.GetProperty(nameof(Wirtschaftsgut.StandortTxt)))).Nummer, property);
+            properties.Add((property = new WirtschaftsgutProperty(16, 116, false, "Erstes Jahr HB", category, new PropertyTypeEnum(typeof(AfaErstesJahr), "Erstes Jahr HB"), wgType.GetProperty(nameof(Wirtschaftsgut.ErstesJahrHGB)))).Nummer, property);
+            properties.Add((property = new WirtschaftsgutProperty(17, 117, false, "Erstes Jahr SB", category, new PropertyTypeEnum(typeof(AfaErstesJahr), "Erstes Jahr SB"), wgType.GetProperty(nameof(Wirtschaftsgut.ErstesJahr)))).Nummer, property);
+            properties.Add((property = new WirtschaftsgutProperty(18, 118, true, "Gesamt Nutzungsdauer HB", category, PropertyType.Int32, wgType.GetProperty(nameof(Wirtschaftsgut.AfaMonateHGB)))).Nummer, property);
+            properties.Add((property = new WirtschaftsgutProperty(19, 119, true, "Gesamt Nutzungsdauer SB", category, PropertyType.Int32, wgType.GetProperty(nameof(Wirtschaftsgut.AfaMonate)))).Nummer, property);
+            properties.Add((property = new WirtschaftsgutProperty(20, 120, false, "Standort ", category, PropertyType.String, wgType.GetProperty(nameof(Wirtschaftsgut.StandortTxt)))).Nummer, property);
             // The label keeps its trailing space as written, because it is the shown text. Like
             // the AfA-Art columns, it has no target property.
             properties.Add((property = new WirtschaftsgutProperty(21, 121, true, "Position ", category, new PropertyTypeEnum(typeof(AfaPositionsTyp), "Positionstyp"), null)).Nummer, property);
@@ -127,23 +127,23 @@ namespace Vallalia.Import.Csv.Wirtschaftsgueter
             category = "AfaBuchung";
             // Columns 31 and 41 both carry the label "AHK". Only the category, AfaBuchung or
             // AfaBuchungEstg, tells the commercial-law (HB) value from the tax (SB) value.
-            properties.Add((property = new WirtschaftsgutProperty(31, 131, true, "AHK", category, Decimal, afaBuchungType.GetProperty(nameof(AfaBuchung.AHK)))).Nummer, property);
+            properties.Add((property = new WirtschaftsgutProperty(31, 131, true, "AHK", category, PropertyType.Decimal, afaBuchungType.GetProperty(nameof(AfaBuchung.AHK)))).Nummer, property);
             PropertyAhkHb = property;
-            properties.Add((property = new WirtschaftsgutProperty(32, 132, false, "AHK Abzugsbetrag", category, Decimal, afaBuchungType.GetProperty(nameof(AfaBuchung.AHKAbzugsbetrag)))).Nummer, property);
-            properties.Add((property = new WirtschaftsgutProperty(33, 133, true, "AfA kumuliert", category, Decimal, afaBuchungType.GetProperty(nameof(AfaBuchung.AfaKum)))).Nummer, property);
-            properties.Add((property = new WirtschaftsgutProperty(34, 134, true, "Monate RND", category, Int32, afaBuchungType.GetProperty(nameof(AfaBuchung.MonateRestnutzung)))).Nummer, property);
-            properties.Add((property = new WirtschaftsgutProperty(35, 135, true, "Restbuchwert", category, Decimal, afaBuchungType.GetProperty(nameof(AfaBuchung.BuchwertAktuell)))).Nummer, property);
+            properties.Add((property = new WirtschaftsgutProperty(32, 132, false, "AHK Abzugsbetrag", category, PropertyType.Decimal, afaBuchungType.GetProperty(nameof(AfaBuchung.AHKAbzugsbetrag)))).Nummer, property);
+            properties.Add((property = new WirtschaftsgutProperty(33, 133, true, "AfA kumuliert", category, PropertyType.Decimal, afaBuchungType.GetProperty(nameof(AfaBuchung.AfaKum)))).Nummer, property);
+            properties.Add((property = new WirtschaftsgutProperty(34, 134, true, "Monate RND", category, PropertyType.Int32, afaBuchungType.GetProperty(nameof(AfaBuchung.MonateRestnutzung)))).Nummer, property);
+            properties.Add((property = new WirtschaftsgutProperty(35, 135, true, "Restbuchwert", category, PropertyType.Decimal, afaBuchungType.GetProperty(nameof(AfaBuchung.BuchwertAktuell)))).Nummer, property);
 
             category = "AfaBuchungEstg";
-            properties.Add((property = new WirtschaftsgutProperty(41, 141, true, "AHK", category, Decimal, afaBuchungEStGType.GetProperty(nameof(AfaBuchungEStG.AHK)))).Nummer, property);
+            properties.Add((property = new WirtschaftsgutProperty(41, 141, true, "AHK", category, PropertyType.Decimal, afaBuchungEStGType.GetProperty(nameof(AfaBuchungEStG.AHK)))).Nummer, property);
             PropertyAhkSb = property;
-            properties.Add((property = new WirtschaftsgutProperty(42, 142, false, "AHK Abzugsbetrag", category, Decimal, afaBuchungEStGType.GetProperty(nameof(AfaBuchungEStG.AHKAbzugsbetrag)))).Nummer, property);
-            properties.Add((property = new WirtschaftsgutProperty(43, 143, true, "AfA kumuliert", category, Decimal, afaBuchungEStGType.GetProperty(nameof(AfaBuchungEStG.AfaKum)))).Nummer, property);
-            properties.Add((property = new WirtschaftsgutProperty(44, 144, true, "Monate RND", category, Int32, afaBuchungEStGType.GetProperty(nameof(AfaBuchungEStG.MonateRestnutzung)))).Nummer, property);
-            properties.Add((property = new WirtschaftsgutProperty(45, 145, true, "Restbuchwert", category, Decimal, afaBuchungEStGType.GetProperty(nameof(AfaBuchungEStG.BuchwertAktuell)))).Nummer, property);
+            properties.Add((property = new WirtschaftsgutProperty(42, 142, false, "AHK Abzugsbetrag", category, PropertyType.Decimal, afaBuchungEStGType.GetProperty(nameof(AfaBuchungEStG.AHKAbzugsbetrag)))).Nummer, property);
+            properties.Add((property = new WirtschaftsgutProperty(43, 143, true, "AfA kumuliert", category, PropertyType.Decimal, afaBuchungEStGType.GetProperty(nameof(AfaBuchungEStG.AfaKum)))).Nummer, property);
+            properties.Add((property = new WirtschaftsgutProperty(44, 144, true, "Monate RND", category, PropertyType.Int32, afaBuchungEStGType.GetProperty(nameof(AfaBuchungEStG.MonateRestnutzung)))).Nummer, property);
+            properties.Add((property = new WirtschaftsgutProperty(45, 145, true, "Restbuchwert", category, PropertyType.Decimal, afaBuchungEStGType.GetProperty(nameof(AfaBuchungEStG.BuchwertAktuell)))).Nummer, property);
             category = "WgKonto";
             // This is the only column in the WgKonto category, and it is required.
-            properties.Add((property = new WirtschaftsgutProperty(51, 151, true, "Kontonummer", category, WgKonto, wgKontoType.GetProperty(nameof(WgKonto.Kontonummer)))).Nummer, property);
+            properties.Add((property = new WirtschaftsgutProperty(51, 151, true, "Kontonummer", category, PropertyType.WgKonto, wgKontoType.GetProperty(nameof(Vallalia.Rechnungswesen.WgKonto.Kontonummer)))).Nummer, property);
             PropertyKontoNummer = property;
         }
 
