@@ -11,6 +11,8 @@ namespace DrariRia
         Zins,
         Tilgung,
         Rate,
-        Sondertilgung
+        Sondertilgung,
+        // guess: appended for 113 AnnuitaetendarlehenCollection (the opening-balance entry, always listed first)
+        Anfangsbestand
     }
 }

@@ -16,7 +16,7 @@ using DrariRia.Exchange;
 
 namespace DrariRia
 {
-    public class FachbereichManager : FachbereicheManager
+    public partial class FachbereichManager : FachbereicheManager
     {
         public FachbereichManager(string laufwerk)
             : base(laufwerk) { }

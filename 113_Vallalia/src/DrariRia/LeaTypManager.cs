@@ -96,7 +96,7 @@ namespace DrariRia
           public LeaTypCollection LoadLeaTypen(bool loadOldLea)
           {
                // An empty id array and the current time are passed to the list load.
-               var list = LoadList<LeaTyp>(Array.Empty<long>(), DateTime.Now, false, null, false, CancellationToken.None);
+               var list = LoadList<LeaTyp>(Array.Empty<long>(), DateTime.Now);
                if (loadOldLea && list.Count > 0)
                     LoadOldLea(list.Values);
                return new LeaTypCollection(list.Values);

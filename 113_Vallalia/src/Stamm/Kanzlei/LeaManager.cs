@@ -1,0 +1,88 @@
+using System;
+using System.Data;
+using System.Data.Common;
+using Vallalia.Data;
+
+namespace Vallalia.Stamm.Kanzlei
+{
+	/// <summary>
+	/// Liest die Leistungstypen (LEA) und Leistungsgruppen eines Kanzleibereichs aus dessen Vorgangsdatenbank.
+	/// Geschrieben für diesen Build aus den Aufrufern (LeaTypManager.LoadOldLea, VorgangManager, 095 LeistungstypenForm und
+	/// Kundeninfo-Controls) und den Klassen <see cref="Leistungstyp"/>/<see cref="Leistungsgruppe"/>: keine Datei des
+	/// Projekts nennt die Tabellen. Ihre schlichteste Form (Entscheidung dieses Builds): Tabelle <c>lea</c> mit den Spalten
+	/// id, bezeichnung, gruppeid, folgeleistungid, mengeerforderlich, betragerforderlich; Tabelle <c>leagruppen</c> mit
+	/// id, bezeichnung, parentid. Auf PostgreSQL werden fehlende Tabellen angelegt.
+	/// </summary>
+	public static class LeaManager
+	{
+		private const string LeaFields = "id, bezeichnung, gruppeid, folgeleistungid, mengeerforderlich, betragerforderlich";
+
+		/// <summary>Alle Leistungstypen und -gruppen der Vorgangsdatenbank.</summary>
+		public static LeaDefinition LoadAll(VallaliaDbConnection vorg)
+		{
+			if (vorg == null)
+				throw new ArgumentNullException(nameof(vorg));
+			EnsureTables(vorg);
+			LeaDefinition definition = new LeaDefinition();
+			using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(vorg, "SELECT id, bezeichnung, parentid FROM leagruppen"))
+			{
+				while (reader.Read())
+				{
+					definition.AddGroup(new Leistungsgruppe
+					{
+						Id = VallaliaSQLValues.GetInt(reader, 0),
+						Bezeichnung = VallaliaSQLValues.GetString(reader, 1),
+						ParentId = VallaliaSQLValues.GetInt(reader, 2)
+					});
+				}
+			}
+			using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(vorg, "SELECT " + LeaFields + " FROM lea"))
+			{
+				while (reader.Read())
+					definition.AddLea(ReadLea(reader));
+			}
+			return definition;
+		}
+
+		/// <summary>Die Leistungsdefinition der Vorgangsdatenbank (wie <see cref="LoadAll"/>).</summary>
+		public static LeaDefinition GetDefinition(VallaliaDbConnection vorg)
+		{
+			return LoadAll(vorg);
+		}
+
+		/// <summary>Ein Leistungstyp ohne Gruppe, Folgeleistung und Artikel; <c>null</c>, wenn es die Nummer nicht gibt.</summary>
+		public static Leistungstyp LoadLeistungstypWOArtikel(VallaliaDbConnection vorg, int leaId)
+		{
+			if (vorg == null)
+				throw new ArgumentNullException(nameof(vorg));
+			EnsureTables(vorg);
+			using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(vorg, CommandBehavior.SingleRow,
+				"SELECT " + LeaFields + " FROM lea WHERE id = @Id", leaId))
+			{
+				return reader.Read() ? ReadLea(reader) : null;
+			}
+		}
+
+		private static Leistungstyp ReadLea(DbDataReader reader)
+		{
+			return new Leistungstyp
+			{
+				Id = VallaliaSQLValues.GetInt(reader, 0),
+				Bezeichnung = VallaliaSQLValues.GetString(reader, 1),
+				GruppeId = VallaliaSQLValues.GetInt(reader, 2),
+				FolgeleistungId = VallaliaSQLValues.GetInt(reader, 3),
+				MengeErforderlich = VallaliaSQLValues.GetBoolean(reader, 4),
+				BetragErforderlich = VallaliaSQLValues.GetBoolean(reader, 5)
+			};
+		}
+
+		private static void EnsureTables(VallaliaDbConnection vorg)
+		{
+			if (vorg.ServerType != ServerTypes.PostgreSQL)
+				return;
+			VallaliaDataConnector.ExecuteNonQuery(vorg, "CREATE TABLE IF NOT EXISTS leagruppen (id integer PRIMARY KEY, bezeichnung varchar(100), parentid integer NOT NULL DEFAULT 0)");
+			VallaliaDataConnector.ExecuteNonQuery(vorg, "CREATE TABLE IF NOT EXISTS lea (id integer PRIMARY KEY, bezeichnung varchar(100), gruppeid integer NOT NULL DEFAULT 0, "
+				+ "folgeleistungid integer NOT NULL DEFAULT 0, mengeerforderlich boolean NOT NULL DEFAULT FALSE, betragerforderlich boolean NOT NULL DEFAULT FALSE)");
+		}
+	}
+}
