@@ -13,6 +13,7 @@ using Vallalia.Stamm.Kanzlei;
 using Vallalia.Stamm.Person;
 using Vallalia.Stamm.Personal;
 using DrariRia.Exchange;
+using AuftragManager = Vallalia.Stamm.Kanzlei.AuftragManager;
 
 namespace DrariRia
 {
