@@ -138,5 +138,52 @@ namespace Vallalia.Rechnungswesen
             sql.Append(" LIMIT 1");
             return VallaliaDataConnector.ExecuteScalar(Connection, sql.ToString(), values.ToArray()) != null;
         }
+
+        private readonly Dictionary<long, Kostenstelle> cacheKostenstellen = new Dictionary<long, Kostenstelle>();
+
+        /// <summary>Die Kostenstelle oder der Kostenträger mit der Id (zwischengespeichert); <c>null</c> für die Id 0 und unbekannte Ids.</summary>
+        public Kostenstelle CacheLoadSolmeRexKTr(long id)
+        {
+            if (id == 0)
+                return null;
+            if (!cacheKostenstellen.TryGetValue(id, out Kostenstelle kostenstelle))
+            {
+                kostenstelle = GetManager<KostenstelleManager>().LoadKostenstelleTraeger(id);
+                cacheKostenstellen.Add(id, kostenstelle);
+            }
+            return kostenstelle;
+        }
+
+        /// <summary>
+        /// Die Verknüpfungen der Art <paramref name="art"/> zu den Buchungen, je Buchungs-Id. Mandant, Wirtschaftsjahre und Typen
+        /// benennen nur, woher die Buchungen kommen; die Ids bestimmen sie schon.
+        /// </summary>
+        public Dictionary<long, T> LoadMultiBuchung<T>(IEnumerable<long> buchungIds, BuchungMultiArt art, long mandantId,
+            IEnumerable<long> wirtschaftsjahrIds, IEnumerable<BuchungBilanzTypen> typen) where T : BuchungMultiBase, new()
+        {
+            return GetManager<BuchungMultiBaseManager>().LoadByBuchungen<T>(buchungIds, art);
+        }
+
+        private static readonly System.Text.RegularExpressions.Regex buchungscodezusatzTeil =
+            new System.Text.RegularExpressions.Regex(@"\[([^:\]]+):([^\]]*)\]");
+
+        /// <summary>
+        /// Zerlegt einen Buchungscodezusatz der Form "[MId:3] [KontoId:42]" (so schreibt ihn die Konsolidierung) in die Werte je
+        /// Schlüssel; ein Schlüssel kann mehrfach stehen. Leer oder null ergibt ein leeres Verzeichnis.
+        /// </summary>
+        public static Dictionary<string, List<string>> ParseBuchungscodezusatz(string buchungscodeZusatz)
+        {
+            var result = new Dictionary<string, List<string>>();
+            if (string.IsNullOrEmpty(buchungscodeZusatz))
+                return result;
+            foreach (System.Text.RegularExpressions.Match m in buchungscodezusatzTeil.Matches(buchungscodeZusatz))
+            {
+                string key = m.Groups[1].Value.Trim();
+                if (!result.TryGetValue(key, out List<string> list))
+                    result.Add(key, list = new List<string>());
+                list.Add(m.Groups[2].Value.Trim());
+            }
+            return result;
+        }
     }
 }
