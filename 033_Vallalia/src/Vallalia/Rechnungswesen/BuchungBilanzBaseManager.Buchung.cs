@@ -185,5 +185,36 @@ namespace Vallalia.Rechnungswesen
             }
             return result;
         }
+
+        /// <summary>
+        /// Ob die Buchung so im Anlagevermögen gebucht werden darf: true, wenn weder Konto noch Gegenkonto ein Anlagekonto
+        /// (Funktion Anlagevermoegen oder Anlage_Koerperschaft) ist, sonst die Prüfung der Kontenfunktionen
+        /// (BuchungBilanz.IsAnlagValidBuchungskonten). Fehlende Kontoobjekte werden geladen.
+        /// </summary>
+        public bool IsAnlagValidBuchung(BuchungBilanz buchung)
+        {
+            return IsAnlagValidBuchung(buchung, null);
+        }
+
+        /// <summary>
+        /// Wie <see cref="IsAnlagValidBuchung(BuchungBilanz)"/>; die Sachkonten werden zuerst in <paramref name="sachkonten"/> gesucht.
+        /// </summary>
+        public bool IsAnlagValidBuchung(BuchungBilanz buchung, Sachkonten sachkonten)
+        {
+            if (buchung == null) throw new ArgumentNullException(nameof(buchung));
+            Sachkonto Finde(Konto konto, long id)
+            {
+                if (id <= 0) return null;
+                Sachkonto sk = sachkonten?.FirstOrDefault(x => x.Id == id);
+                return sk ?? (konto as Sachkonto) ?? (CacheLoadKonto(id) as Sachkonto);
+            }
+            Sachkonto skKto = Finde(buchung.Konto, buchung.KontoId);
+            Sachkonto skGKto = Finde(buchung.GKonto, buchung.GKontoId);
+            bool IstAnlagekonto(Sachkonto sk) => sk != null
+                && (sk.Funktion == Kontenfunktionen.Anlagevermoegen || sk.Funktion == Kontenfunktionen.Anlage_Koerperschaft);
+            if (!IstAnlagekonto(skKto) && !IstAnlagekonto(skGKto))
+                return true;
+            return BuchungBilanz.IsAnlagValidBuchungskonten(skKto, skGKto);
+        }
     }
 }
