@@ -8,7 +8,7 @@ namespace Vallalia.Rechnungswesen
     /// Datenzugriff der Rechnungswesen-Buchungen (Tabelle buchungbilanzbase); die Spaltenliste und das Einlesen einer Zeile
     /// für die von Hand geschriebenen Abfragen (StandardFieldList, LoadFromReader) gibt <see cref="ManagerBase{T}"/>.
     /// </summary>
-    public class BuchungBilanzBaseManager : ManagerBase<BuchungBilanzBase>
+    public partial class BuchungBilanzBaseManager : ManagerBase<BuchungBilanzBase>
     {
         public BuchungBilanzBaseManager(string laufwerk)
             : base(laufwerk)
@@ -197,6 +197,33 @@ namespace Vallalia.Rechnungswesen
                 cacheSteuerschluessel.Add(steuerschluesselId, sts);
             }
             return sts;
+        }
+
+        #endregion
+
+        #region Anlagenbuchungen
+
+        /// <summary>
+        /// Ob die Buchung im Anlagevermögen gebucht werden darf: betrifft weder ihr Konto noch ihr Gegenkonto das
+        /// Anlagevermögen, ja; sonst nach den Funktionen beider Konten (<see cref="BuchungBilanz.IsAnlagValidBuchungskonten"/>).
+        /// Die Kontoobjekte der Buchung müssen geladen sein.
+        /// </summary>
+        protected bool IsAnlagValidBuchung(BuchungBilanz buchung)
+        {
+            return IsAnlagValidBuchung(buchung, null);
+        }
+
+        /// <inheritdoc cref="IsAnlagValidBuchung(BuchungBilanz)"/>
+        /// <param name="sachkonten">Die Sachkonten, in denen Konto und Gegenkonto statt an der Buchung nachgeschlagen werden.</param>
+        protected bool IsAnlagValidBuchung(BuchungBilanz buchung, Sachkonten sachkonten)
+        {
+            if (buchung == null)
+                throw new System.ArgumentNullException(nameof(buchung));
+            Sachkonto konto = sachkonten != null ? sachkonten.FindKontoById(buchung.KontoId) : buchung.Konto as Sachkonto;
+            Sachkonto gkonto = sachkonten != null ? sachkonten.FindKontoById(buchung.GKontoId) : buchung.GKonto as Sachkonto;
+            if (konto?.Funktion != Kontenfunktionen.Anlagevermoegen && gkonto?.Funktion != Kontenfunktionen.Anlagevermoegen)
+                return true;
+            return BuchungBilanz.IsAnlagValidBuchungskonten(konto, gkonto);
         }
 
         #endregion
