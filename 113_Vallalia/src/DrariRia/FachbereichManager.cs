@@ -13,10 +13,11 @@ using Vallalia.Stamm.Kanzlei;
 using Vallalia.Stamm.Person;
 using Vallalia.Stamm.Personal;
 using DrariRia.Exchange;
+using AuftragManager = Vallalia.Stamm.Kanzlei.AuftragManager;
 
 namespace DrariRia
 {
-    public class FachbereichManager : FachbereicheManager
+    public partial class FachbereichManager : FachbereicheManager
     {
         public FachbereichManager(string laufwerk)
             : base(laufwerk) { }
