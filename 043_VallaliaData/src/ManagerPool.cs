@@ -144,6 +144,23 @@ namespace Vallalia
         private DrariRia.SachbearbeiterCollection sachbearbeiter;
 
         /// <summary>
+        /// Der Benutzer zu einer in den Protokollfeldern (ErstelltVon, GeaendertVon, ...) gespeicherten Benutzerkennung: der
+        /// Sachbearbeiter mit dieser Kennung (Guid); <c>null</c>, wenn es keinen gibt (die Aufrufer zeigen dann die Kennung selbst,
+        /// z. B. den Windows-Benutzernamen, den die Manager dieses Builds eintragen).
+        /// </summary>
+        public Vallalia.IDbUser GetUserFromUserId(string userId)
+        {
+            if (string.IsNullOrEmpty(userId) || !Guid.TryParse(userId, out Guid kennung))
+                return null;
+            foreach (DrariRia.Sachbearbeiter sb in Sachbearbeiter)
+            {
+                if (sb.Kennung == kennung)
+                    return sb;
+            }
+            return null;
+        }
+
+        /// <summary>
         /// Die Firma, in der der angemeldete Benutzer arbeitet (seine <see cref="StandardFirmaId"/>); <c>null</c>, wenn es sie
         /// nicht gibt.
         /// </summary>
