@@ -216,5 +216,33 @@ namespace Vallalia.Rechnungswesen
                 return true;
             return BuchungBilanz.IsAnlagValidBuchungskonten(skKto, skGKto);
         }
+
+        /// <summary>
+        /// Wie ReOrderBuchungen(mandantId, typ, wirtschaftsjahrIds, betragTypen); mit <paramref name="zaehlerSetzen"/> wird danach
+        /// der Nummernzähler jedes Wirtschaftsjahrs, der für den Typ gilt, auf die höchste neue Nummer gesetzt (Lesart des
+        /// fünften Arguments: eine Vermutung).
+        /// </summary>
+        public Dictionary<long, long> ReOrderBuchungen(long mandantId, BuchungBilanzTypen typ, IEnumerable<long> wirtschaftsjahrIds,
+            IEnumerable<BuchungswertKennzeichen> betragTypen, bool zaehlerSetzen)
+        {
+            long[] wjIds = wirtschaftsjahrIds?.Distinct().ToArray() ?? new long[0];
+            BuchungswertKennzeichen[] arten = betragTypen?.Distinct().ToArray() ?? new BuchungswertKennzeichen[0];
+            Dictionary<long, long> result = ReOrderBuchungen(mandantId, typ, wjIds, arten);
+            if (!zaehlerSetzen || result.Count == 0)
+                return result;
+            foreach (long wjId in wjIds)
+            {
+                var probe = new BuchungBilanzBase { MandantId = mandantId, WirtschaftsjahrId = wjId, Typ = typ, BetragTyp = arten.FirstOrDefault() };
+                ObjectCounterType counterType = ObjectCounterType.None;
+                long counterId = 0;
+                if (!ObjectCounterIsUseable(probe, ref counterType, ref counterId))
+                    continue;
+                object max = VallaliaDataConnector.ExecuteScalar(Connection,
+                    "SELECT MAX(nummer) FROM " + StandardFromList + " WHERE geloescht = FALSE AND mandantid = @MandantId AND wirtschaftsjahrid = @WirtschaftsjahrId AND typ = @Typ",
+                    mandantId, wjId, typ);
+                GetManager<ObjectCounterManager>().SetCurrentValue(counterType, counterId, max == null || max is DBNull ? 0L : Convert.ToInt64(max));
+            }
+            return result;
+        }
     }
 }
