@@ -145,6 +145,21 @@ namespace Vallalia.Rechnungswesen
                 + " ELSE " + belegOderPeriode + " END)";
         }
 
+        /// <summary>
+        /// SELECT über die gelöschten Fibu-Buchungen (Betragstyp Normal oder Sonstiges, auch Teilbuchungen) des Mandanten im
+        /// Wirtschaftsjahr, mit dem Alias bTrue; die Aufrufer hängen weitere Bedingungen an. <paramref name="referenzId"/> bleibt,
+        /// wie er ist.
+        /// </summary>
+        protected string SqlDeletedFibuBuchungen(long mandantId, long wirtschaftsjahrId, string sqlFields, ref long? referenzId)
+        {
+            string p = SqlFragmentParameters.NewPrefix("dfb");
+            return "SELECT " + sqlFields + " FROM buchungbilanzbase AS bTrue WHERE bTrue.geloescht = TRUE"
+                + " AND bTrue.mandantid = " + SqlFragmentParameters.Register(p + "_m", mandantId)
+                + " AND bTrue.wirtschaftsjahrid = " + SqlFragmentParameters.Register(p + "_wj", wirtschaftsjahrId)
+                + " AND bTrue.typ = " + (int)BuchungBilanzTypen.Finanzbuchhaltung
+                + " AND bTrue.betragtyp IN (" + (int)BuchungBetragTypen.Normal + ", " + (int)BuchungBetragTypen.Sonstiges + ")";
+        }
+
         #endregion
 
         #region Kontenwerte
