@@ -602,7 +602,7 @@ namespace Vallalia.Rechnungswesen
 				else if (list2.Count > 0)
 					this.RemoveMultiBuchungen(list2, true, cancellationToken);
 
-				ReweMessageController.RegisterMessageBuchungen(this.Pool, ReweMessageType.Geaendert, changedUmbs);
+				ReweMessageController.RegisterMessageBuchungen(this.Pool, ReweMessageType.BuchungenAddedOrChanged, changedUmbs);
 
 				if (currentTransaction != null)
 					currentTransaction.Commit();

@@ -619,7 +619,7 @@ namespace Vallalia.Rechnungswesen
 				{
 					RemoveMultiBuchungen(multiBuchungVerrechnungIds, false, cancellationToken);
 				}
-				ReweMessageController.RegisterMessageBuchungen(this.Pool, ReweMessageType.SaveBuchung, buchungen);
+				ReweMessageController.RegisterMessageBuchungen(this.Pool, ReweMessageType.BuchungenDeleted, buchungen);
 
 				// Commit comes last, after the messages are registered. An exception in any step
 				// leaves the transaction uncommitted.

@@ -11,7 +11,5 @@ namespace Vallalia.Rechnungswesen.Messaging
         KontenwerteChanged = 3,
         MandantDashboardMsgDashboard = 4,
         MandantDashboardMsgFibu = 5,
-        Geaendert = 6, // guess: appended for 088 BuchungBilanzManager.4.cs
-        SaveBuchung = 7, // guess: appended for 088 BuchungBilanzManager.UStVASecond.cs
     }
 }
