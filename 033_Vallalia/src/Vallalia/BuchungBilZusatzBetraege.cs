@@ -89,5 +89,15 @@ namespace Vallalia
         ZBetragSkonto = 59, // guess: appended for 088 BuchungBilanzManager.CheckBerechnung.cs
         ZBetragUst = 60, // guess: appended for 088 BuchungBilanzManager.CheckBerechnung.cs
         ReverseChargeIgSonstigeLeistung = 61, // guess: appended for 090 BuchungUtils
+        GesamtBetrag = 62, // guess: appended for 089 AbgrGenerator.cs
+        GesamtBetragEU = 63, // guess: appended for 089 AbgrGenerator.cs
+        Steuer19Betrag = 64, // guess: appended for 089 AbgrGenerator.cs
+        Steuer7Betrag = 65, // guess: appended for 089 AbgrGenerator.cs
+        MwStSatz1 = 66, // guess: appended for 089 AbgrGenerator.cs
+        MwStSatz2 = 67, // guess: appended for 089 AbgrGenerator.cs
+        MwStSatz3 = 68, // guess: appended for 089 AbgrGenerator.cs
+        MwStSatz4 = 69, // guess: appended for 089 AbgrGenerator.cs
+        MwSt19Ges = 70, // guess: appended for 089 AbgrGenerator.cs
+        MwSt7Ges = 71, // guess: appended for 089 AbgrGenerator.cs
     }
 }

@@ -20,6 +20,8 @@ namespace Vallalia
 		LeistungsmonatPlus1,
 
 		[Description("Keine UStVA")]
-		NoUStVA
+		NoUStVA,
+
+		Other = 5, // guess: appended for 089 AbgrGenerator.cs
 	}
 }

@@ -55,7 +55,7 @@ namespace Vallalia.Rechnungswesen.Steuerabgrenzungen
             // Only plain normal bookings with both accounts set are deferred. Deferral bookings
             // get a Buchungscode other than None, so they are never deferred again.
             allBuchungen = allBuchungen
-                .Where(x => x.Item1.Buchungscode == Buchungscodes.None && x.Item1.Typ == BuchungBilanzTypen.Normal && x.Item1.KontoId != 0 && x.Item1.GKontoId != 0)
+                .Where(x => x.Item1.Buchungscode == Buchungscodes.None && x.Item1.Typ == BuchungBilanzTypen.Finanzbuchhaltung && x.Item1.KontoId != 0 && x.Item1.GKontoId != 0)
                 .ToList();
 
             if (allBuchungen.Count == 0)
@@ -167,7 +167,7 @@ namespace Vallalia.Rechnungswesen.Steuerabgrenzungen
                     try
                     {
                         // Tenant tax keys are searched first, then the archive.
-                        Steuerschluessel st = CheckLoadSteuerschluessel(ArchivKennzeichnen.Mandant).FirstOrDefault(x => x.Id == umb.SteuerschluesselId) ?? CheckLoadSteuerschluessel(ArchivKennzeichnen.Archiv).FirstOrDefault(x => x.Id == umb.SteuerschluesselId);
+                        Steuerschluessel st = CheckLoadSteuerschluessel(ArchivKennzeichnen.Kanzlei).FirstOrDefault(x => x.Id == umb.SteuerschluesselId) ?? CheckLoadSteuerschluessel(ArchivKennzeichnen.Vallalia).FirstOrDefault(x => x.Id == umb.SteuerschluesselId);
                         if (st != null)
                         {
                             umb.Steuerschluessel = st;
@@ -240,11 +240,11 @@ namespace Vallalia.Rechnungswesen.Steuerabgrenzungen
 
                 switch (btrSa)
                 {
-                    // Totals and tax amounts never cause a deferral. Only SteuerpflBetrag and the
+                    // Totals and tax amounts never cause a deferral. Only Steuer and the
                     // EU amounts do.
                     case BuchungBilZusatzBetraege.GesamtBetrag:
                     case BuchungBilZusatzBetraege.GesamtBetragEU:
-                    case BuchungBilZusatzBetraege.Steuerbetrag:
+                    case BuchungBilZusatzBetraege.SteuerBetrag:
                     case BuchungBilZusatzBetraege.Steuer19Betrag:
                     case BuchungBilZusatzBetraege.Steuer7Betrag:
                     case BuchungBilZusatzBetraege.MwStSatz1:
@@ -254,7 +254,7 @@ namespace Vallalia.Rechnungswesen.Steuerabgrenzungen
                     case BuchungBilZusatzBetraege.MwSt19Ges:
                     case BuchungBilZusatzBetraege.MwSt7Ges:
                         break;
-                    case BuchungBilZusatzBetraege.SteuerpflBetrag:
+                    case BuchungBilZusatzBetraege.Steuer:
                         {
                             decimal btr = bBtr.BetragKonto;
                             SollHabenKennzeichen sollHa = umb.SollHaben;
@@ -267,11 +267,11 @@ namespace Vallalia.Rechnungswesen.Steuerabgrenzungen
                             }
 
                             // The tax area is taken at the tax booking date within the fiscal
-                            // year's chart of accounts. With no data it counts as Steuerfrei, and
+                            // year's chart of accounts. With no data it counts as Undefiniert, and
                             // no deferral is made.
-                            Steuerbereiche stBereich = umb.Steuerschluessel.FindDatenWithPlanId(BuchungBilanz.GetDatumBuchungSteuer(umb), umb.Wirtschaftsjahr.KontenplanId)?.Steuerbereich ?? Steuerbereiche.Steuerfrei;
+                            Steuerbereiche stBereich = umb.Steuerschluessel.FindDatenWithPlanId(BuchungBilanz.GetDatumBuchungSteuer(umb), umb.Wirtschaftsjahr.KontenplanId)?.Steuerbereich ?? Steuerbereiche.Undefiniert;
                             // Input-tax areas give trueUStFalseVSt false, and
-                            // AllgemeinerUmsatzsteuersatz gives true. Any other tax area gets no
+                            // UST gives true. Any other tax area gets no
                             // deferral.
                             if (Steuerschluessel.IsSteuerbereichVorsteuer(stBereich))
                             {
@@ -282,7 +282,7 @@ namespace Vallalia.Rechnungswesen.Steuerabgrenzungen
                                 else
                                     errors.Add(err);
                             }
-                            else if (stBereich == Steuerbereiche.AllgemeinerUmsatzsteuersatz)
+                            else if (stBereich == Steuerbereiche.UST)
                             {
                                 ret.AddRange(CreateOrModifyAbgrenzungsbuchungen(umb, existingVerbs, bBtr, true, btr, sollHa, ausbuchungSteuer, einbuchungSteuer, out string err));
                                 if (string.IsNullOrWhiteSpace(err) || errors.Contains(err))
@@ -292,8 +292,8 @@ namespace Vallalia.Rechnungswesen.Steuerabgrenzungen
                             }
                         }
                         break;
-                    case BuchungBilZusatzBetraege.SteuerEUZ:
-                    case BuchungBilZusatzBetraege.SteuerEUA:
+                    case BuchungBilZusatzBetraege.SteuerUST:
+                    case BuchungBilZusatzBetraege.SteuerVST:
                         // EU amounts are deferred only when the entry carries EU tax at all. A
                         // reduction goes to input tax and a surcharge to output tax.
                         if (buebbb.ZusatzBetraege.ExistsSteuerEU())
@@ -305,13 +305,13 @@ namespace Vallalia.Rechnungswesen.Steuerabgrenzungen
                                 sollHa = umb.SollHaben == SollHabenKennzeichen.Soll ? SollHabenKennzeichen.Haben : SollHabenKennzeichen.Soll;
                                 btr = -bBtr.BetragGegenkonto;
                             }
-                            if (btrSa == BuchungBilZusatzBetraege.SteuerEUA)    // Abzugsbetrag -> Vorsteuer
+                            if (btrSa == BuchungBilZusatzBetraege.SteuerVST)    // Abzugsbetrag -> Vorsteuer
                             {
                                 ret.AddRange(CreateOrModifyAbgrenzungsbuchungen(umb, existingVerbs, bBtr, false/*!!! trueUStFalseVSt*/, btr, sollHa, ausbuchungSteuer, einbuchungSteuer, out string err));
                                 if (!string.IsNullOrWhiteSpace(err) && !errors.Contains(err))
                                     errors.Add(err);
                             }
-                            else if (btrSa == BuchungBilZusatzBetraege.SteuerEUZ) // Zuschlag -> Umsatzsteuer
+                            else if (btrSa == BuchungBilZusatzBetraege.SteuerUST) // Zuschlag -> Umsatzsteuer
                             {
                                 ret.AddRange(CreateOrModifyAbgrenzungsbuchungen(umb, existingVerbs, bBtr, true/*!!! trueUStFalseVSt*/, btr, sollHa, ausbuchungSteuer, einbuchungSteuer, out string err));
                                 if (!string.IsNullOrWhiteSpace(err) && !errors.Contains(err))
@@ -341,7 +341,7 @@ namespace Vallalia.Rechnungswesen.Steuerabgrenzungen
             error = string.Empty;
 
             List<BuchungBilanz> ret = new List<BuchungBilanz>();
-            foreach (var t in new (DateTime dt, bool isAbbuchung, string abgrText, Buchungscodes Code, Kontenfunktionen kFunc)[] { (ausbuchungSteuer, true, "Steuerausbuchung", Buchungscodes.SteuerabgrenzungAusbuchung, trueUStFalseVSt ? Kontenfunktionen.BilanzCheck_VSt_Np_ver_Vst : Kontenfunktionen.BilanzCheck_VSt_Np_ver_Ust), (einbuchungSteuer, false, "Steuereinbuchung", Buchungscodes.SteuerabgrenzungEinbuchung, trueUStFalseVSt ? Kontenfunktionen.BilanzCheck_VSt_Np_ver_Vst : Kontenfunktionen.BilanzCheck_VSt_Np_ver_Ust) })
+            foreach (var t in new (DateTime dt, bool isAbbuchung, string abgrText, Buchungscodes Code, Kontenfunktionen kFunc)[] { (ausbuchungSteuer, true, "Steuerausbuchung", Buchungscodes.SteuerabgrenzungAusbuchung, trueUStFalseVSt ? Kontenfunktionen.VStAbgrenzung : Kontenfunktionen.UStAbgrenzung), (einbuchungSteuer, false, "Steuereinbuchung", Buchungscodes.SteuerabgrenzungEinbuchung, trueUStFalseVSt ? Kontenfunktionen.VStAbgrenzung : Kontenfunktionen.UStAbgrenzung) })
             {
                 DateTime dt = t.dt;
                 bool isAbbuchung = t.isAbbuchung;
@@ -364,8 +364,8 @@ namespace Vallalia.Rechnungswesen.Steuerabgrenzungen
                 }
                 // Normal bookings respect the FiBu lock, and all other types respect the general
                 // lock. The deletion check uses the same rule.
-                if ((umb.Typ == BuchungBilanzTypen.Normal && wj.StatusFiBu == WirtschaftsjahrStatus.Gesperrt) ||
-                    (umb.Typ != BuchungBilanzTypen.Normal && wj.Status == WirtschaftsjahrStatus.Gesperrt))
+                if ((umb.Typ == BuchungBilanzTypen.Finanzbuchhaltung && wj.StatusFiBu == WirtschaftsjahrStatus.Gesperrt) ||
+                    (umb.Typ != BuchungBilanzTypen.Finanzbuchhaltung && wj.Status == WirtschaftsjahrStatus.Gesperrt))
                 {
                     error = error.AppendText(Environment.NewLine) + string.Format("Wirtschaftsjahr zum {0:d} für die {1} ist gesperrt.", dt, abgrText);
 
@@ -379,7 +379,7 @@ namespace Vallalia.Rechnungswesen.Steuerabgrenzungen
                     continue;
                 }
 
-                Steuerschluessel steuer = Steuerschluessel.FindSteuersperre(CheckLoadSteuerschluessel(ArchivKennzeichnen.Mandant), wj.KontenplanId, dt);
+                Steuerschluessel steuer = Steuerschluessel.FindSteuersperre(CheckLoadSteuerschluessel(ArchivKennzeichnen.Kanzlei), wj.KontenplanId, dt);
                 if (steuer == null)
                 {
                     error = error.AppendText(Environment.NewLine) + "Steuerschlüssel Steuersperre für die " + abgrText + " wurde nicht gefunden.";
@@ -412,7 +412,7 @@ namespace Vallalia.Rechnungswesen.Steuerabgrenzungen
                         Typ = umb.Typ,
                         BetragTyp = umb.BetragTyp,
                         Quelle = umb.Quelle,
-                        Ueberleitungsart = BuchungUeberleitungsarten.Automatisch
+                        Ueberleitungsart = BuchungUeberleitungsarten.AutoUeberleitung
                     };
                 }
                 existingUmb.Buchungscode = Code;
@@ -455,8 +455,8 @@ namespace Vallalia.Rechnungswesen.Steuerabgrenzungen
                     error = string.Format("Wirtschaftsjahr zum {0:d} nicht gefunden, Abgrenzungsbuchung kann nicht gelöscht werden.", existDel.Belegdatum);
                     return false;
                 }
-                if ((existDel.Typ == BuchungBilanzTypen.Normal && wj.StatusFiBu == WirtschaftsjahrStatus.Gesperrt) ||
-                    (existDel.Typ != BuchungBilanzTypen.Normal && wj.Status == WirtschaftsjahrStatus.Gesperrt))
+                if ((existDel.Typ == BuchungBilanzTypen.Finanzbuchhaltung && wj.StatusFiBu == WirtschaftsjahrStatus.Gesperrt) ||
+                    (existDel.Typ != BuchungBilanzTypen.Finanzbuchhaltung && wj.Status == WirtschaftsjahrStatus.Gesperrt))
                 {
                     error = string.Format("Wirtschaftsjahr zum {0:d} ist gesperrt, Abgrenzungsbuchung kann nicht gelöscht werden.", existDel.Belegdatum);
                     return false;
