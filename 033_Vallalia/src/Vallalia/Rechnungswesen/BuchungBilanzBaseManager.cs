@@ -200,32 +200,5 @@ namespace Vallalia.Rechnungswesen
         }
 
         #endregion
-
-        #region Anlagenbuchungen
-
-        /// <summary>
-        /// Ob die Buchung im Anlagevermögen gebucht werden darf: betrifft weder ihr Konto noch ihr Gegenkonto das
-        /// Anlagevermögen, ja; sonst nach den Funktionen beider Konten (<see cref="BuchungBilanz.IsAnlagValidBuchungskonten"/>).
-        /// Die Kontoobjekte der Buchung müssen geladen sein.
-        /// </summary>
-        protected bool IsAnlagValidBuchung(BuchungBilanz buchung)
-        {
-            return IsAnlagValidBuchung(buchung, null);
-        }
-
-        /// <inheritdoc cref="IsAnlagValidBuchung(BuchungBilanz)"/>
-        /// <param name="sachkonten">Die Sachkonten, in denen Konto und Gegenkonto statt an der Buchung nachgeschlagen werden.</param>
-        protected bool IsAnlagValidBuchung(BuchungBilanz buchung, Sachkonten sachkonten)
-        {
-            if (buchung == null)
-                throw new System.ArgumentNullException(nameof(buchung));
-            Sachkonto konto = sachkonten != null ? sachkonten.FindKontoById(buchung.KontoId) : buchung.Konto as Sachkonto;
-            Sachkonto gkonto = sachkonten != null ? sachkonten.FindKontoById(buchung.GKontoId) : buchung.GKonto as Sachkonto;
-            if (konto?.Funktion != Kontenfunktionen.Anlagevermoegen && gkonto?.Funktion != Kontenfunktionen.Anlagevermoegen)
-                return true;
-            return BuchungBilanz.IsAnlagValidBuchungskonten(konto, gkonto);
-        }
-
-        #endregion
     }
 }
