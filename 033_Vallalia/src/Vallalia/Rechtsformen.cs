@@ -343,5 +343,6 @@ namespace Vallalia
         [Browsable(false)] sonstigeRechtsform_PG = 1174,
         [Browsable(false)] vKDSreg = 1175,
         [Browsable(false)] Mandant = 1176, // guess: appended for 087 GliederungCalculator
+        [Browsable(false)] BetriebGewerblicherArt = 1177, // guess: appended for 087 XbrlValuesManager
     }
 }

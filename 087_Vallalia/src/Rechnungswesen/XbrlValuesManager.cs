@@ -33,7 +33,7 @@ namespace Vallalia.Rechnungswesen
       // supplementary balance.
       if ((int)values.XbrlNames.Version > 0 && XbrlValuesManager.IsSonderErgaenzungsbilanz(managerPool, values))
       {
-        XBRLName key = values.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.gcd_17);
+        XBRLName key = values.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.BerichtGehoertZuSteuernummer);
         XbrlValues.XbrlValue value = key == null ? null : XbrlValuesManager.GetFirstValue(values, key);
         return value == null ? String.Empty : value.Wert;
       }
@@ -54,13 +54,13 @@ namespace Vallalia.Rechnungswesen
 
       if ((int)values.XbrlNames.Version > 0 && XbrlValuesManager.IsSonderErgaenzungsbilanz(managerPool, values))
       {
-        XBRLName key = values.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.gcd_18);
+        XBRLName key = values.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.BerichtGehoertZuBundesfinanzamtnummer);
         XbrlValues.XbrlValue value = key == null ? null : XbrlValuesManager.GetFirstValue(values, key);
         return value == null ? String.Empty : value.Wert;
       }
       else
       {
-        XBRLName key = values.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.gcd_22);
+        XBRLName key = values.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.UnternehmenskennummernBundesfinanzamtnummer);
         XbrlValues.XbrlValue value = key == null ? null : XbrlValuesManager.GetFirstValue(values, key);
         return value == null ? String.Empty : value.Wert;
       }
@@ -73,7 +73,7 @@ namespace Vallalia.Rechnungswesen
     {
       if (values == null) { throw new ArgumentNullException("values"); }
 
-      XBRLName key = values.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.gcd_21);
+      XBRLName key = values.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.UnternehmenskennummernSteuernummer);
       XbrlValues.XbrlValue value = key == null ? null : XbrlValuesManager.GetFirstValue(values, key);
       return value == null ? String.Empty : value.Wert;
     }
@@ -86,7 +86,7 @@ namespace Vallalia.Rechnungswesen
       if (values == null) { throw new ArgumentNullException("values"); }
 
       DateTime stichtag = values.Stichtag;
-      XBRLName key = values.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.gcd_97);
+      XBRLName key = values.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.BerichtsperiodeBilanzstichtag);
       XbrlValues.XbrlValue value = key == null ? null : XbrlValuesManager.GetFirstValue(values, key);
       // An entry that cannot be parsed falls back to the balance date stored on the values. A
       // missing key or entry keeps that date as well.
@@ -103,9 +103,9 @@ namespace Vallalia.Rechnungswesen
       beginn = DateTime.MinValue;
       ende = DateTime.MinValue;
 
-      XbrlKeyGcd keyGcdStichtag = forVorjahr ? XbrlKeyGcd.gcd_98 : XbrlKeyGcd.gcd_97;
-      XbrlKeyGcd keyGcdWirtschJahrVon = forVorjahr ? XbrlKeyGcd.gcd_75 : XbrlKeyGcd.gcd_73;
-      XbrlKeyGcd keyGcdWirtschJahrVonBis = forVorjahr ? XbrlKeyGcd.gcd_76 : XbrlKeyGcd.gcd_74;
+      XbrlKeyGcd keyGcdStichtag = forVorjahr ? XbrlKeyGcd.BerichtsperiodeBilanzstichtagVj : XbrlKeyGcd.BerichtsperiodeBilanzstichtag;
+      XbrlKeyGcd keyGcdWirtschJahrVon = forVorjahr ? XbrlKeyGcd.BerichtsperiodeBeginnDesWirtschaftsjahresVj : XbrlKeyGcd.BerichtsperiodeBeginnDesWirtschaftsjahres;
+      XbrlKeyGcd keyGcdWirtschJahrVonBis = forVorjahr ? XbrlKeyGcd.BerichtsperiodeEndeDesWirtschaftsjahresVj : XbrlKeyGcd.BerichtsperiodeEndeDesWirtschaftsjahres;
 
       XBRLName name = values.XbrlNames.GetXbrlKeyGcd(keyGcdStichtag);
       XbrlValues.XbrlValue value = name == null ? null : XbrlValuesManager.GetFirstValue(values, name);
@@ -130,7 +130,7 @@ namespace Vallalia.Rechnungswesen
       if (values == null) { throw new ArgumentNullException("values"); }
 
       // Any balance type other than opening or closing falls back to booking values.
-      return values.BilanzWerte == BuchungBilanzTypen.AnfangBilanz ? KontenwertArt.KontoAnfang : values.BilanzWerte == BuchungBilanzTypen.EndBilanz ? KontenwertArt.KontoEnde : KontenwertArt.Kto_Buchung;
+      return values.BilanzWerte == BuchungBilanzTypen.Anfangsbestand ? KontenwertArt.EBWert : values.BilanzWerte == BuchungBilanzTypen.Bilanz ? KontenwertArt.Saldo : KontenwertArt.Fibu;
     }
     #endregion
     #region - Eigenschaften mit Rechtsform-, Finanzinstitutions- und Branchbezug
@@ -143,7 +143,7 @@ namespace Vallalia.Rechnungswesen
 
       var sections = new List<XBRLSections>();
 
-      XBRLName name = values.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.gcd_7);
+      XBRLName name = values.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.Berichtsbestandteile);
       XbrlValues.XbrlValue value = name == null ? null : XbrlValuesManager.GetFirstValue(values, name);
       // An empty or missing report-component entry returns an empty list, which
       // ValidXmlElementBerichtsbestandteil treats as "all sections allowed".
@@ -182,7 +182,7 @@ namespace Vallalia.Rechnungswesen
     {
       if (values == null) { throw new ArgumentNullException("values"); }
 
-      XBRLName name = values.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.gcd_116);
+      XBRLName name = values.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.Branchen);
       XbrlValues.XbrlValue value = name == null ? null : XbrlValuesManager.GetFirstValue(values, name);
 
       var ret = new List<XBRLBranchen>();
@@ -195,7 +195,7 @@ namespace Vallalia.Rechnungswesen
           var eins = values.XbrlNames.GetXbrlBranche(n.NameOriginal);
           // Unknown industries and duplicates are dropped, so every industry appears at most once,
           // in the order of entry.
-          if (eins != XBRLBranchen.Undefined && !ret.Contains(eins))
+          if (eins != XBRLBranchen.Undefiniert && !ret.Contains(eins))
           {
             ret.Add(eins);
           }
@@ -210,9 +210,9 @@ namespace Vallalia.Rechnungswesen
     /// <returns>Indikator zur Angabe, ob das Element für diesen Berichtstyp nicht zulässig ist</returns>
     public static Boolean IsNotPermittedFor(XbrlValues values, XBRLName xn, out Boolean mussfeldIsNoMussfeld)
     {
-      Boolean notAsDnRequirement = (xn.NotPermittedFor & XBRLNotPermittedFors.AsDnRequirement) == XBRLNotPermittedFors.AsDnRequirement;
-      Boolean notSonstigeUnt = (xn.NotPermittedFor & XBRLNotPermittedFors.SonstigeUnt) == XBRLNotPermittedFors.SonstigeUnt;
-      Boolean notInterneMitteilung = (xn.NotPermittedFor & XBRLNotPermittedFors.InterneMitteilung) == XBRLNotPermittedFors.InterneMitteilung;
+      Boolean notAsDnRequirement = (xn.NotPermittedFor & XBRLNotPermittedForFlags.Steuerlich) == XBRLNotPermittedForFlags.Steuerlich;
+      Boolean notSonstigeUnt = (xn.NotPermittedFor & XBRLNotPermittedForFlags.Handelsrechtlich) == XBRLNotPermittedForFlags.Handelsrechtlich;
+      Boolean notInterneMitteilung = (xn.NotPermittedFor & XBRLNotPermittedForFlags.EinreichungAnFinanzverwaltung) == XBRLNotPermittedForFlags.EinreichungAnFinanzverwaltung;
 
       mussfeldIsNoMussfeld = false;
 
@@ -220,24 +220,24 @@ namespace Vallalia.Rechnungswesen
       // flag. An empty standard means no restriction applies.
       if (notAsDnRequirement || notSonstigeUnt || notInterneMitteilung)
       {
-        XBRLName name = values.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.gcd_24);
+        XBRLName name = values.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.Bilanzierungsstandard);
         XbrlValues.XbrlValue value = name == null ? null : XbrlValuesManager.GetFirstValue(values, name);
 
         if (value != null && !String.IsNullOrEmpty(value.Wert))
         {
           if (notAsDnRequirement)
           {
-            name = values.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.gcd_115);
+            name = values.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.BilanzierungsstandardDeutschesSteuerrecht);
             if (name != null && value.GetChoiceEntries().Contains(name.NameOriginal)) { return true; }
           }
           if (notSonstigeUnt)
           {
-            name = values.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.gcd_25);
+            name = values.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.BilanzierungsstandardDeutschesHandelsrecht);
             if (name != null && value.GetChoiceEntries().Contains(name.NameOriginal)) { return true; }
           }
           // The internal-message restriction applies only to the tax balance program. It also
           // tells the caller to stop treating the element as required.
-          if (notInterneMitteilung && values.Program == XbrlPrograms.Bilanz)
+          if (notInterneMitteilung && values.Program == XbrlPrograms.EBilanz)
           {
             mussfeldIsNoMussfeld = true;
             return true;
@@ -254,11 +254,11 @@ namespace Vallalia.Rechnungswesen
       if (values == null) { throw new ArgumentNullException("values"); }
       if (values.Anlagenspiegel == null) { return false; }
 
-      XBRLName name = values.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.gcd_7);
+      XBRLName name = values.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.Berichtsbestandteile);
       XbrlValues.XbrlValue value = name == null ? null : XbrlValuesManager.GetFirstValue(values, name);
       if (value == null) { return false; }
 
-      XBRLName mitAnlagenspiegel = values.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.gcd_152);
+      XBRLName mitAnlagenspiegel = values.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.BerichtsbestandteileAnlagenspiegelBrutto);
       return mitAnlagenspiegel == null ? false : value.GetChoiceEntries().Contains(mitAnlagenspiegel.NameOriginal);
     }
     /// <summary>Gibt an, ob die eingegebenen Abschnitte den Anhang mit den Berichtsbestandteilen und dem Berichtsbestandteil Angaben nach § 315b HGB im Konzernanhang erfordern.</summary>
@@ -269,11 +269,11 @@ namespace Vallalia.Rechnungswesen
       if (values == null) { throw new ArgumentNullException("values"); }
       if (values.BVV == null) { return false; }
 
-      XBRLName name = values.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.gcd_7);
+      XBRLName name = values.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.Berichtsbestandteile);
       XbrlValues.XbrlValue value = name == null ? null : XbrlValuesManager.GetFirstValue(values, name);
       if (value == null) { return false; }
 
-      XBRLName mitAnhang = values.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.gcd_182);
+      XBRLName mitAnhang = values.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.BerichtsbestandteileSteuerlicherBetriebsvermoegensvergleich);
       return mitAnhang == null ? false : value.GetChoiceEntries().Contains(mitAnhang.NameOriginal);
     }
     /// <summary>Gibt an, ob die eingegebenen Abschnitte dem Abschnitt Eröffnungsbilanz zugeordnet werden können.</summary>
@@ -283,11 +283,11 @@ namespace Vallalia.Rechnungswesen
     {
       if (xbrlValues == null) { throw new ArgumentNullException("xbrlValues"); }
 
-      XBRLName name = xbrlValues.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.gcd_92);
+      XBRLName name = xbrlValues.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.Bilanzart);
       if (name != null)
       {
         var lst = new List<XbrlValues.XbrlValue>(xbrlValues.FindValues(name));
-        var eoe = xbrlValues.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.gcd_94);
+        var eoe = xbrlValues.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.BilanzartEroeffnungsbilanz);
         foreach (var itm in lst)
         {
           // This is a substring test on the raw entry, unlike the choice-list test in the next
@@ -304,13 +304,13 @@ namespace Vallalia.Rechnungswesen
     {
       if (xbrlValues == null) { throw new ArgumentNullException("xbrlValues"); }
 
-      XBRLName name = xbrlValues.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.gcd_92);
+      XBRLName name = xbrlValues.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.Bilanzart);
       if (name != null)
       {
         var lst = new List<XbrlValues.XbrlValue>(xbrlValues.FindValues(name));
-        var eoe = xbrlValues.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.gcd_94);
-        var liquiAnfang = xbrlValues.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.gcd_153);
-        var liquiEroeffnung = xbrlValues.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.gcd_154);
+        var eoe = xbrlValues.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.BilanzartEroeffnungsbilanz);
+        var liquiAnfang = xbrlValues.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.BilanzartLiquidationsanfangsbilanz);
+        var liquiEroeffnung = xbrlValues.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.BilanzartLiquidationseroeffnungsbilanz);
         foreach (var itm in lst)
         {
           var names = itm.GetChoiceEntries();
@@ -333,12 +333,12 @@ namespace Vallalia.Rechnungswesen
 
       Boolean onlySEBErlaubt = false;
 
-      XBRLName name = xbrlValues.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.gcd_1);
+      XBRLName name = xbrlValues.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.BilanzartSteuerlBeiPersGMituntern);
       if (name != null)
       {
         var lst = new List<XbrlValues.XbrlValue>(xbrlValues.FindValues(name));
-        var ergaenzungsbilanz = xbrlValues.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.gcd_3);
-        var ergaenzungsbilanzGuV = xbrlValues.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.gcd_4);
+        var ergaenzungsbilanz = xbrlValues.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.BilanzartSteuerlBeiPersGMitunternSonderbilanz);
+        var ergaenzungsbilanzGuV = xbrlValues.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.BilanzartSteuerlBeiPersGMitunternErgänzungsbilanz);
         foreach (var itm in lst)
         {
           // The entry is again tested by substring. Any value naming either supplementary balance
@@ -353,13 +353,13 @@ namespace Vallalia.Rechnungswesen
 
       if (onlySEBErlaubt)
       {
-        name = xbrlValues.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.gcd_49);
+        name = xbrlValues.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.UnternehmensinformationRechtsform);
         if (name != null)
         {
           var lstRechtsformen = new List<string>();
           // Only these three legal forms allow a special or supplementary balance. Forms unknown
           // to the current taxonomy are left out of the list.
-          foreach (Rechtsformen form in new Rechtsformen[] { Rechtsformen.Gmbh, Rechtsformen.Ag, Rechtsformen.EinzelunternehmenFreiberufler })
+          foreach (Rechtsformen form in new Rechtsformen[] { Rechtsformen.GmbH, Rechtsformen.Aktiengesellschaft, Rechtsformen.Einzelunternehmen })
           {
             XBRLName x;
             if ((x = xbrlValues.XbrlNames.GetXbrlRechtsform(form, false)) != null) { lstRechtsformen.Add(x.NameOriginal); }
@@ -390,7 +390,7 @@ namespace Vallalia.Rechnungswesen
       // Taxonomies below version 2 have no such legal forms, so the check is false there.
       if ((int)values.XbrlNames.Version < 2) { return false; }
 
-      XBRLName name = values.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.gcd_49);
+      XBRLName name = values.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.UnternehmensinformationRechtsform);
       XbrlValues.XbrlValue value = name == null ? null : XbrlValuesManager.GetFirstValue(values, name);
       if (value == null || String.IsNullOrEmpty(value.Wert)) { return false; }
 
@@ -414,9 +414,9 @@ namespace Vallalia.Rechnungswesen
       if (values == null) { throw new ArgumentNullException("values"); }
 
       if(!XbrlValuesManager.IsWirtschGeschOderBetriebGewerblArt(values)){ return false;}
-      if (!XbrlValuesManager.GetSections(values).Contains(XBRLSections.ErmittlWirtschGeschOderBgaVerträgeÜofdUndAktentForderungen)) { return false; }
+      if (!XbrlValuesManager.GetSections(values).Contains(XBRLSections.SteuerlicheGewinnBesondereFaelle)) { return false; }
 
-      XBRLName name = values.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.gcd_142);
+      XBRLName name = values.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.UnternWirtschaftlGeschOderBetriebGewerblArt);
       XbrlValues.XbrlValue value = name == null ? null : XbrlValuesManager.GetFirstValue(values, name);
       if (value == null || String.IsNullOrEmpty(value.Wert)) { return false; }
 
@@ -438,13 +438,13 @@ namespace Vallalia.Rechnungswesen
       switch (branche)
       {
         case XBRLBranchen.BM:
-          return XBRLCategoryTypes.Gaap;
+          return XBRLCategoryTypes.GAAP;
         case XBRLBranchen.GP: case XBRLBranchen.WF: case XBRLBranchen.FI: case XBRLBranchen.VU: case XBRLBranchen.PEF: case XBRLBranchen.VGW:
-          return XBRLCategoryTypes.IDFI;
+          return XBRLCategoryTypes.FI;
         case XBRLBranchen.ÖRB:
           return XBRLCategoryTypes.IDER;
         default:
-          return XBRLCategoryTypes.Undefined;
+          return XBRLCategoryTypes.Unknown;
       }
     }
     /// <summary>Gibt die entsprechend der Eingaben geeignete Art der Werte der zu buchenden Konten zu.</summary>
@@ -459,18 +459,18 @@ namespace Vallalia.Rechnungswesen
       foreach (var branche in XbrlValuesManager.GetBranchen(values))
       {
         XBRLCategoryTypes c = XbrlValuesManager.GetCategory(branche);
-        if (c != XBRLCategoryTypes.Undefined && !l.Contains(c)) { l.Add(c); }
+        if (c != XBRLCategoryTypes.Unknown && !l.Contains(c)) { l.Add(c); }
       }
 
       // The statistics category is only added for the financial-report program. It is added once,
       // even when both statistics keys are selected.
-      if (values.Program == XbrlPrograms.Idea)
+      if (values.Program == XbrlPrograms.DiFin)
       {
-        XBRLName nStatistik = values.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.gcd_135);
-        XBRLName nStatistikDatV = values.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.gcd_136);
+        XBRLName nStatistik = values.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.BerichtsbestandteileEUEB);
+        XBRLName nStatistikDatV = values.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.BerichtsbestandteileEUES);
         if (nStatistik != null || nStatistikDatV != null)
         {
-          XBRLName n = values.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.gcd_7);
+          XBRLName n = values.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.Berichtsbestandteile);
           XbrlValues.XbrlValue value = n == null ? null : XbrlValuesManager.GetFirstValue(values, n);
           var lst = value?.GetChoiceEntries() ?? new List<string>();
           if (nStatistik != null && lst.Contains(nStatistik.NameOriginal))
@@ -486,11 +486,11 @@ namespace Vallalia.Rechnungswesen
 
       // With more than one category found, the general category is dropped, so a specialised
       // taxonomy wins. With only one category, the general one is kept.
-      if (l.Count > 1){ l.Remove(XBRLCategoryTypes.Gaap);}
+      if (l.Count > 1){ l.Remove(XBRLCategoryTypes.GAAP);}
 
       // When more than one specialised category remains, the first one wins, in the order
       // industries were selected, followed by the statistics category.
-      return l.Count > 0 ? l[0] : XBRLCategoryTypes.Undefined;
+      return l.Count > 0 ? l[0] : XBRLCategoryTypes.Unknown;
     }
     #endregion
 
@@ -531,11 +531,11 @@ namespace Vallalia.Rechnungswesen
           xtw.WriteStartDocument();
 
           // A program other than these two writes only the XML declaration and no content.
-          if(values.Program == XbrlPrograms.Idea)
+          if(values.Program == XbrlPrograms.DiFin)
           {
             XbrlValuesManager.CreateXml(helper, konten);
           }
-          else if (values.Program == XbrlPrograms.Bilanz)
+          else if (values.Program == XbrlPrograms.EBilanz)
           {
             // For the tax balance program, the XBRL instance is wrapped in an outer envelope
             // element. The balance date is written as yyyyMMdd before the instance, for example
@@ -590,15 +590,15 @@ namespace Vallalia.Rechnungswesen
         helper.Writer.WriteAttributeString("xmlns", "xbrldi", null, "http://xbrl.org/2006/xbrldi");
       }
 
-      helper.Writer.WriteAttributeString("xmlns", helper.Values.XbrlNames.GetXmlXmlNsName(XBRLCategoryTypes.Gcd, helper.OnlyGaap), null, helper.Values.XbrlNames.GetXmlXmlNs(XBRLCategoryTypes.Gcd, true));
+      helper.Writer.WriteAttributeString("xmlns", helper.Values.XbrlNames.GetXmlXmlNsName(XBRLCategoryTypes.GCD, helper.OnlyGaap), null, helper.Values.XbrlNames.GetXmlXmlNs(XBRLCategoryTypes.GCD, true));
 
       // Statistics reports do not declare the general namespace.
-      if (helper.Category != XBRLCategoryTypes.IDStatisik){ helper.Writer.WriteAttributeString("xmlns", helper.Values.XbrlNames.GetXmlXmlNsName(XBRLCategoryTypes.Gaap, helper.OnlyGaap), null, helper.Values.XbrlNames.GetXmlXmlNs(XBRLCategoryTypes.Gaap, true));}
+      if (helper.Category != XBRLCategoryTypes.IDStatisik){ helper.Writer.WriteAttributeString("xmlns", helper.Values.XbrlNames.GetXmlXmlNsName(XBRLCategoryTypes.GAAP, helper.OnlyGaap), null, helper.Values.XbrlNames.GetXmlXmlNs(XBRLCategoryTypes.GAAP, true));}
       // Only the specialised categories declare their own namespace in addition to the general
       // one.
       switch (helper.Category)
       {
-        case XBRLCategoryTypes.IDFI:
+        case XBRLCategoryTypes.FI:
         case XBRLCategoryTypes.IDER:
         case XBRLCategoryTypes.IDStatisik:
           helper.Writer.WriteAttributeString("xmlns", helper.Values.XbrlNames.GetXmlXmlNsName(helper.Category, helper.OnlyGaap), null, helper.Values.XbrlNames.GetXmlXmlNs(helper.Category, true));
@@ -607,7 +607,7 @@ namespace Vallalia.Rechnungswesen
 
       helper.Writer.WriteStartElement("link", "schemaRef", null);
       helper.Writer.WriteAttributeString("xlink:type", "simple");
-      helper.Writer.WriteAttributeString("xlink:href", helper.Values.XbrlNames.GetXmlXLink(XBRLCategoryTypes.Gcd));
+      helper.Writer.WriteAttributeString("xlink:href", helper.Values.XbrlNames.GetXmlXLink(XBRLCategoryTypes.GCD));
       helper.Writer.WriteEndElement();
 
       // The second schema reference points to the report category's taxonomy. For a general report
@@ -634,7 +634,7 @@ namespace Vallalia.Rechnungswesen
       {
         // Only common-data elements and elements of the report category are written. Child
         // elements are written recursively from their parent.
-        if (name.CategoryType != XBRLCategoryTypes.Gcd && helper.Category != name.CategoryType) { continue; }
+        if (name.CategoryType != XBRLCategoryTypes.GCD && helper.Category != name.CategoryType) { continue; }
         if (name.XmlParent != null) { continue; }
         if (XbrlValuesManager.IgnoreField(name)) { continue; }
 
@@ -785,11 +785,11 @@ namespace Vallalia.Rechnungswesen
       // still written.
       if (stichtag > DateTime.MinValue)
       {
-        if (wjBeginn > stichtag || wjEnde < stichtag) { helper.AddError(helper.Values.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.gcd_97), "Der Stichtag liegt außerhalb des Wirtschaftsjahres."); }
+        if (wjBeginn > stichtag || wjEnde < stichtag) { helper.AddError(helper.Values.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.BerichtsperiodeBilanzstichtag), "Der Stichtag liegt außerhalb des Wirtschaftsjahres."); }
       }else if (stichtag == DateTime.MinValue){
         // A business year without a balance date is also only reported as an error. The contexts
         // are then written with DateTime.MinValue dates.
-        if (wjBeginn > DateTime.MinValue || wjEnde > DateTime.MinValue) { helper.AddError(helper.Values.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.gcd_97), "Es wurde Wirtschaftsjahr angegeben aber ohne Stichtag."); }
+        if (wjBeginn > DateTime.MinValue || wjEnde > DateTime.MinValue) { helper.AddError(helper.Values.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.BerichtsperiodeBilanzstichtag), "Es wurde Wirtschaftsjahr angegeben aber ohne Stichtag."); }
       }
 
       // Every context uses the receiver tax number as entity identifier, even where the header
@@ -814,11 +814,11 @@ namespace Vallalia.Rechnungswesen
       XbrlValuesManager.GetBerichtsperiode(helper.Values, true, out DateTime stichtagVj, out DateTime wjBeginnVj, out DateTime wjEndeVj);
       if (stichtagVj > DateTime.MinValue)
       {
-        if (wjBeginnVj > stichtagVj || wjEndeVj < stichtagVj) { helper.AddError(helper.Values.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.gcd_98), "Der Stichtag liegt außerhalb des Wirtschaftsjahres."); }
+        if (wjBeginnVj > stichtagVj || wjEndeVj < stichtagVj) { helper.AddError(helper.Values.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.BerichtsperiodeBilanzstichtagVj), "Der Stichtag liegt außerhalb des Wirtschaftsjahres."); }
       }
       else if (stichtagVj == DateTime.MinValue)
       {
-        if (wjBeginnVj > DateTime.MinValue || wjEndeVj > DateTime.MinValue) { helper.AddError(helper.Values.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.gcd_98), "Es wurde Wirtschaftsjahr angegeben aber ohne Stichtag."); }
+        if (wjBeginnVj > DateTime.MinValue || wjEndeVj > DateTime.MinValue) { helper.AddError(helper.Values.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.BerichtsperiodeBilanzstichtagVj), "Es wurde Wirtschaftsjahr angegeben aber ohne Stichtag."); }
       }
 
       // Prior-year contexts are written only when at least one value has a prior-year entry. This
@@ -849,17 +849,17 @@ namespace Vallalia.Rechnungswesen
           // Equity accounts and other accounts use different dimension keys.
           if (entw.IsEigenkapital)
           {
-            keyKontenart = helper.Values.XbrlNames.GetXbrlKeyKke(XbrlKeyKke.kke_9);
-            keyArtDeskatProp = helper.Values.XbrlNames.GetXbrlKeyKke(XbrlKeyKke.kke_4);
-            keySpezWirtschEigenart = helper.Values.XbrlNames.GetXbrlKeyKke(XbrlKeyKke.kke_5);
-            dimension = helper.Values.XbrlNames.GetXbrlKeyKke(XbrlKeyKke.kke_8);
+            keyKontenart = helper.Values.XbrlNames.GetXbrlKeyKke(XbrlKeyKke.EigenkapitalDimKontenarten);
+            keyArtDeskatProp = helper.Values.XbrlNames.GetXbrlKeyKke(XbrlKeyKke.EigenkapitalDimSteuerlicheUeberleitung);
+            keySpezWirtschEigenart = helper.Values.XbrlNames.GetXbrlKeyKke(XbrlKeyKke.EigenkapitalDimSteuerbilanzwert);
+            dimension = helper.Values.XbrlNames.GetXbrlKeyKke(XbrlKeyKke.EigenkapitalDimGesellschafterschluessel);
           }
           else
           {
-            keyKontenart = helper.Values.XbrlNames.GetXbrlKeyKke(XbrlKeyKke.kke_80);
-            keyArtDeskatProp = helper.Values.XbrlNames.GetXbrlKeyKke(XbrlKeyKke.kke_75);
-            keySpezWirtschEigenart = helper.Values.XbrlNames.GetXbrlKeyKke(XbrlKeyKke.kke_76);
-            dimension = helper.Values.XbrlNames.GetXbrlKeyKke(XbrlKeyKke.kke_79);
+            keyKontenart = helper.Values.XbrlNames.GetXbrlKeyKke(XbrlKeyKke.FremdkapitalDimKontenarten);
+            keyArtDeskatProp = helper.Values.XbrlNames.GetXbrlKeyKke(XbrlKeyKke.FremdkapitalDimSteuerlicheUeberleitung);
+            keySpezWirtschEigenart = helper.Values.XbrlNames.GetXbrlKeyKke(XbrlKeyKke.FremdkapitalDimSteuerbilanzwert);
+            dimension = helper.Values.XbrlNames.GetXbrlKeyKke(XbrlKeyKke.FremdkapitalDimGesellschafterschluessel);
           }
           if (keyKontenart == null || keyArtDeskatProp == null || keySpezWirtschEigenart == null || dimension == null) { continue; }
 
@@ -892,11 +892,11 @@ namespace Vallalia.Rechnungswesen
       // writing are applied. Otherwise a fact would refer to a missing context.
       if (XbrlValuesManager.IsBilanzFuerWirtschGeschOderBetriebGewerblArt(helper.Values))
       {
-        var berichtsbestandteil = helper.Values.XbrlNames.GetFirstSection(helper.Category, XBRLSections.ErmittlWirtschGeschOderBgaVerträgeÜofdUndAktentForderungen);
+        var berichtsbestandteil = helper.Values.XbrlNames.GetFirstSection(helper.Category, XBRLSections.SteuerlicheGewinnBesondereFaelle);
         if (berichtsbestandteil != null)
         {
           XBRLName key = null;
-          XBRLName keyContext = helper.Values.XbrlNames.GetXbrlKeyStGewBes(XbrlKeyStGewBes.stgwbes_8);
+          XBRLName keyContext = helper.Values.XbrlNames.GetXbrlKeyStGewBes(XbrlKeyStGewBes.Name);
           foreach (var xbrlValue in berichtsbestandteil.GetFlatChilds())
           {
             if (xbrlValue.IsAbstract) { continue; }
@@ -907,10 +907,10 @@ namespace Vallalia.Rechnungswesen
             switch (xbrlValue.Bereich)
             {
               case GliederungBereich.Aktiv: case GliederungBereich.Passiv:
-                key = helper.Values.XbrlNames.GetXbrlKeyStGewBes(XbrlKeyStGewBes.stgwbes_7);
+                key = helper.Values.XbrlNames.GetXbrlKeyStGewBes(XbrlKeyStGewBes.BilanzPosition);
                 break;
               case GliederungBereich.Aufwand: case GliederungBereich.Ertrag: case GliederungBereich.Ergebnis:
-                key = helper.Values.XbrlNames.GetXbrlKeyStGewBes(XbrlKeyStGewBes.stgwbes_15);
+                key = helper.Values.XbrlNames.GetXbrlKeyStGewBes(XbrlKeyStGewBes.GuVPosition);
                 break;
               default:
                 continue;
@@ -1057,7 +1057,7 @@ namespace Vallalia.Rechnungswesen
       // applies only inside the special profit-determination section.
       if ((int)xn.NamesList.Version >= 2)
       {
-        if (xn.SectionType == XBRLSections.ErmittlWirtschGeschOderBgaVerträgeÜofdUndAktentForderungen)
+        if (xn.SectionType == XBRLSections.SteuerlicheGewinnBesondereFaelle)
         {
           if (xn.NameOriginal == "bs.eqLiab.equity.revenueRes.special.comment") { return true; }
         }
@@ -1080,15 +1080,15 @@ namespace Vallalia.Rechnungswesen
       if (xn == null) { throw new ArgumentNullException("xn"); }
 
       // Common-data elements belong to every report, so the section filter never applies to them.
-      if (xn.CategoryType == XBRLCategoryTypes.Gcd) { return true; }
+      if (xn.CategoryType == XBRLCategoryTypes.GCD) { return true; }
       if (checkForXml) { return true; }
 
       // Elements with fiscal key fiscal_7 are valid only when the report-component choice (gcd_7)
       // contains the element keyed gcd_155. An empty choice rejects them.
-      if (xn.NamesList.GetXbrlKeyFiscal(xn) == XbrlKeyFiscal.fiscal_7)
+      if (xn.NamesList.GetXbrlKeyFiscal(xn) == XbrlKeyFiscal.AnhangAnlageverzeichnis)
       {
-        XBRLName b= values.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.gcd_7);
-        XBRLName m= values.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.gcd_155);
+        XBRLName b= values.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.Berichtsbestandteile);
+        XBRLName m= values.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.BerichtsbestandteileAnlagenverzeichnis);
         XbrlValues.XbrlValue valueB = b == null ? null : XbrlValuesManager.GetFirstValue(values, b);
         return (valueB != null && m != null && !String.IsNullOrEmpty(valueB.Wert) && valueB.GetChoiceEntries().Contains(m.NameOriginal));
       }
@@ -1110,15 +1110,15 @@ namespace Vallalia.Rechnungswesen
       if (values == null) { throw new ArgumentNullException("values"); }
       if (xn == null) { throw new ArgumentNullException("xn"); }
 
-      if (xn.CategoryType == XBRLCategoryTypes.Gcd) { return true; }
-      if (xn.LegalForms == XBRLLegalForms.Undefined) { return true; }
+      if (xn.CategoryType == XBRLCategoryTypes.GCD) { return true; }
+      if (xn.LegalForms == XBRLLegalForms.None) { return true; }
       if (checkForXml) { return true; }
 
-      XBRLName n = values.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.gcd_49);
+      XBRLName n = values.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.UnternehmensinformationRechtsform);
       XbrlValues.XbrlValue value = n == null ? null : XbrlValuesManager.GetFirstValue(values, n);
       if (value != null && !String.IsNullOrEmpty(value.Wert))
       {
-        XBRLLegalForms rechtsformValue = XBRLLegalForms.Undefined;
+        XBRLLegalForms rechtsformValue = XBRLLegalForms.None;
 
         foreach (var chc in value.GetChoiceEntries())
         {
@@ -1129,11 +1129,11 @@ namespace Vallalia.Rechnungswesen
 
           foreach (var rc in Enum.GetValues(typeof(XBRLLegalForms)).Cast<XBRLLegalForms>())
           {
-            if (rc == XBRLLegalForms.Undefined) { continue; }
+            if (rc == XBRLLegalForms.None) { continue; }
             // Legal forms are bit flags. The element is allowed when any single flag is shared by
             // the element and one of the selected legal forms. Example: element flags 0b0110 and
             // form flags 0b0100 share bit 0b0100.
-            if ((xn.LegalForms & rc) != XBRLLegalForms.Undefined && (rechtsformValue & rc) != XBRLLegalForms.Undefined) { return true; }
+            if ((xn.LegalForms & rc) != XBRLLegalForms.None && (rechtsformValue & rc) != XBRLLegalForms.None) { return true; }
           }
         }
         // A filled legal-form entry that shares no flag with the element excludes it. An empty
@@ -1152,15 +1152,15 @@ namespace Vallalia.Rechnungswesen
       if (values == null) { throw new ArgumentNullException("values"); }
       if (xn == null) { throw new ArgumentNullException("xn"); }
 
-      if (xn.CategoryType == XBRLCategoryTypes.Gcd) { return true; }
-      if (xn.KindOfFinancialInstitutions == XBRLKindOfFinancialInstitutions.Undefined) { return true; }
+      if (xn.CategoryType == XBRLCategoryTypes.GCD) { return true; }
+      if (xn.KindOfFinancialInstitutions == XBRLKindOfFinancialInstitutions.None) { return true; }
       if (checkForXml) { return true; }
 
-      XBRLName n = values.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.gcd_137);
+      XBRLName n = values.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.InstitutsschluesselKreditinstitute);
       XbrlValues.XbrlValue value = n == null ? null : XbrlValuesManager.GetFirstValue(values, n);
       if (value != null && !String.IsNullOrEmpty(value.Wert))
       {
-        XBRLKindOfFinancialInstitutions ginanzinstitutionenanzeigenValue = XBRLKindOfFinancialInstitutions.Undefined;
+        XBRLKindOfFinancialInstitutions ginanzinstitutionenanzeigenValue = XBRLKindOfFinancialInstitutions.None;
 
         foreach (var chc in value.GetChoiceEntries())
         {
@@ -1171,10 +1171,10 @@ namespace Vallalia.Rechnungswesen
 
           foreach (var rc in Enum.GetValues(typeof(XBRLKindOfFinancialInstitutions)).Cast<XBRLKindOfFinancialInstitutions>())
           {
-            if (rc == XBRLKindOfFinancialInstitutions.Undefined) { continue; }
+            if (rc == XBRLKindOfFinancialInstitutions.None) { continue; }
             // Matching works the same way as for legal forms: any shared institution-type flag is
             // enough, and an empty selection accepts all.
-            if ((xn.KindOfFinancialInstitutions & rc) != XBRLKindOfFinancialInstitutions.Undefined && (ginanzinstitutionenanzeigenValue & rc) != XBRLKindOfFinancialInstitutions.Undefined) { return true; }
+            if ((xn.KindOfFinancialInstitutions & rc) != XBRLKindOfFinancialInstitutions.None && (ginanzinstitutionenanzeigenValue & rc) != XBRLKindOfFinancialInstitutions.None) { return true; }
           }
         }
         return false;
@@ -1191,11 +1191,11 @@ namespace Vallalia.Rechnungswesen
       if (values == null) { throw new ArgumentNullException("values"); }
       if (xn == null) { throw new ArgumentNullException("xn"); }
 
-      if (xn.CategoryType == XBRLCategoryTypes.Gcd) { return true; }
-      if (xn.TypeOperatingResult == XBRLTypeOperatingResults.Undefined || xn.TypeOperatingResult == XBRLTypeOperatingResults.Invariant) { return true; }
+      if (xn.CategoryType == XBRLCategoryTypes.GCD) { return true; }
+      if (xn.TypeOperatingResult == XBRLTypeOperatingResults.Unknown || xn.TypeOperatingResult == XBRLTypeOperatingResults.Neutral) { return true; }
       if (checkForXml) { return true; }
 
-      XBRLName n = values.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.gcd_103);
+      XBRLName n = values.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.GuVFormat);
       XbrlValues.XbrlValue value = n == null ? null : XbrlValuesManager.GetFirstValue(values, n);
       if (value != null && !String.IsNullOrEmpty(value.Wert))
       {
@@ -1209,8 +1209,8 @@ namespace Vallalia.Rechnungswesen
           // The first recognised operating-result choice decides the outcome. gcd_104 accepts only
           // comparative elements, gcd_105 only period-based ones, and a later entry is never
           // looked at.
-          if (key == XbrlKeyGcd.gcd_104) { return xn.TypeOperatingResult == XBRLTypeOperatingResults.Comperative; }
-          if (key == XbrlKeyGcd.gcd_105) { return xn.TypeOperatingResult == XBRLTypeOperatingResults.PeriodBased; }
+          if (key == XbrlKeyGcd.GuVFormatGesamtkostenverfahren) { return xn.TypeOperatingResult == XBRLTypeOperatingResults.GKV; }
+          if (key == XbrlKeyGcd.GuVFormatUmsatzkostenverfahren) { return xn.TypeOperatingResult == XBRLTypeOperatingResults.UKV; }
         }
         // A filled entry that names neither gcd_104 nor gcd_105 excludes every element that
         // depends on the operating-result type.
@@ -1228,14 +1228,14 @@ namespace Vallalia.Rechnungswesen
       if (values == null) { throw new ArgumentNullException("values"); }
       if (xn == null) { throw new ArgumentNullException("xn"); }
 
-      if (xn.CategoryType == XBRLCategoryTypes.Gcd) { return true; }
+      if (xn.CategoryType == XBRLCategoryTypes.GCD) { return true; }
 
       XBRLCategoryTypes berichtstypBranche = XbrlValuesManager.GetCategory(values);
       // For XML output, only the report's main category counts. Elements of another category are
       // dropped even if they also belong to a selected industry.
       if (checkForXml) { return berichtstypBranche == xn.CategoryType; }
 
-      if (berichtstypBranche == xn.CategoryType && xn.Branchen == XBRLBranchen.Undefined) { return true; }
+      if (berichtstypBranche == xn.CategoryType && xn.Branchen == XBRLBranchen.Undefiniert) { return true; }
 
       XBRLName nebenBerichtstyp = null;
       Boolean hasNebenBerichtstyp = false;
@@ -1244,11 +1244,11 @@ namespace Vallalia.Rechnungswesen
       {
         // Industries are bit flags, and several may be selected. The element is accepted as soon
         // as any selected industry shares a flag with it.
-        if ((xn.Branchen & xbrlBranche) != XBRLBranchen.Undefined) { return true; }
+        if ((xn.Branchen & xbrlBranche) != XBRLBranchen.Undefiniert) { return true; }
 
         var berichtstypBrancheEins = XbrlValuesManager.GetCategory(xbrlBranche);
 
-        if (berichtstypBranche == berichtstypBrancheEins && xn.Branchen == XBRLBranchen.Undefined)
+        if (berichtstypBranche == berichtstypBrancheEins && xn.Branchen == XBRLBranchen.Undefiniert)
         {
           if (berichtstypBranche == xn.CategoryType) { return true; }
           // An element of another category may still be used when it lists the report category
@@ -1265,7 +1265,7 @@ namespace Vallalia.Rechnungswesen
             }
             if (nebenBerichtstyp != null)
             {
-              if (nebenBerichtstyp.Branchen == XBRLBranchen.Undefined || (nebenBerichtstyp.Branchen & xbrlBranche) != XBRLBranchen.Undefined) { return true; }
+              if (nebenBerichtstyp.Branchen == XBRLBranchen.Undefiniert || (nebenBerichtstyp.Branchen & xbrlBranche) != XBRLBranchen.Undefiniert) { return true; }
             }
           }
         }
@@ -1295,9 +1295,9 @@ namespace Vallalia.Rechnungswesen
       // When the capital account development is active, the whole section is replaced by the
       // per-partner output. Only the element keyed kke_1 triggers it, so the output is written
       // exactly once, and every other element of the section is dropped.
-      if (xn.SectionType == XBRLSections.EigenkapitalKapitalkontenentwicklungenKapitalverbindlichkeitenKennzahlen && helper.Values.Kapitalkontenentwicklung.IsActive)
+      if (xn.SectionType == XBRLSections.KapitalkontenentwicklungPersonenhandelsgesellschaften && helper.Values.Kapitalkontenentwicklung.IsActive)
       {
-        if (helper.Values.XbrlNames.GetXbrlKeyKke(xn) == XbrlKeyKke.kke_1) // Kapitalkontenentwicklung_xx
+        if (helper.Values.XbrlNames.GetXbrlKeyKke(xn) == XbrlKeyKke.Kapitalkontenentwicklung) // Kapitalkontenentwicklung_xx
         {
           XbrlValuesManager.WriteKapitalkontenentwicklung(helper);
         }
@@ -1312,9 +1312,9 @@ namespace Vallalia.Rechnungswesen
         if (XbrlValuesManager.WriteAnhang(helper, xn)) { return; }
       }
 
-      if (xn.SectionType == XBRLSections.ErgänzendeAngabenBeiAnwendungIfrs && XbrlValuesManager.WriteBVV(helper, xn)) { return; }
+      if (xn.SectionType == XBRLSections.ErgaenzendeAngaben && XbrlValuesManager.WriteBVV(helper, xn)) { return; }
 
-      if (xn.SectionType == XBRLSections.ErmittlWirtschGeschOderBgaVerträgeÜofdUndAktentForderungen)
+      if (xn.SectionType == XBRLSections.SteuerlicheGewinnBesondereFaelle)
       {
         // Abstract elements of this section, and every element when the report is not such a
         // balance, go through this branch. The inner check then returns at once when the balance
@@ -1457,7 +1457,7 @@ namespace Vallalia.Rechnungswesen
     /// <returns>Anzeiger, ob dass Abschnitt Anhang gefunden wurde</returns>
     private static Boolean WriteAnhang(XbrlHelpWriter helper, XBRLName xn)
     {
-      if (xn.NamesList.GetXbrlKeyFiscal(xn) == XbrlKeyFiscal.fiscal_7) { return false; }
+      if (xn.NamesList.GetXbrlKeyFiscal(xn) == XbrlKeyFiscal.AnhangAnlageverzeichnis) { return false; }
 
       // The fixed-asset schedule is written at the schedule table's parent element, and only once,
       // because the path must match.
@@ -1538,7 +1538,7 @@ namespace Vallalia.Rechnungswesen
           {
             // A missing position is written as nil only when the element is not optional. Optional
             // ones are omitted.
-            if (xbrl.Required != XBRLRequirements.DoesNotRequired)
+            if (xbrl.Required != XBRLRequirements.None)
             {
               XbrlValuesManager.StartXmlElement(helper, xbrl, null, false);
               XbrlValuesManager.CheckSetXmlUnitRefAttribute(helper.Writer, xbrl);
@@ -1562,10 +1562,10 @@ namespace Vallalia.Rechnungswesen
     /// <param name="helper"><see cref="XbrlHelpWriter"/>-Instanz</param>
     private static void WriteKapitalkontenentwicklung(XbrlHelpWriter helper)
     {
-      XBRLName nillMöglich = helper.Values.XbrlNames.GetXbrlKeyKke(XbrlKeyKke.kke_1);
+      XBRLName nillMöglich = helper.Values.XbrlNames.GetXbrlKeyKke(XbrlKeyKke.Kapitalkontenentwicklung);
       // The development element itself is written only as a nil placeholder, and only when it is
       // concrete and not optional.
-      if (nillMöglich != null && !nillMöglich.IsAbstract && nillMöglich.Required != XBRLRequirements.DoesNotRequired)
+      if (nillMöglich != null && !nillMöglich.IsAbstract && nillMöglich.Required != XBRLRequirements.None)
       {
         XbrlValuesManager.StartXmlElement(helper, nillMöglich, null, false);
         XbrlValuesManager.CheckSetXmlUnitRefAttribute(helper.Writer, nillMöglich);
@@ -1593,7 +1593,7 @@ namespace Vallalia.Rechnungswesen
     {
       XbrlKeyKke xbrlKeyKke = helper.Values.XbrlNames.GetXbrlKeyKke(xnKke);
       // Elements without a development key are skipped together with their whole subtree.
-      if (xbrlKeyKke == XbrlKeyKke.undefined) { return; }
+      if (xbrlKeyKke == XbrlKeyKke.Unbekannt) { return; }
 
       Boolean writeElement = false;
       if (!xnKke.IsAbstract)
@@ -1601,7 +1601,7 @@ namespace Vallalia.Rechnungswesen
         Decimal? d = entw.GetValue(xbrlKeyKke);
         // A missing amount is still written as nil when the element is not optional.
         if (d.HasValue){writeElement = true;}
-        else { writeElement = xnKke.Required != XBRLRequirements.DoesNotRequired; }
+        else { writeElement = xnKke.Required != XBRLRequirements.None; }
 
         if (writeElement) 
         {
@@ -1641,11 +1641,11 @@ namespace Vallalia.Rechnungswesen
       if (xn == null) { throw new ArgumentNullException("xn"); }
       // Fields with an internal key exist only for the program's own use and have no element in
       // the taxonomy, so they never reach the XML.
-      if (xn.VallaliaIntern != XbrlKeyIntern.undefined) { return true; }
+      if (xn.VallaliaIntern != XbrlKeyIntern.None) { return true; }
       // Outside the special profit-determination section, any element under a non-numeric or
       // enumeration ancestor is skipped. That section is exempt because its facts are written
       // through dimensions.
-      if (xn.SectionType != XBRLSections.ErmittlWirtschGeschOderBgaVerträgeÜofdUndAktentForderungen)
+      if (xn.SectionType != XBRLSections.SteuerlicheGewinnBesondereFaelle)
       {
         for (var x = xn; x != null; x = x.Parent)
         {
@@ -1662,7 +1662,7 @@ namespace Vallalia.Rechnungswesen
     {
       // Required fields exist only for the tax balance program. For the financial-report program,
       // nothing is ever treated as required, so nil placeholders are never written there.
-      if (values.Program != XbrlPrograms.Bilanz) { return false; }
+      if (values.Program != XbrlPrograms.EBilanz) { return false; }
 
       if (xn.Required == XBRLRequirements.Required || xn.Required == XBRLRequirements.RequiredIfOnlySonstigeUnt || 
         xn.Required == XBRLRequirements.RequiredIfOnlyAsDnForm || xn.Required == XBRLRequirements.RequiredIfInterneMitteilung)
@@ -1705,7 +1705,7 @@ namespace Vallalia.Rechnungswesen
     {
       // Common-data elements, containers and abstract elements are never "davon" items. Only
       // concrete taxonomy values whose children may need to be carried along qualify.
-      return xn.CategoryType != XBRLCategoryTypes.Gcd && xn.ItemType != XBRLItemTypes.DateOrDuration && !xn.IsAbstract;
+      return xn.CategoryType != XBRLCategoryTypes.GCD && xn.ItemType != XBRLItemTypes.DateOrDuration && !xn.IsAbstract;
     }
     /// <summary>Gibt an, ob der Wert auch ohne Wert in den Untermenüpunkten übergeben werden kann.</summary>
     /// <param name="values"><see cref="XbrlValues"/>-Instanz, für die die Informationen geschrieben werden sollen</param>
@@ -1798,11 +1798,11 @@ namespace Vallalia.Rechnungswesen
             if (String.IsNullOrEmpty(value) || String.Equals(value, "0") || String.Equals(value, "neu", StringComparison.OrdinalIgnoreCase))
             { value = "0000000000000"; }
           }
-          else if (name.CategoryType == XBRLCategoryTypes.Gcd || name.SectionType == XBRLSections.Kommentierung)
+          else if (name.CategoryType == XBRLCategoryTypes.GCD || name.SectionType == XBRLSections.Kommentierung)
           {
             if (!String.IsNullOrEmpty(value))
             {
-              if (helper.Values.Program == XbrlPrograms.Idea)
+              if (helper.Values.Program == XbrlPrograms.DiFin)
               {
                 var v = 0;
                 using (var sr = new StringReader(value))
@@ -1838,7 +1838,7 @@ namespace Vallalia.Rechnungswesen
           {
             // Required children that were not selected are written as nil first. Selected keys
             // follow in entry order, and unknown keys are skipped.
-            if (xn.Required != XBRLRequirements.DoesNotRequired && !lst.Contains(xn.Name) && !lst.Contains(xn.NameOriginal))
+            if (xn.Required != XBRLRequirements.None && !lst.Contains(xn.Name) && !lst.Contains(xn.NameOriginal))
             {
               XbrlValuesManager.StartXmlElement(helper, xn, null, isVorjahr);
               helper.Writer.WriteAttributeString("xsi", "nil", null, "true");
@@ -1892,13 +1892,13 @@ namespace Vallalia.Rechnungswesen
             return true;
           }
           else { return false; }
-        case XBRLTypes.anyURI:
+        case XBRLTypes.AnyURI:
           helper.Writer.WriteString(value);
           return true;
         case XBRLTypes.Time:
           helper.Writer.WriteString(value);
           return true;
-        case XBRLTypes.Undefined: case XBRLTypes.QName:
+        case XBRLTypes.None: case XBRLTypes.QName:
           return false;
         default:
           // Any type not handled here stops the whole export with an exception.
@@ -1913,22 +1913,22 @@ namespace Vallalia.Rechnungswesen
     private static String GetXmlPraefix(XbrlValues values, XBRLName xn, Boolean onlyGaap)
     {
       var xcat = xn.CategoryType;
-      if (!onlyGaap && xcat != XBRLCategoryTypes.Gaap && xcat != XBRLCategoryTypes.Gcd)
+      if (!onlyGaap && xcat != XBRLCategoryTypes.GAAP && xcat != XBRLCategoryTypes.GCD)
       {
         // Outside a general report, an element that also belongs to the general taxonomy uses the
         // general prefix. Otherwise the category of the element found by the same path is used.
-        if (xn.CategoriesToo.Contains(XBRLCategoryTypes.Gaap)){xcat = XBRLCategoryTypes.Gaap;}
+        if (xn.CategoriesToo.Contains(XBRLCategoryTypes.GAAP)){xcat = XBRLCategoryTypes.GAAP;}
         else if (values.XbrlNames.TryGetXbrl(xn.Path, out xn)) { xcat = xn.CategoryType; } 
       }
       return values.XbrlNames.GetXmlXmlNsName(xcat, onlyGaap);
     }
     /// <summary>Gibt den Wert des Attributes "id" für die XBRL-Kapitalkontenentwicklung.</summary>
-    /// <param name="xn"><see cref="XBRLName"/>-Instanz mit XBRLSections.ErmittlWirtschGeschOderBgaVerträgeÜofdUndAktentForderungen</param>
+    /// <param name="xn"><see cref="XBRLName"/>-Instanz mit XBRLSections.SteuerlicheGewinnBesondereFaelle</param>
     /// <returns>Wert des Attributes "id"</returns>
     private static String GetContextIdWGB(XBRLName xn)
     {
       if (xn == null) { throw new ArgumentNullException("xn"); }
-      if (xn.SectionType != XBRLSections.ErmittlWirtschGeschOderBgaVerträgeÜofdUndAktentForderungen) { throw new ArgumentException("'" + xn.Path + "' ist kein Feld der steuerlichen Gewinnermittlung für besondere Fälle."); }
+      if (xn.SectionType != XBRLSections.SteuerlicheGewinnBesondereFaelle) { throw new ArgumentException("'" + xn.Path + "' ist kein Feld der steuerlichen Gewinnermittlung für besondere Fälle."); }
 
       String val;
       switch (xn.PeriodType)
@@ -1947,16 +1947,16 @@ namespace Vallalia.Rechnungswesen
     /// <param name="xv"><inheritdoc cref="XbrlValues.XbrlValue" path="*"/></param>
     private static void StartXmlElement(XbrlHelpWriter helper, XBRLName xn, XbrlValues.XbrlValue xv, Boolean isVorjahr)
     {
-      if (xn.SectionType == XBRLSections.ErmittlWirtschGeschOderBgaVerträgeÜofdUndAktentForderungen)
+      if (xn.SectionType == XBRLSections.SteuerlicheGewinnBesondereFaelle)
       {
         XBRLName duration = null;
         switch (xn.Bereich)
         {
           case GliederungBereich.Aktiv: case GliederungBereich.Passiv:
-            duration = helper.Values.XbrlNames.GetXbrlKeyStGewBes(XbrlKeyStGewBes.stgwbes_12);
+            duration = helper.Values.XbrlNames.GetXbrlKeyStGewBes(XbrlKeyStGewBes.WertDerBilanzPosition);
             break;
           case GliederungBereich.Aufwand: case GliederungBereich.Ertrag: case GliederungBereich.Ergebnis:
-            duration = helper.Values.XbrlNames.GetXbrlKeyStGewBes(XbrlKeyStGewBes.stgwbes_10);
+            duration = helper.Values.XbrlNames.GetXbrlKeyStGewBes(XbrlKeyStGewBes.WertDerGuVPosition);
             break;
         }
 
@@ -2027,7 +2027,7 @@ namespace Vallalia.Rechnungswesen
       var xvFirst = konten.FirstOrDefault();
 
       var par = xvFirst.Position.ParentValues;
-      var bilstandInt = par.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.gcd_24);
+      var bilstandInt = par.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.Bilanzierungsstandard);
       if (bilstandInt == null) { throw new InvalidOperationException("Bilanzierungsstandard wurde nicht gefunden."); }
       // The accounting standard must be set and known, or the export stops with an exception
       // before anything is written.
@@ -2102,7 +2102,7 @@ namespace Vallalia.Rechnungswesen
       /// <summary>
       /// The prefix logic treats a general-category report as general only.
       /// </summary>
-      public Boolean OnlyGaap { get { return this.Category == XBRLCategoryTypes.Gaap; } }
+      public Boolean OnlyGaap { get { return this.Category == XBRLCategoryTypes.GAAP; } }
 
       internal ReadOnlyDictionary<XBRLName, String> Errors { get; }
       internal void AddError(XBRLName name, String error)

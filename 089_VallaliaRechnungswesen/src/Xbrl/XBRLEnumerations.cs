@@ -97,6 +97,9 @@ namespace Vallalia.Rechnungswesen.Xbrl
         StRefOtherLegalValuation = 30, // guess: appended for 087 GliederungCalculator
         SteuerlicherMehrgewinn = 31, // guess: appended for 087 GliederungCalculator
         XML_UF_Info = 32, // guess: appended for 087 GliederungCalculator
+        Kommentierung = 33, // guess: appended for 087 XbrlValuesManager
+        Inhaltsverzeichnis = 34, // guess: appended for 087 XbrlValuesManager
+        AusgewählteKennzahlen = 35, // guess: appended for 087 XbrlValuesManager
     }
 
 
@@ -161,7 +164,15 @@ namespace Vallalia.Rechnungswesen.Xbrl
         [System.ComponentModel.Description("Mehrfach Auswahl")]
         MultipleChoice = 14,
         Pure = 15,
-        Long = 16
+        Long = 16,
+        Duration = 17, // guess: appended for 087 XbrlValuesManager
+        DateTime = 18, // guess: appended for 087 XbrlValuesManager
+        NMTOKEN = 19, // guess: appended for 087 XbrlValuesManager
+        NMTOKENS = 20, // guess: appended for 087 XbrlValuesManager
+        ID = 21, // guess: appended for 087 XbrlValuesManager
+        IDREF = 22, // guess: appended for 087 XbrlValuesManager
+        Xbrl = 23, // guess: appended for 087 XbrlValuesManager
+        Time = 24, // guess: appended for 087 XbrlValuesManager
     }
 
 
@@ -172,7 +183,11 @@ namespace Vallalia.Rechnungswesen.Xbrl
         Item = 1,
         Tuple = 2,
         Dimension = 3,
-        Hypercube = 4
+        Hypercube = 4,
+        DateOrDuration = 5, // guess: appended for 087 XbrlValuesManager
+        Monetary = 6, // guess: appended for 087 XbrlValuesManager
+        NonNumbers = 7, // guess: appended for 087 XbrlValuesManager
+        Enumeration = 8, // guess: appended for 087 XbrlValuesManager
     }
 
     /// <summary>
@@ -209,6 +224,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
         EU = 1,
         SolmeRex = 2,
         PG = 4,
+        WirtschaftsgesellschaftAnstalt = 8, // guess: appended for 087 XbrlValuesManager
     }
 
     /// <summary>
@@ -229,6 +245,14 @@ namespace Vallalia.Rechnungswesen.Xbrl
         LUF = 64,
         RKV = 128,
         RVV = 256,
+        BM = 512, // guess: appended for 087 XbrlValuesManager
+        GP = 1024, // guess: appended for 087 XbrlValuesManager
+        WF = 2048, // guess: appended for 087 XbrlValuesManager
+        FI = 4096, // guess: appended for 087 XbrlValuesManager
+        VU = 8192, // guess: appended for 087 XbrlValuesManager
+        PEF = 16384, // guess: appended for 087 XbrlValuesManager
+        VGW = 32768, // guess: appended for 087 XbrlValuesManager
+        ÖRB = 65536, // guess: appended for 087 XbrlValuesManager
     }
 
     /// <summary>
@@ -320,6 +344,8 @@ namespace Vallalia.Rechnungswesen.Xbrl
         TaxPeriod = 15, // guess: appended for 087 GliederungCalculator
         Categories = 16, // guess: appended for 087 XbrlPositionen
         Domains = 17, // guess: appended for 087 XbrlPositionen
+        IDER = 18, // guess: appended for 087 XbrlValuesManager
+        IDStatisik = 19, // guess: appended for 087 XbrlValuesManager
     }
 
     /// <summary>
@@ -342,7 +368,10 @@ namespace Vallalia.Rechnungswesen.Xbrl
 
         [System.ComponentModel.Description("Mussfeld, Kontennachweis erwünscht")]
         RequiredAccount = 4,
-        its_forbidden = 5 // guess: appended for 090 XbrlBVVControl (positions whose amounts are read-only)
+        its_forbidden = 5, // guess: appended for 090 XbrlBVVControl (positions whose amounts are read-only)
+        RequiredIfOnlySonstigeUnt = 6, // guess: appended for 087 XbrlValuesManager
+        RequiredIfOnlyAsDnForm = 7, // guess: appended for 087 XbrlValuesManager
+        RequiredIfInterneMitteilung = 8, // guess: appended for 087 XbrlValuesManager
     }
 
     /// <summary>

@@ -62,12 +62,12 @@ namespace Vallalia.Rechnungswesen.Xbrl {
             var ret = new XbrlValues(names, program, stichtag);
             var legal = names.GetXbrlKeyGcd(XbrlKeyGcd.UnternehmensinformationRechtsform);
             if (legal != null && rechtsform != null && !String.IsNullOrEmpty(rechtsform.XbrlKey)) {
-                ret.values.Add(new XbrlValue(legal, rechtsform.XbrlKey));
+                ret.values.Add(new XbrlValue(legal, rechtsform.XbrlKey) { ParentValues = ret });
             }
             var industry = names.GetXbrlKeyGcd(XbrlKeyGcd.Branchen);
             if (industry != null && branchen != null) {
                 var keys = branchen.Select(b => names.GetXbrlBranche(b.Branche)).Where(k => !String.IsNullOrEmpty(k)).ToList();
-                if (keys.Count > 0) { ret.values.Add(new XbrlValue(industry, String.Join(" ", keys))); }
+                if (keys.Count > 0) { ret.values.Add(new XbrlValue(industry, String.Join(" ", keys)) { ParentValues = ret }); }
             }
             return ret;
         }
@@ -85,6 +85,8 @@ namespace Vallalia.Rechnungswesen.Xbrl {
             public XBRLName Xbrl { get; }
             public string Wert { get; set; }
             public string WertVorjahr { get; set; }
+            /// <summary>The report the value belongs to; set by the code that adds the value to it.</summary>
+            public XbrlValues ParentValues { get; set; }
             /// <summary>True when the user typed the value in; it then overrides the calculated one.</summary>
             public bool UserEdit { get; set; }
             /// <summary>True when a prior-year value is entered.</summary>

@@ -105,6 +105,12 @@ namespace Vallalia.Rechnungswesen.Xbrl.Anlagenspiegel
         /// </summary>
         public XBRLName KeyWertSteuerbilanz => this.KeyWertentwicklung;
 
+        /// <summary>
+        /// Die Dimension, unter der <see cref="KeyWertSteuerbilanz"/> in den XML-Kontext geschrieben wird. Der
+        /// Taxonomie-Name steht nicht im ersten Commit: bis dahin wie dort der Knoten der Wertentwicklung.
+        /// </summary>
+        public XBRLName KeyWert => this.KeyWertentwicklung;
+
         /// <summary>AK/HK zum Anfang der Periode.</summary>
         public XbrlAnlagenspiegelEntwicklung EntwAKHKAnfang { get; protected set; }
 
@@ -217,6 +223,62 @@ namespace Vallalia.Rechnungswesen.Xbrl.Anlagenspiegel
                         wg.SetValueInternal(entw, wg.GetValue(entw), false, false);
                 }
             }
+        }
+
+        /// <summary>
+        /// Die Positionen, die in den XML-Export gehen; mit <paramref name="onlyWithValues"/> nur die, in denen ein
+        /// Wirtschaftsgut in einer Spalte einen Wert hat.
+        /// </summary>
+        public List<XbrlAnlagenspiegelPosition> GetXmlValuePositions(bool onlyWithValues)
+        {
+            return this.positionen.Where(p => !onlyWithValues
+                                              || this.entwicklungen.Any(e => p.Wirtschaftsgueter.Any(w => w.GetValue(e).HasValue))).ToList();
+        }
+
+        /// <summary>
+        /// Die Zellen des XML-Exports: je Position aus <see cref="GetXmlValuePositions"/> und Spalte die Summe der Werte
+        /// ihrer Wirtschaftsgüter (leer, wenn keines einen Wert hat oder die Zelle immer leer ausgegeben wird).
+        /// <paramref name="writeUnknown"/>: leere Zahlenzellen als 0 schreiben, wenn vallalia.anlag rechnet (Vermutung).
+        /// </summary>
+        public List<XmlValue> GetXmlValueValues(bool onlyWithValues, out bool writeUnknown)
+        {
+            writeUnknown = this.CalculationType == XbrlAnlagenspiegelCalculationTypes.Calculation;
+            var result = new List<XmlValue>();
+            foreach (XbrlAnlagenspiegelPosition position in this.GetXmlValuePositions(onlyWithValues))
+            {
+                foreach (XbrlAnlagenspiegelEntwicklung entwicklung in this.entwicklungen)
+                {
+                    decimal? summe = null;
+                    if (!position.AlwaysNil(entwicklung))
+                    {
+                        foreach (XbrlAnlagenspiegelPositionWg wg in position.Wirtschaftsgueter)
+                        {
+                            decimal? wert = wg.GetValue(entwicklung);
+                            if (wert.HasValue)
+                                summe = (summe ?? 0m) + wert.Value;
+                        }
+                    }
+                    result.Add(new XmlValue(position, entwicklung, summe, null));
+                }
+            }
+            return result;
+        }
+
+        /// <summary>Eine Zelle des XML-Exports.</summary>
+        public sealed class XmlValue
+        {
+            internal XmlValue(XbrlAnlagenspiegelPosition position, XbrlAnlagenspiegelEntwicklung entwicklung, decimal? valueNum, string valueText)
+            {
+                this.Position = position;
+                this.Entwicklung = entwicklung;
+                this.ValueNum = valueNum;
+                this.ValueText = valueText;
+            }
+
+            public XbrlAnlagenspiegelPosition Position { get; }
+            public XbrlAnlagenspiegelEntwicklung Entwicklung { get; }
+            public decimal? ValueNum { get; }
+            public string ValueText { get; }
         }
 
         /// <summary>Sucht einen Knoten über seinen NameOriginal, bevorzugt in der Kategorie.</summary>
