@@ -37,5 +37,7 @@ namespace Vallalia
         AutoUeberleitung = 21, // guess: appended for 088 BuchungBilanzManager.19.cs
         KeinUeberleiten = 22, // guess: appended for 088 BuchungBilanzManager.9.cs
         EBilanz = 23, // guess: appended for 015 AfaBuchungBilanzManager.7.cs
+        ErgebnisOrtungErsatzbuchung = 24, // guess: appended for 087 UeberleitungsManager
+        FachlicheKonsolidierung = 25, // guess: appended for 087 UeberleitungsManager
     }
 }

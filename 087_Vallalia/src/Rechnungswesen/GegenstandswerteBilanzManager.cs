@@ -65,7 +65,7 @@ namespace Vallalia.Rechnungswesen
             }
 
             DrariRia.Wirtschaftsjahr wj = mandant.FindWirtschaftsjahr(stichtag);
-            if ((wj == null) || (wj.Abschlussart == Vallalia.Abschlussarten.Ohne))
+            if ((wj == null) || (wj.Abschlussart == Vallalia.Abschlussarten.undefiniert))
             {
                 return null;
             }
@@ -83,7 +83,7 @@ namespace Vallalia.Rechnungswesen
                 // values. For example, |100000 + 20000 - 5000 - 1000| = 114000.
                 werte.BilanzSummeBerichtigt = Math.Abs(werte.BilanzSumme + werte.Entnahmen - werte.Einlagen - werte.Wertberichtigung);
             }
-            else if (werte.Abschlussart == Vallalia.Abschlussarten._43)
+            else if (werte.Abschlussart == Vallalia.Abschlussarten.Guv)
             {
                 // This has to run before CustomizeWerte. It rebuilds Umsatz and Betriebsausgaben
                 // from the raw signed account values, and CustomizeWerte then flips the sign of
@@ -140,7 +140,7 @@ namespace Vallalia.Rechnungswesen
                 Dictionary<Sachkonto, decimal> konten = null;
                 // _43 closings classify accounts by Gegenstandswerte43, and all others by
                 // GegenstandswerteBilanz.
-                var wert = werte.Abschlussart == Vallalia.Abschlussarten._43 ? sk.Gegenstandswerte43 : sk.GegenstandswerteBilanz;
+                var wert = werte.Abschlussart == Vallalia.Abschlussarten.Guv ? sk.Gegenstandswerte43 : sk.GegenstandswerteBilanz;
                 switch (wert)
                 {
                     case Vallalia.KontenGegenstandswerte.Entnahmen:
@@ -155,23 +155,23 @@ namespace Vallalia.Rechnungswesen
                         werte.Wertberichtigung += _getWert(bbk);
                         konten = werte.WertberichtigungKonten;
                         break;
-                    case Vallalia.KontenGegenstandswerte.GB_Umsatz:
+                    case Vallalia.KontenGegenstandswerte.Umsatz:
                         werte.Umsatz += _getWert(bbk);
                         konten = werte.UmsatzKonten;
                         break;
-                    case Vallalia.KontenGegenstandswerte.GB_Betriebsausgabe:
+                    case Vallalia.KontenGegenstandswerte.Betriebsausgaben:
                         werte.Betriebsausgaben += _getWert(bbk);
                         konten = werte.BetriebsausgabenKonten;
                         break;
-                    case Vallalia.KontenGegenstandswerte.GB_Abschreibung:
+                    case Vallalia.KontenGegenstandswerte.Abschreibungen:
                         werte.Abschreibungen += _getWert(bbk);
                         konten = werte.AbschreibungenKonten;
                         break;
-                    case Vallalia.KontenGegenstandswerte.GB_Bestandsveraenderung:
+                    case Vallalia.KontenGegenstandswerte.Bestandsveraenderungen:
                         werte.Bestandsveraenderungen += _getWert(bbk);
                         konten = werte.BestandsveraenderungenKonten;
                         break;
-                    case Vallalia.KontenGegenstandswerte.GB_AktivierteEigenleistung:
+                    case Vallalia.KontenGegenstandswerte.AktivierteEigenleistungen:
                         werte.AktivierteEigenleistungen += _getWert(bbk);
                         konten = werte.AktivierteEigenleistungenKonten;
                         break;
@@ -200,7 +200,7 @@ namespace Vallalia.Rechnungswesen
             werte.Wertberichtigung = Math.Abs(werte.Wertberichtigung);
             // For _43, Umsatz is negated rather than made absolute. A negative booked sum becomes
             // positive revenue, and a positive one stays negative and lowers Jahresleistung.
-            werte.Umsatz = werte.Abschlussart == Vallalia.Abschlussarten._43 ? -werte.Umsatz : Math.Abs(werte.Umsatz);
+            werte.Umsatz = werte.Abschlussart == Vallalia.Abschlussarten.Guv ? -werte.Umsatz : Math.Abs(werte.Umsatz);
             werte.Betriebsausgaben = Math.Abs(werte.Betriebsausgaben);
             werte.Abschreibungen = Math.Abs(werte.Abschreibungen);
             // This is always negated, never made absolute, so a change of either sign can raise or
@@ -237,7 +237,7 @@ namespace Vallalia.Rechnungswesen
 
         private void LoadGliederung43UmsatzAusgaben(GegenstandswerteBilanz werte, Sachkonten sachkonten)
         {
-            if (werte.Abschlussart != Vallalia.Abschlussarten._43)
+            if (werte.Abschlussart != Vallalia.Abschlussarten.Guv)
             {
                 return;
             }
@@ -326,7 +326,7 @@ namespace Vallalia.Rechnungswesen
                 return;
             }
 
-            if (werte.Abschlussart == Vallalia.Abschlussarten._43)
+            if (werte.Abschlussart == Vallalia.Abschlussarten.Guv)
             {
                 werte.JahresleistungAnzusetzen = werte.Jahresleistung;
             }
@@ -351,7 +351,7 @@ namespace Vallalia.Rechnungswesen
                 }
             }
 
-            if (werte.Abschlussart == Vallalia.Abschlussarten._43)
+            if (werte.Abschlussart == Vallalia.Abschlussarten.Guv)
             {
                 werte.JahresaufwandAnzusetzen = werte.Jahresaufwand;
             }
@@ -395,7 +395,7 @@ namespace Vallalia.Rechnungswesen
 
             // For _43 the higher value never falls below Grenzwert43. For example, 12000 is raised
             // to 17500.
-            if ((werte.Abschlussart == Vallalia.Abschlussarten._43) && (werte.HoehererWert < this.Grenzwert43(werte.Wirtschaftsjahr.Endedatum)))
+            if ((werte.Abschlussart == Vallalia.Abschlussarten.Guv) && (werte.HoehererWert < this.Grenzwert43(werte.Wirtschaftsjahr.Endedatum)))
             {
                 werte.HoehererWert = this.Grenzwert43(werte.Wirtschaftsjahr.Endedatum);
             }
@@ -435,17 +435,17 @@ namespace Vallalia.Rechnungswesen
         /// </summary>
         private bool LoadGliederungAndZeitraum(GegenstandswerteBilanz werte, Sachkonten sachkonten, out GliederungCalculator gc, out GliederungCalculator.CalcZeitraum cz)
         {
-            Vallalia.KontenwertArt kwArt = Vallalia.KontenwertArt.Konto;
+            Vallalia.KontenwertArt kwArt = Vallalia.KontenwertArt.Fibu;
             gc = null;
             if ((werte.Typ == BuchungBilanzTypen.Handelsbilanz) && (werte.Wirtschaftsjahr.GliederungHBId > 0))
             {
                 gc = this.LoadGliederung(werte.Mandant, sachkonten, werte.Wirtschaftsjahr.GliederungHBId, werte.Stichtag);
-                kwArt = Vallalia.KontenwertArt.HB;
+                kwArt = Vallalia.KontenwertArt.Bilanz;
             }
             else if ((werte.Typ == BuchungBilanzTypen.Steuerbilanz) && (werte.Wirtschaftsjahr.GliederungSBId > 0))
             {
                 gc = this.LoadGliederung(werte.Mandant, sachkonten, werte.Wirtschaftsjahr.GliederungSBId, werte.Stichtag);
-                kwArt = Vallalia.KontenwertArt.SB;
+                kwArt = Vallalia.KontenwertArt.BilanzST;
             }
 
             if (gc == null)

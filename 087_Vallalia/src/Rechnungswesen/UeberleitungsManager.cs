@@ -68,12 +68,12 @@ namespace Vallalia.Rechnungswesen
 
 		private GliederungCalculator.CalcZeitraum CalZrHb
 		{
-			get { return new GliederungCalculator.CalcZeitraum(zeitraum.Beginndatum, zeitraum.Endedatum, KontenwertArt.PeriodenFortschreibungHandelsbilanz); }
+			get { return new GliederungCalculator.CalcZeitraum(zeitraum.Beginndatum, zeitraum.Endedatum, KontenwertArt.Bilanz); }
 		}
 
 		private GliederungCalculator.CalcZeitraum CalZrSb
 		{
-			get { return new GliederungCalculator.CalcZeitraum(zeitraum.Beginndatum, zeitraum.Endedatum, KontenwertArt.PeriodenFortschreibungSteuerbilanz); }
+			get { return new GliederungCalculator.CalcZeitraum(zeitraum.Beginndatum, zeitraum.Endedatum, KontenwertArt.BilanzST); }
 		}
 
 		public UeberleitungsRechnung LoadHilfslisten()
@@ -238,10 +238,10 @@ namespace Vallalia.Rechnungswesen
 
 			var xcat = XbrlValuesManager.GetCategory(
 				GliederungCalculator.CreateXbrlPseudo(laufwerk, xbrlpos, rechtsform,
-													  XbrlPrograms.Jahresabschluss,
+													  XbrlPrograms.EBilanz,
 													  this.stichtag));
 			// If the category cannot be determined, annual financial statements are used.
-			if(xcat == XBRLCategoryTypes.None) xcat = XBRLCategoryTypes.Jahresabschluss;
+			if(xcat == XBRLCategoryTypes.Unknown) xcat = XBRLCategoryTypes.GAAP;
 
 			foreach(var xpos in xbrlpos)
 				if(xpos.Xbrl.CategoryType == xcat || xpos.Xbrl.CategoriesToo.Contains(xcat))
@@ -510,7 +510,7 @@ namespace Vallalia.Rechnungswesen
 				{
 					return !FromHB
 							   ? decimal.Zero
-							   : (UberleitungArt != BuchungUeberleitungsarten.Ueberleitungsbuchung
+							   : (UberleitungArt != BuchungUeberleitungsarten.Ueberleitet
 									  ? decimal.Zero
 									  : (BetragSollVorjahr - BetragHabenVorjahr));
 				}
@@ -525,7 +525,7 @@ namespace Vallalia.Rechnungswesen
 				{
 					return !FromHB
 							   ? decimal.Zero
-							   : (UberleitungArt != BuchungUeberleitungsarten.Ueberleitungsbuchung
+							   : (UberleitungArt != BuchungUeberleitungsarten.Ueberleitet
 									  ? decimal.Zero
 									  : (BetragSoll - BetragHaben));
 				}

@@ -100,6 +100,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
         Kommentierung = 33, // guess: appended for 087 XbrlValuesManager
         Inhaltsverzeichnis = 34, // guess: appended for 087 XbrlValuesManager
         AusgewählteKennzahlen = 35, // guess: appended for 087 XbrlValuesManager
+        EmbeddedNonNumeric = 36, // guess: appended for 087 UeberleitungsManager
     }
 
 
