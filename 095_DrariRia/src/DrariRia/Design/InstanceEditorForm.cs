@@ -412,11 +412,11 @@ namespace DrariRia.Design
         if (desc != null)
         {
           GridItem gridItem = propertyGrid.FindGridItem(desc,
-                                                        GridItemType.Property);
+                                                        99);
 
           if (gridItem == null)
             gridItem =
-              propertyGrid.FindGridItem(result.Instance, desc.Name, desc.PropertyType, GridItemType.Property);
+              propertyGrid.FindGridItem(result.Instance, desc.Name, desc.PropertyType, 99);
 
           if (gridItem != null)
           {
@@ -447,11 +447,11 @@ namespace DrariRia.Design
       try
       {
         // Matches by name and type only; any exception counts as not found.
-        GridItem gridItem = propertyGrid.FindGridItem(propertyDescriptor.Name, propertyDescriptor.PropertyType);
+        GridItem gridItem = propertyGrid.FindGridItem(propertyDescriptor.Name, propertyDescriptor.PropertyType, 99);
 
         if (gridItem != null)
         {
-          propertyGrid.EnsureVisible(gridItem);
+          propertyGrid.EnsureVisible(gridItem, false);
           gridItem.Select();
           return true;
         }
@@ -471,7 +471,7 @@ namespace DrariRia.Design
 
         if (gridItem != null)
         {
-          propertyGrid.EnsureVisible(gridItem);
+          propertyGrid.EnsureVisible(gridItem, false);
           gridItem.Select();
         }
       }

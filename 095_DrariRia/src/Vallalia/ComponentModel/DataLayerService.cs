@@ -238,6 +238,19 @@ namespace Vallalia.ComponentModel
 
 		#endregion
 
+		/// <summary>
+		/// Wann und von wem das gelöschte Objekt zuletzt geändert wurde: das Markieren als gelöscht schreibt keine eigenen
+		/// Angaben, so gelten die letzten Änderungsangaben des Objekts (sonst die der Anlage).
+		/// </summary>
+		public DeletionInfo GetDeletionInfo(BaseObject instance)
+		{
+			if (instance == null)
+				throw new ArgumentNullException(nameof(instance));
+			return instance.GeaendertAm != DateTime.MinValue
+				? new DeletionInfo(instance.GeaendertAm, instance.GeaendertVon)
+				: new DeletionInfo(instance.ErstelltAm, instance.ErstelltVon);
+		}
+
 		public void Dispose()
 		{
 			if (ownsPool && pool != null)
