@@ -18,6 +18,7 @@ namespace Vallalia.ComponentModel
 		private readonly BaseObjectValidatorService validatorService;
 		private readonly Configuration config = new Configuration();
 		private DataLayerService dataService;
+		private BaseObjectUIService uiService;
 		private string name;
 
 		public BaseObjectDesignerHost(IWin32Window dialogOwner, string laufwerk)
@@ -138,6 +139,8 @@ namespace Vallalia.ComponentModel
 				return validatorService;
 			if (serviceType == typeof(DataLayerService))
 				return DataService;
+			if (serviceType == typeof(BaseObjectUIService) || serviceType == typeof(System.Windows.Forms.Design.IUIService))
+				return uiService ?? (uiService = new BaseObjectUIService(dialogOwner));
 			return null;
 		}
 
