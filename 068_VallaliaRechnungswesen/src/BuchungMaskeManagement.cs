@@ -77,7 +77,7 @@ namespace Vallalia.Rechnungswesen
         /// only when a booking was already loaded and the incoming one is an unsaved model (id 0).
         /// The first SetBuchung on an empty mask never reports anything.
         /// </summary>
-        protected override void SetBuchung(BuchungBilanzBase buchung)
+        protected internal override void SetBuchung(BuchungBilanzBase buchung)
         {
             bool isNewBuchung = Buchung == null;
 

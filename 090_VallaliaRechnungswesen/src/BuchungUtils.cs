@@ -76,8 +76,8 @@ namespace Vallalia.Rechnungswesen
 				// The trailing "|" is always appended, so the tax part stays in third position
 				// even when there is no function.
 				result = toolTip ? "Sachkonto|" : "S|";
-				if (DescriptionKontenfunktion.TryGetKontoArt(sachkonto.Funktion, out var df))
-					result += toolTip ? df.Bezeichnung : df.Kurzform;
+				if (sachkonto.Funktion != Kontenfunktionen.Undefiniert)
+					result += new DescriptiveEnumConverter(typeof(Kontenfunktionen)).ConvertToString(sachkonto.Funktion);
 				result += "|";
 				// The tax data valid on the receipt date is preferred. When there is no entry, or
 				// no data matches that date, the current data is used.

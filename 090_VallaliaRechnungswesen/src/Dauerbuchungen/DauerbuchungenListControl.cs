@@ -14,7 +14,7 @@ namespace Vallalia.Rechnungswesen.Dauerbuchungen
     /// </summary>
     public sealed class DauerbuchungenListControl : BuchungenListControl
     {
-        private readonly BindingListView<DauerbuchungBilanz> dauerbuchungen;
+        private readonly Vallalia.ComponentModel.BindingListView<DauerbuchungBilanz> dauerbuchungen;
         private readonly DauerbuchungenFilter dauerbuchungenFilter;
 
         #region Constructor // used with Designer
@@ -23,7 +23,7 @@ namespace Vallalia.Rechnungswesen.Dauerbuchungen
         /// </summary>
         public DauerbuchungenListControl()
         {
-            dauerbuchungen = new BindingListView<DauerbuchungBilanz>();
+            dauerbuchungen = new Vallalia.ComponentModel.BindingListView<DauerbuchungBilanz>();
             dauerbuchungenFilter = new DauerbuchungenFilter();
 
             colCheck.Visible = true;
@@ -208,7 +208,7 @@ namespace Vallalia.Rechnungswesen.Dauerbuchungen
         /// Mirrors the base filter conditions for the Dauerbuchung list, and also searches the
         /// group, interval and execution day texts.
         /// </summary>
-        private class DauerbuchungenFilter : BindingListView<DauerbuchungBilanz>.ICustomFilter
+        private class DauerbuchungenFilter : Vallalia.ComponentModel.BindingListView<DauerbuchungBilanz>.ICustomFilter
         {
 			private readonly DescriptiveEnumConverter intervallConverter;
 			private readonly DescriptiveEnumConverter ausfuehrungstagConverter;

@@ -19,7 +19,7 @@ namespace Vallalia.Rechnungswesen.Rechnungsabgrenzungen
     {
         #region private Fields
 
-        private readonly BindingListView<RechnungsabgrenzungBilanz> rechnungsabgrenzungen;
+        private readonly Vallalia.ComponentModel.BindingListView<RechnungsabgrenzungBilanz> rechnungsabgrenzungen;
         readonly RechnungsabgrenzungFilter rechnungsabgrenzungFilter;
 
         #endregion
@@ -29,7 +29,7 @@ namespace Vallalia.Rechnungswesen.Rechnungsabgrenzungen
         /// </summary>
         public RechnungsabgrenzungenListControl()
         {
-            rechnungsabgrenzungen = new BindingListView<RechnungsabgrenzungBilanz>();
+            rechnungsabgrenzungen = new Vallalia.ComponentModel.BindingListView<RechnungsabgrenzungBilanz>();
             rechnungsabgrenzungFilter = new RechnungsabgrenzungFilter();
             // The check column is always shown for this list.
             colCheck.Visible = true;
@@ -211,7 +211,7 @@ namespace Vallalia.Rechnungswesen.Rechnungsabgrenzungen
         /// <summary>Gibt den <see cref="BuchungBaseManagement"/> zurück.</summary>
         private BuchungBaseManagement Management { get { return base.Management as BuchungBaseManagement; } }
 
-        private class RechnungsabgrenzungFilter : BindingListView<RechnungsabgrenzungBilanz>.ICustomFilter
+        private class RechnungsabgrenzungFilter : Vallalia.ComponentModel.BindingListView<RechnungsabgrenzungBilanz>.ICustomFilter
         {
             public DateTime FilterDatumVon;
             public DateTime FilterDatumBis;
