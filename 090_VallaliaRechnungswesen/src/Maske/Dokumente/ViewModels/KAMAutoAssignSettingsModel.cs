@@ -113,7 +113,7 @@ namespace Vallalia.Rechnungswesen.Maske.Dokumente.ViewModels
 				// reports nothing.
 				if (File.Exists(relativePath))
 				{
-					Help.ShowHelp(null, relativePath, HelpNavigator.TopicId, "1329");
+					System.Windows.Forms.Help.ShowHelp(null, relativePath, HelpNavigator.TopicId, "1329");
 				}
 			}
 			catch (Exception ex)
