@@ -2124,7 +2124,7 @@ namespace Vallalia.Rechnungswesen
             // Without the help file, no help is shown and no error is raised.
             if (File.Exists(helpPath))
             {
-                Help.ShowHelp(this, helpPath, bereich, themaId);
+                System.Windows.Forms.Help.ShowHelp(this, helpPath, bereich, themaId);
             }
         }
         #endregion

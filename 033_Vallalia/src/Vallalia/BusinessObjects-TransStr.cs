@@ -517,6 +517,7 @@ namespace Vallalia
 		KorrekturMinderung = 9, // guess: appended for 088 BuchungBilanzManager.7.cs
 		KorrekturMehrung = 10, // guess: appended for 088 BuchungBilanzManager.7.cs
 		Korrekturbuchung = 11, // guess: appended for 089 UStVAMinderungChecker.cs
+		NaechsterMonatDatum = 12, // guess: appended for 090 UStVAFirst_KorrekturDialog (korrekturNormalDatumProtokoll: date correction in the next reported month, beside OriginalMonatDatum)
 	}
 
 	/// <summary>Korrekturart der UStVA</summary>

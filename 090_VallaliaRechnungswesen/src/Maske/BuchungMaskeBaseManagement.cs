@@ -1356,7 +1356,7 @@ namespace Vallalia.Rechnungswesen.Maske
                 if (!System.IO.File.Exists(file))
                     return;
 
-                Help.ShowHelp(mainWinController, file, bereich, themaId);
+                System.Windows.Forms.Help.ShowHelp(mainWinController, file, bereich, themaId);
             }
             catch (Exception e)
             {

@@ -148,11 +148,11 @@ namespace Vallalia.Rechnungswesen.UStVA
                 return;
             }
 
-            if (uStVaBuch.CanShowDialog(UStVABuchungsZusatz.Hat13b, false))
+            if (uStVaBuch.CanShowDialog(UStVABuchungsZusatz.UStVA13b, false))
             {
                 ShowUStVA13B(uStVaBuch);
             }
-            else if (uStVaBuch.CanShowDialog(UStVABuchungsZusatz.HatKorrektur, false))
+            else if (uStVaBuch.CanShowDialog(UStVABuchungsZusatz.Korrektur, false))
             {
                 ShowUStVAKorrektur(uStVaBuch);
             }
@@ -180,7 +180,7 @@ namespace Vallalia.Rechnungswesen.UStVA
             if (!this.formsUStVA13b.TryGetValue(uStVaBuch.TemporaryGuid, out var form) ||
                 form.IsDisposed)
             {
-                uStVaBuch.UStVADialog |= UStVABuchungsZusatz.Hat13b;
+                uStVaBuch.UStVADialog |= UStVABuchungsZusatz.UStVA13b;
                 form = new UStVAFirst_13bDialog(BuchungBilanz.GetDatumBuchungSteuer(uStVaBuch.Buchung).Year, uStVaBuch.Buchung.UStVA13B, this.management.MaskeSettings.Letzte13BEinstellung)
                 {
                     FormBorderStyle = System.Windows.Forms.FormBorderStyle.None,
@@ -219,15 +219,15 @@ namespace Vallalia.Rechnungswesen.UStVA
                                 // grid offers the Korrektur button from now on.
                                 if (d.Buchung.UStVAZeitraum != 0 || (this.ustvaContainer.LetzteUStVAAbgabe.TryGetValue(datumWert.Year, out var _datumAbgabe) && datumWert <= _datumAbgabe))
                                 {
-                                    d.UStVADialog |= UStVABuchungsZusatz.HatKorrektur;
-                                    d.UStVADialogOriginal |= UStVABuchungsZusatz.HatKorrektur;
+                                    d.UStVADialog |= UStVABuchungsZusatz.Korrektur;
+                                    d.UStVADialogOriginal |= UStVABuchungsZusatz.Korrektur;
                                 }
                             }
                         }
 
                         // Clearing the 13b flag marks this step done; ShowUStVA then moves to the
                         // correction step if one was added above, or on to the next open booking.
-                        d.UStVADialog &= ~UStVABuchungsZusatz.Hat13b;
+                        d.UStVADialog &= ~UStVABuchungsZusatz.UStVA13b;
                         this.ShowUStVA(d);
                     }
                     else
@@ -295,13 +295,13 @@ namespace Vallalia.Rechnungswesen.UStVA
                         // was handled here; a value already at zero or below stays as it is.
                         uStVaBuch.Buchung.UStVAZeitraum = -uStVaBuch.Buchung.UStVAZeitraum;
                     }
-                    uStVaBuch.UStVADialog &= ~UStVABuchungsZusatz.HatKorrektur;
+                    uStVaBuch.UStVADialog &= ~UStVABuchungsZusatz.Korrektur;
                     this.ShowUStVA(uStVaBuch);
                     return;
                 }
                 else
                 {
-                    uStVaBuch.UStVADialog |= UStVABuchungsZusatz.HatKorrektur;
+                    uStVaBuch.UStVADialog |= UStVABuchungsZusatz.Korrektur;
                     this.ustvaContainer.IsInPool.TryGetValue((datumBuchungOriginal.Year, datumBuchungOriginal.Month), out var istInAbzugsPool);
                     this.ustvaContainer.IsVASent.TryGetValue((datumBuchungOriginal.Year, datumBuchungOriginal.Month), out var vaWurdeAbgegeben);
                     // A move into a previous period is possible only when the original booking
@@ -372,7 +372,7 @@ namespace Vallalia.Rechnungswesen.UStVA
                             {
                                 d.Buchung.UStVAZeitraum = -d.Buchung.UStVAZeitraum;
                             }
-                            d.UStVADialog &= ~UStVABuchungsZusatz.HatKorrektur;
+                            d.UStVADialog &= ~UStVABuchungsZusatz.Korrektur;
                             this.ShowUStVA(d);
                         }
                         else
@@ -431,7 +431,7 @@ namespace Vallalia.Rechnungswesen.UStVA
         /// </summary>
         private DisplayableBuchung FirstNotFinished()
         {
-            return this.listInEdit.FirstOrDefault(x => x.UStVADialog != UStVABuchungsZusatz.Keine);
+            return this.listInEdit.FirstOrDefault(x => x.UStVADialog != UStVABuchungsZusatz.None);
         }
 
         /// <summary>
@@ -483,7 +483,7 @@ namespace Vallalia.Rechnungswesen.UStVA
             switch (colName)
             {
                 case "Finished":
-                    e.Image = uStVaBuch.UStVADialog == UStVABuchungsZusatz.Keine ? this.imageFinished : null;
+                    e.Image = uStVaBuch.UStVADialog == UStVABuchungsZusatz.None ? this.imageFinished : null;
                     break;
                 case "Betrag":
                     var sh = uStVaBuch.Buchung.SollHaben == SollHabenKennzeichen.Soll ? "S" : (uStVaBuch.Buchung.SollHaben == SollHabenKennzeichen.Haben ? "H" : "");
@@ -515,13 +515,13 @@ namespace Vallalia.Rechnungswesen.UStVA
                 case "Button13B":
                     // The check mark appears only when this step was required at the start and is
                     // now done.
-                    if (uStVaBuch.CanShowDialog(UStVABuchungsZusatz.Hat13b, true) && !uStVaBuch.CanShowDialog(UStVABuchungsZusatz.Hat13b, false))
+                    if (uStVaBuch.CanShowDialog(UStVABuchungsZusatz.UStVA13b, true) && !uStVaBuch.CanShowDialog(UStVABuchungsZusatz.UStVA13b, false))
                     {
                         e.Image = imageFinished;
                     }
                     break;
                 case "ButtonKorrektur":
-                    if (uStVaBuch.CanShowDialog(UStVABuchungsZusatz.HatKorrektur, true) && !uStVaBuch.CanShowDialog(UStVABuchungsZusatz.HatKorrektur, false))
+                    if (uStVaBuch.CanShowDialog(UStVABuchungsZusatz.Korrektur, true) && !uStVaBuch.CanShowDialog(UStVABuchungsZusatz.Korrektur, false))
                     {
                         e.Image = imageFinished;
                     }
@@ -542,10 +542,10 @@ namespace Vallalia.Rechnungswesen.UStVA
                 case "Button13B":
                     // The button stays inert for steps this booking never needed; the original
                     // flags are used so finished steps can still be reopened.
-                    e.Cancel = !uStVaBuch.CanShowDialog(UStVABuchungsZusatz.Hat13b, true);
+                    e.Cancel = !uStVaBuch.CanShowDialog(UStVABuchungsZusatz.UStVA13b, true);
                     break;
                 case "ButtonKorrektur":
-                    e.Cancel = !uStVaBuch.CanShowDialog(UStVABuchungsZusatz.HatKorrektur, true);
+                    e.Cancel = !uStVaBuch.CanShowDialog(UStVABuchungsZusatz.Korrektur, true);
                     break;
                 default:
                     return;
@@ -586,14 +586,14 @@ namespace Vallalia.Rechnungswesen.UStVA
                 switch (this.grid.Cols[this.grid.Col].Name)
                 {
                     case "Button13B":
-                        if (uStVaBuch.CanShowDialog(UStVABuchungsZusatz.Hat13b, true))
+                        if (uStVaBuch.CanShowDialog(UStVABuchungsZusatz.UStVA13b, true))
                         {
                             ShowUStVA13B(uStVaBuch);
                             return;
                         }
                         break;
                     case "ButtonKorrektur":
-                        if (uStVaBuch.CanShowDialog(UStVABuchungsZusatz.HatKorrektur, true))
+                        if (uStVaBuch.CanShowDialog(UStVABuchungsZusatz.Korrektur, true))
                         {
                             ShowUStVAKorrektur(uStVaBuch);
                             return;
@@ -719,11 +719,11 @@ namespace Vallalia.Rechnungswesen.UStVA
                 var value = checkOriginal ? this.UStVADialogOriginal : this.UStVADialog;
                 switch (singleFieldToCheck)
                 {
-                    case UStVABuchungsZusatz.HatKorrektur:
-                        return (value & UStVABuchungsZusatz.HatKorrektur) != 0;
-                    case UStVABuchungsZusatz.Hat13b:
+                    case UStVABuchungsZusatz.Korrektur:
+                        return (value & UStVABuchungsZusatz.Korrektur) != 0;
+                    case UStVABuchungsZusatz.UStVA13b:
                         // A deleted booking never gets the 13b dialog, whatever its flags say.
-                        return !this.Buchung.Geloescht && ((value & UStVABuchungsZusatz.Hat13b) != 0);
+                        return !this.Buchung.Geloescht && ((value & UStVABuchungsZusatz.UStVA13b) != 0);
                 }
                 return false;
             }

@@ -94,7 +94,7 @@ namespace Vallalia.Rechnungswesen.UStVA
                                     // Outside the server scenario, the data factory is registered
                                     // first if none is registered yet. The repository resolves
                                     // through that registrar.
-                                    if (management.DataFactory.ApplicationModel.ApplicationScenario != ApplicationScenario.Server && DataFactoryRegistrar.Current == null)
+                                    if (management.DataFactory.ApplicationModel.ApplicationScenario != ApplicationScenario.Service && DataFactoryRegistrar.Current == null)
                                     {
                                         DataFactoryRegistrar.Register(management.DataFactory);
                                     }

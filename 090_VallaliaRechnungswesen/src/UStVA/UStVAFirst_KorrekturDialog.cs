@@ -155,18 +155,18 @@ namespace Vallalia.Rechnungswesen.UStVA
             bool keinePeriode;
             System.DateTime datumUStVAWert = Vallalia.Rechnungswesen.BuchungBilanz.GetDatumBuchungUStVAWert(this.buchung, out keinePeriode);
             // The rhythm is looked up for the booking's UStVA date. The grid row used is the row
-            // that holds that period's return: December for half-yearly filers, the quarter's last
+            // that holds that period's return: December for yearly filers, the quarter's last
             // month for quarterly filers, the booking month itself for monthly filers.
             Vallalia.UStVARhythmus rhythmus = GetAktuellenUStVARhytmus(this.uStVARhytmusliste, datumUStVAWert.Month, datumUStVAWert.Year);
-            if (rhythmus == Vallalia.UStVARhythmus.halbjährlich)
+            if (rhythmus == Vallalia.UStVARhythmus.Jahr)
             {
                 this.abgabeGrid.Row = 12;
             }
-            else if (rhythmus == Vallalia.UStVARhythmus.monatlich)
+            else if (rhythmus == Vallalia.UStVARhythmus.Monat)
             {
                 this.abgabeGrid.Row = this.monat;
             }
-            else if (rhythmus == Vallalia.UStVARhythmus.vierteljährlich)
+            else if (rhythmus == Vallalia.UStVARhythmus.Quartal)
             {
 
                 if (this.monat >= 1 && this.monat <= 3)
@@ -250,7 +250,7 @@ namespace Vallalia.Rechnungswesen.UStVA
                 // Arrays ab 1 !!!
                 this.abgabeGrid.AddItem(new object[] { stichtag.ToString("MMMM yyyy"), "Keine Abgabe" });
 
-                if (this.ustvaAbgabeliste[i].Abgabeart != Vallalia.UStVAAbgabeart.keine)
+                if (this.ustvaAbgabeliste[i].Abgabeart != Vallalia.UStVAAbgabeart.Undefiniert)
                 {
                     this.abgabeGrid.SetData(i, 1, GetAbgabeart(this.ustvaAbgabeliste[i].Abgabeart));
                     // Row 0 is the header, so after AddItem the row count is i + 1. naechsterMonat
@@ -355,7 +355,7 @@ namespace Vallalia.Rechnungswesen.UStVA
             else if (this.lastBuchungKorrektur == null)
             {
                 this.SetKorrektur(this.lastSetKorrektur);
-                if (!this.datumKorrektur && this.lastSetKorrektur == Vallalia.UStVAKorrektur.keine)
+                if (!this.datumKorrektur && this.lastSetKorrektur == Vallalia.UStVAKorrektur.Keine)
                 {
                     if (this.vorbelegung == 0)
                     {
@@ -391,7 +391,7 @@ namespace Vallalia.Rechnungswesen.UStVA
         {
             string monatsbezeichnung = "";
 
-            if (GetAktuellenUStVARhytmus (this.uStVARhytmusliste, datum.Month, datum.Year) == Vallalia.UStVARhythmus.vierteljährlich)
+            if (GetAktuellenUStVARhytmus (this.uStVARhytmusliste, datum.Month, datum.Year) == Vallalia.UStVARhythmus.Quartal)
             {
                 if (datum.Month >= 1 && datum.Month <= 3)
                 {
@@ -436,7 +436,7 @@ namespace Vallalia.Rechnungswesen.UStVA
             // Bei Löschung der Bereitgestellten VA soll keine neue im Pool erstellt werden
             if (this.loeschenPool)
             { 
-                return Vallalia.UStVAKorrektur.keine;
+                return Vallalia.UStVAKorrektur.Keine;
             }
             
             // radioButton1 maps to the Protokoll variants and radioButton2 to the Original
@@ -445,24 +445,24 @@ namespace Vallalia.Rechnungswesen.UStVA
             {
                 if (this.loeschen)
                 {
-                    return Vallalia.UStVAKorrektur.löschenProtokoll;
+                    return Vallalia.UStVAKorrektur.GeloeschtNaechsterMonat;
                 }
                 else if (this.datumKorrektur)
                 {
-                    return Vallalia.UStVAKorrektur.korrekturNormalDatumProtokoll;
+                    return Vallalia.UStVAKorrektur.NaechsterMonatDatum;
                 }
-                return Vallalia.UStVAKorrektur.normalProtokoll;
+                return Vallalia.UStVAKorrektur.NaechsterMonat;
             }
 
             if (this.loeschen)
             {
-                return Vallalia.UStVAKorrektur.löschenOriginal;
+                return Vallalia.UStVAKorrektur.GeloeschtOriginalMonat;
             }
             else if (this.datumKorrektur)
             {
-                return Vallalia.UStVAKorrektur.korrekturDatumOriginal;
+                return Vallalia.UStVAKorrektur.OriginalMonatDatum;
             }
-            return Vallalia.UStVAKorrektur.normalOriginal;
+            return Vallalia.UStVAKorrektur.OriginalMonat;
         }
 
         /// <summary>
@@ -488,14 +488,14 @@ namespace Vallalia.Rechnungswesen.UStVA
         {
             switch (korrektur)
             {
-                case Vallalia.UStVAKorrektur.normalOriginal:
-                case Vallalia.UStVAKorrektur.korrekturDatumOriginal:
-                case Vallalia.UStVAKorrektur.löschenOriginal:
+                case Vallalia.UStVAKorrektur.OriginalMonat:
+                case Vallalia.UStVAKorrektur.OriginalMonatDatum:
+                case Vallalia.UStVAKorrektur.GeloeschtOriginalMonat:
                     this.radioButton2.Checked = true;
                     break;
-                case Vallalia.UStVAKorrektur.korrekturNormalDatumProtokoll:
-                case Vallalia.UStVAKorrektur.löschenProtokoll:
-                case Vallalia.UStVAKorrektur.normalProtokoll:
+                case Vallalia.UStVAKorrektur.NaechsterMonatDatum:
+                case Vallalia.UStVAKorrektur.GeloeschtNaechsterMonat:
+                case Vallalia.UStVAKorrektur.NaechsterMonat:
                     this.radioButton1.Checked = true;
                     break;
             }
@@ -517,9 +517,9 @@ namespace Vallalia.Rechnungswesen.UStVA
                                             Vallalia.Rechnungswesen.UStVAAbgabe[] abgabeListe, 
                                             int monat, int jahr, ref string bezeichnung, ref Vallalia.UStVARhythmus rhythmus)
         {
-            rhythmus = Vallalia.UStVARhythmus.NICHT_AKTIV;
+            rhythmus = Vallalia.UStVARhythmus.Keine;
             bezeichnung = "";
-            if ((abgabeListe[monat]).Abgabeart != Vallalia.UStVAAbgabeart.keine && ((abgabeListe[monat]).Abgabeintervall) != 0)
+            if ((abgabeListe[monat]).Abgabeart != Vallalia.UStVAAbgabeart.Undefiniert && ((abgabeListe[monat]).Abgabeintervall) != 0)
             {
                 rhythmus = (abgabeListe[monat]).Abgabeintervall;
                 return AnzeigeMonatOkBelegenMonat(rhythmus, monat, jahr, ref bezeichnung);
@@ -544,18 +544,18 @@ namespace Vallalia.Rechnungswesen.UStVA
             if (monat != 0 && jahr != 0)
             {
                 
-                if (rhythmus == Vallalia.UStVARhythmus.monatlich)
+                if (rhythmus == Vallalia.UStVARhythmus.Monat)
                 {
                     bezeichnung = BelegenMonatsbezeichnung(new System.DateTime(jahr, monat, 1), false);
                     return true;
                 }
-                else if (rhythmus == Vallalia.UStVARhythmus.vierteljährlich && 
+                else if (rhythmus == Vallalia.UStVARhythmus.Quartal && 
                         (monat == 3 || monat == 6 || monat == 9 || monat == 12))
                 {
                     bezeichnung = BelegenMonatsbezeichnung(new System.DateTime(jahr, monat, 1), true);
                     return true;
                 }
-                else if (rhythmus == Vallalia.UStVARhythmus.halbjährlich && monat == 12)
+                else if (rhythmus == Vallalia.UStVARhythmus.Jahr && monat == 12)
                 {
                     bezeichnung = BelegenMonatsbezeichnung(new System.DateTime(jahr, monat, 1), false);
                     return true;
@@ -603,27 +603,27 @@ namespace Vallalia.Rechnungswesen.UStVA
             string art1 = "";
             switch (art)
             {
-                case Vallalia.UStVAAbgabeart.elster:
+                case Vallalia.UStVAAbgabeart.ELSTER:
                     {
                         art1 = "ELSTER";
                         break;
                     }
-                case Vallalia.UStVAAbgabeart.elsterVorprogramm:
+                case Vallalia.UStVAAbgabeart.ELSTER_VP:
                     art1 = "Elster (Vorprogramm)";
                     break;
-                case Vallalia.UStVAAbgabeart.formular:
+                case Vallalia.UStVAAbgabeart.Formular:
                     art1 = "Formular";
                     break;
-                case Vallalia.UStVAAbgabeart.formularVorprogramm:
+                case Vallalia.UStVAAbgabeart.Formular_VP:
                     art1 = "Formular (Vorprogramm)";
                     break;
-                case Vallalia.UStVAAbgabeart.manuell:
+                case Vallalia.UStVAAbgabeart.Manuell:
                     art1 = "Manuell";
                     break;
-                case Vallalia.UStVAAbgabeart.manuellRumpfWJ:
+                case Vallalia.UStVAAbgabeart.Manuell_RW:
                     art1 = "Manuell (Rumpfwirtschafstjahr)";
                     break;
-                case Vallalia.UStVAAbgabeart.manuellVorprogramm:
+                case Vallalia.UStVAAbgabeart.Manuell_VP:
                     art1 = "Manuell (Vorprogramm)";
                     break;
                 default:
@@ -674,7 +674,7 @@ namespace Vallalia.Rechnungswesen.UStVA
         /// </summary>
         private static UStVARhythmus GetAktuellenUStVARhytmus(System.Collections.Generic.SortedDictionary<int, Vallalia.UStVARhythmus> rhytmusListe, int monat, int jahr)
         {
-            Vallalia.UStVARhythmus aktuellerRhythmus = UStVARhythmus.NICHT_AKTIV;
+            Vallalia.UStVARhythmus aktuellerRhythmus = UStVARhythmus.Keine;
             if (monat < 1)
             {
                 monat = 1;
