@@ -15,5 +15,6 @@ namespace Vallalia.Anlag.Lib
         /// <summary> Betrachtung beides. </summary>
         [Description("Handels- und Steuerbilanz")]
         HandelsSteueBilanz,
+        UrsprungsWerte, // guess: appended for 032 AfaAuswertungHelper (the original values taken over)
     }
 }

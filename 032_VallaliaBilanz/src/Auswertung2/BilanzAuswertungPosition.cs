@@ -572,7 +572,7 @@ namespace Vallalia.Bilanz.Auswertung2
                 }
                 else
                 {
-                    if (pos.OriginalNummerierung == GliederungNumerierung.A_B)
+                    if (pos.OriginalNummerierung == GliederungNumerierung.Numerierung1)
                         summe += pos.Werte[zr];
                 }
             }

@@ -31,5 +31,7 @@ namespace Vallalia
         SummeAlle = 16, // guess: appended for 087 GliederungCalculator
         SummeOhneEBSaldoaenderungen = 17, // guess: appended for 087 GliederungCalculator
         SummeOhneEBUmbuchungen = 18, // guess: appended for 087 GliederungCalculator
+        Abschreibungskonto = 19, // guess: appended for 032 AfaAuswertungHelper
+        UrsprungswertUebernommen = 20, // guess: appended for 032 AfaAuswertungHelper
     }
 }

@@ -223,6 +223,18 @@ namespace Vallalia
     GBfortVerbindlichkeitenLangfristigPosition = 131, // guess: appended for 087 GliederungCalculator
     GBfortVerbindlichkeitenRueckstellungenRechnungsabgrenzungPosition = 132, // guess: appended for 087 GliederungCalculator
     EigenkapitalaufstellungKonditionalFehlbetrag = 133, // guess: appended for 087 GliederungCalculator
+    UmsatzErg = 134, // guess: appended for 032 BilanzAuswertungPosition
+    Enderg = 135, // guess: appended for 032 BilanzAuswertungPosition
+    Rohertrag = 136, // guess: appended for 032 BilanzAuswertungPosition
+    BetriebserfolgKalk = 137, // guess: appended for 032 BilanzAuswertungPosition
+    BetriebserfolgSachl = 138, // guess: appended for 032 BilanzAuswertungPosition
+    BeAufwand = 139, // guess: appended for 032 BilanzAuswertungPosition
+    BeErgebnis = 140, // guess: appended for 032 BilanzAuswertungPosition
+    SonstAufwand = 141, // guess: appended for 032 BilanzAuswertungPosition
+    ZwischAufwandAus = 142, // guess: appended for 032 BilanzAuswertungPosition
+    ZwischAufwandEin = 143, // guess: appended for 032 BilanzAuswertungPosition
+    ZwischErgAus = 144, // guess: appended for 032 BilanzAuswertungPosition
+    ZwischErgEin = 145, // guess: appended for 032 BilanzAuswertungPosition
 
 
   }

@@ -42,7 +42,7 @@ namespace Vallalia.Bilanz.Auswertung2.Afa
             // Without a valid current period the result is an empty dictionary.
             if (!zeitraum.IsValid) { return kontenWerte; }
 
-            BetrachtungBilanz bet = BetrachtungBilanz.Standardbetrachtung;
+            BetrachtungBilanz bet = BetrachtungBilanz.HandelsSteueBilanz;
 
             // Only the original-value type switches to original values; every other type keeps the
             // standard view.
@@ -53,7 +53,7 @@ namespace Vallalia.Bilanz.Auswertung2.Afa
             switch (type)
             {
                 case KontenwertArt.Abschreibungskonto:
-                    bet = BetrachtungBilanz.Standardbetrachtung;
+                    bet = BetrachtungBilanz.HandelsSteueBilanz;
                     break;
                 case KontenwertArt.UrsprungswertUebernommen:
                     bet = BetrachtungBilanz.UrsprungsWerte;
