@@ -216,7 +216,7 @@ namespace Vallalia.Rechnungswesen
 
       mussfeldIsNoMussfeld = false;
 
-      // The standard entry (gcd_24) is read only when the element carries at least one restriction
+      // The standard entry (Bilanzierungsstandard) is read only when the element carries at least one restriction
       // flag. An empty standard means no restriction applies.
       if (notAsDnRequirement || notSonstigeUnt || notInterneMitteilung)
       {
@@ -1083,8 +1083,8 @@ namespace Vallalia.Rechnungswesen
       if (xn.CategoryType == XBRLCategoryTypes.GCD) { return true; }
       if (checkForXml) { return true; }
 
-      // Elements with fiscal key fiscal_7 are valid only when the report-component choice (gcd_7)
-      // contains the element keyed gcd_155. An empty choice rejects them.
+      // Elements with fiscal key AnhangAnlageverzeichnis are valid only when the report-component choice (Berichtsbestandteile)
+      // contains the element keyed BerichtsbestandteileAnlagenverzeichnis. An empty choice rejects them.
       if (xn.NamesList.GetXbrlKeyFiscal(xn) == XbrlKeyFiscal.AnhangAnlageverzeichnis)
       {
         XBRLName b= values.XbrlNames.GetXbrlKeyGcd(XbrlKeyGcd.Berichtsbestandteile);
@@ -1206,13 +1206,13 @@ namespace Vallalia.Rechnungswesen
 
           var key = values.XbrlNames.GetXbrlKeyGcd(c);
 
-          // The first recognised operating-result choice decides the outcome. gcd_104 accepts only
-          // comparative elements, gcd_105 only period-based ones, and a later entry is never
+          // The first recognised operating-result choice decides the outcome. the GKV format accepts only
+          // comparative elements, the UKV format only period-based ones, and a later entry is never
           // looked at.
           if (key == XbrlKeyGcd.GuVFormatGesamtkostenverfahren) { return xn.TypeOperatingResult == XBRLTypeOperatingResults.GKV; }
           if (key == XbrlKeyGcd.GuVFormatUmsatzkostenverfahren) { return xn.TypeOperatingResult == XBRLTypeOperatingResults.UKV; }
         }
-        // A filled entry that names neither gcd_104 nor gcd_105 excludes every element that
+        // A filled entry that names neither format excludes every element that
         // depends on the operating-result type.
         return false;
       }
@@ -1293,7 +1293,7 @@ namespace Vallalia.Rechnungswesen
       if (!XbrlValuesManager.ValidElement(helper.Values, xn, true)) { return; }
 
       // When the capital account development is active, the whole section is replaced by the
-      // per-partner output. Only the element keyed kke_1 triggers it, so the output is written
+      // per-partner output. Only the element keyed Kapitalkontenentwicklung triggers it, so the output is written
       // exactly once, and every other element of the section is dropped.
       if (xn.SectionType == XBRLSections.KapitalkontenentwicklungPersonenhandelsgesellschaften && helper.Values.Kapitalkontenentwicklung.IsActive)
       {
