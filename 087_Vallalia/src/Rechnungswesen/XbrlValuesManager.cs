@@ -1206,7 +1206,7 @@ namespace Vallalia.Rechnungswesen
 
           var key = values.XbrlNames.GetXbrlKeyGcd(c);
 
-          // The first recognised operating-result choice decides the outcome. the GKV format accepts only
+          // The first recognised operating-result choice decides the outcome. The GKV format accepts only
           // comparative elements, the UKV format only period-based ones, and a later entry is never
           // looked at.
           if (key == XbrlKeyGcd.GuVFormatGesamtkostenverfahren) { return xn.TypeOperatingResult == XBRLTypeOperatingResults.GKV; }
