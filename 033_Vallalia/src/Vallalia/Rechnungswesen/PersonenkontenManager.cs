@@ -80,33 +80,17 @@ namespace Vallalia.Rechnungswesen
             return result;
         }
 
-        /// <summary>Lädt die datierten Daten der Personenkonten (wie <see cref="SachkontenManager.LoadSachkontodaten"/>).</summary>
-        public void LoadPersonenkontodaten(IEnumerable<Personenkonto> konten)
-        {
-            List<Personenkonto> list = konten.Where(k => k.Id != 0).ToList();
-            Dictionary<long, List<Personenkontodaten>> daten = GetManager<PersonenkontodatenManager>().LoadByKonten(list.Select(k => k.Id));
-            foreach (Personenkonto konto in list)
-            {
-                List<Personenkontodaten> items = daten.TryGetValue(konto.Id, out List<Personenkontodaten> found) ? found : new List<Personenkontodaten>();
-                foreach (Personenkontodaten item in items)
-                    item.SetKonto(konto, false);
-                items.Sort();
-#pragma warning disable CS0618
-                konto.SetDaten(items);
-#pragma warning restore CS0618
-                konto.DatenLoaded = true;
-            }
-        }
-
         /// <summary>
         /// Die Personenkonten des Typs (Debitor oder Kreditor) des Mandanten als einfache Konten nach Id;
-        /// das Sammelkonto aus den Kontodaten zum <paramref name="stichtag"/>, soweit geladen.
+        /// das Sammelkonto aus den Kontodaten zum <paramref name="stichtag"/>.
         /// </summary>
         public Dictionary<long, PersonenkontoSimple> LoadPersonenkontenSimpleMandant(long mandantId, KontenTypen typ, DateTime stichtag, System.Threading.CancellationToken cancellationToken)
         {
             cancellationToken.ThrowIfCancellationRequested();
             var result = new Dictionary<long, PersonenkontoSimple>();
-            foreach (Personenkonto konto in LoadWhere("mandantid = @MandantId AND typ = @Typ", mandantId, typ).Values.OrderBy(k => k.Nummer))
+            List<Personenkonto> konten = LoadWhere("mandantid = @MandantId AND typ = @Typ", mandantId, typ).Values.OrderBy(k => k.Nummer).ToList();
+            LoadPersonenkontodaten(konten);
+            foreach (Personenkonto konto in konten)
             {
                 cancellationToken.ThrowIfCancellationRequested();
                 konto.Auswertungsdatum = stichtag;
@@ -123,6 +107,24 @@ namespace Vallalia.Rechnungswesen
                 };
             }
             return result;
+        }
+
+        /// <summary>Lädt die datierten Daten der Personenkonten (wie <see cref="SachkontenManager.LoadSachkontodaten"/>).</summary>
+        public void LoadPersonenkontodaten(IEnumerable<Personenkonto> konten)
+        {
+            List<Personenkonto> list = konten.Where(k => k.Id != 0).ToList();
+            Dictionary<long, List<Personenkontodaten>> daten = GetManager<PersonenkontodatenManager>().LoadByKonten(list.Select(k => k.Id));
+            foreach (Personenkonto konto in list)
+            {
+                List<Personenkontodaten> items = daten.TryGetValue(konto.Id, out List<Personenkontodaten> found) ? found : new List<Personenkontodaten>();
+                foreach (Personenkontodaten item in items)
+                    item.SetKonto(konto, false);
+                items.Sort();
+#pragma warning disable CS0618
+                konto.SetDaten(items);
+#pragma warning restore CS0618
+                konto.DatenLoaded = true;
+            }
         }
     }
 }
