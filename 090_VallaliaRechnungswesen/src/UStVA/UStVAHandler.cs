@@ -184,7 +184,7 @@ namespace Vallalia.Rechnungswesen.UStVA
                         var result13BSachverhalt = UStVA13BSachverhalt.TryGetPg13B(buchungWithErr.Value.optOriginal.UStVA13B, out var sachverhalt);
                         // If the original key maps to a defined Sachverhalt its paragraph is
                         // named; otherwise the text assumes the original was booked without § 13b.
-                        if (result13BSachverhalt && sachverhalt.Type != UStVA13BSachverhalt.Sachverhalt.Undefined)
+                        if (result13BSachverhalt && sachverhalt.Type != UStVA13BSachverhaltType.None)
                             text = $@"Die Erfassung {vers} wurde bereits gem. '{sachverhalt.Paragraph}' und mit der UStVa Fälligkeit zum {Vallalia.Rechnungswesen.BuchungBilanz.GetDatumBuchungUStVAWert(buchungWithErr.Value.optOriginal, out _):d} verbucht!
 Eine Korrektur ist nur gem. '{sachverhalt.Paragraph}' oder laut UStVa Fälligkeit {Vallalia.Rechnungswesen.BuchungBilanz.GetDatumBuchungUStVAWert(buchungWithErr.Value.optOriginal, out _):d} möglich.
 
