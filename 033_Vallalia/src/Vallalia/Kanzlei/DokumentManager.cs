@@ -52,6 +52,84 @@ namespace Vallalia.Kanzlei
         }
 
         /// <summary>
+        /// Speichert den Inhalt des Streams als neues Dokument mit dem Guid (aus dem Update der Rewe-Vorlagen geschrieben).
+        /// </summary>
+        /// <param name="fileName">Der Dateiname des Dokuments.</param>
+        /// <returns>Das gespeicherte Dokument (mit Id).</returns>
+        public Dokument CreateDokument(Stream stream, string fileName, Guid dokumentGuid, DateTime dateiDatum, DokumentHerkunft herkunft,
+            ProgressChangedDelegate progressCallback, CancelDelegate cancelCallback)
+        {
+            if (stream == null)
+                throw new ArgumentNullException(nameof(stream));
+            byte[] inhalt = ReadAll(stream);
+            Dokument dokument = new Dokument(dokumentGuid)
+            {
+                Dateiname = fileName,
+                Dateibezeichnung = Path.GetFileName(fileName),
+                Chunks = inhalt,
+                Groesse = inhalt.Length,
+                ComprSize = inhalt.Length,
+                DateiDatum = dateiDatum,
+                Herkunft = herkunft,
+            };
+            InsertNew(dokument);
+            progressCallback?.Invoke(string.Empty, 100);
+            return dokument;
+        }
+
+        /// <summary>Ersetzt den Inhalt des gespeicherten Dokuments durch den des Streams.</summary>
+        /// <returns>false, wenn <paramref name="cancelCallback"/> vor dem Speichern abbricht.</returns>
+        public bool UpdateFromStream(Dokument dokument, Stream stream, ProgressChangedDelegate progressCallback, CancelDelegate cancelCallback)
+        {
+            if (dokument == null)
+                throw new ArgumentNullException(nameof(dokument));
+            if (stream == null)
+                throw new ArgumentNullException(nameof(stream));
+            byte[] inhalt = ReadAll(stream);
+            if (cancelCallback != null && cancelCallback())
+                return false;
+            dokument.Chunks = inhalt;
+            dokument.Groesse = inhalt.Length;
+            dokument.ComprSize = inhalt.Length;
+            UpdateExisting(dokument);
+            progressCallback?.Invoke(string.Empty, 100);
+            return true;
+        }
+
+        /// <summary>Ersetzt den Inhalt des gespeicherten Dokuments mit der Id durch den des Streams.</summary>
+        public bool UpdateFromStream(long dokumentId, Stream stream)
+        {
+            if (!LoadList<Dokument>(new[] { dokumentId }).TryGetValue(dokumentId, out Dokument dokument))
+                throw new ArgumentException("Das Dokument " + dokumentId + " gibt es nicht.", nameof(dokumentId));
+            return UpdateFromStream(dokument, stream, null, null);
+        }
+
+        /// <summary>Öffnet den Inhalt des Dokuments zum Lesen (lädt ihn, wenn er fehlt).</summary>
+        public static Stream OpenStream(ManagerPool pool, DokBase dokument)
+        {
+            if (pool == null)
+                throw new ArgumentNullException(nameof(pool));
+            if (dokument == null)
+                throw new ArgumentNullException(nameof(dokument));
+            byte[] inhalt = dokument.Chunks;
+            if (inhalt == null && dokument.Id != 0)
+            {
+                pool.GetManager<DokumentManager>().LoadList<Dokument>(new[] { dokument.Id }).TryGetValue(dokument.Id, out Dokument geladen);
+                inhalt = geladen?.Chunks;
+            }
+            return new MemoryStream(inhalt ?? new byte[0], false);
+        }
+
+        private static byte[] ReadAll(Stream stream)
+        {
+            using (var ms = new MemoryStream())
+            {
+                stream.CopyTo(ms);
+                return ms.ToArray();
+            }
+        }
+
+        /// <summary>
         /// Schreibt den Inhalt des Dokuments in die Datei (lädt ihn, wenn er fehlt).
         /// </summary>
         /// <returns>false, wenn <paramref name="cancelCallback"/> vor dem Schreiben abbricht.</returns>

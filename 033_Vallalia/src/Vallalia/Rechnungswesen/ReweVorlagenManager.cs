@@ -38,6 +38,20 @@ namespace Vallalia.Rechnungswesen
             return Loaded(LoadWhere("archiv = @Archiv AND typ = @Typ", (int)archiv, (int)typ), loadDokBase);
         }
 
+        /// <summary>
+        /// Lädt die Vorlagen des Typs aus dem Archiv als <typeparamref name="TResult"/>; gelöschte nur mit
+        /// <paramref name="includeDeleted"/> (aus dem Update der Rewe-Vorlagen geschrieben).
+        /// </summary>
+        public Dictionary<long, TResult> LoadVorlagenArchiv<TResult>(ArchivKennzeichnen archiv, ReweVorlagenTypen typ, bool loadDokBase, bool includeDeleted)
+            where TResult : ReweVorlagen, new()
+        {
+            var vorlagen = LoadWhere<TResult>(includeDeleted, "archiv = @Archiv AND typ = @Typ", (int)archiv, (int)typ);
+            if (loadDokBase)
+                foreach (TResult vorlage in vorlagen.Values)
+                    LoadAllProperties(vorlage, false);
+            return vorlagen;
+        }
+
         /// <summary>Lädt eine Vorlage; null, wenn es sie nicht gibt.</summary>
         public ReweVorlagen LoadVorlage(long vorlageId, bool loadDokBase)
         {

@@ -1,0 +1,99 @@
+using System;
+using System.IO;
+using System.Linq;
+using DrariRia.Update.Vorlagen;
+using Npgsql;
+using Vallalia.Data;
+using Vallalia.Kanzlei;
+using Vallalia.Rechnungswesen;
+using Xunit;
+
+namespace Vallalia.Tests.Update
+{
+    /// <summary>
+    /// The update carries the archived accounting templates (dunning letters) with their documents from one database into
+    /// another: VorlagenUpdateFile.ExportReweVorlagen writes them, ImportReweVorlagen creates them with their content.
+    /// </summary>
+    public sealed class ReweVorlagenUpdateTests : IDisposable
+    {
+        private readonly string adminConnectionString = Environment.GetEnvironmentVariable("VALLALIA_TEST_PG");
+        private readonly string quelle = "vallalia_rvq_" + Guid.NewGuid().ToString("N").Substring(0, 12);
+        private readonly string ziel = "vallalia_rvz_" + Guid.NewGuid().ToString("N").Substring(0, 12);
+        private readonly string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".upd");
+
+        public ReweVorlagenUpdateTests()
+        {
+            if (adminConnectionString == null)
+                return;
+            Execute("CREATE DATABASE " + quelle);
+            Execute("CREATE DATABASE " + ziel);
+        }
+
+        [Fact]
+        public void TheTemplatesAndTheirDocumentsArrive()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            byte[] inhalt = { 1, 2, 3, 4, 5 };
+            var vorlagenGuid = Guid.NewGuid();
+            using (var pool = Open(quelle))
+            {
+                var doc = pool.GetManager<DokumentManager>().CreateDokument(new MemoryStream(inhalt), "mahnung.docx", Guid.NewGuid(), DateTime.Today,
+                    DokumentHerkunft.KanzleiSoftware, null, null);
+                pool.GetManager<ReweVorlagenManager>().InsertNew(new ReweVorlagen
+                {
+                    VorlagenGuid = vorlagenGuid, Archiv = ArchivKennzeichnen.Echt, Typ = ReweVorlagenTypen.Mahnbrief, Bezeichnung = "Mahnung 1", Vorlage = doc,
+                });
+                using (var writer = new VorlagenUpdateFile(file, FileMode.Create, FileAccess.Write, FileShare.None))
+                    writer.ExportReweVorlagen(pool, ReweVorlagenTypen.Mahnbrief);
+            }
+
+            using (var pool = Open(ziel))
+            {
+                using (var reader = new VorlagenUpdateFile(file, FileMode.Open, FileAccess.Read, FileShare.Read))
+                    reader.ImportReweVorlagen(pool);
+
+                var vorlage = pool.GetManager<ReweVorlagenManager>().LoadVorlagenArchiv(ArchivKennzeichnen.Echt, ReweVorlagenTypen.Mahnbrief, true).Values.Single();
+                Assert.Equal(vorlagenGuid, vorlage.VorlagenGuid);
+                Assert.Equal("Mahnung 1", vorlage.Bezeichnung);
+                using (var stream = DokumentManager.OpenStream(pool, vorlage.Vorlage))
+                using (var ms = new MemoryStream())
+                {
+                    stream.CopyTo(ms);
+                    Assert.Equal(inhalt, ms.ToArray());
+                }
+            }
+        }
+
+        private ManagerPool Open(string database)
+        {
+            var server = new NpgsqlConnectionStringBuilder(adminConnectionString);
+            var con = new VallaliaDbConnection(server.Host, server.Port, server.Username, server.Password ?? string.Empty, database);
+            return new ManagerPool("W:", con);
+        }
+
+        public void Dispose()
+        {
+            File.Delete(file);
+            if (adminConnectionString == null)
+                return;
+            NpgsqlConnection.ClearAllPools();
+            Execute("DROP DATABASE IF EXISTS " + quelle + " WITH (FORCE)");
+            Execute("DROP DATABASE IF EXISTS " + ziel + " WITH (FORCE)");
+        }
+
+        private void Execute(string sql)
+        {
+            using (var con = new NpgsqlConnection(adminConnectionString))
+            {
+                con.Open();
+                using (var cmd = con.CreateCommand())
+                {
+                    cmd.CommandText = sql;
+                    cmd.ExecuteNonQuery();
+                }
+            }
+        }
+    }
+}
