@@ -710,6 +710,7 @@ namespace Vallalia {
         Hauptkonten = 14, // guess: appended for 087 GliederungCalculator
         Echt = 15, // guess: appended for 098 UStVAArchivKontenImporter.cs
         Test = 16, // guess: appended for 098 UStVAArchivKontenImporter.cs
+        Basis = 17, // guess: appended for 098 TextanlageFile.cs
     }
     
     [global::System.ComponentModel.TypeConverterAttribute(typeof(global::Vallalia.ComponentModel.DescriptiveEnumConverter))]

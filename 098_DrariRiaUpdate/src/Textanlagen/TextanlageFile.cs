@@ -72,13 +72,13 @@ namespace DrariRia.Update.Textanlagen
             else
             {
               var doc = docManager.CreateDokument(ms, data.FileName, Guid.NewGuid(), DateTime.Now, DokumentHerkunft.Generiert, 0L, 0L, 0L, data.Name);
-              SteuerBereichElement element = new SteuerBereichElement() {Archivkennzeichen = ArchivKennzeichnen.Basis, Dokument=doc, Art = SteuerElementArt.Abschlussanlagen, Jahr=aufbau.Year, Steuerart=aufbau.Steuerart};
+              SteuerBereichElement element = new SteuerBereichElement() {Archivkennzeichen = ArchivKennzeichnen.Basis, Dokument=doc, Art = SteuerElementArt.Textanlage, Jahr=aufbau.Year, Steuerart=aufbau.Steuerart};
               mgr.InsertNew(element);
             }
           }
-          if (ta != null)
-            ta.Commit();
         }
+        if (ta != null)
+          ta.Commit();
       }
       listBasis.ForEach((SteuerBereichElement element) => 
       {

@@ -73,7 +73,7 @@ namespace DrariRia.Update.Textanlagen
     {
       switch (steuerart)
       {
-        case Steuerarten.KoerperschaftSteuererklaerung:
+        case Steuerarten.Koerperschaftsteuer:
           return "solmerex";
         default:
           throw new NotImplementedException("steuerart "+steuerart+" nicht implementiert.");

@@ -30,7 +30,8 @@ namespace Vallalia.IO
 		const int HeaderFormat = 1;
 
 		readonly string fileName;
-		FileStream file;
+		readonly bool disposeFile = true;
+		Stream file;
 
 		protected VallaliaBinaryFile(string fileName, FileMode fileMode, FileAccess fileAccess, FileShare fileShare)
 		{
@@ -39,6 +40,20 @@ namespace Vallalia.IO
 			}
 			this.fileName = fileName;
 			file = new FileStream(fileName, fileMode, fileAccess, fileShare);
+		}
+
+		/// <summary>
+		/// Liest und schreibt die Datei in einem offenen Datenstrom (etwa einer Ressource); mit disposeStream wird er beim
+		/// Schließen der Datei mitgeschlossen.
+		/// </summary>
+		protected VallaliaBinaryFile(Stream sourceStream, bool disposeStream)
+		{
+			if (sourceStream == null) {
+				throw new ArgumentNullException("sourceStream");
+			}
+			this.fileName = sourceStream is FileStream fs ? fs.Name : string.Empty;
+			file = sourceStream;
+			disposeFile = disposeStream;
 		}
 
 		/// <summary>
@@ -187,7 +202,9 @@ namespace Vallalia.IO
 		protected virtual void Dispose(bool disposing)
 		{
 			if (disposing && file != null) {
-				file.Dispose();
+				if (disposeFile) {
+					file.Dispose();
+				}
 				file = null;
 			}
 		}

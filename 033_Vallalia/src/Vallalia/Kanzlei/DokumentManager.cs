@@ -77,9 +77,36 @@ namespace Vallalia.Kanzlei
             return dokument;
         }
 
+        /// <summary>
+        /// Speichert den Inhalt des Streams als neues Dokument mit Bezeichnung und Zuordnung zu Person, Mandant und Fachbereich
+        /// (0: keine; Reihenfolge wie beim Dokumentdienst).
+        /// </summary>
+        public Dokument CreateDokument(Stream stream, string fileName, Guid dokumentGuid, DateTime dateiDatum, DokumentHerkunft herkunft,
+            long personId, long mandantId, long fachbereichId, string bezeichnung)
+        {
+            if (stream == null)
+                throw new ArgumentNullException(nameof(stream));
+            byte[] inhalt = ReadAll(stream);
+            Dokument dokument = new Dokument(dokumentGuid)
+            {
+                Dateiname = fileName,
+                Dateibezeichnung = bezeichnung,
+                Chunks = inhalt,
+                Groesse = inhalt.Length,
+                ComprSize = inhalt.Length,
+                DateiDatum = dateiDatum,
+                Herkunft = herkunft,
+                PersonId = personId,
+                MandantId = mandantId,
+                FachbereichId = fachbereichId,
+            };
+            InsertNew(dokument);
+            return dokument;
+        }
+
         /// <summary>Ersetzt den Inhalt des gespeicherten Dokuments durch den des Streams.</summary>
         /// <returns>false, wenn <paramref name="cancelCallback"/> vor dem Speichern abbricht.</returns>
-        public bool UpdateFromStream(Dokument dokument, Stream stream, ProgressChangedDelegate progressCallback, CancelDelegate cancelCallback)
+        public bool UpdateFromStream(Dokument dokument, Stream stream, ProgressChangedDelegate progressCallback = null, CancelDelegate cancelCallback = null)
         {
             if (dokument == null)
                 throw new ArgumentNullException(nameof(dokument));
