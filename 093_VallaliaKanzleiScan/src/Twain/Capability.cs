@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Drawing;
+using Vallalia.Kanzlei.Scan.Twain.Dials;
 
 namespace Vallalia.Kanzlei.Scan.Twain {
     // http://source.winehq.org/git/wine.git/blob/HEAD:/dlls/twain_32/dsm.c
@@ -37,7 +38,7 @@ namespace Vallalia.Kanzlei.Scan.Twain {
         }
 
         public Capability(RectangleF frame) { 
-            this.CapabilityType = (UInt16)Capabilities.ICapFrames;
+            this.CapabilityType = (UInt16)Capabilities.Frames;
             this.ItemType = 0x0005/*TWON_ONEVALUE*/;
             // 22 bytes hold the 2-byte item type and four fixed-point values of 4 bytes each;
             // offsets 18 to 21 are never written and stay zero from GHND.
@@ -50,19 +51,19 @@ namespace Vallalia.Kanzlei.Scan.Twain {
             // order left, top, right, bottom.
             TW_FIX32 fix = TW_FIX32.FromFloat(frame.Left);
             Marshal.WriteInt16(ptr, 2, fix.Whole);
-            Marshal.WriteInt16(ptr, 4, fix.Frac);
+            Marshal.WriteInt16(ptr, 4, (short)fix.Frac);
 
             fix = TW_FIX32.FromFloat(frame.Top);
             Marshal.WriteInt16(ptr, 6, fix.Whole);
-            Marshal.WriteInt16(ptr, 8, fix.Frac);
+            Marshal.WriteInt16(ptr, 8, (short)fix.Frac);
 
             fix = TW_FIX32.FromFloat(frame.Right);
             Marshal.WriteInt16(ptr, 10, fix.Whole);
-            Marshal.WriteInt16(ptr, 12, fix.Frac);
+            Marshal.WriteInt16(ptr, 12, (short)fix.Frac);
 
             fix = TW_FIX32.FromFloat(frame.Bottom);
             Marshal.WriteInt16(ptr, 14, fix.Whole);
-            Marshal.WriteInt16(ptr, 16, fix.Frac);
+            Marshal.WriteInt16(ptr, 16, (short)fix.Frac);
 
             UnsafeNativeMethods.GlobalUnlock(this.Handle);
         }

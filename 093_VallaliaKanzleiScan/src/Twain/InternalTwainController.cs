@@ -43,7 +43,7 @@ namespace Vallalia.Kanzlei.Scan.Twain
             // Id starts at zero so that Open can tell from a non-zero Id that the manager has
             // actually registered this application.
             this.identity = new Identity();
-            this.identity.Id = IntPtr.Zero;
+            this.identity.Id = 0;
             this.identity.Version.MajorNum = 1;
             this.identity.Version.MinorNum = 1;
             this.identity.Version.Language = 6;
@@ -97,7 +97,7 @@ namespace Vallalia.Kanzlei.Scan.Twain
 
             // Success alone is not enough: the manager must also have assigned an Id, otherwise
             // later calls would carry an unregistered identity.
-            if (rc == ReturnCodes.Success && identity.Id != IntPtr.Zero)
+            if (rc == ReturnCodes.Success && identity.Id != 0)
             {
                 isOpen = true;
             }
@@ -120,7 +120,7 @@ namespace Vallalia.Kanzlei.Scan.Twain
 
             // The Id is cleared even when the manager was never open, but isOpen is left
             // unchanged.
-            identity.Id = IntPtr.Zero;
+            identity.Id = 0;
 
             return rc;
         }
@@ -260,7 +260,7 @@ namespace Vallalia.Kanzlei.Scan.Twain
                     UnsafeNativeMethods.GlobalUnlock(cap.Handle);
                 }
 
-                cap = new Capability(Capabilities.Uicontrollable);
+                cap = new Capability(Capabilities.UIControllable);
                 rc = Twain32.GetCapability(this.identity, src.Identity, cap);
                 if (rc == ReturnCodes.Success)
                 {
@@ -313,15 +313,15 @@ namespace Vallalia.Kanzlei.Scan.Twain
 
                 // Units must be set to inches before the resolution and the frame, because those
                 // values are read in that unit.
-                rc = Twain32.SetCapability(this.identity, src.Identity, new Capability(Capabilities.Units, ItemTypes.UINT16, (short)Unit.Inches));
+                rc = Twain32.SetCapability(this.identity, src.Identity, new Capability(Capabilities.Units, ItemTypes.UInt16, (short)Unit.Inches));
                 Trace.TraceInformation("SetDataSourceInformation Units: {0}", rc);
-                rc = Twain32.SetCapability(this.identity, src.Identity, new Capability(Capabilities.PixelType, ItemTypes.UINT16, (short)PixelType.BW));
+                rc = Twain32.SetCapability(this.identity, src.Identity, new Capability(Capabilities.PixelType, ItemTypes.UInt16, (short)PixelType.BW));
                 Trace.TraceInformation("SetDataSourceInformation PixelType: {0}", rc);
                 rc = Twain32.SetCapability(this.identity, src.Identity, new Capability(Capabilities.XResolution, ItemTypes.Fix32, 300));
                 Trace.TraceInformation("SetDataSourceInformation XResolution: {0}", rc);
                 rc = Twain32.SetCapability(this.identity, src.Identity, new Capability(Capabilities.YResolution, ItemTypes.Fix32, 300));
                 Trace.TraceInformation("SetDataSourceInformation YResolution: {0}", rc);
-                rc = Twain32.SetCapability(this.identity, src.Identity, new Capability(Capabilities.CompressionType, ItemTypes.UINT16, (short)ImageCompression.Group4));
+                rc = Twain32.SetCapability(this.identity, src.Identity, new Capability(Capabilities.Compression, ItemTypes.UInt16, (short)Compression.Group4));
                 Trace.TraceInformation("SetDataSourceInformation Compression: {0}", rc);
                 // The brightness is converted to a whole number, so fractions are dropped.
                 rc = Twain32.SetCapability(this.identity, src.Identity, new Capability(Capabilities.Brightness, ItemTypes.Fix32, (short)src.Brightness));

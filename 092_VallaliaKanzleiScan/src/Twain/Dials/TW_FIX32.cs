@@ -28,6 +28,8 @@ namespace Vallalia.Kanzlei.Scan.Twain.Dials
             Frac = (ushort)(item >> 16);
         }
 
+        public static TW_FIX32 FromFloat(float value) => new TW_FIX32(value);
+
         public float Value => Whole + Frac / 65536.0f;
 
         /// <summary>The 32-bit form for the Item of a TW_ONEVALUE.</summary>

@@ -1,0 +1,13 @@
+namespace Vallalia.Kanzlei.Scan.Twain
+{
+    /// <summary>
+    /// TWPT_* pixel types for ICAP_PIXELTYPE (standard TWAIN header values), written for this build
+    /// from InternalTwainController.SetDataSourceInformation.
+    /// </summary>
+    internal enum PixelType : short
+    {
+        BW = 0,
+        Gray = 1,
+        RGB = 2,
+    }
+}
