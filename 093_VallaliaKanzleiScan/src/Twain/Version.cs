@@ -1,11 +1,13 @@
+using System;
 using System.Runtime.InteropServices;
 
 namespace Vallalia.Kanzlei.Scan.Twain
 {
     /// <summary>
     /// TW_VERSION: version block of a TWAIN identity (Identity.Version), written for this build
-    /// from the callers in the standard TWAIN header layout.
+    /// from the callers in the standard TWAIN header layout. Serializable like the Identity that holds it.
     /// </summary>
+    [Serializable]
     [StructLayout(LayoutKind.Sequential, Pack = 2, CharSet = CharSet.Ansi)]
     internal struct Version
     {
