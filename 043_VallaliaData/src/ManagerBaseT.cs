@@ -157,7 +157,7 @@ namespace Vallalia.Data
         }
 
         /// <inheritdoc cref="LoadList{TResult}(IEnumerable{long}, InstanceCreatedDelegate{TResult}, bool)"/>
-        public Dictionary<long, TResult> LoadList<TResult>(IEnumerable<long> ids, InstanceCreatedDelegate<TResult> instanceCreated, bool loadListBrowsableProperties, CancellationToken cancellationToken) where TResult : T, new()
+        public Dictionary<long, TResult> LoadList<TResult>(IEnumerable<long> ids, InstanceCreatedDelegate<TResult> instanceCreated, bool loadListBrowsableProperties = false, CancellationToken cancellationToken = default) where TResult : T, new()
         {
             return Load(typeof(TResult), IdCondition(ids, out object[] values), values, r => new TResult(), instanceCreated, loadListBrowsableProperties, cancellationToken);
         }

@@ -460,9 +460,9 @@ AND hauptbuchungid IN
 				if (zuList.Count > 0) {
 					cancellationToken.ThrowIfCancellationRequested();
 					this.LoadZusatzbetraege(
-						loadMandantKontenZuordnung: true,
-						buchungZusatzlist: zuList,
-						checkKontenErhalteFilterListe: true,
+						fuerTeilbuchungen: true,
+						collection: zuList,
+						reload: false,
 						cancellationToken: cancellationToken
 					);
 				}

@@ -60,7 +60,7 @@ namespace Vallalia.Rechnungswesen
                 }
                 if (buchungen.Count > 0)
                 {
-                    LoadZusatzbetraege(includeTeilBuchungen, Array.ConvertAll(buchungen.ToArray(), x => (BuchungBilanzZusatzBetraege)x), false, CancellationToken.None);
+                    LoadZusatzbetraege(includeTeilBuchungen, Array.ConvertAll(buchungen.ToArray(), x => x.ZusatzBetraege), false, CancellationToken.None);
                     Dictionary<long, BuchungKorrektur> korrekturen = LoadKorrekturenPg<BuchungKorrektur>(mandantId, BuchungBilanzTypen.Finanzbuchhaltung, buchungen.Select(x => x.Id), false);
                     foreach (T deletedBuchung in buchungen)
                     {

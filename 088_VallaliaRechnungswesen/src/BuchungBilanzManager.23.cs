@@ -428,7 +428,7 @@ namespace Vallalia.Rechnungswesen {
             // Tax key data is loaded on demand before the lookup by date and chart; a missing
             // chart looks up with id 0.
             if (!sts.DatenLoaded) {
-                GetManager<SteuerschluesselManager>().LoadSteuerschluesseldaten(sts.SingleToEnumerable());
+                GetManager<SteuerschluesselManager>().LoadSteuerschluesseldaten(new[] { sts });
             }
             return sts.FindDatenWithPlanId(stichtag, kontenplan != null ? kontenplan.Id : 0);
         }

@@ -233,7 +233,7 @@ namespace Vallalia.Rechnungswesen
                     {
                         // Check ob nachträgliche Änderungen die UStVA-Minderung ungültig machen
                         if (UStVA.UStVAMinderungUtils.ValidateBuchungInfoUStVAMinderung(teilBuchung, false, out string errMsg)
-                        != UStVAMinderungUtils.ValidationResults.Valid)
+                        != UStVAMinderungUtils.ValidationResults.Ok)
                         {
                             errs.Add(errMsg);
                             OnValidationFaultyField(new ValidationFaultyFieldEventArgs(teilBuchung, BuchungMaskeControlFields.SteuerPositiv13BGZ));

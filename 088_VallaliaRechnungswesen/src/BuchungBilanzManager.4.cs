@@ -281,7 +281,7 @@ namespace Vallalia.Rechnungswesen
 					Mandant mand = base.CacheLoadMandant(mandId);
 
 					if (mand != null)
-						isActive = mand.IsActiveUStVASecond(ums);
+						isActive = GetManager<UStVASecondManager>().IsActiveUStVASecond(mand.Id, ums);
 					isActiveUStVASecond[(mandId, ums)] = isActive;
 				}
 				return (isActive);

@@ -28,6 +28,22 @@ namespace DrariRia
         /// <summary>
         /// Die Einträge des Mandanten, in der Reihenfolge ihrer Ids.
         /// </summary>
+        /// <summary>
+        /// Lädt die Rechtsform des Eintrags (nach <see cref="MandantRechtsform.RechtsformId"/>); eine schon geladene nur mit
+        /// <paramref name="reload"/>.
+        /// </summary>
+        public void LoadRechtsform(MandantRechtsform mandantRechtsform, bool reload)
+        {
+            if (mandantRechtsform == null || (mandantRechtsform.RechtsformLoaded && !reload))
+                return;
+            long id = mandantRechtsform.RechtsformId;
+            bool changed = mandantRechtsform.Changed;
+            if (id != 0 && GetManager<RechtsformManager>().LoadList(new[] { id }).TryGetValue(id, out Rechtsform rechtsform))
+                mandantRechtsform.Rechtsform = rechtsform;
+            mandantRechtsform.Changed = changed;
+            mandantRechtsform.RechtsformLoaded = true;
+        }
+
         internal List<MandantRechtsform> LoadByMandant(long mandantId)
         {
             return LoadWhere("mandantid = @MandantId", mandantId).Values.OrderBy(x => x.Id).ToList();

@@ -77,6 +77,9 @@ namespace Vallalia.Rechnungswesen
     /// </summary>
     public BuchungZusatzInfoSondermeldungOSS SondermeldungOSS { get; set; }
 
+    /// <summary>Ob die Buchung eine OSS-Sondermeldung trägt (für diesen Build aus dem Aufrufer BuchungBilanzManager.6 geschrieben).</summary>
+    public bool HatSondermeldungOSS => SondermeldungOSS != null;
+
 
     /// <summary>
     /// Storniert eine UStVA Minderung bzw. ersetzt das reguläre Kennzeichen mit dem angegebenen

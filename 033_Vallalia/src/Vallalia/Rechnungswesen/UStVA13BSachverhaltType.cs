@@ -22,6 +22,7 @@ namespace Vallalia.Rechnungswesen
         Absatz2Punkt9 = 11,
         Absatz2Punkt10 = 12,
         Absatz2Punkt11 = 13,
-        Absatz2Punkt12 = 14
+        Absatz2Punkt12 = 14,
+        AlleBuchungen = 15 // guess: appended for 088 BuchungBilanzManager.3.cs
     }
 }
