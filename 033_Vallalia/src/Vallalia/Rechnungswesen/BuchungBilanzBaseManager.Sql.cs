@@ -86,9 +86,9 @@ namespace Vallalia.Rechnungswesen
 
             string beleg = Bedingung(t + "belegdatum", t + "wirtschaftsjahrid");
             string leistung = "(" + t + "typ = " + (int)BuchungBilanzTypen.Finanzbuchhaltung + " AND " + t + "leistungsdatum IS NOT NULL AND "
-                + Bedingung(t + "leistungsdatum", "COALESCE(" + t + "leistungsdatumwirtschaftsjahrid, " + t + "wirtschaftsjahrid)") + ")";
+                + Bedingung(t + "leistungsdatum", "COALESCE(NULLIF(" + t + "leistungsdatumwirtschaftsjahrid, 0), " + t + "wirtschaftsjahrid)") + ")";
             string rechnung = "(" + t + "typ = " + (int)BuchungBilanzTypen.Finanzbuchhaltung + " AND " + t + "rechnungseingang IS NOT NULL AND "
-                + Bedingung(t + "rechnungseingang", "COALESCE(" + t + "rechnungseingangwirtschaftsjahrid, " + t + "wirtschaftsjahrid)") + ")";
+                + Bedingung(t + "rechnungseingang", "COALESCE(NULLIF(" + t + "rechnungseingangwirtschaftsjahrid, 0), " + t + "wirtschaftsjahrid)") + ")";
 
             string sql;
             switch (buchungSearchDate)
