@@ -17,6 +17,7 @@ using DrariRia;
 using Vallalia.Rechnungswesen.Kostenrechnung;
 using DrariRia.Basis;
 using Vallalia.Rechnungswesen.Sondermeldungen;
+using Vallalia.Rechnungswesen.Steuerabgrenzungen;
 
 namespace Vallalia.Rechnungswesen
 {
