@@ -86,6 +86,62 @@ namespace Vallalia.Rechnungswesen
             }
         }
 
+        /// <summary>
+        /// Die Minderungsangaben (§ 17 UStG) aus dem jeweils letzten Eintrag der Buchungen, nur für Einträge mit Kennziffer.
+        /// Ein Eintrag mit der Id einer stornierten Buchung ist eine Stornobuchung; eine Buchung, deren Id der letzte Eintrag
+        /// einer anderen Buchung als storniert nennt, ist storniert (mit der Nummer dieser Stornobuchung).
+        /// </summary>
+        public Dictionary<long, BuchungInfoUStVAMinderung> LoadLastUStVABuchungenMinderungen(IEnumerable<long> buchungIds, CancellationToken cancellationToken = default)
+        {
+            var result = new Dictionary<long, BuchungInfoUStVAMinderung>();
+            long[] ids = buchungIds?.Distinct().ToArray() ?? new long[0];
+            if (ids.Length == 0)
+                return result;
+            Dictionary<long, UStVASecondBuchung> letzte = LoadLastUStVABuchungen(ids, cancellationToken);
+
+            // Stornobuchungen, die diese Buchungen stornieren: deren letzter Eintrag nennt die Id.
+            var stornoVon = new Dictionary<long, long>();
+            for (int start = 0; start < ids.Length; start += 1000)
+            {
+                cancellationToken.ThrowIfCancellationRequested();
+                long[] block = ids.Skip(start).Take(1000).ToArray();
+                long[] stornoBuchungIds = LoadWhere("ustvaminderungstornobuchungid IN (" + SachkontenManager.Placeholders("s", block.Length) + ")",
+                    block.Cast<object>().ToArray()).Values.Select(e => e.BuchungId).Distinct().ToArray();
+                foreach (UStVASecondBuchung storno in LoadLastUStVABuchungen(stornoBuchungIds, cancellationToken).Values)
+                {
+                    if (storno.UStVAMinderungKz != 0 && storno.UStVAMinderungStornobuchungId != 0 && !stornoVon.ContainsKey(storno.UStVAMinderungStornobuchungId))
+                        stornoVon.Add(storno.UStVAMinderungStornobuchungId, storno.BuchungId);
+                }
+            }
+            Dictionary<long, BuchungBilanzBase> stornoBuchungen = stornoVon.Count == 0 ? new Dictionary<long, BuchungBilanzBase>()
+                : GetManager<BuchungBilanzBaseManager>().LoadList(stornoVon.Values.Distinct());
+
+            foreach (UStVASecondBuchung eintrag in letzte.Values.Where(e => e.UStVAMinderungKz != 0))
+            {
+                bool storniert = stornoVon.TryGetValue(eintrag.BuchungId, out long stornoId);
+                long nummer = storniert && stornoBuchungen.TryGetValue(stornoId, out BuchungBilanzBase stornoBuchung) ? stornoBuchung.Nummer : 0;
+                result[eintrag.BuchungId] = new BuchungInfoUStVAMinderung(eintrag.UStVAMinderungKz, eintrag.UStVAMinderungFuer,
+                    eintrag.UStVAMinderungStornobuchungId != 0, storniert, nummer);
+            }
+            return result;
+        }
+
+        /// <summary>Die Ids der Buchungen, zu denen ein Eintrag aus der Migration der alten UStVA stammt.</summary>
+        public List<long> IsMigrationAltePgUStVA(IEnumerable<long> buchungIds)
+        {
+            long[] ids = buchungIds?.Distinct().ToArray() ?? new long[0];
+            var result = new List<long>();
+            for (int start = 0; start < ids.Length; start += 1000)
+            {
+                long[] block = ids.Skip(start).Take(1000).ToArray();
+                var values = new List<object> { true };
+                values.AddRange(block.Cast<object>());
+                result.AddRange(LoadWhere("istmigrationaltepgustva = @Migration AND buchungid IN (" + SachkontenManager.Placeholders("b", block.Length) + ")",
+                    values.ToArray()).Values.Select(e => e.BuchungId));
+            }
+            return result.Distinct().ToList();
+        }
+
         private void LoadZusaetze(IEnumerable<UStVASecondBuchung> eintraege)
         {
             var byId = eintraege.ToDictionary(e => e.Id);
