@@ -750,6 +750,46 @@ namespace Vallalia.Rechnungswesen
             }
         }
         
+        private bool _abschlussKorrektur;
+
+        /// <summary>
+        /// Korrektur aus dem Abschluss (zählt nicht als Korrektur der Buchung). Für diesen Build aus dem Aufrufer
+        /// (BuchungBilanzManager.15) geschrieben.
+        /// </summary>
+        public virtual bool AbschlussKorrektur
+        {
+            get { return _abschlussKorrektur; }
+            set
+            {
+                if (_abschlussKorrektur != value)
+                {
+                    _abschlussKorrektur = value;
+                    this.Changed = true;
+                    OnPropertyChanged(new PropertyChangedEventArgs("AbschlussKorrektur"));
+                }
+            }
+        }
+
+        private long _bilanzbuchungId;
+
+        /// <summary>
+        /// Nummer der Buchung (Bilanzbuchung), zu der die Korrektur gehört. Für diesen Build aus dem Aufrufer
+        /// (BuchungBilanzManager.15) geschrieben.
+        /// </summary>
+        public virtual long BilanzbuchungId
+        {
+            get { return _bilanzbuchungId; }
+            set
+            {
+                if (_bilanzbuchungId != value)
+                {
+                    _bilanzbuchungId = value;
+                    this.Changed = true;
+                    OnPropertyChanged(new PropertyChangedEventArgs("BilanzbuchungId"));
+                }
+            }
+        }
+
         private int _herkunft;
 
         [DisplayFormat("0.")]
