@@ -56,13 +56,6 @@ namespace Vallalia.Rechnungswesen
             return LoadListUStVABuchungen(buchungIds, cancellationToken).ToDictionary(p => p.Key, p => p.Value.Last());
         }
 
-        /// <summary>Die Ids der Buchungen, zu denen es Einträge aus der Übernahme der alten UStVA gibt (IstMigrationAltePgUStVA).</summary>
-        public List<long> IsMigrationAltePgUStVA(IEnumerable<long> buchungIds)
-        {
-            return LoadListUStVABuchungen(buchungIds, CancellationToken.None)
-                .Where(p => p.Value.Any(x => x.IstMigrationAltePgUStVA)).Select(p => p.Key).ToList();
-        }
-
         /// <summary>Speichert den Eintrag mit seinen Zusätzen (neu oder geändert).</summary>
         public void SaveUStVABuchung(UStVASecondBuchung eintrag)
         {
