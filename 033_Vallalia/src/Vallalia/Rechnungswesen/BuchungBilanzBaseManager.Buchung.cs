@@ -244,5 +244,11 @@ namespace Vallalia.Rechnungswesen
             }
             return result;
         }
+
+        /// <summary>Ob das Konto ein Sachkonto ist (kein Personenkonto); ein nicht geladenes Konto (null) ist keines.</summary>
+        protected static bool IsSachkonto(Konto konto)
+        {
+            return konto is Sachkonto;
+        }
     }
 }
