@@ -17,6 +17,7 @@ using DrariRia;
 using Vallalia.Rechnungswesen.Kostenrechnung;
 using DrariRia.Basis;
 using Vallalia.Rechnungswesen.Sondermeldungen;
+using Vallalia.Rechnungswesen.Steuerabgrenzungen;
 
 namespace Vallalia.Rechnungswesen
 {
@@ -233,7 +234,7 @@ namespace Vallalia.Rechnungswesen
                     {
                         // Check ob nachträgliche Änderungen die UStVA-Minderung ungültig machen
                         if (UStVA.UStVAMinderungUtils.ValidateBuchungInfoUStVAMinderung(teilBuchung, false, out string errMsg)
-                        != UStVAMinderungUtils.ValidationResults.Valid)
+                        != UStVAMinderungUtils.ValidationResults.Ok)
                         {
                             errs.Add(errMsg);
                             OnValidationFaultyField(new ValidationFaultyFieldEventArgs(teilBuchung, BuchungMaskeControlFields.SteuerPositiv13BGZ));
