@@ -80,6 +80,22 @@ namespace Vallalia.Rechnungswesen
             return result;
         }
 
+        /// <summary>Die Debitoren des Mandanten mit ihren Daten.</summary>
+        public Debitoren LoadDebitoren(long mandantId)
+        {
+            Debitoren result = LoadPersonenkonten<Debitoren, Debitor>(mandantId, ArchivKennzeichnen.None, KontenTypen.Debitor);
+            LoadPersonenkontodaten(result);
+            return result;
+        }
+
+        /// <summary>Die Kreditoren des Mandanten mit ihren Daten.</summary>
+        public Kreditoren LoadKreditoren(long mandantId)
+        {
+            Kreditoren result = LoadPersonenkonten<Kreditoren, Kreditor>(mandantId, ArchivKennzeichnen.None, KontenTypen.Kreditor);
+            LoadPersonenkontodaten(result);
+            return result;
+        }
+
         /// <summary>Lädt die datierten Daten der Personenkonten (wie <see cref="SachkontenManager.LoadSachkontodaten"/>).</summary>
         public void LoadPersonenkontodaten(IEnumerable<Personenkonto> konten)
         {
