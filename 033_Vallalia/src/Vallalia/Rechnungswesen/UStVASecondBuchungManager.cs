@@ -133,22 +133,6 @@ namespace Vallalia.Rechnungswesen
             return result;
         }
 
-        /// <summary>Die Ids der Buchungen, zu denen ein Eintrag aus der Migration der alten UStVA stammt.</summary>
-        public List<long> IsMigrationAltePgUStVA(IEnumerable<long> buchungIds)
-        {
-            long[] ids = buchungIds?.Distinct().ToArray() ?? new long[0];
-            var result = new List<long>();
-            for (int start = 0; start < ids.Length; start += 1000)
-            {
-                long[] block = ids.Skip(start).Take(1000).ToArray();
-                var values = new List<object> { true };
-                values.AddRange(block.Cast<object>());
-                result.AddRange(LoadWhere("istmigrationaltepgustva = @Migration AND buchungid IN (" + SachkontenManager.Placeholders("b", block.Length) + ")",
-                    values.ToArray()).Values.Select(e => e.BuchungId));
-            }
-            return result.Distinct().ToList();
-        }
-
         private void LoadZusaetze(IEnumerable<UStVASecondBuchung> eintraege)
         {
             var byId = eintraege.ToDictionary(e => e.Id);
