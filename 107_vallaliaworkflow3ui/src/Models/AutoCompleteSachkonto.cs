@@ -1,4 +1,5 @@
 using Vallalia.Common.Ui.Interfaces;
+using Vallalia.Workflow;
 
 namespace vallalia.workflow3.ui.Models
 {

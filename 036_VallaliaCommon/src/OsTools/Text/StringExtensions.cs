@@ -30,6 +30,11 @@ namespace Vallalia.Common.OsTools.Text
         public static string UrlEncode(this string value) => Uri.EscapeDataString(value ?? string.Empty);
 
         /// <summary>
+        /// True when the text holds the part, compared as the comparison says (string.Contains of newer frameworks).
+        /// </summary>
+        public static bool Contains(this string value, string part, StringComparison comparison) => value.IndexOf(part, comparison) >= 0;
+
+        /// <summary>
         /// Replaces every whitespace character by the replacement (default: removes them).
         /// </summary>
         public static string ReplaceSpaces(this string value, string replacement = "")
