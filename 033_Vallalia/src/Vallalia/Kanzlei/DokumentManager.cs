@@ -59,20 +59,7 @@ namespace Vallalia.Kanzlei
         public Dokument CreateDokument(Stream stream, string fileName, Guid dokumentGuid, DateTime dateiDatum, DokumentHerkunft herkunft,
             ProgressChangedDelegate progressCallback, CancelDelegate cancelCallback)
         {
-            if (stream == null)
-                throw new ArgumentNullException(nameof(stream));
-            byte[] inhalt = ReadAll(stream);
-            Dokument dokument = new Dokument(dokumentGuid)
-            {
-                Dateiname = fileName,
-                Dateibezeichnung = Path.GetFileName(fileName),
-                Chunks = inhalt,
-                Groesse = inhalt.Length,
-                ComprSize = inhalt.Length,
-                DateiDatum = dateiDatum,
-                Herkunft = herkunft,
-            };
-            InsertNew(dokument);
+            Dokument dokument = CreateDokument(stream, fileName, dokumentGuid, dateiDatum, herkunft, 0, 0, 0, Path.GetFileName(fileName));
             progressCallback?.Invoke(string.Empty, 100);
             return dokument;
         }
