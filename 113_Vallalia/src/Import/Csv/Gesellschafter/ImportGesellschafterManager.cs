@@ -10,6 +10,7 @@ namespace Vallalia.Import.Csv.Gesellschafter
 {
     using Land = DrariRia.Land;
     using Bank = DrariRia.Bank;
+    using GesellschafterManager = DrariRia.GesellschafterManager;
 
     /// <summary>
     /// Static entry points for the shareholder CSV import: CreateImportGesellschafter builds and
@@ -788,12 +789,12 @@ namespace Vallalia.Import.Csv.Gesellschafter
             GesellschafterRechtsform rechtForm = (GesellschafterRechtsform)(int)(GetFormulaValue(formulaParser, propSettings, row, out ImportResult? res) ?? -1);
             switch (rechtForm)
             {
-                case GesellschafterRechtsform.Weiblich:
-                case GesellschafterRechtsform.Maennlich:
+                case GesellschafterRechtsform.NatuerlichePerson:
                     gesellschafter.Person = new Stammdaten.NatuerlichePerson();
                     impResult = null;
                     return true;
-                case GesellschafterRechtsform.Juristisch:
+                case GesellschafterRechtsform.Personengesellschaft:
+                case GesellschafterRechtsform.Koerperschaft:
                     gesellschafter.Person = new Stammdaten.JuristischePerson();
                     impResult = null;
                     return true;
