@@ -127,7 +127,7 @@ namespace Vallalia.Kanzlei
 
             // Opens its own connection to the Vorgang database for this one call and closes it
             // afterwards.
-            using (VallaliaDbConnection vorg = new VallaliaDbConnection(wmDrive, VallaliaDbTypEnum.Vorgang, bereichNr, false))
+            using (VallaliaDbConnection vorg = new VallaliaDbConnection(wmDrive, VallaliaDbTypEnum.Vorg, bereichNr, false))
             {
                 return CreateVorgang(wmDrive, bereichNr, vorg, sbNummer, leaId, datum, zeit, menge, einzelpreiseUndMengen,
                     adresscode, auftragscode, vzr, ref status, gesprPartner, text, gegenstandswert, zehntel, einzelbetrag, kategorieId, throwIfSbNotInAuftrag, checkLeaAuftragConstraint, out auftragResetted);
@@ -413,7 +413,7 @@ namespace Vallalia.Kanzlei
             if (checkPermissions)
             {
                 ArgChecker.CheckLaufwerk(laufwerk, false);
-                IAccount account = AuthContext.GetAuthenticatedUser(laufwerk);
+                IAccount account = AuthContext.GetAuthenticatedUser(laufwerk, false);
                 if (account == null)
                     throw new AccessDeniedException("Kein Benutzer angemeldet.");
 
@@ -429,7 +429,7 @@ namespace Vallalia.Kanzlei
             {
                 // The article is read from the service type before any insert, so invalid master
                 // data aborts before a row exists.
-                ArtikelBase artikel = lea.Artikel;
+                Stamm.Kanzlei.ArtikelBase artikel = lea.Artikel;
                 // This flag is never set to true here, so the multi-quantity branches below never
                 // apply and the quantity is always stored.
                 bool isMultiMengenArtikel = false;
@@ -592,7 +592,7 @@ namespace Vallalia.Kanzlei
                     vgang.ArtikelNr = lea.ArtikelNr ?? string.Empty;
                     // The internal hourly rate of the clerk is only used when the service type
                     // bills by clerk timesheet; otherwise the rate is zero.
-                    vgang.SbSatz = (lea.AufwandBerechnung == LeistungAufwandMethoden.TimesheetSb ? sachbearbeiter.StdSatzIntern : decimal.Zero);
+                    vgang.SbSatz = (lea.AufwandBerechnung == LeistungAufwandMethoden.ZeitXSbSatzIntern ? sachbearbeiter.StdSatzIntern : decimal.Zero);
                     vgang.Leistungsnummer = lea.Id;
                     vgang.Auftragscode = auftragscode;
                     vgang.VZR = vzr;
@@ -856,8 +856,8 @@ namespace Vallalia.Kanzlei
         {
             // Connections to the Vorgang and the DMS database are both needed, because post book
             // links live in the DMS database.
-            using (VallaliaDbConnection vorg = new VallaliaDbConnection(wmDrive, VallaliaDbTypEnum.Vorgang, bereichNr))
-            using (VallaliaDbConnection dms = new VallaliaDbConnection(wmDrive, VallaliaDbTypEnum.Dms))
+            using (VallaliaDbConnection vorg = new VallaliaDbConnection(wmDrive, VallaliaDbTypEnum.Vorg, bereichNr))
+            using (VallaliaDbConnection dms = new VallaliaDbConnection(wmDrive, VallaliaDbTypEnum.Postbuch))
             {
                 #region Prüfen, ob der Vorgang exportiert ist und wenn ja, ist er auch der letzte in der Kanzlei?
                 // An exported entry that has the highest ID may not be deleted; any other entry
@@ -941,7 +941,7 @@ namespace Vallalia.Kanzlei
                     #region Verknüpfungen mit Scans in DMS löschen
                     // The SQL Server and the other servers use different UPDATE ... JOIN forms for
                     // the same operation.
-                    if (dms.ServerType == ServerTypes.SQL_Server)
+                    if (dms.ServerType == ServerTypes.MSSQL)
                     {
                         qs = "UPDATE ONLY Anlagen SET VorgAttID = 0 FROM Postbuch WHERE Anlagen.Pb = Postbuch.Pb " +
                             "AND Anlagen.BelegID = Postbuch.ID AND Postbuch.BereichNr = @BerNr " +
@@ -991,7 +991,7 @@ namespace Vallalia.Kanzlei
             if (string.IsNullOrEmpty(adresscode))
                 return TimeSpan.Zero;
 
-            using (var vorg = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Vorgang, (uint)bereichNr, true))
+            using (var vorg = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Vorg, (uint)bereichNr, true))
             {
                 // Matches entries whose period lies between the begin and end month, or whose VZR
                 // equals the begin year alone.
@@ -1032,7 +1032,7 @@ namespace Vallalia.Kanzlei
         [CLSCompliant(false)]
         public static void ChangeVorgangText(string appDrv, uint bereichNr, int vorgangId, string newText)
         {
-            using (VallaliaDbConnection vorg = new VallaliaDbConnection(appDrv, VallaliaDbTypEnum.Vorgang, bereichNr))
+            using (VallaliaDbConnection vorg = new VallaliaDbConnection(appDrv, VallaliaDbTypEnum.Vorg, bereichNr))
             {
                 ChangeVorgangText(appDrv, vorg, vorgangId, newText);
             }
@@ -1317,7 +1317,7 @@ namespace Vallalia.Kanzlei
             ArrayList queryParams = new ArrayList { time, account.SBNummer };
 
             // Aktuallisiere den Aufwand falls der Leistungstyp mit dem Sachbearbeitersatz berechnet wird
-            if (lea.AufwandBerechnung == LeistungAufwandMethoden.TimesheetSb)
+            if (lea.AufwandBerechnung == LeistungAufwandMethoden.ZeitXSbSatzIntern)
             {
                 // Order of the question marks and queryParams must match: Zeit, SB, then the two
                 // amounts, then ID.
@@ -1344,7 +1344,7 @@ namespace Vallalia.Kanzlei
         public static void ChangeVorgangStatus(string appDrv, uint bereichNr, int vorgangId, string status)
         {
             // Opens its own connection to the Vorgang database for this one call.
-            using (VallaliaDbConnection vorg = new VallaliaDbConnection(appDrv, VallaliaDbTypEnum.Vorgang, bereichNr))
+            using (VallaliaDbConnection vorg = new VallaliaDbConnection(appDrv, VallaliaDbTypEnum.Vorg, bereichNr))
             {
                 ChangeVorgangStatus(appDrv, vorg, vorgangId, status);
             }
