@@ -857,7 +857,7 @@ namespace Vallalia.Kanzlei
             // Connections to the Vorgang and the DMS database are both needed, because post book
             // links live in the DMS database.
             using (VallaliaDbConnection vorg = new VallaliaDbConnection(wmDrive, VallaliaDbTypEnum.Vorg, bereichNr))
-            using (VallaliaDbConnection dms = new VallaliaDbConnection(wmDrive, VallaliaDbTypEnum.Postbuch))
+            using (VallaliaDbConnection dms = new VallaliaDbConnection(wmDrive, VallaliaDbTypEnum.Postbuch, false))
             {
                 #region Prüfen, ob der Vorgang exportiert ist und wenn ja, ist er auch der letzte in der Kanzlei?
                 // An exported entry that has the highest ID may not be deleted; any other entry
