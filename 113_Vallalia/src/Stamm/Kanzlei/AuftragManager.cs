@@ -84,6 +84,21 @@ namespace Vallalia.Stamm.Kanzlei
 			return auftrag;
 		}
 
+		/// <summary>
+		/// Setzt den Status eines Mandantenauftrags (gleiche Auswahl wie <see cref="LoadMandantenAuftrag{T}"/>) und am Objekt.
+		/// </summary>
+		public static void ChangeAuftragStatus(VallaliaDbConnection vorg, MandantenAuftrag auftrag, VorgangStatus status)
+		{
+			if (vorg == null) throw new ArgumentNullException(nameof(vorg));
+			if (auftrag == null) throw new ArgumentNullException(nameof(auftrag));
+
+			string sql = "UPDATE MandantAuftrag SET Status = @Status WHERE " + Code(vorg, "Adresscode") + " = @Adresscode AND "
+				+ Code(vorg, "Auftrag") + " = @Auftrag AND VZR = @VZR";
+			string statusText = status == VorgangStatus.Undefiniert ? string.Empty : ((char)status).ToString();
+			VallaliaDataConnector.ExecuteNonQuery(vorg, sql, statusText, auftrag.Adresscode.ToLower(), auftrag.Auftragscode.ToLower(), auftrag.VZR.ToFloat);
+			auftrag.DefinedStatus = status;
+		}
+
 		private static void LoadSachbearbeiter(VallaliaDbConnection vorg, MandantenAuftrag auftrag)
 		{
 			string sql = "SELECT SB, Stunden, PlanBeginn FROM AuftragSB WHERE " + Code(vorg, "Auftrag") + " = @Code AND "

@@ -28,6 +28,37 @@ namespace Vallalia.Stamm.Kanzlei
 
 		public bool BetragErforderlich { get; set; }
 
+		/// <summary>Nummer des hinterlegten Artikels; leer = keiner.</summary>
+		public string ArtikelNr { get; set; }
+
+		/// <summary>Der über <see cref="ArtikelNr"/> geladene Artikel; <c>null</c>, wenn keiner hinterlegt oder nicht geladen.</summary>
+		public ArtikelBase Artikel { get; set; }
+
+		/// <summary>Zeitangaben sind für diesen Leistungstyp erlaubt.</summary>
+		public bool ZeitEingabe { get; set; }
+
+		public bool ZeitErforderlich { get; set; }
+
+		/// <summary>Einzelbeträge werden für diesen Leistungstyp erfasst.</summary>
+		public bool BetragEingabe { get; set; }
+
+		/// <summary>Nachkommastellen der Menge.</summary>
+		public int MengeNkSt { get; set; }
+
+		/// <summary>Vorgabe-Auftragscode; leer = keiner.</summary>
+		public string StandardAuftragCode { get; set; }
+
+		/// <summary>Nur der Vorgabe-Auftragscode ist erlaubt.</summary>
+		public bool StandardAuftragFest { get; set; }
+
+		public bool MandAuftragErforderlich { get; set; }
+
+		public bool AuftragErforderlich { get; set; }
+
+		public bool ZeitraumErforderlich { get; set; }
+
+		public LeistungAufwandMethoden AufwandBerechnung { get; set; }
+
 		public override string ToString()
 		{
 			return Bezeichnung;
