@@ -1124,6 +1124,9 @@ namespace Vallalia {
         vallalia = 0,
         
         Kanzlei = 1,
+        
+        // guess: appended for EditVorlagenBMControl
+        Mandant = 2,
     }
     
     /// <summary>

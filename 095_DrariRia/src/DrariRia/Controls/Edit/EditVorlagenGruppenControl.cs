@@ -324,14 +324,14 @@ namespace DrariRia.Controls.Edit
 			{
 				switch (this.vorlagenArt)
 				{
-					case FBVorlagenArt.BMTabelle:
+					case FBVorlagenArt.BeratungsManager:
 						yield return new DisplayVorlage((FBVorlageBMTabelle) v);
 						break;
 					case FBVorlagenArt.Dokument:
 						yield return new DisplayVorlage((FBDokumentVorlage) v);
 						break;
 					case FBVorlagenArt.KorrBaustein:
-					case FBVorlagenArt.BerBaustein:
+					case FBVorlagenArt.KorrBausteinBericht:
 						yield return new DisplayVorlage((FBKorrBaustein) v);
 						break;
 					default:
@@ -345,7 +345,7 @@ namespace DrariRia.Controls.Edit
 			FBVorlagenGruppe vorlagenGruppe;
 			switch (this.vorlagenArt)
 			{
-				case FBVorlagenArt.BMTabelle:
+				case FBVorlagenArt.BeratungsManager:
 					vorlagenGruppe = new FBVorlagenGruppeBM();
 					vorlagenGruppe.Fachbereich = this.fachbereich;
 					break;
@@ -358,7 +358,7 @@ namespace DrariRia.Controls.Edit
 					vorlagenGruppe = new FBVorlagenGruppeKorrBaustein();
 					vorlagenGruppe.Fachbereich = this.fachbereich;
 					break;
-				case FBVorlagenArt.BerBaustein:
+				case FBVorlagenArt.KorrBausteinBericht:
 					vorlagenGruppe = new FBVorlagenGruppeBerBaustein();
 					vorlagenGruppe.Fachbereich = this.fachbereich;
 					break;
@@ -378,7 +378,7 @@ namespace DrariRia.Controls.Edit
 			}
 
 			// Top-level groups have no Hauptgruppe and are reordered within vorlagenList itself.
-			IList groupList = group.Hauptgruppe == null ? this.vorlagenList : group.Hauptgruppe.Untergruppen;
+			IList groupList = group.Hauptgruppe == null ? this.vorlagenList : ((IFBVorlagenGruppe)group.Hauptgruppe).Untergruppen;
 			// The grid is rebuilt only when the move was applied.
 			if (Fachbereich.MoveVorlagenGruppe(groupList, group, down))
 			{
@@ -451,7 +451,7 @@ namespace DrariRia.Controls.Edit
 				// The parent link and the Untergruppen entry are both set so that moving and
 				// deleting can later find the group's list.
 				vorlagenGruppe.Hauptgruppe = group;
-				group.Untergruppen.Add(vorlagenGruppe);
+				((IFBVorlagenGruppe)group).Untergruppen.Add(vorlagenGruppe);
 				this.Display();
 				this.SelectedVorlagenGruppe = vorlagenGruppe;
 				this.groupGrid.StartEditing(this.groupGrid.Row, this.colBezeichnung);
@@ -539,7 +539,7 @@ namespace DrariRia.Controls.Edit
 				object vorlage = this.SelectedVorlageDisplay.VorlageObj;
 				// The template is removed from the group that owns its row, found through the
 				// parent node.
-				this.SelectedInVorlagenGruppe.Vorlagen.Remove(vorlage);
+				((IFBVorlagenGruppe)this.SelectedInVorlagenGruppe).Vorlagen.Remove(vorlage);
 
 				this.Display();
 				this.OnVorlageRemoved(new VorlageRemovedEventArgs(vorlage));
