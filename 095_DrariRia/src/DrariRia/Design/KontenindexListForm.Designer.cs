@@ -14,6 +14,7 @@ using DrariRia.Import;
 using DrariRia.Update.Konten;
 using Vallalia.Stamm;
 using Vallalia.Rechnungswesen;
+using Kontenplan = Vallalia.Rechnungswesen.Kontenplan;
 
 namespace DrariRia.Design
 {

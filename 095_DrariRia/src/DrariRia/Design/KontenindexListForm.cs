@@ -12,6 +12,7 @@ using DrariRia.Update;
 using DrariRia.Update.Konten;
 using Vallalia.Stamm;
 using Vallalia.Rechnungswesen;
+using Kontenplan = Vallalia.Rechnungswesen.Kontenplan;
 using Vallalia.Properties;
 using System;
 using System.Collections.Generic;
