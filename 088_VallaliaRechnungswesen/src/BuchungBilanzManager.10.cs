@@ -282,6 +282,23 @@ namespace Vallalia.Rechnungswesen
 
                 var dictRet = new Dictionary<long, Dictionary<(int Jahr, int Monat), BuchungBilanzKontenwert>>();                
 
+                // Each reader row is merged into dictRet by account and (year, month): account values
+                // through FromReaderMonats, cost-centre values through FromReaderKostenst.
+                var loadOptions = new KontenwertLoadOptions { monateLiefern = monateLiefern, typ = typ };
+                void FromReader(DbDataReader r, ref BeforeLoadBuchungswerteEventArgs e, ref HashSet<long> kIds,
+                    ref Dictionary<long, object> kstIds, ref Dictionary<long, object> ktrIds)
+                {
+                    var lookups = new FromReaderAssignKontowertIdLookups { lkIds = kIds, lSolmeRexIds = kstIds, lKTrIds = ktrIds, dictRet = dictRet };
+                    var ctx = new CustomKontenwertLoadDictionaryContext { bbe = e };
+                    FromReaderMonats(r, ref loadOptions, ref lookups, ref ctx);
+                }
+                void FromReaderKostenstellenwerte(DbDataReader r, ref HashSet<long> kIds,
+                    ref Dictionary<long, object> kstIds, ref Dictionary<long, object> ktrIds)
+                {
+                    var lookups = new FromReaderAssignKontowertIdLookups { lkIds = kIds, lSolmeRexIds = kstIds, lKTrIds = ktrIds, dictRet = dictRet };
+                    FromReaderKostenst(r, ref loadOptions, ref lookups);
+                }
+
                 // SELECT: 
                 // BuchungswertKennzeichen          = 1 - JVZ:   
                 // BuchungswertKennzeichen          = 2 - BEG-ENDE(erst ab jj.01.2001, davor JVZ)   
@@ -448,8 +465,7 @@ namespace Vallalia.Rechnungswesen
                             }
                         }
                     }
-                    // dictRet is created empty above and is never filled in this method, so the
-                    // shown code always returns an empty dictionary.
+                    // dictRet holds the rows merged by FromReader and FromReaderKostenstellenwerte.
                     return dictRet;
                 }
             }

@@ -372,7 +372,7 @@ WHERE mgk.geloescht = FALSE AND mgk.mandantid = {mandantId}";
 
 						if (bilanzTypenWj.Count > 0)
 						{
-							Dictionary<BuchungBilanzTypen, decimal> gewinne = GetManager<KontenwertManager>().LoadErgebnis(mandantId, wirtschaftsjahrId, bilanzTypenWj);
+							Dictionary<BuchungBilanzTypen, decimal> gewinne = LoadErgebnis(mandantId, wirtschaftsjahrId, bilanzTypenWj);
 
 							foreach (var typ in bilanzTypenWj)
 							{

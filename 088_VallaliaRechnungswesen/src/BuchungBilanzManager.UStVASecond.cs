@@ -112,7 +112,7 @@ namespace Vallalia.Rechnungswesen
                             // The reversal is set to report in the next period first and then
                             // overwritten with nextZeitraum, so the posting's own state is the one
                             // that counts.
-                            oldUst2.NegateAndToUnreported(UStVASecondKorrekturstatuse.Storno, setDatum: true, setBenutzer: false, setAbgabeNaechsteZeitraum: true);
+                            oldUst2.NegateAndToUnreported(UStVASecondKorrekturstatuse.Storno, setIds0: true, setVAMonatJahr0: true, increaseZaehler: false);
                             oldUst2.AbgabeNaechsteZeitraum = nextZeitraum;
                             UStVAFirstBuchung_SetErgaenzungszeitraum(lastMeldsYear, lastMeldsBuch, mandId, year, oldUst2, oldUst2);
                             ust2m.SaveUStVABuchung(oldUst2);
@@ -139,7 +139,7 @@ namespace Vallalia.Rechnungswesen
                             {
                                 if (oldUst2.Korrekturstatus != UStVASecondKorrekturstatuse.Storno)
                                 {
-                                    oldUst2.NegateAndToUnreported(UStVASecondKorrekturstatuse.Storno, setDatum: true, setBenutzer: false, setAbgabeNaechsteZeitraum: true);
+                                    oldUst2.NegateAndToUnreported(UStVASecondKorrekturstatuse.Storno, setIds0: true, setVAMonatJahr0: true, increaseZaehler: false);
                                     oldUst2.AbgabeNaechsteZeitraum = nextZeitraum;
                                     // The supplementary period of the reversal is set again only
                                     // when it goes to the next period. Otherwise it keeps the

@@ -104,6 +104,39 @@ namespace Vallalia.Kanzlei
             return dokument;
         }
 
+        /// <summary>
+        /// Speichert den Inhalt des Streams als neues Dokument mit Zuordnung zu Person, Mandant, Wirtschaftsjahr und Fachbereich
+        /// (0: keine) und Schreibschutz; Reihenfolge wie beim Dokumentdienst, dazu das Wirtschaftsjahr nach dem Mandanten.
+        /// </summary>
+        public Dokument CreateDokument(Stream stream, string fileName, Guid dokumentGuid, DateTime dateiDatum, DokumentHerkunft herkunft,
+            long personId, long mandantId, long wirtschaftsjahrId, long fachbereichId, string bezeichnung, bool readOnly = false,
+            ProgressChangedDelegate progressCallback = null, CancelDelegate cancelCallback = null)
+        {
+            if (stream == null)
+                throw new ArgumentNullException(nameof(stream));
+            byte[] inhalt = ReadAll(stream);
+            if (cancelCallback != null && cancelCallback())
+                return null;
+            Dokument dokument = new Dokument(dokumentGuid)
+            {
+                Dateiname = fileName,
+                Dateibezeichnung = bezeichnung,
+                Chunks = inhalt,
+                Groesse = inhalt.Length,
+                ComprSize = inhalt.Length,
+                DateiDatum = dateiDatum,
+                Herkunft = herkunft,
+                PersonId = personId,
+                MandantId = mandantId,
+                WirtschaftsjahrId = wirtschaftsjahrId,
+                FachbereichId = fachbereichId,
+                Readonly = readOnly,
+            };
+            InsertNew(dokument);
+            progressCallback?.Invoke(string.Empty, 100);
+            return dokument;
+        }
+
         /// <summary>Ersetzt den Inhalt des gespeicherten Dokuments durch den des Streams.</summary>
         /// <returns>false, wenn <paramref name="cancelCallback"/> vor dem Speichern abbricht.</returns>
         public bool UpdateFromStream(Dokument dokument, Stream stream, ProgressChangedDelegate progressCallback = null, CancelDelegate cancelCallback = null)
