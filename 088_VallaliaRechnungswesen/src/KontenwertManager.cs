@@ -184,5 +184,124 @@ namespace Vallalia.Rechnungswesen
         }
 
         #endregion
+
+        #region Berechnen
+
+        /// <summary>
+        /// Berechnet die gespeicherten Kontenwerte des Mandanten neu aus den Buchungen: je Wirtschaftsjahr (Schlüssel) in den
+        /// angegebenen Monaten (leer: alle Monate), je Art und Konto (leer: alle Konten). Die bisherigen Werte dieser Auswahl
+        /// werden ersetzt. Die Art nimmt die Buchungen der Typen aus <see cref="GetBuchungTypen"/>, die Art Bilanz dazu die
+        /// Steuerbuchungen jeden Typs (wie BuchungBilanzManager.CheckDoCalculateKontenwerte die Arten zuordnet).
+        /// </summary>
+        public void CalculateKontenwerte(long mandantId, Dictionary<long, (int Jahr, int Monat)[]> wirtschaftsjahrMonate, KontenwertArt[] arten, long[] kontoIds)
+        {
+            if (wirtschaftsjahrMonate == null)
+                throw new ArgumentNullException(nameof(wirtschaftsjahrMonate));
+            if (arten == null)
+                throw new ArgumentNullException(nameof(arten));
+            long[] konten = kontoIds?.Distinct().ToArray() ?? new long[0];
+
+            foreach (var wj in wirtschaftsjahrMonate)
+            {
+                var monate = new HashSet<(int, int)>(wj.Value ?? new (int, int)[0]);
+                foreach (KontenwertArt art in arten.Distinct())
+                {
+                    BuchungBilanzTypen[] typen = GetBuchungTypen(art);
+                    if (typen.Length == 0)
+                        continue;
+                    var werte = LoadWerteAusBuchungen(mandantId, wj.Key, art, typen, monate, konten);
+
+                    // bisherige Werte der Auswahl entfernen
+                    var values = new List<object> { mandantId, wj.Key, art };
+                    var where = new StringBuilder("mandantid = @MandantId AND wirtschaftsjahrid = @WirtschaftsjahrId AND art = @Art");
+                    if (konten.Length > 0)
+                    {
+                        where.Append(" AND kontoid IN (").Append(SachkontenManager.Placeholders("k", konten.Length)).Append(")");
+                        values.AddRange(konten.Cast<object>());
+                    }
+                    if (monate.Count > 0)
+                    {
+                        int[] perioden = monate.Select(m => m.Item1 * 100 + m.Item2).Distinct().ToArray();
+                        where.Append(" AND jahr * 100 + monat IN (").Append(SachkontenManager.Placeholders("p", perioden.Length)).Append(")");
+                        values.AddRange(perioden.Cast<object>());
+                    }
+                    foreach (var alt in LoadWhere(where.ToString(), values.ToArray()).Values)
+                        RemoveExisting(alt);
+
+                    foreach (var kw in werte.Values)
+                        InsertNew(kw);
+                }
+            }
+        }
+
+        /// <summary>Die Buchungstypen, deren Buchungen in die Kontenwerte der Art eingehen (leer: die Art wird nicht berechnet).</summary>
+        private static BuchungBilanzTypen[] GetBuchungTypen(KontenwertArt art)
+        {
+            switch (art)
+            {
+                case KontenwertArt.Bilanz: return new[] { BuchungBilanzTypen.Bilanz };
+                case KontenwertArt.StbS: return new[] { BuchungBilanzTypen.Bilanz, BuchungBilanzTypen.StbS };
+                case KontenwertArt.StbH: return new[] { BuchungBilanzTypen.Bilanz, BuchungBilanzTypen.StbS, BuchungBilanzTypen.StbH };
+                default: return new BuchungBilanzTypen[0];
+            }
+        }
+
+        /// <summary>Summiert die Buchungswerte je Konto und Monat (Eröffnungswert, Soll/Haben, Umbuchungen Soll/Haben).</summary>
+        private Dictionary<(long, int, int), KontenwertBase> LoadWerteAusBuchungen(long mandantId, long wirtschaftsjahrId, KontenwertArt art,
+            BuchungBilanzTypen[] typen, HashSet<(int, int)> monate, long[] konten)
+        {
+            string sql = BuchungBilanzBaseManager.GetKontenwerSql(Connection.ServerType, mandantId, new[] { wirtschaftsjahrId }, null, typen[0], konten,
+                null, true, null, null, null, BuchungBilanzBaseManager.GetKontenwerSqlWithoutFields.BuchungscodeZusatz, string.Empty, null,
+                BuchungBilanzBaseManager.GetKontenwerSqlValueModus.RechnungsdatumValueAndDatumsbereiche, null, out var arrays);
+            var kontenSet = new HashSet<long>(konten);
+            var result = new Dictionary<(long, int, int), KontenwertBase>();
+            using (var cmd = CreateCommand(sql))
+            {
+                foreach (var (name, ids) in arrays)
+                    cmd.AddArrayParameter(System.Data.DbType.Int64, name).Value = ids;
+                using (var reader = cmd.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        BuchungBilanzBaseManager.FromReaderGetKontenwerSql(reader, out long kontoId, out decimal wert, out SollHabenKennzeichen sh,
+                            out BuchungswertKennzeichen kz, out Buchungscodes code, out BuchungBilanzTypen typ, out _, out _,
+                            out int jahr, out int monat, out _, out _, out _);
+                        if (!typen.Contains(typ) && !(art == KontenwertArt.Bilanz && code == Buchungscodes.Steuerbuchung))
+                            continue;
+                        if (kontenSet.Count > 0 && !kontenSet.Contains(kontoId))
+                            continue;
+                        if (monate.Count > 0 && !monate.Contains((jahr, monat)))
+                            continue;
+                        if (!result.TryGetValue((kontoId, jahr, monat), out var kw))
+                        {
+                            kw = new KontenwertBase { MandantId = mandantId, WirtschaftsjahrId = wirtschaftsjahrId, KontoId = kontoId,
+                                Jahr = (short)jahr, Monat = (short)monat, Art = art };
+                            result.Add((kontoId, jahr, monat), kw);
+                        }
+                        switch (kz)
+                        {
+                            case BuchungswertKennzeichen.EB:
+                            case BuchungswertKennzeichen.Eroeffnungsbilanzwert:
+                                kw.EB += sh == SollHabenKennzeichen.Soll ? wert : -wert;
+                                break;
+                            case BuchungswertKennzeichen.UMB:
+                            case BuchungswertKennzeichen.BP:
+                            case BuchungswertKennzeichen.EnderartInBilanzUndGuv:
+                            case BuchungswertKennzeichen.EnderartInBilanzAlsUmbuchung:
+                                if (sh == SollHabenKennzeichen.Soll) kw.UmbSoll += wert;
+                                else if (sh == SollHabenKennzeichen.Haben) kw.UmbHaben += wert;
+                                break;
+                            default:
+                                if (sh == SollHabenKennzeichen.Soll) kw.Soll += wert;
+                                else if (sh == SollHabenKennzeichen.Haben) kw.Haben += wert;
+                                break;
+                        }
+                    }
+                }
+            }
+            return result;
+        }
+
+        #endregion
     }
 }
