@@ -193,7 +193,7 @@ namespace Vallalia.Rechnungswesen
         /// werden ersetzt. Die Art nimmt die Buchungen der Typen aus <see cref="GetBuchungTypen"/>, die Art Bilanz dazu die
         /// Steuerbuchungen jeden Typs (wie BuchungBilanzManager.CheckDoCalculateKontenwerte die Arten zuordnet).
         /// </summary>
-        public void CalculateKontenwerte(long mandantId, Dictionary<long, (int Jahr, int Monat)[]> wirtschaftsjahrMonate, KontenwertArt[] arten, long[] kontoIds)
+        public void CalculateKontenwerte(long mandantId, Dictionary<long, (int Jahr, int Monat)[]> wirtschaftsjahrMonate, KontenwertArt[] arten, IEnumerable<long> kontoIds)
         {
             if (wirtschaftsjahrMonate == null)
                 throw new ArgumentNullException(nameof(wirtschaftsjahrMonate));
