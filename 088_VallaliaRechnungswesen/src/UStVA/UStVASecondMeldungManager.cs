@@ -1,0 +1,27 @@
+using System.Linq;
+using Vallalia.Data;
+
+namespace Vallalia.Rechnungswesen
+{
+    /// <summary>Verwaltet die abgegebenen UStVA-Meldungen (Tabelle ustvasecondmeldung).</summary>
+    /// <remarks>Für diesen Build geschrieben; gebraucht von BuchungBilanzManager (Ergänzungszeitraum).</remarks>
+    public class UStVASecondMeldungManager : ManagerBase<UStVASecondMeldung>
+    {
+        public UStVASecondMeldungManager(string laufwerk)
+            : base(laufwerk)
+        {
+        }
+
+        public UStVASecondMeldungManager(ManagerPool pool)
+            : base(pool)
+        {
+        }
+
+        /// <summary>Die letzte Meldung des Mandanten im Jahr (höchster Zeitraum, dann jüngste), sonst null.</summary>
+        public UStVASecondMeldung LoadLastMeldung(long mandantId, short jahr)
+        {
+            return LoadWhere("mandantid = @MandantId AND vajahr = @Jahr", mandantId, jahr).Values
+                .OrderByDescending(m => m.VAZeitraum).ThenByDescending(m => m.Id).FirstOrDefault();
+        }
+    }
+}
