@@ -1,0 +1,81 @@
+using System;
+using System.Collections.Generic;
+using Npgsql;
+using Vallalia.Data;
+using Vallalia.Rechnungswesen;
+using Xunit;
+
+namespace Vallalia.Tests.Rechnungswesen
+{
+    /// <summary>
+    /// The account values of a client's fiscal year summed from its postings through BuchungBilanzManager.LoadKostenstellenwerte,
+    /// against the PostgreSQL server that VALLALIA_TEST_PG names.
+    /// </summary>
+    public sealed class BuchungBilanzManagerKontenwerteTests : IDisposable
+    {
+        private readonly string adminConnectionString = Environment.GetEnvironmentVariable("VALLALIA_TEST_PG");
+        private readonly string database = "vallalia_bbm_" + Guid.NewGuid().ToString("N").Substring(0, 12);
+
+        public BuchungBilanzManagerKontenwerteTests()
+        {
+            if (adminConnectionString != null)
+                Execute("CREATE DATABASE " + database);
+        }
+
+        [Fact]
+        public void TheAccountValuesOfAFiscalYearAreSummedFromItsPostings()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            var server = new NpgsqlConnectionStringBuilder(adminConnectionString);
+            using (var con = new VallaliaDbConnection(server.Host, server.Port, server.Username, server.Password ?? string.Empty, database))
+            using (var pool = new ManagerPool("W:", con))
+            {
+                var wj = new DrariRia.Wirtschaftsjahr { MandantId = 7, Beginndatum = new DateTime(2026, 1, 1), Endedatum = new DateTime(2026, 12, 31) };
+                pool.GetManager<DrariRia.WirtschaftsjahrManager>().InsertNew(wj);
+                // the schema's tables of additional amounts and cost-centre postings (a manager creates its table on first use)
+                pool.GetManager<BuchungBilanzZusatzBetrManager>().LoadList(new long[0]);
+                DateTime von = default, bis = default;
+                pool.GetManager<KostenstellenBuchungManager>().LoadDatumMinMax(0, 0, ref von, ref bis);
+                var manager = pool.GetManager<BuchungBilanzManager>();
+                foreach (decimal betrag in new[] { 119.00m, 50.00m })
+                {
+                    manager.Save(new BuchungBilanz
+                    {
+                        MandantId = 7, WirtschaftsjahrId = wj.Id, Belegdatum = new DateTime(2026, 3, 31), Betrag = betrag,
+                        SollHaben = SollHabenKennzeichen.Soll, Typ = BuchungBilanzTypen.Finanzbuchhaltung,
+                        BetragTyp = BuchungswertKennzeichen.Jahresveraenderung, KontoId = 4210, GKontoId = 1200,
+                    });
+                }
+
+                Dictionary<long, BuchungBilanzKontenwert> werte = manager.LoadKostenstellenwerte(new long[] { 4210, 1200 }, null, null, 7,
+                    new DateTime(2026, 1, 1), new DateTime(2026, 12, 31), BuchungBilanzTypen.Finanzbuchhaltung, false, System.Threading.CancellationToken.None);
+
+                Assert.Equal(169.00m, werte[4210].JvzSoll);
+                Assert.Equal(169.00m, werte[1200].JvzHaben);
+            }
+        }
+
+        public void Dispose()
+        {
+            if (adminConnectionString == null)
+                return;
+            NpgsqlConnection.ClearAllPools();
+            Execute("DROP DATABASE IF EXISTS " + database + " WITH (FORCE)");
+        }
+
+        private void Execute(string sql)
+        {
+            using (var con = new NpgsqlConnection(adminConnectionString))
+            {
+                con.Open();
+                using (var cmd = con.CreateCommand())
+                {
+                    cmd.CommandText = sql;
+                    cmd.ExecuteNonQuery();
+                }
+            }
+        }
+    }
+}
