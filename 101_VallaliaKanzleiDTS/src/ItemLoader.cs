@@ -140,17 +140,20 @@ namespace Vallalia.Kanzlei.DTS
         {
             // Workers are joined before the main thread and every slot is cleared. Afterwards, a
             // new Start call can run.
+            // The loader's own threads clear these fields when they end, so each is read once.
             for (int i = 0; i < _subThreads.Length; i++)
             {
-                if ((_subThreads[i] != null) 
-                    && (_subThreads[i].IsAlive))
-                    _subThreads[i].Join();
+                Thread subThread = _subThreads[i];
+                if ((subThread != null) 
+                    && (subThread.IsAlive))
+                    subThread.Join();
                 _subThreads[i] = null;
             }
    
-            if ((_mainThread != null) 
-                && (_mainThread.IsAlive))
-                _mainThread.Join();
+            Thread mainThread = _mainThread;
+            if ((mainThread != null) 
+                && (mainThread.IsAlive))
+                mainThread.Join();
             _mainThread = null;
         }
 
