@@ -70,6 +70,9 @@ namespace Vallalia.Rechnungswesen
 
             public List<long> KonsoMandIds { get; }
 
+            /// <summary>Display type of the load; GliederungCalculator reads and sets it. This manager sets none.</summary>
+            public BuBiAnzeigeTypes BuBiAnzeige { get; set; }
+
             /// <summary>
             /// The query must return the code suffix whenever a client filter is set, because
             /// AllowedBuchungscode reads it for consolidation bookings.

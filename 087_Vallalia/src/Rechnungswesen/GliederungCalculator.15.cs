@@ -243,7 +243,7 @@ namespace Vallalia.Rechnungswesen
                                 {
                                     // Only the standard balance sheet view is checked here. Other
                                     // views do not make the line visible on their own.
-                                    if (wgKonten.Any(x => x.HasValidWirtschaftsgueter(cz.Beginn, cz.Ende, Bilanzart: Vallalia.Anlag.Lib.BetrachtungBilanz.HandelsSteueBilanz)))
+                                    if (wgKonten.Any(x => x.HasValidWirtschaftsgueter(cz.Beginn, cz.Ende, Vallalia.Anlag.Lib.BetrachtungBilanz.HandelsSteueBilanz)))
                                         return true;
                                 }
                             }
