@@ -4,7 +4,7 @@ using Vallalia.Data;
 using Vallalia.Kanzlei;
 using Vallalia.Rechnungswesen.Kontenblatt.Lib.Utilities;
 using DrariRia;
-using DrariRia.Common.Utilities;
+// using DrariRia.Common.Utilities; (declared nowhere; declaring it would hide Common in the DrariRia code)
 using System;
 using System.Collections.Generic;
 using System.Windows;
