@@ -16,8 +16,8 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Data.Bausteine
 
         /// <summary>
         /// The building blocks of one use as stored (JSON); an empty store gives a new model. The blocks are kept
-        /// as their stored text: the block classes they are read into (ConstantTemplate, Variable) are not in the
-        /// first commit.
+        /// as their stored text: of the block classes they are read into, Variable is not in the first commit
+        /// (ConstantTemplate is written from Constant).
         /// </summary>
         public BausteineModel(BausteineVerwendung verwendung, string json)
         {
