@@ -67,5 +67,9 @@ namespace Vallalia
         GewStMg = 30, // guess: appended for 078 BausteinGeselMand.cs
         ESt2 = 31, // guess: appended for 078 BausteinGeselMand.cs
         Ertragsteuer = 32, // guess: appended for 078 BausteinGeselMand.cs
+        ZM = 33, // guess: appended for 095 EditSteuerpflichtControl.cs (Zusammenfassende Meldung)
+        PrivatA = 34, // guess: appended for 095 EditSteuerpflichtControl.cs (its three private tax kinds)
+        PrivatB = 35, // guess: appended for 095 EditSteuerpflichtControl.cs
+        PrivatC = 36, // guess: appended for 095 EditSteuerpflichtControl.cs
     }
 }

@@ -292,6 +292,28 @@ namespace DrariRia
         }
 
         /// <summary>
+        /// Loads the client's (not deleted) OSS branches/warehouses (table ossniederlwarenl) by number, each with its address.
+        /// </summary>
+        public void LoadOSSNiederlWarenl(Mandant mandant)
+        {
+            if (mandant == null)
+                throw new ArgumentNullException(nameof(mandant));
+            mandant.OSSNiederlWarenl.Clear();
+            if (mandant.Id != 0)
+            {
+                var manager = GetManager<Vallalia.Rechnungswesen.OssNiederlWarenlManager>();
+                foreach (Vallalia.Rechnungswesen.OssNiederlWarenl eintrag in manager.LoadMandantNiederlWarenl(mandant.Id).Values.OrderBy(x => x.Nummer).ThenBy(x => x.Id))
+                {
+                    eintrag.SetMandant(mandant, false);
+                    eintrag.MandantLoaded = true;
+                    manager.LoadAllProperties(eintrag, false);
+                    mandant.OSSNiederlWarenl.Add(eintrag);
+                }
+            }
+            mandant.OSSNiederlWarenlLoaded = true;
+        }
+
+        /// <summary>
         /// Lädt die (nicht gelöschten) Zuordnungen der Gesellschafter des Mandanten mit ihren Zeiträumen (Tabelle
         /// mandantgesellschafter), je mit dem Gesellschafter und den Mandanten seiner Sonder-, Ergänzungs- und Negativbilanz.
         /// </summary>

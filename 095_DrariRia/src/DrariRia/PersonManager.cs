@@ -305,6 +305,15 @@ namespace DrariRia
             });
         }
 
+        /// <summary>Stores period and tax liability of the existing assignment (by its id).</summary>
+        public void ModifySteuerpflichten(StichtagZuordnung<Vallalia.Steuern.Steuerpflicht> zuordnung)
+        {
+            if (zuordnung == null)
+                throw new ArgumentNullException(nameof(zuordnung));
+            ModifyZuordnung(Connection, SteuerpflichtenTable, "personid", SteuerpflichtenColumn, zuordnung.Id,
+                zuordnung.Eigenschaft != null ? zuordnung.Eigenschaft.Id : zuordnung.EigenschaftId, zuordnung.GueltigAb, zuordnung.GueltigBis);
+        }
+
         /// <summary>Markiert die Zuordnung einer Steuerpflicht mit der Id als gelöscht.</summary>
         public void RemoveSteuerpflichten(long zuordnungId)
         {
@@ -616,6 +625,15 @@ namespace DrariRia
             return VallaliaDataConnector.ExecuteScalarLong(connection,
                 "INSERT INTO " + table + " (" + personColumn + ", " + datenColumn + ", gueltigab, gueltigbis) VALUES (@PersonId, @DatenId, @GueltigAb, @GueltigBis) RETURNING id",
                 zuordnung.PersonId, zuordnung.DatenId, gueltigAb, gueltigBis);
+        }
+
+        /// <summary>Sets data and period of the assignment with the id.</summary>
+        internal static void ModifyZuordnung(VallaliaDbConnection connection, string table, string personColumn, string datenColumn, long id, long datenId, DateTime gueltigAb, DateTime gueltigBis)
+        {
+            EnsureZuordnungTable(connection, table, personColumn, datenColumn);
+            VallaliaDataConnector.ExecuteNonQuery(connection, "UPDATE " + table + " SET " + datenColumn + " = @DatenId, gueltigab = @GueltigAb, gueltigbis = @GueltigBis WHERE id = @Id",
+                datenId, gueltigAb == DateTime.MinValue ? null : (object)gueltigAb,
+                gueltigBis == DateTime.MinValue || gueltigBis == DateTime.MaxValue ? null : (object)gueltigBis, id);
         }
 
         /// <summary>Markiert die Zuordnung mit der Id als gelöscht.</summary>

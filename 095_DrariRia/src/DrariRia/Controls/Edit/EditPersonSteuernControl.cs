@@ -828,7 +828,7 @@ namespace DrariRia.Controls.Edit
 
                 personType = typeof(NatuerlichePerson);
                 SelectableSteuerarten einkommensteuer = new SelectableSteuerarten(100, "Einkommensteuer", personType, Steuerarten.Einkommensteuer, new Steuerarten[] { Steuerarten.Einkommensteuer});
-                SelectableSteuerarten einkommensteuerZusammenveranlagung = new SelectableSteuerarten(101, "Einkommensteuer Zusammenveranlagung", personType, Steuerarten.EinkommensteuerZusammen, new Steuerarten[] { Steuerarten.EinkommensteuerZusammen});
+                SelectableSteuerarten einkommensteuerZusammenveranlagung = new SelectableSteuerarten(101, "Einkommensteuer Zusammenveranlagung", personType, Steuerarten.EinkommensteuerZusammenveranlagung, new Steuerarten[] { Steuerarten.EinkommensteuerZusammenveranlagung});
                 SelectableSteuerarten betriebssteuer = new SelectableSteuerarten(102, "Betriebssteuer", personType, Steuerarten.Betriebssteuer, new Steuerarten[] { Steuerarten.Betriebssteuer});
                 SelectableSteuerarten betriebssteuerInsolvenz = new SelectableSteuerarten(103, "Betriebssteuer-Insolvenz", personType, Steuerarten.BetriebssteuerInsolvenz, new Steuerarten[] { Steuerarten.BetriebssteuerInsolvenz});
                 SelectableSteuerarten gewerbesteuer = new SelectableSteuerarten(104, "Gewerbesteuer", personType, Steuerarten.Gewerbesteuer, new Steuerarten[] { Steuerarten.Gewerbesteuer});
@@ -1705,7 +1705,7 @@ namespace DrariRia.Controls.Edit
                 spA.EditableSteuerpflicht.StNr = " ";
             }
             // Zusammenveranlagung?
-            if (art.EditableSteuerart == Steuerarten.EinkommensteuerZusammen)
+            if (art.EditableSteuerart == Steuerarten.EinkommensteuerZusammenveranlagung)
             {
                 if (this.Ehegatte != null && !this.ExistsSteuerpflicht(art, SteuerZuordnung.Person) && !this.ExistsSteuerpflicht(art, SteuerZuordnung.Ehegatte))
                 {

@@ -195,7 +195,7 @@ namespace DrariRia.Import.EStPerson
             // directly.
             foreach(var stpf in targetPerson.Steuerpflichten)
             {
-                if(!stpf.Geloescht && stpf.Eigenschaft.Steuerart == Vallalia.Steuerarten.Steuerpflichtige)
+                if(!stpf.Geloescht && stpf.Eigenschaft.Steuerart == Vallalia.Steuerarten.Einkommensteuer) // guess: the other version's Steuerpflichtige read as Einkommensteuer
                 {
                     stpf.Geloescht             = true;
                     stpf.Eigenschaft.Geloescht = true;
@@ -204,7 +204,7 @@ namespace DrariRia.Import.EStPerson
 
             foreach(var stpf in sourcePerson.Steuerpflichten)
             {
-                if(!stpf.Geloescht && stpf.Eigenschaft.Steuerart == Vallalia.Steuerarten.Steuerpflichtige)
+                if(!stpf.Geloescht && stpf.Eigenschaft.Steuerart == Vallalia.Steuerarten.Einkommensteuer) // guess: the other version's Steuerpflichtige read as Einkommensteuer
                 {
                     targetPerson.AddSteuerpflichten(stpf.Eigenschaft, stpf.GueltigAb, stpf.GueltigBis);
                 }
