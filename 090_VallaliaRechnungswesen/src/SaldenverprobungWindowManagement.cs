@@ -135,15 +135,16 @@ namespace Vallalia.Rechnungswesen
         }
         private void StartLoadVerprobung(Stammdaten.Mandant m, Stammdaten.Wirtschaftsjahr wj, BuchungBilanzTypen buchTyp, DateTime stichtag)
         {
-            // BuchungMitUnbebuchten never goes through LoadVerprobung. The result object is built
-            // directly from the client's data.
-            if (buchTyp != BuchungBilanzTypen.BuchungMitUnbebuchten)
+            // Undefiniert (another version's BuchungMitUnbebuchten: no balance chosen yet) never goes
+            // through LoadVerprobung. The result object is built directly from the client's data, and
+            // the window then offers the choice of balance.
+            if (buchTyp != BuchungBilanzTypen.Undefiniert)
             {
                 this.LoadVerprobung(staticWindow, m.Id, wj, buchTyp, stichtag, staticWindow?.LautBelegdatum ?? false, staticWindow?.MitKonten ?? false, staticWindow?.MitBuchungenUngleich0 ?? false);
             }
             else
             {
-                staticWindow.Verprobung = new Saldenverprobung(m.Id, m.Nummer, m.Bezeichnung, wj, BuchungBilanzTypen.BuchungMitUnbebuchten, stichtag, staticWindow?.LautBelegdatum ?? false);
+                staticWindow.Verprobung = new Saldenverprobung(m.Id, m.Nummer, m.Bezeichnung, wj, BuchungBilanzTypen.Undefiniert, stichtag, staticWindow?.LautBelegdatum ?? false);
             }
         }
 

@@ -28,9 +28,9 @@ namespace Vallalia.Rechnungswesen.UStVA.ViewModels
 			this.isInitializedStep = new List<UStVABuchungsZusatz>();
 			var steps = new List<UStVABuchungsZusatz>();
 
-			if (ustvaDialoge.HasFlag(UStVABuchungsZusatz.BuchungUStVA13b))
+			if (ustvaDialoge.HasFlag(UStVABuchungsZusatz.UStVA13b))
 			{
-				steps.Add(UStVABuchungsZusatz.BuchungUStVA13b);
+				steps.Add(UStVABuchungsZusatz.UStVA13b);
 
 				this.UStVA13B = new UStVASecond_Container13bModel(buchung.UStVA13B);
 
@@ -44,11 +44,11 @@ namespace Vallalia.Rechnungswesen.UStVA.ViewModels
 						{
 							// Period value captured before the change, to detect whether the new
 							// case moves the booking to another reporting period.
-							var currentWert = BuchungBilanz.GetDatumBuchungUStVAWert(this.BuchungBilanz, out var _);
+							var currentWert = Vallalia.Rechnungswesen.BuchungBilanz.GetDatumBuchungUStVAWert(this.BuchungBilanz, out var _);
 							this.BuchungBilanz.UStVA13B = newValueUStVA13B;
 
-							BuchungBilanz.InvestigateUStVAPreferredDate(this.BuchungBilanz, out var _, out var _, out var _);
-							if (currentWert != BuchungBilanz.GetDatumBuchungUStVAWert(this.BuchungBilanz, out var _))
+							Vallalia.Rechnungswesen.BuchungBilanz.InvestigateUStVAPreferredDate(this.BuchungBilanz, out var _, out var _, out var _);
+							if (currentWert != Vallalia.Rechnungswesen.BuchungBilanz.GetDatumBuchungUStVAWert(this.BuchungBilanz, out var _))
 							{
 								// The correction step was computed for the old period; removing it
 								// lets Initialize run again instead of throwing.
@@ -78,11 +78,11 @@ namespace Vallalia.Rechnungswesen.UStVA.ViewModels
 						{
 							// Deleting a booking maps to a Storno status, editing to a Berichtigt
 							// status; next period here, current period below.
-							this.BuchungBilanz.UStVAKorrekturStatus = Loeschen ? Vallalia.UStVAKorrektur.StornoNaechst : Vallalia.UStVAKorrektur.BerichtigtNaechst;
+							this.BuchungBilanz.UStVAKorrekturStatus = Loeschen ? Vallalia.UStVAKorrektur.GeloeschtNaechsterMonat : Vallalia.UStVAKorrektur.NaechsterMonat;
 						}
 						else if (!this.UStVAKorrektur.NaechsteZeitraum.Value)
 						{
-							this.BuchungBilanz.UStVAKorrekturStatus = Loeschen ? Vallalia.UStVAKorrektur.StornoAktuell : Vallalia.UStVAKorrektur.BerichtigtAktuell;
+							this.BuchungBilanz.UStVAKorrekturStatus = Loeschen ? Vallalia.UStVAKorrektur.GeloeschtOriginalMonat : Vallalia.UStVAKorrektur.OriginalMonat;
 						}
 					}
 				};
@@ -132,7 +132,7 @@ namespace Vallalia.Rechnungswesen.UStVA.ViewModels
 			this.IsBusy = true;
 			try
 			{
-				if (step == UStVABuchungsZusatz.BuchungUStVA13b)
+				if (step == UStVABuchungsZusatz.UStVA13b)
 				{
 					this.Initialize13b();
 				}
@@ -174,7 +174,7 @@ namespace Vallalia.Rechnungswesen.UStVA.ViewModels
 			{
 				bool isBuchungZM = repo.IsBuchungZM(this.BuchungBilanz);
 
-				var wert = BuchungBilanz.GetDatumBuchungUStVAWert(this.BuchungBilanz, out var _);
+				var wert = Vallalia.Rechnungswesen.BuchungBilanz.GetDatumBuchungUStVAWert(this.BuchungBilanz, out var _);
 				// Both options get the same evaluation: true asks the repository for the next
 				// period, false for the original one.
 				foreach ((UStVASecond_ContainerKorrekturOrgNaeModel, bool) item in new[] { (this.UStVAKorrektur.SettingsNaechste, true), (this.UStVAKorrektur.SettingsOriginal, false) })
@@ -184,8 +184,9 @@ namespace Vallalia.Rechnungswesen.UStVA.ViewModels
 
 					setting.IsEnabled = true;
 					// VA is (month, year); all following lookups use Item2 as year and Item1 as
-					// month.
-					setting.VA = repo.UStVASecond_IdentifyMonatJahr(this.BuchungBilanz.MandantId, isBuchungZM, wert, isNaechste, this.BuchungBilanz.Id, UStVAFormularArt.Hauptvordruck);
+					// month. The repository answers (year, month), so the pair is turned round.
+					var monatJahr = repo.UStVASecond_IdentifyMonatJahr(this.BuchungBilanz.MandantId, isBuchungZM, wert, isNaechste, this.BuchungBilanz.Id, UStVAFormularArt.UStVADeutschland);
+					setting.VA = (monatJahr.monat, monatJahr.jahr);
 					setting.MeldungInPool = this.Container.GetCachedLoadUStVAInPool(repo, this.BuchungBilanz.MandantId, setting.VA.Item2, setting.VA.Item1);
 					setting.IsVASent = this.Container.GetCachedVAIsSent(repo, this.BuchungBilanz.MandantId, setting.VA.Item2, setting.VA.Item1);
 					setting.ErzwingtBerichtigeAbgabe = this.Container.GetCachedVAErzwingtBerichtigeAbgabe(repo, this.BuchungBilanz.MandantId, setting.VA.Item2, setting.VA.Item1);
@@ -232,7 +233,7 @@ namespace Vallalia.Rechnungswesen.UStVA.ViewModels
 				// initialization.
 				if (!this.UStVAKorrektur.NaechsteZeitraum.HasValue)
 				{
-					if (this.BuchungBilanz.UStVAKorrekturStatus != Vallalia.UStVAKorrektur.NichtKorrigiert)
+					if (this.BuchungBilanz.UStVAKorrekturStatus != Vallalia.UStVAKorrektur.Keine)
 					{
 						// An existing correction status is restored, but forced to current period
 						// if next is not available.
@@ -326,16 +327,16 @@ namespace Vallalia.Rechnungswesen.UStVA.ViewModels
 				{
 					// The latest filing by report date decides the shown filing type; none found
 					// gives "Keine Abgabe".
-					var abgabeart = meldungen.OrderByDescending(x => x.Meldedatum).FirstOrDefault(x => x.VAZeitraum == zeitraum && x.VARhythmus == rhyth)?.Abgabeart ?? UStVAAbgabeart.Unbekannt;
+					var abgabeart = meldungen.OrderByDescending(x => x.Meldedatum).FirstOrDefault(x => x.VAZeitraum == zeitraum && x.VARhythmus == rhyth)?.Abgabeart ?? UStVAAbgabeart.Undefiniert;
 					var display = abgabeart switch
 					{
-						UStVAAbgabeart.Elster => "ELSTER",
-						UStVAAbgabeart.ElsterVorprogramm => "Elster (Vorprogramm)",
+						UStVAAbgabeart.ELSTER => "ELSTER",
+						UStVAAbgabeart.ELSTER_VP => "Elster (Vorprogramm)",
 						UStVAAbgabeart.Formular => "Formular",
-						UStVAAbgabeart.FormularVorprogramm => "Formular (Vorprogramm)",
+						UStVAAbgabeart.Formular_VP => "Formular (Vorprogramm)",
 						UStVAAbgabeart.Manuell => "Manuell",
-						UStVAAbgabeart.ManuellRumpfwirtschaftsjahr => "Manuell (Rumpfwirtschafstjahr)",
-						UStVAAbgabeart.ManuellVorprogramm => "Manuell (Vorprogramm)",
+						UStVAAbgabeart.Manuell_RW => "Manuell (Rumpfwirtschafstjahr)",
+						UStVAAbgabeart.Manuell_VP => "Manuell (Vorprogramm)",
 						_ => "Keine Abgabe",
 					};
 					items.Add((model = new UStVASecond_ContainerKorrekturZeitraumModel()

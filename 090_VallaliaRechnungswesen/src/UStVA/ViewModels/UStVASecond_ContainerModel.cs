@@ -100,7 +100,7 @@ namespace Vallalia.Rechnungswesen.UStVA.ViewModels
             {
                 // Visible only when the current step of the selected booking is §13b; a booking
                 // that was never visited shows neither panel.
-                return this.SelectedBuchung != null && this.buchungSteps.TryGetValue(this.SelectedBuchung, out var step) && step == UStVABuchungsZusatz.P13b;
+                return this.SelectedBuchung != null && this.buchungSteps.TryGetValue(this.SelectedBuchung, out var step) && step == UStVABuchungsZusatz.UStVA13b;
             }
         }
 
@@ -127,7 +127,7 @@ namespace Vallalia.Rechnungswesen.UStVA.ViewModels
                 {
                     // The message's callback jumps to the booking that failed, so the user lands
                     // right on the missing input.
-                    Common.Ui.Controls.MessageBoxExtensions.MsgBox(this.Window, $"Bitte vervollständigen Sie die Angaben.\r\n{invalidBuchung.Text}", x => this.SelectedBuchung = invalidBuchung.Buchung, setDefaultButton: Common.Ui.Controls.MbButtons.Ok, buttons: Common.Ui.Controls.MbButtons.Ok, icon: Common.Ui.Controls.MbIcons.Warning);
+                    Common.Ui.Controls.MessageBoxExtensions.MsgBox(this.Window, $"Bitte vervollständigen Sie die Angaben.\r\n{invalidBuchung.Text}", x => this.SelectedBuchung = invalidBuchung.Buchung, captionButtonDefault: Common.Ui.Controls.MbButtons.Ok, button: Common.Ui.Controls.MbButtons.Ok, icon: Common.Ui.Controls.MbIcons.Warning);
                 }
                 else if (askForOkTexte.Count > 0)
                 {
@@ -140,7 +140,7 @@ namespace Vallalia.Rechnungswesen.UStVA.ViewModels
                             this.Window.DialogResult = true;
                             this.Window.Close();
                         }
-                    }, "Wert verrechnen?", buttons: Common.Ui.Controls.MbButtons.YesNo, setDefaultButton: Common.Ui.Controls.MbButtons.No, icon: Common.Ui.Controls.MbIcons.Question);
+                    }, "Wert verrechnen?", button: Common.Ui.Controls.MbButtons.YesNo, captionButtonDefault: Common.Ui.Controls.MbButtons.No, icon: Common.Ui.Controls.MbIcons.Question);
                 }
                 else
                 {
@@ -162,17 +162,17 @@ namespace Vallalia.Rechnungswesen.UStVA.ViewModels
                 var isKorrektur = info.IsKorrektur;
                 var autoStep = info.AutoStep;
 
-                buchung.InvestigateUStVAPreferredDate(out var originalUStVAZeitraum, out var anzeigeZeitraum, out var preferredAnmeldeZeitraeume);
+                BuchungBilanz.InvestigateUStVAPreferredDate(buchung, out var originalUStVAZeitraum, out var anzeigeZeitraum, out var preferredAnmeldeZeitraeume);
 
                 this.buchungen.Add(new UStVASecond_ContainerBuchungModel(this, autoStep, (stsId, bezeichnung, stichtag, kPlanId) =>
                 {
-                    var sts = this.UStVAGenerator.CheckLoadSteuerschluessel(ArchivKennzeichnen.Aktive).FirstOrDefault(s => s.Id == stsId);
+                    var sts = this.UStVAGenerator.CheckLoadSteuerschluessel(ArchivKennzeichnen.Aktiv).FirstOrDefault(s => s.Id == stsId);
                     // An unknown tax key shows its id between exclamation marks instead of
                     // throwing, so the list can still be shown.
                     return sts != null ? bezeichnung ? sts.FindDatenWithPlanId(stichtag, kPlanId).Bezeichnung : $"{sts.Nummer}" : $"! {stsId} !";
                 }, (kontoId, bezeichnung) =>
                 {
-                    if (this.UStVAGenerator.CheckLoadKonten(kontoId).TryGetValue(kontoId, out var konto))
+                    if (this.UStVAGenerator.CheckLoadKonten(new[] { kontoId }).TryGetValue(kontoId, out var konto))
                     {
                         // For a general ledger account the number in the given chart of accounts
                         // is used, falling back to the plain number when it is null.
@@ -217,7 +217,7 @@ namespace Vallalia.Rechnungswesen.UStVA.ViewModels
 
                 // Steps are always gone through in this order, whatever order the booking lists
                 // them in; other kinds of step are skipped.
-                var stepOrder = new List<UStVABuchungsZusatz> { UStVABuchungsZusatz.P13b, UStVABuchungsZusatz.Korrektur };
+                var stepOrder = new List<UStVABuchungsZusatz> { UStVABuchungsZusatz.UStVA13b, UStVABuchungsZusatz.Korrektur };
                 var steps = this.SelectedBuchung.Steps.Where(x => stepOrder.Contains(x)).OrderBy(x => stepOrder.IndexOf(x)).ToList();
                 if (!this.buchungSteps.TryGetValue(this.SelectedBuchung, out step))
                 {
@@ -412,7 +412,7 @@ namespace Vallalia.Rechnungswesen.UStVA.ViewModels
             {
                 if (!this.cachedMeldungen.TryGetValue((mandantId, year), out var meldungen))
                 {
-                    this.cachedMeldungen.Add((mandantId, year), meldungen = rep.UStVASecond_LoadListMeldungen(mandantId, year, UStVAFormularArt.UStVA));
+                    this.cachedMeldungen.Add((mandantId, year), meldungen = rep.UStVASecond_LoadListMeldungen(mandantId, year, UStVAFormularArt.UStVADeutschland));
                 }
 
                 return meldungen;

@@ -70,6 +70,29 @@ namespace Vallalia.Rechnungswesen.Wpf.ViewModels
 
         public event PropertyChangedEventHandler PropertyChanged;
 
+        /// <summary>
+        /// Row of one posting. The row passes on the posting's changes until RemoveEvents. Every caller passes true,
+        /// false and four nulls after the chart id; what they stand for shows in no file, so they are taken and not used.
+        /// </summary>
+        public BuchungenListBuchungModel(BuchungBilanzBase buchung, long kontenplanId, bool flag1, bool flag2, GetDisplaySteuerschluesselDelegate steuerschluesselCallback, GetDisplayKontoDelegate kontoCallback, object arg7, object arg8, object arg9, object arg10)
+        {
+            this.BuchungBilanz = buchung ?? throw new System.ArgumentNullException(nameof(buchung));
+            this.BuchungBilanz.PropertyChanged += this.BuchungBilanz_PropertyChanged;
+        }
+
+        public BuchungBilanzBase BuchungBilanz { get; }
+
+        /// <summary>Detaches the row from its posting, so the posting no longer holds the row.</summary>
+        internal void RemoveEvents()
+        {
+            this.BuchungBilanz.PropertyChanged -= this.BuchungBilanz_PropertyChanged;
+        }
+
+        private void BuchungBilanz_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            this.OnPropertyChanged(e.PropertyName);
+        }
+
         protected void OnPropertyChanged(string propertyName)
         {
             this.PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
