@@ -1,4 +1,4 @@
-using GliederungCalculator;
+using static Vallalia.Rechnungswesen.GliederungCalculator;
 using Vallalia.ComponentModel;
 using Vallalia.Rechnungswesen.Data;
 using Vallalia.Rechnungswesen.Design;

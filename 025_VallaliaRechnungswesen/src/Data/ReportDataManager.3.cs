@@ -1,8 +1,6 @@
 using C1.C1Zip;
 using Vallalia.Anlag.Buchen;
 using Vallalia.Anlag.Lib;
-using Vallalia.Auswertung.Lib.Data;
-using Vallalia.Auswertung.Lib.Structs;
 using Vallalia.Automatisierung.Lib;
 using Vallalia.Automatisierung.Lib.Evaluation;
 using Vallalia.BilanzenLib;

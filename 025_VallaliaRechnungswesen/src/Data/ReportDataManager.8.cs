@@ -5,7 +5,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
 using System.Drawing.Imaging;
 
-using GliederungCalculator;
+using static Vallalia.Rechnungswesen.GliederungCalculator;
 
 using Vallalia;
 using Vallalia.ComponentModel;

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
-using GliederungCalculator;
+using static Vallalia.Rechnungswesen.GliederungCalculator;
 
 namespace Vallalia.Rechnungswesen.Data
 {
