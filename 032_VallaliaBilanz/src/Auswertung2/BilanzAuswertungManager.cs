@@ -16,7 +16,6 @@ using Vallalia.Rechnungswesen;
 using Vallalia.Anlag.Lib;
 using Vallalia.Rechnungswesen.Belegnummern;
 using DrariRia;
-using Vallalia.System.Exceptions;
 using System.Windows.Forms;
 
 namespace Vallalia.Bilanz.Auswertung2

@@ -206,6 +206,17 @@ namespace Vallalia.Rechnungswesen
 		public bool ChangedVerbund { get; set; }
 
 		/// <summary>
+		/// Löst die Gliederung aus ihrem Verbund (die exportierbare Kopie in GliederungFile nimmt keine Partner mit).
+		/// </summary>
+		public void ClearVerbund()
+		{
+			if (Verbund.Count == 0)
+				return;
+			Verbund.Clear();
+			ChangedVerbund = true;
+		}
+
+		/// <summary>
 		/// Ordnet die Positionen für die Prüffeldliste: die Positionen eines Prüffelds folgen aufeinander, an der Stelle
 		/// der ersten von ihnen; Positionen ohne Prüffeld bleiben an ihrem Platz, sonst bleibt die Reihenfolge
 		/// (geschrieben für diesen Build aus dem Aufrufer im GliederungCalculator, der aufeinanderfolgende Zeilen

@@ -1,0 +1,40 @@
+using System;
+using System.IO;
+using System.Linq;
+using Vallalia.Rechnungswesen;
+using Xunit;
+
+namespace Vallalia.Tests.Rechnungswesen
+{
+    /// <summary>
+    /// An outline written to an outline file (087 GliederungFile) and read back: the file holds a copy without the
+    /// client and without its outline group, the outline in memory keeps both.
+    /// </summary>
+    public sealed class GliederungFileTests
+    {
+        [Fact]
+        public void AnOutlineFileHoldsTheOutlineWithoutClientAndGroup()
+        {
+            var gliederung = new Gliederung(7L);
+            gliederung.AddPosition(10);
+            gliederung.AddPosition(20);
+            gliederung.Verbund.Add(new GliederungVerbund());
+            string fileName = Path.Combine(Path.GetTempPath(), "gliederung_" + Guid.NewGuid().ToString("N") + GliederungFile.FileExtension);
+            try
+            {
+                GliederungFile.WriteFile("W:", fileName, gliederung);
+                Gliederung gelesen = GliederungFile.ReadFile(fileName);
+
+                Assert.Equal(0L, gelesen.MandantId);
+                Assert.Empty(gelesen.Verbund);
+                Assert.Equal(new[] { 10, 20 }, gelesen.GetPositionen().Select(p => p.Nummer));
+                Assert.Equal(7L, gliederung.MandantId);
+                Assert.Single(gliederung.Verbund);
+            }
+            finally
+            {
+                File.Delete(fileName);
+            }
+        }
+    }
+}
