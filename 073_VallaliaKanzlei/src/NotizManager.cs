@@ -148,8 +148,8 @@ namespace Vallalia.Kanzlei
 							Undelete(notiz.Id);
 
 							//Logbucheintrag zur Wiederherstellung
-							var logEntry = new NotizKommentar(notiz) {Typ = NotizKommentarTyp.Restore};
-							logEntry.SetText(Text.Rtf.AddRtfHeader(@"Der Vorgang wurde {\b wiederhergestellt}."), "Der Vorgang wurde wiederhergestellt.");
+							var logEntry = new NotizKommentar(notiz) {Typ = NotizKommentarTyp.Wiederhergestellt};
+							logEntry.SetText(global::Vallalia.Text.Rtf.AddRtfHeader(@"Der Vorgang wurde {\b wiederhergestellt}."), "Der Vorgang wurde wiederhergestellt.");
 							// The restore log entry is inserted in memory with Id 0 and Changed
 							// set, so SaveKommentare writes it further down in the same
 							// transaction.
@@ -1139,7 +1139,7 @@ namespace Vallalia.Kanzlei
 				string query = @"SELECT nb.id FROM (notizbase nb LEFT JOIN notizerinnerungbase neb ON neb.notizid = nb.id AND neb.geloescht = false AND neb.sachbearbeiterid = @sbid) LEFT JOIN notizsachbearbeiter nsb ON nb.id = nsb.notizid AND nsb.geloescht = false AND nsb.sachbearbeiterid = @sbid WHERE nb.geloescht = false AND ";
 				if (!loadErledigte)
 				{
-					query += "nb.status <> " + (int)NotizStatus.Storniert + " AND nb.status <> " + (int)NotizStatus.Erledigt + " AND ";
+					query += "nb.status <> " + (int)NotizStatus.Storniert + " AND nb.status <> " + (int)NotizStatus.Fertig + " AND ";
 				}
 
 				string wvCon = string.Empty;
@@ -1257,7 +1257,7 @@ namespace Vallalia.Kanzlei
 			var ids = new List<long>();
 			// The parameter order matches @herkunft, @id1, @id2. id1 holds the document number and
 			// id2 holds the mail log.
-			using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(Connection, "SELECT id FROM notizbase WHERE herkunft = @herkunft AND id1 = @id1 AND id2 = @id2 AND geloescht = false", 1 /* NotizHerkunft.PostBuch */, belegId, (int)postbuch))
+			using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(Connection, "SELECT id FROM notizbase WHERE herkunft = @herkunft AND id1 = @id1 AND id2 = @id2 AND geloescht = false", 1 /* NotizHerkunft.Posteingang */, belegId, (int)postbuch))
 			{
 				while (reader.Read())
 				{
@@ -1273,7 +1273,7 @@ namespace Vallalia.Kanzlei
 		public Dictionary<long, Notiz> LoadNotizen(int bescheidId)
 		{
 			var ids = new List<long>();
-			using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(Connection, "SELECT id FROM notizbase WHERE herkunft = @herkunft AND id1 = @id1 AND geloescht = false", 4 /* NotizHerkunft.Steuerbescheid */, bescheidId))
+			using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(Connection, "SELECT id FROM notizbase WHERE herkunft = @herkunft AND id1 = @id1 AND geloescht = false", 4 /* NotizHerkunft.Bescheide */, bescheidId))
 			{
 				while (reader.Read())
 				{
@@ -1289,7 +1289,7 @@ namespace Vallalia.Kanzlei
 		public Dictionary<long, Notiz> LoadTerminNotizen(int terminId)
 		{
 			var ids = new List<long>();
-			using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(Connection, "SELECT id FROM notizbase WHERE herkunft = @herkunft AND id1 = @id1 AND geloescht = false", 2 /* NotizHerkunft.Termin */, terminId))
+			using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(Connection, "SELECT id FROM notizbase WHERE herkunft = @herkunft AND id1 = @id1 AND geloescht = false", 2 /* NotizHerkunft.Kalender */, terminId))
 			{
 				while (reader.Read())
 				{
@@ -1307,7 +1307,7 @@ namespace Vallalia.Kanzlei
 			var ids = new List<long>();
 			// The codes are compared in lower case on both sides. id2 holds the period as year and
 			// month.
-			using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(Connection, "SELECT id FROM notizbase WHERE herkunft = @herkunft AND id1 = @id1 AND id2 = @id2 AND LOWER(adresscode) = @adresscode AND LOWER(auftragscode)= @auftragscode AND geloescht = false", 5 /* NotizHerkunft.Mandantenauftrag */, bereichNr, vzr.ToJahrMonat(), adresscode.ToLower(), auftragscode.ToLower()))
+			using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(Connection, "SELECT id FROM notizbase WHERE herkunft = @herkunft AND id1 = @id1 AND id2 = @id2 AND LOWER(adresscode) = @adresscode AND LOWER(auftragscode)= @auftragscode AND geloescht = false", 5 /* NotizHerkunft.Auftrag */, bereichNr, vzr.ToJahrMonat(), adresscode.ToLower(), auftragscode.ToLower()))
 			{
 				while(reader.Read())
 				{
@@ -1882,7 +1882,7 @@ namespace Vallalia.Kanzlei
 		private void AddBescheidAttachments(Notiz notiz)
 		{
 			//Der Vorgang wurde über den Steuerbescheid erfasst
-			if (notiz.Id1 > 0 && notiz.Herkunft == NotizHerkunft.Steuerbescheid)
+			if (notiz.Id1 > 0 && notiz.Herkunft == NotizHerkunft.Bescheide)
 			{
 				foreach (PostbuchAnhangKeyInfo att in PostbuchManager.LoadBescheidAttachments<PostbuchAnhangKeyInfo>(ConnectionPool.GetJetPostbuch(), notiz.Id1))
 				{
@@ -1908,7 +1908,7 @@ namespace Vallalia.Kanzlei
 		private void AddTerminAttachments(Notiz notiz)
 		{
 			//Der Vorgang wurde über den Termin erfasst
-			if (notiz.Herkunft == NotizHerkunft.Termin && notiz.Id1 > 0)
+			if (notiz.Herkunft == NotizHerkunft.Kalender && notiz.Id1 > 0)
 			{
 				foreach (object att in InfoSystemHelper.LoadTerminAttachments(ConnectionPool.GetKalender(), notiz.Id1))
 				{
@@ -1934,7 +1934,7 @@ namespace Vallalia.Kanzlei
 		private void AddPostbuchAttachments(Notiz notiz)
 		{
 			//Der Vorgang wurde aus dem Postbuch erfasst
-			if (notiz.Herkunft == NotizHerkunft.PostBuch && notiz.Id1 > 0)
+			if (notiz.Herkunft == NotizHerkunft.Posteingang && notiz.Id1 > 0)
 			{
 				foreach (PostbuchAnhangKeyInfo att in PostbuchManager.LoadPostbuchAttachments<PostbuchAnhangKeyInfo>(ConnectionPool.GetJetPostbuch(), notiz.Postbuch, notiz.Id1))
 				{
@@ -1965,7 +1965,7 @@ namespace Vallalia.Kanzlei
 
 			// Unsaved changes of the subject area are kept and added back after the reload, even
 			// when the load fails.
-			List<NotizKommentar> fachbLinks = notiz.Kommentare.FindAll(cmt => cmt.Typ == NotizKommentarTyp.ChangedFachbereich);
+			List<NotizKommentar> fachbLinks = notiz.Kommentare.FindAll(cmt => cmt.Typ == NotizKommentarTyp.FachbereichGeaendert);
 			var linkedVorgs = new List<VorgangLink>();
 
 			bool raiseEvents = notiz.Kommentare.RaiseListChangedEvents;
@@ -2044,7 +2044,7 @@ namespace Vallalia.Kanzlei
 						int termId;
 						// Older appointment links stored the appointment Id as text in the comment
 						// field. It is moved to Id1 and the text is cleared.
-						if (typ == NotizKommentarTyp.Termin && cmt.Id1 == 0 && !string.IsNullOrEmpty(txt) && int.TryParse(txt, out termId))
+						if (typ == NotizKommentarTyp.TerminErstellt && cmt.Id1 == 0 && !string.IsNullOrEmpty(txt) && int.TryParse(txt, out termId))
 						{
 							cmt.Id1 = termId;
 							cmt.SetText(null, null);
@@ -2218,7 +2218,7 @@ namespace Vallalia.Kanzlei
 				adressen.Add(new BereichAdresse {BereichNr = pbEntry.BereichNr, Adresscode = pbEntry.Empfaenger});
 			}
 
-			Notiz n = PrepareNotiz(pbEntry.Betreff, NotizHerkunft.PostBuch, null, adressen,
+			Notiz n = PrepareNotiz(pbEntry.Betreff, NotizHerkunft.Posteingang, null, adressen,
 			                       new[] {pbEntry.AktuellerSb}, out fachbereiche);
 			if (pbEntry.BereichNr > 0 && !string.IsNullOrEmpty(pbEntry.Auftragscode))
 			{
@@ -2246,7 +2246,7 @@ namespace Vallalia.Kanzlei
 				adressen.Add(new BereichAdresse {BereichNr = bescheid.BereichNr, Adresscode = bescheid.Adresscode});
 			}
 
-			Notiz n = PrepareNotiz(bescheid.BescheidtypBezeichnung, NotizHerkunft.Steuerbescheid, null, adressen,
+			Notiz n = PrepareNotiz(bescheid.BescheidtypBezeichnung, NotizHerkunft.Bescheide, null, adressen,
 			                       new[] {bescheid.ZustSbNum}, out fachbereiche);
 			if (bescheid.BereichNr > 0 && !string.IsNullOrEmpty(bescheid.Auftragscode))
 			{
@@ -2279,7 +2279,7 @@ namespace Vallalia.Kanzlei
 				sbArray[sbIndex++] = (int)sb.Nummer;
 			}
 			Notiz n = PrepareNotiz("Mandantenauftrag " + auftrag.Bezeichnung + "/" + auftrag.VZR + "/" + auftrag.Adresscode,
-			                       NotizHerkunft.Mandantenauftrag, null, adressen, sbArray, out fachbereiche);
+			                       NotizHerkunft.Auftrag, null, adressen, sbArray, out fachbereiche);
 
 			List<long> fachbId = FindFachbereich(bereichNr, auftrag.Auftragscode);
 			if (fachbId.Count == 1)
@@ -2307,7 +2307,7 @@ namespace Vallalia.Kanzlei
 			using (VallaliaDbTransaction transaction = StartTransaction())
 			{
 				//Logbucheintrag
-				var logEntry = new NotizKommentar(notiz) {Typ = NotizKommentarTyp.Delete};
+				var logEntry = new NotizKommentar(notiz) {Typ = NotizKommentarTyp.Geloescht};
 				string text = Rtf.AddRtfHeader(@"Der Vorgang wurde {\b gelöscht}.");
 				logEntry.SetText(text, "Der Vorgang wurde gelöscht.");
 				// The log entry is written before the delete, in the same transaction, and is

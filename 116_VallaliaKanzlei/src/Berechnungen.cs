@@ -601,12 +601,12 @@ namespace Vallalia.Kanzlei
             {
                 // Rounded to whole millimetres, so a round trip through MmToPx can drift by up to
                 // half a millimetre's worth of pixels.
-                return (int)Math.Round(Utils.ConvertUnits(ValueInPixels, UnitTypeEnum.Pixel, UnitTypeEnum.Mm, _dpiScreen, 0));
+                return (int)Math.Round(C1.C1Preview.Utils.ConvertUnits(ValueInPixels, UnitTypeEnum.Pixel, UnitTypeEnum.Mm, _dpiScreen, 0));
             }
 
             public static int MmToPx(int lenghtInMm)
             {
-                return (int)Math.Round(Utils.ConvertUnits(lenghtInMm, UnitTypeEnum.Mm, UnitTypeEnum.Pixel, 0, _dpiScreen));
+                return (int)Math.Round(C1.C1Preview.Utils.ConvertUnits(lenghtInMm, UnitTypeEnum.Mm, UnitTypeEnum.Pixel, 0, _dpiScreen));
             }
 
         }

@@ -855,5 +855,15 @@ namespace Vallalia.Kanzlei.Properties {
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
+        
+        /// <summary>
+        ///   The schema of the template settings file (116's LoadSaveEinstellungen), type System.Byte[].
+        /// </summary>
+        internal static byte[] VorlagenEinstellungen {
+            get {
+                object obj = ResourceManager.GetObject("VorlagenEinstellungen", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
     }
 }
