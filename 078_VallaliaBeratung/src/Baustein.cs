@@ -1711,7 +1711,7 @@ namespace Vallalia.Beratung
                     if (AuthContext.Mode == AuthenticationMode.WebUser)
                         gesellschafter = new BausteinGesellschafterList(new GesellschafterCollection());
                     else
-                        gesellschafter = new BausteinGesellschafterList(GesellschafterManager.GetGesellschafter(GetCentralOrg(), GetConnPool().GetAdr(0), bausteinAdresse.VbMandant.Nummer));
+                        gesellschafter = new BausteinGesellschafterList(Vallalia.Stamm.GesellschafterManager.GetGesellschafter(GetCentralOrg(), GetConnPool().GetAdr(0), bausteinAdresse.VbMandant.Nummer));
                 }
                 return gesellschafter;
             }
@@ -2827,12 +2827,12 @@ namespace Vallalia.Beratung
                 {
                     BausteinKonten konten = GetSachkonten(mandant);
                     using (AfaPositionenManager mgr = new AfaPositionenManager(GetManagerPool()))
-                        rt = mgr.GetPositionen(mandant.PgMandant, null, GliederungsdatenEnum.LeasingMehrerosAnwend, konsolidiert, konten != null ? konten.PgSachkonten : null, StichTagBilanz);
+                        rt = mgr.GetPositionen(mandant.PgMandant, null, GliederungsdatenEnum.Wirtschaftsgut, konsolidiert, konten != null ? konten.PgSachkonten : null, StichTagBilanz);
                 }
                 else if (mandant.VbMandant != null)
                 {
                     using (AfaPositionenManager mgr = new AfaPositionenManager(GetManagerPool()))
-                        rt = mgr.GetPositionen((int)mandant.VbMandant.Nummer, GliederungsdatenEnum.LeasingMehrerosAnwend, konsolidiert, StichTagBilanz);
+                        rt = mgr.GetPositionen((int)mandant.VbMandant.Nummer, GliederungsdatenEnum.Wirtschaftsgut, konsolidiert, StichTagBilanz);
                 }
                 else
                     return new AfaWgPositionCollection();
