@@ -8,16 +8,17 @@ namespace Vallalia.Tests.Rechnungswesen
 {
     /// <summary>
     /// An outline written to an outline file (087 GliederungFile) and read back: the file holds a copy without the
-    /// client and without its outline group, the outline in memory keeps both.
+    /// client, its outline group and the deleted positions, the outline in memory keeps all of them.
     /// </summary>
     public sealed class GliederungFileTests
     {
         [Fact]
-        public void AnOutlineFileHoldsTheOutlineWithoutClientAndGroup()
+        public void AnOutlineFileHoldsTheOutlineWithoutClientGroupAndDeletedPositions()
         {
             var gliederung = new Gliederung(7L);
             gliederung.AddPosition(10);
             gliederung.AddPosition(20);
+            gliederung.AddPosition(30).Geloescht = true;
             gliederung.Verbund.Add(new GliederungVerbund());
             string fileName = Path.Combine(Path.GetTempPath(), "gliederung_" + Guid.NewGuid().ToString("N") + GliederungFile.FileExtension);
             try
@@ -30,6 +31,7 @@ namespace Vallalia.Tests.Rechnungswesen
                 Assert.Equal(new[] { 10, 20 }, gelesen.GetPositionen().Select(p => p.Nummer));
                 Assert.Equal(7L, gliederung.MandantId);
                 Assert.Single(gliederung.Verbund);
+                Assert.Equal(3, gliederung.PositionenAll.Count());
             }
             finally
             {

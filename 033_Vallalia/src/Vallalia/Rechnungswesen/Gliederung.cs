@@ -155,7 +155,8 @@ namespace Vallalia.Rechnungswesen
 		}
 
 		/// <summary>
-		/// Entfernt die Position: nie gespeicherte (Id 0) fallen aus der Liste, gespeicherte werden als gelöscht markiert,
+		/// Entfernt die Position: nie gespeicherte (Id 0) und schon als gelöscht markierte fallen aus der Liste (so lässt
+		/// GliederungFile sie aus der exportierten Kopie), gespeicherte werden als gelöscht markiert,
 		/// damit das Löschen zurückgeschrieben werden kann.
 		/// </summary>
 		/// <returns><c>true</c>, falls die Position zur Gliederung gehörte und entfernt wurde.</returns>
@@ -163,9 +164,9 @@ namespace Vallalia.Rechnungswesen
 		{
 			if (position == null)
 				throw new ArgumentNullException(nameof(position));
-			if (!positionenAll.Contains(position) || position.Geloescht)
+			if (!positionenAll.Contains(position))
 				return false;
-			if (position.Id == 0)
+			if (position.Id == 0 || position.Geloescht)
 				positionenAll.Remove(position);
 			else
 				position.Geloescht = true;

@@ -97,7 +97,8 @@ namespace Vallalia.Rechnungswesen
 		}
 
 		/// <summary>
-		/// Entfernt die Daten: nie gespeicherte (Id 0) fallen aus der Liste, gespeicherte werden als gelöscht markiert.
+		/// Entfernt die Daten: nie gespeicherte (Id 0) und schon als gelöscht markierte fallen aus der Liste, gespeicherte
+		/// werden als gelöscht markiert.
 		/// Die letzten nicht gelöschten Daten bleiben stehen. Fallen Daten mit leerem Gültig-ab-Datum weg, gelten die
 		/// folgenden ab dem leeren Datum.
 		/// </summary>
@@ -106,10 +107,10 @@ namespace Vallalia.Rechnungswesen
 		{
 			if (dat == null)
 				throw new ArgumentNullException(nameof(dat));
-			if (Daten.Count <= 1 || !datenAll.Contains(dat))
+			if ((Daten.Count <= 1 && !dat.Geloescht) || !datenAll.Contains(dat))
 				return false;
-			var isZeroDate = dat.GueltigAb == DateTime.MinValue;
-			if (dat.Id == 0)
+			var isZeroDate = dat.GueltigAb == DateTime.MinValue && !dat.Geloescht;
+			if (dat.Id == 0 || dat.Geloescht)
 				datenAll.Remove(dat);
 			else
 				dat.Geloescht = true;
