@@ -527,6 +527,7 @@ namespace Vallalia.Rechnungswesen
 
             switch (buchungswertK)
             {
+                case BuchungswertKennzeichen.JVZ:
                 case BuchungswertKennzeichen.Jahresveraenderung:
                     {
                         switch (shk)
@@ -537,6 +538,8 @@ namespace Vallalia.Rechnungswesen
                         }
                         break;
                     }
+                case BuchungswertKennzeichen.UMB:
+                case BuchungswertKennzeichen.BP:
                 case BuchungswertKennzeichen.EnderartInBilanzUndGuv:
                 case BuchungswertKennzeichen.EnderartInBilanzAlsUmbuchung:
                     {
@@ -560,6 +563,7 @@ namespace Vallalia.Rechnungswesen
                         break;
                     }
 
+                case BuchungswertKennzeichen.EB:
                 case BuchungswertKennzeichen.Eroeffnungsbilanzwert:
                     {
                         // The opening balance is kept as one signed number: debit adds and credit

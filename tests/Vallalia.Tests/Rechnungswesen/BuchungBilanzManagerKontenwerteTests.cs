@@ -39,13 +39,14 @@ namespace Vallalia.Tests.Rechnungswesen
                 DateTime von = default, bis = default;
                 pool.GetManager<KostenstellenBuchungManager>().LoadDatumMinMax(0, 0, ref von, ref bis);
                 var manager = pool.GetManager<BuchungBilanzManager>();
-                foreach (decimal betrag in new[] { 119.00m, 50.00m })
+                // two postings of the year and one opening balance, with the value kinds postings are saved with
+                foreach (var (betrag, art) in new[] { (119.00m, BuchungswertKennzeichen.JVZ), (50.00m, BuchungswertKennzeichen.JVZ), (30.00m, BuchungswertKennzeichen.EB) })
                 {
                     manager.Save(new BuchungBilanz
                     {
                         MandantId = 7, WirtschaftsjahrId = wj.Id, Belegdatum = new DateTime(2026, 3, 31), Betrag = betrag,
                         SollHaben = SollHabenKennzeichen.Soll, Typ = BuchungBilanzTypen.Finanzbuchhaltung,
-                        BetragTyp = BuchungswertKennzeichen.Jahresveraenderung, KontoId = 4210, GKontoId = 1200,
+                        BetragTyp = art, KontoId = 4210, GKontoId = 1200,
                     });
                 }
 
@@ -54,6 +55,8 @@ namespace Vallalia.Tests.Rechnungswesen
 
                 Assert.Equal(169.00m, werte[4210].JvzSoll);
                 Assert.Equal(169.00m, werte[1200].JvzHaben);
+                Assert.Equal(30.00m, werte[4210].EB);
+                Assert.Equal(-30.00m, werte[1200].EB);
             }
         }
 
