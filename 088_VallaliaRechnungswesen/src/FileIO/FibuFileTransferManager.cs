@@ -210,7 +210,7 @@ namespace Vallalia.Rechnungswesen.FileIO
 
             Task.Factory.StartNew(() =>
             {
-                DoTransfer(_ao, fileList, TransferDokumentTyp.SteuerBeleg, DokumentHerkunft.Scanner, deleteFiles);
+                DoTransfer(_ao, fileList, TransferDokumentTyp.Scan_Rechnungswesen, DokumentHerkunft.Scanner, deleteFiles);
             });
         }
 

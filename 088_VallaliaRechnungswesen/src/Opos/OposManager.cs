@@ -271,7 +271,7 @@ namespace Vallalia.Rechnungswesen.Opos
             long standardKto = 0;
             Dictionary<long, List<KeyValuePair<long, string>>> ktonrsFromZuordnungen = new Dictionary<long, List<KeyValuePair<long, string>>>();
             //Bilanzkonten AUF ZU SETZEN
-            if (kontenplanId > 0 && (!kontentyp.HasValue || kontentyp.Value == KontenTypen.Bilanzkonten))
+            if (kontenplanId > 0 && (!kontentyp.HasValue || kontentyp.Value == KontenTypen.Sachkonto))
             {
                 bool hasBilanzkonto = false;
 
@@ -280,7 +280,7 @@ namespace Vallalia.Rechnungswesen.Opos
                 // document. The account mappings and the chart of accounts are loaded only in that
                 // case.
                 var queryBilanzkonto = "SELECT DISTINCT ON(1) 1 FROM oposbeleg " +
-                            string.Format(" INNER JOIN konto ON konto.geloescht = FALSE AND konto.mandantid = {0} AND COALESCE(konto.typ, 0) = {1} AND konto.id = oposbeleg.kontoid ", mandantId, (int)KontenTypen.Bilanzkonten) +
+                            string.Format(" INNER JOIN konto ON konto.geloescht = FALSE AND konto.mandantid = {0} AND COALESCE(konto.typ, 0) = {1} AND konto.id = oposbeleg.kontoid ", mandantId, (int)KontenTypen.Sachkonto) +
                             string.Format(" WHERE oposbeleg.geloescht = FALSE AND oposbeleg.mandantid = {0} ", mandantId) +
                             (ktoIdsWithBelegsStrs.Count > 0 && ktoIdsWithBelegsStrs.Count < 500 ? " AND konto.id IN( " + VallaliaDbUtils.JoinCollection(ktoIdsWithBelegsStrs.Keys) + " ) " : string.Empty);
 
@@ -367,8 +367,8 @@ namespace Vallalia.Rechnungswesen.Opos
                 /* 7  */ whereBuchungen,
                 /* 8  */ OposBuchungManager.StandardFromList,
 
-                /* 9  */ (int)KontenTypen.Erlöskonten,
-                /* 10 */ (int)KontenTypen.Aufwandkonten,
+                /* 9  */ (int)KontenTypen.Debitor, // other version: Erlöskonten, read as the personal accounts
+                /* 10 */ (int)KontenTypen.Kreditor, // other version: Aufwandkonten
 
                 /* 11 */ VallaliaDbUtils.DateToSQL(stichtag, Pool.Connection.ServerType),
                 /* 12 */ mandantId,
@@ -425,7 +425,7 @@ namespace Vallalia.Rechnungswesen.Opos
                             }
 
                             //PersonKonto in SachKonto umrechnen
-                            if (kontoTyp == KontenTypen.Bilanzkonten)
+                            if (kontoTyp == KontenTypen.Sachkonto)
                             {
                                 // A balance-sheet row shows the first mapped number for the
                                 // standard account that is neither empty nor "0", never its own
