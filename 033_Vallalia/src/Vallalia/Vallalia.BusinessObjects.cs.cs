@@ -440,6 +440,7 @@ namespace Vallalia {
         MitRestwert = 27, // guess: appended for 015 Abschreibung.2.cs
         Nein = 28, // guess: appended for 015 Abschreibung.24.cs, AfaWirtschaftsgut.4.cs
         NieUnterNull = 29, // guess: appended for 015 AbschreibungHB.cs
+        [global::System.ComponentModel.BrowsableAttribute(false)] // not listed twice: the descriptive converter keys by value
         Nominal = man1Eur, // the 1-EUR memo value under the name 015 Linear.cs reads
         NullBuchtAus = 31, // guess: appended for 015 Abschreibung.24.cs
         OhneErinnerungswert = 32, // guess: appended for 015 Abschreibung.2.cs
