@@ -12,7 +12,8 @@ namespace Vallalia {
 		vallalia = 1,
 		ETL = 2,
 		Torderel = 3,
-		FBASC = 4
+		FBASC = 4,
+		Rechnung = 5, // guess: appended for 113 ManuelleZahlung (reported as an invoice; no ledger target of that meaning)
 	}
 
 }

@@ -53,5 +53,34 @@ namespace Vallalia.Common
 			string exe = GetOOExe();
 			return string.IsNullOrEmpty(exe) ? null : Path.GetDirectoryName(exe);
 		}
+
+		/// <summary>Path of an installed Microsoft Office program, registered under App Paths by its exe name, else null
+		/// (version None). The version is the exe's major file version where OfficeVersions names it, else Unknown.</summary>
+		private static string GetAppPath(string exeName, out Vallalia.Stamm.Kanzlei.OfficeVersions version)
+		{
+			version = Vallalia.Stamm.Kanzlei.OfficeVersions.None;
+			string path;
+			using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\" + exeName, false))
+				path = key == null ? null : key.GetValue(null) as string;
+			if (string.IsNullOrEmpty(path) || !File.Exists(path))
+				return null;
+			int major = System.Diagnostics.FileVersionInfo.GetVersionInfo(path).FileMajorPart;
+			version = Enum.IsDefined(typeof(Vallalia.Stamm.Kanzlei.OfficeVersions), major) && major > 1
+				? (Vallalia.Stamm.Kanzlei.OfficeVersions)major : Vallalia.Stamm.Kanzlei.OfficeVersions.Unknown;
+			return path;
+		}
+
+		internal static string GetWordPath(out Vallalia.Stamm.Kanzlei.OfficeVersions version) { return GetAppPath("WINWORD.EXE", out version); }
+		internal static string GetExcelPath(out Vallalia.Stamm.Kanzlei.OfficeVersions version) { return GetAppPath("EXCEL.EXE", out version); }
+		internal static string GetAccessPath(out Vallalia.Stamm.Kanzlei.OfficeVersions version) { return GetAppPath("MSACCESS.EXE", out version); }
+		internal static string GetPowerPointPath(out Vallalia.Stamm.Kanzlei.OfficeVersions version) { return GetAppPath("POWERPNT.EXE", out version); }
+		internal static string GetFrontPagePath(out Vallalia.Stamm.Kanzlei.OfficeVersions version) { return GetAppPath("FRONTPG.EXE", out version); }
+
+		/// <summary>The version as the product names it ("2010", "XP"); "unbekannt" for a version OfficeVersions does not name.</summary>
+		internal static string OfficeVersionName(Vallalia.Stamm.Kanzlei.OfficeVersions version)
+		{
+			string name = version.ToString();
+			return version == Vallalia.Stamm.Kanzlei.OfficeVersions.Unknown || !name.StartsWith("Office") ? "unbekannt" : name.Substring("Office".Length);
+		}
 	}
 }

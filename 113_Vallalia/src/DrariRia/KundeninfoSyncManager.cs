@@ -1,6 +1,8 @@
 using Vallalia.Data;
 using Vallalia.Diagnostics;
+using Vallalia;
 using Vallalia.Stamm;
+using Stamm = Vallalia.Stamm;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

@@ -1,5 +1,6 @@
 using Vallalia;
 using Vallalia.Stamm;
+using Stamm = Vallalia.Stamm;
 
 using System;
 using System.Data;

@@ -83,7 +83,7 @@ namespace Vallalia.Kanzlei
         public int Bankleitzahl { get; set; }
         public string Kontonummer { get; set; }
         /// <summary>
-        /// Brutto is reported as true while StCalcArt reports Netto; with zero tax both give the
+        /// Brutto is reported as true while StCalcArt reports Vertikal; with zero tax both give the
         /// same amount.
         /// </summary>
         bool IRechnung.IsBrutto => true;
@@ -110,8 +110,8 @@ namespace Vallalia.Kanzlei
         DateTime? IRechnung.LastschriftEinzugAm { get => LastschriftAm; set { } }
         DateTime IRechnung.FaelligAm => Datum;
         long IRechnung.FibuErfIdLastschrift { get => ErfassungLastschrift; set => ErfassungLastschrift = (int)value; }
-        RgStCalcArt IRechnung.StCalcArt => RgStCalcArt.Netto;
-        RgZahlungsart IRechnung.Zahlungsart => RgZahlungsart.Bankeinzug;
+        RgStCalcArt IRechnung.StCalcArt => RgStCalcArt.Vertikal;
+        RgZahlungsart IRechnung.Zahlungsart => RgZahlungsart.Lastschrift;
         DateTime? IRechnung.FibuUebernahmeAm
         {
             get => LastschriftUebernahmeAm;

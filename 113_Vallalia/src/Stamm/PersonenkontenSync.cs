@@ -103,9 +103,9 @@ namespace Vallalia.Stamm
             var pgKonten = LoadSyncKontenExistingIds(managerPool, mandantPgId, syncKonten);
             // Only accounts that already have an id in PostgreSQL are loaded, so an empty id list
             // skips the load and every account is treated as new.
-            var pgSecKonten = (pgKonten.Count == 0) ? new Personenkonten<Personenkonto>() : managerPool.GetManager<PersonenkontenManager>().LoadPersonenkonten<Personenkonten<Personenkonto>, Personenkonto>(mandantPgId, ArchivKennzeichnen.Keine, pgKonten);
-            var echtzeitDefFibuId = managerPool.GetManager<SachkontenManager>().FindKontoIdWithFunction(mandantPgId, Kontenfunktionen.DebitoreinzelStandard, kontenplaNr, ArchivKennzeichnen.Keine);
-            var jahresuWAuswFibuId = managerPool.GetManager<SachkontenManager>().FindKontoIdWithFunction(mandantPgId, Kontenfunktionen.Jahresueberschuss, kontenplaNr, ArchivKennzeichnen.Keine);
+            var pgSecKonten = (pgKonten.Count == 0) ? new Personenkonten<Personenkonto>() : managerPool.GetManager<PersonenkontenManager>().LoadPersonenkonten<Personenkonten<Personenkonto>, Personenkonto>(mandantPgId, ArchivKennzeichnen.None, pgKonten);
+            var echtzeitDefFibuId = managerPool.GetManager<SachkontenManager>().FindKontoIdWithFunction(mandantPgId, Kontenfunktionen.DebitoreinzelStandard, kontenplaNr, ArchivKennzeichnen.None);
+            var jahresuWAuswFibuId = managerPool.GetManager<SachkontenManager>().FindKontoIdWithFunction(mandantPgId, Kontenfunktionen.Jahresueberschuss, kontenplaNr, ArchivKennzeichnen.None);
             var ktnMapping = managerPool.GetManager<SachkontenManager>().LoadKontenzuordnungMandant(mandantPgId);
             var kostenstellen = managerPool.GetManager<KostenstelleManager>().LoadKostenstellenMandant(mandantPgId);
 

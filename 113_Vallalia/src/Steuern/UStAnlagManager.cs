@@ -27,13 +27,13 @@ namespace Vallalia.Steuern
             // If no period covers stichtag, null is returned and the tax database is never opened.
             if (zeitrum != null)
             {
-                using (var conn = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Besteuerung, vbMdNr, true))
+                using (var conn = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Steuern, vbMdNr, true))
                 {
                     // The table name is the year the period ends in, padded to four digits.
                     string jahr = zeitrum.Ende.Year.ToString("0000");
                     if (VallaliaDbUtils.IsTableInDatabase(conn, jahr))
                     {
-                        DbChecker.CheckTable(laufwerk, VallaliaDbTypEnum.Besteuerung, vbMdNr, jahr, "Daten");
+                        DbChecker.CheckTables(laufwerk, VallaliaDbTypEnum.Steuern, vbMdNr, new[] { jahr }, new[] { "Daten" }, null, false);
 
                         string sql = @"SELECT Wert FROM " + jahr + " WHERE Sheet = 1 AND Row = 92 AND Column = 1 AND Idx = 0";
 

@@ -21,7 +21,7 @@ namespace Vallalia.Stamm.Gliederungen
         {
             bool results = false;
             using (var conRew = new VallaliaDbConnection(vallaliaLw, VallaliaDbTypEnum.REW, 0, true))
-            using (var conZurArchiv = new VallaliaDbConnection(vallaliaLw, VallaliaDbTypEnum.ZURARCHIV, ToMandant))
+            using (var conZurArchiv = new VallaliaDbConnection(vallaliaLw, VallaliaDbTypEnum.RwArchiv, ToMandant))
             {
                 if (CheckGliederung(conZurArchiv, Gliederung))
                 {
@@ -66,8 +66,8 @@ namespace Vallalia.Stamm.Gliederungen
                 using (dsGet = VallaliaDataConnector.GetDataSet(NetCw,
                         "SELECT * FROM " + tables[t] + " WHERE Auswertung=@Auswertung", Gliederung))
                 using (dsWr = new DataSet())
-                using (DbDataAdapter da = NetCr.GetDataAdapter())
-                using (DbCommandBuilder cb = NetCr.GetCommandBuilder())
+                using (DbDataAdapter da = VallaliaConnection.GetDataAdapter(NetCr))
+                using (DbCommandBuilder cb = VallaliaConnection.GetCommandBuilder(NetCr))
                 {
                     da.SelectCommand = NetCr.CreateCommand();
                     // Gliederung is a UInt32, so the inlined text consists only of digits.
@@ -267,7 +267,7 @@ namespace Vallalia.Stamm.Gliederungen
         public static bool CheckGliederung(string vallaliaLw, [MarshalAs(UnmanagedType.U4)] UInt32 CheckMandant,
                                                [MarshalAs(UnmanagedType.U4)] UInt32 Gliederung)
         {
-            using (var conRew = new VallaliaDbConnection(vallaliaLw, VallaliaDbTypEnum.ZURARCHIV, CheckMandant, true))
+            using (var conRew = new VallaliaDbConnection(vallaliaLw, VallaliaDbTypEnum.RwArchiv, CheckMandant, true))
             {
                 return CheckGliederung(conRew, Gliederung);
             }

@@ -130,7 +130,7 @@ namespace Vallalia.Stamm.Kanzlei
 
 		private void LoadIcon()
 		{
-			icon = Win32.GetFileIcon(path, false);
+			icon = Vallalia.Common.Win32.GetFileIcon(path, false);
 			iconLoaded = true;
 		}
 

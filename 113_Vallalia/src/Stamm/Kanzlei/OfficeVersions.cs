@@ -44,6 +44,7 @@ namespace Vallalia.Stamm.Kanzlei
         /// <summary>
         /// Microsoft Office 2016
         /// </summary>
-        Office2016 = 16
+        Office2016 = 16,
+        None = 1, // guess: appended for OfficeAuftragProgramm (program not installed; Unknown is an unsupported version)
     }
 }

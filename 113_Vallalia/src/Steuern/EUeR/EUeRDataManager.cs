@@ -59,7 +59,7 @@ namespace Vallalia.Steuern.EUeR
 
             // Opens the central DrariRia database, where the mapping table MandantenEUeR lives; the
             // per-client tax data is in a different database.
-            using (var DbCon = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.DrariRia, true))
+            using (var DbCon = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Org, true))
             {
                 try
                 {
@@ -132,7 +132,7 @@ namespace Vallalia.Steuern.EUeR
                         } // if (!dr.IsClosed)
                     } // if (dr != null)
                 } // finally
-            } // using (var DbCon = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.DrariRia, true))
+            } // using (var DbCon = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Org, true))
         } // public static EUeRMandantStatusEnum SetEStMandant(string laufwerk, Mandant FibuMandant, out Mandant EStMandant)
 
         /// <summary>
@@ -146,14 +146,14 @@ namespace Vallalia.Steuern.EUeR
             // Makes sure the mapping table exists in the client's tax database before it is read,
             // so a new client does not fail on a missing table.
             string[] sCheckTables = {"EUeRZuordnungSachverhalt"};
-            DbChecker.CheckTables(Config.Winmenue.ZentralesLaufwerk,VallaliaDbTypEnum.VallaliaSteuerdaten,
+            DbChecker.CheckTables(Config.Winmenue.ZentralesLaufwerk,VallaliaDbTypEnum.Steuern,
                                   FibuMandant.Nummer, sCheckTables);
             // The list holds the period number. Rows are loaded only for that period, so the list
             // never mixes periods.
             EUeRBuchZuordnungen list = new EUeRBuchZuordnungen(zrNummer);
 
             using (var DbCon = new VallaliaDbConnection(Config.Winmenue.ZentralesLaufwerk,
-                                                   VallaliaDbTypEnum.VallaliaSteuerdaten, FibuMandant.Nummer, true))
+                                                   VallaliaDbTypEnum.Steuern, FibuMandant.Nummer, true))
             {
                 string cmdText = "SELECT Konto, Zeitraum, Bereich, Erfassung, Steuersatz";
                 cmdText += " FROM EUeRZuordnungSachverhalt WHERE Zeitraum = @zeitraum";
@@ -175,7 +175,7 @@ namespace Vallalia.Steuern.EUeR
                         list.Add(BuchZuordnung);
                     } // while (dr.Read())
                 } // using (DbDataReader dr = VallaliaDataConnector.ExecuteReader(DbCon, cmdText, zrNummer))
-            } // using (var DbCon = new VallaliaDbConnection(Winmenue.ZentralesLaufwerk, VallaliaDbTypEnum.VallaliaSteuerdaten, FibuMandant.Nummer, true))
+            } // using (var DbCon = new VallaliaDbConnection(Winmenue.ZentralesLaufwerk, VallaliaDbTypEnum.Steuern, FibuMandant.Nummer, true))
 
             return list;
         } // GetBuchZuordnungen(Mandant FibuMandant, uint zrNummer)
@@ -203,7 +203,7 @@ namespace Vallalia.Steuern.EUeR
         {
             // Unlike the read path, this connection is opened with false and does not check the
             // table first, so the table must already exist.
-            using (var DbCon = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.VallaliaSteuerdaten, FibuMandant.Nummer, false))
+            using (var DbCon = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Steuern, FibuMandant.Nummer, false))
             {
                 try
                 {
@@ -241,7 +241,7 @@ namespace Vallalia.Steuern.EUeR
                     Keys[3] = DbDataset.Tables[0].Columns[3];
                     DbDataset.Tables[0].PrimaryKey = Keys;
 
-                    foreach (var Zuordnung in Liste)
+                    foreach (EUeRBuchZuordnung Zuordnung in Liste)
                     {
                         object[] Values = {Zuordnung.Konto, Zuordnung.Zeitraum, Zuordnung.ErfassungsBereich, Zuordnung.ErfassungsNummer};
 
@@ -267,7 +267,7 @@ namespace Vallalia.Steuern.EUeR
 
                             ZuordnungsZeile[4] = Zuordnung.Steuersatz;
                         }
-                    } // foreach (var Zuordnung in Liste)
+                    } // foreach (EUeRBuchZuordnung Zuordnung in Liste)
 
                     // Writes all deletes, inserts and updates for this period in one call; rows
                     // not named in the list stay as they are.
@@ -277,7 +277,7 @@ namespace Vallalia.Steuern.EUeR
                 {
                     throw;
                 } // catch
-            } // using (var DbCon = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.VallaliaSteuerdaten, FibuMandant.Nummer, false))
+            } // using (var DbCon = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Steuern, FibuMandant.Nummer, false))
         } // SaveBuchZuordnungen(string laufwerk, Mandant FibuMandant, uint ZrNummer, EUeRBuchZuordnungen Liste)
     }  // public static class EUeRDataManager
 

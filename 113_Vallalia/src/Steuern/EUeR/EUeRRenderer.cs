@@ -569,7 +569,7 @@ namespace Vallalia.Steuern.EUeR
         {
             // Clients with number 0 or lower skip the password prompt; a failed or cancelled
             // prompt blocks rendering.
-            if (def.FibuMandantNr > 0 && !this.authAgent.Authenticate(owner, def.FibuMandantNr, MandantenPasswort.Stb))
+            if (def.FibuMandantNr > 0 && !this.authAgent.Authenticate(owner, def.FibuMandantNr, MandantenPasswort.Bilanz))
             {
                 return false;
             }
