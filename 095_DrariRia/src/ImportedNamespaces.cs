@@ -29,3 +29,4 @@ namespace Vallalia.UI.SDI.ControlCenter { }
 namespace Vallalia.Win.Framework { }
 namespace dcLibrary { }
 namespace Vallalia.Common.Modules { }
+namespace Vallalia.Interop.Stammdaten { }

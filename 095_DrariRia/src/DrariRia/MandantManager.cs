@@ -235,6 +235,27 @@ namespace DrariRia
         }
 
         /// <summary>
+        /// Die Kontenpläne der Wirtschaftsjahre des Mandanten: Kontenplan-Id → Kontenplannummer. <paramref name="kontenplanNr"/>
+        /// erhält die Kontenplan-Id des aktuellen Wirtschaftsjahres (mit <paramref name="fibu"/> nach dem Fibu-Status), sonst 0.
+        /// </summary>
+        // guess: key/value (id → number) and the meaning of the flag are read from the one caller, SachkontoArchivControl.
+        public Dictionary<long, long> LoadMandantKontenplaene(long mandantId, bool fibu, out long kontenplanNr)
+        {
+            kontenplanNr = 0;
+            var result = new Dictionary<long, long>();
+            foreach (Wirtschaftsjahr wj in GetManager<WirtschaftsjahrManager>().LoadMandantWirtschaftsjahre(mandantId, true).Values.OrderBy(wj => wj.Beginndatum))
+            {
+                if (wj.Kontenplan == null)
+                    continue;
+                if (!result.ContainsKey(wj.KontenplanId))
+                    result.Add(wj.KontenplanId, wj.Kontenplan.Nummer);
+                if (kontenplanNr == 0 && (fibu ? wj.StatusFiBu : wj.Status) == WirtschaftsjahrStatus.Aktuell)
+                    kontenplanNr = wj.KontenplanId;
+            }
+            return result;
+        }
+
+        /// <summary>
         /// Lädt die Beraterdaten der Mandanten als <typeparamref name="T"/> (jede einmal); <paramref name="instanceCreated"/>
         /// erhält jede geladene. Der Änderungsstand der Mandanten bleibt.
         /// </summary>

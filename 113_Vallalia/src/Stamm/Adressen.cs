@@ -689,6 +689,54 @@ namespace Vallalia.Stamm {
         }
 
         /// <summary>
+        /// Zeigt die Adresse mit dem <paramref name="adresscode"/> zum Bearbeiten an und speichert sie, wenn der Anwender
+        /// mit OK bestätigt.
+        /// </summary>
+        /// <returns><see langword="true"/>, wenn die Adresse gespeichert wurde.</returns>
+        /// <exception cref="ArgumentException">Eine Adresse mit dem Code gibt es nicht.</exception>
+        public static bool EditAdresse(System.Windows.Forms.IWin32Window owner, string laufwerk, string adresscode) {
+            using (VallaliaConnectionPool pool = new VallaliaConnectionPool(laufwerk)) {
+                VallaliaDbConnection adrConn = pool.GetAdr(0u);
+                Adresse adresse = AdressenManager.LoadAdresse<Adresse>(adrConn, adresscode, AdressLoaderFlags.None);
+                if (adresse == null) {
+                    throw new ArgumentException("Adresscode '" + adresscode + "' nicht gefunden!", "adresscode");
+                }
+
+                // The plainest editor: the address's properties in a grid, saved on OK only.
+                using (System.Windows.Forms.Form form = new System.Windows.Forms.Form()) {
+                    form.Text = "Adresse " + adresscode + " bearbeiten";
+                    form.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+                    form.Size = new System.Drawing.Size(500, 600);
+                    System.Windows.Forms.PropertyGrid grid = new System.Windows.Forms.PropertyGrid();
+                    grid.Dock = System.Windows.Forms.DockStyle.Fill;
+                    grid.SelectedObject = adresse;
+                    System.Windows.Forms.FlowLayoutPanel buttons = new System.Windows.Forms.FlowLayoutPanel();
+                    buttons.Dock = System.Windows.Forms.DockStyle.Bottom;
+                    buttons.FlowDirection = System.Windows.Forms.FlowDirection.RightToLeft;
+                    buttons.AutoSize = true;
+                    System.Windows.Forms.Button cancel = new System.Windows.Forms.Button();
+                    cancel.Text = "Abbrechen";
+                    cancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+                    System.Windows.Forms.Button ok = new System.Windows.Forms.Button();
+                    ok.Text = "OK";
+                    ok.DialogResult = System.Windows.Forms.DialogResult.OK;
+                    buttons.Controls.Add(cancel);
+                    buttons.Controls.Add(ok);
+                    form.Controls.Add(grid);
+                    form.Controls.Add(buttons);
+                    form.AcceptButton = ok;
+                    form.CancelButton = cancel;
+                    if (form.ShowDialog(owner) != System.Windows.Forms.DialogResult.OK) {
+                        return false;
+                    }
+                }
+
+                AdressenManager.SaveAdresse(adresse, adrConn, false, false);
+                return true;
+            }
+        }
+
+        /// <summary>
         /// Liefert die Adresse einer Aufmerksamkeit.
         /// </summary>
         /// <param name="adresscode">Der Adresscode der Adresse.</param>

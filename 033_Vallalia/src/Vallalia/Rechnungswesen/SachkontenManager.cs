@@ -437,6 +437,19 @@ namespace Vallalia.Rechnungswesen
             return result;
         }
 
+        /// <summary>Die aus dem Archiv übernommenen Konten des Kanzleiarchivs: Archivkonto-Id → Konto-Id im Kanzleiarchiv.</summary>
+        public Dictionary<long, long> LoadKanzleiArchivKonten(bool loadDeleted)
+        {
+            var result = new Dictionary<long, long>();
+            foreach (Sachkonto konto in LoadWhere<Sachkonto>(loadDeleted, "mandantid = 0 AND archivkz = @ArchivKz AND typ = @Typ",
+                ArchivKennzeichnen.Kanzlei, KontenTypen.Sachkonto).Values.OrderBy(k => k.Geloescht).ThenBy(k => k.Id))
+            {
+                if (konto.ArchivKontoId != 0 && !result.ContainsKey(konto.ArchivKontoId))
+                    result.Add(konto.ArchivKontoId, konto.Id);
+            }
+            return result;
+        }
+
         /// <summary>Die Id des Mandantenkontos, das aus dem Archivkonto übernommen wurde; 0, wenn es keines gibt.</summary>
         public long LoadMandantenArchivKonto(long mandantId, long archivKontoId)
         {

@@ -40,6 +40,22 @@ namespace Vallalia.Rechnungswesen
             return result;
         }
 
+        /// <summary>
+        /// Die aus dem Archiv übernommenen Steuerschlüssel des Kanzleiarchivs: Id des Archiv-Steuerschlüssels → Id im
+        /// Kanzleiarchiv.
+        /// </summary>
+        public Dictionary<long, long> LoadKanzleiArchivSteuerschluessel(bool loadDeleted)
+        {
+            var result = new Dictionary<long, long>();
+            foreach (Steuerschluessel sts in LoadWhere<Steuerschluessel>(loadDeleted, "archivkz = @ArchivKz", ArchivKennzeichnen.Kanzlei)
+                .Values.OrderBy(s => s.Geloescht).ThenBy(s => s.Id))
+            {
+                if (sts.ArchivStsId != 0 && !result.ContainsKey(sts.ArchivStsId))
+                    result.Add(sts.ArchivStsId, sts.Id);
+            }
+            return result;
+        }
+
         /// <summary>Die Steuerschlüssel mit den Ids und ihren Daten, nach Id.</summary>
         public Dictionary<long, Steuerschluessel> LoadSteuerschluessel(IEnumerable<long> ids)
         {

@@ -255,7 +255,7 @@ namespace DrariRia.Controls.Edit
                             Sachkonto k = LoadKanzlMandArchivKonto((long)value);
                             value = k != null ? k : (object)string.Empty;
                         }
-                        else if (SachkontodatenProperty == DisconnectedSachkontodatenProperties.SteuerschluesselId)
+                        else if (SachkontodatenProperty == DisconnectedSachkontodatenProperties.Steuerschluessel)
                         {
                             Steuerschluessel sts = LoadSteuerschluessel((long)value);
                             value = sts != null ? sts : (object)0;
