@@ -311,7 +311,7 @@ namespace Vallalia.Kanzlei.Laufzettel
 					{
 						// Contra account, cost centre and cost unit come from main bookings only;
 						// if several match, the last one wins. Texts are joined with "; ".
-						if (erfass.Art == VallaliaErfType.Haupt)
+						if (erfass.Art == VallaliaErfType.STD)
 						{
 							belegGegenkonto = (int)erfass.Gegenkonto;
 							belegKostenstelle = (int)erfass.Kostenstelle;
@@ -327,10 +327,10 @@ namespace Vallalia.Kanzlei.Laufzettel
 						// absolute sum and not a balance.
 						switch (erfass.KzSollHaben)
 						{
-							case VallaliaSollHaben.Soll:
+							case VallaliaSollHaben.ERF_SOLL:
 								lfgBetrag += erfass.BetragSoll;
 								break;
-							case VallaliaSollHaben.Haben:
+							case VallaliaSollHaben.ERF_HABEN:
 								lfgBetrag += erfass.BetragHaben;
 								break;
 							default:
@@ -341,17 +341,17 @@ namespace Vallalia.Kanzlei.Laufzettel
 					{
 						// Seen from the contra side, the booking's own account becomes the contra
 						// account of the slip.
-						if (erfass.Art == VallaliaErfType.Haupt)
+						if (erfass.Art == VallaliaErfType.STD)
 						{
 							belegGegenkonto = (int)accountNo;
 						}
 
 						switch (erfass.KzSollHaben)
 						{
-							case VallaliaSollHaben.Soll:
+							case VallaliaSollHaben.ERF_SOLL:
 								lfgBetrag += erfass.BetragSoll;
 								break;
-							case VallaliaSollHaben.Haben:
+							case VallaliaSollHaben.ERF_HABEN:
 								lfgBetrag += erfass.BetragHaben;
 								break;
 						}
@@ -359,7 +359,7 @@ namespace Vallalia.Kanzlei.Laufzettel
 
 					// VAT bookings are summed apart whatever account branch matched, and both
 					// sides are added, since only one of them is expected to be nonzero.
-					if (erfass.Art == VallaliaErfType.UmstNormal || erfass.Art == VallaliaErfType.UmstVorsteuer)
+					if (erfass.Art == VallaliaErfType.STEUER || erfass.Art == VallaliaErfType.STEUER_EG)
 					{
 						lfgNettoBetrag += erfass.BetragHaben;
 						lfgNettoBetrag += erfass.BetragSoll;

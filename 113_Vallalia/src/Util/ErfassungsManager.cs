@@ -38,16 +38,16 @@ namespace Vallalia.Util
             string tableName;
             switch (erfBereich)
             {
-                case VallaliaErfBereich.FIBU:
+                case VallaliaErfBereich.Fibu:
                     tableName = "Erfassungen";
                     break;
-                case VallaliaErfBereich.BILANZ:
+                case VallaliaErfBereich.Bilanz:
                     tableName = "ErfassungenBilanz";
                     break;
-                case VallaliaErfBereich.BILANZJVZ:
+                case VallaliaErfBereich.JVZ:
                     tableName = "ErfassungenBilanzJVZ";
                     break;
-                case VallaliaErfBereich.BILANZST:
+                case VallaliaErfBereich.Steuerbilanz:
                     tableName = "ErfassungenBilanzST";
                     break;
                 default:
@@ -268,19 +268,19 @@ namespace Vallalia.Util
                             bool oposNichtErstellen = false;
                             bool fstNf = false;
                             bool f1;
-                            VallaliaSollHaben nErfKZSH = VallaliaSollHaben.Unbekannt;
+                            VallaliaSollHaben nErfKZSH = VallaliaSollHaben.ERF_UNDEFINED;
                             if (string.Compare(kzsh, "S", false) == 0)
-                                nErfKZSH = VallaliaSollHaben.SOLL;
+                                nErfKZSH = VallaliaSollHaben.ERF_SOLL;
                             else if (string.Compare(kzsh, "H", false) == 0)
-                                nErfKZSH = VallaliaSollHaben.HABEN;
+                                nErfKZSH = VallaliaSollHaben.ERF_HABEN;
 
-                            if (nErfKZSH == VallaliaSollHaben.HABEN || nErfKZSH == VallaliaSollHaben.SOLL)
+                            if (nErfKZSH == VallaliaSollHaben.ERF_HABEN || nErfKZSH == VallaliaSollHaben.ERF_SOLL)
                             {
                                 //Erfassung 1. Zeile
                                 decimal erfBetrag = betrag - steuer;
                                 ulong erfKonto = (ulong) VallaliaSQLValues.GetInt(RdrErf, fldKtoint);
                                 ulong erfGKonto = (ulong)VallaliaSQLValues.GetInt(RdrErf, fldGKtoint);
-                                AddErfassung(nummer, konten, erfKonto, erfGKonto, nErfKZSH, erfBetrag, bereich, VallaliaErfType.POS1, datum, belegnr, belegNr2,
+                                AddErfassung(nummer, konten, erfKonto, erfGKonto, nErfKZSH, erfBetrag, bereich, VallaliaErfType.STD, datum, belegnr, belegNr2,
                                     ErfTxt, zeitraum, SteuerSchlüssel, Steuerprozent, gtyp, typ, KostenstelleULong, KostentraegerULong, ret,
                                     ustNF, 0, brutto);
 
@@ -290,15 +290,15 @@ namespace Vallalia.Util
 
                                     erfKonto = (ulong) VallaliaSQLValues.GetInt(RdrErf, fldKtoSKtoint);
                                     erfGKonto = (ulong) VallaliaSQLValues.GetInt(RdrErf, fldGKtoint);
-                                    if (nErfKZSH == VallaliaSollHaben.SOLL)
+                                    if (nErfKZSH == VallaliaSollHaben.ERF_SOLL)
                                     {
                                     }
-                                    else if (nErfKZSH == VallaliaSollHaben.HABEN)
+                                    else if (nErfKZSH == VallaliaSollHaben.ERF_HABEN)
                                     {
                                         erfBetrag = 0 - erfBetrag;
                                     }
 
-                                    AddErfassung(nummer, konten, erfKonto, erfGKonto, nErfKZSH, erfBetrag, bereich, VallaliaErfType.POS9, datum, belegnr, belegNr2,
+                                    AddErfassung(nummer, konten, erfKonto, erfGKonto, nErfKZSH, erfBetrag, bereich, VallaliaErfType.SAMMELKONTO, datum, belegnr, belegNr2,
                                         ErfTxt, zeitraum, SteuerSchlüssel, Steuerprozent, gtyp, typ, KostenstelleULong, KostentraegerULong, ret,
                                         ustNF, 0, brutto);
                                 }
@@ -309,15 +309,15 @@ namespace Vallalia.Util
 
                                     erfGKonto = (ulong)VallaliaSQLValues.GetInt(RdrErf, fldGKtoSKtoint);
                                     erfKonto = (ulong) VallaliaSQLValues.GetInt(RdrErf, fldKtoint);
-                                    if (nErfKZSH == VallaliaSollHaben.SOLL)
+                                    if (nErfKZSH == VallaliaSollHaben.ERF_SOLL)
                                     {
                                         erfBetrag = 0 - erfBetrag;
                                     }
-                                    else if (nErfKZSH == VallaliaSollHaben.HABEN)
+                                    else if (nErfKZSH == VallaliaSollHaben.ERF_HABEN)
                                     {
                                     }
 
-                                    AddErfassung(nummer, konten, erfKonto, erfGKonto, nErfKZSH, erfBetrag, bereich, VallaliaErfType.POS10, datum, belegnr, belegNr2,
+                                    AddErfassung(nummer, konten, erfKonto, erfGKonto, nErfKZSH, erfBetrag, bereich, VallaliaErfType.SAMMELKONTOGEGENKONTO, datum, belegnr, belegNr2,
                                         ErfTxt, zeitraum, SteuerSchlüssel, Steuerprozent, gtyp, typ, KostenstelleULong, KostentraegerULong, ret,
                                         ustNF, 0, brutto);
                                 }
@@ -327,7 +327,7 @@ namespace Vallalia.Util
                                     // fstNf records whether the tax account landed on the Konto
                                     // side; the reclassification step reads it below.
                                     f1 = (steuer < decimal.Zero) != (VallaliaSQLValues.GetDecimal(RdrErf, fldSteuerBetragint) < decimal.Zero);
-                                    if ((nErfKZSH == VallaliaSollHaben.SOLL) != f1)
+                                    if ((nErfKZSH == VallaliaSollHaben.ERF_SOLL) != f1)
                                     {
                                         erfGKonto = (ulong)VallaliaSQLValues.GetInt(RdrErf, fldGKtoint);
                                         erfKonto = (ulong) VallaliaSQLValues.GetInt(RdrErf, fldSteuerKtoint);
@@ -340,8 +340,8 @@ namespace Vallalia.Util
                                         fstNf = false;
                                     }
 
-                                    AddErfassung(nummer, konten, erfKonto, erfGKonto, nErfKZSH, erfBetrag, bereich, VallaliaErfType.POS2, datum, belegnr, belegNr2,
-                                        ErfTxt, zeitraum, 0, 0, VallaliaKontenArt.AufwandErtrag, VallaliaKontenArt.AufwandErtrag, KostenstelleULong, KostentraegerULong, ret,
+                                    AddErfassung(nummer, konten, erfKonto, erfGKonto, nErfKZSH, erfBetrag, bereich, VallaliaErfType.STEUER, datum, belegnr, belegNr2,
+                                        ErfTxt, zeitraum, 0, 0, VallaliaKontenArt.Undefiniert, VallaliaKontenArt.Undefiniert, KostenstelleULong, KostentraegerULong, ret,
                                         ustNF, 0, brutto);
                                 }
 
@@ -357,7 +357,7 @@ namespace Vallalia.Util
                                     {
                                         f1 = true;
                                     }
-                                    if ((nErfKZSH == VallaliaSollHaben.SOLL) != f1)
+                                    if ((nErfKZSH == VallaliaSollHaben.ERF_SOLL) != f1)
                                     {
                                         erfGKonto = (ulong)VallaliaSQLValues.GetInt(RdrErf, fldSteuerKtoNFint);
                                         erfKonto = (ulong)VallaliaSQLValues.GetInt(RdrErf, fldSteuerKtoFint);
@@ -368,8 +368,8 @@ namespace Vallalia.Util
                                         erfGKonto = (ulong)VallaliaSQLValues.GetInt(RdrErf, fldSteuerKtoFint);
                                     }
 
-                                    AddErfassung(nummer, konten, erfKonto, erfGKonto, nErfKZSH, erfBetrag, bereich, VallaliaErfType.POS3, datum, belegnr, belegNr2,
-                                        ErfTxt, zeitraum, 0, 0, VallaliaKontenArt.AufwandErtrag, VallaliaKontenArt.AufwandErtrag, KostenstelleULong, KostentraegerULong, ret,
+                                    AddErfassung(nummer, konten, erfKonto, erfGKonto, nErfKZSH, erfBetrag, bereich, VallaliaErfType.STEUER_NF, datum, belegnr, belegNr2,
+                                        ErfTxt, zeitraum, 0, 0, VallaliaKontenArt.Undefiniert, VallaliaKontenArt.Undefiniert, KostenstelleULong, KostentraegerULong, ret,
                                         ustNF, brutto, brutto);
                                 }
 
@@ -398,8 +398,8 @@ namespace Vallalia.Util
                                                 break;
                                         }
 
-                                        AddErfassung(nummer, konten, erfKonto, erfGKonto, nErfKZSH, erfBetrag, bereich, VallaliaErfType.POS4, datum, belegnr, belegNr2,
-                                            ErfTxt, zeitraum, 0, 0, VallaliaKontenArt.AufwandErtrag, VallaliaKontenArt.AufwandErtrag, KostenstelleULong, KostentraegerULong, ret,
+                                        AddErfassung(nummer, konten, erfKonto, erfGKonto, nErfKZSH, erfBetrag, bereich, VallaliaErfType.STEUER_EG, datum, belegnr, belegNr2,
+                                            ErfTxt, zeitraum, 0, 0, VallaliaKontenArt.Undefiniert, VallaliaKontenArt.Undefiniert, KostenstelleULong, KostentraegerULong, ret,
                                             ustNF, 0, brutto);
                                     }
                                 }
@@ -421,7 +421,7 @@ namespace Vallalia.Util
                                             f1 = true;
                                         }
 
-                                        if ((nErfKZSH == VallaliaSollHaben.SOLL) != f1)
+                                        if ((nErfKZSH == VallaliaSollHaben.ERF_SOLL) != f1)
                                         {
                                             erfKonto = PositivKonto;
                                             erfGKonto = NegativKonto;
@@ -432,8 +432,8 @@ namespace Vallalia.Util
                                             erfKonto = NegativKonto;
                                         }
 
-                                        AddErfassung(nummer, konten, erfKonto, erfGKonto, nErfKZSH, erfBetrag, bereich, VallaliaErfType.POS4, datum, belegnr, belegNr2,
-                                            ErfTxt, zeitraum, 0, 0, VallaliaKontenArt.AufwandErtrag, VallaliaKontenArt.AufwandErtrag, KostenstelleULong, KostentraegerULong, ret,
+                                        AddErfassung(nummer, konten, erfKonto, erfGKonto, nErfKZSH, erfBetrag, bereich, VallaliaErfType.STEUER_EG, datum, belegnr, belegNr2,
+                                            ErfTxt, zeitraum, 0, 0, VallaliaKontenArt.Undefiniert, VallaliaKontenArt.Undefiniert, KostenstelleULong, KostentraegerULong, ret,
                                             ustNF, 0, brutto);
                                     }
                                 }
@@ -480,7 +480,7 @@ namespace Vallalia.Util
                                                     erfKonto = erfSkontoSKonto;
                                                     break;
                                                 case 2:
-                                                    if (nErfKZSH == VallaliaSollHaben.SOLL)
+                                                    if (nErfKZSH == VallaliaSollHaben.ERF_SOLL)
                                                     {
                                                         erfGKonto = erfSkontoKonto;
                                                         erfKonto = erfSkontoSKonto;
@@ -492,7 +492,7 @@ namespace Vallalia.Util
                                                     }
                                                     break;
                                                 case 3:
-                                                    if (nErfKZSH == VallaliaSollHaben.SOLL)
+                                                    if (nErfKZSH == VallaliaSollHaben.ERF_SOLL)
                                                     {
                                                         erfGKonto = erfSkontoSKonto;
                                                         erfKonto = erfSkontoKonto;
@@ -514,7 +514,7 @@ namespace Vallalia.Util
                                                     erfKonto = erfSkontoSKonto;
                                                     break;
                                                 case 2:
-                                                    if (nErfKZSH == VallaliaSollHaben.SOLL)
+                                                    if (nErfKZSH == VallaliaSollHaben.ERF_SOLL)
                                                     {
                                                         erfGKonto = erfSkontoKonto;
                                                         erfKonto = erfSkontoSKonto;
@@ -526,7 +526,7 @@ namespace Vallalia.Util
                                                     }
                                                     break;
                                                 case 3:
-                                                    if (nErfKZSH == VallaliaSollHaben.SOLL)
+                                                    if (nErfKZSH == VallaliaSollHaben.ERF_SOLL)
                                                     {
                                                         erfGKonto = erfSkontoSKonto;
                                                         erfKonto = erfSkontoKonto;
@@ -552,7 +552,7 @@ namespace Vallalia.Util
                                                     erfKonto = erfSkontoSKonto;
                                                     break;
                                                 case 2:
-                                                    if (nErfKZSH == VallaliaSollHaben.SOLL)
+                                                    if (nErfKZSH == VallaliaSollHaben.ERF_SOLL)
                                                     {
                                                         erfKonto = erfSkontoKonto;
                                                         erfGKonto = erfSkontoSKonto;
@@ -564,7 +564,7 @@ namespace Vallalia.Util
                                                     }
                                                     break;
                                                 case 3:
-                                                    if (nErfKZSH == VallaliaSollHaben.SOLL)
+                                                    if (nErfKZSH == VallaliaSollHaben.ERF_SOLL)
                                                     {
                                                         erfGKonto = erfSkontoKonto;
                                                         erfKonto = erfSkontoSKonto;
@@ -586,7 +586,7 @@ namespace Vallalia.Util
                                                     erfKonto = erfSkontoSKonto;
                                                     break;
                                                 case 2:
-                                                    if (nErfKZSH == VallaliaSollHaben.SOLL)
+                                                    if (nErfKZSH == VallaliaSollHaben.ERF_SOLL)
                                                     {
                                                         erfKonto = erfSkontoKonto;
                                                         erfGKonto = erfSkontoSKonto;
@@ -598,7 +598,7 @@ namespace Vallalia.Util
                                                     }
                                                     break;
                                                 case 3:
-                                                    if (nErfKZSH == VallaliaSollHaben.SOLL)
+                                                    if (nErfKZSH == VallaliaSollHaben.ERF_SOLL)
                                                     {
                                                         erfGKonto = erfSkontoKonto;
                                                         erfKonto = erfSkontoSKonto;
@@ -616,8 +616,8 @@ namespace Vallalia.Util
                                     // True when the discount account ended up on the Konto side;
                                     // the reclassification step reads it.
                                     oposNichtErstellen = erfKonto == erfSkontoSKonto;
-                                    AddErfassung(nummer, konten, erfKonto, erfGKonto, nErfKZSH, erfBetrag, bereich, VallaliaErfType.POS5, datum, belegnr, belegNr2,
-                                        ErfTxt, zeitraum, SteuerSchlüssel, Steuerprozent, VallaliaKontenArt.AufwandErtrag, VallaliaKontenArt.AufwandErtrag, KostenstelleULong, KostentraegerULong, ret,
+                                    AddErfassung(nummer, konten, erfKonto, erfGKonto, nErfKZSH, erfBetrag, bereich, VallaliaErfType.SKONTO, datum, belegnr, belegNr2,
+                                        ErfTxt, zeitraum, SteuerSchlüssel, Steuerprozent, VallaliaKontenArt.Undefiniert, VallaliaKontenArt.Undefiniert, KostenstelleULong, KostentraegerULong, ret,
                                         ustNF, 0, brutto);
 
                                     erfKonto = 0;
@@ -640,7 +640,7 @@ namespace Vallalia.Util
                                                             erfKonto = erfSkontoSKonto;
                                                             break;
                                                         case 2:
-                                                            if (nErfKZSH == VallaliaSollHaben.SOLL)
+                                                            if (nErfKZSH == VallaliaSollHaben.ERF_SOLL)
                                                             {
                                                                 erfGKonto = erfSkontoKonto;
                                                                 erfKonto = erfSkontoSKonto;
@@ -652,7 +652,7 @@ namespace Vallalia.Util
                                                             }
                                                             break;
                                                         case 3:
-                                                            if (nErfKZSH == VallaliaSollHaben.SOLL)
+                                                            if (nErfKZSH == VallaliaSollHaben.ERF_SOLL)
                                                             {
                                                                 erfKonto = erfSkontoKonto;
                                                                 erfGKonto = erfSkontoSKonto;
@@ -673,7 +673,7 @@ namespace Vallalia.Util
                                                             erfKonto = erfSkontoSKonto;
                                                             break;
                                                         case 2:
-                                                            if (nErfKZSH == VallaliaSollHaben.SOLL)
+                                                            if (nErfKZSH == VallaliaSollHaben.ERF_SOLL)
                                                             {
                                                                 erfGKonto = erfSkontoKonto;
                                                                 erfKonto = erfSkontoSKonto;
@@ -685,7 +685,7 @@ namespace Vallalia.Util
                                                             }
                                                             break;
                                                         case 3:
-                                                            if (nErfKZSH == VallaliaSollHaben.SOLL)
+                                                            if (nErfKZSH == VallaliaSollHaben.ERF_SOLL)
                                                             {
                                                                 erfKonto = erfSkontoKonto;
                                                                 erfGKonto = erfSkontoSKonto;
@@ -712,7 +712,7 @@ namespace Vallalia.Util
                                                             erfKonto = erfSkontoSKonto;
                                                             break;
                                                         case 2:
-                                                            if (nErfKZSH == VallaliaSollHaben.SOLL)
+                                                            if (nErfKZSH == VallaliaSollHaben.ERF_SOLL)
                                                             {
                                                                 erfKonto = erfSkontoKonto;
                                                                 erfGKonto = erfSkontoSKonto;
@@ -724,7 +724,7 @@ namespace Vallalia.Util
                                                             }
                                                             break;
                                                         case 3:
-                                                            if (nErfKZSH == VallaliaSollHaben.SOLL)
+                                                            if (nErfKZSH == VallaliaSollHaben.ERF_SOLL)
                                                             {
                                                                 erfGKonto = erfSkontoKonto;
                                                                 erfKonto = erfSkontoSKonto;
@@ -745,7 +745,7 @@ namespace Vallalia.Util
                                                             erfKonto = erfSkontoSKonto;
                                                             break;
                                                         case 2:
-                                                            if (nErfKZSH == VallaliaSollHaben.SOLL)
+                                                            if (nErfKZSH == VallaliaSollHaben.ERF_SOLL)
                                                             {
                                                                 erfKonto = erfSkontoKonto;
                                                                 erfGKonto = erfSkontoSKonto;
@@ -757,7 +757,7 @@ namespace Vallalia.Util
                                                             }
                                                             break;
                                                         case 3:
-                                                            if (nErfKZSH == VallaliaSollHaben.SOLL)
+                                                            if (nErfKZSH == VallaliaSollHaben.ERF_SOLL)
                                                             {
                                                                 erfGKonto = erfSkontoKonto;
                                                                 erfKonto = erfSkontoSKonto;
@@ -773,8 +773,8 @@ namespace Vallalia.Util
                                             }
                                         }
 
-                                        AddErfassung(nummer, konten, erfKonto, erfGKonto, nErfKZSH, erfBetrag, bereich, VallaliaErfType.POS6, datum, belegnr, belegNr2,
-                                                ErfTxt, zeitraum, 0, 0, VallaliaKontenArt.AufwandErtrag, VallaliaKontenArt.AufwandErtrag, KostenstelleULong, KostentraegerULong, ret,
+                                        AddErfassung(nummer, konten, erfKonto, erfGKonto, nErfKZSH, erfBetrag, bereich, VallaliaErfType.SKONTO_STEUER, datum, belegnr, belegNr2,
+                                                ErfTxt, zeitraum, 0, 0, VallaliaKontenArt.Undefiniert, VallaliaKontenArt.Undefiniert, KostenstelleULong, KostentraegerULong, ret,
                                                 ustNF, 0, brutto);
                                     }
                                 }
@@ -826,8 +826,8 @@ namespace Vallalia.Util
                                             erfKonto = (ulong)VallaliaSQLValues.GetInt(RdrErf, fldUmbKto);
                                             erfGKonto = (ulong)VallaliaSQLValues.GetInt(RdrErf, fldUmbGKto);
                                         }
-                                        AddErfassung(nummer, konten, erfKonto, erfGKonto, nErfKZSH, erfBetrag, bereich, VallaliaErfType.POS7, datum, belegnr, belegNr2,
-                                            ErfTxt, zeitraum, SteuerSchlüssel, Steuerprozent, VallaliaKontenArt.AufwandErtrag, VallaliaKontenArt.AufwandErtrag, KostenstelleULong, KostentraegerULong, ret,
+                                        AddErfassung(nummer, konten, erfKonto, erfGKonto, nErfKZSH, erfBetrag, bereich, VallaliaErfType.UMBUCHUNG, datum, belegnr, belegNr2,
+                                            ErfTxt, zeitraum, SteuerSchlüssel, Steuerprozent, VallaliaKontenArt.Undefiniert, VallaliaKontenArt.Undefiniert, KostenstelleULong, KostentraegerULong, ret,
                                             ustNF, 0, brutto);
 
                                         erfKonto = 0;
@@ -854,8 +854,8 @@ namespace Vallalia.Util
                                                     : (ulong) VallaliaSQLValues.GetInt(RdrErf, fldSkontoSteuerKto);
                                             }
 
-                                            AddErfassung(nummer, konten, erfKonto, erfGKonto, nErfKZSH, erfBetrag, bereich, VallaliaErfType.POS8, datum, belegnr, belegNr2,
-                                                ErfTxt, zeitraum, 0, 0, VallaliaKontenArt.AufwandErtrag, VallaliaKontenArt.AufwandErtrag, KostenstelleULong, KostentraegerULong, ret,
+                                            AddErfassung(nummer, konten, erfKonto, erfGKonto, nErfKZSH, erfBetrag, bereich, VallaliaErfType.UMBUCHUNG_STEUER, datum, belegnr, belegNr2,
+                                                ErfTxt, zeitraum, 0, 0, VallaliaKontenArt.Undefiniert, VallaliaKontenArt.Undefiniert, KostenstelleULong, KostentraegerULong, ret,
                                                 ustNF, 0, brutto);
                                         }
                                     }
@@ -1040,15 +1040,15 @@ namespace Vallalia.Util
                             int kzHerkunft = VallaliaSQLValues.GetInt(RdrErf, fldKzHerkunf);
                             bool oposNichtErstellen = false;
                             bool steuerSkotoVertauscht = false;
-                            VallaliaSollHaben nErfKZSH = VallaliaSollHaben.Unbekannt;
+                            VallaliaSollHaben nErfKZSH = VallaliaSollHaben.ERF_UNDEFINED;
                             if (string.Compare(kzsh, "S", false) == 0)
-                                nErfKZSH = VallaliaSollHaben.SOLL;
+                                nErfKZSH = VallaliaSollHaben.ERF_SOLL;
                             else if (string.Compare(kzsh, "H", false) == 0)
-                                nErfKZSH = VallaliaSollHaben.HABEN;
+                                nErfKZSH = VallaliaSollHaben.ERF_HABEN;
 
                             // Rows whose debit/credit flag is neither S nor H produce no lines at
                             // all.
-                            if (nErfKZSH == VallaliaSollHaben.HABEN || nErfKZSH == VallaliaSollHaben.SOLL)
+                            if (nErfKZSH == VallaliaSollHaben.ERF_HABEN || nErfKZSH == VallaliaSollHaben.ERF_SOLL)
                             {
                                 //Erfassung 1. Zeile
                                 decimal erfBetrag = betrag - steuer;
@@ -1057,7 +1057,7 @@ namespace Vallalia.Util
                                 ulong erfKonto = (ulong)VallaliaSQLValues.GetInt(RdrErf, fldKtoint);
                                 ulong erfGKonto = (ulong)VallaliaSQLValues.GetInt(RdrErf, fldGKtoint);
 
-                                AddErfassung(nummer, konten, erfKonto, erfGKonto, nErfKZSH, erfBetrag, bereich, VallaliaErfType.POS1, datum, belegnr, belegNr2,
+                                AddErfassung(nummer, konten, erfKonto, erfGKonto, nErfKZSH, erfBetrag, bereich, VallaliaErfType.STD, datum, belegnr, belegNr2,
                                 ErfTxt, zeitraum, SteuerSchlüssel, Steuerprozent, gtyp, typ, KostenstelleULong, KostentraegerULong, HasAnlagen,
                                 AbstimmKzKommentar, KorrekturKommentar, TextbausteinSuchname, AbstimmNr, KorrHerkunft, KorrPcName, KorrSbName, KorrDatum, MaxKorrZaehler, OposZaehler, BlattnummerKontodruck, stbOhneMapping, AbstimmungZrOriginal, Datum2, mandantMUeB, menge, ret, ustNF, 0, brutto
                                 , kzHerkunft);
@@ -1072,7 +1072,7 @@ namespace Vallalia.Util
                                     bool f1 = (steuer < decimal.Zero) != (VallaliaSQLValues.GetDecimal(RdrErf, fldSteuerBetragint) < decimal.Zero);
 
 
-                                    if ((nErfKZSH == VallaliaSollHaben.SOLL) != f1)
+                                    if ((nErfKZSH == VallaliaSollHaben.ERF_SOLL) != f1)
                                     {
                                         erfGKonto = (ulong)VallaliaSQLValues.GetInt(RdrErf, fldGKtoint);
                                         erfKonto = (ulong)VallaliaSQLValues.GetInt(RdrErf, fldSteuerKtoint);
@@ -1088,8 +1088,8 @@ namespace Vallalia.Util
                                         steuerSkotoVertauscht = false;
                                     }
 
-                                    AddErfassung(nummer, konten, erfKonto, erfGKonto, nErfKZSH, erfBetrag, bereich, VallaliaErfType.POS2, datum, belegnr, belegNr2,
-                                    ErfTxt, zeitraum, SteuerSchlüssel, 0, VallaliaKontenArt.AufwandErtrag, VallaliaKontenArt.AufwandErtrag, KostenstelleULong, KostentraegerULong, HasAnlagen,
+                                    AddErfassung(nummer, konten, erfKonto, erfGKonto, nErfKZSH, erfBetrag, bereich, VallaliaErfType.STEUER, datum, belegnr, belegNr2,
+                                    ErfTxt, zeitraum, SteuerSchlüssel, 0, VallaliaKontenArt.Undefiniert, VallaliaKontenArt.Undefiniert, KostenstelleULong, KostentraegerULong, HasAnlagen,
                                     AbstimmKzKommentar, KorrekturKommentar, TextbausteinSuchname, AbstimmNr, KorrHerkunft, KorrPcName, KorrSbName, KorrDatum, MaxKorrZaehler, OposZaehler, BlattnummerKontodruck, stbOhneMapping, AbstimmungZrOriginal, Datum2, mandantMUeB, menge, ret, ustNF, 0, brutto
                                     , kzHerkunft);
 
@@ -1110,15 +1110,15 @@ namespace Vallalia.Util
 
                                         erfKonto = (ulong)VallaliaSQLValues.GetInt(RdrErf, fldKtoSKtoint);
                                         erfGKonto = (ulong)VallaliaSQLValues.GetInt(RdrErf, fldGKtoint);
-                                        if (nErfKZSH == VallaliaSollHaben.SOLL)
+                                        if (nErfKZSH == VallaliaSollHaben.ERF_SOLL)
                                         {
                                         }
-                                        else if (nErfKZSH == VallaliaSollHaben.HABEN)
+                                        else if (nErfKZSH == VallaliaSollHaben.ERF_HABEN)
                                         {
                                             erfBetrag = 0 - erfBetrag;
                                         }
 
-                                        AddErfassung(nummer, konten, erfKonto, erfGKonto, nErfKZSH, erfBetrag, bereich, VallaliaErfType.POS9, datum, belegnr, belegNr2,
+                                        AddErfassung(nummer, konten, erfKonto, erfGKonto, nErfKZSH, erfBetrag, bereich, VallaliaErfType.SAMMELKONTO, datum, belegnr, belegNr2,
                                             ErfTxt, zeitraum, SteuerSchlüssel, Steuerprozent, gtyp, typ, KostenstelleULong, KostentraegerULong, HasAnlagen,
                                             AbstimmKzKommentar, KorrekturKommentar, TextbausteinSuchname, AbstimmNr, KorrHerkunft, KorrPcName, KorrSbName, KorrDatum, MaxKorrZaehler, OposZaehler, BlattnummerKontodruck, stbOhneMapping, AbstimmungZrOriginal, Datum2, mandantMUeB, menge, ret, ustNF, 0, brutto,
                                             kzHerkunft);
@@ -1132,15 +1132,15 @@ namespace Vallalia.Util
 
                                         erfGKonto = (ulong)VallaliaSQLValues.GetInt(RdrErf, fldGKtoSKtoint);
                                         erfKonto = (ulong)VallaliaSQLValues.GetInt(RdrErf, fldKtoint);
-                                        if (nErfKZSH == VallaliaSollHaben.SOLL)
+                                        if (nErfKZSH == VallaliaSollHaben.ERF_SOLL)
                                         {
                                             erfBetrag = 0 - erfBetrag;
                                         }
-                                        else if (nErfKZSH == VallaliaSollHaben.HABEN)
+                                        else if (nErfKZSH == VallaliaSollHaben.ERF_HABEN)
                                         {
                                         }
 
-                                        AddErfassung(nummer, konten, erfKonto, erfGKonto, nErfKZSH, erfBetrag, bereich, VallaliaErfType.POS10, datum, belegnr, belegNr2,
+                                        AddErfassung(nummer, konten, erfKonto, erfGKonto, nErfKZSH, erfBetrag, bereich, VallaliaErfType.SAMMELKONTOGEGENKONTO, datum, belegnr, belegNr2,
                                             ErfTxt, zeitraum, SteuerSchlüssel, Steuerprozent, gtyp, typ, KostenstelleULong, KostentraegerULong, HasAnlagen,
                                             AbstimmKzKommentar, KorrekturKommentar, TextbausteinSuchname, AbstimmNr, KorrHerkunft, KorrPcName, KorrSbName, KorrDatum, MaxKorrZaehler, OposZaehler, BlattnummerKontodruck, stbOhneMapping, AbstimmungZrOriginal, Datum2, mandantMUeB, menge, ret, ustNF, 0, brutto,
                                             kzHerkunft);
@@ -1167,7 +1167,7 @@ namespace Vallalia.Util
                                             f1 = true;
                                         }
 
-                                        if ((nErfKZSH == VallaliaSollHaben.SOLL) != f1)
+                                        if ((nErfKZSH == VallaliaSollHaben.ERF_SOLL) != f1)
                                         {
                                             erfGKonto = (ulong)VallaliaSQLValues.GetInt(RdrErf, fldSteuerKtoNFint);
                                             erfKonto = (ulong)VallaliaSQLValues.GetInt(RdrErf, fldSteuerKtoFint);
@@ -1182,8 +1182,8 @@ namespace Vallalia.Util
                                             ZrNFKonto = erfKonto;
                                         }
 
-                                        AddErfassung(nummer, konten, erfKonto, erfGKonto, nErfKZSH, erfBetrag, bereich, VallaliaErfType.POS3, datum, belegnr, belegNr2,
-                                            ErfTxt, zeitraum, 0, 0, VallaliaKontenArt.AufwandErtrag, VallaliaKontenArt.AufwandErtrag, KostenstelleULong, KostentraegerULong, HasAnlagen,
+                                        AddErfassung(nummer, konten, erfKonto, erfGKonto, nErfKZSH, erfBetrag, bereich, VallaliaErfType.STEUER_NF, datum, belegnr, belegNr2,
+                                            ErfTxt, zeitraum, 0, 0, VallaliaKontenArt.Undefiniert, VallaliaKontenArt.Undefiniert, KostenstelleULong, KostentraegerULong, HasAnlagen,
                                             AbstimmKzKommentar, KorrekturKommentar, TextbausteinSuchname, AbstimmNr, KorrHerkunft, KorrPcName, KorrSbName, KorrDatum, MaxKorrZaehler, OposZaehler, BlattnummerKontodruck, stbOhneMapping, AbstimmungZrOriginal, Datum2, mandantMUeB, menge, ret, ustNF, ZrNFKonto, brutto
                                             , kzHerkunft);
 
@@ -1221,8 +1221,8 @@ namespace Vallalia.Util
                                             }
 
 
-                                            AddErfassung(nummer, konten, erfKonto, erfGKonto, nErfKZSH, erfBetrag, bereich, VallaliaErfType.POS4, datum, belegnr, belegNr2,
-                                                ErfTxt, zeitraum, 0, 0, VallaliaKontenArt.AufwandErtrag, VallaliaKontenArt.AufwandErtrag, KostenstelleULong, KostentraegerULong, HasAnlagen,
+                                            AddErfassung(nummer, konten, erfKonto, erfGKonto, nErfKZSH, erfBetrag, bereich, VallaliaErfType.STEUER_EG, datum, belegnr, belegNr2,
+                                                ErfTxt, zeitraum, 0, 0, VallaliaKontenArt.Undefiniert, VallaliaKontenArt.Undefiniert, KostenstelleULong, KostentraegerULong, HasAnlagen,
                                                 AbstimmKzKommentar, KorrekturKommentar, TextbausteinSuchname, AbstimmNr, KorrHerkunft, KorrPcName, KorrSbName, KorrDatum, MaxKorrZaehler, OposZaehler, BlattnummerKontodruck, stbOhneMapping, AbstimmungZrOriginal, Datum2, mandantMUeB, menge, ret, ustNF, 0, brutto
                                                 ,kzHerkunft
                                                 );
@@ -1252,7 +1252,7 @@ namespace Vallalia.Util
                                                 {
                                                     f1 = true;
                                                 }
-                                                if ((nErfKZSH == VallaliaSollHaben.SOLL) != f1)
+                                                if ((nErfKZSH == VallaliaSollHaben.ERF_SOLL) != f1)
                                                 {
                                                     erfKonto = PositivKonto;
                                                     erfGKonto = NegativKonto;
@@ -1263,8 +1263,8 @@ namespace Vallalia.Util
                                                     erfKonto = NegativKonto;
                                                 }
 
-                                                AddErfassung(nummer, konten, erfKonto, erfGKonto, nErfKZSH, erfBetrag, bereich, VallaliaErfType.POS4, datum, belegnr, belegNr2,
-                                                    ErfTxt, zeitraum, 0, 0, VallaliaKontenArt.AufwandErtrag, VallaliaKontenArt.AufwandErtrag, KostenstelleULong, KostentraegerULong, HasAnlagen
+                                                AddErfassung(nummer, konten, erfKonto, erfGKonto, nErfKZSH, erfBetrag, bereich, VallaliaErfType.STEUER_EG, datum, belegnr, belegNr2,
+                                                    ErfTxt, zeitraum, 0, 0, VallaliaKontenArt.Undefiniert, VallaliaKontenArt.Undefiniert, KostenstelleULong, KostentraegerULong, HasAnlagen
                                                     , AbstimmKzKommentar, KorrekturKommentar, TextbausteinSuchname, AbstimmNr, KorrHerkunft, KorrPcName, KorrSbName, KorrDatum, MaxKorrZaehler, OposZaehler, BlattnummerKontodruck, stbOhneMapping, AbstimmungZrOriginal, Datum2, mandantMUeB, menge, ret, ustNF, 0, brutto
                                                     , kzHerkunft);
 
@@ -1328,7 +1328,7 @@ namespace Vallalia.Util
                                                         erfKonto = erfSkontoSKonto;
                                                         break;
                                                     case 2:
-                                                        if (nErfKZSH == VallaliaSollHaben.SOLL)
+                                                        if (nErfKZSH == VallaliaSollHaben.ERF_SOLL)
                                                         {
                                                             erfGKonto = erfSkontoKonto;
                                                             erfKonto = erfSkontoSKonto;
@@ -1340,7 +1340,7 @@ namespace Vallalia.Util
                                                         }
                                                         break;
                                                     case 3:
-                                                        if (nErfKZSH == VallaliaSollHaben.SOLL)
+                                                        if (nErfKZSH == VallaliaSollHaben.ERF_SOLL)
                                                         {
                                                             erfGKonto = erfSkontoSKonto;
                                                             erfKonto = erfSkontoKonto;
@@ -1362,7 +1362,7 @@ namespace Vallalia.Util
                                                         erfKonto = erfSkontoSKonto;
                                                         break;
                                                     case 2:
-                                                        if (nErfKZSH == VallaliaSollHaben.SOLL)
+                                                        if (nErfKZSH == VallaliaSollHaben.ERF_SOLL)
                                                         {
                                                             erfGKonto = erfSkontoKonto;
                                                             erfKonto = erfSkontoSKonto;
@@ -1374,7 +1374,7 @@ namespace Vallalia.Util
                                                         }
                                                         break;
                                                     case 3:
-                                                        if (nErfKZSH == VallaliaSollHaben.SOLL)
+                                                        if (nErfKZSH == VallaliaSollHaben.ERF_SOLL)
                                                         {
                                                             erfGKonto = erfSkontoSKonto;
                                                             erfKonto = erfSkontoKonto;
@@ -1405,7 +1405,7 @@ namespace Vallalia.Util
                                                         erfKonto = erfSkontoSKonto;
                                                         break;
                                                     case 2:
-                                                        if (nErfKZSH == VallaliaSollHaben.SOLL)
+                                                        if (nErfKZSH == VallaliaSollHaben.ERF_SOLL)
                                                         {
                                                             erfKonto = erfSkontoKonto;
                                                             erfGKonto = erfSkontoSKonto;
@@ -1417,7 +1417,7 @@ namespace Vallalia.Util
                                                         }
                                                         break;
                                                     case 3:
-                                                        if (nErfKZSH == VallaliaSollHaben.SOLL)
+                                                        if (nErfKZSH == VallaliaSollHaben.ERF_SOLL)
                                                         {
                                                             erfGKonto = erfSkontoKonto;
                                                             erfKonto = erfSkontoSKonto;
@@ -1439,7 +1439,7 @@ namespace Vallalia.Util
                                                         erfKonto = erfSkontoSKonto;
                                                         break;
                                                     case 2:
-                                                        if (nErfKZSH == VallaliaSollHaben.SOLL)
+                                                        if (nErfKZSH == VallaliaSollHaben.ERF_SOLL)
                                                         {
                                                             erfKonto = erfSkontoKonto;
                                                             erfGKonto = erfSkontoSKonto;
@@ -1451,7 +1451,7 @@ namespace Vallalia.Util
                                                         }
                                                         break;
                                                     case 3:
-                                                        if (nErfKZSH == VallaliaSollHaben.SOLL)
+                                                        if (nErfKZSH == VallaliaSollHaben.ERF_SOLL)
                                                         {
                                                             erfGKonto = erfSkontoKonto;
                                                             erfKonto = erfSkontoSKonto;
@@ -1488,8 +1488,8 @@ namespace Vallalia.Util
                                             AbstimmNrKonto = (uint)VallaliaDataConnector.ExecuteScalarInt(mandRew, "Select Nr from erfassungenabstimmkz where ErfNr=@erfNr and zr= @zr and idx=1 and Bereich=@Bereich and Konto = @Konto", new object[] { nummer, zeitraum, (int)bereich, (int)konten[0] });
                                         }
 
-                                        AddErfassung(nummer, konten, erfKonto, erfGKonto, nErfKZSH, erfBetrag, bereich, VallaliaErfType.POS5, datum, belegnr, belegNr2,
-                                            ErfTxt, zeitraum, SteuerSchlüssel, Steuerprozent, VallaliaKontenArt.AufwandErtrag, VallaliaKontenArt.AufwandErtrag, KostenstelleULong, KostentraegerULong, HasAnlagen,
+                                        AddErfassung(nummer, konten, erfKonto, erfGKonto, nErfKZSH, erfBetrag, bereich, VallaliaErfType.SKONTO, datum, belegnr, belegNr2,
+                                            ErfTxt, zeitraum, SteuerSchlüssel, Steuerprozent, VallaliaKontenArt.Undefiniert, VallaliaKontenArt.Undefiniert, KostenstelleULong, KostentraegerULong, HasAnlagen,
                                            AbstimmKzKommentar, KorrekturKommentar, TextbausteinSuchname, AbstimmNrKonto, KorrHerkunft, KorrPcName, KorrSbName, KorrDatum, MaxKorrZaehler, OposZaehler, BlattnummerKontodruck, stbOhneMapping, AbstimmungZrOriginal, Datum2, mandantMUeB, menge, ret, ustNF, 0, brutto
                                            ,
                                             kzHerkunft);
@@ -1520,7 +1520,7 @@ namespace Vallalia.Util
                                                                 erfKonto = erfSkontoSKonto;
                                                                 break;
                                                             case 2:
-                                                                if (nErfKZSH == VallaliaSollHaben.SOLL)
+                                                                if (nErfKZSH == VallaliaSollHaben.ERF_SOLL)
                                                                 {
                                                                     erfGKonto = erfSkontoKonto;
                                                                     erfKonto = erfSkontoSKonto;
@@ -1532,7 +1532,7 @@ namespace Vallalia.Util
                                                                 }
                                                                 break;
                                                             case 3:
-                                                                if (nErfKZSH == VallaliaSollHaben.SOLL)
+                                                                if (nErfKZSH == VallaliaSollHaben.ERF_SOLL)
                                                                 {
                                                                     erfKonto = erfSkontoKonto;
                                                                     erfGKonto = erfSkontoSKonto;
@@ -1553,7 +1553,7 @@ namespace Vallalia.Util
                                                                 erfKonto = erfSkontoSKonto;
                                                                 break;
                                                             case 2:
-                                                                if (nErfKZSH == VallaliaSollHaben.SOLL)
+                                                                if (nErfKZSH == VallaliaSollHaben.ERF_SOLL)
                                                                 {
                                                                     erfGKonto = erfSkontoKonto;
                                                                     erfKonto = erfSkontoSKonto;
@@ -1565,7 +1565,7 @@ namespace Vallalia.Util
                                                                 }
                                                                 break;
                                                             case 3:
-                                                                if (nErfKZSH == VallaliaSollHaben.SOLL)
+                                                                if (nErfKZSH == VallaliaSollHaben.ERF_SOLL)
                                                                 {
                                                                     erfKonto = erfSkontoKonto;
                                                                     erfGKonto = erfSkontoSKonto;
@@ -1592,7 +1592,7 @@ namespace Vallalia.Util
                                                                 erfKonto = erfSkontoSKonto;
                                                                 break;
                                                             case 2:
-                                                                if (nErfKZSH == VallaliaSollHaben.SOLL)
+                                                                if (nErfKZSH == VallaliaSollHaben.ERF_SOLL)
                                                                 {
                                                                     erfKonto = erfSkontoKonto;
                                                                     erfGKonto = erfSkontoSKonto;
@@ -1604,7 +1604,7 @@ namespace Vallalia.Util
                                                                 }
                                                                 break;
                                                             case 3:
-                                                                if (nErfKZSH == VallaliaSollHaben.SOLL)
+                                                                if (nErfKZSH == VallaliaSollHaben.ERF_SOLL)
                                                                 {
                                                                     erfGKonto = erfSkontoKonto;
                                                                     erfKonto = erfSkontoSKonto;
@@ -1625,7 +1625,7 @@ namespace Vallalia.Util
                                                                 erfKonto = erfSkontoSKonto;
                                                                 break;
                                                             case 2:
-                                                                if (nErfKZSH == VallaliaSollHaben.SOLL)
+                                                                if (nErfKZSH == VallaliaSollHaben.ERF_SOLL)
                                                                 {
                                                                     erfKonto = erfSkontoKonto;
                                                                     erfGKonto = erfSkontoSKonto;
@@ -1637,7 +1637,7 @@ namespace Vallalia.Util
                                                                 }
                                                                 break;
                                                             case 3:
-                                                                if (nErfKZSH == VallaliaSollHaben.SOLL)
+                                                                if (nErfKZSH == VallaliaSollHaben.ERF_SOLL)
                                                                 {
                                                                     erfGKonto = erfSkontoKonto;
                                                                     erfKonto = erfSkontoSKonto;
@@ -1653,8 +1653,8 @@ namespace Vallalia.Util
                                                 }
                                             }
                                             #endregion
-                                            AddErfassung(nummer, konten, erfKonto, erfGKonto, nErfKZSH, erfBetrag, bereich, VallaliaErfType.POS6, datum, belegnr, belegNr2,
-                                                ErfTxt, zeitraum, SteuerSchlüssel, 0, VallaliaKontenArt.AufwandErtrag, VallaliaKontenArt.AufwandErtrag, KostenstelleULong, KostentraegerULong, HasAnlagen,
+                                            AddErfassung(nummer, konten, erfKonto, erfGKonto, nErfKZSH, erfBetrag, bereich, VallaliaErfType.SKONTO_STEUER, datum, belegnr, belegNr2,
+                                                ErfTxt, zeitraum, SteuerSchlüssel, 0, VallaliaKontenArt.Undefiniert, VallaliaKontenArt.Undefiniert, KostenstelleULong, KostentraegerULong, HasAnlagen,
                                                 AbstimmKzKommentar, KorrekturKommentar, TextbausteinSuchname, AbstimmNr, KorrHerkunft, KorrPcName, KorrSbName, KorrDatum, MaxKorrZaehler, OposZaehler, BlattnummerKontodruck, stbOhneMapping, AbstimmungZrOriginal, Datum2, mandantMUeB, menge, ret, ustNF, 0,
                                                 brutto, kzHerkunft);
 
@@ -1718,8 +1718,8 @@ namespace Vallalia.Util
                                                 erfKonto = (ulong)VallaliaSQLValues.GetInt(RdrErf, fldUmbKto);
                                                 erfGKonto = (ulong)VallaliaSQLValues.GetInt(RdrErf, fldUmbGKto);
                                             }
-                                            AddErfassung(nummer, konten, erfKonto, erfGKonto, nErfKZSH, erfBetrag, bereich, VallaliaErfType.POS7, datum, belegnr, belegNr2,
-                                                ErfTxt, zeitraum, SteuerSchlüssel, Steuerprozent, VallaliaKontenArt.AufwandErtrag, VallaliaKontenArt.AufwandErtrag, KostenstelleULong, KostentraegerULong, HasAnlagen,
+                                            AddErfassung(nummer, konten, erfKonto, erfGKonto, nErfKZSH, erfBetrag, bereich, VallaliaErfType.UMBUCHUNG, datum, belegnr, belegNr2,
+                                                ErfTxt, zeitraum, SteuerSchlüssel, Steuerprozent, VallaliaKontenArt.Undefiniert, VallaliaKontenArt.Undefiniert, KostenstelleULong, KostentraegerULong, HasAnlagen,
                                                 AbstimmKzKommentar, KorrekturKommentar, TextbausteinSuchname, AbstimmNr, KorrHerkunft, KorrPcName, KorrSbName, KorrDatum, MaxKorrZaehler, OposZaehler, BlattnummerKontodruck, stbOhneMapping, AbstimmungZrOriginal, Datum2, mandantMUeB, menge, ret, ustNF, 0, brutto
                                                 , kzHerkunft);
 
@@ -1763,8 +1763,8 @@ namespace Vallalia.Util
                                                     }
                                                 }
 
-                                                AddErfassung(nummer, konten, erfKonto, erfGKonto, nErfKZSH, erfBetrag, bereich, VallaliaErfType.POS8, datum, belegnr, belegNr2,
-                                                    ErfTxt, zeitraum, 0, 0, VallaliaKontenArt.AufwandErtrag, VallaliaKontenArt.AufwandErtrag, KostenstelleULong, KostentraegerULong, HasAnlagen,
+                                                AddErfassung(nummer, konten, erfKonto, erfGKonto, nErfKZSH, erfBetrag, bereich, VallaliaErfType.UMBUCHUNG_STEUER, datum, belegnr, belegNr2,
+                                                    ErfTxt, zeitraum, 0, 0, VallaliaKontenArt.Undefiniert, VallaliaKontenArt.Undefiniert, KostenstelleULong, KostentraegerULong, HasAnlagen,
                                                     AbstimmKzKommentar, KorrekturKommentar, TextbausteinSuchname, AbstimmNr, KorrHerkunft, KorrPcName, KorrSbName, KorrDatum, MaxKorrZaehler, OposZaehler, BlattnummerKontodruck, stbOhneMapping, AbstimmungZrOriginal, Datum2, mandantMUeB, menge, ret, ustNF, 0, brutto
                                                     , kzHerkunft);
 
@@ -1809,13 +1809,13 @@ namespace Vallalia.Util
             {
                 Erfassung erfNeu = GetPrototypErfassung(Nummer, nErfBereich, nErfType, Datum, Belegnummer, Belegnummer2, ErfText, Zeitraum, Steuerschluessel, Steuerprozent, Kostenstelle, Kostentraeger, BetragNf, ktoNrSteuerNf, kzBrutto, nKZSH);
 
-                if (nKZSH == VallaliaSollHaben.SOLL)
+                if (nKZSH == VallaliaSollHaben.ERF_SOLL)
                 {
                     erfNeu.Gegenkonto = erfGKonto;
                     erfNeu.Gegenkontenart = nGKtArt;
                     erfNeu.BetragSoll = Betrag;
                 }
-                else if (nKZSH == VallaliaSollHaben.HABEN)
+                else if (nKZSH == VallaliaSollHaben.ERF_HABEN)
                 {
                     erfNeu.Gegenkonto = erfGKonto;
                     erfNeu.Gegenkontenart = nGKtArt;
@@ -1835,13 +1835,13 @@ namespace Vallalia.Util
             {
                 Erfassung erfNeu = GetPrototypErfassung(Nummer, nErfBereich, nErfType, Datum, Belegnummer, Belegnummer2, ErfText, Zeitraum, Steuerschluessel, Steuerprozent, Kostenstelle, Kostentraeger, BetragNf, ktoNrSteuerNf, kzBrutto, nKZSH);
 
-                if (nKZSH == VallaliaSollHaben.SOLL)
+                if (nKZSH == VallaliaSollHaben.ERF_SOLL)
                 {
                     erfNeu.Gegenkonto = erfKonto;
                     erfNeu.Gegenkontenart = nKtArt;
                     erfNeu.BetragHaben = Betrag;
                 }
-                else if (nKZSH == VallaliaSollHaben.HABEN)
+                else if (nKZSH == VallaliaSollHaben.ERF_HABEN)
                 {
                     erfNeu.Gegenkonto = erfKonto;
                     erfNeu.Gegenkontenart = nKtArt;
@@ -1867,14 +1867,14 @@ namespace Vallalia.Util
             {
                 Erfassung erfNeu = GetPrototypErfassung(Nummer, nErfBereich, nErfType, Datum, Belegnummer, Belegnummer2, ErfText, Zeitraum, Steuerschluessel, Steuerprozent, Kostenstelle, Kostentraeger, HasAnlagen, AbstimmKzKommentar, KorrekturKommentar, TextBausteinSuchname, AbstimmNr, KorrHerkunft, KorrPcName, KorrSbName, KorrDatum, MaxKorrZaehler,OposZaehler,BlattnummerKontodruck, StBExport, AbstimmungZrOriginal, Datum2, nKZSH, mandantMUeB, menge, BetragNf, ktoNrSteuerNf, kzBrutto, kzHerkunft);
 
-                if (nKZSH == VallaliaSollHaben.SOLL)
+                if (nKZSH == VallaliaSollHaben.ERF_SOLL)
                 {
                     erfNeu.Gegenkonto = erfGKonto;
                     erfNeu.Gegenkontenart = nGKtArt;
 
                     erfNeu.BetragSoll = Betrag;
                 }
-                else if (nKZSH == VallaliaSollHaben.HABEN)
+                else if (nKZSH == VallaliaSollHaben.ERF_HABEN)
                 {
                     erfNeu.Gegenkonto = erfGKonto;
                     erfNeu.Gegenkontenart = nGKtArt;
@@ -1899,13 +1899,13 @@ namespace Vallalia.Util
 
                 // In this overload the counter-account side is tested HABEN first; the result is
                 // the same as SOLL first, since the two branches set opposite amount columns.
-                if (nKZSH == VallaliaSollHaben.HABEN)
+                if (nKZSH == VallaliaSollHaben.ERF_HABEN)
                 {
                     erfNeu.Gegenkonto = erfKonto;
                     erfNeu.Gegenkontenart = nKtArt;
                     erfNeu.BetragSoll = Betrag;
                 }
-                else if (nKZSH == VallaliaSollHaben.SOLL)
+                else if (nKZSH == VallaliaSollHaben.ERF_SOLL)
                 {
                     erfNeu.Gegenkonto = erfKonto;
                     erfNeu.Gegenkontenart = nKtArt;
@@ -1929,14 +1929,14 @@ namespace Vallalia.Util
                 Erfassung erfNeu = GetPrototypErfassung(Nummer, nErfBereich, nErfType, Datum, Belegnummer, Belegnummer2, ErfText, Zeitraum, Steuerschluessel, Steuerprozent, Kostenstelle, Kostentraeger, HasAnlagen, AbstimmKzKommentar, KorrekturKommentar, TextBausteinSuchname, AbstimmNr, KorrHerkunft, KorrPcName, KorrSbName, KorrDatum, MaxKorrZaehler, OposZaehler, BlattnummerKontodruck, StBExport, AbstimmungZrOriginal, Datum2, nKZSH, mandantMUeB, menge, BetragNf, ktoNrSteuerNf, kzBrutto, kzHerkunft);
                 ulong konkenkreisKonto = erfKonto;
 
-                if (nKZSH == VallaliaSollHaben.HABEN)
+                if (nKZSH == VallaliaSollHaben.ERF_HABEN)
                 {
                     erfNeu.Gegenkonto = erfKonto;
                     konkenkreisKonto = erfGKonto;
                     erfNeu.Gegenkontenart = nKtArt;
                     erfNeu.BetragHaben = Betrag;
                 }
-                else if (nKZSH == VallaliaSollHaben.SOLL)
+                else if (nKZSH == VallaliaSollHaben.ERF_SOLL)
                 {
                     erfNeu.Gegenkonto = erfGKonto;
                     erfNeu.Gegenkontenart = nGKtArt;

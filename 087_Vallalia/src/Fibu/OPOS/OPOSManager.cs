@@ -1181,7 +1181,7 @@ namespace Vallalia.Fibu.OPOS
                             dictKontoNr = new Dictionary<uint, Dictionary<VallaliaErfType, IErfassung>>();
                             retDict.Add(kontoNummer, dictKontoNr);
                         }
-                        foreach (var item in erfDict[kontoNummer])
+                        foreach (IErfassung item in erfDict[kontoNummer])
                         {
                             if (erfNrFilter.Contains(item.Nummer))
                             {
