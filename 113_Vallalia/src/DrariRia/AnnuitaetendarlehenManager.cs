@@ -1,3 +1,4 @@
+using Vallalia;
 using Vallalia.Common;
 using Vallalia.Data;
 using Vallalia.Rechnungswesen;
@@ -412,16 +413,16 @@ namespace DrariRia
 				{
 					switch (darlehen.Zahlungsintervall)
 					{
-						case MdBestandZahlungsintervall.Monate3:
+						case MdBestandZahlungsintervall.vierteljaehrlich:
 							// Annual rate applied to the balance for the months of the payment
 							// interval. Example: 100000.00 at 3 % quarterly is 100000 / 12 * 0.03
 							// * 3 = 750.00.
 							zinsbetrag = Math.Round(restbetrag / 12 * (intervall.Prozentsatz / 100) * 3, 2, MidpointRounding.AwayFromZero);
 							break;
-						case MdBestandZahlungsintervall.Monate6:
+						case MdBestandZahlungsintervall.halbjaehrlich:
 							zinsbetrag = Math.Round(restbetrag / 12 * (intervall.Prozentsatz / 100) * 6, 2, MidpointRounding.AwayFromZero);
 							break;
-						case MdBestandZahlungsintervall.Monate12:
+						case MdBestandZahlungsintervall.jaehrlich:
 							zinsbetrag = Math.Round(restbetrag / 12 * (intervall.Prozentsatz / 100) * 12, 2, MidpointRounding.AwayFromZero);
 							break;
 						default: //Monate1

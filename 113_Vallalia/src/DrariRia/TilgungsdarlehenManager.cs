@@ -122,9 +122,9 @@ namespace DrariRia
                 bis = von.AddYears((int)darlehen.Laufzeit);
             }
 
-            using (var sgdb = new VallaliaDbConnection(pool.Laufwerk, VallaliaDbTypEnum.Fibu, darlehen.Mandant.Nummer))
+            using (var sgdb = new VallaliaDbConnection(pool.Laufwerk, VallaliaDbTypEnum.Rechnungswesen, (uint)darlehen.Mandant.Nummer))
             {
-                erfassungenDict = ErfassungsManager.GetErfassungen(sgdb, darlehen.Mandant.Nummer
+                erfassungenDict = ErfassungsManager.GetErfassungen(sgdb, (uint)darlehen.Mandant.Nummer
                     , new List<ulong>() { darlehenskto, zinskto }, von, bis, false);
             }
 
@@ -194,7 +194,7 @@ namespace DrariRia
                                 if (erfassungenDict.TryGetValue(zinskto, out erfassungen))
                                 {
                                     List<Erfassung> numberItems = new List<Erfassung>();
-                                    foreach (var item in erfassungen)
+                                    foreach (Erfassung item in erfassungen)
                                     {
                                         // A matching interest booking must fall on the same
                                         // calendar day and carry exactly the expected amount to

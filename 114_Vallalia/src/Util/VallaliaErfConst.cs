@@ -76,7 +76,9 @@ namespace Vallalia.Util
         EuroUmrechnungsdifferenz = 31,
         StatistikkontoBetrag = 32,
         Steuerverrechnungskonto = 33,
-        Darlehnskonto = 34
+        Darlehnskonto = 34,
+        Eigener = 35, // guess: appended for 113 AnnuitaetendarlehenManager (own accounts; nothing sets it yet)
+        Mehrfachkonto = 36 // guess: appended for 113 TilgungsdarlehenManager (split bookings; nothing sets it yet)
     }
 
     [Serializable]
