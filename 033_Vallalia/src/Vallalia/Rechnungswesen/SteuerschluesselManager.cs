@@ -26,10 +26,10 @@ namespace Vallalia.Rechnungswesen
         {
         }
 
-        /// <summary>Die Steuerschlüssel des Archivs mit ihren Daten, nach Nummer.</summary>
+        /// <summary>Die Steuerschlüssel des Archivs (<c>Alle</c>: aller Archive) mit ihren Daten, nach Nummer.</summary>
         public SortedDictionary<int, Steuerschluessel> LoadSteuerschluessel(ArchivKennzeichnen archivKz)
         {
-            var list = LoadWhere("archivkz = @ArchivKz", archivKz).Values.OrderBy(s => s.Id).ToList();
+            var list = (archivKz == ArchivKennzeichnen.Alle ? LoadWhere("TRUE") : LoadWhere("archivkz = @ArchivKz", archivKz)).Values.OrderBy(s => s.Id).ToList();
             LoadSteuerschluesseldaten(list);
             var result = new SortedDictionary<int, Steuerschluessel>();
             foreach (Steuerschluessel sts in list)
