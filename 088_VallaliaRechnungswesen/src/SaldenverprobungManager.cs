@@ -56,7 +56,7 @@ namespace Vallalia.Rechnungswesen
             {
                 return new Saldenverprobung(mdt.Id, mdt.Nummer, mdt.Bezeichnung, null, typ, stichtag, lautBelegdatum);
             }
-            else if (!this.Pool.GetManager<WirtschaftsjahrManager>().LoadList(new Int64[] { wjIds[0] }).TryGetValue(wjIds[0], out var wj))
+            if (!this.Pool.GetManager<WirtschaftsjahrManager>().LoadList(new Int64[] { wjIds[0] }).TryGetValue(wjIds[0], out var wj))
             {
                 return new Saldenverprobung(mdt.Id, mdt.Nummer, mdt.Bezeichnung, null, typ, stichtag, lautBelegdatum);
             }
@@ -106,7 +106,7 @@ namespace Vallalia.Rechnungswesen
                     lock (sv.ErrorsLoadingCalculation) { sv.ErrorsLoadingCalculation.RemoveAll(x => x.Key == errorCat); }
 
                     // Werte laden:
-                    if (!this.LoadSaldo(sv, KontenTypen.Sach, null, out var kontenSalden, cancellationToken))
+                    if (!this.LoadSaldo(sv, KontenTypen.Sachkonto, null, out var kontenSalden, cancellationToken))
                     {
                         sv.SaldenSachkonten = null;
                         // On failure only the Saldo side is cleared. Rows with an OPOS value stay,
@@ -119,7 +119,7 @@ namespace Vallalia.Rechnungswesen
                         // The general-ledger Saldo and OPOS passes share this list and each fills
                         // only its own field on the same rows. With mitKonten false the whole list
                         // becomes null, including values the other pass put there.
-                        sv.KontenSachkonten = mitKonten ? this.LoadKonten(sv.KontenSachkonten ?? (sv.KontenSachkonten = new List<SaldenverprobungKonto>()), sv, KontenTypen.Sach, false, kontenSalden, kontenNrBezs, cancellationToken) : null;
+                        sv.KontenSachkonten = mitKonten ? this.LoadKonten(sv.KontenSachkonten ?? (sv.KontenSachkonten = new List<SaldenverprobungKonto>()), sv, KontenTypen.Sachkonto, false, kontenSalden, kontenNrBezs, cancellationToken) : null;
                     }
                 }
                 catch (Exception ex)
@@ -142,7 +142,7 @@ namespace Vallalia.Rechnungswesen
                     lock (sv.ErrorsLoadingCalculation) { sv.ErrorsLoadingCalculation.RemoveAll(x => x.Key == errorCat); }
 
                     // Werte laden:
-                    if (!this.LoadOpos(sv, KontenTypen.Sach, out var kontenOpos, cancellationToken))
+                    if (!this.LoadOpos(sv, KontenTypen.Sachkonto, out var kontenOpos, cancellationToken))
                     {
                         sv.OposSachkonten = null;
                         sv.KontenSachkonten = SaldenverprobungManager.ClearKontenSaldenOposListe(sv.KontenSachkonten, true);
@@ -150,7 +150,7 @@ namespace Vallalia.Rechnungswesen
                     else
                     {
                         sv.OposSachkonten = kontenOpos.Sum(x => x.Value);
-                        sv.KontenSachkonten = mitKonten ? this.LoadKonten(sv.KontenSachkonten ?? (sv.KontenSachkonten = new List<SaldenverprobungKonto>()), sv, KontenTypen.Sach, true, kontenOpos, kontenNrBezs, cancellationToken) : null;
+                        sv.KontenSachkonten = mitKonten ? this.LoadKonten(sv.KontenSachkonten ?? (sv.KontenSachkonten = new List<SaldenverprobungKonto>()), sv, KontenTypen.Sachkonto, true, kontenOpos, kontenNrBezs, cancellationToken) : null;
                     }
                 }
                 catch (Exception ex)
@@ -173,7 +173,7 @@ namespace Vallalia.Rechnungswesen
                     lock (sv.ErrorsLoadingCalculation) { sv.ErrorsLoadingCalculation.RemoveAll(x => x.Key == errorCat); }
 
                     // Werte laden:
-                    if (!this.LoadSaldo(sv, KontenTypen.Sach, Kontenfunktionen.Kasse, out var kontenSalden, cancellationToken))
+                    if (!this.LoadSaldo(sv, KontenTypen.Sachkonto, Kontenfunktionen.Kasse, out var kontenSalden, cancellationToken))
                     {
                         sv.SaldenSachkontenKasse = null;
                         // Cash, bank, interim and control-account lists hold only Saldo values, so
@@ -183,7 +183,7 @@ namespace Vallalia.Rechnungswesen
                     else
                     {
                         sv.SaldenSachkontenKasse = kontenSalden.Sum(x => x.Value);
-                        sv.KontenSaldenSachkontenKasse = mitKonten ? this.LoadKonten(sv.KontenSaldenSachkontenKasse ?? (sv.KontenSaldenSachkontenKasse = new List<SaldenverprobungKonto>()), sv, KontenTypen.Sach, false, kontenSalden, kontenNrBezs, cancellationToken) : null;
+                        sv.KontenSaldenSachkontenKasse = mitKonten ? this.LoadKonten(sv.KontenSaldenSachkontenKasse ?? (sv.KontenSaldenSachkontenKasse = new List<SaldenverprobungKonto>()), sv, KontenTypen.Sachkonto, false, kontenSalden, kontenNrBezs, cancellationToken) : null;
                     }
                 }
                 catch (Exception ex)
@@ -206,7 +206,7 @@ namespace Vallalia.Rechnungswesen
                     lock (sv.ErrorsLoadingCalculation) { sv.ErrorsLoadingCalculation.RemoveAll(x => x.Key == errorCat); }
 
                     // Werte laden:
-                    if (!this.LoadSaldo(sv, KontenTypen.Sach, Kontenfunktionen.Bank, out var kontenSalden, cancellationToken))
+                    if (!this.LoadSaldo(sv, KontenTypen.Sachkonto, Kontenfunktionen.Bank, out var kontenSalden, cancellationToken))
                     {
                         sv.SaldenSachkontenBank = null;
                         sv.KontenSaldenSachkontenBank = null;
@@ -214,7 +214,7 @@ namespace Vallalia.Rechnungswesen
                     else
                     {
                         sv.SaldenSachkontenBank = kontenSalden.Sum(x => x.Value);
-                        sv.KontenSaldenSachkontenBank = mitKonten ? this.LoadKonten(sv.KontenSaldenSachkontenBank ?? (sv.KontenSaldenSachkontenBank = new List<SaldenverprobungKonto>()), sv, KontenTypen.Sach, false, kontenSalden, kontenNrBezs, cancellationToken) : null;
+                        sv.KontenSaldenSachkontenBank = mitKonten ? this.LoadKonten(sv.KontenSaldenSachkontenBank ?? (sv.KontenSaldenSachkontenBank = new List<SaldenverprobungKonto>()), sv, KontenTypen.Sachkonto, false, kontenSalden, kontenNrBezs, cancellationToken) : null;
                     }
                 }
                 catch (Exception ex)
@@ -237,7 +237,7 @@ namespace Vallalia.Rechnungswesen
                     lock (sv.ErrorsLoadingCalculation) { sv.ErrorsLoadingCalculation.RemoveAll(x => x.Key == errorCat); }
 
                     // Werte laden:
-                    if (!this.LoadSaldo(sv, KontenTypen.Sach, Kontenfunktionen.Interimskonto, out var kontenSalden, cancellationToken))
+                    if (!this.LoadSaldo(sv, KontenTypen.Sachkonto, Kontenfunktionen.Interimskonto, out var kontenSalden, cancellationToken))
                     {
                         sv.SaldenSachkontenInterim = null;
                         sv.KontenSaldenSachkontenInterim = null;
@@ -245,7 +245,7 @@ namespace Vallalia.Rechnungswesen
                     else
                     {
                         sv.SaldenSachkontenInterim = kontenSalden.Sum(x => x.Value);
-                        sv.KontenSaldenSachkontenInterim = mitKonten ? this.LoadKonten(sv.KontenSaldenSachkontenInterim ?? (sv.KontenSaldenSachkontenInterim = new List<SaldenverprobungKonto>()), sv, KontenTypen.Sach, false, kontenSalden, kontenNrBezs, cancellationToken) : null;
+                        sv.KontenSaldenSachkontenInterim = mitKonten ? this.LoadKonten(sv.KontenSaldenSachkontenInterim ?? (sv.KontenSaldenSachkontenInterim = new List<SaldenverprobungKonto>()), sv, KontenTypen.Sachkonto, false, kontenSalden, kontenNrBezs, cancellationToken) : null;
                     }
                 }
                 catch (Exception ex)
@@ -268,7 +268,7 @@ namespace Vallalia.Rechnungswesen
                     lock (sv.ErrorsLoadingCalculation) { sv.ErrorsLoadingCalculation.RemoveAll(x => x.Key == errorCat); }
 
                     // Werte laden:
-                    if (!this.LoadSaldo(sv, KontenTypen.Sach, Kontenfunktionen.FibuSammelkontenFuerDebitoren, out var kontenSalden, cancellationToken))
+                    if (!this.LoadSaldo(sv, KontenTypen.Sachkonto, Kontenfunktionen.Debitoren_Sammelkonto, out var kontenSalden, cancellationToken))
                     {
                         sv.SaldenSachkontenSammelkontoDebitoren = null;
                         sv.KontenSaldenSachkontenSammelkontoDebitoren = null;
@@ -276,7 +276,7 @@ namespace Vallalia.Rechnungswesen
                     else
                     {
                         sv.SaldenSachkontenSammelkontoDebitoren = kontenSalden.Sum(x => x.Value);
-                        sv.KontenSaldenSachkontenSammelkontoDebitoren = mitKonten ? this.LoadKonten(sv.KontenSaldenSachkontenSammelkontoDebitoren ?? (sv.KontenSaldenSachkontenSammelkontoDebitoren = new List<SaldenverprobungKonto>()), sv, KontenTypen.Sach, false, kontenSalden, kontenNrBezs, cancellationToken) : null;
+                        sv.KontenSaldenSachkontenSammelkontoDebitoren = mitKonten ? this.LoadKonten(sv.KontenSaldenSachkontenSammelkontoDebitoren ?? (sv.KontenSaldenSachkontenSammelkontoDebitoren = new List<SaldenverprobungKonto>()), sv, KontenTypen.Sachkonto, false, kontenSalden, kontenNrBezs, cancellationToken) : null;
                     }
                 }
                 catch (Exception ex)
@@ -299,7 +299,7 @@ namespace Vallalia.Rechnungswesen
                     lock (sv.ErrorsLoadingCalculation) { sv.ErrorsLoadingCalculation.RemoveAll(x => x.Key == errorCat); }
 
                     // Werte laden:
-                    if (!this.LoadSaldo(sv, KontenTypen.Deb, null, out var kontenSalden, cancellationToken))
+                    if (!this.LoadSaldo(sv, KontenTypen.Debitor, null, out var kontenSalden, cancellationToken))
                     {
                         sv.SaldenPersonenkontenDebitoren = null;
                         sv.KontenDebitoren = SaldenverprobungManager.ClearKontenSaldenOposListe(sv.KontenDebitoren, false);
@@ -307,7 +307,7 @@ namespace Vallalia.Rechnungswesen
                     else
                     {
                         sv.SaldenPersonenkontenDebitoren = kontenSalden.Sum(x => x.Value);
-                        sv.KontenDebitoren = mitKonten ? this.LoadKonten(sv.KontenDebitoren ?? (sv.KontenDebitoren = new List<SaldenverprobungKonto>()), sv, KontenTypen.Deb, false, kontenSalden, kontenNrBezs, cancellationToken) : null;
+                        sv.KontenDebitoren = mitKonten ? this.LoadKonten(sv.KontenDebitoren ?? (sv.KontenDebitoren = new List<SaldenverprobungKonto>()), sv, KontenTypen.Debitor, false, kontenSalden, kontenNrBezs, cancellationToken) : null;
                     }
                 }
                 catch (Exception ex)
@@ -330,7 +330,7 @@ namespace Vallalia.Rechnungswesen
                     lock (sv.ErrorsLoadingCalculation) { sv.ErrorsLoadingCalculation.RemoveAll(x => x.Key == errorCat); }
 
                     // Werte laden:
-                    if (!this.LoadOpos(sv, KontenTypen.Deb, out var kontenOpos, cancellationToken))
+                    if (!this.LoadOpos(sv, KontenTypen.Debitor, out var kontenOpos, cancellationToken))
                     {
                         sv.OposDebitoren = null;
                         sv.KontenDebitoren = SaldenverprobungManager.ClearKontenSaldenOposListe(sv.KontenDebitoren, true);
@@ -338,7 +338,7 @@ namespace Vallalia.Rechnungswesen
                     else
                     {
                         sv.OposDebitoren = kontenOpos.Sum(x => x.Value);
-                        sv.KontenDebitoren = mitKonten ? this.LoadKonten(sv.KontenDebitoren ?? (sv.KontenDebitoren = new List<SaldenverprobungKonto>()), sv, KontenTypen.Deb, true, kontenOpos, kontenNrBezs, cancellationToken) : null;
+                        sv.KontenDebitoren = mitKonten ? this.LoadKonten(sv.KontenDebitoren ?? (sv.KontenDebitoren = new List<SaldenverprobungKonto>()), sv, KontenTypen.Debitor, true, kontenOpos, kontenNrBezs, cancellationToken) : null;
                     }
                 }
                 catch (Exception ex)
@@ -361,7 +361,7 @@ namespace Vallalia.Rechnungswesen
                     lock (sv.ErrorsLoadingCalculation) { sv.ErrorsLoadingCalculation.RemoveAll(x => x.Key == errorCat); }
 
                     // Werte laden:
-                    if (!this.LoadSaldo(sv, KontenTypen.Sach, Kontenfunktionen.FibuSammelkontenFuerKreditoren, out var kontenSalden, cancellationToken))
+                    if (!this.LoadSaldo(sv, KontenTypen.Sachkonto, Kontenfunktionen.Kreditoren_Sammelkonto, out var kontenSalden, cancellationToken))
                     {
                         sv.SaldenSachkontenSammelkontoKreditoren = null;
                         sv.KontenSaldenSachkontenSammelkontoKreditoren = null;
@@ -369,7 +369,7 @@ namespace Vallalia.Rechnungswesen
                     else
                     {
                         sv.SaldenSachkontenSammelkontoKreditoren = kontenSalden.Sum(x => x.Value);
-                        sv.KontenSaldenSachkontenSammelkontoKreditoren = mitKonten ? this.LoadKonten(sv.KontenSaldenSachkontenSammelkontoKreditoren ?? (sv.KontenSaldenSachkontenSammelkontoKreditoren = new List<SaldenverprobungKonto>()), sv, KontenTypen.Sach, false, kontenSalden, kontenNrBezs, cancellationToken) : null;
+                        sv.KontenSaldenSachkontenSammelkontoKreditoren = mitKonten ? this.LoadKonten(sv.KontenSaldenSachkontenSammelkontoKreditoren ?? (sv.KontenSaldenSachkontenSammelkontoKreditoren = new List<SaldenverprobungKonto>()), sv, KontenTypen.Sachkonto, false, kontenSalden, kontenNrBezs, cancellationToken) : null;
                     }
                 }
                 catch (Exception ex)
@@ -392,7 +392,7 @@ namespace Vallalia.Rechnungswesen
                     lock (sv.ErrorsLoadingCalculation) { sv.ErrorsLoadingCalculation.RemoveAll(x => x.Key == errorCat); }
 
                     // Werte laden:
-                    if (!this.LoadSaldo(sv, KontenTypen.Kred, null, out var kontenSalden, cancellationToken))
+                    if (!this.LoadSaldo(sv, KontenTypen.Kreditor, null, out var kontenSalden, cancellationToken))
                     {
                         sv.SaldenPersonenkontenKreditoren = null;
                         sv.KontenKreditoren = SaldenverprobungManager.ClearKontenSaldenOposListe(sv.KontenKreditoren, false);
@@ -400,7 +400,7 @@ namespace Vallalia.Rechnungswesen
                     else
                     {
                         sv.SaldenPersonenkontenKreditoren = kontenSalden.Sum(x => x.Value);
-                        sv.KontenKreditoren = mitKonten ? this.LoadKonten(sv.KontenKreditoren ?? (sv.KontenKreditoren = new List<SaldenverprobungKonto>()), sv, KontenTypen.Kred, false, kontenSalden, kontenNrBezs, cancellationToken) : null;
+                        sv.KontenKreditoren = mitKonten ? this.LoadKonten(sv.KontenKreditoren ?? (sv.KontenKreditoren = new List<SaldenverprobungKonto>()), sv, KontenTypen.Kreditor, false, kontenSalden, kontenNrBezs, cancellationToken) : null;
                     }
                 }
                 catch (Exception ex)
@@ -423,7 +423,7 @@ namespace Vallalia.Rechnungswesen
                     lock (sv.ErrorsLoadingCalculation) { sv.ErrorsLoadingCalculation.RemoveAll(x => x.Key == errorCat); }
 
                     // Werte laden:
-                    if (!this.LoadOpos(sv, KontenTypen.Kred, out var kontenOpos, cancellationToken))
+                    if (!this.LoadOpos(sv, KontenTypen.Kreditor, out var kontenOpos, cancellationToken))
                     {
                         sv.OposKreditoren = null;
                         sv.KontenKreditoren = SaldenverprobungManager.ClearKontenSaldenOposListe(sv.KontenKreditoren, true);
@@ -431,7 +431,7 @@ namespace Vallalia.Rechnungswesen
                     else
                     {
                         sv.OposKreditoren = kontenOpos.Sum(x => x.Value);
-                        sv.KontenKreditoren = mitKonten ? this.LoadKonten(sv.KontenKreditoren ?? (sv.KontenKreditoren = new List<SaldenverprobungKonto>()), sv, KontenTypen.Kred, true, kontenOpos, kontenNrBezs, cancellationToken) : null;
+                        sv.KontenKreditoren = mitKonten ? this.LoadKonten(sv.KontenKreditoren ?? (sv.KontenKreditoren = new List<SaldenverprobungKonto>()), sv, KontenTypen.Kreditor, true, kontenOpos, kontenNrBezs, cancellationToken) : null;
                     }
                 }
                 catch (Exception ex)
@@ -476,19 +476,19 @@ namespace Vallalia.Rechnungswesen
             // This is true only for the general-ledger total without an account function, and only
             // for Bilanz or GV. Cash, bank, interim and control-account totals keep automatic
             // profit bookings.
-            var ignoreAutomGewinn = kontenTyp == KontenTypen.Sach && funktion == null && (sv.Typ == BuchungBilanzTypen.Bilanz || sv.Typ == BuchungBilanzTypen.GV);
+            var ignoreAutomGewinn = kontenTyp == KontenTypen.Sachkonto && funktion == null && (sv.Typ == BuchungBilanzTypen.Bilanz || sv.Typ == BuchungBilanzTypen.GuV);
             // The stored account values are used only for a normal search date, when automatic
             // profit bookings need not be left out, and when the cutoff is the fiscal year's end
             // date or the last day of a month. Every other case totals the bookings themselves.
             // For example, a cutoff of the 15th always takes the booking path, and so does a
             // general-ledger balance-sheet total.
-            if (sv.SearchDate == BuchungSearchDates.Normal && !ignoreAutomGewinn && (sv.Stichtag.Date == sv.Wirtschaftsjahr.Endedatum.Date || sv.Stichtag.Day == DateTime.DaysInMonth(sv.Stichtag.Year, sv.Stichtag.Month)))
+            if (sv.SearchDate == BuchungSearchDates.Default && !ignoreAutomGewinn && (sv.Stichtag.Date == sv.Wirtschaftsjahr.Endedatum.Date || sv.Stichtag.Day == DateTime.DaysInMonth(sv.Stichtag.Year, sv.Stichtag.Month)))
             {
-                var kontowertArt = KontenwertArt.Undefined;
+                var kontowertArt = KontenwertArt.None;
                 switch (sv.Typ)
                 {
                     case BuchungBilanzTypen.Bilanz: kontowertArt = KontenwertArt.Bilanz; break;
-                    case BuchungBilanzTypen.GV: kontowertArt = KontenwertArt.GV; break;
+                    case BuchungBilanzTypen.GuV: kontowertArt = KontenwertArt.GuVWert; break;
                     case BuchungBilanzTypen.Zusatzrechnung1: kontowertArt = KontenwertArt.Zusatzrechnung; break;
                     // Other types have no stored value kind and report failure, so the caller sets
                     // the total to null.
@@ -547,7 +547,7 @@ namespace Vallalia.Rechnungswesen
                 var oposDat = oposMgr.LoadOposeByKontenIds(sv.MandantId, kontenTyp, sv.Stichtag, (Dictionary<Int64, List<String>>)null, true, 0, cancellationToken);
                 // Supplier rests enter with the opposite sign. For example, a supplier item with
                 // Rest 100 counts as -100, and the same Rest on a customer counts as +100.
-                kontenOpos = oposDat.ToDictionary(x => x.Key, x => x.Value.Belege.Sum(y => y.Value.Rest * (kontenTyp == KontenTypen.Kred ? -1 : 1)));
+                kontenOpos = oposDat.ToDictionary(x => x.Key, x => x.Value.Belege.Sum(y => y.Value.Rest * (kontenTyp == KontenTypen.Kreditor ? -1 : 1)));
                 cancellationToken.ThrowIfCancellationRequested();
                 // An empty result skips the account lookup and returns true with an empty
                 // dictionary, so the total becomes 0 rather than null.
@@ -560,7 +560,7 @@ namespace Vallalia.Rechnungswesen
                     var kontenWithOposAnzeige = new HashSet<Int64>();
                     using (var ktoMgr = new KontoManager(this.Pool))
                     {
-                        kontenWithOposAnzeige = ktoMgr.LoadKonten(kontenOpos.Keys, false, cancellationToken).Values.Where(x => x.AnzeigeOpos).Select(x => x.Id).ToHashSet();
+                        kontenWithOposAnzeige = ktoMgr.LoadKonten(kontenOpos.Keys, false).Values.Where(x => x.AnzeigeOpos).Select(x => x.Id).ToHashSet();
                     }
                     // Accounts that KontoManager does not return are dropped too, not only those
                     // without AnzeigeOpos.
@@ -649,7 +649,7 @@ namespace Vallalia.Rechnungswesen
             using (var buchMgr = new BuchungBilanzManager(this.Pool))
             {
                 var typBetrList = new List<BuchungswertKennzeichen[]>();
-                typBetrList.Add(new BuchungswertKennzeichen[] { BuchungswertKennzeichen.Buchungssummen, BuchungswertKennzeichen.Direkt });
+                typBetrList.Add(new BuchungswertKennzeichen[] { BuchungswertKennzeichen.JVZ, BuchungswertKennzeichen.Direkt });
                 // Asset additions and disposals are checked only when the type is not
                 // Zusatzrechnung1.
                 if (sv.Typ != BuchungBilanzTypen.Zusatzrechnung1)
@@ -774,13 +774,13 @@ namespace Vallalia.Rechnungswesen
 
                 // Lookup order is general ledger, then supplier, then customer. Each person type
                 // is loaded into the shared cache on its first miss.
-                CheckLoadKontenNrBez(mp, sv, KontenTypen.Kred, kontenNrBezs, out var tmpKtoNrBezs, cancellationToken);
+                CheckLoadKontenNrBez(mp, sv, KontenTypen.Kreditor, kontenNrBezs, out var tmpKtoNrBezs, cancellationToken);
                 if (tmpKtoNrBezs.TryGetValue(kontoId, out t))
                 {
                     return t.ktoNr;
                 }
 
-                CheckLoadKontenNrBez(mp, sv, KontenTypen.Deb, kontenNrBezs, out tmpKtoNrBezs, cancellationToken);
+                CheckLoadKontenNrBez(mp, sv, KontenTypen.Debitor, kontenNrBezs, out tmpKtoNrBezs, cancellationToken);
                 if (tmpKtoNrBezs.TryGetValue(kontoId, out t))
                 {
                     return t.ktoNr;
@@ -791,7 +791,7 @@ namespace Vallalia.Rechnungswesen
 
             // ktoNrBezs is captured by the local functions above, so it must be assigned here
             // before either of them is called.
-            CheckLoadKontenNrBez(mp, sv, KontenTypen.Sach, kontenNrBezs, out ktoNrBezs, cancellationToken);
+            CheckLoadKontenNrBez(mp, sv, KontenTypen.Sachkonto, kontenNrBezs, out ktoNrBezs, cancellationToken);
 
             List<SaldenverprobungBuchung> fertig = new List<SaldenverprobungBuchung>();
             foreach (var b in buchungen)
@@ -833,7 +833,7 @@ namespace Vallalia.Rechnungswesen
             {
                 if (kontenNrBezs.TryGetValue(kontenTyp, out ktoNrBezs)) { return; }
 
-                if (kontenTyp == KontenTypen.Sach)
+                if (kontenTyp == KontenTypen.Sachkonto)
                 {
                     lock (sv.Wirtschaftsjahr)
                     {
@@ -855,7 +855,7 @@ namespace Vallalia.Rechnungswesen
                     }
                     kontenNrBezs.Add(kontenTyp, ktoNrBezs);
                 }
-                else if (kontenTyp == KontenTypen.Deb || kontenTyp == KontenTypen.Kred)
+                else if (kontenTyp == KontenTypen.Debitor || kontenTyp == KontenTypen.Kreditor)
                 {
                     ktoNrBezs = new Dictionary<Int64, (String, String)>();
                     var ktos = mp.GetManager<PersonenkontenManager>().LoadPersonenkontenSimpleMandant(sv.MandantId, kontenTyp, sv.Wirtschaftsjahr.Endedatum, cancellationToken);

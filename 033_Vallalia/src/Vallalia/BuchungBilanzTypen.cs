@@ -57,5 +57,6 @@ namespace Vallalia
         OhneEBUmbuchungen = 43, // guess: appended for 087 GliederungCalculator
         Eroeffnung = 44, // guess: appended for 090 BuchungUtils
         Jahreswechsel = 45, // guess: appended for 090 BuchungUtils
+        Zusatzrechnung1 = 46, // guess: appended for 088 SaldenverprobungManager
     }
 }

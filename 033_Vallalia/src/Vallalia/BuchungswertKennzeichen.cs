@@ -51,5 +51,8 @@ namespace Vallalia
         AbschreibungSozial = 34, // guess: appended for 088 BuchungBilanzManager.CheckBerechnung.cs
         OPoSeldo = 35, // guess: appended for 090 BuchungUtils
         OPoSeldoEEuro = 36, // guess: appended for 090 BuchungUtils
+        Direkt = 37, // guess: appended for 088 SaldenverprobungManager
+        Anlagenzugaenge = 38, // guess: appended for 088 SaldenverprobungManager
+        Anlagenabgaenge = 39, // guess: appended for 088 SaldenverprobungManager
     }
 }

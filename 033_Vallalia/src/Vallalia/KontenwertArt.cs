@@ -33,5 +33,6 @@ namespace Vallalia
         SummeOhneEBUmbuchungen = 18, // guess: appended for 087 GliederungCalculator
         Abschreibungskonto = 19, // guess: appended for 032 AfaAuswertungHelper
         UrsprungswertUebernommen = 20, // guess: appended for 032 AfaAuswertungHelper
+        Zusatzrechnung = 21, // guess: appended for 088 SaldenverprobungManager
     }
 }
