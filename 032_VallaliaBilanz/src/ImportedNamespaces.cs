@@ -1,8 +1,6 @@
 // Namespaces that files of this part import and that no file declares (as 033's ImportedNamespaces.cs does for the
 // others), so that their using lines resolve.
 namespace Vallalia.COM.Interop.CIL { }
-namespace Vallalia.COM.Interop.VallaliaServer { }
-namespace Vallalia.DALC.Configuration { }
 namespace Vallalia.Interfaces.BilanzViewLib { }
 namespace Vallalia.Interfaces.DumpViewLib { }
 namespace Vallalia.Interfaces.PositionViewLib { }
@@ -12,11 +10,5 @@ namespace Vallalia.Kanzlei.Logging { }
 namespace Vallalia.Kanzlei.Text.C1Connector { }
 namespace Vallalia.KanzleiBase.Tools { }
 namespace Vallalia.OpenEurPlaCompanion.Interfaces { }
-namespace Vallalia.Rechnungswesen.Belegnummern { }
-namespace Vallalia.Rechnungswesen.Konten { }
-namespace Vallalia.Rechnungswesen.Models.DTOs { }
-namespace Vallalia.Rechnungswesen.Models.DTOs.Stammdaten { }
-namespace Vallalia.Rechnungswesen.Models.DTOs.Vorjahreszahlen { }
-namespace Vallalia.Rechnungswesen.Models.Utils { }
 namespace Vallalia.Rechnungswesen.Translations { }
 namespace Vallalia.StammDaten.BusinessObjects { }

@@ -689,11 +689,11 @@ namespace Vallalia.Stamm {
         }
 
         /// <summary>
-        /// Zeigt die Adresse mit dem <paramref name="adresscode"/> zum Bearbeiten an und speichert sie, wenn der Anwender
-        /// mit OK bestätigt.
+        /// Shows the address with the <paramref name="adresscode"/> for editing and saves it when the user confirms
+        /// with OK.
         /// </summary>
-        /// <returns><see langword="true"/>, wenn die Adresse gespeichert wurde.</returns>
-        /// <exception cref="ArgumentException">Eine Adresse mit dem Code gibt es nicht.</exception>
+        /// <returns><see langword="true"/> if the address was saved.</returns>
+        /// <exception cref="ArgumentException">No address has the code.</exception>
         public static bool EditAdresse(System.Windows.Forms.IWin32Window owner, string laufwerk, string adresscode) {
             using (VallaliaConnectionPool pool = new VallaliaConnectionPool(laufwerk)) {
                 VallaliaDbConnection adrConn = pool.GetAdr(0u);
