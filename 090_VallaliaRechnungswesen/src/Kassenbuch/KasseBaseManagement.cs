@@ -504,6 +504,38 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
             bewegungenJeBericht.Remove(kassenbericht.Id);
         }
 
+        /// <summary>
+        /// True (after telling the user) when one of the reports was changed or deleted in the
+        /// storage since it was loaded here; the cached reports are then read again.
+        /// </summary>
+        public bool CheckKassenBerichtChanged(IEnumerable<KassenBericht> berichte)
+        {
+            if (berichte == null) throw new ArgumentNullException(nameof(berichte));
+            foreach (KassenBericht bericht in berichte)
+            {
+                if (bericht == null || bericht.Id <= 0)
+                    continue;
+                Dictionary<DateTime, KassenBericht> gespeichert = LoadKassenBerichte(mandant.Id, Kassenkonto.Id, bericht.Datum.Date, bericht.Datum.Date);
+                if (gespeichert == null || !gespeichert.TryGetValue(bericht.Datum.Date, out KassenBericht aktuell)
+                    || aktuell.Id != bericht.Id || !KassenBericht.BaseObjectEquals(aktuell, bericht))
+                {
+                    kassenberichte = null;
+                    MessageBox.Show(string.Format("Der Kassenbericht für den {0} wurde zwischenzeitlich geändert oder gelöscht. Die Daten werden neu geladen.", bericht.Datum.ToShortDateString()),
+                        "Kassenbericht geändert", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        /// <summary>Sets a final report back to not final and saves it.</summary>
+        public KassenBericht UndoKassenBerichtEndgueltig(KassenBericht kassenbericht)
+        {
+            if (kassenbericht == null) throw new ArgumentNullException(nameof(kassenbericht));
+            kassenbericht.Endgueltig = false;
+            return SaveKassenBerichtInt(kassenbericht);
+        }
+
         public List<KassenBerichtBewegung> GetKassenBerichtBewegungen(KassenBericht kassenbericht)
         {
             if (kassenbericht == null || kassenbericht.Id <= 0)
