@@ -5,6 +5,7 @@ using System.Windows.Threading;
 using Vallalia.Common.OsTools.Annotations;
 using Vallalia.Rechnungswesen;
 using DrariRia;
+using Vallalia.Workflow;
 using vallalia.workflow3.ui.Models;
 
 namespace vallalia.workflow3.ui.Interfaces

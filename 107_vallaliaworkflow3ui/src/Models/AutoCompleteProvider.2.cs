@@ -4,6 +4,7 @@ using System.Linq;
 using Vallalia.Common.OsTools.Text;
 using Vallalia.Common.Ui.Interfaces;
 using vallalia.workflow3.ui.Interfaces;
+using Vallalia.Workflow;
 
 namespace vallalia.workflow3.ui.Models
 {

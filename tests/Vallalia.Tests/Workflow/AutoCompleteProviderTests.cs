@@ -30,5 +30,19 @@ namespace Vallalia.Tests.Workflow
             Assert.Equal(new[] { "12", "120", "9" }, keys);
             Assert.Same(daten[1], provider.Fetch(daten[1]));
         }
+
+        [Fact]
+        public void Account_search_fills_max_results_tier_by_tier_and_drops_the_rest()
+        {
+            var daten = new List<IAutoCompleteItem>
+            {
+                new Eintrag("1200", "Bank"), new Eintrag("7", "bank"), new Eintrag("1", "Bank"), new Eintrag("5", "Bankgebühren"),
+            };
+            var provider = new AutoCompleteProvider(null, _ => daten);
+
+            var keys = provider.Search("bank", 2).Select(i => i.Key).ToList();
+
+            Assert.Equal(new[] { "1", "7" }, keys);
+        }
     }
 }
