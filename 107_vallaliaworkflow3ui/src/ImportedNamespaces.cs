@@ -4,3 +4,4 @@ namespace vallalia.workflow3.ui.LocalResources { }
 namespace vallalia.workflow3.ui.ViewModels { }
 namespace Vallalia.Workflow3.Objects { }
 namespace Vallalia.Common.Ui.Utility { }
+namespace Vallalia.Auth.Lib { }
