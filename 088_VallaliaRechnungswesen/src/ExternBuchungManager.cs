@@ -162,16 +162,16 @@ namespace Vallalia.Rechnungswesen
             foreach (ExternBuchungArgs ebArgs in buchenArgs)
             {
                 if ((ebArgs.Konto is Personenkonto personenkonto) 
-                    && (personenkonto.Typ == KontenTypen.Debitoren || personenkonto.Typ == KontenTypen.Kreditoren ))
+                    && (personenkonto.Typ == KontenTypen.Debitor || personenkonto.Typ == KontenTypen.Kreditor ))
                 {
-                    if (personenkonto.Typ == KontenTypen.Debitoren)
-                        argsDokumente.Add(ebArgs, CreateTransferdokument(mandant, kontenplan, "Workflow Debitorrechnung", TransferDokumentTyp.Workflowdebitor, ebArgs, buchenErrors));
-                    else if (personenkonto.Typ == KontenTypen.Kreditoren)
-                        argsDokumente.Add(ebArgs, CreateTransferdokument(mandant, kontenplan, "Workflow Kreditorrechnung", TransferDokumentTyp.Workflowkreditor, ebArgs, buchenErrors));
+                    if (personenkonto.Typ == KontenTypen.Debitor)
+                        argsDokumente.Add(ebArgs, CreateTransferdokument(mandant, kontenplan, "Workflow Debitorrechnung", TransferDokumentTyp.Workflow_Debitorrechnung, ebArgs, buchenErrors));
+                    else if (personenkonto.Typ == KontenTypen.Kreditor)
+                        argsDokumente.Add(ebArgs, CreateTransferdokument(mandant, kontenplan, "Workflow Kreditorrechnung", TransferDokumentTyp.Workflow_Kreditorrechnung, ebArgs, buchenErrors));
                 }
                 else
                 {
-                    argsDokumente.Add(ebArgs, CreateTransferdokument(mandant, kontenplan, "Workflow Unsortiert", TransferDokumentTyp.Workflowunsortiert, ebArgs, buchenErrors));
+                    argsDokumente.Add(ebArgs, CreateTransferdokument(mandant, kontenplan, "Workflow Unsortiert", TransferDokumentTyp.Workflow_Unsortiert, ebArgs, buchenErrors));
                 }
             }
             if (buchenErrors.Count > 0)
@@ -227,102 +227,102 @@ namespace Vallalia.Rechnungswesen
                     // counter accounts of Teilbuchungen.
                     if (eba.Konto != null || eba.GKonto != null || ebArgs.Teilbuchungen.Any(x => x.GKonto != null))
                     {
-                        wf.ExternFelder.Add(new TransferDokumentFeld { TransDokument = wf, SeiteNr = seitenNr, WertArt = TransferDokumentFeldWertArt.Int, FeldKnown = TransferDokumentFeldKnown.KontenrahmenNr, WertErmittelt = kontenplan.Nummer.ToString() });
+                        wf.ExternFelder.Add(new TransferDokumentFeld { TransDokument = wf, SeiteNr = seitenNr, WertArt = TransferDokumentFeldWertArt.Numerisch, FeldKnown = TransferDokumentFeldKnown.Kontenplan, WertErmittelt = kontenplan.Nummer.ToString() });
                     }
                     // FromOADate(0) is 30 December 1899. Dates at or before it, the default value
                     // included, count as not given.
                     if (eba.Belegdatum > DateTime.FromOADate(0))
                     {
-                        wf.ExternFelder.Add(new TransferDokumentFeld { TransDokument = wf, SeiteNr = seitenNr, WertArt = TransferDokumentFeldWertArt.Date, FeldKnown = TransferDokumentFeldKnown.BelegDat, WertErmittelt = eba.Belegdatum.ToString() });
+                        wf.ExternFelder.Add(new TransferDokumentFeld { TransDokument = wf, SeiteNr = seitenNr, WertArt = TransferDokumentFeldWertArt.Datum, FeldKnown = TransferDokumentFeldKnown.Belegdatum, WertErmittelt = eba.Belegdatum.ToString() });
                     }
                     if (eba.Konto != null)
                     {
                         if (eba.Konto is Personenkonto pkonto)
                         {
-                            wf.ExternFelder.Add(new TransferDokumentFeld { TransDokument = wf, SeiteNr = seitenNr, WertArt = TransferDokumentFeldWertArt.String, FeldKnown = TransferDokumentFeldKnown.KontoNrErmittelt, WertErmittelt = pkonto.Nummer });
+                            wf.ExternFelder.Add(new TransferDokumentFeld { TransDokument = wf, SeiteNr = seitenNr, WertArt = TransferDokumentFeldWertArt.Text, FeldKnown = TransferDokumentFeldKnown.Konto, WertErmittelt = pkonto.Nummer });
                         }
                         else if (eba.Konto is Sachkonto skonto)
                         {
                             // Ledger accounts give their number for this chart; personal accounts
                             // give their own number directly.
-                            wf.ExternFelder.Add(new TransferDokumentFeld { TransDokument = wf, SeiteNr = seitenNr, WertArt = TransferDokumentFeldWertArt.String, FeldKnown = TransferDokumentFeldKnown.KontoNrErmittelt, WertErmittelt = skonto.GetKontonummer(kontenplan.Nummer) });
+                            wf.ExternFelder.Add(new TransferDokumentFeld { TransDokument = wf, SeiteNr = seitenNr, WertArt = TransferDokumentFeldWertArt.Text, FeldKnown = TransferDokumentFeldKnown.Konto, WertErmittelt = skonto.GetKontonummer(kontenplan.Nummer) });
                         }
                     }
                     if (!String.IsNullOrWhiteSpace(eba.Enhanced.Kommentar))
                     {
-                        wf.ExternFelder.Add(new TransferDokumentFeld { TransDokument = wf, SeiteNr = seitenNr, WertArt = TransferDokumentFeldWertArt.String, FeldKnown = TransferDokumentFeldKnown.Aktennummer, WertErmittelt = eba.Enhanced.Kommentar });
+                        wf.ExternFelder.Add(new TransferDokumentFeld { TransDokument = wf, SeiteNr = seitenNr, WertArt = TransferDokumentFeldWertArt.Text, FeldKnown = TransferDokumentFeldKnown.Kommentar, WertErmittelt = eba.Enhanced.Kommentar });
                     }
                 }
                 // From here on, fields are written for every page, main booking and Teilbuchungen
                 // alike.
                 if (eba.Faelligkeitsdatum > DateTime.FromOADate(0))
                 {
-                    wf.ExternFelder.Add(new TransferDokumentFeld { TransDokument = wf, SeiteNr = seitenNr, WertArt = TransferDokumentFeldWertArt.Date, FeldKnown = TransferDokumentFeldKnown.FaelligDat, WertErmittelt = eba.Faelligkeitsdatum.ToString() });
+                    wf.ExternFelder.Add(new TransferDokumentFeld { TransDokument = wf, SeiteNr = seitenNr, WertArt = TransferDokumentFeldWertArt.Datum, FeldKnown = TransferDokumentFeldKnown.Faelligkeitsdatum, WertErmittelt = eba.Faelligkeitsdatum.ToString() });
                 }
                 if (!String.IsNullOrWhiteSpace(eba.BelegNr))
                 {
-                    wf.ExternFelder.Add(new TransferDokumentFeld { TransDokument = wf, SeiteNr = seitenNr, WertArt = TransferDokumentFeldWertArt.String, FeldKnown = TransferDokumentFeldKnown.Belegnummer, WertErmittelt = eba.BelegNr });
+                    wf.ExternFelder.Add(new TransferDokumentFeld { TransDokument = wf, SeiteNr = seitenNr, WertArt = TransferDokumentFeldWertArt.Text, FeldKnown = TransferDokumentFeldKnown.BelegNr, WertErmittelt = eba.BelegNr });
                 }
                 if (!String.IsNullOrWhiteSpace(eba.Enhanced.BelegNr2))
                 {
-                    wf.ExternFelder.Add(new TransferDokumentFeld { TransDokument = wf, SeiteNr = seitenNr, WertArt = TransferDokumentFeldWertArt.String, FeldKnown = TransferDokumentFeldKnown.Belegnummer2, WertErmittelt = eba.Enhanced.BelegNr2 });
+                    wf.ExternFelder.Add(new TransferDokumentFeld { TransDokument = wf, SeiteNr = seitenNr, WertArt = TransferDokumentFeldWertArt.Text, FeldKnown = TransferDokumentFeldKnown.BelegNr2, WertErmittelt = eba.Enhanced.BelegNr2 });
                 }
                 if (eba.GKonto != null)
                 {
                     if (eba.GKonto is Personenkonto pkonto)
                     {
-                        wf.ExternFelder.Add(new TransferDokumentFeld { TransDokument = wf, SeiteNr = seitenNr, WertArt = TransferDokumentFeldWertArt.String, FeldKnown = TransferDokumentFeldKnown.GKontoNrErmittelt, WertErmittelt = pkonto.Nummer });
+                        wf.ExternFelder.Add(new TransferDokumentFeld { TransDokument = wf, SeiteNr = seitenNr, WertArt = TransferDokumentFeldWertArt.Text, FeldKnown = TransferDokumentFeldKnown.Gegenkonto, WertErmittelt = pkonto.Nummer });
                     }
                     else if (eba.GKonto is Sachkonto skonto)
                     {
-                        wf.ExternFelder.Add(new TransferDokumentFeld { TransDokument = wf, SeiteNr = seitenNr, WertArt = TransferDokumentFeldWertArt.String, FeldKnown = TransferDokumentFeldKnown.GKontoNrErmittelt, WertErmittelt = skonto.GetKontonummer(kontenplan.Nummer) });
+                        wf.ExternFelder.Add(new TransferDokumentFeld { TransDokument = wf, SeiteNr = seitenNr, WertArt = TransferDokumentFeldWertArt.Text, FeldKnown = TransferDokumentFeldKnown.Gegenkonto, WertErmittelt = skonto.GetKontonummer(kontenplan.Nummer) });
                     }
                 }
                 if (!String.IsNullOrWhiteSpace(eba.Text))
                 {
-                    wf.ExternFelder.Add(new TransferDokumentFeld { TransDokument = wf, SeiteNr = seitenNr, WertArt = TransferDokumentFeldWertArt.String, FeldKnown = TransferDokumentFeldKnown.Verwendung, WertErmittelt = eba.Text });
+                    wf.ExternFelder.Add(new TransferDokumentFeld { TransDokument = wf, SeiteNr = seitenNr, WertArt = TransferDokumentFeldWertArt.Text, FeldKnown = TransferDokumentFeldKnown.Text, WertErmittelt = eba.Text });
                 }
                 // Zero is treated as not given and writes no field; the discount below is handled
                 // the same way.
                 if (eba.Betrag != 0)
                 {
-                    wf.ExternFelder.Add(new TransferDokumentFeld { TransDokument = wf, SeiteNr = seitenNr, WertArt = TransferDokumentFeldWertArt.Int, FeldKnown = TransferDokumentFeldKnown.BetragInCent, WertErmittelt= eba.Betrag.ToString() });
+                    wf.ExternFelder.Add(new TransferDokumentFeld { TransDokument = wf, SeiteNr = seitenNr, WertArt = TransferDokumentFeldWertArt.Numerisch, FeldKnown = TransferDokumentFeldKnown.SummeBrutto, WertErmittelt= eba.Betrag.ToString() });
                 }
-                if (eba.SollHaben != SollHabenKennzeichen.Undefiniert)
+                if (eba.SollHaben != SollHabenKennzeichen.Unbekannt)
                 {
                     // Only Haben gives H; every other defined value gives S.
-                    wf.ExternFelder.Add(new TransferDokumentFeld { TransDokument = wf, SeiteNr = seitenNr, WertArt = TransferDokumentFeldWertArt.String, FeldKnown = TransferDokumentFeldKnown.SHKennzeichen, WertErmittelt = (eba.SollHaben == SollHabenKennzeichen.Haben ? "H" : "S") });
+                    wf.ExternFelder.Add(new TransferDokumentFeld { TransDokument = wf, SeiteNr = seitenNr, WertArt = TransferDokumentFeldWertArt.Text, FeldKnown = TransferDokumentFeldKnown.SollHabenKennzeichen, WertErmittelt = (eba.SollHaben == SollHabenKennzeichen.Haben ? "H" : "S") });
                 }
                 if (eba.Enhanced.Kostenstelle != null)
                 {
-                    wf.ExternFelder.Add(new TransferDokumentFeld { TransDokument = wf, SeiteNr = seitenNr, WertArt = TransferDokumentFeldWertArt.Int, FeldKnown = TransferDokumentFeldKnown.SolmerexNr, WertErmittelt = eba.Enhanced.Kostenstelle.Nummer.ToString() });
+                    wf.ExternFelder.Add(new TransferDokumentFeld { TransDokument = wf, SeiteNr = seitenNr, WertArt = TransferDokumentFeldWertArt.Numerisch, FeldKnown = TransferDokumentFeldKnown.Kostenstelle, WertErmittelt = eba.Enhanced.Kostenstelle.Nummer.ToString() });
                 }
                 if (eba.Enhanced.Kostentraeger != null)
                 {
-                    wf.ExternFelder.Add(new TransferDokumentFeld { TransDokument = wf, SeiteNr = seitenNr, WertArt = TransferDokumentFeldWertArt.Int, FeldKnown = TransferDokumentFeldKnown.KtrNr, WertErmittelt = eba.Enhanced.Kostentraeger.Nummer.ToString() });
+                    wf.ExternFelder.Add(new TransferDokumentFeld { TransDokument = wf, SeiteNr = seitenNr, WertArt = TransferDokumentFeldWertArt.Numerisch, FeldKnown = TransferDokumentFeldKnown.Kostentraeger, WertErmittelt = eba.Enhanced.Kostentraeger.Nummer.ToString() });
                 }
                 if (eba.Enhanced.Steuerschluessel != null)
                 {
-                    wf.ExternFelder.Add(new TransferDokumentFeld { TransDokument = wf, SeiteNr = seitenNr, WertArt = TransferDokumentFeldWertArt.Int, FeldKnown = TransferDokumentFeldKnown.SteuerNr, WertErmittelt = eba.Enhanced.Steuerschluessel.Nummer.ToString() });
+                    wf.ExternFelder.Add(new TransferDokumentFeld { TransDokument = wf, SeiteNr = seitenNr, WertArt = TransferDokumentFeldWertArt.Numerisch, FeldKnown = TransferDokumentFeldKnown.Steuerschluessel, WertErmittelt = eba.Enhanced.Steuerschluessel.Nummer.ToString() });
                 }
                 if (eba.Skonto.Skonto != 0)
                 {
-                    wf.ExternFelder.Add(new TransferDokumentFeld { TransDokument = wf, SeiteNr = seitenNr, WertArt = TransferDokumentFeldWertArt.Int, FeldKnown = TransferDokumentFeldKnown.SkontoInCent, WertErmittelt = eba.Skonto.Skonto.ToString() });
+                    wf.ExternFelder.Add(new TransferDokumentFeld { TransDokument = wf, SeiteNr = seitenNr, WertArt = TransferDokumentFeldWertArt.Numerisch, FeldKnown = TransferDokumentFeldKnown.SkontoBetrag, WertErmittelt = eba.Skonto.Skonto.ToString() });
                 }
                 if (eba.Enhanced.Leistungsdatum > DateTime.MinValue)
                 {
-                    wf.ExternFelder.Add(new TransferDokumentFeld { TransDokument = wf, SeiteNr = seitenNr, WertArt = TransferDokumentFeldWertArt.Date, FeldKnown = TransferDokumentFeldKnown.Leistungsdatum, WertErmittelt = eba.Enhanced.Leistungsdatum.ToString() });
+                    wf.ExternFelder.Add(new TransferDokumentFeld { TransDokument = wf, SeiteNr = seitenNr, WertArt = TransferDokumentFeldWertArt.Datum, FeldKnown = TransferDokumentFeldKnown.Leistungsdatum, WertErmittelt = eba.Enhanced.Leistungsdatum.ToString() });
                 }
                 if (eba.Enhanced.Rechnungseingang > DateTime.MinValue)
                 {
-                    wf.ExternFelder.Add(new TransferDokumentFeld { TransDokument = wf, SeiteNr = seitenNr, WertArt = TransferDokumentFeldWertArt.Date, FeldKnown = TransferDokumentFeldKnown.Rechnungseingang, WertErmittelt = eba.Enhanced.Rechnungseingang.ToString() });
+                    wf.ExternFelder.Add(new TransferDokumentFeld { TransDokument = wf, SeiteNr = seitenNr, WertArt = TransferDokumentFeldWertArt.Datum, FeldKnown = TransferDokumentFeldKnown.Rechnungseingang, WertErmittelt = eba.Enhanced.Rechnungseingang.ToString() });
                 }
                 // The payment block field is written only when the flag is set and true.
                 if (eba.EnhancedOpos.Zahlungsperre.HasValue)
                 {
                     if (eba.EnhancedOpos.Zahlungsperre.Value)
                     {
-                        wf.ExternFelder.Add(new TransferDokumentFeld { TransDokument = wf, SeiteNr = seitenNr, WertArt = TransferDokumentFeldWertArt.String, FeldKnown = TransferDokumentFeldKnown.HatZahlperre, WertErmittelt = (eba.EnhancedOpos.Zahlungsperre.Value ? "Ja" : "Nein") });
+                        wf.ExternFelder.Add(new TransferDokumentFeld { TransDokument = wf, SeiteNr = seitenNr, WertArt = TransferDokumentFeldWertArt.Text, FeldKnown = TransferDokumentFeldKnown.OPOSZahlungsperre, WertErmittelt = (eba.EnhancedOpos.Zahlungsperre.Value ? "Ja" : "Nein") });
                     }
                 }
             }
@@ -757,7 +757,7 @@ namespace Vallalia.Rechnungswesen
                 // Kennziffer and accounts.
                 foreach (var bb in argsBuchungen.Values.SelectMany(x => x).Where(x => x.ExternUStVAMinderung != null))
                 {
-                    UStVAFirstSecondHelper.SpeichernUStVAMinderung(Pool, bb, bb.ExternUStVAMinderung.Item1, 
+                    Pool.GetManager<UStVAMinderungenManager>().SpeichernUStVAMinderung(bb, bb.ExternUStVAMinderung.Item1, 
                         bb.ExternUStVAMinderung.Item2, 0);
                 }
 
@@ -922,13 +922,13 @@ namespace Vallalia.Rechnungswesen
                             AddError(buchenErrors, eb.ExternArgs, "Fibu-Erfassungen nicht möglich, die Fibu ist noch nicht freigeschaltet für den Mandanten");
                             continue;
                         }
-                        if (eb.Typ == BuchungBilanzTypen.Finanzbuchhaltung && wj.StatusFiBu == WirtschaftsjahrStatus.Abgeschlossen)
+                        if (eb.Typ == BuchungBilanzTypen.Finanzbuchhaltung && wj.StatusFiBu == WirtschaftsjahrStatus.Gesperrt)
                         {
                             argsBuchungen.Remove(eb.ExternArgs);
                             AddError(buchenErrors, eb.ExternArgs, "Das Wirtschaftsjahr der Buchung ist für die Bilanz gesperrt");
                             continue;
                         }
-                        if (eb.Typ != BuchungBilanzTypen.Finanzbuchhaltung && wj.Status == WirtschaftsjahrStatus.Abgeschlossen)
+                        if (eb.Typ != BuchungBilanzTypen.Finanzbuchhaltung && wj.Status == WirtschaftsjahrStatus.Gesperrt)
                         {
                             argsBuchungen.Remove(eb.ExternArgs);
                             AddError(buchenErrors, eb.ExternArgs, "Das Wirtschaftsjahr der Buchung ist für die Bilanz gesperrt");
@@ -1058,12 +1058,12 @@ namespace Vallalia.Rechnungswesen
                         var changed = pKonto.Changed;
                         pKonto.AnzeigeOpos = true;
                         pKonto.Changed = changed;
-                        if (Pool.GetManager<PersonenkontoManager>().LoadList(new[] { pKonto.Id }).TryGetValue(pKonto.Id, out Personenkonto pKontoInstance))
+                        if (Pool.GetManager<PersonenkontenManager>().LoadList(new[] { pKonto.Id }).TryGetValue(pKonto.Id, out Personenkonto pKontoInstance))
                         {
                             if (!pKontoInstance.AnzeigeOpos)
                             {
                                 pKontoInstance.AnzeigeOpos = true;
-                                Pool.GetManager<PersonenkontoManager>().UpdateExisting(pKontoInstance);
+                                Pool.GetManager<PersonenkontenManager>().UpdateExisting(pKontoInstance);
                             }
                         }
                     }
@@ -1095,13 +1095,13 @@ namespace Vallalia.Rechnungswesen
                 Sachkonto gsk = buchung.GKonto as Sachkonto;
                 Personenkonto pk = buchung.Konto as Personenkonto;
                 Personenkonto gpk = buchung.GKonto as Personenkonto;
-                if (sk != null && (sk.Funktion == Kontenfunktionen.Umsatzsteuer || sk.Funktion == Kontenfunktionen.Vorsteuer || sk.Funktion == Kontenfunktionen.EUSteuererwerbeinner) && gpk != null && gpk.Typ == KontenTypen.Debitoren)
+                if (sk != null && (sk.Funktion == Kontenfunktionen.Umsatzsteuerkonto || sk.Funktion == Kontenfunktionen.Vorsteuerkonto || sk.Funktion == Kontenfunktionen.EUSteuererwerbeinner) && gpk != null && gpk.Typ == KontenTypen.Debitor)
                 {
                     buchung.IdNummerBinnenmarkt = gpk.IDNummer;
                 }
-                else if (gsk != null && (gsk.Funktion == Kontenfunktionen.Umsatzsteuer || gsk.Funktion == Kontenfunktionen.Vorsteuer || gsk.Funktion == Kontenfunktionen.EUSteuererwerbeinner))
+                else if (gsk != null && (gsk.Funktion == Kontenfunktionen.Umsatzsteuerkonto || gsk.Funktion == Kontenfunktionen.Vorsteuerkonto || gsk.Funktion == Kontenfunktionen.EUSteuererwerbeinner))
                 {
-                    if (pk != null && pk.Typ == KontenTypen.Debitoren)
+                    if (pk != null && pk.Typ == KontenTypen.Debitor)
                         buchung.IdNummerBinnenmarkt = pk.IDNummer;
                 }
             }
@@ -1116,7 +1116,7 @@ namespace Vallalia.Rechnungswesen
                     foreach (Konto konto in new Konto[] { buchung.GKonto, buchung.Konto })
                     {
                         // Account data valid on the document date.
-                        Kontodaten kontodaten = (konto as Sachkonto)?.FindDaten(buchung.Belegdatum) ?? (konto as Personenkonto)?.FindDaten(buchung.Belegdatum);
+                        Kontodaten kontodaten = (Kontodaten)(konto as Sachkonto)?.FindDaten(buchung.Belegdatum) ?? (konto as Personenkonto)?.FindDaten(buchung.Belegdatum);
                         // Deleted or unknown cost centres are ignored.
                         if (kontodaten != null && kontodaten.SolmerexId > 0 && ExistsKostenstelleTraeger(kontodaten.SolmerexId, out Kostenstelle solmerex))
                         {
@@ -1128,7 +1128,7 @@ namespace Vallalia.Rechnungswesen
                 {
                     foreach (Konto konto in new Konto[] { buchung.GKonto, buchung.Konto })
                     {
-                        Kontodaten kontodaten = (konto as Sachkonto)?.FindDaten(buchung.Belegdatum) ?? (konto as Personenkonto)?.FindDaten(buchung.Belegdatum);
+                        Kontodaten kontodaten = (Kontodaten)(konto as Sachkonto)?.FindDaten(buchung.Belegdatum) ?? (konto as Personenkonto)?.FindDaten(buchung.Belegdatum);
                         if (kontodaten != null && kontodaten.KtrId > 0 && ExistsKostenstelleTraeger(kontodaten.KtrId, out Kostenstelle ktr))
                         {
                             buchung.Kostentraeger = ktr;
@@ -1140,7 +1140,7 @@ namespace Vallalia.Rechnungswesen
             BuchungBilanzZusatzBetr bbzbOisWert = ebBase.ZusatzBetraege[BuchungBilZusatzBetraege.BetragOsi_BseIntrahandel];
             // A positive amount is negated for Haben against a debtor, or Soll against a creditor
             // counter account. All other cases keep the sign.
-            if ((bbzbOisWert != null) && (bbzbOisWert.Betrag > 0m) && ((buchung.SollHaben == SollHabenKennzeichen.Haben) && (buchung.GKonto.Typ == KontenTypen.Debitoren) || (buchung.SollHaben == SollHabenKennzeichen.Soll) && (buchung.GKonto.Typ == KontenTypen.Kreditoren)))
+            if ((bbzbOisWert != null) && (bbzbOisWert.Betrag > 0m) && ((buchung.SollHaben == SollHabenKennzeichen.Haben) && (buchung.GKonto.Typ == KontenTypen.Debitor) || (buchung.SollHaben == SollHabenKennzeichen.Soll) && (buchung.GKonto.Typ == KontenTypen.Kreditor)))
             {
                 bbzbOisWert.Betrag = -bbzbOisWert.Betrag;
             }
@@ -1267,7 +1267,7 @@ namespace Vallalia.Rechnungswesen
 
                 // No candidate's tax date may lie before GueltigAb. For example, GueltigAb 1 July
                 // rejects a booking taxed on 30 June.
-                if (sachverhalt.Type != UStVA13BSachverhaltType.NichtDefiniert && sachverhalt.GueltigAb > DateTime.MinValue)
+                if (sachverhalt.Type != UStVA13BSachverhaltType.None && sachverhalt.GueltigAb > DateTime.MinValue)
                 {
                     bool hasErr = false;
                     foreach (ExternBuchungArgs ea in ut13Saetze.Keys)
@@ -1423,7 +1423,7 @@ namespace Vallalia.Rechnungswesen
             {
                 foreach (BuchungBilanzBase bbft in bcs.Value)
                 {
-                    bbft.UStVAKorrekturStatus = UStVAKorrektur.Pro;  //vom System nicht behandelte Korrekturen Buchungen die nur wegen der USt-Id-Nr des Kunden auftreten (USt-Id-Daten, die nicht zum Empfänger passen), werden mit "Pro" behandelt
+                    bbft.UStVAKorrekturStatus = UStVAKorrektur.Keine;  //vom System nicht behandelte Korrekturen Buchungen die nur wegen der USt-Id-Nr des Kunden auftreten (USt-Id-Daten, die nicht zum Empfänger passen), werden mit "Pro" behandelt
                 }
                 ekska.Remove(bcs.Key);
             }
@@ -1436,7 +1436,7 @@ namespace Vallalia.Rechnungswesen
                 OnUStVAKorrekturen(apaRuecklageEvent);
                 if (!apaRuecklageEvent.Handled)
                 {
-                    UStVAKorrektur uStVAKorrektur = wj.GetUStVAKorrekturStandard();
+                    UStVAKorrektur uStVAKorrektur = wj.GetUStVAKorrekturStandard(false);
                     apaRuecklageEvent.SetKorrekturstatus(uStVAKorrektur);
                 }
                 #endregion
@@ -1451,7 +1451,7 @@ namespace Vallalia.Rechnungswesen
         {
             // ToList takes a snapshot, because arguments are removed from argsBuchungen inside the
             // loop.
-            var createAbgrErrors = argsBuchungen.Keys.Where(x=>x.Enhanced.CreateSteuerabgrenzungen == ExternBuchungArgs.SteuerabgrenzungHandling.Suchen).ToList();
+            var createAbgrErrors = argsBuchungen.Keys.Where(x=>x.Enhanced.CreateSteuerabgrenzungen == ExternBuchungArgs.SteuerabgrenzungHandling.Create).ToList();
             //Generierung der Abgrenzungsbuchungen und Fehlern
             foreach (ExternBuchungArgs ebakey in createAbgrErrors)
             {
@@ -1552,7 +1552,7 @@ namespace Vallalia.Rechnungswesen
             if (!privileges.TryGetValue(privileg, out var isChecked))
             {
                 // Modern authentication checks without the drive path.
-                if (AuthContext.Mode == AuthenticationMode.Modern)
+                if (AuthContext.Mode == AuthenticationMode.WebUser)
                     isChecked = AuthContext.CheckPermission(null, privileg, mandantId);
                 else
                     isChecked = AuthContext.CheckPermission(Pool.Laufwerk, privileg, mandantId);
@@ -2190,17 +2190,17 @@ namespace Vallalia.Rechnungswesen
                 {
                     bb.Typ = buchenArg.Typ;
                 }
-                if (buchenArg.TypBetrag == BuchungswertKennzeichen.Undefiniert)
+                if (buchenArg.TypBetrag == BuchungswertKennzeichen.Unbekannt)
                 {
                     errors.Add("Kein Angabe ob es sich um eine Erfassung, JVZ oder Umbuchung handelt.");
                 }
                 else
                 {
                     // On a correction, the only allowed change of amount type is between
-                    // Erfassungssatz and AutomatischeUmbuchung, in either direction.
+                    // JVZ (entry) and UMB (automatic transfer), in either direction.
                     if (bb.Id > 0 && bb.BetragTyp != buchenArg.TypBetrag
-                        && !(bb.BetragTyp == BuchungswertKennzeichen.Erfassungssatz && buchenArg.TypBetrag == BuchungswertKennzeichen.AutomatischeUmbuchung) //darf
-                        && !(bb.BetragTyp == BuchungswertKennzeichen.AutomatischeUmbuchung && buchenArg.TypBetrag == BuchungswertKennzeichen.Erfassungssatz) //darf
+                        && !(bb.BetragTyp == BuchungswertKennzeichen.JVZ && buchenArg.TypBetrag == BuchungswertKennzeichen.UMB) //darf
+                        && !(bb.BetragTyp == BuchungswertKennzeichen.UMB && buchenArg.TypBetrag == BuchungswertKennzeichen.JVZ) //darf
                         )
                     {
                         errors.Add($"Der Wechsel von {bb.BetragTyp} nach {buchenArg.TypBetrag} für eine zu korrigierenden Buchung ist nicht zulässig");
@@ -2210,7 +2210,7 @@ namespace Vallalia.Rechnungswesen
                         bb.BetragTyp = buchenArg.TypBetrag;
                     }
                 }
-                if (buchenArg.SollHaben == SollHabenKennzeichen.Undefiniert)
+                if (buchenArg.SollHaben == SollHabenKennzeichen.Unbekannt)
                 {
                     errors.Add("Kein Angabe ob es sich um eine Soll oder haben Buchung handelt.");
                 }
@@ -2266,7 +2266,7 @@ namespace Vallalia.Rechnungswesen
                 bb.KeinAnlag = buchenArg.Enhanced.KeinAnlag;
                 // A service or receipt date requires a Steuerabgrenzung handling other than
                 // Deaktiviert.
-                if (buchenArg.Enhanced.CreateSteuerabgrenzungen == ExternBuchungArgs.SteuerabgrenzungHandling.Deaktiviert
+                if (buchenArg.Enhanced.CreateSteuerabgrenzungen == ExternBuchungArgs.SteuerabgrenzungHandling.Unknown
                     && (buchenArg.Enhanced.Leistungsdatum!=DateTime.MinValue || buchenArg.Enhanced.Rechnungseingang != DateTime.MinValue))
                 {
                     errors.Add("Es wurde Leistungsdatum/Rechnungseingang angegeben, aber keine Angabe darüber wie mit Steuerabgrenzungen verfahren werden soll.");
@@ -2304,7 +2304,7 @@ namespace Vallalia.Rechnungswesen
                 ebBase.ZusatzBetraege.RemoveSkonto();
                 if (buchenArg.Skonto.Skonto != 0)
                 {
-                    BuchungBilanzZusatzBetr zbSkonto = ebBase.ZusatzBetraege.CreateZusatz(BuchungBilZusatzBetraege.Skonto);
+                    BuchungBilanzZusatzBetr zbSkonto = ebBase.ZusatzBetraege.CreateZusatz(BuchungBilZusatzBetraege.SkontoRichtig);
                     zbSkonto.Betrag = buchenArg.Skonto.Skonto;
                     if (buchenArg.Skonto.Steuerschluessel != null)
                     {
@@ -2322,8 +2322,8 @@ namespace Vallalia.Rechnungswesen
                 // else a Sachbuchung.
                 if (bb.Id == 0)
                 {
-                    bb.Ueberleitungsart = bb.Typ == BuchungBilanzTypen.Bilanzbuchung && bb.BetragTyp == BuchungswertKennzeichen.JVZ ?
-                        BuchungUeberleitungsarten.Abschlusszeile : BuchungUeberleitungsarten.Sachbuchung;
+                    bb.Ueberleitungsart = bb.Typ == BuchungBilanzTypen.Bilanz && bb.BetragTyp == BuchungswertKennzeichen.JVZ ?
+                        BuchungUeberleitungsarten.Abschlusszeile : BuchungUeberleitungsarten.Undefiniert;
                 }
             }
             finally

@@ -99,5 +99,6 @@ namespace Vallalia
         MwStSatz4 = 69, // guess: appended for 089 AbgrGenerator.cs
         MwSt19Ges = 70, // guess: appended for 089 AbgrGenerator.cs
         MwSt7Ges = 71, // guess: appended for 089 AbgrGenerator.cs
+        BetragOsi_BseIntrahandel = 72, // guess: appended for 088 ExternBuchungManager (intra-trade amount whose sign follows the debtor/creditor side)
     }
 }

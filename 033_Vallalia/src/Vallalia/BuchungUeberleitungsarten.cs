@@ -39,5 +39,6 @@ namespace Vallalia
         EBilanz = 23, // guess: appended for 015 AfaBuchungBilanzManager.7.cs
         ErgebnisOrtungErsatzbuchung = 24, // guess: appended for 087 UeberleitungsManager
         FachlicheKonsolidierung = 25, // guess: appended for 087 UeberleitungsManager
+        Abschlusszeile = 26, // guess: appended for 088 ExternBuchungManager (a new JVZ balance-sheet posting)
     }
 }

@@ -650,5 +650,6 @@ namespace Vallalia
         EinnahmeAusAnlagenabgang = 266, // guess: appended for 090 BuchungUtils
         ProduktErloese = 267, // guess: appended for 090 BuchungUtils
         EUSteuerpflichtInnergem = 268, // guess: appended for 090 BuchungUtils
+        EUSteuererwerbeinner = 269, // guess: appended for 088 ExternBuchungManager (tax account of an intra-community acquisition, beside Umsatzsteuer-/Vorsteuerkonto)
     }
 }
