@@ -143,7 +143,7 @@ namespace Vallalia.Rechnungswesen
             Dictionary<long, object> bebuchteKonten = bebuchteKontenIds.Union(nextBebuchteKontenIds).Distinct().ToDictionary(x => x, x => default(object));
 
             kontenImported = false;
-            Kontenfunktionen[] kontenModelImports = new[] { Kontenfunktionen.Bilanzkonto, Kontenfunktionen.Debitoren, Kontenfunktionen.Kreditoren };
+            Kontenfunktionen[] kontenModelImports = new[] { Kontenfunktionen.Sachkonten_EBWert, Kontenfunktionen.Debitoren_EBWert, Kontenfunktionen.Kreditoren_EBWert };
             foreach (Kontenfunktionen kontenImport in kontenModelImports)
             {
                 // For each carry-forward function the mandant needs at least one account in the
@@ -153,7 +153,7 @@ namespace Vallalia.Rechnungswesen
                 List<long> sachkontenById = Pool.GetManager<SachkontenManager>().FindKontoIdWithFunction(nextWj.MandantId, kontenImport, nextWj.Kontenplan.Nummer, ArchivKennzeichnen.None);
                 if (sachkontenById.Count <= 0)
                 {
-                    List<long> sachkonten2ById = Pool.GetManager<SachkontenManager>().FindKontoIdWithFunction(0, kontenImport, nextWj.Kontenplan.Nummer, ArchivKennzeichnen.Archiviert);
+                    List<long> sachkonten2ById = Pool.GetManager<SachkontenManager>().FindKontoIdWithFunction(0, kontenImport, nextWj.Kontenplan.Nummer, ArchivKennzeichnen.Kanzlei);
                     if (sachkonten2ById.Count == 1)
                     {
                         Pool.GetManager<SachkontenManager>().ImportSachkontenMandant(nextWj.MandantId, sachkonten2ById);
@@ -173,29 +173,13 @@ namespace Vallalia.Rechnungswesen
             // accounts flagged for rollover, and the three carry-forward function accounts.
             // Revenue, expense and VAT function accounts are then removed even if they match.
             List<Sachkonto> oldSachkonten = sachkonten.Where(
-                x => (nextWj.Abschlussart == Abschlussarten.IFRS ? x.CurrentDaten.BilanzGuv43 : x.CurrentDaten.BilanzGuv) == Kontenzuordnung.Bilanzkonto || x.CurrentDaten.Jahreswechsel || x.Funktion == Kontenfunktionen.Bilanzkonto || x.Funktion == Kontenfunktionen.Debitoren || x.Funktion == Kontenfunktionen.Kreditoren)
-                .Where(x => x.Funktion != Kontenfunktionen.Erloskonto
-					&& x.Funktion != Kontenfunktionen.Aufwandskonto
-					&& x.Funktion != Kontenfunktionen.Umsatzsteuer19
-					&& x.Funktion != Kontenfunktionen.Umsatzsteuer19EU
-					&& x.Funktion != Kontenfunktionen.Umsatzsteuer19RC
-					&& x.Funktion != Kontenfunktionen.Umsatzsteuer7
-					&& x.Funktion != Kontenfunktionen.Umsatzsteuer7EU
-					&& x.Funktion != Kontenfunktionen.Umsatzsteuer7RC
-					&& x.Funktion != Kontenfunktionen.Vorsteuer19
-					&& x.Funktion != Kontenfunktionen.Vorsteuer19EU
-					&& x.Funktion != Kontenfunktionen.Vorsteuer19RC
-					&& x.Funktion != Kontenfunktionen.Vorsteuer19Bm
-					&& x.Funktion != Kontenfunktionen.Vorsteuer7
-					&& x.Funktion != Kontenfunktionen.Vorsteuer7EU
-					&& x.Funktion != Kontenfunktionen.Vorsteuer7RC
-					&& x.Funktion != Kontenfunktionen.Vorsteuer7Bm
-					&& x.Funktion != Kontenfunktionen.UmsatzsteuerberichtigungPlus
-					&& x.Funktion != Kontenfunktionen.UmsatzsteuerberichtigungMinus
-					&& x.Funktion != Kontenfunktionen.VorsteuerberichtigungPlus
-					&& x.Funktion != Kontenfunktionen.VorsteuerberichtigungMinus
-					&& x.Funktion != Kontenfunktionen.VorsteuerRuecklage
-					&& !(x.Funktion == Kontenfunktionen.UmsatzsteuerLuL)).ToList();
+                x => (nextWj.Abschlussart == Abschlussarten.IFRS_StChG ? x.CurrentDaten.BilanzGuv43 : x.CurrentDaten.BilanzGuv) == Kontenzuordnung.Bilanz || x.CurrentDaten.Jahreswechsel || x.Funktion == Kontenfunktionen.Sachkonten_EBWert || x.Funktion == Kontenfunktionen.Debitoren_EBWert || x.Funktion == Kontenfunktionen.Kreditoren_EBWert)
+                // This version has no revenue or expense function and one VAT function each side:
+                // the other version's Erloskonto, Aufwandskonto and its rate-specific VAT functions
+                // stand as ProduktErloese, Umsatzsteuerkonto and Vorsteuerkonto.
+                .Where(x => x.Funktion != Kontenfunktionen.ProduktErloese
+					&& x.Funktion != Kontenfunktionen.Umsatzsteuerkonto
+					&& x.Funktion != Kontenfunktionen.Vorsteuerkonto).ToList();
             if (oldSachkonten.Count > 0)
             {
                 // Assignments are loaded only when there are accounts to fill.
@@ -205,12 +189,12 @@ namespace Vallalia.Rechnungswesen
             // lists below instead. An account counts as selected when it is flagged or is a Bank
             // or Kasse account. An account without a number in the plan stays listed only if it
             // has bookings in either year.
-            bilanzkonten = oldSachkonten.Where(x => x.Funktion != Kontenfunktionen.Bilanzkonto && x.Funktion != Kontenfunktionen.Debitoren && x.Funktion != Kontenfunktionen.Kreditoren)
+            bilanzkonten = oldSachkonten.Where(x => x.Funktion != Kontenfunktionen.Sachkonten_EBWert && x.Funktion != Kontenfunktionen.Debitoren_EBWert && x.Funktion != Kontenfunktionen.Kreditoren_EBWert)
                 .Select(x => (konto: SachkontoSimple.CreateSimple(x, currentWj.Kontenplan.Nummer), jahreswechsel: x.CurrentDaten.Jahreswechsel || x.Funktion == Kontenfunktionen.Bank || x.Funktion == Kontenfunktionen.Kasse))
                 .Where(x => !string.IsNullOrEmpty(x.konto.Kontonummer) || bebuchteKonten.ContainsKey(x.konto.Id)).ToDictionary(x => x.konto, x => x.jahreswechsel);
-            sachkontenVortragskonten = oldSachkonten.Where(x => x.Funktion == Kontenfunktionen.Bilanzkonto).Select(x => SachkontoSimple.CreateSimple(x, nextWj.Kontenplan.Nummer)).Where(x => !string.IsNullOrEmpty(x.Kontonummer) || bebuchteKonten.ContainsKey(x.Id)).ToList();
-            debitorenVortragskonten = oldSachkonten.Where(x => x.Funktion == Kontenfunktionen.Debitoren).Select(x => SachkontoSimple.CreateSimple(x, nextWj.Kontenplan.Nummer)).Where(x => !string.IsNullOrEmpty(x.Kontonummer) || bebuchteKonten.ContainsKey(x.Id)).ToList();
-            kreditorenVortragskonten = oldSachkonten.Where(x => x.Funktion == Kontenfunktionen.Kreditoren).Select(x => SachkontoSimple.CreateSimple(x, nextWj.Kontenplan.Nummer)).Where(x => !string.IsNullOrEmpty(x.Kontonummer) || bebuchteKonten.ContainsKey(x.Id)).ToList();
+            sachkontenVortragskonten = oldSachkonten.Where(x => x.Funktion == Kontenfunktionen.Sachkonten_EBWert).Select(x => SachkontoSimple.CreateSimple(x, nextWj.Kontenplan.Nummer)).Where(x => !string.IsNullOrEmpty(x.Kontonummer) || bebuchteKonten.ContainsKey(x.Id)).ToList();
+            debitorenVortragskonten = oldSachkonten.Where(x => x.Funktion == Kontenfunktionen.Debitoren_EBWert).Select(x => SachkontoSimple.CreateSimple(x, nextWj.Kontenplan.Nummer)).Where(x => !string.IsNullOrEmpty(x.Kontonummer) || bebuchteKonten.ContainsKey(x.Id)).ToList();
+            kreditorenVortragskonten = oldSachkonten.Where(x => x.Funktion == Kontenfunktionen.Kreditoren_EBWert).Select(x => SachkontoSimple.CreateSimple(x, nextWj.Kontenplan.Nummer)).Where(x => !string.IsNullOrEmpty(x.Kontonummer) || bebuchteKonten.ContainsKey(x.Id)).ToList();
             errorText = string.Empty;
             return true;
         }
@@ -243,7 +227,7 @@ namespace Vallalia.Rechnungswesen
                 // In user mode the permission is checked without a drive. Otherwise it is checked
                 // against the pool's drive.
                 bool allowFibu =
-                    AuthContext.Mode == AuthenticationMode.User
+                    AuthContext.Mode == AuthenticationMode.WebUser
                     ? AuthContext.CheckPermission(null, MandantPrivilege.FibuErfassen, settings.CurrentWirtschaftsjahr.MandantId, false)
                     : AuthContext.CheckPermission(Pool.Laufwerk, MandantPrivilege.FibuErfassen, settings.CurrentWirtschaftsjahr.MandantId, false);
                 if (!allowFibu)
@@ -321,7 +305,8 @@ namespace Vallalia.Rechnungswesen
                     }
                     else
                     {
-                        MandantKontenzuordnungen mandantKontozuordnungen = Pool.GetManager<MandantKontozuordnungManager>().LoadKontenzuordnungen(settings.CurrentWirtschaftsjahr, false);
+                        Pool.GetManager<WirtschaftsjahrManager>().LoadMandantKontenzuordnungen(new[] { settings.CurrentWirtschaftsjahr }, false);
+                        MandantKontenzuordnungen mandantKontozuordnungen = settings.CurrentWirtschaftsjahr.MandantKontenzuordnungen;
                         settings.NextWirtschaftsjahr.MandantKontenzuordnungen.AssignFrom(mandantKontozuordnungen);
                     }
                     Pool.GetManager<WirtschaftsjahrManager>().SaveOrRemoveWirtschaftsjahr(settings.NextWirtschaftsjahr);
@@ -343,9 +328,9 @@ namespace Vallalia.Rechnungswesen
                             if (typ != BuchungBilanzTypen.Steuerbilanz || settings.NextWirtschaftsjahr.AbschlussBilanz.Length != 1)
                             {
                                 foreach ((KontenTypen dt, string strKontenBez) in new[] {
-                                    (dt : KontenTypen.Sachkonten, strKontenBez: "Sachkonten"),
-                                    (dt : KontenTypen.Debitoren, strKontenBez: "Debitoren"),
-                                    (dt : KontenTypen.Kreditoren, strKontenBez: "Kreditoren"), })
+                                    (dt : KontenTypen.Sachkonto, strKontenBez: "Sachkonten"),
+                                    (dt : KontenTypen.Debitor, strKontenBez: "Debitoren"),
+                                    (dt : KontenTypen.Kreditor, strKontenBez: "Kreditoren"), })
                                 {
                                     switch (typ)
                                     {
@@ -396,7 +381,7 @@ namespace Vallalia.Rechnungswesen
                                     {
                                         continue;
                                     }
-                                    if (dt == KontenTypen.Sachkonten)
+                                    if (dt == KontenTypen.Sachkonto)
                                     {
                                         // The mandant's Sachkonten are loaded once per run and
                                         // evaluated at the next year's end date.
@@ -492,17 +477,17 @@ namespace Vallalia.Rechnungswesen
                                             };
                                             switch (dt)
                                             {
-                                                case KontenTypen.Sachkonten:
+                                                case KontenTypen.Sachkonto:
                                                     buchung.GKontoId = settings.EbKontoSachkonten;
                                                     // When the next year keeps two closings, Sachkonten
                                                     // carry-forwards are marked as having no
                                                     // Steuerbilanz value.
                                                     buchung.Enhanced.KeinSteuerbilanzWert = settings.NextWirtschaftsjahr.AbschlussBilanz.Length == 2;
                                                     break;
-                                                case KontenTypen.Debitoren:
+                                                case KontenTypen.Debitor:
                                                     buchung.GKontoId = settings.EbKontoDebitoren;
                                                     break;
-                                                case KontenTypen.Kreditoren:
+                                                case KontenTypen.Kreditor:
                                                     buchung.GKontoId = settings.EbKontoKreditoren;
                                                     break;
                                             }
@@ -527,7 +512,7 @@ namespace Vallalia.Rechnungswesen
                         {
                             OnStatusChanged(new StatusChangedEventArgs(string.Format("{0} EB-Buchungen werden gespeichert...\r\n{1}", jahreswechselBuchungen.Count, oe.StatusText), -2));
                         });
-                        externBuchungManager.Buchen(settings.NextWirtschaftsjahr.MandantId, Buchungsquellen.InterneBuchung, jahreswechselBuchungen, false, out Dictionary<ExternBuchungArgs, List<string>> buchungsergebnisse);
+                        externBuchungManager.Buchen(settings.NextWirtschaftsjahr.MandantId, Buchungsquellen.Jahreswechsel, jahreswechselBuchungen, false, out Dictionary<ExternBuchungArgs, List<string>> buchungsergebnisse);
                         List<string> buchungsergebnisMeldungen = new List<string>();
                         foreach (List<string> value in buchungsergebnisse.Values)
                         {

@@ -17,14 +17,24 @@ namespace DrariRia
 		/// <summary>The fiscal year the assignments belong to.</summary>
 		public Wirtschaftsjahr Wirtschaftsjahr { get; }
 
-		/// <summary>Replaces the assignments with those of another year's list.</summary>
+		/// <summary>
+		/// Replaces the assignments with copies of another year's list, bound to this list's year
+		/// (an assignment belongs to one year, so the source's entries stay with the source).
+		/// </summary>
 		public void AssignFrom(MandantKontenzuordnungen source)
 		{
 			if (source == null) throw new ArgumentNullException(nameof(source));
 			if (ReferenceEquals(source, this)) return;
 			Clear();
 			foreach (MandantKontozuordnung item in source)
-				Add(item);
+			{
+				var copy = new MandantKontozuordnung { Wirtschaftsjahr = Wirtschaftsjahr, Kontoart = item.Kontoart };
+				if (item.Sachkonto != null)
+					copy.Sachkonto = item.Sachkonto;
+				else
+					copy.SachkontoId = item.SachkontoId;
+				Add(copy);
+			}
 		}
 	}
 }

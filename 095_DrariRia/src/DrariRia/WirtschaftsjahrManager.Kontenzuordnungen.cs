@@ -25,5 +25,23 @@ namespace DrariRia
                     manager.LoadSachkonten(wj.MandantKontenzuordnungen, reload);
             }
         }
+
+        /// <summary>
+        /// Saves the fiscal year (new, changed or marked deleted, as <see cref="Vallalia.Data.ManagerBase{T}.Save(T)"/>)
+        /// and then its loaded account assignments, in one transaction.
+        /// </summary>
+        /// <remarks>Written from its callers for this build (FibuJahreswechselManager, UStVASecondErgebnisBuchungManager).</remarks>
+        public void SaveOrRemoveWirtschaftsjahr(Wirtschaftsjahr wirtschaftsjahr)
+        {
+            if (wirtschaftsjahr == null)
+                throw new System.ArgumentNullException(nameof(wirtschaftsjahr));
+            using (System.Data.Common.DbTransaction txn = Connection.StartTransaction())
+            {
+                Save(wirtschaftsjahr);
+                if (!wirtschaftsjahr.Geloescht)
+                    GetManager<Vallalia.MandantKontozuordnungManager>().Save(wirtschaftsjahr.MandantKontenzuordnungen);
+                txn?.Commit();
+            }
+        }
     }
 }
