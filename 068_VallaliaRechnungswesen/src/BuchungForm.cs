@@ -47,7 +47,7 @@ using System.ServiceModel;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using DateTimeExtensions = Vallalia.Common.DateTimeExtensions;
+using DateTimeExtensions = Vallalia.Common.OsTools.Math.DateTimeExtensions;
 
 namespace Vallalia.Rechnungswesen
 {

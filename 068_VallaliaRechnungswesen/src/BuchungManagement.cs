@@ -2,6 +2,7 @@ using Vallalia.Applications;
 using Vallalia.Data;
 using Vallalia.Data.Online;
 using Vallalia.Data.Online.WebFibu;
+using Vallalia.Data.Online.WebDocument;
 using Vallalia.Kanzlei;
 using Vallalia.Rechnungswesen.KontoAuszugManager.Lib;
 using Vallalia.Rechnungswesen.Maske;
