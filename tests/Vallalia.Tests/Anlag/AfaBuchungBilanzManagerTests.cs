@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Npgsql;
 using Vallalia.Anlag.Lib;
 using Vallalia.Data;
@@ -50,6 +51,130 @@ namespace Vallalia.Tests.Anlag
                     .GenerateAbschreibung("W:", mandant, 3, new DateTime(2027, 12, 31), null, null));
                 Assert.Contains("Stichtag", ex.Message);
             }
+        }
+
+        [Fact]
+        public void TheYearEndRunDepreciatesTheAssetAndPostsTheYearsAfaAgainstTheDepreciationAccount()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            var server = new NpgsqlConnectionStringBuilder(adminConnectionString);
+            using (var con = new VallaliaDbConnection(server.Host, server.Port, server.Username, server.Password ?? string.Empty, database))
+            using (var pool = new ManagerPool("W:", con))
+            {
+                CreateTables(pool);
+                // tax key 99 of the program's own archive, with its data since 2000
+                var sts99 = new Steuerschluessel { Nummer = 99, ArchivKz = ArchivKennzeichnen.Vallalia };
+                sts99.AddDaten(new DateTime(2000, 1, 1));
+                pool.GetManager<SteuerschluesselManager>().SaveSteuerschluessel(new[] { sts99 });
+
+                // the client with fiscal year 2026 and its accounts: asset 0490, depreciation 4830, special AfA 4850,
+                // AHK reduction 4860
+                var plan = new Kontenplan { Nummer = 3, Bezeichnung = "SKR 03" };
+                pool.GetManager<KontenplanManager>().SaveKontenplan(plan);
+                var wj = new DrariRia.Wirtschaftsjahr { KontenplanId = plan.Id, Beginndatum = new DateTime(2026, 1, 1), Endedatum = new DateTime(2026, 12, 31), Status = WirtschaftsjahrStatus.Aktuell };
+                var stamm = new DrariRia.Mandant { Nummer = 1001, Bezeichnung = "Müller GmbH", Person = new DrariRia.JuristischePerson() };
+                stamm.Wirtschaftsjahre.Add(wj);
+                stamm.WirtschaftsjahreLoaded = true;
+                pool.GetManager<DrariRia.MandantManager>().SaveMandant(stamm);
+                pool.GetManager<SachkontenManager>().SaveSachkonten(new[] { "0490", "4830", "4850", "4860" }.Select(n => Archivkonto(plan, n)).ToArray());
+                pool.GetManager<SachkontenManager>().ImportSachkontenMandant(stamm.Id);
+
+                var mandant = new AfaMandant { Id = stamm.Id };
+                mandant.AddAfaZeitraum(new AfaZeitraum(wj, false, false, false, false, false), false);
+                mandant.SetAktuellesWirtschafsjahr(new DateTime(2026, 12, 31));
+                pool.GetManager<AfaMandantManager>().LoadMandantenSachkonten(mandant);
+                long anlage = KontoId(mandant, "0490"), afaKonto = KontoId(mandant, "4830");
+                mandant.KZLaufendeAfAId = afaKonto;
+                mandant.KZSonderafaId = KontoId(mandant, "4850");
+                mandant.KZAhkMinderungOhneKfzId = KontoId(mandant, "4860");
+
+                // linear over 60 months (HGB), time-proportional in the first year
+                DateTime von = new DateTime(2000, 1, 1), bis = new DateTime(2099, 12, 31);
+                var hgb = new AfaBerechnungHGB { ErstesJahr = AfaErstesJahr.Zeitanteilig, Abschreibungsdauer = 60, Folgejahre = ArtenAfa.Linear };
+                pool.GetManager<AfaBerechnungHGBManager>().InsertNew(hgb);
+                var gueltigkeit = new AfaArtGueltigkeit { AfaArtGueltigVon = von, AfaArtGueltigBis = bis, BerechnungHGB = hgb };
+                pool.GetManager<AfaArtGueltigkeitManager>().InsertNew(gueltigkeit);
+                var art = new AfaArt { Bezeichnung = "linear" };
+                pool.GetManager<AfaArtManager>().InsertNew(art);
+                pool.GetManager<AfaArtManager>().AddGueltigkeiten(von, bis, art.Id, gueltigkeit.Id);
+                var gesetz = new AfaGesetz { Paragraph = "§ 253 HGB" };
+                pool.GetManager<AfaGesetzManager>().InsertNew(gesetz);
+                pool.GetManager<AfaGesetzManager>().AddGesetzAfaArten(von, bis, gesetz.Id, art.Id);
+
+                // one asset bought on 15.04.2026 for 12,000 on account 0490
+                var pos = new AfaWgPosition { MandantId = stamm.Id, MandId = stamm.Id, Bezeichnung = "BGA", PositionsTyp = AfaPositionsTyp.Immateriell };
+                pool.GetManager<AfaPositionenManager>().InsertNew(pos);
+                var konto = new AfaWgKonto { Kontonummer = 490, SachkontoId = anlage };
+                pool.GetManager<WgKontoManager>().InsertNew(konto);
+                pool.GetManager<AfaPositionenManager>().AddWgKonten(von, bis, pos.Id, konto.Id);
+                var wg = new AfaWirtschaftsgut { AfaArtHGBId = art.Id, ErinnerungswertHGB = AfaErinnerungswert.man1Eur, Nummer = 1, Bezeichnung = "Regal", AfaMonateHGB = 60, BeginnAbschreibung = new DateTime(2026, 4, 15), Anschaffungsdatum = new DateTime(2026, 4, 15) };
+                pool.GetManager<AfaWirtschaftsgutManager>().InsertNew(wg);
+                pool.GetManager<WgKontoManager>().AddWgListe(von, bis, konto.Id, wg.Id);
+                pool.GetManager<AfaBuchungManager>().InsertNew(new AfaBuchung { WirtschaftsgutId = wg.Id, AfaBuchungsart = AfaWgBuchungsart.Anschaffung, Buchungsdatum = new DateTime(2026, 4, 15), AHK = 12000m, BuchwertAktuell = 12000m, MonateRestnutzung = 60 });
+
+                // commercial balance (buchungsart 3): April to December, 9 months of 200
+                decimal[] r = pool.GetManager<AfaBuchungBilanzManager>().GenerateAbschreibung("W:", mandant, 3, new DateTime(2026, 12, 31), null, null);
+
+                Assert.Equal(1800m, r[0]);
+                var afa = Assert.Single(pool.GetManager<AfaBuchungManager>().LoadList(new long[0]).Values, b => b.AfaBuchungsart == AfaWgBuchungsart.Abschreibung);
+                Assert.Equal(new DateTime(2026, 12, 31), afa.Buchungsdatum);
+                Assert.Equal(1800m, afa.AfaLaufend);
+                Assert.Equal(10200m, afa.BuchwertAktuell);
+                // the posting: the asset account against the depreciation account at the end of the fiscal year, tax key 99
+                var buchung = Assert.Single(pool.GetManager<BuchungBilanzBaseManager>().LoadList(new long[0]).Values);
+                Assert.Equal(1800m, buchung.Betrag);
+                Assert.Equal(anlage, buchung.KontoId);
+                Assert.Equal(afaKonto, buchung.GKontoId);
+                Assert.Equal(new DateTime(2026, 12, 31), buchung.Belegdatum);
+                Assert.Equal(sts99.Id, buchung.SteuerschluesselId);
+                Assert.Equal(wj.Id, buchung.WirtschaftsjahrId);
+            }
+        }
+
+        private static Sachkonto Archivkonto(Kontenplan plan, string nummer)
+        {
+            var konto = new Sachkonto { Nummer = nummer, ArchivKz = ArchivKennzeichnen.Vallalia };
+            konto.SetKontonummer(plan, nummer);
+            konto.AddDaten(new DateTime(2025, 1, 1)).BezeichnungFibu = nummer;
+            return konto;
+        }
+
+        private static long KontoId(AfaMandant mandant, string nummer) => mandant.Sachkonten.Single(k => k.Nummer == nummer).Id;
+
+        // tables that the loaders read with their own SQL (a manager creates its table on first use)
+        private static void CreateTables(ManagerPool pool)
+        {
+            pool.GetManager<WgFoerdermittelManager>().LoadList(new long[0]);
+            pool.GetManager<AfaGesetzManager>().LoadList(new long[0]);
+            pool.GetManager<AfaAfaWirtschaftsgutIabManager>().LoadList(new long[0]);
+            pool.GetManager<AfaWgFremdkapitalzinsenManager>().LoadList(new long[0]);
+            pool.GetManager<BuchungBilanzBaseManager>().LoadList(new long[0]);
+            pool.GetManager<WgPositionAfaArtManager>().LoadList(new long[0]);
+            pool.GetManager<WgDokumentManager>().LoadList(new long[0]);
+            pool.GetManager<WgEstBereichManager>().LoadList(new long[0]);
+            pool.GetManager<WgFoerdermittelDatenManager>().LoadList(new long[0]);
+            pool.GetManager<WgGebDatenManager>().LoadList(new long[0]);
+            pool.GetManager<WgGrStueckDatenManager>().LoadList(new long[0]);
+            pool.GetManager<WgKfzDatenManager>().LoadList(new long[0]);
+            pool.GetManager<AfaArtErlaubteSAfaManager>().LoadList(new long[0]);
+            pool.GetManager<AfaBerechnungEStGManager>().LoadList(new long[0]);
+            pool.GetManager<AfaBerechnungZyklusManager>().LoadList(new long[0]);
+            pool.GetManager<AfaBuchEStGErfassungManager>().LoadList(new long[0]);
+            pool.GetManager<AfaBuchErfassungManager>().LoadList(new long[0]);
+            pool.GetManager<AfaBuchungAkhMinderungManager>().LoadList(new long[0]);
+            pool.GetManager<AfaBuchungEStGManager>().LoadList(new long[0]);
+            pool.GetManager<AfaIabBuchungManager>().LoadList(new long[0]);
+            pool.GetManager<AfaIabManager>().LoadList(new long[0]);
+            pool.GetManager<AfaLogManager>().LoadList(new long[0]);
+            pool.GetManager<AfaStandortManager>().LoadList(new long[0]);
+            pool.GetManager<AfaWerteSpeicherManager>().LoadList(new long[0]);
+            pool.GetManager<WirtschaftsgutChangesManager>().LoadList(new long[0]);
+            pool.GetManager<BuchungBilanzZusatzBetrManager>().LoadList(new long[0]);
+            pool.GetManager<KontenAbstimmungManager>().LoadList(new long[0]);
+            DateTime v0 = default, b0 = default;
+            pool.GetManager<KostenstellenBuchungManager>().LoadDatumMinMax(0, 0, ref v0, ref b0);
         }
 
         public void Dispose()
