@@ -80,6 +80,8 @@ namespace Vallalia.Rechnungswesen
         HandelsSteueBilanz = 2,
         // guess: appended for AfaPosKtoWg.CheckHasBuchung
         Alle = 3,
+        // guess: the tax-only target under the name 068 AfaWebWirtschaftsgutDialog reads (it opens the tax tab for it)
+        SchlussbilanzalsAnlagegueter = Steuerbilanz,
     }
 
     [Serializable]

@@ -15,5 +15,7 @@ namespace Vallalia.Rechnungswesen.Properties
         internal static Bitmap arrow_right => Blank();
         internal static Bitmap arrow_up => Blank();
         internal static Bitmap StatusInformation_16x => Blank();
+        internal static Bitmap doc_delete => Blank();
+        internal static Icon vallalia_fibuclient { get { using (var b = Blank()) return Icon.FromHandle(b.GetHicon()); } }
     }
 }

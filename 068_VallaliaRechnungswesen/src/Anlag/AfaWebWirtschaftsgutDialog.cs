@@ -324,8 +324,8 @@ namespace Vallalia.Rechnungswesen.Anlag
         {
             // Binding to the types first lets bindings be created by property name before an asset
             // instance exists. SetBindings later swaps in the real object.
-            this.wgBindingSource.DataSource = typeof(Vallalia.DataObjects.Wirtschaftsgut);
-            this.anschaffungBuchungBindingSource.DataSource = typeof(Vallalia.DataObjects.AfaBuchung);
+            this.wgBindingSource.DataSource = typeof(Wirtschaftsgut);
+            this.anschaffungBuchungBindingSource.DataSource = typeof(AfaBuchung);
             this.anschaffungBuchungSBBindingSource.DataSource = typeof(AfaBuchungEStG);
 
             ((System.ComponentModel.ISupportInitialize)(this.wgBindingSource)).BeginInit();
@@ -520,7 +520,7 @@ namespace Vallalia.Rechnungswesen.Anlag
         /// </summary>
         private void SetBindings()
         {
-            this.wgBindingSource.DataSource = typeof(Vallalia.DataObjects.Wirtschaftsgut);
+            this.wgBindingSource.DataSource = typeof(Wirtschaftsgut);
             ResetTextBoxen();
 
             if (this.container.NewCreatedWg != null)
@@ -2894,15 +2894,15 @@ namespace Vallalia.Rechnungswesen.Anlag
             // 
             // wgBindingSource
             // 
-            this.wgBindingSource.DataSource = typeof(Vallalia.DataObjects.Wirtschaftsgut);
+            this.wgBindingSource.DataSource = typeof(Wirtschaftsgut);
             // 
             // anschaffungBuchungBindingSource
             // 
-            this.anschaffungBuchungBindingSource.DataSource = typeof(Vallalia.DataObjects.AfaBuchung);
+            this.anschaffungBuchungBindingSource.DataSource = typeof(AfaBuchung);
             // 
             // anschaffungBuchungSBBindingSource
             // 
-            this.anschaffungBuchungSBBindingSource.DataSource = typeof(Vallalia.Rechnungswesen.Anlag.AfaBuchungEStG);
+            this.anschaffungBuchungSBBindingSource.DataSource = typeof(AfaBuchungEStG);
             // 
             // abbrechenButton
             // 
