@@ -235,6 +235,140 @@ namespace DrariRia
         }
 
         /// <summary>
+        /// Lädt das Sachkonto laufende AfA (<see cref="Mandant.KZLaufendeAfA"/>) des Mandanten; ist es schon geladen, nur mit
+        /// <paramref name="reload"/> erneut.
+        /// </summary>
+        public void LoadKZLaufendeAfA(Mandant mandant, bool reload)
+        {
+            if (mandant == null)
+                throw new ArgumentNullException(nameof(mandant));
+            if (mandant.KZLaufendeAfALoaded && !reload)
+                return;
+            mandant.SetKZLaufendeAfA(LoadKZSachkonto(mandant.KZLaufendeAfAId), true);
+            mandant.KZLaufendeAfALoaded = true;
+        }
+
+        /// <summary>
+        /// Lädt das Sachkonto AfA GwG (<see cref="Mandant.KZAfAGwG"/>) des Mandanten; ist es schon geladen, nur mit
+        /// <paramref name="reload"/> erneut.
+        /// </summary>
+        public void LoadKZAfAGwG(Mandant mandant, bool reload)
+        {
+            if (mandant == null)
+                throw new ArgumentNullException(nameof(mandant));
+            if (mandant.KZAfAGwGLoaded && !reload)
+                return;
+            mandant.SetKZAfAGwG(LoadKZSachkonto(mandant.KZAfAGwGId), true);
+            mandant.KZAfAGwGLoaded = true;
+        }
+
+        /// <summary>
+        /// Lädt das Sachkonto Sonder-AfA (<see cref="Mandant.KZSonderafa"/>) des Mandanten; ist es schon geladen, nur mit
+        /// <paramref name="reload"/> erneut.
+        /// </summary>
+        public void LoadKZSonderafa(Mandant mandant, bool reload)
+        {
+            if (mandant == null)
+                throw new ArgumentNullException(nameof(mandant));
+            if (mandant.KZSonderafaLoaded && !reload)
+                return;
+            mandant.SetKZSonderafa(LoadKZSachkonto(mandant.KZSonderafaId), true);
+            mandant.KZSonderafaLoaded = true;
+        }
+
+        /// <summary>
+        /// Lädt das Sachkonto Fördermittel (<see cref="Mandant.KZFoerdermittel"/>) des Mandanten; ist es schon geladen, nur mit
+        /// <paramref name="reload"/> erneut.
+        /// </summary>
+        public void LoadKZFoerdermittel(Mandant mandant, bool reload)
+        {
+            if (mandant == null)
+                throw new ArgumentNullException(nameof(mandant));
+            if (mandant.KZFoerdermittelLoaded && !reload)
+                return;
+            mandant.SetKZFoerdermittel(LoadKZSachkonto(mandant.KZFoerdermittelId), true);
+            mandant.KZFoerdermittelLoaded = true;
+        }
+
+        /// <summary>
+        /// Lädt das Sachkonto kalkulatorische AfA (<see cref="Mandant.KZKalkulatorischeAfA"/>) des Mandanten; ist es schon geladen, nur mit
+        /// <paramref name="reload"/> erneut.
+        /// </summary>
+        public void LoadKZKalkulatorischeAfA(Mandant mandant, bool reload)
+        {
+            if (mandant == null)
+                throw new ArgumentNullException(nameof(mandant));
+            if (mandant.KZKalkulatorischeAfALoaded && !reload)
+                return;
+            mandant.SetKZKalkulatorischeAfA(LoadKZSachkonto(mandant.KZKalkulatorischeAfAId), true);
+            mandant.KZKalkulatorischeAfALoaded = true;
+        }
+
+        /// <summary>
+        /// Lädt das Sachkonto Gegenkonto Anlagevermögen (<see cref="Mandant.KZGegenkontoAnlagevermoegen"/>) des Mandanten; ist es schon geladen, nur mit
+        /// <paramref name="reload"/> erneut.
+        /// </summary>
+        public void LoadKZGegenkontoAnlagevermoegen(Mandant mandant, bool reload)
+        {
+            if (mandant == null)
+                throw new ArgumentNullException(nameof(mandant));
+            if (mandant.KZGegenkontoAnlagevermoegenLoaded && !reload)
+                return;
+            mandant.SetKZGegenkontoAnlagevermoegen(LoadKZSachkonto(mandant.KZGegenkontoAnlagevermoegenId), true);
+            mandant.KZGegenkontoAnlagevermoegenLoaded = true;
+        }
+
+        /// <summary>
+        /// Lädt das Sachkonto sonstige betriebliche Erträge (<see cref="Mandant.KZSonstigeBetrieblicheErtraege"/>) des Mandanten; ist es schon geladen, nur mit
+        /// <paramref name="reload"/> erneut.
+        /// </summary>
+        public void LoadKZSonstigeBetrieblicheErtraege(Mandant mandant, bool reload)
+        {
+            if (mandant == null)
+                throw new ArgumentNullException(nameof(mandant));
+            if (mandant.KZSonstigeBetrieblicheErtraegeLoaded && !reload)
+                return;
+            mandant.SetKZSonstigeBetrieblicheErtraege(LoadKZSachkonto(mandant.KZSonstigeBetrieblicheErtraegeId), true);
+            mandant.KZSonstigeBetrieblicheErtraegeLoaded = true;
+        }
+
+        /// <summary>
+        /// Lädt das Sachkonto AHK-Minderung ohne Kfz (<see cref="Mandant.KZAhkMinderungOhneKfz"/>) des Mandanten; ist es schon geladen, nur mit
+        /// <paramref name="reload"/> erneut.
+        /// </summary>
+        public void LoadKZAhkMinderungOhneKfz(Mandant mandant, bool reload)
+        {
+            if (mandant == null)
+                throw new ArgumentNullException(nameof(mandant));
+            if (mandant.KZAhkMinderungOhneKfzLoaded && !reload)
+                return;
+            mandant.SetKZAhkMinderungOhneKfz(LoadKZSachkonto(mandant.KZAhkMinderungOhneKfzId), true);
+            mandant.KZAhkMinderungOhneKfzLoaded = true;
+        }
+
+        /// <summary>
+        /// Lädt das Sachkonto AHK-Minderung für Kfz (<see cref="Mandant.KZAhkMinderungFuerKfz"/>) des Mandanten; ist es schon geladen, nur mit
+        /// <paramref name="reload"/> erneut.
+        /// </summary>
+        public void LoadKZAhkMinderungFuerKfz(Mandant mandant, bool reload)
+        {
+            if (mandant == null)
+                throw new ArgumentNullException(nameof(mandant));
+            if (mandant.KZAhkMinderungFuerKfzLoaded && !reload)
+                return;
+            mandant.SetKZAhkMinderungFuerKfz(LoadKZSachkonto(mandant.KZAhkMinderungFuerKfzId), true);
+            mandant.KZAhkMinderungFuerKfzLoaded = true;
+        }
+
+        /// <summary>
+        /// Das Sachkonto eines AfA-Kontenkennzeichens mit Daten und Kontonummern; <c>null</c> ohne Id.
+        /// </summary>
+        private Vallalia.Rechnungswesen.Sachkonto LoadKZSachkonto(long id)
+        {
+            return id == 0 ? null : GetManager<Vallalia.Rechnungswesen.SachkontenManager>().LoadSachkonto(id);
+        }
+
+        /// <summary>
         /// Die Kontenpläne der Wirtschaftsjahre des Mandanten: Kontenplan-Id → Kontenplannummer. <paramref name="kontenplanNr"/>
         /// erhält die Kontenplan-Id des aktuellen Wirtschaftsjahres (mit <paramref name="fibu"/> nach dem Fibu-Status), sonst 0.
         /// </summary>

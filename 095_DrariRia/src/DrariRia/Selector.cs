@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Vallalia;
+using Vallalia.Rechnungswesen;
 using DrariRia.Design;
 
 namespace DrariRia
@@ -65,6 +66,49 @@ namespace DrariRia
                 }
                 bankverbindung = form.SelectedBankverbindung;
                 return true;
+            }
+        }
+
+        /// <summary>
+        /// Auswahl von Sachkonten des Mandanten mit ihren Nummern im Kontenplan. Vorausgewählt sind die Konten der Indexnummern
+        /// in <paramref name="preSelection"/> (mit ';' getrennt), ohne sie die Konten in <paramref name="sachkonten"/>.
+        /// </summary>
+        public static bool ShowDialogSachkonten(IWin32Window owner, string laufwerk, long mandantId, bool multiSelection, bool allowNone,
+            long kontenplanNr, string preSelection, ref List<Sachkonto> sachkonten)
+        {
+            return ShowDialogSachkonten(owner, laufwerk, mandantId, multiSelection, allowNone, kontenplanNr, preSelection, null, null, ref sachkonten);
+        }
+
+        /// <summary>
+        /// Wie oben; mit <paramref name="onlyFunktionen"/> zeigt der Dialog zuerst nur Konten mit diesen Funktionen, mit
+        /// <paramref name="konten"/> wählt er aus diesen Konten statt aus den geladenen des Mandanten. "Keine" übernimmt mit
+        /// <paramref name="allowNone"/> eine leere Auswahl, sonst gilt es als Abbruch.
+        /// </summary>
+        // guess: the two flags are read as multiple selection and "none" allowed; every caller passes false, true.
+        public static bool ShowDialogSachkonten(IWin32Window owner, string laufwerk, long mandantId, bool multiSelection, bool allowNone,
+            long kontenplanNr, string preSelection, IEnumerable<Kontenfunktionen> onlyFunktionen, Sachkonten konten, ref List<Sachkonto> sachkonten)
+        {
+            if (preSelection == null && sachkonten != null)
+            {
+                preSelection = string.Join(";", sachkonten.Where(k => k != null).Select(k => k.Nummer));
+            }
+            using (var form = new SachkontenAuswahl(laufwerk, mandantId, kontenplanNr, preSelection, konten, multiSelection, onlyFunktionen))
+            {
+                switch (form.ShowDialog(owner))
+                {
+                    case DialogResult.OK:
+                        sachkonten = form.SelectedSachkonten;
+                        return true;
+                    case DialogResult.No:
+                        if (!allowNone)
+                        {
+                            return false;
+                        }
+                        sachkonten = new List<Sachkonto>();
+                        return true;
+                    default:
+                        return false;
+                }
             }
         }
 

@@ -619,6 +619,99 @@ namespace Vallalia.Rechnungswesen
             return CopyKonten(0, ids.Select(k => k.Id), true, ArchivKennzeichnen.Kanzlei);
         }
 
+        /// <summary>Was eine erneute Übernahme aus dem Vallalia-Archiv dem Mandanten bringt (Flags).</summary>
+        [Flags]
+        public enum ReImportPossibleTypes
+        {
+            /// <summary>Nichts zu übernehmen.</summary>
+            None = 0,
+            /// <summary>Das Archiv hat Konten, die der Mandant nie übernommen hat (auch nicht über das Kanzleiarchiv).</summary>
+            NeueKonten = 1,
+            /// <summary>Archivkonten tragen Kontonummern in Kontenplänen, in denen die Konten des Mandanten keine haben.</summary>
+            NeueKontonummern = 2,
+        }
+
+        /// <summary>
+        /// Prüft, ob eine erneute Übernahme aus dem Archiv dem Mandanten Konten oder Kontonummern bringt. Ein Konto, das der
+        /// Mandant übernommen und gelöscht hat, gilt als übernommen.
+        /// </summary>
+        public ReImportPossibleTypes ReImportSachkontenPossible(long mandantId)
+        {
+            ReImportPossibleTypes result = ReImportPossibleTypes.None;
+            if (NichtUebernommeneArchivKonten(mandantId).Count > 0)
+                result |= ReImportPossibleTypes.NeueKonten;
+            if (FehlendeKontonummern(mandantId).Count > 0)
+                result |= ReImportPossibleTypes.NeueKontonummern;
+            return result;
+        }
+
+        /// <summary>
+        /// Übernimmt, was <paramref name="types"/> nennt: die nie übernommenen Archivkonten und die Kontonummern der
+        /// Archivkonten in den Kontenplänen, in denen die Konten des Mandanten noch keine haben.
+        /// </summary>
+        public void ReImportSachkonten(long mandantId, ReImportPossibleTypes types)
+        {
+            if ((types & ReImportPossibleTypes.NeueKonten) != 0)
+                ImportSachkontenMandant(mandantId, NichtUebernommeneArchivKonten(mandantId));
+            if ((types & ReImportPossibleTypes.NeueKontonummern) != 0)
+            {
+                Dictionary<long, List<KontoNummernZuordnung>> fehlend = FehlendeKontonummern(mandantId);
+                if (fehlend.Count == 0)
+                    return;
+                Dictionary<long, Kontenplan> plaene = GetManager<KontenplanManager>().CheckLoadKontenplaeneById(false);
+                List<Sachkonto> konten = LoadSachkonten(fehlend.Keys).Values.ToList();
+                LoadKontenzuordnungen(konten);
+                foreach (Sachkonto konto in konten)
+                {
+                    foreach (KontoNummernZuordnung zuordnung in fehlend[konto.Id])
+                        konto.SetKontonummer(zuordnung.KontenplanId, plaene[zuordnung.KontenplanId].Nummer, zuordnung.Kontonummer);
+                }
+                SaveSachkonten(konten);
+            }
+        }
+
+        /// <summary>Die Ids der Konten des Vallalia-Archivs, die der Mandant weder selbst noch über das Kanzleiarchiv übernommen hat.</summary>
+        private List<long> NichtUebernommeneArchivKonten(long mandantId)
+        {
+            var uebernommen = new HashSet<long>(LoadMandantenArchivKonten(mandantId, true).Keys);
+            foreach (var kanzleiKonto in LoadKanzleiArchivKonten(true))
+            {
+                if (uebernommen.Contains(kanzleiKonto.Value))
+                    uebernommen.Add(kanzleiKonto.Key);
+            }
+            return LoadWhere("mandantid = 0 AND archivkz = @ArchivKz AND typ = @Typ", ArchivKennzeichnen.Vallalia, KontenTypen.Sachkonto)
+                .Keys.Where(id => !uebernommen.Contains(id)).OrderBy(id => id).ToList();
+        }
+
+        /// <summary>
+        /// Je Konto des Mandanten (aus dem Archiv übernommen, nicht gelöscht) die Kontonummern seines Archivkontos in den
+        /// Kontenplänen, in denen es selbst keine hat.
+        /// </summary>
+        private Dictionary<long, List<KontoNummernZuordnung>> FehlendeKontonummern(long mandantId)
+        {
+            var result = new Dictionary<long, List<KontoNummernZuordnung>>();
+            Dictionary<long, long> uebernommen = LoadMandantenArchivKonten(mandantId, false);
+            if (uebernommen.Count == 0)
+                return result;
+            Dictionary<long, Kontenplan> plaene = GetManager<KontenplanManager>().CheckLoadKontenplaeneById(false);
+            var zuordnungManager = GetManager<KontoNummernZuordnungManager>();
+            Dictionary<long, List<KontoNummernZuordnung>> archiv = zuordnungManager.LoadByKonten(uebernommen.Keys);
+            Dictionary<long, List<KontoNummernZuordnung>> mandant = zuordnungManager.LoadByKonten(uebernommen.Values);
+            foreach (var paar in uebernommen)
+            {
+                if (!archiv.TryGetValue(paar.Key, out List<KontoNummernZuordnung> archivNummern))
+                    continue;
+                var vorhanden = new HashSet<long>(mandant.TryGetValue(paar.Value, out List<KontoNummernZuordnung> eigene)
+                    ? eigene.Where(z => !string.IsNullOrEmpty(z.Kontonummer) && z.Kontonummer != Sachkonto.NummerInvalid).Select(z => z.KontenplanId)
+                    : Enumerable.Empty<long>());
+                List<KontoNummernZuordnung> neu = archivNummern.Where(z => plaene.ContainsKey(z.KontenplanId) && !vorhanden.Contains(z.KontenplanId)
+                    && !string.IsNullOrEmpty(z.Kontonummer) && z.Kontonummer != Sachkonto.NummerInvalid).ToList();
+                if (neu.Count > 0)
+                    result.Add(paar.Value, neu);
+            }
+            return result;
+        }
+
         /// <summary>Markiert die Konten mit ihren Daten und Kontonummern als gelöscht, in einer Transaktion.</summary>
         public void RemoveSachkonten(IEnumerable<Sachkonto> konten)
         {
