@@ -116,6 +116,46 @@ namespace Vallalia.Tests.Rechnungswesen
             }
         }
 
+        [Fact]
+        public void NewArchiveAccountsAndNumbersAreTakenOverAgainButNoDeletedCopy()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            const long mandantId = 43;
+            const SachkontenManager.ReImportPossibleTypes beides =
+                SachkontenManager.ReImportPossibleTypes.NeueKonten | SachkontenManager.ReImportPossibleTypes.NeueKontonummern;
+            using (VallaliaDbConnection con = Open())
+            using (var pool = new ManagerPool("W:", con))
+            {
+                var manager = pool.GetManager<SachkontenManager>();
+                var skr03 = new Kontenplan { Nummer = 3, Bezeichnung = "SKR 03" };
+                pool.GetManager<KontenplanManager>().SaveKontenplan(skr03);
+                Sachkonto bank = Archivkonto(skr03, "1200", "Bank", Kontenfunktionen.Bank);
+                manager.SaveSachkonten(new[] { Archivkonto(skr03, "1000", "Kasse", Kontenfunktionen.Kasse), bank });
+                manager.ImportSachkontenMandant(mandantId);
+                Assert.Equal(SachkontenManager.ReImportPossibleTypes.None, manager.ReImportSachkontenPossible(mandantId));
+
+                // The archive gains an account and a chart in which the bank has a number; the client drops its cash account.
+                var skr04 = new Kontenplan { Nummer = 4, Bezeichnung = "SKR 04" };
+                pool.GetManager<KontenplanManager>().SaveKontenplan(skr04);
+                manager.SaveSachkonto(Archivkonto(skr03, "4210", "Miete", Kontenfunktionen.Undefiniert));
+                bank = manager.LoadSachkonto(bank.Id);
+                bank.SetKontonummer(skr04, "1800");
+                manager.SaveSachkonto(bank);
+                manager.RemoveSachkonten(manager.LoadSachkontenMandant(mandantId).Where(k => k.Nummer == "1000"));
+                Assert.Equal(beides, manager.ReImportSachkontenPossible(mandantId));
+
+                manager.ReImportSachkonten(mandantId, beides);
+                Assert.Equal(SachkontenManager.ReImportPossibleTypes.None, manager.ReImportSachkontenPossible(mandantId));
+                Sachkonten eigene = manager.LoadSachkontenMandant(mandantId);
+                manager.LoadKontenzuordnungen(eigene);
+                Assert.Equal(new[] { "1200", "4210" }, eigene.Select(k => k.Nummer).OrderBy(n => n));
+                Assert.Equal("1800", eigene.Single(k => k.Nummer == "1200").GetKontonummer(4));
+                Assert.Equal("1200", eigene.Single(k => k.Nummer == "1200").GetKontonummer(3));
+            }
+        }
+
         private static Sachkonto Archivkonto(Kontenplan plan, string nummer, string bezeichnung, Kontenfunktionen funktion)
         {
             var konto = new Sachkonto { Nummer = nummer, ArchivKz = ArchivKennzeichnen.Vallalia, Funktion = funktion };
