@@ -122,13 +122,13 @@ namespace DrariRia.Design
         internal void Display(MdBestandDarlehen darlehen)
         {
             // Only reloads when a different loan is passed; showing the same loan again keeps the
-            // current grid. Only the LastschriftManuell kind loads an annuity collection here. For
+            // current grid. Only the annuity kind loads an annuity collection here. For
             // other kinds the field is updated but the grid is left as it was.
             if (this.darlehen != darlehen)
             {
                 this.darlehen = darlehen;
 
-                if (darlehen.Art == MdBestandDarlehenart.LastschriftManuell)
+                if (darlehen.Art == Vallalia.MdBestandDarlehenart.Annuitaet)
                 {
                     AnnuitaetendarlehenCollection collection =
                         AnnuitaetendarlehenManager.LoadAnnuitaetendarlehenCollection(this.darlehen, this.laufwerk);
@@ -253,7 +253,7 @@ namespace DrariRia.Design
 
                 r[this.colDatum] = item.Datum;
 
-                if (item.Typ == DarlehenItemTyp.Darlehenssumme)
+                if (item.Typ == DarlehenItemTyp.Darlehen)
                 {
                     r[this.colDarlehen] = item.Betrag;
                 }
@@ -268,7 +268,7 @@ namespace DrariRia.Design
                     r[this.colSondertilgung] = item.Betrag;
                 }
 
-                if (item.Typ == DarlehenItemTyp.Darlehenssumme ||
+                if (item.Typ == DarlehenItemTyp.Darlehen ||
                     item.Typ == DarlehenItemTyp.Disagio ||
                     item.Typ == DarlehenItemTyp.Rate)
                 {
@@ -284,12 +284,12 @@ namespace DrariRia.Design
                     r[this.colZins] = item.Betrag;
                 }
 
-                if (item.Typ == DarlehenItemTyp.Zinsen || item.Typ == DarlehenItemTyp.Tilgung)
+                if (item.Typ == DarlehenItemTyp.Zins || item.Typ == DarlehenItemTyp.Tilgung)
                 {
                     r[this.colTilgung] = item.Betrag;
                 }
 
-                if (item.Typ == DarlehenItemTyp.Zinsen || 
+                if (item.Typ == DarlehenItemTyp.Zins || 
                     item.Typ == DarlehenItemTyp.Sondertilgung || 
                     item.Typ == DarlehenItemTyp.Tilgung)
                 {
@@ -339,7 +339,7 @@ namespace DrariRia.Design
                 {
                     // In the annuity view Zinsen items count as a reduction here, just as they
                     // land in the Tilgung column of the detail rows.
-                    if (item.Typ == DarlehenItemTyp.Zinsen || 
+                    if (item.Typ == DarlehenItemTyp.Zins || 
                         item.Typ == DarlehenItemTyp.Sondertilgung || 
                         item.Typ == DarlehenItemTyp.Tilgung)
                     {
@@ -354,7 +354,7 @@ namespace DrariRia.Design
                         rate += item.Ratenbetrag;
                         zins += item.Betrag;
                     }
-                    else if (item.Typ == DarlehenItemTyp.Zinsen || item.Typ == DarlehenItemTyp.Tilgung)
+                    else if (item.Typ == DarlehenItemTyp.Zins || item.Typ == DarlehenItemTyp.Tilgung)
                     {
                         tilgung += item.Betrag;
                     }
@@ -432,7 +432,7 @@ namespace DrariRia.Design
 
                     r[this.colDatum] = item.Datum;
 
-                    if (item.Typ == DarlehenItemTyp.Darlehenssumme)
+                    if (item.Typ == DarlehenItemTyp.Darlehen)
                     {
                         r[this.colDarlehen] = item.Betrag;
                     }
@@ -447,7 +447,7 @@ namespace DrariRia.Design
                     r[this.colSondertilgung] = item.Betrag;
                 }
 
-                    if (item.Typ == DarlehenItemTyp.Darlehenssumme ||
+                    if (item.Typ == DarlehenItemTyp.Darlehen ||
                         item.Typ == DarlehenItemTyp.Disagio ||
                         item.Typ == DarlehenItemTyp.Rate)
                 {
@@ -581,7 +581,7 @@ namespace DrariRia.Design
 
                 switch (item.Typ)
                 {
-                    case DarlehenItemTyp.Darlehenssumme:
+                    case DarlehenItemTyp.Darlehen:
                         r.StyleNew.BackColor = Color.FromArgb(221, 236, 255);
                         break;
                     case DarlehenItemTyp.Disagio:
@@ -594,7 +594,7 @@ namespace DrariRia.Design
                         r.StyleNew.BackColor = Color.FromArgb(255, 255, 234);
                         break;
                     case DarlehenItemTyp.Tilgung:
-                    case DarlehenItemTyp.Zinsen:
+                    case DarlehenItemTyp.Zins:
                         r.StyleNew.BackColor = Color.FromArgb(255, 250, 221);
                         break;
                 }
@@ -605,7 +605,7 @@ namespace DrariRia.Design
         {
             switch (item.Typ)
             {
-                case DarlehenItemTyp.Darlehenssumme:
+                case DarlehenItemTyp.Darlehen:
                     r.StyleNew.BackColor = Color.FromArgb(221, 236, 255);
                     break;
                 case DarlehenItemTyp.Disagio:
