@@ -48,7 +48,7 @@ namespace DrariRia.Import
             // store.
             if (vbGesellschafter == null)
             {
-                GesellschafterCollection gesellschafterCol = GesellschafterManager.GetGesellschafter(laufwerk, (uint)mdnr, adresscode);
+                GesellschafterCollection gesellschafterCol = stamm.GesellschafterManager.GetGesellschafter(laufwerk, (uint)mdnr, adresscode);
 
                 // Both no match and several matches abort, so the partner used is never ambiguous.
                 if (gesellschafterCol.Count == 1)
@@ -67,7 +67,7 @@ namespace DrariRia.Import
 
             vbGesellschafterBindingSource.DataSource = vbGesellschafter;
 
-            Mandant mandant = MandantenManager.GetMandant(laufwerk, (uint)mdnr);
+            stamm.Mandant mandant = MandantenManager.GetMandant(laufwerk, (uint)mdnr);
             // This is the chart that GetIndizes resolves old account numbers against.
             kontenplanNrOld = (int)mandant.Rechnungswesen.Kontenrahmen;
             
@@ -86,7 +86,7 @@ namespace DrariRia.Import
                     {
                         //Gebe es vbseitig nuranlag oder skr04erweitert?
                         SachkontenManager.ReImportPossibleTypes reImportPossibleType;
-                        if ((reImportPossibleType = sachkontenMgr.ReImportSachkontenPossible(mdId)) != SachkontenManager.ReImportPossibleTypes.none)
+                        if ((reImportPossibleType = sachkontenMgr.ReImportSachkontenPossible(mdId)) != SachkontenManager.ReImportPossibleTypes.None)
                             sachkontenMgr.ReImportSachkonten(mdId, reImportPossibleType);
                     }
 
