@@ -24,3 +24,6 @@ namespace Vallalia.BusinessObjects.Formatters { }
 namespace Vallalia.Data.CommandText { }
 namespace Vallalia.Data.DAL { }
 namespace DrariRia.Kreditorenstamm { }
+namespace rew.BetaPlan.Constants { }
+namespace XBRL.XS { }
+namespace Vallalia.Framework.Exceptions { }

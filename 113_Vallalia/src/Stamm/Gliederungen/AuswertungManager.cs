@@ -246,7 +246,7 @@ namespace Vallalia.Stamm.Gliederungen
                 }
                 else
                 {
-                    con = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.ZentralReWe, 0, false);
+                    con = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Rew, 0, false);
                     SetBwaAuswertung(con, aw);
                 }
             }
@@ -359,7 +359,7 @@ namespace Vallalia.Stamm.Gliederungen
             // the evaluation's chart of accounts.
             if (netc.DbTyp == VallaliaDbTypEnum.Mandant)
             {
-                using (VallaliaDbConnection netCentral = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Zentral, true))
+                using (VallaliaDbConnection netCentral = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Org, true))
                 {
                     mandant = MandantenManager.LoadMandant(netCentral, netc.MandantVorgangsNummer);
                 }
@@ -385,7 +385,7 @@ namespace Vallalia.Stamm.Gliederungen
                     // accounts stored with the evaluation supplies the digit count and the ledger
                     // accounts. If it cannot be loaded, both stay at their defaults and positions
                     // get no accounts.
-                    if (netc.DbTyp == VallaliaDbTypEnum.ZentralReWe)
+                    if (netc.DbTyp == VallaliaDbTypEnum.Rew)
                     {
                         Kontenplan kontenplan = new Kontenplan(result.Kontenplan, string.Empty, 0);
                         if (!KontenplanManager.LoadKontenplan(netc, kontenplan))
@@ -636,7 +636,7 @@ namespace Vallalia.Stamm.Gliederungen
 
             if (netc.DbTyp == VallaliaDbTypEnum.Mandant)
             {
-                using (VallaliaDbConnection netCentral = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Zentral, true))
+                using (VallaliaDbConnection netCentral = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Org, true))
                 {
                     mandant = MandantenManager.LoadMandant(netCentral, netc.MandantVorgangsNummer);
                 }
@@ -661,7 +661,7 @@ namespace Vallalia.Stamm.Gliederungen
                     result = AuswertungFromReader<AuswertungBilanz>(netc, datenReader, mandant);
                     uint stellenSachkonten = 0;
                     Konten sachkonten = null;
-                    if (netc.DbTyp == VallaliaDbTypEnum.ZentralReWe)
+                    if (netc.DbTyp == VallaliaDbTypEnum.Rew)
                     {
                         Kontenplan kontenplan = new Kontenplan(result.Kontenplan, string.Empty, 0);
                         if (!KontenplanManager.LoadKontenplan(netc, kontenplan))
@@ -868,8 +868,8 @@ namespace Vallalia.Stamm.Gliederungen
 
                     #region Anpassung der Konten an die Pg.-Zuordnung im Mandanten
                     // When the client's closing type is known, accounts are filtered by their
-                    // assignment. Balance sheet areas keep active accounts and profit and loss
-                    // areas keep passive accounts. For this, balance sheet preparers use the
+                    // assignment. Balance sheet areas keep balance sheet accounts and profit and
+                    // loss areas keep profit and loss accounts. For this, balance sheet preparers use the
                     // original assignment and cash basis (GuV) clients use the second assignment.
                     // Rows outside a known area keep all of their accounts.
                     if (ausw.Mandantabschluss.HasValue && bpos.Konten != null && bpos.Konten.Count > 0)
@@ -882,16 +882,16 @@ namespace Vallalia.Stamm.Gliederungen
                             {
                                 case BilanzBereich.AKTIVA:
                                 case BilanzBereich.PASSIVA:
-                                    if (ausw.Mandantabschluss.Value == MandantAbschluss.Bilanzierer && itm.KontoZuordnungOrg != null && itm.KontoZuordnungOrg.ZuordnungPg == Kontenzuordnung.Aktiv)
+                                    if (ausw.Mandantabschluss.Value == MandantAbschluss.Bilanzierer && itm.KontoZuordnungOrg != null && itm.KontoZuordnungOrg.ZuordnungPg == Kontenzuordnung.Bilanz)
                                         konten.AddKonto(itm);
-                                    else if (ausw.Mandantabschluss.Value == MandantAbschluss.GuV && itm.KontoZuordnungOrg43 != null && itm.KontoZuordnungOrg43.ZuordnungPg == Kontenzuordnung.Aktiv)
+                                    else if (ausw.Mandantabschluss.Value == MandantAbschluss.GuV && itm.KontoZuordnungOrg43 != null && itm.KontoZuordnungOrg43.ZuordnungPg == Kontenzuordnung.Bilanz)
                                         konten.AddKonto(itm);
                                     break;
                                 case BilanzBereich.AUFWAND:
                                 case BilanzBereich.ERTRAG:
-                                    if (ausw.Mandantabschluss.Value == MandantAbschluss.Bilanzierer && itm.KontoZuordnungOrg != null && itm.KontoZuordnungOrg.ZuordnungPg == Kontenzuordnung.Passiv)
+                                    if (ausw.Mandantabschluss.Value == MandantAbschluss.Bilanzierer && itm.KontoZuordnungOrg != null && itm.KontoZuordnungOrg.ZuordnungPg == Kontenzuordnung.GuV)
                                         konten.AddKonto(itm);
-                                    else if (ausw.Mandantabschluss.Value == MandantAbschluss.GuV && itm.KontoZuordnungOrg43 != null && itm.KontoZuordnungOrg43.ZuordnungPg == Kontenzuordnung.Passiv)
+                                    else if (ausw.Mandantabschluss.Value == MandantAbschluss.GuV && itm.KontoZuordnungOrg43 != null && itm.KontoZuordnungOrg43.ZuordnungPg == Kontenzuordnung.GuV)
                                         konten.AddKonto(itm);
                                     break;
                                 default:
@@ -1062,7 +1062,7 @@ namespace Vallalia.Stamm.Gliederungen
             {
                 return GetKontenByKontenBereich(sachkonten, position);
             }
-            else if (position.Zuordnungsart == ZuordnungsArt.Kontenzuordnung)
+            else if (position.Zuordnungsart == ZuordnungsArt.KontenZuordnung)
             {
                 return GetKontenByKontenZuordnung(sachkonten, zuordnung, position);
             }

@@ -233,16 +233,16 @@ namespace Vallalia.Stamm.Gliederungen
             switch (linienTyp)
             {
                 case BWALinienTyp.EinfachInklText:
-                    return GliederungPositionsLinien.EinfachInkTextLinie;
+                    return GliederungPositionsLinien.EinfachInklText;
                 case BWALinienTyp.DoppeltInklText:
-                    return GliederungPositionsLinien.DoppeltInkTextLinie;
+                    return GliederungPositionsLinien.DoppeltInklText;
                 case BWALinienTyp.EinfachNurWerte:
-                    return GliederungPositionsLinien.EinfachNurWertLinie;
+                    return GliederungPositionsLinien.EinfachNurWerte;
                 case BWALinienTyp.DoppeltNurWerte:
-                    return GliederungPositionsLinien.DoppeltNurWertLinie;
+                    return GliederungPositionsLinien.DoppeltNurWerte;
                 case BWALinienTyp.Keine:    // Fallthrough
                 default:
-                    return GliederungPositionsLinien.KeineLinie;
+                    return GliederungPositionsLinien.Keine;
             }
         }
 

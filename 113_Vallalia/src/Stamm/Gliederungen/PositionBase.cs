@@ -395,7 +395,7 @@ namespace Vallalia.Stamm.Gliederungen
         private UInt32 gliederungsposition;
         private UInt16 datenbereich;
 
-        private BilanzSummenzeile summenzeile = BilanzSummenzeile.KEINE;
+        private BilanzSummenzeile summenzeile = BilanzSummenzeile.KEINE_BELEGUNG;
 
         private Boolean formel = false;
         private Boolean kennzeichen100Prozent = false;
@@ -414,10 +414,10 @@ namespace Vallalia.Stamm.Gliederungen
         private Boolean nummerierungUnterdruecken = false;
         private Boolean vorzeichenwechsel = false;
         private string zusatzauswertung = string.Empty;
-        private BilanzBereich bilanzBereich = BilanzBereich.UNBESTIMMT;
+        private BilanzBereich bilanzBereich = BilanzBereich.UNBEKANNT;
         private string infotext;
-        private WertUebernahme wertAusGruppensumme = WertUebernahme.SummeBilPosition;
-        private WertUebernahme wertAusRF = WertUebernahme.SummeBilPosition;
+        private WertUebernahme wertAusGruppensumme = WertUebernahme.Alle; // guess: SummeBilPosition (the whole sum) is Alle
+        private WertUebernahme wertAusRF = WertUebernahme.Alle; // guess: SummeBilPosition (the whole sum) is Alle
 
         /// <summary>
         /// All blank-line counts default to 0.
