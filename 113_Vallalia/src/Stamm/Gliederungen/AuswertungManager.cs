@@ -379,6 +379,8 @@ namespace Vallalia.Stamm.Gliederungen
                 if (dataReader.Read())
                 {
                     result = AuswertungFromReader<AuswertungBWA>(netc, dataReader, null);
+                    // Closed before the lines are read on the same connection (PostgreSQL runs one reader at a time).
+                    dataReader.Close();
                     uint stellenSachkonten = 0;
                     Konten sachkonten = null;
                     // In the central accounting database there is no client, so the chart of
@@ -659,6 +661,8 @@ namespace Vallalia.Stamm.Gliederungen
                 if (datenReader.Read())
                 {
                     result = AuswertungFromReader<AuswertungBilanz>(netc, datenReader, mandant);
+                    // Closed before the lines are read on the same connection (PostgreSQL runs one reader at a time).
+                    datenReader.Close();
                     uint stellenSachkonten = 0;
                     Konten sachkonten = null;
                     if (netc.DbTyp == VallaliaDbTypEnum.Rew)
