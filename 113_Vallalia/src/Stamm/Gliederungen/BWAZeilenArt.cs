@@ -31,5 +31,8 @@ namespace Vallalia.Stamm.Gliederungen
         WareneinsatzBerechnung,
         Kreditlimit,
         SaldoPVZ,
+        Prozentualmonatsbasisvormonat, // guess: appended for 087 BWAuswertung (percentage lines)
+        Prozentualmonatsbasisvorjahr, // guess: appended for 087 BWAuswertung
+        Prozentualbasisvorjahr, // guess: appended for 087 BWAuswertung
     }
 }
