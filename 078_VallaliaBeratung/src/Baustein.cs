@@ -1666,7 +1666,7 @@ namespace Vallalia.Beratung
                     if (AuthContext.Mode == AuthenticationMode.WebUser)
                         geschaeftsfuehrer = new BausteinGeschaeftsfuehrerList(new GeschaeftsfuehrerCollection());
                     else
-                        geschaeftsfuehrer = new BausteinGeschaeftsfuehrerList(GeschaeftsfuehrerManager.GetGeschaeftsfuehrer(GetCentralOrg(), GetConnPool().GetAdr(0), bausteinAdresse.VbMandant.Nummer));
+                        geschaeftsfuehrer = new BausteinGeschaeftsfuehrerList(Vallalia.Stamm.GeschaeftsfuehrerManager.GetGeschaeftsfuehrer(GetCentralOrg(), GetConnPool().GetAdr(0), bausteinAdresse.VbMandant.Nummer));
                 }
                 return geschaeftsfuehrer;
             }

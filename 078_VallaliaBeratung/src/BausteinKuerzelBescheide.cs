@@ -202,7 +202,7 @@ namespace Vallalia.Beratung
 					{
 						wert = breport.Auftragscode;
 						//der Auftrag bezieht sich nicht immer direkt auf den Mandanten
-						if (VallaliaDbUtils.DatabaseExists(Data.VallaliaDbTypEnum.VorgangsBasis, baustein.VallaliaLw, (uint)breport.BereichNr))
+						if (VallaliaDbUtils.DatabaseExists(Data.VallaliaDbTypEnum.Vorg, baustein.VallaliaLw, (uint)breport.BereichNr))
 						{
 							Standardauftrag auftrag = AuftragManager.LoadStandardAuftrag(baustein.GetConnPool().GetVorg((uint)breport.BereichNr), breport.Auftragscode);
 							if (auftrag != null)

@@ -69,7 +69,7 @@ namespace Vallalia.Beratung {
                                 switch (steuer) {
                                     case BausteinSteuerarten.ESt:
                                         BausteinSteuerhochrechnung esthr = baustein.GetHochrechnung(
-                                            Vallalia.Steuern.Formular.SteuerArtEnum.EST, stichDt);
+                                            Vallalia.Steuern.Formular.SteuerArtEnum.Einkommensteuer, stichDt);
                                         // No projection for the period yields an empty element
                                         // instead of an error message.
                                         if (esthr == null) {

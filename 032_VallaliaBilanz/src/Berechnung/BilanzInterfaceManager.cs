@@ -69,7 +69,7 @@ namespace Vallalia.Bilanz.Berechnung
 				BilanzConnection conn;
 				if (!connectionsMand.TryGetValue(mandantNr, out conn))
 				{
-					conn = new BilanzConnection(new VallaliaDbConnection(vallaliaLw, VallaliaDbTypEnum.VallaliaMandant, mandantNr, true), true);
+					conn = new BilanzConnection(new VallaliaDbConnection(vallaliaLw, VallaliaDbTypEnum.Mand, mandantNr, true), true);
 					connectionsMand.Add(mandantNr, conn);
 				}
 				return conn;

@@ -26,7 +26,7 @@ namespace Vallalia.Beratung.Design
 
                     // The connection is disposed right after loading. The cached list does not
                     // depend on it staying open.
-                    using (Data.VallaliaDbConnection dbCon = new Data.VallaliaDbConnection(vallaliaLw, Data.VallaliaDbTypEnum.SqlServer, true))
+                    using (Data.VallaliaDbConnection dbCon = new Data.VallaliaDbConnection(vallaliaLw, Data.VallaliaDbTypEnum.Org, true))
                     {
                         mandanten = Stamm.MandantenManager.LoadMandanten<MandantControl.MandantAuswahl>(dbCon);
                     }

@@ -25,7 +25,7 @@ namespace Vallalia.Fibu
     {
       // The connection is opened for this one load and disposed when it returns, including on
       // exceptions.
-      using (VallaliaDbConnection conMand = new VallaliaDbConnection(vallaliaLw, VallaliaDbTypEnum.SQLiteCon, mandant, true))
+      using (VallaliaDbConnection conMand = new VallaliaDbConnection(vallaliaLw, VallaliaDbTypEnum.Mand, mandant, true))
       {
         return LoadBWAuswertung(conMand, vallaliaLw, mandant, stichtag, bwa);
       }
@@ -170,7 +170,7 @@ namespace Vallalia.Fibu
       DateTime res = DateTime.MinValue;
       foreach (BWAZeitraum zeitraum in zeitraeume)
       {
-        DateTime letztesBuchungsdatum = ErfassungsManager.LoadLetzteBuchungsdatum(conMand, zeitraum.Nummer, VallaliaErfBereich.FibuBuchen);
+        DateTime letztesBuchungsdatum = ErfassungsManager.LoadLetzteBuchungsdatum(conMand, zeitraum.Nummer, VallaliaErfBereich.Fibu);
         if (letztesBuchungsdatum > res)
         {
           res = letztesBuchungsdatum;

@@ -31,5 +31,9 @@ namespace Vallalia.Stamm.Gliederungen
         WareneinsatzBerechnung,
         Kreditlimit,
         SaldoPVZ,
+        // guess: the percentage lines that 087 BWAuswertung always lists, appended with values of their own
+        Prozentualmonatsbasisvormonat,
+        Prozentualmonatsbasisvorjahr,
+        Prozentualbasisvorjahr,
     }
 }
