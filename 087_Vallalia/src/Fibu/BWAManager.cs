@@ -25,7 +25,7 @@ namespace Vallalia.Fibu
     {
       // The connection is opened for this one load and disposed when it returns, including on
       // exceptions.
-      using (VallaliaDbConnection conMand = new VallaliaDbConnection(vallaliaLw, VallaliaDbTypEnum.Mand, mandant, true))
+      using (VallaliaDbConnection conMand = new VallaliaDbConnection(vallaliaLw, VallaliaDbTypEnum.Rew, mandant, true))
       {
         return LoadBWAuswertung(conMand, vallaliaLw, mandant, stichtag, bwa);
       }
