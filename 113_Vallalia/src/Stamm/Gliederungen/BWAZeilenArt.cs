@@ -31,8 +31,9 @@ namespace Vallalia.Stamm.Gliederungen
         WareneinsatzBerechnung,
         Kreditlimit,
         SaldoPVZ,
-        Prozentualmonatsbasisvormonat, // guess: appended for 087 BWAuswertung (percentage lines)
-        Prozentualmonatsbasisvorjahr, // guess: appended for 087 BWAuswertung
-        Prozentualbasisvorjahr, // guess: appended for 087 BWAuswertung
+        // guess: the percentage lines that 087 BWAuswertung always lists, appended with values of their own
+        Prozentualmonatsbasisvormonat,
+        Prozentualmonatsbasisvorjahr,
+        Prozentualbasisvorjahr,
     }
 }
