@@ -52,8 +52,8 @@ namespace DrariRia
 			// before any data is touched.
 			switch (Vallalia.Security.AuthContext.Mode)
 			{
-				case Security.AuthenticationMode.NoAuthentication:
-				case Security.AuthenticationMode.Vallalia:
+				case Vallalia.Security.AuthenticationMode.NoAuthentication:
+				case Vallalia.Security.AuthenticationMode.Vallalia:
 					user = Vallalia.Security.AuthContext.GetAuthenticatedUser(_mgrPool.Laufwerk, false);
 					break;
 
@@ -203,10 +203,10 @@ namespace DrariRia
             switch (kiwp.KundeninfoWert.Datentyp)
             {
                 case KundeninfoDatentyp.Text:
-                case KundeninfoDatentyp.SingleSelection:
+                case KundeninfoDatentyp.Auswahl:
                     kiac.Wert = kiwp.WertText;
                     break;
-                case KundeninfoDatentyp.Zahl:
+                case KundeninfoDatentyp.Numerisch:
                     // Type 10 values are written with exactly two decimals in the current culture,
                     // so 1234.5 becomes "1234.50" (or "1234,50" under a German culture) and 0.5
                     // becomes ".50", because "#" prints no leading zero. All other number types

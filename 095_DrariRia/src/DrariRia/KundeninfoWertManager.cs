@@ -1,0 +1,34 @@
+using Vallalia;
+using Vallalia.Data;
+
+namespace DrariRia
+{
+    /// <summary>
+    /// Verwaltet die Felder der Kundeninfo (<see cref="KundeninfoWert"/>, Tabelle <c>kundeninfowert</c>) und lädt ihre
+    /// Synchronisationsangaben (<see cref="KundeninfoWertSync"/>).
+    /// </summary>
+    public class KundeninfoWertManager : ManagerBase<KundeninfoWert>
+    {
+        public KundeninfoWertManager(string laufwerk)
+            : base(laufwerk)
+        {
+        }
+
+        public KundeninfoWertManager(ManagerPool pool)
+            : base(pool)
+        {
+        }
+
+        /// <summary>
+        /// Lädt die Synchronisationsangabe des Feldes (<c>null</c>, wenn es keine gibt); eine nicht gelöschte geht einer
+        /// gelöschten vor.
+        /// </summary>
+        public void LoadSyncInformation(KundeninfoWert wert)
+        {
+            KundeninfoWertSync sync = GetManager<KundeninfoWertSyncManager>().LoadForWert(wert.Id);
+            sync?.SetKundeninfoWert(wert, false);
+            wert.SyncInformation = sync;
+            wert.SyncInformationLoaded = true;
+        }
+    }
+}

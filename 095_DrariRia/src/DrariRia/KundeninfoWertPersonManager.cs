@@ -1,0 +1,45 @@
+using System.Collections.Generic;
+using System.Linq;
+using Vallalia;
+using Vallalia.Data;
+
+namespace DrariRia
+{
+    /// <summary>
+    /// Verwaltet die Werte der Kundeninfo-Felder je Person (<see cref="KundeninfoWertPerson"/>, Tabelle
+    /// <c>kundeninfowertperson</c>).
+    /// </summary>
+    public class KundeninfoWertPersonManager : ManagerBase<KundeninfoWertPerson>
+    {
+        public KundeninfoWertPersonManager(string laufwerk)
+            : base(laufwerk)
+        {
+        }
+
+        public KundeninfoWertPersonManager(ManagerPool pool)
+            : base(pool)
+        {
+        }
+
+        /// <summary>
+        /// Die Werte der Person zu den Feldern <paramref name="kundeninfoWertIds"/>, auch gelöschte, je Feld-Id der
+        /// zuerst gespeicherte.
+        /// </summary>
+        internal Dictionary<long, KundeninfoWertPerson> LoadPersonWerte(long personId, IEnumerable<long> kundeninfoWertIds)
+        {
+            long[] ids = kundeninfoWertIds.Distinct().ToArray();
+            var result = new Dictionary<long, KundeninfoWertPerson>();
+            if (ids.Length == 0)
+                return result;
+            var values = new List<object> { personId };
+            values.AddRange(ids.Cast<object>());
+            string condition = "personid = @personid AND kundeninfowertid IN (" + string.Join(", ", ids.Select((id, i) => "@wert" + i)) + ")";
+            foreach (KundeninfoWertPerson wert in LoadWhere<KundeninfoWertPerson>(true, condition, values.ToArray()).Values.OrderBy(w => w.Id))
+            {
+                if (!result.ContainsKey(wert.KundeninfoWertId))
+                    result.Add(wert.KundeninfoWertId, wert);
+            }
+            return result;
+        }
+    }
+}
