@@ -311,7 +311,7 @@ namespace Vallalia.Data
             var columns = GetColumns(obj.GetType()).Where(p => p.Name != "Id" || obj.Id != 0).ToList();
             string sql = "INSERT INTO " + TableName + " (" + string.Join(", ", columns.Select(p => Quote(p.Name))) + ") VALUES ("
                 + string.Join(", ", columns.Select(p => "@" + p.Name)) + ") RETURNING id";
-            obj.Id = VallaliaDataConnector.ExecuteScalarLong(Connection, sql, columns.Select(p => ToDbValue(p.GetValue(obj))).ToArray());
+            obj.Id = VallaliaDataConnector.ExecuteScalarLong(Connection, sql, columns.Select(p => ToDbValue(p, p.GetValue(obj))).ToArray());
             WriteHistory(obj);
             obj.Changed = false;
         }
@@ -326,7 +326,7 @@ namespace Vallalia.Data
             obj.Stamp(Environment.UserName, DateTime.Now);
             var columns = GetColumns(obj.GetType()).Where(p => p.Name != "Id").ToList();
             string sql = "UPDATE " + TableName + " SET " + string.Join(", ", columns.Select(p => Quote(p.Name) + " = @" + p.Name)) + " WHERE id = @Id";
-            var values = columns.Select(p => ToDbValue(p.GetValue(obj))).Concat(new object[] { obj.Id }).ToArray();
+            var values = columns.Select(p => ToDbValue(p, p.GetValue(obj))).Concat(new object[] { obj.Id }).ToArray();
             if (VallaliaDataConnector.ExecuteNonQuery(Connection, sql, values) == 0)
                 throw new VallaliaDbException(typeof(T).Name + " " + obj.Id + " gibt es nicht in " + TableName + ".");
             WriteHistory(obj);
@@ -393,6 +393,12 @@ namespace Vallalia.Data
         private static object ToDbValue(object value)
         {
             return value is DateTime date && date == DateTime.MinValue ? null : value;
+        }
+
+        /// <summary>Der Wert einer Spalte beim Speichern; ein Manager, dessen Abfragen eine leere Id als NULL lesen, setzt ihn hier.</summary>
+        protected virtual object ToDbValue(PropertyInfo property, object value)
+        {
+            return ToDbValue(value);
         }
 
         #endregion

@@ -130,6 +130,10 @@ namespace Vallalia.Tests.Anlag
                 Assert.Equal(new DateTime(2026, 12, 31), buchung.Belegdatum);
                 Assert.Equal(sts99.Id, buchung.SteuerschluesselId);
                 Assert.Equal(wj.Id, buchung.WirtschaftsjahrId);
+                // the posting loaders find it as a main posting, by its type and amount kind and by its code
+                var loader = pool.GetManager<BuchungBilanzManager>();
+                Assert.Contains(buchung.Id, loader.LoadBuchungenBilanz(stamm.Id, wj.Beginndatum, wj.Endedatum, buchung.Typ, new[] { buchung.BetragTyp }, false, false).Keys);
+                Assert.Contains(buchung.Id, loader.LoadBuchungenWithBuchungscode(stamm.Id, wj.Id, buchung.Typ, new System.Collections.Generic.List<Buchungscodes> { buchung.Buchungscode }).Keys);
             }
         }
 
@@ -173,6 +177,15 @@ namespace Vallalia.Tests.Anlag
             pool.GetManager<WirtschaftsgutChangesManager>().LoadList(new long[0]);
             pool.GetManager<BuchungBilanzZusatzBetrManager>().LoadList(new long[0]);
             pool.GetManager<KontenAbstimmungManager>().LoadList(new long[0]);
+            pool.GetManager<BuchungBilanzDokumentManager>().LoadList(new long[0]);
+            pool.GetManager<BuchungMultiBaseManager>().LoadList(new long[0]);
+            pool.GetManager<GliederungKontoKommentarManager>().LoadList(new long[0]);
+            pool.GetManager<UStVAMinderungenManager>().LoadList(new long[0]);
+            pool.GetManager<UStVAKorrekturenManager>().LoadList(new long[0]);
+            pool.GetManager<UStVASecondBuchungManager>().LoadList(new long[0]);
+            pool.GetManager<UStVASecondMeldungBuchungManager>().LoadList(new long[0]);
+            pool.GetManager<UStVASecondMeldungManager>().LoadList(new long[0]);
+            pool.GetManager<BuchungSondermeldungOSSManager>().LoadList(new long[0]);
             DateTime v0 = default, b0 = default;
             pool.GetManager<KostenstellenBuchungManager>().LoadDatumMinMax(0, 0, ref v0, ref b0);
         }

@@ -25,6 +25,17 @@ namespace Vallalia.Rechnungswesen
         {
         }
 
+        /// <summary>
+        /// The postings' SQL marks a main posting by hauptbuchungid IS NULL (and a split by hauptbuchungsplittid), so an
+        /// unset id of either is stored as NULL, not 0.
+        /// </summary>
+        protected override object ToDbValue(System.Reflection.PropertyInfo property, object value)
+        {
+            if ((property.Name == nameof(BuchungBilanzBase.HauptBuchungId) || property.Name == nameof(BuchungBilanzBase.HauptbuchungSplittId)) && (long)value == 0)
+                return null;
+            return base.ToDbValue(property, value);
+        }
+
         #region Nummerierung
 
         /// <summary>
