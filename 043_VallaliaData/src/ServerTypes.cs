@@ -11,6 +11,8 @@ namespace Vallalia.Data
 		MySQL = 3,
 		PostgreSQL = 4,
 		Firebird = 5,
+		// guess: appended for 073 BescheidManager (another version's remote Postbuch on DB2); literals get the standard quoting
+		IbmDb2 = 6,
 		// Another version's name
 		SqlServer = MSSQL,
 		MicrosoftAccess = Access,

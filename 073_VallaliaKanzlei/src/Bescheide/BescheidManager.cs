@@ -13,6 +13,7 @@ using Vallalia.Kanzlei.Postbuch;
 using Vallalia.Stamm;
 using Vallalia.Stamm.Kanzlei;
 using Vallalia.Stamm.Sachbearbeiter;
+using Postbuecher = Vallalia.Kanzlei.Postbuch.Postbuecher;
 
 namespace Vallalia.Kanzlei.Bescheide {
     /// <summary>
@@ -411,11 +412,11 @@ namespace Vallalia.Kanzlei.Bescheide {
         /// True only when exactly one row was changed; an unknown ID gives false.
         /// </summary>
         public static bool ChangeTyp (VallaliaDbConnection pbuch, int bescheidId, int typ) {
-            return (pbuch ?? throw new ArgumentNullException ("pbuch")).ExecuteNonQuery ("UPDATE Bescheide SET Typ = ? WHERE ID = ?", typ, bescheidId) == 1;
+            return VallaliaDataConnector.ExecuteNonQuery (pbuch ?? throw new ArgumentNullException ("pbuch"), "UPDATE Bescheide SET Typ = ? WHERE ID = ?", typ, bescheidId) == 1;
         }
 
         public static bool ChangeErledigung (VallaliaDbConnection pbuch, int bescheidId, BescheidErledigungsArten status) {
-            return (pbuch ?? throw new ArgumentNullException ("pbuch")).ExecuteNonQuery ("UPDATE Bescheide SET Erledigung = ? WHERE ID = ?", (int) status, bescheidId) == 1;
+            return VallaliaDataConnector.ExecuteNonQuery (pbuch ?? throw new ArgumentNullException ("pbuch"), "UPDATE Bescheide SET Erledigung = ? WHERE ID = ?", (int) status, bescheidId) == 1;
         }
 
         [CLSCompliant (false)]
@@ -552,7 +553,7 @@ namespace Vallalia.Kanzlei.Bescheide {
             if (sbList != null) {
                 if (whereMdSb.Length > 0) {
                     if (mergeMandAndSb) {
-                        where += "((" + whereMdSb.CutWhereAnd () + ") OR Bescheide.SB IN (" + string.Join (",", sbList) + ")) AND ";
+                        where += "((" + Strings.CutWhereAnd (whereMdSb) + ") OR Bescheide.SB IN (" + string.Join (",", sbList) + ")) AND ";
                     } else {
                         where += whereMdSb + "Bescheide.SB IN (" + string.Join (",", sbList) + ") AND ";
                     }
@@ -622,7 +623,7 @@ namespace Vallalia.Kanzlei.Bescheide {
             if (!includeStornierte)
                 where += string.Format ("(Bescheide.StorniertAm IS NULL OR Bescheide.StorniertAm = {0}) AND ", VallaliaDbUtils.DateToSQL (NullDate.Value, serverType));
 
-            where = where.CutWhereAnd ();
+            where = Strings.CutWhereAnd (where);
 
 
             var hasInstanceCreated = instanceCreated != null;
@@ -716,7 +717,7 @@ namespace Vallalia.Kanzlei.Bescheide {
 
                 if (bescheid != null) {
                     Vorauszahlung vz = new Vorauszahlung (bescheid) {
-                        Quartal = new Quartal (reader.GetInt (1), (byte) reader.GetShort (2)),
+                        Quartal = new Quartal (reader.GetInt (1), (byte) VallaliaSQLValues.GetShort (reader, 2)),
                         FaelligAm = reader.GetDateTime (3),
                         Steuer = reader.GetDecimal (4),
                         KiSteuer = reader.GetDecimal (5),
@@ -762,7 +763,7 @@ namespace Vallalia.Kanzlei.Bescheide {
             if (bescheid.Typ.HasFlurnummer)
                 bescheid.Flurnummer = reader.GetString (9);
             bescheid.Lastschrift = reader.GetBoolean (10);
-            bescheid.MdNummer = reader.GetUInt (11);
+            bescheid.MdNummer = VallaliaSQLValues.GetUInt (reader, 11);
             bescheid.Status = GetBescheidStatus (reader.GetInt (12), reader.GetInt (41));
             bescheid.Kassenzeichen = reader.GetString (13);
             bescheid.StornoDatum = reader.GetDateTime (14);
@@ -838,7 +839,7 @@ namespace Vallalia.Kanzlei.Bescheide {
         [CLSCompliant (false)]
         public static IEnumerable<SteuerBerechnung> LoadBerechnungen (string laufwerk, int vonJahr, int bisJahr, IEnumerable<uint> onlyMandanten, IEnumerable<Steuerfaelle> steuerfaelle) {
             ArgChecker.CheckLaufwerk (laufwerk);
-            using (var vcfg = new VallaliaDbConnection (laufwerk, VallaliaDbTypEnum.VCFG, true)) {
+            using (var vcfg = new VallaliaDbConnection (laufwerk, VallaliaDbTypEnum.Vcfg, true)) {
                 foreach (var sb in LoadBerechnungen (laufwerk, vcfg, vonJahr, bisJahr, onlyMandanten, steuerfaelle))
                     yield return sb;
             }
@@ -956,7 +957,7 @@ namespace Vallalia.Kanzlei.Bescheide {
                 if (statusCallback != null)
                     statusCallback ("Adressen werden eingelesen");
                 onlyAdresscodes = new List<string> ();
-                using (var adr = new VallaliaDbConnection (laufwerk, VallaliaDbTypEnum.Address, true)) {
+                using (var adr = new VallaliaDbConnection (laufwerk, VallaliaDbTypEnum.Adr, true)) {
                     using (var r = adr.ExecuteReader ("SELECT Adresscode FROM Adressen WHERE Kanzleigruppe = @Kanzleigruppe", onlyKanzleigruppe)) {
                         while (r.Read ()) {
                             var ac = r.GetString (0);
@@ -1153,16 +1154,16 @@ namespace Vallalia.Kanzlei.Bescheide {
             // ErkStatus.None is never stored; the row is deleted instead. Deleting a row that does
             // not exist is not an error.
             if (newStatus == SteuerBerechnung.ErkStatus.None) {
-                conn.ExecuteNonQuery ("DELETE FROM Berechnungen WHERE Mandant = @Mandant AND Jahr = @Jahr AND Steuerart = @Steuerart", mandant, jahr, (int) steuerfall);
+                VallaliaDataConnector.ExecuteNonQuery (conn, "DELETE FROM Berechnungen WHERE Mandant = @Mandant AND Jahr = @Jahr AND Steuerart = @Steuerart", mandant, jahr, (int) steuerfall);
                 return;
             }
 
             // This is an update, with an insert only when no row matched, and both use the same
             // "minus one" storage. For example, ErkStatus value 3 is written as BRStatus 2. Datum
             // takes the local clock of this process.
-            if (conn.ExecuteNonQuery ("UPDATE Berechnungen SET BRStatus = @BRStatus, Datum = @Datum, SbNr = @SbNr WHERE Mandant = @Mandant AND Jahr = @Jahr AND Steuerart = @Steuerart"
+            if (VallaliaDataConnector.ExecuteNonQuery (conn, "UPDATE Berechnungen SET BRStatus = @BRStatus, Datum = @Datum, SbNr = @SbNr WHERE Mandant = @Mandant AND Jahr = @Jahr AND Steuerart = @Steuerart"
                 , (int) newStatus - 1, DateTime.Now, ownSbNum, mandant, jahr, (int) steuerfall) == 0) {
-                conn.ExecuteNonQuery ("INSERT INTO Berechnungen (Steuerart, Jahr, Mandant, BRStatus, Datum, SbNr) VALUES (@Steuerart, @Jahr, @Mandant, @BRStatus, @Datum, @SbNr)"
+                VallaliaDataConnector.ExecuteNonQuery (conn, "INSERT INTO Berechnungen (Steuerart, Jahr, Mandant, BRStatus, Datum, SbNr) VALUES (@Steuerart, @Jahr, @Mandant, @BRStatus, @Datum, @SbNr)"
                     , (int) steuerfall, jahr, mandant, (int) newStatus - 1, DateTime.Now, ownSbNum);
             }
         }
@@ -1172,7 +1173,7 @@ namespace Vallalia.Kanzlei.Bescheide {
         /// The new ID comes from GetNewID. Wann is the local time of this process.
         /// </summary>
         public static void AddHistoryEntry (VallaliaDbConnection pbuch, int bescheidId, int sbNum, BescheidAenderungen was, string von, string auf, string kommentar) {
-            pbuch.ExecuteNonQuery ("INSERT INTO BescheidHist (ID, BescheidID, SB, Wann, Was, Von, Auf, Kommentar) VALUES (?, ?, ?, ?, ?, ?, ?, ?)",
+            VallaliaDataConnector.ExecuteNonQuery (pbuch, "INSERT INTO BescheidHist (ID, BescheidID, SB, Wann, Was, Von, Auf, Kommentar) VALUES (?, ?, ?, ?, ?, ?, ?, ?)",
                 VallaliaDbUtils.GetNewID (pbuch, "BescheidHist"), bescheidId, sbNum, DateTime.Now,
                 was, von, auf, kommentar);
         }
@@ -1199,7 +1200,7 @@ namespace Vallalia.Kanzlei.Bescheide {
             if (!Enum.IsDefined (typeof (EinspruchVerwaltungsakt), einspruchsart))
                 throw new InvalidEnumArgumentException ("einspruchsart", (int) einspruchsart, typeof (EinspruchVerwaltungsakt));
 
-            if (einspruchsart == EinspruchVerwaltungsakt.Undefined)
+            if (einspruchsart == EinspruchVerwaltungsakt.None)
                 throw new ArgumentException ("Verwaltungsakt ist nicht angegeben.", "einspruchsart");
 
             // The notice is re-read inside the transaction, so the existence and cancellation
@@ -1279,7 +1280,7 @@ namespace Vallalia.Kanzlei.Bescheide {
                 query += "Bescheide.VZR <= " + bisJahr + ".12" + " AND ";
             }
 
-            query = query.CutWhereAnd ();
+            query = Strings.CutWhereAnd (query);
 
             using (var reader = rpostbuch?.ExecuteQuery (query).CreateDataReader () ?? lpostbuch.ExecuteReader (query)) {
                 while (reader.Read ()) {
@@ -1315,7 +1316,7 @@ namespace Vallalia.Kanzlei.Bescheide {
                 query += "Bescheide.VZR <= " + bisJahr + ".12" + " AND ";
             }
 
-            query = query.CutWhereAnd ();
+            query = Strings.CutWhereAnd (query);
 
             using (var reader = rpostbuch?.ExecuteQuery (query).CreateDataReader () ?? lpostbuch.ExecuteReader (query)) {
                 while (reader.Read ()) {
