@@ -2402,7 +2402,7 @@ namespace Vallalia.Rechnungswesen
       {
         pages = null;
 
-        using (var textControl = new VallaliaServerTextControl())
+        using (var textControl = new Vallalia.Kanzlei.Text20.VallaliaServerTextControl20())
         {
           // Inhalt löschen
           textControl.InternalControl.Text = string.Empty;

@@ -251,7 +251,7 @@ namespace Vallalia.Rechnungswesen.Mahnwesen
 
                         if (dlgSave.ShowDialog(this) == DialogResult.OK)
                         {
-                           using (Vallalia.Kanzlei.Txt.VallaliaServerTextControl txtCtrl = new Vallalia.Kanzlei.Txt.VallaliaServerTextControl())
+                           using (Vallalia.Kanzlei.Text20.VallaliaServerTextControl20 txtCtrl = new Vallalia.Kanzlei.Text20.VallaliaServerTextControl20())
                            {
                               txtCtrl.InternalControl.Text = string.Empty;                              
                               // Pages are appended in briefeList order, so the PDF follows the
