@@ -46,7 +46,7 @@ namespace Vallalia.Data
         }
 
         [DebuggerNonUserCode]
-        public static string GetString(DbDataReader reader, string name)
+        public static string GetString(this DbDataReader reader, string name)
         {
             return GetString(reader, name, string.Empty);
         }
@@ -464,7 +464,7 @@ namespace Vallalia.Data
         }
 
         [DebuggerNonUserCode]
-        public static short GetShort(DbDataReader reader, int ordinal)
+        public static short GetShort(this DbDataReader reader, int ordinal)
         {
             return GetShort(reader, ordinal, 0);
         }
@@ -686,14 +686,14 @@ namespace Vallalia.Data
 
         [DebuggerNonUserCode]
         [CLSCompliant(false)]
-        public static ulong GetULong(DbDataReader reader, int ordinal)
+        public static ulong GetULong(this DbDataReader reader, int ordinal)
         {
             return GetULong(reader, ordinal, 0UL);
         }
 
         [DebuggerNonUserCode]
         [CLSCompliant(false)]
-        public static ulong GetULong(DbDataReader reader, string name)
+        public static ulong GetULong(this DbDataReader reader, string name)
         {
             return GetULong(reader, name, 0UL);
         }
