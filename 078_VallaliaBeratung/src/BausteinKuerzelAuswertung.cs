@@ -229,7 +229,7 @@ namespace Vallalia.Beratung
 
             #region evaluate Booking and BilanzTyp
 
-            BuchungBilanzTypen buchungsArt = BuchungBilanzTypen.None;
+            BuchungBilanzTypen buchungsArt = BuchungBilanzTypen.Undefiniert;
 
             switch (baustein.Kontenwert)
             {

@@ -140,7 +140,7 @@ namespace Vallalia.Beratung
                   // lists.
                   if (ulong.TryParse(konto.Nummer, out dummy))
                   {
-                    wert = calculator.GetWertForKonto(baustein, von, bis, pos, konto, DataLib.KontenwertArt.Saldo);
+                    wert = calculator.GetWertForKonto(baustein, von, bis, pos, konto, KontenwertArt.Saldo);
                     if (drehen) wert *= -1;
                   }
 
@@ -183,7 +183,7 @@ namespace Vallalia.Beratung
             {
               foreach (BausteinGliederungPosition pos in BwaPositionen(gliederungsDefinition, baustein, arguments))
               {
-                decimal wert = calculator.GetWert(baustein, von, bis, pos, DataLib.KontenwertArt.Saldo);
+                decimal wert = calculator.GetWert(baustein, von, bis, pos, KontenwertArt.Saldo);
                 if (drehen) wert *= -1;
                 retVal.Add(Baustein.FormattedValue(arguments, wert));
               }
@@ -210,7 +210,7 @@ namespace Vallalia.Beratung
             if (calculator != null)
             {
               foreach (BausteinGliederungPosition pos in BwaPositionen(gliederungsDefinition, baustein, arguments))
-                wertMitVorzeichen += calculator.GetWert(baustein, von, bis, pos, DataLib.KontenwertArt.Saldo);
+                wertMitVorzeichen += calculator.GetWert(baustein, von, bis, pos, KontenwertArt.Saldo);
             }
 
             // Sign reversal is applied per client before adding. With two clients at 100 and -30
@@ -237,7 +237,7 @@ namespace Vallalia.Beratung
             if (calculator != null)
             {
               foreach (BausteinGliederungPosition pos in BwaPositionen(gliederungsDefinition, baustein, arguments))
-                wert += calculator.GetWert(baustein, von, bis, pos, DataLib.KontenwertArt.Saldo);
+                wert += calculator.GetWert(baustein, von, bis, pos, KontenwertArt.Saldo);
             }
 
             if (drehen) wert *= -1;
@@ -271,7 +271,7 @@ namespace Vallalia.Beratung
         {
           foreach (BausteinGliederungPosition pos in BwaPositionen(gliederungsDefinition, baustein, arguments))
           {
-            retVal.Add(pos, calculator.GetKonten(baustein, mandant, von, bis, true, pos, DataLib.KontenwertArt.Saldo));
+            retVal.Add(pos, calculator.GetKonten(baustein, mandant, von, bis, true, pos, KontenwertArt.Saldo));
           }
         }
       }

@@ -659,7 +659,7 @@ namespace Vallalia.Beratung
                             // Clients not under BilMoG always use Fibu values for the asset
                             // movements, whatever value type the building block selects.
                             if (!Baustein.IsBilMoG(baustein, mandant))
-                                kWertArtBuha = KontenwertArt.WertFibu;
+                                kWertArtBuha = KontenwertArt.Fibu;
                             var afaWerte = baustein.GetObjectManager().LoadAfaKontenwerte(mandant, beginn, ende, kWertArtBuha);
                             foreach (BausteinAfaKontowert afaWert in afaWerte)
                             {

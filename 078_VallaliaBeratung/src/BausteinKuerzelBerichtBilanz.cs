@@ -279,7 +279,7 @@ namespace Vallalia.Beratung
             // in.
             if(auswertungstyp.Zahl == (int)Vallalia.Bilanz.Auswertung2.Auswertung.Gewinn_und_Verlust)
                 bilanzBereich = new ArgumentName(new Argument(((int)BilanzBereich.Ergebnisbereich).ToString(), ArgumentWerteTyp.Zahl), BerichtBilanzArguments.NETBilanzBereich);
-            else if(auswertungstyp.Zahl == (int)Vallalia.Bilanz.Auswertung2.Auswertung.Anlagenspiegel)
+            else if(auswertungstyp.Zahl == (int)Vallalia.Bilanz.Auswertung2.Auswertung.Anlagespiegel)
                 bilanzBereich = new ArgumentName(new Argument(((int)BilanzBereich.Anlagenspiegel).ToString(), ArgumentWerteTyp.Zahl), BerichtBilanzArguments.NETBilanzBereich);
 
             // BI, GU, AS/EIGEN, AS/EF
@@ -331,8 +331,8 @@ namespace Vallalia.Beratung
 
             // This check runs after the mapping because AnlangespiegelArt becomes None (0) when
             // the argument is missing.
-            if(einstellungen.AuswertungsTyp == Vallalia.Bilanz.Auswertung2.Auswertung.Anlagenspiegel &&
-               einstellungen.AnlangespiegelArt == AnlagenspiegelArt.None)
+            if(einstellungen.AuswertungsTyp == Vallalia.Bilanz.Auswertung2.Auswertung.Anlagespiegel &&
+               einstellungen.AnlangespiegelArt == AnlagenspiegelArt.Undefiniert)
                 throw new InvalidOperationException("Anlagenspiegel Art wurde nicht definiert!");
 
             ITxServerTextControl txSrvCtrl = null;
@@ -425,7 +425,7 @@ namespace Vallalia.Beratung
 				throw new InvalidOperationException("Auswertungstyp wurde nicht definiert!");
 			if(auswertungstyp.Zahl == (int)Bilanz.Auswertung.Auswertung.Gewinn_und_Verlust)
 				bilanzBereich = new ArgumentName(new Argument(((int)Bilanz.Auswertung.BilanzBereich.Ergebnisbereich).ToString(), ArgumentWerteTyp.Zahl), BerichtBilanzArguments.NETBilanzBereich);
-			else if(auswertungstyp.Zahl == (int)Bilanz.Auswertung.Auswertung.Anlagenspiegel)
+			else if(auswertungstyp.Zahl == (int)Bilanz.Auswertung.Auswertung.Anlagespiegel)
 				bilanzBereich = new ArgumentName(new Argument(((int)Bilanz.Auswertung.BilanzBereich.Anlagenspiegel).ToString(), ArgumentWerteTyp.Zahl), BerichtBilanzArguments.NETBilanzBereich);
 
 			// BI, GU, AS/EIGEN, AS/EF
@@ -468,9 +468,9 @@ namespace Vallalia.Beratung
 			einstellungen.NurBerichtendePositionen = true;
 
 			// This check runs after the mapping because a missing argument yields
-			// AnlagenspiegelArt.None.
-			if(einstellungen.AuswertungsTyp == Bilanz.Auswertung.Auswertung.Anlagenspiegel &&
-			   einstellungen.AnlangespiegelArt == Bilanz.Auswertung.AnlagenspiegelArt.None)
+			// AnlagenspiegelArt.Undefiniert.
+			if(einstellungen.AuswertungsTyp == Bilanz.Auswertung.Auswertung.Anlagespiegel &&
+			   einstellungen.AnlangespiegelArt == Bilanz.Auswertung.AnlagenspiegelArt.Undefiniert)
 				throw new InvalidOperationException("Anlagenspiegel Art wurde nicht definiert!");
 
 			ITxServerTextControl txSrvCtrl = null;

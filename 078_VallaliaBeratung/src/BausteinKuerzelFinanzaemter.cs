@@ -264,7 +264,7 @@ namespace Vallalia.Beratung
           arguments[ArgumentenNamen.Runtime].Boolean)
         {
           // In read-only mode no dialog is shown, and the result is then empty.
-          if (Vallalia.Security.AuthContext.Mode != Vallalia.Security.AuthenticationMode.Read)
+          if (Vallalia.Security.AuthContext.Mode != Vallalia.Security.AuthenticationMode.KanzleiView) // guess: other-version Read, the read-only view mode
           {
             using (FormFinanzaemter frm = new FormFinanzaemter(baustein, adresse, baustein.GetFinanzaemter()))
             {

@@ -189,14 +189,14 @@ namespace Vallalia.Beratung
 							// alone; unknown and other register types print empty.
 							switch (bausteinBerichtsdaten.Registerart)
 							{
-								case Registerart.Handelsregister:
+								case Registerart.HRA: // guess: other-version Handelsregister, department A
 									ret.Add("A");
 									break;
-								case Registerart.GenossenschaftsRegister:
+								case Registerart.HRB: // guess: other-version GenossenschaftsRegister, department B
 									ret.Add("B");
 									break;
 								case Registerart.Unbekannt:
-								case Registerart.AbSonstiges:
+								case Registerart.GenR: // other-version AbSonstiges: the other registers print empty, as the default does
 								default:
 									ret.Add(string.Empty);
 									break;

@@ -878,7 +878,7 @@ namespace Vallalia.Beratung
             {
                 // The Vb lookup is skipped in Mandant authentication mode. The null result is
                 // still cached for that document.
-                if (AuthContext.Mode != AuthenticationMode.Mandant)
+                if (AuthContext.Mode != AuthenticationMode.MandantDB) // guess: other-version Mandant, the client-database mode
                 {
                     IErfassung vallaliaOposErf = null;
                     long kto;

@@ -677,7 +677,7 @@ namespace Vallalia.Beratung
 
             foreach (Fachbereich fb in fbGruppen.Keys)
             {
-                foreach (FBVorlagenGruppe fbgruppe in Fachbereich.GetFlatVorlagenGruppen(fbGruppen[fb]))
+                foreach (FBVorlagenGruppe fbgruppe in Fachbereich.GetFlatVorlagenGruppen(fbGruppen[fb].ConvertAll(g => (IFBVorlagenGruppe)g)))
                 {
                     IFBVorlagenGruppeBausteine tmp = (IFBVorlagenGruppeBausteine)fbgruppe;
                     foreach (FBKorrBaustein korr in tmp.VorlagenBausteine)

@@ -97,7 +97,7 @@ namespace Vallalia.Beratung.Editable
                     {
                         list.Add("NETAnlagenSpiegelArtHelper");
                         list.Remove("NETBilanzBereichHelper");
-                        NETBilanzBereichHelper = BilanzBereich.Undefiniert;
+                        NETBilanzBereichHelper = BilanzBereich.None;
 
                         // The movement and opening-balance filters only make sense once a schedule
                         // kind is chosen.
@@ -269,7 +269,7 @@ namespace Vallalia.Beratung.Editable
                     NETNurEbWerte = false;
                     NETAnzahlVorjahre = 0;
                     NETVorspalte = false;
-                    NETBilanzBereichHelper = BilanzBereich.Undefiniert;
+                    NETBilanzBereichHelper = BilanzBereich.None;
                     NETAnlagenSpiegelArtHelper = AnlagenspiegelArt.Undefiniert;
                     NETVerdichtungsformHelper = AuswertungsVerdichtung.Undefiniert;
                 }

@@ -394,14 +394,14 @@ namespace Vallalia.Beratung.Objects
             {
                 // AfA loading is switched off only for this calculation. The finally block
                 // restores the previous setting, even if GetPositionswerte throws.
-                bool b = pgCalc.DisableAfaLoading;
-                pgCalc.DisableAfaLoading = true;
+                GliederungCalculator.AfaLoadingStates b = pgCalc.AfaLoadingState; // other version: bool DisableAfaLoading
+                pgCalc.AfaLoadingState = GliederungCalculator.AfaLoadingStates.Disable;
                 try
                 {
                     Vallalia.Rechnungswesen.GliederungCalculator.Gliederungswerte gv =
-                        pgCalc.GetPositionswerte(baustein.GetManagerPool(), baustein.GetConnPool(), stichtag,
+                        pgCalc.GetPositionswerte(baustein.GetManagerPool(), stichtag, // this version's calculator takes no connection pool
                             new List<GliederungCalculator.CalcZeitraum>(new[] { zv }), 0,
-                            GliederungCalculator.GliederungswerteListenTypen.None);
+                            GliederungCalculator.GliederungswerteListenTypen.Default);
                     dicPosValues = new Dictionary<long, decimal>();
                     foreach (Vallalia.Rechnungswesen.GliederungCalculator.Positionwert g in gv.GetFlatPositions())
                     {
@@ -418,7 +418,7 @@ namespace Vallalia.Beratung.Objects
                 }
                 finally
                 {
-                    pgCalc.DisableAfaLoading = b;
+                    pgCalc.AfaLoadingState = b;
                 }
             }
 
@@ -523,7 +523,7 @@ namespace Vallalia.Beratung.Objects
             // The calculator loads the data for this period only once. Later account queries reuse
             // it.
             if (!pgCalc.IsLoaded(zv))
-                pgCalc.Load(zv, baustein.GetManagerPool(), baustein.GetConnPool(), stichtag);
+                pgCalc.Load(zv, baustein.GetManagerPool(), stichtag); // this version's calculator takes no connection pool
 
             return pgCalc.GetWertKonto(stichtag, zv, pos, konto.KontoId);
         }
@@ -668,7 +668,7 @@ namespace Vallalia.Beratung.Objects
                     KostentraegerIds = kostentraegerIds
                 };
                 if (!pgCalc.IsLoaded(c.Value))
-                    pgCalc.Load(c.Value, baustein.GetManagerPool(), baustein.GetConnPool(), dt);
+                    pgCalc.Load(c.Value, baustein.GetManagerPool(), dt); // this version's calculator takes no connection pool
             }
 
             // The running number counts every account of the position, including ones that are

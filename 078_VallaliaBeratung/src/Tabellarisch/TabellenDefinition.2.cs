@@ -624,7 +624,7 @@ namespace Vallalia.Beratung.Tabellarisch
             {
                 // Left is not written. A column missing from this section keeps its default
                 // alignment when read.
-                if (!this.Spalten[index].TextAlign.Equals(SpaltenTextAlign.Left))
+                if (!this.Spalten[index].TextAlign.Equals(SpaltenTextAlign.Standard))
                     logischeSpalten += index + "=" + ((int)this.Spalten[index].TextAlign).ToString() + ";";
             }
             if (!string.IsNullOrEmpty(logischeSpalten))

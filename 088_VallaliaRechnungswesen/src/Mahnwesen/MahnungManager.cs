@@ -48,7 +48,7 @@ namespace Vallalia.Rechnungswesen.Mahnwesen
     private string GetMahnungSelectionAnwender()
     {
       Security.IAccount acc;
-      if (Security.AuthContext.Mode == Security.AuthenticationMode.AspUser)
+      if (Security.AuthContext.Mode == Security.AuthenticationMode.AspNet) // other version: AspUser (as in BuchungBilanzManager.LoadMaskeSettings)
       {
         acc = Security.AuthContext.GetAuthenticatedUser();
       }
