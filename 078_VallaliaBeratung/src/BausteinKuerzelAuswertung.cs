@@ -21,6 +21,7 @@ using Vallalia.Beratung.Wrapper.Auswertungen.Tables;
 using ReportBaseEx = Vallalia.Beratung.Wrapper.Auswertungen.ReportBaseEx;
 using ReportSettingsBase = Vallalia.Beratung.Wrapper.Auswertungen.ReportSettingsBase;
 using ReportViewTxtManager = Vallalia.Beratung.Wrapper.Auswertungen.ReportViewTxtManager;
+using PgMandant = DrariRia.Mandant; // the other version's name of the client type
 
 namespace Vallalia.Beratung
 {
