@@ -30,8 +30,6 @@ namespace Vallalia.Bilanz.Auswertung
         /// <summary>
         /// Anlagespiegel
         /// </summary>
-        Anlagespiegel,
-        // guess: other-version kind the report placeholder names (value appended)
-        Gewinn_und_Verlust,
+        Anlagespiegel
     }
 }

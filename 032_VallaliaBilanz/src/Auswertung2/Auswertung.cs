@@ -30,11 +30,6 @@ namespace Vallalia.Bilanz.Auswertung2
         /// <summary>
         /// Anlagespiegel
         /// </summary>
-        Anlagespiegel,
-        // guess: other-version kinds the placeholders name (values appended)
-        Gewinn_und_Verlust,
-        DetailAuswertung,
-        Buchungsjournal,
-        AnlagenspiegelKontoList,
+        Anlagespiegel
     }
 }

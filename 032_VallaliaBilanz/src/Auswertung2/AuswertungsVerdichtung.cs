@@ -33,10 +33,6 @@ namespace Vallalia.Bilanz.Auswertung2
         /// Variante mit Kontenausweis
         /// </summary>
         [Description("Mit Kontenausweis")]
-        MitKontenausweis,
-        // guess: other-version forms the placeholder editor names (values appended)
-        Keine,
-        Kontoorientiert,
-        LeerzeilenKontoorientiert,
+        MitKontenausweis
     }
 }

@@ -15,13 +15,5 @@ namespace DrariRia
             : base(new List<Fachbereich>(fachbereiche))
         {
         }
-
-        /// <summary>
-        /// Drops the departments marked as deleted (Geloescht).
-        /// </summary>
-        public void RemoveDeleted()
-        {
-            RemoveAll(f => f.Geloescht);
-        }
     }
 }

@@ -45,13 +45,6 @@ namespace Vallalia.Stamm.Gliederungen
         /// In Passiva und GuV
         /// </summary>
         [Description("Passiva & GuV")]
-        PassivaGuV,
-        // guess: other-version areas the of-which positions name (values appended)
-        BilanzAktiv,
-        BilanzPassiv,
-        BilanzPassivAPA,
-        BilanzPosten,
-        Ekr,
-        Schuldentilgung,
+        PassivaGuV
     }
 }
