@@ -253,7 +253,7 @@ namespace Vallalia.Rechnungswesen.Maske
                     {
                         string uStVAMinderungValidationinfoUText;
                         var validationResult =
-                            UStVAMinderungUtils.ValidateBuchungInfoUStVAMinderung(checkBuchung, deleting: true, warumNichtInfoText: out uStVAMinderungValidationinfoUText);
+                            UStVAMinderungUtils.ValidateBuchungInfoUStVAMinderung(checkBuchung, isRemoving: true, whyNot: out uStVAMinderungValidationinfoUText);
 
                         if (validationResult != UStVAMinderungUtils.ValidationResults.Ok)
                         {
@@ -1148,7 +1148,7 @@ namespace Vallalia.Rechnungswesen.Maske
             else if (kontonr.StartsWith("(") && kontonr.EndsWith(")"))
             {
                 kontonr = kontonr.Substring(1, kontonr.Length - 2);
-                var id = management.FindIdKonto(kontonr, exactMatch: true);
+                var id = management.FindIdKonto(kontonr, isIndexnummer: true); // guess: a number in brackets is a number assignment (index number)
                 if (id > 0)
                 {
                     kontoId = id;
@@ -1160,7 +1160,7 @@ namespace Vallalia.Rechnungswesen.Maske
             {
                 // A loose search that finds nothing reports KontoNeu, so WriteField passes the
                 // number to WriteIncomplete for creating a new account.
-                var id = management.FindIdKonto(kontonr, exactMatch: false);
+                var id = management.FindIdKonto(kontonr, isIndexnummer: false);
                 if (id > 0)
                 {
                     kontoId = id;

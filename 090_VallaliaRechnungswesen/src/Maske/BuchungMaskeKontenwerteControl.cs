@@ -358,9 +358,9 @@ namespace Vallalia.Rechnungswesen.Maske
 
 			// Bindings are added between BeginInit and EndInit so the sources do not push values
 			// into the labels while the bindings are still being wired.
-			this.kontoBindingSource.BeginInit();
-			this.gkontoBindingSource.BeginInit();
-			this.buchungBindingSource.BeginInit();
+			((ISupportInitialize)this.kontoBindingSource).BeginInit();
+			((ISupportInitialize)this.gkontoBindingSource).BeginInit();
+			((ISupportInitialize)this.buchungBindingSource).BeginInit();
 
 			// Number, name, type and balance all bind to KontoId and differ only in their Format
 			// handler. Each field therefore refreshes whenever the account value changes, and each
@@ -382,9 +382,9 @@ namespace Vallalia.Rechnungswesen.Maske
             this.solmerexBezTxt.DataBindings.Add("Text", this.buchungBindingSource, "KostenstelleId", true).Format += this.solmerexKtrBezBinding_Format;
             this.ktrBezTxt.DataBindings.Add("Text", this.buchungBindingSource, "KostentraegerId", true).Format += this.solmerexKtrBezBinding_Format;
 
-            this.kontoBindingSource.EndInit();
-			this.gkontoBindingSource.EndInit();
-			this.buchungBindingSource.EndInit();
+            ((ISupportInitialize)this.kontoBindingSource).EndInit();
+			((ISupportInitialize)this.gkontoBindingSource).EndInit();
+			((ISupportInitialize)this.buchungBindingSource).EndInit();
 		}
 
 		private void RemoveBindings()
