@@ -16,18 +16,11 @@ namespace Vallalia.Rechnungswesen.Wpf.Views
     /// </summary>
     public sealed class BuchungenLoeschenSortierenWindow : Window
     {
-        private readonly IBuchungBaseManagement management;
-        private readonly BuchungBilanzTypen typ;
-        private readonly List<BuchungswertKennzeichen> betragTypen;
-        private readonly Func<IWin32Window, BuchungenListBuchungModel, BuchungenLoeschenSortierenDoOutsideActionTypes, bool, bool, bool?> doOutsideAction;
-
         public BuchungenLoeschenSortierenWindow(IBuchungBaseManagement management, BuchungBilanzTypen typ, IEnumerable<BuchungswertKennzeichen> betragTypen,
             Func<IWin32Window, BuchungenListBuchungModel, BuchungenLoeschenSortierenDoOutsideActionTypes, bool, bool, bool?> doOutsideAction)
         {
-            this.management = management ?? throw new ArgumentNullException(nameof(management));
-            this.typ = typ;
-            this.betragTypen = new List<BuchungswertKennzeichen>(betragTypen ?? new BuchungswertKennzeichen[0]);
-            this.doOutsideAction = doOutsideAction;
+            if (management == null)
+                throw new ArgumentNullException(nameof(management));
 
             Title = "Buchungen löschen / sortieren";
             Width = 420;
