@@ -58,8 +58,5 @@ namespace Vallalia
         Eroeffnung = 44, // guess: appended for 090 BuchungUtils
         Jahreswechsel = 45, // guess: appended for 090 BuchungUtils
         Zusatzrechnung1 = 46, // guess: appended for 088 SaldenverprobungManager
-        Normal = 47, // guess: appended for 090 BuchungBaseManagement (gets Ueberleitungsart Hb and SB export)
-        Sachkonto = 48, // guess: appended for 090 BuchungMaskeBaseManagement
-        PersonenkontoInstandhaltung = 49, // guess: appended for 090 BuchungMaskeBaseManagement
     }
 }

@@ -54,6 +54,5 @@ namespace Vallalia
         Direkt = 37, // guess: appended for 088 SaldenverprobungManager
         Anlagenzugaenge = 38, // guess: appended for 088 SaldenverprobungManager
         Anlagenabgaenge = 39, // guess: appended for 088 SaldenverprobungManager
-        KeinSaldo = 40, // guess: appended for 090 BuchungMaskeBaseManagement
     }
 }

@@ -651,6 +651,5 @@ namespace Vallalia
         ProduktErloese = 267, // guess: appended for 090 BuchungUtils
         EUSteuerpflichtInnergem = 268, // guess: appended for 090 BuchungUtils
         EUSteuererwerbeinner = 269, // guess: appended for 088 ExternBuchungManager (tax account of an intra-community acquisition, beside Umsatzsteuer-/Vorsteuerkonto)
-        Aktiv = 270, // guess: appended for 090 BuchungMaskeKontenwerteControl (asset account: a negative balance is shown red)
     }
 }
