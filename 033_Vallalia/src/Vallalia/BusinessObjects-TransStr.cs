@@ -279,6 +279,7 @@ namespace Vallalia
 		KAM = 16,
 		BuchhaltungsDokument = 17, // guess: appended for 088 BuchungBilanzManager.8.cs
 		EMA = 18, // guess: appended for 090 TransferSelectableTypWorkflow (the workflow filter entry over Workflow_Debitorrechnung/_Kreditorrechnung/_Unsortiert)
+		Ausgang = 19, // guess: appended for 090 TransferManualDragManager (files dropped on the pool windows; no counterpart)
 	}
 
 	/// <summary>
@@ -397,6 +398,7 @@ namespace Vallalia
 		/// <summary>Zahlungsperren-Kennzeichen</summary>
 		[Description("Zahlungsperre")]
 		OPOSZahlungsperre,
+		DebitorenKontoNr, // guess: appended for 090 TransferDokumentModel (the customer number a SkyMaster invoice names)
 	}
 	#endregion
 

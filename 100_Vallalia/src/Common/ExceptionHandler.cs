@@ -12,7 +12,7 @@ namespace Vallalia.Common
     /// </summary>
     public static class ExceptionHandler
     {
-        public static DialogResult Show(Exception exception)
+        public static DialogResult Show(this Exception exception)
         {
             return Show(null, exception, null);
         }

@@ -156,7 +156,7 @@ namespace Vallalia.Rechnungswesen.Maske.Dokumente
       }
       else if (Window != null)
       {
-        Window.Dispatcher.Invoke(new Action(() => MessageBox.Show(Window, text)));
+        Window.Dispatcher.Invoke(new Action(() => System.Windows.MessageBox.Show(Window, text)));
       }
     }
 

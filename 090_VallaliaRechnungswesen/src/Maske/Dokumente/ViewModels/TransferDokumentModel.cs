@@ -116,7 +116,7 @@ namespace Vallalia.Rechnungswesen.Maske.Dokumente.ViewModels
 			get
 			{
 				// Only Stapel documents carry a SkyMaster batch id.
-				if (this.TransferDokument is not { Typ: TransferDokumentTyp.Stapel })
+				if (this.TransferDokument is not { Typ: TransferDokumentTyp.SkyMaster })
 					return null;
 				return this.TransferDokument?.SkyMasterId;
 			}
@@ -129,7 +129,7 @@ namespace Vallalia.Rechnungswesen.Maske.Dokumente.ViewModels
 			get
 			{
 				// Text is produced only for KAMInfo documents that have KAMInfo data.
-				if (this.TransferDokument is not { Typ: TransferDokumentTyp.KAMInfo } ||
+				if (this.TransferDokument is not { Typ: TransferDokumentTyp.KAM } ||
 					this.TransferDokument?.KAMInfo == null)
 				{
 					return null;
@@ -205,20 +205,20 @@ namespace Vallalia.Rechnungswesen.Maske.Dokumente.ViewModels
 			{
 				// If a Stapel document has an unmatched SkyMasterArt, it falls through to the type
 				// checks and ends with an empty string.
-				if (this.transferDokument.Typ == TransferDokumentTyp.Stapel)
+				if (this.transferDokument.Typ == TransferDokumentTyp.SkyMaster)
 				{
 					switch (this.transferDokument.SkyMasterArt)
 					{
-						case TransferDokumentSkyMasterArt.Debitoren: return "Debitor";
-						case TransferDokumentSkyMasterArt.Kreditoren: return "Kreditor";
-						case TransferDokumentSkyMasterArt.Kosten: return "Kosten";
+						case TransferDokumentSkyMasterArt.Debitorrechnung: return "Debitor";
+						case TransferDokumentSkyMasterArt.Kreditorrechnung: return "Kreditor";
+						case TransferDokumentSkyMasterArt.Kostenbeleg: return "Kosten";
 					}
 				}
-				if (this.transferDokument.Typ == TransferDokumentTyp.DokumetDebitor) return "Debitor";
-				if (this.transferDokument.Typ == TransferDokumentTyp.DokumentKreditor) return "Kreditor";
-				if (this.transferDokument.Typ == TransferDokumentTyp.DokumentUnsortiert) return "Unsortiert";
+				if (this.transferDokument.Typ == TransferDokumentTyp.Workflow_Debitorrechnung) return "Debitor";
+				if (this.transferDokument.Typ == TransferDokumentTyp.Workflow_Kreditorrechnung) return "Kreditor";
+				if (this.transferDokument.Typ == TransferDokumentTyp.Workflow_Unsortiert) return "Unsortiert";
 				// The "(Aktuell)" suffix appears only for the KAM document that IsExtern matches.
-				if (this.transferDokument.Typ == TransferDokumentTyp.KAMInfo && this.IsExtern) return "(Aktuell)";
+				if (this.transferDokument.Typ == TransferDokumentTyp.KAM && this.IsExtern) return "(Aktuell)";
 				return string.Empty;
 			}
 		}
@@ -410,13 +410,13 @@ namespace Vallalia.Rechnungswesen.Maske.Dokumente.ViewModels
 				return;
 			if (skyFelder == null)
 				throw new ArgumentNullException(nameof(skyFelder));
-			if (TransferDokument.Typ != TransferDokumentTyp.Stapel)
+			if (TransferDokument.Typ != TransferDokumentTyp.SkyMaster)
 				throw new ArgumentException("Kein SkyMaster Dokument");
 			// If SkyMasterArt is none of the three known values, IsSpecialDokument keeps its
 			// previous value, but the fields are still replaced.
-			if (this.TransferDokument.SkyMasterArt == TransferDokumentSkyMasterArt.Debitoren || this.TransferDokument.SkyMasterArt == TransferDokumentSkyMasterArt.Kreditoren)
+			if (this.TransferDokument.SkyMasterArt == TransferDokumentSkyMasterArt.Debitorrechnung || this.TransferDokument.SkyMasterArt == TransferDokumentSkyMasterArt.Kreditorrechnung)
 				this.IsSpecialDokument = TransferSpecialDokumentTypes.SkyMasterRechnung;
-			else if (this.TransferDokument.SkyMasterArt == TransferDokumentSkyMasterArt.Kosten)
+			else if (this.TransferDokument.SkyMasterArt == TransferDokumentSkyMasterArt.Kostenbeleg)
 				this.IsSpecialDokument = TransferSpecialDokumentTypes.SkyMasterKostenbeleg;
 			this.transferFelderList.Clear();
 			this.transferFelderList.AddRange(skyFelder);
@@ -435,7 +435,7 @@ namespace Vallalia.Rechnungswesen.Maske.Dokumente.ViewModels
 				return;
 			if (workFelder == null)
 				throw new ArgumentNullException(nameof(workFelder));
-			if (TransferDokument.Typ != TransferDokumentTyp.DokumetDebitor && TransferDokument.Typ != TransferDokumentTyp.DokumentKreditor && TransferDokument.Typ != TransferDokumentTyp.DokumentUnsortiert)
+			if (TransferDokument.Typ != TransferDokumentTyp.Workflow_Debitorrechnung && TransferDokument.Typ != TransferDokumentTyp.Workflow_Kreditorrechnung && TransferDokument.Typ != TransferDokumentTyp.Workflow_Unsortiert)
 				throw new ArgumentException("Kein Workflow Dokument");
 			// All three workflow document types map to the same special type.
 			this.IsSpecialDokument = TransferSpecialDokumentTypes.WorkflowRechnungUnsortiert;
@@ -453,7 +453,7 @@ namespace Vallalia.Rechnungswesen.Maske.Dokumente.ViewModels
 				return;
 			if (erechnungFelder == null)
 				throw new ArgumentNullException(nameof(erechnungFelder));
-			if (TransferDokument.Typ != TransferDokumentTyp.VallaliaERechnung)
+			if (TransferDokument.Typ != TransferDokumentTyp.ERechnung_Rechnungswesen)
 				throw new ArgumentException("Kein vallalia.e-rechnung Dokument");
 			this.IsSpecialDokument = TransferSpecialDokumentTypes.VallaliaERechnung;
 			this.transferFelderList.Clear();
@@ -572,7 +572,7 @@ namespace Vallalia.Rechnungswesen.Maske.Dokumente.ViewModels
 			// Suggestions exist only for SkyMaster invoices and e-invoices that already have a
 			// Konto. Every other case returns an empty list, not null.
 			if (IsSpecialDokument == TransferSpecialDokumentTypes.SkyMasterRechnung && this.Daten.Konto != null)
-				return this.MainModel.Management.LoadBuchungvorschlaege(this.Daten.Konto.Id, BuchungVorschlagPrograms.Skymaster);
+				return this.MainModel.Management.LoadBuchungvorschlaege(this.Daten.Konto.Id, BuchungVorschlagPrograms.SkyMasterRechnung);
 			if (IsSpecialDokument == TransferSpecialDokumentTypes.VallaliaERechnung && this.Daten.Konto != null)
 				return this.MainModel.Management.LoadBuchungvorschlaege(this.Daten.Konto.Id, BuchungVorschlagPrograms.VallaliaERechnung);
 			return new List<BuchungVorschlag>();

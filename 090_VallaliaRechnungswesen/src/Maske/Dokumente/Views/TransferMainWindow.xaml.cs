@@ -565,7 +565,7 @@ namespace Vallalia.Rechnungswesen.Maske.Dokumente.Views
                 // and the parallel type array built from it have equal length and order.
                 dokBaseIds = dokBaseIds.Distinct().ToList();
                 // Every id is given back with type Manuell, one type entry per id.
-                var result = model.Management.GiveDokumentsToPool(dokBaseIds.ToArray(), dokBaseIds.Select(x => TransferDokumentTyp.Manuell).ToArray(), removeFromBuchungId);
+                var result = model.Management.GiveDokumentsToPool(dokBaseIds.ToArray(), dokBaseIds.Select(x => TransferDokumentTyp.Manuell_Rechnungswesen).ToArray(), removeFromBuchungId);
                 success = true;
 
                 //neu laden, aber den dokument alten parametern behalten
@@ -1110,7 +1110,7 @@ namespace Vallalia.Rechnungswesen.Maske.Dokumente.Views
         private void manuellFiles_Click(object sender, RoutedEventArgs e)
         {
             // Opens the manual window with no files, for adding them by hand.
-            this.ShowManualFilesToAdd(Array.Empty<(string, Vallalia.Kanzlei.DokBase)>(), TransferDokumentTyp.Manuell, false);
+            this.ShowManualFilesToAdd(Array.Empty<(string, Vallalia.Kanzlei.DokBase)>(), TransferDokumentTyp.Manuell_Rechnungswesen, false);
         }
 
         /// <summary>
