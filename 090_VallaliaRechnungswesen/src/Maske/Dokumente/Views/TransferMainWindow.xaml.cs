@@ -761,9 +761,9 @@ namespace Vallalia.Rechnungswesen.Maske.Dokumente.Views
                 }
             }
             //initial position is from user settings
-            if (!string.IsNullOrEmpty(this.SettingName))
+            if (!string.IsNullOrEmpty(this.WindowSettingsName))
             {
-                if (Main.WindowSettingsPersistor[this.SettingName] is WindowSetting wst)
+                if (Main.WindowSettingsPersistor[this.WindowSettingsName] is WindowSetting wst)
                 {
                     this.windowSettingUserData = new TransferMainWindowSettingUserData(wst);
                 }
@@ -1019,7 +1019,7 @@ namespace Vallalia.Rechnungswesen.Maske.Dokumente.Views
                 this.transferManualWindow = new TransferManualWindow(model, files, filesTransferTyp, filesDeletable);
                 this.transferManualWindow.Closed += this.TransferManualWindow_Closed;
                 this.transferManualWindow.WindowStartupLocation = WindowStartupLocation.CenterOwner;
-                this.transferManualWindow.CanMaximize = false;
+                this.transferManualWindow.ShowMaximize = false;
                 this.transferManualWindow.ShowInTaskbar = false;
                 // ShowDialog blocks until the manual window closes; the Closed handler clears the
                 // field so the next call opens a new window.

@@ -23,6 +23,7 @@ namespace Vallalia.Rechnungswesen.Maske.Dokumente.ViewModels.Items
 		private ISearchResult konto;
 		private KontenTypen stammPersonenkontoAllowedTyp = KontenTypen.Sachkonto;
 		private bool isEditable;
+		private Personenkonto stammPersonenkonto;
 
 		internal TransferDokumentItemListModel(TransferDokumentModel dokument)
 		{
@@ -64,6 +65,62 @@ namespace Vallalia.Rechnungswesen.Maske.Dokumente.ViewModels.Items
 		{
 			get => this.isEditable;
 			set { if (this.isEditable != value) { this.isEditable = value; this.OnPropertyChanged(); } }
+		}
+
+		/// <summary>
+		/// The master record of the chosen person account (or a new one being entered).
+		/// </summary>
+		public Personenkonto StammPersonenkonto
+		{
+			get => this.stammPersonenkonto;
+			set { if (!ReferenceEquals(this.stammPersonenkonto, value)) { this.stammPersonenkonto = value; this.OnPropertyChanged(); } }
+		}
+
+		/// <summary>
+		/// Loads the master record of the account (none without an account); done runs afterwards.
+		/// </summary>
+		internal void LoadStammPersonenkonto(System.Windows.Window owner, ISearchResult konto, Action done)
+		{
+			try
+			{
+				this.StammPersonenkonto = konto == null || konto.Id <= 0 ? null : this.dokument.MainModel.Management.LoadPersonenkonto(konto.Id);
+			}
+			catch (Exception ex)
+			{
+				Vallalia.Common.ExceptionHandler.Show(ex);
+				this.StammPersonenkonto = null;
+			}
+			done?.Invoke();
+		}
+
+		/// <summary>
+		/// Saves the master record being edited. A new account whose number exists already is refused.
+		/// The saved account is added to the search hits and handed to saved.
+		/// </summary>
+		internal void SavePersonenkonto(System.Windows.Window owner, Action<Personenkonto> saved)
+		{
+			var konto = this.StammPersonenkonto;
+			if (konto == null || !this.IsEditable)
+				return;
+			var management = this.dokument.MainModel.Management;
+			if (konto.Id <= 0 && management.ExistsKontonummer(konto.Nummer))
+			{
+				System.Windows.MessageBox.Show(owner, $"Die Kontonummer {konto.Nummer} ist bereits vergeben.", "Speichern nicht möglich", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Information);
+				return;
+			}
+			try
+			{
+				konto = management.SavePersonenkonto(konto);
+			}
+			catch (Exception ex)
+			{
+				Vallalia.Common.ExceptionHandler.Show(ex);
+				return;
+			}
+			this.StammPersonenkonto = konto;
+			this.IsEditable = false;
+			this.AddKontoSearchResult(new PersonenkontoSearchResult(konto.Id, konto.Nummer, konto.BezeichnungFibu, konto.Typ, 0));
+			saved?.Invoke(konto);
 		}
 
 		internal void AddKontoSearchResult(ISearchResult result)
