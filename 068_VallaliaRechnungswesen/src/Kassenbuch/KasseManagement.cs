@@ -367,6 +367,15 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
 
 
         /// <summary>
+        /// Returns false without a dialog when no client is set (as the ledger account dialog above).
+        /// </summary>
+        public override bool ShowMandantPersonenkontenDialog()
+        {
+            if (this.Mandant == null) return false;
+            return KontoDialogStarter.ShowPersonenkontenDialog(new Vallalia.Common.Ui.Utils.WindowWrapper(this.HauptForm.Handle), this.Mandant.Id, this.Wirtschaftsjahr);
+        }
+
+        /// <summary>
         /// Returns null instead of calling the service when no client or fiscal year is set. The
         /// booking date is the current Datum of this manager.
         /// </summary>

@@ -30,17 +30,17 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
             {
                 if (isIntervall)
                 {
-                    if (management.Einstellungen.IntervallZaehlprotokoll == KassenZaehlprotokollIntervall.taeglich)
+                    if (management.Einstellungen.IntervallZaehlprotokoll == KassenZaehlprotokollIntervall.Taeglich)
                     {
                         datum = management.Datum;
                     }
-                    else if (management.Einstellungen.IntervallZaehlprotokoll == KassenZaehlprotokollIntervall.woechentlich)
+                    else if (management.Einstellungen.IntervallZaehlprotokoll == KassenZaehlprotokollIntervall.Woechentlich)
                     {
                         // Moves forward to the Sunday that ends the week. A Sunday stays as it is;
                         // for example, a Wednesday becomes the Sunday four days later.
                         for (datum = management.Datum; datum.DayOfWeek != DayOfWeek.Sunday; datum = datum.AddDays(1)) ;
                     }
-                    else if (management.Einstellungen.IntervallZaehlprotokoll == KassenZaehlprotokollIntervall.monatlich)
+                    else if (management.Einstellungen.IntervallZaehlprotokoll == KassenZaehlprotokollIntervall.Monatlich)
                     {
                         // Last day of the booking month, for example 29.02.2024 for any date in
                         // February 2024.

@@ -1130,6 +1130,299 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
 
         #endregion
 
+        #region Kassenkonto, Prüfungen vor dem Speichern, Jahreswechsel
+
+        public abstract bool ShowMandantPersonenkontenDialog();
+
+        /// <summary>
+        /// Auswahl eines Kassenkontos (Sachkonten mit der Funktion Kasse); gibt seine Id zurück, 0 wenn keines gewählt wurde.
+        /// </summary>
+        public long AuswahlKassenkonto(IWin32Window owner)
+        {
+            List<SachkontoSimple> kassen = Sachkonten.Values.Where(k => k.Funktion == Kontenfunktionen.Kasse)
+                .OrderBy(k => k.DisplayNummer).ToList();
+            if (kassen.Count == 0)
+            {
+                MessageBox.Show(owner, "Beim Mandanten ist kein Sachkonto mit der Kontenfunktion Kasse vorhanden.", "Kassenkonto auswählen",
+                    MessageBoxButtons.OK, MessageBoxIcon.Information);
+                return 0;
+            }
+            long aktuell = Kassenkonto.Id;
+            object auswahl = ShowAuswahl(owner, "Kassenkonto auswählen", null,
+                kassen.Select(k => new SelectionSimpleForm.Selectable(k.DisplayNummer, k.BezeichnungFibu, k)),
+                s => ((SachkontoSimple)s.UserData).Id == aktuell);
+            return auswahl == null ? 0 : ((SachkontoSimple)auswahl).Id;
+        }
+
+        /// <summary>Auswahl eines Sachkontos (ohne das Kassenkonto) für die Einstellungen.</summary>
+        public bool ShowDialogSachkonten(IWin32Window owner, string suchtext, ref long kontoId)
+        {
+            long vorauswahl = kontoId;
+            object auswahl = ShowAuswahl(owner, "Sachkonto auswählen", suchtext,
+                Sachkonten.Values.Where(k => k.Id != Kassenkonto.Id).OrderBy(k => k.DisplayNummer)
+                    .Select(k => new SelectionSimpleForm.Selectable(k.DisplayNummer, k.BezeichnungFibu, k)),
+                s => ((SachkontoSimple)s.UserData).Id == vorauswahl);
+            if (auswahl == null)
+                return false;
+            kontoId = ((SachkontoSimple)auswahl).Id;
+            return true;
+        }
+
+        /// <summary>Zeigt ein Thema der Hilfe der Kasse; ohne Hilfedatei geschieht nichts.</summary>
+        public void ShowHelp(Control parent, HelpNavigator navigator, string thema)
+        {
+            // guess: file name of the cash book help, after the other programs' "vallalia.<program>.chm"
+            string datei = Path.Combine(Application.StartupPath, OnlineKasse ? "vallalia.onlinekasse.chm" : "vallalia.kasse.chm");
+            if (File.Exists(datei))
+                System.Windows.Forms.Help.ShowHelp(parent, datei, navigator, thema);
+        }
+
+        /// <summary>True, wenn weder die Steuerelemente noch eines ihrer Kinder einen Fehlertext im ErrorProvider tragen.</summary>
+        public static bool CheckErrorprovider(Control[] controls, ErrorProvider errorProvider)
+        {
+            foreach (Control control in controls)
+            {
+                if (!string.IsNullOrEmpty(errorProvider.GetError(control)))
+                    return false;
+                if (!CheckErrorprovider(control.Controls.Cast<Control>().ToArray(), errorProvider))
+                    return false;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Der Wechsel zwischen Kassenbuch und Kassenbericht ist nur möglich, solange im Wirtschaftsjahr keine Buchung nach dem
+        /// Tag des Übernahmekennzeichens steht (sonst Meldung und false).
+        /// </summary>
+        public bool CheckWechselKassenbuchKassenbericht(IWin32Window owner)
+        {
+            DateTime letzte = GetLetztesBebuchtesDatum();
+            if (letzte == DateTime.MinValue || letzte <= DatumEndgueltigBis)
+                return true;
+            MessageBox.Show(owner, string.Format("Es sind Buchungen bis zum {0} erfasst, die noch nicht mit dem Übernahmekennzeichen versehen sind. "
+                + "Ein Wechsel zwischen Kassenbuch und Kassenbericht ist erst danach möglich.", letzte.ToShortDateString()),
+                "Wechsel Kassenbuch/Kassenbericht", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            return false;
+        }
+
+        /// <summary>True (nach einer Meldung), wenn die Einstellungen der Kasse inzwischen anders gespeichert sind; sie werden dann neu gelesen.</summary>
+        public bool CheckKasseEinstellungenChanged()
+        {
+            if (Einstellungen.Id <= 0)
+                return false;
+            Kasse gespeichert = LoadKasseEinstellungen(mandant.Id, Kassenkonto.Id);
+            if (gespeichert != null && Kasse.BaseObjectEquals(gespeichert, Einstellungen))
+                return false;
+            MessageBox.Show("Die Einstellungen der Kasse wurden zwischenzeitlich geändert. Die Daten werden neu geladen.",
+                "Einstellungen geändert", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            if (gespeichert != null)
+                Einstellungen = gespeichert;
+            return true;
+        }
+
+        /// <summary>True (nach einer Meldung), wenn die Zeitraumdaten der Kasse inzwischen anders gespeichert sind; sie werden dann neu gelesen.</summary>
+        public bool CheckKasseZeitraumdatenChanged()
+        {
+            if (ZeitraumDaten.Id <= 0)
+                return false;
+            KassenZeitraumdaten gespeichert = LoadKasseZeitraumdaten(mandant.Id, Kassenkonto.Id, Wirtschaftsjahr.Id);
+            if (gespeichert != null && KassenZeitraumdaten.BaseObjectEquals(gespeichert, ZeitraumDaten))
+                return false;
+            MessageBox.Show("Die Zeitraumdaten der Kasse wurden zwischenzeitlich geändert. Die Daten werden neu geladen.",
+                "Zeitraumdaten geändert", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            if (gespeichert != null)
+                ZeitraumDaten = gespeichert;
+            return true;
+        }
+
+        /// <summary>
+        /// True (nach einer Meldung), wenn eine der Buchungen inzwischen anders gespeichert oder gelöscht ist; die Buchungen
+        /// ihrer Tage werden dann neu gelesen.
+        /// </summary>
+        public bool CheckKasseBuchungenChanged(IEnumerable<KassenBuchung> buchungen)
+        {
+            List<KassenBuchung> liste = buchungen.Where(b => b != null && b.Id > 0).ToList();
+            if (liste.Count == 0)
+                return false;
+            DateTime von = liste.Min(b => b.Datum.Date), bis = liste.Max(b => b.Datum.Date);
+            Dictionary<long, KassenBuchung> gespeichert = (LoadKasseBuchungen(mandant.Id, Kassenkonto.Id, von, bis) ?? new List<KassenBuchung>())
+                .GroupBy(b => b.Id).ToDictionary(g => g.Key, g => g.First());
+            foreach (KassenBuchung buchung in liste)
+            {
+                if (!gespeichert.TryGetValue(buchung.Id, out KassenBuchung aktuell) || !KassenBuchung.BaseObjectEquals(aktuell, buchung))
+                {
+                    MessageBox.Show(string.Format("Die Buchung {0} vom {1} wurde zwischenzeitlich geändert oder gelöscht. Die Daten werden neu geladen.",
+                        buchung.Beleg, buchung.Datum.ToShortDateString()), "Buchung geändert", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    LesenBuchungenZuDatum(von, bis);
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Prüft, ob zum Datum ein fälliges Zählprotokoll fehlt: das letzte Intervallende (Tag, Sonntag der Woche, Monatsletzter)
+        /// vor dem Datum, das im Wirtschaftsjahr nach dem Tag des Übernahmekennzeichens liegt und bis zu dem gebucht wurde, braucht
+        /// einen Kassenbericht. Fehlt er, sind Datum und Meldung gesetzt und das Ergebnis ist false.
+        /// </summary>
+        public bool CheckZaehlprotokollIntervall(DateTime datum, out DateTime datumFaellig, out string meldung)
+        {
+            datumFaellig = DateTime.MinValue;
+            meldung = null;
+            DateTime tag = datum.Date.AddDays(-1);
+            switch (Einstellungen.IntervallZaehlprotokoll)
+            {
+                case KassenZaehlprotokollIntervall.Taeglich:
+                    break;
+                case KassenZaehlprotokollIntervall.Woechentlich:
+                    while (tag.DayOfWeek != DayOfWeek.Sunday)
+                        tag = tag.AddDays(-1);
+                    break;
+                case KassenZaehlprotokollIntervall.Monatlich:
+                    if (tag.AddDays(1).Day != 1)
+                        tag = new DateTime(tag.Year, tag.Month, 1).AddDays(-1);
+                    break;
+                default:
+                    return true;
+            }
+            if (Wirtschaftsjahr == null || tag < Wirtschaftsjahr.Beginndatum || tag <= DatumEndgueltigBis)
+                return true;
+            if (TryGetKassenbericht(tag, out KassenBericht _))
+                return true;
+            DateTime letzteBuchung = GetLetztesBuchungsdatum(tag, false);
+            if (letzteBuchung == DateTime.MinValue || letzteBuchung < Wirtschaftsjahr.Beginndatum)
+                return true;
+            datumFaellig = tag;
+            meldung = string.Format("Für den {0} fehlt das Zählprotokoll.", tag.ToShortDateString());
+            return false;
+        }
+
+        /// <summary>
+        /// Der Anfangsbestand eines Wirtschaftsjahres: sind im Vorjahr Buchungen der Kasse vorhanden, der Endbestand des
+        /// Vorjahres (dessen Anfangsbestand plus Einnahmen minus Ausgaben), sonst der gespeicherte.
+        /// </summary>
+        private decimal ErmittelnAnfangsbestand(Wirtschaftsjahr wj, decimal gespeichert)
+        {
+            Wirtschaftsjahr vorjahr = wirtschaftsjahre.Where(w => w.Endedatum < wj.Beginndatum).OrderBy(w => w.Endedatum).LastOrDefault();
+            if (vorjahr == null)
+                return gespeichert;
+            DateTime letzte = GetKasseLetztesBuchungsdatum(mandant.Id, Kassenkonto.Id, vorjahr.Endedatum, false);
+            if (letzte == DateTime.MinValue || letzte < vorjahr.Beginndatum)
+                return gespeichert;
+            KassenZeitraumdaten zrd = LoadKasseZeitraumdaten(mandant.Id, Kassenkonto.Id, vorjahr.Id);
+            decimal[] ea = GetKassenEinnahmenAusgabenInt(vorjahr.Beginndatum, vorjahr.Endedatum);
+            return ErmittelnAnfangsbestand(vorjahr, zrd == null ? 0m : zrd.Anfangsbestand) + ea[0] - ea[1];
+        }
+
+        /// <summary>
+        /// Übernimmt beim Jahreswechsel den Endbestand des Vorjahres als Anfangsbestand; true, wenn sich der Anfangsbestand
+        /// damit geändert hat (der Aufrufer speichert die Zeitraumdaten).
+        /// </summary>
+        public bool JahreswechselAnfangsbestand()
+        {
+            decimal bestand = ErmittelnAnfangsbestand(Wirtschaftsjahr, ZeitraumDaten.Anfangsbestand);
+            if (bestand == ZeitraumDaten.Anfangsbestand)
+                return false;
+            ZeitraumDaten.Anfangsbestand = bestand;
+            return true;
+        }
+
+        /// <summary>
+        /// Trägt einen geänderten Anfangsbestand in die gespeicherten Zeitraumdaten der folgenden Wirtschaftsjahre weiter.
+        /// </summary>
+        public void SaveKasseAnfangsbestand()
+        {
+            foreach (Wirtschaftsjahr wj in wirtschaftsjahre.Where(w => w.Beginndatum > Wirtschaftsjahr.Endedatum))
+            {
+                KassenZeitraumdaten zrd = LoadKasseZeitraumdaten(mandant.Id, Kassenkonto.Id, wj.Id);
+                if (zrd == null || zrd.Id <= 0)
+                    continue;
+                decimal bestand = ErmittelnAnfangsbestand(wj, zrd.Anfangsbestand);
+                if (bestand != zrd.Anfangsbestand)
+                {
+                    zrd.Anfangsbestand = bestand;
+                    SaveKasseZeitraumdaten(zrd);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Schreibt einen Kassenbericht fest: er wird endgültig mit seinen Bewegungen gespeichert, und der Tag wird als
+        /// Kassenbuchungen gebucht (die Tageseinnahme nach den Anteilen auf die Umsatzkonten, die bereits versteuerten
+        /// Rechnungen und Bareinlagen als Einnahmen, Betriebsausgaben und Barentnahmen als Ausgaben), damit der Bestand des
+        /// Folgetages dem gezählten entspricht. Noch nicht endgültige Buchungen des Tages werden dabei ersetzt.
+        /// </summary>
+        public KassenBericht SetKassenBerichtEndgueltig(KassenBericht kassenbericht, KassenberichtSummen summen, List<KassenBerichtBewegung> bewegungen)
+        {
+            if (kassenbericht == null) throw new ArgumentNullException(nameof(kassenbericht));
+            if (summen == null) throw new ArgumentNullException(nameof(summen));
+            bewegungen = bewegungen ?? new List<KassenBerichtBewegung>();
+            DateTime datum = kassenbericht.Datum.Date;
+
+            kassenbericht.Endgueltig = true;
+            KassenBericht saved = SaveKassenBerichtInt(kassenbericht);
+            if (saved == null)
+                return null;
+            foreach (KassenBerichtBewegung bewegung in bewegungen)
+                bewegung.KassenberichtId = saved.Id;
+            if (bewegungen.Count > 0)
+                SaveKassenBerichtBewegungenInt(datum, bewegungen);
+
+            List<KassenBuchung> alt = GetBuchungenFuerDatum(datum).Where(b => !b.DruckEndgueltig && !b.IsTeilbuchung).ToList();
+            if (alt.Count > 0)
+                DeleteKasseBuchungen(alt);
+
+            var buchungen = new List<KassenBuchung>();
+            decimal anteil = Math.Round(summen.Tageseinnahme * Einstellungen.KassenberichtUmsaetzteAnteil / 100m, 2);
+            if (Einstellungen.KassenberichtUmsaetze1Id == 0)
+                anteil = summen.Tageseinnahme;
+            else if (Einstellungen.KassenberichtUmsaetzeId == 0)
+                anteil = 0m;
+            AddBuchung(buchungen, datum, anteil, true, "Tageseinnahme", Einstellungen.KassenberichtUmsaetzeId);
+            AddBuchung(buchungen, datum, summen.Tageseinnahme - anteil, true, "Tageseinnahme", Einstellungen.KassenberichtUmsaetze1Id);
+            foreach (KassenBerichtBewegung bewegung in bewegungen.Where(b => !b.IsTeilbewegung))
+            {
+                KassenBuchung buchung = ConvertBewegung(datum, bewegung);
+                buchung.Einnahme = bewegung.Art == KassenberichtBewegung.Bareinlagen || bewegung.Art == KassenberichtBewegung.Rechnungen;
+                if (buchung.GegenkontoId == 0)
+                    buchung.GegenkontoId = GetStandardKontoId(bewegung.Art);
+                if (string.IsNullOrEmpty(buchung.Buchungstext))
+                    buchung.Buchungstext = bewegung.Art.ToString();
+                if (buchung.Betrag != 0m)
+                    buchungen.Add(buchung);
+            }
+
+            int beleg = GetNaechsteBelegnummer(datum);
+            foreach (KassenBuchung buchung in buchungen)
+                buchung.Beleg = beleg++;
+            if (buchungen.Count > 0)
+                SaveKasseBuchungen(buchungen);
+            buchungenJeTag.Remove(datum);
+            if (datum > DatumBuchungenBis)
+                DatumBuchungenBis = datum;
+            OnKassenberichtStatusChanged(datum);
+            return saved;
+        }
+
+        private void AddBuchung(List<KassenBuchung> buchungen, DateTime datum, decimal betrag, bool einnahme, string text, long gegenkontoId)
+        {
+            if (betrag == 0m)
+                return;
+            buchungen.Add(new KassenBuchung
+            {
+                MandantId = mandant.Id,
+                KontoId = Kassenkonto.Id,
+                WirtschaftsjahrId = Wirtschaftsjahr.Id,
+                Datum = datum,
+                Betrag = Math.Abs(betrag),
+                Einnahme = einnahme == betrag > 0m,
+                Buchungstext = text,
+                GegenkontoId = gegenkontoId,
+            });
+        }
+
+        #endregion
+
         #region Dokumente, Lizenz
 
         public void AddFileToKasseBuchungInt(KassenBuchung buchung, string file)
@@ -1161,9 +1454,11 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
             }
         }
 
-        public bool CheckLicenceNewKassenkontoInt(long mandantId, out int? licenseCheckResult)
+        public bool CheckLicenceNewKassenkontoInt(long mandantId, out Vallalia.Lizenzen.LicenseCheckResult? licenseCheckResult)
         {
-            return CheckLicenceNewKassenkonto(mandantId, out licenseCheckResult);
+            bool result = CheckLicenceNewKassenkonto(mandantId, out int? wert);
+            licenseCheckResult = (Vallalia.Lizenzen.LicenseCheckResult?)wert;
+            return result;
         }
 
         #endregion
