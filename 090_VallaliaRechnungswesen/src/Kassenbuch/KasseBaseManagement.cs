@@ -1121,11 +1121,14 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
         }
 
         /// <summary>Schreibt den Text in die Zelle der Tabelle, ausgerichtet und wahlweise fett.</summary>
-        public void BodyDocument(C1.C1Preview.RenderTable body, int row, int col, string text, C1.C1Preview.AlignHorzEnum align, bool bold = false)
+        public void BodyDocument(C1.C1Preview.RenderTable body, int row, int col, string text, C1.C1Preview.AlignHorzEnum align, bool bold = false, bool bordered = false)
         {
             body.Cells[row, col].Text = text;
             body.Cells[row, col].Style.TextAlignHorz = align;
             body.Cells[row, col].Style.FontBold = bold;
+            // The count record's printout frames single cells (ErfassenKassenbuchForm.3.cs).
+            if (bordered)
+                body.Cells[row, col].Style.Borders.All = C1.C1Preview.LineDef.Default;
         }
 
         #endregion
