@@ -651,5 +651,6 @@ namespace Vallalia
         ProduktErloese = 267, // guess: appended for 090 BuchungUtils
         EUSteuerpflichtInnergem = 268, // guess: appended for 090 BuchungUtils
         EUSteuererwerbeinner = 269, // guess: appended for 088 ExternBuchungManager (tax account of an intra-community acquisition, beside Umsatzsteuer-/Vorsteuerkonto)
+        Ertrag = 270, // guess: appended for 095 GesellschafterKontenNewForm (picker filter of a partner's profit and loss accounts)
     }
 }

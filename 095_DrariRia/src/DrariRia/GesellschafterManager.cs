@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Vallalia;
 using Vallalia.Data;
 
@@ -56,6 +57,63 @@ namespace DrariRia
             Person person = gesellschafter.PersonId == 0 ? null : GetManager<PersonManager>().LoadPerson(gesellschafter.PersonId);
             gesellschafter.SetPerson(person, true);
             gesellschafter.PersonLoaded = true;
+        }
+
+        /// <summary>
+        /// Lädt die Konten (Zuordnungen zu Sachkonten je Kontoart) des Gesellschafters; sind sie schon geladen, nur mit
+        /// <paramref name="reload"/> erneut.
+        /// </summary>
+        public void LoadGesellschafterKonten(GesellschafterBase gesellschafter, bool reload = false)
+        {
+            if (gesellschafter == null)
+                throw new ArgumentNullException(nameof(gesellschafter));
+            if (gesellschafter.KontenLoaded && !reload)
+                return;
+            gesellschafter.Konten.Clear();
+            if (gesellschafter.Id != 0)
+            {
+                var konten = GetManager<GesellschafterKontoManager>().LoadByGesellschafter(gesellschafter.Id).ToList();
+                // The accounts are shown by their numbers, so the Sachkonten come along.
+                var sachkontenManager = GetManager<Vallalia.Rechnungswesen.SachkontenManager>();
+                var sachkonten = sachkontenManager.LoadSachkonten(konten.Select(k => k.SachkontoId).Where(id => id != 0).Distinct());
+                sachkontenManager.LoadKontenzuordnungen(sachkonten.Values);
+                foreach (GesellschafterKonto konto in konten)
+                {
+                    konto.Gesellschafter = gesellschafter;
+                    if (sachkonten.TryGetValue(konto.SachkontoId, out var sachkonto))
+                    {
+                        konto.Sachkonto = sachkonto;
+                        konto.SachkontoLoaded = true;
+                    }
+                    konto.Changed = false;
+                    gesellschafter.Konten.Add(konto);
+                }
+            }
+            gesellschafter.KontenLoaded = true;
+        }
+
+        /// <summary>
+        /// Lädt die Konten der Gesellschafter (siehe <see cref="LoadGesellschafterKonten(GesellschafterBase, bool)"/>).
+        /// </summary>
+        public void LoadGesellschafterKonten(System.Collections.Generic.IEnumerable<GesellschafterBase> gesellschafter, bool reload)
+        {
+            if (gesellschafter == null)
+                throw new ArgumentNullException(nameof(gesellschafter));
+            foreach (GesellschafterBase g in gesellschafter)
+                LoadGesellschafterKonten(g, reload);
+        }
+
+        private sealed class GesellschafterKontoManager : ManagerBase<GesellschafterKonto>
+        {
+            public GesellschafterKontoManager(ManagerPool pool)
+                : base(pool)
+            {
+            }
+
+            internal System.Collections.Generic.IEnumerable<GesellschafterKonto> LoadByGesellschafter(long gesellschafterId)
+            {
+                return LoadWhere("gesellschafterid = @gesellschafterid", gesellschafterId).Values.OrderBy(k => k.Id);
+            }
         }
     }
 }

@@ -62,6 +62,7 @@ namespace Vallalia.SearchProviders { }
 namespace Vallalia.Stamm.Auswahl { }
 namespace Vallalia.Stamm.PGbV { }
 namespace Vallalia.Stamm.ZV { }
+namespace Vallalia.Stamm.Design.Kontenplan { }
 namespace Vallalia.StandardZuordnung { }
 namespace Vallalia.SystemZugriff { }
 namespace Vallalia.Telekom { }

@@ -606,8 +606,97 @@ namespace DrariRia
                         firmenManager.Save(firma);
                     }
                 }
+                if (mandant.JahresueberschusskontenLoaded)
+                    SaveGewinnverteilungskonten(mandant, mandant.Jahresueberschusskonten, false);
+                if (mandant.JahresfehlbetragkontenLoaded)
+                    SaveGewinnverteilungskonten(mandant, mandant.Jahresfehlbetragkonten, true);
                 if (txn != null)
                     txn.Commit();
+            }
+        }
+
+        #endregion
+
+        #region Gewinnverteilungskonten
+
+        /// <summary>
+        /// Lädt die Konten, auf die der Jahresüberschuss des Mandanten verteilt wird, mit ihren Sachkonten.
+        /// </summary>
+        public void LoadJahresueberschusskonten(Mandant mandant)
+        {
+            if (mandant == null)
+                throw new ArgumentNullException(nameof(mandant));
+            LoadGewinnverteilungskonten(mandant, mandant.Jahresueberschusskonten, false);
+            mandant.JahresueberschusskontenLoaded = true;
+        }
+
+        /// <summary>
+        /// Lädt die Konten, auf die der Jahresfehlbetrag des Mandanten verteilt wird, mit ihren Sachkonten.
+        /// </summary>
+        public void LoadJahresfehlbetragkonten(Mandant mandant)
+        {
+            if (mandant == null)
+                throw new ArgumentNullException(nameof(mandant));
+            LoadGewinnverteilungskonten(mandant, mandant.Jahresfehlbetragkonten, true);
+            mandant.JahresfehlbetragkontenLoaded = true;
+        }
+
+        private void LoadGewinnverteilungskonten(Mandant mandant, Vallalia.ComponentModel.BindingListView<MandantGewinnverteilungskonto> list, bool jahresfehlbetrag)
+        {
+            List<MandantGewinnverteilungskonto> konten = GetManager<GewinnverteilungskontoManager>().LoadByMandant(mandant.Id, jahresfehlbetrag);
+            var sachkontenManager = GetManager<Vallalia.Rechnungswesen.SachkontenManager>();
+            Dictionary<long, Vallalia.Rechnungswesen.Sachkonto> sachkonten = sachkontenManager.LoadSachkonten(konten.Select(k => k.KontoId).Where(id => id != 0).Distinct());
+            sachkontenManager.LoadKontenzuordnungen(sachkonten.Values);
+            bool raise = list.RaiseListChangedEvents;
+            list.RaiseListChangedEvents = false;
+            try
+            {
+                list.Clear();
+                foreach (MandantGewinnverteilungskonto konto in konten)
+                {
+                    konto.SetMandant(mandant, false);
+                    if (sachkonten.TryGetValue(konto.KontoId, out Vallalia.Rechnungswesen.Sachkonto sachkonto))
+                    {
+                        konto.SetKonto(sachkonto, false);
+                        konto.KontoLoaded = true;
+                    }
+                    konto.Changed = false;
+                    list.Add(konto);
+                }
+            }
+            finally
+            {
+                list.RaiseListChangedEvents = raise;
+            }
+            if (raise)
+                list.ResetBindings();
+        }
+
+        private void SaveGewinnverteilungskonten(Mandant mandant, IEnumerable<MandantGewinnverteilungskonto> konten, bool jahresfehlbetrag)
+        {
+            var manager = GetManager<GewinnverteilungskontoManager>();
+            foreach (MandantGewinnverteilungskonto konto in konten)
+            {
+                konto.MandantId = mandant.Id;
+                konto.IsJahresfehlbetragkonto = jahresfehlbetrag;
+                // A row removed in the dialog is flagged deleted; one that was never stored is dropped.
+                if (konto.Geloescht && konto.Id == 0)
+                    continue;
+                manager.Save(konto);
+            }
+        }
+
+        private sealed class GewinnverteilungskontoManager : ManagerBase<MandantGewinnverteilungskonto>
+        {
+            public GewinnverteilungskontoManager(ManagerPool pool)
+                : base(pool)
+            {
+            }
+
+            internal List<MandantGewinnverteilungskonto> LoadByMandant(long mandantId, bool jahresfehlbetrag)
+            {
+                return LoadWhere("mandantid = @mandantid AND isjahresfehlbetragkonto = @jahresfehlbetrag", mandantId, jahresfehlbetrag)
+                    .Values.OrderBy(k => k.Id).ToList();
             }
         }
 

@@ -12,6 +12,7 @@ using Vallalia.BusinessObjects.Docs;
 using Vallalia.Data;
 using Vallalia.Rechnungswesen;
 using DrariRia;
+using Stamm = Vallalia.Stamm;
 
 namespace DrariRia.Design
 {
@@ -176,12 +177,11 @@ namespace DrariRia.Design
                 get { return GetKontenString(GesellschafterKontoart.Restanteil); }
             }
             /// <summary>
-            /// This property is named Jahresueberschuss but reads Kontoart Gewinn. The binding for
-            /// jahresueberschussTxt relies on this name.
+            /// The binding for jahresueberschussTxt relies on this name.
             /// </summary>
             public string Jahresueberschuss
             {
-                get { return GetKontenString(GesellschafterKontoart.Gewinn); }
+                get { return GetKontenString(GesellschafterKontoart.Jahresueberschuss); }
             }
             public string Jahresfehlbetrag
             {
@@ -206,96 +206,96 @@ namespace DrariRia.Design
 
             public string Kommanditkapital
             {
-                get { return GetKontenString(GesellschafterKontoart.Kommanditkapital); }
+                get { return GetKontenString(GesellschafterKontoart.KkeKommanditkapital); }
             }
             public string Verlustvortragskonto
             {
-                get { return GetKontenString(GesellschafterKontoart.Verlustvortragskonto); }
+                get { return GetKontenString(GesellschafterKontoart.KkeVerlustvortragskonto); }
             }
             public string Genussrechtskapital
             {
-                get { return GetKontenString(GesellschafterKontoart.Genussrechtskapital); }
+                get { return GetKontenString(GesellschafterKontoart.KkeGenussrechtskapital); }
             }
             public string GesellschafterAlsEigenkapital
             {
-                get { return GetKontenString(GesellschafterKontoart.GesellschafterDarlehenAlsEigenkapital); }
+                get { return GetKontenString(GesellschafterKontoart.KkeGesellschafterAlsEigenkapital); }
             }
             public string SteuerlicherAusgleichsposten
             {
-                get { return GetKontenString(GesellschafterKontoart.SteuerlicherAusgleichsposten); }
+                get { return GetKontenString(GesellschafterKontoart.KkeSteuerlicherAusgleichsposten); }
             }
             public string GewinnVerlustvortrag
             {
-                get { return GetKontenString(GesellschafterKontoart.GewinnVerlustvortrag); }
+                get { return GetKontenString(GesellschafterKontoart.KkeGewinnVerlustvortrag); }
             }
             public string BilanzgewinnVerlust
             {
-                get { return GetKontenString(GesellschafterKontoart.BilanzgewinnVerlust); }
+                get { return GetKontenString(GesellschafterKontoart.KkeBilanzgewinnVerlust); }
             }
             public string NachrangigesKapital
             {
-                get { return GetKontenString(GesellschafterKontoart.NachrangigesKapital); }
+                get { return GetKontenString(GesellschafterKontoart.KkeNachrangigesKapital); }
             }
 
             public string EinlagenStillerGesellschafter
             {
-                get { return GetKontenString(GesellschafterKontoart.EinlagenStillerGesellschafter); }
+                get { return GetKontenString(GesellschafterKontoart.KkeEinlagenStillerGesellschafter); }
             }
 
             public string GewinnErgebnisruecklagen
             {
-                get { return GetKontenString(GesellschafterKontoart.GewinnErgebnisruecklagen); }
+                get { return GetKontenString(GesellschafterKontoart.KkeGewinnErgebnisruecklagen); }
             }
             public string NichtEingeforderteAustehendeEinlagen
             {
-                get { return GetKontenString(GesellschafterKontoart.NichtEingeforderteAustehendeEinlagen); }
+                get { return GetKontenString(GesellschafterKontoart.KkeNichtEingeforderteAustehendeEinlagen); }
             }
             public string AnteileAnDenRuecklagen
             {
-                get { return GetKontenString(GesellschafterKontoart.AnteileAnDenRuecklagen); }
+                get { return GetKontenString(GesellschafterKontoart.KkeAnteileAnDenRuecklagen); }
             }
             public string Waehrungsumrechnungsdifferenz
             {
-                get { return GetKontenString(GesellschafterKontoart.Waehrungsumrechnungsdifferenz); }
+                get { return GetKontenString(GesellschafterKontoart.KkeWaehrungsumrechnungsdifferenz); }
             }
             public string NachrangigesKapitalAktiv
             {
-                get { return GetKontenString(GesellschafterKontoart.NachrangigesKapitalAktiv); }
+                get { return GetKontenString(GesellschafterKontoart.KkeNachrangigesKapitalAktiv); }
             }
             public string Dotationskapital
             {
-                get { return GetKontenString(GesellschafterKontoart.Dotationskapital); }
+                get { return GetKontenString(GesellschafterKontoart.KkeDotationskapital); }
             }
             public string DarlehenMitFkCharakter
             {
-                get { return GetKontenString(GesellschafterKontoart.DarlehenMitFkCharakter); }
+                get { return GetKontenString(GesellschafterKontoart.KkeDarlehenMitFkCharakter); }
             }
             public string ForderungenFk
             {
-                get { return GetKontenString(GesellschafterKontoart.ForderungenFk); }
+                get { return GetKontenString(GesellschafterKontoart.KkeForderungenFk); }
             }
             public string VerrechnungskontoEinzahlungsverpflichtungen
             {
-                get { return GetKontenString(GesellschafterKontoart.VerrechnungskontoEinzahlungsverpflichtungen); }
+                get { return GetKontenString(GesellschafterKontoart.KkeVerrechnungskontoEinzahlungsverpflichtungen); }
             }
             public string AusstehendeEinlagenEingefordert
             {
-                get { return GetKontenString(GesellschafterKontoart.AusstehendeEinlagenEingefordert); }
+                get { return GetKontenString(GesellschafterKontoart.KkeAusstehendeEinlagenEingefordert); }
             }
             /// <summary>
             /// Andere reads Kontoart AndereFremdkapitalkonten.
             /// </summary>
             public string Andere
             {
-                get { return GetKontenString(GesellschafterKontoart.AndereFremdkapitalkonten); }
+                get { return GetKontenString(GesellschafterKontoart.KkeAndere); }
             }
             public string EinlagenStillerGesellschafterAktiv
             {
-                get { return GetKontenString(GesellschafterKontoart.EinlagenStillerGesellschafterAktiv); }
+                get { return GetKontenString(GesellschafterKontoart.KkeEinlagenStillerGesellschafterAktiv); }
             }
             public string AusstehendeEinlagenNichtEingefordert
             {
-                get { return GetKontenString(GesellschafterKontoart.AusstehendeEinlagenNichtEingefordert); }
+                get { return GetKontenString(GesellschafterKontoart.KkeAusstehendeEinlagenNichtEingefordert); }
             }
 
             #endregion // Konten Kapitalkonten
@@ -472,7 +472,7 @@ namespace DrariRia.Design
 
             // Fully liable partners do not use these capital positions, so their panels are
             // hidden. Hidden panels docked to the top collapse, and the rows below move up.
-            if (_gesellschafter.HaftendArt == GesellschafterHaftungsart.Haftend)
+            if (_gesellschafter.HaftendArt == GesellschafterHaftungsart.Vollhafter)
             {
                 panel2.Visible = false;       // Kommanditkapital
                 panel4.Visible = false;       // Einlagen stiller Gesellschafter mit EK-Charakter
@@ -602,7 +602,7 @@ namespace DrariRia.Design
 
             // Gewinn and Jahresfehlbetrag accept a single account only. Every other Kontoart
             // allows several.
-            var multiSelection = art != GesellschafterKontoart.Gewinn && art != GesellschafterKontoart.Jahresfehlbetrag;
+            var multiSelection = art != GesellschafterKontoart.Jahresueberschuss && art != GesellschafterKontoart.Jahresfehlbetrag;
             using (var skfrm = new SachkontenAuswahl(_laufwerk, _mandant.Id, _mandant.AktuellesWirtschaftsjahr.Kontenplan.Nummer, kontonummern, _sachkonten, multiSelection, kontenfunktionenFilter))
             {
                 var dr = skfrm.ShowDialog(this);
@@ -806,11 +806,11 @@ namespace DrariRia.Design
             // lookup yields less than 1, it is retried on every call.
             if (_alterKtoNr < 1)
             {
-                var mandImport = pool.GetManager<MandImportManager>().FindMandImport(_mandant.Nummer, false);
+                var mandImport = pool.GetManager<MandImportManager>().FindMandImport(_mandant.Id, false);
                 if (mandImport != null)
                 {
                     MandantBase mandant;
-                    using (var datacontext = new VallaliaDbConnection(_laufwerk, VallaliaDbTypEnum.Mdhmd, true))
+                    using (var datacontext = new VallaliaDbConnection(_laufwerk, VallaliaDbTypEnum.Org, true))
                     {
                         mandant = Stamm.MandantenManager.LoadMandant(datacontext, (uint)mandImport.OldNummer);
                     }
@@ -1101,7 +1101,7 @@ namespace DrariRia.Design
                 return;
 
             // Single-selection picker limited to accounts with Kontenfunktion Ertrag.
-            KontenSelector(_gesellschafter.Konten, GesellschafterKontoart.Gewinn, new List<Kontenfunktionen> { Kontenfunktionen.Ertrag });
+            KontenSelector(_gesellschafter.Konten, GesellschafterKontoart.Jahresueberschuss, new List<Kontenfunktionen> { Kontenfunktionen.Ertrag });
         }
 
         private void jahresfehlbetragBn_Click(object sender, EventArgs e)
@@ -1121,7 +1121,7 @@ namespace DrariRia.Design
             if (_gesellschafter == null)
                 return;
 
-            KontenSelector(_gesellschafter.Konten, GesellschafterKontoart.Kommanditkapital, null);
+            KontenSelector(_gesellschafter.Konten, GesellschafterKontoart.KkeKommanditkapital, null);
             kontenBindingSource.ResetCurrentItem();
         }
 
@@ -1130,7 +1130,7 @@ namespace DrariRia.Design
             if (_gesellschafter == null)
                 return;
 
-            KontenSelector(_gesellschafter.Konten, GesellschafterKontoart.Verlustvortragskonto, null);
+            KontenSelector(_gesellschafter.Konten, GesellschafterKontoart.KkeVerlustvortragskonto, null);
             kontenBindingSource.ResetCurrentItem();
         }
 
@@ -1139,7 +1139,7 @@ namespace DrariRia.Design
             if (_gesellschafter == null)
                 return;
 
-            KontenSelector(_gesellschafter.Konten, GesellschafterKontoart.GesellschafterDarlehenAlsEigenkapital, null);
+            KontenSelector(_gesellschafter.Konten, GesellschafterKontoart.KkeGesellschafterAlsEigenkapital, null);
         }
 
         private void steuerlicherAusgleichspostenButton_Click(object sender, EventArgs e)
@@ -1147,7 +1147,7 @@ namespace DrariRia.Design
             if (_gesellschafter == null)
                 return;
 
-            KontenSelector(_gesellschafter.Konten, GesellschafterKontoart.SteuerlicherAusgleichsposten, null);
+            KontenSelector(_gesellschafter.Konten, GesellschafterKontoart.KkeSteuerlicherAusgleichsposten, null);
         }
 
         private void gewinnVerlustvortragButton_Click(object sender, EventArgs e)
@@ -1155,7 +1155,7 @@ namespace DrariRia.Design
             if (_gesellschafter == null)
                 return;
 
-            KontenSelector(_gesellschafter.Konten, GesellschafterKontoart.GewinnVerlustvortrag, null);
+            KontenSelector(_gesellschafter.Konten, GesellschafterKontoart.KkeGewinnVerlustvortrag, null);
         }
 
         private void bilanzgewinnVerlustButton_Click(object sender, EventArgs e)
@@ -1163,7 +1163,7 @@ namespace DrariRia.Design
             if (_gesellschafter == null)
                 return;
 
-            KontenSelector(_gesellschafter.Konten, GesellschafterKontoart.BilanzgewinnVerlust, null);
+            KontenSelector(_gesellschafter.Konten, GesellschafterKontoart.KkeBilanzgewinnVerlust, null);
         }
 
         private void tantiemeBn_Click(object sender, EventArgs e)
@@ -1196,7 +1196,7 @@ namespace DrariRia.Design
             if (_gesellschafter == null)
                 return;
 
-            KontenSelector(_gesellschafter.Konten, GesellschafterKontoart.Genussrechtskapital, null);
+            KontenSelector(_gesellschafter.Konten, GesellschafterKontoart.KkeGenussrechtskapital, null);
         }
 
         private void nachrangigesKapitalButton_Click(object sender, EventArgs e)
@@ -1204,7 +1204,7 @@ namespace DrariRia.Design
             if (_gesellschafter == null)
                 return;
 
-            KontenSelector(_gesellschafter.Konten, GesellschafterKontoart.NachrangigesKapital, null);
+            KontenSelector(_gesellschafter.Konten, GesellschafterKontoart.KkeNachrangigesKapital, null);
         }
 
         private void einlagenStillerGesellschafterButton_Click(object sender, EventArgs e)
@@ -1212,7 +1212,7 @@ namespace DrariRia.Design
             if (_gesellschafter == null)
                 return;
 
-            KontenSelector(_gesellschafter.Konten, GesellschafterKontoart.EinlagenStillerGesellschafter, null);
+            KontenSelector(_gesellschafter.Konten, GesellschafterKontoart.KkeEinlagenStillerGesellschafter, null);
         }
 
         private void gewinnErgebnisRuecklageButton_Click(object sender, EventArgs e)
@@ -1220,7 +1220,7 @@ namespace DrariRia.Design
             if (_gesellschafter == null)
                 return;
 
-            KontenSelector(_gesellschafter.Konten, GesellschafterKontoart.GewinnErgebnisruecklagen, null);
+            KontenSelector(_gesellschafter.Konten, GesellschafterKontoart.KkeGewinnErgebnisruecklagen, null);
         }
 
         private void nichtEingeforderteAustehendeEinlagenButton_Click(object sender, EventArgs e)
@@ -1228,7 +1228,7 @@ namespace DrariRia.Design
             if (_gesellschafter == null)
                 return;
 
-            KontenSelector(_gesellschafter.Konten, GesellschafterKontoart.NichtEingeforderteAustehendeEinlagen, null);
+            KontenSelector(_gesellschafter.Konten, GesellschafterKontoart.KkeNichtEingeforderteAustehendeEinlagen, null);
         }
 
         private void anteileAnDenRuecklagenButton_Click(object sender, EventArgs e)
@@ -1236,7 +1236,7 @@ namespace DrariRia.Design
             if (_gesellschafter == null)
                 return;
 
-            KontenSelector(_gesellschafter.Konten, GesellschafterKontoart.AnteileAnDenRuecklagen, null);
+            KontenSelector(_gesellschafter.Konten, GesellschafterKontoart.KkeAnteileAnDenRuecklagen, null);
         }
 
         private void waehrungsumrechnungsdifferenzButton_Click(object sender, EventArgs e)
@@ -1244,7 +1244,7 @@ namespace DrariRia.Design
             if (_gesellschafter == null)
                 return;
 
-            KontenSelector(_gesellschafter.Konten, GesellschafterKontoart.Waehrungsumrechnungsdifferenz, null);
+            KontenSelector(_gesellschafter.Konten, GesellschafterKontoart.KkeWaehrungsumrechnungsdifferenz, null);
         }
 
         private void nachrangigesKapitalAktivButton_Click(object sender, EventArgs e)
@@ -1252,7 +1252,7 @@ namespace DrariRia.Design
             if (_gesellschafter == null)
                 return;
 
-            KontenSelector(_gesellschafter.Konten, GesellschafterKontoart.NachrangigesKapitalAktiv, null);
+            KontenSelector(_gesellschafter.Konten, GesellschafterKontoart.KkeNachrangigesKapitalAktiv, null);
         }
 
         private void einlagenStillerGesellschafterAktivButton_Click(object sender, EventArgs e)
@@ -1260,7 +1260,7 @@ namespace DrariRia.Design
             if (_gesellschafter == null)
                 return;
 
-            KontenSelector(_gesellschafter.Konten, GesellschafterKontoart.EinlagenStillerGesellschafterAktiv, null);
+            KontenSelector(_gesellschafter.Konten, GesellschafterKontoart.KkeEinlagenStillerGesellschafterAktiv, null);
         }
 
         private void ausstehendeEinlagenNichtEingefordertButton_Click(object sender, EventArgs e)
@@ -1268,7 +1268,7 @@ namespace DrariRia.Design
             if (_gesellschafter == null)
                 return;
 
-            KontenSelector(_gesellschafter.Konten, GesellschafterKontoart.AusstehendeEinlagenNichtEingefordert, null);
+            KontenSelector(_gesellschafter.Konten, GesellschafterKontoart.KkeAusstehendeEinlagenNichtEingefordert, null);
         }
 
         private void dotationskapitalButton_Click(object sender, EventArgs e)
@@ -1276,7 +1276,7 @@ namespace DrariRia.Design
             if (_gesellschafter == null)
                 return;
 
-            KontenSelector(_gesellschafter.Konten, GesellschafterKontoart.Dotationskapital, null);
+            KontenSelector(_gesellschafter.Konten, GesellschafterKontoart.KkeDotationskapital, null);
             kontenBindingSource.ResetCurrentItem();
         }
 
@@ -1285,7 +1285,7 @@ namespace DrariRia.Design
             if (_gesellschafter == null)
                 return;
 
-            KontenSelector(_gesellschafter.Konten, GesellschafterKontoart.DarlehenMitFkCharakter, null);
+            KontenSelector(_gesellschafter.Konten, GesellschafterKontoart.KkeDarlehenMitFkCharakter, null);
         }
 
         private void forderungenFkButton_Click(object sender, EventArgs e)
@@ -1293,7 +1293,7 @@ namespace DrariRia.Design
             if (_gesellschafter == null)
                 return;
 
-            KontenSelector(_gesellschafter.Konten, GesellschafterKontoart.ForderungenFk, null);
+            KontenSelector(_gesellschafter.Konten, GesellschafterKontoart.KkeForderungenFk, null);
         }
 
         private void verrechnungskontoEinzahlungsverpflichtungenButton_Click(object sender, EventArgs e)
@@ -1301,7 +1301,7 @@ namespace DrariRia.Design
             if (_gesellschafter == null)
                 return;
 
-            KontenSelector(_gesellschafter.Konten, GesellschafterKontoart.VerrechnungskontoEinzahlungsverpflichtungen, null);
+            KontenSelector(_gesellschafter.Konten, GesellschafterKontoart.KkeVerrechnungskontoEinzahlungsverpflichtungen, null);
         }
 
         private void ausstehendeEinlagenEingefordertButton_Click(object sender, EventArgs e)
@@ -1309,7 +1309,7 @@ namespace DrariRia.Design
             if (_gesellschafter == null)
                 return;
 
-            KontenSelector(_gesellschafter.Konten, GesellschafterKontoart.AusstehendeEinlagenEingefordert, null);
+            KontenSelector(_gesellschafter.Konten, GesellschafterKontoart.KkeAusstehendeEinlagenEingefordert, null);
         }
 
         private void andereButton_Click(object sender, EventArgs e)
@@ -1317,7 +1317,7 @@ namespace DrariRia.Design
             if (_gesellschafter == null)
                 return;
 
-            KontenSelector(_gesellschafter.Konten, GesellschafterKontoart.AndereFremdkapitalkonten, null);
+            KontenSelector(_gesellschafter.Konten, GesellschafterKontoart.KkeAndere, null);
         }
 
         #endregion // select accounts - Kapitalkonten

@@ -846,7 +846,7 @@ namespace DrariRia.Design
             using (SachkontenAuswahlEx sachkontenAuswahl = new SachkontenAuswahlEx(laufwerk, konto.MandantId, 0, null, false, true, 0, konto.KontoId != 0 ? new[] { konto.KontoId } : Array.Empty<long>(), null))
             {
                 // Only accounts with the Privatkonto function are offered.
-                sachkontenAuswahl.Filter.OnlyIncludeFunktionen.Add(Kontenfunktionen.Privatkonto);
+                sachkontenAuswahl.Filter.OnlyIncludeFunktionen.Add(Vallalia.Kontenfunktionen.Privatkonto);
 
                 if (hideKtoIds != null)
                 {
