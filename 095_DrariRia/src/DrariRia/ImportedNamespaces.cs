@@ -4,6 +4,7 @@
 namespace DrariRia.Aktionen { }
 namespace DrariRia.BuchenNet { }
 namespace DrariRia.BusinessObjects.WfRundschreiben { }
+namespace DrariRia.Client { }
 namespace DrariRia.Controls.Edit.DataModels { }
 namespace DrariRia.Controls.Kapitalkonten { }
 namespace DrariRia.Controls.Kapitalkonten.Importieren { }
@@ -18,6 +19,7 @@ namespace DrariRia.DALC { }
 namespace DrariRia.Logic { }
 namespace DrariRia.MDI { }
 namespace DrariRia.UI.Ver { }
+namespace DrariRia.Update.Helpers { }
 namespace DrariRia.Update.Kontenzuordnungen { }
 namespace DrariRia.Update.ServiceProxies { }
 namespace Vallalia.Annuitaet { }
@@ -63,6 +65,7 @@ namespace Vallalia.Stamm.Auswahl { }
 namespace Vallalia.Stamm.PGbV { }
 namespace Vallalia.Stamm.ZV { }
 namespace Vallalia.Stamm.Design.Kontenplan { }
+namespace Vallalia.Stamm.Import { }
 namespace Vallalia.StandardZuordnung { }
 namespace Vallalia.SystemZugriff { }
 namespace Vallalia.Telekom { }

@@ -16,7 +16,7 @@ namespace DrariRia.Design
         private readonly string laufwerk;
         private readonly Gesellschafter gesellschafter;
         private readonly Mandant mandant;
-        Gesellschafter vbGesellschafter;
+        Vallalia.Stamm.Gesellschafter vbGesellschafter;
         private string adresscode = string.Empty;
         private int oldMdNr;
 
@@ -150,7 +150,7 @@ namespace DrariRia.Design
                 return;
             }
             // The cast cannot wrap, because oldMdNr is at least 1 here.
-            GesellschafterCollection imp = GesellschafterManager.GetGesellschafter(laufwerk, (uint)oldMdNr, adresscode);
+            GesellschafterCollection imp = Vallalia.Stamm.GesellschafterManager.GetGesellschafter(laufwerk, (uint)oldMdNr, adresscode);
             // Takeover is offered only for exactly one match. No match or several matches leave
             // the button disabled.
             if (imp != null && imp.Count == 1)

@@ -303,7 +303,7 @@ namespace DrariRia.Design
                 else
                 {
                     var reImportOpt = skMgr.ReImportSachkontenPossible(this.mdId);
-                    if (reImportOpt != SachkontenManager.ReImportPossibleTypes.KeinReImport)
+                    if (reImportOpt != SachkontenManager.ReImportPossibleTypes.None)
                     {
                         skMgr.ReImportSachkonten(this.mdId, reImportOpt);
                     }

@@ -109,7 +109,7 @@ namespace DrariRia.Design
 			using(SachkontenAuswahlEx auswahl = new SachkontenAuswahlEx(
 				       _laufwerk,
 				       vkz.Mandant.Id,
-				       ArchivKennzeichnen.Unbestimmt,
+				       ArchivKennzeichnen.None,
 				       null,
 				       false,
 				       true,

@@ -12,6 +12,7 @@ using Vallalia.Stamm.PGbV;
 using Vallalia.Stamm.Import;
 using Vallalia.Stamm;
 using Vallalia.Erwerb.Import;
+using Stamm = Vallalia.Stamm;
 
 namespace DrariRia.Import
 {
