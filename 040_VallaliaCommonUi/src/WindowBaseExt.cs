@@ -34,6 +34,18 @@ namespace Vallalia.Common.Ui
   /// </summary>
   public class WindowBaseExt : WindowBase
   {
+    /// <summary>Raised when ZoomValue changes (074's account sheets follow the zoom).</summary>
+    public event EventHandler ZoomChanged;
+
+    protected override void OnPropertyChanged(DependencyPropertyChangedEventArgs e)
+    {
+      base.OnPropertyChanged(e);
+      if (e.Property == ZoomValueProperty)
+      {
+        ZoomChanged?.Invoke(this, EventArgs.Empty);
+      }
+    }
+
     #region Private statics
     /// <summary>
     /// This value is used both as the border size in layout units and as the bitmap size in pixels

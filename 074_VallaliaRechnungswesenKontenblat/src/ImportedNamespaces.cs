@@ -7,3 +7,13 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Models.AbstimmRegeln { }
 namespace Vallalia.Windows.DataProvider.I { }
 namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Utilities { }
 namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Model { }
+namespace Vallalia.Rechnungswesen.Abstimmen { }
+namespace Vallalia.Common.OsTools.Drawing { }
+namespace Vallalia.Common.OsTools.Util { }
+namespace Vallalia.Common.Reporting.Pdf { }
+namespace Vallalia.Common.Reporting.Print { }
+namespace Vallalia.Kontenblatt.Model { }
+namespace Vallalia.Kontenblatt.Model.Printing { }
+namespace Vallalia.BusinessObjects.Rechnungswesen.SearchResults { }
+namespace Vallalia.BusinessObjects.Lib.Types { }
+namespace DrariRia.Lib.Interfaces { }

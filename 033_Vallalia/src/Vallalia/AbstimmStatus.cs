@@ -15,5 +15,12 @@ namespace Vallalia {
 		/// <summary>Zeitraumübergreifend abgestimmt.</summary>
 		[Description("Zeitraumübergreifend abgestimmt")]
 		ZeitraumUebergreifend = 3,
+		// Named by the account sheet (074); the numbers are guesses.
+		[Description("Keine Abstimmung")]
+		KeineAbstimmung = 4,
+		[Description("Abweichend")]
+		Abweichend = 5,
+		[Description("Unvollständig")]
+		Unvollstaendig = 6,
 	}
 }

@@ -4,6 +4,7 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using Vallalia.Common.Ui.Controls;
 using Vallalia.Common.Ui.Converters;
+using Vallalia.Core.Wpf.Converters;
 using Vallalia.Common.Ui.Dialogs;
 using Vallalia.Rechnungswesen.Kontenblatt.Lib.Models;
 

@@ -200,7 +200,7 @@ internal sealed partial class KontoDisplayModel : KontoHistoryModel, INotifyProp
         }
         AbstimmStatusse = new List<AbstimmStatusModel>() {
             new AbstimmStatusModel(AbstimmStatus.Abgestimmt, true),
-            new AbstimmStatusModel(AbstimmStatus.Unabgestimmt, false),
+            new AbstimmStatusModel(AbstimmStatus.NichtAbgestimmt, false),
             new AbstimmStatusModel(AbstimmStatus.Abweichend, true),
             new AbstimmStatusModel(AbstimmStatus.Unvollstaendig, false)
         };

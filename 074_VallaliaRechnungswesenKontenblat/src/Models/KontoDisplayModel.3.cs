@@ -12,6 +12,7 @@ using Vallalia.Common.OsTools.Annotations;
 using Vallalia.Common.OsTools.Diagnostics;
 using Vallalia.Common.OsTools.Io;
 using Vallalia.Common.Ui.Converters;
+using Vallalia.Core.Wpf.Converters;
 using Vallalia.Common.Ui.Utils;
 using Vallalia.Data;
 using Vallalia.Rechnungswesen.Abstimmen;
@@ -254,7 +255,7 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Models
                         // Win32 owner.
                         _kommentareWindow.Show(Kontoblatt.SystemModel.MainWindow.ToFormsWin32Window());
                     }
-                    _kommentareWindow.DisplayKommentare(GetKommentarBuchungSearchDate(buchung), GliederungKontoKommentar.ReweKommentarZuordnung.kKommentarBuchung, buchung.Id, !buchung.IsTeilBuchung);
+                    _kommentareWindow.DisplayKommentare(GetKommentarBuchungSearchDate(buchung), GliederungKontoKommentar.ReweKommentarZuordnung.Buchung, buchung.Id, !buchung.IsTeilBuchung);
                     _kommentareWindow.Text = $@"Buchung {buchung.ErfassungsNummer}";
                     return true;
                 case nameof(Buchung.HasOpose):
@@ -301,11 +302,11 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Models
                 case nameof(Buchung.BankauszugsNummer):
                     return buchung.ShowKamBuchung();
                 case nameof(Buchung.Quelle):
-                    if (buchung.Quelle == Buchungsquellen.kKamBuchung)
+                    if (buchung.Quelle == Buchungsquellen.Kontoauszugsmanager)
                     {
                         return buchung.ShowKamBuchung();
                     }
-                    if (buchung.Quelle == Buchungsquellen.kBuchungswoche)
+                    if (buchung.Quelle == Buchungsquellen.Workflow)
                     {
                         return buchung.ShowWorkflowBuchung();
                     }
@@ -338,15 +339,15 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Models
         {
             if (buchung == null)
             {
-                return BuchungSearchDates.kKeine;
+                return BuchungSearchDates.Default;
             }
             // A posting whose balance belongs to a different fiscal year looks up comments by the
             // account's key date.
             if (buchung.BuchungBilanz.WirtschaftsjahrId != WirtschaftsJahr.Id)
             {
-                return BuchungSearchDates.kKontoStichtag;
+                return BuchungSearchDates.Stichtag;
             }
-            return BuchungSearchDates.kKeine;
+            return BuchungSearchDates.Default;
         }
 
         #endregion

@@ -301,7 +301,7 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Models
           null,
           MbButtons.Ok,
           MbButtons.Ok,
-          MbIcons.Information,
+          MbIcons.Info,
           null);
         return;
       }

@@ -53,7 +53,7 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Models
 
         private void ClickeDieClick(object o)
         {
-            WirtschaftsJahr.KontoClicked(konto: this);
+            WirtschaftsJahr.KontoClicked(kontoNode: this);
         }
 
         /// <summary>
@@ -107,11 +107,11 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Models
                 {
                     switch (KontoSearchResult.Typ)
                     {
-                        case KontenTypen.Debitoren:
+                        case KontenTypen.Debitor:
                             {
                                 return KontoTyp.Debitoren;
                             }
-                        case KontenTypen.Kreditoren:
+                        case KontenTypen.Kreditor:
                             {
                                 return KontoTyp.Kreditoren;
                             }
@@ -126,7 +126,7 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Models
             }
         }
 
-        public Kontenfunktionen Funktion => KontoSearchResult?.Funktion ?? Kontenfunktionen.None;
+        public Kontenfunktionen Funktion => KontoSearchResult?.Funktion ?? Kontenfunktionen.Undefiniert;
 
         public override ICommand DoubleClickedCommand => _doubleClickedCommand;
 
@@ -230,7 +230,7 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Models
                 {
                     Dokumente.Add(key: kontoDokument.Id, new KanzleiKontoDokument()
                     {
-                        KanzleiDokument = kontoDokument.Dokument,
+                        KanzleiDokument = kontoDokument.Dokument as Dokument,
                         KontoDokument = kontoDokument
                     });
                 }
@@ -297,7 +297,7 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Models
                 Changed = false,
                 WirtschaftsjahrId = WirtschaftsJahr.Id,
                 KontoId = Id,
-                Status = Vallalia.AbstimmStatus.Offen
+                Status = Vallalia.AbstimmStatus.NichtAbgestimmt
             });
             set
             {

@@ -57,20 +57,20 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Models
 			FileName = fileName;
 		}
 
-		public PreviewDoc(Dokument dokument, string fileName, BuchungBilanzSeperated basisbuchung, System.Windows.Media.ImageSource image)
-			: this(dokument, fileName)
+		public PreviewDoc(Dokument dokument, string filename, BuchungBilanzSeperated basBilBuchungen, System.Windows.Media.ImageSource icon)
+			: this(dokument, filename)
 		{
-			Basisbuchung = basisbuchung;
-			_image = image;
+			Basisbuchung = basBilBuchungen;
+			_image = icon;
 		}
 
-		public PreviewDoc(Dokument dokument, string fileName,
-		    KontoSearchResult kontoSearchResult, System.Windows.Media.ImageSource image, KontoDokument kontoDokument)
-			: this(dokument, fileName)
+		public PreviewDoc(Dokument dokument, string filename,
+		    KontoSearchResult kontoResult, System.Windows.Media.ImageSource icon, KontoDokument kontoDokument)
+			: this(dokument, filename)
 		{
-			BasisKontoSearchResult = kontoSearchResult;
+			BasisKontoSearchResult = kontoResult;
 			BasisKontoDokument = kontoDokument;
-			_image = image;
+			_image = icon;
 		}
     }
 }

@@ -6,6 +6,7 @@ using Vallalia.BusinessObjects.Lib.Types;
 using Vallalia.Common.OsTools.Annotations;
 using Vallalia.Common.OsTools.Diagnostics;
 using Vallalia.Common.OsTools.Text;
+using Vallalia.Common.Ui;
 using Vallalia.Common.Ui.Interfaces;
 using Vallalia.Common.Ui.Models;
 using Vallalia.Common.Ui.Utils;
@@ -64,7 +65,7 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Models
                 // When DebitorenKreditorenNichtVorladen is set, accounts are loaded without their
                 // opening balance and year figures.
                 var bebuchteKonten = DataModel.LoadBebuchteKonten(jahr.Wirtschaftsjahr, true,
-                                          doLadeKontoMitEbUndJahreszahlen: !OptionsModel.DebitorenKreditorenNichtVorladen,
+                                          !OptionsModel.DebitorenKreditorenNichtVorladen,
                                           ! OptionsModel.DebitorenKreditorenNichtVorladen);
                 var abgestimmteKonten = DataModel.LoadAbtimmStatusse(jahr.Wirtschaftsjahr.Id);
                 // Accounts are sorted by DisplayNummer with a logical comparer, so "9" comes
@@ -135,9 +136,9 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Models
                 return;
             }
             // Every save through this model marks the status as coming from Kontenblatt.
-            if (konto.KontoNode.AbstimmStatus.Quelle != Buchungsquellen.Kontenblatt)
+            if (konto.KontoNode.AbstimmStatus.Quelle != Buchungsquellen.Kontoblatt)
             {
-                konto.KontoNode.AbstimmStatus.Quelle = Buchungsquellen.Kontenblatt;
+                konto.KontoNode.AbstimmStatus.Quelle = Buchungsquellen.Kontoblatt;
             }
             DataModel.SaveAbstimmStatus(konto.KontoNode.AbstimmStatus.Other);
         }
@@ -168,14 +169,14 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Models
                     }
                 },
                 dict,
-                DataModel.LoadKontenwerte(jahr, BuchungBilanzTypen.AlleBuchungen, kontoIds));
+                DataModel.LoadKontenwerte(jahr, BuchungBilanzTypen.Alle, kontoIds));
         }
 
         private void LoadKontowert(KontoNode konto)
         {
             if (konto == null) return;
             var jahr = konto.WirtschaftsJahr.Wirtschaftsjahr;
-            var werte = DataModel.LoadKontenwerte(jahr, BuchungBilanzTypen.AlleBuchungen, new List<long>() { konto.Id});
+            var werte = DataModel.LoadKontenwerte(jahr, BuchungBilanzTypen.Alle, new List<long>() { konto.Id});
             // The node properties are set through the Dispatcher, while the query before it runs
             // on the calling thread.
             Dispatcher.Dispatch(
@@ -322,6 +323,12 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Models
         }
 
         public string MandantName => DataModel.MandantName;
+
+        /// <summary>Makes the sheet the active document.</summary>
+        public void BringToFront(KontoDisplayModel konto)
+        {
+            konto.Kontoblatt.CurrentKonto = konto;
+        }
 
         public List<KontoFavorit> LadeFavoriten()
         {
