@@ -324,7 +324,7 @@ internal sealed partial class KontoDisplayModel : KontoHistoryModel, INotifyProp
             // Only created or deleted postings are matched against the loaded ones, and only when
             // postings have been loaded. Other message types on postings never trigger a reload
             // here.
-            if (e.MessageType is Rechnungswesen.Messaging.ReweMessageType.Created or Rechnungswesen.Messaging.ReweMessageType.Deleted) {
+            if (e.MessageType is Rechnungswesen.Messaging.ReweMessageType.BuchungenAddedOrChanged or Rechnungswesen.Messaging.ReweMessageType.BuchungenDeleted) {
                 foreach (var typeBuchung in e.TypBuchungsIds) {
                     // The break only leaves this inner loop. The remaining entries of
                     // TypBuchungsIds are still checked and can set the same flag again.

@@ -12,6 +12,7 @@ using Vallalia.Common.Ui.Models;
 using Microsoft.Win32;
 using DrariRia;
 using Vallalia.Data;
+using Vallalia.Rechnungswesen.Kontenblatt.Lib.Dialogs;
 using Vallalia.Rechnungswesen.Kontenblatt.Lib.Drucken;
 
 namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Models
@@ -335,15 +336,18 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Models
         }
 
         /// <summary>
-        /// Prints the sheets page by page (KontoBlattPaginator) on the printer chosen in the print
-        /// dialog. The reconciliation print waits for its report classes (AbstimmungDocument, out).
+        /// Prints the sheets page by page (KontoBlattPaginator): the printer is chosen in the print
+        /// dialog, the preview (DruckVorschau) prints on OK. The reconciliation print waits for its
+        /// report classes (AbstimmungDocument, out).
         /// </summary>
         public void Print(KontoDisplayModel konto, int mode, bool abstimmung)
         {
             var dialog = new PrintDialog();
             if (dialog.ShowDialog() == true)
             {
-                dialog.PrintDocument(new KontoBlattPaginator(DruckKonten(konto, mode), Dispatcher, PrintPortrait), "Kontenblatt " + konto.DisplayNummer);
+                var paginator = new KontoBlattPaginator(DruckKonten(konto, mode), Dispatcher, PrintPortrait);
+                new DruckVorschau(SystemModel.MainWindow, dialog, paginator, "Kontenblatt " + konto.DisplayNummer, "Druckvorschau",
+                    DataModel.LoggedInSbNummer, DataModel.LoggedInSbName).ShowDialog();
             }
         }
 

@@ -11,9 +11,6 @@ namespace Vallalia.Rechnungswesen.Messaging
         KontenwerteChanged = 3,
         MandantDashboardMsgDashboard = 4,
         MandantDashboardMsgFibu = 5,
-        // The account sheet's names for the posting messages (074 KontoDisplayModel).
-        Created = BuchungenAddedOrChanged,
-        Deleted = BuchungenDeleted,
-        Kontobearbeitet = 6, // guess: next free number; an account was edited
+        Kontobearbeitet = 6, // guess: next free number; an account was edited (074 KontoDisplayModel)
     }
 }
