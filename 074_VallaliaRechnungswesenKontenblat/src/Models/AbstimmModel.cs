@@ -64,13 +64,12 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Models
             var jahr = Konto.WirtschaftsJahr;
             _geladen = Konto.Kontoblatt.DataModel.LoadAbstimmungen(jahr.Wirtschaftsjahr, Konto.Id)?.Values.ToList() ?? new List<KontenAbstimmung>();
             AbstimmKreise.Clear();
-            var buchungen = (Konto.Allbuchungen ?? new List<Buchung>()).ToDictionary(b => b.Id);
+            // A posting can stand in more than one line of the sheet (its separated parts), so
+            // every line of the posting takes the mark.
+            var buchungen = (Konto.Allbuchungen ?? new List<Buchung>()).ToLookup(b => b.Id);
             foreach (var abstimmung in _geladen.OrderBy(a => a.Kennzeichen))
+            foreach (var buchung in buchungen[abstimmung.BuchungId])
             {
-                if (!buchungen.TryGetValue(abstimmung.BuchungId, out var buchung))
-                {
-                    continue;
-                }
                 buchung.AbstimmKennzeichen = abstimmung.Kennzeichen;
                 buchung.AbstimmKommentar = abstimmung.Kommentar;
                 buchung.AbstimmArt = abstimmung.AbstimmArt;
@@ -182,7 +181,7 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Models
             IsDirty = true;
         }
 
-        /// <summary>Writes the marks of the account and year: the stored rows are replaced by the current ones.</summary>
+        /// <summary>Writes the marks of the account and year (one row a posting): the stored rows are replaced by the current ones.</summary>
         public void Save(object obj)
         {
             if (!IsDirty)
@@ -195,7 +194,7 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Models
             {
                 dataModel.DeleteAbstimmungen(_geladen);
             }
-            _geladen = AbstimmKreise.SelectMany(k => k.Buchungen.Select(b => new KontenAbstimmung
+            _geladen = AbstimmKreise.SelectMany(k => k.Buchungen.GroupBy(b => b.Id).Select(g => g.First()).Select(b => new KontenAbstimmung
             {
                 MandantId = jahr.MandantId,
                 KontoId = Konto.Id,

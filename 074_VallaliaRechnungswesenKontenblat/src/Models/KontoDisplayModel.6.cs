@@ -139,9 +139,11 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Models
             {
                 _displayType = DisplayTypes.FirstOrDefault(d => d.BuchungsArtNaus == BuchungsArt) ?? DisplayTypes.First();
             }
-            var list = Kontoblatt.SystemModel.LoadBuchungen(this, WirtschaftsJahr, Id, (BuchungBilanzTypen)_displayType.BuchungsArt,
-                // guess: a sheet whose two numbers agree beyond Fibu (3/3, 5/5) includes the postings of the lower kinds
-                _displayType.BuchungsArtNaus > 1 && _displayType.BuchungsArtNaus == _displayType.BuchungsArt,
+            // A sheet of several kinds (trade balance incl. Fibu, tax balance incl. both) loads its
+            // highest kind with the postings carried over from the lower ones.
+            var typen = _displayType.Typen;
+            var list = Kontoblatt.SystemModel.LoadBuchungen(this, WirtschaftsJahr, Id, BilanzTyp(typen),
+                typen != DisplayType.BuchungsTypen.Fibu && typen != DisplayType.BuchungsTypen.HandelsBilanz && typen != DisplayType.BuchungsTypen.SteuerBilanz,
                 purgeCache is bool purge && purge, von, bis);
             if (ignoreThreading)
             {
@@ -182,8 +184,14 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Models
             {
                 return null;
             }
-            return Kontoblatt.DataModel.LoadKontenwert(Id, jahr.Wirtschaftsjahr, (BuchungBilanzTypen)(DisplayType?.BuchungsArt ?? BuchungsArt))?.Saldo;
+            return Kontoblatt.DataModel.LoadKontenwert(Id, jahr.Wirtschaftsjahr, BilanzTyp(DisplayType?.Typen ?? DisplayType.BuchungsTypen.Fibu))?.Saldo;
         }
+
+        /// <summary>The kind of postings a display type shows: its highest kind.</summary>
+        private static BuchungBilanzTypen BilanzTyp(DisplayType.BuchungsTypen typen) =>
+            typen.HasFlag(DisplayType.BuchungsTypen.SteuerBilanz) ? BuchungBilanzTypen.Steuerbilanz
+            : typen.HasFlag(DisplayType.BuchungsTypen.HandelsBilanz) ? BuchungBilanzTypen.Handelsbilanz
+            : BuchungBilanzTypen.Finanzbuchhaltung;
 
         private static Func<WirtschaftsJahr, bool> IsVorjahrVon(WirtschaftsJahr jahr) => wj => wj.Ende == jahr.Start.AddDays(-1);
 
