@@ -11,5 +11,6 @@ namespace Vallalia.Rechnungswesen.Messaging
         KontenwerteChanged = 3,
         MandantDashboardMsgDashboard = 4,
         MandantDashboardMsgFibu = 5,
+        Kontobearbeitet = 6, // guess: next free number; an account was edited (074 KontoDisplayModel)
     }
 }
