@@ -56,7 +56,7 @@ namespace DrariRia.Update.Gliederungen
             using( DbTransaction dbTransaction = StartTransaction() ) {
                 // The Kanzlei general ledger accounts are imported once when the Turkey archive
                 // has none yet, before any layout is written there.
-                if( !GetManager<SachkontenManager>().ExistsSachkontenArchiv(ArchivKennzeichnen.Turkey) ) {
+                if( !GetManager<SachkontenManager>().ExistsSachkontenArchiv(ArchivKennzeichnen.Kanzlei) ) {
                     GetManager<SachkontenManager>().ImportSachkontenKanzlei();
                 }
                 foreach( Gliederung glFile in gliederungenDatas.Gliederungen ) {
@@ -100,7 +100,7 @@ namespace DrariRia.Update.Gliederungen
         /// <returns></returns>
         private Gliederung ImportGliederung( Gliederung gliederung, out bool removeFromKanzlei )
         {
-            ArchivKennzeichnen archiv = ArchivKennzeichnen.VALLALIA_Kanzlei;
+            ArchivKennzeichnen archiv = ArchivKennzeichnen.Vallalia;
             removeFromKanzlei = false;
             long gliederungArchivId = ExistsGliederung(gliederung.Nummer, archiv);
             // Zero or less means the layout does not yet exist in the Kanzlei archive, so it is
@@ -109,14 +109,14 @@ namespace DrariRia.Update.Gliederungen
                 Gliederung existingGliederung = LoadGliederung(gliederungArchivId);
                 if( RemoveInVallaliaAndKanzlei(gliederung, existingGliederung) ) {
                     removeFromKanzlei = true;
-                    RemoveGliederung(existingGliederung);
+                    RemoveExisting(existingGliederung);
                 }
                 else {
                     // Equal or higher version in the database means the file copy is not newer;
                     // returning null also skips the Turkey import for this layout.
                     if( existingGliederung.VersionZaehler >= gliederung.VersionZaehler )
                         return null;
-                    RemoveGliederung(existingGliederung);
+                    RemoveExisting(existingGliederung);
                 }
             }
             // gliederung speichern
@@ -159,7 +159,7 @@ namespace DrariRia.Update.Gliederungen
         /// </summary>
         private void ImportGliederungTurkey( Gliederung gliederung, bool removeFromKanzlei )
         {
-            ArchivKennzeichnen archiv = ArchivKennzeichnen.Turkey;
+            ArchivKennzeichnen archiv = ArchivKennzeichnen.Kanzlei;
             long gliederungArchivId = ExistsGliederung(gliederung.Nummer, archiv);
             if( gliederungArchivId > 0 ) {
                 // An existing Turkey copy is only replaced when the Kanzlei copy was
@@ -183,7 +183,7 @@ namespace DrariRia.Update.Gliederungen
                 // The backup is written before removal, so the removed layout can still be
                 // restored from the log folder.
                 GliederungFile.WriteFile(Laufwerk, logdir, existingGliederung);
-                RemoveGliederung(existingGliederung);
+                RemoveExisting(existingGliederung);
             }
             // gliederung speichern
             ImportGliederung(gliederung, archiv);

@@ -91,6 +91,12 @@ namespace Vallalia.Rechnungswesen
             return LoadWhere("nummer = @Nummer AND mandantid = @MandantId", nummer, mandantId).Keys.DefaultIfEmpty(0).Min();
         }
 
+        /// <summary>Die Id der Archivgliederung mit der Nummer; 0, wenn es keine gibt.</summary>
+        public long ExistsGliederung(int nummer, ArchivKennzeichnen archivKz)
+        {
+            return LoadWhere("nummer = @Nummer AND mandantid = 0 AND archivkz = @ArchivKz", nummer, archivKz).Keys.DefaultIfEmpty(0).Min();
+        }
+
         /// <summary>Ob die Gliederung gelöscht ist (oder es sie nicht gibt).</summary>
         public bool IstGliederungGeloescht(long id)
         {
