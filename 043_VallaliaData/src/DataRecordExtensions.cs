@@ -33,6 +33,32 @@ namespace Vallalia.Data
             return VallaliaSQLValues.GetInt(reader, ordinal);
         }
 
+        /// <summary>Der Wert als short; DB null gibt 0 (aus den Aufrufern im MahnungManager).</summary>
+        public static short GetShort(this System.Data.Common.DbDataReader reader, int ordinal)
+        {
+            return VallaliaSQLValues.GetShort(reader, ordinal);
+        }
+
+        /// <summary>Der Wert als ulong; DB null gibt 0 (aus den Aufrufern im MahnungManager).</summary>
+        [CLSCompliant(false)]
+        public static ulong GetULong(this System.Data.Common.DbDataReader reader, int ordinal)
+        {
+            return VallaliaSQLValues.GetULong(reader, ordinal);
+        }
+
+        /// <summary>Der Wert der Spalte <paramref name="name"/> als ulong; DB null gibt 0.</summary>
+        [CLSCompliant(false)]
+        public static ulong GetULong(this System.Data.Common.DbDataReader reader, string name)
+        {
+            return VallaliaSQLValues.GetULong(reader, name);
+        }
+
+        /// <summary>Der Wert der Spalte <paramref name="name"/> als string (wie <see cref="VallaliaSQLValues.GetString(System.Data.Common.DbDataReader, string)"/>).</summary>
+        public static string GetString(this System.Data.Common.DbDataReader reader, string name)
+        {
+            return VallaliaSQLValues.GetString(reader, name);
+        }
+
         #region Read methods.
 
         public static string ReadString(this IDataRecord reader, int ordinal, string defaultValue = null)

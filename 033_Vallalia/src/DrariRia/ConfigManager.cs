@@ -1,3 +1,5 @@
+using System;
+using System.Globalization;
 using System.Collections.Generic;
 using System.Linq;
 using Vallalia;
@@ -40,6 +42,32 @@ namespace DrariRia
                 ? LoadWhere(condition, mandantId, programm, abschnitt)
                 : LoadWhere(condition, mandantId, programm, abschnitt, anwender);
             return loaded.Values.OfType<TConfig>().ToDictionary(c => c.Id);
+        }
+
+        /// <summary>
+        /// Der Wert des Schlüssels, der für alle Mandanten und Anwender gilt, als <typeparamref name="T"/>;
+        /// <paramref name="defaultValue"/>, wenn er fehlt (aus dem Aufrufer KontaktgruppenImport).
+        /// </summary>
+        public T Read<T>(string programm, string abschnitt, string schluessel, T defaultValue)
+        {
+            Config config = Find(programm, abschnitt, schluessel);
+            if (config == null || config.Wert == null)
+                return defaultValue;
+            return (T)Convert.ChangeType(config.Wert, typeof(T), CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>Speichert den Wert des Schlüssels, der für alle Mandanten und Anwender gilt (neu oder geändert).</summary>
+        public void Write(string programm, string abschnitt, string schluessel, object value)
+        {
+            Config config = Find(programm, abschnitt, schluessel)
+                ?? new Config { MandantId = 0, Programm = programm, Abschnitt = abschnitt, Schluessel = schluessel };
+            config.Wert = Convert.ToString(value, CultureInfo.InvariantCulture);
+            Save(config);
+        }
+
+        private Config Find(string programm, string abschnitt, string schluessel)
+        {
+            return LoadConfigs<Config>(0, null, programm, abschnitt).Values.OrderBy(c => c.Id).FirstOrDefault(c => c.Schluessel == schluessel);
         }
     }
 }

@@ -39,6 +39,9 @@ namespace Vallalia
         Mehrfachauswahl,
         SachbearbeiterWKB,
         WorkflowWKB,
-        WorkflowPruefer
+        WorkflowPruefer,
+        Datenkombination, // guess: appended for 113 KundeninfoCalc (a value put together from other values; each person gets an item for it)
+        Risikoklassifizierungsfeld, // guess: appended for 113 KundeninfoFormelParser (a field of the risk classification, read from formulas)
+        Zahl = Numerisch, // another version's name of the number type; read by 113 KundeninfoCalc and 095 ZisAuswertungenDesignerForm
     }
 }

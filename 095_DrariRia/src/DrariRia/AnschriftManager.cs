@@ -40,6 +40,30 @@ namespace DrariRia
             return new StrassenAnschrift();
         }
 
+        /// <summary>Lädt das Land der Anschrift; ein schon geladenes nur mit <paramref name="reload"/>.</summary>
+        public void LoadLand(Anschrift anschrift, bool reload)
+        {
+            if (anschrift == null)
+                throw new ArgumentNullException(nameof(anschrift));
+            if (!anschrift.LandLoaded || reload)
+                LoadLand<Land>(new[] { anschrift });
+        }
+
+        /// <summary>Lädt die Gemeinde der Anschrift; eine schon geladene nur mit <paramref name="reload"/>. Der Änderungsstand bleibt.</summary>
+        public void LoadGemeinde(Anschrift anschrift, bool reload)
+        {
+            if (anschrift == null)
+                throw new ArgumentNullException(nameof(anschrift));
+            if ((anschrift.GemeindeLoaded && !reload) || anschrift.GemeindeId == 0)
+                return;
+            Dictionary<long, Gemeinde> gemeinden = GetManager<GemeindeManager>().LoadList<Gemeinde>(new[] { anschrift.GemeindeId }, null, false);
+            bool changed = anschrift.Changed;
+            if (gemeinden.TryGetValue(anschrift.GemeindeId, out Gemeinde gemeinde))
+                anschrift.Gemeinde = gemeinde;
+            anschrift.GemeindeLoaded = true;
+            anschrift.Changed = changed;
+        }
+
         /// <summary>
         /// Lädt das Land der Anschriften. Länder haben keine Daten zum Stichtag; <paramref name="stichtag"/> ändert nichts am
         /// Ergebnis.

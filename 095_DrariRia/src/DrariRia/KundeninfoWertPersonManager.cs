@@ -21,6 +21,18 @@ namespace DrariRia
         {
         }
 
+        /// <summary>Alle nicht gelöschten Werte der Person, je Kundeninfo-Wert (Key: KundeninfoWertId); aus dem Aufrufer KundeninfoCalc.</summary>
+        internal Dictionary<long, KundeninfoWertPerson> LoadPersonWerte(long personId)
+        {
+            var result = new Dictionary<long, KundeninfoWertPerson>();
+            foreach (KundeninfoWertPerson wert in LoadWhere<KundeninfoWertPerson>(false, "personid = @personid", personId).Values.OrderBy(w => w.Id))
+            {
+                if (!result.ContainsKey(wert.KundeninfoWertId))
+                    result.Add(wert.KundeninfoWertId, wert);
+            }
+            return result;
+        }
+
         /// <summary>
         /// Die Werte der Person zu den Feldern <paramref name="kundeninfoWertIds"/>, auch gelöschte, je Feld-Id der
         /// zuerst gespeicherte.

@@ -66,6 +66,19 @@ namespace DrariRia
             return LoadPersonen(personIds, loadListBrowsableProperties, CancellationToken.None);
         }
 
+        /// <summary>
+        /// Die nicht gelöschten Personen, die in einer der Kontaktgruppen sind, mit ihren Daten (aus dem Aufrufer KontaktgruppenImport).
+        /// </summary>
+        public Dictionary<long, Person> FindKontaktgruppenOf(IEnumerable<long> kontaktgruppenIds, CancellationToken cancellationToken)
+        {
+            long[] ids = (kontaktgruppenIds ?? new long[0]).Distinct().ToArray();
+            if (ids.Length == 0)
+                return new Dictionary<long, Person>();
+            List<long> personIds = LoadWhere("kontaktgruppenids && @Ids", ids).Keys.ToList();
+            cancellationToken.ThrowIfCancellationRequested();
+            return personIds.Count == 0 ? new Dictionary<long, Person>() : LoadPersonen(personIds, false, cancellationToken);
+        }
+
         /// <inheritdoc cref="LoadPersonen(IEnumerable{long}, bool)"/>
         public Dictionary<long, Person> LoadPersonen(IEnumerable<long> personIds, bool loadListBrowsableProperties, CancellationToken cancellationToken)
         {

@@ -63,6 +63,9 @@ namespace Vallalia.Stamm
             return selektion;
         }
 
+        /// <summary>Die Bezeichnungen der Selektionen je Adresscode, aus der Adressdatenbank des Bereichs 0.</summary>
+        public static Dictionary<string, List<string>> LoadSelektionszuordnungenBezeichnungen(string laufwerk) => LoadSelektionszuordnungenBezeichnungen(laufwerk, 0u);
+
         /// <summary>
         ///  Liest alle Adressenzuordnungen aus
         /// </summary>

@@ -2,11 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using C1.C1Preview;
+using DimensionEnum = C1.C1Preview.UnitTypeEnum; // the stand-in's name of the units
 using Vallalia.Rechnungswesen;
 using DrariRia;
 
 namespace Vallalia.Stamm.Bestand
 {
+    using Mandant = DrariRia.Mandant; // the caller BmelvBerichtForm hands a DrariRia.Mandant
     /// <summary>
     /// Class <see cref = "BmelvPrintManager" />
     /// beinhaltet Hilfsroutinen zum Rendern des Naturalberichts für Tiere

@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+using Vallalia;
+using Vallalia.Data;
+
+namespace DrariRia
+{
+    /// <summary>
+    /// Verwaltet die Kontaktgruppen (<see cref="Kontaktgruppe"/>).
+    /// </summary>
+    /// <remarks>Für diesen Build aus den Aufrufern geschrieben (KontaktgruppenImport).</remarks>
+    public class KontaktgruppeManager : ManagerBase<Kontaktgruppe>
+    {
+        public KontaktgruppeManager(string laufwerk)
+            : base(laufwerk)
+        {
+        }
+
+        public KontaktgruppeManager(ManagerPool pool)
+            : base(pool)
+        {
+        }
+
+        public KontaktgruppeManager(string laufwerk, VallaliaDbConnection connection)
+            : base(laufwerk, connection)
+        {
+        }
+
+        /// <summary>Alle Kontaktgruppen nach ihrer Id, auch gelöschte (die Aufrufer prüfen <c>Geloescht</c>).</summary>
+        public Dictionary<long, Kontaktgruppe> Load()
+        {
+            return LoadWhere<Kontaktgruppe>(true, "TRUE");
+        }
+    }
+}

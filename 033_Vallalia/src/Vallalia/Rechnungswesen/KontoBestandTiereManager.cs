@@ -1,0 +1,26 @@
+using Vallalia.Data;
+
+namespace Vallalia.Rechnungswesen
+{
+    /// <summary>
+    /// Verwaltet die Tierbestandsbuchungen (<see cref="KontoBestandTiere"/>, Tabelle kontobestandbase).
+    /// </summary>
+    /// <remarks>Für diesen Build aus den Aufrufern geschrieben (BmelvManager).</remarks>
+    public class KontoBestandTiereManager : ManagerBase<KontoBestandTiere>
+    {
+        public KontoBestandTiereManager(string laufwerk)
+            : base(laufwerk)
+        {
+        }
+
+        public KontoBestandTiereManager(ManagerPool pool)
+            : base(pool)
+        {
+        }
+
+        public KontoBestandTiereManager(string laufwerk, VallaliaDbConnection connection)
+            : base(laufwerk, connection)
+        {
+        }
+    }
+}
