@@ -1,6 +1,8 @@
 using System;
 using System.Windows.Forms;
 using System.Drawing;
+using Item = Vallalia.Kanzlei.DTS.Item;
+using ItemTypeEnum = Vallalia.Kanzlei.DTS.ItemTypeEnum;
 
 namespace Vallalia.Dts
 {

@@ -8,6 +8,7 @@ using System.IO.Compression;
 using System.Text;
 using C1.C1Zip;
 using Vallalia.Portal.Connection;
+using ItemTypeEnum = Vallalia.Kanzlei.DTS.ItemTypeEnum;
 
 #pragma warning disable CS1591
 

@@ -5,6 +5,8 @@ using System.Drawing;
 using System.Windows.Forms;
 using Vallalia.Common;
 using Vallalia.Portal.Connection;
+using Item = Vallalia.Kanzlei.DTS.Item;
+using ItemTypeEnum = Vallalia.Kanzlei.DTS.ItemTypeEnum;
 
 namespace Vallalia.Dts
 {
@@ -258,7 +260,7 @@ namespace Vallalia.Dts
             // the row shows no icon.
             if (!lvImages.SmallImageList.Images.ContainsKey(item.Extension))
             {
-                var img = Win32.GetAssociatedIcon(item.Extension, false);
+                var img = Vallalia.Common.Win32.GetAssociatedIcon(item.Extension, false);
                 if (img != null)
                     lvImages.SmallImageList.Images.Add(item.Extension, img);
             }

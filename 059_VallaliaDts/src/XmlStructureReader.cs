@@ -7,6 +7,7 @@ namespace Vallalia.Dts
 
     using System.Xml;
     using Vallalia.Portal.Connection;
+    using ItemContainer = Vallalia.Kanzlei.DTS.ItemContainer;
 
     internal static class XmlStructureReader
     {

@@ -29,6 +29,10 @@ namespace Vallalia.Portal.Connection
         Unkown = 0,
         Upload = 1,
         Download = 2,
+
+        // Names of 059_VallaliaDts (XmlStructureReader): Undts the upload nodes, Dts the download nodes.
+        Undts = Upload,
+        Dts = Download,
     }
 
     /// <summary>
@@ -55,6 +59,16 @@ namespace Vallalia.Portal.Connection
         DtausSepa = 0x0C,
         Unsorted = 0x33,
         ExternDirectory = 100,
+
+        // Lower-case names of 059_VallaliaDts (ItemProperties) for the same categories.
+        unknown = None,
+        rechnungswesen = Rechnungswesen,
+        kontoauszug = Kontoauszüge,
+        import_files = Importdateien,
+        dtaus = Dtaus,
+        steuerbescheide = Steuerbescheide,
+        kanzlei_doc = Kanzleidokumente,
+        lohngehalt = LohnGehalt,
 
 
         /// <summary> least-valid enum value </summary>

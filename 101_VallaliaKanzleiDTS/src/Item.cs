@@ -86,6 +86,14 @@ namespace Vallalia.Kanzlei.DTS
         }
 
         /// <summary>
+        /// Size of the file in bytes, read when asked; 0 once the file is gone.
+        /// </summary>
+        public long FileSize
+        {
+            get { return File.Exists(_filename) ? new FileInfo(_filename).Length : 0; }
+        }
+
+        /// <summary>
         /// Legt fest ob das Dokument horizontal gespiegelt wird.
         /// </summary>
         public Boolean FlipHorizontal

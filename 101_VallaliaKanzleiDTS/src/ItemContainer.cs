@@ -52,6 +52,16 @@ namespace Vallalia.Kanzlei.DTS
             // of the category.
             _named = true;
         }
+
+        /// <summary>
+        /// For the portal's own category numbers (059_VallaliaDts's XmlStructureReader): the
+        /// numbers are the same, Upload and Download as well.
+        /// </summary>
+        public ItemContainer(Vallalia.Portal.Connection.DtsCategoryEnum catEnum,
+            Vallalia.Portal.Connection.DtsCategoryUdEnum upDown, string categoryName)
+            : this((DTSCategoryEnum)catEnum, (DTSCategoryUDEnum)upDown, categoryName)
+        {
+        }
         #endregion
 
         #region Properties

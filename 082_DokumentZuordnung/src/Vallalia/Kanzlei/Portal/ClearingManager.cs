@@ -2,6 +2,7 @@ using System;
 using System.Net;
 using System.IO;
 using System.ComponentModel;
+using RequestHelper = Vallalia.Portal.Connection.RequestHelper;
 
 namespace Vallalia.Kanzlei.Portal
 {

@@ -6,6 +6,7 @@ namespace Vallalia.Kanzlei.Portal
     using System.Net;
     using System.Text;
     using Vallalia.Common;
+    using RequestHelper = Vallalia.Portal.Connection.RequestHelper;
 
     /// <summary>
     /// Schnittstelle für Prüffähige Dokumenten Transfer System

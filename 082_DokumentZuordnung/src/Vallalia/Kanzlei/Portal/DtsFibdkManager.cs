@@ -1,6 +1,7 @@
 namespace Vallalia.Kanzlei.Portal
 {
     using Vallalia.Common;
+    using RequestHelper = Vallalia.Portal.Connection.RequestHelper;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
