@@ -92,6 +92,10 @@ namespace Vallalia {
 		[Description("Anteile an der Rücklagenveränderung")]
 		AnteileAnRuecklVeraend = 41,
 		[Description("Anteil am restlichen Jahres- bzw. Bilanzergebnis")]
-		AnteilAmRestlJahresBilanzErg = 42
+		AnteilAmRestlJahresBilanzErg = 42,
+		Bankkonto = 43, // guess: numbers appended for 095 GesellschafterKontouebersichtForm
+		KontoSondervergütung = 44, // guess
+		KontoSondersteuerposten = 45, // guess
+		KontoVermögen = 46, // guess
 	}
 }

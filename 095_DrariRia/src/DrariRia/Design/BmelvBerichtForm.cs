@@ -77,7 +77,7 @@ namespace DrariRia.Design
                 var t = new DisplayWirtschaftsjahr(wirtschaftsjahr);
                 // If several years are open, the last one listed is preselected. If none is open,
                 // the combo keeps the entry the binding selected.
-                if (wirtschaftsjahr.Status == WirtschaftsjahrStatus.OFFEN)
+                if (wirtschaftsjahr.Status == Vallalia.WirtschaftsjahrStatus.Aktuell)
                 {
                     wj = t;
                 }

@@ -161,8 +161,8 @@ namespace DrariRia.Design
                     if (!g2.Geloescht && g2.Sachkonto != null)
                     {
                         GesellschafterKontoart ka = g2.Kontoart;
-                        if ((ka == GesellschafterKontoart.Bankkonto) || (ka == GesellschafterKontoart.KontoGesellschafterdarlehen) || (ka == GesellschafterKontoart.KontoSonderbetriebseinnahmen)
-                            || (ka == GesellschafterKontoart.KontoSonderbetriebsausgaben) || (ka == GesellschafterKontoart.KontoSondervergütung) || (ka == GesellschafterKontoart.KontoSondersteuerposten) || (ka == GesellschafterKontoart.KontoVermögen))
+                        if ((ka == GesellschafterKontoart.Bankkonto) || (ka == GesellschafterKontoart.GesellschafterDarlehen) || (ka == GesellschafterKontoart.Sonderbetriebeinnahmen)
+                            || (ka == GesellschafterKontoart.Sonderbetriebsausgaben) || (ka == GesellschafterKontoart.KontoSondervergütung) || (ka == GesellschafterKontoart.KontoSondersteuerposten) || (ka == GesellschafterKontoart.KontoVermögen))
                         {
                             // Only these account kinds add a column. Deleted entries and entries
                             // without a Sachkonto are skipped.
