@@ -90,6 +90,37 @@ namespace DrariRia
         }
 
         /// <summary>
+        /// Lädt den Hauptbetrieb des Mandanten; ist er schon geladen, nur mit <paramref name="reload"/> erneut.
+        /// </summary>
+        public void LoadHauptbetrieb(Mandant mandant, bool reload)
+        {
+            if (mandant == null)
+                throw new ArgumentNullException(nameof(mandant));
+            if (mandant.HauptbetriebLoaded && !reload && (mandant.Hauptbetrieb != null || mandant.HauptbetriebId == 0))
+                return;
+            bool changed = mandant.Changed;
+            mandant.Hauptbetrieb = LoadMandant<Mandant>(mandant.HauptbetriebId);
+            mandant.Changed = changed;
+            mandant.HauptbetriebLoaded = true;
+        }
+
+        /// <summary>
+        /// Löst die Betriebe vom Hauptbetrieb und löscht ihre Verrechnungskonten-Zuordnungen (der Hauptbetrieb wird aufgelöst).
+        /// </summary>
+        public void RemoveBetriebe(Mandant hauptbetrieb)
+        {
+            foreach (Mandant betrieb in GetBetriebe(hauptbetrieb))
+            {
+                if (betrieb.Id == hauptbetrieb.Id)
+                    continue;
+                // The reference is not loaded here, so the id is what clears the link.
+                betrieb.HauptbetriebId = 0;
+                UpdateExisting(betrieb);
+                GetManager<VerrechnungskontoZuordnungManager>().RemoveKontenZuordnungen(betrieb);
+            }
+        }
+
+        /// <summary>
         /// Die Ids der Mandanten einer Konsolidierung: der Hauptbetrieb selbst und seine (nicht gelöschten) Betriebe.
         /// </summary>
         public List<long> LoadKonsolidierungsMandantenIds(long hauptbetriebId)

@@ -13,6 +13,7 @@ using DrariRia;
 using DrariRia.Design;
 
 using Properties = global::Vallalia.Properties;
+using Common = Vallalia.Common;
 namespace DrariRia.Controls
 {
   internal partial class HauptbetriebOverviewControl : UserControl
