@@ -9,9 +9,9 @@ using vallalia.TorderelTransfer.TorderelUnternehmenOnline.Models;
 namespace Vallalia.Rechnungswesen.Kassenbuch
 {
     /// <summary>
-    /// Sends cash bookings to TORDEREL Unternehmen online as a cash ledger DXSO job of the adviser and client numbers;
-    /// status and protocol of the job come from the base manager. Written from TorderelExportDialog (SendBuchungen,
-    /// GetStatus, GetProtocolEntries, the protocol dialog).
+    /// Sendet Kassenbuchungen als DXSO-Kassenbuch-Job (Berater- und Mandantennummer) an TORDEREL Unternehmen online;
+    /// Status und Protokoll des Jobs liefert der Basismanager. Geschrieben nach TorderelExportDialog (SendBuchungen,
+    /// GetStatus, GetProtocolEntries, Protokolldialog).
     /// </summary>
     internal sealed class KasseTorderelManager : TorderelBaseManager
     {
@@ -29,8 +29,8 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
         }
 
         /// <summary>
-        /// Exports the bookings as the file export does (a zip of the service), unpacks its files and sends them as one
-        /// job for the month of the earliest booking; signs in first when there is no token yet.
+        /// Exportiert die Buchungen wie der Dateiexport (ein Zip des Dienstes), entpackt die Dateien und sendet sie als einen
+        /// Job für den Monat der frühesten Buchung; meldet sich vorher an, wenn noch kein Token da ist.
         /// </summary>
         public async Task<DxsoProof> SendBuchungen(KasseBaseManagement management, List<KassenBuchung> buchungen)
         {
