@@ -12,6 +12,8 @@ namespace Vallalia
         [Description("vallalia.SkyMaster Rechnung")]
         SkyMasterRechnung,
         [Description("vallalia.dokumentenpool Kanzleirechnung")]
-        DokPoolKanzleirechnung
+        DokPoolKanzleirechnung,
+        VallaliaERechnung, // guess: appended for 090 TransferDokumentModel/TransferMainWindow (suggestions of a vallalia.e-rechnung document)
+        SkymasterZusatzrechnung, // guess: appended for 090 TransferMainWindow (a SkyMaster additional invoice; no counterpart)
     }
 }

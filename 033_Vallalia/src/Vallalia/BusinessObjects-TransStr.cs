@@ -398,6 +398,7 @@ namespace Vallalia
 		/// <summary>Zahlungsperren-Kennzeichen</summary>
 		[Description("Zahlungsperre")]
 		OPOSZahlungsperre,
+		DebitorenKontoNr, // guess: appended for 090 TransferDokumentModel (the customer number a SkyMaster invoice names)
 	}
 	#endregion
 

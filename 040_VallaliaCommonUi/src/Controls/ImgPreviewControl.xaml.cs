@@ -144,6 +144,11 @@ namespace Vallalia.Common.Ui.Controls
       }
     }
 
+    private void Canvas_SizeChanged(object sender, SizeChangedEventArgs e)
+    {
+      if ( DataContext is ImagePreviewController viewController ) viewController.ViewSize = e.NewSize;
+    }
+
     private void SetCursor(ImagePreviewController viewController, bool inside)
     {
       switch ( viewController.MoveMode )

@@ -379,7 +379,7 @@ public partial class WpfPreviewControl : UserControl
                 }
                 else
                 {
-                    win.MsgBox(ex, false, null);
+                    win.MsgBox(ex, null, false, null);
                 }
             }
         });

@@ -25,6 +25,7 @@ namespace Vallalia.Rechnungswesen.Wpf.ViewModels
         Image,
         Rtf,
         Text,
+        UnableToPreview, // a missing file (WpfPreviewControl.ShowPreviewNormal); the page shows the PDF viewer's text for it
     }
 
     /// <summary>

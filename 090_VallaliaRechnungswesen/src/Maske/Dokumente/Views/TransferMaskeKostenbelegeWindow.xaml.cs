@@ -167,7 +167,7 @@ namespace Vallalia.Rechnungswesen.Maske.Dokumente.Views
 				return;
 			}
 
-			Management.OpenDokument(true, SelectedDokument.TransferDokument.DokumentId);
+			Management.OpenDokument(true, SelectedDokument.TransferDokument.DokumentId, 0);
 		}
 
 		private void CheckPreview()
