@@ -287,6 +287,8 @@ namespace Vallalia.Common.Ui.Controls
                 return;
             }
             var page = ToPage(seite, pos);
+            // A press beside the page starts no selection, and its release hands on none.
+            if (MoveMode == MoveModes.Select) Selection = null;
             if (!Contains(seite, page)) return;
             if (MoveMode == MoveModes.Select)
             {
