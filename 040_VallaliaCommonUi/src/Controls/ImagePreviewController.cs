@@ -30,8 +30,9 @@ namespace Vallalia.Common.Ui.Controls
         }
 
         private const double MinScale = 0.05;
-        private const double MaxScale = 20.0;
+        private const double MaxScale = 20.0; // guess: zoom limits
 
+        // guess: the formats the WPF decoders read (107 routes these to the image viewer before PDF)
         private static readonly string[] ImageExtensions = { ".bmp", ".gif", ".jpg", ".jpeg", ".jpe", ".png", ".tif", ".tiff" };
 
         private MoveModes _moveMode = MoveModes.Pan;
@@ -103,6 +104,7 @@ namespace Vallalia.Common.Ui.Controls
         /// <summary>
         /// Set: frames grown in SuperSelect mode stay shown and are taken by a click on them
         /// (FireSuperSelectEvent); not set: a grown frame is taken at once.
+        /// guess: read from the control's FrameDef_OnMouseLeftButtonDown.
         /// </summary>
         public bool ShowSuperSelection
         {
@@ -119,6 +121,7 @@ namespace Vallalia.Common.Ui.Controls
         /// <summary>
         /// Set: every loaded page starts in full-page view; not set: it takes the view mode
         /// (full page, page width or the scale) of the page shown before.
+        /// guess: no caller tells which settings are the default ones.
         /// </summary>
         public bool UseDefaultSettings
         {
@@ -126,7 +129,7 @@ namespace Vallalia.Common.Ui.Controls
             set { if (value == _useDefaultSettings) return; _useDefaultSettings = value; OnPropertyChanged("UseDefaultSettings"); }
         }
 
-        /// <summary>Text selection (Select/SuperSelect) is offered only while this is Visible.</summary>
+        /// <summary>Text selection (Select/SuperSelect) is offered only while this is Visible (guess).</summary>
         public Visibility EnableOcr
         {
             get { return _enableOcr; }
@@ -252,6 +255,7 @@ namespace Vallalia.Common.Ui.Controls
         /// <summary>
         /// down: a button went down (false: it was released). The right button always pans; the
         /// left one acts by MoveMode. A left double click in Pan mode fits the whole page.
+        /// guess: the control hands both buttons in here and tells no other use of the right one.
         /// </summary>
         public void MousePressed(Point pos, bool down, bool doubleClick, bool right)
         {
