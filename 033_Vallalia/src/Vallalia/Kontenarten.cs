@@ -18,5 +18,7 @@ namespace Vallalia
         Aufwand,
         Ertrag,
         Sachkonten = 8, // guess: appended for 090 KontenArtAuswahlDialog
+        Aktiv = 9, // guess: appended for 107 WorkflowItemModel.GetBuchenArgs
+        Passiv = 10, // guess: appended for 107 WorkflowItemModel.GetBuchenArgs
     }
 }

@@ -11,5 +11,6 @@ namespace Vallalia {
         Dokument = 0,
         [Description("Rechnung / Gutschrift")]
         Beleg = 1,
+        [System.ComponentModel.Browsable(false)] Eingangsrechnung = Beleg, // the name 107 WorkflowItemModel uses for an incoming invoice
     }
 }

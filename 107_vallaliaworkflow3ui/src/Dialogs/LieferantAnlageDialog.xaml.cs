@@ -47,12 +47,12 @@ namespace vallalia.workflow3.ui.Dialogs
         // Firma means no natural person and no gender; otherwise IsGirl picks Weiblich, else
         // Männlich. Bank code and account number go in as longs via ToLong.
         var person = _workflowModel.DataModel.CreateLieferant(_workflowItem.SelectedMandant,
-          !Lieferant.Anrede.IsFirma, Lieferant.Anrede.IsFirma ? Geschlechter.Undefined : Lieferant.Anrede.IsGirl ? Geschlechter.Weiblich : Geschlechter.Männlich,
+          !Lieferant.Anrede.IsFirma, Lieferant.Anrede.IsFirma ? Geschlechter.Unbekannt : Lieferant.Anrede.IsGirl ? Geschlechter.Weiblich : Geschlechter.Maennlich,
           Lieferant.Name, Lieferant.Vorname, Lieferant.BrancheBeruf,
           Lieferant.Land.ISOCode2, Lieferant.Postleitzahl, Lieferant.Ort, Lieferant.Strasse, Lieferant.Hausnummer,
           Lieferant.BankBlz.ToLong(), Lieferant.Telefon, Lieferant.Telefax, Lieferant.Mobil, Lieferant.Email,
           Lieferant.BankIban, Lieferant.BankBic, Lieferant.BankKto.ToLong(),
-          collective: null, umsatzsteuerId: Lieferant.UmsatzsteuerId);
+          steuernummer: null, ustId: Lieferant.UmsatzsteuerId);
         // NewEntry is set only when both create and add succeed; callers read it after ShowDialog
         // returns true.
         NewEntry = _workflowModel.DataModel.AddLieferant(_workflowItem.SelectedMandant, person);

@@ -4,11 +4,8 @@ using Vallalia.Data;
 using Vallalia.Interfaces;
 using Vallalia.Rechnungswesen;
 using DrariRia;
-using DrariRia.Kunden;
 using Vallalia.Workflow;
 using vallalia.workflow3.ui.Models;
-using vallalia.workflow3.ui.Models.ExtDocs.Bvv;
-using vallalia.workflow3.ui.Views;
 using System;
 using System.Collections.Generic;
 using System.Windows;
@@ -59,7 +56,7 @@ namespace vallalia.workflow3.ui.Interfaces
 
     bool CreateAdresse(Window parentWindow);
 
-    Os.SysInfoLoader GetSysInfoLoader();
+    Vallalia.Common.SysInfoLoader GetSysInfoLoader();
 
     void StartEdLohn(bool forceDemo);
 

@@ -114,7 +114,7 @@ namespace vallalia.workflow3.ui.Models
 
         public CockpitMethodenTypen CockpitMethode
         {
-            get => _dataModel.GetSetting(SectionProfil, nameof(CockpitMethode), CockpitMethodenTypen.ReadOnly);
+            get => _dataModel.GetSetting(SectionProfil, nameof(CockpitMethode), CockpitMethodenTypen.Keine);
             set
             {
                 _dataModel.SetSetting(SectionProfil, nameof(CockpitMethode), value);

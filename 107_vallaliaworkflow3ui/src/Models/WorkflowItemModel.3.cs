@@ -14,10 +14,12 @@ using Vallalia.Common.Ui.Controls;
 using Vallalia.Data;
 using Vallalia.ComponentModel;
 using Vallalia.Workflow;
+using Vallalia.Common.OsTools.Io;
 using Vallalia.Windows.Input;
 using Vallalia.Rechnungswesen;
 using Vallalia.Common.OsTools.Diagnostics;
 using Vallalia.Common.Ui.Interfaces;
+using Vallalia.Common.Ui.Utils;
 
 namespace vallalia.workflow3.ui.Models
 {
@@ -404,7 +406,7 @@ namespace vallalia.workflow3.ui.Models
 
 			if (IsArchive && !allowArchive)
 			{
-				if (SystemModel.Parent.MessageBox.HasMessage)
+				if (SystemModel.Parent.GetChild<MessageBox>()?.IsOpen == true)
 					return false;
 				MessageBox.Show(SystemModel.Parent, @"Dieses Workflow-Objekt ist bereits archiviert (gebucht, im Postkorb oder storniert).", _ =>
 				{

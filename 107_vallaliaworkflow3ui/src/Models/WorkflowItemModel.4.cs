@@ -3,14 +3,12 @@ using Vallalia.Common.OsTools.Math;
 using Vallalia.Common.Ui.Controls;
 using Vallalia.Common.Ui.Converters;
 using Vallalia.Common.Ui.Dialogs;
-using Vallalia.Common.Ui.Helpers;
 using Vallalia.Common.Ui.Interfaces;
 using Vallalia.Common.Ui.Utils;
 using Vallalia.ComponentModel;
 using Vallalia.Rechnungswesen;
 using Vallalia.Scan;
 using Vallalia.Workflow;
-using vallalia.workflow3.ui.CacheModels;
 using vallalia.workflow3.ui.Helpers;
 using vallalia.workflow3.ui.Models.Bausteine;
 using vallalia.workflow3.ui.Models.Projekte;
@@ -160,7 +158,7 @@ namespace vallalia.workflow3.ui.Models
 						teilbuchung.Faelligkeitsdatum = BelegFrist;
 						teilbuchung.BelegNr = BelegNummer1;
 						teilbuchung.GKonto = (position.Gegenkonto ?? BelegGegenKonto)?.Konto;
-						teilbuchung.Text = IsPositionField(BelegFeld.Buchungstext) ? position.BuchungsText : WorkflowObjekt.ErfassungsText;
+						teilbuchung.Text = IsPositionField(BelegFeld.Erfassungstext) ? position.BuchungsText : WorkflowObjekt.ErfassungsText;
 						// A position without an amount is booked as 0.
 						teilbuchung.Betrag = position.Betrag.GetValueOrDefault();
 						// The lambda captures this iteration's teilbuchung, so each discount share
@@ -189,12 +187,12 @@ namespace vallalia.workflow3.ui.Models
 									teilbuchung.SollHaben = SollHabenKennzeichen.K0; // sollte nicht passieren
 									break;
 							}
-						BelegFeldModel belegFeldModel4 = MandantSettingsModel.FieldSettings[BelegFeld.Kostenstelle];
+						BelegFeldModel belegFeldModel4 = MandantSettingsModel.FieldSettings[BelegFeld.Solmerex];
 						// A position's own cost centre is used only when positions are booked to
 						// general ledger accounts and the field is enabled for the client.
 						// Otherwise the header value applies.
 						teilbuchung.Enhanced.Kostenstelle = WorkflowObjekt.BelegPositionenVerwendung == BelegPositionenVerwendung.Sachkonto && belegFeldModel4.IsUsed ? position.Kostenstelle : BelegKostenstelle;
-						BelegFeldModel belegFeldModel5 = MandantSettingsModel.FieldSettings[BelegFeld.Kostentraeger];
+						BelegFeldModel belegFeldModel5 = MandantSettingsModel.FieldSettings[BelegFeld.Ktr];
 						teilbuchung.Enhanced.Kostentraeger = (WorkflowObjekt.BelegPositionenVerwendung == BelegPositionenVerwendung.Sachkonto && belegFeldModel5.IsUsed ? position.Kostentraeger : BelegKostentraeger);
 						teilbuchung.Enhanced.Steuerschluessel = (position.Steuerschluessel ?? BelegSteuerschluessel)?.Steuerschluessel;
 						externBuchungArgs.Enhanced.Buchungscode = Buchungscodes.Buchung14;

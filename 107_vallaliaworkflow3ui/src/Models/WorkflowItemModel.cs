@@ -6,7 +6,6 @@ using Vallalia.Common.Ui.Controls;
 using Vallalia.Common.Ui.Interfaces;
 using Vallalia.Common.Ui.Models;
 using Vallalia.Common.Ui.Utils;
-using Vallalia.Common.Ui.WpfHtml;
 using Vallalia.ComponentModel;
 using Vallalia.Config;
 using Vallalia.Data;
@@ -17,16 +16,13 @@ using Vallalia.Interfaces;
 using Vallalia.Rechnungswesen;
 using DrariRia;
 using DrariRia.UI.Providers;
-using Vallalia.Windows.Controls;
 using Vallalia.Windows.Input;
 using Vallalia.Workflow;
-using Vallalia.Workflow.Beleg;
+using Vallalia.Win32;
 using vallalia.workflow3.ui.Models.Bausteine;
 using vallalia.workflow3.ui.Models.Projekte;
 using vallalia.workflow3.ui.Ocr;
 using vallalia.workflow3.ui.Properties;
-using vallalia.workflow3.ui.Views;
-using vallalia.workflow3.ui.Views.Dialogs;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -75,21 +71,14 @@ namespace vallalia.workflow3.ui.Models
         private DisplayAdresse _adresse;
         private KontoModel _kunde;
         private KontoModel _lieferant;
-        private KontoModel _konto;
         private SteuerschluesselModel _belegSteuerschluessel;
-        private Kostenstelle _belegKostentraeger;
-        private Kostenstelle _belegKostenstelle;
         private KontoModel _belegGegenKonto;
         private IWorkflowUser _sachbearbeiter;
         private ObservableCollection<IPostIt> postIts;
         private ObservableCollection<IPostIt> kommentare;
         private ObservableCollection<IPostIt> verlauf;
-        private bool _hasPruefError;
-        private KontoAutoCompleteProvider _lieferantAutoCompleteProvider;
-        private KontoAutoCompleteProvider _kundeAutoCompleteProvider;
         private Rechnungsdaten _zugFerdDaten;
         private long _lastCockpitPrueferGruppenId;
-        private bool _isReadingOcr;
         private List<ProzessDataModel> _cockpitConfigs;
         private string _pdfPassword;
         private ObservableCollection<IMasterItem> _pruefergruppen;
@@ -118,11 +107,11 @@ namespace vallalia.workflow3.ui.Models
             CreateLieferantCommand = new ActionCommand(CreateNewLieferant, () => !IsArchive);
             stornierenContextMenuItem = new ContextMenuItem(
                 this,
-               content: "Stornieren",
-                glyph: '\uF00D',
-                command: x => StornierenCommand.Execute(),
-                dependencyProperty: this,
-                canExecute: _ => StornierenCommand.CanExecute());
+                "Stornieren",
+                '\uF00D',
+                x => StornierenCommand.Execute(),
+                this,
+                _ => StornierenCommand.CanExecute());
             ContextMenuItems = new List<ContextMenuItem>
             {
                 new ContextMenuItem(this, "ID kopieren", '\uF097', o => { try { Clipboard.SetText(ItemId);} catch {/* ignore */} }),
@@ -302,7 +291,7 @@ namespace vallalia.workflow3.ui.Models
             // the statistic only for files with e-invoice data.
             RechnungsdatenAusZugFerdRaten();
             if (HasZugFerdDaten)
-                ApplicationModel.CollectStatistics(22615);
+                DataModel.CollectStatistics(22615, 1);
             ExpandedItem = 0;
             Actions.UpdateButtons();
         }

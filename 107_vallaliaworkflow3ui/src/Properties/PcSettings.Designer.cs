@@ -30,6 +30,18 @@ namespace vallalia.workflow3.ui.Properties
             set => this["PreviewDetached"] = value;
         }
 
+        /// <summary>
+        /// The folder the last TORDEREL ZIP was saved in (Fibu.Datevven); empty: the desktop.
+        /// </summary>
+        [UserScopedSetting]
+        [DebuggerNonUserCode]
+        [DefaultSettingValue("")]
+        public string TorderelExportDir
+        {
+            get => (string)this["TorderelExportDir"];
+            set => this["TorderelExportDir"] = value;
+        }
+
         [UserScopedSetting]
         [DebuggerNonUserCode]
         [DefaultSettingValue("")]

@@ -29,5 +29,17 @@ namespace vallalia.workflow3.ui.Properties
             get => (bool)this["SettingsNeedUpdate"];
             set => this["SettingsNeedUpdate"] = value;
         }
+
+        /// <summary>
+        /// How a new document uses voucher positions (WorkflowItemModel made from a file).
+        /// </summary>
+        [UserScopedSetting]
+        [DebuggerNonUserCode]
+        [DefaultSettingValue("KeinePositionen")] // guess: a new document starts without positions
+        public Vallalia.BelegPositionenVerwendung StandardBelegPositionenVerwendung
+        {
+            get => (Vallalia.BelegPositionenVerwendung)this["StandardBelegPositionenVerwendung"];
+            set => this["StandardBelegPositionenVerwendung"] = value;
+        }
     }
 }

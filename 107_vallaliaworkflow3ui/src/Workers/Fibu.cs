@@ -4,7 +4,6 @@ using System.Linq;
 using System.Security.Cryptography;
 using System.Windows.Controls.Primitives;
 using System.Windows.Threading;
-using Vallalia.Common.CsTools.Types;
 using Vallalia.Common.Ui.Utils;
 using Vallalia.Common.OsTools.Text;
 
@@ -14,7 +13,6 @@ using vallalia.workflow3.ui.Models;
 using vallalia.workflow3.ui.Models.Bausteine;
 using vallalia.workflow3.ui.Dialogs;
 using Vallalia.Workflow;
-using vallalia.workflow3.ui.FuncWindows;
 using System.IO.Compression;
 using vallalia.workflow3.ui.ViewModels;
 using System.Windows;

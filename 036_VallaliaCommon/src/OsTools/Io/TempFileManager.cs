@@ -31,5 +31,14 @@ namespace Vallalia.Common.OsTools.Io
         {
             Vallalia.IO.TempFileManager.AddTempFile(fileName);
         }
+
+        /// <summary>
+        /// Deletes a registered file now; one that can't be deleted yet (still open) stays registered for exit.
+        /// </summary>
+        public void Remove(string fileName)
+        {
+            if (Vallalia.IO.TempFileManager.TryDeleteFile(fileName))
+                Vallalia.IO.TempFileManager.RemoveTempFile(fileName);
+        }
     }
 }

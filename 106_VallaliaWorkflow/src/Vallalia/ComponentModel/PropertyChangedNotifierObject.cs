@@ -12,7 +12,12 @@ namespace Vallalia.ComponentModel {
 		public event PropertyChangedEventHandler PropertyChanged;
 
 		protected virtual void OnPropertyChanged([CallerMemberName] string propertyName = null) {
-			this.PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+			this.OnPropertyChanged(new PropertyChangedEventArgs(propertyName));
+		}
+
+		// WorkflowItemModel overrides this one to raise the event on the UI dispatcher.
+		protected virtual void OnPropertyChanged(PropertyChangedEventArgs e) {
+			this.PropertyChanged?.Invoke(this, e);
 		}
 
 		protected bool SetProperty<T>(ref T field, T value, [CallerMemberName] string propertyName = null) {

@@ -29,6 +29,11 @@ namespace Vallalia.Windows.Input {
 			}
 		}
 
+		// The parameterless forms WorkflowItemModel's context menu calls.
+		public bool CanExecute() => this.CanExecute(null);
+
+		public void Execute() => this.Execute(null);
+
 		public void RaiseCanExecuteChanged() {
 			this.CanExecuteChanged?.Invoke(this, EventArgs.Empty);
 		}
