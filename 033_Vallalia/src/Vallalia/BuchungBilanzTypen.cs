@@ -14,7 +14,6 @@ namespace Vallalia
         Handelsbilanz,
         Steuerbilanz,
         Finanzbuchhaltung,
-        [System.ComponentModel.Browsable(false)] Regulaer = Finanzbuchhaltung, // guess: the regular ledger booking of 107 WorkflowItemModel.GetBuchenArgs
         /// <summary>AST-3-Bilanz (Zeitraum bis); the number after the existing members is a guess.</summary>
         Ast3,
         Anfangsbestand = 5, // guess: appended for ReportFileSettings (025)

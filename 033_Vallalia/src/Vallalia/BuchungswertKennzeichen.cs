@@ -13,7 +13,6 @@ namespace Vallalia
         Unbekannt = 0,
         [Description("Jahresverkehrszahl")]
         JVZ = 1,
-        [System.ComponentModel.Browsable(false)] N = JVZ, // guess: the normal booking value of 107 WorkflowItemModel.GetBuchenArgs
         [Description("Umbuchung")]
         UMB = 2,
         [Description("EB-Wert")]

@@ -1204,7 +1204,6 @@ namespace Vallalia {
         [global::System.ComponentModel.BrowsableAttribute(false)] EinPosition = KeinePositionen,
         [global::System.ComponentModel.BrowsableAttribute(false)] Summenrechnen = SummenPositionen,
         [global::System.ComponentModel.BrowsableAttribute(false)] EineBuchungProPosition = DetailPositionen,
-        [global::System.ComponentModel.BrowsableAttribute(false)] Sachkonto = DetailPositionen, // guess: 107 WorkflowItemModel books each position to its own ledger account
         [global::System.ComponentModel.BrowsableAttribute(false)] JedePositionEinBuchungssatz = DetailPositionen,
     }
     

@@ -51,14 +51,5 @@ namespace Vallalia {
         Geparkt = 0x1000,
         [Description("Aus ZUGFeRD Beleg erfasst")]
         ZUGFeRD = 0x2000,
-        // The names the workflow window (107 WorkflowItemModel) uses for the same states.
-        [System.ComponentModel.Browsable(false)] Neu = Unbekannt, // guess: a new document carries no state flag yet
-        [System.ComponentModel.Browsable(false)] Archive = Archiv,
-        [System.ComponentModel.Browsable(false)] Archiviert = Archiv,
-        [System.ComponentModel.Browsable(false)] FertigGemeldet = Fertig,
-        [System.ComponentModel.Browsable(false)] TorderelGebucht = Gebucht,
-        [System.ComponentModel.Browsable(false)] TorderelExportiert = Torderel,
-        [System.ComponentModel.Browsable(false)] Deleted = Storniert,
-        [System.ComponentModel.Browsable(false)] ZugFerdDatenValues = ZUGFeRD,
     }
 }

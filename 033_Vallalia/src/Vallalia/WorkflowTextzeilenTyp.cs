@@ -13,6 +13,5 @@ namespace Vallalia {
         Notiz = 2,
         PruefgruppenHistorie = 3,
         Alle = 100,
-        [System.ComponentModel.Browsable(false)] Ereignis = Verlauf, // the name 107 WorkflowItemModel.AddVerlauf uses
     }
 }

@@ -11,6 +11,5 @@ namespace Vallalia {
         Dokument = 0,
         [Description("Rechnung / Gutschrift")]
         Beleg = 1,
-        [System.ComponentModel.Browsable(false)] Eingangsrechnung = Beleg, // the name 107 WorkflowItemModel uses for an incoming invoice
     }
 }

@@ -9,10 +9,6 @@ namespace Vallalia.Common.Ui.Controls
         Warning = 1,
         Error = 2,
         Question = 3,
-        None = 4,
-        // The names the workflow window (107 WorkflowItemModel) uses.
-        Stopp = Error,
-        Stop = Error,
-        Information = Info
+        None = 4
     }
 }

@@ -308,10 +308,10 @@ namespace vallalia.workflow3.ui.Models
                     return WorkflowMode.Erfasst;
                 if (Status.HasFlag(WorkflowStatus.Bearbeitet))
                     return WorkflowMode.Bearbeitet;
-                if (Status.HasFlag(WorkflowStatus.FertigGemeldet))
+                if (Status.HasFlag(WorkflowStatus.Fertig))
                     return WorkflowMode.Fertig;
                 // Archive mode needs every bit of Archiviert to be set, not just any one of them.
-                return (Status & WorkflowStatus.Archiviert) == WorkflowStatus.Archiviert ? WorkflowMode.Archiv : WorkflowMode.None;
+                return (Status & WorkflowStatus.Archiv) == WorkflowStatus.Archiv ? WorkflowMode.Archiv : WorkflowMode.None;
             }
         }
 

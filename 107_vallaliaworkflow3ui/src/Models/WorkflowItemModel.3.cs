@@ -190,7 +190,7 @@ namespace vallalia.workflow3.ui.Models
 			}
 			catch (Exception ex)
 			{
-				MessageBox.Show(SystemModel.Parent, "Beim Ändern des Mandanten ist ein Fehler aufgetreten:\r\n" + ex.Message, "Ausnahmefehler", MbIcons.Information, "10065");
+				MessageBox.Show(SystemModel.Parent, "Beim Ändern des Mandanten ist ein Fehler aufgetreten:\r\n" + ex.Message, "Ausnahmefehler", MbIcons.Info, "10065");
 			}
 		}
 
@@ -384,7 +384,7 @@ namespace vallalia.workflow3.ui.Models
 			// #SB# is replaced with the logged-in user before formatting, so braces in that user's
 			// name would be parsed as format placeholders.
 			format = string.Format(format.Replace("#SB#", DataModel.LoggedInUser.NummerNameVorname), args);
-			WorkflowObjekt.AddTextzeile(WorkflowTextzeilenTyp.Ereignis, format, DataModel.LoggedInUser);
+			WorkflowObjekt.AddTextzeile(WorkflowTextzeilenTyp.Verlauf, format, DataModel.LoggedInUser);
 			verlauf = null;
 			OnPropertyChanged(nameof(Verlauf));
 		}
@@ -411,7 +411,7 @@ namespace vallalia.workflow3.ui.Models
 				MessageBox.Show(SystemModel.Parent, @"Dieses Workflow-Objekt ist bereits archiviert (gebucht, im Postkorb oder storniert).", _ =>
 				{
 					// ok
-				}, null, MbButtons.Ok, MbButtons.Ok, MbIcons.Stopp, "10067");
+				}, null, MbButtons.Ok, MbButtons.Ok, MbIcons.Error, "10067");
 				return false;
 			}
 			try
@@ -426,21 +426,21 @@ namespace vallalia.workflow3.ui.Models
 				{
 					if (deleted)
 					{
-                        MessageBox.Show(SystemModel.Parent, @"Dieses Workflow-Objekt wurde zwischenzeitlich von einem anderen Anwender erledigt und kann nur noch im Archiv geöffnet werden. Änderungen sind nicht mehr möglich.", null, null, MbButtons.Ok, MbButtons.Ok, MbIcons.Stopp, "10067");
+                        MessageBox.Show(SystemModel.Parent, @"Dieses Workflow-Objekt wurde zwischenzeitlich von einem anderen Anwender erledigt und kann nur noch im Archiv geöffnet werden. Änderungen sind nicht mehr möglich.", null, null, MbButtons.Ok, MbButtons.Ok, MbIcons.Error, "10067");
                     }
                     else if (modified)
 		            {
 		                MessageBox.Show(SystemModel.Parent, "Dieses Workflow-Objekt wurde zwischenzeitlich von einem anderen Anwender verändert und wurde jetzt aktualisiert. Bitte wiederholen Sie ggf. ihre Änderung.\r\nBeachten Sie hierbei, dass je nach Ihren gewählten Filtern das Workflow-Objekt ausgeblendet sein kann.", _ =>
 		                {
 		                    Reload();
-		                }, null, MbButtons.Ok, MbButtons.Ok, MbIcons.Stopp, "10068");
+		                }, null, MbButtons.Ok, MbButtons.Ok, MbIcons.Error, "10068");
 		            }
 		            else
 		            {
 		                MessageBox.Show(SystemModel.Parent, @"Dieses Workflow-Objekts konnte nicht für Bearbeitung gesperrt werden.", _ =>
 		                {
 		                    Reload();
-		                }, null, MbButtons.Ok, MbButtons.Ok, MbIcons.Stopp, "10069");
+		                }, null, MbButtons.Ok, MbButtons.Ok, MbIcons.Error, "10069");
 		            }
 					return false;
 				}
@@ -464,7 +464,7 @@ namespace vallalia.workflow3.ui.Models
 						_ =>
 						{
 							// ok
-						}, null, MbButtons.Ok, MbButtons.Ok, MbIcons.Stopp, "10070");
+						}, null, MbButtons.Ok, MbButtons.Ok, MbIcons.Error, "10070");
 				return false;
 			}
 			catch (Exception ex) when (ex is Vallalia.Security.AccessDeniedException || ex is ObjectNotFoundException || ex is WorkflowException)
@@ -472,7 +472,7 @@ namespace vallalia.workflow3.ui.Models
 				MessageBox.Show(SystemModel.Parent, ex.Message, _ =>
 				{
 					// ok
-				}, null, MbButtons.Ok, MbButtons.Ok, MbIcons.Stopp);
+				}, null, MbButtons.Ok, MbButtons.Ok, MbIcons.Error);
 				return false;
 			}
 			catch (Exception ex)
@@ -480,7 +480,7 @@ namespace vallalia.workflow3.ui.Models
 				MessageBox.Show(SystemModel.Parent, "Dieses Workflow-Objekt konnte nicht für die Bearbeitung gesperrt werden: " + ex.Message + ".", _ =>
 				{
 					// ok
-				}, null, MbButtons.Ok, MbButtons.Ok, MbIcons.Stopp);
+				}, null, MbButtons.Ok, MbButtons.Ok, MbIcons.Error);
 				return false;
 			}
 
@@ -519,7 +519,7 @@ namespace vallalia.workflow3.ui.Models
 			}
 			catch (Exception ex)
 			{
-				MessageBox.Show(SystemModel.Parent, "Das Neuladen des Dokuments schlug fehl: " + ex.Message, null, null, MbButtons.Ok, MbButtons.Ok, MbIcons.Stopp, "10071");
+				MessageBox.Show(SystemModel.Parent, "Das Neuladen des Dokuments schlug fehl: " + ex.Message, null, null, MbButtons.Ok, MbButtons.Ok, MbIcons.Error, "10071");
 				_reloadTries = 0;
 			}
 		}

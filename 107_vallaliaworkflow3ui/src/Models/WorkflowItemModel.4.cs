@@ -31,6 +31,8 @@ namespace vallalia.workflow3.ui.Models
 		private static readonly Guid ExistsBelegNummerErrorId = Guid.NewGuid();
 		private static readonly Guid KeinMandantId = Guid.NewGuid();
 
+		// guess: the other version's SollHaben SN/SH/K0, TypBetrag N, Typ Regulaer and positions "Sachkonto" are read as
+		// Soll/Haben/Unbekannt, JVZ, Finanzbuchhaltung and DetailPositionen
 		public ExternBuchungArgs GetBuchenArgs(Konto interimsKonto, bool mitKommentaren, out bool hasPositions,
 			out Dictionary<Guid, WorkflowPosition> guidToPosition)
 		{
@@ -53,9 +55,9 @@ namespace vallalia.workflow3.ui.Models
 					GKonto = interimsKonto,
 					Text = WorkflowObjekt.ErfassungsText,
 					Betrag = BelegBetrag,
-					SollHaben = (Lieferant != null && IsGutschrift) || Kunde != null ? SollHabenKennzeichen.SN : SollHabenKennzeichen.SH,
-					TypBetrag = BuchungswertKennzeichen.N,
-					Typ = BuchungBilanzTypen.Regulaer
+					SollHaben = (Lieferant != null && IsGutschrift) || Kunde != null ? SollHabenKennzeichen.Soll : SollHabenKennzeichen.Haben,
+					TypBetrag = BuchungswertKennzeichen.JVZ,
+					Typ = BuchungBilanzTypen.Finanzbuchhaltung
 
 				};
 				// Without a business partner the side follows the kind of the main account.
@@ -64,10 +66,10 @@ namespace vallalia.workflow3.ui.Models
 				{
 					externBuchungArgs.SollHaben = Konto.Konto.Kontenart switch
 					{
-						Kontenarten.Aktiv => IsGutschrift ? SollHabenKennzeichen.SN : SollHabenKennzeichen.SH,
-						Kontenarten.Passiv => IsGutschrift ? SollHabenKennzeichen.SH : SollHabenKennzeichen.SN,
-						Kontenarten.Aufwand => SollHabenKennzeichen.K0,
-						_ => SollHabenKennzeichen.K0, // sollte nicht passieren
+						Kontenarten.Aktiv => IsGutschrift ? SollHabenKennzeichen.Soll : SollHabenKennzeichen.Haben,
+						Kontenarten.Passiv => IsGutschrift ? SollHabenKennzeichen.Haben : SollHabenKennzeichen.Soll,
+						Kontenarten.Aufwand => SollHabenKennzeichen.Unbekannt,
+						_ => SollHabenKennzeichen.Unbekannt, // sollte nicht passieren
 					};
 				}
 				externBuchungArgs.Enhanced.BelegNr2 = BelegNummer2;
@@ -100,9 +102,9 @@ namespace vallalia.workflow3.ui.Models
 					GKonto = hasPositions ? null : (BelegGegenKonto?.Konto ?? BelegOnlineKonto?.Konto),
 					Text = WorkflowObjekt.ErfassungsText,
 					Betrag = BelegBetrag,
-					SollHaben = (Lieferant != null && IsGutschrift) || (Kunde != null) ? SollHabenKennzeichen.SN : SollHabenKennzeichen.SH,
-					TypBetrag = BuchungswertKennzeichen.N,
-					Typ = BuchungBilanzTypen.Regulaer
+					SollHaben = (Lieferant != null && IsGutschrift) || (Kunde != null) ? SollHabenKennzeichen.Soll : SollHabenKennzeichen.Haben,
+					TypBetrag = BuchungswertKennzeichen.JVZ,
+					Typ = BuchungBilanzTypen.Finanzbuchhaltung
 				};
 				if (Lieferant == null && Kunde == null)
 				{
@@ -110,21 +112,21 @@ namespace vallalia.workflow3.ui.Models
 					{
 						case Kontenarten.Aktiv:
 							if (IsGutschrift)
-								externBuchungArgs.SollHaben = SollHabenKennzeichen.SN;
+								externBuchungArgs.SollHaben = SollHabenKennzeichen.Soll;
 							else
-								externBuchungArgs.SollHaben = SollHabenKennzeichen.SH;
+								externBuchungArgs.SollHaben = SollHabenKennzeichen.Haben;
 							break;
 						case Kontenarten.Passiv:
 							if (IsGutschrift)
-								externBuchungArgs.SollHaben = SollHabenKennzeichen.SH;
+								externBuchungArgs.SollHaben = SollHabenKennzeichen.Haben;
 							else
-								externBuchungArgs.SollHaben = SollHabenKennzeichen.SN;
+								externBuchungArgs.SollHaben = SollHabenKennzeichen.Soll;
 							break;
 						case Kontenarten.Aufwand:
-							externBuchungArgs.SollHaben = SollHabenKennzeichen.K0;
+							externBuchungArgs.SollHaben = SollHabenKennzeichen.Unbekannt;
 							break;
 						default:
-							externBuchungArgs.SollHaben = SollHabenKennzeichen.K0; // sollte nicht passieren
+							externBuchungArgs.SollHaben = SollHabenKennzeichen.Unbekannt; // sollte nicht passieren
 							break;
 					}
 				}
@@ -164,36 +166,36 @@ namespace vallalia.workflow3.ui.Models
 						// The lambda captures this iteration's teilbuchung, so each discount share
 						// lands on its own partial booking once CalcAndSetValues runs.
 						valueSplitter.AddPartialValue(teilbuchung.Betrag, d => teilbuchung.Skonto.Skonto = d);
-						teilbuchung.SollHaben = (Lieferant != null && IsGutschrift) || Kunde != null ? SollHabenKennzeichen.SN : SollHabenKennzeichen.SH;
+						teilbuchung.SollHaben = (Lieferant != null && IsGutschrift) || Kunde != null ? SollHabenKennzeichen.Soll : SollHabenKennzeichen.Haben;
 						if (Lieferant == null && Kunde == null)
 							switch (Konto.Konto.Kontenart)
 							{
 								case Kontenarten.Aktiv:
 									if (IsGutschrift)
-										teilbuchung.SollHaben = SollHabenKennzeichen.SN;
+										teilbuchung.SollHaben = SollHabenKennzeichen.Soll;
 									else
-										teilbuchung.SollHaben = SollHabenKennzeichen.SH;
+										teilbuchung.SollHaben = SollHabenKennzeichen.Haben;
 									break;
 								case Kontenarten.Passiv:
 									if (IsGutschrift)
-										teilbuchung.SollHaben = SollHabenKennzeichen.SH;
+										teilbuchung.SollHaben = SollHabenKennzeichen.Haben;
 									else
-										teilbuchung.SollHaben = SollHabenKennzeichen.SN;
+										teilbuchung.SollHaben = SollHabenKennzeichen.Soll;
 									break;
 								case Kontenarten.Aufwand:
-									teilbuchung.SollHaben = SollHabenKennzeichen.K0;
+									teilbuchung.SollHaben = SollHabenKennzeichen.Unbekannt;
 									break;
 								default:
-									teilbuchung.SollHaben = SollHabenKennzeichen.K0; // sollte nicht passieren
+									teilbuchung.SollHaben = SollHabenKennzeichen.Unbekannt; // sollte nicht passieren
 									break;
 							}
 						BelegFeldModel belegFeldModel4 = MandantSettingsModel.FieldSettings[BelegFeld.Solmerex];
 						// A position's own cost centre is used only when positions are booked to
 						// general ledger accounts and the field is enabled for the client.
 						// Otherwise the header value applies.
-						teilbuchung.Enhanced.Kostenstelle = WorkflowObjekt.BelegPositionenVerwendung == BelegPositionenVerwendung.Sachkonto && belegFeldModel4.IsUsed ? position.Kostenstelle : BelegKostenstelle;
+						teilbuchung.Enhanced.Kostenstelle = WorkflowObjekt.BelegPositionenVerwendung == BelegPositionenVerwendung.DetailPositionen && belegFeldModel4.IsUsed ? position.Kostenstelle : BelegKostenstelle;
 						BelegFeldModel belegFeldModel5 = MandantSettingsModel.FieldSettings[BelegFeld.Ktr];
-						teilbuchung.Enhanced.Kostentraeger = (WorkflowObjekt.BelegPositionenVerwendung == BelegPositionenVerwendung.Sachkonto && belegFeldModel5.IsUsed ? position.Kostentraeger : BelegKostentraeger);
+						teilbuchung.Enhanced.Kostentraeger = (WorkflowObjekt.BelegPositionenVerwendung == BelegPositionenVerwendung.DetailPositionen && belegFeldModel5.IsUsed ? position.Kostentraeger : BelegKostentraeger);
 						teilbuchung.Enhanced.Steuerschluessel = (position.Steuerschluessel ?? BelegSteuerschluessel)?.Steuerschluessel;
 						externBuchungArgs.Enhanced.Buchungscode = Buchungscodes.Buchung14;
 						// Maps the temporary id of each partial booking back to its position so

@@ -132,14 +132,14 @@ namespace vallalia.workflow3.ui.Models
                         MessageBox.Show(
                             Application.Current.MainWindow as WindowBaseExt,
                             "Es kann keine Standardanwendung zum Drucken für dieses Format gefunden werden.",
-                            "Fehler", MbIcons.Stop,
+                            "Fehler", MbIcons.Error,
                             buttons: new MessageBoxButton("\uF00C", "Ok", isDefault: true));
                     }
                     catch (Exception ex)
                     {
                         MessageBox.Show(Application.Current.MainWindow as WindowBaseExt,
                                         $"{ex}",
-                                        "Datei konnte nicht gedruckt werden", MbIcons.Stop,
+                                        "Datei konnte nicht gedruckt werden", MbIcons.Error,
                                         buttons: new MessageBoxButton("\uF00C", "Ok", isDefault: true));
                     }
 
@@ -208,7 +208,7 @@ namespace vallalia.workflow3.ui.Models
                         // The jump is offered only for booked, archived items that have a
                         // receiving process id and an assigned cockpit task GUID; any one of these
                         // missing disables the menu entry.
-                        return (item.WorkflowObjekt.Status & (WorkflowStatus.TorderelGebucht | WorkflowStatus.Archive)) == (WorkflowStatus.TorderelGebucht | WorkflowStatus.Archive)
+                        return (item.WorkflowObjekt.Status & (WorkflowStatus.Gebucht | WorkflowStatus.Archiv)) == (WorkflowStatus.Gebucht | WorkflowStatus.Archiv)
                             && item.WorkflowObjekt.EmpfaengerProzessId != 0
                             && item.WorkflowObjekt.EmpfaengerCockpitAufgabenGuid != Guid.Empty;
                     })
@@ -276,9 +276,9 @@ namespace vallalia.workflow3.ui.Models
             workflowObj.MandantId = WorkflowModel.DefaultMandant?.Id ?? 0;
             workflowObj.BelegPositionenVerwendung = Settings.Default.StandardBelegPositionenVerwendung;
             workflowObj.Dokument = WorkflowTempDokument.FromFile(fileName, createCopy, autoDelete);
-            workflowObj.Status = WorkflowStatus.Neu;
+            workflowObj.Status = WorkflowStatus.Unbekannt; // guess: the other version's Neu, a new document carries no state flag yet
             workflowObj.PrueferAnzahl = Config.NumPositivPruefers;
-            workflowObj.ObjektTyp = WorkflowTypen.Eingangsrechnung;
+            workflowObj.ObjektTyp = WorkflowTypen.Beleg;
             // WorkflowObjekt must be set before the history entry, the mandant and the ZUGFeRD
             // guess below, since all of them read or write the business object.
             WorkflowObjekt = workflowObj;
@@ -324,10 +324,10 @@ namespace vallalia.workflow3.ui.Models
         /// Each state test requires the Archive flag too, so an item flagged as booked but not yet
         /// archived reports IsGebucht false.
         /// </summary>
-        public bool IsGebucht => (this.Status & (WorkflowStatus.TorderelGebucht | WorkflowStatus.Archive)) == (WorkflowStatus.TorderelGebucht | WorkflowStatus.Archive);
-        public bool IsGedatevt => (this.Status & (WorkflowStatus.TorderelExportiert | WorkflowStatus.Archive)) == (WorkflowStatus.TorderelExportiert | WorkflowStatus.Archive);
-        public bool IsStorniert => (this.Status & (WorkflowStatus.Deleted | WorkflowStatus.Archive)) == (WorkflowStatus.Deleted | WorkflowStatus.Archive);
-        public bool IsArchive => (this.Status & WorkflowStatus.Archive) == WorkflowStatus.Archive;
+        public bool IsGebucht => (this.Status & (WorkflowStatus.Gebucht | WorkflowStatus.Archiv)) == (WorkflowStatus.Gebucht | WorkflowStatus.Archiv);
+        public bool IsGedatevt => (this.Status & (WorkflowStatus.Torderel | WorkflowStatus.Archiv)) == (WorkflowStatus.Torderel | WorkflowStatus.Archiv);
+        public bool IsStorniert => (this.Status & (WorkflowStatus.Storniert | WorkflowStatus.Archiv)) == (WorkflowStatus.Storniert | WorkflowStatus.Archiv);
+        public bool IsArchive => (this.Status & WorkflowStatus.Archiv) == WorkflowStatus.Archiv;
 
         internal IEnumerable<BelegFeld> GetKopfFields() => MandantSettingsModel.FieldSettings.GetKopfFields(WorkflowObjekt.BelegPositionenVerwendung);
         /// <summary>
@@ -460,7 +460,7 @@ namespace vallalia.workflow3.ui.Models
         {
             // The flag lives in the stored status bits, so it persists with the item instead of in
             // this model.
-            get => WorkflowObjekt.Status.HasFlag(WorkflowStatus.ZugFerdDatenValues);
+            get => WorkflowObjekt.Status.HasFlag(WorkflowStatus.ZUGFeRD);
             set
             {
                 if (value == HasZugFerdDaten)
@@ -468,9 +468,9 @@ namespace vallalia.workflow3.ui.Models
                 if (!TryLock())
                     return;
                 if (value)
-                    WorkflowObjekt.Status |= WorkflowStatus.ZugFerdDatenValues;
+                    WorkflowObjekt.Status |= WorkflowStatus.ZUGFeRD;
                 else
-                    WorkflowObjekt.Status &= ~WorkflowStatus.ZugFerdDatenValues;
+                    WorkflowObjekt.Status &= ~WorkflowStatus.ZUGFeRD;
                 OnPropertyChanged(nameof(HasZugFerdDaten));
             }
         }
