@@ -2,22 +2,15 @@ using Vallalia;
 using Vallalia.Common.Ui;
 using Vallalia.Common.Ui.Interfaces;
 using Vallalia.ComponentModel;
-using Vallalia.Giro;
-using Vallalia.Giro.Outlook;
 using Vallalia.Rechnungswesen;
 using DrariRia.UI;
 using DrariRia.UI.Providers;
 using Vallalia.Workflow;
-using Vallalia.Workflow.UI;
-using Vallalia.Zfd.Lib;
+using Vallalia.Common.OsTools.Io;
 using vallalia.workflow3.ui.Dialogs;
-using vallalia.workflow3.ui.Dialogs.WorkflowDokument;
-using vallalia.workflow3.ui.FrameworkElements.WorkflowDokument;
 using vallalia.workflow3.ui.Models.Bausteine;
 using vallalia.workflow3.ui.Models.Projekte;
 using vallalia.workflow3.ui.Ocr;
-using vallalia.workflow3.ui.Ocr.Template.Builder;
-using vallalia.workflow3.ui.Options.Voreinstellungen;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -28,16 +21,6 @@ using System.Text;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using Vallalia.Common.Ui.PdfViewer;
-using Vallalia.ComponentModel.Messages;
-using Vallalia.Objects;
-using Vallalia.ZugFerd.Lib.Steps;
-using vallalia.workflow3.ui.Export.MandantSettings;
-using Vallalia.Zfd.Lib.Steps;
-using vallalia.workflow3.ui.Dialogs.Textbausteine;
-using Vallalia.Giro.Address;
-using Vallalia.Zfd.Lib.Transactions;
-using Vallalia.OcrSimple;
 
 namespace vallalia.workflow3.ui.Models
 {
@@ -325,10 +308,10 @@ namespace vallalia.workflow3.ui.Models
                     return WorkflowMode.Erfasst;
                 if (Status.HasFlag(WorkflowStatus.Bearbeitet))
                     return WorkflowMode.Bearbeitet;
-                if (Status.HasFlag(WorkflowStatus.FertigGemeldet))
+                if (Status.HasFlag(WorkflowStatus.Fertig))
                     return WorkflowMode.Fertig;
                 // Archive mode needs every bit of Archiviert to be set, not just any one of them.
-                return (Status & WorkflowStatus.Archiviert) == WorkflowStatus.Archiviert ? WorkflowMode.Archiv : WorkflowMode.None;
+                return (Status & WorkflowStatus.Archiv) == WorkflowStatus.Archiv ? WorkflowMode.Archiv : WorkflowMode.None;
             }
         }
 

@@ -6,7 +6,6 @@ using Vallalia.Common.Ui.Controls;
 using Vallalia.Common.Ui.Interfaces;
 using Vallalia.Common.Ui.Models;
 using Vallalia.Common.Ui.Utils;
-using Vallalia.Common.Ui.WpfHtml;
 using Vallalia.ComponentModel;
 using Vallalia.Config;
 using Vallalia.Data;
@@ -17,16 +16,13 @@ using Vallalia.Interfaces;
 using Vallalia.Rechnungswesen;
 using DrariRia;
 using DrariRia.UI.Providers;
-using Vallalia.Windows.Controls;
 using Vallalia.Windows.Input;
 using Vallalia.Workflow;
-using Vallalia.Workflow.Beleg;
+using Vallalia.Win32;
 using vallalia.workflow3.ui.Models.Bausteine;
 using vallalia.workflow3.ui.Models.Projekte;
 using vallalia.workflow3.ui.Ocr;
 using vallalia.workflow3.ui.Properties;
-using vallalia.workflow3.ui.Views;
-using vallalia.workflow3.ui.Views.Dialogs;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -75,21 +71,14 @@ namespace vallalia.workflow3.ui.Models
         private DisplayAdresse _adresse;
         private KontoModel _kunde;
         private KontoModel _lieferant;
-        private KontoModel _konto;
         private SteuerschluesselModel _belegSteuerschluessel;
-        private Kostenstelle _belegKostentraeger;
-        private Kostenstelle _belegKostenstelle;
         private KontoModel _belegGegenKonto;
         private IWorkflowUser _sachbearbeiter;
         private ObservableCollection<IPostIt> postIts;
         private ObservableCollection<IPostIt> kommentare;
         private ObservableCollection<IPostIt> verlauf;
-        private bool _hasPruefError;
-        private KontoAutoCompleteProvider _lieferantAutoCompleteProvider;
-        private KontoAutoCompleteProvider _kundeAutoCompleteProvider;
         private Rechnungsdaten _zugFerdDaten;
         private long _lastCockpitPrueferGruppenId;
-        private bool _isReadingOcr;
         private List<ProzessDataModel> _cockpitConfigs;
         private string _pdfPassword;
         private ObservableCollection<IMasterItem> _pruefergruppen;
@@ -118,11 +107,11 @@ namespace vallalia.workflow3.ui.Models
             CreateLieferantCommand = new ActionCommand(CreateNewLieferant, () => !IsArchive);
             stornierenContextMenuItem = new ContextMenuItem(
                 this,
-               content: "Stornieren",
-                glyph: '\uF00D',
-                command: x => StornierenCommand.Execute(),
-                dependencyProperty: this,
-                canExecute: _ => StornierenCommand.CanExecute());
+                "Stornieren",
+                '\uF00D',
+                x => StornierenCommand.Execute(),
+                this,
+                _ => StornierenCommand.CanExecute());
             ContextMenuItems = new List<ContextMenuItem>
             {
                 new ContextMenuItem(this, "ID kopieren", '\uF097', o => { try { Clipboard.SetText(ItemId);} catch {/* ignore */} }),
@@ -143,14 +132,14 @@ namespace vallalia.workflow3.ui.Models
                         MessageBox.Show(
                             Application.Current.MainWindow as WindowBaseExt,
                             "Es kann keine Standardanwendung zum Drucken für dieses Format gefunden werden.",
-                            "Fehler", MbIcons.Stop,
+                            "Fehler", MbIcons.Error,
                             buttons: new MessageBoxButton("\uF00C", "Ok", isDefault: true));
                     }
                     catch (Exception ex)
                     {
                         MessageBox.Show(Application.Current.MainWindow as WindowBaseExt,
                                         $"{ex}",
-                                        "Datei konnte nicht gedruckt werden", MbIcons.Stop,
+                                        "Datei konnte nicht gedruckt werden", MbIcons.Error,
                                         buttons: new MessageBoxButton("\uF00C", "Ok", isDefault: true));
                     }
 
@@ -219,7 +208,7 @@ namespace vallalia.workflow3.ui.Models
                         // The jump is offered only for booked, archived items that have a
                         // receiving process id and an assigned cockpit task GUID; any one of these
                         // missing disables the menu entry.
-                        return (item.WorkflowObjekt.Status & (WorkflowStatus.TorderelGebucht | WorkflowStatus.Archive)) == (WorkflowStatus.TorderelGebucht | WorkflowStatus.Archive)
+                        return (item.WorkflowObjekt.Status & (WorkflowStatus.Gebucht | WorkflowStatus.Archiv)) == (WorkflowStatus.Gebucht | WorkflowStatus.Archiv)
                             && item.WorkflowObjekt.EmpfaengerProzessId != 0
                             && item.WorkflowObjekt.EmpfaengerCockpitAufgabenGuid != Guid.Empty;
                     })
@@ -287,9 +276,9 @@ namespace vallalia.workflow3.ui.Models
             workflowObj.MandantId = WorkflowModel.DefaultMandant?.Id ?? 0;
             workflowObj.BelegPositionenVerwendung = Settings.Default.StandardBelegPositionenVerwendung;
             workflowObj.Dokument = WorkflowTempDokument.FromFile(fileName, createCopy, autoDelete);
-            workflowObj.Status = WorkflowStatus.Neu;
+            workflowObj.Status = WorkflowStatus.Unbekannt; // guess: the other version's Neu, a new document carries no state flag yet
             workflowObj.PrueferAnzahl = Config.NumPositivPruefers;
-            workflowObj.ObjektTyp = WorkflowTypen.Eingangsrechnung;
+            workflowObj.ObjektTyp = WorkflowTypen.Beleg;
             // WorkflowObjekt must be set before the history entry, the mandant and the ZUGFeRD
             // guess below, since all of them read or write the business object.
             WorkflowObjekt = workflowObj;
@@ -302,7 +291,7 @@ namespace vallalia.workflow3.ui.Models
             // the statistic only for files with e-invoice data.
             RechnungsdatenAusZugFerdRaten();
             if (HasZugFerdDaten)
-                ApplicationModel.CollectStatistics(22615);
+                DataModel.CollectStatistics(22615, 1);
             ExpandedItem = 0;
             Actions.UpdateButtons();
         }
@@ -335,10 +324,10 @@ namespace vallalia.workflow3.ui.Models
         /// Each state test requires the Archive flag too, so an item flagged as booked but not yet
         /// archived reports IsGebucht false.
         /// </summary>
-        public bool IsGebucht => (this.Status & (WorkflowStatus.TorderelGebucht | WorkflowStatus.Archive)) == (WorkflowStatus.TorderelGebucht | WorkflowStatus.Archive);
-        public bool IsGedatevt => (this.Status & (WorkflowStatus.TorderelExportiert | WorkflowStatus.Archive)) == (WorkflowStatus.TorderelExportiert | WorkflowStatus.Archive);
-        public bool IsStorniert => (this.Status & (WorkflowStatus.Deleted | WorkflowStatus.Archive)) == (WorkflowStatus.Deleted | WorkflowStatus.Archive);
-        public bool IsArchive => (this.Status & WorkflowStatus.Archive) == WorkflowStatus.Archive;
+        public bool IsGebucht => (this.Status & (WorkflowStatus.Gebucht | WorkflowStatus.Archiv)) == (WorkflowStatus.Gebucht | WorkflowStatus.Archiv);
+        public bool IsGedatevt => (this.Status & (WorkflowStatus.Torderel | WorkflowStatus.Archiv)) == (WorkflowStatus.Torderel | WorkflowStatus.Archiv);
+        public bool IsStorniert => (this.Status & (WorkflowStatus.Storniert | WorkflowStatus.Archiv)) == (WorkflowStatus.Storniert | WorkflowStatus.Archiv);
+        public bool IsArchive => (this.Status & WorkflowStatus.Archiv) == WorkflowStatus.Archiv;
 
         internal IEnumerable<BelegFeld> GetKopfFields() => MandantSettingsModel.FieldSettings.GetKopfFields(WorkflowObjekt.BelegPositionenVerwendung);
         /// <summary>
@@ -471,7 +460,7 @@ namespace vallalia.workflow3.ui.Models
         {
             // The flag lives in the stored status bits, so it persists with the item instead of in
             // this model.
-            get => WorkflowObjekt.Status.HasFlag(WorkflowStatus.ZugFerdDatenValues);
+            get => WorkflowObjekt.Status.HasFlag(WorkflowStatus.ZUGFeRD);
             set
             {
                 if (value == HasZugFerdDaten)
@@ -479,9 +468,9 @@ namespace vallalia.workflow3.ui.Models
                 if (!TryLock())
                     return;
                 if (value)
-                    WorkflowObjekt.Status |= WorkflowStatus.ZugFerdDatenValues;
+                    WorkflowObjekt.Status |= WorkflowStatus.ZUGFeRD;
                 else
-                    WorkflowObjekt.Status &= ~WorkflowStatus.ZugFerdDatenValues;
+                    WorkflowObjekt.Status &= ~WorkflowStatus.ZUGFeRD;
                 OnPropertyChanged(nameof(HasZugFerdDaten));
             }
         }
