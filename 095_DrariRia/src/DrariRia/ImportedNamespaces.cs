@@ -136,4 +136,3 @@ namespace Vallalia.SystemZugriff.Manager { }
 namespace Vallalia.Security.Permissions { }
 namespace Vallalia.Basis.Security { }
 namespace DrariRia.Objects { }
-namespace Rechnungswesen.DALC { }
