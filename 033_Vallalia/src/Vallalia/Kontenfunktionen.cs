@@ -652,5 +652,7 @@ namespace Vallalia
         EUSteuerpflichtInnergem = 268, // guess: appended for 090 BuchungUtils
         EUSteuererwerbeinner = 269, // guess: appended for 088 ExternBuchungManager (tax account of an intra-community acquisition, beside Umsatzsteuer-/Vorsteuerkonto)
         Ertrag = 270, // guess: appended for 095 GesellschafterKontenNewForm (picker filter of a partner's profit and loss accounts)
+        LiquideMittel = 271, // guess: appended for 095 EditKontenindexControl (function that shows the asset-account panel)
+        InventarAgrDegr = 272, // guess: appended for 095 EditKontenindexControl (function that shows the asset-account panel)
     }
 }

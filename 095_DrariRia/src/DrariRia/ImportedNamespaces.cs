@@ -136,3 +136,4 @@ namespace Vallalia.SystemZugriff.Manager { }
 namespace Vallalia.Security.Permissions { }
 namespace Vallalia.Basis.Security { }
 namespace DrariRia.Objects { }
+namespace Rechnungswesen.DALC { }

@@ -732,5 +732,68 @@ namespace DrariRia
         }
 
         #endregion
+
+        #region KAM (Kontoauszugsmanager)
+
+        /// <summary>
+        /// Lädt die Einstellungen des Kontoauszugsmanagers des Mandanten (Tabelle kammandantsettings); ohne gespeicherte
+        /// bleibt <see cref="Mandant.KAMMandantSettings"/> null.
+        /// </summary>
+        public void LoadKAMMandantSettings(Mandant mandant)
+        {
+            if (mandant == null)
+                throw new ArgumentNullException(nameof(mandant));
+            Vallalia.Rechnungswesen.KAMMandantSettings settings = GetManager<KamMandantSettingsManager>().LoadByMandant(mandant.Id);
+            if (settings != null)
+            {
+                settings.Mandant = mandant;
+                settings.Changed = false;
+            }
+            mandant.KAMMandantSettings = settings;
+            mandant.KAMMandantSettingsLoaded = true;
+        }
+
+        /// <summary>Lädt die Debitorenbereiche des Kontoauszugsmanagers des Mandanten (Tabelle kamautodebitoren).</summary>
+        public void LoadKAMAutoDebitorn(Mandant mandant)
+        {
+            if (mandant == null)
+                throw new ArgumentNullException(nameof(mandant));
+            mandant.KAMAutoDebitoren.Clear();
+            foreach (Vallalia.Rechnungswesen.KAMAutoDebitoren bereich in GetManager<KamAutoDebitorenManager>().LoadByMandant(mandant.Id))
+            {
+                bereich.Mandant = mandant;
+                bereich.Changed = false;
+                mandant.KAMAutoDebitoren.Add(bereich);
+            }
+            mandant.KAMAutoDebitorenLoaded = true;
+        }
+
+        private sealed class KamMandantSettingsManager : ManagerBase<Vallalia.Rechnungswesen.KAMMandantSettings>
+        {
+            public KamMandantSettingsManager(ManagerPool pool)
+                : base(pool)
+            {
+            }
+
+            internal Vallalia.Rechnungswesen.KAMMandantSettings LoadByMandant(long mandantId)
+            {
+                return LoadWhere("mandantid = @mandantid", mandantId).Values.OrderBy(k => k.Id).FirstOrDefault();
+            }
+        }
+
+        private sealed class KamAutoDebitorenManager : ManagerBase<Vallalia.Rechnungswesen.KAMAutoDebitoren>
+        {
+            public KamAutoDebitorenManager(ManagerPool pool)
+                : base(pool)
+            {
+            }
+
+            internal List<Vallalia.Rechnungswesen.KAMAutoDebitoren> LoadByMandant(long mandantId)
+            {
+                return LoadWhere("mandantid = @mandantid", mandantId).Values.OrderBy(k => k.VonDebitor).ToList();
+            }
+        }
+
+        #endregion
     }
 }

@@ -125,5 +125,85 @@ namespace DrariRia
                 return form.ShowDialog(owner) == DialogResult.OK;
             }
         }
+
+        /// <summary>
+        /// Auswahl eines Steuerschlüssels des Archivs, der am <paramref name="stichtag"/> Daten hat, mit Kontenplänen in
+        /// <paramref name="kontenplanIds"/> nur solche, die für einen davon Daten haben.
+        /// </summary>
+        public static bool ShowDialogSteuerschluessel(IWin32Window owner, string laufwerk, ArchivKennzeichnen archivKz, DateTime stichtag,
+            List<long> kontenplanIds, ref Steuerschluessel steuerschluessel)
+        {
+            List<Steuerschluessel> list;
+            using (var pool = new ManagerPool(laufwerk))
+            {
+                list = pool.GetManager<SteuerschluesselManager>().LoadSteuerschluessel(archivKz).Values
+                    .Where(s => kontenplanIds == null || kontenplanIds.Count == 0
+                        ? s.FindDaten(stichtag) != null
+                        : kontenplanIds.Any(id => s.FindDatenWithPlanId(stichtag, id) != null))
+                    .ToList();
+            }
+            long selectedId = steuerschluessel?.Id ?? 0;
+            using (var form = new AuswahlForm<Steuerschluessel>("Steuerschlüssel auswählen", list, list.FirstOrDefault(s => s.Id == selectedId),
+                s => s.Nummer.ToString(), s => s.FindDaten(stichtag)?.Bezeichnung))
+            {
+                if (form.ShowDialog(owner) != DialogResult.OK)
+                    return false;
+                steuerschluessel = form.Auswahl;
+                return true;
+            }
+        }
+
+        /// <summary>
+        /// Auswahl einer Kostenstelle (mit <paramref name="kostentraeger"/> eines Kostenträgers) aus <paramref name="liste"/>;
+        /// <paramref name="titel"/> ersetzt, wenn gesetzt, die Überschrift.
+        /// </summary>
+        // guess: the last parameter, null at every caller, is read as the dialog title.
+        public static bool ShowDialogKostenstelleKostentraeger(IWin32Window owner, string laufwerk, IEnumerable<Kostenstelle> liste, bool kostentraeger,
+            ref Kostenstelle kostenstelle, string titel)
+        {
+            List<Kostenstelle> list = liste.ToList();
+            long selectedId = kostenstelle?.Id ?? 0;
+            using (var form = new AuswahlForm<Kostenstelle>(titel ?? (kostentraeger ? "Kostenträger auswählen" : "Kostenstelle auswählen"), list,
+                list.FirstOrDefault(k => k.Id == selectedId), k => k.Nummer.ToString(), k => k.Bezeichnung))
+            {
+                if (form.ShowDialog(owner) != DialogResult.OK)
+                    return false;
+                kostenstelle = form.Auswahl;
+                return true;
+            }
+        }
+
+        /// <summary>Auswahl einer Davon-Position der Sachkonten.</summary>
+        public static bool ShowDialogDavonPositionen(IWin32Window owner, string laufwerk, ref DavonPositionen davonPosition)
+        {
+            List<DavonPositionen> list;
+            using (var pool = new ManagerPool(laufwerk))
+            {
+                list = pool.GetManager<SachkontenManager>().LoadDavonPositionen().Values.OrderBy(d => d.DavonNr).ToList();
+            }
+            long selectedId = davonPosition?.Id ?? 0;
+            using (var form = new AuswahlForm<DavonPositionen>("Davon-Position auswählen", list, list.FirstOrDefault(d => d.Id == selectedId),
+                d => d.DavonNr.ToString(), d => d.DavonText))
+            {
+                if (form.ShowDialog(owner) != DialogResult.OK)
+                    return false;
+                davonPosition = form.Auswahl;
+                return true;
+            }
+        }
+
+        /// <summary>Die Auswahlliste der Stammdaten (Nummer und Bezeichnung) für die Auswahlen oben.</summary>
+        private sealed class AuswahlForm<T> : Vallalia.Stamm.StammAuswahlForm<T> where T : class
+        {
+            public AuswahlForm(string title, IEnumerable<T> items, T selected, Func<T, string> nummer, Func<T, string> bezeichnung)
+                : base(title, items, selected, nummer, bezeichnung)
+            {
+            }
+
+            public T Auswahl
+            {
+                get { return Selected; }
+            }
+        }
     }
 }

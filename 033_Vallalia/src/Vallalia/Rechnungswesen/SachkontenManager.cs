@@ -71,6 +71,21 @@ namespace Vallalia.Rechnungswesen
             return ToSachkonten(konten);
         }
 
+        /// <summary>Lädt die Einstellungen des Kontoauszugsmanagers des Sachkontos (<see cref="Sachkonto.KamSachkonto"/>; null ohne).</summary>
+        public void LoadKAMSachkonto(Sachkonto sachkonto)
+        {
+            if (sachkonto == null)
+                throw new ArgumentNullException(nameof(sachkonto));
+            KAMSachkonto kam = sachkonto.Id > 0 ? GetManager<KAMSachkontoManager>().LoadBySachkonto(sachkonto.Id) : null;
+            if (kam != null)
+            {
+                kam.Sachkonto = sachkonto;
+                kam.Changed = false;
+            }
+            sachkonto.KamSachkonto = kam;
+            sachkonto.KamSachkontoLoaded = true;
+        }
+
         /// <summary>Ein Sachkonto mit Daten und Kontonummern; <c>null</c>, wenn es die Id nicht gibt.</summary>
         public Sachkonto LoadSachkonto(long id)
         {

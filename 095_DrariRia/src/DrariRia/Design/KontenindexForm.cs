@@ -72,11 +72,11 @@ namespace DrariRia.Design
     {
       // Exactly one of archive mark and client id must be given. The same rule holds in
       // CreateSachkonto.
-      if (archivKz == ArchivKennzeichnen.Keine && mandantId <= 0)
+      if (archivKz == ArchivKennzeichnen.None && mandantId <= 0)
       {
         throw new ArgumentException("Weder Mandant noch Archiv angegeben.");
       }
-      if (archivKz != ArchivKennzeichnen.Keine && mandantId > 0)
+      if (archivKz != ArchivKennzeichnen.None && mandantId > 0)
       {
         throw new ArgumentException("Es wurde Mandant und Archiv angegeben.");
       }
@@ -98,11 +98,11 @@ namespace DrariRia.Design
 
     internal static Sachkonto CreateSachkonto(ArchivKennzeichnen archivKz, long mandantId)
     {
-      if (archivKz == ArchivKennzeichnen.Keine && mandantId <= 0)
+      if (archivKz == ArchivKennzeichnen.None && mandantId <= 0)
       {
         throw new ArgumentException("Weder Mandant noch Archiv angegeben.");
       }
-      if (archivKz != ArchivKennzeichnen.Keine && mandantId > 0)
+      if (archivKz != ArchivKennzeichnen.None && mandantId > 0)
       {
         throw new ArgumentException("Es wurde Mandant und Archiv angegeben.");
       }
@@ -112,7 +112,7 @@ namespace DrariRia.Design
       {
         sachkonto.MandantId = mandantId;
       }
-      else if (archivKz != ArchivKennzeichnen.Keine)
+      else if (archivKz != ArchivKennzeichnen.None)
       {
         sachkonto.ArchivKz = archivKz;
       }

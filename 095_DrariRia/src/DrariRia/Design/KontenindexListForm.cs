@@ -496,9 +496,9 @@ namespace DrariRia.Design
 		{
 			InitializeComponent();
 
-			if (mandantId == 0 && archiv == ArchivKennzeichnen.No)
+			if (mandantId == 0 && archiv == ArchivKennzeichnen.None)
 				throw new ArgumentException("Weder Mandant noch Archiv angegeben.");
-			if (mandantId != 0 && archiv != ArchivKennzeichnen.No)
+			if (mandantId != 0 && archiv != ArchivKennzeichnen.None)
 				throw new ArgumentException("Mandant und Archiv angegeben, es geht nur eines von beidem.");
 
 			this.Font = SystemFonts.MessageBoxFont;
@@ -645,7 +645,7 @@ namespace DrariRia.Design
 
 			try
 			{
-				if (AuthContext.Mode == AuthenticationMode.Normal)
+				if (AuthContext.Mode == AuthenticationMode.ClassicSachbearbeiter)
 				{
 					var user = AuthContext.GetAuthenticatedUser(laufwerk, true);
 					if (user == null)
@@ -707,7 +707,7 @@ namespace DrariRia.Design
 
 								if (!kontenpläneMand.Contains(wirtschaftsjahr.Kontenplan.Nummer))
 									kontenpläneMand.Add(wirtschaftsjahr.Kontenplan.Nummer);
-								if (wirtschaftsjahr.Status == WirtschaftsjahrStatus.ActualYear)
+								if (wirtschaftsjahr.Status == WirtschaftsjahrStatus.Aktuell)
 									kontenplan = wirtschaftsjahr.Kontenplan;
 							}
 							if (kontenplan != null)
@@ -1095,7 +1095,7 @@ namespace DrariRia.Design
 		/// </summary>
 		private bool CheckSave()
 		{
-			if (archiv != ArchivKennzeichnen.No && !_userAgent.CheckPermission(CentralPrivilege.EditKontenArchiv, true, this))
+			if (archiv != ArchivKennzeichnen.None && !_userAgent.CheckPermission(CentralPrivilege.EditKontenArchiv, true, this))
 				return false;
 
 			if (MessageBox.Show(this, "Möchten Sie wirklich die Änderungen speichern?", "Änderungen speichern?",
@@ -1126,7 +1126,7 @@ namespace DrariRia.Design
 		/// </summary>
 		private void RemoveStripBn_Click(object sender, EventArgs e)
 		{
-			if (archiv != ArchivKennzeichnen.No && !_userAgent.CheckPermission(CentralPrivilege.EditKontenArchiv, true, this))
+			if (archiv != ArchivKennzeichnen.None && !_userAgent.CheckPermission(CentralPrivilege.EditKontenArchiv, true, this))
 				return;
 
 			var grid = kontenGrid;
@@ -1812,7 +1812,7 @@ namespace DrariRia.Design
 				using (var managerPool = new ManagerPool(laufwerk))
 				{
 					// The takeover is not available outside normal authentication mode.
-					if (AuthContext.Mode != AuthenticationMode.Normal)
+					if (AuthContext.Mode != AuthenticationMode.ClassicSachbearbeiter)
 					{
 						MessageBox.Show(this, "Im ASP-Modus ist der Aufruf nicht möglich.", "Aufruf nicht möglich", MessageBoxButtons.OK, MessageBoxIcon.Information);
 						return;
@@ -1826,7 +1826,7 @@ namespace DrariRia.Design
 					}
 
 					// Archive takeovers are restricted to firm owners and team leaders.
-					if (archiv != ArchivKennzeichnen.No && !account.IsKanzleiInhaber && !account.IsTeamLeiter)
+					if (archiv != ArchivKennzeichnen.None && !account.IsKanzleiInhaber && !account.IsTeamLeiter)
 					{
 						MessageBox.Show(this, "Für den Archivaufruf müssen Sie Kanzleiinhaber oder Teamleiter sein.", "Aufruf nicht möglich", MessageBoxButtons.OK, MessageBoxIcon.Information);
 						return;
@@ -2151,7 +2151,7 @@ namespace DrariRia.Design
 
 				using (var managerPool = new ManagerPool(laufwerk))
 				{
-					if (AuthContext.Mode != AuthenticationMode.Normal)
+					if (AuthContext.Mode != AuthenticationMode.ClassicSachbearbeiter)
 					{
 						MessageBox.Show(this, "Im ASP-Modus ist der Aufruf nicht möglich.", "Aufruf nicht möglich", MessageBoxButtons.OK, MessageBoxIcon.Information);
 						return;
@@ -2163,7 +2163,7 @@ namespace DrariRia.Design
 						return;
 					}
 
-					if (archiv != ArchivKennzeichnen.No && !account.IsKanzleiInhaber && !account.IsTeamLeiter)
+					if (archiv != ArchivKennzeichnen.None && !account.IsKanzleiInhaber && !account.IsTeamLeiter)
 					{
 						MessageBox.Show(this, "Für den Archivaufruf müssen Sie Kanzleiinhaber oder Teamleiter sein.", "Aufruf nicht möglich", MessageBoxButtons.OK, MessageBoxIcon.Information);
 						return;
@@ -2209,7 +2209,7 @@ namespace DrariRia.Design
 
 		private void NewCreateKontoStripMenuItem_Click(object sender, EventArgs e)
 		{
-			if (archiv != ArchivKennzeichnen.No && !_userAgent.CheckPermission(CentralPrivilege.EditKontenArchiv, true, this))
+			if (archiv != ArchivKennzeichnen.None && !_userAgent.CheckPermission(CentralPrivilege.EditKontenArchiv, true, this))
 				return;
 
 			var grid = kontenGrid;
@@ -2229,7 +2229,7 @@ namespace DrariRia.Design
 		/// </summary>
 		private void NewImportArchivStripMenuItem_Click(object sender, EventArgs e)
 		{
-			if (archiv != ArchivKennzeichnen.No && !_userAgent.CheckPermission(CentralPrivilege.EditKontenArchiv, true, this))
+			if (archiv != ArchivKennzeichnen.None && !_userAgent.CheckPermission(CentralPrivilege.EditKontenArchiv, true, this))
 				return;
 
 			// The top-level archive is rejected with a message, because there is no level above it
@@ -2304,7 +2304,7 @@ namespace DrariRia.Design
 		/// </summary>
 		private void NewImportMandantStripMenu_Click(object sender, EventArgs e)
 		{
-			if (archiv != ArchivKennzeichnen.No && !_userAgent.CheckPermission(CentralPrivilege.EditKontenArchiv, true, this))
+			if (archiv != ArchivKennzeichnen.None && !_userAgent.CheckPermission(CentralPrivilege.EditKontenArchiv, true, this))
 				return;
 
 			// Import from another client is only possible into a client view. Archive views are
@@ -2332,7 +2332,7 @@ namespace DrariRia.Design
 			long skpNr = 0;
 			if (mandantId > 0 && mandant.AktuellesWirtschaftsjahr != null && mandant.AktuellesWirtschaftsjahr.Kontenplan != null)
 				skpNr = mandant.AktuellesWirtschaftsjahr.Kontenplan.Nummer;
-			using (var frm = new SachkontenAuswahlEx(laufwerk, mand.Id, ArchivKennzeichnen.No, null, true, false, skpNr, null, null))
+			using (var frm = new SachkontenAuswahlEx(laufwerk, mand.Id, ArchivKennzeichnen.None, null, true, false, skpNr, null, null))
 			{
 				if (frm.ShowDialog(this) == DialogResult.OK)
 				{
@@ -2479,7 +2479,7 @@ namespace DrariRia.Design
 		/// </summary>
 		private void EditKontoMenu_Click(object sender, EventArgs e)
 		{
-			if (archiv != ArchivKennzeichnen.No && !_userAgent.CheckPermission(CentralPrivilege.EditKontenArchiv, true, this))
+			if (archiv != ArchivKennzeichnen.None && !_userAgent.CheckPermission(CentralPrivilege.EditKontenArchiv, true, this))
 				return;
 
 			var grid = kontenGrid;

@@ -334,7 +334,8 @@ namespace DrariRia.Controls.Edit
             {
                 // Client accounts pick tax keys by the client marker; archive accounts use their
                 // own archive marker.
-                ArchivKennzeichnen ak = sachkonto.MandantId > 0 ? ArchivKennzeichnen.MandantSachkonto : sachkonto.ArchivKz;
+                // guess: client accounts take the Vallalia archive's tax keys, as SachkontenManager.CheckLoadSteuerschluessel() does
+                ArchivKennzeichnen ak = sachkonto.MandantId > 0 ? ArchivKennzeichnen.Vallalia : sachkonto.ArchivKz;
 
                 List<long> lks = new List<long>();
 
@@ -348,10 +349,10 @@ namespace DrariRia.Controls.Edit
                         // the list stays empty.
                         List<Wirtschaftsjahr> wijs = mp.GetManager<WirtschaftsjahrManager>().LoadMandantWirtschaftsjahre(sachkonto.MandantId, false).Values.OrderByDescending(x => x.Beginndatum).ToList();
 
-                        Wirtschaftsjahr wij = wijs.FirstOrDefault(x => x.StatusFiBu == WirtschaftsjahrStatus.Wirtschaftsjahr);
+                        Wirtschaftsjahr wij = wijs.FirstOrDefault(x => x.StatusFiBu == WirtschaftsjahrStatus.Aktuell);
 
                         if (wij == null)
-                            wij = wijs.FirstOrDefault(x => x.Status == WirtschaftsjahrStatus.Wirtschaftsjahr);
+                            wij = wijs.FirstOrDefault(x => x.Status == WirtschaftsjahrStatus.Aktuell);
 
                         if (wij == null)
                             wij = wijs.FirstOrDefault(x => x.KontenplanId != 0);
@@ -480,7 +481,7 @@ namespace DrariRia.Controls.Edit
             if (sachkonto == null)
                 return;
 
-            Kontenfunktionen f = funktionCb.SelectedItem is Kontenfunktionen ? (Kontenfunktionen)funktionCb.SelectedItem : Kontenfunktionen.Standard;
+            Kontenfunktionen f = funktionCb.SelectedItem is Kontenfunktionen ? (Kontenfunktionen)funktionCb.SelectedItem : Kontenfunktionen.Undefiniert;
 
             // The asset panel is shown only for the liquid-funds and inventory functions. Any
             // other function clears the depreciation and subsidy accounts in every dated record,

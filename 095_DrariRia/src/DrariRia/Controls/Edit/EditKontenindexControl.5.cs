@@ -1170,7 +1170,7 @@ namespace DrariRia.Controls.Edit {
       this.skaKtoDatKtrControl.BackColor = System.Drawing.Color.Transparent;
       this.skaKtoDatKtrControl.Location = new System.Drawing.Point ( 418, 31 );
       this.skaKtoDatKtrControl.Name = "skaKtoDatKtrControl";
-      this.skaKtoDatKtrControl.SachkontodatenProperty = Vallalia.DisconnectedSachkontodatenProperties.Kostentraeger;
+      this.skaKtoDatKtrControl.SachkontodatenProperty = Vallalia.DisconnectedSachkontodatenProperties.Ktr;
       this.skaKtoDatKtrControl.SachkontodatenPropertyEx = Vallalia.Rechnungswesen.DisconnectedSachkontodatenExProperties.None;
       this.skaKtoDatKtrControl.SachkontoProperty = Vallalia.DisconnectedSachkontoProperties.None;
       this.skaKtoDatKtrControl.Size = new System.Drawing.Size ( 150, 20 );
@@ -1182,7 +1182,7 @@ namespace DrariRia.Controls.Edit {
       this.skaKtoDatSolmerexControl.BackColor = System.Drawing.Color.Transparent;
       this.skaKtoDatSolmerexControl.Location = new System.Drawing.Point ( 418, 5 );
       this.skaKtoDatSolmerexControl.Name = "skaKtoDatSolmerexControl";
-      this.skaKtoDatSolmerexControl.SachkontodatenProperty = Vallalia.DisconnectedSachkontodatenProperties.Kostenstelle;
+      this.skaKtoDatSolmerexControl.SachkontodatenProperty = Vallalia.DisconnectedSachkontodatenProperties.Solmerex;
       this.skaKtoDatSolmerexControl.SachkontodatenPropertyEx = Vallalia.Rechnungswesen.DisconnectedSachkontodatenExProperties.None;
       this.skaKtoDatSolmerexControl.SachkontoProperty = Vallalia.DisconnectedSachkontoProperties.None;
       this.skaKtoDatSolmerexControl.Size = new System.Drawing.Size ( 150, 20 );
@@ -1413,7 +1413,7 @@ namespace DrariRia.Controls.Edit {
       this.skaKtoDatInterimskontoKreditorControl.Location = new System.Drawing.Point ( 418, 55 );
       this.skaKtoDatInterimskontoKreditorControl.Name = "skaKtoDatInterimskontoKreditorControl";
       this.skaKtoDatInterimskontoKreditorControl.SachkontodatenProperty = Vallalia.DisconnectedSachkontodatenProperties.None;
-      this.skaKtoDatInterimskontoKreditorControl.SachkontodatenPropertyEx = Vallalia.Rechnungswesen.DisconnectedSachkontodatenExProperties.InterimskontoKreditor;
+      this.skaKtoDatInterimskontoKreditorControl.SachkontodatenPropertyEx = Vallalia.Rechnungswesen.DisconnectedSachkontodatenExProperties.InterimKreditor;
       this.skaKtoDatInterimskontoKreditorControl.SachkontoProperty = Vallalia.DisconnectedSachkontoProperties.None;
       this.skaKtoDatInterimskontoKreditorControl.Size = new System.Drawing.Size ( 150, 20 );
       this.skaKtoDatInterimskontoKreditorControl.TabIndex = 32;
@@ -1453,7 +1453,7 @@ namespace DrariRia.Controls.Edit {
       this.skaKtoDatInterimskontoDebitorControl.Location = new System.Drawing.Point ( 418, 29 );
       this.skaKtoDatInterimskontoDebitorControl.Name = "skaKtoDatInterimskontoDebitorControl";
       this.skaKtoDatInterimskontoDebitorControl.SachkontodatenProperty = Vallalia.DisconnectedSachkontodatenProperties.None;
-      this.skaKtoDatInterimskontoDebitorControl.SachkontodatenPropertyEx = Vallalia.Rechnungswesen.DisconnectedSachkontodatenExProperties.InterimskontoDebitor;
+      this.skaKtoDatInterimskontoDebitorControl.SachkontodatenPropertyEx = Vallalia.Rechnungswesen.DisconnectedSachkontodatenExProperties.InterimDebitor;
       this.skaKtoDatInterimskontoDebitorControl.SachkontoProperty = Vallalia.DisconnectedSachkontoProperties.None;
       this.skaKtoDatInterimskontoDebitorControl.Size = new System.Drawing.Size ( 150, 20 );
       this.skaKtoDatInterimskontoDebitorControl.TabIndex = 28;
@@ -1564,7 +1564,7 @@ namespace DrariRia.Controls.Edit {
       this.skaKtoDatKontoSonderAfaControl.BackColor = System.Drawing.Color.Transparent;
       this.skaKtoDatKontoSonderAfaControl.Location = new System.Drawing.Point ( 418, 29 );
       this.skaKtoDatKontoSonderAfaControl.Name = "skaKtoDatKontoSonderAfaControl";
-      this.skaKtoDatKontoSonderAfaControl.SachkontodatenProperty = Vallalia.DisconnectedSachkontodatenProperties.KontoSonderAfa;
+      this.skaKtoDatKontoSonderAfaControl.SachkontodatenProperty = Vallalia.DisconnectedSachkontodatenProperties.KontoSonderAfA;
       this.skaKtoDatKontoSonderAfaControl.SachkontodatenPropertyEx = Vallalia.Rechnungswesen.DisconnectedSachkontodatenExProperties.None;
       this.skaKtoDatKontoSonderAfaControl.SachkontoProperty = Vallalia.DisconnectedSachkontoProperties.None;
       this.skaKtoDatKontoSonderAfaControl.Size = new System.Drawing.Size ( 150, 20 );
@@ -1576,7 +1576,7 @@ namespace DrariRia.Controls.Edit {
       this.skaKtoDatKontoLfdAfaControl.BackColor = System.Drawing.Color.Transparent;
       this.skaKtoDatKontoLfdAfaControl.Location = new System.Drawing.Point ( 418, 3 );
       this.skaKtoDatKontoLfdAfaControl.Name = "skaKtoDatKontoLfdAfaControl";
-      this.skaKtoDatKontoLfdAfaControl.SachkontodatenProperty = Vallalia.DisconnectedSachkontodatenProperties.KontoLfdAfa;
+      this.skaKtoDatKontoLfdAfaControl.SachkontodatenProperty = Vallalia.DisconnectedSachkontodatenProperties.KontoLfdAfA;
       this.skaKtoDatKontoLfdAfaControl.SachkontodatenPropertyEx = Vallalia.Rechnungswesen.DisconnectedSachkontodatenExProperties.None;
       this.skaKtoDatKontoLfdAfaControl.SachkontoProperty = Vallalia.DisconnectedSachkontoProperties.None;
       this.skaKtoDatKontoLfdAfaControl.Size = new System.Drawing.Size ( 150, 20 );
@@ -1712,7 +1712,7 @@ namespace DrariRia.Controls.Edit {
       this.skaKtoDatbezeichnungFremdAbschlussControl.BackColor = System.Drawing.Color.Transparent;
       this.skaKtoDatbezeichnungFremdAbschlussControl.Location = new System.Drawing.Point ( 418, 81 );
       this.skaKtoDatbezeichnungFremdAbschlussControl.Name = "skaKtoDatbezeichnungFremdAbschlussControl";
-      this.skaKtoDatbezeichnungFremdAbschlussControl.SachkontodatenProperty = Vallalia.DisconnectedSachkontodatenProperties.BezeichnungFremdAbschluss;
+      this.skaKtoDatbezeichnungFremdAbschlussControl.SachkontodatenProperty = Vallalia.DisconnectedSachkontodatenProperties.BezeichnungFremdJAB;
       this.skaKtoDatbezeichnungFremdAbschlussControl.SachkontodatenPropertyEx = Vallalia.Rechnungswesen.DisconnectedSachkontodatenExProperties.None;
       this.skaKtoDatbezeichnungFremdAbschlussControl.SachkontoProperty = Vallalia.DisconnectedSachkontoProperties.None;
       this.skaKtoDatbezeichnungFremdAbschlussControl.Size = new System.Drawing.Size ( 150, 20 );
@@ -2752,7 +2752,7 @@ namespace DrariRia.Controls.Edit {
       this.skaKtoDatKeineUstVaZuordnungControl.Location = new System.Drawing.Point ( 418, 266 );
       this.skaKtoDatKeineUstVaZuordnungControl.Name = "skaKtoDatKeineUstVaZuordnungControl";
       this.skaKtoDatKeineUstVaZuordnungControl.SachkontodatenProperty = Vallalia.DisconnectedSachkontodatenProperties.None;
-      this.skaKtoDatKeineUstVaZuordnungControl.SachkontodatenPropertyEx = Vallalia.Rechnungswesen.DisconnectedSachkontodatenExProperties.KeineUstVaZuordnung;
+      this.skaKtoDatKeineUstVaZuordnungControl.SachkontodatenPropertyEx = Vallalia.Rechnungswesen.DisconnectedSachkontodatenExProperties.IgnoreUstVa;
       this.skaKtoDatKeineUstVaZuordnungControl.SachkontoProperty = Vallalia.DisconnectedSachkontoProperties.None;
       this.skaKtoDatKeineUstVaZuordnungControl.Size = new System.Drawing.Size ( 150, 20 );
       this.skaKtoDatKeineUstVaZuordnungControl.TabIndex = 35;
