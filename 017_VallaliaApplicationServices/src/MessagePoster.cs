@@ -224,7 +224,7 @@ namespace Vallalia.ApplicationServices
             {
                 // The module is loaded late through reflection, so a missing assembly simply
                 // disables it.
-                Type type = Type.GetType("Vallalia.Kanzlei.Erinnerungsmodul, Vallalia.KanzleiLib", false);
+                Type type = Type.GetType("Vallalia.Kanzlei.Erinnerungsmodul, Vallalia", false);
 
                 if (type != null)
                 {
