@@ -1,4 +1,5 @@
 using System;
+using Vallalia.Common;
 using Vallalia.Kanzlei;
 using Xunit;
 
@@ -12,11 +13,10 @@ namespace Vallalia.Tests.Kanzlei
         [Fact]
         public void PosterFindsTheModuleAndStartRefusesWithoutLicence()
         {
-            // MessagePoster resolves the module by this name; no licence on this drive, so Start must refuse.
+            // MessagePoster resolves the module by this name; no licence library here, so Start must refuse.
             Type type = Type.GetType("Vallalia.Kanzlei.Erinnerungsmodul, Vallalia", false);
             Assert.Equal(typeof(Erinnerungsmodul), type);
-            Assert.False(Erinnerungsmodul.LicenseOk("/tmp/erg-test-drive"));
-            Assert.Throws<InvalidOperationException>(() => Erinnerungsmodul.Start("/tmp/erg-test-drive"));
+            Assert.Throws<VallaliaLicenseException>(() => Erinnerungsmodul.Start("/tmp/erg-test-drive"));
         }
     }
 }
