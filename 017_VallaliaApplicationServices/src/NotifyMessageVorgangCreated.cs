@@ -425,7 +425,7 @@ namespace Vallalia.ApplicationServices
 
 			// Looked up by name so there is no hard reference. When T derives from that type, its
 			// Id is set to the record id as well.
-			var leaType = Type.GetType("Vallalia.Kanzlei.LeaErfassungBase, Vallalia.KanzleiLib", throwOnError: false);
+			var leaType = Type.GetType("Vallalia.Kanzlei.LeaErfassungBase, Vallalia", throwOnError: false);
 			if (leaType != null && leaType.IsAssignableFrom(typeof(T)))
             {
                 leaType.GetProperty("Id").SetValue(dest, vorgangId, null);
