@@ -13,6 +13,7 @@ using Vallalia.Common.Ui;
 using Vallalia.Common.Ui.Controls;
 using Vallalia.Common.Ui.Models;
 using Vallalia.Common.Ui.Utils;
+using Vallalia.Common.Ui.WindowManagement;
 using vallalia.common.ui.pdfviewer;
 using Vallalia.Common.OsTools.Io;
 using vallalia.workflow3.ui.Models;
@@ -819,13 +820,13 @@ namespace vallalia.workflow3.ui.Controls
 				if (ctrl == null || this.Document == null)
 					return;
 
-				ctrl.DataModel.CollectStatistics(22607, 1);
+				ApplicationModel.CollectStatistics(22607);
 
 				Process.Start(this.Document.DocumentFullName());
 			}
 			catch (Exception ex)
 			{
-				MessageBox.Show(System.Windows.Window.GetWindow(this) as WindowBase, "Die Datei kann nicht angezeigt werden:\r\n" + ex.Message, "10001", MbIcons.Error);
+				MessageBox.Show(System.Windows.Window.GetWindow(this) as WindowBase, "Die Datei kann nicht angezeigt werden:\r\n" + ex.Message, "10001", MbIcons.Errors);
 			}
 		}
 
@@ -852,7 +853,7 @@ namespace vallalia.workflow3.ui.Controls
 			                                      (arg, parentWindow) => this.Document.WorkflowModel.InputFunc(arg, parentWindow));
 			if (!bricks)
 			{
-				MessageBox.Show(System.Windows.Window.GetWindow(this) as WindowBase, "Die Datei sollte nicht gespeichert werden:\r\n" + valErrors.Aggregate((s, c) => s + " " + c), "Speichern der Datei abgebrochen", MbIcons.Warning, "10002");
+				MessageBox.Show(System.Windows.Window.GetWindow(this) as WindowBase, "Die Datei sollte nicht gespeichert werden:\r\n" + valErrors.Aggregate((s, c) => s + " " + c), "Speichern der Datei abgebrochen", MbIcons.Warnings, "10002");
 				return;
 			}
 			// Without a template result, the document name becomes the suggested file name.
@@ -869,11 +870,11 @@ namespace vallalia.workflow3.ui.Controls
 			(string, string) fileTuple;
 			try
 			{
-				fileTuple = Utilities.SaveFileDialogEx(this.GetParent<Window>(),"Datei speichern als", pattern, Path.GetExtension(pattern), filters: null, initialDirectory: folder);
+				fileTuple = Utilities.SaveFileDialogEx(this.GetParent<Window>(),"Datei speichern als", pattern, Path.GetExtension(pattern), initialFolder: folder);
 			}
 			catch (Exception ex)
 			{
-				MessageBox.Show(System.Windows.Window.GetWindow(this) as WindowBase, "Die Datei konnte nicht gespeichert werden:\r\n" + ex.Message, "Fehler beim Speichern der Datei", MbIcons.Error, "10002");
+				MessageBox.Show(System.Windows.Window.GetWindow(this) as WindowBase, "Die Datei konnte nicht gespeichert werden:\r\n" + ex.Message, "Fehler beim Speichern der Datei", MbIcons.Errors, "10002");
 				return;
 			}
 
@@ -887,11 +888,11 @@ namespace vallalia.workflow3.ui.Controls
 				// Overwriting is allowed, since the save dialog is where the user confirms
 				// replacing a file.
 				File.Copy(fileName, fileTuple.Item1, true);
-				ctrl.DataModel.CollectStatistics(22608, 1);
+				ApplicationModel.CollectStatistics(22608);
 			}
 			catch (Exception ex)
 			{
-				MessageBox.Show(System.Windows.Window.GetWindow(this) as WindowBase, "Die Datei konnte nicht gespeichert werden:\r\n" + ex.Message, "Fehler beim Speichern der Datei", MbIcons.Error, "10002");
+				MessageBox.Show(System.Windows.Window.GetWindow(this) as WindowBase, "Die Datei konnte nicht gespeichert werden:\r\n" + ex.Message, "Fehler beim Speichern der Datei", MbIcons.Errors, "10002");
 			}
 		}
 
@@ -942,9 +943,9 @@ namespace vallalia.workflow3.ui.Controls
 						this.ExternalValue?.Invoke(this, new ExternalValueEventArgs(ocrString));
 						this.ExternalValueCommand?.Execute(ocrString);
 
-						if (this.DataContext is WorkflowModel workflowModel)
+						if (this.DataContext is WorkflowModel)
 						{
-							workflowModel.DataModel.CollectStatistics(22613, 1);
+							ApplicationModel.CollectStatistics(22613);
 						}
 					}
 				}
@@ -960,7 +961,7 @@ namespace vallalia.workflow3.ui.Controls
 				TempFileManager.Instance.Add(tifFileName);
 		}
 
-		private void PdfPreviewControl_OnPdfPasswordChanged(object sender, vallalia.common.ui.pdfviewer.MoonPdf.PdfPasswordChangedEventArgs args)
+		private void PdfPreviewControl_OnPdfPasswordChanged(object sender, vallalia.common.ui.pdfviewer.PdfPasswordChangedEventArgs args)
 		{
 			// The viewer's password event is raised again with the current document attached, so
 			// handlers know which document the password belongs to.
