@@ -181,5 +181,9 @@ namespace Vallalia.Beratung
 
         /// <summary>   Auswertungen. </summary>
         Auswertungen = 2,
+
+        // guess: the two programs the client placeholders name (values appended)
+        Winhmd = 3,
+        Winbilanz = 4,
     }
 }

@@ -27,6 +27,9 @@ namespace Vallalia.Beratung
         /// Source is FA-Berichtsbausteine editor.
         /// </summary>
         [Description("Berichtsbaustein Vorlagen")]
-        Bericht = 0x2
+        Bericht = 0x2,
+        // guess: the text block placeholder's "either source": the setting picks report or
+        // correspondence snippets, so it shares no bit with the two above
+        All = 0x4,
     }
 }

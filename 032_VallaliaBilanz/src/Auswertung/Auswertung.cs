@@ -30,6 +30,8 @@ namespace Vallalia.Bilanz.Auswertung
         /// <summary>
         /// Anlagespiegel
         /// </summary>
-        Anlagespiegel
+        Anlagespiegel,
+        // guess: other-version kind the report placeholder names (value appended)
+        Gewinn_und_Verlust,
     }
 }

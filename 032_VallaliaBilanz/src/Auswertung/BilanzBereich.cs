@@ -37,5 +37,8 @@ namespace Vallalia.Bilanz.Auswertung
         /// </summary>
         [Description("Aufwand")]
         Aufwand = 0x08,
+        // guess: other-version areas the report placeholder names
+        Ergebnisbereich = Ertrag | Aufwand,
+        Anlagenspiegel = 0x20,
     }
 }

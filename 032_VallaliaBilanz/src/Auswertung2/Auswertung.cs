@@ -30,6 +30,11 @@ namespace Vallalia.Bilanz.Auswertung2
         /// <summary>
         /// Anlagespiegel
         /// </summary>
-        Anlagespiegel
+        Anlagespiegel,
+        // guess: other-version kinds the placeholders name (values appended)
+        Gewinn_und_Verlust,
+        DetailAuswertung,
+        Buchungsjournal,
+        AnlagenspiegelKontoList,
     }
 }

@@ -33,6 +33,10 @@ namespace Vallalia.Bilanz.Auswertung2
         /// Variante mit Kontenausweis
         /// </summary>
         [Description("Mit Kontenausweis")]
-        MitKontenausweis
+        MitKontenausweis,
+        // guess: other-version forms the placeholder editor names (values appended)
+        Keine,
+        Kontoorientiert,
+        LeerzeilenKontoorientiert,
     }
 }

@@ -37,5 +37,10 @@ namespace Vallalia.Bilanz.Auswertung2
         /// </summary>
         [Description("Aufwand")]
         Aufwand = 0x08,
+        // guess: other-version areas the placeholder editors name
+        GuV = Ertrag | Aufwand,
+        Ergebnisbereich = GuV,
+        Summe = 0x10,
+        Anlagenspiegel = 0x20,
     }
 }

@@ -27,5 +27,22 @@ namespace DrariRia
             : base(laufwerk, connection)
         {
         }
+
+        /// <summary>
+        /// Lädt den Korrespondenz-Baustein, auf den der Eintrag verweist (<see cref="FBKorrBaustein.BausteinId"/>); ohne
+        /// <paramref name="reload"/> nur, wenn er noch nicht geladen ist.
+        /// </summary>
+        public void LoadBaustein(FBKorrBaustein fbBaustein, bool reload)
+        {
+            if (fbBaustein == null)
+                throw new ArgumentNullException(nameof(fbBaustein));
+            if (fbBaustein.BausteinLoaded && !reload)
+                return;
+            long id = fbBaustein.BausteinId;
+            Vallalia.Kanzlei.KorrBaustein baustein;
+            if (id != 0 && GetManager<Vallalia.Kanzlei.KorrBausteinManager>().LoadList(new[] { id }).TryGetValue(id, out baustein))
+                fbBaustein.SetBaustein(baustein, true);
+            fbBaustein.BausteinLoaded = true;
+        }
     }
 }

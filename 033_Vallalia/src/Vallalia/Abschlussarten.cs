@@ -18,5 +18,7 @@ namespace Vallalia {
 		Normal = 4, // guess: appended for 088 BuchungBilanzManager.4.cs
 		Stichtag = 5, // guess: appended for 088 BuchungBilanzManager.4.cs
 		TAN = 6, // guess: appended for 088 BuchungBilanzManager.cs
+		// guess: other-version kind the report placeholder names (value appended)
+		Vorjahr,
 	}
 }

@@ -58,5 +58,11 @@ namespace Vallalia
         Eroeffnung = 44, // guess: appended for 090 BuchungUtils
         Jahreswechsel = 45, // guess: appended for 090 BuchungUtils
         Zusatzrechnung1 = 46, // guess: appended for 088 SaldenverprobungManager
+        // guess: other-version booking kinds the placeholders name (values appended)
+        MH1,
+        MH2,
+        JB,
+        Dateneingabe,
+        Fortschreibung,
     }
 }

@@ -34,5 +34,10 @@ namespace Vallalia
         Abschreibungskonto = 19, // guess: appended for 032 AfaAuswertungHelper
         UrsprungswertUebernommen = 20, // guess: appended for 032 AfaAuswertungHelper
         Zusatzrechnung = 21, // guess: appended for 088 SaldenverprobungManager
+        // guess: other-version value kinds the placeholders name (values appended)
+        SaldoInklVorlaeufige,
+        MH1,
+        MH2,
+        JB,
     }
 }

@@ -23,6 +23,8 @@ namespace Vallalia
         [Description("vallalia.stammdaten-Auswertungen")]
         Stamm = 4,
         [Description("Kostenstellen-Auswertungen")]
-        Kostenstellen = 5
+        Kostenstellen = 5,
+        // guess: other-version kind the report placeholder names (value appended)
+        Planrechnung,
     }
 }

@@ -235,8 +235,9 @@ namespace Vallalia
     ZwischAufwandEin = 143, // guess: appended for 032 BilanzAuswertungPosition
     ZwischErgAus = 144, // guess: appended for 032 BilanzAuswertungPosition
     ZwischErgEin = 145, // guess: appended for 032 BilanzAuswertungPosition
-
-
+    // guess: other-version position kinds the report placeholder names (values appended)
+    Gesamtleistung,
+    Umsatzerloese,
   }
 
   /// <summary>

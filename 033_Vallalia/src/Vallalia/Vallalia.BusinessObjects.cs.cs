@@ -660,6 +660,20 @@ namespace Vallalia {
         BilanzGuv = 22, // guess: appended for 087 GliederungCalculator
         BilanzGuv2 = 23, // guess: appended for 087 GliederungCalculator
         FibuGuV = 24, // guess: appended for 087 GliederungCalculator
+        // guess: other-version areas the report placeholders name (values appended)
+        BilanzAktiv,
+        BilanzPassiv,
+        BilanzPassivAPA,
+        BilanzPosten,
+        Ekr,
+        Guv,
+        Schuldentilgung,
+        Bilanz_Beide,
+        Bilanz_Aktiv,
+        Bilanz_Passiv,
+        BilanzUndGuV_Beide,
+        BilanzUndGuV_Aktiv,
+        BilanzUndGuV_Passiv,
     }
     
     /// <summary>

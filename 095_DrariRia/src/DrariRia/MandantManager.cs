@@ -539,6 +539,38 @@ namespace DrariRia
         }
 
         /// <summary>
+        /// Loads the (not deleted) assignments of the client's managing directors with their terms (table
+        /// mandantgeschaeftsfuehrer), each with its director and the director's person.
+        /// </summary>
+        public void LoadGeschaeftsfuehrer(Mandant mandant)
+        {
+            if (mandant == null)
+                throw new ArgumentNullException(nameof(mandant));
+            mandant.Geschaeftsfuehrer.Clear();
+            if (mandant.Id != 0 && LoadZuordnungCollection<GeschaeftsfuehrerBase>(new[] { mandant.Id }, DateTime.Now, false, "mandant", "geschaeftsfuehrer", true)
+                .TryGetValue(mandant.Id, out StichtagZuordnungCollection<GeschaeftsfuehrerBase> zuordnungen))
+            {
+                var list = Enumerable.Range(0, zuordnungen.Count).Select(i => zuordnungen[i]).ToList();
+                Dictionary<long, Geschaeftsfuehrer> elemente = GetManager<GeschaeftsfuehrerManager>().LoadList<Geschaeftsfuehrer>(list.Select(z => z.EigenschaftId));
+                Dictionary<long, Person> personen = GetManager<PersonManager>().LoadPersonen(elemente.Values.Select(g => g.PersonId).Where(id => id > 0), false);
+                foreach (StichtagZuordnung<GeschaeftsfuehrerBase> zuordnung in list)
+                {
+                    if (elemente.TryGetValue(zuordnung.EigenschaftId, out Geschaeftsfuehrer element))
+                    {
+                        if (personen.TryGetValue(element.PersonId, out Person person))
+                            element.SetPerson(person, false);
+                        element.PersonLoaded = true;
+                        element.Changed = false;
+                        zuordnung.Eigenschaft = element;
+                        zuordnung.Changed = false;
+                        mandant.AddGeschaeftsfuehrer(zuordnung);
+                    }
+                }
+            }
+            mandant.GeschaeftsfuehrerLoaded = true;
+        }
+
+        /// <summary>
         /// Lädt die Firmenfreigaben des Mandanten.
         /// </summary>
         public void LoadFirmen(Mandant mandant)

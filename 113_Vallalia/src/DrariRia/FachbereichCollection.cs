@@ -15,5 +15,13 @@ namespace DrariRia
             : base(new List<Fachbereich>(fachbereiche))
         {
         }
+
+        /// <summary>
+        /// Drops the departments marked as deleted (Geloescht).
+        /// </summary>
+        public void RemoveDeleted()
+        {
+            RemoveAll(f => f.Geloescht);
+        }
     }
 }

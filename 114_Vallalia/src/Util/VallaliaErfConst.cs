@@ -33,6 +33,8 @@ namespace Vallalia.Util
         SAMMELKONTO = 9,
         SAMMELKONTOGEGENKONTO = 10,
         ErfTypUnbekannt = 11, // guess: appended for Erfassung
+        // guess: the open-item capture kind the OPOS placeholder looks up (value appended)
+        OPOS = 12,
     }
 
     /// <summary>

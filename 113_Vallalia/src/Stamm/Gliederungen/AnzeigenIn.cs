@@ -45,6 +45,13 @@ namespace Vallalia.Stamm.Gliederungen
         /// In Passiva und GuV
         /// </summary>
         [Description("Passiva & GuV")]
-        PassivaGuV
+        PassivaGuV,
+        // guess: other-version areas the of-which positions name (values appended)
+        BilanzAktiv,
+        BilanzPassiv,
+        BilanzPassivAPA,
+        BilanzPosten,
+        Ekr,
+        Schuldentilgung,
     }
 }
