@@ -9,7 +9,7 @@ namespace Vallalia.Anlag.Lib
     /// IAB-Buchungen der Zuordnung. Für diesen Build aus den Aufrufern geschrieben.
     /// </summary>
     [Serializable]
-    public class AfaAfaWirtschaftsgutAfaIab : AfaWirtschaftsgutAfaIab
+    public partial class AfaAfaWirtschaftsgutAfaIab : AfaWirtschaftsgutAfaIab
     {
         private AfaWirtschaftsgut afaWirtschaftsgut;
         private readonly AfaAfaIabBuchungCollection buchungen = new AfaAfaIabBuchungCollection();

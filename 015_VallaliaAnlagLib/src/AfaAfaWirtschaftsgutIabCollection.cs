@@ -10,7 +10,7 @@ namespace Vallalia.Anlag.Lib
     /// Zeitraum. Für diesen Build aus den Aufrufern geschrieben. Gelöschte Buchungen zählen in keiner Summe.
     /// </summary>
     [Serializable]
-    public class AfaAfaWirtschaftsgutIabCollection : IEnumerable<AfaAfaWirtschaftsgutAfaIab>
+    public partial class AfaAfaWirtschaftsgutIabCollection : IEnumerable<AfaAfaWirtschaftsgutAfaIab>
     {
         private static readonly AfaIabBuchungsart[] ArtenAbzug = { AfaIabBuchungsart.IabAbzug, AfaIabBuchungsart.Abzug, AfaIabBuchungsart.Aufstockung };
         private static readonly AfaIabBuchungsart[] ArtenHinzurechnung = { AfaIabBuchungsart.IabHinzurechnung, AfaIabBuchungsart.Hinzurechnung };
@@ -61,13 +61,13 @@ namespace Vallalia.Anlag.Lib
             return lst.FindAll(find => ReferenceEquals(find.AfaIab, iab) || (iab.Id != 0L && find.IabId == iab.Id));
         }
 
-        /// <summary>Die Wirtschaftsgüter aller Zuordnungen des IAB.</summary>
-        public List<AfaWirtschaftsgut> GetIabWgs(long iabId)
+        /// <summary>Die Wirtschaftsgüter aller Zuordnungen des IAB (jedes gespeicherte einmal).</summary>
+        public AfaWirtschaftsgutCollection GetIabWgs(long iabId)
         {
-            List<AfaWirtschaftsgut> result = new List<AfaWirtschaftsgut>();
+            AfaWirtschaftsgutCollection result = new AfaWirtschaftsgutCollection();
             foreach (AfaAfaWirtschaftsgutAfaIab wgIab in lst)
             {
-                if (wgIab.IabId == iabId && wgIab.AfaWirtschaftsgut != null && !result.Contains(wgIab.AfaWirtschaftsgut))
+                if (wgIab.IabId == iabId && wgIab.AfaWirtschaftsgut != null)
                     result.Add(wgIab.AfaWirtschaftsgut);
             }
             return result;

@@ -305,7 +305,8 @@ namespace Vallalia.Anlag.Lib {
             AfaBerichtsBuchung rtn = null;
             AfaBerichtsBuchung buchung = null;
             if (this.PositionsTyp != AfaPositionsTyp.GringwertigerWirtschaftsgüterSammelposten &&
-                this.PositionsTyp != AfaPositionsTyp.GeringwertigeWirtschaftsgüter) {
+                this.PositionsTyp != AfaPositionsTyp.GeringwertigeWirtschaftsgüter &&
+                this.PositionsTyp != AfaPositionsTyp.GWGPool && this.PositionsTyp != AfaPositionsTyp.GWG) { // GWG/GWGPool: this build's members for the two GWG kinds
                 return null;
             }
 

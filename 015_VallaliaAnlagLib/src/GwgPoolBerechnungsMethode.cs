@@ -16,5 +16,6 @@ namespace Vallalia.Anlag.Lib
         [Description("Methode2")]
         Methode2,
         Keine = 3, // guess: appended for 015 AfaWgKonto.cs, AfaWirtschaftsgut.6.cs
+        PoolAnschaffung = 4, // guess: appended for 078 BausteinKuerzelAfaNet.2.cs (pool shown with X-IAB in its year of acquisition)
     }
 }

@@ -46,6 +46,8 @@ namespace Vallalia.Security
 		Service = 14, // guess: appended for 078 BausteinKuerzelBeraterdaten.cs
 		CustomScriptMode = 15, // guess: appended for 078 BausteinKuerzelSonstiges.cs
 		VallaliaNet = 16, // guess: appended for 078 BausteinKuerzelGesellschafter.cs
+		Export = 17, // guess: appended for 078 BausteinKuerzelAfaNet.4.cs (no account values are read in export mode)
+		OfflineNavision = 18, // guess: appended for 078 BausteinKuerzelAfaNet.cs (no dialogs offline)
 		NoAuthentication = ClassicSachbearbeiter, // guess: for 113 KundeninfoSyncManager (the modes that know a logged-in clerk)
 		Vallalia = ClassicFileFallback, // guess: for 113 KundeninfoSyncManager
 	}

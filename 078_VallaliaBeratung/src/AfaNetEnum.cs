@@ -289,7 +289,13 @@ namespace Vallalia.Beratung
         /// Wirtschaftsgüter mit Förderung
         /// </summary>
         [Description("Wirtschaftsgüter mit Förderung")]
-        AlleMitFoerderung
+        AlleMitFoerderung,
+
+        // guess: other-version IAB sources of the account tables that BausteinKuerzelAfaNet.IsIabHerkunft names (values appended)
+        AkzugAbgangKonto_MitFiljahrIabImUnterjahr,
+        ZuschreibungKonto_MitFiljahrIabImUnterjahr,
+        AkzugAbgangKonto_OhneFiljahrIabImUnterjahr,
+        ZuschreibungKonto_OhneFiljahrIabImUnterjahr,
     }
 
     /// <summary>

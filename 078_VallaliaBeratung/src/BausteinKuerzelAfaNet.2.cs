@@ -105,7 +105,7 @@ namespace Vallalia.Beratung
             {
                 // Assets without a cost-centre object still carry a plain number, so they can be
                 // matched against the module's cost centres.
-                int kostenstellenNummer = wg.Kostenstelle != null ? wg.Kostenstelle.Nummer : wg.VbKostenstellenNr; // in einem VVB ist der Kostenstellenleaf nicht gemappt, daher die Kostenstellennummer ohne Kostenstellen-Objekt darstellen
+                int kostenstellenNummer = wg.Kostenstelle != null ? (int)wg.Kostenstelle.Nummer : wg.VbKostenstellenNr; // in einem VVB ist der Kostenstellenleaf nicht gemappt, daher die Kostenstellennummer ohne Kostenstellen-Objekt darstellen
                 // A null or empty cost-centre list on the module means no restriction by cost
                 // centre.
                 if (baustein.Kostenstellen != null &&
@@ -356,8 +356,8 @@ namespace Vallalia.Beratung
                             // an access booking in the same period.
                             if (!wg.IsTemporaeresWg
                                 && (zeitraum != null && zeitraum.Beginn.Date <= wg.Anschaffungsdatum.Date && wg.Anschaffungsdatum.Date <= zeitraum.Ende.Date)
-                                && (wg.CheckHasBuchung(zeitraum.Beginn, zeitraum.Ende, AfaWgBuchungsart.Zugang_AHK)
-                                    || wg.CheckHasBuchung( zeitraum.Beginn, zeitraum.Ende, AfaWgBuchungsart.Zugang_all ) ) )
+                                && (wg.CheckHasBuchung(zeitraum.Beginn, zeitraum.Ende, Vallalia.Rechnungswesen.AfaWgBuchungsart.Zugang_AHK)
+                                    || wg.CheckHasBuchung( zeitraum.Beginn, zeitraum.Ende, Vallalia.Rechnungswesen.AfaWgBuchungsart.Zugang_all ) ) )
                                 wirtschaftsgueter.Add(wg);
                             break;
                         case AfaNetWgHerkunft.ZeitraumVollabgang:

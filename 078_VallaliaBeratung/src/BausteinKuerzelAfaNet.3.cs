@@ -234,7 +234,7 @@ namespace Vallalia.Beratung
                                         // label instead of the account name.
                                         if (actWg.IsVerdichtetGwg)
                                         {
-                                            if (posAfa.PositionsTyp == AfaPositionsTyp.Pool)
+                                            if (posAfa.PositionsTyp == AfaPositionsTyp.GWGPool)
                                                 werte[spalte][++row] = new Zellenwert("GWG Pool");
                                             else
                                                 werte[spalte][++row] = new Zellenwert("GWG");
@@ -285,16 +285,16 @@ namespace Vallalia.Beratung
                             // Erstes Jahr
                             else if (spalte.Typ == TabelleAfaNetWGs.SpalteAfaErstesjahr)
                             {
-                                AfaErstesJahr wert = AfaErstesJahr.keine;
+                                AfaErstesJahr wert = AfaErstesJahr.Unbekannt;
 
                                 if (kontenwert == KontenwertArt.Bilanz)
                                     wert = actWg.ErstesJahrHGB;
                                 else if (kontenwert == KontenwertArt.BilanzST)
                                     wert = actWg.ErstesJahr;
 
-                                // keine means no first-year rule, so the cell stays empty. Any
+                                // Unbekannt means no first-year rule, so the cell stays empty. Any
                                 // other value is shown with the enum's description text.
-                                if (actWg.IsVerdichtetGwg || wert == AfaErstesJahr.keine)
+                                if (actWg.IsVerdichtetGwg || wert == AfaErstesJahr.Unbekannt)
                                     werte[spalte][++row] = new Zellenwert(string.Empty);
                                 else
                                 {
@@ -332,14 +332,14 @@ namespace Vallalia.Beratung
                             // AfA-Erinnerungswert
                             else if (spalte.Typ == TabelleAfaNetWGs.SpalteAfaErinnerungswert)
                             {
-                                AfaErinnerungswert wert = AfaErinnerungswert.keine;
+                                AfaErinnerungswert wert = AfaErinnerungswert.Unbekannt;
 
                                 if (kontenwert == KontenwertArt.Bilanz)
                                     wert = actWg.ErinnerungswertHGB;
                                 else if (kontenwert == KontenwertArt.BilanzST)
                                     wert = actWg.Erinnerungswert;
 
-                                if (actWg.IsVerdichtetGwg || wert == AfaErinnerungswert.keine)
+                                if (actWg.IsVerdichtetGwg || wert == AfaErinnerungswert.Unbekannt)
                                     werte[spalte][++row] = new Zellenwert(string.Empty);
                                 else
                                 {

@@ -35,22 +35,22 @@ namespace Vallalia.Beratung
             {
                 return Baustein.FormattedValue(arguments, 0M);
             }
-            // Single-column valuation is the default; only WertAV2BW2 switches both the balance
-            // view and the entry area to the second set. Any other Kontenwert value keeps the
-            // first set.
+            // The commercial balance is the default; only BilanzST switches both the balance view
+            // and the entry area to the tax balance. Any other Kontenwert value keeps the
+            // commercial one.
             KontenwertArt kontenwert = baustein.Kontenwert;
-            BetrachtungBilanz eins = BetrachtungBilanz.Einspaltig;
-            VallaliaErfBereich vallaliaAnlagevermoegenD1 = VallaliaErfBereich.VallaliaAnlagevermoegenD1;
+            BetrachtungBilanz eins = BetrachtungBilanz.Handelsbilanz;
+            VallaliaErfBereich vallaliaAnlagevermoegenD1 = VallaliaErfBereich.Bilanz;
             switch (kontenwert)
             {
-                case KontenwertArt.WertAV1BW1:
-                    eins = BetrachtungBilanz.Einspaltig;
-                    vallaliaAnlagevermoegenD1 = VallaliaErfBereich.VallaliaAnlagevermoegenD1;
+                case KontenwertArt.Bilanz:
+                    eins = BetrachtungBilanz.Handelsbilanz;
+                    vallaliaAnlagevermoegenD1 = VallaliaErfBereich.Bilanz;
                     break;
 
-                case KontenwertArt.WertAV2BW2:
-                    eins = BetrachtungBilanz.Zweispaltig;
-                    vallaliaAnlagevermoegenD1 = VallaliaErfBereich.VallaliaAnlagevermoegenD2;
+                case KontenwertArt.BilanzST:
+                    eins = BetrachtungBilanz.Steuerbilanz;
+                    vallaliaAnlagevermoegenD1 = VallaliaErfBereich.Steuerbilanz;
                     break;
             }
             // The filter is raised as an event before loading so handlers can set Steuerart, the

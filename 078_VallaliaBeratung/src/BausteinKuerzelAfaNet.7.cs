@@ -42,12 +42,11 @@ namespace Vallalia.Beratung
 
             int anzahlWgViaIAB = 0;
 
-            // When only the current year's add-backs are shown, an asset with no
-            // "HinzurechnungUndAfa" booking between beginnAktZr and endeAktZr gets no row and
-            // changes no total.
+            // When only the current year's add-backs are shown, an asset with no IAB add-back
+            // booking between beginnAktZr and endeAktZr gets no row and changes no total.
             if (hinzurechnungaktJahr)
             {
-                if (wg.IabXwgCollection.GetAllBuchungenPerBuchungsartImZeitraum(AfaIabBuchungsart.HinzurechnungUndAfa, beginnAktZr, endeAktZr).Count == 0)
+                if (wg.IabXwgCollection.GetAllBuchungenPerBuchungsartImZeitraum(AfaIabBuchungsart.IabHinzurechnung, beginnAktZr, endeAktZr).Count == 0)
                     return;
             }
 

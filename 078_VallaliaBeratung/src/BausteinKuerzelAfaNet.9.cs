@@ -288,7 +288,7 @@ namespace Vallalia.Beratung
 
             if(wirtschaftsgut != null)
             {
-                buchung = wirtschaftsgut.GetVerdichteteBuchung(beginnAktZr, endeAktZr, BetrachtungBilanz.Ohne);
+                buchung = wirtschaftsgut.GetVerdichteteBuchung(beginnAktZr, endeAktZr, BetrachtungBilanz.Steuerbilanz); // IAB cost is a tax value
             }
             
             if (buchung != null)
@@ -622,12 +622,12 @@ namespace Vallalia.Beratung
 
                     if (pos != null)
                     {
-                        if (filter.VerdichteGwgPool && pos.PositionsTyp == AfaPositionsTyp.Pool)
+                        if (filter.VerdichteGwgPool && pos.PositionsTyp == AfaPositionsTyp.GWGPool)
                         {
                          
                             return CheckLoadVerdichtetePosAfaBerichtsBuchung(beginn, ende, pos, betrachtungBilanz, filter.TypMonatlicheAuswertung);
                         }
-                        else if (filter.VerdichteGwg && pos.PositionsTyp == AfaPositionsTyp.Dauerwert)
+                        else if (filter.VerdichteGwg && pos.PositionsTyp == AfaPositionsTyp.GWG)
                         {
                           
                             return CheckLoadVerdichtetePosAfaBerichtsBuchung(beginn, ende, pos, betrachtungBilanz, filter.TypMonatlicheAuswertung);
