@@ -65,6 +65,32 @@ namespace DrariRia
             Save(config);
         }
 
+        /// <summary>
+        /// Der Wert des Schlüssels des Mandanten und Anwenders; <paramref name="defaultValue"/>, wenn er fehlt (aus dem
+        /// Aufrufer Mahnwesen.MahnungManager).
+        /// </summary>
+        public T Read<T>(long mandantId, string anwender, string programm, string abschnitt, string schluessel, T defaultValue)
+        {
+            Config config = Find(mandantId, anwender, programm, abschnitt, schluessel);
+            if (config == null || config.Wert == null)
+                return defaultValue;
+            return (T)Convert.ChangeType(config.Wert, typeof(T), CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>Speichert den Wert des Schlüssels des Mandanten und Anwenders (neu oder geändert).</summary>
+        public void Write(long mandantId, string anwender, string programm, string abschnitt, string schluessel, object value)
+        {
+            Config config = Find(mandantId, anwender, programm, abschnitt, schluessel)
+                ?? new Config { MandantId = mandantId, Anwender = anwender, Programm = programm, Abschnitt = abschnitt, Schluessel = schluessel };
+            config.Wert = Convert.ToString(value, CultureInfo.InvariantCulture);
+            Save(config);
+        }
+
+        private Config Find(long mandantId, string anwender, string programm, string abschnitt, string schluessel)
+        {
+            return LoadConfigs<Config>(mandantId, anwender, programm, abschnitt).Values.OrderBy(c => c.Id).FirstOrDefault(c => c.Schluessel == schluessel);
+        }
+
         private Config Find(string programm, string abschnitt, string schluessel)
         {
             return LoadConfigs<Config>(0, null, programm, abschnitt).Values.OrderBy(c => c.Id).FirstOrDefault(c => c.Schluessel == schluessel);

@@ -153,8 +153,9 @@ namespace Vallalia.Rechnungswesen.Mahnwesen
       string datumVonSQL = VallaliaDbUtils.DateToSQL(DateTime.Today, Pool.Connection.ServerType);
       // The DISTINCT ON(1) together with ORDER BY gueltigab DESC keeps only the newest account
       // data valid on the given date, one row per account.
+      // other version: KontoTyp.Personenkonto; here personal accounts are typed Debitor or Kreditor, and reminders go to debtors
       string sql = string.Format("SELECT pk.id AS kontoid, pk.nummer AS kontonr, pk.bezeichnungfibu AS kontobezeichnung, pk.kontoselektion, \r\n                {0}.id AS oposbelegid, {1}.belegnummer AS oposbelegnr, \r\n                mdruck.id AS druckid, mdruck.mzaehler, mdruck.mahndatum, mdruck.pdfausdruckid \r\n                FROM {2} \r\n                INNER JOIN {3} AS mdruck ON mdruck.geloescht = FALSE AND mdruck.belegid = {4}.id\r\n\r\n                INNER JOIN( \r\n                SELECT DISTINCT ON(1) konto.id, konto.nummer, kontodaten.bezeichnungfibu, kontodaten.selektion AS kontoselektion FROM konto \r\n                INNER JOIN kontodaten ON kontodaten.geloescht = FALSE AND kontodaten.kontoid = konto.id AND kontodaten.gueltigab <= {5}\r\n                INNER JOIN personenkontodaten ON personenkontodaten.geloescht = FALSE AND personenkontodaten.id = kontodaten.id \r\n                 WHERE konto.geloescht = FALSE AND konto.mandantid = {6} AND konto.typ = {7} \r\n\r\n        {8}\r\n\r\n        {9}\r\n        {10}\r\n\r\n                ORDER BY konto.id, kontodaten.gueltigab DESC \r\n                 ) AS pk ON pk.id = {11}.kontoid \r\n\r\n        {12}\r\n\r\n                 WHERE {13}.geloescht = FALSE AND {14}.mandantid = {15} \r\n                 GROUP BY pk.id, pk.nummer, pk.bezeichnungfibu, pk.kontoselektion, {16}.id, {17}.belegnummer, mdruck.id, mdruck.mzaehler, mdruck.mahndatum, mdruck.pdfausdruckid"
-        , oposBelegTable, oposBelegTable, oposBelegTable, MahnungsdruckManager.StandardFromList, oposBelegTable, datumVonSQL, mandantId, (int)KontoTyp.Personenkonto
+        , oposBelegTable, oposBelegTable, oposBelegTable, MahnungsdruckManager.StandardFromList, oposBelegTable, datumVonSQL, mandantId, (int)KontenTypen.Debitor
         , kontoIds.Count > 0 && kontoIds.Count < 700 ? " AND " + oposBelegTable + ".kontoid IN( " + VallaliaDbUtils.JoinCollection(kontoIds.Keys) + " ) " : string.Empty
         , (!string.IsNullOrEmpty(kontoVon) ? " AND LPAD(lower(konto.nummer), 25, '0') >= " + VallaliaDbUtils.StringToSQL(kontoVon.PadLeft(25, '0').ToLower(), Pool.Connection.ServerType) + " " : string.Empty)
         , (!string.IsNullOrEmpty(kontoBis) ? " AND LPAD(lower(konto.nummer), 25, '0') <= " + VallaliaDbUtils.StringToSQL(kontoBis.PadLeft(25, '0').ToLower(), Pool.Connection.ServerType) + " " : string.Empty)
@@ -415,11 +416,12 @@ namespace Vallalia.Rechnungswesen.Mahnwesen
 
       string sqlWhereBeleg = allBelegNrs.Count > 0 && allBelegNrs.Count < 300 ? " AND lower(oposbeleg.belegnummer) IN( " + VallaliaDbUtils.JoinCollection(allBelegNrs.Keys, Pool.Connection.ServerType) + " ) " : string.Empty;
 
+      // other version: KontoTyp.Personenkonto; here personal accounts are typed Debitor or Kreditor, and reminders go to debtors
       string sql = string.Format(@"SELECT konto.id, konto.nummer, lower(oposbeleg.belegnummer) 
                  FROM oposbeleg 
                  INNER JOIN konto ON konto.geloescht = FALSE AND konto.mandantid = {0} AND konto.id = oposbeleg.kontoid AND konto.typ = {1} {2} 
                  WHERE oposbeleg.geloescht = FALSE AND oposbeleg.mandantid = {3} {4}
-                 GROUP BY konto.id, konto.nummer, lower(oposbeleg.belegnummer) ", mahnParameter.MandantId, (int)KontoTyp.Personenkonto, sqlWhereKonto, mahnParameter.MandantId, sqlWhereBeleg);
+                 GROUP BY konto.id, konto.nummer, lower(oposbeleg.belegnummer) ", mahnParameter.MandantId, (int)KontenTypen.Debitor, sqlWhereKonto, mahnParameter.MandantId, sqlWhereBeleg);
       using (DbDataReader reader = Pool.Connection.ExecuteReader(sql))
       {
         while (reader.Read())
@@ -500,6 +502,7 @@ namespace Vallalia.Rechnungswesen.Mahnwesen
       // The due date is the latest of payment-plan date, due date and invoice date. Only plan rows
       // due on or before stichtag count, and accounts with mahnsperre and items with ismahnsperre
       // are excluded.
+      // other version: KontoTyp.Personenkonto; here personal accounts are typed Debitor or Kreditor, and reminders go to debtors
       string sql = string.Format(@"
 SELECT pk.id AS kontoid, pk.nummer AS kontonr, pk.bezeichnungfibu AS kontobezeichnung, pk.mhngohnezinsen, pk.mhngohnegebuehr, pk.kontoselektion, pk.personid, pk.kundennummer,
     MAX(ozhlg.mahnzaehler) AS maxMahnzaehler, MAX({0}) AS maxfaelligkeitsdatum,
@@ -534,7 +537,7 @@ HAVING ({28}-{29}) != 0"
         , "SUM(obuch.rechnungsbetrag)"
         , "(SUM(obuch.zahlungsbetrag) + SUM(obuch.skontobetrag))"
         , oposBelegTable, oposBelegTable, oposBelegTable, OposZahlungsplanManager.StandardFromList, oposBelegTable, OposBuchungManager.StandardFromList, datumVonSQL
-        , mahnParameter.MandantId, (int)KontoTyp.Personenkonto
+        , mahnParameter.MandantId, (int)KontenTypen.Debitor
         , kontoIds.Count > 0 && kontoIds.Count < 500 ? " AND konto.id IN( " + VallaliaDbUtils.JoinCollection(kontoIds.Keys) + " ) " : string.Empty
         , (!string.IsNullOrEmpty(kontoVon) ? " AND LPAD(lower(konto.nummer), 25, '0') >= " + VallaliaDbUtils.StringToSQL(kontoVon.PadLeft(25, '0').ToLower(), Pool.Connection.ServerType) + " " : string.Empty)
         , (!string.IsNullOrEmpty(kontoBis) ? " AND LPAD(lower(konto.nummer), 25, '0') <= " + VallaliaDbUtils.StringToSQL(kontoBis.PadLeft(25, '0').ToLower(), Pool.Connection.ServerType) + " " : string.Empty)
