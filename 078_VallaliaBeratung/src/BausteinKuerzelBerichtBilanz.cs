@@ -348,9 +348,8 @@ namespace Vallalia.Beratung
             // using on a null reference is allowed, and Dispose is simply skipped.
             using(txServer)
             {
-                return AuswertungController.GeneriereAuswertungRTFEx(baustein.VallaliaLw,                                                                   
-                                                                    baustein.GetManagerPoolEx(),
-                                                                    baustein.GetConnPool(),
+                // other version: (VallaliaLw, pool, connection pool, ...); this AuswertungController takes the pool alone
+                return AuswertungController.GeneriereAuswertungRTFEx(baustein.GetManagerPoolEx(),
                                                                     gliedCalc,
                                                                     einstellungen,
                                                                     txSrvCtrl);
