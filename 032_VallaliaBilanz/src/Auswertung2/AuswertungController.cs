@@ -11,11 +11,11 @@ namespace Vallalia.Bilanz.Auswertung2
     using Vallalia.Kanzlei.Text.C1Connector;
     using Vallalia.OpenEurPlaCompanion.Interfaces;
     using Vallalia.Rechnungswesen;
-    using Vallalia.Rechnungswesen.Konten;
-    using Vallalia.Rechnungswesen.Models.DTOs;
-    using Vallalia.Rechnungswesen.Models.DTOs.Stammdaten;
-    using Vallalia.Rechnungswesen.Models.DTOs.Vorjahreszahlen;
-    using Vallalia.Rechnungswesen.Models.Utils;
+    // using Vallalia.Rechnungswesen.Konten; // other version: namespace not in this build, nothing here uses it
+    // using Vallalia.Rechnungswesen.Models.DTOs; // other version: namespace not in this build, nothing here uses it
+    // using Vallalia.Rechnungswesen.Models.DTOs.Stammdaten; // other version: namespace not in this build, nothing here uses it
+    // using Vallalia.Rechnungswesen.Models.DTOs.Vorjahreszahlen; // other version: namespace not in this build, nothing here uses it
+    // using Vallalia.Rechnungswesen.Models.Utils; // other version: namespace not in this build, nothing here uses it
     using Vallalia.Rechnungswesen.Translations;
     using DrariRia;
     using C1.C1Preview;
@@ -175,8 +175,8 @@ namespace Vallalia.Bilanz.Auswertung2
                 // generated and returned.
                 switch (auswertungsEinstellungen.AuswertungsTyp)
                 {
-                    case Auswertung.BilanzaufstellungMitVorjahreszahlen:
-                    case Auswertung.BilanzaufstellungOhneVorjahreszahlen:
+                    case Auswertung.BilanzGliederung: // other version: BilanzaufstellungMitVorjahreszahlen
+                    case Auswertung.Kontenausweis: // other version: BilanzaufstellungOhneVorjahreszahlen
                     case Auswertung.TKontenBilanz:
                         {
                             var auswertung = GeneriereAuswertung(mp, bilanzGliederung, auswertungsEinstellungen);

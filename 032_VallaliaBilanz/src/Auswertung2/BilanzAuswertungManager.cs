@@ -5,8 +5,8 @@ using System.Drawing;
 using System.Linq;
 using Vallalia.BusinessObjects;
 using Vallalia.COM.Interop.CIL;
-using Vallalia.COM.Interop.VallaliaServer;
-using Vallalia.DALC.Configuration;
+// using Vallalia.COM.Interop.VallaliaServer; // other version: namespace not in this build
+// using Vallalia.DALC.Configuration; // other version: namespace not in this build
 using Vallalia.Connector;
 using Vallalia.Interfaces.BilanzViewLib;
 using Vallalia.Interfaces.DumpViewLib;
@@ -14,7 +14,7 @@ using DrariRia.Models;
 using Vallalia.Interfaces.PositionViewLib;
 using Vallalia.Rechnungswesen;
 using Vallalia.Anlag.Lib;
-using Vallalia.Rechnungswesen.Belegnummern;
+// using Vallalia.Rechnungswesen.Belegnummern; // other version: namespace not in this build
 using DrariRia;
 using System.Windows.Forms;
 
@@ -556,26 +556,26 @@ namespace Vallalia.Bilanz.Auswertung2
                                     // out.
                                     switch (dPosVariable.GetAnzeige(rechtsform.GetValueOrDefault()))
                                     {
-                                        case Anzeigebereiche.A:
+                                        case Anzeigebereiche.NurAktiva: // other version: A
                                             hinzufuegen = pos.BilanzBereich == BilanzBereich.Aktiva;
                                             break;
-                                        case Anzeigebereiche.AAufwandErtrag:
+                                        case Anzeigebereiche.AktivaGundV: // other version: AAufwandErtrag
                                             hinzufuegen = pos.BilanzBereich == BilanzBereich.Aktiva
                                                 || pos.BilanzBereich == BilanzBereich.Aufwand || pos.BilanzBereich == BilanzBereich.Ertrag;
                                             break;
-                                        case Anzeigebereiche.AAufwandErtragsteuerung:
+                                        case Anzeigebereiche.AktivaPassiva: // other version: AAufwandErtragsteuerung
                                             hinzufuegen = pos.BilanzBereich == BilanzBereich.Aktiva || pos.BilanzBereich == BilanzBereich.Passiva;
                                             break;
-                                        case Anzeigebereiche.AAufwandErtragsteuerungErtrag:
+                                        case Anzeigebereiche.GundV: // other version: AAufwandErtragsteuerungErtrag
                                             hinzufuegen = pos.BilanzBereich == BilanzBereich.Aufwand || pos.BilanzBereich == BilanzBereich.Ertrag;
                                             break;
-                                        case Anzeigebereiche.Alle:
+                                        case Anzeigebereiche.Immer: // other version: Alle
                                             hinzufuegen = true;
                                             break;
-                                        case Anzeigebereiche.P:
+                                        case Anzeigebereiche.NurPassiva: // other version: P
                                             hinzufuegen = pos.BilanzBereich == BilanzBereich.Passiva;
                                             break;
-                                        case Anzeigebereiche.PAufwandErtrag:
+                                        case Anzeigebereiche.PassivaGundV: // other version: PAufwandErtrag
                                             hinzufuegen = pos.BilanzBereich == BilanzBereich.Passiva
                                                 || pos.BilanzBereich == BilanzBereich.Aufwand || pos.BilanzBereich == BilanzBereich.Ertrag;
                                             break;
