@@ -722,7 +722,7 @@ namespace Vallalia.Kanzlei.ArtikelManager
             DokumentManager dokumentManager = this.GetManager(typeof(Dokument)) as DokumentManager;
             // The document is created first, so the link row is inserted with its document already
             // set.
-            entity.Anlage = (DokBase)dokumentManager.CreateDokument(fileName, Vallalia.DokumentHerkunft.Extern);
+            entity.Anlage = (DokBase)dokumentManager.CreateDokument(fileName, Vallalia.DokumentHerkunft.BenutzerdefiniertundExtern);
             (this.GetManager(typeof(ArtikelAnlage)) as ArtikelAnlageManager).InsertNew(entity);
             return entity.Anlage;
         }
@@ -936,7 +936,7 @@ namespace Vallalia.Kanzlei.ArtikelManager
             System.Collections.IDictionary personen = null;
             if (personIds.Count > 0)
             {
-                personen = ((Vallalia.IBaseObjectManager<DrariRia.Person>)this.Pool.GetManager<PersonManager>()).LoadList((IEnumerable<long>)personIds, false, CancellationToken.None);
+                personen = this.Pool.GetManager<PersonManager>().LoadList((IEnumerable<long>)personIds, false);
             }
 
             if (personen != null)

@@ -126,6 +126,12 @@ namespace Vallalia.Data
             return Load(typeof(T), IdCondition(ids, out object[] values), values, CreateObject, null, false, cancellationToken);
         }
 
+        /// <summary>Wie <see cref="LoadList(IEnumerable{long})"/>; mit <paramref name="loadListBrowsableProperties"/> nur die in Listen gezeigten Eigenschaften.</summary>
+        public Dictionary<long, T> LoadList(IEnumerable<long> ids, bool loadListBrowsableProperties)
+        {
+            return Load(typeof(T), IdCondition(ids, out object[] values), values, CreateObject, null, loadListBrowsableProperties, CancellationToken.None);
+        }
+
         /// <summary>Lädt die Objekte als <typeparamref name="TResult"/>.</summary>
         public Dictionary<long, TResult> LoadList<TResult>(IEnumerable<long> ids) where TResult : T, new()
         {

@@ -25,5 +25,23 @@ namespace Vallalia
 			: base(laufwerk, connection)
 		{
 		}
+
+		/// <summary>
+		/// Lädt die Person des Eintrags; ist sie schon geladen, nur mit <paramref name="reload"/> erneut.
+		/// </summary>
+		public void LoadPerson(ArtikelBestand entry, bool reload)
+		{
+			if (entry == null)
+				throw new ArgumentNullException(nameof(entry));
+			if (entry.PersonLoaded && !reload)
+				return;
+			if (entry.PersonId != 0)
+			{
+				global::DrariRia.Person person = GetManager<global::DrariRia.PersonManager>().LoadPerson(entry.PersonId);
+				if (person != null)
+					entry.SetPerson(person, false);
+			}
+			entry.PersonLoaded = true;
+		}
 	}
 }

@@ -25,5 +25,21 @@ namespace Vallalia.Kanzlei
 			: base(laufwerk, connection)
 		{
 		}
+
+		/// <summary>
+		/// Lädt die Preisgruppe des Verkaufspreises; ist sie schon geladen, nur mit <paramref name="reload"/> erneut.
+		/// </summary>
+		public void LoadPreisgruppe(ArtikelVerkaufspreise verkaufspreise, bool reload)
+		{
+			if (verkaufspreise == null)
+				throw new ArgumentNullException(nameof(verkaufspreise));
+			if (verkaufspreise.PreisgruppeLoaded && !reload)
+				return;
+			long id = verkaufspreise.PreisgruppeId;
+			ArtikelPreisgruppe preisgruppe;
+			if (id != 0 && GetManager<ArtikelPreisgruppeManager>().LoadList(new[] { id }).TryGetValue(id, out preisgruppe))
+				verkaufspreise.SetPreisgruppe(preisgruppe, false);
+			verkaufspreise.PreisgruppeLoaded = true;
+		}
 	}
 }
