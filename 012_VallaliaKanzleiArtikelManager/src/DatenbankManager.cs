@@ -722,7 +722,7 @@ namespace Vallalia.Kanzlei.ArtikelManager
             DokumentManager dokumentManager = this.GetManager(typeof(Dokument)) as DokumentManager;
             // The document is created first, so the link row is inserted with its document already
             // set.
-            entity.Anlage = (DokBase)dokumentManager.CreateDokument(fileName, Vallalia.DokumentHerkunft.BenutzerdefiniertundExtern);
+            entity.Anlage = (DokBase)dokumentManager.CreateDokument(fileName, System.IO.File.GetLastWriteTime(fileName), Vallalia.DokumentHerkunft.BenutzerdefiniertundExtern);
             (this.GetManager(typeof(ArtikelAnlage)) as ArtikelAnlageManager).InsertNew(entity);
             return entity.Anlage;
         }
