@@ -55,7 +55,7 @@ namespace Vallalia.Beratung.Chart2 {
             this.AcceptButton = ok;
             this.CancelButton = abbrechen;
 
-            SplitContainer teilung = new SplitContainer { Dock = DockStyle.Fill, SplitterDistance = 240 };
+            SplitContainer teilung = new SplitContainer { Dock = DockStyle.Fill };
             InitGrid(this.gruppenGrid);
             this.gruppenGrid.Columns.Add("Bezeichnung", "Gruppe");
             this.gruppenGrid.CellEndEdit += this.GruppenGrid_CellEndEdit;
@@ -77,6 +77,8 @@ namespace Vallalia.Beratung.Chart2 {
             this.Controls.Add(teilung);
             this.Controls.Add(fuss);
             this.Controls.Add(kopf);
+            // Set once the form has its size; before that the container clamps it.
+            this.Load += (s, e) => teilung.SplitterDistance = 300;
             this.FillGrids();
         }
 
