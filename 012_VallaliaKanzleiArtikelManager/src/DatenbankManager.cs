@@ -324,26 +324,26 @@ namespace Vallalia.Kanzlei.ArtikelManager
             {
                 switch (artikelBestand.BestandTransfer)
                 {
-                    case ArtikelBestandTransfer.Von:
+                    case ArtikelBestandTransfer.KundeAbgang:
                         mengeVon += artikelBestand.Menge;
                         continue;
-                    case ArtikelBestandTransfer.Ziel:
+                    case ArtikelBestandTransfer.KundeZugang:
                         mengeZiel += artikelBestand.Menge;
                         continue;
-                    case ArtikelBestandTransfer.NachUmbuchung:
+                    case ArtikelBestandTransfer.LieferantAbgang:
                         mengeNachUmbuchung += artikelBestand.Menge;
                         continue;
-                    case ArtikelBestandTransfer.Keine:
+                    case ArtikelBestandTransfer.LieferantZugang:
                         mengeKeine += artikelBestand.Menge;
                         continue;
                     default:
                         continue;
                 }
             }
-            // Available stock is plain stock minus stock booked after a transfer, minus what is
-            // still out on transfer (sent minus arrived). Example: Keine 10, NachUmbuchung 2, Von
-            // 5, Ziel 3 gives 10 - 2 - (5 - 3) = 6. Any other transfer value counts for nothing.
-            // An article with no stock rows returns 0.
+            // Available stock is supplier receipts minus supplier issues, minus what is still out
+            // with customers (issued minus returned), as Artikel.VerfuegbarerBestand counts it.
+            // Example: LieferantZugang 10, LieferantAbgang 2, KundeAbgang 5, KundeZugang 3 gives
+            // 10 - 2 - (5 - 3) = 6. An article with no stock rows returns 0.
             return mengeKeine - mengeNachUmbuchung - (mengeVon - mengeZiel);
         }
 

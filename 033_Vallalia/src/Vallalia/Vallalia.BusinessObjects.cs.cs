@@ -823,11 +823,6 @@ namespace Vallalia {
         
         [global::System.ComponentModel.DescriptionAttribute("Kunde Abgang")]
         KundeAbgang = 3,
-        
-        Keine = 4, // guess: other-version member (012 DatenbankManager.GetVerfuegbarenBestand)
-        Von = 5, // guess: other-version member (012 DatenbankManager.GetVerfuegbarenBestand)
-        Ziel = 6, // guess: other-version member (012 DatenbankManager.GetVerfuegbarenBestand)
-        NachUmbuchung = 7, // guess: other-version member (012 DatenbankManager.GetVerfuegbarenBestand)
     }
     
     /// <summary>
