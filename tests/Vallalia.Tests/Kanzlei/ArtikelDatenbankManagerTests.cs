@@ -1,0 +1,71 @@
+using System;
+using Npgsql;
+using Vallalia.Data;
+using Vallalia.Kanzlei.ArtikelManager;
+using Xunit;
+
+namespace Vallalia.Tests.Kanzlei
+{
+    /// <summary>
+    /// The article database manager sums an article's stored stock rows per transfer kind, against a fresh PostgreSQL
+    /// database on the server that VALLALIA_TEST_PG names; without it the test does nothing.
+    /// </summary>
+    public sealed class ArtikelDatenbankManagerTests : IDisposable
+    {
+        private readonly string adminConnectionString = Environment.GetEnvironmentVariable("VALLALIA_TEST_PG");
+        private readonly string database = "vallalia_test_" + Guid.NewGuid().ToString("N").Substring(0, 12);
+
+        public ArtikelDatenbankManagerTests()
+        {
+            if (adminConnectionString != null)
+                Execute("CREATE DATABASE " + database);
+        }
+
+        [Fact]
+        public void AvailableStockLeavesOutRentedDeletedAndOtherArticles()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            var server = new NpgsqlConnectionStringBuilder(adminConnectionString);
+            using (var con = new VallaliaDbConnection(server.Host, server.Port, server.Username, server.Password ?? string.Empty, database))
+            using (var pool = new ManagerPool("W:", con))
+            {
+                var bestaende = pool.GetManager<ArtikelBestandManager>();
+                Action<long, ArtikelBestandTransfer, int> buche = (artikelId, art, menge) =>
+                    bestaende.InsertNew(new ArtikelBestand { ArtikelId = artikelId, BestandTransfer = art, Menge = menge });
+                buche(7, ArtikelBestandTransfer.LieferantZugang, 10);
+                buche(7, ArtikelBestandTransfer.LieferantAbgang, 2);
+                buche(7, ArtikelBestandTransfer.KundeAbgang, 5);
+                buche(7, ArtikelBestandTransfer.KundeZugang, 3);
+                buche(8, ArtikelBestandTransfer.LieferantZugang, 100);
+                var geloescht = new ArtikelBestand { ArtikelId = 7, BestandTransfer = ArtikelBestandTransfer.LieferantZugang, Menge = 50 };
+                bestaende.InsertNew(geloescht);
+                bestaende.RemoveExisting(geloescht);
+
+                Assert.Equal(6, new DatenbankManager(pool).GetVerfuegbarenBestand(7));
+            }
+        }
+
+        public void Dispose()
+        {
+            if (adminConnectionString == null)
+                return;
+            NpgsqlConnection.ClearAllPools();
+            Execute("DROP DATABASE IF EXISTS " + database + " WITH (FORCE)");
+        }
+
+        private void Execute(string sql)
+        {
+            using (var con = new NpgsqlConnection(adminConnectionString))
+            {
+                con.Open();
+                using (var cmd = con.CreateCommand())
+                {
+                    cmd.CommandText = sql;
+                    cmd.ExecuteNonQuery();
+                }
+            }
+        }
+    }
+}
