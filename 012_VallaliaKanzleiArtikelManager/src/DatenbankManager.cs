@@ -324,26 +324,26 @@ namespace Vallalia.Kanzlei.ArtikelManager
             {
                 switch (artikelBestand.BestandTransfer)
                 {
-                    case ArtikelBestandTransfer.Von:
+                    case ArtikelBestandTransfer.KundeAbgang:
                         mengeVon += artikelBestand.Menge;
                         continue;
-                    case ArtikelBestandTransfer.Ziel:
+                    case ArtikelBestandTransfer.KundeZugang:
                         mengeZiel += artikelBestand.Menge;
                         continue;
-                    case ArtikelBestandTransfer.NachUmbuchung:
+                    case ArtikelBestandTransfer.LieferantAbgang:
                         mengeNachUmbuchung += artikelBestand.Menge;
                         continue;
-                    case ArtikelBestandTransfer.Keine:
+                    case ArtikelBestandTransfer.LieferantZugang:
                         mengeKeine += artikelBestand.Menge;
                         continue;
                     default:
                         continue;
                 }
             }
-            // Available stock is plain stock minus stock booked after a transfer, minus what is
-            // still out on transfer (sent minus arrived). Example: Keine 10, NachUmbuchung 2, Von
-            // 5, Ziel 3 gives 10 - 2 - (5 - 3) = 6. Any other transfer value counts for nothing.
-            // An article with no stock rows returns 0.
+            // Available stock is supplier receipts minus supplier issues, minus what is still out
+            // with customers (issued minus returned), as Artikel.VerfuegbarerBestand counts it.
+            // Example: LieferantZugang 10, LieferantAbgang 2, KundeAbgang 5, KundeZugang 3 gives
+            // 10 - 2 - (5 - 3) = 6. An article with no stock rows returns 0.
             return mengeKeine - mengeNachUmbuchung - (mengeVon - mengeZiel);
         }
 
@@ -722,7 +722,7 @@ namespace Vallalia.Kanzlei.ArtikelManager
             DokumentManager dokumentManager = this.GetManager(typeof(Dokument)) as DokumentManager;
             // The document is created first, so the link row is inserted with its document already
             // set.
-            entity.Anlage = (DokBase)dokumentManager.CreateDokument(fileName, Vallalia.DokumentHerkunft.Extern);
+            entity.Anlage = (DokBase)dokumentManager.CreateDokument(fileName, System.IO.File.GetLastWriteTime(fileName), Vallalia.DokumentHerkunft.BenutzerdefiniertundExtern);
             (this.GetManager(typeof(ArtikelAnlage)) as ArtikelAnlageManager).InsertNew(entity);
             return entity.Anlage;
         }
@@ -936,7 +936,7 @@ namespace Vallalia.Kanzlei.ArtikelManager
             System.Collections.IDictionary personen = null;
             if (personIds.Count > 0)
             {
-                personen = ((Vallalia.IBaseObjectManager<DrariRia.Person>)this.Pool.GetManager<PersonManager>()).LoadList((IEnumerable<long>)personIds, false, CancellationToken.None);
+                personen = this.Pool.GetManager<PersonManager>().LoadList((IEnumerable<long>)personIds, false);
             }
 
             if (personen != null)
