@@ -46,6 +46,7 @@ namespace Vallalia.Security
 		Service = 14, // guess: appended for 078 BausteinKuerzelBeraterdaten.cs
 		CustomScriptMode = 15, // guess: appended for 078 BausteinKuerzelSonstiges.cs
 		VallaliaNet = 16, // guess: appended for 078 BausteinKuerzelGesellschafter.cs
+		PostgreSql = 17, // guess: appended for 078 ObjectManager (logon against the PostgreSQL database)
 		NoAuthentication = ClassicSachbearbeiter, // guess: for 113 KundeninfoSyncManager (the modes that know a logged-in clerk)
 		Vallalia = ClassicFileFallback, // guess: for 113 KundeninfoSyncManager
 	}

@@ -317,7 +317,7 @@ namespace Vallalia.Beratung
             }
             if (nummer == 0) return "Bilanzgliederung wurde nicht ermittelt.";
 
-            LatenteSteuern latSteuern = baustein.GetManagerPoolEx().GetManager<LatenteSteuernManager>()
+            LatenteSteuern latSteuern = baustein.GetManagerPoolEx().GetManager<Vallalia.Rechnungswesen.LatenteSteuernManager>()
                                             .LoadLatenteSteuern(baZeitraum.PgZeitraum, konten.PgSachkonten);
             // Missing latent-tax data gives empty text, not an error message.
             if (latSteuern == null) return String.Empty;
@@ -333,7 +333,7 @@ namespace Vallalia.Beratung
             float fontSize;
             ic.GetSelectionFont(out fontName, out fontStyle, out fontSize);
 
-            return LatenteSteuernManager.CreateRtf(baustein, latSteuern, gc.PgCalc, baustein.StichTagBilanz, variante, fontName);
+            return Wrapper.LatSteuern.LatenteSteuernManager.CreateRtf(baustein, latSteuern, gc.PgCalc, baustein.StichTagBilanz, variante, fontName);
         }
 
         #endregion

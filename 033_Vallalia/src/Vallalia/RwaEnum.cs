@@ -25,6 +25,8 @@ namespace Vallalia
     Kostenstellen = 5, // guess: appended for 087 GliederungCalculator
     Kostenträger = 6, // guess: appended for 087 GliederungCalculator
     FibuLinkGuV = 7, // guess: appended for 087 GliederungCalculator
+    BilanzstrukturGuV = 8, // guess: appended for 078 ObjectManager
+    AuswertungGeldflussrechnung = 9, // guess: appended for 078 ObjectManager
   }
 
   /// <summary>

@@ -55,7 +55,7 @@ namespace Vallalia.Beratung.Design
 				displayingList = true;
 
 				using (Vallalia.Data.VallaliaDbConnection conn = new Vallalia.Data.VallaliaDbConnection(laufwerk, Vallalia.Data.VallaliaDbTypEnum.Stammdaten, true))
-				using (Vallalia.Data.VallaliaDbConnection conn2 = new Vallalia.Data.VallaliaDbConnection(laufwerk, Vallalia.Data.VallaliaDbTypEnum.KanzleiAuth, true))
+				using (Vallalia.Data.VallaliaDbConnection conn2 = new Vallalia.Data.VallaliaDbConnection(laufwerk, Vallalia.Data.VallaliaDbTypEnum.Rew, true)) // other version: KanzleiAuth; the office's tables, read from Rew as TabellenManager.LoadTabelleFromDB does for BMTabelleSource.Archiv
 				{
 					tabellen.AddRange(TabellenManager.GetSimpleTabellen(conn));
 					tabellen.AddRange(TabellenManager.GetSimpleTabellen(conn2));

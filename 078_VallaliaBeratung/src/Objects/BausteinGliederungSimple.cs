@@ -317,8 +317,7 @@ namespace Vallalia.Beratung.Objects
 			}
 			else if (pgGlied != null && pos.PgPos != null)
 			{
-				// Passes true to GetChildPositionen; what the flag selects is decided by
-				// Gliederung.
+				// true: the direct children only, as GetChildrens gives them for vbGlied.
 				foreach (GliederungPosition childPos in pgGlied.GetChildPositionen(pos.PgPos, true))
 				{
 					var bausteinPos = FindPg(childPos);
@@ -369,7 +368,6 @@ namespace Vallalia.Beratung.Objects
 
 				var result = GliederungCalculator.PruefenKontenzuordnungMandant(
 					baustein.VallaliaLw, 
-					baustein.GetConnPool(),
 					baustein.GetManagerPool(),
 					this.BausteinAdresse.PgMandant, 
 					pgGlied, 
@@ -527,7 +525,7 @@ namespace Vallalia.Beratung.Objects
 					MandantRechtsform mRF = gliederung.BausteinAdresse.PgMandant.FindRechtsform( baustein.StichTagBilanz );
 
 					sText = GliederungCalculator.GetGliederungstext(pgPos, 
-						mRF != null ? (Rechtsformen) mRF.Rechtsform.RF : Rechtsformen.Einzelfirma, 
+						mRF != null ? (Rechtsformen) mRF.Rechtsform.RF : Rechtsformen.Einzelunternehmen, 
 						baustein.LanguageCulture);
 				}
 
@@ -606,7 +604,7 @@ namespace Vallalia.Beratung.Objects
 			get
 			{
 				if (vbPos != null)
-					return vbPos.ZusatzauswertungTyp == BilZusatzauswertungsTypen.AnlagenspiegelBilanz;
+					return vbPos.ZusatzauswertungTyp == BilZusatzauswertungsTypen.Anlagenspiegel;
 				else if (vbPosBwa != null)
 					return false;
 				else if (pgPos != null)
@@ -629,16 +627,16 @@ namespace Vallalia.Beratung.Objects
 
 					// Each flag of the source style is copied to the matching System.Drawing style
 					// bit; any other flags are ignored.
-					if ((vbPos.FontText.Style & Vallalia.Stamm.Gliederungen.FontStyles.Bold) != 0)
+					if ((vbPos.FontText.Style & Vallalia.Stamm.Gliederungen.PositionFontStyle.Bold) != 0)
 						fontstyle |= FontStyle.Bold;
 
-					if ((vbPos.FontText.Style & Vallalia.Stamm.Gliederungen.FontStyles.Italic) != 0)
+					if ((vbPos.FontText.Style & Vallalia.Stamm.Gliederungen.PositionFontStyle.Italic) != 0)
 						fontstyle |= FontStyle.Italic;
 
-					if ((vbPos.FontText.Style & Vallalia.Stamm.Gliederungen.FontStyles.Underline) != 0)
+					if ((vbPos.FontText.Style & Vallalia.Stamm.Gliederungen.PositionFontStyle.Underline) != 0)
 						fontstyle |= FontStyle.Underline;
 
-					if ((vbPos.FontText.Style & Vallalia.Stamm.Gliederungen.FontStyles.Strikeout) != 0)
+					if ((vbPos.FontText.Style & Vallalia.Stamm.Gliederungen.PositionFontStyle.Strikeout) != 0)
 						fontstyle |= FontStyle.Strikeout;
 
 					return fontstyle;
@@ -647,16 +645,16 @@ namespace Vallalia.Beratung.Objects
 				{
 					FontStyle fontstyle = FontStyle.Regular;
 
-					if ((vbPosBwa.FontText.Style & Vallalia.Stamm.Gliederungen.FontStyles.Bold) != 0)
+					if ((vbPosBwa.FontText.Style & Vallalia.Stamm.Gliederungen.PositionFontStyle.Bold) != 0)
 						fontstyle |= FontStyle.Bold;
 
-					if ((vbPosBwa.FontText.Style & Vallalia.Stamm.Gliederungen.FontStyles.Italic) != 0)
+					if ((vbPosBwa.FontText.Style & Vallalia.Stamm.Gliederungen.PositionFontStyle.Italic) != 0)
 						fontstyle |= FontStyle.Italic;
 
-					if ((vbPosBwa.FontText.Style & Vallalia.Stamm.Gliederungen.FontStyles.Underline) != 0)
+					if ((vbPosBwa.FontText.Style & Vallalia.Stamm.Gliederungen.PositionFontStyle.Underline) != 0)
 						fontstyle |= FontStyle.Underline;
 
-					if ((vbPosBwa.FontText.Style & Vallalia.Stamm.Gliederungen.FontStyles.Strikeout) != 0)
+					if ((vbPosBwa.FontText.Style & Vallalia.Stamm.Gliederungen.PositionFontStyle.Strikeout) != 0)
 						fontstyle |= FontStyle.Strikeout;
 
 					return fontstyle;

@@ -9,7 +9,7 @@ namespace Vallalia.Beratung.Objects
 	/// <summary>
 	/// The accounts of one address for letter templates (written for this build from its callers).
 	/// </summary>
-	public sealed class BausteinKonten : IEnumerable<BausteinKonto>
+	public sealed partial class BausteinKonten : IEnumerable<BausteinKonto>
 	{
 		private readonly List<BausteinKonto> konten = new List<BausteinKonto>();
 		private readonly Sachkonten pgSachkonten;

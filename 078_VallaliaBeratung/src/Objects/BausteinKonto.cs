@@ -10,7 +10,7 @@ namespace Vallalia.Beratung.Objects
 	/// its callers). Accounts are equal when their numbers are equal and sort by the order number
 	/// of their assignment, then by number.
 	/// </summary>
-	public sealed class BausteinKonto : IComparable<BausteinKonto>
+	public sealed partial class BausteinKonto : IComparable<BausteinKonto>
 	{
 		private readonly Vallalia.Stamm.Konto vbSachkonto;
 		private readonly Vallalia.Stamm.PersKonto vbPersKonto;

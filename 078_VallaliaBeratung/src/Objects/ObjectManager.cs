@@ -233,11 +233,11 @@ namespace Vallalia.Beratung.Objects
                 {
                     // teilweise nur über Wirtschaftsjahr abzufragen
                     case Gliederungstyp.Bilanz:
-                        gliederungen = AuswertungManager.LoadBilanzAuswertungen<AuswertungBase>(this.baustein.GetMand(mandant.VbMandant.Nummer))
+                        gliederungen = Vallalia.Stamm.Gliederungen.AuswertungManager.LoadBilanzAuswertungen<AuswertungBase>(this.baustein.GetMand(mandant.VbMandant.Nummer))
                             .Select(x => new BausteinGliederungSimple(x)).ToList();
                         break;
                     case Gliederungstyp.BWA:
-                        gliederungen = AuswertungManager.LoadBWAAuswertungen<AuswertungBase>(this.baustein.GetMand(mandant.VbMandant.Nummer))
+                        gliederungen = Vallalia.Stamm.Gliederungen.AuswertungManager.LoadBWAAuswertungen<AuswertungBase>(this.baustein.GetMand(mandant.VbMandant.Nummer))
                             .Select(x => new BausteinGliederungSimple(x)).ToList();
                         break;
                     case Gliederungstyp.BilanzstrukturGuV:
@@ -403,13 +403,13 @@ namespace Vallalia.Beratung.Objects
                     UInt64 nr;
                     if (UInt64.TryParse(item.Nummer, out nr) && nr != 0)
                     {
-                        Konto y = new Konto(this.baustein.VallaliaLw, (uint)mandant.Mandantennummer, nr);
+                        Vallalia.Util.Konto y = new Vallalia.Util.Konto(this.baustein.VallaliaLw, (uint)mandant.Mandantennummer, nr);
 
                         IErfassungen erf = y.GetErfassungen(this.baustein.GetMand((uint)mandant.Mandantennummer), beginn, ende, true);
 
                         if (erf != null && erf.Count() > 0)
                         {
-                            foreach (var erfassung in erf)
+                            foreach (IErfassung erfassung in erf)
                             {
                                 if (erfassung.Bereich == Vallalia.Util.VallaliaErfBereich.Bilanz)
                                 {
@@ -476,7 +476,7 @@ namespace Vallalia.Beratung.Objects
                             bereich = VallaliaErfBereich.Steuerbilanz;
                             break;
                         case BuchungBilanzTypen.GuV:
-                            bereich = VallaliaErfBereich.Guv;
+                            bereich = VallaliaErfBereich.Fibu; // other version: Guv (GuV accounts are booked in the Fibu area)
                             break;
                     }
 
@@ -722,9 +722,9 @@ namespace Vallalia.Beratung.Objects
                         }
                     }
 
-                    // Details are loaded here, while GetOposeFaellig skips them.
+                    // Open items in full; this version of LoadOposeByKontenNrs has no skipDetails (the other version skipped details in GetOposeFaellig).
                     return new BausteinOpose(mngr.LoadOposeByKontenNrs(mandant.PgMandant.Id, null, stichtag, persNr
-                        , skipDetails: false, kontenplanId: mandant.PgKontenplan?.Id ?? 0).Values);
+                        , onlyOffen: true, kontenplanId: mandant.PgKontenplan?.Id ?? 0).Values);
                 }
             }
             else
@@ -799,7 +799,7 @@ namespace Vallalia.Beratung.Objects
                     }
 
                     var opose = mngr.LoadOposeByKontenNrs(mandant.PgMandant.Id, null, stichtag, persNr
-                        , skipDetails: true, kontenplanId: mandant.PgKontenplan?.Id ?? 0);
+                        , onlyOffen: true, kontenplanId: mandant.PgKontenplan?.Id ?? 0);
 
                     List<OposKontoSumBeleg> filtered;
                     if (ueberfaellige)

@@ -19,6 +19,12 @@ namespace Vallalia.Util
             m_Nummer = kontonummer;
         }
 
+        public Konto(string laufwerk, uint mandantenNr, ulong kontonummer)
+        {
+            m_MandantenNr = mandantenNr;
+            m_Nummer = kontonummer;
+        }
+
         public ulong Nummer { get { return m_Nummer; } }
 
         /// <summary>
@@ -27,6 +33,14 @@ namespace Vallalia.Util
         public IErfassungen GetErfassungen(VallaliaDbConnection con, DateTime von, DateTime bis)
         {
             return new Erfassungen(con, m_MandantenNr, m_Nummer, von, bis);
+        }
+
+        /// <summary>
+        /// The bookings of this account dated von..bis; with <paramref name="nurUmbuchungen"/> only the reclassifications.
+        /// </summary>
+        public IErfassungen GetErfassungen(VallaliaDbConnection con, DateTime von, DateTime bis, bool nurUmbuchungen)
+        {
+            return new Erfassungen(con, m_MandantenNr, m_Nummer, von, bis, nurUmbuchungen);
         }
 
         /// <summary>

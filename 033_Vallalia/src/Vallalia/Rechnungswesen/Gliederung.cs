@@ -127,6 +127,27 @@ namespace Vallalia.Rechnungswesen
 		}
 
 		/// <summary>
+		/// Gibt die Positionen unterhalb von <paramref name="position"/> zurück (bis zur nächsten Position derselben oder einer
+		/// höheren Ebene); mit <paramref name="nurDirekte"/> nur die der ersten tieferen Ebene, wie PositionBilanzCollection.GetChildrens.
+		/// </summary>
+		public List<GliederungPosition> GetChildPositionen(GliederungPosition position, bool nurDirekte) // guess: the flag selects the direct children
+		{
+			var positionen = GetPositionen();
+			var children = new List<GliederungPosition>();
+			int childEbene = -1;
+			for (int i = positionen.IndexOf(position) + 1; i > 0 && i < positionen.Count; i++)
+			{
+				if (positionen[i].Ebene <= position.Ebene)
+					break;
+				if (childEbene == -1)
+					childEbene = positionen[i].Ebene;
+				if (!nurDirekte || positionen[i].Ebene == childEbene)
+					children.Add(positionen[i]);
+			}
+			return children;
+		}
+
+		/// <summary>
 		/// Fügt am Ende eine neue Position mit der angegebenen Positionsnummer hinzu.
 		/// </summary>
 		public GliederungPosition AddPosition(int nummer)

@@ -115,6 +115,13 @@ namespace Vallalia.Rechnungswesen
             return LoadWhere("mandantid = @MandantId", mandantId);
         }
 
+        /// <summary>Die Gliederungen des Mandanten der Typen <paramref name="typen"/> (alle bei null), ohne Positionen; Hilfsgliederungen nur ohne <paramref name="ohneHilfsgliederungen"/>.</summary>
+        public Dictionary<long, Gliederung> LoadListMandant(long mandantId, bool ohneHilfsgliederungen, IEnumerable<Gliederungstyp> typen)
+        {
+            return LoadListMandant(mandantId).Where(g => !(ohneHilfsgliederungen && g.Value.Hilfsgliederung) && (typen == null || typen.Contains(g.Value.Typ)))
+                .ToDictionary(g => g.Key, g => g.Value);
+        }
+
         /// <summary>Die Sachkonten des Archivs, denen die Konten einer Archivgliederung zugeordnet werden.</summary>
         protected virtual Sachkonten LoadSachkontenArchiv(ArchivKennzeichnen archivKz, CancellationToken cancellationToken)
         {

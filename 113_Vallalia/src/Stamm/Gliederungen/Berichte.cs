@@ -13,6 +13,10 @@ namespace Vallalia.Stamm.Gliederungen
         PASSIVA,
         AUFWAND,
         ERTRAG,
+        AktivaAnlageVermoegen = 5, // guess: appended for 078 BausteinGliederungSimple
+        PassivaEigenkapitalRuecklagen = 6, // guess: appended for 078 BausteinGliederungSimple
+        PassivaRueckstellung = 7, // guess: appended for 078 BausteinGliederungSimple
+        AktivaUmlaufVermoegen = 8, // guess: appended for 078 BausteinGliederungSimple
     }
 
     /// <summary>
