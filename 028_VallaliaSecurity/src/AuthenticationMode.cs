@@ -48,6 +48,7 @@ namespace Vallalia.Security
 		VallaliaNet = 16, // guess: appended for 078 BausteinKuerzelGesellschafter.cs
 		Export = 17, // guess: appended for 078 BausteinKuerzelAfaNet.4.cs (no account values are read in export mode)
 		OfflineNavision = 18, // guess: appended for 078 BausteinKuerzelAfaNet.cs (no dialogs offline)
+		PostgreSql = 19, // guess: appended for 078 ObjectManager (logon against the PostgreSQL database)
 		NoAuthentication = ClassicSachbearbeiter, // guess: for 113 KundeninfoSyncManager (the modes that know a logged-in clerk)
 		Vallalia = ClassicFileFallback, // guess: for 113 KundeninfoSyncManager
 	}
