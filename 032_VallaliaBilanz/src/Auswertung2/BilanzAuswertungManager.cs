@@ -78,7 +78,7 @@ namespace Vallalia.Bilanz.Auswertung2
                 result.Stichtag,
                 result.Zeitraeume,
                 kontenplan,
-                GliederungCalculator.GliederungswerteListenTypen.List);
+                GliederungCalculator.GliederungswerteListenTypen.Default);
             result.DefaultStyle = auswertungsEinstellungen.Style;
             result.AuswertungsPositionen.AddRange(this.GetPositionen(mandant, auswertungsEinstellungen, result, result.Gliederungswerte.Positionen));
 
@@ -88,8 +88,8 @@ namespace Vallalia.Bilanz.Auswertung2
                 = new Dictionary<GliederungPositionstyp, BilanzAuswertungPosition>();
             foreach (BilanzAuswertungPosition pos in result.GetFlatList())
             {
-                if (pos.Summenzeile == GliederungPositionstyp.DisplayKapitalfehlbetrag
-                    || pos.Summenzeile == GliederungPositionstyp.DisplayKapitalueberschuss)
+                if (pos.Summenzeile == GliederungPositionstyp.SummeGuVFehlbetrag
+                    || pos.Summenzeile == GliederungPositionstyp.SummeGuVUeberschuss)
                 {
                     // The merge happens only when each of the two display types occurs exactly
                     // once. If either type appears a second time, the dictionary is cleared and no
@@ -104,33 +104,33 @@ namespace Vallalia.Bilanz.Auswertung2
                 }
             }
 
-            if (kapitalPos.ContainsKey(GliederungPositionstyp.DisplayKapitalfehlbetrag)
-                && kapitalPos.ContainsKey(GliederungPositionstyp.DisplayKapitalueberschuss))
+            if (kapitalPos.ContainsKey(GliederungPositionstyp.SummeGuVFehlbetrag)
+                && kapitalPos.ContainsKey(GliederungPositionstyp.SummeGuVUeberschuss))
             {
                 // Only the current period, the first entry of Zeitraeume, decides which line
                 // survives. If the deficit is nonzero there, the surplus is added into the deficit
                 // line for every period and the surplus line is removed. Otherwise the deficit is
                 // added into the surplus line. For example, a deficit of -500 and a surplus of 0
                 // in the current year leave one deficit line of -500.
-                if (kapitalPos[GliederungPositionstyp.DisplayKapitalfehlbetrag].Werte[result.Zeitraeume[0]] != 0.0m)
+                if (kapitalPos[GliederungPositionstyp.SummeGuVFehlbetrag].Werte[result.Zeitraeume[0]] != 0.0m)
                 {
                     foreach (GliederungCalculator.CalcZeitraum zr in result.Zeitraeume)
                     {
-                        kapitalPos[GliederungPositionstyp.DisplayKapitalfehlbetrag].Werte[zr]
-                            += kapitalPos[GliederungPositionstyp.DisplayKapitalueberschuss].Werte[zr];
+                        kapitalPos[GliederungPositionstyp.SummeGuVFehlbetrag].Werte[zr]
+                            += kapitalPos[GliederungPositionstyp.SummeGuVUeberschuss].Werte[zr];
                     }
                     result.RemovePosition(
-                        kapitalPos[GliederungPositionstyp.DisplayKapitalueberschuss]);
+                        kapitalPos[GliederungPositionstyp.SummeGuVUeberschuss]);
                 }
                 else
                 {
                     foreach (GliederungCalculator.CalcZeitraum zr in result.Zeitraeume)
                     {
-                        kapitalPos[GliederungPositionstyp.DisplayKapitalueberschuss].Werte[zr]
-                            += kapitalPos[GliederungPositionstyp.DisplayKapitalfehlbetrag].Werte[zr];
+                        kapitalPos[GliederungPositionstyp.SummeGuVUeberschuss].Werte[zr]
+                            += kapitalPos[GliederungPositionstyp.SummeGuVFehlbetrag].Werte[zr];
                     }
                     result.RemovePosition(
-                        kapitalPos[GliederungPositionstyp.DisplayKapitalfehlbetrag]);
+                        kapitalPos[GliederungPositionstyp.SummeGuVFehlbetrag]);
                 }
             }
 
@@ -141,7 +141,7 @@ namespace Vallalia.Bilanz.Auswertung2
             // The extra section is added only for a main closing in the account display. It copies
             // fonts and spacing from the first top-level position, so at least one position must
             // exist.
-            if (selectedJahr != null && selectedJahr.Abschlussart == Abschlussarten.Hauptabschluss && auswertungsEinstellungen.AuswertungsTyp == Auswertung.Kontenausweis)
+            if (selectedJahr != null && selectedJahr.Abschlussart == Abschlussarten.Normal && auswertungsEinstellungen.AuswertungsTyp == Auswertung.Kontenausweis)
             {
                 BilanzAuswertungPosition sonstigePos = new BilanzAuswertungPosition(result);
                 sonstigePos.Bezeichnung = "Sonstige bewegte Konten";
@@ -215,7 +215,7 @@ namespace Vallalia.Bilanz.Auswertung2
                     // for group condensation, below 5 for KontenMitKonsogruppe. Any other level
                     // leaves the flag as computed from the area check.
                     if (pos.BilanzBereich == BilanzBereich.Aktiva || pos.BilanzBereich == BilanzBereich.Passiva)
-                        remove = pos.OriginalNummerierung <= einst.Verdichtungsform;
+                        remove = (int)pos.OriginalNummerierung <= (int)einst.Verdichtungsform;
                     else
                     {
                         switch (einst.Verdichtungsform)
@@ -242,8 +242,8 @@ namespace Vallalia.Bilanz.Auswertung2
                         if (sk == null
                             || (sk.Funktion != Kontenfunktionen.Auflösung_eines_sonst_empf_Leistungszuschusses
                             && sk.Funktion != Kontenfunktionen.Auflösung_eines_v_Unternehmen_empf_Leistungszuschusses
-                            && sk.Funktion != Kontenfunktionen.Bilanzkonto
-                            && sk.Funktion != Kontenfunktionen.ERGEBNISVORTRAG
+                            && sk.Funktion != Kontenfunktionen.Bestandskonto
+                            && sk.Funktion != Kontenfunktionen.JahresergebnisVortragsKonto
                             && sk.Funktion != Kontenfunktionen.UEBERTRAG_AUF_NEUE_RECHNUNG
                             && sk.Funktion != Kontenfunktionen.UEBERTRAG_AUS_ALTER_RECHNUNG
                             && sk.Funktion != Kontenfunktionen.WIRTSCHAFTSJAHRALTK))
@@ -352,7 +352,7 @@ namespace Vallalia.Bilanz.Auswertung2
                 // reach the report through the display lines and accounts.
                 if (!bewegt
                     || pw.Position.CurrentDaten.Positionstyp == GliederungPositionstyp.Kapitalfehlbetrag
-                    || pw.Position.CurrentDaten.Positionstyp == GliederungPositionstyp.Kapitalueberschuss
+                    || pw.Position.CurrentDaten.Positionstyp == GliederungPositionstyp.Kapital
                     || pw.Position.CurrentDaten.Positionstyp == GliederungPositionstyp.Aufwandssaldo
                     || pw.Position.CurrentDaten.Positionstyp == GliederungPositionstyp.Ertragssaldo
                     || (einst.NurBerichtendePositionen && pw.Position.CurrentDaten.KeinBericht))
@@ -387,7 +387,7 @@ namespace Vallalia.Bilanz.Auswertung2
                 }
                 switch (pw.Position.CurrentDaten.Zusatzauswertung)
                 {
-                    case GliederungZusatzauswertung.Anlagespiegel:
+                    case GliederungZusatzauswertung.Anlagenspiegel:
                         ap.Zusatzauswertung = Zusatzauswertung.Anlagespiegel;
                         break;
                     case GliederungZusatzauswertung.Kapitalspiegel:
@@ -675,7 +675,7 @@ namespace Vallalia.Bilanz.Auswertung2
                 kontenplan = 0;
                 return result;
             }
-            GliederungCalculator.Kontenwert eb = auswertungsEinstellungen.NurEbWerte ? GliederungCalculator.Kontenwert.Eb : GliederungCalculator.Kontenwert.Alle;
+            GliederungCalculator.Kontenwert eb = auswertungsEinstellungen.NurEbWerte ? GliederungCalculator.Kontenwert.EB : GliederungCalculator.Kontenwert.None;
             if (!auswertungsEinstellungen.BisStichtag)
                 result.Add(new GliederungCalculator.CalcZeitraum(jahr.Beginndatum, jahr.Endedatum, auswertungsEinstellungen.UseableWertArt(), eb));
             else

@@ -652,5 +652,10 @@ namespace Vallalia
         EUSteuerpflichtInnergem = 268, // guess: appended for 090 BuchungUtils
         EUSteuererwerbeinner = 269, // guess: appended for 088 ExternBuchungManager (tax account of an intra-community acquisition, beside Umsatzsteuer-/Vorsteuerkonto)
         Ertrag = 270, // guess: appended for 095 GesellschafterKontenNewForm (picker filter of a partner's profit and loss accounts)
+        Auflösung_eines_sonst_empf_Leistungszuschusses = 271, // guess: appended for 032 Auswertung2.BilanzAuswertungManager (balance functions kept in a condensed report)
+        Auflösung_eines_v_Unternehmen_empf_Leistungszuschusses = 272, // guess: appended for 032 Auswertung2.BilanzAuswertungManager
+        UEBERTRAG_AUF_NEUE_RECHNUNG = 273, // guess: appended for 032 Auswertung2.BilanzAuswertungManager
+        UEBERTRAG_AUS_ALTER_RECHNUNG = 274, // guess: appended for 032 Auswertung2.BilanzAuswertungManager
+        WIRTSCHAFTSJAHRALTK = 275, // guess: appended for 032 Auswertung2.BilanzAuswertungManager
     }
 }

@@ -238,6 +238,10 @@ namespace Vallalia
     // guess: other-version position kinds the report placeholder names (values appended)
     Gesamtleistung,
     Umsatzerloese,
+    // guess: other-version balance kinds and the mixed-items display line of 032 Auswertung2.BilanzAuswertungManager (values appended)
+    Aufwandssaldo,
+    Ertragssaldo,
+    DisplayMischposten,
   }
 
   /// <summary>
