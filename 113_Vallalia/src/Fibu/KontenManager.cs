@@ -54,16 +54,18 @@ namespace Vallalia.Fibu
       // Zero is only a placeholder for definite assignment. Every path of the switch either sets
       // the fields or throws.
       VallaliaKontenwerteFelder validFelder = (VallaliaKontenwerteFelder)0;
+      // Other-version areas pointed at the built ones: Planung -> Fibu (guess: both read Kontenwerte
+      // without reclassifications), Buchhaltung -> Bilanz, SapBuchhaltung -> Steuerbilanz.
       switch (erfBereich)
       {
-        case VallaliaErfBereich.Planung:
-          validFelder = VallaliaKontenwerteFelder.Beginn | VallaliaKontenwerteFelder.PVZSoll | VallaliaKontenwerteFelder.PVZHaben;
+        case VallaliaErfBereich.Fibu:
+          validFelder = VallaliaKontenwerteFelder.EbWert | VallaliaKontenwerteFelder.Soll | VallaliaKontenwerteFelder.Haben;
           break;
-        case VallaliaErfBereich.Buchhaltung:
-        // In this overload DocBase reads the same fields as Buchhaltung. The Kontenart and
+        case VallaliaErfBereich.Bilanz:
+        // In this overload DocBase reads the same fields as Bilanz. The Kontenart and
         // Kontennummer overloads reject it.
         case VallaliaErfBereich.DocBase:
-          validFelder = VallaliaKontenwerteFelder.Beginn | VallaliaKontenwerteFelder.PVZSoll | VallaliaKontenwerteFelder.PVZHaben | VallaliaKontenwerteFelder.UmbuchungHaben | VallaliaKontenwerteFelder.UmbuchungSoll;
+          validFelder = VallaliaKontenwerteFelder.EbWert | VallaliaKontenwerteFelder.Soll | VallaliaKontenwerteFelder.Haben | VallaliaKontenwerteFelder.UmbHaben | VallaliaKontenwerteFelder.UmbSoll;
           break;
         default:
           throw new ArgumentException(string.Format("Erfassungsbereich {0} unbekannt.", erfBereich));
@@ -97,11 +99,11 @@ namespace Vallalia.Fibu
       VallaliaKontenwerteFelder validFelder = (VallaliaKontenwerteFelder)0;
       switch (erfBereich)
       {
-        case VallaliaErfBereich.Planung:
-          validFelder = VallaliaKontenwerteFelder.Beginn | VallaliaKontenwerteFelder.PVZSoll | VallaliaKontenwerteFelder.PVZHaben;
+        case VallaliaErfBereich.Fibu:
+          validFelder = VallaliaKontenwerteFelder.EbWert | VallaliaKontenwerteFelder.Soll | VallaliaKontenwerteFelder.Haben;
           break;
-        case VallaliaErfBereich.Buchhaltung:
-          validFelder = VallaliaKontenwerteFelder.Beginn | VallaliaKontenwerteFelder.PVZSoll | VallaliaKontenwerteFelder.PVZHaben | VallaliaKontenwerteFelder.UmbuchungHaben | VallaliaKontenwerteFelder.UmbuchungSoll;
+        case VallaliaErfBereich.Bilanz:
+          validFelder = VallaliaKontenwerteFelder.EbWert | VallaliaKontenwerteFelder.Soll | VallaliaKontenwerteFelder.Haben | VallaliaKontenwerteFelder.UmbHaben | VallaliaKontenwerteFelder.UmbSoll;
           break;
         default:
           throw new ArgumentException(string.Format("Erfassungsbereich {0} unbekannt oder in diesem Zusammenhang ungültig.", erfBereich));
@@ -135,11 +137,11 @@ namespace Vallalia.Fibu
       VallaliaKontenwerteFelder validFelder = (VallaliaKontenwerteFelder)0;
       switch (erfBereich)
       {
-        case VallaliaErfBereich.Planung:
-          validFelder = VallaliaKontenwerteFelder.Beginn | VallaliaKontenwerteFelder.PVZSoll | VallaliaKontenwerteFelder.PVZHaben;
+        case VallaliaErfBereich.Fibu:
+          validFelder = VallaliaKontenwerteFelder.EbWert | VallaliaKontenwerteFelder.Soll | VallaliaKontenwerteFelder.Haben;
           break;
-        case VallaliaErfBereich.Buchhaltung:
-          validFelder = VallaliaKontenwerteFelder.Beginn | VallaliaKontenwerteFelder.PVZSoll | VallaliaKontenwerteFelder.PVZHaben | VallaliaKontenwerteFelder.UmbuchungHaben | VallaliaKontenwerteFelder.UmbuchungSoll;
+        case VallaliaErfBereich.Bilanz:
+          validFelder = VallaliaKontenwerteFelder.EbWert | VallaliaKontenwerteFelder.Soll | VallaliaKontenwerteFelder.Haben | VallaliaKontenwerteFelder.UmbHaben | VallaliaKontenwerteFelder.UmbSoll;
           break;
         default:
           throw new ArgumentException(string.Format("Erfassungsbereich {0} unbekannt oder in diesem Zusammenhang ungültig.", erfBereich));
@@ -315,26 +317,26 @@ namespace Vallalia.Fibu
       // SaldoForKontenReader must read only those aliases, or it would ask for columns that do not
       // exist.
       nFelder = 0;
-      if ((validFelder & VallaliaKontenwerteFelder.Beginn) == VallaliaKontenwerteFelder.Beginn)
+      if ((validFelder & VallaliaKontenwerteFelder.EbWert) == VallaliaKontenwerteFelder.EbWert)
       {
         betragsFelder += ", Sum(EbWert) As SumEb";
-        nFelder |= VallaliaKontenwerteFelder.Beginn;
+        nFelder |= VallaliaKontenwerteFelder.EbWert;
       }
 
-      if ((validFelder & VallaliaKontenwerteFelder.PVZSoll) == VallaliaKontenwerteFelder.PVZSoll)
+      if ((validFelder & VallaliaKontenwerteFelder.Soll) == VallaliaKontenwerteFelder.Soll)
       {
         betragsFelder += ", Sum(PVZSoll) AS SumSoll";
-        nFelder |= VallaliaKontenwerteFelder.PVZSoll;
+        nFelder |= VallaliaKontenwerteFelder.Soll;
       }
-      if ((validFelder & VallaliaKontenwerteFelder.PVZHaben) == VallaliaKontenwerteFelder.PVZHaben)
+      if ((validFelder & VallaliaKontenwerteFelder.Haben) == VallaliaKontenwerteFelder.Haben)
       {
         betragsFelder += ", Sum(PVZHaben) AS SumHaben";
-        nFelder |= VallaliaKontenwerteFelder.PVZHaben;
+        nFelder |= VallaliaKontenwerteFelder.Haben;
       }
       string from;
       // Planning values live in Kontenwerte and have no reclassification columns. Every other area
       // reads KontenwerteBilanz and may add the Umbuchung sums.
-      if (erfBereich == VallaliaErfBereich.Planung)
+      if (erfBereich == VallaliaErfBereich.Fibu)
       {
         from = "Kontenwerte";
       }
@@ -343,15 +345,15 @@ namespace Vallalia.Fibu
         from = "KontenwerteBilanz";
         // The reclassification sums are added only in the non-planning branch. In Planung they
         // stay out even when the caller set those flags.
-        if ((validFelder & VallaliaKontenwerteFelder.UmbuchungSoll) == VallaliaKontenwerteFelder.UmbuchungSoll)
+        if ((validFelder & VallaliaKontenwerteFelder.UmbSoll) == VallaliaKontenwerteFelder.UmbSoll)
         {
           betragsFelder += ", Sum(UmbuchungSoll) AS SumUmbSoll";
-          nFelder |= VallaliaKontenwerteFelder.UmbuchungSoll;
+          nFelder |= VallaliaKontenwerteFelder.UmbSoll;
         }
-        if ((validFelder & VallaliaKontenwerteFelder.UmbuchungHaben) == VallaliaKontenwerteFelder.UmbuchungHaben)
+        if ((validFelder & VallaliaKontenwerteFelder.UmbHaben) == VallaliaKontenwerteFelder.UmbHaben)
         {
           betragsFelder += ", Sum(UmbuchungHaben) AS SumUmbHaben";
-          nFelder |= VallaliaKontenwerteFelder.UmbuchungHaben;
+          nFelder |= VallaliaKontenwerteFelder.UmbHaben;
         }
 
       }
@@ -400,7 +402,7 @@ namespace Vallalia.Fibu
           // With null or only an empty sequence of types, no filter is added and every Sachkonto
           // in the period is returned.
           if (liste.Count > 0)
-            filter = " AND Sachkonten.Kontenart IN (" + VallaliaDbUtils.JoinCollection(liste, ServerTypes.SQLServer) + ")";
+            filter = " AND Sachkonten.Kontenart IN (" + VallaliaDbUtils.JoinCollection(liste, ServerTypes.MSSQL) + ")";
         }
         else if (zuordnung == SaldoKontenZuordnungTypes.Kontennummer)
         {
@@ -410,7 +412,7 @@ namespace Vallalia.Fibu
           // With null or an empty list of numbers, no filter is added and every Sachkonto in the
           // period is returned.
           if (liste.Count > 0)
-            filter = " AND Sachkonten.Kontonummer IN (" + VallaliaDbUtils.JoinCollection(liste, ServerTypes.SQLServer) + ")";
+            filter = " AND Sachkonten.Kontonummer IN (" + VallaliaDbUtils.JoinCollection(liste, ServerTypes.MSSQL) + ")";
         }
       }
       // The period is compared as a yyyyMM number. For example, March 2023 to February 2024 gives
@@ -438,15 +440,15 @@ namespace Vallalia.Fibu
         // Starts at zero, so a column that was not selected contributes nothing.
         decimal betrag = 0;
         ulong konto = VallaliaSQLValues.GetULong(rd, 0);
-        if ((nFelder & VallaliaKontenwerteFelder.Beginn) == VallaliaKontenwerteFelder.Beginn)
+        if ((nFelder & VallaliaKontenwerteFelder.EbWert) == VallaliaKontenwerteFelder.EbWert)
           betrag += VallaliaSQLValues.GetDecimal(rd, "SumEb");
-        if ((nFelder & VallaliaKontenwerteFelder.PVZSoll) == VallaliaKontenwerteFelder.PVZSoll)
+        if ((nFelder & VallaliaKontenwerteFelder.Soll) == VallaliaKontenwerteFelder.Soll)
           betrag += VallaliaSQLValues.GetDecimal(rd, "SumSoll");
-        if ((nFelder & VallaliaKontenwerteFelder.PVZHaben) == VallaliaKontenwerteFelder.PVZHaben)
+        if ((nFelder & VallaliaKontenwerteFelder.Haben) == VallaliaKontenwerteFelder.Haben)
           betrag -= VallaliaSQLValues.GetDecimal(rd, "SumHaben");
-        if ((nFelder & VallaliaKontenwerteFelder.UmbuchungSoll) == VallaliaKontenwerteFelder.UmbuchungSoll)
+        if ((nFelder & VallaliaKontenwerteFelder.UmbSoll) == VallaliaKontenwerteFelder.UmbSoll)
           betrag += VallaliaSQLValues.GetDecimal(rd, "SumUmbSoll");
-        if ((nFelder & VallaliaKontenwerteFelder.UmbuchungHaben) == VallaliaKontenwerteFelder.UmbuchungHaben)
+        if ((nFelder & VallaliaKontenwerteFelder.UmbHaben) == VallaliaKontenwerteFelder.UmbHaben)
           betrag -= VallaliaSQLValues.GetDecimal(rd, "SumUmbHaben");
 
         // Account number 0 is left out of the result. Add throws if an account repeats, which
@@ -479,22 +481,22 @@ namespace Vallalia.Fibu
       SortedDictionary<ulong, T> result = new SortedDictionary<ulong, T>();
       // Only Buchhaltung, Planung and SapBuchhaltung are accepted. The final else in the table
       // choice below is never reached after this check.
-      if (erfbereich != VallaliaErfBereich.Buchhaltung && erfbereich != VallaliaErfBereich.Planung && erfbereich != VallaliaErfBereich.SapBuchhaltung)
+      if (erfbereich != VallaliaErfBereich.Bilanz && erfbereich != VallaliaErfBereich.Fibu && erfbereich != VallaliaErfBereich.Steuerbilanz)
         throw new ArgumentException(string.Format("Ungültiger Bereich {0}.", erfbereich));
 
       string betragsFelder;
       // Column positions are fixed: 0 account, 1 Soll, 2 Haben, 3 EB, and 4/5 reclassifications
       // only for the bookkeeping areas. The reader below depends on this order.
       betragsFelder = "Kontonummer, SUM(PVZSoll), SUM(PVZHaben), SUM(EBWert)" +
-        ((erfbereich == VallaliaErfBereich.Buchhaltung || erfbereich == VallaliaErfBereich.SapBuchhaltung) ? ", SUM(UmbuchungSoll), SUM(UmbuchungHaben)" : "");
+        ((erfbereich == VallaliaErfBereich.Bilanz || erfbereich == VallaliaErfBereich.Steuerbilanz) ? ", SUM(UmbuchungSoll), SUM(UmbuchungHaben)" : "");
       string tabelle;
-      if (erfbereich == VallaliaErfBereich.Buchhaltung)
+      if (erfbereich == VallaliaErfBereich.Bilanz)
       {
         tabelle = "KontenwerteBilanz";
       }
-      else if (erfbereich == VallaliaErfBereich.Planung)
+      else if (erfbereich == VallaliaErfBereich.Fibu)
         tabelle = "Kontenwerte";
-      else if (erfbereich == VallaliaErfBereich.SapBuchhaltung)
+      else if (erfbereich == VallaliaErfBereich.Steuerbilanz)
         tabelle = "kontenwertebilanzst";
       else
         tabelle = "Kontenwerte";
@@ -517,7 +519,7 @@ namespace Vallalia.Fibu
           kw.Soll = VallaliaSQLValues.GetDecimal(rd, 1);
           kw.Haben = VallaliaSQLValues.GetDecimal(rd, 2);
           kw.EBWert = VallaliaSQLValues.GetDecimal(rd, 3);
-          if (erfbereich == VallaliaErfBereich.Buchhaltung || erfbereich == VallaliaErfBereich.SapBuchhaltung)
+          if (erfbereich == VallaliaErfBereich.Bilanz || erfbereich == VallaliaErfBereich.Steuerbilanz)
           {
             kw.UmbuchungSoll = VallaliaSQLValues.GetDecimal(rd, 4);
             kw.UmbuchungHaben = VallaliaSQLValues.GetDecimal(rd, 5);
@@ -580,7 +582,7 @@ namespace Vallalia.Fibu
       string betragsFelder = "";
       switch (erfbereich)
       {
-        case VallaliaErfBereich.Planung:
+        case VallaliaErfBereich.Fibu:
           // If either a cost centre or a cost unit is given, planning values come from
           // Kostenstellenwerte. That table's fourth column is a constant 0, so EBWert is always 0
           // there.
@@ -595,7 +597,7 @@ namespace Vallalia.Fibu
             betragsFelder = "Kontonummer, SUM(PVZSoll), SUM(PVZHaben), SUM(EBWert)";
           }
           break;
-        case VallaliaErfBereich.Buchhaltung:
+        case VallaliaErfBereich.Bilanz:
           tabelle = "KontenwerteBilanz";
           betragsFelder = "Kontonummer, SUM(PVZSoll), SUM(PVZHaben), SUM(EBWert)," +
                           "SUM(UmbuchungSoll), SUM(UmbuchungHaben)";
@@ -605,7 +607,7 @@ namespace Vallalia.Fibu
         case VallaliaErfBereich.DocBase:
           tabelle = "";
           break;
-        case VallaliaErfBereich.SapBuchhaltung:
+        case VallaliaErfBereich.Steuerbilanz:
           tabelle = "KontenwerteBilanzSt";
           betragsFelder = "Kontonummer, SUM(PVZSoll), SUM(PVZHaben), SUM(EBWert)," +
                           "SUM(UmbuchungSoll), SUM(UmbuchungHaben)";
@@ -634,7 +636,7 @@ namespace Vallalia.Fibu
           kw.EBWert = VallaliaSQLValues.GetDecimal(rd, 3);
           // Reclassification columns exist only for Buchhaltung and SapBuchhaltung. Planung never
           // reads indices 4 and 5.
-          if (erfbereich == VallaliaErfBereich.Buchhaltung || erfbereich == VallaliaErfBereich.SapBuchhaltung)
+          if (erfbereich == VallaliaErfBereich.Bilanz || erfbereich == VallaliaErfBereich.Steuerbilanz)
           {
             kw.UmbuchungSoll = VallaliaSQLValues.GetDecimal(rd, 4);
             kw.UmbuchungHaben = VallaliaSQLValues.GetDecimal(rd, 5);
@@ -651,22 +653,22 @@ namespace Vallalia.Fibu
     static public SortedDictionary<ulong, SortedDictionary<MonatJahr, T>> GetKontenMonatswerte<T>(VallaliaDbConnection mandCon, VallaliaErfBereich erfbereich, DateTime beginn, DateTime ende, IEnumerable<ulong> konten) where T : KontoWert, new()
     {
       SortedDictionary<ulong, SortedDictionary<MonatJahr, T>> result = new SortedDictionary<ulong, SortedDictionary<MonatJahr, T>>();
-      if (erfbereich != VallaliaErfBereich.Buchhaltung && erfbereich != VallaliaErfBereich.Planung && erfbereich != VallaliaErfBereich.SapBuchhaltung)
+      if (erfbereich != VallaliaErfBereich.Bilanz && erfbereich != VallaliaErfBereich.Fibu && erfbereich != VallaliaErfBereich.Steuerbilanz)
         throw new ArgumentException(string.Format("Ungültiger Bereich {0}.", erfbereich));
 
       string betragsFelder;
       // The column order is year, month, account, Soll, Haben, EB, and then reclassifications for
       // the bookkeeping areas. The reader uses these fixed indices.
       betragsFelder = "Wirtschaftsjahr, Monat, Kontonummer, SUM(PVZSoll), SUM(PVZHaben), SUM(EBWert)" +
-        ((erfbereich == VallaliaErfBereich.Buchhaltung || erfbereich == VallaliaErfBereich.SapBuchhaltung) ? ", SUM(UmbuchungSoll), SUM(UmbuchungHaben)" : "");
+        ((erfbereich == VallaliaErfBereich.Bilanz || erfbereich == VallaliaErfBereich.Steuerbilanz) ? ", SUM(UmbuchungSoll), SUM(UmbuchungHaben)" : "");
       string tabelle;
-      if (erfbereich == VallaliaErfBereich.Buchhaltung)
+      if (erfbereich == VallaliaErfBereich.Bilanz)
       {
         tabelle = "KontenwerteBilanz";
       }
-      else if (erfbereich == VallaliaErfBereich.Planung)
+      else if (erfbereich == VallaliaErfBereich.Fibu)
         tabelle = "Kontenwerte";
-      else if (erfbereich == VallaliaErfBereich.SapBuchhaltung)
+      else if (erfbereich == VallaliaErfBereich.Steuerbilanz)
         tabelle = "kontenwertebilanzst";
       else
         tabelle = "Kontenwerte";
@@ -688,7 +690,7 @@ namespace Vallalia.Fibu
           kw.Soll = VallaliaSQLValues.GetDecimal(rd, 3);
           kw.Haben = VallaliaSQLValues.GetDecimal(rd, 4);
           kw.EBWert = VallaliaSQLValues.GetDecimal(rd, 5);
-          if (erfbereich == VallaliaErfBereich.Buchhaltung || erfbereich == VallaliaErfBereich.SapBuchhaltung)
+          if (erfbereich == VallaliaErfBereich.Bilanz || erfbereich == VallaliaErfBereich.Steuerbilanz)
           {
             kw.UmbuchungSoll = VallaliaSQLValues.GetDecimal(rd, 6);
             kw.UmbuchungHaben = VallaliaSQLValues.GetDecimal(rd, 7);

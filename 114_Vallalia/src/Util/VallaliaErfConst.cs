@@ -14,6 +14,7 @@ namespace Vallalia.Util
         JVZ = 3,
         Steuerbilanz = 4,
         ErfBereichUnbekannt = 5, // guess: appended for Erfassung
+        DocBase = 6, // guess: the other version's document area (113 Fibu/KontenManager), a value of its own
     }
 
     /// <summary>
