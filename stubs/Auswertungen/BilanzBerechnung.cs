@@ -16,6 +16,12 @@ namespace Vallalia.Interop.Auswertungen
         {
         }
 
+        /// <summary>nurEbWerte: the columns hold opening balances only (no legacy bookings are found either way).</summary>
+        public BilanzBerechnung(string vallaliaLw, uint mandantNr, uint gliederung, DateTime stichtag, int anzahlVorjahre, bool nurEbWerte)
+            : this(vallaliaLw, mandantNr, gliederung, stichtag, anzahlVorjahre)
+        {
+        }
+
         public BilanzBerechnung(string vallaliaLw, uint mandantNr, uint gliederung, DateTime stichtag, int anzahlVorjahre)
         {
             if (string.IsNullOrEmpty(vallaliaLw)) throw new ArgumentNullException("vallaliaLw");
@@ -42,6 +48,13 @@ namespace Vallalia.Interop.Auswertungen
 
         /// <summary>The accounts of the position, comma separated.</summary>
         public string GetKontenFuerPosition(int spalte, int position) { CheckSpalte(spalte); return string.Empty; }
+
+        /// <summary>The positions with bookings in any of the columns; none, as no legacy bookings are found.</summary>
+        public void GetBewegteZeilen(int[] spalten, ref int[] bewegteZeilen)
+        {
+            foreach (int spalte in spalten) CheckSpalte(spalte);
+            bewegteZeilen = new int[0];
+        }
 
         public decimal GetWertForKonto(int spalte, int position, decimal konto) { CheckSpalte(spalte); return 0m; }
 

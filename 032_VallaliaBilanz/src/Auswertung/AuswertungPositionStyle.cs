@@ -17,6 +17,18 @@ namespace Vallalia.Bilanz.Auswertung
             this.fontStyle = fontStyle;
         }
 
+        /// <summary>
+        /// From a stored outline font; PositionFontStyle numbers Underline and Strikeout the other way round.
+        /// </summary>
+        public AuswertungPositionStyle(string familyName, float size, Vallalia.Stamm.Gliederungen.PositionFontStyle style)
+            : this(familyName, size, FontStyle.Regular)
+        {
+            if ((style & Vallalia.Stamm.Gliederungen.PositionFontStyle.Bold) != 0) this.fontStyle |= FontStyle.Bold;
+            if ((style & Vallalia.Stamm.Gliederungen.PositionFontStyle.Italic) != 0) this.fontStyle |= FontStyle.Italic;
+            if ((style & Vallalia.Stamm.Gliederungen.PositionFontStyle.Underline) != 0) this.fontStyle |= FontStyle.Underline;
+            if ((style & Vallalia.Stamm.Gliederungen.PositionFontStyle.Strikeout) != 0) this.fontStyle |= FontStyle.Strikeout;
+        }
+
         public string FamilyName
         {
             get { return this.familyName; }

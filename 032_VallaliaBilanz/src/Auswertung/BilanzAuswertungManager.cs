@@ -39,9 +39,9 @@ namespace Vallalia.Bilanz.Auswertung
             this.mandantNr = mandantNr;
             this.bilanzGliederung = bilanzGliederung;
 
-            using (VallaliaDbConnection configConnectionFileSystem = new VallaliaDbConnection(wmdrive, VallaliaDbTypEnum.System, true))
-            using (VallaliaDbConnection dbConnectionCommonData = new VallaliaDbConnection(wmdrive, VallaliaDbTypEnum.SystemPersoenlich, true))
-            using (VallaliaDbConnection dbConnectionBookingFacts = new VallaliaDbConnection(wmdrive, VallaliaDbTypEnum.MandantZeitraeume, mandantNr, true))
+            using (VallaliaDbConnection configConnectionFileSystem = new VallaliaDbConnection(wmdrive, VallaliaDbTypEnum.Org, true))
+            using (VallaliaDbConnection dbConnectionCommonData = new VallaliaDbConnection(wmdrive, VallaliaDbTypEnum.Rew, true))
+            using (VallaliaDbConnection dbConnectionBookingFacts = new VallaliaDbConnection(wmdrive, VallaliaDbTypEnum.Rew, mandantNr, true))
             {
                 // Mandantenstamm mit Sachkontenstamm laden und verknüpfen
                 mandant = MandantenManager.LoadMandant<Mandant>(configConnectionFileSystem, mandantNr);
@@ -188,7 +188,7 @@ namespace Vallalia.Bilanz.Auswertung
             {
                 if (bewegtePositionen.Contains((int)posBil.ID))
                 {
-                    if (posBil.BilanzBereich == Vallalia.Stamm.Gliederungen.BilanzBereich.Aktiva || posBil.BilanzBereich == Vallalia.Stamm.Gliederungen.BilanzBereich.Passiva)
+                    if (posBil.BilanzBereich == Vallalia.Stamm.Gliederungen.BilanzBereich.AKTIVA || posBil.BilanzBereich == Vallalia.Stamm.Gliederungen.BilanzBereich.PASSIVA)
                     {
                         this.GetKontenAndWerte(berechnungBilanz, ausw.Zeitraeume, posBil, positionBilanzCollection, sonstigePos, einst, true);
                     }
@@ -453,7 +453,7 @@ namespace Vallalia.Bilanz.Auswertung
                     // Rows with no movement or no reporting action are skipped, and so are their
                     // numbers. The balance-total-before-special-items row is always created, so
                     // the merge of rows 99998 and 99999 can find it.
-                    if (((einst.NurBewegtePositionen ? bewegtePositionen.Contains((int)posBil.ID) : true) || posBil.Summenzeile == BilanzSummenzeile.BilanzsummeVorStundRueckl) && (!einst.NurBerichtendePositionen || posBil.BerichtAction != BerichtActions.Negativ))
+                    if (((einst.NurBewegtePositionen ? bewegtePositionen.Contains((int)posBil.ID) : true) || posBil.Summenzeile == BilanzSummenzeile.BilanzsummeVorStundRueckl) && (!einst.NurBerichtendePositionen || posBil.BerichtAction != BerichtActions.NichtBerichten))
                     {
                         BilanzAuswertungPosition pos = new BilanzAuswertungPosition(ausw);
                         pos.Bezeichnung = posBil.Gliederungstext;
@@ -479,16 +479,16 @@ namespace Vallalia.Bilanz.Auswertung
 
                         switch (posBil.BilanzBereich)
                         {
-                            case Vallalia.Stamm.Gliederungen.BilanzBereich.Aktiva:
+                            case Vallalia.Stamm.Gliederungen.BilanzBereich.AKTIVA:
                                 pos.BilanzBereich = BilanzBereich.Aktiva;
                                 break;
-                            case Vallalia.Stamm.Gliederungen.BilanzBereich.Aufwand:
+                            case Vallalia.Stamm.Gliederungen.BilanzBereich.AUFWAND:
                                 pos.BilanzBereich = BilanzBereich.Aufwand;
                                 break;
-                            case Vallalia.Stamm.Gliederungen.BilanzBereich.Ertrag:
+                            case Vallalia.Stamm.Gliederungen.BilanzBereich.ERTRAG:
                                 pos.BilanzBereich = BilanzBereich.Ertrag;
                                 break;
-                            case Vallalia.Stamm.Gliederungen.BilanzBereich.Passiva:
+                            case Vallalia.Stamm.Gliederungen.BilanzBereich.PASSIVA:
                                 pos.BilanzBereich = BilanzBereich.Passiva;
                                 break;
                         }
@@ -517,7 +517,7 @@ namespace Vallalia.Bilanz.Auswertung
 
                         if (!posBil.NummerierungUnterdruecken)
                         {
-                            pos.Nummerierung = BilanzNummerierung.GetNummerierung(posBil.Numerierung, nr);
+                            pos.Nummerierung = Vallalia.Rechnungswesen.Gliederung.GetNummerierung((Vallalia.GliederungNumerierung)posBil.Numerierung, nr);
                         }
 
                         // When a row is flagged, the next sibling reuses its sequence number.
@@ -652,7 +652,7 @@ namespace Vallalia.Bilanz.Auswertung
                         // Find returns null when the account has no mapping to this row, and
                         // reading Ordnungszahl then throws. This lookup is skipped for the "other
                         // accounts" row, which collects accounts from many positions.
-                        KontenZuordnung kontenZuordnung = zuordnungen.Find(item => item.Kontonummer == konto);
+                        KontenZuordnung kontenZuordnung = zuordnungen.Find(item => (long)item.Kontonummer == konto);
                         posKonto.Ordnungszahl = kontenZuordnung.Ordnungszahl;
                     }
                     posKonto.Bezeichnung = string.IsNullOrEmpty(k.BezeichnungBilanz) ? k.BezeichnungFibu : k.BezeichnungBilanz;
@@ -683,7 +683,7 @@ namespace Vallalia.Bilanz.Auswertung
                         if (sonstigeBewegteKonten)
                         {
                             // Passiva mit umgekehrtem Vorzeichen
-                            if (posBil.BilanzBereich == Vallalia.Stamm.Gliederungen.BilanzBereich.Passiva)
+                            if (posBil.BilanzBereich == Vallalia.Stamm.Gliederungen.BilanzBereich.PASSIVA)
                             {
                                 wertKonto = -wertKonto;
                             }
@@ -761,7 +761,7 @@ namespace Vallalia.Bilanz.Auswertung
                                             pos.BilanzBereich == BilanzBereich.Ertrag;
                                         break;
 
-                                    case AnzeigenIn.Keine:
+                                    case AnzeigenIn.Immer:
                                         allowed = true;
                                         break;
 
@@ -815,7 +815,7 @@ namespace Vallalia.Bilanz.Auswertung
 
             // Special "of which not covered" amount for a GmbH. It applies only to positions 23400
             // and 23600, and is computed per period.
-            if (einst.DavonPosition && mandant.Rechtsform == MandantRechtsForm.GmbH && (posBil.Gliederungsposition == 23400 || posBil.Gliederungsposition == 23600))
+            if (einst.DavonPosition && mandant.Rechtsform == MandantRechtsForm.Kapitalgesellschaft && (posBil.Gliederungsposition == 23400 || posBil.Gliederungsposition == 23600))
             {
                 this.GetSonderDavonPosition(berechnungBilanz, posBil, aktuell, dDavPos);
 

@@ -703,5 +703,12 @@ namespace Vallalia.Stamm
 		Immimobilien = 199, // guess: appended for 015 AfaAccessMandant.cs
 		Poolankauf = 200, // guess: appended for 015 AfaWirtschaftsgutManager.cs
 		Zugang = 201, // guess: appended for 015 AfaAccessMandant.cs
+		ErgebnisvortragAufneh = 202, // guess: appended for 032 Auswertung/BilanzAuswertungManager
+		ErgebnisvortragVorjahr = 203, // guess: appended for 032 Auswertung/BilanzAuswertungManager
+		Gewinnvortrag = 204, // guess: appended for 032 Auswertung/BilanzAuswertungManager
+		EntnahmenOffeneHg = 205, // guess: appended for 032 Auswertung/BilanzAuswertungManager
+		Zurverfuegungsstellung = 206, // guess: appended for 032 Auswertung/BilanzAuswertungManager
+		EntnahmenKommanditist = 207, // guess: appended for 032 Auswertung/BilanzAuswertungManager
+		EntnahmenKommanditistVj = 208, // guess: appended for 032 Auswertung/BilanzAuswertungManager
 	}
 } // end namespace

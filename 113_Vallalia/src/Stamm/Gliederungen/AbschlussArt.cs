@@ -21,6 +21,7 @@ namespace Vallalia.Stamm.Gliederungen
         /// <summary>
         /// Einnahmen-Überschuß-Rechner
         /// </summary>
-        VierDreiRechner
+        VierDreiRechner,
+        Einzel = 3, // guess: appended for 032 Auswertung/BilanzAuswertungManager (single-entity closing)
     }
 }

@@ -86,6 +86,11 @@ namespace Vallalia.Stamm.Gliederungen
         klassenSumme = 23, // guess: appended for 032 NBilanzManager
         ordnerSumme = 24, // guess: appended for 032 NBilanzManager
         gleicheSumme = 25, // guess: appended for 032 NBilanzManager
+        BilanzsummeVorStundRueckl = 26, // guess: appended for 032 Auswertung/BilanzAuswertungManager
+        Bewegungsbilanz = 27, // guess: appended for 032 Auswertung/BilanzAuswertungManager
+        Nettoaenderung = 28, // guess: appended for 032 Auswertung/BilanzAuswertungManager
+        Ergebnisverwendung = 29, // guess: appended for 032 Auswertung/BilanzAuswertungManager
+        Ueberschuldung = 30, // guess: appended for 032 Auswertung/BilanzAuswertungManager
     }
 
     /// <summary>
