@@ -517,7 +517,7 @@ namespace Vallalia.Bilanz.Auswertung
 
                         if (!posBil.NummerierungUnterdruecken)
                         {
-                            pos.Nummerierung = Vallalia.Rechnungswesen.Gliederung.GetNummerierung((Vallalia.GliederungNumerierung)posBil.Numerierung, nr);
+                            pos.Nummerierung = Vallalia.Rechnungswesen.Gliederung.GetNummerierung((Vallalia.GliederungNumerierung)posBil.Numerierung, nr); // guess: the stored numbering kind uses GliederungNumerierung's numbers (0 none, 1 A,B,C .. 5 aa,ab)
                         }
 
                         // When a row is flagged, the next sibling reuses its sequence number.
