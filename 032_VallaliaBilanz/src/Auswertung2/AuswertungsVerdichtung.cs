@@ -33,6 +33,15 @@ namespace Vallalia.Bilanz.Auswertung2
         /// Variante mit Kontenausweis
         /// </summary>
         [Description("Mit Kontenausweis")]
-        MitKontenausweis
+        MitKontenausweis,
+        // guess: other-version forms the placeholder editor names (values appended)
+        Keine,
+        Kontoorientiert,
+        LeerzeilenKontoorientiert,
+        // guess: other-version levels of BilanzAuswertungManager, which compares the level by number
+        // with GliederungNumerierung (3 = "1, 2, 3", 4 = "a, b, c", 5 = "aa, ab"): the sub-group level
+        // shares 4 with OhneKontenausweis, the accounts level 5 with MitKontenausweis.
+        UGruppenverdichtung = OhneKontenausweis,
+        KontenMitKonsogruppe = MitKontenausweis,
     }
 }

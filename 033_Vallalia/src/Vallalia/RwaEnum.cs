@@ -25,6 +25,8 @@ namespace Vallalia
     Kostenstellen = 5, // guess: appended for 087 GliederungCalculator
     Kostenträger = 6, // guess: appended for 087 GliederungCalculator
     FibuLinkGuV = 7, // guess: appended for 087 GliederungCalculator
+    BilanzstrukturGuV = 8, // guess: appended for 078 ObjectManager
+    AuswertungGeldflussrechnung = 9, // guess: appended for 078 ObjectManager
   }
 
   /// <summary>
@@ -235,8 +237,13 @@ namespace Vallalia
     ZwischAufwandEin = 143, // guess: appended for 032 BilanzAuswertungPosition
     ZwischErgAus = 144, // guess: appended for 032 BilanzAuswertungPosition
     ZwischErgEin = 145, // guess: appended for 032 BilanzAuswertungPosition
-
-
+    // guess: other-version position kinds the report placeholder names (values appended)
+    Gesamtleistung,
+    Umsatzerloese,
+    // guess: other-version balance kinds and the mixed-items display line of 032 Auswertung2.BilanzAuswertungManager (values appended)
+    Aufwandssaldo,
+    Ertragssaldo,
+    DisplayMischposten,
   }
 
   /// <summary>

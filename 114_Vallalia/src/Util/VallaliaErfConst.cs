@@ -14,6 +14,7 @@ namespace Vallalia.Util
         JVZ = 3,
         Steuerbilanz = 4,
         ErfBereichUnbekannt = 5, // guess: appended for Erfassung
+        DocBase = 6, // guess: the other version's document area (113 Fibu/KontenManager), a value of its own
     }
 
     /// <summary>
@@ -33,6 +34,8 @@ namespace Vallalia.Util
         SAMMELKONTO = 9,
         SAMMELKONTOGEGENKONTO = 10,
         ErfTypUnbekannt = 11, // guess: appended for Erfassung
+        // guess: the open-item capture kind the OPOS placeholder looks up (value appended)
+        OPOS = 12,
     }
 
     /// <summary>

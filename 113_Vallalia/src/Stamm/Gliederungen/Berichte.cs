@@ -13,6 +13,10 @@ namespace Vallalia.Stamm.Gliederungen
         PASSIVA,
         AUFWAND,
         ERTRAG,
+        AktivaAnlageVermoegen = 5, // guess: appended for 078 BausteinGliederungSimple
+        PassivaEigenkapitalRuecklagen = 6, // guess: appended for 078 BausteinGliederungSimple
+        PassivaRueckstellung = 7, // guess: appended for 078 BausteinGliederungSimple
+        AktivaUmlaufVermoegen = 8, // guess: appended for 078 BausteinGliederungSimple
     }
 
     /// <summary>
@@ -82,6 +86,11 @@ namespace Vallalia.Stamm.Gliederungen
         klassenSumme = 23, // guess: appended for 032 NBilanzManager
         ordnerSumme = 24, // guess: appended for 032 NBilanzManager
         gleicheSumme = 25, // guess: appended for 032 NBilanzManager
+        BilanzsummeVorStundRueckl = 26, // guess: appended for 032 Auswertung/BilanzAuswertungManager
+        Bewegungsbilanz = 27, // guess: appended for 032 Auswertung/BilanzAuswertungManager
+        Nettoaenderung = 28, // guess: appended for 032 Auswertung/BilanzAuswertungManager
+        Ergebnisverwendung = 29, // guess: appended for 032 Auswertung/BilanzAuswertungManager
+        Ueberschuldung = 30, // guess: appended for 032 Auswertung/BilanzAuswertungManager
     }
 
     /// <summary>
