@@ -261,44 +261,6 @@ namespace Vallalia.Stamm
         }
 
 
-        /// <summary>
-        /// Saldo (EB + PVZ Soll - PVZ Haben) je Konto über die Monate von <paramref name="datumVon"/> bis
-        /// <paramref name="datumBis"/>; Fibu liest Kontenwerte, die anderen Bereiche KontenwerteBilanz mit den
-        /// Umbuchungen (wie Konto.GetEbWert). Ohne Kontonummern alle Sachkonten. Aus dem Aufrufer GeldSaldenManager.LoadSalden.
-        /// </summary>
-        public static SortedDictionary<ulong, decimal> GetSaldoForKonten(VallaliaDbConnection mand, IEnumerable<ulong> kontoNummern, VallaliaErfBereich erfBereich, DateTime datumVon, DateTime datumBis)
-        {
-            if (mand == null)
-                throw new ArgumentNullException(nameof(mand));
-            bool fibu = erfBereich == VallaliaErfBereich.Fibu;
-            string from = fibu ? "Kontenwerte" : "KontenwerteBilanz";
-            string sql = "SELECT " + from + ".Kontonummer, SUM(EbWert) + SUM(PVZSoll) - SUM(PVZHaben)"
-                + (fibu ? "" : " + SUM(UmbuchungSoll) - SUM(UmbuchungHaben)")
-                + " FROM " + from + " INNER JOIN Sachkonten ON " + from + ".Kontonummer = Sachkonten.Kontonummer"
-                + " WHERE " + from + ".Wirtschaftsjahr * 100 + " + from + ".Monat BETWEEN @Von AND @Bis";
-            var parameters = new List<object> { datumVon.Year * 100 + datumVon.Month, datumBis.Year * 100 + datumBis.Month };
-            var nummern = new List<string>();
-            if (kontoNummern != null)
-                foreach (ulong nr in kontoNummern)
-                {
-                    nummern.Add("@K" + nummern.Count);
-                    parameters.Add((double)nr);
-                }
-            if (nummern.Count > 0)
-                sql += " AND Sachkonten.Kontonummer IN (" + string.Join(", ", nummern) + ")";
-            sql += " GROUP BY " + from + ".Kontonummer";
-
-            var result = new SortedDictionary<ulong, decimal>();
-            using (DbDataReader rd = VallaliaDataConnector.ExecuteReader(mand, sql, parameters.ToArray()))
-                while (rd.Read())
-                {
-                    ulong konto = VallaliaSQLValues.GetULong(rd, 0);
-                    if (konto > 0)
-                        result[konto] = VallaliaSQLValues.GetDecimal(rd, 1);
-                }
-            return result;
-        }
-
         public static bool IstKontoInMandant(DbConnection con, ulong kontonummer)
         {
             try
