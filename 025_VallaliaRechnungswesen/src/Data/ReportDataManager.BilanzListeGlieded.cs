@@ -1,4 +1,3 @@
-using Vallalia.Rechnungswesen.Buchung;
 using Vallalia.Rechnungswesen.Calculations;
 using System;
 using System.Collections.Generic;
