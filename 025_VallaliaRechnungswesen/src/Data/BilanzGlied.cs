@@ -1,5 +1,4 @@
 using System;
-using Vallalia.ComponentModel;
 using System.Collections.Generic;
 using Vallalia.Datalayer;
 using Vallalia.Rechnungswesen.Design;

@@ -391,41 +391,41 @@ namespace Vallalia.Rechnungswesen.Data
             {
                 if (!pw.HasPosition)
                 {
-                    return GliederungNumerierung.None;
+                    return GliederungNumerierung.Keine;
                 }
 
                 // eigene
                 GliederungNumerierung nr = pw.PositionNumerierung;
-                if (nr != GliederungNumerierung.None)
+                if (nr != GliederungNumerierung.Keine)
                 {
                     return nr;
                 }
 
                 // Verdichtung der anderen Nachbarn errechnen
-                if (GetEbene(pw) != 0 && nr == GliederungNumerierung.None && pw.Parent != null)
+                if (GetEbene(pw) != 0 && nr == GliederungNumerierung.Keine && pw.Parent != null)
                 {
                     int index = pw.Parent.Positionen.IndexOf(pw);
 
-                    // Alle Possis davor auf gleichen Nummer untersuchen. Return GliederungNumerierung.None, wenn ungleich aktuellem Wert
+                    // Alle Possis davor auf gleichen Nummer untersuchen. Return GliederungNumerierung.Keine, wenn ungleich aktuellem Wert
                     for (int i = index - 1; i >= 0; i--)
                     {
-                        if (pw.Parent.Positionen[i].PositionNumerierung != GliederungNumerierung.None)
+                        if (pw.Parent.Positionen[i].PositionNumerierung != GliederungNumerierung.Keine)
                         {
                             nr = pw.Parent.Positionen[i].PositionNumerierung;
                             break;
                         }
                     }
-                    // Alle Possis danach auf gleichen Nummer untersuchen. Return GliederungNumerierung.None, wenn ungleich aktuellem Wert
+                    // Alle Possis danach auf gleichen Nummer untersuchen. Return GliederungNumerierung.Keine, wenn ungleich aktuellem Wert
                     for (int i = index + 1; i < pw.Parent.Positionen.Count; i++)
                     {
-                        if (pw.Parent.Positionen[i].PositionNumerierung != GliederungNumerierung.None)
+                        if (pw.Parent.Positionen[i].PositionNumerierung != GliederungNumerierung.Keine)
                         {
-                            if (nr != GliederungNumerierung.None && nr != pw.Parent.Positionen[i].PositionNumerierung)
+                            if (nr != GliederungNumerierung.Keine && nr != pw.Parent.Positionen[i].PositionNumerierung)
                             {
-                                nr = GliederungNumerierung.None;
+                                nr = GliederungNumerierung.Keine;
                                 break;
                             }
-                            if (nr != GliederungNumerierung.None)
+                            if (nr != GliederungNumerierung.Keine)
                             {
                                 break;
                             }
@@ -518,8 +518,8 @@ namespace Vallalia.Rechnungswesen.Data
             {
                 if (verdichtungTiefste.Count == 0)
                 {
-                    verdichtungTiefste.Add(GliederungBereich.Aktiv, GliederungNumerierung.None);
-                    verdichtungTiefste.Add(GliederungBereich.Passiv, GliederungNumerierung.None);
+                    verdichtungTiefste.Add(GliederungBereich.Aktiv, GliederungNumerierung.Keine);
+                    verdichtungTiefste.Add(GliederungBereich.Passiv, GliederungNumerierung.Keine);
 
                     foreach (GliederungCalculator.IPositionwert tw in GetPrintablePositions())
                     {
@@ -565,7 +565,7 @@ namespace Vallalia.Rechnungswesen.Data
                     return verdichtungTiefste[bereich];
                 }
 
-                return GliederungNumerierung.None;
+                return GliederungNumerierung.Keine;
             }
 
             /// <summary>

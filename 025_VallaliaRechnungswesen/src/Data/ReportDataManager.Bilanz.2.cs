@@ -418,7 +418,32 @@ namespace Vallalia.Rechnungswesen.Data
 				return column.Type == Vallalia.Rechnungswesen.Design.ReportColumnType.Saldo || column.Type == Vallalia.Rechnungswesen.Design.ReportColumnType.AbweichungHbSb || column.Type == Vallalia.Rechnungswesen.Design.ReportColumnType.Gewinnkorrektur;
 			}
 
-			// EnumerateVisiblePositions/EnumerateVisibleKonten: see ReportDataManager.11.cs
+			private IEnumerable<GliederungCalculator.Positionwert> EnumerateVisiblePositions()
+			{
+				foreach (GliederungCalculator.Positionwert position in this.gliederungswerte.PositionenListe.Positionen)
+				{
+					if (this.IsPositionVisible(position))
+						yield return position;
+				}
+			}
+
+			private IEnumerable<GliederungCalculator.Positionwert> EnumerateVisiblePositions(IEnumerable<GliederungCalculator.Positionwert> positions)
+			{
+				foreach (GliederungCalculator.Positionwert position in positions)
+				{
+					if (this.IsPositionVisible(position))
+						yield return position;
+				}
+			}
+
+			private IEnumerable<GliederungCalculator.Positionkontenwert> EnumerateVisibleKonten(IEnumerable<GliederungCalculator.Positionkontenwert> konten)
+			{
+				foreach (GliederungCalculator.Positionkontenwert konto in konten)
+				{
+					if (this.IsKontoVisible(konto))
+						yield return konto;
+				}
+			}
 
 			private bool IsPositionVisible(GliederungCalculator.Positionwert position)
 			{
@@ -525,7 +550,7 @@ namespace Vallalia.Rechnungswesen.Data
 				return false;
 			}
 
-			private bool IsPositionInGuV(Vallalia.Rechnungswesen.GliederungPosition position)
+			private bool IsPositionInGuV(Vallalia.GliederungPosition position)
 			{
 				return position.Bereich == Vallalia.GliederungBereich.AblaufErlaeuterung ||
 					position.Bereich == Vallalia.GliederungBereich.Aufwand ||

@@ -1,3 +1,4 @@
+using Vallalia.Rechnungswesen.Buchung;
 using Vallalia.Rechnungswesen.Calculations;
 using System;
 using System.Collections.Generic;

@@ -8,6 +8,7 @@ using Vallalia.ActiveDesktop;
 using Vallalia.Common;
 using Vallalia.ComponentModel;
 using Vallalia.DALC;
+using Vallalia.Rechnungswesen.Data.Settings;
 using Vallalia.Rechnungswesen.Design;
 using Vallalia.Rechnungswesen.PC2.BilGlied;
 using Vallalia.Rechnungswesen.PC2.Design;
