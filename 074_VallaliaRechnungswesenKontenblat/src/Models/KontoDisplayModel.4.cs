@@ -326,6 +326,24 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Models
       Vallalia.Common.Ui.Utils.Utilities.Send(Key.Return, Keyboard.PreviewKeyUpEvent);
     }
 
+    public ICommand ZinsRechnerCommand
+      => _zinsRechnerCommand
+      ?? (_zinsRechnerCommand = new DelegateCommand(OpenZinsRechner));
+
+    /// <summary>
+    /// Opens the interest calculator over this account's bookings of the year, with the rates stored for the account.
+    /// </summary>
+    private void OpenZinsRechner(object obj)
+    {
+      // guess: the account's ZinsOptions are kept as JSON in the client option "ZinsOptions_<KontoId>"
+      var json = Kontoblatt.DataModel.GetMandantOption<string>($"ZinsOptions_{Id}", null);
+      var optionen = string.IsNullOrEmpty(json) ? new ZinsOptions(Id) : Newtonsoft.Json.JsonConvert.DeserializeObject<ZinsOptions>(json);
+      var gegenKonto = optionen.GegenKontoId == 0 ? null : Kontoblatt.DataModel.Konto(WirtschaftsJahr.Wirtschaftsjahr, optionen.GegenKontoId);
+      var model = new ZinsRechnerModel(Kontoblatt, KontoNode, gegenKonto);
+      model.Berechnen(optionen, (Allbuchungen ?? new List<Buchung>()).Select(b => b.BuchungBilanz), Start, Ende, 0m);
+      new ZinsRechnerDialog(Kontoblatt.SystemModel.MainWindow, model).ShowDialog();
+    }
+
     public ICommand FilterGegenKontoCommand
       => _filterGegenKontoCommand
       ?? (_filterGegenKontoCommand = new DelegateCommand(o =>

@@ -255,7 +255,59 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Models
             Properties.Settings.Default.Save();
         }
 
-        public bool DigestDownCommand(System.Windows.Input.KeyEventArgs keyEventArgs) => CurrentKonto?.DigestDownCommand(keyEventArgs) ?? false;
+        public bool DigestDownCommand(System.Windows.Input.KeyEventArgs keyEventArgs)
+        {
+            // F3 switches the search over all bookings on and off, as in its dialog.
+            if (keyEventArgs.Key == System.Windows.Input.Key.F3)
+            {
+                GlobaleSuche = !GlobaleSuche;
+                return true;
+            }
+            return CurrentKonto?.DigestDownCommand(keyEventArgs) ?? false;
+        }
+
+        private bool _globaleSuche;
+        private GlobaleSucheDialog _globaleSucheDialog;
+
+        /// <summary>
+        /// Shows or hides the search over all bookings; its dialog is built once and only hidden when switched off.
+        /// </summary>
+        public bool GlobaleSuche
+        {
+            get => _globaleSuche;
+            set
+            {
+                if (value == _globaleSuche)
+                {
+                    return;
+                }
+                _globaleSuche = value;
+                if (value)
+                {
+                    if (_globaleSucheDialog == null)
+                    {
+                        _globaleSucheDialog = new GlobaleSucheDialog(SystemModel.MainWindow, new GlobaleSucheModel(this) { Dispatcher = Dispatcher });
+                    }
+                    _globaleSucheDialog.Show();
+                }
+                else
+                {
+                    _globaleSucheDialog?.Hide();
+                }
+                OnPropertyChanged(nameof(GlobaleSuche));
+            }
+        }
+
+        /// <summary>
+        /// Set once the sheet is disposed: the search dialog then really closes.
+        /// </summary>
+        public bool GoingDown { get; private set; }
+
+        /// <summary>The fiscal year of the given id, null when the client has none such.</summary>
+        public WirtschaftsJahr GetWirtschaftsjahr(long wirtschaftsjahrId)
+        {
+            return SystemModel.Wirtschaftsjahre(this).OfType<WirtschaftsJahr>().FirstOrDefault(j => j.Id == wirtschaftsjahrId);
+        }
 
         public bool DigestUpCommand(System.Windows.Input.KeyEventArgs keyEventArgs) => CurrentKonto?.DigestUpCommand(keyEventArgs) ?? false;
 
@@ -405,6 +457,9 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Models
 
         public void Dispose()
         {
+            GoingDown = true;
+            _globaleSucheDialog?.Close();
+            _globaleSucheDialog = null;
             foreach (var datei in TempFileManager)
             {
                 try
