@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.Linq;
 using System.Text;
-using System.Windows;
 using System.Windows.Input;
 using Vallalia.Common.Ui.Utils;
 using Vallalia.Common.OsTools.Annotations;
@@ -41,9 +40,9 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Models
         }));
 
         /// <summary>
-        /// The dialog that shows this model.
+        /// The dialog that shows this model (typed object, so the model also loads where WPF does not run).
         /// </summary>
-        public Window Window { get; set; }
+        public object Window { get; set; }
 
         public KontoNode Konto { get; }
 
