@@ -16,5 +16,9 @@ namespace Vallalia.Kanzlei
 
 		[DllImport("user32.dll", CharSet = CharSet.Unicode, SetLastError = true)]
 		internal static extern int PostMessage(HandleRef hWnd, int msg, IntPtr wParam, IntPtr lParam);
+
+		[DllImport("user32.dll")]
+		[return: MarshalAs(UnmanagedType.Bool)]
+		internal static extern bool SetForegroundWindow(IntPtr hWnd);
 	}
 }

@@ -360,7 +360,7 @@ namespace Vallalia.Kanzlei.Scan
                 return StandardTiff(bitmap, imageInfo.XResolution, imageInfo.YResolution, out imgPath);
         }
 
-        internal static Image SetAndSaveImage(Bitmap bitmap, IScanSource scanSource, out string imgPath)
+        internal static Image SetAndSaveImage(Bitmap bitmap, ScanSource scanSource, out string imgPath)
         {
             if (bitmap.PixelFormat == PixelFormat.Format1bppIndexed)
                 return CompressionCcitt4Tiff(bitmap, scanSource.Dpi, scanSource.Dpi, out imgPath);

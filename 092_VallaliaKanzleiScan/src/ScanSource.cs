@@ -68,6 +68,16 @@ namespace Vallalia.Kanzlei.Scan
 
         public ScanInterfaceType InterfaceType { get; private set; }
 
+        // The built IScanSource (093's, which the scanning dialog and TWAIN/remote sources use) names the
+        // interface InterfaceType and carries the brightness step as an int.
+        InterfaceType IScanSource.InterfaceType => (InterfaceType)Enum.Parse(typeof(InterfaceType), InterfaceType.ToString());
+
+        int IScanSource.Brightness
+        {
+            get => (int)Brightness;
+            set => Brightness = (Brightness)value;
+        }
+
         public abstract Boolean UseCommonDialog { get; }
 
         public Boolean HasFlatbed

@@ -33,7 +33,7 @@ namespace Vallalia.Kanzlei.Scan
 
         private static void DeleteTempFiles()
         {
-            Win32.BeginThreadBackgroundMode();
+            Vallalia.Common.Win32.BeginThreadBackgroundMode();
             string[] fileNames = Directory.GetFiles(Path.GetTempPath());
             foreach(string fileName in fileNames)
                 if(Path.GetFileName(fileName).StartsWith(TempFilePrefix))

@@ -96,7 +96,7 @@ namespace Vallalia.Kanzlei.Scan
 		/// Applies each source's saved section and returns the last source whose DisplayValue
 		/// equals the stored LastSource, or null when none matches.
 		/// </summary>
-		internal static void LoadSourceSettings(IEnumerable<IScanSource> scanSources, out IScanSource lastUsed)
+		internal static void LoadSourceSettings(IEnumerable<ScanSource> scanSources, out ScanSource lastUsed)
 		{
 			var ini = new IniDocument();
 			ini.Load(GetCfgPath());
@@ -119,7 +119,7 @@ namespace Vallalia.Kanzlei.Scan
 			}
 		}
 
-		internal static void SaveSourceSettings(IEnumerable<IScanSource> scanSources)
+		internal static void SaveSourceSettings(IEnumerable<ScanSource> scanSources)
 		{
 			var ini = new IniDocument();
 			// Loaded first so that sections not touched here, such as Settings, are written back
@@ -220,6 +220,19 @@ namespace Vallalia.Kanzlei.Scan
 			}
 		}
 
+		[DefaultValue(false)]
+		internal static bool SuppressBlankImages
+		{
+			get
+			{
+				// guess: value name "SuppressBlankImages" beside UsePdfA (only WIAController reads it)
+				using (var key = Registry.CurrentUser.OpenSubKey(RegKeyName, false))
+				{
+					return Equals(key?.GetValue("SuppressBlankImages"), 1);
+				}
+			}
+		}
+
 		internal static bool IsTwainWiaBridgeEnabled
 		{
 			get
@@ -258,7 +271,7 @@ namespace Vallalia.Kanzlei.Scan
 			set { IniFile.SetValue(ConstSettingsSection, "LastSource", value, GetCfgPath()); }
 		}
 
-		private static void LoadSourceSettings(IScanSource scanSource, IniDocument ini)
+		private static void LoadSourceSettings(ScanSource scanSource, IniDocument ini)
 		{
 			// Without a section the source keeps its current values; every entry below is applied
 			// only if it parses.
@@ -340,7 +353,7 @@ namespace Vallalia.Kanzlei.Scan
 			}
 		}
 
-		private static void SaveSourceSettings(IScanSource scanSource, IniDocument ini)
+		private static void SaveSourceSettings(ScanSource scanSource, IniDocument ini)
 		{
 			// Sections are keyed by DisplayValue, so sources with the same display name share one
 			// section.

@@ -50,6 +50,14 @@ namespace Vallalia.Kanzlei.Scan
         }
 
         /// <summary>
+        /// Verfügbare Scanquellen für ein Fenster ermitteln, von dem nur das Handle bekannt ist
+        /// </summary>
+        public static List<IScanSource> GetSources(IntPtr windowHandle, Boolean checkCaps)
+        {
+            return GetSources(Vallalia.Interop.NativeAppWindow.FromHandle(windowHandle), checkCaps);
+        }
+
+        /// <summary>
         /// Scanvorgang starten
         /// </summary>
         public void Scan(IScanSource source)

@@ -15,9 +15,19 @@ namespace Vallalia.Kanzlei.Scan
         /// <summary>
         /// The list is used as the list box's data source, so its items must expose DisplayValue.
         /// </summary>
+        /// <summary>
+        /// Lists the sources itself (the batch scan opens the dialog this way).
+        /// </summary>
+        public ScanningDialog() : this(null)
+        {
+        }
+
         public ScanningDialog(List<IScanSource> sources)
         {
             InitializeComponent();
+
+            if (sources == null)
+                sources = ScanController.GetSources(this, true);
 
             controller = new ScanController(this);
             controller.ImageScanned += new EventHandler<ImageScannedEventArgs>(controller_ImageScanned);
@@ -53,6 +63,21 @@ namespace Vallalia.Kanzlei.Scan
             }
         }
         #endregion
+
+        /// <summary>
+        /// Colour format every scan of this dialog uses; None leaves the source's own.
+        /// </summary>
+        public ColorFormat FixedColorFormat { get; set; }
+
+        /// <summary>
+        /// Resolution every scan of this dialog uses; None leaves the source's own.
+        /// </summary>
+        public CommonResolution FixedResolution { get; set; }
+
+        /// <summary>
+        /// Closes the dialog with OK, handing over the pages, once a scan has finished.
+        /// </summary>
+        public bool CloseAfterScan { get; set; }
 
         #region Events
         public event EventHandler<ImagesScannedEventArgs> ImagesScanned;
@@ -116,6 +141,9 @@ namespace Vallalia.Kanzlei.Scan
 
             _btAbort.Enabled = true;
             _btScan.Enabled = true;
+
+            if (CloseAfterScan)
+                _btAbort_Click(this, EventArgs.Empty);
         }
 
         private void controller_ImagesScanned(object sender, ImagesScannedEventArgs e)
@@ -127,7 +155,9 @@ namespace Vallalia.Kanzlei.Scan
 
         private void controller_ImageScanned(object sender, ImageScannedEventArgs e)
         {
-            OnImageScanned(e.Image);
+            // The args go on as they are, so the file the source saved the page to (Path) reaches
+            // the batch scan.
+            ImageScanned?.Invoke(this, e);
         }
 
         private void _btAbort_Click(object sender, EventArgs e)
@@ -155,6 +185,15 @@ namespace Vallalia.Kanzlei.Scan
             else if (rbBrightSehrHell.Checked) src.Brightness = -2;
             else if (rbBrightDunkel.Checked) src.Brightness = 1;
             else if (rbBrightSehrDunkel.Checked) src.Brightness = 2;
+
+            // Fixed colour format and resolution reach the sources that carry them (WIA).
+            ScanSource scanSource = src as ScanSource;
+            if (scanSource != null)
+            {
+                if (FixedColorFormat == ColorFormat.SchwarzWeiss) scanSource.ColorFormat = Farbformat.SchwarzWeiss;
+                else if (FixedColorFormat == ColorFormat.Farbig) scanSource.ColorFormat = Farbformat.Farbe;
+                if (FixedResolution != CommonResolution.None) scanSource.Dpi = (short)FixedResolution;
+            }
         }
 
         private void RefreshBindings()

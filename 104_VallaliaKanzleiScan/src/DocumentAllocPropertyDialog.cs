@@ -37,7 +37,7 @@ namespace Vallalia.Kanzlei.Scan
             // already in Settings.Default; only the OK result writes it to disk.
             if (this.DialogResult == DialogResult.OK)
             {
-                Settings.Default.Save();
+                Properties.Settings.Default.Save();
             }
         }
 

@@ -216,6 +216,22 @@ namespace Vallalia.Common
 			}
 		}
 
+		/// <summary>
+		/// Puts the calling thread into background mode (lowest CPU and I/O priority) until it
+		/// ends; false where the call fails or is not available.
+		/// </summary>
+		public static bool BeginThreadBackgroundMode()
+		{
+			try
+			{
+				return NativeMethods.SetThreadPriority(NativeMethods.GetCurrentThread(), NativeMethods.THREAD_MODE_BACKGROUND_BEGIN);
+			}
+			catch
+			{
+				return false;
+			}
+		}
+
 		public static bool FlashWindow(IntPtr handle, FlashWindowFlags flags, int count, int timeout)
 		{
 			// No try/catch here, unlike the neighbouring methods, so interop errors reach the

@@ -128,6 +128,15 @@ namespace Vallalia.Interop
 		[return: MarshalAs(UnmanagedType.Bool)]
 		internal static extern bool SetForegroundWindow(HandleRef hWnd);
 
+		internal const int THREAD_MODE_BACKGROUND_BEGIN = 0x00010000;
+
+		[DllImport("kernel32.dll")]
+		internal static extern IntPtr GetCurrentThread();
+
+		[DllImport("kernel32.dll", SetLastError = true)]
+		[return: MarshalAs(UnmanagedType.Bool)]
+		internal static extern bool SetThreadPriority(IntPtr hThread, int nPriority);
+
 		[DllImport("kernel32.dll")]
 		internal static extern void GetNativeSystemInfo(ref SYSTEM_INFO systemInfo);
 

@@ -288,6 +288,15 @@ namespace Vallalia.Interop
             return false;
         }
 
+        /// <summary>
+        /// The check of IsETLLizenz on a licence file given by its path.
+        /// </summary>
+        public Boolean IsETLLizenzFile(String licFile)
+        {
+            const short LicArtETL = 1;
+            return this.dll.GetLizenzArt(licFile) == LicArtETL;
+        }
+
         public Boolean HasLizenz(String laufwerk, Int32 programm, Int32 unterprogramm)
         {
             return this.dll.HasLizenz(laufwerk, programm, unterprogramm);
