@@ -38,6 +38,13 @@ namespace Vallalia.Lizenzen
 		MandantExpired = LicenseExpired,
 		ZeroCount = 17,
 		MandantOutdated = 18,
+		// guess: appended for 090 KassenHauptForm, the web cash book results of the licence server's new-cash-account check
+		LicenseItemNotFound = 19,
+		LicenseWebKasseNotFound = 20,
+		WebUserNotAvailable = 21,
+		WebKasseInvalid = 22,
+		WebKasseMaxReached = 23,
+		WebKasseDependencyLost = 24,
 	}
 
 	public enum LicenseState

@@ -899,6 +899,7 @@ namespace Vallalia
 		KeineVersteuerung = 12, // guess: appended for 088 BuchungBilanzManager.CheckBerechnung.cs
 		EuEkSt = 13, // guess: appended for 066 OposAusgleichEditViewModel
 		UvaEkSt = 14, // guess: appended for 066 OposAusgleichEditViewModel
+		LeistungsaustauschUmsatzsteuersatz = 15, // guess: appended for 090 ErfassenKassenbuchForm (cash booking with tax key)
 	}
 
 	/// <summary>
