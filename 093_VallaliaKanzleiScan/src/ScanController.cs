@@ -133,6 +133,11 @@ namespace Vallalia.Kanzlei.Scan
             controller.ImagesScanned += new EventHandler<ImagesScannedEventArgs>(controller_ImagesScanned);
             controller.ScanningFinished += new EventHandler(controller_ScanningFinished);
 
+            // As 092's version of this controller does: the device's default profile is checked
+            // before a scan through the WIA dialog.
+            if (wIASource.UseCommonDialog)
+                controller.CheckDefaultProfile(wIASource);
+
             controller.Scan(wIASource);
         }
 
