@@ -50,6 +50,14 @@ namespace Vallalia.Kanzlei.Scan
         }
 
         /// <summary>
+        /// Verfügbare Scanquellen für ein Fenster ermitteln, von dem nur das Handle bekannt ist
+        /// </summary>
+        public static List<IScanSource> GetSources(IntPtr windowHandle, Boolean checkCaps)
+        {
+            return GetSources(Vallalia.Interop.NativeAppWindow.FromHandle(windowHandle), checkCaps);
+        }
+
+        /// <summary>
         /// Scanvorgang starten
         /// </summary>
         public void Scan(IScanSource source)
@@ -124,6 +132,11 @@ namespace Vallalia.Kanzlei.Scan
             controller.ImageScanned += new EventHandler<ImageScannedEventArgs>(controller_ImageScanned);
             controller.ImagesScanned += new EventHandler<ImagesScannedEventArgs>(controller_ImagesScanned);
             controller.ScanningFinished += new EventHandler(controller_ScanningFinished);
+
+            // As 092's version of this controller does: the device's default profile is checked
+            // before a scan through the WIA dialog.
+            if (wIASource.UseCommonDialog)
+                controller.CheckDefaultProfile(wIASource);
 
             controller.Scan(wIASource);
         }
