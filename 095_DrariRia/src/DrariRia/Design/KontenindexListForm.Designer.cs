@@ -188,7 +188,7 @@ namespace DrariRia.Design
 							return DisplayObjectStyles.None;
 						if (mz.ExistingKonto!.Id == 0)
 							return DisplayObjectStyles.ZuordnungKontoNew;
-						if (mz.AutoType != MissingAutoTypes.Manually)
+						if (mz.AutoType != MissingAutoTypes.Nutzer)
 							return DisplayObjectStyles.ZuordnungKontoChangedSameBez;
 						if (string.Equals(mz.VbKonto!.BezeichnungFibu, mz.ExistingKonto.CurrentDaten!.BezeichnungFibu, StringComparison.OrdinalIgnoreCase))
 							return DisplayObjectStyles.ZuordnungKontoChangedSameBez;

@@ -170,7 +170,7 @@ namespace DrariRia.Design
 			internal void RemoveKtoFunctionFilter()
 			{
 				funktionKtoIndeziesCustomFilterIsSet = false;
-				ktofunktion = Kontenfunktionen._unknown;
+				ktofunktion = Kontenfunktionen.Undefiniert;
 				if (hideKtoIndezies != null)
 					hideKtoIndezies.Clear();
 			}
@@ -695,7 +695,7 @@ namespace DrariRia.Design
 						Kontenplan? kontenplan = null;
 						if (mandant.Wirtschaftsjahre.Count > 0)
 						{
-							mpool.GetManager<WirtschaftsjahrManager>().LoadKontenplan<Kontenplan>(mandant.Wirtschaftsjahre);
+							mpool.GetManager<WirtschaftsjahrManager>().LoadKontenplaene(mandant.Wirtschaftsjahre);
 							foreach (var wirtschaftsjahr in mandant.Wirtschaftsjahre)
 							{
 								if (wirtschaftsjahr.Geloescht)
@@ -962,8 +962,8 @@ namespace DrariRia.Design
 				col.Caption = kontenplan.Nummer.ToString();
 				col.Width = 80;
 				col.AllowEditing = false;
-				// Financial plans are left-aligned and all other plan types right-aligned.
-				col.TextAlign = kontenplan.Typ == KontenplanTypen.Financial ? TextAlignEnum.LeftCenter : TextAlignEnum.RightCenter;
+				// Alphanumeric plans are left-aligned and all other plan types right-aligned.
+				col.TextAlign = kontenplan.Typ == KontenplanTypen.Alpha ? TextAlignEnum.LeftCenter : TextAlignEnum.RightCenter;
 				// The sort glyph goes on the plan column that the current comparer sorts by.
 				if (comparer != null && comparer.Kontenplan != null && comparer.Kontenplan.Nummer == kontenplan.Nummer)
 					kontenGrid.ShowSortAt((comparer.Descending ? SortFlags.Descending : SortFlags.Ascending), col.Index);
@@ -1509,7 +1509,7 @@ namespace DrariRia.Design
 
 				// Fixed and frozen rows and columns repeat on every printed page. Hidden rows and
 				// columns are left out.
-				grid.PrintInfo.FillAreaWidth = FillEmptyEnum.AlwaysExpand;
+				grid.PrintInfo.FillAreaWidth = FillEmptyEnum.ExtendAll;
 				grid.PrintInfo.ShowOptionsDialog = true;
 				grid.PrintInfo.ShowHiddenRows = false;
 				grid.PrintInfo.ShowHiddenCols = false;
@@ -1517,8 +1517,8 @@ namespace DrariRia.Design
 				grid.PrintInfo.RepeatFrozenCols = true;
 				grid.PrintInfo.RepeatFixedRows = true;
 				grid.PrintInfo.RepeatFrozenRows = true;
-				grid.PrintInfo.PageBreak = PageBreaksEnum.Both;
-				grid.PrintInfo.VarRowHeight = RowHeightEnum.AllRows;
+				grid.PrintInfo.PageBreak = PageBreaksEnum.OnColumn; // other version: Both (rows always break, so breaking on columns too)
+				grid.PrintInfo.VarRowHeight = RowHeightEnum.StretchToMax; // other version: AllRows
 				grid.PrintInfo.ShowProgressForm = true;
 
 				var table = grid.GetPrintedRenderTable(doc);
@@ -1869,7 +1869,7 @@ namespace DrariRia.Design
 						{
 							var konten = mandantId > 0 ?
 									KontenManager.GetKontenMandant(laufwerk, connectionPool.GetMand((uint)missings.MandantNr), (uint)missings.MandantNr, connectionPool.GetOrg(0), null, connectionPool.GetRew()) :
-									KontenManager.GetKontenArchiv(connectionPool.GetRew(), (uint)selColKontenplan!.Nummer);
+									KontenManager.GetKontenArchiv(connectionPool.GetRew(), (uint)selColKontenplan!.Nummer, null);
 
 							var vbKonten = new List<Vallalia.Stamm.Konto>();
 							foreach (var konto in missings!.Konten)
@@ -2537,10 +2537,10 @@ namespace DrariRia.Design
 			using (var mpool = new ManagerPool(laufwerk))
 			{
 
-				// STMGeaendertAm is compared as the only newer-than date. STMErstelltAm is part of
+				// LastErstelltGeaendertAm is compared as the only newer-than date. LoadingDate is part of
 				// the set being checked.
-				if (sachkonten.KontenDate.IsOlder(mpool.GetManager<SachkontenManager>().LoadMandantLastErstelltGeaendertAm(mandantId),
-						new[] { KontenDatesTypes.STMErstelltAm, KontenDatesTypes.STMGeaendertAm }, new[] { KontenDatesTypes.STMGeaendertAm }))
+				if (sachkonten.KontenDate.IsOlder(mpool.GetManager<SachkontenManager>().LoadMandantLastErstelltGeaendertAm(mandantId) ?? DateTime.MinValue,
+						new[] { KontenDatesTypes.LoadingDate, KontenDatesTypes.LastErstelltGeaendertAm }, new[] { KontenDatesTypes.LastErstelltGeaendertAm }))
 				{
 					Reload(mpool, true, ViewType, true);
 				}
@@ -3094,8 +3094,8 @@ namespace DrariRia.Design
 				sachkonten.Auswertungsdatum = DateTime.Today;
 				// These two timestamps are what CheckNewKonten later compares against the database
 				// to decide whether another change requires a reload.
-				sachkonten.KontenDate[KontenDatesTypes.STMErstelltAm] = DateTime.Now;
-				sachkonten.KontenDate[KontenDatesTypes.STMGeaendertAm] = mandantId > 0 ? manager.LoadMandantLastErstelltGeaendertAm(mandantId) : manager.LoadArchivLastErstelltGeaendertAm(archiv);
+				sachkonten.KontenDate[KontenDatesTypes.LoadingDate] = DateTime.Now;
+				sachkonten.KontenDate[KontenDatesTypes.LastErstelltGeaendertAm] = (mandantId > 0 ? manager.LoadMandantLastErstelltGeaendertAm(mandantId) : manager.LoadArchivLastErstelltGeaendertAm(archiv)) ?? DateTime.MinValue;
 
 				kontenplaene.AddRange(manager.LoadKontenplaene().Values);
 				// Plans are kept in ascending number order, which is also the fallback order
