@@ -38,18 +38,6 @@ namespace Vallalia.Lizenzen
 		MandantExpired = LicenseExpired,
 		ZeroCount = 17,
 		MandantOutdated = 18,
-		// The names 068's bookkeeping and cash book starts compare with (a granted licence).
-		Lizensiert = Ok,
-		AccessGranted = Ok,
-		// The results 068's booking window tells apart for a new entry (CheckLicenceNewErfassung).
-		NoLicenceMandant = MandNotLicensed,
-		LicenceWebNichtGueltig = LicenceCorrupt,
-		MaxAnzahlBelegeError = MaxCountReached,
-		MandantUngueltig = LicenseExpired, // guess: "keine gültige Lizenz" read as the expired one
-		// guess: three results with no counterpart above (numbers above the highest used)
-		MandantLoeschung = 19,
-		NoLicenceWebBenutzer = 20,
-		MandantGeloescht = 21,
 	}
 
 	public enum LicenseState
