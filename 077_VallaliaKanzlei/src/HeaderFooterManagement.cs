@@ -21,6 +21,25 @@ namespace Vallalia.Kanzlei
     /// </summary>
     public static class HeaderFooterManagement
     {
+        // The page number and page count tags of a C1 document (from the copy in 068).
+        internal static string GetC1TagPageNo(C1PrintDocument doc)
+        {
+            if (doc == null)
+            {
+                throw new ArgumentNullException("doc");
+            }
+            return doc.TagOpenParen + "PageNo" + doc.TagCloseParen;
+        }
+
+        internal static string GetC1TagPageCount(C1PrintDocument doc)
+        {
+            if (doc == null)
+            {
+                throw new ArgumentNullException("doc");
+            }
+            return doc.TagOpenParen + "PageCount" + doc.TagCloseParen;
+        }
+
         #region Methods for nullable return
 
         /// <summary>
@@ -782,8 +801,8 @@ namespace Vallalia.Kanzlei
                 return;
             }
 
-            string kuerzelPageNo = HeaderFooterPrintdocument.GetC1TagPageNo(doc);
-            string kuerzelPageCount = HeaderFooterPrintdocument.GetC1TagPageCount(doc);
+            string kuerzelPageNo = HeaderFooterManagement.GetC1TagPageNo(doc);
+            string kuerzelPageCount = HeaderFooterManagement.GetC1TagPageCount(doc);
 
             foreach (int column in columnValues.Keys)
             {
@@ -959,8 +978,8 @@ namespace Vallalia.Kanzlei
             string kuerzelPageNo = "#" + BausteinKuerzelTyp.PageNo.Kuerzel + "#";
             string kuerzelPageCountNr = "#" + BausteinKuerzelTyp.PageCount.Nummer + "#";
             string kuerzelPageCount = "#" + BausteinKuerzelTyp.PageCount.Kuerzel + "#";
-            string kuerzelPageNoC1 = HeaderFooterPrintdocument.GetC1TagPageNo(doc);
-            string kuerzelPageCountC1 = HeaderFooterPrintdocument.GetC1TagPageCount(doc);
+            string kuerzelPageNoC1 = HeaderFooterManagement.GetC1TagPageNo(doc);
+            string kuerzelPageCountC1 = HeaderFooterManagement.GetC1TagPageCount(doc);
 
             // The keys are copied into a new list because the loop writes back into columnValues,
             // and changing a SortedDictionary while enumerating it throws.

@@ -20,6 +20,10 @@ namespace TXTextControl
 
     public enum ViewMode { Normal, PageView, PrintLayout = PageView }
 
+    /// <summary>What a reader of a saved PDF may do with it.</summary>
+    [Flags]
+    public enum DocumentAccessPermissions { None = 0, AllowPrintDocument = 1, AllowContentExtraction = 2, AllowAnnotationsFormFieldFill = 4 }
+
     public enum MeasuringUnit { Twips, Mm, Cm, Inch, Point, Millimeter = Mm }
 }
 

@@ -103,7 +103,7 @@ namespace TXTextControl
         public CssSaveMode CssSaveMode { get; set; }
         public string ImageSavePath { get; set; }
         public string MasterPassword { get; set; }
-        public int DocumentAccessPermissions { get; set; }
+        public DocumentAccessPermissions DocumentAccessPermissions { get; set; }
     }
 }
 

@@ -828,7 +828,7 @@ namespace Vallalia.Common.Ui.Utils
             {
                 // While loading, logical focus is set through FocusManager. That focus is applied
                 // when the window activates, with no explicit Focus call.
-                window.SetValue(FocusManager.FocusedElementProperty, element);
+                window.SetValue(System.Windows.Input.FocusManager.FocusedElementProperty, element);
             }
             else
             {
@@ -917,7 +917,7 @@ namespace Vallalia.Common.Ui.Utils
                 {
                     // Logical focus is set at idle priority after Loaded, for the same reason as
                     // FocusFirstElement.
-                    window.Dispatcher.BeginInvoke(DispatcherPriority.ApplicationIdle, new Action(() => window.SetValue(FocusManager.FocusedElementProperty, element)));
+                    window.Dispatcher.BeginInvoke(DispatcherPriority.ApplicationIdle, new Action(() => window.SetValue(System.Windows.Input.FocusManager.FocusedElementProperty, element)));
                 };
             }
             else
@@ -1023,7 +1023,7 @@ namespace Vallalia.Common.Ui.Utils
                                     parent = frameworkElement;
                                 }
 
-                                FrameworkElement focusedElement = FocusManager.GetFocusedElement(parent) as FrameworkElement;
+                                FrameworkElement focusedElement = System.Windows.Input.FocusManager.GetFocusedElement(parent) as FrameworkElement;
 
                                 switch (el)
                                 {

@@ -42,6 +42,7 @@ namespace Vallalia.Kanzlei.Text
 		ITxStatusBar StatusBar { get; set; }
 		TxDocumentLinkClickedCallback DocumentLinkClickedCallback { get; set; }
 		bool ReadOnly { get; set; }
+		bool AllowDrop { get; set; }
 		bool ViewNormal { get; set; }
 		ITxHeaderFooter ActiveHeaderFooter { get; }
 		ITxTextFrame ActiveTextFrame { get; }
@@ -67,6 +68,7 @@ namespace Vallalia.Kanzlei.Text
 		event EventHandler Changed;
 		event EventHandler InputPositionChanged;
 		bool IsDisposed { get; }
+		void Dispose();
 		bool AllowUndo { get; set; }
 		bool CanUndo { get; }
 		bool CanRedo { get; }

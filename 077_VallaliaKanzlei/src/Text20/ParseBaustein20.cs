@@ -262,7 +262,7 @@ namespace Vallalia.Kanzlei.Text20
                     // Each stop property builds a fresh BausteinEditableStop from the text and
                     // drive, so these reads are not cached and are repeated on every access.
                     return this.IsStop
-                        && new BausteinEditableStop(this.text, laufwerk).StopFormat == StopFormatTypes.mitDatum;
+                        && new BausteinEditableStop(this.text, laufwerk).StopFormat == StopFormatTypes.DateTime;
                 }
             }
             public bool IsStopBoolean
@@ -270,7 +270,7 @@ namespace Vallalia.Kanzlei.Text20
                 get
                 {
                     return this.IsStop
-                        && new BausteinEditableStop(this.text, laufwerk).StopFormat == StopFormatTypes.nurDatum;
+                        && new BausteinEditableStop(this.text, laufwerk).StopFormat == StopFormatTypes.Boolean;
                 }
             }
             public string StopTitle

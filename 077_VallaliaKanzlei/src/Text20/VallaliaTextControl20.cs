@@ -561,9 +561,9 @@ namespace Vallalia.Kanzlei.Text20
 			// the document at the time it is iterated.
 			get
 			{
-				foreach (ITxTextField field in this.internalControl.ExtendedTextFields)
+				foreach (ITxTextField @field in this.internalControl.ExtendedTextFields)
 				{
-					yield return new TxTextField20(field);
+					yield return new TxTextField20(@field);
 				}
 			}
 		}

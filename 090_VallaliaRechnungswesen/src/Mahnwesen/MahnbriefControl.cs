@@ -52,11 +52,11 @@ namespace Vallalia.Rechnungswesen.Mahnwesen
         internal System.Windows.Forms.ToolStrip ToolStrip;
         private System.Windows.Forms.GroupBox mahnstufenGroup;
         private System.Windows.Forms.ListBox mahnstufenList;
-        private Vallalia.Kanzlei.Txt.ButtonBar buttonBar20;
-        private Vallalia.Kanzlei.Txt.RulerBar rulerBar20;
-        private Vallalia.Kanzlei.Txt.StatusBar statusBar20;
-        private Vallalia.Kanzlei.Txt.VallaliaTextControl vallaliaTextControl20;
-        private Vallalia.Kanzlei.Txt.VallaliaTextContextMenu vallaliaTextContextMenu20;
+        private Vallalia.Kanzlei.Text20.ButtonBar20 buttonBar20;
+        private Vallalia.Kanzlei.Text20.RulerBar20 rulerBar20;
+        private Vallalia.Kanzlei.Text20.StatusBar20 statusBar20;
+        private Vallalia.Kanzlei.Text20.VallaliaTextControl20 vallaliaTextControl20;
+        private Vallalia.Kanzlei.Text20.VallaliaTextContextMenu20 vallaliaTextContextMenu20;
         #endregion
 
         public MahnbriefControl()
@@ -111,7 +111,7 @@ namespace Vallalia.Rechnungswesen.Mahnwesen
             }
         }
 
-		public Vallalia.Kanzlei.Txt.VallaliaTextControl TextControl
+		public Vallalia.Kanzlei.Text20.VallaliaTextControl20 TextControl
 		{
 			get { return vallaliaTextControl20; }
 		}
@@ -324,11 +324,11 @@ namespace Vallalia.Rechnungswesen.Mahnwesen
             this.printStripBn = new System.Windows.Forms.ToolStripButton();
             this.mahnstufenGroup = new System.Windows.Forms.GroupBox();
             this.mahnstufenList = new System.Windows.Forms.ListBox();
-            this.buttonBar20 = new Vallalia.Kanzlei.Txt.ButtonBar();
-            this.rulerBar20 = new Vallalia.Kanzlei.Txt.RulerBar();
-            this.statusBar20 = new Vallalia.Kanzlei.Txt.StatusBar();
-            this.vallaliaTextControl20 = new Vallalia.Kanzlei.Txt.VallaliaTextControl();
-            this.vallaliaTextContextMenu20 = new Vallalia.Kanzlei.Txt.VallaliaTextContextMenu();
+            this.buttonBar20 = new Vallalia.Kanzlei.Text20.ButtonBar20();
+            this.rulerBar20 = new Vallalia.Kanzlei.Text20.RulerBar20();
+            this.statusBar20 = new Vallalia.Kanzlei.Text20.StatusBar20();
+            this.vallaliaTextControl20 = new Vallalia.Kanzlei.Text20.VallaliaTextControl20();
+            this.vallaliaTextContextMenu20 = new Vallalia.Kanzlei.Text20.VallaliaTextContextMenu20();
             this.ToolStrip.SuspendLayout();
             this.mahnstufenGroup.SuspendLayout();
             this.SuspendLayout();

@@ -8,7 +8,8 @@ namespace Vallalia.Rechnungswesen.Mahnwesen
     /// <summary>
     /// Hauptfenster des Mahnwesens, das <see cref="MahnungBaseManagement.ShowDialog"/> öffnet.
     /// Nicht im ersten Stand enthalten; geschrieben nach dem Aufrufer: es setzt die vorhandenen Teile zusammen
-    /// (Vorauswahl der Konten, Mahnliste, Mahnparameter, Schnellübersicht, Zurücksetzen der Mahndrucke).
+    /// (Vorauswahl der Konten, Mahnliste, Mahnparameter, Schnellübersicht, Mahnbrief des gewählten Kontos,
+    /// Freigabe der gedruckten Mahnbriefe, Saldenbestätigung, Zurücksetzen der Mahndrucke).
     /// Alle Daten liest und schreibt es über den übergebenen Manager.
     /// </summary>
     internal class MahnungenMainForm : Form
@@ -17,6 +18,8 @@ namespace Vallalia.Rechnungswesen.Mahnwesen
         private readonly MahnungenListControl listControl;
         private readonly MahnungenSettingsControl settingsControl;
         private readonly MahnungenQuickOverviewControl quickOverviewControl;
+        private readonly MahnbriefControl mahnbriefControl;
+        private readonly TabPage briefPage;
         private readonly ToolStripButton vorauswahlBn;
         private readonly ToolStripButton aktualisierenBn;
         private readonly ToolStripButton zuruecksetzenBn;
@@ -38,6 +41,7 @@ namespace Vallalia.Rechnungswesen.Mahnwesen
             this.listControl = new MahnungenListControl { Dock = DockStyle.Fill };
             this.settingsControl = new MahnungenSettingsControl { Dock = DockStyle.Fill };
             this.quickOverviewControl = new MahnungenQuickOverviewControl { Dock = DockStyle.Fill };
+            this.mahnbriefControl = new MahnbriefControl { Dock = DockStyle.Fill };
 
             var tabs = new TabControl { Dock = DockStyle.Fill };
             var settingsPage = new TabPage("Einstellungen");
@@ -46,6 +50,10 @@ namespace Vallalia.Rechnungswesen.Mahnwesen
             overviewPage.Controls.Add(this.quickOverviewControl);
             tabs.TabPages.Add(settingsPage);
             tabs.TabPages.Add(overviewPage);
+            this.briefPage = new TabPage("Mahnbrief");
+            this.briefPage.Controls.Add(this.mahnbriefControl);
+            tabs.TabPages.Add(this.briefPage);
+            tabs.SelectedIndexChanged += (s, e) => this.DisplayMahnbrief();
 
             var split = new SplitContainer { Dock = DockStyle.Fill, SplitterDistance = 600 };
             split.Panel1.Controls.Add(this.listControl);
@@ -55,12 +63,15 @@ namespace Vallalia.Rechnungswesen.Mahnwesen
             this.vorauswahlBn = new ToolStripButton("Vorauswahl...", null, (s, e) => this.Vorauswahl());
             this.aktualisierenBn = new ToolStripButton("Aktualisieren", null, (s, e) => this.LoadMahnungen());
             this.zuruecksetzenBn = new ToolStripButton("Mahndrucke zurücksetzen...", null, (s, e) => this.Zuruecksetzen());
-            toolStrip.Items.AddRange(new ToolStripItem[] { this.vorauswahlBn, this.aktualisierenBn, this.zuruecksetzenBn });
+            var schreibenBn = new ToolStripButton("Mahnbriefe schreiben...", null, (s, e) => this.Schreiben());
+            var saldenBn = new ToolStripButton("Saldenbestätigung...", null, (s, e) => this.Saldenbestaetigung());
+            toolStrip.Items.AddRange(new ToolStripItem[] { this.vorauswahlBn, this.aktualisierenBn, schreibenBn, saldenBn, this.zuruecksetzenBn });
 
             this.Controls.Add(split);
             this.Controls.Add(toolStrip);
 
             this.listControl.SelectionChanged += (s, e) => this.quickOverviewControl.Display(this.listControl.GetBelegeInView(true));
+            this.listControl.SelectionChanged += (s, e) => this.DisplayMahnbrief();
             this.settingsControl.RecalcReasonable += (s, e) => this.LoadMahnungen();
         }
 
@@ -134,6 +145,40 @@ namespace Vallalia.Rechnungswesen.Mahnwesen
             catch (Exception ex)
             {
                 ClientExceptionHelper.ShowError(this, ex);
+            }
+        }
+
+        // The letter of the first selected account, calculated only while its page is shown.
+        private void DisplayMahnbrief()
+        {
+            if (!this.briefPage.Visible)
+            {
+                return;
+            }
+            MahnungBeleg beleg = this.listControl.GetBelegeInView(true).FirstOrDefault();
+            if (beleg == null)
+            {
+                return;
+            }
+            MahnParameter parameter = this.settingsControl.CurrentParameter ?? this.management.LoadMahnParameter();
+            this.mahnbriefControl.Display(this.management, parameter, beleg.MahnungKonto, false, MahnungKonto.BeruecksichtigtBis, MahnungKonto.ZahlbarBis);
+        }
+
+        // The letters printed on the letter page are released (archive, posting book, PDF).
+        private void Schreiben()
+        {
+            using (var frm = new MahnungenWriteForm(this.management, this.mahnbriefControl.Briefe))
+            {
+                frm.ShowDialog(this);
+            }
+        }
+
+        private void Saldenbestaetigung()
+        {
+            MahnParameter parameter = this.settingsControl.CurrentParameter ?? this.management.LoadMahnParameter();
+            using (var frm = new SaldenbestaetigungForm(this.management, parameter))
+            {
+                frm.ShowDialog(this);
             }
         }
 

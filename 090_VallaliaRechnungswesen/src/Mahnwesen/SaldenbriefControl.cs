@@ -57,7 +57,7 @@ namespace Vallalia.Rechnungswesen.Mahnwesen
             vallaliaTextControl20.Text = String.Empty;
         }
 
-        public VallaliaTextControl TextControl
+        public Vallalia.Kanzlei.Text20.VallaliaTextControl20 TextControl
         {
             get { return vallaliaTextControl20; }
         }
@@ -183,11 +183,11 @@ namespace Vallalia.Rechnungswesen.Mahnwesen
         {
             this.ToolStrip = new System.Windows.Forms.ToolStrip();
             this.printStripBn = new System.Windows.Forms.ToolStripButton();
-            this.buttonBar20 = new Vallalia.Kanzlei.Txt.ButtonBar();
-            this.rulerBar20 = new Vallalia.Kanzlei.Txt.RulerBar();
-            this.statusBar20 = new Vallalia.Kanzlei.Txt.StatusBar();
-            this.vallaliaTextControl20 = new Vallalia.Kanzlei.Txt.VallaliaTextControl();
-            this.vallaliaTextContextMenu20 = new Vallalia.Kanzlei.Txt.VallaliaTextContextMenu();
+            this.buttonBar20 = new Vallalia.Kanzlei.Text20.ButtonBar20();
+            this.rulerBar20 = new Vallalia.Kanzlei.Text20.RulerBar20();
+            this.statusBar20 = new Vallalia.Kanzlei.Text20.StatusBar20();
+            this.vallaliaTextControl20 = new Vallalia.Kanzlei.Text20.VallaliaTextControl20();
+            this.vallaliaTextContextMenu20 = new Vallalia.Kanzlei.Text20.VallaliaTextContextMenu20();
             this.ToolStrip.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -282,11 +282,11 @@ namespace Vallalia.Rechnungswesen.Mahnwesen
         private System.ComponentModel.IContainer components;
         internal System.Windows.Forms.ToolStrip ToolStrip;
         private System.Windows.Forms.ToolStripButton printStripBn;
-        private ButtonBar buttonBar20;
-        private RulerBar rulerBar20;
-        private Vallalia.Kanzlei.Txt.StatusBar statusBar20;
-        private global::Vallalia.Kanzlei.Txt.VallaliaTextControl vallaliaTextControl20;
-        private global::Vallalia.Kanzlei.Txt.VallaliaTextContextMenu vallaliaTextContextMenu20;
+        private Vallalia.Kanzlei.Text20.ButtonBar20 buttonBar20;
+        private Vallalia.Kanzlei.Text20.RulerBar20 rulerBar20;
+        private Vallalia.Kanzlei.Text20.StatusBar20 statusBar20;
+        private Vallalia.Kanzlei.Text20.VallaliaTextControl20 vallaliaTextControl20;
+        private Vallalia.Kanzlei.Text20.VallaliaTextContextMenu20 vallaliaTextContextMenu20;
     }
 
     #endregion

@@ -235,7 +235,7 @@ namespace Vallalia.Rechnungswesen.Mahnwesen
             this.kontenList = new System.Windows.Forms.ListBox();
             this.persKontoBindingSource = new System.Windows.Forms.BindingSource(this.components);
             this.saldenBestUserControl = new Vallalia.Rechnungswesen.Mahnwesen.SaldenbriefControl();
-            this.mainMenu20 = new Vallalia.Kanzlei.Txt.MainMenu();
+            this.mainMenu20 = new Vallalia.Kanzlei.Text20.MainMenu20();
             this.statusStrip = new System.Windows.Forms.StatusStrip();
             this.statusStripStatusLb = new System.Windows.Forms.ToolStripStatusLabel();
             this.menuStrip.SuspendLayout();
@@ -435,7 +435,7 @@ namespace Vallalia.Rechnungswesen.Mahnwesen
         private System.Windows.Forms.ToolStripMenuItem dateiMenu;
         private System.Windows.Forms.ToolStripMenuItem beendenToolStripMenuItem;
         private SaldenbriefControl saldenBestUserControl;
-        private Vallalia.Kanzlei.Txt.MainMenu mainMenu20;
+        private Vallalia.Kanzlei.Text20.MainMenu20 mainMenu20;
         private System.Windows.Forms.StatusStrip statusStrip;
         private System.Windows.Forms.ToolStripStatusLabel statusStripStatusLb;
     }
