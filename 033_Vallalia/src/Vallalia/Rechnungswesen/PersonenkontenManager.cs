@@ -109,6 +109,19 @@ namespace Vallalia.Rechnungswesen
             return result;
         }
 
+        /// <summary>Die Ids der Personenkonten (Debitoren und Kreditoren) des Mandanten nach ihrer Nummer als Text; bei doppelter Nummer die kleinste Id.</summary>
+        public Dictionary<string, long> LoadPersonenkontonummern(long mandantId)
+        {
+            var result = new Dictionary<string, long>();
+            foreach (Personenkonto konto in LoadWhere("mandantid = @MandantId AND typ IN (@Debitor, @Kreditor)", mandantId, KontenTypen.Debitor, KontenTypen.Kreditor).Values.OrderBy(k => k.Id))
+            {
+                string nummer = konto.Nummer.ToString();
+                if (!result.ContainsKey(nummer))
+                    result.Add(nummer, konto.Id);
+            }
+            return result;
+        }
+
         /// <summary>Die Debitoren des Mandanten mit ihren Daten.</summary>
         public Debitoren LoadDebitoren(long mandantId)
         {
