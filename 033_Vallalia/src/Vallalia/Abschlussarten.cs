@@ -20,5 +20,7 @@ namespace Vallalia {
 		TAN = 6, // guess: appended for 088 BuchungBilanzManager.cs
 		// guess: other-version kind the report placeholder names (value appended)
 		Vorjahr,
+		Konzernabschluss = 8, // guess: appended for 090 BuchungMaskeControl (no SB export field)
+		Bwa = Guv, // another version's name of the 4/3 closing (090 BuchungErgebnisblockControl)
 	}
 }

@@ -36,5 +36,6 @@ namespace Vallalia
         Anlage = 9, // guess: appended for 088 BuchungBilanzManager.14.cs (Anlagenbuchungen)
         AC_Kreditor = 10, // guess: appended for 088 BuchungBilanzManager.12.cs
         Mahnkosten_Kreditor = 11, // guess: appended for 088 BuchungBilanzManager.12.cs
+        TransaktionMultiBuchung = 12, // guess: appended for 090 BuchungMaskeBaseManagement
     }
 }

@@ -40,5 +40,12 @@ namespace Vallalia
         ErgebnisOrtungErsatzbuchung = 24, // guess: appended for 087 UeberleitungsManager
         FachlicheKonsolidierung = 25, // guess: appended for 087 UeberleitungsManager
         Abschlusszeile = 26, // guess: appended for 088 ExternBuchungManager (a new JVZ balance-sheet posting)
+        FIBU = 27, // guess: appended for 090 BuchungBaseManagement
+        Pflicht = 28, // guess: appended for 090 BuchungMaskeBaseManagement (SB export on)
+        Wahlrecht = 29, // guess: appended for 090 BuchungMaskeBaseManagement (SB export off)
+        Aktivkonto = 30, // guess: appended for 090 BuchungMaskeControl (opening-balance choice)
+        Passivkonto = 31, // guess: appended for 090 BuchungMaskeControl (opening-balance and tax-audit choice)
+        Aufwand = 32, // guess: appended for 090 BuchungMaskeControl (tax-audit choice)
+        Ertrag = 33, // guess: appended for 090 BuchungMaskeControl (tax-audit choice)
     }
 }

@@ -95,5 +95,6 @@ namespace Vallalia
         AbcHG = 53, // guess: appended for 088 BuchungBilanzManager.cs
         Scan = 54, // guess: appended for 090 BuchungUtils
         PlugIn = 55, // guess: appended for 090 BuchungUtils
+        DatenImportPg = 56, // guess: appended for 090 BuchungMaskeBaseManagement
     }
 }

@@ -659,5 +659,7 @@ namespace Vallalia
         WIRTSCHAFTSJAHRALTK = 275, // guess: appended for 032 Auswertung2.BilanzAuswertungManager
         LiquideMittel = 276, // guess: appended for 095 EditKontenindexControl (function that shows the asset-account panel)
         InventarAgrDegr = 277, // guess: appended for 095 EditKontenindexControl (function that shows the asset-account panel)
+        Aktiv = 278, // guess: appended for 090 BuchungMaskeKontenwerteControl (asset account: a negative balance is shown red)
+        Ergebnis = 279, // guess: appended for 090 BuchungMaskeControl (result account: tax-free field order)
     }
 }

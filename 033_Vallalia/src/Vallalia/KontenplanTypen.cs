@@ -16,5 +16,7 @@ namespace Vallalia
 
         Zweistellig = 2, // guess: appended for 026 FilterKontenControl
         Deu = 3, // guess: appended for 090 BuchungUtils
+        Extern = 4, // guess: appended for 090 BuchungMaskeBaseManagement
+        Kontenrahmen = 5, // guess: appended for 090 BuchungMaskeKontenwerteControl
     }
 }

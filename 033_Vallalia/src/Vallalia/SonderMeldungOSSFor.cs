@@ -14,6 +14,8 @@ namespace Vallalia
 
         Ursprungsland,
 
-        Bestimmungsland
+        Bestimmungsland,
+        Online = 3, // guess: appended for 090 OSSMaskeBuchungModel (online sale: tax country fixed)
+        Empty = Unknown, // another version's name of the empty choice (090 OSSMaskeMainModel)
     }
 }

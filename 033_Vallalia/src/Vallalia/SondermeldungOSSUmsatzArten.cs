@@ -29,5 +29,11 @@ namespace Vallalia
         IglFernverkaeufeAusAnderenMitgliedsstaaten,
         KonsignationTversMitLiefHinterUrspr = 5, // guess: appended for 089 OSSGenerator.cs
         KonsignationTversOhneLiefHinterUrspr = 6, // guess: appended for 089 OSSGenerator.cs
+        Versandhandelsregelung_3_1b_UStG = 7, // guess: appended for 090 OSSMaskeBuchungModel (revenue kind of a booking without OSS info)
+        Grenzueberschreitend = 8, // guess: appended for 090 OSSMaskeMainModel
+        Sonstiges = 9, // guess: appended for 090 OSSMaskeMainModel
+        // names of another version (090 OSSMaskeNiederlWarenlHelper), read as 089 OSSGenerator reads these kinds
+        WarenlieferungExportLand = KonsignationTversOhneLiefHinterUrspr,
+        WarenlieferungInnergemeinschaftlichesDreiecksgeschaeft = KonsignationTversMitLiefHinterUrspr,
     }
 }

@@ -726,6 +726,7 @@ namespace Vallalia {
         Echt = 15, // guess: appended for 098 UStVAArchivKontenImporter.cs
         Test = 16, // guess: appended for 098 UStVAArchivKontenImporter.cs
         Basis = 17, // guess: appended for 098 TextanlageFile.cs
+        Archiven = 18, // guess: appended for 090 OSSMaskeMainModel (tax keys of the archive)
     }
     
     [global::System.ComponentModel.TypeConverterAttribute(typeof(global::Vallalia.ComponentModel.DescriptiveEnumConverter))]

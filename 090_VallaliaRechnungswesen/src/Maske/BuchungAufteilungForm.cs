@@ -391,7 +391,7 @@ namespace Vallalia.Rechnungswesen.Maske
         private DisplayableHauptbuchung Aufteilung
         {
             get { return this.bindingSource.DataSource as DisplayableHauptbuchung; }
-            set { this.bindingSource.DataSource = value ?? typeof(DisplayableHauptbuchung); }
+            set { this.bindingSource.DataSource = (object)value ?? typeof(DisplayableHauptbuchung); }
         }
 
         /// <summary>
@@ -400,13 +400,13 @@ namespace Vallalia.Rechnungswesen.Maske
         /// </summary>
         private void CreateBindings()
         {
-            this.bindingSource.BeginInit();
+            ((ISupportInitialize)this.bindingSource).BeginInit();
             this.eingangKontoNrTxt.DataBindings.Add("Text", this.bindingSource, nameof(DisplayableHauptbuchung.EingangKontoNr), false, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged);
             this.eingangKontoBezTxt.DataBindings.Add("Text", this.bindingSource, nameof(DisplayableHauptbuchung.EingangKontoBez), false, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged);
             this.eingangBetragTxt.DataBindings.Add("Text", this.bindingSource, nameof(DisplayableHauptbuchung.EingangBetrag), false, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged);
             this.eingangAufteilungTxt.DataBindings.Add("Text", this.bindingSource, nameof(DisplayableHauptbuchung.Aufteilung), true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged, 0, "N2");
             this.eingangRestbetragTxt.DataBindings.Add("Text", this.bindingSource, nameof(DisplayableHauptbuchung.Restbetrag), true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged, 0, "N2");
-            this.bindingSource.EndInit();
+            ((ISupportInitialize)this.bindingSource).EndInit();
         }
 
         private void RemoveBindings()
@@ -510,7 +510,7 @@ namespace Vallalia.Rechnungswesen.Maske
                     else
                     {
                         // Menge und Leistungsdatum überschreibbar
-                        var loadedKonten = this.management.Management.CheckLoadKonten(konten);
+                        var loadedKonten = this.management.Management.CheckLoadKonten(konten, false);
                         // An existing non-zero quantity keeps the field editable; otherwise it is
                         // editable only when the year allows it and at least one account uses
                         // quantities.
@@ -561,7 +561,7 @@ namespace Vallalia.Rechnungswesen.Maske
             }
             if (!e.Cancel)
             {
-                BuchungUtils.ShowOrCloseKonteninfos(this, null, true);
+                BuchungUtils.ShowOrCloseKonteninfos(this, null, true, null);
                 // Closing via the window's close box after no accepted change also returns OK.
                 if (!this.bChanged)
                 {
@@ -856,7 +856,7 @@ namespace Vallalia.Rechnungswesen.Maske
             var field = BuchungMaskeControlFields.GegenkontoNr;
             var text = (this.controlsManagement.GetEditControl(field)?.Text) ?? string.Empty;
             long id;
-            if (!searchBez && !string.IsNullOrEmpty(text) && !long.TryParse(text, out id) && this.management.Management.Wirtschaftsjahr.Kontenplan.Typ == KontenplanTypen.Alphanumerisch)
+            if (!searchBez && !string.IsNullOrEmpty(text) && !long.TryParse(text, out id) && this.management.Management.Wirtschaftsjahr.Kontenplan.Typ == KontenplanTypen.Alpha)
                 searchBez = true;
             if (searchBez)
             {
@@ -1905,7 +1905,7 @@ namespace Vallalia.Rechnungswesen.Maske
                     throw new ArgumentNullException(nameof(hauptbuchung));
                 // The incoming booking is shown as a tree parent and then its own row is hidden,
                 // leaving only the partial bookings visible.
-                this.Display(buchungstyp, BuchungSearchDates.None, false, new[] { hauptbuchung.Eingangsbuchung }, null, true, true);
+                this.Display(buchungstyp, BuchungSearchDates.Default, false, new[] { hauptbuchung.Eingangsbuchung }, null, true, true);
                 this.ListGrid.Tree.Show(this.ListGrid.Tree.MaximumLevel);
                 foreach (C1.Win.C1FlexGrid.Row row in this.ListGrid.Rows)
                 {

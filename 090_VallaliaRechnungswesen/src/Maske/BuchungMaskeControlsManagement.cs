@@ -160,7 +160,7 @@ namespace Vallalia.Rechnungswesen.Maske
         /// Null arguments are skipped, so a field may have only a label or only a container. Adding
         /// the same field twice to any map throws ArgumentException.
         /// </summary>
-        public void AddEntry(BuchungMaskeControlFields entry, Control control, Label label, Control container)
+        public void AddEntry(BuchungMaskeControlFields entry, Control control, Label label, Control container = null)
         {
             if (control != null)
             {
@@ -711,7 +711,7 @@ namespace Vallalia.Rechnungswesen.Maske
         /// template stored on a Sachkonto of the booking. Balance bookings and parts of a balance
         /// booking never get a template.
         /// </summary>
-        public void CheckTextbaustein(IBuchungMaskeBaseManagement maskeManagement, bool searchBySuchname, bool ifNoDataKeepKuerzel, bool isSavingOrEndEdit)
+        public void CheckTextbaustein(IBuchungMaskeBaseManagement maskeManagement, bool searchBySuchname, bool ifNoDataKeepKuerzel = false, bool isSavingOrEndEdit = false)
         {
             if (maskeManagement == null)
             {
@@ -982,7 +982,7 @@ namespace Vallalia.Rechnungswesen.Maske
                     MessageBox.Show(owner, "Aufruf der Buchungsaufteilung nicht möglich.\r\n" + limitedUse.InfoText, "Aufruf nicht möglich", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     return null;
                 }
-                return Vallalia.Rechnungswesen.Maske.BuchungUtils.CheckShowDialogBuchungsaufteilung(owner, management, selectedTeilbuchungId);
+                return Vallalia.Rechnungswesen.BuchungUtils.CheckShowDialogBuchungsaufteilung(owner, management, selectedTeilbuchungId);
             }
         }
 

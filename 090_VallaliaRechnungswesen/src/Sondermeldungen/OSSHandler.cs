@@ -40,7 +40,7 @@ namespace Vallalia.Rechnungswesen.Sondermeldungen
             // resolve through DataFactoryRegistrar, so a factory must be registered first. An
             // already registered factory is left in place and not replaced by this management's
             // factory.
-            if (management.DataFactory.ApplicationModel.ApplicationScenario != ApplicationScenario.LocalService
+            if (management.DataFactory.ApplicationModel.ApplicationScenario != ApplicationScenario.Service
                 && DataFactoryRegistrar.Current == null)
             {
                 DataFactoryRegistrar.Register(management.DataFactory);
@@ -113,7 +113,7 @@ namespace Vallalia.Rechnungswesen.Sondermeldungen
             oss.CheckIsOSSBuchung(buchungen, out List<BuchungBilanzBase> ossBuchungen, out Dictionary<BuchungBilanzBase, string> relatedIsnOsss);
 
             //Alle Teilbuchungen als ungültig betrachten wenn oss-info vorhanden ist. Normalerweise ist dass nicht nötig, nur manchmal z.B. bei Gutschriften die kein Skonto enthalten.
-            foreach (BuchungBilanzBase buchung in buchungen.Select(x => x.Buchung).Union(buchungen.SelectMany(x => x.Buchung.Teilbuchungen.Select(y => y))))
+            foreach (BuchungBilanzBase buchung in buchungen.Select(x => (BuchungBilanzBase)x.Buchung).Union(buchungen.SelectMany(x => x.Buchung.Teilbuchungen.Select(y => (BuchungBilanzBase)y))))
             {
                 // Main bookings and sub-bookings that the check did not flag lose any existing OSS
                 // info, so stale data cannot stay behind on a booking that no longer qualifies.

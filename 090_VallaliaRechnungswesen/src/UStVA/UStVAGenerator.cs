@@ -147,7 +147,7 @@ namespace Vallalia.Rechnungswesen.UStVA
         /// </summary>
         /// <param name="buchungenMitOriginal">Buchungen for check</param>
         /// <returns></returns>
-        public (bool isCheckPassed, string error, bool isUStVASecond) CheckBuchungenForUStVASecond(Dictionary<BuchungBilanz, (bool isOriginal, BuchungBilanz originalBuch)> buchungenMitOriginal)
+        public (bool bChecked, string errMsg, bool bUstVAGuid) CheckBuchungenForUStVASecond(Dictionary<BuchungBilanz, (bool isOriginal, BuchungBilanz originalBuch)> buchungenMitOriginal)
         {
             var buchList = new List<BuchungBilanzBase>();
             // Bookings without parts count themselves, and bookings with parts count only their

@@ -29,7 +29,7 @@ namespace Vallalia.Rechnungswesen.UStVA
             }
             // Outside the client scenario the repositories resolved below need a registered data
             // factory; an already registered one is kept.
-            if (management.DataFactory.ApplicationModel.ApplicationScenario != ApplicationScenario.Client && DataFactoryRegistrar.Current == null)
+            if (management.DataFactory.ApplicationModel.ApplicationScenario != ApplicationScenario.Kanzlei && DataFactoryRegistrar.Current == null)
                 DataFactoryRegistrar.Register(management.DataFactory);
             string whyNot;
             bool isValid;

@@ -14,5 +14,13 @@ namespace Vallalia.Rechnungswesen {
         DontCheckSteuerschluessel = 0x1,
         DontCheckBuchungKonten = 0x2,
         DontCheckSkontoSameBetraege = 0x4,
+        // names of another version used by 090's booking mask
+        No = None,
+        False = None,
+        Sts = DontCheckSteuerschluessel,
+        SteuerschluesselKonto = DontCheckSteuerschluessel,
+        GegenkontoGesetzt = DontCheckSteuerschluessel,
+        Konto = DontCheckBuchungKonten,
+        KontoGegenkontoAktiv = DontCheckBuchungKonten,
     }
 }

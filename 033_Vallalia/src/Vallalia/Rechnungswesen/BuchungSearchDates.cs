@@ -44,5 +44,6 @@ namespace Vallalia.Rechnungswesen {
         AnfangsbestandOhneJVZ = 20, // guess: appended for 088 BuchungBilanzManager.22.cs
         Stichtag = 21, // guess: appended for 088 BuchungBilanzManager.22.cs
         GeanderetOderErstelltAm = 22, // guess: appended for 088 BuchungBilanzManager.5.cs
+        Spezifisch = 23, // guess: appended for 090 BuchungenListControl (a date choice it leaves out of its list)
     }
 }

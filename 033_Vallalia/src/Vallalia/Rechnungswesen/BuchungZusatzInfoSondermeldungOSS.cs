@@ -44,6 +44,7 @@ namespace Vallalia.Rechnungswesen
 			UrsprungslandIsAllowed = 1,
 			ImpossibleOurLand = 2, // guess: appended for 089 OSSGenerator.cs
 			ImpossibleDestinationland = 3, // guess: appended for 089 OSSGenerator.cs
+			Beide = 4, // guess: appended for 090 OSSMaskeBuchungModel (origin and destination may differ)
 		}
 
 		private OssZuooleanProperties booleanProperty;

@@ -80,6 +80,15 @@ namespace Vallalia.Rechnungswesen.Sondermeldungen.ViewModels
 
 		public bool IsVisibleFuerLand { get { return this.IsEnabledFuerLand; } }
 
+		/// <summary>The origin country is shown where the booking's OSS info allows one.</summary>
+		public bool IsVisibleUrsprungsland { get { var oss = this.buchungInterface.ZusatzInfo.SondermeldungOSS; return oss != null && oss.IsPossibleUrsprungsland != BuchungZusatzInfoSondermeldungOSS.UrsprungslandPossibles.None; } }
+
+		/// <summary>The origin country is edited when it is the tax country, or beside the destination where both may differ.</summary>
+		public bool IsEnabledUrsprungsland { get { return this.IsVisibleUrsprungsland && (this.FuerLand == SonderMeldungOSSFor.Ursprungsland || this.buchungInterface.ZusatzInfo.SondermeldungOSS.IsPossibleUrsprungsland == BuchungZusatzInfoSondermeldungOSS.UrsprungslandPossibles.Beide); } }
+
+		/// <summary>The destination country is edited when it is the tax country or the booking is an online one.</summary>
+		public bool IsEnabledBestimmungsland { get { return this.FuerLand == SonderMeldungOSSFor.Bestimmungsland || this.FuerLand == SonderMeldungOSSFor.Online; } }
+
 		public bool IsEnabledUrsprungslandSteuersatz { get { return this.FuerLand == SonderMeldungOSSFor.Ursprungsland && this.IsEnabledUrsprungsland; } }
 
 		public bool IsEnabledBestimmungslandSteuersatz { get { return this.FuerLand == SonderMeldungOSSFor.Bestimmungsland && this.IsEnabledBestimmungsland; } }
@@ -184,7 +193,7 @@ namespace Vallalia.Rechnungswesen.Sondermeldungen.ViewModels
 			var satzObj = land?.UmsatzsteuerCollection?.GetUmsatzsteuer(Vallalia.Rechnungswesen.BuchungBilanz.GetDatumBuchungSteuer(this.buchungInterface));
 			if (satzObj != null)
 			{
-				satzObj.GetListSteuersaetze().ForEach(x => list.Add(new OSSMaskeLandSteuersatzModel(x.Steuersatz, x.Bezeichnung)));
+				satzObj.GetListSteuersaetze().ForEach(x => list.Add(new OSSMaskeLandSteuersatzModel(x.steuersatz, x.bezeichnung)));
 			}
 
 			if (currentSatz != null && !list.Any(x => x.Steuersatz == currentSatz))

@@ -93,8 +93,32 @@ namespace Vallalia.Rechnungswesen.Wpf.ViewModels
             this.OnPropertyChanged(e.PropertyName);
         }
 
+        /// <summary>Error text of the row (the OSS mask sets it from its checks); empty when none.</summary>
+        public string Error
+        {
+            get => this.error;
+            set
+            {
+                if (this.error != value)
+                {
+                    this.error = value;
+                    this.OnPropertyChanged(nameof(this.Error));
+                    this.OnPropertyChanged(nameof(this.HasError));
+                }
+            }
+        }
+
+        public bool HasError => !string.IsNullOrEmpty(this.Error);
+
+        /// <summary>While true, change notifications are muted (a derived row raises them together afterwards).</summary>
+        protected bool RaisePropertyChangedDisabled { get; set; }
+
+        private string error;
+
         protected void OnPropertyChanged(string propertyName)
         {
+            if (this.RaisePropertyChangedDisabled)
+                return;
             this.PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
     }
