@@ -16,6 +16,5 @@ namespace Vallalia
 
         Bestimmungsland,
         Online = 3, // guess: appended for 090 OSSMaskeBuchungModel (online sale: tax country fixed)
-        Empty = Unknown, // another version's name of the empty choice (090 OSSMaskeMainModel)
     }
 }

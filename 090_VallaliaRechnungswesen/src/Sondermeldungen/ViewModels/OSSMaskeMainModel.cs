@@ -159,7 +159,7 @@ namespace Vallalia.Rechnungswesen.Sondermeldungen.ViewModels
                     // checks run in this order: FuerLand, country, rate, object, old text.
                     foreach (var buchung in this.Buchungen)
                     {
-                        if (buchung.IsEnabledFuerLand && buchung.IsVisibleFuerLand && buchung.FuerLand == Vallalia.SonderMeldungOSSFor.Empty)
+                        if (buchung.IsEnabledFuerLand && buchung.IsVisibleFuerLand && buchung.FuerLand == Vallalia.SonderMeldungOSSFor.Unknown)
                         {
                             buchung.FocusField = nameof(OSSMaskeBuchungModel.FuerLand);
                             break;
