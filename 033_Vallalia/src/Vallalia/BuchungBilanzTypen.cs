@@ -67,9 +67,6 @@ namespace Vallalia
         Normal = 52, // guess: appended for 090 BuchungBaseManagement (gets Ueberleitungsart Hb and SB export)
         Sachkonto = 53, // guess: appended for 090 BuchungMaskeBaseManagement
         PersonenkontoInstandhaltung = 54, // guess: appended for 090 BuchungMaskeBaseManagement
-        // names of another version used by 090's booking mask
-        JVZ = Finanzbuchhaltung,
-        AB = Anfangsbestand,
         UmbBP = 55, // guess: appended for 090 BuchungMaskeControl (rebooking of a tax audit)
         Rechnung = 56, // guess: appended for 090 BuchungAufteilungForm (an invoice that is split)
         Beleg = 57, // guess: appended for 090 BuchungErgebnisblockControl (document entry)

@@ -55,13 +55,5 @@ namespace Vallalia
         Anlagenzugaenge = 38, // guess: appended for 088 SaldenverprobungManager
         Anlagenabgaenge = 39, // guess: appended for 088 SaldenverprobungManager
         KeinSaldo = 40, // guess: appended for 090 BuchungMaskeBaseManagement
-        // names of another version used by 090's booking mask
-        Erfassung = JVZ,
-        Ueberleitung = EB,
-        Umbuchung = UMB,
-        UmbuchungWjBp = BP,
-        BpSollbuchung = BP,
-        Sollbuchung = Soll,
-        Habenbuchung = Haben,
     }
 }

@@ -17,8 +17,5 @@ namespace Vallalia
         [Description("Andere Einrichtung")]
         AndereEinrichtung = 2,
         Warenlieferer = 3, // guess: appended for 089 OSSGenerator.cs
-        // names of another version (090 OSSMaskeNiederlWarenlHelper), as 089 OSSGenerator pairs them with the kinds above
-        Export = FesteNiederlassung,
-        Igl = Warenlieferer,
     }
 }

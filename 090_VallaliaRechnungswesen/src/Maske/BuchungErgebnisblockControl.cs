@@ -96,8 +96,8 @@ namespace Vallalia.Rechnungswesen.Maske
 
                 switch (buchungsart)
                 {
-                    case BuchungswertKennzeichen.Sollbuchung:
-                    case BuchungswertKennzeichen.Habenbuchung:
+                    case BuchungswertKennzeichen.Soll:
+                    case BuchungswertKennzeichen.Haben:
                         {
                             // For Soll and Haben bookings the headings depend on the first type:
                             // Beleg, a balance sheet type, or anything else, shown as EB / JVZ.
@@ -121,13 +121,13 @@ namespace Vallalia.Rechnungswesen.Maske
                             }
                             break;
                         }
-                    case BuchungswertKennzeichen.BpSollbuchung:
+                    case BuchungswertKennzeichen.BP:
                         {
                             this.sumTitleLb.Text = "Umbuchungen BP";
                             this.ergebnisTitleLb.Text = "Ergebnis";
                             break;
                         }
-                    case BuchungswertKennzeichen.Umbuchung:
+                    case BuchungswertKennzeichen.UMB:
                     // Umbuchung and any unlisted kind share the same headings.
                     default:
                         {

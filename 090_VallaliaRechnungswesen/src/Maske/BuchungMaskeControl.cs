@@ -187,19 +187,19 @@ namespace Vallalia.Rechnungswesen.Maske
 						 	korrekturText = "Unbekannt";
 						 break;
 
-					 case BuchungswertKennzeichen.Ueberleitung:
-					 case BuchungswertKennzeichen.Erfassung:
-						 if (this.maskeManagement.Buchung.Typ == BuchungBilanzTypen.JVZ)
+					 case BuchungswertKennzeichen.EB:
+					 case BuchungswertKennzeichen.JVZ:
+						 if (this.maskeManagement.Buchung.Typ == BuchungBilanzTypen.Finanzbuchhaltung)
 						 	korrekturText = "Erfassung";
 						 else
 							 korrekturText = "EB/JVZ";
 						 break;
 
-					 case BuchungswertKennzeichen.Umbuchung:
+					 case BuchungswertKennzeichen.UMB:
 						 korrekturText = "Umbuchung";
 						 break;
 
-					 case BuchungswertKennzeichen.UmbuchungWjBp:
+					 case BuchungswertKennzeichen.BP:
 						 korrekturText = "Umbuchung BP";
 						 break;
 				 }
@@ -251,7 +251,7 @@ namespace Vallalia.Rechnungswesen.Maske
                                          | isModelBuchung
                                          || !this.maskeManagement.Management.IsFibuMaskeAktiv
                                          || this.maskeManagement.Buchung == null
-                                         || this.maskeManagement.Buchung.Typ != BuchungBilanzTypen.JVZ
+                                         || this.maskeManagement.Buchung.Typ != BuchungBilanzTypen.Finanzbuchhaltung
                                          || !Vallalia.Rechnungswesen.Steuerabgrenzungen.AbgrUtils.IsWritableWirtschaftsjahr(this.maskeManagement.Wirtschaftsjahr, DateTime.MinValue
                                          , out var tmp);
                  }
@@ -294,7 +294,7 @@ namespace Vallalia.Rechnungswesen.Maske
                  // Date fields are shown for JVZ postings that are neither standing postings nor
                  // deferrals when the client has service dates enabled. They are also shown for
                  // any posting that already holds one of the two dates, so the data stays visible.
-                 if (this.maskeManagement?.Buchung?.Typ == BuchungBilanzTypen.JVZ
+                 if (this.maskeManagement?.Buchung?.Typ == BuchungBilanzTypen.Finanzbuchhaltung
                     && this.maskeManagement?.Buchung?.IsDauerbuchungOrRechnungsabgrenzung() == false
                     && this.maskeManagement?.Mandant?.LeistungsdatumAktiv == true)
                  {
@@ -344,14 +344,14 @@ namespace Vallalia.Rechnungswesen.Maske
 							this.controlsManagement.SetReadOnly(uet, isModelBuchung || keinDA || bb == null);
 							break;
 						case BuchungMaskeControlFields.SbExport:
-							this.controlsManagement.SetVisible(uet, (this.buchungstyp == BuchungBilanzTypen.JVZ || this.buchungstyp == BuchungBilanzTypen.AB) && management.Wirtschaftsjahr.Abschlussart != Abschlussarten.Konzernabschluss);
+							this.controlsManagement.SetVisible(uet, (this.buchungstyp == BuchungBilanzTypen.Finanzbuchhaltung || this.buchungstyp == BuchungBilanzTypen.Anfangsbestand) && management.Wirtschaftsjahr.Abschlussart != Abschlussarten.Konzernabschluss);
 							// The return value is not used here.
 							if (!readOnly && bbHaupt != null)
 								BuchungUtils.IsSachkontoEbBuchungAccordingSettings(this.management, bbHaupt);
 							this.controlsManagement.SetReadOnly(uet, readOnly || keinDA);
 							break;
 						case BuchungMaskeControlFields.Ueberleitungsart:
-							this.controlsManagement.SetReadOnly(uet, readOnly || keinDA || bb == null || bb.Typ == BuchungBilanzTypen.AB);
+							this.controlsManagement.SetReadOnly(uet, readOnly || keinDA || bb == null || bb.Typ == BuchungBilanzTypen.Anfangsbestand);
 							this.controlsManagement.SetVisible(uet, this.buchungstyp == BuchungBilanzTypen.UmbBP);
 							break;
 						case BuchungMaskeControlFields.Steuerschluessel:
@@ -444,7 +444,7 @@ namespace Vallalia.Rechnungswesen.Maske
 
 			// Settings for the A-Beleg variant apply when the posting type, or the control's type
 			// if no posting is loaded, is JVZ.
-			Boolean abeleg = (this.maskeManagement?.Buchung?.Typ ?? this.buchungstyp) == BuchungBilanzTypen.JVZ;
+			Boolean abeleg = (this.maskeManagement?.Buchung?.Typ ?? this.buchungstyp) == BuchungBilanzTypen.Finanzbuchhaltung;
 
 			String beforeLabel = "* ";
 			foreach (var f in new KeyValuePair<Label, Boolean>[]
@@ -483,7 +483,7 @@ namespace Vallalia.Rechnungswesen.Maske
 
 			switch (this.buchungstyp)
 			{
-				case BuchungBilanzTypen.AB:
+				case BuchungBilanzTypen.Anfangsbestand:
 					return new String[] {
 						converter.ConvertToString(BuchungUeberleitungsarten.Aktivkonto),
 						converter.ConvertToString(BuchungUeberleitungsarten.Passivkonto),
@@ -628,7 +628,7 @@ namespace Vallalia.Rechnungswesen.Maske
 			using (UStVAGenerator gen = this.maskeManagement.Management.CreateUStVAGenerator())
 			{
 				if (this.maskeManagement.BuchungHaupt.Id > 0
-						&& this.maskeManagement.BuchungHaupt.Typ == BuchungBilanzTypen.JVZ)
+						&& this.maskeManagement.BuchungHaupt.Typ == BuchungBilanzTypen.Finanzbuchhaltung)
 				{
 					// Only saved JVZ postings are asked about their documents. Without documents
 					// the pool transfer is skipped outright. If the dialog returns neither Yes nor
@@ -677,7 +677,7 @@ namespace Vallalia.Rechnungswesen.Maske
 					return false;
 				}
 
-				if (this.maskeManagement.Buchung.Typ == BuchungBilanzTypen.JVZ && !gen.CheckZM(this.FindForm(), tpl.bUstVAGuid, checkBuchungen, true))
+				if (this.maskeManagement.Buchung.Typ == BuchungBilanzTypen.Finanzbuchhaltung && !gen.CheckZM(this.FindForm(), tpl.bUstVAGuid, checkBuchungen, true))
 				{
 					return false;
 				}
@@ -792,7 +792,7 @@ namespace Vallalia.Rechnungswesen.Maske
 				// the year begins, the year's start date is used; otherwise the first day of that
 				// month. Example: year start 15.03., ZeitraumBis 20.05. gives 01.05.; ZeitraumBis
 				// 31.03. gives 15.03.
-				if(this.maskeManagement.BuchungHaupt.Typ != BuchungBilanzTypen.JVZ
+				if(this.maskeManagement.BuchungHaupt.Typ != BuchungBilanzTypen.Finanzbuchhaltung
 						|| !this.maskeManagement.Wirtschaftsjahr.Periodenbuchhaltung
 						|| this.management.ZeitraumBis == DateTime.MinValue)
 				{
@@ -974,7 +974,7 @@ namespace Vallalia.Rechnungswesen.Maske
 					// The UStVA, ZM, 13b, deferral and OSS checks run only for JVZ postings. For
 					// all other types valResult stays (false, null, false), and that default is
 					// what reaches CheckUStVA_DoLastUpdates.
-					if (this.maskeManagement.Buchung.Typ == BuchungBilanzTypen.JVZ)
+					if (this.maskeManagement.Buchung.Typ == BuchungBilanzTypen.Finanzbuchhaltung)
 					{
 						var bChecks = new Dictionary<BuchungBilanz, (Boolean bRemove, BuchungBilanz check)>();
 						foreach (var sb in saveOrRemoveBuchungen)
@@ -999,7 +999,7 @@ namespace Vallalia.Rechnungswesen.Maske
 							return false;
 						}
 
-						if (this.maskeManagement.Buchung.Typ == BuchungBilanzTypen.JVZ 
+						if (this.maskeManagement.Buchung.Typ == BuchungBilanzTypen.Finanzbuchhaltung 
 							&& !gen.CheckZM(this.FindForm(), valResult.ustvaGuid, bChecks, true))
 						{
 							return false;

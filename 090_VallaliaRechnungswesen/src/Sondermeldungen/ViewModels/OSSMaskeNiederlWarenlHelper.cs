@@ -47,9 +47,9 @@ namespace Vallalia.Rechnungswesen.Sondermeldungen.ViewModels
                 // entry in the list.
                 IDictionary<long, OssNiederlWarenl> output = art switch
                 {
-                    SondermeldungOSSUmsatzArten.WarenlieferungExportLand => rep.LoadSondermeldungOSSMandantNiederlWarenl(mandantId, SonderMeldungOSSArtNiederWarenl.Export),
-                    SondermeldungOSSUmsatzArten.WarenlieferungInnergemeinschaftlichesDreiecksgeschaeft => rep.LoadSondermeldungOSSMandantNiederlWarenl(mandantId, SonderMeldungOSSArtNiederWarenl.Export).Values
-                        .Union(rep.LoadSondermeldungOSSMandantNiederlWarenl(mandantId, SonderMeldungOSSArtNiederWarenl.Igl).Values)
+                    SondermeldungOSSUmsatzArten.WarenlieferungExportLand => rep.LoadSondermeldungOSSMandantNiederlWarenl(mandantId, SonderMeldungOSSArtNiederWarenl.FesteNiederlassung),
+                    SondermeldungOSSUmsatzArten.WarenlieferungInnergemeinschaftlichesDreiecksgeschaeft => rep.LoadSondermeldungOSSMandantNiederlWarenl(mandantId, SonderMeldungOSSArtNiederWarenl.FesteNiederlassung).Values
+                        .Union(rep.LoadSondermeldungOSSMandantNiederlWarenl(mandantId, SonderMeldungOSSArtNiederWarenl.Warenlieferer).Values)
                         .GroupBy(x => x.Id, x => x)
                         .ToDictionary(x => x.Key, x => x.First()),
                     _ => new Dictionary<long, OssNiederlWarenl>()
