@@ -14,6 +14,7 @@ namespace Vallalia
 
         Ursprungsland,
 
-        Bestimmungsland
+        Bestimmungsland,
+        Online = 3, // guess: appended for 090 OSSMaskeBuchungModel (online sale: tax country fixed)
     }
 }
