@@ -8,6 +8,7 @@ using Vallalia.Common.Controls.Printing;
 using Vallalia.Connector;
 using Vallalia.Data;
 using Vallalia.DataTools;
+using Vallalia.Fibu.Common;
 using Vallalia.Interop.Fibu;
 using Vallalia.Kanzlei.Portal;
 using Vallalia.Rechnungswesen.Buchen;
