@@ -15,5 +15,25 @@ namespace Vallalia.StammdatenUI
         {
             get { return zoomHS ?? (zoomHS = new Bitmap(16, 16)); }
         }
+
+        private static Bitmap rechenzeileImage, textzeileImage, leerzeileImage;
+
+        /// <summary>Icon of a BWA calculation line (text ID assignment).</summary>
+        internal static Bitmap rechenzeile
+        {
+            get { return rechenzeileImage ?? (rechenzeileImage = new Bitmap(16, 16)); }
+        }
+
+        /// <summary>Icon of a BWA text line (text ID assignment).</summary>
+        internal static Bitmap textzeile
+        {
+            get { return textzeileImage ?? (textzeileImage = new Bitmap(16, 16)); }
+        }
+
+        /// <summary>Icon of a BWA empty line (text ID assignment).</summary>
+        internal static Bitmap leerzeile
+        {
+            get { return leerzeileImage ?? (leerzeileImage = new Bitmap(16, 16)); }
+        }
     }
 }

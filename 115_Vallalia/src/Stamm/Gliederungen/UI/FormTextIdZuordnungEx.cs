@@ -19,8 +19,8 @@ namespace Vallalia.Stamm.Gliederungen.UI
         readonly uint mandant;
 
         AuswertungBWA auswertungBWA;
-        BindingListView<PositionBWA> nichtZugeordneteList;
-        BindingListView<TextIdZuordnung> zugeordneteList;
+        Vallalia.ComponentModel.BindingListView<PositionBWA> nichtZugeordneteList;
+        Vallalia.ComponentModel.BindingListView<TextIdZuordnung> zugeordneteList;
 
         public FormTextIdZuordnungEx(string vallaliaLw, uint mandant, uint auswertungNr)
         {
@@ -49,14 +49,14 @@ namespace Vallalia.Stamm.Gliederungen.UI
                 // archive.
                 if (mandant > 0)
                 {
-                    using (VallaliaDbConnection dbc = new VallaliaDbConnection(vallaliaLw, VallaliaDbTypEnum.CSV_Mandant, mandant, true))
+                    using (VallaliaDbConnection dbc = new VallaliaDbConnection(vallaliaLw, VallaliaDbTypEnum.Mandant, mandant, true))
                     {
                         auswertungBWA = AuswertungManager.GetBWAAuswertung(vallaliaLw, dbc, auswertungNr);
                     }
                 }
                 else
                 {
-                    using (VallaliaDbConnection dbc = new VallaliaDbConnection(vallaliaLw, VallaliaDbTypEnum.VallaliaArchiv, true))
+                    using (VallaliaDbConnection dbc = new VallaliaDbConnection(vallaliaLw, VallaliaDbTypEnum.Archiv, true))
                     {
                         auswertungBWA = AuswertungManager.GetBWAAuswertung(vallaliaLw, dbc, auswertungNr);
                     }
@@ -75,8 +75,8 @@ namespace Vallalia.Stamm.Gliederungen.UI
 
                 // A separate list of the same position objects. Removing entries from it leaves
                 // auswertungBWA.Positionen complete for saving.
-                nichtZugeordneteList = new BindingListView<PositionBWA>(new List<PositionBWA>(auswertungBWA.Positionen));
-                zugeordneteList = new BindingListView<TextIdZuordnung>();
+                nichtZugeordneteList = new Vallalia.ComponentModel.BindingListView<PositionBWA>(new List<PositionBWA>(auswertungBWA.Positionen));
+                zugeordneteList = new Vallalia.ComponentModel.BindingListView<TextIdZuordnung>();
 
                 foreach (HandbuchID handbuch in Handbuch.GetHandbuchTextIds(vallaliaLw))
                 {
@@ -127,7 +127,7 @@ namespace Vallalia.Stamm.Gliederungen.UI
             nzGrid.Cols["ZeilenArt"].ImageAndText = false;
             nzGrid.Cols["ZeilenArt"].ImageMap = new Dictionary<BWAZeilenArt, Image>();
             nzGrid.Cols["ZeilenArt"].ImageMap.Add(BWAZeilenArt.Rechenzeile, Vallalia.StammdatenUI.Resources.rechenzeile);
-            nzGrid.Cols["ZeilenArt"].ImageMap.Add(BWAZeilenArt.TextAufText, Vallalia.StammdatenUI.Resources.textzeile);
+            nzGrid.Cols["ZeilenArt"].ImageMap.Add(BWAZeilenArt.Textzeile, Vallalia.StammdatenUI.Resources.textzeile);
             nzGrid.Cols["ZeilenArt"].ImageMap.Add(BWAZeilenArt.Leerzeile, Vallalia.StammdatenUI.Resources.leerzeile);
         }
 
@@ -791,7 +791,7 @@ namespace Vallalia.Stamm.Gliederungen.UI
                     {
                         case BWAZeilenArt.Rechenzeile:
                             return Vallalia.StammdatenUI.Resources.rechenzeile;
-                        case BWAZeilenArt.TextAufText:
+                        case BWAZeilenArt.Textzeile:
                             return Vallalia.StammdatenUI.Resources.textzeile;
                         case BWAZeilenArt.Leerzeile:
                             return Vallalia.StammdatenUI.Resources.leerzeile;
