@@ -337,9 +337,13 @@ namespace Infragistics.Win.UltraWinGrid
     }
 
     [DesignerCategory("code")]
-    public abstract class UltraGridBase : Control
+    public abstract class UltraGridBase : Control, System.ComponentModel.ISupportInitialize
     {
         public UltraGridLayout DisplayLayout { get; protected set; }
+
+        // The designer code brackets its settings with BeginInit/EndInit; nothing is deferred here.
+        public void BeginInit() { }
+        public void EndInit() { }
     }
 
     [DesignerCategory("code")]
