@@ -267,7 +267,8 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Models
         }
 
         private bool _globaleSuche;
-        private GlobaleSucheDialog _globaleSucheDialog;
+        // object, not the dialog's type: the model's fields must load where WPF is absent (as ZinsRechnerModel.Window)
+        private object _globaleSucheDialog;
 
         /// <summary>
         /// Shows or hides the search over all bookings; its dialog is built once and only hidden when switched off.
@@ -288,11 +289,11 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Models
                     {
                         _globaleSucheDialog = new GlobaleSucheDialog(SystemModel.MainWindow, new GlobaleSucheModel(this) { Dispatcher = Dispatcher });
                     }
-                    _globaleSucheDialog.Show();
+                    ((GlobaleSucheDialog)_globaleSucheDialog).Show();
                 }
                 else
                 {
-                    _globaleSucheDialog?.Hide();
+                    ((GlobaleSucheDialog)_globaleSucheDialog)?.Hide();
                 }
                 OnPropertyChanged(nameof(GlobaleSuche));
             }
@@ -458,7 +459,7 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Models
         public void Dispose()
         {
             GoingDown = true;
-            _globaleSucheDialog?.Close();
+            ((GlobaleSucheDialog)_globaleSucheDialog)?.Close();
             _globaleSucheDialog = null;
             foreach (var datei in TempFileManager)
             {
