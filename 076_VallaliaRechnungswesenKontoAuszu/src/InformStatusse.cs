@@ -14,6 +14,13 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Lib
 
         BuchungFastGesichert,
 
-        KommentarErfassen
+        KommentarErfassen,
+
+        // guess: the three below are named by 068's booking window (BuchungForm, BuchungMaskeManagement)
+        Zugeordnert,
+
+        RechnungswesenZugeordnet,
+
+        InfosLoeschen
     }
 }
