@@ -252,10 +252,10 @@ namespace Vallalia.Rechnungswesen
         {
             switch(action)
             {
-                case BuchungMaskeSetIncompleteActions.KontoNeu:
+                case BuchungMaskeSetIncompleteActions.Konto:
                     WriteIncompleteKontoNeu(entryType, data);
                     break;
-                case BuchungMaskeSetIncompleteActions.DatumAusserhalbWj:
+                case BuchungMaskeSetIncompleteActions.Datum:
                     // MinValue means no period end is set, so the fiscal year end is used as the
                     // upper bound of the message.
                     var wj2 = Management.ZeitraumBis == DateTime.MinValue ? Management.Wirtschaftsjahr.Endedatum : Management.ZeitraumBis;
@@ -266,7 +266,7 @@ namespace Vallalia.Rechnungswesen
                 case BuchungMaskeSetIncompleteActions.None:
                     break;
             }
-            return BuchungMaskeSetResults.False;
+            return BuchungMaskeSetResults.NONE;
         }
 
         /// <summary>
@@ -364,7 +364,7 @@ namespace Vallalia.Rechnungswesen
                 long referenzKonto = 0;
                 // Only for a DE chart: the main account number derived from the input is looked up
                 // and, if found, handed to the create dialog as reference account.
-                if(Management.Wirtschaftsjahr.Kontenplan.Typ == KontenplanTypen.Deu && Management.Wirtschaftsjahr.Kontenplan.CalcHauptKonto(data, false, out var hauptnummer, out _, out _))
+                if(Management.Wirtschaftsjahr.Kontenplan.Typ == KontenplanTypen.DE && Management.Wirtschaftsjahr.Kontenplan.CalcHauptKonto(data, false, out var hauptnummer, out _, out _))
                 {
                     referenzKonto = Management.FindIdKonto(hauptnummer.ToString(), false);
                 }
@@ -482,7 +482,7 @@ namespace Vallalia.Rechnungswesen
                 }
             }
 
-            return BooleanDefaultable.Default;
+            return BooleanDefaultable.DEFAULT;
         }
         #endregion
 
@@ -812,18 +812,18 @@ namespace Vallalia.Rechnungswesen
 
             if(showAfaMaske && buchung.Teilbuchungen.Any(x => x.Id == 0))
             {
-                return BooleanDefaultable.Default;
+                return BooleanDefaultable.DEFAULT;
             }
 
             if(!Management.FibuService.NeedAnlagValidWizard(buchung, remove))
             {
-                return BooleanDefaultable.Default;
+                return BooleanDefaultable.DEFAULT;
             }
 
             if(buchung.Teilbuchungen.Count == 0)
             {
                 // Bei einer einfachen Buchung muss nachgefragt werden.
-                using(var frm = new AfaBuchungMainForm(this))
+                using(var frm = new AfaBuchungForm(this))
                 {
                     if(frm.ShowDialog(Owner) == DialogResult.OK)
                     {

@@ -14,13 +14,6 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Lib
 
         BuchungFastGesichert,
 
-        KommentarErfassen,
-
-        // guess: the three below are named by 068's booking window (BuchungForm, BuchungMaskeManagement)
-        Zugeordnert,
-
-        RechnungswesenZugeordnet,
-
-        InfosLoeschen
+        KommentarErfassen
     }
 }
