@@ -13,7 +13,6 @@ using Vallalia.Common.Ui;
 using Vallalia.Common.Ui.Controls;
 using Vallalia.Common.Ui.Models;
 using Vallalia.Common.Ui.Utils;
-using Vallalia.Common.Ui.WindowManagement;
 using vallalia.common.ui.pdfviewer;
 using Vallalia.Common.OsTools.Io;
 using vallalia.workflow3.ui.Models;
@@ -820,13 +819,13 @@ namespace vallalia.workflow3.ui.Controls
 				if (ctrl == null || this.Document == null)
 					return;
 
-				ApplicationModel.CollectStatistics(22607);
+				ctrl.DataModel.CollectStatistics(22607, 1);
 
 				Process.Start(this.Document.DocumentFullName());
 			}
 			catch (Exception ex)
 			{
-				MessageBox.Show(System.Windows.Window.GetWindow(this) as WindowBase, "Die Datei kann nicht angezeigt werden:\r\n" + ex.Message, "10001", MbIcons.Errors);
+				MessageBox.Show(System.Windows.Window.GetWindow(this) as WindowBase, "Die Datei kann nicht angezeigt werden:\r\n" + ex.Message, "10001", MbIcons.Error);
 			}
 		}
 
@@ -853,7 +852,7 @@ namespace vallalia.workflow3.ui.Controls
 			                                      (arg, parentWindow) => this.Document.WorkflowModel.InputFunc(arg, parentWindow));
 			if (!bricks)
 			{
-				MessageBox.Show(System.Windows.Window.GetWindow(this) as WindowBase, "Die Datei sollte nicht gespeichert werden:\r\n" + valErrors.Aggregate((s, c) => s + " " + c), "Speichern der Datei abgebrochen", MbIcons.Warnings, "10002");
+				MessageBox.Show(System.Windows.Window.GetWindow(this) as WindowBase, "Die Datei sollte nicht gespeichert werden:\r\n" + valErrors.Aggregate((s, c) => s + " " + c), "Speichern der Datei abgebrochen", MbIcons.Warning, "10002");
 				return;
 			}
 			// Without a template result, the document name becomes the suggested file name.
@@ -870,11 +869,11 @@ namespace vallalia.workflow3.ui.Controls
 			(string, string) fileTuple;
 			try
 			{
-				fileTuple = Utilities.SaveFileDialogEx(this.GetParent<Window>(),"Datei speichern als", pattern, Path.GetExtension(pattern), initialFolder: folder);
+				fileTuple = Utilities.SaveFileDialogEx(this.GetParent<Window>(),"Datei speichern als", pattern, Path.GetExtension(pattern), filters: null, initialDirectory: folder);
 			}
 			catch (Exception ex)
 			{
-				MessageBox.Show(System.Windows.Window.GetWindow(this) as WindowBase, "Die Datei konnte nicht gespeichert werden:\r\n" + ex.Message, "Fehler beim Speichern der Datei", MbIcons.Errors, "10002");
+				MessageBox.Show(System.Windows.Window.GetWindow(this) as WindowBase, "Die Datei konnte nicht gespeichert werden:\r\n" + ex.Message, "Fehler beim Speichern der Datei", MbIcons.Error, "10002");
 				return;
 			}
 
@@ -888,11 +887,11 @@ namespace vallalia.workflow3.ui.Controls
 				// Overwriting is allowed, since the save dialog is where the user confirms
 				// replacing a file.
 				File.Copy(fileName, fileTuple.Item1, true);
-				ApplicationModel.CollectStatistics(22608);
+				ctrl.DataModel.CollectStatistics(22608, 1);
 			}
 			catch (Exception ex)
 			{
-				MessageBox.Show(System.Windows.Window.GetWindow(this) as WindowBase, "Die Datei konnte nicht gespeichert werden:\r\n" + ex.Message, "Fehler beim Speichern der Datei", MbIcons.Errors, "10002");
+				MessageBox.Show(System.Windows.Window.GetWindow(this) as WindowBase, "Die Datei konnte nicht gespeichert werden:\r\n" + ex.Message, "Fehler beim Speichern der Datei", MbIcons.Error, "10002");
 			}
 		}
 
@@ -943,9 +942,9 @@ namespace vallalia.workflow3.ui.Controls
 						this.ExternalValue?.Invoke(this, new ExternalValueEventArgs(ocrString));
 						this.ExternalValueCommand?.Execute(ocrString);
 
-						if (this.DataContext is WorkflowModel)
+						if (this.DataContext is WorkflowModel workflowModel)
 						{
-							ApplicationModel.CollectStatistics(22613);
+							workflowModel.DataModel.CollectStatistics(22613, 1);
 						}
 					}
 				}
@@ -961,7 +960,7 @@ namespace vallalia.workflow3.ui.Controls
 				TempFileManager.Instance.Add(tifFileName);
 		}
 
-		private void PdfPreviewControl_OnPdfPasswordChanged(object sender, vallalia.common.ui.pdfviewer.PdfPasswordChangedEventArgs args)
+		private void PdfPreviewControl_OnPdfPasswordChanged(object sender, vallalia.common.ui.pdfviewer.MoonPdf.PdfPasswordChangedEventArgs args)
 		{
 			// The viewer's password event is raised again with the current document attached, so
 			// handlers know which document the password belongs to.

@@ -27,5 +27,13 @@ namespace vallalia.workflow3.ui.Models
         public IDataModel DataModel { get; }
 
         public Ini Ini { get; }
+
+        // guess: what the preview may do with the shown file (PreviewControl's action row); the
+        // window that builds this model may turn them off. Only open and save have buttons.
+        public bool MayOpenDoc { get; set; } = true;
+
+        public bool MaySaveDoc { get; set; } = true;
+
+        public bool MaySendDoc { get; set; }
     }
 }

@@ -13,6 +13,7 @@ using vallalia.workflow3.ui.Interfaces;
 using vallalia.workflow3.ui.Models.Bausteine;
 using Vallalia.Common.Ui.Controls;
 using vallalia.workflow3.ui.Models.Projekte;
+using vallalia.workflow3.ui.Ocr;
 
 namespace vallalia.workflow3.ui.Models
 {
@@ -22,6 +23,19 @@ namespace vallalia.workflow3.ui.Models
     /// </summary>
     internal sealed partial class WorkflowItemModel
     {
+        #region Ocr
+
+        // The OCR result groups and the command that reads them, over the first commit's fields;
+        // nothing in the first commit fills them (its OCR reader, OcrManager, is written nowhere), so
+        // they stay null and PreviewControl's OCR load (LoadOcrCommand?.Execute) does nothing.
+        public ObservableCollection<OcrGroup> OcrGroups1 => _ocrGroups1;
+
+        public ObservableCollection<OcrGroup> OcrGroups2 => _ocrGroups2;
+
+        public System.Windows.Input.ICommand LoadOcrCommand => _loadOcrCommand;
+
+        #endregion
+
         #region Models
 
         public WorkflowItem WorkflowObjekt

@@ -45,6 +45,12 @@ namespace vallalia.common.ui.pdfviewer
 		}
 
 		/// <summary>
+		/// A new document password (107 PreviewControl hands it to its document). This stand-in asks
+		/// for no password, so it never raises it.
+		/// </summary>
+		public event PdfPasswordChangedHandler PdfPasswordChanged;
+
+		/// <summary>
 		/// Whole pages (true) or page width.
 		/// </summary>
 		public bool UseFullPageView { get; set; }
