@@ -192,6 +192,28 @@ namespace DrariRia
             }
         }
 
+        /// <summary>
+        /// Auswahl eines Mandanten aus allen nicht gelöschten Mandanten. Die Auswahlliste bietet keinen neuen Mandanten an,
+        /// <paramref name="allowCreate"/> ändert daran nichts (guess: the flag's meaning, as with ShowDialogPersonen).
+        /// </summary>
+        public static bool ShowDialogMandanten(IWin32Window owner, string laufwerk, bool allowCreate, ref Mandant mandant)
+        {
+            List<Mandant> list;
+            using (var pool = new ManagerPool(laufwerk))
+            {
+                list = pool.GetManager<MandantManager>().LoadMandanten<Mandant>();
+            }
+            long selectedId = mandant?.Id ?? 0;
+            using (var form = new AuswahlForm<Mandant>("Mandant auswählen", list, list.FirstOrDefault(m => m.Id == selectedId),
+                m => m.Nummer.ToString(), m => m.Bezeichnung))
+            {
+                if (form.ShowDialog(owner) != DialogResult.OK)
+                    return false;
+                mandant = form.Auswahl;
+                return true;
+            }
+        }
+
         /// <summary>Die Auswahlliste der Stammdaten (Nummer und Bezeichnung) für die Auswahlen oben.</summary>
         private sealed class AuswahlForm<T> : Vallalia.Stamm.StammAuswahlForm<T> where T : class
         {

@@ -401,6 +401,57 @@ namespace Vallalia.Rechnungswesen
             return last;
         }
 
+        /// <summary>Der jüngste Zeitpunkt, zu dem ein Sachkonto des Archivs angelegt oder geändert wurde.</summary>
+        public DateTime? LoadArchivLastErstelltGeaendertAm(ArchivKennzeichnen archivKz)
+        {
+            DateTime? last = null;
+            foreach (Sachkonto konto in LoadWhere("mandantid = 0 AND archivkz = @ArchivKz AND typ = @Typ", archivKz, KontenTypen.Sachkonto).Values)
+            {
+                DateTime stamp = konto.GeaendertAm > konto.ErstelltAm ? konto.GeaendertAm : konto.ErstelltAm;
+                if (!last.HasValue || stamp > last.Value)
+                    last = stamp;
+            }
+            return last;
+        }
+
+        /// <summary>
+        /// Die Konten der Auswahl, deren Kontonummer in keinem der Kontenpläne schon ein vorhandenes Konto trägt, nach Id.
+        /// </summary>
+        public Dictionary<long, Sachkonto> ImportableSachkonten(IEnumerable<Sachkonto> auswahl, IEnumerable<Sachkonto> vorhandene, IEnumerable<long> kontenplanNummern)
+        {
+            var kandidaten = auswahl.ToList();
+            LoadKontenzuordnungen(kandidaten);
+            var belegt = new HashSet<(long, string)>();
+            foreach (Sachkonto konto in vorhandene)
+                foreach (long nr in kontenplanNummern)
+                {
+                    string nummer = konto.GetKontonummer(nr);
+                    if (!string.IsNullOrEmpty(nummer))
+                        belegt.Add((nr, nummer));
+                }
+            var result = new Dictionary<long, Sachkonto>();
+            foreach (Sachkonto konto in kandidaten)
+            {
+                if (!kontenplanNummern.Any(nr => belegt.Contains((nr, konto.GetKontonummer(nr)))))
+                    result[konto.Id] = konto;
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Kopien der Konten (mit Daten und Kontonummern) beim selben Mandanten bzw. Archiv, nach der Id des Originals;
+        /// gespeichert nur mit <paramref name="save"/> (guess: the flag's meaning).
+        /// </summary>
+        public Dictionary<long, Sachkonto> CreateCopy(IEnumerable<Sachkonto> konten, bool save)
+        {
+            List<Sachkonto> quellen = LoadSachkonten(konten.Select(k => k.Id)).Values.ToList();
+            LoadKontenzuordnungen(quellen);
+            var result = quellen.ToDictionary(q => q.Id, q => Copy(q, q.MandantId, q.ArchivKz, q.ArchivKontoId));
+            if (save)
+                SaveSachkonten(result.Values);
+            return result;
+        }
+
         /// <summary>Ob das Archiv Sachkonten hat.</summary>
         public bool ExistsSachkontenArchiv(ArchivKennzeichnen archivKz)
         {
@@ -757,6 +808,13 @@ namespace Vallalia.Rechnungswesen
             LoadKontenzuordnungen(quellen);
             var neu = new List<Sachkonto>();
             foreach (Sachkonto quelle in quellen)
+                neu.Add(Copy(quelle, mandantId, archivKz, ausArchiv ? quelle.Id : quelle.ArchivKontoId));
+            SaveSachkonten(neu);
+            return neu.Select(k => k.Id).ToList();
+        }
+
+        private static Sachkonto Copy(Sachkonto quelle, long mandantId, ArchivKennzeichnen archivKz, long archivKontoId)
+        {
             {
                 var konto = new Sachkonto();
                 foreach (var property in typeof(Sachkonto).GetProperties().Where(p => p.CanRead && p.CanWrite && p.GetIndexParameters().Length == 0
@@ -767,7 +825,7 @@ namespace Vallalia.Rechnungswesen
                 }
                 konto.MandantId = mandantId;
                 konto.ArchivKz = archivKz;
-                konto.ArchivKontoId = ausArchiv ? quelle.Id : quelle.ArchivKontoId;
+                konto.ArchivKontoId = archivKontoId;
                 foreach (Sachkonto.Zuordnung zuordnung in quelle.Kontenzuordnung)
                     konto.SetKontonummer(zuordnung.KontenplanId, zuordnung.Kontenplan, zuordnung.Kontonummer);
                 foreach (Sachkontodaten daten in quelle.Daten)
@@ -776,10 +834,8 @@ namespace Vallalia.Rechnungswesen
                     konto.AddDaten(daten);
 #pragma warning restore CS0618
                 }
-                neu.Add(konto);
+                return konto;
             }
-            SaveSachkonten(neu);
-            return neu.Select(k => k.Id).ToList();
         }
 
         #endregion
