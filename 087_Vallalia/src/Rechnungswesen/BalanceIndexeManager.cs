@@ -51,7 +51,7 @@ namespace Vallalia.Rechnungswesen
 
             VallaliaDbConnection vbCon = conPool.GetMand(vbMandant.Nummer);
 
-            Konten vbKonten = KontenManager.GetKontenMandant(laufwerk, vbCon, vbMandant.Nummer, conPool.GetOrg(0), null, conPool.GetRew());
+            Konten vbKonten = Vallalia.Stamm.KontenManager.GetKontenMandant(laufwerk, vbCon, vbMandant.Nummer, conPool.GetOrg(0), null, conPool.GetRew());
 
             SortedDictionary<ulong, BankKonto> bankKonten = ClearingManager.LoadBankKonten<BankKonto>(vbCon);
 
@@ -71,7 +71,7 @@ namespace Vallalia.Rechnungswesen
             if (existingSachkonten == null) throw new ArgumentNullException(nameof(existingSachkonten));
             if (kontenplanNr <= 0) throw new ArgumentException("Keinen oder ungültigen Kontenplan angegeben.", nameof(kontenplanNr));
 
-            Konten vbKonten = KontenManager.GetKontenArchiv(conPool.GetRew(), (uint)kontenplanNr, null);
+            Konten vbKonten = Vallalia.Stamm.KontenManager.GetKontenArchiv(conPool.GetRew(), (uint)kontenplanNr, null);
 
             return LoadBalance(laufwerk, manPool, 0, archiv, existingSachkonten, vbKonten, null, kontenplanNr);
         }
@@ -106,11 +106,12 @@ namespace Vallalia.Rechnungswesen
             var davonPositionen = sachkMan.LoadDavonPositionen();
 
             var stknMan = manPool.GetManager<SteuerschluesselManager>();
-            // A client run always compares against archive tax keys; an archive run uses archive
-            // or current keys according to the archive flag.
-            var steuerkonten = (mandantId > 0 || archiv == ArchivKennzeichnen.Archiv) ? stknMan.LoadSteuerschluessel(ArchivKennzeichnen.Archiv) : stknMan.LoadSteuerschluessel(ArchivKennzeichnen.Aktuell);
+            // A client run compares against the Vallalia archive's tax keys (the ones clients use);
+            // an archive run uses the keys of that archive.
+            // guess: the other version's Archiv/Aktuell marks pointed at Vallalia and the given archive
+            var steuerkonten = stknMan.LoadSteuerschluessel(mandantId > 0 ? ArchivKennzeichnen.Vallalia : archiv);
 
-            var banken = manPool.GetManager<BankManager>().LoadBanken();
+            var banken = manPool.GetManager<BankManager>().LoadList(null);
 
             // Without a client, cost centres, cost units and text templates are empty collections
             // rather than null.
@@ -118,23 +119,23 @@ namespace Vallalia.Rechnungswesen
             var kostentr = mandantId > 0 ? manPool.GetManager<KostenstelleManager>().LoadKostentraegerMandant(mandantId) : new SortedDictionary<long, Kostenstelle>();
             var textbst = mandantId > 0 ? manPool.GetManager<BuchungTextbausteinManager>().LoadBausteineMandant(mandantId) : new List<BuchungTextbaustein>();
 
-            var richtBank = new List<Bankverbindung>();
+            var richtBank = new List<Stammdaten.Bankverbindung>();
             if (mandantId > 0)
             {
                 DrariRia.Mandant dbMandant;
                 if (manPool.GetManager<MandantManager>().LoadMandantDict<DrariRia.Mandant>(new []{mandantId}).TryGetValue(mandantId, out dbMandant))
                 {
                     if (!dbMandant.PersonLoaded) manPool.GetManager<MandantManager>().LoadPerson(dbMandant);
-                    if (!dbMandant.Person.BankverbindungenLoaded) manPool.GetManager<PersonManager>().LoadBankverbindungen(dbMandant.Person);
+                    if (!dbMandant.Person.BankverbindungenLoaded) manPool.GetManager<PersonManager>().LoadBankverbindungen(dbMandant.Person, false);
                     // Only bank details whose assignment and whose bank entry are both not deleted
                     // are kept.
-                    richtBank = dbMandant.Person.Bankverbindungen.OfType<StichtagZuordnung<Bankverbindung>>().Where(x => !x.Geloescht && !x.Eigenschaft.Geloescht).Select(x => x.Eigenschaft).ToList();
+                    richtBank = dbMandant.Person.Bankverbindungen.OfType<StichtagZuordnung<Stammdaten.Bankverbindung>>().Where(x => !x.Geloescht && !x.Eigenschaft.Geloescht).Select(x => x.Eigenschaft).ToList();
                 }
             }
 
             BalanceIndexe balances = new BalanceIndexe(mandantId, archiv, existingSachkonten, steuerkonten, davonPositionen, banken, kontenplanNr, kostenst, kostentr, balanceableSachkontoProps, balanceableSachkontodatenProps, balanceableSachkontodatenPropsEx, balanceableColumnTypes, textbst, richtBank);
 
-            foreach (Konto vbKonto in vbKonten)
+            foreach (Vallalia.Stamm.Konto vbKonto in vbKonten)
             {
                 // Matches by the account number in the given chart; older accounts with no
                 // counterpart are skipped.
@@ -209,7 +210,7 @@ namespace Vallalia.Rechnungswesen
                         textbaustein = textbaustein.Insert(last, neu);
                         // Moves the index to the last character of the inserted text, so scanning
                         // resumes after the replacement.
-                        unt95 = unt95 + (neu.Length - 1);
+                        unt95 = last + (neu.Length - 1);
                         last = -1;
                     }
                     else

@@ -86,6 +86,27 @@ namespace Vallalia.Rechnungswesen
             sachkonto.KamSachkontoLoaded = true;
         }
 
+        /// <summary>Lädt die Einstellungen des Kontoauszugsmanagers der Konten; mit <paramref name="reload"/> auch schon geladene.</summary>
+        public void LoadKAMSachkonten(IEnumerable<Sachkonto> konten, bool reload)
+        {
+            foreach (Sachkonto konto in konten.Where(k => reload || !k.KamSachkontoLoaded).ToList())
+                LoadKAMSachkonto(konto);
+        }
+
+        /// <summary>Lädt die Textbausteine der Daten der Konten; mit <paramref name="reload"/> auch schon geladene.</summary>
+        public void LoadSachkontodatenTextbausteine(IEnumerable<Sachkonto> konten, bool reload)
+        {
+            List<Sachkontodaten> daten = konten.SelectMany(k => k.Daten).Where(d => reload || !d.TextbausteinLoaded).ToList();
+            List<long> ids = daten.Select(d => d.TextbausteinId).Where(id => id != 0).Distinct().ToList();
+            Dictionary<long, BuchungTextbaustein> bausteine = ids.Count > 0 ? GetManager<BuchungTextbausteinManager>().LoadList(ids) : new Dictionary<long, BuchungTextbaustein>();
+            foreach (Sachkontodaten item in daten)
+            {
+                if (bausteine.TryGetValue(item.TextbausteinId, out BuchungTextbaustein baustein))
+                    item.SetTextbaustein(baustein, false);
+                item.TextbausteinLoaded = true;
+            }
+        }
+
         /// <summary>Ein Sachkonto mit Daten und Kontonummern; <c>null</c>, wenn es die Id nicht gibt.</summary>
         public Sachkonto LoadSachkonto(long id)
         {
