@@ -58,6 +58,9 @@ namespace Vallalia.Applications
 		// guess: appended for 090 BuchungUtils (the view-model design scenario)
 		ViewModelDesign,
 		// guess: appended for 090 BuchungIdNummerForm (the client that stores document bytes with the booking)
-		ClusterClient
+		ClusterClient,
+		// guess: appended for 090 UStVASecond_Handler (a job host, where the generator's data factory is not
+		// registered as the current one); which process it names shows in no file
+		OwewinJop
 	}
 }

@@ -73,14 +73,32 @@ namespace Vallalia.Rechnungswesen.Wpf.ViewModels
         /// <summary>
         /// Row of one posting. The row passes on the posting's changes until RemoveEvents. Every caller passes true,
         /// false and four nulls after the chart id; what they stand for shows in no file, so they are taken and not used.
+        /// The two callbacks give the account and tax key texts the WPF booking list shows.
         /// </summary>
         public BuchungenListBuchungModel(BuchungBilanzBase buchung, long kontenplanId, bool flag1, bool flag2, GetDisplaySteuerschluesselDelegate steuerschluesselCallback, GetDisplayKontoDelegate kontoCallback, object arg7, object arg8, object arg9, object arg10)
         {
             this.BuchungBilanz = buchung ?? throw new System.ArgumentNullException(nameof(buchung));
             this.BuchungBilanz.PropertyChanged += this.BuchungBilanz_PropertyChanged;
+            this.kontenplanId = kontenplanId;
+            this.steuerschluesselCallback = steuerschluesselCallback;
+            this.kontoCallback = kontoCallback;
         }
 
         public BuchungBilanzBase BuchungBilanz { get; }
+
+        private readonly long kontenplanId;
+        private readonly GetDisplaySteuerschluesselDelegate steuerschluesselCallback;
+        private readonly GetDisplayKontoDelegate kontoCallback;
+
+        /// <summary>Account number as the list shows it (as the WinForms BuchungenListControl: empty without an account).</summary>
+        public string Konto => this.BuchungBilanz.KontoId > 0 ? this.kontoCallback?.Invoke(this.BuchungBilanz.KontoId, false) : null;
+
+        public string Gegenkonto => this.BuchungBilanz.GKontoId > 0 ? this.kontoCallback?.Invoke(this.BuchungBilanz.GKontoId, false) : null;
+
+        /// <summary>Tax key number at the posting's tax date in the row's chart of accounts.</summary>
+        public string Steuerschluessel => this.BuchungBilanz.SteuerschluesselId > 0
+            ? this.steuerschluesselCallback?.Invoke(this.BuchungBilanz.SteuerschluesselId, false, Vallalia.Rechnungswesen.BuchungBilanz.GetDatumBuchungSteuer(this.BuchungBilanz), this.kontenplanId)
+            : null;
 
         /// <summary>Detaches the row from its posting, so the posting no longer holds the row.</summary>
         internal void RemoveEvents()
