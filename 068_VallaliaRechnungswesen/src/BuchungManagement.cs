@@ -128,7 +128,7 @@ namespace Vallalia.Rechnungswesen
 				// Created lazily on first access and then reused.
 				if (dataFactory == null)
 				{
-					ApplicationModel model = new DefaultApplicationModel(ApplicationScenario.FibuEingabe);
+					IApplicationModel model = new DefaultApplicationModel(ApplicationScenario.FibuEingabe);
 					dataFactory = new OnlineDataFactory(model, fibuService.Environment);
 				}
 
@@ -309,6 +309,12 @@ namespace Vallalia.Rechnungswesen
 			wirtschaftsgueterNrBez = FibuService.LoadMandantWirtschaftsgueterNrBez(Mandant.Id);
 		}
 
+		// The booking mask reloads one kind of account at a time.
+		public void ReloadKonten(KontenTypen kontentyp) => ReloadKonten(new[] { kontentyp });
+
+		// guess: without the flag the accounts already loaded are kept
+		public Dictionary<long, Konto> CheckLoadKonten(IEnumerable<long> kontenIds) => CheckLoadKonten(kontenIds, false);
+
 		public void ReloadKonten(IEnumerable<KontenTypen> kontentypen)
 		{
 			long mandantId = Mandant.Id;
@@ -323,7 +329,7 @@ namespace Vallalia.Rechnungswesen
 			// An empty sequence means "reload all three kinds". The three loads run in parallel,
 			// and the fields are only replaced after all of them finished. If one task fails,
 			// WaitAll throws and none of the fields change.
-			if (kontentypen.Count() == 0 || kontentypen.Contains(KontenTypen.Sachkonten))
+			if (kontentypen.Count() == 0 || kontentypen.Contains(KontenTypen.Sachkonto))
 			{
 				// The closure reads this.Mandant.Id on the worker thread rather than the captured
 				// mandantId.
@@ -332,16 +338,16 @@ namespace Vallalia.Rechnungswesen
 			}
 
 			Task<Dictionary<long, PersonenkontoSimple>> ts_deb = null;
-			if (kontentypen.Count() == 0 || kontentypen.Contains(KontenTypen.Debitoren))
+			if (kontentypen.Count() == 0 || kontentypen.Contains(KontenTypen.Debitor))
 			{
-				ts_deb = Task.Factory.StartNew(() => FibuService.LoadMandantPersonenkontenSimple(this.Mandant.Id, KontenTypen.Debitoren, wjEnde));
+				ts_deb = Task.Factory.StartNew(() => FibuService.LoadMandantPersonenkontenSimple(this.Mandant.Id, KontenTypen.Debitor, wjEnde));
 				ts.Add(ts_deb);
 			}
 
 			Task<Dictionary<long, PersonenkontoSimple>> ts_kred = null;
-			if (kontentypen.Count() == 0 || kontentypen.Contains(KontenTypen.Kreditoren))
+			if (kontentypen.Count() == 0 || kontentypen.Contains(KontenTypen.Kreditor))
 			{
-				ts_kred = Task.Factory.StartNew(() => FibuService.LoadMandantPersonenkontenSimple(this.Mandant.Id, KontenTypen.Kreditoren, wjEnde));
+				ts_kred = Task.Factory.StartNew(() => FibuService.LoadMandantPersonenkontenSimple(this.Mandant.Id, KontenTypen.Kreditor, wjEnde));
 				ts.Add(ts_kred);
 			}
 
@@ -885,7 +891,7 @@ namespace Vallalia.Rechnungswesen
 					{
 						result.Add(b, "Die vallalia.fibu ist noch nicht aktiv.");
 					}
-					else if (b.Quelle == Buchungsquellen.VorProgramm)
+					else if (b.Quelle == Buchungsquellen.ImportVorprogrammBuchung)
 					{
 						result.Add(b, "Die Buchung stammt aus dem Vorprogramm.");
 					}
@@ -893,6 +899,98 @@ namespace Vallalia.Rechnungswesen
 			}
 
 			return result;
+		}
+
+		/// <summary>
+		/// The Sachkonten of the loaded list (ReloadKonten) with the given function; none before the list is loaded.
+		/// </summary>
+		public override IEnumerable<SachkontoSimple> GetSachkonten(Kontenfunktionen kontenfunktion)
+		{
+			if (this.sachkonten == null)
+				return Enumerable.Empty<SachkontoSimple>();
+
+			return this.sachkonten.Values.Where(k => k.Funktion == kontenfunktion).ToList();
+		}
+
+		/// <summary>
+		/// The fiscal years of the Mandant, loaded once per Mandant and cached as FindWirtschaftsjahr does.
+		/// </summary>
+		public override IEnumerable<Wirtschaftsjahr> CheckLoadWirtschaftsjahre(Mandant mandant)
+		{
+			if (mandant == null)
+				throw new ArgumentNullException(nameof(mandant));
+
+			if (!this.checkLoadedMandantenWirtschaftsjahre.TryGetValue(mandant.Id, out List<Wirtschaftsjahr> lw))
+			{
+				lw = this.FibuService.LoadMandantWirtschaftsjahre(mandant.Id);
+				this.checkLoadedMandantenWirtschaftsjahre.Add(mandant.Id, lw);
+			}
+
+			return lw;
+		}
+
+		/// <summary>
+		/// Bookings of the period from the service; the online client books in the Finanzbuchhaltung.
+		/// </summary>
+		public override Dictionary<long, BuchungBilanz> LoadBuchungen(long mandantId, DateTime beginn, DateTime ende,
+			IEnumerable<BuchungswertKennzeichen> buchungsarten, bool loadTeilbuchungen, IEnumerable<long> kontenIds)
+		{
+			// guess: the type is not among the arguments; the bookings of the Finanzbuchhaltung are meant
+			return this.FibuService.LoadBuchungenWithDates(mandantId, beginn, ende, BuchungBilanzTypen.Finanzbuchhaltung,
+				buchungsarten, loadTeilbuchungen, kontenIds, null);
+		}
+
+		/// <summary>
+		/// Booking number by booking id.
+		/// </summary>
+		public override Dictionary<long, long> LoadBuchungsnummern(IEnumerable<long> buchungIds)
+		{
+			if (buchungIds == null)
+				throw new ArgumentNullException(nameof(buchungIds));
+
+			List<long> ids = buchungIds.Distinct().ToList();
+			if (ids.Count == 0)
+				return new Dictionary<long, long>();
+
+			return this.FibuService.LoadBuchungenBilanz(ids).Values.ToDictionary(b => b.Id, b => b.Nummer);
+		}
+
+		// The online fibu service offers no standing bookings, accruals, extern bookings or their activation
+		// links (IFibuService has no such calls); their windows are not opened from the online client.
+
+		public override Dictionary<long, DauerbuchungBilanz> LoadDauerbuchungen(long mandantId, bool loadDeleted)
+		{
+			throw new NotSupportedException("Dauerbuchungen werden vom Online-Dienst nicht angeboten.");
+		}
+
+		public override Dictionary<long, DauerbuchungBilanz> LoadDauerbuchungen(Wirtschaftsjahr wirtschaftsjahr)
+		{
+			throw new NotSupportedException("Dauerbuchungen werden vom Online-Dienst nicht angeboten.");
+		}
+
+		public override DauerbuchungBilanz CreateExtendedDauerbuchung(DauerbuchungBilanz dauerbuchung)
+		{
+			throw new NotSupportedException("Dauerbuchungen werden vom Online-Dienst nicht angeboten.");
+		}
+
+		public override Dictionary<long, RechnungsabgrenzungBilanz> LoadRechnungsabgrenzungen(long mandantId, bool loadDeleted)
+		{
+			throw new NotSupportedException("Rechnungsabgrenzungen werden vom Online-Dienst nicht angeboten.");
+		}
+
+		public override Dictionary<long, RechnungsabgrenzungBilanz> LoadRechnungsabgrenzungen(Wirtschaftsjahr wirtschaftsjahr, bool loadUrsprungsbuchungen)
+		{
+			throw new NotSupportedException("Rechnungsabgrenzungen werden vom Online-Dienst nicht angeboten.");
+		}
+
+		public override void SaveAktivierungsbuchungLink(BuchungBilanz dbOrRb, BuchungBilanz aktivierungsbuchung)
+		{
+			throw new NotSupportedException("Dauerbuchungen und Rechnungsabgrenzungen werden vom Online-Dienst nicht angeboten.");
+		}
+
+		public override Dictionary<Guid, List<ExternBuchung>> SaveExternBuchungen(IEnumerable<ExternBuchungArgs> buchungen, out Dictionary<Guid, List<string>> fehler)
+		{
+			throw new NotSupportedException("Externe Buchungen werden vom Online-Dienst nicht angeboten.");
 		}
 
 		public override List<KeyValuePair<long, KontenTypen>> SearchKonto(string searchText)

@@ -252,10 +252,10 @@ namespace Vallalia.Rechnungswesen
         {
             switch(action)
             {
-                case BuchungMaskeSetIncompleteActions.Konto:
+                case BuchungMaskeSetIncompleteActions.KontoNeu:
                     WriteIncompleteKontoNeu(entryType, data);
                     break;
-                case BuchungMaskeSetIncompleteActions.Datum:
+                case BuchungMaskeSetIncompleteActions.DatumAusserhalbWj:
                     // MinValue means no period end is set, so the fiscal year end is used as the
                     // upper bound of the message.
                     var wj2 = Management.ZeitraumBis == DateTime.MinValue ? Management.Wirtschaftsjahr.Endedatum : Management.ZeitraumBis;
@@ -266,7 +266,7 @@ namespace Vallalia.Rechnungswesen
                 case BuchungMaskeSetIncompleteActions.None:
                     break;
             }
-            return BuchungMaskeSetResults.NONE;
+            return BuchungMaskeSetResults.False;
         }
 
         /// <summary>
@@ -364,7 +364,7 @@ namespace Vallalia.Rechnungswesen
                 long referenzKonto = 0;
                 // Only for a DE chart: the main account number derived from the input is looked up
                 // and, if found, handed to the create dialog as reference account.
-                if(Management.Wirtschaftsjahr.Kontenplan.Typ == KontenplanTypen.DE && Management.Wirtschaftsjahr.Kontenplan.CalcHauptKonto(data, false, out var hauptnummer, out _, out _))
+                if(Management.Wirtschaftsjahr.Kontenplan.Typ == KontenplanTypen.Deu && Management.Wirtschaftsjahr.Kontenplan.CalcHauptKonto(data, false, out var hauptnummer, out _, out _))
                 {
                     referenzKonto = Management.FindIdKonto(hauptnummer.ToString(), false);
                 }
@@ -482,7 +482,7 @@ namespace Vallalia.Rechnungswesen
                 }
             }
 
-            return BooleanDefaultable.DEFAULT;
+            return BooleanDefaultable.Default;
         }
         #endregion
 
@@ -812,18 +812,18 @@ namespace Vallalia.Rechnungswesen
 
             if(showAfaMaske && buchung.Teilbuchungen.Any(x => x.Id == 0))
             {
-                return BooleanDefaultable.DEFAULT;
+                return BooleanDefaultable.Default;
             }
 
             if(!Management.FibuService.NeedAnlagValidWizard(buchung, remove))
             {
-                return BooleanDefaultable.DEFAULT;
+                return BooleanDefaultable.Default;
             }
 
             if(buchung.Teilbuchungen.Count == 0)
             {
                 // Bei einer einfachen Buchung muss nachgefragt werden.
-                using(var frm = new AfaBuchungForm(this))
+                using(var frm = new AfaBuchungMainForm(this))
                 {
                     if(frm.ShowDialog(Owner) == DialogResult.OK)
                     {

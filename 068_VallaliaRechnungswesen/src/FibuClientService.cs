@@ -345,7 +345,7 @@ namespace Vallalia.Rechnungswesen
         /// <summary>
         /// Lädt die Konten eines Mandanten.
         /// </summary>
-        public Dictionary<long, Konto> LoadKonten(long mandantId, IEnumerable<long> kontenIds, bool loadSachkontenKtoNrZuordnungen)
+        public Dictionary<long, Konto> LoadKonten(long mandantId, IEnumerable<long> kontenIds, bool loadSachkontenKtoNrZuordnungen = false)
         {
             if (kontenIds == null)
             {
@@ -362,7 +362,7 @@ namespace Vallalia.Rechnungswesen
         }
 
         public Dictionary<long, Sachkonto> LoadSachkonten(IEnumerable<long> kontenIds,
-            bool loadKtoNrZuordnungen, bool loadReferencedKonten, bool loadDavonPos, bool loadStS)
+            bool loadKtoNrZuordnungen = false, bool loadReferencedKonten = false, bool loadDavonPos = false, bool loadStS = false)
         {
             if (kontenIds == null)
             {

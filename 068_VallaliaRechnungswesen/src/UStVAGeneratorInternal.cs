@@ -137,7 +137,7 @@ namespace Vallalia.Rechnungswesen
 					{
 						if (buchung.GetBuchungId() != 0L && buchung.UStVA13B != 0)
 						{
-							if (!(checkDialoge.Ustvadialoge.TryGetValue(buchung.TemporaryGuid, out var zusatz) && (zusatz & UStVABuchungsZusatz.MÜnuten13b) == UStVABuchungsZusatz.MÜnuten13b))
+							if (!(checkDialoge.Ustvadialoge.TryGetValue(buchung.TemporaryGuid, out var zusatz) && (zusatz & UStVABuchungsZusatz.UStVA13b) == UStVABuchungsZusatz.UStVA13b))
 							{
 								// Reverse-charge marking is only kept when the service's check
 								// result carries the MÜnuten13b flag for this entry's
@@ -176,7 +176,7 @@ namespace Vallalia.Rechnungswesen
 						// its booked amounts are reversed. A failed delete aborts the save.
 						// Reversal errors on their own are only reported to the user and do not
 						// stop the save.
-						if (!this.LoeschenUStVAAbgabeMitStornoBuchung(this.Generator.MandantId, zeitraum, UStVAFormularArt.Anmeldung, out var stornoFehler))
+						if (!this.LoeschenUStVAAbgabeMitStornoBuchung(this.Generator.MandantId, zeitraum, UStVAFormularArt.Normal, out var stornoFehler))
 							return false;
 
 						if (stornoFehler.Count > 0)
@@ -376,7 +376,7 @@ namespace Vallalia.Rechnungswesen
 								// main entry and to every sub-entry that is not deleted. Each one
 								// is looked up by its own TemporaryGuid. Entries without an id are
 								// not skipped here.
-								if (!(korrekturDialoge.TryGetValue(br.TemporaryGuid, out var zusatz) && (zusatz & UStVABuchungsZusatz.MÜnuten13b) == UStVABuchungsZusatz.MÜnuten13b))
+								if (!(korrekturDialoge.TryGetValue(br is BuchungBilanz bh ? bh.TemporaryGuid : ((BuchungBilanzTeil)br).TemporaryGuid, out var zusatz) && (zusatz & UStVABuchungsZusatz.UStVA13b) == UStVABuchungsZusatz.UStVA13b))
 								{
 									br.UStVA13B = 0;// es muß vom Nutzer eingerückt werden (Der Handler hat geprüft/nachgefragt, ob der Benutzer MÜNuten will (ggf. automatisch))
 									BuchungBilanz.InvestigateUStVAPreferredDate(br, out var _, out var _, out var _);

@@ -14,6 +14,11 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Lib
 
         BuchungFastGesichert,
 
-        KommentarErfassen
+        KommentarErfassen,
+
+        // guess: the two below are named by 068's BuchungMaskeManagement (a booking saved for a statement line)
+        Zugeordnert,
+
+        RechnungswesenZugeordnet
     }
 }

@@ -99,7 +99,15 @@ namespace Vallalia.Rechnungswesen
         [DescriptionAttribute("Nicht Verknüpft")]
         NichtVerknuepft = 2,
         [DescriptionAttribute("Ungültig")]
-        Ungueltig = 3
+        Ungueltig = 3,
+
+        // guess: the names 068's posting wizard uses (AfaBuchungMainForm indexes its four status images
+        // "In Arbeit", "ok", "doc_delete", warning with the value), read onto the four states above
+        None = InBearbeitung,
+        bebuchen = InBearbeitung,
+        Finished = Erledigt,
+        Discarded = NichtVerknuepft,
+        PostingCancelled = Ungueltig
     }
 
     [Serializable]

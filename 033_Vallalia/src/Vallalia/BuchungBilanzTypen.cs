@@ -16,6 +16,7 @@ namespace Vallalia
         Finanzbuchhaltung,
         /// <summary>AST-3-Bilanz (Zeitraum bis); the number after the existing members is a guess.</summary>
         Ast3,
+        RWA = 100, // guess: 068 BuchungManagement.IsInAltSpecialBuchung (bookings of the accounting before the online fibu is active); a number above the highest used
         Anfangsbestand = 5, // guess: appended for ReportFileSettings (025)
         Bilanz = 6, // guess: appended for ReportFileSettings (025)
         UnterjährigeBilanz = 7, // guess: appended for ReportFileSettings (025)

@@ -11,6 +11,9 @@ namespace Vallalia
     public enum BuchungswertKennzeichen
     {
         Unbekannt = 0,
+        // guess: the actual values 068's BuchungenListExControl lists (beside budget bookings), numbers above the highest used
+        Ist = 100,
+        IstUmbuchung = 102,
         [Description("Jahresverkehrszahl")]
         JVZ = 1,
         [Description("Umbuchung")]

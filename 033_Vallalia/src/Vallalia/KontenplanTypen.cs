@@ -14,6 +14,8 @@ namespace Vallalia
         [Description("alphanumerisch")]
         Alpha,
 
+        AT = 100, // guess: 068 BuchungMaskeManagement (the Austrian chart of accounts beside Deu); a number above the highest used
+
         Zweistellig = 2, // guess: appended for 026 FilterKontenControl
         Deu = 3, // guess: appended for 090 BuchungUtils
         Extern = 4, // guess: appended for 090 BuchungMaskeBaseManagement

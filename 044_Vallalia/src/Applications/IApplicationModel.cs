@@ -61,6 +61,9 @@ namespace Vallalia.Applications
 		ClusterClient,
 		// guess: appended for 090 UStVASecond_Handler (a job host, where the generator's data factory is not
 		// registered as the current one); which process it names shows in no file
-		OwewinJop
+		OwewinJop,
+		// guess: the name 068's BuchungManagement gives its booking-entry factory reads as the online version
+		// (it builds an OnlineDataFactory), which 066's payment views test for
+		FibuEingabe = Online
 	}
 }

@@ -23,5 +23,7 @@ namespace Vallalia.Data.Online.WebFibu
         [System.Runtime.Serialization.DataMember] public bool KontoauszugmanagerBankbewegungenBuchen { get; set; }
         [System.Runtime.Serialization.DataMember] public bool KontoauszugmanagerBankbewegungenLoeschen { get; set; }
         [System.Runtime.Serialization.DataMember] public bool KontoauszugmanagerOnlineLoadlocalfiles { get; set; }
+        // The flag 068's BuchungMaskeManagement asks before a new booking is entered.
+        [System.Runtime.Serialization.DataMember] public bool FibuErfassen { get; set; }
     }
 }

@@ -186,9 +186,9 @@ namespace Vallalia.Rechnungswesen.UI
 
 			var searchBeleg = FilterSearchBeleg;
 			var searchText = FilterSearchText;
-			var searchBetragEqual = BooleanDefaultable.None;
+			var searchBetragEqual = BooleanDefaultable.Default;
 			var searchBetrag = (decimal)0;
-			var searchBetragSHKz = SollHabenKennzeichen.None;
+			var searchBetragSHKz = SollHabenKennzeichen.Unbekannt;
 
 			var buchSearchDat = FilterBuchungSearchDate;
 
@@ -325,7 +325,7 @@ namespace Vallalia.Rechnungswesen.UI
 					(beginn == DateTime.MinValue || ende == DateTime.MinValue) &&
 					(!filterUStIsActive || (String.IsNullOrEmpty(uStId) && !uStVAKorrekturen.HasValue && uStVAKorrekturenZeitraum == 0 && !uStVAKorrekturenStatusOriginal.HasValue && uStVAMinderungKz == 0))))
 					&& stsId <= 0 && kostenstelleId <= 0 && kostentraegerId <= 0 && String.IsNullOrEmpty(searchBeleg) &&
-					(orderBy == BuchungListeOrderBy.Buchungsnummer || orderBy == BuchungListeOrderBy.BuchDatum) &&
+					(orderBy == BuchungListeOrderBy.Nummer || orderBy == BuchungListeOrderBy.Datum) &&
 					quellen == BuchungListeQuellen.None);
 
 				// Task für die Buchungsliste gelöschte Buchungen:
