@@ -428,7 +428,7 @@ namespace DrariRia.Design
                     case PersonExtendedTypes.Natuerliche:
                         // The default button is No, so pressing Enter by accident does not
                         // convert.
-                        if (MessageBox.Show(this, string.Format(Properties.Resources.ConvertNat2JurWarning, selectedPerson.Name1, selectedPerson.Vorname1),
+                        if (MessageBox.Show(this, string.Format(Vallalia.Properties.Resources.ConvertNat2JurWarning, selectedPerson.Name1, selectedPerson.Vorname1),
                             "Person umwandeln", MessageBoxButtons.YesNo, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2) != DialogResult.Yes)
                             return;
 
@@ -436,7 +436,7 @@ namespace DrariRia.Design
                         break;
 
                     case PersonExtendedTypes.Juristische:
-                        if (MessageBox.Show(this, string.Format(Properties.Resources.ConvertJur2NatWarning, selectedPerson.Name1),
+                        if (MessageBox.Show(this, string.Format(Vallalia.Properties.Resources.ConvertJur2NatWarning, selectedPerson.Name1),
                             "Person umwandeln", MessageBoxButtons.YesNo, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2) != DialogResult.Yes)
                             return;
 
@@ -453,7 +453,7 @@ namespace DrariRia.Design
             {
                 // A foreign key violation means the person is already used by other data. This is
                 // reported as a warning, and the list is not reloaded because nothing was changed.
-                if (IsForeignKeyViolationException(ex))
+                if (ex.IsForeignKeyViolationException())
                 {
                     MessageBox.Show(this, "Die Person kann nicht umgewandelt werden, da bereits Nutzdaten vorhanden sind.",
                         "Person bereits verwendet.", MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -1387,7 +1387,7 @@ namespace DrariRia.Design
             this.neuePersonAnlegenToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.natürlichePersonToolStripMenuItem,
             this.juristischePersonToolStripMenuItem});
-            this.neuePersonAnlegenToolStripMenuItem.Image = Properties.Resources.NewDocument;
+            this.neuePersonAnlegenToolStripMenuItem.Image = Vallalia.Properties.Resources.NewDocument;
             this.neuePersonAnlegenToolStripMenuItem.Name = "neuePersonAnlegenToolStripMenuItem";
             this.neuePersonAnlegenToolStripMenuItem.Size = new System.Drawing.Size(186, 22);
             this.neuePersonAnlegenToolStripMenuItem.Text = "Neue Person anlegen";
@@ -1408,7 +1408,7 @@ namespace DrariRia.Design
             // 
             // personBearbeitenToolStripMenuItem
             // 
-            this.personBearbeitenToolStripMenuItem.Image = Properties.Resources.doc_edit;
+            this.personBearbeitenToolStripMenuItem.Image = Vallalia.Properties.Resources.doc_edit;
             this.personBearbeitenToolStripMenuItem.Name = "personBearbeitenToolStripMenuItem";
             this.personBearbeitenToolStripMenuItem.Size = new System.Drawing.Size(186, 22);
             this.personBearbeitenToolStripMenuItem.Text = "Person bearbeiten";
@@ -1417,7 +1417,7 @@ namespace DrariRia.Design
             // convertPersonToolStripMenuItem
             // 
             this.convertPersonToolStripMenuItem.Enabled = false;
-            this.convertPersonToolStripMenuItem.Image = Properties.Resources.ConvertPerson;
+            this.convertPersonToolStripMenuItem.Image = Vallalia.Properties.Resources.ConvertPerson;
             this.convertPersonToolStripMenuItem.Name = "convertPersonToolStripMenuItem";
             this.convertPersonToolStripMenuItem.Size = new System.Drawing.Size(186, 22);
             this.convertPersonToolStripMenuItem.Text = "Umwandeln in...";
@@ -1431,7 +1431,7 @@ namespace DrariRia.Design
             // 
             // personEntfernenToolStripMenuItem
             // 
-            this.personEntfernenToolStripMenuItem.Image = Properties.Resources.Delete;
+            this.personEntfernenToolStripMenuItem.Image = Vallalia.Properties.Resources.Delete;
             this.personEntfernenToolStripMenuItem.Name = "personEntfernenToolStripMenuItem";
             this.personEntfernenToolStripMenuItem.Size = new System.Drawing.Size(186, 22);
             this.personEntfernenToolStripMenuItem.Text = "Person entfernen";
@@ -1508,7 +1508,7 @@ namespace DrariRia.Design
             this.addPersonStripBn.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.addPersonNatStripBn,
             this.addPersonJurStripBn});
-            this.addPersonStripBn.Image = Properties.Resources.NewDocument;
+            this.addPersonStripBn.Image = Vallalia.Properties.Resources.NewDocument;
             this.addPersonStripBn.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.addPersonStripBn.Name = "addPersonStripBn";
             this.addPersonStripBn.Size = new System.Drawing.Size(29, 22);
@@ -1532,7 +1532,7 @@ namespace DrariRia.Design
             // editPersonStripBn
             // 
             this.editPersonStripBn.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.editPersonStripBn.Image = Properties.Resources.doc_edit;
+            this.editPersonStripBn.Image = Vallalia.Properties.Resources.doc_edit;
             this.editPersonStripBn.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.editPersonStripBn.Name = "editPersonStripBn";
             this.editPersonStripBn.Size = new System.Drawing.Size(23, 22);
@@ -1542,7 +1542,7 @@ namespace DrariRia.Design
             // editCancelPersonStripBn
             // 
             this.editCancelPersonStripBn.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.editCancelPersonStripBn.Image = Properties.Resources.doc_editCancel;
+            this.editCancelPersonStripBn.Image = Vallalia.Properties.Resources.doc_editCancel;
             this.editCancelPersonStripBn.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.editCancelPersonStripBn.Name = "editCancelPersonStripBn";
             this.editCancelPersonStripBn.Size = new System.Drawing.Size(23, 22);
@@ -1557,7 +1557,7 @@ namespace DrariRia.Design
             // savePersonStripBn
             // 
             this.savePersonStripBn.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.savePersonStripBn.Image = Properties.Resources.doc_save;
+            this.savePersonStripBn.Image = Vallalia.Properties.Resources.doc_save;
             this.savePersonStripBn.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.savePersonStripBn.Name = "savePersonStripBn";
             this.savePersonStripBn.Size = new System.Drawing.Size(23, 22);
@@ -1572,7 +1572,7 @@ namespace DrariRia.Design
             // removePersonStripBn
             // 
             this.removePersonStripBn.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.removePersonStripBn.Image = Properties.Resources.Delete;
+            this.removePersonStripBn.Image = Vallalia.Properties.Resources.Delete;
             this.removePersonStripBn.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.removePersonStripBn.Name = "removePersonStripBn";
             this.removePersonStripBn.Size = new System.Drawing.Size(23, 22);

@@ -32,12 +32,12 @@ namespace DrariRia.Design
     {
 
         private readonly string _laufwerk;
-        private readonly Rechnungswesen.Personenkonto _currentKonto;
+        private readonly Vallalia.Rechnungswesen.Personenkonto _currentKonto;
         private readonly long _mandantId;
         private Wirtschaftsjahr _wirtschaftsjahr;
 
-        private readonly SortedDictionary<long, Rechnungswesen.Kostenstelle> _kostenstellenById;
-        private readonly SortedDictionary<long, Rechnungswesen.Kostenstelle> _kostentraegerById;
+        private readonly SortedDictionary<long, Vallalia.Rechnungswesen.Kostenstelle> _kostenstellenById;
+        private readonly SortedDictionary<long, Vallalia.Rechnungswesen.Kostenstelle> _kostentraegerById;
         private Dictionary<long, Land> _laender;
         private readonly Land _tmpLand;
         private List<BankDisplay> _bank1List;
@@ -212,10 +212,10 @@ namespace DrariRia.Design
 
             // These caches start empty and are filled by LoadKostenstelle and LoadKostentraeger on
             // first use.
-            _kostenstellenById = new SortedDictionary<long, Rechnungswesen.Kostenstelle>();
-            _kostentraegerById = new SortedDictionary<long, Rechnungswesen.Kostenstelle>();
+            _kostenstellenById = new SortedDictionary<long, Vallalia.Rechnungswesen.Kostenstelle>();
+            _kostentraegerById = new SortedDictionary<long, Vallalia.Rechnungswesen.Kostenstelle>();
         }
-        internal PersonenkontoForm(string laufwerk, Rechnungswesen.Personenkonto personenkonto, long mandantId, Wirtschaftsjahr wirtschaftsjahr)
+        internal PersonenkontoForm(string laufwerk, Vallalia.Rechnungswesen.Personenkonto personenkonto, long mandantId, Wirtschaftsjahr wirtschaftsjahr)
             : this()
         {
             // Nun brauchen wir ein Wirtschaftsjahr.........
@@ -270,7 +270,7 @@ namespace DrariRia.Design
         /// <summary>
         /// Gets the edited personenkonto.
         /// </summary>
-        internal Rechnungswesen.Personenkonto Personenkonto => _currentKonto;
+        internal Vallalia.Rechnungswesen.Personenkonto Personenkonto => _currentKonto;
 
         #region private structures
 
@@ -417,16 +417,16 @@ namespace DrariRia.Design
 
         #region methods
 
-        internal static Rechnungswesen.Personenkonto CreatePersonenkonto(ArchivKennzeichnen archivKz,
+        internal static Vallalia.Rechnungswesen.Personenkonto CreatePersonenkonto(ArchivKennzeichnen archivKz,
                 long mandantId, Kontenarten kontotyp)
         {
             // Exactly one owner is required: a mandant (id > 0) or an archive marker, never both
             // and never neither.
-            if (archivKz == ArchivKennzeichnen.Kein && mandantId <= 0)
+            if (archivKz == ArchivKennzeichnen.None && mandantId <= 0)
             {
                 throw new ArgumentException("Weder Mandant noch Archiv angegeben.");
             }
-            if (archivKz != ArchivKennzeichnen.Kein && mandantId > 0)
+            if (archivKz != ArchivKennzeichnen.None && mandantId > 0)
             {
                 throw new ArgumentException("Es wurde Mandant und Archiv angegeben.");
             }
@@ -437,14 +437,14 @@ namespace DrariRia.Design
                 throw new ArgumentException("Es dürfen nur Personenkonten für Debitor oder Kreditor erstellt werden.", "kontotyp");
             }
 
-            Rechnungswesen.Personenkonto konto = kontotyp == Kontenarten.Debitor
-                ? (Rechnungswesen.Personenkonto)new Debitor()
-                : (Rechnungswesen.Personenkonto)new Kreditor();
+            Vallalia.Rechnungswesen.Personenkonto konto = kontotyp == Kontenarten.Debitor
+                ? (Vallalia.Rechnungswesen.Personenkonto)new Debitor()
+                : (Vallalia.Rechnungswesen.Personenkonto)new Kreditor();
             if (mandantId > 0)
             {
                 konto.MandantId = mandantId;
             }
-            else if (archivKz != ArchivKennzeichnen.Kein)
+            else if (archivKz != ArchivKennzeichnen.None)
             {
                 konto.ArchivKz = archivKz;
             }
@@ -487,11 +487,11 @@ namespace DrariRia.Design
                         // general status.
                         foreach (var wj in wirtschaftsjahreTmp)
                         {
-                            if (wj.Value.StatusFiBu == WirtschaftsjahrStatus.Aktiv)
+                            if (wj.Value.StatusFiBu == WirtschaftsjahrStatus.Aktuell)
                             {
                                 wirtschaftsjahrClearing = wj.Value;
                             }
-                            else if (wj.Value.Status == WirtschaftsjahrStatus.Aktiv)
+                            else if (wj.Value.Status == WirtschaftsjahrStatus.Aktuell)
                             {
                                 wirtschaftsjahrRechnungswesen = wj.Value;
                             }
@@ -527,15 +527,15 @@ namespace DrariRia.Design
                         Close();
                     }
 
-                    var personenkontenManager = pool.GetManager<Rechnungswesen.PersonenkontenManager>();
+                    var personenkontenManager = pool.GetManager<Vallalia.Rechnungswesen.PersonenkontenManager>();
                     personenkontenManager.LoadPersonenkontodatenReferencedKonten<Personenkonto>(new[] {_currentKonto});
                     personenkontenManager.LoadPersonenkontodatenBankverbindungen<Personenkonto>(new[] { _currentKonto });
 
-                    Rechnungswesen.PersonenkontodatenManager kdm = pool.GetManager<Rechnungswesen.PersonenkontodatenManager>();
+                    Vallalia.Rechnungswesen.PersonenkontodatenManager kdm = pool.GetManager<Vallalia.Rechnungswesen.PersonenkontodatenManager>();
 
                     // Referenced objects are loaded only for periods that have an id but no loaded
                     // object yet. Objects that are already present are kept.
-                    foreach (Rechnungswesen.Personenkontodaten kd in _currentKonto.Daten)
+                    foreach (Vallalia.Rechnungswesen.Personenkontodaten kd in _currentKonto.Daten)
                     {
                         if (kd.PersonId > 0 && kd.Person == null)
                         {
@@ -866,7 +866,7 @@ namespace DrariRia.Design
                         this.errorProvider.SetError(this.nummerTxt, "Die angegebene Nummer ist zu klein.");
                         first = false;
                     }
-                    if (!Rechnungswesen.Personenkonto.CheckFormatNummer(Personenkonto.Nummer, out var errTxt))
+                    if (!Vallalia.Rechnungswesen.Personenkonto.CheckFormatNummer(Personenkonto.Nummer, out var errTxt))
                     {
                         this.errorProvider.SetError(this.nummerTxt, errTxt);
                         first = false;
@@ -880,7 +880,7 @@ namespace DrariRia.Design
                     // A person account number must also not collide with a general ledger account
                     // of the same mandant and chart of accounts.
                     if (pool.GetManager<SachkontenManager>().FindKontoIdWithKontonummer(
-                        _mandantId, _wirtschaftsjahr.Kontenplan.Nummer, ArchivKennzeichnen.Kein,
+                        _mandantId, _wirtschaftsjahr.Kontenplan.Nummer, ArchivKennzeichnen.None,
                         new List<string>() { Personenkonto.Nummer}).Count>0)
                     {
                         this.errorProvider.SetError(this.nummerTxt,
@@ -1095,7 +1095,7 @@ namespace DrariRia.Design
             }
             // The selection lists the opposite account type: a debtor picks among creditors, and a
             // creditor picks among debtors.
-            if (DrariRia.Controls.Select.Selector.ShowDialogPersonenkonten(this, _laufwerk, _mandantId, false, true, _currentKonto.Kontenart == Kontenarten.Debitor ? KontenTypen.Kreditor : KontenTypen.Debitor, ref vorhandeneKonten))
+            if (Selector.ShowDialogPersonenkonten(this, _laufwerk, _mandantId, false, true, _currentKonto.Kontenart == Kontenarten.Debitor ? KontenTypen.Kreditor : KontenTypen.Debitor, ref vorhandeneKonten))
             {
                 // An empty selection in the dialog removes the existing assignment.
                 _currentKonto.CurrentDaten.KonsoKonto = vorhandeneKonten.Count > 0 ? vorhandeneKonten[0] : null;
@@ -1113,7 +1113,7 @@ namespace DrariRia.Design
 
             // Only collective accounts with the function that matches the account type can be
             // selected.
-            if (SelectKonto(ref sammelKonto, Personenkonto.Typ == KontenTypen.Kreditor ? Kontenfunktionen.Kreditorsammel : Kontenfunktionen.Debitorsammel))
+            if (SelectKonto(ref sammelKonto, Personenkonto.Typ == KontenTypen.Kreditor ? Kontenfunktionen.Kreditoren_Sammelkonto : Kontenfunktionen.Debitoren_Sammelkonto))
             {
                 Personenkonto.CurrentDaten.SammelKonto = (Sachkonto)sammelKonto;
             }
@@ -1159,7 +1159,7 @@ namespace DrariRia.Design
             LoadKostenstelle();
 
             var solmerex = _currentKonto.CurrentDaten.Solmerex;
-            if (DrariRia.Controls.Select.Selector.ShowDialogKostenstelleKostentraeger(this, _laufwerk, _kostenstellenById.Values, false, ref solmerex))
+            if (Selector.ShowDialogKostenstelleKostentraeger(this, _laufwerk, _kostenstellenById.Values, false, ref solmerex))
             {
                 _currentKonto.CurrentDaten.Solmerex = solmerex;
             }
@@ -1170,7 +1170,7 @@ namespace DrariRia.Design
             LoadKostentraeger();
 
             var ktr = _currentKonto.CurrentDaten.Ktr;
-            if (DrariRia.Controls.Select.Selector.ShowDialogKostenstelleKostentraeger(this, _laufwerk, _kostentraegerById.Values, true, ref ktr))
+            if (Selector.ShowDialogKostenstelleKostentraeger(this, _laufwerk, _kostentraegerById.Values, true, ref ktr))
             {
                 _currentKonto.CurrentDaten.Ktr = ktr;
             }
@@ -1328,13 +1328,13 @@ namespace DrariRia.Design
 
         private void selKonzernButton_Click(object sender, EventArgs e)
         {
-            List<Rechnungswesen.Personenkonto> konzerne = new List<Personenkonto>();
+            List<Vallalia.Rechnungswesen.Personenkonto> konzerne = new List<Personenkonto>();
             if (_currentKonto.CurrentDaten.Konzern != null)
             {
                 konzerne.Add(_currentKonto.CurrentDaten.Konzern);
             }
 
-            if (DrariRia.Controls.Select.Selector.ShowDialogPersonenkonten(this, _laufwerk, _mandantId, false, true, _currentKonto.Kontenart == Kontenarten.Debitor ? KontenTypen.Kreditor : KontenTypen.Debitor, ref konzerne))
+            if (Selector.ShowDialogPersonenkonten(this, _laufwerk, _mandantId, false, true, _currentKonto.Kontenart == Kontenarten.Debitor ? KontenTypen.Kreditor : KontenTypen.Debitor, ref konzerne))
             {
                 _currentKonto.CurrentDaten.Konzern = (konzerne.Count > 0 ? konzerne[0] : null);
             }
@@ -1550,7 +1550,7 @@ namespace DrariRia.Design
             // The dialog works on OeffEinrichtung, so the current bank is passed in as the base
             // type.
             OeffEinrichtung tmp = bd;
-            if (!DrariRia.Controls.Select.Selector.ShowDialogOeffEinrichtungen(this, _laufwerk, OeffEinrichtungExtendedTypes.Bank, ref tmp))
+            if (!Selector.ShowDialogOeffEinrichtungen(this, _laufwerk, OeffEinrichtungExtendedTypes.Bank, ref tmp))
             {
                 return;
             }
@@ -1935,7 +1935,7 @@ namespace DrariRia.Design
             // 
             // kontoBindingSource
             // 
-            this.kontoBindingSource.DataSource = typeof(Rechnungswesen.Personenkonto);
+            this.kontoBindingSource.DataSource = typeof(Vallalia.Rechnungswesen.Personenkonto);
             // 
             // zeitraumsdatenBindingSource
             // 
@@ -3464,7 +3464,7 @@ namespace DrariRia.Design
             /// Asks for the start date of a new period (personenkontoDaten null) or of the existing
             /// one. Returns true only on OK, with the parsed date in gueltigAb.
             /// </summary>
-            internal static bool ShowDialogGueltigAb(IWin32Window owner, Rechnungswesen.Personenkonto personenkonto, Rechnungswesen.Personenkontodaten personenkontoDaten,
+            internal static bool ShowDialogGueltigAb(IWin32Window owner, Vallalia.Rechnungswesen.Personenkonto personenkonto, Vallalia.Rechnungswesen.Personenkontodaten personenkontoDaten,
                 ref DateTime gueltigAb)
             {
                 string[] formats = new[] { "ddMMyy", "ddMMyyyy", "dd.MM.yy", "dd.MM.yyyy" };

@@ -24,7 +24,6 @@ using Vallalia.Win.Framework;
 
 namespace DrariRia.Controls.Edit
 {
-	[DesignerCategory("UserControl"), Description("Steuerelement für Eingabe der Person in die Stammdaten")]
 	public partial class EditPersonControl : EditBaseControl
 	{
 		#region Methods
