@@ -62,13 +62,6 @@ namespace Vallalia.Rechnungswesen
             return konto;
         }
 
-        /// <summary>Markiert die Personenkonten als gelöscht (ohne ihre Daten, die nur über das Konto geladen werden).</summary>
-        public void RemovePersonenkonten(IEnumerable<Personenkonto> konten)
-        {
-            foreach (Personenkonto konto in konten)
-                RemoveExisting(konto);
-        }
-
         /// <summary>
         /// Die Personenkonten mit den Ids unter den Konten des Mandanten (oder, für Mandant 0, des Archivs).
         /// </summary>
