@@ -345,7 +345,7 @@ namespace Vallalia.Rechnungswesen
         /// <summary>
         /// Lädt die Konten eines Mandanten.
         /// </summary>
-        public Dictionary<long, Konto> LoadKonten(long mandantId, IEnumerable<long> kontenIds, bool loadSachkontenKtoNrZuordnungen)
+        public Dictionary<long, Konto> LoadKonten(long mandantId, IEnumerable<long> kontenIds, bool loadSachkontenKtoNrZuordnungen = false)
         {
             if (kontenIds == null)
             {
@@ -362,7 +362,7 @@ namespace Vallalia.Rechnungswesen
         }
 
         public Dictionary<long, Sachkonto> LoadSachkonten(IEnumerable<long> kontenIds,
-            bool loadKtoNrZuordnungen, bool loadReferencedKonten, bool loadDavonPos, bool loadStS)
+            bool loadKtoNrZuordnungen = false, bool loadReferencedKonten = false, bool loadDavonPos = false, bool loadStS = false)
         {
             if (kontenIds == null)
             {
@@ -1233,6 +1233,15 @@ namespace Vallalia.Rechnungswesen
         public IList<BankSearchResult> SearchBanken(string searchText, int maxResult, BankSearchParameters parameters = null)
         {
             return StammdatenBankRepository.SearchBanken(searchText, maxResult, parameters);
+        }
+
+        /// <summary>
+        /// The reports of the given archive, all report types (AuswertungenForm lists them).
+        /// </summary>
+        public Dictionary<long, Vallalia.Rechnungswesen.Design.ReportBaseEx> LoadReports(ArchivKennzeichnen archiv)
+        {
+            TransportBox data = Client.LoadReports(archiv, null, null);
+            return TransportCompressor.UnBox<Dictionary<long, Vallalia.Rechnungswesen.Design.ReportBaseEx>>(data);
         }
 
         public void AsyncCalculateReportC1(ReportViewSelectableBase viewReport,

@@ -58,6 +58,11 @@ namespace Vallalia.Applications
 		// guess: appended for 090 BuchungUtils (the view-model design scenario)
 		ViewModelDesign,
 		// guess: appended for 090 BuchungIdNummerForm (the client that stores document bytes with the booking)
-		ClusterClient
+		ClusterClient,
+		// guess: the names 068's online programs register (bookkeeping client, booking entry, cash book) read as the
+		// online version, which 066's payment views test for
+		Client = Online,
+		FibuEingabe = Online,
+		Kassenbuch = Online
 	}
 }
