@@ -59,8 +59,11 @@ namespace Vallalia.Applications
 		ViewModelDesign,
 		// guess: appended for 090 BuchungIdNummerForm (the client that stores document bytes with the booking)
 		ClusterClient,
+		// guess: appended for 090 UStVASecond_Handler (a job host, where the generator's data factory is not
+		// registered as the current one); which process it names shows in no file
+		OwewinJop,
 		// guess: the names 068's online programs register (bookkeeping client, booking entry, cash book) read as the
-		// online version, which 066's payment views test for
+		// online version (068's BuchungManagement builds an OnlineDataFactory with it), which 066's payment views test for
 		Client = Online,
 		FibuEingabe = Online,
 		Kassenbuch = Online
