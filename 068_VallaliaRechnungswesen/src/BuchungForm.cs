@@ -28,14 +28,13 @@ using Vallalia.Rechnungswesen.UStVA;
 using Vallalia.Rechnungswesen.Wpf.ViewModels;
 using Vallalia.Security;
 using DrariRia;
-// using DrariRia.Common.UI; (declared nowhere; declaring it would hide Common in the DrariRia code)
+using DrariRia.Common.UI;
 using DrariRia.Online;
 using DrariRia.UI.Models;
 using DrariRia.UI.Views.Starters;
 using Vallalia.WebClientLib;
 using vallalia.WebClientLib.Services;
 using Newtonsoft.Json;
-using FibuCommands = Vallalia.Global.FibuCommands; // the KAM event's commands (076 Models has an enum of the same name)
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -100,7 +99,7 @@ namespace Vallalia.Rechnungswesen
 
             // This window always works in Buchhaltung mode with Plan and Ist, and new bookings are
             // Ist.
-            buchungstyp = BuchungBilanzTypen.Finanzbuchhaltung;
+            buchungstyp = BuchungBilanzTypen.Buchhaltung;
             buchungsarten = new[]
             {
                 BuchungswertKennzeichen.Plan, BuchungswertKennzeichen.Ist
@@ -149,15 +148,15 @@ namespace Vallalia.Rechnungswesen
             {
                 switch (buchungstyp)
                 {
-                    case BuchungBilanzTypen.Handelsbilanz:
-                        return KontenwertArt.Bilanz;
-                    case BuchungBilanzTypen.Steuerbilanz:
-                        return KontenwertArt.BilanzST;
-                    case BuchungBilanzTypen.Finanzbuchhaltung:
-                        return KontenwertArt.Fibu;
+                    case BuchungBilanzTypen.HandelsBilanz:
+                        return KontenwertArt.Handelsbilanz;
+                    case BuchungBilanzTypen.SteuerBilanz:
+                        return KontenwertArt.Steuerbilanz;
+                    case BuchungBilanzTypen.Buchhaltung:
+                        return KontenwertArt.Buchhaltung;
                 }
                 // Any other type maps to Unknown, which suppresses loading account values.
-                return KontenwertArt.None;
+                return KontenwertArt.Unknown;
             }
         }
 
@@ -311,12 +310,12 @@ namespace Vallalia.Rechnungswesen
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
             // Until a year is loaded, all keys go to the default handling.
-            if (management?.Wirtschaftsjahr == null || buchungstyp == BuchungBilanzTypen.Undefiniert)
+            if (management?.Wirtschaftsjahr == null || buchungstyp == BuchungBilanzTypen.Unknown)
                 return base.ProcessCmdKey(ref msg, keyData);
 
             // The Beleg and text toggles are stored separately per mode, and true selects the
             // Buchhaltung set.
-            bool laufway = this.buchungstyp == BuchungBilanzTypen.Finanzbuchhaltung;
+            bool laufway = this.buchungstyp == BuchungBilanzTypen.Buchhaltung;
 
             switch (keyData)
             {
@@ -473,7 +472,7 @@ namespace Vallalia.Rechnungswesen
                 List<long> soffiBuchungIds = 
                     new IBuchung[] { orgBuchung }.Union<IBuchung>(orgBuchung.Teilbuchungen)
                     .OfType<IBuchung>()
-                    .Where(x => x.SondermeldungOSS != null && x.SondermeldungOSS.Umsatzart != SondermeldungOSSUmsatzArten.Unknown)
+                    .Where(x => x.SondermeldungOSS != null && x.SondermeldungOSS.Umsatzart != SondermeldungOSSUmsatzArten.Ohne)
                     .Select(x => x.Id)
                     .ToList();
                 // Starts empty so the lookups below simply miss when nothing was loaded.
@@ -498,9 +497,9 @@ namespace Vallalia.Rechnungswesen
                 BuchungBilanzZusatzBetr zusBetr;
                 // The Reverse13b additional amount is copied field by field into a new Zusatz
                 // entry, for the main booking and for each split.
-                if (((zusBetr = orgBuchung.ZusatzBetraege[BuchungBilZusatzBetraege.Steuerpflicht13b]) != null))
+                if (((zusBetr = orgBuchung.ZusatzBetraege[BuchungBilZusatzBetraege.Reverse13b]) != null))
                 {
-                    var nZusBetr = copeedBuchung.ZusatzBetraege.CreateZusatz(BuchungBilZusatzBetraege.Steuerpflicht13b);
+                    var nZusBetr = copeedBuchung.ZusatzBetraege.CreateZusatz(BuchungBilZusatzBetraege.Reverse13b);
                     nZusBetr.Betrag = zusBetr.Betrag;
                     nZusBetr.SteuerschluesselId = zusBetr.SteuerschluesselId;
                     nZusBetr.KontoId = zusBetr.KontoId;
@@ -514,7 +513,7 @@ namespace Vallalia.Rechnungswesen
                 }
 
                 BuchungSondermeldungOSS soffi;
-                if (soId2soffi.TryGetValue(orgBuchung.Id, out soffi) && soffi.Umsatzart != SondermeldungOSSUmsatzArten.Unknown)
+                if (soId2soffi.TryGetValue(orgBuchung.Id, out soffi) && soffi.Umsatzart != SondermeldungOSSUmsatzArten.Ohne)
                 {
                     copeedBuchung.ZusatzInfo.SondermeldungOSS = BuchungZusatzInfoSondermeldungOSS.CreateFrom(soffi);
                 }
@@ -535,9 +534,9 @@ namespace Vallalia.Rechnungswesen
                     newTeilbuchung.Rechnungseingang = item.Rechnungseingang;
                     newTeilbuchung.KostenstelleId = item.KostenstelleId;
                     newTeilbuchung.KostentraegerId = item.KostentraegerId;
-                    if ((zusBetr = item.ZusatzBetraege[BuchungBilZusatzBetraege.Steuerpflicht13b]) != null)
+                    if ((zusBetr = item.ZusatzBetraege[BuchungBilZusatzBetraege.Reverse13b]) != null)
                     {
-                        var nZusBetr = newTeilbuchung.ZusatzBetraege.CreateZusatz(BuchungBilZusatzBetraege.Steuerpflicht13b);
+                        var nZusBetr = newTeilbuchung.ZusatzBetraege.CreateZusatz(BuchungBilZusatzBetraege.Reverse13b);
                         nZusBetr.Betrag = zusBetr.Betrag;
                         nZusBetr.SteuerschluesselId = zusBetr.SteuerschluesselId;
                         nZusBetr.KontoId = zusBetr.KontoId;
@@ -548,7 +547,7 @@ namespace Vallalia.Rechnungswesen
                         newTeilbuchung.Zusatztext = String.Format("Ursprüngliche Buchung: {0}/{1} {2}", orgBuchung.Nummer, item.Nummer, item.Zusatztext.PrependText("\r\n"));
                     }
 
-                    if (soId2soffi.TryGetValue(item.Id, out soffi) && soffi.Umsatzart != SondermeldungOSSUmsatzArten.Unknown)
+                    if (soId2soffi.TryGetValue(item.Id, out soffi) && soffi.Umsatzart != SondermeldungOSSUmsatzArten.Ohne)
                     {
                         newTeilbuchung.ZusatzInfo.SondermeldungOSS = BuchungZusatzInfoSondermeldungOSS.CreateFrom(soffi);
                     }
@@ -598,7 +597,7 @@ namespace Vallalia.Rechnungswesen
             InitZeitraumBis();
             buchungenListControl.Init(management);
             buchungMaskeControl.Init(management, buchungstyp);
-            buchungMaskeKontenwerteControl.Init(management, buchungstyp, null);
+            buchungMaskeKontenwerteControl.Init(management, buchungstyp);
             // The cost centre display follows the year's Kostenstellen flag.
             buchungMaskeKontenwerteControl.VisibleKostenstelleTraeger = management.Wirtschaftsjahr != null ? management.Wirtschaftsjahr.Kostenstellen : false;
             skontodatenVorgebenControl.Init(new BuchungMaskeKeys(), buchungstyp);
@@ -622,7 +621,7 @@ namespace Vallalia.Rechnungswesen
 
             zeitraumBisControl.Init(management);
 
-            zeitraumBisLb.Text = (management.Wirtschaftsjahr != null && management.Wirtschaftsjahr.Periodenbuchhaltung && buchungstyp == BuchungBilanzTypen.Finanzbuchhaltung ? "Periode:" : "Zeitraum bis:");
+            zeitraumBisLb.Text = (management.Wirtschaftsjahr != null && management.Wirtschaftsjahr.Periodenbuchhaltung && buchungstyp == BuchungBilanzTypen.Buchhaltung ? "Periode:" : "Zeitraum bis:");
         }
 
         /// <summary>
@@ -641,7 +640,7 @@ namespace Vallalia.Rechnungswesen
             if ((type & ReloadType.Steuerschluessel) == ReloadType.Steuerschluessel)
             {
                 SetStatus("Steuerschlüssel werden geladen...");
-                steuerschluessels = management.FibuService.GetSteuerschluessels(ArchivKennzeichnen.Aktuelle).ToDictionary(x => x.Id, x => x);
+                steuerschluessels = management.FibuService.GetSteuerschluessels(ArchivKennzeichnen.Aktuell).ToDictionary(x => x.Id, x => x);
             }
 
             if ((type & ReloadType.Kostenstellen) == ReloadType.Kostenstellen)
@@ -712,7 +711,7 @@ namespace Vallalia.Rechnungswesen
 
             BuchungBilanz newBuchung = management.CreateNew(buchungstyp, buchungsartForCreate, oldBuchung, copyFromOldBuchNotGKonto, false);
             // Bookings created in this mask are tagged with the Fibu source.
-            newBuchung.Quelle = Buchungsquellen.DialogerfassungOnline;
+            newBuchung.Quelle = Buchungsquellen.Fibu;
 
             return DisplayEditBuchung(newBuchung);
         }
@@ -806,7 +805,7 @@ namespace Vallalia.Rechnungswesen
             // In period bookkeeping, ZeitraumBis follows the booking. A stored booking with a
             // Periodendatum uses that date. A new booking, or one without a date, uses the value
             // saved in the settings for this year and type.
-            if (management.MaskeSettings != null && management.Wirtschaftsjahr != null && buchungstyp == BuchungBilanzTypen.Finanzbuchhaltung && management.Wirtschaftsjahr.Periodenbuchhaltung)
+            if (management.MaskeSettings != null && management.Wirtschaftsjahr != null && buchungstyp == BuchungBilanzTypen.Buchhaltung && management.Wirtschaftsjahr.Periodenbuchhaltung)
             {
                 if (buchung.Id == 0 || buchung.Periodendatum == DateTime.MinValue)
                 {
@@ -838,20 +837,20 @@ namespace Vallalia.Rechnungswesen
                 // new booking. Any other result keeps this booking in the mask.
                 switch (BuchungMaskeManagement.IsSplittVerbund(this, inputManagement, buchung, false))
                 {
-                    case BooleanDefaultable.True:
+                    case BooleanDefaultable.Yes:
                         ReloadBuchungenAndErgebnisblock();
                         return DisplayNewBuchung(false, false);
-                    case BooleanDefaultable.False:
+                    case BooleanDefaultable.No:
                         return DisplayNewBuchung(false, false);
                 }
             }
-            else if (management.MaskeSettings?.ShowInListeBuchungKonto == BooleanDefaultable.True)
+            else if (management.MaskeSettings?.ShowInListeBuchungKonto == BooleanDefaultable.Yes)
             {
                 // For a new booking the list is filtered by its Konto when ShowInListeBuchungKonto
                 // is Yes, by its GKonto when it is No, and not at all when it is Default.
                 buchungenListControl.SetFilterDirectKontoGKonto(buchung.KontoId);
             }
-            else if (management.MaskeSettings?.ShowInListeBuchungKonto == BooleanDefaultable.False)
+            else if (management.MaskeSettings?.ShowInListeBuchungKonto == BooleanDefaultable.No)
             {
                 buchungenListControl.SetFilterDirectKontoGKonto(buchung.GKontoId);
             }
@@ -891,7 +890,7 @@ namespace Vallalia.Rechnungswesen
             }
             // KAM and OPOS balancing are only offered in Buchhaltung with the FiBu mask active.
             // Otherwise the button is shown gray and disabled.
-            if (buchungstyp != BuchungBilanzTypen.Finanzbuchhaltung || !management.IsFibuMaskeAktiv)
+            if (buchungstyp != BuchungBilanzTypen.Buchhaltung || !management.IsFibuMaskeAktiv)
             {
                 setVisibilityKam(false, null, false);
                 return;
@@ -959,7 +958,7 @@ namespace Vallalia.Rechnungswesen
                         else
                         {
                             // Keine änderung der übergebenen Parameter (weil ntl. Daten geändert und injiziert wurde):
-                            if (this.management == null || ((wj?.Id ?? 0) != (this.management.Wirtschaftsjahr?.Id ?? 0) || buchungstyp != BuchungBilanzTypen.Finanzbuchhaltung || zb != this.management.ZeitraumBis))
+                            if (this.management == null || ((wj?.Id ?? 0) != (this.management.Wirtschaftsjahr?.Id ?? 0) || buchungstyp != BuchungBilanzTypen.Buchhaltung || zb != this.management.ZeitraumBis))
                             {
                                 // The year, the type or ZeitraumBis changed while the query ran,
                                 // so the result belongs to an old state and is requested again.
@@ -1001,7 +1000,7 @@ namespace Vallalia.Rechnungswesen
                 oposVerrechnungToolStripButton.ToolTipText = "Keine Oposbelege zum verrechnen gefunden";
                 return;
             }
-            if (buchungstyp != BuchungBilanzTypen.Finanzbuchhaltung || !management.IsFibuMaskeAktiv)
+            if (buchungstyp != BuchungBilanzTypen.Buchhaltung || !management.IsFibuMaskeAktiv)
             {
                 oposVerrechnungToolStripButton.Image = Properties.Resources.o_gray;
                 oposVerrechnungToolStripButton.ToolTipText = "Keine Oposbelege zum verrechnen gefunden";
@@ -1053,7 +1052,7 @@ namespace Vallalia.Rechnungswesen
                         else
                         {
                             // Keine änderung der übergebenen Parameter (weil ntl. Daten geändert und injiziert wurde):
-                            if (this.management == null || ((wjId) != (this.management.Wirtschaftsjahr?.Id ?? 0) || buchungstyp != BuchungBilanzTypen.Finanzbuchhaltung || zb != this.management.ZeitraumBis))
+                            if (this.management == null || ((wjId) != (this.management.Wirtschaftsjahr?.Id ?? 0) || buchungstyp != BuchungBilanzTypen.Buchhaltung || zb != this.management.ZeitraumBis))
                             {
                                 // The year, type or ZeitraumBis changed meanwhile, so the count is
                                 // requested again.
@@ -1110,18 +1109,18 @@ namespace Vallalia.Rechnungswesen
             // Buchhaltung shows only its own type. The other types add the closing balance types
             // of the year, skipping Unknown and duplicates.
             var blockTyps = new List<BuchungBilanzTypen> { buchungstyp } ;
-            if (buchungstyp != BuchungBilanzTypen.Finanzbuchhaltung)
+            if (buchungstyp != BuchungBilanzTypen.Buchhaltung)
             {
                 foreach (var item in management.Wirtschaftsjahr.AbschlussBilanz)
                 {
-                    if (item == BuchungBilanzTypen.Undefiniert || blockTyps.Contains(item)) continue;
+                    if (item == BuchungBilanzTypen.Unknown || blockTyps.Contains(item)) continue;
                     blockTyps.Add(item);
                 }
             }
 
             // Results are only loaded when Handels- or Steuerbilanz is among the types. Otherwise
             // an empty block is shown and no query is made.
-            if (!blockTyps.Contains(BuchungBilanzTypen.Handelsbilanz) && !blockTyps.Contains(BuchungBilanzTypen.Steuerbilanz))
+            if (!blockTyps.Contains(BuchungBilanzTypen.HandelsBilanz) && !blockTyps.Contains(BuchungBilanzTypen.SteuerBilanz))
             {
                 buchungErgebnisblockControl.Display(management.Wirtschaftsjahr, new BuchungBilanzTypen[] { }, new Dictionary<BuchungBilanzTypen, decimal>(), new Dictionary<BuchungBilanzTypen, decimal>(), buchungsartForCreate);
                 return;
@@ -1254,7 +1253,7 @@ namespace Vallalia.Rechnungswesen
                     this.skontodatenVorgebenControl.Visible = true;
                     return true;
                 }
-                else if (firstKbigOnly.HasFlag(BuchungKontenzuweisungen.Gegenkonto))
+                else if (firstKbigOnly.HasFlag(BuchungKontenzuweisungen.GKonto))
                 {
                     this.buchungErgebnisblockControl.Visible = false;
                     this.skontodatenVorgebenControl.Konto = gkonto as Personenkonto;
@@ -1376,9 +1375,9 @@ namespace Vallalia.Rechnungswesen
                 {
                     var dictWerteKto = new Dictionary<long, Kontowert>();
                     var dictWerteOp = new Dictionary<long, decimal>();
-                    // With KontenwertArt.None nothing is loaded, and the control only gets the
+                    // With KontenwertArt.Unknown nothing is loaded, and the control only gets the
                     // reused entries.
-                    if (loadKtoIds.Count > 0 && art != KontenwertArt.None)
+                    if (loadKtoIds.Count > 0 && art != KontenwertArt.Unknown)
                     {
                         // There is one service call per account, and they run in parallel. Both
                         // dictionaries are written from several threads, hence the locks.
@@ -1529,7 +1528,7 @@ namespace Vallalia.Rechnungswesen
             // The saved ZeitraumBis is left alone while a stored booking is open in period
             // bookkeeping. There ZeitraumBis follows the booking's Periodendatum rather than the
             // user's choice.
-            if (buchungMaskeControl.CurrentMaskeManagement.BuchungHaupt.Id == 0 || buchungstyp != BuchungBilanzTypen.Finanzbuchhaltung || !buchungMaskeControl.CurrentMaskeManagement.Wirtschaftsjahr.Periodenbuchhaltung)
+            if (buchungMaskeControl.CurrentMaskeManagement.BuchungHaupt.Id == 0 || buchungstyp != BuchungBilanzTypen.Buchhaltung || !buchungMaskeControl.CurrentMaskeManagement.Wirtschaftsjahr.Periodenbuchhaltung)
             {
                 management.MaskeSettings.SetZeitraumBis(management.Wirtschaftsjahr.Id, management.ZeitraumBis, buchungstyp);
             }
@@ -1719,7 +1718,7 @@ namespace Vallalia.Rechnungswesen
         {
             if (management == null || management.Wirtschaftsjahr == null)
                 return true;
-            if (buchungstyp != BuchungBilanzTypen.Finanzbuchhaltung)
+            if (buchungstyp != BuchungBilanzTypen.Buchhaltung)
                 return true;
 
             return false;
@@ -1729,7 +1728,7 @@ namespace Vallalia.Rechnungswesen
         {
             if (management == null || management.Mandant == null || management.Wirtschaftsjahr == null)
                 return false;
-            if (buchungstyp != BuchungBilanzTypen.Finanzbuchhaltung)
+            if (buchungstyp != BuchungBilanzTypen.Buchhaltung)
                 return false;
 
             // The privilege is read fresh on every call.
@@ -1854,8 +1853,7 @@ namespace Vallalia.Rechnungswesen
                     if (e.BilanzBuchung != buchungMaskeControl.CurrentMaskeManagement.Buchung) return;
 
                     // These are the fields the KAM may fill, and read-only ones are skipped.
-                    // guess: the mask has no booking-number field; the second receipt number is read as it
-                    var ctrls = new[] { BuchungMaskeControlFields.Zusatztext, BuchungMaskeControlFields.Belegnummer, BuchungMaskeControlFields.Belegnummer2 };
+                    var ctrls = new[] { BuchungMaskeControlFields.Zusatztext, BuchungMaskeControlFields.Belegnummer, BuchungMaskeControlFields.Buchungsnummer };
                     foreach (var item in ctrls) { if (!buchungMaskeControl.ControlsManagement.IsReadOnly(item)) buchungMaskeControl.ControlsManagement.WriteValue(buchungMaskeControl.CurrentMaskeManagement, item, true); }
 
                     return;
@@ -1952,7 +1950,7 @@ namespace Vallalia.Rechnungswesen
                 return;
             }
             // Allowed with an active FiBu mask, or otherwise in Handels- or Steuerbilanz.
-            if (!management.IsFibuMaskeAktiv && buchungstyp != BuchungBilanzTypen.Handelsbilanz && buchungstyp != BuchungBilanzTypen.Steuerbilanz)
+            if (!management.IsFibuMaskeAktiv && buchungstyp != BuchungBilanzTypen.HandelsBilanz && buchungstyp != BuchungBilanzTypen.SteuerBilanz)
             {
                 MessageBox.Show(this, "Der Aufruf ist nur in der Handels- oder Steuerbilanz möglich.", "Aufruf nicht möglich", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
@@ -1974,13 +1972,13 @@ namespace Vallalia.Rechnungswesen
                     // action is available.
                     switch (actionTyp)
                     {
-                        case BuchungenLoeschenSortierenDoOutsideActionTypes.ShowKontoblattKonto:
-                        case BuchungenLoeschenSortierenDoOutsideActionTypes.ShowKontoblattGegenkonto:
+                        case BuchungenLoeschenSortierenDoOutsideActionTypes.ShowDebitorKontoblatt:
+                        case BuchungenLoeschenSortierenDoOutsideActionTypes.ShowKreditorKontoblatt:
                             var buchung = buchModel?.BuchungBilanz;
                             if (buchung == null) return false;
                             // The Debitor sheet uses KontoId and the Kreditor sheet uses GKontoId.
                             // Without an account, no sheet opens.
-                            var ktoId = (actionTyp == BuchungenLoeschenSortierenDoOutsideActionTypes.ShowKontoblattKonto ? buchung.KontoId : buchung.GKontoId);
+                            var ktoId = (actionTyp == BuchungenLoeschenSortierenDoOutsideActionTypes.ShowDebitorKontoblatt ? buchung.KontoId : buchung.GKontoId);
                             if (ktoId == 0) return false;
 
                             if (onlyCheckIsPossible)
@@ -1995,7 +1993,7 @@ namespace Vallalia.Rechnungswesen
                             }
                             ShowKontoblatt(0, ktoId);
                             return true;
-                        case BuchungenLoeschenSortierenDoOutsideActionTypes.ShowBuchungsdokumente:
+                        case BuchungenLoeschenSortierenDoOutsideActionTypes.ShowDokumente:
                             if (buchModel?.BuchungBilanz == null) return false;
 
                             if (onlyCheckIsPossible)
@@ -2004,7 +2002,7 @@ namespace Vallalia.Rechnungswesen
                             }
                             buchDokWindow.ShowDokumente(this, buchModel.BuchungBilanz as BuchungBilanz, showOnlyIfOpen);
                             return true;
-                        case BuchungenLoeschenSortierenDoOutsideActionTypes.Unknown:
+                        case BuchungenLoeschenSortierenDoOutsideActionTypes.None:
                         default:
                             return default(bool?);
                     }
@@ -2072,7 +2070,7 @@ namespace Vallalia.Rechnungswesen
 
         private void jahreswechselFibuStripMenu_Click(object sender, EventArgs e)
         {
-            if (buchungstyp != BuchungBilanzTypen.Finanzbuchhaltung)
+            if (buchungstyp != BuchungBilanzTypen.Buchhaltung)
                 return;
 
             var jwManagement = new FibuJahreswechselManagement(management.FibuService, management.Wirtschaftsjahr.Id);
@@ -2269,11 +2267,11 @@ namespace Vallalia.Rechnungswesen
                     if (buchungMaskeControl.CurrentMaskeManagement.Buchung.Id == 0)
                     {
                         // Ist das Feld leer wird der Filter ebenfalls leer.
-                        if (e.Entry == BuchungMaskeControlFields.Konto && management.MaskeSettings.ShowInListeBuchungKonto == BooleanDefaultable.True)
+                        if (e.Entry == BuchungMaskeControlFields.Konto && management.MaskeSettings.ShowInListeBuchungKonto == BooleanDefaultable.Yes)
                         {
                             buchungenListControl.SetFilterDirectKontoGKonto(buchungMaskeControl.CurrentMaskeManagement.Buchung.KontoId);
                         }
-                        else if (e.Entry == BuchungMaskeControlFields.GKonto && management.MaskeSettings.ShowInListeBuchungKonto == BooleanDefaultable.False)
+                        else if (e.Entry == BuchungMaskeControlFields.GKonto && management.MaskeSettings.ShowInListeBuchungKonto == BooleanDefaultable.No)
                         {
                             buchungenListControl.SetFilterDirectKontoGKonto(buchungMaskeControl.CurrentMaskeManagement.Buchung.GKontoId);
                         }
@@ -2446,13 +2444,13 @@ namespace Vallalia.Rechnungswesen
             {
                 // Any split group result other than Default cancels the deletion, and Yes also
                 // reloads the list and results.
-                switch (BuchungMaskeManagement.IsSplittVerbund(this, (BuchungMaskeManagement)buchungMaskeControl.CurrentMaskeManagement, buchungMaskeControl.CurrentMaskeManagement.BuchungHaupt, false))
+                switch (BuchungMaskeManagement.IsSplittVerbund(this, buchungMaskeControl.CurrentMaskeManagement, buchungMaskeControl.CurrentMaskeManagement.BuchungHaupt, false))
                 {
-                    case BooleanDefaultable.True:
+                    case BooleanDefaultable.Yes:
                         ReloadBuchungenAndErgebnisblock();
                         e.Cancel = true;
                         break;
-                    case BooleanDefaultable.False:
+                    case BooleanDefaultable.No:
                         e.Cancel = true;
                         break;
                 }

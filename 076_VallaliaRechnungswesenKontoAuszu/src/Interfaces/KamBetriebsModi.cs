@@ -11,13 +11,6 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Lib.Interfaces
 
         ZeigeAuszug,
 
-        ZeigeAuszuege,
-
-        // guess: the three modes below are named by 068's callers (booking window, manual start, all other starts)
-        Buchung,
-
-        Manual,
-
-        ALLElse
+        ZeigeAuszuege
     }
 }
