@@ -234,7 +234,7 @@ namespace DrariRia.Design
             e.Handled = true;
             if (mandantenControl.SelectedMandant == null)
                 return;
-            if (Security.HotlineMode.ShowPasswordInput(this))
+            if (HotlineMode.ShowPasswordInput(this))
             {
                 removeMandantStripBn.Visible = true;
                 debitorenKreditorenStripBn.Visible = true;
@@ -647,7 +647,7 @@ namespace DrariRia.Design
 
         private bool CheckPermissionForMandantentypChange()
         {
-            var account = AuthContext.GetAuthenticatedUser(_laufwerk);
+            var account = AuthContext.GetAuthenticatedUser(_laufwerk, false);
             if (account == null)
                 return false;
 
@@ -688,7 +688,7 @@ namespace DrariRia.Design
 
         private bool CheckPermission()
         {
-            var account = AuthContext.GetAuthenticatedUser(_laufwerk);
+            var account = AuthContext.GetAuthenticatedUser(_laufwerk, false);
             if (account == null)
                 return false;
 
