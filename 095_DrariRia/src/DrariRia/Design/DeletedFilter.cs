@@ -1,17 +1,11 @@
 using Vallalia;
-using Vallalia.ComponentModel;
 
 namespace DrariRia.Design
 {
     /// <summary>
-    /// Der Filter der gelöschten Objekte für Listen beliebiger Objekte und für Listen von Zuordnungen zum Stichtag
-    /// (<see cref="Vallalia.ComponentModel.Design.StichtagZuordnungEditorForm"/>).
+    /// Der Filter der gelöschten Objekte für Listen beliebiger Objekte.
     /// </summary>
-    internal class DeletedFilter : DeletedFilter<BaseObject>, BindingListView<IStichtagZuordnung>.ICustomFilter
+    internal class DeletedFilter : DeletedFilter<BaseObject>
     {
-        bool BindingListView<IStichtagZuordnung>.ICustomFilter.Include(IStichtagZuordnung item)
-        {
-            return IncludeDeleted || !item.Geloescht;
-        }
     }
 }
