@@ -192,6 +192,26 @@ namespace DrariRia
             }
         }
 
+        /// <summary>Auswahl eines Kontenplans (Caller: KontenplaeneForm, ähnlicher Kontenplan).</summary>
+        public static bool ShowDialogKontenplaene(IWin32Window owner, string laufwerk, ref Kontenplan kontenplan)
+        {
+            List<Kontenplan> list;
+            using (var pool = new ManagerPool(laufwerk))
+            {
+                list = pool.GetManager<KontenplanManager>().CheckLoadKontenplaeneById(true).Values
+                    .Where(k => !k.Geloescht).OrderBy(k => k.Nummer).ToList();
+            }
+            long selectedId = kontenplan?.Id ?? 0;
+            using (var form = new AuswahlForm<Kontenplan>("Kontenplan auswählen", list, list.FirstOrDefault(k => k.Id == selectedId),
+                k => k.Nummer.ToString(), k => k.Bezeichnung))
+            {
+                if (form.ShowDialog(owner) != DialogResult.OK)
+                    return false;
+                kontenplan = form.Auswahl;
+                return true;
+            }
+        }
+
         /// <summary>Die Auswahlliste der Stammdaten (Nummer und Bezeichnung) für die Auswahlen oben.</summary>
         private sealed class AuswahlForm<T> : Vallalia.Stamm.StammAuswahlForm<T> where T : class
         {

@@ -89,6 +89,13 @@ namespace Vallalia.Rechnungswesen
             kontenplaeneById = null;
         }
 
+        /// <summary>Markiert den Kontenplan als gelöscht (Caller: KontenplaeneForm).</summary>
+        public void RemoveKontenplan(Kontenplan kontenplan)
+        {
+            RemoveExisting(kontenplan);
+            kontenplaeneById = null;
+        }
+
         public void SaveKontenplaene(IEnumerable<Kontenplan> kontenplaene)
         {
             Save(kontenplaene);

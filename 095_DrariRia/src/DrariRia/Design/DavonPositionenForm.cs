@@ -390,7 +390,7 @@ namespace DrariRia.Design {
 
 			try {
 				// Autorisierung prüfen...
-				if(AuthContext.Mode == AuthenticationMode.Enabled) {
+				if(AuthContext.Mode == AuthenticationMode.ClassicSachbearbeiter) {
 					var account = AuthContext.GetAuthenticatedUser(this.laufwerk, true);
 					if(account is null) {
 						return;

@@ -117,7 +117,7 @@ namespace DrariRia.Design
 			{                
                 // In App mode, if no authenticated user is found the method returns before Init,
                 // and the list stays empty.
-                if (Security.AuthContext.Mode == Security.AuthenticationMode.App)
+                if (Security.AuthContext.Mode == Security.AuthenticationMode.ClassicSachbearbeiter)
 				{
                     Security.IAccount? user = Security.AuthContext.GetAuthenticatedUser(this.laufwerk, true);
                     if (user == null)

@@ -70,7 +70,7 @@ namespace DrariRia.Design
 			base.OnShown(e);
 			try
 			{
-				if (AuthContext.Mode == AuthenticationMode.VallaliaBasis)
+				if (AuthContext.Mode == AuthenticationMode.ClassicSachbearbeiter)
 				{
 					IAccount account = AuthContext.GetAuthenticatedUser(this.laufwerk, true);
 					// Without an authenticated user the form stays empty and open.

@@ -294,7 +294,7 @@ namespace DrariRia.Design
 			try
 			{
 				#region TELEMETRIE
-				if (AuthContext.Mode == AuthenticationMode.Standard)
+				if (AuthContext.Mode == AuthenticationMode.ClassicSachbearbeiter)
 				{
 					var user = AuthContext.GetAuthenticatedUser(this.laufwerk, true);
 					if (user != null)
@@ -419,10 +419,10 @@ namespace DrariRia.Design
 		{
 			Kontenplan kplan = this.CurrentKontenplan;
 
-			this.alphaFormatPanel.Visible = kplan != null && kplan.Typ == KontenplanTypen.Alphanum;
+			this.alphaFormatPanel.Visible = kplan != null && kplan.Typ == KontenplanTypen.Alpha;
 			// One column per digit, and none for numeric plans. There is one fixed caption row and
 			// one row for the N/A cells.
-			this.alphaFormatGrid.Cols.Count = kplan != null && kplan.Typ == KontenplanTypen.Alphanum
+			this.alphaFormatGrid.Cols.Count = kplan != null && kplan.Typ == KontenplanTypen.Alpha
 						? kplan.Stellen : 0;
 			this.alphaFormatGrid.Rows.Count = 2;
 			this.alphaFormatGrid.Rows.Fixed = 1;
@@ -777,7 +777,7 @@ namespace DrariRia.Design
 				return;
 			}
 
-			if (this.CurrentKontenplan == null || this.CurrentKontenplan.Typ != KontenplanTypen.Alphanum
+			if (this.CurrentKontenplan == null || this.CurrentKontenplan.Typ != KontenplanTypen.Alpha
 				|| this.CurrentKontenplan.Stellen <= 0)
 			{
 				return;
@@ -787,10 +787,10 @@ namespace DrariRia.Design
 				= this.CurrentKontenplan.CreateAlphaFormatDescription().GetDescriptionType(e.Col);
 			switch (dtype)
 			{
-				case Kontenplan.AlphaFormatDescriptionTypes.Numeric:
+				case Kontenplan.AlphaFormatDescriptionTypes.Numerisch:
 					e.Text = "N";
 					break;
-				case Kontenplan.AlphaFormatDescriptionTypes.Alphabetic:
+				case Kontenplan.AlphaFormatDescriptionTypes.Alpha:
 					e.Text = "A";
 					break;
 			}
@@ -826,7 +826,7 @@ namespace DrariRia.Design
 			// Clicks and keys change nothing while the form is read-only.
 			if (this.editKontenplanControl.ReadOnly)		return;
 
-			if (this.CurrentKontenplan == null || this.CurrentKontenplan.Typ != KontenplanTypen.Alphanum
+			if (this.CurrentKontenplan == null || this.CurrentKontenplan.Typ != KontenplanTypen.Alpha
 				|| kontenplanAlphaHelper == null)			return;
 
 			Kontenplan.AlphaFormatDescriptionTypes dtype
@@ -835,11 +835,11 @@ namespace DrariRia.Design
 			// allow the new type. Otherwise the reason is shown.
 			switch (dtype)
 			{
-				case Kontenplan.AlphaFormatDescriptionTypes.Numeric:
+				case Kontenplan.AlphaFormatDescriptionTypes.Numerisch:
 					{
 						string errorText;
 						if (!kontenplanAlphaHelper.AlphaFormatDescription.CanChangeDescriptionType(col,
-								Kontenplan.AlphaFormatDescriptionTypes.Alphabetic, kontenplanAlphaHelper.ExistingKontonummern, out errorText))
+								Kontenplan.AlphaFormatDescriptionTypes.Alpha, kontenplanAlphaHelper.ExistingKontonummern, out errorText))
 						{
 							MessageBox.Show(this, errorText, "Alphanum. Format Änderung",
 								MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -847,15 +847,15 @@ namespace DrariRia.Design
 						else
 						{
 							this.kontenplanAlphaHelper.AlphaFormatDescription.SetDescriptionType(col,
-								Kontenplan.AlphaFormatDescriptionTypes.Alphabetic);
+								Kontenplan.AlphaFormatDescriptionTypes.Alpha);
 						}
 					}
 					break;
-				case Kontenplan.AlphaFormatDescriptionTypes.Alphabetic:
+				case Kontenplan.AlphaFormatDescriptionTypes.Alpha:
 					{
 						string errorText;
 						if (!kontenplanAlphaHelper.AlphaFormatDescription.CanChangeDescriptionType(col,
-								Kontenplan.AlphaFormatDescriptionTypes.Numeric, kontenplanAlphaHelper.ExistingKontonummern, out errorText))
+								Kontenplan.AlphaFormatDescriptionTypes.Numerisch, kontenplanAlphaHelper.ExistingKontonummern, out errorText))
 						{
 							MessageBox.Show(this, errorText, "Alphanum. Format Änderung",
 								MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -863,7 +863,7 @@ namespace DrariRia.Design
 						else
 						{
 							this.kontenplanAlphaHelper.AlphaFormatDescription.SetDescriptionType(col,
-								Kontenplan.AlphaFormatDescriptionTypes.Numeric);
+								Kontenplan.AlphaFormatDescriptionTypes.Numerisch);
 						}
 					}
 					break;
@@ -888,7 +888,7 @@ namespace DrariRia.Design
 		{
 			if (e.Value is KontenplanTypen)
 			{
-				e.Value = ((KontenplanTypen)e.Value == KontenplanTypen.Alphanum);
+				e.Value = ((KontenplanTypen)e.Value == KontenplanTypen.Alpha);
 			}
 		}
 
@@ -896,7 +896,7 @@ namespace DrariRia.Design
 		{
 			if (e.Value is bool)
 			{
-				e.Value = ((bool)e.Value) ? KontenplanTypen.Alphanum : KontenplanTypen.Numerisch;
+				e.Value = ((bool)e.Value) ? KontenplanTypen.Alpha : KontenplanTypen.Numerisch;
 			}
 		}
 

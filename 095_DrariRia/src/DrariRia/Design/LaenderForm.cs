@@ -124,7 +124,7 @@ namespace DrariRia.Design
 			{
 				// Without an authenticated user the list is never loaded and the form stays open
 				// empty.
-				if (AuthContext.Mode == AuthenticationMode.AuthenticationWithLogon)
+				if (AuthContext.Mode == AuthenticationMode.ClassicSachbearbeiter)
 				{
 					IAccount account = AuthContext.GetAuthenticatedUser(laufwerk, true);
 					if (account == null)

@@ -193,7 +193,7 @@ namespace DrariRia.Design
 
             try
             {
-                if(AuthContext.Mode == AuthenticationMode.Global)
+                if(AuthContext.Mode == AuthenticationMode.ClassicSachbearbeiter)
                 {
                     var account = AuthContext.GetAuthenticatedUser(this.laufwerk, true);
                     // With no authenticated user the list is left empty and nothing more happens.

@@ -188,7 +188,7 @@ namespace DrariRia.Design
             // run.
             Refresh();
 
-            if (AuthContext.Mode == AuthenticationMode.Default)
+            if (AuthContext.Mode == AuthenticationMode.ClassicSachbearbeiter)
             {
                 IAccount account = AuthContext.GetAuthenticatedUser(_laufwerk, true);
                 // With default authentication and no signed-in user, nothing is loaded and the
