@@ -412,21 +412,19 @@ namespace Vallalia.Rechnungswesen
         /// <summary>Der jüngste Zeitpunkt, zu dem ein Sachkonto des Mandanten angelegt oder geändert wurde.</summary>
         public DateTime? LoadMandantLastErstelltGeaendertAm(long mandantId)
         {
-            DateTime? last = null;
-            foreach (Sachkonto konto in LoadWhere("mandantid = @MandantId AND typ = @Typ", mandantId, KontenTypen.Sachkonto).Values)
-            {
-                DateTime stamp = konto.GeaendertAm > konto.ErstelltAm ? konto.GeaendertAm : konto.ErstelltAm;
-                if (!last.HasValue || stamp > last.Value)
-                    last = stamp;
-            }
-            return last;
+            return LastErstelltGeaendertAm(LoadWhere("mandantid = @MandantId AND typ = @Typ", mandantId, KontenTypen.Sachkonto).Values);
         }
 
         /// <summary>Der jüngste Zeitpunkt, zu dem ein Sachkonto des Archivs angelegt oder geändert wurde.</summary>
         public DateTime? LoadArchivLastErstelltGeaendertAm(ArchivKennzeichnen archivKz)
         {
+            return LastErstelltGeaendertAm(LoadWhere("mandantid = 0 AND archivkz = @ArchivKz AND typ = @Typ", archivKz, KontenTypen.Sachkonto).Values);
+        }
+
+        private static DateTime? LastErstelltGeaendertAm(IEnumerable<Sachkonto> konten)
+        {
             DateTime? last = null;
-            foreach (Sachkonto konto in LoadWhere("mandantid = 0 AND archivkz = @ArchivKz AND typ = @Typ", archivKz, KontenTypen.Sachkonto).Values)
+            foreach (Sachkonto konto in konten)
             {
                 DateTime stamp = konto.GeaendertAm > konto.ErstelltAm ? konto.GeaendertAm : konto.ErstelltAm;
                 if (!last.HasValue || stamp > last.Value)
