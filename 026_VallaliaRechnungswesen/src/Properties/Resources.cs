@@ -17,7 +17,5 @@ namespace Vallalia.Rechnungswesen.Properties
         internal static Bitmap StatusInformation_16x => Blank();
         internal static Bitmap doc_delete => Blank();
         internal static Icon vallalia_fibuclient { get { using (var b = Blank()) return Icon.FromHandle(b.GetHicon()); } }
-        internal static Bitmap saveHS => Blank();
-        internal static Icon auswertungen { get { using (var b = Blank()) return Icon.FromHandle(b.GetHicon()); } }
     }
 }
