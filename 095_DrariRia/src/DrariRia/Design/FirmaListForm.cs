@@ -399,7 +399,7 @@ namespace DrariRia.Design
 				return;
 			}
 
-			if (delFirma.Id == MainManager.GetFirmaId(this.laufwerk))
+			if (delFirma.Id == AuthContext.GetStandardFirmaId(this.laufwerk))
 			{
 				MessageBox.Show(this, "Die aktive Firma kann nicht gelöscht werden.", "Löschen nicht möglich", MessageBoxButtons.OK, MessageBoxIcon.Error);
 				return;
@@ -425,9 +425,9 @@ namespace DrariRia.Design
 						return;	// NO
 				}
 
-				using (FirmaManager manager = new FirmaManager(this.laufwerk))
+				using (ManagerPool pool = new ManagerPool(this.laufwerk))
 				{
-					manager.RemoveExisting(delFirma);
+					pool.GetManager<FirmaManager>().RemoveExisting(delFirma);
 				}
 				this.firmenControl.ResetList();
 			}

@@ -45,7 +45,7 @@ namespace DrariRia.Controls.Edit {
 			: base() {
 			InitializeComponent();
 
-			artCb.DataSource = new FirmenArt[] { FirmenArt.None, FirmenArt.Eigene, FirmenArt.Beratung };
+			artCb.DataSource = new FirmenArt[] { FirmenArt.Unbekannt, FirmenArt.Unternehmen /* guess: Eigene */, FirmenArt.Steuerkanzlei };
 		}
 
 		[Browsable(false)]
@@ -396,6 +396,32 @@ namespace DrariRia.Controls.Edit {
 			}
 
 			SelectMandant();
+		}
+
+		private void fibuMandantTextBox_Validating(object sender, CancelEventArgs e) {
+			// Only text typed by hand (Tag cleared) is looked up: empty removes the link, a unique
+			// client number is taken directly, anything else opens the selection with the text.
+			if (firma == null || ReadOnly || fibuMandantTextBox.Tag != null) {
+				return;
+			}
+			string text = fibuMandantTextBox.Text.Trim();
+			if (text.Length == 0) {
+				firma.FibuMandant = null;
+			} else {
+				if (!EnsureMandanten()) {
+					e.Cancel = true;
+					return;
+				}
+				int nummer;
+				var treffer = int.TryParse(text, out nummer) ? mandanten.FindAll(x => x.Nummer == nummer) : new List<Mandant>();
+				if (treffer.Count == 1) {
+					firma.FibuMandant = treffer[0];
+				} else if (!SelectMandant()) {
+					e.Cancel = true;
+					return;
+				}
+			}
+			bindingSource.ResetCurrentItem();
 		}
 
 		#endregion Event-Handler
