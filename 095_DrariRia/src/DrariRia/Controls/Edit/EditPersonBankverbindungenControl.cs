@@ -1350,7 +1350,7 @@ namespace DrariRia.Controls.Edit
                 get
                 {
                     if (this.Standardbank == null)
-                        return Bankverwendung.Keine;
+                        return Bankverwendung.Unbekannt;
                     else
                         return this.Standardbank.Art;
                 }
@@ -1363,7 +1363,7 @@ namespace DrariRia.Controls.Edit
                     // Keine flags the Standardbank assignment of both owners as deleted. Unsaved
                     // assignments are removed from the list outright, since Save would skip them
                     // anyway.
-                    if (value == Bankverwendung.Keine)
+                    if (value == Bankverwendung.Unbekannt)
                     {
                         if (this.Standardbank != null)
                         {
@@ -1417,7 +1417,7 @@ namespace DrariRia.Controls.Edit
                 foreach (var item in this.List)
                 {
                     if (!object.ReferenceEquals(item, this) && item.StandardbankVerwendung == this.StandardbankVerwendung)
-                        item.StandardbankVerwendung = Bankverwendung.Keine;
+                        item.StandardbankVerwendung = Bankverwendung.Unbekannt;
                 }
             }
 
@@ -1456,7 +1456,7 @@ namespace DrariRia.Controls.Edit
                 // clears the row's Standardbank reference.
                 SetBv(null, _personAkt);
                 SetBv(null, Ehegatte);
-                this.StandardbankVerwendung = Bankverwendung.Keine;
+                this.StandardbankVerwendung = Bankverwendung.Unbekannt;
             }
 
             private void SetBv(Person pAdd, Person pRemove)

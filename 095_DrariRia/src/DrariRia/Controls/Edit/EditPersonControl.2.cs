@@ -6,7 +6,6 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.Windows.Forms;
 using Vallalia;
-using Vallalia.C1.Controls;
 using Vallalia.Common;
 using Vallalia.Steuern;
 using Vallalia.Stamm;

@@ -19,7 +19,6 @@ using Vallalia.Anlag.Lib;
 using VallaliaSecAgent;
 using Vallalia.DALC.Stammdaten;
 using dcLibrary;
-using Vallalia.Controls.EditPerson;
 using Vallalia.Win.Framework;
 
 namespace DrariRia.Controls.Edit
@@ -46,7 +45,7 @@ namespace DrariRia.Controls.Edit
             this.splitContainer = new System.Windows.Forms.SplitContainer();
             this.tabControl = new System.Windows.Forms.TabControl();
             this.allgemeinTabPage = new System.Windows.Forms.TabPage();
-            this.personendatenControl = new Vallalia.Controls.EditPerson.EditPersonendatenControl();
+            this.personendatenControl = new EditPersonendatenControl();
             this.accessPanel = new System.Windows.Forms.Panel();
             this.panel5 = new System.Windows.Forms.Panel();
             this.selektionZweiGrid = new C1.Win.C1FlexGrid.C1FlexGrid();
@@ -117,9 +116,9 @@ namespace DrariRia.Controls.Edit
             this.syncLockCb = new System.Windows.Forms.CheckBox();
             this.syncLb = new System.Windows.Forms.Label();
             this.anschriftenTabPage = new System.Windows.Forms.TabPage();
-            this.personAnschriftenControl = new Vallalia.Controls.EditPerson.EditPersonAnschriftenControl();
+            this.personAnschriftenControl = new EditPersonAnschriftenControl();
             this.natEhegatteTabPage = new System.Windows.Forms.TabPage();
-            this.natEhegattePersonSimpleControl = new Vallalia.Controls.EditPerson.EditPersonSimpleControl();
+            this.natEhegattePersonSimpleControl = new EditPersonSimpleControl();
             this.panel1 = new System.Windows.Forms.Panel();
             this.natEhegatteGrid = new Vallalia.Common.Controls.ProfessionalFlexGrid();
             this.natEhegatteToolStrip = new Vallalia.Common.Controls.ToolStripEx();
@@ -128,13 +127,13 @@ namespace DrariRia.Controls.Edit
             this.natEhegatteAddExistingStripBn = new System.Windows.Forms.ToolStripMenuItem();
             this.natEhegatteRemoveStripBn = new System.Windows.Forms.ToolStripButton();
             this.natKinderTabPage = new System.Windows.Forms.TabPage();
-            this.personKinderControl = new Vallalia.Controls.EditPerson.EditPersonNatKinderControl();
+            this.personKinderControl = new EditPersonNatKinderControl();
             this.bankverbindungTabPage = new System.Windows.Forms.TabPage();
-            this.personBankverbindungenControl = new Vallalia.Controls.EditPerson.EditPersonBankverbindungenControl();
+            this.personBankverbindungenControl = new EditPersonBankverbindungenControl();
             this.kontakteTabPage = new System.Windows.Forms.TabPage();
-            this.personKontakteControl = new Vallalia.Controls.EditPerson.EditKontakteControl();
+            this.personKontakteControl = new EditKontakteControl();
             this.steuernTabPage = new System.Windows.Forms.TabPage();
-            this.personSteuernControl = new Vallalia.Controls.EditPerson.EditPersonSteuernControl();
+            this.personSteuernControl = new EditPersonSteuernControl();
             this.natSteuerIdControl = new Vallalia.Common.Controls.EditBaseControl();
             this.panel2 = new System.Windows.Forms.Panel();
             this.vdbSteuerIdPictureBox = new System.Windows.Forms.PictureBox();
@@ -142,8 +141,8 @@ namespace DrariRia.Controls.Edit
             this.natSteuerIdLb = new System.Windows.Forms.Label();
             this.zisTabPage = new System.Windows.Forms.TabPage();
             this.zisSplitContainer = new System.Windows.Forms.SplitContainer();
-            this.kundenInfoGruppenPersonControl1 = new Vallalia.Controls.EditPerson.KundenInfoGruppenPersonControl();
-            this.editKundeninfoPersonControl = new Vallalia.Controls.EditPerson.EditKundeninfoPersonControl();
+            this.kundenInfoGruppenPersonControl1 = new KundenInfoGruppenPersonControl();
+            this.editKundeninfoPersonControl = new EditKundeninfoPersonControl();
             this.reweTabPage = new System.Windows.Forms.TabPage();
             this.reweEditBaseControl = new Vallalia.Common.Controls.EditBaseControl();
             this.ustidTextBox = new System.Windows.Forms.TextBox();
@@ -184,7 +183,7 @@ namespace DrariRia.Controls.Edit
             this.label24 = new System.Windows.Forms.Label();
             this.label23 = new System.Windows.Forms.Label();
             this.korrespondenzadressenTabPage = new System.Windows.Forms.TabPage();
-            this.editKorrespondenzadressenControl = new Vallalia.Controls.EditPerson.EditKorrespondenzadressenControl();
+            this.editKorrespondenzadressenControl = new EditKorrespondenzadressenControl();
             this.errorGrid = new Vallalia.Common.Controls.ProfessionalFlexGrid();
             this.errorProvider = new System.Windows.Forms.ErrorProvider(this.components);
             this.natErrorProvider = new System.Windows.Forms.ErrorProvider(this.components);
@@ -333,7 +332,7 @@ namespace DrariRia.Controls.Edit
             this.personendatenControl.AutoSize = true;
             this.personendatenControl.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
             this.personendatenControl.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.personendatenControl.EditFields = Vallalia.Controls.EditPerson.EditPersonendatenControl.InputField.Name1;
+            this.personendatenControl.EditFields = EditPersonendatenControl.InputField.Name1;
             this.personendatenControl.Location = new System.Drawing.Point(3, 31);
             this.personendatenControl.MinimumSize = new System.Drawing.Size(254, 0);
             this.personendatenControl.Name = "personendatenControl";
@@ -1167,7 +1166,7 @@ namespace DrariRia.Controls.Edit
             // 
             // natEhegattePersonSimpleControl
             // 
-            this.natEhegattePersonSimpleControl.Anschriftstyp = Vallalia.Controls.EditPerson.EditPersonSimpleControl.Anschriftstypen.Keine;
+            this.natEhegattePersonSimpleControl.Anschriftstyp = EditPersonSimpleControl.Anschriftstypen.Keine;
             this.natEhegattePersonSimpleControl.AutoSize = true;
             this.natEhegattePersonSimpleControl.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
             this.natEhegattePersonSimpleControl.Dock = System.Windows.Forms.DockStyle.Top;

@@ -13,9 +13,7 @@ using DrariRia.BusinessLogic;
 using DrariRia.Setting;
 using DrariRia.Abstractions;
 using System.Runtime.InteropServices;
-using static DrariRia.Controls.Edit.UiExtensions;
 
-using VallaliaBoStammdaten = DrariRia.BusinessLogic.ObjectModel;
 using static DrariRia.EditControlExtension;
 
 namespace DrariRia.Controls.Edit

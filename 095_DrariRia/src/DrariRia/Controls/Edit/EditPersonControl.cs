@@ -15,7 +15,6 @@ using Vallalia.Common.Controls;
 using Vallalia.ComponentModel;
 using Vallalia.Constants;
 using Vallalia.CryptoService.Interface;
-using Vallalia.Kanzlei.NetArchivV2.DataModel;
 using Vallalia.M4;
 using Vallalia.Office;
 using Vallalia.Protokoll;

@@ -1112,7 +1112,7 @@ namespace DrariRia.Controls.Edit
                 // same pool.
                 manager.SavePersonSimple(this.person);
 
-                using (DrariRia.Update.PersonSyncManager psm = new DrariRia.Update.PersonSyncManager(pool))
+                using (DrariRia.PersonSyncManager psm = new DrariRia.PersonSyncManager(pool))
                 {
                     Vallalia.Stamm.Adresse euadr;
                     psm.UpdateAdresse(this.person, false, out euadr);
