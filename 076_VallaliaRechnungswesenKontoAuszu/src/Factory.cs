@@ -66,6 +66,19 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Lib
         public static MainWindow CreateMainWindow() => new MainWindow();
 
         /// <summary>
+        /// Whether the user reads statement files from a local folder (options), and that folder;
+        /// with a sub folder per client number where the options say so.
+        /// Caller: 068 KontoauszugsmanagerDataModel.OffeneKamBuchungen (uploads them first).
+        /// </summary>
+        public static bool GetLokalStaUploadSettings(int mandantNummer, out string folder)
+        {
+            folder = OptionsModel.GetLokaleKontoauszugsdateienFolder();
+            if (Settings.Default.LokaleKontoauszugsdateienMandantenFolder)
+                folder = System.IO.Path.Combine(folder, mandantNummer.ToString(System.Globalization.CultureInfo.InvariantCulture));
+            return Settings.Default.LokaleKontoauszugsdateien;
+        }
+
+        /// <summary>
         /// The model of one statement manager window. owner is null when hosted in a WinForms form;
         /// formsOwner gives the owner of the booking's WinForms dialogs; silent suppresses messages;
         /// standalone books through the data model instead of a booking mask beside the window.
