@@ -17,7 +17,8 @@ using Vallalia.Common.OsTools.Io.Networking;
 using Vallalia.Common.OsTools.Reflection;
 using Vallalia.Data;
 using Vallalia.Data.Online;
-using Vallalia.Data.Online.WebFibu;
+using Vallalia.Data.Rechnungswesen.Access;
+using Vallalia.Data.Rechnungswesen.Access.Filters;
 using Vallalia.Data.Stammdaten;
 using Vallalia.Fibu.Payments.UI.Views.Starters;
 using Vallalia.Kanzlei;
@@ -32,6 +33,7 @@ using Vallalia.Rechnungswesen.Maske.Dokumente;
 using Vallalia.Rechnungswesen.UI2.Addins;
 using Vallalia.Rechnungswesen.UI2.Properties;
 using DrariRia;
+using DrariRia.Common.UI;
 using DrariRia.UI.Views.Starters;
 using Vallalia.WebClientLib.WebFibu42;
 using Newtonsoft.Json;
@@ -86,7 +88,7 @@ namespace Vallalia.Rechnungswesen.Kontoauszugsmanager
                     // The out parameter overwrites the local mandant, but Mandant was already
                     // assigned from the argument above.
                     fibuClientService.LoadMandantAndWirtschaftsjahre(mandant.Id, out mandant, out var wjList);
-                    Wirtschaftsjahr = wjList.FirstOrDefault(w => w.StatusFiBu == WirtschaftsjahrStatus.Aktuell)
+                    Wirtschaftsjahr = wjList.FirstOrDefault(w => w.StatusFiBu == WirtschaftsjahrStatus.Offen)
                         ?? wjList.FirstOrDefault(w => w.Beginndatum <= DateTime.Today && w.Endedatum >= DateTime.Today);
                     if (Wirtschaftsjahr == null
                         || !fibuClientService.IsFibuMaskeAktiv(Wirtschaftsjahr.Id)
@@ -158,7 +160,7 @@ namespace Vallalia.Rechnungswesen.Kontoauszugsmanager
             catch (FaultException<LicenseCheckResult> knownException)
             {
                 Trace.TraceError("Lizenzfehler in Online-Version " + knownException.Formatted());
-                if (knownException.Detail == LicenseCheckResult.MaxCountReached) // guess: the licence count limit (here: bank accounts)
+                if (knownException.Detail == LicenseCheckResult.MaxBankkontenOverflow)
                     throw new InvalidOperationException(string.Format("Dieser Mandant hat mehr Bankkonten zugeordnet, als über die Online-Lizenz gedeckt sind. (FC{0}X)", (int)knownException.Detail));
                 throw new InvalidOperationException(string.Format("Für den Kontoauszugmanager liegen keine Lizenzen vor. (FC{0}X)", (int)knownException.Detail));
             }
@@ -364,7 +366,7 @@ namespace Vallalia.Rechnungswesen.Kontoauszugsmanager
             return (Stichtag != Wirtschaftsjahr.Endedatum
                 ? _fibuClientService.LoadKontenwerteStichtag(kontenIds, MandantId, Wirtschaftsjahr.Beginndatum,
                     Stichtag, BuchungBilanzTypen.Bilanz)
-                : _fibuClientService.LoadKontenwerteKumuliert(kontenIds, MandantId, Wirtschaftsjahr.Id, KontenwertArt.Fibu /* guess: the client's bookkeeping values */)).ToDictionary(i => i.Key, j => j.Value.Saldo);
+                : _fibuClientService.LoadKontenwerteKumuliert(kontenIds, MandantId, Wirtschaftsjahr.Id, KontenwertArt.Mandant)).ToDictionary(i => i.Key, j => j.Value.Saldo);
         }
 
         /// <summary>
@@ -383,8 +385,8 @@ namespace Vallalia.Rechnungswesen.Kontoauszugsmanager
             // bookings are checked, by their temporary Guid.
             if (buchung.Teilbuchungen.Count == 0)
             {
-                if (ustva.TryGetValue(buchung.TemporaryGuid, out var zus) && (zus & UStVABuchungsZusatz.UStVA13b) == UStVABuchungsZusatz.UStVA13b)
-                    info.Add((buchung, false, UStVABuchungsZusatz.UStVA13b));
+                if (ustva.TryGetValue(buchung.TemporaryGuid, out var zus) && (zus & UStVABuchungsZusatz.ExtendedTimeFrame) == UStVABuchungsZusatz.ExtendedTimeFrame)
+                    info.Add((buchung, false, UStVABuchungsZusatz.ExtendedTimeFrame));
                 else
                     buchung.UStVA13B = 0;
             }
@@ -392,8 +394,8 @@ namespace Vallalia.Rechnungswesen.Kontoauszugsmanager
             {
                 foreach (var tb in buchung.TeilbuchungenAll)
                 {
-                    if (ustva.TryGetValue(tb.TemporaryGuid, out var zus) && (zus & UStVABuchungsZusatz.UStVA13b) == UStVABuchungsZusatz.UStVA13b)
-                        info.Add((tb, false, UStVABuchungsZusatz.UStVA13b));
+                    if (ustva.TryGetValue(tb.TemporaryGuid, out var zus) && (zus & UStVABuchungsZusatz.ExtendedTimeFrame) == UStVABuchungsZusatz.ExtendedTimeFrame)
+                        info.Add((tb, false, UStVABuchungsZusatz.ExtendedTimeFrame));
                     else
                         tb.UStVA13B = 0;
                 }
@@ -407,7 +409,7 @@ namespace Vallalia.Rechnungswesen.Kontoauszugsmanager
             using (var gen = new KamUStVAGenerator(this))
             {
                 var firstBuchung = info.Select(b => b.bb).FirstOrDefault(b => b.UStVA13B != 0);
-                int val = firstBuchung?.UStVA13B ?? 0;
+                var val = firstBuchung?.UStVA13B ?? 0;
                 var cont = false;
                 if (!Vallalia.Rechnungswesen.UStVA.UStVASecond_Handler.ShowDialog(owner, gen, info, Wirtschaftsjahr.KontenplanId, ref val, ref cont, out _))
                 {
@@ -481,23 +483,23 @@ namespace Vallalia.Rechnungswesen.Kontoauszugsmanager
                     {
                         case StreamSurprises.Start:
                             break;
-                        case StreamSurprises.TotalCount:
+                        case StreamSurprises.StartSetMax:
                             var max = KamSvcUtl.ReadLong(s);
                             setMax?.Invoke(max);
                             break;
-                        case StreamSurprises.Counter:
+                        case StreamSurprises.StartSetCurrent:
                             var current = KamSvcUtl.ReadLong(s);
                             setCurrent?.Invoke(current);
                             break;
-                        case StreamSurprises.KamClearingAuszugUmsatz:
+                        case StreamSurprises.AddAuszugUmsatz:
                             addUmsatz((double) KamSvcUtl.ReadLong(s), KamSvcUtl.ReadBox<KamClearingAuszug>(s), KamSvcUtl.ReadBox<KamClearingUmsatz>(s));
                             break;
                         // An Error record replaces the result list but does not stop reading; the
                         // error list is returned when End arrives.
-                        case StreamSurprises.Errors:
+                        case StreamSurprises.Error:
                             res = KamSvcUtl.ReadBox<List<string>>(s);
                             break;
-                        case StreamSurprises.Finish:
+                        case StreamSurprises.End:
                             return res;
                         default: throw new ArgumentOutOfRangeException();
                     }
@@ -518,54 +520,54 @@ namespace Vallalia.Rechnungswesen.Kontoauszugsmanager
                     {
                         case StreamSurprises.Start:
                             break;
-                        case StreamSurprises.TotalCount:
+                        case StreamSurprises.StartSetMax:
                             var max = KamSvcUtl.ReadLong(s);
                             setMax?.Invoke(max);
                             break;
-                        case StreamSurprises.Counter:
+                        case StreamSurprises.StartSetCurrent:
                             var current = KamSvcUtl.ReadLong(s);
                             setCurrent?.Invoke(current);
                             break;
-                        case StreamSurprises.KamClearingUmsatz:
+                        case StreamSurprises.AddUmsatz:
                             addUmsatz((double) KamSvcUtl.ReadLong(s), KamSvcUtl.ReadBox<KamClearingUmsatz>(s),
                                 KamSvcUtl.ReadBool(s));
                             break;
-                        case StreamSurprises.OposBeleg:
+                        case StreamSurprises.AddOposBeleg:
                             addOposBeleg(KamSvcUtl.ReadBox<OposBeleg>(s));
                             break;
-                        case StreamSurprises.OposZahlungsplan:
+                        case StreamSurprises.AddOposZahlungsplan:
                             addOposZahlungsplan(KamSvcUtl.ReadBox<OposZahlungsplan>(s));
                             break;
-                        case StreamSurprises.NamedKonto:
+                        case StreamSurprises.AddKonto:
                             // Accounts sent in the stream also fill the account cache, so later
                             // Konto calls for them need no extra server request.
                             var bo = KamSvcUtl.ReadBox<NamedKonto>(s);
                             _kontenCache[bo.Id] = bo;
                             addKonto(bo);
                             break;
-                        case StreamSurprises.KamSuche:
+                        case StreamSurprises.AddKamSuche:
                             addKamSuche(KamSvcUtl.ReadBox<KAMSuche>(s));
                             break;
-                        case StreamSurprises.TupleLongKamZuordnungKonto:
+                        case StreamSurprises.AddZuordnungKonto:
                             addZuordnung(KamSvcUtl.ReadLong(s), KamSvcUtl.ReadBox<KamZuordnungKonto>(s));
                             break;
-                        case StreamSurprises.TupleLongKamZuordnungVerweis:
+                        case StreamSurprises.AddZuordnungVerweis:
                             addZuordnung(KamSvcUtl.ReadLong(s), KamSvcUtl.ReadBox<KamZuordnungVerweis>(s));
                             break;
-                        case StreamSurprises.TupleLongKamZuordnungOpos:
+                        case StreamSurprises.AddZuordnungOpos:
                             addZuordnung(KamSvcUtl.ReadLong(s), KamSvcUtl.ReadBox<KamZuordnungOpos>(s));
                             break;
-                        case StreamSurprises.TupleLongIntBuchungBilanzModelSaveInfoTypeListErrors:
+                        case StreamSurprises.AddValidation:
                             // The order of reads must match the server's write order: id, int,
                             // booking, save type, messages.
                             setValidation(KamSvcUtl.ReadLong(s), KamSvcUtl.ReadInt(s),
                                 KamSvcUtl.ReadBox<BuchungBilanzModel>(s), (SaveInfoType) KamSvcUtl.ReadInt(s),
                                 KamSvcUtl.ReadBox<List<string>>(s));
                             break;
-                        case StreamSurprises.Errors:
+                        case StreamSurprises.Error:
                             res = KamSvcUtl.ReadBox<List<string>>(s);
                             break;
-                        case StreamSurprises.Finish:
+                        case StreamSurprises.End:
                             return res;
 
                         default: throw new ArgumentOutOfRangeException();
@@ -586,24 +588,24 @@ namespace Vallalia.Rechnungswesen.Kontoauszugsmanager
                     {
                         case StreamSurprises.Start:
                             break;
-                        case StreamSurprises.TotalCount:
+                        case StreamSurprises.StartSetMax:
                             var max = KamSvcUtl.ReadLong(s);
                             setMax?.Invoke(max);
                             break;
-                        case StreamSurprises.Counter:
+                        case StreamSurprises.StartSetCurrent:
                             var current = KamSvcUtl.ReadLong(s);
                             setCurrent?.Invoke(current);
                             break;
-                        case StreamSurprises.KamClearingUmsatz:
+                        case StreamSurprises.AddUmsatz:
                             var position = (double) KamSvcUtl.ReadLong(s);
                             var umsatz = KamSvcUtl.ReadBox<KamClearingUmsatz>(s);
                             var flag = KamSvcUtl.ReadBool(s);
                             addUmsatz?.Invoke(position, umsatz, flag);
                             break;
-                        case StreamSurprises.Errors:
+                        case StreamSurprises.Error:
                             res = KamSvcUtl.ReadBox<List<string>>(s);
                             break;
-                        case StreamSurprises.Finish:
+                        case StreamSurprises.End:
                             return res;
                         default: throw new ArgumentOutOfRangeException();
                     }
@@ -1068,7 +1070,7 @@ namespace Vallalia.Rechnungswesen.Kontoauszugsmanager
         /// </summary>
         void IKommentareManagement.ClearKommentareCache(long wirtschaftsjahrId, GliederungKontoKommentar.ReweKommentarZuordnung zuordnung, long zuordnungObjektId)
         {
-            if (zuordnung == GliederungKontoKommentar.ReweKommentarZuordnung.Keine)
+            if (zuordnung == GliederungKontoKommentar.ReweKommentarZuordnung.None)
                 _kommentareCache.Clear();
             else
                 _kommentareCache.Clear(zuordnung, zuordnungObjektId);

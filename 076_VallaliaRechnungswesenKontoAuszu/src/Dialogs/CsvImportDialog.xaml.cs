@@ -6,7 +6,6 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using MessageBoxButton = Vallalia.Common.Ui.Controls.MessageBoxButton;
 
 namespace Vallalia.Rechnungswesen.KontoAuszugManager.Lib.Dialogs
 {
@@ -63,8 +62,8 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Lib.Dialogs
             // Speicherwarnung
             this.MsgBox("Sie haben Einstellungen geändert die noch nicht gespeichert sind. Möchten Sie diese jetzt speichern?",
                 "Speicherwarnung",
-                MbIcons.Question,
-                null,
+                MbIcons.question,
+                buttons:
                     new MessageBoxButton("\uF0C7", "Speichern", m =>
                     {
                         // Settings are saved before DialogResult is set, so if saving throws the
