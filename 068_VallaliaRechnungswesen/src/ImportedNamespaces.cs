@@ -56,3 +56,6 @@ namespace Vallalia.Rechnungswesen.UI2.Properties { }
 namespace Vallalia.Rechnungswesen.Zahlungsverkehr { }
 namespace vallalia.WebClientLib.Services { }
 namespace Vallalia.WebClientLib.WebFibu42 { }
+namespace Vallalia.Auswertungen.Framework.Providers { }
+namespace Vallalia.BusinessObjects.Beleg { }
+namespace Vallalia.WebClientLib.Client { }

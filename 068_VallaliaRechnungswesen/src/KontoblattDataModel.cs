@@ -15,8 +15,6 @@ using Vallalia.Rechnungswesen.BelegPreview;
 using Vallalia.Rechnungswesen.BelegPreview.BelegPreviewServiceReference;
 using Vallalia.Rechnungswesen.Buchungserfassung;
 using Vallalia.Rechnungswesen.Lib;
-using Vallalia.Rechnungswesen.Utilities;
-using Vallalia.Rechnungswesen.Windows;
 using DrariRia;
 using Vallalia.WebClientLib.Client;
 using System;
@@ -110,7 +108,7 @@ namespace Vallalia.Rechnungswesen
                     // id makes the server request ask for id 0.
                     var konto = kontenImWj.FirstOrDefault(k => k.Key == kontoId);
 
-                    foreach (var k in _fibuClientService.LoadKonten(wirtschaftsjahr.MandantId, new long[] { konto.Key }))
+                    foreach (var k in _fibuClientService.LoadKonten(wirtschaftsjahr.MandantId, new long[] { konto.Key }, true)) // guess: with the number assignments GetKontonummer reads
                     {
                         var sk = k.Value as Sachkonto;
                         // For general-ledger accounts, number and name depend on the
@@ -121,7 +119,7 @@ namespace Vallalia.Rechnungswesen
                             ? sk.GetKontoBezeichnungFibu((wirtschaftsjahr.Kontenplan?.Nummer ?? 0), false)
                             : k.Value.BezeichnungFibu;
                         var newKonto = new KontoSearchResult(k.Key, kontoNummer, kontoBezeichnung, k.Value.Typ, false,
-                            (k.Value as Sachkonto)?.Funktion ?? Vallalia.Kontenfunktionen.None, k.Value.BeginnKonto, k.Value.EndeKonto);
+                            (k.Value as Sachkonto)?.Funktion ?? Vallalia.Kontenfunktionen.Undefiniert, k.Value.BeginnKonto, k.Value.EndeKonto);
 
                         // The cached entry is replaced rather than updated, so older references to
                         // the previous result keep the old values.
@@ -363,7 +361,7 @@ namespace Vallalia.Rechnungswesen
                 new Dictionary<long, List<SteuerSchluessel>>();
             using (new AutoStopwatch(this, 150, "LoadSteuerSchluessel"))
             {
-                foreach (Steuerschluessel steuerschluessel in _fibuClientService.LoadSteuerschluessel().Values.Where(s => !s.Geloescht).ToList())
+                foreach (Steuerschluessel steuerschluessel in _fibuClientService.LoadSteuerschluessel(new long[0]).Values.Where(s => !s.Geloescht).ToList()) // guess: no ids asks for all keys
                 {
                     // Add throws if the server returns the same id twice.
                     dict.Add(
@@ -390,7 +388,7 @@ namespace Vallalia.Rechnungswesen
 
         public List<BuchungKorrektur> LoadKorrekturen(long mandantId, Vallalia.BuchungBilanzTypen typ, long buchungId)
         {
-            return _fibuClientService.LoadBuchungKorrekturen(mandantId, typ, new long[] { buchungId })
+            return _fibuClientService.LoadBuchungKorrekturen(mandantId, typ, new long[] { buchungId }, false) // guess: without the part bookings' corrections
                 .Values.ToList();
         }
 
@@ -417,7 +415,7 @@ namespace Vallalia.Rechnungswesen
                 using (new AutoStopwatch(this, 100, "GetBilanzBuchungen::LoadBuchungenSeparat"))
                     buchungen = _fibuClientService.LoadBuchungenSeparat(
                         _mandant.Id, von, bis,
-                        buchungBilanzTyp, new Vallalia.BuchungswertKennzeichen[0], new long[] { kontoId }, loadWithFibuToHbOrHbToSb);
+                        buchungBilanzTyp, new Vallalia.BuchungswertKennzeichen[0], new long[] { kontoId }, loadWithFibuToHbOrHbToSb, true); // guess: the main bookings come with their parts (settled below)
 
                 // This result is discarded; only the call itself is made when open-item info is
                 // requested. _oposClientService is set only by the second constructor, so the
@@ -447,7 +445,7 @@ namespace Vallalia.Rechnungswesen
                     if (buchungOriginalIds.Count > 0 & loadOposInfo)
                     {
                         using var repo = Vallalia.Data.DataFactoryRegistrar.ResolveRepository<Vallalia.Data.Rechnungswesen.Repositories.IOposBelegRepository>();
-                        opose = repo.GetExistingOposIdsByBuchungBilanzIds(buchungOriginalIds);
+                        opose = repo.GetExistingOposIdsByBuchungBilanzIds(buchungOriginalIds, System.Threading.CancellationToken.None);
                     }
                 }
                 var ret = new List<ErfassungModel>();
@@ -458,7 +456,7 @@ namespace Vallalia.Rechnungswesen
                     if (buchungen.TryGetValue(kontoId, out sepBuchungen))
                     {
                         using var _ = new AutoStopwatch(this, 50, "GetBilanzBuchungen::LoadDocuments Loop");
-                        var searchDates = BuchungSearchDates.Auto;
+                        var searchDates = BuchungSearchDates.Default;
                         GliederungKontoKommentarCollection kommentare = null;
                         // Comments are loaded only with the comment privilege, and only for
                         // bookings flagged as having comments, each id sent once.
@@ -598,7 +596,7 @@ namespace Vallalia.Rechnungswesen
                 return ret;
             }
 
-            foreach (var konto in _fibuClientService.LoadKonten(MandantId, kontoIdsNichtImCache))
+            foreach (var konto in _fibuClientService.LoadKonten(MandantId, kontoIdsNichtImCache, true)) // guess: as in RefreshSingeKonto
             {
                 var sk = konto.Value as Sachkonto;
                 var kontoNummer = sk != null ? sk.GetKontonummer(wirtschaftsjahr.Kontenplan?.Nummer ?? 0) : konto.Value.Nummer;
@@ -606,7 +604,7 @@ namespace Vallalia.Rechnungswesen
                     ? sk.GetKontoBezeichnungFibu((wirtschaftsjahr.Kontenplan?.Nummer ?? 0), false)
                     : konto.Value.BezeichnungFibu;
                 var newKonto = new KontoSearchResult(konto.Key, kontoNummer, kontoBezeichnung, konto.Value.Typ, false,
-                    (konto.Value as Sachkonto)?.Funktion ?? Vallalia.Kontenfunktionen.None, konto.Value.BeginnKonto, konto.Value.EndeKonto);
+                    (konto.Value as Sachkonto)?.Funktion ?? Vallalia.Kontenfunktionen.Undefiniert, konto.Value.BeginnKonto, konto.Value.EndeKonto);
 
                 ret[konto.Key] = newKonto;
                 kontenImWj[konto.Key] = newKonto;

@@ -46,6 +46,18 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Data
 
         public KAMBuchung KamBuchung { get; }
 
+        // The four below are read by 076's statement manager (ApplicationModel copy link/url).
+        public long Id => KamBuchung.Id;
+
+        public int AuszugNummer => KamBuchung.AuszugNummer;
+
+        public int AuszugSeite => KamBuchung.AuszugSeite;
+
+        /// <summary>
+        /// LfdNr of the assignment chosen for this transaction (0: none).
+        /// </summary>
+        public int ZuordnungLfdNr { get; set; }
+
         public DateTime BuchungsDatum => KamBuchung.Buchungsdatum;
 
         public decimal Betrag => KamBuchung.Betrag;

@@ -13,6 +13,8 @@ using Vallalia.Common.Ui.Utils;
 using Vallalia.Rechnungswesen.KontoAuszugManager.Lib.Controls;
 using Vallalia.Rechnungswesen.KontoAuszugManager.Lib.Interfaces;
 using Vallalia.Rechnungswesen.KontoAuszugManager.Lib.Models;
+using BooleanToInvisibilityConverter = Vallalia.Core.Wpf.Converters.BooleanToInvisibilityConverter;
+using OptionsControl = Vallalia.Rechnungswesen.KontoAuszugManager.Lib.Controls.OptionsControl;
 
 namespace Vallalia.Rechnungswesen.KontoAuszugManager.Lib {
 public sealed partial class FormsControl : System.Windows.Forms.UserControl {

@@ -71,5 +71,10 @@ namespace Vallalia
         UmbBP = 55, // guess: appended for 090 BuchungMaskeControl (rebooking of a tax audit)
         Rechnung = 56, // guess: appended for 090 BuchungAufteilungForm (an invoice that is split)
         Beleg = 57, // guess: appended for 090 BuchungErgebnisblockControl (document entry)
+        // guess: other-version kinds of 068 KontoblattWindowManager (its account sheet opens them as trade balance 3,
+        // tax balance 5 and Fibu 1); values appended
+        BilanzAbgeschlossen = 58,
+        BilanzOffen = 59,
+        Buchung_VortragOffen = 60,
     }
 }

@@ -17,8 +17,7 @@ using Vallalia.Common.OsTools.Io.Networking;
 using Vallalia.Common.OsTools.Reflection;
 using Vallalia.Data;
 using Vallalia.Data.Online;
-using Vallalia.Data.Rechnungswesen.Access;
-using Vallalia.Data.Rechnungswesen.Access.Filters;
+using Vallalia.Data.Online.WebFibu;
 using Vallalia.Data.Stammdaten;
 using Vallalia.Fibu.Payments.UI.Views.Starters;
 using Vallalia.Kanzlei;
@@ -33,7 +32,6 @@ using Vallalia.Rechnungswesen.Maske.Dokumente;
 using Vallalia.Rechnungswesen.UI2.Addins;
 using Vallalia.Rechnungswesen.UI2.Properties;
 using DrariRia;
-using DrariRia.Common.UI;
 using DrariRia.UI.Views.Starters;
 using Vallalia.WebClientLib.WebFibu42;
 using Newtonsoft.Json;
@@ -88,7 +86,7 @@ namespace Vallalia.Rechnungswesen.Kontoauszugsmanager
                     // The out parameter overwrites the local mandant, but Mandant was already
                     // assigned from the argument above.
                     fibuClientService.LoadMandantAndWirtschaftsjahre(mandant.Id, out mandant, out var wjList);
-                    Wirtschaftsjahr = wjList.FirstOrDefault(w => w.StatusFiBu == WirtschaftsjahrStatus.Offen)
+                    Wirtschaftsjahr = wjList.FirstOrDefault(w => w.StatusFiBu == WirtschaftsjahrStatus.Aktuell)
                         ?? wjList.FirstOrDefault(w => w.Beginndatum <= DateTime.Today && w.Endedatum >= DateTime.Today);
                     if (Wirtschaftsjahr == null
                         || !fibuClientService.IsFibuMaskeAktiv(Wirtschaftsjahr.Id)
@@ -160,7 +158,7 @@ namespace Vallalia.Rechnungswesen.Kontoauszugsmanager
             catch (FaultException<LicenseCheckResult> knownException)
             {
                 Trace.TraceError("Lizenzfehler in Online-Version " + knownException.Formatted());
-                if (knownException.Detail == LicenseCheckResult.MaxBankkontenOverflow)
+                if (knownException.Detail == LicenseCheckResult.MaxCountReached) // guess: the licence count limit (here: bank accounts)
                     throw new InvalidOperationException(string.Format("Dieser Mandant hat mehr Bankkonten zugeordnet, als über die Online-Lizenz gedeckt sind. (FC{0}X)", (int)knownException.Detail));
                 throw new InvalidOperationException(string.Format("Für den Kontoauszugmanager liegen keine Lizenzen vor. (FC{0}X)", (int)knownException.Detail));
             }
@@ -366,7 +364,7 @@ namespace Vallalia.Rechnungswesen.Kontoauszugsmanager
             return (Stichtag != Wirtschaftsjahr.Endedatum
                 ? _fibuClientService.LoadKontenwerteStichtag(kontenIds, MandantId, Wirtschaftsjahr.Beginndatum,
                     Stichtag, BuchungBilanzTypen.Bilanz)
-                : _fibuClientService.LoadKontenwerteKumuliert(kontenIds, MandantId, Wirtschaftsjahr.Id, KontenwertArt.Mandant)).ToDictionary(i => i.Key, j => j.Value.Saldo);
+                : _fibuClientService.LoadKontenwerteKumuliert(kontenIds, MandantId, Wirtschaftsjahr.Id, KontenwertArt.Fibu /* guess: the client's bookkeeping values */)).ToDictionary(i => i.Key, j => j.Value.Saldo);
         }
 
         /// <summary>
@@ -385,8 +383,8 @@ namespace Vallalia.Rechnungswesen.Kontoauszugsmanager
             // bookings are checked, by their temporary Guid.
             if (buchung.Teilbuchungen.Count == 0)
             {
-                if (ustva.TryGetValue(buchung.TemporaryGuid, out var zus) && (zus & UStVABuchungsZusatz.ExtendedTimeFrame) == UStVABuchungsZusatz.ExtendedTimeFrame)
-                    info.Add((buchung, false, UStVABuchungsZusatz.ExtendedTimeFrame));
+                if (ustva.TryGetValue(buchung.TemporaryGuid, out var zus) && (zus & UStVABuchungsZusatz.UStVA13b) == UStVABuchungsZusatz.UStVA13b)
+                    info.Add((buchung, false, UStVABuchungsZusatz.UStVA13b));
                 else
                     buchung.UStVA13B = 0;
             }
@@ -394,8 +392,8 @@ namespace Vallalia.Rechnungswesen.Kontoauszugsmanager
             {
                 foreach (var tb in buchung.TeilbuchungenAll)
                 {
-                    if (ustva.TryGetValue(tb.TemporaryGuid, out var zus) && (zus & UStVABuchungsZusatz.ExtendedTimeFrame) == UStVABuchungsZusatz.ExtendedTimeFrame)
-                        info.Add((tb, false, UStVABuchungsZusatz.ExtendedTimeFrame));
+                    if (ustva.TryGetValue(tb.TemporaryGuid, out var zus) && (zus & UStVABuchungsZusatz.UStVA13b) == UStVABuchungsZusatz.UStVA13b)
+                        info.Add((tb, false, UStVABuchungsZusatz.UStVA13b));
                     else
                         tb.UStVA13B = 0;
                 }
@@ -409,7 +407,7 @@ namespace Vallalia.Rechnungswesen.Kontoauszugsmanager
             using (var gen = new KamUStVAGenerator(this))
             {
                 var firstBuchung = info.Select(b => b.bb).FirstOrDefault(b => b.UStVA13B != 0);
-                var val = firstBuchung?.UStVA13B ?? 0;
+                int val = firstBuchung?.UStVA13B ?? 0;
                 var cont = false;
                 if (!Vallalia.Rechnungswesen.UStVA.UStVASecond_Handler.ShowDialog(owner, gen, info, Wirtschaftsjahr.KontenplanId, ref val, ref cont, out _))
                 {
@@ -483,23 +481,23 @@ namespace Vallalia.Rechnungswesen.Kontoauszugsmanager
                     {
                         case StreamSurprises.Start:
                             break;
-                        case StreamSurprises.StartSetMax:
+                        case StreamSurprises.TotalCount:
                             var max = KamSvcUtl.ReadLong(s);
                             setMax?.Invoke(max);
                             break;
-                        case StreamSurprises.StartSetCurrent:
+                        case StreamSurprises.Counter:
                             var current = KamSvcUtl.ReadLong(s);
                             setCurrent?.Invoke(current);
                             break;
-                        case StreamSurprises.AddAuszugUmsatz:
+                        case StreamSurprises.KamClearingAuszugUmsatz:
                             addUmsatz((double) KamSvcUtl.ReadLong(s), KamSvcUtl.ReadBox<KamClearingAuszug>(s), KamSvcUtl.ReadBox<KamClearingUmsatz>(s));
                             break;
                         // An Error record replaces the result list but does not stop reading; the
                         // error list is returned when End arrives.
-                        case StreamSurprises.Error:
+                        case StreamSurprises.Errors:
                             res = KamSvcUtl.ReadBox<List<string>>(s);
                             break;
-                        case StreamSurprises.End:
+                        case StreamSurprises.Finish:
                             return res;
                         default: throw new ArgumentOutOfRangeException();
                     }
@@ -520,54 +518,54 @@ namespace Vallalia.Rechnungswesen.Kontoauszugsmanager
                     {
                         case StreamSurprises.Start:
                             break;
-                        case StreamSurprises.StartSetMax:
+                        case StreamSurprises.TotalCount:
                             var max = KamSvcUtl.ReadLong(s);
                             setMax?.Invoke(max);
                             break;
-                        case StreamSurprises.StartSetCurrent:
+                        case StreamSurprises.Counter:
                             var current = KamSvcUtl.ReadLong(s);
                             setCurrent?.Invoke(current);
                             break;
-                        case StreamSurprises.AddUmsatz:
+                        case StreamSurprises.KamClearingUmsatz:
                             addUmsatz((double) KamSvcUtl.ReadLong(s), KamSvcUtl.ReadBox<KamClearingUmsatz>(s),
                                 KamSvcUtl.ReadBool(s));
                             break;
-                        case StreamSurprises.AddOposBeleg:
+                        case StreamSurprises.OposBeleg:
                             addOposBeleg(KamSvcUtl.ReadBox<OposBeleg>(s));
                             break;
-                        case StreamSurprises.AddOposZahlungsplan:
+                        case StreamSurprises.OposZahlungsplan:
                             addOposZahlungsplan(KamSvcUtl.ReadBox<OposZahlungsplan>(s));
                             break;
-                        case StreamSurprises.AddKonto:
+                        case StreamSurprises.NamedKonto:
                             // Accounts sent in the stream also fill the account cache, so later
                             // Konto calls for them need no extra server request.
                             var bo = KamSvcUtl.ReadBox<NamedKonto>(s);
                             _kontenCache[bo.Id] = bo;
                             addKonto(bo);
                             break;
-                        case StreamSurprises.AddKamSuche:
+                        case StreamSurprises.KamSuche:
                             addKamSuche(KamSvcUtl.ReadBox<KAMSuche>(s));
                             break;
-                        case StreamSurprises.AddZuordnungKonto:
+                        case StreamSurprises.TupleLongKamZuordnungKonto:
                             addZuordnung(KamSvcUtl.ReadLong(s), KamSvcUtl.ReadBox<KamZuordnungKonto>(s));
                             break;
-                        case StreamSurprises.AddZuordnungVerweis:
+                        case StreamSurprises.TupleLongKamZuordnungVerweis:
                             addZuordnung(KamSvcUtl.ReadLong(s), KamSvcUtl.ReadBox<KamZuordnungVerweis>(s));
                             break;
-                        case StreamSurprises.AddZuordnungOpos:
+                        case StreamSurprises.TupleLongKamZuordnungOpos:
                             addZuordnung(KamSvcUtl.ReadLong(s), KamSvcUtl.ReadBox<KamZuordnungOpos>(s));
                             break;
-                        case StreamSurprises.AddValidation:
+                        case StreamSurprises.TupleLongIntBuchungBilanzModelSaveInfoTypeListErrors:
                             // The order of reads must match the server's write order: id, int,
                             // booking, save type, messages.
                             setValidation(KamSvcUtl.ReadLong(s), KamSvcUtl.ReadInt(s),
                                 KamSvcUtl.ReadBox<BuchungBilanzModel>(s), (SaveInfoType) KamSvcUtl.ReadInt(s),
                                 KamSvcUtl.ReadBox<List<string>>(s));
                             break;
-                        case StreamSurprises.Error:
+                        case StreamSurprises.Errors:
                             res = KamSvcUtl.ReadBox<List<string>>(s);
                             break;
-                        case StreamSurprises.End:
+                        case StreamSurprises.Finish:
                             return res;
 
                         default: throw new ArgumentOutOfRangeException();
@@ -588,24 +586,24 @@ namespace Vallalia.Rechnungswesen.Kontoauszugsmanager
                     {
                         case StreamSurprises.Start:
                             break;
-                        case StreamSurprises.StartSetMax:
+                        case StreamSurprises.TotalCount:
                             var max = KamSvcUtl.ReadLong(s);
                             setMax?.Invoke(max);
                             break;
-                        case StreamSurprises.StartSetCurrent:
+                        case StreamSurprises.Counter:
                             var current = KamSvcUtl.ReadLong(s);
                             setCurrent?.Invoke(current);
                             break;
-                        case StreamSurprises.AddUmsatz:
+                        case StreamSurprises.KamClearingUmsatz:
                             var position = (double) KamSvcUtl.ReadLong(s);
                             var umsatz = KamSvcUtl.ReadBox<KamClearingUmsatz>(s);
                             var flag = KamSvcUtl.ReadBool(s);
                             addUmsatz?.Invoke(position, umsatz, flag);
                             break;
-                        case StreamSurprises.Error:
+                        case StreamSurprises.Errors:
                             res = KamSvcUtl.ReadBox<List<string>>(s);
                             break;
-                        case StreamSurprises.End:
+                        case StreamSurprises.Finish:
                             return res;
                         default: throw new ArgumentOutOfRangeException();
                     }
@@ -1070,7 +1068,7 @@ namespace Vallalia.Rechnungswesen.Kontoauszugsmanager
         /// </summary>
         void IKommentareManagement.ClearKommentareCache(long wirtschaftsjahrId, GliederungKontoKommentar.ReweKommentarZuordnung zuordnung, long zuordnungObjektId)
         {
-            if (zuordnung == GliederungKontoKommentar.ReweKommentarZuordnung.None)
+            if (zuordnung == GliederungKontoKommentar.ReweKommentarZuordnung.Keine)
                 _kommentareCache.Clear();
             else
                 _kommentareCache.Clear(zuordnung, zuordnungObjektId);

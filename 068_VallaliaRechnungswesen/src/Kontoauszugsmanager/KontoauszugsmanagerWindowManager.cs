@@ -9,6 +9,7 @@ using System.Windows.Interop;
 using System.Windows.Threading;
 using Vallalia.Common.OsTools.Annotations;
 using Vallalia.Common.Ui;
+using Vallalia.Common.Ui.Models;
 using Vallalia.Rechnungswesen.KontoAuszugManager.Lib;
 using Vallalia.Rechnungswesen.KontoAuszugManager.Lib.Interfaces;
 using Vallalia.Rechnungswesen.KontoAuszugManager.Lib.Models;

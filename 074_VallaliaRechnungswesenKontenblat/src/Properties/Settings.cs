@@ -60,5 +60,13 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Properties
             get { return (bool)this["AbstimmenNoRemoveConfirmation"]; }
             set { this["AbstimmenNoRemoveConfirmation"] = value; }
         }
+
+        [global::System.Configuration.UserScopedSetting()]
+        [global::System.Configuration.DefaultSettingValue("True")]
+        public bool SettingsNeedUpdate
+        {
+            get { return (bool)this["SettingsNeedUpdate"]; }
+            set { this["SettingsNeedUpdate"] = value; }
+        }
     }
 }

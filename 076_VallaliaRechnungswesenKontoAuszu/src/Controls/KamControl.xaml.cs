@@ -85,6 +85,33 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Lib.Controls
 
         #endregion Construction / Destruction ////////////////////////////////
 
+        /// <summary>
+        /// Swaps the account list and the detail panel (FormsControl binds it to the option
+        /// OptionsModel.ControlsVertauschen).
+        /// </summary>
+        public static readonly DependencyProperty HistoricViewProperty = DependencyProperty.Register(
+            nameof(HistoricView), typeof(bool), typeof(KamControl), new PropertyMetadata(false, OnHistoricViewChanged));
+
+        public bool HistoricView
+        {
+            get => (bool)GetValue(HistoricViewProperty);
+            set => SetValue(HistoricViewProperty, value);
+        }
+
+        private static void OnHistoricViewChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            if (!((d as KamControl)?.Content is Grid grid))
+                return;
+
+            // The account list (column 0) and the detail panel (column 3) change places.
+            foreach (UIElement child in grid.Children)
+            {
+                var column = Grid.GetColumn(child);
+                if (column == 0 || column == 3)
+                    Grid.SetColumn(child, 3 - column);
+            }
+        }
+
         #region Event handler ////////////////////////////////////////////////
         private void SplitterMouseEnterWe(object sender, MouseEventArgs e)
         {

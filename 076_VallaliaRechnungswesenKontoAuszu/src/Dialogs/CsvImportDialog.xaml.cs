@@ -6,6 +6,7 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using MessageBoxButton = Vallalia.Common.Ui.Controls.MessageBoxButton;
 
 namespace Vallalia.Rechnungswesen.KontoAuszugManager.Lib.Dialogs
 {
@@ -62,8 +63,8 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Lib.Dialogs
             // Speicherwarnung
             this.MsgBox("Sie haben Einstellungen geändert die noch nicht gespeichert sind. Möchten Sie diese jetzt speichern?",
                 "Speicherwarnung",
-                MbIcons.question,
-                buttons:
+                MbIcons.Question,
+                null,
                     new MessageBoxButton("\uF0C7", "Speichern", m =>
                     {
                         // Settings are saved before DialogResult is set, so if saving throws the

@@ -28,7 +28,7 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Lib.Models
     {
         public ICommand CopyUrlCommand => _copyUrlCommand ?? (_copyUrlCommand = new DelegateCommand(o =>
         {
-            ClipboardHelper.ToClipboard(
+            Clipboard.SetText(
                 KamProgArgs.GetCommandLine(DataModel.Wirtschaftsjahr.Id, CurrentKonto.Konto.Id, CurrentBeleg.Umsatz.KamBuchung.KontoauszugId, CurrentBeleg.Umsatz.Id, KamBetriebsModi.ZeigeAuszug), 
                 TextDataFormat.Text);
         }));
@@ -42,7 +42,7 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Lib.Models
                 return;
             }
 
-            ClipboardHelper.AsLinkToClipboard(
+            Vallalia.Win32.ClipboardHelper.CopyLinkToClipboard(
                 KamProgArgs.GetCommandLine(DataModel.Wirtschaftsjahr.Id, CurrentKonto.Konto.Id, CurrentBeleg.Umsatz.KamBuchung.KontoauszugId, CurrentBeleg.Umsatz.Id, KamBetriebsModi.ZeigeAuszug),
                 $"{CurrentKonto.Bankname} {CurrentKonto.KamClearingKonto.Kontonummer} {CurrentBeleg.Umsatz.AuszugNummer}/{CurrentBeleg.Umsatz.AuszugSeite} {CurrentBeleg.Umsatz.ZuordnungLfdNr}");
         }));
@@ -68,7 +68,7 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Lib.Models
         /// that do not use the statement manager.
         /// </summary>
         public bool CsvImportVisible => !IsViewModeOnly 
-                                        && (CurrentKonto?.KamClearingKonto.KamSachkonto.Kontotyp != null && CurrentKonto?.KamClearingKonto.KamSachkonto.Kontotyp != KamSachkontoTyp.Giro
+                                        && (CurrentKonto?.KamClearingKonto.KamSachkonto.Kontotyp != null && CurrentKonto?.KamClearingKonto.KamSachkonto.Kontotyp != KamSachkontoTyp.Bankkonto
                                             || CurrentKonto?.KamClearingKonto.KamSachkonto.UseKontoauszugManager == false);
 
         public ICommand ShowBuchungKommentareCommand => _showBuchungKommentareCommand ?? (_showBuchungKommentareCommand = new DelegateCommand(o =>
@@ -115,7 +115,7 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Lib.Models
                         var hasInfoBriefKommentar = false;
                         // The loop stops at the first InfoBrief comment; any comment at all sets
                         // hasKommentar, so both flags are known by then.
-                        foreach (var kommentar in DataModel.GetKommentare(null, 0, args.Zuordnung, args.ZuordnungObjektId).EnumerateKommentare(args.Zuordnung, args.ZuordnungObjektId))
+                        foreach (var kommentar in DataModel.GetKommentare(null, 0, args.Zuordnung, args.ZuordnungObjektId).EnumerateKommentare(args.Zuordnung, args.ZuordnungObjektId, DateTime.MinValue))
                         {
                             hasKommentar = true;
                             if (kommentar.InfoBrief)
@@ -281,11 +281,11 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Lib.Models
             
             // Comments are joined with a blank line between them; null is returned when the
             // booking has no comments.
-            if (kommentare != null && kommentare.ContainsKommentare(GliederungKontoKommentar.ReweKommentarZuordnung.KAMBuchung, buchung.Id))
+            if (kommentare != null && kommentare.ContainsKommentare(GliederungKontoKommentar.ReweKommentarZuordnung.KAMBuchung, buchung.Id, DateTime.MinValue))
             {
                 var toolTip = new StringBuilder();
                 var first = true;
-                foreach (var kommentar in kommentare.EnumerateKommentare(GliederungKontoKommentar.ReweKommentarZuordnung.KAMBuchung, buchung.Id))
+                foreach (var kommentar in kommentare.EnumerateKommentare(GliederungKontoKommentar.ReweKommentarZuordnung.KAMBuchung, buchung.Id, DateTime.MinValue))
                 {
                     if (first)
                     {

@@ -39,13 +39,13 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Lib.Models
             // Each list holds the predefined templates for its usage with the custom entry
             // appended last. The selection setters map any value that is not found in the list to
             // that entry.
-            DefaultOposBausteine = new ObservableCollection<BausteineModel>(BausteineModel.DefaultBausteine[BausteineVerwendung.OP_Buchung].Values);
+            DefaultOposBausteine = new ObservableCollection<BausteineModel>(BausteineModel.DefaultBausteine[BausteineVerwendung.OposText].Values);
             DefaultOposBausteine.Add(BausteineModel.CustomBaustein);
 
-            DefaultTextBausteine = new ObservableCollection<BausteineModel>(BausteineModel.DefaultBausteine[BausteineVerwendung.StandardBuchungstext].Values);
+            DefaultTextBausteine = new ObservableCollection<BausteineModel>(BausteineModel.DefaultBausteine[BausteineVerwendung.StandardText].Values);
             DefaultTextBausteine.Add(BausteineModel.CustomBaustein);
 
-            DefaultBelegBausteine = new ObservableCollection<BausteineModel>(BausteineModel.DefaultBausteine[BausteineVerwendung.StandardBelegnummer].Values);
+            DefaultBelegBausteine = new ObservableCollection<BausteineModel>(BausteineModel.DefaultBausteine[BausteineVerwendung.StandardBeleg].Values);
             DefaultBelegBausteine.Add(BausteineModel.CustomBaustein);
 
             // The selections are initialised only when the concrete ApplicationModel is present.
@@ -95,7 +95,7 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Lib.Models
                 if (value != BausteineModel.CustomBaustein)
                 {
                     var json = value.ToJson();
-                    BausteineModel.DefaultBausteine[BausteineVerwendung.OP_Buchung].TryGetValue(json, out select);
+                    BausteineModel.DefaultBausteine[BausteineVerwendung.OposText].TryGetValue(json, out select);
                     if (ApplicationModel is ApplicationModel am)
                     {
                         // If client-specific templates already exist, they are updated. If not, a
@@ -104,14 +104,14 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Lib.Models
                         // client override.
                         if (am.KamSession.OposTextBausteineMandant != null)
                         {
-                            am.UpdateBausteineModel(BausteineVerwendung.OP_Buchung, am.KamSession.OposTextBausteineMandant, value);
+                            am.UpdateBausteineModel(BausteineVerwendung.OposText, am.KamSession.OposTextBausteineMandant, value);
                         }
                         else
                         {
                             if (am.KamSession.OposTextBausteineAll.ToJson() != json)
                             {
                                 var newMandantModel = am.KamSession.CloneOposTextBausteineToMandant();
-                                am.UpdateBausteineModel(BausteineVerwendung.OP_Buchung, newMandantModel, value);
+                                am.UpdateBausteineModel(BausteineVerwendung.OposText, newMandantModel, value);
                             }
                         }
                     }
@@ -139,19 +139,19 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Lib.Models
                 if (value != BausteineModel.CustomBaustein)
                 {
                     var json = value.ToJson();
-                    BausteineModel.DefaultBausteine[BausteineVerwendung.StandardBuchungstext].TryGetValue(json, out select);
+                    BausteineModel.DefaultBausteine[BausteineVerwendung.StandardText].TryGetValue(json, out select);
                     if (ApplicationModel is ApplicationModel am)
                     {
                         if (am.KamSession.StandardTextBausteineMandant != null)
                         {
-                            am.UpdateBausteineModel(BausteineVerwendung.StandardBuchungstext, am.KamSession.StandardTextBausteineMandant, value);
+                            am.UpdateBausteineModel(BausteineVerwendung.StandardText, am.KamSession.StandardTextBausteineMandant, value);
                         }
                         else
                         {
                             if (am.KamSession.StandardTextBausteineAll.ToJson() != json)
                             {
                                 var newMandantModel = am.KamSession.CloneStandardTextBausteineToMandant();
-                                am.UpdateBausteineModel(BausteineVerwendung.StandardBuchungstext, newMandantModel, value);
+                                am.UpdateBausteineModel(BausteineVerwendung.StandardText, newMandantModel, value);
                             }
                         }
                     }
@@ -178,19 +178,19 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Lib.Models
                 if (value != BausteineModel.CustomBaustein)
                 {
                     var json = value.ToJson();
-                    BausteineModel.DefaultBausteine[BausteineVerwendung.StandardBelegnummer].TryGetValue(json, out select);
+                    BausteineModel.DefaultBausteine[BausteineVerwendung.StandardBeleg].TryGetValue(json, out select);
                     if (ApplicationModel is ApplicationModel am)
                     {
                         if (am.KamSession.StandardBelegBausteineMandant != null)
                         {
-                            am.UpdateBausteineModel(BausteineVerwendung.StandardBelegnummer, am.KamSession.StandardBelegBausteineMandant, value);
+                            am.UpdateBausteineModel(BausteineVerwendung.StandardBeleg, am.KamSession.StandardBelegBausteineMandant, value);
                         }
                         else
                         {
                             if (am.KamSession.StandardBelegBausteineAll.ToJson() != json)
                             {
                                 var newMandantModel = am.KamSession.CloneStandardBelegBausteineToMandant();
-                                am.UpdateBausteineModel(BausteineVerwendung.StandardBelegnummer, newMandantModel, value);
+                                am.UpdateBausteineModel(BausteineVerwendung.StandardBeleg, newMandantModel, value);
                             }
                         }
                     }
@@ -303,6 +303,20 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Lib.Models
             }
         }
 
+        /// <summary>
+        /// Account list and detail panel change places (FormsControl binds KamControl.HistoricView to it).
+        /// </summary>
+        public bool ControlsVertauschen
+        {
+            get { return Settings.Default.ControlsVertauschen; }
+            set
+            {
+                if (value == Settings.Default.ControlsVertauschen) return;
+                Settings.Default.ControlsVertauschen = value;
+                OnPropertyChanged();
+            }
+        }
+
         public bool FertigeBuchungenUeberspringen
         {
             get { return Settings.Default.FertigeBuchungenUeberspringen; }
@@ -348,7 +362,7 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Lib.Models
         public ICommand ShowOposTextBausteineDialogCommand => _showOposTextBausteineDialogCommand ?? (_showOposTextBausteineDialogCommand = new DelegateCommand(o =>
         {
             if (!(ApplicationModel is ApplicationModel am)) return;
-            var verwendung = BausteineVerwendung.OP_Buchung;
+            var verwendung = BausteineVerwendung.OposText;
             var manager = new BausteineManager(verwendung, am, "Buchungstext bei OPOS-Zuordnung bearbeiten", am.KamSession.OposTextBausteineAll.Clone(), am.KamSession.OposTextBausteineMandant?.Clone(), BausteineModel.DefaultBaustein(verwendung));
             var result = new EditBausteineDialog(manager).ShowDialog(am.MainWindow);
             // Only the all-clients result is written here when no client model exists. The
@@ -362,7 +376,7 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Lib.Models
         public ICommand ShowPerskontoTextBausteineDialogCommand => _showPerskontoTextBausteineDialogCommand ?? (_showPerskontoTextBausteineDialogCommand = new DelegateCommand(o =>
         {
             if (!(ApplicationModel is ApplicationModel am)) return;
-            var verwendung = BausteineVerwendung.Perskonto;
+            var verwendung = BausteineVerwendung.PersonenkontoText;
             var manager = new BausteineManager(verwendung, am, "Buchungstext bei Personenkonto-Zuordnung bearbeiten", am.KamSession.PerskontoTextBausteineAll.Clone(), am.KamSession.PerskontoTextBausteineMandant?.Clone(), BausteineModel.DefaultBaustein(verwendung));
             var result = new EditBausteineDialog(manager).ShowDialog(am.MainWindow);
 
@@ -385,7 +399,7 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Lib.Models
         public ICommand ShowStandardTextBausteineDialogCommand => _showStandardTextBausteineDialogCommand ?? (_showStandardTextBausteineDialogCommand = new DelegateCommand(o =>
         {
             if (!(ApplicationModel is ApplicationModel am)) return;
-            var verwendung = BausteineVerwendung.StandardBuchungstext;
+            var verwendung = BausteineVerwendung.StandardText;
             var manager = new BausteineManager(verwendung, am, "Buchungstext, falls sonst leer, bearbeiten", am.KamSession.StandardTextBausteineAll.Clone(), am.KamSession.StandardTextBausteineMandant?.Clone(), BausteineModel.DefaultBaustein(verwendung));
             var result = new EditBausteineDialog(manager).ShowDialog(am.MainWindow);
 
@@ -397,7 +411,7 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Lib.Models
         public ICommand ShowStandardBelegBausteineDialogCommand => _showStandardBelegBausteineDialogCommand ?? (_showStandardBelegBausteineDialogCommand = new DelegateCommand(o =>
         {
             if (!(ApplicationModel is ApplicationModel am)) return;
-            var verwendung = BausteineVerwendung.StandardBelegnummer;
+            var verwendung = BausteineVerwendung.StandardBeleg;
             var manager = new BausteineManager(verwendung, am, "Belegnummer, falls sonst leer, bearbeiten", am.KamSession.StandardBelegBausteineAll.Clone(), am.KamSession.StandardBelegBausteineMandant?.Clone(), BausteineModel.DefaultBaustein(verwendung));
             var result = new EditBausteineDialog(manager).ShowDialog(am.MainWindow);
 
@@ -482,7 +496,7 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Lib.Models
         {
             // The dialog starts in the effective folder, which may be the default when nothing is
             // configured.
-            var folder = Utilities.OpenFolderDialogEx(ApplicationModel.MainWindow, "Verzeichnis mit lokalen Kontoauszügen", LokaleKontoauszugsdateienFolder);
+            var folder = Vallalia.Common.Ui.Utils.Utilities.OpenFolderDialogEx(ApplicationModel.MainWindow, "Verzeichnis mit lokalen Kontoauszügen", LokaleKontoauszugsdateienFolder);
             if (!string.IsNullOrEmpty(folder)) LokaleKontoauszugsdateienFolder = folder;
         }));
         ICommand _lokaleKontoauszugsdateienCommand;
@@ -505,7 +519,7 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Lib.Models
         public ICommand ChooseStaVerzeichnis => _chooseStaVerzeichnis ?? (_chooseStaVerzeichnis = new DelegateCommand(o =>
         {
             // An empty result means the dialog was cancelled, so the current folder is kept.
-            var folder = Utilities.OpenFolderDialogEx(Application.Current.MainWindow, "Bitte Verzeichnis wählen", StaVerzeichnis);
+            var folder = Vallalia.Common.Ui.Utils.Utilities.OpenFolderDialogEx(Application.Current.MainWindow, "Bitte Verzeichnis wählen", StaVerzeichnis);
             if (string.IsNullOrEmpty(folder)) return;
             StaVerzeichnis = folder;
         }));
