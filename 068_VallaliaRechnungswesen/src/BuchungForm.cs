@@ -28,13 +28,14 @@ using Vallalia.Rechnungswesen.UStVA;
 using Vallalia.Rechnungswesen.Wpf.ViewModels;
 using Vallalia.Security;
 using DrariRia;
-using DrariRia.Common.UI;
+// using DrariRia.Common.UI; (declared nowhere; declaring it would hide Common in the DrariRia code)
 using DrariRia.Online;
 using DrariRia.UI.Models;
 using DrariRia.UI.Views.Starters;
 using Vallalia.WebClientLib;
 using vallalia.WebClientLib.Services;
 using Newtonsoft.Json;
+using FibuCommands = Vallalia.Global.FibuCommands; // the KAM event's commands (076 Models has an enum of the same name)
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -99,7 +100,7 @@ namespace Vallalia.Rechnungswesen
 
             // This window always works in Buchhaltung mode with Plan and Ist, and new bookings are
             // Ist.
-            buchungstyp = BuchungBilanzTypen.Buchhaltung;
+            buchungstyp = BuchungBilanzTypen.Finanzbuchhaltung;
             buchungsarten = new[]
             {
                 BuchungswertKennzeichen.Plan, BuchungswertKennzeichen.Ist
@@ -148,15 +149,15 @@ namespace Vallalia.Rechnungswesen
             {
                 switch (buchungstyp)
                 {
-                    case BuchungBilanzTypen.HandelsBilanz:
-                        return KontenwertArt.Handelsbilanz;
-                    case BuchungBilanzTypen.SteuerBilanz:
-                        return KontenwertArt.Steuerbilanz;
-                    case BuchungBilanzTypen.Buchhaltung:
-                        return KontenwertArt.Buchhaltung;
+                    case BuchungBilanzTypen.Handelsbilanz:
+                        return KontenwertArt.Bilanz;
+                    case BuchungBilanzTypen.Steuerbilanz:
+                        return KontenwertArt.BilanzST;
+                    case BuchungBilanzTypen.Finanzbuchhaltung:
+                        return KontenwertArt.Fibu;
                 }
                 // Any other type maps to Unknown, which suppresses loading account values.
-                return KontenwertArt.Unknown;
+                return KontenwertArt.None;
             }
         }
 
@@ -310,12 +311,12 @@ namespace Vallalia.Rechnungswesen
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
             // Until a year is loaded, all keys go to the default handling.
-            if (management?.Wirtschaftsjahr == null || buchungstyp == BuchungBilanzTypen.Unknown)
+            if (management?.Wirtschaftsjahr == null || buchungstyp == BuchungBilanzTypen.Undefiniert)
                 return base.ProcessCmdKey(ref msg, keyData);
 
             // The Beleg and text toggles are stored separately per mode, and true selects the
             // Buchhaltung set.
-            bool laufway = this.buchungstyp == BuchungBilanzTypen.Buchhaltung;
+            bool laufway = this.buchungstyp == BuchungBilanzTypen.Finanzbuchhaltung;
 
             switch (keyData)
             {
@@ -472,7 +473,7 @@ namespace Vallalia.Rechnungswesen
                 List<long> soffiBuchungIds = 
                     new IBuchung[] { orgBuchung }.Union<IBuchung>(orgBuchung.Teilbuchungen)
                     .OfType<IBuchung>()
-                    .Where(x => x.SondermeldungOSS != null && x.SondermeldungOSS.Umsatzart != SondermeldungOSSUmsatzArten.Ohne)
+                    .Where(x => x.SondermeldungOSS != null && x.SondermeldungOSS.Umsatzart != SondermeldungOSSUmsatzArten.Unknown)
                     .Select(x => x.Id)
                     .ToList();
                 // Starts empty so the lookups below simply miss when nothing was loaded.
@@ -497,9 +498,9 @@ namespace Vallalia.Rechnungswesen
                 BuchungBilanzZusatzBetr zusBetr;
                 // The Reverse13b additional amount is copied field by field into a new Zusatz
                 // entry, for the main booking and for each split.
-                if (((zusBetr = orgBuchung.ZusatzBetraege[BuchungBilZusatzBetraege.Reverse13b]) != null))
+                if (((zusBetr = orgBuchung.ZusatzBetraege[BuchungBilZusatzBetraege.Steuerpflicht13b]) != null))
                 {
-                    var nZusBetr = copeedBuchung.ZusatzBetraege.CreateZusatz(BuchungBilZusatzBetraege.Reverse13b);
+                    var nZusBetr = copeedBuchung.ZusatzBetraege.CreateZusatz(BuchungBilZusatzBetraege.Steuerpflicht13b);
                     nZusBetr.Betrag = zusBetr.Betrag;
                     nZusBetr.SteuerschluesselId = zusBetr.SteuerschluesselId;
                     nZusBetr.KontoId = zusBetr.KontoId;
@@ -513,7 +514,7 @@ namespace Vallalia.Rechnungswesen
                 }
 
                 BuchungSondermeldungOSS soffi;
-                if (soId2soffi.TryGetValue(orgBuchung.Id, out soffi) && soffi.Umsatzart != SondermeldungOSSUmsatzArten.Ohne)
+                if (soId2soffi.TryGetValue(orgBuchung.Id, out soffi) && soffi.Umsatzart != SondermeldungOSSUmsatzArten.Unknown)
                 {
                     copeedBuchung.ZusatzInfo.SondermeldungOSS = BuchungZusatzInfoSondermeldungOSS.CreateFrom(soffi);
                 }
@@ -534,9 +535,9 @@ namespace Vallalia.Rechnungswesen
                     newTeilbuchung.Rechnungseingang = item.Rechnungseingang;
                     newTeilbuchung.KostenstelleId = item.KostenstelleId;
                     newTeilbuchung.KostentraegerId = item.KostentraegerId;
-                    if ((zusBetr = item.ZusatzBetraege[BuchungBilZusatzBetraege.Reverse13b]) != null)
+                    if ((zusBetr = item.ZusatzBetraege[BuchungBilZusatzBetraege.Steuerpflicht13b]) != null)
                     {
-                        var nZusBetr = newTeilbuchung.ZusatzBetraege.CreateZusatz(BuchungBilZusatzBetraege.Reverse13b);
+                        var nZusBetr = newTeilbuchung.ZusatzBetraege.CreateZusatz(BuchungBilZusatzBetraege.Steuerpflicht13b);
                         nZusBetr.Betrag = zusBetr.Betrag;
                         nZusBetr.SteuerschluesselId = zusBetr.SteuerschluesselId;
                         nZusBetr.KontoId = zusBetr.KontoId;
@@ -547,7 +548,7 @@ namespace Vallalia.Rechnungswesen
                         newTeilbuchung.Zusatztext = String.Format("Ursprüngliche Buchung: {0}/{1} {2}", orgBuchung.Nummer, item.Nummer, item.Zusatztext.PrependText("\r\n"));
                     }
 
-                    if (soId2soffi.TryGetValue(item.Id, out soffi) && soffi.Umsatzart != SondermeldungOSSUmsatzArten.Ohne)
+                    if (soId2soffi.TryGetValue(item.Id, out soffi) && soffi.Umsatzart != SondermeldungOSSUmsatzArten.Unknown)
                     {
                         newTeilbuchung.ZusatzInfo.SondermeldungOSS = BuchungZusatzInfoSondermeldungOSS.CreateFrom(soffi);
                     }
@@ -597,7 +598,7 @@ namespace Vallalia.Rechnungswesen
             InitZeitraumBis();
             buchungenListControl.Init(management);
             buchungMaskeControl.Init(management, buchungstyp);
-            buchungMaskeKontenwerteControl.Init(management, buchungstyp);
+            buchungMaskeKontenwerteControl.Init(management, buchungstyp, null);
             // The cost centre display follows the year's Kostenstellen flag.
             buchungMaskeKontenwerteControl.VisibleKostenstelleTraeger = management.Wirtschaftsjahr != null ? management.Wirtschaftsjahr.Kostenstellen : false;
             skontodatenVorgebenControl.Init(new BuchungMaskeKeys(), buchungstyp);
@@ -621,7 +622,7 @@ namespace Vallalia.Rechnungswesen
 
             zeitraumBisControl.Init(management);
 
-            zeitraumBisLb.Text = (management.Wirtschaftsjahr != null && management.Wirtschaftsjahr.Periodenbuchhaltung && buchungstyp == BuchungBilanzTypen.Buchhaltung ? "Periode:" : "Zeitraum bis:");
+            zeitraumBisLb.Text = (management.Wirtschaftsjahr != null && management.Wirtschaftsjahr.Periodenbuchhaltung && buchungstyp == BuchungBilanzTypen.Finanzbuchhaltung ? "Periode:" : "Zeitraum bis:");
         }
 
         /// <summary>
@@ -640,7 +641,7 @@ namespace Vallalia.Rechnungswesen
             if ((type & ReloadType.Steuerschluessel) == ReloadType.Steuerschluessel)
             {
                 SetStatus("Steuerschlüssel werden geladen...");
-                steuerschluessels = management.FibuService.GetSteuerschluessels(ArchivKennzeichnen.Aktuell).ToDictionary(x => x.Id, x => x);
+                steuerschluessels = management.FibuService.GetSteuerschluessels(ArchivKennzeichnen.Aktuelle).ToDictionary(x => x.Id, x => x);
             }
 
             if ((type & ReloadType.Kostenstellen) == ReloadType.Kostenstellen)
@@ -711,7 +712,7 @@ namespace Vallalia.Rechnungswesen
 
             BuchungBilanz newBuchung = management.CreateNew(buchungstyp, buchungsartForCreate, oldBuchung, copyFromOldBuchNotGKonto, false);
             // Bookings created in this mask are tagged with the Fibu source.
-            newBuchung.Quelle = Buchungsquellen.Fibu;
+            newBuchung.Quelle = Buchungsquellen.DialogerfassungOnline;
 
             return DisplayEditBuchung(newBuchung);
         }
@@ -805,7 +806,7 @@ namespace Vallalia.Rechnungswesen
             // In period bookkeeping, ZeitraumBis follows the booking. A stored booking with a
             // Periodendatum uses that date. A new booking, or one without a date, uses the value
             // saved in the settings for this year and type.
-            if (management.MaskeSettings != null && management.Wirtschaftsjahr != null && buchungstyp == BuchungBilanzTypen.Buchhaltung && management.Wirtschaftsjahr.Periodenbuchhaltung)
+            if (management.MaskeSettings != null && management.Wirtschaftsjahr != null && buchungstyp == BuchungBilanzTypen.Finanzbuchhaltung && management.Wirtschaftsjahr.Periodenbuchhaltung)
             {
                 if (buchung.Id == 0 || buchung.Periodendatum == DateTime.MinValue)
                 {
@@ -837,20 +838,20 @@ namespace Vallalia.Rechnungswesen
                 // new booking. Any other result keeps this booking in the mask.
                 switch (BuchungMaskeManagement.IsSplittVerbund(this, inputManagement, buchung, false))
                 {
-                    case BooleanDefaultable.Yes:
+                    case BooleanDefaultable.True:
                         ReloadBuchungenAndErgebnisblock();
                         return DisplayNewBuchung(false, false);
-                    case BooleanDefaultable.No:
+                    case BooleanDefaultable.False:
                         return DisplayNewBuchung(false, false);
                 }
             }
-            else if (management.MaskeSettings?.ShowInListeBuchungKonto == BooleanDefaultable.Yes)
+            else if (management.MaskeSettings?.ShowInListeBuchungKonto == BooleanDefaultable.True)
             {
                 // For a new booking the list is filtered by its Konto when ShowInListeBuchungKonto
                 // is Yes, by its GKonto when it is No, and not at all when it is Default.
                 buchungenListControl.SetFilterDirectKontoGKonto(buchung.KontoId);
             }
-            else if (management.MaskeSettings?.ShowInListeBuchungKonto == BooleanDefaultable.No)
+            else if (management.MaskeSettings?.ShowInListeBuchungKonto == BooleanDefaultable.False)
             {
                 buchungenListControl.SetFilterDirectKontoGKonto(buchung.GKontoId);
             }
@@ -890,7 +891,7 @@ namespace Vallalia.Rechnungswesen
             }
             // KAM and OPOS balancing are only offered in Buchhaltung with the FiBu mask active.
             // Otherwise the button is shown gray and disabled.
-            if (buchungstyp != BuchungBilanzTypen.Buchhaltung || !management.IsFibuMaskeAktiv)
+            if (buchungstyp != BuchungBilanzTypen.Finanzbuchhaltung || !management.IsFibuMaskeAktiv)
             {
                 setVisibilityKam(false, null, false);
                 return;
@@ -958,7 +959,7 @@ namespace Vallalia.Rechnungswesen
                         else
                         {
                             // Keine änderung der übergebenen Parameter (weil ntl. Daten geändert und injiziert wurde):
-                            if (this.management == null || ((wj?.Id ?? 0) != (this.management.Wirtschaftsjahr?.Id ?? 0) || buchungstyp != BuchungBilanzTypen.Buchhaltung || zb != this.management.ZeitraumBis))
+                            if (this.management == null || ((wj?.Id ?? 0) != (this.management.Wirtschaftsjahr?.Id ?? 0) || buchungstyp != BuchungBilanzTypen.Finanzbuchhaltung || zb != this.management.ZeitraumBis))
                             {
                                 // The year, the type or ZeitraumBis changed while the query ran,
                                 // so the result belongs to an old state and is requested again.
@@ -1000,7 +1001,7 @@ namespace Vallalia.Rechnungswesen
                 oposVerrechnungToolStripButton.ToolTipText = "Keine Oposbelege zum verrechnen gefunden";
                 return;
             }
-            if (buchungstyp != BuchungBilanzTypen.Buchhaltung || !management.IsFibuMaskeAktiv)
+            if (buchungstyp != BuchungBilanzTypen.Finanzbuchhaltung || !management.IsFibuMaskeAktiv)
             {
                 oposVerrechnungToolStripButton.Image = Properties.Resources.o_gray;
                 oposVerrechnungToolStripButton.ToolTipText = "Keine Oposbelege zum verrechnen gefunden";
@@ -1052,7 +1053,7 @@ namespace Vallalia.Rechnungswesen
                         else
                         {
                             // Keine änderung der übergebenen Parameter (weil ntl. Daten geändert und injiziert wurde):
-                            if (this.management == null || ((wjId) != (this.management.Wirtschaftsjahr?.Id ?? 0) || buchungstyp != BuchungBilanzTypen.Buchhaltung || zb != this.management.ZeitraumBis))
+                            if (this.management == null || ((wjId) != (this.management.Wirtschaftsjahr?.Id ?? 0) || buchungstyp != BuchungBilanzTypen.Finanzbuchhaltung || zb != this.management.ZeitraumBis))
                             {
                                 // The year, type or ZeitraumBis changed meanwhile, so the count is
                                 // requested again.
@@ -1109,18 +1110,18 @@ namespace Vallalia.Rechnungswesen
             // Buchhaltung shows only its own type. The other types add the closing balance types
             // of the year, skipping Unknown and duplicates.
             var blockTyps = new List<BuchungBilanzTypen> { buchungstyp } ;
-            if (buchungstyp != BuchungBilanzTypen.Buchhaltung)
+            if (buchungstyp != BuchungBilanzTypen.Finanzbuchhaltung)
             {
                 foreach (var item in management.Wirtschaftsjahr.AbschlussBilanz)
                 {
-                    if (item == BuchungBilanzTypen.Unknown || blockTyps.Contains(item)) continue;
+                    if (item == BuchungBilanzTypen.Undefiniert || blockTyps.Contains(item)) continue;
                     blockTyps.Add(item);
                 }
             }
 
             // Results are only loaded when Handels- or Steuerbilanz is among the types. Otherwise
             // an empty block is shown and no query is made.
-            if (!blockTyps.Contains(BuchungBilanzTypen.HandelsBilanz) && !blockTyps.Contains(BuchungBilanzTypen.SteuerBilanz))
+            if (!blockTyps.Contains(BuchungBilanzTypen.Handelsbilanz) && !blockTyps.Contains(BuchungBilanzTypen.Steuerbilanz))
             {
                 buchungErgebnisblockControl.Display(management.Wirtschaftsjahr, new BuchungBilanzTypen[] { }, new Dictionary<BuchungBilanzTypen, decimal>(), new Dictionary<BuchungBilanzTypen, decimal>(), buchungsartForCreate);
                 return;
@@ -1253,7 +1254,7 @@ namespace Vallalia.Rechnungswesen
                     this.skontodatenVorgebenControl.Visible = true;
                     return true;
                 }
-                else if (firstKbigOnly.HasFlag(BuchungKontenzuweisungen.GKonto))
+                else if (firstKbigOnly.HasFlag(BuchungKontenzuweisungen.Gegenkonto))
                 {
                     this.buchungErgebnisblockControl.Visible = false;
                     this.skontodatenVorgebenControl.Konto = gkonto as Personenkonto;
@@ -1375,9 +1376,9 @@ namespace Vallalia.Rechnungswesen
                 {
                     var dictWerteKto = new Dictionary<long, Kontowert>();
                     var dictWerteOp = new Dictionary<long, decimal>();
-                    // With KontenwertArt.Unknown nothing is loaded, and the control only gets the
+                    // With KontenwertArt.None nothing is loaded, and the control only gets the
                     // reused entries.
-                    if (loadKtoIds.Count > 0 && art != KontenwertArt.Unknown)
+                    if (loadKtoIds.Count > 0 && art != KontenwertArt.None)
                     {
                         // There is one service call per account, and they run in parallel. Both
                         // dictionaries are written from several threads, hence the locks.
@@ -1528,7 +1529,7 @@ namespace Vallalia.Rechnungswesen
             // The saved ZeitraumBis is left alone while a stored booking is open in period
             // bookkeeping. There ZeitraumBis follows the booking's Periodendatum rather than the
             // user's choice.
-            if (buchungMaskeControl.CurrentMaskeManagement.BuchungHaupt.Id == 0 || buchungstyp != BuchungBilanzTypen.Buchhaltung || !buchungMaskeControl.CurrentMaskeManagement.Wirtschaftsjahr.Periodenbuchhaltung)
+            if (buchungMaskeControl.CurrentMaskeManagement.BuchungHaupt.Id == 0 || buchungstyp != BuchungBilanzTypen.Finanzbuchhaltung || !buchungMaskeControl.CurrentMaskeManagement.Wirtschaftsjahr.Periodenbuchhaltung)
             {
                 management.MaskeSettings.SetZeitraumBis(management.Wirtschaftsjahr.Id, management.ZeitraumBis, buchungstyp);
             }
@@ -1718,7 +1719,7 @@ namespace Vallalia.Rechnungswesen
         {
             if (management == null || management.Wirtschaftsjahr == null)
                 return true;
-            if (buchungstyp != BuchungBilanzTypen.Buchhaltung)
+            if (buchungstyp != BuchungBilanzTypen.Finanzbuchhaltung)
                 return true;
 
             return false;
@@ -1728,7 +1729,7 @@ namespace Vallalia.Rechnungswesen
         {
             if (management == null || management.Mandant == null || management.Wirtschaftsjahr == null)
                 return false;
-            if (buchungstyp != BuchungBilanzTypen.Buchhaltung)
+            if (buchungstyp != BuchungBilanzTypen.Finanzbuchhaltung)
                 return false;
 
             // The privilege is read fresh on every call.
@@ -1853,7 +1854,8 @@ namespace Vallalia.Rechnungswesen
                     if (e.BilanzBuchung != buchungMaskeControl.CurrentMaskeManagement.Buchung) return;
 
                     // These are the fields the KAM may fill, and read-only ones are skipped.
-                    var ctrls = new[] { BuchungMaskeControlFields.Zusatztext, BuchungMaskeControlFields.Belegnummer, BuchungMaskeControlFields.Buchungsnummer };
+                    // guess: the mask has no booking-number field; the second receipt number is read as it
+                    var ctrls = new[] { BuchungMaskeControlFields.Zusatztext, BuchungMaskeControlFields.Belegnummer, BuchungMaskeControlFields.Belegnummer2 };
                     foreach (var item in ctrls) { if (!buchungMaskeControl.ControlsManagement.IsReadOnly(item)) buchungMaskeControl.ControlsManagement.WriteValue(buchungMaskeControl.CurrentMaskeManagement, item, true); }
 
                     return;
@@ -1950,7 +1952,7 @@ namespace Vallalia.Rechnungswesen
                 return;
             }
             // Allowed with an active FiBu mask, or otherwise in Handels- or Steuerbilanz.
-            if (!management.IsFibuMaskeAktiv && buchungstyp != BuchungBilanzTypen.HandelsBilanz && buchungstyp != BuchungBilanzTypen.SteuerBilanz)
+            if (!management.IsFibuMaskeAktiv && buchungstyp != BuchungBilanzTypen.Handelsbilanz && buchungstyp != BuchungBilanzTypen.Steuerbilanz)
             {
                 MessageBox.Show(this, "Der Aufruf ist nur in der Handels- oder Steuerbilanz möglich.", "Aufruf nicht möglich", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
@@ -1972,13 +1974,13 @@ namespace Vallalia.Rechnungswesen
                     // action is available.
                     switch (actionTyp)
                     {
-                        case BuchungenLoeschenSortierenDoOutsideActionTypes.ShowDebitorKontoblatt:
-                        case BuchungenLoeschenSortierenDoOutsideActionTypes.ShowKreditorKontoblatt:
+                        case BuchungenLoeschenSortierenDoOutsideActionTypes.ShowKontoblattKonto:
+                        case BuchungenLoeschenSortierenDoOutsideActionTypes.ShowKontoblattGegenkonto:
                             var buchung = buchModel?.BuchungBilanz;
                             if (buchung == null) return false;
                             // The Debitor sheet uses KontoId and the Kreditor sheet uses GKontoId.
                             // Without an account, no sheet opens.
-                            var ktoId = (actionTyp == BuchungenLoeschenSortierenDoOutsideActionTypes.ShowDebitorKontoblatt ? buchung.KontoId : buchung.GKontoId);
+                            var ktoId = (actionTyp == BuchungenLoeschenSortierenDoOutsideActionTypes.ShowKontoblattKonto ? buchung.KontoId : buchung.GKontoId);
                             if (ktoId == 0) return false;
 
                             if (onlyCheckIsPossible)
@@ -1993,7 +1995,7 @@ namespace Vallalia.Rechnungswesen
                             }
                             ShowKontoblatt(0, ktoId);
                             return true;
-                        case BuchungenLoeschenSortierenDoOutsideActionTypes.ShowDokumente:
+                        case BuchungenLoeschenSortierenDoOutsideActionTypes.ShowBuchungsdokumente:
                             if (buchModel?.BuchungBilanz == null) return false;
 
                             if (onlyCheckIsPossible)
@@ -2002,7 +2004,7 @@ namespace Vallalia.Rechnungswesen
                             }
                             buchDokWindow.ShowDokumente(this, buchModel.BuchungBilanz as BuchungBilanz, showOnlyIfOpen);
                             return true;
-                        case BuchungenLoeschenSortierenDoOutsideActionTypes.None:
+                        case BuchungenLoeschenSortierenDoOutsideActionTypes.Unknown:
                         default:
                             return default(bool?);
                     }
@@ -2070,7 +2072,7 @@ namespace Vallalia.Rechnungswesen
 
         private void jahreswechselFibuStripMenu_Click(object sender, EventArgs e)
         {
-            if (buchungstyp != BuchungBilanzTypen.Buchhaltung)
+            if (buchungstyp != BuchungBilanzTypen.Finanzbuchhaltung)
                 return;
 
             var jwManagement = new FibuJahreswechselManagement(management.FibuService, management.Wirtschaftsjahr.Id);
@@ -2267,11 +2269,11 @@ namespace Vallalia.Rechnungswesen
                     if (buchungMaskeControl.CurrentMaskeManagement.Buchung.Id == 0)
                     {
                         // Ist das Feld leer wird der Filter ebenfalls leer.
-                        if (e.Entry == BuchungMaskeControlFields.Konto && management.MaskeSettings.ShowInListeBuchungKonto == BooleanDefaultable.Yes)
+                        if (e.Entry == BuchungMaskeControlFields.Konto && management.MaskeSettings.ShowInListeBuchungKonto == BooleanDefaultable.True)
                         {
                             buchungenListControl.SetFilterDirectKontoGKonto(buchungMaskeControl.CurrentMaskeManagement.Buchung.KontoId);
                         }
-                        else if (e.Entry == BuchungMaskeControlFields.GKonto && management.MaskeSettings.ShowInListeBuchungKonto == BooleanDefaultable.No)
+                        else if (e.Entry == BuchungMaskeControlFields.GKonto && management.MaskeSettings.ShowInListeBuchungKonto == BooleanDefaultable.False)
                         {
                             buchungenListControl.SetFilterDirectKontoGKonto(buchungMaskeControl.CurrentMaskeManagement.Buchung.GKontoId);
                         }
@@ -2444,13 +2446,13 @@ namespace Vallalia.Rechnungswesen
             {
                 // Any split group result other than Default cancels the deletion, and Yes also
                 // reloads the list and results.
-                switch (BuchungMaskeManagement.IsSplittVerbund(this, buchungMaskeControl.CurrentMaskeManagement, buchungMaskeControl.CurrentMaskeManagement.BuchungHaupt, false))
+                switch (BuchungMaskeManagement.IsSplittVerbund(this, (BuchungMaskeManagement)buchungMaskeControl.CurrentMaskeManagement, buchungMaskeControl.CurrentMaskeManagement.BuchungHaupt, false))
                 {
-                    case BooleanDefaultable.Yes:
+                    case BooleanDefaultable.True:
                         ReloadBuchungenAndErgebnisblock();
                         e.Cancel = true;
                         break;
-                    case BooleanDefaultable.No:
+                    case BooleanDefaultable.False:
                         e.Cancel = true;
                         break;
                 }

@@ -1235,6 +1235,15 @@ namespace Vallalia.Rechnungswesen
             return StammdatenBankRepository.SearchBanken(searchText, maxResult, parameters);
         }
 
+        /// <summary>
+        /// The reports of the given archive, all report types (AuswertungenForm lists them).
+        /// </summary>
+        public Dictionary<long, Vallalia.Rechnungswesen.Design.ReportBaseEx> LoadReports(ArchivKennzeichnen archiv)
+        {
+            TransportBox data = Client.LoadReports(archiv, null, null);
+            return TransportCompressor.UnBox<Dictionary<long, Vallalia.Rechnungswesen.Design.ReportBaseEx>>(data);
+        }
+
         public void AsyncCalculateReportC1(ReportViewSelectableBase viewReport,
             long mandantId, DateTime stichtag, DateTime druckdatum, float dpi,
             ReadFromStream readFromStream, object readFromStreamUserState)

@@ -20,6 +20,9 @@ namespace Vallalia.Data.OposOnline.OposWeb { }
 namespace Vallalia.Data.OposOnline.WebOpos { }
 namespace Vallalia.Dms30.Data { }
 namespace Vallalia.Fibu.Kassenbuch.UI { }
+namespace Vallalia.Interfaces.Common { }
+namespace Vallalia.Interfaces.Fibu { }
+namespace Vallalia.Interfaces.Fibu.Common { }
 namespace Vallalia.Kanzlei.Dtos { }
 namespace Vallalia.Kasse.UI.Dialoge { }
 namespace Vallalia.Kontoauszugmanager.Provider { }
@@ -28,6 +31,7 @@ namespace Vallalia.Korrespondenz.BusinessObjects { }
 namespace Vallalia.Korrespondenz.Lib { }
 namespace Vallalia.Korrespondenz.Providers { }
 namespace Vallalia.Korrespondenz.Vorlagen { }
+namespace Vallalia.Korrespondenz.Web.Controls { }
 namespace Vallalia.Korrespondenz.WordBased.Controls { }
 namespace Vallalia.Korrespondenz.WordBased.Data { }
 namespace Vallalia.Kostenrechnung.BusinessObjects { }

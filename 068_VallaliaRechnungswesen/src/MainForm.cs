@@ -224,7 +224,7 @@ namespace Vallalia.Rechnungswesen {
         /// </summary>
         internal void OnApplicationMessageReceived(object sender, ApplicationMessageReceivedEventArgs e) {
             if (e.Message is ActivateApplicationMessage)
-                this.RestoreState(restoreSize: true, includeMinimized: true, activate: false, focus: false);
+                this.RestoreState(activate: false, fromMinimized: true, fromMaximized: false, throwOnError: false);
         }
 
         /// <summary>

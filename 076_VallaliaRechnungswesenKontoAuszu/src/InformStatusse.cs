@@ -19,6 +19,9 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Lib
         // guess: the two below are named by 068's BuchungMaskeManagement (a booking saved for a statement line)
         Zugeordnert,
 
-        RechnungswesenZugeordnet
+        RechnungswesenZugeordnet,
+
+        // guess: named by 068's BuchungForm (the booking mask is cleared: the statement manager drops its infos)
+        InfosLoeschen
     }
 }

@@ -45,6 +45,18 @@ namespace Vallalia.Lizenzen
 		WebKasseInvalid = 22,
 		WebKasseMaxReached = 23,
 		WebKasseDependencyLost = 24,
+		// The names 068's bookkeeping and cash book starts compare with (a granted licence).
+		Lizensiert = Ok,
+		AccessGranted = Ok,
+		// The results 068's booking window tells apart for a new entry (CheckLicenceNewErfassung).
+		NoLicenceMandant = MandNotLicensed,
+		LicenceWebNichtGueltig = LicenceCorrupt,
+		MaxAnzahlBelegeError = MaxCountReached,
+		MandantUngueltig = LicenseExpired, // guess: "keine gültige Lizenz" read as the expired one
+		// guess: three results with no counterpart above (numbers above the highest used)
+		MandantLoeschung = 25,
+		NoLicenceWebBenutzer = 26,
+		MandantGeloescht = 27,
 	}
 
 	public enum LicenseState

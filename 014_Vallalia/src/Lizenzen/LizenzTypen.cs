@@ -36,6 +36,14 @@ namespace Vallalia.Lizenzen
         Opos = OposSuche,
         // 047's SecurityRepository names it beside Zahlungsverkehr; its number is not in the first commit (guessed: the next free one).
         Bankkonten = 19,
+        // The names 068's bookkeeping and cash book starts use for the features above.
+        OnlineFibu = Fibu,
+        OnlineAuswertungen = Auswertungen,
+        OnlineZahlungsverkehr = Zahlungsverkehr,
+        Kassenbuch = Kasse,
+        // guess: 068's open-item licences: for the bookkeeping the open-item search, for the accounting one of its own (the next free number)
+        OPOS_Fibu = OposSuche,
+        OPOS_Rechnungswesen = 20,
     }
 
 	public enum ProgDefStatus

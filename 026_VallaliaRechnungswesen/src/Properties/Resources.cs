@@ -17,5 +17,21 @@ namespace Vallalia.Rechnungswesen.Properties
         internal static Bitmap StatusInformation_16x => Blank();
         internal static Bitmap doc_delete => Blank();
         internal static Icon vallalia_fibuclient { get { using (var b = Blank()) return Icon.FromHandle(b.GetHicon()); } }
+        internal static Bitmap saveHS => Blank();
+        internal static Bitmap LogoWebKasse => Blank();
+        internal static Bitmap logoWebFibu => Blank();
+        internal static Bitmap kontoauszugmanager_16 => Blank();
+        internal static Bitmap k_blue => Blank();
+        internal static Bitmap k_gray => Blank();
+        internal static Bitmap o_blue => Blank();
+        internal static Bitmap o_gray => Blank();
+        internal static Bitmap WarningHS => Blank();
+        internal static Bitmap RefreshArrow => Blank();
+        internal static Bitmap Processing16x16 => Blank();
+        internal static Bitmap orderRemove => Blank();
+        internal static Bitmap kontenblatt => Blank();
+        internal static Bitmap auswertungen1 => Blank();
+        internal static Bitmap gruencheck => Blank();
+        internal static Icon auswertungen { get { using (var b = Blank()) return Icon.FromHandle(b.GetHicon()); } }
     }
 }

@@ -11,9 +11,12 @@ namespace Vallalia
     public enum BuchungswertKennzeichen
     {
         Unbekannt = 0,
-        // guess: the actual values 068's BuchungenListExControl lists (beside budget bookings), numbers above the highest used
+        // guess: the actual and planned values of 068's booking window (budget bookings beside the actual ones), numbers above the highest used
         Ist = 100,
+        Plan = 101,
         IstUmbuchung = 102,
+        IstMinderung = 103,
+        PlanMinderung = 104,
         [Description("Jahresverkehrszahl")]
         JVZ = 1,
         [Description("Umbuchung")]

@@ -62,8 +62,10 @@ namespace Vallalia.Applications
 		// guess: appended for 090 UStVASecond_Handler (a job host, where the generator's data factory is not
 		// registered as the current one); which process it names shows in no file
 		OwewinJop,
-		// guess: the name 068's BuchungManagement gives its booking-entry factory reads as the online version
-		// (it builds an OnlineDataFactory), which 066's payment views test for
-		FibuEingabe = Online
+		// guess: the names 068's online programs register (bookkeeping client, booking entry, cash book) read as the
+		// online version (068's BuchungManagement builds an OnlineDataFactory with it), which 066's payment views test for
+		Client = Online,
+		FibuEingabe = Online,
+		Kassenbuch = Online
 	}
 }

@@ -23,7 +23,13 @@ namespace Vallalia.Data.Online.WebFibu
         [System.Runtime.Serialization.DataMember] public bool KontoauszugmanagerBankbewegungenBuchen { get; set; }
         [System.Runtime.Serialization.DataMember] public bool KontoauszugmanagerBankbewegungenLoeschen { get; set; }
         [System.Runtime.Serialization.DataMember] public bool KontoauszugmanagerOnlineLoadlocalfiles { get; set; }
-        // The flag 068's BuchungMaskeManagement asks before a new booking is entered.
+        // The flags 068's bookkeeping start and booking window ask.
+        [System.Runtime.Serialization.DataMember] public bool StartFibu { get; set; }
+        [System.Runtime.Serialization.DataMember] public bool StartAuswertungen { get; set; }
+        [System.Runtime.Serialization.DataMember] public bool StartZahlungsverkehr { get; set; }
+        [System.Runtime.Serialization.DataMember] public bool StartKontoauszugmanagerInFibu { get; set; }
         [System.Runtime.Serialization.DataMember] public bool FibuErfassen { get; set; }
+        [System.Runtime.Serialization.DataMember] public bool FibuKorrigieren { get; set; }
+        [System.Runtime.Serialization.DataMember] public bool FibuLoeschen { get; set; }
     }
 }

@@ -11,6 +11,13 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Lib.Interfaces
 
         ZeigeAuszug,
 
-        ZeigeAuszuege
+        ZeigeAuszuege,
+
+        // guess: the three modes below are named by 068's callers (booking window, manual start, all other starts)
+        Buchung,
+
+        Manual,
+
+        ALLElse
     }
 }

@@ -11,5 +11,13 @@ namespace Vallalia.Security
 		{
 			AccessDeniedForm.ShowDialog(owner, message);
 		}
+
+		/// <summary>
+		/// Shows the form with the general text (068's booking window calls it without one; the text is ours).
+		/// </summary>
+		public static void ShowDialog(IWin32Window owner)
+		{
+			ShowDialog(owner, "Sie haben keine Berechtigung für diese Funktion.");
+		}
 	}
 }
