@@ -295,7 +295,7 @@ namespace Vallalia.Kanzlei
 			if (hf == null)
 				throw new ArgumentNullException("hf");
 
-			var hfl = this.LanguageCulture != null ? hf.GetLanguage(this.LanguageCulture, true) : hf;
+			IHeaderFooter hfl = this.LanguageCulture != null ? hf.GetLanguage(this.LanguageCulture, true) : hf;
 			IHeaderFooter ihf = hfl;
 			
 			// soll verhindern, daß Methoden bei dem Setzen der Properties angestoßen werden
@@ -1028,8 +1028,8 @@ namespace Vallalia.Kanzlei
 			if (box == null)
 				return;
 
-			// Inserting images is allowed only in Stand mode. In other modes a message is shown.
-			if (AuthContext.Mode != AuthenticationMode.Stand)
+			// Inserting images is allowed only in Stand mode (the classic desktop logon). In other modes a message is shown.
+			if (AuthContext.Mode != AuthenticationMode.ClassicSachbearbeiter)
 			{
 				MessageBox.Show(this, "Im ASP-Modus ist der Aufruf nicht zulässig.", "Aufruf nicht zulässig", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 				return;

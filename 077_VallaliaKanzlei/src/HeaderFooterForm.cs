@@ -60,7 +60,9 @@ namespace Vallalia.Kanzlei
                 bindList.RaiseListChangedEvents = false;
                 using (HeaderFooterManager manager = new HeaderFooterManager(laufwerk))
                 {
-                    foreach (ArchivKennzeichnen archivKz in new[] { ArchivKennzeichnen.Normal, ArchivKennzeichnen.Archiv })
+                    // guess: the other version's Normal/Archiv are the office's own (Kanzlei) and the delivered vallalia archive,
+                    // as the editor (HeaderFooterEditorForm) names the two archives
+                    foreach (ArchivKennzeichnen archivKz in new[] { ArchivKennzeichnen.Kanzlei, ArchivKennzeichnen.Vallalia })
                     {
                         foreach (KeyValuePair<long, string> kvp in showFooter
                             ? manager.LoadSimpleFooter(archivKz, programms)
@@ -72,7 +74,7 @@ namespace Vallalia.Kanzlei
                 }
                 // Entries are grouped by archive flag, so the subtotal in grid_AfterDataRefresh
                 // builds one node per group; within a group they are in ordinal name order.
-                bindList.Sort((x, y) => x.ArchivKz != y.ArchivKz ? x.ArchivKz == ArchivKennzeichnen.Normal ? 1 : -1 : string.CompareOrdinal(x.Bezeichnung, y.Bezeichnung));
+                bindList.Sort((x, y) => x.ArchivKz != y.ArchivKz ? x.ArchivKz == ArchivKennzeichnen.Kanzlei ? 1 : -1 : string.CompareOrdinal(x.Bezeichnung, y.Bezeichnung));
                 bindList.RaiseListChangedEvents = true;
                 bindList.ResetBindings();
                 grid.Select(-1, grid.Col);

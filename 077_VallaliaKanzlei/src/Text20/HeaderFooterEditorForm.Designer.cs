@@ -31,7 +31,7 @@ namespace Vallalia.Kanzlei.Text20
       this.components = new System.ComponentModel.Container();
       System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Vallalia.Kanzlei.Text20.HeaderFooterEditorForm));
       this.previewTimer = new System.Windows.Forms.Timer(this.components);
-      this.tabControl = new Vallalia.Kanzlei.Text20.TabControlWithoutTabs();
+      this.tabControl = new Vallalia.Kanzlei.TabControlWithoutTabs();
       this.startPage = new System.Windows.Forms.TabPage();
       this.startSplitContainer = new System.Windows.Forms.SplitContainer();
       this.startFilterProgGrid = new Vallalia.Common.Controls.ProfessionalFlexGrid();
@@ -46,8 +46,8 @@ namespace Vallalia.Kanzlei.Text20
       this.saveToFileReportStripMenu = new System.Windows.Forms.ToolStripMenuItem();
       this.loadFromFileReportStripMenu = new System.Windows.Forms.ToolStripMenuItem();
       this.label2 = new System.Windows.Forms.Label();
-      this.startPreview = new Vallalia.Kanzlei.Text20.HeaderFooterControl();
-      this.startTabControl = new Vallalia.Kanzlei.Text20.TabReiterControl();
+      this.startPreview = new Vallalia.Kanzlei.HeaderFooterControl();
+      this.startTabControl = new Vallalia.Kanzlei.TabReiterControl();
       this.startHeaderPage = new System.Windows.Forms.TabPage();
       this.startFooterPage = new System.Windows.Forms.TabPage();
       this.startButtonPanel = new System.Windows.Forms.Panel();
@@ -66,7 +66,7 @@ namespace Vallalia.Kanzlei.Text20
       this.previewLandscapeChk = new System.Windows.Forms.CheckBox();
       this.label1 = new System.Windows.Forms.Label();
       this.previewGridLinesChk = new System.Windows.Forms.CheckBox();
-      this.headerFooterControl = new Vallalia.Kanzlei.Text20.HeaderFooterControl();
+      this.headerFooterControl = new Vallalia.Kanzlei.HeaderFooterControl();
       this.editButtonPanel = new System.Windows.Forms.Panel();
       this.editSpeichernBn = new System.Windows.Forms.Button();
       this.editAbbrBn = new System.Windows.Forms.Button();

@@ -85,7 +85,7 @@ namespace Vallalia.Kanzlei.Text20
       this.Font = SystemFonts.MessageBoxFont;
       this.laufwerk = laufwerk;
       this.archivKz = archivKz;
-      this.aspMode = (AuthContext.Mode != AppMode.Win32);
+      this.aspMode = (AuthContext.Mode != AuthenticationMode.ClassicSachbearbeiter);
 
       this.editPreviewTextControl.AllowUndo = false;
       this.editPreviewTextControl.ReadOnly = true;
@@ -142,7 +142,7 @@ namespace Vallalia.Kanzlei.Text20
         return;
       }
 
-      this.headerFooterKuerzel = Vallalia.Kanzlei.Text20.HeaderFooterManagement.GetKuerzelHeaderFooter(this.laufwerk);
+      this.headerFooterKuerzel = Vallalia.Kanzlei.HeaderFooterManagement.GetKuerzelHeaderFooter(this.laufwerk);
       this.headerFooterControl.Init(this.laufwerk, this.headerFooterKuerzel);
       this.startPreview.Init(this.laufwerk, this.headerFooterKuerzel);
 

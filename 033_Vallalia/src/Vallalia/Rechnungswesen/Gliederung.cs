@@ -440,6 +440,22 @@ namespace Vallalia.Rechnungswesen
 		}
 
 		/// <summary>
+		/// Die neutralen Kulturen (nur Sprache, ohne Land; ohne die invariante), in denen Texte neu angelegt werden können,
+		/// nach Namen sortiert (geschrieben für diesen Build aus den Aufrufern 077 HeaderFooterControl und
+		/// 095 DavonPositionenForm).
+		/// </summary>
+		public static SortedDictionary<string, System.Globalization.CultureInfo> GetCulturesNeutral()
+		{
+			var result = new SortedDictionary<string, System.Globalization.CultureInfo>(StringComparer.OrdinalIgnoreCase);
+			foreach (System.Globalization.CultureInfo culture in System.Globalization.CultureInfo.GetCultures(System.Globalization.CultureTypes.NeutralCultures))
+			{
+				if (!string.IsNullOrEmpty(culture.Name))
+					result[culture.Name] = culture;
+			}
+			return result;
+		}
+
+		/// <summary>
 		/// Die Kulturen zu den angegebenen Namen, nach Namen sortiert; unbekannte Namen werden übergangen.
 		/// </summary>
 		public static SortedDictionary<string, System.Globalization.CultureInfo> GetCulturesUsable(IEnumerable<string> culturesNames)
