@@ -453,6 +453,31 @@ namespace Vallalia.Security {
 		}
 
 		/// <summary>
+		/// Whether the account is a member of this computer's Administrators group; with
+		/// recursive, membership through nested groups counts too.
+		/// </summary>
+		public static bool IsUserMemberOfLocalAdmins(SecurityIdentifier user, bool recursive, string userName) { // guess: the flag means recursive
+			if (user == null) {
+				throw new ArgumentNullException("user", "Keine SID für " + userName + " angegeben.");
+			}
+			var adminsSid = new SecurityIdentifier(WellKnownSidType.BuiltinAdministratorsSid, null);
+			using (var context = new System.DirectoryServices.AccountManagement.PrincipalContext(System.DirectoryServices.AccountManagement.ContextType.Machine))
+			using (var group = System.DirectoryServices.AccountManagement.GroupPrincipal.FindByIdentity(context, System.DirectoryServices.AccountManagement.IdentityType.Sid, adminsSid.Value)) {
+				if (group == null) {
+					throw new InvalidOperationException("Die lokale Gruppe der Administratoren wurde nicht gefunden.");
+				}
+				foreach (var member in group.GetMembers(recursive)) {
+					using (member) {
+						if (user.Equals(member.Sid)) {
+							return true;
+						}
+					}
+				}
+			}
+			return false;
+		}
+
+		/// <summary>
 		/// Adds the SID to a local group on this computer. It returns false when the SID is already
 		/// a member, and throws for every other failure.
 		/// </summary>

@@ -10,6 +10,7 @@ namespace Vallalia.Win32
 	public static class MyOSVersion
 	{
 		private static OperatingSystem osVersion;
+		private static Common.SuiteMask suiteMask;
 
 		/// <summary>
 		/// The operating system with its true version and service pack.
@@ -24,12 +25,26 @@ namespace Vallalia.Win32
 					if (os.Platform == PlatformID.Win32NT)
 					{
 						var info = new OSVERSIONINFOEX { dwOSVersionInfoSize = Marshal.SizeOf(typeof(OSVERSIONINFOEX)) };
-						if (RtlGetVersion(ref info) == 0)
+						if (RtlGetVersion(ref info) == 0) {
+							suiteMask = (Common.SuiteMask)info.wSuiteMask;
 							os = new OperatingSystem(PlatformID.Win32NT, new Version(info.dwMajorVersion, info.dwMinorVersion, info.dwBuildNumber, (info.wServicePackMajor << 16) | info.wServicePackMinor));
+						}
 					}
 					osVersion = os;
 				}
 				return osVersion;
+			}
+		}
+
+		/// <summary>
+		/// The product suites of this Windows (none elsewhere).
+		/// </summary>
+		public static Common.SuiteMask SuiteMask
+		{
+			get
+			{
+				// reading OSVersion fills the mask
+				return OSVersion != null ? suiteMask : 0;
 			}
 		}
 

@@ -38,6 +38,14 @@ namespace Vallalia.Win32 {
     public static void LockWorkstation() {
       if (!NativeMethods.LockWorkStation()) throw new Win32Exception();
     }
+    /// <summary>
+    /// A terminal server in application mode: Terminal Services installed, and more than one
+    /// interactive session allowed.
+    /// </summary>
+    public static bool IsMultiUserTerminalServer { get {
+      var mask = MyOSVersion.SuiteMask;
+      return (mask & Common.SuiteMask.TERMINAL) != 0 && (mask & Common.SuiteMask.SINGLEUSERTS) == 0;
+    } }
     public static bool RunningOnRDS { get {
       int length;
       IntPtr buffer;
