@@ -11,7 +11,6 @@ namespace Vallalia
 	{
 		Intervallende = 0,
 		Intervallbeginn = 1,
-		Manuell = 2,
-		Monatsmitte = 3 // guess: appended for 090 RechnungsabgrenzungDetailControl (quarterly accruals are executed mid-month)
+		Manuell = 2
 	}
 }
