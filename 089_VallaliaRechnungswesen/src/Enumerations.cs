@@ -201,5 +201,6 @@ namespace Vallalia.Rechnungswesen
         BerechnungsGrundlage = 5005, // guess: appended for 090 BuchungMaskeControlsManagement (re-read after a tax key change)
         AbgrStart = 5006, // guess: appended for 090 BuchungAufteilungForm (start of a tax accrual period)
         AbgrEnde = 5007, // guess: appended for 090 BuchungAufteilungForm (end of a tax accrual period)
+        AnzahlGesamt = 5008, // guess: appended for 090 RechnungsabgrenzungDetailControl (total number of accrual intervals)
     }
 }

@@ -404,7 +404,7 @@ namespace Vallalia.Rechnungswesen
                 {
                     // Shows only the suggestions of the given gap; an empty suggestion list gets a
                     // message naming the gap's dates instead of a blank list.
-                    this.Display(BuchungBilanzTypen.B, BuchungSearchDates.Periode, false, intervall.Buchungsvorschlaege, null, true, true);
+                    this.Display(BuchungBilanzTypen.Finanzbuchhaltung, BuchungSearchDates.Default, false, intervall.Buchungsvorschlaege, null, true, true);
                     base.ShowLoadingInfo(intervall.Buchungsvorschlaege.Count == 0 ? "Keine Buchungsvorschläge für Intervall " + intervall.IntervallVon.ToShortDateString() + "-" + intervall.IntervallBis.ToShortDateString() + " gefunden." : string.Empty, false);
                 }
                 else

@@ -76,5 +76,7 @@ namespace Vallalia
         BilanzAbgeschlossen = 58,
         BilanzOffen = 59,
         Buchung_VortragOffen = 60,
+        Dauerbuchung = 61, // guess: appended for 090 Dauerbuchungen (recurring-booking list and detail control)
+        Rechnungsabgrenzung = 62, // guess: appended for 090 Rechnungsabgrenzungen (accrual list and detail control)
     }
 }

@@ -11,6 +11,7 @@ namespace Vallalia
 	{
 		Intervallende = 0,
 		Intervallbeginn = 1,
-		Manuell = 2
+		Manuell = 2,
+		Monatsmitte = 3 // guess: appended for 090 RechnungsabgrenzungDetailControl (quarterly accruals are executed mid-month)
 	}
 }

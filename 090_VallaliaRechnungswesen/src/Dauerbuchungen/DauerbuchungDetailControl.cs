@@ -164,7 +164,7 @@ namespace Vallalia.Rechnungswesen.Dauerbuchungen
         /// </summary>
         private Decimal? CheckAusfuehrungstagManuell(Decimal? setValue)
         {
-            if (Ausfuehrungstag == DauerbuchungAusfuehrungstag.VomTagImMonatImJahr)
+            if (Ausfuehrungstag == DauerbuchungAusfuehrungstag.Manuell)
             {
                 int day;
                 int month;
@@ -186,21 +186,21 @@ namespace Vallalia.Rechnungswesen.Dauerbuchungen
                 // The month is relative to the period: at most 3 for quarters, 6 for half years,
                 // 12 for years; out-of-range values fall back to the maximum, e.g. 5 in a quarter
                 // becomes 3.
-                if (Intervall == DauerbuchungIntervall.Quartal)
+                if (Intervall == DauerbuchungIntervall.Vierteljaehrlich)
                 {
                     if (month < 1 || month > 3)
                     {
                         month = 3;
                     }
                 }
-                if (Intervall == DauerbuchungIntervall.Halbjahr)
+                if (Intervall == DauerbuchungIntervall.Halbjaehrlich)
                 {
                     if (month < 1 || month > 6)
                     {
                         month = 6;
                     }
                 }
-                if (Intervall == DauerbuchungIntervall.Jahr)
+                if (Intervall == DauerbuchungIntervall.Jaehrlich)
                 {
                     if (month < 1 || month > 12)
                     {
@@ -209,7 +209,7 @@ namespace Vallalia.Rechnungswesen.Dauerbuchungen
                 }
                 // Monthly intervals have no month part; 0 also disables and empties the month box
                 // below.
-                if (Intervall == DauerbuchungIntervall.Monat)
+                if (Intervall == DauerbuchungIntervall.Monatlich)
                 {
                     month = 0;
                 }
@@ -365,8 +365,8 @@ namespace Vallalia.Rechnungswesen.Dauerbuchungen
             this.ausfuehrungLabel = new System.Windows.Forms.Label();
             this.ausfuehrungComboBox = new System.Windows.Forms.ComboBox();
             this.gruppeLabel = new System.Windows.Forms.Label();
-            this.tagTextBox = new Vallalia.ComponentModel.ExtendedTextBoxControl();
-            this.monatTextBox = new Vallalia.ComponentModel.ExtendedTextBoxControl();
+            this.tagTextBox = new Vallalia.Rechnungswesen.ExtendedTextBoxControl();
+            this.monatTextBox = new Vallalia.Rechnungswesen.ExtendedTextBoxControl();
             this.label1 = new System.Windows.Forms.Label();
             this.label2 = new System.Windows.Forms.Label();
             this.infoToolTip = new System.Windows.Forms.ToolTip(this.components);

@@ -100,7 +100,7 @@ namespace Vallalia.Rechnungswesen.Dauerbuchungen
 
             // Account columns are left-aligned when there is no chart of accounts or it is SKR04,
             // and right-aligned otherwise. The Konto column follows the GKonto column.
-            colGKonto.TextAlign = colGKonto.TextAlignFixed = (management.Wirtschaftsjahr.Kontenplan == null || management.Wirtschaftsjahr.Kontenplan.Typ == KontenplanTypen.SKR04) ? TextAlignEnum.LeftCenter : TextAlignEnum.RightCenter;
+            colGKonto.TextAlign = colGKonto.TextAlignFixed = (management.Wirtschaftsjahr.Kontenplan == null || management.Wirtschaftsjahr.Kontenplan.Typ == KontenplanTypen.Alpha) ? TextAlignEnum.LeftCenter : TextAlignEnum.RightCenter;
 
             colKonto.TextAlign = colKonto.TextAlignFixed = colGKonto.TextAlign;
             colSolmerex.Visible = management.Wirtschaftsjahr.Kostenstellen;
@@ -457,7 +457,7 @@ namespace Vallalia.Rechnungswesen.Dauerbuchungen
                         ws.Text = "Kommenatre werden geladen...";
                         kommentare = management.GetKommentare(
                             management.KommentareWirtschaftsjahr,
-                            BuchungSearchDates.ObjectValid,
+                            BuchungSearchDates.Default,
                             GliederungKontoKommentar.ReweKommentarZuordnung.Dauerbuchung,
                             dauerbuchungen
                                 .SelectMany(i => i.Value)
@@ -492,7 +492,7 @@ namespace Vallalia.Rechnungswesen.Dauerbuchungen
                     else
                     {
                         kommentare = management.KommentareWirtschaftsjahr != null
-                            ? new GliederungKontoKommentarCollection(management.KommentareWirtschaftsjahr, BuchungSearchDates.ObjectValid)
+                            ? new GliederungKontoKommentarCollection(management.KommentareWirtschaftsjahr, BuchungSearchDates.Default)
                             : new GliederungKontoKommentarCollection(management.Mandant.Id);
                     }
                 }
@@ -1426,7 +1426,7 @@ namespace Vallalia.Rechnungswesen.Dauerbuchungen
             this.listGrid.AllowSorting = AllowSortingEnum.None;
             this.listGrid.AutoGenerateColumns = false;
             this.listGrid.AutoResize = false;
-            this.listGrid.BorderStyle = BaseControls.BorderStyleEnum.None;
+            this.listGrid.BorderStyle = C1.Win.C1FlexGrid.Util.BaseControls.BorderStyleEnum.None;
             this.listGrid.ColumnInfo = resources.GetString("listGrid.ColumnInfo");
             this.listGrid.Dock = DockStyle.Fill;
             this.listGrid.DrawMode = DrawModeEnum.OwnerDraw;

@@ -161,7 +161,7 @@ namespace Vallalia.Rechnungswesen.Dauerbuchungen
 
             // Only non-deleted bookings are sorted and shown; deleted ones reach Display solely
             // through the dictionary.
-            Display(BuchungBilanzTypen.Dauerbuchung, BuchungSearchDates.None, false, BuchungUtils.SortBuchungsliste(Management, dauerbuchungen.Where(i => !i.Geloescht), 
+            Display(BuchungBilanzTypen.Dauerbuchung, BuchungSearchDates.Unbenutzt_None, false, BuchungUtils.SortBuchungsliste(Management, dauerbuchungen.Where(i => !i.Geloescht), 
                 FilterOrderBy, FilterOrderByDescending), geloeschte, false, FilterOrderByDescending);
         }
 

@@ -141,8 +141,8 @@ namespace Vallalia.Rechnungswesen.Kommentare {
             GliederungKontoKommentarCollection kommentare, kamKommentare;
             ReweVorlagen vorlage;
             try {
-                kommentare = maskeManagement.Management.GetKommentare(maskeManagement.Management.KommentareWirtschaftsjahr, buchungSearchDate, ReweKommentarZuordnung.Beleg, buchungen.Where(i => i.BilanzBuchung != null).Select(i => i.BilanzBuchung.Id).ToArray());
-                kamKommentare = maskeManagement.Management.GetKommentare(null, BuchungSearchDates.EBilanzBuchungsdatum, ReweKommentarZuordnung.KamBuchung, buchungen.Where(i => i.KamBuchung != null).Select(i => i.KamBuchung.Id).ToArray());
+                kommentare = maskeManagement.Management.GetKommentare(maskeManagement.Management.KommentareWirtschaftsjahr, buchungSearchDate, ReweKommentarZuordnung.Buchung, buchungen.Where(i => i.BilanzBuchung != null).Select(i => i.BilanzBuchung.Id).ToArray());
+                kamKommentare = maskeManagement.Management.GetKommentare(null, BuchungSearchDates.Default, ReweKommentarZuordnung.KAMBuchung, buchungen.Where(i => i.KamBuchung != null).Select(i => i.KamBuchung.Id).ToArray());
                 vorlage = maskeManagement.Management.LoadKommentareSettings().TryGetValue(ReweKommentarConfigKey.StandardInfoBriefVorlage, out object vo) ? vo as ReweVorlagen : null;
             } catch (Exception ex) {
                 ExceptionHandler.Show(this, ex);
@@ -190,7 +190,7 @@ namespace Vallalia.Rechnungswesen.Kommentare {
                     // Each booking shows comments from exactly one source. A booking with a
                     // BilanzBuchung reads from the Beleg collection; any other booking reads its
                     // KamBuchung comments from the KAM collection.
-                    GliederungKontoKommentar[] buchungKommentare = buchung.BilanzBuchung != null ? kommentare.EnumerateKommentare(ReweKommentarZuordnung.Beleg, buchung.BilanzBuchung.Id, DateTime.MinValue).Where(i => (!onlyInfoBrief || i.IsInfoBrief)).ToArray() : kamKommentare.EnumerateKommentare(ReweKommentarZuordnung.KamBuchung, buchung.KamBuchung.Id, DateTime.MinValue).Where(i => (!onlyInfoBrief || i.IsInfoBrief)).ToArray();
+                    GliederungKontoKommentar[] buchungKommentare = buchung.BilanzBuchung != null ? kommentare.EnumerateKommentare(ReweKommentarZuordnung.Buchung, buchung.BilanzBuchung.Id, DateTime.MinValue).Where(i => (!onlyInfoBrief || i.IsInfoBrief)).ToArray() : kamKommentare.EnumerateKommentare(ReweKommentarZuordnung.KAMBuchung, buchung.KamBuchung.Id, DateTime.MinValue).Where(i => (!onlyInfoBrief || i.IsInfoBrief)).ToArray();
                     // Bookings without a matching comment get no header row, so the "only info
                     // letter" filter can hide whole bookings.
                     if (buchungKommentare.Any()) {
@@ -306,7 +306,7 @@ namespace Vallalia.Rechnungswesen.Kommentare {
                     DisplayKommentare();
 
                     foreach (BuchungListObject buchung in buchungen.Where(i => ((i.BilanzBuchung != null) && gkks.Any(j => (j.BuchungId == i.BilanzBuchung.Id))))) {
-                        OnKommentareSaved(new KommentareSavedEventArgs(ReweKommentarZuordnung.Beleg, buchung.BilanzBuchung.Id));
+                        OnKommentareSaved(new KommentareSavedEventArgs(ReweKommentarZuordnung.Buchung, buchung.BilanzBuchung.Id));
                     }
                 }
             }
@@ -332,7 +332,7 @@ namespace Vallalia.Rechnungswesen.Kommentare {
                     DisplayKommentare();
 
                     foreach (BuchungListObject buchung in buchungen.Where(i => ((i.BilanzBuchung != null) && gkks.Any(j => (j.BuchungId == i.BilanzBuchung.Id))))) {
-                        OnKommentareSaved(new KommentareSavedEventArgs(ReweKommentarZuordnung.Beleg, buchung.BilanzBuchung.Id));
+                        OnKommentareSaved(new KommentareSavedEventArgs(ReweKommentarZuordnung.Buchung, buchung.BilanzBuchung.Id));
                     }
                 }
             }
@@ -367,7 +367,7 @@ namespace Vallalia.Rechnungswesen.Kommentare {
                 SelectedKamKommentare = new GliederungKontoKommentarCollection(maskeManagement.Management.MandantId);
                 foreach (Row row in CheckedKommentarRows) {
                     GliederungKontoKommentar rv = (GliederungKontoKommentar)row.UserData;
-                    if (rv.Zuordnung == ReweKommentarZuordnung.Beleg) {
+                    if (rv.Zuordnung == ReweKommentarZuordnung.Buchung) {
                         SelectedKommentare.AddKommentar(rv);
                     } else {
                         SelectedKamKommentare.AddKommentar(rv);
@@ -935,11 +935,11 @@ namespace Vallalia.Rechnungswesen.Kommentare {
             public int CompareTo(SelectableReweVorlage other) {
                 int result = 0;
 
-                if (Vorlage.Archiv != ArchivKennzeichnen.kkeines && other.Vorlage.Archiv == ArchivKennzeichnen.kkeines) {
+                if (Vorlage.Archiv != ArchivKennzeichnen.None && other.Vorlage.Archiv == ArchivKennzeichnen.None) {
                     result = -1;
-                } else if (Vorlage.Archiv == ArchivKennzeichnen.kkeines && other.Vorlage.Archiv != ArchivKennzeichnen.kkeines) {
+                } else if (Vorlage.Archiv == ArchivKennzeichnen.None && other.Vorlage.Archiv != ArchivKennzeichnen.None) {
                     result = 1;
-                } else if (Vorlage.Archiv != ArchivKennzeichnen.kkeines && other.Vorlage.Archiv != ArchivKennzeichnen.kkeines) {
+                } else if (Vorlage.Archiv != ArchivKennzeichnen.None && other.Vorlage.Archiv != ArchivKennzeichnen.None) {
                     result = Vorlage.Archiv.CompareTo(other.Vorlage.Archiv);
                 }
 

@@ -17,7 +17,7 @@ using Vallalia.Rechnungswesen.UStVA;
 
 namespace Vallalia.Rechnungswesen.Maske
 {
-    public abstract class BuchungMaskeBaseManagement : IBuchungMaskeBaseManagement
+    public abstract class BuchungMaskeBaseManagement : IBuchungMaskeBaseManagement, IDisposable
     {
         private IWin32Window owner;
         private BuchungMaskeKeys keys;
@@ -44,6 +44,15 @@ namespace Vallalia.Rechnungswesen.Maske
             this.management = management;
 
             this.SetBuchung(buchung);
+        }
+
+        /// <summary>
+        /// Releases the owner window, so a manager kept for saving does not hold a closed dialog
+        /// (RechnungsabgrenzungenAktivierenDialog uses one in a using block).
+        /// </summary>
+        public virtual void Dispose()
+        {
+            this.owner = null;
         }
 
         public abstract BuchungMaskeBaseManagement Create(IWin32Window owner, BuchungBilanzTeil teilBuchung);

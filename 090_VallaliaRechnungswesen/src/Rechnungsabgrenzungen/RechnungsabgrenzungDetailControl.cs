@@ -15,7 +15,7 @@ namespace Vallalia.Rechnungswesen.Rechnungsabgrenzungen
     /// Panel for accrual and deferral bookings, embedded in the entry screen. It keeps its input
     /// boxes normalised and hands focus back through JumpForward and JumpBackward.
     /// </summary>
-    public class RechnungsabgrenzungDetailControl : UserControl, IOutsideUserControl
+    public class RechnungsabgrenzungDetailControl : UserControl, IOutsideUserControl, System.Windows.Interop.IWin32Window
     {
         private BuchungMaskeBaseManagement currentMaskeManagement;
         private RechnungsabgrenzungBilanz currentRechnungsabgrenzung;
@@ -55,7 +55,7 @@ namespace Vallalia.Rechnungswesen.Rechnungsabgrenzungen
             var allowedIntervalle = new List<KeyValuePair<DauerbuchungIntervall, string>>
             {
                 new KeyValuePair<DauerbuchungIntervall, string>(DauerbuchungIntervall.Monatlich, descriptiveEnumConverter.ConvertToString(DauerbuchungIntervall.Monatlich)),
-                new KeyValuePair<DauerbuchungIntervall, string>(DauerbuchungIntervall.Quartal, descriptiveEnumConverter.ConvertToString(DauerbuchungIntervall.Quartal))
+                new KeyValuePair<DauerbuchungIntervall, string>(DauerbuchungIntervall.Vierteljaehrlich, descriptiveEnumConverter.ConvertToString(DauerbuchungIntervall.Vierteljaehrlich))
             };
             intervallComboBox.DataSource = allowedIntervalle;
             intervallComboBox.ValueMember = "Key";
@@ -74,7 +74,7 @@ namespace Vallalia.Rechnungswesen.Rechnungsabgrenzungen
             descriptiveEnumConverter = new DescriptiveEnumConverter(typeof(DauerbuchungAusfuehrungstag));
             var allowedAusfuehrungstage = new List<KeyValuePair<DauerbuchungAusfuehrungstag, string>>
             {
-                new KeyValuePair<DauerbuchungAusfuehrungstag, string>(DauerbuchungAusfuehrungstag.Monatsanfang, descriptiveEnumConverter.ConvertToString(DauerbuchungAusfuehrungstag.Monatsanfang)),
+                new KeyValuePair<DauerbuchungAusfuehrungstag, string>(DauerbuchungAusfuehrungstag.Intervallbeginn, descriptiveEnumConverter.ConvertToString(DauerbuchungAusfuehrungstag.Intervallbeginn)),
                 new KeyValuePair<DauerbuchungAusfuehrungstag, string>(DauerbuchungAusfuehrungstag.Monatsmitte, descriptiveEnumConverter.ConvertToString(DauerbuchungAusfuehrungstag.Monatsmitte))
             };
             ausfuehrungComboBox.DataSource = allowedAusfuehrungstage;
@@ -133,14 +133,14 @@ namespace Vallalia.Rechnungswesen.Rechnungsabgrenzungen
 
             //display sachkonten
             aktivKonten.Clear();
-            foreach (SachkontoSimple item in currentMaskeManagement.Management.GetSachkonten(Kontenfunktionen.AktiveRechnungsabgrenzung))
+            foreach (SachkontoSimple item in currentMaskeManagement.Management.GetSachkonten(Kontenfunktionen.Aktive_Rechnugnsabgrenzung))
             {
                 // Add throws on a duplicate id, so the manager must return each account only once
                 // per function.
                 aktivKonten.Add(item.Id, item);
             }
             passivKonten.Clear();
-            foreach (SachkontoSimple item in currentMaskeManagement.Management.GetSachkonten(Kontenfunktionen.PassiveRechnungsabgrenzung))
+            foreach (SachkontoSimple item in currentMaskeManagement.Management.GetSachkonten(Kontenfunktionen.Passive_Rechnungsabgrenzung))
             {
                 passivKonten.Add(item.Id, item);
             }
@@ -381,7 +381,7 @@ namespace Vallalia.Rechnungswesen.Rechnungsabgrenzungen
                     KontoSearchResult result = KontoDialogStarter.SelectSachkontoDialog(this, currentMaskeManagement.Mandant.Id, currentMaskeManagement.Wirtschaftsjahr, false, new SachkontenDialogOptions()
                     {
                         SelectedId = RAKontoId,
-                        KontenFunktion = isRAKontoAktiv ? Kontenfunktionen.AktiveRechnungsabgrenzung : Kontenfunktionen.PassiveRechnungsabgrenzung
+                        KontenFunktion = isRAKontoAktiv ? Kontenfunktionen.Aktive_Rechnugnsabgrenzung : Kontenfunktionen.Passive_Rechnungsabgrenzung
                     });
                     if (result != null)
                     {
@@ -432,7 +432,7 @@ namespace Vallalia.Rechnungswesen.Rechnungsabgrenzungen
         {
             // Quarterly bookings are forced to mid-month execution. The first-year count is then
             // rechecked.
-            if (Intervall == DauerbuchungIntervall.Quartal)
+            if (Intervall == DauerbuchungIntervall.Vierteljaehrlich)
             {
                 Ausfuehrungstag = DauerbuchungAusfuehrungstag.Monatsmitte;
             }
@@ -474,7 +474,7 @@ namespace Vallalia.Rechnungswesen.Rechnungsabgrenzungen
 
             // Date and account changes can change whether an active or passive accrual account
             // applies, so the account is re-resolved.
-            if (e.Entry == BuchungMaskeControlFields.Belegdatum || e.Entry == BuchungMaskeControlFields.Gegenkonto || e.Entry == BuchungMaskeControlFields.Konto)
+            if (e.Entry == BuchungMaskeControlFields.Belegdatum || e.Entry == BuchungMaskeControlFields.GKonto || e.Entry == BuchungMaskeControlFields.Konto)
             {
                 CheckRAKonto();
             }
@@ -539,9 +539,9 @@ namespace Vallalia.Rechnungswesen.Rechnungsabgrenzungen
             this.label6 = new System.Windows.Forms.Label();
             this.gruppeComboBox = new System.Windows.Forms.ComboBox();
             this.label7 = new System.Windows.Forms.Label();
-            this.raKontoTextBox = new Vallalia.Rechnungswesen.Maske.ExtendedTextBoxControl();
-            this.anzahlBeginnTextBox = new Vallalia.Rechnungswesen.Maske.ExtendedTextBoxControl();
-            this.anzahlGesamtTextBox = new Vallalia.Rechnungswesen.Maske.ExtendedTextBoxControl();
+            this.raKontoTextBox = new Vallalia.Rechnungswesen.ExtendedTextBoxControl();
+            this.anzahlBeginnTextBox = new Vallalia.Rechnungswesen.ExtendedTextBoxControl();
+            this.anzahlGesamtTextBox = new Vallalia.Rechnungswesen.ExtendedTextBoxControl();
             this.SuspendLayout();
             // 
             // intervallComboBox

@@ -116,7 +116,7 @@ namespace Vallalia.Rechnungswesen.Rechnungsabgrenzungen
             ((RowCol)this.listGrid.Cols[this.colHinweisBildung]).ImageAndText = false;
             // Single-account charts, and the case with no chart at all, align account columns
             // left. Other chart types align them right.
-            this.colGKonto.TextAlign = this.colGKonto.TextAlignFixed = this.colKonto.TextAlignFixed = this.colKonto.TextAlign = management.Wirtschaftsjahr.Kontenplan == null || management.Wirtschaftsjahr.Kontenplan.Typ == KontenplanTypen.Einzelkonten ? TextAlignEnum.LeftCenter : TextAlignEnum.RightCenter;
+            this.colGKonto.TextAlign = this.colGKonto.TextAlignFixed = this.colKonto.TextAlignFixed = this.colKonto.TextAlign = management.Wirtschaftsjahr.Kontenplan == null || management.Wirtschaftsjahr.Kontenplan.Typ == KontenplanTypen.Alpha ? TextAlignEnum.LeftCenter : TextAlignEnum.RightCenter;
 
             this.colSolmerex.Visible = management.Wirtschaftsjahr.Kostenstellen;
             this.colKtr.Visible = management.Wirtschaftsjahr.Kostentraeger;
@@ -324,13 +324,13 @@ namespace Vallalia.Rechnungswesen.Rechnungsabgrenzungen
                         workerState.Text = "Kommentare werden geladen...";
                         this.kommentare = management.GetKommentare(
                             management.KommentareWirtschaftsjahr,
-                            BuchungSearchDates.Belegdatum,
+                            BuchungSearchDates.OnlyBelegdatum,
                             GliederungKontoKommentar.ReweKommentarZuordnung.Rechnungsabgrenzung,
                             this.rechnungsabgrenzungen.SelectMany(i => i.Value).Select(i => i.RechnungsabgrenzungId).ToArray());
                     }
                     else
                     {
-                        this.kommentare = management.KommentareWirtschaftsjahr != null ? new GliederungKontoKommentarCollection(management.KommentareWirtschaftsjahr, BuchungSearchDates.Belegdatum) : new GliederungKontoKommentarCollection(management.Mandant.Id);
+                        this.kommentare = management.KommentareWirtschaftsjahr != null ? new GliederungKontoKommentarCollection(management.KommentareWirtschaftsjahr, BuchungSearchDates.OnlyBelegdatum) : new GliederungKontoKommentarCollection(management.Mandant.Id);
                     }
                 }
             }

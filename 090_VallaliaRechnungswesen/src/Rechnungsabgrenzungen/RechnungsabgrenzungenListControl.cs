@@ -152,7 +152,7 @@ namespace Vallalia.Rechnungswesen.Rechnungsabgrenzungen
             var deleteInfoOpt = new Dictionary<long, BuchungGeloeschtSimple>(rechnungsabgrenzungen.Count);
             // Deleted entries are passed on separately only for the unsorted or date order; for
             // other orders the map stays empty.
-            if (FilterOrderBy == BuchungListeOrderBy.None || FilterOrderBy == BuchungListeOrderBy.Date)
+            if (FilterOrderBy == BuchungListeOrderBy.Default || FilterOrderBy == BuchungListeOrderBy.Belegdatum)
             {
                 foreach (var i in rechnungsabgrenzungen.Where(i => i.Geloescht))
                 {
@@ -165,7 +165,7 @@ namespace Vallalia.Rechnungswesen.Rechnungsabgrenzungen
 
             // Deleted entries are excluded from the sorted list and appear only through the
             // deleted-entries map.
-            Display(BuchungBilanzTypen.Rechnungsabgrenzung, BuchungSearchDates.None, false,
+            Display(BuchungBilanzTypen.Rechnungsabgrenzung, BuchungSearchDates.Unbenutzt_None, false,
                 BuchungUtils.SortBuchungsliste<RechnungsabgrenzungBilanz>(
                                 Management,
                                 rechnungsabgrenzungen.Where(i => !i.Geloescht),

@@ -30,5 +30,6 @@ namespace Vallalia.Rechnungswesen {
         Datum = 13, // guess: appended for 088 BuchungBilanzManager.14.cs
         UstVASegement = 14, // guess: appended for 088 BuchungBilanzManager.14.cs
         OssLand = 15, // guess: appended for 088 BuchungBilanzManager.14.cs
+        Faelligdatum = 16, // guess: appended for 090 DauerbuchungenListControl (end of validity of a recurring booking)
     }
 }
