@@ -279,5 +279,30 @@ namespace Vallalia.Kanzlei.Scan.Portal.Connection
             AuthManager authManger = new AuthManager();
             authManger.UpdateAppPasswordHash(this, statusChangedDelegate);
         }
+
+        /// <summary>
+        /// The same login as the portal connection's AuthInfo (083), which that library's download,
+        /// password and app classes take; the scan client's windows hold this one.
+        /// </summary>
+        public static implicit operator Vallalia.Portal.Connection.AuthInfo(AuthInfo auth)
+        {
+            if (auth == null) return null;
+            return new Vallalia.Portal.Connection.AuthInfo
+            {
+                SessionId = auth.SessionId, Password = auth.Password, Kanzlei = auth.Kanzlei, User = auth.User,
+                Mandantnummer = auth.Mandantnummer, KanzleiName = auth.KanzleiName, KanzleiHomepage = auth.KanzleiHomepage,
+                FullName = auth.FullName, UserPerm = auth.UserPerm, Sachbearbeiter = auth.Sachbearbeiter,
+                RechteDts = auth.RechteDts, RechteBm = auth.RechteBm, DtsOfficeDocsAktiv = auth.DtsOfficeDocsAktiv,
+                DtsKategorieRechnungswesen = auth.DtsKategorieRechnungswesen, DtsKategorieKontoauszug = auth.DtsKategorieKontoauszug,
+                DtsKategorieImportdatei = auth.DtsKategorieImportdatei, DtsKategorieDtaus = auth.DtsKategorieDtaus,
+                DtsKategorieSteuerbescheid = auth.DtsKategorieSteuerbescheid, DtsKategorieKanzleidokument = auth.DtsKategorieKanzleidokument,
+                DtsKategorieLohnGehalt = auth.DtsKategorieLohnGehalt, HasPortalAdminPerm = auth.HasPortalAdminPerm,
+                Multilingual = auth.Multilingual, IsPsqlDbAvailable = auth.IsPsqlDbAvailable, Untermandanten = auth.Untermandanten,
+                ColorScanAllowed = auth.ColorScanAllowed, MaxStackSize = auth.MaxStackSize, WebserviceCertHash = auth.WebserviceCertHash,
+                Webserviceport = auth.Webserviceport, Programmversion = auth.Programmversion, CheckPortUrl = auth.CheckPortUrl,
+                NewsAnzeige = auth.NewsAnzeige, TorderelBeraternummer = auth.TorderelBeraternummer, TorderelMandant = auth.TorderelMandant,
+                HasAppHash = auth.HasAppHash,
+            };
+        }
     } // class AuthInfo
 } 

@@ -12,7 +12,7 @@ namespace Vallalia.Kanzlei.Scan.Portal.Connection
 {
     /// <summary>
     /// Wraps the portal scripts that need an AuthInfo; every request goes to
-    /// ServerInformation.SCRIPT_SERVER and carries the firm portal, session id and current UI
+    /// Properties.Settings.Default.PortalServer and carries the firm portal, session id and current UI
     /// language.
     /// </summary>
     public class PortalManager :IDisposable
@@ -145,7 +145,7 @@ namespace Vallalia.Kanzlei.Scan.Portal.Connection
         {
             // Unlike the instance requests, the user name is URL encoded here; errors from
             // GetResponse are not caught and reach the caller.
-            var req = WebRequest.Create( string.Format( "{0}/{1}?portal={2}&sessID={3}&userid={4}&lang={5}", ServerInformation.SCRIPT_SERVER, ServerInformation.SCRIPT_KILLSESSION,
+            var req = WebRequest.Create( string.Format( "{0}/{1}?portal={2}&sessID={3}&userid={4}&lang={5}", Properties.Settings.Default.PortalServer, ServerInformation.SCRIPT_KILLSESSION,
 			auth.Kanzlei, auth.SessionId, System.Web.HttpUtility.UrlEncode( auth.User ), System.Threading.Thread.CurrentThread.CurrentUICulture.IetfLanguageTag) );
             using( var resp = (HttpWebResponse)req.GetResponse() )
 			{
@@ -171,7 +171,7 @@ namespace Vallalia.Kanzlei.Scan.Portal.Connection
         public static DateTime GetLogo( AuthInfo auth, DateTime lastDownloaded, string savePath )
         {
             //Sammeln vom Datum vom Logo Server.
-            var req = WebRequest.Create( string.Format( "{0}/{1}?portal={2}&sessionid={3}&userid={4}&lang={5}", ServerInformation.SCRIPT_SERVER, ServerInformation.SCRIPT_LOGO,
+            var req = WebRequest.Create( string.Format( "{0}/{1}?portal={2}&sessionid={3}&userid={4}&lang={5}", Properties.Settings.Default.PortalServer, ServerInformation.SCRIPT_LOGO,
 			auth.Kanzlei, auth.SessionId, System.Web.HttpUtility.UrlEncode( auth.User ), System.Threading.Thread.CurrentThread.CurrentUICulture.IetfLanguageTag) );
             string resp = null;
             using( var webResponse = (HttpWebResponse)req.GetResponse() )
@@ -314,7 +314,7 @@ namespace Vallalia.Kanzlei.Scan.Portal.Connection
         /// </summary>
         private string BuildUrl(string script, string format, params string[] vals)
         {
-            var url = string.Format( "{0}/{1}?", ServerInformation.SCRIPT_SERVER, script );
+            var url = string.Format( "{0}/{1}?", Properties.Settings.Default.PortalServer, script );
             url += string.Format(format, vals);
             return url;
         }

@@ -119,7 +119,7 @@ namespace Vallalia.Kanzlei.Scan.Portal.Connection
 
             // The worker inherits the default UI culture, unlike the Transfer thread, which sets
             // it explicitly.
-            string url = string.Format( "{0}/{1}?portal={2}&sessID={3}&lang={4}", ServerInformation.SCRIPT_SERVER, ServerInformation.SCRIPT_TERMINAL_LIST, _authInfo.Kanzlei, _authInfo.SessionId, System.Threading.Thread.CurrentThread.CurrentUICulture.IetfLanguageTag);
+            string url = string.Format( "{0}/{1}?portal={2}&sessID={3}&lang={4}", Properties.Settings.Default.PortalServer, ServerInformation.SCRIPT_TERMINAL_LIST, _authInfo.Kanzlei, _authInfo.SessionId, System.Threading.Thread.CurrentThread.CurrentUICulture.IetfLanguageTag);
             var portalreq = WebRequest.Create(url);
 
             var strResp = "";

@@ -224,7 +224,7 @@ namespace Vallalia.Kanzlei.Scan.Portal.Connection
                 // Only the boundary line is written after the file, without the closing "--".
                 var endstring = System.Text.Encoding.UTF8.GetBytes( "\r\n--" + boundary + "\r\n" );
 
-                var req = WebRequest.Create( String.Format( "{0}/{1}?lang={2}", ServerInformation.SCRIPT_SERVER,
+                var req = WebRequest.Create( String.Format( "{0}/{1}?lang={2}", Properties.Settings.Default.PortalServer,
 				ServerInformation.SCRIPT_UPLOAD_DTS, System.Threading.Thread.CurrentThread.CurrentUICulture.IetfLanguageTag) + "&filename=" + Uri.EscapeDataString(doc.Name) ) ;
 
                 req.Method = "POST";

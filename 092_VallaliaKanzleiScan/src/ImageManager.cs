@@ -153,6 +153,27 @@ namespace Vallalia.Kanzlei.Scan
         }
 
         /// <summary>
+        /// Saves one image as a TIFF (from 093's version of this class, whose one addition this is; the scan
+        /// client's clerk window saves its scans with it): LZW, or CCITT4 at 300 dpi for a 1 bpp image.
+        /// </summary>
+        public static void SaveImage(string fileName, Image img)
+        {
+            ImageCodecInfo codec = ImageHelper.GetCodec(ImageFormat.Tiff);
+            EncoderParameters encParams = new EncoderParameters(1);
+            if (img.PixelFormat != System.Drawing.Imaging.PixelFormat.Format1bppIndexed)
+            {
+                encParams.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Compression, (long)EncoderValue.CompressionLZW);
+                img.Save(fileName, codec, encParams);
+            }
+            else
+            {
+                encParams.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Compression, (long)EncoderValue.CompressionCCITT4);
+                ((Bitmap)img).SetResolution(300, 300);
+                img.Save(fileName, codec, encParams);
+            }
+        }
+
+        /// <summary>
         /// Vereinigt die Bilder zu einem Multipages-Tiff.
         /// </summary>
         [Obsolete("Speicherbedarf kann je nach Anzahl Bilder sehr steigen.")]

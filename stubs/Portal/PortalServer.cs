@@ -1,5 +1,5 @@
 // Stand-in for the tax office portal server (the discovery script checkPortalUri.php and the client scripts anmeldung.php,
-// check_login.php, upload_dts.php, ... under ".../asp.client/<version>"), which can't be had: a small HTTP server on 127.0.0.1 that answers from its own
+// check_login.php, upload_dts.php, logo.php, getTerminalList.php, killSession.php, ... under ".../asp.client/<version>"), which can't be had: a small HTTP server on 127.0.0.1 that answers from its own
 // store of accounts, sessions and uploaded files. The scan client is pointed at it through its PortalServer setting.
 using System;
 using System.Collections.Generic;
@@ -118,6 +118,15 @@ namespace Vallalia.Stubs.Portal
                     return Session(query["sessionid"]) != null ? "1" : "0";
                 case "upload_dts.php":
                     return Upload(request);
+                case "logo.php":
+                    // No firm logos are kept here: an empty answer means none.
+                    return Session(query["sessionid"]) != null ? string.Empty : "FEHLER: session";
+                case "getTerminalList.php":
+                    // No terminal servers are kept here: an empty list.
+                    return Session(query["sessID"]) != null ? string.Empty : "FEHLER: session";
+                case "killSession.php":
+                    lock (_sessions) _sessions.Remove(query["sessID"] ?? string.Empty);
+                    return string.Empty;
                 case "checkPortalUri.php":
                     return Discover(ReadForm(request)["portal"]);
                 default:

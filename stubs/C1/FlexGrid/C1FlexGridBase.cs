@@ -71,6 +71,7 @@ namespace C1.Win.C1FlexGrid
         public bool AutoGenerateColumns { get; set; } = true;
         public bool AutoResize { get; set; } = true;
         public AutoSearchEnum AutoSearch { get; set; }
+        public double AutoSearchDelay { get; set; }
         public bool AutoClipboard { get; set; }
         public bool ExtendLastCol { get; set; }
         public FocusRectEnum FocusRect { get; set; } = FocusRectEnum.Light;

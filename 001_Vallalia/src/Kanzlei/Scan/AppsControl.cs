@@ -10,6 +10,7 @@ using Vallalia.Common.OsTools.Diagnostics;
 using Vallalia.Data.Online.Licences;
 using Vallalia.Kanzlei.Scan.Portal.Connection;
 using Vallalia.Kanzlei.Scan.Properties;
+using FunctionClass = Vallalia.AspClient.FunctionClass;
 
 namespace Vallalia.Kanzlei.Scan
 {

@@ -158,6 +158,16 @@ namespace Vallalia.Kanzlei.Scan
             _workflowProcess.Exited += process_Exited;
         }
 
+        /// <summary>Ends the online programs still running (the session has ended); their exit stops the relay.</summary>
+        internal void TerminateAll()
+        {
+            foreach (var process in new[] { _fibuProcess, _searchProcess, _fakturaProcess, _workflowProcess })
+            {
+                if (process != null && !process.HasExited)
+                    process.Kill();
+            }
+        }
+
         private void StartRinetService()
         {
             // A non-empty id means a session is already open, so a second program start reuses it

@@ -88,7 +88,7 @@ namespace Vallalia.Kanzlei.Scan
             // 
             // bMStatusBindingSource
             // 
-            this.bMStatusBindingSource.DataSource = typeof(Vallalia.Kanzlei.Scan.Portal.Connection.BMStatus);
+            this.bMStatusBindingSource.DataSource = typeof(Vallalia.Portal.Connection.BMStatus);
             this.bMStatusBindingSource.Sort = "DateTime DESC";
             // 
             // lblRot

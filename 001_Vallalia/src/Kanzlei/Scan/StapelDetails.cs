@@ -6,6 +6,8 @@ namespace Vallalia.Kanzlei.Scan
     using C1.Win.C1FlexGrid;
     using Vallalia.Common;
     using Vallalia.Kanzlei.Scan.Portal.Connection;
+    using BMStapel = Vallalia.Portal.Connection.BMStapel;
+    using ObserverStateType = Vallalia.Portal.Connection.ObserverStateType;
     using Vallalia.Kanzlei.Scan.Properties;
     using System.Windows.Forms;
 
@@ -19,10 +21,12 @@ namespace Vallalia.Kanzlei.Scan
             // Keys are ObserverStateType values from the Type column. Each maps to the same icon
             // the legend picture boxes above the grid show.
             Dictionary<ObserverStateType, Image> statusImages = new Dictionary<ObserverStateType, Image>();
-            statusImages.Add(ObserverStateType.Rot, Resources.StatusRot);
-            statusImages.Add(ObserverStateType.Blau, Resources.StatusDunkelblau);
-            statusImages.Add(ObserverStateType.HellBlau, Resources.StatusHellblau);
-            statusImages.Add(ObserverStateType.Gruen, Resources.StatusGruen);
+            // The legend's colours on the portal's state groups (red error, green done; dark and light blue
+            // read as waiting for data and waiting for the user: guess).
+            statusImages.Add(ObserverStateType.Fehler, Resources.StatusRot);
+            statusImages.Add(ObserverStateType.WarteAufDaten, Resources.StatusDunkelblau);
+            statusImages.Add(ObserverStateType.WarteAufBenutzer, Resources.StatusHellblau);
+            statusImages.Add(ObserverStateType.Erledigt, Resources.StatusGruen);
 
             statusGrid.Cols["Type"].ImageMap = statusImages;
         }

@@ -85,7 +85,7 @@ namespace Vallalia.Kanzlei.Scan
             // 
             // bMStapelBindingSource
             // 
-            this.bMStapelBindingSource.DataSource = typeof(Vallalia.Kanzlei.Scan.Portal.Connection.BMStapel);
+            this.bMStapelBindingSource.DataSource = typeof(Vallalia.Portal.Connection.BMStapel);
             // 
             // btnOk
             // 

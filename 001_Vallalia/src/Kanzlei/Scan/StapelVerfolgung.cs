@@ -13,6 +13,8 @@ namespace Vallalia.Kanzlei.Scan
     using C1.Win.C1FlexGrid;
     using Vallalia.Common;
     using Vallalia.Kanzlei.Scan.Portal.Connection;
+    using BMStapel = Vallalia.Portal.Connection.BMStapel;
+    using ObserverStateType = Vallalia.Portal.Connection.ObserverStateType;
     using Vallalia.Kanzlei.Scan.Properties;
     using Vallalia.Kanzlei.Scan.Stacks;
 
@@ -29,10 +31,12 @@ namespace Vallalia.Kanzlei.Scan
             // These are the same status icons as the legend, keyed by ObserverStateType for the
             // Image column.
             Dictionary<ObserverStateType, Image> statusImages = new Dictionary<ObserverStateType, Image>();
-            statusImages.Add(ObserverStateType.Rot, Resources.StatusRot);
-            statusImages.Add(ObserverStateType.Blau, Resources.StatusDunkelblau);
-            statusImages.Add(ObserverStateType.HellBlau, Resources.StatusHellblau);
-            statusImages.Add(ObserverStateType.Gruen, Resources.StatusGruen);
+            // The legend's colours on the portal's state groups (red error, green done; dark and light blue
+            // read as waiting for data and waiting for the user: guess).
+            statusImages.Add(ObserverStateType.Fehler, Resources.StatusRot);
+            statusImages.Add(ObserverStateType.WarteAufDaten, Resources.StatusDunkelblau);
+            statusImages.Add(ObserverStateType.WarteAufBenutzer, Resources.StatusHellblau);
+            statusImages.Add(ObserverStateType.Erledigt, Resources.StatusGruen);
 
             bmStatGrid.Cols["Image"].ImageMap = statusImages;
             // The grid stays bound to this one list instance. LoadStapelList clears and refills it
@@ -192,7 +196,8 @@ namespace Vallalia.Kanzlei.Scan
 
         public static void ShowStapelVerfolgung(IWin32Window owner, AuthInfo info)
         {
-            using (PortalStacksOverviewForm frm = new PortalStacksOverviewForm(info))
+            // PortalStacksOverviewForm is declared nowhere; the stack tracking of this file shows the same list.
+            using (StapelVerfolgung frm = new StapelVerfolgung { AuthInfo = info })
             {
                 frm.ShowDialog(owner);
             }

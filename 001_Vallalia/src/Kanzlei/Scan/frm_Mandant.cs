@@ -15,6 +15,12 @@ using Vallalia.Kanzlei.Portal;
 using Vallalia.Kanzlei.Scan.MyKanzleiApp;
 using Vallalia.Kanzlei.Scan.Portal.Connection;
 using AuthInfo = Vallalia.Kanzlei.Scan.Portal.Connection.AuthInfo;
+// The download count, the list-error delegate and the password dialog are the portal connection's (083).
+using getDownloadCount = Vallalia.Portal.Connection.getDownloadCount;
+using DownloadStatusEnum = Vallalia.Portal.Connection.DownloadStatusEnum;
+using CountComplete = Vallalia.Portal.Connection.CountComplete;
+using ListError = Vallalia.Portal.Connection.ListError;
+using PasswordChangeDialog = Vallalia.Portal.Connection.PasswordChangeDialog;
 
 namespace Vallalia.Kanzlei.Scan
 {
@@ -515,7 +521,7 @@ namespace Vallalia.Kanzlei.Scan
                 return;
             }
 
-            if ( status == DownloadStatusEnum.Success )
+            if ( status == DownloadStatusEnum.Finished )
             {
                 if ( count <= 0 )
                     return;

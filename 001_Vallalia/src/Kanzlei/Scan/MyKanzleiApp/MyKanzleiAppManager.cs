@@ -2,6 +2,7 @@ namespace Vallalia.Kanzlei.Scan.MyKanzleiApp
 {
     using System.Windows.Forms;
     using Vallalia.Kanzlei.Scan.Portal.Connection;
+    using Vallalia.AspClient.MyKanzleiApp;
 
     /// <summary>
     /// Klasse bündelt die Schnittstelle nach außen

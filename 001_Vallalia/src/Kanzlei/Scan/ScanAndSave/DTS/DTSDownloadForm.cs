@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Vallalia.Kanzlei.Scan.Portal.Connection;
+using Vallalia.Portal.Connection;
+using AuthInfo = Vallalia.Kanzlei.Scan.Portal.Connection.AuthInfo;
 using C1.Win.C1FlexGrid;
 using System.IO;
 using System.Drawing;
@@ -90,7 +92,7 @@ namespace Vallalia.Kanzlei.Scan.ScanAndSave.DTS
 				downloadGrid.Rows.Count = downloadGrid.Rows.Fixed;
 
 				// wenn it much docs to download
-				if (Status == DownloadStatusEnum.NoDocsToDownload)
+				if (Status == DownloadStatusEnum.Finished)
 				{
 					if (list.Count <= 0)
 					{
@@ -103,7 +105,7 @@ namespace Vallalia.Kanzlei.Scan.ScanAndSave.DTS
 						ShowDownloadItems(list);
 
 				}
-				else if (Status == DownloadStatusEnum.ServerNOKNoMessage)
+				else if (Status == DownloadStatusEnum.Warning)
 				{
                     MessageBox.Show(message, Properties.Resources.Information, MessageBoxButtons.OK, MessageBoxIcon.Information);
 					this.DialogResult = DialogResult.OK;
@@ -134,7 +136,7 @@ namespace Vallalia.Kanzlei.Scan.ScanAndSave.DTS
 			while (cat <= DTSCategoryEnum.LohnUndGehalt)
 			{
 				List<DownloadDocument> ar = list.FindAll(
-					delegate(DownloadDocument _item) { return (_item.Category == cat && !_item.Archiv); }
+					delegate(DownloadDocument _item) { return ((DTSCategoryEnum)_item.Category == cat && !_item.Archiv); }
 					);
 				
 				//Node einfügen
@@ -188,7 +190,7 @@ namespace Vallalia.Kanzlei.Scan.ScanAndSave.DTS
 			while (cat <= DTSCategoryEnum.LohnUndGehalt)
 			{
 				List<DownloadDocument> ar = list.FindAll(
-					delegate(DownloadDocument _item) { return (_item.Category == cat && _item.Archiv); }
+					delegate(DownloadDocument _item) { return ((DTSCategoryEnum)_item.Category == cat && _item.Archiv); }
 					);
 
 				//Node einfügen
@@ -330,7 +332,7 @@ namespace Vallalia.Kanzlei.Scan.ScanAndSave.DTS
 				}
 
 				//Bei Done
-				if (Status == DownloadStatusEnum.Done)
+				if (Status == DownloadStatusEnum.FileFinished)
 				{
 					SaveFileToDownloadfolder(doc);
 				}
@@ -345,7 +347,7 @@ namespace Vallalia.Kanzlei.Scan.ScanAndSave.DTS
 			// GetFileName keeps only the name part of the server-supplied name, so the file stays
 			// inside the category folder.
 			string fileName = Path.GetFileName(doc.Filename);
-			string path = Path.Combine(prop.GetCategoryDownloadPath(doc.Category), fileName);
+			string path = Path.Combine(prop.GetCategoryDownloadPath((DTSCategoryEnum)doc.Category), fileName);
 			bool savedoc = true;
 
 			if (File.Exists(path))
@@ -360,7 +362,7 @@ namespace Vallalia.Kanzlei.Scan.ScanAndSave.DTS
 				// leaving the existing file untouched.
 				if (doc.Document.Length != fi.Length)
 				{
-					path = System.IO.Path.Combine(prop.GetCategoryDownloadPath(doc.Category), DateTime.Now.ToString("yyyy_MM_dd_HH_mm_ss")+"_"+fileName);
+					path = System.IO.Path.Combine(prop.GetCategoryDownloadPath((DTSCategoryEnum)doc.Category), DateTime.Now.ToString("yyyy_MM_dd_HH_mm_ss")+"_"+fileName);
 					savedoc = true;
 				}
 			}
