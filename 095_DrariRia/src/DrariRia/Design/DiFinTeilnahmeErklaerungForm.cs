@@ -75,7 +75,7 @@ namespace DrariRia.Design
       try
       {
         DokumentEntfernenEnabled = false;
-        using (var pool = new ManagerPool(laufwerk))
+        using (var pool = new Vallalia.ManagerPool(laufwerk))
         {
           // Related data is only loaded for a record that already exists. A new record (Id 0)
           // shows whatever Bankverbindung it already carries.
@@ -217,7 +217,7 @@ namespace DrariRia.Design
         {
           // A scan supplies its own document name. Otherwise the name is the file name without its
           // folder.
-          teilnahme.TemporaryDocumentName = name ?? Path.GetFileName(file);
+          teilnahme.TemporaryDocumentName = name ?? System.IO.Path.GetFileName(file);
           savePreview.ShowPreview(teilnahme.TemporaryDbSaveFile);
           DokumentEntfernenEnabled = true;
 
@@ -349,7 +349,7 @@ namespace DrariRia.Design
 
         if (saveDirect)
         {
-          using (var pool = new ManagerPool(laufwerk))
+          using (var pool = new Vallalia.ManagerPool(laufwerk))
           {
             // A new record is always written. An existing one is only written when something
             // marked it as changed.

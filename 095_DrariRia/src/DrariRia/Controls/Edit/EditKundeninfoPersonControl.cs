@@ -401,7 +401,7 @@ namespace DrariRia.Controls.Edit
             {
                 switch (value.Value.KundeninfoWert.Datentyp)
                 {
-                    case KundeninfoDatentyp.Artikelnummer:
+                    case KundeninfoDatentyp.Artikel:
                         if (value.Value.Artikelbereichsnummer <= 0)
                             break;
                         if (artikelDef.Contains(value.Value.Artikelbereichsnummer))
@@ -415,7 +415,7 @@ namespace DrariRia.Controls.Edit
                             break;
                         leaDef.Add(value.Value.Leistungstypbereichsnummer);
                         break;
-                    case KundeninfoDatentyp.LeistungsabrechnungsgruppeType:
+                    case KundeninfoDatentyp.Leistungsgruppe:
                         if (value.Value.Leistungsgruppebereichsnummer <= 0)
                             break;
                         if (!leaDef.Contains(value.Value.Leistungsgruppebereichsnummer))
@@ -445,7 +445,7 @@ namespace DrariRia.Controls.Edit
                         leaDef.Add(wert.Leistungstypbereichsnummer);
                     }
                 }
-                else if (wert.Datentyp == KundeninfoDatentyp.LeistungsabrechnungsgruppeType)
+                else if (wert.Datentyp == KundeninfoDatentyp.Leistungsgruppe)
                 {
                     if (wert.Leistungsgruppebereichsnummer <= 0)
                         continue;
@@ -540,14 +540,14 @@ namespace DrariRia.Controls.Edit
             long mandantId = 0;
             // The active firm decides which groups are visible. Without an authenticated user it
             // stays 0, and then only groups with no creating firm are shown.
-            switch (Security.AuthContext.Mode)
+            switch (Vallalia.Security.AuthContext.Mode)
             {
-                case Security.AuthenticationMode.Lokal:
-                case Security.AuthenticationMode.NoAuthentificationNoReport:
-                    mandantId = Security.AuthContext.GetAuthenticatedUser(_laufwerk, true)?.ActiveFirmaId ?? 0;
+                case Vallalia.Security.AuthenticationMode.Lokal:
+                case Vallalia.Security.AuthenticationMode.NoAuthentificationNoReport:
+                    mandantId = Vallalia.Security.AuthContext.GetAuthenticatedUser(_laufwerk, true)?.ActiveFirmaId ?? 0;
                     break;
-                case Security.AuthenticationMode.Online:
-                    mandantId = Security.AuthContext.GetAuthenticatedUser()?.ActiveFirmaId ?? 0;
+                case Vallalia.Security.AuthenticationMode.Online:
+                    mandantId = Vallalia.Security.AuthContext.GetAuthenticatedUser()?.ActiveFirmaId ?? 0;
                     break;
                 default:
                     return;
@@ -661,7 +661,7 @@ namespace DrariRia.Controls.Edit
                     // has no entry, or a deleted one.
                     if (value.DefaultAktiv && (valuePerson == null || valuePerson.Geloescht))
                     {
-                        if (value.Datentyp == KundeninfoDatentyp.Bool)
+                        if (value.Datentyp == KundeninfoDatentyp.JaNein)
                         {
                             // Only a numeric default of exactly 1 means checked; any other number
                             // shows unchecked.
@@ -685,7 +685,7 @@ namespace DrariRia.Controls.Edit
                                 valueRow[this._colWert.Index] = leistungstyp.Bezeichnung;
                             }
                         }
-                        else if (value.Datentyp == KundeninfoDatentyp.LeistungsabrechnungsgruppeType)
+                        else if (value.Datentyp == KundeninfoDatentyp.Leistungsgruppe)
                         {
                             Vallalia.Stamm.Kanzlei.LeaDefinition definition;
                             Vallalia.Stamm.Kanzlei.Leistungsgruppe leistungsgruppe;
@@ -706,7 +706,7 @@ namespace DrariRia.Controls.Edit
                         if (valuePerson != null &&
                             !valuePerson.Geloescht)
                         {
-                            if (value.Datentyp == KundeninfoDatentyp.Bool)
+                            if (value.Datentyp == KundeninfoDatentyp.JaNein)
                             {
                                 if (valuePerson.WertNumerisch == 1)
                                 {
@@ -717,7 +717,7 @@ namespace DrariRia.Controls.Edit
                                     valueRow[this._colWert.Index] = false;
                                 }
                             }
-                            else if (valuePerson.KundeninfoWert.Datentyp == KundeninfoDatentyp.Artikelnummer)
+                            else if (valuePerson.KundeninfoWert.Datentyp == KundeninfoDatentyp.Artikel)
                             {
                                 Vallalia.Stamm.Kanzlei.ArtikelList artikelList;
                                 Vallalia.Stamm.Kanzlei.ArtikelBase artikel;
@@ -735,7 +735,7 @@ namespace DrariRia.Controls.Edit
                                     valueRow[this._colWert.Index] = leistungstyp.Bezeichnung;
                                 }
                             }
-                            else if (valuePerson.KundeninfoWert.Datentyp == KundeninfoDatentyp.LeistungsabrechnungsgruppeType)
+                            else if (valuePerson.KundeninfoWert.Datentyp == KundeninfoDatentyp.Leistungsgruppe)
                             {
                                 Vallalia.Stamm.Kanzlei.LeaDefinition definition;
                                 Vallalia.Stamm.Kanzlei.Leistungsgruppe leistungsgruppe;
@@ -764,7 +764,7 @@ namespace DrariRia.Controls.Edit
                         }
                         else
                         {
-                            if (value.Datentyp == KundeninfoDatentyp.Bool)
+                            if (value.Datentyp == KundeninfoDatentyp.JaNein)
                             {
                                 valueRow[this._colWert.Index] = false;
                             }
@@ -808,7 +808,7 @@ namespace DrariRia.Controls.Edit
 
             switch (value.Datentyp)
             {
-                case KundeninfoDatentyp.MultiAuswahl:
+                case KundeninfoDatentyp.Auswahl:
                     style = this.groupGrid.Styles.Add(value.Id.ToString(), this.groupGrid.Styles.Normal);
                     style.TextAlign = ReadOnly ? TextAlignEnum.RightCenter : TextAlignEnum.LeftCenter;
                     string data4 = value.AuswahlAngaben;
@@ -817,25 +817,25 @@ namespace DrariRia.Controls.Edit
                     style.ComboList = (!string.IsNullOrEmpty(data4) ? data4 : " |");
                     break;
 
-                case KundeninfoDatentyp.MultiChoice:
+                case KundeninfoDatentyp.Mehrfachauswahl:
                     style = this.groupGrid.Styles.Add(value.Id.ToString(), this.groupGrid.Styles.Normal);
                     style.TextAlign = ReadOnly ? TextAlignEnum.RightCenter : TextAlignEnum.LeftCenter;
                     // Each style gets its own editor instance. Its items are refilled from
                     // AuswahlAngaben in groupGrid_BeforeEdit every time editing starts.
                     style.Editor = new MultiChoiceCheckedListControl();
                     break;
-                case KundeninfoDatentyp.Bool:
+                case KundeninfoDatentyp.JaNein:
                     style = this.groupGrid.Styles.Add(value.Id.ToString(), this.groupGrid.Styles.Normal);
                     style.DataType = typeof(bool);
                     break;
                 case KundeninfoDatentyp.WorkflowPrueferGruppe:
-                case KundeninfoDatentyp.Mandantnummer:
-                case KundeninfoDatentyp.Sachbearbeiternummer:
+                case KundeninfoDatentyp.Mandant:
+                case KundeninfoDatentyp.Sachbearbeiter:
                 case KundeninfoDatentyp.Dokument:
-                case KundeninfoDatentyp.Artikelnummer:
+                case KundeninfoDatentyp.Artikel:
                 case KundeninfoDatentyp.Leistungstyp:
-                case KundeninfoDatentyp.LeistungsabrechnungsgruppeType:
-                case KundeninfoDatentyp.Adressnummer:
+                case KundeninfoDatentyp.Leistungsgruppe:
+                case KundeninfoDatentyp.Adresse:
                     {
                         style = this.groupGrid.Styles.Add(value.Id.ToString(), this.groupGrid.Styles.Normal);
                         // The "..." entry gives the cell an ellipsis button that raises
@@ -876,7 +876,7 @@ namespace DrariRia.Controls.Edit
                                     dlg.Multiselect = false;
                                     if (dlg.ShowDialog(this) == System.Windows.Forms.DialogResult.OK)
                                     {
-                                        using (Kanzlei.DokumentManager manager = new Vallalia.Kanzlei.DokumentManager(this._laufwerk))
+                                        using (Vallalia.Kanzlei.DokumentManager manager = new Vallalia.Kanzlei.DokumentManager(this._laufwerk))
                                         {
                                             valuePerson.Dokument = manager.CreateDokument(dlg.FileName, System.IO.File.GetCreationTime(dlg.FileName), DokumentHerkunft.Pc);
                                         }
@@ -894,7 +894,7 @@ namespace DrariRia.Controls.Edit
                                     if (remoteFiles != null &&
                                         remoteFiles.Length > 0)
                                     {
-                                        using (Kanzlei.DokumentManager manager = new Vallalia.Kanzlei.DokumentManager(this._laufwerk))
+                                        using (Vallalia.Kanzlei.DokumentManager manager = new Vallalia.Kanzlei.DokumentManager(this._laufwerk))
                                         {
                                             // Only the first remote file is used.
                                             valuePerson.Dokument = manager.CreateDokument(remoteFiles[0].Filename, remoteFiles[0].RemoteFilename, DokumentHerkunft.Pc, null, null);
@@ -903,15 +903,15 @@ namespace DrariRia.Controls.Edit
                                 }
                                 break;
                             case ZisDocumentSourceSelection.DocumentSource.Scan:
-                                Security.IAccount account = Security.AuthContext.GetAuthenticatedUser(_laufwerk, true);
+                                Vallalia.Security.IAccount account = Vallalia.Security.AuthContext.GetAuthenticatedUser(_laufwerk, true);
                                 if (account != null)
                                 {
                                     string filename, orgFilename;
-                                    if (Kanzlei.Scan.VallaliaStapelScan.ScanMultipage(_laufwerk, account.ActiveFirmaId, this.ParentForm, out filename, out orgFilename))
+                                    if (Vallalia.Kanzlei.Scan.VallaliaStapelScan.ScanMultipage(_laufwerk, account.ActiveFirmaId, this.ParentForm, out filename, out orgFilename))
                                     {
                                         try
                                         {
-                                            using (Kanzlei.DokumentManager manager = new Vallalia.Kanzlei.DokumentManager(this._laufwerk))
+                                            using (Vallalia.Kanzlei.DokumentManager manager = new Vallalia.Kanzlei.DokumentManager(this._laufwerk))
                                             {
                                                 valuePerson.Dokument = manager.CreateDokument(filename, orgFilename, DokumentHerkunft.Scanner);
                                             }
@@ -921,9 +921,9 @@ namespace DrariRia.Controls.Edit
                                             // The scanned temp file is always removed. If it
                                             // cannot be deleted now, it is queued for later
                                             // deletion.
-                                            if (!IO.Path.TryDeleteFile(filename))
+                                            if (!Vallalia.IO.Path.TryDeleteFile(filename))
                                             {
-                                                IO.TempFileManager.AddTempFile(filename);
+                                                Vallalia.IO.TempFileManager.AddTempFile(filename);
                                             }
                                         }
                                     }
@@ -1102,7 +1102,7 @@ namespace DrariRia.Controls.Edit
             {
                 KundeninfoWert value = this.groupGrid.Rows[e.Row].UserData as KundeninfoWert;
 
-                if (value != null && value.Datentyp == KundeninfoDatentyp.MultiChoice)
+                if (value != null && value.Datentyp == KundeninfoDatentyp.Mehrfachauswahl)
                 {
                     CellRange range = this.groupGrid.GetCellRange(e.Row, e.Col);
                     MultiChoiceCheckedListControl multiChoice1 = range.Style.Editor as MultiChoiceCheckedListControl;
@@ -1204,7 +1204,7 @@ namespace DrariRia.Controls.Edit
 
                 if (kundeninfoWert != null)
                 {
-                    e.Cancel = !Security.AuthContext.CheckPermission(this._laufwerk, Security.ZisGroupPrivilege.EditZis, 0, kundeninfoWert.KundeninfoGruppeId);
+                    e.Cancel = !Vallalia.Security.AuthContext.CheckPermission(this._laufwerk, Vallalia.Security.ZisGroupPrivilege.EditZis, 0, kundeninfoWert.KundeninfoGruppeId);
                     if (e.Cancel) { return; }
                 }
             }
@@ -1229,7 +1229,7 @@ namespace DrariRia.Controls.Edit
 
             // The editor starts from the raw number instead of the displayed text: the person's
             // WertNumerisch, or the default text when the person has no active entry.
-            if (e.Col == this._colWert.Index && value != null && value.Datentyp == KundeninfoDatentyp.Decimal)
+            if (e.Col == this._colWert.Index && value != null && value.Datentyp == KundeninfoDatentyp.Numerisch)
             {
                 KundeninfoWertPerson personWert;
                 this._werte.TryGetValue(value.Id, out personWert);
@@ -1284,7 +1284,7 @@ namespace DrariRia.Controls.Edit
             //Dialog anzeigen
             switch (kundeninfoWert.Datentyp)
             {
-                case KundeninfoDatentyp.Sachbearbeiternummer:
+                case KundeninfoDatentyp.Sachbearbeiter:
                     SachbearbeiterCollection sachbearbeiterList;
                     using (ManagerPool mngrConn = new ManagerPool(this._laufwerk))
                     {
@@ -1297,7 +1297,7 @@ namespace DrariRia.Controls.Edit
                         personWert.Sachbearbeiter = sachbearbeiter;
                     }
                     break;
-                case KundeninfoDatentyp.Adressnummer:
+                case KundeninfoDatentyp.Adresse:
                     Person person1 = personWert.Adresse;
 
                     if (this.SelectPerson(ref person1))
@@ -1305,7 +1305,7 @@ namespace DrariRia.Controls.Edit
                         personWert.Adresse = person1;
                     }
                     break;
-                case KundeninfoDatentyp.Mandantnummer:
+                case KundeninfoDatentyp.Mandant:
                     Mandant mand = personWert.Mandant;
                     if (Selector.ShowDialogMandanten(this, this._laufwerk, false, ref mand))
                     {
@@ -1315,7 +1315,7 @@ namespace DrariRia.Controls.Edit
                 case KundeninfoDatentyp.Dokument:
                     GetDocument(personWert);
                     break;
-                case KundeninfoDatentyp.Artikelnummer:
+                case KundeninfoDatentyp.Artikel:
                     Vallalia.Stamm.Kanzlei.ArtikelBase artikel;
                     int bereich;
                     if (Vallalia.Stamm.Kanzlei.ArtikelSelector.ShowDialogBereichSelection(this,
@@ -1381,7 +1381,7 @@ namespace DrariRia.Controls.Edit
                         }
                     }
                     break;
-                case KundeninfoDatentyp.LeistungsabrechnungsgruppeType:
+                case KundeninfoDatentyp.Leistungsgruppe:
                     {
                         int dv_leistungsgruppennummer = personWert.IsDefaultWert ? personWert.KundeninfoWert.Leistungsgruppennummer : personWert.Leistungsgruppenummer;
                         int dv_Leistungsgruppebereichsnummer = personWert.IsDefaultWert ? personWert.KundeninfoWert.Leistungsgruppebereichsnummer : personWert.Leistungsgruppebereichsnummer;
@@ -1414,7 +1414,7 @@ namespace DrariRia.Controls.Edit
                     }
                     break;
                 case KundeninfoDatentyp.WorkflowPrueferGruppe:
-                    Rechnungswesen.WorkflowPrueferGruppe workflowPrueferGruppe = personWert.WorkflowPruefergruppe;
+                    Vallalia.Rechnungswesen.WorkflowPrueferGruppe workflowPrueferGruppe = personWert.WorkflowPruefergruppe;
                     using (WorkflowPrueferGruppeAuswahlDialog dlg = new WorkflowPrueferGruppeAuswahlDialog(_laufwerk, workflowPrueferGruppe != null ? workflowPrueferGruppe.Id : 0))
                     {
                         // OK stores the selection, No clears it, and any other result leaves it
@@ -1433,7 +1433,7 @@ namespace DrariRia.Controls.Edit
             }
 
             //Anzeige aktualisieren
-            if (personWert.KundeninfoWert.Datentyp == KundeninfoDatentyp.Artikelnummer)
+            if (personWert.KundeninfoWert.Datentyp == KundeninfoDatentyp.Artikel)
             {
                 Vallalia.Stamm.Kanzlei.ArtikelList artikelList;
                 Vallalia.Stamm.Kanzlei.ArtikelBase artikel;
@@ -1451,7 +1451,7 @@ namespace DrariRia.Controls.Edit
                     this.groupGrid.SetData(e.Row, e.Col, leistungstyp.Bezeichnung);
                 }
             }
-            else if (personWert.KundeninfoWert.Datentyp == KundeninfoDatentyp.LeistungsabrechnungsgruppeType)
+            else if (personWert.KundeninfoWert.Datentyp == KundeninfoDatentyp.Leistungsgruppe)
             {
                 Vallalia.Stamm.Kanzlei.LeaDefinition definition;
                 Vallalia.Stamm.Kanzlei.Leistungsgruppe leistungsgruppe;
@@ -1491,7 +1491,7 @@ namespace DrariRia.Controls.Edit
             {
                 if (personWert.Dokument != null)
                 {
-                    Kanzlei.DokumentManager.OpenDokument(this._laufwerk, true, personWert.Dokument.Id);
+                    Vallalia.Kanzlei.DokumentManager.OpenDokument(this._laufwerk, true, personWert.Dokument.Id);
                 }
             }
         }
@@ -1550,8 +1550,8 @@ namespace DrariRia.Controls.Edit
             {
                 KundeninfoWert value = this.groupGrid.Rows[row].UserData as KundeninfoWert;
                 if (value == null ||
-                    (value.Datentyp != KundeninfoDatentyp.Varchar &&
-                     value.Datentyp != KundeninfoDatentyp.MultiChoice))
+                    (value.Datentyp != KundeninfoDatentyp.Text &&
+                     value.Datentyp != KundeninfoDatentyp.Mehrfachauswahl))
                 {
                     return;
                 }
