@@ -199,19 +199,6 @@ namespace Vallalia.Kanzlei
             return true;
         }
 
-        /// <summary>
-        /// Schreibt den Inhalt des Dokuments mit der Id in eine neue temporäre Datei mit der Endung seines Dateinamens.
-        /// </summary>
-        /// <returns>Der Pfad der Datei; der Aufrufer meldet sie beim TempFileManager an.</returns>
-        public string SaveToTempFile(long dokumentId)
-        {
-            if (!LoadList<Dokument>(new[] { dokumentId }).TryGetValue(dokumentId, out Dokument dokument))
-                throw new ArgumentException("Das Dokument " + dokumentId + " gibt es nicht.", nameof(dokumentId));
-            string fileName = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + Path.GetExtension(dokument.Dateiname ?? string.Empty));
-            SaveToFile(dokument, fileName, null, null);
-            return fileName;
-        }
-
         /// <summary>Die Id des (nicht gelöschten) Dokuments mit dem Guid; 0, wenn es keines gibt.</summary>
         public long GetDokumentId(Guid dokumentGuid)
         {
