@@ -86,7 +86,7 @@ namespace Vallalia.Kanzlei.Text20
 			this.vallaliaMandantLizenz = VallaliaLizenz.LizenzOk(VallaliaLizenzKey.CockpitPro, this.baustein.VallaliaLw);
 			this.mailModulLizenz = VallaliaLizenz.KanzleiLizenzOk(this.baustein.VallaliaLw, VallaliaLizenzKey.EMailModul);
 
-			this.saveToolStripEx.Visible = (AuthContext.Mode == AuthenticationMode.Windows);
+			this.saveToolStripEx.Visible = (AuthContext.Mode == AuthenticationMode.ClassicSachbearbeiter);
 
 			CheckSaveSplitButtons();
 			SetTitel();

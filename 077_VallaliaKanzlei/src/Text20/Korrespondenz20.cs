@@ -177,9 +177,9 @@ namespace Vallalia.Kanzlei.Text20
         }
 
 
-        public static readonly string ExtVorlagen = Vallalia.Kanzlei.Text.Korrespondenz.ExtVorlagen;
-        internal static readonly string ExtVorlagenFilter = Vallalia.Kanzlei.Text.Korrespondenz.ExtVorlagenFilter;
-        public static readonly string ExtDocument = Vallalia.Kanzlei.Text.Korrespondenz.ExtDocument;
+        public static readonly string ExtVorlagen = ".htv"; // as Text.Korrespondenz (the TX15 cluster, out)
+        internal static readonly string ExtVorlagenFilter = "Vallalia Text Vorlage(*.htv)|*.htv";
+        public static readonly string ExtDocument = ".htdx";
         public const string HtmlMailTemplateExtension = ".htf";
 
      

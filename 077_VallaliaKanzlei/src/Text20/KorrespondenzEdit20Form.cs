@@ -278,7 +278,7 @@ namespace Vallalia.Kanzlei.Text20
 
 		void pageSettingsMenu_Click(object sender, EventArgs e)
 		{
-			vallaliaTextControl.SectionFormatDialog();
+			vallaliaTextControl.SectionFormatDialog(0);
 		}
 
 		void printMenu_Click(object sender, EventArgs e)

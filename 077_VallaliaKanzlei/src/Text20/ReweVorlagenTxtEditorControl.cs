@@ -44,14 +44,14 @@ namespace Vallalia.Kanzlei.Text20
 
         private void CreateBindings()
         {
-            this.editorBindingSource.BeginInit();
+            ((System.ComponentModel.ISupportInitialize)this.editorBindingSource).BeginInit();
 
             // OnPropertyChanged writes each keystroke to Bezeichnung, so Save sees the current
             // name without the text box losing focus first.
             this.bezeichnungTxt.DataBindings.Add("Text", this.editorBindingSource, "Bezeichnung",
                                                  false, DataSourceUpdateMode.OnPropertyChanged);
 
-            this.editorBindingSource.EndInit();
+            ((System.ComponentModel.ISupportInitialize)this.editorBindingSource).EndInit();
         }
         private void RemoveBindings()
         {
@@ -336,7 +336,7 @@ namespace Vallalia.Kanzlei.Text20
 
         private void pageSetupStripMenu_Click(object sender, EventArgs e)
         {
-            this.txt.InternalControl.SectionFormatDialog(TXTextControl.SectionFormatDialogPages.Page);
+            this.txt.InternalControl.SectionFormatDialog((int)TXTextControl.SectionFormatDialogPages.Page);
         }
 
         #endregion

@@ -71,7 +71,7 @@ namespace Vallalia.Kanzlei.Text20
             this.vorlagenExtension = vorlagenExtension;
             // Any mode other than LocalStandard counts as asp mode. In that mode, import from a
             // local file is hidden here and refused again in startFileBn_Click.
-            this.aspMode = AuthContext.Mode != AuthContextMode.LocalStandard;
+            this.aspMode = AuthContext.Mode != AuthenticationMode.ClassicSachbearbeiter;
             this.Text = titleCategory;
             this.startFileBn.Visible = !this.aspMode;
         }

@@ -124,6 +124,29 @@ namespace Vallalia.Kanzlei
             return dokument;
         }
 
+        /// <summary>
+        /// Speichert den Inhalt der Datei als neues Dokument unter dem Dateinamen <paramref name="fileName"/>.
+        /// </summary>
+        public Dokument CreateDokument(string filePath, string fileName, DateTime dateiDatum, DokumentHerkunft herkunft)
+        {
+            return CreateDokument(filePath, fileName, dateiDatum, herkunft, 0, 0, 0, 0, Path.GetFileName(fileName));
+        }
+
+        /// <summary>
+        /// Speichert den Inhalt der Datei als neues Dokument unter dem Dateinamen <paramref name="fileName"/>, mit
+        /// Zuordnung zu Person, Mandant, Wirtschaftsjahr und Fachbereich (0: keine) wie beim Stream.
+        /// </summary>
+        public Dokument CreateDokument(string filePath, string fileName, DateTime dateiDatum, DokumentHerkunft herkunft,
+            long personId, long mandantId, long wirtschaftsjahrId, long fachbereichId, string bezeichnung, bool readOnly = false,
+            ProgressChangedDelegate progressCallback = null, CancelDelegate cancelCallback = null)
+        {
+            using (FileStream stream = File.OpenRead(filePath))
+            {
+                return CreateDokument(stream, fileName, Guid.NewGuid(), dateiDatum, herkunft, personId, mandantId, wirtschaftsjahrId,
+                    fachbereichId, bezeichnung, readOnly, progressCallback, cancelCallback);
+            }
+        }
+
         /// <summary>Ersetzt den Inhalt des gespeicherten Dokuments durch den des Streams.</summary>
         /// <returns>false, wenn <paramref name="cancelCallback"/> vor dem Speichern abbricht.</returns>
         public bool UpdateFromStream(Dokument dokument, Stream stream, ProgressChangedDelegate progressCallback = null, CancelDelegate cancelCallback = null)
@@ -197,6 +220,36 @@ namespace Vallalia.Kanzlei
             File.WriteAllBytes(fileName, inhalt ?? new byte[0]);
             progressCallback?.Invoke(string.Empty, 100);
             return true;
+        }
+
+        /// <summary>Lädt das Dokument mit der Id samt Inhalt; null, wenn es keines gibt.</summary>
+        public Dokument LoadDokument(long dokumentId)
+        {
+            LoadList<Dokument>(new[] { dokumentId }).TryGetValue(dokumentId, out Dokument dokument);
+            return dokument;
+        }
+
+        /// <summary>
+        /// Schreibt den Inhalt des Dokuments mit der Id in eine neue temporäre Datei mit der Endung seines
+        /// Dateinamens und gibt deren Pfad zurück.
+        /// </summary>
+        public string SaveToTempFile(long dokumentId)
+        {
+            Dokument dokument = LoadDokument(dokumentId);
+            if (dokument == null)
+                throw new ArgumentException("Das Dokument " + dokumentId + " gibt es nicht.", nameof(dokumentId));
+            string fileName = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N") + System.IO.Path.GetExtension(dokument.Dateiname ?? string.Empty));
+            SaveToFile(dokument, fileName, null, null);
+            return fileName;
+        }
+
+        /// <summary>Ersetzt den Inhalt des gespeicherten Dokuments durch den der Datei.</summary>
+        public bool UpdateFromFile(Dokument dokument, string fileName)
+        {
+            using (FileStream stream = File.OpenRead(fileName))
+            {
+                return UpdateFromStream(dokument, stream);
+            }
         }
 
         /// <summary>Die Id des (nicht gelöschten) Dokuments mit dem Guid; 0, wenn es keines gibt.</summary>

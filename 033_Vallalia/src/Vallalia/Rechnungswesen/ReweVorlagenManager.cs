@@ -61,6 +61,17 @@ namespace Vallalia.Rechnungswesen
             return vorlage;
         }
 
+        /// <summary>Löscht die Vorlagen und die Dokumente, die ihren Text halten.</summary>
+        public void RemoveVorlagen(IEnumerable<ReweVorlagen> vorlagen)
+        {
+            foreach (ReweVorlagen vorlage in vorlagen)
+            {
+                RemoveExisting(vorlage);
+                if (vorlage.VorlageId != 0)
+                    GetManager<Vallalia.Kanzlei.DokumentManager>().RemoveExisting(vorlage.VorlageId);
+            }
+        }
+
         private Dictionary<long, ReweVorlagen> Loaded(Dictionary<long, ReweVorlagen> vorlagen, bool loadDokBase)
         {
             if (loadDokBase)
