@@ -443,7 +443,7 @@ namespace Vallalia.Rechnungswesen.Data {
 
 				else if (enm is LastschriftArten) {
 					var z = (LastschriftArten)enm;
-					if (z == LastschriftArten.None) {
+					if (z == LastschriftArten.Keine) {
 						valueDisplay = " ";
 						return true;
 					}

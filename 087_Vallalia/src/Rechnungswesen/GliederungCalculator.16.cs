@@ -95,7 +95,10 @@ namespace Vallalia.Rechnungswesen
 			Default,
 			Prueffelder,
 			Anlagespiegel,
-			TKonten
+			TKonten,
+			AvailableOkto, // guess: appended for 025
+			Aktuell, // guess: appended for 025
+			Konsolidiert, // guess: appended for 025
 		}
 
 
@@ -109,6 +112,7 @@ namespace Vallalia.Rechnungswesen
 			[Description("UMB - Haben")] UmbHaben,
 			[Description("Saldo mit EB")] SaldoMitEB,
 			[Description("Saldo ohne EB")] SaldoOhneEB,
+			Bilanzkonto, // guess: appended for 025
 		}
 
 
