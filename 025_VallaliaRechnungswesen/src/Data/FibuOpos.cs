@@ -30,7 +30,7 @@ namespace Vallalia.Rechnungswesen.Data
 					Stichtag = TableList.Stichtag,
 					LimitResultCount = 0,
 					PaymentState = settingsFibu.ListeOpos.OposAnzeigeoption == ReportSettingsFibu.OposAnzeigeoptionen.MitAusgeglicheneOpos
-						? OposPaymentState.All : OposPaymentState.OnlyOpen
+						? OposPaymentState.All : OposPaymentState.Open
 				};
 
 				Dictionary<ReportColumn, TimeRange> zeitraumColumns =

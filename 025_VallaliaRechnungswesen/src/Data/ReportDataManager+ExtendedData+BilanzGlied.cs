@@ -27,7 +27,7 @@ namespace Vallalia.Rechnungswesen.Data
                     {
                         // Userdata receives the position type, defaulting to Position when the
                         // position value is not found.
-                        cell.Userdata = gw.WerteListe.FindPositionswert(gw)?.PositionTyp ?? GliederungPositionstyp.None;
+                        cell.Userdata = gw.WerteListe.FindPositionswert(gw)?.PositionTyp ?? GliederungPositionstyp.Position;
                     }
                 }
                 else if (gw is GliederungCalculator.IPositionwert pw && pw.HasPosition)
@@ -55,13 +55,13 @@ namespace Vallalia.Rechnungswesen.Data
                                 // For formula positions, explicit "Ja" marks a shown sum with a
                                 // double bottom line. When the setting is unset and the formula is
                                 // not carried into a following position, only a top line is drawn.
-                                if (summeAusweisen == BooleanDefaultable.True)
+                                if (summeAusweisen == BooleanDefaultable.Ja)
                                 {
                                     cell.BorderTop = 1;
                                     cell.BorderBottom = 1;
                                     cell.BorderBottomDoubleLine = true;
                                 }
-                                else if (summeAusweisen != BooleanDefaultable.False && !formelInNachfolgender)
+                                else if (summeAusweisen != BooleanDefaultable.Nein && !formelInNachfolgender)
                                 {
                                     cell.BorderTop = 1;
                                     cell.AlignmentVert = ReportAlignmentVert.Top;
@@ -391,41 +391,41 @@ namespace Vallalia.Rechnungswesen.Data
             {
                 if (!pw.HasPosition)
                 {
-                    return GliederungNumerierung.None;
+                    return GliederungNumerierung.Keine;
                 }
 
                 // eigene
                 GliederungNumerierung nr = pw.PositionNumerierung;
-                if (nr != GliederungNumerierung.None)
+                if (nr != GliederungNumerierung.Keine)
                 {
                     return nr;
                 }
 
                 // Verdichtung der anderen Nachbarn errechnen
-                if (GetEbene(pw) != 0 && nr == GliederungNumerierung.None && pw.Parent != null)
+                if (GetEbene(pw) != 0 && nr == GliederungNumerierung.Keine && pw.Parent != null)
                 {
                     int index = pw.Parent.Positionen.IndexOf(pw);
 
-                    // Alle Possis davor auf gleichen Nummer untersuchen. Return GliederungNumerierung.None, wenn ungleich aktuellem Wert
+                    // Alle Possis davor auf gleichen Nummer untersuchen. Return GliederungNumerierung.Keine, wenn ungleich aktuellem Wert
                     for (int i = index - 1; i >= 0; i--)
                     {
-                        if (pw.Parent.Positionen[i].PositionNumerierung != GliederungNumerierung.None)
+                        if (pw.Parent.Positionen[i].PositionNumerierung != GliederungNumerierung.Keine)
                         {
                             nr = pw.Parent.Positionen[i].PositionNumerierung;
                             break;
                         }
                     }
-                    // Alle Possis danach auf gleichen Nummer untersuchen. Return GliederungNumerierung.None, wenn ungleich aktuellem Wert
+                    // Alle Possis danach auf gleichen Nummer untersuchen. Return GliederungNumerierung.Keine, wenn ungleich aktuellem Wert
                     for (int i = index + 1; i < pw.Parent.Positionen.Count; i++)
                     {
-                        if (pw.Parent.Positionen[i].PositionNumerierung != GliederungNumerierung.None)
+                        if (pw.Parent.Positionen[i].PositionNumerierung != GliederungNumerierung.Keine)
                         {
-                            if (nr != GliederungNumerierung.None && nr != pw.Parent.Positionen[i].PositionNumerierung)
+                            if (nr != GliederungNumerierung.Keine && nr != pw.Parent.Positionen[i].PositionNumerierung)
                             {
-                                nr = GliederungNumerierung.None;
+                                nr = GliederungNumerierung.Keine;
                                 break;
                             }
-                            if (nr != GliederungNumerierung.None)
+                            if (nr != GliederungNumerierung.Keine)
                             {
                                 break;
                             }
@@ -518,8 +518,8 @@ namespace Vallalia.Rechnungswesen.Data
             {
                 if (verdichtungTiefste.Count == 0)
                 {
-                    verdichtungTiefste.Add(GliederungBereich.Aktiv, GliederungNumerierung.None);
-                    verdichtungTiefste.Add(GliederungBereich.Passiv, GliederungNumerierung.None);
+                    verdichtungTiefste.Add(GliederungBereich.Aktiv, GliederungNumerierung.Keine);
+                    verdichtungTiefste.Add(GliederungBereich.Passiv, GliederungNumerierung.Keine);
 
                     foreach (GliederungCalculator.IPositionwert tw in GetPrintablePositions())
                     {
@@ -565,7 +565,7 @@ namespace Vallalia.Rechnungswesen.Data
                     return verdichtungTiefste[bereich];
                 }
 
-                return GliederungNumerierung.None;
+                return GliederungNumerierung.Keine;
             }
 
             /// <summary>

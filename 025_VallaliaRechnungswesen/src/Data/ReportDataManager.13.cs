@@ -332,7 +332,7 @@ namespace Vallalia.Rechnungswesen.Data
 
                                 // An account without an account class always passes; otherwise its
                                 // class must be among the selected ones.
-                                if (konKlasse != Kontenklassen.None && !settingsFibu.ListeKto.ContaisKontenklasse(konKlasse))
+                                if (konKlasse != Kontenklassen.Keine && !settingsFibu.ListeKto.ContaisKontenklasse(konKlasse))
                                     continue;
                             }
                         }

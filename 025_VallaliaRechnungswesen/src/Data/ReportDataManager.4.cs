@@ -128,10 +128,10 @@ namespace Vallalia.Rechnungswesen.Data
 
             // The cached personal-account lists are copied into a new list, so sorting here never
             // reorders the shared cache.
-            if (kontentyp == KontenTypen.Debitor || kontentyp == KontenTypen.Kreditor)
+            if (kontentyp == KontenTypen.Debitoren || kontentyp == KontenTypen.Kreditoren)
             {
                 // Nicht Konten Typ
-                if (kontentyp ==KontenTypen.Debitor)
+                if (kontentyp ==KontenTypen.Debitoren)
                 {
                     foreach (PersonenkontoSimple konto in CheckLoadDebitoren(tableList.Mandant.Id, tableList.Stichtag))
                     {
@@ -170,7 +170,7 @@ namespace Vallalia.Rechnungswesen.Data
                     return valx.CompareTo(valy);
                 });
             }
-            else if (kontentyp == KontenTypen.Sachkonto)
+            else if (kontentyp == KontenTypen.Konto)
             {
                 // Both the account class and the sort key are memoized per account, because the
                 // comparer calls GetKontoKontenklasse repeatedly for the same accounts.
@@ -276,7 +276,7 @@ namespace Vallalia.Rechnungswesen.Data
             // Account numbers must be unique across types. The order general ledger accounts, then
             // debtors, then creditors decides which account owns a number when two share it,
             // because later duplicates are ignored.
-            if (konttypen.Count == 0 || konttypen.Contains(KontenTypen.Sachkonto))
+            if (konttypen.Count == 0 || konttypen.Contains(KontenTypen.Konto))
             {
                 // Without a chart of accounts no general ledger number can be determined, so no
                 // general ledger accounts are offered.
@@ -294,7 +294,7 @@ namespace Vallalia.Rechnungswesen.Data
                 }
             }
 
-            if (konttypen.Count == 0 || konttypen.Contains(KontenTypen.Debitor))
+            if (konttypen.Count == 0 || konttypen.Contains(KontenTypen.Debitoren))
             {
                 foreach (PersonenkontoSimple konto in CheckLoadDebitoren(tableList.Mandant.Id, tableList.Stichtag))
                 {
@@ -306,7 +306,7 @@ namespace Vallalia.Rechnungswesen.Data
                 }
             }
 
-            if (konttypen.Count == 0 || konttypen.Contains(KontenTypen.Kreditor))
+            if (konttypen.Count == 0 || konttypen.Contains(KontenTypen.Kreditoren))
             {
                 foreach (PersonenkontoSimple konto in CheckLoadKreditoren(tableList.Mandant.Id, tableList.Stichtag))
                 {

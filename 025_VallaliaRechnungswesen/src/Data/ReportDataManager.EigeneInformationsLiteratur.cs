@@ -55,20 +55,20 @@ namespace Vallalia.Rechnungswesen.Data
                     int countKonten = 0;
                     var kontenRows = new List<ReportTableRow>();
 
-                    if (settingsBilanz.ListeAnlSpiegel.Verdichtung == ReportSettingsBilanz.BilanzVerdichtungen.KontosFirmenwerte)
+                    if (settingsBilanz.ListeAnlSpiegel.Verdichtung == ReportListeAnlSpiegelDetailStufen.KontosFirmenwerte)
                     {
                         kontenRows = AssignKonten(table, pwRow, pw, out countKonten);
                     }
 
                     ReportTableRow rowToCopy = null;
 
-                    if (settingsBilanz.ListeAnlSpiegel.Verdichtung == ReportSettingsBilanz.BilanzVerdichtungen.KontosFirmenwerte &&
+                    if (settingsBilanz.ListeAnlSpiegel.Verdichtung == ReportListeAnlSpiegelDetailStufen.KontosFirmenwerte &&
                         !settingsBilanz.ListeAnlSpiegel.MitWirtschaftsguetern && kontenRows.Count > 1)
                     {
                         //Für normale Konten
                         rowToCopy = pwRow;
                     }
-                    else if (settingsBilanz.ListeAnlSpiegel.Verdichtung != ReportSettingsBilanz.BilanzVerdichtungen.KontosFirmenwerte)
+                    else if (settingsBilanz.ListeAnlSpiegel.Verdichtung != ReportListeAnlSpiegelDetailStufen.KontosFirmenwerte)
                     {
                         //Für Positionen
                         
@@ -107,7 +107,7 @@ namespace Vallalia.Rechnungswesen.Data
                         // In konten mode a sum row is added only when more than one konto row was
                         // written. Otherwise the values are only cleared from rowToCopy, with no
                         // sum row to receive them.
-                        if (settingsBilanz.ListeAnlSpiegel.Verdichtung == ReportSettingsBilanz.BilanzVerdichtungen.KontosFirmenwerte)
+                        if (settingsBilanz.ListeAnlSpiegel.Verdichtung == ReportListeAnlSpiegelDetailStufen.KontosFirmenwerte)
                         {
                             if (countKonten > 1)
                             {
@@ -678,7 +678,7 @@ namespace Vallalia.Rechnungswesen.Data
                     {
                         bool ignoreItem = false;
 
-                        if (this.settingsBilanz.ListeAnlSpiegel.Verdichtung != ReportSettingsBilanz.BilanzVerdichtungen.KontosFirmenwerte)
+                        if (this.settingsBilanz.ListeAnlSpiegel.Verdichtung != ReportListeAnlSpiegelDetailStufen.KontosFirmenwerte)
                         {
                             // The child list is built only from the first qualifying position.
                             // After that, only positions in that list are printed, so a leading
@@ -769,7 +769,7 @@ namespace Vallalia.Rechnungswesen.Data
             /// </summary>
             private bool GetPositionSum(GliederungCalculator.Positionwert pw)
             {
-                if (settingsBilanz.ListeAnlSpiegel.Verdichtung != ReportSettingsBilanz.BilanzVerdichtungen.KontosFirmenwerte)
+                if (settingsBilanz.ListeAnlSpiegel.Verdichtung != ReportListeAnlSpiegelDetailStufen.KontosFirmenwerte)
                 {
                     bool ret;
 

@@ -525,7 +525,7 @@ namespace Vallalia.Rechnungswesen.Data
                         }
                         break;
                     }
-                case ReportTypes.AfA:
+                case ReportTypes.Anlag:
                     {
                         OnStatusChanged(new Vallalia.ComponentModel.StatusChangedEventArgs("Berechtigung wird geprüft...", -3));
                         //Wichtig: Nur mit Berechtigung!!

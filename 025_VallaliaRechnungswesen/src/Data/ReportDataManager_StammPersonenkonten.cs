@@ -443,7 +443,7 @@ namespace Vallalia.Rechnungswesen.Data {
 
 				else if (enm is LastschriftArten) {
 					var z = (LastschriftArten)enm;
-					if (z == LastschriftArten.Keine) {
+					if (z == LastschriftArten.None) {
 						valueDisplay = " ";
 						return true;
 					}

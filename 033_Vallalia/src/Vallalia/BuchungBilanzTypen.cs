@@ -76,29 +76,5 @@ namespace Vallalia
         BilanzAbgeschlossen = 58,
         BilanzOffen = 59,
         Buchung_VortragOffen = 60,
-        RWBilanz, // guess: appended for 025
-        Hauptbilanz, // guess: appended for 025
-        Summenbilanz, // guess: appended for 025
-        StG_EÜR, // guess: appended for 025
-        StG_Bilanz, // guess: appended for 025
-        NormalUndManuell, // guess: appended for 025
-        SummenSalden, // guess: appended for 025
-        SummenSaldenbilanz, // guess: appended for 025
-        Bilanztest, // guess: appended for 025
-        Ersatzsteuerbilanz, // guess: appended for 025
-        Umbuchungsbilanz, // guess: appended for 025
-        BruttoMitErfassung, // guess: appended for 025
-        BilanzAlt, // guess: appended for 025
-        BilanzNeu, // guess: appended for 025
-        Statistik, // guess: appended for 025
-        EBenthalteneBuchungen, // guess: appended for 025
-        JVZenthalteneBuchungen, // guess: appended for 025
-        Kasse, // guess: appended for 025
-        SteuerlichMandantenkonto, // guess: appended for 025
-        BuchhandelsrechtlichMandantenkonto, // guess: appended for 025
-        EinAusgangsBilanz, // guess: appended for 025
-        Steuersonderbilanz, // guess: appended for 025
-        Bwa, // guess: appended for 025
-        Informativ, // guess: appended for 025
     }
 }

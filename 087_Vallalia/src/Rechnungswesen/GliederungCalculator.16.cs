@@ -95,10 +95,7 @@ namespace Vallalia.Rechnungswesen
 			Default,
 			Prueffelder,
 			Anlagespiegel,
-			TKonten,
-			AvailableOkto, // guess: appended for 025
-			Aktuell, // guess: appended for 025
-			Konsolidiert, // guess: appended for 025
+			TKonten
 		}
 
 
@@ -112,7 +109,6 @@ namespace Vallalia.Rechnungswesen
 			[Description("UMB - Haben")] UmbHaben,
 			[Description("Saldo mit EB")] SaldoMitEB,
 			[Description("Saldo ohne EB")] SaldoOhneEB,
-			Bilanzkonto, // guess: appended for 025
 		}
 
 
