@@ -264,8 +264,8 @@ namespace Vallalia.Rechnungswesen
         ZuschreibungAfa,
         Erinnerung_HB,
         Migration,
-        AfaLaufendeAfa,
-        NacheraktivierungVollAbschreiben,
+        AfaLaufendeAfa = Abschreibung, // the yearly depreciation, as the HB forecast (Abschreibung.9) creates it
+        NacheraktivierungVollAbschreiben = 255,
         UmbuchungAbgang,
         GWGSofortAbschreibung,
         AnschaffungErstWj,
