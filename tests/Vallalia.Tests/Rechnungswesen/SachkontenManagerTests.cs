@@ -156,6 +156,47 @@ namespace Vallalia.Tests.Rechnungswesen
             }
         }
 
+        [Fact]
+        public void ADavonPositionKeepsItsTextsInOtherLanguages()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            long id;
+            using (VallaliaDbConnection con = Open())
+            using (var pool = new ManagerPool("W:", con))
+            {
+                var position = new DavonPositionen { DavonNr = 7, DavonText = "davon Forderungen" };
+                position.DavonTextLanguages["en"] = "thereof receivables";
+                position.DavonTextLanguages["fr"] = "dont créances";
+                pool.GetManager<SachkontenManager>().SaveDavonPosition(position);
+                id = position.Id;
+            }
+
+            using (VallaliaDbConnection con = Open())
+            using (var pool = new ManagerPool("W:", con))
+            {
+                var manager = pool.GetManager<SachkontenManager>();
+                DavonPositionen position = manager.LoadDavonPosition(id);
+                manager.LoadDavonPositionenLanguages(new[] { position }, false);
+                Assert.Equal("thereof receivables", position.GetDavonText(System.Globalization.CultureInfo.GetCultureInfo("en")));
+                // An edited text is changed and a dropped language is deleted on the next save.
+                position.DavonTextLanguages["EN"] = "of which receivables";
+                position.DavonTextLanguages.Remove("fr");
+                manager.SaveDavonPosition(position);
+            }
+
+            using (VallaliaDbConnection con = Open())
+            using (var pool = new ManagerPool("W:", con))
+            {
+                var manager = pool.GetManager<SachkontenManager>();
+                var positionen = manager.LoadDavonPositionen();
+                manager.LoadDavonPositionenLanguages(positionen.Values, false);
+                Assert.Equal(new[] { "en" }, positionen[7].DavonTextLanguages.Keys);
+                Assert.Equal("of which receivables", positionen[7].DavonTextLanguages["en"]);
+            }
+        }
+
         private static Sachkonto Archivkonto(Kontenplan plan, string nummer, string bezeichnung, Kontenfunktionen funktion)
         {
             var konto = new Sachkonto { Nummer = nummer, ArchivKz = ArchivKennzeichnen.Vallalia, Funktion = funktion };

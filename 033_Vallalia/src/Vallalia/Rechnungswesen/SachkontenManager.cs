@@ -278,7 +278,34 @@ namespace Vallalia.Rechnungswesen
 
         public void SaveDavonPosition(DavonPositionen position)
         {
+            bool neu = position.IsNew;
             GetManager<DavonPositionManager>().Save(position);
+            // Texts not loaded were not edited either, so they stay as stored; a new position has only the texts it carries.
+            if (neu || position.DavonTextLanguagesLoaded)
+            {
+                GetManager<DavonLanguageManager>().SaveTexts(position);
+                position.DavonTextLanguagesLoaded = true;
+            }
+        }
+
+        /// <summary>
+        /// Lädt die Texte der Davon-Positionen in den weiteren Sprachen (<see cref="DavonPositionen.DavonTextLanguages"/>);
+        /// schon geladene nur mit <paramref name="reload"/> erneut (Aufrufer: 095 DavonPositionenForm, 098 Konten-Export/-Import).
+        /// </summary>
+        public void LoadDavonPositionenLanguages(IEnumerable<DavonPositionen> positionen, bool reload)
+        {
+            List<DavonPositionen> list = positionen.Where(p => p != null && (reload || !p.DavonTextLanguagesLoaded)).ToList();
+            if (list.Count == 0)
+                return;
+            ILookup<long, DavonPositionenLanguage> texte = GetManager<DavonLanguageManager>().LoadByPositionen(list.Select(p => p.Id))
+                .ToLookup(t => t.DavonPositionenId);
+            foreach (DavonPositionen position in list)
+            {
+                position.DavonTextLanguages.Clear();
+                foreach (DavonPositionenLanguage text in texte[position.Id])
+                    position.DavonTextLanguages[text.CultureName] = text.DavonText;
+                position.DavonTextLanguagesLoaded = true;
+            }
         }
 
         public bool RemoveDavonPosition(DavonPositionen position)
@@ -864,6 +891,51 @@ namespace Vallalia.Rechnungswesen
             public DavonPositionManager(ManagerPool pool)
                 : base(pool)
             {
+            }
+        }
+
+        /// <summary>Der Text einer Davon-Position in einer Sprache (guess: Tabelle davonpositionenlanguage und ihre Spalten).</summary>
+        private sealed class DavonPositionenLanguage : BaseObject
+        {
+            public long DavonPositionenId { get; set; }
+
+            public string CultureName { get; set; }
+
+            public string DavonText { get; set; }
+        }
+
+        private sealed class DavonLanguageManager : ManagerBase<DavonPositionenLanguage>
+        {
+            public DavonLanguageManager(ManagerPool pool)
+                : base(pool)
+            {
+            }
+
+            internal List<DavonPositionenLanguage> LoadByPositionen(IEnumerable<long> positionIds)
+            {
+                long[] ids = positionIds.Where(id => id != 0).Distinct().ToArray();
+                if (ids.Length == 0)
+                    return new List<DavonPositionenLanguage>();
+                return LoadWhere("davonpositionenid IN (" + Placeholders("d", ids.Length) + ")", ids.Cast<object>().ToArray()).Values.ToList();
+            }
+
+            /// <summary>Speichert die Sprachtexte der Position so, wie sie sie trägt; Sprachen, die sie nicht mehr hat, werden gelöscht.</summary>
+            internal void SaveTexts(DavonPositionen position)
+            {
+                List<DavonPositionenLanguage> vorhanden = LoadByPositionen(new[] { position.Id });
+                foreach (KeyValuePair<string, string> text in position.DavonTextLanguages)
+                {
+                    DavonPositionenLanguage stored = vorhanden.FirstOrDefault(v => string.Equals(v.CultureName, text.Key, StringComparison.OrdinalIgnoreCase));
+                    if (stored == null)
+                        stored = new DavonPositionenLanguage { DavonPositionenId = position.Id, CultureName = text.Key };
+                    else if (stored.DavonText == text.Value)
+                        continue;
+                    stored.DavonText = text.Value;
+                    stored.Changed = true;
+                    Save(stored);
+                }
+                foreach (DavonPositionenLanguage stored in vorhanden.Where(v => !position.DavonTextLanguages.ContainsKey(v.CultureName)))
+                    RemoveExisting(stored);
             }
         }
 

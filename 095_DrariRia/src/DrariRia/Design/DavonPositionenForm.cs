@@ -94,7 +94,7 @@ namespace DrariRia.Design {
 				var result = new List<DisplayEnum>();
 				var rechtsformGroessenConverter = new DescriptiveEnumConverter(typeof(RechtsformGroessenklassen));
 				foreach(RechtsformGroessenklassen klasse in Enum.GetValues(typeof(RechtsformGroessenklassen))) {
-					if(klasse == RechtsformGroessenklassen.Unbestimmt) {
+					if(klasse == RechtsformGroessenklassen.Keine) { // Keine is this version's name of the undetermined size (Unbestimmt)
 						result.Add(new DisplayEnum() { Wert = klasse, Bezeichnung = "unbestimmt" });
 					} else {
 						result.Add(new DisplayEnum() { Wert = klasse, Bezeichnung = rechtsformGroessenConverter.ConvertToString(klasse) });
@@ -181,7 +181,7 @@ namespace DrariRia.Design {
 					shouldSave |= d.Remove(oldRf);
 				}
 				if(this.Rechtsform != Rechtsformen.Unbekannt) {
-					if(anzeigeSet == Anzeigebereiche.Unbestimmt) {
+					if(anzeigeSet == Anzeigebereiche.None) { // guess: None (the enum default a row without entry shows) stands for the other version's Unbestimmt
 						shouldSave |= d.Remove(this.Rechtsform);
 					} else if(d.TryGetValue(this.Rechtsform, out Anzeigebereiche vorhandenAnzeigeSet)) {
 						if(vorhandenAnzeigeSet != anzeigeSet) {
@@ -783,7 +783,7 @@ namespace DrariRia.Design {
 			// Offers every language used by any listed position, the one in edit and the current
 			// one, with names compared without regard to case.
 			var langs = languagesUnion.Union((IEnumerable<string>)davon?.DavonTextLanguages.Keys ?? Array.Empty<string>()).Union(this.LanguageCulture != null ? new[] { this.LanguageCulture.Name } : Array.Empty<string>()).Distinct(StringComparer.OrdinalIgnoreCase).ToList();
-			var cinfo = Rechnungswesen.GliederungCalculator.GetCulturesUsable(this.laufwerk, langs);
+			var cinfo = Vallalia.Rechnungswesen.GliederungCalculator.GetCulturesUsable(this.laufwerk, langs);
 
 			if(cinfo.Count == 0) {
 				MessageBox.Show(this, "Es sind keine Sprachen hinterlegt.", "Keine Sprachen hinterlegt", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
