@@ -5,7 +5,9 @@ using System.Data;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using Vallalia;
 using Vallalia.Common;
+using Vallalia.Data;
 using DrariRia.Import;
 using Vallalia.Security;
 
@@ -286,7 +288,7 @@ namespace DrariRia.Design
 
             using (ManagerPool pool = new ManagerPool(_laufwerk))
             {
-                using (Data.VallaliaDbTransaction tx = pool.StartTransaction())
+                using (VallaliaDbTransaction tx = pool.StartTransaction())
                 {
                     pool.GetManager<KundeninfoGruppeManager>().Save(selected);
                     // Commit only runs if the manager's Save returns without throwing.

@@ -486,8 +486,8 @@ namespace DrariRia.Controls.Edit
                 groupGrid.SetData(e.Row, _colStandardwert, value.DefaultWert);
 				// A person-choice type needs its list of choices, so the choice dialog opens
 				// straight away.
-				if (value.Datentyp == KundeninfoDatentyp.EigenePersonAuswahl ||
-					value.Datentyp == KundeninfoDatentyp.EigenePersonAuswahlMehrfach)
+				if (value.Datentyp == KundeninfoDatentyp.Auswahl ||
+					value.Datentyp == KundeninfoDatentyp.Mehrfachauswahl)
 				{
 					this.SetCustomSelection();
 				}
@@ -711,8 +711,8 @@ namespace DrariRia.Controls.Edit
             var value = this.SelectedKundeninfoWert;
             // The custom choice list can only be edited for unlinked person-choice values. The
             // link can only be removed while it is active.
-            this.customSelectionToolStripButton.Enabled = (value != null && (value.SyncInformation == null || value.SyncInformation.Geloescht) && (value.Datentyp == KundeninfoDatentyp.EigenePersonAuswahl || value.Datentyp == KundeninfoDatentyp.EigenePersonAuswahlMehrfach));
-            this.customSelectionToolStripMenuItem.Enabled = (value != null && (value.SyncInformation == null || value.SyncInformation.Geloescht) && (value.Datentyp == KundeninfoDatentyp.EigenePersonAuswahl || value.Datentyp == KundeninfoDatentyp.EigenePersonAuswahlMehrfach));
+            this.customSelectionToolStripButton.Enabled = (value != null && (value.SyncInformation == null || value.SyncInformation.Geloescht) && (value.Datentyp == KundeninfoDatentyp.Auswahl || value.Datentyp == KundeninfoDatentyp.Mehrfachauswahl));
+            this.customSelectionToolStripMenuItem.Enabled = (value != null && (value.SyncInformation == null || value.SyncInformation.Geloescht) && (value.Datentyp == KundeninfoDatentyp.Auswahl || value.Datentyp == KundeninfoDatentyp.Mehrfachauswahl));
             this.formelToolStripButton.Enabled = value != null && value.Datentyp == KundeninfoDatentyp.Formel;
             this.addFormelToolStripMenuItem.Enabled = value != null && value.Datentyp == KundeninfoDatentyp.Formel;
             this.deleteLinkToKundeninfoToolStripButton.Enabled = ((value?.SyncInformation) != null && !value.SyncInformation.Geloescht);
@@ -1276,11 +1276,11 @@ namespace DrariRia.Controls.Edit
 						{
 							groupGrid.Styles.Add("linked", this.groupGrid.Styles.Normal);
 						}
-						CellStyle cs = groupGrid.Styles["linked"];
-						cs.BackColor = Color.GhostWhite;
+						CellStyle linkedStyle = groupGrid.Styles["linked"];
+						linkedStyle.BackColor = Color.GhostWhite;
 						groupGrid.SetCellImage(row.Index, _colBezeichnung, Vallalia.Properties.Resources.link);
 						CellRange cr = groupGrid.GetCellRange(row.Index, _colBezeichnung, row.Index, _colStandardwert);
-						cr.Style = cs;
+						cr.Style = linkedStyle;
 					}
 				}
 
