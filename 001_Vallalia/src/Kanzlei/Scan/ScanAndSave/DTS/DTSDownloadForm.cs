@@ -511,7 +511,7 @@ namespace Vallalia.Kanzlei.Scan.ScanAndSave.DTS
 		#endregion
 
 		#region GetCategoryString
-		private string GetCategoryString(DTSCategoryEnum cat)
+		internal static string GetCategoryString(DTSCategoryEnum cat)
 		{
 			switch (cat)
 			{

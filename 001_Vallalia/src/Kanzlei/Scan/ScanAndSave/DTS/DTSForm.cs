@@ -181,30 +181,7 @@ namespace Vallalia.Kanzlei.Scan.ScanAndSave.DTS
 
 			public override string ToString() => GetName(Category);
 
-			internal static string GetName(DTSCategoryEnum cat)
-			{
-				switch (cat)
-				{
-					case DTSCategoryEnum.DTAUS:
-						return Properties.Resources.TopicNameFibuDTAUS;
-					case DTSCategoryEnum.Importdateien:
-						return Properties.Resources.TopicNameFibuImportdateien;
-					case DTSCategoryEnum.Kanzleidokumente:
-						return Properties.Resources.TopicNameKanzleidokumente;
-					case DTSCategoryEnum.Kontoauszuege:
-						return Properties.Resources.TopicNameFibuKontoauszuege;
-					case DTSCategoryEnum.LohnUndGehalt:
-						return Properties.Resources.TopicNameLohnUndGehalt;
-					case DTSCategoryEnum.Rechnungswesen:
-						return Properties.Resources.TopicNameRechnungswesen;
-					case DTSCategoryEnum.Steuerbescheide:
-						return Properties.Resources.TopicNameSteuerbescheide;
-					case DTSCategoryEnum.Unsortiert:
-						return Properties.Resources.TopicNameUnsortierte;
-					default:
-						return Properties.Resources.TopicNameUnknown;
-				}
-			}
+			internal static string GetName(DTSCategoryEnum cat) => DTSDownloadForm.GetCategoryString(cat);
 		}
 
 		private void InitializeComponent()
