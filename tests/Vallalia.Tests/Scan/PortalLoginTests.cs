@@ -7,11 +7,16 @@ using Vallalia.Stubs.Portal;
 using Xunit;
 using PortalSettings = Vallalia.Kanzlei.Scan.Portal.Connection.Properties.Settings;
 using AuthenticationStatusEnum = Vallalia.Portal.Connection.AuthenticationStatusEnum;
+using DtsCategoryEnum = Vallalia.Portal.Connection.DtsCategoryEnum;
+using TransferDocumentDTS = Vallalia.Portal.Connection.TransferDocumentDTS;
+using TransferDocuments = Vallalia.Portal.Connection.TransferDocuments;
+using TransferStatusEnum = Vallalia.Portal.Connection.TransferStatusEnum;
 
 namespace Vallalia.Tests.Scan
 {
     /// <summary>
-    /// The scan client's sign-in (AuthManager, as the login dialog starts it) against the portal stand-in.
+    /// The scan client's sign-in (AuthManager, as the login dialog starts it) and upload (Transfer, as
+    /// DTSUploadForm starts it) against the portal stand-in.
     /// </summary>
     public class PortalLoginTests : IDisposable
     {
@@ -67,6 +72,32 @@ namespace Vallalia.Tests.Scan
             Assert.Equal(AuthenticationStatusEnum.FinishError, steps[steps.Count - 1].Key);
             Assert.False(manager.AuthenticationData.IsLogin);
             Assert.False(AuthManager.IsAuthenticated(manager.AuthenticationData));
+        }
+
+        [Fact]
+        public void UploadSendsTheFileToThePortal()
+        {
+            var manager = new AuthManager();
+            var steps = SignIn(manager, "geheim");
+            Assert.Equal(AuthenticationStatusEnum.FinishLogin, steps[steps.Count - 1].Key);
+            var file = Path.Combine(Path.GetTempPath(), "vallalia-upload-" + Guid.NewGuid().ToString("N") + ".pdf");
+            File.WriteAllBytes(file, new byte[] { 0x25, 0x50, 0x44, 0x46, 0x00, 0xFF, 0x0D, 0x0A, 0x42 });
+            var docs = new TransferDocuments { new TransferDocumentDTS(file, DtsCategoryEnum.Kontoauszüge, "PDF") };
+            var statuses = new List<TransferStatusEnum>();
+            using (var done = new ManualResetEventSlim())
+            {
+                new Transfer(manager.AuthenticationData, docs, (doc, status, message) => { lock (statuses) statuses.Add(status); },
+                    status => done.Set()).Start();
+                Assert.True(done.Wait(TimeSpan.FromSeconds(30)));
+            }
+            File.Delete(file);
+
+            Assert.Equal(TransferStatusEnum.FileFinished, statuses[statuses.Count - 1]);
+            var upload = Assert.Single(_portal.Uploads);
+            Assert.Equal("mueller", upload.User);
+            Assert.Equal(Path.GetFileName(file), upload.FileName);
+            Assert.Equal("2", upload.Fields["art"]);
+            Assert.Equal(new byte[] { 0x25, 0x50, 0x44, 0x46, 0x00, 0xFF, 0x0D, 0x0A, 0x42 }, File.ReadAllBytes(upload.StoredPath));
         }
     }
 }
