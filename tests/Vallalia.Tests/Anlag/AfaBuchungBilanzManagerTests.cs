@@ -9,7 +9,8 @@ using Xunit;
 namespace Vallalia.Tests.Anlag
 {
     /// <summary>
-    /// The year-end depreciation posting of 015's AfaBuchungBilanzManager.GenerateAbschreibung, against the PostgreSQL
+    /// The year-end depreciation posting of 015's AfaBuchungBilanzManager.GenerateAbschreibung and a full disposal through
+    /// AfaCalculator.BuchenAbschreibung, against the PostgreSQL
     /// server that VALLALIA_TEST_PG names (a database of its own; without the variable the test does nothing).
     /// </summary>
     public sealed class AfaBuchungBilanzManagerTests : IDisposable
@@ -63,56 +64,7 @@ namespace Vallalia.Tests.Anlag
             using (var con = new VallaliaDbConnection(server.Host, server.Port, server.Username, server.Password ?? string.Empty, database))
             using (var pool = new ManagerPool("W:", con))
             {
-                CreateTables(pool);
-                // tax key 99 of the program's own archive, with its data since 2000
-                var sts99 = new Steuerschluessel { Nummer = 99, ArchivKz = ArchivKennzeichnen.Vallalia };
-                sts99.AddDaten(new DateTime(2000, 1, 1));
-                pool.GetManager<SteuerschluesselManager>().SaveSteuerschluessel(new[] { sts99 });
-
-                // the client with fiscal year 2026 and its accounts: asset 0490, depreciation 4830, special AfA 4850,
-                // AHK reduction 4860
-                var plan = new Kontenplan { Nummer = 3, Bezeichnung = "SKR 03" };
-                pool.GetManager<KontenplanManager>().SaveKontenplan(plan);
-                var wj = new DrariRia.Wirtschaftsjahr { KontenplanId = plan.Id, Beginndatum = new DateTime(2026, 1, 1), Endedatum = new DateTime(2026, 12, 31), Status = WirtschaftsjahrStatus.Aktuell };
-                var stamm = new DrariRia.Mandant { Nummer = 1001, Bezeichnung = "Müller GmbH", Person = new DrariRia.JuristischePerson() };
-                stamm.Wirtschaftsjahre.Add(wj);
-                stamm.WirtschaftsjahreLoaded = true;
-                pool.GetManager<DrariRia.MandantManager>().SaveMandant(stamm);
-                pool.GetManager<SachkontenManager>().SaveSachkonten(new[] { "0490", "4830", "4850", "4860" }.Select(n => Archivkonto(plan, n)).ToArray());
-                pool.GetManager<SachkontenManager>().ImportSachkontenMandant(stamm.Id);
-
-                var mandant = new AfaMandant { Id = stamm.Id };
-                mandant.AddAfaZeitraum(new AfaZeitraum(wj, false, false, false, false, false), false);
-                mandant.SetAktuellesWirtschafsjahr(new DateTime(2026, 12, 31));
-                pool.GetManager<AfaMandantManager>().LoadMandantenSachkonten(mandant);
-                long anlage = KontoId(mandant, "0490"), afaKonto = KontoId(mandant, "4830");
-                mandant.KZLaufendeAfAId = afaKonto;
-                mandant.KZSonderafaId = KontoId(mandant, "4850");
-                mandant.KZAhkMinderungOhneKfzId = KontoId(mandant, "4860");
-
-                // linear over 60 months (HGB), time-proportional in the first year
-                DateTime von = new DateTime(2000, 1, 1), bis = new DateTime(2099, 12, 31);
-                var hgb = new AfaBerechnungHGB { ErstesJahr = AfaErstesJahr.Zeitanteilig, Abschreibungsdauer = 60, Folgejahre = ArtenAfa.Linear };
-                pool.GetManager<AfaBerechnungHGBManager>().InsertNew(hgb);
-                var gueltigkeit = new AfaArtGueltigkeit { AfaArtGueltigVon = von, AfaArtGueltigBis = bis, BerechnungHGB = hgb };
-                pool.GetManager<AfaArtGueltigkeitManager>().InsertNew(gueltigkeit);
-                var art = new AfaArt { Bezeichnung = "linear" };
-                pool.GetManager<AfaArtManager>().InsertNew(art);
-                pool.GetManager<AfaArtManager>().AddGueltigkeiten(von, bis, art.Id, gueltigkeit.Id);
-                var gesetz = new AfaGesetz { Paragraph = "§ 253 HGB" };
-                pool.GetManager<AfaGesetzManager>().InsertNew(gesetz);
-                pool.GetManager<AfaGesetzManager>().AddGesetzAfaArten(von, bis, gesetz.Id, art.Id);
-
-                // one asset bought on 15.04.2026 for 12,000 on account 0490
-                var pos = new AfaWgPosition { MandantId = stamm.Id, MandId = stamm.Id, Bezeichnung = "BGA", PositionsTyp = AfaPositionsTyp.Immateriell };
-                pool.GetManager<AfaPositionenManager>().InsertNew(pos);
-                var konto = new AfaWgKonto { Kontonummer = 490, SachkontoId = anlage };
-                pool.GetManager<WgKontoManager>().InsertNew(konto);
-                pool.GetManager<AfaPositionenManager>().AddWgKonten(von, bis, pos.Id, konto.Id);
-                var wg = new AfaWirtschaftsgut { AfaArtHGBId = art.Id, ErinnerungswertHGB = AfaErinnerungswert.man1Eur, Nummer = 1, Bezeichnung = "Regal", AfaMonateHGB = 60, BeginnAbschreibung = new DateTime(2026, 4, 15), Anschaffungsdatum = new DateTime(2026, 4, 15) };
-                pool.GetManager<AfaWirtschaftsgutManager>().InsertNew(wg);
-                pool.GetManager<WgKontoManager>().AddWgListe(von, bis, konto.Id, wg.Id);
-                pool.GetManager<AfaBuchungManager>().InsertNew(new AfaBuchung { WirtschaftsgutId = wg.Id, AfaBuchungsart = AfaWgBuchungsart.Anschaffung, Buchungsdatum = new DateTime(2026, 4, 15), AHK = 12000m, BuchwertAktuell = 12000m, MonateRestnutzung = 60 });
+                var (stamm, wj, mandant, wg, sts99, anlage, afaKonto) = CreateAsset(pool);
 
                 // commercial balance (buchungsart 3): April to December, 9 months of 200
                 decimal[] r = pool.GetManager<AfaBuchungBilanzManager>().GenerateAbschreibung("W:", mandant, 3, new DateTime(2026, 12, 31), null, null);
@@ -135,6 +87,91 @@ namespace Vallalia.Tests.Anlag
                 Assert.Contains(buchung.Id, loader.LoadBuchungenBilanz(stamm.Id, wj.Beginndatum, wj.Endedatum, buchung.Typ, new[] { buchung.BetragTyp }, false, false).Keys);
                 Assert.Contains(buchung.Id, loader.LoadBuchungenWithBuchungscode(stamm.Id, wj.Id, buchung.Typ, new System.Collections.Generic.List<Buchungscodes> { buchung.Buchungscode }).Keys);
             }
+        }
+
+        [Fact]
+        public void AFullDisposalLeavesNoBookValueAndMovesTheRestToTheDisposal()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            var server = new NpgsqlConnectionStringBuilder(adminConnectionString);
+            using (var con = new VallaliaDbConnection(server.Host, server.Port, server.Username, server.Password ?? string.Empty, database))
+            using (var pool = new ManagerPool("W:", con))
+            {
+                var (_, _, mandant, neu, _, _, _) = CreateAsset(pool);
+
+                // the bookkeeping hands in the disposal (sold for 9,000 net on 30.09.2026) as the asset postings do
+                var positionen = pool.GetManager<AfaPositionenManager>().GetPositionen(mandant, GliederungsdatenEnum.Wirtschaftsgut);
+                var wg = positionen.FindWirtschaftsgut(neu.Id);
+                var abgang = new AfaAccessFibuBuchung { AfaWgBuchungsart = AfaWgBuchungsart.Vollabgang, BuchungHbSb = BetrachtungBilanz.Handelsbilanz, Datum = new DateTime(2026, 9, 30), NettoBetrag = 9000m, ErfText = "Verkauf Regal" };
+                AfaCalculator.BuchenAbschreibung(pool, mandant, positionen, wg, abgang);
+
+                // the whole cost leaves; with no depreciation booked this year the book value of 12,000 goes out as the rest
+                var b = Assert.Single(pool.GetManager<AfaBuchungManager>().LoadList(new long[0]).Values, x => x.AfaBuchungsart == AfaWgBuchungsart.Vollabgang);
+                Assert.Equal(new DateTime(2026, 9, 30), b.Buchungsdatum);
+                Assert.Equal(12000m, b.Abgang);
+                Assert.Equal(0m, b.BuchwertAktuell);
+                Assert.Equal(12000m, b.AbgangRestbuchwert);
+                Assert.Equal(9000m, b.AufwandErtrag);
+                Assert.Equal(wg.Id, abgang.WgId);
+            }
+        }
+
+        // the client with fiscal year 2026 and one asset bought on 15.04.2026 for 12,000, linear over 60 months (HGB)
+        private static (DrariRia.Mandant, DrariRia.Wirtschaftsjahr, AfaMandant, AfaWirtschaftsgut, Steuerschluessel, long, long) CreateAsset(ManagerPool pool)
+        {
+            CreateTables(pool);
+            // tax key 99 of the program's own archive, with its data since 2000
+            var sts99 = new Steuerschluessel { Nummer = 99, ArchivKz = ArchivKennzeichnen.Vallalia };
+            sts99.AddDaten(new DateTime(2000, 1, 1));
+            pool.GetManager<SteuerschluesselManager>().SaveSteuerschluessel(new[] { sts99 });
+
+            // the client with fiscal year 2026 and its accounts: asset 0490, depreciation 4830, special AfA 4850,
+            // AHK reduction 4860
+            var plan = new Kontenplan { Nummer = 3, Bezeichnung = "SKR 03" };
+            pool.GetManager<KontenplanManager>().SaveKontenplan(plan);
+            var wj = new DrariRia.Wirtschaftsjahr { KontenplanId = plan.Id, Beginndatum = new DateTime(2026, 1, 1), Endedatum = new DateTime(2026, 12, 31), Status = WirtschaftsjahrStatus.Aktuell };
+            var stamm = new DrariRia.Mandant { Nummer = 1001, Bezeichnung = "Müller GmbH", Person = new DrariRia.JuristischePerson() };
+            stamm.Wirtschaftsjahre.Add(wj);
+            stamm.WirtschaftsjahreLoaded = true;
+            pool.GetManager<DrariRia.MandantManager>().SaveMandant(stamm);
+            pool.GetManager<SachkontenManager>().SaveSachkonten(new[] { "0490", "4830", "4850", "4860" }.Select(n => Archivkonto(plan, n)).ToArray());
+            pool.GetManager<SachkontenManager>().ImportSachkontenMandant(stamm.Id);
+
+            var mandant = new AfaMandant { Id = stamm.Id };
+            mandant.AddAfaZeitraum(new AfaZeitraum(wj, false, false, false, false, false), false);
+            mandant.SetAktuellesWirtschafsjahr(new DateTime(2026, 12, 31));
+            pool.GetManager<AfaMandantManager>().LoadMandantenSachkonten(mandant);
+            long anlage = KontoId(mandant, "0490"), afaKonto = KontoId(mandant, "4830");
+            mandant.KZLaufendeAfAId = afaKonto;
+            mandant.KZSonderafaId = KontoId(mandant, "4850");
+            mandant.KZAhkMinderungOhneKfzId = KontoId(mandant, "4860");
+
+            // linear over 60 months (HGB), time-proportional in the first year
+            DateTime von = new DateTime(2000, 1, 1), bis = new DateTime(2099, 12, 31);
+            var hgb = new AfaBerechnungHGB { ErstesJahr = AfaErstesJahr.Zeitanteilig, Abschreibungsdauer = 60, Folgejahre = ArtenAfa.Linear };
+            pool.GetManager<AfaBerechnungHGBManager>().InsertNew(hgb);
+            var gueltigkeit = new AfaArtGueltigkeit { AfaArtGueltigVon = von, AfaArtGueltigBis = bis, BerechnungHGB = hgb };
+            pool.GetManager<AfaArtGueltigkeitManager>().InsertNew(gueltigkeit);
+            var art = new AfaArt { Bezeichnung = "linear" };
+            pool.GetManager<AfaArtManager>().InsertNew(art);
+            pool.GetManager<AfaArtManager>().AddGueltigkeiten(von, bis, art.Id, gueltigkeit.Id);
+            var gesetz = new AfaGesetz { Paragraph = "§ 253 HGB" };
+            pool.GetManager<AfaGesetzManager>().InsertNew(gesetz);
+            pool.GetManager<AfaGesetzManager>().AddGesetzAfaArten(von, bis, gesetz.Id, art.Id);
+
+            // one asset bought on 15.04.2026 for 12,000 on account 0490
+            var pos = new AfaWgPosition { MandantId = stamm.Id, MandId = stamm.Id, Bezeichnung = "BGA", PositionsTyp = AfaPositionsTyp.Immateriell };
+            pool.GetManager<AfaPositionenManager>().InsertNew(pos);
+            var konto = new AfaWgKonto { Kontonummer = 490, SachkontoId = anlage };
+            pool.GetManager<WgKontoManager>().InsertNew(konto);
+            pool.GetManager<AfaPositionenManager>().AddWgKonten(von, bis, pos.Id, konto.Id);
+            var wg = new AfaWirtschaftsgut { AfaArtHGBId = art.Id, ErinnerungswertHGB = AfaErinnerungswert.man1Eur, Nummer = 1, Bezeichnung = "Regal", AfaMonateHGB = 60, BeginnAbschreibung = new DateTime(2026, 4, 15), Anschaffungsdatum = new DateTime(2026, 4, 15) };
+            pool.GetManager<AfaWirtschaftsgutManager>().InsertNew(wg);
+            pool.GetManager<WgKontoManager>().AddWgListe(von, bis, konto.Id, wg.Id);
+            pool.GetManager<AfaBuchungManager>().InsertNew(new AfaBuchung { WirtschaftsgutId = wg.Id, AfaBuchungsart = AfaWgBuchungsart.Anschaffung, Buchungsdatum = new DateTime(2026, 4, 15), AHK = 12000m, BuchwertAktuell = 12000m, MonateRestnutzung = 60 });
+            return (stamm, wj, mandant, wg, sts99, anlage, afaKonto);
         }
 
         private static Sachkonto Archivkonto(Kontenplan plan, string nummer)
