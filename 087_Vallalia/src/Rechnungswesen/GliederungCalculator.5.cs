@@ -583,6 +583,7 @@ namespace Vallalia.Rechnungswesen
 				case GliederungPositionstyp.UeberschriftXXI:
 					cVal = GetKapitalfehlbetrag(glCurr, stichtag, zeitraum);
 					break;
+				case GliederungPositionstyp.None: // this version's account position (GliederungPositionDaten.IsKontenAllowed)
 				case GliederungPositionstyp.Konto:
 				case GliederungPositionstyp.Spalte:
 				#region
