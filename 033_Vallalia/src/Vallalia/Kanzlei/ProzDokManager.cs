@@ -3,7 +3,7 @@ using Vallalia.Data;
 namespace Vallalia.Kanzlei
 {
     /// <summary>
-    /// Reads and writes the documents of the processes (table <c>prozdok</c>).
+    /// Verwaltungsklasse für die Dokumente der Prozesse (Tabelle <c>prozdok</c>).
     /// </summary>
     public class ProzDokManager : ManagerBase<ProzDok>
     {

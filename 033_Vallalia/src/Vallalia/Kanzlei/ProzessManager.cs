@@ -8,7 +8,7 @@ using Vallalia.Messaging;
 namespace Vallalia.Kanzlei
 {
     /// <summary>
-    /// Finds the processes of persons and clients and files documents in them (tables <c>prozess</c>, <c>prozdok</c>).
+    /// Findet die Prozesse von Personen und Mandanten und legt Dokumente in ihnen ab (Tabellen <c>prozess</c>, <c>prozdok</c>).
     /// </summary>
     public class ProzessManager : ManagerBase<Prozess>
     {
@@ -27,25 +27,25 @@ namespace Vallalia.Kanzlei
         {
         }
 
-        /// <summary>The (not deleted) process of the person, the oldest where there are several; null if none.</summary>
+        /// <summary>Der (nicht gelöschte) Prozess der Person, bei mehreren der älteste; null, wenn es keinen gibt.</summary>
         public Prozess FindPersonProzess(long personId)
         {
             return LoadWhere("personid = @personid", personId).Values.OrderBy(p => p.Id).FirstOrDefault();
         }
 
-        /// <summary>The (not deleted) process of the client, the oldest where there are several; null if none.</summary>
+        /// <summary>Der (nicht gelöschte) Prozess des Mandanten, bei mehreren der älteste; null, wenn es keinen gibt.</summary>
         public Prozess FindMandantProzess(long mandantId)
         {
             return LoadWhere("mandantid = @mandantid", mandantId).Values.OrderBy(p => p.Id).FirstOrDefault();
         }
 
         /// <summary>
-        /// Files the document in the process: it goes into the process's document pool (no position), under
-        /// the document's file name and description. Returns the new entries.
+        /// Legt das Dokument im Prozess ab: in dessen Dokumentenpool (ohne Position), unter Dateiname und
+        /// Beschreibung des Dokuments. Gibt die neuen Einträge zurück.
         /// </summary>
         /// <remarks>
-        /// The evaluation type, fiscal year and key date would pick the positions of the process the
-        /// document also belongs to; no position model of the processes is loaded here, so they are not used.
+        /// Auswertungsart, Wirtschaftsjahr und Stichtag würden die Positionen des Prozesses wählen, zu denen das
+        /// Dokument auch gehört; ein Positionsmodell der Prozesse wird hier nicht geladen, sie bleiben ungenutzt.
         /// </remarks>
         public List<ProzDok> AddDokumentZuordnungen(Dokument dokument, Prozess prozess, ProzAuswertungstyp auswertungstyp, Wirtschaftsjahr wj, DateTime stichtag)
         {
@@ -64,7 +64,7 @@ namespace Vallalia.Kanzlei
             return new List<ProzDok> { prozDok };
         }
 
-        /// <summary>Tells the clients of the drive that documents were filed in processes.</summary>
+        /// <summary>Meldet den Clients des Laufwerks, dass Dokumente in Prozessen abgelegt wurden.</summary>
         public static void BroadcastProzessDokumentCreatedMessage(string laufwerk, List<ProzDok> prozDoks)
         {
             if (prozDoks == null || prozDoks.Count == 0)
