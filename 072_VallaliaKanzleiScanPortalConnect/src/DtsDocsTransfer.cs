@@ -7,6 +7,8 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using Vallalia.Kanzlei.Scan.Portal.Connection.Properties;
+using DTSCategoryEnum = Vallalia.Portal.Connection.DTSCategoryEnum;
+using TransferStatusEnum = Vallalia.Portal.Connection.TransferStatusEnum;
 
 namespace Vallalia.Kanzlei.Scan.Portal.Connection
 {
@@ -131,7 +133,8 @@ namespace Vallalia.Kanzlei.Scan.Portal.Connection
 				header.Append("filename=\"" + doc.Name + "\"\r\nContent-Type: application/octet-stream\r\n\r\n");
 				var postHeader = Encoding.UTF8.GetBytes(header.ToString());
 				var boundaryBytes = Encoding.UTF8.GetBytes("\r\n--" + boundary + "\r\n");
-				const string url = "https://www.uploadportal.example/asp.client/1.0.0.9.6";
+				// The portal's client scripts, as Transfer reaches upload_dts.php.
+				var url = Properties.Settings.Default.PortalServer;
 
 				var request = WebRequest.Create(string.Format("{0}/{1}?lang={2}", url, "upload_dts.php", Thread.CurrentThread.CurrentUICulture.IetfLanguageTag)); //upload_dts.php
 				request.Method = "POST";

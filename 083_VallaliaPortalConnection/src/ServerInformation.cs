@@ -16,10 +16,10 @@ namespace Vallalia.Portal.Connection
     public static string PortalDiscovery => "https://portal.example/checkPortalUri.php";
 
     /// <summary>
-    /// Stays null until LoadPortalServer succeeds; every URL derived from it is invalid before
-    /// then.
+    /// Stays null until LoadPortalServer succeeds or the scan client's start sets it; every URL
+    /// derived from it is invalid before then.
     /// </summary>
-    public static string PortalServer { get; private set; }
+    public static string PortalServer { get; set; }
 
     public const int CurrentVersion = 3;
     public const string AspClientVersion = "2.4.755.0";

@@ -224,7 +224,7 @@ namespace vallalia.workflow3.ui.Dialogs
                 else
                 {
                     Trace.TraceInformation("Scan Dialog: No Scanner found.");
-                    this.MsgBox("Keine Scanner gefunden.", null, null, MbButtons.OK, MbButtons.OK, MbIcons.None);
+                    this.MsgBox("Keine Scanner gefunden.", null, null, MbButtons.Ok, MbButtons.Ok, MbIcons.None);
                 }
             }
             catch (Exception ex)

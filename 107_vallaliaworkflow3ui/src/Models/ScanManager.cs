@@ -15,6 +15,16 @@ namespace vallalia.workflow3.ui.Models
         private readonly HashSet<ScanSeite> _seiten = new HashSet<ScanSeite>();
         private ScanDokument _currentScanDokument;
 
+        public ScanManager(WorkflowModel workflowModel)
+        {
+            WorkflowModel = workflowModel;
+        }
+
+        /// <summary>
+        /// The workflow the documents are scanned for; the dialog takes its options from it.
+        /// </summary>
+        public WorkflowModel WorkflowModel { get; }
+
         /// <summary>
         /// The dispatcher of the thread that made the manager; the documents run their delayed cleanup on it.
         /// </summary>
@@ -47,6 +57,42 @@ namespace vallalia.workflow3.ui.Models
                 _seiten.Remove(seite);
                 seite.Dispose();
             }
+        }
+
+        /// <summary>
+        /// Writes each document with pages into a TIFF of its own, adds the paths to fileNames (null
+        /// when the mailbox files did not load) and releases the documents. The scanner's files
+        /// (scanned) are temp files that the release deletes; mailbox files are kept, backed up by
+        /// ScanDokument.Save.
+        /// </summary>
+        public void Save(List<string> fileNames, bool scanned)
+        {
+            foreach (var dokument in Dokumente.OfType<ScanDokument>())
+            {
+                var file = dokument.Save(null);
+                if (file != null)
+                    fileNames?.Add(file);
+            }
+            Release();
+        }
+
+        /// <summary>
+        /// Drops the documents and their pages unsaved.
+        /// </summary>
+        public void Cancel()
+        {
+            Release();
+        }
+
+        private void Release()
+        {
+            CurrentScanDokument = null;
+            foreach (var dokument in Dokumente.OfType<ScanDokument>().ToList())
+                dokument.Dispose();
+            Dokumente.Clear();
+            foreach (var seite in _seiten)
+                seite.Dispose();
+            _seiten.Clear();
         }
 
         /// <summary>

@@ -90,6 +90,8 @@ namespace vallalia.workflow3.ui.Models
 
         public DateTime ErstellDatum => WorkflowObjekt.ErstelltAm;
 
+        public DateTime GesichertDatum => WorkflowObjekt.GeaendertAm; // guess: "saved" is the object's last save
+
         public bool IsLocked => overrideLocked || objectLock != null;
 
         public int ExpandedItem

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using Vallalia.Kanzlei.Scan.Portal.Connection;
 using Vallalia.Stubs.Portal;
@@ -8,6 +9,7 @@ using Xunit;
 using PortalSettings = Vallalia.Kanzlei.Scan.Portal.Connection.Properties.Settings;
 using AuthenticationStatusEnum = Vallalia.Portal.Connection.AuthenticationStatusEnum;
 using DtsCategoryEnum = Vallalia.Portal.Connection.DtsCategoryEnum;
+using DTSCategoryEnum = Vallalia.Portal.Connection.DTSCategoryEnum;
 using TransferDocumentDTS = Vallalia.Portal.Connection.TransferDocumentDTS;
 using TransferDocuments = Vallalia.Portal.Connection.TransferDocuments;
 using TransferStatusEnum = Vallalia.Portal.Connection.TransferStatusEnum;
@@ -98,6 +100,32 @@ namespace Vallalia.Tests.Scan
             Assert.Equal(Path.GetFileName(file), upload.FileName);
             Assert.Equal("2", upload.Fields["art"]);
             Assert.Equal(new byte[] { 0x25, 0x50, 0x44, 0x46, 0x00, 0xFF, 0x0D, 0x0A, 0x42 }, File.ReadAllBytes(upload.StoredPath));
+        }
+
+        [Fact]
+        public void DtsUploadSendsASepaFileAsItsOwnCategory()
+        {
+            var manager = new AuthManager();
+            Assert.Equal(AuthenticationStatusEnum.FinishLogin, SignIn(manager, "geheim").Last().Key);
+            var file = Path.Combine(Path.GetTempPath(), "vallalia-sepa-" + Guid.NewGuid().ToString("N") + ".xml");
+            File.WriteAllText(file, "<Document/>");
+            var item = new DTSItem(file, DTSCategoryEnum.DTAUS, "XML");
+            var statuses = new List<TransferStatusEnum>();
+            using (var done = new ManualResetEventSlim())
+            {
+                new DtsDocsTransfer(manager.AuthenticationData, new List<DTSItem> { item }, (doc, status, message) => { lock (statuses) statuses.Add(status); },
+                    status => done.Set()).Start();
+                Assert.True(done.Wait(TimeSpan.FromSeconds(30)));
+            }
+            File.Delete(file);
+
+            Assert.Equal(TransferStatusEnum.FileFinished, statuses.Last());
+            Assert.Empty(item.Errors);
+            var upload = Assert.Single(_portal.Uploads);
+            Assert.Equal(Path.GetFileName(file), upload.FileName);
+            // a SEPA file of the DTAUS category goes as category 12
+            Assert.Equal("12", upload.Fields["art"]);
+            Assert.Equal("<Document/>", File.ReadAllText(upload.StoredPath));
         }
     }
 }

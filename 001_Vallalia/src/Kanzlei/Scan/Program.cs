@@ -64,6 +64,11 @@ namespace Vallalia.Kanzlei.Scan
 					props.Default.Mandant	= autenticatDlg.User;
 					props.Default.Save();
 
+					// The portal classes of Vallalia.Portal.Connection (dashboard, downloads, password change)
+					// build their addresses on its PortalServer: the base of the scripts address signed in at.
+					Vallalia.Portal.Connection.ServerInformation.PortalServer =
+						new Uri(new Uri(Portal.Connection.Properties.Settings.Default.PortalServer + "/"), "../..").ToString().TrimEnd('/');
+
 					InfragisticsLocalizer.AutoLocalizationEnabled = true;
 					
 					if (autenticatDlg.Sachbearbeiter)
