@@ -674,6 +674,12 @@ namespace Vallalia {
         BilanzUndGuV_Beide,
         BilanzUndGuV_Aktiv,
         BilanzUndGuV_Passiv,
+        // guess: other-version areas of 098 KontenExporter's account display (values appended)
+        GuVKupvgsStaf1,
+        GuVKupvgsStaf2,
+        GuVGkvg,
+        CFKuerg,
+        CFGkrg,
     }
     
     /// <summary>
