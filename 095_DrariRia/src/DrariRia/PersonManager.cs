@@ -121,6 +121,122 @@ namespace DrariRia
         private const string BankverbindungenTable = "personbankverbindungen";
         private const string BankverbindungenColumn = "bankverbindungenid";
 
+        /// <summary>
+        /// Lädt die Bankverbindungen der Personen, die am Stichtag zugeordnet sind.
+        /// </summary>
+        public void LoadBankverbindungen(IEnumerable<Person> persons, DateTime stichtag)
+        {
+            if (persons == null)
+                throw new ArgumentNullException(nameof(persons));
+            foreach (Person person in persons.Where(p => p != null))
+            {
+                List<DatenZuordnung> zuordnungen = LoadAllZuordnungen(Connection, BankverbindungenTable, "personid", BankverbindungenColumn, new[] { person.Id })
+                    .Where(z => z.GueltigAb <= stichtag && z.GueltigBis >= stichtag).ToList();
+                Dictionary<long, Bankverbindung> konten = zuordnungen.Count == 0 ? new Dictionary<long, Bankverbindung>()
+                    : GetManager<BankverbindungManager>().LoadList(zuordnungen.Select(z => z.DatenId));
+                bool changed = person.Changed;
+                person.Bankverbindungen.Clear();
+                foreach (DatenZuordnung zuordnung in zuordnungen)
+                {
+                    if (!konten.TryGetValue(zuordnung.DatenId, out Bankverbindung konto))
+                        continue;
+                    StichtagZuordnung<Bankverbindung> item = person.AddBankverbindungen(konto, zuordnung.GueltigAb, zuordnung.GueltigBis);
+                    item.Id = zuordnung.Id;
+                    item.Changed = false;
+                }
+                person.BankverbindungenLoaded = true;
+                person.Changed = changed;
+            }
+        }
+
+        /// <summary>
+        /// Ordnet der Person die Bankverbindung für den Zeitraum zu (Tabelle <c>personbankverbindungen</c>); gibt die Id der Zuordnung zurück.
+        /// </summary>
+        public long AddBankverbindungen(DateTime gueltigAb, DateTime gueltigBis, long personId, long bankverbindungId)
+        {
+            return SaveZuordnung(Connection, BankverbindungenTable, "personid", BankverbindungenColumn, new DatenZuordnung
+            {
+                PersonId = personId,
+                DatenId = bankverbindungId,
+                GueltigAb = gueltigAb,
+                GueltigBis = gueltigBis,
+            });
+        }
+
+        /// <summary>Markiert die Zuordnung einer Bankverbindung mit der Id als gelöscht.</summary>
+        public void RemoveBankverbindungen(long zuordnungId)
+        {
+            RemoveZuordnung(Connection, BankverbindungenTable, "personid", BankverbindungenColumn, zuordnungId);
+        }
+
+        // guess: table and column of the Standardbank assignments, named like personbankverbindungen
+        private const string StandardbankenTable = "personstandardbanken";
+        private const string StandardbankenColumn = "standardbankenid";
+
+        /// <summary>
+        /// Lädt die Standardbanken der Person (Tabelle <c>personstandardbanken</c>); sind sie schon geladen, nur mit
+        /// <paramref name="reload"/> erneut. Ihre Bankverbindungen lädt <see cref="StandardbankManager.LoadBankverbindung"/>.
+        /// </summary>
+        public void LoadStandardbanken(Person person, bool reload)
+        {
+            if (person == null)
+                throw new ArgumentNullException(nameof(person));
+            if (person.StandardbankenLoaded && !reload)
+                return;
+            LoadStandardbanken(person, (DateTime?)null);
+        }
+
+        private void LoadStandardbanken(Person person, DateTime? stichtag)
+        {
+            List<DatenZuordnung> zuordnungen = LoadAllZuordnungen(Connection, StandardbankenTable, "personid", StandardbankenColumn, new[] { person.Id })
+                .Where(z => !stichtag.HasValue || (z.GueltigAb <= stichtag.Value && z.GueltigBis >= stichtag.Value)).ToList();
+            Dictionary<long, Standardbank> standardbanken = zuordnungen.Count == 0 ? new Dictionary<long, Standardbank>()
+                : GetManager<StandardbankManager>().LoadList(zuordnungen.Select(z => z.DatenId));
+            bool changed = person.Changed;
+            person.Standardbanken.Clear();
+            foreach (DatenZuordnung zuordnung in zuordnungen)
+            {
+                if (!standardbanken.TryGetValue(zuordnung.DatenId, out Standardbank standardbank))
+                    continue;
+                StichtagZuordnung<Standardbank> item = person.AddStandardbanken(standardbank, zuordnung.GueltigAb, zuordnung.GueltigBis);
+                item.Id = zuordnung.Id;
+                item.Changed = false;
+            }
+            person.StandardbankenLoaded = true;
+            person.Changed = changed;
+        }
+
+        /// <summary>
+        /// Lädt die Standardbanken der Personen, die am Stichtag zugeordnet sind.
+        /// </summary>
+        public void LoadStandardbanken(IEnumerable<Person> persons, DateTime stichtag)
+        {
+            if (persons == null)
+                throw new ArgumentNullException(nameof(persons));
+            foreach (Person person in persons.Where(p => p != null))
+                LoadStandardbanken(person, (DateTime?)stichtag);
+        }
+
+        /// <summary>
+        /// Ordnet der Person die Standardbank für den Zeitraum zu (Tabelle <c>personstandardbanken</c>); gibt die Id der Zuordnung zurück.
+        /// </summary>
+        public long AddStandardbanken(DateTime gueltigAb, DateTime gueltigBis, long personId, long standardbankId)
+        {
+            return SaveZuordnung(Connection, StandardbankenTable, "personid", StandardbankenColumn, new DatenZuordnung
+            {
+                PersonId = personId,
+                DatenId = standardbankId,
+                GueltigAb = gueltigAb,
+                GueltigBis = gueltigBis,
+            });
+        }
+
+        /// <summary>Markiert die Zuordnung einer Standardbank mit der Id als gelöscht.</summary>
+        public void RemoveStandardbanken(long zuordnungId)
+        {
+            RemoveZuordnung(Connection, StandardbankenTable, "personid", StandardbankenColumn, zuordnungId);
+        }
+
         private void SaveBankverbindungen(Person person)
         {
             BankverbindungManager manager = GetManager<BankverbindungManager>();

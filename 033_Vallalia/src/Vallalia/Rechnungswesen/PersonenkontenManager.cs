@@ -53,6 +53,22 @@ namespace Vallalia.Rechnungswesen
             return result;
         }
 
+        /// <summary>Das Personenkonto (Debitor oder Kreditor) mit der Id und seinen Daten; null, wenn es keines gibt.</summary>
+        public Personenkonto LoadPersonenkonto(long id)
+        {
+            Personenkonto konto = LoadWhere("typ IN (@Debitor, @Kreditor) AND id = @Id", KontenTypen.Debitor, KontenTypen.Kreditor, id).Values.FirstOrDefault();
+            if (konto != null)
+                LoadPersonenkontodaten(new[] { konto });
+            return konto;
+        }
+
+        /// <summary>Markiert die Personenkonten als gelöscht (ohne ihre Daten, die nur über das Konto geladen werden).</summary>
+        public void RemovePersonenkonten(IEnumerable<Personenkonto> konten)
+        {
+            foreach (Personenkonto konto in konten)
+                RemoveExisting(konto);
+        }
+
         /// <summary>
         /// Die Personenkonten mit den Ids unter den Konten des Mandanten (oder, für Mandant 0, des Archivs).
         /// </summary>
