@@ -51,5 +51,6 @@ namespace Vallalia.Security
 		PostgreSql = 19, // guess: appended for 078 ObjectManager (logon against the PostgreSQL database)
 		NoAuthentication = ClassicSachbearbeiter, // guess: for 113 KundeninfoSyncManager (the modes that know a logged-in clerk)
 		Vallalia = ClassicFileFallback, // guess: for 113 KundeninfoSyncManager
+		Connector = 20, // guess: appended for 095 EditKundeninfoPersonExControl (the mode that subscribes to change broadcasts)
 	}
 }

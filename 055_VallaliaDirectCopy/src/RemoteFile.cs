@@ -1,7 +1,7 @@
 using System;
 
 namespace Vallalia.DirectCopy {
-    public class RemoteFile : IRemoteFile {
+    public class RemoteFile : IRemoteFile, Vallalia.Net.IRemoteFile {
         private string remoteFileName;
         private string fileName;
 

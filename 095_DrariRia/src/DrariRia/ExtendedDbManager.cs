@@ -6,7 +6,7 @@ using Vallalia;
 namespace DrariRia
 {
     /// <summary>
-    /// Lädt die Listen der Auswahldialoge (öffentliche Einrichtungen) über die Manager eines Pools.
+    /// Lädt die Listen der Auswahldialoge (öffentliche Einrichtungen, Personen) über die Manager eines Pools.
     /// </summary>
     public sealed class ExtendedDbManager : IDisposable
     {
@@ -35,6 +35,33 @@ namespace DrariRia
                 result.AddRange(list.Values.Cast<OeffEinrichtung>().Select(o => new OeffEinrichtungExtended(o)));
             }
             return result.OrderBy(o => o.OeffEinrichtungTyp).ThenBy(o => o.Name, StringComparer.CurrentCultureIgnoreCase).ToList();
+        }
+
+        /// <summary>
+        /// Lädt die Personen mit den Ids (keine Ids: keine Person) mit ihren Daten und Anschriften samt Land, nach Name
+        /// sortiert. Aufrufer: PersonForm.OnShown.
+        /// </summary>
+        /// <param name="stichtag">Der Stichtag der Listen; die Personen und ihre Anschriften dieses Stands sind nicht datiert.</param>
+        public List<PersonExtended> LoadPersonen(IEnumerable<long> personIds, DateTime stichtag)
+        {
+            long[] ids = (personIds ?? new long[0]).Distinct().ToArray();
+            if (ids.Length == 0)
+                return new List<PersonExtended>();
+            PersonManager manager = pool.GetManager<PersonManager>();
+            var result = new List<PersonExtended>();
+            foreach (Person person in manager.LoadPersonen(ids, false).Values)
+            {
+                manager.LoadAnschriften(person, true, false);
+                result.Add(new PersonExtended(person));
+            }
+            result.Sort();
+            return result;
+        }
+
+        /// <summary>Lädt die Person mit der Id wie <see cref="LoadPersonen"/>; <c>null</c>, wenn es sie nicht gibt.</summary>
+        public PersonExtended LoadPersonDirect(long personId, DateTime stichtag)
+        {
+            return LoadPersonen(new[] { personId }, stichtag).FirstOrDefault();
         }
 
         public void Dispose()

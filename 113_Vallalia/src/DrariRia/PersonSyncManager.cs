@@ -28,7 +28,7 @@ namespace DrariRia {
 		private VallaliaDbConnection adrConn;
 		private VallaliaDbConnection orgConn;
 		private readonly Firma destFirma;
-		private Diagnostics.LogFileTraceListener logFile;
+		private Vallalia.Diagnostics.LogFileTraceListener logFile;
 
 		/// <summary>
 		/// Initializes a new instance of the <see cref="PersonSyncManager" /> class.
@@ -61,11 +61,11 @@ namespace DrariRia {
 				mgrPool = pool;
 			}
 
-			// Only Exec and ExecUser modes are supported. The authenticated account name is stored
+			// Only the classic clerk modes are supported. The authenticated account name is stored
 			// in the Sachbearbeiter audit fields.
 			switch (AuthContext.Mode) {
-			case AuthenticationMode.Exec:
-			case AuthenticationMode.ExecUser:
+			case AuthenticationMode.ClassicSachbearbeiter: // guess: Exec/ExecUser of another version, the modes with a logged-in clerk (as 113 KundeninfoSyncManager)
+			case AuthenticationMode.ClassicFileFallback:
 				account = AuthContext.GetAuthenticatedUser(mgrPool.Laufwerk, false);
 				break;
 			default:
@@ -87,7 +87,7 @@ namespace DrariRia {
 			// Every instance adds its own listener to the shared static TraceSource. Dispose
 			// removes it, and without that, log output would keep going to files of disposed
 			// instances.
-			logFile = new Diagnostics.LogFileTraceListener(mgrPool.Laufwerk, "PersonUpdater");
+			logFile = new Vallalia.Diagnostics.LogFileTraceListener(mgrPool.Laufwerk, "PersonUpdater");
 			ts.Listeners.Add(logFile);
 		}
 
@@ -108,7 +108,7 @@ namespace DrariRia {
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[ReadWriteDbAccess]
-		[UsesTable(VallaliaDbTypEnum.TableDefFile, TdfName = "hmdadr.tdf")]
+		[UsesTable(VallaliaDbTypEnum.Adr, TdfName = "hmdadr.tdf")]
 		private VallaliaDbConnection OpenFirmaAdr() {
 			return new VallaliaDbConnection(mgrPool.Laufwerk, Path.Combine(destFirma.AccessPfad, @"vallalia\hmdadr.mdb"));
 		}
@@ -128,7 +128,7 @@ namespace DrariRia {
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[ReadWriteDbAccess]
-		[UsesTable(VallaliaDbTypEnum.TableDefFile, TdfName = "hmdorg.tdf")]
+		[UsesTable(VallaliaDbTypEnum.Org, TdfName = "hmdorg.tdf")]
 		private VallaliaDbConnection OpenFirmaOrg() {
 			return new VallaliaDbConnection(mgrPool.Laufwerk, Path.Combine(destFirma.AccessPfad, @"vallalia\hmdorg.mdb"));
 		}
@@ -466,12 +466,12 @@ namespace DrariRia {
 		/// Öffnet und schließt eine Verbindung zum Mandanten, wodurch die Mandantenordner angelegt werden.
 		/// </summary>
 		/// <param name="mdnr">The mdnr.</param>
-		[UsesTable(VallaliaDbTypEnum.AccessDbType, TableName = "Passwort", DisableAssemblyAttributes = true)]
-		[UsesTable(VallaliaDbTypEnum.AccessDbType, TableName = "Passwoerter", DisableAssemblyAttributes = true)]
+		[UsesTable(VallaliaDbTypEnum.Mand, TableName = "Passwort", DisableAssemblyAttributes = true)]
+		[UsesTable(VallaliaDbTypEnum.Mand, TableName = "Passwoerter", DisableAssemblyAttributes = true)]
 		private void CreateMandantenordner(uint mdnr) {
 			// Opening the connection creates the Mandant folders as a side effect, and nothing is
 			// written.
-			using (var mdnConn = new VallaliaDbConnection(mgrPool.Laufwerk, VallaliaDbTypEnum.AccessDbType, mdnr, true)) {
+			using (var mdnConn = new VallaliaDbConnection(mgrPool.Laufwerk, VallaliaDbTypEnum.Mand, mdnr, true)) {
 				//No save needed; (currently only) opens and closes a connection for a mandant
 			}
 		}

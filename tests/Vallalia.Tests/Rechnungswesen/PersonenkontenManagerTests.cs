@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Npgsql;
 using Vallalia.Data;
 using Vallalia.Rechnungswesen;
@@ -53,6 +54,57 @@ namespace Vallalia.Tests.Rechnungswesen
                 Assert.Equal(14, konto.CurrentDaten.Nettotage);
                 Assert.Null(manager.LoadPersonenkonto(kreditorId + 1000));
             }
+        }
+
+        /// <summary>
+        /// PersonenkontoForm's save: the account with its terms (a removed period is marked deleted), the number check
+        /// against the other accounts of the client, and the bank connections of the terms loaded back.
+        /// </summary>
+        [Fact]
+        public void APersonalAccountIsSavedWithItsTermsAndItsNumberIsChecked()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            long debitorId, bankId;
+            using (VallaliaDbConnection con = Open())
+            using (var pool = new ManagerPool("W:", con))
+            {
+                var bank = new DrariRia.Bankverbindung { IBAN = "DE02120300000000202051" };
+                pool.GetManager<DrariRia.BankverbindungManager>().Save(bank);
+                bankId = bank.Id;
+                var debitor = new Debitor { Nummer = "10000", MandantId = 7 };
+                debitor.AddDaten(new DateTime(2024, 1, 1)).Nettotage = 10;
+                Personenkontodaten daten = debitor.AddDaten(new DateTime(2025, 1, 1));
+                daten.Nettotage = 14;
+                daten.Bankverbindung1Id = bankId;
+                var manager = pool.GetManager<PersonenkontenManager>();
+                manager.SavePersonenkonto(debitor);
+                debitorId = debitor.Id;
+
+                Assert.False(manager.ExistsPersonenkontoNummer(debitor));
+                Assert.True(manager.ExistsPersonenkontoNummer(new Kreditor { Nummer = "10000", MandantId = 7 }));
+                Assert.False(manager.ExistsPersonenkontoNummer(new Kreditor { Nummer = "10000", MandantId = 8 }));
+            }
+
+            using (VallaliaDbConnection con = Open())
+            using (var pool = new ManagerPool("W:", con))
+            {
+                var manager = pool.GetManager<PersonenkontenManager>();
+                Personenkonto konto = manager.LoadPersonenkonto(debitorId);
+                Assert.Equal(2, konto.Daten.Count);
+                manager.LoadPersonenkontodatenBankverbindungen(new[] { konto });
+                Personenkontodaten neueste = konto.Daten.Single(d => d.Nettotage == 14);
+                Assert.Equal(bankId, neueste.Bankverbindung1.Id);
+                Assert.Null(neueste.Bankverbindung2);
+
+                Assert.True(konto.RemoveDaten(konto.Daten.Single(d => d.Nettotage == 10)));
+                manager.SavePersonenkonto(konto);
+            }
+
+            using (VallaliaDbConnection con = Open())
+            using (var pool = new ManagerPool("W:", con))
+                Assert.Equal(14, pool.GetManager<PersonenkontenManager>().LoadPersonenkonto(debitorId).Daten.Single().Nettotage);
         }
 
         private VallaliaDbConnection Open()

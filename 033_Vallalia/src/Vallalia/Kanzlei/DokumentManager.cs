@@ -243,6 +243,24 @@ namespace Vallalia.Kanzlei
             return fileName;
         }
 
+        /// <summary>
+        /// Öffnet das Dokument mit dem Programm, das für seine Dateiendung eingetragen ist: der Inhalt wird in eine
+        /// temporäre Datei geschrieben (schreibgeschützt, wenn <paramref name="readOnly"/>).
+        /// </summary>
+        /// <param name="historyId">0 für den aktuellen Stand; eine Historie der Dokumente führt dieser Stand nicht.</param>
+        public static void OpenDokument(string laufwerk, bool readOnly, long dokumentId, long historyId = 0)
+        {
+            if (historyId != 0)
+                throw new ArgumentOutOfRangeException(nameof(historyId), "Eine Historie der Dokumente gibt es nicht.");
+            string fileName;
+            using (DokumentManager manager = new DokumentManager(laufwerk))
+                fileName = manager.SaveToTempFile(dokumentId);
+            if (readOnly)
+                File.SetAttributes(fileName, File.GetAttributes(fileName) | FileAttributes.ReadOnly);
+            Vallalia.IO.TempFileManager.AddTempFile(fileName);
+            System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(fileName) { UseShellExecute = true });
+        }
+
         /// <summary>Ersetzt den Inhalt des gespeicherten Dokuments durch den der Datei.</summary>
         public bool UpdateFromFile(Dokument dokument, string fileName)
         {

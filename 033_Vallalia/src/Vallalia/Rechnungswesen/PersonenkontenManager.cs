@@ -154,6 +154,76 @@ namespace Vallalia.Rechnungswesen
             return result;
         }
 
+        /// <summary>
+        /// Lädt die Sachkonten, auf die die Daten der Konten verweisen (Sammelkonto, Konsolidierungskonto), in einem Aufruf;
+        /// die Daten gelten danach nicht als geändert. Aufrufer der folgenden Methoden: 095 PersonenkontoForm.
+        /// </summary>
+        public void LoadPersonenkontodatenReferencedKonten<TKonto>(IEnumerable<TKonto> konten) where TKonto : Personenkonto
+        {
+            List<Personenkontodaten> daten = konten.SelectMany(k => k.Daten).ToList();
+            Dictionary<long, Sachkonto> geladen = GetManager<SachkontenManager>().LoadSachkonten(
+                daten.SelectMany(d => new[] { d.SammelKontoId, d.KonsoKontoId }).Where(id => id != 0).Distinct());
+            foreach (Personenkontodaten item in daten)
+            {
+                if (geladen.TryGetValue(item.SammelKontoId, out Sachkonto sammelKonto))
+                    item.SetSammelKonto(sammelKonto, false);
+                item.SammelKontoLoaded = true;
+                if (geladen.TryGetValue(item.KonsoKontoId, out Sachkonto konsoKonto))
+                    item.SetKonsoKonto(konsoKonto, false);
+                item.KonsoKontoLoaded = true;
+            }
+        }
+
+        /// <summary>Lädt die fünf Bankverbindungen der Daten der Konten in einem Aufruf.</summary>
+        public void LoadPersonenkontodatenBankverbindungen<TKonto>(IEnumerable<TKonto> konten) where TKonto : Personenkonto
+        {
+            var slots = new (Func<Personenkontodaten, long> id, Action<Personenkontodaten, DrariRia.Bankverbindung> set)[]
+            {
+                (d => d.Bankverbindung1Id, (d, b) => { d.SetBankverbindung1(b, false); d.Bankverbindung1Loaded = true; }),
+                (d => d.Bankverbindung2Id, (d, b) => { d.SetBankverbindung2(b, false); d.Bankverbindung2Loaded = true; }),
+                (d => d.Bankverbindung3Id, (d, b) => { d.SetBankverbindung3(b, false); d.Bankverbindung3Loaded = true; }),
+                (d => d.Bankverbindung4Id, (d, b) => { d.SetBankverbindung4(b, false); d.Bankverbindung4Loaded = true; }),
+                (d => d.Bankverbindung5Id, (d, b) => { d.SetBankverbindung5(b, false); d.Bankverbindung5Loaded = true; }),
+            };
+            List<Personenkontodaten> daten = konten.SelectMany(k => k.Daten).ToList();
+            Dictionary<long, DrariRia.Bankverbindung> geladen = GetManager<DrariRia.BankverbindungManager>().LoadList(
+                daten.SelectMany(d => slots.Select(s => s.id(d))).Where(id => id != 0).Distinct());
+            foreach (Personenkontodaten item in daten)
+            {
+                foreach (var slot in slots)
+                    slot.set(item, geladen.TryGetValue(slot.id(item), out DrariRia.Bankverbindung b) ? b : null);
+            }
+        }
+
+        /// <summary>
+        /// Speichert das Personenkonto und seine Daten: neue Daten werden angelegt, geänderte geschrieben, entfernte
+        /// (<see cref="Personenkonto.RemoveDaten"/>) als gelöscht markiert.
+        /// </summary>
+        public void SavePersonenkonto(Personenkonto konto)
+        {
+            if (konto == null)
+                throw new ArgumentNullException(nameof(konto));
+            Save(konto);
+            PersonenkontodatenManager datenManager = GetManager<PersonenkontodatenManager>();
+            foreach (Personenkontodaten daten in konto.DatenAll.ToList())
+                datenManager.Save(daten);
+        }
+
+        /// <summary>
+        /// Ob ein anderes (nicht gelöschtes) Personenkonto des Mandanten (für Mandant 0: des Archivs) die Nummer des Kontos trägt.
+        /// </summary>
+        public bool ExistsPersonenkontoNummer(Personenkonto konto)
+        {
+            if (konto == null)
+                throw new ArgumentNullException(nameof(konto));
+            Dictionary<long, Personenkonto> gleiche = konto.MandantId != 0
+                ? LoadWhere("mandantid = @MandantId AND typ IN (@Debitor, @Kreditor) AND nummer = @Nummer",
+                    konto.MandantId, KontenTypen.Debitor, KontenTypen.Kreditor, konto.Nummer)
+                : LoadWhere("mandantid = 0 AND archivkz = @ArchivKz AND typ IN (@Debitor, @Kreditor) AND nummer = @Nummer",
+                    konto.ArchivKz, KontenTypen.Debitor, KontenTypen.Kreditor, konto.Nummer);
+            return gleiche.Keys.Any(id => id != konto.Id);
+        }
+
         /// <summary>Lädt die datierten Daten der Personenkonten (wie <see cref="SachkontenManager.LoadSachkontodaten"/>).</summary>
         public void LoadPersonenkontodaten(IEnumerable<Personenkonto> konten)
         {

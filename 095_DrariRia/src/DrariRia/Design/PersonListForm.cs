@@ -81,6 +81,42 @@ namespace DrariRia.Design
         private ComboBox personTypeComboBox;
 
         /// <summary>
+        /// Written from the calls in Editor.ShowDialogPersonen/ShowMdiPersonen, like PersonForm's constructor: the designer
+        /// host carries the validators (the extra ones included) before the controls are created.
+        /// </summary>
+        /// <param name="allowSelect">guess: shows the take-over and cancel buttons.</param>
+        /// <param name="allowKeine">guess: shows the "none" button.</param>
+        /// <param name="alternativTitle">guess (the callers pass null): a title instead of the designer's, as in PersonForm.</param>
+        public PersonListForm(string laufwerk, PersonExtendedTypes personenTypen, bool allowEdit, bool allowSelect, bool allowKeine, bool mdiChild,
+            long selectedPerson, IEnumerable<IBaseObjectValidator> extraValidators, string alternativTitle)
+        {
+            if (string.IsNullOrEmpty(laufwerk))
+                throw new ArgumentNullException("laufwerk");
+
+            this.designerHost = new BaseObjectDesignerHost(this, laufwerk);
+            if (extraValidators != null)
+            {
+                foreach (IBaseObjectValidator extraValidator in extraValidators)
+                    this.designerHost.ValidatorService.AddValidator(extraValidator);
+            }
+            this.Site = this.designerHost;
+
+            this.InitializeComponent();
+            this.Font = SystemFonts.MessageBoxFont;
+            this.laufwerk = laufwerk;
+            this.personenTypen = personenTypen;
+            this.allowEdit = allowEdit;
+            this.mdiChild = mdiChild;
+            this.selectedPerson = selectedPerson;
+            this._isPersonMandant = new Dictionary<long, bool>();
+
+            this.auswButtonPanel.Visible = allowSelect;
+            this.Keine.Visible = allowKeine;
+            if (!string.IsNullOrEmpty(alternativTitle))
+                this.Text = alternativTitle;
+        }
+
+        /// <summary>
         /// Gets the currently selected <see cref="Person"/>.
         /// </summary>
         /// <value>

@@ -38,6 +38,31 @@ namespace Vallalia.Stamm.Kanzlei
 			}
 		}
 
+		/// <summary>
+		/// Alle Artikel des Bereichs nach Nummer (Aufrufer: 095 EditKundeninfoPersonControl); einer unbekannter Art steht als
+		/// <see cref="InvalidArtikel"/> darin.
+		/// </summary>
+		public static ArtikelList LoadArtikelList(VallaliaDbConnection vorg)
+		{
+			if (vorg == null)
+				throw new ArgumentNullException(nameof(vorg));
+			EnsureTable(vorg);
+			ArtikelList list = new ArtikelList(false, new AngelegenheitCollection());
+			using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(vorg, CommandBehavior.Default,
+				"SELECT nummer, bezeichnung, art FROM artikel ORDER BY nummer"))
+			{
+				while (reader.Read())
+				{
+					string nummer = VallaliaSQLValues.GetString(reader, 0);
+					ArtikelBase artikel = Create((GebuehrenArten)VallaliaSQLValues.GetInt(reader, 2)) ?? new InvalidArtikel(nummer);
+					artikel.Nummer = nummer;
+					artikel.Bezeichnung = VallaliaSQLValues.GetString(reader, 1);
+					list.Add(artikel);
+				}
+			}
+			return list;
+		}
+
 		// Einheit -> MultiMengenArtikel: geraten (der einzige Artikel dieser Art im Baum).
 		private static ArtikelBase Create(GebuehrenArten art)
 		{

@@ -542,11 +542,11 @@ namespace DrariRia.Controls.Edit
             // stays 0, and then only groups with no creating firm are shown.
             switch (Vallalia.Security.AuthContext.Mode)
             {
-                case Vallalia.Security.AuthenticationMode.Lokal:
-                case Vallalia.Security.AuthenticationMode.NoAuthentificationNoReport:
+                case Vallalia.Security.AuthenticationMode.ClassicSachbearbeiter:
+                case Vallalia.Security.AuthenticationMode.ClassicFileFallback: // guess: NoAuthentificationNoReport of another version
                     mandantId = Vallalia.Security.AuthContext.GetAuthenticatedUser(_laufwerk, true)?.ActiveFirmaId ?? 0;
                     break;
-                case Vallalia.Security.AuthenticationMode.Online:
+                case Vallalia.Security.AuthenticationMode.WebUser:
                     mandantId = Vallalia.Security.AuthContext.GetAuthenticatedUser()?.ActiveFirmaId ?? 0;
                     break;
                 default:
@@ -885,8 +885,8 @@ namespace DrariRia.Controls.Edit
                                 break;
                             case ZisDocumentSourceSelection.DocumentSource.DirectCopy:
                                 {
-                                    Net.IRemoteFile[] remoteFiles;
-                                    using (Net.DirectCopy directCopy = new Net.DirectCopy(_laufwerk))
+                                    Vallalia.Net.IRemoteFile[] remoteFiles;
+                                    using (Vallalia.Net.DirectCopy directCopy = new Vallalia.Net.DirectCopy(_laufwerk))
                                     {
                                         remoteFiles = directCopy.ShowDownloadRemoteDialog(this, string.Empty, false);
                                     }
@@ -897,7 +897,7 @@ namespace DrariRia.Controls.Edit
                                         using (Vallalia.Kanzlei.DokumentManager manager = new Vallalia.Kanzlei.DokumentManager(this._laufwerk))
                                         {
                                             // Only the first remote file is used.
-                                            valuePerson.Dokument = manager.CreateDokument(remoteFiles[0].Filename, remoteFiles[0].RemoteFilename, DokumentHerkunft.Pc, null, null);
+                                            valuePerson.Dokument = manager.CreateDokument(remoteFiles[0].Filename, remoteFiles[0].RemoteFilename, System.IO.File.GetCreationTime(remoteFiles[0].Filename), DokumentHerkunft.Pc);
                                         }
                                     }
                                 }
@@ -913,7 +913,7 @@ namespace DrariRia.Controls.Edit
                                         {
                                             using (Vallalia.Kanzlei.DokumentManager manager = new Vallalia.Kanzlei.DokumentManager(this._laufwerk))
                                             {
-                                                valuePerson.Dokument = manager.CreateDokument(filename, orgFilename, DokumentHerkunft.Scanner);
+                                                valuePerson.Dokument = manager.CreateDokument(filename, orgFilename, System.IO.File.GetCreationTime(filename), DokumentHerkunft.Scanner);
                                             }
                                         }
                                         finally

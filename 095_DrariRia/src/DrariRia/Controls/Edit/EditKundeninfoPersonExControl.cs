@@ -342,7 +342,7 @@ namespace DrariRia.Controls.Edit
                            managerPool.GetManager<KundeninfoWertPersonManager>().Save(kiwp);
                            // Sync runs only after the save has returned, so it works from the
                            // stored value.
-                           using (KundeninfoSyncManager kundeninfoSyncManager = new KundeninfoSyncManager(this._laufwerk, managerPool))
+                           using (KundeninfoSyncManager kundeninfoSyncManager = new KundeninfoSyncManager(this._laufwerk, managerPool, (Firma)null))
                            {
                                this._progress.Report("Personenbezogene ZIS-Werte werden synchronisiert...");
                                kundeninfoSyncManager.UpdateKundeninfo((IEnumerable<KundeninfoWertPerson>)new KundeninfoWertPerson[1]
