@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using DrariRia;
 using DrariRia.Controls.Edit;
 using Npgsql;
@@ -62,6 +63,33 @@ namespace Vallalia.Tests.Stammdaten
                 manager.LoadAnschriftWohnort(person, false);
                 Assert.Equal("Kiel", person.AnschriftWohnort.Eigenschaft.Ort);
                 Assert.Equal(new DateTime(2020, 1, 1), person.AnschriftWohnort.GueltigAb);
+            }
+        }
+
+        /// <summary>PersonForm's load of the person it edits (ExtendedDbManager): the person with its address, none for an unknown id.</summary>
+        [Fact]
+        public void PersonFormLoadsThePersonWithItsAddress()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            using (VallaliaDbConnection con = Open())
+            using (var pool = new ManagerPool("W:", con))
+            {
+                var person = new NatuerlichePerson();
+                person.Daten.Eigenschaft.Name1 = "Berger";
+                person.SetAnschriftWohnort(new StrassenAnschrift { Strasse = "Lindenweg", PLZ = "24103", Ort = "Kiel" }, new DateTime(2020, 1, 1), DateTime.MaxValue);
+                using (var editManager = new EditManager(pool))
+                    editManager.SavePersonSimple(person);
+
+                using (var manager = new ExtendedDbManager(pool))
+                {
+                    PersonExtended geladen = manager.LoadPersonen(new[] { person.Id }, DateTime.MinValue).Single();
+                    Assert.Equal(PersonExtendedTypes.NatuerlichePersonen, geladen.PersonenTyp);
+                    Assert.Equal("Berger", geladen.Name1);
+                    Assert.Equal("Kiel", geladen.Anschrift.Ort);
+                    Assert.Null(manager.LoadPersonDirect(person.Id + 1000, DateTime.MinValue));
+                }
             }
         }
 
