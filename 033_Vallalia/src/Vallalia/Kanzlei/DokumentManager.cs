@@ -147,6 +147,18 @@ namespace Vallalia.Kanzlei
             }
         }
 
+        /// <summary>
+        /// Wie oben, ohne Fachbereich (Aufrufer: 095 EditPersonControl und PersonenkontoForm, die Vollmachtsdatenbank und
+        /// Mahnvorlage so ablegen).
+        /// </summary>
+        public Dokument CreateDokument(string filePath, string fileName, DateTime dateiDatum, DokumentHerkunft herkunft,
+            long personId, long mandantId, long wirtschaftsjahrId, string bezeichnung, bool readOnly,
+            ProgressChangedDelegate progressCallback, CancelDelegate cancelCallback)
+        {
+            return CreateDokument(filePath, fileName, dateiDatum, herkunft, personId, mandantId, wirtschaftsjahrId, 0, bezeichnung, readOnly,
+                progressCallback, cancelCallback);
+        }
+
         /// <summary>Ersetzt den Inhalt des gespeicherten Dokuments durch den des Streams.</summary>
         /// <returns>false, wenn <paramref name="cancelCallback"/> vor dem Speichern abbricht.</returns>
         public bool UpdateFromStream(Dokument dokument, Stream stream, ProgressChangedDelegate progressCallback = null, CancelDelegate cancelCallback = null)

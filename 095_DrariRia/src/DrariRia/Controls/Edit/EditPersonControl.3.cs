@@ -1,3 +1,4 @@
+using Vallalia;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -811,7 +812,7 @@ namespace DrariRia.Controls.Edit
 		private string SetPosition(string s, string c, int idx)
 		{
 			s = s.PadRight(10, ' ');
-			return Strings.CutToLength(s.Insert(idx, c), 10);
+			return Vallalia.Common.Strings.CutToLength(s.Insert(idx, c), 10);
 		}
 
 		private void SelektionZweiGrid_AfterEdit(object sender, RowColEventArgs e)
