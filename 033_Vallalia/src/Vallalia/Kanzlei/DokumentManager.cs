@@ -147,6 +147,18 @@ namespace Vallalia.Kanzlei
             }
         }
 
+        /// <summary>
+        /// Wie oben, ohne Fachbereich (Aufrufer: 095 EditPersonControl und PersonenkontoForm, die Vollmachtsdatenbank und
+        /// Mahnvorlage so ablegen).
+        /// </summary>
+        public Dokument CreateDokument(string filePath, string fileName, DateTime dateiDatum, DokumentHerkunft herkunft,
+            long personId, long mandantId, long wirtschaftsjahrId, string bezeichnung, bool readOnly,
+            ProgressChangedDelegate progressCallback, CancelDelegate cancelCallback)
+        {
+            return CreateDokument(filePath, fileName, dateiDatum, herkunft, personId, mandantId, wirtschaftsjahrId, 0, bezeichnung, readOnly,
+                progressCallback, cancelCallback);
+        }
+
         /// <summary>Ersetzt den Inhalt des gespeicherten Dokuments durch den des Streams.</summary>
         /// <returns>false, wenn <paramref name="cancelCallback"/> vor dem Speichern abbricht.</returns>
         public bool UpdateFromStream(Dokument dokument, Stream stream, ProgressChangedDelegate progressCallback = null, CancelDelegate cancelCallback = null)
@@ -241,6 +253,24 @@ namespace Vallalia.Kanzlei
             string fileName = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N") + System.IO.Path.GetExtension(dokument.Dateiname ?? string.Empty));
             SaveToFile(dokument, fileName, null, null);
             return fileName;
+        }
+
+        /// <summary>
+        /// Öffnet das Dokument mit dem Programm, das für seine Dateiendung eingetragen ist: der Inhalt wird in eine
+        /// temporäre Datei geschrieben (schreibgeschützt, wenn <paramref name="readOnly"/>).
+        /// </summary>
+        /// <param name="historyId">0 für den aktuellen Stand; eine Historie der Dokumente führt dieser Stand nicht.</param>
+        public static void OpenDokument(string laufwerk, bool readOnly, long dokumentId, long historyId = 0)
+        {
+            if (historyId != 0)
+                throw new ArgumentOutOfRangeException(nameof(historyId), "Eine Historie der Dokumente gibt es nicht.");
+            string fileName;
+            using (DokumentManager manager = new DokumentManager(laufwerk))
+                fileName = manager.SaveToTempFile(dokumentId);
+            if (readOnly)
+                File.SetAttributes(fileName, File.GetAttributes(fileName) | FileAttributes.ReadOnly);
+            Vallalia.IO.TempFileManager.AddTempFile(fileName);
+            System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(fileName) { UseShellExecute = true });
         }
 
         /// <summary>Ersetzt den Inhalt des gespeicherten Dokuments durch den der Datei.</summary>
