@@ -51,5 +51,6 @@ namespace Vallalia.Security
 		PostgreSql = 19, // guess: appended for 078 ObjectManager (logon against the PostgreSQL database)
 		NoAuthentication = ClassicSachbearbeiter, // guess: for 113 KundeninfoSyncManager (the modes that know a logged-in clerk)
 		Vallalia = ClassicFileFallback, // guess: for 113 KundeninfoSyncManager
+		AuthenticateServerUsingAnmeldung = ClassicASP, // guess: for 015 AnlagDokumentActivator (its /asp switch)
 	}
 }

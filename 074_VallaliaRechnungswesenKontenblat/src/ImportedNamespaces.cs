@@ -17,3 +17,5 @@ namespace Vallalia.Kontenblatt.Model.Printing { }
 namespace Vallalia.BusinessObjects.Rechnungswesen.SearchResults { }
 namespace Vallalia.BusinessObjects.Lib.Types { }
 namespace DrariRia.Lib.Interfaces { }
+namespace Vallalia.Common.WPF.Base { }
+namespace Vallalia.Common.WPF.Base.Command { }

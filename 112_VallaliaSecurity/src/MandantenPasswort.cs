@@ -14,6 +14,8 @@ namespace Vallalia.Security
 		/// <summary>Kennwort für die Finanzbuchhaltung.</summary>
 		Fibu = 1,
 		/// <summary>Kennwort für die Bilanz.</summary>
-		Bilanz = 2
+		Bilanz = 2,
+		/// <summary>Kennwort der Anlagenbuchhaltung (015 AnlagDokumentActivator), geprüft wie das allgemeine.</summary>
+		Prophet = Allgemein // guess: no privilege of its own is known
 	}
 }

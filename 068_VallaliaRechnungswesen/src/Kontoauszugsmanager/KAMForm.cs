@@ -70,7 +70,7 @@ namespace Vallalia.Rechnungswesen.Kontoauszugsmanager
 
             // The data model is built before the application model because the factory receives it
             // and works through it.
-            dataModel = new KontoauszugsmanagerDataModel(management.FibuService, null, management.Wirtschaftsjahr);
+            dataModel = new KontoauszugsmanagerDataModel(management.FibuService, null, management.Wirtschaftsjahr, management.ZeitraumBis);
             kamControl.ApplicationModel = Factory.CreateApplicationModel(
                              null,                 // Owner
                              kamControl.Dispatcher,// der aktuelle Dispatcher für Synchronisierung

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
 
 namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Models
@@ -19,6 +20,11 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Models
         public string Kommentar { get; set; }
 
         public List<Buchung> Buchungen { get; } = new List<Buchung>();
+
+        /// <summary>The column its postings are sorted by (AbstimmGrid shows it in the header); by date as a sheet starts.</summary>
+        public string SortColumn { get; set; } = nameof(Buchung.Datum);
+
+        public ListSortDirection SortDirection { get; set; } = ListSortDirection.Ascending;
 
         public decimal Soll => Buchungen.Sum(b => b.BetragSoll ?? 0M);
 

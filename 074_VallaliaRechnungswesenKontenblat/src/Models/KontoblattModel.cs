@@ -51,6 +51,12 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Models
 
         public string[] Args { get; }
 
+        /// <summary>Ad banners (AdBannerConverter) are not rebuilt: this stand-in shows none.</summary>
+        public bool AdsEnabled => false;
+
+        /// <summary>The folder of the banner images; none without ads.</summary>
+        public string AdsFolder => null;
+
         public IDataModel DataModel => SystemModel.DataModel;
 
         public Dispatcher Dispatcher => SystemModel.Dispatcher;

@@ -94,6 +94,17 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
             StatusChanged?.Invoke(text);
         }
 
+        /// <summary>
+        /// A detail window of the cash book opens (090 UebernahmeKennzeichenForm): the main window's
+        /// status line names the cash account it works on.
+        /// </summary>
+        public void ShowDetailForm()
+        {
+            // guess: no caller tells more than the call itself
+            if (Kassenkonto != null)
+                OnStatusChanged(Kassenkonto.Kontonummer + " " + Kassenkonto.BezeichnungFibu);
+        }
+
         #endregion
 
         #region Eigenschaften
@@ -714,9 +725,10 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
         public abstract Dictionary<long, Sachkonto> LoadSachkonten(IEnumerable<long> kontenIds, bool loadKtoNrZuordnungen);
         public abstract void ImportDebitorenKreditoren(long mandantId);
         public abstract void ImportKostenstellenTraeger(long mandantId);
+        // betrag is null where the typed amount did not parse (TeilbuchungenDialog).
         // Nur die Offline-Kasse öffnet die OP-Suche (die Aufrufer fragen zuerst !OnlineKasse); die Online-
         // KasseManagement (068) überschreibt sie nicht, daher wählt die Basis keinen offenen Posten.
-        public virtual OposZahlungsbeleg ShowDialogOpos(IWin32Window owner, KassenBuchung buchung, string belegnummer, PersonenkontoSimple konto, decimal betrag, out decimal skontobetrag)
+        public virtual OposZahlungsbeleg ShowDialogOpos(IWin32Window owner, KassenBuchung buchung, string belegnummer, PersonenkontoSimple konto, decimal? betrag, out decimal skontobetrag)
         {
             skontobetrag = 0m;
             return null;

@@ -114,13 +114,13 @@ namespace Vallalia.Rechnungswesen.Xbrl
                 tableBody.Cells[++xi, 0].Text = "Kategorie:";
                 tableBody.Cells[xi, 0].Style.FontUnderline = true;
                 tableBody.Cells[xi, 0].Style.FontBold = true;
-                tableBody.Cells[++xi, 0].Text = xn.CategoryType == XBRLCategoryTypes.None ? "-" : new DescriptiveEnumConverter(typeof(XBRLCategoryTypes)).ConvertToString(xn.CategoryType);
+                tableBody.Cells[++xi, 0].Text = xn.CategoryType == XBRLCategoryTypes.Unknown ? "-" : new DescriptiveEnumConverter(typeof(XBRLCategoryTypes)).ConvertToString(xn.CategoryType);
                 if (xn.CategoriesToo.Count>0) { tableBody.Cells[++xi, 0].Text = "ebenfalls in: " + string.Join(", ", xn.CategoriesToo.Select(x => new DescriptiveEnumConverter(typeof(XBRLCategoryTypes)).ConvertToString(x)) ); }
                 tableBody.Cells[++xi, 0].Text = " ";
                 tableBody.Cells[++xi, 0].Text = "Sektion:";
                 tableBody.Cells[xi, 0].Style.FontUnderline = true;
                 tableBody.Cells[xi, 0].Style.FontBold = true;
-                tableBody.Cells[++xi, 0].Text = xn.SectionType == XBRLSections.NotDefined ? "-" : new DescriptiveEnumConverter(typeof(XBRLSections)).ConvertToString(xn.SectionType);
+                tableBody.Cells[++xi, 0].Text = xn.SectionType == XBRLSections.None ? "-" : new DescriptiveEnumConverter(typeof(XBRLSections)).ConvertToString(xn.SectionType);
                 tableBody.Cells[++xi, 0].Text = " ";
                 tableBody.Cells[++xi, 0].Text = "Mussfeld:";
                 tableBody.Cells[xi, 0].Style.FontUnderline = true;
@@ -140,7 +140,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
                 tableBody.Cells[++xi, 0].Text = "Vorzeichenbestimmung:";
                 tableBody.Cells[xi, 0].Style.FontUnderline = true;
                 tableBody.Cells[xi, 0].Style.FontBold = true;
-                tableBody.Cells[++xi, 0].Text = xn.BalanceType == XBRLBalanceTypes.None ? "-" : new DescriptiveEnumConverter(typeof(XBRLBalanceTypes)).ConvertToString(xn.BalanceType);
+                tableBody.Cells[++xi, 0].Text = xn.BalanceType == XBRLBalanceTypes.Unknown ? "-" : new DescriptiveEnumConverter(typeof(XBRLBalanceTypes)).ConvertToString(xn.BalanceType);
 
                 string aggregationTarget = "Oberposition";
                 if (!string.IsNullOrEmpty(xn.AggregationTarget))
@@ -149,23 +149,23 @@ namespace Vallalia.Rechnungswesen.Xbrl
                 tableBody.Cells[++xi, 0].Text = "Rechenregel:";
                 tableBody.Cells[xi, 0].Style.FontUnderline = true;
                 tableBody.Cells[xi, 0].Style.FontBold = true;
-                tableBody.Cells[++xi, 0].Text = xn.AggregationRule == XBRLAggregationRules.NotDefined ? "-fließt nicht in eine Position ein-" :
-                                                xn.AggregationRule == XBRLAggregationRules.Add         ? "Addieren (+) für " + aggregationTarget :
-                                                xn.AggregationRule == XBRLAggregationRules.Subtract    ? "Subtrahieren (-) für " + aggregationTarget :
+                tableBody.Cells[++xi, 0].Text = xn.AggregationRule == XBRLAggregationRules.None ? "-fließt nicht in eine Position ein-" :
+                                                xn.AggregationRule == XBRLAggregationRules.Plus         ? "Addieren (+) für " + aggregationTarget :
+                                                xn.AggregationRule == XBRLAggregationRules.Minus    ? "Subtrahieren (-) für " + aggregationTarget :
                                                 new DescriptiveEnumConverter(typeof(XBRLAggregationRules)).ConvertToString(xn.AggregationRule);
 
                 tableBody.Cells[++xi, 0].Text = " ";
                 tableBody.Cells[++xi, 0].Text = "GuV-Format:";
                 tableBody.Cells[xi, 0].Style.FontUnderline = true;
                 tableBody.Cells[xi, 0].Style.FontBold = true;
-                tableBody.Cells[++xi, 0].Text = xn.TypeOperatingResult == XBRLTypeOperatingResults.None ? "-" : new DescriptiveEnumConverter(typeof(XBRLTypeOperatingResults)).ConvertToString(xn.TypeOperatingResult);
+                tableBody.Cells[++xi, 0].Text = xn.TypeOperatingResult == XBRLTypeOperatingResults.Unknown ? "-" : new DescriptiveEnumConverter(typeof(XBRLTypeOperatingResults)).ConvertToString(xn.TypeOperatingResult);
                 tableBody.Cells[++xi, 0].Text = " ";
                 tableBody.Cells[++xi, 0].Text = "Rechtsformeinschränkung:";
                 tableBody.Cells[xi, 0].Style.FontUnderline = true;
                 tableBody.Cells[xi, 0].Style.FontBold = true;
                 tableBody.Cells[++xi, 0].Text = xn.LegalForms == XBRLLegalForms.None ? "-" : new DescriptiveEnumConverter(typeof(XBRLLegalForms)).ConvertToString(xn.LegalForms);
-                if (xn.Branchen != XBRLBranchen.None)
-                { tableBody.Cells[++xi, 0].Text = "Ergänzungstaxonomie: " + (xn.Branchen == XBRLBranchen.None ? "-" : new DescriptiveEnumConverter(typeof(XBRLBranchen)).ConvertToString(xn.Branchen)); }
+                if (xn.Branchen != XBRLBranchen.Undefiniert)
+                { tableBody.Cells[++xi, 0].Text = "Ergänzungstaxonomie: " + (xn.Branchen == XBRLBranchen.Undefiniert ? "-" : new DescriptiveEnumConverter(typeof(XBRLBranchen)).ConvertToString(xn.Branchen)); }
                 if (xn.KindOfFinancialInstitutions != XBRLKindOfFinancialInstitutions.None)
                 {
                     tableBody.Cells[++xi, 0].Text = "Finanzinistitutionen: " + (xn.KindOfFinancialInstitutions == XBRLKindOfFinancialInstitutions.None ? "-" : new DescriptiveEnumConverter(typeof(XBRLKindOfFinancialInstitutions)).ConvertToString(xn.KindOfFinancialInstitutions));
@@ -287,7 +287,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
                 var enumConverterCategory = new DescriptiveEnumConverter(typeof(XBRLCategoryTypes));
 
                 // einfügen
-                var curCategory = XBRLCategoryTypes.None;
+                var curCategory = XBRLCategoryTypes.Unknown;
                 foreach (var x in this.xbrlNames)
                 {
                     // Positions are taken in the order the list yields them; a new category row is
@@ -320,13 +320,13 @@ namespace Vallalia.Rechnungswesen.Xbrl
                     r[this.colBezeichnung.Index] = x.Bezeichnung;
                     // SumPlusMandantory sets a mark in both the Mussfeld and the Kontennachweis
                     // columns.
-                    r[this.colRequired.Index] = (x.Required == XBRLRequirements.FirstLevelMandantory || x.Required == XBRLRequirements.SumPlusMandantory) ? "X" : String.Empty; 
-                    r[this.colRequiredAccount.Index] = x.Required == XBRLRequirements.SumPlusMandantory ? "X" : String.Empty;
-                    r[this.colRequiredSum.Index] = x.Required == XBRLRequirements.SumMandantory ? "X" : String.Empty;
-                    r[this.colRequiredCalculated.Index] = x.Required == XBRLRequirements.Calculated ? "X" : String.Empty;
+                    r[this.colRequired.Index] = (x.Required == XBRLRequirements.Required || x.Required == XBRLRequirements.RequiredAccount) ? "X" : String.Empty; 
+                    r[this.colRequiredAccount.Index] = x.Required == XBRLRequirements.RequiredAccount ? "X" : String.Empty;
+                    r[this.colRequiredSum.Index] = x.Required == XBRLRequirements.RequiredSum ? "X" : String.Empty;
+                    r[this.colRequiredCalculated.Index] = x.Required == XBRLRequirements.RequiredCalculated ? "X" : String.Empty;
                     r[this.colNotPermittedForSteuerlich.Index] = ((x.NotPermittedFor & XBRLNotPermittedForFlags.Steuerlich) != 0) ? "X" : String.Empty;
                     r[this.colNotPermittedForHandelsrechtlich.Index] = ((x.NotPermittedFor & XBRLNotPermittedForFlags.Handelsrechtlich) != 0) ? "X" : String.Empty;
-                    r[this.colNotPermittedForEinreichungFinanzverwaltung.Index] = ((x.NotPermittedFor & XBRLNotPermittedForFlags.EinreichungFinanzverwaltung) != 0) ? "X" : String.Empty;
+                    r[this.colNotPermittedForEinreichungFinanzverwaltung.Index] = ((x.NotPermittedFor & XBRLNotPermittedForFlags.EinreichungAnFinanzverwaltung) != 0) ? "X" : String.Empty;
                     r[this.colFallbackPosition.Index] = x.FallbackPosition ? "X" : String.Empty;
                 }
                 // Every node is collapsed after filling, so the tree opens showing only its top
@@ -541,9 +541,9 @@ namespace Vallalia.Rechnungswesen.Xbrl
                 this.infoTitleLb.Text = xn.Bezeichnung;
                 this.infoMussfeldLb.Text = xn.Required == XBRLRequirements.None ? "-Kein Mussfeld-" : new DescriptiveEnumConverter(typeof(XBRLRequirements)).ConvertToString(xn.Required);
                 this.infoNotPermittedForLb.Text = xn.NotPermittedFor == XBRLNotPermittedForFlags.None ? "-Keine Einschränkung-" : new DescriptiveEnumConverter(typeof(XBRLNotPermittedForFlags)).ConvertToString(xn.NotPermittedFor);
-                this.infoAggregationRulesLb.Text = xn.AggregationRule == XBRLAggregationRules.NotDefined ? "-fließt nicht in eine Position ein-" :
-                                                   xn.AggregationRule == XBRLAggregationRules.Add         ? "Addieren (+) für " + aggregationTarget :
-                                                   xn.AggregationRule == XBRLAggregationRules.Subtract    ? "Subtrahieren (-) für " + aggregationTarget :
+                this.infoAggregationRulesLb.Text = xn.AggregationRule == XBRLAggregationRules.None ? "-fließt nicht in eine Position ein-" :
+                                                   xn.AggregationRule == XBRLAggregationRules.Plus         ? "Addieren (+) für " + aggregationTarget :
+                                                   xn.AggregationRule == XBRLAggregationRules.Minus    ? "Subtrahieren (-) für " + aggregationTarget :
                                                    new DescriptiveEnumConverter(typeof(XBRLAggregationRules)).ConvertToString(xn.AggregationRule);
                 this.infoPanel.Visible = true;
                 // The detail window is only refreshed when it is already open; it is opened only

@@ -201,7 +201,7 @@ namespace Vallalia.Tests.Rechnungswesen
             public override Dictionary<long, Sachkonto> LoadSachkonten(IEnumerable<long> kontenIds, bool loadKtoNrZuordnungen) => throw new NotSupportedException();
             public override void ImportDebitorenKreditoren(long mandantId) => throw new NotSupportedException();
             public override void ImportKostenstellenTraeger(long mandantId) => throw new NotSupportedException();
-            public override OposZahlungsbeleg ShowDialogOpos(IWin32Window owner, KassenBuchung buchung, string belegnummer, PersonenkontoSimple konto, decimal betrag, out decimal skontobetrag) => throw new NotSupportedException();
+            public override OposZahlungsbeleg ShowDialogOpos(IWin32Window owner, KassenBuchung buchung, string belegnummer, PersonenkontoSimple konto, decimal? betrag, out decimal skontobetrag) => throw new NotSupportedException();
             public override bool CheckShowDialogTextbausteine(KassenBuchung buchung, string searchText, bool showDialog, bool ifNoDataKeepKuerzel, out string parsedText) => throw new NotSupportedException();
             public override bool CheckShowDialogTextbausteine(KassenBerichtBewegung bewegung, DateTime datum, string searchText, bool showDialog, bool ifNoDataKeepKuerzel, out string parsedText) => throw new NotSupportedException();
         }
