@@ -52,5 +52,6 @@ namespace Vallalia.Security
 		NoAuthentication = ClassicSachbearbeiter, // guess: for 113 KundeninfoSyncManager (the modes that know a logged-in clerk)
 		Vallalia = ClassicFileFallback, // guess: for 113 KundeninfoSyncManager
 		Connector = 20, // guess: appended for 095 EditKundeninfoPersonExControl (the mode that subscribes to change broadcasts)
+		AuthenticateServerUsingAnmeldung = ClassicASP, // guess: for 015 AnlagDokumentActivator (its /asp switch)
 	}
 }
