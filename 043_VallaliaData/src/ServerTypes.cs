@@ -16,5 +16,7 @@ namespace Vallalia.Data
 		// Another version's name
 		SqlServer = MSSQL,
 		MicrosoftAccess = Access,
+		Mssql = MSSQL,
+		PgSql = PostgreSQL,
 	}
 }

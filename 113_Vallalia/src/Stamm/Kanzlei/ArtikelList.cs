@@ -37,6 +37,12 @@ namespace Vallalia.Stamm.Kanzlei
             return nummer != null && artikel.TryGetValue(nummer, out artikelBase);
         }
 
+        /// <summary>Nimmt den Artikel unter seiner Nummer auf (ArtikelManager.LoadArtikelList).</summary>
+        internal void Add(ArtikelBase artikelBase)
+        {
+            artikel[artikelBase.Nummer] = artikelBase;
+        }
+
         /// <summary>Leert die Liste.</summary>
         public void Clear()
         {

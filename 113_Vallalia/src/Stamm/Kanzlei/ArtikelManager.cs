@@ -38,6 +38,48 @@ namespace Vallalia.Stamm.Kanzlei
 			}
 		}
 
+		/// <summary>
+		/// Die Artikel des Bereichs, auf die Arten beschränkt, wenn welche angegeben sind; Artikel unbekannter Art fehlen.
+		/// <paramref name="schalter"/> geht an die <see cref="ArtikelList"/> (alle Aufrufer übergeben false).
+		/// </summary>
+		public static ArtikelList LoadArtikelList(VallaliaDbConnection vorg, bool schalter = false, params GebuehrenArten[] arten)
+		{
+			if (vorg == null)
+				throw new ArgumentNullException(nameof(vorg));
+			EnsureTable(vorg);
+			ArtikelList list = new ArtikelList(schalter, new AngelegenheitCollection());
+			string sql = "SELECT nummer, bezeichnung, art FROM artikel";
+			if (arten != null && arten.Length > 0)
+			{
+				int[] werte = Array.ConvertAll(arten, a => (int)a);
+				string[] namen = new string[werte.Length];
+				for (int i = 0; i < werte.Length; i++)
+					namen[i] = "@art" + i;
+				sql += " WHERE art IN (" + string.Join(", ", namen) + ")";
+				using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(vorg, sql, werte))
+					Read(reader, list);
+			}
+			else
+			{
+				using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(vorg, sql))
+					Read(reader, list);
+			}
+			return list;
+		}
+
+		private static void Read(DbDataReader reader, ArtikelList list)
+		{
+			while (reader.Read())
+			{
+				ArtikelBase artikel = Create((GebuehrenArten)VallaliaSQLValues.GetInt(reader, 2));
+				if (artikel == null)
+					continue;
+				artikel.Nummer = VallaliaSQLValues.GetString(reader, 0);
+				artikel.Bezeichnung = VallaliaSQLValues.GetString(reader, 1);
+				list.Add(artikel);
+			}
+		}
+
 		// Einheit -> MultiMengenArtikel: geraten (der einzige Artikel dieser Art im Baum).
 		private static ArtikelBase Create(GebuehrenArten art)
 		{
