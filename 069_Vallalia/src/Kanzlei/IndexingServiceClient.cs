@@ -27,7 +27,6 @@ namespace Vallalia.Kanzlei {
 			// guess: plain net.tcp without transport security, as 023's deployment service endpoints
 			return new NetTcpBinding(SecurityMode.None) {
 				MaxReceivedMessageSize = int.MaxValue,
-				TransferMode = TransferMode.Streamed,
 			};
 		}
 
