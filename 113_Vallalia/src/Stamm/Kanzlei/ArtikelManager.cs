@@ -39,28 +39,45 @@ namespace Vallalia.Stamm.Kanzlei
 		}
 
 		/// <summary>
-		/// Alle Artikel des Bereichs nach Nummer (Aufrufer: 095 EditKundeninfoPersonControl); einer unbekannter Art steht als
-		/// <see cref="InvalidArtikel"/> darin.
+		/// Die Artikel des Bereichs nach Nummer, auf die Arten beschränkt, wenn welche angegeben sind (Aufrufer: 113
+		/// PauschalenManager, 095 EditKundeninfoPersonControl); einer unbekannter Art steht als <see cref="InvalidArtikel"/> darin.
+		/// <paramref name="schalter"/> geht an die <see cref="ArtikelList"/> (alle Aufrufer übergeben false).
 		/// </summary>
-		public static ArtikelList LoadArtikelList(VallaliaDbConnection vorg)
+		public static ArtikelList LoadArtikelList(VallaliaDbConnection vorg, bool schalter = false, params GebuehrenArten[] arten)
 		{
 			if (vorg == null)
 				throw new ArgumentNullException(nameof(vorg));
 			EnsureTable(vorg);
-			ArtikelList list = new ArtikelList(false, new AngelegenheitCollection());
-			using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(vorg, CommandBehavior.Default,
-				"SELECT nummer, bezeichnung, art FROM artikel ORDER BY nummer"))
+			ArtikelList list = new ArtikelList(schalter, new AngelegenheitCollection());
+			string sql = "SELECT nummer, bezeichnung, art FROM artikel";
+			if (arten != null && arten.Length > 0)
 			{
-				while (reader.Read())
-				{
-					string nummer = VallaliaSQLValues.GetString(reader, 0);
-					ArtikelBase artikel = Create((GebuehrenArten)VallaliaSQLValues.GetInt(reader, 2)) ?? new InvalidArtikel(nummer);
-					artikel.Nummer = nummer;
-					artikel.Bezeichnung = VallaliaSQLValues.GetString(reader, 1);
-					list.Add(artikel);
-				}
+				int[] werte = Array.ConvertAll(arten, a => (int)a);
+				string[] namen = new string[werte.Length];
+				for (int i = 0; i < werte.Length; i++)
+					namen[i] = "@art" + i;
+				sql += " WHERE art IN (" + string.Join(", ", namen) + ") ORDER BY nummer";
+				using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(vorg, sql, werte))
+					Read(reader, list);
+			}
+			else
+			{
+				using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(vorg, sql + " ORDER BY nummer"))
+					Read(reader, list);
 			}
 			return list;
+		}
+
+		private static void Read(DbDataReader reader, ArtikelList list)
+		{
+			while (reader.Read())
+			{
+				string nummer = VallaliaSQLValues.GetString(reader, 0);
+				ArtikelBase artikel = Create((GebuehrenArten)VallaliaSQLValues.GetInt(reader, 2)) ?? new InvalidArtikel(nummer);
+				artikel.Nummer = nummer;
+				artikel.Bezeichnung = VallaliaSQLValues.GetString(reader, 1);
+				list.Add(artikel);
+			}
 		}
 
 		// Einheit -> MultiMengenArtikel: geraten (der einzige Artikel dieser Art im Baum).
