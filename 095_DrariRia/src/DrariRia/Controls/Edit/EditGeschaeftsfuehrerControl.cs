@@ -4,7 +4,6 @@ using System.Linq;
 using Vallalia;
 using Vallalia.BusinessObjects;
 using System.Windows.Forms;
-using Vallalia.PreviewBox;
 using Vallalia.Rechnungswesen;
 using Vallalia.Anlag.Lib;
 using DrariRia.Logic;

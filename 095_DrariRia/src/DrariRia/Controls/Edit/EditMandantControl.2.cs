@@ -6,7 +6,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Vallalia.Common.Controls;
 using Vallalia.Data;
-using Vallalia.PreviewBox;
 using Vallalia.Rechnungswesen;
 using Vallalia.Security;
 using Vallalia.Stamm;
@@ -18,24 +17,13 @@ using DrariRia.Export;
 using DrariRia.Dialoge;
 using DrariRia.Aktionen;
 using Olap;
-using Vallalia.Anlag.Controls.Reisekosten;
 
 namespace DrariRia.Controls.Edit {
-    [DesignerCategory("UserControl")]
-    [Description("Steuerelement für Eingabe eines Mandanten in die Stammdaten")]
-    public class EditMandantControl : EditBaseControl {
-        private Mandant mandant;
-        private Fusion fusion;
-        private Anschrift mdSitzderGesellschaft;
+    public partial class EditMandantControl : EditBaseControl {
 
-        private bool lizenzVallalia, lizenzSolbelor, lizenzSonderbilanz, lizenzErgaenzungsbilanz, lizenz_Pflegeabgelaufen, lizenzPortal, lizenzSkyMaster;
+        private bool lizenzSolbelor;
 
         #region Changed
-        /// <summary>
-        /// Wird zurückgesetzt und muss vom Anwender direkt nach dem Speichern zurückgesetzt werden.
-        /// </summary>
-        private bool checkImport = false;
-        private bool importDlgIsShown = false;
         /// <summary>
         /// Any pending change in the client, its linked lists or the child controls counts; a
         /// partner or director with Id 0 has not been saved yet and so always counts as changed.
@@ -153,43 +141,12 @@ namespace DrariRia.Controls.Edit {
             }
         }
         #endregion
-        private readonly int colHaftungsart, colHaftend, colGeselSonderbilanz, colGeselErgaenzungsbilanz, colGeselNegativbilanz;
-        private UserAgent _userAgent;
         #region DesignerControls
-        private TabControl tabControl;
-        private TabPage allgemeinTabPage;
-        private TabPage gesellschafterTabPage;
-        private EditGesellschafterControl editGesellschafterControl;
-        private ProfessionalFlexGrid gesellschafterGrid;
-        private BindingSource gesellschafterBindingSource;
-        private TabPage geschaeftsfuehrerTabPage;
-        private BindingSource geschaeftsfuehrerBindingSource;
-        private TabPage wirtschaftszeitraeumeTabPage;
-        private BindingSource wirtschaftsjahreBindingSource;
-        private EditGeschaeftsfuehrerControl editGeschaeftsfuehrerControl;
-        private TabPage registrierungTabPage;
-        private TabPage aufsichtsratTabPage;
-        private BindingSource aufsichtsratBindingSource;
-        private TabPage konsolidierungTabPage;
-        private HauptbetriebOverviewControl hauptbetriebOverviewControl;
-        private Panel fstwertePanel;
-        private TextBox importAusFirmaTxt;
-        private TextBox vorprogrammMdNrTxt;
-        private TabPage bvTabPage;
-        private EditPersonBankverbindungenControl editPersonBankverbindungenControl;
-        private TabPage bestandTabPage;
-        private TextBox importFirmaNameTextBox;
-        private TabPage betriebsstaettenTabPage;
-        private EditBetriebsstaetteControl editBetriebsstaetteControl;
-        private BindingSource betriebsstaettenBindingSource;
 
-        private bool _isEtlLizenz = false;
 
-        private EditMdBestandControl editBestandControl;
         #endregion
 
         #region IsSaved
-        private bool isSaved;
         public bool IsSaved
         {
             get { return isSaved; }
@@ -252,23 +209,17 @@ namespace DrariRia.Controls.Edit {
         #endregion
 
         #region Panel
-        private Panel portaltransferPanel;
-        private Panel glaeubigeridPanel;
         #endregion
         #region rewePanel
-        private Panel rewePanel;
         #endregion
 
         #region Panel_MiviveProCheck
-        private Panel importMandantPanel;
         #endregion
 
         #region Panel_MandantenbezeichnungErweitert
-        private Panel mandantenbezeichnungerweitertPanel;
         #endregion
 
         #region skyMasterPanel
-        private Panel skyMasterPanel;
         #endregion
 
         #region IsNatuerlich
@@ -457,6 +408,9 @@ namespace DrariRia.Controls.Edit {
                     // loading do not show up as unsaved edits.
                     this.Changed = false;
                     this.DisplayFoerderer();
+                    // Registered here, after loading, as the counterpart of the removal above.
+                    if (mandant != null)
+                        mandant.PropertyChanged += mandant_PropertyChanged;
                 }
                 if (mandant != null) {
                     // This runs on every call, also when the same client is set again.

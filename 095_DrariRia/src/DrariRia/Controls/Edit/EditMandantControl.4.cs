@@ -21,18 +21,14 @@ namespace DrariRia.Controls.Edit
 	using Vallalia.ComponentModel;
 	using Vallalia.DALC;
 	using Vallalia.Fibu.Belegmaster;
-	using Vallalia.Fibu.Belegmaster.Common;
 	using Vallalia.Rechnungswesen;
 	using Vallalia.Rechnungswesen.Portal;
-	using Vallalia.Scan;
 	using DrariRia;
 	using DrariRia.Controls;
 	using DrariRia.Controls.Suchen;
 	using DrariRia.Forms;
 	using DrariRia.Import.Sync;
-	using DrariRia.UI;
 	using DrariRia.UI.GdPdf.Export;
-	using DrariRia.UI.Stammdaten;
 	using DrariRia.UI.Ver;
 	using DrariRia.Update;
 

@@ -3,7 +3,6 @@
 using C1.Win.C1FlexGrid;
 using Vallalia;
 using Vallalia.VallaliaDALC;
-using Vallalia.ManagerBase;
 using DrariRia.Design;
 using Vallalia.Steuern;
 using Vallalia.Wirtschaftsjahre;
@@ -16,15 +15,12 @@ using System.Linq;
 using System.Windows.Forms;
 using Vallalia.StandardZuordnung;
 using Vallalia.EfA.Client;
-using Vallalia.DirectServices;
 using Vallalia.Korrespondenz;
 using Vallalia.Efa;
 using ShellLib;
 
 namespace DrariRia.Controls.Edit
 {
-    [System.ComponentModel.DesignerCategory("UserControl")]
-    [System.ComponentModel.Description("Steuerelement für Eingabe eines Mandanten in die Stammdaten")]
     public partial class EditMandantControl : EditBaseControl
     {
         #region Gültigkeitsprüfungen
@@ -678,7 +674,6 @@ namespace DrariRia.Controls.Edit
             Changed = true;
         }
 
-        private bool nurEinGeschaeftsfuehrer = false;
         private void MarkGeschaeftsfuehrer()
         {
             nurEinGeschaeftsfuehrer = false;

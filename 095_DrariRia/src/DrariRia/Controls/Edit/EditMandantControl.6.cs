@@ -8,8 +8,6 @@ using Vallalia.Common.Controls;
 using Vallalia.Common.Design;
 using Vallalia.ComponentModel;
 using Vallalia.DAF;
-using Vallalia.Environment;
-using Vallalia.Log;
 using Vallalia.Rechnungswesen;
 using Vallalia.Rechnungswesen.Buchen.Factoring;
 using DrariRia.Design;

@@ -7,15 +7,11 @@ using Vallalia.BusinessObjects;
 using Vallalia.Common;
 using Vallalia.Common.Lib.Collections;
 using Vallalia.DALC;
-using Vallalia.Fibu.Language;
 using Vallalia.Import;
 using Vallalia.Propagator;
 using DrariRia.Design;
 using DrariRia.Dialogs;
 using DrariRia.Models;
-using DrariRia.Models.Fibu;
-using DrariRia.Models.Fibu.Abschluss;
-using DrariRia.ViewModel.Collection;
 
 namespace DrariRia.Controls.Edit {
     public partial class EditMandantControl : EditBaseControl {

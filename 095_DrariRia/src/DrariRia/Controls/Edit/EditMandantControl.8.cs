@@ -11,7 +11,6 @@ using Vallalia.Rechnungswesen.Buchen;
 using Vallalia.Korrespondenz;
 using Vallalia.Stamm;
 using DrariRia.Controls.Edit;
-using DrariRia.Controls.Settings;
 using DrariRia.Design;
 using DrariRia.Update;
 using DrariRia;
