@@ -27,6 +27,16 @@ namespace Vallalia.Rechnungswesen
         /// <summary>Tritt ein, wenn ein Beleg keine Buchungen mehr hat und deshalb gelöscht wird.</summary>
         public event EventHandler<OposDeleteIfNoValuesEventArgs> OposDeleteIfNoValues;
 
+        /// <summary>
+        /// Ob es zu Buchungen des Wirtschaftsjahres (nicht gelöscht) OPOS-Buchungen gibt (Aufrufer: 095 EditMandantControl, das
+        /// Wirtschaftsjahre mit offenen Posten sperrt).
+        /// </summary>
+        public bool ExistsOposBuchungen(long wirtschaftsjahrId)
+        {
+            return LoadWhere("buchungid IN (SELECT id FROM buchungbilanzbase WHERE geloescht = FALSE AND wirtschaftsjahrid = @wirtschaftsjahrid)",
+                wirtschaftsjahrId).Count > 0;
+        }
+
         /// <summary>Die OPOS-Buchungen mit Zahlungsplan und Beleg je Buchung (Schlüssel: Id der Buchung).</summary>
         public Dictionary<long, List<OposBuchungBeleg>> LoadBuchungBelegeByBuchungBilanzIds(long mandantId, IEnumerable<long> buchungIds,
             CancellationToken cancellationToken)

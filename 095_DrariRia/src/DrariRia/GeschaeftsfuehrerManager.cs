@@ -24,5 +24,19 @@ namespace DrariRia
             : base(laufwerk, connection)
         {
         }
+
+        /// <summary>
+        /// Creates a new (not yet saved) managing director of the client; it registers itself with the client as an open-ended
+        /// assignment (caller: EditMandantControl.GeschaeftsfuehrerAdd). The client's directors are loaded first, so the new one
+        /// joins them.
+        /// </summary>
+        public Geschaeftsfuehrer CreateNewGeschaeftsfuehrer(Mandant mandant)
+        {
+            if (mandant == null)
+                throw new ArgumentNullException(nameof(mandant));
+            if (!mandant.GeschaeftsfuehrerLoaded)
+                GetManager<MandantManager>().LoadGeschaeftsfuehrer(mandant);
+            return new Geschaeftsfuehrer(mandant);
+        }
     }
 }

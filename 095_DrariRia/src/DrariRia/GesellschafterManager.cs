@@ -46,6 +46,48 @@ namespace DrariRia
         }
 
         /// <summary>
+        /// Creates and saves the balance-sheet client (Sonder-, Ergänzungs- or Negativbilanz) of the partner: a new client with
+        /// the next free number and the fiscal years of <paramref name="mandant"/> (begin and end only, no bookings); it is set
+        /// on the partner as the client of that kind (caller: EditMandantControl, when the kind's box is first checked).
+        /// // guess: the number (highest + 1), the name and that only the years' dates are taken over
+        /// </summary>
+        public Mandant CreateNewBilanzMandant(Bilanzart bilanz, Mandant mandant, Gesellschafter gesellschafter)
+        {
+            if (mandant == null)
+                throw new ArgumentNullException(nameof(mandant));
+            if (gesellschafter == null)
+                throw new ArgumentNullException(nameof(gesellschafter));
+            string art;
+            switch (bilanz)
+            {
+                case Bilanzart.Sonderbilanz: art = "Sonderbilanz"; break;
+                case Bilanzart.Ergaenzungsbilanz: art = "Ergänzungsbilanz"; break;
+                case Bilanzart.Negativbilanz: art = "Negative Ergänzungsbilanz"; break;
+                default: throw new ArgumentOutOfRangeException(nameof(bilanz));
+            }
+            MandantManager mandantManager = GetManager<MandantManager>();
+            if (!mandant.WirtschaftsjahreLoaded)
+                mandantManager.LoadWirtschaftsjahre(mandant);
+            string name = gesellschafter.Person != null ? gesellschafter.Person.GetFullName() : gesellschafter.Nummer.ToString();
+            var neu = new Mandant
+            {
+                Nummer = (int)Connection.ExecuteScalarLong("SELECT COALESCE(MAX(nummer), 0) FROM mandant") + 1,
+                Bezeichnung = art + " " + name + " (" + mandant.Bezeichnung + ")",
+            };
+            foreach (Wirtschaftsjahr wj in mandant.Wirtschaftsjahre.Where(w => !w.Geloescht).OrderBy(w => w.Beginndatum))
+                neu.Wirtschaftsjahre.Add(new Wirtschaftsjahr { Beginndatum = wj.Beginndatum, Endedatum = wj.Endedatum });
+            neu.WirtschaftsjahreLoaded = true;
+            mandantManager.SaveMandant(neu);
+            switch (bilanz)
+            {
+                case Bilanzart.Sonderbilanz: gesellschafter.MandantSonderbilanz = neu; break;
+                case Bilanzart.Ergaenzungsbilanz: gesellschafter.MandantErgaenzungsbilanz = neu; break;
+                default: gesellschafter.MandantNegativbilanz = neu; break;
+            }
+            return neu;
+        }
+
+        /// <summary>
         /// Lädt die Person des Gesellschafters mit ihren Daten; ist sie schon geladen, nur mit <paramref name="reload"/> erneut.
         /// </summary>
         public void LoadPerson(GesellschafterBase gesellschafter, bool reload)

@@ -1,3 +1,4 @@
+using System.Linq;
 using Vallalia;
 using Vallalia.Data;
 
@@ -16,6 +17,12 @@ namespace DrariRia
         public MandantElsterManager(ManagerPool pool)
             : base(pool)
         {
+        }
+
+        /// <summary>Die Elster-Angaben des Mandanten (die erste gespeicherte Zeile); <c>null</c>, wenn es keine gibt.</summary>
+        public MandantElster LoadByMandant(long mandantId)
+        {
+            return LoadWhere("mandantid = @mandantid", mandantId).Values.OrderBy(e => e.Id).FirstOrDefault();
         }
     }
 }

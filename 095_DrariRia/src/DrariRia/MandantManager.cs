@@ -827,5 +827,240 @@ namespace DrariRia
         }
 
         #endregion
+
+        #region Client editor (EditMandantControl)
+
+        /// <summary>
+        /// Whether the clerk still reaches the client after it is saved: an administrator always does, any other clerk only
+        /// when the client is released (active) for a firm in which the clerk is active (caller: EditMandantControl.Save,
+        /// which warns before a clerk locks himself out). // guess: the rule, from the firm releases both sides hold
+        /// </summary>
+        public static bool CheckSbAccess(Mandant mandant, Sachbearbeiter sb)
+        {
+            if (mandant == null)
+                throw new ArgumentNullException(nameof(mandant));
+            if (sb == null)
+                throw new ArgumentNullException(nameof(sb));
+            if (sb.IsAdmin)
+                return true;
+            return mandant.Firmen.ActiveIds.Any(sb.Firmen.IsAktiv);
+        }
+
+        /// <summary>
+        /// Loads the client's Elster settings (table mandantelster, the first stored row); without one
+        /// <see cref="Mandant.MandantElster"/> stays null.
+        /// </summary>
+        public void LoadMandantElster(Mandant mandant)
+        {
+            if (mandant == null)
+                throw new ArgumentNullException(nameof(mandant));
+            MandantElster elster = mandant.Id == 0 ? null : GetManager<MandantElsterManager>().LoadByMandant(mandant.Id);
+            if (elster != null)
+            {
+                elster.Mandant = mandant;
+                elster.Changed = false;
+            }
+            mandant.MandantElster = elster;
+            mandant.MandantElsterLoaded = true;
+        }
+
+        /// <summary>
+        /// Loads the client's (not deleted) supervisory board members (table aufsichtsratsmitgliedbase) by start date, each
+        /// with its person.
+        /// </summary>
+        public void LoadAufsichtsratsmitglieder(Mandant mandant)
+        {
+            if (mandant == null)
+                throw new ArgumentNullException(nameof(mandant));
+            var list = mandant.Aufsichtsratsmitglieder;
+            list.Clear();
+            if (mandant.Id != 0)
+            {
+                List<Aufsichtsratsmitglied> mitglieder = GetManager<AufsichtsratsmitgliedManager>().LoadByMandant(mandant.Id);
+                Dictionary<long, Person> personen = GetManager<PersonManager>().LoadPersonen(mitglieder.Select(m => m.PersonId).Where(id => id > 0).Distinct(), false);
+                foreach (Aufsichtsratsmitglied mitglied in mitglieder)
+                {
+                    mitglied.Mandant = mandant;
+                    if (personen.TryGetValue(mitglied.PersonId, out Person person))
+                        mitglied.Person = person as NatuerlichePerson;
+                    mitglied.Changed = false;
+                    list.Add(mitglied);
+                }
+            }
+            mandant.AufsichtsratsmitgliederLoaded = true;
+        }
+
+        /// <summary>
+        /// Loads the client's (not deleted) permanent establishments (table betriebsstaettebase) by start date, each with its
+        /// company (a legal person) and that company's data.
+        /// </summary>
+        public void LoadBetriebsstaetten(Mandant mandant)
+        {
+            if (mandant == null)
+                throw new ArgumentNullException(nameof(mandant));
+            Betriebsstaetten list = mandant.Betriebsstaetten;
+            bool raise = list.RaiseListChangedEvents;
+            list.RaiseListChangedEvents = false;
+            try
+            {
+                list.Clear();
+                if (mandant.Id != 0)
+                {
+                    List<Betriebsstaette> eintraege = GetManager<BetriebsstaetteManager>().LoadByMandant(mandant.Id);
+                    Dictionary<long, Person> unternehmen = GetManager<PersonManager>().LoadPersonen(eintraege.Select(b => b.UnternehmenId).Where(id => id > 0).Distinct(), false);
+                    foreach (Betriebsstaette eintrag in eintraege)
+                    {
+                        eintrag.Mandant = mandant;
+                        eintrag.MandantLoaded = true;
+                        if (unternehmen.TryGetValue(eintrag.UnternehmenId, out Person person))
+                            eintrag.Unternehmen = person as JuristischePerson;
+                        eintrag.UnternehmenLoaded = true;
+                        list.Add(eintrag);
+                    }
+                }
+                list.Changed = false;
+            }
+            finally
+            {
+                list.RaiseListChangedEvents = raise;
+            }
+            if (raise)
+                list.ResetBindings();
+            mandant.SetBetriebsstaettenLoaded();
+        }
+
+        /// <summary>
+        /// Loads the client's income-tax person (the assignment valid today, table mandantestperson) unless it is loaded
+        /// already and <paramref name="reload"/> is false.
+        /// </summary>
+        public void LoadEstPerson(Mandant mandant, bool reload)
+        {
+            if (mandant == null)
+                throw new ArgumentNullException(nameof(mandant));
+            if (mandant.EstPersonLoaded && !reload)
+                return;
+            LoadEstPerson(mandant, DateTime.Now);
+        }
+
+        /// <summary>
+        /// Loads the client's income-tax person valid at <paramref name="stichtag"/> (the latest assignment that starts by then,
+        /// table mandantestperson); without one the assignment is emptied. // guess: the table, after mandantgesellschafter
+        /// </summary>
+        public void LoadEstPerson(Mandant mandant, DateTime stichtag)
+        {
+            if (mandant == null)
+                throw new ArgumentNullException(nameof(mandant));
+            StichtagZuordnung<NatuerlichePerson> zuordnung = null;
+            if (mandant.Id != 0 && LoadZuordnungCollection<NatuerlichePerson>(new[] { mandant.Id }, stichtag, true, "mandant", "estperson", true)
+                .TryGetValue(mandant.Id, out StichtagZuordnungCollection<NatuerlichePerson> zuordnungen) && zuordnungen.Count > 0)
+                zuordnung = zuordnungen[zuordnungen.Count - 1];
+            if (zuordnung != null)
+            {
+                GetManager<PersonManager>().LoadPersonen(new[] { zuordnung.EigenschaftId }, false).TryGetValue(zuordnung.EigenschaftId, out Person person);
+                mandant.SetEstPerson(person as NatuerlichePerson, zuordnung.GueltigAb, zuordnung.GueltigBis);
+                mandant.EstPerson.Id = zuordnung.Id;
+            }
+            else
+            {
+                mandant.SetEstPerson(null, DateTime.MinValue, DateTime.MaxValue);
+                mandant.EstPerson.Id = 0;
+            }
+            mandant.EstPerson.Changed = false;
+            mandant.EstPersonLoaded = true;
+        }
+
+        /// <summary>
+        /// Loads the client's takeover record from the predecessor program (table mandimport); without one
+        /// <see cref="Mandant.ImportInformation"/> stays null.
+        /// </summary>
+        public void LoadImportinformation(Mandant mandant)
+        {
+            if (mandant == null)
+                throw new ArgumentNullException(nameof(mandant));
+            mandant.ImportInformation = mandant.Id == 0 ? null : GetManager<MandImportManager>().FindMandImport(mandant.Id, false);
+            mandant.ImportInformationLoaded = true;
+        }
+
+        /// <summary>
+        /// Loads the client's check list (table mandantcheckeintrag), one entry per check type (the first stored one).
+        /// </summary>
+        public void LoadMandantCheckListe(Mandant mandant)
+        {
+            if (mandant == null)
+                throw new ArgumentNullException(nameof(mandant));
+            mandant.MandantCheckListe.Clear();
+            if (mandant.Id != 0)
+            {
+                foreach (MandantCheckEintrag eintrag in GetManager<MandantCheckEintragManager>().LoadByMandant(mandant.Id))
+                {
+                    if (mandant.MandantCheckListe.ContainsKey(eintrag.CheckType))
+                        continue;
+                    eintrag.Mandant = mandant;
+                    eintrag.Changed = false;
+                    mandant.MandantCheckListe.Add(eintrag.CheckType, eintrag);
+                }
+            }
+            mandant.MandantCheckListeLoaded = true;
+        }
+
+        /// <summary>
+        /// Loads the client's OSS branches/warehouses (see <see cref="LoadOSSNiederlWarenl(Mandant)"/>); the token is checked
+        /// before the query.
+        /// </summary>
+        public void LoadOSSNiederlWarenl(Mandant mandant, CancellationToken cancellationToken)
+        {
+            cancellationToken.ThrowIfCancellationRequested();
+            LoadOSSNiederlWarenl(mandant);
+        }
+
+        /// <summary>
+        /// Marks the client as deleted (caller: MandantListForm); its rows stay, so it can be restored.
+        /// </summary>
+        [ReadWriteDbAccess]
+        public void DeleteMandant(long mandantId)
+        {
+            RemoveExisting(mandantId);
+        }
+
+        private sealed class MandantCheckEintragManager : ManagerBase<MandantCheckEintrag>
+        {
+            public MandantCheckEintragManager(ManagerPool pool)
+                : base(pool)
+            {
+            }
+
+            internal List<MandantCheckEintrag> LoadByMandant(long mandantId)
+            {
+                return LoadWhere("mandantid = @mandantid", mandantId).Values.OrderBy(e => e.Id).ToList();
+            }
+        }
+
+        private sealed class AufsichtsratsmitgliedManager : ManagerBase<AufsichtsratsmitgliedBase>
+        {
+            public AufsichtsratsmitgliedManager(ManagerPool pool)
+                : base(pool)
+            {
+            }
+
+            internal List<Aufsichtsratsmitglied> LoadByMandant(long mandantId)
+            {
+                return LoadWhere<Aufsichtsratsmitglied>(false, "mandantid = @mandantid", mandantId).Values.OrderBy(m => m.GueltigAb).ThenBy(m => m.Id).ToList();
+            }
+        }
+
+        private sealed class BetriebsstaetteManager : ManagerBase<BetriebsstaetteBase>
+        {
+            public BetriebsstaetteManager(ManagerPool pool)
+                : base(pool)
+            {
+            }
+
+            internal List<Betriebsstaette> LoadByMandant(long mandantId)
+            {
+                return LoadWhere<Betriebsstaette>(false, "mandantid = @mandantid", mandantId).Values.OrderBy(b => b.GueltigAb).ThenBy(b => b.Id).ToList();
+            }
+        }
+
+        #endregion
     }
 }

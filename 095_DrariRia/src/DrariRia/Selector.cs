@@ -55,6 +55,23 @@ namespace DrariRia
             }
         }
 
+        /// <summary>
+        /// Auswahl der Beraterdaten (Kanzleidaten); vorausgewählt ist <paramref name="berater"/>. Mit <paramref name="allowKeine"/>
+        /// kann "keine" gewählt werden, dann ist <paramref name="berater"/> danach <c>null</c> (Aufrufer: EditMandantControl).
+        /// </summary>
+        public static bool ShowDialogBeraterdaten(IWin32Window owner, string laufwerk, bool allowKeine, ref BeraterdatenBase berater)
+        {
+            using (var form = new BeraterListForm(laufwerk, allowKeine, berater == null ? 0 : berater.Id))
+            {
+                if (form.ShowDialog(owner) != DialogResult.OK)
+                {
+                    return false;
+                }
+                berater = form.Berater;
+                return true;
+            }
+        }
+
         /// <summary>Auswahl einer Bankverbindung der Person.</summary>
         public static bool ShowDialogBankverbindung(IWin32Window owner, string laufwerk, long personId, ref Bankverbindung bankverbindung)
         {

@@ -21,5 +21,14 @@ namespace Vallalia.Rechnungswesen
             : base(laufwerk, connection)
         {
         }
+
+        /// <summary>
+        /// Ob im Wirtschaftsjahr ein (nicht gelöschter) Investitionsabzugsbetrag gebildet ist (Aufrufer: 095 EditMandantControl,
+        /// das ein solches Wirtschaftsjahr nicht entfernen lässt).
+        /// </summary>
+        public bool HasIabGebildetImWirtschaftsjahr(long wirtschaftsjahrId)
+        {
+            return LoadWhere("gebildetinwirtschaftsjahrid = @wirtschaftsjahrid", wirtschaftsjahrId).Count > 0;
+        }
     }
 }

@@ -51,6 +51,15 @@ namespace Vallalia.Rechnungswesen
         }
 
         /// <summary>
+        /// Die UStVA-Korrekturen (gemeldete und noch nicht gemeldete) der Buchungen mit den Ids (Aufrufer: 095 EditMandantControl,
+        /// das sie vor dem Löschen der Buchungen entfernt).
+        /// </summary>
+        public List<UStVAKorrekturen> GetKorrekturenzuBuchungen(IEnumerable<long> buchungIds)
+        {
+            return GetManager<UStVAKorrekturenManager>().LoadByBuchungen(buchungIds);
+        }
+
+        /// <summary>
         /// Löscht die noch nicht gemeldeten UStVA-Korrekturen der Buchungen mit den Ids (gemeldete bleiben als Teil ihrer Abgabe).
         /// </summary>
         public void LoeschenUStVAKorrektur(IEnumerable<long> buchungIds)
