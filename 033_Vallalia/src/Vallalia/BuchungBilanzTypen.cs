@@ -78,7 +78,5 @@ namespace Vallalia
         Buchung_VortragOffen = 60,
         Dauerbuchung = 61, // guess: appended for 090 Dauerbuchungen (recurring-booking list and detail control)
         Rechnungsabgrenzung = 62, // guess: appended for 090 Rechnungsabgrenzungen (accrual list and detail control)
-        GewinnVortrag = 63, // guess: appended for 095 EditMandantControl (profit carried forward bookings)
-        GewinnVortragVerrechenbareSteuern = 64, // guess: appended for 095 EditMandantControl
     }
 }

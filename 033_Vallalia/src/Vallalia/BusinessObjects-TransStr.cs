@@ -900,8 +900,6 @@ namespace Vallalia
 		EuEkSt = 13, // guess: appended for 066 OposAusgleichEditViewModel
 		UvaEkSt = 14, // guess: appended for 066 OposAusgleichEditViewModel
 		LeistungsaustauschUmsatzsteuersatz = 15, // guess: appended for 090 ErfassenKassenbuchForm (cash booking with tax key)
-		MuE = 16, // guess: appended for 095 EditMandantControl (a year type that is not carried forward)
-		MaximalKomplett = 17, // guess: appended for 095 EditMandantControl (listed last in the year grid)
 	}
 
 	/// <summary>
