@@ -40,6 +40,37 @@ namespace DrariRia
             return new StrassenAnschrift();
         }
 
+        /// <summary>
+        /// Die Orte der gespeicherten, nicht gelöschten Anschriften mit der Postleitzahl <paramref name="plz"/>, ohne
+        /// Doppelte und nach Namen sortiert.
+        /// </summary>
+        public List<string> FindOrt(string plz)
+        {
+            var result = new List<string>();
+            if (string.IsNullOrWhiteSpace(plz))
+                return result;
+            using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(Connection, "SELECT DISTINCT ort FROM " + TableName
+                + " WHERE geloescht = FALSE AND plz = @Plz AND ort IS NOT NULL AND ort <> '' ORDER BY ort", plz.Trim()))
+            {
+                while (reader.Read())
+                    result.Add(reader.GetString(0));
+            }
+            return result;
+        }
+
+        /// <summary>Die Postleitzahlen der gespeicherten, nicht gelöschten Anschriften, ohne Doppelte und sortiert.</summary>
+        public List<string> LoadPostleitzahlen()
+        {
+            var result = new List<string>();
+            using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(Connection, "SELECT DISTINCT plz FROM " + TableName
+                + " WHERE geloescht = FALSE AND plz IS NOT NULL AND plz <> '' ORDER BY plz"))
+            {
+                while (reader.Read())
+                    result.Add(reader.GetString(0));
+            }
+            return result;
+        }
+
         /// <summary>Lädt das Land der Anschrift; ein schon geladenes nur mit <paramref name="reload"/>.</summary>
         public void LoadLand(Anschrift anschrift, bool reload)
         {

@@ -7,6 +7,7 @@ using System.Linq;
 using System.Reflection;
 using DrariRia;
 using Vallalia.Data;
+using Vallalia.SearchProviders;
 
 namespace Vallalia.ComponentModel
 {
@@ -100,6 +101,297 @@ namespace Vallalia.ComponentModel
 			IList values = GetList(property.PropertyType, new[] { id });
 			property.SetValue(instance, values.Count > 0 ? values[0] : null, null);
 			instance.Changed = changed;
+		}
+
+		/// <summary>
+		/// Lädt die Objekte des Typs mit den Ids in ihrer Fassung zum Zeitpunkt <paramref name="timeStamp"/>, wo der Manager
+		/// des Typs Daten zum Stichtag kennt (<c>LoadList(IEnumerable&lt;long&gt;, DateTime)</c>), sonst wie
+		/// <see cref="GetList(Type, IEnumerable{long})"/>.
+		/// </summary>
+		public IList GetList(Type type, DateTime timeStamp, IEnumerable<long> ids)
+		{
+			if (type == null) throw new ArgumentNullException("type");
+			ManagerBase manager = GetManager(type);
+			MethodInfo method = manager.GetType().GetMethod("LoadList", BindingFlags.Public | BindingFlags.Instance, null, new[] { typeof(IEnumerable<long>), typeof(DateTime) }, null);
+			if (method == null)
+				return GetList(type, ids);
+			List<long> idList = ids == null ? new List<long>() : ids.ToList();
+			IDictionary loaded = (IDictionary)Invoke(manager, "LoadList", new[] { typeof(IEnumerable<long>), typeof(DateTime) }, idList, timeStamp);
+			var result = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(type));
+			foreach (long id in idList.Distinct())
+			{
+				if (loaded.Contains(id))
+					result.Add(loaded[id]);
+			}
+			return result;
+		}
+
+		/// <summary>
+		/// Lädt den Wert der Eigenschaft: eine Zuordnung zum Stichtag oder eine Liste davon über die Methode
+		/// <c>"Load" + Name der Eigenschaft</c>(Objekt, erneut laden) des Managers des Objekts (z.B.
+		/// <see cref="PersonManager.LoadKontakte"/>), einen Verweis über <c>Name + "Id"</c> (siehe
+		/// <see cref="LoadPropertyValue(BaseObject, string, bool)"/>). Mit <paramref name="skipIfChached"/> bleibt ein schon
+		/// geladener Wert; Eigenschaften, die nichts davon sind, bleiben, wie sie sind.
+		/// </summary>
+		public void LoadPropertyValue(BaseObject instance, PropertyDescriptor property, bool skipIfChached)
+		{
+			if (instance == null) throw new ArgumentNullException("instance");
+			if (property == null) throw new ArgumentNullException("property");
+			if (instance.Id == 0)
+				return;
+			bool changed = instance.Changed;
+			ManagerBase manager = GetManager(instance.GetType());
+			MethodInfo load = manager.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance).FirstOrDefault(m =>
+				m.Name == "Load" + property.Name && !m.IsGenericMethodDefinition && m.GetParameters().Length == 2
+				&& m.GetParameters()[0].ParameterType.IsInstanceOfType(instance) && m.GetParameters()[1].ParameterType == typeof(bool));
+			if (load != null)
+			{
+				try
+				{
+					load.Invoke(manager, new object[] { instance, !skipIfChached });
+				}
+				catch (TargetInvocationException ex) when (ex.InnerException != null)
+				{
+					throw ex.InnerException;
+				}
+			}
+			else if (typeof(BaseObject).IsAssignableFrom(property.PropertyType) && instance.GetType().GetProperty(property.Name + "Id") != null)
+			{
+				LoadPropertyValue(instance, property.Name, !skipIfChached);
+			}
+			instance.Changed = changed;
+		}
+
+		/// <summary>
+		/// Lädt die Verweise der Objekte, die eine Liste zeigt (<see cref="ListBrowsableAttribute"/>), soweit sie noch nicht
+		/// geladen sind.
+		/// </summary>
+		public void LoadListBrowsableProperties(IEnumerable<BaseObject> objects)
+		{
+			if (objects == null)
+				return;
+			foreach (BaseObject instance in objects)
+			{
+				if (instance == null || instance.Id == 0)
+					continue;
+				foreach (PropertyDescriptor property in TypeDescriptor.GetProperties(instance.GetType(), new Attribute[] { ListBrowsableAttribute.Yes }))
+				{
+					if (typeof(BaseObject).IsAssignableFrom(property.PropertyType) && instance.GetType().GetProperty(property.Name + "Id") != null)
+						LoadPropertyValue(instance, property, skipIfChached: true);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Alle gespeicherten Zuordnungen der Eigenschaft <paramref name="propertyName"/> des Objekts, wie sie der Manager des
+		/// Objekts lädt (<c>"Load" + Name der Eigenschaft</c>), unabhängig von den Änderungen am Objekt selbst. Eine einzelne
+		/// Zuordnung kommt als Liste mit ihr (ohne zugeordnetes Objekt: leer).
+		/// </summary>
+		public IStichtagZuordnungCollection LoadAllZuordnungen(BaseObject owner, string propertyName)
+		{
+			if (owner == null) throw new ArgumentNullException("owner");
+			PropertyDescriptor property = TypeDescriptor.GetProperties(owner.GetType())[propertyName];
+			if (property == null)
+				throw new MissingMemberException(owner.GetType().Name, propertyName);
+			Type elementType = property.PropertyType.IsGenericType ? property.PropertyType.GetGenericArguments()[0] : typeof(BaseObject);
+			if (typeof(IStichtagZuordnung).IsAssignableFrom(elementType) && elementType.IsGenericType)
+				elementType = elementType.GetGenericArguments()[0];
+			var result = (IStichtagZuordnungCollection)Activator.CreateInstance(typeof(StichtagZuordnungCollection<>).MakeGenericType(elementType));
+			if (owner.Id == 0)
+				return result;
+			BaseObject stored = (BaseObject)Activator.CreateInstance(owner.GetType());
+			stored.Id = owner.Id;
+			LoadPropertyValue(stored, property, skipIfChached: false);
+			object value = property.GetValue(stored);
+			if (value is IStichtagZuordnungCollection collection)
+				return collection;
+			if (value is IStichtagZuordnung zuordnung && zuordnung.Eigenschaft != null)
+				((IList)result).Add(zuordnung);
+			return result;
+		}
+
+		/// <summary>
+		/// Markiert die gespeicherte Zuordnung mit der Id als gelöscht, über die Methode <c>"Remove" + Name der
+		/// Eigenschaft</c>(Id) des Managers des Objekts (z.B. <see cref="PersonManager.RemoveKontakte"/>).
+		/// </summary>
+		public void RemoveZuordnung(BaseObject owner, string propertyName, long zuordnungId)
+		{
+			if (owner == null) throw new ArgumentNullException("owner");
+			if (zuordnungId == 0)
+				return;
+			Invoke(GetManager(owner.GetType()), "Remove" + propertyName, new[] { typeof(long) }, zuordnungId);
+		}
+
+		/// <summary>
+		/// Die Anschriften der Person (alle Arten, ohne Doppelte) vom Typ <paramref name="anschriftType"/>, zur Auswahl einer
+		/// Anschrift für eine ihrer Eigenschaften.
+		/// </summary>
+		public IList GetAnschriften(NatuerlichePerson person, Type anschriftType)
+		{
+			if (person == null) throw new ArgumentNullException("person");
+			var result = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(anschriftType));
+			if (person.Id != 0)
+				Pool.GetManager<PersonManager>().LoadAnschriften(person, false, false);
+			foreach (AnschriftTypes typ in Enum.GetValues(typeof(AnschriftTypes)))
+			{
+				Anschrift anschrift = person.GetAnschrift(typ);
+				if (anschrift != null && anschriftType.IsInstanceOfType(anschrift) && !result.Contains(anschrift))
+					result.Add(anschrift);
+			}
+			return result;
+		}
+
+		/// <summary>Die nicht gelöschten Kontakte der Person vom Typ <paramref name="kontaktType"/>.</summary>
+		public IList GetKontakte(NatuerlichePerson person, Type kontaktType)
+		{
+			if (person == null) throw new ArgumentNullException("person");
+			var result = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(kontaktType));
+			if (person.Id != 0)
+				Pool.GetManager<PersonManager>().LoadKontakte(person, false);
+			foreach (StichtagZuordnung<Kontakt> zuordnung in person.Kontakte)
+			{
+				if (!zuordnung.Geloescht && kontaktType.IsInstanceOfType(zuordnung.Eigenschaft) && !result.Contains(zuordnung.Eigenschaft))
+					result.Add(zuordnung.Eigenschaft);
+			}
+			return result;
+		}
+
+		/// <summary>Die Orte zur Postleitzahl aus den gespeicherten Anschriften (<see cref="AnschriftManager.FindOrt"/>).</summary>
+		public List<string> FindOrt(string plz)
+		{
+			return Pool.GetManager<AnschriftManager>().FindOrt(plz);
+		}
+
+		/// <summary>Die Postleitzahlen der gespeicherten Anschriften, als Vorschläge.</summary>
+		public ICollection LoadPostleitzahlen()
+		{
+			return Pool.GetManager<AnschriftManager>().LoadPostleitzahlen();
+		}
+
+		#endregion
+
+		#region Suche
+
+		// The providers a property type is looked up in (SupportsSearch, Find).
+		private static readonly Type[] searchProviderTypes = { typeof(LandSearchProvider), typeof(BundeslandSearchProvider) };
+		private readonly Dictionary<Type, SearchProvider> searchProviders = new Dictionary<Type, SearchProvider>();
+
+		/// <summary>Der Suchanbieter des Typs <paramref name="providerType"/> (einer je Dienst).</summary>
+		public SearchProvider GetSearchProvider(Type providerType)
+		{
+			if (providerType == null) throw new ArgumentNullException("providerType");
+			SearchProvider provider;
+			if (!searchProviders.TryGetValue(providerType, out provider))
+				searchProviders.Add(providerType, provider = (SearchProvider)Activator.CreateInstance(providerType, this));
+			return provider;
+		}
+
+		private SearchProvider FindSearchProvider(Type objectType)
+		{
+			return searchProviderTypes.Select(GetSearchProvider).FirstOrDefault(p => p.Supports(objectType));
+		}
+
+		/// <summary>Ob ein Objekt für die Eigenschaft über einen Suchtext gefunden werden kann.</summary>
+		public bool SupportsSearch(BaseObject instance, PropertyDescriptor property)
+		{
+			return instance != null && property != null && !property.IsReadOnly && FindSearchProvider(property.PropertyType) != null;
+		}
+
+		/// <summary>Die Ids der Objekte für die Eigenschaft, die der Suchtext findet.</summary>
+		public IEnumerable<long> Find(BaseObject instance, PropertyDescriptor property, string searchText)
+		{
+			if (!SupportsSearch(instance, property))
+				throw new NotSupportedException("Für " + (property == null ? "?" : property.Name) + " gibt es keine Suche.");
+			return FindSearchProvider(property.PropertyType).FindIds(property.PropertyType, searchText);
+		}
+
+		#endregion
+
+		#region Verweise
+
+		/// <summary>
+		/// Die Verweise auf das Objekt: je Typ mit Manager und Eigenschaft, die ein Objekt seines Typs über
+		/// <c>Name + "Id"</c> hält, die Ids der Zeilen (gelöschte eingeschlossen), die auf dieses Objekt zeigen. Typen, deren
+		/// Tabelle es noch nicht gibt, verweisen nicht.
+		/// </summary>
+		public BaseObjectReferences GetReferences(BaseObject instance)
+		{
+			if (instance == null) throw new ArgumentNullException("instance");
+			var result = new List<ReferrerCollection>();
+			if (instance.Id != 0)
+			{
+				foreach (Type type in BaseObjectTypes())
+				{
+					foreach (PropertyInfo property in type.GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+					{
+						PropertyInfo idProperty = type.GetProperty(property.Name + "Id", BindingFlags.Public | BindingFlags.Instance);
+						if (!typeof(BaseObject).IsAssignableFrom(property.PropertyType) || !property.PropertyType.IsInstanceOfType(instance)
+							|| idProperty == null || idProperty.PropertyType != typeof(long) || !HasManager(type))
+							continue;
+						List<long> ids = LoadReferrerIds(type, property.Name, instance.Id);
+						if (ids != null)
+							result.Add(new ReferrerCollection(type, TypeDescriptor.GetProperties(type)[property.Name], ids));
+					}
+				}
+			}
+			return new BaseObjectReferences(instance, result);
+		}
+
+		/// <summary>Lädt die verweisenden Objekte (<see cref="GetReferences"/>).</summary>
+		public void LoadReferences(ReferrerCollection referrers)
+		{
+			if (referrers == null) throw new ArgumentNullException("referrers");
+			referrers.SetReferrers(referrers.Count == 0 ? (IList)new List<BaseObject>() : GetList(referrers.ReferrerType, referrers.Ids));
+		}
+
+		private static IEnumerable<Type> BaseObjectTypes()
+		{
+			Type[] types;
+			try
+			{
+				types = typeof(BaseObject).Assembly.GetTypes();
+			}
+			catch (ReflectionTypeLoadException ex)
+			{
+				types = ex.Types.Where(t => t != null).ToArray();
+			}
+			return types.Where(t => t.IsClass && !t.IsGenericTypeDefinition && t != typeof(BaseObject) && typeof(BaseObject).IsAssignableFrom(t));
+		}
+
+		private static bool HasManager(Type type)
+		{
+			try
+			{
+				return ManagerBase.ManagerTypeOf(type) != null;
+			}
+			catch (InvalidOperationException)
+			{
+				return false;
+			}
+		}
+
+		/// <summary>The ids of the rows of <paramref name="type"/>'s table whose reference column points at the id; null when the table or column is missing.</summary>
+		private List<long> LoadReferrerIds(Type type, string propertyName, long id)
+		{
+			// Table as ManagerBase<T> names it: the class directly below BaseObject, lower case; columns are the property names in lower case.
+			Type tableType = type;
+			while (tableType.BaseType != null && tableType.BaseType != typeof(BaseObject))
+				tableType = tableType.BaseType;
+			var ids = new List<long>();
+			try
+			{
+				using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(Pool.Connection, "SELECT id FROM " + tableType.Name.ToLowerInvariant()
+					+ " WHERE " + propertyName.ToLowerInvariant() + "id = @Id ORDER BY id", id))
+				{
+					while (reader.Read())
+						ids.Add(Convert.ToInt64(reader.GetValue(0)));
+				}
+			}
+			catch (DbException)
+			{
+				return null;
+			}
+			return ids;
 		}
 
 		#endregion
