@@ -19,5 +19,15 @@ namespace Vallalia.Data
             AuthContext.GetDbCredentials(laufwerk, out string userName, out string password);
             return new VallaliaDbConnection(cfg.DbServerAddress, cfg.DbServerPort, userName, password, cfg.DatabaseName);
         }
+
+        /// <summary>
+        /// Die Firma des angemeldeten Benutzers auf dem Laufwerk (<see cref="ManagerPool.CurrentFirma"/>); <c>null</c>, wenn
+        /// es sie nicht gibt (Aufrufer: 095 EditKundeninfoControl, PersonImporter, EditMandantControl).
+        /// </summary>
+        public static DrariRia.Firma GetFirma(string laufwerk)
+        {
+            using (var pool = new ManagerPool(laufwerk))
+                return pool.CurrentFirma;
+        }
     }
 }

@@ -53,5 +53,22 @@ namespace DrariRia
             }
             return result;
         }
+
+        /// <summary>
+        /// Setzt bei den Personen die Auswahl des Felds zurück, die das Feld nicht mehr anbietet, und speichert sie
+        /// (Aufrufer: EditKundeninfoControl, nachdem die Auswahlangaben geändert wurden).
+        /// </summary>
+        public void ResetAuswahl(KundeninfoWert kundeninfoWert)
+        {
+            foreach (KundeninfoWertPerson wert in LoadWhere<KundeninfoWertPerson>(false, "kundeninfowertid = @kundeninfowertid", kundeninfoWert.Id).Values)
+            {
+                wert.KundeninfoWert = kundeninfoWert;
+                if (kundeninfoWert.Datentyp == KundeninfoDatentyp.Mehrfachauswahl)
+                    wert.CleanUpSelection();
+                else if (!string.IsNullOrEmpty(wert.WertText) && !kundeninfoWert.ContainsAuswahl(wert.WertText))
+                    wert.WertText = string.Empty;
+                Save(wert);
+            }
+        }
     }
 }

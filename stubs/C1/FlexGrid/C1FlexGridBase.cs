@@ -572,6 +572,9 @@ namespace C1.Win.C1FlexGrid
             Invalidate(Rectangle.Union(GetCellRect(row1, col1), GetCellRect(row2, col2)));
         }
 
+        /// <summary>Repaints one cell.</summary>
+        public void Invalidate(int row, int col) => Invalidate(row, col, row, col);
+
         public HitTestInfo HitTest(int x, int y)
         {
             int hr = -1, hc = -1;
