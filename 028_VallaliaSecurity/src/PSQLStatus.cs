@@ -26,5 +26,13 @@ namespace Vallalia.Security {
     InvalidAdminPassword = 12,
     /// <summary>Login Failed by unspecified reason</summary>
     Error = 13,
+
+    // guess: the next three (numbers too) are named by EditFirmaControl, nothing here sets them yet.
+    /// <summary>Logged on as the global master account</summary>
+    Master = 14,
+    /// <summary>Logged on for maintenance</summary>
+    Maintain = 15,
+    /// <summary>Logged on while the data structure needs an upgrade</summary>
+    UpgradeRequired = 16,
   }
 }

@@ -59,5 +59,35 @@ namespace DrariRia
             firma.StandardFirmafreigaben = freigaben;
             firma.StandardFirmafreigabenLoaded = true;
         }
+
+        /// <summary>
+        /// Lädt den Fibu-Mandanten der Firma (nach <see cref="Firma.FibuMandantId"/>); ein schon geladener nur mit
+        /// <paramref name="reload"/>. Gibt es den Mandanten nicht, bleibt die Id stehen und die Firma meldet ihn als ungültig.
+        /// Der Änderungsstand der Firma bleibt.
+        /// </summary>
+        public void LoadFibuMandant(Firma firma, bool reload)
+        {
+            if (firma == null)
+                throw new System.ArgumentNullException(nameof(firma));
+            if (firma.FibuMandantLoaded && !reload)
+                return;
+            bool changed = firma.Changed;
+            long mandantId = firma.FibuMandantId;
+            Mandant mandant = mandantId > 0 ? GetManager<MandantManager>().LoadMandant<Mandant>(mandantId) : null;
+            if (mandant != null)
+                firma.FibuMandant = mandant;
+            firma.FibuMandantLoaded = true;
+            firma.Changed = changed;
+        }
+
+        /// <summary>
+        /// Speichert die Firma (neu, geändert oder zum Löschen markiert).
+        /// </summary>
+        public void SaveFirma(Firma firma)
+        {
+            if (firma == null)
+                throw new System.ArgumentNullException(nameof(firma));
+            Save(firma);
+        }
     }
 }

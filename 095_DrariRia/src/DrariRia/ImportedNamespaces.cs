@@ -88,6 +88,7 @@ namespace DrariRia.Forms.Supseq { }
 namespace DrariRia.IO { }
 namespace DrariRia.Import.Sync { }
 namespace DrariRia.Lib { }
+namespace DrariRia.Lib.DataObjects.Fibu { }
 namespace DrariRia.Lib.DataObjects.Kanzleiinterne { }
 namespace DrariRia.Support { }
 namespace DrariRia.Support.BwHelper { }

@@ -1,3 +1,4 @@
+using System.Linq;
 using Vallalia;
 using Vallalia.Data;
 
@@ -29,6 +30,27 @@ namespace DrariRia
             sync?.SetKundeninfoWert(wert, false);
             wert.SyncInformation = sync;
             wert.SyncInformationLoaded = true;
+        }
+
+        /// <summary>
+        /// Lädt die nicht gelöschten Felder der Gruppe und ihrer geladenen Untergruppen (nach Sortindex) in deren
+        /// <see cref="KundeninfoGruppe.Values"/>, jedes mit seiner Synchronisationsangabe (Aufrufer: KundenInfoSyncDialog).
+        /// </summary>
+        public void LoadWerte(KundeninfoGruppe gruppe)
+        {
+            bool changed = gruppe.Changed;
+            gruppe.Values.Clear();
+            foreach (KundeninfoWert wert in LoadWhere("kundeninfogruppeid = @kundeninfogruppeid", gruppe.Id).Values.OrderBy(w => w.Sortindex))
+            {
+                wert.SetKundeninfoGruppe(gruppe, false);
+                LoadSyncInformation(wert);
+                wert.Changed = false;
+                gruppe.Values.Add(wert);
+            }
+            gruppe.ValuesLoaded = true;
+            gruppe.Changed = changed;
+            foreach (KundeninfoGruppe child in gruppe.Childs)
+                LoadWerte(child);
         }
     }
 }

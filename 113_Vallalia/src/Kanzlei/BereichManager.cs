@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Vallalia.Data;
 
 namespace Vallalia.Kanzlei
@@ -28,6 +29,19 @@ namespace Vallalia.Kanzlei
 			if (org == null)
 				throw new ArgumentNullException(nameof(org));
 			return ToBereich(DbInfoManager.LoadBereiche(org).Find(b => b.Nummer == (int)bereichNr));
+		}
+
+		/// <summary>
+		/// Lädt alle Bereiche über eine offene Verbindung zur zentralen Datenbank, nach Nummer sortiert
+		/// (Aufrufer: 115 BereichLeistungSelectionDialog).
+		/// </summary>
+		public static List<Bereich> LoadBereiche(VallaliaDbConnection org)
+		{
+			if (org == null)
+				throw new ArgumentNullException(nameof(org));
+			List<Bereich> bereiche = DbInfoManager.LoadBereiche(org).ConvertAll(ToBereich);
+			bereiche.Sort((a, b) => a.Nummer.CompareTo(b.Nummer));
+			return bereiche;
 		}
 
 		private static Bereich ToBereich(Vorgangsbereich bereich)

@@ -1,15 +1,10 @@
 using System.Windows.Forms;
 
-using Vallalia.ClassAttributes;
-using Vallalia.TreeView;
-using Vallalia.Common.Controls.Keys;
 using Vallalia.Controls;
 using C1.Win.C1FlexGrid;
 using Vallalia.Stamm.Kanzlei;
 using Vallalia.Connector;
 using Vallalia.OpenConnectorLib.Providers.Dtos.Kanzlei;
-using Vallalia.Core.Container;
-using Vallalia.Connector.Models.Kanzlei.Frage;
 
 namespace Vallalia.Kanzlei
 {

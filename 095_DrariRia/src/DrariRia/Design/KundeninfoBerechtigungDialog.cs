@@ -133,10 +133,10 @@ namespace DrariRia.Design {
 			this.userGrid.Rows[0].AllowMerging = true;
 			this.userGrid.Cols[0].ImageMap = new Dictionary<AccountType, Bitmap> {
 				{AccountType.Sachbearbeiter, Resources.user},
-				{AccountType.ASPMandant, Resources.ASPMandant},
+				{AccountType.AspUser, Resources.ASPMandant},
 				{AccountType.WebUser, Resources.WebUser},
 				{AccountType.CustomGroup, Resources.CustomGroup},
-				{AccountType.DisabledUser, Resources.DisabledUser},
+				{AccountType.DisabledSachbearbeiter, Resources.DisabledUser},
 			};
 
 			Column column = this.userGrid.Cols["Nummer"];
@@ -256,14 +256,14 @@ namespace DrariRia.Design {
 				if (this._account?.Sachbearbeiter == null) return;
 
 				if (this._accounts == null) {
-					using (var userManager = new UserManager(this._laufwerk)) {
+					using (var pool = new ManagerPool(this._laufwerk)) {
 						this._progress?.Report("Benutzerkonten werden geladen...");
-						this._accounts = userManager.LoadAccounts();
+						this._accounts = pool.GetManager<UserManager>().LoadAccounts(true, true, true);
 					}
 				}
 
 				foreach (KundeninfoGruppe kig in groups.Values) {
-					PrivilegeKey keyWrite = new PrivilegeKey(kig.Id, GeneralPrivilege.ReadKundeninfo);
+					PrivilegeKey keyWrite = new PrivilegeKey(kig.Id, PrivilegeId.ReadZisGruppenwerte);
 					// Protected becomes true as soon as "Jeder" has ReadKundeninfo denied on any
 					// group of the subtree. The loop stops there, so one denied subgroup is enough
 					// for the whole tree to count as restricted.
@@ -275,13 +275,13 @@ namespace DrariRia.Design {
 				// switched back on once it is complete.
 				var users = new ZisGroupUserList {RaiseListChangedEvents = false};
 				var firmen = this._account.GetAllowedFirmen<IFirmaDaten>().ConvertAll(x => x.FirmaId);
-				var search = this._account.Sachbearbeiter.Id;
+				var search = ((Sachbearbeiter)this._account.Sachbearbeiter).Id;
 				foreach (UserGroup group in this._accounts.Groups) {
 					bool denied = false;
 					List<ZisGroupPermission> permissions = new List<ZisGroupPermission>();
 					foreach (var kig in groups.Values) {
-						PrivilegeKey keyWrite = new PrivilegeKey(kig.Id, GeneralPrivilege.ReadKundeninfo);
-						PrivilegeKey keyRead = new PrivilegeKey(kig.Id, GeneralPrivilege.ReadWriteKundeninfo);
+						PrivilegeKey keyWrite = new PrivilegeKey(kig.Id, PrivilegeId.ReadZisGruppenwerte);
+						PrivilegeKey keyRead = new PrivilegeKey(kig.Id, PrivilegeId.EditZisGruppenwerte);
 
 						// Administratoren and Jeder are never listed. Benutzer and PowerUsers are
 						// hidden when the current account is super admin or admin of the active
@@ -330,12 +330,12 @@ namespace DrariRia.Design {
 						bool denied = false;
 						List<ZisGroupPermission> permissions = new List<ZisGroupPermission>();
 						foreach (var kig in groups.Values) {
-							PrivilegeKey keyWrite = new PrivilegeKey(kig.Id, GeneralPrivilege.ReadKundeninfo);
-							PrivilegeKey keyRead = new PrivilegeKey(kig.Id, GeneralPrivilege.ReadWriteKundeninfo);
+							PrivilegeKey keyWrite = new PrivilegeKey(kig.Id, PrivilegeId.ReadZisGruppenwerte);
+							PrivilegeKey keyRead = new PrivilegeKey(kig.Id, PrivilegeId.EditZisGruppenwerte);
 							bool mayRead = entity.Privileges[keyWrite] == AccessState.Granted;
 							// Disabled users stay listed only while they have ReadKundeninfo
 							// granted on every group of the subtree.
-							if (entity.EntityType == AccountType.DisabledUser && !mayRead) {
+							if (entity.EntityType == AccountType.DisabledSachbearbeiter && !mayRead) {
 								denied = true;
 								break;
 							}
@@ -386,7 +386,7 @@ namespace DrariRia.Design {
 
 			private bool IsAnyFirmaGranted(IEntity user, IEnumerable<long> firmen) {
 				foreach (var firmaid in firmen) {
-					if (this._accounts.GetEffectiveRights(user, GeneralPrivilege.FirmaAccess, firmaid) == AccessState.Granted) {
+					if (this._accounts.GetEffectiveRights(user, GeneralPrivilege.FirmaAccess, firmaid, 0, 0) == AccessState.Granted) {
 						return true;
 					}
 				}
@@ -408,14 +408,14 @@ namespace DrariRia.Design {
 						// every group of the subtree. Lifting it sets them back to Inherited, so
 						// access again comes from wherever "Jeder" would otherwise get it.
 						foreach (KundeninfoGruppe kig in groups.Values) {
-							userGroup.SetPrivilegeValue(GeneralPrivilege.ReadKundeninfo,
-								0, 0, kig.Id, this.Protected ? AccessState.Denied : AccessState.Inherited);
-							userGroup.SetPrivilegeValue(GeneralPrivilege.ReadWriteKundeninfo,
-								0, 0, kig.Id, this.Protected ? AccessState.Denied : AccessState.Inherited);
+							((IEntity)userGroup).SetPrivilegeValue(PrivilegeId.ReadZisGruppenwerte,
+								0, 0, kig.Id, this.Protected ? AccessState.Denied : AccessState.None);
+							((IEntity)userGroup).SetPrivilegeValue(PrivilegeId.EditZisGruppenwerte,
+								0, 0, kig.Id, this.Protected ? AccessState.Denied : AccessState.None);
 						}
 
 						if (userGroup.Changed) {
-							dbPool.GetManager<UserManager>().SaveGroup(userGroup);
+							dbPool.GetManager<UserManager>().Save(userGroup);
 						}
 
 						this._progress?.Report("Berechtigungen werden gespeichert...");
@@ -433,10 +433,10 @@ namespace DrariRia.Design {
 								// group, and only as Granted or Denied, never Inherited.
 								if (zisGroupPermission.Changed) {
 									zisGroupPermission.Entity.SetPrivilegeValue(
-										GeneralPrivilege.ReadKundeninfo, this.Group.ErstelltVonFirmaId, 0, zisGroupPermission.ZisGroup.Id,
+										PrivilegeId.ReadZisGruppenwerte, this.Group.ErstelltVonFirmaId, 0, zisGroupPermission.ZisGroup.Id,
 										zisGroupPermission.MayRead ? AccessState.Granted : AccessState.Denied);
 									zisGroupPermission.Entity.SetPrivilegeValue(
-										GeneralPrivilege.ReadWriteKundeninfo, this.Group.ErstelltVonFirmaId, 0, zisGroupPermission.ZisGroup.Id,
+										PrivilegeId.EditZisGruppenwerte, this.Group.ErstelltVonFirmaId, 0, zisGroupPermission.ZisGroup.Id,
 										zisGroupPermission.MayWrite ? AccessState.Granted : AccessState.Denied);
 									var changedUserGroup = zisGroupPermission.Entity as UserGroup;
 									if (changedUserGroup != null) {
@@ -444,7 +444,7 @@ namespace DrariRia.Design {
 											changedUserGroup.Privileges.RemoveUnknown();
 											changedUserGroup.Begin();
 											changedUsers.Add(zisGroupPermission);
-											dbPool.GetManager<UserManager>().SaveGroup(changedUserGroup);
+											dbPool.GetManager<UserManager>().Save(changedUserGroup);
 										}
 									} else {
 										var changedWebUser = zisGroupPermission.Entity as WebUser;
@@ -534,12 +534,12 @@ namespace DrariRia.Design {
 				get {
 					switch (this._entity.EntityType) {
 						case AccountType.Sachbearbeiter:
-						case AccountType.DisabledUser:
+						case AccountType.DisabledSachbearbeiter:
 							return "Sachbearbeiter";
 						case AccountType.CustomGroup:
 						case AccountType.BuiltInGroup:
 							return "Gruppe";
-						case AccountType.ASPMandant:
+						case AccountType.AspUser:
 							return "ASP-Benutzer";
 						case AccountType.WebUser:
 							return "Web-Benutzer";
