@@ -62,12 +62,15 @@ namespace DrariRia
         {
             foreach (KundeninfoWertPerson wert in LoadWhere<KundeninfoWertPerson>(false, "kundeninfowertid = @kundeninfowertid", kundeninfoWert.Id).Values)
             {
-                wert.KundeninfoWert = kundeninfoWert;
+                if (string.IsNullOrEmpty(wert.WertText))
+                    continue;
+                wert.SetKundeninfoWert(kundeninfoWert, false);
                 if (kundeninfoWert.Datentyp == KundeninfoDatentyp.Mehrfachauswahl)
                     wert.CleanUpSelection();
-                else if (!string.IsNullOrEmpty(wert.WertText) && !kundeninfoWert.ContainsAuswahl(wert.WertText))
+                else if (!kundeninfoWert.ContainsAuswahl(wert.WertText))
                     wert.WertText = string.Empty;
-                Save(wert);
+                if (wert.Changed)
+                    Save(wert);
             }
         }
     }
