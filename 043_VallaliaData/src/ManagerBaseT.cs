@@ -317,7 +317,7 @@ namespace Vallalia.Data
             var columns = GetColumns(obj.GetType()).Where(p => p.Name != "Id" || obj.Id != 0).ToList();
             string sql = "INSERT INTO " + TableName + " (" + string.Join(", ", columns.Select(p => Quote(p.Name))) + ") VALUES ("
                 + string.Join(", ", columns.Select(p => "@" + p.Name)) + ") RETURNING id";
-            obj.Id = VallaliaDataConnector.ExecuteScalarLong(Connection, sql, columns.Select(p => ToDbValue(p, p.GetValue(obj))).ToArray());
+            obj.Id = VallaliaDataConnector.ExecuteScalarLong(Connection, sql, columns.Select(p => ToDbValue(p, GetColumnValue(p, obj))).ToArray());
             WriteHistory(obj);
             obj.Changed = false;
         }
@@ -332,7 +332,7 @@ namespace Vallalia.Data
             obj.Stamp(Environment.UserName, DateTime.Now);
             var columns = GetColumns(obj.GetType()).Where(p => p.Name != "Id").ToList();
             string sql = "UPDATE " + TableName + " SET " + string.Join(", ", columns.Select(p => Quote(p.Name) + " = @" + p.Name)) + " WHERE id = @Id";
-            var values = columns.Select(p => ToDbValue(p, p.GetValue(obj))).Concat(new object[] { obj.Id }).ToArray();
+            var values = columns.Select(p => ToDbValue(p, GetColumnValue(p, obj))).Concat(new object[] { obj.Id }).ToArray();
             if (VallaliaDataConnector.ExecuteNonQuery(Connection, sql, values) == 0)
                 throw new VallaliaDbException(typeof(T).Name + " " + obj.Id + " gibt es nicht in " + TableName + ".");
             WriteHistory(obj);
@@ -399,6 +399,12 @@ namespace Vallalia.Data
         private static object ToDbValue(object value)
         {
             return value is DateTime date && date == DateTime.MinValue ? null : value;
+        }
+
+        /// <summary>Der Wert der Eigenschaft für ihre Spalte; eine abgeleitete Klasse gibt für berechnete Eigenschaften null.</summary>
+        protected virtual object GetColumnValue(PropertyInfo property, T obj)
+        {
+            return property.GetValue(obj);
         }
 
         /// <summary>Der Wert einer Spalte beim Speichern; ein Manager, dessen Abfragen eine leere Id als NULL lesen, setzt ihn hier.</summary>
@@ -559,7 +565,7 @@ namespace Vallalia.Data
             string sql = "INSERT INTO " + StandardHistoryFromList + " (" + Quote(HistoryParentColumn) + ", "
                 + string.Join(", ", columns.Select(p => Quote(p.Name))) + ") VALUES (@Parent, "
                 + string.Join(", ", columns.Select(p => "@" + p.Name)) + ")";
-            VallaliaDataConnector.ExecuteNonQuery(Connection, sql, new object[] { obj.Id }.Concat(columns.Select(p => ToDbValue(p.GetValue(obj)))).ToArray());
+            VallaliaDataConnector.ExecuteNonQuery(Connection, sql, new object[] { obj.Id }.Concat(columns.Select(p => ToDbValue(GetColumnValue(p, obj)))).ToArray());
         }
 
         #endregion

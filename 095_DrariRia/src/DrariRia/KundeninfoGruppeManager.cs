@@ -7,10 +7,9 @@ using Vallalia.Data;
 namespace DrariRia
 {
     /// <summary>
-    /// Verwaltet die Kundeninformationsgruppen: Hauptgruppen (ohne übergeordnete Gruppe) und ihre Untergruppen. Die Werte
-    /// (<see cref="KundeninfoWert"/>) lädt und speichert er nicht: ihre berechneten Eigenschaften (z. B.
-    /// <see cref="KundeninfoWert.EigenePersonAuswahl"/>) werfen beim Lesen für andere Datentypen und passen nicht in die
-    /// Spalten, die <see cref="ManagerBase{T}"/> aus den Eigenschaften bildet.
+    /// Verwaltet die Kundeninformationsgruppen: Hauptgruppen (ohne übergeordnete Gruppe) und ihre Untergruppen, mit den
+    /// Feldern (<see cref="KundeninfoWert"/>) über den <see cref="KundeninfoWertManager"/>, der ihre berechneten
+    /// Eigenschaften nicht speichert.
     /// </summary>
     public class KundeninfoGruppeManager : ManagerBase<KundeninfoGruppe>
     {
@@ -65,6 +64,7 @@ namespace DrariRia
                 gruppe.Childs.Add(child);
             }
             gruppe.ChildsLoaded = true;
+            GetManager<KundeninfoWertManager>().LoadWerte(gruppe);
             gruppe.Changed = changed;
         }
 
@@ -78,6 +78,25 @@ namespace DrariRia
         public override void Save(KundeninfoGruppe obj)
         {
             base.Save(obj);
+            if (obj.ValuesLoaded || obj.Values.Count > 0)
+            {
+                foreach (KundeninfoWert wert in obj.Values)
+                {
+                    // A field moved here from another group takes this group.
+                    if (wert.KundeninfoGruppe != obj)
+                        wert.KundeninfoGruppe = obj;
+                    // A field of a deleted group is deleted with it.
+                    if (obj.Geloescht)
+                        wert.Geloescht = true;
+                    GetManager<KundeninfoWertManager>().Save(wert);
+                    KundeninfoWertSync sync = wert.SyncInformation;
+                    if (sync != null && (sync.Changed || sync.IsNew))
+                    {
+                        sync.KundeninfoWertId = wert.Id;
+                        GetManager<KundeninfoWertSyncManager>().Save(sync);
+                    }
+                }
+            }
             if (obj.ChildsLoaded || obj.Childs.Count > 0)
             {
                 foreach (KundeninfoGruppe child in obj.Childs)

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using Vallalia;
 using Vallalia.Data;
 
@@ -33,8 +34,8 @@ namespace DrariRia
         }
 
         /// <summary>
-        /// Lädt die nicht gelöschten Felder der Gruppe und ihrer geladenen Untergruppen (nach Sortindex) in deren
-        /// <see cref="KundeninfoGruppe.Values"/>, jedes mit seiner Synchronisationsangabe (Aufrufer: KundenInfoSyncDialog).
+        /// Lädt die nicht gelöschten Felder der Gruppe (nach Sortindex) in ihre <see cref="KundeninfoGruppe.Values"/>, jedes
+        /// mit seiner Synchronisationsangabe (Aufrufer: KundeninfoGruppeManager.LoadComplete).
         /// </summary>
         public void LoadWerte(KundeninfoGruppe gruppe)
         {
@@ -49,8 +50,25 @@ namespace DrariRia
             }
             gruppe.ValuesLoaded = true;
             gruppe.Changed = changed;
-            foreach (KundeninfoGruppe child in gruppe.Childs)
-                LoadWerte(child);
+        }
+
+        /// <summary>
+        /// Berechnete Eigenschaften (aus Format abgeleitet, nur zur Laufzeit oder nur für einen Datentyp lesbar) haben keinen
+        /// gespeicherten Wert.
+        /// </summary>
+        protected override object GetColumnValue(PropertyInfo property, KundeninfoWert obj)
+        {
+            switch (property.Name)
+            {
+                case nameof(KundeninfoWert.EigenePersonAuswahl):
+                case nameof(KundeninfoWert.CalcErrorMsg):
+                    return null;
+                case nameof(KundeninfoWert.DatentypChanged):
+                    // boolean columns are NOT NULL
+                    return false;
+                default:
+                    return base.GetColumnValue(property, obj);
+            }
         }
     }
 }

@@ -10,7 +10,7 @@ using Xunit;
 namespace Vallalia.Tests.DrariRiaParts
 {
     /// <summary>
-    /// Customer-info main groups (ZisHauptgruppenSelectionForm, ZisForm), a company's default releases
+    /// Customer-info main groups with their fields (ZisHauptgruppenSelectionForm, ZisForm), a company's default releases
     /// (EditFirmenfreigabeControl), a person's parents (EditPersonAnschriftenControl) and relations
     /// (EditPersonBeziehungenControl), against the PostgreSQL server that VALLALIA_TEST_PG names.
     /// </summary>
@@ -50,6 +50,39 @@ namespace Vallalia.Tests.DrariRiaParts
                 Assert.Same(voll, geladeneUnter.Parent);
                 Assert.False(voll.Changed);
                 Assert.True(manager.Exists("Betrieb"));
+            }
+        }
+
+        [Fact]
+        public void TheFieldsOfTheGroupsAreSavedAndLoadedWithThem()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            using (VallaliaDbConnection con = Open())
+            using (var pool = new ManagerPool("W:", con))
+            {
+                KundeninfoGruppeManager manager = pool.GetManager<KundeninfoGruppeManager>();
+                var haupt = new KundeninfoGruppe { Bezeichnung = "Betrieb" };
+                var unter = new KundeninfoGruppe { Bezeichnung = "Inhaber" };
+                haupt.Childs.Add(unter);
+                var branche = new KundeninfoWert { KundeninfoGruppe = haupt, Bezeichnung = "Branche", Datentyp = KundeninfoDatentyp.Auswahl, AuswahlAngaben = "Handel|Handwerk" };
+                var name = new KundeninfoWert { KundeninfoGruppe = unter, Bezeichnung = "Name", Datentyp = KundeninfoDatentyp.EigenePerson, Sortindex = 1 };
+                haupt.Values.Add(branche);
+                unter.Values.Add(name);
+                manager.Save(haupt);
+
+                KundeninfoGruppe geladen = manager.LoadFull(haupt.Id);
+                KundeninfoWert geladeneBranche = geladen.Values.Single();
+                Assert.Equal("Handel|Handwerk", geladeneBranche.AuswahlAngaben);
+                Assert.Same(geladen, geladeneBranche.KundeninfoGruppe);
+                Assert.Equal(KundeninfoDatentyp.EigenePerson, geladen.Childs.Single().Values.Single().Datentyp);
+                Assert.False(geladen.Changed);
+
+                // A field deleted in the designer is gone after the save.
+                geladeneBranche.Geloescht = true;
+                manager.Save(geladen);
+                Assert.Empty(manager.LoadFull(haupt.Id).Values);
             }
         }
 

@@ -77,7 +77,6 @@ namespace DrariRia.Design
                         KundeninfoGruppe gruppe = pool.GetManager<KundeninfoGruppeManager>().LoadFull(hauptgruppe.Id);
                         if (gruppe == null)
                             continue;
-                        pool.GetManager<KundeninfoWertManager>().LoadWerte(gruppe);
                         Dictionary<KundenInfoTyp, KundeninfoWert> typs = LoadVerknuepfteTypen(gruppe);
                         if (typs.Count == 0)
                             continue;
