@@ -1,3 +1,5 @@
+using System.Linq;
+using System.Reflection;
 using Vallalia;
 using Vallalia.Data;
 
@@ -29,6 +31,44 @@ namespace DrariRia
             sync?.SetKundeninfoWert(wert, false);
             wert.SyncInformation = sync;
             wert.SyncInformationLoaded = true;
+        }
+
+        /// <summary>
+        /// Lädt die nicht gelöschten Felder der Gruppe (nach Sortindex) in ihre <see cref="KundeninfoGruppe.Values"/>, jedes
+        /// mit seiner Synchronisationsangabe (Aufrufer: KundeninfoGruppeManager.LoadComplete).
+        /// </summary>
+        public void LoadWerte(KundeninfoGruppe gruppe)
+        {
+            bool changed = gruppe.Changed;
+            gruppe.Values.Clear();
+            foreach (KundeninfoWert wert in LoadWhere("kundeninfogruppeid = @kundeninfogruppeid", gruppe.Id).Values.OrderBy(w => w.Sortindex))
+            {
+                wert.SetKundeninfoGruppe(gruppe, false);
+                LoadSyncInformation(wert);
+                wert.Changed = false;
+                gruppe.Values.Add(wert);
+            }
+            gruppe.ValuesLoaded = true;
+            gruppe.Changed = changed;
+        }
+
+        /// <summary>
+        /// Berechnete Eigenschaften (aus Format abgeleitet, nur zur Laufzeit oder nur für einen Datentyp lesbar) haben keinen
+        /// gespeicherten Wert.
+        /// </summary>
+        protected override object GetColumnValue(PropertyInfo property, KundeninfoWert obj)
+        {
+            switch (property.Name)
+            {
+                case nameof(KundeninfoWert.EigenePersonAuswahl):
+                case nameof(KundeninfoWert.CalcErrorMsg):
+                    return null;
+                case nameof(KundeninfoWert.DatentypChanged):
+                    // boolean columns are NOT NULL
+                    return false;
+                default:
+                    return base.GetColumnValue(property, obj);
+            }
         }
     }
 }

@@ -53,5 +53,25 @@ namespace DrariRia
             }
             return result;
         }
+
+        /// <summary>
+        /// Setzt bei den Personen die Auswahl des Felds zurück, die das Feld nicht mehr anbietet, und speichert sie
+        /// (Aufrufer: EditKundeninfoControl, nachdem die Auswahlangaben geändert wurden).
+        /// </summary>
+        public void ResetAuswahl(KundeninfoWert kundeninfoWert)
+        {
+            foreach (KundeninfoWertPerson wert in LoadWhere<KundeninfoWertPerson>(false, "kundeninfowertid = @kundeninfowertid", kundeninfoWert.Id).Values)
+            {
+                if (string.IsNullOrEmpty(wert.WertText))
+                    continue;
+                wert.SetKundeninfoWert(kundeninfoWert, false);
+                if (kundeninfoWert.Datentyp == KundeninfoDatentyp.Mehrfachauswahl)
+                    wert.CleanUpSelection();
+                else if (!kundeninfoWert.ContainsAuswahl(wert.WertText))
+                    wert.WertText = string.Empty;
+                if (wert.Changed)
+                    Save(wert);
+            }
+        }
     }
 }
