@@ -3,10 +3,27 @@ using Vallalia.Security;
 namespace Vallalia.Data
 {
     /// <summary>
-    /// Zugang zur Datenbank eines Laufwerks für Aufrufer, die ohne <see cref="ManagerPool"/> eigene Abfragen stellen.
+    /// Zugang zur Datenbank eines Laufwerks für Aufrufer, die ohne <see cref="ManagerPool"/> eigene Abfragen stellen,
+    /// und Basis der Manager, die ihre Befehle selbst aufbauen.
     /// </summary>
-    public static class MainManager
+    public abstract class MainManager : ManagerBase
     {
+        protected MainManager(string laufwerk)
+            : base(laufwerk)
+        {
+        }
+
+        protected MainManager(ManagerPool pool)
+            : base(pool)
+        {
+        }
+
+        protected abstract void InitializeInsertCommand(System.Data.Common.DbCommand command);
+
+        protected abstract void InitializeUpdateCommand(System.Data.Common.DbCommand command);
+
+        protected abstract void InitializeDeleteCommand(System.Data.Common.DbCommand command);
+
         /// <summary>
         /// Eine neue Verbindung zum Datenbankserver, der in der vallalia.cfg des Laufwerks eingetragen ist
         /// (wie ein <see cref="ManagerPool"/> sie öffnet); der Aufrufer gibt sie frei.

@@ -643,10 +643,10 @@ namespace Vallalia.Data
         [CLSCompliant(false)]
         public static uint GetNewID(VallaliaDbConnection conn, DbTransaction transaction, string tableName, string fieldName, uint minId)
         {
-            // Field and table names go straight into the SQL text. They are also passed as
-            // arguments to ExecuteScalar.
+            // Field and table names go straight into the SQL text; the statement has no
+            // placeholders, so no values are passed (a database server refuses values without one).
             string cmdText = string.Format("SELECT MAX({0}) FROM {1}", fieldName, tableName);
-            object result = VallaliaDataConnector.ExecuteScalar(conn, transaction, cmdText, tableName, minId);
+            object result = VallaliaDataConnector.ExecuteScalar(conn, transaction, cmdText);
             // DBNull means the table has no rows, so the minimum is returned.
             if (result is DBNull)
                 return (uint)minId;

@@ -552,6 +552,7 @@ namespace Vallalia.Kanzlei
                 // The Zeit column may be a date type or a number depending on the database; the
                 // query with ID 0 reads only the column type.
                 bool isZeitDateTime;
+                EnsureTables(vorg);
                 using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(vorg, "SELECT Zeit FROM Vorgänge WHERE ID = 0"))
                     isZeitDateTime = reader.GetFieldType(0) == typeof(DateTime);
                 #endregion

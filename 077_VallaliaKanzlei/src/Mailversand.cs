@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using Vallalia.Interop.Kanzleiorganisation;
 using Microsoft.Win32;
 
 namespace Vallalia.Kanzlei
@@ -7,11 +10,14 @@ namespace Vallalia.Kanzlei
     /// Creates mails for the default mail program of the Outlook kind: a new mail is written as an
     /// unsent draft and opened by that program for the user to complete and send.
     /// </summary>
-    public sealed class Mailversand : IDisposable
+    public sealed class Mailversand : IMailModul, IDisposable
     {
         private const string clientsMailKey = @"Software\Clients\Mail";
 
         private readonly string laufwerk;
+
+        /// <summary>The draft written for each job's user state.</summary>
+        private readonly Dictionary<object, string> drafts = new Dictionary<object, string>();
 
         public Mailversand(string laufwerk)
         {
@@ -56,7 +62,44 @@ namespace Vallalia.Kanzlei
             string[] fileNames, string[] associatedFiles, bool[] associatedFilesPrinted, bool MarkFileAsImportant,
             int EN3SType, int IPMImportance, int Delay)
         {
-            MailDraft.Open(from, to, cc, bcc, subject, body, bodyIsHtml, fileNames, associatedFiles, MarkFileAsImportant || IPMImportance > 1);
+            CreateMail(bereichNr, adresscode, templateFile, to, cc, bcc, from, originalMailFile, deleteOriginalMailFile, false, subject, body, bodyIsHtml,
+                fileNames, associatedFiles, associatedFilesPrinted, MarkFileAsImportant, EN3SType, IPMImportance, Delay, null);
+        }
+
+        /// <summary>
+        /// Opens a new mail and raises <see cref="Done"/> with <paramref name="userState"/>: the draft holds copies of
+        /// the files, so none of them is still in use; a failure is reported there too.
+        /// </summary>
+        public void CreateMail(int bereichNr, string adresscode, string templateFile, string to, string cc, string bcc, string from,
+            string originalMailFile, bool deleteOriginalMailFile, bool replyToAll, string subject, string body, bool bodyIsHtml,
+            string[] fileNames, string[] associatedFiles, bool[] associatedFilesPrinted, bool MarkFileAsImportant,
+            int EN3SType, int IPMImportance, int Delay, object userState)
+        {
+            Exception error = null;
+            try
+            {
+                string draft = MailDraft.Open(from, to, cc, bcc, subject, body, bodyIsHtml, fileNames, associatedFiles, MarkFileAsImportant || IPMImportance > 1);
+                if (userState != null)
+                    drafts[userState] = draft;
+            }
+            catch (Exception x)
+            {
+                if (Done == null)
+                    throw;
+                error = x;
+            }
+            Done?.Invoke(this, new MailCompletedEventArgs(null, error, userState));
+        }
+
+        public event EventHandler<MailCompletedEventArgs> Done;
+
+        /// <summary>
+        /// Opens the job's draft again, which brings it to the front in the mail program.
+        /// </summary>
+        public void BringToFront(MailJob job)
+        {
+            if (job != null && drafts.TryGetValue(job, out string draft) && System.IO.File.Exists(draft))
+                Process.Start(new ProcessStartInfo(draft) { UseShellExecute = true });
         }
 
         public void Dispose()

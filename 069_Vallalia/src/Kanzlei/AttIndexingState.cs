@@ -45,6 +45,16 @@ namespace Vallalia.Kanzlei
         /// Anhang nicht in der Datenbank vorgfunden.
         /// </summary>
         [Description("Inhalt des Anhangs wurde nicht gefunden.")]
-        MissingContentDatabase = 6
+        MissingContentDatabase = 6,
+        /// <summary>
+        /// Der Anhang wird gerade indiziert.
+        /// </summary>
+        [Description("Der Anhang wird gerade indiziert.")]
+        Indexing = 7, // guess: number
+        /// <summary>
+        /// Der Dateityp des Anhangs wird nicht indiziert.
+        /// </summary>
+        [Description("Der Dateityp des Anhangs wird nicht indiziert.")]
+        NotSupported = 8 // guess: number
     }
 }

@@ -68,9 +68,9 @@ namespace Vallalia.Kanzlei.Search
                 switch (this.State)
                 {
                     case AttIndexingState.Indexing:
-                        return DokumentIndexingStatus.Laufend;
-                    case AttIndexingState.Updated:
-                        return DokumentIndexingStatus.Fertig;
+                        return DokumentIndexingStatus.Indexing;
+                    case AttIndexingState.Indexed:
+                        return DokumentIndexingStatus.Indexed;
                     case AttIndexingState.NotSupported:
                         return DokumentIndexingStatus.WirdNichtIndiziert;
                     default:

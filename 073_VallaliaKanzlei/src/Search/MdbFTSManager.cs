@@ -7,6 +7,9 @@ using System.Data.Common;
 
 namespace Vallalia.Kanzlei.Search
 {
+    // The attachment types of the application services, not the namespace Vallalia.Kanzlei.ApplicationServices.
+    using ApplicationServices = global::Vallalia.ApplicationServices;
+
     public class MdbFTSManager : MainManager
     {
         /// <summary>
@@ -97,18 +100,18 @@ namespace Vallalia.Kanzlei.Search
             ApplicationServices.VorgangAttachment vorgangAttachment = attachment as ApplicationServices.VorgangAttachment;
             if (vorgangAttachment != null)
             {
-                databasePath = VallaliaDbUtils.GetDatabasePath(VallaliaDbTypEnum.VallaliaVgDb, Laufwerk, vorgangAttachment.BereichNr, useUNCD: false);
+                databasePath = VallaliaDbUtils.GetDatabasePath(VallaliaDbTypEnum.Vorg, Laufwerk, vorgangAttachment.BereichNr, throwIfIncomplete: false);
             }
             else if (attachment is ApplicationServices.PostbuchAttachment)
             {
                 // Postbuch has a single database, so the area number is always 0.
-                databasePath = VallaliaDbUtils.GetDatabasePath(VallaliaDbTypEnum.VallaliaPbDb, Laufwerk, 0, useUNCD: false);
+                databasePath = VallaliaDbUtils.GetDatabasePath(VallaliaDbTypEnum.Postbuch, Laufwerk, 0, throwIfIncomplete: false);
             }
             else
             {
                 ApplicationServices.MandantAttachment mandantAttachment = attachment as ApplicationServices.MandantAttachment;
                 if (mandantAttachment != null)
-                    databasePath = VallaliaDbUtils.GetDatabasePath(VallaliaDbTypEnum.VallaliaMdDb, Laufwerk, mandantAttachment.MdNummer, useUNCD: false);
+                    databasePath = VallaliaDbUtils.GetDatabasePath(VallaliaDbTypEnum.MandAtt, Laufwerk, (int)mandantAttachment.MdNummer, throwIfIncomplete: false);
             }
 
             if (string.IsNullOrEmpty(databasePath))

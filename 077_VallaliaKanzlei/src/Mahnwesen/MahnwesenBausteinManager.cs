@@ -15,6 +15,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing.Design;
 using System.IO;
+using Path = Vallalia.IO.Path;
 
 namespace Vallalia.Kanzlei.Mahnwesen
 {

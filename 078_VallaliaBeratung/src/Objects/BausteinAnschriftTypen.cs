@@ -16,5 +16,7 @@ namespace Vallalia.Beratung.Objects
         Abholanschrift = AnschriftTypen.Abholanschrift,
         Zustellanschrift = AnschriftTypen.Zustellanschrift,
         Rechnungsanschrift = AnschriftTypen.Rechnungsanschrift,
+        // guess: the type not yet chosen is the default one, so an unchosen address is the standard address
+        NochNichtGeprueft = Standard,
     }
 }

@@ -24,5 +24,11 @@ namespace Vallalia.Kanzlei {
 
         [Description("Das Dokument konnte nicht indiziert werden.")]
         Failed = 4,
+
+        [Description("Der Dateityp des Dokuments wird nicht indiziert.")]
+        WirdNichtIndiziert = 5, // guess: number
+
+        [Description("Der Stand der Indizierung ist unbekannt.")]
+        Unbekannt = 6, // guess: number
     }
 }

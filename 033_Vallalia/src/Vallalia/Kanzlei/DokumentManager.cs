@@ -238,8 +238,19 @@ namespace Vallalia.Kanzlei
             Dokument dokument = LoadDokument(dokumentId);
             if (dokument == null)
                 throw new ArgumentException("Das Dokument " + dokumentId + " gibt es nicht.", nameof(dokumentId));
+            return SaveToTempFile(dokument, null, null);
+        }
+
+        /// <summary>
+        /// Schreibt den Inhalt des Dokuments in eine neue temporäre Datei mit der Endung seines Dateinamens und gibt
+        /// deren Pfad zurück.
+        /// </summary>
+        public string SaveToTempFile(Dokument dokument, ProgressChangedDelegate progressCallback, CancelDelegate cancelCallback)
+        {
+            if (dokument == null)
+                throw new ArgumentNullException(nameof(dokument));
             string fileName = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N") + System.IO.Path.GetExtension(dokument.Dateiname ?? string.Empty));
-            SaveToFile(dokument, fileName, null, null);
+            SaveToFile(dokument, fileName, progressCallback, cancelCallback);
             return fileName;
         }
 
