@@ -162,6 +162,15 @@ namespace Vallalia.Kanzlei.Text20
         }
 
         /// <summary>
+        /// Zeigt den Vorlageneditor mit den Kürzeln des Laufwerks an und gibt den Namen des gespeicherten Dokuments
+        /// zurück (null, wenn nichts gespeichert wurde).
+        /// </summary>
+        public static string ShowVorlagenEditor(IWin32Window owner, string laufwerk, string directory, string fileName)
+        {
+            return ShowDialogEditor(owner, laufwerk, directory, fileName, new BausteinKuerzelCollection(laufwerk, false), false);
+        }
+
+        /// <summary>
         /// query for a new name  to save passed text control to
         /// </summary>
         /// <returns></returns>

@@ -39,15 +39,15 @@ namespace Vallalia.Tests.Kanzlei
                     + "VALUES (21, 'Beratung', TRUE, TRUE, @methode)", (int)LeistungAufwandMethoden.ZeitXSbSatzIntern);
                 Assert.True(LeaManager.LoadAll(vorg).TryGetLea(21, out Leistungstyp beratung));
                 var adresse = new Adresse { Adresscode = "10001" };
-                var sb = new Sachbearbeiter(new FirmaCollection(new Firma[0]), 0) { Nummer = 4, StdSatzIntern = 80m };
+                var sb = new Sachbearbeiter { Nummer = 4, StdSatzIntern = 80m };
 
                 VorgangStatus status = VorgangStatus.Offen;
                 LeaErfassungBase first = VorgangManager.CreateVorgang<LeaErfassungBase>(vorg, adresse, sb, beratung, new DateTime(2026, 3, 2),
                     TimeSpan.FromMinutes(90), 0m, null, null, MonatJahr.Empty, ref status, "Herr Berg", "Jahresabschluss besprochen", 0m,
-                    default(Zehntel), 0m, 0, false, false, out bool _);
+                    default(Zehntel), 0m, 0, false, false, out bool _, laufwerk: null);
                 LeaErfassungBase second = VorgangManager.CreateVorgang<LeaErfassungBase>(vorg, adresse, sb, beratung, new DateTime(2026, 3, 3),
                     TimeSpan.FromMinutes(30), 0m, null, null, MonatJahr.Empty, ref status, null, "Rückfrage", 0m,
-                    default(Zehntel), 0m, 0, false, false, out bool _);
+                    default(Zehntel), 0m, 0, false, false, out bool _, laufwerk: null);
 
                 Assert.Equal(120m, first.Aufwand);
                 Assert.Equal(first.Id + 1, second.Id);

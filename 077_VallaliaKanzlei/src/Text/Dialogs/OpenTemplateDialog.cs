@@ -11,6 +11,11 @@ using Vallalia.Kanzlei.Properties;
 
 namespace Vallalia.Kanzlei.Text.Dialogs
 {
+    // The built correspondence side is Text20's (Text.Korrespondenz belongs to the TX15 cluster, out).
+    using Korrespondenz = Vallalia.Kanzlei.Text20.Korrespondenz20;
+    // The icon helper of Vallalia.Common, not the namespace Vallalia.Win32.
+    using Win32 = Vallalia.Common.Win32;
+
 	/// <summary>
 	/// Dialog zum Öffnen von Serienbrief-Vorlagen
 	/// </summary>
