@@ -19,8 +19,20 @@ namespace Vallalia.Kanzlei
             string[] fileNames, string[] displayNames, bool important)
         {
             string file = Write(from, to, cc, bcc, subject, body, bodyIsHtml, fileNames, displayNames, important);
-            Process.Start(new ProcessStartInfo(file) { UseShellExecute = true });
+            Show(file);
             return file;
+        }
+
+        /// <summary>
+        /// Opens the draft with the program for .eml files; on Unix through xdg-open, since Mono's shell execute
+        /// refuses a file without the execute bit ("Access denied") instead of handing it to the desktop.
+        /// </summary>
+        internal static void Show(string file)
+        {
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+                Process.Start(new ProcessStartInfo("xdg-open", "\"" + file + "\"") { UseShellExecute = false });
+            else
+                Process.Start(new ProcessStartInfo(file) { UseShellExecute = true });
         }
 
         private static string Write(string from, string to, string cc, string bcc, string subject, string body, bool bodyIsHtml,

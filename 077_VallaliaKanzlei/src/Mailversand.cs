@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using Vallalia.Interop.Kanzleiorganisation;
 using Microsoft.Win32;
 
@@ -99,7 +98,7 @@ namespace Vallalia.Kanzlei
         public void BringToFront(MailJob job)
         {
             if (job != null && drafts.TryGetValue(job, out string draft) && System.IO.File.Exists(draft))
-                Process.Start(new ProcessStartInfo(draft) { UseShellExecute = true });
+                MailDraft.Show(draft);
         }
 
         public void Dispose()

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 
 namespace Vallalia.Interop.Kanzleiorganisation
 {
@@ -60,7 +59,7 @@ namespace Vallalia.Interop.Kanzleiorganisation
         public void BringToFront(MailJob job)
         {
             if (job != null && drafts.TryGetValue(job, out string draft) && System.IO.File.Exists(draft))
-                Process.Start(new ProcessStartInfo(draft) { UseShellExecute = true });
+                Vallalia.Kanzlei.MailDraft.Show(draft);
         }
 
         public void Dispose()
