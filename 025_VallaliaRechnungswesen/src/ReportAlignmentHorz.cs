@@ -19,6 +19,5 @@ namespace Vallalia.Rechnungswesen
     Center,
     [Description("Rechts")]
     Right,
-    Default, // guess: appended for 025
   }
 }

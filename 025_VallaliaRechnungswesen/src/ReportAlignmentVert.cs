@@ -18,6 +18,5 @@ namespace Vallalia.Rechnungswesen
     Center,
     [Description("Unten")]
     Bottom,
-    Default, // guess: appended for 025
   }
 }

@@ -185,6 +185,5 @@ namespace Vallalia.Beratung
         // guess: the two programs the client placeholders name (values appended)
         Winhmd = 3,
         Winbilanz = 4,
-        Rechnungswesen, // guess: appended for 025
     }
 }

@@ -16,7 +16,6 @@ namespace Vallalia.Beratung
         [Description("Auswertungskategorie")]
         Auswertungskategorie = 2,
         [Description("Auswertungsbuchungsbereich")]
-        Auswertungsbuchungsbereich = 3,
-        Auswertungsdatum, // guess: appended for 025
+        Auswertungsbuchungsbereich = 3
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using Vallalia.ComponentModel;
 using System.Collections.Generic;
 using System.Linq;
 using Vallalia.Datalayer;

@@ -1,5 +1,4 @@
 using System;
-using Vallalia.ComponentModel;
 using System.Collections.Generic;
 using Vallalia.Datalayer;
 using Vallalia.Rechnungswesen.Design;
@@ -45,12 +44,6 @@ namespace Vallalia.Rechnungswesen.Data
             uint uebertragHeight;
             uint defaultPosNrWidth;
 
-            /// <summary>
-            /// Deepest structure level printed; -1: all levels. Nothing in this version restricts it
-            /// (written from the callers in ReportDataManager+ExtendedData+BilanzGlied.cs).
-            /// </summary>
-            internal int RestrictionMaxGliederingTiefe { get; set; } = -1;
-
             internal BilanzGlied(ReportDataManager dataManager, ReportTableList tableList, Design.ReportBilanz reportBilanz, ReportSettingsBilanz settingsBilanz)
                 : base(dataManager, tableList)
             {
@@ -77,7 +70,7 @@ namespace Vallalia.Rechnungswesen.Data
             /// </summary>
             private bool GruppensummenInHauptspalte
             {
-                get { return this.settingsBilanz?.ListeGlied != null && this.settingsBilanz.ListeGlied.Verdichtung != ReportSettingsBilanz.BilanzVerdichtungen.OhneVerdichtung
+                get { return this.settingsBilanz?.ListeGlied != null && this.settingsBilanz.ListeGlied.Verdichtung != ListeGlied.VerdichtungTypen.None
                         && this.settingsBilanz.ListeGlied.GruppensummenInHauptspalte; }
             }
 
@@ -123,13 +116,13 @@ namespace Vallalia.Rechnungswesen.Data
                         // Column types not listed keep the Kontenwert value 0.
                         GliederungCalculator.Kontenwert kw = 0;
                         if (rc.Type == Design.ReportColumnType.Saldo)
-                            kw = GliederungCalculator.Kontenwert.SaldoMitEB;
+                            kw = GliederungCalculator.Kontenwert.Saldo;
                         else if (rc.Type == Design.ReportColumnType.Eb)
                             kw = GliederungCalculator.Kontenwert.EB;
                         else if (rc.Type == Design.ReportColumnType.ProzentSumme)
-                            kw = GliederungCalculator.Kontenwert.SaldoMitEB;
+                            kw = GliederungCalculator.Kontenwert.Saldo;
                         else if (rc.Type == Design.ReportColumnType.ProzentGruppe)
-                            kw = GliederungCalculator.Kontenwert.SaldoMitEB;
+                            kw = GliederungCalculator.Kontenwert.Saldo;
 
                         var cz = new GliederungCalculator.CalcZeitraum(tr.Beginn, tr.Ende, kwArt, kw);
                         this.zeitraeume.Add(rc, cz);
@@ -197,7 +190,7 @@ namespace Vallalia.Rechnungswesen.Data
                 {
                     this.DataManager.OnStatusChanged(new Vallalia.ComponentModel.StatusChangedEventArgs("Gliederung wird berechnet ...", -3));
                     this.Gliederungswerte = gliederung.GetPositionswerte(this.DataManager.Pool, this.DataManager.PoolVb, TableList.Stichtag, new List<GliederungCalculator.CalcZeitraum>(czs.Keys)
-                        , TableList.Wirtschaftsjahr.Kontenplan.Nummer, GliederungCalculator.GliederungswerteListenTypen.Default);
+                        , TableList.Wirtschaftsjahr.Kontenplan.Nummer, GliederungCalculator.GliederungswerteListenTypen.None);
                 }
                 finally
                 {

@@ -152,14 +152,14 @@ namespace Vallalia.Rechnungswesen.Data
             private List<PersonenkontoHistory> GetKonten(bool mitBankverbindung)
             {
                 List<PersonenkontoHistory> result = new List<PersonenkontoHistory>();
-                KontenTypen kontotype = KontenTypen.Unbekannt;
+                KontenTypen kontotype = KontenTypen.None;
                 switch (this.settingsStamm.TypeStamm)
                 {
                     case ReportStammTypes.Debitoren:
-                        kontotype = KontenTypen.Debitor;
+                        kontotype = KontenTypen.Debitoren;
                         break;
                     case ReportStammTypes.Kreditoren:
-                        kontotype = KontenTypen.Kreditor;
+                        kontotype = KontenTypen.Kreditoren;
                         break;
                     default:
                         return result;

@@ -310,10 +310,11 @@ namespace Vallalia.Rechnungswesen.Data
               }
               else if (gw is Positionwert posWert && positionWithCalcValue && inPositionSum)
               {
-                // (only the account values; personal-account lines carry no book value of their own)
-                konten.AddRange(System.Linq.Enumerable.OfType<Positionkontenwert>(GetPrintableKonten(posWert)));
+                foreach (var konto in GetPrintableKonten(posWert))
+                  konten.Add(konto);
                 foreach (var posw in posWert.GetFlatPositions())
-                  konten.AddRange(System.Linq.Enumerable.OfType<Positionkontenwert>(GetPrintableKonten(posw)));
+                  foreach (var kto in GetPrintableKonten(posw))
+                    konten.Add(kto);
               }
               // An account counts as deviating when its balance differs from the AfaLBRBW value of
               // the first period. Both are compared unscaled, with inTEuro false. One deviating

@@ -5,8 +5,6 @@ using Vallalia.Rechnungswesen.Design;
 
 namespace Vallalia.Rechnungswesen.Data
 {
-    // the class, not the namespace Vallalia.Rechnungswesen.Anlagen
-    using Anlagen = Vallalia.Anlag.Lib.Anlagen;
     public partial class ReportDataManager
     {
         public sealed partial class AfAWgListe : ExtendedDataManager

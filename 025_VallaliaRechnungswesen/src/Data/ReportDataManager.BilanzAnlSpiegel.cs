@@ -93,13 +93,13 @@ namespace Vallalia.Rechnungswesen.Data
                         ReportDataManager.TimeRange timeRange;
                         if (DataManager.GetZeitraum(TableList, column, out timeRange))
                         {
-                            var kontenwert = GliederungCalculator.Kontenwert.None;
+                            var kontenwert = GliederungCalculator.Kontenwert.Ohne;
                             if (column.Type == ReportColumnType.Saldo || column.Type == ReportColumnType.AfaKzAbwWerte)
-                                kontenwert = GliederungCalculator.Kontenwert.SaldoMitEB;
+                                kontenwert = GliederungCalculator.Kontenwert.Saldo;
                             else if (column.Type == ReportColumnType.Eb)
-                                kontenwert = GliederungCalculator.Kontenwert.EB;
+                                kontenwert = GliederungCalculator.Kontenwert.Eb;
                             else if (this.IsWgKontoCalcValue(column.Type))
-                                kontenwert = GliederungCalculator.Kontenwert.SaldoMitEB;
+                                kontenwert = GliederungCalculator.Kontenwert.Saldo;
 
                             var pzs = new List<GliederungCalculator.CalcZeitraum>();
                             foreach (var mand in pMandInfos.Values)

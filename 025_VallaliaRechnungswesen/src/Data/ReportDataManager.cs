@@ -525,7 +525,7 @@ namespace Vallalia.Rechnungswesen.Data
                         }
                         break;
                     }
-                case ReportTypes.AfA:
+                case ReportTypes.Anlag:
                     {
                         OnStatusChanged(new Vallalia.ComponentModel.StatusChangedEventArgs("Berechtigung wird geprüft...", -3));
                         //Wichtig: Nur mit Berechtigung!!
@@ -707,7 +707,7 @@ namespace Vallalia.Rechnungswesen.Data
 
                 if (parse)
                 {
-                    Beratung.Baustein parser;
+                    Baustein parser;
                     bool dispose;
                     this.GetBausteinParser(table.ParentList, out parser, out dispose);
 

@@ -10,6 +10,7 @@ using System.Text.RegularExpressions;
 
 using UnRTF;
 
+using Vallalia.Resources;
 using Vallalia.BusinessObjects;
 using Vallalia.ComponentModel;
 using Vallalia;

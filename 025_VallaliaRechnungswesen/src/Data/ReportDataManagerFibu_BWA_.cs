@@ -369,9 +369,9 @@ namespace Vallalia.Rechnungswesen.Data
                             if (col.Type == rcCol.PosWert)
                                 kontenwert = Kontenwert.Bilanzkonto;
                             else if (col.Type == rcCol.Saldo)
-                                kontenwert = Kontenwert.SaldoMitEB;
+                                kontenwert = Kontenwert.Saldo;
                             else if (col.Type == rcCol.Eb)
-                                kontenwert = Kontenwert.EB;
+                                kontenwert = Kontenwert.Eroeffnungsbuchung;
                             else if (col.Type == rcCol.JvzSoll)
                                 kontenwert = Kontenwert.JvzSoll;
                             else if (col.Type == rcCol.JvzHaben)
@@ -411,9 +411,9 @@ namespace Vallalia.Rechnungswesen.Data
                             if (col.Type == rcCol.PosWert)
                                 kontenwert = Kontenwert.Bilanzkonto;
                             else if (col.Type == rcCol.Saldo)
-                                kontenwert = Kontenwert.SaldoMitEB;
+                                kontenwert = Kontenwert.Saldo;
                             else if (col.Type == rcCol.Eb)
-                                kontenwert = Kontenwert.EB;
+                                kontenwert = Kontenwert.Eroeffnungsbuchung;
                             else if (col.Type == rcCol.JvzSoll)
                                 kontenwert = Kontenwert.JvzSoll;
                             else if (col.Type == rcCol.JvzHaben)

@@ -246,15 +246,15 @@ public partial class ReportDataManager
 			{
 				if (skh.ArchivKontoId == 0)
 				{
-					foreColor = ArchivFarbeNoArchiv.color;
+					foreColor = ArchivFarbeNoArchiv.Farbe;
 				}
 				else if (skh.IsDisconnected(prop.Name).GetValueOrDefault())
 				{
-					foreColor = ArchivFarbeArchivDisconnected.color;
+					foreColor = ArchivFarbeArchivDisconnected.Farbe;
 				}
 				else
 				{
-					foreColor = ArchivFarbeArchiv.color;
+					foreColor = ArchivFarbeArchiv.Farbe;
 				}
 			}
 			else
@@ -468,13 +468,13 @@ public partial class ReportDataManager
 			{
 				// The "none" member of these enums prints as a blank rather than as its
 				// description.
-				case Kontenklassen kontenklassen when kontenklassen == Kontenklassen.None:
-				case Kontenfunktionen kontenfunktionen when kontenfunktionen == Kontenfunktionen.Undefiniert:
-				case KontenGegenstandswerte kontenGegenstandswerte when kontenGegenstandswerte == KontenGegenstandswerte.None:
-				case KKEEntwicklungsarten kkeEntw when kkeEntw == KKEEntwicklungsarten.None:
-				case Kontenzuordnung kontenzuordnung when kontenzuordnung == Kontenzuordnung.Undefiniert:
+				case Kontenklassen kontenklassen when kontenklassen == Kontenklassen.Nicht:
+				case Kontenfunktionen kontenfunktionen when kontenfunktionen == Kontenfunktionen.Nicht:
+				case KontenGegenstandswerte kontenGegenstandswerte when kontenGegenstandswerte == KontenGegenstandswerte.OhneBestand:
+				case KKEEntwicklungsarten kkeEntw when kkeEntw == KKEEntwicklungsarten.OhneArt:
+				case Kontenzuordnung kontenzuordnung when kontenzuordnung == Kontenzuordnung.Ohne:
 				case SachkontoUmbKontotyp sachkUmbKontotyp when sachkUmbKontotyp == SachkontoUmbKontotyp.Unbekannt:
-				case Steuerbereiche stBe when stBe == Steuerbereiche.Undefiniert:
+				case Steuerbereiche stBe when stBe == Steuerbereiche.Kein:
 					valueDisplay = " ";
 					return true;
 			}

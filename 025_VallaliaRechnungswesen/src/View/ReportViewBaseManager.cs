@@ -140,8 +140,8 @@ namespace Vallalia.Rechnungswesen.View
 
             // Cost centres and cost units of the report are added to the Baustein's own lists, so
             // placeholders can refer to them.
-            baustein.Kostenstellen.AddRange(tableList.KostenstellenNrs.ConvertAll(nr => (int)nr));
-            baustein.Kostentraeger.AddRange(tableList.KostentraegerNrs.ConvertAll(nr => (int)nr));
+            baustein.KostenstellenEx.AddRange(tableList.KostenstellenNrs);
+            baustein.KostentraegerEx.AddRange(tableList.KostentraegerNrs);
         }
 
         protected void CheckConsistentFont(ReportTableList tableList, ref HeaderFooter hf)
@@ -216,7 +216,7 @@ namespace Vallalia.Rechnungswesen.View
             // Placeholders are found in the text as it stands after the currency marking; each
             // match is replaced through its complete text, so every occurrence of the same token
             // changes at once.
-            List<Bausteintext> bausteine = Baustein.GetBausteine(boxText, baustein.Kuerzel, TextTyp.HeaderFooter);
+            List<Bausteintext> bausteine = Baustein.GetBausteine(boxText, baustein.Kuerzel, TextTyp.Footer);
             foreach (Bausteintext bt in bausteine)
             {
                 if (bt.Objekt.Typ == BausteinKuerzelTyp.Today)
@@ -227,7 +227,7 @@ namespace Vallalia.Rechnungswesen.View
                     if (this.Druckdatum > DateTime.MinValue && this.Druckdatum.Date != DateTime.Today)
                     {
                         boxText = boxText.Replace(bt.CompleteText,
-                            Baustein.FormattedValue(bt.GetArguments(TextTyp.HeaderFooter), Druckdatum));
+                            Baustein.FormattedValue(bt.GetArguments(TextTyp.Footer), Druckdatum));
                     }
                 }
 
@@ -237,12 +237,12 @@ namespace Vallalia.Rechnungswesen.View
                     // report text replaces it. Kinds not handled below leave the token in the
                     // text.
                     BausteinEditableUeberschrift beu = new BausteinEditableUeberschrift(bt, this.Laufwerk);
-                    if (beu.Art == UeberschriftArten.Auswertungsbezeichnung)
+                    if (beu.Art == UeberschriftArten.ReportBez)
                     {
                         boxText = boxText.Replace(bt.CompleteText, tableList.Report.GetBezeichnung(tableList.LanguageCulture));
                     }
 
-                    else if (beu.Art == UeberschriftArten.Auswertungsbuchungsbereich)
+                    else if (beu.Art == UeberschriftArten.ReportTyp)
                     {
                         boxText = boxText.Replace(bt.CompleteText, tableList.Report.GetKategorie(tableList.LanguageCulture));
                     }
@@ -279,7 +279,7 @@ namespace Vallalia.Rechnungswesen.View
 
                                 break;
 
-                            case ReportTypes.AfA :
+                            case ReportTypes.Anlagen :
                                 ReportSettingsAfA sAnlagen = (ReportSettingsAfA)tableList.Settings;
                                 if (sAnlagen.WertHerkunft == BuchungBilanzTypen.EBenthalteneBuchungen)
                                 {
@@ -297,7 +297,7 @@ namespace Vallalia.Rechnungswesen.View
                         }
                     }
 
-                    else if (beu.Art == UeberschriftArten.Auswertungskategorie)
+                    else if (beu.Art == UeberschriftArten.ReportKat)
                     {
                         switch (tableList.Settings.Type)
                         {
@@ -434,7 +434,7 @@ namespace Vallalia.Rechnungswesen.View
                                 }
                                 break;
 
-                            case ReportTypes.AfA :
+                            case ReportTypes.Anlagen :
                                 ReportSettingsAfA sAnlagen = (ReportSettingsAfA) tableList.Settings;
                                 if (sAnlagen.WertHerkunft == BuchungBilanzTypen.EBenthalteneBuchungen)
                                 {
