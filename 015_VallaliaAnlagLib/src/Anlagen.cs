@@ -44,5 +44,15 @@ namespace Vallalia.Anlag.Lib
         /// <summary> Anlage V + V Fördermittel. </summary>
         [Description("Anlage V + V Fördermittel")]
         AnlageVVFoerder,
+        Anlage1, // guess: appended for 025
+        Anlage2, // guess: appended for 025
+        Anlage3, // guess: appended for 025
+        Anlage4, // guess: appended for 025
+        Anlage5, // guess: appended for 025
+        Anlage6, // guess: appended for 025
+        Anlage7, // guess: appended for 025
+        Anlage8, // guess: appended for 025
+        AnlageEx4, // guess: appended for 025
+        AnlageEx5, // guess: appended for 025
     }
 }

@@ -16,5 +16,7 @@ namespace Vallalia.Anlag.Lib
         [Description("Handels- und Steuerbilanz")]
         HandelsSteueBilanz,
         UrsprungsWerte, // guess: appended for 032 AfaAuswertungHelper (the original values taken over)
+        Nicht, // guess: appended for 025
+        Anlagenbuch, // guess: appended for 025
     }
 }

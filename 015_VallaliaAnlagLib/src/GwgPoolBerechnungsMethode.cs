@@ -17,5 +17,6 @@ namespace Vallalia.Anlag.Lib
         Methode2,
         Keine = 3, // guess: appended for 015 AfaWgKonto.cs, AfaWirtschaftsgut.6.cs
         PoolAnschaffung = 4, // guess: appended for 078 BausteinKuerzelAfaNet.2.cs (pool shown with X-IAB in its year of acquisition)
+        Poolverfahren, // guess: appended for 025
     }
 }

@@ -19,5 +19,6 @@ namespace Vallalia.Rechnungswesen
     Center,
     [Description("Rechts")]
     Right,
+    Default, // guess: appended for 025
   }
 }

@@ -18,5 +18,6 @@ namespace Vallalia.Rechnungswesen
     Center,
     [Description("Unten")]
     Bottom,
+    Default, // guess: appended for 025
   }
 }

@@ -18,5 +18,6 @@ namespace Vallalia.Rechnungswesen
     Page,
     [Description("anpassen an größten Zellenwert der Spalte")]
     CellText,
+    ValueOnly, // guess: appended for 025
   }
 }

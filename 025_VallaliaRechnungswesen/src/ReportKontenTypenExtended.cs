@@ -23,5 +23,7 @@ namespace Vallalia.Rechnungswesen
     /// </summary>
     [Description("Kreditorische Debitoren")] KreditorischeDebitoren,
     [Description("Debitorische Kreditoren")] DebitorischeKreditoren,
+    AllKonten, // guess: appended for 025
+    Personenkonten, // guess: appended for 025
   }
 }

@@ -164,16 +164,16 @@ namespace Vallalia.Rechnungswesen
 				switch (type)
 				{
 					case ReportTypes.Fibu:
-						headerFooterProgramm |= HeaderFooterProgramms.Fibu;
+						headerFooterProgramm |= HeaderFooterProgramms.AuswFibu;
 						break;
 					case ReportTypes.Bilanz:
-						headerFooterProgramm |= HeaderFooterProgramms.Bilanz;
+						headerFooterProgramm |= HeaderFooterProgramms.AuswBilanz;
 						break;
-					case ReportTypes.Anlag:
-						headerFooterProgramm |= HeaderFooterProgramms.Anlagen;
+					case ReportTypes.AfA:
+						headerFooterProgramm |= HeaderFooterProgramms.AuswAfa;
 						break;
 					case ReportTypes.Stamm:
-						headerFooterProgramm |= HeaderFooterProgramms.Stamm;
+						headerFooterProgramm |= HeaderFooterProgramms.AuswStamm;
 						break;
 				}
 			}
@@ -217,16 +217,16 @@ namespace Vallalia.Rechnungswesen
 				switch (type)
 				{
 					case ReportTypes.Fibu:
-						headerFooterProgramm |= HeaderFooterProgramms.Fibu;
+						headerFooterProgramm |= HeaderFooterProgramms.AuswFibu;
 						break;
 					case ReportTypes.Bilanz:
-						headerFooterProgramm |= HeaderFooterProgramms.Bilanz;
+						headerFooterProgramm |= HeaderFooterProgramms.AuswBilanz;
 						break;
-					case ReportTypes.Anlag:
-						headerFooterProgramm |= HeaderFooterProgramms.Anlagen;
+					case ReportTypes.AfA:
+						headerFooterProgramm |= HeaderFooterProgramms.AuswAfa;
 						break;
 					case ReportTypes.Stamm:
-						headerFooterProgramm |= HeaderFooterProgramms.Stamm;
+						headerFooterProgramm |= HeaderFooterProgramms.AuswStamm;
 						break;
 				}
 			}
@@ -296,7 +296,7 @@ namespace Vallalia.Rechnungswesen
 						{
 							// noch keine Gliederung vorhanden, prüfen ob genau eine Gliederung vom Typ BWA vorhanden ist
 							List<GliederungBase> bwaGliederungen =
-								new List<GliederungBase>(Pool.GetManager<GliederungManager>().LoadListMandant(wirtschaftsjahr.MandantId, true, new Gliederungstyp[] { Gliederungstyp.Bwa }).Values);
+								new List<GliederungBase>(Pool.GetManager<GliederungManager>().LoadListMandant(wirtschaftsjahr.MandantId, true, new Gliederungstyp[] { Gliederungstyp.BWA }).Values);
 							// An outline is picked automatically only when it is the only one;
 							// with zero or several BWA outlines the id stays as it was, and the
 							// user has to choose.
@@ -372,7 +372,7 @@ namespace Vallalia.Rechnungswesen
 						}
 					}
 					break;
-				case ReportTypes.Anlag:
+				case ReportTypes.AfA:
 					ReportSettingsAfA sAnlag = (ReportSettingsAfA)settings;
 					if (sAnlag.WertHerkunft == BuchungBilanzTypen.RWBilanz)
 					{
@@ -1901,7 +1901,7 @@ namespace Vallalia.Rechnungswesen
 					return new ReportFibu();
 				case ReportTypes.Bilanz:
 					return new ReportBilanz();
-				case ReportTypes.Anlag:
+				case ReportTypes.AfA:
 					return new ReportAfA();
 				case ReportTypes.Stamm:
 					return new ReportStamm();
@@ -1942,7 +1942,7 @@ namespace Vallalia.Rechnungswesen
 					case ReportTypes.Bilanz:
 						settings = new ReportSettingsBilanz(((ReportBilanz)report).BilanzType);
 						break;
-					case ReportTypes.Anlag:
+					case ReportTypes.AfA:
 						settings = new ReportSettingsAfA(((ReportAfA)report).AfAType);
 						break;
 					case ReportTypes.Stamm:
@@ -2174,7 +2174,7 @@ namespace Vallalia.Rechnungswesen
 			switch (reportType)
 			{
 				// Asset reports are hidden for online users.
-				case ReportTypes.Anlag:
+				case ReportTypes.AfA:
 					// prüfen ob die AfA-Bericht aktiv ist
 					if (mode == AuthenticationMode.Online)
 					{

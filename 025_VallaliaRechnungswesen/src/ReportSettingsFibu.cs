@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using Vallalia.Kanzlei;
 using Vallalia.Rechnungswesen.Design;
@@ -22,6 +23,7 @@ namespace Vallalia.Rechnungswesen
             this.ListeKto = new KtoListe();
             this.ListeBwa = new BwaListe();
             this.ListeOpos = new OposListe();
+            this.ListeErf = new ErfListe();
         }
 
         public override ReportTypes Type { get { return ReportTypes.Fibu; } }
@@ -151,6 +153,10 @@ namespace Vallalia.Rechnungswesen
             return ret + ReportUtils.BigIsolator;
         }
 
+        /// <summary>Einstellungen der Erfassungsliste (journal); read by ReportDataManager.FibuErf.</summary>
+        [DisplayName("Erfassungsliste")]
+        public ErfListe ListeErf { get; }
+
         internal static T ParseEnum<T>(string text, int index) where T : struct
         {
             string[] fields = (text ?? string.Empty).Split(new string[] { ReportUtils.SmallIsolator }, StringSplitOptions.None);
@@ -178,6 +184,26 @@ namespace Vallalia.Rechnungswesen
 
             /// <summary>Kontentyp; <see cref="ReportKontenTypenExtended.Unknown"/>: bei der Auswahl wählen.</summary>
             public ReportKontenTypenExtended Kontentyp { get; set; }
+
+            // Written from the report calculators (ReportDataManager.13, BilanzKto), not in the first commit.
+            private readonly List<Kontenklassen> kontenklassen = new List<Kontenklassen>();
+            public bool Mit0Salden { get; set; }
+            public bool HideSaldoNull { get; set; }
+            public bool AlleDebKredMitSaldo { get; set; }
+            /// <summary>Account range (0: open).</summary>
+            public long KontoVon { get; set; }
+            public long KontoBis { get; set; }
+
+            /// <summary>Account classes printed; empty: all.</summary>
+            public List<Kontenklassen> Kontenklassen
+            {
+                get { return this.kontenklassen; }
+            }
+
+            public bool ContaisKontenklasse(Kontenklassen kontenklasse)
+            {
+                return this.kontenklassen.Count == 0 || this.kontenklassen.Contains(kontenklasse);
+            }
         }
 
         /// <summary>Einstellungen der BWA.</summary>
@@ -191,6 +217,16 @@ namespace Vallalia.Rechnungswesen
 
             /// <summary>Behandlung der Kostenstellen.</summary>
             public BwaListeKostenstellenHandling KostenstellenHandling { get; set; }
+
+            // Written from the report calculator (ReportDataManagerFibu_BWA_, ReportManager), not in the first commit.
+            public long GliederungId { get; set; }
+            public bool CreateSettingsWithGliederung { get; set; }
+            public bool MitKonten { get; set; }
+            public bool UseVerdichtungskonto { get; set; }
+            /// <summary>Cost centre / cost unit range text (empty: all).</summary>
+            public string Kostenstelle { get; set; }
+            public string Kostentraeger { get; set; }
+            public bool KostenstelleTraegerKumulationVorjahre { get; set; }
         }
 
         /// <summary>Einstellungen der OP-Liste.</summary>
@@ -201,6 +237,64 @@ namespace Vallalia.Rechnungswesen
 
             /// <summary>Kontentyp; <see cref="ReportKontenTypenExtended.Unknown"/>: bei der Auswahl wählen.</summary>
             public ReportKontenTypenExtended Kontentyp { get; set; }
+
+            // Written from the report calculator (FibuOpos), not in the first commit.
+            public long KontoNrVon { get; set; }
+            public long KontoNrBis { get; set; }
+            public string KontoSelektion { get; set; }
+            public OposAnzeigeoptionen OposAnzeigeoption { get; set; }
+            public OposVerdichtungen Verdichtung { get; set; }
+            public bool DruckErfassungstext { get; set; }
+            public bool DruckAdresse { get; set; }
+            public bool DruckSumme { get; set; }
+            public ReportColumnType SortierungKonten { get; set; }
+            public bool SortierungKontenDesc { get; set; }
+            public ReportColumnType SortierungBelege { get; set; }
+            public bool SortierungBelegeDesc { get; set; }
+        }
+
+        /// <summary>Einstellungen der Erfassungsliste (filters and sorting of the journal).</summary>
+        [Serializable]
+        public sealed class ErfListe
+        {
+            internal ErfListe() { }
+
+            public ErfListeAnzeigeGeloeschte AnzeigeGeloeschte { get; set; }
+            public bool AnzeigeProtokollGeloeschterDoks { get; set; }
+            /// <summary>Only postings created by this user (empty: all).</summary>
+            public string UserDbInitialCreated { get; set; }
+            public string Konto { get; set; }
+            public string Steuerschluessel { get; set; }
+            public string Kostenstelle { get; set; }
+            public string Kostentraeger { get; set; }
+            public string SearchInBelegNr1 { get; set; }
+            public string SearchInText { get; set; }
+            public long NummerVon { get; set; }
+            public long NummerBis { get; set; }
+            public ReportColumnType SortColumn { get; set; }
+            public bool SortDesc { get; set; }
+        }
+
+        // guess: the enums below are written from their callers; members and values as the callers name them
+        public enum ErfListeAnzeigeGeloeschte
+        {
+            Hide = 0,
+            ShowWithInfo,
+            ShowOnly,
+            ShowOnlyWithInfo,
+        }
+
+        public enum OposAnzeigeoptionen
+        {
+            NurOffeneOpos = 0,
+            MitAusgeglicheneOpos,
+        }
+
+        public enum OposVerdichtungen
+        {
+            None = 0,
+            Konto,
+            Rechnung,
         }
     }
 }

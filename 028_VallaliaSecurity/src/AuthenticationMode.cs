@@ -51,5 +51,8 @@ namespace Vallalia.Security
 		PostgreSql = 19, // guess: appended for 078 ObjectManager (logon against the PostgreSQL database)
 		NoAuthentication = ClassicSachbearbeiter, // guess: for 113 KundeninfoSyncManager (the modes that know a logged-in clerk)
 		Vallalia = ClassicFileFallback, // guess: for 113 KundeninfoSyncManager
+		Applet = 20, // guess: appended for 025
+		Local = 21, // guess: appended for 025
+		Online = 22, // guess: appended for 025
 	}
 }

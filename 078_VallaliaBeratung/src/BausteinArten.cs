@@ -185,5 +185,6 @@ namespace Vallalia.Beratung
         // guess: the two programs the client placeholders name (values appended)
         Winhmd = 3,
         Winbilanz = 4,
+        Rechnungswesen, // guess: appended for 025
     }
 }

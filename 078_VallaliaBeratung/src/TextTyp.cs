@@ -21,5 +21,7 @@ namespace Vallalia.Beratung
         Aktenbrief = 7, // guess: appended for ParseBaustein20
         SonstigerText = 8, // guess: appended for VallaliaTextControl20
         Editierbar = 9, // guess: appended for AuswertungSelectEditor and BMTabelleSelectEditor
+        Auswertung, // guess: appended for 025
+        HtmlAccessRTF, // guess: appended for 025
     }
 }

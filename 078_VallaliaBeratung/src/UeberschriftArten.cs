@@ -16,6 +16,7 @@ namespace Vallalia.Beratung
         [Description("Auswertungskategorie")]
         Auswertungskategorie = 2,
         [Description("Auswertungsbuchungsbereich")]
-        Auswertungsbuchungsbereich = 3
+        Auswertungsbuchungsbereich = 3,
+        Auswertungsdatum, // guess: appended for 025
     }
 }

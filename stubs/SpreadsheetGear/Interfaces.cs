@@ -45,6 +45,7 @@ namespace SpreadsheetGear
         IWorksheet this[int index] { get; }
         IWorksheet this[string name] { get; }
         IWorksheet Add();
+        bool Contains(IWorksheet worksheet);
     }
 
     public interface INames : IEnumerable

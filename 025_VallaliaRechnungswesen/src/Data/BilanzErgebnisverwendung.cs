@@ -1,4 +1,5 @@
 using System;
+using Vallalia.ComponentModel;
 using System.Collections.Generic;
 using System.Linq;
 using Vallalia.Datalayer;

@@ -1,4 +1,5 @@
 using System;
+using Vallalia.ComponentModel;
 using System.Collections.Generic;
 using Vallalia.Datalayer;
 using Vallalia.Rechnungswesen.Design;
@@ -44,6 +45,12 @@ namespace Vallalia.Rechnungswesen.Data
             uint uebertragHeight;
             uint defaultPosNrWidth;
 
+            /// <summary>
+            /// Deepest structure level printed; -1: all levels. Nothing in this version restricts it
+            /// (written from the callers in ReportDataManager+ExtendedData+BilanzGlied.cs).
+            /// </summary>
+            internal int RestrictionMaxGliederingTiefe { get; set; } = -1;
+
             internal BilanzGlied(ReportDataManager dataManager, ReportTableList tableList, Design.ReportBilanz reportBilanz, ReportSettingsBilanz settingsBilanz)
                 : base(dataManager, tableList)
             {
@@ -70,7 +77,7 @@ namespace Vallalia.Rechnungswesen.Data
             /// </summary>
             private bool GruppensummenInHauptspalte
             {
-                get { return this.settingsBilanz?.ListeGlied != null && this.settingsBilanz.ListeGlied.Verdichtung != ListeGlied.VerdichtungTypen.None
+                get { return this.settingsBilanz?.ListeGlied != null && this.settingsBilanz.ListeGlied.Verdichtung != ReportSettingsBilanz.BilanzVerdichtungen.OhneVerdichtung
                         && this.settingsBilanz.ListeGlied.GruppensummenInHauptspalte; }
             }
 
@@ -116,13 +123,13 @@ namespace Vallalia.Rechnungswesen.Data
                         // Column types not listed keep the Kontenwert value 0.
                         GliederungCalculator.Kontenwert kw = 0;
                         if (rc.Type == Design.ReportColumnType.Saldo)
-                            kw = GliederungCalculator.Kontenwert.Saldo;
+                            kw = GliederungCalculator.Kontenwert.SaldoMitEB;
                         else if (rc.Type == Design.ReportColumnType.Eb)
                             kw = GliederungCalculator.Kontenwert.EB;
                         else if (rc.Type == Design.ReportColumnType.ProzentSumme)
-                            kw = GliederungCalculator.Kontenwert.Saldo;
+                            kw = GliederungCalculator.Kontenwert.SaldoMitEB;
                         else if (rc.Type == Design.ReportColumnType.ProzentGruppe)
-                            kw = GliederungCalculator.Kontenwert.Saldo;
+                            kw = GliederungCalculator.Kontenwert.SaldoMitEB;
 
                         var cz = new GliederungCalculator.CalcZeitraum(tr.Beginn, tr.Ende, kwArt, kw);
                         this.zeitraeume.Add(rc, cz);
@@ -190,7 +197,7 @@ namespace Vallalia.Rechnungswesen.Data
                 {
                     this.DataManager.OnStatusChanged(new Vallalia.ComponentModel.StatusChangedEventArgs("Gliederung wird berechnet ...", -3));
                     this.Gliederungswerte = gliederung.GetPositionswerte(this.DataManager.Pool, this.DataManager.PoolVb, TableList.Stichtag, new List<GliederungCalculator.CalcZeitraum>(czs.Keys)
-                        , TableList.Wirtschaftsjahr.Kontenplan.Nummer, GliederungCalculator.GliederungswerteListenTypen.None);
+                        , TableList.Wirtschaftsjahr.Kontenplan.Nummer, GliederungCalculator.GliederungswerteListenTypen.Default);
                 }
                 finally
                 {

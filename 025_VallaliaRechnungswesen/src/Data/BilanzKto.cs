@@ -123,7 +123,7 @@ namespace Vallalia.Rechnungswesen.Data
 							Kontenklassen kk = ReportDataManager.ConvertKontenklasse(DataManager.GetKontoKontenklasse(TableList, sky));
 							// An unknown class is never filtered out, so accounts without a
 							// resolvable class always stay in the list.
-							if (kk != Kontenklassen.Unbekannt && !settingsBilanz.ListeKto.ContaisKontenklasse(kk))
+							if (kk != Kontenklassen.None && !settingsBilanz.ListeKto.ContaisKontenklasse(kk))
 								continue; 
 						}
 					}

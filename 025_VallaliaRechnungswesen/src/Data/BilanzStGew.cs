@@ -48,7 +48,7 @@ namespace Vallalia.Rechnungswesen.Data
 				{
 					// Cash-basis profit determination uses the StG_EÜR value type; every other
 					// method uses StG_Bilanz.
-					if (TableList.Wirtschaftsjahr.Gewinnermittlung == RechtsformGewinnermittlung.EinnahmenUeberschuss)
+					if (TableList.Wirtschaftsjahr.Gewinnermittlung == RechtsformGewinnermittlung.Para4Abs3)
 						return Vallalia.BuchungBilanzTypen.StG_EÜR;
 					return Vallalia.BuchungBilanzTypen.StG_Bilanz;
 				}
@@ -132,15 +132,15 @@ namespace Vallalia.Rechnungswesen.Data
 			/// </summary>
 			private bool AddRow(XbrlValues.XbrlValue xv, int lvl, ref ReportTable table)
             {
-				if (xv.Xbrl.SectionType != XBRLSections.Bilanz_Aktiva
-                    && xv.Xbrl.SectionType != XBRLSections.Bilanz_Passiva
-                    && xv.Xbrl.SectionType != XBRLSections.GuV)
+				if (xv.Xbrl.SectionType != XBRLSections.Bilanz
+                    && xv.Xbrl.SectionType != XBRLSections.Bilanz
+                    && xv.Xbrl.SectionType != XBRLSections.GewinnUndVerlustrechnung)
                     return false;
                 if (!XbrlValuesManager.ValidElement(values, xv.Xbrl))
                     return false;
                 // These special GuV nodes get no row of their own; rows are added for the matching
                 // category nodes instead, at the same level.
-                if (xv.Xbrl.SectionType == XBRLSections.GuV)
+                if (xv.Xbrl.SectionType == XBRLSections.GewinnUndVerlustrechnung)
 				{
 					// Unterscheiden der Kategorien für StG Positionen!
 					// die Kategorien stecken doch in den GuV-Knoten, nicht in den Positionen. Ich brauche also die Kategorie-Knoten
@@ -168,7 +168,7 @@ namespace Vallalia.Rechnungswesen.Data
 					// first PosWert column or the first EBilanzWert column. Start-of-GuV nodes,
 					// and technical nodes whose branch reaches a non-technical GuV position, are
 					// always kept.
-					if (!(xv.Xbrl.SectionType == XBRLSections.GuV
+					if (!(xv.Xbrl.SectionType == XBRLSections.GewinnUndVerlustrechnung
 						&& (xv.Xbrl.Bereich != GliederungBereich.Technisch 
 							&& xv.Xbrl.NamesList.IsBeginnGuv(xv.Xbrl)
 							|| xv.Xbrl.Bereich == GliederungBereich.Technisch
@@ -205,7 +205,7 @@ namespace Vallalia.Rechnungswesen.Data
 			{
 				// Den Zweig zurückgeben mit dem Pfad für BesBilG GuV - wenn in dem Strang eine technische Position ist.
 				// denn die wird besonders dargestellt.
-				if (xv.Xbrl.SectionType != XBRLSections.GuV)
+				if (xv.Xbrl.SectionType != XBRLSections.GewinnUndVerlustrechnung)
 					return false;
 				if (xv.Xbrl.Bereich != GliederungBereich.Technisch)
 					return true;

@@ -159,12 +159,12 @@ namespace Vallalia.Rechnungswesen.Data
 						// there, is dropped.
 						if(!wg.IsTemporaeresWg && !wg.IsParent)
 						{
-							if(settingsAfA.WertHerkunft == Vallalia.BuchungBilanzTypen.Hb)
+							if(settingsAfA.WertHerkunft == Vallalia.BuchungBilanzTypen.Handelsbilanz)
 							{
 								if(wg.BuchungenHbCount == 0 || wg.AltbestandOhneAhkHb)
 									continue;
 							}
-							else if(settingsAfA.WertHerkunft == Vallalia.BuchungBilanzTypen.Sb)
+							else if(settingsAfA.WertHerkunft == Vallalia.BuchungBilanzTypen.Steuerbilanz)
 							{
 								if(wg.BuchungenSbCount == 0 || wg.AltbestandOhneAhkSb)
 									continue;
@@ -325,7 +325,7 @@ namespace Vallalia.Rechnungswesen.Data
 											continue;
 										}
 
-										if(settingsAfA.WertHerkunft == Vallalia.BuchungBilanzTypen.Sb)
+										if(settingsAfA.WertHerkunft == Vallalia.BuchungBilanzTypen.Steuerbilanz)
 										{
 											if(wg.AktuelleAfaArtSb != null && wg.AktuelleAfaArtSb.SonderAfaErlaubt)
 											{
@@ -353,7 +353,7 @@ namespace Vallalia.Rechnungswesen.Data
 											continue;
 										}
 
-										if(settingsAfA.WertHerkunft == Vallalia.BuchungBilanzTypen.Sb)
+										if(settingsAfA.WertHerkunft == Vallalia.BuchungBilanzTypen.Steuerbilanz)
 										{
 											if(wg.AktuelleAfaArtSb != null && wg.AktuelleAfaArtSb.SonderAfaErlaubt)
 											{

@@ -30,7 +30,7 @@ namespace Vallalia.Rechnungswesen.Data
 					Stichtag = TableList.Stichtag,
 					LimitResultCount = 0,
 					PaymentState = settingsFibu.ListeOpos.OposAnzeigeoption == ReportSettingsFibu.OposAnzeigeoptionen.MitAusgeglicheneOpos
-						? OposPaymentState.All : OposPaymentState.Open
+						? OposPaymentState.All : OposPaymentState.OnlyOpen
 				};
 
 				Dictionary<ReportColumn, TimeRange> zeitraumColumns =
@@ -686,11 +686,12 @@ namespace Vallalia.Rechnungswesen.Data
 				}
 				if (!String.IsNullOrEmpty(a.Strasse))
 				{
-					yield return (a.Postfach == true) ? String.Format("Postfach {0}", a.Strasse) : a.Strasse;
+					yield return (a is PostfachAnschrift) ? String.Format("Postfach {0}", a.Strasse) : a.Strasse;
 				}
 				if (a.PostLand != null && (!String.IsNullOrEmpty(a.PostLand.Plz) || !String.IsNullOrEmpty(a.PostLand.Ort)))
 				{
-					EnglishLand enLand = a.PostLand.Land as EnglishLand;
+					// English-speaking countries write the town before the postcode (guess: GB, IE, US by ISO code; this model has no English country class)
+					DrariRia.Land enLand = a.PostLand.Land != null && (a.PostLand.Land.ISOCode2 == "GB" || a.PostLand.Land.ISOCode2 == "IE" || a.PostLand.Land.ISOCode2 == "US") ? a.PostLand.Land : null;
 					StringBuilder sb = new StringBuilder(25);
 					// Non-English countries print the postcode before the town, and English ones
 					// print it after; with neither present, no line is produced.

@@ -27,7 +27,7 @@ namespace Vallalia.Rechnungswesen.Data
                     {
                         // Userdata receives the position type, defaulting to Position when the
                         // position value is not found.
-                        cell.Userdata = gw.WerteListe.FindPositionswert(gw)?.PositionTyp ?? GliederungPositionstyp.Position;
+                        cell.Userdata = gw.WerteListe.FindPositionswert(gw)?.PositionTyp ?? GliederungPositionstyp.None;
                     }
                 }
                 else if (gw is GliederungCalculator.IPositionwert pw && pw.HasPosition)
@@ -55,13 +55,13 @@ namespace Vallalia.Rechnungswesen.Data
                                 // For formula positions, explicit "Ja" marks a shown sum with a
                                 // double bottom line. When the setting is unset and the formula is
                                 // not carried into a following position, only a top line is drawn.
-                                if (summeAusweisen == BooleanDefaultable.Ja)
+                                if (summeAusweisen == BooleanDefaultable.True)
                                 {
                                     cell.BorderTop = 1;
                                     cell.BorderBottom = 1;
                                     cell.BorderBottomDoubleLine = true;
                                 }
-                                else if (summeAusweisen != BooleanDefaultable.Nein && !formelInNachfolgender)
+                                else if (summeAusweisen != BooleanDefaultable.False && !formelInNachfolgender)
                                 {
                                     cell.BorderTop = 1;
                                     cell.AlignmentVert = ReportAlignmentVert.Top;
@@ -203,13 +203,11 @@ namespace Vallalia.Rechnungswesen.Data
                 foreach (GliederungCalculator.IWertBase kw in pw.Konten)
                 {
                     // Personal-account value types skip all filters and are always yielded.
-                    if (!(kw is GliederungCalculator.IKontenPersKontenWert ||
-                          kw is GliederungCalculator.IKontenPersKontoWert ||
-                          kw is GliederungCalculator.IKontenPersSachkontenWert ||
-                          kw is GliederungCalculator.IKontenPersDatenWert))
+                    // (this calculator has one personal-account value type, IKontenPersKontoWert)
+                    if (!(kw is GliederungCalculator.IKontenPersKontoWert))
                     {
                         // In a forced position, a sole account is printed even when zero.
-                        if (pw.IsForceWithTotalZero && kw is GliederungCalculator.Kontenwert kwc && kwc.ParentPosition.Konten.Count == 1)
+                        if (pw.IsForceWithTotalZero && kw is GliederungCalculator.IPositionkontenwert && pw.Konten.Count == 1)
                         {
                             yield return kw;
                             continue;
@@ -231,13 +229,12 @@ namespace Vallalia.Rechnungswesen.Data
 
             IEnumerable<GliederungCalculator.IWertBase> GetPrintablePersonenkonten(GliederungCalculator.IPositionkontenwert pw)
             {
-                foreach (GliederungCalculator.IWertBase kw in pw.Konten)
+                foreach (GliederungCalculator.IWertBase kw in pw.Personenkonten)
                 {
                     // Personal-account rows are filtered only by the navigation flag, never by
                     // zero values.
-                    if (!(kw is GliederungCalculator.IKontenPersKontenWert ||
-                          kw is GliederungCalculator.IKontenPersSachkontenWert ||
-                          kw is GliederungCalculator.IKontenPersDatenWert))
+                    // (this calculator has no personal-account data/account-list value types beside IKontenPersKontoWert)
+                    if (!(kw is GliederungCalculator.IKontenPersKontoWert))
                     {
                         if (!kw.IsIncludedInNavigationZeroValues)
                         {
@@ -391,41 +388,41 @@ namespace Vallalia.Rechnungswesen.Data
             {
                 if (!pw.HasPosition)
                 {
-                    return GliederungNumerierung.Keine;
+                    return GliederungNumerierung.None;
                 }
 
                 // eigene
                 GliederungNumerierung nr = pw.PositionNumerierung;
-                if (nr != GliederungNumerierung.Keine)
+                if (nr != GliederungNumerierung.None)
                 {
                     return nr;
                 }
 
                 // Verdichtung der anderen Nachbarn errechnen
-                if (GetEbene(pw) != 0 && nr == GliederungNumerierung.Keine && pw.Parent != null)
+                if (GetEbene(pw) != 0 && nr == GliederungNumerierung.None && pw.Parent != null)
                 {
                     int index = pw.Parent.Positionen.IndexOf(pw);
 
-                    // Alle Possis davor auf gleichen Nummer untersuchen. Return GliederungNumerierung.Keine, wenn ungleich aktuellem Wert
+                    // Alle Possis davor auf gleichen Nummer untersuchen. Return GliederungNumerierung.None, wenn ungleich aktuellem Wert
                     for (int i = index - 1; i >= 0; i--)
                     {
-                        if (pw.Parent.Positionen[i].PositionNumerierung != GliederungNumerierung.Keine)
+                        if (pw.Parent.Positionen[i].PositionNumerierung != GliederungNumerierung.None)
                         {
                             nr = pw.Parent.Positionen[i].PositionNumerierung;
                             break;
                         }
                     }
-                    // Alle Possis danach auf gleichen Nummer untersuchen. Return GliederungNumerierung.Keine, wenn ungleich aktuellem Wert
+                    // Alle Possis danach auf gleichen Nummer untersuchen. Return GliederungNumerierung.None, wenn ungleich aktuellem Wert
                     for (int i = index + 1; i < pw.Parent.Positionen.Count; i++)
                     {
-                        if (pw.Parent.Positionen[i].PositionNumerierung != GliederungNumerierung.Keine)
+                        if (pw.Parent.Positionen[i].PositionNumerierung != GliederungNumerierung.None)
                         {
-                            if (nr != GliederungNumerierung.Keine && nr != pw.Parent.Positionen[i].PositionNumerierung)
+                            if (nr != GliederungNumerierung.None && nr != pw.Parent.Positionen[i].PositionNumerierung)
                             {
-                                nr = GliederungNumerierung.Keine;
+                                nr = GliederungNumerierung.None;
                                 break;
                             }
-                            if (nr != GliederungNumerierung.Keine)
+                            if (nr != GliederungNumerierung.None)
                             {
                                 break;
                             }
@@ -518,8 +515,8 @@ namespace Vallalia.Rechnungswesen.Data
             {
                 if (verdichtungTiefste.Count == 0)
                 {
-                    verdichtungTiefste.Add(GliederungBereich.Aktiv, GliederungNumerierung.Keine);
-                    verdichtungTiefste.Add(GliederungBereich.Passiv, GliederungNumerierung.Keine);
+                    verdichtungTiefste.Add(GliederungBereich.Aktiv, GliederungNumerierung.None);
+                    verdichtungTiefste.Add(GliederungBereich.Passiv, GliederungNumerierung.None);
 
                     foreach (GliederungCalculator.IPositionwert tw in GetPrintablePositions())
                     {
@@ -565,7 +562,7 @@ namespace Vallalia.Rechnungswesen.Data
                     return verdichtungTiefste[bereich];
                 }
 
-                return GliederungNumerierung.Keine;
+                return GliederungNumerierung.None;
             }
 
             /// <summary>
@@ -793,7 +790,7 @@ namespace Vallalia.Rechnungswesen.Data
                                 pos.Position.GliederungId,
                                 TableList.Stichtag,
                                 false,
-                                TableList.LanguageCulture).GetWert100Prozent(pos.Position.Gliederung, TableList.Stichtag, zeitraum, pos.Position.Bereich);
+                                TableList.LanguageCulture).GetWert100Prozent(TableList.Stichtag, zeitraum, pos.Position) ?? 0m; // (the position carries its outline and area)
                         }
                     }
 

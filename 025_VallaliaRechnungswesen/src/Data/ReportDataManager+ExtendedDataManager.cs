@@ -200,11 +200,11 @@ namespace Vallalia.Rechnungswesen.Data
                         HeaderFooterBoxes boxTyp = headerFooter.BoxTyp;
                         switch (boxTyp)
                         {
-                            case HeaderFooterBoxes.OneBox:
+                            case HeaderFooterBoxes.One:
                                 rtfBoxes.Add(1, headerFooterLanguage.RtfMiddle);
                                 rtfWidthBoxes.Add(1, pageWidth);
                                 break;
-                            case HeaderFooterBoxes.TwoBoxes:
+                            case HeaderFooterBoxes.Two:
                                 rtfBoxes.Add(1, headerFooterLanguage.RtfLeft);
                                 rtfBoxes.Add(2, headerFooterLanguage.RtfMiddle);
                                 // WidthBoxLeft is a fraction of the page width. With 0.3 and 190
@@ -214,7 +214,7 @@ namespace Vallalia.Rechnungswesen.Data
                                 rtfWidthBoxes.Add(1, two1);
                                 rtfWidthBoxes.Add(2, pageWidth - two1);
                                 break;
-                            case HeaderFooterBoxes.ThreeBoxes:
+                            case HeaderFooterBoxes.Three:
                                 rtfBoxes.Add(1, headerFooterLanguage.RtfLeft);
                                 rtfBoxes.Add(2, headerFooterLanguage.RtfMiddle);
                                 rtfBoxes.Add(3, headerFooterLanguage.RtfRight);

@@ -152,14 +152,14 @@ namespace Vallalia.Rechnungswesen.Data
             private List<PersonenkontoHistory> GetKonten(bool mitBankverbindung)
             {
                 List<PersonenkontoHistory> result = new List<PersonenkontoHistory>();
-                KontenTypen kontotype = KontenTypen.None;
+                KontenTypen kontotype = KontenTypen.Unbekannt;
                 switch (this.settingsStamm.TypeStamm)
                 {
                     case ReportStammTypes.Debitoren:
-                        kontotype = KontenTypen.Debitoren;
+                        kontotype = KontenTypen.Debitor;
                         break;
                     case ReportStammTypes.Kreditoren:
-                        kontotype = KontenTypen.Kreditoren;
+                        kontotype = KontenTypen.Kreditor;
                         break;
                     default:
                         return result;

@@ -253,7 +253,7 @@ namespace Vallalia.Rechnungswesen.Data
                 ReportTableColumn textCol = null;
                 int colSpan = 0;
                 if (lastBuchCol != null && this.settingsBilanz.ListeHue.MitUmbuchungen ==
-                    ReportSettingsBilanz.HueListeUmbDisplayModes.MitUmbuchungenUndText)
+                    ReportSettingsBilanz.BilanzPrintUmbuchungen.MitUmbuchungenUndText)
                 {
                     // The text goes into the first visible column right of the last
                     // reclassification column and spans to the table's last column. Example: with
@@ -642,10 +642,10 @@ namespace Vallalia.Rechnungswesen.Data
                     {
                         // Which assignment applies depends on how the fiscal year determines
                         // profit; the surplus-calculation mode uses the separate assignment field.
-                        Kontenzuordnung gewinnermittlung = this.TableList.Wirtschaftsjahr.Gewinnermittlung == RechtsformGewinnermittlung.UEB
+                        Kontenzuordnung gewinnermittlung = this.TableList.Wirtschaftsjahr.Gewinnermittlung == RechtsformGewinnermittlung.Para4Abs3
                             ? konto.CurrentDaten.BilanzGuv43
                             : konto.CurrentDaten.BilanzGuv;
-                        if (col == ReportColumnType.HueAktiva && gewinnermittlung == Kontenzuordnung.Aktiva && valueDisp >= 0)
+                        if (col == ReportColumnType.HueAktiva && gewinnermittlung == Kontenzuordnung.Bilanz && valueDisp >= 0)
                         {
                             valueDisplay = valueDisp.ToString("N2");
                             valueOriginal = valueDisp;
@@ -654,14 +654,14 @@ namespace Vallalia.Rechnungswesen.Data
                         // A negative balance on an asset-assigned account is shown as a positive
                         // amount on the liabilities side. Example: balance -250.00 is shown as
                         // 250.00.
-                        if (col == ReportColumnType.HuePassiva && gewinnermittlung == Kontenzuordnung.Aktiva && valueDisp < 0)
+                        if (col == ReportColumnType.HuePassiva && gewinnermittlung == Kontenzuordnung.Bilanz && valueDisp < 0)
                         {
                             valueDisp = 0 - valueDisp;
                             valueDisplay = valueDisp.ToString("N2");
                             valueOriginal = valueDisp;
                             return true;
                         }
-                        if (col == ReportColumnType.HueAufwand && gewinnermittlung == Kontenzuordnung.Passiva && valueDisp >= 0)
+                        if (col == ReportColumnType.HueAufwand && gewinnermittlung == Kontenzuordnung.GuV && valueDisp >= 0)
                         {
                             valueDisplay = valueDisp.ToString("N2");
                             valueOriginal = valueDisp;
@@ -669,7 +669,7 @@ namespace Vallalia.Rechnungswesen.Data
                         }
                         // A negative balance on a liability-assigned account is shown as positive
                         // income, the mirror of the liabilities case above.
-                        if (col == ReportColumnType.HueErtrag && gewinnermittlung == Kontenzuordnung.Passiva && valueDisp < 0)
+                        if (col == ReportColumnType.HueErtrag && gewinnermittlung == Kontenzuordnung.GuV && valueDisp < 0)
                         {
                             valueDisp = 0 - valueDisp;
                             valueDisplay = valueDisp.ToString("N2");

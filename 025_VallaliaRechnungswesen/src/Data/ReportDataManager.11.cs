@@ -464,7 +464,7 @@ namespace Vallalia.Rechnungswesen.Data
                 }
                 // In a reconciliation report, contingent-liability positions are shown with
                 // inverted sign.
-                return (reportBilanz.BilanzType == ReportBilanzTypes.Ueberleitungsrechnung && wb.Position.Bereich == GliederungBereich.Haftungsverhältnisse) ? -val : val;
+                return (reportBilanz.BilanzType == ReportBilanzTypes.Ueberleitungsrechnung && wb.Position.Bereich == GliederungBereich.Haftungsverh) ? -val : val;
             }
             /// <summary>
             /// The level is the number of ancestors, so a top-level position has level 0.

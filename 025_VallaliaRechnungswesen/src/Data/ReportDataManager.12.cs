@@ -114,7 +114,7 @@ namespace Vallalia.Rechnungswesen.Data
                 ReportTableRow rowVorDoppelt = null;
                 // A double line above is drawn as the bottom border of the row before, since a
                 // cell has only a bottom double-line flag.
-                if (linieOben == GliederungPositionsLinien.GefuelltEinfachLinie || linieOben == GliederungPositionsLinien.UeberAlleSpaltenDoppelt)
+                if (linieOben == GliederungPositionsLinien.DoppeltNurWerte || linieOben == GliederungPositionsLinien.DoppeltInklText)
                 {
                     // A blank row is inserted when requested or when the position directly follows
                     // the header rows, so the line never ends up on a header row.
@@ -131,8 +131,8 @@ namespace Vallalia.Rechnungswesen.Data
                     if (pw.Position.CurrentDaten.FormelAnzeigenWieSum == BooleanDefaultable.True)
                     {
                         // Shown like a sum: single line above, double line below.
-                        linieOben = GliederungPositionsLinien.EinfachLinie;
-                        linieUnten = GliederungPositionsLinien.GefuelltEinfachLinie;
+                        linieOben = GliederungPositionsLinien.EinfachNurWerte;
+                        linieUnten = GliederungPositionsLinien.DoppeltNurWerte;
                     }
                     else if (pw.Position.CurrentDaten.FormelAnzeigenWieSum == BooleanDefaultable.False)
                     {
@@ -147,23 +147,23 @@ namespace Vallalia.Rechnungswesen.Data
                     {
                         ReportTableCell celll = rowPos.Table.GetCell(rowPos, col);
                         ReportTableCell cellllDoppelt = rowVorDoppelt == null ? null : rowPos.Table.GetCell(rowVorDoppelt, col);
-                        if (linieOben == GliederungPositionsLinien.EinfachLinie)
+                        if (linieOben == GliederungPositionsLinien.EinfachNurWerte)
                             celll.BorderTop = 1;
-                        else if (linieOben == GliederungPositionsLinien.GefuelltEinfachLinie && cellllDoppelt != null)
+                        else if (linieOben == GliederungPositionsLinien.DoppeltNurWerte && cellllDoppelt != null)
                         {
                             cellllDoppelt.BorderBottom = 1;
                             cellllDoppelt.BorderBottomDoubleLine = true;
                         }
-                        if (linieUnten == GliederungPositionsLinien.EinfachLinie)
+                        if (linieUnten == GliederungPositionsLinien.EinfachNurWerte)
                             celll.BorderBottom = 1;
-                        else if (linieUnten == GliederungPositionsLinien.GefuelltEinfachLinie)
+                        else if (linieUnten == GliederungPositionsLinien.DoppeltNurWerte)
                         {
                             celll.BorderBottom = 1;
                             celll.BorderBottomDoubleLine = true;
                         }
 
                         //Linie über alle Spalten, nicht nur die Wertspalten
-                        if (linieOben == GliederungPositionsLinien.UeberAlleSpaltenEinfach || linieOben == GliederungPositionsLinien.UeberAlleSpaltenDoppelt || linieUnten == GliederungPositionsLinien.UeberAlleSpaltenEinfach || linieUnten == GliederungPositionsLinien.UeberAlleSpaltenDoppelt)
+                        if (linieOben == GliederungPositionsLinien.EinfachInklText || linieOben == GliederungPositionsLinien.DoppeltInklText || linieUnten == GliederungPositionsLinien.EinfachInklText || linieUnten == GliederungPositionsLinien.DoppeltInklText)
                         {
                             //wenigstens eine der ersten 4 Spalten?
                             bool isZeitraum = false;
@@ -177,16 +177,16 @@ namespace Vallalia.Rechnungswesen.Data
                                 isZeitraum = true;
                             if (isZeitraum)
                             {
-                                if (linieOben == GliederungPositionsLinien.UeberAlleSpaltenEinfach)
+                                if (linieOben == GliederungPositionsLinien.EinfachInklText)
                                     celll.BorderTop = 1;
-                                else if (linieOben == GliederungPositionsLinien.UeberAlleSpaltenDoppelt && cellllDoppelt != null)
+                                else if (linieOben == GliederungPositionsLinien.DoppeltInklText && cellllDoppelt != null)
                                 {
                                     cellllDoppelt.BorderBottom = 1;
                                     cellllDoppelt.BorderBottomDoubleLine = true;
                                 }
-                                if (linieUnten == GliederungPositionsLinien.UeberAlleSpaltenEinfach)
+                                if (linieUnten == GliederungPositionsLinien.EinfachInklText)
                                     celll.BorderBottom = 1;
-                                else if (linieUnten == GliederungPositionsLinien.UeberAlleSpaltenDoppelt)
+                                else if (linieUnten == GliederungPositionsLinien.DoppeltInklText)
                                 {
                                     celll.BorderBottom = 1;
                                     celll.BorderBottomDoubleLine = true;

@@ -324,7 +324,7 @@ namespace Vallalia.Rechnungswesen.Data
                         //Filter: Kontenklasse
                         if (settingsFibu.ListeKto.Kontentyp == ReportKontenTypenExtended.Sachkonten)
                         {
-                            Vallalia.BusinessObjects.Sachkonto sk = DataManager.CheckLoadSachkonten(TableList.Mandant.Id, TableList.Stichtag).FindKontoById(konto.Id);
+                            var sk = DataManager.CheckLoadSachkonten(TableList.Mandant.Id, TableList.Stichtag).FindKontoById(konto.Id);
 
                             if (sk != null)
                             {
@@ -332,7 +332,7 @@ namespace Vallalia.Rechnungswesen.Data
 
                                 // An account without an account class always passes; otherwise its
                                 // class must be among the selected ones.
-                                if (konKlasse != Kontenklassen.Keine && !settingsFibu.ListeKto.ContaisKontenklasse(konKlasse))
+                                if (konKlasse != Kontenklassen.None && !settingsFibu.ListeKto.ContaisKontenklasse(konKlasse))
                                     continue;
                             }
                         }
@@ -365,7 +365,7 @@ namespace Vallalia.Rechnungswesen.Data
                 {
                     if (settingsFibu.ListeKto.Kontentyp == ReportKontenTypenExtended.Sachkonten)
                     {
-                        Vallalia.BusinessObjects.Sachkonto sachkonto = DataManager.CheckLoadSachkonten(TableList.Mandant.Id, this.TableList.Stichtag).FindKontoById(konto.Id);
+                        var sachkonto = DataManager.CheckLoadSachkonten(TableList.Mandant.Id, this.TableList.Stichtag).FindKontoById(konto.Id);
 
                         if (sachkonto != null)
                         {

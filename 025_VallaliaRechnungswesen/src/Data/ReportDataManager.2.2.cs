@@ -26,7 +26,7 @@ public partial class ReportDataManager
         {
             // The label only tags the status message: Fibu for bookkeeping values, SB for
             // Sonstigebilanz1, and HB for every other source.
-            string text = ((settingsBilanz.WertHerkunft == BuchungBilanzTypen.Fibuwerte) ? "Fibu" : ((settingsBilanz.WertHerkunft == BuchungBilanzTypen.Sonstigebilanz1) ? "SB" : "HB"));
+            string text = ((settingsBilanz.WertHerkunft == BuchungBilanzTypen.Finanzbuchhaltung) ? "Fibu" : ((settingsBilanz.WertHerkunft == BuchungBilanzTypen.Steuerbilanz) ? "SB" : "HB"));
             DataManager.OnStatusChanged(new StatusChangedEventArgs("Lade Ergebnisverteilung - " + text + "...", -3));
             GewMandant gm = null;
             // The manager is disposed right after loading, so gm must not depend on it staying

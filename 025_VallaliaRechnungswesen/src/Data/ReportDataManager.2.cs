@@ -135,7 +135,7 @@ namespace Vallalia.Rechnungswesen.Data
 
 				if (rt.RangeYear != 0)
 				{
-					range = this.FindZeitraum(tableList.Mandant, range, rt.RangeYear);
+					range = FindZeitraum(tableList.Mandant, range, rt.RangeYear);
 					if (!range.IsValid)
 					{
 						timeRange = TimeRange.Empty;

@@ -128,10 +128,10 @@ namespace Vallalia.Rechnungswesen.Data
 
             // The cached personal-account lists are copied into a new list, so sorting here never
             // reorders the shared cache.
-            if (kontentyp == KontenTypen.Debitoren || kontentyp == KontenTypen.Kreditoren)
+            if (kontentyp == KontenTypen.Debitor || kontentyp == KontenTypen.Kreditor)
             {
                 // Nicht Konten Typ
-                if (kontentyp ==KontenTypen.Debitoren)
+                if (kontentyp ==KontenTypen.Debitor)
                 {
                     foreach (PersonenkontoSimple konto in CheckLoadDebitoren(tableList.Mandant.Id, tableList.Stichtag))
                     {
@@ -170,7 +170,7 @@ namespace Vallalia.Rechnungswesen.Data
                     return valx.CompareTo(valy);
                 });
             }
-            else if (kontentyp == KontenTypen.Konto)
+            else if (kontentyp == KontenTypen.Sachkonto)
             {
                 // Both the account class and the sort key are memoized per account, because the
                 // comparer calls GetKontoKontenklasse repeatedly for the same accounts.
@@ -276,7 +276,7 @@ namespace Vallalia.Rechnungswesen.Data
             // Account numbers must be unique across types. The order general ledger accounts, then
             // debtors, then creditors decides which account owns a number when two share it,
             // because later duplicates are ignored.
-            if (konttypen.Count == 0 || konttypen.Contains(KontenTypen.Konto))
+            if (konttypen.Count == 0 || konttypen.Contains(KontenTypen.Sachkonto))
             {
                 // Without a chart of accounts no general ledger number can be determined, so no
                 // general ledger accounts are offered.
@@ -294,7 +294,7 @@ namespace Vallalia.Rechnungswesen.Data
                 }
             }
 
-            if (konttypen.Count == 0 || konttypen.Contains(KontenTypen.Debitoren))
+            if (konttypen.Count == 0 || konttypen.Contains(KontenTypen.Debitor))
             {
                 foreach (PersonenkontoSimple konto in CheckLoadDebitoren(tableList.Mandant.Id, tableList.Stichtag))
                 {
@@ -306,7 +306,7 @@ namespace Vallalia.Rechnungswesen.Data
                 }
             }
 
-            if (konttypen.Count == 0 || konttypen.Contains(KontenTypen.Kreditoren))
+            if (konttypen.Count == 0 || konttypen.Contains(KontenTypen.Kreditor))
             {
                 foreach (PersonenkontoSimple konto in CheckLoadKreditoren(tableList.Mandant.Id, tableList.Stichtag))
                 {
@@ -558,7 +558,7 @@ namespace Vallalia.Rechnungswesen.Data
                 // Verdichtungskonten
                 if (useVerdichtungskonto)
                 {
-                    foreach (Sachkonto verd in sachkontenMandant.Where(x => x.IsVerdichtungskonto && long.TryParse(x.GetKontonummer(planNr), out long verdNr) && verdNr >= von && (bis == 0 || verdNr <= bis)))
+                    foreach (Sachkonto verd in sachkontenMandant.Where(x => sachkontenMandant.Any(y => y.CurrentDaten != null && y.CurrentDaten.VerdichtungskontoId == x.Id) /* a condensing account: others name it as theirs */ && long.TryParse(x.GetKontonummer(planNr), out long verdNr) && verdNr >= von && (bis == 0 || verdNr <= bis)))
                     {
                         foreach (Sachkonto kontoVerd in sachkontenMandant.Where(x => x.CurrentDaten.VerdichtungskontoId == verd.Id || verd.ArchivKontoId > 0 && x.CurrentDaten.VerdichtungskontoId == verd.ArchivKontoId))
                         {

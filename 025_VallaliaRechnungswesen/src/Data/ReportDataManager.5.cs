@@ -31,7 +31,7 @@ namespace Vallalia.Rechnungswesen.Data
         [Obsolete("CheckLoadDebitoren zum anfordern der Debitoren verwenden, Methode für Ableitungen vom DataManager gedacht, falls andere Porgramme selbst schon geladen haben")]
         protected virtual PersonenkontoSimpleList LoadDebitoren(long mandantid, System.DateTime stichtag)
         {
-            Dictionary<long,PersonenkontoSimple> pkSimpleDict = Pool.GetManager<PersonenkontenManager>().LoadPersonenkontenSimpleMandant(mandantid, Vallalia.KontenTypen.Kunde, stichtag);
+            Dictionary<long,PersonenkontoSimple> pkSimpleDict = Pool.GetManager<PersonenkontenManager>().LoadPersonenkontenSimpleMandant(mandantid, Vallalia.KontenTypen.Debitor, stichtag, System.Threading.CancellationToken.None);
             PersonenkontoSimpleList pkSimpleList = new PersonenkontoSimpleList(pkSimpleDict.Values);
             pkSimpleList.KontenDate[KontenDatesTypes.Debitor] = stichtag;
             return pkSimpleList;
@@ -68,7 +68,7 @@ namespace Vallalia.Rechnungswesen.Data
         [Obsolete("CheckLoadKreditoren zum anfordern der Kreditoren verwenden, Methode für Ableitungen vom DataManager gedacht, falls andere Porgramme selbst schon geladen haben")]
         protected virtual PersonenkontoSimpleList LoadKreditoren(long mandantid, System.DateTime stichtag)
         {
-            Dictionary<long,PersonenkontoSimple> pkSimpleDict = Pool.GetManager<PersonenkontenManager>().LoadPersonenkontenSimpleMandant(mandantid, Vallalia.KontenTypen.Lieferant, stichtag);
+            Dictionary<long,PersonenkontoSimple> pkSimpleDict = Pool.GetManager<PersonenkontenManager>().LoadPersonenkontenSimpleMandant(mandantid, Vallalia.KontenTypen.Kreditor, stichtag, System.Threading.CancellationToken.None);
             PersonenkontoSimpleList pkSimpleList = new PersonenkontoSimpleList(pkSimpleDict.Values);
             // The date is stored under the Debitor slot even though this list holds supplier
             // accounts.
@@ -156,7 +156,7 @@ namespace Vallalia.Rechnungswesen.Data
                     switch (typ)
                     {
                         case BuchungBilanzTypen.Bilanz: kwA = KontenwertArt.Bilanz; break;
-                        case BuchungBilanzTypen.GuV: kwA = KontenwertArt.Guv; break;
+                        case BuchungBilanzTypen.GuV: kwA = KontenwertArt.GuVWert; break;
                         case BuchungBilanzTypen.Kasse: kwA = KontenwertArt.Kasse; break;
                     }
                     Dictionary<long, Kontowert> kwDict;
@@ -212,7 +212,7 @@ namespace Vallalia.Rechnungswesen.Data
                 BuchungswertKennzeichen[] bwArt = null;
                 if (typ == BuchungBilanzTypen.GuV)
                 {
-                    bwArt = new BuchungswertKennzeichen[] { BuchungswertKennzeichen.Saldovortrag, BuchungswertKennzeichen.Umbuchung };
+                    bwArt = new BuchungswertKennzeichen[] { BuchungswertKennzeichen.EB, BuchungswertKennzeichen.UMB };
                 }
                 else if (typ == BuchungBilanzTypen.Bilanz || typ == BuchungBilanzTypen.Kasse)
                 {
@@ -242,7 +242,7 @@ namespace Vallalia.Rechnungswesen.Data
                 ArchivKennzeichnen[] ark = new ArchivKennzeichnen[] { ArchivKennzeichnen.NichtArchiviert, ArchivKennzeichnen.Archiviert };
                 foreach (ArchivKennzeichnen ak in ark)
                 {
-                    Dictionary<long, Steuerschluessel> skDict = Pool.GetManager<SachkontenManager>().CheckLoadSteuerschluessel(ak);
+                    var skDict = Pool.GetManager<SachkontenManager>().CheckLoadSteuerschluessel(ak);
                     foreach (Steuerschluessel sk in skDict.Values)
                     {
                         steuerschluessel.Add(sk.Id, sk);
@@ -312,7 +312,7 @@ namespace Vallalia.Rechnungswesen.Data
             AfaAccessMandant amP = null;
             using (Vallalia.Anlag.Lib.AfaPositionenManager afaPosMgr = new Vallalia.Anlag.Lib.AfaPositionenManager(Pool))
             {
-                return afaPosMgr.GetPositionen(mandant, amP, GliederungsdatenEnum.Gliederungsposition, konsolidiert, section7GSachkonten, stichtag);
+                return afaPosMgr.GetPositionen(mandant, amP, GliederungsdatenEnum.Position, konsolidiert, section7GSachkonten, stichtag);
             }
         }
 
@@ -406,7 +406,7 @@ namespace Vallalia.Rechnungswesen.Data
             if (gliedCalc != null)
             {
                 gliedCalc.LanguageCulture = languageCulture;
-                gliedCalc.Programm = ReportUtils.ConvertProgramm(Programm);
+                gliedCalc.Programm = (GliederungCalculator.CalculationProgramme)Programm; // the same kinds, Default 0 and Bericht 1
             }
             return gliedCalc;
         }
@@ -451,9 +451,9 @@ namespace Vallalia.Rechnungswesen.Data
             // booking is built.
             if (typ == BuchungBilanzTypen.Bilanz)
             {
-                if (wirtschaftsjahr.Gewinnermittlung == RechtsformGewinnermittlung.BilanzKaufmannsart)
+                if (wirtschaftsjahr.Gewinnermittlung == RechtsformGewinnermittlung.Para5)
                 {
-                    return BetrachtungBilanz.BilanzSteuer;
+                    return BetrachtungBilanz.Steuerbilanz;
                 }
                 else
                 {
@@ -462,7 +462,7 @@ namespace Vallalia.Rechnungswesen.Data
             }
             else if (typ == BuchungBilanzTypen.Kasse)
             {
-                return BetrachtungBilanz.BilanzSteuer;
+                return BetrachtungBilanz.Steuerbilanz;
             }
             return null;
         }
@@ -597,7 +597,7 @@ namespace Vallalia.Rechnungswesen.Data
                         afaPos = posCollection.FindPosition(afaKonto.Kontonummer);
                     }
                     
-                    if (afaPos != null && ((verdichtetGwg && afaPos.PositionsTyp == AfaPositionsTyp.GeringwertigeWG) || (verdichtetGwgPool && afaPos.PositionsTyp == AfaPositionsTyp.GeringwertigeWGPool)))
+                    if (afaPos != null && ((verdichtetGwg && afaPos.PositionsTyp == AfaPositionsTyp.GWG) || (verdichtetGwgPool && afaPos.PositionsTyp == AfaPositionsTyp.GWGPool)))
                     {
                         isPosition = true;
                         if (betrachtung != null)
@@ -838,16 +838,16 @@ namespace Vallalia.Rechnungswesen.Data
         {
             switch (kl)
             {
-                case Vallalia.Kontenklassen.Anfangsbestand: return 0;
-                case Vallalia.Kontenklassen.WirtschaftlichesAnlagevermögen: return 1;
-                case Vallalia.Kontenklassen.SonstigesAnlagevermögen: return 2;
-                case Vallalia.Kontenklassen.Rohstoffe: return 3;
-                case Vallalia.Kontenklassen.HalbfabrikateFremdbezug: return 4;
-                case Vallalia.Kontenklassen.Erzeugnisse: return 5;
-                case Vallalia.Kontenklassen.Kundenforderungen: return 6;
-                case Vallalia.Kontenklassen.BankundKasse: return 7;
-                case Vallalia.Kontenklassen.Lieferantenverbindlichkeiten: return 8;
-                case Vallalia.Kontenklassen.FremdeFinanzierung: return 9;
+                case Vallalia.Kontenklassen.Klasse0: return 0;
+                case Vallalia.Kontenklassen.Klasse1: return 1;
+                case Vallalia.Kontenklassen.Klasse2: return 2;
+                case Vallalia.Kontenklassen.Klasse3: return 3;
+                case Vallalia.Kontenklassen.Klasse4: return 4;
+                case Vallalia.Kontenklassen.Klasse5: return 5;
+                case Vallalia.Kontenklassen.Klasse6: return 6;
+                case Vallalia.Kontenklassen.Klasse7: return 7;
+                case Vallalia.Kontenklassen.Klasse8: return 8;
+                case Vallalia.Kontenklassen.Klasse9: return 9;
                 default: return -1;
             }
         }
@@ -856,17 +856,17 @@ namespace Vallalia.Rechnungswesen.Data
         {
             switch (kl)
             {
-                case 0: return Vallalia.Kontenklassen.Anfangsbestand;
-                case 1: return Vallalia.Kontenklassen.WirtschaftlichesAnlagevermögen;
-                case 2: return Vallalia.Kontenklassen.SonstigesAnlagevermögen;
-                case 3: return Vallalia.Kontenklassen.Rohstoffe;
-                case 4: return Vallalia.Kontenklassen.HalbfabrikateFremdbezug;
-                case 5: return Vallalia.Kontenklassen.Erzeugnisse;
-                case 6: return Vallalia.Kontenklassen.Kundenforderungen;
-                case 7: return Vallalia.Kontenklassen.BankundKasse;
-                case 8: return Vallalia.Kontenklassen.Lieferantenverbindlichkeiten;
-                case 9: return Vallalia.Kontenklassen.FremdeFinanzierung;
-                default: return Vallalia.Kontenklassen.Unbekannt;
+                case 0: return Vallalia.Kontenklassen.Klasse0;
+                case 1: return Vallalia.Kontenklassen.Klasse1;
+                case 2: return Vallalia.Kontenklassen.Klasse2;
+                case 3: return Vallalia.Kontenklassen.Klasse3;
+                case 4: return Vallalia.Kontenklassen.Klasse4;
+                case 5: return Vallalia.Kontenklassen.Klasse5;
+                case 6: return Vallalia.Kontenklassen.Klasse6;
+                case 7: return Vallalia.Kontenklassen.Klasse7;
+                case 8: return Vallalia.Kontenklassen.Klasse8;
+                case 9: return Vallalia.Kontenklassen.Klasse9;
+                default: return Vallalia.Kontenklassen.None;
             }
         }
 

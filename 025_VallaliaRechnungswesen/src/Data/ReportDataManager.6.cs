@@ -21,7 +21,6 @@ using Vallalia.DALC.Shared.RechnungswesenLight.ImportenListeInv;
 using Vallalia.Translation;
 using Vallalia.Rechnungswesen.BuchungsSatzProtokoll;
 using Vallalia.Rechnungswesen.Data.ImportenPojo;
-using Vallalia.Rechnungswesen.Data.Report.Settings;
 using Vallalia.Rechnungswesen.Data.Reports.Mikado;
 using Vallalia.Rechnungswesen.Design;
 using Vallalia.Rechnungswesen.Lib;
@@ -34,7 +33,6 @@ using Vallalia.Rechnungswesen.Lib.Rueckstellungen;
 using Vallalia.Rechnungswesen.NoriaDALC.Queries.Violations;
 using Vallalia.Rechnungswesen.UI.Auswertungen.Auswertungen.Mikado.DataSource;
 using Vallalia.Languages;
-using Roundings = Vallalia.Rechnungswesen.Lib.Auswertungen.Sonstiges.Roundings;
 using ReportString = Vallalia.Rechnungswesen.Design.ReportString;
 
 namespace Vallalia.Rechnungswesen.Data
@@ -50,14 +48,14 @@ namespace Vallalia.Rechnungswesen.Data
 				// Anlagenspiegel.Wirtschaftsgut.
 				if(col.Type == ReportColumnType.Nummer2)
 				{
-					valueDisplay = ((Anlag.Lib.Auswertungen.Anlagenspiegel.Wirtschaftsgut)wg).Nummer.ToString();
-					valueOriginal = ((Anlag.Lib.Auswertungen.Anlagenspiegel.Wirtschaftsgut)wg).Nummer;
+					valueDisplay = ((Vallalia.Rechnungswesen.Wirtschaftsgut)wg).Nummer.ToString();
+					valueOriginal = ((Vallalia.Rechnungswesen.Wirtschaftsgut)wg).Nummer;
 					return true;
 				}
 				else if(col.Type == ReportColumnType.Bezeichnung2)
 				{
-					valueDisplay = ((Anlag.Lib.Auswertungen.Anlagenspiegel.Wirtschaftsgut)wg).Bezeichnung;
-					valueOriginal = ((Anlag.Lib.Auswertungen.Anlagenspiegel.Wirtschaftsgut)wg).Bezeichnung;
+					valueDisplay = ((Vallalia.Rechnungswesen.Wirtschaftsgut)wg).Bezeichnung;
+					valueOriginal = ((Vallalia.Rechnungswesen.Wirtschaftsgut)wg).Bezeichnung;
 					return true;
 				}
 
@@ -156,7 +154,7 @@ namespace Vallalia.Rechnungswesen.Data
 				// on or before the cutoff date; an acquisition date equal to the cutoff date still
 				// counts. Every other source accepts every asset.
 				if(wgHerkunft != ReportAfAWgSources.WgMitIAB)                  return true;
-				if(((Anlag.Lib.Auswertungen.Anlagenspiegel.Wirtschaftsgut)wg).Anschaffungsdatum <= this.TableList.Stichtag) return true;
+				if(((Vallalia.Rechnungswesen.Wirtschaftsgut)wg).Anschaffungsdatum <= this.TableList.Stichtag) return true;
 				return false;
 			}
 
@@ -307,8 +305,8 @@ namespace Vallalia.Rechnungswesen.Data
 
 				// The summary of the maximum deduction is computed only for the IabBildung list.
 				// For the other list types it stays null, and Assign then skips the summary block.
-				Anlag.Lib.AfaIabWerte iabGesamt = Settings.Typ == ReportSettingsAfA.IabListeTyp.IabBildung
-					? Anlag.Lib.AfaIabWerteManager.GetIabWerte(this.DataManager.Pool,
+				Vallalia.Anlag.Lib.AfaIabWerte iabGesamt = Settings.Typ == ReportSettingsAfA.IabListeTyp.IabBildung
+					? Vallalia.Anlag.Lib.AfaIabWerteManager.GetIabWerte(this.DataManager.Pool,
 						this.TableList.Wirtschaftsjahr.Beginndatum, this.TableList.Wirtschaftsjahr.Endedatum,
 						this.TableList.Mandant, iabTmpl)
 					: null;
@@ -317,7 +315,7 @@ namespace Vallalia.Rechnungswesen.Data
 				this.Assign(iabBildung, iabBildungCols, iabBildungColGroups, iabGesamt);
 			}
 
-			private void Assign(Beratung.RtfTabellenCreator iabBildung, Dictionary<Beratung.Tabellarisch.SpaltenDefinition, ReportColumn> iabBildungCols, Dictionary<ReportColumn, KeyValuePair<string, int>> iabBildungColGroups, Anlag.Lib.AfaIabWerte iabGesamt)
+			private void Assign(Beratung.RtfTabellenCreator iabBildung, Dictionary<Beratung.Tabellarisch.SpaltenDefinition, ReportColumn> iabBildungCols, Dictionary<ReportColumn, KeyValuePair<string, int>> iabBildungColGroups, Vallalia.Anlag.Lib.AfaIabWerte iabGesamt)
 			{
 				// The two header rows are the reason for the indices in Assign. Row 0 holds the
 				// group titles and row 1 holds the column titles. The columns must already be

@@ -12,14 +12,12 @@ using Vallalia.OutputControls;
 using Vallalia.OutputControls.Lib;
 using Vallalia.Rechnungswesen.Design;
 using Vallalia.Rechnungswesen.Lib;
-using Vallalia.Resources;
 using DrariRia;
 using DrariRia.Lib;
 using Vallalia.Telecash;
 using Vallalia.Utils;
 using Hyperion.Controls;
 using Hyperion.DataProvider;
-using LocalResources = Vallalia.Rechnungswesen.BusinessObjects.Resources;
 
 namespace Vallalia.Rechnungswesen.Data
 {

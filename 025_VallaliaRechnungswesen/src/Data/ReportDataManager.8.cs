@@ -310,11 +310,10 @@ namespace Vallalia.Rechnungswesen.Data
               }
               else if (gw is Positionwert posWert && positionWithCalcValue && inPositionSum)
               {
-                foreach (var konto in GetPrintableKonten(posWert))
-                  konten.Add(konto);
+                // (only the account values; personal-account lines carry no book value of their own)
+                konten.AddRange(System.Linq.Enumerable.OfType<Positionkontenwert>(GetPrintableKonten(posWert)));
                 foreach (var posw in posWert.GetFlatPositions())
-                  foreach (var kto in GetPrintableKonten(posw))
-                    konten.Add(kto);
+                  konten.AddRange(System.Linq.Enumerable.OfType<Positionkontenwert>(GetPrintableKonten(posw)));
               }
               // An account counts as deviating when its balance differs from the AfaLBRBW value of
               // the first period. Both are compared unscaled, with inTEuro false. One deviating

@@ -5,6 +5,8 @@ using Vallalia.Rechnungswesen.Design;
 
 namespace Vallalia.Rechnungswesen.Data
 {
+    // the class, not the namespace Vallalia.Rechnungswesen.Anlagen
+    using Anlagen = Vallalia.Anlag.Lib.Anlagen;
     public partial class ReportDataManager
     {
         public sealed partial class AfAWgListe : ExtendedDataManager

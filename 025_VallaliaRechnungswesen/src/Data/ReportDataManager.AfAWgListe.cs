@@ -23,14 +23,14 @@ namespace Vallalia.Rechnungswesen.Data
                 Dictionary<TimeRange, object> timeRangeList;
                 GetWirtschaftsgueterAnalyzeSumHelper(mandant, posCollection, out wirtschaftsgueter, out timeRangeList);
 
-                List<KeyValuePair<Vallalia.Anlag.Lib.AfaWirtschaftsgut, SumHelper>> result = new List<KeyValuePair<Anlag.Lib.AfaWirtschaftsgut, SumHelper>>();
-                Dictionary<Anlag.Lib.AfaWirtschaftsgut, SumHelper> tmpResult = new Dictionary<Anlag.Lib.AfaWirtschaftsgut, SumHelper>();
+                List<KeyValuePair<Vallalia.Anlag.Lib.AfaWirtschaftsgut, SumHelper>> result = new List<KeyValuePair<Vallalia.Anlag.Lib.AfaWirtschaftsgut, SumHelper>>();
+                Dictionary<Vallalia.Anlag.Lib.AfaWirtschaftsgut, SumHelper> tmpResult = new Dictionary<Vallalia.Anlag.Lib.AfaWirtschaftsgut, SumHelper>();
                 Vallalia.Anlag.Lib.AfaWirtschaftsgut verdichtetGwgWirtschaftsgut = null;
                 Vallalia.Anlag.Lib.AfaWirtschaftsgut verdichtetGwgPoolGwgWirtschaftsgut = null;
 
                 Vallalia.Anlag.Lib.BetrachtungBilanz? betrachtung = ReportDataManager.GetAfaBetrachtung(TableList.Wirtschaftsjahr, settingsAfA.WertHerkunft);
 
-                foreach (KeyValuePair<Anlag.Lib.AfaWirtschaftsgut, SumHelper> kvp in wirtschaftsgueter)
+                foreach (KeyValuePair<Vallalia.Anlag.Lib.AfaWirtschaftsgut, SumHelper> kvp in wirtschaftsgueter)
                 {
                     // With no balance view for the financial year and value source, every asset is
                     // skipped and the result stays empty.
@@ -70,7 +70,7 @@ namespace Vallalia.Rechnungswesen.Data
                                 verdichtetGwgWirtschaftsgut = wg;
                                 verdichtetGwgWirtschaftsgut.IsVerdichtetGwg = true;
                                 verdichtetGwgWirtschaftsgut.Bezeichnung = "Verdichtung";
-                                result.Add(new KeyValuePair<Anlag.Lib.AfaWirtschaftsgut, SumHelper>(verdichtetGwgWirtschaftsgut, sumHelper));
+                                result.Add(new KeyValuePair<Vallalia.Anlag.Lib.AfaWirtschaftsgut, SumHelper>(verdichtetGwgWirtschaftsgut, sumHelper));
                             }
                         }
                         else if (settingsAfA.ListeWg.VerdichtetGWGPool && wg.CheckIsPoolGwg(betrachtung.Value))
@@ -80,7 +80,7 @@ namespace Vallalia.Rechnungswesen.Data
                                 verdichtetGwgPoolGwgWirtschaftsgut = wg;
                                 verdichtetGwgPoolGwgWirtschaftsgut.IsVerdichtetGwg = true;
                                 verdichtetGwgPoolGwgWirtschaftsgut.Bezeichnung = "Verdichtung";
-                                result.Add(new KeyValuePair<Anlag.Lib.AfaWirtschaftsgut, SumHelper>(verdichtetGwgPoolGwgWirtschaftsgut, sumHelper));
+                                result.Add(new KeyValuePair<Vallalia.Anlag.Lib.AfaWirtschaftsgut, SumHelper>(verdichtetGwgPoolGwgWirtschaftsgut, sumHelper));
                             }
                         }
                         else if (reportAfA.WgSource == Vallalia.Rechnungswesen.Design.ReportAfAWgSources.WgMitIAB ||
@@ -400,7 +400,7 @@ namespace Vallalia.Rechnungswesen.Data
                                                         // The test uses the asset's real acquisition date
                                                         // and needs an acquisition or current-year
                                                         // acquisition posting inside the range.
-                                                        if (tr.Beginn.Date <= wg.Anschaffungsdatum.Date && wg.Anschaffungsdatum.Date <= tr.Ende.Date && (wg.CheckHasBuchung(tr.Beginn, tr.Ende, Vallalia.AfaWgBuchungsart.Anschaffung) || wg.CheckHasBuchung(tr.Beginn, tr.Ende, Vallalia.AfaWgBuchungsart.AnschaffungLfdJahr)))
+                                                        if (tr.Beginn.Date <= wg.Anschaffungsdatum.Date && wg.Anschaffungsdatum.Date <= tr.Ende.Date && (wg.CheckHasBuchung(tr.Beginn, tr.Ende, Vallalia.Rechnungswesen.AfaWgBuchungsart.Anschaffung) || wg.CheckHasBuchung(tr.Beginn, tr.Ende, Vallalia.Rechnungswesen.AfaWgBuchungsart.Zugang /* guess: the current-year acquisition is an addition here */)))
                                                         {
                                                         }
                                                         else
@@ -487,7 +487,7 @@ namespace Vallalia.Rechnungswesen.Data
             /// Sorts by group when grouping is on, then by asset number, then by client number.
             /// List.Sort is not stable, so fully equal entries may swap.
             /// </summary>
-            private void SortWirtschaftsgueter(List<KeyValuePair<Anlag.Lib.AfaWirtschaftsgut, SumHelper>> wirtschaftsgueter)
+            private void SortWirtschaftsgueter(List<KeyValuePair<Vallalia.Anlag.Lib.AfaWirtschaftsgut, SumHelper>> wirtschaftsgueter)
             {
                 // One comparer is built per SumHelper and reused, so each group's comparison value
                 // is wrapped only once per sort.
@@ -495,7 +495,7 @@ namespace Vallalia.Rechnungswesen.Data
 
                 wirtschaftsgueter.Sort((x, y) =>
                 {
-                    if (settingsAfA.ListeWg.Gruppierung != ReportSettingsAfA.WgListeGruppierung.Keine)
+                    if (settingsAfA.ListeWg.Gruppierung != ReportSettingsAfA.WgListeGruppierung.NurWirtschaftsgueter)
                     {
                         TextNumberComparable xComparer;
                         if (!wgSumComparers.TryGetValue(x.Value, out xComparer))
@@ -531,7 +531,7 @@ namespace Vallalia.Rechnungswesen.Data
             /// Fills the table row by row, adding a subtotal whenever the group changes and a grand
             /// total at the end. The column values are summed as they are written.
             /// </summary>
-            private void Assign(ReportTable table, List<KeyValuePair<Vallalia.Anlag.Lib.AfaWirtschaftsgut, SumHelper>> wirtschaftsgueter, Dictionary<Vallalia.Rechnungswesen.Design.ReportColumn, Dictionary<Anlag.Lib.AfaWirtschaftsgut, AfaBerichtsbuchung>> columnValues, bool runForColumnWidth)
+            private void Assign(ReportTable table, List<KeyValuePair<Vallalia.Anlag.Lib.AfaWirtschaftsgut, SumHelper>> wirtschaftsgueter, Dictionary<Vallalia.Rechnungswesen.Design.ReportColumn, Dictionary<Vallalia.Anlag.Lib.AfaWirtschaftsgut, AfaBerichtsbuchung>> columnValues, bool runForColumnWidth)
             {
                 Dictionary<Vallalia.Rechnungswesen.Design.ReportColumn, decimal> sumValues = new Dictionary<Vallalia.Rechnungswesen.Design.ReportColumn, decimal>();
                 Dictionary<Vallalia.Rechnungswesen.Design.ReportColumn, decimal> totalSumValues = new Dictionary<Vallalia.Rechnungswesen.Design.ReportColumn, decimal>();
@@ -540,9 +540,9 @@ namespace Vallalia.Rechnungswesen.Data
                 bool showSumLine = settingsAfA.ListeWg.Gruppierung != ReportSettingsAfA.WgListeGruppierung.NurKonten && settingsAfA.ListeWg.Gruppierung != ReportSettingsAfA.WgListeGruppierung.NurKostenstellen;
 
                 SumHelper lastSumHelper = null;
-                foreach (KeyValuePair<Anlag.Lib.AfaWirtschaftsgut, SumHelper> kvp in wirtschaftsgueter)
+                foreach (KeyValuePair<Vallalia.Anlag.Lib.AfaWirtschaftsgut, SumHelper> kvp in wirtschaftsgueter)
                 {
-                    if (settingsAfA.ListeWg.Gruppierung != ReportSettingsAfA.WgListeGruppierung.Keine)
+                    if (settingsAfA.ListeWg.Gruppierung != ReportSettingsAfA.WgListeGruppierung.NurWirtschaftsgueter)
                     {
                         // Groups are recognised by SumHelper reference. A subtotal is written only
                         // when the reference changes, so the list must already be sorted by group
@@ -635,7 +635,7 @@ namespace Vallalia.Rechnungswesen.Data
                                 {
                                     // The extra group text is appended to the name only when there
                                     // is no grouping.
-                                    if (settingsAfA.ListeWg.Gruppierung == ReportSettingsAfA.WgListeGruppierung.Keine)
+                                    if (settingsAfA.ListeWg.Gruppierung == ReportSettingsAfA.WgListeGruppierung.NurWirtschaftsgueter)
                                     {
                                         cell.Value = GetDisplayableBezeichnung(cell, kvp.Key.Bezeichnung, kvp.Value.GetBezeichnungZusatz());
                                     }

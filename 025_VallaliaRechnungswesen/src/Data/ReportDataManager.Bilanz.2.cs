@@ -200,12 +200,12 @@ namespace Vallalia.Rechnungswesen.Data
 						emptyRow = table.AddRowEmpty();
 					ReportTableRow summeRow = AddRow(table, pw, false, this.TableList.InTEuro);
 
-					if (pw.Position.CurrentDaten.Positionstyp == Vallalia.GliederungPositionstyp.AktivaSumme)
+					if (pw.Position.CurrentDaten.Positionstyp == Vallalia.GliederungPositionstyp.SummeAktiva)
 					{
 						aktivaSummeRow = summeRow;
 						aktivaSummeEmptyRow = emptyRow;
 					}
-					else if (pw.Position.CurrentDaten.Positionstyp == Vallalia.GliederungPositionstyp.PassivaSumme)
+					else if (pw.Position.CurrentDaten.Positionstyp == Vallalia.GliederungPositionstyp.SummePassiva)
 					{
 						passivaSummeRow = summeRow;
 						passivaSummeEmptyRow = emptyRow;
@@ -418,32 +418,7 @@ namespace Vallalia.Rechnungswesen.Data
 				return column.Type == Vallalia.Rechnungswesen.Design.ReportColumnType.Saldo || column.Type == Vallalia.Rechnungswesen.Design.ReportColumnType.AbweichungHbSb || column.Type == Vallalia.Rechnungswesen.Design.ReportColumnType.Gewinnkorrektur;
 			}
 
-			private IEnumerable<GliederungCalculator.Positionwert> EnumerateVisiblePositions()
-			{
-				foreach (GliederungCalculator.Positionwert position in this.gliederungswerte.PositionenListe.Positionen)
-				{
-					if (this.IsPositionVisible(position))
-						yield return position;
-				}
-			}
-
-			private IEnumerable<GliederungCalculator.Positionwert> EnumerateVisiblePositions(IEnumerable<GliederungCalculator.Positionwert> positions)
-			{
-				foreach (GliederungCalculator.Positionwert position in positions)
-				{
-					if (this.IsPositionVisible(position))
-						yield return position;
-				}
-			}
-
-			private IEnumerable<GliederungCalculator.Positionkontenwert> EnumerateVisibleKonten(IEnumerable<GliederungCalculator.Positionkontenwert> konten)
-			{
-				foreach (GliederungCalculator.Positionkontenwert konto in konten)
-				{
-					if (this.IsKontoVisible(konto))
-						yield return konto;
-				}
-			}
+			// EnumerateVisiblePositions/EnumerateVisibleKonten: see ReportDataManager.11.cs
 
 			private bool IsPositionVisible(GliederungCalculator.Positionwert position)
 			{
@@ -500,8 +475,8 @@ namespace Vallalia.Rechnungswesen.Data
 				// In difference-only mode the asset and liability totals always stay visible;
 				// other positions stay only if a visible account or a visible sub-position
 				// remains.
-				if (position.Position.CurrentDaten.Positionstyp == Vallalia.GliederungPositionstyp.AktivaSumme
-					|| position.Position.CurrentDaten.Positionstyp == Vallalia.GliederungPositionstyp.PassivaSumme)
+				if (position.Position.CurrentDaten.Positionstyp == Vallalia.GliederungPositionstyp.SummeAktiva
+					|| position.Position.CurrentDaten.Positionstyp == Vallalia.GliederungPositionstyp.SummePassiva)
 					return true;
 
 				if (position.Konten.Count > 0)
@@ -550,7 +525,7 @@ namespace Vallalia.Rechnungswesen.Data
 				return false;
 			}
 
-			private bool IsPositionInGuV(Vallalia.GliederungPosition position)
+			private bool IsPositionInGuV(Vallalia.Rechnungswesen.GliederungPosition position)
 			{
 				return position.Bereich == Vallalia.GliederungBereich.AblaufErlaeuterung ||
 					position.Bereich == Vallalia.GliederungBereich.Aufwand ||
@@ -564,8 +539,8 @@ namespace Vallalia.Rechnungswesen.Data
 				// Statistics and opening-balance accounts count only when their totals moved; a
 				// position with accounts stays visible only if some other account, or a moved one,
 				// is visible.
-				bool statistik = position.IsSummeStatistikKontenBewegt(position.WerteListe.Zeitraeume);
-				bool ebVortrag = position.IsSummeEbVortragKontenBewegt(position.WerteListe.Zeitraeume);
+				bool statistik = position.IsSummeStatistikKontenBewegt(position.WerteListe.ZeitraumList);
+				bool ebVortrag = position.IsSummeEbVortragKontenBewegt(position.WerteListe.ZeitraumList);
 				if (statistik && ebVortrag)
 					return true;
 
@@ -599,7 +574,7 @@ namespace Vallalia.Rechnungswesen.Data
 				if (pw != null)
 				{
 					Vallalia.GliederungPositionstyp typ = pw.Position.CurrentDaten.Positionstyp;
-					if (typ == Vallalia.GliederungPositionstyp.AktivaSumme || typ == Vallalia.GliederungPositionstyp.PassivaSumme || typ == Vallalia.GliederungPositionstyp.AktivaPassiva || typ == Vallalia.GliederungPositionstyp.AktivaPassivaGuV || typ == Vallalia.GliederungPositionstyp.GuVSumme)
+					if (typ == Vallalia.GliederungPositionstyp.SummeAktiva || typ == Vallalia.GliederungPositionstyp.SummePassiva || typ == Vallalia.GliederungPositionstyp.AktivaPassiva || typ == Vallalia.GliederungPositionstyp.AktivaPassivaGuV || typ == Vallalia.GliederungPositionstyp.SummeGuV)
 						isAktivaPassivaPosition = true;
 				}
 
@@ -666,7 +641,7 @@ namespace Vallalia.Rechnungswesen.Data
 								// number.
 								if (!settingsBilanz.ListeUeberleitung.OhneEinrueckung && pw.NumerierungAnzeigen)
 								{
-									int index = pw.Position.GetIndexNumerierung(this.PositionVisibleCallback);
+									int index = pw.GetIndexNumerierung(this.PositionVisibleCallback);
 									numerierung = Gliederung.GetNummerierung(pw.Position.CurrentDaten.Numerierung, index);
 									if (ebeneWidth != 0 || !string.IsNullOrEmpty(numerierung))
 										numerierung += " ";

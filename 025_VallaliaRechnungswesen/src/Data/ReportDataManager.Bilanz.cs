@@ -23,23 +23,9 @@ namespace Vallalia.Rechnungswesen.Data
         /// Nested report data manager for balance-sheet outlines; the per-column and per-position
         /// caches below live only for this instance and are emptied in Dispose.
         /// </summary>
-        [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
-        public sealed class BilanzGlied : ReportDataManager.ExtendedDataManager
+        public sealed partial class BilanzGlied : ReportDataManager.ExtendedDataManager
         {
-            private ReportBilanz reportBilanz = null;
-            private ReportSettingsBilanz settingsBilanz = null;
-            private readonly Dictionary<ReportColumn, GliederungCalculator.CalcZeitraum> zeitraeume = new Dictionary<ReportColumn, GliederungCalculator.CalcZeitraum>();
-            private readonly Dictionary<ReportTableRow, Dictionary<ReportColumn, decimal>> uebertrag = new Dictionary<ReportTableRow, Dictionary<ReportColumn, decimal>>();
-            private readonly Dictionary<GliederungCalculator.IPositionwert, bool> positionSums = new Dictionary<GliederungCalculator.IPositionwert, bool>();
-            private readonly Dictionary<GliederungCalculator.IPositionwert, uint> positionEbeneWidths = new Dictionary<GliederungCalculator.IPositionwert, uint>();
-            private readonly Dictionary<GliederungCalculator.IWertBase, KeyValuePair<int, int>> asChildInfos = new Dictionary<GliederungCalculator.IWertBase, KeyValuePair<int, int>>();
-
-            /// <summary>
-            /// The two maps hold the same column pairs in opposite directions, so an entry added to
-            /// one needs its mirror in the other.
-            /// </summary>
-            private readonly Dictionary<ReportColumn, ReportColumn> vorspalteSaldo = new Dictionary<ReportColumn, ReportColumn>();
-            private readonly Dictionary<ReportColumn, ReportColumn> saldoVorspalte = new Dictionary<ReportColumn, ReportColumn>();
+            // its fields (reportBilanz, settingsBilanz, the column and position caches) are declared in BilanzGlied.cs
 
             /// <summary>
             /// A value counts as a group sum only when its outline position passes the checks
@@ -49,28 +35,28 @@ namespace Vallalia.Rechnungswesen.Data
             {
                 GliederungCalculator.IPositionwert parent = wert.WerteListe.FindPositionswert(wert);
                 GliederungNumerierung verdichtungNum = GetVerdichtungNumerierung(parent);
-                List<GliederungCalculator.IPositionwert> verdichtungen = GetVerdichtungen(parent);
+                List<GliederungNumerierung> verdichtungen = GetVerdichtungen(parent);
                 GliederungNumerierung verdichtungTiefste = GetVerdichtungTiefste(parent);
 
                 // Without condensing, a position that has no printable accounts is never shown as
                 // a group sum.
-                if (settingsBilanz.ListeGlied.Verdichtung == VerdichtungsTiefe.KeineVerdichtung && GetPrintableKonten(parent).Count() == 0)
+                if (settingsBilanz.ListeGlied.Verdichtung == ReportSettingsBilanz.BilanzVerdichtungen.OhneVerdichtung && GetPrintableKonten(parent).Count() == 0)
                 {
                     visibleIndex = -1;
                     visibleCount = 0;
                     return false;
                 }
-                else if ((settingsBilanz.ListeGlied.Verdichtung != VerdichtungsTiefe.KeineVerdichtung))
+                else if ((settingsBilanz.ListeGlied.Verdichtung != ReportSettingsBilanz.BilanzVerdichtungen.OhneVerdichtung))
                 {
                     // With condensing on, top-level positions, positions condensed below their own
                     // numbering level, and positions whose parent is a key, heading, line, page or
                     // an unnamed position or scale entry never form a group sum.
                     if (parent.Parent == null ||
-                        (verdichtungTiefste != GliederungNumerierung.Keine
+                        (verdichtungTiefste != GliederungNumerierung.None
                         && verdichtungTiefste != verdichtungNum)
                         || parent.Parent.PositionTyp == GliederungPositionstyp.Schluessel
                         || parent.Parent.PositionTyp == GliederungPositionstyp.SchluesselKoSt
-                        || (parent.Parent.PositionTyp == GliederungPositionstyp.Position && String.IsNullOrWhiteSpace(parent.Parent.Bezeichnung))
+                        || (parent.Parent.PositionTyp == GliederungPositionstyp.None && String.IsNullOrWhiteSpace(parent.Parent.Bezeichnung))
                         || (parent.Parent.PositionTyp == GliederungPositionstyp.Staffelsatz && String.IsNullOrWhiteSpace(parent.Parent.Bezeichnung))
                         || parent.Parent.PositionTyp == GliederungPositionstyp.Ueberschrift
                         || parent.Parent.PositionTyp == GliederungPositionstyp.UeberschriftGedruckt
@@ -181,8 +167,8 @@ namespace Vallalia.Rechnungswesen.Data
                         // ValueOnly expansion applies only when the report has a Betrieb; Off
                         // never expands.
                         if (res != null
-                            && res.Value.Key.ExpandWidth != ReportExpands.Off
-                            && (res.Value.Key.ExpandWidth != ReportExpands.ValueOnly || reportBilanz.Betrieb != null))
+                            && res.Value.Key.ExpandWidth != ReportExpands.None
+                            && (res.Value.Key.ExpandWidth != ReportExpands.ValueOnly || unterbetriebe.Count > 0 /* guess: the report runs for sub-companies */))
                             yield return res.Value.Key;
                     }
                 }

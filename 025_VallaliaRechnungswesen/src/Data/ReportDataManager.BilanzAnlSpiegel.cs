@@ -93,13 +93,13 @@ namespace Vallalia.Rechnungswesen.Data
                         ReportDataManager.TimeRange timeRange;
                         if (DataManager.GetZeitraum(TableList, column, out timeRange))
                         {
-                            var kontenwert = GliederungCalculator.Kontenwert.Ohne;
+                            var kontenwert = GliederungCalculator.Kontenwert.None;
                             if (column.Type == ReportColumnType.Saldo || column.Type == ReportColumnType.AfaKzAbwWerte)
-                                kontenwert = GliederungCalculator.Kontenwert.Saldo;
+                                kontenwert = GliederungCalculator.Kontenwert.SaldoMitEB;
                             else if (column.Type == ReportColumnType.Eb)
-                                kontenwert = GliederungCalculator.Kontenwert.Eb;
+                                kontenwert = GliederungCalculator.Kontenwert.EB;
                             else if (this.IsWgKontoCalcValue(column.Type))
-                                kontenwert = GliederungCalculator.Kontenwert.Saldo;
+                                kontenwert = GliederungCalculator.Kontenwert.SaldoMitEB;
 
                             var pzs = new List<GliederungCalculator.CalcZeitraum>();
                             foreach (var mand in pMandInfos.Values)

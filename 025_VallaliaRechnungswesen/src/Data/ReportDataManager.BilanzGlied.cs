@@ -119,7 +119,7 @@ namespace Vallalia.Rechnungswesen.Data
 				// table's columns define the order for all tables.
 				if (this.TableList.Tables.Count == 0)
 				{
-					foreach (Vallalia.Rechnungswesen.Design.ReportColumn col in this.GetReportColumns(checkInnerTables)) yield return col;
+					foreach (Vallalia.Rechnungswesen.Design.ReportColumn col in this.TableList.Report.Columns) yield return col; // (no tables yet, so no inner tables either)
 				}
 				else
 				{

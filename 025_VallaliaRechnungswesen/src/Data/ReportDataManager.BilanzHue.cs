@@ -75,7 +75,7 @@ namespace Vallalia.Rechnungswesen.Data
 				if (kontenIds.Count == 0) return;
 
 				this.DataManager.OnStatusChanged(new StatusChangedEventArgs("Sachkonten werden geladen...", -3));
-				List<IKontoSimple> sortedKonten = this.DataManager.LoadKontenSorted(this.TableList, KontenTypen.Sachkonten);
+				List<IKontoSimple> sortedKonten = this.DataManager.LoadKontenSorted(this.TableList, KontenTypen.Sachkonto);
 
 				this.DataManager.OnStatusChanged(new StatusChangedEventArgs("Werte werden aufbereitet...", -3));
 				// Keeps the sorted account order while restricting to accounts with values.
@@ -122,7 +122,7 @@ namespace Vallalia.Rechnungswesen.Data
 					{
 						Kontenklassen kontenklasse = ConvertKontenklasse(this.DataManager.GetKontoKontenklasse(this.TableList, kontoDetail));
 						// An account with no class is kept regardless of the class selection.
-						if (kontenklasse != Kontenklassen.NoData && !this.settingsBilanz.ListeHue.ContaisKontenklasse(kontenklasse))
+						if (kontenklasse != Kontenklassen.None && !this.settingsBilanz.ListeHue.ContaisKontenklasse(kontenklasse))
 							continue;
 					}
 

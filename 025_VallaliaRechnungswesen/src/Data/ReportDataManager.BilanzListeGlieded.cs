@@ -1,4 +1,3 @@
-using Vallalia.Rechnungswesen.Buchung;
 using Vallalia.Rechnungswesen.Calculations;
 using System;
 using System.Collections.Generic;
@@ -59,15 +58,15 @@ namespace Vallalia.Rechnungswesen.Data
                     // Comparing it with the same test on the previous position finds where that
                     // section begins.
                     bool imBerichtsjahrGewonneneGeschaeftsjahrfremdeAktienChanged =
-                            (pos as GliederungCalculator.IWertBaseXbrl)?.XbrlSection == Vallalia.Rechnungswesen.Xbrl.XBRLSections.AktivaBalanceSheet
-                            || (pos as GliederungCalculator.IWertBaseXbrl)?.XbrlSection == Vallalia.Rechnungswesen.Xbrl.XBRLSections.PassivaBalanceSheet;
+                            (pos as GliederungCalculator.IWertBaseXbrl)?.XbrlSection == Vallalia.Rechnungswesen.Xbrl.XBRLSections.Bilanz
+                            || (pos as GliederungCalculator.IWertBaseXbrl)?.XbrlSection == Vallalia.Rechnungswesen.Xbrl.XBRLSections.Bilanz;
 
                     bool imBerichtsjahrGewonneneGeschaeftsjahrfremdeAktien =
                             (pos as GliederungCalculator.IWertBaseXbrl)?.XbrlSection == Vallalia.Rechnungswesen.Xbrl.XBRLSections.AktivaCapitalAccount;
 
                     bool posPrevImBerichtsjahrGewonneneGeschaeftsjahrfremdeAktienChanged =
-                            (posPrevious as GliederungCalculator.IWertBaseXbrl)?.XbrlSection == Vallalia.Rechnungswesen.Xbrl.XBRLSections.AktivaBalanceSheet
-                            || (posPrevious as GliederungCalculator.IWertBaseXbrl)?.XbrlSection == Vallalia.Rechnungswesen.Xbrl.XBRLSections.PassivaBalanceSheet;
+                            (posPrevious as GliederungCalculator.IWertBaseXbrl)?.XbrlSection == Vallalia.Rechnungswesen.Xbrl.XBRLSections.Bilanz
+                            || (posPrevious as GliederungCalculator.IWertBaseXbrl)?.XbrlSection == Vallalia.Rechnungswesen.Xbrl.XBRLSections.Bilanz;
 
                     // Section breaks are checked only from the second position on and only when
                     // the section actually changes. A null section is treated as the enum default.
@@ -124,7 +123,7 @@ namespace Vallalia.Rechnungswesen.Data
                     // Without sums the accounts are listed under the position. Otherwise "of
                     // which" and group sum rows may follow it, and both can be added for the same
                     // position.
-                    if (settingsBilanz.ListeGlied.Verdichtung == ReportSettingsBilanz.BilanzVerdichtung.OhneSummen)
+                    if (settingsBilanz.ListeGlied.Verdichtung == ReportSettingsBilanz.BilanzVerdichtungen.OhneSummen)
                     {
                         rowsAdded = this.AssignKonten(pos, table, rowPos, this.GetPrintableKonten(pos).ToList(), true);
                     }
@@ -358,11 +357,11 @@ namespace Vallalia.Rechnungswesen.Data
             private ReportTable Assign43Sonstige()
             {
                 if (TableList.Wirtschaftsjahr.Gewinnermittlung == RechtsformGewinnermittlung.Einzelunternehmen
-                            && this.settingsBilanz.ListeGlied.Verdichtung == ReportSettingsBilanz.BilanzVerdichtung.OhneSummen
+                            && this.settingsBilanz.ListeGlied.Verdichtung == ReportSettingsBilanz.BilanzVerdichtungen.OhneSummen
                             && this.settingsBilanz.ListeGlied.BezeichnungOhneEinrueckung
                             && (this.settingsBilanz.ListeGlied.Bereiche & (ReportSettingsBilanz.BilanzBereiche.Aktiva | ReportSettingsBilanz.BilanzBereiche.Passiva)) == 0)
                 {
-                    var cont43neSonstige = Gliederungswerte.Get43SonstigeKonten(Gliederungswerte.Zeitraeume);
+                    var cont43neSonstige = Gliederungswerte.Get43SonstigeKonten(Gliederungswerte.ZeitraumList);
                     if (cont43neSonstige.Konten.Count > 0)
                     {
                         GliederungCalculator.IPositionwert posFirst = null;
@@ -543,7 +542,7 @@ namespace Vallalia.Rechnungswesen.Data
                 var sumByDavon = new Dictionary<int, decimal[]>();
                 foreach (var wert in pws)
                 {
-                    if (wert.Bereich == null || (wert.PositionDavonPosition & Positionstypen.PositionMitDavon) == 0)
+                    if (wert.Bereich == null || wert.PositionDavonPosition == GliederungJahresansicht.None /* no "davon" lines for this position */)
                     {
                         continue;
                     }
@@ -581,7 +580,7 @@ namespace Vallalia.Rechnungswesen.Data
                             {
                                 // Entries marked for one accounting regime apply only to positions
                                 // of that regime. Undefined entries always apply.
-                                if (davon.BilRUG != BooleanDefaultable.Undefined
+                                if (davon.BilRUG != BooleanDefaultable.Default
                                         && ((davon.BilRUG != BooleanDefaultable.BilRUG || !wert.IsPositionBilRUG)
                                             && (davon.BilRUG != BooleanDefaultable.IstRUG || wert.IsPositionBilRUG)))
                                 {
@@ -660,7 +659,7 @@ namespace Vallalia.Rechnungswesen.Data
 
                 if (TableList.LanguageCulture != null)
                 {
-                    DataManager.Pool.GetManager<DavonPositionenManager>().LoadDavonPositionenLanguages(davons.Values, false);
+                    DataManager.Pool.GetManager<SachkontenManager>().LoadDavonPositionenLanguages(davons.Values, false);
                 }
 
                 // Holds the index of the label column, despite its name. Without that column

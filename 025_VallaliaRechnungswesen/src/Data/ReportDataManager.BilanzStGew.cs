@@ -5,7 +5,6 @@ using Vallalia.ComponentModel;
 using Vallalia.Language;
 using Vallalia.Languages;
 using Vallalia.Rechnungswesen.Design;
-using Vallalia.Rechnungswesen.Resources;
 using System.Windows.Forms;
 using System.Drawing.Printing;
 using System.Drawing;
@@ -26,7 +25,6 @@ using Vallalia.Rechnungswesen.RoleManagement;
 using Vallalia.Rechnungswesen.Xbrl;
 using Vallalia.DALCconstants.Enums;
 using Vallalia.DALCconstants;
-using LanguageResources=Vallalia.Language.Language;
 
 namespace Vallalia.Rechnungswesen.Data
 {

@@ -84,7 +84,7 @@ namespace Vallalia.Rechnungswesen.Data
                                 if (!buchungswerteTimeRanges.TryGetValue(colTimeRange, out buchungswerte))
                                 {
                                     //gibt es nicht , dann dieses initialisieren
-                                    BuchungswertKennzeichen[] wkzs = new BuchungswertKennzeichen[] { BuchungswertKennzeichen.Umbuchung };
+                                    BuchungswertKennzeichen[] wkzs = new BuchungswertKennzeichen[] { BuchungswertKennzeichen.UMB };
                                     // The posting kind picks the value flags. EbJvz loads Anlage
                                     // and EBR postings, BP loads only BP, and anything else loads
                                     // reclassifications.
@@ -98,7 +98,7 @@ namespace Vallalia.Rechnungswesen.Data
                                             break;
 
                                         default:
-                                            wkzs = new BuchungswertKennzeichen[] { BuchungswertKennzeichen.Umbuchung };
+                                            wkzs = new BuchungswertKennzeichen[] { BuchungswertKennzeichen.UMB };
                                             break;
                                     }
                                     // konten?.Keys passes null when no account filter is set.
@@ -282,7 +282,7 @@ namespace Vallalia.Rechnungswesen.Data
                         {
                             // If the main tax key does not match, the Skonto additional amount's
                             // tax key is checked, or EmpfSonstige when there is no Skonto.
-                            BuchungBilanzZusatzBetr zusatz = bwert.ZusatzBetraege[BuchBilZusatzBetraege.Skonto] ?? bwert.ZusatzBetraege[BuchBilZusatzBetraege.EmpfSonstige];
+                            BuchungBilanzZusatzBetr zusatz = bwert.ZusatzBetraege[BuchungBilZusatzBetraege.SkontoRichtig] ?? bwert.ZusatzBetraege[BuchungBilZusatzBetraege.EmpfSonstige];
 
                             if (zusatz == null || !steuerschluessel.ContainsKey(zusatz.SteuerschluesselId))
                                 continue;
@@ -373,7 +373,7 @@ namespace Vallalia.Rechnungswesen.Data
                             {
                                 // Account numbers are compared as text-with-number, so for example
                                 // "9" sorts before "10". The flag marks a main chart of accounts.
-                                compXV = new ReportDataManager.TextNumberComparable(value,
+                                compXV = new Vallalia.Rechnungswesen.TextNumberComparable(value, /* compare as numbers: */
                                     TableList.Wirtschaftsjahr.Kontenplan != null &&
                                     TableList.Wirtschaftsjahr.Kontenplan.Typ == KontenplanTypen.Haupt
                                     );
@@ -398,7 +398,7 @@ namespace Vallalia.Rechnungswesen.Data
                             if (settingsBilanz.ListeUmb.SortColumn == ReportColumnType.KontoNr ||
                                 settingsBilanz.ListeUmb.SortColumn == ReportColumnType.GKontoNr)
                             {
-                                compYV = new ReportDataManager.TextNumberComparable(value,
+                                compYV = new Vallalia.Rechnungswesen.TextNumberComparable(value, /* compare as numbers: */
                                     TableList.Wirtschaftsjahr.Kontenplan != null &&
                                     TableList.Wirtschaftsjahr.Kontenplan.Typ == KontenplanTypen.Haupt
                                     );

@@ -55,20 +55,20 @@ namespace Vallalia.Rechnungswesen.Data
                     int countKonten = 0;
                     var kontenRows = new List<ReportTableRow>();
 
-                    if (settingsBilanz.ListeAnlSpiegel.Verdichtung == ReportListeAnlSpiegelDetailStufen.KontosFirmenwerte)
+                    if (settingsBilanz.ListeAnlSpiegel.Verdichtung == ReportSettingsBilanz.BilanzVerdichtungen.KontosFirmenwerte)
                     {
                         kontenRows = AssignKonten(table, pwRow, pw, out countKonten);
                     }
 
                     ReportTableRow rowToCopy = null;
 
-                    if (settingsBilanz.ListeAnlSpiegel.Verdichtung == ReportListeAnlSpiegelDetailStufen.KontosFirmenwerte &&
+                    if (settingsBilanz.ListeAnlSpiegel.Verdichtung == ReportSettingsBilanz.BilanzVerdichtungen.KontosFirmenwerte &&
                         !settingsBilanz.ListeAnlSpiegel.MitWirtschaftsguetern && kontenRows.Count > 1)
                     {
                         //Für normale Konten
                         rowToCopy = pwRow;
                     }
-                    else if (settingsBilanz.ListeAnlSpiegel.Verdichtung != ReportListeAnlSpiegelDetailStufen.KontosFirmenwerte)
+                    else if (settingsBilanz.ListeAnlSpiegel.Verdichtung != ReportSettingsBilanz.BilanzVerdichtungen.KontosFirmenwerte)
                     {
                         //Für Positionen
                         
@@ -107,7 +107,7 @@ namespace Vallalia.Rechnungswesen.Data
                         // In konten mode a sum row is added only when more than one konto row was
                         // written. Otherwise the values are only cleared from rowToCopy, with no
                         // sum row to receive them.
-                        if (settingsBilanz.ListeAnlSpiegel.Verdichtung == ReportListeAnlSpiegelDetailStufen.KontosFirmenwerte)
+                        if (settingsBilanz.ListeAnlSpiegel.Verdichtung == ReportSettingsBilanz.BilanzVerdichtungen.KontosFirmenwerte)
                         {
                             if (countKonten > 1)
                             {
@@ -670,15 +670,15 @@ namespace Vallalia.Rechnungswesen.Data
                     // A position qualifies if it has its own konten or is a sum row. A position
                     // without printable children also qualifies when its konten map to positions
                     // and checkVerdichtung is set.
-                    if ((pw.Position.Konten.Count > 0 || pw.IsSummenzeile) ||
-                        (GetPositionen(pw.Position.Konten).Count() > 0 && 
+                    if ((pw.Konten.Count > 0 || pw.Position.IsSummenzeile) ||
+                        (pw.Positionen.Count > 0 && // guess: the positions its accounts lead to are its sub-positions here
                         checkVerdichtung && 
                         GetPositionSum(pw))
                     )
                     {
                         bool ignoreItem = false;
 
-                        if (this.settingsBilanz.ListeAnlSpiegel.Verdichtung != ReportListeAnlSpiegelDetailStufen.KontosFirmenwerte)
+                        if (this.settingsBilanz.ListeAnlSpiegel.Verdichtung != ReportSettingsBilanz.BilanzVerdichtungen.KontosFirmenwerte)
                         {
                             // The child list is built only from the first qualifying position.
                             // After that, only positions in that list are printed, so a leading
@@ -698,7 +698,7 @@ namespace Vallalia.Rechnungswesen.Data
                                 {
                                     ignoreFirstPosSums = null;
                                 }
-                                else if (pw.IsSummenzeile)
+                                else if (pw.Position.IsSummenzeile)
                                 {
                                     //wurde ignoriert, statt dessen wird der letzte Inner-Wert zurückgegeben
                                     yield return ignoreFirstPosSums[ignoreFirstPosSums.Count - 1];
@@ -769,7 +769,7 @@ namespace Vallalia.Rechnungswesen.Data
             /// </summary>
             private bool GetPositionSum(GliederungCalculator.Positionwert pw)
             {
-                if (settingsBilanz.ListeAnlSpiegel.Verdichtung != ReportListeAnlSpiegelDetailStufen.KontosFirmenwerte)
+                if (settingsBilanz.ListeAnlSpiegel.Verdichtung != ReportSettingsBilanz.BilanzVerdichtungen.KontosFirmenwerte)
                 {
                     bool ret;
 

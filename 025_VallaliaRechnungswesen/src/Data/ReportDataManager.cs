@@ -525,7 +525,7 @@ namespace Vallalia.Rechnungswesen.Data
                         }
                         break;
                     }
-                case ReportTypes.Anlag:
+                case ReportTypes.AfA:
                     {
                         OnStatusChanged(new Vallalia.ComponentModel.StatusChangedEventArgs("Berechtigung wird geprüft...", -3));
                         //Wichtig: Nur mit Berechtigung!!
@@ -707,7 +707,7 @@ namespace Vallalia.Rechnungswesen.Data
 
                 if (parse)
                 {
-                    Baustein parser;
+                    Beratung.Baustein parser;
                     bool dispose;
                     this.GetBausteinParser(table.ParentList, out parser, out dispose);
 

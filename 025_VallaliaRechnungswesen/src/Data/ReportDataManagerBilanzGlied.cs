@@ -8,7 +8,6 @@ using Vallalia.ActiveDesktop;
 using Vallalia.Common;
 using Vallalia.ComponentModel;
 using Vallalia.DALC;
-using Vallalia.Rechnungswesen.Data.Settings;
 using Vallalia.Rechnungswesen.Design;
 using Vallalia.Rechnungswesen.PC2.BilGlied;
 using Vallalia.Rechnungswesen.PC2.Design;
@@ -164,12 +163,12 @@ namespace Vallalia.Rechnungswesen.Data
                     // Balance-sheet header and footer apply for the asset and liability ranges, or
                     // for an XBRL position in either balance-sheet section. Headers are added for
                     // every table, including copies, whenever the position decides the range.
-                    if (curPos.Bereich.HasValue && (curPos.Bereich.Value == GliederungBereich.Aktiv || curPos.Bereich.Value == GliederungBereich.Passiv || ((curPos as GliederungCalculator.IWertBaseXbrl)?.HasXbrlPosition == true && (((GliederungCalculator.IWertBaseXbrl)curPos).XbrlPosition.Xbrl.SectionType == XBRLSections.BalanceSheet || ((GliederungCalculator.IWertBaseXbrl)curPos).XbrlPosition.Xbrl.SectionType == XBRLSections.BalanceSheetDeutscheRechnungslegungszahlen))))
+                    if (curPos.Bereich.HasValue && (curPos.Bereich.Value == GliederungBereich.Aktiv || curPos.Bereich.Value == GliederungBereich.Passiv || ((curPos as GliederungCalculator.IWertBaseXbrl)?.HasXbrlPosition == true && (((GliederungCalculator.IWertBaseXbrl)curPos).XbrlPosition.Xbrl.SectionType == XBRLSections.Bilanz || ((GliederungCalculator.IWertBaseXbrl)curPos).XbrlPosition.Xbrl.SectionType == XBRLSections.Bilanz))))
                     {
                         TableList.AddAlternateHeaderFooter(table, true, settingsBilanz.ListeGlied.HeaderBilId);
                         TableList.AddAlternateHeaderFooter(table, false, settingsBilanz.ListeGlied.FooterBilId);
                     }
-                    else if (curPos.Bereich.HasValue && (curPos.Bereich.Value == GliederungBereich.Aufwand || curPos.Bereich.Value == GliederungBereich.Betriebsertrag || curPos.Bereich.Value == GliederungBereich.NeutralerAufwand || curPos.Bereich.Value == GliederungBereich.NeutralerErtrag || curPos.Bereich.Value == GliederungBereich.SonstigeErfolgsrechnung || ((curPos as GliederungCalculator.IWertBaseXbrl)?.HasXbrlPosition == true && (((GliederungCalculator.IWertBaseXbrl)curPos).XbrlPosition.Xbrl.SectionType == XBRLSections.IncomeStatement || ((GliederungCalculator.IWertBaseXbrl)curPos).XbrlPosition.Xbrl.SectionType == XBRLSections.IncomeStatementDeutscheRechnungslegungszahlen))))
+                    else if (curPos.Bereich.HasValue && (curPos.Bereich.Value == GliederungBereich.Aufwand || curPos.Bereich.Value == GliederungBereich.Betriebsertrag || curPos.Bereich.Value == GliederungBereich.NeutralerAufwand || curPos.Bereich.Value == GliederungBereich.NeutralerErtrag || curPos.Bereich.Value == GliederungBereich.SonstigeErfolgsrechnung || ((curPos as GliederungCalculator.IWertBaseXbrl)?.HasXbrlPosition == true && (((GliederungCalculator.IWertBaseXbrl)curPos).XbrlPosition.Xbrl.SectionType == XBRLSections.GewinnUndVerlustrechnung || ((GliederungCalculator.IWertBaseXbrl)curPos).XbrlPosition.Xbrl.SectionType == XBRLSections.GewinnUndVerlustrechnung))))
                     {
                         // Income-statement header and footer cover the expense, income, neutral
                         // and other result ranges, or an XBRL position in either income-statement
@@ -573,7 +572,7 @@ namespace Vallalia.Rechnungswesen.Data
                             if (this.GruppensummenInHauptspalte == false && this.vorspalteSaldo.ContainsKey(col.ReportColumn))
                             {
                                 // nur letzte Vorspalte vor der Hauptspalte
-                                if ((this.settingsBilanz.ListeGlied.Verdichtung != BilanzstrukturVerdichtung.Mid && wertPos != null || this.settingsBilanz.ListeGlied.Verdichtung == BilanzstrukturVerdichtung.Mid && (wertPosKto != null || wertKapFehl != null || wertKtoPers != null)) && this.GetAsChildInfo(gw, out var ebene, out var ebeneCount) && ebeneCount > 1 && ebene == ebeneCount - 1)
+                                if ((this.settingsBilanz.ListeGlied.Verdichtung != ReportSettingsBilanz.BilanzVerdichtungen.Gruppenverdichtung /* guess: the middle condensing level */ && wertPos != null || this.settingsBilanz.ListeGlied.Verdichtung == ReportSettingsBilanz.BilanzVerdichtungen.Gruppenverdichtung && (wertPosKto != null || wertKapFehl != null || wertKtoPers != null)) && this.GetAsChildInfo(gw, out var ebene, out var ebeneCount) && ebeneCount > 1 && ebene == ebeneCount - 1)
                                 {
                                     if (isPosFormulaUebernahme && nurFormulaUebernahme != BooleanDefaultable.False && !asFormulaSumme)
                                     {
@@ -685,9 +684,9 @@ namespace Vallalia.Rechnungswesen.Data
                                 {
                                     cel.Userdata = wertPosKto.Konto;
                                 }
-                                else if (wertKtoPers?.Perskonto?.Konto != null)
+                                else if (wertKtoPers?.Personenkonto != null)
                                 {
-                                    cel.Userdata = wertKtoPers?.Perskonto?.Konto;
+                                    cel.Userdata = wertKtoPers?.Personenkonto;
                                 }
                                 else if (wertKto43Sonstige?.Konto != null)
                                 {
@@ -761,9 +760,9 @@ namespace Vallalia.Rechnungswesen.Data
                                     {
                                         cel.Userdata = wertPosKto.Konto;
                                     }
-                                    else if (wertKtoPers?.Perskonto?.Konto != null)
+                                    else if (wertKtoPers?.Personenkonto != null)
                                     {
-                                        cel.Userdata = wertKtoPers?.Perskonto?.Konto;
+                                        cel.Userdata = wertKtoPers?.Personenkonto;
                                     }
                                     else if (wertKto43Sonstige?.Konto != null)
                                     {
@@ -836,7 +835,7 @@ namespace Vallalia.Rechnungswesen.Data
                             if (!ispos && wertPos?.HasPosition == true)
                             {
                                 if (wertPos.PositionTyp == GliederungPositionstyp.Ueberschrift ||
-                                    wertPos.PositionTyp == GliederungPositionstyp.Position)
+                                    wertPos.PositionTyp == GliederungPositionstyp.None)
                                 {
                                     cel.AlignmentVert = ReportAlignmentVert.Top;
                                 }
@@ -878,7 +877,7 @@ namespace Vallalia.Rechnungswesen.Data
                         else if (wertPos?.HasPosition == true)
                         {
                             if (wertPos.PositionTyp == GliederungPositionstyp.Ueberschrift ||
-                                wertPos.PositionTyp == GliederungPositionstyp.Position)
+                                wertPos.PositionTyp == GliederungPositionstyp.None)
                             {
                                 cel.AlignmentVert = ReportAlignmentVert.Top;
                             }

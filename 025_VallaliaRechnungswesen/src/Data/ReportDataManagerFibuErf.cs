@@ -10,7 +10,6 @@ using System.Text.RegularExpressions;
 
 using UnRTF;
 
-using Vallalia.Resources;
 using Vallalia.BusinessObjects;
 using Vallalia.ComponentModel;
 using Vallalia;

@@ -369,9 +369,9 @@ namespace Vallalia.Rechnungswesen.Data
                             if (col.Type == rcCol.PosWert)
                                 kontenwert = Kontenwert.Bilanzkonto;
                             else if (col.Type == rcCol.Saldo)
-                                kontenwert = Kontenwert.Saldo;
+                                kontenwert = Kontenwert.SaldoMitEB;
                             else if (col.Type == rcCol.Eb)
-                                kontenwert = Kontenwert.Eroeffnungsbuchung;
+                                kontenwert = Kontenwert.EB;
                             else if (col.Type == rcCol.JvzSoll)
                                 kontenwert = Kontenwert.JvzSoll;
                             else if (col.Type == rcCol.JvzHaben)
@@ -411,9 +411,9 @@ namespace Vallalia.Rechnungswesen.Data
                             if (col.Type == rcCol.PosWert)
                                 kontenwert = Kontenwert.Bilanzkonto;
                             else if (col.Type == rcCol.Saldo)
-                                kontenwert = Kontenwert.Saldo;
+                                kontenwert = Kontenwert.SaldoMitEB;
                             else if (col.Type == rcCol.Eb)
-                                kontenwert = Kontenwert.Eroeffnungsbuchung;
+                                kontenwert = Kontenwert.EB;
                             else if (col.Type == rcCol.JvzSoll)
                                 kontenwert = Kontenwert.JvzSoll;
                             else if (col.Type == rcCol.JvzHaben)

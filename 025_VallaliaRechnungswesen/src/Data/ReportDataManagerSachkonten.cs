@@ -246,15 +246,15 @@ public partial class ReportDataManager
 			{
 				if (skh.ArchivKontoId == 0)
 				{
-					foreColor = ArchivFarbeNoArchiv.Farbe;
+					foreColor = ArchivFarbeNoArchiv.color;
 				}
 				else if (skh.IsDisconnected(prop.Name).GetValueOrDefault())
 				{
-					foreColor = ArchivFarbeArchivDisconnected.Farbe;
+					foreColor = ArchivFarbeArchivDisconnected.color;
 				}
 				else
 				{
-					foreColor = ArchivFarbeArchiv.Farbe;
+					foreColor = ArchivFarbeArchiv.color;
 				}
 			}
 			else
@@ -468,13 +468,13 @@ public partial class ReportDataManager
 			{
 				// The "none" member of these enums prints as a blank rather than as its
 				// description.
-				case Kontenklassen kontenklassen when kontenklassen == Kontenklassen.Nicht:
-				case Kontenfunktionen kontenfunktionen when kontenfunktionen == Kontenfunktionen.Nicht:
-				case KontenGegenstandswerte kontenGegenstandswerte when kontenGegenstandswerte == KontenGegenstandswerte.OhneBestand:
-				case KKEEntwicklungsarten kkeEntw when kkeEntw == KKEEntwicklungsarten.OhneArt:
-				case Kontenzuordnung kontenzuordnung when kontenzuordnung == Kontenzuordnung.Ohne:
+				case Kontenklassen kontenklassen when kontenklassen == Kontenklassen.None:
+				case Kontenfunktionen kontenfunktionen when kontenfunktionen == Kontenfunktionen.Undefiniert:
+				case KontenGegenstandswerte kontenGegenstandswerte when kontenGegenstandswerte == KontenGegenstandswerte.None:
+				case KKEEntwicklungsarten kkeEntw when kkeEntw == KKEEntwicklungsarten.None:
+				case Kontenzuordnung kontenzuordnung when kontenzuordnung == Kontenzuordnung.Undefiniert:
 				case SachkontoUmbKontotyp sachkUmbKontotyp when sachkUmbKontotyp == SachkontoUmbKontotyp.Unbekannt:
-				case Steuerbereiche stBe when stBe == Steuerbereiche.Kein:
+				case Steuerbereiche stBe when stBe == Steuerbereiche.Undefiniert:
 					valueDisplay = " ";
 					return true;
 			}

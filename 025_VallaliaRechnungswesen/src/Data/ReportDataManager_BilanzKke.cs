@@ -32,7 +32,7 @@ namespace Vallalia.Rechnungswesen.Data
 				// This short tag for the value source appears only in the status text. Any source
 				// other than Fibu or SummenSaldenbilanz is shown as "HB".
 				string vallaliaType = this.settingsBilanz.WertHerkunft == Vallalia.BuchungBilanzTypen.Finanzbuchhaltung ? "Fibu" : (this.settingsBilanz.WertHerkunft == Vallalia.BuchungBilanzTypen.SummenSaldenbilanz ? "SB" : "HB");
-				DataManager.OnStatusChanged(new Vallalia.ComponentModel.StatusChangedEventArgs("Lade Kapitalkontenentwicklung - " + vallaliaType + "...", Vallalia.ComponentModel.Progress.Indeterminate));
+				DataManager.OnStatusChanged(new Vallalia.ComponentModel.StatusChangedEventArgs("Lade Kapitalkontenentwicklung - " + vallaliaType + "...", Vallalia.ComponentModel.StatusChangedEventArgs.DontChangeProgess));
 
 				Vallalia.Rechnungswesen.KKE.KKEMandant kke = null;
 				// The extended manager loads Sachkonten through this data manager's
@@ -61,7 +61,7 @@ namespace Vallalia.Rechnungswesen.Data
 				this.colAndere = this.AddSaldoColumn("andere" + Environment.NewLine + "Kapitalkonten-" + Environment.NewLine + "anpassungen", 25u);
 				this.colEndbestand = this.AddSaldoColumn("Endbestand" + Environment.NewLine + "Kapitalkonto", 25u);
 
-				DataManager.OnStatusChanged(new Vallalia.ComponentModel.StatusChangedEventArgs("Werte für Eigenkapital werden aufbereitet...", Vallalia.ComponentModel.Progress.Indeterminate));
+				DataManager.OnStatusChanged(new Vallalia.ComponentModel.StatusChangedEventArgs("Werte für Eigenkapital werden aufbereitet...", Vallalia.ComponentModel.StatusChangedEventArgs.DontChangeProgess));
 
 				// Erhöhung and Verminderung are left out here. The equity part shows Einlagen and
 				// Entnahmen in their own columns instead.
@@ -116,7 +116,7 @@ namespace Vallalia.Rechnungswesen.Data
 					this.AssignEigenkapital(itemsEK, visibleColumnsEK);
 				}
 
-				DataManager.OnStatusChanged(new Vallalia.ComponentModel.StatusChangedEventArgs("Werte für Fremdkapital werden aufbereitet...", Vallalia.ComponentModel.Progress.Indeterminate));
+				DataManager.OnStatusChanged(new Vallalia.ComponentModel.StatusChangedEventArgs("Werte für Fremdkapital werden aufbereitet...", Vallalia.ComponentModel.StatusChangedEventArgs.DontChangeProgess));
 
 				// The loan part shows just the opening balance, increase, decrease and closing
 				// balance columns.
@@ -319,21 +319,21 @@ namespace Vallalia.Rechnungswesen.Data
 				else if (column == this.colAnfangsbestand)
 					kapital.GetValue(Vallalia.KKEEntwicklungsarten.Anfangsbestand, out value);
 				else if (column == this.colErhoehung)
-					kapital.GetValue(Vallalia.KKEEntwicklungsarten.Einlagen, out value);
+					kapital.GetValue(Vallalia.KKEEntwicklungsarten.EinlagenErhoehung, out value);
 				else if (column == this.colVerminderung)
-					kapital.GetValue(Vallalia.KKEEntwicklungsarten.Entnahmen, out value);
+					kapital.GetValue(Vallalia.KKEEntwicklungsarten.EntnahmenVerminderung, out value);
 				else if (column == this.colEinlagen)
-					kapital.GetValue(Vallalia.KKEEntwicklungsarten.Einlagen, out value);
+					kapital.GetValue(Vallalia.KKEEntwicklungsarten.EinlagenErhoehung, out value);
 				else if (column == this.colEntnahmen)
-					kapital.GetValue(Vallalia.KKEEntwicklungsarten.Entnahmen, out value);
+					kapital.GetValue(Vallalia.KKEEntwicklungsarten.EntnahmenVerminderung, out value);
 				else if (column == this.colUebertragung)
-					kapital.GetValue(Vallalia.KKEEntwicklungsarten.Uebertragung, out value);
+					kapital.GetValue(Vallalia.KKEEntwicklungsarten.KapitalAenderungUebertragungPara6bEStGRuecklage, out value);
 				else if (column == this.colErgebnisanteil)
 					kapital.GetValue(Vallalia.KKEEntwicklungsarten.Ergebnisanteil, out value);
 				else if (column == this.colUmbuchungen)
-					kapital.GetValue(Vallalia.KKEEntwicklungsarten.Umbuchungen, out value);
+					kapital.GetValue(Vallalia.KKEEntwicklungsarten.UmbuchungenAufAndereKapitalkonten, out value);
 				else if (column == this.colAndere)
-					kapital.GetValue(Vallalia.KKEEntwicklungsarten.Andere, out value);
+					kapital.GetValue(Vallalia.KKEEntwicklungsarten.AndereKapitalkontenanpassungen, out value);
 
 				// Thousand-euro output divides the value, for example 12345.67 becomes 12.34567.
 				// The "N2" format in SetCellValues then shows it as 12.35.

@@ -41,7 +41,7 @@ namespace Vallalia.Rechnungswesen.Data
 				// accounts twice.
 				this.saldoNullWerte.Clear();
 
-				this.DataManager.OnStatusChanged(new Vallalia.ComponentModel.StatusChangedEventArgs("Kontenwerte werden geladen...", Vallalia.ComponentModel.Progress.Indeterminate));
+				this.DataManager.OnStatusChanged(new Vallalia.ComponentModel.StatusChangedEventArgs("Kontenwerte werden geladen...", Vallalia.ComponentModel.StatusChangedEventArgs.DontChangeProgess));
 				Dictionary<long, SaldoType> kontenIds = new Dictionary<long, SaldoType>();
 				SortedDictionary<int, Dictionary<long, BuchungBilanzKontenwert>> mergedData = new SortedDictionary<int, Dictionary<long, BuchungBilanzKontenwert>>();
 				Dictionary<ReportColumn, Dictionary<long, BuchungBilanzKontenwert>> wertDict = new Dictionary<ReportColumn, Dictionary<long, BuchungBilanzKontenwert>>();
@@ -93,7 +93,7 @@ namespace Vallalia.Rechnungswesen.Data
 				if (!settingsBilanz.ListeKto.Mit0Salden && kontenIds.Count == 0)
 					return;
 
-				this.DataManager.OnStatusChanged(new Vallalia.ComponentModel.StatusChangedEventArgs("Konten werden geladen...", Vallalia.ComponentModel.Progress.Indeterminate));
+				this.DataManager.OnStatusChanged(new Vallalia.ComponentModel.StatusChangedEventArgs("Konten werden geladen...", Vallalia.ComponentModel.StatusChangedEventArgs.DontChangeProgess));
 				KontenTypen kontentyp = default(KontenTypen);
 
 				// Mixed account types load the base ledger they belong to. Debitoren and
@@ -115,7 +115,7 @@ namespace Vallalia.Rechnungswesen.Data
 				}
 				List<IKontoSimple> konten = this.DataManager.LoadKontenSorted(this.TableList, kontentyp);
 
-				this.DataManager.OnStatusChanged(new Vallalia.ComponentModel.StatusChangedEventArgs("Werte werden aufbereitet...", Vallalia.ComponentModel.Progress.Indeterminate));
+				this.DataManager.OnStatusChanged(new Vallalia.ComponentModel.StatusChangedEventArgs("Werte werden aufbereitet...", Vallalia.ComponentModel.StatusChangedEventArgs.DontChangeProgess));
 				List<IKontoSimple> konten2 = GetKonten(kontenIds, konten);
 				if (konten2.Count == 0)
 					return;

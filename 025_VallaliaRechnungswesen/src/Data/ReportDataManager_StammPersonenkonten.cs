@@ -56,7 +56,7 @@ namespace Vallalia.Rechnungswesen.Data {
 						personIds.RemoveRange(0, takePersons);
 						// personen.Add throws on a duplicate key, so each id must come back at
 						// most once across batches.
-						foreach (var p in DataManager.Pool.GetManager<MandantManager>().LoadMandantPersonen(TableList.Mandant.Id, getPersons, DateTime.MinValue, false, false).Values)
+						foreach (var p in DataManager.Pool.GetManager<PersonManager>().LoadPersonen(getPersons, false).Values) // (this version keeps no persons of a client apart; they load directly)
 							personen.Add(p.Id, p);
 					} while (personIds.Count > 0);
 				}
@@ -443,7 +443,7 @@ namespace Vallalia.Rechnungswesen.Data {
 
 				else if (enm is LastschriftArten) {
 					var z = (LastschriftArten)enm;
-					if (z == LastschriftArten.None) {
+					if (z == LastschriftArten.Keine) {
 						valueDisplay = " ";
 						return true;
 					}

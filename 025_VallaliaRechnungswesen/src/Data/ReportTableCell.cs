@@ -16,6 +16,12 @@ namespace Vallalia.Rechnungswesen.Data
     [Serializable()]
     public class ReportTableCell
     {
+        /// <summary>
+        /// What the cell shows (an account, a booking, an asset), set by the ReportDataManager calculators
+        /// for the views that open it. Written from its callers (not in the first commit).
+        /// </summary>
+        public object Userdata { get; set; }
+
         #region Felder
 
         /// <summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using System.Collections.ObjectModel;
 
 namespace Vallalia.Rechnungswesen.Design
@@ -48,6 +49,34 @@ namespace Vallalia.Rechnungswesen.Design
         /// WG-Liste wird nur dann angeboten. Vorgabe false (geraten; nichts setzt den Wert).
         /// </summary>
         public bool IabAuswertung { get; set; }
+
+        // Written from the report calculators (ReportDataManager.7, ExtendedDataManager.AfaListe), not in the first commit.
+
+        /// <summary>Which assets the list shows (all, with or without investment deduction).</summary>
+        public ReportAfAWgSources WgSource { get; set; }
+
+        /// <summary>A column of the investment deduction (IAB) family.</summary>
+        public bool IsIABColumn(ReportColumnType column)
+        {
+            return IsColumnOfFamily(column, "AfaIAB");
+        }
+
+        /// <summary>A column of the subsidy (Förderer) family.</summary>
+        public bool IsFoerdererolumn(ReportColumnType column)
+        {
+            return IsColumnOfFamily(column, "AfaFoerderer");
+        }
+
+        // Column families are named by the prefix of the column's field name, as in ReportValidColumns.
+        private static bool IsColumnOfFamily(ReportColumnType column, string prefix)
+        {
+            foreach (FieldInfo field in typeof(ReportColumnType).GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                if (field.FieldType == typeof(ReportColumnType) && field.Name.StartsWith(prefix, StringComparison.Ordinal) && Equals(field.GetValue(null), column))
+                    return true;
+            }
+            return false;
+        }
 
         public override Enum UnderlyingTyp
         {

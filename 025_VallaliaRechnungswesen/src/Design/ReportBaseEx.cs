@@ -270,6 +270,15 @@ namespace Vallalia.Rechnungswesen.Design
             }
 
         /// <summary>
+        /// Fügt eine Spalte ohne Spaltentyp hinzu, die der Rechner selbst füllt (z. B. die Eigenschaftsspalten der
+        /// Personenkontenliste); der leere Typ umgeht die Prüfung der zulässigen Spalten.
+        /// </summary>
+        public ReportColumn AddColumn()
+            {
+            return this.AddColumn(default(ReportColumnType), false);
+            }
+
+        /// <summary>
         /// Entfernt die als Parameter angegebene Spalte.
         /// </summary>
         public bool RemoveColumn(ReportColumn column)

@@ -140,8 +140,8 @@ namespace Vallalia.Rechnungswesen.View
 
             // Cost centres and cost units of the report are added to the Baustein's own lists, so
             // placeholders can refer to them.
-            baustein.KostenstellenEx.AddRange(tableList.KostenstellenNrs);
-            baustein.KostentraegerEx.AddRange(tableList.KostentraegerNrs);
+            baustein.Kostenstellen.AddRange(tableList.KostenstellenNrs.ConvertAll(nr => (int)nr));
+            baustein.Kostentraeger.AddRange(tableList.KostentraegerNrs.ConvertAll(nr => (int)nr));
         }
 
         protected void CheckConsistentFont(ReportTableList tableList, ref HeaderFooter hf)
@@ -216,7 +216,7 @@ namespace Vallalia.Rechnungswesen.View
             // Placeholders are found in the text as it stands after the currency marking; each
             // match is replaced through its complete text, so every occurrence of the same token
             // changes at once.
-            List<Bausteintext> bausteine = Baustein.GetBausteine(boxText, baustein.Kuerzel, TextTyp.Footer);
+            List<Bausteintext> bausteine = Baustein.GetBausteine(boxText, baustein.Kuerzel, TextTyp.HeaderFooter);
             foreach (Bausteintext bt in bausteine)
             {
                 if (bt.Objekt.Typ == BausteinKuerzelTyp.Today)
@@ -227,7 +227,7 @@ namespace Vallalia.Rechnungswesen.View
                     if (this.Druckdatum > DateTime.MinValue && this.Druckdatum.Date != DateTime.Today)
                     {
                         boxText = boxText.Replace(bt.CompleteText,
-                            Baustein.FormattedValue(bt.GetArguments(TextTyp.Footer), Druckdatum));
+                            Baustein.FormattedValue(bt.GetArguments(TextTyp.HeaderFooter), Druckdatum));
                     }
                 }
 
@@ -237,12 +237,12 @@ namespace Vallalia.Rechnungswesen.View
                     // report text replaces it. Kinds not handled below leave the token in the
                     // text.
                     BausteinEditableUeberschrift beu = new BausteinEditableUeberschrift(bt, this.Laufwerk);
-                    if (beu.Art == UeberschriftArten.ReportBez)
+                    if (beu.Art == UeberschriftArten.Auswertungsbezeichnung)
                     {
                         boxText = boxText.Replace(bt.CompleteText, tableList.Report.GetBezeichnung(tableList.LanguageCulture));
                     }
 
-                    else if (beu.Art == UeberschriftArten.ReportTyp)
+                    else if (beu.Art == UeberschriftArten.Auswertungsbuchungsbereich)
                     {
                         boxText = boxText.Replace(bt.CompleteText, tableList.Report.GetKategorie(tableList.LanguageCulture));
                     }
@@ -279,7 +279,7 @@ namespace Vallalia.Rechnungswesen.View
 
                                 break;
 
-                            case ReportTypes.Anlagen :
+                            case ReportTypes.AfA :
                                 ReportSettingsAfA sAnlagen = (ReportSettingsAfA)tableList.Settings;
                                 if (sAnlagen.WertHerkunft == BuchungBilanzTypen.EBenthalteneBuchungen)
                                 {
@@ -297,7 +297,7 @@ namespace Vallalia.Rechnungswesen.View
                         }
                     }
 
-                    else if (beu.Art == UeberschriftArten.ReportKat)
+                    else if (beu.Art == UeberschriftArten.Auswertungskategorie)
                     {
                         switch (tableList.Settings.Type)
                         {
@@ -434,7 +434,7 @@ namespace Vallalia.Rechnungswesen.View
                                 }
                                 break;
 
-                            case ReportTypes.Anlagen :
+                            case ReportTypes.AfA :
                                 ReportSettingsAfA sAnlagen = (ReportSettingsAfA) tableList.Settings;
                                 if (sAnlagen.WertHerkunft == BuchungBilanzTypen.EBenthalteneBuchungen)
                                 {

@@ -281,7 +281,7 @@ namespace Vallalia.Rechnungswesen.View
                         IHeaderFooter head = hf.GetHeaderFooter(table.ParentList.LanguageCulture);
                         switch (hf.BoxTyp)
                         {
-                            case HeaderFooterBoxes.Eins:
+                            case HeaderFooterBoxes.One:
                                 {
                                     IRange range = worksheet.Cells[subHeaderRow, subHeaderMinCol, subHeaderRow, currMaxCol];
                                     range.Merge();
@@ -289,7 +289,7 @@ namespace Vallalia.Rechnungswesen.View
                                     range.HorizontalAlignment = HAlign.Center;
                                 }
                                 break;
-                            case HeaderFooterBoxes.Links2:
+                            case HeaderFooterBoxes.Two:
                                 {
                                     int cmc = currMaxCol;
                                     // The header row is split into two boxes. Example: with
@@ -316,7 +316,7 @@ namespace Vallalia.Rechnungswesen.View
                                     rangeRight.HorizontalAlignment = HAlign.Right;
                                 }
                                 break;
-                            case HeaderFooterBoxes.Links3:
+                            case HeaderFooterBoxes.Three:
                                 {
                                     int cmc = currMaxCol;
                                     // The header row is split into three boxes of equal width, and
@@ -485,22 +485,22 @@ namespace Vallalia.Rechnungswesen.View
             {
                 range.Font.Color = cell.ForeColor;
             }
-            if (cell.BorderLeft != WindowColExtendedBorder.Keine)
+            if (cell.BorderLeft != 0) // 0: no border (WindowColExtendedBorder.Keine of another version)
             {
                 range.Borders[BordersIndex.EdgeLeft].LineStyle = LineStyle.Continuous;
                 range.Borders[BordersIndex.EdgeLeft].Weight = BorderWeight.Thin;
             }
-            if (cell.BorderRight != WindowColExtendedBorder.Keine)
+            if (cell.BorderRight != 0) // 0: no border (WindowColExtendedBorder.Keine of another version)
             {
                 range.Borders[BordersIndex.EdgeRight].LineStyle = LineStyle.Continuous;
                 range.Borders[BordersIndex.EdgeRight].Weight = BorderWeight.Thin;
             }
-            if (cell.BorderTop != WindowColExtendedBorder.Keine)
+            if (cell.BorderTop != 0) // 0: no border (WindowColExtendedBorder.Keine of another version)
             {
                 range.Borders[BordersIndex.EdgeTop].LineStyle = LineStyle.Continuous;
                 range.Borders[BordersIndex.EdgeTop].Weight = BorderWeight.Thin;
             }
-            if (cell.BorderBottom != WindowColExtendedBorder.Keine)
+            if (cell.BorderBottom != 0) // 0: no border (WindowColExtendedBorder.Keine of another version)
             {
                 range.Borders[BordersIndex.EdgeBottom].LineStyle = LineStyle.Continuous;
                 // A double bottom line is shown as a medium-weight continuous line.

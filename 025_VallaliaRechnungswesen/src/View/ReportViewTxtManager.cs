@@ -519,7 +519,7 @@ namespace Vallalia.Rechnungswesen.View
                 // character, the cell is selected instead.
                 if (txChar != null) txt.SetInputPosition(txChar.Bounds.Location);
                 else cellNewRow.Select();
-                txt.Images.Add(image, new Point(0, 0), txt.InputPosition.TextPosition, TxImageInsertionMode.AtCurrentPositionInline, TxImageInsertionMode.BehindText);
+                txt.Images.Add(image, new Point(0, 0), txt.InputPosition.TextPosition, new[] { TxImageInsertionMode.AtCurrentPositionInline, TxImageInsertionMode.BehindText });
             }
             else
             {
@@ -647,8 +647,8 @@ namespace Vallalia.Rechnungswesen.View
                 else if (hasBordersHorizontal)
                 {
                     using (var reportDataManager = new Vallalia.Rechnungswesen.Data.ReportDataManager(
-                        Laufwerk, ratio: 96,
-                        managerPool: Pool, vallaliaConnectionPool: null))
+                        Laufwerk, dpi: 96,
+                        managerPool: Pool, connectionPool: null))
                     {
 
 

@@ -446,5 +446,37 @@ namespace DrariRia
                 return (PLZOrt + ", " + StrassePostfach).Trim();
             }
         }
+
+        #region Address lines of the report code (025 FibuOpos)
+        // The report code reads the address in another model (name lines, street, postcode/town/country);
+        // these members map that onto this model's fields.
+
+        /// <summary>First name line: the differing name of the address.</summary>
+        public string Name1 => AbwName; // guess: the differing name is the first name line
+
+        /// <summary>Second name line: the shipping addendum (c/o ...).</summary>
+        public string Name2 => Versandzusatz; // guess
+
+        /// <summary>Third name line: the addendum of a street address.</summary>
+        public string Name3 => (this as StrassenAnschrift)?.Zusatz; // guess
+
+        /// <summary>Street with house number, or the post box number of a post box address.</summary>
+        public string Strasse
+        {
+            get
+            {
+                if (this is PostfachAnschrift postfachAnschrift)
+                    return postfachAnschrift.Postfach;
+                if (this is StrassenAnschrift strassenAnschrift)
+                    return (strassenAnschrift.Strasse + " " + strassenAnschrift.Hausnummer + strassenAnschrift.HausnummerZusatz).Trim().Replace("  ", " ");
+                return null;
+            }
+        }
+
+        /// <summary>Postcode, town and country of the address (this model holds them on the address itself).</summary>
+        public Anschrift PostLand => this;
+
+        public string Plz => PLZ;
+        #endregion
     }
 }

@@ -22,5 +22,6 @@ namespace Vallalia {
 		Vorjahr,
 		Konzernabschluss = 8, // guess: appended for 090 BuchungMaskeControl (no SB export field)
 		Bwa = Guv, // another version's name of the 4/3 closing (090 BuchungErgebnisblockControl)
+		Endgueltig = 9, // guess: appended for 025
 	}
 }

@@ -29,5 +29,7 @@ namespace Vallalia
 		Equal = 3, // guess: appended for 088 BuchungBilanzManager.12.cs
 		Greater = 4, // guess: appended for 088 BuchungBilanzManager.12.cs
 		Less = 5, // guess: appended for 088 BuchungBilanzManager.12.cs
+		BilRUG, // guess: appended for 025
+		IstRUG, // guess: appended for 025
 	}
 }

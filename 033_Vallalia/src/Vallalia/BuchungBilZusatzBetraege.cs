@@ -100,5 +100,7 @@ namespace Vallalia
         MwSt19Ges = 70, // guess: appended for 089 AbgrGenerator.cs
         MwSt7Ges = 71, // guess: appended for 089 AbgrGenerator.cs
         BetragOsi_BseIntrahandel = 72, // guess: appended for 088 ExternBuchungManager (intra-trade amount whose sign follows the debtor/creditor side)
+        UmSt7, // guess: appended for 025
+        EmpfSonstige, // guess: appended for 025
     }
 }

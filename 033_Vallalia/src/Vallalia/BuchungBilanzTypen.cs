@@ -78,5 +78,29 @@ namespace Vallalia
         Buchung_VortragOffen = 60,
         Dauerbuchung = 61, // guess: appended for 090 Dauerbuchungen (recurring-booking list and detail control)
         Rechnungsabgrenzung = 62, // guess: appended for 090 Rechnungsabgrenzungen (accrual list and detail control)
+        RWBilanz = 63, // guess: appended for 025
+        Hauptbilanz = 64, // guess: appended for 025
+        Summenbilanz = 65, // guess: appended for 025
+        StG_EÜR = 66, // guess: appended for 025
+        StG_Bilanz = 67, // guess: appended for 025
+        NormalUndManuell = 68, // guess: appended for 025
+        SummenSalden = 69, // guess: appended for 025
+        SummenSaldenbilanz = 70, // guess: appended for 025
+        Bilanztest = 71, // guess: appended for 025
+        Ersatzsteuerbilanz = 72, // guess: appended for 025
+        Umbuchungsbilanz = 73, // guess: appended for 025
+        BruttoMitErfassung = 74, // guess: appended for 025
+        BilanzAlt = 75, // guess: appended for 025
+        BilanzNeu = 76, // guess: appended for 025
+        Statistik = 77, // guess: appended for 025
+        EBenthalteneBuchungen = 78, // guess: appended for 025
+        JVZenthalteneBuchungen = 79, // guess: appended for 025
+        Kasse = 80, // guess: appended for 025
+        SteuerlichMandantenkonto = 81, // guess: appended for 025
+        BuchhandelsrechtlichMandantenkonto = 82, // guess: appended for 025
+        EinAusgangsBilanz = 83, // guess: appended for 025
+        Steuersonderbilanz = 84, // guess: appended for 025
+        Bwa = 85, // guess: appended for 025
+        Informativ = 86, // guess: appended for 025
     }
 }

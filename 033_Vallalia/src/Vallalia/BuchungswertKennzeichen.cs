@@ -61,5 +61,10 @@ namespace Vallalia
         Anlagenzugaenge = 38, // guess: appended for 088 SaldenverprobungManager
         Anlagenabgaenge = 39, // guess: appended for 088 SaldenverprobungManager
         KeinSaldo = 40, // guess: appended for 090 BuchungMaskeBaseManagement
+        Anlage, // guess: appended for 025
+        EBR, // guess: appended for 025
+        Standard, // guess: appended for 025
+        TeilGemeinsamMit, // guess: appended for 025
+        Ubertrag, // guess: appended for 025
     }
 }

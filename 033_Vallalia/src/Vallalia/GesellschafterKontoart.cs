@@ -97,5 +97,12 @@ namespace Vallalia {
 		KontoSondervergütung = 44, // guess
 		KontoSondersteuerposten = 45, // guess
 		KontoVermögen = 46, // guess
+		EigenverguetungOhneBetrag, // guess: appended for 025
+		GewinnvorabOhneBetrag, // guess: appended for 025
+		HaftendeOhneBetrag, // guess: appended for 025
+		KapitalOhneBetrag, // guess: appended for 025
+		RuecklageOhneBetrag, // guess: appended for 025
+		VerlustvorabOhneBetrag, // guess: appended for 025
+		VorabOhneBetrag, // guess: appended for 025
 	}
 }

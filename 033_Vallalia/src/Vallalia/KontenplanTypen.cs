@@ -20,5 +20,9 @@ namespace Vallalia
         Deu = 3, // guess: appended for 090 BuchungUtils
         Extern = 4, // guess: appended for 090 BuchungMaskeBaseManagement
         Kontenrahmen = 5, // guess: appended for 090 BuchungMaskeKontenwerteControl
+        Bilanz, // guess: appended for 025
+        Haupt, // guess: appended for 025
+        NYZ, // guess: appended for 025
+        SKR03, // guess: appended for 025
     }
 }

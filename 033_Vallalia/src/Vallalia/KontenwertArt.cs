@@ -39,5 +39,19 @@ namespace Vallalia
         MH1,
         MH2,
         JB,
+        SaldoVorSummenAbschluss, // guess: appended for 025
+        SummenSalden, // guess: appended for 025
+        Buchungssaldo, // guess: appended for 025
+        BuchungsumsatzAlleBuchungen, // guess: appended for 025
+        BilanzAlt, // guess: appended for 025
+        BilanzNeu, // guess: appended for 025
+        Statistik, // guess: appended for 025
+        Jahrumsatz, // guess: appended for 025
+        Kasse, // guess: appended for 025
+        BilanzBuchhandelsrechtlich, // guess: appended for 025
+        Saldosumme, // guess: appended for 025
+        EaBilanz, // guess: appended for 025
+        Endstand, // guess: appended for 025
+        Zentralbilanz, // guess: appended for 025
     }
 }

@@ -30,6 +30,15 @@ namespace Vallalia
 		}
 
 		/// <summary>
+		/// Die Sachkonto-Ids der Kontenzuordnungen des Wirtschaftsjahres je Kontoart (Aufrufer: 087 KKEManager).
+		/// </summary>
+		public Dictionary<MandantKontozuordnungen, List<long>> LoadKontenzuordnungenDict(long wirtschaftsjahrId)
+		{
+			return LoadByWirtschaftsjahr(wirtschaftsjahrId).Where(z => !z.Geloescht && z.SachkontoId > 0)
+				.GroupBy(z => z.Kontoart).ToDictionary(g => g.Key, g => g.Select(z => z.SachkontoId).Distinct().ToList());
+		}
+
+		/// <summary>
 		/// Lädt die Sachkonten der Zuordnungen; schon geladene nur mit <paramref name="reload"/> erneut.
 		/// </summary>
 		public void LoadSachkonten(IEnumerable<MandantKontozuordnung> zuordnungen, bool reload)

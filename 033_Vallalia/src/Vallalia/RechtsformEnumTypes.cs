@@ -31,6 +31,7 @@ namespace Vallalia
         Bilanz = 9, // guess: appended for 088 BuchungBilanzManager.18.cs
         B = 10, // guess: appended for 088 BuchungBilanzManager.8.cs
         A = 11, // guess: appended for 088 BuchungBilanzManager.8.cs
+        Einzelunternehmen, // guess: appended for 025
     }
 
     /// <summary>

@@ -26,5 +26,8 @@ namespace Vallalia
         Kostenstellen = 5,
         // guess: other-version kind the report placeholder names (value appended)
         Planrechnung,
+        Bilanz_oder_GuV, // guess: appended for 025
+        IntervallAnalyse, // guess: appended for 025
+        Umsatzbericht, // guess: appended for 025
     }
 }

@@ -244,6 +244,39 @@ namespace Vallalia
     Aufwandssaldo,
     Ertragssaldo,
     DisplayMischposten,
+    Ueberschrift, // guess: appended for 025
+    Kapitalposition, // guess: appended for 025
+    Standardkapital, // guess: appended for 025
+    Ergaenzungsposition, // guess: appended for 025
+    InformationsposUnter, // guess: appended for 025
+    FeingliedrungsdefinitionHgb264c34, // guess: appended for 025
+    Steuerbilanzergebnis, // guess: appended for 025
+    GewinnNachGewSt, // guess: appended for 025
+    GewinnVorGewSt, // guess: appended for 025
+    AktivaPassiva, // guess: appended for 025
+    AktivaPassivaGuV, // guess: appended for 025
+    Beschreibung, // guess: appended for 025
+    Daten, // guess: appended for 025
+    Kopf, // guess: appended for 025
+    Schluessel, // guess: appended for 025
+    SchluesselKoSt, // guess: appended for 025
+    SchluesselBIWES, // guess: appended for 025
+    Staffelsatz, // guess: appended for 025
+    UeberschriftGedruckt, // guess: appended for 025
+    UeberschriftUnterstrichen, // guess: appended for 025
+    Unterzeile, // guess: appended for 025
+    Seite, // guess: appended for 025
+    Zeile, // guess: appended for 025
+    Kennzahl, // guess: appended for 025
+    PositionKennzahl, // guess: appended for 025
+    QuelleKennzahl, // guess: appended for 025
+    Saldovortrag, // guess: appended for 025
+    SaldovortragKennzahl, // guess: appended for 025
+    AbschlussSummeBilanzA, // guess: appended for 025
+    AbschlussSummeBilanzP, // guess: appended for 025
+    Ergebnistermin, // guess: appended for 025
+    ErgebnisnichtTermin, // guess: appended for 025
+    SonstigesErgebnis, // guess: appended for 025
   }
 
   /// <summary>

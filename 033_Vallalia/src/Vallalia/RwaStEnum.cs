@@ -58,7 +58,11 @@ namespace Vallalia
     [Description("a, b, c ")]
     Numerierung4 = 4,
     [Description("aa, ab, ac")]
-    Numerierung5 = 5
+    Numerierung5 = 5,
+    Gesamtsumme, // guess: appended for 025
+    Hauptsumme, // guess: appended for 025
+    Untersumme, // guess: appended for 025
+    Postensumme, // guess: appended for 025
   }
 
   [TypeConverter(typeof(DescriptiveEnumConverter))]
@@ -183,7 +187,14 @@ namespace Vallalia
     AnteileAnRuecklVeraend = 0x20,
     [Description("Anteil am restlichen Jahres- bzw. Bilanzergebnis")]
     AnteilAmRestlJahresBilanzErg = 0x40,
-    Quote = 0x80
+    Quote = 0x80,
+    VorabGewinn, // guess: appended for 025
+    VorabVerlust, // guess: appended for 025
+    ZugewinnEvg, // guess: appended for 025
+    ZugewinnHbe, // guess: appended for 025
+    ZugewinnKap, // guess: appended for 025
+    ZugewinnRvl, // guess: appended for 025
+    ZugewinnVor, // guess: appended for 025
   }
   #endregion
 }

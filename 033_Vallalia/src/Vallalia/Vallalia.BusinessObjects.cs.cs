@@ -674,6 +674,11 @@ namespace Vallalia {
         BilanzUndGuV_Beide,
         BilanzUndGuV_Aktiv,
         BilanzUndGuV_Passiv,
+        Aktivagruppen, // guess: appended for 025
+        AktivagruppenVorzeichenVerkehrt, // guess: appended for 025
+        PassivagruppenVorzeichenVerkehrt, // guess: appended for 025
+        StGlAKVorzeichenVerkehrt, // guess: appended for 025
+        StGlPVorzeichenVerkehrt, // guess: appended for 025
     }
     
     /// <summary>
@@ -727,6 +732,13 @@ namespace Vallalia {
         Test = 16, // guess: appended for 098 UStVAArchivKontenImporter.cs
         Basis = 17, // guess: appended for 098 TextanlageFile.cs
         Archiven = 18, // guess: appended for 090 OSSMaskeMainModel (tax keys of the archive)
+        AnlagSachkontoUebernommen, // guess: appended for 025
+        Archiviert, // guess: appended for 025
+        NichtArchiviert, // guess: appended for 025
+        Kennzeichnen, // guess: appended for 025
+        Specific, // guess: appended for 025
+        StandardAndSpecific, // guess: appended for 025
+        Ursprungsdatensatz, // guess: appended for 025
     }
     
     [global::System.ComponentModel.TypeConverterAttribute(typeof(global::Vallalia.ComponentModel.DescriptiveEnumConverter))]

@@ -461,7 +461,7 @@ namespace Vallalia.Rechnungswesen
             }
         }
 
-        public abstract class WertBase : IWertBase
+        public abstract partial class WertBase : IWertBase
         {
             private readonly Gliederungswerte werteListe;
             private readonly GliederungPosition position;

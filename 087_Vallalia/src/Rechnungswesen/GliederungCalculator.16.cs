@@ -95,7 +95,10 @@ namespace Vallalia.Rechnungswesen
 			Default,
 			Prueffelder,
 			Anlagespiegel,
-			TKonten
+			TKonten,
+			AvailableOkto, // guess: appended for 025
+			Aktuell, // guess: appended for 025
+			Konsolidiert, // guess: appended for 025
 		}
 
 
@@ -109,6 +112,7 @@ namespace Vallalia.Rechnungswesen
 			[Description("UMB - Haben")] UmbHaben,
 			[Description("Saldo mit EB")] SaldoMitEB,
 			[Description("Saldo ohne EB")] SaldoOhneEB,
+			Bilanzkonto, // guess: appended for 025
 		}
 
 
@@ -201,6 +205,10 @@ namespace Vallalia.Rechnungswesen
 
 			decimal GetWert(CalcZeitraum zeitraum);
 			bool IsVisibleBy(IEnumerable<CalcZeitraum> zeitraeume, IEnumerable<KontenwertArt> wertArten);
+
+			// read by the report calculator (025); WertBase holds them (GliederungCalculator.Report.cs)
+			bool IsIncludedInNavigationZeroValues { get; }
+			bool IsValueZero(DateTime stichtag);
 		}
 
 
@@ -267,6 +275,10 @@ namespace Vallalia.Rechnungswesen
 			bool IsSummeStatistikKontenBewegt(IEnumerable<CalcZeitraum> zeitraeume);
 			bool IsSummeEbVortragKontenBewegt(IEnumerable<CalcZeitraum> zeitraeume);
 			decimal? GetWertEx(CalcZeitraum zr);
+
+			// read by the report calculator (025); WertBase holds them (GliederungCalculator.Report.cs)
+			int Ebene { get; }
+			bool IsForceWithTotalZero { get; }
 		}
 
 

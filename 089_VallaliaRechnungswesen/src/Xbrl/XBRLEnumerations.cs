@@ -101,6 +101,9 @@ namespace Vallalia.Rechnungswesen.Xbrl
         Inhaltsverzeichnis = 34, // guess: appended for 087 XbrlValuesManager
         AusgewählteKennzahlen = 35, // guess: appended for 087 XbrlValuesManager
         EmbeddedNonNumeric = 36, // guess: appended for 087 UeberleitungsManager
+        AktivaCapitalAccount, // guess: appended for 025
+        AktivRechnungsabgrenzungsposten, // guess: appended for 025
+        PassivRechnungsabgrenzungsposten, // guess: appended for 025
     }
 
 

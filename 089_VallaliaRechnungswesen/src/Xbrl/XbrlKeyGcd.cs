@@ -541,6 +541,10 @@ namespace Vallalia.Rechnungswesen.Xbrl {
 		GuV,
 		GuVTabelle,
 		GuVPosition,
+		BesondereBuchwerte, // guess: appended for 025
+		BesondereBuchwerte03, // guess: appended for 025
+		ErbschaftsteuerlicheBuchwerte, // guess: appended for 025
+		ErbschaftsteuerlicheBuchwerte03, // guess: appended for 025
 	}
 
 	/// <summary>

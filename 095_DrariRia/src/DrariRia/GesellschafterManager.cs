@@ -103,6 +103,17 @@ namespace DrariRia
                 LoadGesellschafterKonten(g, reload);
         }
 
+        /// <summary>
+        /// Speichert die Konten eines Gesellschafters, wie sie in der Liste stehen: neue, geänderte und zum Löschen markierte
+        /// (Aufrufer: 087 GewManager, KKEManager).
+        /// </summary>
+        public void SaveGesellschafterKonten(System.Collections.Generic.IEnumerable<GesellschafterKonto> konten)
+        {
+            if (konten == null)
+                throw new ArgumentNullException(nameof(konten));
+            GetManager<GesellschafterKontoManager>().Save(konten);
+        }
+
         private sealed class GesellschafterKontoManager : ManagerBase<GesellschafterKonto>
         {
             public GesellschafterKontoManager(ManagerPool pool)

@@ -3,6 +3,9 @@ namespace Vallalia.ComponentModel {
 	[Serializable]
 	public class StatusChangedEventArgs : EventArgs 
 	{
+		/// <summary>PercentComplete that leaves the shown progress as it is (095's progress handlers: -1).</summary>
+		public const int DontChangeProgess = -1;
+
 		public StatusChangedEventArgs(string statusText, int percentComplete)
 		{
 			this.StatusText = statusText;

@@ -42,6 +42,7 @@ namespace SpreadsheetGear.Implementation
         IWorksheet IWorksheets.this[int index] => Sheets[index];
         IWorksheet IWorksheets.this[string name] => Sheets.FirstOrDefault(s => string.Equals(s.Name, name, StringComparison.OrdinalIgnoreCase));
         IWorksheet IWorksheets.Add() => AddSheet();
+        bool IWorksheets.Contains(IWorksheet worksheet) => worksheet is Worksheet sheet && Sheets.Contains(sheet);
         IEnumerator IEnumerable.GetEnumerator() => Sheets.GetEnumerator();
 
         int INames.Count => NameList.Count;

@@ -16,5 +16,6 @@ namespace Vallalia.Rechnungswesen
         Angelegt = 5, // guess: appended for 087 GliederungCalculator
         Anzeige = 6, // guess: appended for 087 GliederungCalculator
         LetztesCheckdatumVorgabekonten = 7, // guess: appended for 087 GliederungCalculator
+        Debitor, // guess: appended for 025
     }
 }

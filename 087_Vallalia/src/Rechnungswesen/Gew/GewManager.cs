@@ -398,7 +398,7 @@ namespace Vallalia.Rechnungswesen.Gew
                     GewVerteilung verteilung = new GewVerteilung(mandant);
                     ((System.ComponentModel.ISupportInitialize)(verteilung)).BeginInit();
                     GewinnverteilungManager.LoadFromReader(dr, verteilung);
-                    verteilung.ClearValues(false);
+                    verteilung.ClearValues(false, null);
                     ((System.ComponentModel.ISupportInitialize)(verteilung)).EndInit();
 
                     // Only the first row per GesellschafterId is kept, and later rows for the same
@@ -491,7 +491,7 @@ namespace Vallalia.Rechnungswesen.Gew
                 return false;
             }
             // Konten sind hier nur für Ergänzung möglich
-            if (GesellschafterKontoart.Undefiniert == GetGesellschafterKontoArt(feld))
+            if (GesellschafterKontoart.Unbekannt == GetGesellschafterKontoArt(feld))
             {
                 return false;
             }
@@ -563,7 +563,7 @@ namespace Vallalia.Rechnungswesen.Gew
             }
 
             // Konten sind hier nur für Ergänzung möglich
-            if (GesellschafterKontoart.Undefiniert == GetGesellschafterKontoArt(feld))
+            if (GesellschafterKontoart.Unbekannt == GetGesellschafterKontoArt(feld))
             {
                 return false;
             }
@@ -613,7 +613,7 @@ namespace Vallalia.Rechnungswesen.Gew
             //    und neu angelegt -> die Konten haben aber eine neue Primärschlüsselid
             GesellschafterKontoart kontoArt = GetGesellschafterKontoArt(feld);
             // Fields without a Kontoart leave the partner's accounts and the database untouched.
-            if (GesellschafterKontoart.Undefiniert == kontoArt)
+            if (GesellschafterKontoart.Unbekannt == kontoArt)
             {
                 return;
             }
@@ -767,11 +767,11 @@ namespace Vallalia.Rechnungswesen.Gew
         {
             if (!GewVerteilung.CanAddRemoveKonten(feld))
             {
-                return GesellschafterKontoart.Undefiniert;
+                return GesellschafterKontoart.Unbekannt;
             }
 
             
-            GesellschafterKontoart kontoart = GesellschafterKontoart.Undefiniert;
+            GesellschafterKontoart kontoart = GesellschafterKontoart.Unbekannt;
             // Each field that allows accounts maps to exactly one Kontoart, which lets
             // AssignGesellschafterDbKonten match partner accounts by Kontoart alone. A field
             // allowed by CanAddRemoveKonten but not listed here still yields Undefiniert.
@@ -799,7 +799,7 @@ namespace Vallalia.Rechnungswesen.Gew
                     kontoart = GesellschafterKontoart.EigenverguetungOhneBetrag;
                     break;
                 default:
-                    kontoart = GesellschafterKontoart.Undefiniert;
+                    kontoart = GesellschafterKontoart.Unbekannt;
                     break;
             }
 
@@ -820,7 +820,7 @@ namespace Vallalia.Rechnungswesen.Gew
                 GesellschafterKontoart kontoArt = GetGesellschafterKontoArt(feld);
                 // The result has a key, possibly holding an empty dictionary, for every field with
                 // a Kontoart. Fields without one get no key.
-                if (GesellschafterKontoart.Undefiniert == kontoArt) { continue; }
+                if (GesellschafterKontoart.Unbekannt == kontoArt) { continue; }
                 result.Add(feld, GetKonten(sachkonten, ges, new GesellschafterKontoart[] { kontoArt }));
             }
 

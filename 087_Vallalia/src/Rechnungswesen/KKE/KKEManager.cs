@@ -80,7 +80,7 @@ namespace Vallalia.Rechnungswesen.KKE
 				throw new ArgumentNullException(nameof(mandant));
 			if (stichtag == DateTime.MinValue)
 				throw new ArgumentException("Keinen Stichtag angegeben.", nameof(stichtag));
-			if (typ != BuchungBilanzTypen.Handels && typ != BuchungBilanzTypen.Steuer)
+			if (typ != BuchungBilanzTypen.Handelsbilanz && typ != BuchungBilanzTypen.Steuerbilanz)
 				throw new ArgumentException("Typ nicht Handels- oder Steuerbilanz", nameof(typ));
 			
 			// The permission is checked before any data is loaded.
@@ -126,7 +126,7 @@ namespace Vallalia.Rechnungswesen.KKE
 			// Keeps only partners flagged Haftend whose HaftendArt is Haftend or Komplementaer.
 			// These are the only two keys used for the account-kind lists in the private
 			// Calculate.
-			gesellschafter.RemoveAll(x => !x.Haftend || (x.HaftendArt != GesellschafterHaftungsart.Haftend && x.HaftendArt != GesellschafterHaftungsart.Komplementaer));
+			gesellschafter.RemoveAll(x => !x.Haftend || (x.HaftendArt != GesellschafterHaftungsart.Teilhafter && x.HaftendArt != GesellschafterHaftungsart.Vollhafter));
 			if (gesellschafter.Count > 0)
 			{
 				// Partners are added in order of Nummer.
@@ -169,13 +169,13 @@ namespace Vallalia.Rechnungswesen.KKE
 			var kontenartenAll = new List<KKEKontenarten>();
 			var kontenartenGesellschafter = new Dictionary<GesellschafterHaftungsart, List<KKEKontenarten>>
 			{
-				{ GesellschafterHaftungsart.Haftend, new List<KKEKontenarten>() },
-				{ GesellschafterHaftungsart.Komplementaer, new List<KKEKontenarten>() }
+				{ GesellschafterHaftungsart.Teilhafter, new List<KKEKontenarten>() },
+				{ GesellschafterHaftungsart.Vollhafter, new List<KKEKontenarten>() }
 			};
 			var kontenartenAndere = new Dictionary<GesellschafterHaftungsart, List<KKEKontenarten>>
 			{
-				{ GesellschafterHaftungsart.Haftend, new List<KKEKontenarten>() },
-				{ GesellschafterHaftungsart.Komplementaer, new List<KKEKontenarten>() }
+				{ GesellschafterHaftungsart.Teilhafter, new List<KKEKontenarten>() },
+				{ GesellschafterHaftungsart.Vollhafter, new List<KKEKontenarten>() }
 			};
 			// One account kind can fall into both the Haftend and the Komplementaer list.
 			foreach (KKEKontenarten ka in KKEKontenarten.GetKontenarten(mandant.Wirtschaftsjahr.EBilanzVersion))
@@ -185,17 +185,17 @@ namespace Vallalia.Rechnungswesen.KKE
 				// kontenartenGesellschafter.
 				if (ka.IsFremdkapital)
 				{
-					if (ka.Haftungsart.Contains(GesellschafterHaftungsart.Haftend))
-						kontenartenAndere[GesellschafterHaftungsart.Haftend].Add(ka);
-					if (ka.Haftungsart.Contains(GesellschafterHaftungsart.Komplementaer))
-						kontenartenAndere[GesellschafterHaftungsart.Komplementaer].Add(ka);
+					if (ka.Haftungsart.Contains(GesellschafterHaftungsart.Teilhafter))
+						kontenartenAndere[GesellschafterHaftungsart.Teilhafter].Add(ka);
+					if (ka.Haftungsart.Contains(GesellschafterHaftungsart.Vollhafter))
+						kontenartenAndere[GesellschafterHaftungsart.Vollhafter].Add(ka);
 				}
 				else
 				{
-					if (ka.Haftungsart.Contains(GesellschafterHaftungsart.Haftend))
-						kontenartenGesellschafter[GesellschafterHaftungsart.Haftend].Add(ka);
-					if (ka.Haftungsart.Contains(GesellschafterHaftungsart.Komplementaer))
-						kontenartenGesellschafter[GesellschafterHaftungsart.Komplementaer].Add(ka);
+					if (ka.Haftungsart.Contains(GesellschafterHaftungsart.Teilhafter))
+						kontenartenGesellschafter[GesellschafterHaftungsart.Teilhafter].Add(ka);
+					if (ka.Haftungsart.Contains(GesellschafterHaftungsart.Vollhafter))
+						kontenartenGesellschafter[GesellschafterHaftungsart.Vollhafter].Add(ka);
 				}
 			}
 
@@ -863,7 +863,7 @@ namespace Vallalia.Rechnungswesen.KKE
                 // changed; Changed is then reset.
                 if (ges.Gesellschafter.Changed)
 				{
-					this.Pool.GetManager<GesellschafterBaseManager>().UpdateExisting(ges.Gesellschafter);
+					this.Pool.GetManager<GesellschafterManager>().UpdateExisting(ges.Gesellschafter);
 					ges.Gesellschafter.Changed = false;
 				}
 			}
@@ -887,14 +887,14 @@ namespace Vallalia.Rechnungswesen.KKE
 
 			Dictionary<long, Kontowert> ret = new Dictionary<long, Kontowert>();
 			// Handels is the default for any type not listed below.
-			KontenwertArt ktoArt = KontenwertArt.TaaHandelsrecht;
+			KontenwertArt ktoArt = KontenwertArt.Bilanz;
 			switch (mand.Typ)
 			{
-				case BuchungBilanzTypen.Handels:
-					ktoArt = KontenwertArt.TaaHandelsrecht;
+				case BuchungBilanzTypen.Handelsbilanz:
+					ktoArt = KontenwertArt.Bilanz;
 					break;
-				case BuchungBilanzTypen.Steuer:
-					ktoArt = KontenwertArt.TaaSteuerecht;
+				case BuchungBilanzTypen.Steuerbilanz:
+					ktoArt = KontenwertArt.BilanzST;
 					break;
 				case BuchungBilanzTypen.Informativ:
 					ktoArt = KontenwertArt.Zentralbilanz;
