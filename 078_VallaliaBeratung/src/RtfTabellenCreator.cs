@@ -164,6 +164,15 @@ namespace Vallalia.Beratung
             get { return this.rowsLineBottomExt; }
         }
 
+        /// <summary>
+        /// The cell values of the table by column and row key (rows by their key as text), for callers that lay the
+        /// table out themselves (025 ReportDataManager.IabListe).
+        /// </summary>
+        public Dictionary<SpaltenDefinition, Dictionary<String, Zellenwert>> TabellenWerte
+        {
+            get { return this.spaltenBetraege; }
+        }
+
         public Dictionary<String, Font> RowsDisplayFontExt
         {
             get { return this.rowsDisplayFontExt; }

@@ -267,7 +267,7 @@ namespace Vallalia.Rechnungswesen.Data
 
 					if (column.ReportColumn.Type == ReportColumnType.Hinweistext)
                     {
-						row.Table.GetCell(row, column).Value = ((GliederungXbrlWert)xv).Hinweis;
+						row.Table.GetCell(row, column).Value = xv.Footnote; // this version keeps the note of a value as its Footnote
 					}
                     else if (column.ReportColumn.Type == ReportColumnType.Bezeichnung2)
                     {

@@ -24,7 +24,7 @@ namespace Vallalia.Rechnungswesen.Data
 
 				ZahlungsbelegSearchParameters param = new ZahlungsbelegSearchParameters()
 				{
-					KontoTyp = (KontenTypen)((int)settingsFibu.ListeOpos.Kontentyp - 1),
+					KontoTypen = new[] { (KontenTypen)((int)settingsFibu.ListeOpos.Kontentyp - 1) },
 					KontoVon = settingsFibu.ListeOpos.KontoNrVon > 0 ? settingsFibu.ListeOpos.KontoNrVon.ToString() : string.Empty,
 					KontoBis = settingsFibu.ListeOpos.KontoNrBis > 0 ? settingsFibu.ListeOpos.KontoNrBis.ToString() : string.Empty,
 					Stichtag = TableList.Stichtag,

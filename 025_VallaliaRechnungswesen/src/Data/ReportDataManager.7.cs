@@ -246,7 +246,7 @@ namespace Vallalia.Rechnungswesen.Data
                     {
                         if (bereich.EStPosGuid == settingsAfA.ESt.EStGuid)
                         {
-                            var helper = new SumHelper(bereich, settingsAfA.ESt.Anlage);
+                            var helper = new SumHelper(bereich, (Vallalia.Anlag.Lib.Anlagen)settingsAfA.ESt.AfaAnlage);
                             foreach (var wg in bereich.GetWirtschaftsgueter(settingsAfA.ESt.Steuerart))
                             {
                                 wirtschaftsgueter.Add(new KeyValuePair<AfaWirtschaftsgut, SumHelper>(wg, helper));

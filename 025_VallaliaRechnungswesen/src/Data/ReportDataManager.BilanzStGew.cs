@@ -103,7 +103,7 @@ namespace Vallalia.Rechnungswesen.Data
 				GliederungCalculator.CalcZeitraum cz = new GliederungCalculator.CalcZeitraum(TableList.Wirtschaftsjahr.Beginndatum, TableList.Wirtschaftsjahr.Endedatum, kwa);
 				if (!gcTaxo.IsLoaded(cz))
 				{
-					gcTaxo.Load(cz, DataManager.Pool, DataManager.PoolVb, TableList.Stichtag);
+					gcTaxo.Load(cz, DataManager.Pool, TableList.Stichtag);
 				}
 				decimal? wert = null;
 				// Account-value columns are computed without the e-filing values. E-filing columns

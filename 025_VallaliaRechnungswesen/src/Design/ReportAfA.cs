@@ -55,6 +55,12 @@ namespace Vallalia.Rechnungswesen.Design
         /// <summary>Which assets the list shows (all, with or without investment deduction).</summary>
         public ReportAfAWgSources WgSource { get; set; }
 
+        /// <summary>
+        /// Month columns of the asset list show the month's stock (CheckLoadAfaBuchung's wertFuerMonat) instead of the
+        /// fiscal year's value up to the month. Default false (guess: written from its caller ReportDataManager.7; nothing sets it).
+        /// </summary>
+        public bool FuerAuswertung { get; set; }
+
         /// <summary>A column of the investment deduction (IAB) family.</summary>
         public bool IsIABColumn(ReportColumnType column)
         {

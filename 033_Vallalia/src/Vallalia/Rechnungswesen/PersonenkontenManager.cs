@@ -109,6 +109,77 @@ namespace Vallalia.Rechnungswesen
             return result;
         }
 
+        /// <summary>
+        /// Die Personenkonten mit den Ids als Konten nach Id, mit <paramref name="loadDaten"/> samt ihren datierten Daten.
+        /// Aufrufer: 025 ReportDataManager.FibuOpos.
+        /// </summary>
+        public Dictionary<long, Konto> LoadKonten(IEnumerable<long> ids, bool loadDaten)
+        {
+            long[] list = (ids ?? Enumerable.Empty<long>()).Distinct().ToArray();
+            var result = new Dictionary<long, Konto>();
+            if (list.Length == 0)
+                return result;
+            List<Personenkonto> konten = LoadWhere("id IN (" + SachkontenManager.Placeholders("id", list.Length) + ")", list.Cast<object>().ToArray()).Values.ToList();
+            if (loadDaten)
+                LoadPersonenkontodaten(konten);
+            foreach (Personenkonto konto in konten)
+                result[konto.Id] = konto;
+            return result;
+        }
+
+        /// <summary>
+        /// Die Fassungen der Personenkonten des Typs (mit <paramref name="kontoIds"/> nur dieser Konten) des Mandanten: je
+        /// datierter Daten bis zum <paramref name="stichtag"/> eine <see cref="PersonenkontoHistory"/> (Schlüssel: Id der Daten),
+        /// mit <paramref name="mitBankverbindung"/> samt ihren Bankverbindungen. Aufrufer: 025 ReportDataManager.StammPersonenkonten.
+        /// </summary>
+        public Dictionary<long, PersonenkontoHistory> LoadHistoryMandant(long mandantId, DateTime stichtag, KontenTypen typ, bool mitBankverbindung,
+            IEnumerable<long> kontoIds)
+        {
+            long[] ids = (kontoIds ?? Enumerable.Empty<long>()).Distinct().ToArray();
+            List<Personenkonto> konten;
+            if (ids.Length > 0)
+            {
+                var values = new List<object> { mandantId };
+                values.AddRange(ids.Cast<object>());
+                konten = LoadWhere("mandantid = @MandantId AND id IN (" + SachkontenManager.Placeholders("id", ids.Length) + ")", values.ToArray()).Values.ToList();
+            }
+            else
+            {
+                konten = LoadWhere("mandantid = @MandantId AND typ = @Typ", mandantId, typ).Values.ToList();
+            }
+            Dictionary<long, List<Personenkontodaten>> daten = GetManager<PersonenkontodatenManager>().LoadByKonten(konten.Select(k => k.Id));
+
+            var bankverbindungen = new Dictionary<long, DrariRia.Bankverbindung>();
+            if (mitBankverbindung)
+            {
+                long[] bankIds = daten.Values.SelectMany(l => l).SelectMany(d => new[] { d.Bankverbindung1Id, d.Bankverbindung2Id,
+                    d.Bankverbindung3Id, d.Bankverbindung4Id, d.Bankverbindung5Id }).Where(id => id > 0).Distinct().ToArray();
+                if (bankIds.Length > 0)
+                    bankverbindungen = GetManager<DrariRia.BankverbindungManager>().LoadList<DrariRia.Bankverbindung>(bankIds, null, false);
+            }
+
+            var result = new Dictionary<long, PersonenkontoHistory>();
+            foreach (Personenkonto konto in konten)
+            {
+                if (!daten.TryGetValue(konto.Id, out List<Personenkontodaten> fassungen))
+                    continue;
+                foreach (Personenkontodaten d in fassungen.Where(f => f.GueltigAb <= stichtag).OrderBy(f => f.GueltigAb))
+                {
+                    d.SetKonto(konto, false);
+                    result[d.Id] = mitBankverbindung
+                        ? new PersonenkontoHistory(konto, d, Find(bankverbindungen, d.Bankverbindung1Id), Find(bankverbindungen, d.Bankverbindung2Id),
+                            Find(bankverbindungen, d.Bankverbindung3Id), Find(bankverbindungen, d.Bankverbindung4Id), Find(bankverbindungen, d.Bankverbindung5Id))
+                        : new PersonenkontoHistory(konto, d);
+                }
+            }
+            return result;
+        }
+
+        private static DrariRia.Bankverbindung Find(Dictionary<long, DrariRia.Bankverbindung> bankverbindungen, long id)
+        {
+            return bankverbindungen.TryGetValue(id, out DrariRia.Bankverbindung b) ? b : null;
+        }
+
         /// <summary>Die Ids der Personenkonten (Debitoren und Kreditoren) des Mandanten nach ihrer Nummer als Text; bei doppelter Nummer die kleinste Id.</summary>
         public Dictionary<string, long> LoadPersonenkontonummern(long mandantId)
         {

@@ -43,6 +43,27 @@ namespace Vallalia.Rechnungswesen
         }
 
         /// <summary>
+        /// Lädt die Person der Daten mit ihrer Anschrift (Wohnort der natürlichen, Unternehmen der juristischen
+        /// Person); eine schon geladene Person nur mit <paramref name="reload"/> neu. Aufrufer: 025 ReportDataManager.FibuOpos.
+        /// </summary>
+        public void LoadPersonEx(Personenkontodaten daten, bool reload)
+        {
+            if (daten == null)
+                throw new ArgumentNullException(nameof(daten));
+            if (daten.PersonLoaded && !reload)
+                return;
+            bool changed = daten.Changed;
+            DrariRia.Person person = daten.PersonId == 0 ? null : GetManager<DrariRia.PersonManager>().LoadPerson(daten.PersonId);
+            if (person is DrariRia.NatuerlichePerson np)
+                GetManager<DrariRia.NatuerlichePersonManager>().LoadAnschriftWohnort(np, reload);
+            else if (person is DrariRia.JuristischePerson jp)
+                GetManager<DrariRia.JuristischePersonManager>().LoadAnschriftUntern(jp, reload);
+            daten.Person = person;
+            daten.PersonLoaded = true;
+            daten.Changed = changed;
+        }
+
+        /// <summary>
         /// Lädt das Land der Daten; ein schon geladenes Land nur mit <paramref name="reload"/> neu.
         /// </summary>
         public void LoadLand(Personenkontodaten daten, bool reload = false)

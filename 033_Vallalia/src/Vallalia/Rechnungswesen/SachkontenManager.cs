@@ -179,6 +179,27 @@ namespace Vallalia.Rechnungswesen
             return result;
         }
 
+        /// <summary>
+        /// Die Fassungen der Sachkonten des Mandanten (mit <paramref name="kontoIds"/> nur dieser Konten): je datierter Daten
+        /// bis zum <paramref name="stichtag"/> eine <see cref="SachkontoHistory"/> (Schlüssel: Id der Daten), mit
+        /// <paramref name="mitDavonPositionen"/> nach dem Laden der Davon-Positionen. Aufrufer: 025 ReportDataManager.StammSachkonten.
+        /// </summary>
+        public Dictionary<long, SachkontoHistory> LoadHistoryMandant(long mandantId, DateTime stichtag, bool mitDavonPositionen, IEnumerable<long> kontoIds)
+        {
+            long[] ids = (kontoIds ?? Enumerable.Empty<long>()).Distinct().ToArray();
+            List<Sachkonto> konten = (ids.Length > 0 ? LoadSachkonten(ids).Values.Where(k => k.MandantId == mandantId) : LoadSachkontenMandant(mandantId)).ToList();
+            if (mitDavonPositionen)
+                LoadSachkontodatenDavonPositionen(konten, false);
+
+            var result = new Dictionary<long, SachkontoHistory>();
+            foreach (Sachkonto konto in konten)
+            {
+                foreach (Sachkontodaten d in konto.Daten.Where(f => f.GueltigAb <= stichtag).OrderBy(f => f.GueltigAb))
+                    result[d.Id] = new SachkontoHistory(konto, d);
+            }
+            return result;
+        }
+
         /// <summary>Lädt die datierten Daten der Konten.</summary>
         public void LoadSachkontodaten(IEnumerable<Sachkonto> konten, System.Threading.CancellationToken cancellationToken = default)
         {
