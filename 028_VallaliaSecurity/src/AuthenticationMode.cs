@@ -53,5 +53,8 @@ namespace Vallalia.Security
 		Vallalia = ClassicFileFallback, // guess: for 113 KundeninfoSyncManager
 		Connector = 20, // guess: appended for 095 EditKundeninfoPersonExControl (the mode that subscribes to change broadcasts)
 		AuthenticateServerUsingAnmeldung = ClassicASP, // guess: for 015 AnlagDokumentActivator (its /asp switch)
+		Applet = 21, // guess: appended for 025 ReportDataManager
+		Local = ClassicSachbearbeiter, // guess: for 025 ReportManager (the classic clerk logon, as 095 reads Lokal)
+		Online = WebUser, // guess: for 025 ReportManager (the online client, as 095 reads Online)
 	}
 }

@@ -12,14 +12,12 @@ using Vallalia.OutputControls;
 using Vallalia.OutputControls.Lib;
 using Vallalia.Rechnungswesen.Design;
 using Vallalia.Rechnungswesen.Lib;
-using Vallalia.Resources;
 using DrariRia;
 using DrariRia.Lib;
 using Vallalia.Telecash;
 using Vallalia.Utils;
 using Hyperion.Controls;
 using Hyperion.DataProvider;
-using LocalResources = Vallalia.Rechnungswesen.BusinessObjects.Resources;
 
 namespace Vallalia.Rechnungswesen.Data
 {
@@ -248,7 +246,7 @@ namespace Vallalia.Rechnungswesen.Data
                     {
                         if (bereich.EStPosGuid == settingsAfA.ESt.EStGuid)
                         {
-                            var helper = new SumHelper(bereich, settingsAfA.ESt.Anlage);
+                            var helper = new SumHelper(bereich, (Vallalia.Anlag.Lib.Anlagen)settingsAfA.ESt.AfaAnlage);
                             foreach (var wg in bereich.GetWirtschaftsgueter(settingsAfA.ESt.Steuerart))
                             {
                                 wirtschaftsgueter.Add(new KeyValuePair<AfaWirtschaftsgut, SumHelper>(wg, helper));

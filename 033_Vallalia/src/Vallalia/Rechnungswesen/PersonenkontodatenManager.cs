@@ -43,15 +43,24 @@ namespace Vallalia.Rechnungswesen
         }
 
         /// <summary>
-        /// Lädt die Person der Daten mit ihren Daten (Name, Anrede), wie die Maske sie zeigt; eine schon geladene nur mit
-        /// <paramref name="reload"/> neu. Aufrufer der folgenden Load-Methoden: 095 PersonenkontoForm.
+        /// Lädt die Person der Daten mit ihrer Anschrift (Wohnort der natürlichen, Unternehmen der juristischen
+        /// Person); eine schon geladene Person nur mit <paramref name="reload"/> neu. Aufrufer: 025 ReportDataManager.FibuOpos, 095 PersonenkontoForm (auch der folgenden Load-Methoden).
         /// </summary>
         public void LoadPersonEx(Personenkontodaten daten, bool reload = false)
         {
-            if (Skip(daten, daten?.PersonLoaded, reload))
+            if (daten == null)
+                throw new ArgumentNullException(nameof(daten));
+            if (daten.PersonLoaded && !reload)
                 return;
-            daten.SetPerson(daten.PersonId == 0 ? null : GetManager<DrariRia.PersonManager>().LoadPerson(daten.PersonId), false);
+            bool changed = daten.Changed;
+            DrariRia.Person person = daten.PersonId == 0 ? null : GetManager<DrariRia.PersonManager>().LoadPerson(daten.PersonId);
+            if (person is DrariRia.NatuerlichePerson np)
+                GetManager<DrariRia.NatuerlichePersonManager>().LoadAnschriftWohnort(np, reload);
+            else if (person is DrariRia.JuristischePerson jp)
+                GetManager<DrariRia.JuristischePersonManager>().LoadAnschriftUntern(jp, reload);
+            daten.Person = person;
             daten.PersonLoaded = true;
+            daten.Changed = changed;
         }
 
         /// <summary>Lädt das Konsolidierungskonto der Daten (ein Sachkonto; guess: kein Personenkonto).</summary>
