@@ -112,7 +112,7 @@ namespace Vallalia.Stamm.Kanzlei
 			{
 				// An entry counts as active when it has no end date, carries the null-date marker,
 				// or ends after its next due date.
-				sql += "(EndeDatum IS NULL OR EndeDatum = @NullDatum OR EndeDatum > NaechsterTermin) AND ";
+				sql += "(EndeDatum IS NULL OR EndeDatum = ? OR EndeDatum > NaechsterTermin) AND ";
 				param.Add(Vallalia.Stamm.NullDate.Value);
 			}
 			if (onlyArtikelNummer != null && onlyArtikelNummer.Length > 0)
@@ -127,8 +127,7 @@ namespace Vallalia.Stamm.Kanzlei
 				}
 				if (l.Count > 0)
 				{
-					int n = 0;
-					sql += "Artikel IN (" + string.Join(", ", l.ConvertAll(s => "@Artikel" + n++)) + ") AND ";
+					sql += "Artikel IN (" + string.Join(", ", l.ConvertAll(s => "?")) + ") AND ";
 					param.AddRange(l);
 				}
 			}
