@@ -4,12 +4,14 @@ using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Tcp;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
+using Vallalia.Config;
 
 namespace Vallalia.Kanzlei {
 	/// <summary>
 	/// Client side of the document indexing service: its version, the WCF binding and address of the service's manager
 	/// endpoint, and the remoting channel to the older service versions. Written for this build from its caller
-	/// (069 UpdateClient); only the members it calls.
+	/// (069 UpdateClient) and 073 IndexingServiceComClient (text extraction through the service); only the members they
+	/// call.
 	/// </summary>
 	public partial class IndexingServiceClient {
 		private static readonly object channelLock = new object();
@@ -19,6 +21,53 @@ namespace Vallalia.Kanzlei {
 		/// Component version of the indexing service this client belongs to.
 		/// </summary>
 		public static readonly Version ServiceLibVersion = new Version(AppInfo.ServiceLibVersionString);
+
+		private readonly ChannelFactory<IIndexingServiceManager> factory;
+
+		/// <summary>
+		/// Client of the service that <paramref name="cfg"/> names (DocIndexingServer, DocIndexingServicePort).
+		/// </summary>
+		public IndexingServiceClient(VallaliaCfg cfg) {
+			if (cfg == null)
+				throw new ArgumentNullException(nameof(cfg));
+			factory = new ChannelFactory<IIndexingServiceManager>(CreateClientBinding(),
+				new EndpointAddress(GetServiceUri(cfg.DocIndexingServer, cfg.DocIndexingServicePort)));
+		}
+
+		/// <summary>
+		/// True if the service has a filter that extracts the text of files with <paramref name="extension"/>.
+		/// </summary>
+		public bool HasFilterForExtension(string extension) {
+			return Call(service => service.HasFilterForExtension(extension));
+		}
+
+		/// <summary>
+		/// The plain text the service extracts from <paramref name="content"/>, a file of type <paramref name="extension"/>.
+		/// </summary>
+		public string GetPlainText(byte[] content, string extension) {
+			return Call(service => service.GetPlainText(content, extension));
+		}
+
+		/// <summary>
+		/// One call on a channel of its own; a service that is too busy gives a <see cref="TooManyRequestsException"/>.
+		/// </summary>
+		private T Call<T>(Func<IIndexingServiceManager, T> call) {
+			IIndexingServiceManager service = factory.CreateChannel();
+			var channel = (IClientChannel)service;
+			try {
+				T result = call(service);
+				channel.Close();
+				return result;
+			}
+			catch (ServerTooBusyException ex) {
+				channel.Abort();
+				throw new TooManyRequestsException(ex.Message, ex);
+			}
+			catch {
+				channel.Abort();
+				throw;
+			}
+		}
 
 		/// <summary>
 		/// Binding of the service's manager endpoint.
