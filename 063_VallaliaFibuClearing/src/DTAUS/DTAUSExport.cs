@@ -8,7 +8,6 @@ using Vallalia.Common.Controls.Printing;
 using Vallalia.Connector;
 using Vallalia.Data;
 using Vallalia.DataTools;
-using Vallalia.Fibu.Common;
 using Vallalia.Interop.Fibu;
 using Vallalia.Kanzlei.Portal;
 using Vallalia.Rechnungswesen.Buchen;

@@ -89,7 +89,7 @@ namespace Vallalia.Export
 
         internal static bool SendMail(string vallaliaLw, uint mandant, out string errorText)
         {
-            return Tools.SendMail(VallaliaLizenz.KanzleiGuid(vallaliaLw), mandant, out errorText);
+            return Vallalia.Common.Tools.SendMail(VallaliaLizenz.KanzleiGuid(vallaliaLw), mandant, out errorText);
         }
 
         private static bool LoginMandant(int mandantNummer)
