@@ -8,24 +8,23 @@ using Vallalia.Config;
 
 namespace Vallalia.Kanzlei {
 	/// <summary>
-	/// Client side of the document indexing service: its version, the WCF binding and address of the service's manager
-	/// endpoint, and the remoting channel to the older service versions. Written for this build from its caller
-	/// (069 UpdateClient) and 073 IndexingServiceComClient (text extraction through the service); only the members they
-	/// call.
+	/// Client des Dokument-Indizierungsdienstes: seine Version, Binding und Adresse des Manager-Endpunkts des Dienstes
+	/// und der Remoting-Kanal zu den älteren Dienstversionen. Für diesen Build aus den Aufrufern geschrieben (069
+	/// UpdateClient, 073 IndexingServiceComClient für die Textextraktion); nur die Member, die sie rufen.
 	/// </summary>
 	public partial class IndexingServiceClient {
 		private static readonly object channelLock = new object();
 		private static System.Runtime.Remoting.Channels.IChannel clientChannel;
 
 		/// <summary>
-		/// Component version of the indexing service this client belongs to.
+		/// Komponentenversion des Indizierungsdienstes, zu dem dieser Client gehört.
 		/// </summary>
 		public static readonly Version ServiceLibVersion = new Version(AppInfo.ServiceLibVersionString);
 
 		private readonly ChannelFactory<IIndexingServiceManager> factory;
 
 		/// <summary>
-		/// Client of the service that <paramref name="cfg"/> names (DocIndexingServer, DocIndexingServicePort).
+		/// Client des Dienstes, den <paramref name="cfg"/> nennt (DocIndexingServer, DocIndexingServicePort).
 		/// </summary>
 		public IndexingServiceClient(VallaliaCfg cfg) {
 			if (cfg == null)
@@ -35,21 +34,21 @@ namespace Vallalia.Kanzlei {
 		}
 
 		/// <summary>
-		/// True if the service has a filter that extracts the text of files with <paramref name="extension"/>.
+		/// True, wenn der Dienst einen Filter hat, der den Text von Dateien mit <paramref name="extension"/> liest.
 		/// </summary>
 		public bool HasFilterForExtension(string extension) {
 			return Call(service => service.HasFilterForExtension(extension));
 		}
 
 		/// <summary>
-		/// The plain text the service extracts from <paramref name="content"/>, a file of type <paramref name="extension"/>.
+		/// Der reine Text, den der Dienst aus <paramref name="content"/> liest, einer Datei vom Typ <paramref name="extension"/>.
 		/// </summary>
 		public string GetPlainText(byte[] content, string extension) {
 			return Call(service => service.GetPlainText(content, extension));
 		}
 
 		/// <summary>
-		/// One call on a channel of its own; a service that is too busy gives a <see cref="TooManyRequestsException"/>.
+		/// Ein Aufruf über einen eigenen Kanal; ist der Dienst ausgelastet, folgt eine <see cref="TooManyRequestsException"/>.
 		/// </summary>
 		private T Call<T>(Func<IIndexingServiceManager, T> call) {
 			IIndexingServiceManager service = factory.CreateChannel();
@@ -70,26 +69,26 @@ namespace Vallalia.Kanzlei {
 		}
 
 		/// <summary>
-		/// Binding of the service's manager endpoint.
+		/// Binding des Manager-Endpunkts des Dienstes.
 		/// </summary>
 		public static Binding CreateClientBinding() {
-			// guess: plain net.tcp without transport security, as 023's deployment service endpoints
+			// guess: net.tcp ohne Transportsicherheit, wie die Endpunkte des Deployment-Dienstes in 023
 			return new NetTcpBinding(SecurityMode.None) {
 				MaxReceivedMessageSize = int.MaxValue,
 			};
 		}
 
 		/// <summary>
-		/// Address of the service's manager endpoint on <paramref name="host"/>.
+		/// Adresse des Manager-Endpunkts des Dienstes auf <paramref name="host"/>.
 		/// </summary>
 		public static Uri GetServiceUri(string host, int port) {
-			// guess: the path, the contract's name without its interface prefix
+			// guess: der Pfad, der Name des Vertrags ohne das I des Interfaces
 			return new UriBuilder("net.tcp", host, port, "IndexingServiceManager").Uri;
 		}
 
 		/// <summary>
-		/// Registers the remoting TCP client channel (once per process) through which the older service versions are
-		/// reached; <paramref name="timeout"/> in milliseconds.
+		/// Registriert (einmal je Prozess) den Remoting-TCP-Clientkanal, über den die älteren Dienstversionen erreicht
+		/// werden; <paramref name="timeout"/> in Millisekunden.
 		/// </summary>
 		public static void RegisterClientChannel(int timeout) {
 			lock (channelLock) {

@@ -2,8 +2,8 @@ using System;
 
 namespace Vallalia.Kanzlei {
 	/// <summary>
-	/// The document indexing service refuses a request because it is busy; the caller may retry later. Written for
-	/// this build from its caller (073 IndexingServiceComClient.ProcessFile).
+	/// Der Dokument-Indizierungsdienst lehnt eine Anfrage ab, weil er ausgelastet ist; der Aufrufer kann es später
+	/// erneut versuchen. Für diesen Build aus dem Aufrufer geschrieben (073 IndexingServiceComClient.ProcessFile).
 	/// </summary>
 	[Serializable]
 	public class TooManyRequestsException : Exception {

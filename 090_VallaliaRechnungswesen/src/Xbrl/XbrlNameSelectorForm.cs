@@ -7,6 +7,7 @@ using C1.Win.C1FlexGrid;
 using C1.Win.C1Preview;
 using Vallalia.ComponentModel;
 using System.Linq;
+using XbrlNameSelector = Vallalia.Stamm.XBRLNameSelector;
 
 namespace Vallalia.Rechnungswesen.Xbrl
 {
