@@ -158,6 +158,9 @@ namespace Vallalia.FakturaLib
             return laender;
         }
 
+        /// <summary>The settings as loaded (no reload); written for this build from its caller (RechnungsdruckControl).</summary>
+        public Ini GetConfig() => GetConfig(false);
+
         public Ini GetConfig(bool forceReload)
         {
             // GetConfig, SaveConfig and SaveUserConfig share this lock so a reload cannot swap

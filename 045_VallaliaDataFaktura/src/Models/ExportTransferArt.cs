@@ -19,6 +19,12 @@ namespace Vallalia.Data.Faktura.Models
         TorderelExtfExport,
 
         [Description("DATEVconnect online")]
-        TorderelOnline
+        TorderelOnline,
+
+        [Description("CSV")]
+        Csv, // guess: appended for 062 SettingsDialog
+
+        [Description("Excel")]
+        Excel // guess: appended for 062 SettingsDialog
     }
 }

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using DrariRia;
 using Vallalia.Rechnungswesen;
 
@@ -17,7 +19,18 @@ namespace Vallalia.Data.Faktura.Models
                 DbData.Personenkonto = personenkonto;
         }
 
+        /// <summary>A customer with its standard payment days (the net days the customer repository loads it with;
+        /// written for this build from 045's sample invoice).</summary>
+        public Kunde(Personenkonto personenkonto, FakturaKundendatenBase kundendatenBase, short standardnettotage)
+            : this(personenkonto, kundendatenBase)
+        {
+            Nettotage = standardnettotage;
+        }
+
         public FakturaKundendatenBase DbData { get; }
+
+        /// <summary>The days from the invoice date to its due date.</summary>
+        public short Nettotage { get; set; }
 
         public Personenkonto Personenkonto => DbData.Personenkonto;
 
@@ -58,5 +71,22 @@ namespace Vallalia.Data.Faktura.Models
         public string Postleitzahl => Rechnungsanschrift?.PLZ;
 
         public string Ort => Rechnungsanschrift?.Ort;
+
+        /// <summary>The contacts (phone, fax, mail, web) of the customer's person; written for this build from 062's
+        /// customer info, which lists them.</summary>
+        public IEnumerable<Kontakt> Kontakte => (IEnumerable<Kontakt>)PersonDbData?.Kontakte ?? new Kontakt[0];
+
+        public bool HasKontakte => Kontakte.Any();
+
+        /// <summary>The e-mail contact to send invoices to: the one marked standard, else the first (written for this
+        /// build from 062's invoice print view).</summary>
+        public Kontakt StandardeMailAdresse
+        {
+            get
+            {
+                var mails = Kontakte.Where(k => k.Art == Vallalia.Kontaktarten.EMail && !k.Geloescht).ToList();
+                return mails.FirstOrDefault(k => k.Standard) ?? mails.FirstOrDefault();
+            }
+        }
     }
 }

@@ -23,15 +23,16 @@ namespace Vallalia.Data.Faktura.Models
         /// <summary>Der Zeitraum des Wirtschaftsjahres als Text (Beginn - Ende).</summary>
         public string ZeitraumText => Wirtschaftsjahr?.DisplayText ?? string.Empty;
 
-        public long BeginnRechnungsnummer
+        // int as the invoice numbers (062's sample preview hands them to Demo.GetRechnung); stored as long.
+        public int BeginnRechnungsnummer
         {
-            get => DbData.BeginnRechnungsnummer;
+            get => (int)DbData.BeginnRechnungsnummer;
             set => DbData.BeginnRechnungsnummer = value;
         }
 
-        public long BeginnVorlaeufigeRechnungsnummer
+        public int BeginnVorlaeufigeRechnungsnummer
         {
-            get => DbData.BeginnVorlaeufigeRechnungsnummer;
+            get => (int)DbData.BeginnVorlaeufigeRechnungsnummer;
             set => DbData.BeginnVorlaeufigeRechnungsnummer = value;
         }
     }

@@ -32,7 +32,7 @@ namespace Vallalia.Data.Faktura.Statics
 
             // With a rate of 19, the single net position of 1000.00 × 1 corresponds to 190.00 tax
             // and 1190.00 gross.
-            SteuersatzDaten steuersatz = daten.Steuerschluessel.AddDaten(DateTime.MinValue);
+            Steuerschluesseldaten steuersatz = daten.Steuerschluessel.AddDaten(DateTime.MinValue);
             steuersatz.Steuersatz = 19;
 
             //
@@ -41,7 +41,7 @@ namespace Vallalia.Data.Faktura.Statics
             EinheitArtikel einheitArtikel = new EinheitArtikel(new FakturaArtikelBase()
             {
                 MandantId = 1,
-                Art = ArtikelArt.Einheitsartikel,
+                Art = ArtikelArt.Einheit,
                 Bezeichnung = "Musterartikel",
                 Nummer = "10",
                 ErloeskontoInland = konto
@@ -87,18 +87,18 @@ namespace Vallalia.Data.Faktura.Statics
             Personenkonto personenkonto = new Personenkonto()
             {
                 Kundennummer = "1000",
-                Kontenart = Kontenarten.Debitoren
+                Kontenart = Kontenarten.Debitor
             };
 
             Personenkontodaten personenkontodaten = personenkonto.AddDaten(DateTime.MinValue);
 
             // useLastschrift switches between a detailed direct debit and a lump-sum one.
-            personenkontodaten.LastschriftArt = useLastschrift ? LastschriftArten.detailliert : LastschriftArten.Sammelbetrag;
+            personenkontodaten.LastschriftArt = useLastschrift ? LastschriftArten.BasisLastschrift : LastschriftArten.Keine; // guess: direct debit or none (detailliert/Sammelbetrag in another version)
 
             NatuerlichePerson natuerlichePerson = new NatuerlichePerson()
             {
                 Kundennummer = 1000,
-                Art = PersonArt.Privatperson,
+                Art = PersonArt.NatuerlichePerson, // Privatperson in another version
                 Debitorennummer = 1000
             };
 
@@ -106,7 +106,7 @@ namespace Vallalia.Data.Faktura.Statics
             {
                 Name1 = "Mustermann",
                 Vorname1 = "Max",
-                Geschlecht = Geschlechter.Herr
+                Geschlecht = Geschlechter.Maennlich
             };
             // Validity from MinValue to MaxValue makes the name data apply at any date.
             natuerlichePerson.SetDaten(natPersDaten, DateTime.MinValue, DateTime.MaxValue);

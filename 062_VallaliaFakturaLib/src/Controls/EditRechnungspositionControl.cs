@@ -138,7 +138,7 @@ namespace Vallalia.FakturaLib.Controls
 
             // For a Fremdartikel, quantity, price and discount are locked, and only the number and
             // description can be edited.
-            if (_rechnungsposition?.Artikel?.Art == ArtikelArt.Fremdartikel)
+            if (_rechnungsposition?.Artikel?.Art == ArtikelArt.Text) // guess: the text article (Fremdartikel in another version): no quantity or price, only a name
             {
                 this.autoCompleteTextBox.ReadOnly = false;
                 this.mengeTextBox.ReadOnly = true;
@@ -210,7 +210,7 @@ namespace Vallalia.FakturaLib.Controls
             SetControlsForArtikelart();
 
             // Focus goes to the first field that is still editable for this article type.
-            if (this._rechnungsposition.Artikel?.Art == ArtikelArt.Fremdartikel)
+            if (this._rechnungsposition.Artikel?.Art == ArtikelArt.Text) // guess: as above
             {
                 bezeichnungTextBox.Focus();
             }

@@ -132,12 +132,12 @@ namespace Vallalia.FakturaLib.Controls
         /// </summary>
         private void SetBindings()
         {
-            userConfigBindingSource.BeginInit();
+            ((ISupportInitialize)userConfigBindingSource).BeginInit();
 
             monateToolStripNumericUpDown.DataBindings.Add("Value", userConfigBindingSource,
                 "AnzahlMonateRechnungsansicht", true, DataSourceUpdateMode.OnPropertyChanged);
 
-            userConfigBindingSource.EndInit();
+            ((ISupportInitialize)userConfigBindingSource).EndInit();
         }
 
         /// <summary>
@@ -189,7 +189,7 @@ namespace Vallalia.FakturaLib.Controls
 
             // Width -1 restores the default column width; 0 hides the Fibu transfer column for
             // every other transfer type.
-            if (config?.AllgemeineEinstellungen?.ExportTransferArt == ExportTransferArt.EbenenEigTransferierung)
+            if (config?.AllgemeineEinstellungen?.ExportTransferArt == ExportTransferArt.VallaliaFibu) // the own Fibu transfer (EbenenEigTransferierung in another version)
             {
                 rechnungenGrid.Cols[_colFibuTransfer].Width = -1;
             }

@@ -10,7 +10,6 @@ using Vallalia.FakturaLib.Controls.Grid;
 using Vallalia.FakturaLib.Models;
 using Vallalia.IO;
 using Vallalia.ObjectModel;
-using Vallalia.System.Globalization;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
