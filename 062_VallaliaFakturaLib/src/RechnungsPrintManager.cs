@@ -47,7 +47,7 @@ namespace Vallalia.FakturaLib
                 doc.Body.Children.Add(new RenderText(zeile, new Font(FontName, 7f, FontStyle.Underline)));
             }
 
-            foreach (var zeile in GetEmpfaenger(rechnung))
+            foreach (var zeile in GetEmpfaenger(rechnung).Where(z => !string.IsNullOrEmpty(z)))
                 doc.Body.Children.Add(new RenderText(zeile, new Font(FontName, 10f)));
             doc.Body.Children.Add(new RenderText(" "));
 
@@ -218,7 +218,8 @@ namespace Vallalia.FakturaLib
             var row = 1;
             foreach (var position in rechnung.Positionen.Where(p => !p.DbData.Geloescht).OrderBy(p => p.DbData.Position))
             {
-                table.Cells[row, 0].Text = position.DbData.Position.ToString();
+                // Numbered 1..n in line order: a first line keeps the position it was created with (0).
+                table.Cells[row, 0].Text = row.ToString();
                 table.Cells[row, 1].Text = position.Menge.ToString("0.##");
                 table.Cells[row, 2].Text = position.Mengenbezeichnung;
                 table.Cells[row, 3].Text = position.Positionsbezeichnung;
