@@ -4,6 +4,7 @@ using System.ComponentModel;
 using Vallalia.Rechnungswesen.Design;
 using DrariRia;
 using Vallalia.Rechnungswesen;
+using Vallalia;
 
 namespace DrariRia.Update.Report
 {
@@ -29,7 +30,7 @@ namespace DrariRia.Update.Report
       Dictionary<long, HeaderFooterBase> headerFooters = new Dictionary<long, HeaderFooterBase>();
 
       // Berichte exportieren
-      foreach (ReportBaseEx eRep in base.LoadReports(ArchivKennzeichnen.Basis, new ReportTypes[0], null).Values)
+      foreach (ReportBaseEx eRep in base.LoadReports(ArchivKennzeichnen.Basis, new ReportTypes[0]).Values)
       {
         ReportBaseEx cloneRep = (ReportBaseEx)eRep.Clone(true);
         cloneRep.ErstelltVonFirmaId = 0;
@@ -53,8 +54,8 @@ namespace DrariRia.Update.Report
       ReportBilanz repBil = r as ReportBilanz;
       if(repBil != null)
       {
-        if (repBil.BilanzType == ReportBilanzTypes.BilanzKonto ||
-          repBil.BilanzType == ReportBilanzTypes.BilanzListeKapital)
+        if (repBil.BilanzType == ReportBilanzTypes.Gliederung ||
+          repBil.BilanzType == ReportBilanzTypes.Kapitalkontenentwicklung)
         {
           ReportSettingsBilanz settings = ReportUtils.CreateSettings(repBil, true) as ReportSettingsBilanz;
           if (settings != null)
@@ -86,7 +87,7 @@ namespace DrariRia.Update.Report
           HeaderFooterBase test = null;
           if(!hfs.TryGetValue(id, out test))
           {
-            Pool.GetManager<HeaderFooterBaseManager>().LoadList(new long[]{id}).TryGetValue(id, out test);
+            test = Pool.GetManager<HeaderFooterManager>().LoadHeaderFooter(id);
             hfs.Add(id, test);
           }
           if(test != null)

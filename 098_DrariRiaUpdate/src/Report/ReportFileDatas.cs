@@ -11,13 +11,13 @@ namespace DrariRia.Update.Report
 	{
 		private readonly List<ReportBaseEx> reports;
 		private readonly Dictionary<long, Guid> headerFooters;
-		private readonly List<ReportFile> reportFiles;
+		private readonly List<Vallalia.Rechnungswesen.Design.ReportFile> reportFiles;
 
 		internal ReportFileDatas()
 		{
 			this.reports = new List<ReportBaseEx>();
 			this.headerFooters = new Dictionary<long, Guid>();
-			this.reportFiles = new List<ReportFile>();
+			this.reportFiles = new List<Vallalia.Rechnungswesen.Design.ReportFile>();
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
@@ -40,7 +40,7 @@ namespace DrariRia.Update.Report
 			{
 				int count = info.GetInt32("fileCount");
 				for(int i = 0; i < count; i++) {
-					ReportFile r = (ReportFile) info.GetValue("file" + i.ToString(), typeof(ReportFile));
+					Vallalia.Rechnungswesen.Design.ReportFile r = (Vallalia.Rechnungswesen.Design.ReportFile) info.GetValue("file" + i.ToString(), typeof(Vallalia.Rechnungswesen.Design.ReportFile));
 					this.reportFiles.Add(r);
 				}
 			}
@@ -65,8 +65,8 @@ namespace DrariRia.Update.Report
 
 			info.AddValue("fileCount", this.reportFiles.Count);
 			counter = 0;
-			foreach(ReportFile rf in this.reportFiles) {
-				info.AddValue("file" + counter.ToString(), rf, typeof(ReportFile));
+			foreach(Vallalia.Rechnungswesen.Design.ReportFile rf in this.reportFiles) {
+				info.AddValue("file" + counter.ToString(), rf, typeof(Vallalia.Rechnungswesen.Design.ReportFile));
 				counter++;
 			}
 		}
@@ -77,7 +77,7 @@ namespace DrariRia.Update.Report
 		public Dictionary<long, Guid> HeaderFooters { get { return this.headerFooters; } }
 
 		[CLSCompliant(false)]
-		public List<ReportFile> ReportFiles { get { return this.reportFiles; } }
+		public List<Vallalia.Rechnungswesen.Design.ReportFile> ReportFiles { get { return this.reportFiles; } }
 
 	}
 }

@@ -65,8 +65,8 @@ namespace DrariRia.Update.Report
         ReportBilanz repBil = eReport as ReportBilanz;
         if(repBil != null)
         {
-          if(repBil.BilanzType == ReportBilanzTypes.BilanzKonto || 
-            repBil.BilanzType == ReportBilanzTypes.BilanzListeKapital)
+          if(repBil.BilanzType == ReportBilanzTypes.Gliederung || 
+            repBil.BilanzType == ReportBilanzTypes.Kapitalkontenentwicklung)
           {
             ReportSettingsBilanz settings = ReportUtils.CreateSettings(repBil, true) as ReportSettingsBilanz;
             if(settings != null)
@@ -127,7 +127,7 @@ namespace DrariRia.Update.Report
       // jetzt noch die vorhandenen Berichte löschen, die nicht in der Liste enthalten sind
       if (updatedIds.Count > 0)
       {
-        Dictionary<long, ReportBaseEx> currentReports = LoadReports(ArchivKennzeichnen.Basis, new ReportTypes[0], null);
+        Dictionary<long, ReportBaseEx> currentReports = LoadReports(ArchivKennzeichnen.Basis, new ReportTypes[0]);
 
         foreach (long id in updatedIds)
         {
