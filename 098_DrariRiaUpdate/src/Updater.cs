@@ -881,7 +881,7 @@ namespace DrariRia.Update
                      ea.AddKontakte(DateTime.MinValue, DateTime.MaxValue, fa.Id, kEm.Id);
                      // Url
                      kEm = new Kontakt();
-                     kEm.Art = Kontaktarten.Url;
+                     kEm.Art = Kontaktarten.HomePage;
                      kEm.Nummer = faData.URL;
                      kontaktManager.InsertNew(kEm);
                      fa.AddKontakte(kEm, DateTime.MinValue, DateTime.MaxValue);
@@ -965,11 +965,11 @@ namespace DrariRia.Update
                         }
                      }
                      // Url
-                     kEm = GetKontaktFor(kontakte, Kontaktarten.Url);
+                     kEm = GetKontaktFor(kontakte, Kontaktarten.HomePage);
                      if (kEm == null)
                      {
                         kEm = new Kontakt();
-                        kEm.Art = Kontaktarten.Url;
+                        kEm.Art = Kontaktarten.HomePage;
                         kEm.Nummer = faData.URL;
                         kontaktManager.InsertNew(kEm);
                         fa.AddKontakte(kEm, DateTime.MinValue, DateTime.MaxValue);
