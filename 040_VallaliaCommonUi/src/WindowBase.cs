@@ -275,7 +275,32 @@ namespace Vallalia.Common.Ui
 
     protected void RestoreClick(object sender, RoutedEventArgs e) => WindowState = WindowState.Normal;
 
-    protected void CloseClick(object sender, RoutedEventArgs e) => Close();
+    protected void CloseClick(object sender, RoutedEventArgs e)
+    {
+      CloseClickInner();
+      Close();
+    }
+
+    /// <summary>
+    /// Runs before the title bar's close button (or ShutDown) closes the window.
+    /// </summary>
+    protected virtual void CloseClickInner()
+    {
+    }
+
+    /// <summary>
+    /// Set by ShutDown, so CloseClickInner can tell a shutdown from the user's close.
+    /// </summary>
+    protected bool IsShuttingDown { get; private set; }
+
+    /// <summary>
+    /// Closes the window as its owner shuts down (a detached window closed with the main window).
+    /// </summary>
+    public void ShutDown()
+    {
+      IsShuttingDown = true;
+      CloseClick(this, null);
+    }
     #endregion
   }
 }

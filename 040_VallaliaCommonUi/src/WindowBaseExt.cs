@@ -541,6 +541,11 @@ namespace Vallalia.Common.Ui
     protected bool IsMessageBoxOpen { get; private set; }
     protected AboutBox AboutBox { get; private set; }
 
+    /// <summary>
+    /// The info box of the window; a window without one returns null.
+    /// </summary>
+    public virtual AboutBox AboutBoxInner => AboutBox;
+
     protected OptionsControl OptionsControl { get; private set; }
 
     protected override Grid TitleButtonPanelInner => _titleButtonPanelInner;

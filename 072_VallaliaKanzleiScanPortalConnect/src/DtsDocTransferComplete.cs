@@ -1,7 +1,7 @@
-using TransferStatusEnum = Vallalia.Portal.Connection.TransferStatusEnum;
-
 namespace Vallalia.Kanzlei.Scan.Portal.Connection
 {
+	using TransferStatusEnum = Vallalia.Portal.Connection.TransferStatusEnum;
+
 	/// <summary>The end of a DtsDocsTransfer batch, raised on its worker thread.</summary>
 	public delegate void DtsDocTransferComplete(TransferStatusEnum status);
 }

@@ -8,10 +8,11 @@ using System.Threading;
 using System.Windows.Forms;
 using Vallalia.Kanzlei.Scan.Portal.Connection.Properties;
 using DTSCategoryEnum = Vallalia.Portal.Connection.DTSCategoryEnum;
-using TransferStatusEnum = Vallalia.Portal.Connection.TransferStatusEnum;
 
 namespace Vallalia.Kanzlei.Scan.Portal.Connection
 {
+    // Inside the namespace, so 104's Vallalia.Kanzlei.Scan.Portal.TransferStatusEnum does not hide it.
+    using TransferStatusEnum = Vallalia.Portal.Connection.TransferStatusEnum;
 	/// <summary>
 	/// Uploads each DTSItem in order on one background thread and reports progress, errors and the
 	/// end of the batch through the two callbacks, which run on that worker thread.

@@ -12,11 +12,12 @@ using TransferDocumentBM = Vallalia.Portal.Connection.TransferDocumentBM;
 using TransferDocumentDTS = Vallalia.Portal.Connection.TransferDocumentDTS;
 using TransferDocuments = Vallalia.Portal.Connection.TransferDocuments;
 using TransferStatusChanged = Vallalia.Portal.Connection.TransferStatusChanged;
-using TransferStatusEnum = Vallalia.Portal.Connection.TransferStatusEnum;
 
 
 namespace Vallalia.Kanzlei.Scan.Portal.Connection
 {
+    // Inside the namespace, so 104's Vallalia.Kanzlei.Scan.Portal.TransferStatusEnum does not hide it.
+    using TransferStatusEnum = Vallalia.Portal.Connection.TransferStatusEnum;
     /// <summary>
     /// Transferiert eine Liste Dokumente ans Portal, die Konstruktoren erzeugen zuerst die Mitglieder, eine der Start-Methoden startet den Uploadthread
     /// </summary>

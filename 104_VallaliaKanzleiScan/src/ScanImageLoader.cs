@@ -52,13 +52,16 @@ namespace Vallalia.Kanzlei.Scan
             _subThreads = new Thread[4];
             _queue = new Queue<StapelScanModeEnum>();
             _listToQueue = new List<StapelScanModeEnum>();
-            _listToQueue.Add(StapelScanModeEnum.Image1);
-            _listToQueue.Add(StapelScanModeEnum.Image2);
-            _listToQueue.Add(StapelScanModeEnum.Document1);
-            _listToQueue.Add(StapelScanModeEnum.Variable1);
-            _listToQueue.Add(StapelScanModeEnum.Variable2);
-            _listToQueue.Add(StapelScanModeEnum.Document2);
-            _listToQueue.Add(StapelScanModeEnum.Text);
+            // guess: the seven modes of another version (Image1, Image2, Document1, Variable1,
+            // Variable2, Document2, Text) pointed at this version's seven scan folders, in the
+            // order DocumentAllocWindow lists them.
+            _listToQueue.Add(StapelScanModeEnum.DebitorSinglePage);
+            _listToQueue.Add(StapelScanModeEnum.DebitorMultiPage);
+            _listToQueue.Add(StapelScanModeEnum.KreditorSinglePage);
+            _listToQueue.Add(StapelScanModeEnum.KreditorMultiPage);
+            _listToQueue.Add(StapelScanModeEnum.KostenSinglePage);
+            _listToQueue.Add(StapelScanModeEnum.KostenMultiPage);
+            _listToQueue.Add(StapelScanModeEnum.Empty);
         }
 
         /// <summary>
@@ -82,7 +85,8 @@ namespace Vallalia.Kanzlei.Scan
             _subThreads = new Thread[1];
             _queue = new Queue<StapelScanModeEnum>();
             _listToQueue = new List<StapelScanModeEnum>();
-            _listToQueue.Add(StapelScanModeEnum.All);
+            // guess: the other version's All (every page of one folder) is the batch mode here.
+            _listToQueue.Add(StapelScanModeEnum.StapelScan);
         }
 
         public void Stop()

@@ -20,6 +20,25 @@ namespace vallalia.workflow3.ui.Models
     internal sealed partial class WorkflowItemModel
     {
         /// <summary>
+        /// Keys of the document view (DocumentControl) that the model takes: Ctrl+S saves, F5
+        /// reloads, each only where its command may run. True when the key was used.
+        /// </summary>
+        public bool HandleKey(System.Windows.Input.KeyEventArgs e)
+        {
+            // guess: the keys (no file shows which keys the model takes); the usual ones of the
+            // save and reload commands.
+            var command = e.Key == System.Windows.Input.Key.S && System.Windows.Input.Keyboard.Modifiers == System.Windows.Input.ModifierKeys.Control
+                ? SpeichernCommand
+                : e.Key == System.Windows.Input.Key.F5 && System.Windows.Input.Keyboard.Modifiers == System.Windows.Input.ModifierKeys.None
+                    ? ReloadCommand
+                    : null;
+            if (command == null || !command.CanExecute(null))
+                return false;
+            command.Execute(null);
+            return true;
+        }
+
+        /// <summary>
         /// The text blocks that make the booking text: those of credit notes or of invoices.
         /// </summary>
         private TextBausteinModel BuchungstextBausteine => IsGutschrift

@@ -88,6 +88,11 @@ namespace vallalia.workflow3.ui.Models
         }
 
         /// <summary>
+        /// The window is shown (MainWindowControl's Loaded): its lists are read.
+        /// </summary>
+        public void Loaded() => FillLists(); // guess: what the model does when the window is shown
+
+        /// <summary>
         /// The command that edits a sender's address; none is set, so the address is shown read-only
         /// (DisplayAdresse.CanEdit is false without a command).
         /// </summary>

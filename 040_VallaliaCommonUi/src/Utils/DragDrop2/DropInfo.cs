@@ -1,16 +1,38 @@
 namespace Vallalia.Common.Ui.Utils.DragDrop2
 {
     #region Using
+    using System;
+    using System.Collections;
     using System.Windows;
     using System.Windows.Controls;
     #endregion
 
     /// <summary>
     /// Where a drag would drop: the target control, the item container under the pointer and the insert position.
-    /// Written for this build from its reader (DropTargetInsertionAdorner).
+    /// Written for this build from its readers (DropTargetInsertionAdorner, BausteineVerwaltenDialog).
     /// </summary>
     public class DropInfo
     {
+        /// <summary>
+        /// The drag that is over the target.
+        /// </summary>
+        public DragInfo DragInfo { get; set; }
+
+        /// <summary>
+        /// The items source of the target list, or null where the target has none.
+        /// </summary>
+        public IEnumerable TargetCollection { get; set; }
+
+        /// <summary>
+        /// Set by the drop target: the adorner type that shows the drop position (DropTargetAdorners).
+        /// </summary>
+        public Type DropTargetAdorner { get; set; }
+
+        /// <summary>
+        /// Set by the drop target: the effect of the drop; None refuses it.
+        /// </summary>
+        public DragDropEffects Effects { get; set; }
+
         /// <summary>
         /// The control the drop goes into (an ItemsControl for lists).
         /// </summary>
