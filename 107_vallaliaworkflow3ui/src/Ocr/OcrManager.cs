@@ -15,7 +15,7 @@ namespace vallalia.workflow3.ui.Ocr
     {
         private static OcrManager _instance;
 
-        private readonly SystemModel _systemModel;
+        private readonly Ini _ini;
 
         // guess: the defaults (no file of the first commit shows them); German vouchers.
         public static readonly List<string> UstidFormatsDefaults = new List<string>
@@ -76,19 +76,19 @@ namespace vallalia.workflow3.ui.Ocr
             "dd.MM.yyyy", "d.M.yyyy", "dd.MM.yy", "yyyy-MM-dd", "d. MMMM yyyy"
         };
 
-        private OcrManager(SystemModel systemModel)
+        public OcrManager(Ini ini)
         {
-            _systemModel = systemModel;
+            _ini = ini;
             LoadSettings();
         }
 
         /// <summary>
-        /// The manager of the given workflow's settings; made anew when another system model asks.
+        /// The manager of the given workflow's settings; made anew when another workflow asks.
         /// </summary>
         public static OcrManager Instance(SystemModel systemModel)
         {
-            if (_instance == null || !ReferenceEquals(_instance._systemModel, systemModel))
-                _instance = new OcrManager(systemModel);
+            if (_instance == null || !ReferenceEquals(_instance._ini, systemModel.Ini))
+                _instance = new OcrManager(systemModel.Ini);
             return _instance;
         }
 
@@ -108,7 +108,7 @@ namespace vallalia.workflow3.ui.Ocr
         /// </summary>
         public void LoadSettings()
         {
-            var ini = _systemModel.Ini;
+            var ini = _ini;
             RegexUstIds = ini.OcrRegexUstIds.Decode(UstidFormatsDefaults);
             RegexBelegNummern = ini.OcrRegexBelegNummern.Decode(BelegFormatDefaults);
             RegexIbans = ini.OcrRegexIbans.Decode(IbanFormatsDefaults);
