@@ -55,6 +55,14 @@ namespace Vallalia.Interop.Fibu
             get { return this.buchungsart; }
         }
 
+        /// <summary>
+        /// The client's connection the bookings go through (063's clearing records are written beside them).
+        /// </summary>
+        public VallaliaDbConnection Connection
+        {
+            get { return this.connection; }
+        }
+
         public int Zeitraum
         {
             get { return this.zeitraum; }

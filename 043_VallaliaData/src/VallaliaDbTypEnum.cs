@@ -101,6 +101,10 @@ namespace Vallalia.Data
 		// guess: the central database holding the charts' tax keys
 		ZentraleDatenbank_V12_1 = RwArchiv,
 		None = Keine,
+		// guess: 063 DTAUSExport and EdiFactExporter load the bank master from these, as SEPAExport does from Organisation
+		Benutzer = Org,
+		Basisdaten = Org,
+		FibuMandant = Mand,
 		Adressen = Adr,
 		Adresse = Adr,
 		Adressendatenbank = Adr,

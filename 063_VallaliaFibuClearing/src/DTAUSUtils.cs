@@ -22,6 +22,12 @@ namespace Vallalia.Fibu.Clearing
         Abbuchungsauftrag = 4,
         Einzugsermaechtigung = 5,
         Ueberweisungsgutschrift = 51,
+        // Another version's names, as DTAUSExport and SEPAExport use them
+        NotSet = None,
+        Gutschrift = Ueberweisungsgutschrift,
+        Ueberweisung = Ueberweisungsgutschrift,
+        MitEinzugsermaechtigung = Einzugsermaechtigung,
+        Mandatszahlung = Einzugsermaechtigung,
     }
 
     /// <summary>
@@ -68,6 +74,7 @@ namespace Vallalia.Fibu.Clearing.DTAUS
         decimal Skontobetrag { get; set; }
         int SkontoStS { get; set; }
         KennzeichenZahlung Schluessel { get; set; }
+        int Steuerschl { get; set; }
         string Verwendungszweck { get; set; }
         string ManuellerVerwendungszweck { get; set; }
         string[] VwZwArr { get; set; }

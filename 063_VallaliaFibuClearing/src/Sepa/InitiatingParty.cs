@@ -860,9 +860,9 @@ namespace Vallalia.Fibu.Clearing.Sepa
         #region Fields
 
         /// <summary>
-        /// Defaults to ONCE until it is set.
+        /// Defaults to OOFF (one-off) until it is set.
         /// </summary>
-        Vallalia.Stamm.SepaSequenceTypes seqTp = Vallalia.Stamm.SepaSequenceTypes.ONCE;
+        Vallalia.Stamm.SepaSequenceTypes seqTp = Vallalia.Stamm.SepaSequenceTypes.OOFF;
 
         #endregion Fields
 

@@ -392,7 +392,7 @@ namespace Vallalia.Fibu.Clearing.Sepa
                     }
                     else if(export.KennzeichenDTAUS == KennzeichenDTAUS.Lastschrift)
                     {
-                        SepaLastschriftSammler sammler = sepaLast.GetOrCreateSammler(export.Bic, export.Iban, export.Kontoinhaber, datumGutschrift, export.CreditorIdentifier, SepaHelper.GetSepaPaymentSequenceType(bew.SeqType), firmenLastschriften ? SepaLocalInstrument.B2B : SepaLocalInstrument.CORE);
+                        SepaLastschriftSammler sammler = sepaLast.GetOrCreateSammler(export.Bic, export.Iban, export.Kontoinhaber, datumGutschrift, export.CreditorIdentifier, SepaHelper.GetSepaPaymentSequenceType(bew.SeqType), firmenLastschriften ? SepaLocalInstrument.B2B : SepaLocalInstrument.Core);
 
                         SepaLastschriftTransaktion transaktion = new SepaLastschriftTransaktion();
 
@@ -729,7 +729,7 @@ namespace Vallalia.Fibu.Clearing.Sepa
                     }
                     else
                     {
-                        SepaLastschriftSammler sammler = sepaLast.GetOrCreateSammler(export.Bic, export.Iban, export.Kontoinhaber, bew.DatumLastOderGutschrift, export.CreditorIdentifier, SepaHelper.GetSepaPaymentSequenceType(bew.SeqType), firmenLastschriften ? SepaLocalInstrument.B2B : SepaLocalInstrument.CORE);
+                        SepaLastschriftSammler sammler = sepaLast.GetOrCreateSammler(export.Bic, export.Iban, export.Kontoinhaber, bew.DatumLastOderGutschrift, export.CreditorIdentifier, SepaHelper.GetSepaPaymentSequenceType(bew.SeqType), firmenLastschriften ? SepaLocalInstrument.B2B : SepaLocalInstrument.Core);
 
                         SepaLastschriftTransaktion transaktion = new SepaLastschriftTransaktion();
 

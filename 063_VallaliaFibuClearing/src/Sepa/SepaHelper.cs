@@ -12,11 +12,11 @@ namespace Vallalia.Fibu.Clearing.Sepa
         /// <summary>
         /// aktuelle Version der unterstützten PAIN-Dateien für Überweisungen (OHNE Auftraggeber-Blöcke!)
         /// </summary>
-        public static string CurrentPainVersionUeber = "pain.008.001.02";
+        public static string CurrentPainVersionUeber = "pain.001.001.03";
         /// <summary>
         /// aktuelle Version der unterstützten PAIN-Dateien für Lastschriften (OHNE Auftraggeber-Blöcke!)
         /// </summary>
-        public static string CurrentPainVersionLasts = "pain.001.001.03";
+        public static string CurrentPainVersionLasts = "pain.008.001.02";
 
         public static int MaxVZLength = 140;
 

@@ -495,6 +495,89 @@ namespace Vallalia.Fibu
         }
 
         /// <summary>
+        /// The bank of an own account: the one with the BIC when a BIC is given and known, else the one with the bank code; null when none matches.
+        /// </summary>
+        public static Vallalia.Stamm.Bank GetBank(List<Vallalia.Stamm.Bank> banken, long bankleitzahl, string bic)
+        {
+            if (banken == null) return null;
+            if (!string.IsNullOrEmpty(bic))
+            {
+                Vallalia.Stamm.Bank perBic = banken.Find(b => string.Equals(b.BIC, bic, StringComparison.OrdinalIgnoreCase));
+                if (perBic != null) return perBic;
+            }
+            return banken.Find(b => b.Bankleitzahl == bankleitzahl);
+        }
+
+        // guess: the columns of the client's table dtaus are named after the fields of 063's DtausLog; no schema of it is in the tree.
+        private const string insertDtaus = "INSERT INTO dtaus (lfdnr, zeitraumsnummer, erfassungsnummer, kz, datum, uebernahmedatum, persktonr, betrag, skonti, belegnummer, belegdatum, " +
+                                           "agblz, agkto, institutblz, institutbez, kontonr, bic, iban, name, textschluessel, vz1) " +
+                                           "VALUES (@lfdnr, @zeitraum, @erfnr, @kz, @datum, @uebernahme, @perskto, @betrag, @skonti, @belegnr, @belegdatum, " +
+                                           "@agblz, @agkto, @blz, @bez, @kto, @bic, @iban, @name, @schl, @vz1)";
+
+        /// <summary>
+        /// Stores the clearing record of one booked DTAUS movement in the client's table dtaus; cleNr gets its running number.
+        /// </summary>
+        public static bool SaveClearingData(List<Vallalia.Stamm.Bank> banken, Vallalia.Fibu.Clearing.DTAUS.IDTAUSExport export, Vallalia.Fibu.Clearing.DTAUS.IDTAUSBewegung bew,
+                                            DateTime clearingDatum, uint zeitraumsnummer, string kz, int erfassungsnummer, VallaliaDbConnection mand, ref int cleNr)
+        {
+            try
+            {
+                cleNr = InsertDtaus(mand, banken, bew, null, null, clearingDatum, zeitraumsnummer, kz, erfassungsnummer);
+                return true;
+            }
+            catch (Exception ex)
+            {
+                System.Diagnostics.Trace.TraceError("ClearingManager.SaveClearingData: " + ex.Message);
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Stores the clearing record of one booked SEPA movement through the connection of the booking; on failure the query and its
+        /// first values are handed back for the booking log.
+        /// </summary>
+        public static bool SaveClearingData(List<Vallalia.Stamm.Bank> banken, Vallalia.Fibu.Clearing.Sepa.ISEPAExport export, Vallalia.Fibu.Clearing.Sepa.ISEPABewegung bew,
+                                            DateTime clearingDatum, uint zeitraumsnummer, string kz, int erfassungsnummer, ref Vallalia.Interop.Fibu.BuchenExtern buchen,
+                                            ref int clearingsatz, out string query, out string p1, out string p2, out string p3)
+        {
+            query = insertDtaus;
+            p1 = zeitraumsnummer.ToString();
+            p2 = erfassungsnummer.ToString();
+            p3 = bew.PersonenKonto.ToString();
+            try
+            {
+                clearingsatz = InsertDtaus(buchen.Connection, banken, bew, bew.EmpfaengerBIC, bew.EmpfaengerIBAN, clearingDatum, zeitraumsnummer, kz, erfassungsnummer);
+                return true;
+            }
+            catch (Exception ex)
+            {
+                System.Diagnostics.Trace.TraceError("ClearingManager.SaveClearingData: " + ex.Message);
+                return false;
+            }
+        }
+
+        private static int InsertDtaus(VallaliaDbConnection mand, List<Vallalia.Stamm.Bank> banken, Vallalia.Fibu.Clearing.DTAUS.IDTAUSBewegung bew, string bic, string iban,
+                                       DateTime clearingDatum, uint zeitraumsnummer, string kz, int erfassungsnummer)
+        {
+            int lfdNr = Convert.ToInt32(VallaliaDataConnector.ExecuteScalar(mand, "SELECT COALESCE(MAX(lfdnr), 0) + 1 FROM dtaus"));
+            Vallalia.Stamm.Bank bank = GetBank(banken, bew.EmpfaengerBlz, bic);
+            VallaliaDataConnector.ExecuteNonQuery(mand, insertDtaus, lfdNr, (int)zeitraumsnummer, erfassungsnummer, kz, clearingDatum, DateTime.Today, bew.PersonenKonto,
+                                                  bew.Zahlbetrag, bew.Skontobetrag, bew.BelegNummer ?? string.Empty, bew.BelegDatum, bew.AuftraggeberBlz, bew.AuftraggeberKto,
+                                                  bew.EmpfaengerBlz, bank != null ? bank.Name : string.Empty, bew.EmpfaengerKto, bic ?? string.Empty, iban ?? string.Empty,
+                                                  bew.EmpfaengerName ?? string.Empty, (int)bew.Schluessel, bew.Verwendungszweck ?? string.Empty);
+            return lfdNr;
+        }
+
+        /// <summary>
+        /// Takes back the clearing record of a booking that is undone.
+        /// </summary>
+        public static bool DeleteClearing(VallaliaDbConnection mand, int clearingnummer, uint zeitraumsnummer, int erfassungsnummer, DateTime clearingDatum)
+        {
+            return VallaliaDataConnector.ExecuteNonQuery(mand, "DELETE FROM dtaus WHERE lfdnr = @lfdnr AND zeitraumsnummer = @zeitraum AND erfassungsnummer = @erfnr AND datum = @datum",
+                                                         clearingnummer, (int)zeitraumsnummer, erfassungsnummer, clearingDatum) > 0;
+        }
+
+        /// <summary>
         /// Load Clearing Buchungen
         /// </summary>
         /// <param name="mand">Mandantendbcon</param>

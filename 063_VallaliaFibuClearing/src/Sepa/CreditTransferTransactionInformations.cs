@@ -1,0 +1,9 @@
+using System;
+using System.Xml;
+
+namespace Vallalia.Fibu.Clearing.Sepa
+{
+    class CreditTransferTransactionInformations : System.Collections.Generic.List<CreditTransferTransactionInformation>
+    {
+    }
+}

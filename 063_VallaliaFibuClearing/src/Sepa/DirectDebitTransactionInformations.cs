@@ -1,0 +1,9 @@
+using System;
+using System.Xml;
+
+namespace Vallalia.Fibu.Clearing.Sepa
+{
+    class DirectDebitTransactionInformations : System.Collections.Generic.List<DirectDebitTransactionInformation>
+    {
+    }
+}
