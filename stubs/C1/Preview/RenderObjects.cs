@@ -180,7 +180,8 @@ namespace C1.C1Preview
         public RenderText(C1PrintDocument document) : base(document) { }
         public RenderText(string text) { Text = text; }
         public RenderText(string text, AlignHorzEnum align) : this(text) { Style.TextAlignHorz = align; }
-        public RenderText(string text, Font font) : this(text) { if (font != null) Style.Font = font; }
+        // the font is copied: callers dispose theirs before the document is generated
+        public RenderText(string text, Font font) : this(text) { if (font != null) Style.Font = (Font)font.Clone(); }
         public RenderText(string text, Font font, AlignHorzEnum align) : this(text, font) { Style.TextAlignHorz = align; }
         public RenderText(string text, Font font, Color color) : this(text, font) { Style.TextColor = color; }
         public RenderText(string text, Font font, Color color, AlignHorzEnum align) : this(text, font, color) { Style.TextAlignHorz = align; }
