@@ -154,7 +154,7 @@ namespace Vallalia.Fibu.Clearing
             // 
             // dtausLogBindingSource
             // 
-            this.dtausLogBindingSource.DataSource = typeof(Vallalia.Rechnungswesen.Buchen.DtausLog);
+            this.dtausLogBindingSource.DataSource = typeof(Vallalia.Fibu.Clearing.DtausLog);
             // 
             // FormClearings
             // 

@@ -561,7 +561,7 @@ namespace Vallalia.Fibu
         {
             int lfdNr = Convert.ToInt32(VallaliaDataConnector.ExecuteScalar(mand, "SELECT COALESCE(MAX(lfdnr), 0) + 1 FROM dtaus"));
             Vallalia.Stamm.Bank bank = GetBank(banken, bew.EmpfaengerBlz, bic);
-            VallaliaDataConnector.ExecuteNonQuery(mand, insertDtaus, lfdNr, (int)zeitraumsnummer, erfassungsnummer, kz, clearingDatum, DateTime.Today, bew.PersonenKonto,
+            VallaliaDataConnector.ExecuteNonQuery(mand, insertDtaus, lfdNr, (int)zeitraumsnummer, erfassungsnummer, kz, clearingDatum, clearingDatum, bew.PersonenKonto,
                                                   bew.Zahlbetrag, bew.Skontobetrag, bew.BelegNummer ?? string.Empty, bew.BelegDatum, bew.AuftraggeberBlz, bew.AuftraggeberKto,
                                                   bew.EmpfaengerBlz, bank != null ? bank.Name : string.Empty, bew.EmpfaengerKto, bic ?? string.Empty, iban ?? string.Empty,
                                                   bew.EmpfaengerName ?? string.Empty, (int)bew.Schluessel, bew.Verwendungszweck ?? string.Empty);
@@ -575,6 +575,88 @@ namespace Vallalia.Fibu
         {
             return VallaliaDataConnector.ExecuteNonQuery(mand, "DELETE FROM dtaus WHERE lfdnr = @lfdnr AND zeitraumsnummer = @zeitraum AND erfassungsnummer = @erfnr AND datum = @datum",
                                                          clearingnummer, (int)zeitraumsnummer, erfassungsnummer, clearingDatum) > 0;
+        }
+
+        // The members below serve 063's FormClearings, which resets the clearing runs of one client: a run is the set of
+        // clearing records of one export (one clearing date, kept as uebernahmedatum by SaveClearingData).
+
+        public ClearingManager()
+        {
+        }
+
+        public ClearingManager(string progLaufwerk, uint mandantenNummer)
+        {
+            ProgLaufwerk = progLaufwerk;
+            MandantenNummer = mandantenNummer;
+        }
+
+        public string ProgLaufwerk { get; set; }
+
+        public uint MandantenNummer { get; set; }
+
+        /// <summary>
+        /// The runs of the client, one entry each: its date, the number of records, their sum and the first record's running number.
+        /// </summary>
+        internal List<Vallalia.Fibu.Clearing.DtausLog> GetClearings()
+        {
+            var runs = new List<Vallalia.Fibu.Clearing.DtausLog>();
+            using (var mand = new VallaliaDbConnection(ProgLaufwerk, VallaliaDbTypEnum.Mand, MandantenNummer, true))
+            using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(mand, "SELECT uebernahmedatum, MIN(lfdnr), COUNT(*), SUM(betrag), MIN(zeitraumsnummer) FROM dtaus GROUP BY uebernahmedatum"))
+            {
+                while (reader.Read())
+                {
+                    runs.Add(new Vallalia.Fibu.Clearing.DtausLog
+                    {
+                        UebernahmeDatum = VallaliaSQLValues.GetDateTime(reader, 0),
+                        LfdNr = VallaliaSQLValues.GetUInt(reader, 1),
+                        Anzahl = VallaliaSQLValues.GetInt(reader, 2),
+                        Betrag = VallaliaSQLValues.GetDecimal(reader, 3),
+                        Zeitraumsnummer = VallaliaSQLValues.GetUInt(reader, 4),
+                    });
+                }
+            }
+            return runs;
+        }
+
+        /// <summary>
+        /// The records of the run of <paramref name="lauf"/>.
+        /// </summary>
+        internal List<Vallalia.Fibu.Clearing.DtausLog> GetClearingDetails(string progLaufwerk, uint mandantenNummer, Vallalia.Fibu.Clearing.DtausLog lauf)
+        {
+            var records = new List<Vallalia.Fibu.Clearing.DtausLog>();
+            using (var mand = new VallaliaDbConnection(progLaufwerk, VallaliaDbTypEnum.Mand, mandantenNummer, true))
+            using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(mand, "SELECT lfdnr, zeitraumsnummer, erfassungsnummer, persktonr, betrag, belegnummer, name, uebernahmedatum FROM dtaus WHERE uebernahmedatum = @datum ORDER BY lfdnr", lauf.UebernahmeDatum))
+            {
+                while (reader.Read())
+                {
+                    records.Add(new Vallalia.Fibu.Clearing.DtausLog
+                    {
+                        LfdNr = VallaliaSQLValues.GetUInt(reader, 0),
+                        Zeitraumsnummer = VallaliaSQLValues.GetUInt(reader, 1),
+                        Erfassungsnummer = VallaliaSQLValues.GetUInt(reader, 2),
+                        PersKtoNr = VallaliaSQLValues.GetUInt(reader, 3),
+                        Betrag = VallaliaSQLValues.GetDecimal(reader, 4),
+                        Belegnummer = VallaliaSQLValues.GetString(reader, 5),
+                        Name = VallaliaSQLValues.GetString(reader, 6),
+                        UebernahmeDatum = VallaliaSQLValues.GetDateTime(reader, 7),
+                    });
+                }
+            }
+            return records;
+        }
+
+        /// <summary>
+        /// Deletes the booking of a clearing record in the client and then the record itself.
+        /// </summary>
+        internal bool DeleteErfassung(Vallalia.Fibu.Clearing.DtausLog record)
+        {
+            using (var mand = new VallaliaDbConnection(ProgLaufwerk, VallaliaDbTypEnum.Mand, MandantenNummer, false))
+            using (var buchen = new Vallalia.Interop.Fibu.BuchenExtern(ProgLaufwerk, mand, MandantenNummer, 1, (int)record.Zeitraumsnummer))
+            {
+                if (!buchen.Loeschen((int)record.Erfassungsnummer))
+                    return false;
+                return DeleteClearing(mand, (int)record.LfdNr, record.Zeitraumsnummer, (int)record.Erfassungsnummer, record.UebernahmeDatum);
+            }
         }
 
         /// <summary>
