@@ -56,5 +56,7 @@ namespace Vallalia.Security
 		Applet = 21, // guess: appended for 025 ReportDataManager
 		Local = ClassicSachbearbeiter, // guess: for 025 ReportManager (the classic clerk logon, as 095 reads Lokal)
 		Online = WebUser, // guess: for 025 ReportManager (the online client, as 095 reads Online)
+		SqlServerDirect = 22, // guess: appended for 077 KorrespondenzForm (RTF export only with a direct database logon)
+		TxControl = 23, // guess: appended for 077 Korrespondenz (the text-control host, whose user is the process's logged-on one)
 	}
 }

@@ -7,6 +7,7 @@ namespace Vallalia.Common
     /// </summary>
     public static class AppStatFunction
     {
+        public const int FachbereichBearbeiten = 2300508; // guess: between the davon positions (2300507) and the firms (2300510)
         public const int btn_in_zis_designer_geoeffnet = 2300520; // guess: next free number of the master-data windows
         public const int btn_neue_hauptgruppe_hinzu = 2300521; // guess
         public const int btn_hauptgruppe_entfernen = 2300522; // guess

@@ -23,7 +23,7 @@ public static class Korrespondenz
 
 	public static System.Windows.Forms.Form GetDocumentForm(string document)
 	{
-		return new KorrespondenzForm(document, false);
+		return new KorrespondenzForm(document, false, null, null, null);
 	}
 
 	/// <summary>
@@ -216,7 +216,7 @@ public static class Korrespondenz
 	/// <param name="document">Der Dateiname des Dokumentes.</param>
 	public static void ShowPreviewDialog(IWin32Window owner, string document)
 		{
-		using (KorrespondenzForm form = new KorrespondenzForm(document, false))
+		using (KorrespondenzForm form = new KorrespondenzForm(document, false, null, null, null))
 			{
 			form.ShowDialog(owner);
 			}
@@ -255,7 +255,7 @@ public static class Korrespondenz
 			throw new ArgumentNullException("adresse");
 			}
 
-		using (KorrespondenzForm form = new KorrespondenzForm(laufwerk, vorlage, adresse, true, korrSettings))
+		using (KorrespondenzForm form = new KorrespondenzForm(laufwerk, vorlage, adresse, true, korrSettings, null, null))
 			{
 			form.ShowDialog(owner);
 			// The file name is read before the form is disposed, so the edited document is
@@ -298,7 +298,7 @@ public static class Korrespondenz
 			throw new ArgumentNullException("person");
 			}
 
-		using (KorrespondenzForm form = new KorrespondenzForm(laufwerk, vorlage, person, true, korrSettings))
+		using (KorrespondenzForm form = new KorrespondenzForm(laufwerk, vorlage, person, true, korrSettings, null, null))
 			{
 			form.ShowDialog(owner);
 			return form.Dokument;
@@ -336,7 +336,7 @@ public static class Korrespondenz
 			throw new ArgumentNullException("mandant");
 			}
 
-		using (KorrespondenzForm form = new KorrespondenzForm(laufwerk, vorlage, mandant, true, korrSettings))
+		using (KorrespondenzForm form = new KorrespondenzForm(laufwerk, vorlage, mandant, true, korrSettings, null, null))
 			{
 			form.ShowDialog(owner);
 			return form.Dokument;
@@ -374,7 +374,7 @@ public static class Korrespondenz
 			throw new ArgumentNullException("mandant");
 			}
 
-		using (KorrespondenzForm form = new KorrespondenzForm(laufwerk, vorlage, mandant, true, korrSettings))
+		using (KorrespondenzForm form = new KorrespondenzForm(laufwerk, vorlage, mandant, true, korrSettings, null, null))
 			{
 			form.ShowDialog(owner);
 			return form.Dokument;
@@ -411,7 +411,7 @@ public static class Korrespondenz
 			throw new ArgumentNullException("adresse");
 			}
 
-		return new Vallalia.Kanzlei.Text.KorrespondenzForm(laufwerk, vorlage, adresse, true, korrSettings);
+		return new Vallalia.Kanzlei.Text.KorrespondenzForm(laufwerk, vorlage, adresse, true, korrSettings, null, null);
 		}
 
 	/// <summary>
@@ -444,7 +444,7 @@ public static class Korrespondenz
 			throw new ArgumentNullException("person");
 			}
 
-		return new Vallalia.Kanzlei.Text.KorrespondenzForm(laufwerk, vorlage, person, true, korrSettings);
+		return new Vallalia.Kanzlei.Text.KorrespondenzForm(laufwerk, vorlage, person, true, korrSettings, null, null);
 		}
 
 	/// <summary>
@@ -477,7 +477,7 @@ public static class Korrespondenz
 			throw new ArgumentNullException("mandant");
 			}
 
-		return new Vallalia.Kanzlei.Text.KorrespondenzForm(laufwerk, vorlage, mandant, true, korrSettings);
+		return new Vallalia.Kanzlei.Text.KorrespondenzForm(laufwerk, vorlage, mandant, true, korrSettings, null, null);
 		}
 
 	/// <summary>
@@ -510,7 +510,7 @@ public static class Korrespondenz
 			throw new ArgumentNullException("mandant");
 			}
 
-		return new Vallalia.Kanzlei.Text.KorrespondenzForm(laufwerk, vorlage, mandant, true, korrSettings);
+		return new Vallalia.Kanzlei.Text.KorrespondenzForm(laufwerk, vorlage, mandant, true, korrSettings, null, null);
 		}
 	/// <summary>
 	/// Erstellt ein neues KorrespondenzDokument aus der angegebene Adresse.
@@ -940,7 +940,7 @@ public static class Korrespondenz
 				sw.Write(htmlNotiz);
 				}
 
-			using (Vallalia.Kanzlei.Text20.StickyNoteForm noteForm = new Vallalia.Kanzlei.Text20.StickyNoteForm(laufwerk, tmpFile, true, true))
+			using (Vallalia.Kanzlei.Text20.StickyNoteForm noteForm = new Vallalia.Kanzlei.Text20.StickyNoteForm(laufwerk, tmpFile, true, true, null, null))
 				{
 				noteForm.ShowDialog(owner);
 				}
@@ -988,7 +988,7 @@ public static class Korrespondenz
 				{
 				using (ManagerPool mp = new ManagerPool(laufwerk))
 					{
-					ol = ObjectLockController.GetLock(mp, dokument.Id, ObjectLockType.ObjektLock, account.Name, false);
+					ol = ObjectLockController.GetLock(mp, dokument.Id, ObjectLockType.Dokument, account.Name, false);
 					}
 
 				// A lock that comes back but is not active means another user already holds it.
@@ -1018,7 +1018,7 @@ public static class Korrespondenz
 			// finally block.
 			if(string.IsNullOrEmpty(dokument.NetArchivNotiz))
 				{
-				using (Vallalia.Kanzlei.Text20.StickyNoteForm noteForm = new Vallalia.Kanzlei.Text20.StickyNoteForm(laufwerk, "htmlnotiz", true, isReadOnly))
+				using (Vallalia.Kanzlei.Text20.StickyNoteForm noteForm = new Vallalia.Kanzlei.Text20.StickyNoteForm(laufwerk, "htmlnotiz", true, isReadOnly, null, null))
 					{
 					noteForm.ShowDialog(owner);
                     if (noteForm.IsDocumentSaved)
@@ -1043,7 +1043,7 @@ public static class Korrespondenz
 					sw.Write(dokument.NetArchivNotiz);
 					}
 
-				using (Vallalia.Kanzlei.Text20.StickyNoteForm noteForm = new Vallalia.Kanzlei.Text20.StickyNoteForm(laufwerk, tmpFile, true, isReadOnly))
+				using (Vallalia.Kanzlei.Text20.StickyNoteForm noteForm = new Vallalia.Kanzlei.Text20.StickyNoteForm(laufwerk, tmpFile, true, isReadOnly, null, null))
 					{
 					noteForm.ShowDialog(owner);
                     if (noteForm.IsDocumentSaved == false)
@@ -1114,7 +1114,7 @@ public static class Korrespondenz
 
 		string tmpFile;
 
-		using (Vallalia.Kanzlei.Text20.StickyNoteForm noteForm = new Vallalia.Kanzlei.Text20.StickyNoteForm(laufwerk, stickyName, false))
+		using (Vallalia.Kanzlei.Text20.StickyNoteForm noteForm = new Vallalia.Kanzlei.Text20.StickyNoteForm(laufwerk, stickyName, false, null, null))
 			{
 			noteForm.ShowDialog(owner);
             if (noteForm.IsDocumentSaved)
@@ -1185,7 +1185,7 @@ public static class Korrespondenz
 						{
 						// The lock is keyed on the sticky note id, not the document id, so notes
 						// on the same document can be edited separately.
-						ol = ObjectLockController.GetLock(mp, stickyNote.StickyId, ObjectLockType.ObjektLock, account.Name, false);
+						ol = ObjectLockController.GetLock(mp, stickyNote.StickyId, ObjectLockType.Dokument, account.Name, false);
 
 						if (ol != null && !ol.IsActive)
 							{
@@ -1211,7 +1211,7 @@ public static class Korrespondenz
 				// The note content goes to a temporary file for the form to edit. It is written
 				// back through UpdateStickyNote only if the form reports a save.
 				tmpFile = dokMgr.SaveToTempFile(stickyNote.Sticky, null, null);
-				using (Vallalia.Kanzlei.Text20.StickyNoteForm noteForm = new Vallalia.Kanzlei.Text20.StickyNoteForm(laufwerk, tmpFile, isNoteReadOnly))
+				using (Vallalia.Kanzlei.Text20.StickyNoteForm noteForm = new Vallalia.Kanzlei.Text20.StickyNoteForm(laufwerk, tmpFile, isNoteReadOnly, null, null))
 					{
 					noteForm.ShowDialog(owner);
                     if (noteForm.IsDocumentSaved == false)

@@ -248,6 +248,15 @@ namespace Vallalia.Kanzlei.Text20
       this.vallaliaTextControl20.SectionFormatDialog(0);
     }
 
+    private void rechenmaschineButton_Click(object sender, EventArgs e)
+    {
+      // The side button opens the calculator beside the note.
+      using (RechenmaschineDialog dlg = new RechenmaschineDialog(this.laufwerk))
+      {
+        dlg.ShowDialog(this);
+      }
+    }
+
     private void druckenMenuItem_Click(object sender, EventArgs e)
     {
       this.vallaliaTextControl20.PrintEx(System.IO.Path.GetFileNameWithoutExtension(this.documentPath));

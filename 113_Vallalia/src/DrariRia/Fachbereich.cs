@@ -22,6 +22,23 @@ namespace DrariRia
         public LeaTypCollection LeaTypen { get { return leaTypen; } }
         public bool LeaTypenLoaded { get; set; }
 
+        /// <summary>
+        /// Die Nummern der zugeordneten Leistungstypen des Bereichs (Aufrufer: 095 LeistungstypenForm, die gespeicherte Auswahl).
+        /// </summary>
+        public List<int> OldLeaIDs
+        {
+            get
+            {
+                List<int> ids = new List<int>();
+                foreach (LeaTyp lea in leaTypen)
+                {
+                    if (!lea.Geloescht)
+                        ids.Add(lea.OldLeaNr);
+                }
+                return ids;
+            }
+        }
+
         public BindingListView<Sachbearbeiter> Sachbearbeiter { get { return sachbearbeiter; } }
         public bool SachbearbeiterLoaded { get; set; }
 

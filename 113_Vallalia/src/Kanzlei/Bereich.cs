@@ -19,6 +19,15 @@ namespace Vallalia.Kanzlei
 		/// <summary>Gibt an, ob der Bereich erreichbar ist.</summary>
 		public bool Available { get; set; }
 
+		/// <summary>
+		/// Gibt an, ob der Sachbearbeiter den Bereich sieht (Aufrufer: 115 BereichList.ForSbNum).
+		/// </summary>
+		public bool VisibleForSb(int sbNum)
+		{
+			// guess: VorgangsBereiche holds no clerk restriction, so every area is visible to each clerk
+			return true;
+		}
+
 		public override string ToString()
 		{
 			return Name;

@@ -44,6 +44,16 @@ namespace Vallalia.Kanzlei
 			return bereiche;
 		}
 
+		/// <summary>
+		/// Lädt alle Bereiche als <see cref="BereichList"/>, nach Nummer sortiert; mit <paramref name="onlyForSb"/> größer 0
+		/// nur die, die dieser Sachbearbeiter sieht (Aufrufer: 095 EditFachbereichControl, LeistungstypenForm).
+		/// </summary>
+		public static BereichList LoadBereichList(VallaliaDbConnection org, int onlyForSb)
+		{
+			BereichList list = new BereichList(LoadBereiche(org));
+			return onlyForSb > 0 ? list.ForSbNum(onlyForSb) : list;
+		}
+
 		private static Bereich ToBereich(Vorgangsbereich bereich)
 		{
 			if (bereich == null)

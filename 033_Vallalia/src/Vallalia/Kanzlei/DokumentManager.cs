@@ -293,6 +293,35 @@ namespace Vallalia.Kanzlei
             }
         }
 
+        /// <summary>
+        /// Speichert die Datei als Klebezettel-Dokument mit dem Namen <paramref name="stickyName"/> und hängt es an das
+        /// Dokument (Aufrufer: 077 Korrespondenz.CreateStickyNote).
+        /// </summary>
+        public DokumentStickyNote CreateStickyNote(Dokument dokument, string stickyName, string fileName, bool stickyReadonly,
+            ProgressChangedDelegate progressCallback, CancelDelegate cancelCallback)
+        {
+            if (dokument == null)
+                throw new ArgumentNullException(nameof(dokument));
+            // guess: a note written in the editor counts as made on this PC
+            Dokument sticky = CreateDokument(fileName, stickyName, File.GetLastWriteTime(fileName), DokumentHerkunft.Pc, 0, 0, 0, 0,
+                stickyName, stickyReadonly, progressCallback, cancelCallback);
+            DokumentStickyNote note = new DokumentStickyNote(dokument, sticky);
+            GetManager<DokStickyBaseManager>().InsertNew(note);
+            dokument.StickyNotes.Add(note);
+            return note;
+        }
+
+        /// <summary>Ersetzt den Inhalt des Klebezettels durch den der Datei (Aufrufer: 077 Korrespondenz.OpenStickyNote).</summary>
+        public bool UpdateStickyNote(DokumentStickyNote stickyNote, string fileName, ProgressChangedDelegate progressCallback, CancelDelegate cancelCallback)
+        {
+            if (stickyNote == null)
+                throw new ArgumentNullException(nameof(stickyNote));
+            using (FileStream stream = File.OpenRead(fileName))
+            {
+                return UpdateFromStream(stickyNote.Sticky, stream, progressCallback, cancelCallback);
+            }
+        }
+
         /// <summary>Die Id des (nicht gelöschten) Dokuments mit dem Guid; 0, wenn es keines gibt.</summary>
         public long GetDokumentId(Guid dokumentGuid)
         {

@@ -48,5 +48,30 @@ namespace Vallalia.Kanzlei
 					InsertNew(baustein);
 			}
 		}
+
+		/// <summary>
+		/// Lädt die nicht gelöschten Bausteine, die keiner Fachbereichsvorlage (fbkorrbaustein) zugeordnet sind
+		/// (Aufrufer: 077 KorrespondenzBausteinEditor.Init).
+		/// </summary>
+		public List<KorrBaustein> LoadUnassignedBausteine()
+		{
+			string fb = DrariRia.FBKorrBausteinManager.StandardFromList;
+			return LoadWhere("NOT EXISTS (SELECT 1 FROM " + fb + " WHERE " + fb + ".geloescht = FALSE AND " + fb + ".bausteinid = "
+				+ TableName + ".id)").Values.ToList();
+		}
+
+		/// <summary>
+		/// Markiert die Bausteine als gelöscht (Aufrufer: 095 EditFachbereichControl, die im Bausteineditor entfernten).
+		/// </summary>
+		public void RemoveBausteine(IEnumerable<KorrBaustein> bausteine)
+		{
+			if (bausteine == null)
+				throw new ArgumentNullException(nameof(bausteine));
+			foreach (KorrBaustein baustein in bausteine)
+			{
+				if (baustein.Id > 0)
+					RemoveExisting(baustein);
+			}
+		}
 	}
 }

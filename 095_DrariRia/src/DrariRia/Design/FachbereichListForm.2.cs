@@ -7,12 +7,14 @@ using Vallalia.ComponentModel;
 using Vallalia.ComponentModel.Design;
 using DrariRia.Controls;
 using DrariRia.Controls.Edit;
+using Vallalia;
 using Vallalia.Common;
 using System.Collections.Generic;
 using System.Globalization;
 
 namespace DrariRia.Design
 {
+	using Security = Vallalia.Security;
 	/// <summary>
 	/// Fachbereiche anzeigen und bearbeiten
 	/// </summary>
@@ -124,7 +126,7 @@ namespace DrariRia.Design
                     {
                         return;
                     }
-					AppStatWriter.Collect(this.laufwerk, AppStats.FachbereichBearbeiten, user.SBNummer, 1);
+					AppStatWriter.Collect(this.laufwerk, AppStatFunction.FachbereichBearbeiten, user.SBNummer, 1);
 				}
                 
 				this.Init();

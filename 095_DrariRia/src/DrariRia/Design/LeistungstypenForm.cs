@@ -92,7 +92,7 @@ namespace DrariRia.Design
 			{
 				if (vorgbereiche == null)
 				{
-					vorgbereiche = BereichManager.LoadBereichList(pool.GetOrg(0, true), default(BereichType)).Available;
+					vorgbereiche = BereichManager.LoadBereichList(pool.GetOrg(0, true), 0).Available;
 				}
 				if (force || bereichNr != this.fachbereich.BereichNr)
 				{
@@ -148,7 +148,7 @@ namespace DrariRia.Design
 			Bereich selectedBereich;
 			if (this.vorgbereiche.ShowAuswahl(this.FindForm(), this.fachbereich.BereichNr, true, out selectedBereich))
 			{
-				this.SetBereichNr(selectedBereich.Nummer, false);
+				this.SetBereichNr(selectedBereich?.Nummer ?? 0, false);
 				return selectedBereich != null;
 
 			}

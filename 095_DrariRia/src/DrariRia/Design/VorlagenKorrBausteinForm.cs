@@ -9,6 +9,7 @@ using Vallalia;
 using Vallalia.Common;
 using Vallalia.Common.Controls;
 using Vallalia.ComponentModel;
+using Kanzlei = Vallalia.Kanzlei;
 
 namespace DrariRia.Design
 {
@@ -328,13 +329,13 @@ namespace DrariRia.Design
 
 		private void DrawDataIntoGrid() {
 			IList items=null;
-			Vallalia.FBVorlagenArt art = FBVorlagenArt.KorrespondenzBausteine;
+			Vallalia.FBVorlagenArt art = FBVorlagenArt.KorrBaustein;
 			if (this.bausteinType == Kanzlei.Text.Korrespondenz.BausteinTypes.Korrespondenzbaustein) {
 				items = this.bausteinEditor.Fachbereich.VorlagenKorrBausteine;
-				art = FBVorlagenArt.KorrespondenzBausteine;
+				art = FBVorlagenArt.KorrBaustein;
 			} else if (this.bausteinType == Kanzlei.Text.Korrespondenz.BausteinTypes.Berichtsbaustein) {
 				items = this.bausteinEditor.Fachbereich.VorlagenBerBausteine;
-				art = FBVorlagenArt.BerichtsBausteine;
+				art = FBVorlagenArt.KorrBausteinBericht;
 			} else {
 				throw new InvalidOperationException("Bausteintyp " + this.bausteinType + " noch unbekannt.");
 			}

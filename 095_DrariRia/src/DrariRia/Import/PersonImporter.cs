@@ -15,7 +15,6 @@ using Vallalia.Data;
 using Vallalia.Messaging;
 using Vallalia.Rechnungswesen;
 using Vallalia.Stamm;
-using Vallalia.Stamm.Zeitraum;
 using Vallalia.Steuern;
 using Vallalia.Warenwirtschaft;
 using Vallalia.ComponentModel;
@@ -3814,7 +3813,7 @@ namespace DrariRia.Import
         /// Importiert alle Debitoren und Kreditoren-Adresse aus einem Mandanten
         /// </summary>
         /// <param name="pgMdId">Die PSQL-MandantenId.</param>
-        [UsesTable(VallaliaDbTypEnum.VallaliaRew)]
+        [UsesTable(VallaliaDbTypEnum.Rew)]
         private bool ImportDebitorenKreditoren(long pgMdId, int useVbMdNr)
         {
             if (pgMdId == 0)
@@ -3852,7 +3851,7 @@ namespace DrariRia.Import
             var vbKreditoren = new Vallalia.Stamm.PersKonten();
 
             List<(int, MandantenAdresse)> mdAdressen;
-            using (VallaliaDbConnection mdZugriff = new VallaliaDbConnection(_laufwerk, VallaliaDbTypEnum.VallaliaRew, (uint)vbMdNr))
+            using (VallaliaDbConnection mdZugriff = new VallaliaDbConnection(_laufwerk, VallaliaDbTypEnum.Rew, (uint)vbMdNr))
             {
                 if (VallaliaDbUtils.IsTableInDatabase(mdZugriff, "Debitoren"))
                 {
@@ -4091,7 +4090,7 @@ namespace DrariRia.Import
 
             List<(int, MandantenAdresse)> mdAdressen = null;
 
-            using (VallaliaDbConnection mdZugriff = new VallaliaDbConnection(_laufwerk, VallaliaDbTypEnum.VallaliaRew, (uint)vbMdNr))
+            using (VallaliaDbConnection mdZugriff = new VallaliaDbConnection(_laufwerk, VallaliaDbTypEnum.Rew, (uint)vbMdNr))
             {
                 if (VallaliaDbUtils.IsTableInDatabase(mdZugriff, "Debitoren"))
                 {

@@ -2,7 +2,7 @@ using Vallalia;
 using Vallalia.Common;
 using Vallalia.Kanzlei;
 using Vallalia.Kanzlei.Text;
-using Vallalia.Kanzlei.Text.Korrespondenz;
+using static Vallalia.Kanzlei.Text.Korrespondenz;
 using Vallalia.Data;
 using Vallalia.Messaging;
 using DrariRia.Design;
@@ -139,7 +139,7 @@ namespace DrariRia.Controls.Edit
             {
                 // A new editor per Fachbereich discards unsaved Baustein changes. In manual mode
                 // they are written only in Save.
-                bausteinEditor = new KorrespondenzBausteinEditor(Laufwerk, fach, KorrespondenzBausteinEditor.SaveModes.Manual);
+                bausteinEditor = new KorrespondenzBausteinEditor(Laufwerk, fach, KorrespondenzBausteinEditor.SaveModes.EditOnly);
             }
             this.fachbereich = fach;
             ReadOnly = ReadOnly;
@@ -337,7 +337,7 @@ namespace DrariRia.Controls.Edit
             {
                 // force is false, so the field is rewritten only when the chosen number differs
                 // from the current one.
-                SetBereichNr(bereich.Nummer, false);
+                SetBereichNr(bereich?.Nummer ?? 0, false);
                 return bereich != null;
             }
             return oldNr > 0;
@@ -353,7 +353,7 @@ namespace DrariRia.Controls.Edit
                 // control.
                 if (vorgbereiche == null)
                 {
-                    vorgbereiche = BereichManager.LoadBereichList(pool.GetOrg(), 0).Available;
+                    vorgbereiche = BereichManager.LoadBereichList(pool.GetOrg(0), 0).Available;
                 }
                 if (force || bereichNr != fachbereich.BereichNr)
                 {
@@ -404,7 +404,7 @@ namespace DrariRia.Controls.Edit
 
         private void korrBausteinVorlagenBn_Click(object sender, EventArgs e)
         {
-            using (VorlagenKorrBausteinForm vorlBMForm = new VorlagenKorrBausteinForm(bausteinEditor, BausteinTypes.Bausteine))
+            using (VorlagenKorrBausteinForm vorlBMForm = new VorlagenKorrBausteinForm(bausteinEditor, BausteinTypes.Korrespondenzbaustein))
             {
                 vorlBMForm.ShowDialog();
             }
@@ -412,7 +412,7 @@ namespace DrariRia.Controls.Edit
 
         private void berBausteinVorlagenBn_Click(object sender, EventArgs e)
         {
-            using (VorlagenKorrBausteinForm vorlBMForm = new VorlagenKorrBausteinForm(bausteinEditor, BausteinTypes.Berichte))
+            using (VorlagenKorrBausteinForm vorlBMForm = new VorlagenKorrBausteinForm(bausteinEditor, BausteinTypes.Berichtsbaustein))
             {
                 vorlBMForm.ShowDialog();
             }
@@ -427,7 +427,7 @@ namespace DrariRia.Controls.Edit
             }
         }
 
-        private void leaControl_ItemSelectedChanged(object sender, Stamm.Kanzlei.ItemSelectedChangedEventArgs e)
+        private void leaControl_ItemSelectedChanged(object sender, Vallalia.Stamm.Kanzlei.ItemSelectedChangedEventArgs e)
         {
             leaSelChanged = true;
         }

@@ -6,6 +6,7 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
+using Vallalia;
 using Vallalia.ComponentModel;
 using Vallalia.Properties;
 using Vallalia.Kanzlei.Text;
@@ -232,7 +233,7 @@ namespace DrariRia.Controls.Edit
 
         private void DrawDataIntoGrid()
         {
-            this.editVorlagenGruppenControl.Init(this.laufwerk, null, this.vorlagenList, FBVorlagenArt.Dokumente);
+            this.editVorlagenGruppenControl.Init(this.laufwerk, null, this.vorlagenList, FBVorlagenArt.Dokument);
         }
 
         #region DragDrop
