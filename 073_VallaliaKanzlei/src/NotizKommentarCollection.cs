@@ -1,5 +1,6 @@
 // Für diesen Build aus den Aufrufern (Notiz, NotizManager) geschrieben.
 using System;
+using System.Collections.Generic;
 
 namespace Vallalia.Kanzlei
 {
@@ -13,6 +14,27 @@ namespace Vallalia.Kanzlei
 		public bool HasPendingChanges
 		{
 			get { return Exists(k => k.Id == 0 && k.Changed); }
+		}
+
+		/// <summary>
+		/// Sortiert nach dem Erstellungsdatum, das neueste zuerst.
+		/// </summary>
+		public void SortByDateDescending()
+		{
+			Sort((a, b) => b.ErstelltAm.CompareTo(a.ErstelltAm));
+		}
+
+		/// <summary>
+		/// Die Kommentare vom Typ <typeparamref name="T"/>; gelöschte nur mit <paramref name="includeDeleted"/>.
+		/// </summary>
+		/// <param name="includeDeleted">guess: the flag the callers pass (true) takes deleted links too.</param>
+		public IEnumerable<T> FindAll<T>(bool includeDeleted) where T : NotizKommentar
+		{
+			foreach (NotizKommentar k in this)
+			{
+				if (k is T item && (includeDeleted || !k.Geloescht))
+					yield return item;
+			}
 		}
 
 		public void ClearPendingChanges()

@@ -30,6 +30,10 @@ using Vallalia.Text;
 using Postbuecher = global::Vallalia.Kanzlei.Postbuch.Postbuecher;
 
 using SbBase = DrariRia.SbBase;
+using Bank = Vallalia.Stamm.Bank;
+using Bankverbindung = Vallalia.Stamm.Bankverbindung;
+using Finanzamt = Vallalia.Stamm.Finanzamt;
+using FinanzamtManager = Vallalia.Stamm.FinanzamtManager;
 
 namespace Vallalia.Kanzlei
 {
@@ -214,11 +218,11 @@ namespace Vallalia.Kanzlei
 					// before this point disposes the transaction uncommitted.
 					if (transaction != null) transaction.Commit();
 
-					notiz.Commit();
+					((ITransactableObject)notiz).Commit();
 				}
 				finally
 				{
-					notiz.Rollback();
+					((ITransactableObject)notiz).Rollback();
 				}
 
 				// The broadcast runs only after a successful commit. An exception or a cancel
@@ -515,7 +519,7 @@ namespace Vallalia.Kanzlei
 						manager.InsertNew(notizPerson);
 					}
 					else if (notizPerson.Geloescht)
-						Undelete(notizPerson);
+						manager.Undelete(notizPerson.Id);
 				}
 			}
 		}
@@ -606,7 +610,7 @@ namespace Vallalia.Kanzlei
 					manager.InsertNew(adresse);
 				}
 				else if (adresse.Geloescht)
-					Undelete(adresse);
+					manager.Undelete(adresse.Id);
 			}
 		}
 
@@ -859,7 +863,7 @@ namespace Vallalia.Kanzlei
 		public Notiz LoadNotiz(long id, bool onlyBaseData)
 		{
 			// Loaded for exactly one Id. Null is returned if the record does not exist.
-			Dictionary<long, Notiz> list = LoadList<Notiz>(new[] {id}, DateTime.Now, false, null);
+			Dictionary<long, Notiz> list = LoadList<Notiz>(new[] {id}, DateTime.Now);
 			if(list.Count != 1)
 				return null;
 
@@ -1763,7 +1767,7 @@ namespace Vallalia.Kanzlei
 			AdressenList<BereichAdresse> adrList;
 			if (adr != null)
 			{
-				adrList = AdressenManager.LoadAdressen<BereichAdresse>(adr, adresscodes, AdressLoaderFlags.LoadAccountData | AdressLoaderFlags.LoadTaxData);
+				adrList = AdressenManager.LoadAdressen<BereichAdresse>(adr, adresscodes, AdressLoaderFlags.Bankverbindungen);
 
 				foreach (BereichAdresse ea in adrList)
 				{

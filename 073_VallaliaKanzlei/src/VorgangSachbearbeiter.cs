@@ -21,5 +21,13 @@ namespace Vallalia.Kanzlei
 			Sachbearbeiter = sachbearbeiter;
 			Notiz = vorgang;
 		}
+
+		/// <summary>
+		/// Der Sachbearbeiter aus den Stammdaten (Tabelle sachbearbeiter), auf den der Eintrag verweist.
+		/// </summary>
+		public DrariRia.SbBase SbStamm
+		{
+			get { return Sachbearbeiter; }
+		}
 	}
 }

@@ -19,6 +19,8 @@ namespace Vallalia
         [Description("In Arbeit")]
         InArbeit,
         Fertig,
-        Abgerechnet
+        Abgerechnet,
+        // guess: appended after the known values (NotizManager leaves cancelled records out like finished ones)
+        Storniert
     }
 }

@@ -17,6 +17,14 @@ namespace DrariRia
         }
 
         /// <summary>
+        /// The department with this Id; null when the list holds none (caller: NotizManager).
+        /// </summary>
+        public Fachbereich Find(long id)
+        {
+            return Find(f => f.Id == id);
+        }
+
+        /// <summary>
         /// Drops the departments marked as deleted (Geloescht).
         /// </summary>
         public void RemoveDeleted()

@@ -148,6 +148,17 @@ namespace Vallalia.Kanzlei
         }
 
         /// <summary>
+        /// Speichert den Inhalt der Datei als neues Dokument unter dem Dateinamen <paramref name="fileName"/>, mit dem
+        /// Änderungsdatum der Datei (Aufrufer: NotizManager für die Anhänge eines Vorgangs).
+        /// </summary>
+        public Dokument CreateDokument(string filePath, string fileName, DokumentHerkunft herkunft,
+            ProgressChangedDelegate progressCallback, CancelDelegate cancelCallback)
+        {
+            return CreateDokument(filePath, fileName, File.GetLastWriteTime(filePath), herkunft, 0, 0, 0, 0, Path.GetFileName(fileName), false,
+                progressCallback, cancelCallback);
+        }
+
+        /// <summary>
         /// Wie oben, ohne Fachbereich (Aufrufer: 095 EditPersonControl und PersonenkontoForm, die Vollmachtsdatenbank und
         /// Mahnvorlage so ablegen).
         /// </summary>

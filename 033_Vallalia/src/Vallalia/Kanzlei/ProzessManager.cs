@@ -64,6 +64,16 @@ namespace Vallalia.Kanzlei
             return new List<ProzDok> { prozDok };
         }
 
+        /// <summary>
+        /// Ordnet den Vorgang dem Element des Prozesses zu (Tabelle <c>proznotiz</c>).
+        /// </summary>
+        public ProzNotiz AddVorgangZuordnung(Guid prozessGuid, Guid elementGuid, long notizId)
+        {
+            var zuordnung = new ProzNotiz { ProzessGuid = prozessGuid, ElementGuid = elementGuid, NotizId = notizId };
+            GetManager<ProzNotizManager>().InsertNew(zuordnung);
+            return zuordnung;
+        }
+
         /// <summary>Meldet den Clients des Laufwerks, dass Dokumente in Prozessen abgelegt wurden.</summary>
         public static void BroadcastProzessDokumentCreatedMessage(string laufwerk, List<ProzDok> prozDoks)
         {
