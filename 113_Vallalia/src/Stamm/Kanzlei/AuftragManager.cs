@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.Data.Common;
 using Vallalia.Data;
 
@@ -142,6 +144,85 @@ namespace Vallalia.Stamm.Kanzlei
 		private static string Code(VallaliaDbConnection con, string column)
 		{
 			return con.ServerType == ServerTypes.Access ? column : "LOWER(" + column + ")";
+		}
+
+		/// <summary>
+		/// Counts the flat fees due today of the client's orders (all of one client). Taken over unchanged from the 073
+		/// AuftragManager of another version (out) for its caller AuftragSelection.
+		/// </summary>
+		public static int GetAnzahlPauschalen(VallaliaDbConnection vorg, IEnumerable<IMandantenAuftrag> auftraege, out string sqlCritString)
+		{
+			if (auftraege == null)
+			{
+				throw new ArgumentNullException("auftraege");
+			}
+
+			// Counts flat fees due by the end of today whose end date is not before the next due
+			// date, or that have no end date.
+			string sql = "SELECT COUNT (*) FROM Pauschale WHERE ((Pauschale.EndeDatum >= Pauschale.NaechsterTermin)" +
+					" OR (Pauschale.EndeDatum IS NULL)) AND (Pauschale.NaechsterTermin <= @FaelligDate) AND ";
+			string joinFrag = "((Pauschale.EndeDatum >= Pauschale.NaechsterTermin) OR (Pauschale.EndeDatum IS NULL)) " +
+				  "AND (Pauschale.NaechsterTermin <= {0}) AND ";
+			string whereFrag1, whereFrag2;
+			if (vorg.ServerType == ServerTypes.MySQL)
+			{
+				joinFrag += "(LOWER(Pauschale.Adresscode) = {1}) AND (";
+				sql += "(LOWER(Pauschale.Adresscode) = @Adresscode) AND (";
+				whereFrag1 = "(LOWER(Pauschale.Auftrag) = @Auftrag{0})";
+				whereFrag2 = "(LOWER(Pauschale.Auftrag) = {0})";
+			}
+			else
+			{
+				joinFrag += "(Pauschale.Adresscode = {1}) AND (";
+				sql += "(Pauschale.Adresscode = @Adresscode) AND (";
+				whereFrag1 = "(Pauschale.Auftrag = @Auftrag{0})";
+				whereFrag2 = "(Pauschale.Auftrag = {0})";
+			}
+
+			ArrayList paras = new ArrayList();
+			string teilnehmer = null;
+			int auftrCount = 0;
+			foreach (var auftrag in auftraege)
+			{
+				if (teilnehmer == null)
+				{
+					teilnehmer = auftrag.Adresscode;
+				}
+				else if (!teilnehmer.Equals(auftrag.Adresscode, StringComparison.InvariantCultureIgnoreCase))
+				{
+					// All orders must belong to one client, because the address appears only once
+					// in the statement.
+					throw new ArgumentException("Es wurden Aufträge von mehreren Mandanten angegeben.");
+				}
+
+				sql += String.Format(whereFrag1, auftrCount) + " OR ";
+				joinFrag += String.Format(whereFrag2, VallaliaDbUtils.StringToSQL(auftrag.Auftragscode, vorg.ServerType, true)) + " OR ";
+
+				paras.Add(auftrag.Auftragscode.ToLower());
+				auftrCount++;
+			}
+
+			// At least one order is required, otherwise the OR list would be empty.
+			if (auftrCount == 0)
+			{
+				throw new ArgumentException("Keine Aufträge angegeben.");
+			}
+
+			// The address parameter goes first because @Adresscode comes before the @Auftrag
+			// placeholders in the statement. The due date is passed separately, before the list.
+			paras.Insert(0, teilnehmer.ToLower());
+			sql = sql.Substring(0, sql.Length - 4) + ")";
+			// Fills in the same criteria as literals for sqlCritString, with the end of today
+			// (23:59:59) as the due date.
+			joinFrag = String.Format(joinFrag,
+									 VallaliaDbUtils.DateToSQL(DateTime.Today + new TimeSpan(23, 59, 59), vorg.ServerType),
+									 VallaliaDbUtils.StringToSQL(teilnehmer, vorg.ServerType, true));
+
+			joinFrag = joinFrag.Substring(0, joinFrag.Length - 4) + ")";
+			sqlCritString = joinFrag;
+
+			return VallaliaDataConnector.ExecuteScalarInt(vorg, sql,
+													 DateTime.Today + new TimeSpan(23, 59, 59), paras.ToArray());
 		}
 	}
 }
