@@ -56,5 +56,6 @@ namespace Vallalia.Security
 		Applet = 21, // guess: appended for 025 ReportDataManager
 		Local = ClassicSachbearbeiter, // guess: for 025 ReportManager (the classic clerk logon, as 095 reads Lokal)
 		Online = WebUser, // guess: for 025 ReportManager (the online client, as 095 reads Online)
+		Singleuser = ClassicFileFallback, // guess: for 095 PersonListForm (the single-user mode, logon from the local file)
 	}
 }

@@ -97,6 +97,14 @@ namespace Vallalia.Security
 			return msg + ".";
 		}
 
+		/// <summary>
+		/// Die Meldung, wenn die Berechtigung in der Firma fehlt (095 PersonListForm, PersonFirmenfreigabeDialog).
+		/// </summary>
+		public virtual string GetAccessDeniedMessage(string firma)
+		{
+			return "Sie haben keine Berechtigung für \"" + FullName + "\" in der Firma \"" + firma + "\".";
+		}
+
 		public override string ToString()
 		{
 			return FullName;

@@ -23,6 +23,7 @@ namespace Vallalia
       [Description("E-Mail")]
       EMail = 4,
       [Description("Internet")]
-      HomePage = 5
+      HomePage = 5,
+      Firmenverbindung = 6 // guess: appended for 095 EditPersonControl.5 (the person's contact tab)
    }
 }

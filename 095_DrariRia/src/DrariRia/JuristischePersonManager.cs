@@ -61,6 +61,30 @@ namespace DrariRia
         }
 
         /// <summary>
+        /// Lädt die Daten der Personen, die zum <paramref name="stichtag"/> gelten (EditPersonControl mit Stichtag); eine
+        /// Person ohne Daten zu diesem Tag behält ihre.
+        /// </summary>
+        public void LoadDaten(IEnumerable<JuristischePerson> personen, DateTime stichtag)
+        {
+            List<JuristischePerson> list = personen.ToList();
+            Dictionary<long, PersonManager.DatenZuordnung> zuordnungen = PersonManager.LoadAllZuordnungen(Connection, ZuordnungTable, PersonColumn, "datenid", list.Select(p => p.Id).ToArray())
+                .Where(z => z.GueltigAb <= stichtag && stichtag <= z.GueltigBis)
+                .GroupBy(z => z.PersonId).ToDictionary(g => g.Key, g => g.Last());
+            Dictionary<long, JurPersDaten> daten = zuordnungen.Count == 0 ? new Dictionary<long, JurPersDaten>()
+                : GetManager<JurPersDatenManager>().LoadList(zuordnungen.Values.Select(z => z.DatenId));
+            foreach (JuristischePerson person in list)
+            {
+                if (zuordnungen.TryGetValue(person.Id, out PersonManager.DatenZuordnung zuordnung) && daten.TryGetValue(zuordnung.DatenId, out JurPersDaten item))
+                {
+                    person.SetDaten(item, zuordnung.GueltigAb, zuordnung.GueltigBis);
+                    person.Daten.Id = zuordnung.Id;
+                    person.Daten.Changed = false;
+                }
+                person.DatenLoaded = true;
+            }
+        }
+
+        /// <summary>
         /// Lädt die Unternehmensanschrift der Person; ist sie schon geladen, nur mit <paramref name="reload"/> erneut.
         /// </summary>
         public void LoadAnschriftUntern(JuristischePerson person, bool reload)

@@ -13,6 +13,30 @@ namespace DrariRia
 	public static class PersonEditor
 	{
 		/// <summary>
+		/// Editiert eine Person ohne zusätzliche Prüfungen (PersonDokumentActivator, EditGesellschafterControl).
+		/// </summary>
+		public static bool Edit(IWin32Window owner, string laufwerk, ref Person person, string propertyNameSelect)
+		{
+			return Edit(owner, laufwerk, ref person, propertyNameSelect, null);
+		}
+
+		/// <summary>
+		/// Editiert eine neue natürliche Person, ohne zu selektierende Property und zusätzliche Prüfungen (EditMandantControl).
+		/// </summary>
+		public static NatuerlichePerson CreateNewNatuerlichePerson(IWin32Window owner, string laufwerk)
+		{
+			return CreateNewNatuerlichePerson(owner, laufwerk, null, null, DateTime.MinValue);
+		}
+
+		/// <summary>
+		/// Editiert eine neue juristische Person, ohne zu selektierende Property und zusätzliche Prüfungen (EditMandantControl).
+		/// </summary>
+		public static JuristischePerson CreateNewJuristischePerson(IWin32Window owner, string laufwerk)
+		{
+			return CreateNewJuristischePerson(owner, laufwerk, null, null, DateTime.MinValue);
+		}
+
+		/// <summary>
 		/// Editiert eine Person.
 		/// </summary>
 		/// <param name="owner">Fenster des Aufrufers.</param>

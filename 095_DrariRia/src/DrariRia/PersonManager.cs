@@ -661,6 +661,160 @@ namespace DrariRia
         /// Eine Zuordnung zum Stichtag, wie sie die Tabellen <c>[besitzer][eigenschaft]</c> halten (z. B.
         /// <c>natuerlichepersondaten</c> mit <c>natuerlichepersonid</c> und <c>datenid</c>).
         /// </summary>
+        #region Person editor (EditPersonControl, PersonListForm, PersonFirmenfreigabeDialog)
+
+        /// <summary>
+        /// Lädt die Verknüpfung der Person mit ihrem importierten Adresscode (Tabelle <c>adressetoperson</c>), auch eine
+        /// gesperrte (gelöschte: der Editor zeigt sie als Sync-Sperre); ohne bleibt <see cref="Person.ImportInformation"/> null.
+        /// </summary>
+        public void LoadImportinformation(Person person, bool reload = false)
+        {
+            if (person == null)
+                throw new ArgumentNullException(nameof(person));
+            if (person.ImportInformationLoaded && !reload)
+                return;
+            person.ImportInformation = person.Id == 0 ? null : GetManager<AdresseToPersonManager>().FindPersonId(person.Id, true);
+            person.ImportInformationLoaded = true;
+        }
+
+        /// <summary>Speichert die Verknüpfung der Person mit ihrem Adresscode (auch ihre Sperre über Geloescht).</summary>
+        public void SaveImportinformation(Person person)
+        {
+            if (person == null)
+                throw new ArgumentNullException(nameof(person));
+            if (person.ImportInformation == null)
+                return;
+            person.ImportInformation.PersonId = person.Id;
+            // Written as it stands, Geloescht included (Save would only ever set the lock, never lift it).
+            var manager = GetManager<AdresseToPersonManager>();
+            if (person.ImportInformation.IsNew)
+                manager.InsertNew(person.ImportInformation);
+            else
+                manager.UpdateExisting(person.ImportInformation);
+        }
+
+        /// <summary>
+        /// Lädt das Dokument der Ermächtigung für die Vollmachtsdatenbank (nach <see cref="Person.VollmachtsdatenbankId"/>);
+        /// ein schon geladenes nur mit <paramref name="reload"/>. Gibt es das Dokument nicht, bleibt die Id stehen.
+        /// </summary>
+        public void LoadVollmachtsdatenbank(Person person, bool reload)
+        {
+            if (person == null)
+                throw new ArgumentNullException(nameof(person));
+            if (person.VollmachtsdatenbankLoaded && !reload)
+                return;
+            long id = person.VollmachtsdatenbankId;
+            Vallalia.Kanzlei.Dokument dokument = id > 0 ? GetManager<Vallalia.Kanzlei.DokumentManager>().LoadDokument(id) : null;
+            if (dokument != null)
+                person.SetVollmachtsdatenbank(dokument, false);
+            person.VollmachtsdatenbankLoaded = true;
+        }
+
+        /// <summary>
+        /// Bereinigt die Zuordnungs-Listen der Person: von zwei nicht gelöschten Zuordnungen derselben Eigenschaft mit demselben
+        /// Zeitraum wird die spätere als gelöscht markiert (guess: what the redundancy is).
+        /// </summary>
+        public void CleanupStichtagRedundanz(Person person)
+        {
+            if (person == null)
+                throw new ArgumentNullException(nameof(person));
+            foreach (System.Reflection.PropertyInfo property in person.GetType().GetProperties())
+            {
+                if (!typeof(IStichtagZuordnungCollection).IsAssignableFrom(property.PropertyType) || property.GetIndexParameters().Length > 0)
+                    continue;
+                var collection = property.GetValue(person) as IStichtagZuordnungCollection;
+                if (collection == null)
+                    continue;
+                var kept = new List<IStichtagZuordnung>();
+                foreach (IStichtagZuordnung zuordnung in collection)
+                {
+                    var item = zuordnung as BaseObject;
+                    if (item == null || item.Geloescht || zuordnung.EigenschaftId == 0)
+                        continue;
+                    if (kept.Any(k => k.EigenschaftId == zuordnung.EigenschaftId && k.GueltigAb == zuordnung.GueltigAb && k.GueltigBis == zuordnung.GueltigBis))
+                        item.Geloescht = true;
+                    else
+                        kept.Add(zuordnung);
+                }
+            }
+        }
+
+        /// <summary>Lädt die Firmen, für die die Person freigegeben ist (Tabelle <c>personfirmen</c>), mit ihren Firmen.</summary>
+        public void LoadFirmen(Person person)
+        {
+            if (person == null)
+                throw new ArgumentNullException(nameof(person));
+            var firmen = person.Firmen;
+            bool raise = firmen.RaiseListChangedEvents;
+            firmen.RaiseListChangedEvents = false;
+            try
+            {
+                firmen.Clear();
+                foreach (PersonFirmen freigabe in GetManager<PersonFirmenManager>().LoadByPerson(person.Id))
+                {
+                    if (Pool.Firmen.TryGetValue(freigabe.FirmaId, out Firma firma))
+                        freigabe.Firma = firma;
+                    freigabe.Person = person;
+                    freigabe.Changed = false;
+                    firmen.Add(freigabe);
+                }
+            }
+            finally
+            {
+                firmen.RaiseListChangedEvents = raise;
+            }
+            firmen.ResetBindings();
+            person.FirmenLoaded = true;
+        }
+
+        /// <summary>
+        /// Gibt eine neue Person für die aktive Firma des angemeldeten Sachbearbeiters frei und für jede Firma, die deren
+        /// Standardfreigaben aktiv nennen. Ohne angemeldeten Sachbearbeiter bleibt die Liste leer.
+        /// </summary>
+        public void SetStandardFirmenfreigabe(Person person)
+        {
+            if (person == null)
+                throw new ArgumentNullException(nameof(person));
+            Vallalia.Security.IAccount user = Vallalia.Security.AuthContext.GetAuthenticatedUser(Laufwerk, false);
+            if (user == null || !Pool.Firmen.TryGetValue(user.ActiveFirmaId, out Firma aktive))
+                return;
+            if (!aktive.StandardFirmafreigabenLoaded)
+                GetManager<FirmaManager>().LoadStandardFirmafreigaben(aktive);
+            person.Firmen.Clear();
+            foreach (Firma firma in Pool.Firmen.Where(f => !f.Geloescht))
+            {
+                if (firma.Id != aktive.Id && !aktive.StandardFirmafreigaben.Any(f => f.FreizugebendeFirmaId == firma.Id && f.Aktiv))
+                    continue;
+                person.Firmen.Add(new PersonFirmen { Person = person, Firma = firma, Aktiv = true });
+            }
+            person.FirmenLoaded = true;
+        }
+
+        /// <summary>Ob die Person die Person eines (nicht gelöschten) Mandanten ist.</summary>
+        public bool IsPersonMandant(long personId)
+        {
+            return VallaliaDataConnector.ExecuteScalarLong(Connection, "SELECT COUNT(*) FROM mandant WHERE geloescht = FALSE AND personid = @PersonId", personId) > 0;
+        }
+
+        /// <summary>
+        /// Ob die Person noch verwendet wird; <paramref name="message"/> sagt wo. Geprüft werden die Mandanten, deren Person sie
+        /// ist (guess: the client link is what blocks deleting a person).
+        /// </summary>
+        public bool PersonInUse(long personId, out string message)
+        {
+            var mandanten = new List<string>();
+            using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(Connection,
+                "SELECT nummer FROM mandant WHERE geloescht = FALSE AND personid = @PersonId ORDER BY nummer", personId))
+            {
+                while (reader.Read())
+                    mandanten.Add(Convert.ToString(reader.GetValue(0)));
+            }
+            message = mandanten.Count == 0 ? string.Empty : "Die Person ist Person des Mandanten " + string.Join(", ", mandanten) + ".";
+            return mandanten.Count > 0;
+        }
+
+        #endregion
+
         internal struct DatenZuordnung
         {
             public long Id;

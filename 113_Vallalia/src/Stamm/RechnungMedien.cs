@@ -54,7 +54,14 @@ namespace Vallalia.Stamm
         /// <summary>
         /// Geändertes NetArchiv über Mail an e-Archiv
         /// </summary>
-        Mail
+        Mail,
+
+        // guess: the electronic and manual kinds offered by 095 EditPersonControl, appended
+        Elektronisch,
+        ElektronischBrief,
+        ElektronischFax,
+        ElektronischPoststelle,
+        Manuell
     }
     
 }

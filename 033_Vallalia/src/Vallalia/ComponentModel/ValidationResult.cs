@@ -8,7 +8,7 @@ namespace Vallalia.ComponentModel
     public class ValidationResult
     {
         [Serializable]
-        public enum Results { None = 0, Ok, Info, Warning, Error, Confirm, EntryFault, } // guess: Confirm and EntryFault (used by 095 EditPersonControl) appended
+        public enum Results { None = 0, Ok, Info, Warning, Error, Confirm, EntryFault, Advice, } // guess: Confirm, EntryFault and Advice (used by 095 EditPersonControl) appended
         /// <summary>
         /// The shared Ok and None results have no instance, an empty message and no descriptor;
         /// only the public constructors require an instance.

@@ -20,6 +20,9 @@ namespace Vallalia.Security
         /// Null when there is no account or the active firm is not a Firma.
         /// </summary>
         public static string GetActiveFirmaName(this IAccount account) => (account?.ActiveFirma as Firma)?.Bezeichnung;
+
+        /// <summary>The privilege in the firm, for no single object and no area (095 PersonFirmenfreigabeDialog).</summary>
+        public static bool CheckPermission(this IAccount account, Privilege privilege, long firmaId) => account.CheckPermission(privilege, firmaId, 0, 0);
     }
 
     /// <summary>

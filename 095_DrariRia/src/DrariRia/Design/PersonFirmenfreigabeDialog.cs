@@ -126,7 +126,7 @@ namespace DrariRia.Design
                     return false;
                 }
 
-                return Account.CheckPermission(GeneralPrivilege.EditPersonen, firmaId);
+                return Account.CheckPermission(CentralPrivilege.EditPersonen, firmaId);
             }
 
             public bool CheckPermissions(IWin32Window owner, Firma firma)
@@ -136,9 +136,9 @@ namespace DrariRia.Design
                     return false;
                 }
 
-                if (!Account.CheckPermission(GeneralPrivilege.EditPersonen, firma.Id))
+                if (!Account.CheckPermission(CentralPrivilege.EditPersonen, firma.Id))
                 {
-                    UserAgent.ShowAccessDenied(owner, GeneralPrivilege.EditPersonen.GetAccessDeniedMessage(firma.Bezeichnung));
+                    UserAgent.ShowAccessDenied(owner, CentralPrivilege.EditPersonen.GetAccessDeniedMessage(firma.Bezeichnung));
 
                     return false;
                 }
@@ -150,12 +150,12 @@ namespace DrariRia.Design
                 {
                     if (item.FirmaId == RootPerson.ImportInformation?.ImportFirmaId && !item.Aktiv)
                     {
-                        if (Account.CheckPermission(GeneralPrivilege.EditPersonen, item.FirmaId))
+                        if (Account.CheckPermission(CentralPrivilege.EditPersonen, item.FirmaId))
                         {
                             break;
                         }
 
-                        UserAgent.ShowAccessDenied(owner, GeneralPrivilege.EditPersonen.GetAccessDeniedMessage(item.Firma));
+                        UserAgent.ShowAccessDenied(owner, CentralPrivilege.EditPersonen.GetAccessDeniedMessage(item.FirmenName));
 
                         return false;
                     }

@@ -663,8 +663,8 @@ namespace DrariRia.Design
                 return false;
             }
 
-            bool hasGlobalPrivilege = account.CheckPermission(GeneralPrivilege.EditPersonen, 0, 0, AccessModes.RW);
-            bool hasFirmaPrivilege = account.CheckPermission(GeneralPrivilege.EditPersonen, account.ActiveFirmaId, 0, AccessModes.RW);
+            bool hasGlobalPrivilege = account.CheckPermission(CentralPrivilege.EditPersonen, 0, 0, 0);
+            bool hasFirmaPrivilege = account.CheckPermission(CentralPrivilege.EditPersonen, account.ActiveFirmaId, 0, 0);
 
             Firma firma = account.ActiveFirma as Firma;
 
@@ -689,7 +689,7 @@ namespace DrariRia.Design
             }
             else if (!hasFirmaPrivilege)
             {
-                UserAgent.ShowAccessDenied(this, GeneralPrivilege.EditPersonen.GetAccessDeniedMessage(firma.Bezeichnung));
+                UserAgent.ShowAccessDenied(this, CentralPrivilege.EditPersonen.GetAccessDeniedMessage(firma.Bezeichnung));
                 return false;
             }
 

@@ -775,7 +775,7 @@ namespace DrariRia.Controls.Edit
                 foreach (StichtagZuordnung<Steuerpflicht> sp in this.person.Steuerpflichten)
                 {
                     // Leere StNrs bei Lohnsteuerpflicht werden durch ein Leerzeichen ersetzt
-                    if (sp.Eigenschaft?.Steuerart == Steuerarten.Lohnsteuerpflichtig)
+                    if (sp.Eigenschaft?.Steuerart == Steuerarten.Lohnsteuer)
                     {
                         if (sp.Eigenschaft?.StNr?.Length == 0)
                         {

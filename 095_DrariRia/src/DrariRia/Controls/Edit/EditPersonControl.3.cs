@@ -71,7 +71,7 @@ namespace DrariRia.Controls.Edit
 				case "AnschriftAbholung":
 					tabControl.SelectedTab = anschriftenTabPage;
 					return true;
-				case nameof(Person.Kinder):
+				case nameof(NatuerlichePerson.Kinder):
 					tabControl.SelectedTab = natKinderTabPage;
 					return true;
 				case "Standardbanken":
@@ -81,7 +81,7 @@ namespace DrariRia.Controls.Edit
 				case "Steuerpflichten":
 					tabControl.SelectedTab = steuernTabPage;
 					return true;
-				case nameof(Person.SteuerIDNr):
+				case nameof(NatuerlichePerson.SteuerIDNr):
 					tabControl.SelectedTab = steuernTabPage;
 					break;
 				case nameof(NatuerlichePerson.Geburtsort):
@@ -495,7 +495,7 @@ namespace DrariRia.Controls.Edit
 			if (personNatuerlich == null || datenCurrent == null)
 				return;
 
-			var selectedPerson = datenCurrent.NatEhegatte;
+			Person selectedPerson = datenCurrent.NatEhegatte;
 			if (Selector.ShowDialogPersonen(this, Laufwerk, PersonExtendedTypes.Natuerliche, false, ref selectedPerson))
 			{
 				try

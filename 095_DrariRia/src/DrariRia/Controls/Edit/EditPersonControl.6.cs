@@ -71,6 +71,13 @@ namespace DrariRia.Controls.Edit
             }
         }
 
+        /// <summary>Runs the validators on one instance, with the messages already reported shared (InvokeValidators).</summary>
+        private void CheckInstance(BaseObject instance, PropertyDescriptor parentProperty, Dictionary<ValidationResult.Results, List<string>> messageCheck)
+        {
+            var data = new ValidationData { messageCheck = messageCheck };
+            internValidate(instance, parentProperty, ref data);
+        }
+
         [StructLayout(LayoutKind.Auto)]
         private struct ValidationData
         {
