@@ -23,5 +23,14 @@ namespace DrariRia
             // The oldest row wins when a client was taken over more than once.
             return LoadWhere<MandImport>(includeDeleted, "mandantid = @mandantid", mandantId).Values.OrderBy(m => m.Id).FirstOrDefault();
         }
+
+        /// <summary>
+        /// Findet die (nicht gelöschte) Übernahme-Zuordnung des Mandanten mit der Nummer im Vorprogramm (<see cref="MandImport.OldNummer"/>);
+        /// <c>null</c>, wenn keiner mit dieser Nummer übernommen wurde (113 PersonSyncManager, für einen noch nicht gespeicherten Mandanten).
+        /// </summary>
+        public MandImport FindVbMdnrInMandImport(int vbMandantennummer)
+        {
+            return LoadWhere("oldnummer = @OldNummer", vbMandantennummer).Values.OrderBy(m => m.Id).FirstOrDefault();
+        }
     }
 }

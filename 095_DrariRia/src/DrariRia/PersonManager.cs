@@ -554,6 +554,19 @@ namespace DrariRia
         }
 
         /// <summary>
+        /// Lädt die Postfachanschrift der Person; ist sie schon geladen, nur mit <paramref name="reload"/> erneut.
+        /// </summary>
+        public void LoadAnschriftPostfach(Person person, bool reload)
+        {
+            if (person == null)
+                throw new ArgumentNullException(nameof(person));
+            if (person.AnschriftPostfachLoaded && !reload)
+                return;
+            LoadAnschrift(person, nameof(Person.AnschriftPostfach), person.AnschriftPostfach);
+            person.AnschriftPostfachLoaded = true;
+        }
+
+        /// <summary>
         /// Lädt die Zustellanschrift der Person; ist sie schon geladen, nur mit <paramref name="reload"/> erneut.
         /// </summary>
         public void LoadAnschriftZustelllung(Person person, bool reload)

@@ -176,7 +176,7 @@ namespace DrariRia
         /// </summary>
         // guess: the last parameter, null at every caller, is read as the dialog title.
         public static bool ShowDialogKostenstelleKostentraeger(IWin32Window owner, string laufwerk, IEnumerable<Kostenstelle> liste, bool kostentraeger,
-            ref Kostenstelle kostenstelle, string titel)
+            ref Kostenstelle kostenstelle, string titel = null)
         {
             List<Kostenstelle> list = liste.ToList();
             long selectedId = kostenstelle?.Id ?? 0;
@@ -186,6 +186,32 @@ namespace DrariRia
                 if (form.ShowDialog(owner) != DialogResult.OK)
                     return false;
                 kostenstelle = form.Auswahl;
+                return true;
+            }
+        }
+
+        /// <summary>
+        /// Auswahl eines Personenkontos des Typs (Debitor oder Kreditor) des Mandanten (PersonenkontoForm: Konsolidierungs- und
+        /// Konzernkonto). Vorausgewählt ist das erste Konto in <paramref name="konten"/>; OK gibt die Auswahl als einziges Konto
+        /// der Liste zurück.
+        /// </summary>
+        // guess: the two flags are read as multiple selection and "none" allowed, as in ShowDialogSachkonten; the list picker
+        // selects one account.
+        public static bool ShowDialogPersonenkonten(IWin32Window owner, string laufwerk, long mandantId, bool multiSelection, bool allowNone,
+            KontenTypen typ, ref List<Personenkonto> konten)
+        {
+            List<Personenkonto> list;
+            using (var pool = new ManagerPool(laufwerk))
+            {
+                list = pool.GetManager<PersonenkontenManager>().LoadPersonenkonten<Personenkonten<Personenkonto>, Personenkonto>(mandantId, ArchivKennzeichnen.None, typ).ToList();
+            }
+            long selectedId = konten?.FirstOrDefault()?.Id ?? 0;
+            using (var form = new AuswahlForm<Personenkonto>(typ == KontenTypen.Kreditor ? "Kreditor auswählen" : "Debitor auswählen", list,
+                list.FirstOrDefault(k => k.Id == selectedId), k => k.Nummer, k => k.ToString()))
+            {
+                if (form.ShowDialog(owner) != DialogResult.OK)
+                    return false;
+                konten = new List<Personenkonto> { form.Auswahl };
                 return true;
             }
         }

@@ -150,6 +150,14 @@ namespace Vallalia.Config
 			get { return System.IO.Path.GetPathRoot(ZDbRootPath); }
 		}
 		/// <summary>
+		/// Das Laufwerk, auf dem die Daten eines neu angelegten Mandanten liegen (113 PersonSyncManager); ohne Eintrag das
+		/// Laufwerk dieser Konfigurationsdatei. // guess: the key and the fallback
+		/// </summary>
+		public string StdMandLaufwerk
+		{
+			get { return ini.GetValue(SettingsSection, "StdMandLaufwerk", System.IO.Path.GetPathRoot(FileName)); }
+		}
+		/// <summary>
 		/// Gibt den Pfad über winhmd zurück, in dem programm und daten liegen. 
 		/// </summary>
 		/// <remarks>

@@ -98,7 +98,7 @@ namespace DrariRia {
 				// files when a target firm is given, and to the default drive databases otherwise.
 				if (adrConn == null) {
 					if (destFirma == null)
-						adrConn = new VallaliaDbConnection(mgrPool.Laufwerk, VallaliaDbTypEnum.Adressen);
+						adrConn = new VallaliaDbConnection(mgrPool.Laufwerk, VallaliaDbTypEnum.Adressen, false);
 					else
 						adrConn = OpenFirmaAdr();
 				}
@@ -110,7 +110,7 @@ namespace DrariRia {
 		[ReadWriteDbAccess]
 		[UsesTable(VallaliaDbTypEnum.Adr, TdfName = "hmdadr.tdf")]
 		private VallaliaDbConnection OpenFirmaAdr() {
-			return new VallaliaDbConnection(mgrPool.Laufwerk, Path.Combine(destFirma.AccessPfad, @"vallalia\hmdadr.mdb"));
+			return new VallaliaDbConnection(mgrPool.Laufwerk, Path.Combine(destFirma.AccessPfad, @"vallalia\hmdadr.mdb"), false);
 		}
 
 		private VallaliaDbConnection OrgConn {
@@ -118,7 +118,7 @@ namespace DrariRia {
 			get {
 				if (orgConn == null) {
 					if (destFirma == null)
-						orgConn = new VallaliaDbConnection(mgrPool.Laufwerk, VallaliaDbTypEnum.Stammdaten);
+						orgConn = new VallaliaDbConnection(mgrPool.Laufwerk, VallaliaDbTypEnum.Stammdaten, false);
 					else
 						orgConn = OpenFirmaOrg();
 				}
@@ -130,7 +130,7 @@ namespace DrariRia {
 		[ReadWriteDbAccess]
 		[UsesTable(VallaliaDbTypEnum.Org, TdfName = "hmdorg.tdf")]
 		private VallaliaDbConnection OpenFirmaOrg() {
-			return new VallaliaDbConnection(mgrPool.Laufwerk, Path.Combine(destFirma.AccessPfad, @"vallalia\hmdorg.mdb"));
+			return new VallaliaDbConnection(mgrPool.Laufwerk, Path.Combine(destFirma.AccessPfad, @"vallalia\hmdorg.mdb"), false);
 		}
 
 		/// <summary>
@@ -174,7 +174,7 @@ namespace DrariRia {
 		/// <exception cref="ArgumentNullException"></exception>
 		[ReadWriteDbAccess]
 		public void UpdateMandant(Mandant psqlMandant) {
-			MandImport imp = mgrPool.GetManager<MandImportManager>().FindMandImport(psqlMandant.Id);
+			MandImport imp = mgrPool.GetManager<MandImportManager>().FindMandImport(psqlMandant.Id, false);
 			if (imp == null) {
 				ts.TraceInformation("Zum Mandant (Mandantnummer:{0}; MandantId:{1}) wurde kein Importdatensatz gefunden.", psqlMandant.Nummer, psqlMandant.Id);
 				return;
@@ -198,7 +198,7 @@ namespace DrariRia {
 		public void UpdateMandantForImport(string laufwerk, VallaliaDbConnection orgConn, Mandant psqlMandant) {
 			MandImport imp;
 			if (psqlMandant.Id > 0) {
-				imp = mgrPool.GetManager<MandImportManager>().FindMandImport(psqlMandant.Id);
+				imp = mgrPool.GetManager<MandImportManager>().FindMandImport(psqlMandant.Id, false);
 			}
 			else {
 				imp = mgrPool.GetManager<MandImportManager>().FindVbMdnrInMandImport(psqlMandant.Nummer);
@@ -232,7 +232,7 @@ namespace DrariRia {
 			var rechtsformArt = mandant?.Rechtsform?.Rechtsform == null ? RechtsformArten.Undefiniert : mandant?.Rechtsform?.Rechtsform.Art;
 			var rechtsform = mandant?.Rechtsform?.Rechtsform == null ? Rechtsformen.Undefiniert : mandant?.Rechtsform?.Rechtsform.RF;
 			//Spezialfall
-			if (rechtsform == Rechtsformen.GmbHCOKG) {
+			if (rechtsform == Rechtsformen.GmbHCoKG) {
 				return MandantRechtsForm.GmbHCOKG;
 			}
 
@@ -242,7 +242,7 @@ namespace DrariRia {
 					return MandantRechtsForm.Kapitalgesellschaft;
 				case RechtsformArten.Personengesellschaft:
 					return MandantRechtsForm.Personengesellschaft;
-				case RechtsformArten.NatuerlichePerson:
+				case RechtsformArten.Einzelunternehmen:
 					return MandantRechtsForm.Einzelunternehmen;
 				case RechtsformArten.Verein:
 					return MandantRechtsForm.Verein;
@@ -288,9 +288,9 @@ namespace DrariRia {
 			switch (steuerart) {
 			case Steuerarten.Einkommensteuer:
 				return MandantFinanzamtSteuerArt.Einkommensteuer;
-			case Steuerarten.Betriebssteuernummer:
+			case Steuerarten.Betriebssteuer:
 				return MandantFinanzamtSteuerArt.Betriebssteuernummer;
-			case Steuerarten.ErbSchSt:
+			case Steuerarten.Erbschaftsteuer:
 				return MandantFinanzamtSteuerArt.Erbschafts_Schenkungssteuer;
 			case Steuerarten.Gewerbesteuer:
 				return MandantFinanzamtSteuerArt.Gewerbesteuer;
@@ -316,7 +316,7 @@ namespace DrariRia {
 		}
 
 		private void SyncKassenzeichen(Mandant psqlMandant, Stamm.Mandant accessMandant) {
-			var kassenzeichen = KassenzeichenManager.LoadKassenzeichen<Stamm.MandantenKassenzeichen>(OrgConn, accessMandant.Nummer).ToList();
+			var kassenzeichen = KassenzeichenManager.LoadKassenzeichen<Stamm.MandantenKassenzeichen>(OrgConn, new[] { accessMandant.Nummer }).ToList();
 			var newKassenzeichen = new List<Stamm.MandantenKassenzeichen>();
 
 			if (!psqlMandant.BetriebsstaettenLoaded) {
@@ -418,7 +418,7 @@ namespace DrariRia {
 		}
 
 		private Stamm.Mandant CreateMandant(VallaliaDbConnection orgConn, Mandant source, Stamm.Adresse adresse) {
-			var cfg = new Data.VallaliaCfg(mgrPool.Laufwerk);
+			var cfg = new Vallalia.Data.VallaliaCfg(mgrPool.Laufwerk);
 			var sb = mgrPool.LoggedInSachbearbeiter;
 			var erstanlageSB = $"{sb.SBNummer} {sb.FullName}";
 			// The legacy field holds 50 characters. For example, "12 " followed by a 60-character
@@ -442,7 +442,7 @@ namespace DrariRia {
 		}
 
 		private Stamm.Mandant CreateMandant(Mandant source, Stamm.Adresse adresse) {
-			var cfg = new Data.VallaliaCfg(mgrPool.Laufwerk);
+			var cfg = new Vallalia.Data.VallaliaCfg(mgrPool.Laufwerk);
 			var sb = mgrPool.LoggedInSachbearbeiter;
 			var erstanlageSB = $"{sb.SBNummer} {sb.FullName}";
 			if (erstanlageSB.Length > 50) {
@@ -746,9 +746,9 @@ namespace DrariRia {
 				Kundennummer = mdnr > 0 ? $"{mdnr}" : null,
 			};
 
-			dest.SetKommunikationsdaten();
-			dest.SetBanken();
-			dest.SetSelektionsarten();
+			dest.SetKommunikationsdaten(new Stamm.Kommunikationseintrag[0]);
+			dest.SetBanken(new Stamm.Bankverbindung[0]);
+			dest.SetSelektionsarten(new Stamm.AdressenSelektion[0]);
 
 			if (!string.IsNullOrEmpty(adresscode)) {
 				dest.Adresscode = adresscode;
@@ -818,7 +818,7 @@ namespace DrariRia {
 					}
 
 					try {
-						AdressenManager.SaveAdresse(dest, AdrConn, asNew);
+						AdressenManager.SaveAdresse(dest, AdrConn, asNew, false);
 					}
 					catch (ConstraintException e) {
 						// Rethrowing with "throw e" resets the stack trace of the
@@ -888,7 +888,7 @@ namespace DrariRia {
 
 
 				try {
-						AdressenManager.SaveAdresse(dest, adrConn, asNew);
+						AdressenManager.SaveAdresse(dest, adrConn, asNew, false);
 				}
 				catch (ConstraintException e) {
 					throw e;
@@ -934,7 +934,7 @@ namespace DrariRia {
 					}
 
 					break;
-				case Geschlechter.Männlich:
+				case Geschlechter.Maennlich:
 					dest.Anrede = "Herrn";
 					break;
 				case Geschlechter.Weiblich:
@@ -945,8 +945,8 @@ namespace DrariRia {
 				}
 
 				switch (n.Familienstand) {
-				case Familienstaende.Undefiniert:
-					dest.Familienstand = Familienstaende.Undefiniert;
+				case Familienstaende.Unbekannt:
+					dest.Familienstand = Familienstaende.Unbekannt;
 					break;
 				case Familienstaende.Ledig:
 					dest.Familienstand = Familienstaende.Ledig;
@@ -959,9 +959,6 @@ namespace DrariRia {
 					break;
 				case Familienstaende.Verwitwet:
 					dest.Familienstand = Familienstaende.Verwitwet;
-					break;
-				case Familienstaende.EingetrageneLebenspartnerschaft:
-					dest.Familienstand = Familienstaende.EingetrageneLebenspartnerschaft;
 					break;
 				default:
 					// An unknown value aborts the whole sync of this person, so a new
@@ -991,7 +988,7 @@ namespace DrariRia {
 						}
 
 						break;
-					case Geschlechter.Männlich:
+					case Geschlechter.Maennlich:
 						dest.Anrede = "Herrn";
 						break;
 					case Geschlechter.Weiblich:
@@ -1011,7 +1008,7 @@ namespace DrariRia {
 
 					// Dates at or below NullDate count as empty. Only a real birth date is reset
 					// for companies that are not sole traders.
-					if (dest.Geburtsdatum > NullDate.Value) {
+					if (dest.Geburtsdatum > Vallalia.Stamm.NullDate.Value) {
 						dest.Geburtsdatum = DateTime.MinValue;
 					}
 
@@ -1066,12 +1063,12 @@ namespace DrariRia {
 
 		private void CopyAnschriften(NatuerlichePerson source, Stamm.Adresse dest) {
 			if (!source.AnschriftWohnortLoaded) {
-				mgrPool.GetManager<NatuerlichePersonManager>().LoadAnschriftWohnort(source);
+				mgrPool.GetManager<NatuerlichePersonManager>().LoadAnschriftWohnort(source, false);
 			}
 			var strassenanschrift = source.AnschriftWohnort?.Eigenschaft;
 			if (strassenanschrift == null || strassenanschrift.Geloescht) {
 				if (!source.AnschriftUnternLoaded) {
-					mgrPool.GetManager<NatuerlichePersonManager>().LoadAnschriftUntern(source);
+					mgrPool.GetManager<NatuerlichePersonManager>().LoadAnschriftUntern(source, false);
 				}
 				strassenanschrift = source.AnschriftUntern?.Eigenschaft as StrassenAnschrift;
 			}
@@ -1082,12 +1079,12 @@ namespace DrariRia {
 			}
 
 			if (!source.AnschriftPostfachLoaded) {
-				mgrPool.GetManager<NatuerlichePersonManager>().LoadAnschriftPostfach(source);
+				mgrPool.GetManager<NatuerlichePersonManager>().LoadAnschriftPostfach(source, false);
 			}
 			var postfachanschrift = source.AnschriftPostfach?.Eigenschaft;
 			if (postfachanschrift == null || postfachanschrift.Geloescht) {
 				if (!source.AnschriftUnternLoaded) {
-					mgrPool.GetManager<NatuerlichePersonManager>().LoadAnschriftUntern(source);
+					mgrPool.GetManager<NatuerlichePersonManager>().LoadAnschriftUntern(source, false);
 				}
 				postfachanschrift = source.AnschriftUntern?.Eigenschaft as PostfachAnschrift;
 			}
@@ -1101,7 +1098,7 @@ namespace DrariRia {
 
 		private void CopyAnschriften(JuristischePerson source, Stamm.Adresse dest) {
 			if (!source.AnschriftUnternLoaded) {
-				mgrPool.GetManager<JuristischePersonManager>().LoadAnschriftUntern(source);
+				mgrPool.GetManager<JuristischePersonManager>().LoadAnschriftUntern(source, false);
 			}
 			// For legal persons the company address comes first, and the separate Postfach address
 			// is used only when the company address is not itself a postbox.
@@ -1113,7 +1110,7 @@ namespace DrariRia {
 			PostfachAnschrift postfachanschrift = source.AnschriftUntern?.Eigenschaft as PostfachAnschrift;
 			if (postfachanschrift == null || postfachanschrift.Geloescht) {
 				if (!source.AnschriftPostfachLoaded) {
-					mgrPool.GetManager<JuristischePersonManager>().LoadAnschriftPostfach(source);
+					mgrPool.GetManager<JuristischePersonManager>().LoadAnschriftPostfach(source, false);
 				}
 				postfachanschrift = source.AnschriftPostfach?.Eigenschaft;
 			}
@@ -1207,16 +1204,16 @@ namespace DrariRia {
 
 			// The Bundesland is matched by exact, case-sensitive name against the German states
 			// only. Any other name clears it to Undefiniert.
-			var bl = Bundeslaender.Deutschland.FirstOrDefault(x => string.Equals(x.Name, anschrift.Bundesland));
+			var bl = Stamm.Bundeslaender.Deutschland.FirstOrDefault(x => string.Equals(x.Name, anschrift.Bundesland));
 			if (bl != null) {
-				dest.Bundesland = (BundeslandEnum)bl.Id;
+				dest.Bundesland = (Stamm.BundeslandEnum)bl.Id;
 			}
 			else {
-				dest.Bundesland = BundeslandEnum.Undefiniert;
+				dest.Bundesland = Stamm.BundeslandEnum.Undefiniert;
 			}
 			// This reports the country as set when the address has a Land or a known Bundesland,
 			// so that the postbox address does not overwrite it.
-			return anschrift.Land != null || dest.Bundesland != BundeslandEnum.Undefiniert;
+			return anschrift.Land != null || dest.Bundesland != Stamm.BundeslandEnum.Undefiniert;
 		}
 
 		private string GetAccessLaenderkennung(Land land) {
@@ -1246,12 +1243,12 @@ namespace DrariRia {
 
 		private bool CopyKontakte(Person source, Stamm.Kommunikationsdaten dest) {
 			if (!source.KontakteLoaded) {
-				mgrPool.GetManager<PersonManager>().LoadKontakte(source);
+				mgrPool.GetManager<PersonManager>().LoadKontakte(source, false);
 			}
 
 			// Deleted links and deleted contacts are ignored. Their legacy entries therefore end
 			// up in remaining and are deleted.
-			var kontakte = source.Kontakte.Where(x => !x.Geloescht && x.Eigenschaft != null && !x.Eigenschaft.Geloescht).Select(x => x.Eigenschaft).ToList();
+			var kontakte = ((IEnumerable<StichtagZuordnung<DrariRia.Kontakt>>)source.Kontakte).Where(x => !x.Geloescht && x.Eigenschaft != null && !x.Eigenschaft.Geloescht).Select(x => x.Eigenschaft).ToList();
 
 			Kontakt stdTel = null;
 			Kontakt stdFax = null;
@@ -1268,7 +1265,7 @@ namespace DrariRia {
 					else
 						ts.TraceEvent(TraceEventType.Warning, 0, "Für die Person {0} sind mehrere Standardtelefonnummer hinterlegt.", source);
 					break;
-				case Kontaktarten.Mobiltelefon:
+				case Kontaktarten.Mobil:
 					if (stdMobil == null)
 						stdMobil = kontakt;
 					else
@@ -1319,7 +1316,7 @@ namespace DrariRia {
 				case Kontaktarten.Telefon:
 					create = FindTel(matches, kontakt, stdTel, ref tel1, ref tel2, out changed);
 					break;
-				case Kontaktarten.Mobiltelefon:
+				case Kontaktarten.Mobil:
 					create = FindMobil(matches, kontakt, stdMobil, ref mobil1, out changed);
 					break;
 				case Kontaktarten.Fax:
@@ -1328,7 +1325,7 @@ namespace DrariRia {
 				case Kontaktarten.EMail:
 					create = FindKommEintrag(matches, "eMail", out changed);
 					break;
-				case Kontaktarten.Homepage:
+				case Kontaktarten.HomePage:
 					create = FindKommEintrag(matches, "Internet", out changed);
 					break;
 				default:
@@ -1479,14 +1476,14 @@ namespace DrariRia {
 
 		private bool CopyBankverbindungen(Person source, Stamm.Bankverbindungen dest, out bool hasLastschrift) {
 			if (!source.BankverbindungenLoaded) {
-				mgrPool.GetManager<PersonManager>().LoadBankverbindungen(source);
+				mgrPool.GetManager<PersonManager>().LoadBankverbindungen(source, false);
 			}
 
 			if (!source.StandardbankenLoaded) {
-				mgrPool.GetManager<PersonManager>().LoadStandardbanken(source);
+				mgrPool.GetManager<PersonManager>().LoadStandardbanken(source, false);
 			}
 
-			var list = source.Bankverbindungen.Where(x => !x.Geloescht && x.Eigenschaft != null && !x.Eigenschaft.Geloescht).Select(x => x.Eigenschaft).ToList();
+			var list = ((IEnumerable<StichtagZuordnung<DrariRia.Bankverbindung>>)source.Bankverbindungen).Where(x => !x.Geloescht && x.Eigenschaft != null && !x.Eigenschaft.Geloescht).Select(x => x.Eigenschaft).ToList();
 			hasLastschrift = false;
 
 			mgrPool.GetManager<BankverbindungManager>().LoadBank<Bank>(list, null);

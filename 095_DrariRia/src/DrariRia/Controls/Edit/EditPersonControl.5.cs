@@ -72,7 +72,7 @@ namespace DrariRia.Controls.Edit
             this.label2 = new System.Windows.Forms.Label();
             this.kdnrTextBox = new System.Windows.Forms.TextBox();
             this.kundennummerLabel = new System.Windows.Forms.Label();
-            this.natPerControl = new Vallalia.Common.Controls.EditBaseControl();
+            this.natPerControl = new EditBaseControl();
             this.vdbGeburtsdatumPictureBox = new System.Windows.Forms.PictureBox();
             this.natTodestagTxt = new System.Windows.Forms.TextBox();
             this.natTodestagLb = new System.Windows.Forms.Label();
@@ -134,7 +134,7 @@ namespace DrariRia.Controls.Edit
             this.personKontakteControl = new EditKontakteControl();
             this.steuernTabPage = new System.Windows.Forms.TabPage();
             this.personSteuernControl = new EditPersonSteuernControl();
-            this.natSteuerIdControl = new Vallalia.Common.Controls.EditBaseControl();
+            this.natSteuerIdControl = new EditBaseControl();
             this.panel2 = new System.Windows.Forms.Panel();
             this.vdbSteuerIdPictureBox = new System.Windows.Forms.PictureBox();
             this.natSteuerIdTxt = new System.Windows.Forms.TextBox();
@@ -144,7 +144,7 @@ namespace DrariRia.Controls.Edit
             this.kundenInfoGruppenPersonControl1 = new KundenInfoGruppenPersonControl();
             this.editKundeninfoPersonControl = new EditKundeninfoPersonControl();
             this.reweTabPage = new System.Windows.Forms.TabPage();
-            this.reweEditBaseControl = new Vallalia.Common.Controls.EditBaseControl();
+            this.reweEditBaseControl = new EditBaseControl();
             this.ustidTextBox = new System.Windows.Forms.TextBox();
             this.zahlungsmethodeComboBox = new System.Windows.Forms.ComboBox();
             this.label9 = new System.Windows.Forms.Label();

@@ -1,0 +1,62 @@
+using System;
+using System.Collections.Generic;
+using System.Data.Common;
+
+namespace Vallalia.Data
+{
+    /// <summary>
+    /// Liest die gespeicherten Fassungen eines Objekts aus der Historientabelle seiner Entität
+    /// (<see cref="ManagerBase{T}.StandardHistoryFromList"/>, geschrieben von Managern mit Historie).
+    /// </summary>
+    public class HistoryManager : ManagerBase
+    {
+        public HistoryManager(string laufwerk)
+            : base(laufwerk)
+        {
+        }
+
+        public HistoryManager(ManagerPool pool)
+            : base(pool)
+        {
+        }
+
+        public HistoryManager(string laufwerk, VallaliaDbConnection connection)
+            : base(laufwerk, connection)
+        {
+        }
+
+        /// <summary>
+        /// Die Fassungen des Objekts mit der Id, die neueste zuerst; keine, wenn die Entität keine Historientabelle hat.
+        /// </summary>
+        public IEnumerable<HistoryEntry<T>> LoadHistory<T, TManager>(long id) where T : BaseObject, new() where TManager : ManagerBase<T>
+        {
+            string table = ManagerBase<T>.StandardHistoryFromList;
+            var result = new List<HistoryEntry<T>>();
+            if (VallaliaDataConnector.ExecuteScalarLong(Connection, "SELECT COUNT(*) FROM information_schema.tables WHERE table_name = @Name", table) == 0)
+                return result;
+            string parent = table.Substring(0, table.Length - "history".Length) + "id";
+            using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(Connection,
+                "SELECT " + ManagerBase<T>.StandardHistoryFieldList + " FROM " + table + " WHERE " + parent + " = @Id ORDER BY id DESC", id))
+            {
+                while (reader.Read())
+                {
+                    var item = new T();
+                    ManagerBase<T>.LoadFromHistoryReader(reader, item);
+                    result.Add(new HistoryEntry<T>(item));
+                }
+            }
+            return result;
+        }
+    }
+
+    /// <summary>Eine gespeicherte Fassung eines Objekts.</summary>
+    public sealed class HistoryEntry<T> where T : BaseObject
+    {
+        public HistoryEntry(T item)
+        {
+            Item = item ?? throw new ArgumentNullException(nameof(item));
+        }
+
+        public T Item { get; }
+    }
+}
