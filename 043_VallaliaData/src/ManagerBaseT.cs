@@ -19,7 +19,7 @@ namespace Vallalia.Data
     /// <remarks>
     /// Auf PostgreSQL legt der Manager die Tabelle beim ersten Zugriff an und ergänzt fehlende Spalten (das Schema).
     /// </remarks>
-    public abstract class ManagerBase<T> : ManagerBase where T : BaseObject
+    public abstract class ManagerBase<T> : ManagerBase, IBaseObjectSaver where T : BaseObject
     {
         private static readonly string[] baseColumns = { "Id", "Geloescht", "ErstelltVon", "ErstelltAm", "GeaendertVon", "GeaendertAm", "ErstelltVonFirmaId" };
         private static readonly Dictionary<Type, PropertyInfo[]> columnCache = new Dictionary<Type, PropertyInfo[]>();
@@ -381,6 +381,11 @@ namespace Vallalia.Data
             obj.Geloescht = true;
             obj.Changed = false;
             return removed;
+        }
+
+        bool IBaseObjectSaver.RemoveExisting(BaseObject obj)
+        {
+            return RemoveExisting((T)obj);
         }
 
         /// <summary>Holt ein gelöschtes Objekt zurück.</summary>

@@ -36,5 +36,46 @@ namespace DrariRia
 				Add(copy);
 			}
 		}
+
+		/// <summary>
+		/// Assigns the account to the kind: an entry of that kind and account that is marked deleted is taken back, an
+		/// existing one is kept, else a new one is added (caller: MandantKontenzuordnungenForm).
+		/// </summary>
+		public MandantKontozuordnung AddNew(Vallalia.Rechnungswesen.Sachkonto sachkonto, Vallalia.MandantKontozuordnungen kontoart)
+		{
+			if (sachkonto == null) throw new ArgumentNullException(nameof(sachkonto));
+			foreach (MandantKontozuordnung item in this)
+			{
+				if (item.Kontoart == kontoart && item.SachkontoId == sachkonto.Id)
+				{
+					if (item.Geloescht)
+						item.Geloescht = false;
+					return item;
+				}
+			}
+			var neu = new MandantKontozuordnung { Wirtschaftsjahr = Wirtschaftsjahr, Kontoart = kontoart, Sachkonto = sachkonto };
+			Add(neu);
+			return neu;
+		}
+
+		/// <summary>
+		/// Takes the account off the kind: a stored entry is marked deleted (the save removes it), a new one leaves the list.
+		/// </summary>
+		/// <returns><c>true</c> when there was such an entry.</returns>
+		public bool Remove(Vallalia.MandantKontozuordnungen kontoart, long sachkontoId)
+		{
+			foreach (MandantKontozuordnung item in this)
+			{
+				if (item.Kontoart == kontoart && item.SachkontoId == sachkontoId && !item.Geloescht)
+				{
+					if (item.IsNew)
+						Remove(item);
+					else
+						item.Geloescht = true;
+					return true;
+				}
+			}
+			return false;
+		}
 	}
 }

@@ -906,7 +906,7 @@ namespace DrariRia
                 list.Clear();
                 if (mandant.Id != 0)
                 {
-                    List<Betriebsstaette> eintraege = GetManager<BetriebsstaetteManager>().LoadByMandant(mandant.Id);
+                    List<Betriebsstaette> eintraege = GetManager<BetriebsstaetteBaseManager>().LoadByMandant(mandant.Id);
                     Dictionary<long, Person> unternehmen = GetManager<PersonManager>().LoadPersonen(eintraege.Select(b => b.UnternehmenId).Where(id => id > 0).Distinct(), false);
                     foreach (Betriebsstaette eintrag in eintraege)
                     {
@@ -927,6 +927,24 @@ namespace DrariRia
             if (raise)
                 list.ResetBindings();
             mandant.SetBetriebsstaettenLoaded();
+        }
+
+        /// <summary>
+        /// Stores <paramref name="person"/> as the client's income-tax person from <paramref name="gueltigAb"/> on (table
+        /// mandantestperson): the assignment loaded on the client is marked deleted, a new one is written (none for
+        /// <c>null</c>), and the client's assignment is loaded again. Caller: EstPersonAuswahlDialog.
+        /// </summary>
+        public void SaveEstPerson(Mandant mandant, NatuerlichePerson person, DateTime gueltigAb)
+        {
+            if (mandant == null)
+                throw new ArgumentNullException(nameof(mandant));
+            if (mandant.Id == 0)
+                throw new ArgumentException("Der Mandant ist nicht gespeichert.", nameof(mandant));
+            if (mandant.EstPersonLoaded && mandant.EstPerson.Id > 0)
+                RemoveZuordnung("mandant", "estperson", mandant.EstPerson.Id);
+            if (person != null)
+                AddZuordnung("mandant", "estperson", mandant.Id, person.Id, gueltigAb.Date, DateTime.MaxValue);
+            LoadEstPerson(mandant, gueltigAb.Date);
         }
 
         /// <summary>
@@ -1045,19 +1063,6 @@ namespace DrariRia
             internal List<Aufsichtsratsmitglied> LoadByMandant(long mandantId)
             {
                 return LoadWhere<Aufsichtsratsmitglied>(false, "mandantid = @mandantid", mandantId).Values.OrderBy(m => m.GueltigAb).ThenBy(m => m.Id).ToList();
-            }
-        }
-
-        private sealed class BetriebsstaetteManager : ManagerBase<BetriebsstaetteBase>
-        {
-            public BetriebsstaetteManager(ManagerPool pool)
-                : base(pool)
-            {
-            }
-
-            internal List<Betriebsstaette> LoadByMandant(long mandantId)
-            {
-                return LoadWhere<Betriebsstaette>(false, "mandantid = @mandantid", mandantId).Values.OrderBy(b => b.GueltigAb).ThenBy(b => b.Id).ToList();
             }
         }
 

@@ -472,6 +472,12 @@ namespace DrariRia
             return result;
         }
 
+        /// <summary>Lädt die Steuerpflichten der Person, wenn sie noch nicht geladen sind (Aufrufer: EditGesellschafterControl).</summary>
+        public void LoadSteuerpflichten(Person person)
+        {
+            LoadSteuerpflichten(person, false);
+        }
+
         /// <summary>Lädt die Steuerpflichten der Person; sind sie schon geladen, nur mit <paramref name="reload"/> erneut.</summary>
         public void LoadSteuerpflichten(Person person, bool reload)
         {

@@ -231,6 +231,24 @@ namespace DrariRia
             }
         }
 
+        /// <summary>
+        /// Auswahl eines Bestands des Mandanten aus den Bestandsarten <paramref name="bestandarten"/>; vorausgewählt ist
+        /// <paramref name="bestand"/> (Aufrufer: EditMdBestandGrundstueckControl, Grundstück einer Sicherheit).
+        /// </summary>
+        public static bool ShowDialogMandantenbestand(IWin32Window owner, string laufwerk, long mandantId, List<MdBestandart> bestandarten,
+            ref MdBestandBase bestand, string titel)
+        {
+            using (var form = new MdBestandSelectionForm(laufwerk, mandantId, bestand, bestandarten))
+            {
+                if (!string.IsNullOrEmpty(titel))
+                    form.Text = titel;
+                if (form.ShowDialog(owner) != DialogResult.OK)
+                    return false;
+                bestand = form.SelectedBestand;
+                return true;
+            }
+        }
+
         /// <summary>Auswahl eines Kontenplans (Caller: KontenplaeneForm, ähnlicher Kontenplan).</summary>
         public static bool ShowDialogKontenplaene(IWin32Window owner, string laufwerk, ref Kontenplan kontenplan)
         {

@@ -126,7 +126,7 @@ namespace DrariRia.Design
                 else
                 {
                     Vallalia.Rechnungswesen.SachkontenManager.ReImportPossibleTypes rip = skm.ReImportSachkontenPossible(_mandant.Id);
-                    if (rip != Vallalia.Rechnungswesen.SachkontenManager.ReImportPossibleTypes.ReImportNichtMoeglich)
+                    if (rip != Vallalia.Rechnungswesen.SachkontenManager.ReImportPossibleTypes.None)
                     {
                         skm.ReImportSachkonten(_mandant.Id, rip);
                     }
@@ -198,7 +198,7 @@ namespace DrariRia.Design
             // with _wj, not with AktuellesWirtschaftsjahr.
             if (_mandant.WirtschaftsjahreLoaded == false)
             {
-                using (Vallalia.MandantManager mm = new Vallalia.MandantManager(_laufwerk))
+                using (DrariRia.MandantManager mm = new DrariRia.MandantManager(_laufwerk))
                 {
                     mm.LoadWirtschaftsjahre(_mandant);
                 }
@@ -247,7 +247,7 @@ namespace DrariRia.Design
         {
             // The selector opens only once OnShown has created _kd.
             if (_kd != null)
-                KontenSelector(MandantKontozuordnungen.Festkapital, null);
+                KontenSelector(MandantKontozuordnungen.KkeFestkapital, null);
         }
         /// <summary>
         /// Ordnet das Kommanditkapital zu.
@@ -256,7 +256,7 @@ namespace DrariRia.Design
         /// <param name="e">Das EventArgs-Objekt, das ausgelöst wurde.</param>
         private void kommanditkapitalButton_Click(object sender, EventArgs e)
         {
-            KontenSelector(MandantKontozuordnungen.Kommanditkapital, null);
+            KontenSelector(MandantKontozuordnungen.KkeKommanditkapital, null);
         }
         /// <summary>
         /// Ordnet das Variable Kapital zu.
@@ -265,7 +265,7 @@ namespace DrariRia.Design
         /// <param name="e">Das EventArgs-Objekt, das ausgelöst wurde.</param>
         private void variablesKapitalBn_Click(object sender, EventArgs e)
         {
-            KontenSelector(MandantKontozuordnungen.VariablesKapital, null);
+            KontenSelector(MandantKontozuordnungen.KkeVariablesKapital, null);
         }
         /// <summary>
         /// Ordnet das Verlustvortragskonto zu.
@@ -274,7 +274,7 @@ namespace DrariRia.Design
         /// <param name="e">Das EventArgs-Objekt, das ausgelöst wurde.</param>
         private void verlustvortragskontoButton_Click(object sender, EventArgs e)
         {
-            KontenSelector(MandantKontozuordnungen.Verlustvortragskonto, null);
+            KontenSelector(MandantKontozuordnungen.KkeVerlustvortragskonto, null);
         }
         /// <summary>
         /// Ordnet das Entnahmenkonto zu.
@@ -283,7 +283,7 @@ namespace DrariRia.Design
         /// <param name="e">Das EventArgs-Objekt, das ausgelöst wurde.</param>
         private void entnahmenBn_Click(object sender, EventArgs e)
         {
-            KontenSelector(MandantKontozuordnungen.Entnahmen, null);
+            KontenSelector(MandantKontozuordnungen.KkeEntnahmen, null);
         }
         /// <summary>
         /// Ordnet das Einlagenkonto zu.
@@ -292,7 +292,7 @@ namespace DrariRia.Design
         /// <param name="e">Das EventArgs-Objekt, das ausgelöst wurde.</param>
         private void einlagenBn_Click(object sender, EventArgs e)
         {
-            KontenSelector(MandantKontozuordnungen.Einlagen, null);
+            KontenSelector(MandantKontozuordnungen.KkeEinlagen, null);
         }
         /// <summary>
         /// Ordnet das Gesellschafterdarlehen-als-Eigenkapital-Konto zu.
@@ -301,7 +301,7 @@ namespace DrariRia.Design
         /// <param name="e">Das EventArgs-Objekt, das ausgelöst wurde.</param>
         private void gesellschafterAlsEigenkapitalButton_Click(object sender, EventArgs e)
         {
-            KontenSelector(MandantKontozuordnungen.GesellschafterAlsEigenkapital, null);
+            KontenSelector(MandantKontozuordnungen.KkeGesellschafterdarlehenAlsEigenkapital, null);
         }
         /// <summary>
         /// Ordnet das Steuerlicher-Ausgleichsposten-Konto zu.
@@ -310,7 +310,7 @@ namespace DrariRia.Design
         /// <param name="e">Das EventArgs-Objekt, das ausgelöst wurde.</param>
         private void steuerlicherAusgleichspostenButton_Click(object sender, EventArgs e)
         {
-            KontenSelector(MandantKontozuordnungen.SteuerlicherAusgleichsposten, null);
+            KontenSelector(MandantKontozuordnungen.KkeSteuerlicherAusgleichsposten, null);
         }
         /// <summary>
         /// Ordnet das Jahresüberschuss-Konto zu.
@@ -321,7 +321,7 @@ namespace DrariRia.Design
         {
             // Only the two annual result kinds start filtered to profit-and-loss accounts
             // (Erfolgskonto). The user can still show all accounts.
-            KontenSelector(MandantKontozuordnungen.Jahresueberschuss, new List<Vallalia.Kontenfunktionen>() {  Vallalia.Kontenfunktionen.Erfolgskonto });
+            KontenSelector(MandantKontozuordnungen.KkeJahresueberschuss, new List<Vallalia.Kontenfunktionen>() {  Vallalia.Kontenfunktionen.Ertrag });
         }
         /// <summary>
         /// Ordnet das Jahresfehlbetrag-Konto zu.
@@ -330,7 +330,7 @@ namespace DrariRia.Design
         /// <param name="e">Das EventArgs-Objekt, das ausgelöst wurde.</param>
         private void jahresfehlbetragBn_Click(object sender, EventArgs e)
         {
-            KontenSelector(MandantKontozuordnungen.Jahresfehlbetrag, new List<Vallalia.Kontenfunktionen>() { Vallalia.Kontenfunktionen.Erfolgskonto });
+            KontenSelector(MandantKontozuordnungen.KkeJahresfehlbetrag, new List<Vallalia.Kontenfunktionen>() { Vallalia.Kontenfunktionen.Ertrag });
         }
         /// <summary>
         /// Ordnet das Gewinn-/Verlustvortrag-Konto zu.
@@ -339,7 +339,7 @@ namespace DrariRia.Design
         /// <param name="e">Das EventArgs-Objekt, das ausgelöst wurde.</param>
         private void gewinnVerlustvortragButton_Click(object sender, EventArgs e)
         {
-            KontenSelector(MandantKontozuordnungen.GewinnVerlustvortrag, null);
+            KontenSelector(MandantKontozuordnungen.KkeGewinnVerlustvortrag, null);
         }
         /// <summary>
         /// Ordnet das Genussrechtskapital-Konto zu.
@@ -348,7 +348,7 @@ namespace DrariRia.Design
         /// <param name="e">Das EventArgs-Objekt, das ausgelöst wurde.</param>
         private void genussrechtskapitalButton_Click(object sender, EventArgs e)
         {
-            KontenSelector(MandantKontozuordnungen.Genussrechtskapital, null);
+            KontenSelector(MandantKontozuordnungen.KkeGenussrechtskapital, null);
         }
         /// <summary>
         /// Ordnet das Nachrangiges-Kapital-Konto zu.
@@ -357,7 +357,7 @@ namespace DrariRia.Design
         /// <param name="e">Das EventArgs-Objekt, das ausgelöst wurde.</param>
         private void nachrangigesKapitalButton_Click(object sender, EventArgs e)
         {
-            KontenSelector(MandantKontozuordnungen.NachrangigesKapital, null);
+            KontenSelector(MandantKontozuordnungen.KkeNachrangigesKapital, null);
         }
         /// <summary>
         /// Ordnet das Gewinnrücklage-/Ergebnisrücklagen-Konto zu.
@@ -366,7 +366,7 @@ namespace DrariRia.Design
         /// <param name="e">Das EventArgs-Objekt, das ausgelöst wurde.</param>
         private void gewinnErgebnisRuecklageButton_Click(object sender, EventArgs e)
         {
-            KontenSelector(MandantKontozuordnungen.GewinnErgebnisRuecklagen, null);
+            KontenSelector(MandantKontozuordnungen.KkeGewinnErgebnisRuecklagen, null);
         }
         /// <summary>
         /// Ordnet das Einlagen stiller Gesellschafter-Konto zu.
@@ -375,7 +375,7 @@ namespace DrariRia.Design
         /// <param name="e">Das EventArgs-Objekt, das ausgelöst wurde.</param>
         private void einlagenStillerGesellschafterButton_Click(object sender, EventArgs e)
         {
-            KontenSelector(MandantKontozuordnungen.EinlagenStillerGesellschafter, null);
+            KontenSelector(MandantKontozuordnungen.KkeEinlagenStillerGesellschafter, null);
         }
         /// <summary>
         /// Ordnet das nicht eingeforderte ausstehende Einlagen-Konto zu.
@@ -384,7 +384,7 @@ namespace DrariRia.Design
         /// <param name="e">Das EventArgs-Objekt, das ausgelöst wurde.</param>
         private void nichtEingeforderteAustehendeEinlagenButton_Click(object sender, EventArgs e)
         {
-            KontenSelector(MandantKontozuordnungen.NichtEingeforderteAustehendeEinlagen, null);
+            KontenSelector(MandantKontozuordnungen.KkeNichtEingeforderteAustehendeEinlagen, null);
         }
         /// <summary>
         /// Ordnet das Anteile an den Rücklagen-Konto zu.
@@ -393,7 +393,7 @@ namespace DrariRia.Design
         /// <param name="e">Das EventArgs-Objekt, das ausgelöst wurde.</param>
         private void anteileAnDenRuecklagenButton_Click(object sender, EventArgs e)
         {
-            KontenSelector(MandantKontozuordnungen.AnteileAnDenRuecklagen, null);
+            KontenSelector(MandantKontozuordnungen.KkeAnteileAnDenRuecklagen, null);
         }
         /// <summary>
         /// Ordnet das Währungsumrechnungsdifferenzen-Konto zu.
@@ -402,7 +402,7 @@ namespace DrariRia.Design
         /// <param name="e">Das EventArgs-Objekt, das ausgelöst wurde.</param>
         private void waehrungsumrechnungsdifferenzButton_Click(object sender, EventArgs e)
         {
-            KontenSelector(MandantKontozuordnungen.Waehrungsumrechnungsdifferenz, null);
+            KontenSelector(MandantKontozuordnungen.KkeWaehrungsumrechnungsdifferenz, null);
         }
         /// <summary>
         /// Ordnet das Nachrangiges-Kapital-AKTIVSEITE-Konto zu.
@@ -411,7 +411,7 @@ namespace DrariRia.Design
         /// <param name="e">Das EventArgs-Objekt, das ausgelöst wurde.</param>
         private void nachrangigesKapitalAktivButton_Click(object sender, EventArgs e)
         {
-            KontenSelector(MandantKontozuordnungen.NachrangigesKapitalAktiv, null);
+            KontenSelector(MandantKontozuordnungen.KkeNachrangigesKapitalAktiv, null);
         }
         /// <summary>
         /// Ordnet das Einlagen stiller Gesellschafter-AKTIVSEITE-Konto zu.
@@ -420,7 +420,7 @@ namespace DrariRia.Design
         /// <param name="e">Das EventArgs-Objekt, das ausgelöst wurde.</param>
         private void einlagenStillerGesellschafterAktivButton_Click(object sender, EventArgs e)
         {
-            KontenSelector(MandantKontozuordnungen.EinlagenStillerGesellschafterAktiv, null);
+            KontenSelector(MandantKontozuordnungen.KkeEinlagenStillerGesellschafterAktiv, null);
         }
         /// <summary>
         /// Ordnet das Ausstehende nicht eingeforderte Einlagen-Konto zu.
@@ -429,7 +429,7 @@ namespace DrariRia.Design
         /// <param name="e">Das EventArgs-Objekt, das ausgelöst wurde.</param>
         private void ausstehendeEinlagenNichtEingefordertButton_Click(object sender, EventArgs e)
         {
-            KontenSelector(MandantKontozuordnungen.AusstehendeEinlagenNichtEingefordert, null);
+            KontenSelector(MandantKontozuordnungen.KkeAusstehendeEinlagenNichtEingefordert, null);
         }
         /// <summary>
         /// Ordnet das Dotationskapital-Konto zu.
@@ -438,7 +438,7 @@ namespace DrariRia.Design
         /// <param name="e">Das EventArgs-Objekt, das ausgelöst wurde.</param>
         private void dotationskapitalButton_Click(object sender, EventArgs e)
         {
-            KontenSelector(MandantKontozuordnungen.Dotationskapital, null);
+            KontenSelector(MandantKontozuordnungen.KkeDotationskapital, null);
         }
         /// <summary>
         /// Ordnet das Darlehen mit FK-Charakter-Konto zu.
@@ -447,7 +447,7 @@ namespace DrariRia.Design
         /// <param name="e">Das EventArgs-Objekt, das ausgelöst wurde.</param>
         private void darlehenMitFkCharakterButton_Click(object sender, EventArgs e)
         {
-            KontenSelector(MandantKontozuordnungen.DarlehenMitFkCharakter, null);
+            KontenSelector(MandantKontozuordnungen.KkeDarlehenMitFkCharakter, null);
         }
         /// <summary>
         /// Ordnet das Forderungen-Konto zu.
@@ -456,7 +456,7 @@ namespace DrariRia.Design
         /// <param name="e">Das EventArgs-Objekt, das ausgelöst wurde.</param>
         private void forderungenFkButton_Click(object sender, EventArgs e)
         {
-            KontenSelector(MandantKontozuordnungen.ForderungenFk, null);
+            KontenSelector(MandantKontozuordnungen.KkeForderungenFk, null);
         }
         /// <summary>
         /// Ordnet das Verrechnungskonto Einzahlungsverpflichtungen-Konto zu.
@@ -465,7 +465,7 @@ namespace DrariRia.Design
         /// <param name="e">Das EventArgs-Objekt, das ausgelöst wurde.</param>
         private void verrechnungskontoEinzahlungsverpflichtungenButton_Click(object sender, EventArgs e)
         {
-            KontenSelector(MandantKontozuordnungen.VerrechnungskontoEinzahlungsverpflichtungen, null);
+            KontenSelector(MandantKontozuordnungen.KkeVerrechnungskontoEinzahlungsverpflichtungen, null);
         }
         /// <summary>
         /// Ordnet das Ausstehende eingeforderte Einlagen-Konto zu.
@@ -474,7 +474,7 @@ namespace DrariRia.Design
         /// <param name="e">Das EventArgs-Objekt, das ausgelöst wurde.</param>
         private void ausstehendeEinlagenEingeforderButton_Click(object sender, EventArgs e)
         {
-            KontenSelector(MandantKontozuordnungen.AusstehendeEinlagenEingefordert, null);
+            KontenSelector(MandantKontozuordnungen.KkeAusstehendeEinlagenEingefordert, null);
         }
         /// <summary>
         /// Ordnet das Andere-Konto zu.
@@ -483,7 +483,7 @@ namespace DrariRia.Design
         /// <param name="e">Das EventArgs-Objekt, das ausgelöst wurde.</param>
         private void andereButton_Click(object sender, EventArgs e)
         {
-            KontenSelector(MandantKontozuordnungen.Andere, null);
+            KontenSelector(MandantKontozuordnungen.KkeAndere, null);
         }
 		#endregion
         /// <summary>
@@ -536,7 +536,7 @@ namespace DrariRia.Design
                 {
                     // The string is built anew on each read from the live collection, so it
                     // reflects every change since the last ResetCurrentItem.
-                    return GetKontenString(MandantKontozuordnungen.Festkapital);
+                    return GetKontenString(MandantKontozuordnungen.KkeFestkapital);
                 }
             }
             /// <summary>
@@ -546,7 +546,7 @@ namespace DrariRia.Design
             {
                 get
                 {
-                    return GetKontenString(MandantKontozuordnungen.Kommanditkapital);
+                    return GetKontenString(MandantKontozuordnungen.KkeKommanditkapital);
                 }
             }
             /// <summary>
@@ -556,7 +556,7 @@ namespace DrariRia.Design
             {
                 get
                 {
-                    return GetKontenString(MandantKontozuordnungen.VariablesKapital);
+                    return GetKontenString(MandantKontozuordnungen.KkeVariablesKapital);
                 }
             }
             /// <summary>
@@ -566,7 +566,7 @@ namespace DrariRia.Design
             {
                 get
                 {
-                    return GetKontenString(MandantKontozuordnungen.Verlustvortragskonto);
+                    return GetKontenString(MandantKontozuordnungen.KkeVerlustvortragskonto);
                 }
             }
             /// <summary>
@@ -576,7 +576,7 @@ namespace DrariRia.Design
             {
                 get
                 {
-                    return GetKontenString(MandantKontozuordnungen.Entnahmen);
+                    return GetKontenString(MandantKontozuordnungen.KkeEntnahmen);
                 }
             }
             /// <summary>
@@ -586,7 +586,7 @@ namespace DrariRia.Design
             {
                 get
                 {
-                    return GetKontenString(MandantKontozuordnungen.Einlagen);
+                    return GetKontenString(MandantKontozuordnungen.KkeEinlagen);
                 }
             }
             /// <summary>
@@ -596,7 +596,7 @@ namespace DrariRia.Design
             {
                 get
                 {
-                    return GetKontenString(MandantKontozuordnungen.GesellschafterAlsEigenkapital);
+                    return GetKontenString(MandantKontozuordnungen.KkeGesellschafterdarlehenAlsEigenkapital);
                 }
             }
             /// <summary>
@@ -606,7 +606,7 @@ namespace DrariRia.Design
             {
                 get
                 {
-                    return GetKontenString(MandantKontozuordnungen.SteuerlicherAusgleichsposten);
+                    return GetKontenString(MandantKontozuordnungen.KkeSteuerlicherAusgleichsposten);
                 }
             }
             /// <summary>
@@ -616,7 +616,7 @@ namespace DrariRia.Design
             {
                 get
                 {
-                    return GetKontenString(MandantKontozuordnungen.Jahresueberschuss);
+                    return GetKontenString(MandantKontozuordnungen.KkeJahresueberschuss);
                 }
             }
             /// <summary>
@@ -626,7 +626,7 @@ namespace DrariRia.Design
             {
                 get
                 {
-                    return GetKontenString(MandantKontozuordnungen.Jahresfehlbetrag);
+                    return GetKontenString(MandantKontozuordnungen.KkeJahresfehlbetrag);
                 }
             }
             /// <summary>
@@ -636,7 +636,7 @@ namespace DrariRia.Design
             {
                 get
                 {
-                    return GetKontenString(MandantKontozuordnungen.GewinnVerlustvortrag);
+                    return GetKontenString(MandantKontozuordnungen.KkeGewinnVerlustvortrag);
                 }
             }
             /// <summary>
@@ -646,7 +646,7 @@ namespace DrariRia.Design
             {
                 get
                 {
-                    return GetKontenString(MandantKontozuordnungen.Genussrechtskapital);
+                    return GetKontenString(MandantKontozuordnungen.KkeGenussrechtskapital);
                 }
             }
             /// <summary>
@@ -656,7 +656,7 @@ namespace DrariRia.Design
             {
                 get
                 {
-                    return GetKontenString(MandantKontozuordnungen.NachrangigesKapital);
+                    return GetKontenString(MandantKontozuordnungen.KkeNachrangigesKapital);
                 }
             }
             /// <summary>
@@ -666,7 +666,7 @@ namespace DrariRia.Design
             {
                 get
                 {
-                    return GetKontenString(MandantKontozuordnungen.EinlagenStillerGesellschafter);
+                    return GetKontenString(MandantKontozuordnungen.KkeEinlagenStillerGesellschafter);
                 }
             }
             /// <summary>
@@ -676,7 +676,7 @@ namespace DrariRia.Design
             {
                 get
                 {
-                    return GetKontenString(MandantKontozuordnungen.GewinnErgebnisRuecklagen);
+                    return GetKontenString(MandantKontozuordnungen.KkeGewinnErgebnisRuecklagen);
                 }
             }
             /// <summary>
@@ -686,7 +686,7 @@ namespace DrariRia.Design
             {
                 get
                 {
-                    return GetKontenString(MandantKontozuordnungen.NichtEingeforderteAustehendeEinlagen);
+                    return GetKontenString(MandantKontozuordnungen.KkeNichtEingeforderteAustehendeEinlagen);
                 }
             }
             /// <summary>
@@ -696,7 +696,7 @@ namespace DrariRia.Design
             {
                 get
                 {
-                    return GetKontenString(MandantKontozuordnungen.AnteileAnDenRuecklagen);
+                    return GetKontenString(MandantKontozuordnungen.KkeAnteileAnDenRuecklagen);
                 }
             }
             /// <summary>
@@ -706,7 +706,7 @@ namespace DrariRia.Design
             {
                 get
                 {
-                    return GetKontenString(MandantKontozuordnungen.Waehrungsumrechnungsdifferenz);
+                    return GetKontenString(MandantKontozuordnungen.KkeWaehrungsumrechnungsdifferenz);
                 }
             }
             /// <summary>
@@ -716,7 +716,7 @@ namespace DrariRia.Design
             {
                 get
                 {
-                    return GetKontenString(MandantKontozuordnungen.NachrangigesKapitalAktiv);
+                    return GetKontenString(MandantKontozuordnungen.KkeNachrangigesKapitalAktiv);
                 }
             }
             /// <summary>
@@ -726,7 +726,7 @@ namespace DrariRia.Design
             {
                 get
                 {
-                    return GetKontenString(MandantKontozuordnungen.EinlagenStillerGesellschafterAktiv);
+                    return GetKontenString(MandantKontozuordnungen.KkeEinlagenStillerGesellschafterAktiv);
                 }
             }
             /// <summary>
@@ -736,7 +736,7 @@ namespace DrariRia.Design
             {
                 get
                 {
-                    return GetKontenString(MandantKontozuordnungen.AusstehendeEinlagenNichtEingefordert);
+                    return GetKontenString(MandantKontozuordnungen.KkeAusstehendeEinlagenNichtEingefordert);
                 }
             }
             /// <summary>
@@ -746,7 +746,7 @@ namespace DrariRia.Design
             {
                 get
                 {
-                    return GetKontenString(MandantKontozuordnungen.Dotationskapital);
+                    return GetKontenString(MandantKontozuordnungen.KkeDotationskapital);
                 }
             }
             /// <summary>
@@ -756,7 +756,7 @@ namespace DrariRia.Design
             {
                 get
                 {
-                    return GetKontenString(MandantKontozuordnungen.DarlehenMitFkCharakter);
+                    return GetKontenString(MandantKontozuordnungen.KkeDarlehenMitFkCharakter);
                 }
             }
             /// <summary>
@@ -766,7 +766,7 @@ namespace DrariRia.Design
             {
                 get
                 {
-                    return GetKontenString(MandantKontozuordnungen.ForderungenFk);
+                    return GetKontenString(MandantKontozuordnungen.KkeForderungenFk);
                 }
             }
             /// <summary>
@@ -776,7 +776,7 @@ namespace DrariRia.Design
             {
                 get
                 {
-                    return GetKontenString(MandantKontozuordnungen.VerrechnungskontoEinzahlungsverpflichtungen);
+                    return GetKontenString(MandantKontozuordnungen.KkeVerrechnungskontoEinzahlungsverpflichtungen);
                 }
             }
             /// <summary>
@@ -786,7 +786,7 @@ namespace DrariRia.Design
             {
                 get
                 {
-                    return GetKontenString(MandantKontozuordnungen.AusstehendeEinlagenEingefordert);
+                    return GetKontenString(MandantKontozuordnungen.KkeAusstehendeEinlagenEingefordert);
                 }
             }
             /// <summary>
@@ -796,7 +796,7 @@ namespace DrariRia.Design
             {
                 get
                 {
-                    return GetKontenString(MandantKontozuordnungen.Andere);
+                    return GetKontenString(MandantKontozuordnungen.KkeAndere);
                 }
             }
             #endregion

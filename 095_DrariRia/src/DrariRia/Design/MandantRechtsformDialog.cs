@@ -68,15 +68,15 @@ namespace DrariRia.Design
             this.registerartCb.DataSource = Enum.GetValues(typeof(Registerart));
             this.bindingList = new Vallalia.ComponentModel.BindingListView<RechtsformItem>();
             this.files = new Dictionary<long, string>();
-            this.branchenList = new List<Rechnungswesen.Xbrl.XBRLBranche>();
+            this.branchenList = new List<Vallalia.Rechnungswesen.Xbrl.XBRLBranche>();
             // NullBranche comes first so an entry without a branch still matches an item in the
             // combo.
-            this.branchenList.Add( Rechnungswesen.Xbrl.XBRLBranche.NullBranche);
-            this.branchenList.AddRange( Rechnungswesen.Xbrl.XBRLBranche.GetXbrlBranchen().Values);
+            this.branchenList.Add( Vallalia.Rechnungswesen.Xbrl.XBRLBranche.NullBranche);
+            this.branchenList.AddRange( Vallalia.Rechnungswesen.Xbrl.XBRLBranche.GetXbrlBranchen().Values);
 
             // Only these assignment values are offered, in this order.
             this.zuordnungZurEinkunftsartComboBox.DataSource = new List<ZuordnungZurEinkunftsart>() { ZuordnungZurEinkunftsart.Steuerart_Bestimmen, ZuordnungZurEinkunftsart.Einkunftsart_Bestimmen,
-                ZuordnungZurEinkunftsart.Vermietung_Verpachtung, ZuordnungZurEinkunftsart.Keine_Zuordnung, ZuordnungZurEinkunftsart.Landwirtschaft };
+                ZuordnungZurEinkunftsart.Vermietung_Verpachtung, ZuordnungZurEinkunftsart.Keine_Zuordnung, ZuordnungZurEinkunftsart.EinkuenfteAusLandUndForstwirtschaft };
 
         }
 
@@ -191,7 +191,7 @@ namespace DrariRia.Design
                         // old number still resolves to an existing client. Otherwise oldMdNr is
                         // reset to 0.
                         this.oldMdNr = mdImp.OldNummer;
-                        if (Stamm.MandantenManager.GetMandant(laufwerk, (uint)this.oldMdNr) == null)
+                        if (Vallalia.Stamm.MandantenManager.GetMandant(laufwerk, (uint)this.oldMdNr) == null)
                             this.oldMdNr = 0;
 
                         if (this.oldMdNr == 0)

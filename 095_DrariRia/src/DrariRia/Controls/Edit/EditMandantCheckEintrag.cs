@@ -120,39 +120,39 @@ namespace DrariRia.Controls.Edit
 
             cat = "Allgemeine Stammdaten";
             // KernDaten
-            editCheckEintrage.Add(new EditMandantCheckEintrag(mandant, MandantCheckEintragType.Adresse, cat, "Adresse", "Adresse aktuell und komplett", true));
-            editCheckEintrage.Add(new EditMandantCheckEintrag(mandant, MandantCheckEintragType.Steuernummer, cat, "Steuernummer", string.Empty, true));
-            editCheckEintrage.Add(new EditMandantCheckEintrag(mandant, MandantCheckEintragType.Rechtsform, cat, "Rechtsform", string.Empty, true));
-            editCheckEintrage.Add(new EditMandantCheckEintrag(mandant, MandantCheckEintragType.Telefonnummer, cat, "Telefonnummer", string.Empty, true));
-            editCheckEintrage.Add(new EditMandantCheckEintrag(mandant, MandantCheckEintragType.GewerbeanmeldungAm, cat, "Gewerbeanmeldung", "Datum", true));
-            editCheckEintrage.Add(new EditMandantCheckEintrag(mandant, MandantCheckEintragType.GruendungAm, cat, "Gründungsdatum", string.Empty, true));
-            editCheckEintrage.Add(new EditMandantCheckEintrag(mandant, MandantCheckEintragType.RegisterGerichtRegisterNr, cat, "Registergericht", "Registernr. z.B. Handelsregister", true));
-            editCheckEintrage.Add(new EditMandantCheckEintrag(mandant, MandantCheckEintragType.RegisterGerichtWohnort, cat, "Amtsgericht", "Ort", true));
+            editCheckEintrage.Add(new EditMandantCheckEintrag(mandant, MandantCheckEintragType.MandantAdresse, cat, "Adresse", "Adresse aktuell und komplett", true));
+            editCheckEintrage.Add(new EditMandantCheckEintrag(mandant, MandantCheckEintragType.MandantSteuerNr, cat, "Steuernummer", string.Empty, true));
+            editCheckEintrage.Add(new EditMandantCheckEintrag(mandant, MandantCheckEintragType.MandantRechtsform, cat, "Rechtsform", string.Empty, true));
+            editCheckEintrage.Add(new EditMandantCheckEintrag(mandant, MandantCheckEintragType.MandantTelefon, cat, "Telefonnummer", string.Empty, true));
+            editCheckEintrage.Add(new EditMandantCheckEintrag(mandant, MandantCheckEintragType.MandantGewerbeanmeldung, cat, "Gewerbeanmeldung", "Datum", true));
+            editCheckEintrage.Add(new EditMandantCheckEintrag(mandant, MandantCheckEintragType.MandantGruendungsdatum, cat, "Gründungsdatum", string.Empty, true));
+            editCheckEintrage.Add(new EditMandantCheckEintrag(mandant, MandantCheckEintragType.MandantRegistergericht, cat, "Registergericht", "Registernr. z.B. Handelsregister", true));
+            editCheckEintrage.Add(new EditMandantCheckEintrag(mandant, MandantCheckEintragType.MandantAmtsgericht, cat, "Amtsgericht", "Ort", true));
 
             cat = "Geschäftsführer";
             // Geschäftsführer
-            editCheckEintrage.Add(new EditMandantCheckEintrag(mandant, MandantCheckEintragType.GF_Adresse, cat, "Adresse", "ACHTUNG: Name allein reicht nicht", true));
-            editCheckEintrage.Add(new EditMandantCheckEintrag(mandant, MandantCheckEintragType.GF_EintrittAm, cat, "Eintrittsdatum", string.Empty, true));
-            editCheckEintrage.Add(new EditMandantCheckEintrag(mandant, MandantCheckEintragType.GF_AustrittAm, cat, "Austrittsdatum", string.Empty, true));
+            editCheckEintrage.Add(new EditMandantCheckEintrag(mandant, MandantCheckEintragType.GeschaeftsfuehrerAdresse, cat, "Adresse", "ACHTUNG: Name allein reicht nicht", true));
+            editCheckEintrage.Add(new EditMandantCheckEintrag(mandant, MandantCheckEintragType.GeschaeftsfuehrerEintritt, cat, "Eintrittsdatum", string.Empty, true));
+            editCheckEintrage.Add(new EditMandantCheckEintrag(mandant, MandantCheckEintragType.GeschaeftsfuehrerAustritt, cat, "Austrittsdatum", string.Empty, true));
 
             cat = "Gesellschafter";
             // Gesellschafter
-            editCheckEintrage.Add(new EditMandantCheckEintrag(mandant, MandantCheckEintragType.GSF_Adresse, cat, "Adresse", "ACHTUNG: Name allein reicht nicht", true));
-            editCheckEintrage.Add(new EditMandantCheckEintrag(mandant, MandantCheckEintragType.GSF_EintritAm, cat, "Eintrittsdatum", string.Empty, true));
-            editCheckEintrage.Add(new EditMandantCheckEintrag(mandant, MandantCheckEintragType.GSF_AustritAm, cat, "Austrittsdatum", string.Empty, true));
-            editCheckEintrage.Add(new EditMandantCheckEintrag(mandant, MandantCheckEintragType.GSF_AnteilKapital, cat, "Anteil Kapital", string.Empty, true));
-            editCheckEintrage.Add(new EditMandantCheckEintrag(mandant, MandantCheckEintragType.GSF_BezahltesKapital, cat, "davon einbezahltes Kapital", string.Empty, true));
-            editCheckEintrage.Add(new EditMandantCheckEintrag(mandant, MandantCheckEintragType.GSF_Konto, cat, "Gesellschafterkonten", 
+            editCheckEintrage.Add(new EditMandantCheckEintrag(mandant, MandantCheckEintragType.GesellschafterAdresse, cat, "Adresse", "ACHTUNG: Name allein reicht nicht", true));
+            editCheckEintrage.Add(new EditMandantCheckEintrag(mandant, MandantCheckEintragType.GesellschafterEintritt, cat, "Eintrittsdatum", string.Empty, true));
+            editCheckEintrage.Add(new EditMandantCheckEintrag(mandant, MandantCheckEintragType.GesellschafterAustritt, cat, "Austrittsdatum", string.Empty, true));
+            editCheckEintrage.Add(new EditMandantCheckEintrag(mandant, MandantCheckEintragType.GesellschafterKapitalAnteil, cat, "Anteil Kapital", string.Empty, true));
+            editCheckEintrage.Add(new EditMandantCheckEintrag(mandant, MandantCheckEintragType.GesellschafterKapitalEinbezahlt, cat, "davon einbezahltes Kapital", string.Empty, true));
+            editCheckEintrage.Add(new EditMandantCheckEintrag(mandant, MandantCheckEintragType.GesellschafterKonten, cat, "Gesellschafterkonten", 
                 "keine Überschneidungen \r\n" +
                 "ACHTUNG: bei mehr als 9 Gesellschaftern kommt eine Programmautomatik, die alle Gesellschafterkonten selbst vergibt", true));
 
-            editCheckEintrage.Add(new EditMandantCheckEintrag(mandant, MandantCheckEintragType.SteuerlicheIdentifikationsnummer, cat, "Steuer-Id", string.Empty, true));
-            editCheckEintrage.Add(new EditMandantCheckEintrag(mandant, MandantCheckEintragType.ElsterSteuernummer, cat, "Steuernr.", string.Empty, true));
+            editCheckEintrage.Add(new EditMandantCheckEintrag(mandant, MandantCheckEintragType.GesellschafterSteuerId, cat, "Steuer-Id", string.Empty, true));
+            editCheckEintrage.Add(new EditMandantCheckEintrag(mandant, MandantCheckEintragType.GesellschafterSteuerNr, cat, "Steuernr.", string.Empty, true));
 
             // Program migration checks pass allowNein false, so no "no" is offered for them.
             cat = "Programme";
-            editCheckEintrage.Add(new EditMandantCheckEintrag(mandant, MandantCheckEintragType.PG_VallaliaAnlag, cat, "vallalia.anlag", "auf vallalia.anlag umgestellt? \r\nsonst ist ab dem WJ 2012 keine E-Bilanz möglich", false));
-            editCheckEintrage.Add(new EditMandantCheckEintrag(mandant, MandantCheckEintragType.PG_IAB, cat, "IAB aus vallalia.anlag", "IAB auf vallalia.anlag umgestellt?", false));
+            editCheckEintrage.Add(new EditMandantCheckEintrag(mandant, MandantCheckEintragType.ProgrammeANLAG, cat, "vallalia.anlag", "auf vallalia.anlag umgestellt? \r\nsonst ist ab dem WJ 2012 keine E-Bilanz möglich", false));
+            editCheckEintrage.Add(new EditMandantCheckEintrag(mandant, MandantCheckEintragType.ProgrammeIAB, cat, "IAB aus vallalia.anlag", "IAB auf vallalia.anlag umgestellt?", false));
 
             return editCheckEintrage;
         }
