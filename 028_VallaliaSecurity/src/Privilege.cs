@@ -97,6 +97,14 @@ namespace Vallalia.Security
 			return msg + ".";
 		}
 
+		/// <summary>
+		/// Die Meldung, wenn die Berechtigung in der Firma <paramref name="firmaName"/> fehlt (Aufrufer: MandantListForm).
+		/// </summary>
+		public string GetAccessDeniedMessage(string firmaName)
+		{
+			return "Sie haben keine Berechtigung für \"" + FullName + "\" in der Firma \"" + firmaName + "\".";
+		}
+
 		public override string ToString()
 		{
 			return FullName;

@@ -20,6 +20,17 @@ namespace Vallalia.Security
         /// Null when there is no account or the active firm is not a Firma.
         /// </summary>
         public static string GetActiveFirmaName(this IAccount account) => (account?.ActiveFirma as Firma)?.Bezeichnung;
+
+        /// <summary>
+        /// True when the account holds the privilege across all firms (firm 0, no object, no zone). // guess: firm 0 means
+        /// all firms (caller: MandantListForm, clients released for no active firm)
+        /// </summary>
+        public static bool CheckPermission(this IAccount account, Privilege privilege) => account.CheckPermission(privilege, 0L, 0L, 0);
+
+        /// <summary>
+        /// True when the account holds the privilege in the firm <paramref name="firmaId"/> (no object, no zone).
+        /// </summary>
+        public static bool CheckPermission(this IAccount account, Privilege privilege, long firmaId) => account.CheckPermission(privilege, firmaId, 0L, 0);
     }
 
     /// <summary>
