@@ -344,5 +344,6 @@ namespace Vallalia
         [Browsable(false)] vKDSreg = 1175,
         [Browsable(false)] Mandant = 1176, // guess: appended for 087 GliederungCalculator
         [Browsable(false)] BetriebGewerblicherArt = 1177, // guess: appended for 087 XbrlValuesManager
+        [Browsable(false)] KapitalgesellschaftCo = 1178, // guess: appended for 095 MandantRechtsformDialog (a capital company & Co, like GmbHCoKG, needs no taxonomy branch)
     }
 }

@@ -16,5 +16,9 @@ namespace Vallalia {
         EinkuenfteAusSelbststaendigerArbeit = 3,
         [Description("sonstige Fälle")]
         SonstigeFaelle = 4,
+        Steuerart_Bestimmen = 5, // guess: appended for 095 MandantRechtsformDialog (the tax kind decides the assignment)
+        Einkunftsart_Bestimmen = 6, // guess: appended for 095 MandantRechtsformDialog (the income kind is chosen per year)
+        Vermietung_Verpachtung = 7, // guess: appended for 095 MandantRechtsformDialog (income from letting)
+        Keine_Zuordnung = 8, // guess: appended for 095 MandantRechtsformDialog
     }
 }

@@ -26,6 +26,31 @@ namespace DrariRia
         }
 
         /// <summary>
+        /// Ob die Rechtsform zum Mandantentyp passt (Aufrufer: MandantRechtsformDialog, Auswahl neuer Rechtsformen): eine
+        /// Person und ein Einzelunternehmen nur Rechtsformen natürlicher Personen, ein Unternehmen nur die übrigen;
+        /// undefinierte, benutzerdefinierte und sonstige Rechtsformen passen immer. // guess: this rule
+        /// </summary>
+        public static bool IsMandantentypWithRechtsformValid(MandantTyp typ, Rechtsformen rechtsform)
+        {
+            switch (rechtsform)
+            {
+                case Rechtsformen.Undefiniert:
+                case Rechtsformen.Custom:
+                case Rechtsformen.Sonstige:
+                    return true;
+            }
+            bool natuerlich = NatuerlichePersonRechtsformen.Contains(rechtsform);
+            return typ == MandantTyp.Unternehmen ? !natuerlich : natuerlich;
+        }
+
+        private static readonly HashSet<Rechtsformen> NatuerlichePersonRechtsformen = new HashSet<Rechtsformen>
+        {
+            Rechtsformen.Einzelunternehmen, Rechtsformen.Einzelkaufmann, Rechtsformen.Einzelkauffrau, Rechtsformen.LandUndForstwirtschaft,
+            Rechtsformen.LFW, Rechtsformen.Freiberufler43, Rechtsformen.Gewerbetreibender43, Rechtsformen.FB, Rechtsformen.SoSB,
+            Rechtsformen.EUNotherThanHGT, Rechtsformen.EUNasHGT, Rechtsformen.MitunternehmerNatPers, Rechtsformen.SonstAuslEinzelunternehmen,
+        };
+
+        /// <summary>
         /// Die Einträge des Mandanten, in der Reihenfolge ihrer Ids.
         /// </summary>
         /// <summary>
