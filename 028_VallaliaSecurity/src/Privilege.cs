@@ -98,11 +98,11 @@ namespace Vallalia.Security
 		}
 
 		/// <summary>
-		/// Die Meldung, wenn die Berechtigung in der Firma fehlt (095 PersonListForm, PersonFirmenfreigabeDialog).
+		/// Die Meldung, wenn die Berechtigung in der Firma <paramref name="firmaName"/> fehlt (Aufrufer: MandantListForm).
 		/// </summary>
-		public virtual string GetAccessDeniedMessage(string firma)
+		public string GetAccessDeniedMessage(string firmaName)
 		{
-			return "Sie haben keine Berechtigung für \"" + FullName + "\" in der Firma \"" + firma + "\".";
+			return "Sie haben keine Berechtigung für \"" + FullName + "\" in der Firma \"" + firmaName + "\".";
 		}
 
 		public override string ToString()

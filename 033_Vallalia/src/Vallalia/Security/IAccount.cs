@@ -21,8 +21,16 @@ namespace Vallalia.Security
         /// </summary>
         public static string GetActiveFirmaName(this IAccount account) => (account?.ActiveFirma as Firma)?.Bezeichnung;
 
-        /// <summary>The privilege in the firm, for no single object and no area (095 PersonFirmenfreigabeDialog).</summary>
-        public static bool CheckPermission(this IAccount account, Privilege privilege, long firmaId) => account.CheckPermission(privilege, firmaId, 0, 0);
+        /// <summary>
+        /// True when the account holds the privilege across all firms (firm 0, no object, no zone). // guess: firm 0 means
+        /// all firms (caller: MandantListForm, clients released for no active firm)
+        /// </summary>
+        public static bool CheckPermission(this IAccount account, Privilege privilege) => account.CheckPermission(privilege, 0L, 0L, 0);
+
+        /// <summary>
+        /// True when the account holds the privilege in the firm <paramref name="firmaId"/> (no object, no zone).
+        /// </summary>
+        public static bool CheckPermission(this IAccount account, Privilege privilege, long firmaId) => account.CheckPermission(privilege, firmaId, 0L, 0);
     }
 
     /// <summary>
