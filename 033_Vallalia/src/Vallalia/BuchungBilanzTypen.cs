@@ -102,7 +102,5 @@ namespace Vallalia
         Steuersonderbilanz = 84, // guess: appended for 025
         Bwa = 85, // guess: appended for 025
         Informativ = 86, // guess: appended for 025
-        GewinnVortrag = 87, // guess: appended for 095 EditMandantControl (profit carried forward bookings)
-        GewinnVortragVerrechenbareSteuern = 88, // guess: appended for 095 EditMandantControl
     }
 }

@@ -3,7 +3,6 @@
 using System;
 using System.Windows.Forms;
 using System.ComponentModel;
-using Vallalia;
 using Vallalia.Common;
 using DrariRia.MDI;
 

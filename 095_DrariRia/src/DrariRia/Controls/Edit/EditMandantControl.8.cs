@@ -122,11 +122,11 @@ namespace DrariRia.Controls.Edit
             PersonExtendedTypes persontype = 0;
             switch (mandant.Typ)
             {
-                case MandantTyp.Person:
+                case MandantTyp.Unbekannt:
                     persontype = PersonExtendedTypes.NatuerlichePerson;
                     break;
-                case MandantTyp.Unternehmen:
-                case MandantTyp.Einzelunternehmen:
+                case MandantTyp.Einzelmandant:
+                case MandantTyp.Inhaber:
                     persontype = PersonExtendedTypes.JuristischePerson;
                     break;
             }
@@ -187,11 +187,11 @@ namespace DrariRia.Controls.Edit
                         {
                             if (!w.Geloescht)
                             {
-                                if (w.Gewinnermittlung == RechtsformGewinnermittlung.Undefiniert)
+                                if (w.Gewinnermittlung == RechtsformGewinnermittlung.Unbekannt)
                                 {
                                     w.Gewinnermittlung = mandant.Rechtsform.Rechtsform.Gewinnermittlung;
                                 }
-                                if (w.GewinnVerlustRechnung == RechtsformGewinnVerlustRechnung.Undefiniert)
+                                if (w.GewinnVerlustRechnung == RechtsformGewinnVerlustRechnung.Unbekannt)
                                 {
                                     w.GewinnVerlustRechnung = mandant.Rechtsform.Rechtsform.GewinnVerlustRechnung;
                                 }
@@ -445,7 +445,7 @@ namespace DrariRia.Controls.Edit
                 return;
             }
 
-            Vallalia.Rechnungswesen.Steuerschluessel schluessel = e.Value as Vallalia.Rechnungswesen.Steuerschluessel;
+            Steuerschluessel schluessel = e.Value as Steuerschluessel;
             if (schluessel != null)
             {
                 // Concatenating with an empty string converts the number to text for display.
