@@ -36,27 +36,16 @@ namespace Vallalia.Data
                 return result;
             string parent = table.Substring(0, table.Length - "history".Length) + "id";
             using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(Connection,
-                "SELECT " + ManagerBase<T>.StandardHistoryFieldList + " FROM " + table + " WHERE " + parent + " = @Id ORDER BY id DESC", id))
+                "SELECT " + table + ".id, " + ManagerBase<T>.StandardHistoryFieldList + " FROM " + table + " WHERE " + parent + " = @Id ORDER BY id DESC", id))
             {
                 while (reader.Read())
                 {
                     var item = new T();
-                    ManagerBase<T>.LoadFromHistoryReader(reader, item);
-                    result.Add(new HistoryEntry<T>(item));
+                    ManagerBase<T>.LoadFromHistoryReader(reader, item, 1);
+                    result.Add(new HistoryEntry<T>(Convert.ToInt64(reader.GetValue(0)), item));
                 }
             }
             return result;
         }
-    }
-
-    /// <summary>Eine gespeicherte Fassung eines Objekts.</summary>
-    public sealed class HistoryEntry<T> where T : BaseObject
-    {
-        public HistoryEntry(T item)
-        {
-            Item = item ?? throw new ArgumentNullException(nameof(item));
-        }
-
-        public T Item { get; }
     }
 }
