@@ -18,7 +18,7 @@ namespace Vallalia.Fibu.Voranmeldung.Models
         private readonly List<Wirtschaftsjahr> _enthalteneWirtschaftsjahre;
 
         public VaMeldezeitraum(UStVARhythmus rhythmus, DateTime start, DateTime ende, int jahr,
-            DateTime gueltigAb)
+            DateTime gueltigAb = default) // default: 088 UStVASecondWerteManager builds quarters without a start date
         {
             _enthalteneWirtschaftsjahre = new List<Wirtschaftsjahr>();
             BearbeitbareKz = new List<SelectableUStVaKennziffer>();

@@ -17,6 +17,10 @@ namespace Vallalia.Fibu.Voranmeldung.Models
         /// Undefiniert stays 0 so an unset value falls back to it.
         /// </summary>
         [Description("Innergemeinschaftliche Dreiecksgeschäfte")]
-        InnergemeinschaftlicheDreiecksgeschaefte = 0x3
+        InnergemeinschaftlicheDreiecksgeschaefte = 0x3,
+        // guess: other-version names of 088 UStVASecondWerteManager, which sums both for the ZM threshold of section 18a UStG;
+        // pointed at the two kinds that count for it
+        [Browsable(false)] OhneMehrwertsteuer = InnergemeinschaftlicheWarenlieferungen,
+        [Browsable(false)] MitMehrwertsteuer = InnergemeinschaftlicheDreiecksgeschaefte
     }
 }

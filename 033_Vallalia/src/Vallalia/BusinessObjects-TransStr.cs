@@ -469,6 +469,7 @@ namespace Vallalia
 		[Browsable(false)] ZusammenfassendMeldung = ZMDeutschland,
 		[Browsable(false)] ZM = ZMDeutschland,
 		[Browsable(false)] SVZ = SondervorauszahlungDeutschland,
+		[Browsable(false)] VA = UStVADeutschland, // the Voranmeldung (088 UStVASecondWerteManager)
 	}
 
 	/// <summary>UStVA-Konsoart</summary>

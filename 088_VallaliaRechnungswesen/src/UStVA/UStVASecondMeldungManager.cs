@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Vallalia.Data;
 
@@ -22,6 +23,13 @@ namespace Vallalia.Rechnungswesen
         {
             return LoadWhere("mandantid = @MandantId AND vajahr = @Jahr", mandantId, jahr).Values
                 .OrderByDescending(m => m.VAZeitraum).ThenByDescending(m => m.Id).FirstOrDefault();
+        }
+
+        /// <summary>Die Meldungen des Mandanten im Jahr zur Meldeart, nach Zeitraum geordnet (für UStVASecondWerteManager).</summary>
+        public List<UStVASecondMeldung> LoadListMeldungen(long mandantId, int jahr, UStVAFormularArt meldeart)
+        {
+            return LoadWhere("mandantid = @MandantId AND vajahr = @Jahr AND meldeart = @Meldeart", mandantId, (short)jahr, (int)meldeart).Values
+                .OrderBy(m => m.VAZeitraum).ThenBy(m => m.Id).ToList();
         }
     }
 }

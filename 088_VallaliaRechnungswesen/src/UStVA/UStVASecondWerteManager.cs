@@ -144,7 +144,7 @@ namespace Vallalia.Rechnungswesen.UStVA
 
 			var mngr = pool.GetManager<UStVASecondManager>();
 			UStVASecond ustva;
-			ustva = mngr.LoadUStVASecond(mandantid, false);
+			ustva = mngr.LoadUStVASecond(mandantid, false, System.Threading.CancellationToken.None);
 			if (ustva == null)
 			{
 				// A client without a valid setup cannot be evaluated at all, so this stops the

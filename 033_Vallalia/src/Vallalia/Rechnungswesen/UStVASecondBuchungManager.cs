@@ -142,6 +142,51 @@ namespace Vallalia.Rechnungswesen
             return result.Distinct().ToList();
         }
 
+        /// <summary>
+        /// Die Beträge der Konten im Meldezeitraum (Monat, Quartal oder Jahr) aus dem jeweils letzten Eintrag (höchster Zähler)
+        /// der Buchungen: <c>okWert</c> steht das Konto als Konto, <c>ikWert</c> als Gegenkonto (guess: the two amounts of the
+        /// callers' "OK"/"IK" pair). Ein Konto mit <c>TaxRelevant</c> wird im Vorzeichen gedreht, ein ausgeschlossenes
+        /// (<c>Excludiert</c>) übergangen. Mit <paramref name="nurGemeldetUStVA"/>/<paramref name="nurGemeldetZM"/> zählen nur
+        /// Einträge, die schon gemeldet sind.
+        /// </summary>
+        /// <remarks>Für diesen Build aus dem Aufrufer geschrieben (088 UStVASecondWerteManager); die Einträge stehen für jede
+        /// Meldeart im selben Monat, <paramref name="formularArt"/> ändert die Auswahl nicht.</remarks>
+        public List<(long kontoId, decimal okWert, decimal ikWert)> LoadZeitraumswerte(long mandantId,
+            IEnumerable<(bool TaxRelevant, long KontoId, bool Ignoriert, bool Excludiert)> kontoIds, int jahr, int zeitraum,
+            UStVARhythmus rhythmus, bool nurGemeldetUStVA, bool nurGemeldetZM, UStVAFormularArt formularArt)
+        {
+            var konten = new Dictionary<long, bool>();
+            foreach (var k in kontoIds.Where(k => !k.Excludiert))
+                konten[k.KontoId] = k.TaxRelevant;
+            var result = new List<(long kontoId, decimal okWert, decimal ikWert)>();
+            if (konten.Count == 0)
+                return result;
+
+            List<int> monate = rhythmus == UStVARhythmus.Jahr ? Enumerable.Range(1, 12).ToList()
+                : rhythmus == UStVARhythmus.Quartal ? Enumerable.Range(zeitraum * 3 - 2, 3).ToList()
+                : new List<int> { zeitraum };
+            long[] ids = konten.Keys.ToArray();
+            var values = new List<object> { mandantId, (short)jahr };
+            values.AddRange(monate.Select(m => (object)(short)m));
+            values.AddRange(ids.Cast<object>());
+            values.AddRange(ids.Cast<object>());
+            string condition = "mandantid = @MandantId AND vajahr = @Jahr AND vamonat IN (" + SachkontenManager.Placeholders("m", monate.Count) + ")"
+                + " AND (kontoid IN (" + SachkontenManager.Placeholders("k", ids.Length) + ") OR gkontoid IN (" + SachkontenManager.Placeholders("g", ids.Length) + "))";
+            // Only the last entry of each booking counts.
+            var letzte = LoadWhere(condition, values.ToArray()).Values
+                .GroupBy(e => e.BuchungId).Select(g => g.OrderBy(e => e.Zaehler).ThenBy(e => e.Id).Last())
+                .Where(e => (!nurGemeldetUStVA || e.IstGemeldetUStVA) && (!nurGemeldetZM || e.IstGemeldetZM)).ToList();
+
+            foreach (var konto in konten)
+            {
+                decimal faktor = konto.Value ? -1 : 1;
+                decimal ok = letzte.Where(e => e.KontoId == konto.Key).Sum(e => e.BetragKonto);
+                decimal ik = letzte.Where(e => e.GKontoId == konto.Key).Sum(e => e.BetragGegenkonto);
+                result.Add((konto.Key, ok * faktor, ik * faktor));
+            }
+            return result;
+        }
+
         private void LoadZusaetze(IEnumerable<UStVASecondBuchung> eintraege)
         {
             var byId = eintraege.ToDictionary(e => e.Id);

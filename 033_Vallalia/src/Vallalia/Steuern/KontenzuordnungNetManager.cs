@@ -47,6 +47,25 @@ namespace Vallalia.Steuern
             return result;
         }
 
+        /// <summary>
+        /// Die UStVA-Kontenzuordnungen des Mandanten für das Jahr: Kennziffer (<see cref="KontenzuordnungNet.Kennung"/>) auf
+        /// ihre Konten mit "Ja" (guess: the tables hold no "Nein" column, so every assigned account stands "Ja"). Je Kennziffer
+        /// gilt die Zuordnung mit dem jüngsten Jahr, das nicht nach <paramref name="jahr"/> liegt.
+        /// </summary>
+        /// <remarks>Für diesen Build aus den Aufrufern geschrieben (088 UStVASecondWerteManager, UStVASecondMigrationManager).
+        /// Die Konten sind Ids der Sachkonten und stehen in jedem Kontenplan; <paramref name="kontenplanId"/> schränkt nicht ein.</remarks>
+        public Dictionary<long, Dictionary<long, bool>> LoadUStVAKontenzuordnungenMandant(long mandantId, int jahr, long kontenplanId)
+        {
+            List<KontenzuordnungNet> zuordnungen = LoadWhere("mandantid = @MandantId AND program = @Program AND jahr <= @Jahr",
+                mandantId, (int)KontenzuordnungProgram.UmsatzsteuerVoranmeldung, jahr).Values
+                .GroupBy(z => z.Kennung).Select(g => g.OrderBy(z => z.Jahr).ThenBy(z => z.Id).Last()).ToList();
+            GetManager<KontenzuordnungKontoManager>().LoadKonten(zuordnungen);
+            var result = new Dictionary<long, Dictionary<long, bool>>();
+            foreach (KontenzuordnungNet zuordnung in zuordnungen)
+                result[zuordnung.Kennung] = zuordnung.Konten.EnumerateValid.Select(k => k.KontoId).Distinct().ToDictionary(id => id, id => true);
+            return result;
+        }
+
         /// <summary>Speichert die Zuordnung und ihre Konten-Zeilen.</summary>
         public override void Save(KontenzuordnungNet obj)
         {
