@@ -102,6 +102,6 @@ namespace Vallalia
         Steuersonderbilanz = 84, // guess: appended for 025
         Bwa = 85, // guess: appended for 025
         Informativ = 86, // guess: appended for 025
-        Summen = Summenbilanz, // guess: other-version name of 088 UStVASecondWerteManager (period totals before the UStVA 2 starts)
+        [Browsable(false)] Summen = Summenbilanz, // guess: other-version name of 088 UStVASecondWerteManager (period totals before the UStVA 2 starts)
     }
 }
