@@ -131,7 +131,13 @@ namespace Vallalia.Deployment
 			var sec = new EventWaitHandleSecurity();
 			// The creator gets full control; authenticated users may only wait on the event, not
 			// set or reset it.
-			sec.AddAccessRule(new EventWaitHandleAccessRule(WindowsIdentity.GetCurrent().User, EventWaitHandleRights.FullControl, AccessControlType.Allow));
+			// Mono has no Windows user SIDs (WindowsIdentity.User is not implemented there) and
+			// ignores the rules of a named event, so there the creator's rule is left out.
+			SecurityIdentifier user = null;
+			try { user = WindowsIdentity.GetCurrent().User; }
+			catch (NotImplementedException) { }
+			if (user != null)
+				sec.AddAccessRule(new EventWaitHandleAccessRule(user, EventWaitHandleRights.FullControl, AccessControlType.Allow));
 			sec.AddAccessRule(new EventWaitHandleAccessRule(new SecurityIdentifier(WellKnownSidType.AuthenticatedUserSid, null), EventWaitHandleRights.Synchronize, AccessControlType.Allow));
 			// Creation must be new: if the named event already exists, another updater is assumed
 			// to be running and the run aborts with an exception.
@@ -144,8 +150,17 @@ namespace Vallalia.Deployment
 
 		private static ServiceController GetServiceController()
 		{
-			var svcCtl = ServiceController.GetServices().FirstOrDefault(x => String.Equals(x.ServiceName, AppInfo.ServiceName, StringComparison.OrdinalIgnoreCase));
-			return svcCtl;
+			try
+			{
+				var svcCtl = ServiceController.GetServices().FirstOrDefault(x => String.Equals(x.ServiceName, AppInfo.ServiceName, StringComparison.OrdinalIgnoreCase));
+				return svcCtl;
+			}
+			// Mono has no service control manager: the service list is not implemented there, so
+			// the controller of the named service is taken as it is and its own calls fail below.
+			catch (NotImplementedException)
+			{
+				return new ServiceController(AppInfo.ServiceName);
+			}
 		}
 
 		private static bool WaitForServiceExit(ServiceController ctl, Int32 processId, Action<String, String> log)
@@ -171,6 +186,11 @@ namespace Vallalia.Deployment
 				{
 					log("Fehler", $"Der {AppInfo.ServiceDisplayName} ist nach 30 Sekunden immer noch nicht beendet.");
 					return false;
+				}
+				// Without a service control manager (Mono) only the process wait below applies.
+				catch(NotImplementedException)
+				{
+					log("Warnung", $"Der Status des {AppInfo.ServiceDisplayName}es kann hier nicht abgefragt werden.");
 				}
 			}
 			if (svcProcess == null)
