@@ -132,15 +132,20 @@ namespace Vallalia.Deployment
 
         static EventWaitHandle CreateReadyEvent()
         {
-            var user = WindowsIdentity.GetCurrent().User;
+            // Mono has no Windows user SIDs (WindowsIdentity.User is not implemented there) and
+            // ignores the rules of a named event, so there the current user's rule is left out.
+            SecurityIdentifier user = null;
+            try { user = WindowsIdentity.GetCurrent().User; }
+            catch (NotImplementedException) { }
             var es = new EventWaitHandleSecurity();
-            es.AddAccessRule(
-                new EventWaitHandleAccessRule(
-                user,
-                EventWaitHandleRights.FullControl,
-                AccessControlType.Allow
-                        )
-                    );
+            if (user != null)
+                es.AddAccessRule(
+                    new EventWaitHandleAccessRule(
+                    user,
+                    EventWaitHandleRights.FullControl,
+                    AccessControlType.Allow
+                            )
+                        );
             // Authenticated users may only wait on the event; only the current user can set or
             // change it.
             var auSid = new SecurityIdentifier(WellKnownSidType.AuthenticatedUserSid, null);
