@@ -109,7 +109,7 @@ namespace Vallalia.Net
             
             if(scan.HasBrightness)
             {
-                scan.Brightness = (Brightness)s.Brightness;
+                scan.Brightness = s.Brightness; // die Helligkeitsstufe (-2 bis 2) als Zahl, wie das gebaute IScanSource (093) sie nimmt
                 scan.InvertBrightness = s.InvertBrightness;
             }
             scan.PictureQuality = (PictureQuality)s.PictureQuality;

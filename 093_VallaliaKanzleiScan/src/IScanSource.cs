@@ -1,3 +1,5 @@
+using Vallalia.Drawing;
+
 namespace Vallalia.Kanzlei.Scan
 {
     /// <summary>
@@ -16,5 +18,20 @@ namespace Vallalia.Kanzlei.Scan
 
         string DisplayValue { get; }
         InterfaceType InterfaceType { get; }
+
+        // Was der Direktscan-Kanal (056 DirectScanClientChannel) dem Server meldet und von ihm übernimmt.
+        bool UseCommonDialog { get; }
+
+        bool HasBrightness { get; }
+        bool InvertBrightness { get; set; }
+
+        bool HasAutoRotate { get; }
+        bool AutoRotate { get; set; }
+        bool HasAutoDeskew { get; }
+        bool AutoDeskew { get; set; }
+
+        Farbformat ColorFormat { get; set; }
+        short Dpi { get; set; }
+        PictureQuality PictureQuality { get; set; }
     }
 }

@@ -115,7 +115,7 @@ namespace Vallalia.Kanzlei.Scan
 
         void twainController_ImageScanned(object sender, ImageScannedEventArgs e)
         {
-            this.OnImageScanned(e.Image);
+            this.OnImageScanned(e.Image, e.Path);
         }
         #endregion
 
@@ -153,7 +153,7 @@ namespace Vallalia.Kanzlei.Scan
 
         void controller_ImageScanned(object sender, ImageScannedEventArgs e)
         {
-            this.OnImageScanned(e.Image);
+            this.OnImageScanned(e.Image, e.Path);
         }
 
         #endregion
@@ -199,11 +199,14 @@ namespace Vallalia.Kanzlei.Scan
             }
         }
 
-        protected virtual void OnImageScanned(Image image)
+        /// <summary>
+        /// The file the controller saved the image to (WIA) is handed on; the direct-scan channel sends it.
+        /// </summary>
+        protected virtual void OnImageScanned(Image image, string path)
         {
             if (this.ImageScanned != null)
             {
-                this.ImageScanned(this, new ImageScannedEventArgs(image));
+                this.ImageScanned(this, new ImageScannedEventArgs(image, path));
             }
         }
 

@@ -1,3 +1,4 @@
+using Vallalia.Drawing;
 using Vallalia.RemoteScan;
 namespace Vallalia.Kanzlei.Scan.RemoteScan
 {
@@ -87,6 +88,22 @@ namespace Vallalia.Kanzlei.Scan.RemoteScan
         {
             get { return InterfaceType.Remote; }
         }
+
+        // Die Fernscan-Quelle meldet nur Einzug, Duplex und Helligkeit (007 ScannerSource); der Rest bleibt hier
+        // auf den Vorgaben der übrigen Quellen.
+        public bool UseCommonDialog => false;
+
+        public bool HasBrightness => true;
+        public bool InvertBrightness { get; set; }
+
+        public bool HasAutoRotate => false;
+        public bool AutoRotate { get; set; }
+        public bool HasAutoDeskew => false;
+        public bool AutoDeskew { get; set; }
+
+        public Farbformat ColorFormat { get; set; } = Farbformat.SchwarzWeiss;
+        public short Dpi { get; set; } = 300;
+        public PictureQuality PictureQuality { get; set; }
 
         #endregion
 

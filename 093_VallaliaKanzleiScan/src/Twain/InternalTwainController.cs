@@ -312,19 +312,19 @@ namespace Vallalia.Kanzlei.Scan.Twain
                 }
 
                 // Units must be set to inches before the resolution and the frame, because those
-                // values are read in that unit.
+                // values are read in that unit. Farbformat follows the TWAIN pixel types (BW, Gray, RGB).
                 rc = Twain32.SetCapability(this.identity, src.Identity, new Capability(Capabilities.Units, ItemTypes.UInt16, (short)Unit.Inches));
                 Trace.TraceInformation("SetDataSourceInformation Units: {0}", rc);
-                rc = Twain32.SetCapability(this.identity, src.Identity, new Capability(Capabilities.PixelType, ItemTypes.UInt16, (short)PixelType.BW));
+                rc = Twain32.SetCapability(this.identity, src.Identity, new Capability(Capabilities.PixelType, ItemTypes.UInt16, (short)src.ColorFormat));
                 Trace.TraceInformation("SetDataSourceInformation PixelType: {0}", rc);
-                rc = Twain32.SetCapability(this.identity, src.Identity, new Capability(Capabilities.XResolution, ItemTypes.Fix32, 300));
+                rc = Twain32.SetCapability(this.identity, src.Identity, new Capability(Capabilities.XResolution, ItemTypes.Fix32, src.Dpi));
                 Trace.TraceInformation("SetDataSourceInformation XResolution: {0}", rc);
-                rc = Twain32.SetCapability(this.identity, src.Identity, new Capability(Capabilities.YResolution, ItemTypes.Fix32, 300));
+                rc = Twain32.SetCapability(this.identity, src.Identity, new Capability(Capabilities.YResolution, ItemTypes.Fix32, src.Dpi));
                 Trace.TraceInformation("SetDataSourceInformation YResolution: {0}", rc);
                 rc = Twain32.SetCapability(this.identity, src.Identity, new Capability(Capabilities.Compression, ItemTypes.UInt16, (short)Compression.Group4));
                 Trace.TraceInformation("SetDataSourceInformation Compression: {0}", rc);
                 // The brightness is converted to a whole number, so fractions are dropped.
-                rc = Twain32.SetCapability(this.identity, src.Identity, new Capability(Capabilities.Brightness, ItemTypes.Fix32, (short)src.Brightness));
+                rc = Twain32.SetCapability(this.identity, src.Identity, new Capability(Capabilities.Brightness, ItemTypes.Fix32, (short)(src.InvertBrightness ? -src.Brightness : src.Brightness)));
                 Trace.TraceInformation("SetDataSourceInformation Brightness: {0}", rc);
 
                 //Seite A4

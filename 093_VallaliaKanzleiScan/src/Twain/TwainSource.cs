@@ -1,6 +1,7 @@
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Diagnostics;
+using Vallalia.Drawing;
 
 namespace Vallalia.Kanzlei.Scan.Twain
 {
@@ -151,6 +152,23 @@ namespace Vallalia.Kanzlei.Scan.Twain
                 brightness = value > 2 ? 1000 : value < -2 ? -1000 : value * 500;
             }
         }
+
+        // Der Treiberdialog statt des gemeinsamen Scandialogs, wie bei den WIA-Quellen ohne ihn.
+        public bool UseCommonDialog => false;
+
+        // InternalTwainController setzt die Helligkeit bei jedem Scan; Drehen und Begradigen fragt er nicht ab.
+        public bool HasBrightness => true;
+        public bool InvertBrightness { get; set; }
+
+        public bool HasAutoRotate => false;
+        public bool AutoRotate { get; set; }
+        public bool HasAutoDeskew => false;
+        public bool AutoDeskew { get; set; }
+
+        // Schwarzweiß mit 300 dpi, wie InternalTwainController bisher fest scannte.
+        public Farbformat ColorFormat { get; set; } = Farbformat.SchwarzWeiss;
+        public short Dpi { get; set; } = 300;
+        public PictureQuality PictureQuality { get; set; }
         #endregion
     }
 }
