@@ -39,7 +39,8 @@ namespace RemoteDesktop
                 Libc.setsockopt(fd, Libc.SOL_SOCKET, Libc.SO_RCVBUF, ref size, 4);
             }
             // The runtime only wraps descriptors it opened itself: open one, then put the session end under its number.
-            SessionFile = new FileStream("/dev/null", FileMode.Open, FileAccess.ReadWrite);
+            // Shared, so that a plug-in's several channels can be open at once.
+            SessionFile = new FileStream("/dev/null", FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite);
             SessionFd = (int)SessionFile.SafeFileHandle.DangerousGetHandle();
             Libc.dup2(fds[0], SessionFd);
             Libc.close(fds[0]);

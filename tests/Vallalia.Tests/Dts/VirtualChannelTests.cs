@@ -92,6 +92,37 @@ namespace Vallalia.Tests.Dts
             }
         }
 
+        /// <summary>
+        /// The plug-in as the remote-desktop client loads it (058 Main, 056 ClientVirtualChannelManager): the session asks
+        /// the direct-scan channel for the client's scanners; a scan on a scanner the list did not give ends at once.
+        /// </summary>
+        [Fact]
+        public void SessionGetsScannerListThroughDirectScanChannel()
+        {
+            Environment.SetEnvironmentVariable("VALLALIA_RDS_CHANNELS", "local");
+            using (var rdp = new RdpClient())
+            {
+                Assert.True(Vallalia.Net.Main.VirtualChannelEntry(rdp.EntryPoints));
+                Assert.Equal(new[] { "VL.DCC", "VL.DSC" }, rdp.RegisteredChannels);
+                rdp.Connect("session-host");
+                using (var server = new ServerVirtualChannel("VL.DSC", null))
+                {
+                    Assert.True(server.WaitForClientInfo(30000));
+                    var list = new DsGetSourceRequest();
+                    server.SendRequest(list);
+                    Assert.True(list.WaitForReply(60000));
+                    // No scanner driver (TWAIN, WIA, remote) answers on this machine.
+                    Assert.Empty(Assert.IsType<DsScannerSourcesReply>(list.Reply).Sources);
+
+                    var scan = new DsScanRequest(new ScannerSource(Guid.NewGuid(), "Fremd", true, false, true, true, false,
+                        false, false, false, false, false, true, false, 0, 0, 300, 0));
+                    server.SendRequest(scan);
+                    Assert.True(scan.WaitForReply(30000));
+                    Assert.IsType<DsScanFinishedReply>(scan.Reply);
+                }
+            }
+        }
+
         [Fact]
         public void SessionCopiesClientFileThroughDirectCopyChannel()
         {
