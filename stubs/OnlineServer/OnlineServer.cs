@@ -2,9 +2,9 @@
 // that the clients of 047 reach at https://<hmdasphost>:<hmdasphostport>/<service>), which can't be had: a small
 // HTTPS server on 127.0.0.1 speaking SOAP 1.1 as the clients' basic HTTP binding does, with Basic credentials
 // "<berater>\<user>". It keeps its own accounts, sessions, file locks, bool settings, clients (mandants: id,
-// number, name, for the master-data lookups) and the invoices the Faktura service saves (as the clients' packed
-// objects: zlib over the binary formatter, read back with the types of the loaded client assembly); an operation it
-// doesn't offer is answered with a SOAP fault.
+// number, name, for the master-data lookups), the invoices and articles the Faktura service saves and the ledger
+// accounts (Sachkonten) the Fibu service saves (as the clients' packed objects: zlib over the binary formatter, read
+// back with the types of the loaded client assembly); an operation it doesn't offer is answered with a SOAP fault.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -37,6 +37,8 @@ namespace Vallalia.Stubs.OnlineServer
         private readonly Dictionary<string, bool> _settings = new Dictionary<string, bool>();
         private readonly Dictionary<long, (long Number, string Name)> _mandanten = new Dictionary<long, (long, string)>();
         private readonly SortedDictionary<long, (long MandantId, byte[] Rechnung)> _rechnungen = new SortedDictionary<long, (long, byte[])>();
+        private readonly Dictionary<long, byte[]> _artikel = new Dictionary<long, byte[]>();
+        private readonly Dictionary<long, byte[]> _sachkonten = new Dictionary<long, byte[]>();
         private long _lastId;
         private TcpListener _listener;
         private volatile bool _stopped;
@@ -296,6 +298,20 @@ namespace Vallalia.Stubs.OnlineServer
                             list.Add(Deserialize(stored.Rechnung));
                     return BoxResult(operation, list);
                 }
+                case "SaveArtikel":
+                {
+                    var artikel = Unbox(call, "artikelBase");
+                    return BoxResult(operation, Store(_artikel, artikel, Property(artikel, "DbData")));
+                }
+                case "LoadArtikel":
+                    return BoxResult(operation, Load(_artikel, XmlConvert.ToInt64(Arg(call, "artikelId"))));
+                case "SaveSachkonto":
+                {
+                    var konto = Unbox(call, "konto");
+                    return BoxResult(operation, Store(_sachkonten, konto, konto));
+                }
+                case "GetSachkonto":
+                    return BoxResult(operation, Load(_sachkonten, XmlConvert.ToInt64(Arg(call, "id"))));
                 default:
                     throw new NotSupportedException("Die Operation " + operation + " bietet dieser Server nicht an.");
             }
@@ -321,6 +337,26 @@ namespace Vallalia.Stubs.OnlineServer
                 _rechnungen[(long)Property(data, "Id")] = ((long)Property(data, "MandantId"), bytes);
                 return Deserialize(bytes);
             }
+        }
+
+        /// <summary>Stores an entity under the id of its data (the next id when it has none); returns the stored entity.</summary>
+        private object Store(Dictionary<long, byte[]> table, object entity, object data)
+        {
+            lock (_sync)
+            {
+                if ((long)Property(data, "Id") == 0)
+                    data.GetType().GetProperty("Id").SetValue(data, ++_lastId);
+                var bytes = Serialize(entity);
+                table[(long)Property(data, "Id")] = bytes;
+                return Deserialize(bytes);
+            }
+        }
+
+        /// <summary>The stored entity with that id, or null.</summary>
+        private object Load(Dictionary<long, byte[]> table, long id)
+        {
+            lock (_sync)
+                return table.TryGetValue(id, out var bytes) ? Deserialize(bytes) : null;
         }
 
         private static object Property(object target, string name) => target.GetType().GetProperty(name).GetValue(target);
