@@ -66,7 +66,7 @@ public sealed class FibuDatenRepository : OnlineRepositoryBase, IFibuDatenReposi
 
         try
         {
-            ResolveWebservice<FibuServiceClient>().RemoveBuchungen(TransportCompressor.Box(buchungen), force: false);
+            ResolveWebservice<FibuServiceClient>().RemoveBuchungen(TransportCompressor.Box(buchungen), false);
         }
         catch (Exception ex)
         {
@@ -718,5 +718,33 @@ public sealed class FibuDatenRepository : OnlineRepositoryBase, IFibuDatenReposi
         {
             throw TranslateException(ex);
         }
+    }
+
+    /// <summary>
+    /// Für die folgenden Abfragen bietet der Fibu-Dienst keine Operation an (die Kontenwerte nur je Wirtschaftsjahr).
+    /// </summary>
+    public Dictionary<long, BuchungBilanz> LoadBuchungenAutoGewinnverbuchung(long mandantId, long wirtschaftsjahrId, BuchungBilanzTypen typ)
+    {
+        throw new NotSupportedException("Methode wird online nicht unterstützt.");
+    }
+
+    public Dictionary<long, BuchungBilanz> LoadBuchungenWithBuchungscode(long mandantId, long wirtschaftsjahrId, BuchungBilanzTypen typ, List<Buchungscodes> buchungcodes)
+    {
+        throw new NotSupportedException("Methode wird online nicht unterstützt.");
+    }
+
+    public bool IsPostgreFibuActive(long wirtschaftsjahrId)
+    {
+        throw new NotSupportedException("Methode wird online nicht unterstützt.");
+    }
+
+    public Dictionary<long, Kontowert> LoadKontenwerteKumuliert(IEnumerable<long> kontenIds, long mandantId, DateTime beginn, DateTime ende, KontenwertArt art)
+    {
+        throw new NotSupportedException("Methode wird online nicht unterstützt.");
+    }
+
+    public Dictionary<long, Kontowert> LoadKontenwerteKumuliert(IEnumerable<long> kontenIds, long mandantId, DateTime beginn, DateTime ende, KontenwertArt art, BuchungSearchDates buchungSearchDates)
+    {
+        throw new NotSupportedException("Methode wird online nicht unterstützt.");
     }
 }

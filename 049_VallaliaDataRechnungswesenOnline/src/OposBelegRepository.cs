@@ -61,6 +61,16 @@ namespace Vallalia.Data.Rechnungswesen.Online.Repositories
         }
 
         /// <summary>
+        /// Wie oben; ein Buchungszeitraum wird online nicht unterstützt (der Dienst filtert nicht nach Buchungsdatum).
+        /// </summary>
+        public IList<PreviewOposKonto> GetOpos(long mandantId, OposListType type, OposPaymentState paymentState, DateTime? buchungVon, DateTime? buchungBis)
+        {
+            if (buchungVon.HasValue || buchungBis.HasValue)
+                throw new NotSupportedException("Die Auswahl nach Buchungsdatum wird online nicht unterstützt.");
+            return GetOpos(mandantId, type, paymentState);
+        }
+
+        /// <summary>
         /// Liefert ein Konto mit offenen Postions.
         /// </summary>
         /// <param name="mandantId">Mandant</param>
