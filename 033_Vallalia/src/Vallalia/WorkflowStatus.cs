@@ -51,5 +51,7 @@ namespace Vallalia {
         Geparkt = 0x1000,
         [Description("Aus ZUGFeRD Beleg erfasst")]
         ZUGFeRD = 0x2000,
+        Finalisiert = 0x4000, // guess: other-version name of 073 DokumentReflector (WorkflowObjektStatus); a single bit above the highest used
+        Finalisierungaufgehoben = 0x8000, // guess: as Finalisiert
     }
 }

@@ -646,7 +646,7 @@ namespace Vallalia.Kanzlei.Reflection
 			// Parallel arrays. berechnungTable[i] is queried with steuerarten[i], so both must
 			// keep the same length and order.
 			string[] berechnungTable = { "estberechnung","est1cberechnung" };
-			Steuerarten[] steuerarten = { Steuerarten.EST, Steuerarten.EST1F };
+			Steuerarten[] steuerarten = { Steuerarten.Einkommensteuer, Steuerarten.EinkommensteuerBeschraenkt };
 			for (int i = 0; i < berechnungTable.Length; i++)
 			{
 				using (var cmd = pool.Connection.CreateCommand())
@@ -678,7 +678,7 @@ namespace Vallalia.Kanzlei.Reflection
 				foreach (TextAnlageBaseDok textAnlageBaseDok in list)
 				{
 					TextAnlageBaseDok item = mgr.LoadFull<TextAnlageBaseDok>(textAnlageBaseDok.Id);
-					// For EST1F the tax type is shown as "EST", through ToString(Steuerarten).
+					// For EinkommensteuerBeschraenkt the tax type is shown as "EST", through ToString(Steuerarten).
 					string str = "Textanlage " + ToString(item.Steuerart) + " " + item.Jahr.ToString() + " " + textAnlageBaseDok.BerechnungBezeichnung;
 					if (item.Mandant != null)
 						str += " des Mandanten " + ToString(item.Mandant);
@@ -865,9 +865,9 @@ namespace Vallalia.Kanzlei.Reflection
 					// the referrer below is false.
 					buchung.ChainDeleted = buchung.Buchung.Geloescht;
 					bmgr.LoadMandant(buchung.Buchung, false);
-					// Type GL is described as "Fibuerfassungsdokument". Every other booking type
+					// Type Finanzbuchhaltung is described as "Fibuerfassungsdokument". Every other booking type
 					// is described as "Umbuchungsdokument".
-					string str = (buchung.Buchung.Typ == BuchungBilanzTypen.GL ? "Fibuerfassungsdokument" : "Umbuchungsdokument") +
+					string str = (buchung.Buchung.Typ == BuchungBilanzTypen.Finanzbuchhaltung ? "Fibuerfassungsdokument" : "Umbuchungsdokument") +
 						" des Mandanten " + ToString(buchung.Buchung.Mandant);
 					yield return new DokumentReferrer(buchung, DokumentContainerInfo.BilanzBuchung, dokumentId, false, str);
 				}
@@ -1141,7 +1141,7 @@ namespace Vallalia.Kanzlei.Reflection
 					mgr.LoadMandant(workflow, false);
 					string str = "Workflow des Mandanten " + ToString(workflow.Mandant);
 					yield return new DokumentReferrer(workflow, DokumentContainerInfo.WorkflowDokument, dokumentId,
-						workflow.Geloescht || workflow.Status.HasFlag(WorkflowObjektStatus.Finalisiert | WorkflowObjektStatus.Finalisierungaufgehoben), str);
+						workflow.Geloescht || workflow.Status.HasFlag(WorkflowStatus.Finalisiert | WorkflowStatus.Finalisierungaufgehoben), str);
 				}
 			}
 			yield break;
@@ -1397,7 +1397,7 @@ namespace Vallalia.Kanzlei.Reflection
 		}
 
 		/// <summary>
-		/// EST and EST1F both show as "EST". Any type not listed here uses the enum's type
+		/// Einkommensteuer and EinkommensteuerBeschraenkt both show as "EST". Any type not listed here uses the enum's type
 		/// converter.
 		/// </summary>
 		private static string ToString(Steuerarten steuerart)
@@ -1405,13 +1405,13 @@ namespace Vallalia.Kanzlei.Reflection
 			string result;
 			switch (steuerart)
 			{
-			case Steuerarten.EST:
+			case Steuerarten.Einkommensteuer:
 				result = "EST";
 				break;
-			case Steuerarten.EST1F:
+			case Steuerarten.EinkommensteuerBeschraenkt:
 				result = "EST";
 				break;
-			case Steuerarten.GST:
+			case Steuerarten.Gewerbesteuer:
 				result = "GST";
 				break;
 			default:

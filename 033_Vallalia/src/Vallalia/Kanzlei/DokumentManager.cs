@@ -338,5 +338,22 @@ namespace Vallalia.Kanzlei
         {
             return LoadWhere("dokumentguid = @DokumentGuid", dokumentGuid).Keys.DefaultIfEmpty(0L).First();
         }
+
+        /// <summary>
+        /// Lädt den Mandanten des Dokuments nach der Id; einen schon geladenen Verweis nur mit <paramref name="reload"/>. Der Änderungsstand bleibt.
+        /// </summary>
+        public void LoadMandant(DokBase item, bool reload)
+        {
+            if (item == null)
+                throw new System.ArgumentNullException(nameof(item));
+            if ((item.Mandant != null && !reload) || item.MandantId <= 0)
+                return;
+            GetManager<DrariRia.MandantManager>().LoadList(new[] { item.MandantId }).TryGetValue(item.MandantId, out DrariRia.Mandant value);
+            if (value == null)
+                return;
+            bool changed = item.Changed;
+            item.Mandant = value;
+            item.Changed = changed;
+        }
     }
 }

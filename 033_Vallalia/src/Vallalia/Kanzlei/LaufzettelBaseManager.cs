@@ -88,5 +88,17 @@ namespace Vallalia.Kanzlei
 				throw new ArgumentNullException(nameof(items));
 			return items.Cast<LaufzettelBase>().Where(notLoaded).ToList();
 		}
+
+		/// <summary>
+		/// Lädt den Mandanten des Laufzettels; einen schon geladenen nur mit <paramref name="reload"/>.
+		/// </summary>
+		public void LoadMandant(LaufzettelBase item, bool reload)
+		{
+			if (item == null)
+				throw new ArgumentNullException(nameof(item));
+			if (reload)
+				item.MandantLoaded = false;
+			LoadMandant<Mandant>(new[] { item });
+		}
 	}
 }

@@ -1,4 +1,7 @@
+using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
+using DrariRia;
 using Vallalia.Data;
 using Vallalia.Kanzlei;
 
@@ -46,6 +49,26 @@ namespace Vallalia.Rechnungswesen
             log.QuellDatei = id != 0 && GetManager<DokBaseManager>().LoadList<Dokument>(new[] { id }, null, false, cancellationToken).TryGetValue(id, out Dokument dok) ? dok : null;
             log.Changed = changed;
             log.QuellDateiLoaded = true;
+        }
+
+        /// <summary>
+        /// Lädt die Mandanten der Logs in einem Zug als <typeparamref name="T"/>, soweit sie noch nicht geladen sind; Logs ohne
+        /// Mandant bleiben ohne. Der Änderungsstand der Logs bleibt.
+        /// </summary>
+        public void LoadMandant<T>(IEnumerable<AfaLog> logs) where T : Mandant, new()
+        {
+            List<AfaLog> open = logs.Where(log => log != null && !log.MandantLoaded && log.MandantId > 0).ToList();
+            if (open.Count == 0)
+                return;
+            Dictionary<long, T> loaded = GetManager<MandantManager>().LoadList<T>(open.Select(log => log.MandantId));
+            foreach (AfaLog log in open)
+            {
+                if (loaded.TryGetValue(log.MandantId, out T mandant))
+                {
+                    log.SetMandant(mandant, false);
+                    log.MandantLoaded = true;
+                }
+            }
         }
     }
 }

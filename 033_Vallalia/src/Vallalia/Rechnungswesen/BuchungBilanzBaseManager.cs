@@ -211,5 +211,23 @@ namespace Vallalia.Rechnungswesen
         }
 
         #endregion
+
+
+        /// <summary>
+        /// Lädt den Mandanten der Buchung nach der Id; einen schon geladenen Verweis nur mit <paramref name="reload"/>. Der Änderungsstand bleibt.
+        /// </summary>
+        public void LoadMandant(BuchungBilanzBase item, bool reload)
+        {
+            if (item == null)
+                throw new System.ArgumentNullException(nameof(item));
+            if ((item.Mandant != null && !reload) || item.MandantId <= 0)
+                return;
+            GetManager<DrariRia.MandantManager>().LoadList(new[] { item.MandantId }).TryGetValue(item.MandantId, out DrariRia.Mandant value);
+            if (value == null)
+                return;
+            bool changed = item.Changed;
+            item.Mandant = value;
+            item.Changed = changed;
+        }
     }
 }

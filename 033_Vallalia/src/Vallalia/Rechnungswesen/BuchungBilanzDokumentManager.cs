@@ -23,5 +23,22 @@ namespace Vallalia.Rechnungswesen
             : base(laufwerk, connection)
         {
         }
+
+        /// <summary>
+        /// Lädt die Buchung nach der Id; einen schon geladenen Verweis nur mit <paramref name="reload"/>. Der Änderungsstand bleibt.
+        /// </summary>
+        public void LoadBuchung(BuchungBilanzDokument item, bool reload)
+        {
+            if (item == null)
+                throw new System.ArgumentNullException(nameof(item));
+            if ((item.Buchung != null && !reload) || item.BuchungId <= 0)
+                return;
+            GetManager<BuchungBilanzBaseManager>().LoadList(new[] { item.BuchungId }).TryGetValue(item.BuchungId, out BuchungBilanzBase value);
+            if (value == null)
+                return;
+            bool changed = item.Changed;
+            item.Buchung = value;
+            item.Changed = changed;
+        }
     }
 }

@@ -43,5 +43,22 @@ namespace Vallalia.Rechnungswesen
                 wgDokument.Changed = changed;
             }
         }
+
+        /// <summary>
+        /// Lädt das Wirtschaftsgut nach der Id; einen schon geladenen Verweis nur mit <paramref name="reload"/>. Der Änderungsstand bleibt.
+        /// </summary>
+        public void LoadWirtschaftsgut(WgDokument item, bool reload)
+        {
+            if (item == null)
+                throw new System.ArgumentNullException(nameof(item));
+            if ((item.Wirtschaftsgut != null && !reload) || item.WirtschaftsgutId <= 0)
+                return;
+            GetManager<WirtschaftsgutManager>().LoadList(new[] { item.WirtschaftsgutId }).TryGetValue(item.WirtschaftsgutId, out Wirtschaftsgut value);
+            if (value == null)
+                return;
+            bool changed = item.Changed;
+            item.Wirtschaftsgut = value;
+            item.Changed = changed;
+        }
     }
 }

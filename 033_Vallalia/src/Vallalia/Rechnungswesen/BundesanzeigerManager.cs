@@ -1,0 +1,45 @@
+using System;
+using DrariRia;
+using Vallalia.Data;
+
+namespace Vallalia.Rechnungswesen
+{
+    /// <summary>
+    /// Verwaltungsklasse der Tabelle <see cref="Bundesanzeiger"/> (die Veröffentlichungen im Bundesanzeiger).
+    /// </summary>
+    /// <remarks>Für diesen Build aus den Aufrufern geschrieben (073 DokumentReflector).</remarks>
+    public class BundesanzeigerManager : ManagerBase<Bundesanzeiger>
+    {
+        public BundesanzeigerManager(string laufwerk)
+            : base(laufwerk)
+        {
+        }
+
+        public BundesanzeigerManager(ManagerPool pool)
+            : base(pool)
+        {
+        }
+
+        public BundesanzeigerManager(string laufwerk, VallaliaDbConnection connection)
+            : base(laufwerk, connection)
+        {
+        }
+
+        /// <summary>
+        /// Lädt den Mandanten nach der Id; einen schon geladenen Verweis nur mit <paramref name="reload"/>. Der Änderungsstand bleibt.
+        /// </summary>
+        public void LoadMandant(Bundesanzeiger item, bool reload)
+        {
+            if (item == null)
+                throw new ArgumentNullException(nameof(item));
+            if ((item.Mandant != null && !reload) || item.MandantId <= 0)
+                return;
+            GetManager<MandantManager>().LoadList(new[] { item.MandantId }).TryGetValue(item.MandantId, out Mandant value);
+            if (value == null)
+                return;
+            bool changed = item.Changed;
+            item.Mandant = value;
+            item.Changed = changed;
+        }
+    }
+}

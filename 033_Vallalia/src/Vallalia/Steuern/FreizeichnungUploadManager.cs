@@ -1,0 +1,45 @@
+using System;
+using DrariRia;
+using Vallalia.Data;
+
+namespace Vallalia.Steuern
+{
+    /// <summary>
+    /// Verwaltungsklasse der Tabelle <see cref="FreizeichnungUpload"/> (die Uploads ins Freizeichnungsportal).
+    /// </summary>
+    /// <remarks>Für diesen Build aus den Aufrufern geschrieben (073 DokumentReflector).</remarks>
+    public class FreizeichnungUploadManager : ManagerBase<FreizeichnungUpload>
+    {
+        public FreizeichnungUploadManager(string laufwerk)
+            : base(laufwerk)
+        {
+        }
+
+        public FreizeichnungUploadManager(ManagerPool pool)
+            : base(pool)
+        {
+        }
+
+        public FreizeichnungUploadManager(string laufwerk, VallaliaDbConnection connection)
+            : base(laufwerk, connection)
+        {
+        }
+
+        /// <summary>
+        /// Lädt den Mandanten nach der Id; einen schon geladenen Verweis nur mit <paramref name="reload"/>. Der Änderungsstand bleibt.
+        /// </summary>
+        public void LoadMandant(FreizeichnungUpload item, bool reload)
+        {
+            if (item == null)
+                throw new ArgumentNullException(nameof(item));
+            if ((item.Mandant != null && !reload) || item.MandantId <= 0)
+                return;
+            GetManager<MandantManager>().LoadList(new[] { item.MandantId }).TryGetValue(item.MandantId, out Mandant value);
+            if (value == null)
+                return;
+            bool changed = item.Changed;
+            item.Mandant = value;
+            item.Changed = changed;
+        }
+    }
+}

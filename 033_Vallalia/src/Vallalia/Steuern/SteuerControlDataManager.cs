@@ -1,0 +1,45 @@
+using System;
+using DrariRia;
+using Vallalia.Data;
+
+namespace Vallalia.Steuern
+{
+    /// <summary>
+    /// Verwaltungsklasse der Tabelle <see cref="SteuerControlData"/> (die Berechnungsdokumente je Mandant, Jahr und Bereich).
+    /// </summary>
+    /// <remarks>Für diesen Build aus den Aufrufern geschrieben (073 DokumentReflector).</remarks>
+    public class SteuerControlDataManager : ManagerBase<SteuerControlData>
+    {
+        public SteuerControlDataManager(string laufwerk)
+            : base(laufwerk)
+        {
+        }
+
+        public SteuerControlDataManager(ManagerPool pool)
+            : base(pool)
+        {
+        }
+
+        public SteuerControlDataManager(string laufwerk, VallaliaDbConnection connection)
+            : base(laufwerk, connection)
+        {
+        }
+
+        /// <summary>
+        /// Lädt den Mandanten nach der Id; einen schon geladenen Verweis nur mit <paramref name="reload"/>. Der Änderungsstand bleibt.
+        /// </summary>
+        public void LoadMandant(SteuerControlData item, bool reload)
+        {
+            if (item == null)
+                throw new ArgumentNullException(nameof(item));
+            if ((item.Mandant != null && !reload) || item.MandantId <= 0)
+                return;
+            GetManager<MandantManager>().LoadList(new[] { item.MandantId }).TryGetValue(item.MandantId, out Mandant value);
+            if (value == null)
+                return;
+            bool changed = item.Changed;
+            item.Mandant = value;
+            item.Changed = changed;
+        }
+    }
+}
