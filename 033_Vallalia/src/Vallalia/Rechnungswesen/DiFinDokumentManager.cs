@@ -34,7 +34,7 @@ namespace Vallalia.Rechnungswesen
                 throw new ArgumentNullException(nameof(item));
             if ((item.Dokument != null && !reload) || item.DokumentId <= 0)
                 return;
-            GetManager<DokBaseManager>().LoadList(new[] { item.DokumentId }).TryGetValue(item.DokumentId, out DokBase value);
+            GetManager<DokBaseManager>().LoadList<Dokument>(new[] { item.DokumentId }).TryGetValue(item.DokumentId, out Dokument value);
             if (value == null)
                 return;
             bool changed = item.Changed;
