@@ -1,10 +1,12 @@
 // Stand-in for the online services server (the Kanzlei services WebStamm, WebFibu, WebOpos, WebFaktura and WebDocument
 // that the clients of 047 reach at https://<hmdasphost>:<hmdasphostport>/<service>), which can't be had: a small
 // HTTPS server on 127.0.0.1 speaking SOAP 1.1 as the clients' basic HTTP binding does, with Basic credentials
-// "<berater>\<user>". It keeps its own accounts, sessions, file locks, bool settings, clients (mandants: id,
-// number, name, for the master-data lookups), the invoices and articles the Faktura service saves and the ledger
-// accounts (Sachkonten) the Fibu service saves (as the clients' packed objects: zlib over the binary formatter, read
-// back with the types of the loaded client assembly); an operation it doesn't offer is answered with a SOAP fault.
+// "<berater>\<user>". It keeps its data in the PostgreSQL database its connection string names, in plain tables it
+// creates when missing: accounts, bool settings, clients (mandants: id, number, name, for the master-data lookups),
+// the invoices and articles the Faktura service saves and the ledger accounts (Sachkonten) the Fibu service saves (as
+// the clients' objects in the binary formatter, bytea keyed by id, read back with the types of the loaded client
+// assembly), new ids from one sequence. Sessions and file locks are live state of the running server and stay in
+// memory. An operation it doesn't offer is answered with a SOAP fault.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -18,10 +20,11 @@ using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading;
 using System.Xml;
+using Npgsql;
 
 namespace Vallalia.Stubs.OnlineServer
 {
-    /// <summary>The online server: listens on 127.0.0.1 with the given certificate (it needs its private key).</summary>
+    /// <summary>The online server: listens on 127.0.0.1 with the given certificate (it needs its private key), its data in PostgreSQL.</summary>
     public sealed class OnlineServer : IDisposable
     {
         private const string Tempuri = "http://tempuri.org/";
@@ -29,23 +32,26 @@ namespace Vallalia.Stubs.OnlineServer
         private const string XsiNs   = "http://www.w3.org/2001/XMLSchema-instance";
 
         private readonly X509Certificate2 _certificate;
+        private readonly string _connectionString;
         private readonly object _sync = new object();
-        private readonly Dictionary<string, string> _accounts = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         private readonly Dictionary<Guid, string> _sessions = new Dictionary<Guid, string>();
         private readonly Dictionary<string, (string Account, string Program, DateTime Since)> _locks =
             new Dictionary<string, (string, string, DateTime)>(StringComparer.OrdinalIgnoreCase);
-        private readonly Dictionary<string, bool> _settings = new Dictionary<string, bool>();
-        private readonly Dictionary<long, (long Number, string Name)> _mandanten = new Dictionary<long, (long, string)>();
-        private readonly SortedDictionary<long, (long MandantId, byte[] Rechnung)> _rechnungen = new SortedDictionary<long, (long, byte[])>();
-        private readonly Dictionary<long, byte[]> _artikel = new Dictionary<long, byte[]>();
-        private readonly Dictionary<long, byte[]> _sachkonten = new Dictionary<long, byte[]>();
-        private long _lastId;
         private TcpListener _listener;
         private volatile bool _stopped;
 
-        public OnlineServer(X509Certificate2 certificate)
+        /// <summary>A server on the given certificate keeping its data in the PostgreSQL database the connection string names.</summary>
+        public OnlineServer(X509Certificate2 certificate, string connectionString)
         {
             _certificate = certificate ?? throw new ArgumentNullException(nameof(certificate));
+            _connectionString = connectionString ?? throw new ArgumentNullException(nameof(connectionString));
+            Execute("CREATE SEQUENCE IF NOT EXISTS online_id;"
+                    + "CREATE TABLE IF NOT EXISTS online_account (name text PRIMARY KEY, password text NOT NULL);"
+                    + "CREATE TABLE IF NOT EXISTS online_setting (key text PRIMARY KEY, value boolean NOT NULL);"
+                    + "CREATE TABLE IF NOT EXISTS online_mandant (id bigint PRIMARY KEY, number bigint NOT NULL, name text);"
+                    + "CREATE TABLE IF NOT EXISTS online_rechnung (id bigint PRIMARY KEY, mandant_id bigint NOT NULL, data bytea NOT NULL);"
+                    + "CREATE TABLE IF NOT EXISTS online_artikel (id bigint PRIMARY KEY, data bytea NOT NULL);"
+                    + "CREATE TABLE IF NOT EXISTS online_sachkonto (id bigint PRIMARY KEY, data bytea NOT NULL);");
         }
 
         /// <summary>
@@ -89,13 +95,15 @@ namespace Vallalia.Stubs.OnlineServer
         /// <summary>Adds an account; the clients sign in as "berater\user".</summary>
         public void AddAccount(int berater, string user, string password)
         {
-            lock (_sync) _accounts[berater + "\\" + user] = password;
+            Execute("INSERT INTO online_account (name, password) VALUES (@p0, @p1) ON CONFLICT (name) DO UPDATE SET password = EXCLUDED.password",
+                    (berater + "\\" + user).ToLowerInvariant(), password);
         }
 
         /// <summary>Adds a client (mandant) to the master data the Stamm service reads.</summary>
         public void AddMandant(long id, long number, string name)
         {
-            lock (_sync) _mandanten[id] = (number, name);
+            Execute("INSERT INTO online_mandant (id, number, name) VALUES (@p0, @p1, @p2) ON CONFLICT (id) DO UPDATE SET number = EXCLUDED.number, name = EXCLUDED.name",
+                    id, number, name);
         }
 
         /// <summary>The session ids registered and not yet destroyed.</summary>
@@ -213,8 +221,8 @@ namespace Vallalia.Stubs.OnlineServer
             var colon = pair.IndexOf(':');
             if (colon < 0) return null;
             var name = pair.Substring(0, colon);
-            lock (_sync)
-                return _accounts.TryGetValue(name, out var password) && password == pair.Substring(colon + 1) ? name : null;
+            var password = (string)Scalar("SELECT password FROM online_account WHERE name = @p0", name.ToLowerInvariant());
+            return password != null && password == pair.Substring(colon + 1) ? name : null;
         }
 
         /// <summary>Runs an operation; returns the response element, or null for a one-way operation.</summary>
@@ -251,33 +259,28 @@ namespace Vallalia.Stubs.OnlineServer
                 case "LoadConfig":
                 case "LoadConfigAuthenticatedUser":
                 {
-                    var key = SettingKey(account, operation == "LoadConfig", call);
-                    bool value;
-                    lock (_sync)
-                        if (!_settings.TryGetValue(key, out value))
-                            value = XmlConvert.ToBoolean(Arg(call, "defaultValue"));
+                    var stored = Scalar("SELECT value FROM online_setting WHERE key = @p0", SettingKey(account, operation == "LoadConfig", call));
+                    var value = stored != null ? (bool)stored : XmlConvert.ToBoolean(Arg(call, "defaultValue"));
                     return Result(operation, value ? "true" : "false");
                 }
                 case "SaveConfig":
                 case "SaveConfigAuthenticatedUser":
                 {
-                    var key = SettingKey(account, operation == "SaveConfig", call);
-                    lock (_sync) _settings[key] = XmlConvert.ToBoolean(Arg(call, "value"));
+                    Execute("INSERT INTO online_setting (key, value) VALUES (@p0, @p1) ON CONFLICT (key) DO UPDATE SET value = EXCLUDED.value",
+                            SettingKey(account, operation == "SaveConfig", call), XmlConvert.ToBoolean(Arg(call, "value")));
                     return "<" + operation + "Response xmlns=\"" + Tempuri + "\"/>";
                 }
                 case "GetIdByNumber":
                 {
-                    var number = XmlConvert.ToInt64(Arg(call, "number"));
-                    lock (_sync)
-                        return Result(operation, XmlConvert.ToString(_mandanten.Where(x => x.Value.Number == number).Select(x => x.Key).FirstOrDefault()));
+                    var id = Scalar("SELECT id FROM online_mandant WHERE number = @p0 ORDER BY id LIMIT 1", XmlConvert.ToInt64(Arg(call, "number")));
+                    return Result(operation, XmlConvert.ToString(id != null ? (long)id : 0L));
                 }
                 case "GetMandantName":
                 {
-                    (long Number, string Name) mandant;
-                    lock (_sync)
-                        if (!_mandanten.TryGetValue(XmlConvert.ToInt64(Arg(call, "id")), out mandant))
-                            throw new InvalidOperationException("Der Mandant ist nicht vorhanden.");
-                    var name = XmlConvert.ToBoolean(Arg(call, "includeNumber")) ? mandant.Number + " " + mandant.Name : mandant.Name;
+                    var mandant = Rows("SELECT number, name FROM online_mandant WHERE id = @p0", XmlConvert.ToInt64(Arg(call, "id"))).FirstOrDefault()
+                                  ?? throw new InvalidOperationException("Der Mandant ist nicht vorhanden.");
+                    var mandantName = mandant[1] as string;
+                    var name = XmlConvert.ToBoolean(Arg(call, "includeNumber")) ? mandant[0] + " " + mandantName : mandantName;
                     return Result(operation, Escape(name));
                 }
                 case "SaveRechnung":
@@ -285,33 +288,31 @@ namespace Vallalia.Stubs.OnlineServer
                 case "LoadRechnungspositionen":
                 {
                     var id = (long)Property(Property(Unbox(call, "rechnungBase"), "DbData"), "Id");
-                    lock (_sync)
-                        return BoxResult(operation, _rechnungen.TryGetValue(id, out var stored) ? Deserialize(stored.Rechnung) : null);
+                    return BoxResult(operation, Load("online_rechnung", id));
                 }
                 case "LoadRechnungen":
                 {
                     var mandantId = XmlConvert.ToInt64(Arg(call, "mandantId"));
                     var list = (System.Collections.IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(
                         Type.GetType("Vallalia.Data.Faktura.Models.RechnungBase, Vallalia", true)));
-                    lock (_sync)
-                        foreach (var stored in _rechnungen.Values.Where(x => x.MandantId == mandantId))
-                            list.Add(Deserialize(stored.Rechnung));
+                    foreach (var row in Rows("SELECT data FROM online_rechnung WHERE mandant_id = @p0 ORDER BY id", mandantId))
+                        list.Add(Deserialize((byte[])row[0]));
                     return BoxResult(operation, list);
                 }
                 case "SaveArtikel":
                 {
                     var artikel = Unbox(call, "artikelBase");
-                    return BoxResult(operation, Store(_artikel, artikel, Property(artikel, "DbData")));
+                    return BoxResult(operation, Store("online_artikel", artikel, Property(artikel, "DbData")));
                 }
                 case "LoadArtikel":
-                    return BoxResult(operation, Load(_artikel, XmlConvert.ToInt64(Arg(call, "artikelId"))));
+                    return BoxResult(operation, Load("online_artikel", XmlConvert.ToInt64(Arg(call, "artikelId"))));
                 case "SaveSachkonto":
                 {
                     var konto = Unbox(call, "konto");
-                    return BoxResult(operation, Store(_sachkonten, konto, konto));
+                    return BoxResult(operation, Store("online_sachkonto", konto, konto));
                 }
                 case "GetSachkonto":
-                    return BoxResult(operation, Load(_sachkonten, XmlConvert.ToInt64(Arg(call, "id"))));
+                    return BoxResult(operation, Load("online_sachkonto", XmlConvert.ToInt64(Arg(call, "id"))));
                 default:
                     throw new NotSupportedException("Die Operation " + operation + " bietet dieser Server nicht an.");
             }
@@ -323,40 +324,80 @@ namespace Vallalia.Stubs.OnlineServer
         private object SaveRechnung(object rechnung)
         {
             var data = Property(rechnung, "DbData");
-            lock (_sync)
+            if ((long)Property(data, "Id") == 0)
+                data.GetType().GetProperty("Id").SetValue(data, NextId());
+            foreach (var line in (System.Collections.IEnumerable)Property(rechnung, "Positionen"))
             {
-                if ((long)Property(data, "Id") == 0)
-                    data.GetType().GetProperty("Id").SetValue(data, ++_lastId);
-                foreach (var line in (System.Collections.IEnumerable)Property(rechnung, "Positionen"))
-                {
-                    var position = Property(line, "DbData");
-                    if ((long)Property(position, "Id") == 0)
-                        position.GetType().GetProperty("Id").SetValue(position, ++_lastId);
-                }
-                var bytes = Serialize(rechnung);
-                _rechnungen[(long)Property(data, "Id")] = ((long)Property(data, "MandantId"), bytes);
-                return Deserialize(bytes);
+                var position = Property(line, "DbData");
+                if ((long)Property(position, "Id") == 0)
+                    position.GetType().GetProperty("Id").SetValue(position, NextId());
             }
+            var bytes = Serialize(rechnung);
+            Execute("INSERT INTO online_rechnung (id, mandant_id, data) VALUES (@p0, @p1, @p2) ON CONFLICT (id) DO UPDATE SET mandant_id = EXCLUDED.mandant_id, data = EXCLUDED.data",
+                    (long)Property(data, "Id"), (long)Property(data, "MandantId"), bytes);
+            return Deserialize(bytes);
         }
 
         /// <summary>Stores an entity under the id of its data (the next id when it has none); returns the stored entity.</summary>
-        private object Store(Dictionary<long, byte[]> table, object entity, object data)
+        private object Store(string table, object entity, object data)
         {
-            lock (_sync)
+            if ((long)Property(data, "Id") == 0)
+                data.GetType().GetProperty("Id").SetValue(data, NextId());
+            var bytes = Serialize(entity);
+            Execute("INSERT INTO " + table + " (id, data) VALUES (@p0, @p1) ON CONFLICT (id) DO UPDATE SET data = EXCLUDED.data",
+                    (long)Property(data, "Id"), bytes);
+            return Deserialize(bytes);
+        }
+
+        /// <summary>The stored entity with that id in the table, or null.</summary>
+        private object Load(string table, long id)
+        {
+            var bytes = (byte[])Scalar("SELECT data FROM " + table + " WHERE id = @p0", id);
+            return bytes != null ? Deserialize(bytes) : null;
+        }
+
+        /// <summary>The next id for an invoice, an invoice line, an article or a ledger account.</summary>
+        private long NextId() => (long)Scalar("SELECT nextval('online_id')");
+
+        private void Execute(string sql, params object[] values)
+        {
+            using (var connection = new NpgsqlConnection(_connectionString))
             {
-                if ((long)Property(data, "Id") == 0)
-                    data.GetType().GetProperty("Id").SetValue(data, ++_lastId);
-                var bytes = Serialize(entity);
-                table[(long)Property(data, "Id")] = bytes;
-                return Deserialize(bytes);
+                connection.Open();
+                using (var command = Command(connection, sql, values))
+                    command.ExecuteNonQuery();
             }
         }
 
-        /// <summary>The stored entity with that id, or null.</summary>
-        private object Load(Dictionary<long, byte[]> table, long id)
+        /// <summary>The first column of the first row, or null.</summary>
+        private object Scalar(string sql, params object[] values) => Rows(sql, values).FirstOrDefault()?[0];
+
+        /// <summary>The rows the query reads (a database null as null).</summary>
+        private List<object[]> Rows(string sql, params object[] values)
         {
-            lock (_sync)
-                return table.TryGetValue(id, out var bytes) ? Deserialize(bytes) : null;
+            var rows = new List<object[]>();
+            using (var connection = new NpgsqlConnection(_connectionString))
+            {
+                connection.Open();
+                using (var command = Command(connection, sql, values))
+                using (var reader = command.ExecuteReader())
+                    while (reader.Read())
+                    {
+                        var row = new object[reader.FieldCount];
+                        reader.GetValues(row);
+                        rows.Add(row.Select(x => x is DBNull ? null : x).ToArray());
+                    }
+            }
+            return rows;
+        }
+
+        /// <summary>A command with the values as parameters @p0, @p1, ...</summary>
+        private static NpgsqlCommand Command(NpgsqlConnection connection, string sql, object[] values)
+        {
+            var command = new NpgsqlCommand(sql, connection);
+            for (var i = 0; i < values.Length; i++)
+                command.Parameters.AddWithValue("p" + i, values[i] ?? DBNull.Value);
+            return command;
         }
 
         private static object Property(object target, string name) => target.GetType().GetProperty(name).GetValue(target);

@@ -15,20 +15,29 @@ namespace Vallalia.Tests.Online
     {
         private readonly OnlineServer _server;
         private readonly X509Certificate2 _certificate;
+        private readonly OnlineServerDatabase _database = new OnlineServerDatabase();
 
         public KontoRepositoryOnlineTests()
         {
+            if (_database.ConnectionString == null)
+                return;
             _certificate = OnlineServer.CreateCertificate("127.0.0.1");
-            _server = new OnlineServer(_certificate);
+            _server = new OnlineServer(_certificate, _database.ConnectionString);
             _server.AddAccount(4711, "anna", "geheim");
             _server.Start();
         }
 
-        public void Dispose() => _server.Dispose();
+        public void Dispose()
+        {
+            _server?.Dispose();
+            _database.Dispose();
+        }
 
         [Fact]
         public void LedgerAccountIsSavedAndLoadedBack()
         {
+            if (_server == null)
+                return;
             var environment = new AspEnvironment(4711, "anna", "geheim", _server.Port, _certificate.GetCertHashString(), "127.0.0.1");
             using (var factory = new OnlineDataFactory(DefaultApplicationModel.Register(ApplicationScenario.Online), environment))
             using (var repository = new KontoRepository(factory))

@@ -21,16 +21,23 @@ namespace Vallalia.Tests.Online
     {
         private readonly OnlineServer _server;
         private readonly X509Certificate2 _certificate;
+        private readonly OnlineServerDatabase _database = new OnlineServerDatabase();
 
         public OnlineDataFactoryTests()
         {
+            if (_database.ConnectionString == null)
+                return;
             _certificate = OnlineServer.CreateCertificate("127.0.0.1");
-            _server = new OnlineServer(_certificate);
+            _server = new OnlineServer(_certificate, _database.ConnectionString);
             _server.AddAccount(4711, "anna", "geheim");
             _server.Start();
         }
 
-        public void Dispose() => _server.Dispose();
+        public void Dispose()
+        {
+            _server?.Dispose();
+            _database.Dispose();
+        }
 
         private AspEnvironment Environment(string password) =>
             new AspEnvironment(4711, "anna", password, _server.Port, _certificate.GetCertHashString(), "127.0.0.1");
@@ -38,6 +45,8 @@ namespace Vallalia.Tests.Online
         [Fact]
         public void SettingsAndLocksGoThroughTheOnlineServer()
         {
+            if (_server == null)
+                return;
             // The start registers the factory once per process, as the program does.
             var configuration = new VallaliaOnlineBuilderConfiguration { IgnoreUiConfigurations = true };
             var context = new VallaliaOnlineApplicationBuilderContext(configuration, Environment("geheim"));
@@ -77,6 +86,8 @@ namespace Vallalia.Tests.Online
         [Fact]
         public void WrongPasswordIsRefused()
         {
+            if (_server == null)
+                return;
             using (var factory = new OnlineDataFactory(DefaultApplicationModel.Register(ApplicationScenario.Online), Environment("falsch")))
             using (var config = new ConfigRepository(factory))
                 Assert.Contains("401", Assert.ThrowsAny<Exception>(() => config.Read(12L, "Fibu", "Maske", "Kompakt", true)).Message);

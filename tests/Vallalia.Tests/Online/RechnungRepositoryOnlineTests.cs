@@ -18,20 +18,29 @@ namespace Vallalia.Tests.Online
     {
         private readonly OnlineServer _server;
         private readonly X509Certificate2 _certificate;
+        private readonly OnlineServerDatabase _database = new OnlineServerDatabase();
 
         public RechnungRepositoryOnlineTests()
         {
+            if (_database.ConnectionString == null)
+                return;
             _certificate = OnlineServer.CreateCertificate("127.0.0.1");
-            _server = new OnlineServer(_certificate);
+            _server = new OnlineServer(_certificate, _database.ConnectionString);
             _server.AddAccount(4711, "anna", "geheim");
             _server.Start();
         }
 
-        public void Dispose() => _server.Dispose();
+        public void Dispose()
+        {
+            _server?.Dispose();
+            _database.Dispose();
+        }
 
         [Fact]
         public void InvoiceIsSavedAndReadBackWithItsLines()
         {
+            if (_server == null)
+                return;
             var environment = new AspEnvironment(4711, "anna", "geheim", _server.Port, _certificate.GetCertHashString(), "127.0.0.1");
             var rechnung = new RechnungBase(new FakturaRechnungsBase { MandantId = 12, Nummer = 1001, Datum = new DateTime(2026, 3, 2) }, null);
             var position = rechnung.Positionen.CreateNew();
