@@ -129,15 +129,15 @@ namespace Vallalia.Data
                 // opening fails.
                 dbConnection = VallaliaConnection.GetDbConnection(wmDrive, readOnly, connectionInfo = connectionString);
 
-                // Redirected connection strings point to a database server; otherwise the target
-                // is an Access file.
+                // Redirected connection strings point to a database server; otherwise the connection
+                // string's own type holds (Access for a file, the server's for a server string).
                 if (connectionInfo.Redirected)
                 {
                     serverType = connectionInfo.RedirInfo.ServerType;
                 }
                 else
                 {
-                    serverType = ServerTypes.Access;
+                    serverType = connectionInfo.ServerType;
                 }
             }
             catch (VallaliaDbException)
