@@ -482,6 +482,14 @@ namespace Vallalia.Data
                 besitzerId, eigenschaftId, gueltigAb <= DateTime.MinValue ? null : (object)gueltigAb, gueltigBis >= DateTime.MaxValue.Date ? null : (object)gueltigBis);
         }
 
+        /// <summary>Setzt Eigenschaft und Zeitraum einer datierten Zuordnung (siehe <see cref="AddZuordnung"/>).</summary>
+        protected void ModifyZuordnung(string besitzerTabelle, string eigenschaft, long id, long eigenschaftId, DateTime gueltigAb, DateTime gueltigBis)
+        {
+            string tabelle = EnsureZuordnungTable(besitzerTabelle, eigenschaft);
+            VallaliaDataConnector.ExecuteNonQuery(Connection, "UPDATE " + tabelle + " SET " + Quote(eigenschaft + "id") + " = @Eigenschaft, gueltigab = @GueltigAb, gueltigbis = @GueltigBis WHERE id = @Id",
+                eigenschaftId, gueltigAb <= DateTime.MinValue ? null : (object)gueltigAb, gueltigBis >= DateTime.MaxValue.Date ? null : (object)gueltigBis, id);
+        }
+
         /// <summary>Markiert eine datierte Zuordnung als gelöscht.</summary>
         /// <returns><c>true</c>, wenn es sie gab und sie nicht schon gelöscht war.</returns>
         protected bool RemoveZuordnung(string besitzerTabelle, string eigenschaft, long id)

@@ -1,3 +1,4 @@
+using Vallalia;
 using Vallalia.Anlag.Stammdaten.Updater;
 using Vallalia.BankFinaGem.Loader;
 using Vallalia.Common;

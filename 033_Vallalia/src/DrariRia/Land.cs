@@ -233,6 +233,40 @@ namespace DrariRia
 			}
 		}
 
+		private string _vorwahl;
+		private readonly StichtagZuordnungCollection<Bundesland> _bundeslaender = new StichtagZuordnungCollection<Bundesland>();
+
+		/// <summary>Internationale Vorwahl des Landes.</summary>
+		[Description("Internationale Vorwahl des Landes.")]
+		public virtual string Vorwahl
+		{
+			get { return _vorwahl; }
+			set
+			{
+				if (_vorwahl != value)
+				{
+					_vorwahl = value;
+					Changed = true;
+					OnPropertyChanged(new PropertyChangedEventArgs("Vorwahl"));
+				}
+			}
+		}
+
+		/// <summary>Die Bundesländer des Landes mit Gültigkeitszeitraum (LandManager.LoadLand lädt sie).</summary>
+		[Browsable(false)]
+		public StichtagZuordnungCollection<Bundesland> Bundeslaender
+		{
+			get { return _bundeslaender; }
+		}
+
+		/// <summary>Ordnet dem Land das Bundesland für den Zeitraum zu (beide Tage eingeschlossen) und gibt die Zuordnung zurück.</summary>
+		public StichtagZuordnung<Bundesland> AddBundeslaender(Bundesland item, DateTime gueltigAb, DateTime gueltigBis)
+		{
+			StichtagZuordnung<Bundesland> newItem = new StichtagZuordnung<Bundesland>(item, gueltigAb, gueltigBis);
+			_bundeslaender.Add(newItem);
+			return newItem;
+		}
+
 		/// <summary>Ob das Land heute EU-Mitglied ist: <see cref="EULand"/>, innerhalb von <see cref="EULandAb"/> und <see cref="EULandBis"/>, soweit gesetzt.</summary>
 		public bool IstEULand()
 		{

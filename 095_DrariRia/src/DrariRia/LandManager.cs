@@ -40,8 +40,65 @@ namespace DrariRia
         {
             if (string.IsNullOrWhiteSpace(isoCode2))
                 return null;
-            return LoadWhere("lower(isocode2) = @iso AND geloescht = @geloescht", isoCode2.Trim().ToLowerInvariant(), geloescht)
+            Land land = LoadWhere("lower(isocode2) = @iso AND geloescht = @geloescht", isoCode2.Trim().ToLowerInvariant(), geloescht)
                 .Values.OrderBy(l => l.Id).FirstOrDefault();
+            if (land != null)
+                LoadBundeslaender(land);
+            return land;
+        }
+
+        // Die Zuordnung der Bundesländer zum Land (guess: Tabelle landbundeslaender nach dem Muster Besitzer + Eigenschaft).
+        private const string Besitzer = "land";
+        private const string BundeslaenderEigenschaft = "bundeslaender";
+
+        /// <summary>
+        /// Lädt die (nicht gelöschten) Zuordnungen <see cref="Land.Bundeslaender"/> mit ihren Bundesländern und deren
+        /// Kirchensteuersätzen neu.
+        /// </summary>
+        public void LoadBundeslaender(Land land)
+        {
+            if (land == null)
+                throw new ArgumentNullException(nameof(land));
+            bool changed = land.Changed;
+            land.Bundeslaender.Clear();
+            if (land.Id != 0 && LoadZuordnungCollection<Bundesland>(new[] { land.Id }, DateTime.Now, false, Besitzer, BundeslaenderEigenschaft, true)
+                .TryGetValue(land.Id, out StichtagZuordnungCollection<Bundesland> zuordnungen))
+            {
+                var list = Enumerable.Range(0, zuordnungen.Count).Select(i => zuordnungen[i]).ToList();
+                Dictionary<long, Bundesland> bundeslaender = GetManager<BundeslandManager>().LoadList(list.Select(z => z.EigenschaftId).Distinct());
+                GetManager<BundeslandManager>().LoadKirchensteuer(bundeslaender.Values);
+                foreach (StichtagZuordnung<Bundesland> zuordnung in list)
+                {
+                    if (bundeslaender.TryGetValue(zuordnung.EigenschaftId, out Bundesland bundesland))
+                    {
+                        zuordnung.Eigenschaft = bundesland;
+                        zuordnung.Changed = false;
+                        land.Bundeslaender.Add(zuordnung);
+                    }
+                }
+            }
+            land.Changed = changed;
+        }
+
+        /// <summary>Ordnet dem Land das Bundesland für den Zeitraum zu; gibt die Id der Zuordnung zurück.</summary>
+        public long AddBundeslaender(DateTime gueltigAb, DateTime gueltigBis, long landId, long bundeslandId)
+        {
+            return AddZuordnung(Besitzer, BundeslaenderEigenschaft, landId, bundeslandId, gueltigAb, gueltigBis);
+        }
+
+        /// <summary>Speichert Bundesland und Zeitraum der geänderten Zuordnung.</summary>
+        public void ModifyBundeslaender(StichtagZuordnung<Bundesland> zuordnung)
+        {
+            if (zuordnung == null)
+                throw new ArgumentNullException(nameof(zuordnung));
+            ModifyZuordnung(Besitzer, BundeslaenderEigenschaft, zuordnung.Id, zuordnung.EigenschaftId, zuordnung.GueltigAb, zuordnung.GueltigBis);
+            zuordnung.Changed = false;
+        }
+
+        /// <summary>Markiert die Zuordnung eines Bundeslandes mit der Id als gelöscht.</summary>
+        public void RemoveBundeslaender(long zuordnungId)
+        {
+            RemoveZuordnung(Besitzer, BundeslaenderEigenschaft, zuordnungId);
         }
 
         /// <summary>Lädt die Länder mit den Ids (keine Ids: alle nicht gelöschten) mit ihren Daten zum Stichtag.</summary>

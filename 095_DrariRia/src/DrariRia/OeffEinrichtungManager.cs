@@ -112,6 +112,58 @@ namespace DrariRia
                 LoadPostfach(oeffEinrichtung, false);
         }
 
+        /// <summary>
+        /// Lädt die noch nicht geladenen Postfachanschriften der Einrichtungen als <typeparamref name="TAnschrift"/> (in
+        /// einer Abfrage für alle).
+        /// </summary>
+        public void LoadPostfach<TAnschrift>(IEnumerable<OeffEinrichtung> oeffEinrichtungen) where TAnschrift : PostfachAnschrift, new()
+        {
+            if (oeffEinrichtungen == null)
+                throw new ArgumentNullException(nameof(oeffEinrichtungen));
+            List<OeffEinrichtung> list = oeffEinrichtungen.Where(o => o != null && !o.PostfachLoaded).ToList();
+            long[] ids = list.Select(o => o.PostfachId).Where(id => id != 0).Distinct().ToArray();
+            Dictionary<long, TAnschrift> anschriften = ids.Length == 0 ? new Dictionary<long, TAnschrift>() : GetManager<PostfachAnschriftManager>().LoadList<TAnschrift>(ids);
+            foreach (OeffEinrichtung oeffEinrichtung in list)
+            {
+                bool changed = oeffEinrichtung.Changed;
+                if (anschriften.TryGetValue(oeffEinrichtung.PostfachId, out TAnschrift anschrift))
+                    oeffEinrichtung.Postfach = anschrift;
+                oeffEinrichtung.PostfachLoaded = true;
+                oeffEinrichtung.Changed = changed;
+            }
+        }
+
+        /// <summary>
+        /// Lädt das Bundesland der Einrichtung; ist es schon geladen, nur mit <paramref name="reload"/> erneut.
+        /// </summary>
+        public void LoadBundesland(OeffEinrichtung oeffEinrichtung, bool reload)
+        {
+            if (oeffEinrichtung == null)
+                throw new ArgumentNullException(nameof(oeffEinrichtung));
+            if (reload)
+                oeffEinrichtung.BundeslandLoaded = false;
+            LoadBundesland<Bundesland>(new[] { oeffEinrichtung });
+        }
+
+        /// <summary>
+        /// Lädt die noch nicht geladenen Bundesländer der Einrichtungen als <typeparamref name="TBundesland"/> (in einer
+        /// Abfrage für alle); der Änderungsstand der Einrichtungen bleibt.
+        /// </summary>
+        public void LoadBundesland<TBundesland>(IEnumerable<OeffEinrichtung> oeffEinrichtungen) where TBundesland : Bundesland, new()
+        {
+            if (oeffEinrichtungen == null)
+                throw new ArgumentNullException(nameof(oeffEinrichtungen));
+            List<OeffEinrichtung> list = oeffEinrichtungen.Where(o => o != null && !o.BundeslandLoaded).ToList();
+            long[] ids = list.Select(o => o.BundeslandId).Where(id => id != 0).Distinct().ToArray();
+            Dictionary<long, TBundesland> laender = ids.Length == 0 ? new Dictionary<long, TBundesland>() : GetManager<BundeslandManager>().LoadList<TBundesland>(ids);
+            foreach (OeffEinrichtung oeffEinrichtung in list)
+            {
+                if (laender.TryGetValue(oeffEinrichtung.BundeslandId, out TBundesland bundesland))
+                    oeffEinrichtung.SetBundesland(bundesland, true);
+                oeffEinrichtung.BundeslandLoaded = true;
+            }
+        }
+
         /// <summary>Die Anschrift mit der Id; <c>null</c>, wenn es sie nicht gibt.</summary>
         protected Anschrift LoadAnschrift(long anschriftId)
         {
@@ -168,6 +220,40 @@ namespace DrariRia
         public void RemoveBankverbindungen(long zuordnungId)
         {
             PersonManager.RemoveZuordnung(Connection, BankverbindungenTable, BesitzerColumn, BankverbindungenColumn, zuordnungId);
+        }
+
+        /// <summary>
+        /// Alle Bankverbindungen der Einrichtung mit der Id, die bis zum <paramref name="stichtag"/> beginnen (wie
+        /// GemeindeManager.LoadAllHebesaetze); <c>null</c>, wenn es die Einrichtung nicht gibt.
+        /// </summary>
+        public StichtagZuordnungCollection<Bankverbindung> LoadAllBankverbindungen(long oeffEinrichtungId, DateTime stichtag)
+        {
+            if (!LoadList(new[] { oeffEinrichtungId }).TryGetValue(oeffEinrichtungId, out OeffEinrichtung oeffEinrichtung))
+                return null;
+            LoadBankverbindungen(new[] { oeffEinrichtung }, null);
+            for (int i = oeffEinrichtung.Bankverbindungen.Count - 1; i >= 0; i--)
+            {
+                if (oeffEinrichtung.Bankverbindungen[i].GueltigAb > stichtag)
+                    oeffEinrichtung.Bankverbindungen.RemoveAt(i);
+            }
+            return oeffEinrichtung.Bankverbindungen;
+        }
+
+        /// <summary>
+        /// Alle Kontakte der Einrichtung mit der Id, die bis zum <paramref name="stichtag"/> beginnen (wie
+        /// GemeindeManager.LoadAllHebesaetze); <c>null</c>, wenn es die Einrichtung nicht gibt.
+        /// </summary>
+        public StichtagZuordnungCollection<Kontakt> LoadAllKontakte(long oeffEinrichtungId, DateTime stichtag)
+        {
+            if (!LoadList(new[] { oeffEinrichtungId }).TryGetValue(oeffEinrichtungId, out OeffEinrichtung oeffEinrichtung))
+                return null;
+            LoadKontakte(new[] { oeffEinrichtung }, null);
+            for (int i = oeffEinrichtung.Kontakte.Count - 1; i >= 0; i--)
+            {
+                if (oeffEinrichtung.Kontakte[i].GueltigAb > stichtag)
+                    oeffEinrichtung.Kontakte.RemoveAt(i);
+            }
+            return oeffEinrichtung.Kontakte;
         }
 
         /// <summary>
@@ -246,7 +332,7 @@ namespace DrariRia
             PersonManager.RemoveZuordnung(Connection, AussenstellenTable, BesitzerColumn, AussenstellenColumn, zuordnungId);
         }
 
-        private long AddZuordnung(string table, string column, DateTime gueltigAb, DateTime gueltigBis, long oeffEinrichtungId, long datenId)
+        protected long AddZuordnung(string table, string column, DateTime gueltigAb, DateTime gueltigBis, long oeffEinrichtungId, long datenId)
         {
             return PersonManager.SaveZuordnung(Connection, table, BesitzerColumn, column, new PersonManager.DatenZuordnung
             {
@@ -261,7 +347,7 @@ namespace DrariRia
         /// Liest die Zuordnungen der gespeicherten Einrichtungen (mit Stichtag nur die dann geltenden), lädt die Daten und
         /// setzt die Liste jeder Einrichtung neu; der Änderungsstand der Einrichtungen bleibt.
         /// </summary>
-        private void LoadZuordnungen<TDaten>(IEnumerable<OeffEinrichtung> oeffEinrichtungen, DateTime? stichtag, string table, string column,
+        protected void LoadZuordnungen<TDaten>(IEnumerable<OeffEinrichtung> oeffEinrichtungen, DateTime? stichtag, string table, string column,
             Func<IEnumerable<long>, Dictionary<long, TDaten>> load, Action<OeffEinrichtung> clear,
             Func<OeffEinrichtung, TDaten, DateTime, DateTime, StichtagZuordnung<TDaten>> add, Action<OeffEinrichtung> setLoaded) where TDaten : BaseObject
         {

@@ -32,14 +32,14 @@ namespace DrariRia.Update.Konten
 			this.kontenplaene = new Dictionary<Data.Kontenplan, Kontenplan>();
 			this.davonPositionen = new Dictionary<Data.DavonPosition, DavonPositionen>();
 			this.sachkonten = new Dictionary<ArchivKennzeichnen, Dictionary<Data.SachkontoDaten, Sachkonto>>();
-			this.sachkonten.Add(ArchivKennzeichnen.Deutschland, new Dictionary<Data.SachkontoDaten, Sachkonto>());
-			this.sachkonten.Add(ArchivKennzeichnen.Turkey, new Dictionary<Data.SachkontoDaten, Sachkonto>());
+			this.sachkonten.Add(ArchivKennzeichnen.Vallalia, new Dictionary<Data.SachkontoDaten, Sachkonto>());
+			this.sachkonten.Add(ArchivKennzeichnen.Kanzlei, new Dictionary<Data.SachkontoDaten, Sachkonto>());
 			this.sachkontenZeitraumsdaten = new Dictionary<ArchivKennzeichnen, Dictionary<Data.SachkontoDatenZeitraumsdaten, Sachkontodaten>>();
-			this.sachkontenZeitraumsdaten.Add(ArchivKennzeichnen.Deutschland, new Dictionary<Data.SachkontoDatenZeitraumsdaten, Sachkontodaten>());
-			this.sachkontenZeitraumsdaten.Add(ArchivKennzeichnen.Turkey, new Dictionary<Data.SachkontoDatenZeitraumsdaten, Sachkontodaten>());
+			this.sachkontenZeitraumsdaten.Add(ArchivKennzeichnen.Vallalia, new Dictionary<Data.SachkontoDatenZeitraumsdaten, Sachkontodaten>());
+			this.sachkontenZeitraumsdaten.Add(ArchivKennzeichnen.Kanzlei, new Dictionary<Data.SachkontoDatenZeitraumsdaten, Sachkontodaten>());
 			this.steuerschluessel = new Dictionary<ArchivKennzeichnen, Dictionary<Data.Steuerschluessel, Steuerschluessel>>();
-			this.steuerschluessel.Add(ArchivKennzeichnen.Deutschland, new Dictionary<Data.Steuerschluessel, Steuerschluessel>());
-			this.steuerschluessel.Add(ArchivKennzeichnen.Turkey, new Dictionary<Data.Steuerschluessel, Steuerschluessel>());
+			this.steuerschluessel.Add(ArchivKennzeichnen.Vallalia, new Dictionary<Data.Steuerschluessel, Steuerschluessel>());
+			this.steuerschluessel.Add(ArchivKennzeichnen.Kanzlei, new Dictionary<Data.Steuerschluessel, Steuerschluessel>());
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
@@ -50,14 +50,14 @@ namespace DrariRia.Update.Konten
 			this.kontenplaene = new Dictionary<Data.Kontenplan, Kontenplan>();
 			this.davonPositionen = new Dictionary<Data.DavonPosition, DavonPositionen>();
 			this.sachkonten = new Dictionary<ArchivKennzeichnen, Dictionary<Data.SachkontoDaten, Sachkonto>>();
-			this.sachkonten.Add(ArchivKennzeichnen.Deutschland, new Dictionary<Data.SachkontoDaten, Sachkonto>());
-			this.sachkonten.Add(ArchivKennzeichnen.Turkey, new Dictionary<Data.SachkontoDaten, Sachkonto>());
+			this.sachkonten.Add(ArchivKennzeichnen.Vallalia, new Dictionary<Data.SachkontoDaten, Sachkonto>());
+			this.sachkonten.Add(ArchivKennzeichnen.Kanzlei, new Dictionary<Data.SachkontoDaten, Sachkonto>());
 			this.sachkontenZeitraumsdaten = new Dictionary<ArchivKennzeichnen, Dictionary<Data.SachkontoDatenZeitraumsdaten, Sachkontodaten>>();
-			this.sachkontenZeitraumsdaten.Add(ArchivKennzeichnen.Deutschland, new Dictionary<Data.SachkontoDatenZeitraumsdaten, Sachkontodaten>());
-			this.sachkontenZeitraumsdaten.Add(ArchivKennzeichnen.Turkey, new Dictionary<Data.SachkontoDatenZeitraumsdaten, Sachkontodaten>());
+			this.sachkontenZeitraumsdaten.Add(ArchivKennzeichnen.Vallalia, new Dictionary<Data.SachkontoDatenZeitraumsdaten, Sachkontodaten>());
+			this.sachkontenZeitraumsdaten.Add(ArchivKennzeichnen.Kanzlei, new Dictionary<Data.SachkontoDatenZeitraumsdaten, Sachkontodaten>());
 			this.steuerschluessel = new Dictionary<ArchivKennzeichnen, Dictionary<Data.Steuerschluessel, Steuerschluessel>>();
-			this.steuerschluessel.Add(ArchivKennzeichnen.Deutschland, new Dictionary<Data.Steuerschluessel, Steuerschluessel>());
-			this.steuerschluessel.Add(ArchivKennzeichnen.Turkey, new Dictionary<Data.Steuerschluessel, Steuerschluessel>());
+			this.steuerschluessel.Add(ArchivKennzeichnen.Vallalia, new Dictionary<Data.Steuerschluessel, Steuerschluessel>());
+			this.steuerschluessel.Add(ArchivKennzeichnen.Kanzlei, new Dictionary<Data.Steuerschluessel, Steuerschluessel>());
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
@@ -84,14 +84,14 @@ namespace DrariRia.Update.Konten
 				Dictionary<int, long> vallaliaSts;
 				SaveSteuerschluessel(fileDatas, out vallaliaSts);
 
-				UpdateSachkontoSteuerschluessel(ArchivKennzeichnen.Deutschland);
+				UpdateSachkontoSteuerschluessel(ArchivKennzeichnen.Vallalia);
 
 				string strError;
-				this.CheckInvalidOldIndexNumbers_1798_1799(ArchivKennzeichnen.Turkey, 0L, false, false, out strError);
+				this.CheckInvalidOldIndexNumbers_1798_1799(ArchivKennzeichnen.Kanzlei, 0L, false, false, out strError);
 				if (SaveSachkontenTurkey(fileDatas, vallaliaSachkonten))
 				{
 					SaveSteuerschluesselTurkey(fileDatas, vallaliaSts);
-					UpdateSachkontoSteuerschluessel(ArchivKennzeichnen.Turkey);
+					UpdateSachkontoSteuerschluessel(ArchivKennzeichnen.Kanzlei);
 				}
 
 				if (transaction != null)
@@ -204,7 +204,7 @@ namespace DrariRia.Update.Konten
 
 		private void SaveSachkonten(KontenFileDatas fileDatas, out Dictionary<string, long> vallaliaSachkonten)
 		{
-			ArchivKennzeichnen archiv = ArchivKennzeichnen.Deutschland;
+			ArchivKennzeichnen archiv = ArchivKennzeichnen.Vallalia;
 			Sachkonten vallaliaSachkontenArchiv = LoadSachkontenArchiv(archiv);
 			if (vallaliaSachkontenArchiv.Count > 0)
 			{
@@ -513,7 +513,7 @@ namespace DrariRia.Update.Konten
 
 		private bool SaveSachkontenTurkey(KontenFileDatas fileDatas, Dictionary<string, long> vallaliaSachkonten)
 		{
-			ArchivKennzeichnen archiv = ArchivKennzeichnen.Turkey;
+			ArchivKennzeichnen archiv = ArchivKennzeichnen.Kanzlei;
 			bool newKontoId = true;
 			#region sachkonten create/update
 			Sachkonten vallaliaSachkontenArchiv = LoadSachkontenArchiv(archiv);
@@ -559,40 +559,40 @@ namespace DrariRia.Update.Konten
 						vallaliaSachkonto.Fachbereich = sachkonto.Fachbereich;
 						vallaliaSachkonto.ArchivKz = archiv;
 
-						if (vallaliaSachkonto.Id == 0 || (vallaliaSachkonto.DisconnectedProperties & Konto.DisconnectedProperty.BeginnKonto) == 0)
+						if (vallaliaSachkonto.Id == 0 || (vallaliaSachkonto.DisconnectedProperties & DisconnectedSachkontoProperties.BeginnKonto) == 0)
 							vallaliaSachkonto.BeginnKonto = sachkonto.Beginn > min ? sachkonto.Beginn : DateTime.MinValue;
-						if (vallaliaSachkonto.Id == 0 || (vallaliaSachkonto.DisconnectedProperties & Konto.DisconnectedProperty.EndeKonto) == 0)
+						if (vallaliaSachkonto.Id == 0 || (vallaliaSachkonto.DisconnectedProperties & DisconnectedSachkontoProperties.EndeKonto) == 0)
 							vallaliaSachkonto.EndeKonto = sachkonto.Ende > min ? sachkonto.Ende : DateTime.MinValue;
-						if (vallaliaSachkonto.Id == 0 || (vallaliaSachkonto.DisconnectedProperties & Konto.DisconnectedProperty.Buchungssperre) == 0)
+						if (vallaliaSachkonto.Id == 0 || (vallaliaSachkonto.DisconnectedProperties & DisconnectedSachkontoProperties.Buchungssperre) == 0)
 							vallaliaSachkonto.Buchungssperre = sachkonto.Buchungssperre;
 						
-						if (vallaliaSachkonto.Id == 0 || (vallaliaSachkonto.DisconnectedProperties & Sachkonto.DisconnectedProperty.BelegOnline) == 0)
+						if (vallaliaSachkonto.Id == 0 || (vallaliaSachkonto.DisconnectedProperties & DisconnectedSachkontoProperties.BelegOnline) == 0)
 							vallaliaSachkonto.BelegOnline = sachkonto.BelegOnline;
-						if (vallaliaSachkonto.Id == 0 || (vallaliaSachkonto.DisconnectedProperties & Sachkonto.DisconnectedProperty.KreditDebitEBStorno) == 0)
+						if (vallaliaSachkonto.Id == 0 || (vallaliaSachkonto.DisconnectedProperties & DisconnectedSachkontoProperties.Kontenart) == 0)
 							vallaliaSachkonto.Kontenart = sachkonto.Kontenart;
-						if (vallaliaSachkonto.Id == 0 || (vallaliaSachkonto.DisconnectedProperties & Sachkonto.DisconnectedProperty.AnzeigeOpos) == 0)
+						if (vallaliaSachkonto.Id == 0 || (vallaliaSachkonto.DisconnectedProperties & DisconnectedSachkontoProperties.AnzeigeOpos) == 0)
 							vallaliaSachkonto.AnzeigeOpos = sachkonto.AnzeigeOpos;
-						if (vallaliaSachkonto.Id == 0 || (vallaliaSachkonto.DisconnectedProperties & Sachkonto.DisconnectedProperty.Konteninfo) == 0)
+						if (vallaliaSachkonto.Id == 0 || (vallaliaSachkonto.DisconnectedProperties & DisconnectedSachkontoProperties.Konteninfo) == 0)
 							vallaliaSachkonto.Konteninfo = sachkonto.Konteninfo;
-						if (vallaliaSachkonto.Id == 0 || (vallaliaSachkonto.DisconnectedProperties & Sachkonto.DisconnectedProperty.Menge) == 0)
+						if (vallaliaSachkonto.Id == 0 || (vallaliaSachkonto.DisconnectedProperties & DisconnectedSachkontoProperties.Menge) == 0)
 							vallaliaSachkonto.Menge = sachkonto.Menge;
-						if (vallaliaSachkonto.Id == 0 || (vallaliaSachkonto.DisconnectedProperties & Sachkonto.DisconnectedProperty.MengeNachkomma) == 0)
+						if (vallaliaSachkonto.Id == 0 || (vallaliaSachkonto.DisconnectedProperties & DisconnectedSachkontoProperties.MengeNachkomma) == 0)
 							vallaliaSachkonto.MengeNachkomma = sachkonto.MengeNachkomma;
-						if (vallaliaSachkonto.Id == 0 || (vallaliaSachkonto.DisconnectedProperties & Sachkonto.DisconnectedProperty.Anlag) == 0)
+						if (vallaliaSachkonto.Id == 0 || (vallaliaSachkonto.DisconnectedProperties & DisconnectedSachkontoProperties.Anlag) == 0)
 							vallaliaSachkonto.Anlag = sachkonto.Anlag;
-						if (vallaliaSachkonto.Id == 0 || (vallaliaSachkonto.DisconnectedProperties & Sachkonto.DisconnectedProperty.Funktion) == 0)
+						if (vallaliaSachkonto.Id == 0 || (vallaliaSachkonto.DisconnectedProperties & DisconnectedSachkontoProperties.Funktion) == 0)
 							vallaliaSachkonto.Funktion = sachkonto.Funktion;
-						if (vallaliaSachkonto.Id == 0 || (vallaliaSachkonto.DisconnectedProperties & Sachkonto.DisconnectedProperty.Klasse) == 0)
+						if (vallaliaSachkonto.Id == 0 || (vallaliaSachkonto.DisconnectedProperties & DisconnectedSachkontoProperties.Kontenklasse) == 0)
 							vallaliaSachkonto.Kontenklasse = sachkonto.Klasse;
-						if (vallaliaSachkonto.Id == 0 || (vallaliaSachkonto.DisconnectedProperties & Sachkonto.DisconnectedProperty.Gegenstandswerte43) == 0)
+						if (vallaliaSachkonto.Id == 0 || (vallaliaSachkonto.DisconnectedProperties & DisconnectedSachkontoProperties.Gegenstandswert43) == 0)
 							vallaliaSachkonto.Gegenstandswerte43 = sachkonto.Gegenstandswerte43;
-						if (vallaliaSachkonto.Id == 0 || (vallaliaSachkonto.DisconnectedProperties & Sachkonto.DisconnectedProperty.GegenstandswerteBilanz) == 0)
+						if (vallaliaSachkonto.Id == 0 || (vallaliaSachkonto.DisconnectedProperties & DisconnectedSachkontoProperties.GegenstandswertBilanz) == 0)
 							vallaliaSachkonto.GegenstandswerteBilanz = sachkonto.GegenstandswerteBilanz;
-						if (vallaliaSachkonto.Id == 0 || (vallaliaSachkonto.DisconnectedProperties & Sachkonto.DisconnectedProperty.KKEEntwZuord) == 0)
+						if (vallaliaSachkonto.Id == 0 || (vallaliaSachkonto.DisconnectedProperties & DisconnectedSachkontoProperties.KKEEntwZuord) == 0)
 							vallaliaSachkonto.KKEEntwZuord = sachkonto.KKEEntwZuord;
-						if (vallaliaSachkonto.Id == 0 || (vallaliaSachkonto.DisconnectedProperties & Sachkonto.DisconnectedProperty.Fakturarelevanz) == 0)
+						if (vallaliaSachkonto.Id == 0 || (vallaliaSachkonto.DisconnectedProperties & DisconnectedSachkontoProperties.Fakturarelevanz) == 0)
 							vallaliaSachkonto.Fakturarelevanz = sachkonto.FakturaRelevanz;
-						if (vallaliaSachkonto.Id == 0 || (vallaliaSachkonto.DisconnectedProperties & Sachkonto.DisconnectedProperty.IsWorkflowVisible) == 0)
+						if (vallaliaSachkonto.Id == 0 || (vallaliaSachkonto.DisconnectedProperties & DisconnectedSachkontoProperties.IsWorkflowVisible) == 0)
 							vallaliaSachkonto.IsWorkflowVisible = sachkonto.IsWorkflowVisible;
 						#endregion Konto
 
@@ -602,7 +602,7 @@ namespace DrariRia.Update.Konten
 						{
 							if (IsValidKontenplan(kontenplan))
 							{
-								if (vallaliaSachkonto.Id == 0 || (vallaliaSachkonto.DisconnectedProperties & Sachkonto.DisconnectedProperty.KontenAusgeschlossen) == 0 || string.IsNullOrEmpty(vallaliaSachkonto.GetKontonummer(kontenplan.Nummer)))
+								if (vallaliaSachkonto.Id == 0 || (vallaliaSachkonto.DisconnectedProperties & DisconnectedSachkontoProperties.Kontenzuordnung) == 0 || string.IsNullOrEmpty(vallaliaSachkonto.GetKontonummer(kontenplan.Nummer)))
 								{
 									if (IsValidKontonummerTurkey(vallaliaSachkontenArchiv, vallaliaSachkonto, fileDatas, sachkonto, kontenplan, vallaliaSachkonten))
 									{
@@ -663,83 +663,83 @@ namespace DrariRia.Update.Konten
 							if (vallaliaSachkontenConto == null)
 								vallaliaSachkontenConto = vallaliaSachkonto.AddDaten(sachkontenConto.GueltigAb);
 
-							if (vallaliaSachkontenConto.Id == 0 || (vallaliaSachkontenConto.DisconnectedProperties & Sachkontodaten.DisconnectedProperty.BezeichnungFibu) == 0)
+							if (vallaliaSachkontenConto.Id == 0 || (vallaliaSachkontenConto.DisconnectedProperties & DisconnectedSachkontodatenProperties.BezeichnungFibu) == 0)
 								vallaliaSachkontenConto.BezeichnungFibu = sachkontenConto.BezeichnungFibu;
-							if (vallaliaSachkontenConto.Id == 0 || (vallaliaSachkontenConto.DisconnectedProperties & Sachkontodaten.DisconnectedProperty.BezeichnungJAB) == 0)
+							if (vallaliaSachkontenConto.Id == 0 || (vallaliaSachkontenConto.DisconnectedProperties & DisconnectedSachkontodatenProperties.BezeichnungJAB) == 0)
 								vallaliaSachkontenConto.BezeichnungJAB = sachkontenConto.BezeichnungJAB;
-							if (vallaliaSachkontenConto.Id == 0 || (vallaliaSachkontenConto.DisconnectedProperties & Sachkontodaten.DisconnectedProperty.BezeichnungFremd) == 0)
+							if (vallaliaSachkontenConto.Id == 0 || (vallaliaSachkontenConto.DisconnectedProperties & DisconnectedSachkontodatenProperties.BezeichnungFremd) == 0)
 								vallaliaSachkontenConto.BezeichnungFremd = sachkontenConto.BezeichnungFremd;
-							if (vallaliaSachkontenConto.Id == 0 || (vallaliaSachkontenConto.DisconnectedProperties & Sachkontodaten.DisconnectedProperty.Saldenkontrolle) == 0)
+							if (vallaliaSachkontenConto.Id == 0 || (vallaliaSachkontenConto.DisconnectedProperties & DisconnectedSachkontodatenProperties.Saldenkontrolle) == 0)
 								vallaliaSachkontenConto.Saldenkontrolle = sachkontenConto.Saldenkontrolle;
-							if (vallaliaSachkontenConto.Id == 0 || (vallaliaSachkontenConto.DisconnectedProperties & Sachkontodaten.DisconnectedProperty.BilanzGuv) == 0)
+							if (vallaliaSachkontenConto.Id == 0 || (vallaliaSachkontenConto.DisconnectedProperties & DisconnectedSachkontodatenProperties.BilanzGuv) == 0)
 								vallaliaSachkontenConto.BilanzGuv = sachkontenConto.BilanzGuv;
-							if (vallaliaSachkontenConto.Id == 0 || (vallaliaSachkontenConto.DisconnectedProperties & Sachkontodaten.DisconnectedProperty.BilanzGuv43) == 0)
+							if (vallaliaSachkontenConto.Id == 0 || (vallaliaSachkontenConto.DisconnectedProperties & DisconnectedSachkontodatenProperties.BilanzGuv43) == 0)
 								vallaliaSachkontenConto.BilanzGuv43 = sachkontenConto.BilanzGuv43;
-							if (vallaliaSachkontenConto.Id == 0 || (vallaliaSachkontenConto.DisconnectedProperties & Sachkontodaten.DisconnectedProperty.Jahreswechsel) == 0)
+							if (vallaliaSachkontenConto.Id == 0 || (vallaliaSachkontenConto.DisconnectedProperties & DisconnectedSachkontodatenProperties.Jahreswechsel) == 0)
 								vallaliaSachkontenConto.Jahreswechsel = sachkontenConto.Jahreswechsel;
-							if (vallaliaSachkontenConto.Id == 0 || (vallaliaSachkontenConto.DisconnectedProperties & Sachkontodaten.DisconnectedProperty.Privatkonto) == 0)
+							if (vallaliaSachkontenConto.Id == 0 || (vallaliaSachkontenConto.DisconnectedProperties & DisconnectedSachkontodatenProperties.Privatkonto) == 0)
 								vallaliaSachkontenConto.Privatkonto = sachkontenConto.Privatkonto;
-							if (vallaliaSachkontenConto.Id == 0 || (vallaliaSachkontenConto.DisconnectedProperties & Sachkontodaten.DisconnectedProperty.Steuerbereich) == 0)
+							if (vallaliaSachkontenConto.Id == 0 || (vallaliaSachkontenConto.DisconnectedProperties & DisconnectedSachkontodatenProperties.Steuerbereich) == 0)
 								vallaliaSachkontenConto.Steuerbereich = sachkontenConto.Steuerbereich;
 
 							#region CanUpdate
 							if ((sachkontenConto.CanUpdate & KontenFileDatas.CanUpdate.BezeichnungFremdJAB) != 0)
 							{
-								if (vallaliaSachkontenConto.Id == 0 || (vallaliaSachkontenConto.DisconnectedProperties & Sachkontodaten.DisconnectedProperty.BezeichnungFremdJAB) == 0)
+								if (vallaliaSachkontenConto.Id == 0 || (vallaliaSachkontenConto.DisconnectedProperties & DisconnectedSachkontodatenProperties.BezeichnungFremdJAB) == 0)
 									vallaliaSachkontenConto.BezeichnungFremdJAB = sachkontenConto.BezeichnungFremdJAB;
 							}
 
 							if ((sachkontenConto.CanUpdate & KontenFileDatas.CanUpdate.UmbKontoProzent) != 0)
 							{
-								if (vallaliaSachkontenConto.Id == 0 || (vallaliaSachkontenConto.DisconnectedProperties & Sachkontodaten.DisconnectedProperty.UmbKontoProzent) == 0)
+								if (vallaliaSachkontenConto.Id == 0 || (vallaliaSachkontenConto.DisconnectedProperties & DisconnectedSachkontodatenProperties.UmbKontoProzent) == 0)
 									vallaliaSachkontenConto.UmbKontoProzent = sachkontenConto.UmbKontoProzent;
 							}
 
 							if ((sachkontenConto.CanUpdate & KontenFileDatas.CanUpdate.UmbKontoTyp) != 0)
 							{
-								if (vallaliaSachkontenConto.Id == 0 || (vallaliaSachkontenConto.DisconnectedProperties & Sachkontodaten.DisconnectedProperty.UmbKontoTyp) == 0)
+								if (vallaliaSachkontenConto.Id == 0 || (vallaliaSachkontenConto.DisconnectedProperties & DisconnectedSachkontodatenProperties.UmbKontoTyp) == 0)
 									vallaliaSachkontenConto.UmbKontoTyp = sachkontenConto.UmbKontoTyp;
 							}
 
 							if ((sachkontenConto.CanUpdate & KontenFileDatas.CanUpdate.Abstimmen) != 0)
 							{
-								if (vallaliaSachkontenConto.Id == 0 || (vallaliaSachkontenConto.DisconnectedPropertiesEx & Sachkontodaten.DisconnectedPropertyEx.Abstimmen) == 0)
+								if (vallaliaSachkontenConto.Id == 0 || (vallaliaSachkontenConto.DisconnectedPropertiesEx & (long)DisconnectedSachkontodatenExProperties.Abstimmen) == 0)
 									vallaliaSachkontenConto.Abstimmen = sachkontenConto.Abstimmen;
 							}
 
 							if ((sachkontenConto.CanUpdate & KontenFileDatas.CanUpdate.Verdichtung) != 0)
 							{
-								if (vallaliaSachkontenConto.Id == 0 || (vallaliaSachkontenConto.DisconnectedPropertiesEx & Sachkontodaten.DisconnectedPropertyEx.Verdichtung) == 0)
+								if (vallaliaSachkontenConto.Id == 0 || (vallaliaSachkontenConto.DisconnectedPropertiesEx & (long)DisconnectedSachkontodatenExProperties.Verdichtung) == 0)
 									vallaliaSachkontenConto.Verdichtung = sachkontenConto.Verdichtung;
 							}
 							
 							if ((sachkontenConto.CanUpdate & KontenFileDatas.CanUpdate.KontobezeichnungErweitert) != 0)
 							{
-								if (vallaliaSachkontenConto.Id == 0 || (vallaliaSachkontenConto.DisconnectedPropertiesEx & Sachkontodaten.DisconnectedPropertyEx.KontobezeichnungErweitert) == 0)
+								if (vallaliaSachkontenConto.Id == 0 || (vallaliaSachkontenConto.DisconnectedPropertiesEx & (long)DisconnectedSachkontodatenExProperties.KontobezeichnungErweitert) == 0)
 									vallaliaSachkontenConto.KontobezeichnungErweitert = sachkontenConto.KontobezeichnungErweitert;
 							}
 
 							if ((sachkontenConto.CanUpdate & KontenFileDatas.CanUpdate.WaehrungIsoAlpha) != 0)
 							{
-								if (vallaliaSachkontenConto.Id == 0 || (vallaliaSachkontenConto.DisconnectedPropertiesEx & Sachkontodaten.DisconnectedPropertyEx.WaehrungIsoAlpha) == 0)
+								if (vallaliaSachkontenConto.Id == 0 || (vallaliaSachkontenConto.DisconnectedPropertiesEx & (long)DisconnectedSachkontodatenExProperties.WaehrungIsoAlpha) == 0)
 									vallaliaSachkontenConto.WaehrungIsoAlpha = sachkontenConto.WaehrungIsoAlpha;
 							}
 
 							if ((sachkontenConto.CanUpdate & KontenFileDatas.CanUpdate.Selektion) != 0)
 							{
-								if (vallaliaSachkontenConto.Id == 0 || (vallaliaSachkontenConto.DisconnectedPropertiesEx & Sachkontodaten.DisconnectedPropertyEx.Selektion) == 0)
+								if (vallaliaSachkontenConto.Id == 0 || (vallaliaSachkontenConto.DisconnectedPropertiesEx & (long)DisconnectedSachkontodatenExProperties.Selektion) == 0)
 									vallaliaSachkontenConto.Selektion = sachkontenConto.Selektion;
 							}
 
 							if ((sachkontenConto.CanUpdate & KontenFileDatas.CanUpdate.IgnoreUstVa) != 0)
 							{
-								if (vallaliaSachkontenConto.Id == 0 || (vallaliaSachkontenConto.DisconnectedPropertiesEx & Sachkontodaten.DisconnectedPropertyEx.KeineUstVaZuordnung) == 0)
+								if (vallaliaSachkontenConto.Id == 0 || (vallaliaSachkontenConto.DisconnectedPropertiesEx & (long)DisconnectedSachkontodatenExProperties.IgnoreUstVa) == 0)
 									vallaliaSachkontenConto.KeineUstVaZuordnung = sachkontenConto.IgnoreUstVa;
 							}
 							#endregion CanUpdate
 
 							#region DavonPositionen
-							if (vallaliaSachkontenConto.Id == 0 || (vallaliaSachkontenConto.DisconnectedProperties & Sachkontodaten.DisconnectedProperty.DavonPositionen) == 0)
+							if (vallaliaSachkontenConto.Id == 0 || (vallaliaSachkontenConto.DisconnectedProperties & DisconnectedSachkontodatenProperties.DavonPositionen) == 0)
 							{
 								vallaliaSachkontenConto.DavonPositionenLoaded = true;
 								foreach (Data.DavonPosition dav in sachkontenConto.DavonPositionen)
@@ -761,7 +761,7 @@ namespace DrariRia.Update.Konten
 			{
 				Sachkontodaten vallaliaDaten = this.sachkontenZeitraumsdaten[archiv][fileDaten];
 
-				if (vallaliaDaten.Id == 0 || (vallaliaDaten.DisconnectedProperties & Sachkontodaten.DisconnectedProperty.HauptKonto) == 0)
+				if (vallaliaDaten.Id == 0 || (vallaliaDaten.DisconnectedProperties & DisconnectedSachkontodatenProperties.HauptKonto) == 0)
 				{
 					if (fileDaten.HauptKonto != null)
 					{
@@ -775,7 +775,7 @@ namespace DrariRia.Update.Konten
 					}
 				}
 
-				if (vallaliaDaten.Id == 0 || (vallaliaDaten.DisconnectedProperties & Sachkontodaten.DisconnectedProperty.KonsoKonto) == 0)
+				if (vallaliaDaten.Id == 0 || (vallaliaDaten.DisconnectedProperties & DisconnectedSachkontodatenProperties.KonsoKonto) == 0)
 				{
 					if (fileDaten.KonsoKonto != null)
 					{
@@ -789,7 +789,7 @@ namespace DrariRia.Update.Konten
 					}
 				}
 
-				if (vallaliaDaten.Id == 0 || (vallaliaDaten.DisconnectedProperties & Sachkontodaten.DisconnectedProperty.EBKonto) == 0)
+				if (vallaliaDaten.Id == 0 || (vallaliaDaten.DisconnectedProperties & DisconnectedSachkontodatenProperties.EbKonto) == 0)
 				{
 					if (fileDaten.EbKonto != null)
 					{
@@ -803,7 +803,7 @@ namespace DrariRia.Update.Konten
 					}
 				}
 
-				if (vallaliaDaten.Id == 0 || (vallaliaDaten.DisconnectedProperties & Sachkontodaten.DisconnectedProperty.KontoAutoUmb) == 0)
+				if (vallaliaDaten.Id == 0 || (vallaliaDaten.DisconnectedProperties & DisconnectedSachkontodatenProperties.KontoAutoUmb) == 0)
 				{
 					if (fileDaten.KontoAutoUmb != null)
 					{
@@ -817,7 +817,7 @@ namespace DrariRia.Update.Konten
 					}
 				}
 
-				if (vallaliaDaten.Id == 0 || (vallaliaDaten.DisconnectedProperties & Sachkontodaten.DisconnectedProperty.KontoLfdAfA) == 0)
+				if (vallaliaDaten.Id == 0 || (vallaliaDaten.DisconnectedProperties & DisconnectedSachkontodatenProperties.KontoLfdAfA) == 0)
 				{
 					if (fileDaten.KontoLfdAfa != null)
 					{
@@ -831,7 +831,7 @@ namespace DrariRia.Update.Konten
 					}
 				}
 
-				if (vallaliaDaten.Id == 0 || (vallaliaDaten.DisconnectedProperties & Sachkontodaten.DisconnectedProperty.KontoSonderAfA) == 0)
+				if (vallaliaDaten.Id == 0 || (vallaliaDaten.DisconnectedProperties & DisconnectedSachkontodatenProperties.KontoSonderAfA) == 0)
 				{
 					if (fileDaten.KontoSonderafa != null)
 					{
@@ -845,7 +845,7 @@ namespace DrariRia.Update.Konten
 					}
 				}
 
-				if (vallaliaDaten.Id == 0 || (vallaliaDaten.DisconnectedProperties & Sachkontodaten.DisconnectedProperty.KontoFoerdermittel) == 0)
+				if (vallaliaDaten.Id == 0 || (vallaliaDaten.DisconnectedProperties & DisconnectedSachkontodatenProperties.KontoFoerdermittel) == 0)
 				{
 					if (fileDaten.KontoFoerdermittel != null)
 					{
@@ -859,7 +859,7 @@ namespace DrariRia.Update.Konten
 					}
 				}
 
-				if (vallaliaDaten.Id == 0 || (vallaliaDaten.DisconnectedProperties & Sachkontodaten.DisconnectedProperty.Interimskonto) == 0)
+				if (vallaliaDaten.Id == 0 || (vallaliaDaten.DisconnectedProperties & DisconnectedSachkontodatenProperties.Interimskonto) == 0)
 				{
 					if (fileDaten.Interimskonto != null)
 					{
@@ -876,7 +876,7 @@ namespace DrariRia.Update.Konten
 				#region CanUpdate
 				if ((fileDaten.CanUpdate & KontenFileDatas.CanUpdate.UmbKonto) != 0)
 				{
-					if (vallaliaDaten.Id == 0 || (vallaliaDaten.DisconnectedProperties & Sachkontodaten.DisconnectedProperty.UmbKonto) == 0)
+					if (vallaliaDaten.Id == 0 || (vallaliaDaten.DisconnectedProperties & DisconnectedSachkontodatenProperties.UmbKonto) == 0)
 					{
 						if (fileDaten.UmbKonto != null)
 						{
@@ -893,7 +893,7 @@ namespace DrariRia.Update.Konten
 
 				if ((fileDaten.CanUpdate & KontenFileDatas.CanUpdate.InterimskontoDebitor) != 0)
 				{
-					if (vallaliaDaten.Id == 0 || (vallaliaDaten.DisconnectedPropertiesEx & Sachkontodaten.DisconnectedPropertyEx.InterimskontoDebitor) == 0)
+					if (vallaliaDaten.Id == 0 || (vallaliaDaten.DisconnectedPropertiesEx & (long)DisconnectedSachkontodatenExProperties.InterimDebitor) == 0)
 					{
 						if (fileDaten.InterimskontoDebitor != null)
 						{
@@ -910,7 +910,7 @@ namespace DrariRia.Update.Konten
 
 				if ((fileDaten.CanUpdate & KontenFileDatas.CanUpdate.InterimskontoKreditor) != 0)
 				{
-					if (vallaliaDaten.Id == 0 || (vallaliaDaten.DisconnectedPropertiesEx & Sachkontodaten.DisconnectedPropertyEx.InterimskontoKreditor) == 0)
+					if (vallaliaDaten.Id == 0 || (vallaliaDaten.DisconnectedPropertiesEx & (long)DisconnectedSachkontodatenExProperties.InterimKreditor) == 0)
 					{
 						if (fileDaten.InterimskontoKreditor != null)
 						{
@@ -927,7 +927,7 @@ namespace DrariRia.Update.Konten
 
 				if ((fileDaten.CanUpdate & KontenFileDatas.CanUpdate.Verdichtungskonto) != 0)
 				{
-					if (vallaliaDaten.Id == 0 || (vallaliaDaten.DisconnectedPropertiesEx & Sachkontodaten.DisconnectedPropertyEx.Verdichtungskonto) == 0)
+					if (vallaliaDaten.Id == 0 || (vallaliaDaten.DisconnectedPropertiesEx & (long)DisconnectedSachkontodatenExProperties.Verdichtungskonto) == 0)
 					{
 						if (fileDaten.Verdichtungskonto != null)
 						{
@@ -974,7 +974,7 @@ namespace DrariRia.Update.Konten
 				{
 					if (konto == pgSachkonto)
 						return true;
-					if (konto.ArchivKontoId == 0 || (konto.DisconnectedProperties & Sachkonto.DisconnectedProperty.KontenAusgeschlossen) != 0)
+					if (konto.ArchivKontoId == 0 || (konto.DisconnectedProperties & DisconnectedSachkontoProperties.Kontenzuordnung) != 0)
 						return false;
 					long id;
 					if (!vallaliaSachkonten.TryGetValue(konto.Nummer, out id))
@@ -994,7 +994,7 @@ namespace DrariRia.Update.Konten
 
 		private void SaveSteuerschluessel(KontenFileDatas fileDatas, out Dictionary<int, long> vallaliaSts)
 		{
-			ArchivKennzeichnen archiv = ArchivKennzeichnen.Deutschland;
+			ArchivKennzeichnen archiv = ArchivKennzeichnen.Vallalia;
 			#region steuerschlüssel create/update
 			SortedDictionary<int, Steuerschluessel> pgSteuerschluessel = GetManager<SteuerschluesselManager>().LoadSteuerschluessel(archiv);
 			List<Steuerschluessel> allSteuerschluessel = new List<Steuerschluessel>();
@@ -1105,7 +1105,7 @@ namespace DrariRia.Update.Konten
 
 		private void SaveSteuerschluesselTurkey(KontenFileDatas fileDatas, Dictionary<int, long> vallaliaSts)
 		{
-			ArchivKennzeichnen archiv = ArchivKennzeichnen.Turkey;
+			ArchivKennzeichnen archiv = ArchivKennzeichnen.Kanzlei;
 			#region steuerschlüssel create/update
 			SortedDictionary<int, Steuerschluessel> pgSteuerschluessel = GetManager<SteuerschluesselManager>().LoadSteuerschluessel(archiv);
 			List<Steuerschluessel> allSteuerschluessel = new List<Steuerschluessel>();
@@ -1231,7 +1231,7 @@ namespace DrariRia.Update.Konten
 				Sachkontodaten ko;
 				if (this.sachkontenZeitraumsdaten[archiv].TryGetValue(konto, out ko) && ko != null)
 				{
-					if (archiv == ArchivKennzeichnen.Deutschland || (ko.DisconnectedProperties & Vallalia.Rechnungswesen.Sachkontodaten.DisconnectedProperty.Steuerschluessel) == 0)
+					if (archiv == ArchivKennzeichnen.Vallalia || (ko.DisconnectedProperties & DisconnectedSachkontodatenProperties.Steuerschluessel) == 0)
 					{
 						if (konto.Steuerschluessel != null)
 						{

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.ComponentModel;
+using Vallalia;
 using Vallalia.Data;
 using DrariRia;
 
@@ -24,15 +25,17 @@ namespace DrariRia.Update.Laender
 				return lfds;
 			foreach(long landid in laenderids) {
 				Land land = base.LoadLand(landid);
+				base.LoadBundeslaender(land);
+				base.LoadUmsatzsteuerList(land);
 				LandFileData lfd = new LandFileData(land.ISOCode2, land.Name, land.EULand, land.Vorwahl, land.PLZFormat, land.Waehrung, (int) land.Kennung,
-					land.BezeichnungStaatsangehoerigkeit, land.WaehrungBez, land.ISOCodeNum, land.UStIdLaenderkennung, land.EULandAb, land.EULandBis);
+					land.BezeichnungStaatsangehoerigkeit, land.WaehrungBez, int.TryParse(land.ISOCodeNum, out int isoNum) ? isoNum : 0, land.UStIdLaenderkennung, land.EULandAb, land.EULandBis);
 				lfds.Laender.Add(lfd.ISO2, lfd);
 				foreach(StichtagZuordnung<Bundesland> bundeslandZuordnung in land.Bundeslaender) {
 					if(!bundeslandZuordnung.Geloescht && !bundeslandZuordnung.Eigenschaft.Geloescht) {
 						LandFileDataBl lfdb = new LandFileDataBl(bundeslandZuordnung.Eigenschaft.Nummer, bundeslandZuordnung.Eigenschaft.Kuerzel,
 							bundeslandZuordnung.Eigenschaft.Name);
 						lfd.Bundeslaender.Add(lfdb.Kuerzel, lfdb);
-						foreach(StichtagZuordnung<Steuern.Kirchensteuer> kirchsteuer in bundeslandZuordnung.Eigenschaft.Kirchensteuer) {
+						foreach(StichtagZuordnung<Vallalia.Steuern.Kirchensteuer> kirchsteuer in bundeslandZuordnung.Eigenschaft.Kirchensteuer) {
 							if(!kirchsteuer.Geloescht && !kirchsteuer.Eigenschaft.Geloescht) {
 								LandFileDataKs lfdk = new LandFileDataKs(kirchsteuer.GueltigAb, kirchsteuer.GueltigBis, kirchsteuer.Eigenschaft.Konfession,
 									kirchsteuer.Eigenschaft.Steuersatz, kirchsteuer.Eigenschaft.Kappung, kirchsteuer.Eigenschaft.Mindestbetrag);

@@ -22,11 +22,12 @@ namespace DrariRia.Update.Laender
 					txn.Commit();
 			}
 
-			using(var l3 = new VallaliaDbConnection(Laufwerk, VallaliaDbTypEnum.Bbs, false)) {
+			// Die Ländertabelle "laender" (Laenderkennung, Landesvorwahl, ...) liegt in der Organisationsdatenbank (113 LaenderManager liest sie dort).
+			using(var l3 = new VallaliaDbConnection(Laufwerk, VallaliaDbTypEnum.Org, false)) {
 				using(var txn = l3.StartTransaction()) {
 					foreach(LandFileData landData in laenderDatas.Laender.Values) {
 						// - lieber den Satz so richten, wie wir ihn benoetigen - nicht das Land-Update, welches ihm gesendet wurde - wir kennen die auswertungsDB besser, als der programmierer im HQ -:)
-						if(landData.Kennung != (int)KnownLand.Unknown) {
+						if(landData.Kennung != (int)KnownLand.Unbekannt) {
 							string vorwahl = landData.Vorwahl.TrimStart('0');
 							bool hasVorwahl;
 							using(var vorwahlReader = VallaliaDataConnector.ExecuteReader(l3, "SELECT laenderkennung FROM laender WHERE laenderkennung=@kennung AND landesvorwahl=@landesvorwahl", landData.ISO2, landData.Vorwahl))
@@ -70,10 +71,10 @@ namespace DrariRia.Update.Laender
 				land.Kennung = (KnownLand) landData.Kennung;
 				land.BezeichnungStaatsangehoerigkeit = landData.BezeichnungStaatsangehoerigkeit;
 				land.WaehrungBez = landData.Waehrungsbezeichnung;
-				land.ISOCodeNum = landData.ISONum;
+				land.ISOCodeNum = landData.ISONum.ToString();
 				land.UStIdLaenderkennung = landData.UStIdLaenderkennung;
-				land.EULandAb = landData.EULandAb;
-				land.EULandBis = landData.EULandBis;
+				land.EULandAb = landData.EULandAb ?? DateTime.MinValue;
+				land.EULandBis = landData.EULandBis ?? DateTime.MinValue;
 				if(land.Geloescht) {
 					base.Undelete(land.Id);
 					land.Geloescht = false;
@@ -92,6 +93,8 @@ namespace DrariRia.Update.Laender
 		private void ImportUmsatzsteuerList(Land land, LandFileData ld)
 		{
 			var USTMan = this.Pool.GetManager<UmsatzsteuerLandManager>();
+			if(!land.UmsatzsteuerListLoaded)
+				base.LoadUmsatzsteuerList(land);
 
 			foreach(UmsatzsteuerLandFileData file in ld.UmsatzsteuerList) {
 				bool isExisting = false;
@@ -199,7 +202,7 @@ namespace DrariRia.Update.Laender
 
 		private void ImportKirchensteuern(Bundesland bundesland, LandFileDataBl ldbl)
 		{
-			Konfessionen konfession = Konfessionen.Keine;
+			Konfessionen konfession = Konfessionen.Unbekannt;
 			DateTime gueltigAb = DateTime.MinValue;
 			DateTime gueltigBis = DateTime.MaxValue;
 			Predicate<StichtagZuordnung<Kirchensteuer>> pred = delegate(StichtagZuordnung<Kirchensteuer> item) {

@@ -309,6 +309,29 @@ namespace Vallalia.Rechnungswesen
             }
         }
 
+        /// <summary>Speichert die Davon-Positionen mit ihren Texten (wie <see cref="SaveDavonPosition"/>, für jede).</summary>
+        public void SaveDavonPositionen(IEnumerable<DavonPositionen> positionen)
+        {
+            foreach (DavonPositionen position in positionen)
+                SaveDavonPosition(position);
+        }
+
+        /// <summary>
+        /// Prüft, ob das Archiv noch Sachkonten mit den alten Indexnummern 1798 oder 1799 hält; <paramref name="fehler"/>
+        /// nennt sie. Gibt <c>true</c> zurück, wenn es keine gibt. (guess: the rule shows in no file; the one caller, 098
+        /// KontenImporter, passes mandant 0 and false, false and reads neither result, so only the check is written:
+        /// a repair (<paramref name="reparieren"/>) is refused.)
+        /// </summary>
+        public bool CheckInvalidOldIndexNumbers_1798_1799(ArchivKennzeichnen archiv, long mandantId, bool reparieren, bool nachfragen, out string fehler)
+        {
+            if (reparieren)
+                throw new NotSupportedException("Die Korrektur der alten Indexnummern 1798/1799 ist nicht vorhanden.");
+            List<string> alte = LoadSachkontenArchiv(archiv).Cast<Sachkonto>()
+                .Where(k => !k.Geloescht && (k.Nummer == "1798" || k.Nummer == "1799")).Select(k => k.Nummer).ToList();
+            fehler = alte.Count == 0 ? string.Empty : "Das Archiv " + archiv + " enthält noch die alten Indexnummern " + string.Join(", ", alte) + ".";
+            return alte.Count == 0;
+        }
+
         /// <summary>
         /// Lädt die Texte der Davon-Positionen in den weiteren Sprachen (<see cref="DavonPositionen.DavonTextLanguages"/>);
         /// schon geladene nur mit <paramref name="reload"/> erneut (Aufrufer: 095 DavonPositionenForm, 098 Konten-Export/-Import).
