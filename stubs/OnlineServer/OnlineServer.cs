@@ -22,7 +22,7 @@ using System.Xml;
 namespace Vallalia.Stubs.OnlineServer
 {
     /// <summary>The online server: listens on 127.0.0.1 with the given certificate (it needs its private key).</summary>
-    public sealed class OnlineServer : IDisposable
+    public sealed partial class OnlineServer : IDisposable
     {
         private const string Tempuri = "http://tempuri.org/";
         private const string SoapNs  = "http://schemas.xmlsoap.org/soap/envelope/";
@@ -218,6 +218,8 @@ namespace Vallalia.Stubs.OnlineServer
         /// <summary>Runs an operation; returns the response element, or null for a one-way operation.</summary>
         private string Dispatch(string account, string operation, XmlElement call)
         {
+            var fibu = DispatchBuchungen(operation, call);
+            if (fibu != null) return fibu;
             switch (operation)
             {
                 case "RegisterSession":

@@ -1,0 +1,62 @@
+using System;
+using System.Linq;
+using System.Security.Cryptography.X509Certificates;
+using Vallalia.Rechnungswesen;
+using Vallalia.Stubs.OnlineServer;
+using Vallalia.Web;
+using Xunit;
+
+namespace Vallalia.Tests.Kontenblatt
+{
+    /// <summary>
+    /// The account sheet's data model (068 KontoblattDataModel, as KontoblattWindowManager opens it) loads the bookings of
+    /// one account through the WebFibu client (FibuClientService) from the online stand-in: a booking on the account and
+    /// one on its counter account both become rows of the account, from the account's side, in entry-number order.
+    /// </summary>
+    public sealed class KontoblattDataModelTests : IDisposable
+    {
+        private readonly OnlineServer _server;
+        private readonly X509Certificate2 _certificate;
+
+        public KontoblattDataModelTests()
+        {
+            _certificate = OnlineServer.CreateCertificate("127.0.0.1");
+            _server = new OnlineServer(_certificate);
+            _server.AddAccount(4711, "anna", "geheim");
+            _server.Start();
+        }
+
+        public void Dispose() => _server.Dispose();
+
+        private void Buche(long id, long nummer, long kontoId, long gKontoId, DateTime datum, decimal betrag, string beleg)
+        {
+            _server.AddBuchung(new BuchungBilanz
+            {
+                Id = id, MandantId = 12, Nummer = nummer, KontoId = kontoId, GKontoId = gKontoId, Belegdatum = datum, Betrag = betrag,
+                SollHaben = SollHabenKennzeichen.Soll, Belegnummer = beleg, Typ = BuchungBilanzTypen.Finanzbuchhaltung
+            });
+        }
+
+        [Fact]
+        public void AccountSheetListsTheAccountsBookingsFromItsSideInEntryOrder()
+        {
+            Buche(1, 3, 1200, 8400, new DateTime(2025, 3, 1), 119m, "R-3");
+            Buche(2, 1, 1200, 4400, new DateTime(2025, 2, 1), 50m, "R-1");
+            Buche(3, 2, 1000, 1200, new DateTime(2025, 2, 15), 30m, "K-2");
+            Buche(4, 4, 1000, 8400, new DateTime(2025, 4, 1), 10m, "K-4");
+            var environment = new AspEnvironment(4711, "anna", "geheim", _server.Port, _certificate.GetCertHashString(), "127.0.0.1");
+
+            using (var fibu = FibuClientService.Create(environment))
+            using (var model = new KontoblattDataModel(fibu, new DrariRia.Mandant { Id = 12 }, 0, ""))
+            {
+                var zeilen = model.GetBilanzBuchungen(1200, new DrariRia.Wirtschaftsjahr(), new DateTime(2025, 1, 1), new DateTime(2025, 12, 31),
+                    BuchungBilanzTypen.Finanzbuchhaltung, false, false);
+
+                Assert.Equal(new long[] { 1, 2, 3 }, zeilen.Select(z => z.ErfassungsNummer));
+                Assert.Equal(new[] { "R-1", "K-2", "R-3" }, zeilen.Select(z => z.BelegNummer));
+                Assert.Equal(new[] { "Soll", "Haben", "Soll" }, zeilen.Select(z => z.BuchungBilanzSeperated.SollHaben.ToString()));
+                Assert.Equal(1000, zeilen[1].BuchungBilanzSeperated.GKontoId);
+            }
+        }
+    }
+}
