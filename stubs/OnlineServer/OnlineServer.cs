@@ -25,7 +25,7 @@ using Npgsql;
 namespace Vallalia.Stubs.OnlineServer
 {
     /// <summary>The online server: listens on 127.0.0.1 with the given certificate (it needs its private key), its data in PostgreSQL.</summary>
-    public sealed class OnlineServer : IDisposable
+    public sealed partial class OnlineServer : IDisposable
     {
         private const string Tempuri = "http://tempuri.org/";
         private const string SoapNs  = "http://schemas.xmlsoap.org/soap/envelope/";
@@ -51,7 +51,8 @@ namespace Vallalia.Stubs.OnlineServer
                     + "CREATE TABLE IF NOT EXISTS online_mandant (id bigint PRIMARY KEY, number bigint NOT NULL, name text);"
                     + "CREATE TABLE IF NOT EXISTS online_rechnung (id bigint PRIMARY KEY, mandant_id bigint NOT NULL, data bytea NOT NULL);"
                     + "CREATE TABLE IF NOT EXISTS online_artikel (id bigint PRIMARY KEY, data bytea NOT NULL);"
-                    + "CREATE TABLE IF NOT EXISTS online_sachkonto (id bigint PRIMARY KEY, data bytea NOT NULL);");
+                    + "CREATE TABLE IF NOT EXISTS online_sachkonto (id bigint PRIMARY KEY, data bytea NOT NULL);"
+                    + "CREATE TABLE IF NOT EXISTS online_buchung (id bigint PRIMARY KEY, data bytea NOT NULL);");
         }
 
         /// <summary>
@@ -228,6 +229,8 @@ namespace Vallalia.Stubs.OnlineServer
         /// <summary>Runs an operation; returns the response element, or null for a one-way operation.</summary>
         private string Dispatch(string account, string operation, XmlElement call)
         {
+            var fibu = DispatchBuchungen(operation, call);
+            if (fibu != null) return fibu;
             switch (operation)
             {
                 case "RegisterSession":
