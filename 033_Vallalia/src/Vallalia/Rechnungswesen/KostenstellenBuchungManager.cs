@@ -97,6 +97,39 @@ namespace Vallalia.Rechnungswesen
                 RemoveExisting(buchung);
         }
 
+        /// <summary>
+        /// Prüft eine Buchung vor dem Speichern: Datum, Betrag und Soll/Haben, Quell- und Zielkonto, je Seite eine
+        /// Kostenstelle oder ein Kostenträger, und Quelle und Ziel verschieden. Die Listen werden angelegt, wenn sie
+        /// <c>null</c> sind; die Fehler kommen zu <paramref name="errors"/>.
+        /// </summary>
+        /// <returns><c>true</c> ohne Fehler.</returns>
+        public bool ValidateBuchung(KostenstellenBuchung buchung, ref List<string> errors, ref List<string> warnings)
+        {
+            if (buchung == null)
+                throw new ArgumentNullException(nameof(buchung));
+            errors = errors ?? new List<string>();
+            warnings = warnings ?? new List<string>();
+            int anzahl = errors.Count;
+            if (buchung.Datum == DateTime.MinValue)
+                errors.Add("Kein Buchungsdatum angegeben.");
+            if (buchung.Betrag == decimal.Zero)
+                errors.Add("Kein Betrag angegeben.");
+            if (buchung.SollHaben != SollHabenKennzeichen.Soll && buchung.SollHaben != SollHabenKennzeichen.Haben)
+                errors.Add("Kein Soll/Haben angegeben.");
+            if (buchung.QuelleKontoId == 0)
+                errors.Add("Kein Quellkonto angegeben.");
+            if (buchung.ZielKontoId == 0)
+                errors.Add("Kein Zielkonto angegeben.");
+            if (buchung.QuelleSolmeRexId == 0 && buchung.QuelleKTrId == 0)
+                errors.Add("Keine Quell-Kostenstelle und kein Quell-Kostenträger angegeben.");
+            if (buchung.ZielSolmeRexId == 0 && buchung.ZielKTrId == 0)
+                errors.Add("Keine Ziel-Kostenstelle und kein Ziel-Kostenträger angegeben.");
+            if (buchung.QuelleKontoId == buchung.ZielKontoId && buchung.QuelleSolmeRexId == buchung.ZielSolmeRexId
+                && buchung.QuelleKTrId == buchung.ZielKTrId)
+                errors.Add("Quelle und Ziel sind gleich.");
+            return errors.Count == anzahl;
+        }
+
         /// <summary>Gibt es Buchungen des Mandanten im Wirtschaftsjahr?</summary>
         public bool HasBuchungen(long mandantId, long wirtschaftsjahrId)
         {

@@ -241,7 +241,7 @@ ORDER BY sequenceSearchId, bezeichnung
             //Daten lesen
             string sqlSelect = $@"SELECT g.id, g.Nummer, g.Bezeichnung, g.VbNummer
 FROM gliederungbase AS g
-WHERE g.geloescht = FALSE AND g.mandantid = {mandantId} AND g.typ = {(int)GliederungArten.Auswertung}
+WHERE g.geloescht = FALSE AND g.mandantid = {mandantId} AND g.typ = {(int)Gliederungstyp.Auswertung}
 
 {(bwaIds?.Count() > 0 ? " AND g.id IN(" + Vallalia.Data.VallaliaDbUtils.JoinCollection(bwaIds) + ") " : string.Empty)}
 
@@ -314,7 +314,7 @@ GROUP BY t.gliederungid
                     // structure and calendar month.
                     string sqlBuchungsbildungen = $@"SELECT kt.gliederungid, date_part('year', kb.datum), date_part('month', kb.datum), COUNT(kb.id) FROM kostenstellenbuchung AS kb
 INNER JOIN kostenstellentabelle AS kt ON kb.tabelleid = kt.id AND kt.mandantid = {mandantId}
-WHERE kb.geloescht = FALSE AND kb.mandantid = {mandantId} AND kb.wirtschaftsjahrid = {wirtschaftsjahrId} AND kb.buchungsart = {(int)KostenstellenBuchungArt.Automatik}
+WHERE kb.geloescht = FALSE AND kb.mandantid = {mandantId} AND kb.wirtschaftsjahrid = {wirtschaftsjahrId} AND kb.buchungsart = {(int)KostenstellenBuchungArt.AutomatischeUmbuchungen}
 
 AND kt.gliederungid IN({VallaliaDbUtils.JoinCollection(dictionary.Keys)})
 
@@ -575,7 +575,7 @@ GROUP BY kt.gliederungid, date_part('year', kb.datum), date_part('month', kb.dat
             Dictionary<long, BuchungBilanzKontenwert> buchungen;
             using (var buchungBilanz = new BuchungBilanzManager(Pool))
             {
-                buchungen = buchungBilanz.LoadKostenstellenwerte(konten, kostenstellen, kostentraeger, mandantId, beginn, ende, BuchungBilanzTypen.Auto, jahresuebergreifend);
+                buchungen = buchungBilanz.LoadKostenstellenwerte(konten, kostenstellen, kostentraeger, mandantId, beginn, ende, BuchungBilanzTypen.Finanzbuchhaltung, jahresuebergreifend);
             }
 
             //Hier nur einzelwerte für das selektierte Konto, wenn angegeben, logische Abfrage: Wert <Konto> für Kostenstelle angegen
@@ -693,7 +693,7 @@ GROUP BY kt.gliederungid, date_part('year', kb.datum), date_part('month', kb.dat
             Dictionary<long, BuchungBilanzKontenwert> buchungen;
             using (BuchungBilanzManager buchungBilanz = new BuchungBilanzManager(Pool))
             {
-                buchungen = buchungBilanz.LoadKostenstellenwerte(Enumerable.Empty<long>(), Enumerable.Empty<long>(), null, mandantId, beginn, ende, BuchungBilanzTypen.Auto, jahresuebergreifend);
+                buchungen = buchungBilanz.LoadKostenstellenwerte(Enumerable.Empty<long>(), Enumerable.Empty<long>(), null, mandantId, beginn, ende, BuchungBilanzTypen.Finanzbuchhaltung, jahresuebergreifend);
             }
 
             // Without any postings carrying a cost centre, an empty list is returned without
@@ -716,7 +716,7 @@ GROUP BY kt.gliederungid, date_part('year', kb.datum), date_part('month', kb.dat
                     {
                         // Under EÜR profit determination, a wider tolerance is passed to the
                         // profit-and-loss account lookup.
-                        bool weitereToleranz = wg.Gewinnermittlung == RechtsformGewinnermittlung.Eür;     //EÜR Auntogliederung nimmt 1000er für Gewinn!!
+                        bool weitereToleranz = wg.Gewinnermittlung == RechtsformGewinnermittlung.Para4Abs3;     //EÜR Auntogliederung nimmt 1000er für Gewinn!!
 
                         using (BuchungBilanzManager buchungBilanz = new BuchungBilanzManager(Pool))
                         {
@@ -864,7 +864,7 @@ GROUP BY kt.gliederungid, date_part('year', kb.datum), date_part('month', kb.dat
 
             // This lists every posting kind except Automatik. It is passed to the monthly value
             // loader below.
-            var skipBuchungsarten = typeof(KostenstellenBuchungArt).GetEnumValues().OfType<KostenstellenBuchungArt>().Where(x => x != KostenstellenBuchungArt.Automatik).ToList();
+            var skipBuchungsarten = typeof(KostenstellenBuchungArt).GetEnumValues().OfType<KostenstellenBuchungArt>().Where(x => x != KostenstellenBuchungArt.AutomatischeUmbuchungen).ToList();
 
             // A table is kept if it is valid in at least one target month. Tables with the same Id
             // collapse to the first one.
@@ -955,7 +955,7 @@ GROUP BY kt.gliederungid, date_part('year', kb.datum), date_part('month', kb.dat
                 if (!buchwerteCache.TryGetValue((quellSolmerexId, quellKtrId), out var quellMonatswerte))
                 {
                     //alle Konten laden
-                    var guv = Pool.GetManager<BuchungBilanzManager>().LoadKostenstellenwerteMonate(Enumerable.Empty<long>(), new[] { quellSolmerexId }, quellKtrId.HasValue ? new[] { quellKtrId.Value } : null, mandantId, wirtschaftsjahr.Beginndatum, buchungsdatum, BuchungBilanzTypen.Auto, skipBuchungsarten, false);
+                    var guv = Pool.GetManager<BuchungBilanzManager>().LoadKostenstellenwerteMonate(Enumerable.Empty<long>(), new[] { quellSolmerexId }, quellKtrId.HasValue ? new[] { quellKtrId.Value } : null, mandantId, wirtschaftsjahr.Beginndatum, buchungsdatum, BuchungBilanzTypen.Finanzbuchhaltung, skipBuchungsarten, false);
                     quellMonatswerte = new Dictionary<(long quellKto, int jahr, int monat), decimal>();
                     foreach (long stKtoId in guv.Keys)
                     {
@@ -1096,7 +1096,7 @@ GROUP BY kt.gliederungid, date_part('year', kb.datum), date_part('month', kb.dat
                             buchung.MandantId = tabelle.MandantId;
                             buchung.WirtschaftsjahrId = wirtschaftsjahr.Id;
                             buchung.Belegnummer = tabelle.Belegnummer;                            
-                            buchung.Buchungsart = KostenstellenBuchungArt.Automatik;
+                            buchung.Buchungsart = KostenstellenBuchungArt.AutomatischeUmbuchungen;
                             buchung.Datum = buchDate;
                             buchung.TabelleId = tabelle.Id;
 
