@@ -96,5 +96,6 @@ namespace Vallalia
         Scan = 54, // guess: appended for 090 BuchungUtils
         PlugIn = 55, // guess: appended for 090 BuchungUtils
         DatenImportPg = 56, // guess: appended for 090 BuchungMaskeBaseManagement
+        MANUELL_WEB_SOLMEREX = 57, // guess: appended for 090 SolmeRexBuchhaltungManuellMaskeModel (manual cost-centre posting entered online)
     }
 }

@@ -319,7 +319,7 @@ namespace Vallalia.Rechnungswesen.Kostenstellen.ViewModels
             {
                 // Only a saved posting (Id not 0) with a known original debit/credit sign gets a
                 // notice. While the mask is being filled the notice is always empty.
-                if (IsSettingMaske || this.editSollHabenOrg == BetragTextBox.SollHabenKennzeichen.Null || (EditBuchung?.Id ?? 0) == 0)
+                if (IsSettingMaske || this.editSollHabenOrg == BetragTextBox.SollHabenKennzeichen.Unbekannt || (EditBuchung?.Id ?? 0) == 0)
                 {
                     return string.Empty;
                 }
@@ -517,7 +517,7 @@ namespace Vallalia.Rechnungswesen.Kostenstellen.ViewModels
             }
             else
             {
-                result = SolmeRexBuchhaltung.Management.CheckLoadKonten(kontoIds).Values.Any(x => x.Menge);
+                result = SolmeRexBuchhaltung.Management.CheckLoadKonten(kontoIds, false).Values.Any(x => x.Menge);
             }
 
             AnMengeEnabled = result;
@@ -568,7 +568,7 @@ namespace Vallalia.Rechnungswesen.Kostenstellen.ViewModels
                         AnSollHaben = BetragTextBox.SollHabenKennzeichen.Haben;
                         break;
                     default:
-                        AnSollHaben = BetragTextBox.SollHabenKennzeichen.Null;
+                        AnSollHaben = BetragTextBox.SollHabenKennzeichen.Unbekannt;
                         break;
                 }
                 // Baseline for AnSollHabenChangingInfo. It is taken after the mapping so that it
@@ -578,7 +578,7 @@ namespace Vallalia.Rechnungswesen.Kostenstellen.ViewModels
                 // Editing a carry-forward posting without a source cost centre switches
                 // carry-forward mode on. Editing a regular posting switches it off. A new mask, or
                 // any other kind of posting, keeps the current mode.
-                IsModusErfassenVortraege = (editBuchung != null && editBuchung.Buchungsart == KostenstellenBuchungArt.VortragBuchung && (editBuchung == null || editBuchung.QuelleSolmeRexId == 0)) || ((editBuchung == null || editBuchung.Buchungsart != KostenstellenBuchungArt.Buchung) ? IsModusErfassenVortraege : false);
+                IsModusErfassenVortraege = (editBuchung != null && editBuchung.Buchungsart == KostenstellenBuchungArt.Vortragsbuchung && (editBuchung == null || editBuchung.QuelleSolmeRexId == 0)) || ((editBuchung == null || editBuchung.Buchungsart != KostenstellenBuchungArt.ManuelleUmbuchung) ? IsModusErfassenVortraege : false);
             }
             finally
             {
@@ -631,7 +631,7 @@ namespace Vallalia.Rechnungswesen.Kostenstellen.ViewModels
                     result.SollHaben = SollHabenKennzeichen.Haben;
                     break;
                 default:
-                    result.SollHaben = SollHabenKennzeichen.Null;
+                    result.SollHaben = SollHabenKennzeichen.Unbekannt;
                     break;
             }
 
@@ -639,8 +639,8 @@ namespace Vallalia.Rechnungswesen.Kostenstellen.ViewModels
             // original ones.
             if (result.Id == 0)
             {
-                result.Quelle = SolmeRexBuchhaltung.Management.IsOnline ? Buchungsquellen.MANUELL_WEB_SOLMEREX : Buchungsquellen.MANUELLERFASSEN;
-                result.Buchungsart = IsModusErfassenVortraege ? KostenstellenBuchungArt.VortragBuchung : KostenstellenBuchungArt.Buchung;
+                result.Quelle = SolmeRexBuchhaltung.Management.IsOnline ? Buchungsquellen.MANUELL_WEB_SOLMEREX : Buchungsquellen.Dialogerfassung;
+                result.Buchungsart = IsModusErfassenVortraege ? KostenstellenBuchungArt.Vortragsbuchung : KostenstellenBuchungArt.ManuelleUmbuchung;
             }
 
             return result;

@@ -287,8 +287,8 @@ namespace Vallalia.Rechnungswesen.Kostenstellen.ViewModels
                 throw new ArgumentNullException(nameof(buchung));
             // Only carried-forward balance postings and manual postings can be edited in the mask.
             // All other kinds are rejected with a message.
-            if (buchung.Buchungsart != Vallalia.KostenstellenBuchungArt.DosSaldenVortrag &&
-                buchung.Buchungsart != Vallalia.KostenstellenBuchungArt.ManualBuchung)
+            if (buchung.Buchungsart != Vallalia.KostenstellenBuchungArt.Vortragsbuchung &&
+                buchung.Buchungsart != Vallalia.KostenstellenBuchungArt.ManuelleUmbuchung)
             {
                 errorText = "Nur Vortragsbuchungen und manuelle Buchungen können bearbeitet werden.";
                 return false;
@@ -542,7 +542,7 @@ namespace Vallalia.Rechnungswesen.Kostenstellen.ViewModels
                 try
                 {
                     this.IsBusyTabellenBearbeitenBildenListe = true;
-                    var bwas = this.Management.LoadBwaAnzahlverwendungen(withAnzahlTabelleBuchungen: true, showBildung, optionalFilter: null);
+                    var bwas = this.Management.LoadBwaAnzahlverwendungen(anzahlTabellenVerwendungen: true, anzahlBuchungsbildungen: showBildung, bwaIds: null);
                     Window.Dispatcher.Invoke(() =>
                     {
                         if (this.IsDisposed)
@@ -664,7 +664,7 @@ namespace Vallalia.Rechnungswesen.Kostenstellen.ViewModels
                 switch (this.OverlayAreaVisible)
                 {
                     case SolmeRexOverlayAreasManuell.TabellenBearbeiten:
-                        using (var win = new SolmeRexBuchhaltungTabelleWindow(this.Management, bwaId: bwa.Id))
+                        using (var win = new SolmeRexBuchhaltungTabelleWindow(this.Management, gliederungId: bwa.Id))
                         {
                             win.ShowInTaskbar = false;
                             win.ShowDialog(Window);
@@ -675,7 +675,7 @@ namespace Vallalia.Rechnungswesen.Kostenstellen.ViewModels
                         }
                         break;
                     case SolmeRexOverlayAreasManuell.TabellenBilden:
-                        using (var win = new SolmeRexBuchhaltungTabelleBildungWindow(this.Management, bwaId: bwa.Id, from))
+                        using (var win = new SolmeRexBuchhaltungTabelleBildungWindow(this.Management, gliederungId: bwa.Id, from))
                         {
                             win.ShowInTaskbar = false;
                             win.ShowDialog(Window);
