@@ -99,7 +99,7 @@ namespace Vallalia.Rechnungswesen
 
         /// <summary>
         /// Prüft eine Buchung vor dem Speichern: Datum, Betrag und Soll/Haben, Quell- und Zielkonto, je Seite eine
-        /// Kostenstelle oder ein Kostenträger, und Quelle und Ziel verschieden. Die Listen werden angelegt, wenn sie
+        /// Kostenstelle oder ein Kostenträger (bei einer Vortragsbuchung nur das Ziel), und Quelle und Ziel verschieden. Die Listen werden angelegt, wenn sie
         /// <c>null</c> sind; die Fehler kommen zu <paramref name="errors"/>.
         /// </summary>
         /// <returns><c>true</c> ohne Fehler.</returns>
@@ -116,11 +116,13 @@ namespace Vallalia.Rechnungswesen
                 errors.Add("Kein Betrag angegeben.");
             if (buchung.SollHaben != SollHabenKennzeichen.Soll && buchung.SollHaben != SollHabenKennzeichen.Haben)
                 errors.Add("Kein Soll/Haben angegeben.");
-            if (buchung.QuelleKontoId == 0)
+            // Eine Vortragsbuchung trägt nur das Ziel vor (die Maske erfasst sie ohne Quelle).
+            bool mitQuelle = buchung.Buchungsart != KostenstellenBuchungArt.Vortragsbuchung;
+            if (mitQuelle && buchung.QuelleKontoId == 0)
                 errors.Add("Kein Quellkonto angegeben.");
             if (buchung.ZielKontoId == 0)
                 errors.Add("Kein Zielkonto angegeben.");
-            if (buchung.QuelleSolmeRexId == 0 && buchung.QuelleKTrId == 0)
+            if (mitQuelle && buchung.QuelleSolmeRexId == 0 && buchung.QuelleKTrId == 0)
                 errors.Add("Keine Quell-Kostenstelle und kein Quell-Kostenträger angegeben.");
             if (buchung.ZielSolmeRexId == 0 && buchung.ZielKTrId == 0)
                 errors.Add("Keine Ziel-Kostenstelle und kein Ziel-Kostenträger angegeben.");

@@ -276,7 +276,7 @@ namespace Vallalia.Rechnungswesen.Kostenstellen.ViewModels
         }
 
         /// <summary>
-        /// Prüft ob die Buchung vom Maskentyp ist (DosSaldenVortrag, ManualBuchung)
+        /// Prüft ob die Buchung vom Maskentyp ist (Vortragsbuchung, ManuelleUmbuchung)
         /// </summary>
         /// <param name="buchung">Buchung</param>
         /// <param name="errorText">errorText</param>
