@@ -633,6 +633,22 @@ namespace Vallalia.Security
              "vallalia.lohn",
              "Gibt an, ob der Benutzer vallalia.lohn verwenden darf.");
 
+        /// <summary>
+        /// Mandanten bearbeiten (MandantListForm). // guess: the parent, from another version's privilege of the same name
+        /// </summary>
+        public static readonly GeneralPrivilege EditMandanten = new GeneralPrivilege(FirmaAccess,
+             PrivilegeId.EditMandanten,
+             "Mandanten bearbeiten",
+             "Gibt an, ob ein Benutzer Mandanten anlegen, ändern oder löschen darf.");
+
+        /// <summary>
+        /// Mandantentyp ändern (MandantListForm). // guess: the parent and the texts
+        /// </summary>
+        public static readonly GeneralPrivilege EditMandantentyp = new GeneralPrivilege(EditMandanten,
+             PrivilegeId.EditMandantentyp,
+             "Mandantentyp ändern",
+             "Gibt an, ob ein Benutzer den Typ eines Mandanten ändern darf.");
+
 
         /// <summary>
         /// Mixes CentralPrivilege entries with the fields of this class. Static fields initialise

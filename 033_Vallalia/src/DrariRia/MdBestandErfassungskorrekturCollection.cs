@@ -39,6 +39,32 @@ namespace DrariRia
             return null;
         }
 
+        /// <summary>
+        /// Die nicht gelöschten Korrekturen, deren Erfassung im selben Zeitraum mehr als einmal korrigiert ist.
+        /// </summary>
+        public System.Collections.Generic.List<MdBestandErfassungskorrektur> MultipleKorrekturerfassungen
+        {
+            get
+            {
+                var result = new System.Collections.Generic.List<MdBestandErfassungskorrektur>();
+                foreach (MdBestandErfassungskorrektur item in this)
+                {
+                    if (item.Geloescht)
+                        continue;
+                    foreach (MdBestandErfassungskorrektur other in this)
+                    {
+                        if (other != item && !other.Geloescht && other.ZeitraumsnummerVp == item.ZeitraumsnummerVp
+                            && other.ErfassungsnummerVp == item.ErfassungsnummerVp)
+                        {
+                            result.Add(item);
+                            break;
+                        }
+                    }
+                }
+                return result;
+            }
+        }
+
         protected override void Zuordnen(MdBestandErfassungskorrektur item)
         {
             if (item.BestandBase != Bestand)

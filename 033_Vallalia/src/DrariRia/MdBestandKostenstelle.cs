@@ -14,6 +14,7 @@ namespace DrariRia {
 		private bool _bestandBaseLoaded;
 		private MdBestandBase _bestandBase;
 		private long _kostenstelleNrVp;
+		private decimal _prozentsatz;
 
 		public MdBestandKostenstelle() {
 		}
@@ -84,6 +85,22 @@ namespace DrariRia {
 					_kostenstelleNrVp = value;
 					Changed = true;
 					OnPropertyChanged(new PropertyChangedEventArgs("KostenstelleNrVp"));
+				}
+			}
+		}
+
+		/// <summary>
+		/// Der Anteil des Darlehens in Prozent, der auf diese Kostenstelle verteilt wird.
+		/// </summary>
+		public virtual decimal Prozentsatz {
+			get {
+				return _prozentsatz;
+			}
+			set {
+				if (_prozentsatz != value) {
+					_prozentsatz = value;
+					Changed = true;
+					OnPropertyChanged(new PropertyChangedEventArgs("Prozentsatz"));
 				}
 			}
 		}

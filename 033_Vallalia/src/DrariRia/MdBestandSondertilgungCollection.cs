@@ -41,6 +41,20 @@ namespace DrariRia
             return result;
         }
 
+        /// <summary>
+        /// <c>true</c>, wenn mehr als eine nicht gelöschte Sondertilgung den Stichtag <paramref name="stichtag"/> hat.
+        /// </summary>
+        public bool MultipleContains(DateTime stichtag)
+        {
+            int anzahl = 0;
+            foreach (MdBestandSondertilgung item in this)
+            {
+                if (!item.Geloescht && item.Stichtag.Date == stichtag.Date)
+                    anzahl++;
+            }
+            return anzahl > 1;
+        }
+
         protected override void Zuordnen(MdBestandSondertilgung item)
         {
             if (item.BestandBase != Bestand)

@@ -47,6 +47,23 @@ namespace DrariRia
             return FindZinsintervall(datum);
         }
 
+        /// <summary>
+        /// <c>true</c>, wenn vor <paramref name="zins"/> ein nicht gelöschtes Zinsintervall liegt, das nicht am Tag
+        /// vor dessen Datum ab endet (eine Lücke zwischen zwei Zinsintervallen).
+        /// </summary>
+        public bool CheckZeitraumsluecke(MdBestandZinsintervall zins)
+        {
+            MdBestandZinsintervall vorher = null;
+            foreach (MdBestandZinsintervall item in this)
+            {
+                if (item == zins || item.Geloescht || item.DatumAb.Date >= zins.DatumAb.Date)
+                    continue;
+                if (vorher == null || item.DatumAb > vorher.DatumAb)
+                    vorher = item;
+            }
+            return vorher != null && vorher.DatumBis.Date.AddDays(1) != zins.DatumAb.Date;
+        }
+
         protected override void Zuordnen(MdBestandZinsintervall item)
         {
             if (item.BestandBase != Bestand)

@@ -103,5 +103,7 @@ namespace Vallalia
         Bwa = 85, // guess: appended for 025
         Informativ = 86, // guess: appended for 025
         [Browsable(false)] Summen = Summenbilanz, // guess: other-version name of 088 UStVASecondWerteManager (period totals before the UStVA 2 starts)
+        GewinnVortrag = 87, // guess: appended for 095 EditMandantControl (profit carried forward bookings)
+        GewinnVortragVerrechenbareSteuern = 88, // guess: appended for 095 EditMandantControl
     }
 }

@@ -21,5 +21,6 @@ namespace Vallalia
         Genossenschaft,
         KonzernUS = 6, // guess: appended for 088 BuchungBilanzManager.18.cs
         NurStiftung = 7, // guess: appended for 088 BuchungBilanzManager.18.cs
+        Privatperson = 8, // guess: appended for 095 EditMandantControl (a natural person as client)
     }
 }

@@ -275,6 +275,27 @@ namespace DrariRia
             }
         }
 
+        /// <summary>
+        /// Auswahl eines Wirtschaftsguts des Mandanten aus den Positionsarten <paramref name="positionsTypen"/>; vorausgewählt ist
+        /// <paramref name="wirtschaftsgut"/> (Aufrufer: EditMdBestandGrundstueckControl, Wirtschaftsgut eines Grundstücks).
+        /// </summary>
+        public static bool ShowDialogMandantenbestand(IWin32Window owner, string laufwerk, long mandantId, List<AfaPositionsTyp> positionsTypen,
+            ref Vallalia.Anlag.Lib.AfaWirtschaftsgut wirtschaftsgut, string titel)
+        {
+            List<Vallalia.Anlag.Lib.AfaWirtschaftsgut> list;
+            using (var manager = new WirtschaftsgutManager(laufwerk))
+                list = manager.LoadMandantWirtschaftsgueter<Vallalia.Anlag.Lib.AfaWirtschaftsgut>(mandantId, positionsTypen);
+            long selectedId = wirtschaftsgut?.Id ?? 0;
+            using (var form = new AuswahlForm<Vallalia.Anlag.Lib.AfaWirtschaftsgut>(string.IsNullOrEmpty(titel) ? "Wirtschaftsgut auswählen" : titel,
+                list, list.FirstOrDefault(w => w.Id == selectedId), w => w.Nummer.ToString(), w => w.Bezeichnung))
+            {
+                if (form.ShowDialog(owner) != DialogResult.OK)
+                    return false;
+                wirtschaftsgut = form.Auswahl;
+                return true;
+            }
+        }
+
         /// <summary>Auswahl eines Kontenplans (Caller: KontenplaeneForm, ähnlicher Kontenplan).</summary>
         public static bool ShowDialogKontenplaene(IWin32Window owner, string laufwerk, ref Kontenplan kontenplan)
         {

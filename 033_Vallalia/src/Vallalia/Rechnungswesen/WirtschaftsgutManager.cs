@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.Data.Common;
+using System.Linq;
 using System.Threading;
 using Vallalia.Data;
 
@@ -43,6 +46,32 @@ namespace Vallalia.Rechnungswesen
                                             "where wgpositionid in (select id from wgposition where mandantid= @mandantId)))";
 
             return VallaliaDataConnector.ExecuteScalarLong(Connection, strSql, mandantId) > 0;
+        }
+
+        /// <summary>
+        /// Lädt die nicht gelöschten Wirtschaftsgüter des Mandanten, deren Position eine der <paramref name="positionsTypen"/>
+        /// hat, nach Nummer, als <typeparamref name="TResult"/> (etwa das Wirtschaftsgut der Anlagenbuchhaltung).
+        /// </summary>
+        public List<TResult> LoadMandantWirtschaftsgueter<TResult>(long mandantId, IEnumerable<AfaPositionsTyp> positionsTypen) where TResult : Wirtschaftsgut, new()
+        {
+            var ids = new List<long>();
+            foreach (AfaPositionsTyp typ in positionsTypen)
+            {
+                string strSql = "select id from wirtschaftsgut " +
+                                    "where geloescht = false and " +
+                                    "id in (select wglisteid from wgkontowgliste " +
+                                            "where wgkontoid in (select wgkontenid from wgpositionwgkonten " +
+                                                "where wgpositionid in (select id from wgposition where mandantid = @mandantId and positionstyp = @typ)))";
+                using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(Connection, strSql, mandantId, (int)typ))
+                {
+                    while (reader.Read())
+                    {
+                        if (!ids.Contains(reader.GetInt64(0)))
+                            ids.Add(reader.GetInt64(0));
+                    }
+                }
+            }
+            return LoadList<TResult>(ids).Values.OrderBy(wg => wg.Nummer).ToList();
         }
 
         /// <summary>Lädt die AfA-Art des Wirtschaftsguts (nach <see cref="Wirtschaftsgut.AfaArtId"/>); eine schon geladene nur mit <paramref name="reload"/>.</summary>

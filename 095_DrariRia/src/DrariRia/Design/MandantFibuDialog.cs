@@ -474,11 +474,11 @@ namespace DrariRia.Design
             var guliederungManager = mp.GetManager<GliederungManager>();
 
             if (mandant.Id > 0) {
-                var all = guliederungManager.LoadListMandant(mandant.Id, true);
+                var all = guliederungManager.LoadListMandant(mandant.Id, true, null);
                 foreach (var gliederung in all.Values) {
                     // Only BWA layouts are listed and can be resolved by id.
                     switch (gliederung.Typ) {
-                        case Gliederungstyp.Bwa:
+                        case Gliederungstyp.BWA:
                             gBwa.Add(gliederung);
                             gAll.Add(gliederung.Id, gliederung);
                             break;
@@ -688,7 +688,7 @@ namespace DrariRia.Design
         /// User number 0 is recorded when no authenticated user with a number is found.
         /// </summary>
         private void SetStatistik(int featureNr) {
-            var account = Security.AuthContext.GetAuthenticatedUser(laufwerk, false);
+            var account = Vallalia.Security.AuthContext.GetAuthenticatedUser(laufwerk, false);
             if (account != null && account.SBNummer > 0) {
                 AppStatWriter.Collect(laufwerk, featureNr, account.SBNummer, 1);
             }
@@ -1208,10 +1208,10 @@ namespace DrariRia.Design
             var orgSource = (Binding)sender;
 
             if (orgSource.Control == ustvaKorrStdNaechsteMonatRadio) {
-                e.Value = wj.GetUStVAKorrekturStandard(false) == UStVAKorrektur.Folgemonat;
+                e.Value = wj.GetUStVAKorrekturStandard(false) == UStVAKorrektur.NaechsterMonat;
             }
             else if (orgSource.Control == ustvaKorrStdOriginalMonatRadio) {
-                e.Value = wj.GetUStVAKorrekturStandard(false) == UStVAKorrektur.Vormonat;
+                e.Value = wj.GetUStVAKorrekturStandard(false) == UStVAKorrektur.OriginalMonat;
             }
         }
 
@@ -1228,10 +1228,10 @@ namespace DrariRia.Design
             var orgSource = (Binding)sender;
 
             if (orgSource.Control == ustvaKorrStdNaechsteMonatRadio) {
-                e.Value = UStVAKorrektur.Folgemonat;
+                e.Value = UStVAKorrektur.NaechsterMonat;
             }
             else if (orgSource.Control == ustvaKorrStdOriginalMonatRadio) {
-                e.Value = UStVAKorrektur.Vormonat;
+                e.Value = UStVAKorrektur.OriginalMonat;
             }
         }
 

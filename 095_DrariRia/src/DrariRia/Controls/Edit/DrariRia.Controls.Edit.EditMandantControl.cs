@@ -83,7 +83,7 @@ namespace DrariRia.Controls.Edit
 				}
 
 				bindListGesellschafter.RaiseListChangedEvents = false;
-				foreach (Gesellschafter g in mandant.Gesellschafter)
+				foreach (Gesellschafter g in mandant.Gesellschafter.Cast<StichtagZuordnung<GesellschafterBase>>().Select(z => z.Eigenschaft))
 				{
 					bindListGesellschafter.Add(g);
 				}
@@ -101,7 +101,7 @@ namespace DrariRia.Controls.Edit
 				gesellschafterGrid.Select(-1, -1);
 
 				bindListGeschaeftsfuehrer.RaiseListChangedEvents = false;
-				foreach (Geschaeftsfuehrer g in mandant.Geschaeftsfuehrer)
+				foreach (Geschaeftsfuehrer g in mandant.Geschaeftsfuehrer.Cast<StichtagZuordnung<GeschaeftsfuehrerBase>>().Select(z => z.Eigenschaft))
 				{
 					bindListGeschaeftsfuehrer.Add(g);
 				}
@@ -182,7 +182,7 @@ namespace DrariRia.Controls.Edit
 			foreach (WirtschaftsjahrStatus wjStatus in Enum.GetValues(typeof(WirtschaftsjahrStatus)))
 			{
 				// unbestimmt als leer darstellend
-				if (wjStatus == WirtschaftsjahrStatus.Unbestimmt)
+				if (wjStatus == WirtschaftsjahrStatus.Unbekannt)
 				{
 					// Unbestimmt maps to an empty string, so years without a status show a blank
 					// cell instead of a label. The same map serves both the closing and the
@@ -203,7 +203,7 @@ namespace DrariRia.Controls.Edit
 				new Dictionary<GesellschafterHaftungsart, string>();
 			foreach (GesellschafterHaftungsart haftung in Enum.GetValues(typeof(GesellschafterHaftungsart)))
 			{
-				if (haftung == GesellschafterHaftungsart.Unbestimmt)
+				if (haftung == GesellschafterHaftungsart.None)
 				{
 					haftungData.Add(haftung, string.Empty);
 				}
@@ -483,7 +483,7 @@ namespace DrariRia.Controls.Edit
 				{
 					PersonManager pm = managerPool.GetManager<PersonManager>();
 					GesellschafterManager gm = managerPool.GetManager<GesellschafterManager>();
-					foreach (GesellschafterBase gesellschafter in mandant.Gesellschafter)
+					foreach (GesellschafterBase gesellschafter in mandant.Gesellschafter.Cast<StichtagZuordnung<GesellschafterBase>>().Select(z => z.Eigenschaft))
 					{
 						if (gesellschafter.Person != null)
 						{

@@ -3,6 +3,7 @@
 using System;
 using System.Windows.Forms;
 using System.ComponentModel;
+using Vallalia;
 using Vallalia.Common;
 using DrariRia.MDI;
 

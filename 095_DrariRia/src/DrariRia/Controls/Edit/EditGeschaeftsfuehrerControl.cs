@@ -49,7 +49,7 @@ namespace DrariRia.Controls.Edit
         return geschaeftsfuehrer != null
                && (geschaeftsfuehrer.Changed
                    || geschaeftsfuehrer.Id == 0
-                   || geschaeftsfuehrer.Verguetung.Any(
+                   || geschaeftsfuehrer.Verguetung.Cast<StichtagZuordnung<GeschaeftsfuhrerVerguetung>>().Any(
                      x => x.Id == 0 || x.Changed || x.Eigenschaft.Changed));
       }
       set { }
@@ -154,7 +154,7 @@ namespace DrariRia.Controls.Edit
       Person pers = geschaeftsfuehrer.Person;
       // Unlike personBn_Click, picking a different person here lets the assignment mark the record
       // as changed.
-      if (Selector.ShowDialogPersonen(this, Laufwerk, PersonExtendedTypes.Eigen, false, false, ref pers))
+      if (Selector.ShowDialogPersonen(this, Laufwerk, PersonExtendedTypes.NatuerlichePersonen, false, false, ref pers))
       { geschaeftsfuehrer.Person = pers; }
     }
 

@@ -355,7 +355,7 @@ internal class EditGesellschafterControl : EditBaseControl
             }
         }
 
-        if (gesellschafter.HaftendArt == GesellschafterHaftungsart.Ohne) //haftungsart muss gesetzt sein
+        if (gesellschafter.HaftendArt == GesellschafterHaftungsart.None) //haftungsart muss gesetzt sein
         {
             MessageBox.Show(this, $"Für den Gesellschafter {gesellschafter.Person} wurde noch keine Haftungsart festgelegt. Bitte legen Sie diese zuerst fest.", "Keine Haftungsart angegeben", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             return;

@@ -509,7 +509,7 @@ namespace DrariRia.Controls.Edit {
             if (this.mandant == null)
                 return;
             bool save = false;
-            foreach (Gesellschafter item in this.mandant.Gesellschafter) {
+            foreach (Gesellschafter item in this.mandant.Gesellschafter.Cast<StichtagZuordnung<GesellschafterBase>>().Select(z => z.Eigenschaft)) {
                 if (item.KapitalAnteil > 0) {
                     // A record valid today takes the share; otherwise the search below runs.
                     StichtagZuordnung<GesellschafterKapital> sz = item.GetGesellschafterKapital(DateTime.Now);

@@ -1,4 +1,5 @@
 using System;
+using Vallalia;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -73,17 +74,17 @@ namespace DrariRia.Controls.Edit
                // Only years that were locked in the database and are no longer locked in the
                // edited copy qualify, and only if the bookkeeping module is active for that year.
                // These are the years the user is about to unlock.
-               if(wj.Id > 0 && wj.Changed && wj.StatusFiBu != WirtschaftsjahrStatus.Locked
+               if(wj.Id > 0 && wj.Changed && wj.StatusFiBu != WirtschaftsjahrStatus.Gesperrt
                   && Vallalia.Rechnungswesen.VallaliaFibuAktivChecker.IsActive(pool, wj) 
                   && wjManager.LoadList(new[] { wj.Id }).TryGetValue(wj.Id, out wjOriginal)
-                  && wjOriginal.StatusFiBu == WirtschaftsjahrStatus.Locked)
+                  && wjOriginal.StatusFiBu == WirtschaftsjahrStatus.Gesperrt)
                {
                   // Loads the profit/loss postings of this year that carry the balance-transfer
                   // booking code. These are the postings that are deleted when the user confirms
                   // the unlock.
                   var dictSt = pool.GetManager<Vallalia.Rechnungswesen.BuchungBilanzManager>().LoadBuchungenWithBuchungscode(mandant.Id,
                      wj.Id,
-                     Vallalia.BuchungBilanzTypen.GewinnVerlust,
+                     Vallalia.BuchungBilanzTypen.GuV,
                      new List<Buchungscodes> { Buchungscodes.BilanzUmbuchung });
 
                   // Each year is added at most once, because bindListWirtschaftsjahre is iterated
@@ -154,7 +155,7 @@ namespace DrariRia.Controls.Edit
                   // dropped while the other edits are still stored.
                   foreach(var wj in dict.Keys)
                   {
-                     wj.StatusFiBu = WirtschaftsjahrStatus.Locked;
+                     wj.StatusFiBu = WirtschaftsjahrStatus.Gesperrt;
                   }
                }
             }
@@ -184,7 +185,7 @@ namespace DrariRia.Controls.Edit
                   {
                      // NoCalc saves only the date change and triggers no recalculation of
                      // balances.
-                     bManager.SaveBuchungBilanz(gvBuchungen, Vallalia.Rechnungswesen.BuchungBilanzManager.CalculationActions.NoCalc);
+                     bManager.SaveBuchungBilanz(gvBuchungen, Vallalia.Rechnungswesen.BuchungBilanzManager.CalculationActions.None);
                   }
                }
             }

@@ -393,7 +393,7 @@ namespace DrariRia.Controls.Edit
 
 						}
 
-						if (gesell.Haftend && gesell.HaftendArt == GesellschafterHaftungsart.Null)
+						if (gesell.Haftend && gesell.HaftendArt == GesellschafterHaftungsart.None)
 						{
 							nextMessage_GG = nextMessage_GG + " In Verbindung mit Haftend muss eine Haftungsart hinterlegt werden.";
 							valRes |= TabPages.Gesellschafter;
@@ -557,7 +557,7 @@ namespace DrariRia.Controls.Edit
 
 					// For cash-basis taxation, VersteuerungAb must lie within the year. If it is
 					// left unset it falls outside the range and fails this check.
-					if (wirtschaftsjahr.Versteuerungsart == Versteuerungsart.IstVersteuerung && (wirtschaftsjahr.VersteuerungAb < wirtschaftsjahr.Beginndatum || wirtschaftsjahr.VersteuerungAb > wirtschaftsjahr.Endedatum))
+					if (wirtschaftsjahr.Versteuerungsart == Versteuerungsart.Ist && (wirtschaftsjahr.VersteuerungAb < wirtschaftsjahr.Beginndatum || wirtschaftsjahr.VersteuerungAb > wirtschaftsjahr.Endedatum))
 					{
 						if (!this.errorListWirtschaftsjahre.ContainsKey(wirtschaftsjahr))
 						{

@@ -118,7 +118,7 @@ namespace DrariRia.Controls.Edit
 
                 // A confirmed natural person hides all three staff tabs plus the branch and
                 // inventory tabs regardless of the legal form.
-                bool esPersonHidden = mandant != null && mandant.TypBestaetigt && mandant.Typ == MandantTyp.NatuerlichePerson;
+                bool esPersonHidden = mandant != null && mandant.TypBestaetigt && mandant.Typ == MandantTyp.Person;
                 // With no legal form assigned, the tab stays visible; it is hidden only when the
                 // form exists and explicitly lacks the role, or when there is no client at all.
                 if (mandant == null || (mandant.Rechtsform != null && !mandant.Rechtsform.Rechtsform.HatGeschaeftsfuehrer) || esPersonHidden)
@@ -346,11 +346,11 @@ namespace DrariRia.Controls.Edit
                 }
 
                 // Ist eine ESt-Person definiert, so darf keine ESt-Nummer mehr angezeigt werden
-                if (mandant.Typ != MandantTyp.NatuerlichePerson)
+                if (mandant.Typ != MandantTyp.Person)
                 {
                     // For any client type other than a natural person, income tax entries are
                     // dropped, so only the tax numbers of the other tax types appear in the grid.
-                    steuerpflichten.RemoveAll(x => x.Steuerart == Steuerarten.Einkommesteuer);
+                    steuerpflichten.RemoveAll(x => x.Steuerart == Steuerarten.Einkommensteuer);
                 }
 
                 steuerNrGrid.DataSource = steuerpflichten;
@@ -435,7 +435,7 @@ namespace DrariRia.Controls.Edit
 
                 // For a KGaA the warning about freeing the partner number is left out of the
                 // question.
-                if (mandant.Rechtsform?.Rechtsform?.Art == RechtsformArten.KGaA)
+                if (mandant.Rechtsform?.Rechtsform?.Art == RechtsformArten.Kapitalgesellschaft)
                 {
                     frageStr = $"Möchten Sie den {BezeichnungGesellschafter()} '{gesell.Person}' wirklich entfernen?";
                 }
@@ -731,10 +731,10 @@ namespace DrariRia.Controls.Edit
             // panel; without a selected year the current legal form is used.
             MandantRechtsform mr = wj != null ? mandant?.FindRechtsform(wj.Endedatum) : mandant?.Rechtsform;
 
-            wjSteuerbefreitPanel.Visible = wj != null && wj.Versteuerungsart == Versteuerungsart.Freibetrag;
-            wjTantiemePanel.Visible = mr != null && (mr.Rechtsform.Art == RechtsformArten.KGaA ||
-                                       mr.Rechtsform.Art == RechtsformArten.GmbH ||
-                                       mr.Rechtsform.Art == RechtsformArten.AG);
+            wjSteuerbefreitPanel.Visible = wj != null && wj.Versteuerungsart == Versteuerungsart.frei;
+            wjTantiemePanel.Visible = mr != null && (mr.Rechtsform.Art == RechtsformArten.Kapitalgesellschaft ||
+                                       mr.Rechtsform.Art == RechtsformArten.Kapitalgesellschaft ||
+                                       mr.Rechtsform.Art == RechtsformArten.Kapitalgesellschaft);
             bool hatBuchungen = false;
             // Year-end open-item options are locked once the stored fiscal year has postings; a
             // missing entry in the lookup leaves them enabled.

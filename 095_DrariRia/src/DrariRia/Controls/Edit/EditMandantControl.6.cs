@@ -120,7 +120,7 @@ namespace DrariRia.Controls.Edit
                     Mandant = mandant,
                     Beginndatum = newBeginnDate,
                     Endedatum = newEndDate,
-                    GewinnVerlustRechnung = RechtsformGewinnVerlustRechnung.GuV,
+                    GewinnVerlustRechnung = RechtsformGewinnVerlustRechnung.GKV,
                     UStVAFristVerlaengerung = true
                 };
             }
@@ -274,7 +274,7 @@ namespace DrariRia.Controls.Edit
                     DateTime maxBelegdatum;
                     // Opening-balance postings (eroeffnung) are passed to this query together with
                     // the flag. Only the latest document date is compared below.
-                    pool.GetManager<BuchungBilanzBaseManager>().LoadBelegdatumMinMax(mandant.Id, wirtschaftsjahr.Id, null, null, new[] { Buchungscodes.eroeffnung }, true, out minBelegdatum, out maxBelegdatum);
+                    pool.GetManager<BuchungBilanzBaseManager>().LoadBelegdatumMinMax(mandant.Id, wirtschaftsjahr.Id, null, null, new[] { Buchungscodes.Eroeffnungsbuchung }, true, out minBelegdatum, out maxBelegdatum);
 
                     // Postings dated after VersteuerungAb block the change. When VersteuerungAb is
                     // MinValue, any posting blocks it.
@@ -387,7 +387,7 @@ namespace DrariRia.Controls.Edit
             }
 
             Sachkonto selectedKonto = this.SelectedWirtschaftsjahr.SammelDebitoren;
-            if (this.SelectKonto(this.SelectedWirtschaftsjahr.Kontenplan.Nummer, selectedKonto, new[] { Kontenfunktionen.Debitor }, out selectedKonto))
+            if (this.SelectKonto(this.SelectedWirtschaftsjahr.Kontenplan.Nummer, selectedKonto, new[] { Kontenfunktionen.Debitoren_Sammelkonto }, out selectedKonto))
             {
                 this.SelectedWirtschaftsjahr.SammelDebitoren = selectedKonto;
             }
@@ -408,7 +408,7 @@ namespace DrariRia.Controls.Edit
             }
 
             Sachkonto selectedKonto = this.SelectedWirtschaftsjahr.SammelKreditoren;
-            if (this.SelectKonto(this.SelectedWirtschaftsjahr.Kontenplan.Nummer, selectedKonto, new[] { Kontenfunktionen.Kreditor }, out selectedKonto))
+            if (this.SelectKonto(this.SelectedWirtschaftsjahr.Kontenplan.Nummer, selectedKonto, new[] { Kontenfunktionen.Kreditoren_Sammelkonto }, out selectedKonto))
             {
                 this.SelectedWirtschaftsjahr.SammelKreditoren = selectedKonto;
             }
@@ -506,9 +506,9 @@ namespace DrariRia.Controls.Edit
             }
 
             Steuerschluessel sts = this.SelectedWirtschaftsjahr.StsDebitoren;
-            if (Selector.ShowDialogSteuerschluessel(this, Laufwerk, ArchivKennzeichnen.Alles,
+            if (Selector.ShowDialogSteuerschluessel(this, Laufwerk, ArchivKennzeichnen.Alle,
                 this.SelectedWirtschaftsjahr.Endedatum,
-                this.SelectedWirtschaftsjahr.KontenplanId,
+                new List<long> { this.SelectedWirtschaftsjahr.KontenplanId },
                 ref sts))
             {
                 // The object is assigned only when the tax key really changed. A null choice
@@ -532,9 +532,9 @@ namespace DrariRia.Controls.Edit
             }
 
             Steuerschluessel sts = this.SelectedWirtschaftsjahr.StsKreditoren;
-            if (Selector.ShowDialogSteuerschluessel(this, Laufwerk, ArchivKennzeichnen.Alles,
+            if (Selector.ShowDialogSteuerschluessel(this, Laufwerk, ArchivKennzeichnen.Alle,
                 this.SelectedWirtschaftsjahr.Endedatum,
-                this.SelectedWirtschaftsjahr.KontenplanId,
+                new List<long> { this.SelectedWirtschaftsjahr.KontenplanId },
             ref sts))
             {
                 if (this.SelectedWirtschaftsjahr.StsKreditorenId != (sts?.Id ?? 0))
@@ -711,7 +711,7 @@ namespace DrariRia.Controls.Edit
 
             ObjectLock objLock;
 
-            bool isLocked = ObjectLockController.IsLocked(managerPool, mandant.Id, ObjectLockType.Mandant, out objLock);
+            bool isLocked = ObjectLockController.IsLocked(managerPool, mandant.Id, ObjectLockType.StammdatenMandant, out objLock);
             if (isLocked)
             {
                 mdLockInfoLabel.Text = string.Format("Der Mandant wurde am {0} von {1} ({2}) gesperrt.", objLock.ErstelltAm.ToString("dd.MM.yyyy HH:mm"), objLock.UserName, objLock.MachineName);
@@ -723,7 +723,7 @@ namespace DrariRia.Controls.Edit
                 mdLockInfoPanel.Visible = false;
                 // The lock is kept in currentLock until RemoveLock disposes of it, and disposing
                 // releases it.
-                currentLock = ObjectLockController.GetLock(managerPool, mandant.Id, ObjectLockType.Mandant, managerPool.LoggedInSachbearbeiter.NameVorname, false);
+                currentLock = ObjectLockController.GetLock(managerPool, mandant.Id, ObjectLockType.StammdatenMandant, managerPool.LoggedInSachbearbeiter.NameVorname, false);
             }
         }
 
@@ -731,7 +731,7 @@ namespace DrariRia.Controls.Edit
         {
             ObjectLock objLock;
 
-            return ObjectLockController.IsLocked(managerPool, mand.Id, ObjectLockType.Mandant, out objLock);
+            return ObjectLockController.IsLocked(managerPool, mand.Id, ObjectLockType.StammdatenMandant, out objLock);
         }
 
         /// <summary>
@@ -798,7 +798,7 @@ namespace DrariRia.Controls.Edit
             }
 
             Person person = null;
-            if (Selector.ShowDialogPersonen(this, this.Laufwerk, PersonExtendedTypes.Beteiligter, false, false, ref person))
+            if (Selector.ShowDialogPersonen(this, this.Laufwerk, PersonExtendedTypes.AllePersonen, false, false, ref person))
             {
                 if (this.GesellschafterAdd())
                 {

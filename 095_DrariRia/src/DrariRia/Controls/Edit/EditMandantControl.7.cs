@@ -1,4 +1,5 @@
 using System;
+using Vallalia;
 using System.ComponentModel;
 using System.Globalization;
 using System.Windows.Forms;
@@ -180,7 +181,7 @@ namespace DrariRia.Controls.Edit {
 
                 // Changing the liable flag resets the liability type, so no old type stays with a
                 // changed flag.
-                gesellschafter.HaftendArt = GesellschafterHaftungsart.Unknown;
+                gesellschafter.HaftendArt = GesellschafterHaftungsart.None;
                 return;
             }
 
@@ -213,7 +214,7 @@ namespace DrariRia.Controls.Edit {
                 if (e.Col == colGeselErgaenzungsbilanz) {
                     gesellschafter.ErgaenzungsbilanzAktiv = chk.Checked;
                     if (chk.Checked && gesellschafter.MandantErgaenzungsbilanzId == 0) {
-                        CreateNewGesellschafterMandant(gesellschafter, Bilanzart.Ergänzungsbilanz);
+                        CreateNewGesellschafterMandant(gesellschafter, Bilanzart.Ergaenzungsbilanz);
                     }
 
                     return;
@@ -398,7 +399,7 @@ namespace DrariRia.Controls.Edit {
 
             Person person = null;
             // If the selection is cancelled, no managing director is added.
-            if (Selector.ShowDialogPersonen(this, Laufwerk, PersonExtendedTypes.Geschaeftsfuehrer, false, false, ref person)) {
+            if (Selector.ShowDialogPersonen(this, Laufwerk, PersonExtendedTypes.NatuerlichePersonen, false, false, ref person)) {
                 if (GeschaeftsfuehrerAdd()) {
                     editGeschaeftsfuehrerControl.Geschaeftsfuehrer.Person = person;
                 }
@@ -509,8 +510,8 @@ namespace DrariRia.Controls.Edit {
                 if (e.Col == colWjVersteuerungAb && string.IsNullOrEmpty(wirtschaftsjahreGrid.Editor.Text.Trim())) {
                     // Leerer String wird in VersteuerungAb zu Date.MinValue konvertiert
                     wirtschaftsjahr.VersteuerungAb = DateTime.MinValue;
-                    if (wirtschaftsjahr.Versteuerungsart == Versteuerungsart.IstVersSonst) {
-                        wirtschaftsjahr.Versteuerungsart = Versteuerungsart.SollVers;
+                    if (wirtschaftsjahr.Versteuerungsart == Versteuerungsart.Ist) {
+                        wirtschaftsjahr.Versteuerungsart = Versteuerungsart.Soll;
                     }
 
                     return;
@@ -612,7 +613,7 @@ namespace DrariRia.Controls.Edit {
             // The start date only has meaning for cash-basis taxation, so the cell can be edited
             // only when that type is set.
             if (e.Col == colWjVersteuerungAb) {
-                if (wirtschaftsjahr.Versteuerungsart != Versteuerungsart.IstVersSonst) {
+                if (wirtschaftsjahr.Versteuerungsart != Versteuerungsart.Ist) {
                     // Nur für Istversteuerung
                     e.Cancel = true;
                 }
@@ -632,15 +633,15 @@ namespace DrariRia.Controls.Edit {
             if (e.Col == colWjStatusAbschluss) {
                 // At most one fiscal year may hold GeschlossenEoJ for the closing status. Any
                 // other row holding it is reset to Offen, and the row just edited keeps it.
-                if (wirtschaftsjahr.Status == WirtschaftsjahrStatus.GeschlossenEoJ) {
+                if (wirtschaftsjahr.Status == WirtschaftsjahrStatus.Geschlossen) {
                     // Wenn ein Wirtschaftsjahr auf "Geschlossen für EoJ" gesetzt wird, dann muss alle anderen auf "Offen" gesetzt werden, also wird nur ein Wirtschaftsjahr zu jederzeit auf "Geschlossen für EoJ" gesetzt werden.
                     foreach (Row row in wirtschaftsjahreGrid.Rows) {
                         Wirtschaftsjahr wj = row.DataSource as Wirtschaftsjahr;
                         // The rows are matched by Id, not by reference, so the edited row is never
                         // reset by its own loop.
                         if (wj != null && wirtschaftsjahr.Id != wj.Id) {
-                            if (wj.Status == WirtschaftsjahrStatus.GeschlossenEoJ) {
-                                wj.Status = WirtschaftsjahrStatus.Offen;
+                            if (wj.Status == WirtschaftsjahrStatus.Geschlossen) {
+                                wj.Status = WirtschaftsjahrStatus.Aktuell;
                             }
 
                             wirtschaftsjahreBindingSource.ResetBindings(false); // damit das Grid geändert wird
@@ -655,13 +656,13 @@ namespace DrariRia.Controls.Edit {
             if (e.Col == colWjStatusFibu) {
                 // The same one-year rule is applied separately to the bookkeeping status. The two
                 // status columns do not affect each other.
-                if (wirtschaftsjahr.StatusFiBu == WirtschaftsjahrStatus.GeschlossenEoJ) {
+                if (wirtschaftsjahr.StatusFiBu == WirtschaftsjahrStatus.Geschlossen) {
                     // Wenn ein Wirtschaftsjahr auf "Geschlossen für EoJ" gesetzt wird, dann muss alle anderen auf "Offen" gesetzt werden, also wird nur ein Wirtschaftsjahr zu jederzeit auf "Geschlossen für EoJ" gesetzt werden.
                     foreach (Row row in wirtschaftsjahreGrid.Rows) {
                         Wirtschaftsjahr wj = row.DataSource as Wirtschaftsjahr;
                         if (wj != null && wirtschaftsjahr.Id != wj.Id) {
-                            if (wj.StatusFiBu == WirtschaftsjahrStatus.GeschlossenEoJ) {
-                                wj.StatusFiBu = WirtschaftsjahrStatus.Offen;
+                            if (wj.StatusFiBu == WirtschaftsjahrStatus.Geschlossen) {
+                                wj.StatusFiBu = WirtschaftsjahrStatus.Aktuell;
                             }
 
                             wirtschaftsjahreBindingSource.ResetBindings(false); // damit das Grid geändert wird
@@ -676,7 +677,7 @@ namespace DrariRia.Controls.Edit {
             if (e.Col == colWjVersteuerungsart) {
                 // Leaving cash-basis taxation clears the start date, so VersteuerungAb is only set
                 // while the type is IstVersSonst.
-                if (wirtschaftsjahr.Versteuerungsart != Versteuerungsart.IstVersSonst) {
+                if (wirtschaftsjahr.Versteuerungsart != Versteuerungsart.Ist) {
                     wirtschaftsjahr.VersteuerungAb = DateTime.MinValue;
                 }
 
@@ -703,7 +704,7 @@ namespace DrariRia.Controls.Edit {
             }
 
             Person person = null;
-            if (Selector.ShowDialogPersonen(this, Laufwerk, PersonExtendedTypes.Aufsichtsratmitglied, false, false, ref person)) {
+            if (Selector.ShowDialogPersonen(this, Laufwerk, PersonExtendedTypes.NatuerlichePersonen, false, false, ref person)) {
                 // Only natural persons can be supervisory board members. Any other selection is
                 // ignored without a message.
                 if (person is NatuerlichePerson) {

@@ -122,11 +122,11 @@ namespace DrariRia.Controls.Edit
             PersonExtendedTypes persontype = 0;
             switch (mandant.Typ)
             {
-                case MandantTyp.Unbekannt:
+                case MandantTyp.Person:
                     persontype = PersonExtendedTypes.NatuerlichePerson;
                     break;
-                case MandantTyp.Einzelmandant:
-                case MandantTyp.Inhaber:
+                case MandantTyp.Unternehmen:
+                case MandantTyp.Einzelunternehmen:
                     persontype = PersonExtendedTypes.JuristischePerson;
                     break;
             }
@@ -187,11 +187,11 @@ namespace DrariRia.Controls.Edit
                         {
                             if (!w.Geloescht)
                             {
-                                if (w.Gewinnermittlung == RechtsformGewinnermittlung.Unbekannt)
+                                if (w.Gewinnermittlung == RechtsformGewinnermittlung.Undefiniert)
                                 {
                                     w.Gewinnermittlung = mandant.Rechtsform.Rechtsform.Gewinnermittlung;
                                 }
-                                if (w.GewinnVerlustRechnung == RechtsformGewinnVerlustRechnung.Unbekannt)
+                                if (w.GewinnVerlustRechnung == RechtsformGewinnVerlustRechnung.Undefiniert)
                                 {
                                     w.GewinnVerlustRechnung = mandant.Rechtsform.Rechtsform.GewinnVerlustRechnung;
                                 }
@@ -445,7 +445,7 @@ namespace DrariRia.Controls.Edit
                 return;
             }
 
-            Steuerschluessel schluessel = e.Value as Steuerschluessel;
+            Vallalia.Rechnungswesen.Steuerschluessel schluessel = e.Value as Vallalia.Rechnungswesen.Steuerschluessel;
             if (schluessel != null)
             {
                 // Concatenating with an empty string converts the number to text for display.

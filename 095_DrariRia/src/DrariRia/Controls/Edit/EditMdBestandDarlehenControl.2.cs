@@ -27,13 +27,7 @@ using Vallalia.Rechnungswesen;
 using Vallalia.Rechnungswesen.Buchen;
 using Vallalia.Stamm;
 using DrariRia.Controls.Edit;
-using Vallalia.System.IO.COM;
-using Vallalia.System.Util;
 using Vallalia.UI;
-using Vallalia.UI.Controls;
-using Vallalia.UI.Controls.ExceptionHandling;
-using Vallalia.UI.Controls.InputForms;
-using Vallalia.UI.Controls.Messages;
 
 namespace DrariRia.Controls.Edit
 {
@@ -241,10 +235,10 @@ namespace DrariRia.Controls.Edit
             }
             if (darlehen.KontenbezugAusVp)
             {
-                List<Konto> konten = KontenManager.GetKontenMandant(laufwerk, (uint)darlehen.VbMandantennummer);
-                Konto konto = KontoAuswahl.GetKonto(konten);
+                Konten konten = KontenManager.GetKontenMandant(laufwerk, (uint)darlehen.VbMandantennummer);
+                Vallalia.Stamm.Konto konto = KontoAuswahl.GetKonto(konten);
                 if (konto != null)
-                    darlehen.DarlehenskontoVp = konto.Nummer;
+                    darlehen.DarlehenskontoVp = (long)konto.Nummer;
             }
             else
             {
@@ -264,7 +258,7 @@ namespace DrariRia.Controls.Edit
         }
         private void selKostenstelleButton_Click(object sender, EventArgs e)
         {
-            SortedDictionary<long, Kostenstelle> kostenstellen = null;
+            SortedDictionary<long, Vallalia.Rechnungswesen.Kostenstelle> kostenstellen = null;
             using (KostenstelleManager manager = new KostenstelleManager(laufwerk))
             {
                 kostenstellen = manager.LoadKostenstellenMandant(darlehen.MandantId);
@@ -277,7 +271,7 @@ namespace DrariRia.Controls.Edit
                 return;
             }
 
-            Kostenstelle selectedKostenstelle = null;
+            Vallalia.Rechnungswesen.Kostenstelle selectedKostenstelle = null;
             if (Selector.ShowDialogKostenstelleKostentraeger(this, laufwerk, kostenstellen.Values, false,
                 ref selectedKostenstelle, null))
             {
@@ -300,7 +294,7 @@ namespace DrariRia.Controls.Edit
                 // selector preselects an instance from that same list.
                 sb = sachbearbeiter.FindWithNummer(darlehen.Zustaendig.SBNummer);
             }
-            if (Vallalia.UI.Controls.InputForms.SachbearbeiterSelector.ShowDialog(this,
+            if (DrariRia.SachbearbeiterSelector.ShowDialog(this,
                 "Sachbearbeiter Auswahl", sachbearbeiter, ref sb))
             {
                 darlehen.Zustaendig = sb;
@@ -353,7 +347,7 @@ namespace DrariRia.Controls.Edit
             {
                 MdBestandBase grundstueck = sicherheit.Grundstueck;
                 if (Selector.ShowDialogMandantenbestand(this, laufwerk, darlehen.MandantId,
-                        new List<MdBestandart>() { MdBestandart.Grundstück }, ref grundstueck, "Auswahl Grundstück"))
+                        new List<MdBestandart>() { MdBestandart.Grundstueck }, ref grundstueck, "Auswahl Grundstück"))
                 {
                     if (grundstueck is MdBestandGrundstueck)
                     {
@@ -369,7 +363,7 @@ namespace DrariRia.Controls.Edit
             {
                 MdBestandBase grundstueck = sicherheit.Grundstueck;
                 if (Selector.ShowDialogMandantenbestand(this, laufwerk, darlehen.MandantId,
-                        new List<MdBestandart>() { MdBestandart.Grundstück }, ref grundstueck, "Auswahl Grundstück"))
+                        new List<MdBestandart>() { MdBestandart.Grundstueck }, ref grundstueck, "Auswahl Grundstück"))
                 {
                     if (grundstueck is MdBestandGrundstueck)
                     {
@@ -398,7 +392,7 @@ namespace DrariRia.Controls.Edit
             if (sicherheit != null)
             {
                 Person buergschaftPerson = sicherheit.BuergschaftPerson;
-                if (Selector.ShowDialogPersonen(this, laufwerk, PersonExtendedTypes.MdBestand,
+                if (Selector.ShowDialogPersonen(this, laufwerk, PersonExtendedTypes.AllePersonen,
                     false, ref buergschaftPerson))
                 {
                     sicherheit.BuergschaftPerson = buergschaftPerson;
@@ -429,13 +423,13 @@ namespace DrariRia.Controls.Edit
             {
                 if (darlehen != null)
                 {
-                    if (darlehen.Laufzeitart == MdBestandLaufzeitart.Laufzeit)
+                    if (darlehen.Laufzeitart == MdBestandLaufzeitart.Monate)
                     {
-                        darlehen.Laufzeitart = MdBestandLaufzeitart.Laufzeitende;
+                        darlehen.Laufzeitart = MdBestandLaufzeitart.Jahre;
                     }
                     else
                     {
-                        darlehen.Laufzeitart = MdBestandLaufzeitart.Laufzeit;
+                        darlehen.Laufzeitart = MdBestandLaufzeitart.Monate;
                     }
                 }
             }
@@ -494,10 +488,10 @@ namespace DrariRia.Controls.Edit
             }
             if (darlehen.KontenbezugAusVp)
             {
-                List<Konto> konten = KontenManager.GetKontenMandant(laufwerk, (uint)darlehen.VbMandantennummer);
-                Konto konto = KontoAuswahl.GetKonto(konten);
+                Konten konten = KontenManager.GetKontenMandant(laufwerk, (uint)darlehen.VbMandantennummer);
+                Vallalia.Stamm.Konto konto = KontoAuswahl.GetKonto(konten);
                 if (konto != null)
-                    darlehen.ZinskontoVp = konto.Nummer;
+                    darlehen.ZinskontoVp = (long)konto.Nummer;
             }
             else
             {
@@ -555,7 +549,7 @@ namespace DrariRia.Controls.Edit
         private void zugangVonPersonToolStripMenuItem_Click(object sender, EventArgs e)
         {
             Person zugangVon = darlehen.ZugangVon;
-            if (Selector.ShowDialogPersonen(this, laufwerk, PersonExtendedTypes.MdBestand,
+            if (Selector.ShowDialogPersonen(this, laufwerk, PersonExtendedTypes.AllePersonen,
                 false, ref zugangVon))
             {
                 darlehen.ZugangVon = zugangVon;
@@ -597,7 +591,6 @@ namespace DrariRia.Controls.Edit
         }
 
 
-        enum Kontoblatt { Konto, Zins }
         /// <summary>
         /// Opens the external ledger-sheet tool for the loan or interest account. Each check below
         /// aborts with a message, in order: no client number, no account, no current financial
@@ -879,7 +872,7 @@ namespace DrariRia.Controls.Edit
             SicherheitToolStripMenuItem menuItem = sender as SicherheitToolStripMenuItem;
             if (menuItem != null)
             {
-                if (menuItem.ArtSicherheit != MdBestandArtSicherheit.Unknown)
+                if (menuItem.ArtSicherheit != MdBestandArtSicherheit.Keine)
                 {
                     AddNewSicherheit(menuItem.ArtSicherheit);
                 }

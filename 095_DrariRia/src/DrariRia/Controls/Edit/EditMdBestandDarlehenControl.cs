@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 
+using Vallalia;
 using Vallalia.Stamm;
 using C1.Win.C1FlexGrid;
 using DrariRia.Controls;
@@ -13,7 +14,6 @@ using Vallalia.BusinessObjects;
 using Vallalia.Connector;
 using System.Runtime.CompilerServices;
 using Vallalia.Common.Controls;
-using Vallalia.Messages;
 using DrariRia.Design;
 using Vallalia.Common;
 using Vallalia.ComponentModel;
@@ -231,7 +231,7 @@ namespace DrariRia.Controls.Edit
             foreach (MdBestandArtSicherheit art in Enum.GetValues(typeof(MdBestandArtSicherheit)))
             {
                 // Unbekannt is the only security type left out of the add menu.
-                if (art != MdBestandArtSicherheit.Unbekannt)
+                if (art != MdBestandArtSicherheit.Keine)
                 {
                     string artStr = artSicherheitDesc.ConvertToString(art);
                     SicherheitToolStripMenuItem item = new SicherheitToolStripMenuItem(artStr, art, null, addSicherheitToolStripDropDownButton_Click);
@@ -367,7 +367,7 @@ namespace DrariRia.Controls.Edit
             map.Add( 0, "-" );
             
             if ( zeitraeumeVp != null ) 
-            foreach (Stamm.Zeitraum zeitraum in zeitraeumeVp)
+            foreach (Vallalia.Stamm.Zeitraum zeitraum in zeitraeumeVp)
             {
                 // Period numbers are cast to short, and if several periods share a number only the
                 // first one is kept. A duplicate key would make Dictionary.Add throw.
@@ -461,7 +461,7 @@ namespace DrariRia.Controls.Edit
             {
                 // Only due-date entries become rows of the instalment or repayment grid. Other
                 // item types in the schedule are skipped.
-                if (item.Typ == DarlehenItemTyp.Faelligkeit)
+                if (item.Typ == DarlehenItemTyp.Tilgung)
                 {
                     Row row = ratentilgungGrid.Rows.Add();
 
@@ -479,7 +479,7 @@ namespace DrariRia.Controls.Edit
 
             foreach (AnnuitaetendarlehenItem item in raten)
             {
-                if (item.Typ == DarlehenItemTyp.Faelligkeit)
+                if (item.Typ == DarlehenItemTyp.Rate)
                 {
                     Row row = ratentilgungGrid.Rows.Add();
 

@@ -46,7 +46,7 @@ namespace DrariRia.Controls.Edit
             artSicherheitDesc = new DescriptiveEnumConverter(typeof(MdBestandArtSicherheit));
             foreach (MdBestandArtSicherheit art in Enum.GetValues(typeof(MdBestandArtSicherheit)))
             {
-                if (art == MdBestandArtSicherheit.Undefined) continue;
+                if (art == MdBestandArtSicherheit.Keine) continue;
                 var toolStripMenuItem = new SicherheitToolStripMenuItem(
                     artSicherheitDesc.ConvertToString(art),
                     art,
@@ -57,7 +57,7 @@ namespace DrariRia.Controls.Edit
             versicherungsartDesc = new DescriptiveEnumConverter(typeof(MdBestandVersicherungsart));
             foreach (MdBestandVersicherungsart art in Enum.GetValues(typeof(MdBestandVersicherungsart)))
             {
-                if (art == MdBestandVersicherungsart.Undefined) continue;
+                if (art == MdBestandVersicherungsart.Keine) continue;
                 var toolStripMenuItem = new VersicherungToolStripMenuItem(
                     versicherungsartDesc.ConvertToString(art),
                     art,
@@ -347,7 +347,7 @@ namespace DrariRia.Controls.Edit
         private void addSicherheitToolStripDropDownButton_Click(object sender, EventArgs e)
         {
             var ts = sender as SicherheitToolStripMenuItem;
-            if (ts != null && ts.ArtSicherheit != MdBestandArtSicherheit.Undefined)
+            if (ts != null && ts.ArtSicherheit != MdBestandArtSicherheit.Keine)
             {
                 AddNewSicherheit(ts.ArtSicherheit);
             }
@@ -478,7 +478,7 @@ namespace DrariRia.Controls.Edit
             var p = grundstueck.ZugangVon;
             // The property is replaced only when the dialog returns true; cancelling keeps the
             // previous person.
-            if (Selector.ShowDialogPersonen(this, laufwerk, PersonExtendedTypes.Person, false, ref p))
+            if (Selector.ShowDialogPersonen(this, laufwerk, PersonExtendedTypes.AllePersonen, false, ref p))
             {
                 grundstueck.ZugangVon = p;
             }
@@ -487,7 +487,7 @@ namespace DrariRia.Controls.Edit
         private void notarButton_Click(object sender, EventArgs e)
         {
             var p = grundstueck.Notar;
-            if (Selector.ShowDialogPersonen(this, laufwerk, PersonExtendedTypes.Person, false, ref p))
+            if (Selector.ShowDialogPersonen(this, laufwerk, PersonExtendedTypes.AllePersonen, false, ref p))
             {
                 grundstueck.Notar = p;
             }
@@ -560,7 +560,7 @@ namespace DrariRia.Controls.Edit
             if (sicherheit != null)
             {
                 var p = sicherheit.BuergschaftPerson;
-                if (Selector.ShowDialogPersonen(this, laufwerk, PersonExtendedTypes.Person, false, ref p))
+                if (Selector.ShowDialogPersonen(this, laufwerk, PersonExtendedTypes.AllePersonen, false, ref p))
                 {
                     sicherheit.BuergschaftPerson = p;
                 }
@@ -598,7 +598,7 @@ namespace DrariRia.Controls.Edit
                 var wg = grundstueck.Wirtschaftsgut as AfaWirtschaftsgut;
                 if (Selector.ShowDialogMandantenbestand(this, laufwerk, mandantId, new List<AfaPositionsTyp>
                     {
-                        AfaPositionsTyp.AfaPosition
+                        AfaPositionsTyp.Grundstueck
                     }, ref wg, "Auswahl Grundstück-Wirtschaftsgut"))
                 {
                     grundstueck.Wirtschaftsgut = wg;
@@ -631,7 +631,7 @@ namespace DrariRia.Controls.Edit
         private void addVersicherungToolStripDropDownButton_Click(object sender, EventArgs e)
         {
             var ts = sender as VersicherungToolStripMenuItem;
-            if (ts != null && ts.Versicherungsart != MdBestandVersicherungsart.Undefined)
+            if (ts != null && ts.Versicherungsart != MdBestandVersicherungsart.Keine)
             {
                 AddNewVersicherung(ts.Versicherungsart);
             }
@@ -691,7 +691,7 @@ namespace DrariRia.Controls.Edit
             if (versicherung != null )
             {
                 var p = versicherung.Gesellschaft;
-                if (Selector.ShowDialogPersonen(this, laufwerk, PersonExtendedTypes.Person, false, ref p))
+                if (Selector.ShowDialogPersonen(this, laufwerk, PersonExtendedTypes.AllePersonen, false, ref p))
                 {
                     versicherung.Gesellschaft = p;
                 }
