@@ -793,6 +793,11 @@ namespace Vallalia.Common
         public readonly static VallaliaLizenzKey KontoauszugsManager = new VallaliaLizenzKey("vallalia.kontoauszugsmanager", 1101, 1125);
 
         /// <summary>
+        /// Leistungsdatum der Fibu (MandantFibuDialog). // guess: the sub-program number, no file of the tree names it
+        /// </summary>
+        public readonly static VallaliaLizenzKey FibuLeistungsdatum = new VallaliaLizenzKey("vallalia.fibu Leistungsdatum", 1101, 1130);
+
+        /// <summary>
         /// FibuKonso
         /// </summary>
         public readonly static VallaliaLizenzKey FibuKonso = new VallaliaLizenzKey("vallalia.fibu Konsolidierung", 1101, 1150);

@@ -988,6 +988,73 @@ namespace DrariRia
         }
 
         /// <summary>
+        /// All (not deleted) income-tax person assignments of the client that start by <paramref name="stichtag"/>, by start, with their
+        /// persons (table mandantestperson; <see cref="DateTime.MaxValue"/> gives those of all years). Caller: AbweichendeEstPersonForm.
+        /// </summary>
+        public StichtagZuordnungCollection<NatuerlichePerson> LoadAllEstPerson(long mandantId, DateTime stichtag)
+        {
+            var result = new StichtagZuordnungCollection<NatuerlichePerson>();
+            if (mandantId == 0 || !LoadZuordnungCollection<NatuerlichePerson>(new[] { mandantId }, stichtag, false, "mandant", "estperson", true)
+                .TryGetValue(mandantId, out StichtagZuordnungCollection<NatuerlichePerson> zuordnungen))
+                return result;
+            var personIds = new List<long>();
+            for (int i = 0; i < zuordnungen.Count; i++)
+                personIds.Add(zuordnungen[i].EigenschaftId);
+            Dictionary<long, Person> personen = GetManager<PersonManager>().LoadPersonen(personIds.Distinct(), false);
+            for (int i = 0; i < zuordnungen.Count; i++)
+            {
+                StichtagZuordnung<NatuerlichePerson> zuordnung = zuordnungen[i];
+                if (zuordnung.GueltigAb > stichtag)
+                    continue;
+                if (personen.TryGetValue(zuordnung.EigenschaftId, out Person person))
+                    zuordnung.Eigenschaft = person as NatuerlichePerson;
+                zuordnung.Changed = false;
+                result.Add(zuordnung);
+            }
+            return result;
+        }
+
+        /// <summary>Marks the income-tax person assignment <paramref name="zuordnungId"/> deleted (table mandantestperson).</summary>
+        public void RemoveEstPerson(long zuordnungId)
+        {
+            RemoveZuordnung("mandant", "estperson", zuordnungId);
+        }
+
+        /// <summary>
+        /// Stores the changed income-tax person assignments of the client: a stored one is replaced by a new row with its person and
+        /// validity (table mandantestperson); one marked deleted is only removed.
+        /// </summary>
+        public void SaveEstPersonen(long mandantId, IEnumerable<StichtagZuordnung<NatuerlichePerson>> zuordnungen)
+        {
+            foreach (StichtagZuordnung<NatuerlichePerson> zuordnung in zuordnungen)
+            {
+                if (zuordnung.Id > 0)
+                    RemoveZuordnung("mandant", "estperson", zuordnung.Id);
+                if (zuordnung.Geloescht || zuordnung.EigenschaftId == 0)
+                    continue;
+                zuordnung.Id = AddZuordnung("mandant", "estperson", mandantId, zuordnung.EigenschaftId, zuordnung.GueltigAb, zuordnung.GueltigBis);
+                zuordnung.Changed = false;
+            }
+        }
+
+        /// <summary>
+        /// The assessment years of the client's (not deleted) income-tax calculations, ascending (tables steuerberechnung and
+        /// estberechnung, as the fixed-asset module reads them).
+        /// </summary>
+        public List<short> LoadAvailableSteuerberechnungsjahre(long mandantId)
+        {
+            var jahre = new List<short>();
+            using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(Connection, "SELECT DISTINCT estberechnung.jahr FROM estberechnung"
+                + " INNER JOIN steuerberechnung ON estberechnung.id = steuerberechnung.id WHERE steuerberechnung.steuerpflichtigerid = @MandantId"
+                + " AND steuerberechnung.geloescht = FALSE ORDER BY estberechnung.jahr", mandantId))
+            {
+                while (reader.Read())
+                    jahre.Add(Convert.ToInt16(reader.GetValue(0)));
+            }
+            return jahre;
+        }
+
+        /// <summary>
         /// Loads the client's takeover record from the predecessor program (table mandimport); without one
         /// <see cref="Mandant.ImportInformation"/> stays null.
         /// </summary>

@@ -105,6 +105,35 @@ namespace Vallalia.Rechnungswesen
             return result;
         }
 
+        /// <summary>
+        /// The fiscal years of the client (among <paramref name="wirtschaftsjahrIds"/>, all with null) that hold not deleted period
+        /// bookings, those with a period date (caller: MandantFibuDialog, which then locks the year's period accounting).
+        /// </summary>
+        public List<long> HasPeriodenBuchungen(long mandantId, IEnumerable<long> wirtschaftsjahrIds)
+        {
+            var result = new List<long>();
+            long[] ids = wirtschaftsjahrIds?.Distinct().ToArray();
+            if (ids != null && ids.Length == 0)
+                return result;
+            string sql = "SELECT DISTINCT b.wirtschaftsjahrid FROM " + StandardFromList
+                + " b WHERE b.geloescht = FALSE AND b.mandantid = @MandantId AND b.periodendatum IS NOT NULL";
+            var values = new List<object> { mandantId };
+            if (ids != null)
+            {
+                sql += " AND b.wirtschaftsjahrid IN (" + SachkontenManager.Placeholders("w", ids.Length) + ")";
+                values.AddRange(ids.Cast<object>());
+            }
+            using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(Connection, sql, values.ToArray()))
+            {
+                while (reader.Read())
+                {
+                    if (!reader.IsDBNull(0))
+                        result.Add(Convert.ToInt64(reader.GetValue(0)));
+                }
+            }
+            return result;
+        }
+
         private void ReadMinMax(string sql, object[] values, out DateTime min, out DateTime max)
         {
             min = DateTime.MinValue;

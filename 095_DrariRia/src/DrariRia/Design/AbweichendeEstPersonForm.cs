@@ -586,7 +586,7 @@ namespace DrariRia.Design
                             {
                                 adresszweck.Add("Korrespondenz");
                             }
-                            AdressenManager.CreateAdressverknuepfungen(connectionPool.GetAdr(), _mandant.Person.ImportInformation.Adresscode, adresscode, adresszweck);
+                            AdressenManager.CreateAdressverknuepfungen(connectionPool.GetAdr(0), _mandant.Person.ImportInformation.Adresscode, adresscode, adresszweck);
                         }
                     }
                     MessageBox.Show(this, String.Format("Person wurde im Vorprogramm mit dem Adresscode '{0}' angelegt.", adresscode),
