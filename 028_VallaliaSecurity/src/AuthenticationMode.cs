@@ -59,5 +59,7 @@ namespace Vallalia.Security
 		Singleuser = ClassicFileFallback, // guess: for 095 PersonListForm (the single-user mode, logon from the local file)
 		SqlServerDirect = 22, // guess: appended for 077 KorrespondenzForm (RTF export only with a direct database logon)
 		TxControl = 23, // guess: appended for 077 Korrespondenz (the text-control host, whose user is the process's logged-on one)
+		Machine = ClassicASP, // for 088 FibuDTSTransferManager and 095 PostgreMandantManager: the ASP logon (their message names clerk or ASP logons)
+		ClientServer = 24, // guess: appended for 088 FibuDTSTransferManager (the mode whose user is read without the drive)
 	}
 }

@@ -280,6 +280,12 @@ namespace Vallalia
 		BuchhaltungsDokument = 17, // guess: appended for 088 BuchungBilanzManager.8.cs
 		EMA = 18, // guess: appended for 090 TransferSelectableTypWorkflow (the workflow filter entry over Workflow_Debitorrechnung/_Kreditorrechnung/_Unsortiert)
 		Ausgang = 19, // guess: appended for 090 TransferManualDragManager (files dropped on the pool windows; no counterpart)
+		Buchungsbeleg = 20, // guess: appended for 088 FibuDTSTransferManager (the DTS document kinds it takes over)
+		Kontensaldenliste = 21, // guess: appended for 088 FibuDTSTransferManager
+		Buchungsblatt = 22, // guess: appended for 088 FibuDTSTransferManager
+		RohdatenAufstellung = 23, // guess: appended for 088 FibuDTSTransferManager
+		FibuOpos = 24, // guess: appended for 088 FibuDTSTransferManager
+		[Browsable(false)] Undefiniert = Unknown, // another version's name of Unknown (088 FibuDTSTransferManager)
 	}
 
 	/// <summary>

@@ -219,7 +219,7 @@ namespace Vallalia.Rechnungswesen.Portal
                 throw new ArgumentNullException(nameof(mp));
             }
 
-            return ObjectLockController.IsLocked(mp, mandantId, ObjectLockType.FibuDTSTransfer, out olock);
+            return ObjectLockController.IsLocked(mp, mandantId, ObjectLockType.VallaliaDTSDownload, out olock);
         }
 
         /// <summary>
@@ -250,7 +250,7 @@ namespace Vallalia.Rechnungswesen.Portal
                 // Falls back to the Windows user name when no account or no account name is
                 // available. This name is stored with the lock.
                 var user = account != null && !string.IsNullOrEmpty(account.Name) ? account.Name : Environment.UserName;
-                ol = Vallalia.ObjectLockController.GetLock(mp, mandantId, ObjectLockType.FibuDTSTransfer, user, false);
+                ol = Vallalia.ObjectLockController.GetLock(mp, mandantId, ObjectLockType.VallaliaDTSDownload, user, false);
             }
 
             // A lock that comes back inactive is treated as held by another transfer, and the
