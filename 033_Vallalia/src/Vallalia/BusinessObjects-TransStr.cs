@@ -280,6 +280,12 @@ namespace Vallalia
 		BuchhaltungsDokument = 17, // guess: appended for 088 BuchungBilanzManager.8.cs
 		EMA = 18, // guess: appended for 090 TransferSelectableTypWorkflow (the workflow filter entry over Workflow_Debitorrechnung/_Kreditorrechnung/_Unsortiert)
 		Ausgang = 19, // guess: appended for 090 TransferManualDragManager (files dropped on the pool windows; no counterpart)
+		Buchungsbeleg = 20, // guess: appended for 088 FibuDTSTransferManager (the DTS document kinds it takes over)
+		Kontensaldenliste = 21, // guess: appended for 088 FibuDTSTransferManager
+		Buchungsblatt = 22, // guess: appended for 088 FibuDTSTransferManager
+		RohdatenAufstellung = 23, // guess: appended for 088 FibuDTSTransferManager
+		FibuOpos = 24, // guess: appended for 088 FibuDTSTransferManager
+		[Browsable(false)] Undefiniert = Unknown, // another version's name of Unknown (088 FibuDTSTransferManager)
 	}
 
 	/// <summary>
@@ -902,6 +908,8 @@ namespace Vallalia
 		UvaEkSt = 14, // guess: appended for 066 OposAusgleichEditViewModel
 		LeistungsaustauschUmsatzsteuersatz = 15, // guess: appended for 090 ErfassenKassenbuchForm (cash booking with tax key)
 		Eür = Ist, // guess: for 090 TeilbuchungenDialog (EÜR, cash basis, read as Ist-Versteuerung as 090 ErfassenKassenberichtBewegungForm does)
+		MuE = 16, // guess: appended for 095 EditMandantControl (a year type that is not carried forward)
+		MaximalKomplett = 17, // guess: appended for 095 EditMandantControl (listed last in the year grid)
 	}
 
 	/// <summary>
