@@ -134,18 +134,21 @@ namespace Vallalia.Anlag.Lib
                     newAfaBuchung.RestbuchwertBeginnWj = afaBuchung.BuchwertAktuell;
                 }
 
-                // Current depreciation is computed only for depreciation postings. Inventory-pool
+                // Current depreciation is computed for a full disposal up to its date. Inventory-pool
                 // postings take the entered amount. Any other posting type leaves AfaLaufend at
                 // its default.
-                if (fibuBuchung.AfaWgBuchungsart == AfaWgBuchungsart.Afa)
+                // This file named the disposal kind Afa and the methods BerechnungDegressiv, GWG and
+                // Leistung where the caller's switch and Abschreibung.cs name Vollabgang, Degressiv, Linear
+                // and WechselDegLin (as CreateVollabgangSB's chain), so no disposal booked its months.
+                if (fibuBuchung.AfaWgBuchungsart == AfaWgBuchungsart.Vollabgang)
                 {
-                    if (hgb.Folgejahre == ArtenAfa.BerechnungDegressiv)
+                    if (hgb.Folgejahre == ArtenAfa.Degressiv)
                     {
                         newAfaBuchung.AfaLaufend = Degressiv.GetAbschreibung(afaBuchung, newAfaBuchung, wg, hgb, zr.Beginn, zr.Ende,
                                                                                   anschaffungZr, ref artAbschreibung,
                                                                                   ref abgeschriebeneMonate);
                     }
-                    else if (hgb.Folgejahre == ArtenAfa.GWG)
+                    else if (hgb.Folgejahre == ArtenAfa.Linear)
                     {
                         if (!wg.AktuelleAfaArtHb.IsPoolGwg)
                         {
@@ -160,7 +163,7 @@ namespace Vallalia.Anlag.Lib
                                                                       ref abgeschriebeneMonate, null);
                         }
                     }
-                    else if (hgb.Folgejahre == ArtenAfa.Leistung)
+                    else if (hgb.Folgejahre == ArtenAfa.WechselDegLin)
                     {
                         newAfaBuchung.AfaLaufend = DegressivLinear.GetAbschreibung(afaBuchung, newAfaBuchung, wg, hgb, zr.Beginn, zr.Ende,
                                                                                   anschaffungZr, ref artAbschreibung,
@@ -285,19 +288,19 @@ namespace Vallalia.Anlag.Lib
                     // The method is called so that artAbschreibung and abgeschriebeneMonate are
                     // set through the ref parameters. The returned amount is replaced by zero
                     // below, so a write-up books no depreciation.
-                    if (hgb.Folgejahre == ArtenAfa.BerechnungDegressiv)
+                    if (hgb.Folgejahre == ArtenAfa.Degressiv)
                     {
                         newAfaBuchung.AfaLaufend = Degressiv.GetAbschreibung(afaBuchung, newAfaBuchung, wg, hgb, zr.Beginn, zr.Ende,
                                                                                       anschaffungZr, ref artAbschreibung,
                                                                                       ref abgeschriebeneMonate);
                     }
-                    else if (hgb.Folgejahre == ArtenAfa.GWG)
+                    else if (hgb.Folgejahre == ArtenAfa.Linear)
                     {
                         newAfaBuchung.AfaLaufend = Linear.GetAbschreibung(afaBuchung, newAfaBuchung, wg, hgb, zr.Beginn, zr.Ende,
                                                                             anschaffungZr, ref artAbschreibung,
                                                                             ref abgeschriebeneMonate);
                     }
-                    else if (hgb.Folgejahre == ArtenAfa.Leistung)
+                    else if (hgb.Folgejahre == ArtenAfa.WechselDegLin)
                     {
                         newAfaBuchung.AfaLaufend = DegressivLinear.GetAbschreibung(afaBuchung, newAfaBuchung, wg, hgb, zr.Beginn, zr.Ende,
                                                                                       anschaffungZr, ref artAbschreibung,
@@ -382,19 +385,19 @@ namespace Vallalia.Anlag.Lib
                         newAfaBuchung.RestbuchwertBeginnWj = afaBuchung.BuchwertAktuell;
                     }
 
-                    if (hgb.Folgejahre == ArtenAfa.BerechnungDegressiv)
+                    if (hgb.Folgejahre == ArtenAfa.Degressiv)
                     {
                         newAfaBuchung.AfaLaufend = Degressiv.GetAbschreibung(afaBuchung, newAfaBuchung, wg, hgb, zr.Beginn, zr.Ende,
                                                                                       anschaffungZr, ref artAbschreibung,
                                                                                       ref abgeschriebeneMonate);
                     }
-                    else if (hgb.Folgejahre == ArtenAfa.GWG)
+                    else if (hgb.Folgejahre == ArtenAfa.Linear)
                     {
                         newAfaBuchung.AfaLaufend = Linear.GetAbschreibung(afaBuchung, newAfaBuchung, wg, hgb, zr.Beginn, zr.Ende,
                                                                             anschaffungZr, ref artAbschreibung,
                                                                             ref abgeschriebeneMonate);
                     }
-                    else if (hgb.Folgejahre == ArtenAfa.Leistung)
+                    else if (hgb.Folgejahre == ArtenAfa.WechselDegLin)
                     {
                         newAfaBuchung.AfaLaufend = DegressivLinear.GetAbschreibung(afaBuchung, newAfaBuchung, wg, hgb, zr.Beginn, zr.Ende,
                                                                                       anschaffungZr, ref artAbschreibung,
@@ -470,19 +473,19 @@ namespace Vallalia.Anlag.Lib
 
                     // The call only fills artAbschreibung and abgeschriebeneMonate. The amount is
                     // set to zero right after.
-                    if (hgb.Folgejahre == ArtenAfa.BerechnungDegressiv)
+                    if (hgb.Folgejahre == ArtenAfa.Degressiv)
                     {
                         newAfaBuchung.AfaLaufend = Degressiv.GetAbschreibung(afaBuchung, newAfaBuchung, wg, hgb, zr.Beginn, zr.Ende,
                                                                                       anschaffungZr, ref artAbschreibung,
                                                                                       ref abgeschriebeneMonate);
                     }
-                    else if (hgb.Folgejahre == ArtenAfa.GWG)
+                    else if (hgb.Folgejahre == ArtenAfa.Linear)
                     {
                         newAfaBuchung.AfaLaufend = Linear.GetAbschreibung(afaBuchung, newAfaBuchung, wg, hgb, zr.Beginn, zr.Ende,
                                                                             anschaffungZr, ref artAbschreibung,
                                                                             ref abgeschriebeneMonate);
                     }
-                    else if (hgb.Folgejahre == ArtenAfa.Leistung)
+                    else if (hgb.Folgejahre == ArtenAfa.WechselDegLin)
                     {
                         newAfaBuchung.AfaLaufend = DegressivLinear.GetAbschreibung(afaBuchung, newAfaBuchung, wg, hgb, zr.Beginn, zr.Ende,
                                                                                       anschaffungZr, ref artAbschreibung,
@@ -549,19 +552,19 @@ namespace Vallalia.Anlag.Lib
                         newAfaBuchung.RestbuchwertBeginnWj = afaBuchung.BuchwertAktuell;
                     }
 
-                    if (hgb.Folgejahre == ArtenAfa.BerechnungDegressiv)
+                    if (hgb.Folgejahre == ArtenAfa.Degressiv)
                     {
                         newAfaBuchung.AfaLaufend = Degressiv.GetAbschreibung(afaBuchung, newAfaBuchung, wg, hgb, zr.Beginn, zr.Ende,
                                                                                       anschaffungZr, ref artAbschreibung,
                                                                                       ref abgeschriebeneMonate);
                     }
-                    else if (hgb.Folgejahre == ArtenAfa.GWG)
+                    else if (hgb.Folgejahre == ArtenAfa.Linear)
                     {
                         newAfaBuchung.AfaLaufend = Linear.GetAbschreibung(afaBuchung, newAfaBuchung, wg, hgb, zr.Beginn, zr.Ende,
                                                                             anschaffungZr, ref artAbschreibung,
                                                                             ref abgeschriebeneMonate);
                     }
-                    else if (hgb.Folgejahre == ArtenAfa.Leistung)
+                    else if (hgb.Folgejahre == ArtenAfa.WechselDegLin)
                     {
                         newAfaBuchung.AfaLaufend = DegressivLinear.GetAbschreibung(afaBuchung, newAfaBuchung, wg, hgb, zr.Beginn, zr.Ende,
                                                                                       anschaffungZr, ref artAbschreibung,

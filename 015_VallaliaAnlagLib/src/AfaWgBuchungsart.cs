@@ -52,10 +52,13 @@ namespace Vallalia.Rechnungswesen
         IstAbschreibung,
         ErhoehungAnschaffungskosten,
         MinderungAHKUmbuchungAfa,
-        Abgang2,
-        VorjahresAfa,
-        EigenerWertAnkauf,
-        Beginnafabettrag,
+        // Degressiv names the kinds of Linear's "after a depreciation" case (its GetLetzteAbschreibungsbuchung
+        // mirrors Linear's member by member): without them the declining balance found no earlier depreciation
+        // and gave 0 for every year after the acquisition year
+        Abgang2 = Abschreibung,
+        VorjahresAfa = Sofortabschreibung,
+        EigenerWertAnkauf = Gebaeude_Abschreibung,
+        Beginnafabettrag = 45,
         Sofortabschreibung,
         AbgangVoll,
         Restzahlung,

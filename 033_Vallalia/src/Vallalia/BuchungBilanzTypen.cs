@@ -29,7 +29,7 @@ namespace Vallalia
         Buchungssatz = 14, // guess: appended for 015 AfaBuchungBilanzFibuManager.7.cs
         HB1 = 15, // guess: appended for 015 AfaVollstaendigkeitsChecker.cs
         HB2 = 16, // guess: appended for 015 AfaVollstaendigkeitsChecker.cs
-        Halboffen = 17, // guess: appended for 015 AfaBuchungBilanzManager.2.cs
+        [Browsable(false)] Halboffen = Handelsbilanz, // 015 AfaBuchungBilanzManager.2.cs posts the HB year-end AfA as Halboffen, the run loads it as Handelsbilanz
         Haupt = 18, // guess: appended for 015 AfaBuchungBilanzFibuManager.cs
         HgBHb = 19, // guess: appended for 015 AfaEBilanzAnlagespiegel.cs
         JvzAU = 20, // guess: appended for 015 AbschreibungsListenManager.cs

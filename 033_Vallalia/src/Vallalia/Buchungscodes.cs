@@ -24,7 +24,7 @@ namespace Vallalia
 		Fibu = 13,
 		Sonstiges = 14,
 		Anlageeinkauf = 15,
-		Buchung1 = 16,
+		Buchung1 = AfA, // 015 AfaBuchungBilanzManager.2.cs posts the year-end AfA as Buchung1 (code 1)
 		Eroeffnungsbuchung = 17,
 		Abschreibung = 18,
 		ErtragssteuerFiktiv = 19,
@@ -55,7 +55,7 @@ namespace Vallalia
 		TeilbuchungAbwKonto = 44,
 		SteuerabgrenzungEinbuchung = 45,
 		SteuerabgrenzungAusbuchung = 46,
-		Anschaffungskosten = 47,
+		Anschaffungskosten = AfA, // 015 AfaBuchungBilanzManager.cs loads the year-end AfA postings (BuchenMinderungRBWHb there reads them as AfA)
 		AbschreibungGeringwertigeWG = 48,
 		AbschreibungSonderabschreibung = 49,
 		Normal = 50,
@@ -93,7 +93,7 @@ namespace Vallalia
 		Geschaeftsvorfall = 82,
 		sonstige = 83,
 		BilanzAfANormal = 84,
-		Buchung11 = 85,
+		Buchung11 = AbschreibungSonderabschreibung, // 015 AfaBuchungBilanzManager.2.cs posts the special AfA as Buchung11, the run loads it as AbschreibungSonderabschreibung
 		Zinsen = 86,
 		Buchung15 = 87,
 		BilanzUmbuchung = 88,

@@ -9,8 +9,8 @@ using Xunit;
 namespace Vallalia.Tests.Anlag
 {
     /// <summary>
-    /// The year-end depreciation posting of 015's AfaBuchungBilanzManager.GenerateAbschreibung and a full disposal through
-    /// AfaCalculator.BuchenAbschreibung, against the PostgreSQL
+    /// The year-end depreciation posting of 015's AfaBuchungBilanzManager.GenerateAbschreibung (one year, declining balance
+    /// year after year, a second run) and a full disposal through AfaCalculator.BuchenAbschreibung, against the PostgreSQL
     /// server that VALLALIA_TEST_PG names (a database of its own; without the variable the test does nothing).
     /// </summary>
     public sealed class AfaBuchungBilanzManagerTests : IDisposable
@@ -90,7 +90,7 @@ namespace Vallalia.Tests.Anlag
         }
 
         [Fact]
-        public void AFullDisposalLeavesNoBookValueAndMovesTheRestToTheDisposal()
+        public void AFullDisposalDepreciatesTheMonthsBeforeItAndMovesTheRestToTheDisposal()
         {
             if (adminConnectionString == null)
                 return;
@@ -107,19 +107,72 @@ namespace Vallalia.Tests.Anlag
                 var abgang = new AfaAccessFibuBuchung { AfaWgBuchungsart = AfaWgBuchungsart.Vollabgang, BuchungHbSb = BetrachtungBilanz.Handelsbilanz, Datum = new DateTime(2026, 9, 30), NettoBetrag = 9000m, ErfText = "Verkauf Regal" };
                 AfaCalculator.BuchenAbschreibung(pool, mandant, positionen, wg, abgang);
 
-                // the whole cost leaves; with no depreciation booked this year the book value of 12,000 goes out as the rest
+                // the whole cost leaves; April to August are depreciated (5 x 200, the month of the disposal not included),
+                // the book value of 11,000 left goes out as the rest
                 var b = Assert.Single(pool.GetManager<AfaBuchungManager>().LoadList(new long[0]).Values, x => x.AfaBuchungsart == AfaWgBuchungsart.Vollabgang);
                 Assert.Equal(new DateTime(2026, 9, 30), b.Buchungsdatum);
                 Assert.Equal(12000m, b.Abgang);
+                Assert.Equal(1000m, b.AfaLaufend);
                 Assert.Equal(0m, b.BuchwertAktuell);
-                Assert.Equal(12000m, b.AbgangRestbuchwert);
+                Assert.Equal(11000m, b.AbgangRestbuchwert);
                 Assert.Equal(9000m, b.AufwandErtrag);
                 Assert.Equal(wg.Id, abgang.WgId);
             }
         }
 
-        // the client with fiscal year 2026 and one asset bought on 15.04.2026 for 12,000, linear over 60 months (HGB)
-        private static (DrariRia.Mandant, DrariRia.Wirtschaftsjahr, AfaMandant, AfaWirtschaftsgut, Steuerschluessel, long, long) CreateAsset(ManagerPool pool)
+        [Fact]
+        public void DecliningBalanceRunsYearAfterYearOnTheBookValueThePreviousRunLeft()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            var server = new NpgsqlConnectionStringBuilder(adminConnectionString);
+            using (var con = new VallaliaDbConnection(server.Host, server.Port, server.Username, server.Password ?? string.Empty, database))
+            using (var pool = new ManagerPool("W:", con))
+            {
+                // 10 years, 2.5 times the straight-line 10 % capped at 25 %, fiscal years 2026 to 2028
+                var hgb = new AfaBerechnungHGB { ErstesJahr = AfaErstesJahr.Zeitanteilig, Abschreibungsdauer = 120, Folgejahre = ArtenAfa.Degressiv, Satz = 2.5m, DegAfaMaxProzent = 25m };
+                var (_, _, mandant, _, _, _, _) = CreateAsset(pool, hgb, 3);
+
+                // each year's run books before the next one reads its book value
+                for (int jahr = 2026; jahr <= 2028; jahr++)
+                {
+                    mandant.SetAktuellesWirtschafsjahr(new DateTime(jahr, 12, 31));
+                    pool.GetManager<AfaBuchungBilanzManager>().GenerateAbschreibung("W:", mandant, 3, new DateTime(jahr, 12, 31), null, null);
+                }
+
+                // 25 % of 12,000 for April to December, then 25 % of 9,750 and of 7,312
+                var afa = pool.GetManager<AfaBuchungManager>().LoadList(new long[0]).Values.Where(b => b.AfaBuchungsart == AfaWgBuchungsart.Abschreibung).OrderBy(b => b.Buchungsdatum).ToList();
+                Assert.Equal(new[] { 2250m, 2438m, 1828m }, afa.Select(b => b.AfaLaufend));
+                Assert.Equal(new[] { 9750m, 7312m, 5484m }, afa.Select(b => b.BuchwertAktuell));
+                Assert.Equal(new[] { 2250m, 2438m, 1828m }, pool.GetManager<BuchungBilanzBaseManager>().LoadList(new long[0]).Values.OrderBy(b => b.Belegdatum).Select(b => b.Betrag));
+            }
+        }
+
+        [Fact]
+        public void ASecondRunForTheSameYearReplacesItsPostingInsteadOfAddingOne()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            var server = new NpgsqlConnectionStringBuilder(adminConnectionString);
+            using (var con = new VallaliaDbConnection(server.Host, server.Port, server.Username, server.Password ?? string.Empty, database))
+            using (var pool = new ManagerPool("W:", con))
+            {
+                var (_, _, mandant, _, _, _, _) = CreateAsset(pool);
+
+                pool.GetManager<AfaBuchungBilanzManager>().GenerateAbschreibung("W:", mandant, 3, new DateTime(2026, 12, 31), null, null);
+                decimal[] r = pool.GetManager<AfaBuchungBilanzManager>().GenerateAbschreibung("W:", mandant, 3, new DateTime(2026, 12, 31), null, null);
+
+                // the run loads the year's postings back by their type and code and drops the one it does not book again
+                Assert.Equal(1800m, r[0]);
+                Assert.Equal(1800m, Assert.Single(pool.GetManager<BuchungBilanzBaseManager>().LoadList(new long[0]).Values).Betrag);
+            }
+        }
+
+        // the client with fiscal years from 2026 and one asset bought on 15.04.2026 for 12,000, by default linear over
+        // 60 months (HGB)
+        private static (DrariRia.Mandant, DrariRia.Wirtschaftsjahr, AfaMandant, AfaWirtschaftsgut, Steuerschluessel, long, long) CreateAsset(ManagerPool pool, AfaBerechnungHGB hgb = null, int jahre = 1)
         {
             CreateTables(pool);
             // tax key 99 of the program's own archive, with its data since 2000
@@ -131,16 +184,17 @@ namespace Vallalia.Tests.Anlag
             // AHK reduction 4860
             var plan = new Kontenplan { Nummer = 3, Bezeichnung = "SKR 03" };
             pool.GetManager<KontenplanManager>().SaveKontenplan(plan);
-            var wj = new DrariRia.Wirtschaftsjahr { KontenplanId = plan.Id, Beginndatum = new DateTime(2026, 1, 1), Endedatum = new DateTime(2026, 12, 31), Status = WirtschaftsjahrStatus.Aktuell };
+            var wjs = Enumerable.Range(2026, jahre).Select(j => new DrariRia.Wirtschaftsjahr { KontenplanId = plan.Id, Beginndatum = new DateTime(j, 1, 1), Endedatum = new DateTime(j, 12, 31), Status = WirtschaftsjahrStatus.Aktuell }).ToList();
+            var wj = wjs[0];
             var stamm = new DrariRia.Mandant { Nummer = 1001, Bezeichnung = "Müller GmbH", Person = new DrariRia.JuristischePerson() };
-            stamm.Wirtschaftsjahre.Add(wj);
+            wjs.ForEach(stamm.Wirtschaftsjahre.Add);
             stamm.WirtschaftsjahreLoaded = true;
             pool.GetManager<DrariRia.MandantManager>().SaveMandant(stamm);
             pool.GetManager<SachkontenManager>().SaveSachkonten(new[] { "0490", "4830", "4850", "4860" }.Select(n => Archivkonto(plan, n)).ToArray());
             pool.GetManager<SachkontenManager>().ImportSachkontenMandant(stamm.Id);
 
             var mandant = new AfaMandant { Id = stamm.Id };
-            mandant.AddAfaZeitraum(new AfaZeitraum(wj, false, false, false, false, false), false);
+            wjs.ForEach(w => mandant.AddAfaZeitraum(new AfaZeitraum(w, false, false, false, false, false), false));
             mandant.SetAktuellesWirtschafsjahr(new DateTime(2026, 12, 31));
             pool.GetManager<AfaMandantManager>().LoadMandantenSachkonten(mandant);
             long anlage = KontoId(mandant, "0490"), afaKonto = KontoId(mandant, "4830");
@@ -150,7 +204,7 @@ namespace Vallalia.Tests.Anlag
 
             // linear over 60 months (HGB), time-proportional in the first year
             DateTime von = new DateTime(2000, 1, 1), bis = new DateTime(2099, 12, 31);
-            var hgb = new AfaBerechnungHGB { ErstesJahr = AfaErstesJahr.Zeitanteilig, Abschreibungsdauer = 60, Folgejahre = ArtenAfa.Linear };
+            hgb = hgb ?? new AfaBerechnungHGB { ErstesJahr = AfaErstesJahr.Zeitanteilig, Abschreibungsdauer = 60, Folgejahre = ArtenAfa.Linear };
             pool.GetManager<AfaBerechnungHGBManager>().InsertNew(hgb);
             var gueltigkeit = new AfaArtGueltigkeit { AfaArtGueltigVon = von, AfaArtGueltigBis = bis, BerechnungHGB = hgb };
             pool.GetManager<AfaArtGueltigkeitManager>().InsertNew(gueltigkeit);
@@ -167,10 +221,10 @@ namespace Vallalia.Tests.Anlag
             var konto = new AfaWgKonto { Kontonummer = 490, SachkontoId = anlage };
             pool.GetManager<WgKontoManager>().InsertNew(konto);
             pool.GetManager<AfaPositionenManager>().AddWgKonten(von, bis, pos.Id, konto.Id);
-            var wg = new AfaWirtschaftsgut { AfaArtHGBId = art.Id, ErinnerungswertHGB = AfaErinnerungswert.man1Eur, Nummer = 1, Bezeichnung = "Regal", AfaMonateHGB = 60, BeginnAbschreibung = new DateTime(2026, 4, 15), Anschaffungsdatum = new DateTime(2026, 4, 15) };
+            var wg = new AfaWirtschaftsgut { AfaArtHGBId = art.Id, ErinnerungswertHGB = AfaErinnerungswert.man1Eur, Nummer = 1, Bezeichnung = "Regal", AfaMonateHGB = hgb.Abschreibungsdauer, BeginnAbschreibung = new DateTime(2026, 4, 15), Anschaffungsdatum = new DateTime(2026, 4, 15) };
             pool.GetManager<AfaWirtschaftsgutManager>().InsertNew(wg);
             pool.GetManager<WgKontoManager>().AddWgListe(von, bis, konto.Id, wg.Id);
-            pool.GetManager<AfaBuchungManager>().InsertNew(new AfaBuchung { WirtschaftsgutId = wg.Id, AfaBuchungsart = AfaWgBuchungsart.Anschaffung, Buchungsdatum = new DateTime(2026, 4, 15), AHK = 12000m, BuchwertAktuell = 12000m, MonateRestnutzung = 60 });
+            pool.GetManager<AfaBuchungManager>().InsertNew(new AfaBuchung { WirtschaftsgutId = wg.Id, AfaBuchungsart = AfaWgBuchungsart.Anschaffung, Buchungsdatum = new DateTime(2026, 4, 15), AHK = 12000m, AHKUrspruenglich = 12000m, BuchwertAktuell = 12000m, MonateRestnutzung = hgb.Abschreibungsdauer });
             return (stamm, wj, mandant, wg, sts99, anlage, afaKonto);
         }
 
@@ -215,6 +269,7 @@ namespace Vallalia.Tests.Anlag
             pool.GetManager<BuchungBilanzZusatzBetrManager>().LoadList(new long[0]);
             pool.GetManager<KontenAbstimmungManager>().LoadList(new long[0]);
             pool.GetManager<BuchungBilanzDokumentManager>().LoadList(new long[0]);
+            pool.GetManager<Vallalia.Kanzlei.DokumentManager>().LoadList(new long[0]);
             pool.GetManager<BuchungMultiBaseManager>().LoadList(new long[0]);
             pool.GetManager<GliederungKontoKommentarManager>().LoadList(new long[0]);
             pool.GetManager<UStVAMinderungenManager>().LoadList(new long[0]);
