@@ -475,7 +475,7 @@ namespace Vallalia.Anlag.Lib
                                 abscheibungshb.Buchungsherkunft = Buchungsarten.AfaAnlageBerechnet;
                         }
                         // Records of type OhneAfa are never linked.
-                        if (abscheibungshb != null && abscheibungshb.Abschreibungsart != ArtenAfa.Keine)
+                        if (abscheibungshb != null && abscheibungshb.Abschreibungsart != ArtenAfa.OhneAfa)
                         {
                             abscheibungshb.Erfassungsnummer = (int)buchungbilanz.Nummer;
                             abscheibungshb.BilanzBuchung = buchungbilanz;
@@ -534,7 +534,7 @@ namespace Vallalia.Anlag.Lib
                                 if (afaSb != null)
                                     afaSb.Buchungsherkunft = Buchungsarten.AfaAnlageBerechnetSteuer;
                             }
-                            if (afaSb != null && afaSb.Abschreibungsart != ArtenAfa.Keine)
+                            if (afaSb != null && afaSb.Abschreibungsart != ArtenAfa.OhneAfa)
                             {
                                 afaSb.Erfassungsnummer = (int)buchungbilanz.Nummer;
                                 afaSb.BilanzBuchung = buchungbilanz;
@@ -568,7 +568,7 @@ namespace Vallalia.Anlag.Lib
                             if (abscheibungshb != null)
                                 abscheibungshb.Buchungsherkunft = Buchungsarten.AfaAnlageBerechnet;
                         }
-                        if (abscheibungshb != null && abscheibungshb.Abschreibungsart != ArtenAfa.Keine)
+                        if (abscheibungshb != null && abscheibungshb.Abschreibungsart != ArtenAfa.OhneAfa)
                         {
                             abscheibungshb.Erfassungsnummer = (int)buchungbilanz.Nummer;
                             abscheibungshb.BilanzBuchung = buchungbilanz;
@@ -610,7 +610,7 @@ namespace Vallalia.Anlag.Lib
                                 if (afaSb != null)
                                     afaSb.Buchungsherkunft = Buchungsarten.AfaAnlageBerechnetSteuer;
                             }
-                            if (afaSb != null && afaSb.Abschreibungsart != ArtenAfa.Keine)
+                            if (afaSb != null && afaSb.Abschreibungsart != ArtenAfa.OhneAfa)
                             {
                                 afaSb.BilanzBuchung = buchungbilanz;
                                 afaSb.Erfassungsnummer = (int)buchungbilanz.Nummer;

@@ -340,6 +340,7 @@ namespace Vallalia {
         tatsandschAbschreibung = 55, // guess: appended for 015 Abschreibung.23.cs
         PolErmittelt = 56, // guess: appended for 015 AfaExportManager.cs
         UeberprueftNachModernisierung = 57, // guess: appended for 015 Abschreibung.26.cs
+        OhneAfa = 58, // guess: 015 AfaBuchungBilanzManager.9.cs links a year's AfA to its posting unless it is OhneAfa; it was pointed at Keine, which Linear sets on every amount, so no straight-line AfA was linked
     }
     
     /// <summary>

@@ -164,9 +164,11 @@ namespace Vallalia.Tests.Anlag
                 pool.GetManager<AfaBuchungBilanzManager>().GenerateAbschreibung("W:", mandant, 3, new DateTime(2026, 12, 31), null, null);
                 decimal[] r = pool.GetManager<AfaBuchungBilanzManager>().GenerateAbschreibung("W:", mandant, 3, new DateTime(2026, 12, 31), null, null);
 
-                // the run loads the year's postings back by their type and code and drops the one it does not book again
+                // the year's AfA is linked to its posting, which the run loads back by its type and code and books again
                 Assert.Equal(1800m, r[0]);
-                Assert.Equal(1800m, Assert.Single(pool.GetManager<BuchungBilanzBaseManager>().LoadList(new long[0]).Values).Betrag);
+                var buchung = Assert.Single(pool.GetManager<BuchungBilanzBaseManager>().LoadList(new long[0]).Values);
+                Assert.Equal(1800m, buchung.Betrag);
+                Assert.Contains(pool.GetManager<AfaBuchungManager>().LoadList(new long[0]).Values, b => b.AfaLaufend == 1800m && b.BilanzBuchungId == buchung.Id);
             }
         }
 
