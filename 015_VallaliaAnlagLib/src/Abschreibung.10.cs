@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Windows.Forms;
@@ -238,12 +239,23 @@ namespace Vallalia.Anlag.Lib
             AfaZeitraum zr = afaMandant.ZeitraumCollection.GetZeitraumByDate(fibuBuchung.Datum);
             AfaBuchung anschaffung = wg.AnschaffungsbuchungHb;
             AfaZeitraum anschaffungZr = anschaffung == null ? zr : afaMandant.ZeitraumCollection.GetZeitraumByDate(anschaffung.Buchungsdatum);
+            AfaAfaBuchungManager buchMgr = pool.GetManager<AfaAfaBuchungManager>();
+
+            // Eine Korrektur (IsKorrektur mit der Erfassungsnummer der gebuchten Anlagebuchung) ersetzt diese Buchung,
+            // statt eine zweite daneben zu stellen; wie die Korrektur eines Vollabgangs ohne Gültigkeit.
+            AfaBuchung korrigiert = fibuBuchung.IsKorrektur ? wg.BuchungHbCollection.FindAfaBuchung((int)fibuBuchung.Erfassungsnummer, fibuBuchung.BuchungsArt) : null;
+            if (korrigiert != null)
+            {
+                korrigiert.Geloescht = true;
+                buchMgr.RemoveExisting(korrigiert);
+                wg.RefreshAfaBuchungenHb(wg.BuchungHbCollection.Cast<AfaBuchung>().Where(b => b != korrigiert).ToList());
+            }
+
             AfaBuchung basis = wg.LetzteBuchungHb(fibuBuchung.Datum);
             wg.TemporaereBasisbuchungHb = basis == null ? null : GetBasisbuchungHb(basis, wg);
 
             CreateAfaBuchung(basis, zr, anschaffungZr, anschaffung);
 
-            AfaAfaBuchungManager buchMgr = pool.GetManager<AfaAfaBuchungManager>();
             UpdateAnlagBuchungen(wg, zr, anschaffungZr, buchMgr);
 
             short ba = 1;

@@ -164,11 +164,14 @@ namespace Vallalia.Tests.Anlag
                 pool.GetManager<AfaBuchungBilanzManager>().GenerateAbschreibung("W:", mandant, 3, new DateTime(2026, 12, 31), null, null);
                 decimal[] r = pool.GetManager<AfaBuchungBilanzManager>().GenerateAbschreibung("W:", mandant, 3, new DateTime(2026, 12, 31), null, null);
 
-                // the year's AfA is linked to its posting, which the run loads back by its type and code and books again
+                // the run finds the year's AfA by its origin and corrects it, and loads its posting back by type and code:
+                // one of each, linked
                 Assert.Equal(1800m, r[0]);
                 var buchung = Assert.Single(pool.GetManager<BuchungBilanzBaseManager>().LoadList(new long[0]).Values);
                 Assert.Equal(1800m, buchung.Betrag);
-                Assert.Contains(pool.GetManager<AfaBuchungManager>().LoadList(new long[0]).Values, b => b.AfaLaufend == 1800m && b.BilanzBuchungId == buchung.Id);
+                var afa = Assert.Single(pool.GetManager<AfaBuchungManager>().LoadList(new long[0]).Values, b => b.AfaBuchungsart == AfaWgBuchungsart.Abschreibung);
+                Assert.Equal(1800m, afa.AfaLaufend);
+                Assert.Equal(buchung.Id, afa.BilanzBuchungId);
             }
         }
 
