@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Vallalia.Kanzlei.Text.Tx20.Dialogs;
-using Vallalia.Kanzlei.Text.Tx20.Properties;
+using Vallalia.Kanzlei.Properties;
 using TXTextControl;
 
 using TXSpellControl = TXTextControl.Proofing.TXSpellChecker;
@@ -401,7 +401,7 @@ namespace Vallalia.Kanzlei.Text.Tx20
             }
             // The dialog is owned by the form that contains the control, and that form may be
             // null.
-            Vallalia.Kanzlei.Text.Tx20.Dialogs.HyperLink.ShowDialog(this.TextControl.FindForm(), textControl);
+            Vallalia.Kanzlei.Text.Dialogs.HyperLink.ShowDialog(this.TextControl.FindForm(), textControl);
         }
 
         private void tableFormatItem_Click(object sender, EventArgs e)

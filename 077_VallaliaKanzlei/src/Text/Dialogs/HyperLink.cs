@@ -6,7 +6,7 @@ namespace Vallalia.Kanzlei.Text.Dialogs
 {
 	/// <summary>
 	/// Fügt an der Einfügemarke eine Internet- oder Mail-Adresse ein (der Editor zeigt sie als Link). Geschrieben nach
-	/// dem Aufrufer (VallaliaTextContextMenu, TxtMainMenu); der Dialog liegt im ersten Stand nicht vor.
+	/// den Aufrufern (VallaliaTextContextMenu, TxtMainMenu, Tx20 ContextMenuEx); der Dialog liegt im ersten Stand nicht vor.
 	/// </summary>
 	public class HyperLink : Form
 	{
@@ -43,7 +43,7 @@ namespace Vallalia.Kanzlei.Text.Dialogs
 		/// <summary>
 		/// Fragt die Adresse ab (vorbelegt mit dem markierten Text) und ersetzt die Markierung durch sie.
 		/// </summary>
-		public static void ShowDialog(IWin32Window owner, VallaliaTextControl textControl)
+		public static void ShowDialog(IWin32Window owner, TXTextControl.TextControl textControl)
 		{
 			if (textControl == null)
 				throw new ArgumentNullException(nameof(textControl));
