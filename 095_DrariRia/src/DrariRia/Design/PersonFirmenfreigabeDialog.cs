@@ -332,7 +332,7 @@ namespace DrariRia.Design
                 firmenGrid.Enabled = false;
 
                 await _viewModel.GetPersonZuordnungAsync();
-                relationsControl.DisplayRelation(_viewModel.RootRelation, null, _viewModel.Firmen, new List<RelationTyp>() {RelationTyp.Person, RelationTyp.Kontakt});
+                relationsControl.DisplayRelation(_viewModel.RootRelation, null, _viewModel.Firmen, new List<RelationTyp>() {RelationTyp.PersonToPerson, RelationTyp.MandantToPerson});
             }
             catch (Exception ex)
             {

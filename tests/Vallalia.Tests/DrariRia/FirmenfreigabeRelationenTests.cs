@@ -1,0 +1,107 @@
+using System;
+using System.Linq;
+using DrariRia;
+using DrariRia.Firmenfreigabe;
+using Npgsql;
+using Vallalia;
+using Vallalia.Data;
+using Xunit;
+
+namespace Vallalia.Tests.DrariRiaParts
+{
+    /// <summary>
+    /// The company release of a person (PersonFirmenfreigabeDialog, ImportinformationenViewModel): RelationsManager builds
+    /// the person's relation graph, the root relation works out the tasks and FirmReleaseTasksManager carries them out,
+    /// against the PostgreSQL server that VALLALIA_TEST_PG names.
+    /// </summary>
+    public sealed class FirmenfreigabeRelationenTests : IDisposable
+    {
+        private readonly string adminConnectionString = Environment.GetEnvironmentVariable("VALLALIA_TEST_PG");
+        private readonly string database = "vallalia_ff_" + Guid.NewGuid().ToString("N").Substring(0, 12);
+
+        public FirmenfreigabeRelationenTests()
+        {
+            if (adminConnectionString != null)
+                Execute("CREATE DATABASE " + database);
+        }
+
+        [Fact]
+        public void AReleaseOfAPersonReachesItsRelatedPersonAndItsClient()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            var haupt = new Firma { Nummer = 1, Bezeichnung = "Hauptsitz" };
+            var filiale = new Firma { Nummer = 2, Bezeichnung = "Filiale" };
+            var person = new NatuerlichePerson();
+            var berater = new JuristischePerson();
+            var mandant = new Mandant { Nummer = 4711 };
+            using (VallaliaDbConnection con = Open())
+            using (var pool = new ManagerPool("W:", con))
+            {
+                pool.GetManager<FirmaManager>().Save(haupt);
+                pool.GetManager<FirmaManager>().Save(filiale);
+                PersonManager personen = pool.GetManager<PersonManager>();
+                personen.SavePerson(person);
+                personen.SavePerson(berater);
+                var art = new Beziehungsart { Bezeichnung = "Steuerberater" };
+                pool.GetManager<BeziehungsartManager>().Save(art);
+                var beziehung = new Beziehung { Art = art, Person = berater };
+                pool.GetManager<BeziehungManager>().InsertNew(beziehung);
+                personen.AddBeziehungen(DateTime.MinValue, DateTime.MaxValue, person.Id, beziehung.Id);
+                mandant.PersonId = person.Id;
+                pool.GetManager<MandantManager>().Save(mandant);
+                pool.GetManager<PersonFirmenManager>().Save(new PersonFirmen { PersonId = person.Id, FirmaId = haupt.Id, Aktiv = true });
+                pool.GetManager<MandantFirmenManager>().Save(new MandantFirmen { MandantId = mandant.Id, FirmaId = haupt.Id, Aktiv = true });
+            }
+
+            using (VallaliaDbConnection con = Open())
+            using (var pool = new ManagerPool("W:", con))
+            {
+                Relation root = RelationsManager.LoadRelationsFromPersonId(pool, person.Id);
+                Assert.True(root.IsRoot);
+                Assert.Equal(FirmReleaseStatus.Local, root.HasFirmaIdAlrdyFirmsRelease(haupt.Id));
+                Relation zumBerater = root.GetPersonRelations().Single(r => r.Typ == RelationTyp.PersonToPerson);
+                Assert.Equal(berater.Id, zumBerater.PersonId);
+                Assert.Equal("Steuerberater", zumBerater.RelationsBezeichnung);
+                Relation zumMandanten = root.GetPersonRelations().Single(r => r.Typ == RelationTyp.PersonToMandant);
+                Assert.Equal(4711, zumMandanten.Mandant.Nummer);
+                // The client leads back to its person, the root.
+                Assert.Equal(person.Id, zumMandanten.GetMandantRelations().Single().PersonId);
+
+                // Released to the branch only: the related adviser gets it, the head office is taken from the client.
+                FirmReleaseTasks tasks = root.DetermineFirmsRelease(new[] { filiale.Id });
+                pool.GetManager<FirmReleaseTasksManager>().ExecuteTasks(tasks);
+
+                Assert.Equal(new[] { filiale.Id }, pool.GetManager<PersonFirmenManager>().LoadByPerson(berater.Id).Where(f => f.Aktiv).Select(f => f.FirmaId).ToArray());
+                Assert.Equal(new[] { filiale.Id }, pool.GetManager<PersonFirmenManager>().LoadByPerson(person.Id).Where(f => f.Aktiv).Select(f => f.FirmaId).ToArray());
+                Assert.Empty(pool.GetManager<MandantFirmenManager>().LoadByMandant(mandant.Id).Where(f => f.Aktiv));
+            }
+        }
+
+        private VallaliaDbConnection Open()
+        {
+            var server = new NpgsqlConnectionStringBuilder(adminConnectionString);
+            return new VallaliaDbConnection(server.Host, server.Port, server.Username, server.Password ?? string.Empty, database);
+        }
+
+        public void Dispose()
+        {
+            if (adminConnectionString != null)
+            {
+                NpgsqlConnection.ClearAllPools();
+                Execute("DROP DATABASE IF EXISTS " + database + " WITH (FORCE)");
+            }
+        }
+
+        private void Execute(string sql)
+        {
+            using (var con = new NpgsqlConnection(adminConnectionString))
+            {
+                con.Open();
+                using (var cmd = new NpgsqlCommand(sql, con))
+                    cmd.ExecuteNonQuery();
+            }
+        }
+    }
+}
