@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using Vallalia;
 using System.Linq;
@@ -63,6 +64,34 @@ namespace DrariRia
         public AdresseToPerson Load(string adresscode, long importFirmaId)
         {
             return LoadWhere("adresscode = @adresscode AND importfirmaid = @importfirmaid", adresscode, importFirmaId).Values.OrderBy(a => a.Id).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// Ob ein anderer (nicht gelöschter) Datensatz als der mit <paramref name="eigeneId"/> den Adresscode in der Standardfirma
+        /// verwendet.
+        /// </summary>
+        public bool AdresscodeExistsInStandardFirma(string adresscode, long eigeneId)
+        {
+            return LoadWhere("adresscode = @adresscode AND importfirmaid = @importfirmaid AND id <> @id", adresscode, Pool.StandardFirmaId, eigeneId).Count > 0;
+        }
+
+        /// <summary>Lädt die Person der Verknüpfung; ist sie schon geladen, nur mit <paramref name="reload"/> erneut.</summary>
+        public void LoadPerson(AdresseToPerson adresseToPerson, bool reload)
+        {
+            if (adresseToPerson == null)
+                throw new ArgumentNullException(nameof(adresseToPerson));
+            if (adresseToPerson.PersonLoaded && !reload)
+                return;
+            bool changed = adresseToPerson.Changed;
+            adresseToPerson.Person = adresseToPerson.PersonId == 0 ? null : GetManager<PersonManager>().LoadPerson(adresseToPerson.PersonId);
+            adresseToPerson.PersonLoaded = true;
+            adresseToPerson.Changed = changed;
+        }
+
+        /// <summary>Löscht die Verknüpfung mit der Id endgültig (nicht nur als gelöscht markiert).</summary>
+        public void RemoveForever(long id)
+        {
+            VallaliaDataConnector.ExecuteNonQuery(Connection, "DELETE FROM " + TableName + " WHERE id = @id", id);
         }
     }
 }

@@ -132,6 +132,18 @@ namespace DrariRia
                     GueltigBis = daten.GueltigBis,
                 });
         }
+
+        /// <summary>Ordnet der Person die Daten mit der Id für den Zeitraum zu; gibt die Id der Zuordnung zurück.</summary>
+        public long SetDaten(DateTime gueltigAb, DateTime gueltigBis, long personId, long datenId)
+        {
+            return PersonManager.SaveZuordnung(Connection, ZuordnungTable, PersonColumn, new PersonManager.DatenZuordnung
+            {
+                PersonId = personId,
+                DatenId = datenId,
+                GueltigAb = gueltigAb,
+                GueltigBis = gueltigBis,
+            });
+        }
     
         /// <summary>
         /// Lädt alle Daten zum Stichtag der Person (jede Zuordnung mit ihrem Zeitraum), nach Beginn sortiert.

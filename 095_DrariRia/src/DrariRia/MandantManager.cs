@@ -160,6 +160,38 @@ namespace DrariRia
         }
 
         /// <summary>
+        /// Die Id des (nicht gelöschten) Mandanten, der in einer Firma unter der Nummer <paramref name="nummer"/> geführt wird
+        /// (aktive Firmenzuordnung); 0, wenn es keinen gibt (PersonImporter: der Mandant ist schon einer Firma zugeordnet).
+        /// </summary>
+        public long FindMandantWithFirmenzuordnung(int nummer)
+        {
+            foreach (MandantFirmen zuordnung in GetManager<MandantFirmenManager>().LoadByMdNrFirma(nummer).Where(z => z.Aktiv))
+            {
+                if (LoadWhere("id = @id", zuordnung.MandantId).Count > 0)
+                    return zuordnung.MandantId;
+            }
+            return 0;
+        }
+
+        /// <summary>
+        /// Die Id des Mandanten, der aus dem Vorprogramm mit der Nummer <paramref name="vbNummer"/> übernommen wurde; 0, wenn keiner.
+        /// </summary>
+        public long FindMandantImport(int vbNummer)
+        {
+            return GetManager<MandImportManager>().FindVbMdnrInMandImport(vbNummer)?.MandantId ?? 0;
+        }
+
+        /// <summary>
+        /// Die Id des (nicht gelöschten) Mandanten mit der Nummer, der keiner Firma zugeordnet ist; 0, wenn es keinen gibt.
+        /// </summary>
+        public long FindMandantWithoutFirmAssignment(int nummer)
+        {
+            var firmen = GetManager<MandantFirmenManager>();
+            return LoadWhere("nummer = @nummer", nummer).Values.OrderBy(m => m.Id)
+                .Where(m => firmen.LoadByMandant(m.Id).Count == 0).Select(m => m.Id).FirstOrDefault();
+        }
+
+        /// <summary>
         /// Lädt die Person des Mandanten mit ihren Daten, wenn sie noch nicht geladen ist.
         /// </summary>
         public void LoadPerson(Mandant mandant)

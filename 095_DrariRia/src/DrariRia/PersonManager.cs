@@ -674,6 +674,35 @@ namespace DrariRia
             }
         }
 
+        /// <summary>Ordnet der Person die Straßenanschrift mit der Id als Wohnort für den Zeitraum zu (Id der Zuordnung).</summary>
+        public long SetAnschriftWohnort(DateTime gueltigAb, DateTime gueltigBis, long personId, long anschriftId)
+        {
+            return SetAnschrift(nameof(NatuerlichePerson.AnschriftWohnort), gueltigAb, gueltigBis, personId, anschriftId);
+        }
+
+        /// <summary>Ordnet der Person die Straßenanschrift mit der Id als Unternehmensanschrift zu (Id der Zuordnung).</summary>
+        public long SetAnschriftUntern(DateTime gueltigAb, DateTime gueltigBis, long personId, long anschriftId)
+        {
+            return SetAnschrift(nameof(JuristischePerson.AnschriftUntern), gueltigAb, gueltigBis, personId, anschriftId);
+        }
+
+        /// <summary>Ordnet der Person die Postfachanschrift mit der Id zu (Id der Zuordnung).</summary>
+        public long SetAnschriftPostfach(DateTime gueltigAb, DateTime gueltigBis, long personId, long anschriftId)
+        {
+            return SetAnschrift(nameof(Person.AnschriftPostfach), gueltigAb, gueltigBis, personId, anschriftId);
+        }
+
+        private long SetAnschrift(string property, DateTime gueltigAb, DateTime gueltigBis, long personId, long anschriftId)
+        {
+            return SaveZuordnung(Connection, "person" + property.ToLowerInvariant(), "personid", AnschriftColumn, new DatenZuordnung
+            {
+                PersonId = personId,
+                DatenId = anschriftId,
+                GueltigAb = gueltigAb,
+                GueltigBis = gueltigBis,
+            });
+        }
+
         #region Zuordnung der Daten
 
         /// <summary>
@@ -786,6 +815,14 @@ namespace DrariRia
             person.FirmenLoaded = true;
         }
 
+        /// <summary>Speichert die Firmenfreigaben der Person (<see cref="Person.Firmen"/>).</summary>
+        public void SaveFirmen(Person person)
+        {
+            if (person == null)
+                throw new ArgumentNullException(nameof(person));
+            GetManager<PersonFirmenManager>().Save(person);
+        }
+
         /// <summary>
         /// Gibt eine neue Person für die aktive Firma des angemeldeten Sachbearbeiters frei und für jede Firma, die deren
         /// Standardfreigaben aktiv nennen. Ohne angemeldeten Sachbearbeiter bleibt die Liste leer.
@@ -807,6 +844,30 @@ namespace DrariRia
                 person.Firmen.Add(new PersonFirmen { Person = person, Firma = firma, Aktiv = true });
             }
             person.FirmenLoaded = true;
+        }
+
+        /// <summary>
+        /// Lädt die (nicht gelöschten) Mandanten, deren Person sie ist, nach Nummer; sind sie schon geladen, nur mit
+        /// <paramref name="reload"/> erneut.
+        /// </summary>
+        public void LoadMandanten(Person person, bool reload)
+        {
+            if (person == null)
+                throw new ArgumentNullException(nameof(person));
+            if (person.MandantenLoaded && !reload)
+                return;
+            var ids = new List<long>();
+            if (person.Id != 0)
+            {
+                using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(Connection,
+                    "SELECT id FROM mandant WHERE geloescht = FALSE AND personid = @PersonId", person.Id))
+                {
+                    while (reader.Read())
+                        ids.Add(Convert.ToInt64(reader.GetValue(0)));
+                }
+            }
+            person.Mandanten = ids.Count == 0 ? new List<Mandant>() : GetManager<MandantManager>().LoadList(ids).Values.OrderBy(m => m.Nummer).ToList();
+            person.MandantenLoaded = true;
         }
 
         /// <summary>Ob die Person die Person eines (nicht gelöschten) Mandanten ist.</summary>

@@ -100,7 +100,7 @@ namespace Vallalia.Rechnungswesen
         /// Die Personenkonten des Typs (Debitor oder Kreditor) des Mandanten als einfache Konten nach Id;
         /// das Sammelkonto aus den Kontodaten zum <paramref name="stichtag"/>.
         /// </summary>
-        public Dictionary<long, PersonenkontoSimple> LoadPersonenkontenSimpleMandant(long mandantId, KontenTypen typ, DateTime stichtag, System.Threading.CancellationToken cancellationToken)
+        public Dictionary<long, PersonenkontoSimple> LoadPersonenkontenSimpleMandant(long mandantId, KontenTypen typ, DateTime stichtag, System.Threading.CancellationToken cancellationToken = default)
         {
             cancellationToken.ThrowIfCancellationRequested();
             var result = new Dictionary<long, PersonenkontoSimple>();
@@ -207,6 +207,28 @@ namespace Vallalia.Rechnungswesen
                     result.Add(nummer, konto.Id);
             }
             return result;
+        }
+
+        /// <summary>Die Nummern (als Text) der Personenkonten des Mandanten von der Art <paramref name="typ"/>, je Id.</summary>
+        public Dictionary<long, string> LoadNummernMandant(long mandantId, KontenTypen typ)
+        {
+            return LoadWhere("mandantid = @MandantId AND typ = @Typ", mandantId, typ).Values.OrderBy(k => k.Id).ToDictionary(k => k.Id, k => k.Nummer.ToString());
+        }
+
+        /// <summary>Beginn und Ende der Personenkonten des Mandanten von der Art <paramref name="typ"/>, je Id.</summary>
+        public Dictionary<long, KeyValuePair<DateTime, DateTime>> LoadBeginnEndeMandant(long mandantId, KontenTypen typ)
+        {
+            return LoadWhere("mandantid = @MandantId AND typ = @Typ", mandantId, typ).Values
+                .ToDictionary(k => k.Id, k => new KeyValuePair<DateTime, DateTime>(k.BeginnKonto, k.EndeKonto));
+        }
+
+        /// <summary>Speichert die Personenkonten mit ihren Daten (<see cref="SavePersonenkonto"/>).</summary>
+        public void SavePersonenkonten(IEnumerable<Personenkonto> konten)
+        {
+            if (konten == null)
+                throw new ArgumentNullException(nameof(konten));
+            foreach (Personenkonto konto in konten)
+                SavePersonenkonto(konto);
         }
 
         /// <summary>Die Debitoren des Mandanten mit ihren Daten.</summary>

@@ -445,7 +445,7 @@ namespace DrariRia.Design
                     {
                         // Simple rows carry only summary data, so the full account is loaded by id
                         // before it is handed back.
-                        if (mp.GetManager<PersonenkontoManager>().LoadKonten(new[] { pgKonto.PgPersonenkontoSimple.Id }, true).TryGetValue(pgKonto.PgPersonenkontoSimple.Id, out var konto1))
+                        if (mp.GetManager<PersonenkontenManager>().LoadKonten(new[] { pgKonto.PgPersonenkontoSimple.Id }, true).TryGetValue(pgKonto.PgPersonenkontoSimple.Id, out var konto1))
                         {
                             if (konto1 is Personenkonto personenkonto)
                             {
@@ -472,7 +472,7 @@ namespace DrariRia.Design
                         }
                         else if (kontoSelectable.PgPersonenkontoSimple != null)
                         {
-                            if (mp.GetManager<PersonenkontoManager>().LoadKonten(new[] { kontoSelectable.PgPersonenkontoSimple.Id }, true).TryGetValue(kontoSelectable.PgPersonenkontoSimple.Id, out var konto))
+                            if (mp.GetManager<PersonenkontenManager>().LoadKonten(new[] { kontoSelectable.PgPersonenkontoSimple.Id }, true).TryGetValue(kontoSelectable.PgPersonenkontoSimple.Id, out var konto))
                             {
                                 if (konto is Personenkonto personenkonto)
                                 {

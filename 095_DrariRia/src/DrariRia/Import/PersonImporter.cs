@@ -175,7 +175,7 @@ namespace DrariRia.Import
             // kind not listed is not imported.
             _kontaktArten = new Dictionary<string, Kontaktarten>(StringComparer.OrdinalIgnoreCase)
             {
-                { "email", Kontaktarten.Email },
+                { "email", Kontaktarten.EMail },
                 { "fax", Kontaktarten.Fax },
                 { "telefax", Kontaktarten.Fax },
                 { "telefax 1", Kontaktarten.Fax },
@@ -184,10 +184,10 @@ namespace DrariRia.Import
                 { "telefon 2", Kontaktarten.Telefon },
                 { "isdn", Kontaktarten.Telefon },
                 { "analog", Kontaktarten.Telefon },
-                { "handy", Kontaktarten.Mobiltelefon },
-                { "handy 1", Kontaktarten.Mobiltelefon },
-                { "pager", Kontaktarten.Mobiltelefon },
-                { "internet", Kontaktarten.Web }
+                { "handy", Kontaktarten.Mobil },
+                { "handy 1", Kontaktarten.Mobil },
+                { "pager", Kontaktarten.Mobil },
+                { "internet", Kontaktarten.HomePage }
             };
 
             // With a plain connection, the person and client managers stay null. Methods that use
@@ -376,7 +376,7 @@ namespace DrariRia.Import
                 AdresseToPerson adrToPer = pool.GetManager<AdresseToPersonManager>().FindAdresscode(adresscode);
                 if (adrToPer != null)
                 {
-                    pool.GetManager<NatuerlichePersonManager>().LoadList(new long[] { adrToPer.PersonId }, DateTime.MinValue, false)
+                    pool.GetManager<NatuerlichePersonManager>().LoadList<NatuerlichePerson>(new long[] { adrToPer.PersonId }, DateTime.MinValue)
                         .TryGetValue(adrToPer.PersonId, out NatuerlichePerson estPerson);
 
                     if (estPerson != null)
@@ -915,11 +915,11 @@ namespace DrariRia.Import
                 {
                     if (ma.Anrede.Contains("Herr") || ma.Anrede.Contains("Herrn"))
                     {
-                        jp.Daten.Eigenschaft.EinzelunternehmenAnrede = Geschlechter.Herr;
+                        jp.Daten.Eigenschaft.EinzelunternehmenAnrede = Geschlechter.Maennlich;
                     }
                     else if (ma.Anrede.Contains("Frau"))
                     {
-                        jp.Daten.Eigenschaft.EinzelunternehmenAnrede = Geschlechter.Frau;
+                        jp.Daten.Eigenschaft.EinzelunternehmenAnrede = Geschlechter.Weiblich;
                     }
                     else
                     {
@@ -1095,11 +1095,11 @@ namespace DrariRia.Import
             {
                 if (ma.Anrede.Contains("Herr") || ma.Anrede.Contains("Herrn"))
                 {
-                    np.Daten.Eigenschaft.Geschlecht = Geschlechter.Herr;
+                    np.Daten.Eigenschaft.Geschlecht = Geschlechter.Maennlich;
                 }
                 else if (ma.Anrede.Contains("Frau"))
                 {
-                    np.Daten.Eigenschaft.Geschlecht = Geschlechter.Frau;
+                    np.Daten.Eigenschaft.Geschlecht = Geschlechter.Weiblich;
                 }
                 else
                 {
@@ -1410,11 +1410,11 @@ namespace DrariRia.Import
 
             // If no active email is marked as default, the first active email becomes the default.
             List<StichtagZuordnung<Kontakt>> emailKontakte = null;
-            Predicate<StichtagZuordnung<Kontakt>> predicate = x => !x.Geloescht && !x.Eigenschaft.Geloescht && x.Eigenschaft.Art == Kontaktarten.Email && x.Eigenschaft.Standard;
+            Predicate<StichtagZuordnung<Kontakt>> predicate = x => !x.Geloescht && !x.Eigenschaft.Geloescht && x.Eigenschaft.Art == Kontaktarten.EMail && x.Eigenschaft.Standard;
             emailKontakte = pers.Kontakte.FindAll(predicate);
             if (emailKontakte?.Count == 0)
             {
-                predicate = x => !x.Geloescht && !x.Eigenschaft.Geloescht && x.Eigenschaft.Art == Kontaktarten.Email;
+                predicate = x => !x.Geloescht && !x.Eigenschaft.Geloescht && x.Eigenschaft.Art == Kontaktarten.EMail;
                 emailKontakte = pers.Kontakte.FindAll(predicate);
                 if (emailKontakte.Count > 0)
                     emailKontakte[0].Eigenschaft.Standard = true;
@@ -1465,47 +1465,47 @@ namespace DrariRia.Import
                 Steuerpflicht currentSteuernummer = null;
                 switch (item.SteuerArt)
                 {
-                    case MandantFinanzamtSteuerArt.UmsatzsteuerId:
-                        currentSteuernummer = personSteuerpflichten.Find(sp => sp.Steuerart == Steuerarten.UST);
+                    case MandantFinanzamtSteuerArt.Umsatzsteuer:
+                        currentSteuernummer = personSteuerpflichten.Find(sp => sp.Steuerart == Steuerarten.Umsatzsteuer);
                         if (currentSteuernummer == null)
-                            currentSteuernummer = new Steuerpflicht() { Steuerart = Steuerarten.UST };
+                            currentSteuernummer = new Steuerpflicht() { Steuerart = Steuerarten.Umsatzsteuer };
                         break;
                     case MandantFinanzamtSteuerArt.BauabzugssteuerId:
                         currentSteuernummer = personSteuerpflichten.Find(sp => sp.Steuerart == Steuerarten.Bauabzugssteuer);
                         if (currentSteuernummer == null)
                             currentSteuernummer = new Steuerpflicht() { Steuerart = Steuerarten.Bauabzugssteuer };
                         break;
-                    case MandantFinanzamtSteuerArt.LohnSteuerId:
-                        currentSteuernummer = personSteuerpflichten.Find(sp => sp.Steuerart == Steuerarten.LST);
+                    case MandantFinanzamtSteuerArt.Lohnsteuer:
+                        currentSteuernummer = personSteuerpflichten.Find(sp => sp.Steuerart == Steuerarten.Lohnsteuer);
                         if (currentSteuernummer == null)
-                            currentSteuernummer = new Steuerpflicht() { Steuerart = Steuerarten.LST };
+                            currentSteuernummer = new Steuerpflicht() { Steuerart = Steuerarten.Lohnsteuer };
                         break;
-                    case MandantFinanzamtSteuerArt.KoerperschaftSteuerId:
-                        currentSteuernummer = personSteuerpflichten.Find(sp => sp.Steuerart == Steuerarten.SolmeRex);
+                    case MandantFinanzamtSteuerArt.Koerperschaftsteuer:
+                        currentSteuernummer = personSteuerpflichten.Find(sp => sp.Steuerart == Steuerarten.Koerperschaftsteuer);
                         if (currentSteuernummer == null)
-                            currentSteuernummer = new Steuerpflicht() { Steuerart = Steuerarten.SolmeRex };
+                            currentSteuernummer = new Steuerpflicht() { Steuerart = Steuerarten.Koerperschaftsteuer };
                         break;
-                    case MandantFinanzamtSteuerArt.GewerbesteuerId:
-                        currentSteuernummer = personSteuerpflichten.Find(sp => sp.Steuerart == Steuerarten.GewSt);
+                    case MandantFinanzamtSteuerArt.Gewerbesteuer:
+                        currentSteuernummer = personSteuerpflichten.Find(sp => sp.Steuerart == Steuerarten.Gewerbesteuer);
                         if (currentSteuernummer == null)
-                            currentSteuernummer = new Steuerpflicht() { Steuerart = Steuerarten.GewSt };
+                            currentSteuernummer = new Steuerpflicht() { Steuerart = Steuerarten.Gewerbesteuer };
                         break;
                     case MandantFinanzamtSteuerArt.GrunderwerbsteuerId:
                         currentSteuernummer = personSteuerpflichten.Find(sp => sp.Steuerart == Steuerarten.GrESt);
                         if (currentSteuernummer == null)
                             currentSteuernummer = new Steuerpflicht() { Steuerart = Steuerarten.GrESt };
                         break;
-                    case MandantFinanzamtSteuerArt.ErbSchenkungsSteuerUntSteuerforderungId:
-                        currentSteuernummer = personSteuerpflichten.Find(sp => sp.Steuerart == Steuerarten.ErbSt);
+                    case MandantFinanzamtSteuerArt.Erbschafts_Schenkungssteuer:
+                        currentSteuernummer = personSteuerpflichten.Find(sp => sp.Steuerart == Steuerarten.Erbschaftsteuer);
                         if (currentSteuernummer == null)
-                            currentSteuernummer = new Steuerpflicht() { Steuerart = Steuerarten.ErbSt };
+                            currentSteuernummer = new Steuerpflicht() { Steuerart = Steuerarten.Erbschaftsteuer };
                         break;
                     case MandantFinanzamtSteuerArt.SteuerIdNr:
                         currentSteuernummer = personSteuerpflichten.Find(sp => sp.Steuerart == Steuerarten.SteuerId);
                         if (currentSteuernummer == null)
                             currentSteuernummer = new Steuerpflicht() { Steuerart = Steuerarten.SteuerId };
                         break;
-                    case MandantFinanzamtSteuerArt.Keine:
+                    case MandantFinanzamtSteuerArt.Undefiniert:
                         continue;
                     default:
                         continue;
@@ -1631,9 +1631,9 @@ namespace DrariRia.Import
 
             // A state from the enum takes precedence. The income-tax state is used only when none
             // is set.
-            if (adresse.Bundesland != BundeslandEnum.KeinBundesland)
+            if (adresse.Bundesland != Vallalia.Stamm.BundeslandEnum.Undefiniert)
             {
-                DescriptiveEnumConverter dec = new DescriptiveEnumConverter(typeof(BundeslandEnum));
+                DescriptiveEnumConverter dec = new DescriptiveEnumConverter(typeof(Vallalia.Stamm.BundeslandEnum));
                 wohnort.Bundesland = dec.ConvertToString(adresse.Bundesland);
             }
             else if (!string.IsNullOrEmpty(adresse.EstBundesland))
@@ -1743,9 +1743,9 @@ namespace DrariRia.Import
                     wohnort.PLZ = string.Empty;
                 }
 
-                if (adresse.Bundesland != BundeslandEnum.KeinBundesland)
+                if (adresse.Bundesland != Vallalia.Stamm.BundeslandEnum.Undefiniert)
                 {
-                    DescriptiveEnumConverter dec = new DescriptiveEnumConverter(typeof(BundeslandEnum));
+                    DescriptiveEnumConverter dec = new DescriptiveEnumConverter(typeof(Vallalia.Stamm.BundeslandEnum));
                     wohnort.Bundesland = dec.ConvertToString(adresse.Bundesland);
                 }
 
@@ -2093,11 +2093,11 @@ namespace DrariRia.Import
             {
                 if (adresse.Anrede.Contains("Herr") || adresse.Anrede.Contains("Herrn"))
                 {
-                    daten.Geschlecht = Geschlechter.Herr;
+                    daten.Geschlecht = Geschlechter.Maennlich;
                 }
                 else if (adresse.Anrede.Contains("Frau"))
                 {
-                    daten.Geschlecht = Geschlechter.Frau;
+                    daten.Geschlecht = Geschlechter.Weiblich;
                 }
                 else
                 {
@@ -2238,11 +2238,11 @@ namespace DrariRia.Import
                 {
                     if (adresse.Anrede.Contains("Herr") || adresse.Anrede.Contains("Herrn"))
                     {
-                        juristischePersonDaten.EinzelunternehmenAnrede = Geschlechter.Herr;
+                        juristischePersonDaten.EinzelunternehmenAnrede = Geschlechter.Maennlich;
                     }
                     else if (adresse.Anrede.Contains("Frau"))
                     {
-                        juristischePersonDaten.EinzelunternehmenAnrede = Geschlechter.Frau;
+                        juristischePersonDaten.EinzelunternehmenAnrede = Geschlechter.Weiblich;
                     }
                     else
                     {
@@ -2368,9 +2368,9 @@ namespace DrariRia.Import
                     wohnort.LandId = importLand.Id;
             }
 
-            if (adresse.Bundesland != BundeslandEnum.KeinBundesland)
+            if (adresse.Bundesland != Vallalia.Stamm.BundeslandEnum.Undefiniert)
             {
-                DescriptiveEnumConverter dec = new DescriptiveEnumConverter(typeof(BundeslandEnum));
+                DescriptiveEnumConverter dec = new DescriptiveEnumConverter(typeof(Vallalia.Stamm.BundeslandEnum));
                 wohnort.Bundesland = dec.ConvertToString(adresse.Bundesland);
             }
             else if (!string.IsNullOrEmpty(adresse.EstBundesland))
@@ -2460,9 +2460,9 @@ namespace DrariRia.Import
                     wohnort.PLZ = string.Empty;
                 }
 
-                if (adresse.Bundesland != BundeslandEnum.KeinBundesland)
+                if (adresse.Bundesland != Vallalia.Stamm.BundeslandEnum.Undefiniert)
                 {
-                    DescriptiveEnumConverter dec = new DescriptiveEnumConverter(typeof(BundeslandEnum));
+                    DescriptiveEnumConverter dec = new DescriptiveEnumConverter(typeof(Vallalia.Stamm.BundeslandEnum));
                     wohnort.Bundesland = dec.ConvertToString(adresse.Bundesland);
                 }
 
@@ -2664,7 +2664,7 @@ namespace DrariRia.Import
 
             // A per-company number is written only when more than one company exists that is not
             // deleted.
-            bool multiMode = this._mMgr.Firmen.Count(x => !x.Geloescht) > 1;
+            bool multiMode = _pool.Firmen.Count(x => !x.Geloescht) > 1;
             if (multiMode)
             {
                 MandantFirmen firmaZuordnung = mandant.Firmen[_firma.Id];
@@ -2675,10 +2675,10 @@ namespace DrariRia.Import
             switch (adresse.Mandantentyp)
             {
                 case Mandantentyp.Person:
-                    mandant.Typ = MandantTyp.NatuerlichePerson;
+                    mandant.Typ = MandantTyp.Person;
                     break;
                 case Mandantentyp.Unternehmen:
-                    mandant.Typ = MandantTyp.JuristischePerson;
+                    mandant.Typ = MandantTyp.Unternehmen;
                     break;
                 case Mandantentyp.Einzelunternehmen:
                     mandant.Typ = MandantTyp.Einzelunternehmen;
@@ -3226,7 +3226,7 @@ namespace DrariRia.Import
 
         public int GetMandantenNr(string adresscode)
         {
-            Adresse adresse = AdressenManager.LoadAdresse<Adresse>(this.AdrConn, adresscode, AdressLoaderFlags.Default);
+            Adresse adresse = AdressenManager.LoadAdresse<Adresse>(this.AdrConn, adresscode, AdressLoaderFlags.None);
             if (adresse != null)
                 return (int)adresse.Mandantennummer;
 
@@ -3398,7 +3398,7 @@ namespace DrariRia.Import
 
                         switch (adr.GesBerechnungsArt)
                         {
-                            case GesellschafterBerechnungsArt.KapAnteilInProzent:
+                            case GesellschafterBerechnungsArt.NachZaehlerNenner:
                                 {
                                     foreach (GesellBeteiligung bete in adr.GesBeteiligungen)
                                     {
@@ -3423,7 +3423,7 @@ namespace DrariRia.Import
                                     }
                                 }
                                 break;
-                            case GesellschafterBerechnungsArt.KapVariabel:
+                            case GesellschafterBerechnungsArt.NachKapital:
                                 {
                                     foreach (GesellBeteiligung bete in adr.GesBeteiligungen)
                                     {
@@ -3536,7 +3536,7 @@ namespace DrariRia.Import
                             gfremove.Add(gf);
                         }
 
-                        if (adr.GesBerechnungsArt == GesellschafterBerechnungsArt.KapAnteilInProzent)
+                        if (adr.GesBerechnungsArt == GesellschafterBerechnungsArt.NachZaehlerNenner)
                         {
                             foreach (GesellBeteiligung bete in adr.GesBeteiligungen)
                             {
@@ -3546,7 +3546,7 @@ namespace DrariRia.Import
                                 gf.AddKapital(kap, bete.Ab, DateTime.MaxValue);
                             }
                         }
-                        else if (adr.GesBerechnungsArt == GesellschafterBerechnungsArt.KapVariabel)
+                        else if (adr.GesBerechnungsArt == GesellschafterBerechnungsArt.NachKapital)
                         {
                             foreach (GesellBeteiligung bete in adr.GesBeteiligungen)
                             {
@@ -3866,8 +3866,8 @@ namespace DrariRia.Import
                 // With the address archive switched on, addresses are read from the central
                 // address database. Otherwise they are read from the client's own accounting
                 // database.
-                Vallalia.Stamm.PersKontenManager.LoadAdressenExt<MandantenAdresse>(vbMandant.Rechnungswesen.Adressenarchiv ? this.AdrConn : mdZugriff, vbDebitoren, AdressLoaderFlags.PropertiesOnly);
-                Vallalia.Stamm.PersKontenManager.LoadAdressenExt<MandantenAdresse>(vbMandant.Rechnungswesen.Adressenarchiv ? this.AdrConn : mdZugriff, vbKreditoren, AdressLoaderFlags.PropertiesOnly);
+                Vallalia.Stamm.PersKontenManager.LoadAdressenExt<MandantenAdresse>(vbMandant.Rechnungswesen.Adressenarchiv ? this.AdrConn : mdZugriff, vbDebitoren, AdressLoaderFlags.None);
+                Vallalia.Stamm.PersKontenManager.LoadAdressenExt<MandantenAdresse>(vbMandant.Rechnungswesen.Adressenarchiv ? this.AdrConn : mdZugriff, vbKreditoren, AdressLoaderFlags.None);
 
                 mdAdressen = GetDebitorenKreditoren(mdZugriff, vbMandant, vbDebitoren, vbKreditoren);
             }
@@ -3917,8 +3917,8 @@ namespace DrariRia.Import
                 // Debtor and creditor numbers are merged into one lookup from account number text
                 // to account id. If a number exists in both lists, the first id found wins.
                 // Matching ignores case.
-                var nrsWithId = _pool.GetManager<PersonenkontenManager>().LoadNummernMandant(pgMdId, KontenTypen.Debitoren)
-                    .Union(_pool.GetManager<PersonenkontenManager>().LoadNummernMandant(pgMdId, KontenTypen.Kreditoren))
+                var nrsWithId = _pool.GetManager<PersonenkontenManager>().LoadNummernMandant(pgMdId, KontenTypen.Debitor)
+                    .Union(_pool.GetManager<PersonenkontenManager>().LoadNummernMandant(pgMdId, KontenTypen.Kreditor))
                     .GroupBy(x => x.Value, x => x.Key, StringComparer.OrdinalIgnoreCase).ToDictionary(x => x.Key, x => x.First(), StringComparer.OrdinalIgnoreCase);
 
                 var tempAdressen = mdAdressen.Where(x => x.Item2 != null && !string.IsNullOrEmpty(x.Item2.Adresscode)).ToList();
@@ -3937,7 +3937,7 @@ namespace DrariRia.Import
                     if (mandantenPersonenkontenIds.Count > 0)
                     {
                         var pkMgr = _pool.GetManager<PersonenkontenManager>();
-                        var mandantenPersonenkontenDict = pkMgr.LoadPersonenkonten<Personenkonten<Personenkonto>, Personenkonto>(pgMdId, ArchivKennzeichnen.Standard, mandantenPersonenkontenIds);
+                        var mandantenPersonenkontenDict = pkMgr.LoadPersonenkonten<Personenkonten<Personenkonto>, Personenkonto>(pgMdId, ArchivKennzeichnen.None, mandantenPersonenkontenIds);
 
                         // Only addresses that already have a person give an id here. New persons
                         // are created further down and need no preloading.
@@ -4274,9 +4274,9 @@ namespace DrariRia.Import
                     if (!string.IsNullOrEmpty(item.Adresscode))
                     {
                         if (!mb.Rechnungswesen.Adressenarchiv)
-                            adr = Vallalia.Stamm.AdressenManager.LoadAdresse<MandantenAdresse>(mandrew, item.Adresscode, AdressLoaderFlags.PropertiesOnly);
+                            adr = Vallalia.Stamm.AdressenManager.LoadAdresse<MandantenAdresse>(mandrew, item.Adresscode, AdressLoaderFlags.None);
                         else
-                            adr = Vallalia.Stamm.AdressenManager.LoadAdresse<MandantenAdresse>(this.AdrConn, item.Adresscode, AdressLoaderFlags.PropertiesOnly);
+                            adr = Vallalia.Stamm.AdressenManager.LoadAdresse<MandantenAdresse>(this.AdrConn, item.Adresscode, AdressLoaderFlags.None);
                     }
                 }
 
@@ -4300,9 +4300,9 @@ namespace DrariRia.Import
                     if (!string.IsNullOrEmpty(item.Adresscode))
                     {
                         if (!mb.Rechnungswesen.Adressenarchiv)
-                            adr = Vallalia.Stamm.AdressenManager.LoadAdresse<MandantenAdresse>(mandrew, item.Adresscode, AdressLoaderFlags.PropertiesOnly);
+                            adr = Vallalia.Stamm.AdressenManager.LoadAdresse<MandantenAdresse>(mandrew, item.Adresscode, AdressLoaderFlags.None);
                         else
-                            adr = Vallalia.Stamm.AdressenManager.LoadAdresse<MandantenAdresse>(this.AdrConn, item.Adresscode, AdressLoaderFlags.PropertiesOnly);
+                            adr = Vallalia.Stamm.AdressenManager.LoadAdresse<MandantenAdresse>(this.AdrConn, item.Adresscode, AdressLoaderFlags.None);
                     }
                 }
 
