@@ -72,5 +72,8 @@ namespace Vallalia
         PrivatA = 34, // guess: appended for 095 EditSteuerpflichtControl.cs (its three private tax kinds)
         PrivatB = 35, // guess: appended for 095 EditSteuerpflichtControl.cs
         PrivatC = 36, // guess: appended for 095 EditSteuerpflichtControl.cs
+        Bauabzugssteuer = 37, // guess: appended for 095 PersonImporter (tax numbers of the predecessor's clients)
+        GrESt = 38, // guess: appended for 095 PersonImporter (Grunderwerbsteuer)
+        SteuerId = 39, // guess: appended for 095 PersonImporter (Steuer-Identifikationsnummer)
     }
 }

@@ -29,7 +29,10 @@ namespace Vallalia.Stamm
         UmsatzsteuerVA, // guess: appended for SteuernummerCollection.FindUStVAStNummer
         ÜSt, // guess: appended for 078 BausteinGeselMand.cs
         GewStMessbetrag, // guess: appended for 078 BausteinGeselMand.cs
-        EStV // guess: appended for 078 BausteinGeselMand.cs
+        EStV, // guess: appended for 078 BausteinGeselMand.cs
+        BauabzugssteuerId, // guess: appended for 095 PersonImporter
+        GrunderwerbsteuerId, // guess: appended for 095 PersonImporter
+        SteuerIdNr // guess: appended for 095 PersonImporter
     }
 
     /// <summary>

@@ -784,7 +784,7 @@ namespace DrariRia.Import
             NatuerlichePerson np = null;
             JuristischePerson jp = null;
 
-            IDictionary col = ((IBaseObjectLoader)_pool.GetManager<PersonManager>()).LoadList(new long[] { pId }, false, CancellationToken.None);
+            IDictionary col = _pool.GetManager<PersonManager>().LoadPersonen(new long[] { pId }, false);
             Person pers = null;
             foreach (Person p in col.Values)
             {
@@ -832,7 +832,7 @@ namespace DrariRia.Import
             NatuerlichePerson np = null;
             JuristischePerson jp = null;
 
-            IDictionary col = ((IBaseObjectLoader)_pool.GetManager<PersonManager>()).LoadList(new long[] { pId }, false, CancellationToken.None);
+            IDictionary col = _pool.GetManager<PersonManager>().LoadPersonen(new long[] { pId }, false);
             Person pers = null;
             foreach (Person p in col.Values)
             {
@@ -1548,7 +1548,7 @@ namespace DrariRia.Import
 
             // Starts as every active domestic account with a bank. Matched accounts are removed,
             // so the rest are the ones to delete.
-            List<StichtagZuordnung<Bankverbindung>> geloeschteBanken = pers.Bankverbindungen.Where(x => !x.Eigenschaft.Geloescht && x.Eigenschaft.Bank != null && !x.Eigenschaft.AuslandBank).ToList();
+            List<StichtagZuordnung<Bankverbindung>> geloeschteBanken = pers.Bankverbindungen.Cast<StichtagZuordnung<Bankverbindung>>().Where(x => !x.Eigenschaft.Geloescht && x.Eigenschaft.Bank != null && !x.Eigenschaft.AuslandBank).ToList();
             foreach (Vallalia.Stamm.Bankverbindung bv in adresse.Bankverbindungen)
             {
                 Bank selBank;
@@ -3945,22 +3945,22 @@ namespace DrariRia.Import
                         Dictionary<long, Person> personenDict = new Dictionary<long, Person>();
                         if (mdAdrIds.Count > 0)
                         {
-                            personenDict = this._pool.GetManager<PersonManager>().LoadPersonenDirect(mdAdrIds);
+                            personenDict = this._pool.GetManager<PersonManager>().LoadPersonen(mdAdrIds, false);
 
                             if (personenDict.Count > 0)
                             {
                                 this._pool.GetManager<PersonManager>().LoadSteuerpflichten(personenDict.Values, false);
-                                this._pool.GetManager<PersonManager>().LoadKontakte(personenDict.Values, false);
-                                this._pool.GetManager<PersonManager>().LoadAnschriftRechnung(personenDict.Values, false);
+                                foreach (Person p in personenDict.Values) this._pool.GetManager<PersonManager>().LoadKontakte(p, false);
+                                foreach (Person p in personenDict.Values) this._pool.GetManager<PersonManager>().LoadAnschriftRechnung(p, false);
                                 var juristischePersonen = personenDict.Values.Where(x => x is JuristischePerson).Select(x => (JuristischePerson)x).ToList();
                                 if (juristischePersonen.Count > 0)
-                                    this._pool.GetManager<JuristischePersonManager>().LoadAnschriftUntern(juristischePersonen, false);
+                                    juristischePersonen.ForEach(p => this._pool.GetManager<JuristischePersonManager>().LoadAnschriftUntern(p, false));
 
                                 var naturlichePersonen = personenDict.Values.Where(x => x is NatuerlichePerson).Select(x => (NatuerlichePerson)x).ToList();
                                 if (naturlichePersonen.Count > 0)
                                 {
-                                    this._pool.GetManager<NatuerlichePersonManager>().LoadAnschriftUntern(naturlichePersonen, false);
-                                    this._pool.GetManager<NatuerlichePersonManager>().LoadAnschriftWohnort(naturlichePersonen, false);
+                                    naturlichePersonen.ForEach(p => this._pool.GetManager<NatuerlichePersonManager>().LoadAnschriftUntern(p, false));
+                                    naturlichePersonen.ForEach(p => this._pool.GetManager<NatuerlichePersonManager>().LoadAnschriftWohnort(p, false));
                                 }
                             }
                         }
