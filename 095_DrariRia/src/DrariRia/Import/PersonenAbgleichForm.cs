@@ -127,7 +127,7 @@ namespace DrariRia.Import
                     // loaded.
                     if (!steuerpflichtZ.Geloescht
                         && !steuerpflichtZ.Eigenschaft.Geloescht
-                        && steuerpflichtZ.Eigenschaft.Steuerart == Steuerarten.ESt)
+                        && steuerpflichtZ.Eigenschaft.Steuerart == Steuerarten.Einkommensteuer)
                     {
                         managerPool.GetManager<SteuerpflichtManager>().LoadFA(steuerpflichtZ.Eigenschaft, false);
                     }
@@ -165,7 +165,7 @@ namespace DrariRia.Import
                 {
                     if (!steuerpflichtZ.Geloescht
                         && !steuerpflichtZ.Eigenschaft.Geloescht
-                        && steuerpflichtZ.Eigenschaft.Steuerart == Steuerarten.ESt)
+                        && steuerpflichtZ.Eigenschaft.Steuerart == Steuerarten.Einkommensteuer)
                     {
                         managerPool.GetManager<SteuerpflichtManager>().LoadFA(steuerpflichtZ.Eigenschaft, false);
                     }
