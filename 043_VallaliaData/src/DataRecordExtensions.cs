@@ -27,6 +27,12 @@ namespace Vallalia.Data
             return VallaliaSQLValues.GetBoolean(reader, name);
         }
 
+        /// <summary>Der Wert der Spalte <paramref name="name"/> als DateTime; DB null gibt DateTime.MinValue (Aufrufer: 113 PersonenkontenSync).</summary>
+        public static DateTime GetDateTime(this System.Data.Common.DbDataReader reader, string name)
+        {
+            return VallaliaSQLValues.GetDateTime(reader, name);
+        }
+
         /// <summary>Der Wert als int; DB null gibt 0.</summary>
         public static int GetInt(this System.Data.Common.DbDataReader reader, int ordinal)
         {

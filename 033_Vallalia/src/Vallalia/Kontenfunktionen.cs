@@ -661,5 +661,7 @@ namespace Vallalia
         InventarAgrDegr = 277, // guess: appended for 095 EditKontenindexControl (function that shows the asset-account panel)
         Aktiv = 278, // guess: appended for 090 BuchungMaskeKontenwerteControl (asset account: a negative balance is shown red)
         Ergebnis = 279, // guess: appended for 090 BuchungMaskeControl (result account: tax-free field order)
+        DebitoreinzelStandard = 280, // guess: appended for 113 PersonenkontenSync (default single-debtor ledger account; its id is read and not used)
+        Jahresueberschuss = 281, // guess: appended for 113 PersonenkontenSync (annual surplus account; its id is read and not used)
     }
 }

@@ -50,6 +50,22 @@ namespace DrariRia
         }
 
         /// <summary>
+        /// Lädt das Standard-SEPA-Mandat der Bankverbindung; ist es schon geladen, nur mit <paramref name="reload"/> erneut.
+        /// Aufrufer: 113 PersonenkontenSync.
+        /// </summary>
+        public void LoadStandardSepaMandat(Bankverbindung bankverbindung, bool reload)
+        {
+            if (bankverbindung == null)
+                throw new ArgumentNullException(nameof(bankverbindung));
+            if (bankverbindung.StandardSepaMandatLoaded && !reload && (bankverbindung.StandardSepaMandat != null || bankverbindung.StandardSepaMandatId == 0))
+                return;
+            long mandatId = bankverbindung.StandardSepaMandatId;
+            if (mandatId != 0 && GetManager<SepaMandatManager>().LoadList(new[] { mandatId }).TryGetValue(mandatId, out SepaMandat mandat))
+                bankverbindung.SetStandardSepaMandat(mandat, false);
+            bankverbindung.StandardSepaMandatLoaded = true;
+        }
+
+        /// <summary>
         /// Lädt die Banken der Bankverbindungen. Eine Bank hat keine Daten zum Stichtag; <paramref name="stichtag"/> ändert nichts.
         /// </summary>
         public void LoadBank(IEnumerable<Bankverbindung> bankverbindungen, DateTime stichtag)

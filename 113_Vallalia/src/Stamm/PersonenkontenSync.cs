@@ -85,7 +85,7 @@ namespace Vallalia.Stamm
             IEnumerable<long> syncKonten,
             PersKonten vbDebitoren,
             PersKonten vbKreditoren,
-            Dictionary<uint, Bank> banken)
+            Dictionary<uint, DrariRia.Bank> banken)
         {
             if (managerPool == null)
                 throw new ArgumentNullException(nameof(managerPool));
@@ -263,9 +263,9 @@ namespace Vallalia.Stamm
                         if (!vbPk.DebitorDaten.EinzugAbbuchung)
                             lArt = Vallalia.LastschriftArten.Keine;
                         else if ((int)vbPk.DebitorDaten.LastschriftArt == 0)
-                            lArt = Vallalia.LastschriftArten.CORE;
+                            lArt = Vallalia.LastschriftArten.BasisLastschrift;
                         else if (vbPk.DebitorDaten.LastschriftArt == LastschriftArten.Abbuchung)
-                            lArt = Vallalia.LastschriftArten.COR1;
+                            lArt = Vallalia.LastschriftArten.FirmenLastschrift;
                         pgPk.CurrentDaten.LastschriftArt = lArt;
                         pgPk.CurrentDaten.Mahnsperre = vbPk.DebitorDaten.Mahnbrief == Mahnbrief.Mahnsperre;
                         // The cost centre is always reset first, so a missing or unknown cost
@@ -306,8 +306,8 @@ namespace Vallalia.Stamm
         {
             // The result maps an account number, compared without case, to its id. When one number
             // occurs more than once, the first id wins.
-            Dictionary<string, long> nrsWithId = managerPool.GetManager<PersonenkontenManager>().LoadNummernMandant(mandantPgId, KontenTypen.Debitoren)
-                .Union(managerPool.GetManager<PersonenkontenManager>().LoadNummernMandant(mandantPgId, KontenTypen.Kreditoren))
+            Dictionary<string, long> nrsWithId = managerPool.GetManager<PersonenkontenManager>().LoadNummernMandant(mandantPgId, KontenTypen.Debitor)
+                .Union(managerPool.GetManager<PersonenkontenManager>().LoadNummernMandant(mandantPgId, KontenTypen.Kreditor))
                 .GroupBy(x => x.Value, x => x.Key)
                 .ToDictionary(x => x.Key, x => x.First(), StringComparer.OrdinalIgnoreCase);
 
@@ -332,7 +332,7 @@ namespace Vallalia.Stamm
                 var vbPk = dt.Item1;
                 var pgPk = dt.Item2;
 
-                Bankverbindung pgStdBv = null;
+                DrariRia.Bankverbindung pgStdBv = null;
                 // The default connection is the first non-null one of the five. It is only
                 // determined for accounts that already exist, so a new account never takes the
                 // fallback path below.
@@ -409,10 +409,10 @@ namespace Vallalia.Stamm
                             // it.
                             switch (pgPk.CurrentDaten.LastschriftArt)
                             {
-                                case Vallalia.LastschriftArten.CORE:
+                                case Vallalia.LastschriftArten.BasisLastschrift:
                                     pgStdBv.StandardSepaMandat.SequenceType = "CORE";
                                     break;
-                                case Vallalia.LastschriftArten.COR1:
+                                case Vallalia.LastschriftArten.FirmenLastschrift:
                                     pgStdBv.StandardSepaMandat.SequenceType = "B2B";
                                     break;
                                 default:
@@ -437,7 +437,7 @@ namespace Vallalia.Stamm
 
             // The lookup uses the two-letter ISO code without case. Deleted countries are skipped,
             // and for duplicate codes the first one wins.
-            var laenderList = new Dictionary<string, Land>(StringComparer.OrdinalIgnoreCase);
+            var laenderList = new Dictionary<string, DrariRia.Land>(StringComparer.OrdinalIgnoreCase);
             foreach (var land in managerPool.GetManager<LandManager>().LoadList(Array.Empty<long>()).Values)
             {
                 if (land.Geloescht)
@@ -474,7 +474,7 @@ namespace Vallalia.Stamm
             }
         }
 
-        private static long FindLandId(string kz, Dictionary<string, Land> laenderList)
+        private static long FindLandId(string kz, Dictionary<string, DrariRia.Land> laenderList)
         {
             // Single-letter and some other short codes are mapped to ISO codes, for example "a"
             // gives "AT" and "USA" gives "US". Any code not found gives id 0.
@@ -521,8 +521,8 @@ namespace Vallalia.Stamm
 
                 if (nrsWithId == null)
                 {
-                    nrsWithId = managerPool.GetManager<PersonenkontenManager>().LoadNummernMandant(mandantPgId, KontenTypen.Debitoren)
-                        .Union(managerPool.GetManager<PersonenkontenManager>().LoadNummernMandant(mandantPgId, KontenTypen.Kreditoren))
+                    nrsWithId = managerPool.GetManager<PersonenkontenManager>().LoadNummernMandant(mandantPgId, KontenTypen.Debitor)
+                        .Union(managerPool.GetManager<PersonenkontenManager>().LoadNummernMandant(mandantPgId, KontenTypen.Kreditor))
                         .GroupBy(x => x.Value, x => x.Key)
                         .ToDictionary(x => x.Key, x => x.First(), StringComparer.OrdinalIgnoreCase);
                 }
@@ -545,14 +545,14 @@ namespace Vallalia.Stamm
             return konzernList.Count > 0;
         }
 
-        private static void CreateUpdateBankverbindung(ref Bankverbindung bv, uint vbBlz, string vbKtoNr, string vbIban, Dictionary<uint, Bank> banken)
+        private static void CreateUpdateBankverbindung(ref DrariRia.Bankverbindung bv, uint vbBlz, string vbKtoNr, string vbIban, Dictionary<uint, DrariRia.Bank> banken)
         {
             // A connection counts as present with a bank code and an account number, or with an
             // IBAN alone. An unknown bank code gives BankId 0.
             if ((vbBlz > 0 && !String.IsNullOrEmpty(vbKtoNr)) || !String.IsNullOrEmpty(vbIban))
             {
                 if (bv == null)
-                    bv = new Bankverbindung();
+                    bv = new DrariRia.Bankverbindung();
                 banken.TryGetValue(vbBlz, out var b);
                 bv.BankId = b?.Id ?? 0;
                 bv.Kontonummer = vbKtoNr;
@@ -579,7 +579,7 @@ namespace Vallalia.Stamm
         /// <param name="pool">Der ManagerPool für die PostgreSQL Datenbanken.</param>
         /// <returns>Liste der Banken.</returns>
         [CLSCompliant(false)]
-        public static Dictionary<uint, Bank> LoadBanken(ManagerPool pool)
+        public static Dictionary<uint, DrariRia.Bank> LoadBanken(ManagerPool pool)
         {
             if (pool == null)
                 throw new ArgumentNullException(nameof(pool));
@@ -587,7 +587,7 @@ namespace Vallalia.Stamm
             var bankenAll = pool.GetManager<BankManager>().LoadList(Array.Empty<long>());
             // Maps the bank code to the bank. Deleted banks are skipped, and for a duplicate code
             // the first bank wins.
-            var banken = new Dictionary<uint, Bank>(bankenAll.Count);
+            var banken = new Dictionary<uint, DrariRia.Bank>(bankenAll.Count);
             foreach (var b in bankenAll.Values)
             {
                 if (b.Geloescht)
@@ -714,9 +714,9 @@ namespace Vallalia.Stamm
             // The Access record is looked up by Typ, but it is saved by Kontenart. If no record
             // exists, a new one is created with the same number.
             PersKonto vbPk;
-            if (pgPk.Typ == KontenTypen.Debitoren)
+            if (pgPk.Typ == KontenTypen.Debitor)
                 vbPk = PersKontenManager.GetDebitor<PersKonto>(mandRew, pkNr);
-            else if (pgPk.Typ == KontenTypen.Kreditoren)
+            else if (pgPk.Typ == KontenTypen.Kreditor)
                 vbPk = PersKontenManager.GetKreditor<PersKonto>(mandRew, pkNr);
             else
                 throw new InvalidOperationException("Kontentyp unbekannt.");

@@ -70,7 +70,8 @@ namespace Vallalia.Rechnungswesen
         }
 
         /// <summary>
-        /// Die Personenkonten mit den Ids unter den Konten des Mandanten (oder, für Mandant 0, des Archivs).
+        /// Die Personenkonten mit den Ids unter den Konten des Mandanten (oder, für Mandant 0, des Archivs), mit ihren Daten
+        /// (113 PersonenkontenSync füllt deren aktuelle Daten).
         /// </summary>
         public TList LoadPersonenkonten<TList, TKonto>(long mandantId, ArchivKennzeichnen archivKz, IEnumerable<long> ids)
             where TList : Personenkonten<TKonto>, new()
@@ -78,6 +79,7 @@ namespace Vallalia.Rechnungswesen
         {
             var result = new TList();
             result.AddRange(LoadPersonenkonten<TList, TKonto>(ids).Where(k => k.MandantId == mandantId && (mandantId != 0 || k.ArchivKz == archivKz)).ToList());
+            LoadPersonenkontodaten(result.Cast<Personenkonto>());
             return result;
         }
 
@@ -222,13 +224,34 @@ namespace Vallalia.Rechnungswesen
                 .ToDictionary(k => k.Id, k => new KeyValuePair<DateTime, DateTime>(k.BeginnKonto, k.EndeKonto));
         }
 
-        /// <summary>Speichert die Personenkonten mit ihren Daten (<see cref="SavePersonenkonto"/>).</summary>
+        /// <summary>
+        /// Speichert die Personenkonten mit ihren Daten (<see cref="SavePersonenkonto"/>); die Bankverbindungen der Daten
+        /// mit ihrem Standard-SEPA-Mandat werden vorher geschrieben, so dass neue ihre Id haben (113 PersonenkontenSync legt sie an).
+        /// </summary>
         public void SavePersonenkonten(IEnumerable<Personenkonto> konten)
         {
             if (konten == null)
                 throw new ArgumentNullException(nameof(konten));
+            var bvManager = GetManager<DrariRia.BankverbindungManager>();
             foreach (Personenkonto konto in konten)
+            {
+                foreach (Personenkontodaten daten in konto.DatenAll.ToList())
+                {
+                    foreach (DrariRia.Bankverbindung bv in new[] { daten.Bankverbindung1, daten.Bankverbindung2, daten.Bankverbindung3, daten.Bankverbindung4, daten.Bankverbindung5 })
+                    {
+                        if (bv == null)
+                            continue;
+                        bvManager.Save(bv);
+                        if (bv.StandardSepaMandat == null)
+                            continue;
+                        bool neu = bv.StandardSepaMandat.IsNew;
+                        GetManager<DrariRia.SepaMandatManager>().Save(bv.StandardSepaMandat);
+                        if (neu)
+                            bvManager.UpdateExisting(bv);
+                    }
+                }
                 SavePersonenkonto(konto);
+            }
         }
 
         /// <summary>Die Debitoren des Mandanten mit ihren Daten.</summary>
@@ -256,6 +279,36 @@ namespace Vallalia.Rechnungswesen
             List<Personenkontodaten> daten = konten.SelectMany(k => k.Daten).ToList();
             Dictionary<long, Sachkonto> geladen = GetManager<SachkontenManager>().LoadSachkonten(
                 daten.SelectMany(d => new[] { d.SammelKontoId, d.KonsoKontoId }).Where(id => id != 0).Distinct());
+            foreach (Personenkontodaten item in daten)
+            {
+                if (geladen.TryGetValue(item.SammelKontoId, out Sachkonto sammelKonto))
+                    item.SetSammelKonto(sammelKonto, false);
+                item.SammelKontoLoaded = true;
+                if (geladen.TryGetValue(item.KonsoKontoId, out Sachkonto konsoKonto))
+                    item.SetKonsoKonto(konsoKonto, false);
+                item.KonsoKontoLoaded = true;
+            }
+        }
+
+        /// <summary>
+        /// Wie <see cref="LoadPersonenkontodatenReferencedKonten{TKonto}(IEnumerable{TKonto})"/>; die Sachkonten aus
+        /// <paramref name="sachkonten"/> werden genommen, nur die übrigen geladen. Aufrufer: 113 PersonenkontenSync.PostgreToAccess.
+        /// </summary>
+        public void LoadPersonenkontodatenReferencedKonten<TKonto>(IEnumerable<TKonto> konten, IEnumerable<Sachkonto> sachkonten) where TKonto : Personenkonto
+        {
+            List<Personenkontodaten> daten = konten.SelectMany(k => k.Daten).ToList();
+            var geladen = new Dictionary<long, Sachkonto>();
+            foreach (Sachkonto konto in sachkonten ?? Enumerable.Empty<Sachkonto>())
+            {
+                if (konto != null && !geladen.ContainsKey(konto.Id))
+                    geladen.Add(konto.Id, konto);
+            }
+            long[] fehlend = daten.SelectMany(d => new[] { d.SammelKontoId, d.KonsoKontoId }).Where(id => id != 0 && !geladen.ContainsKey(id)).Distinct().ToArray();
+            if (fehlend.Length > 0)
+            {
+                foreach (var pair in GetManager<SachkontenManager>().LoadSachkonten(fehlend))
+                    geladen[pair.Key] = pair.Value;
+            }
             foreach (Personenkontodaten item in daten)
             {
                 if (geladen.TryGetValue(item.SammelKontoId, out Sachkonto sammelKonto))
