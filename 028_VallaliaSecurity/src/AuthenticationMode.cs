@@ -61,5 +61,6 @@ namespace Vallalia.Security
 		TxControl = 23, // guess: appended for 077 Korrespondenz (the text-control host, whose user is the process's logged-on one)
 		Machine = ClassicASP, // for 088 FibuDTSTransferManager and 095 PostgreMandantManager: the ASP logon (their message names clerk or ASP logons)
 		ClientServer = 24, // guess: appended for 088 FibuDTSTransferManager (the mode whose user is read without the drive)
+		Intranet = 25, // guess: appended for 095 ZisAuswertungenDesignerForm (the mode in which usage statistics are collected)
 	}
 }

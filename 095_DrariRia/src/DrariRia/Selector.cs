@@ -316,6 +316,26 @@ namespace DrariRia
             }
         }
 
+        /// <summary>
+        /// Auswahl eines Kundeninfo-Feldes (ZIS-Wert) aus allen nicht gelöschten Feldern; vorausgewählt ist <paramref name="wert"/>
+        /// (Aufrufer: ZisAuswertungenDesignerForm, Spalten einer Auswertung).
+        /// </summary>
+        public static bool ShowDialogZisWertAuswahl(IWin32Window owner, string laufwerk, ref KundeninfoWert wert, string titel)
+        {
+            List<KundeninfoWert> list;
+            using (var manager = new KundeninfoWertManager(laufwerk))
+                list = manager.LoadList(new long[0]).Values.OrderBy(w => w.KundeninfoGruppeId).ThenBy(w => w.Sortindex).ToList();
+            long selectedId = wert?.Id ?? 0;
+            using (var form = new AuswahlForm<KundeninfoWert>(string.IsNullOrEmpty(titel) ? "Kundeninfo-Feld auswählen" : titel,
+                list, list.FirstOrDefault(w => w.Id == selectedId), w => w.Sortindex.ToString(), w => w.Bezeichnung))
+            {
+                if (form.ShowDialog(owner) != DialogResult.OK)
+                    return false;
+                wert = form.Auswahl;
+                return true;
+            }
+        }
+
         /// <summary>Die Auswahlliste der Stammdaten (Nummer und Bezeichnung) für die Auswahlen oben.</summary>
         private sealed class AuswahlForm<T> : Vallalia.Stamm.StammAuswahlForm<T> where T : class
         {

@@ -82,7 +82,7 @@ namespace DrariRia.Design
         /// <summary>
         /// get the filename for the authentication
         /// </summary>
-        public bool GetAuthItem(out String filenameSignature, out String optionalPassword, out bool abrufCodeNeeded, out String abrufCode, out bool nurMitTestmerker, out Vallalia.Zaufi.SignaturPortal signature)
+        public bool GetAuthItem(out String filenameSignature, out String optionalPassword, out bool abrufCodeNeeded, out String abrufCode, out bool nurMitTestmerker, out SignaturPortal signature)
         {
             // Reads back from the control, so it returns the user's edits rather than the
             // constructor arguments.

@@ -32,7 +32,7 @@ namespace DrariRia.Design
         public BmelvBestandsbuchungForm(string laufwerk, Mandant mandant, int? code)
         {
             this.InitializeComponent();
-            this.BackColor = Common.VallaliaColorTable.StammBackColor;
+            this.BackColor = Vallalia.Common.VallaliaColorTable.StammBackColor;
             this.Font = SystemFonts.MessageBoxFont;
 
             // The check runs after InitializeComponent, so a null mandant still builds the
@@ -67,7 +67,7 @@ namespace DrariRia.Design
             }
             catch (Exception ex)
             {
-                Common.ExceptionHandler.Show(this, ex);
+                Vallalia.Common.ExceptionHandler.Show(this, ex);
             }
             finally
             {

@@ -102,7 +102,7 @@ namespace DrariRia.Design
         {
             using (KundeninfoAuswertungManager manager = new KundeninfoAuswertungManager(laufwerk))
             {
-                IList<KundeninfoAuswertung> result = manager.LoadAuswertungen<KundeninfoAuswertung>();
+                List<KundeninfoAuswertung> result = manager.LoadAuswertungen<KundeninfoAuswertung>();
                 this.auswertungen = new BindingListView<KundeninfoAuswertung>(result);
             }
             auswertungenBindingSource.DataSource = auswertungen;
@@ -428,7 +428,7 @@ namespace DrariRia.Design
                 KundeninfoAuswertungSpalte col = auswertungColsGrid.Rows[e.Row].UserData as KundeninfoAuswertungSpalte;
                 if (col != null && col.Wert != null)
                 {
-                    if (col.Wert.Datentyp != KundeninfoDatentyp.Zahl)
+                    if (col.Wert.Datentyp != Vallalia.KundeninfoDatentyp.Numerisch)
                         e.Cancel = true;
                 }
             }

@@ -7,7 +7,6 @@ using Vallalia.ComponentModel;
 using Vallalia.Stamm.Bestand;
 using DrariRia.Design;
 using Vallalia.Common;
-using Vallalia.System.Work;
 using Vallalia.Stamm.ZV;
 
 
