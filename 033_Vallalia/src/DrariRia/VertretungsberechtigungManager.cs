@@ -45,5 +45,75 @@ namespace DrariRia
                 }
             }
         }
+        /// <summary>Lädt die nicht gelöschten Vertretungsberechtigungen der Person, je Id.</summary>
+        public Dictionary<long, Vertretungsberechtigung> LoadForPerson(long personId)
+        {
+            return LoadWhere("personid = @personid", personId);
+        }
+
+        /// <summary>Lädt die vertretene Person; schon geladen nur mit <paramref name="reload"/> erneut.</summary>
+        public void LoadPerson(Vertretungsberechtigung vb, bool reload)
+        {
+            if (vb == null || (vb.PersonLoaded && !reload))
+                return;
+            NatuerlichePerson person = LoadNatuerlichePerson(vb.PersonId);
+            bool changed = vb.Changed;
+            if (person != null)
+                vb.Person = person;
+            vb.PersonLoaded = true;
+            vb.Changed = changed;
+        }
+
+        /// <summary>Lädt den Vertretungsberechtigten; schon geladen nur mit <paramref name="reload"/> erneut.</summary>
+        public void LoadVetretungsberechtigter(Vertretungsberechtigung vb, bool reload)
+        {
+            if (vb == null || (vb.VetretungsberechtigterLoaded && !reload))
+                return;
+            NatuerlichePerson person = LoadNatuerlichePerson(vb.VetretungsberechtigterId);
+            bool changed = vb.Changed;
+            if (person != null)
+                vb.Vetretungsberechtigter = person;
+            vb.VetretungsberechtigterLoaded = true;
+            vb.Changed = changed;
+        }
+
+        /// <summary>Lädt das Dokument der Patientenverfügung; schon geladen nur mit <paramref name="reload"/> erneut.</summary>
+        public void LoadDokumentPatientenVerfuegung(Vertretungsberechtigung vb, bool reload)
+        {
+            if (vb == null || (vb.DokumentPatientenVerfuegungLoaded && !reload))
+                return;
+            Vallalia.Kanzlei.DokBase dokument = LoadDokument(vb.DokumentPatientenVerfuegungId);
+            bool changed = vb.Changed;
+            if (dokument != null)
+                vb.DokumentPatientenVerfuegung = dokument;
+            vb.DokumentPatientenVerfuegungLoaded = true;
+            vb.Changed = changed;
+        }
+
+        /// <summary>Lädt das Dokument der Vorsorgeverfügung; schon geladen nur mit <paramref name="reload"/> erneut.</summary>
+        public void LoadDokumentVorsorgeVerfuegung(Vertretungsberechtigung vb, bool reload)
+        {
+            if (vb == null || (vb.DokumentVorsorgeVerfuegungLoaded && !reload))
+                return;
+            Vallalia.Kanzlei.DokBase dokument = LoadDokument(vb.DokumentVorsorgeVerfuegungId);
+            bool changed = vb.Changed;
+            if (dokument != null)
+                vb.DokumentVorsorgeVerfuegung = dokument;
+            vb.DokumentVorsorgeVerfuegungLoaded = true;
+            vb.Changed = changed;
+        }
+
+        private NatuerlichePerson LoadNatuerlichePerson(long id)
+        {
+            return id == 0 ? null : GetManager<PersonManager>().LoadPerson(id) as NatuerlichePerson;
+        }
+
+        private Vallalia.Kanzlei.DokBase LoadDokument(long id)
+        {
+            if (id == 0)
+                return null;
+            GetManager<Vallalia.Kanzlei.DokBaseManager>().LoadList(new[] { id }).TryGetValue(id, out Vallalia.Kanzlei.DokBase dokument);
+            return dokument;
+        }
     }
 }

@@ -42,6 +42,12 @@ namespace DrariRia
             kind.Changed = changed;
         }
 
+        /// <summary>Lädt die nicht gelöschten Kindschaften, in denen die Person das Kind ist, je Id.</summary>
+        public Dictionary<long, Kind> LoadKindschaften(long personId)
+        {
+            return LoadWhere("personid = @personid", personId);
+        }
+
         /// <summary>Lädt die Eltern der Person (die Personen, denen sie als Kind zugeordnet ist), je Id.</summary>
         public Dictionary<long, NatuerlichePerson> LoadEltern(NatuerlichePerson person)
         {

@@ -225,5 +225,128 @@ namespace DrariRia
             }
             return result;
         }
+        /// <summary>
+        /// Lädt die Vertretungsberechtigungen der Person (neben dem ungespeicherten Eintrag unter 0); schon geladen nur mit
+        /// <paramref name="reload"/> erneut.
+        /// </summary>
+        public void LoadVertretungsberechtigungen(NatuerlichePerson person, bool reload)
+        {
+            if (person.VertretungsberechtigungLoaded && !reload)
+                return;
+            person.Vertretungsberechtigungen = null;
+            foreach (Vertretungsberechtigung vb in GetManager<VertretungsberechtigungManager>().LoadForPerson(person.Id).Values)
+            {
+                vb.Person = person;
+                vb.PersonLoaded = true;
+                vb.Changed = false;
+                person.Vertretungsberechtigungen.Add(vb.Id, vb);
+            }
+            person.VertretungsberechtigungLoaded = true;
+        }
+
+        /// <summary>Lädt die Erziehungsberechtigungen der Person (neben dem ungespeicherten Eintrag unter 0).</summary>
+        public void LoadErziehungsberechtigungen(NatuerlichePerson person, bool reload)
+        {
+            if (person.ErziehungsberechtigungLoaded && !reload)
+                return;
+            person.Erziehungsberechtigungen = null;
+            foreach (Erziehungsberechtigung eb in GetManager<ErziehungsberechtigungManager>().LoadForPerson(person.Id).Values)
+            {
+                eb.Person = person;
+                eb.PersonLoaded = true;
+                eb.Changed = false;
+                person.Erziehungsberechtigungen.Add(eb.Id, eb);
+            }
+            person.ErziehungsberechtigungLoaded = true;
+        }
+
+        /// <summary>Lädt die Kostenübernahmen der Person (neben dem ungespeicherten Eintrag unter 0).</summary>
+        public void LoadKostenuebernahmen(NatuerlichePerson person, bool reload)
+        {
+            if (person.KostenuebernahmeLoaded && !reload)
+                return;
+            person.Kostenuebernahmen = null;
+            foreach (Kostenuebernahme ku in GetManager<KostenuebernahmeManager>().LoadForPerson(person.Id).Values)
+            {
+                ku.Person = person;
+                ku.PersonLoaded = true;
+                ku.Changed = false;
+                person.Kostenuebernahmen.Add(ku.Id, ku);
+            }
+            person.KostenuebernahmeLoaded = true;
+        }
+
+        /// <summary>
+        /// Setzt in der Erziehungsberechtigung die leiblichen Eltern aus den Kindschaften der Person (Verhältnis leibliches Kind;
+        /// der Vater ist der männliche, die Mutter der weibliche Elternteil) mit deren Erziehungsberechtigt-Merker.
+        /// </summary>
+        /// <returns><c>true</c>, wenn etwas neu gesetzt wurde.</returns>
+        public bool SetLeiblicheEltern(Erziehungsberechtigung eb)
+        {
+            if (eb == null || eb.PersonId == 0)
+                return false;
+            bool gesetzt = false;
+            foreach (Kind kind in GetManager<KindManager>().LoadKindschaften(eb.PersonId).Values)
+            {
+                if (kind.Verhaeltnis != Kindesverhaeltnisse.LeiblichesKind)
+                    continue;
+                foreach (long elternId in PersonManager.LoadBesitzer(Connection, KindManager.KinderTable, "personid", KindManager.KinderColumn, new[] { kind.Id }))
+                {
+                    NatuerlichePerson elternteil = LoadPerson(elternId) as NatuerlichePerson;
+                    if (elternteil == null)
+                        continue;
+                    LoadDaten(elternteil, false);
+                    if (elternteil.Geschlecht == Geschlechter.Maennlich)
+                    {
+                        if (eb.LeiblicherVaterId != elternteil.Id || eb.ErziehungsberechtigungLeiblVater != kind.Erziehungsberechtigt)
+                            gesetzt = true;
+                        eb.LeiblicherVater = elternteil;
+                        eb.LeiblicherVaterLoaded = true;
+                        eb.ErziehungsberechtigungLeiblVater = kind.Erziehungsberechtigt;
+                    }
+                    else if (elternteil.Geschlecht == Geschlechter.Weiblich)
+                    {
+                        if (eb.LeiblicheMutterId != elternteil.Id || eb.ErziehungsberechtigungLeiblMutter != kind.Erziehungsberechtigt)
+                            gesetzt = true;
+                        eb.LeiblicheMutter = elternteil;
+                        eb.LeiblicheMutterLoaded = true;
+                        eb.ErziehungsberechtigungLeiblMutter = kind.Erziehungsberechtigt;
+                    }
+                }
+            }
+            return gesetzt;
+        }
+
+        /// <summary>Speichert die geänderten Vertretungsberechtigungen der Person, die angezeigte eingeschlossen.</summary>
+        public void SaveVertretungsberechtigungen(NatuerlichePerson person)
+        {
+            var manager = GetManager<VertretungsberechtigungManager>();
+            foreach (Vertretungsberechtigung vb in person.Vertretungsberechtigungen.Values.Concat(new[] { person.Vertretungsberechtigung }).Distinct().ToList())
+            {
+                if (!vb.Changed)
+                    continue;
+                vb.Person = person;
+                manager.Save(vb);
+                vb.Changed = false;
+            }
+        }
+
+        /// <summary>Speichert die angezeigte Erziehungsberechtigung der Person.</summary>
+        public void SaveErziehungsberechtigung(NatuerlichePerson person)
+        {
+            Erziehungsberechtigung eb = person.Erziehungsberechtigung;
+            eb.Person = person;
+            GetManager<ErziehungsberechtigungManager>().Save(eb);
+            eb.Changed = false;
+        }
+
+        /// <summary>Speichert die angezeigte Kostenübernahme der Person.</summary>
+        public void SaveKostenuebernahme(NatuerlichePerson person)
+        {
+            Kostenuebernahme ku = person.Kostenuebernahme;
+            ku.Person = person;
+            GetManager<KostenuebernahmeManager>().Save(ku);
+            ku.Changed = false;
+        }
     }
 }
