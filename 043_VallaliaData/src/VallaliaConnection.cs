@@ -253,12 +253,35 @@ namespace Vallalia.Data
 
             if (serverType != ServerTypes.Access)
             {
-                string name = GetPlaceholderName(cmd.CommandText, cmd.Parameters.Count);
+                string name = GetPlaceholderName(cmd.CommandText, cmd.Parameters.Count) ?? NameNextQuestionMark(cmd, cmd.Parameters.Count);
                 if (name == null)
                     throw new VallaliaDbException($"Die Anweisung enthält keinen Platzhalter für den {cmd.Parameters.Count + 1}. Parameter:\r\n{cmd.CommandText}");
                 parameter.ParameterName = name;
             }
             cmd.Parameters.Add(parameter);
+        }
+
+        /// <summary>
+        /// Macht das erste Fragezeichen außerhalb von Zeichenfolgen (der Platzhalter in Access-Schreibweise, den Anweisungen
+        /// wie "UPDATE adressen SET IDNummer=? WHERE adresscode=?" auch auf Datenbankservern nutzen) zum Platzhalter
+        /// @qp<paramref name="index"/> und gibt dessen Namen (ohne @) zurück, oder null, wenn keines mehr da ist.
+        /// </summary>
+        private static string NameNextQuestionMark(DbCommand cmd, int index)
+        {
+            string sql = cmd.CommandText ?? string.Empty;
+            bool quoted = false;
+            for (int i = 0; i < sql.Length; i++)
+            {
+                if (sql[i] == '\'')
+                    quoted = !quoted;
+                else if (sql[i] == '?' && !quoted)
+                {
+                    string name = "qp" + index;
+                    cmd.CommandText = sql.Substring(0, i) + "@" + name + sql.Substring(i + 1);
+                    return name;
+                }
+            }
+            return null;
         }
 
         /// <summary>
