@@ -210,7 +210,7 @@ namespace Vallalia.Stamm
                     throw new ArgumentException("Eine Firma mit der angegebenen Kennung wurde nicht gefunden.",
                         nameof(firmenkennung));
 
-                Person person = managerPool
+                DrariRia.Person person = managerPool
                     .GetManager<PersonManager>()
                     .LoadPerson((long)personId);
 
