@@ -25,7 +25,7 @@ namespace Vallalia.Rechnungswesen
         Uebergabe,
         Einlage,
         Nachaktivierung,
-        JahresAfABetrag = Abschreibung, // the yearly depreciation, as the HB postings read it
+        [Browsable(false)] JahresAfABetrag = Abschreibung, // the yearly depreciation, as the HB postings read it
         TeilwertAfa = 16,
         AbschreibungKalk,
         Zugang_HB_SB,
@@ -55,9 +55,9 @@ namespace Vallalia.Rechnungswesen
         // Degressiv names the kinds of Linear's "after a depreciation" case (its GetLetzteAbschreibungsbuchung
         // mirrors Linear's member by member): without them the declining balance found no earlier depreciation
         // and gave 0 for every year after the acquisition year
-        Abgang2 = Abschreibung,
-        VorjahresAfa = Sofortabschreibung,
-        EigenerWertAnkauf = Gebaeude_Abschreibung,
+        [Browsable(false)] Abgang2 = Abschreibung,
+        [Browsable(false)] VorjahresAfa = Sofortabschreibung,
+        [Browsable(false)] EigenerWertAnkauf = Gebaeude_Abschreibung,
         Beginnafabettrag = 45,
         Sofortabschreibung,
         AbgangVoll,
@@ -254,7 +254,7 @@ namespace Vallalia.Rechnungswesen
         BuchungswertKorrektur,
         Nutzungsdauer,
         MinderungSb,
-        AfaBuchung = Abschreibung, // the yearly depreciation, as the depreciation run sets it
+        [Browsable(false)] AfaBuchung = Abschreibung, // the yearly depreciation, as the depreciation run sets it
         Datenuebernahme = 242,
         Teilabgangsbuchung,
         Wiederherstellung,
@@ -267,7 +267,7 @@ namespace Vallalia.Rechnungswesen
         ZuschreibungAfa,
         Erinnerung_HB,
         Migration,
-        AfaLaufendeAfa = Abschreibung, // the yearly depreciation, as the HB forecast (Abschreibung.9) creates it
+        [Browsable(false)] AfaLaufendeAfa = Abschreibung, // the yearly depreciation, as the HB forecast (Abschreibung.9) creates it
         NacheraktivierungVollAbschreiben = 255,
         UmbuchungAbgang,
         GWGSofortAbschreibung,
@@ -446,8 +446,8 @@ namespace Vallalia.Rechnungswesen
         TEILABGANG,
         ZUGANG,
         ZUSCHREIBUNG_NEU,
-        VOLLABGANG,
-        AFAVOLLABGANG,
+        [Browsable(false)] VOLLABGANG = Vollabgang, // the full disposal as the tax switch (Abschreibung.15) names it; the caller and the HB switch hand in Vollabgang
+        AFAVOLLABGANG = 434,
         MINDERUNG_AHK,
         UEBERTRAG_AUF_WG,
         AUSSERPLAN_AFA,
@@ -601,7 +601,7 @@ namespace Vallalia.Rechnungswesen
         ZugangSicherungsgutAnschaffungPlus,
         ZugangSicherungsgutAnschaffungMinus,
         KorrekturZugangAb,
-        NichtInWaeGebucht = Abschreibung, // the yearly depreciation, as the HB calculation creates it
+        [Browsable(false)] NichtInWaeGebucht = Abschreibung, // the yearly depreciation, as the HB calculation creates it
         BuchungOhneAfA = 589,
         AbgangHandelsbilanz,
         AfaHandelsbilanz,
@@ -660,10 +660,10 @@ namespace Vallalia.Rechnungswesen
         UmbuchungInStilleRuecklage,
         Zugang_AHK,
         Zugang_all,
-        Übernahme = Uebernahme,
+        [Browsable(false)] Übernahme = Uebernahme,
         TeilwertabschreibungNachträglich = 654,
         GewinnerhöhenderEntnahme,
-        Auflösung = Aufloesung,
+        [Browsable(false)] Auflösung = Aufloesung,
         AHKVermögensUebergang = 656,
         ÜbertragsonderafaNeu,
         Übertragsonderabschreibung,

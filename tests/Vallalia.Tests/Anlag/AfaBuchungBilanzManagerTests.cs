@@ -175,9 +175,37 @@ namespace Vallalia.Tests.Anlag
             }
         }
 
+        [Fact]
+        public void AFullDisposalInTheTaxViewReachesTheTaxDisposal()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            var server = new NpgsqlConnectionStringBuilder(adminConnectionString);
+            using (var con = new VallaliaDbConnection(server.Host, server.Port, server.Username, server.Password ?? string.Empty, database))
+            using (var pool = new ManagerPool("W:", con))
+            {
+                var estg = new AfaBerechnungEStG { ErstesJahr = AfaErstesJahr.Zeitanteilig, Abschreibungsdauer = 60, Folgejahre = ArtenAfa.Linear };
+                var (_, _, mandant, neu, _, _, _) = CreateAsset(pool, estg: estg);
+
+                // the same disposal as the commercial one, handed in for the tax view: CreateVollabgangSB books it
+                var positionen = pool.GetManager<AfaPositionenManager>().GetPositionen(mandant, GliederungsdatenEnum.Wirtschaftsgut);
+                var wg = positionen.FindWirtschaftsgut(neu.Id);
+                var abgang = new AfaAccessFibuBuchung { AfaWgBuchungsart = AfaWgBuchungsart.Vollabgang, BuchungHbSb = BetrachtungBilanz.Steuerbilanz, Datum = new DateTime(2026, 9, 30), NettoBetrag = 9000m, ErfText = "Verkauf Regal" };
+                AfaCalculator.BuchenAbschreibung(pool, mandant, positionen, wg, abgang);
+
+                var b = Assert.Single(pool.GetManager<AfaBuchungEStGManager>().LoadList(new long[0]).Values, x => x.AfaBuchungsart == AfaWgBuchungsart.Vollabgang);
+                Assert.Equal(new DateTime(2026, 9, 30), b.Buchungsdatum);
+                Assert.Equal(12000m, b.Abgang);
+                Assert.Equal(0m, b.BuchwertAktuell);
+                Assert.Equal(9000m, b.AufwandErtrag);
+                Assert.Equal(wg.Id, abgang.WgId);
+            }
+        }
+
         // the client with fiscal years from 2026 and one asset bought on 15.04.2026 for 12,000, by default linear over
-        // 60 months (HGB)
-        private static (DrariRia.Mandant, DrariRia.Wirtschaftsjahr, AfaMandant, AfaWirtschaftsgut, Steuerschluessel, long, long) CreateAsset(ManagerPool pool, AfaBerechnungHGB hgb = null, int jahre = 1)
+        // 60 months (HGB); with estg the same kind also holds the tax calculation, and the asset its tax acquisition
+        private static (DrariRia.Mandant, DrariRia.Wirtschaftsjahr, AfaMandant, AfaWirtschaftsgut, Steuerschluessel, long, long) CreateAsset(ManagerPool pool, AfaBerechnungHGB hgb = null, int jahre = 1, AfaBerechnungEStG estg = null)
         {
             CreateTables(pool);
             // tax key 99 of the program's own archive, with its data since 2000
@@ -211,7 +239,9 @@ namespace Vallalia.Tests.Anlag
             DateTime von = new DateTime(2000, 1, 1), bis = new DateTime(2099, 12, 31);
             hgb = hgb ?? new AfaBerechnungHGB { ErstesJahr = AfaErstesJahr.Zeitanteilig, Abschreibungsdauer = 60, Folgejahre = ArtenAfa.Linear };
             pool.GetManager<AfaBerechnungHGBManager>().InsertNew(hgb);
-            var gueltigkeit = new AfaArtGueltigkeit { AfaArtGueltigVon = von, AfaArtGueltigBis = bis, BerechnungHGB = hgb };
+            if (estg != null)
+                pool.GetManager<AfaBerechnungEStGManager>().InsertNew(estg);
+            var gueltigkeit = new AfaArtGueltigkeit { AfaArtGueltigVon = von, AfaArtGueltigBis = bis, BerechnungHGB = hgb, BerechnungEStG = estg };
             pool.GetManager<AfaArtGueltigkeitManager>().InsertNew(gueltigkeit);
             var art = new AfaArt { Bezeichnung = "linear" };
             pool.GetManager<AfaArtManager>().InsertNew(art);
@@ -227,8 +257,17 @@ namespace Vallalia.Tests.Anlag
             pool.GetManager<WgKontoManager>().InsertNew(konto);
             pool.GetManager<AfaPositionenManager>().AddWgKonten(von, bis, pos.Id, konto.Id);
             var wg = new AfaWirtschaftsgut { AfaArtHGBId = art.Id, ErinnerungswertHGB = AfaErinnerungswert.man1Eur, Nummer = 1, Bezeichnung = "Regal", AfaMonateHGB = hgb.Abschreibungsdauer, BeginnAbschreibung = new DateTime(2026, 4, 15), Anschaffungsdatum = new DateTime(2026, 4, 15) };
+            if (estg != null)
+            {
+                // the same kind in the tax view (EStG)
+                wg.AfaArtId = art.Id;
+                wg.AfaMonate = estg.Abschreibungsdauer;
+                wg.Erinnerungswert = AfaErinnerungswert.man1Eur;
+            }
             pool.GetManager<AfaWirtschaftsgutManager>().InsertNew(wg);
             pool.GetManager<WgKontoManager>().AddWgListe(von, bis, konto.Id, wg.Id);
+            if (estg != null)
+                pool.GetManager<AfaBuchungEStGManager>().InsertNew(new AfaBuchungEStG { WirtschaftsgutId = wg.Id, AfaBuchungsart = AfaWgBuchungsart.Anschaffung, Buchungsdatum = new DateTime(2026, 4, 15), AHK = 12000m, AHKUrspruenglich = 12000m, BuchwertAktuell = 12000m, MonateRestnutzung = estg.Abschreibungsdauer, ZeitraumEst = 2026 });
             pool.GetManager<AfaBuchungManager>().InsertNew(new AfaBuchung { WirtschaftsgutId = wg.Id, AfaBuchungsart = AfaWgBuchungsart.Anschaffung, Buchungsdatum = new DateTime(2026, 4, 15), AHK = 12000m, AHKUrspruenglich = 12000m, BuchwertAktuell = 12000m, MonateRestnutzung = hgb.Abschreibungsdauer });
             return (stamm, wj, mandant, wg, sts99, anlage, afaKonto);
         }
