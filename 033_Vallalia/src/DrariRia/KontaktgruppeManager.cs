@@ -30,5 +30,11 @@ namespace DrariRia
         {
             return LoadWhere<Kontaktgruppe>(true, "TRUE");
         }
+
+        /// <summary>Ob die Adressselektionen der Standardfirma schon in Kontaktgruppen übernommen sind (<see cref="KontaktgruppenImport"/>).</summary>
+        public bool IsMigratedOnCurrentFirma()
+        {
+            return KontaktgruppenImport.StandardFirmaMigrated(Pool);
+        }
     }
 }

@@ -180,6 +180,20 @@ namespace DrariRia
         }
 
         /// <summary>
+        /// Die nicht gelöschten natürlichen Personen mit dem Namen und Vornamen (ohne Rücksicht auf Groß- und
+        /// Kleinschreibung); ist ein Geburtsdatum angegeben (nach 1900), nur die mit diesem Geburtsdatum.
+        /// </summary>
+        public List<NatuerlichePerson> FindPersonen(string name, string vorname, DateTime geburtsdatum)
+        {
+            List<NatuerlichePerson> personen = LoadList<NatuerlichePerson>(System.Threading.CancellationToken.None).Values.ToList();
+            LoadDaten(personen);
+            bool mitGeburtsdatum = geburtsdatum.Year > 1900;
+            return personen.FindAll(p => string.Equals(p.Name1, name, StringComparison.OrdinalIgnoreCase)
+                && string.Equals(p.Vorname1 ?? string.Empty, vorname ?? string.Empty, StringComparison.OrdinalIgnoreCase)
+                && (!mitGeburtsdatum || p.Geburtsdatum.Date == geburtsdatum.Date));
+        }
+
+        /// <summary>
         /// Speichert die Person mit ihren Daten.
         /// </summary>
         public void SavePerson(NatuerlichePerson person)

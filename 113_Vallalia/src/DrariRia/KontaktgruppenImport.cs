@@ -162,7 +162,7 @@ namespace DrariRia
 		/// True only when the standard company's id appears in the stored list; an empty or missing
 		/// value means none migrated.
 		/// </summary>
-		private static bool StandardFirmaMigrated(ManagerPool pool)
+		internal static bool StandardFirmaMigrated(ManagerPool pool)
 		{
 			var exportedFirms = pool.GetManager<ConfigManager>().Read<string>(CfgProgramm, CfgAbschnitt, CfgSchluessel, null);
 			if (string.IsNullOrEmpty(exportedFirms))

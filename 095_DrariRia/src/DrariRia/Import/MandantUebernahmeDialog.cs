@@ -204,7 +204,7 @@ namespace DrariRia.Import
                 _mdAdr.Mandantentyp = Mandantentyp.Einzelunternehmen;
             }
 
-            if (_mdAdr.Mandantentyp == Mandantentyp.Undefiniert)
+            if (_mdAdr.Mandantentyp == Mandantentyp.Keine)
             {
                 MessageBox.Show(this, @"Kein Mandantentyp angegeben. Wählen Sie einen Mandantentyp aus.", "Mandantentyp", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;

@@ -267,10 +267,10 @@ namespace DrariRia.Import
                 if (this.adressenList == null)
                     yield break;
 
-                // Only rows whose Mandantentyp is not Unknown count as selected; the grid's own
+                // Only rows whose Mandantentyp is not Keine count as selected; the grid's own
                 // row selection plays no part. The list is read again on every enumeration.
                 foreach (var mdAdresse in from mdAdresse in this.adressenList
-                                          where mdAdresse.Mandantentyp != Mandantentyp.Unknown
+                                          where mdAdresse.Mandantentyp != Mandantentyp.Keine
                                           select mdAdresse)
                 {
                     yield return mdAdresse;
@@ -329,10 +329,9 @@ namespace DrariRia.Import
             var kundenNrMap = new Dictionary<string, string>(1) { { "0", string.Empty } };
             adressenGrid.Cols["Kundennummer"].DataMap = kundenNrMap;
 
-            // Rechtsform Unknown and Permanent both show as blank. Every other value shows
-            // unmapped.
-            var rsMap = new Dictionary<MandantRechtsForm, string>(2)
-            { { Stamm.MandantRechtsForm.Unknown, string.Empty }, { Stamm.MandantRechtsForm.Permanent, string.Empty } };
+            // Rechtsform Undefiniert shows as blank. Every other value shows unmapped.
+            var rsMap = new Dictionary<MandantRechtsForm, string>(1)
+            { { MandantRechtsForm.Undefiniert, string.Empty } };
 
             adressenGrid.Cols["Rechtsform"].DataMap = rsMap;
         }

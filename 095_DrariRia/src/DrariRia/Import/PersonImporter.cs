@@ -3073,7 +3073,7 @@ namespace DrariRia.Import
 
         internal AdressenList<MandantenAdresse> LoadMandantenAdressen(uint[] selektionen)
         {
-            List<MandantenAdresse> al = AdressenManager.LoadAdressen<MandantenAdresse>(this.AdrConn, new List<string>(), selektionen, AdressLoaderFlags.All, LoadMandantenFlags.OhneMandanten);
+            List<MandantenAdresse> al = AdressenManager.LoadAdressen<MandantenAdresse>(this.AdrConn, new List<string>(), selektionen, AdressLoaderFlags.All, LoadMandantenFlags.NurOhneNummer);
 
             this.LoadAdresscodeToPersonId();
             // Addresses that already have a person are dropped, so only new ones are offered.
