@@ -37,6 +37,24 @@ namespace DrariRia
         #region Laden
 
         /// <summary>
+        /// Setzt den Mandantenverweis eines Objekts nach seiner <paramref name="mandantId"/>; einen schon gesetzten Verweis
+        /// (<paramref name="mandant"/>) nur mit <paramref name="reload"/>. Der Änderungsstand des Objekts bleibt.
+        /// </summary>
+        public void LoadMandantVerweis(BaseObject item, long mandantId, Mandant mandant, bool reload, Action<Mandant> setMandant)
+        {
+            if (item == null)
+                throw new ArgumentNullException(nameof(item));
+            if ((mandant != null && !reload) || mandantId <= 0)
+                return;
+            LoadList(new[] { mandantId }).TryGetValue(mandantId, out Mandant value);
+            if (value == null)
+                return;
+            bool changed = item.Changed;
+            setMandant(value);
+            item.Changed = changed;
+        }
+
+        /// <summary>
         /// Lädt die Mandanten mit den <paramref name="ids"/> als <typeparamref name="T"/>.
         /// </summary>
         public Dictionary<long, T> LoadMandantDict<T>(IEnumerable<long> ids) where T : Mandant, new()

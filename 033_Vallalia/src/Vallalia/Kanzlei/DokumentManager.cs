@@ -343,17 +343,6 @@ namespace Vallalia.Kanzlei
         /// Lädt den Mandanten des Dokuments nach der Id; einen schon geladenen Verweis nur mit <paramref name="reload"/>. Der Änderungsstand bleibt.
         /// </summary>
         public void LoadMandant(DokBase item, bool reload)
-        {
-            if (item == null)
-                throw new System.ArgumentNullException(nameof(item));
-            if ((item.Mandant != null && !reload) || item.MandantId <= 0)
-                return;
-            GetManager<DrariRia.MandantManager>().LoadList(new[] { item.MandantId }).TryGetValue(item.MandantId, out DrariRia.Mandant value);
-            if (value == null)
-                return;
-            bool changed = item.Changed;
-            item.Mandant = value;
-            item.Changed = changed;
-        }
+            => GetManager<DrariRia.MandantManager>().LoadMandantVerweis(item, item?.MandantId ?? 0, item?.Mandant, reload, value => item.Mandant = value);
     }
 }

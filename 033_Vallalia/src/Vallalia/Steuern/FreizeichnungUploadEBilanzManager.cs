@@ -29,17 +29,6 @@ namespace Vallalia.Steuern
         /// Lädt den Mandanten nach der Id; einen schon geladenen Verweis nur mit <paramref name="reload"/>. Der Änderungsstand bleibt.
         /// </summary>
         public void LoadMandant(FreizeichnungUploadEBilanz item, bool reload)
-        {
-            if (item == null)
-                throw new ArgumentNullException(nameof(item));
-            if ((item.Mandant != null && !reload) || item.MandantId <= 0)
-                return;
-            GetManager<MandantManager>().LoadList(new[] { item.MandantId }).TryGetValue(item.MandantId, out Mandant value);
-            if (value == null)
-                return;
-            bool changed = item.Changed;
-            item.Mandant = value;
-            item.Changed = changed;
-        }
+            => GetManager<MandantManager>().LoadMandantVerweis(item, item?.MandantId ?? 0, item?.Mandant, reload, value => item.Mandant = value);
     }
 }
