@@ -81,8 +81,8 @@ namespace Vallalia.Rechnungswesen
         NachtraeglicheAnschaffung,
         AnschaffungInEb,
         Entnahme,
-        AfaJahr,
-        AfaLaufend,
+        [Browsable(false)] AfaJahr = Abschreibung, // the year's depreciation of the period, as the tax depreciation (Abschreibung.19, .24) reads it
+        AfaLaufend = 69,
         VollabgangErloes,
         Abgangserfassung,
         AbgangVollNachBIMOG,
@@ -438,10 +438,10 @@ namespace Vallalia.Rechnungswesen
         GwgAusbuchung,
         AhkAbschreibung,
         Normal,
-        ABSCHREIBUNG,
-        ABSCHREIBUNG_AUF_KALKULATION,
-        NEU,
-        EINLAGE,
+        [Browsable(false)] ABSCHREIBUNG = Abschreibung, // the year's depreciation as the tax switch (Abschreibung.15) names it; the year-end run hands in AfaBuchung
+        ABSCHREIBUNG_AUF_KALKULATION = 426,
+        [Browsable(false)] NEU = Neu, // the new asset as the tax switch (Abschreibung.15) names it; the HB switch names the same kind Neu
+        EINLAGE = 428,
         NEU_UMBUCHUNG,
         TEILABGANG,
         ZUGANG,
@@ -505,8 +505,8 @@ namespace Vallalia.Rechnungswesen
         AnschaffungZuschreibung,
         NutzungAenderungZuschreibung,
         PpWertanpassung,
-        Neu,
-        NeuUmbuchung,
+        [Browsable(false)] Neu = AnschaffungOhneAfa, // the acquisition posting as CreateNeuHB/CreateNeuSB write it (no AfA of its own); AnschaffungsbuchungHb/Sb read AnschaffungOhneAfa
+        NeuUmbuchung = 493,
         ZuschreibungBetrieblichesVermoegen,
         Buchgewinn,
         KalkulatorischeAfa,
@@ -587,8 +587,8 @@ namespace Vallalia.Rechnungswesen
         UmbuchungShow,
         RestAbgang,
         AktivierungSofortabschreibung,
-        AfaMonat,
-        Wiederaufnahme,
+        [Browsable(false)] AfaMonat = Abschreibung, // the year's depreciation, as the tax depreciation (Abschreibung.19) creates it; AbschreibungSb looks for Abschreibung
+        Wiederaufnahme = 575,
         Zugangskorrektur,
         NachtraeglicheAnschaffungskosten,
         UmbuchungZugang,

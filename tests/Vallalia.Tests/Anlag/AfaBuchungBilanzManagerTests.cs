@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Linq;
 using Npgsql;
 using Vallalia.Anlag.Lib;
@@ -10,7 +11,7 @@ namespace Vallalia.Tests.Anlag
 {
     /// <summary>
     /// The year-end depreciation posting of 015's AfaBuchungBilanzManager.GenerateAbschreibung (one year, declining balance
-    /// year after year, a second run) and a full disposal through AfaCalculator.BuchenAbschreibung, against the PostgreSQL
+    /// year after year, a second run, the tax run over two years) and a full disposal through AfaCalculator.BuchenAbschreibung, against the PostgreSQL
     /// server that VALLALIA_TEST_PG names (a database of its own; without the variable the test does nothing).
     /// </summary>
     public sealed class AfaBuchungBilanzManagerTests : IDisposable
@@ -203,9 +204,67 @@ namespace Vallalia.Tests.Anlag
             }
         }
 
+        [Fact]
+        public void TheTaxYearEndRunBooksTheTaxDepreciationOfTheAcquisitionYearAndTheNext()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            var server = new NpgsqlConnectionStringBuilder(adminConnectionString);
+            using (var con = new VallaliaDbConnection(server.Host, server.Port, server.Username, server.Password ?? string.Empty, database))
+            using (var pool = new ManagerPool("W:", con))
+            {
+                var estg = new AfaBerechnungEStG { ErstesJahr = AfaErstesJahr.Zeitanteilig, Abschreibungsdauer = 60, Folgejahre = ArtenAfa.Linear };
+                var (_, _, mandant, neu, _, _, _) = CreateAsset(pool, jahre: 2, estg: estg, anschaffungSb: false);
+
+                // AfaCalculator shows a failed tax posting in a message box: it is traced first, and fails the test here
+                var fehler = new FailOnTracedError();
+                Trace.Listeners.Add(fehler);
+                try
+                {
+                    // the new asset handed in for the tax view as the bookkeeping hands it in, then each year's tax run
+                    var positionen = pool.GetManager<AfaPositionenManager>().GetPositionen(mandant, GliederungsdatenEnum.Wirtschaftsgut);
+                    var wg = positionen.FindWirtschaftsgut(neu.Id);
+                    AfaCalculator.BuchenAbschreibung(pool, mandant, positionen, wg, new AfaAccessFibuBuchung { AfaWgBuchungsart = AfaWgBuchungsart.Neu, BuchungHbSb = BetrachtungBilanz.Steuerbilanz, Datum = new DateTime(2026, 4, 15), NettoBetrag = 12000m, ErfText = "Regal" });
+                    for (int jahr = 2026; jahr <= 2027; jahr++)
+                    {
+                        mandant.SetAktuellesWirtschafsjahr(new DateTime(jahr, 12, 31));
+                        pool.GetManager<AfaBuchungBilanzManager>().GenerateAbschreibung("W:", mandant, 5, new DateTime(jahr, 12, 31), null, null);
+                    }
+                }
+                finally
+                {
+                    Trace.Listeners.Remove(fehler);
+                }
+
+                // 200 a month: April to December, then the whole next year
+                var afa = pool.GetManager<AfaBuchungEStGManager>().LoadList(new long[0]).Values.Where(b => b.AfaBuchungsart == AfaWgBuchungsart.Abschreibung).OrderBy(b => b.Buchungsdatum).ToList();
+                Assert.Equal(new[] { 1800m, 2400m }, afa.Select(b => b.AfaLaufend));
+                Assert.Equal(new[] { 10200m, 7800m }, afa.Select(b => b.BuchwertAktuell));
+            }
+        }
+
+        private sealed class FailOnTracedError : TraceListener
+        {
+            public override void Write(string message) { }
+
+            public override void WriteLine(string message) { }
+
+            public override void TraceEvent(TraceEventCache eventCache, string source, TraceEventType eventType, int id, string message)
+            {
+                if (eventType == TraceEventType.Error)
+                    throw new InvalidOperationException(message);
+            }
+
+            public override void TraceEvent(TraceEventCache eventCache, string source, TraceEventType eventType, int id, string format, params object[] args)
+            {
+                TraceEvent(eventCache, source, eventType, id, args == null ? format : string.Format(format, args));
+            }
+        }
+
         // the client with fiscal years from 2026 and one asset bought on 15.04.2026 for 12,000, by default linear over
         // 60 months (HGB); with estg the same kind also holds the tax calculation, and the asset its tax acquisition
-        private static (DrariRia.Mandant, DrariRia.Wirtschaftsjahr, AfaMandant, AfaWirtschaftsgut, Steuerschluessel, long, long) CreateAsset(ManagerPool pool, AfaBerechnungHGB hgb = null, int jahre = 1, AfaBerechnungEStG estg = null)
+        private static (DrariRia.Mandant, DrariRia.Wirtschaftsjahr, AfaMandant, AfaWirtschaftsgut, Steuerschluessel, long, long) CreateAsset(ManagerPool pool, AfaBerechnungHGB hgb = null, int jahre = 1, AfaBerechnungEStG estg = null, bool anschaffungSb = true)
         {
             CreateTables(pool);
             // tax key 99 of the program's own archive, with its data since 2000
@@ -266,7 +325,7 @@ namespace Vallalia.Tests.Anlag
             }
             pool.GetManager<AfaWirtschaftsgutManager>().InsertNew(wg);
             pool.GetManager<WgKontoManager>().AddWgListe(von, bis, konto.Id, wg.Id);
-            if (estg != null)
+            if (estg != null && anschaffungSb)
                 pool.GetManager<AfaBuchungEStGManager>().InsertNew(new AfaBuchungEStG { WirtschaftsgutId = wg.Id, AfaBuchungsart = AfaWgBuchungsart.Anschaffung, Buchungsdatum = new DateTime(2026, 4, 15), AHK = 12000m, AHKUrspruenglich = 12000m, BuchwertAktuell = 12000m, MonateRestnutzung = estg.Abschreibungsdauer, ZeitraumEst = 2026 });
             pool.GetManager<AfaBuchungManager>().InsertNew(new AfaBuchung { WirtschaftsgutId = wg.Id, AfaBuchungsart = AfaWgBuchungsart.Anschaffung, Buchungsdatum = new DateTime(2026, 4, 15), AHK = 12000m, AHKUrspruenglich = 12000m, BuchwertAktuell = 12000m, MonateRestnutzung = hgb.Abschreibungsdauer });
             return (stamm, wj, mandant, wg, sts99, anlage, afaKonto);
