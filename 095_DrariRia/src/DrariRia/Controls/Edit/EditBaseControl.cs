@@ -314,6 +314,9 @@ namespace DrariRia.Controls.Edit
 				// The client area starts below the header and above the 4 pixel sizing strip, so
 				// child controls and scrolling do not overlap them.
 				Rectangle result = base.DisplayRectangle;
+				// The scroll position as AutoScrollPosition gives it (the base rectangle's location): Mono's
+				// AutoScrollPosition reads this overridden DisplayRectangle and so would recurse without end.
+				Point scrollPosition = result.Location;
 				result.Y = this.HeaderHeight;
 				result.Height = result.Height - this.HeaderHeight;
 				result.Y += this.Padding.Top;
@@ -324,8 +327,8 @@ namespace DrariRia.Controls.Edit
 				result.Height = result.Height - (this.Padding.Top - this.Padding.Bottom);
 				if (this.AutoScroll)
 				{
-					result.Y += this.AutoScrollPosition.Y;
-					result.X += this.AutoScrollPosition.X;
+					result.Y += scrollPosition.Y;
+					result.X += scrollPosition.X;
 				}
 				Rectangle rcSz = this.SizingRect;
 				if (!rcSz.IsEmpty)
