@@ -567,7 +567,8 @@ namespace Vallalia.ComponentModel
         public virtual string Filter
         {
             get { return filter; }
-            set { ApplyFilter(value); }
+            // No filter (null, as Mono's BindingSource hands it in when it has none) removes the filter.
+            set { if (value == null) RemoveFilter(); else ApplyFilter(value); }
         }
         #endregion
 
