@@ -6,15 +6,16 @@ using DrariRia.Design;
 namespace DrariRia
 {
     /// <summary>
-    /// Opens a client (Mandant) in its own editor window (<see cref="MandantForm"/>), as <see cref="PersonEditor"/> does for
-    /// persons. Written from its callers in EditMandantControl (the partners' special, supplementary and negative balance clients).
+    /// Öffnet einen Mandanten in einem eigenen Bearbeitungsfenster (<see cref="MandantForm"/>), wie <see cref="PersonEditor"/>
+    /// es für Personen tut. Für diesen Build aus den Aufrufern in EditMandantControl geschrieben (Sonder-, Ergänzungs- und
+    /// negative Kapitalkonten-Mandanten der Gesellschafter).
     /// </summary>
     public static class MandantEditor
     {
         /// <summary>
-        /// Edits <paramref name="mandant"/>; after OK it is loaded again, so <paramref name="mandant"/> then holds the saved state.
+        /// Bearbeitet <paramref name="mandant"/>; nach OK wird er neu geladen, <paramref name="mandant"/> hält dann den gespeicherten Stand.
         /// </summary>
-        /// <returns><c>true</c> when the user saved with OK.</returns>
+        /// <returns><c>true</c>, wenn mit OK gespeichert wurde.</returns>
         public static bool Edit(IWin32Window owner, string laufwerk, ref Mandant mandant)
         {
             if (mandant == null)
