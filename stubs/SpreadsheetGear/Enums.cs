@@ -27,6 +27,12 @@ namespace SpreadsheetGear
 
     public enum LineStyle { None, Continuous, Dash, DashDot, DashDotDot, Dot, Double, SlantDashDot }
 
+    /// <summary>Where the cells move when cells are inserted.</summary>
+    public enum InsertShiftDirection { Down, Right }
+
+    /// <summary>Where the cells move when cells are deleted.</summary>
+    public enum DeleteShiftDirection { Left, Up }
+
     public enum UnderlineStyle { None, Single, Double, SingleAccounting, DoubleAccounting }
 
     public enum Pattern { None, Solid, Gray50, Gray75, Gray25, Horizontal, Vertical, Down, Up, Checker, SemiGray75, LightHorizontal, LightVertical, LightDown, LightUp, Grid, CrissCross, Gray16, Gray8 }

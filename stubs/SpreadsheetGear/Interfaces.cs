@@ -118,6 +118,14 @@ namespace SpreadsheetGear
         double Height { get; }
         void Merge();
         void AutoFit();
+        /// <summary>The whole rows of the range.</summary>
+        IRange EntireRow { get; }
+        /// <summary>The whole columns of the range.</summary>
+        IRange EntireColumn { get; }
+        /// <summary>Inserts empty cells in place of the range; the cells from it on move right or down by its size.</summary>
+        void Insert(InsertShiftDirection shift);
+        /// <summary>Removes the cells of the range; the cells behind it move left or up into their place.</summary>
+        void Delete(DeleteShiftDirection shift);
     }
 
     public interface IFont

@@ -44,7 +44,20 @@ namespace SpreadsheetGear.Windows.Forms
         {
             ActiveWorkbookSet = Factory.GetWorkbookSet(CultureInfo.CurrentCulture);
             ActiveWorkbook = ActiveWorkbookSet.Workbooks.Add();
+            ContextMenuStrip = new ContextMenuStrip();
+            foreach (var text in DefaultMenu)
+                ContextMenuStrip.Items.Add(text == "-" ? (ToolStripItem)new ToolStripSeparator() : new ToolStripMenuItem(text));
         }
+
+        /// <summary>The entries of the view's own context menu. Callers (077 VallaliaExcelEditControl) remove and rename
+        /// them by position, so the order is taken from their indices; the entries do nothing in this stand-in.</summary>
+        private static readonly string[] DefaultMenu =
+        {
+            "Cut", "Copy", "Paste", "Paste Special...", "-", "Insert...", "Delete...", "Clear Contents", "-", "-",
+            "Insert Comment", "Edit Comment", "Delete Comment", "Show Comment", "Hide Comment",
+            "-", "Format Cells...", "Row Height...", "Column Width...", "Hide", "Unhide",
+            "-", "Sort Ascending", "Sort Descending", "-", "Hyperlink...", "Remove Hyperlink",
+        };
 
         public event CellBeginEditEventHandler CellBeginEdit;
         public event CellEndEditEventHandler CellEndEdit;
@@ -94,9 +107,17 @@ namespace SpreadsheetGear.Windows.Forms
         public bool DisplayHorizontalScrollBar { get; set; } = true;
         public bool DisplayVerticalScrollBar { get; set; } = true;
 
-        public void GetLock() => ActiveWorkbookSet.GetLock();
+        /// <summary>The sets locked through the view, so that ReleaseLock frees the set that was locked even when the
+        /// active workbook (077 VallaliaExcelEditControl) was replaced by one of another set meanwhile.</summary>
+        private readonly System.Collections.Generic.Stack<IWorkbookSet> lockedSets = new System.Collections.Generic.Stack<IWorkbookSet>();
 
-        public void ReleaseLock() => ActiveWorkbookSet.ReleaseLock();
+        public void GetLock()
+        {
+            ActiveWorkbookSet.GetLock();
+            lockedSets.Push(ActiveWorkbookSet);
+        }
+
+        public void ReleaseLock() => lockedSets.Pop().ReleaseLock();
 
         /// <summary>Selects a range of the active workbook and raises RangeSelectionChanged.</summary>
         internal void Select(IRange range)

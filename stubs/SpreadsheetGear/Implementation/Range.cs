@@ -61,6 +61,12 @@ namespace SpreadsheetGear.Implementation
         }
         public IRange Cells => this;
 
+        public IRange EntireRow => new Range(Sheet, Row, 0, LastRow, Implementation.Worksheet.MaxColumns - 1);
+        public IRange EntireColumn => new Range(Sheet, 0, Column, Implementation.Worksheet.MaxRows - 1, LastColumn);
+
+        public void Insert(InsertShiftDirection shift) => Sheet.Shift(Row, Column, LastRow, LastColumn, shift == InsertShiftDirection.Down, true);
+        public void Delete(DeleteShiftDirection shift) => Sheet.Shift(Row, Column, LastRow, LastColumn, shift == DeleteShiftDirection.Up, false);
+
         public string Address => RowCount == 1 && ColumnCount == 1
             ? Implementation.Address.Cell(Row, Column, true)
             : Implementation.Address.Cell(Row, Column, true) + ":" + Implementation.Address.Cell(LastRow, LastColumn, true);

@@ -56,6 +56,28 @@ namespace SpreadsheetGear.Implementation
             return cell;
         }
 
+        /// <summary>Inserts (insert) or removes the block's cells: the cells of the block's columns from its first row on
+        /// move down or up by its row count (vertical), else those of its rows from its first column on move right or
+        /// left by its column count. Cells pushed past the sheet's end are dropped; formulas are not rewritten.</summary>
+        internal void Shift(int row1, int col1, int row2, int col2, bool vertical, bool insert)
+        {
+            int start = vertical ? row1 : col1, count = vertical ? row2 - row1 + 1 : col2 - col1 + 1;
+            int low = vertical ? col1 : row1, high = vertical ? col2 : row2, max = vertical ? MaxRows : MaxColumns;
+            var moved = new List<KeyValuePair<long, Cell>>();
+            foreach (var kv in CellMap.ToList())
+            {
+                int r = (int)(kv.Key >> 16), c = (int)(kv.Key & 0xFFFF);
+                int along = vertical ? r : c, across = vertical ? c : r;
+                if (across < low || across > high || along < start) continue;
+                CellMap.Remove(kv.Key);
+                if (!insert && along < start + count) continue;
+                int to = insert ? along + count : along - count;
+                if (to < max) moved.Add(new KeyValuePair<long, Cell>(vertical ? Key(to, c) : Key(r, to), kv.Value));
+            }
+            foreach (var kv in moved) CellMap[kv.Key] = kv.Value;
+            Book.Dirty = true;
+        }
+
         public object EvaluateValue(string formula) => Calculator.Evaluate(this, formula);
 
         public void Select() => ActiveSheetSelected?.Invoke(this);
