@@ -43,14 +43,19 @@ namespace Vallalia.Rechnungswesen
         {
             var stored = LoadByKonten(new[] { konto.Id });
             var existing = stored.TryGetValue(konto.Id, out List<KontoNummernZuordnung> list) ? list : new List<KontoNummernZuordnung>();
+            var saved = new List<KontoNummernZuordnung>();
             foreach (Sachkonto.Zuordnung zuordnung in konto.Kontenzuordnung)
             {
-                KontoNummernZuordnung row = existing.FirstOrDefault(z => z.KontenplanId == zuordnung.KontenplanId);
+                // Ohne Id (SetKontonummer(0, Kontenplannummer, ...), wie der Konten-Import sie setzt) gilt der Plan mit der Nummer.
+                long kontenplanId = zuordnung.KontenplanId != 0 ? zuordnung.KontenplanId
+                    : GetManager<KontenplanManager>().CheckLoadKontenplaeneById(false).Values.Where(p => p.Nummer == zuordnung.Kontenplan).Select(p => p.Id).FirstOrDefault();
+                KontoNummernZuordnung row = existing.FirstOrDefault(z => z.KontenplanId == kontenplanId);
                 if (row == null)
                 {
-                    row = new KontoNummernZuordnung { KontoId = konto.Id, KontenplanId = zuordnung.KontenplanId };
+                    row = new KontoNummernZuordnung { KontoId = konto.Id, KontenplanId = kontenplanId };
                     existing.Add(row);
                 }
+                saved.Add(row);
                 row.Kontonummer = zuordnung.Kontonummer;
                 row.BezeichnungFibu = zuordnung.BezeichnungFibu;
                 row.BezeichnungJAB = zuordnung.BezeichnungJAB;
@@ -58,7 +63,7 @@ namespace Vallalia.Rechnungswesen
                 row.BezeichnungFremdJAB = zuordnung.BezeichnungFremdJAB;
                 Save(row);
             }
-            foreach (KontoNummernZuordnung row in existing.Where(z => z.Id != 0 && konto.FindKontozuordnungById(z.KontenplanId) == null))
+            foreach (KontoNummernZuordnung row in existing.Where(z => z.Id != 0 && !saved.Contains(z)))
                 RemoveExisting(row);
         }
     }
