@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Vallalia.Connector;
 using Vallalia.Data;
 using Vallalia.DataReader;
@@ -550,12 +551,23 @@ namespace Vallalia.Anlag.Lib
             AfaZeitraum zr = afaMandant.ZeitraumCollection.GetZeitraumByDate(fibuBuchung.Datum);
             AfaBuchungEStG anschaffung = wg.AnschaffungsbuchungSb;
             AfaZeitraum anschaffungZr = anschaffung == null ? zr : afaMandant.ZeitraumCollection.GetZeitraumByDate(anschaffung.Buchungsdatum);
+            AfaAfaBuchungEstManager buchMgr = pool.GetManager<AfaAfaBuchungEstManager>();
+
+            // Eine Korrektur ersetzt die gebuchte Anlagebuchung ihrer Erfassungsnummer, wie in BuchenHB
+            // (der Jahresabschlusslauf übergibt die schon gebuchte AfA des Jahres so).
+            AfaBuchungEStG korrigiert = fibuBuchung.IsKorrektur ? wg.BuchungSbCollection.FindAfaBuchung((int)fibuBuchung.Erfassungsnummer, fibuBuchung.BuchungsArt) : null;
+            if (korrigiert != null)
+            {
+                korrigiert.Geloescht = true;
+                buchMgr.RemoveExisting(korrigiert);
+                wg.RefreshAfaBuchungenSb(wg.BuchungSbCollection.Cast<AfaBuchungEStG>().Where(b => b != korrigiert).ToList());
+            }
+
             AfaBuchungEStG basis = wg.LetzteBuchungSb(fibuBuchung.Datum);
             wg.TemporaereBasisbuchungSb = basis == null ? null : GetBasisbuchungSb(basis, wg);
 
             CreateAfaBuchungSB(basis, zr, anschaffungZr, anschaffung);
 
-            AfaAfaBuchungEstManager buchMgr = pool.GetManager<AfaAfaBuchungEstManager>();
             UpdateAnlagBuchungenSb(wg, zr, anschaffungZr, buchMgr);
 
             short ba = 1;

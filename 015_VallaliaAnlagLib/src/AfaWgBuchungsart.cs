@@ -293,12 +293,14 @@ namespace Vallalia.Rechnungswesen
         Zugang_Teilwert_Ohne_VoA,
         Enstnominechtung_1204,
         WertaufholungNachTeilwertabschreibung,
-        ZUSCHREIBUNG,
-        MINDERUNG_AHK_IAB,
-        SONDER_AFA,
-        UMBUCHUNG,
-        MANUELLE_ABSCHREIBUNG,
-        Vollzugang,
+        // The tax switch (Abschreibung.15) names these kinds in upper case; the callers hand them in, and the tax side's
+        // readers (UpdateAfaBuchungSB, the searches of the tax postings) read them, under the names of the HB switch
+        [Browsable(false)] ZUSCHREIBUNG = Zuschreibung, // the web booking (AfaOnlineManager) hands in Zuschreibung for the tax view
+        MINDERUNG_AHK_IAB = 281,
+        [Browsable(false)] SONDER_AFA = Sonderabschreibung, // AfaPositionenManager.5 hands in Sonderabschreibung for the tax view and looks for it
+        [Browsable(false)] UMBUCHUNG = Umbuchung, // handed in by the web booking, written by Abschreibung.17; CreateUmbuchungSB reads UMBUCHUNG
+        [Browsable(false)] MANUELLE_ABSCHREIBUNG = ManuelleAbschreibung, // CreateManuelleAbschreibungSB writes it; Abschreibung.27 and AfaCalculator look for ManuelleAbschreibung
+        Vollzugang = 285,
         Geldwerte_Mittelzuweisung,
         ZuschreibungenWJ,
         Umbuchung_Sonderabschreibung,
@@ -441,15 +443,15 @@ namespace Vallalia.Rechnungswesen
         [Browsable(false)] ABSCHREIBUNG = Abschreibung, // the year's depreciation as the tax switch (Abschreibung.15) names it; the year-end run hands in AfaBuchung
         ABSCHREIBUNG_AUF_KALKULATION = 426,
         [Browsable(false)] NEU = Neu, // the new asset as the tax switch (Abschreibung.15) names it; the HB switch names the same kind Neu
-        EINLAGE = 428,
-        NEU_UMBUCHUNG,
-        TEILABGANG,
-        ZUGANG,
-        ZUSCHREIBUNG_NEU,
+        [Browsable(false)] EINLAGE = Einlage, // the tax update (Abschreibung.24) reads the handed-in kind as Einlage
+        NEU_UMBUCHUNG = 429,
+        [Browsable(false)] TEILABGANG = Teilabgang, // CreateTeilabgangSB (Abschreibung.21) reads its base as Teilabgang
+        [Browsable(false)] ZUGANG = Zugang, // the web booking hands in Zugang (corrections); the tax postings are searched as Zugang
+        ZUSCHREIBUNG_NEU = 432,
         [Browsable(false)] VOLLABGANG = Vollabgang, // the full disposal as the tax switch (Abschreibung.15) names it; the caller and the HB switch hand in Vollabgang
         AFAVOLLABGANG = 434,
-        MINDERUNG_AHK,
-        UEBERTRAG_AUF_WG,
+        [Browsable(false)] MINDERUNG_AHK = AHKMinderung, // the tax update (Abschreibung.24) reads the handed-in kind as AHKMinderung
+        UEBERTRAG_AUF_WG = 436,
         AUSSERPLAN_AFA,
         AENDERUNG_BP,
         MANUELLE_AFA_ANPASSUNG,
@@ -485,8 +487,8 @@ namespace Vallalia.Rechnungswesen
         AbgangUmbuchung,
         AbgangGebucht,
         AbgangGegenKonto,
-        klAbgangTeilwert,
-        sofortabgaengeinJahrAnschaff,
+        [Browsable(false)] klAbgangTeilwert = Vollabgang, // the full disposal as CreateVollabgangSB (Abschreibung.23) names it when it books the months before it; only VOLLABGANG/AFAVOLLABGANG reach it
+        sofortabgaengeinJahrAnschaff = 473,
         keineaenderunganhk,
         Gebaeude_Zuschreibung,
         ZugangVollstaendig,

@@ -195,12 +195,46 @@ namespace Vallalia.Tests.Anlag
                 var abgang = new AfaAccessFibuBuchung { AfaWgBuchungsart = AfaWgBuchungsart.Vollabgang, BuchungHbSb = BetrachtungBilanz.Steuerbilanz, Datum = new DateTime(2026, 9, 30), NettoBetrag = 9000m, ErfText = "Verkauf Regal" };
                 AfaCalculator.BuchenAbschreibung(pool, mandant, positionen, wg, abgang);
 
+                // as in the commercial view: April to August depreciated (5 x 200), the book value of 11,000 left goes out as the rest
                 var b = Assert.Single(pool.GetManager<AfaBuchungEStGManager>().LoadList(new long[0]).Values, x => x.AfaBuchungsart == AfaWgBuchungsart.Vollabgang);
                 Assert.Equal(new DateTime(2026, 9, 30), b.Buchungsdatum);
                 Assert.Equal(12000m, b.Abgang);
+                Assert.Equal(1000m, b.AfaLaufend);
+                Assert.Equal(11000m, b.AbgangRestbuchwert);
                 Assert.Equal(0m, b.BuchwertAktuell);
                 Assert.Equal(9000m, b.AufwandErtrag);
                 Assert.Equal(wg.Id, abgang.WgId);
+            }
+        }
+
+        [Fact]
+        public void APartialDisposalInTheTaxViewReachesTheTaxPartialDisposal()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            var server = new NpgsqlConnectionStringBuilder(adminConnectionString);
+            using (var con = new VallaliaDbConnection(server.Host, server.Port, server.Username, server.Password ?? string.Empty, database))
+            using (var pool = new ManagerPool("W:", con))
+            {
+                var estg = new AfaBerechnungEStG { ErstesJahr = AfaErstesJahr.Zeitanteilig, Abschreibungsdauer = 60, Folgejahre = ArtenAfa.Linear };
+                var (_, _, mandant, neu, _, _, _) = CreateAsset(pool, estg: estg);
+
+                // a quarter of the asset (3,000 of the cost) leaves on 30.09.2026, handed in for the tax view as the commercial
+                // switch names it: CreateTeilabgangSB books it
+                var positionen = pool.GetManager<AfaPositionenManager>().GetPositionen(mandant, GliederungsdatenEnum.Wirtschaftsgut);
+                var wg = positionen.FindWirtschaftsgut(neu.Id);
+                var abgang = new AfaAccessFibuBuchung { AfaWgBuchungsart = AfaWgBuchungsart.Teilabgang, BuchungHbSb = BetrachtungBilanz.Steuerbilanz, Datum = new DateTime(2026, 9, 30), KontoBetrag = 3000m, NettoBetrag = 2500m, ErfText = "Teilverkauf Regal" };
+                AfaCalculator.BuchenAbschreibung(pool, mandant, positionen, wg, abgang);
+
+                // April to August depreciated on the whole (1,000); a quarter of the cost leaves with its share of the
+                // book value (3,000 less a quarter of the 1,000 depreciated), 8,250 stay
+                var b = Assert.Single(pool.GetManager<AfaBuchungEStGManager>().LoadList(new long[0]).Values, x => x.AfaBuchungsart == AfaWgBuchungsart.Teilabgang);
+                Assert.Equal(3000m, b.Abgang);
+                Assert.Equal(9000m, b.AHK);
+                Assert.Equal(1000m, b.AfaLaufend);
+                Assert.Equal(2750m, b.AbgangRestbuchwert);
+                Assert.Equal(8250m, b.BuchwertAktuell);
             }
         }
 
@@ -230,6 +264,9 @@ namespace Vallalia.Tests.Anlag
                     {
                         mandant.SetAktuellesWirtschafsjahr(new DateTime(jahr, 12, 31));
                         pool.GetManager<AfaBuchungBilanzManager>().GenerateAbschreibung("W:", mandant, 5, new DateTime(jahr, 12, 31), null, null);
+                        // a second run for the same year corrects the year's tax depreciation instead of adding one beside it
+                        if (jahr == 2026)
+                            pool.GetManager<AfaBuchungBilanzManager>().GenerateAbschreibung("W:", mandant, 5, new DateTime(jahr, 12, 31), null, null);
                     }
                 }
                 finally
