@@ -141,9 +141,10 @@ namespace Vallalia.Anlag.Lib
                 else
                     rec.RestbuchwertBeginnWj = afaBuchung.BuchwertAktuell;
 
-                // Current depreciation is only computed for a disposal at partial value, by the
-                // chosen method. A write-off in the acquisition year takes the posted amount. Any
-                // other disposal type leaves AfaLaufend at 0.
+                // Current depreciation is computed for a full disposal up to its date, by the chosen
+                // method (klAbgangTeilwert is the full disposal's kind, as the switch hands it in). A
+                // write-off in the acquisition year takes the posted amount. Any other disposal type
+                // leaves AfaLaufend at 0.
                 if (fibuBuchung.AfaWgBuchungsart == AfaWgBuchungsart.klAbgangTeilwert)
                 {
                     if (estg.Folgejahre == ArtenAfa.Degressiv)
