@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Data.Common;
+using System.Data.OleDb;
 using System.Threading;
 using System.Threading.Tasks;
 using Npgsql;
@@ -26,7 +27,9 @@ namespace Vallalia.Data
             var parameter = command.CreateParameter();
             parameter.DbType         = type;
             // A null name keeps the provider's default name, so the parameter is only usable by
-            // position.
+            // position (Access). On database servers it takes the next Access-style '?' of the
+            // command, named @qpN as VallaliaConnection.AddParam names it.
+            if (name == null && !(command is OleDbCommand)) name = VallaliaConnection.NameNextQuestionMark(command, command.Parameters.Count);
             if (name != null) parameter.ParameterName = name;
             parameter.Direction      = direction;
             command.Parameters.Add(parameter);

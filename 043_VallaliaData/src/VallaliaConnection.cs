@@ -111,11 +111,15 @@ namespace Vallalia.Data
         }
 
         /// <summary>
-        /// Trägt den Datenbankpfad für eine Datenbank ein, so dass folgende Verbindungen ihn verwenden.
+        /// Trägt den Datenbankpfad für eine Datenbank ein, so dass folgende Verbindungen ihn verwenden. Eine Datenbank, für
+        /// die der Zwischenspeicher schon eine Verbindungszeichenfolge hat, behält sie bis zu dessen Leeren (wie bei
+        /// ConnectionStringCache.GetConnectionString).
         /// </summary>
         [CLSCompliant(false)]
         public static void AddDbInfo(string laufwerk, VallaliaDbTypEnum dbTyp, uint mandantOrBereichNummer, string mdbName, bool allowRedir)
         {
+            if (ConnectionStringCache.TryGetValue(new VallaliaDbKey(laufwerk, dbTyp, mandantOrBereichNummer, allowRedir), out _))
+                return;
             VallaliaCfg cfg = VallaliaCfgCache.GetCfg(laufwerk);
             ConnectionStringCache.AddConnectionString(laufwerk, dbTyp, mandantOrBereichNummer,
                 new VallaliaConnectionString(mdbName, dbTyp, allowRedir, UseACE && !cfg.DisableACE, VallaliaConnectionPool.IsOleDbPoolAvailable && !cfg.DisableOleDbPooling));
@@ -266,7 +270,7 @@ namespace Vallalia.Data
         /// wie "UPDATE adressen SET IDNummer=? WHERE adresscode=?" auch auf Datenbankservern nutzen) zum Platzhalter
         /// @qp<paramref name="index"/> und gibt dessen Namen (ohne @) zurück, oder null, wenn keines mehr da ist.
         /// </summary>
-        private static string NameNextQuestionMark(DbCommand cmd, int index)
+        internal static string NameNextQuestionMark(DbCommand cmd, int index)
         {
             string sql = cmd.CommandText ?? string.Empty;
             bool quoted = false;

@@ -6,8 +6,9 @@ namespace Vallalia.Kanzlei
     {
         /// <summary>
         /// Creates the tables of the task database that an entry is written to (the entries, their attachments and
-        /// long texts, quantities and travel info), where the task database lies on a PostgreSQL server and they are
-        /// missing; column names and types as the statements of this class write and read them.
+        /// long texts, quantities and travel info) and the Access functions their statements use, where the task
+        /// database lies on a PostgreSQL server and they are missing; column names and types as the statements of this
+        /// class write and read them.
         /// </summary>
         internal static void EnsureTables(VallaliaDbConnection vorg)
         {
@@ -31,6 +32,14 @@ namespace Vallalia.Kanzlei
                 + "Einzelpreis numeric, Menge numeric, ArtikelNr varchar(20))");
             VallaliaDataConnector.ExecuteNonQuery(vorg, "CREATE TABLE IF NOT EXISTS VorgInfo (VorgangID integer, Offshore integer, "
                 + "Zusatztaetigkeit varchar(100), FahrtID integer, UebernachtungID integer, MitfahrerIDs bytea)");
+            // The Access functions the given statements use: IIF (VorgangAttachmentCreator raises AnzahlAnlagen with it),
+            // LEFTB and LENB on the attachment data (the attachment loaders).
+            VallaliaDataConnector.ExecuteNonQuery(vorg, "CREATE OR REPLACE FUNCTION iif(boolean, anyelement, anyelement) RETURNS anyelement "
+                + "AS 'SELECT CASE WHEN $1 THEN $2 ELSE $3 END' LANGUAGE sql IMMUTABLE");
+            VallaliaDataConnector.ExecuteNonQuery(vorg, "CREATE OR REPLACE FUNCTION leftb(bytea, integer) RETURNS bytea "
+                + "AS 'SELECT substring($1 FROM 1 FOR $2)' LANGUAGE sql IMMUTABLE");
+            VallaliaDataConnector.ExecuteNonQuery(vorg, "CREATE OR REPLACE FUNCTION lenb(bytea) RETURNS integer "
+                + "AS 'SELECT octet_length($1)' LANGUAGE sql IMMUTABLE");
         }
     }
 }
