@@ -35,7 +35,7 @@ namespace Vallalia.ServiceProcess
             IndexedDocCount = info.GetInt64("indexedDocCount");
             FailedDocCount = info.GetInt64("failedDocCount");
             GivenUpCount = info.GetInt64("givenUpCount");
-            AverageDocSize = info.GetInt64("averageDocSize");
+            AverageDocSize = info.GetDecimal("averageDocSize");
             AverageIndexingTime = GetValue<TimeSpan>(info, "averageIndexingTime");
             LastDocumentId = info.GetInt64("lastDocumentId");
             LastDocName = info.GetString("lastDocName");
