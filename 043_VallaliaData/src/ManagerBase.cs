@@ -107,6 +107,95 @@ namespace Vallalia.Data
 
         private static readonly Dictionary<Type, Type> managerTypes = new Dictionary<Type, Type>();
 
+        #region Verweise
+
+        private static readonly Lazy<PropertyInfo[]> allReferences = new Lazy<PropertyInfo[]>(() => LoadableTypes(typeof(BaseObject).Assembly).SelectMany(DeclaredReferences).ToArray());
+        private static readonly Dictionary<Type, PropertyInfo[]> referencesTo = new Dictionary<Type, PropertyInfo[]>();
+
+        /// <summary>
+        /// Die Verweise auf Objekte des Typs <paramref name="referredType"/>: je Typ mit Manager die dort deklarierten Verweise
+        /// (<see cref="IsReference"/>), die ein solches Objekt halten können; die Zeilen stehen in der Tabelle des Managers des
+        /// deklarierenden Typs, Spalte <c>Name + "Id"</c>.
+        /// </summary>
+        internal static PropertyInfo[] ReferencesTo(Type referredType)
+        {
+            lock (referencesTo)
+            {
+                if (!referencesTo.TryGetValue(referredType, out PropertyInfo[] references))
+                    referencesTo.Add(referredType, references = allReferences.Value.Where(p => p.PropertyType.IsAssignableFrom(referredType) && HasManager(p.DeclaringType)).ToArray());
+                return references;
+            }
+        }
+
+        private static IEnumerable<PropertyInfo> DeclaredReferences(Type type)
+        {
+            try
+            {
+                if (!type.IsClass || type.IsGenericTypeDefinition || type == typeof(BaseObject) || !typeof(BaseObject).IsAssignableFrom(type))
+                    return Enumerable.Empty<PropertyInfo>();
+                return type.GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly).Where(IsReference).ToList();
+            }
+            catch (TypeLoadException)
+            {
+                // Typen, deren Abhängigkeiten fehlen (z. B. WPF unter Mono), sind keine Entitäten.
+                return Enumerable.Empty<PropertyInfo>();
+            }
+        }
+
+        /// <summary>Ob die Eigenschaft X ein Verweis ist: ein <see cref="BaseObject"/>, dessen Id in der long-Eigenschaft XId steht.</summary>
+        internal static bool IsReference(PropertyInfo property)
+        {
+            return typeof(BaseObject).IsAssignableFrom(property.PropertyType) && property.GetIndexParameters().Length == 0 && IdProperty(property) != null;
+        }
+
+        /// <summary>Die Eigenschaft XId eines Verweises X (<see cref="IsReference"/>).</summary>
+        internal static PropertyInfo IdProperty(PropertyInfo reference)
+        {
+            return reference.ReflectedType.GetProperties(BindingFlags.Public | BindingFlags.Instance)
+                .FirstOrDefault(p => p.Name == reference.Name + "Id" && p.PropertyType == typeof(long));
+        }
+
+        /// <summary>Ob es für Objekte des Typs einen Manager gibt (<see cref="ManagerTypeOf"/>).</summary>
+        internal static bool HasManager(Type objectType)
+        {
+            try
+            {
+                return ManagerTypeOf(objectType) != null;
+            }
+            catch (InvalidOperationException)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Die Ids der Zeilen der Tabelle des Managers, deren Spalte <paramref name="idColumn"/> auf <paramref name="id"/> zeigt,
+        /// gelöschte nur mit <paramref name="mitGeloeschten"/>; <c>null</c>, wenn es Tabelle oder Spalte (noch) nicht gibt.
+        /// </summary>
+        internal virtual List<long> LoadReferrerIds(string idColumn, long id, bool mitGeloeschten)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// Die Regel <paramref name="action"/> der Zeilen dieses Managers, deren Verweis <paramref name="idProperty"/> auf das
+        /// gelöschte Objekt <paramref name="id"/> zeigt (<see cref="Vallalia.ComponentModel.OnReferredDeletedAttribute"/>).
+        /// </summary>
+        internal virtual void OnReferredDeleted(PropertyInfo idProperty, long id, Vallalia.ComponentModel.DeleteReferrerAction action)
+        {
+        }
+
+        /// <summary>
+        /// Löscht das Objekt, auf das ein gelöschtes verwiesen hat (<see cref="Vallalia.ComponentModel.OnReferrerDeletedAttribute"/>);
+        /// mit <paramref name="nurVerwaist"/> nur, wenn keine nicht gelöschte Zeile mehr darauf verweist.
+        /// </summary>
+        internal virtual bool RemoveReferred(long id, bool nurVerwaist)
+        {
+            return false;
+        }
+
+        #endregion
+
         private static Type FindManagerType(Type objectType)
         {
             // Managers of derived entities may manage their base (NatuerlichePersonManager is a PersonManager):
@@ -128,7 +217,9 @@ namespace Vallalia.Data
         {
             try
             {
-                return !type.IsAbstract && managed.IsAssignableFrom(type);
+                // Nur Manager, die der Pool mit sich selbst erstellen kann (nicht etwa einer, der in einem anderen Manager steckt).
+                return !type.IsAbstract && managed.IsAssignableFrom(type)
+                    && type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new[] { typeof(ManagerPool) }, null) != null;
             }
             catch (TypeLoadException)
             {

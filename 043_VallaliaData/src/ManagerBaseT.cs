@@ -364,11 +364,73 @@ namespace Vallalia.Data
                 Save(obj);
         }
 
-        /// <summary>Markiert das Objekt mit der Id als gelöscht.</summary>
+        /// <summary>Markiert das Objekt mit der Id als gelöscht und wendet die Löschregeln seiner Verweise an (<see cref="ApplyDeleteRules"/>).</summary>
         /// <returns><c>true</c>, wenn es das Objekt gab und es nicht schon gelöscht war.</returns>
         public virtual bool RemoveExisting(long id)
         {
-            return SetGeloescht(id, true);
+            if (!SetGeloescht(id, true))
+                return false;
+            ApplyDeleteRules(id);
+            return true;
+        }
+
+        /// <summary>
+        /// Die Löschregeln für das eben als gelöscht markierte Objekt: Zeilen, die mit <see cref="OnReferredDeletedAttribute"/>
+        /// Cascade auf es verweisen, löscht ihr eigener Manager (mit deren Regeln), bei SetNull wird ihr Verweis geleert; ein
+        /// Objekt, auf das es mit <see cref="OnReferrerDeletedAttribute"/> Cascade verweist, wird gelöscht, bei CascadeOrphaned nur,
+        /// wenn keine andere nicht gelöschte Zeile mehr darauf verweist. Schon gelöschte Objekte werden nicht erneut behandelt;
+        /// daran enden Zyklen.
+        /// </summary>
+        private void ApplyDeleteRules(long id)
+        {
+            if (!LoadList(new[] { id }).TryGetValue(id, out T obj))
+                return;
+            foreach (PropertyInfo reference in ReferencesTo(obj.GetType()))
+            {
+                var rule = (OnReferredDeletedAttribute)Attribute.GetCustomAttribute(reference, typeof(OnReferredDeletedAttribute));
+                if (rule != null && rule.Action != DeleteReferrerAction.NoAction)
+                    GetManager(reference.DeclaringType).OnReferredDeleted(IdProperty(reference), id, rule.Action);
+            }
+            foreach (PropertyInfo reference in obj.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance).Where(IsReference))
+            {
+                var rule = (OnReferrerDeletedAttribute)Attribute.GetCustomAttribute(reference, typeof(OnReferrerDeletedAttribute));
+                long referredId = (long)IdProperty(reference).GetValue(obj);
+                if (rule != null && rule.Action != DeleteReferredAction.NoAction && referredId > 0 && HasManager(reference.PropertyType))
+                    GetManager(reference.PropertyType).RemoveReferred(referredId, rule.Action == DeleteReferredAction.CascadeOrphaned);
+            }
+        }
+
+        internal override List<long> LoadReferrerIds(string idColumn, long id, bool mitGeloeschten)
+        {
+            if (VallaliaDataConnector.ExecuteScalarLong(Connection, "SELECT COUNT(*) FROM information_schema.columns WHERE table_name = @Tabelle AND column_name = @Spalte",
+                TableName, idColumn.ToLowerInvariant()) == 0)
+                return null;
+            var ids = new List<long>();
+            using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(Connection, "SELECT id FROM " + TableName + " WHERE " + Quote(idColumn) + " = @Id"
+                + (mitGeloeschten ? string.Empty : " AND geloescht = FALSE") + " ORDER BY id", id))
+            {
+                while (reader.Read())
+                    ids.Add(Convert.ToInt64(reader.GetValue(0)));
+            }
+            return ids;
+        }
+
+        internal override void OnReferredDeleted(PropertyInfo idProperty, long id, DeleteReferrerAction action)
+        {
+            List<long> referrers = LoadReferrerIds(idProperty.Name, id, action == DeleteReferrerAction.SetNull) ?? new List<long>();
+            if (action == DeleteReferrerAction.SetNull && referrers.Count > 0)
+                VallaliaDataConnector.ExecuteNonQuery(Connection, "UPDATE " + TableName + " SET " + Quote(idProperty.Name) + " = @Leer WHERE " + Quote(idProperty.Name) + " = @Id",
+                    ToDbValue(idProperty, 0L), id);
+            else if (action == DeleteReferrerAction.Cascade)
+                referrers.ForEach(referrer => RemoveExisting(referrer));
+        }
+
+        internal override bool RemoveReferred(long id, bool nurVerwaist)
+        {
+            if (nurVerwaist && LoadList(new[] { id }).TryGetValue(id, out T obj)
+                && ReferencesTo(obj.GetType()).Any(r => GetManager(r.DeclaringType).LoadReferrerIds(r.Name + "Id", id, false)?.Count > 0))
+                return false;
+            return RemoveExisting(id);
         }
 
         /// <summary>Markiert das Objekt als gelöscht.</summary>

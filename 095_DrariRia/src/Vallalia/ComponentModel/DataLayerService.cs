@@ -320,18 +320,11 @@ namespace Vallalia.ComponentModel
 			var result = new List<ReferrerCollection>();
 			if (instance.Id != 0)
 			{
-				foreach (Type type in BaseObjectTypes())
+				foreach (PropertyInfo property in ManagerBase.ReferencesTo(instance.GetType()))
 				{
-					foreach (PropertyInfo property in type.GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
-					{
-						PropertyInfo idProperty = type.GetProperty(property.Name + "Id", BindingFlags.Public | BindingFlags.Instance);
-						if (!typeof(BaseObject).IsAssignableFrom(property.PropertyType) || !property.PropertyType.IsInstanceOfType(instance)
-							|| idProperty == null || idProperty.PropertyType != typeof(long) || !HasManager(type))
-							continue;
-						List<long> ids = LoadReferrerIds(type, property.Name, instance.Id);
-						if (ids != null)
-							result.Add(new ReferrerCollection(type, TypeDescriptor.GetProperties(type)[property.Name], ids));
-					}
+					List<long> ids = GetManager(property.DeclaringType).LoadReferrerIds(property.Name + "Id", instance.Id, true);
+					if (ids != null)
+						result.Add(new ReferrerCollection(property.DeclaringType, TypeDescriptor.GetProperties(property.DeclaringType)[property.Name], ids));
 				}
 			}
 			return new BaseObjectReferences(instance, result);
@@ -342,56 +335,6 @@ namespace Vallalia.ComponentModel
 		{
 			if (referrers == null) throw new ArgumentNullException("referrers");
 			referrers.SetReferrers(referrers.Count == 0 ? (IList)new List<BaseObject>() : GetList(referrers.ReferrerType, referrers.Ids));
-		}
-
-		private static IEnumerable<Type> BaseObjectTypes()
-		{
-			Type[] types;
-			try
-			{
-				types = typeof(BaseObject).Assembly.GetTypes();
-			}
-			catch (ReflectionTypeLoadException ex)
-			{
-				types = ex.Types.Where(t => t != null).ToArray();
-			}
-			return types.Where(t => t.IsClass && !t.IsGenericTypeDefinition && t != typeof(BaseObject) && typeof(BaseObject).IsAssignableFrom(t));
-		}
-
-		private static bool HasManager(Type type)
-		{
-			try
-			{
-				return ManagerBase.ManagerTypeOf(type) != null;
-			}
-			catch (InvalidOperationException)
-			{
-				return false;
-			}
-		}
-
-		/// <summary>The ids of the rows of <paramref name="type"/>'s table whose reference column points at the id; null when the table or column is missing.</summary>
-		private List<long> LoadReferrerIds(Type type, string propertyName, long id)
-		{
-			// Table as ManagerBase<T> names it: the class directly below BaseObject, lower case; columns are the property names in lower case.
-			Type tableType = type;
-			while (tableType.BaseType != null && tableType.BaseType != typeof(BaseObject))
-				tableType = tableType.BaseType;
-			var ids = new List<long>();
-			try
-			{
-				using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(Pool.Connection, "SELECT id FROM " + tableType.Name.ToLowerInvariant()
-					+ " WHERE " + propertyName.ToLowerInvariant() + "id = @Id ORDER BY id", id))
-				{
-					while (reader.Read())
-						ids.Add(Convert.ToInt64(reader.GetValue(0)));
-				}
-			}
-			catch (DbException)
-			{
-				return null;
-			}
-			return ids;
 		}
 
 		#endregion
