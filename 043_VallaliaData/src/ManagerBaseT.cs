@@ -402,15 +402,25 @@ namespace Vallalia.Data
 
         internal override List<long> LoadReferrerIds(string idColumn, long id, bool mitGeloeschten)
         {
-            if (VallaliaDataConnector.ExecuteScalarLong(Connection, "SELECT COUNT(*) FROM information_schema.columns WHERE table_name = @Tabelle AND column_name = @Spalte",
+            // Auf PostgreSQL bricht eine fehlgeschlagene Abfrage die offene Transaktion ab, daher dort vorher nachsehen; andere
+            // Server (Access kennt information_schema nicht) melden eine fehlende Tabelle oder Spalte mit einem Fehler.
+            bool postgre = Connection.ServerType == ServerTypes.PostgreSQL;
+            if (postgre && VallaliaDataConnector.ExecuteScalarLong(Connection, "SELECT COUNT(*) FROM information_schema.columns WHERE table_name = @Tabelle AND column_name = @Spalte",
                 TableName, idColumn.ToLowerInvariant()) == 0)
                 return null;
             var ids = new List<long>();
-            using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(Connection, "SELECT id FROM " + TableName + " WHERE " + Quote(idColumn) + " = @Id"
-                + (mitGeloeschten ? string.Empty : " AND geloescht = FALSE") + " ORDER BY id", id))
+            try
             {
-                while (reader.Read())
-                    ids.Add(Convert.ToInt64(reader.GetValue(0)));
+                using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(Connection, "SELECT id FROM " + TableName + " WHERE " + Quote(idColumn) + " = @Id"
+                    + (mitGeloeschten ? string.Empty : " AND geloescht = FALSE") + " ORDER BY id", id))
+                {
+                    while (reader.Read())
+                        ids.Add(Convert.ToInt64(reader.GetValue(0)));
+                }
+            }
+            catch (DbException) when (!postgre)
+            {
+                return null;
             }
             return ids;
         }
