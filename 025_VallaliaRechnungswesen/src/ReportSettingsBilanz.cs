@@ -221,6 +221,8 @@ namespace Vallalia.Rechnungswesen
             public List<Kontenklassen> Kontenklassen
             {
                 get { return this.kontenklassen; }
+                // the class check boxes of the report controls write the whole selection back through their binding
+                set { ReportSettingsFibu.SetKontenklassen(this.kontenklassen, value); }
             }
 
             public bool ContaisKontenklasse(Kontenklassen kontenklasse)
@@ -325,6 +327,8 @@ namespace Vallalia.Rechnungswesen
             public List<Kontenklassen> Kontenklassen
             {
                 get { return this.kontenklassen; }
+                // the class check boxes of the report controls write the whole selection back through their binding
+                set { ReportSettingsFibu.SetKontenklassen(this.kontenklassen, value); }
             }
 
             public bool ContaisKontenklasse(Kontenklassen kontenklasse)

@@ -24,6 +24,10 @@ namespace Vallalia.Rechnungswesen
             this.ListeBwa = new BwaListe();
             this.ListeOpos = new OposListe();
             this.ListeErf = new ErfListe();
+            this.ListeSaldenbilanz = new SaldenbilanzListe();
+            this.ListeDauerbuchungen = new DauerbuchungenListe();
+            this.ListeRap = new RapListe();
+            this.ListeInfobrief = new InfobriefListe();
         }
 
         public override ReportTypes Type { get { return ReportTypes.Fibu; } }
@@ -111,6 +115,20 @@ namespace Vallalia.Rechnungswesen
         [DisplayName("OP-Liste")]
         public OposListe ListeOpos { get; }
 
+        // The lists below are set by 026 FibuReportControl; written from that caller (not in the first commit).
+
+        [DisplayName("Saldenbilanz")]
+        public SaldenbilanzListe ListeSaldenbilanz { get; }
+
+        [DisplayName("Dauerbuchungen")]
+        public DauerbuchungenListe ListeDauerbuchungen { get; }
+
+        [DisplayName("Rechnungsabgrenzungen")]
+        public RapListe ListeRap { get; }
+
+        [DisplayName("Info-Brief")]
+        public InfobriefListe ListeInfobrief { get; }
+
         public override void ParseInheritedSettings(string inhString)
         {
             // Part 0: own settings (the type, the value origin, Verdichtungskonto); part 1: the list of the type.
@@ -178,7 +196,7 @@ namespace Vallalia.Rechnungswesen
 
         /// <summary>Einstellungen der Kontenliste.</summary>
         [Serializable]
-        public sealed class KtoListe
+        public sealed class KtoListe : IKontenfunktionenListe
         {
             internal KtoListe() { }
 
@@ -198,22 +216,113 @@ namespace Vallalia.Rechnungswesen
             public List<Kontenklassen> Kontenklassen
             {
                 get { return this.kontenklassen; }
+                // the class check boxes of the report controls write the whole selection back through their binding
+                set { SetKontenklassen(this.kontenklassen, value); }
             }
 
             public bool ContaisKontenklasse(Kontenklassen kontenklasse)
             {
                 return this.kontenklassen.Count == 0 || this.kontenklassen.Contains(kontenklasse);
             }
+
+            // Set by 026 FibuReportControl; written from that caller.
+            public string KontoSelektion { get; set; }
+            public bool OhneUmbuchungenAusAbschluss { get; set; }
+            public KtoListeWerteLaut WerteLaut { get; set; }
+            public string Kostenstelle { get; set; }
+            public string Kostentraeger { get; set; }
+            public string KostenstelleSelektion { get; set; }
+            public string KostentraegerSelektion { get; set; }
+            public bool KostenstelleGruppenauswertung { get; set; }
+            public bool KostentraegerGruppenauswertung { get; set; }
+            public List<Kontenfunktionen> Kontenfunktionen { get; } = new List<Kontenfunktionen>();
+
+            public void SetKontenklasse(Kontenklassen kontenklasse, bool value)
+            {
+                ReportSettingsFibu.SetKontenklasse(this.kontenklassen, kontenklasse, value);
+            }
+        }
+
+        /// <summary>
+        /// Nimmt eine Kontenklasse in die Auswahl auf oder nimmt sie heraus. Die leere Auswahl steht für alle Klassen:
+        /// wird dort eine Klasse abgewählt, bleiben die übrigen gewählt.
+        /// </summary>
+        internal static void SetKontenklasse(List<Kontenklassen> kontenklassen, Kontenklassen kontenklasse, bool value)
+        {
+            if (kontenklassen.Count == 0)
+            {
+                if (value) return;
+                foreach (Kontenklassen k in Enum.GetValues(typeof(Kontenklassen)))
+                    if (k != Vallalia.Kontenklassen.None && k != kontenklasse) kontenklassen.Add(k);
+                return;
+            }
+            if (value && !kontenklassen.Contains(kontenklasse))
+                kontenklassen.Add(kontenklasse);
+            else if (!value)
+                kontenklassen.Remove(kontenklasse);
+        }
+
+        internal static void SetKontenklassen(List<Kontenklassen> kontenklassen, IEnumerable<Kontenklassen> value)
+        {
+            if (ReferenceEquals(kontenklassen, value)) return;
+            kontenklassen.Clear();
+            if (value != null) kontenklassen.AddRange(value);
+        }
+
+        /// <summary>Einstellungen der Saldenbilanz (Kontenbereich, -klassen und -funktionen wie die Kontenliste).</summary>
+        [Serializable]
+        public sealed class SaldenbilanzListe : IKontenfunktionenListe
+        {
+            private readonly List<Kontenklassen> kontenklassen = new List<Kontenklassen>();
+
+            internal SaldenbilanzListe() { }
+
+            public long KontoVon { get; set; }
+            public long KontoBis { get; set; }
+            public string KontoSelektion { get; set; }
+            public List<Kontenfunktionen> Kontenfunktionen { get; } = new List<Kontenfunktionen>();
+
+            /// <summary>Account classes printed; empty: all.</summary>
+            public List<Kontenklassen> Kontenklassen
+            {
+                get { return this.kontenklassen; }
+                // the class check boxes of the report controls write the whole selection back through their binding
+                set { SetKontenklassen(this.kontenklassen, value); }
+            }
+
+            public bool ContaisKontenklasse(Kontenklassen kontenklasse)
+            {
+                return this.kontenklassen.Count == 0 || this.kontenklassen.Contains(kontenklasse);
+            }
+
+            public void SetKontenklasse(Kontenklassen kontenklasse, bool value)
+            {
+                ReportSettingsFibu.SetKontenklasse(this.kontenklassen, kontenklasse, value);
+            }
         }
 
         /// <summary>Einstellungen der BWA.</summary>
         [Serializable]
-        public sealed class BwaListe
+        public sealed class BwaListe : INotifyPropertyChanged
         {
+            private int gliederungNr;
+
             internal BwaListe() { }
 
+            [field: NonSerialized]
+            public event PropertyChangedEventHandler PropertyChanged;
+
             /// <summary>Nummer der Gliederung.</summary>
-            public int GliederungNr { get; set; }
+            public int GliederungNr
+            {
+                get { return this.gliederungNr; }
+                set
+                {
+                    if (this.gliederungNr == value) return;
+                    this.gliederungNr = value;
+                    this.PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("GliederungNr"));
+                }
+            }
 
             /// <summary>Behandlung der Kostenstellen.</summary>
             public BwaListeKostenstellenHandling KostenstellenHandling { get; set; }
@@ -227,6 +336,19 @@ namespace Vallalia.Rechnungswesen
             public string Kostenstelle { get; set; }
             public string Kostentraeger { get; set; }
             public bool KostenstelleTraegerKumulationVorjahre { get; set; }
+
+            // Set by 026 FibuReportControl; written from that caller.
+            public bool OhneUmbuchungenAusAbschluss { get; set; }
+            public BwaListeAlternativeWerteherkunft AlternativeWertHerkunft { get; set; }
+            public bool Konsolidiert { get; set; }
+            public string KostenstelleSelektion { get; set; }
+            public string KostentraegerSelektion { get; set; }
+            public bool KostenstelleGruppenauswertung { get; set; }
+            public bool KostentraegerGruppenauswertung { get; set; }
+            public BwaListeExtraColumns ExtraColumns { get; set; }
+            /// <summary>Date range of the evaluation (DateTime.MinValue: open).</summary>
+            public DateTime DatumVon { get; set; }
+            public DateTime DatumBis { get; set; }
         }
 
         /// <summary>Einstellungen der OP-Liste.</summary>
@@ -251,6 +373,18 @@ namespace Vallalia.Rechnungswesen
             public bool SortierungKontenDesc { get; set; }
             public ReportColumnType SortierungBelege { get; set; }
             public bool SortierungBelegeDesc { get; set; }
+
+            /// <summary>Sort columns of the accounts, as OposKontoComparer (ReportDataManager.FibuOpos) sorts them.</summary>
+            public List<ReportColumnType> GetSortableKontoColumns()
+            {
+                return new List<ReportColumnType> { ReportColumnType.KontoNr, ReportColumnType.KontoBez, ReportColumnType.OposRechnung, ReportColumnType.OposZahlung, ReportColumnType.Skonto, ReportColumnType.OposRestbetrag };
+            }
+
+            /// <summary>Sort columns of the documents, as OposBelegComparer (ReportDataManager.FibuOpos) sorts them.</summary>
+            public List<ReportColumnType> GetSortableBelegColumns()
+            {
+                return new List<ReportColumnType> { ReportColumnType.Belegdatum, ReportColumnType.Belegnummer, ReportColumnType.Faelligkeitsdatum, ReportColumnType.Mahnzaehler, ReportColumnType.OposRechnung, ReportColumnType.OposZahlung, ReportColumnType.Skonto, ReportColumnType.OposRestbetrag };
+            }
         }
 
         /// <summary>Einstellungen der Erfassungsliste (filters and sorting of the journal).</summary>
@@ -273,6 +407,79 @@ namespace Vallalia.Rechnungswesen
             public long NummerBis { get; set; }
             public ReportColumnType SortColumn { get; set; }
             public bool SortDesc { get; set; }
+
+            // Set by 026 FibuReportControl; written from that caller.
+            public string KontoSelektion { get; set; }
+            public bool OhneUmbuchungenAusAbschluss { get; set; }
+            public BuchungSearchDates SearchDate { get; set; }
+            public string KostenstelleSelektion { get; set; }
+            public string KostentraegerSelektion { get; set; }
+            public bool KostenstelleGruppenauswertung { get; set; }
+            public bool KostentraegerGruppenauswertung { get; set; }
+            public ErfListeAnzeigeKorrekturen AnzeigeKorrekturen { get; set; }
+            /// <summary>Date range of the postings (DateTime.MinValue: open).</summary>
+            public DateTime DatumVon { get; set; }
+            public DateTime DatumBis { get; set; }
+
+            /// <summary>Sort columns of the journal (ReportDataManagerFibuErf sorts by any posting value).</summary>
+            public List<ReportColumnType> GetSortableColumns()
+            {
+                return new List<ReportColumnType> { ReportColumnType.Erfassungsnummer, ReportColumnType.Belegdatum, ReportColumnType.Belegnummer, ReportColumnType.KontoNr, ReportColumnType.GKontoNr, ReportColumnType.Betrag, ReportColumnType.Erfassungstext };
+            }
+        }
+
+        /// <summary>Einstellungen der Dauerbuchungsliste.</summary>
+        [Serializable]
+        public sealed class DauerbuchungenListe
+        {
+            internal DauerbuchungenListe() { }
+
+            public ReportColumnType SortColumn { get; set; }
+            public bool SortDesc { get; set; }
+            public ErfListeAnzeigeGeloeschte AnzeigeGeloeschte { get; set; }
+
+            public List<ReportColumnType> GetSortableColumns()
+            {
+                return new List<ReportColumnType> { ReportColumnType.Erfassungsnummer, ReportColumnType.KontoNr, ReportColumnType.GKontoNr, ReportColumnType.Betrag, ReportColumnType.Intervall, ReportColumnType.Erfassungstext };
+            }
+        }
+
+        /// <summary>Einstellungen der Liste der Rechnungsabgrenzungen.</summary>
+        [Serializable]
+        public sealed class RapListe
+        {
+            internal RapListe() { }
+
+            public ReportColumnType SortColumn { get; set; }
+            public bool SortDesc { get; set; }
+            public ErfListeAnzeigeGeloeschte AnzeigeGeloeschte { get; set; }
+            public bool Summenzeile { get; set; }
+            /// <summary>Account range (0: open).</summary>
+            public long KontoVon { get; set; }
+            public long KontoBis { get; set; }
+
+            public List<ReportColumnType> GetSortableColumns()
+            {
+                return new List<ReportColumnType> { ReportColumnType.Erfassungsnummer, ReportColumnType.KontoNr, ReportColumnType.GKontoNr, ReportColumnType.RapBetragBildung, ReportColumnType.RapBetragAktiviert, ReportColumnType.RapBetragOffen };
+            }
+        }
+
+        /// <summary>Einstellungen der Info-Briefe.</summary>
+        [Serializable]
+        public sealed class InfobriefListe
+        {
+            internal InfobriefListe() { }
+
+            public ReportColumnType SortColumn { get; set; }
+            public bool SortDesc { get; set; }
+            public InfobriefKommentare Kommentare { get; set; }
+            /// <summary>Number of answer lines printed per entry.</summary>
+            public int Antwortzeilen { get; set; }
+
+            public List<ReportColumnType> GetSortableColumns()
+            {
+                return new List<ReportColumnType> { ReportColumnType.KontoNr, ReportColumnType.Belegdatum, ReportColumnType.Belegnummer, ReportColumnType.Betrag };
+            }
         }
 
         // guess: the enums below are written from their callers; members and values as the callers name them
@@ -288,6 +495,42 @@ namespace Vallalia.Rechnungswesen
         {
             NurOffeneOpos = 0,
             MitAusgeglicheneOpos,
+        }
+
+        public enum KtoListeWerteLaut
+        {
+            Buchungsdatum = 0,
+            Belegdatum,
+            Leistungsdatum,
+        }
+
+        public enum BwaListeAlternativeWerteherkunft
+        {
+            Keine = 0,
+            VorigesJahr,
+            AbschlussbuchungenOhneEb,
+        }
+
+        [Flags]
+        public enum BwaListeExtraColumns
+        {
+            None = 0,
+            ProzentUebSummeTot = 1,
+            ProzentUebSummeGrp = 2,
+        }
+
+        public enum ErfListeAnzeigeKorrekturen
+        {
+            Alle = 0,
+            OhneKorrekturen,
+            NurKorrekturen,
+        }
+
+        public enum InfobriefKommentare
+        {
+            Alle = 0,
+            NurMitKommentar,
+            NurOhneKommentar,
         }
 
         public enum OposVerdichtungen

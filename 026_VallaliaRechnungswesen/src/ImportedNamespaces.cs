@@ -18,3 +18,5 @@ namespace Vallalia.Rechnungswesen.DataModel { }
 namespace Vallalia.Rechnungswesen.Library { }
 namespace Vallalia.Rechnungswesen.StandIo { }
 namespace Vallalia.Rechnungswesen.Auswertungen.Ansichten { }
+namespace Vallalia.Rechnungswesen.Services { }
+namespace Vallalia.Rechnungswesen.ViewModel { }

@@ -14,6 +14,15 @@ using Vallalia.Rechnungswesen.Lib;
 using Vallalia.RW.Lib.Utility;
 using System.ComponentModel;
 using System.Windows.Forms;
+// The binding sources' item types, named as the bindings name them
+using KontenlisteBO = Vallalia.Rechnungswesen.ReportSettingsFibu.KtoListe;
+using ErfassungslisteBO = Vallalia.Rechnungswesen.ReportSettingsFibu.ErfListe;
+using BwaBO = Vallalia.Rechnungswesen.ReportSettingsFibu.BwaListe;
+using OposBO = Vallalia.Rechnungswesen.ReportSettingsFibu.OposListe;
+using DauerbuchungBO = Vallalia.Rechnungswesen.ReportSettingsFibu.DauerbuchungenListe;
+using RapBO = Vallalia.Rechnungswesen.ReportSettingsFibu.RapListe;
+using InfobriefeBO = Vallalia.Rechnungswesen.ReportSettingsFibu.InfobriefListe;
+using SaldenbilanzBO = Vallalia.Rechnungswesen.ReportSettingsFibu.SaldenbilanzListe;
 
 namespace Vallalia.Rechnungswesen.View
 {

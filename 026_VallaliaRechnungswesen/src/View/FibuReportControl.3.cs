@@ -161,17 +161,17 @@ namespace Vallalia.Rechnungswesen.View
         public void LoadAndDisplay(Mandant mandant, Wirtschaftsjahr wirtschaftsjahr)
         {
             // Create dataAdapter
-            using (var dataAdapter = Data.DataFactoryRegistrar.ResolveRepository<Data.Rechnungswesen.Repositories.IAuswertungRepository>())
+            using (var dataAdapter = Vallalia.Data.DataFactoryRegistrar.ResolveRepository<Vallalia.Data.Rechnungswesen.Repositories.IAuswertungRepository>())
             {
                 // Basic-Stuff
-                baseReportControl.LoadAndDisplay(dataAdapter, ReportTypes.FibuReport, mandant, wirtschaftsjahr);
+                baseReportControl.LoadAndDisplay(dataAdapter, ReportTypes.Fibu, mandant, wirtschaftsjahr);
 
                 // Und die Cbs mit Datensätzen füllen
                 ktoListeKostenstelleFilter.Init(mandant, false);
                 ktoListeKostentraegerFilter.Init(mandant, true);
                 erfListeKostenstelleFilter.Init(mandant, false);
                 erfListeKostentraegerFilter.Init(mandant, true);
-                erfListeKontoFilter.Init(mandant, wirtschaftsjahr);
+                erfListeKontoFilter.Init(mandant, wirtschaftsjahr, new KontenTypen[1]);
                 bwaListeKostenstelleFilter.Init(mandant, false);
                 bwaListeKostentraegerFilter.Init(mandant, true);
 
@@ -214,7 +214,7 @@ namespace Vallalia.Rechnungswesen.View
                     gliederungen.AddRange(
                         dataAdapter
                             .LoadGliederungListMandant(mandant.Id, true,
-                                Gliederungstyp.Bilanz)
+                                new[] { Gliederungstyp.Bilanz })
                             .Values);
                     // Ordinal comparison gives a stable, culture-independent order for the
                     // structure combo box.
@@ -291,10 +291,10 @@ namespace Vallalia.Rechnungswesen.View
                 var dbs = new Dictionary<string, string>();
                 if (bDeactivated == false && mandId > 0 && wjId > 0)
                 {
-                    using (Data.Rechnungswesen.Repositories.IFibuDatenRepository dataAdapter =
-                        Data.DataFactoryRegistrar.ResolveRepository<Data.Rechnungswesen.Repositories.IFibuDatenRepository>())
+                    using (Vallalia.Data.Rechnungswesen.Repositories.IFibuDatenRepository dataAdapter =
+                        Vallalia.Data.DataFactoryRegistrar.ResolveRepository<Vallalia.Data.Rechnungswesen.Repositories.IFibuDatenRepository>())
                     {
-                        dbs = dataAdapter.LoadBuchungenErstelltVon(mandId, wjId, BuchungBilanzTypen.Standard);
+                        dbs = dataAdapter.LoadBuchungenErstelltVon(mandId, wjId, BuchungBilanzTypen.Finanzbuchhaltung, null, null);
                     }
                 }
                 
@@ -374,11 +374,11 @@ namespace Vallalia.Rechnungswesen.View
 
             // With no settings, no report, or report type none, the empty page is shown and
             // nothing is bound.
-            if (sets == null || report == null || report.FibuType == ReportFibuTypes.none)
+            if (sets == null || report == null || report.FibuType == ReportFibuTypes.None)
             {
                 ansichtTabControl.SelectedTab = emptyPage;
             }
-            else if (report.FibuType == ReportFibuTypes.liste_konten)
+            else if (report.FibuType == ReportFibuTypes.Kontenliste)
             {
                 kontenlisteBindingSource.DataSource = sets.ListeKto;
                 ansichtTabControl.SelectedTab = ktoListePage;
@@ -392,7 +392,7 @@ namespace Vallalia.Rechnungswesen.View
 
                 // Hidden when service dates are off, except where a saved setting already uses a
                 // value other than posting date, so that setting stays visible and can be changed.
-                ktoListeWertLautPanel.Visible = auswWithLeistungsdatumAktiv || sets.ListeKto.WerteLaut != ReportSettingsFibu.KontoWerteLaut.Buchungsdatum;
+                ktoListeWertLautPanel.Visible = auswWithLeistungsdatumAktiv || sets.ListeKto.WerteLaut != ReportSettingsFibu.KtoListeWerteLaut.Buchungsdatum;
             }
             else if (report.FibuType == ReportFibuTypes.Saldenbilanz)
             {
@@ -402,7 +402,7 @@ namespace Vallalia.Rechnungswesen.View
                     Sachkonto.DefaultSettableStammFunktionen().OfType<Kontenfunktionen>()
                         .Select(x => new SelectableKontenfunktion(sets.ListeSaldenbilanz, x)));
             }
-            else if (report.FibuType == ReportFibuTypes.liste_erfassung)
+            else if (report.FibuType == ReportFibuTypes.Erfassungsliste)
             {
                 erfListeSortColumnCb.DataSource = sets.ListeErf.GetSortableColumns();
                 erfassungslisteBindingSource.DataSource = sets.ListeErf;
@@ -410,9 +410,9 @@ namespace Vallalia.Rechnungswesen.View
 
                 // Same rule as for the account list: the search-date choice stays visible if a
                 // non-default value is saved even though service dates are off.
-                erfListeSearchDatePanel.Visible = auswWithLeistungsdatumAktiv || sets.ListeErf.SearchDate != ReportSettingsFibu.ErfSearchDate.BuDatum;
+                erfListeSearchDatePanel.Visible = auswWithLeistungsdatumAktiv || sets.ListeErf.SearchDate != BuchungSearchDates.Default;
             }
-            else if (report.FibuType == ReportFibuTypes.liste_bwa)
+            else if (report.FibuType == ReportFibuTypes.BWA)
             {
                 // Monthly columns fix their own time ranges, so the report's from/to date fields
                 // are disabled then.
@@ -422,7 +422,7 @@ namespace Vallalia.Rechnungswesen.View
                 bwaBindingSource.DataSource = sets.ListeBwa;
                 ansichtTabControl.SelectedTab = bwaListePage;
             }
-            else if (report.FibuType == ReportFibuTypes.liste_opos)
+            else if (report.FibuType == ReportFibuTypes.Oposliste)
             {
                 oposSortKtoCb.DataSource = sets.ListeOpos.GetSortableKontoColumns();
                 oposSortBelegCb.DataSource = sets.ListeOpos.GetSortableBelegColumns();
@@ -431,21 +431,21 @@ namespace Vallalia.Rechnungswesen.View
 
                 // Entry text applies only when postings are not compressed per document.
                 oposListeErfassungstextPanel.Visible =  sets.ListeOpos.Verdichtung
-                    != ReportSettingsFibu.OposVerdichtungen.Beleg;
+                    != ReportSettingsFibu.OposVerdichtungen.Rechnung;
             }
-            else if (report.FibuType == ReportFibuTypes.liste_dauerbuchungen)
+            else if (report.FibuType == ReportFibuTypes.Dauerbuchungen)
             {
                 dauListeSortColCb.DataSource = sets.ListeDauerbuchungen.GetSortableColumns();
                 dauerbuchungBindingSource.DataSource = sets.ListeDauerbuchungen;
                 ansichtTabControl.SelectedTab = dauerbuchungenListePage;
             }
-            else if (report.FibuType == ReportFibuTypes.liste_rap)
+            else if (report.FibuType == ReportFibuTypes.Rechnungsabgrenzungen)
             {
                 rapListeSortColCb.DataSource = sets.ListeRap.GetSortableColumns();
                 rapBindingSource.DataSource = sets.ListeRap;
                 ansichtTabControl.SelectedTab = rapListePage;
             }
-            else if (report.FibuType == ReportFibuTypes.liste_infobrief)
+            else if (report.FibuType == ReportFibuTypes.Infobrief)
             {
                 infoListeSortColCb.DataSource = sets.ListeInfobrief.GetSortableColumns();
                 infobriefBindingSource.DataSource = sets.ListeInfobrief;
@@ -472,7 +472,7 @@ namespace Vallalia.Rechnungswesen.View
             if (ReportSettings == null)
                 return;
 
-            if (ReportSettings.TypeFibu == ReportFibuTypes.liste_erfassung)
+            if (ReportSettings.TypeFibu == ReportFibuTypes.Erfassungsliste)
             {
                 // A filled selection string takes precedence over the single cost-centre or
                 // cost-unit filter, so the single filter is disabled while a selection is present.
@@ -485,7 +485,7 @@ namespace Vallalia.Rechnungswesen.View
                 erfListeKostentraegerGruppenauswertungChk.Visible = (ReportSettings.AtRuntimeViewType == ReportTypes.UserdefinedReport) ||
                     ReportSettings.ListeErf.KostentraegerGruppenauswertung;
             }
-            else if (ReportSettings.TypeFibu == ReportFibuTypes.liste_bwa)
+            else if (ReportSettings.TypeFibu == ReportFibuTypes.BWA)
             {
                 bwaListeKostenstelleFilter.Enabled = 
                     string.IsNullOrEmpty(ReportSettings.ListeBwa.KostenstelleSelektion);
@@ -494,9 +494,9 @@ namespace Vallalia.Rechnungswesen.View
                 // At runtime, cost-centre options are shown only for user-defined reports or when
                 // cost-centre handling is already switched on.
                 bwaListeKostenstellenPanel.Visible = !IsActiveAtRuntimeViewType || ReportSettings.AtRuntimeViewType == ReportTypes.UserdefinedReport || 
-                    ReportSettings.ListeBwa.KostenstellenHandling != ColumnSortKostenstellen.Off;
+                    ReportSettings.ListeBwa.KostenstellenHandling != ReportSettingsFibu.BwaListeKostenstellenHandling.Unknown;
             }
-            else if (ReportSettings.TypeFibu == ReportFibuTypes.liste_konten)
+            else if (ReportSettings.TypeFibu == ReportFibuTypes.Kontenliste)
             {
                 ktoListeKostenstelleFilter.Enabled =
                     string.IsNullOrEmpty(ReportSettings.ListeKto.KostenstelleSelektion);
@@ -543,7 +543,7 @@ namespace Vallalia.Rechnungswesen.View
             // das Ändern der ktoListeKontentypCb kann auf das Aktiv-Setting der ktoListeKontenklassePanel
             //  Einfluss haben
             var sets = ReportSettings;
-            if (sets != null && sets.TypeFibu == ReportFibuTypes.liste_konten)
+            if (sets != null && sets.TypeFibu == ReportFibuTypes.Kontenliste)
             {
                 ktoListeKontenklassePanel.Enabled = sets.ListeKto.Kontentyp == ReportKontenTypenExtended.Sachkonten;
             }
@@ -568,7 +568,7 @@ namespace Vallalia.Rechnungswesen.View
                 if (sets != null)
                 {
                     oposListeErfassungstextPanel.Visible = sets.ListeOpos.Verdichtung
-                        != ReportSettingsFibu.OposVerdichtungen.Beleg;
+                        != ReportSettingsFibu.OposVerdichtungen.Rechnung;
                 }
             }
         }

@@ -35,7 +35,7 @@ namespace Vallalia.Rechnungswesen.View
         	var reportSettings = ReportSettings;
         	// For any type other than Bwa the event is left unhandled; for Bwa it is always marked
         	// handled, so with no Gliederung chosen or no entry in the map the list stays empty.
-        	if(reportSettings?.TypeFibu != ReportFibuTypes.Bwa) return;
+        	if(reportSettings?.TypeFibu != ReportFibuTypes.BWA) return;
         	if(culturesGliederungenByNr != null
         	   && reportSettings.ListeBwa.GliederungNr != 0
         	   && culturesGliederungenByNr.TryGetValue(reportSettings.ListeBwa.GliederungNr, out List<DisplayableCulture> list)
@@ -64,7 +64,7 @@ namespace Vallalia.Rechnungswesen.View
 			{
 				if(erfListeSearchDateCb.SelectedItem is BuchungSearchDates val)
 				{
-					if(val == BuchungSearchDates.Leistungsdatum)
+					if(val == BuchungSearchDates.OnlyLeistungsdatum)
 					{
 						tip = "Liefert die Buchungen unter Beachtung des Leistungsdatum.\r\nIst das Leistungsdatum gesetzt wird dieses für die Datumsprüfung herangezogen, nur wenn Leistungsdatum nicht gesetzt ist wird das Belegdatum herangezogen.";
 					}

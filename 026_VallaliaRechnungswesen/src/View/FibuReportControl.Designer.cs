@@ -11,7 +11,7 @@ namespace Vallalia.Rechnungswesen.View {
     private void InitializeComponent() {
       this.components = new System.ComponentModel.Container();
       System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FibuReportControl));
-      this.baseReportControl = new Vallalia.AuswertungenLib.BaseReportControl();
+      this.baseReportControl = new Vallalia.Rechnungswesen.View.BaseReportControl();
       this.panel1 = new System.Windows.Forms.Panel();
       this.ansichtGroup = new System.Windows.Forms.GroupBox();
       this.ansichtTabControl = new Vallalia.Rechnungswesen.View.TabControlWithoutTabs();
@@ -31,15 +31,15 @@ namespace Vallalia.Rechnungswesen.View {
       this.erfListeSearchDateLb = new System.Windows.Forms.Label();
       this.erfListeSearchDateInfoPic = new System.Windows.Forms.PictureBox();
       this.erfListeNormal1Panel = new System.Windows.Forms.Panel();
-      this.erfListeKontoFilter = new Vallalia.Rechnungswesen.View.FilterKontenControl();
+      this.erfListeKontoFilter = new Vallalia.Rechnungswesen.FilterKontenControl();
       this.erfListeKostentraegerGruppenauswertungChk = new System.Windows.Forms.CheckBox();
       this.erfListeKostenstelleGruppenauswertungChk = new System.Windows.Forms.CheckBox();
       this.erfListeKostentraegerSelektionLb = new System.Windows.Forms.Label();
       this.erfListeKostentraegerSelektionTxt = new System.Windows.Forms.TextBox();
       this.erfListeKostenstelleSelektionLb = new System.Windows.Forms.Label();
       this.erfListeKostenstelleSelektionTxt = new System.Windows.Forms.TextBox();
-      this.erfListeKostentraegerFilter = new Vallalia.Rechnungswesen.View.FilterSolmerexKtrControl();
-      this.erfListeKostenstelleFilter = new Vallalia.Rechnungswesen.View.FilterSolmerexKtrControl();
+      this.erfListeKostentraegerFilter = new Vallalia.Rechnungswesen.FilterSolmerexKtrControl();
+      this.erfListeKostenstelleFilter = new Vallalia.Rechnungswesen.FilterSolmerexKtrControl();
       this.erfListeNummerVonLb = new System.Windows.Forms.Label();
       this.erfListeNummerVonTxt = new System.Windows.Forms.TextBox();
       this.erfListeNummerBisLb = new System.Windows.Forms.Label();
@@ -68,8 +68,8 @@ namespace Vallalia.Rechnungswesen.View {
       this.ktoListeKostentraegerSelektionTxt = new System.Windows.Forms.TextBox();
       this.ktoListeKostenstelleSelektionLb = new System.Windows.Forms.Label();
       this.ktoListeKostenstelleSelektionTxt = new System.Windows.Forms.TextBox();
-      this.ktoListeKostentraegerFilter = new Vallalia.Rechnungswesen.View.FilterSolmerexKtrControl();
-      this.ktoListeKostenstelleFilter = new Vallalia.Rechnungswesen.View.FilterSolmerexKtrControl();
+      this.ktoListeKostentraegerFilter = new Vallalia.Rechnungswesen.FilterSolmerexKtrControl();
+      this.ktoListeKostenstelleFilter = new Vallalia.Rechnungswesen.FilterSolmerexKtrControl();
       this.ktoListeKostenstelleLb = new System.Windows.Forms.Label();
       this.ktoListeKostentraegerLb = new System.Windows.Forms.Label();
       this.ktoListeWertLautPanel = new System.Windows.Forms.Panel();
@@ -112,8 +112,8 @@ namespace Vallalia.Rechnungswesen.View {
       this.bwaListeKostentraegerSelektionTxt = new System.Windows.Forms.TextBox();
       this.bwaListeKostenstelleSelektionLb = new System.Windows.Forms.Label();
       this.bwaListeKostenstelleSelektionTxt = new System.Windows.Forms.TextBox();
-      this.bwaListeKostentraegerFilter = new Vallalia.Rechnungswesen.View.FilterSolmerexKtrControl();
-      this.bwaListeKostenstelleFilter = new Vallalia.Rechnungswesen.View.FilterSolmerexKtrControl();
+      this.bwaListeKostentraegerFilter = new Vallalia.Rechnungswesen.FilterSolmerexKtrControl();
+      this.bwaListeKostenstelleFilter = new Vallalia.Rechnungswesen.FilterSolmerexKtrControl();
       this.bwaListeKumuVjChk = new System.Windows.Forms.CheckBox();
       this.bwaListeKostenstellenHandlingCb = new System.Windows.Forms.ComboBox();
       this.bwaListeKostenstelleLb = new System.Windows.Forms.Label();
@@ -285,7 +285,7 @@ namespace Vallalia.Rechnungswesen.View {
       this.baseReportControl.ReportSettings = null;
       this.baseReportControl.Size = new System.Drawing.Size(515, 725);
       this.baseReportControl.TabIndex = 0;
-      this.baseReportControl.GetDisplayableCultures += new System.EventHandler<Vallalia.AuswertungenLib.DisplayableCulturesEventArgs>(this.BaseReportControl_GetDisplayableCultures);
+      this.baseReportControl.GetDisplayableCultures += new System.EventHandler<Vallalia.Rechnungswesen.DisplayableCulturesEventArgs>(this.BaseReportControl_GetDisplayableCultures);
       // 
       // panel1
       // 

@@ -247,6 +247,82 @@ namespace Vallalia.Rechnungswesen.View
         private ComboBox erfListeAnzeigeKorrekturenCb;
         private Label erfListeAnzeigeKorrekturenLb;
         /// <summary>
+        /// Die Steuerelemente des Designers entstehen vor den Bindungen; danach werden die Listen und die
+        /// Auswahllisten der Kombinationsfelder angelegt (wie im BilanzReportControl).
+        /// </summary>
+        public FibuReportControl()
+        {
+            InitializeComponent();
+            CreateBindings();
+
+            baseReportControl.DokNameMode = ReportDokumentNameModes.Fibu;
+
+            gliederungen = new List<GliederungBase>();
+            erfListeUserDbs = new List<ErfListeUserDbInitial>();
+            ktoListeKontenfunktionen = new BindingListView<SelectableKontenfunktion>();
+            saldenbilanzListeKontenfunktionen = new BindingListView<SelectableKontenfunktion>();
+
+            // Kontenliste
+            ktoListeKontentypCb.DataSource = Enum.GetValues(typeof(ReportKontenTypenExtended));
+            ktoListeMit0SaldenCb.DataSource = new List<bool> { false, true };
+            ktoListeWertLautCb.DataSource = Enum.GetValues(typeof(ReportSettingsFibu.KtoListeWerteLaut));
+            var kontenklassen = new[] { Kontenklassen.Klasse0, Kontenklassen.Klasse1, Kontenklassen.Klasse2, Kontenklassen.Klasse3, Kontenklassen.Klasse4,
+                Kontenklassen.Klasse5, Kontenklassen.Klasse6, Kontenklassen.Klasse7, Kontenklassen.Klasse8, Kontenklassen.Klasse9 };
+            var ktoListeKlassenChks = new[] { ktoListeKontenklasse0Chk, ktoListeKontenklasse1Chk, ktoListeKontenklasse2Chk, ktoListeKontenklasse3Chk, ktoListeKontenklasse4Chk,
+                ktoListeKontenklasse5Chk, ktoListeKontenklasse6Chk, ktoListeKontenklasse7Chk, ktoListeKontenklasse8Chk, ktoListeKontenklasse9Chk };
+            var saldenbilanzKlassenChks = new[] { saldenbilanzListeKontenklasse0Chk, saldenbilanzListeKontenklasse1Chk, saldenbilanzListeKontenklasse2Chk, saldenbilanzListeKontenklasse3Chk, saldenbilanzListeKontenklasse4Chk,
+                saldenbilanzListeKontenklasse5Chk, saldenbilanzListeKontenklasse6Chk, saldenbilanzListeKontenklasse7Chk, saldenbilanzListeKontenklasse8Chk, saldenbilanzListeKontenklasse9Chk };
+            for (int i = 0; i < kontenklassen.Length; i++)
+            {
+                ktoListeKlassenChks[i].Tag = kontenklassen[i];
+                saldenbilanzKlassenChks[i].Tag = kontenklassen[i];
+            }
+            ktoListeKontenfunktionenGrid.DataSource = ktoListeKontenfunktionen;
+            saldenbilanzListeKontenfunktionenGrid.DataSource = saldenbilanzListeKontenfunktionen;
+
+            // Erfassungsliste
+            foreach (var sortDescCb in new[] { erfListeSortDescCb, oposSortKtoDirCb, oposSortBelegDirCb, dauListeSortDescCb, rapListeSortDescCb, infoListeSortDescCb })
+            {
+                sortDescCb.DataSource = new List<DisplayableSort>(DisplayableSort.GetItems());
+                sortDescCb.DisplayMember = "Bezeichnung";
+                sortDescCb.ValueMember = "Descending";
+            }
+            erfListeAnzeigeGeloeschteCb.DataSource = Enum.GetValues(typeof(ReportSettingsFibu.ErfListeAnzeigeGeloeschte));
+            dauListeGeloeschteCb.DataSource = Enum.GetValues(typeof(ReportSettingsFibu.ErfListeAnzeigeGeloeschte));
+            rapListeGeloeschteCb.DataSource = Enum.GetValues(typeof(ReportSettingsFibu.ErfListeAnzeigeGeloeschte));
+            erfListeAnzeigeKorrekturenCb.DataSource = Enum.GetValues(typeof(ReportSettingsFibu.ErfListeAnzeigeKorrekturen));
+            erfListeSearchDateCb.DataSource = new List<BuchungSearchDates> { BuchungSearchDates.Default, BuchungSearchDates.OnlyBelegdatum, BuchungSearchDates.OnlyLeistungsdatum };
+            erfListeUserDbInitialCreatedCb.DataSource = new List<ErfListeUserDbInitial>();
+            erfListeUserDbInitialCreatedCb.DisplayMember = "Plaintext";
+            erfListeUserDbInitialCreatedCb.ValueMember = "DbInitial";
+
+            // BWA
+            bwaListeGliederungIdCb.DataSource = new List<GliederungBase>();
+            bwaListeGliederungIdCb.DisplayMember = "Bezeichnung";
+            bwaListeGliederungIdCb.ValueMember = "Nummer";
+            bwaListeKostenstellenHandlingCb.DataSource = Enum.GetValues(typeof(ReportSettingsFibu.BwaListeKostenstellenHandling));
+            bwaListeAlternativeWertHerkunftCb.DataSource = Enum.GetValues(typeof(ReportSettingsFibu.BwaListeAlternativeWerteherkunft));
+            bwaListeExtraColumnsProzentSummeChk.Tag = ReportSettingsFibu.BwaListeExtraColumns.ProzentUebSummeTot;
+            bwaListeExtraColumnsProzentGruppeChk.Tag = ReportSettingsFibu.BwaListeExtraColumns.ProzentUebSummeGrp;
+
+            // OP-Liste
+            oposListeKontentypCb.DataSource = Enum.GetValues(typeof(ReportKontenTypenExtended));
+            oposVerdichtungCb.DataSource = Enum.GetValues(typeof(ReportSettingsFibu.OposVerdichtungen));
+            oposAnzeigeCb.DataSource = Enum.GetValues(typeof(ReportSettingsFibu.OposAnzeigeoptionen));
+
+            // Info-Briefe
+            infoListeAuswahlCb.DataSource = Enum.GetValues(typeof(ReportSettingsFibu.InfobriefKommentare));
+
+            foreach (TabPage page in ansichtTabControl.TabPages)
+            {
+                page.ForeColor = ForeColor;
+                page.BackColor = BackColor;
+            }
+
+            SetBindings();
+        }
+
+        /// <summary>
         /// The DefaultValue attribute matches the default of the auto-property, so the designer
         /// does not serialize false.
         /// </summary>
@@ -283,24 +359,24 @@ namespace Vallalia.Rechnungswesen.View
                 // settings' TypeFibu, and falls back to ControllingBelegjournal, which yields 0.
                 // For example, with no report set and settings whose TypeFibu is ControllingBWA,
                 // the result is 260.
-                switch ((Report as ReportBaseEx)?.UnderlyingTyp ?? ReportSettings?.TypeFibu ?? ReportFibuTypes.ControllingBelegjournal)
+                switch ((Report as ReportBaseEx)?.UnderlyingTyp ?? ReportSettings?.TypeFibu ?? ReportFibuTypes.None)
                 {
                     // The journal needs no extra height. It is also the fallback when neither a
                     // report nor settings are set.
-                    case ReportFibuTypes.ControllingBelegjournal:
+                    case ReportFibuTypes.None:
                         return 0;
-                    case ReportFibuTypes.ControllingKontoliste:
+                    case ReportFibuTypes.Kontenliste:
                         return 220;
-                    case ReportFibuTypes.ControllingOffenePosten:
+                    case ReportFibuTypes.Oposliste:
                         return 300;
-                    case ReportFibuTypes.ControllingBWA:
+                    case ReportFibuTypes.BWA:
                         return 260;
-                    case ReportFibuTypes.ControllingKontoblattMulitCore:
+                    case ReportFibuTypes.Erfassungsliste:
                         return 300;
                     case ReportFibuTypes.Dauerbuchungen:
                     // These three report types share the same extra height.
-                    case ReportFibuTypes.BilanzgliederungenUebersicht:
-                    case ReportFibuTypes.ControllingBilanzEB2a2b:
+                    case ReportFibuTypes.Rechnungsabgrenzungen:
+                    case ReportFibuTypes.Infobrief:
                         return 120;
                 }
 

@@ -105,5 +105,7 @@ namespace Vallalia
         [Browsable(false)] Summen = Summenbilanz, // guess: other-version name of 088 UStVASecondWerteManager (period totals before the UStVA 2 starts)
         GewinnVortrag = 87, // guess: appended for 095 EditMandantControl (profit carried forward bookings)
         GewinnVortragVerrechenbareSteuern = 88, // guess: appended for 095 EditMandantControl
+        Vorjahr = 89, // guess: appended for 026 FibuReportControl (BWA values of the previous year, offered where the closing balances hold them)
+        Abschlussbuchung = 90, // guess: appended for 026 FibuReportControl (BWA with closing entries without opening balance)
     }
 }

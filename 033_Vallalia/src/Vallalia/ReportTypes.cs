@@ -29,5 +29,6 @@ namespace Vallalia
         Bilanz_oder_GuV, // guess: appended for 025
         IntervallAnalyse, // guess: appended for 025
         Umsatzbericht, // guess: appended for 025
+        UserdefinedReport, // guess: appended for 026 FibuReportControl (runtime view of a user-defined report)
     }
 }
