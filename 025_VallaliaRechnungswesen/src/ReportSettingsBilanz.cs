@@ -201,7 +201,7 @@ namespace Vallalia.Rechnungswesen
 
         /// <summary>Einstellungen der Kontenliste.</summary>
         [Serializable]
-        public sealed class KtoListe
+        public sealed class KtoListe : IKontenfunktionenListe
         {
             internal KtoListe() { }
 
@@ -229,16 +229,39 @@ namespace Vallalia.Rechnungswesen
             {
                 return this.kontenklassen.Count == 0 || this.kontenklassen.Contains(kontenklasse);
             }
+
+            // Set by 026 BilanzReportControl; written from that caller.
+            public string KontoSelektion { get; set; }
+            public List<Kontenfunktionen> Kontenfunktionen { get; } = new List<Kontenfunktionen>();
+
+            public void SetKontenklasse(Kontenklassen kontenklasse, bool value)
+            {
+                ReportSettingsFibu.SetKontenklasse(this.kontenklassen, kontenklasse, value);
+            }
         }
 
         /// <summary>Einstellungen einer Auswertung nach Gliederung.</summary>
         [Serializable]
-        public sealed class GliederungListe : IReportSettingsGliederung
+        public sealed class GliederungListe : IReportSettingsGliederung, INotifyPropertyChanged
         {
+            private int gliederungNr;
+
             internal GliederungListe() { }
 
+            [field: NonSerialized]
+            public event PropertyChangedEventHandler PropertyChanged;
+
             /// <summary>Nummer der Gliederung.</summary>
-            public int GliederungNr { get; set; }
+            public int GliederungNr
+            {
+                get { return this.gliederungNr; }
+                set
+                {
+                    if (this.gliederungNr == value) return;
+                    this.gliederungNr = value;
+                    this.PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("GliederungNr"));
+                }
+            }
 
             /// <summary>Id of the structure the calculator loads.</summary>
             public long GliederungId { get; set; }
@@ -272,6 +295,12 @@ namespace Vallalia.Rechnungswesen
             public long FooterBilId { get; set; }
             public long HeaderGuvId { get; set; }
             public long FooterGuvId { get; set; }
+
+            // Set by 026 BilanzReportControl; written from that caller.
+            public BilanzKommentare AnzeigeKommentare { get; set; }
+            /// <summary>Ergänzende Angaben drucken (Auswahl wie <see cref="SteuerlGew"/>).</summary>
+            public BilanzPrintSteuerlGewinn ErgaenzendeAng { get; set; }
+            public bool LeerzeileVorKonten { get; set; }
         }
 
         /// <summary>Einstellungen der steuerlichen Gewinnermittlung.</summary>
@@ -312,7 +341,7 @@ namespace Vallalia.Rechnungswesen
 
         /// <summary>Einstellungen der Hauptabschlussübersicht.</summary>
         [Serializable]
-        public sealed class HueListe
+        public sealed class HueListe : IKontenfunktionenListe
         {
             private readonly List<Kontenklassen> kontenklassen = new List<Kontenklassen>();
 
@@ -335,6 +364,15 @@ namespace Vallalia.Rechnungswesen
             {
                 return this.kontenklassen.Count == 0 || this.kontenklassen.Contains(kontenklasse);
             }
+
+            // Set by 026 BilanzReportControl; written from that caller.
+            public string KontoSelektion { get; set; }
+            public List<Kontenfunktionen> Kontenfunktionen { get; } = new List<Kontenfunktionen>();
+
+            public void SetKontenklasse(Kontenklassen kontenklasse, bool value)
+            {
+                ReportSettingsFibu.SetKontenklasse(this.kontenklassen, kontenklasse, value);
+            }
         }
 
         /// <summary>Einstellungen der Umbuchungsliste (filters and sorting like the journal of ReportSettingsFibu).</summary>
@@ -354,6 +392,12 @@ namespace Vallalia.Rechnungswesen
             public long NummerBis { get; set; }
             public ReportColumnType SortColumn { get; set; }
             public bool SortDesc { get; set; }
+
+            // Set by 026 BilanzReportControl; written from that caller.
+            public string KontoSelektion { get; set; }
+            /// <summary>Datumsbereich (<see cref="DateTime.MinValue"/>: offen).</summary>
+            public DateTime DatumVon { get; set; }
+            public DateTime DatumBis { get; set; }
         }
 
         // guess: the enums below are written from their callers; members and values as the callers name them
@@ -385,6 +429,11 @@ namespace Vallalia.Rechnungswesen
         {
             None = 0,
             Vorspalte = 1,
+            // guess: the values of the report control's percent and previous-year difference columns
+            ProzentUebSummeTot = 2,
+            ProzentUebSummeGrp = 4,
+            DifferenzBetrag = 8,
+            DifferenzProzent = 16,
         }
 
         public enum BilanzPrintSteuerlGewinn
@@ -392,6 +441,15 @@ namespace Vallalia.Rechnungswesen
             NoPrint = 0,
             Print,
             PrintNewPage,
+        }
+
+        // guess: the kinds of comments the report control offers (what a comment can be attached to, as GliederungKontoKommentar.ReweKommentarZuordnung)
+        public enum BilanzKommentare
+        {
+            Keine = 0,
+            Gliederungsposition,
+            Konto,
+            Alle,
         }
 
         public enum BilanzPrintUmbuchungen

@@ -214,7 +214,7 @@ namespace Vallalia.Rechnungswesen.View
               this.stammReportControl.LoadAndDisplay(this.mandant, this.wirtschaftsjahr);
               break;
 
-            case ReportTypes.Solmerex:
+            case ReportTypes.Kostenstellen:
               this.solmerexReportControl.LoadAndDisplay(this.mandant, this.wirtschaftsjahr);
               break;
           }
@@ -292,7 +292,7 @@ namespace Vallalia.Rechnungswesen.View
             this.HeightSpecial = this.stammReportControl.HeightSpecial + 100;
             break;
 
-          case ReportTypes.Solmerex:
+          case ReportTypes.Kostenstellen:
             this.tabControl.SelectedTab = this.solmerexPage;
             this.HeightSpecial = this.solmerexReportControl.HeightSpecial + 100;
             break;

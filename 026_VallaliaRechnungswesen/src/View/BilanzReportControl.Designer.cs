@@ -2316,7 +2316,7 @@ namespace Vallalia.Rechnungswesen.View
             // 
             // ktoListeBindingSource
             // 
-            this.ktoListeBindingSource.DataSource = typeof(ReportSettingsBilanz.Ktoliste);
+            this.ktoListeBindingSource.DataSource = typeof(ReportSettingsBilanz.KtoListe);
             // 
             // umbListeBindingSource
             // 
@@ -2328,11 +2328,11 @@ namespace Vallalia.Rechnungswesen.View
             // 
             // gliedListeBindingSource
             // 
-            this.gliedListeBindingSource.DataSource = typeof(ReportSettingsBilanz.GliedListe);
+            this.gliedListeBindingSource.DataSource = typeof(ReportSettingsBilanz.GliederungListe);
             // 
             // anlSpiegelListeBindingSource
             // 
-            this.anlSpiegelListeBindingSource.DataSource = typeof(ReportSettingsBilanz.AnlSpiegelListe);
+            this.anlSpiegelListeBindingSource.DataSource = typeof(ReportSettingsBilanz.GliederungListe);
             // 
             // stGewListeBindingSource
             // 
@@ -2340,7 +2340,7 @@ namespace Vallalia.Rechnungswesen.View
             // 
             // ueberListeBindingSource
             // 
-            this.ueberListeBindingSource.DataSource = typeof(ReportSettingsBilanz.UeberleitungListe);
+            this.ueberListeBindingSource.DataSource = typeof(ReportSettingsBilanz.GliederungListe);
             // 
             // ergebnisverwBindingSource
             // 

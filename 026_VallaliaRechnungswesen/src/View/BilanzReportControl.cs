@@ -293,16 +293,16 @@ namespace Vallalia.Rechnungswesen.View
             // The Tag of each Kontenklasse check box carries the Kontenklassen value it stands
             // for. The two sets of check boxes, for the account list and for the Hue list, use the
             // same values 0 to 9 in the same order.
-            this.ktoListeKontenklasse0Chk.Tag = Kontenklassen.Kontenklasse0;
-            this.ktoListeKontenklasse1Chk.Tag = Kontenklassen.Kontenklasse1;
-            this.ktoListeKontenklasse2Chk.Tag = Kontenklassen.Kontenklasse2;
-            this.ktoListeKontenklasse3Chk.Tag = Kontenklassen.Kontenklasse3;
-            this.ktoListeKontenklasse4Chk.Tag = Kontenklassen.Kontenklasse4;
-            this.ktoListeKontenklasse5Chk.Tag = Kontenklassen.Kontenklasse5;
-            this.ktoListeKontenklasse6Chk.Tag = Kontenklassen.Kontenklasse6;
-            this.ktoListeKontenklasse7Chk.Tag = Kontenklassen.Kontenklasse7;
-            this.ktoListeKontenklasse8Chk.Tag = Kontenklassen.Kontenklasse8;
-            this.ktoListeKontenklasse9Chk.Tag = Kontenklassen.Kontenklasse9;
+            this.ktoListeKontenklasse0Chk.Tag = Kontenklassen.Klasse0;
+            this.ktoListeKontenklasse1Chk.Tag = Kontenklassen.Klasse1;
+            this.ktoListeKontenklasse2Chk.Tag = Kontenklassen.Klasse2;
+            this.ktoListeKontenklasse3Chk.Tag = Kontenklassen.Klasse3;
+            this.ktoListeKontenklasse4Chk.Tag = Kontenklassen.Klasse4;
+            this.ktoListeKontenklasse5Chk.Tag = Kontenklassen.Klasse5;
+            this.ktoListeKontenklasse6Chk.Tag = Kontenklassen.Klasse6;
+            this.ktoListeKontenklasse7Chk.Tag = Kontenklassen.Klasse7;
+            this.ktoListeKontenklasse8Chk.Tag = Kontenklassen.Klasse8;
+            this.ktoListeKontenklasse9Chk.Tag = Kontenklassen.Klasse9;
             this.ktoListeKontenfunktionenGrid.DataSource = this.ktoListeKontenfunktionen;
 
             // The sort box holds a copy of the items. ValueMember "Descending" makes SelectedValue
@@ -313,17 +313,17 @@ namespace Vallalia.Rechnungswesen.View
 
             this.umbListeBuchungsartCb.DataSource = Enum.GetValues(typeof(ReportSettingsBilanz.UmbListeBuchungsarten));
 
-            this.hueListeKontenklasse0Chk.Tag = Kontenklassen.Kontenklasse0;
-            this.hueListeKontenklasse1Chk.Tag = Kontenklassen.Kontenklasse1;
-            this.hueListeKontenklasse2Chk.Tag = Kontenklassen.Kontenklasse2;
-            this.hueListeKontenklasse3Chk.Tag = Kontenklassen.Kontenklasse3;
-            this.hueListeKontenklasse4Chk.Tag = Kontenklassen.Kontenklasse4;
-            this.hueListeKontenklasse5Chk.Tag = Kontenklassen.Kontenklasse5;
-            this.hueListeKontenklasse6Chk.Tag = Kontenklassen.Kontenklasse6;
-            this.hueListeKontenklasse7Chk.Tag = Kontenklassen.Kontenklasse7;
-            this.hueListeKontenklasse8Chk.Tag = Kontenklassen.Kontenklasse8;
-            this.hueListeKontenklasse9Chk.Tag = Kontenklassen.Kontenklasse9;
-            this.hueListeMitUmbuchungenCb.DataSource = Enum.GetValues(typeof(ReportSettingsBilanz.HueListeUmbDisplayModes));
+            this.hueListeKontenklasse0Chk.Tag = Kontenklassen.Klasse0;
+            this.hueListeKontenklasse1Chk.Tag = Kontenklassen.Klasse1;
+            this.hueListeKontenklasse2Chk.Tag = Kontenklassen.Klasse2;
+            this.hueListeKontenklasse3Chk.Tag = Kontenklassen.Klasse3;
+            this.hueListeKontenklasse4Chk.Tag = Kontenklassen.Klasse4;
+            this.hueListeKontenklasse5Chk.Tag = Kontenklassen.Klasse5;
+            this.hueListeKontenklasse6Chk.Tag = Kontenklassen.Klasse6;
+            this.hueListeKontenklasse7Chk.Tag = Kontenklassen.Klasse7;
+            this.hueListeKontenklasse8Chk.Tag = Kontenklassen.Klasse8;
+            this.hueListeKontenklasse9Chk.Tag = Kontenklassen.Klasse9;
+            this.hueListeMitUmbuchungenCb.DataSource = Enum.GetValues(typeof(ReportSettingsBilanz.BilanzPrintUmbuchungen));
             this.hueListeKontenfunktionenGrid.DataSource = this.hueListeKontenfunktionen;
 
             this.gliedListeVerdichtungCb.DataSource = Enum.GetValues(typeof(ReportSettingsBilanz.BilanzVerdichtungen));
@@ -445,35 +445,35 @@ namespace Vallalia.Rechnungswesen.View
 
 
         /// <summary>
-        /// Extra panel height in pixels for the current report type. Bilanz, any type not listed,
-        /// and any non-ReportBilanzTypes value all give 0. For example, a Guv report gives 440 and
-        /// a KontenListe gives 220.
+        /// Extra panel height in pixels for the current report type. None, any type not listed,
+        /// and any non-ReportBilanzTypes value all give 0. For example, a Gliederung (Bilanz / GuV)
+        /// report gives 440 and a Kontenliste gives 220.
         /// </summary>
         internal int HeightSpecial
         {
             get
             {
                 // Order of lookup: first the type of the assigned report, then the type in the
-                // settings, and otherwise Bilanz. The cast throws if Report is set to a value that
+                // settings, and otherwise None. The cast throws if Report is set to a value that
                 // is not a ReportBaseEx.
-                var type = ((ReportBaseEx)this.Report)?.UnderlyingTyp ?? this.ReportSettings?.TypeBilanz ?? ReportBilanzTypes.Bilanz;
+                var type = ((ReportBaseEx)this.Report)?.UnderlyingTyp ?? this.ReportSettings?.TypeBilanz ?? ReportBilanzTypes.None;
                 // UnderlyingTyp can hold a different type than ReportBilanzTypes, so this pattern
                 // check is needed. Any other type gives 0.
                 if (type is ReportBilanzTypes bilanzType)
                 {
                     switch (bilanzType)
                     {
-                        case ReportBilanzTypes.Bilanz: return 0;
-                        case ReportBilanzTypes.Gliederungsliste: return 250;
-                        case ReportBilanzTypes.KontenListe: return 220;
-                        case ReportBilanzTypes.BetriebswirtschaftlichAuswertungBWA: return 220;
-                        case ReportBilanzTypes.Guv: return 440;
-                        case ReportBilanzTypes.HauptUmbListe: return 220;
-                        case ReportBilanzTypes.ZahlungsunterlassungNachSchließung: return 100;
-                        case ReportBilanzTypes.GewerbesteuerErmittlung: return 180;
-                        case ReportBilanzTypes.AnlagespiegelList: return 180;
-                        case ReportBilanzTypes.StGewListe: return 100;
-                        case ReportBilanzTypes.KapitalkontenSeite: return 270;
+                        case ReportBilanzTypes.None: return 0;
+                        case ReportBilanzTypes.Umbuchungsliste: return 250;
+                        case ReportBilanzTypes.Kontenliste: return 220;
+                        case ReportBilanzTypes.Ueberleitungsrechnung: return 220;
+                        case ReportBilanzTypes.Gliederung: return 440;
+                        case ReportBilanzTypes.Hauptabschlussuebersicht: return 220;
+                        case ReportBilanzTypes.Ergebnisverwendung: return 100;
+                        case ReportBilanzTypes.Ueberleitungsbilanz: return 180;
+                        case ReportBilanzTypes.Anlagespiegel: return 180;
+                        case ReportBilanzTypes.SteuerlicheGewinnermittlung: return 100;
+                        case ReportBilanzTypes.Kapitalkontenentwicklung: return 270;
                         default: return 0;
                     }
                 }
