@@ -237,6 +237,16 @@ namespace Vallalia.Rechnungswesen.View
         this.solmerexReportControl.Clear();
       }
 
+      /// <summary>
+      /// The form 078's wrapper (Vallalia.Beratung.Wrapper.Auswertungen.AllReportsControl) calls: shows or hides the
+      /// base settings, then displays as below. The pool is not used: the report controls load through the repositories.
+      /// </summary>
+      public void Display(ManagerPool managerPool, ReportBaseEx report, ReportSettingsBase settings, bool visibleBaseSettings, Mandant mandant, Wirtschaftsjahr wirtschaftsjahr)
+      {
+        this.VisibleBaseSettings = visibleBaseSettings;
+        this.Display(report, settings, mandant, wirtschaftsjahr);
+      }
+
       public void Display(ReportBaseEx report, ReportSettingsBase settings, Mandant mandant, Wirtschaftsjahr wirtschaftsjahr)
       {
         if (report == null)

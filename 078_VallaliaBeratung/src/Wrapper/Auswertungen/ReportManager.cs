@@ -184,7 +184,8 @@ namespace Vallalia.Beratung.Wrapper.Auswertungen
     {
       try
       {
-        return Assembly.Load( new AssemblyName( "Vallalia.AuswertungenLib, Version=1.0.0.0, Culture=neutral, PublicKeyToken=3d2226e8d0d9d6a8" ) );
+        // the report classes are in the one library Vallalia of this build, not in Vallalia.AuswertungenLib
+        return Assembly.Load( new AssemblyName( "Vallalia" ) );
       }
       catch
       {
