@@ -4,7 +4,7 @@ namespace Vallalia.Rechnungswesen
 {
     /// <summary>
     /// Einstellungsliste mit Auswahl der Kontenfunktionen (Kontenliste, Saldenbilanz, Hauptabschlussübersicht);
-    /// written from the callers in 026 (SelectableKontenfunktion of the report controls).
+    /// geschrieben aus den Aufrufern in 026 (SelectableKontenfunktion der Auswertungs-Steuerelemente).
     /// </summary>
     public interface IKontenfunktionenListe
     {
