@@ -5,8 +5,8 @@ using System.Data.Common;
 namespace Vallalia.Data
 {
     /// <summary>
-    /// Liest die gespeicherten Fassungen eines Objekts aus der Historientabelle seiner Entität
-    /// (<see cref="ManagerBase{T}.StandardHistoryFromList"/>, geschrieben von Managern mit Historie).
+    /// Reads the stored versions of an object from the history table of its entity
+    /// (<see cref="ManagerBase{T}.StandardHistoryFromList"/>, written by managers with history).
     /// </summary>
     public class HistoryManager : ManagerBase
     {
@@ -26,7 +26,7 @@ namespace Vallalia.Data
         }
 
         /// <summary>
-        /// Die Fassungen des Objekts mit der Id, die neueste zuerst; keine, wenn die Entität keine Historientabelle hat.
+        /// The versions of the object with the id, newest first; none if the entity has no history table.
         /// </summary>
         public IEnumerable<HistoryEntry<T>> LoadHistory<T, TManager>(long id) where T : BaseObject, new() where TManager : ManagerBase<T>
         {

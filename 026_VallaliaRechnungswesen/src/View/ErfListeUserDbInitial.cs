@@ -1,8 +1,8 @@
 namespace Vallalia.Rechnungswesen.View
 {
     /// <summary>
-    /// Eintrag der Auswahl "Erstellt von" der Erfassungsliste: Kürzel der Benutzer-DB (Wert der
-    /// Einstellung <see cref="ReportSettingsFibu.ErfListe.UserDbInitialCreated"/>) und angezeigter Text.
+    /// Entry of the "Erstellt von" choice of the entry list: initial of the user DB (value of the
+    /// setting <see cref="ReportSettingsFibu.ErfListe.UserDbInitialCreated"/>) and the displayed text.
     /// </summary>
     internal sealed class ErfListeUserDbInitial
     {

@@ -1,8 +1,8 @@
 namespace Vallalia.Rechnungswesen.View
 {
     /// <summary>
-    /// Zeile der Leerzeilen-Tabelle der Bilanz / GuV (gliedListeLeerzeilenGrid). Die Aufrufer legen
-    /// nur die Liste an; Felder hat die Zeile daher keine.
+    /// Row of the blank-line table of the balance sheet / income statement (gliedListeLeerzeilenGrid). The callers
+    /// only create the list, so the row has no fields.
     /// </summary>
     internal sealed class GliedListeLeerzeile
     {

@@ -1,9 +1,9 @@
 namespace Vallalia.Diagnostics
 {
     /// <summary>
-    /// Leistungszähler des Indexierungsdienstes (gespeicherte Inhalte, Speicherfehler), den der Dienst an
-    /// jede Installation weiterreicht (<see cref="Vallalia.ServiceProcess.PSQLDatabaseInfo.AddInstallInfo"/>).
-    /// Gelesen oder erhöht wird er im vorliegenden Stand nirgends.
+    /// Performance counter of the indexing service (saved contents, save errors) that the service passes on to
+    /// every installation (<see cref="Vallalia.ServiceProcess.PSQLDatabaseInfo.AddInstallInfo"/>).
+    /// Nothing in the present version reads or increments it.
     /// </summary>
     public sealed class PerfCounter
     {

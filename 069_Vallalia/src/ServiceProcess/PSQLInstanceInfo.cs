@@ -4,7 +4,7 @@ using System.Diagnostics;
 namespace Vallalia.ServiceProcess
 {
     /// <summary>
-    /// Die PostgreSQL-Instanz (Host ohne Port, Port), zu der ein <see cref="PSQLDatabaseInfo"/> gehört.
+    /// The PostgreSQL instance (host without port, port) that a <see cref="PSQLDatabaseInfo"/> belongs to.
     /// </summary>
     [Serializable]
     [DebuggerDisplay("{Host}:{Port}")]

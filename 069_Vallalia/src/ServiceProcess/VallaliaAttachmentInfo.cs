@@ -4,37 +4,37 @@ using System.Diagnostics;
 namespace Vallalia.ServiceProcess
 {
     /// <summary>
-    /// Indizierungsstand der Anhänge einer Art (Mandanten, Vorgangsbereiche oder Postbuch) einer
-    /// Installation, mit den Zählern, die auch <see cref="Vallalia.Kanzlei.MdbInfo"/> je Datenbank führt.
+    /// Indexing state of the attachments of one kind (clients, task areas or Postbuch) of an
+    /// installation, with the counters that <see cref="Vallalia.Kanzlei.MdbInfo"/> also keeps per database.
     /// </summary>
     [Serializable]
     [DebuggerDisplay("{IndexedAttachmentCount}/{IndexableAttachmentCount}")]
     public class VallaliaAttachmentInfo
     {
         /// <summary>
-        /// Anzahl aller Anhänge
+        /// Number of all attachments
         /// </summary>
         public long TotalAttachmentCount { get; set; }
 
         /// <summary>
-        /// Anzahl der Anhänge, die für den Index in Frage kommen
+        /// Number of attachments that qualify for the index
         /// </summary>
         public long IndexableAttachmentCount { get; set; }
 
         /// <summary>
-        /// Anzahl der Anhänge, die bereits indiziert sind
+        /// Number of attachments that are already indexed
         /// </summary>
         public long IndexedAttachmentCount { get; set; }
 
         /// <summary>
-        /// Anzahl der Anhänge, bei denen die Indizierung fehlgeschlagen ist
+        /// Number of attachments whose indexing failed
         /// </summary>
         public long FailedAttachmentCount { get; set; }
 
         /// <summary>
-        /// Kopiert alle aktualisierbaren Eigenschaften dieses Objektes in eine andere Instanz.
+        /// Copies all updatable properties of this object to another instance.
         /// </summary>
-        /// <param name="destination">Ziel-Instanz</param>
+        /// <param name="destination">Target instance</param>
         public void CopyTo(VallaliaAttachmentInfo destination)
         {
             if (destination == null)

@@ -6,13 +6,13 @@ using Vallalia.Diagnostics;
 namespace Vallalia.ServiceProcess
 {
     /// <summary>
-    /// Stand einer Installation (winhmd-Verzeichnis) innerhalb eines <see cref="PSQLDatabaseInfo"/>.
+    /// State of one installation (winhmd directory) within a <see cref="PSQLDatabaseInfo"/>.
     /// </summary>
     [Serializable]
     [DebuggerDisplay("{WinhmdDirectory}")]
     public class VallaliaInstallInfo
     {
-        // Datenbank und Zähler gehören dem Dienst und reisen nicht mit dem Status.
+        // The database and counters belong to the service and do not travel with the status.
         [NonSerialized]
         private readonly PSQLDatabaseInfo database;
         [NonSerialized]
@@ -26,7 +26,7 @@ namespace Vallalia.ServiceProcess
             this.saveContent = saveContent;
             this.saveError = saveError;
             WinhmdDirectory = config.WinhmdDirectory;
-            // Nur die Anhänge, die laut Konfiguration verarbeitet werden, bekommen einen Teil.
+            // Only the attachments that the configuration says are processed get a part.
             Mandanten = config.ProcessMandAtt ? new VallaliaAttachmentInfo() : null;
             Vorgangsbereiche = config.ProcessVorgAtt ? new VallaliaAttachmentInfo() : null;
             Postbuch = config.ProcessPostbuchAtt ? new VallaliaAttachmentInfo() : null;
@@ -35,17 +35,17 @@ namespace Vallalia.ServiceProcess
         public string WinhmdDirectory { get; private set; }
 
         /// <summary>
-        /// Anhänge der Mandantendatenbanken; null, wenn sie nicht verarbeitet werden.
+        /// Attachments of the client databases; null if they are not processed.
         /// </summary>
         public VallaliaAttachmentInfo Mandanten { get; private set; }
 
         /// <summary>
-        /// Anhänge der Vorgangsdatenbanken; null, wenn sie nicht verarbeitet werden.
+        /// Attachments of the task databases; null if they are not processed.
         /// </summary>
         public VallaliaAttachmentInfo Vorgangsbereiche { get; private set; }
 
         /// <summary>
-        /// Anhänge der Postbuchdatenbank; null, wenn sie nicht verarbeitet werden.
+        /// Attachments of the Postbuch database; null if they are not processed.
         /// </summary>
         public VallaliaAttachmentInfo Postbuch { get; private set; }
     }

@@ -7,8 +7,8 @@ using System.Windows.Forms;
 namespace DrariRia.Update.Konten
 {
     /// <summary>
-    /// Auswahl der Kontenpläne einer Konten-Aktualisierungsdatei, die eingespielt werden sollen (MainForm vor dem Import);
-    /// vorgewählt sind die Pläne, für die das Laufwerk die Lizenz hat.
+    /// Choice of the charts of accounts in an account update file that are to be imported (MainForm before the import);
+    /// preselected are the charts the drive holds the licence for.
     /// </summary>
     internal class KontenplaeneForm : Form
     {
@@ -38,7 +38,7 @@ namespace DrariRia.Update.Konten
             CancelButton = abbrechenBn;
         }
 
-        /// <summary>Die Nummern der gewählten Kontenpläne.</summary>
+        /// <summary>The numbers of the chosen charts of accounts.</summary>
         internal IEnumerable<long> Selected
         {
             get { return planList.CheckedIndices.Cast<int>().Select(i => plaene[i].Nummer).ToList(); }

@@ -7,18 +7,18 @@ using System.Reflection;
 namespace Vallalia.Stamm
 {
     /// <summary>
-    /// Die Bundesländer der Adressstammdaten mit Namen und Nummer (der Wert von <see cref="BundeslandEnum"/>), für den Abgleich
-    /// eines Bundeslands nach Namen (113 PersonSyncManager).
+    /// The federal states of the address master data with name and number (the value of <see cref="BundeslandEnum"/>), for matching
+    /// a federal state by name (113 PersonSyncManager).
     /// </summary>
     public static class Bundeslaender
     {
-        /// <summary>Die deutschen Bundesländer: je Wert von <see cref="BundeslandEnum"/> außer Undefiniert sein Name (Description).</summary>
+        /// <summary>The German federal states: for each value of <see cref="BundeslandEnum"/> except Undefiniert, its name (Description).</summary>
         public static readonly IReadOnlyList<Eintrag> Deutschland = Enum.GetValues(typeof(BundeslandEnum)).Cast<BundeslandEnum>()
             .Where(b => b != BundeslandEnum.Undefiniert)
             .Select(b => new Eintrag(typeof(BundeslandEnum).GetField(b.ToString()).GetCustomAttribute<DescriptionAttribute>()?.Description ?? b.ToString(), (int)b))
             .ToList();
 
-        /// <summary>Ein Bundesland: Name und Nummer.</summary>
+        /// <summary>One federal state: name and number.</summary>
         public sealed class Eintrag
         {
             internal Eintrag(string name, int id)

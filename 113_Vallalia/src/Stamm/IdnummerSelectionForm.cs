@@ -5,9 +5,9 @@ using System.Windows.Forms;
 namespace Vallalia.Stamm
 {
 	/// <summary>
-	/// Auswahl, welche von zwei gültigen, aber verschiedenen USt-IdNrn. gilt: die der Adresse oder die des Mandanten
-	/// (geschrieben nach dem Aufrufer AdressenSynchronizer.Synchronize; das Fenster liegt im ersten Stand nicht vor).
-	/// <see cref="GetSelectedIndex"/>: 1 = Adresse in den Mandanten übernehmen, 2 = Mandant in die Adresse übernehmen.
+	/// Choice of which of two valid but different VAT IDs applies: the address's or the client's
+	/// (written from the caller AdressenSynchronizer.Synchronize; the first version does not have the window).
+	/// <see cref="GetSelectedIndex"/>: 1 = copy the address into the client, 2 = copy the client into the address.
 	/// </summary>
 	internal sealed class IdnummerSelectionForm : Form
 	{
@@ -37,7 +37,7 @@ namespace Vallalia.Stamm
 			CancelButton = cancelButton;
 		}
 
-		/// <summary>1 = ADR->MDT (die Nummer der Adresse gilt), 2 = MDT->ADR (die Nummer des Mandanten gilt).</summary>
+		/// <summary>1 = ADR->MDT (the address's number applies), 2 = MDT->ADR (the client's number applies).</summary>
 		public int GetSelectedIndex()
 		{
 			return adrRadioButton.Checked ? 1 : mdtRadioButton.Checked ? 2 : 0;

@@ -6,10 +6,10 @@ using System.Windows.Forms;
 namespace Vallalia.Stamm.Kanzlei
 {
 	/// <summary>
-	/// Auswahl von Gebührenartikeln aus einer Liste für den <see cref="ArtikelSelector"/>: mit einer Vorauswahl von
-	/// Nummern mehrere Artikel (Häkchen, <see cref="Selection"/>), mit einer Nummer einer (<see cref="CurrentArtikel"/>).
-	/// Ergebnis wie der Aufrufer es liest: OK = Auswahl übernehmen, No = keiner (nur bei einem Artikel), Cancel =
-	/// abgebrochen. Geschrieben nach dem Aufrufer; das Fenster liegt im ersten Stand nicht vor.
+	/// Choice of fee articles from a list for the <see cref="ArtikelSelector"/>: with a preselection of
+	/// numbers several articles (check boxes, <see cref="Selection"/>), with one number a single one (<see cref="CurrentArtikel"/>).
+	/// Result as the caller reads it: OK = take the selection, No = none (single article only), Cancel =
+	/// cancelled. Written from the caller; the first version does not have the window.
 	/// </summary>
 	public class ArtikelSelectionDialog : Form
 	{
@@ -17,7 +17,7 @@ namespace Vallalia.Stamm.Kanzlei
 		private readonly Button okButton;
 		private readonly bool multiSelect;
 
-		/// <summary>Mehrfachauswahl; die Artikel mit einer Nummer aus <paramref name="preselectedNummern"/> sind angehakt.</summary>
+		/// <summary>Multiple selection; the articles with a number from <paramref name="preselectedNummern"/> are checked.</summary>
 		public ArtikelSelectionDialog(string title, IEnumerable<ArtikelBase> alleArtikel, ICollection<string> preselectedNummern)
 			: this(title, true)
 		{
@@ -25,7 +25,7 @@ namespace Vallalia.Stamm.Kanzlei
 			okButton.Enabled = true;
 		}
 
-		/// <summary>Auswahl eines Artikels; der mit <paramref name="preselectedNummer"/> ist gewählt.</summary>
+		/// <summary>Selection of one article; the one with <paramref name="preselectedNummer"/> is selected.</summary>
 		public ArtikelSelectionDialog(string title, IEnumerable<ArtikelBase> alleArtikel, string preselectedNummer)
 			: this(title, false)
 		{
@@ -59,13 +59,13 @@ namespace Vallalia.Stamm.Kanzlei
 			artikelListView.ItemActivate += (s, e) => { if (!multiSelect && okButton.Enabled) DialogResult = DialogResult.OK; };
 		}
 
-		/// <summary>Der gewählte Artikel oder null.</summary>
+		/// <summary>The selected article, or null.</summary>
 		public ArtikelBase CurrentArtikel
 		{
 			get { return artikelListView.SelectedItems.Count > 0 ? (ArtikelBase)artikelListView.SelectedItems[0].Tag : null; }
 		}
 
-		/// <summary>Die angehakten Artikel (Mehrfachauswahl).</summary>
+		/// <summary>The checked articles (multiple selection).</summary>
 		public IEnumerable<ArtikelBase> Selection
 		{
 			get
@@ -78,7 +78,7 @@ namespace Vallalia.Stamm.Kanzlei
 			}
 		}
 
-		/// <summary>Die Artikelliste mit den Spalten Nummer und Bezeichnung (Häkchen bei Mehrfachauswahl).</summary>
+		/// <summary>The article list with the columns Nummer and Bezeichnung (check boxes for multiple selection).</summary>
 		internal static ListView CreateListView(bool checkBoxes)
 		{
 			ListView listView = new ListView
@@ -96,7 +96,7 @@ namespace Vallalia.Stamm.Kanzlei
 		}
 
 		/// <summary>
-		/// Die Schaltflächen rechtsbündig: OK, bei <paramref name="keine"/> "Keine" (No), Abbrechen; gibt OK zurück.
+		/// The buttons, right-aligned: OK, "Keine" (No) if <paramref name="keine"/>, Abbrechen; returns the OK button.
 		/// </summary>
 		internal static Button AddButtons(Panel panel, int width, bool keine, Form form)
 		{
@@ -123,8 +123,8 @@ namespace Vallalia.Stamm.Kanzlei
 		}
 
 		/// <summary>
-		/// Legt die Artikel nach Nummer als Zeilen an (Tag = Artikel); bei <paramref name="check"/> sind die vorgewählten
-		/// angehakt. Gibt die erste vorgewählte Zeile zurück, sonst null.
+		/// Adds the articles as rows sorted by number (Tag = article); with <paramref name="check"/> the preselected ones are
+		/// checked. Returns the first preselected row, otherwise null.
 		/// </summary>
 		internal static ListViewItem FillList(ListView.ListViewItemCollection items, IEnumerable<ArtikelBase> artikel, Predicate<string> preselected, bool check)
 		{

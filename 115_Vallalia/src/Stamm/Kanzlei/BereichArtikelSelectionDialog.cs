@@ -6,9 +6,9 @@ using Vallalia.Kanzlei;
 namespace Vallalia.Stamm.Kanzlei
 {
 	/// <summary>
-	/// Auswahl eines Bereichs und darin eines Gebührenartikels für den <see cref="ArtikelSelector"/> (wie
-	/// <see cref="BereichLeistungSelectionDialog"/> für Leistungstypen). Ergebnis wie der Aufrufer es liest: OK = Auswahl
-	/// übernehmen, No = keiner, Cancel = abgebrochen. Geschrieben nach dem Aufrufer; das Fenster liegt im ersten Stand nicht vor.
+	/// Choice of an area and of a fee article in it for the <see cref="ArtikelSelector"/> (like
+	/// <see cref="BereichLeistungSelectionDialog"/> for service types). Result as the caller reads it: OK = take the
+	/// selection, No = none, Cancel = cancelled. Written from the caller; the first version does not have the window.
 	/// </summary>
 	public class BereichArtikelSelectionDialog : Form
 	{
@@ -67,13 +67,13 @@ namespace Vallalia.Stamm.Kanzlei
 				bereichComboBox.SelectedIndex = 0;
 		}
 
-		/// <summary>Der gewählte Bereich.</summary>
+		/// <summary>The selected area.</summary>
 		public Bereich CurrentBereich
 		{
 			get { return bereichComboBox.SelectedItem as Bereich; }
 		}
 
-		/// <summary>Der gewählte Artikel oder null.</summary>
+		/// <summary>The selected article, or null.</summary>
 		public ArtikelBase CurrentArtikel
 		{
 			get { return artikelListView.SelectedItems.Count > 0 ? (ArtikelBase)artikelListView.SelectedItems[0].Tag : null; }
