@@ -5,8 +5,8 @@ using Vallalia.Data;
 namespace DrariRia
 {
     /// <summary>
-    /// Verwaltet die Erziehungsberechtigungen der natürlichen Personen (Tabelle <c>erziehungsberechtigung</c>) mit den Personen und Einrichtungen, auf die sie verweisen.
-    /// Geschrieben nach dem Aufrufer EditPersonNatBetreuungsdatenControl.
+    /// Manages the custody rights of natural persons (table <c>erziehungsberechtigung</c>) with the persons and institutions they refer to.
+    /// Written from its caller EditPersonNatBetreuungsdatenControl.
     /// </summary>
     public class ErziehungsberechtigungManager : ManagerBase<Erziehungsberechtigung>
     {
@@ -20,13 +20,13 @@ namespace DrariRia
         {
         }
 
-        /// <summary>Lädt die nicht gelöschten Datensätze der Person, je Id.</summary>
+        /// <summary>Loads the person's records that are not deleted, by Id.</summary>
         public Dictionary<long, Erziehungsberechtigung> LoadForPerson(long personId)
         {
             return LoadWhere("personid = @personid", personId);
         }
 
-        /// <summary>Lädt Person der Erziehungsberechtigung; schon geladen nur mit <paramref name="reload"/> erneut.</summary>
+        /// <summary>Loads the Person of the Erziehungsberechtigung; one already loaded again only with <paramref name="reload"/>.</summary>
         public void LoadPerson(Erziehungsberechtigung obj, bool reload)
         {
             if (obj == null || (obj.PersonLoaded && !reload))
@@ -39,7 +39,7 @@ namespace DrariRia
             obj.Changed = changed;
         }
 
-        /// <summary>Lädt LeiblicherVater der Erziehungsberechtigung; schon geladen nur mit <paramref name="reload"/> erneut.</summary>
+        /// <summary>Loads the LeiblicherVater of the Erziehungsberechtigung; one already loaded again only with <paramref name="reload"/>.</summary>
         public void LoadLeiblicherVater(Erziehungsberechtigung obj, bool reload)
         {
             if (obj == null || (obj.LeiblicherVaterLoaded && !reload))
@@ -52,7 +52,7 @@ namespace DrariRia
             obj.Changed = changed;
         }
 
-        /// <summary>Lädt LeiblicheMutter der Erziehungsberechtigung; schon geladen nur mit <paramref name="reload"/> erneut.</summary>
+        /// <summary>Loads the LeiblicheMutter of the Erziehungsberechtigung; one already loaded again only with <paramref name="reload"/>.</summary>
         public void LoadLeiblicheMutter(Erziehungsberechtigung obj, bool reload)
         {
             if (obj == null || (obj.LeiblicheMutterLoaded && !reload))
@@ -65,7 +65,7 @@ namespace DrariRia
             obj.Changed = changed;
         }
 
-        /// <summary>Lädt AdoptivEltern der Erziehungsberechtigung; schon geladen nur mit <paramref name="reload"/> erneut.</summary>
+        /// <summary>Loads the AdoptivEltern of the Erziehungsberechtigung; one already loaded again only with <paramref name="reload"/>.</summary>
         public void LoadAdoptivEltern(Erziehungsberechtigung obj, bool reload)
         {
             if (obj == null || (obj.AdoptivElternLoaded && !reload))
@@ -78,7 +78,7 @@ namespace DrariRia
             obj.Changed = changed;
         }
 
-        /// <summary>Lädt Behoerde der Erziehungsberechtigung; schon geladen nur mit <paramref name="reload"/> erneut.</summary>
+        /// <summary>Loads the Behoerde of the Erziehungsberechtigung; one already loaded again only with <paramref name="reload"/>.</summary>
         public void LoadBehoerde(Erziehungsberechtigung obj, bool reload)
         {
             if (obj == null || (obj.BehoerdeLoaded && !reload))
@@ -91,7 +91,7 @@ namespace DrariRia
             obj.Changed = changed;
         }
 
-        /// <summary>Lädt Vormund der Erziehungsberechtigung; schon geladen nur mit <paramref name="reload"/> erneut.</summary>
+        /// <summary>Loads the Vormund of the Erziehungsberechtigung; one already loaded again only with <paramref name="reload"/>.</summary>
         public void LoadVormund(Erziehungsberechtigung obj, bool reload)
         {
             if (obj == null || (obj.VormundLoaded && !reload))

@@ -5,8 +5,8 @@ using Vallalia.Data;
 namespace DrariRia
 {
     /// <summary>
-    /// Verwaltet die Kostenübernahmen der natürlichen Personen (Tabelle <c>kostenuebernahme</c>) mit den Personen und Einrichtungen, auf die sie verweisen.
-    /// Geschrieben nach dem Aufrufer EditPersonNatBetreuungsdatenControl.
+    /// Manages the cost coverages of natural persons (table <c>kostenuebernahme</c>) with the persons and institutions they refer to.
+    /// Written from its caller EditPersonNatBetreuungsdatenControl.
     /// </summary>
     public class KostenuebernahmeManager : ManagerBase<Kostenuebernahme>
     {
@@ -20,13 +20,13 @@ namespace DrariRia
         {
         }
 
-        /// <summary>Lädt die nicht gelöschten Datensätze der Person, je Id.</summary>
+        /// <summary>Loads the person's records that are not deleted, by Id.</summary>
         public Dictionary<long, Kostenuebernahme> LoadForPerson(long personId)
         {
             return LoadWhere("personid = @personid", personId);
         }
 
-        /// <summary>Lädt Person der Kostenuebernahme; schon geladen nur mit <paramref name="reload"/> erneut.</summary>
+        /// <summary>Loads the Person of the Kostenuebernahme; one already loaded again only with <paramref name="reload"/>.</summary>
         public void LoadPerson(Kostenuebernahme obj, bool reload)
         {
             if (obj == null || (obj.PersonLoaded && !reload))
@@ -39,7 +39,7 @@ namespace DrariRia
             obj.Changed = changed;
         }
 
-        /// <summary>Lädt Kostentraeger1 der Kostenuebernahme; schon geladen nur mit <paramref name="reload"/> erneut.</summary>
+        /// <summary>Loads the Kostentraeger1 of the Kostenuebernahme; one already loaded again only with <paramref name="reload"/>.</summary>
         public void LoadKostentraeger1(Kostenuebernahme obj, bool reload)
         {
             if (obj == null || (obj.Kostentraeger1Loaded && !reload))
@@ -52,7 +52,7 @@ namespace DrariRia
             obj.Changed = changed;
         }
 
-        /// <summary>Lädt Kostentraeger2 der Kostenuebernahme; schon geladen nur mit <paramref name="reload"/> erneut.</summary>
+        /// <summary>Loads the Kostentraeger2 of the Kostenuebernahme; one already loaded again only with <paramref name="reload"/>.</summary>
         public void LoadKostentraeger2(Kostenuebernahme obj, bool reload)
         {
             if (obj == null || (obj.Kostentraeger2Loaded && !reload))
@@ -65,7 +65,7 @@ namespace DrariRia
             obj.Changed = changed;
         }
 
-        /// <summary>Lädt Kostentraeger3 der Kostenuebernahme; schon geladen nur mit <paramref name="reload"/> erneut.</summary>
+        /// <summary>Loads the Kostentraeger3 of the Kostenuebernahme; one already loaded again only with <paramref name="reload"/>.</summary>
         public void LoadKostentraeger3(Kostenuebernahme obj, bool reload)
         {
             if (obj == null || (obj.Kostentraeger3Loaded && !reload))
@@ -78,7 +78,7 @@ namespace DrariRia
             obj.Changed = changed;
         }
 
-        /// <summary>Lädt Kostentraeger4 der Kostenuebernahme; schon geladen nur mit <paramref name="reload"/> erneut.</summary>
+        /// <summary>Loads the Kostentraeger4 of the Kostenuebernahme; one already loaded again only with <paramref name="reload"/>.</summary>
         public void LoadKostentraeger4(Kostenuebernahme obj, bool reload)
         {
             if (obj == null || (obj.Kostentraeger4Loaded && !reload))

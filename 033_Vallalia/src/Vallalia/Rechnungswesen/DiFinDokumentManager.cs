@@ -5,9 +5,9 @@ using Vallalia.Kanzlei;
 namespace Vallalia.Rechnungswesen
 {
     /// <summary>
-    /// Verwaltungsklasse der Tabelle <see cref="DiFinDokument"/> (die Dokumente der DiFin-Sendungen).
+    /// Manager of the table <see cref="DiFinDokument"/> (the documents of the DiFin submissions).
     /// </summary>
-    /// <remarks>Für diesen Build aus den Aufrufern geschrieben (073 DokumentReflector).</remarks>
+    /// <remarks>Written for this build from its callers (073 DokumentReflector).</remarks>
     public class DiFinDokumentManager : ManagerBase<DiFinDokument>
     {
         public DiFinDokumentManager(string laufwerk)
@@ -26,7 +26,7 @@ namespace Vallalia.Rechnungswesen
         }
 
         /// <summary>
-        /// Lädt das Dokument nach der Id; einen schon geladenen Verweis nur mit <paramref name="reload"/>. Der Änderungsstand bleibt.
+        /// Loads the document by its Id; a reference already loaded only with <paramref name="reload"/>. The Changed state is kept.
         /// </summary>
         public void LoadDokument(DiFinDokument item, bool reload)
         {

@@ -5,9 +5,9 @@ using Vallalia.Data;
 namespace Vallalia.Rechnungswesen
 {
     /// <summary>
-    /// Verwaltungsklasse der Tabelle <see cref="GliederungDokument"/> (die Abschlussdokumente einer Gliederung).
+    /// Manager of the table <see cref="GliederungDokument"/> (the financial statement documents of a Gliederung).
     /// </summary>
-    /// <remarks>Für diesen Build aus den Aufrufern geschrieben (073 DokumentReflector).</remarks>
+    /// <remarks>Written for this build from its callers (073 DokumentReflector).</remarks>
     public class GliederungDokumentManager : ManagerBase<GliederungDokument>
     {
         public GliederungDokumentManager(string laufwerk)
@@ -26,7 +26,7 @@ namespace Vallalia.Rechnungswesen
         }
 
         /// <summary>
-        /// Lädt die Gliederung nach der Id; einen schon geladenen Verweis nur mit <paramref name="reload"/>. Der Änderungsstand bleibt.
+        /// Loads the Gliederung by its Id; a reference already loaded only with <paramref name="reload"/>. The Changed state is kept.
         /// </summary>
         public void LoadGliederung(GliederungDokument item, bool reload)
         {
@@ -43,7 +43,7 @@ namespace Vallalia.Rechnungswesen
         }
 
         /// <summary>
-        /// Lädt den Mandanten nach der Id; einen schon geladenen Verweis nur mit <paramref name="reload"/>. Der Änderungsstand bleibt.
+        /// Loads the Mandant by its Id; a reference already loaded only with <paramref name="reload"/>. The Changed state is kept.
         /// </summary>
         public void LoadMandant(GliederungDokument item, bool reload)
             => GetManager<MandantManager>().LoadMandantVerweis(item, item?.MandantId ?? 0, item?.Mandant, reload, value => item.Mandant = value);

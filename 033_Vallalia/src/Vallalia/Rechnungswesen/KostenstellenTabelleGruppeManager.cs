@@ -6,8 +6,8 @@ using Vallalia.Data;
 namespace Vallalia.Rechnungswesen
 {
     /// <summary>
-    /// Verwaltet die Buchungsgruppen der Kostenstellentabellen (<see cref="KostenstellenTabelleGruppe"/>, Tabelle
-    /// kostenstellentabellegruppe). Für diesen Build aus den Aufrufern geschrieben (SolmerexBuchhaltungManager).
+    /// Manages the posting groups of the cost center tables (<see cref="KostenstellenTabelleGruppe"/>, table
+    /// kostenstellentabellegruppe). Written for this build from its callers (SolmerexBuchhaltungManager).
     /// </summary>
     public class KostenstellenTabelleGruppeManager : ManagerBase<KostenstellenTabelleGruppe>
     {
@@ -26,7 +26,7 @@ namespace Vallalia.Rechnungswesen
         {
         }
 
-        /// <summary>Die Gruppe mit der Id; <c>null</c> ohne.</summary>
+        /// <summary>The group with the Id; <c>null</c> if there is none.</summary>
         public T LoadTabellenGruppe<T>(long id) where T : KostenstellenTabelleGruppe, new()
         {
             if (id <= 0)
@@ -34,13 +34,13 @@ namespace Vallalia.Rechnungswesen
             return LoadWhere<T>(false, "id = @Id", id).Values.FirstOrDefault();
         }
 
-        /// <summary>Die Gruppen des Mandanten.</summary>
+        /// <summary>The Mandant's groups.</summary>
         public Dictionary<long, T> LoadTabellenGruppen<T>(long mandantId) where T : KostenstellenTabelleGruppe, new()
         {
             return LoadWhere<T>(false, "mandantid = @MandantId", mandantId);
         }
 
-        /// <summary>Speichert die Gruppen (neue legt es an).</summary>
+        /// <summary>Saves the groups (inserting new ones).</summary>
         public void SaveTabellenGruppen<T>(IEnumerable<T> gruppen) where T : KostenstellenTabelleGruppe
         {
             if (gruppen == null)

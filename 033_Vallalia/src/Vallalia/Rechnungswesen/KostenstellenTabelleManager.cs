@@ -6,9 +6,9 @@ using Vallalia.Data;
 namespace Vallalia.Rechnungswesen
 {
     /// <summary>
-    /// Verwaltet die Kostenstellentabellen (<see cref="KostenstellenTabelle"/>, Tabelle kostenstellentabelle): die Zeilen,
-    /// nach denen die Tabellenumbuchungen einer Auswertung (Gliederung) des Mandanten gebildet werden.
-    /// Für diesen Build aus den Aufrufern geschrieben (SolmerexBuchhaltungManager).
+    /// Manages the cost center tables (<see cref="KostenstellenTabelle"/>, table kostenstellentabelle): the rows
+    /// from which the table transfer postings of a Mandant's evaluation (Gliederung) are built.
+    /// Written for this build from its callers (SolmerexBuchhaltungManager).
     /// </summary>
     public class KostenstellenTabelleManager : ManagerBase<KostenstellenTabelle>
     {
@@ -27,7 +27,7 @@ namespace Vallalia.Rechnungswesen
         {
         }
 
-        /// <summary>Die Tabellenzeile mit der Id; <c>null</c> ohne.</summary>
+        /// <summary>The table row with the Id; <c>null</c> if there is none.</summary>
         public T LoadTabelle<T>(long id) where T : KostenstellenTabelle, new()
         {
             if (id <= 0)
@@ -35,13 +35,13 @@ namespace Vallalia.Rechnungswesen
             return LoadWhere<T>(false, "id = @Id", id).Values.FirstOrDefault();
         }
 
-        /// <summary>Die Tabellenzeilen des Mandanten zur Auswertung (Gliederung).</summary>
+        /// <summary>The Mandant's table rows for the evaluation (Gliederung).</summary>
         public Dictionary<long, T> LoadTabellen<T>(long mandantId, long gliederungId) where T : KostenstellenTabelle, new()
         {
             return LoadWhere<T>(false, "mandantid = @MandantId AND gliederungid = @GliederungId", mandantId, gliederungId);
         }
 
-        /// <summary>Speichert die Tabellenzeilen (neue legt es an).</summary>
+        /// <summary>Saves the table rows (inserting new ones).</summary>
         public void SaveTabellen<T>(IEnumerable<T> tabellen) where T : KostenstellenTabelle
         {
             if (tabellen == null)

@@ -5,7 +5,7 @@ using Vallalia.Data;
 namespace Vallalia.Rechnungswesen
 {
     /// <summary>
-    /// Verwaltungsklasse der Tabelle <see cref="OssMeldung"/> (die abgegebenen OSS-Meldungen eines Mandanten je Quartal).
+    /// Manager of the table <see cref="OssMeldung"/> (a Mandant's filed OSS returns per quarter).
     /// </summary>
     public class OssMeldungManager : ManagerBase<OssMeldung>
     {
@@ -25,8 +25,8 @@ namespace Vallalia.Rechnungswesen
         }
 
         /// <summary>
-        /// Beginn und Text des Quartals der ersten sowie Ende und Text des Quartals der letzten (nicht gelöschten) OSS-Meldung des
-        /// Mandanten; <c>null</c>, wenn er noch keine hat (Aufrufer: MandantFibuDialog, Prüfung von OSS-Beginn und -Ende).
+        /// Start and quarter text of the first, and end and quarter text of the last (not deleted) OSS return of the
+        /// Mandant; <c>null</c> when it has none yet (caller: MandantFibuDialog, check of OSS start and end).
         /// </summary>
         public (DateTime beginn, string beginnMonat, DateTime ende, string endeMonat)? LoadFirstAndLastOssMeldungen(long mandantId)
         {

@@ -4,9 +4,9 @@ using Vallalia.Data;
 namespace Vallalia.Steuern
 {
     /// <summary>
-    /// Verwaltungsklasse der Tabelle <see cref="ElsterBescheid"/> (die zurückübermittelten Bescheiddaten einer Steuerberechnung).
+    /// Manager of the table <see cref="ElsterBescheid"/> (the assessment data sent back for a tax calculation).
     /// </summary>
-    /// <remarks>Für diesen Build aus den Aufrufern geschrieben (073 DokumentReflector).</remarks>
+    /// <remarks>Written for this build from its callers (073 DokumentReflector).</remarks>
     public class ElsterBescheidManager : ManagerBase<ElsterBescheid>
     {
         public ElsterBescheidManager(string laufwerk)
@@ -25,7 +25,7 @@ namespace Vallalia.Steuern
         }
 
         /// <summary>
-        /// Lädt die Steuerberechnung nach der Id; einen schon geladenen Verweis nur mit <paramref name="reload"/>. Der Änderungsstand bleibt.
+        /// Loads the tax calculation by its Id; a reference already loaded only with <paramref name="reload"/>. The Changed state is kept.
         /// </summary>
         public void LoadBerechnung(ElsterBescheid item, bool reload)
         {

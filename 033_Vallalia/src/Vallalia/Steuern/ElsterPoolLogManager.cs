@@ -4,9 +4,9 @@ using Vallalia.Data;
 namespace Vallalia.Steuern
 {
     /// <summary>
-    /// Verwaltungsklasse der Tabelle <see cref="ElsterPoolLog"/> (die Protokolle eines ElsterPools).
+    /// Manager of the table <see cref="ElsterPoolLog"/> (the logs of an ElsterPool).
     /// </summary>
-    /// <remarks>Für diesen Build aus den Aufrufern geschrieben (073 DokumentReflector).</remarks>
+    /// <remarks>Written for this build from its callers (073 DokumentReflector).</remarks>
     public class ElsterPoolLogManager : ManagerBase<ElsterPoolLog>
     {
         public ElsterPoolLogManager(string laufwerk)
@@ -25,7 +25,7 @@ namespace Vallalia.Steuern
         }
 
         /// <summary>
-        /// Lädt den ElsterPool nach der Id; einen schon geladenen Verweis nur mit <paramref name="reload"/>. Der Änderungsstand bleibt.
+        /// Loads the ElsterPool by its Id; a reference already loaded only with <paramref name="reload"/>. The Changed state is kept.
         /// </summary>
         public void LoadElsterPool(ElsterPoolLog item, bool reload)
         {

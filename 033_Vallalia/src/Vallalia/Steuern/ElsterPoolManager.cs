@@ -5,9 +5,9 @@ using Vallalia.Data;
 namespace Vallalia.Steuern
 {
     /// <summary>
-    /// Verwaltungsklasse der Tabelle <see cref="ElsterPool"/> (die ElsterPools der Mandanten).
+    /// Manager of the table <see cref="ElsterPool"/> (the Mandants' ElsterPools).
     /// </summary>
-    /// <remarks>Für diesen Build aus den Aufrufern geschrieben (073 DokumentReflector).</remarks>
+    /// <remarks>Written for this build from its callers (073 DokumentReflector).</remarks>
     public class ElsterPoolManager : ManagerBase<ElsterPool>
     {
         public ElsterPoolManager(string laufwerk)
@@ -26,7 +26,7 @@ namespace Vallalia.Steuern
         }
 
         /// <summary>
-        /// Lädt den Mandanten nach der Id; einen schon geladenen Verweis nur mit <paramref name="reload"/>. Der Änderungsstand bleibt.
+        /// Loads the Mandant by its Id; a reference already loaded only with <paramref name="reload"/>. The Changed state is kept.
         /// </summary>
         public void LoadMandant(ElsterPool item, bool reload)
             => GetManager<MandantManager>().LoadMandantVerweis(item, item?.MandantId ?? 0, item?.Mandant, reload, value => item.Mandant = value);

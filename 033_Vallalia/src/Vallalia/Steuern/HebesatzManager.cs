@@ -3,11 +3,11 @@ using Vallalia.Data;
 namespace Vallalia.Steuern
 {
     /// <summary>
-    /// Verwaltet die Hebesätze der Gemeinden (Tabelle <c>hebesatz</c>); ihre Zuordnung zu den Gemeinden mit
-    /// Gültigkeitszeitraum hält der GemeindeManager.
+    /// Manages the municipalities' tax rates (Hebesätze, table <c>hebesatz</c>); their assignment to the municipalities with
+    /// period of validity is kept by the GemeindeManager.
     /// </summary>
-    /// <remarks>Für diesen Build aus dem Aufrufer geschrieben (098 Updater.UpdateGemHebesaetze: LoadList, InsertNew,
-    /// UpdateExisting des Basismanagers).</remarks>
+    /// <remarks>Written for this build from its caller (098 Updater.UpdateGemHebesaetze: LoadList, InsertNew,
+    /// UpdateExisting of the base manager).</remarks>
     public class HebesatzManager : ManagerBase<Hebesatz>
     {
         public HebesatzManager(string laufwerk)

@@ -7,9 +7,9 @@ using Vallalia.Data;
 namespace Vallalia.Steuern
 {
     /// <summary>
-    /// Verwaltungsklasse der Tabelle <see cref="SteuerBerechnung"/> (die Steuerberechnungen mit ihrem Steuerpflichtigen).
+    /// Manager of the table <see cref="SteuerBerechnung"/> (the tax calculations with their taxpayer).
     /// </summary>
-    /// <remarks>Für diesen Build aus den Aufrufern geschrieben (073 DokumentReflector).</remarks>
+    /// <remarks>Written for this build from its callers (073 DokumentReflector).</remarks>
     public class SteuerBerechnungManager : ManagerBase<SteuerBerechnung>
     {
         public SteuerBerechnungManager(string laufwerk)
@@ -28,9 +28,9 @@ namespace Vallalia.Steuern
         }
 
         /// <summary>
-        /// Lädt die Berechnungen mit den <paramref name="ids"/>, auch gelöschte.
+        /// Loads the calculations with the <paramref name="ids"/>, deleted ones too.
         /// </summary>
-        /// <param name="loadListBrowsableProperties">Nur die in Listen gezeigten Eigenschaften (guess: the caller passes false).</param>
+        /// <param name="loadListBrowsableProperties">Only the properties shown in lists (guess: the caller passes false).</param>
         public Dictionary<long, SteuerBerechnung> LoadBerechnungen(IEnumerable<long> ids, bool loadListBrowsableProperties)
         {
             long[] list = (ids ?? new long[0]).ToArray();
@@ -38,8 +38,8 @@ namespace Vallalia.Steuern
         }
 
         /// <summary>
-        /// Lädt den Steuerpflichtigen nach der Id; einen schon geladenen Verweis nur mit <paramref name="reload"/>. Der
-        /// Änderungsstand bleibt.
+        /// Loads the taxpayer (Steuerpflichtiger) by its Id; a reference already loaded only with <paramref name="reload"/>. The
+        /// Changed state is kept.
         /// </summary>
         public void LoadSteuerpflichtiger(SteuerBerechnung berechnung, bool reload)
         {
@@ -51,8 +51,8 @@ namespace Vallalia.Steuern
         }
 
         /// <summary>
-        /// Lädt die Steuerpflichtigen der Berechnungen in einem Zug. Personen haben hier keine datierten Daten, der
-        /// <paramref name="stichtag"/> ändert das Ergebnis nicht.
+        /// Loads the taxpayers of the calculations in one go. Persons have no dated data here, so
+        /// <paramref name="stichtag"/> does not change the result.
         /// </summary>
         public void LoadSteuerpflichtiger(IEnumerable<SteuerBerechnung> berechnungen, DateTime stichtag)
         {
