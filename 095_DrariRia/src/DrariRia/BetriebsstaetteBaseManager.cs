@@ -7,8 +7,8 @@ using Vallalia.Data;
 namespace DrariRia
 {
     /// <summary>
-    /// Verwaltet die Betriebsstätten der Mandanten (Tabelle <c>betriebsstaettebase</c>). Aufrufer: MandantManager
-    /// (LoadBetriebsstaetten), EditBetriebsstaetteControl (das Unternehmen neu laden).
+    /// Manages the clients' permanent establishments (table <c>betriebsstaettebase</c>). Callers: MandantManager
+    /// (LoadBetriebsstaetten), EditBetriebsstaetteControl (reloading the company).
     /// </summary>
     public class BetriebsstaetteBaseManager : ManagerBase<BetriebsstaetteBase>
     {
@@ -22,15 +22,15 @@ namespace DrariRia
         {
         }
 
-        /// <summary>Die (nicht gelöschten) Betriebsstätten des Mandanten nach Beginn.</summary>
+        /// <summary>The client's (not deleted) permanent establishments, by start.</summary>
         internal List<Betriebsstaette> LoadByMandant(long mandantId)
         {
             return LoadWhere<Betriebsstaette>(false, "mandantid = @mandantid", mandantId).Values.OrderBy(b => b.GueltigAb).ThenBy(b => b.Id).ToList();
         }
 
         /// <summary>
-        /// Lädt das Unternehmen (die juristische Person) der Betriebsstätte; ist es schon geladen, nur mit
-        /// <paramref name="reload"/> erneut. Der Änderungsstand der Betriebsstätte bleibt.
+        /// Loads the company (the legal person) of the permanent establishment; if it is already loaded, again only with
+        /// <paramref name="reload"/>. The establishment's changed state is kept.
         /// </summary>
         public void LoadUnternehmen(BetriebsstaetteBase betriebsstaette, bool reload)
         {

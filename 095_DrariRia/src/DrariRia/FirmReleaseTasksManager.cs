@@ -6,9 +6,9 @@ using Vallalia;
 namespace DrariRia
 {
     /// <summary>
-    /// Führt die Aufgaben einer Firmenfreigabe aus (<see cref="Relation.DetermineFirmsRelease(long[])"/>): Hinzufügen setzt die
-    /// Freigabe der Person bzw. des Mandanten für die Firma aktiv (legt sie an, wo sie fehlt), Entfernen setzt sie inaktiv.
-    /// Aufgaben ohne Firma (0) ändern nichts; Aufgaben für Sachbearbeiter erzeugt die Firmenfreigabe nicht.
+    /// Carries out the tasks of a firm release (<see cref="Relation.DetermineFirmsRelease(long[])"/>): Add sets the
+    /// release of the person or client for the firm active (creating it where it is missing), Remove sets it inactive.
+    /// Tasks without a firm (0) change nothing; the firm release creates no tasks for clerks.
     /// </summary>
     public class FirmReleaseTasksManager
     {

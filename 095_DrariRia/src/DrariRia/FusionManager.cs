@@ -5,7 +5,7 @@ using Vallalia.Data;
 namespace DrariRia
 {
     /// <summary>
-    /// Verwaltet die Fusionen der Mandanten (Tabelle <c>fusion</c>): mit welcher juristischen Person ein Mandant fusioniert ist.
+    /// Manages the clients' mergers (table <c>fusion</c>): which legal person a client has merged with.
     /// </summary>
     public class FusionManager : ManagerBase<Fusion>
     {
@@ -20,7 +20,7 @@ namespace DrariRia
         }
 
         /// <summary>
-        /// Die (nicht gelöschte) Fusion des Mandanten mit ihrer Fusionsperson; <c>null</c>, wenn es keine gibt.
+        /// The client's (not deleted) merger with its merger person; <c>null</c> if there is none.
         /// </summary>
         public Fusion LoadFusioniertePerson(long mandantId)
         {

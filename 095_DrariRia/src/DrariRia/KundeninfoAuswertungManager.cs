@@ -6,8 +6,8 @@ using Vallalia.Data;
 namespace DrariRia
 {
     /// <summary>
-    /// Verwaltet die Kundeninfo-Auswertungen (<see cref="KundeninfoAuswertung"/>, Tabelle <c>kundeninfoauswertung</c>) mit
-    /// ihren Spalten. Geschrieben nach dem Aufrufer ZisAuswertungenDesignerForm.
+    /// Manages the customer info evaluations (<see cref="KundeninfoAuswertung"/>, table <c>kundeninfoauswertung</c>) with
+    /// their columns. Written from its caller ZisAuswertungenDesignerForm.
     /// </summary>
     public class KundeninfoAuswertungManager : ManagerBase<KundeninfoAuswertung>
     {
@@ -21,13 +21,13 @@ namespace DrariRia
         {
         }
 
-        /// <summary>Lädt die nicht gelöschten Auswertungen (ohne Spalten), nach Bezeichnung geordnet.</summary>
+        /// <summary>Loads the evaluations not deleted (without columns), ordered by description.</summary>
         public List<T> LoadAuswertungen<T>() where T : KundeninfoAuswertung, new()
         {
             return LoadWhere<T>(false, "1 = 1").Values.OrderBy(a => a.Bezeichnung).ToList();
         }
 
-        /// <summary>Lädt die Spalten der Auswertung, jede mit ihrem Kundeninfo-Feld; der Änderungsstand bleibt.</summary>
+        /// <summary>Loads the evaluation's columns, each with its customer info field; the changed state is kept.</summary>
         public void LoadCols(KundeninfoAuswertung auswertung)
         {
             bool changed = auswertung.Changed;
@@ -49,8 +49,8 @@ namespace DrariRia
         }
 
         /// <summary>
-        /// Speichert die Auswertung mit ihren Spalten; gespeicherte Spalten, die nicht mehr in <see cref="KundeninfoAuswertung.Cols"/>
-        /// stehen, werden als gelöscht markiert.
+        /// Saves the evaluation with its columns; saved columns no longer in <see cref="KundeninfoAuswertung.Cols"/>
+        /// are marked as deleted.
         /// </summary>
         public override void Save(KundeninfoAuswertung obj)
         {
@@ -76,7 +76,7 @@ namespace DrariRia
             }
         }
 
-        /// <summary>Markiert die Auswertungen mit ihren Spalten als gelöscht; neue, nie gespeicherte werden übergangen.</summary>
+        /// <summary>Marks the evaluations with their columns as deleted; new ones never saved are skipped.</summary>
         public void Remove(IEnumerable<KundeninfoAuswertung> auswertungen)
         {
             var spalteManager = GetManager<KundeninfoAuswertungSpalteManager>();

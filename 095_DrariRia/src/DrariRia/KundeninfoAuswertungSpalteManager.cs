@@ -6,8 +6,8 @@ using Vallalia.Data;
 namespace DrariRia
 {
     /// <summary>
-    /// Verwaltet die Spalten der Kundeninfo-Auswertungen (<see cref="KundeninfoAuswertungSpalte"/>, Tabelle
-    /// <c>kundeninfoauswertungspalte</c>); geschrieben für den <see cref="KundeninfoAuswertungManager"/>.
+    /// Manages the columns of the customer info evaluations (<see cref="KundeninfoAuswertungSpalte"/>, table
+    /// <c>kundeninfoauswertungspalte</c>); written for the <see cref="KundeninfoAuswertungManager"/>.
     /// </summary>
     public class KundeninfoAuswertungSpalteManager : ManagerBase<KundeninfoAuswertungSpalte>
     {
@@ -21,7 +21,7 @@ namespace DrariRia
         {
         }
 
-        /// <summary>Lädt die nicht gelöschten Spalten der Auswertung, nach Sortindex geordnet.</summary>
+        /// <summary>Loads the evaluation's columns not deleted, ordered by sort index.</summary>
         public List<KundeninfoAuswertungSpalte> LoadForAuswertung(long auswertungId)
         {
             return LoadWhere("auswertungid = @auswertungid", auswertungId).Values.OrderBy(s => s.Sortindex).ToList();

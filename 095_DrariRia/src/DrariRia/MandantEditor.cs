@@ -6,16 +6,16 @@ using DrariRia.Design;
 namespace DrariRia
 {
     /// <summary>
-    /// Öffnet einen Mandanten in einem eigenen Bearbeitungsfenster (<see cref="MandantForm"/>), wie <see cref="PersonEditor"/>
-    /// es für Personen tut. Für diesen Build aus den Aufrufern in EditMandantControl geschrieben (Sonder-, Ergänzungs- und
-    /// negative Kapitalkonten-Mandanten der Gesellschafter).
+    /// Opens a client in its own edit window (<see cref="MandantForm"/>), as <see cref="PersonEditor"/>
+    /// does for persons. Written for this build from its callers in EditMandantControl (special, supplementary and
+    /// negative capital account clients of the partners).
     /// </summary>
     public static class MandantEditor
     {
         /// <summary>
-        /// Bearbeitet <paramref name="mandant"/>; nach OK wird er neu geladen, <paramref name="mandant"/> hält dann den gespeicherten Stand.
+        /// Edits <paramref name="mandant"/>; after OK it is reloaded, and <paramref name="mandant"/> then holds the saved state.
         /// </summary>
-        /// <returns><c>true</c>, wenn mit OK gespeichert wurde.</returns>
+        /// <returns><c>true</c> if it was saved with OK.</returns>
         public static bool Edit(IWin32Window owner, string laufwerk, ref Mandant mandant)
         {
             if (mandant == null)

@@ -7,8 +7,8 @@ using Vallalia.Data;
 namespace DrariRia
 {
     /// <summary>
-    /// Verwaltet die Empfangsvollmachten der Mandanten (Tabelle <c>mandantempfangsvollmacht</c>): welche natürliche Person
-    /// für welche Steuerarten Bescheide empfangen darf. Aufrufer: EmpfangsvollmachtenForm.
+    /// Manages the clients' powers of receipt (table <c>mandantempfangsvollmacht</c>): which natural person
+    /// may receive tax notices for which kinds of tax. Caller: EmpfangsvollmachtenForm.
     /// </summary>
     public class MandantEmpfangsvollmachtManager : ManagerBase<MandantEmpfangsvollmacht>
     {
@@ -23,7 +23,7 @@ namespace DrariRia
         }
 
         /// <summary>
-        /// Lädt die (nicht gelöschten) Empfangsvollmachten des Mandanten mit ihren Personen in
+        /// Loads the client's (not deleted) powers of receipt with their persons into
         /// <see cref="Mandant.Empfangsvollmachten"/>.
         /// </summary>
         public void LoadEmpfangsvollmachten(Mandant mandant)
@@ -49,8 +49,8 @@ namespace DrariRia
         }
 
         /// <summary>
-        /// Speichert die Empfangsvollmachten des Mandanten: neue mit Person werden angelegt, geänderte geschrieben, zum
-        /// Löschen markierte gelöscht. Neue ohne Person werden nicht gespeichert.
+        /// Saves the client's powers of receipt: new ones with a person are created, changed ones written, ones marked for
+        /// deletion deleted. New ones without a person are not saved.
         /// </summary>
         public void SaveEmpfangsvollmachten(Mandant mandant)
         {

@@ -5,14 +5,14 @@ using Vallalia.Data;
 namespace DrariRia
 {
     /// <summary>
-    /// Wandelt eine Person in die andere Art um (PersonListForm: "Person umwandeln"). Die Art einer Zeile der Tabelle
-    /// <c>person</c> zeigt die Spalte <c>einkunftsarten</c> (nur natürliche Personen haben dort einen Wert); die Daten der
-    /// bisherigen Art werden als gelöscht markiert, die neue Art erhält Daten mit den Namen der bisherigen, für denselben
-    /// Zeitraum. Alles in einer Transaktion.
+    /// Converts a person into the other kind (PersonListForm: "Person umwandeln"). The kind of a row of the table
+    /// <c>person</c> is shown by the column <c>einkunftsarten</c> (only natural persons have a value there); the data of the
+    /// previous kind are marked as deleted, the new kind gets data with the names of the previous one, for the same
+    /// period. All in one transaction.
     /// </summary>
     public static class PersonConverter
     {
-        /// <summary>Macht aus der natürlichen Person eine juristische; <c>false</c>, wenn es keine natürliche Person mit der Id gibt.</summary>
+        /// <summary>Turns the natural person into a legal one; <c>false</c> if there is no natural person with the Id.</summary>
         public static bool NatuerlichToJuristisch(string laufwerk, long personId)
         {
             using (var pool = new ManagerPool(laufwerk))
@@ -37,7 +37,7 @@ namespace DrariRia
             }
         }
 
-        /// <summary>Macht aus der juristischen Person eine natürliche; <c>false</c>, wenn es keine juristische Person mit der Id gibt.</summary>
+        /// <summary>Turns the legal person into a natural one; <c>false</c> if there is no legal person with the Id.</summary>
         public static bool JuristischToNatuerlich(string laufwerk, long personId)
         {
             using (var pool = new ManagerPool(laufwerk))

@@ -6,7 +6,7 @@ using Vallalia.Data;
 namespace DrariRia
 {
     /// <summary>
-    /// Verwaltet die Freigaben der Personen für die Firmen (Tabelle <c>personfirmen</c>).
+    /// Manages the persons' releases for the firms (table <c>personfirmen</c>).
     /// </summary>
     public class PersonFirmenManager : ManagerBase<PersonFirmen>
     {
@@ -26,7 +26,7 @@ namespace DrariRia
         }
 
         /// <summary>
-        /// Die Einträge der Person, in der Reihenfolge ihrer Ids.
+        /// The person's entries, in the order of their Ids.
         /// </summary>
         internal List<PersonFirmen> LoadByPerson(long personId)
         {
@@ -34,8 +34,8 @@ namespace DrariRia
         }
 
         /// <summary>
-        /// Speichert die Freigaben der Person (<see cref="Person.Firmen"/>): neue und geänderte; gespeicherte, die nicht mehr
-        /// in der Liste stehen, werden als gelöscht markiert.
+        /// Saves the person's releases (<see cref="Person.Firmen"/>): new and changed ones; saved ones no longer
+        /// in the list are marked as deleted.
         /// </summary>
         public void Save(Person person)
         {

@@ -7,18 +7,18 @@ using Vallalia.Security;
 namespace DrariRia
 {
     /// <summary>
-    /// Die Portalprüfungen eines Mandanten der PostgreSQL-Stammdaten. Für diesen Build aus dem Aufrufer EditMandantControl
-    /// geschrieben (Teilnahme am Belegservice, SkyMaster), wie es <see cref="Vallalia.Rechnungswesen.Portal.FibuDTSTransferManager.CheckUserDtsShowDialog"/>
-    /// für den DTS tut.
+    /// The portal checks of a client of the PostgreSQL master data. Written for this build from its caller EditMandantControl
+    /// (participation in the document service, SkyMaster), as <see cref="Vallalia.Rechnungswesen.Portal.FibuDTSTransferManager.CheckUserDtsShowDialog"/>
+    /// does for the DTS.
     /// </summary>
     public static class PostgreMandantManager
     {
         /// <summary>
-        /// Prüft das Belegservice-Recht des Mandanten im Portal und zeigt, wo es von <paramref name="bm"/> abweicht, den
-        /// Portaldialog zum Ändern oder zum Anlegen des Portalbenutzers des Mandanten; <paramref name="bm"/> und
-        /// <paramref name="dts"/> halten danach die Rechte des Portals.
+        /// Checks the client's document service right in the portal and, where it differs from <paramref name="bm"/>, shows the
+        /// portal dialog to change it or to create the client's portal user; <paramref name="bm"/> and
+        /// <paramref name="dts"/> then hold the portal's rights.
         /// </summary>
-        /// <returns><c>false</c> mit <paramref name="whyNot"/>, wenn der Mandant nicht im Portal ist und nicht angelegt wurde.</returns>
+        /// <returns><c>false</c> with <paramref name="whyNot"/> if the client is not in the portal and was not created.</returns>
         public static bool CheckUserBmShowDialog(string laufwerk, IWin32Window owner, long mandantId, ref bool bm, out bool dts, out string whyNot)
         {
             if (AuthContext.Mode != AuthenticationMode.Server && AuthContext.Mode != AuthenticationMode.Machine)

@@ -8,17 +8,17 @@ using Vallalia.Data;
 namespace DrariRia
 {
     /// <summary>
-    /// Ermittelt das Geflecht der Relationen einer Person für die Firmenfreigabe (<see cref="Relation"/>, <see cref="Relations"/>):
-    /// ihre Beziehungen, Eltern und Kinder (Person zu Person), die Mandanten, deren Person sie ist (Person zu Mandant; ist der
-    /// Mandant der Fibu-Mandant einer Firma "Firma-Fibu Mandant"), die Sachbearbeiter, die sie sind (Person zu Sachbearbeiter),
-    /// und von jedem Mandanten wieder seine Person (Mandant zu Person); von jeder erreichten Person geht es weiter, bis keine neue
-    /// mehr dazukommt. Jede Relation trägt die aktiven Firmenfreigaben ihrer Person, ihres Mandanten bzw. Sachbearbeiters.
+    /// Determines the web of relations of a person for the firm release (<see cref="Relation"/>, <see cref="Relations"/>):
+    /// its relationships, parents and children (person to person), the clients whose person it is (person to client; if the
+    /// client is the Fibu client of a firm, "Firma-Fibu Mandant"), the clerks that it is (person to clerk),
+    /// and from each client its person again (client to person); from each person reached it goes on until no new one
+    /// is added. Each relation carries the active firm releases of its person, its client or its clerk.
     /// </summary>
     public static class RelationsManager
     {
         /// <summary>
-        /// Lädt die Relationen der Person mit der Id; die zurückgegebene Wurzel (<see cref="Relation.IsRoot"/>, Typ Person zu
-        /// Person) ist die Person selbst, ihre Relationen liefert <see cref="Relation.GetPersonRelations"/>.
+        /// Loads the relations of the person with the Id; the root returned (<see cref="Relation.IsRoot"/>, type person to
+        /// person) is the person itself, and its relations are returned by <see cref="Relation.GetPersonRelations"/>.
         /// </summary>
         public static Relation LoadRelationsFromPersonId(ManagerPool pool, long personId)
         {
@@ -87,7 +87,7 @@ namespace DrariRia
             return root;
         }
 
-        /// <summary>Lädt und merkt sich die Personen, Mandanten und Freigaben, die das Geflecht braucht.</summary>
+        /// <summary>Loads and keeps the persons, clients and releases that the web needs.</summary>
         private sealed class Loader
         {
             private readonly ManagerPool _pool;
@@ -99,7 +99,7 @@ namespace DrariRia
                 _pool = pool;
             }
 
-            /// <summary>Die Ziele der Beziehungen, Eltern und Kinder der Person mit ihrer Bezeichnung.</summary>
+            /// <summary>The targets of the person's relationships, parents and children, with their label.</summary>
             internal List<KeyValuePair<long, string>> LoadPersonToPerson(long personId)
             {
                 var ziele = new List<KeyValuePair<long, string>>();
@@ -162,7 +162,7 @@ namespace DrariRia
                 return person;
             }
 
-            /// <summary>Setzt die Person der Relation und die Firmen, für die sie freigegeben ist.</summary>
+            /// <summary>Sets the relation's person and the firms it is released for.</summary>
             internal void FillPerson(Relation relation)
             {
                 relation.Person = Person(relation.PersonId);
@@ -193,7 +193,7 @@ namespace DrariRia
             }
         }
 
-        /// <summary>Die nicht gelöschten Datensätze einer Tabelle zu einer Bedingung, nach Id.</summary>
+        /// <summary>The not deleted records of a table for a condition, by Id.</summary>
         private sealed class Abfrage<T> : ManagerBase<T> where T : BaseObject, new()
         {
             public Abfrage(ManagerPool pool)

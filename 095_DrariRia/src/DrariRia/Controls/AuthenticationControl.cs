@@ -5,9 +5,9 @@ using System.Windows.Forms;
 namespace DrariRia.Controls
 {
     /// <summary>
-    /// Eingabe der Authentifizierung für die Übermittlung: Signatur- bzw. Zertifikatsdatei mit optionalem Passwort, Abrufcode
-    /// und Testmerker. Geschrieben nach dem Aufrufer <see cref="DrariRia.Design.AuthenticationSelector"/>; die Signatur selbst
-    /// prüft erst die Übermittlung, hier nur, ob die Angaben vollständig sind.
+    /// Authentication input for the transmission: signature or certificate file with an optional password, retrieval code
+    /// and test flag. Written from its caller <see cref="DrariRia.Design.AuthenticationSelector"/>; the signature itself
+    /// is checked only by the transmission; here only whether the details are complete.
     /// </summary>
     public class AuthenticationControl : UserControl
     {
@@ -32,21 +32,21 @@ namespace DrariRia.Controls
             this.InitializeComponent();
         }
 
-        /// <summary>Der Abrufcode, vorbelegt mit dem Eingabemuster.</summary>
+        /// <summary>The retrieval code, preset with the input pattern.</summary>
         public string Abrufcode
         {
             get { return this.textBoxAbrufcode.Text; }
             set { this.textBoxAbrufcode.Text = value; }
         }
 
-        /// <summary>Legt Laufwerk und Lizenz fest; die drei Schalter des Aufrufers (alle false) schränken hier nichts ein.</summary>
+        /// <summary>Sets drive and licence; the caller's three switches (all false) restrict nothing here.</summary>
         public void InitializeEnvironment(string laufwerk, bool vallaliaLizenz, bool option1, bool option2, bool option3)
         {
             this.laufwerk = laufwerk;
             this.vallaliaLizenz = vallaliaLizenz;
         }
 
-        /// <summary>Zeigt die gespeicherten Angaben an.</summary>
+        /// <summary>Shows the saved details.</summary>
         public void SetAuthenticationSettings(string authType, string authName, string filenameSignature, string optionalPassword,
             bool abrufCodeNeeded, string abrufCode, bool mitTestmerker)
         {
@@ -61,8 +61,8 @@ namespace DrariRia.Controls
         }
 
         /// <summary>
-        /// Prüft die Angaben: die Signaturdatei muss existieren, ein geforderter Abrufcode muss angegeben sein. Eine Lücke wird
-        /// gemeldet und ergibt false.
+        /// Checks the details: the signature file must exist, a required retrieval code must be given. A gap is
+        /// reported and gives false.
         /// </summary>
         public bool CheckSignature()
         {
@@ -78,8 +78,8 @@ namespace DrariRia.Controls
         }
 
         /// <summary>
-        /// Liefert die eingegebenen Angaben; <paramref name="signature"/> ist das Signaturportal, wenn der Authentifizierungstyp
-        /// eine Karte oder ein Stick ist (guess), sonst null. Ergibt false, solange keine Signaturdatei angegeben ist.
+        /// Returns the details entered; <paramref name="signature"/> is the signature portal when the authentication type
+        /// is a card or a stick (guess), otherwise null. Gives false as long as no signature file is given.
         /// </summary>
         public bool GetAuthenticationSettings(out string filenameSignature, out string optionalPassword, out bool abrufCodeNeeded,
             out string abrufCode, out bool nurMitTestmerker, out SignaturPortal signature)

@@ -5,8 +5,8 @@ using System.Windows.Forms;
 namespace DrariRia.Import
 {
     /// <summary>
-    /// Listet die Fehler, die <see cref="PersonImporter.CheckAdressen(IEnumerable{MandantenAdresse})"/> zu den Adressen
-    /// einer Übernahme meldet; auf Wunsch mit der Fehlerbehandlung je Adresse.
+    /// Lists the errors that <see cref="PersonImporter.CheckAdressen(IEnumerable{MandantenAdresse})"/> reports for the addresses
+    /// of an import; on request with the error handling per address.
     /// </summary>
     public class FehlerControl : UserControl
     {
@@ -36,7 +36,7 @@ namespace DrariRia.Import
         }
 
         /// <summary>
-        /// Ob die Spalte der Fehlerbehandlung (<see cref="MandantenAdresse.FehlerHandling"/>) gezeigt wird.
+        /// Whether the error handling column (<see cref="MandantenAdresse.FehlerHandling"/>) is shown.
         /// </summary>
         public bool VisibleFehlerHandling
         {
@@ -45,7 +45,7 @@ namespace DrariRia.Import
         }
 
         /// <summary>
-        /// Zeigt je Fehler einer Adresse eine Zeile; Adressen ohne Fehler fehlen.
+        /// Shows one row per error of an address; addresses without errors are left out.
         /// </summary>
         public void ShowFehler(IEnumerable<MandantenAdresse> adressen)
         {

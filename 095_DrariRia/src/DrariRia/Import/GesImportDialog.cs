@@ -10,9 +10,9 @@ using StammGeschaeftsfuehrer = Vallalia.Stamm.Geschaeftsfuehrer;
 namespace DrariRia.Import
 {
     /// <summary>
-    /// Übernimmt die Gesellschafter und Geschäftsführer des Vorgänger-Mandanten der älteren Version: legt ihre Adressen
-    /// als Personen an und verknüpft sie mit dem Mandanten (<see cref="PersonImporter.LinkGesToMandant"/>). Die Konten
-    /// der Gesellschafter übernimmt <see cref="GesellschafterKontenUebernahmeForm"/>.
+    /// Imports the partners and managing directors of the older version's predecessor client: creates their addresses
+    /// as persons and links them to the client (<see cref="PersonImporter.LinkGesToMandant"/>). The partners' accounts
+    /// are imported by <see cref="GesellschafterKontenUebernahmeForm"/>.
     /// </summary>
     internal sealed class GesImportDialog : PositionedForm
     {
@@ -44,7 +44,7 @@ namespace DrariRia.Import
                 AddItem("Geschäftsführer", gf.Adresse, gf.Vorname + " " + gf.Name, gf.AbDatum, gf.BisDatum, gf);
         }
 
-        /// <summary>Nur Einträge mit Adresse können als Person übernommen werden.</summary>
+        /// <summary>Only entries with an address can be imported as a person.</summary>
         private void AddItem(string rolle, Adresse adresse, string name, DateTime ab, DateTime bis, object eintrag)
         {
             if (adresse == null)
@@ -69,7 +69,7 @@ namespace DrariRia.Import
                         ma = import.LoadMandantenAdresse(adresscode, false);
                         if (ma == null)
                             continue;
-                        // Ohne Typ legt CreatePerson nichts an: mit Vorname eine natürliche Person, sonst ein Unternehmen.
+                        // Without a type CreatePerson creates nothing: with a first name a natural person, otherwise a company.
                         if (ma.Mandantentyp != Mandantentyp.Person && ma.Mandantentyp != Mandantentyp.Unternehmen && ma.Mandantentyp != Mandantentyp.Einzelunternehmen)
                             ma.Mandantentyp = string.IsNullOrEmpty(ma.Vorname) ? Mandantentyp.Unternehmen : Mandantentyp.Person;
                         al.Add(ma);

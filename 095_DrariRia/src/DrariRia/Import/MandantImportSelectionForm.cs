@@ -7,8 +7,8 @@ using Vallalia.Data;
 namespace DrariRia.Import
 {
     /// <summary>
-    /// Für einen Adresscode ohne Zuordnung: wählt einen bestehenden Mandanten mit der Mandantennummer oder übernimmt die
-    /// Adresse als neuen Mandanten (<see cref="PersonImporter.FindMandant"/>).
+    /// For an address code without an assignment: picks an existing client with the client number or imports the
+    /// address as a new client (<see cref="PersonImporter.FindMandant"/>).
     /// </summary>
     internal sealed class MandantImportSelectionForm : PositionedForm
     {
@@ -38,7 +38,7 @@ namespace DrariRia.Import
                 mandantenLB.SelectedIndex = 0;
         }
 
-        /// <summary>Die Id des gewählten oder übernommenen Mandanten; 0, wenn abgebrochen wurde.</summary>
+        /// <summary>The Id of the client picked or imported; 0 if cancelled.</summary>
         public long MandantId { get; private set; }
 
         private void zuordnenBN_Click(object sender, EventArgs e)

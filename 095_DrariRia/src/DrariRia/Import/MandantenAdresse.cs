@@ -6,73 +6,73 @@ using Vallalia.Stamm;
 namespace DrariRia.Import
 {
     /// <summary>
-    /// Eine Adresse der älteren Version mit den Angaben, die die Übernahme als Person bzw. Mandant braucht.
+    /// An address of the older version with the details that importing it as a person or client needs.
     /// </summary>
     [Serializable]
     public class MandantenAdresse : Adresse
     {
-        /// <summary>Wie die Adresse übernommen wird.</summary>
+        /// <summary>How the address is imported.</summary>
         public Mandantentyp Mandantentyp { get; set; }
 
-        /// <summary>Der Mandant der älteren Version zu dieser Adresse (null, wenn es keinen gibt).</summary>
+        /// <summary>The older version's client for this address (null if there is none).</summary>
         public MandantBase Mandant { get; set; }
 
-        /// <summary>Ob die Adresse eine Mandantennummer hat.</summary>
+        /// <summary>Whether the address has a client number.</summary>
         public bool IsMandant
         {
             get { return this.Mandantennummer != 0; }
         }
 
-        /// <summary>Ob der Datenordner des Mandanten erreichbar ist.</summary>
+        /// <summary>Whether the client's data folder can be reached.</summary>
         public bool MdOrdnerErreichbar { get; set; }
 
-        /// <summary>Ob die Adresse übernommen werden darf, auch wenn der Mandantenordner nicht erreichbar ist.</summary>
+        /// <summary>Whether the address may be imported even when the client folder cannot be reached.</summary>
         public bool IsAdressAllowed { get; set; }
 
-        /// <summary>Ob zu der Adresse schon eine Person besteht.</summary>
+        /// <summary>Whether a person already exists for the address.</summary>
         public bool Importiert { get; set; }
 
-        /// <summary>Was bei einem Fehler der Übernahme dieser Adresse geschieht.</summary>
+        /// <summary>What happens on an error while importing this address.</summary>
         public FehlerAuswahl FehlerHandling { get; set; }
 
-        /// <summary>Die Steuer-Identifikationsnummer des Mandanten.</summary>
+        /// <summary>The client's tax identification number.</summary>
         public string SteuerIdNummer { get; set; }
 
-        /// <summary>Die Steuer-Identifikationsnummer aus den ESt-Daten.</summary>
+        /// <summary>The tax identification number from the ESt data.</summary>
         public string EstSteuerId { get; set; }
 
-        /// <summary>Das Bundesland aus den ESt-Daten.</summary>
+        /// <summary>The federal state from the ESt data.</summary>
         public string EstBundesland { get; set; }
 
-        /// <summary>Der Gegenstand des Unternehmens des Mandanten.</summary>
+        /// <summary>The client's business purpose.</summary>
         public string GegenstandDesUnternehmens { get; set; }
 
-        /// <summary>Die als Steuerpflichtiger verknüpfte Adresse.</summary>
+        /// <summary>The address linked as the taxpayer.</summary>
         public MandantenAdresse EstAdresse { get; set; }
 
-        /// <summary>Der bei der Übernahme angelegte Mandant.</summary>
+        /// <summary>The client created by the import.</summary>
         public Mandant PsqlMandant { get; set; }
 
-        /// <summary>Die Art der Person (Debitor, Kreditor, ...).</summary>
+        /// <summary>The kind of person (debtor, creditor, ...).</summary>
         public PersonArt PersonArt { get; set; }
 
         public int Debitorennummer { get; set; }
 
         public int Kreditorennummer { get; set; }
 
-        /// <summary>Die Id des Mandanten, dem die Person gehört.</summary>
+        /// <summary>The Id of the client the person belongs to.</summary>
         public long OwnerMandant { get; set; }
 
-        /// <summary>Die Fehler, die die Prüfung vor der Übernahme zu dieser Adresse meldet.</summary>
+        /// <summary>The errors that the check before the import reports for this address.</summary>
         public List<string> Fehler { get; } = new List<string>();
 
-        /// <summary>Ob die Adresse Gesellschafter des Mandanten ist, zu dem sie übernommen wird.</summary>
+        /// <summary>Whether the address is a partner of the client it is imported to.</summary>
         public bool IsGesellschafter { get; set; }
 
-        /// <summary>Ob die Adresse Geschäftsführer des Mandanten ist, zu dem sie übernommen wird.</summary>
+        /// <summary>Whether the address is a managing director of the client it is imported to.</summary>
         public bool IsGeschaeftsfuehrer { get; set; }
 
-        /// <summary>Ob der Gesellschafter in der älteren Version gelöscht ist.</summary>
+        /// <summary>Whether the partner is deleted in the older version.</summary>
         public bool GesellschafterIsGeloescht { get; set; }
 
         public DateTime GesEintrittsdatum { get; set; }
@@ -85,12 +85,12 @@ namespace DrariRia.Import
 
         public decimal GesStammkapital { get; set; }
 
-        /// <summary>Wie die Beteiligungen (<see cref="GesBeteiligungen"/>) zu lesen sind: als Bruch oder als Kapital.</summary>
+        /// <summary>How the shares (<see cref="GesBeteiligungen"/>) are to be read: as a fraction or as capital.</summary>
         public GesellschafterBerechnungsArt GesBerechnungsArt { get; set; }
 
         public List<GesellBeteiligung> GesBeteiligungen { get; } = new List<GesellBeteiligung>();
 
-        /// <summary>Die Konten des Gesellschafters, je als Liste der Kontonummern der älteren Version.</summary>
+        /// <summary>The partner's accounts, each as a list of the older version's account numbers.</summary>
         public string GesKontenVorabgewinn { get; set; }
 
         public string GesKontenEinlagen { get; set; }

@@ -8,8 +8,8 @@ using Vallalia.Data;
 namespace DrariRia.Import
 {
     /// <summary>
-    /// Ordnet einem Adresscode ohne Zuordnung eine bestehende Person zu (gleicher Name, Vorname und, wo bekannt,
-    /// Geburtsdatum) oder übernimmt die Adresse als neue Person (<see cref="PersonImporter.FindPerson"/>).
+    /// Assigns an existing person to an address code without an assignment (same name, first name and, where known,
+    /// date of birth) or imports the address as a new person (<see cref="PersonImporter.FindPerson"/>).
     /// </summary>
     internal sealed class PersonImportSelectionForm : PositionedForm
     {
@@ -44,7 +44,7 @@ namespace DrariRia.Import
                 personenLB.SelectedIndex = 0;
         }
 
-        /// <summary>Die Id der zugeordneten oder übernommenen Person; 0, wenn abgebrochen wurde.</summary>
+        /// <summary>The Id of the person assigned or imported; 0 if cancelled.</summary>
         public long PersonId { get; private set; }
 
         private void zuordnenBN_Click(object sender, EventArgs e)

@@ -6,8 +6,8 @@ using System.Windows.Forms;
 namespace DrariRia.Import
 {
     /// <summary>
-    /// Zeigt die Angaben einer Person für den Abgleich (<see cref="PersonenAbgleichForm"/>): je Eigenschaft des Modells
-    /// (<see cref="SyncEstPersonViewModel"/>) eine Zeile mit Bezeichnung und schreibgeschütztem Wert, über eine Bindung.
+    /// Shows a person's details for the comparison (<see cref="PersonenAbgleichForm"/>): for each property of the model
+    /// (<see cref="SyncEstPersonViewModel"/>) one row with caption and read-only value, through a binding.
     /// </summary>
     internal sealed class PersonSyncControl : UserControl
     {
@@ -24,7 +24,7 @@ namespace DrariRia.Import
             Controls.Add(tableLayoutPanel);
         }
 
-        /// <summary>Zeigt das Modell an: legt beim ersten Aufruf die Zeilen nach seinen Eigenschaften an.</summary>
+        /// <summary>Shows the model: on the first call creates the rows from its properties.</summary>
         internal void Initialize(SyncEstPersonViewModel viewModel)
         {
             if (tableLayoutPanel.RowCount == 0)
@@ -43,13 +43,13 @@ namespace DrariRia.Import
             bindingSource.DataSource = viewModel;
         }
 
-        /// <summary>Hält die Bindungen an, solange die Personen anderswo geändert werden.</summary>
+        /// <summary>Suspends the bindings while the persons are changed elsewhere.</summary>
         internal void SuspendBindings()
         {
             bindingSource.SuspendBinding();
         }
 
-        /// <summary>Nimmt die Bindungen wieder auf und liest die Werte neu.</summary>
+        /// <summary>Resumes the bindings and reads the values again.</summary>
         internal void ResumeBindings()
         {
             bindingSource.ResumeBinding();

@@ -9,9 +9,9 @@ using Vallalia.Stamm.Bestand;
 namespace DrariRia.Controls.Edit
 {
     /// <summary>
-    /// Erfassungsmaske der Bestandsbuchungen (Tiere) eines BMELV-Codes. Geschrieben nach dem Aufrufer
-    /// <see cref="EditBmelvNaturalbestandControl"/>: neue Buchungen gehen in die Buchungen des Codes, gespeichert werden sie
-    /// mit dessen Save (BmelvManager.Save).
+    /// Entry mask for the stock bookings (animals) of a BMELV code. Written from its caller
+    /// <see cref="EditBmelvNaturalbestandControl"/>: new bookings go into the code's bookings, and they are saved
+    /// with its Save (BmelvManager.Save).
     /// </summary>
     public class EditBmelvNaturalbestandMaskeControl : UserControl
     {
@@ -33,7 +33,7 @@ namespace DrariRia.Controls.Edit
             this.BackColor = Vallalia.Common.VallaliaColorTable.StammBackColor;
         }
 
-        /// <summary>Zeigt die Buchungen des Codes <paramref name="bestand"/> der Hauptgruppe.</summary>
+        /// <summary>Shows the bookings of the main group's code <paramref name="bestand"/>.</summary>
         public void Display(long mandantId, BmelvHauptgruppe hauptgruppe, BmelvBestand bestand, Wirtschaftsjahr wirtschaftsjahr)
         {
             _mandantId = mandantId;
@@ -56,7 +56,7 @@ namespace DrariRia.Controls.Edit
         {
             if (_bestand == null)
                 return;
-            // Eine neue Buchung liegt am Ende des Wirtschaftsjahres (ohne Wirtschaftsjahr: heute); ein Datum je Code.
+            // A new booking falls on the end of the business year (without a business year: today); one date per code.
             DateTime datum = _wirtschaftsjahr != null ? _wirtschaftsjahr.Endedatum.Date : DateTime.Today;
             if (BmelvManager.GetBuchungsdatumCoutAllrdyExists(datum, _bestand.Buchungen) > 0)
             {
@@ -86,7 +86,7 @@ namespace DrariRia.Controls.Edit
 
         private void gridBuchungen_AfterEdit(object sender, C1.Win.C1FlexGrid.RowColEventArgs e)
         {
-            // Eine geänderte Menge verschiebt die Anfangsbestände der späteren Buchungen.
+            // A changed quantity shifts the opening stocks of the later bookings.
             BmelvManager.RecalcTiereAnfangsbestand(_buchungen);
             this.gridBuchungen.Invalidate();
         }
