@@ -1,7 +1,7 @@
 // Stand-in for the bank's FinTS server (no bank server can be reached from here). It listens on 127.0.0.1 on a
 // port given by the caller (0 picks a free one) and answers FinTS 3.0 PIN/TAN dialogs from its own users and
 // accounts (BankData): dialog init with synchronisation (system ID, bank and user parameters, allowed TAN
-// procedure 942), SEPA account data (HKSPA), electronic statements in MT940 (HKEKA) and SEPA credit transfers
+// procedure 942), SEPA account data (HKSPA), balances (HKSAL), electronic statements in MT940 (HKEKA) and SEPA credit transfers
 // (HKCCS) released with a TAN in two steps (HKTAN process 4, then 2). A wrong PIN ends the dialog with 9942; three
 // wrong PINs in a row lock the access. Messages come over TCP (raw FinTS) or HTTP POST (base64), as banks take them.
 using System;
@@ -340,10 +340,11 @@ namespace BankServer
             aHIBPA.Add("7"); aHIBPA.Add("280", m_aData.BankCode); aHIBPA.Add(m_aData.BankName); aHIBPA.Add("1"); aHIBPA.Add("0"); aHIBPA.Add("300");
             aAnswer.Segments.Add(aHIBPA);
             aAnswer.Segments.Add(_Param("HIPINS", 1, nRef, "5", "20", "6", "Benutzerkennung", "Kunden-ID",
-                "HKSPA", "N", "HKEKA", "N", "HKCCS", "J", "HKTAN", "N"));
+                "HKSPA", "N", "HKSAL", "N", "HKEKA", "N", "HKCCS", "J", "HKTAN", "N"));
             aAnswer.Segments.Add(_Param("HITANS", 6, nRef, "N", "N", "0",
                 "942", "2", "MTAN2", "mobileTAN", "", "SMS-TAN", "6", "1", "TAN-Nummer", "2048", "N", "1", "N", "0", "2", "N", "J", "00", "0", "N", "1"));
             aAnswer.Segments.Add(_Param("HISPAS", 1, nRef, "J", "N", "N", Urn001));
+            aAnswer.Segments.Add(_Param("HISALS", 6, nRef, "N"));
             aAnswer.Segments.Add(_Param("HIEKAS", 5, nRef, "J", "N", "N", "1"));
             aAnswer.Segments.Add(_Param("HICCSS", 1, nRef));
         }
@@ -359,7 +360,7 @@ namespace BankServer
                 s.Add(a.AcctNo, "", "280", m_aData.BankCode);
                 s.Add(a.IBAN); s.Add(aUser.CustID); s.Add(a.AcctType.ToString(CultureInfo.InvariantCulture)); s.Add(a.Currency);
                 s.Add(a.Holder); s.Add(""); s.Add(a.Product); s.Add();
-                foreach (string sOrder in new[] { "HKSPA", "HKEKA", "HKCCS", "HKTAN" })
+                foreach (string sOrder in new[] { "HKSPA", "HKSAL", "HKEKA", "HKCCS", "HKTAN" })
                     s.Add(sOrder, "1");
                 aAnswer.Segments.Add(s);
             }
@@ -383,6 +384,9 @@ namespace BankServer
                             aHISPA.Add("J", a.IBAN, m_aData.BIC, a.AcctNo, "", "280", m_aData.BankCode);
                         aAnswer.Segments.Add(aHISPA);
                         aAnswer.Status(s.SegNo, 20, "Der Auftrag wurde ausgeführt.");
+                        break;
+                    case "HKSAL":
+                        _Balance(aSession, s, aAnswer);
                         break;
                     case "HKEKA":
                         _Statement(aSession, s, aAnswer);
@@ -456,6 +460,27 @@ namespace BankServer
             aHIEKA.Add(); aHIEKA.Add(); aHIEKA.Add();
             aHIEKA.Add(a.IBAN); aHIEKA.Add(m_aData.BIC); aHIEKA.Add(a.Holder);
             aAnswer.Segments.Add(aHIEKA);
+            aAnswer.Status(s.SegNo, 20, "Der Auftrag wurde ausgeführt.");
+        }
+
+        /// <summary>HISAL 6: account, product, currency, booked balance (C/D, value, currency, date, time), pending
+        /// balance, credit line, available, drawn, overdraft, booking time.</summary>
+        private void _Balance(Session aSession, Segment s, Answer aAnswer)
+        {
+            BankAccount a = _OwnAccount(aSession, s);
+            if (a == null)
+            {
+                aAnswer.Status(s.SegNo, 9210, "Konto unbekannt.");
+                return;
+            }
+            DateTime tNow = DateTime.Now;
+            var aHISAL = new Segment("HISAL", 6, s.SegNo);
+            aHISAL.Add(a.AcctNo, "", "280", m_aData.BankCode);
+            aHISAL.Add(a.Product); aHISAL.Add(a.Currency);
+            aHISAL.Add(a.Balance < 0 ? "D" : "C", _Amt(a.Balance), a.Currency, tNow.ToString("yyyyMMdd"), tNow.ToString("HHmmss"));
+            aHISAL.Add(); aHISAL.Add(); aHISAL.Add(); aHISAL.Add(); aHISAL.Add();
+            aHISAL.Add(tNow.ToString("yyyyMMdd"), tNow.ToString("HHmmss"));
+            aAnswer.Segments.Add(aHISAL);
             aAnswer.Status(s.SegNo, 20, "Der Auftrag wurde ausgeführt.");
         }
 

@@ -857,6 +857,16 @@ namespace Vallalia.Kanzlei.Properties {
         }
         
         /// <summary>
+        ///   The FinTS bank directory (004's GiroManager.GetBanksFile, read by FinBanksFile), type System.Byte[].
+        /// </summary>
+        internal static byte[] FinBanks {
+            get {
+                object obj = ResourceManager.GetObject("FinBanks", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
         ///   The schema of the template settings file (116's LoadSaveEinstellungen), type System.Byte[].
         /// </summary>
         internal static byte[] VorlagenEinstellungen {

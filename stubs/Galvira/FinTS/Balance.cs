@@ -1,7 +1,7 @@
 // Stand-in for the balance order of the Galvira FinTS library's core (not served by any registry): the order for
 // the balance of an account (HKSAL) and the bank's answer (HISAL) with booked and pending balance, credit line,
 // available and drawn amount, booking time and maturity. Written from the callers in 004_Vallalia and the FinTS
-// balance segments. Compiled into the library beside 123_GalviraFinTS (see its part.props).
+// balance segments, with the order's builder (HISALS). Compiled into the library beside 123_GalviraFinTS (see its part.props).
 #if GALVIRA_FINTS
 using System.Collections.Generic;
 using Galvira.Swift;
@@ -16,18 +16,20 @@ namespace Galvira.FinTS
             if (aHISAL == null || aHISAL.Type != "HISAL")
                 throw new System.ArgumentException();
             HISAL = aHISAL;
-            AcctName = aHISAL.GetStringElement(2, 1);
-            AcctCcy = aHISAL.GetStringElement(3, 1);
-            CurrentBal = GetBalance(4);
-            IncludingPendingTransBal = GetBalance(5);
-            OverdraftLim = GetAmt(6);
-            AvailableFunds = GetAmt(7);
-            AlreadyDrawnOnAmt = GetAmt(8);
-            // The booking time of DEG 10, else the date and time of the booked balance.
-            string sDate = aHISAL.GetStringElement(10, 1);
+            // HISAL version 5 to 7: 2 account, 3 product name, 4 currency, 5 booked balance, 6 pending balance,
+            // 7 credit line, 8 available, 9 drawn, 10 overdraft, 11 booking time, 12 maturity.
+            AcctName = aHISAL.GetStringElement(3, 1);
+            AcctCcy = aHISAL.GetStringElement(4, 1);
+            CurrentBal = GetBalance(5);
+            IncludingPendingTransBal = GetBalance(6);
+            OverdraftLim = GetAmt(7);
+            AvailableFunds = GetAmt(8);
+            AlreadyDrawnOnAmt = GetAmt(9);
+            // The booking time of DEG 11, else the date and time of the booked balance.
+            string sDate = aHISAL.GetStringElement(11, 1);
             BalBookingDate = sDate != null ? SwiftDate.Parse(sDate, SwiftDateFormat.BacsYYYY) : (CurrentBal == null ? new SwiftDate() : CurrentBal.Date);
-            BalBookingTime = sDate != null ? SwiftTime.Parse(aHISAL.GetStringElement(10, 2)) : (CurrentBal == null ? new SwiftTime() : CurrentBal.Time);
-            MaturityDate = SwiftDate.Parse(aHISAL.GetStringElement(11, 1), SwiftDateFormat.BacsYYYY);
+            BalBookingTime = sDate != null ? SwiftTime.Parse(aHISAL.GetStringElement(11, 2)) : (CurrentBal == null ? new SwiftTime() : CurrentBal.Time);
+            MaturityDate = SwiftDate.Parse(aHISAL.GetStringElement(12, 1), SwiftDateFormat.BacsYYYY);
         }
 
         public FinSegment HISAL { get; }
@@ -83,6 +85,28 @@ namespace Galvira.FinTS
             foreach (FinSegment aSeg in ResponseSegments)
                 if (aSeg.Type == "HISAL")
                     m_vResponses.Add(new FinAcctBalResp(aSeg));
+        }
+    }
+
+    /// <summary>Builds the balance order (HKSAL) of one account, in the newest version the bank offers (HISALS).</summary>
+    public class FinAcctBalBuilder : FinOrderBuilder
+    {
+        public FinAcctBalBuilder(FinContact aContact) : base(aContact, FinAcctTypeClass.Giro)
+        {
+            Init(new[] {
+                new FinOrderSegmentInfo("HKSAL", "HISALS", 7, FinOrderSegmentInfo.HBCI3, true),
+                new FinOrderSegmentInfo("HKSAL", "HISALS", 6, FinOrderSegmentInfo.HBCI3),
+                new FinOrderSegmentInfo("HKSAL", "HISALS", 5, FinOrderSegmentInfo.HBCI3) });
+        }
+
+        /// <summary>HKSAL: 2 account, 3 all accounts (N: only this one).</summary>
+        public FinAcctBal Build(FinAcct aAcct)
+        {
+            if (aAcct == null)
+                throw new System.ArgumentNullException();
+            FinSegment aSeg = BuildOrderSegment(aAcct);
+            aSeg.SetStringElement(3, 1, "N");
+            return new FinAcctBal(aSeg);
         }
     }
 }

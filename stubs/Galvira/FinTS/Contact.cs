@@ -44,6 +44,9 @@ namespace Galvira.FinTS
             set { if (value == null) m_vSettings.Remove(sName); else m_vSettings[sName] = value; }
         }
 
+        /// <summary>All free settings, for the contact folder that keeps them.</summary>
+        internal IDictionary<string, string> Settings { get { return m_vSettings; } }
+
         public int GetInteger(string sName, int nDefault) { return FinUtil.TryParseInt32(this[sName], nDefault); }
         public void SetInteger(string sName, int nValue) { this[sName] = nValue.ToString(CultureInfo.InvariantCulture); }
 
