@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using BankServer;
 using Galvira.FinTS;
@@ -13,90 +12,22 @@ namespace Vallalia.Tests.FinTS
     /// bank server stand-in on 127.0.0.1 with accounts from a file made for the run.</summary>
     public class FinTSJobsTests : IDisposable
     {
-        private const string BankCode = "12030000";
-        private const string IbanGiro = "DE02120300000000202051";
-        private const string IbanOther = "DE88120300000000999999";
-
-        private readonly string m_sDataFile;
-        private readonly FinTSBankServer m_aServer;
-
-        public FinTSJobsTests()
-        {
-            m_sDataFile = Path.Combine(Path.GetTempPath(), "fints-bank-" + Guid.NewGuid().ToString("N") + ".xml");
-            File.WriteAllText(m_sDataFile,
-                "<Bank code='" + BankCode + "' bic='BYLADEM1001' name='Testbank'>" +
-                "<User id='kunde1' pin='12345' tanSecret='s3cret' name='Erika Muster'/>" +
-                "<User id='kunde2' pin='54321' tanSecret='other' name='Max Muster'/>" +
-                "<Account no='202051' iban='" + IbanGiro + "' owner='kunde1' holder='Erika Muster' balance='1000.00'>" +
-                "<Booking date='2026-12-01' amount='-25.50' text='Miete Dezember' counterparty='Vermieter'/>" +
-                "<Booking date='2026-12-03' amount='1200.00' text='Gehalt' counterparty='Arbeitgeber'/>" +
-                "</Account>" +
-                "<Account no='999999' iban='" + IbanOther + "' owner='kunde2' holder='Max Muster' balance='10.00'/>" +
-                "</Bank>");
-            m_aServer = new FinTSBankServer(BankData.Load(m_sDataFile));
-            m_aServer.Start(0);
-        }
+        private readonly TestBank m_aBank = new TestBank();
+        private FinTSBankServer m_aServer => m_aBank.Server;
 
         public void Dispose()
         {
-            m_aServer.Stop();
-            File.Delete(m_sDataFile);
+            m_aBank.Dispose();
         }
 
-        /// <summary>The user at the credential form: types the PIN, and reads TANs off a TAN generator.</summary>
-        private sealed class User : IFinCredentialForm
-        {
-            public string Pin = "12345";
-            public string TanSecret = "s3cret";
-            public int PinRequests, TanRequests;
-
-            public bool GetCredential(object aOwnerWindow, FinContact aContact, FinCredential aCredential)
-            {
-                if (aCredential.SecretLabel == "PIN:")
-                {
-                    PinRequests++;
-                    aCredential.SecretValue = Pin;
-                    return true;
-                }
-                if (aCredential.SecretLabel == "TAN:")
-                {
-                    TanRequests++;
-                    aCredential.SecretValue = TanGenerator.Compute(TanSecret, TanGenerator.FindStartCode(aCredential.Prompt));
-                    return true;
-                }
-                return false;
-            }
-
-            public FinAuthenticateResult AuthenticateSecure(object aOwnerWindow, FinContact aContact, string sHeading, string sPrompt)
-            {
-                return FinAuthenticateResult.AuthenticateSecureNotSupported;
-            }
-        }
-
-        private sealed class Docket : IFinDocket
-        {
-            public readonly List<string> Lines = new List<string>();
-            public void Append(FinDocketIcon nIcon, string sText) { Lines.Add(nIcon + ": " + sText); }
-            public void TraceAppend(string sText) { }
-            public void TraceAppendLine(string sText) { }
-        }
-
-        private FinContact NewContact(bool fHttp = false)
-        {
-            var aContact = new FinContact { ContactName = "Testbank", BankCode = BankCode, UserID = "kunde1", NoAutoUpdateAccessData = true };
-            if (fHttp)
-                aContact.SetCommService(FinCommService.Https, "http://127.0.0.1:" + m_aServer.Port + "/", null);
-            else
-                aContact.SetCommService(FinCommService.TcpIp, "127.0.0.1:" + m_aServer.Port, null);
-            return aContact;
-        }
+        private FinContact NewContact(bool fHttp = false) => m_aBank.NewContact(fHttp);
 
         [Fact]
         public void SyncContactGetsSystemIdParametersTanProcedureAndSepaAccounts()
         {
-            var aUser = new User();
+            var aUser = new TestBank.User();
             var aContact = NewContact();
-            var aBanking = new FinOnlineBanking(new Docket(), aUser, null, null);
+            var aBanking = new FinOnlineBanking(new TestBank.Docket(), aUser, null, null);
 
             Assert.Equal(FinOnlineBankingResult.Success, aBanking.SyncContact(aContact));
 
@@ -104,7 +35,7 @@ namespace Vallalia.Tests.FinTS
             Assert.False(string.IsNullOrEmpty(aContact.CustSysID));
             Assert.Equal(942, aContact.SecurityFunction);
             Assert.Equal(1, aContact.UPD.Count);
-            Assert.Equal(IbanGiro, aContact.UPD[0].Acct.IBAN);
+            Assert.Equal(TestBank.IbanGiro, aContact.UPD[0].Acct.IBAN);
             Assert.Equal("BYLADEM1001", aContact.UPD[0].Acct.BIC);
             Assert.Equal(1, aUser.PinRequests);
             Assert.Null(aBanking.Dialog);
@@ -113,9 +44,9 @@ namespace Vallalia.Tests.FinTS
         [Fact]
         public void WrongPinIsRefusedAndNotKept()
         {
-            var aUser = new User { Pin = "99999" };
+            var aUser = new TestBank.User { Pin = "99999" };
             var aContact = NewContact();
-            var aDocket = new Docket();
+            var aDocket = new TestBank.Docket();
             var aBanking = new FinOnlineBanking(aDocket, aUser, null, null);
 
             Assert.Equal(FinOnlineBankingResult.Failed, aBanking.SyncContact(aContact));
@@ -133,9 +64,9 @@ namespace Vallalia.Tests.FinTS
         [Fact]
         public void AccountStatementIsFetchedAsMt940()
         {
-            var aUser = new User();
+            var aUser = new TestBank.User();
             var aContact = NewContact(fHttp: true);
-            var aBanking = new FinOnlineBanking(new Docket(), aUser, null, null);
+            var aBanking = new FinOnlineBanking(new TestBank.Docket(), aUser, null, null);
             Assert.Equal(FinOnlineBankingResult.Success, aBanking.SyncContact(aContact));
 
             Assert.Equal(FinOnlineBankingResult.Success, aBanking.BeginDialog(aContact, null));
@@ -147,9 +78,9 @@ namespace Vallalia.Tests.FinTS
 
             FinAcctStmt aStmt = Assert.Single(aOrder.AcctStmts);
             Assert.Equal(FinAcctStmtFormat.MT940, aStmt.StmtFormat);
-            Assert.Equal(IbanGiro, aStmt.IBAN);
+            Assert.Equal(TestBank.IbanGiro, aStmt.IBAN);
             string sMt940 = aStmt.StmtBuffer.ToString();
-            Assert.Contains(":25:" + BankCode + "/202051", sMt940);
+            Assert.Contains(":25:" + TestBank.BankCode + "/202051", sMt940);
             Assert.Contains(":86:Miete Dezember", sMt940);
             Assert.Contains(":62F:C", sMt940);
             Assert.Contains("EUR2174,50", sMt940);
@@ -158,16 +89,16 @@ namespace Vallalia.Tests.FinTS
         [Fact]
         public void SepaTransferIsReleasedWithTan()
         {
-            var aUser = new User();
+            var aUser = new TestBank.User();
             var aContact = NewContact();
-            var aBanking = new FinOnlineBanking(new Docket(), aUser, null, null);
+            var aBanking = new FinOnlineBanking(new TestBank.Docket(), aUser, null, null);
             Assert.Equal(FinOnlineBankingResult.Success, aBanking.SyncContact(aContact));
             Assert.Equal(FinOnlineBankingResult.Success, aBanking.BeginDialog(aContact, null));
 
             var aBuilder = new FinSepaSingRemittBuilder(aContact);
             Assert.True(aBuilder.IsSupported);
             Assert.True(aBuilder.TanRequired);
-            SepaDocument aDoc = SepaDocument.NewDocument(new StringReader(Pain001("Max Muster", IbanOther, "123.45", "Rechnung 4711")));
+            SepaDocument aDoc = SepaDocument.NewDocument(new StringReader(Pain001("Max Muster", TestBank.IbanOther, "123.45", "Rechnung 4711")));
             FinOrder aOrder = aBuilder.Build(aContact.UPD[0].Acct, aDoc);
 
             Assert.Equal(FinOnlineBankingResult.Success, aBanking.SendOrder(aOrder, aBuilder.TanRequired));
@@ -175,8 +106,8 @@ namespace Vallalia.Tests.FinTS
 
             Assert.True(aOrder.Success);
             Assert.Equal(1, aUser.TanRequests);
-            BankAccount aGiro = m_aServer.Data.Accounts.Find(a => a.IBAN == IbanGiro);
-            BankAccount aOther = m_aServer.Data.Accounts.Find(a => a.IBAN == IbanOther);
+            BankAccount aGiro = m_aServer.Data.Accounts.Find(a => a.IBAN == TestBank.IbanGiro);
+            BankAccount aOther = m_aServer.Data.Accounts.Find(a => a.IBAN == TestBank.IbanOther);
             Assert.Equal(2174.50m - 123.45m, aGiro.Balance);
             Assert.Equal(10.00m + 123.45m, aOther.Balance);
             Assert.Equal("Rechnung 4711", aGiro.Bookings[aGiro.Bookings.Count - 1].Text);
@@ -185,21 +116,21 @@ namespace Vallalia.Tests.FinTS
         [Fact]
         public void TransferWithWrongTanIsNotExecuted()
         {
-            var aUser = new User();
+            var aUser = new TestBank.User();
             var aContact = NewContact();
-            var aBanking = new FinOnlineBanking(new Docket(), aUser, null, null);
+            var aBanking = new FinOnlineBanking(new TestBank.Docket(), aUser, null, null);
             Assert.Equal(FinOnlineBankingResult.Success, aBanking.SyncContact(aContact));
             Assert.Equal(FinOnlineBankingResult.Success, aBanking.BeginDialog(aContact, null));
             var aBuilder = new FinSepaSingRemittBuilder(aContact);
             FinOrder aOrder = aBuilder.Build(aContact.UPD[0].Acct,
-                SepaDocument.NewDocument(new StringReader(Pain001("Max Muster", IbanOther, "50.00", "Test"))));
+                SepaDocument.NewDocument(new StringReader(Pain001("Max Muster", TestBank.IbanOther, "50.00", "Test"))));
             aUser.TanSecret = "not the user's generator";
 
             Assert.Equal(FinOnlineBankingResult.Failed, aBanking.SendOrder(aOrder, true));
             aBanking.TermDialog();
 
             Assert.False(aOrder.Success);
-            Assert.Equal(2174.50m, m_aServer.Data.Accounts.Find(a => a.IBAN == IbanGiro).Balance);
+            Assert.Equal(2174.50m, m_aServer.Data.Accounts.Find(a => a.IBAN == TestBank.IbanGiro).Balance);
         }
 
         private static string Pain001(string sCreditor, string sIban, string sAmount, string sPurpose)
@@ -210,7 +141,7 @@ namespace Vallalia.Tests.FinTS
                 "<InitgPty><Nm>Erika Muster</Nm></InitgPty></GrpHdr>" +
                 "<PmtInf><PmtInfId>P1</PmtInfId><PmtMtd>TRF</PmtMtd><NbOfTxs>1</NbOfTxs><CtrlSum>" + sAmount + "</CtrlSum>" +
                 "<PmtTpInf><SvcLvl><Cd>SEPA</Cd></SvcLvl></PmtTpInf><ReqdExctnDt>1999-01-01</ReqdExctnDt>" +
-                "<Dbtr><Nm>Erika Muster</Nm></Dbtr><DbtrAcct><Id><IBAN>" + IbanGiro + "</IBAN></Id></DbtrAcct>" +
+                "<Dbtr><Nm>Erika Muster</Nm></Dbtr><DbtrAcct><Id><IBAN>" + TestBank.IbanGiro + "</IBAN></Id></DbtrAcct>" +
                 "<DbtrAgt><FinInstnId><BIC>BYLADEM1001</BIC></FinInstnId></DbtrAgt><ChrgBr>SLEV</ChrgBr>" +
                 "<CdtTrfTxInf><PmtId><EndToEndId>E1</EndToEndId></PmtId><Amt><InstdAmt Ccy='EUR'>" + sAmount + "</InstdAmt></Amt>" +
                 "<CdtrAgt><FinInstnId><BIC>BYLADEM1001</BIC></FinInstnId></CdtrAgt><Cdtr><Nm>" + sCreditor + "</Nm></Cdtr>" +
