@@ -137,21 +137,19 @@ namespace Vallalia.Kanzlei
 			}
 		}
 
-		/// <summary>
-		/// Holt den Kontoauszug (MT940) des Kontos und liefert seine Umsätze, deren Buchungsdatum im Zeitraum liegt
-		/// (ohne Grenze, wo keine angegeben ist); null, wenn die Bank keine Auszüge anbietet oder der Auftrag scheitert.
-		/// </summary>
-		internal List<AccountMovement> LoadMovements(ContactAccount account, DateTime? von, DateTime? bis, IFinDocket docket)
+		/// <summary>Auftrag für den Kontoauszug (MT940) des Kontos; null, wenn die Bank keine Auszüge anbietet.</summary>
+		internal static FinAcctStmtOrder CreateStatementOrder(ContactAccount account)
 		{
 			var builder = new FinAcctStmtBuilder(account.Contact);
-			if (!builder.IsSupported)
-			{
-				docket.Append(FinDocketIcon.Error, "Die Bank bietet keine Kontoauszüge an.");
-				return null;
-			}
-			FinAcctStmtOrder order = builder.Build(account.AcctInfo.Acct, FinAcctStmtFormat.MT940, 0, 0, 0, null);
-			if (SendOrders(CreateBanking(docket), account.Contact, order) != FinOnlineBankingResult.Success)
-				return null;
+			return builder.IsSupported ? builder.Build(account.AcctInfo.Acct, FinAcctStmtFormat.MT940, 0, 0, 0, null) : null;
+		}
+
+		/// <summary>
+		/// Die Umsätze der gelieferten Auszüge, deren Buchungsdatum im Zeitraum liegt (ohne Grenze, wo keine
+		/// angegeben ist).
+		/// </summary>
+		internal static List<AccountMovement> ReadMovements(FinAcctStmtOrder order, DateTime? von, DateTime? bis)
+		{
 			var result = new List<AccountMovement>();
 			foreach (FinAcctStmt stmt in order.AcctStmts)
 			{
@@ -169,7 +167,8 @@ namespace Vallalia.Kanzlei
 
 		/// <summary>
 		/// Meldet an, sendet die Aufträge eines Zugangs und meldet wieder ab, wie FinScriptSendOrder der
-		/// FinTS-Bibliothek: eine TAN wird bei PIN/TAN-Zugängen für die Aufträge verlangt, für die die Bank sie fordert.
+		/// FinTS-Bibliothek, aber im Hintergrund-Thread des Abrufs (FinScript zeigt sein Protokoll und wartet im
+		/// UI-Thread): eine TAN wird bei PIN/TAN-Zugängen für die Aufträge verlangt, für die die Bank sie fordert.
 		/// Nach dem ersten gescheiterten Auftrag wird keiner mehr gesendet.
 		/// </summary>
 		internal static FinOnlineBankingResult SendOrders(FinOnlineBanking banking, FinContact contact, params FinOrder[] orders)
@@ -213,29 +212,13 @@ namespace Vallalia.Kanzlei
 			return new FinOnlineBanking(docket, CredentialForm, null, null);
 		}
 
-		/// <summary>Zeigt das Protokoll der FinTS-Bibliothek während eines Bankdialogs.</summary>
-		internal static FinDocketForm ShowDocket(IWin32Window owner, string heading)
-		{
-			var form = new FinDocketForm();
-			form.InitDocket(heading);
-			form.ShowDocket(owner);
-			return form;
-		}
-
-		/// <summary>Schließt das Protokoll nach Erfolg; sonst bleibt es offen, bis der Benutzer es schließt.</summary>
-		internal static void EndDocket(FinDocketForm form, bool success)
-		{
-			if (success)
-				form.Dispose();
-			else
-				form.Finish();
-		}
-
 		private void RefreshBalances()
 		{
 			if (worker.IsBusy)
 				return;
-			docket = ShowDocket(this, "Kontostände abrufen");
+			docket = new FinDocketForm();
+			docket.InitDocket("Kontostände abrufen");
+			docket.ShowDocket(this);
 			saldenButton.Enabled = false;
 			worker.RunWorkerAsync(CreateBalanceOrders(docket));
 		}
@@ -255,7 +238,11 @@ namespace Vallalia.Kanzlei
 				saldenGrid.DataSource = balances;
 				success = balances.Count == args.Orders.Sum(o => o.Value.Count);
 			}
-			EndDocket(docket, success);
+			// Nach Erfolg schließt das Protokoll; sonst bleibt es offen, bis der Benutzer es schließt.
+			if (success)
+				docket.Dispose();
+			else
+				docket.Finish();
 			docket = null;
 		}
 
@@ -267,24 +254,16 @@ namespace Vallalia.Kanzlei
 				MessageBox.Show(this, "Bitte wählen Sie ein Konto aus.", Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
 				return;
 			}
-			FinDocketForm form = ShowDocket(this, "Umsätze abrufen");
-			Cursor = Cursors.WaitCursor;
-			try
+			FinAcctStmtOrder order = CreateStatementOrder(account);
+			if (order == null)
 			{
-				List<AccountMovement> movements = LoadMovements(account, vonPicker.Checked ? vonPicker.Value : (DateTime?)null,
-					bisPicker.Checked ? bisPicker.Value : (DateTime?)null, form);
-				umsatzGrid.DataSource = movements ?? new List<AccountMovement>();
-				EndDocket(form, movements != null);
+				MessageBox.Show(this, "Die Bank bietet keine Kontoauszüge an.", Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
+				return;
 			}
-			catch (Exception ex)
-			{
-				form.Append(FinDocketIcon.Fatal, ex.Message);
-				EndDocket(form, false);
-			}
-			finally
-			{
-				Cursor = Cursors.Default;
-			}
+			FinScriptSendOrder.Execute(this, account.Contact, order, null);
+			umsatzGrid.DataSource = order.Success
+				? ReadMovements(order, vonPicker.Checked ? vonPicker.Value : (DateTime?)null, bisPicker.Checked ? bisPicker.Value : (DateTime?)null)
+				: new List<AccountMovement>();
 		}
 
 		private static DataGridView NewGrid()

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Galvira.FinTS;
 using Galvira.FinTS.Forms;
-using Galvira.FinTS.Online;
 using Galvira.Sepa;
 
 namespace Vallalia.Kanzlei
@@ -41,7 +40,6 @@ namespace Vallalia.Kanzlei
 			StartPosition = FormStartPosition.CenterParent;
 			AutoSize = true;
 			AutoSizeMode = AutoSizeMode.GrowAndShrink;
-			CredentialForm = new FinCredentialForm();
 
 			IEnumerable<ContactAccount> absender = accounts != null
 				? accounts.Where(b => b.RemittAllowed).Select(b => b.Account)
@@ -82,16 +80,12 @@ namespace Vallalia.Kanzlei
 		/// <summary>Das Absenderkonto der gesendeten Überweisung; null, solange nichts gesendet ist.</summary>
 		public ContactAccount Absender { get; private set; }
 
-		/// <summary>Fragt PIN und TAN ab; vorgegeben ist das Formular der FinTS-Bibliothek.</summary>
-		internal IFinCredentialForm CredentialForm { get; set; }
-
 		internal IList<ContactAccount> Absenderkonten { get { return absenderBox.Items.Cast<ContactAccount>().ToList(); } }
 
 		/// <summary>
-		/// Sendet die Überweisungsdaten als Überweisung vom Konto account; bei Erfolg ist <see cref="Absender"/> gesetzt.
-		/// Fehler stehen im Protokoll.
+		/// Die Überweisungsdaten als SEPA-Einzelüberweisung (pain.001) vom Konto account.
 		/// </summary>
-		internal bool Senden(ContactAccount account, IFinDocket docket)
+		internal FinOrder CreateOrder(ContactAccount account)
 		{
 			FinAcct acct = account.AcctInfo.Acct;
 			var payment = new SepaCreditTransferPaymentInformation
@@ -111,13 +105,7 @@ namespace Vallalia.Kanzlei
 			var initiation = new SepaCreditTransferPaymentInitiation { InitiatingPartyName = acct.HolderName };
 			initiation.PaymentInformations.Add(payment);
 			var document = new SepaDocument(new SepaMessageInfo("pain.001.001.03"), initiation);
-
-			FinOrder order = new FinSepaSingRemittBuilder(account.Contact).Build(acct, document);
-			var banking = new FinOnlineBanking(docket, CredentialForm, null, null);
-			if (GiroPadForm.SendOrders(banking, account.Contact, order) != FinOnlineBankingResult.Success || !order.Success)
-				return false;
-			Absender = account;
-			return true;
+			return new FinSepaSingRemittBuilder(account.Contact).Build(acct, document);
 		}
 
 		private void OkButton_Click(object sender, EventArgs e)
@@ -150,19 +138,12 @@ namespace Vallalia.Kanzlei
 				return;
 			}
 
-			FinDocketForm docket = GiroPadForm.ShowDocket(this, "Überweisung senden");
-			bool gesendet = false;
-			try
+			// Die FinTS-Bibliothek meldet an, fragt PIN und TAN ab und zeigt ihr Protokoll.
+			FinOrder order = CreateOrder(account);
+			FinScriptSendOrder.Execute(this, account.Contact, order, null);
+			if (order.Success)
 			{
-				gesendet = Senden(account, docket);
-			}
-			catch (Exception ex)
-			{
-				docket.Append(FinDocketIcon.Fatal, ex.Message);
-			}
-			GiroPadForm.EndDocket(docket, gesendet);
-			if (gesendet)
-			{
+				Absender = account;
 				DialogResult = DialogResult.OK;
 				Close();
 			}
@@ -173,13 +154,6 @@ namespace Vallalia.Kanzlei
 			int row = table.RowCount++;
 			table.Controls.Add(new Label { Text = label, AutoSize = true, Anchor = AnchorStyles.Left }, 0, row);
 			table.Controls.Add(control, 1, row);
-		}
-
-		protected override void Dispose(bool disposing)
-		{
-			if (disposing)
-				(CredentialForm as IDisposable)?.Dispose();
-			base.Dispose(disposing);
 		}
 	}
 }

@@ -17,8 +17,6 @@ namespace Galvira.FinTS.Banks
     {
         private readonly List<FinBanksInfo> m_vBanks = new List<FinBanksInfo>();
 
-        public int Count { get { return m_vBanks.Count; } }
-
         /// <summary>Reads the rows of the stream (UTF-8) in place of those read before.</summary>
         public void Read(Stream aStream)
         {

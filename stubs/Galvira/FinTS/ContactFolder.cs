@@ -21,26 +21,25 @@ namespace Galvira.FinTS
         private readonly List<FinContact> m_vContacts = new List<FinContact>();
 
         /// <param name="sDirectory">the directory of the contact files</param>
-        /// <param name="aParentFolder">the folder this one lies in; null for a folder of its own</param>
+        /// <param name="aParentFolder">the folder this one lies in; null for a folder of its own (not kept: no caller
+        /// hands one in)</param>
         public FinContactFolder(string sDirectory, IFinContactFolder aParentFolder)
         {
             if (string.IsNullOrEmpty(sDirectory))
                 throw new ArgumentNullException("sDirectory");
-            DirectoryName = sDirectory;
-            ParentFolder = aParentFolder;
+            m_sDirectory = sDirectory;
             Refresh();
         }
 
-        public string DirectoryName { get; }
-        public IFinContactFolder ParentFolder { get; }
+        private readonly string m_sDirectory;
 
         /// <summary>Reads the contact files again; contacts read before are replaced by new objects.</summary>
         public void Refresh()
         {
             m_vContacts.Clear();
-            if (!Directory.Exists(DirectoryName))
+            if (!Directory.Exists(m_sDirectory))
                 return;
-            string[] vsFiles = Directory.GetFiles(DirectoryName, "*" + FileExtension);
+            string[] vsFiles = Directory.GetFiles(m_sDirectory, "*" + FileExtension);
             Array.Sort(vsFiles, StringComparer.OrdinalIgnoreCase);
             foreach (string sFile in vsFiles)
             {
@@ -57,7 +56,7 @@ namespace Galvira.FinTS
                 throw new ArgumentNullException("aContact");
             if (string.IsNullOrEmpty(aContact.ContactName))
                 throw new ArgumentException("The contact has no name.", "aContact");
-            Directory.CreateDirectory(DirectoryName);
+            Directory.CreateDirectory(m_sDirectory);
             _Write(aContact, _FileName(aContact.ContactName));
             aContact.ContactFolder = this;
             if (!m_vContacts.Contains(aContact))
@@ -83,7 +82,7 @@ namespace Galvira.FinTS
             var sb = new StringBuilder(sContactName);
             foreach (char c in Path.GetInvalidFileNameChars())
                 sb.Replace(c, '_');
-            return Path.Combine(DirectoryName, sb + FileExtension);
+            return Path.Combine(m_sDirectory, sb + FileExtension);
         }
 
         private static void _Write(FinContact c, string sFileName)

@@ -62,13 +62,15 @@ namespace Vallalia.Tests.FinTS
                 Assert.Equal("EUR", aBalance.Currency);
                 Assert.Equal("Girokonto", aBalance.AcctName);
 
-                List<AccountMovement> vMovements = aPad.LoadMovements(aAccount, new DateTime(2026, 12, 2), null, aDocket);
+                FinAcctStmtOrder aOrder = GiroPadForm.CreateStatementOrder(aAccount);
+                Assert.Equal(FinOnlineBankingResult.Success, GiroPadForm.SendOrders(aPad.CreateBanking(aDocket), aAccount.Contact, aOrder));
+                List<AccountMovement> vMovements = GiroPadForm.ReadMovements(aOrder, new DateTime(2026, 12, 2), null);
                 AccountMovement aMovement = Assert.Single(vMovements);
                 Assert.Equal(new DateTime(2026, 12, 3), aMovement.EntryDate);
                 Assert.Equal(1200.00m, aMovement.DecValue);
                 Assert.Equal("EUR", aMovement.Currency);
                 Assert.Contains("Gehalt", aMovement.SepaPaymtPurpose);
-                Assert.Equal(2, aPad.LoadMovements(aAccount, null, null, aDocket).Count);
+                Assert.Equal(2, GiroPadForm.ReadMovements(aOrder, null, null).Count);
             }
         }
 
@@ -80,11 +82,14 @@ namespace Vallalia.Tests.FinTS
             GiroManager.SaveAccounts(new[] { aAccount });
             var aData = new SepaRemittanceData { PayeeName = "Max Muster", IBAN = TestBank.IbanOther, BIC = "BYLADEM1001", Amount = 123.45m, PaymtPurpose = "Rechnung 4711" };
 
-            using (var aDialog = new SepaRemittanceDialog(null, 0, aData, null, null) { CredentialForm = m_aUser })
+            using (var aDialog = new SepaRemittanceDialog(null, 0, aData, null, null))
             {
                 ContactAccount aSender = Assert.Single(aDialog.Absenderkonten);
-                Assert.True(aDialog.Senden(aSender, new TestBank.Docket()));
-                Assert.Same(aSender, aDialog.Absender);
+                FinOrder aOrder = aDialog.CreateOrder(aSender);
+                // As the library's FinScriptSendOrder sends it from the dialog, with the test's user at the forms.
+                Assert.Equal(FinOnlineBankingResult.Success,
+                    GiroPadForm.SendOrders(new FinOnlineBanking(new TestBank.Docket(), m_aUser, null, null), aSender.Contact, aOrder));
+                Assert.True(aOrder.Success);
             }
 
             Assert.Equal(1, m_aUser.TanRequests);

@@ -81,10 +81,9 @@ namespace Vallalia.Rechnungswesen
         /// </summary>
         public HashSet<long> HasBuchungenLeistungsdatumRechnungseingang(long mandantId, IEnumerable<long> wirtschaftsjahrIds, bool ohneGeloeschte)
         {
-            var result = new HashSet<long>();
             long[] ids = wirtschaftsjahrIds?.Distinct().ToArray() ?? new long[0];
             if (ids.Length == 0)
-                return result;
+                return new HashSet<long>();
             string geloescht = ohneGeloeschte ? " AND b.geloescht = FALSE" : string.Empty;
             string sql = "SELECT DISTINCT b.leistungsdatumwirtschaftsjahrid FROM " + StandardFromList + " b WHERE b.mandantid = @MandantId" + geloescht
                 + " AND b.leistungsdatumwirtschaftsjahrid IN (" + SachkontenManager.Placeholders("l", ids.Length) + ")"
@@ -94,15 +93,7 @@ namespace Vallalia.Rechnungswesen
             values.AddRange(ids.Cast<object>());
             values.Add(mandantId);
             values.AddRange(ids.Cast<object>());
-            using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(Connection, sql, values.ToArray()))
-            {
-                while (reader.Read())
-                {
-                    if (!reader.IsDBNull(0))
-                        result.Add(Convert.ToInt64(reader.GetValue(0)));
-                }
-            }
-            return result;
+            return new HashSet<long>(ReadIds(sql, values.ToArray()));
         }
 
         /// <summary>
@@ -111,10 +102,9 @@ namespace Vallalia.Rechnungswesen
         /// </summary>
         public List<long> HasPeriodenBuchungen(long mandantId, IEnumerable<long> wirtschaftsjahrIds)
         {
-            var result = new List<long>();
             long[] ids = wirtschaftsjahrIds?.Distinct().ToArray();
             if (ids != null && ids.Length == 0)
-                return result;
+                return new List<long>();
             string sql = "SELECT DISTINCT b.wirtschaftsjahrid FROM " + StandardFromList
                 + " b WHERE b.geloescht = FALSE AND b.mandantid = @MandantId AND b.periodendatum IS NOT NULL";
             var values = new List<object> { mandantId };
@@ -123,7 +113,14 @@ namespace Vallalia.Rechnungswesen
                 sql += " AND b.wirtschaftsjahrid IN (" + SachkontenManager.Placeholders("w", ids.Length) + ")";
                 values.AddRange(ids.Cast<object>());
             }
-            using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(Connection, sql, values.ToArray()))
+            return ReadIds(sql, values.ToArray());
+        }
+
+        /// <summary>The not null ids in the first column of the query's rows.</summary>
+        private List<long> ReadIds(string sql, object[] values)
+        {
+            var result = new List<long>();
+            using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(Connection, sql, values))
             {
                 while (reader.Read())
                 {

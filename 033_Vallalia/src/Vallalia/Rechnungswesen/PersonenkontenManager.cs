@@ -276,18 +276,7 @@ namespace Vallalia.Rechnungswesen
         /// </summary>
         public void LoadPersonenkontodatenReferencedKonten<TKonto>(IEnumerable<TKonto> konten) where TKonto : Personenkonto
         {
-            List<Personenkontodaten> daten = konten.SelectMany(k => k.Daten).ToList();
-            Dictionary<long, Sachkonto> geladen = GetManager<SachkontenManager>().LoadSachkonten(
-                daten.SelectMany(d => new[] { d.SammelKontoId, d.KonsoKontoId }).Where(id => id != 0).Distinct());
-            foreach (Personenkontodaten item in daten)
-            {
-                if (geladen.TryGetValue(item.SammelKontoId, out Sachkonto sammelKonto))
-                    item.SetSammelKonto(sammelKonto, false);
-                item.SammelKontoLoaded = true;
-                if (geladen.TryGetValue(item.KonsoKontoId, out Sachkonto konsoKonto))
-                    item.SetKonsoKonto(konsoKonto, false);
-                item.KonsoKontoLoaded = true;
-            }
+            LoadPersonenkontodatenReferencedKonten(konten, null);
         }
 
         /// <summary>
