@@ -26,6 +26,10 @@ namespace Vallalia.Stubs.Portal
         public string UserPerm { get; set; } = "Kunde";
         public string CompanyName { get; set; }
         public bool Multilingual { get; set; }
+        /// <summary>The Belegmaster (batch scan) right, carried in the sign-in answer as "bm".</summary>
+        public bool Belegmaster { get; set; }
+        /// <summary>The document transfer right, carried in the sign-in answer as "dts".</summary>
+        public bool Dts { get; set; }
     }
 
     /// <summary>A file the client uploaded, as the portal stored it.</summary>
@@ -69,6 +73,10 @@ namespace Vallalia.Stubs.Portal
 
         /// <summary>The address of the portal's discovery script, for the batch scan's PortalDiscovery setting.</summary>
         public string DiscoveryAddress => "http://127.0.0.1:" + Port + "/checkPortalUri.php";
+
+        /// <summary>The online services server the sign-in answer names (its port and certificate hash; 0 and null: none).</summary>
+        public int WebservicePort { get; set; }
+        public string WebserviceCertHash { get; set; }
 
         public IList<PortalUpload> Uploads { get { lock (_uploads) return _uploads.ToArray(); } }
 
@@ -167,13 +175,20 @@ namespace Vallalia.Stubs.Portal
             Add(Add(root, "session"), "sessionid", sessionId);
             var company = Add(root, "kanzlei");
             Add(company, "company_name", account.CompanyName ?? account.Portal);
-            Add(company, "bm", "0");
-            Add(company, "dts", "0");
+            Add(company, "bm", account.Belegmaster ? "1" : "0");
+            Add(company, "dts", account.Dts ? "1" : "0");
+            if (WebservicePort > 0)
+            {
+                Add(company, "webserviceport", WebservicePort.ToString());
+                Add(company, "webservice_cert_hash", WebserviceCertHash);
+            }
             var user = Add(root, "user");
             Add(user, "mandant", account.Mandant);
             Add(user, "username", account.FullName ?? account.User);
             Add(user, "userperm", account.UserPerm);
             Add(user, "language", account.Multilingual ? "1" : "0");
+            Add(user, "bm", account.Belegmaster ? "1" : "0");
+            ((XmlElement)Add(user, "dts")).SetAttribute("allow", account.Dts ? "1" : "0");
             return doc.OuterXml;
         }
 

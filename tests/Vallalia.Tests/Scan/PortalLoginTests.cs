@@ -33,12 +33,12 @@ namespace Vallalia.Tests.Scan
 
         public void Dispose() => _portal.Dispose();
 
-        private static List<KeyValuePair<AuthenticationStatusEnum, string>> SignIn(AuthManager manager, string password)
+        private static List<KeyValuePair<AuthenticationStatusEnum, string>> SignIn(AuthManager manager, string password, string user = "mueller")
         {
             var steps = new List<KeyValuePair<AuthenticationStatusEnum, string>>();
             using (var done = new ManualResetEventSlim())
             {
-                manager.AuthenticateMandant("kanzlei1", "mueller", password, (status, message) =>
+                manager.AuthenticateMandant("kanzlei1", user, password, (status, message) =>
                 {
                     lock (steps) steps.Add(new KeyValuePair<AuthenticationStatusEnum, string>(status, message));
                     if (status == AuthenticationStatusEnum.FinishLogin || status == AuthenticationStatusEnum.FinishError)
@@ -52,16 +52,45 @@ namespace Vallalia.Tests.Scan
         [Fact]
         public void LoginFillsTheClientsDataAndOpensASession()
         {
+            _portal.WebservicePort = 4443;
+            _portal.WebserviceCertHash = "AB12";
             var manager = new AuthManager();
             var steps = SignIn(manager, "geheim");
 
             Assert.Equal(AuthenticationStatusEnum.FinishLogin, steps[steps.Count - 1].Key);
             var auth = manager.AuthenticationData;
             Assert.True(auth.IsLogin);
+            // the online server the apps are started against
+            Assert.Equal(4443, auth.Webserviceport);
+            Assert.Equal("AB12", auth.WebserviceCertHash);
             Assert.Equal("10042", auth.Mandantnummer);
             Assert.Equal("Erika Müller", auth.FullName);
             Assert.False(auth.Sachbearbeiter);
             Assert.True(AuthManager.IsAuthenticated(auth));
+        }
+
+        [Fact]
+        public void ClerkWindowKeepsTheDtsAndBelegmasterTabsOfTheAccountsRights()
+        {
+            _portal.AddAccount(new PortalAccount { Portal = "kanzlei1", User = "schmidt", Password = "geheim", Mandant = "0", UserPerm = "Mitarbeiter", FullName = "Hans Schmidt", Belegmaster = true, Dts = true });
+            _portal.AddAccount(new PortalAccount { Portal = "kanzlei1", User = "meier", Password = "geheim", Mandant = "0", UserPerm = "Mitarbeiter", FullName = "Jo Meier" });
+            string[] Tabs(string user)
+            {
+                var manager = new AuthManager();
+                Assert.Equal(AuthenticationStatusEnum.FinishLogin, SignIn(manager, "geheim", user).Last().Key);
+                Assert.True(manager.AuthenticationData.Sachbearbeiter);
+                using (var form = new Vallalia.Kanzlei.Scan.frm_ScanAndSave(manager.AuthenticationData))
+                    return FindTabControl(form).TabPages.Cast<System.Windows.Forms.TabPage>().Select(p => p.Text).ToArray();
+            }
+
+            Assert.Equal(new[] { "DTS", "Belegmaster" }, Tabs("schmidt").Take(2));
+            Assert.Empty(Tabs("meier").Intersect(new[] { "DTS", "Belegmaster" }));
+        }
+
+        private static System.Windows.Forms.TabControl FindTabControl(System.Windows.Forms.Control control)
+        {
+            if (control is System.Windows.Forms.TabControl tabs) return tabs;
+            return control.Controls.Cast<System.Windows.Forms.Control>().Select(FindTabControl).FirstOrDefault(t => t != null);
         }
 
         [Fact]

@@ -1,0 +1,111 @@
+// Starts the stand-ins of the outside servers for a run by hand: the scan portal (stubs/Portal), the online services
+// (stubs/OnlineServer) and the FinTS bank (stubs/BankServer), each on 127.0.0.1 on a free port, with their accounts
+// and data from files made for the run. It prints their addresses and what each program is pointed at them with, and
+// runs until it is ended.
+//   Vallalia.StandIns.exe [portal=<accounts file>] [uploads=<folder>] [online=<accounts file> pg=<connection string>] [bank=<bank file>]
+// Portal accounts file, a line each, tab-separated (rights: the words bm and dts):
+//   <portal>  <user>  <password>  <mandant>  <role>  <full name>  [<rights>]
+// Online accounts file, a line each, tab-separated (the clients sign in as "<berater>\<user>"):
+//   account  <berater>  <user>  <password>
+//   mandant  <id>  <number>  <name>
+// Bank file: the XML that BankServer.BankData.Load reads. Lines starting with # are comments.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using BankServer;
+using Vallalia.Stubs.Portal;
+
+namespace Vallalia.Stubs.StandIns
+{
+    internal static class Program
+    {
+        private static int Main(string[] args)
+        {
+            var options = args.Select(a => a.Split(new[] { '=' }, 2)).Where(a => a.Length == 2)
+                              .ToDictionary(a => a[0].ToLowerInvariant(), a => a[1]);
+            if (options.Count == 0 || options.Count != args.Length || (options.ContainsKey("online") && !options.ContainsKey("pg")))
+            {
+                Console.Error.WriteLine("Vallalia.StandIns.exe [portal=<accounts file>] [uploads=<folder>] [online=<accounts file> pg=<connection string>] [bank=<bank file>]");
+                return 2;
+            }
+
+            var servers = new List<IDisposable>();
+            PortalServer portal = null;
+            if (options.TryGetValue("portal", out var portalFile))
+            {
+                portal = new PortalServer(options.TryGetValue("uploads", out var uploads) ? uploads : Path.Combine(Path.GetTempPath(), "vallalia-portal-uploads"));
+                servers.Add(portal);
+                foreach (var f in Lines(portalFile))
+                    portal.AddAccount(new PortalAccount
+                    {
+                        Portal = f[0], User = f[1], Password = f[2], Mandant = f[3], UserPerm = f[4], FullName = f[5],
+                        Belegmaster = f.Length > 6 && f[6].Contains("bm"), Dts = f.Length > 6 && f[6].Contains("dts")
+                    });
+                Console.WriteLine("Portal: http://127.0.0.1:" + portal.Port);
+                Console.WriteLine("  001 ASPClient, user setting PortalServer: " + portal.ScriptAddress);
+                Console.WriteLine("  005 Vallalia.Stapelscan, appSetting PortalDiscovery: " + portal.DiscoveryAddress);
+            }
+
+            if (options.TryGetValue("online", out var onlineFile))
+            {
+                var certificate = OnlineServer.OnlineServer.CreateCertificate("127.0.0.1");
+                var online = new OnlineServer.OnlineServer(certificate, options["pg"]);
+                var accounts = new List<string[]>();
+                foreach (var f in Lines(onlineFile))
+                {
+                    if (f[0] == "account")
+                    {
+                        online.AddAccount(int.Parse(f[1]), f[2], f[3]);
+                        accounts.Add(f);
+                    }
+                    else if (f[0] == "mandant")
+                        online.AddMandant(long.Parse(f[1]), long.Parse(f[2]), f[3]);
+                    else
+                        throw new InvalidDataException(onlineFile + ": " + f[0]);
+                }
+                online.Start();
+                servers.Add(online);
+                if (portal != null)
+                {
+                    // The portal's sign-in answer names the online server to the scan client, which hands it to the programs it starts.
+                    portal.WebservicePort = online.Port;
+                    portal.WebserviceCertHash = certificate.Thumbprint;
+                }
+                Console.WriteLine("Online services: https://127.0.0.1:" + online.Port + " (certificate hash " + certificate.Thumbprint + ")");
+                foreach (var f in accounts)
+                    Console.WriteLine("  068/108 sign-in environment of " + f[1] + "\\" + f[2] + ": hmdasphost=127.0.0.1 hmdasphostport=" + online.Port
+                                      + " hmdaspcerthash=" + certificate.Thumbprint + " hmdaspberater=" + f[1] + " hmdaspuser=" + f[2] + " hmdasppass=" + f[3]);
+            }
+
+            if (options.TryGetValue("bank", out var bankFile))
+            {
+                var bank = new FinTSBankServer(BankData.Load(bankFile));
+                bank.Start(0);
+                servers.Add(bank);
+                Console.WriteLine("Bank " + bank.Data.BankCode + ": 127.0.0.1:" + bank.Port + " (FinTS over TCP; over HTTP http://127.0.0.1:" + bank.Port + "/)");
+                foreach (var user in bank.Data.Users)
+                    Console.WriteLine("  004 pad, contact file in " + Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "vallalia", "FinTS")
+                                      + ": <FinContact><ContactName>" + bank.Data.BankName + "</ContactName><BankCode>" + bank.Data.BankCode + "</BankCode><UserID>" + user.UserID
+                                      + "</UserID><CommService>2</CommService><CommAddress>127.0.0.1:" + bank.Port + "</CommAddress></FinContact>");
+            }
+
+            Console.WriteLine("Running; end with Ctrl+C.");
+            using (var end = new ManualResetEvent(false))
+            {
+                Console.CancelKeyPress += (s, e) => { e.Cancel = true; end.Set(); };
+                end.WaitOne();
+            }
+            foreach (var server in servers)
+                server.Dispose();
+            return 0;
+        }
+
+        /// <summary>The tab-separated fields of the file's lines, blank lines and comments left out.</summary>
+        private static IEnumerable<string[]> Lines(string file)
+        {
+            return File.ReadAllLines(file).Where(l => l.Trim().Length > 0 && !l.TrimStart().StartsWith("#")).Select(l => l.Split('\t'));
+        }
+    }
+}
