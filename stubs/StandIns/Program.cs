@@ -31,12 +31,10 @@ namespace Vallalia.Stubs.StandIns
                 return 2;
             }
 
-            var servers = new List<IDisposable>();
             PortalServer portal = null;
             if (options.TryGetValue("portal", out var portalFile))
             {
                 portal = new PortalServer(options.TryGetValue("uploads", out var uploads) ? uploads : Path.Combine(Path.GetTempPath(), "vallalia-portal-uploads"));
-                servers.Add(portal);
                 foreach (var f in Lines(portalFile))
                     portal.AddAccount(new PortalAccount
                     {
@@ -66,7 +64,6 @@ namespace Vallalia.Stubs.StandIns
                         throw new InvalidDataException(onlineFile + ": " + f[0]);
                 }
                 online.Start();
-                servers.Add(online);
                 if (portal != null)
                 {
                     // The portal's sign-in answer names the online server to the scan client, which hands it to the programs it starts.
@@ -83,7 +80,6 @@ namespace Vallalia.Stubs.StandIns
             {
                 var bank = new FinTSBankServer(BankData.Load(bankFile));
                 bank.Start(0);
-                servers.Add(bank);
                 Console.WriteLine("Bank " + bank.Data.BankCode + ": 127.0.0.1:" + bank.Port + " (FinTS over TCP; over HTTP http://127.0.0.1:" + bank.Port + "/)");
                 foreach (var user in bank.Data.Users)
                     Console.WriteLine("  004 pad, contact file in " + Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "vallalia", "FinTS")
@@ -92,13 +88,7 @@ namespace Vallalia.Stubs.StandIns
             }
 
             Console.WriteLine("Running; end with Ctrl+C.");
-            using (var end = new ManualResetEvent(false))
-            {
-                Console.CancelKeyPress += (s, e) => { e.Cancel = true; end.Set(); };
-                end.WaitOne();
-            }
-            foreach (var server in servers)
-                server.Dispose();
+            Thread.Sleep(Timeout.Infinite);
             return 0;
         }
 
