@@ -128,7 +128,14 @@ namespace Vallalia.Security
 		/// </summary>
 		public static PrivilegeKey BuildKey(PrivilegeId privilege, long firmaId, long objectId, int bereich)
 		{
-			return BuildKey(GetKnownPrivilege(privilege), firmaId, objectId, bereich);
+			Privilege known = GetKnownPrivilege(privilege);
+			if (known != null)
+				return BuildKey(known, firmaId, objectId, bereich);
+			// The portal privileges that the built-in groups disable (ASP and web users) have no Privilege object: their key
+			// keeps what is given.
+			if (objectId != 0)
+				return new PrivilegeKey(objectId, privilege);
+			return bereich != 0 ? new PrivilegeKey(privilege, firmaId, bereich) : new PrivilegeKey(privilege, firmaId);
 		}
 
 		/// <summary>

@@ -344,7 +344,7 @@ namespace Vallalia.Security
 		ASPGruppenRechteZuweisen = 2000,
 		ASPUserAnzeigen = 2001,
 		AccessMandant = 2002,
-		AdministrationErlaubt = 2003,
+		AdministrationErlaubt = Admin, // the administrative privilege (GeneralPrivilege.Admin) under the name 033 UserGroup's built-in groups set
 		Administrator = 2004,
 		Anmelden = 2005,
 		AnsprechpartnerAnzeigen = 2006,

@@ -307,12 +307,20 @@ namespace Vallalia.Data
 
         #region Speichern
 
+        /// <summary>Die kleinste Id, die <see cref="InsertNew"/> vergibt; kleinere gehören vordefinierten Objekten.</summary>
+        protected virtual long FirstId
+        {
+            get { return 1; }
+        }
+
         /// <summary>Speichert ein neues Objekt und setzt seine Id.</summary>
         public void InsertNew(T obj)
         {
             if (obj == null)
                 throw new ArgumentNullException(nameof(obj));
             EnsureTable(obj.GetType());
+            if (obj.Id == 0 && FirstId > 1)
+                obj.Id = Math.Max(FirstId, VallaliaDataConnector.ExecuteScalarLong(Connection, "SELECT COALESCE(MAX(id), 0) + 1 FROM " + TableName));
             obj.Stamp(Environment.UserName, DateTime.Now);
             var columns = GetColumns(obj.GetType()).Where(p => p.Name != "Id" || obj.Id != 0).ToList();
             string sql = "INSERT INTO " + TableName + " (" + string.Join(", ", columns.Select(p => Quote(p.Name))) + ") VALUES ("

@@ -16,6 +16,12 @@ namespace Vallalia.Security
         {
         }
 
+        /// <summary>Eigene Gruppen erhalten Ids nach denen der vordefinierten Gruppen (1 bis 4, <see cref="BuiltInGroupId"/>).</summary>
+        protected override long FirstId
+        {
+            get { return (long)BuiltInGroupId.WebUser + 1; }
+        }
+
         /// <summary>
         /// Lädt alle Benutzergruppen und die angeforderten Benutzerarten; jeder Benutzer wird den Gruppen
         /// zugeordnet, die seine Id führen.
