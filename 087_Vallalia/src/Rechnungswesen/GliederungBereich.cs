@@ -31,10 +31,6 @@ namespace Vallalia
         BilanzAktiva,
         BilanzJahresergebnis,
         BilanzPassiva,
-        Bilanzaktiva,
-        Bilanzaufwand,
-        Bilanzertrag,
-        Bilanzpassiva,
         EUERTransferUndSonderbilanzgewinn,
         Eigenkapital,
         Ek,
@@ -110,6 +106,11 @@ namespace Vallalia
         Zwischenergebnis,
         gewinnErmittlungVor_48AStG,
         gewinnUndVerlust,
-        gewinnUndVerlust_ohneErgebnisVorSteuern
+        gewinnUndVerlust_ohneErgebnisVorSteuern,
+        // the areas under the names 032 Auswertung2.BilanzAuswertungManager reads: the ones GliederungPosition.Bereich gives
+        Bilanzaktiva = Aktiva,
+        Bilanzaufwand = Aufwand,
+        Bilanzertrag = Ertrag,
+        Bilanzpassiva = Passiva
     }
 }
