@@ -9,6 +9,7 @@ using System.Drawing;
 using System.Drawing.Design;
 using System.Drawing.Printing;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Windows.Forms.Design;
@@ -2000,8 +2001,7 @@ namespace Vallalia.Rechnungswesen
 			if (installedPrinters == null)
 			{
 				// Liste der installierten Drucker erzeugen
-				string[] printers = new string[PrinterSettings.InstalledPrinters.Count];
-				PrinterSettings.InstalledPrinters.CopyTo(printers, 0);
+				string[] printers = PrinterSettings.InstalledPrinters.Cast<string>().ToArray();
 				installedPrinters = new List<string>(printers).AsReadOnly();
 			}
 			return installedPrinters;

@@ -866,8 +866,7 @@ namespace Vallalia.Rechnungswesen
           {
           // Copies the names into a fresh list, so the returned read-only view does not depend on
           // later changes to InstalledPrinters.
-          string[] printers = new string[PrinterSettings.InstalledPrinters.Count];
-          PrinterSettings.InstalledPrinters.CopyTo(printers, 0);
+          string[] printers = PrinterSettings.InstalledPrinters.Cast<string>().ToArray();
           installedPrinters = new List<string>(printers).AsReadOnly();
           } // if
         return installedPrinters;
