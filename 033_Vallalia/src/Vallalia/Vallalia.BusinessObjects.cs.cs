@@ -381,7 +381,8 @@ namespace Vallalia {
         Mitte = 9, // guess: appended for 015 Abschreibung.16.cs
         MonatsGenauerVerteilungszeitraum = 10, // guess: appended for 015 Abschreibung.13.cs
         PERIODENGERECHT = 11, // guess: appended for 015 Abschreibung_GenerateZeileSb.cs
-        TaggenauePerAnschaffung = 12, // guess: appended for 015 DegressivLinear.cs
+        [global::System.ComponentModel.BrowsableAttribute(false)]
+        TaggenauePerAnschaffung = Zeitanteilig, // the pro-rata first year under the name 015 DegressivLinear.cs reads
         VoellePeriode = 13, // guess: appended for 015 Abschreibung.4.cs
         Voll = 14, // guess: appended for 015 AfaWgKonto.cs
         ZeitanteiligHalbjarigSchlussbet = 15, // guess: appended for 015 ImportWirtschaftsgut.cs
@@ -422,14 +423,18 @@ namespace Vallalia {
         DESSAU = 8, // guess: appended for 015 AfaBuchungHbCollection.cs
         EigenReserved = 9, // guess: appended for 015 Abschreibung.5.cs
         Eigene_Erinnerung = 10, // guess: appended for 015 AfaBuchungSbCollection.cs
-        EigenerWert = 11, // guess: appended for 015 AfaAbschreibungsZeileEStG.cs
-        Einheitswert = 12, // guess: appended for 015 AfaAbschreibungsZeileEStG.cs, Degressiv.cs
+        [global::System.ComponentModel.BrowsableAttribute(false)]
+        EigenerWert = Manuell, // the hand-entered residual value under the name 015 AfaAbschreibungsZeileEStG.cs reads
+        [global::System.ComponentModel.BrowsableAttribute(false)]
+        Einheitswert = man1Eur, // the 1-EUR memo value under the name 015 Degressiv.cs and AfaAbschreibungsZeileEStG.cs read
         Erinnerung = 13, // guess: appended for 015 Abschreibung.24.cs, AfaWirtschaftsgutManager.cs
         Erinnerungswert2 = 14, // guess: appended for 015 UebernahmeAfaWirtschaftsgut.cs
         ErinnerungswertAutomatischEin = 15, // guess: appended for 015 AfaWirtschaftsgut.3.cs
-        EuroMinus = 16, // guess: appended for 015 DegressivLinear.cs
+        [global::System.ComponentModel.BrowsableAttribute(false)]
+        EuroMinus = man1Eur, // the 1-EUR memo value under the name 015 DegressivLinear.cs reads
         EuroWert = 17, // guess: appended for 015 AfaWirtschaftsgut.5.cs
-        Fortfuehrung = 18, // guess: appended for 015 DegressivLinear.cs
+        [global::System.ComponentModel.BrowsableAttribute(false)]
+        Fortfuehrung = Manuell, // the hand-entered residual value under the name 015 DegressivLinear.cs reads
         Gewoehnlich = 19, // guess: appended for 015 Abschreibung.20.cs
         HandRbwHB = 20, // guess: appended for 015 Abschreibung.24.cs
         InStammdatenErfasst = 21, // guess: appended for 015 AfaWirtschaftsgut.13.cs
@@ -446,7 +451,8 @@ namespace Vallalia {
         NullBuchtAus = 31, // guess: appended for 015 Abschreibung.24.cs
         OhneErinnerungswert = 32, // guess: appended for 015 Abschreibung.2.cs
         PROGRAMM = 33, // guess: appended for 015 AfaBuchungHbCollection.cs
-        Reinvermoegen = 34, // guess: appended for 015 AfaInventarkarte.cs
+        [global::System.ComponentModel.BrowsableAttribute(false)]
+        Reinvermoegen = man1Eur, // the 1-EUR memo value under the name 015 AfaInventarkarte.cs reads
         Restbuchwert = 35, // guess: appended for 015 AfaWirtschaftsgut.5.cs
         WennVollstaendigAbgewertet = 36, // guess: appended for 015 AbschreibungHB.cs
         ohne = 37, // guess: appended for 015 UebernahmeAfaWirtschaftsgut.cs
