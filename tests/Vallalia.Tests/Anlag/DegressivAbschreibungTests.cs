@@ -6,8 +6,9 @@ using Xunit;
 namespace Vallalia.Tests.Anlag
 {
     /// <summary>
-    /// Declining-balance depreciation (HGB) through 015's Degressiv: the straight-line rate times the factor, capped,
-    /// on the cost in the year of acquisition, pro rata by months.
+    /// Declining-balance depreciation (HGB) through 015's Degressiv and DegressivLinear (as AbschreibungHB calls them): the
+    /// straight-line rate times the factor, capped, on the cost in the year of acquisition, pro rata by months; the last
+    /// year keeps the memo value.
     /// </summary>
     public class DegressivAbschreibungTests
     {
@@ -32,6 +33,49 @@ namespace Vallalia.Tests.Anlag
             Assert.Equal(2250m, Degressiv.GetAbschreibung(zugang, afa2024, wg, hgb, new DateTime(2024, 1, 1), new DateTime(2024, 12, 31), anschaffungZr, ref art, ref monate));
             Assert.Equal(9, monate);
             Assert.Equal(ArtenAfa.Normal, art);
+        }
+
+        [Fact]
+        public void TheLastYearOfUsefulLifeKeepsTheMemoValue()
+        {
+            // Bought 1 January 2024 for 1,000, 5 years; 2028 starts with a book value of 316 and 12 months left.
+            var anschaffung = new DateTime(2024, 1, 1);
+            var mandant = new AfaMandant();
+            for (int jahr = 2024; jahr <= 2028; jahr++)
+                mandant.AddAfaZeitraum(new AfaZeitraum((uint)(jahr - 2023), new DateTime(jahr, 1, 1), new DateTime(jahr, 12, 31)), false);
+            var zugang = new AfaBuchung { Id = 1, AfaBuchungsart = AfaWgBuchungsart.Anschaffung, Buchungsdatum = anschaffung, AHK = 1000m, AHKUrspruenglich = 1000m, BuchwertAktuell = 1000m, MonateRestnutzung = 60 };
+            var afa2027 = new AfaBuchung { Id = 2, AfaBuchungsart = AfaWgBuchungsart.Abschreibung, Buchungsdatum = new DateTime(2027, 12, 31), AHK = 1000m, BuchwertAktuell = 316m, RestbuchwertBeginnWj = 316m, AfaKum = 684m, MonateRestnutzung = 12 };
+            var hgb = new AfaBerechnungHGB { ErstesJahr = AfaErstesJahr.Zeitanteilig, Abschreibungsdauer = 60, Folgejahre = ArtenAfa.Degressiv, Satz = 2.5m, DegAfaMaxProzent = 25m };
+            var art = ArtenAfa.Undefiniert;
+            int monate = 0;
+
+            // the asset carries the 1-EUR memo value: 315 are written off and 1 stays; without a memo value all 316 go
+            foreach (var (erinnerungswert, afa) in new[] { (AfaErinnerungswert.man1Eur, 315m), (AfaErinnerungswert.man0Eur, 316m) })
+            {
+                var wg = new AfaWirtschaftsgut { AfaArtHGB = new AfaArt(), AfaMonateHGB = 60, BeginnAbschreibung = anschaffung, ErinnerungswertHGB = erinnerungswert, StammMandant = mandant };
+                wg.RefreshAfaBuchungenHb(new[] { zugang, afa2027 });
+                var afa2028 = new AfaBuchung { AfaBuchungsart = AfaWgBuchungsart.Abschreibung, Buchungsdatum = new DateTime(2028, 12, 31), AHK = 1000m, BuchwertAktuell = 316m, RestbuchwertBeginnWj = 316m, MonateRestnutzung = 12 };
+                Assert.Equal(afa, Degressiv.GetAbschreibung(afa2027, afa2028, wg, hgb, new DateTime(2028, 1, 1), new DateTime(2028, 12, 31), mandant.ZeitraumCollection.GetZeitraumByDate(anschaffung), ref art, ref monate));
+            }
+        }
+
+        [Fact]
+        public void TheSwitchToStraightLineTakesTheAcquisitionYearProRata()
+        {
+            // Bought 5 October 2023 for 50,000, 10 years, declining 20 % with the switch to straight-line: October to December.
+            var anschaffung = new DateTime(2023, 10, 5);
+            var mandant = new AfaMandant();
+            mandant.AddAfaZeitraum(new AfaZeitraum(1, new DateTime(2023, 1, 1), new DateTime(2023, 12, 31)), false);
+            var zugang = new AfaBuchung { Id = 1, AfaBuchungsart = AfaWgBuchungsart.Anschaffung, Buchungsdatum = anschaffung, AHK = 50000m, AHKUrspruenglich = 50000m, BuchwertAktuell = 50000m, MonateRestnutzung = 120 };
+            var wg = new AfaWirtschaftsgut { AfaArtHGB = new AfaArt(), AfaMonateHGB = 120, BeginnAbschreibung = anschaffung, ErinnerungswertHGB = AfaErinnerungswert.man1Eur, StammMandant = mandant };
+            wg.RefreshAfaBuchungenHb(new[] { zugang });
+            var hgb = new AfaBerechnungHGB { ErstesJahr = AfaErstesJahr.Zeitanteilig, Abschreibungsdauer = 120, Folgejahre = ArtenAfa.WechselDegLin, Satz = 2m, DegAfaMaxProzent = 20m };
+            var art = ArtenAfa.Undefiniert;
+            int monate = 0;
+
+            var afa2023 = new AfaBuchung { AfaBuchungsart = AfaWgBuchungsart.Abschreibung, Buchungsdatum = new DateTime(2023, 12, 31), AHK = 50000m, AHKUrspruenglich = 50000m, BuchwertAktuell = 50000m, MonateRestnutzung = 120 };
+            Assert.Equal(2500m, DegressivLinear.GetAbschreibung(zugang, afa2023, wg, hgb, new DateTime(2023, 1, 1), new DateTime(2023, 12, 31), mandant.ZeitraumCollection.GetZeitraumByDate(anschaffung), ref art, ref monate));
+            Assert.Equal(3, monate);
         }
     }
 }

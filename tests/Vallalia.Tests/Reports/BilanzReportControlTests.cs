@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -28,10 +27,8 @@ namespace Vallalia.Tests.Reports
             var gliedSettings = (ReportSettingsBilanz)ReportUtils.CreateSettings(gliedReport, false);
             var umbReport = new ReportBilanz { Id = 2, Bezeichnung = "Umbuchungen", BilanzType = ReportBilanzTypes.Umbuchungsliste };
             var umbSettings = (ReportSettingsBilanz)ReportUtils.CreateSettings(umbReport, false);
-            // no printer chosen, and the printer list laid in empty (see FibuReportControlTests: Mono cannot copy it)
+            // no printer chosen
             gliedSettings.Printer = umbSettings.Printer = string.Empty;
-            typeof(ReportUtils.Printer).GetField("installedPrinters", BindingFlags.Static | BindingFlags.NonPublic)
-                .SetValue(null, new List<string>().AsReadOnly());
 
             using (var form = new Form())
             using (var control = new BilanzReportControl())

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Reflection;
 using System.Windows.Forms;
 using Vallalia.Rechnungswesen;
@@ -28,11 +27,6 @@ namespace Vallalia.Tests.Reports
             var ktoSettings = (ReportSettingsFibu)ReportUtils.CreateSettings(ktoReport, false);
             // no printer chosen (Mono's PrinterSettings cannot tell the duplex ability of an unknown printer)
             erfSettings.Printer = ktoSettings.Printer = string.Empty;
-
-            // Mono's PrinterSettings.InstalledPrinters cannot be copied (CopyTo is not implemented there): the printer
-            // list that the base settings panel reads is laid in empty, as on a machine without printers.
-            typeof(ReportUtils.Printer).GetField("installedPrinters", BindingFlags.Static | BindingFlags.NonPublic)
-                .SetValue(null, new List<string>().AsReadOnly());
 
             using (var form = new Form())
             using (var control = new FibuReportControl())
