@@ -178,11 +178,11 @@ namespace Vallalia.Deployment
             )
         {
             var msgProc = new MsiInstallerService(ctl, svcProcess, msi, logInfo, logWarning, logError);
-            var address = new Uri("net.pipe://localhost/264246E5-7E4F-467E-BE81-47094EDB50D7");
+            var address = ServiceAddress.Map("net.pipe://localhost/264246E5-7E4F-467E-BE81-47094EDB50D7");
             var host = new ServiceHost(msgProc, address);
-            // Transport security on the named pipe is needed for ServiceSecurityContext to carry
-            // the caller's Windows identity used in ResumeSession.
-            var binding = new NetNamedPipeBinding(NetNamedPipeSecurityMode.Transport);
+            // The deployment transport the update client connects through (ServiceAddress); where
+            // it carries no Windows identity, ResumeSession refuses the session.
+            var binding = ServiceAddress.CreateBinding();
             // Long receive and send timeouts keep the channel open through a long install and
             // while the client shows its files-in-use dialog.
             binding.ReceiveTimeout = TimeSpan.FromMinutes(30);

@@ -46,7 +46,7 @@ namespace Vallalia.Deployment
 		/// The first entry must be the host executable; InstallerHost starts and names it by index
 		/// 0.
 		/// </summary>
-		internal static readonly String[] InstallerHostComponents = new String[] { "Vallalia.ASPClient.InstallerHost.exe", "Vallalia.AuthLib.dll", "Vallalia.ASPClient.UpdateLib.dll", "Vallalia.System.dll", "Microsoft.Deployment.WindowsInstaller.dll", "Microsoft.Deployment.Compression.dll", "Microsoft.Deployment.Compression.Cab.dll", "Microsoft.Deployment.WindowsInstaller.Package.dll" };
+		internal static readonly String[] InstallerHostComponents = new String[] { "Vallalia.ASPClient.InstallerHost.exe", "Vallalia.dll", "Vallalia.Stubs.dll" };
 		#endregion
 
 		#region Methods

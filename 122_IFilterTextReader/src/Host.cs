@@ -545,6 +545,10 @@ namespace IFilterTextReader
                 }
                 else
                 {
+                    // A helper that ended without connecting (file not found) leaves the reader
+                    // waiting for it: an empty connection of our own releases it.
+                    if (!pipeServer.IsConnected)
+                        try { using var release = new NamedPipeClientStream(".", pipeName, PipeDirection.Out); release.Connect(0); } catch { }
                     // Join only after a normal exit, so the callback has finished setting the text
                     // before the caller reads it.
                     t1.Join();
@@ -553,7 +557,8 @@ namespace IFilterTextReader
                 // The fixed codes do not overlap with each other: -200 means timeout and -100
                 // means the process could not be started. Together with the helper's own negative
                 // exit codes, any value below zero counts as failure for the callers.
-                return hasTimedOut ? -200 : myProcess.ExitCode;
+                // Unix keeps only the low byte of an exit code, so the helper's -1 arrives as 255.
+                return hasTimedOut ? -200 : Environment.OSVersion.Platform == PlatformID.Unix ? (sbyte)myProcess.ExitCode : myProcess.ExitCode;
             }
             catch (Exception ex)
             {

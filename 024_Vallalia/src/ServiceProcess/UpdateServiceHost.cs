@@ -55,12 +55,12 @@ namespace Vallalia.ServiceProcess
             LogInfo("vallalia.aspclient Updatedienst wird gestartet.");
 
             var instance = new AspUpdateService(this);
-            Uri baseAddress = new Uri(@"net.pipe://localhost/4B62DB6C-F090-4152-AD21-099C2D5C5927");
+            Uri baseAddress = ServiceAddress.Map(@"net.pipe://localhost/4B62DB6C-F090-4152-AD21-099C2D5C5927");
             // Passing an object makes this one instance serve all calls; OnStop reaches it through
             // SingletonInstance.
             svcHost = new ServiceHost(instance, baseAddress);
 
-            var nb = new NetNamedPipeBinding(NetNamedPipeSecurityMode.Transport);
+            var nb = ServiceAddress.CreateBinding();
             svcHost.AddServiceEndpoint(typeof(IAspUpdateService), nb, baseAddress);
             svcHost.Open();
 

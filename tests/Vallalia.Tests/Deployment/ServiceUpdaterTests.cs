@@ -45,8 +45,13 @@ namespace Vallalia.Tests.Deployment
                     service.WaitForExit();
                     pid = service.Id;
                 }
+                // It then hands on to the installer host, whose built files lie in the install folder.
+                var host = BuiltProgram.Find("019_VallaliaDeployment", "Vallalia.ASPClient.InstallerHost.exe");
+                foreach (var name in new[] { "Vallalia.ASPClient.InstallerHost.exe", "Vallalia.dll", "Vallalia.Stubs.dll" })
+                    File.Copy(Path.Combine(Path.GetDirectoryName(host), name), Path.Combine(installDir, name));
                 var stopped = run(pid);
                 Assert.Contains("Neue Dienstkomponenten wurden erfolgreich installiert.", stopped.Output);
+                Assert.Contains("Vallalia.ASPClient.InstallerHost.exe wurde aus dem Parent-Prozess", stopped.Output);
                 Assert.Equal("neu", File.ReadAllText(Path.Combine(installDir, "Vallalia.ASPClient.Update.exe")));
                 Assert.Equal("neu", File.ReadAllText(Path.Combine(installDir, "Vallalia.ASPClient.UpdateLib.dll")));
             }

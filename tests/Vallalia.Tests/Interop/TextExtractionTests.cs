@@ -65,6 +65,44 @@ namespace Vallalia.Tests.Interop
         }
 
         [Fact]
+        public void IndexOfAMissingFileEndsWithFailure()
+        {
+            using (new Helpers())
+                Assert.False(IFilterTextReader.Host.Index("/nonexistent/file.txt", out string _));
+        }
+
+        [Fact]
+        public void IndexOfAFileTheHelpersCannotReadEndsWithTheirError()
+        {
+            var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xyz");
+            File.WriteAllText(file, "kein Filter");
+            using (new Helpers())
+            {
+                Assert.False(IFilterTextReader.Host.Index(file, out string text));
+                Assert.StartsWith("###Error", text);
+            }
+            File.Delete(file);
+        }
+
+        /// <summary>Both built helpers in the program folder, where Host.Index starts them.</summary>
+        private sealed class Helpers : IDisposable
+        {
+            private readonly string[] copies = { "x64FilterReader.exe", "x86FilterReader.exe" };
+
+            internal Helpers()
+            {
+                File.Copy(BuiltProgram.Find("003_x64FilterReader", copies[0]), Path.Combine(AppDomain.CurrentDomain.BaseDirectory, copies[0]), true);
+                File.Copy(BuiltProgram.Find("011_x86FilterReader", copies[1]), Path.Combine(AppDomain.CurrentDomain.BaseDirectory, copies[1]), true);
+            }
+
+            public void Dispose()
+            {
+                foreach (var name in copies)
+                    File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, name));
+            }
+        }
+
+        [Fact]
         public void PdfTextIsReadPageByPage()
         {
             var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".pdf");
