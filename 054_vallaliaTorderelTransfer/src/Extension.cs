@@ -15,6 +15,10 @@ namespace vallalia.TorderelTransfer
             Properties = properties ?? new Dictionary<string, string>();
         }
 
+        public Extension(string dateiname, ExtensionType typ) : this(dateiname, typ, null)
+        {
+        }
+
         public string Dateiname { get; }
         public ExtensionType Typ { get; }
         public Dictionary<string, string> Properties { get; }

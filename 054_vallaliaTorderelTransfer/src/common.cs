@@ -9,6 +9,8 @@ namespace vallalia.TorderelTransfer
 		OhneBelegtyp = 0,
 		Rechnungseingang = 1,
 		Rechnungsausgang = 2,
+		// guess: the type the workflow's booking data export names (108 DataModel.Datevven); its number is not in the first commit
+		CombinedBookingFile = 3,
 	}
 
 	public enum ExtensionType
@@ -18,7 +20,10 @@ namespace vallalia.TorderelTransfer
 		Invoice,
 		CashLedger,
 		AccountsPayableLedger,
-		AccountsReceivableLedger
+		AccountsReceivableLedger,
+		// The kinds the workflow's booking data export names (108 DataModel.Datevven).
+		TorderelBelegdaten,
+		Email
 	}
 
     [global::Vallalia.Common.OsTools.Annotations.PublicAPI]
@@ -26,5 +31,7 @@ namespace vallalia.TorderelTransfer
 	{
         ZuBuchenOhneStrukturierteDaten = 1,
         Festzuschreiben = 2,
+        // guess: the process the workflow's booking data export names (108 DataModel.Datevven); its number is not in the first commit
+        Belegdaten = 3,
 	}
 }

@@ -40,6 +40,13 @@ namespace vallalia.workflow3.ui.Models
             set => Position.ErfassungsText = value;
         }
 
+        /// <summary>
+        /// The entry text of the position (the booking data export, 108 DataModel.Datevven).
+        /// </summary>
+        public string ErfassungsText => Position.ErfassungsText;
+
+        public string GegenkontoNummer => Gegenkonto?.Nummer;
+
         public KontoModel Gegenkonto =>
             Position.GegenkontoId != 0 && _item.SelectedMandant != null && _item.SelectedMandant.Sachkonten.TryGetValue(Position.GegenkontoId, out var konto) ? konto : null;
 

@@ -25,7 +25,7 @@ namespace Vallalia.Workflow.Serialization
       /// Empty or whitespace JSON, and JSON that fails with ArgumentException or
       /// JsonReaderException, all produce the default settings for the tenant instead of an error.
       /// </summary>
-      public static MandantSettingsModel Deserialize(string json, long mandantId, BelegFeldCollection standardFieldSettings = null)
+      public static MandantSettingsModel Deserialize(this string json, long mandantId, BelegFeldCollection standardFieldSettings = null)
       {
          if(string.IsNullOrWhiteSpace(json))
          {

@@ -30,7 +30,7 @@ using vallalia.workflow3.ui.Interfaces;
 using vallalia.workflow3.ui.Models;
 using Vallalia.Common.OsTools.Os;
 using Vallalia.Common.OsTools.Text;
-using Vallalia.Common.OsTools.Zip;
+using Ionic.Zip;
 using Vallalia.Common.OsTools.Diagnostics;
 using Vallalia.Common.Ui.Utils;
 using Vallalia.Common.Ui.Controls;
@@ -107,7 +107,7 @@ namespace vallalia.workflow3online.Models
             this.firmaPrivileges = this.Client.GetFirmaPrivileges(this.CurrentFirma.Id);
             // Search is licensed per client with the third argument 0. Any result other than Ok
             // disables CanExecVallaliaSearch.
-            this.hasSearchLic = this.Client.CheckLicense(WebFeatureId.SearchEngine,
+            this.hasSearchLic = this.Client.CheckLicense(WebFeatureId.Search,
                                                          mandant.Id,
                                                          0) == LicenseCheckResult.Ok;
         }
@@ -169,8 +169,8 @@ namespace vallalia.workflow3online.Models
             }
             switch (user.Type)
             {
-                case AccountType.Benutzer:
-                case AccountType.Admin:
+                case AccountType.Sachbearbeiter:
+                case AccountType.WebUser:
                     return this.Client.LoadMandantPrivileges(user.Type, user.Id, mandantId);
                 default:
                     return WorkflowPrivilege.Empty;
@@ -521,11 +521,11 @@ namespace vallalia.workflow3online.Models
         /// <summary>
         /// The client is required. Cancellation is passed through to the service call.
         /// </summary>
-        protected override (Wirtschaftsjahr wj,
-                            List<Kostenstelle> kostenstellen,
-                            Sachkonten sachkonten,
-                            Dictionary<long, SachkontoSimple> sachkontoSimples, Kreditoren lieferanten,
-                    Debitoren kunden) LoadMandantDetailsCore(Mandant mandant,
+        protected override (Wirtschaftsjahr WirtschaftsJahr,
+                            List<Kostenstelle> Kostenstellen,
+                            Sachkonten Sachkonten,
+                            Dictionary<long, SachkontoSimple> SachkontenSimple, Kreditoren Kreditoren,
+                    Debitoren Debitoren) LoadMandantDetailsCore(Mandant mandant,
                                                              MandantDaten details,
                                                              CancellationToken cancellationToken = default(CancellationToken))
         {
@@ -550,7 +550,7 @@ namespace vallalia.workflow3online.Models
             return false;
         }
 
-        public Vallalia.Common.OsTools.Os.SysInfoLoader GetSysInfoLoader()
+        public Vallalia.Common.SysInfoLoader GetSysInfoLoader()
         {
             return null;
         }
@@ -743,8 +743,8 @@ namespace vallalia.workflow3online.Models
                     repos.ExternBuchen(item.WorkflowObjekt.MandantId,
                                        Buchungsquellen.Workflow,
                                        new[] { buchenArgs },
-                                       commitWirtschaftsjahre: false,
-                                       errors: out Dictionary<ExternBuchungArgs, List<string>> results);
+                                       onlyCheck: false,
+                                       buchenErrors: out Dictionary<ExternBuchungArgs, List<string>> results);
                 if (results.Count == 0)
                 {
                     error = new List<string>();
@@ -879,13 +879,13 @@ namespace vallalia.workflow3online.Models
                                                                                                : item.BelegSteuerschluessel?.Satz ?? 19.00m,
                                                                                            item.WorkflowObjekt.ErfassungsText,
                                                                                            item.WorkflowObjekt.BelegText,
-                                                                                           item.IsPositionField(BelegFeld.GegenkontoId)
+                                                                                           item.IsPositionField(BelegFeld.Gkonto)
                                                                                                ? p.GegenkontoNummer.ToLong()
                                                                                                : item.BelegGegenKonto.Nummer.ToLong(),
-                                                                                           item.IsPositionField(BelegFeld.GegenkontoId)
+                                                                                           item.IsPositionField(BelegFeld.Gkonto)
                                                                                                ? p.Gegenkonto.Bezeichnung
                                                                                                : item.BelegGegenKonto.Bezeichnung,
-                                                                                           item.IsPositionField(BelegFeld.Kostenstelle)
+                                                                                           item.IsPositionField(BelegFeld.Solmerex)
                                                                                                ? p.Kostenstelle?.Nummer
                                                                                                : item.BelegKostenstelle?.Nummer)).
                                                             ToList());
@@ -911,19 +911,19 @@ namespace vallalia.workflow3online.Models
                                                                                            item.IsPositionField(BelegFeld.Steuerschluessel)
                                                                                                ? p.Steuerschluessel?.Satz ?? 19m
                                                                                                : item.BelegSteuerschluessel?.Satz ?? 19.00m,
-                                                                                           item.IsPositionField(BelegFeld.ErfassungsText)
+                                                                                           item.IsPositionField(BelegFeld.Erfassungstext)
                                                                                                ? p.ErfassungsText
                                                                                                : item.WorkflowObjekt.ErfassungsText,
-                                                                                           item.IsPositionField(BelegFeld.ErfassungsText)
+                                                                                           item.IsPositionField(BelegFeld.Erfassungstext)
                                                                                                ? p.BuchungsText
                                                                                                : item.WorkflowObjekt.BelegText,
-                                                                                           item.IsPositionField(BelegFeld.GegenkontoId)
+                                                                                           item.IsPositionField(BelegFeld.Gkonto)
                                                                                                ? p.GegenkontoNummer.ToLong()
                                                                                                : item.BelegGegenKonto.Nummer.ToLong(),
-                                                                                           item.IsPositionField(BelegFeld.GegenkontoId)
+                                                                                           item.IsPositionField(BelegFeld.Gkonto)
                                                                                                ? p.Gegenkonto.Bezeichnung
                                                                                                : item.BelegGegenKonto.Bezeichnung,
-                                                                                           item.IsPositionField(BelegFeld.Kostenstelle)
+                                                                                           item.IsPositionField(BelegFeld.Solmerex)
                                                                                                ? p.Kostenstelle?.Nummer
                                                                                                : item.BelegKostenstelle?.Nummer)).
                                                             ToList());
@@ -933,7 +933,7 @@ namespace vallalia.workflow3online.Models
                 }
 
                 // The sender is cut to 40 characters before it is written into the booking data.
-                XmlWriter.Write(micro, microxml, "vallalia.workflow3", absender.Limit(40));
+                XmlWriter.Write(micro, microxml, "vallalia.workflow3", Vallalia.Workflow.Extensions.Limit(absender, 40));
 
                 microxml.Seek(0L, SeekOrigin.Begin);
                 zip.AddEntry(bezeichner + ".xml", microxml);
