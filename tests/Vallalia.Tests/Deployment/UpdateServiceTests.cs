@@ -10,6 +10,14 @@ namespace Vallalia.Tests.Deployment
 {
     public class UpdateServiceTests
     {
+        /// <summary>The update client's connection as 022's ServiceClient makes it (the first commit has no update client class of its own).</summary>
+        private sealed class UpdateClient : ServiceClient<IAspUpdateService, ProgressCallback>
+        {
+            internal UpdateClient() : base(new ProgressCallback(null), AppInfo.UpdateServiceUri) { }
+
+            internal IAspUpdateService Service => EnsureChannel();
+        }
+
         [Fact]
         public void ClientCallReachesTheServiceStartedByMonoService()
         {
@@ -24,17 +32,14 @@ namespace Vallalia.Tests.Deployment
             {
                 try
                 {
-                    var address = ServiceAddress.Map(AppInfo.UpdateServiceUri);
+                    using var client = new UpdateClient();
                     UpdateSessionInfo session = null;
                     string error = "nicht erreicht";
                     for (var i = 0; i < 60 && session == null; i++)
                     {
                         try
                         {
-                            var factory = new DuplexChannelFactory<IAspUpdateService>(new InstanceContext(new ProgressCallback(null)), ServiceAddress.CreateBinding(), new EndpointAddress(address));
-                            var channel = factory.CreateChannel();
-                            session = channel.StartUpdateSession(Process.GetCurrentProcess().Id, Guid.Empty, out error);
-                            channel.Bye(false);
+                            session = client.Service.StartUpdateSession(Process.GetCurrentProcess().Id, Guid.Empty, out error);
                         }
                         catch (Exception ex) when (ex is EndpointNotFoundException || ex is System.Net.Sockets.SocketException)
                         {
@@ -43,6 +48,7 @@ namespace Vallalia.Tests.Deployment
                     }
                     Assert.Null(error);
                     Assert.Equal(Process.GetCurrentProcess().Id, session.ClientProcessId);
+                    client.Service.Bye(false);
                 }
                 finally
                 {
