@@ -52,6 +52,8 @@ namespace vallalia.workflow3online {
                             if (chooser.ShowDialog() != true) {
                                 return;
                             }
+                            // Die Benutzerliste, die DataModel als Erstes lädt, gilt für die gewählte Firma.
+                            client.CurrentFirma = chooserModel.SelectedFirma;
                             using (var dataModel = new DataModel(client, chooserModel.SelectedMandant, chooserModel.SelectedFirma)) {
                                 var window = new WindowBase { Title = "vallalia.onlineworkflow" };
                                 var mainWindow = new MainWindowControl {
