@@ -38,7 +38,7 @@ namespace Vallalia.Stubs.Portal
         public string StoredPath { get; set; }
     }
 
-    public sealed class PortalServer : IDisposable
+    public sealed partial class PortalServer : IDisposable
     {
         private readonly HttpListener _listener = new HttpListener();
         private readonly Dictionary<string, PortalAccount> _sessions = new Dictionary<string, PortalAccount>();
@@ -110,6 +110,9 @@ namespace Vallalia.Stubs.Portal
         {
             var script = Path.GetFileName(request.Url.AbsolutePath);
             var query = HttpUtility.ParseQueryString(request.Url.Query);
+            var stacks = AnswerStacks(script, query);
+            if (stacks != null)
+                return stacks;
             switch (script)
             {
                 case "anmeldung.php":

@@ -1,5 +1,5 @@
 // Stand-in for the session-host side of wtsapi32.dll's virtual channel functions (WTSVirtualChannelOpen, Query,
-// Read, Write, Close, WTSFreeMemory). The channel is a local socket pair (LocalChannel) whose other end the
+// Read, Write, PurgeInput, Close, WTSFreeMemory). The channel is a local socket pair (LocalChannel) whose other end the
 // RdpClient stand-in serves; reads through the file handle yield one PDU (header + chunk) each, as on a host.
 using System;
 using System.Collections.Generic;
@@ -88,6 +88,17 @@ namespace RemoteDesktop
                 Array.Copy(data, count, rest, 0, rest.Length);
                 lock (pending) pending[channelHandle] = rest;
             }
+            return true;
+        }
+
+        /// <summary>Drops what the client end has sent and the session end has not read yet.</summary>
+        public static bool WTSVirtualChannelPurgeInput(IntPtr channelHandle)
+        {
+            LocalChannel channel = Find(channelHandle);
+            if (channel == null)
+                return false;
+            lock (pending) pending.Remove(channelHandle);
+            while (LocalChannel.ReadPacket(channel.SessionFd, 0) != null) { }
             return true;
         }
 

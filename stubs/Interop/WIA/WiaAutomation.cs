@@ -1,6 +1,6 @@
 // Stands in for the WIA automation COM interop the code imports as Vallalia.Interop.Wia (DeviceManager,
 // DeviceInfo, Device, Item). There is no WIA service and no scanner on this machine: the device manager lists
-// no devices. A Device keeps its property values.
+// one stand-in flatbed scanner (Primary.Wia's Scanner delivers its pages). A Device keeps its property values.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -53,7 +53,20 @@ namespace Vallalia.Interop.Wia
         public string DeviceID { get; }
         public WiaDeviceType Type { get; }
 
-        public Device Connect() => new Device(DeviceID);
+        /// <summary>The connected device with the properties a scanner reports: vendor (3), name (7), document
+        /// handling capabilities (3086) and selection (3088), both "flatbed" (2).</summary>
+        public Device Connect()
+        {
+            var device = new Device(DeviceID);
+            if (DeviceID == DeviceManagerClass.StandInScannerId)
+            {
+                device.Properties["3"] = "Vallalia";
+                device.Properties["7"] = "Flachbett-Scanner";
+                device.Properties["3086"] = 2;
+                device.Properties["3088"] = 2;
+            }
+            return device;
+        }
     }
 
     public class DeviceInfos : IEnumerable
@@ -65,9 +78,16 @@ namespace Vallalia.Interop.Wia
         public IEnumerator GetEnumerator() => Items.ToList().GetEnumerator();
     }
 
-    /// <summary>The WIA device manager: lists the attached devices (none here).</summary>
+    /// <summary>The WIA device manager: lists the attached devices (the stand-in scanner).</summary>
     public class DeviceManagerClass
     {
+        public const string StandInScannerId = "Scanner-0";
+
+        public DeviceManagerClass()
+        {
+            DeviceInfos.Items.Add(new DeviceInfo(StandInScannerId, WiaDeviceType.ScannerDeviceType));
+        }
+
         public DeviceInfos DeviceInfos { get; } = new DeviceInfos();
     }
 }

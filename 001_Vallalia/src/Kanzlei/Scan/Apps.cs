@@ -108,7 +108,7 @@ namespace Vallalia.Kanzlei.Scan
         public void StartStapelscan(IWin32Window owner, string workingDirectory)
         {
             Directory.CreateDirectory(workingDirectory);
-            Track(StartLocal("Vallalia.Stapelscan.exe", string.Format("{0} {1} {2} {3} \"{4}\" {5} {6}", _auth.Kanzlei, _auth.User, _auth.Mandantnummer,
+            Track(StartLocal("Vallalia.Stapelscan.exe", string.Format("{0} {1} {2} {3} \"{4}\" {5} {6}", _auth.Kanzlei, _auth.Mandantnummer, _auth.User,
                 _auth.SessionId, workingDirectory, _auth.ColorScanAllowed, _auth.MaxStackSize)));
         }
 

@@ -70,7 +70,7 @@ namespace Vallalia.Kanzlei.Scan
 
             WebRequest request = WebRequest.Create(
                     string.Format("{0}/{1}?portal={2}&sessID={3}&lang={4}",
-                    "https://www.portal.example/asp.client/1.0.0.9.6",
+                    Portal.Connection.Properties.Settings.Default.PortalServer,
                     "getBMStatus.php",
                     authInfo.Kanzlei,
                     authInfo.SessionId,

@@ -31,7 +31,7 @@ namespace Vallalia.Kanzlei.Scan
             // The lang value follows the thread's UI culture, for example de-DE, so the report
             // uses the interface language.
             var options = string.Format("{0}/{1}?userid={2}&sessID={3}&portal={4}&lang={5}",
-                "https://www.portal.example/asp.client/1.0.0.9.6",
+                Portal.Connection.Properties.Settings.Default.PortalServer,
                 "vallaliaReport.php",
                 System.Web.HttpUtility.UrlEncode(auth.User),
                 auth.SessionId,

@@ -745,7 +745,7 @@ namespace Vallalia.Kanzlei.Scan
         {
             try
             {
-                var url = "https://www.client-portal.example/asp.client/1.0.0.9.6";
+                var url = Portal.Connection.Properties.Settings.Default.PortalServer;
                 var path = string.Format("{0}/alive.php?portal={1}&sessID={2}", url, _auth.Kanzlei, _auth.SessionId);
                 var webfile = WebRequest.Create(path);
                 var sState = string.Empty;

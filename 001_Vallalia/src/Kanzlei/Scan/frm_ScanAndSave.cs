@@ -437,10 +437,11 @@ namespace Vallalia.Kanzlei.Scan
                 var workingDir = Path.Combine(Properties.props.Default.WorkingDirectory, _auth.Mandantnummer);
                 Directory.CreateDirectory(workingDir);
 
-                // Arguments are Kanzlei, User, SessionId and the working folder. The folder is
-                // quoted so paths with spaces stay one argument.
-                _bm = Process.Start("Vallalia.Stapelscan.exe", string.Format("{0} {1} {2} \"{3}\"",
-                    _auth.Kanzlei, _auth.User, _auth.SessionId, workingDir));
+                // The seven arguments the batch scan's start reads: Kanzlei, client number, User,
+                // SessionId, the working folder, colour scan allowed and maximum stack size. The
+                // folder is quoted so paths with spaces stay one argument.
+                _bm = Process.Start("Vallalia.Stapelscan.exe", string.Format("{0} {1} {2} {3} \"{4}\" {5} {6}",
+                    _auth.Kanzlei, _auth.Mandantnummer, _auth.User, _auth.SessionId, workingDir, _auth.ColorScanAllowed, _auth.MaxStackSize));
                 if (_bm != null)
                     _bm.Exited += _bm_Exited;
             }
