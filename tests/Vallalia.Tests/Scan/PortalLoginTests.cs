@@ -33,7 +33,7 @@ namespace Vallalia.Tests.Scan
 
         public void Dispose() => _portal.Dispose();
 
-        private static List<KeyValuePair<AuthenticationStatusEnum, string>> SignIn(AuthManager manager, string password)
+        internal static List<KeyValuePair<AuthenticationStatusEnum, string>> SignIn(AuthManager manager, string password)
         {
             var steps = new List<KeyValuePair<AuthenticationStatusEnum, string>>();
             using (var done = new ManualResetEventSlim())

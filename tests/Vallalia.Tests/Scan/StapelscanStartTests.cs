@@ -74,7 +74,7 @@ namespace Vallalia.Tests.Scan
             return count;
         }
 
-        private static void SetDiscovery(string configFile, string address)
+        internal static void SetDiscovery(string configFile, string address)
         {
             var doc = new XmlDocument();
             doc.Load(configFile);

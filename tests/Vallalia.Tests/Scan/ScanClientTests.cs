@@ -1,0 +1,127 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using Vallalia.Beratung.Tacho;
+using Vallalia.Kanzlei.Scan;
+using Vallalia.Kanzlei.Scan.Portal.Connection;
+using Vallalia.Stubs.Portal;
+using Vallalia.Tests.Deployment;
+using Xunit;
+using PortalSettings = Vallalia.Kanzlei.Scan.Portal.Connection.Properties.Settings;
+
+namespace Vallalia.Tests.Scan
+{
+    /// <summary>
+    /// The scan client behind its sign-in (AuthManager against the portal stand-in), as 001's start opens its windows:
+    /// the client window with its dial, the batch scan started from it, the stack tracking, and a clerk's scan.
+    /// </summary>
+    public class ScanClientTests : IDisposable
+    {
+        private readonly string _root = Path.Combine(Path.GetTempPath(), "vallalia-scanclient-" + Guid.NewGuid().ToString("N"));
+        private readonly PortalServer _portal;
+        private readonly AuthInfo _auth;
+
+        public ScanClientTests()
+        {
+            _portal = new PortalServer(Path.Combine(_root, "portal"));
+            _portal.AddAccount(new PortalAccount { Portal = "kanzlei1", User = "mueller", Password = "geheim", Mandant = "10042", FullName = "Erika Müller" });
+            PortalSettings.Default.PortalServer = _portal.ScriptAddress;
+            var manager = new AuthManager();
+            PortalLoginTests.SignIn(manager, "geheim");
+            _auth = manager.AuthenticationData;
+        }
+
+        public void Dispose()
+        {
+            _portal.Dispose();
+            Directory.Delete(_root, true);
+        }
+
+        [Fact]
+        public void TheClientWindowOpensWithItsDial()
+        {
+            using (var window = new frm_Mandant(_auth))
+                Assert.Single(window.Controls.OfType<TachoControl>());
+        }
+
+        [Fact]
+        public void TheBatchScanStartsForTheSignedInClient()
+        {
+            var exe = BuiltProgram.CopyToTemp(BuiltProgram.Find("005_VallaliaKanzleiScan", "Vallalia.Stapelscan.exe"));
+            StapelscanStartTests.SetDiscovery(exe + ".config", _portal.DiscoveryAddress);
+            Process.Start("chmod", "+x \"" + exe + "\"").WaitForExit();
+            var home = Path.Combine(_root, "home");
+            var saved = new[] { Environment.CurrentDirectory, Environment.GetEnvironmentVariable("PATH"), Environment.GetEnvironmentVariable("HOME") };
+            var apps = new Apps(_auth);
+            try
+            {
+                // Under Mono a program started by its bare name is looked up on the PATH.
+                Environment.CurrentDirectory = Path.GetDirectoryName(exe);
+                Environment.SetEnvironmentVariable("PATH", Path.GetDirectoryName(exe) + ":" + saved[1]);
+                Environment.SetEnvironmentVariable("HOME", home);
+                apps.StartStapelscan(null, Path.Combine(_root, "work", "10042"));
+
+                // The batch scan keeps the settings of its client under the client's number.
+                var settings = Path.Combine(home, ".config", "vallalia", "Stapelscan", "Settings.cfg");
+                var deadline = DateTime.UtcNow.AddSeconds(60);
+                while (DateTime.UtcNow < deadline && !(File.Exists(settings) && File.ReadAllText(settings).Contains("[10042]")))
+                    Thread.Sleep(250);
+                Assert.Contains("[10042]", File.ReadAllText(settings));
+                Assert.True(apps.IsProgramActiv, "the batch scan ended instead of opening its window");
+            }
+            finally
+            {
+                apps.TerminateAll();
+                Environment.CurrentDirectory = saved[0];
+                Environment.SetEnvironmentVariable("PATH", saved[1]);
+                Environment.SetEnvironmentVariable("HOME", saved[2]);
+                Directory.Delete(Path.GetDirectoryName(exe), true);
+            }
+        }
+
+        [Fact]
+        public void TheStackTrackingShowsTheStacksThePortalKeepsForTheClient()
+        {
+            var stack = _portal.AddStack(new PortalStack { Portal = "kanzlei1", Mandant = "10042", Number = 4711 });
+            stack.States.Add(new KeyValuePair<byte, DateTime>(1, DateTime.Now.AddHours(-1)));
+            _portal.AddStack(new PortalStack { Portal = "kanzlei1", Mandant = "10043", Number = 4712 }).States.Add(new KeyValuePair<byte, DateTime>(1, DateTime.Now));
+
+            using (var window = new StapelVerfolgung { AuthInfo = _auth })
+            {
+                window.Show();
+                Application.DoEvents();
+                var grid = (global::C1.Win.C1FlexGrid.C1FlexGrid)window.Controls.Find("bmStatGrid", true).Single();
+                Assert.Equal(2, grid.Rows.Count);
+                Assert.Equal("4711", grid[1, "StapelNr"].ToString());
+            }
+        }
+
+        [Fact]
+        public void AClerksScanTakesThePageFromTheScanner()
+        {
+            Environment.SetEnvironmentVariable("VALLALIA_RDS_CHANNELS", "local");
+            try
+            {
+                using (var owner = new Form())
+                using (var controller = new ScanController(owner))
+                {
+                    var source = ScanController.GetSources(owner, true).Single(s => s.InterfaceType == InterfaceType.WIA && !s.UseCommonDialog);
+                    var pages = new List<Image>();
+                    controller.ImagesScanned += (s, e) => pages.AddRange(e.Images);
+                    controller.Scan(source);
+
+                    Assert.Equal(1754, Assert.Single(pages).Height);
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("VALLALIA_RDS_CHANNELS", null);
+            }
+        }
+    }
+}
