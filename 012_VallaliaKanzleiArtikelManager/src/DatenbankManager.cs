@@ -672,6 +672,8 @@ namespace Vallalia.Kanzlei.ArtikelManager
             else if (((Vallalia.BaseObject)artikel).Changed)
                 artikelManager.UpdateExisting((ArtikelBase)artikel);
             ArtikelBestandManager bestandManager = this.Pool.GetManager<ArtikelBestandManager>();
+            // The stock table is created by its manager's first load, before the statement below reads it.
+            bestandManager.LoadList(new[] { 0L });
             // Firm and article go in as parameters in this order, @firmaid first and @artikelid
             // second. Rows are compared only for this company, so stock of other companies is
             // never removed here.
@@ -687,6 +689,7 @@ namespace Vallalia.Kanzlei.ArtikelManager
             List<ArtikelBestand> neueBestaende = artikel.Bestaende.FindAll((Predicate<ArtikelBestand>)(_b => ((Vallalia.BaseObject)_b).Id == 0L));
             for (int index = neueBestaende.Count - 1; index > -1; --index)
             {
+                neueBestaende[index].Artikel = artikel;
                 bestandManager.InsertNew(neueBestaende[index]);
                 ((Vallalia.BaseObject)neueBestaende[index]).Changed = false;
             }

@@ -203,7 +203,7 @@ namespace Vallalia.Data
             if (connection == null)
                 throw new ArgumentNullException(nameof(connection));
             if (connection is VallaliaDbConnection vc)
-                return SqlFragmentParameters.Bind(vc.CreateCommand(CommandType.Text, parametrizedCommandText, parameters));
+                return OwnConnectionWhileBusy(SqlFragmentParameters.Bind(vc.CreateCommand(CommandType.Text, parametrizedCommandText, parameters)));
 
             if (string.IsNullOrEmpty(parametrizedCommandText))
                 throw new ArgumentException("Kein CommandText angegeben.");
@@ -216,6 +216,29 @@ namespace Vallalia.Data
                     AddParam(cmd, value, serverType);
             }
             return SqlFragmentParameters.Bind(cmd);
+        }
+
+        /// <summary>
+        /// Ein Befehl ohne Transaktion auf einer PostgreSQL-Verbindung, die noch die Zeilen eines anderen Befehls liest, erhält
+        /// eine eigene Verbindung, wie die Anbieter der Installation (OLE DB) sie selbst öffnen; sie wird mit dem Befehl
+        /// geschlossen, liest sie dann noch, mit der Verbindung, für die sie steht.
+        /// </summary>
+        private static DbCommand OwnConnectionWhileBusy(DbCommand cmd)
+        {
+            if (!(cmd.Connection is NpgsqlConnection busy) || cmd.Transaction != null
+                || (busy.FullState & (ConnectionState.Fetching | ConnectionState.Executing)) == 0)
+                return cmd;
+            var own = (NpgsqlConnection)((ICloneable)busy).Clone();
+            own.Open();
+            cmd.Connection = own;
+            cmd.Disposed += (s, e) =>
+            {
+                if ((own.FullState & ConnectionState.Fetching) == 0)
+                    own.Dispose();
+                else
+                    busy.StateChange += (c, a) => { if (a.CurrentState == ConnectionState.Closed) own.Dispose(); };
+            };
+            return cmd;
         }
 
         /// <summary>

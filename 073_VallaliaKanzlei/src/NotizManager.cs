@@ -658,6 +658,7 @@ namespace Vallalia.Kanzlei
 
 		private void AddKommentar(NotizKommentar cmt, object firmaId)
 		{
+			GetManager<NotizCommentBaseManager>().EnsureFunctions();
 			// Empty strings stand in for null text. A LinkedVorgangId of zero or less is sent as
 			// NULL. The server function returns the new Id.
 			cmt.Id = VallaliaDataConnector.ExecuteScalarLong(Connection, @"SELECT createnotizcommentbase(@p_erstelltvonfirmaid::bigint, false, @p_notizid::bigint, @p_typ::integer, @p_kommentar::text, @p_linkedvorgangid::bigint, @p_adresscode::varchar, @p_auftragscode::varchar, @p_id1::integer, @p_id2::integer, @p_replyid::bigint, @p_replytype::integer, @p_plaintext::text)",
@@ -1980,6 +1981,7 @@ namespace Vallalia.Kanzlei
 			notiz.Kommentare.Clear();
 			try
 			{
+				GetManager<NotizCommentBaseManager>().EnsureFunctions();
 				using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(
 					Connection, CommandBehavior.SingleResult,
 					@"SELECT id, erstelltam, user_initialen(erstelltvon), erstelltvonfirmaid, typ, kommentar, linkedvorgangid, adresscode, auftragscode, id1, id2, replyid, replytype FROM notizcommentbase WHERE notizid = @notizid", notiz.Id))

@@ -85,6 +85,11 @@ namespace TXTextControl
 
         public void Save(System.IO.Stream stream, StreamType type)
         {
+            if (PdfText.IsPdf(type))
+            {
+                PdfText.Write(stream, core.Box.SelectedText);
+                return;
+            }
             Save(out string text, type == StreamType.PlainText ? StringStreamType.PlainText : StringStreamType.RichTextFormat);
             var bytes = System.Text.Encoding.UTF8.GetBytes(text);
             stream.Write(bytes, 0, bytes.Length);
@@ -94,6 +99,11 @@ namespace TXTextControl
 
         public void Save(string fileName, StreamType type)
         {
+            if (PdfText.IsPdf(type))
+            {
+                using (var stream = System.IO.File.Create(fileName)) Save(stream, type);
+                return;
+            }
             Save(out string text, type == StreamType.PlainText ? StringStreamType.PlainText : StringStreamType.RichTextFormat);
             System.IO.File.WriteAllText(fileName, text);
         }

@@ -1152,6 +1152,7 @@ namespace C1.Win.C1FlexGrid
                     var rc = new Rectangle(lefts[c], tops[r], Cols[c].WidthDisplay, h);
                     if (ExtendLastCol && c == Cols.Count - 1) rc.Width = Math.Max(rc.Width, ClientSize.Width - rc.Left);
                     if (rc.Left > ClientSize.Width) break;
+                    if (rc.Width <= 0 || rc.Height <= 0) continue;
                     var style = GetCellStyleDisplay(r, c);
                     if (r >= Rows.Fixed && c >= Cols.Fixed && HighLight != HighLightEnum.Never && sel.Contains(r, c) && (HighLight == HighLightEnum.Always || Focused))
                         style = Styles.Highlight;

@@ -24,9 +24,9 @@ namespace C1.C1Zip
     public delegate void ZipProgressEventHandler(object sender, ZipProgressEventArgs e);
 
     /// <summary>Writes zlib data (header, deflate data, Adler-32) to the base stream, through SharpZipLib's deflater. Nothing is
-    /// written before the first data, so the caller may write to the base stream after creating the writer. Flush hands on
-    /// all data written so far in a form the reader can inflate (callers take the bytes before closing the writer);
-    /// closing ends the data and adds the checksum. The base stream stays open.</summary>
+    /// written before the first data, so the caller may write to the base stream after creating the writer. Flush, as
+    /// closing, ends the data and adds the checksum (callers take the bytes after Flush, before closing the writer); nothing
+    /// can be written after it. The base stream stays open.</summary>
     public class C1ZStreamWriter : Stream
     {
         readonly Stream baseStream;
@@ -49,7 +49,7 @@ namespace C1.C1Zip
         public override long Position { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
 
         public override void Write(byte[] buffer, int offset, int count) => deflate.Write(buffer, offset, count);
-        public override void Flush() => deflate.Flush();
+        public override void Flush() => deflate.Finish();
         public override int Read(byte[] buffer, int offset, int count) => throw new NotSupportedException();
         public override long Seek(long offset, SeekOrigin origin) => throw new NotSupportedException();
         public override void SetLength(long value) => throw new NotSupportedException();

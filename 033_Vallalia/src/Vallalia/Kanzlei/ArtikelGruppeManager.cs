@@ -25,5 +25,15 @@ namespace Vallalia.Kanzlei
 			: base(laufwerk, connection)
 		{
 		}
+
+		/// <summary>
+		/// The article manager's SQL marks a main group by hauptgruppeid IS NULL, so an unset parent id is stored as NULL, not 0.
+		/// </summary>
+		protected override object ToDbValue(System.Reflection.PropertyInfo property, object value)
+		{
+			if (property.Name == nameof(ArtikelGruppe.HauptgruppeId) && (long)value == 0)
+				return null;
+			return base.ToDbValue(property, value);
+		}
 	}
 }
