@@ -907,7 +907,6 @@ namespace Vallalia
 		EuEkSt = 13, // guess: appended for 066 OposAusgleichEditViewModel
 		UvaEkSt = 14, // guess: appended for 066 OposAusgleichEditViewModel
 		LeistungsaustauschUmsatzsteuersatz = 15, // guess: appended for 090 ErfassenKassenbuchForm (cash booking with tax key)
-		Eür = Ist, // guess: for 090 TeilbuchungenDialog (EÜR, cash basis, read as Ist-Versteuerung as 090 ErfassenKassenberichtBewegungForm does)
 		MuE = 16, // guess: appended for 095 EditMandantControl (a year type that is not carried forward)
 		MaximalKomplett = 17, // guess: appended for 095 EditMandantControl (listed last in the year grid)
 	}

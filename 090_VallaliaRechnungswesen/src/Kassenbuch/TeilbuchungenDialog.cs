@@ -815,9 +815,9 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
                 int stsNr;
                 string errMsg;
                 // Only for EÜR with accounts, and only if CheckSteuerschluessel resolves a key
-                // without input.
+                // without input. EÜR (cash basis) is read as Ist, as 090 ErfassenKassenberichtBewegungForm does.
                 if (management.Einstellungen.MitKonten && management.Wirtschaftsjahr.Versteuerungsart == 
-                    Vallalia.Versteuerungsart.Eür &&
+                    Vallalia.Versteuerungsart.Ist &&
                     management.CheckSteuerschluessel(null, out stsId, out stsNr, out errMsg))
                 {
                     currentTeilBuchung.SteuerschluesselId = stsId;
