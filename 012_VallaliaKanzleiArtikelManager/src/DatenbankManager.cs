@@ -672,8 +672,6 @@ namespace Vallalia.Kanzlei.ArtikelManager
             else if (((Vallalia.BaseObject)artikel).Changed)
                 artikelManager.UpdateExisting((ArtikelBase)artikel);
             ArtikelBestandManager bestandManager = this.Pool.GetManager<ArtikelBestandManager>();
-            // The stock table is created by its manager's first load, before the statement below reads it.
-            bestandManager.LoadList(new[] { 0L });
             // Firm and article go in as parameters in this order, @firmaid first and @artikelid
             // second. Rows are compared only for this company, so stock of other companies is
             // never removed here.

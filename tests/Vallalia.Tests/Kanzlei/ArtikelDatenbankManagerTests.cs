@@ -1,6 +1,7 @@
 using System;
 using Npgsql;
 using Vallalia.Data;
+using Vallalia.Kanzlei;
 using Vallalia.Kanzlei.ArtikelManager;
 using Xunit;
 
@@ -44,6 +45,41 @@ namespace Vallalia.Tests.Kanzlei
                 bestaende.RemoveExisting(geloescht);
 
                 Assert.Equal(6, new DatenbankManager(pool).GetVerfuegbarenBestand(7));
+            }
+        }
+
+        [Fact]
+        public void ArticlesWithStockAreSavedAndListedAgain()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            var server = new NpgsqlConnectionStringBuilder(adminConnectionString);
+            using (var con = new VallaliaDbConnection(server.Host, server.Port, server.Username, server.Password ?? string.Empty, database))
+            using (var pool = new ManagerPool("W:", con))
+            {
+                // the tables the manager's own SQL reads, created through their table managers
+                pool.GetManager<ArtikelBestandManager>().LoadList(new long[0]);
+                pool.GetManager<ArtikelAnlageManager>().LoadList(new long[0]);
+                pool.GetManager<ArtikelVerkaufspreiseManager>().LoadList(new long[0]);
+                pool.GetManager<ArtikelPersonVerkaufspreisManager>().LoadList(new long[0]);
+                pool.GetManager<DrariRia.FachbereicheManager>().LoadList(new long[0]);
+                var manager = new DatenbankManager(pool);
+                var hauptgruppe = new Hauptgruppe { Nummer = "1", Bezeichnung = "Software" };
+                manager.SaveGruppe(hauptgruppe);
+                var gruppe = new Gruppe { Nummer = "10", Bezeichnung = "Lizenzen", Hauptgruppe = hauptgruppe };
+                manager.SaveGruppe(gruppe);
+                var artikel = new Artikel { Nummer = "4711", Bezeichnung = "Belegscanner", Gruppe = gruppe };
+                artikel.Bestaende.Add(new ArtikelBestand { BestandTransfer = ArtikelBestandTransfer.LieferantZugang, Menge = 10 });
+                artikel.Bestaende.Add(new ArtikelBestand { BestandTransfer = ArtikelBestandTransfer.KundeAbgang, Menge = 3 });
+                manager.SaveArtikel(artikel);
+
+                var neu = new DatenbankManager(pool);
+                Artikel geladen = Assert.Single(neu.LoadArtikel(false).Values);
+                Assert.Equal("Belegscanner", geladen.Bezeichnung);
+                Assert.Equal(2, geladen.Bestaende.Count);
+                Assert.Equal(7, neu.GetVerfuegbarenBestand(geladen.Id));
+                Assert.Same(neu.LoadHauptgruppen()[hauptgruppe.Id], Assert.Single(neu.LoadGruppen().Values).Hauptgruppe);
             }
         }
 

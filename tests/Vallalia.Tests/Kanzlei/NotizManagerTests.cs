@@ -77,6 +77,39 @@ namespace Vallalia.Tests.Kanzlei
             }
         }
 
+        [Fact]
+        public void ASavedNoteIsLoadedBackWithItsComment()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            long notizId;
+            using (VallaliaDbConnection con = Open())
+            using (var pool = new ManagerPool("W:", con))
+            {
+                CreateTables(pool);
+                var notiz = new Notiz { Betreff = "Bescheid prüfen", Status = NotizStatus.Offen };
+                var kommentar = new NotizKommentar(notiz) { Typ = NotizKommentarTyp.Manuell };
+                kommentar.SetText(Vallalia.Text.Rtf.AddRtfHeader("Frist bis Freitag"), "Frist bis Freitag");
+                notiz.Kommentare.Add(kommentar);
+                // The note is stored and committed; the broadcast that follows refuses W:, which holds no installation
+                // (080 BroadcasterManager.RegisterClient checks the drive before it looks at throwOnError).
+                Assert.Throws<InvalidInstallDriveException>(() => new NotizManager(pool, (VallaliaConnectionPool)null).SaveNotiz(notiz, null, null));
+                notizId = notiz.Id;
+            }
+
+            using (VallaliaDbConnection con = Open())
+            using (var pool = new ManagerPool("W:", con))
+            {
+                var manager = new NotizManager(pool, (VallaliaConnectionPool)null);
+                Notiz loaded = manager.LoadNotizen(new[] { notizId }, false, false, true)[notizId];
+                manager.LoadKommentare(loaded);
+                Assert.Equal("Bescheid prüfen", loaded.Betreff);
+                NotizKommentar geladen = Assert.Single(loaded.Kommentare.OfType<NotizKommentar>(), k => k.Typ == NotizKommentarTyp.Manuell);
+                Assert.Contains("Frist bis Freitag", geladen.Kommentar);
+            }
+        }
+
         /// <summary>The note tables that the manager reads with its own SQL, created through their table managers.</summary>
         private static void CreateTables(ManagerPool pool)
         {

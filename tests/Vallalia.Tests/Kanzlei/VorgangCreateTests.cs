@@ -119,6 +119,29 @@ namespace Vallalia.Tests.Kanzlei
             }
         }
 
+        [Fact]
+        public void AnEntryLoadsWithItsFullText()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            var server = new NpgsqlConnectionStringBuilder(adminConnectionString);
+            using (var vorg = new VallaliaDbConnection(server.Host, server.Port, server.Username, server.Password ?? string.Empty, database))
+            {
+                VorgangStatus status = VorgangStatus.Offen;
+                int id = VorgangManager.CreateVorgang<LeaErfassungBase>(vorg, new Adresse { Adresscode = "10001" }, new Sachbearbeiter { Nummer = 4 },
+                    CreateBeratung(vorg), new DateTime(2026, 3, 2), TimeSpan.FromMinutes(30), 0m, null, null, MonatJahr.Empty, ref status, null,
+                    "Jahresabschluss besprochen", 0m, default(Zehntel), 0m, 0, false, false, out bool _, laufwerk: null).Id;
+                // the full text as the entry's hidden attachment of type 0 keeps it (UTF-16)
+                string text = "Jahresabschluss 2025 besprochen: Rückstellungen für Prozesskosten, Abschreibung des Firmenwagens, "
+                    + "Termin für die Bilanzbesprechung im März.";
+                VallaliaDataConnector.ExecuteNonQuery(vorg, "INSERT INTO VorgangAnlage (ID, VorgangID, Typ, Anlage) VALUES (1, @id, 0, @anlage)",
+                    id, System.Text.Encoding.Unicode.GetBytes(text));
+
+                Assert.Equal(text, VorgangManager.LoadVorgang<LeaErfassungBase>(vorg, id, true).Text);
+            }
+        }
+
         private static Leistungstyp CreateBeratung(VallaliaDbConnection vorg)
         {
             LeaManager.LoadAll(vorg);

@@ -56,6 +56,26 @@ namespace Vallalia.Tests.Stammdaten
             }
         }
 
+        [Fact]
+        public void TheBankListPaints()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            using (VallaliaDbConnection con = Open())
+            using (var pool = new ManagerPool("W:", con))
+            using (var control = new OeffEinrichtungenControl { Width = 800, Height = 300 })
+            {
+                pool.GetManager<BankManager>().InsertNew(new Bank { Name = "Förde Sparkasse", BLZ = 21050170, BIC = "NOLADE21KIE" });
+                control.Display("W:", pool, DateTime.Now, OeffEinrichtungExtendedTypes.Bank);
+
+                // the list's grid draws its header cells itself (ProfessionalFlexGrid.OnOwnerDrawCell); the kind column has no width
+                var grid = control.Controls.OfType<Vallalia.Common.Controls.ProfessionalFlexGrid>().Single();
+                using (var bild = new System.Drawing.Bitmap(grid.Width, grid.Height))
+                    grid.DrawToBitmap(bild, new System.Drawing.Rectangle(0, 0, grid.Width, grid.Height));
+            }
+        }
+
         private VallaliaDbConnection Open()
         {
             var server = new NpgsqlConnectionStringBuilder(adminConnectionString);

@@ -25,5 +25,16 @@ namespace Vallalia.Kanzlei
 			: base(laufwerk, connection)
 		{
 		}
+
+		/// <summary>
+		/// The article manager's SQL marks an article that is not archived by archivid IS NULL, so an unset archive id is
+		/// stored as NULL, not 0.
+		/// </summary>
+		protected override object ToDbValue(System.Reflection.PropertyInfo property, object value)
+		{
+			if (property.Name == nameof(ArtikelBase.ArchivId) && (long)value == 0)
+				return null;
+			return base.ToDbValue(property, value);
+		}
 	}
 }
