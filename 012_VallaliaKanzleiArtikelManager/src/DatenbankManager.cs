@@ -687,6 +687,7 @@ namespace Vallalia.Kanzlei.ArtikelManager
             List<ArtikelBestand> neueBestaende = artikel.Bestaende.FindAll((Predicate<ArtikelBestand>)(_b => ((Vallalia.BaseObject)_b).Id == 0L));
             for (int index = neueBestaende.Count - 1; index > -1; --index)
             {
+                neueBestaende[index].Artikel = artikel;
                 bestandManager.InsertNew(neueBestaende[index]);
                 ((Vallalia.BaseObject)neueBestaende[index]).Changed = false;
             }
