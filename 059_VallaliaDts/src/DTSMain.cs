@@ -1,25 +1,34 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
 using Vallalia.ApplicationServices;
+using Vallalia.Kanzlei.DTS;
 using Vallalia.Portal.Connection;
+using Item = Vallalia.Kanzlei.DTS.Item;
+using LoaderProperties = Vallalia.Kanzlei.DTS.ItemProperties;
+using DTSCategoryEnum = Vallalia.Kanzlei.DTS.DTSCategoryEnum;
 
 namespace Vallalia.Dts
 {
     /// <summary>
     /// Main window of the document transfer for one signed-in session: the documents waiting in
-    /// the working folder's upload tree and those received in its download tree
-    /// (WorkingFolder\dts\upload and \download, the layout of ItemProperties). A start with
-    /// ShowDownloadWindow, or a later start that forwards ShowDownloadWindowMessage, brings the
-    /// download list to the front.
+    /// the working folder's upload tree and those received in its download tree, as 101's
+    /// ItemLoader finds them, each in an ItemsViewControl; the selected one in an
+    /// ItemPreviewControl with its properties. A start with ShowDownloadWindow, or a later start
+    /// that forwards ShowDownloadWindowMessage, brings the download list to the front.
     /// </summary>
     public class DTSMain : Form
     {
-        private readonly TabControl _tabs;
-        private readonly TabPage _uploadPage;
-        private readonly TabPage _downloadPage;
-        private readonly ListView _uploadList;
-        private readonly ListView _downloadList;
+        private readonly TabControl _tabs = new TabControl { Dock = DockStyle.Fill };
+        private readonly TabPage _downloadPage = new TabPage("Download");
+        private readonly ItemsViewControl _uploadView = new ItemsViewControl { Dock = DockStyle.Fill, Header = "Upload" };
+        private readonly ItemsViewControl _downloadView = new ItemsViewControl { Dock = DockStyle.Fill, Header = "Download" };
+        private readonly ItemPreviewControl _preview = new ItemPreviewControl { Dock = DockStyle.Fill };
+        private readonly TextBox _properties = new TextBox { Dock = DockStyle.Bottom, Height = 110, Multiline = true, ReadOnly = true };
+        private readonly Dictionary<Item, DTSCategoryEnum> _categories = new Dictionary<Item, DTSCategoryEnum>();
+        private readonly LoaderProperties _loaderProps;
+        private readonly ItemProperties _itemProps;
 
         public DTSMain(AuthInfo authInfo, string workingFolder, string dokPrefix, bool showDownloadWindow)
         {
@@ -29,48 +38,87 @@ namespace Vallalia.Dts
             AuthInfo = authInfo;
             WorkingFolder = workingFolder;
             DokPrefix = dokPrefix;
+            _loaderProps = new LoaderProperties(authInfo.Mandantnummer, authInfo.Untermandanten, authInfo.DtsOfficeDocsAktiv) { WorkingDir = workingFolder };
+            _itemProps = new ItemProperties(authInfo.Mandantnummer, authInfo.Untermandanten, authInfo.DtsOfficeDocsAktiv) { WorkingDir = workingFolder };
 
             Text = string.Format("Daten- und Dokumententransfer - {0} {1}", authInfo.Kanzlei, authInfo.Mandantnummer).TrimEnd();
-            Width = 800;
-            Height = 560;
+            Width = 1000;
+            Height = 640;
             StartPosition = FormStartPosition.CenterScreen;
 
-            _uploadList = CreateList();
-            _downloadList = CreateList();
-            _uploadPage = new TabPage("Upload");
-            _uploadPage.Controls.Add(_uploadList);
-            _downloadPage = new TabPage("Download");
-            _downloadPage.Controls.Add(_downloadList);
-            _tabs = new TabControl { Dock = DockStyle.Fill };
-            _tabs.TabPages.Add(_uploadPage);
-            _tabs.TabPages.Add(_downloadPage);
-            Controls.Add(_tabs);
+            var uploadPage = new TabPage("Upload");
+            uploadPage.Controls.Add(_uploadView);
+            _downloadPage.Controls.Add(_downloadView);
+            _tabs.TabPages.AddRange(new[] { uploadPage, _downloadPage });
+            var split = new SplitContainer { Dock = DockStyle.Fill, Width = 980, SplitterDistance = 520 };
+            split.Panel1.Controls.Add(_tabs);
+            split.Panel2.Controls.AddRange(new Control[] { _preview, _properties });
+            var file = new ToolStripMenuItem("Datei");
+            file.DropDownItems.Add("Importieren...", null, (s, e) => Import());
+            file.DropDownItems.Add("Aktualisieren", null, (s, e) => RefreshLists());
+            file.DropDownItems.Add("Beenden", null, (s, e) => Close());
+            var menu = new MenuStrip();
+            menu.Items.Add(file);
+            Controls.AddRange(new Control[] { split, menu });
+            MainMenuStrip = menu;
 
-            RefreshLists();
+            foreach (var view in new[] { _uploadView, _downloadView })
+            {
+                view.Init(authInfo);
+                view.SelectedItemChanged += (s, e) => ShowItem(((ItemsViewControl)s).Selected.Count > 0 ? ((ItemsViewControl)s).Selected[0] : null);
+            }
             if (showDownloadWindow)
                 _tabs.SelectedTab = _downloadPage;
+            // A list fills its column to the names it holds only while it is shown.
+            _tabs.SelectedIndexChanged += (s, e) => RefreshLists();
         }
 
         public AuthInfo AuthInfo { get; }
         public string WorkingFolder { get; }
         public string DokPrefix { get; }
 
-        public string UploadDir => Path.Combine(WorkingFolder, "dts", "upload");
-        public string DownloadDir => Path.Combine(WorkingFolder, "dts", "download");
-
         /// <summary>True while the download list is the one shown.</summary>
         public bool DownloadWindowShown => _tabs.SelectedTab == _downloadPage;
 
-        /// <summary>Rereads both folders; names not starting with DokPrefix are left out when one is given.</summary>
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            RefreshLists();
+        }
+
+        /// <summary>Loads both trees again; names not starting with DokPrefix are left out when one is given.</summary>
         public void RefreshLists()
         {
-            Fill(_uploadList, UploadDir);
-            Fill(_downloadList, DownloadDir);
+            _uploadView.Clear();
+            _downloadView.Clear();
+            ShowItem(null);
+            new ItemLoader(_loaderProps).StartWorkingDir((item, cat, dir) => BeginInvoke(new Action(() => AddItem(item, cat, dir))), null);
+        }
+
+        /// <summary>
+        /// Brings the documents of a folder the user picks into the upload tree, in the folder of
+        /// the category their type belongs to: copied, or moved when the dialog's copy box is clear.
+        /// </summary>
+        public void Import()
+        {
+            using (var dlg = new ImportItems())
+            {
+                if (dlg.ShowDialog(this) != DialogResult.OK)
+                    return;
+                var copy = dlg.Copy;
+                new ItemLoader(_loaderProps).StartImport(dlg.Path, DTSCategoryEnum.Unbekannt, (item, cat, dir) =>
+                {
+                    var target = Path.Combine(Directory.CreateDirectory(_loaderProps.GetCategoryUploadPath(cat)).FullName, item.Name);
+                    if (copy) File.Copy(item.Filename, target, true); else File.Move(item.Filename, target);
+                    BeginInvoke(new Action(() => AddItem(new Item(target, item.ItemTyp), cat, DirProp.Upload)));
+                }, null);
+            }
         }
 
         public void ShowDownloadWindow()
         {
-            Fill(_downloadList, DownloadDir);
+            if (DownloadWindowShown)
+                RefreshLists();
             _tabs.SelectedTab = _downloadPage;
             BringToFront();
             Activate();
@@ -98,39 +146,24 @@ namespace Vallalia.Dts
             }
         }
 
-        private static ListView CreateList()
+        private void AddItem(Item item, DTSCategoryEnum category, DirProp dir)
         {
-            var list = new ListView { Dock = DockStyle.Fill, View = View.Details, FullRowSelect = true };
-            list.Columns.Add("Kategorie", 160);
-            list.Columns.Add("Dokument", 360);
-            list.Columns.Add("Datum", 140);
-            return list;
+            if (!string.IsNullOrEmpty(DokPrefix) && !item.Name.StartsWith(DokPrefix, StringComparison.OrdinalIgnoreCase))
+                return;
+            _categories[item] = category;
+            (dir == DirProp.Download ? _downloadView : _uploadView).AddItem(item);
         }
 
-        private void Fill(ListView list, string root)
+        private void ShowItem(Item item)
         {
-            list.BeginUpdate();
-            try
-            {
-                list.Items.Clear();
-                if (!Directory.Exists(root))
-                    return;
-                foreach (var file in Directory.GetFiles(root, "*", SearchOption.AllDirectories))
-                {
-                    var name = Path.GetFileName(file);
-                    if (!string.IsNullOrEmpty(DokPrefix) && !name.StartsWith(DokPrefix, StringComparison.OrdinalIgnoreCase))
-                        continue;
-                    var category = Path.GetFileName(Path.GetDirectoryName(file));
-                    if (string.Equals(Path.GetDirectoryName(file), root, StringComparison.OrdinalIgnoreCase))
-                        category = string.Empty;
-                    var item = new ListViewItem(new[] { category, name, File.GetLastWriteTime(file).ToString("g") }) { Tag = file };
-                    list.Items.Add(item);
-                }
-            }
-            finally
-            {
-                list.EndUpdate();
-            }
+            _preview.LoadItem(item);
+            _properties.Text = item == null ? string.Empty : string.Join(Environment.NewLine,
+                "Dokument: " + item.Name,
+                "Kategorie: " + _categories[item],
+                "Dateityp: " + item.ItemTyp + " (" + _itemProps.GetFileTypFromItemTyp(item.ItemTyp) + ")",
+                "Größe: " + item.FileSize.ToString("#,##0") + " Bytes",
+                "Mandant: " + (string.IsNullOrEmpty(item.Mandantnummer) ? AuthInfo.Mandantnummer : item.Mandantnummer),
+                "Datei: " + item.Filename);
         }
     }
 }

@@ -131,6 +131,7 @@ namespace Vallalia.Dts
         
 		private void lvImages_ItemActivate(object sender, System.EventArgs e)
 		{
+            SelectedItemChanged?.Invoke(this, EventArgs.Empty);
             if (lvImages.SelectedItems.Count > 0)
             {
                 // With several rows selected, the preview shows the last one in SelectedItems.
@@ -454,6 +455,8 @@ namespace Vallalia.Dts
             _mouseDownOn = Point.Empty;
         }
 
+        /// <summary>Raised when a click or the code changes the item the preview shows.</summary>
+        public event EventHandler SelectedItemChanged;
         public event EventHandler<DragEventArgs> DragDropItem;
         public event EventHandler<DragEventArgs> DragOverItem;
 
