@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Vallalia.ApplicationServices;
 using Vallalia.Kanzlei.DTS;
@@ -29,6 +30,7 @@ namespace Vallalia.Dts
         private readonly Dictionary<Item, DTSCategoryEnum> _categories = new Dictionary<Item, DTSCategoryEnum>();
         private readonly LoaderProperties _loaderProps;
         private readonly ItemProperties _itemProps;
+        private ItemLoader _loader;
 
         public DTSMain(AuthInfo authInfo, string workingFolder, string dokPrefix, bool showDownloadWindow)
         {
@@ -65,7 +67,7 @@ namespace Vallalia.Dts
             foreach (var view in new[] { _uploadView, _downloadView })
             {
                 view.Init(authInfo);
-                view.SelectedItemChanged += (s, e) => ShowItem(((ItemsViewControl)s).Selected.Count > 0 ? ((ItemsViewControl)s).Selected[0] : null);
+                view.SelectedItemChanged += (s, e) => ShowItem(((ItemsViewControl)s).Selected.LastOrDefault());
             }
             if (showDownloadWindow)
                 _tabs.SelectedTab = _downloadPage;
@@ -92,12 +94,13 @@ namespace Vallalia.Dts
             _uploadView.Clear();
             _downloadView.Clear();
             ShowItem(null);
-            new ItemLoader(_loaderProps).StartWorkingDir((item, cat, dir) => BeginInvoke(new Action(() => AddItem(item, cat, dir))), null);
+            (_loader = new ItemLoader(_loaderProps)).StartWorkingDir((item, cat, dir) => BeginInvoke(new Action(() => AddItem(item, cat, dir))), null);
         }
 
         /// <summary>
         /// Brings the documents of a folder the user picks into the upload tree, in the folder of
         /// the category their type belongs to: copied, or moved when the dialog's copy box is clear.
+        /// Each one is selected and shown as it comes in.
         /// </summary>
         public void Import()
         {
@@ -106,11 +109,13 @@ namespace Vallalia.Dts
                 if (dlg.ShowDialog(this) != DialogResult.OK)
                     return;
                 var copy = dlg.Copy;
-                new ItemLoader(_loaderProps).StartImport(dlg.Path, DTSCategoryEnum.Unbekannt, (item, cat, dir) =>
+                (_loader = new ItemLoader(_loaderProps)).StartImport(dlg.Path, DTSCategoryEnum.Unbekannt, (item, cat, dir) =>
                 {
                     var target = Path.Combine(Directory.CreateDirectory(_loaderProps.GetCategoryUploadPath(cat)).FullName, item.Name);
-                    if (copy) File.Copy(item.Filename, target, true); else File.Move(item.Filename, target);
-                    BeginInvoke(new Action(() => AddItem(new Item(target, item.ItemTyp), cat, DirProp.Upload)));
+                    File.Copy(item.Filename, target, true);
+                    if (!copy) File.Delete(item.Filename);
+                    var imported = new Item(target, item.ItemTyp);
+                    BeginInvoke(new Action(() => { _categories[imported] = cat; _uploadView.AddItemSortListAndSelect(imported); }));
                 }, null);
             }
         }
@@ -144,6 +149,14 @@ namespace Vallalia.Dts
                     WindowState = FormWindowState.Normal;
                 Activate();
             }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            // The loader reports through this window, so it ends before the window does.
+            _loader?.Stop();
+            _loader?.Join();
+            base.Dispose(disposing);
         }
 
         private void AddItem(Item item, DTSCategoryEnum category, DirProp dir)
