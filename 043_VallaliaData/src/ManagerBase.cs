@@ -107,6 +107,44 @@ namespace Vallalia.Data
 
         private static readonly Dictionary<Type, Type> managerTypes = new Dictionary<Type, Type>();
 
+        private static readonly HashSet<string> schemaDatabases = new HashSet<string>();
+
+        /// <summary>
+        /// Creates on PostgreSQL, once per database, what the managers' own SQL reads (<see cref="EnsureTables"/> of every
+        /// manager the pool can create), so that no statement reads a table before its manager first loaded or saved.
+        /// </summary>
+        internal static void EnsureSchema(ManagerPool pool)
+        {
+            VallaliaDbConnection connection = pool.Connection;
+            lock (schemaDatabases)
+            {
+                if (connection.ServerType != ServerTypes.PostgreSQL || !schemaDatabases.Add(connection.DataSource + "/" + connection.Database))
+                    return;
+            }
+            Type[] types = LoadableTypes(typeof(ManagerBase).Assembly).ToArray();
+            Type[] entities = types.Where(t => !t.IsAbstract && !t.ContainsGenericParameters && IsEntity(t)).ToArray();
+            foreach (Type managerType in types.Where(t => !t.ContainsGenericParameters && Manages(typeof(ManagerBase), t)))
+                ((ManagerBase)Activator.CreateInstance(managerType, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new object[] { pool }, null)).EnsureTables(entities);
+        }
+
+        private static bool IsEntity(Type type)
+        {
+            try
+            {
+                return typeof(BaseObject).IsAssignableFrom(type);
+            }
+            catch (TypeLoadException)
+            {
+                // Typen, deren Abhängigkeiten fehlen (z. B. WPF unter Mono), sind keine Entitäten.
+                return false;
+            }
+        }
+
+        /// <summary>Creates what the manager's own SQL reads (<see cref="ManagerBase{T}"/>: the table of its entities).</summary>
+        protected virtual void EnsureTables(Type[] entities)
+        {
+        }
+
         #region Verweise
 
         private static readonly Lazy<PropertyInfo[]> allReferences = new Lazy<PropertyInfo[]>(() => LoadableTypes(typeof(BaseObject).Assembly).SelectMany(DeclaredReferences).ToArray());

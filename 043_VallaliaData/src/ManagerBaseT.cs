@@ -570,7 +570,8 @@ namespace Vallalia.Data
             return VallaliaDataConnector.ExecuteNonQuery(Connection, "UPDATE " + tabelle + " SET geloescht = TRUE WHERE id = @Id AND geloescht = FALSE", id) > 0;
         }
 
-        private string EnsureZuordnungTable(string besitzerTabelle, string eigenschaft)
+        /// <summary>Creates on PostgreSQL the table of the dated assignments <paramref name="besitzerTabelle"/> + <paramref name="eigenschaft"/>.</summary>
+        protected string EnsureZuordnungTable(string besitzerTabelle, string eigenschaft)
         {
             string tabelle = (besitzerTabelle + eigenschaft).ToLowerInvariant();
             if (Connection.ServerType == ServerTypes.PostgreSQL)
@@ -725,6 +726,13 @@ namespace Vallalia.Data
         private static string Quote(string name)
         {
             return "\"" + name.ToLowerInvariant() + "\"";
+        }
+
+        /// <summary>The table of <typeparamref name="T"/> with the columns of every entity derived from it.</summary>
+        protected override void EnsureTables(Type[] entities)
+        {
+            foreach (Type type in entities.Where(t => t != typeof(T) && typeof(T).IsAssignableFrom(t)).Prepend(typeof(T)))
+                EnsureTable(type);
         }
 
         /// <summary>

@@ -24,6 +24,7 @@ namespace Vallalia
         private readonly Dictionary<Type, object> managers = new Dictionary<Type, object>();
         private VallaliaDbConnection connection;
         private bool disposed;
+        private bool schemaChecked;
 
         /// <summary>
         /// Erstellt einen Pool für das Laufwerk. Die Verbindung wird beim ersten Zugriff mit den Zugangsdaten des
@@ -99,6 +100,11 @@ namespace Vallalia
                 CheckDisposed();
                 if (connection == null)
                     connection = OpenConnection();
+                if (!schemaChecked)
+                {
+                    schemaChecked = true;
+                    ManagerBase.EnsureSchema(this);
+                }
                 return connection;
             }
         }

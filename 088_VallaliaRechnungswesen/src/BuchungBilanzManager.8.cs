@@ -414,11 +414,14 @@ namespace Vallalia.Rechnungswesen
                     switch (buchung.Typ)
                     {
                         case BuchungBilanzTypen.Bilanz:
+                        case BuchungBilanzTypen.Finanzbuchhaltung:
+                        case BuchungBilanzTypen.Handelsbilanz:
                             artenBerechnung.Add(KontenwertArt.Bilanz);
                             artenBerechnung.Add(KontenwertArt.StbS);
                             artenBerechnung.Add(KontenwertArt.StbH);
                             break;
                         case BuchungBilanzTypen.StbS:
+                        case BuchungBilanzTypen.Steuerbilanz:
                             artenBerechnung.Add(KontenwertArt.StbS);
                             artenBerechnung.Add(KontenwertArt.StbH);
                             break;

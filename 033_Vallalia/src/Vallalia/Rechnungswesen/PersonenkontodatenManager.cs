@@ -26,6 +26,16 @@ namespace Vallalia.Rechnungswesen
         {
         }
 
+        /// <summary>
+        /// The table and, for the SQL that joins the personal accounts' data under their own name (088 OposManager,
+        /// MahnungManager), the view personenkontodaten over the rows this manager keeps in kontodaten.
+        /// </summary>
+        protected override void EnsureTables(Type[] entities)
+        {
+            base.EnsureTables(entities);
+            VallaliaDataConnector.ExecuteNonQuery(Connection, "CREATE OR REPLACE VIEW personenkontodaten AS SELECT * FROM " + TableName);
+        }
+
         /// <summary>Die Daten der Konten, nach Konto.</summary>
         internal Dictionary<long, List<Personenkontodaten>> LoadByKonten(IEnumerable<long> kontoIds)
         {

@@ -25,6 +25,13 @@ namespace Vallalia.Rechnungswesen
         {
         }
 
+        /// <summary>The table and the assignment tables its own SQL reads.</summary>
+        protected override void EnsureTables(Type[] entities)
+        {
+            base.EnsureTables(entities);
+            EnsureZuordnungTable("wgestbereich", "wgestliste");
+        }
+
         /// <summary>
         /// Lädt die (nicht gelöschten) Zuordnungen <see cref="WgEstBereich.WgEstListe"/> mit ihren Zeiträumen (Tabelle wgestbereichwgestliste);
         /// schon geladene nur mit <paramref name="reload"/> noch einmal.

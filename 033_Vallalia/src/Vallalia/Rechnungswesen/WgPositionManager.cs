@@ -26,6 +26,14 @@ namespace Vallalia.Rechnungswesen
         {
         }
 
+        /// <summary>The table and the assignment tables its own SQL reads.</summary>
+        protected override void EnsureTables(Type[] entities)
+        {
+            base.EnsureTables(entities);
+            EnsureZuordnungTable("wgposition", "wgkonten");
+            EnsureZuordnungTable("wgposition", "wgestbereiche");
+        }
+
         /// <summary>
         /// Lädt die (nicht gelöschten) Zuordnungen <see cref="WgPosition.WgKonten"/> mit ihren Zeiträumen (Tabelle wgpositionwgkonten);
         /// schon geladene nur mit <paramref name="reload"/> noch einmal.

@@ -1,0 +1,125 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Npgsql;
+using Vallalia.Data;
+using Vallalia.Rechnungswesen;
+using Vallalia.Rechnungswesen.Opos;
+using Xunit;
+
+namespace Vallalia.Tests.Rechnungswesen
+{
+    /// <summary>
+    /// Bookkeeping on a new, empty PostgreSQL database (VALLALIA_TEST_PG): one client with an activated fiscal year, a few
+    /// accounts and a debtor, postings saved through BuchungBilanzManager as the booking windows save them. Only the
+    /// program's own code creates the tables.
+    /// </summary>
+    public sealed class FreshDatabaseBookkeepingTests : IDisposable
+    {
+        private readonly string adminConnectionString = Environment.GetEnvironmentVariable("VALLALIA_TEST_PG");
+        private readonly string database = "vallalia_fresh_" + Guid.NewGuid().ToString("N").Substring(0, 12);
+        private VallaliaDbConnection connection;
+        private ManagerPool pool;
+        private DrariRia.Mandant mandant;
+        private DrariRia.Wirtschaftsjahr wj;
+        private Sachkonten konten;
+        private Debitor debitor;
+
+        public FreshDatabaseBookkeepingTests()
+        {
+            if (adminConnectionString == null)
+                return;
+            Execute("CREATE DATABASE " + database);
+            var server = new NpgsqlConnectionStringBuilder(adminConnectionString);
+            connection = new VallaliaDbConnection(server.Host, server.Port, server.Username, server.Password ?? string.Empty, database);
+            pool = new ManagerPool("W:", connection);
+
+            var plan = new Kontenplan { Nummer = 3, Bezeichnung = "SKR 03" };
+            pool.GetManager<KontenplanManager>().SaveKontenplan(plan);
+            wj = new DrariRia.Wirtschaftsjahr { KontenplanId = plan.Id, Beginndatum = new DateTime(2026, 1, 1), Endedatum = new DateTime(2026, 12, 31),
+                Status = WirtschaftsjahrStatus.Aktuell, OposDebitoren = true };
+            mandant = new DrariRia.Mandant { Nummer = 1001, Bezeichnung = "Müller GmbH", Person = new DrariRia.JuristischePerson() };
+            mandant.Wirtschaftsjahre.Add(wj);
+            mandant.WirtschaftsjahreLoaded = true;
+            pool.GetManager<DrariRia.MandantManager>().SaveMandant(mandant);
+            pool.GetManager<DrariRia.MandantFibuAktivManager>().InsertNew(new DrariRia.MandantFibuAktiv { MandantId = mandant.Id, WirtschaftsjahrNiedrigstId = wj.Id });
+            pool.GetManager<SachkontenManager>().SaveSachkonten(new[] { "0800", "1200", "4210", "8400" }.Select(n => Archivkonto(plan, n)).ToArray());
+            pool.GetManager<SachkontenManager>().ImportSachkontenMandant(mandant.Id);
+            konten = pool.GetManager<SachkontenManager>().LoadSachkontenMandant(mandant.Id);
+            debitor = new Debitor { Nummer = "10000", MandantId = mandant.Id, AnzeigeOpos = true };
+            debitor.AddDaten(new DateTime(2026, 1, 1));
+            pool.GetManager<PersonenkontenManager>().SavePersonenkonto(debitor);
+        }
+
+        private Sachkonto Konto(string nummer) => konten.Single(k => k.Nummer == nummer);
+
+        private BuchungBilanz Buchung(Konto konto, Konto gegenkonto, decimal betrag, DateTime datum, string beleg = null) => new BuchungBilanz
+        {
+            MandantId = mandant.Id, WirtschaftsjahrId = wj.Id, Belegdatum = datum, Belegnummer = beleg, Betrag = betrag,
+            SollHaben = SollHabenKennzeichen.Soll, Typ = BuchungBilanzTypen.Finanzbuchhaltung, BetragTyp = BuchungswertKennzeichen.JVZ,
+            Konto = konto, GKonto = gegenkonto,
+        };
+
+        [Fact]
+        public void APostingSavedOnAFreshDatabaseShowsOnItsAccountWithItsTotals()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            var manager = pool.GetManager<BuchungBilanzManager>();
+            manager.SaveBuchungBilanz(new[] { Buchung(Konto("4210"), Konto("1200"), 1000m, new DateTime(2026, 2, 10)) });
+
+            var zeilen = manager.LoadBuchungenSeparat(mandant.Id, wj.Id, BuchungBilanzTypen.Finanzbuchhaltung, null, new[] { Konto("4210").Id });
+            Assert.Equal(1000m, Assert.Single(zeilen[Konto("4210").Id]).Betrag);
+            Dictionary<long, Kontowert> werte = pool.GetManager<KontenwertManager>().LoadKontenwerte(null, mandant.Id, wj.Id, KontenwertArt.Bilanz);
+            Assert.Equal(1000m, werte[Konto("4210").Id].JvzSoll);
+            Assert.Equal(1000m, werte[Konto("1200").Id].JvzHaben);
+        }
+
+        [Fact]
+        public void AnInvoicePostedOnADebtorWithOpenItemsIsAnOpenItem()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            pool.GetManager<BuchungBilanzManager>().SaveBuchungBilanz(new[] { Buchung(debitor, Konto("8400"), 119m, new DateTime(2026, 3, 5), "RE-1") });
+
+            using (var opos = new OposManager(pool))
+            {
+                var offen = opos.LoadOposeByKontenIds(mandant.Id, KontenTypen.Debitor, new DateTime(2026, 12, 31), new Dictionary<long, List<string>>(), true, 0);
+                Assert.Equal(119m, Assert.Single(offen[debitor.Id].Belege.Values).Rechnung);
+            }
+        }
+
+        private static Sachkonto Archivkonto(Kontenplan plan, string nummer)
+        {
+            var konto = new Sachkonto { Nummer = nummer, ArchivKz = ArchivKennzeichnen.Vallalia };
+            konto.SetKontonummer(plan, nummer);
+            konto.AddDaten(new DateTime(2025, 1, 1)).BezeichnungFibu = nummer;
+            return konto;
+        }
+
+        public void Dispose()
+        {
+            if (adminConnectionString == null)
+                return;
+            pool.Dispose();
+            connection.Dispose();
+            NpgsqlConnection.ClearAllPools();
+            Execute("DROP DATABASE IF EXISTS " + database + " WITH (FORCE)");
+        }
+
+        private void Execute(string sql)
+        {
+            using (var con = new NpgsqlConnection(adminConnectionString))
+            {
+                con.Open();
+                using (var cmd = con.CreateCommand())
+                {
+                    cmd.CommandText = sql;
+                    cmd.ExecuteNonQuery();
+                }
+            }
+        }
+    }
+}
