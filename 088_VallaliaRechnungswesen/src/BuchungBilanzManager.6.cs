@@ -454,18 +454,18 @@ namespace Vallalia.Rechnungswesen
             var iBuchung = b as IBuchung;
             if (iBuchung != null)
             {
-              // When the booking carries its own open-item list, the plain debit and credit flags
-              // are swapped for the variants that revert the original values.
+              // When the booking carries its own open-item list, the invoice flags of the account
+              // and the contra account are swapped for the variants that revert the original values.
               if (iBuchung.ZusatzInfo.OposListCount > 0)
               {
-                if ((kontoZuw & BuchungKontenzuweisungen.Haben) == BuchungKontenzuweisungen.Haben)
+                if ((kontoZuw & BuchungKontenzuweisungen.GKontoRechnung) == BuchungKontenzuweisungen.GKontoRechnung)
                 {
-                  kontoZuw &= ~BuchungKontenzuweisungen.Haben;
+                  kontoZuw &= ~BuchungKontenzuweisungen.GKontoRechnung;
                   kontoZuw |= BuchungKontenzuweisungen.Haben8000_CastBuchungRevertOrigWerte;
                 }
-                if ((kontoZuw & BuchungKontenzuweisungen.Soll) == BuchungKontenzuweisungen.Soll)
+                if ((kontoZuw & BuchungKontenzuweisungen.KontoRechnung) == BuchungKontenzuweisungen.KontoRechnung)
                 {
-                  kontoZuw &= ~BuchungKontenzuweisungen.Soll;
+                  kontoZuw &= ~BuchungKontenzuweisungen.KontoRechnung;
                   kontoZuw |= BuchungKontenzuweisungen.Soll80000_CastBuchungRevertOrigWerte;
                 }
               }
@@ -512,7 +512,7 @@ namespace Vallalia.Rechnungswesen
     }
 
     /// <summary>
-    /// Builds the invoice item for the debit account, the credit account, or both. It reuses an
+    /// Builds the invoice item for the account, the contra account, or both. It reuses an
     /// existing item with the same account and a case-insensitive match on document number and a
     /// non-zero invoice amount, or else it creates a new one.
     /// </summary>
@@ -536,7 +536,7 @@ namespace Vallalia.Rechnungswesen
 
       OposBuchungBeleg oposSollBuchung = null;
       OposBuchungBeleg oposHabenBuchung = null;
-      if ((useZuw & BuchungKontenzuweisungen.Soll) == BuchungKontenzuweisungen.Soll)
+      if ((useZuw & BuchungKontenzuweisungen.KontoRechnung) == BuchungKontenzuweisungen.KontoRechnung)
       {
         oposSollBuchung = existingBuchungOpose.Find(x => x.KontoId == buchung.KontoId && string.Equals(x.Belegnummer, buchung.Belegnummer, StringComparison.OrdinalIgnoreCase) && x.Rechnungsbetrag != decimal.Zero);
         if (oposSollBuchung != null)
@@ -563,7 +563,7 @@ namespace Vallalia.Rechnungswesen
         }
       }
 
-      if ((useZuw & BuchungKontenzuweisungen.Haben) == BuchungKontenzuweisungen.Haben)
+      if ((useZuw & BuchungKontenzuweisungen.GKontoRechnung) == BuchungKontenzuweisungen.GKontoRechnung)
       {
         oposHabenBuchung = existingBuchungOpose.Find(x => x.KontoId == buchung.GKontoId && string.Equals(x.Belegnummer, buchung.Belegnummer, StringComparison.OrdinalIgnoreCase) && x.Rechnungsbetrag != decimal.Zero);
         if (oposHabenBuchung != null)
@@ -658,13 +658,13 @@ namespace Vallalia.Rechnungswesen
             }
           }
 
-          // The sign follows the account type. Liability (Passiv) accounts flip it so the invoice
-          // amount is positive. Any other type is rejected.
-          if (konto.Typ == KontenTypen.Unbekannt || konto.Typ == KontenTypen.Aktiv)
+          // The sign follows the account type. Creditor accounts flip it so the invoice amount is
+          // positive. Any other type is rejected.
+          if (konto.Typ == KontenTypen.Sachkonto || konto.Typ == KontenTypen.Debitor)
           {
             opos.Rechnungsbetrag = teilbuchungSummeSeperat;
           }
-          else if (konto.Typ == KontenTypen.Passiv)
+          else if (konto.Typ == KontenTypen.Kreditor)
           {
             opos.Rechnungsbetrag = teilbuchungSummeSeperat * -1;
           }

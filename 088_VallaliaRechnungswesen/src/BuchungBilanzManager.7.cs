@@ -28,9 +28,9 @@ namespace Vallalia.Rechnungswesen
         {
             List<OposBuchungBeleg> addOpos = new List<OposBuchungBeleg>();
 
-            // Open items are only built for the credit account or the contra account; a debit-only
-            // assignment returns an empty list.
-            bool doIt = ((useZuw & (BuchungKontenzuweisungen.Haben | BuchungKontenzuweisungen.Gegenkonto)) != 0);
+            // Payment items are only built for a payment on the account or on the contra account;
+            // an assignment of invoices only returns an empty list.
+            bool doIt = ((useZuw & (BuchungKontenzuweisungen.KontoZahlung | BuchungKontenzuweisungen.GKontoZahlung)) != 0);
             
             IBuchung iBuchung = buchung as IBuchung;
 
@@ -56,7 +56,7 @@ namespace Vallalia.Rechnungswesen
             if (doIt && iBuchung != null && iBuchung.ZusatzInfo.OposListCount > 0)
             {
                 long ktoId = 0;
-                if ((useZuw & BuchungKontenzuweisungen.Gegenkonto) != 0)
+                if ((useZuw & BuchungKontenzuweisungen.GKontoZahlung) != 0)
                 {
                     ktoId = buchung.GKontoId;
                 }
@@ -152,7 +152,7 @@ namespace Vallalia.Rechnungswesen
             else if (doIt)
             {
                 OposBuchungBeleg ob = null;
-                if ((useZuw & BuchungKontenzuweisungen.Gegenkonto) != 0)
+                if ((useZuw & BuchungKontenzuweisungen.GKontoZahlung) != 0)
                 {
                     ob = existingBuchungOpose.Find((OposBuchungBeleg x) =>
                       { return x.KontoId == buchung.GKontoId && string.Equals(x.Belegnummer, buchung.Belegnummer, StringComparison.OrdinalIgnoreCase) && x.Zahlungsbetrag != 0; });
@@ -178,7 +178,7 @@ namespace Vallalia.Rechnungswesen
                         konten.Add(buchung.GKonto.Id, buchung.GKonto);
                     }
                 }
-                else if ((useZuw & BuchungKontenzuweisungen.Haben) != 0)
+                else if ((useZuw & BuchungKontenzuweisungen.KontoZahlung) != 0)
                 {
                     ob = existingBuchungOpose.Find((OposBuchungBeleg x) =>
                       { return x.KontoId == buchung.KontoId && string.Equals(x.Belegnummer, buchung.Belegnummer, StringComparison.OrdinalIgnoreCase) && x.Zahlungsbetrag != 0; });
@@ -246,14 +246,14 @@ namespace Vallalia.Rechnungswesen
                         ob.Selektion = iBuchung.ZusatzInfo.SelektionOpos ?? ob.Selektion;
                     }
 
-                    if (konto.Typ == KontenTypen.Aktiv || konto.Typ == KontenTypen.Passiv)
+                    if (konto.Typ == KontenTypen.Sachkonto || konto.Typ == KontenTypen.Debitor)
                     {
-                        // Sign rule: on balance-sheet accounts the item holds the negated net. For
-                        // example, Soll 100 and Haben 30 give 70, so the item is -70; on cost
-                        // accounts it would be +70.
+                        // Sign rule: a payment is the negated net on general ledger and debtor
+                        // accounts (Haben 119 gives 119) and the net itself on creditor accounts, so
+                        // that it settles the invoice amounts, which carry the opposite signs.
                         ob.Zahlungsbetrag = -sumBetrag;
                     }
-                    else if (konto.Typ == KontenTypen.Kostenrechnung)
+                    else if (konto.Typ == KontenTypen.Kreditor)
                     {
                         ob.Zahlungsbetrag = sumBetrag;
                     }

@@ -56,10 +56,10 @@ namespace Vallalia.Rechnungswesen
         Haben8000_CastBuchungRevertOrigWerte = 0x200, // guess: appended for 088 BuchungBilanzManager.6.cs
         Soll = 0x400, // guess: appended for 088 BuchungBilanzManager.6.cs
         Soll80000_CastBuchungRevertOrigWerte = 0x800, // guess: appended for 088 BuchungBilanzManager.6.cs
-        Geldkonto = 0x2000, // guess: appended for 088 BuchungBilanzManager.UStVASecond.cs
-        Sachkonto = 0x4000, // guess: appended for 088 BuchungBilanzManager.UStVASecond.cs
-        OposKonto = 0x8000, // guess: appended for 088 BuchungBilanzManager.UStVASecond.cs
-        KreditOpos = 0x10000, // guess: appended for 088 BuchungBilanzManager.UStVASecond.cs
+        Geldkonto = KontoZahlung, // 088 GetKontenZuweisungOpos's name of the first account's payment item
+        Sachkonto = KontoRechnung, // ... of the first account's invoice item
+        OposKonto = GKontoRechnung, // ... of the contra account's invoice item
+        KreditOpos = GKontoZahlung, // ... of the contra account's payment item
         Personen = 0x20000, // guess: appended for 090 BuchungUtils
         GPersonen = 0x40000, // guess: appended for 090 BuchungUtils
         Sachkonten = 0x80000, // guess: appended for 090 BuchungUtils
