@@ -424,7 +424,7 @@ namespace Vallalia.Rechnungswesen
 							if (konto == null)
 								return BerechnungResults.NoMandSteuerKonto;
 
-							var stsbetr = bilZusatz.CreateZusatz(BuchungBilZusatzBetraege.SteuerBetrag);
+							var stsbetr = bilZusatz.CreateZusatz(BuchungBilZusatzBetraege.Steuer);
 							stsbetr.Betrag = steuerbetrag;
 							stsbetr.Prozentsatz = stsDat.Steuersatz;
 							if (steuerForKonto)
@@ -568,7 +568,7 @@ namespace Vallalia.Rechnungswesen
 					if (konto == null)
 						return BerechnungResults.NoMandSteuerKonto;
 
-					var stsbetr = bilZusatz.CreateZusatz(BuchungBilZusatzBetraege.SteuerBetrag);
+					var stsbetr = bilZusatz.CreateZusatz(BuchungBilZusatzBetraege.Steuer);
 					stsbetr.Betrag = steuerbetrag;
 					stsbetr.Prozentsatz = prozent;
 					if (steuerForKonto)
@@ -619,7 +619,7 @@ namespace Vallalia.Rechnungswesen
 				if (konto == null)
 					return BerechnungResults.NoMandSteuerKonto;
 
-				var stsbetr = bilZusatz.CreateZusatz(BuchungBilZusatzBetraege.SteuerBetrag);
+				var stsbetr = bilZusatz.CreateZusatz(BuchungBilZusatzBetraege.Steuer);
 				stsbetr.Betrag = steuerbetrag;
 				stsbetr.Prozentsatz = prozent;
 				if (steuerForKonto)

@@ -38,7 +38,7 @@ namespace Vallalia
         VorabBerechneteDaten = 23, // guess: appended for 015 AfaBuchungBilanzFibuManager.6.cs
         EB = 24, // guess: appended for 088 BuchungBilanzManager.10.cs
         GuV = 25, // guess: appended for 088 BuchungBilanzManager.10.cs
-        MultiBuchung = 26, // guess: appended for 088 BuchungBilanzManager.12.cs
+        [Browsable(false)] MultiBuchung = Finanzbuchhaltung, // 088's name of the bookkeeping's postings (its VAT entries, its search by source: Faktura, cash book, dunning)
         FibuBilanz = 27, // guess: appended for 088 BuchungBilanzManager.14.cs
         Umbuchung = 28, // guess: appended for 088 BuchungBilanzManager.16.cs
         SK = 29, // guess: appended for 088 BuchungBilanzManager.18.cs

@@ -4,7 +4,10 @@ using System.Linq;
 using Npgsql;
 using Vallalia.Data;
 using Vallalia.Rechnungswesen;
+using Vallalia.Fibu.Voranmeldung.Models;
 using Vallalia.Rechnungswesen.Opos;
+using Vallalia.Rechnungswesen.UStVA;
+using Vallalia.Steuern;
 using Xunit;
 
 namespace Vallalia.Tests.Rechnungswesen
@@ -22,6 +25,7 @@ namespace Vallalia.Tests.Rechnungswesen
         private ManagerPool pool;
         private DrariRia.Mandant mandant;
         private DrariRia.Wirtschaftsjahr wj;
+        private Sachkonto[] archiv;
         private Sachkonten konten;
         private Debitor debitor;
 
@@ -36,18 +40,19 @@ namespace Vallalia.Tests.Rechnungswesen
 
             var plan = new Kontenplan { Nummer = 3, Bezeichnung = "SKR 03" };
             pool.GetManager<KontenplanManager>().SaveKontenplan(plan);
-            wj = new DrariRia.Wirtschaftsjahr { KontenplanId = plan.Id, Beginndatum = new DateTime(2026, 1, 1), Endedatum = new DateTime(2026, 12, 31),
-                Status = WirtschaftsjahrStatus.Aktuell, OposDebitoren = true };
+            wj = new DrariRia.Wirtschaftsjahr { KontenplanId = plan.Id, Beginndatum = new DateTime(2024, 1, 1), Endedatum = new DateTime(2024, 12, 31),
+                Status = WirtschaftsjahrStatus.Aktuell, OposDebitoren = true, Versteuerungsart = Versteuerungsart.Soll };
             mandant = new DrariRia.Mandant { Nummer = 1001, Bezeichnung = "Müller GmbH", Person = new DrariRia.JuristischePerson() };
             mandant.Wirtschaftsjahre.Add(wj);
             mandant.WirtschaftsjahreLoaded = true;
             pool.GetManager<DrariRia.MandantManager>().SaveMandant(mandant);
             pool.GetManager<DrariRia.MandantFibuAktivManager>().InsertNew(new DrariRia.MandantFibuAktiv { MandantId = mandant.Id, WirtschaftsjahrNiedrigstId = wj.Id });
-            pool.GetManager<SachkontenManager>().SaveSachkonten(new[] { "0800", "1200", "4210", "8400" }.Select(n => Archivkonto(plan, n)).ToArray());
+            archiv = new[] { "0800", "1200", "1400", "1776", "4210", "8400" }.Select(n => Archivkonto(plan, n)).ToArray();
+            pool.GetManager<SachkontenManager>().SaveSachkonten(archiv);
             pool.GetManager<SachkontenManager>().ImportSachkontenMandant(mandant.Id);
             konten = pool.GetManager<SachkontenManager>().LoadSachkontenMandant(mandant.Id);
             debitor = new Debitor { Nummer = "10000", MandantId = mandant.Id, AnzeigeOpos = true };
-            debitor.AddDaten(new DateTime(2026, 1, 1));
+            debitor.AddDaten(new DateTime(2024, 1, 1)).SammelKontoId = Konto("1400").Id;
             pool.GetManager<PersonenkontenManager>().SavePersonenkonto(debitor);
         }
 
@@ -67,7 +72,7 @@ namespace Vallalia.Tests.Rechnungswesen
                 return;
 
             var manager = pool.GetManager<BuchungBilanzManager>();
-            manager.SaveBuchungBilanz(new[] { Buchung(Konto("4210"), Konto("1200"), 1000m, new DateTime(2026, 2, 10)) });
+            manager.SaveBuchungBilanz(new[] { Buchung(Konto("4210"), Konto("1200"), 1000m, new DateTime(2024, 2, 10)) });
 
             var zeilen = manager.LoadBuchungenSeparat(mandant.Id, wj.Id, BuchungBilanzTypen.Finanzbuchhaltung, null, new[] { Konto("4210").Id });
             Assert.Equal(1000m, Assert.Single(zeilen[Konto("4210").Id]).Betrag);
@@ -82,12 +87,71 @@ namespace Vallalia.Tests.Rechnungswesen
             if (adminConnectionString == null)
                 return;
 
-            pool.GetManager<BuchungBilanzManager>().SaveBuchungBilanz(new[] { Buchung(debitor, Konto("8400"), 119m, new DateTime(2026, 3, 5), "RE-1") });
+            pool.GetManager<BuchungBilanzManager>().SaveBuchungBilanz(new[] { Buchung(debitor, Konto("8400"), 119m, new DateTime(2024, 3, 5), "RE-1") });
 
             using (var opos = new OposManager(pool))
             {
-                var offen = opos.LoadOposeByKontenIds(mandant.Id, KontenTypen.Debitor, new DateTime(2026, 12, 31), new Dictionary<long, List<string>>(), true, 0);
+                var offen = opos.LoadOposeByKontenIds(mandant.Id, KontenTypen.Debitor, new DateTime(2024, 12, 31), new Dictionary<long, List<string>>(), true, 0);
                 Assert.Equal(119m, Assert.Single(offen[debitor.Id].Belege.Values).Rechnung);
+            }
+        }
+
+        [Fact]
+        public void ARevenuePostingWithATaxKeyShowsInTheVatReturnsFigures()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            // the VAT returns of 2024 are active, the tax key 3 books 19 % onto 1776, and its tax account 1776 is assigned to code 81
+            pool.GetManager<UStVASecondManager>().Save(new UStVASecond { MandantId = mandant.Id, AbJahr = 2024, UStVASecondIsActive = true });
+            var ust19 = new Steuerschluessel { Nummer = 3, ArchivKz = ArchivKennzeichnen.Kanzlei };
+            Steuerschluesseldaten daten = ust19.AddDaten(new DateTime(2020, 1, 1));
+            daten.Steuerbereich = Steuerbereiche.UST;
+            daten.Steuersatz = 19m;
+            daten.KontoFaellig = archiv.Single(k => k.Nummer == "1776");
+            pool.GetManager<SteuerschluesselManager>().SaveSteuerschluessel(new[] { ust19 });
+            var kz81 = new KontenzuordnungNet { MandantId = mandant.Id, Program = KontenzuordnungProgram.UmsatzsteuerVoranmeldung, Jahr = 2024, Kennung = 81 };
+            kz81.Konten.Add(new KontenzuordnungKonto { KontoId = Konto("1776").Id });
+            pool.GetManager<KontenzuordnungNetManager>().Save(kz81);
+
+            // the invoice of 119 (100 + 19 % VAT) as the booking mask computes and saves it
+            var manager = pool.GetManager<BuchungBilanzManager>();
+            BuchungBilanz rechnung = Buchung(debitor, Konto("8400"), 119m, new DateTime(2024, 3, 5), "RE-2");
+            rechnung.Steuerschluessel = ust19;
+            Assert.Equal(BuchungBilanzManager.BerechnungResults.None, manager.Berechnung(rechnung, rechnung.Belegdatum));
+            manager.SaveBuchungBilanz(new[] { rechnung });
+
+            var quartal = new VaMeldezeitraum(UStVARhythmus.Quartal, new DateTime(2024, 1, 1), new DateTime(2024, 3, 31), 2024);
+            UStVaMeldung meldung = UStVASecondWerteManager.UStVaSecond_CreateMeldungen(pool, mandant, quartal, UStVAAbgabeart.ELSTER).Meldungen.Single();
+            Assert.Equal(100m, meldung.KennziffernWerte[81]);
+            Assert.Equal(19m, meldung.KennziffernWerte[83]);
+        }
+
+        [Fact]
+        public void TheBalanceSheetOfTheYearReadsTheAccountValuesOfItsPostings()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            pool.GetManager<BuchungBilanzManager>().SaveBuchungBilanz(new[] { Buchung(Konto("4210"), Konto("1200"), 1000m, new DateTime(2024, 2, 10)) });
+
+            // the outline: in its GuV part one position with the rent account assigned
+            var gliederung = new Gliederung { Nummer = 20, Bezeichnung = "Bilanz", MandantId = mandant.Id };
+            gliederung.AddPosition(10).AddDaten(new DateTime(2024, 1, 1)).Positionstyp = GliederungPositionstyp.BeginnGuV;
+            GliederungPosition miete = gliederung.AddPosition(100);
+            GliederungPositionDaten daten = miete.AddDaten(new DateTime(2024, 1, 1));
+            daten.Kontenzuordnung = true;
+            daten.AddKonto(Konto("4210"));
+
+            // the commercial and the tax balance of the year
+            using (var calc = new GliederungCalculator("W:", gliederung, mandant))
+            {
+                foreach (KontenwertArt art in new[] { KontenwertArt.Bilanz, KontenwertArt.BilanzST })
+                {
+                    var zeitraum = new GliederungCalculator.CalcZeitraum(wj.Beginndatum, wj.Endedatum, art, GliederungCalculator.Kontenwert.SaldoMitEB);
+                    calc.Load(zeitraum, pool, wj.Endedatum);
+                    Assert.Equal(1000m, calc.GetWert(wj.Endedatum, zeitraum, miete));
+                }
             }
         }
 
@@ -95,7 +159,7 @@ namespace Vallalia.Tests.Rechnungswesen
         {
             var konto = new Sachkonto { Nummer = nummer, ArchivKz = ArchivKennzeichnen.Vallalia };
             konto.SetKontonummer(plan, nummer);
-            konto.AddDaten(new DateTime(2025, 1, 1)).BezeichnungFibu = nummer;
+            konto.AddDaten(new DateTime(2020, 1, 1)).BezeichnungFibu = nummer;
             return konto;
         }
 

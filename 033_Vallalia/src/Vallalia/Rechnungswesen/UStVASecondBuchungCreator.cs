@@ -90,8 +90,12 @@ namespace Vallalia.Rechnungswesen
                     UStVASecondBuchungZusatz zusatz = result.CreateZusatz(typ);
                     zusatz.KontoId = betrag.KontoId;
                     zusatz.SteuerschluesselId = betrag.SteuerschluesselId;
-                    zusatz.Betrag = betrag.Betrag;
-                    zusatz.Bemessungsgrundlage = CalculateBemessungsgrundlage(typ, ibuchung);
+                    // signed as the entry's BetragKonto and BetragGegenkonto: by the side the amount is booked on
+                    int vorzeichen = Math.Sign(betrag.BetragKonto + betrag.BetragGegenkonto) * Math.Sign(betrag.Betrag);
+                    if (vorzeichen == 0)
+                        vorzeichen = 1;
+                    zusatz.Betrag = betrag.Betrag * vorzeichen;
+                    zusatz.Bemessungsgrundlage = CalculateBemessungsgrundlage(typ, ibuchung) * vorzeichen;
                 }
             }
             return result;
