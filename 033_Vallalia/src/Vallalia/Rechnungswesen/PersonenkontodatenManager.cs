@@ -28,12 +28,15 @@ namespace Vallalia.Rechnungswesen
 
         /// <summary>
         /// The table and, for the SQL that joins the personal accounts' data under their own name (088 OposManager,
-        /// MahnungManager), the view personenkontodaten over the rows this manager keeps in kontodaten.
+        /// MahnungManager), the view personenkontodaten over the rows this manager keeps in kontodaten, unless the database
+        /// keeps them in a table of that name.
         /// </summary>
         protected override void EnsureTables(Type[] entities)
         {
             base.EnsureTables(entities);
-            VallaliaDataConnector.ExecuteNonQuery(Connection, "CREATE OR REPLACE VIEW personenkontodaten AS SELECT * FROM " + TableName);
+            object art = VallaliaDataConnector.ExecuteScalar(Connection, "SELECT relkind::text FROM pg_class WHERE relname = 'personenkontodaten' AND pg_table_is_visible(oid)");
+            if (art == null || "v".Equals(art))
+                VallaliaDataConnector.ExecuteNonQuery(Connection, "CREATE OR REPLACE VIEW personenkontodaten AS SELECT * FROM " + TableName);
         }
 
         /// <summary>Die Daten der Konten, nach Konto.</summary>
