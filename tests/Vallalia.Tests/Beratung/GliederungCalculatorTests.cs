@@ -46,16 +46,6 @@ namespace Vallalia.Tests.Beratung
                 Sachkonten konten = pool.GetManager<SachkontenManager>().LoadSachkontenMandant(mandant.Id);
                 Sachkonto miete = konten.Single(k => k.Nummer == "4210"), heizung = konten.Single(k => k.Nummer == "4230"), bank = konten.Single(k => k.Nummer == "1200");
 
-                // tables that saving and loading postings read with their own SQL (a manager creates its table on first use)
-                pool.GetManager<BuchungBilanzBaseManager>().LoadList(new long[0]);
-                pool.GetManager<BuchungBilanzZusatzBetrManager>().LoadList(new long[0]);
-                pool.GetManager<KontenAbstimmungManager>().LoadList(new long[0]);
-                pool.GetManager<BuchungBilanzDokumentManager>().LoadList(new long[0]);
-                pool.GetManager<BuchungMultiBaseManager>().LoadList(new long[0]);
-                pool.GetManager<UStVASecondBuchungManager>().LoadList(new long[0]);
-                pool.GetManager<UStVASecondMeldungManager>().LoadList(new long[0]);
-                DateTime v0 = default, b0 = default;
-                pool.GetManager<KostenstellenBuchungManager>().LoadDatumMinMax(0, 0, ref v0, ref b0);
                 // two balance postings in February and one in March, each against the bank; saving them computes the account values
                 var buchungen = new[] { (miete, 1000m, new DateTime(2026, 2, 10)), (heizung, 250m, new DateTime(2026, 2, 20)), (miete, 999m, new DateTime(2026, 3, 20)) }
                     .Select(b => new BuchungBilanz

@@ -61,8 +61,6 @@ namespace Vallalia.Tests.Fibu
                 Assert.Equal(new[] { maerzFuerFebruar.Id, februar.Id }, Ids(BuchungSearchDates.Default));
                 Assert.Equal(new[] { februar.Id }, Ids(BuchungSearchDates.OnlyBelegdatum));
 
-                // The value query joins the additional amounts; their manager creates that table on first use.
-                pool.GetManager<BuchungBilanzZusatzBetrManager>().LoadList(new long[0]);
                 // Account values of fiscal year 3: the contra account 1200 gets its two postings on the credit side.
                 string kw = BuchungBilanzBaseManager.GetKontenwerSql(con.ServerType, 7, new long[] { 3 }, null, BuchungBilanzTypen.Finanzbuchhaltung,
                     new long[] { 1200 }, null, false, null, null, null, BuchungBilanzBaseManager.GetKontenwerSqlWithoutFields.Datum, "", null,

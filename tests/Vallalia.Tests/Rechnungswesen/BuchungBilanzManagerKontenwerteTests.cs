@@ -34,10 +34,6 @@ namespace Vallalia.Tests.Rechnungswesen
             {
                 var wj = new DrariRia.Wirtschaftsjahr { MandantId = 7, Beginndatum = new DateTime(2026, 1, 1), Endedatum = new DateTime(2026, 12, 31) };
                 pool.GetManager<DrariRia.WirtschaftsjahrManager>().InsertNew(wj);
-                // the schema's tables of additional amounts and cost-centre postings (a manager creates its table on first use)
-                pool.GetManager<BuchungBilanzZusatzBetrManager>().LoadList(new long[0]);
-                DateTime von = default, bis = default;
-                pool.GetManager<KostenstellenBuchungManager>().LoadDatumMinMax(0, 0, ref von, ref bis);
                 var manager = pool.GetManager<BuchungBilanzManager>();
                 // two postings of the year and one opening balance, with the value kinds postings are saved with
                 foreach (var (betrag, art) in new[] { (119.00m, BuchungswertKennzeichen.JVZ), (50.00m, BuchungswertKennzeichen.JVZ), (30.00m, BuchungswertKennzeichen.EB) })
