@@ -87,12 +87,19 @@ namespace Vallalia.Tests.Rechnungswesen
             if (adminConnectionString == null)
                 return;
 
-            pool.GetManager<BuchungBilanzManager>().SaveBuchungBilanz(new[] { Buchung(debitor, Konto("8400"), 119m, new DateTime(2024, 3, 5), "RE-1") });
+            var manager = pool.GetManager<BuchungBilanzManager>();
+            manager.SaveBuchungBilanz(new[] { Buchung(debitor, Konto("8400"), 119m, new DateTime(2024, 3, 5), "RE-1") });
 
             using (var opos = new OposManager(pool))
             {
                 var offen = opos.LoadOposeByKontenIds(mandant.Id, KontenTypen.Debitor, new DateTime(2024, 12, 31), new Dictionary<long, List<string>>(), true, 0);
                 Assert.Equal(119m, Assert.Single(offen[debitor.Id].Belege.Values).Rechnung);
+
+                // the customer pays the invoice into the bank: the item is settled
+                manager.SaveBuchungBilanz(new[] { Buchung(Konto("1200"), debitor, 119m, new DateTime(2024, 4, 2), "RE-1") });
+                Assert.False(opos.LoadOposeByKontenIds(mandant.Id, KontenTypen.Debitor, new DateTime(2024, 12, 31), new Dictionary<long, List<string>>(), true, 0).ContainsKey(debitor.Id));
+                var alle = opos.LoadOposeByKontenIds(mandant.Id, KontenTypen.Debitor, new DateTime(2024, 12, 31), new Dictionary<long, List<string>>(), false, 0);
+                Assert.Equal(119m, Assert.Single(alle[debitor.Id].Belege.Values).Zahlung);
             }
         }
 
@@ -157,7 +164,7 @@ namespace Vallalia.Tests.Rechnungswesen
 
         private static Sachkonto Archivkonto(Kontenplan plan, string nummer)
         {
-            var konto = new Sachkonto { Nummer = nummer, ArchivKz = ArchivKennzeichnen.Vallalia };
+            var konto = new Sachkonto { Nummer = nummer, ArchivKz = ArchivKennzeichnen.Vallalia, Funktion = nummer == "1200" ? Kontenfunktionen.Bank : default };
             konto.SetKontonummer(plan, nummer);
             konto.AddDaten(new DateTime(2020, 1, 1)).BezeichnungFibu = nummer;
             return konto;
