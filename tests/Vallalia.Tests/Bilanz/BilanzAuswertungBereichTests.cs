@@ -41,13 +41,6 @@ namespace Vallalia.Tests.Bilanz
                 mandant.Wirtschaftsjahre.Add(wj);
                 mandant.WirtschaftsjahreLoaded = true;
                 pool.GetManager<DrariRia.MandantManager>().SaveMandant(mandant);
-                // the tables of account values and asset assignments, which the calculator reads with its own SQL (a manager creates
-                // its tables on first use)
-                pool.GetManager<KontenwertManager>().LoadList(new long[0]);
-                pool.GetManager<WirtschaftsgutManager>().LoadList(new long[0]);
-                pool.GetManager<WgPositionManager>().LoadList(new long[0]);
-                pool.GetManager<WgPositionManager>().LoadWgKonten(new WgPosition { Id = 1 }, true);
-                pool.GetManager<WgKontoManager>().LoadWgListe(new WgKonto { Id = 1 }, true);
 
                 // an outline with its assets, liabilities and expenses parts, one position in each
                 var gliederung = new Gliederung { Nummer = 20, Bezeichnung = "Bilanz", MandantId = mandant.Id };

@@ -58,12 +58,6 @@ namespace Vallalia.Tests.Kanzlei
             using (var con = new VallaliaDbConnection(server.Host, server.Port, server.Username, server.Password ?? string.Empty, database))
             using (var pool = new ManagerPool("W:", con))
             {
-                // the tables the manager's own SQL reads, created through their table managers
-                pool.GetManager<ArtikelBestandManager>().LoadList(new long[0]);
-                pool.GetManager<ArtikelAnlageManager>().LoadList(new long[0]);
-                pool.GetManager<ArtikelVerkaufspreiseManager>().LoadList(new long[0]);
-                pool.GetManager<ArtikelPersonVerkaufspreisManager>().LoadList(new long[0]);
-                pool.GetManager<DrariRia.FachbereicheManager>().LoadList(new long[0]);
                 var manager = new DatenbankManager(pool);
                 var hauptgruppe = new Hauptgruppe { Nummer = "1", Bezeichnung = "Software" };
                 manager.SaveGruppe(hauptgruppe);

@@ -46,7 +46,6 @@ namespace Vallalia.Tests.Kanzlei
                 var sb = new Sachbearbeiter(new FirmaCollection(new Firma[0]), 0) { Initialen = "AH" };
                 pool.GetManager<SbBaseManager>().InsertNew(sb);
                 sbId = sb.Id;
-                CreateTables(pool);
 
                 var manager = new NotizManager(pool, (VallaliaConnectionPool)null);
                 var notiz = new Notiz { Betreff = "Bescheid prüfen", Status = NotizStatus.Offen };
@@ -87,7 +86,6 @@ namespace Vallalia.Tests.Kanzlei
             using (VallaliaDbConnection con = Open())
             using (var pool = new ManagerPool("W:", con))
             {
-                CreateTables(pool);
                 var notiz = new Notiz { Betreff = "Bescheid prüfen", Status = NotizStatus.Offen };
                 var kommentar = new NotizKommentar(notiz) { Typ = NotizKommentarTyp.Manuell };
                 kommentar.SetText(Vallalia.Text.Rtf.AddRtfHeader("Frist bis Freitag"), "Frist bis Freitag");
@@ -108,20 +106,6 @@ namespace Vallalia.Tests.Kanzlei
                 NotizKommentar geladen = Assert.Single(loaded.Kommentare.OfType<NotizKommentar>(), k => k.Typ == NotizKommentarTyp.Manuell);
                 Assert.Contains("Frist bis Freitag", geladen.Kommentar);
             }
-        }
-
-        /// <summary>The note tables that the manager reads with its own SQL, created through their table managers.</summary>
-        private static void CreateTables(ManagerPool pool)
-        {
-            pool.GetManager<NotizBaseManager>().LoadList(new long[0]);
-            pool.GetManager<NotizPersonManager>().LoadList(new long[0]);
-            pool.GetManager<NotizAdresseManager>().LoadList(new long[0]);
-            pool.GetManager<NotizSachbearbeiterManager>().LoadList(new long[0]);
-            pool.GetManager<NotizDokumentManager>().LoadList(new long[0]);
-            pool.GetManager<NotizErinnerungBaseManager>().LoadList(new long[0]);
-            pool.GetManager<NotizReadStatusManager>().LoadList(new long[0]);
-            pool.GetManager<NotizCommentBaseManager>().LoadList(new long[0]);
-            pool.GetManager<DokumentManager>().LoadList(new long[0]);
         }
 
         private void Execute(string sql)
