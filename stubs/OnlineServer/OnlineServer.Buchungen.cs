@@ -1,7 +1,6 @@
 // Stand-in for the online services server, its Fibu bookings (see OnlineServer.cs): it keeps the bookings of the
 // mandants in its database (table online_buchung: the clients' BuchungBilanz objects, packed like the invoices) and answers the account sheet's reads of the
-// WebFibu service: LoadMandantPrivileges (the signed-in user gets none of the optional rights) and
-// LoadBuchungenSeparat (the bookings split into one row per account side by the client assembly's own
+// WebFibu service: LoadBuchungenSeparat (the bookings split into one row per account side by the client assembly's own
 // BuchungBilanzSeperated.CreateFrom, kept for the asked accounts, kind and document-date range).
 using System;
 using System.Collections;
@@ -24,8 +23,6 @@ namespace Vallalia.Stubs.OnlineServer
         {
             switch (operation)
             {
-                case "LoadMandantPrivileges":
-                    return "<" + operation + "Response xmlns=\"" + Tempuri + "\"><" + operation + "Result xmlns:a=\"http://schemas.datacontract.org/2004/07/Vallalia.Data.Online.WebFibu\" xmlns:i=\"" + XsiNs + "\"/></" + operation + "Response>";
                 case "LoadBuchungenSeparat":
                     return BoxResult(operation, LoadBuchungenSeparat(call));
                 default:

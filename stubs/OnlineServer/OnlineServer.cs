@@ -1,12 +1,13 @@
 // Stand-in for the online services server (the Kanzlei services WebStamm, WebFibu, WebOpos, WebFaktura and WebDocument
 // that the clients of 047 reach at https://<hmdasphost>:<hmdasphostport>/<service>), which can't be had: a small
 // HTTPS server on 127.0.0.1 speaking SOAP 1.1 as the clients' basic HTTP binding does, with Basic credentials
-// "<berater>\<user>". It keeps its data in the PostgreSQL database its connection string names, in plain tables it
-// creates when missing: accounts, bool settings, clients (mandants: id, number, name, for the master-data lookups),
-// the invoices and articles the Faktura service saves and the ledger accounts (Sachkonten) the Fibu service saves (as
-// the clients' objects in the binary formatter, bytea keyed by id, read back with the types of the loaded client
-// assembly), new ids from one sequence. Sessions and file locks are live state of the running server and stay in
-// memory. An operation it doesn't offer is answered with a SOAP fault.
+// "<berater>\<user>". What the project's own managers hold (clients, fiscal years, ledger accounts, ...) it reads and
+// writes through them (OnlineServer.Stamm.cs). The rest it keeps in the PostgreSQL database its connection string
+// names, in plain tables it creates when missing: accounts, their rights per client, bool settings, the invoices and
+// articles the Faktura service saves (as the clients' objects in the binary formatter, bytea keyed by id, read back
+// with the types of the loaded client assembly), new ids from one sequence. Sessions and file locks are live state of
+// the running server and stay in memory; an account's locks end with its logout or its last session. An operation it
+// doesn't offer is answered with a SOAP fault.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -48,10 +49,9 @@ namespace Vallalia.Stubs.OnlineServer
             Execute("CREATE SEQUENCE IF NOT EXISTS online_id;"
                     + "CREATE TABLE IF NOT EXISTS online_account (name text PRIMARY KEY, password text NOT NULL);"
                     + "CREATE TABLE IF NOT EXISTS online_setting (key text PRIMARY KEY, value boolean NOT NULL);"
-                    + "CREATE TABLE IF NOT EXISTS online_mandant (id bigint PRIMARY KEY, number bigint NOT NULL, name text);"
+                    + "CREATE TABLE IF NOT EXISTS online_privilege (account text, mandant_id bigint, name text, PRIMARY KEY (account, mandant_id, name));"
                     + "CREATE TABLE IF NOT EXISTS online_rechnung (id bigint PRIMARY KEY, mandant_id bigint NOT NULL, data bytea NOT NULL);"
                     + "CREATE TABLE IF NOT EXISTS online_artikel (id bigint PRIMARY KEY, data bytea NOT NULL);"
-                    + "CREATE TABLE IF NOT EXISTS online_sachkonto (id bigint PRIMARY KEY, data bytea NOT NULL);"
                     + "CREATE TABLE IF NOT EXISTS online_buchung (id bigint PRIMARY KEY, data bytea NOT NULL);");
         }
 
@@ -98,13 +98,6 @@ namespace Vallalia.Stubs.OnlineServer
         {
             Execute("INSERT INTO online_account (name, password) VALUES (@p0, @p1) ON CONFLICT (name) DO UPDATE SET password = EXCLUDED.password",
                     (berater + "\\" + user).ToLowerInvariant(), password);
-        }
-
-        /// <summary>Adds a client (mandant) to the master data the Stamm service reads.</summary>
-        public void AddMandant(long id, long number, string name)
-        {
-            Execute("INSERT INTO online_mandant (id, number, name) VALUES (@p0, @p1, @p2) ON CONFLICT (id) DO UPDATE SET number = EXCLUDED.number, name = EXCLUDED.name",
-                    id, number, name);
         }
 
         /// <summary>The session ids registered and not yet destroyed.</summary>
@@ -200,6 +193,7 @@ namespace Vallalia.Stubs.OnlineServer
             }
             catch (Exception exc)
             {
+                if (exc is System.Reflection.TargetInvocationException && exc.InnerException != null) exc = exc.InnerException;
                 status = "500 Internal Server Error";
                 reply = "<s:Fault><faultcode>s:Client</faultcode><faultstring xml:lang=\"de-DE\">" + Escape(exc.Message) + "</faultstring></s:Fault>";
             }
@@ -229,8 +223,8 @@ namespace Vallalia.Stubs.OnlineServer
         /// <summary>Runs an operation; returns the response element, or null for a one-way operation.</summary>
         private string Dispatch(string account, string operation, XmlElement call)
         {
-            var fibu = DispatchBuchungen(operation, call);
-            if (fibu != null) return fibu;
+            var data = DispatchStamm(account, operation, call) ?? DispatchBuchungen(operation, call);
+            if (data != null) return data;
             switch (operation)
             {
                 case "RegisterSession":
@@ -242,12 +236,19 @@ namespace Vallalia.Stubs.OnlineServer
                             throw new InvalidOperationException("Die Sitzung ist nicht angemeldet.");
                     return null;
                 case "DestroySession":
-                    lock (_sync) _sessions.Remove(Guid.Parse(Arg(call, "sessionId")));
+                    lock (_sync)
+                    {
+                        _sessions.Remove(Guid.Parse(Arg(call, "sessionId")));
+                        if (!_sessions.ContainsValue(account)) ReleaseLocks(account);
+                    }
                     return null;
                 case "Logout":
                     lock (_sync)
+                    {
                         foreach (var id in _sessions.Where(x => x.Value == account).Select(x => x.Key).ToList())
                             _sessions.Remove(id);
+                        ReleaseLocks(account);
+                    }
                     return null;
                 case "CreateLock":
                     return Result(operation, CreateLock(account, Arg(call, "fileName"), Arg(call, "programName")));
@@ -273,19 +274,6 @@ namespace Vallalia.Stubs.OnlineServer
                             SettingKey(account, operation == "SaveConfig", call), XmlConvert.ToBoolean(Arg(call, "value")));
                     return "<" + operation + "Response xmlns=\"" + Tempuri + "\"/>";
                 }
-                case "GetIdByNumber":
-                {
-                    var id = Scalar("SELECT id FROM online_mandant WHERE number = @p0 ORDER BY id LIMIT 1", XmlConvert.ToInt64(Arg(call, "number")));
-                    return Result(operation, XmlConvert.ToString(id != null ? (long)id : 0L));
-                }
-                case "GetMandantName":
-                {
-                    var mandant = Rows("SELECT number, name FROM online_mandant WHERE id = @p0", XmlConvert.ToInt64(Arg(call, "id"))).FirstOrDefault()
-                                  ?? throw new InvalidOperationException("Der Mandant ist nicht vorhanden.");
-                    var mandantName = mandant[1] as string;
-                    var name = XmlConvert.ToBoolean(Arg(call, "includeNumber")) ? mandant[0] + " " + mandantName : mandantName;
-                    return Result(operation, Escape(name));
-                }
                 case "SaveRechnung":
                     return BoxResult(operation, SaveRechnung(Unbox(call, "rechnungBase")));
                 case "LoadRechnungspositionen":
@@ -309,13 +297,22 @@ namespace Vallalia.Stubs.OnlineServer
                 }
                 case "LoadArtikel":
                     return BoxResult(operation, Load("online_artikel", XmlConvert.ToInt64(Arg(call, "artikelId"))));
-                case "SaveSachkonto":
+                case "LoadArtikelCollection":
                 {
-                    var konto = Unbox(call, "konto");
-                    return BoxResult(operation, Store("online_sachkonto", konto, konto));
+                    var firmaId = XmlConvert.ToInt64(Arg(call, "firmaId"));
+                    var gruppe = Arg(call, "artikelgruppeId");
+                    dynamic collection = Activator.CreateInstance(Type.GetType("Vallalia.Data.Faktura.Models.ArtikelCollection, Vallalia", true));
+                    foreach (var row in Rows("SELECT data FROM online_artikel ORDER BY id"))
+                    {
+                        var artikel = Deserialize((byte[])row[0]);
+                        var artikelData = Property(artikel, "DbData");
+                        if ((long)Property(artikelData, "MandantId") == firmaId && (gruppe == null || (long)Property(artikelData, "ArtikelgruppeId") == XmlConvert.ToInt64(gruppe)))
+                            collection.Add((dynamic)artikel);
+                    }
+                    return BoxResult(operation, (object)collection);
                 }
-                case "GetSachkonto":
-                    return BoxResult(operation, Load("online_sachkonto", XmlConvert.ToInt64(Arg(call, "id"))));
+                case "CreateNewRechnung":
+                    return BoxResult(operation, CreateNewRechnung(XmlConvert.ToInt64(Arg(call, "mandantId")), Unbox(call, "kunde")));
                 default:
                     throw new NotSupportedException("Die Operation " + operation + " bietet dieser Server nicht an.");
             }
@@ -339,6 +336,24 @@ namespace Vallalia.Stubs.OnlineServer
             Execute("INSERT INTO online_rechnung (id, mandant_id, data) VALUES (@p0, @p1, @p2) ON CONFLICT (id) DO UPDATE SET mandant_id = EXCLUDED.mandant_id, data = EXCLUDED.data",
                     (long)Property(data, "Id"), (long)Property(data, "MandantId"), bytes);
             return Deserialize(bytes);
+        }
+
+        /// <summary>
+        /// A new invoice of the client to the customer, not yet stored: dated today, due after the customer's net days,
+        /// with the next provisional number among the client's invoices.
+        /// </summary>
+        private object CreateNewRechnung(long mandantId, object kunde)
+        {
+            var data = Activator.CreateInstance(Type.GetType("Vallalia.Warenwirtschaft.FakturaRechnungsBase, Vallalia", true));
+            dynamic rechnung = Activator.CreateInstance(Type.GetType("Vallalia.Data.Faktura.Models.RechnungBase, Vallalia", true), data, null);
+            var nummer = Rows("SELECT data FROM online_rechnung WHERE mandant_id = @p0", mandantId)
+                .Select(row => (int)Property(Property(Deserialize((byte[])row[0]), "DbData"), "Vorlaeufigenummer")).DefaultIfEmpty(0).Max() + 1;
+            ((dynamic)data).MandantId = mandantId;
+            ((dynamic)data).Vorlaeufigenummer = nummer;
+            ((dynamic)data).Datum = DateTime.Today;
+            ((dynamic)data).Faelligkeitsdatum = DateTime.Today.AddDays(kunde != null ? (short)Property(kunde, "Nettotage") : 0);
+            if (kunde != null) rechnung.SetKunde((dynamic)kunde);
+            return rechnung;
         }
 
         /// <summary>Stores an entity under the id of its data (the next id when it has none); returns the stored entity.</summary>
@@ -472,6 +487,13 @@ namespace Vallalia.Stubs.OnlineServer
                 }
             }
             return "<a:m_Item1>" + (locked ? "true" : "false") + "</a:m_Item1><a:m_Item2>" + Escape(text) + "</a:m_Item2>";
+        }
+
+        /// <summary>The account's locks end with its last session.</summary>
+        private void ReleaseLocks(string account)
+        {
+            foreach (var fileName in _locks.Where(x => x.Value.Account == account).Select(x => x.Key).ToList())
+                _locks.Remove(fileName);
         }
 
         /// <summary>A setting of one mandant (or none), program, section and key; per user, or shared when no user is named.</summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Security.Cryptography.X509Certificates;
 using DrariRia;
 using Vallalia.Applications;
@@ -49,6 +50,8 @@ namespace Vallalia.Tests.Online
                 var loaded = Assert.IsType<TextArtikel>(repository.LoadArtikel(saved.DbData.Id));
                 Assert.Equal("T-1", loaded.Nummer);
                 Assert.Equal(12, loaded.MandantId);
+                repository.SaveArtikel(new TextArtikel(new FakturaArtikelBase { MandantId = 13, Nummer = "T-9" }));
+                Assert.Equal(new[] { "T-1" }, repository.LoadArtikelCollection(12).GetEnumerable().Select(a => a.DbData.Nummer));
 
                 // An article of no client is refused before the service is called.
                 Assert.Throws<ArgumentException>(() => repository.SaveArtikel(new TextArtikel(new FakturaArtikelBase { Nummer = "T-2" })));

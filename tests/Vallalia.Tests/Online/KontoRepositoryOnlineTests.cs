@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Security.Cryptography.X509Certificates;
 using Vallalia.Applications;
 using Vallalia.Data.Online;
@@ -52,6 +53,8 @@ namespace Vallalia.Tests.Online
                 Assert.Equal("4401", loaded.Nummer);
                 Assert.Equal(12, loaded.MandantId);
                 Assert.Null(repository.GetSachkonto(konto.Id + 1));
+                repository.SaveSachkonto(new Sachkonto { MandantId = 13, Nummer = "4400" });
+                Assert.Equal(new[] { konto.Id }, repository.GetSachkonten(12).Select(k => k.Id));
             }
         }
     }

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Vallalia.Tests.Online
 {
-    /// <summary>The online client repository (051) reads a client's number and name through the Stamm service.</summary>
+    /// <summary>The online client repository (051) reads a client, its number and name through the Stamm service from the client manager.</summary>
     public class MandantRepositoryOnlineTests : IDisposable
     {
         private readonly OnlineServer _server;
@@ -47,6 +47,7 @@ namespace Vallalia.Tests.Online
                 Assert.Equal("10012 Bäckerei Korn", repository.GetName(id, true));
                 Assert.Equal("Bäckerei Korn", repository.GetName(id, false));
                 Assert.Equal(0, repository.GetIdByNumber(99999));
+                Assert.Equal("Bäckerei Korn", repository.GetMandant(id).Bezeichnung);
             }
         }
     }

@@ -81,6 +81,12 @@ namespace Vallalia.Tests.Online
                 Assert.False(refused.IsLocked);
                 Assert.Contains("anna", refused.LockedText);
             }
+
+            // An account's locks end with its logout.
+            using (var other = new OnlineDataFactory(factory.ApplicationModel, new AspEnvironment(4711, "bernd", "auch", _server.Port, _certificate.GetCertHashString(), "127.0.0.1")))
+                Assert.True(new OsToolsRepository(other).GetLock(@"\\kanzlei\fibu\0013.mdb", "Kasse").IsLocked);
+            using (var tools = factory.ResolveRepository<IOsToolsRepository>())
+                Assert.True(tools.GetLock(@"\\kanzlei\fibu\0013.mdb", "Fibu").IsLocked);
         }
 
         [Fact]

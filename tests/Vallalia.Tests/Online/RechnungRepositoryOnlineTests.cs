@@ -64,5 +64,24 @@ namespace Vallalia.Tests.Online
                 Assert.Empty(repository.LoadRechnungen(13));
             }
         }
+
+        [Fact]
+        public void NewInvoiceTakesTheNextProvisionalNumber()
+        {
+            if (_server == null)
+                return;
+            var environment = new AspEnvironment(4711, "anna", "geheim", _server.Port, _certificate.GetCertHashString(), "127.0.0.1");
+            using (var factory = new OnlineDataFactory(DefaultApplicationModel.Register(ApplicationScenario.Online), environment))
+            using (var repository = new RechnungRepository(factory))
+            {
+                var first = repository.CreateNewRechnung(12, null, new Wirtschaftsjahr());
+                Assert.Equal(0, first.DbData.Id);
+                Assert.Equal(1, first.DbData.Vorlaeufigenummer);
+                Assert.Equal(DateTime.Today, first.Datum);
+                repository.SaveRechnung(first, new Wirtschaftsjahr());
+                Assert.Equal(2, repository.CreateNewRechnung(12, null, new Wirtschaftsjahr()).DbData.Vorlaeufigenummer);
+                Assert.Equal(1, repository.CreateNewRechnung(13, null, new Wirtschaftsjahr()).DbData.Vorlaeufigenummer);
+            }
+        }
     }
 }
