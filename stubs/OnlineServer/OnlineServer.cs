@@ -50,6 +50,7 @@ namespace Vallalia.Stubs.OnlineServer
                     + "CREATE TABLE IF NOT EXISTS online_account (name text PRIMARY KEY, password text NOT NULL);"
                     + "CREATE TABLE IF NOT EXISTS online_setting (key text PRIMARY KEY, value boolean NOT NULL);"
                     + "CREATE TABLE IF NOT EXISTS online_privilege (account text, mandant_id bigint, name text, PRIMARY KEY (account, mandant_id, name));"
+                    + "CREATE TABLE IF NOT EXISTS online_kasse (id bigint PRIMARY KEY, art text NOT NULL, mandant_id bigint NOT NULL, konto_id bigint NOT NULL, data bytea NOT NULL);"
                     + "CREATE TABLE IF NOT EXISTS online_rechnung (id bigint PRIMARY KEY, mandant_id bigint NOT NULL, data bytea NOT NULL);"
                     + "CREATE TABLE IF NOT EXISTS online_artikel (id bigint PRIMARY KEY, data bytea NOT NULL);"
                     + "CREATE TABLE IF NOT EXISTS online_buchung (id bigint PRIMARY KEY, data bytea NOT NULL);");
@@ -223,7 +224,7 @@ namespace Vallalia.Stubs.OnlineServer
         /// <summary>Runs an operation; returns the response element, or null for a one-way operation.</summary>
         private string Dispatch(string account, string operation, XmlElement call)
         {
-            var data = DispatchStamm(account, operation, call) ?? DispatchBuchungen(operation, call);
+            var data = DispatchStamm(account, operation, call) ?? DispatchKasse(account, operation, call) ?? DispatchBuchungen(operation, call);
             if (data != null) return data;
             switch (operation)
             {

@@ -48,6 +48,9 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
             this.Kassenkonto = new SachkontoSimple();
             this.Einstellungen = new Kasse();
             this.ZeitraumDaten = new KassenZeitraumdaten();
+            // The year of the date, else the latest: the account lists (KasseManagement.LoadSachkonten) are read for it
+            // before a cash account is chosen.
+            this.Wirtschaftsjahr = FindWirtschaftsjahr(datum) ?? this.wirtschaftsjahre.LastOrDefault();
         }
 
         #endregion
