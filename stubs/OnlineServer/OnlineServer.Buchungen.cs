@@ -1,7 +1,10 @@
-// Stand-in for the online services server, its Fibu bookings (see OnlineServer.cs): it keeps the bookings of the
-// mandants in its database (table online_buchung: the clients' BuchungBilanz objects, packed like the invoices) and answers the account sheet's reads of the
-// WebFibu service: LoadBuchungenSeparat (the bookings split into one row per account side by the client assembly's own
-// BuchungBilanzSeperated.CreateFrom, kept for the asked accounts, kind and document-date range).
+// Stand-in for the online services server, its Fibu bookings (see OnlineServer.cs): the WebFibu operations of the
+// booking window (068 BuchungForm, BuchungManagement, BuchungMaskeManagement) and of the account sheet, handed on to the
+// project's own managers: the bookings are saved, numbered and read by 088's BuchungBilanzManager, the mask settings
+// kept per client and user by it, the firms read by the FirmaManager, the fiscal years by the WirtschaftsjahrManager;
+// whether the mask books a year follows the client's bookkeeping activation (MandantFibuAktivManager). The account
+// sheet's rows are the bookings split by the client assembly's own BuchungBilanzSeperated.CreateFrom, kept for the
+// asked accounts.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -12,46 +15,107 @@ namespace Vallalia.Stubs.OnlineServer
 {
     public sealed partial class OnlineServer
     {
-        /// <summary>Adds a booking (a BuchungBilanz of the client assembly) to the bookkeeping of its mandant.</summary>
+        private static readonly HashSet<string> BuchungOperations = new HashSet<string>
+        {
+            "SaveBuchung", "SaveBuchungen", "LoadBuchung", "LoadMaskeSettings", "SaveMaskeSettings", "SetActiveFirma", "LoadAllowedFirmen",
+            "IstTHLizenz", "IsFibuMaskeAktiv", "LoadMandantWirtschaftsjahre", "LoadBuchungenSeparat"
+        };
+
+        /// <summary>Adds a new booking (a BuchungBilanz of the client assembly) through the project's BuchungBilanzManager.</summary>
         public void AddBuchung(object buchung)
         {
-            Execute("INSERT INTO online_buchung (id, data) VALUES (nextval('online_id'), @p0)", Serialize(buchung));
+            lock (_dataSync)
+                ((dynamic)Manager("Vallalia.Rechnungswesen.BuchungBilanzManager")).SaveBuchungBilanz((dynamic)buchung);
         }
 
         /// <summary>Runs a Fibu booking operation; null for any other operation.</summary>
-        private string DispatchBuchungen(string operation, XmlElement call)
+        private string DispatchBuchungen(string account, string operation, XmlElement call)
         {
-            switch (operation)
+            if (!BuchungOperations.Contains(operation))
+                return null;
+            lock (_dataSync)
             {
-                case "LoadBuchungenSeparat":
-                    return BoxResult(operation, LoadBuchungenSeparat(call));
-                default:
-                    return null;
+                var buchungen = (dynamic)Manager("Vallalia.Rechnungswesen.BuchungBilanzManager");
+                switch (operation)
+                {
+                    case "SaveBuchung":
+                    {
+                        var buchung = Unbox(call, "buchung");
+                        buchungen.SaveBuchungBilanz((dynamic)buchung);
+                        return BoxResult(operation, buchungen.LoadBuchungBilanz((long)Property(buchung, "Id")));
+                    }
+                    case "SaveBuchungen":
+                    {
+                        var liste = TypedList(LibraryType("Vallalia.Rechnungswesen.BuchungBilanz"), (IEnumerable)Unbox(call, "buchungen"));
+                        buchungen.SaveBuchungBilanz((dynamic)liste);
+                        return BoxResult(operation, TypedList(liste.GetType().GetGenericArguments()[0],
+                            liste.Cast<object>().Select(b => (object)buchungen.LoadBuchungBilanz((long)Property(b, "Id"))).ToList()));
+                    }
+                    case "LoadBuchung":
+                        return BoxResult(operation, buchungen.LoadBuchungBilanz(XmlConvert.ToInt64(Arg(call, "buchungId"))));
+                    case "LoadMaskeSettings":
+                        return BoxResult(operation, buchungen.LoadMaskeSettings(XmlConvert.ToInt64(Arg(call, "mandantId")), account.Substring(account.IndexOf('\\') + 1)));
+                    case "SaveMaskeSettings":
+                        buchungen.SaveMaskeSettings((dynamic)Unbox(call, "settings"));
+                        return EmptyResult(operation);
+                    case "SetActiveFirma":
+                        return EmptyResult(operation);
+                    case "LoadAllowedFirmen":
+                        return BoxResult(operation, TypedList(LibraryType("DrariRia.Firma"), (IEnumerable)((dynamic)Manager("DrariRia.FirmaManager")).LoadFirmen(false)));
+                    case "IstTHLizenz":
+                        return Result(operation, "false");
+                    case "IsFibuMaskeAktiv":
+                        return Result(operation, IsFibuMaskeAktiv(XmlConvert.ToInt64(Arg(call, "wirtschaftsjahrid"))) ? "true" : "false");
+                    case "LoadMandantWirtschaftsjahre":
+                    {
+                        var jahre = (IDictionary)((dynamic)Manager("DrariRia.WirtschaftsjahrManager")).LoadMandantWirtschaftsjahre(XmlConvert.ToInt64(Arg(call, "mandantId")), false);
+                        return BoxResult(operation, TypedList(LibraryType("DrariRia.Wirtschaftsjahr"), jahre.Values));
+                    }
+                    case "LoadBuchungenSeparat":
+                        return BoxResult(operation, LoadBuchungenSeparat(buchungen, call));
+                    default:
+                        throw new InvalidOperationException(operation);
+                }
             }
         }
 
-        /// <summary>The rows of the mandant's bookings, by account id.</summary>
-        private object LoadBuchungenSeparat(XmlElement call)
+        /// <summary>The mask books the year when the client's bookkeeping is activated for a range of years that holds it.</summary>
+        private bool IsFibuMaskeAktiv(long wirtschaftsjahrId)
         {
-            var mandantId = XmlConvert.ToInt64(Arg(call, "mandantId"));
+            var jahre = (dynamic)Manager("DrariRia.WirtschaftsjahrManager");
+            var jahr = (object)((IDictionary)jahre.LoadList((IEnumerable<long>)new[] { wirtschaftsjahrId }))[wirtschaftsjahrId];
+            var aktiv = jahr == null ? null : (object)((dynamic)Manager("DrariRia.MandantFibuAktivManager")).LoadMandantFibuAktiv((long)Property(jahr, "MandantId"));
+            if (aktiv == null)
+                return false;
+            var grenzen = (IDictionary)jahre.LoadList((IEnumerable<long>)new[] { (long)Property(aktiv, "WirtschaftsjahrNiedrigstId"), (long)Property(aktiv, "WirtschaftsjahrHoechstId") });
+            var niedrigst = grenzen[(long)Property(aktiv, "WirtschaftsjahrNiedrigstId")];
+            var hoechst = grenzen[(long)Property(aktiv, "WirtschaftsjahrHoechstId")];
+            var beginn = (DateTime)Property(jahr, "Beginndatum");
+            return (niedrigst == null || (DateTime)Property(niedrigst, "Beginndatum") <= beginn) && (hoechst == null || (DateTime)Property(hoechst, "Beginndatum") >= beginn);
+        }
+
+        /// <summary>The rows of the client's bookings in the document-date range, by account id, for the asked accounts.</summary>
+        private object LoadBuchungenSeparat(dynamic buchungen, XmlElement call)
+        {
             var beginn = XmlConvert.ToDateTime(Arg(call, "beginn"), XmlDateTimeSerializationMode.Unspecified).Date;
             var ende = XmlConvert.ToDateTime(Arg(call, "ende"), XmlDateTimeSerializationMode.Unspecified).Date;
-            var typ = Arg(call, "typ");
-            var konten = new HashSet<long>(Items(call, "kontenIds").Select(XmlConvert.ToInt64));
-            var arten = new HashSet<string>(Items(call, "buchungsarten"));
+            var typ = Enum.Parse(LibraryType("Vallalia.BuchungBilanzTypen"), Arg(call, "typ"));
+            var artType = LibraryType("Vallalia.BuchungswertKennzeichen");
+            var arten = TypedList(artType, Items(call, "buchungsarten").Select(a => Enum.Parse(artType, a)));
+            var konten = Items(call, "kontenIds").Select(XmlConvert.ToInt64).ToList();
             var mitHauptbuchungen = XmlConvert.ToBoolean(Arg(call, "teilBuchungenMitHauptbuchungen"));
 
-            var zeile = Type.GetType("Vallalia.Rechnungswesen.BuchungBilanzSeperated, Vallalia", true);
-            var createFrom = zeile.GetMethod("CreateFrom", new[] { Type.GetType("Vallalia.Rechnungswesen.BuchungBilanz, Vallalia", true), typeof(bool) });
+            var zeile = LibraryType("Vallalia.Rechnungswesen.BuchungBilanzSeperated");
+            var createFrom = zeile.GetMethod("CreateFrom", new[] { LibraryType("Vallalia.Rechnungswesen.BuchungBilanz"), typeof(bool) });
             var listType = typeof(List<>).MakeGenericType(zeile);
             var result = (IDictionary)Activator.CreateInstance(typeof(Dictionary<,>).MakeGenericType(typeof(long), listType));
-            foreach (var bytes in Rows("SELECT data FROM online_buchung ORDER BY id").Select(r => (byte[])r[0]))
-                foreach (var row in (IEnumerable)createFrom.Invoke(null, new[] { Deserialize(bytes), mitHauptbuchungen }))
+            var geladen = (IDictionary)buchungen.LoadBuchungenBilanz(XmlConvert.ToInt64(Arg(call, "mandantId")), beginn, ende, (dynamic)typ, (dynamic)arten, true,
+                XmlConvert.ToBoolean(Arg(call, "loadWithFibuToHbOrHbToSb")), (IEnumerable<long>)konten);
+            foreach (var buchung in geladen.Values.Cast<object>().OrderBy(b => (long)Property(b, "Nummer")))
+                foreach (var row in (IEnumerable)createFrom.Invoke(null, new[] { buchung, mitHauptbuchungen }))
                 {
                     var kontoId = (long)Property(row, "KontoId");
-                    var datum = ((DateTime)Property(row, "Belegdatum")).Date;
-                    if ((long)Property(row, "MandantId") != mandantId || !konten.Contains(kontoId) || datum < beginn || datum > ende
-                        || Property(row, "Typ").ToString() != typ || arten.Count > 0 && !arten.Contains(Property(row, "BetragTyp").ToString()))
+                    if (!konten.Contains(kontoId))
                         continue;
                     if (!result.Contains(kontoId)) result[kontoId] = Activator.CreateInstance(listType);
                     ((IList)result[kontoId]).Add(row);

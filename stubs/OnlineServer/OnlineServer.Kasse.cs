@@ -70,7 +70,7 @@ namespace Vallalia.Stubs.OnlineServer
                         Set(buchung, "Geloescht", true);
                         StoreKasse("KassenBuchung", buchung);
                     }
-                    return null;
+                    return EmptyResult(operation);
                 case "GetKasseEinnahmenAusgaben":
                 {
                     var buchungen = KasseBuchungen(Long("mandantId"), Long("kontoId"), Date("vonDatum"), Date("bisDatum")).ToList();
@@ -102,7 +102,7 @@ namespace Vallalia.Stubs.OnlineServer
                         Set(buchung, "Beleg", (int)Property(buchung, "Beleg") + XmlConvert.ToInt32(Arg(call, "wert")));
                         StoreKasse("KassenBuchung", buchung);
                     }
-                    return null;
+                    return EmptyResult(operation);
                 }
                 case "LoadKasseBuchungstexte":
                     return BoxResult(operation, KasseBuchungen(Long("mandantId"), Long("kontoId"), DateTime.MinValue, Date("bisDatum"))

@@ -52,8 +52,7 @@ namespace Vallalia.Stubs.OnlineServer
                     + "CREATE TABLE IF NOT EXISTS online_privilege (account text, mandant_id bigint, name text, PRIMARY KEY (account, mandant_id, name));"
                     + "CREATE TABLE IF NOT EXISTS online_kasse (id bigint PRIMARY KEY, art text NOT NULL, mandant_id bigint NOT NULL, konto_id bigint NOT NULL, data bytea NOT NULL);"
                     + "CREATE TABLE IF NOT EXISTS online_rechnung (id bigint PRIMARY KEY, mandant_id bigint NOT NULL, data bytea NOT NULL);"
-                    + "CREATE TABLE IF NOT EXISTS online_artikel (id bigint PRIMARY KEY, data bytea NOT NULL);"
-                    + "CREATE TABLE IF NOT EXISTS online_buchung (id bigint PRIMARY KEY, data bytea NOT NULL);");
+                    + "CREATE TABLE IF NOT EXISTS online_artikel (id bigint PRIMARY KEY, data bytea NOT NULL);");
         }
 
         /// <summary>
@@ -224,7 +223,7 @@ namespace Vallalia.Stubs.OnlineServer
         /// <summary>Runs an operation; returns the response element, or null for a one-way operation.</summary>
         private string Dispatch(string account, string operation, XmlElement call)
         {
-            var data = DispatchStamm(account, operation, call) ?? DispatchKasse(account, operation, call) ?? DispatchBuchungen(operation, call);
+            var data = DispatchStamm(account, operation, call) ?? DispatchKasse(account, operation, call) ?? DispatchBuchungen(account, operation, call);
             if (data != null) return data;
             switch (operation)
             {
@@ -273,7 +272,7 @@ namespace Vallalia.Stubs.OnlineServer
                 {
                     Execute("INSERT INTO online_setting (key, value) VALUES (@p0, @p1) ON CONFLICT (key) DO UPDATE SET value = EXCLUDED.value",
                             SettingKey(account, operation == "SaveConfig", call), XmlConvert.ToBoolean(Arg(call, "value")));
-                    return "<" + operation + "Response xmlns=\"" + Tempuri + "\"/>";
+                    return EmptyResult(operation);
                 }
                 case "SaveRechnung":
                     return BoxResult(operation, SaveRechnung(Unbox(call, "rechnungBase")));
@@ -516,6 +515,9 @@ namespace Vallalia.Stubs.OnlineServer
             return "<" + operation + "Response xmlns=\"" + Tempuri + "\"><" + operation + "Result xmlns:a=\"http://schemas.datacontract.org/2004/07/System\" xmlns:i=\"" + XsiNs + "\">"
                    + content + "</" + operation + "Result></" + operation + "Response>";
         }
+
+        /// <summary>The answer of an operation that returns nothing.</summary>
+        private static string EmptyResult(string operation) => "<" + operation + "Response xmlns=\"" + Tempuri + "\"/>";
 
         private static string Escape(string text) => SecurityElementEscape(text ?? "");
 

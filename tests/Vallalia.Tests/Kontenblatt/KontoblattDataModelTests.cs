@@ -18,6 +18,7 @@ namespace Vallalia.Tests.Kontenblatt
         private readonly Online.OnlineServerDatabase _database = new Online.OnlineServerDatabase();
         private readonly OnlineServer _server;
         private readonly X509Certificate2 _certificate;
+        private readonly long _jahrId;
 
         public KontoblattDataModelTests()
         {
@@ -26,6 +27,15 @@ namespace Vallalia.Tests.Kontenblatt
             _certificate = OnlineServer.CreateCertificate("127.0.0.1");
             _server = new OnlineServer(_certificate, _database.ConnectionString);
             _server.AddAccount(4711, "anna", "geheim");
+            _server.AddMandant(12, 10012, "Bäckerei Korn");
+            var db = new Npgsql.NpgsqlConnectionStringBuilder(_database.ConnectionString);
+            using (var con = new Vallalia.Data.VallaliaDbConnection(db.Host, db.Port, db.Username, db.Password ?? "", db.Database))
+            using (var pool = new Vallalia.ManagerPool("W:", con))
+            {
+                var jahr = new DrariRia.Wirtschaftsjahr { MandantId = 12, Beginndatum = new DateTime(2025, 1, 1), Endedatum = new DateTime(2025, 12, 31) };
+                pool.GetManager<DrariRia.WirtschaftsjahrManager>().InsertNew(jahr);
+                _jahrId = jahr.Id;
+            }
             _server.Start();
         }
 
@@ -35,11 +45,11 @@ namespace Vallalia.Tests.Kontenblatt
             _database.Dispose();
         }
 
-        private void Buche(long id, long nummer, long kontoId, long gKontoId, DateTime datum, decimal betrag, string beleg)
+        private void Buche(long kontoId, long gKontoId, DateTime datum, decimal betrag, string beleg)
         {
             _server.AddBuchung(new BuchungBilanz
             {
-                Id = id, MandantId = 12, Nummer = nummer, KontoId = kontoId, GKontoId = gKontoId, Belegdatum = datum, Betrag = betrag,
+                MandantId = 12, WirtschaftsjahrId = _jahrId, BetragTyp = BuchungswertKennzeichen.JVZ, KontoId = kontoId, GKontoId = gKontoId, Belegdatum = datum, Betrag = betrag,
                 SollHaben = SollHabenKennzeichen.Soll, Belegnummer = beleg, Typ = BuchungBilanzTypen.Finanzbuchhaltung
             });
         }
@@ -49,10 +59,11 @@ namespace Vallalia.Tests.Kontenblatt
         {
             if (_server == null)
                 return;
-            Buche(1, 3, 1200, 8400, new DateTime(2025, 3, 1), 119m, "R-3");
-            Buche(2, 1, 1200, 4400, new DateTime(2025, 2, 1), 50m, "R-1");
-            Buche(3, 2, 1000, 1200, new DateTime(2025, 2, 15), 30m, "K-2");
-            Buche(4, 4, 1000, 8400, new DateTime(2025, 4, 1), 10m, "K-4");
+            // The project's booking manager numbers them in the order they are saved.
+            Buche(1200, 4400, new DateTime(2025, 2, 1), 50m, "R-1");
+            Buche(1000, 1200, new DateTime(2025, 2, 15), 30m, "K-2");
+            Buche(1200, 8400, new DateTime(2025, 3, 1), 119m, "R-3");
+            Buche(1000, 8400, new DateTime(2025, 4, 1), 10m, "K-4");
             var environment = new AspEnvironment(4711, "anna", "geheim", _server.Port, _certificate.GetCertHashString(), "127.0.0.1");
 
             using (var fibu = FibuClientService.Create(environment))
