@@ -4,8 +4,7 @@
 // cash account, date and the client's object packed like the invoices) and answers the cash book's reads from it:
 // the entries of a date range, receipts and expenses, the last document number and entry date, the days with entries,
 // the entry texts. The cash accounts, tax keys and personal accounts come from the project's managers. The user's
-// cash-book rights are the KassePrivilegeEnum names among the account's rights; the licence checks answer as the
-// project's own licence list does for the service's "empty" licence: nothing is granted.
+// cash-book rights are the KassePrivilegeEnum names among the account's rights; the licence checks always refuse.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -42,13 +41,10 @@ namespace Vallalia.Stubs.OnlineServer
                 case "GetLizenznehmer":
                     return Result(operation, "");
                 case "CheckLicenceNewKassenkonto":
+                    // The licence checks always refuse: no web cash-book licence, no licence for new entries.
+                    return Result(operation, "LicenseWebKasseNotFound");
                 case "CheckLicenceNewErfassung":
-                {
-                    var lizenzen = (dynamic)Activator.CreateInstance(LibraryType("Vallalia.Lizenzen.UserLizenzCollection"));
-                    lizenzen.LoadXml(0L, "empty");
-                    var feature = Enum.Parse(LibraryType("Vallalia.Lizenzen.WebFeatureId"), operation == "CheckLicenceNewKassenkonto" ? "Kasse" : "OnlineFibu");
-                    return Result(operation, lizenzen.CheckLizenz((dynamic)feature, Long("mandantId"), 1).ToString());
-                }
+                    return Result(operation, "NoLicenses");
                 case "LoadKasseEinstellungen":
                     return BoxResult(operation, KasseObjekte("Kasse", Long("mandantId"), Long("kontoId")).FirstOrDefault());
                 case "LoadKasseZeitraumdaten":
