@@ -142,6 +142,12 @@ namespace Vallalia.Stubs.OnlineServer
         /// <summary>The manager of that type (full name in the client assembly) from the server's pool, made on first use.</summary>
         private object Manager(string managerType)
         {
+            return Pool().GetType().GetMethod("GetManager", Type.EmptyTypes).MakeGenericMethod(LibraryType(managerType)).Invoke(_pool, null);
+        }
+
+        /// <summary>The server's ManagerPool over its database, made on first use.</summary>
+        private object Pool()
+        {
             if (_pool == null)
             {
                 var server = new NpgsqlConnectionStringBuilder(_connectionString);
@@ -149,7 +155,7 @@ namespace Vallalia.Stubs.OnlineServer
                                                           server.Host, server.Port, server.Username, server.Password ?? "", server.Database, "Disable", true, false);
                 _pool = Activator.CreateInstance(LibraryType("Vallalia.ManagerPool"), "Online", connection);
             }
-            return _pool.GetType().GetMethod("GetManager", Type.EmptyTypes).MakeGenericMethod(LibraryType(managerType)).Invoke(_pool, null);
+            return _pool;
         }
 
         /// <summary>Calls the generic method of that name with the type argument.</summary>

@@ -1,0 +1,60 @@
+using System;
+using System.Linq;
+using System.Security.Cryptography.X509Certificates;
+using Npgsql;
+using Vallalia.Data;
+using Vallalia.Rechnungswesen;
+using Vallalia.Stubs.OnlineServer;
+using Vallalia.Web;
+using Xunit;
+
+namespace Vallalia.Tests.Online
+{
+    /// <summary>
+    /// The reports window's list (068 AuswertungenForm: the reports of the product's archive through
+    /// FibuClientService.LoadReports) comes from the project's ReportManager through the online stand-in.
+    /// </summary>
+    public sealed class AuswertungenOnlineTests : IDisposable
+    {
+        private readonly OnlineServerDatabase _database = new OnlineServerDatabase();
+        private readonly OnlineServer _server;
+        private readonly X509Certificate2 _certificate;
+
+        public AuswertungenOnlineTests()
+        {
+            if (_database.ConnectionString == null)
+                return;
+            _certificate = OnlineServer.CreateCertificate("127.0.0.1");
+            _server = new OnlineServer(_certificate, _database.ConnectionString);
+            _server.AddAccount(4711, "anna", "geheim");
+            var db = new NpgsqlConnectionStringBuilder(_database.ConnectionString);
+            using (var con = new VallaliaDbConnection(db.Host, db.Port, db.Username, db.Password ?? "", db.Database))
+            using (var pool = new ManagerPool("W:", con))
+            using (var reports = new ReportManager(pool))
+                foreach (var (archiv, name) in new[] { (ArchivKennzeichnen.Vallalia, "Summen und Salden"), (ArchivKennzeichnen.Kanzlei, "Eigene Liste") })
+                {
+                    var report = ReportManager.CreateReport(ReportTypes.Fibu);
+                    report.ArchivKz = archiv;
+                    report.Bezeichnung = name;
+                    reports.SaveReport(report);
+                }
+            _server.Start();
+        }
+
+        public void Dispose()
+        {
+            _server?.Dispose();
+            _database.Dispose();
+        }
+
+        [Fact]
+        public void ReportsOfTheProductsArchiveAreListed()
+        {
+            if (_server == null)
+                return;
+            var environment = new AspEnvironment(4711, "anna", "geheim", _server.Port, _certificate.GetCertHashString(), "127.0.0.1");
+            using (var fibu = FibuClientService.Create(environment))
+                Assert.Equal(new[] { "Summen und Salden" }, fibu.LoadReports(ArchivKennzeichnen.Vallalia).Values.Select(r => r.Bezeichnung));
+        }
+    }
+}
