@@ -188,9 +188,12 @@ namespace Vallalia.Stubs.OnlineServer
         }
 
         /// <summary>A stream answer: the value in the binary formatter, as the clients read such streams.</summary>
-        private static string StreamResult(string operation, object value)
+        private static string StreamResult(string operation, object value) => RawStreamResult(operation, Serialize(value));
+
+        /// <summary>A stream answer of the given bytes.</summary>
+        private static string RawStreamResult(string operation, byte[] bytes)
         {
-            return "<" + operation + "Response xmlns=\"" + Tempuri + "\"><" + operation + "Result>" + Convert.ToBase64String(Serialize(value))
+            return "<" + operation + "Response xmlns=\"" + Tempuri + "\"><" + operation + "Result>" + Convert.ToBase64String(bytes)
                    + "</" + operation + "Result></" + operation + "Response>";
         }
     }

@@ -51,6 +51,7 @@ namespace Vallalia.Stubs.OnlineServer
                     + "CREATE TABLE IF NOT EXISTS online_setting (key text PRIMARY KEY, value boolean NOT NULL);"
                     + "CREATE TABLE IF NOT EXISTS online_privilege (account text, mandant_id bigint, name text, PRIMARY KEY (account, mandant_id, name));"
                     + "CREATE TABLE IF NOT EXISTS online_kasse (id bigint PRIMARY KEY, art text NOT NULL, mandant_id bigint NOT NULL, konto_id bigint NOT NULL, data bytea NOT NULL);"
+                    + "CREATE TABLE IF NOT EXISTS online_kam_auszug (id bigint PRIMARY KEY, kam_sachkonto_id bigint NOT NULL, data bytea NOT NULL);"
                     + "CREATE TABLE IF NOT EXISTS online_rechnung (id bigint PRIMARY KEY, mandant_id bigint NOT NULL, data bytea NOT NULL);"
                     + "CREATE TABLE IF NOT EXISTS online_artikel (id bigint PRIMARY KEY, data bytea NOT NULL);");
         }
@@ -224,7 +225,7 @@ namespace Vallalia.Stubs.OnlineServer
         private string Dispatch(string account, string operation, XmlElement call)
         {
             var data = DispatchStamm(account, operation, call) ?? DispatchKasse(account, operation, call) ?? DispatchBuchungen(account, operation, call)
-                       ?? DispatchAuswertungen(operation, call);
+                       ?? DispatchAuswertungen(operation, call) ?? DispatchKam(operation, call);
             if (data != null) return data;
             switch (operation)
             {
