@@ -4,9 +4,10 @@
 // the statements themselves (no manager in the tree keeps them) in the plain table online_kam_auszug. An uploaded STA
 // (MT940) file is read by the project's own reader (075 KamClearingFile) into the client's bank accounts and saved like
 // imported data. No code of the tree matches statement lines to proposals, so the stand-in does it plainly: a line
-// whose text or purpose names one of the client's personal or ledger accounts gets that account as a proposal, with the reason
-// Name and the score of the client's own KamZuordnung.CalcScore on the default weights, and a booking between the
-// bank account and that account; the client's scoring then decides. Booking (BookKamBuchungen) saves through the
+// whose text or purpose names one of the client's personal or ledger accounts, or holds the IBAN of a personal
+// account's bank details, gets that account as a proposal, with the reasons Name and Iban and the score of the
+// client's own KamZuordnung.CalcScore on the default weights, and a booking between the bank account and that
+// account; the client's scoring then decides. Open items are not matched. Booking (BookKamBuchungen) saves through the
 // BuchungBilanzManager and marks the line booked.
 using System;
 using System.Collections;
@@ -165,19 +166,25 @@ namespace Vallalia.Stubs.OnlineServer
                 var text = (string)Property(umsaetze[i], "Text") ?? "";
                 var verwendungszweck = (string)Property(zeile, "Verwendungszweck") ?? "";
                 var lfdNr = 0;
-                foreach (var kandidat in kandidaten.Where(k => k.Name.Length >= 3 && (text + " " + verwendungszweck).IndexOf(k.Name, StringComparison.OrdinalIgnoreCase) >= 0))
+                var inhalt = text + " " + verwendungszweck;
+                foreach (var kandidat in kandidaten)
                 {
+                    var iban = kandidat.Ibans.FirstOrDefault(i => Kompakt(inhalt).Contains(i));
+                    var reason = (iban != null ? 1 : 0) | (kandidat.Name.Length >= 3 && inhalt.IndexOf(kandidat.Name, StringComparison.OrdinalIgnoreCase) >= 0 ? 4 : 0);
+                    if (reason == 0)
+                        continue;
                     lfdNr++;
                     if (gesendet.Add(kandidat.Id))
                     {
                         Typ("NamedKonto");
                         Box(Activator.CreateInstance(LibraryType("Vallalia.Rechnungswesen.KontoAuszugManager.Data.NamedKonto"), kandidat.Id, kandidat.Nummer, "", kandidat.Konto));
                     }
-                    var args = new object[] { Activator.CreateInstance(LibraryType("Vallalia.Rechnungswesen.KontoAuszugManager.Data.MatchScoreModel"), true), Enum.Parse(reasonType, "Name") };
+                    // MatchReason.Iban (1), MatchReason.Name (4)
+                    var args = new object[] { Activator.CreateInstance(LibraryType("Vallalia.Rechnungswesen.KontoAuszugManager.Data.MatchScoreModel"), true), Enum.ToObject(reasonType, reason) };
                     var score = (int)calcScore.Invoke(null, args);
                     Typ("TupleLongKamZuordnungKonto");
                     Lang(kamBuchungId);
-                    Box(Activator.CreateInstance(LibraryType("Vallalia.Rechnungswesen.KontoAuszugManager.Data.KamZuordnungKonto"), lfdNr, kandidat.Id, args[1], "", score));
+                    Box(Activator.CreateInstance(LibraryType("Vallalia.Rechnungswesen.KontoAuszugManager.Data.KamZuordnungKonto"), lfdNr, kandidat.Id, args[1], iban ?? "", score));
                     Typ("TupleLongIntBuchungBilanzModelSaveInfoTypeListErrors");
                     Lang(kamBuchungId);
                     Zahl(lfdNr);
@@ -190,22 +197,35 @@ namespace Vallalia.Stubs.OnlineServer
             return stream.ToArray();
         }
 
-        /// <summary>The client's personal and ledger accounts (not the bank account) with their names on the key date.</summary>
-        private List<(long Id, string Nummer, string Name, object Konto)> Kandidaten(long mandantId, long bankKontoId, DateTime stichtag)
+        /// <summary>
+        /// The client's personal and ledger accounts (not the bank account) with their names on the key date, and the IBANs
+        /// of the personal accounts' bank details.
+        /// </summary>
+        private List<(long Id, string Nummer, string Name, object Konto, List<string> Ibans)> Kandidaten(long mandantId, long bankKontoId, DateTime stichtag)
         {
             var konten = new List<object>();
             konten.AddRange(((IEnumerable)((dynamic)Manager("Vallalia.Rechnungswesen.SachkontenManager")).LoadSachkontenMandant(mandantId)).Cast<object>());
             var personenkonten = (dynamic)Manager("Vallalia.Rechnungswesen.PersonenkontenManager");
             foreach (var typ in new[] { "Debitor", "Kreditor" })
+                foreach (long id in ((IDictionary)personenkonten.LoadPersonenkontenSimpleMandant(mandantId, (dynamic)Enum.Parse(LibraryType("Vallalia.KontenTypen"), typ), stichtag,
+                             default(System.Threading.CancellationToken))).Keys)
+                    konten.Add((object)personenkonten.LoadPersonenkonto(id));
+            var bankverbindungen = (dynamic)Manager("DrariRia.BankverbindungManager");
+            var result = new List<(long, string, string, object, List<string>)>();
+            foreach (var konto in konten.Where(k => (long)Property(k, "Id") != bankKontoId))
             {
-                var simple = (IDictionary)personenkonten.LoadPersonenkontenSimpleMandant(mandantId, (dynamic)Enum.Parse(LibraryType("Vallalia.KontenTypen"), typ), stichtag, default(System.Threading.CancellationToken));
-                konten.AddRange(((IDictionary)((dynamic)Manager("Vallalia.Rechnungswesen.KontoManager")).LoadKonten((IEnumerable<long>)simple.Keys.Cast<long>().ToList(), false)).Values.Cast<object>());
-            }
-            foreach (var konto in konten)
                 konto.GetType().GetProperty("Auswertungsdatum")?.SetValue(konto, stichtag);
-            return konten.Where(k => (long)Property(k, "Id") != bankKontoId)
-                .Select(k => ((long)Property(k, "Id"), (string)Property(k, "Nummer"), ((string)Property(k, "BezeichnungFibu") ?? "").Trim(), k)).ToList();
+                var daten = konto.GetType().GetProperty("CurrentDaten")?.GetValue(konto);
+                var ids = daten == null || daten.GetType().GetProperty("Bankverbindung1Id") == null ? new List<long>()
+                    : Enumerable.Range(1, 5).Select(i => (long)Property(daten, "Bankverbindung" + i + "Id")).Where(id => id != 0).ToList();
+                var ibans = ids.Count == 0 ? new List<string>()
+                    : ((IDictionary)bankverbindungen.LoadList((IEnumerable<long>)ids)).Values.Cast<object>().Select(b => Kompakt((string)Property(b, "IBAN"))).Where(i => i.Length > 0).ToList();
+                result.Add(((long)Property(konto, "Id"), (string)Property(konto, "Nummer"), ((string)Property(konto, "BezeichnungFibu") ?? "").Trim(), konto, ibans));
+            }
+            return result;
         }
+
+        private static string Kompakt(string text) => new string((text ?? "").Where(c => !char.IsWhiteSpace(c)).ToArray()).ToUpperInvariant();
 
         /// <summary>The proposed booking of a statement line to an account: the bank account takes in credits and pays out debits.</summary>
         private object Vorschlag(long mandantId, long wirtschaftsjahrId, long bankKontoId, long kontoId, object zeile, string text)

@@ -28,7 +28,7 @@ namespace Vallalia.Tests.Online
         private readonly OnlineServer _server;
         private readonly X509Certificate2 _certificate;
         private readonly string _file = Path.Combine(Path.GetTempPath(), "kam_" + Guid.NewGuid().ToString("N") + ".sta");
-        private long _bankId, _erloesId;
+        private long _bankId, _erloesId, _debitorId;
 
         public KamOnlineTests()
         {
@@ -58,10 +58,18 @@ namespace Vallalia.Tests.Online
                 pool.GetManager<BankManager>().InsertNew(institut);
                 var bank = new Bankverbindung { BankId = institut.Id, Kontonummer = "123456" };
                 pool.GetManager<BankverbindungManager>().InsertNew(bank);
+                var kundenbank = new Bankverbindung { IBAN = "DE12500105170648489890" };
+                pool.GetManager<BankverbindungManager>().InsertNew(kundenbank);
+                var debitor = new Debitor { Nummer = "10000", MandantId = 12 };
+                var daten = debitor.AddDaten(new DateTime(2026, 1, 1));
+                daten.BezeichnungFibu = "Kunde Zehntausend";
+                daten.Bankverbindung1Id = kundenbank.Id;
+                pool.GetManager<PersonenkontenManager>().SavePersonenkonto(debitor);
+                _debitorId = debitor.Id;
                 pool.GetManager<KAMSachkontoManager>().InsertNew(new KAMSachkonto { SachkontoId = _bankId, BankverbindungId = bank.Id, UseKontoauszugManager = true, UseZahlungsverkehr = false, Kontotyp = KamSachkontoTyp.Bankkonto });
             }
             File.WriteAllText(_file, string.Join("\r\n", ":20:STARTUMS", ":25:10020030/123456", ":28C:1/1", ":60F:C260301EUR1000,00",
-                ":61:2603020302CR150,00NTRFNONREF", ":86:166?00GUTSCHRIFT?20RE 2026-17?32Gartenbau Blatt", ":62F:C260302EUR1150,00", "-") + "\r\n",
+                ":61:2603020302CR150,00NTRFNONREF", ":86:166?00GUTSCHRIFT?20RE 2026-17?31DE12500105170648489890?32Gartenbau Blatt", ":62F:C260302EUR1150,00", "-") + "\r\n",
                 Encoding.GetEncoding(1252));
             _server.Start();
         }
@@ -93,12 +101,12 @@ namespace Vallalia.Tests.Online
 
                 var (umsaetze, zuordnungen, vorschlaege) = OrdneZu(fibu, jahr, konto.KamSachkonto.Id);
                 Assert.Equal(new[] { umsatz.Id }, umsaetze);
-                var zuordnung = Assert.Single(zuordnungen);
-                Assert.Equal((_erloesId, MatchReason.Name), (zuordnung.KontoId, zuordnung.Reason));
-                var vorschlag = vorschlaege[umsatz.Id];
+                // The account its text names and the debtor whose bank details hold its IBAN.
+                Assert.Equal(new[] { (_debitorId, MatchReason.Iban), (_erloesId, MatchReason.Name) }, zuordnungen.Select(z => (z.KontoId, z.Reason)).OrderBy(z => z.Item2));
+                var vorschlag = vorschlaege[(umsatz.Id, zuordnungen.Single(z => z.KontoId == _erloesId).LfdNr)];
                 Assert.Equal((_bankId, _erloesId, 150m), (vorschlag.KontoId, vorschlag.GKontoId, vorschlag.Betrag));
 
-                var gebucht = TransportCompressor.UnBox<Dictionary<long, List<ExternBuchung>>>(fibu.Kam.BookKamBuchungen(12, TransportCompressor.Box(vorschlaege), out var fehler));
+                var gebucht = TransportCompressor.UnBox<Dictionary<long, List<ExternBuchung>>>(fibu.Kam.BookKamBuchungen(12, TransportCompressor.Box(new Dictionary<long, BuchungBilanzModel> { [umsatz.Id] = vorschlag }), out var fehler));
                 Assert.Empty(TransportCompressor.UnBox<Dictionary<long, List<string>>>(fehler));
                 Assert.NotEqual(0, Assert.Single(gebucht[umsatz.Id]).Id);
                 Assert.Empty(OrdneZu(fibu, jahr, konto.KamSachkonto.Id).Item1);
@@ -108,9 +116,9 @@ namespace Vallalia.Tests.Online
         }
 
         /// <summary>The open lines, proposals and proposed bookings of LoadAuszuegeAndOrdneZu, read as the data model reads them.</summary>
-        private static (List<long>, List<KamZuordnung>, Dictionary<long, BuchungBilanzModel>) OrdneZu(FibuClientService fibu, Wirtschaftsjahr jahr, long kamSachkontoId)
+        private static (List<long>, List<KamZuordnung>, Dictionary<(long, int), BuchungBilanzModel>) OrdneZu(FibuClientService fibu, Wirtschaftsjahr jahr, long kamSachkontoId)
         {
-            var result = (new List<long>(), new List<KamZuordnung>(), new Dictionary<long, BuchungBilanzModel>());
+            var result = (new List<long>(), new List<KamZuordnung>(), new Dictionary<(long, int), BuchungBilanzModel>());
             using (var s = fibu.Kam.LoadAuszuegeAndOrdneZu(jahr.Id, jahr.Endedatum, kamSachkontoId, 0, false, false))
                 while (s.ReadType(out var typ) && typ != StreamSurprises.Finish)
                     switch (typ)
@@ -133,8 +141,7 @@ namespace Vallalia.Tests.Online
                             break;
                         case StreamSurprises.TupleLongIntBuchungBilanzModelSaveInfoTypeListErrors:
                             var id = s.ReadLong();
-                            s.ReadInt();
-                            result.Item3[id] = s.ReadBox<BuchungBilanzModel>();
+                            result.Item3[(id, s.ReadInt())] = s.ReadBox<BuchungBilanzModel>();
                             s.ReadInt();
                             s.ReadBox<List<string>>();
                             break;
