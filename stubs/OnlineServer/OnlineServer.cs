@@ -223,7 +223,7 @@ namespace Vallalia.Stubs.OnlineServer
         /// <summary>Runs an operation; returns the response element, or null for a one-way operation.</summary>
         private string Dispatch(string account, string operation, XmlElement call)
         {
-            var data = DispatchStamm(account, operation, call) ?? DispatchKasse(account, operation, call) ?? DispatchBuchungen(account, operation, call);
+            var data = DispatchStamm(account, operation, call) ?? DispatchKasse(account, operation, call) ?? DispatchBuchungen(account, operation, call) ?? DispatchKam(account, operation, call);
             if (data != null) return data;
             switch (operation)
             {
