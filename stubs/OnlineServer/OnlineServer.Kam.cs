@@ -26,7 +26,8 @@ namespace Vallalia.Stubs.OnlineServer
             "LoadKamData", "LoadNamedKonten", "LoadAuszuegeAndOrdneZu", "OffeneKamBuchungen", "UploadStaFile", "SaveImportedData",
             "BookKamBuchungen", "FinishKamBuchung", "DeleteKamBuchung", "LoadMatchScore", "SaveMatchScore", "ClearMandantScoreSettings",
             "LoadBausteine", "SaveBausteine", "ClearMandantBausteine", "LoadKamSuchen", "SaveKamSuche", "DeleteKamSuche",
-            "LoadGlobalOptions", "SaveGlobalOptions", "LoadMandantSettings", "SaveMandantSettings"
+            "LoadGlobalOptions", "SaveGlobalOptions", "LoadMandantSettings", "SaveMandantSettings", "LoadLoadDbtKrdKndNrPattern",
+            "SaveDbtKrdKndNrPattern", "ClearDbtKrdKndNrPattern", "LoadCsvImportSettings", "SaveCsvImportSettings"
         };
 
         private bool _kamTables;
@@ -42,8 +43,7 @@ namespace Vallalia.Stubs.OnlineServer
             {
                 if (!_kamTables)
                 {
-                    Execute("CREATE TABLE IF NOT EXISTS kamkontoauszug (id bigint PRIMARY KEY, kamsachkontoid bigint NOT NULL, geloescht boolean NOT NULL DEFAULT FALSE, data bytea NOT NULL);"
-                            + "CREATE TABLE IF NOT EXISTS online_kam_text (key text PRIMARY KEY, value text NOT NULL);");
+                    Execute("CREATE TABLE IF NOT EXISTS kamkontoauszug (id bigint PRIMARY KEY, kamsachkontoid bigint NOT NULL, geloescht boolean NOT NULL DEFAULT FALSE, data bytea NOT NULL);");
                     _kamTables = true;
                 }
                 switch (operation)
@@ -98,24 +98,51 @@ namespace Vallalia.Stubs.OnlineServer
                         KamBuchungen.RemoveExisting((long)Property(Unbox(call, "kamBuchung"), "Id"));
                         return EmptyResult(operation);
                     case "LoadMatchScore":
-                        return Result(operation, Escape(KamText("Score", Long("mandantId"), XmlConvert.ToBoolean(Arg(call, "everyOne")), null) ?? Arg(call, "defaultValue")));
+                        return Result(operation, Escape(KamText("Match", "Score", AlleOder(call, "everyOne")) ?? Arg(call, "defaultValue")));
                     case "SaveMatchScore":
-                        SetKamText("Score", Long("mandantId"), XmlConvert.ToBoolean(Arg(call, "everyOne")), null, Arg(call, "value"));
+                        SetKamText("Match", "Score", AlleOder(call, "everyOne"), Arg(call, "value"));
                         return EmptyResult(operation);
                     case "ClearMandantScoreSettings":
-                        SetKamText("Score", Long("mandantId"), false, null, null);
+                        SetKamText("Match", "Score", Long("mandantId"), null);
                         return EmptyResult(operation);
                     case "LoadBausteine":
-                    {
-                        var text = KamText("Bausteine", Long("mandantId"), Long("loadForMandant") == 0, Arg(call, "verwendung"));
-                        return text == null ? "<" + operation + "Response xmlns=\"" + Tempuri + "\"/>" : Result(operation, Escape(text));
-                    }
+                        return TextResult(operation, KamText("Bausteine", Arg(call, "verwendung"), Long("loadForMandant")));
                     case "SaveBausteine":
-                        SetKamText("Bausteine", Long("mandantId"), Long("loadForMandant") == 0, Arg(call, "verwendung"), Arg(call, "bausteine"));
+                        SetKamText("Bausteine", Arg(call, "verwendung"), Long("loadForMandant"), Arg(call, "bausteine"));
                         return EmptyResult(operation);
                     case "ClearMandantBausteine":
-                        SetKamText("Bausteine", Long("mandantId"), false, Arg(call, "verwendung"), null);
+                        SetKamText("Bausteine", Arg(call, "verwendung"), Long("mandantId"), null);
                         return EmptyResult(operation);
+                    case "LoadLoadDbtKrdKndNrPattern":
+                        return TextResult(operation, KamText("DbtKrdKndNrPattern", "DbtKrdKndNrPattern", Long("loadForMandant")));
+                    case "SaveDbtKrdKndNrPattern":
+                        SetKamText("DbtKrdKndNrPattern", "DbtKrdKndNrPattern", Long("loadForMandant"), Arg(call, "dbtKrdKndNrPattern"));
+                        return EmptyResult(operation);
+                    case "ClearDbtKrdKndNrPattern":
+                        SetKamText("DbtKrdKndNrPattern", "DbtKrdKndNrPattern", AlleOder(call, "everyOne"), null);
+                        return EmptyResult(operation);
+                    case "LoadCsvImportSettings":
+                    {
+                        // The client's own import settings, or with no client those for all clients.
+                        var configs = (dynamic)Manager("DrariRia.ConfigManager");
+                        var ids = ((IDictionary)Generic(configs, "LoadConfigs", LibraryType("DrariRia.Config"), Arg(call, "mandantId") == null ? 0L : Long("mandantId"), null, "kammanager", "CsvImport")).Keys;
+                        var settingsType = LibraryType("Vallalia.Rechnungswesen.KontoAuszugManager.Data.KamCsvImportSettings");
+                        var loadList = ((object)configs).GetType().GetMethods().First(m => m.Name == "LoadList" && m.IsGenericMethodDefinition
+                                                                                  && m.GetParameters().Select(p => p.ParameterType).SequenceEqual(new[] { typeof(IEnumerable<long>) }));
+                        var loaded = (IDictionary)loadList.MakeGenericMethod(settingsType).Invoke(configs, new object[] { ids.Cast<long>().ToList() });
+                        return BoxResult(operation, TypedList(settingsType, loaded.Values));
+                    }
+                    case "SaveCsvImportSettings":
+                    {
+                        var settings = (Array)Unbox(call, "settings");
+                        foreach (dynamic setting in settings)
+                        {
+                            setting.Programm = "kammanager";
+                            setting.Abschnitt = "CsvImport";
+                            ((dynamic)Manager("DrariRia.ConfigManager")).Save((dynamic)setting);
+                        }
+                        return BoxResult(operation, settings);
+                    }
                     case "LoadKamSuchen":
                     {
                         var mandantId = (long)KamJahr(Long("wirtschaftsjahrId")).MandantId;
@@ -132,16 +159,16 @@ namespace Vallalia.Stubs.OnlineServer
                         return EmptyResult(operation);
                     case "LoadGlobalOptions":
                     {
-                        var text = KamText("Optionen", 0, true, null);
+                        var text = KamText("Optionen", "Global", 0);
                         return BoxResult(operation, text == null ? null : Deserialize(Convert.FromBase64String(text)));
                     }
                     case "SaveGlobalOptions":
-                        SetKamText("Optionen", 0, true, null, Convert.ToBase64String(Serialize(Unbox(call, "options"))));
+                        SetKamText("Optionen", "Global", 0, Convert.ToBase64String(Serialize(Unbox(call, "options"))));
                         return EmptyResult(operation);
                     case "LoadMandantSettings":
                     {
                         var mandantId = (long)KamJahr(Long("wirtschaftsjahrId")).MandantId;
-                        var text = KamText("Mandant", mandantId, false, null);
+                        var text = KamText("Optionen", "Mandant", mandantId);
                         dynamic settings = text != null ? Deserialize(Convert.FromBase64String(text)) : Activator.CreateInstance(LibraryType("Vallalia.Rechnungswesen.KAMMandantSettings"));
                         settings.MandantId = mandantId;
                         return BoxResult(operation, (object)settings);
@@ -149,7 +176,7 @@ namespace Vallalia.Stubs.OnlineServer
                     case "SaveMandantSettings":
                     {
                         var settings = Unbox(call, "mandantSettings");
-                        SetKamText("Mandant", (long)Property(settings, "MandantId"), false, null, Convert.ToBase64String(Serialize(settings)));
+                        SetKamText("Optionen", "Mandant", (long)Property(settings, "MandantId"), Convert.ToBase64String(Serialize(settings)));
                         return BoxResult(operation, settings);
                     }
                     default:
@@ -517,18 +544,32 @@ namespace Vallalia.Stubs.OnlineServer
             "<" + name + " xmlns:a=\"http://schemas.datacontract.org/2004/07/Vallalia.Data\" xmlns:i=\"" + XsiNs + "\""
             + (content == null ? " i:nil=\"true\"/>" : "><a:Content>" + Convert.ToBase64String(Pack(content)) + "</a:Content><a:IsError>false</a:IsError></" + name + ">");
 
-        /// <summary>A kept text of the statement manager (score, text blocks, options) for all clients or one.</summary>
-        private string KamText(string art, long mandantId, bool alle, string verwendung) =>
-            (string)Scalar("SELECT value FROM online_kam_text WHERE key = @p0", art + "\u001f" + (alle ? 0 : mandantId) + "\u001f" + verwendung);
+        /// <summary>The client of a call that names it and whether it asks for the entry of all clients (client 0).</summary>
+        private static long AlleOder(XmlElement call, string everyOne) =>
+            XmlConvert.ToBoolean(Arg(call, everyOne)) ? 0 : XmlConvert.ToInt64(Arg(call, "mandantId"));
 
-        /// <summary>Keeps (or with null drops) a text of the statement manager.</summary>
-        private void SetKamText(string art, long mandantId, bool alle, string verwendung, string value)
+        /// <summary>The answer of an operation that returns a text, nil when there is none.</summary>
+        private static string TextResult(string operation, string text) =>
+            text == null ? "<" + operation + "Response xmlns=\"" + Tempuri + "\"/>" : Result(operation, Escape(text));
+
+        /// <summary>
+        /// A kept setting of the statement manager (program "kammanager", as KAMKontoauszug names its sections) of a
+        /// client or, for client 0, of all clients, from the project's ConfigManager; null when there is none.
+        /// </summary>
+        private string KamText(string abschnitt, string schluessel, long mandantId) =>
+            ((IDictionary)Generic(Manager("DrariRia.ConfigManager"), "LoadConfigs", LibraryType("DrariRia.Config"), mandantId, null, "kammanager", abschnitt))
+            .Values.Cast<dynamic>().OrderBy(c => (long)c.Id).Where(c => c.Schluessel == schluessel).Select(c => (string)c.Wert).FirstOrDefault();
+
+        /// <summary>Keeps a setting of the statement manager through the ConfigManager; null removes it.</summary>
+        private void SetKamText(string abschnitt, string schluessel, long mandantId, string value)
         {
-            var key = art + "\u001f" + (alle ? 0 : mandantId) + "\u001f" + verwendung;
-            if (value == null)
-                Execute("DELETE FROM online_kam_text WHERE key = @p0", key);
+            var configs = (dynamic)Manager("DrariRia.ConfigManager");
+            if (value != null)
+                configs.Write(mandantId, (string)null, "kammanager", abschnitt, schluessel, value);
             else
-                Execute("INSERT INTO online_kam_text (key, value) VALUES (@p0, @p1) ON CONFLICT (key) DO UPDATE SET value = EXCLUDED.value", key, value);
+                foreach (dynamic config in ((IDictionary)Generic(configs, "LoadConfigs", LibraryType("DrariRia.Config"), mandantId, null, "kammanager", abschnitt)).Values)
+                    if (config.Schluessel == schluessel)
+                        configs.RemoveExisting(config);
         }
     }
 }

@@ -19,8 +19,8 @@ namespace Vallalia.Tests.Online
     /// <summary>
     /// The bank statement manager's data model (068 KontoauszugsmanagerDataModel, as KontoauszugsmanagerWindowManager
     /// builds it; its WPF window does not run under Mono, so the test makes the calls 076 ApplicationModel makes on
-    /// opening and on booking) against the online stand-in: an MT940 file is uploaded, the bank account's lines get the
-    /// open item of the customer as proposal, the client's scoring chooses it, and its booking shows on the bank account.
+    /// opening and on booking) against the online stand-in: an MT940 file is uploaded and a CSV file imported, the bank
+    /// account's lines get the open item of the customer as proposal, the client's scoring chooses it, and it is booked.
     /// </summary>
     public sealed class KontoauszugsmanagerOnlineTests : IDisposable
     {
@@ -80,6 +80,7 @@ namespace Vallalia.Tests.Online
             _server?.Dispose();
             _database.Dispose();
             File.Delete(_file);
+            File.Delete(_file + ".csv");
         }
 
         [Fact]
@@ -106,6 +107,19 @@ namespace Vallalia.Tests.Online
                 var konten = kam.LoadNamedKonten(jahr.Id, new List<long> { konto.KamSachkonto.SachkontoId }.Box()).UnBox<List<NamedKonto>>().ToDictionary(k => k.Id);
                 var bank = new BankKonto(konto, konten[konto.KamSachkonto.SachkontoId]);
                 Assert.Equal("1200", bank.NamedKonto.Nummer);
+
+                // The CSV import of the window (CsvImportModel): settings saved and loaded again, the file read by the client, its lines saved.
+                var einstellung = new KamCsvImportSettings(12) { Schluessel = "Hausbank", TrennzeichenDatensatz = ';', ZeilennummerBeginn = 2 };
+                einstellung[KamCsvImportColumnTyp.Valutadatum].Nummer = 1;
+                einstellung[KamCsvImportColumnTyp.Betrag].Nummer = 2;
+                einstellung[KamCsvImportColumnTyp.Verwendungszweck].Nummer = 3;
+                einstellung.UpdateWert();
+                kam.SaveCsvImportSettings(new[] { einstellung }.Box());
+                einstellung = kam.LoadCsvImportSettings(12).UnBox<List<KamCsvImportSettings>>().Single();
+                File.WriteAllLines(_file + ".csv", new[] { "Datum;Betrag;Text", "13.12.2026;-40;Kontogebuehren" });
+                Assert.Equal(1, KamCsvImporter.ImportCsv(_file + ".csv", jahr, false, false, konto, einstellung, out _));
+                kam.SaveImportedData(jahr.Id, new[] { konto }.Box(), null, DateTime.MinValue, null);
+                Assert.Equal(3, kam.OffeneKamBuchungen(jahr.Id, jahr.Endedatum, out _));
                 var belege = new List<AuszugBuchung>();
                 var oposBelege = new Dictionary<long, OposBeleg>();
                 using (var s = kam.LoadAuszuegeAndOrdneZu(jahr.Id, jahr.Endedatum, konto.KamSachkonto.Id, konto.KamSachkonto.SachkontoId, false, false))
@@ -155,7 +169,7 @@ namespace Vallalia.Tests.Online
                 foreach (var b in belege)
                     b.Classify(scores);
 
-                Assert.Equal(new[] { 1000.50m, 120m }, belege.Select(b => b.Umsatz.Betrag));
+                Assert.Equal(new[] { 1000.50m, 120m, 40m }, belege.Select(b => b.Umsatz.Betrag));
                 var eingang = belege[0];
                 Assert.Equal(ZuordnungsTyp.OposZuordnung, eingang.SelectedZuordnung.Typ);
                 Assert.Equal(_debitorId, eingang.GegenKonto.Id);
@@ -168,8 +182,8 @@ namespace Vallalia.Tests.Online
                     .UnBox<Dictionary<long, List<ExternBuchung>>>();
                 Assert.Empty(fehler.UnBox<Dictionary<long, List<string>>>());
                 buchungId = Assert.Single(gebuchte[eingang.Id]).Id;
-                // The line is marked as booked: one line of the statement is left open.
-                Assert.Equal(1, kam.OffeneKamBuchungen(jahr.Id, jahr.Endedatum, out _));
+                // The line is marked as booked: the other two are left open.
+                Assert.Equal(2, kam.OffeneKamBuchungen(jahr.Id, jahr.Endedatum, out _));
             }
 
             // The booking is the project's own, on the bank account against the customer.
