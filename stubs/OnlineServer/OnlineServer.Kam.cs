@@ -298,6 +298,7 @@ namespace Vallalia.Stubs.OnlineServer
                     foreach (var name in new[] { "Id", "Nummer", "MandantId", "WirtschaftsjahrId", "Typ", "BetragTyp", "KontoId", "GKontoId", "Betrag", "SollHaben", "Belegdatum", "Belegnummer", "Zusatztext" })
                         Set(extern_, name, Property(buchung, name));
                     MarkGebucht(zeile, (long)Property(buchung, "Id"));
+                    ZahlungAufOffenenPosten((dynamic)buchung);
                     var list = (IList)Activator.CreateInstance(listType);
                     list.Add(extern_);
                     result[kamBuchungId] = list;
@@ -309,6 +310,44 @@ namespace Vallalia.Stubs.OnlineServer
                 }
             }
             return result;
+        }
+
+        /// <summary>
+        /// A booking made from an open item's proposal (its counter account and document number name the item) pays the
+        /// item: a payment posting of the booking's amount through the project's OposBuchungManager, which forms the
+        /// item's sums again; the item's other data stay as they are.
+        /// </summary>
+        private void ZahlungAufOffenenPosten(dynamic buchung)
+        {
+            var beleg = ((dynamic)Manager("Vallalia.Rechnungswesen.OposBelegManager")).FindBeleg((long)buchung.MandantId, (long)buchung.GKontoId, (string)buchung.Belegnummer);
+            if (beleg == null || string.IsNullOrEmpty((string)buchung.Belegnummer))
+                return;
+            var plan = ((IEnumerable)((dynamic)Manager("Vallalia.Rechnungswesen.OposZahlungsplanManager")).LoadByBeleg((long)beleg.Id)).Cast<dynamic>().First();
+            dynamic zahlung = Activator.CreateInstance(LibraryType("Vallalia.Rechnungswesen.OposBuchungBeleg"));
+            zahlung.OposBelegId = beleg.Id;
+            zahlung.ZahlungsplanId = plan.Id;
+            zahlung.MandantId = beleg.MandantId;
+            zahlung.KontoId = beleg.KontoId;
+            zahlung.Belegnummer = beleg.Belegnummer;
+            zahlung.IsMahnsperre = beleg.IsMahnsperre;
+            zahlung.IsZahlungssperre = beleg.IsZahlungssperre;
+            zahlung.AbwBankverbindungId = beleg.AbwBankverbindungId;
+            zahlung.AbwSepaMandatId = beleg.AbwSepaMandatId;
+            zahlung.Lastschriftart = beleg.AbwLastschriftart;
+            zahlung.Selektion = beleg.Selektion;
+            zahlung.Bemerkung = beleg.Bemerkung;
+            zahlung.Rechnungsdatum = plan.Rechnungsdatum;
+            zahlung.Faelligkeitsdatum = plan.Faelligkeitsdatum;
+            zahlung.Mahnzaehler = plan.Mahnzaehler;
+            zahlung.IgnoreSkonto = plan.IgnoreSkonto;
+            zahlung.SkontoZiel = plan.Skontoziel;
+            zahlung.SkontoInProzent = plan.SkontoInProzent;
+            zahlung.BuchungId = buchung.Id;
+            zahlung.Belegdatum = buchung.Belegdatum;
+            zahlung.Zahlungsbetrag = buchung.Betrag;
+            zahlung.Quelle = buchung.Quelle;
+            var liste = TypedList(LibraryType("Vallalia.Rechnungswesen.OposBuchungBeleg"), new object[] { zahlung });
+            ((dynamic)Manager("Vallalia.Rechnungswesen.OposBuchungManager")).SaveOposBuchungBelege((dynamic)liste, true, false);
         }
 
         private void MarkGebucht(dynamic zeile, long buchungId)

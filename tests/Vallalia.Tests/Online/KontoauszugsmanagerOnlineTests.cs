@@ -20,7 +20,7 @@ namespace Vallalia.Tests.Online
     /// The bank statement manager's data model (068 KontoauszugsmanagerDataModel, as KontoauszugsmanagerWindowManager
     /// builds it; its WPF window does not run under Mono, so the test makes the calls 076 ApplicationModel makes on
     /// opening and on booking) against the online stand-in: an MT940 file is uploaded and a CSV file imported, the bank
-    /// account's lines get the open item of the customer as proposal, the client's scoring chooses it, and it is booked.
+    /// account's lines get the open item of the customer as proposal, the client's scoring chooses it, and its booking pays it.
     /// </summary>
     public sealed class KontoauszugsmanagerOnlineTests : IDisposable
     {
@@ -186,7 +186,7 @@ namespace Vallalia.Tests.Online
                 Assert.Equal(2, kam.OffeneKamBuchungen(jahr.Id, jahr.Endedatum, out _));
             }
 
-            // The booking is the project's own, on the bank account against the customer.
+            // The booking is the project's own, on the bank account against the customer, and it paid the open item.
             var db = new NpgsqlConnectionStringBuilder(_database.ConnectionString);
             using (var con = new VallaliaDbConnection(db.Host, db.Port, db.Username, db.Password ?? "", db.Database))
             using (var pool = new ManagerPool("W:", con))
@@ -195,6 +195,7 @@ namespace Vallalia.Tests.Online
                 Assert.Equal(buchungId, gespeichert.Id);
                 Assert.Equal((_bankId, _debitorId, 1000.50m, SollHabenKennzeichen.Soll, "RE-4711", 1L),
                     (gespeichert.KontoId, gespeichert.GKontoId, gespeichert.Betrag, gespeichert.SollHaben, gespeichert.Belegnummer, gespeichert.Nummer));
+                Assert.Empty(pool.GetManager<OposZahlungsplanManager>().GetZahlungsbelege(12, 0, new ZahlungsbelegSearchParameters(), true, false));
             }
         }
     }
