@@ -698,12 +698,13 @@ namespace Vallalia.Data
 
         private static string ColumnType(Type type)
         {
+            bool nullable = Nullable.GetUnderlyingType(type) != null;
             type = Nullable.GetUnderlyingType(type) ?? type;
             if (type.IsEnum)
                 return "integer";
             switch (Type.GetTypeCode(type))
             {
-                case TypeCode.Boolean: return "boolean NOT NULL DEFAULT FALSE";
+                case TypeCode.Boolean: return nullable ? "boolean" : "boolean NOT NULL DEFAULT FALSE";
                 case TypeCode.Byte:
                 case TypeCode.SByte:
                 case TypeCode.Int16: return "smallint";

@@ -50,7 +50,7 @@ namespace Vallalia.Tests.Online
                 _bankId = bank.Id;
                 var hausbank = new Bankverbindung { IBAN = "DE89370400440532013000" };
                 pool.GetManager<BankverbindungManager>().Save(hausbank);
-                pool.GetManager<KAMSachkontoManager>().InsertNew(new KAMSachkonto { SachkontoId = bank.Id, BankverbindungId = hausbank.Id, UseKontoauszugManager = true, UseZahlungsverkehr = false });
+                pool.GetManager<KAMSachkontoManager>().InsertNew(new KAMSachkonto { SachkontoId = bank.Id, BankverbindungId = hausbank.Id, UseKontoauszugManager = true });
 
                 var kundenbank = new Bankverbindung { IBAN = "DE02120300000000202051" };
                 pool.GetManager<BankverbindungManager>().Save(kundenbank);
