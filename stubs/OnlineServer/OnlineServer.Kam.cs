@@ -3,13 +3,15 @@
 // settings (033 KAMSachkontoManager, their bank details from the BankverbindungManager); the statement lines are kept
 // by the project's KAMBuchungManager (table kambuchung), the statement heads, which no manager of the tree holds, in
 // the table kamkontoauszug that KAMBuchungManager's balance query joins (id, bank account, deleted flag and the
-// client's object packed like the invoices). Statement files are read by the client assembly's own MT940 reader (075
-// KamClearingFile). No code of the tree matches statement lines to proposals, so the server does it plainly: open
-// items (OposBelegManager) by document number in the purpose, open amount and the IBAN of their account; personal
-// accounts (PersonenkontenManager) by IBAN and name; saved searches (KAMSucheManager) by their text. Each proposal
-// carries a booking of the line against the found account; the client's own scoring (075 KamZuordnung.CalcScore)
-// decides. Bookings are saved by 088's BuchungBilanzManager and the line is marked as booked. Match scores, text
-// blocks and the global and client options are kept as the client sends them (online_kam_text).
+// client's object packed like the invoices). Uploaded statement files are read by the client assembly's own MT940
+// reader (075 KamClearingFile); files the client read itself (CSV, camt) come as its data. No code of the tree matches
+// statement lines to proposals, so the server does it plainly: open items (their sums from the project's open-items
+// list, OposZahlungsplanManager) by document number in the purpose, open amount and the IBAN and name of their account;
+// personal accounts (PersonenkontenManager) by IBAN and name; saved searches (KAMSucheManager) by their text. Each
+// proposal carries a booking of the line against the found account; the client's own scoring (075
+// KamZuordnung.CalcScore) decides. Bookings are saved by 088's BuchungBilanzManager, the line is marked as booked, and
+// a booking from an open item pays it (OposBuchungManager). Match scores, text blocks, number patterns, CSV import
+// settings and options are the project's Config entries of the program "kammanager" (ConfigManager).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -252,6 +254,7 @@ namespace Vallalia.Stubs.OnlineServer
                         if (auszug.Id == 0)
                             auszug.Id = NextId();
                         auszug.KamSachkontoId = kamSachkontoId;
+                        auszug.Changed = false;
                         Execute("INSERT INTO kamkontoauszug (id, kamsachkontoid, data) VALUES (@p0, @p1, @p2) ON CONFLICT (id) DO UPDATE SET data = EXCLUDED.data",
                                 (long)auszug.Id, kamSachkontoId, Serialize((object)auszug));
                     }
