@@ -404,6 +404,7 @@ namespace Vallalia.Stubs.OnlineServer
             var matchScore = Activator.CreateInstance(LibraryType(data + "MatchScoreModel"), true);
             var calcScore = LibraryType(data + "KamZuordnung").GetMethod("CalcScore");
             var reasonType = LibraryType(data + "MatchReason");
+            int Grund(string name) => (int)Enum.Parse(reasonType, name);
             var gesendet = new HashSet<string>();
 
             using (var stream = new MemoryStream())
@@ -460,11 +461,11 @@ namespace Vallalia.Stubs.OnlineServer
                     {
                         var pk = personenkonten.Cast<dynamic>().FirstOrDefault(p => (long)p.Id == (long)op.KontoId);
                         var reason = 0;
-                        if (!string.IsNullOrWhiteSpace((string)op.Belegnummer) && text.IndexOf((string)op.Belegnummer, StringComparison.OrdinalIgnoreCase) >= 0) reason |= 1 << 4;
-                        if ((decimal)op.SummeOffen == betrag) reason |= 1 << 5;
-                        if (pk != null && IbanPasst(pk)) reason |= 1 << 9;
-                        if (pk != null && NamePasst(pk)) reason |= 1 << 10;
-                        if ((reason & ~(1 << 5)) != 0)
+                        if (!string.IsNullOrWhiteSpace((string)op.Belegnummer) && text.IndexOf((string)op.Belegnummer, StringComparison.OrdinalIgnoreCase) >= 0) reason |= Grund("OposBelegnummer");
+                        if ((decimal)op.SummeOffen == betrag) reason |= Grund("OposBelegBetragExact");
+                        if (pk != null && IbanPasst(pk)) reason |= Grund("OposIban");
+                        if (pk != null && NamePasst(pk)) reason |= Grund("OposName");
+                        if ((reason & ~Grund("OposBelegBetragExact")) != 0)
                             vorschlaege.Add(("Opos", (long)op.KontoId, reason, op, null));
                     }
                     foreach (dynamic pk in personenkonten)
@@ -472,7 +473,7 @@ namespace Vallalia.Stubs.OnlineServer
                         // Money coming in is looked for among the debtors, money going out among the creditors.
                         if (pk.Typ.ToString() != (eingang ? "Debitor" : "Kreditor"))
                             continue;
-                        var reason = (IbanPasst(pk) ? 1 : 0) | (NamePasst(pk) ? 1 << 2 : 0);
+                        var reason = (IbanPasst(pk) ? Grund("Iban") : 0) | (NamePasst(pk) ? Grund("Name") : 0);
                         if (reason != 0)
                             vorschlaege.Add(("Konto", (long)pk.Id, reason, null, null));
                     }
@@ -480,7 +481,7 @@ namespace Vallalia.Stubs.OnlineServer
                     {
                         if (string.IsNullOrWhiteSpace((string)suche.Suchtext) || text.IndexOf((string)suche.Suchtext, StringComparison.OrdinalIgnoreCase) < 0 || (long)suche.GegenkontoId == 0)
                             continue;
-                        var reason = (decimal)suche.Betrag == 0 ? 1 << 15 : (decimal)suche.Betrag == betrag ? (1 << 12) | (1 << 13) : 1 << 12;
+                        var reason = (decimal)suche.Betrag == 0 ? Grund("VerweisTextOhneBetrag") : (decimal)suche.Betrag == betrag ? Grund("VerweisText") | Grund("VerweisBetragExact") : Grund("VerweisText");
                         vorschlaege.Add(("Verweis", (long)suche.GegenkontoId, reason, null, suche));
                     }
 
