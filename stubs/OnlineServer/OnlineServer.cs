@@ -225,7 +225,7 @@ namespace Vallalia.Stubs.OnlineServer
         private string Dispatch(string account, string operation, XmlElement call)
         {
             var data = DispatchStamm(account, operation, call) ?? DispatchKasse(account, operation, call) ?? DispatchBuchungen(account, operation, call)
-                       ?? DispatchAuswertungen(operation, call) ?? DispatchKam(operation, call);
+                       ?? DispatchAuswertungen(operation, call) ?? DispatchKam(account, operation, call);
             if (data != null) return data;
             switch (operation)
             {
