@@ -280,10 +280,6 @@ namespace Vallalia.Stubs.OnlineServer
             var listType = typeof(List<>).MakeGenericType(externType);
             var result = (IDictionary)Activator.CreateInstance(typeof(Dictionary<,>).MakeGenericType(typeof(long), listType));
             var manager = (dynamic)Manager("Vallalia.Rechnungswesen.BuchungBilanzManager");
-            // A read first: the managers create their tables on first access, and the booking's numbering and its
-            // reconciliation marks read their tables before that.
-            foreach (var name in new[] { "BuchungBilanzManager", "KontenAbstimmungManager",  })
-                ((dynamic)Manager("Vallalia.Rechnungswesen." + name)).LoadList((IEnumerable<long>)new[] { 0L });
             foreach (DictionaryEntry entry in buchungen)
             {
                 var kamBuchungId = (long)entry.Key;
