@@ -117,6 +117,8 @@ namespace Vallalia.Data
         public VallaliaDbConnection(string wmDrive, VallaliaDbTypEnum datenbank, uint mandantOrBereichNummer, bool readOnly)
             : this(wmDrive, mandantOrBereichNummer, readOnly, ConnectionStringCache.GetConnectionString(wmDrive, datenbank, mandantOrBereichNummer, true))
         {
+            // A database on a server gets the tables of its kind before the first statement reads them.
+            DbChecker.CreateTables(this, datenbank);
         }
 
         private VallaliaDbConnection(string wmDrive, uint mandantOrBereichNummer, bool readOnly, VallaliaConnectionString connectionString)

@@ -19,7 +19,7 @@ namespace C1.C1Preview
     {
         public Unit(double value, UnitTypeEnum unitType) { Value = value; UnitType = unitType; IsEmpty = false; }
 
-        /// <summary>Parses "12mm", "1.5cm", "10pt", "2in", "100%", "auto"; a bare number is in document units.</summary>
+        /// <summary>Parses "12mm", "1.5cm", "10pt", "2in", "100%", "40%parent" (a share of the parent), "auto"; a bare number is in document units.</summary>
         public Unit(string text) : this(Parse(text)) { }
 
         Unit(Unit u) { this = u; }
@@ -41,6 +41,7 @@ namespace C1.C1Preview
             var s = (text ?? "").Trim().ToLowerInvariant();
             if (s.Length == 0) return Empty;
             if (s == "auto") return Auto;
+            if (s.EndsWith("%parent", StringComparison.Ordinal)) s = s.Substring(0, s.Length - "parent".Length);
             var suffixes = new (string, UnitTypeEnum)[] { ("mm", UnitTypeEnum.Mm), ("cm", UnitTypeEnum.Cm), ("in", UnitTypeEnum.Inch), ("pt", UnitTypeEnum.Point), ("px", UnitTypeEnum.Pixel), ("tw", UnitTypeEnum.Twip), ("pc", UnitTypeEnum.Pica), ("%", UnitTypeEnum.Percent) };
             foreach (var (suffix, type) in suffixes)
                 if (s.EndsWith(suffix, StringComparison.Ordinal))
