@@ -41,11 +41,11 @@ namespace Vallalia.Tests.Payments
                 return;
 
             var server = new NpgsqlConnectionStringBuilder(adminConnectionString) { Database = database };
-            Execute(server.ConnectionString, "CREATE TABLE Banken (Bankleitzahl integer, Adresscode varchar(10), Bankname varchar(60), Bankname2 varchar(60), BIC varchar(11), " +
-                                             "loeschung smallint, DatensatzNummer varchar(10), IbanRegel varchar(10), Merkmal varchar(2), NachfolgeBankleitzahl integer, pan varchar(10), PruefZifferBerMethode varchar(4))");
-            Execute(server.ConnectionString, "INSERT INTO Banken (Bankleitzahl, Bankname, BIC) VALUES (37040044, 'Commerzbank', 'COBADEFFXXX')");
             var org = new VallaliaConnectionString(ServerTypes.PostgreSQL, server.Host, server.Port, MsSQLAuthTypes.UserPassword, server.Username, server.Password ?? string.Empty, database);
             ConnectionStringCache.AddConnectionString(new VallaliaDbKey(laufwerk, VallaliaDbTypEnum.Org, 0, true), org);
+            // the organisation database's connection creates the bank master
+            using (var con = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Org, false))
+                VallaliaDataConnector.ExecuteNonQuery(con, "INSERT INTO Banken (Bankleitzahl, Bankname, BIC) VALUES (37040044, 'Commerzbank', 'COBADEFFXXX')");
 
             // the schema the export validates against, where the program keeps it
             string schemaOrdner = Path.Combine(laufwerk, "WINHMD", "DATEN", "fib", "SEPA");

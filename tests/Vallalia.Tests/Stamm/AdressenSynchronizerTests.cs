@@ -45,29 +45,17 @@ namespace Vallalia.Tests.Stamm
                 + "erechnung adressinfo mfg noergedbillingmail ergedbmailwithatt steuerbefreiung selektion1 selektion2 nettotage tageskonto1 "
                 + "tageskonto2 tageskonto3 tageskonto4 prozentskonto1 prozentskonto2 prozentskonto3 prozentskonto4 rabatt preisgruppe rgfax "
                 + "unserekundennummer") + ")");
-            Execute(db, "CREATE TABLE mandanten (mandantennummer double precision, mandantenname text, adresscode text, "
-                + Columns("laufwerk suchname rechtsform portaltransfer sbstamm lizenzkennung passwort austritt bmstammdaten lizenznehmer attonserver "
-                + "teilnahmebelegmaster bmdebitorenschluessel bmkeinfibufax erstanlage sachbearbeitererstanlage untermandantvon land") + ")");
-            Execute(db, "CREATE TABLE mandantenrew (mandantennummer double precision, ustidnr text, "
-                + Columns("zeitraumfibu ustzeitraum stellensachkonten zeitraumbilanz sammelkontodebitor sammelkontokreditor eurodifferenzkonto "
-                + "kontenrahmen versteuerung abschluss standardgliederung ustberaterdaten ustscheckdruck ustfristverlaengerung kostenstellen "
-                + "kostentraeger mahnintervall1 mahnintervall2 mahnintervall3 mahnintervall4 adressenarchiv anzkomerf anzkorerf belegnummerdatum2 "
-                + "belegnummerdatum2bilanz erfassungstextmehrzeilig standardauswertung obligonummerfactoring oposdebitoren oposkreditoren "
-                + "opossachkonten solmerexwarnung etaxberaternr etaxmandantnr edbilanz periodenbuchung bilanzierernichtnachhgb edbnrfibu edmnrfibu "
-                + "edbnrlohn edmnrlohn edbnrdivers edmnrdivers anlagpro anzskontodaten afazugriff automatischegewinnverteilung archivdebitoren "
-                + "archivkreditoren steuersperre usthauptbetrieb steuerschluesseldebitor steuerschluesselkreditor") + ")");
-            Execute(db, "CREATE TABLE mandantenrew2 (mandantennummer double precision, " + Columns("edpersonid creditoridentifier mabexflags") + ")");
-            Execute(db, "CREATE TABLE mandantenafa (mandantennummer double precision, "
-                + Columns("berechnung afarecht rundung einfach sonderafa ford kontoafa kontosafa kontofoerdermittel kontogwg kontokalkav kontokalkafa "
-                + "zeitraumafa buchennurwj berechnenauto berechnenvorweg euroerinnerung kontosonstigeertraege prueflauf exportartfibu wertvollabgang "
-                + "kontoahkminderungohnekfz kontoahkminderungfuerkfz") + ")");
             Execute(db, "INSERT INTO adressen (adresscode, name, mdnummer, idnummer) VALUES ('MUSTER', 'Muster GmbH', 7, 'DE136695976'), "
                 + "('ANDERE', 'Andere KG', 8, 'DE12345678'), ('DRITTE', 'Dritte AG', 9, 'DE136695976')");
-            Execute(db, "INSERT INTO mandanten (mandantennummer, mandantenname, adresscode) VALUES (7, 'Muster GmbH', 'MUSTER'), (8, 'Andere KG', 'ANDERE'), (9, 'Dritte AG', 'DRITTE')");
-            Execute(db, "INSERT INTO mandantenrew (mandantennummer, ustidnr) VALUES (7, NULL), (8, 'DE811907980'), (9, 'DE811907980')");
             var cs = new VallaliaConnectionString(ServerTypes.PostgreSQL, server.Host, server.Port, MsSQLAuthTypes.UserPassword, server.Username, server.Password ?? string.Empty, database);
             ConnectionStringCache.AddConnectionString(new VallaliaDbKey(laufwerk, VallaliaDbTypEnum.Adr, 0, true), cs);
             ConnectionStringCache.AddConnectionString(new VallaliaDbKey(laufwerk, VallaliaDbTypEnum.Org, 0, true), cs);
+            // the organisation database's connection creates the client master's tables
+            using (var org = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Org, false))
+            {
+                VallaliaDataConnector.ExecuteNonQuery(org, "INSERT INTO mandanten (mandantennummer, mandantenname, adresscode) VALUES (7, 'Muster GmbH', 'MUSTER'), (8, 'Andere KG', 'ANDERE'), (9, 'Dritte AG', 'DRITTE')");
+                VallaliaDataConnector.ExecuteNonQuery(org, "INSERT INTO mandantenrew (mandantennummer, ustidnr) VALUES (7, NULL), (8, 'DE811907980'), (9, 'DE811907980')");
+            }
 
             IAdressenSynchronizer sync = new AdressenSynchronizer();
             // the client has none: the valid id of its address is taken over; a second run finds both equal

@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using Npgsql;
 using Vallalia.Data;
 using Vallalia.Stamm;
@@ -27,26 +26,14 @@ namespace Vallalia.Tests.Stamm
             if (adminConnectionString == null)
                 return;
 
-            var db = new NpgsqlConnectionStringBuilder(adminConnectionString) { Database = database }.ConnectionString;
-            // Columns the loader reads; those left NULL here may be of any type.
-            Execute(db, "CREATE TABLE mandanten (mandantennummer double precision, mandantenname text, suchname text, "
-                + Integers("laufwerk adresscode rechtsform portaltransfer sbstamm lizenzkennung passwort austritt bmstammdaten lizenznehmer attonserver "
-                + "teilnahmebelegmaster bmdebitorenschluessel bmkeinfibufax erstanlage sachbearbeitererstanlage untermandantvon land") + ")");
-            Execute(db, "CREATE TABLE mandantenrew (mandantennummer double precision, zeitraumfibu integer, ustzeitraum text, "
-                + Integers("stellensachkonten zeitraumbilanz sammelkontodebitor sammelkontokreditor eurodifferenzkonto kontenrahmen versteuerung abschluss "
-                + "standardgliederung ustberaterdaten ustscheckdruck ustfristverlaengerung kostenstellen kostentraeger mahnintervall1 mahnintervall2 "
-                + "mahnintervall3 mahnintervall4 adressenarchiv anzkomerf anzkorerf belegnummerdatum2 belegnummerdatum2bilanz erfassungstextmehrzeilig "
-                + "standardauswertung obligonummerfactoring oposdebitoren oposkreditoren opossachkonten solmerexwarnung etaxberaternr etaxmandantnr "
-                + "edbilanz periodenbuchung bilanzierernichtnachhgb edbnrfibu edmnrfibu edbnrlohn edmnrlohn edbnrdivers edmnrdivers anlagpro "
-                + "anzskontodaten afazugriff automatischegewinnverteilung archivdebitoren archivkreditoren ustidnr steuersperre usthauptbetrieb "
-                + "steuerschluesseldebitor steuerschluesselkreditor") + ")");
-            Execute(db, "CREATE TABLE mandantenrew2 (mandantennummer double precision, " + Integers("edpersonid creditoridentifier mabexflags") + ")");
-            Execute(db, "INSERT INTO mandanten (mandantennummer, mandantenname, suchname) VALUES (7, 'Muster GmbH', 'MUSTER'), (8, 'Andere KG', 'ANDERE')");
-            Execute(db, "INSERT INTO mandantenrew (mandantennummer, zeitraumfibu, ustzeitraum) VALUES (7, 3, 'V')");
-
+            // the organisation database of a drive, whose connection creates the client master's tables
             var server = new NpgsqlConnectionStringBuilder(adminConnectionString);
-            using (var org = new VallaliaDbConnection(server.Host, server.Port, server.Username, server.Password ?? string.Empty, database))
+            ConnectionStringCache.AddConnectionString(new VallaliaDbKey("M:", VallaliaDbTypEnum.Org, 0, true), new VallaliaConnectionString(ServerTypes.PostgreSQL,
+                server.Host, server.Port, MsSQLAuthTypes.UserPassword, server.Username, server.Password ?? string.Empty, database));
+            using (var org = new VallaliaDbConnection("M:", VallaliaDbTypEnum.Org, false))
             {
+                VallaliaDataConnector.ExecuteNonQuery(org, "INSERT INTO mandanten (mandantennummer, mandantenname, suchname) VALUES (7, 'Muster GmbH', 'MUSTER'), (8, 'Andere KG', 'ANDERE')");
+                VallaliaDataConnector.ExecuteNonQuery(org, "INSERT INTO mandantenrew (mandantennummer, zeitraumfibu, ustzeitraum) VALUES (7, 3, 'V')");
                 MandantBase mandant = MandantenManager.LoadMandant(org, 7);
                 Assert.Equal(7u, mandant.Nummer);
                 Assert.Equal("Muster GmbH", mandant.Name);
@@ -58,13 +45,9 @@ namespace Vallalia.Tests.Stamm
 
         public void Dispose()
         {
+            ConnectionStringCache.Clear();
             if (adminConnectionString != null)
                 Execute(adminConnectionString, "DROP DATABASE IF EXISTS " + database + " WITH (FORCE)");
-        }
-
-        private static string Integers(string names)
-        {
-            return string.Join(", ", names.Split(' ').Select(n => n + " integer"));
         }
 
         private static void Execute(string connectionString, string sql)
