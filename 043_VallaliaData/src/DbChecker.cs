@@ -110,8 +110,7 @@ namespace Vallalia.Data
         /// Creates on PostgreSQL, once per database, the missing tables of the table definition of the database kind
         /// <paramref name="datenbank"/> (see <see cref="tabellenDefinitionen"/>), before the first statement reads them.
         /// </summary>
-        [CLSCompliant(false)]
-        public static void CreateTables(VallaliaDbConnection con, VallaliaDbTypEnum datenbank)
+        internal static void CreateTables(VallaliaDbConnection con, VallaliaDbTypEnum datenbank)
         {
             if (con == null || con.ServerType != ServerTypes.PostgreSQL)
                 return;
