@@ -46,8 +46,7 @@ namespace Vallalia.Deployment
         /// </summary>
         internal static readonly string[] InstallerHostComponents = new[]
         {
-            "Vallalia.ASPClient.InstallerHost.exe", "Vallalia.AuthLib.dll", "Vallalia.ASPClient.UpdateLib.dll", "Vallalia.System.dll", "Microsoft.Deployment.WindowsInstaller.dll", 
-                "Microsoft.Deployment.Compression.dll", "Microsoft.Deployment.Compression.Cab.dll", "Microsoft.Deployment.WindowsInstaller.Package.dll"
+            "Vallalia.ASPClient.InstallerHost.exe", "Vallalia.dll", "Vallalia.Stubs.dll"
         };
 
         #region Install directory and registry entries
