@@ -82,14 +82,12 @@ namespace Vallalia.Stubs.OnlineServer
         /// <summary>The mask books the year when the client's bookkeeping is activated for a range of years that holds it.</summary>
         private bool IsFibuMaskeAktiv(long wirtschaftsjahrId)
         {
-            var jahre = (dynamic)Manager("DrariRia.WirtschaftsjahrManager");
-            var jahr = (object)((IDictionary)jahre.LoadList((IEnumerable<long>)new[] { wirtschaftsjahrId }))[wirtschaftsjahrId];
+            var jahr = FindWirtschaftsjahr(wirtschaftsjahrId);
             var aktiv = jahr == null ? null : (object)((dynamic)Manager("DrariRia.MandantFibuAktivManager")).LoadMandantFibuAktiv((long)Property(jahr, "MandantId"));
             if (aktiv == null)
                 return false;
-            var grenzen = (IDictionary)jahre.LoadList((IEnumerable<long>)new[] { (long)Property(aktiv, "WirtschaftsjahrNiedrigstId"), (long)Property(aktiv, "WirtschaftsjahrHoechstId") });
-            var niedrigst = grenzen[(long)Property(aktiv, "WirtschaftsjahrNiedrigstId")];
-            var hoechst = grenzen[(long)Property(aktiv, "WirtschaftsjahrHoechstId")];
+            var niedrigst = FindWirtschaftsjahr((long)Property(aktiv, "WirtschaftsjahrNiedrigstId"));
+            var hoechst = FindWirtschaftsjahr((long)Property(aktiv, "WirtschaftsjahrHoechstId"));
             var beginn = (DateTime)Property(jahr, "Beginndatum");
             return (niedrigst == null || (DateTime)Property(niedrigst, "Beginndatum") <= beginn) && (hoechst == null || (DateTime)Property(hoechst, "Beginndatum") >= beginn);
         }

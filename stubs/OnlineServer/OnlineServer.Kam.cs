@@ -52,7 +52,7 @@ namespace Vallalia.Stubs.OnlineServer
                 {
                     case "LoadKamData":
                     {
-                        var jahr = KamJahr(Long("wirtschaftsjahrId"));
+                        var jahr = Wirtschaftsjahr(Long("wirtschaftsjahrId"));
                         var kontoId = Long("kontoId");
                         return BoxResult(operation, TypedList(LibraryType("Vallalia.Rechnungswesen.KontoAuszugManager.Data.KamClearingKonto"),
                             KamKonten((long)jahr.MandantId, false, Date("stichtag")).Where(k => kontoId == 0 || (long)((dynamic)k).KamSachkonto.SachkontoId == kontoId)));
@@ -61,12 +61,11 @@ namespace Vallalia.Stubs.OnlineServer
                         return BoxResult(operation, TypedList(LibraryType("Vallalia.Rechnungswesen.KontoAuszugManager.Data.NamedKonto"),
                             ((IEnumerable)Unbox(call, "kontoIds")).Cast<long>().Select(NamedKonto).Where(k => k != null)));
                     case "LoadAuszuegeAndOrdneZu":
-                        return "<" + operation + "Response xmlns=\"" + Tempuri + "\"><" + operation + "Result>"
-                               + Convert.ToBase64String(OrdneZu(KamJahr(Long("wirtschaftsjahrId")), Date("stichtag"), Long("kamSachKontoId"), XmlConvert.ToBoolean(Arg(call, "buchungsStattValutaDatum"))))
-                               + "</" + operation + "Result></" + operation + "Response>";
+                        return RawStreamResult(operation, OrdneZu(Wirtschaftsjahr(Long("wirtschaftsjahrId")), Date("stichtag"), Long("kamSachKontoId"),
+                                                                  XmlConvert.ToBoolean(Arg(call, "buchungsStattValutaDatum"))));
                     case "OffeneKamBuchungen":
                     {
-                        var jahr = KamJahr(Long("wirtschaftsjahrId"));
+                        var jahr = Wirtschaftsjahr(Long("wirtschaftsjahrId"));
                         var offen = KamKonten((long)jahr.MandantId, true, DateTime.MinValue).SelectMany(KamZeilen)
                             .Count(b => (long)b.BuchungBilanzBaseId == 0 && (DateTime)b.Buchungsdatum >= (DateTime)jahr.Beginndatum && (DateTime)b.Buchungsdatum <= Date("stichtag"));
                         return "<" + operation + "Response xmlns=\"" + Tempuri + "\"><" + operation + "Result>" + offen + "</" + operation + "Result>"
@@ -147,7 +146,7 @@ namespace Vallalia.Stubs.OnlineServer
                     }
                     case "LoadKamSuchen":
                     {
-                        var mandantId = (long)KamJahr(Long("wirtschaftsjahrId")).MandantId;
+                        var mandantId = (long)Wirtschaftsjahr(Long("wirtschaftsjahrId")).MandantId;
                         return BoxResult(operation, TypedList(LibraryType("Vallalia.Rechnungswesen.KAMSuche"), KamSuchen(mandantId)));
                     }
                     case "SaveKamSuche":
@@ -169,7 +168,7 @@ namespace Vallalia.Stubs.OnlineServer
                         return EmptyResult(operation);
                     case "LoadMandantSettings":
                     {
-                        var mandantId = (long)KamJahr(Long("wirtschaftsjahrId")).MandantId;
+                        var mandantId = (long)Wirtschaftsjahr(Long("wirtschaftsjahrId")).MandantId;
                         var text = KamText("Optionen", "Mandant", mandantId);
                         dynamic settings = text != null ? Deserialize(Convert.FromBase64String(text)) : Activator.CreateInstance(LibraryType("Vallalia.Rechnungswesen.KAMMandantSettings"));
                         settings.MandantId = mandantId;
@@ -188,10 +187,6 @@ namespace Vallalia.Stubs.OnlineServer
         }
 
         private dynamic KamBuchungen => Manager("Vallalia.Rechnungswesen.KAMBuchungManager");
-
-        private dynamic KamJahr(long wirtschaftsjahrId) =>
-            (object)((IDictionary)((dynamic)Manager("DrariRia.WirtschaftsjahrManager")).LoadList((IEnumerable<long>)new[] { wirtschaftsjahrId }))[wirtschaftsjahrId]
-            ?? throw new InvalidOperationException("Das Wirtschaftsjahr ist nicht vorhanden.");
 
         /// <summary>
         /// The client's bank accounts (ledger accounts with statement-manager settings not switched off) as the client
@@ -574,22 +569,13 @@ namespace Vallalia.Stubs.OnlineServer
 
         private static string Normalize(string iban) => (iban ?? "").Replace(" ", "").ToUpperInvariant();
 
-        /// <summary>The value packed as the clients pack it (075's TransportCompressor).</summary>
-        private static byte[] Pack(object value) =>
-            (byte[])LibraryType("Vallalia.Data.TransportCompressor").GetMethod("Pack").MakeGenericMethod(typeof(object)).Invoke(null, new[] { value });
-
-        /// <summary>A TransportBox element of an answer (a result or an out parameter), nil for null.</summary>
-        private static string BoxElement(string name, object content) =>
-            "<" + name + " xmlns:a=\"http://schemas.datacontract.org/2004/07/Vallalia.Data\" xmlns:i=\"" + XsiNs + "\""
-            + (content == null ? " i:nil=\"true\"/>" : "><a:Content>" + Convert.ToBase64String(Pack(content)) + "</a:Content><a:IsError>false</a:IsError></" + name + ">");
-
         /// <summary>The client of a call that names it and whether it asks for the entry of all clients (client 0).</summary>
         private static long AlleOder(XmlElement call, string everyOne) =>
             XmlConvert.ToBoolean(Arg(call, everyOne)) ? 0 : XmlConvert.ToInt64(Arg(call, "mandantId"));
 
         /// <summary>The answer of an operation that returns a text, nil when there is none.</summary>
         private static string TextResult(string operation, string text) =>
-            text == null ? "<" + operation + "Response xmlns=\"" + Tempuri + "\"/>" : Result(operation, Escape(text));
+            text == null ? EmptyResult(operation) : Result(operation, Escape(text));
 
         /// <summary>
         /// A kept setting of the statement manager (program "kammanager", as KAMKontoauszug names its sections) of a

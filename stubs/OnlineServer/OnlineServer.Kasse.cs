@@ -25,7 +25,7 @@ namespace Vallalia.Stubs.OnlineServer
                 // The last day with final entries (inFibu: with entries taken into the bookkeeping) in the fiscal year.
                 var jahr = Wirtschaftsjahr(Long("wjId"));
                 var flag = XmlConvert.ToBoolean(Arg(call, "inFibu")) ? "Fibuerfassung" : "DruckEndgueltig";
-                return BoxResult("GetKasseEndgültigFibuBis", KasseBuchungen(Long("mandantId"), Long("kontoId"), jahr.Item1, jahr.Item2)
+                return BoxResult("GetKasseEndgültigFibuBis", KasseBuchungen(Long("mandantId"), Long("kontoId"), (DateTime)jahr.Beginndatum, (DateTime)jahr.Endedatum)
                     .Where(b => flag == "Fibuerfassung" ? Property(b, flag) != null : (bool)Property(b, flag))
                     .Select(b => ((DateTime)Property(b, "Datum")).Date).DefaultIfEmpty(DateTime.MinValue).Max());
             }
@@ -76,7 +76,7 @@ namespace Vallalia.Stubs.OnlineServer
                 case "GetKasseLetzteBelegnummer":
                 {
                     var jahr = Wirtschaftsjahr(Long("wirtschaftsjahrId"));
-                    return BoxResult(operation, KasseBuchungen(Long("mandantId"), Long("kontoId"), jahr.Item1, Date("datum"))
+                    return BoxResult(operation, KasseBuchungen(Long("mandantId"), Long("kontoId"), (DateTime)jahr.Beginndatum, Date("datum"))
                         .Select(b => (int)Property(b, "Beleg")).DefaultIfEmpty(0).Max());
                 }
                 case "GetKasseLetztesBuchungsdatum":
@@ -85,7 +85,7 @@ namespace Vallalia.Stubs.OnlineServer
                 case "GetKasseBebuchteTage":
                 {
                     var jahr = Wirtschaftsjahr(Long("wjId"));
-                    return BoxResult(operation, KasseBuchungen(Long("mandantId"), Long("kontoId"), jahr.Item1, jahr.Item2)
+                    return BoxResult(operation, KasseBuchungen(Long("mandantId"), Long("kontoId"), (DateTime)jahr.Beginndatum, (DateTime)jahr.Endedatum)
                         .GroupBy(b => ((DateTime)Property(b, "Datum")).Date).ToDictionary(g => g.Key, g => g.Count()));
                 }
                 case "UpdateBelegnummern":
@@ -159,17 +159,6 @@ namespace Vallalia.Stubs.OnlineServer
                          .Where(x => start.CompareTo(x.Order) < 0).OrderBy(x => x.Order).Take(XmlConvert.ToInt32(Arg(call, "count"))))
                 page[entry.Id] = all[entry.Id];
             return page;
-        }
-
-        /// <summary>Begin and end of a fiscal year, from the project's WirtschaftsjahrManager.</summary>
-        private Tuple<DateTime, DateTime> Wirtschaftsjahr(long id)
-        {
-            lock (_dataSync)
-            {
-                var jahr = (object)((IDictionary)((dynamic)Manager("DrariRia.WirtschaftsjahrManager")).LoadList((IEnumerable<long>)new[] { id }))[id]
-                           ?? throw new InvalidOperationException("Das Wirtschaftsjahr ist nicht vorhanden.");
-                return Tuple.Create((DateTime)Property(jahr, "Beginndatum"), (DateTime)Property(jahr, "Endedatum"));
-            }
         }
 
         /// <summary>The cash-book entries of the cash account in the date range (deleted ones only when asked), by date and document number.</summary>

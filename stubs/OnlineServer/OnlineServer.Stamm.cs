@@ -139,6 +139,16 @@ namespace Vallalia.Stubs.OnlineServer
                 manager.UpdateExisting((dynamic)entity);
         }
 
+        /// <summary>The fiscal year of that id, from the project's WirtschaftsjahrManager; a fault when there is none.</summary>
+        private dynamic Wirtschaftsjahr(long id) => FindWirtschaftsjahr(id) ?? throw new InvalidOperationException("Das Wirtschaftsjahr ist nicht vorhanden.");
+
+        /// <summary>The fiscal year of that id, or null.</summary>
+        private object FindWirtschaftsjahr(long id)
+        {
+            lock (_dataSync)
+                return ((IDictionary)((dynamic)Manager("DrariRia.WirtschaftsjahrManager")).LoadList((IEnumerable<long>)new[] { id }))[id];
+        }
+
         /// <summary>The manager of that type (full name in the client assembly) from the server's pool, made on first use.</summary>
         private object Manager(string managerType)
         {

@@ -428,10 +428,15 @@ namespace Vallalia.Stubs.OnlineServer
             var box = call.ChildNodes.OfType<XmlElement>().FirstOrDefault(x => x.LocalName == name);
             var content = box?.ChildNodes.OfType<XmlElement>().FirstOrDefault(x => x.LocalName == "Content");
             if (content == null || content.GetAttribute("nil", XsiNs) == "true") return null;
-            // The packed data ends without the zlib trailer (the clients take it after Flush): read only what the formatter needs.
-            using (var reader = new C1.C1Zip.C1ZStreamReader(new MemoryStream(Convert.FromBase64String(content.InnerText))))
-                return new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Deserialize(reader);
+            return Compressor("UnPack").Invoke(null, new object[] { Convert.FromBase64String(content.InnerText) });
         }
+
+        /// <summary>The value packed as the clients pack it.</summary>
+        private static byte[] Pack(object value) => (byte[])Compressor("Pack").Invoke(null, new[] { value });
+
+        /// <summary>The packing method of that name of the clients' own TransportCompressor (044), for any object.</summary>
+        private static System.Reflection.MethodInfo Compressor(string name) =>
+            Type.GetType("Vallalia.Data.TransportCompressor, Vallalia", true).GetMethod(name).MakeGenericMethod(typeof(object));
 
         private static byte[] Serialize(object content)
         {
@@ -449,25 +454,13 @@ namespace Vallalia.Stubs.OnlineServer
         }
 
         /// <summary>A TransportBox answer: the object packed as the clients pack it (nil for null).</summary>
-        private static string BoxResult(string operation, object content)
-        {
-            string inner;
-            if (content == null)
-                inner = "";
-            else
-                using (var packed = new MemoryStream())
-                {
-                    using (var writer = new C1.C1Zip.C1ZStreamWriter(packed))
-                    {
-                        var bytes = Serialize(content);
-                        writer.Write(bytes, 0, bytes.Length);
-                        writer.Flush();
-                        inner = "<a:Content>" + Convert.ToBase64String(packed.ToArray()) + "</a:Content><a:IsError>false</a:IsError>";
-                    }
-                }
-            return "<" + operation + "Response xmlns=\"" + Tempuri + "\"><" + operation + "Result xmlns:a=\"http://schemas.datacontract.org/2004/07/Vallalia.Data\" xmlns:i=\"" + XsiNs + "\""
-                   + (content == null ? " i:nil=\"true\"/>" : ">" + inner + "</" + operation + "Result>") + "</" + operation + "Response>";
-        }
+        private static string BoxResult(string operation, object content) =>
+            "<" + operation + "Response xmlns=\"" + Tempuri + "\">" + BoxElement(operation + "Result", content) + "</" + operation + "Response>";
+
+        /// <summary>A TransportBox element of an answer (a result or an out parameter), nil for null.</summary>
+        private static string BoxElement(string name, object content) =>
+            "<" + name + " xmlns:a=\"http://schemas.datacontract.org/2004/07/Vallalia.Data\" xmlns:i=\"" + XsiNs + "\""
+            + (content == null ? " i:nil=\"true\"/>" : "><a:Content>" + Convert.ToBase64String(Pack(content)) + "</a:Content><a:IsError>false</a:IsError></" + name + ">");
 
         /// <summary>(locked, text) as the clients read it: true while this account holds the lock, else who holds it.</summary>
         private string CreateLock(string account, string fileName, string programName)
