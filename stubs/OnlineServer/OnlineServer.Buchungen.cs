@@ -21,13 +21,6 @@ namespace Vallalia.Stubs.OnlineServer
             "IstTHLizenz", "IsFibuMaskeAktiv", "LoadMandantWirtschaftsjahre", "LoadBuchungenSeparat"
         };
 
-        /// <summary>Adds a new booking (a BuchungBilanz of the client assembly) through the project's BuchungBilanzManager.</summary>
-        public void AddBuchung(object buchung)
-        {
-            lock (_dataSync)
-                ((dynamic)Manager("Vallalia.Rechnungswesen.BuchungBilanzManager")).SaveBuchungBilanz((dynamic)buchung);
-        }
-
         /// <summary>Runs a Fibu booking operation; null for any other operation.</summary>
         private string DispatchBuchungen(string account, string operation, XmlElement call)
         {

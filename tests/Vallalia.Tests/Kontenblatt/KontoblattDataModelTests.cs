@@ -18,7 +18,6 @@ namespace Vallalia.Tests.Kontenblatt
         private readonly Online.OnlineServerDatabase _database = new Online.OnlineServerDatabase();
         private readonly OnlineServer _server;
         private readonly X509Certificate2 _certificate;
-        private readonly long _jahrId;
 
         public KontoblattDataModelTests()
         {
@@ -34,7 +33,17 @@ namespace Vallalia.Tests.Kontenblatt
             {
                 var jahr = new DrariRia.Wirtschaftsjahr { MandantId = 12, Beginndatum = new DateTime(2025, 1, 1), Endedatum = new DateTime(2025, 12, 31) };
                 pool.GetManager<DrariRia.WirtschaftsjahrManager>().InsertNew(jahr);
-                _jahrId = jahr.Id;
+                // The project's booking manager numbers them in the order they are saved.
+                foreach (var (kontoId, gKontoId, datum, betrag, beleg) in new[]
+                         {
+                             (1200L, 4400L, new DateTime(2025, 2, 1), 50m, "R-1"), (1000L, 1200L, new DateTime(2025, 2, 15), 30m, "K-2"),
+                             (1200L, 8400L, new DateTime(2025, 3, 1), 119m, "R-3"), (1000L, 8400L, new DateTime(2025, 4, 1), 10m, "K-4")
+                         })
+                    pool.GetManager<BuchungBilanzManager>().SaveBuchungBilanz(new BuchungBilanz
+                    {
+                        MandantId = 12, WirtschaftsjahrId = jahr.Id, BetragTyp = BuchungswertKennzeichen.JVZ, KontoId = kontoId, GKontoId = gKontoId, Belegdatum = datum,
+                        Betrag = betrag, SollHaben = SollHabenKennzeichen.Soll, Belegnummer = beleg, Typ = BuchungBilanzTypen.Finanzbuchhaltung
+                    });
             }
             _server.Start();
         }
@@ -45,25 +54,11 @@ namespace Vallalia.Tests.Kontenblatt
             _database.Dispose();
         }
 
-        private void Buche(long kontoId, long gKontoId, DateTime datum, decimal betrag, string beleg)
-        {
-            _server.AddBuchung(new BuchungBilanz
-            {
-                MandantId = 12, WirtschaftsjahrId = _jahrId, BetragTyp = BuchungswertKennzeichen.JVZ, KontoId = kontoId, GKontoId = gKontoId, Belegdatum = datum, Betrag = betrag,
-                SollHaben = SollHabenKennzeichen.Soll, Belegnummer = beleg, Typ = BuchungBilanzTypen.Finanzbuchhaltung
-            });
-        }
-
         [Fact]
         public void AccountSheetListsTheAccountsBookingsFromItsSideInEntryOrder()
         {
             if (_server == null)
                 return;
-            // The project's booking manager numbers them in the order they are saved.
-            Buche(1200, 4400, new DateTime(2025, 2, 1), 50m, "R-1");
-            Buche(1000, 1200, new DateTime(2025, 2, 15), 30m, "K-2");
-            Buche(1200, 8400, new DateTime(2025, 3, 1), 119m, "R-3");
-            Buche(1000, 8400, new DateTime(2025, 4, 1), 10m, "K-4");
             var environment = new AspEnvironment(4711, "anna", "geheim", _server.Port, _certificate.GetCertHashString(), "127.0.0.1");
 
             using (var fibu = FibuClientService.Create(environment))
