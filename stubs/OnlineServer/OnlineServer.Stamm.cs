@@ -2,8 +2,8 @@
 // OnlineServer.cs). The server keeps no copy of what the project's own managers hold: clients, fiscal years and ledger
 // accounts are read and written through the managers of the client assembly (MandantManager, WirtschaftsjahrManager,
 // SachkontenManager, ...) in one ManagerPool over the server's database. The stubs can't reference the library (the
-// library references the stubs), so the managers are found by name in the loaded client assembly, as the server
-// already reads the clients' types. One connection serves all requests, one at a time.
+// library references the stubs), so the managers are found by name in the loaded client assembly, whose types the server
+// reads the clients' objects with. One connection serves all requests, one at a time.
 // Also here: the licence answer (GetLizenzen: the service's "empty" licence, which grants nothing), the clients the
 // signed-in user may open (LoadAllowedMandanten: all clients) and the user's rights per client (LoadMandantPrivileges:
 // the rights given to the account in the run's data, AddPrivileges).
@@ -70,9 +70,10 @@ namespace Vallalia.Stubs.OnlineServer
                 case "LoadMandantPrivileges":
                 {
                     var privilege = Activator.CreateInstance(LibraryType("Vallalia.Data.Online.WebFibu.FibuPrivilege"));
+                    // The account's rights that are FibuPrivilege flags (the cash-book rights are KassePrivilegeEnum names).
                     foreach (var row in Rows("SELECT name FROM online_privilege WHERE account = @p0 AND mandant_id = @p1",
                                              account.ToLowerInvariant(), XmlConvert.ToInt64(Arg(call, "mandantId"))))
-                        Set(privilege, (string)row[0], true);
+                        privilege.GetType().GetProperty((string)row[0])?.SetValue(privilege, true);
                     return ContractResult(operation, privilege);
                 }
             }

@@ -8,6 +8,7 @@
 // Online accounts file, a line each, tab-separated (the clients sign in as "<berater>\<user>"):
 //   account  <berater>  <user>  <password>
 //   mandant  <id>  <number>  <name>
+//   privilege  <berater>  <user>  <mandant id>  <right> ...  (FibuPrivilege and KassePrivilegeEnum names)
 // Bank file: the XML that BankServer.BankData.Load reads. Lines starting with # are comments.
 using System;
 using System.Collections.Generic;
@@ -60,6 +61,8 @@ namespace Vallalia.Stubs.StandIns
                     }
                     else if (f[0] == "mandant")
                         online.AddMandant(long.Parse(f[1]), long.Parse(f[2]), f[3]);
+                    else if (f[0] == "privilege")
+                        online.AddPrivileges(int.Parse(f[1]), f[2], long.Parse(f[3]), f.Skip(4).ToArray());
                     else
                         throw new InvalidDataException(onlineFile + ": " + f[0]);
                 }
