@@ -299,8 +299,7 @@ namespace Vallalia.Stubs.OnlineServer
                 }
                 catch (Exception exc)
                 {
-                    if (exc is System.Reflection.TargetInvocationException && exc.InnerException != null) exc = exc.InnerException;
-                    fehler[kamBuchungId] = new List<string> { exc.Message };
+                    fehler[kamBuchungId] = new List<string> { Message(exc) };
                 }
             }
             return result;

@@ -176,10 +176,6 @@ namespace Vallalia.Stubs.OnlineServer
             return method.MakeGenericMethod(typeArgument).Invoke(target, args);
         }
 
-        private static Type LibraryType(string name) => Type.GetType(name + ", Vallalia", true);
-
-        private static void Set(object target, string name, object value) => target.GetType().GetProperty(name).SetValue(target, value);
-
         /// <summary>A List of the item type holding the items.</summary>
         private static IList TypedList(Type itemType, IEnumerable items)
         {

@@ -194,9 +194,8 @@ namespace Vallalia.Stubs.OnlineServer
             }
             catch (Exception exc)
             {
-                if (exc is System.Reflection.TargetInvocationException && exc.InnerException != null) exc = exc.InnerException;
                 status = "500 Internal Server Error";
-                reply = "<s:Fault><faultcode>s:Client</faultcode><faultstring xml:lang=\"de-DE\">" + Escape(exc.Message) + "</faultstring></s:Fault>";
+                reply = "<s:Fault><faultcode>s:Client</faultcode><faultstring xml:lang=\"de-DE\">" + Escape(Message(exc)) + "</faultstring></s:Fault>";
             }
 
             if (reply == null)
@@ -287,7 +286,7 @@ namespace Vallalia.Stubs.OnlineServer
                 {
                     var mandantId = XmlConvert.ToInt64(Arg(call, "mandantId"));
                     var list = (System.Collections.IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(
-                        Type.GetType("Vallalia.Data.Faktura.Models.RechnungBase, Vallalia", true)));
+                        LibraryType("Vallalia.Data.Faktura.Models.RechnungBase")));
                     foreach (var row in Rows("SELECT data FROM online_rechnung WHERE mandant_id = @p0 ORDER BY id", mandantId))
                         list.Add(Deserialize((byte[])row[0]));
                     return BoxResult(operation, list);
@@ -303,7 +302,7 @@ namespace Vallalia.Stubs.OnlineServer
                 {
                     var firmaId = XmlConvert.ToInt64(Arg(call, "firmaId"));
                     var gruppe = Arg(call, "artikelgruppeId");
-                    dynamic collection = Activator.CreateInstance(Type.GetType("Vallalia.Data.Faktura.Models.ArtikelCollection, Vallalia", true));
+                    dynamic collection = Activator.CreateInstance(LibraryType("Vallalia.Data.Faktura.Models.ArtikelCollection"));
                     foreach (var row in Rows("SELECT data FROM online_artikel ORDER BY id"))
                     {
                         var artikel = Deserialize((byte[])row[0]);
@@ -327,12 +326,12 @@ namespace Vallalia.Stubs.OnlineServer
         {
             var data = Property(rechnung, "DbData");
             if ((long)Property(data, "Id") == 0)
-                data.GetType().GetProperty("Id").SetValue(data, NextId());
+                Set(data, "Id", NextId());
             foreach (var line in (System.Collections.IEnumerable)Property(rechnung, "Positionen"))
             {
                 var position = Property(line, "DbData");
                 if ((long)Property(position, "Id") == 0)
-                    position.GetType().GetProperty("Id").SetValue(position, NextId());
+                    Set(position, "Id", NextId());
             }
             var bytes = Serialize(rechnung);
             Execute("INSERT INTO online_rechnung (id, mandant_id, data) VALUES (@p0, @p1, @p2) ON CONFLICT (id) DO UPDATE SET mandant_id = EXCLUDED.mandant_id, data = EXCLUDED.data",
@@ -346,8 +345,8 @@ namespace Vallalia.Stubs.OnlineServer
         /// </summary>
         private object CreateNewRechnung(long mandantId, object kunde)
         {
-            var data = Activator.CreateInstance(Type.GetType("Vallalia.Warenwirtschaft.FakturaRechnungsBase, Vallalia", true));
-            dynamic rechnung = Activator.CreateInstance(Type.GetType("Vallalia.Data.Faktura.Models.RechnungBase, Vallalia", true), data, null);
+            var data = Activator.CreateInstance(LibraryType("Vallalia.Warenwirtschaft.FakturaRechnungsBase"));
+            dynamic rechnung = Activator.CreateInstance(LibraryType("Vallalia.Data.Faktura.Models.RechnungBase"), data, null);
             var nummer = Rows("SELECT data FROM online_rechnung WHERE mandant_id = @p0", mandantId)
                 .Select(row => (int)Property(Property(Deserialize((byte[])row[0]), "DbData"), "Vorlaeufigenummer")).DefaultIfEmpty(0).Max() + 1;
             ((dynamic)data).MandantId = mandantId;
@@ -362,7 +361,7 @@ namespace Vallalia.Stubs.OnlineServer
         private object Store(string table, object entity, object data)
         {
             if ((long)Property(data, "Id") == 0)
-                data.GetType().GetProperty("Id").SetValue(data, NextId());
+                Set(data, "Id", NextId());
             var bytes = Serialize(entity);
             Execute("INSERT INTO " + table + " (id, data) VALUES (@p0, @p1) ON CONFLICT (id) DO UPDATE SET data = EXCLUDED.data",
                     (long)Property(data, "Id"), bytes);
@@ -422,6 +421,11 @@ namespace Vallalia.Stubs.OnlineServer
 
         private static object Property(object target, string name) => target.GetType().GetProperty(name).GetValue(target);
 
+        private static void Set(object target, string name, object value) => target.GetType().GetProperty(name).SetValue(target, value);
+
+        /// <summary>The type of that full name in the client assembly.</summary>
+        private static Type LibraryType(string name) => Type.GetType(name + ", Vallalia", true);
+
         /// <summary>The object packed in a TransportBox argument (its Content), or null.</summary>
         private static object Unbox(XmlElement call, string name)
         {
@@ -436,7 +440,7 @@ namespace Vallalia.Stubs.OnlineServer
 
         /// <summary>The packing method of that name of the clients' own TransportCompressor (044), for any object.</summary>
         private static System.Reflection.MethodInfo Compressor(string name) =>
-            Type.GetType("Vallalia.Data.TransportCompressor, Vallalia", true).GetMethod(name).MakeGenericMethod(typeof(object));
+            LibraryType("Vallalia.Data.TransportCompressor").GetMethod(name).MakeGenericMethod(typeof(object));
 
         private static byte[] Serialize(object content)
         {
@@ -513,6 +517,10 @@ namespace Vallalia.Stubs.OnlineServer
 
         /// <summary>The answer of an operation that returns nothing.</summary>
         private static string EmptyResult(string operation) => "<" + operation + "Response xmlns=\"" + Tempuri + "\"/>";
+
+        /// <summary>The message of a failure, of the called method's own where it was called through reflection.</summary>
+        private static string Message(Exception exc) =>
+            (exc is System.Reflection.TargetInvocationException && exc.InnerException != null ? exc.InnerException : exc).Message;
 
         private static string Escape(string text) => SecurityElementEscape(text ?? "");
 
