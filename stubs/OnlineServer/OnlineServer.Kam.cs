@@ -32,8 +32,6 @@ namespace Vallalia.Stubs.OnlineServer
             "SaveDbtKrdKndNrPattern", "ClearDbtKrdKndNrPattern", "LoadCsvImportSettings", "SaveCsvImportSettings"
         };
 
-        private bool _kamTables;
-
         /// <summary>Runs an operation of the bank statement manager; null for any other operation.</summary>
         private string DispatchKam(string account, string operation, XmlElement call)
         {
@@ -43,11 +41,6 @@ namespace Vallalia.Stubs.OnlineServer
             DateTime Date(string name) => XmlConvert.ToDateTime(Arg(call, name), XmlDateTimeSerializationMode.Unspecified).Date;
             lock (_dataSync)
             {
-                if (!_kamTables)
-                {
-                    Execute("CREATE TABLE IF NOT EXISTS kamkontoauszug (id bigint PRIMARY KEY, kamsachkontoid bigint NOT NULL, geloescht boolean NOT NULL DEFAULT FALSE, data bytea NOT NULL);");
-                    _kamTables = true;
-                }
                 switch (operation)
                 {
                     case "LoadKamData":

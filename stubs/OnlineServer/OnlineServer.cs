@@ -3,11 +3,12 @@
 // HTTPS server on 127.0.0.1 speaking SOAP 1.1 as the clients' basic HTTP binding does, with Basic credentials
 // "<berater>\<user>". What the project's own managers hold (clients, fiscal years, ledger accounts, ...) it reads and
 // writes through them (OnlineServer.Stamm.cs). The rest it keeps in the PostgreSQL database its connection string
-// names, in plain tables it creates when missing: accounts, their rights per client, bool settings, the invoices and
-// articles the Faktura service saves (as the clients' objects in the binary formatter, bytea keyed by id, read back
-// with the types of the loaded client assembly), new ids from one sequence. Sessions and file locks are live state of
-// the running server and stay in memory; an account's locks end with its logout or its last session. An operation it
-// doesn't offer is answered with a SOAP fault.
+// names, in plain tables it creates when missing: accounts, their rights per client, bool settings, the cash book
+// (OnlineServer.Kasse.cs), the bank statements' heads (OnlineServer.Kam.cs), the invoices and articles the Faktura
+// service saves (as the clients' objects in the binary formatter, bytea keyed by id, read back with the types of the
+// loaded client assembly), new ids from one sequence. Sessions and file locks are live state of the running server
+// and stay in memory; an account's locks end with its logout or its last session. An operation it doesn't offer is
+// answered with a SOAP fault.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -51,7 +52,7 @@ namespace Vallalia.Stubs.OnlineServer
                     + "CREATE TABLE IF NOT EXISTS online_setting (key text PRIMARY KEY, value boolean NOT NULL);"
                     + "CREATE TABLE IF NOT EXISTS online_privilege (account text, mandant_id bigint, name text, PRIMARY KEY (account, mandant_id, name));"
                     + "CREATE TABLE IF NOT EXISTS online_kasse (id bigint PRIMARY KEY, art text NOT NULL, mandant_id bigint NOT NULL, konto_id bigint NOT NULL, data bytea NOT NULL);"
-                    + "CREATE TABLE IF NOT EXISTS online_kam_auszug (id bigint PRIMARY KEY, kam_sachkonto_id bigint NOT NULL, data bytea NOT NULL);"
+                    + "CREATE TABLE IF NOT EXISTS kamkontoauszug (id bigint PRIMARY KEY, kamsachkontoid bigint NOT NULL, geloescht boolean NOT NULL DEFAULT FALSE, data bytea NOT NULL);"
                     + "CREATE TABLE IF NOT EXISTS online_rechnung (id bigint PRIMARY KEY, mandant_id bigint NOT NULL, data bytea NOT NULL);"
                     + "CREATE TABLE IF NOT EXISTS online_artikel (id bigint PRIMARY KEY, data bytea NOT NULL);");
         }
