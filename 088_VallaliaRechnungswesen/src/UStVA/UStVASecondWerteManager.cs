@@ -268,27 +268,6 @@ namespace Vallalia.Rechnungswesen.UStVA
             return CheckMonatlicheObergrenzeZMErreicht(pool, mandant, art, jahr, meldezeitraum, buchungSearchDates, false);
 		}
 
-		/// <summary>
-		/// The VAT return of the client for the period (067 <see cref="UStVaMeldungen"/>): each line of the client's VAT
-		/// account assignment of the year takes the VAT entries of the postings (UStVASecondBuchung) that the period has not
-		/// reported yet and that touch its accounts or codes, the lines sum them (total lines last), and the returns take
-		/// the codes' values (<see cref="UStVaMeldung.KennziffernWerte"/>).
-		/// </summary>
-		public static UStVaMeldungen UStVaSecond_CreateMeldungen(ManagerPool pool, Mandant mandant, VaMeldezeitraum meldezeitraum, UStVAAbgabeart abgabeart)
-		{
-			UStVaKontenzuordnungZeilen zuordnungen = GetKontenzuordnung(pool, mandant, meldezeitraum.Jahr, out _)
-				?? new UStVaKontenzuordnungZeilen(UStVaZeilen.GetUStVaZeilen(meldezeitraum.Jahr), new Dictionary<long, Dictionary<long, bool>>(), new List<SachkontoSimple>());
-			List<UStVASecondBuchung> buchungen = pool.GetManager<UStVASecondBuchungManager>().LoadUngemeldeteUStVABuchungen(mandant.Id, meldezeitraum.Beginn, meldezeitraum.Ende);
-			foreach (UStVaKontenzuordnungZeile zeile in zuordnungen.Zuordnungszeilen)
-				zeile.UStVaSecondBuchungen.AddRange(buchungen.Where(b => zeile.KontenIds.ContainsKey(b.KontoId) || zeile.KontenIds.ContainsKey(b.GKontoId)
-					|| b.Zusaetze.Any(z => zeile.KontenIds.ContainsKey(z.KontoId)) || zeile.Zeile.Kennziffern.Exists(kz => kz.Kennziffer == b.UStVAMinderungKz)));
-			foreach (UStVaKontenzuordnungZeile zeile in zuordnungen.Zuordnungszeilen.OrderBy(z => z.Zeile.IsSumme).ToList())
-				zeile.SetKzBetraegeBuchungen(zuordnungen.Zuordnungszeilen, false);
-			var meldungen = new UStVaMeldungen(new VaMandant(mandant) { Zuordnungszeilen = zuordnungen, Stammdaten = new VaStamm() }, meldezeitraum, abgabeart);
-			meldungen.GenerateMeldungen();
-			return meldungen;
-		}
-
 		private static UStVaKontenzuordnungZeilen GetKontenzuordnung(ManagerPool pool, Mandant m, int jahr, out Kontenplan kontenplan)
 		{
 			if (m == null)

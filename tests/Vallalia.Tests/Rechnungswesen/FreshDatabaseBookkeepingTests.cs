@@ -4,7 +4,6 @@ using System.Linq;
 using Npgsql;
 using Vallalia.Data;
 using Vallalia.Rechnungswesen;
-using Vallalia.Fibu.Voranmeldung.Models;
 using Vallalia.Rechnungswesen.Opos;
 using Vallalia.Rechnungswesen.UStVA;
 using Vallalia.Steuern;
@@ -104,7 +103,7 @@ namespace Vallalia.Tests.Rechnungswesen
         }
 
         [Fact]
-        public void ARevenuePostingWithATaxKeyShowsInTheVatReturnsFigures()
+        public void ARevenuePostingWithATaxKeyWritesItsVatEntry()
         {
             if (adminConnectionString == null)
                 return;
@@ -128,10 +127,12 @@ namespace Vallalia.Tests.Rechnungswesen
             Assert.Equal(BuchungBilanzManager.BerechnungResults.None, manager.Berechnung(rechnung, rechnung.Belegdatum));
             manager.SaveBuchungBilanz(new[] { rechnung });
 
-            var quartal = new VaMeldezeitraum(UStVARhythmus.Quartal, new DateTime(2024, 1, 1), new DateTime(2024, 3, 31), 2024);
-            UStVaMeldung meldung = UStVASecondWerteManager.UStVaSecond_CreateMeldungen(pool, mandant, quartal, UStVAAbgabeart.ELSTER).Meldungen.Single();
-            Assert.Equal(100m, meldung.KennziffernWerte[81]);
-            Assert.Equal(19m, meldung.KennziffernWerte[83]);
+            // its VAT entry: the tax of 19 on the base of 100, unreported
+            UStVASecondBuchung eintrag = pool.GetManager<UStVASecondBuchungManager>().LoadLastUStVABuchungen(new[] { rechnung.Id })[rechnung.Id];
+            Assert.False(eintrag.IstGemeldetUStVA);
+            UStVASecondBuchungZusatz steuer = Assert.Single(eintrag.Zusaetze);
+            Assert.Equal(-19m, steuer.Betrag);
+            Assert.Equal(-100m, steuer.Bemessungsgrundlage);
         }
 
         [Fact]

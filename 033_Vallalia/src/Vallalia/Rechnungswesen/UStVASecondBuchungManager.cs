@@ -187,18 +187,6 @@ namespace Vallalia.Rechnungswesen
             return result;
         }
 
-        /// <summary>
-        /// The client's entries that no VAT return has reported yet and whose tax date lies from <paramref name="beginn"/> to
-        /// <paramref name="ende"/>, with their additions (088 UStVASecondWerteManager.UStVaSecond_CreateMeldungen).
-        /// </summary>
-        public List<UStVASecondBuchung> LoadUngemeldeteUStVABuchungen(long mandantId, System.DateTime beginn, System.DateTime ende)
-        {
-            List<UStVASecondBuchung> eintraege = LoadWhere("mandantid = @MandantId AND istgemeldetustva = FALSE AND datumsteuer >= @Beginn AND datumsteuer < @Ende",
-                mandantId, beginn.Date, ende.Date.AddDays(1)).Values.ToList();
-            LoadZusaetze(eintraege);
-            return eintraege;
-        }
-
         private void LoadZusaetze(IEnumerable<UStVASecondBuchung> eintraege)
         {
             var byId = eintraege.ToDictionary(e => e.Id);
