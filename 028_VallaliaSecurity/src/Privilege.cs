@@ -131,8 +131,8 @@ namespace Vallalia.Security
 			Privilege known = GetKnownPrivilege(privilege);
 			if (known != null)
 				return BuildKey(known, firmaId, objectId, bereich);
-			// The portal privileges that the built-in groups disable (ASP and web users) have no Privilege object: their key
-			// keeps what is given.
+			// Die Portalberechtigungen, die die vordefinierten Gruppen sperren (ASP- und Webbenutzer), haben kein Privilege-Objekt:
+			// ihr Schlüssel behält, was übergeben wird.
 			if (objectId != 0)
 				return new PrivilegeKey(objectId, privilege);
 			return bereich != 0 ? new PrivilegeKey(privilege, firmaId, bereich) : new PrivilegeKey(privilege, firmaId);

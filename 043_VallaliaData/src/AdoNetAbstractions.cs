@@ -117,7 +117,7 @@ namespace Vallalia.Data
         public VallaliaDbConnection(string wmDrive, VallaliaDbTypEnum datenbank, uint mandantOrBereichNummer, bool readOnly)
             : this(wmDrive, mandantOrBereichNummer, readOnly, ConnectionStringCache.GetConnectionString(wmDrive, datenbank, mandantOrBereichNummer, true))
         {
-            // A database on a server gets the tables of its kind before the first statement reads them.
+            // Eine Datenbank auf einem Server erhält die Tabellen ihrer Art, bevor die erste Anweisung sie liest.
             DbChecker.CreateTables(this, datenbank);
         }
 

@@ -53,9 +53,9 @@ namespace Vallalia.Data
         }
 
         /// <summary>
-        /// The tables of the older company and client databases, by the table definition file of their database kind
-        /// (<see cref="VallaliaDbDefinition.TdfDatei"/>), with the columns their callers' SQL reads and writes (113
-        /// MandantenManager, BankenManager, ZeitraumManager, ClearingManager, 063's exports, 111 VallaliaLizenz).
+        /// Die Tabellen der älteren Firmen- und Mandantendatenbanken, nach der Tabellendefinitionsdatei ihrer Datenbankart
+        /// (<see cref="VallaliaDbDefinition.TdfDatei"/>), mit den Spalten, die die SQL ihrer Aufrufer liest und schreibt (113
+        /// MandantenManager, BankenManager, ZeitraumManager, ClearingManager, die Exporte aus 063, 111 VallaliaLizenz).
         /// </summary>
         private static readonly Dictionary<string, string[]> tabellenDefinitionen = new Dictionary<string, string[]>(StringComparer.OrdinalIgnoreCase)
         {
@@ -90,7 +90,7 @@ namespace Vallalia.Data
             },
             ["rew.tdf"] = new[]
             {
-                // ZeitraumManager.ReadZeitraum reads the yes/no fields without a NULL check.
+                // ZeitraumManager.ReadZeitraum liest die Ja/Nein-Felder ohne NULL-Prüfung.
                 "zeitraumsdaten (Zeitraumsnummer integer PRIMARY KEY, BeginnWirtschaftsjahr timestamp, EndeWirtschaftsjahr timestamp, waehrung text, " +
                 "bilanzUebernommenST boolean NOT NULL DEFAULT FALSE, bilanzUebernommen boolean NOT NULL DEFAULT FALSE, versteuerung smallint, " +
                 "istVersteuerungAb numeric, bilMoG boolean NOT NULL DEFAULT FALSE, buchungsZeitraum timestamp, letzterKontendruck timestamp, " +
@@ -107,8 +107,8 @@ namespace Vallalia.Data
         private static readonly HashSet<string> angelegteDatenbanken = new HashSet<string>();
 
         /// <summary>
-        /// Creates on PostgreSQL, once per database, the missing tables of the table definition of the database kind
-        /// <paramref name="datenbank"/> (see <see cref="tabellenDefinitionen"/>), before the first statement reads them.
+        /// Legt auf PostgreSQL je Datenbank einmal die fehlenden Tabellen der Tabellendefinition der Datenbankart
+        /// <paramref name="datenbank"/> an (siehe <see cref="tabellenDefinitionen"/>), bevor die erste Anweisung sie liest.
         /// </summary>
         internal static void CreateTables(VallaliaDbConnection con, VallaliaDbTypEnum datenbank)
         {

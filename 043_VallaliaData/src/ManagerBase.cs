@@ -110,8 +110,8 @@ namespace Vallalia.Data
         private static readonly HashSet<string> schemaDatabases = new HashSet<string>();
 
         /// <summary>
-        /// Creates on PostgreSQL, once per database, what the managers' own SQL reads (<see cref="EnsureTables"/> of every
-        /// manager the pool can create), so that no statement reads a table before its manager first loaded or saved.
+        /// Legt auf PostgreSQL je Datenbank einmal an, was die SQL der Manager liest (<see cref="EnsureTables"/> jedes Managers,
+        /// den der Pool erstellen kann), damit keine Anweisung eine Tabelle liest, bevor ihr Manager geladen oder gespeichert hat.
         /// </summary>
         internal static void EnsureSchema(ManagerPool pool)
         {
@@ -140,7 +140,7 @@ namespace Vallalia.Data
             }
         }
 
-        /// <summary>Creates what the manager's own SQL reads (<see cref="ManagerBase{T}"/>: the table of its entities).</summary>
+        /// <summary>Legt an, was die SQL des Managers liest (<see cref="ManagerBase{T}"/>: die Tabelle seiner Entitäten).</summary>
         protected virtual void EnsureTables(Type[] entities)
         {
         }

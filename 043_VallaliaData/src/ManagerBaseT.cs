@@ -578,7 +578,7 @@ namespace Vallalia.Data
             return VallaliaDataConnector.ExecuteNonQuery(Connection, "UPDATE " + tabelle + " SET geloescht = TRUE WHERE id = @Id AND geloescht = FALSE", id) > 0;
         }
 
-        /// <summary>Creates on PostgreSQL the table of the dated assignments <paramref name="besitzerTabelle"/> + <paramref name="eigenschaft"/>.</summary>
+        /// <summary>Legt auf PostgreSQL die Tabelle der datierten Zuordnungen <paramref name="besitzerTabelle"/> + <paramref name="eigenschaft"/> an.</summary>
         protected string EnsureZuordnungTable(string besitzerTabelle, string eigenschaft)
         {
             string tabelle = (besitzerTabelle + eigenschaft).ToLowerInvariant();
@@ -737,7 +737,7 @@ namespace Vallalia.Data
             return "\"" + name.ToLowerInvariant() + "\"";
         }
 
-        /// <summary>The table of <typeparamref name="T"/> with the columns of every entity derived from it.</summary>
+        /// <summary>Die Tabelle von <typeparamref name="T"/> mit den Spalten jeder davon abgeleiteten Entität.</summary>
         protected override void EnsureTables(Type[] entities)
         {
             foreach (Type type in entities.Where(t => t != typeof(T) && typeof(T).IsAssignableFrom(t)).Prepend(typeof(T)))

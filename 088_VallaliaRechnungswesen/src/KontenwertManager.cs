@@ -234,17 +234,17 @@ namespace Vallalia.Rechnungswesen
             }
         }
 
-        /// <summary>The postings of the commercial balance: its own, the bookkeeping's and those of the commercial-balance type.</summary>
-        private static readonly BuchungBilanzTypen[] HbTypen = { BuchungBilanzTypen.Bilanz, BuchungBilanzTypen.Finanzbuchhaltung, BuchungBilanzTypen.Handelsbilanz };
+        /// <summary>Die Buchungstypen der Handelsbilanz: ihre eigenen, die der Finanzbuchhaltung und die des Typs Handelsbilanz.</summary>
+        private static readonly BuchungBilanzTypen[] handelsbilanzTypen = { BuchungBilanzTypen.Bilanz, BuchungBilanzTypen.Finanzbuchhaltung, BuchungBilanzTypen.Handelsbilanz };
 
         /// <summary>Die Buchungstypen, deren Buchungen in die Kontenwerte der Art eingehen (leer: die Art wird nicht berechnet).</summary>
         private static BuchungBilanzTypen[] GetBuchungTypen(KontenwertArt art)
         {
             switch (art)
             {
-                case KontenwertArt.Bilanz: return HbTypen;
-                case KontenwertArt.StbS: return HbTypen.Concat(new[] { BuchungBilanzTypen.StbS, BuchungBilanzTypen.Steuerbilanz }).ToArray();
-                case KontenwertArt.StbH: return HbTypen.Concat(new[] { BuchungBilanzTypen.StbS, BuchungBilanzTypen.Steuerbilanz, BuchungBilanzTypen.StbH }).ToArray();
+                case KontenwertArt.Bilanz: return handelsbilanzTypen;
+                case KontenwertArt.StbS: return handelsbilanzTypen.Concat(new[] { BuchungBilanzTypen.StbS, BuchungBilanzTypen.Steuerbilanz }).ToArray();
+                case KontenwertArt.StbH: return handelsbilanzTypen.Concat(new[] { BuchungBilanzTypen.StbS, BuchungBilanzTypen.Steuerbilanz, BuchungBilanzTypen.StbH }).ToArray();
                 default: return new BuchungBilanzTypen[0];
             }
         }

@@ -27,8 +27,8 @@ namespace Vallalia.Kanzlei
 		}
 
 		/// <summary>
-		/// The article manager's SQL marks an article that is not archived by archivid IS NULL, so an unset archive id is
-		/// stored as NULL, not 0.
+		/// Die SQL der Artikelverwaltung erkennt einen nicht archivierten Artikel an archivid IS NULL; eine nicht gesetzte
+		/// Archiv-Id wird daher als NULL gespeichert, nicht als 0.
 		/// </summary>
 		protected override object ToDbValue(System.Reflection.PropertyInfo property, object value)
 		{

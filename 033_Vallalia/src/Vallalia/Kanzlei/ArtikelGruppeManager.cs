@@ -27,7 +27,8 @@ namespace Vallalia.Kanzlei
 		}
 
 		/// <summary>
-		/// The article manager's SQL marks a main group by hauptgruppeid IS NULL, so an unset parent id is stored as NULL, not 0.
+		/// Die SQL der Artikelverwaltung erkennt eine Hauptgruppe an hauptgruppeid IS NULL; eine nicht gesetzte Hauptgruppen-Id
+		/// wird daher als NULL gespeichert, nicht als 0.
 		/// </summary>
 		protected override object ToDbValue(System.Reflection.PropertyInfo property, object value)
 		{

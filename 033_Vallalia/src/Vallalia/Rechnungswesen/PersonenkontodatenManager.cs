@@ -27,9 +27,9 @@ namespace Vallalia.Rechnungswesen
         }
 
         /// <summary>
-        /// The table and, for the SQL that joins the personal accounts' data under their own name (088 OposManager,
-        /// MahnungManager), the view personenkontodaten over the rows this manager keeps in kontodaten, unless the database
-        /// keeps them in a table of that name.
+        /// Die Tabelle und, für die SQL, die die Daten der Personenkonten unter ihrem eigenen Namen verknüpft (088 OposManager,
+        /// MahnungManager), die Sicht personenkontodaten über die Zeilen, die dieser Manager in kontodaten führt, außer die
+        /// Datenbank führt sie in einer Tabelle dieses Namens.
         /// </summary>
         protected override void EnsureTables(Type[] entities)
         {

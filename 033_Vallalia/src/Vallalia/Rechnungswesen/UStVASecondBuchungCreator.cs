@@ -90,7 +90,7 @@ namespace Vallalia.Rechnungswesen
                     UStVASecondBuchungZusatz zusatz = result.CreateZusatz(typ);
                     zusatz.KontoId = betrag.KontoId;
                     zusatz.SteuerschluesselId = betrag.SteuerschluesselId;
-                    // signed as the entry's BetragKonto and BetragGegenkonto: by the side the amount is booked on
+                    // mit dem Vorzeichen von BetragKonto und BetragGegenkonto des Eintrags: nach der Seite, auf der der Betrag gebucht ist
                     int vorzeichen = Math.Sign(betrag.BetragKonto + betrag.BetragGegenkonto) * Math.Sign(betrag.Betrag);
                     if (vorzeichen == 0)
                         vorzeichen = 1;

@@ -25,7 +25,7 @@ namespace Vallalia.Rechnungswesen
         {
         }
 
-        /// <summary>The table and the assignment tables its own SQL reads.</summary>
+        /// <summary>Die Tabelle und die Zuordnungstabellen, die die SQL des Managers liest.</summary>
         protected override void EnsureTables(Type[] entities)
         {
             base.EnsureTables(entities);
