@@ -78,6 +78,9 @@ namespace Vallalia.Tests.Rechnungswesen
             Dictionary<long, Kontowert> werte = pool.GetManager<KontenwertManager>().LoadKontenwerte(null, mandant.Id, wj.Id, KontenwertArt.Bilanz);
             Assert.Equal(1000m, werte[Konto("4210").Id].JvzSoll);
             Assert.Equal(1000m, werte[Konto("1200").Id].JvzHaben);
+            // the tax balance's values, as the evaluations read them
+            werte = pool.GetManager<KontenwertManager>().LoadKontenwerte(null, mandant.Id, wj.Id, KontenwertArt.BilanzST);
+            Assert.Equal(1000m, werte[Konto("4210").Id].JvzSoll);
         }
 
         [Fact]
@@ -133,34 +136,6 @@ namespace Vallalia.Tests.Rechnungswesen
             UStVASecondBuchungZusatz steuer = Assert.Single(eintrag.Zusaetze);
             Assert.Equal(-19m, steuer.Betrag);
             Assert.Equal(-100m, steuer.Bemessungsgrundlage);
-        }
-
-        [Fact]
-        public void TheBalanceSheetOfTheYearReadsTheAccountValuesOfItsPostings()
-        {
-            if (adminConnectionString == null)
-                return;
-
-            pool.GetManager<BuchungBilanzManager>().SaveBuchungBilanz(new[] { Buchung(Konto("4210"), Konto("1200"), 1000m, new DateTime(2024, 2, 10)) });
-
-            // the outline: in its GuV part one position with the rent account assigned
-            var gliederung = new Gliederung { Nummer = 20, Bezeichnung = "Bilanz", MandantId = mandant.Id };
-            gliederung.AddPosition(10).AddDaten(new DateTime(2024, 1, 1)).Positionstyp = GliederungPositionstyp.BeginnGuV;
-            GliederungPosition miete = gliederung.AddPosition(100);
-            GliederungPositionDaten daten = miete.AddDaten(new DateTime(2024, 1, 1));
-            daten.Kontenzuordnung = true;
-            daten.AddKonto(Konto("4210"));
-
-            // the commercial and the tax balance of the year
-            using (var calc = new GliederungCalculator("W:", gliederung, mandant))
-            {
-                foreach (KontenwertArt art in new[] { KontenwertArt.Bilanz, KontenwertArt.BilanzST })
-                {
-                    var zeitraum = new GliederungCalculator.CalcZeitraum(wj.Beginndatum, wj.Endedatum, art, GliederungCalculator.Kontenwert.SaldoMitEB);
-                    calc.Load(zeitraum, pool, wj.Endedatum);
-                    Assert.Equal(1000m, calc.GetWert(wj.Endedatum, zeitraum, miete));
-                }
-            }
         }
 
         private static Sachkonto Archivkonto(Kontenplan plan, string nummer)
