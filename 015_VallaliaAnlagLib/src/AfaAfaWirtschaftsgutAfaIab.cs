@@ -6,7 +6,7 @@ namespace Vallalia.Anlag.Lib
 {
     /// <summary>
     /// Zuordnung eines Investitionsabzugsbetrags (IAB) zu einem Wirtschaftsgut der Anlagenbuchhaltung, mit den
-    /// IAB-Buchungen der Zuordnung. Für diesen Build aus den Aufrufern geschrieben.
+    /// IAB-Buchungen der Zuordnung. Aus den Aufrufern abgeleitet.
     /// </summary>
     [Serializable]
     public partial class AfaAfaWirtschaftsgutAfaIab : AfaWirtschaftsgutAfaIab

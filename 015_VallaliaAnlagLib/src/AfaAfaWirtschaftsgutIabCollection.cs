@@ -7,7 +7,7 @@ namespace Vallalia.Anlag.Lib
 {
     /// <summary>
     /// Liste der IAB-Zuordnungen (je Wirtschaftsgut oder für alle Positionen) mit den Summen ihrer IAB-Buchungen je
-    /// Zeitraum. Für diesen Build aus den Aufrufern geschrieben. Gelöschte Buchungen zählen in keiner Summe.
+    /// Zeitraum. Aus den Aufrufern abgeleitet. Gelöschte Buchungen zählen in keiner Summe.
     /// </summary>
     [Serializable]
     public partial class AfaAfaWirtschaftsgutIabCollection : IEnumerable<AfaAfaWirtschaftsgutAfaIab>

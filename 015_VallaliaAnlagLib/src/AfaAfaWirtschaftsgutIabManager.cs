@@ -11,7 +11,7 @@ namespace Vallalia.Anlag.Lib
 {
     /// <summary>
     /// Controller für die DB Manipulation der Table: AfaWirtschaftsgutAfaIab (IAB-Zuordnungen der Wirtschaftsgüter mit
-    /// ihrem IAB und ihren IAB-Buchungen). Für diesen Build aus den Aufrufern geschrieben.
+    /// ihrem IAB und ihren IAB-Buchungen). Aus den Aufrufern abgeleitet.
     /// </summary>
     public class AfaAfaWirtschaftsgutIabManager : ManagerBase<AfaWirtschaftsgutAfaIab>
     {

@@ -1,4 +1,4 @@
-// Für diesen Build aus den Aufrufern geschrieben (AfaVollstaendigkeitsChecker); die Zahlenwerte sind geraten:
+// Aus den Aufrufern abgeleitet (AfaVollstaendigkeitsChecker); die Zahlenwerte sind geraten:
 // sie folgen der Zuordnung in AfaBuchungsChecker (3 = Abschluss, 4 = AnlagStEst, 5 = AbschlussStEst).
 namespace Vallalia.Anlag.Lib
 {

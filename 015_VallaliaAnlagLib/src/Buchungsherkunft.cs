@@ -1,4 +1,4 @@
-// Für diesen Build aus den Aufrufern geschrieben (AfaWirtschaftsgutManager); die Zahlenwerte sind geraten
+// Aus den Aufrufern abgeleitet (AfaWirtschaftsgutManager); die Zahlenwerte sind geraten
 // (Anlagenbuchhaltung = 1 wie die Buchungssitzung der laufenden AfA in BuchenInstanzCreator).
 namespace Vallalia.Anlag.Lib
 {

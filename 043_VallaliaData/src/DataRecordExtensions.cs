@@ -15,13 +15,13 @@ namespace Vallalia.Data
             return VallaliaSQLValues.GetLong(reader, ordinal);
         }
 
-        /// <summary>Der Wert der Spalte <paramref name="name"/> als long; DB null gibt 0 (geschrieben für diesen Build aus den Aufrufern im BuchungBilanzManager).</summary>
+        /// <summary>Der Wert der Spalte <paramref name="name"/> als long; DB null gibt 0 (abgeleitet aus den Aufrufern im BuchungBilanzManager).</summary>
         public static long GetLong(this System.Data.Common.DbDataReader reader, string name)
         {
             return VallaliaSQLValues.GetLong(reader, name);
         }
 
-        /// <summary>Der Wert der Spalte <paramref name="name"/> als bool; DB null gibt false (geschrieben für diesen Build aus den Aufrufern im BuchungBilanzManager).</summary>
+        /// <summary>Der Wert der Spalte <paramref name="name"/> als bool; DB null gibt false (abgeleitet aus den Aufrufern im BuchungBilanzManager).</summary>
         public static bool GetBoolean(this System.Data.Common.DbDataReader reader, string name)
         {
             return VallaliaSQLValues.GetBoolean(reader, name);

@@ -12,7 +12,7 @@ namespace Vallalia.Data
     /// Platzhalter (@szr17_wj) und meldet ihre Werte hier an. Kurz vor der Ausführung bindet der
     /// Befehlsweg (AutoCancelCommand, VallaliaConnection.CreateCommand) jeden angemeldeten
     /// Platzhalter, dessen Name im Befehlstext steht.
-    /// Für diesen Build aus den Aufrufern geschrieben.
+    /// Aus den Aufrufern abgeleitet.
     /// </summary>
     public static class SqlFragmentParameters
     {

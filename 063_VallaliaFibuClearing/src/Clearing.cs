@@ -1,4 +1,4 @@
-// Written for this build from its callers (the COM interface IComClearing, SEPAExport's check of the creditor identifier):
+// Derived from its callers (the COM interface IComClearing, SEPAExport's check of the creditor identifier):
 // the COM class of the clearing library.
 using System;
 using System.Collections.Generic;

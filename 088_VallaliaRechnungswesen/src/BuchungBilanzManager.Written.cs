@@ -4,7 +4,7 @@ using System.Threading;
 
 namespace Vallalia.Rechnungswesen
 {
-    /// <remarks>Für diesen Build aus den Aufrufern geschrieben (BuchungBilanzManager.10, BuchungBilanzManager.UStVASecond).</remarks>
+    /// <remarks>Aus den Aufrufern abgeleitet (BuchungBilanzManager.10, BuchungBilanzManager.UStVASecond).</remarks>
     public partial class BuchungBilanzManager
     {
         /// <summary>

@@ -12,7 +12,7 @@ namespace Vallalia.Rechnungswesen
     /// und <see cref="KontenwertArt"/> den Eröffnungsbestand, Soll, Haben und die Umbuchungen Soll/Haben.
     /// Die Ladefunktionen summieren die Monatswerte zu einem <see cref="Kontowert"/> je Konto.
     /// </summary>
-    /// <remarks>Für diesen Build aus den Aufrufern geschrieben (BuchungBilanzManager, GliederungCalculator, KKEManager,
+    /// <remarks>Aus den Aufrufern abgeleitet (BuchungBilanzManager, GliederungCalculator, KKEManager,
     /// GewManager, FibuJahreswechselManager, ReportDataManager, ObjectManager).</remarks>
     public class KontenwertManager : ManagerBase<KontenwertBase>
     {

@@ -1,4 +1,4 @@
-// Für diesen Build aus dem Aufrufer geschrieben (AfaBuchungBilanzBaseManager.ExistsBilanzBuchungenBase, der die Werte mit der
+// Aus dem Aufrufer abgeleitet (AfaBuchungBilanzBaseManager.ExistsBilanzBuchungenBase, der die Werte mit der
 // Spalte typ der Buchungen vergleicht); die Zahlenwerte sind geraten: 1 und 2 wie BuchungBilanzTypen.Handelsbilanz und
 // BuchungBilanzTypen.Steuerbilanz.
 namespace Vallalia.Kanzlei.associationmap

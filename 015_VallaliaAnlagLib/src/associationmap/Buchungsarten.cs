@@ -1,4 +1,4 @@
-// Für diesen Build aus dem Aufrufer geschrieben (AfaBuchenExternManager.GetBuchungsart); die Reihenfolge und damit
+// Aus dem Aufrufer abgeleitet (AfaBuchenExternManager.GetBuchungsart); die Reihenfolge und damit
 // die Zahlenwerte sind geraten.
 namespace Vallalia.Kanzlei.associationmap
 {

@@ -10,7 +10,7 @@ namespace DrariRia
     /// <summary>
     /// Verwaltet die Konfigurationseinträge (<see cref="Config"/>) je Mandant, Anwender, Programm und Abschnitt.
     /// </summary>
-    /// <remarks>Für diesen Build aus den Aufrufern geschrieben (BuchungBilanzManager).</remarks>
+    /// <remarks>Aus den Aufrufern abgeleitet (BuchungBilanzManager).</remarks>
     public class ConfigManager : ManagerBase<Config>
     {
         public ConfigManager(string laufwerk)

@@ -6,7 +6,7 @@ using Vallalia.Data;
 namespace DrariRia
 {
     /// <summary>
-    /// Verwaltungsklasse für <see cref="FBDokumentVorlage"/> (Tabelle fbdokumentvorlage). Geschrieben für diesen Build aus dem
+    /// Verwaltungsklasse für <see cref="FBDokumentVorlage"/> (Tabelle fbdokumentvorlage). Abgeleitet aus dem
     /// Aufrufer FachbereichManager (nur die Konstruktoren; Laden und Speichern über ManagerBase).
     /// </summary>
     public class FBDokumentVorlageManager : ManagerBase<FBDokumentVorlage>

@@ -8,7 +8,7 @@ namespace DrariRia
     /// <summary>
     /// Verwaltet die Sprachangaben der Kopf- und Fußzeilen (Tabelle headerfooterlanguage).
     /// </summary>
-    /// <remarks>Für diesen Build aus den Aufrufern von <see cref="HeaderFooterManager"/> geschrieben.</remarks>
+    /// <remarks>Aus den Aufrufern von <see cref="HeaderFooterManager"/> abgeleitet.</remarks>
     public class HeaderFooterLanguageManager : ManagerBase<HeaderFooterLanguage>
     {
         public HeaderFooterLanguageManager(string laufwerk)

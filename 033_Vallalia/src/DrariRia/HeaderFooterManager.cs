@@ -10,7 +10,7 @@ namespace DrariRia
     /// Verwaltet die Kopf- und Fußzeilen (Tabelle headerfooterbase) mit ihren Sprachangaben
     /// (<see cref="HeaderFooterLanguageManager"/>).
     /// </summary>
-    /// <remarks>Für diesen Build aus den Aufrufern geschrieben (077 HeaderFooterForm/HeaderFooterEditorForm, 025 ReportManager,
+    /// <remarks>Aus den Aufrufern abgeleitet (077 HeaderFooterForm/HeaderFooterEditorForm, 025 ReportManager,
     /// 098 HeaderFooterExporter).</remarks>
     public class HeaderFooterManager : ManagerBase<HeaderFooter>
     {

@@ -7,7 +7,7 @@ namespace DrariRia
     /// <summary>
     /// Verwaltet die Kontaktgruppen (<see cref="Kontaktgruppe"/>).
     /// </summary>
-    /// <remarks>Für diesen Build aus den Aufrufern geschrieben (KontaktgruppenImport).</remarks>
+    /// <remarks>Aus den Aufrufern abgeleitet (KontaktgruppenImport).</remarks>
     public class KontaktgruppeManager : ManagerBase<Kontaktgruppe>
     {
         public KontaktgruppeManager(string laufwerk)

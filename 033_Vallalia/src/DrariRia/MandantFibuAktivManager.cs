@@ -7,7 +7,7 @@ namespace DrariRia
     /// <summary>
     /// Liest die Aktivierung der vallalia.fibu je Mandant (<see cref="MandantFibuAktiv"/>).
     /// </summary>
-    /// <remarks>Für diesen Build aus den Aufrufern geschrieben (VallaliaFibuAktivChecker).</remarks>
+    /// <remarks>Aus den Aufrufern abgeleitet (VallaliaFibuAktivChecker).</remarks>
     public class MandantFibuAktivManager : ManagerBase<MandantFibuAktiv>
     {
         public MandantFibuAktivManager(string laufwerk)

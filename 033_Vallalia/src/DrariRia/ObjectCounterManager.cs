@@ -8,7 +8,7 @@ namespace DrariRia
     /// <summary>
     /// Verwaltet die Zähler (<see cref="ObjectCounter"/>), aus denen fortlaufende Nummern vergeben werden.
     /// </summary>
-    /// <remarks>Für diesen Build aus den Aufrufern geschrieben (BuchungBilanzManager).</remarks>
+    /// <remarks>Aus den Aufrufern abgeleitet (BuchungBilanzManager).</remarks>
     public class ObjectCounterManager : ManagerBase<ObjectCounter>
     {
         public ObjectCounterManager(string laufwerk)

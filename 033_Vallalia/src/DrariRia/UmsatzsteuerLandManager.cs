@@ -8,7 +8,7 @@ namespace DrariRia
     /// <summary>
     /// Verwaltet die Umsatzsteuersätze der Länder (<see cref="UmsatzsteuerLand"/>).
     /// </summary>
-    /// <remarks>Für diesen Build geschrieben (für <see cref="LandManager"/>.LoadUmsatzsteuerList).</remarks>
+    /// <remarks>Gebraucht von <see cref="LandManager"/>.LoadUmsatzsteuerList.</remarks>
     public class UmsatzsteuerLandManager : ManagerBase<UmsatzsteuerLand>
     {
         public UmsatzsteuerLandManager(string laufwerk)

@@ -7,7 +7,7 @@ namespace Vallalia
     /// Eine gespeicherte Sperre eines Objekts (Tabelle objectlock): wer (Anwender, Rechner, Sitzung) welches Objekt welcher
     /// Art seit wann sperrt. Eine gelöschte Sperre ist aufgehoben.
     /// </summary>
-    /// <remarks>Für diesen Build aus den Aufrufern geschrieben (VallaliaFibuAktivChecker, UStVASecondManager).</remarks>
+    /// <remarks>Aus den Aufrufern abgeleitet (VallaliaFibuAktivChecker, UStVASecondManager).</remarks>
     [Serializable]
     public class ObjectLock : BaseObject, IObjectLock
     {

@@ -6,7 +6,7 @@ namespace Vallalia
     /// <summary>
     /// Setzt und prüft die gespeicherten Sperren (<see cref="ObjectLock"/>, Tabelle objectlock) eines Objekts.
     /// </summary>
-    /// <remarks>Für diesen Build aus den Aufrufern geschrieben (AfaMandantManager, AccessBuchungManager, FibuDTSTransferManager,
+    /// <remarks>Aus den Aufrufern abgeleitet (AfaMandantManager, AccessBuchungManager, FibuDTSTransferManager,
     /// UStVASecondMigrationManager, EditMandantControl, Korrespondenz).</remarks>
     public static class ObjectLockController
     {

@@ -6,7 +6,7 @@ namespace Vallalia
     /// <summary>
     /// Liest die gespeicherten Sperren (<see cref="ObjectLock"/>).
     /// </summary>
-    /// <remarks>Für diesen Build aus den Aufrufern geschrieben (VallaliaFibuAktivChecker).</remarks>
+    /// <remarks>Aus den Aufrufern abgeleitet (VallaliaFibuAktivChecker).</remarks>
     public class ObjectLockManager : ManagerBase<ObjectLock>
     {
         public ObjectLockManager(string laufwerk)

@@ -7,7 +7,7 @@ namespace Vallalia
 	/// Der Stand eines Bereichs der Stammdaten-Aktualisierung (Tabelle UpdateInfoBase): zu jeder Programmnummer
 	/// (<see cref="UpdateInfoProg"/>) die Version der zuletzt eingespielten Datei.
 	/// </summary>
-	/// <remarks>Für diesen Build aus dem Aufrufer geschrieben (098 UpdateInfoManager).</remarks>
+	/// <remarks>Aus dem Aufrufer abgeleitet (098 UpdateInfoManager).</remarks>
 	[Serializable]
 	public class UpdateInfoBase : BaseObject
 	{

@@ -5,7 +5,7 @@ namespace Vallalia
 	/// <summary>
 	/// Verwaltungsklasse für <see cref="UpdateInfoBase"/>.
 	/// </summary>
-	/// <remarks>Für diesen Build aus dem Aufrufer geschrieben (098 UpdateInfoManager).</remarks>
+	/// <remarks>Aus dem Aufrufer abgeleitet (098 UpdateInfoManager).</remarks>
 	public class UpdateInfoBaseManager : ManagerBase<UpdateInfoBase>
 	{
 		public UpdateInfoBaseManager(string laufwerk)

@@ -1,4 +1,4 @@
-// Für diesen Build aus den Aufrufern geschrieben (EditBankverbindungControl, PersonenkontoForm, workflow3online DataModel):
+// Aus den Aufrufern abgeleitet (EditBankverbindungControl, PersonenkontoForm, workflow3online DataModel):
 // Prüfung und Berechnung der IBAN nach ISO 13616 (Prüfziffern modulo 97).
 using System;
 using System.Linq;

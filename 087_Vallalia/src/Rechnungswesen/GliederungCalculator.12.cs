@@ -43,7 +43,7 @@ namespace Vallalia.Rechnungswesen {
 
 			/// <summary>
 			/// Ob die Werte des Zeitraums in der Bilanzanzeige geladen werden; gesetzt, sobald ein Laden BIL meldet
-			/// (geschrieben für diesen Build aus dem Aufrufer in GliederungCalculator.cs).
+			/// (abgeleitet aus dem Aufrufer in GliederungCalculator.cs).
 			/// </summary>
 			public bool ConvertToBilanzType {
 				readonly get { return convertToBilanzType; }

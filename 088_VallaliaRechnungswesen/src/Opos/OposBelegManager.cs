@@ -4,7 +4,7 @@ using Vallalia.Data;
 namespace Vallalia.Rechnungswesen
 {
     /// <summary>Verwaltet die offenen Posten (Belege) eines Kontos (Tabelle oposbeleg).</summary>
-    /// <remarks>Für diesen Build geschrieben; gebraucht vom <see cref="OposBuchungManager"/>.</remarks>
+    /// <remarks>Gebraucht vom <see cref="OposBuchungManager"/>.</remarks>
     public class OposBelegManager : ManagerBase<OposBeleg>
     {
         public OposBelegManager(string laufwerk)

@@ -7,7 +7,7 @@ using Vallalia.Data;
 namespace Vallalia.Rechnungswesen
 {
     /// <summary>Verwaltet die Zahlungspläne der offenen Posten (Tabelle oposzahlungsplan).</summary>
-    /// <remarks>Für diesen Build geschrieben; gebraucht vom <see cref="OposBuchungManager"/>.</remarks>
+    /// <remarks>Gebraucht vom <see cref="OposBuchungManager"/>.</remarks>
     public class OposZahlungsplanManager : ManagerBase<OposZahlungsplan>
     {
         public OposZahlungsplanManager(string laufwerk)

@@ -7,7 +7,7 @@ using Vallalia.Data;
 namespace Vallalia.Rechnungswesen
 {
     /// <summary>Verwaltet die OSS-Niederlassungen/Warenlager der Mandanten (Tabelle ossniederlwarenl).</summary>
-    /// <remarks>Für diesen Build aus dem Aufrufer geschrieben (OSSGeneratorInternal).</remarks>
+    /// <remarks>Aus dem Aufrufer abgeleitet (OSSGeneratorInternal).</remarks>
     public class OssNiederlWarenlManager : ManagerBase<OssNiederlWarenl>
     {
         public OssNiederlWarenlManager(string laufwerk)

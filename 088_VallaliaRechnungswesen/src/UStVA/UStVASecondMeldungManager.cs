@@ -5,7 +5,7 @@ using Vallalia.Data;
 namespace Vallalia.Rechnungswesen
 {
     /// <summary>Verwaltet die abgegebenen UStVA-Meldungen (Tabelle ustvasecondmeldung).</summary>
-    /// <remarks>Für diesen Build geschrieben; gebraucht von BuchungBilanzManager (Ergänzungszeitraum).</remarks>
+    /// <remarks>Gebraucht von BuchungBilanzManager (Ergänzungszeitraum).</remarks>
     public class UStVASecondMeldungManager : ManagerBase<UStVASecondMeldung>
     {
         public UStVASecondMeldungManager(string laufwerk)

@@ -5,7 +5,7 @@ namespace Vallalia.Data
     /// <summary>
     /// Verwaltungsklasse der Tabelle <see cref="DeletedDataLog"/> (die Protokolle gelöschter Daten).
     /// </summary>
-    /// <remarks>Für diesen Build aus den Aufrufern geschrieben (073 DokumentReflector).</remarks>
+    /// <remarks>Aus den Aufrufern abgeleitet (073 DokumentReflector).</remarks>
     public class DeletedDataLogManager : ManagerBase<DeletedDataLog>
     {
         public DeletedDataLogManager(string laufwerk)

@@ -8,7 +8,7 @@ namespace Vallalia.Kanzlei
     /// <summary>
     /// Verwaltet die Verweise der Anhänge (Vorgang, Postbuch, Mandant, Rechnung) auf ihre Dokumente (Tabelle accessdokbase).
     /// </summary>
-    /// <remarks>Für diesen Build aus dem Aufrufer geschrieben (073 AttachmentManager, nur die Member, die er ruft).</remarks>
+    /// <remarks>Aus dem Aufrufer abgeleitet (073 AttachmentManager, nur die Member, die er ruft).</remarks>
     public class AccessDokBaseManager : ManagerBase<AccessDokBase>
     {
         public AccessDokBaseManager(string laufwerk)

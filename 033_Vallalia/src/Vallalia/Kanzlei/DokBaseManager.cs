@@ -6,7 +6,7 @@ namespace Vallalia.Kanzlei
     /// Verwaltet die Dokumente (Tabelle dokbase); die Spaltenliste und das Einlesen einer Zeile für die von Hand geschriebenen
     /// Abfragen (StandardFieldList, StandardFromList, LoadFromReader) gibt <see cref="ManagerBase{T}"/>.
     /// </summary>
-    /// <remarks>Für diesen Build aus den Aufrufern geschrieben.</remarks>
+    /// <remarks>Aus den Aufrufern abgeleitet.</remarks>
     public class DokBaseManager : ManagerBase<DokBase>
     {
         public DokBaseManager(string laufwerk)

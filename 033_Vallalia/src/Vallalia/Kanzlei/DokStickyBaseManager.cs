@@ -5,7 +5,7 @@ namespace Vallalia.Kanzlei
 {
 	/// <summary>
 	/// Verwaltungsklasse für die Zuordnungen von Klebezetteln zu Dokumenten (<see cref="DokStickyBase"/>, Tabelle dokstickybase).
-	/// Geschrieben für diesen Build aus dem Aufrufer DokumentManager.CreateStickyNote.
+	/// Abgeleitet aus dem Aufrufer DokumentManager.CreateStickyNote.
 	/// </summary>
 	public class DokStickyBaseManager : ManagerBase<DokStickyBase>
 	{

@@ -9,7 +9,7 @@ namespace Vallalia.Kanzlei
     /// <summary>
     /// Legt Dokumente aus Dateien an und findet sie nach ihrem Guid (Tabelle dokbase, wie <see cref="DokBaseManager"/>).
     /// </summary>
-    /// <remarks>Für diesen Build aus den Aufrufern der Anlagenbuchhaltung geschrieben (nur die Member, die sie rufen).</remarks>
+    /// <remarks>Aus den Aufrufern der Anlagenbuchhaltung abgeleitet (nur die Member, die sie rufen).</remarks>
     public class DokumentManager : DokBaseManager
     {
         public DokumentManager(string laufwerk)

@@ -8,7 +8,7 @@ using Vallalia.Data;
 namespace Vallalia.Kanzlei
 {
 	/// <summary>
-	/// Verwaltungsklasse für Notizen (<see cref="NotizBase"/>, Tabelle notizbase). Geschrieben für diesen Build aus
+	/// Verwaltungsklasse für Notizen (<see cref="NotizBase"/>, Tabelle notizbase). Abgeleitet aus
 	/// ihrem Aufrufer NotizManager (die Konstruktoren und die Mitglieder, die er aufruft).
 	/// </summary>
 	public class NotizBaseManager : ManagerBase<NotizBase>

@@ -6,7 +6,7 @@ namespace Vallalia.Kanzlei
     /// <summary>
     /// Manages the fields of transferred documents (<see cref="TransferDokumentFeld"/>).
     /// </summary>
-    /// <remarks>Written from its callers for this build (ExternBuchungManager).</remarks>
+    /// <remarks>Derived from its callers (ExternBuchungManager).</remarks>
     public class TransferDokumentFeldManager : ManagerBase<TransferDokumentFeld>
     {
         public TransferDokumentFeldManager(string laufwerk)

@@ -5,7 +5,7 @@ namespace Vallalia.Kanzlei
     /// <summary>
     /// Verwaltet die übertragenen Dokumente (<see cref="TransferDokument"/>).
     /// </summary>
-    /// <remarks>Für diesen Build aus den Aufrufern geschrieben (BuchungBilanzManager, FibuFileTransferManager, FibuDTSTransferManager).</remarks>
+    /// <remarks>Aus den Aufrufern abgeleitet (BuchungBilanzManager, FibuFileTransferManager, FibuDTSTransferManager).</remarks>
     public class TransferDokumentManager : ManagerBase<TransferDokument>
     {
         public TransferDokumentManager(string laufwerk)

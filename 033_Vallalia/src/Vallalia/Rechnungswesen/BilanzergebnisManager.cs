@@ -6,7 +6,7 @@ namespace Vallalia.Rechnungswesen
     /// <summary>
     /// Verwaltet die Bilanzergebnisse (<see cref="Bilanzergebnis"/>) je Mandant und Wirtschaftsjahr.
     /// </summary>
-    /// <remarks>Für diesen Build aus den Aufrufern geschrieben (BuchungBilanzManager).</remarks>
+    /// <remarks>Aus den Aufrufern abgeleitet (BuchungBilanzManager).</remarks>
     public class BilanzergebnisManager : ManagerBase<Bilanzergebnis>
     {
         public BilanzergebnisManager(string laufwerk)

@@ -2,7 +2,7 @@ namespace Vallalia.Rechnungswesen
 {
     /// <summary>
     /// Betragstypen der Fibu-Buchungen, wie der BuchungBilanzManager sie in der Spalte betragtyp sucht.
-    /// Für diesen Build aus den Aufrufern geschrieben; die Nummern sind geschätzt (Normal = 0, der Standardwert der Spalte).
+    /// Aus den Aufrufern abgeleitet; die Nummern sind geschätzt (Normal = 0, der Standardwert der Spalte).
     /// </summary>
     public enum BuchungBetragTypen
     {

@@ -333,7 +333,7 @@ namespace Vallalia.Rechnungswesen
 
         /// <summary>
         /// Zuordnung des Belegdatums (standard Belegdatum, Leistungsdatum, Belegeingang, Wertstellungsdatum).
-        /// Für diesen Build ergänzt: die BuchungDatuemerForm (090) liest und setzt sie; sie wird nicht gespeichert.
+        /// Die BuchungDatuemerForm (090) liest und setzt sie; sie wird nicht gespeichert.
         /// </summary>
         public virtual BuchungBelegdatumTypen BelegdatumTyp
         {

@@ -9,7 +9,7 @@ namespace Vallalia.Rechnungswesen
 {
     /// <summary>
     /// Nummern, Prüfungen und Zwischenspeicher der Buchungen, die der BuchungBilanzManager beim Speichern und Prüfen
-    /// ruft. Für diesen Build aus den Aufrufern geschrieben.
+    /// ruft. Aus den Aufrufern abgeleitet.
     /// </summary>
     public partial class BuchungBilanzBaseManager
     {

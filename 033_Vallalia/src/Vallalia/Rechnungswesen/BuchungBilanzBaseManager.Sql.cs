@@ -11,7 +11,7 @@ namespace Vallalia.Rechnungswesen
     /// SQL-Bruchstücke, die die Aufrufer in ihre eigenen Abfragen über buchungbilanzbase einfügen (Zeitraum einer
     /// Buchung, Kontenwerte). Werte stehen nicht im Text: Datumsangaben und Wirtschaftsjahre gehen als benannte
     /// Platzhalter über <see cref="SqlFragmentParameters"/>, die Id-Listen der Kontenwerte über die out-Liste.
-    /// Für diesen Build aus den Aufrufern geschrieben.
+    /// Aus den Aufrufern abgeleitet.
     /// </summary>
     public partial class BuchungBilanzBaseManager
     {

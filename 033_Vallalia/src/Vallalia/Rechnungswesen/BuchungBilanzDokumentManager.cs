@@ -6,7 +6,7 @@ namespace Vallalia.Rechnungswesen
     /// Verwaltet die Zuordnungen von Dokumenten zu Buchungen (Tabelle buchungbilanzdokument); die Spaltenliste und das Einlesen einer Zeile für die von Hand geschriebenen
     /// Abfragen (StandardFieldList, StandardFromList, LoadFromReader) gibt <see cref="ManagerBase{T}"/>.
     /// </summary>
-    /// <remarks>Für diesen Build aus den Aufrufern geschrieben.</remarks>
+    /// <remarks>Aus den Aufrufern abgeleitet.</remarks>
     public class BuchungBilanzDokumentManager : ManagerBase<BuchungBilanzDokument>
     {
         public BuchungBilanzDokumentManager(string laufwerk)

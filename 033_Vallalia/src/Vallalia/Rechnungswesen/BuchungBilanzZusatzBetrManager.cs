@@ -6,7 +6,7 @@ namespace Vallalia.Rechnungswesen
     /// Verwaltet die Zusatzbeträge der Buchungen (Tabelle buchungbilanzzusatzbetr); die Spaltenliste und das Einlesen einer Zeile für die von Hand geschriebenen
     /// Abfragen (StandardFieldList, StandardFromList, LoadFromReader) gibt <see cref="ManagerBase{T}"/>.
     /// </summary>
-    /// <remarks>Für diesen Build aus den Aufrufern geschrieben.</remarks>
+    /// <remarks>Aus den Aufrufern abgeleitet.</remarks>
     public class BuchungBilanzZusatzBetrManager : ManagerBase<BuchungBilanzZusatzBetr>
     {
         public BuchungBilanzZusatzBetrManager(string laufwerk)

@@ -8,7 +8,7 @@ namespace Vallalia.Rechnungswesen
     /// Verwaltet die Verknüpfungen von Haupt- und Teilbuchungen (Tabelle buchungmultibase); die Spaltenliste und das Einlesen einer Zeile für die von Hand geschriebenen
     /// Abfragen (StandardFieldList, StandardFromList, LoadFromReader) gibt <see cref="ManagerBase{T}"/>.
     /// </summary>
-    /// <remarks>Für diesen Build aus den Aufrufern geschrieben.</remarks>
+    /// <remarks>Aus den Aufrufern abgeleitet.</remarks>
     public class BuchungMultiBaseManager : ManagerBase<BuchungMultiBase>
     {
         public BuchungMultiBaseManager(string laufwerk)

@@ -10,7 +10,7 @@ namespace Vallalia.Rechnungswesen
     /// Verwaltet die OSS-Sondermeldungen der Buchungen (<see cref="BuchungSondermeldungOSS"/>). Zu einer Buchung gibt es
     /// eine Folge von Meldungen; die letzte (höchster Zähler) gilt.
     /// </summary>
-    /// <remarks>Für diesen Build aus den Aufrufern geschrieben (BuchungBilanzManager).</remarks>
+    /// <remarks>Aus den Aufrufern abgeleitet (BuchungBilanzManager).</remarks>
     public class BuchungSondermeldungOSSManager : ManagerBase<BuchungSondermeldungOSS>
     {
         public BuchungSondermeldungOSSManager(string laufwerk)

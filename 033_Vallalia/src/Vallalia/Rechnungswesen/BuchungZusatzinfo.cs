@@ -77,7 +77,7 @@ namespace Vallalia.Rechnungswesen
     /// </summary>
     public BuchungZusatzInfoSondermeldungOSS SondermeldungOSS { get; set; }
 
-    /// <summary>Ob die Buchung eine OSS-Sondermeldung trägt (für diesen Build aus dem Aufrufer BuchungBilanzManager.6 geschrieben).</summary>
+    /// <summary>Ob die Buchung eine OSS-Sondermeldung trägt (aus dem Aufrufer BuchungBilanzManager.6 abgeleitet).</summary>
     public bool HatSondermeldungOSS => SondermeldungOSS != null;
 
 

@@ -7,7 +7,7 @@ namespace Vallalia.Rechnungswesen
     /// <summary>
     /// Manager of the table <see cref="Bundesanzeiger"/> (the publications in the Bundesanzeiger).
     /// </summary>
-    /// <remarks>Written for this build from its callers (073 DokumentReflector).</remarks>
+    /// <remarks>Derived from its callers (073 DokumentReflector).</remarks>
     public class BundesanzeigerManager : ManagerBase<Bundesanzeiger>
     {
         public BundesanzeigerManager(string laufwerk)

@@ -7,7 +7,7 @@ namespace Vallalia.Rechnungswesen
     /// <summary>
     /// Manager of the table <see cref="DiFinDokument"/> (the documents of the DiFin submissions).
     /// </summary>
-    /// <remarks>Written for this build from its callers (073 DokumentReflector).</remarks>
+    /// <remarks>Derived from its callers (073 DokumentReflector).</remarks>
     public class DiFinDokumentManager : ManagerBase<DiFinDokument>
     {
         public DiFinDokumentManager(string laufwerk)

@@ -10,7 +10,7 @@ namespace Vallalia.Rechnungswesen
 {
     /// <summary>
     /// Verwaltet die DiFin-Teilnahmeerklärungen der Mandanten (eine je Bankverbindung) mit ihrem Dokument.
-    /// Für diesen Build aus den Aufrufern geschrieben (EditPersonBankverbindungenControl, DiFinTeilnahmeErklaerungForm,
+    /// Aus den Aufrufern abgeleitet (EditPersonBankverbindungenControl, DiFinTeilnahmeErklaerungForm,
     /// DokumentReflector).
     /// </summary>
     public class DiFinTeilnahmeManager : ManagerBase<DiFinTeilnahme>

@@ -21,7 +21,7 @@ namespace Vallalia.Rechnungswesen
 		}
 
 		/// <summary>
-		/// Eine neue, leere Gliederung des Mandanten (geschrieben für diesen Build aus dem Aufrufer 113 ImportGliederungManager).
+		/// Eine neue, leere Gliederung des Mandanten (abgeleitet aus dem Aufrufer 113 ImportGliederungManager).
 		/// </summary>
 		public Gliederung(long mandantId)
 		{
@@ -29,7 +29,7 @@ namespace Vallalia.Rechnungswesen
 		}
 
 		/// <summary>
-		/// Eine neue, leere Gliederung des Archivs (geschrieben für diesen Build aus dem Aufrufer 113 ImportGliederungManager).
+		/// Eine neue, leere Gliederung des Archivs (abgeleitet aus dem Aufrufer 113 ImportGliederungManager).
 		/// </summary>
 		public Gliederung(ArchivKennzeichnen archivKz)
 		{
@@ -241,7 +241,7 @@ namespace Vallalia.Rechnungswesen
 		/// <summary>
 		/// Ordnet die Positionen für die Prüffeldliste: die Positionen eines Prüffelds folgen aufeinander, an der Stelle
 		/// der ersten von ihnen; Positionen ohne Prüffeld bleiben an ihrem Platz, sonst bleibt die Reihenfolge
-		/// (geschrieben für diesen Build aus dem Aufrufer im GliederungCalculator, der aufeinanderfolgende Zeilen
+		/// (abgeleitet aus dem Aufrufer im GliederungCalculator, der aufeinanderfolgende Zeilen
 		/// desselben Prüffelds zusammenfasst; Regel geraten).
 		/// </summary>
 		public static IEnumerable<GliederungPosition> SortPrueffelder(IEnumerable<GliederungPosition> positionen)
@@ -271,7 +271,7 @@ namespace Vallalia.Rechnungswesen
 
 		/// <summary>
 		/// Ordnet die Positionen für eine Zusatzauswertung: zuerst die der Auswertung zugeordneten, dann die übrigen,
-		/// je in der Reihenfolge der Gliederung (geschrieben für diesen Build aus dem Aufrufer im GliederungCalculator;
+		/// je in der Reihenfolge der Gliederung (abgeleitet aus dem Aufrufer im GliederungCalculator;
 		/// Regel geraten).
 		/// </summary>
 		public static IEnumerable<GliederungPosition> SortZusatzauswertung(IEnumerable<GliederungPosition> positionen, GliederungZusatzauswertung zusatzauswertung)
@@ -286,7 +286,7 @@ namespace Vallalia.Rechnungswesen
 		/// <summary>
 		/// Ob die Position in die Gewinnkorrektur (Unterschied Steuer- zu Handelsbilanz) eingeht: eine Position der Aktiva
 		/// oder Passiva, die keine Summenzeile ist; mit <paramref name="onlyVisible"/> nur, wenn sie einen Wert zeigen kann
-		/// (geschrieben für diesen Build aus dem Aufrufer im GliederungCalculator; Regel geraten).
+		/// (abgeleitet aus dem Aufrufer im GliederungCalculator; Regel geraten).
 		/// </summary>
 		public static bool IsPositionGewinnkorrektur(GliederungPosition position, bool onlyVisible)
 		{
@@ -301,7 +301,7 @@ namespace Vallalia.Rechnungswesen
 
 		/// <summary>
 		/// Ob Positionen des Typs Summenzeilen sind: Gruppen-, Zwischen- und alle Summen-Typen
-		/// (geschrieben für diesen Build aus den Aufrufern im GliederungCalculator).
+		/// (abgeleitet aus den Aufrufern im GliederungCalculator).
 		/// </summary>
 		public static bool IsPositionstypSummenzeile(GliederungPositionstyp typ)
 		{
@@ -414,7 +414,7 @@ namespace Vallalia.Rechnungswesen
 
 		/// <summary>
 		/// Die Kulturen, in denen Positionstexte der Gliederung (aller Rechtsformen) hinterlegt sind, nach Namen sortiert
-		/// (geschrieben für diesen Build aus dem Aufrufer im GliederungCalculator).
+		/// (abgeleitet aus dem Aufrufer im GliederungCalculator).
 		/// </summary>
 		public static SortedDictionary<string, System.Globalization.CultureInfo> GetCulturesUsable(Gliederung gliederung)
 		{
@@ -441,7 +441,7 @@ namespace Vallalia.Rechnungswesen
 
 		/// <summary>
 		/// Die neutralen Kulturen (nur Sprache, ohne Land; ohne die invariante), in denen Texte neu angelegt werden können,
-		/// nach Namen sortiert (geschrieben für diesen Build aus den Aufrufern 077 HeaderFooterControl und
+		/// nach Namen sortiert (abgeleitet aus den Aufrufern 077 HeaderFooterControl und
 		/// 095 DavonPositionenForm).
 		/// </summary>
 		public static SortedDictionary<string, System.Globalization.CultureInfo> GetCulturesNeutral()

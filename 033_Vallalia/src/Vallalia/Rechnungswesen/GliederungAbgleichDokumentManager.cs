@@ -5,7 +5,7 @@ namespace Vallalia.Rechnungswesen
     /// <summary>
     /// Verwaltungsklasse der Tabelle <see cref="GliederungAbgleichDokument"/> (die Protokolle der Gliederungsabgleiche).
     /// </summary>
-    /// <remarks>Für diesen Build aus den Aufrufern geschrieben (073 DokumentReflector).</remarks>
+    /// <remarks>Aus den Aufrufern abgeleitet (073 DokumentReflector).</remarks>
     public class GliederungAbgleichDokumentManager : ManagerBase<GliederungAbgleichDokument>
     {
         public GliederungAbgleichDokumentManager(string laufwerk)

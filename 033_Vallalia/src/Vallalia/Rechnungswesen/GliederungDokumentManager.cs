@@ -7,7 +7,7 @@ namespace Vallalia.Rechnungswesen
     /// <summary>
     /// Manager of the table <see cref="GliederungDokument"/> (the financial statement documents of a Gliederung).
     /// </summary>
-    /// <remarks>Written for this build from its callers (073 DokumentReflector).</remarks>
+    /// <remarks>Derived from its callers (073 DokumentReflector).</remarks>
     public class GliederungDokumentManager : ManagerBase<GliederungDokument>
     {
         public GliederungDokumentManager(string laufwerk)

@@ -6,7 +6,7 @@ namespace Vallalia.Rechnungswesen
     /// <summary>
     /// Verwaltet die Kommentare zu Gliederungspositionen, Konten und Buchungen (<see cref="GliederungKontoKommentar"/>).
     /// </summary>
-    /// <remarks>Für diesen Build aus den Aufrufern geschrieben (BuchungBilanzManager).</remarks>
+    /// <remarks>Aus den Aufrufern abgeleitet (BuchungBilanzManager).</remarks>
     public class GliederungKontoKommentarManager : ManagerBase<GliederungKontoKommentar>
     {
         public GliederungKontoKommentarManager(string laufwerk)

@@ -179,7 +179,7 @@ namespace Vallalia.Rechnungswesen
 
         /// <summary>
         /// Lädt die XBRL-Schlüssel aller E-Bilanz-Versionen (gliederungxbrlkey) zu den Positionsdaten der Gliederung und
-        /// setzt <see cref="Gliederung.XbrlKeysLoaded"/> (geschrieben für diesen Build aus den Aufrufern im GliederungCalculator).
+        /// setzt <see cref="Gliederung.XbrlKeysLoaded"/> (abgeleitet aus den Aufrufern im GliederungCalculator).
         /// </summary>
         public void LoadGliederungXbrlKeys(Gliederung gliederung)
         {

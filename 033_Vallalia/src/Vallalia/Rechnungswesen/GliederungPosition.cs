@@ -139,7 +139,7 @@ namespace Vallalia.Rechnungswesen
 		}
 
 		/// <summary>
-		/// Der Text der Position nach den aktuellen Daten (geschrieben für diesen Build aus den Aufrufern im GliederungCalculator).
+		/// Der Text der Position nach den aktuellen Daten (abgeleitet aus den Aufrufern im GliederungCalculator).
 		/// </summary>
 		public string Gliederungstext
 		{
@@ -156,7 +156,7 @@ namespace Vallalia.Rechnungswesen
 
 		/// <summary>
 		/// Ob die Position einen Wert zeigen kann: Text-, Leer-, Überschrifts- und Beginnzeilen zeigen keinen
-		/// (geschrieben für diesen Build aus den Aufrufern im GliederungCalculator; die Auswahl der Typen ist eine Annahme).
+		/// (abgeleitet aus den Aufrufern im GliederungCalculator; die Auswahl der Typen ist eine Annahme).
 		/// </summary>
 		public bool CanDisplayValue
 		{

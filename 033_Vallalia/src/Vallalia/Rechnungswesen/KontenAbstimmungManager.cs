@@ -8,7 +8,7 @@ namespace Vallalia.Rechnungswesen
     /// Verwaltet die Kontenabstimmungen (Tabelle kontenabstimmung): Abstimmkennzeichen von Buchungen je Mandant,
     /// Wirtschaftsjahr und Konto.
     /// </summary>
-    /// <remarks>Für diesen Build aus den Aufrufern geschrieben (BuchungBilanzManager).</remarks>
+    /// <remarks>Aus den Aufrufern abgeleitet (BuchungBilanzManager).</remarks>
     public class KontenAbstimmungManager : ManagerBase<KontenAbstimmung>
     {
         public KontenAbstimmungManager(string laufwerk)

@@ -6,7 +6,7 @@ namespace Vallalia.Rechnungswesen
     /// <summary>
     /// Verwaltet die Bestandsbuchungen der Konten (Tabelle kontobestandbase) ohne Rücksicht auf ihre Art.
     /// </summary>
-    /// <remarks>Für diesen Build aus den Aufrufern geschrieben (BmelvManager: Tabelle und Spalten der Id-Abfrage).</remarks>
+    /// <remarks>Aus den Aufrufern abgeleitet (BmelvManager: Tabelle und Spalten der Id-Abfrage).</remarks>
     public class KontoBestandBaseManager : ManagerBase<KontoBestandBase>
     {
         public KontoBestandBaseManager(string laufwerk)

@@ -5,7 +5,7 @@ namespace Vallalia.Rechnungswesen
     /// <summary>
     /// Verwaltet die Tierbestandsbuchungen (<see cref="KontoBestandTiere"/>, Tabelle kontobestandbase).
     /// </summary>
-    /// <remarks>Für diesen Build aus den Aufrufern geschrieben (BmelvManager).</remarks>
+    /// <remarks>Aus den Aufrufern abgeleitet (BmelvManager).</remarks>
     public class KontoBestandTiereManager : ManagerBase<KontoBestandTiere>
     {
         public KontoBestandTiereManager(string laufwerk)

@@ -8,7 +8,7 @@ namespace Vallalia.Rechnungswesen
     /// Lädt Konten gleich welcher Art nach ihrer Id.
     /// </summary>
     /// <remarks>
-    /// Für diesen Build aus den Aufrufern geschrieben (BuchungBilanzManager). Sachkonten kommen über den
+    /// Aus den Aufrufern abgeleitet (BuchungBilanzManager). Sachkonten kommen über den
     /// <see cref="SachkontenManager"/>, Debitoren und Kreditoren über den <see cref="PersonenkontenManager"/>.
     /// </remarks>
     public class KontoManager : ManagerBase<Konto>

@@ -13,7 +13,7 @@ namespace Vallalia.Rechnungswesen
     /// die Abfrage der Kostenstellenwerte, die der BuchungBilanzManager in seine Kontenwerte einliest.
     /// Eine Kostenstellenbuchung bucht den Betrag von der Quelle (Konto, Kostenstelle, Kostenträger) auf das Ziel:
     /// das Ziel mit dem Soll/Haben der Buchung, die Quelle mit dem gedrehten.
-    /// Für diesen Build aus den Aufrufern geschrieben (BuchungBilanzManager, SolmerexBuchhaltungManager, EditMandantControl).
+    /// Aus den Aufrufern abgeleitet (BuchungBilanzManager, SolmerexBuchhaltungManager, EditMandantControl).
     /// </summary>
     public class KostenstellenBuchungManager : ManagerBase<KostenstellenBuchung>
     {

@@ -7,7 +7,7 @@ namespace Vallalia.Rechnungswesen
 {
     /// <summary>
     /// Manages the posting groups of the cost center tables (<see cref="KostenstellenTabelleGruppe"/>, table
-    /// kostenstellentabellegruppe). Written for this build from its callers (SolmerexBuchhaltungManager).
+    /// kostenstellentabellegruppe). Derived from its callers (SolmerexBuchhaltungManager).
     /// </summary>
     public class KostenstellenTabelleGruppeManager : ManagerBase<KostenstellenTabelleGruppe>
     {

@@ -8,7 +8,7 @@ namespace Vallalia.Rechnungswesen
     /// <summary>
     /// Manages the cost center tables (<see cref="KostenstellenTabelle"/>, table kostenstellentabelle): the rows
     /// from which the table transfer postings of a Mandant's evaluation (Gliederung) are built.
-    /// Written for this build from its callers (SolmerexBuchhaltungManager).
+    /// Derived from its callers (SolmerexBuchhaltungManager).
     /// </summary>
     public class KostenstellenTabelleManager : ManagerBase<KostenstellenTabelle>
     {

@@ -9,7 +9,7 @@ namespace Vallalia.Rechnungswesen
     /// <summary>
     /// Verwaltungsklasse der Tabelle <see cref="Mahnungsdruck"/> (die gedruckten Mahnungen je OPOS-Beleg und Mahnstufe).
     /// </summary>
-    /// <remarks>Für diesen Build aus den Aufrufern geschrieben (088 Mahnwesen.MahnungManager, 073 DokumentReflector).</remarks>
+    /// <remarks>Aus den Aufrufern abgeleitet (088 Mahnwesen.MahnungManager, 073 DokumentReflector).</remarks>
     public class MahnungsdruckManager : ManagerBase<Mahnungsdruck>
     {
         public MahnungsdruckManager(string laufwerk)

@@ -9,7 +9,7 @@ namespace Vallalia.Rechnungswesen
     /// <summary>
     /// Verwaltet die Personenkonten (Debitoren und Kreditoren) in der Tabelle konto, neben den Sachkonten des
     /// <see cref="SachkontenManager"/>. Eine Zeile wird nach ihrem Typ als <see cref="Debitor"/> oder <see cref="Kreditor"/>
-    /// angelegt. Für diesen Build aus den Aufrufern geschrieben.
+    /// angelegt. Aus den Aufrufern abgeleitet.
     /// </summary>
     public class PersonenkontenManager : ManagerBase<Personenkonto>
     {

@@ -7,7 +7,7 @@ namespace Vallalia.Rechnungswesen
 {
     /// <summary>
     /// Die datierten Daten der Personenkonten (Tabelle kontodaten), für <see cref="PersonenkontenManager"/>.
-    /// Für diesen Build aus den Aufrufern geschrieben (BuchungBilanzManager).
+    /// Aus den Aufrufern abgeleitet (BuchungBilanzManager).
     /// </summary>
     public class PersonenkontodatenManager : ManagerBase<Personenkontodaten>
     {

@@ -4,7 +4,7 @@ namespace Vallalia.Rechnungswesen
     /// Zuordnung eines Sachkontos zu Bilanz oder GuV, wie sie in den Spalten bilanzguv/bilanzguv43 der Sachkontodaten steht
     /// (1 = Bilanz, 2 = GuV).
     /// </summary>
-    /// <remarks>Für diesen Build aus den Aufrufern geschrieben (BuchungBilanzManager).</remarks>
+    /// <remarks>Aus den Aufrufern abgeleitet (BuchungBilanzManager).</remarks>
     public enum SachkontoBilanzGuV
     {
         /// <summary>Das Konto gehört zur GuV.</summary>

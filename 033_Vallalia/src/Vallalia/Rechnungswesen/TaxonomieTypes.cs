@@ -2,7 +2,7 @@ namespace Vallalia.Rechnungswesen
 {
     /// <summary>
     /// Taxonomie einer Gliederung (<see cref="GliederungBase.TaxonomieTyp"/>, als Zahl gespeichert).
-    /// Für diesen Build aus den Aufrufern geschrieben; die Zahlen sind geraten.
+    /// Aus den Aufrufern abgeleitet; die Zahlen sind geraten.
     /// </summary>
     public enum TaxonomieTypes
     {

@@ -10,7 +10,7 @@ namespace Vallalia.Rechnungswesen
     /// Verwaltet die Abgaben der Umsatzsteuer-Voranmeldung (<see cref="UStVAAbgabe"/>) und die UStVA-Korrekturen der
     /// Buchungen, die in schon abgegebene Zeiträume fallen (<see cref="UStVAKorrekturen"/>; Zeiträume als JJJJMM).
     /// Eine Korrektur ist gemeldet, sobald ihr ZeitraumKorrektur gesetzt ist.
-    /// Für diesen Build aus den Aufrufern geschrieben (BuchungBilanzManager).
+    /// Aus den Aufrufern abgeleitet (BuchungBilanzManager).
     /// </summary>
     public class UStVAAbgabeManager : ManagerBase<UStVAAbgabe>
     {

@@ -8,7 +8,7 @@ namespace Vallalia.Rechnungswesen
     /// <summary>
     /// Prüfungen rund um die Umsatzsteuer-Voranmeldung, die je Mandant und Jahr nach dem ersten Verfahren (Abgaben in
     /// <see cref="UStVAAbgabe"/>) oder dem zweiten (Meldungen in ustvasecondmeldung, <see cref="UStVASecondManager"/>) laufen.
-    /// Für diesen Build aus den Aufrufern geschrieben (BuchungBilanzManager, RecalculationBuchungManager, ExternBuchungManager).
+    /// Aus den Aufrufern abgeleitet (BuchungBilanzManager, RecalculationBuchungManager, ExternBuchungManager).
     /// </summary>
     public static class UStVAFirstSecondHelper
     {

@@ -6,7 +6,7 @@ namespace Vallalia.Rechnungswesen
     /// <summary>
     /// Die Verbuchungskonten der Umsatzsteuer-Voranmeldung (Tabelle ustvakonten).
     /// </summary>
-    /// <remarks>Für diesen Build aus den Aufrufern geschrieben (098 UStVAVerbuchungImporter).</remarks>
+    /// <remarks>Aus den Aufrufern abgeleitet (098 UStVAVerbuchungImporter).</remarks>
     public class UStVAKontenManager : ManagerBase<UStVAKonten>
     {
         public UStVAKontenManager(string laufwerk)

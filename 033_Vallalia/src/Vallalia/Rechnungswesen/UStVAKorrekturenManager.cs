@@ -7,7 +7,7 @@ namespace Vallalia.Rechnungswesen
 {
     /// <summary>
     /// Verwaltet die UStVA-Korrekturen der Buchungen (<see cref="UStVAKorrekturen"/>, Tabelle ustvakorrekturen).
-    /// Für diesen Build aus den Aufrufern geschrieben (UStVAAbgabeManager).
+    /// Aus den Aufrufern abgeleitet (UStVAAbgabeManager).
     /// </summary>
     public class UStVAKorrekturenManager : ManagerBase<UStVAKorrekturen>
     {

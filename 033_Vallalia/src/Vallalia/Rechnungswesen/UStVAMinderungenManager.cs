@@ -8,7 +8,7 @@ namespace Vallalia.Rechnungswesen
     /// <summary>
     /// Verwaltet die Minderungen der Umsatzsteuer-Voranmeldung zu den Buchungen (<see cref="UStVAMinderungen"/>; eine je Buchung).
     /// </summary>
-    /// <remarks>Für diesen Build aus den Aufrufern geschrieben (BuchungBilanzManager).</remarks>
+    /// <remarks>Aus den Aufrufern abgeleitet (BuchungBilanzManager).</remarks>
     public class UStVAMinderungenManager : ManagerBase<UStVAMinderungen>
     {
         public UStVAMinderungenManager(string laufwerk)

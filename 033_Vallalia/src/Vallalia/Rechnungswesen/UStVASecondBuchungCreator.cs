@@ -11,7 +11,7 @@ namespace Vallalia.Rechnungswesen
     /// Umsatzsteuerlich ist eine Buchung mit einem Steuerschlüssel (außer der Steuersperre) oder mit einem Sachkonto, das
     /// in der UStVA-Kontenzuordnung des Jahres steht. Sachkonten, Kanzlei-Steuerschlüssel und Kontenzuordnung erfragt der
     /// Ersteller über Ereignisse (die Aufrufer antworten aus ihren Zwischenspeichern); unbeantwortet lädt er sie selbst.
-    /// Für diesen Build aus den Aufrufern geschrieben (BuchungBilanzManager, UStVASecondMigrationManager).
+    /// Aus den Aufrufern abgeleitet (BuchungBilanzManager, UStVASecondMigrationManager).
     /// </summary>
     public class UStVASecondBuchungCreator : IDisposable
     {

@@ -10,7 +10,7 @@ namespace Vallalia.Rechnungswesen
     /// <see cref="UStVASecondBuchungZusatz"/>). Zu einer Buchung gibt es eine Folge von Einträgen; der letzte (höchster Zähler)
     /// gilt.
     /// </summary>
-    /// <remarks>Für diesen Build aus den Aufrufern geschrieben (BuchungBilanzManager).</remarks>
+    /// <remarks>Aus den Aufrufern abgeleitet (BuchungBilanzManager).</remarks>
     public class UStVASecondBuchungManager : ManagerBase<UStVASecondBuchung>
     {
         public UStVASecondBuchungManager(string laufwerk)
@@ -149,7 +149,7 @@ namespace Vallalia.Rechnungswesen
         /// (<c>Excludiert</c>) übergangen. Mit <paramref name="nurGemeldetUStVA"/>/<paramref name="nurGemeldetZM"/> zählen nur
         /// Einträge, die schon gemeldet sind.
         /// </summary>
-        /// <remarks>Für diesen Build aus dem Aufrufer geschrieben (088 UStVASecondWerteManager); die Einträge stehen für jede
+        /// <remarks>Aus dem Aufrufer abgeleitet (088 UStVASecondWerteManager); die Einträge stehen für jede
         /// Meldeart im selben Monat, <paramref name="formularArt"/> ändert die Auswahl nicht.</remarks>
         public List<(long kontoId, decimal okWert, decimal ikWert)> LoadZeitraumswerte(long mandantId,
             IEnumerable<(bool TaxRelevant, long KontoId, bool Ignoriert, bool Excludiert)> kontoIds, int jahr, int zeitraum,
@@ -206,7 +206,6 @@ namespace Vallalia.Rechnungswesen
     /// <summary>
     /// Die Zusätze der Umsatzsteuereinträge (<see cref="UStVASecondBuchungZusatz"/>); nur für <see cref="UStVASecondBuchungManager"/>.
     /// </summary>
-    /// <remarks>Für diesen Build geschrieben.</remarks>
     public class UStVASecondBuchungZusatzManager : ManagerBase<UStVASecondBuchungZusatz>
     {
         public UStVASecondBuchungZusatzManager(string laufwerk)

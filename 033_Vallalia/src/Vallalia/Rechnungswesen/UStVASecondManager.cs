@@ -9,7 +9,7 @@ namespace Vallalia.Rechnungswesen
     /// Verwaltet die Aktivierung der UStVA 2 je Mandant (<see cref="UStVASecond"/>): ab welchem Jahr sie gilt und ob gerade
     /// eine Aktivierung läuft (Sperre der Art <see cref="ObjectLockType.UStVASecondActivation"/> auf dem Mandanten).
     /// </summary>
-    /// <remarks>Für diesen Build aus den Aufrufern geschrieben (BuchungBilanzManager, UStVASecondMigrationManager, ExternBuchungManager).</remarks>
+    /// <remarks>Aus den Aufrufern abgeleitet (BuchungBilanzManager, UStVASecondMigrationManager, ExternBuchungManager).</remarks>
     public class UStVASecondManager : ManagerBase<UStVASecond>
     {
         public UStVASecondManager(string laufwerk)

@@ -8,7 +8,7 @@ namespace Vallalia.Rechnungswesen
     /// <summary>
     /// Verwaltet die Zuordnung der Umsatzsteuereinträge zu den abgegebenen Meldungen der UStVA 2 (<see cref="UStVASecondMeldungBuchung"/>).
     /// </summary>
-    /// <remarks>Für diesen Build aus den Aufrufern geschrieben (BuchungBilanzManager).</remarks>
+    /// <remarks>Aus den Aufrufern abgeleitet (BuchungBilanzManager).</remarks>
     public class UStVASecondMeldungBuchungManager : ManagerBase<UStVASecondMeldungBuchung>
     {
         public UStVASecondMeldungBuchungManager(string laufwerk)

@@ -6,7 +6,7 @@ namespace Vallalia.Rechnungswesen
     /// <summary>
     /// Die Werte der Umsatzsteuer-Voranmeldung (Tabelle ustvawerte) und die Verbuchungskonten eines Archivs.
     /// </summary>
-    /// <remarks>Für diesen Build aus den Aufrufern geschrieben (098 UStVAVerbuchung).</remarks>
+    /// <remarks>Aus den Aufrufern abgeleitet (098 UStVAVerbuchung).</remarks>
     public class UStVAWerteManager : ManagerBase<UStVAWerte>
     {
         public UStVAWerteManager(string laufwerk)

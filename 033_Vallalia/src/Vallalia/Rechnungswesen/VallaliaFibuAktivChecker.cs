@@ -9,7 +9,7 @@ namespace Vallalia.Rechnungswesen
     /// Wirtschaftsjahr und in welcher Datenversion, und ob gerade eine Aktivierung läuft (Sperre der Art
     /// <see cref="ObjectLockType.VallaliaFibuActivation"/> bzw. <see cref="ObjectLockType.VallaliaFibuActivationContinued"/> auf dem Mandanten).
     /// </summary>
-    /// <remarks>Für diesen Build aus den Aufrufern geschrieben (FibuAktivChecker und die Manager der Buchhaltung).</remarks>
+    /// <remarks>Aus den Aufrufern abgeleitet (FibuAktivChecker und die Manager der Buchhaltung).</remarks>
     public static class VallaliaFibuAktivChecker
     {
         /// <summary>Die Datenbank-Id des Mandanten mit der Nummer; 0, wenn es keinen gibt.</summary>

@@ -3,7 +3,7 @@ namespace Vallalia.Rechnungswesen
     /// <summary>
     /// Stand der Erfassung eines Wirtschaftsjahres im Vorprogramm, wie der BuchungBilanzManager ihn als Buchungsart der
     /// Korrekturen (<see cref="VbErfassungenKorrektur.Buchungsart"/>) sucht.
-    /// Für diesen Build aus den Aufrufern geschrieben; die Nummern sind geschätzt.
+    /// Aus den Aufrufern abgeleitet; die Nummern sind geschätzt.
     /// </summary>
     public enum VallaliaFibuStatus
     {

@@ -753,8 +753,8 @@ namespace Vallalia.Rechnungswesen
         private bool _abschlussKorrektur;
 
         /// <summary>
-        /// Korrektur aus dem Abschluss (zählt nicht als Korrektur der Buchung). Für diesen Build aus dem Aufrufer
-        /// (BuchungBilanzManager.15) geschrieben.
+        /// Korrektur aus dem Abschluss (zählt nicht als Korrektur der Buchung). Abgeleitet aus dem Aufrufer
+        /// (BuchungBilanzManager.15).
         /// </summary>
         public virtual bool AbschlussKorrektur
         {
@@ -773,8 +773,8 @@ namespace Vallalia.Rechnungswesen
         private long _bilanzbuchungId;
 
         /// <summary>
-        /// Nummer der Buchung (Bilanzbuchung), zu der die Korrektur gehört. Für diesen Build aus dem Aufrufer
-        /// (BuchungBilanzManager.15) geschrieben.
+        /// Nummer der Buchung (Bilanzbuchung), zu der die Korrektur gehört. Abgeleitet aus dem Aufrufer
+        /// (BuchungBilanzManager.15).
         /// </summary>
         public virtual long BilanzbuchungId
         {

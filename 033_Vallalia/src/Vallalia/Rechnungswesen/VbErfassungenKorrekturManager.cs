@@ -8,7 +8,7 @@ namespace Vallalia.Rechnungswesen
 {
     /// <summary>
     /// Verwaltet die Korrekturen der Erfassungen aus dem Vorprogramm (<see cref="VbErfassungenKorrektur"/>).
-    /// Für diesen Build aus den Aufrufern geschrieben (BuchungBilanzManager).
+    /// Aus den Aufrufern abgeleitet (BuchungBilanzManager).
     /// </summary>
     public class VbErfassungenKorrekturManager : ManagerBase<VbErfassungenKorrektur>
     {

@@ -2,7 +2,7 @@ namespace Vallalia.Rechnungswesen
 {
     /// <summary>
     /// Buchungsart der Korrekturen aus dem Vorprogramm (<see cref="VbErfassungenKorrektur.Buchungsart"/>).
-    /// Für diesen Build aus den Aufrufern geschrieben; die Nummern sind geschätzt.
+    /// Aus den Aufrufern abgeleitet; die Nummern sind geschätzt.
     /// </summary>
     public enum VbkBuchungsart
     {

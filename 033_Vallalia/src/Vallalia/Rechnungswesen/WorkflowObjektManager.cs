@@ -7,7 +7,7 @@ namespace Vallalia.Rechnungswesen
     /// <summary>
     /// Manager of the table <see cref="WorkflowObjekt"/> (the Mandants' workflows).
     /// </summary>
-    /// <remarks>Written for this build from its callers (073 DokumentReflector).</remarks>
+    /// <remarks>Derived from its callers (073 DokumentReflector).</remarks>
     public class WorkflowObjektManager : ManagerBase<WorkflowObjekt>
     {
         public WorkflowObjektManager(string laufwerk)

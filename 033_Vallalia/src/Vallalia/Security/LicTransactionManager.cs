@@ -5,7 +5,7 @@ namespace Vallalia.Security
     /// <summary>
     /// Verwaltungsklasse der Tabelle <see cref="LicTransaction"/> (die Änderungsprotokolle der Web-Lizenzen).
     /// </summary>
-    /// <remarks>Für diesen Build aus den Aufrufern geschrieben (073 DokumentReflector).</remarks>
+    /// <remarks>Aus den Aufrufern abgeleitet (073 DokumentReflector).</remarks>
     public class LicTransactionManager : ManagerBase<LicTransaction>
     {
         public LicTransactionManager(string laufwerk)

@@ -6,7 +6,7 @@ namespace Vallalia.Steuern
     /// <summary>
     /// Manager of the table <see cref="ElsterBescheid"/> (the assessment data sent back for a tax calculation).
     /// </summary>
-    /// <remarks>Written for this build from its callers (073 DokumentReflector).</remarks>
+    /// <remarks>Derived from its callers (073 DokumentReflector).</remarks>
     public class ElsterBescheidManager : ManagerBase<ElsterBescheid>
     {
         public ElsterBescheidManager(string laufwerk)

@@ -6,7 +6,7 @@ namespace Vallalia.Steuern
     /// <summary>
     /// Manager of the table <see cref="ElsterLog"/> (the Elster transmissions of a tax calculation).
     /// </summary>
-    /// <remarks>Written for this build from its callers (073 DokumentReflector).</remarks>
+    /// <remarks>Derived from its callers (073 DokumentReflector).</remarks>
     public class ElsterLogManager : ManagerBase<ElsterLog>
     {
         public ElsterLogManager(string laufwerk)

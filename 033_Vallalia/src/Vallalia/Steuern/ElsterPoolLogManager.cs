@@ -6,7 +6,7 @@ namespace Vallalia.Steuern
     /// <summary>
     /// Manager of the table <see cref="ElsterPoolLog"/> (the logs of an ElsterPool).
     /// </summary>
-    /// <remarks>Written for this build from its callers (073 DokumentReflector).</remarks>
+    /// <remarks>Derived from its callers (073 DokumentReflector).</remarks>
     public class ElsterPoolLogManager : ManagerBase<ElsterPoolLog>
     {
         public ElsterPoolLogManager(string laufwerk)

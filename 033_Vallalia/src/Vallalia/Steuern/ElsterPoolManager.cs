@@ -7,7 +7,7 @@ namespace Vallalia.Steuern
     /// <summary>
     /// Manager of the table <see cref="ElsterPool"/> (the Mandants' ElsterPools).
     /// </summary>
-    /// <remarks>Written for this build from its callers (073 DokumentReflector).</remarks>
+    /// <remarks>Derived from its callers (073 DokumentReflector).</remarks>
     public class ElsterPoolManager : ManagerBase<ElsterPool>
     {
         public ElsterPoolManager(string laufwerk)

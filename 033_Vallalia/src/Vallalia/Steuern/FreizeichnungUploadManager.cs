@@ -7,7 +7,7 @@ namespace Vallalia.Steuern
     /// <summary>
     /// Manager of the table <see cref="FreizeichnungUpload"/> (the uploads to the Freizeichnungsportal, the sign-off portal).
     /// </summary>
-    /// <remarks>Written for this build from its callers (073 DokumentReflector).</remarks>
+    /// <remarks>Derived from its callers (073 DokumentReflector).</remarks>
     public class FreizeichnungUploadManager : ManagerBase<FreizeichnungUpload>
     {
         public FreizeichnungUploadManager(string laufwerk)

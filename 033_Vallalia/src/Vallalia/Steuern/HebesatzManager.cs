@@ -6,7 +6,7 @@ namespace Vallalia.Steuern
     /// Manages the municipalities' tax rates (Hebesätze, table <c>hebesatz</c>); their assignment to the municipalities with
     /// period of validity is kept by the GemeindeManager.
     /// </summary>
-    /// <remarks>Written for this build from its caller (098 Updater.UpdateGemHebesaetze: LoadList, InsertNew,
+    /// <remarks>Derived from its caller (098 Updater.UpdateGemHebesaetze: LoadList, InsertNew,
     /// UpdateExisting of the base manager).</remarks>
     public class HebesatzManager : ManagerBase<Hebesatz>
     {

@@ -9,7 +9,7 @@ namespace Vallalia.Steuern
     /// <summary>
     /// Die Konten einer Kontenzuordnung (Tabelle kontenzuordnungkonto).
     /// </summary>
-    /// <remarks>Für diesen Build aus den Aufrufern geschrieben (098 UStVA-Archivkonten).</remarks>
+    /// <remarks>Aus den Aufrufern abgeleitet (098 UStVA-Archivkonten).</remarks>
     public class KontenzuordnungKontoManager : ManagerBase<KontenzuordnungKonto>
     {
         public KontenzuordnungKontoManager(string laufwerk)

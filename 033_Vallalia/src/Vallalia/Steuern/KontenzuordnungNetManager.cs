@@ -10,7 +10,7 @@ namespace Vallalia.Steuern
     /// Kontenzuordnungen (Tabelle kontenzuordnungnet) mit ihren Konten (<see cref="KontenzuordnungKontoManager"/>).
     /// </summary>
     /// <remarks>
-    /// Für diesen Build aus den Aufrufern geschrieben (098 UStVA-Archivkonten). Archivzuordnungen haben MandantId 0 und ihr
+    /// Aus den Aufrufern abgeleitet (098 UStVA-Archivkonten). Archivzuordnungen haben MandantId 0 und ihr
     /// Archivkennzeichen.
     /// </remarks>
     public class KontenzuordnungNetManager : ManagerBase<KontenzuordnungNet>
@@ -52,7 +52,7 @@ namespace Vallalia.Steuern
         /// ihre Konten mit "Ja" (guess: the tables hold no "Nein" column, so every assigned account stands "Ja"). Je Kennziffer
         /// gilt die Zuordnung mit dem jüngsten Jahr, das nicht nach <paramref name="jahr"/> liegt.
         /// </summary>
-        /// <remarks>Für diesen Build aus den Aufrufern geschrieben (088 UStVASecondWerteManager, UStVASecondMigrationManager).
+        /// <remarks>Aus den Aufrufern abgeleitet (088 UStVASecondWerteManager, UStVASecondMigrationManager).
         /// Die Konten sind Ids der Sachkonten und stehen in jedem Kontenplan; <paramref name="kontenplanId"/> schränkt nicht ein.</remarks>
         public Dictionary<long, Dictionary<long, bool>> LoadUStVAKontenzuordnungenMandant(long mandantId, int jahr, long kontenplanId)
         {

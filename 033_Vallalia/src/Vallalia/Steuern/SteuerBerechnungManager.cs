@@ -9,7 +9,7 @@ namespace Vallalia.Steuern
     /// <summary>
     /// Manager of the table <see cref="SteuerBerechnung"/> (the tax calculations with their taxpayer).
     /// </summary>
-    /// <remarks>Written for this build from its callers (073 DokumentReflector).</remarks>
+    /// <remarks>Derived from its callers (073 DokumentReflector).</remarks>
     public class SteuerBerechnungManager : ManagerBase<SteuerBerechnung>
     {
         public SteuerBerechnungManager(string laufwerk)

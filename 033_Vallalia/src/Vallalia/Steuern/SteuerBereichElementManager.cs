@@ -9,7 +9,7 @@ namespace Vallalia.Steuern
     /// <summary>
     /// Die Elemente der Steuerbereiche (Tabelle steuerbereichelement), hier die Textanlagen der Archive.
     /// </summary>
-    /// <remarks>Für diesen Build aus den Aufrufern geschrieben (098 TextanlageFile, TextanlagenExporter).</remarks>
+    /// <remarks>Aus den Aufrufern abgeleitet (098 TextanlageFile, TextanlagenExporter).</remarks>
     public class SteuerBereichElementManager : ManagerBase<SteuerBereichElement>
     {
         public SteuerBereichElementManager(string laufwerk)

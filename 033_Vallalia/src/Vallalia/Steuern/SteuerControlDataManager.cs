@@ -7,7 +7,7 @@ namespace Vallalia.Steuern
     /// <summary>
     /// Manager of the table <see cref="SteuerControlData"/> (the calculation documents per Mandant, year and area).
     /// </summary>
-    /// <remarks>Written for this build from its callers (073 DokumentReflector).</remarks>
+    /// <remarks>Derived from its callers (073 DokumentReflector).</remarks>
     public class SteuerControlDataManager : ManagerBase<SteuerControlData>
     {
         public SteuerControlDataManager(string laufwerk)

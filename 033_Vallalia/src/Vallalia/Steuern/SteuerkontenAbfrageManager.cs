@@ -7,7 +7,7 @@ namespace Vallalia.Steuern
     /// <summary>
     /// Manager of the table <see cref="SteuerkontenAbfrage"/> (the Mandants' tax account queries).
     /// </summary>
-    /// <remarks>Written for this build from its callers (073 DokumentReflector).</remarks>
+    /// <remarks>Derived from its callers (073 DokumentReflector).</remarks>
     public class SteuerkontenAbfrageManager : ManagerBase<SteuerkontenAbfrage>
     {
         public SteuerkontenAbfrageManager(string laufwerk)

@@ -5,7 +5,7 @@ namespace Vallalia.Steuern
     /// <summary>
     /// Verwaltungsklasse der Tabelle <see cref="TextAnlageBase"/> (die Textanlagen der Steuerberechnungen).
     /// </summary>
-    /// <remarks>Für diesen Build aus den Aufrufern geschrieben (073 DokumentReflector).</remarks>
+    /// <remarks>Aus den Aufrufern abgeleitet (073 DokumentReflector).</remarks>
     public class TextAnlageBaseManager : ManagerBase<TextAnlageBase>
     {
         public TextAnlageBaseManager(string laufwerk)

@@ -7,7 +7,7 @@ namespace Vallalia.Warenwirtschaft
     /// <summary>
     /// Manager of the table <see cref="FakturaRechnungsBase"/> (the Faktura invoices).
     /// </summary>
-    /// <remarks>Written for this build from its callers (073 DokumentReflector).</remarks>
+    /// <remarks>Derived from its callers (073 DokumentReflector).</remarks>
     public class FakturaRechnungsBaseManager : ManagerBase<FakturaRechnungsBase>
     {
         public FakturaRechnungsBaseManager(string laufwerk)

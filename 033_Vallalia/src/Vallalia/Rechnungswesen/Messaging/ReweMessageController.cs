@@ -7,7 +7,7 @@ namespace Vallalia.Rechnungswesen.Messaging
     /// <summary>
     /// Meldet Nachrichten des Rechnungswesens (z. B. geänderte oder gelöschte Buchungen) an die Empfänger im Prozess, die
     /// sich an <see cref="MessageRegistered"/> angemeldet haben.
-    /// Für diesen Build aus den Aufrufern geschrieben (BuchungBilanzManager).
+    /// Aus den Aufrufern abgeleitet (BuchungBilanzManager).
     /// </summary>
     public static class ReweMessageController
     {
