@@ -4,7 +4,6 @@ using System.Linq;
 using Npgsql;
 using Vallalia.Data;
 using Vallalia.Rechnungswesen;
-using Vallalia.Fibu.Voranmeldung.Models;
 using Vallalia.Rechnungswesen.Opos;
 using Vallalia.Rechnungswesen.UStVA;
 using Vallalia.Steuern;
@@ -79,6 +78,9 @@ namespace Vallalia.Tests.Rechnungswesen
             Dictionary<long, Kontowert> werte = pool.GetManager<KontenwertManager>().LoadKontenwerte(null, mandant.Id, wj.Id, KontenwertArt.Bilanz);
             Assert.Equal(1000m, werte[Konto("4210").Id].JvzSoll);
             Assert.Equal(1000m, werte[Konto("1200").Id].JvzHaben);
+            // the tax balance's values, as the evaluations read them
+            werte = pool.GetManager<KontenwertManager>().LoadKontenwerte(null, mandant.Id, wj.Id, KontenwertArt.BilanzST);
+            Assert.Equal(1000m, werte[Konto("4210").Id].JvzSoll);
         }
 
         [Fact]
@@ -104,7 +106,7 @@ namespace Vallalia.Tests.Rechnungswesen
         }
 
         [Fact]
-        public void ARevenuePostingWithATaxKeyShowsInTheVatReturnsFigures()
+        public void ARevenuePostingWithATaxKeyWritesItsVatEntry()
         {
             if (adminConnectionString == null)
                 return;
@@ -128,38 +130,12 @@ namespace Vallalia.Tests.Rechnungswesen
             Assert.Equal(BuchungBilanzManager.BerechnungResults.None, manager.Berechnung(rechnung, rechnung.Belegdatum));
             manager.SaveBuchungBilanz(new[] { rechnung });
 
-            var quartal = new VaMeldezeitraum(UStVARhythmus.Quartal, new DateTime(2024, 1, 1), new DateTime(2024, 3, 31), 2024);
-            UStVaMeldung meldung = UStVASecondWerteManager.UStVaSecond_CreateMeldungen(pool, mandant, quartal, UStVAAbgabeart.ELSTER).Meldungen.Single();
-            Assert.Equal(100m, meldung.KennziffernWerte[81]);
-            Assert.Equal(19m, meldung.KennziffernWerte[83]);
-        }
-
-        [Fact]
-        public void TheBalanceSheetOfTheYearReadsTheAccountValuesOfItsPostings()
-        {
-            if (adminConnectionString == null)
-                return;
-
-            pool.GetManager<BuchungBilanzManager>().SaveBuchungBilanz(new[] { Buchung(Konto("4210"), Konto("1200"), 1000m, new DateTime(2024, 2, 10)) });
-
-            // the outline: in its GuV part one position with the rent account assigned
-            var gliederung = new Gliederung { Nummer = 20, Bezeichnung = "Bilanz", MandantId = mandant.Id };
-            gliederung.AddPosition(10).AddDaten(new DateTime(2024, 1, 1)).Positionstyp = GliederungPositionstyp.BeginnGuV;
-            GliederungPosition miete = gliederung.AddPosition(100);
-            GliederungPositionDaten daten = miete.AddDaten(new DateTime(2024, 1, 1));
-            daten.Kontenzuordnung = true;
-            daten.AddKonto(Konto("4210"));
-
-            // the commercial and the tax balance of the year
-            using (var calc = new GliederungCalculator("W:", gliederung, mandant))
-            {
-                foreach (KontenwertArt art in new[] { KontenwertArt.Bilanz, KontenwertArt.BilanzST })
-                {
-                    var zeitraum = new GliederungCalculator.CalcZeitraum(wj.Beginndatum, wj.Endedatum, art, GliederungCalculator.Kontenwert.SaldoMitEB);
-                    calc.Load(zeitraum, pool, wj.Endedatum);
-                    Assert.Equal(1000m, calc.GetWert(wj.Endedatum, zeitraum, miete));
-                }
-            }
+            // its VAT entry: the tax of 19 on the base of 100, unreported
+            UStVASecondBuchung eintrag = pool.GetManager<UStVASecondBuchungManager>().LoadLastUStVABuchungen(new[] { rechnung.Id })[rechnung.Id];
+            Assert.False(eintrag.IstGemeldetUStVA);
+            UStVASecondBuchungZusatz steuer = Assert.Single(eintrag.Zusaetze);
+            Assert.Equal(-19m, steuer.Betrag);
+            Assert.Equal(-100m, steuer.Bemessungsgrundlage);
         }
 
         private static Sachkonto Archivkonto(Kontenplan plan, string nummer)

@@ -11,7 +11,7 @@ namespace Vallalia.Rechnungswesen
     /// Umsatzsteuerlich ist eine Buchung mit einem Steuerschlüssel (außer der Steuersperre) oder mit einem Sachkonto, das
     /// in der UStVA-Kontenzuordnung des Jahres steht. Sachkonten, Kanzlei-Steuerschlüssel und Kontenzuordnung erfragt der
     /// Ersteller über Ereignisse (die Aufrufer antworten aus ihren Zwischenspeichern); unbeantwortet lädt er sie selbst.
-    /// Für diesen Build aus den Aufrufern geschrieben (BuchungBilanzManager, UStVASecondMigrationManager).
+    /// Aus den Aufrufern abgeleitet (BuchungBilanzManager, UStVASecondMigrationManager).
     /// </summary>
     public class UStVASecondBuchungCreator : IDisposable
     {
@@ -90,7 +90,7 @@ namespace Vallalia.Rechnungswesen
                     UStVASecondBuchungZusatz zusatz = result.CreateZusatz(typ);
                     zusatz.KontoId = betrag.KontoId;
                     zusatz.SteuerschluesselId = betrag.SteuerschluesselId;
-                    // signed as the entry's BetragKonto and BetragGegenkonto: by the side the amount is booked on
+                    // mit dem Vorzeichen von BetragKonto und BetragGegenkonto des Eintrags: nach der Seite, auf der der Betrag gebucht ist
                     int vorzeichen = Math.Sign(betrag.BetragKonto + betrag.BetragGegenkonto) * Math.Sign(betrag.Betrag);
                     if (vorzeichen == 0)
                         vorzeichen = 1;
