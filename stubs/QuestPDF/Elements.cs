@@ -230,7 +230,7 @@ namespace QuestPDF.Elements
         }
 
         /// <summary>Breaks the text into lines at blanks (and line breaks) so each line fits the width; an empty text has no line.</summary>
-        private static List<string> Wrap(XGraphics gfx, XFont font, string text, double width)
+        internal static List<string> Wrap(XGraphics gfx, XFont font, string text, double width)
         {
             var lines = new List<string>();
             foreach (var paragraph in (text ?? string.Empty).Replace("\r\n", "\n").Split('\n'))
