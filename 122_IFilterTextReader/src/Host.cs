@@ -548,7 +548,14 @@ namespace IFilterTextReader
                     // A helper that ended without connecting (file not found) leaves the reader
                     // waiting for it: an empty connection of our own releases it.
                     if (!pipeServer.IsConnected)
-                        try { using var release = new NamedPipeClientStream(".", pipeName, PipeDirection.Out); release.Connect(0); } catch { }
+                    {
+                        try
+                        {
+                            using var release = new NamedPipeClientStream(".", pipeName, PipeDirection.Out);
+                            release.Connect(0);
+                        }
+                        catch { }
+                    }
                     // Join only after a normal exit, so the callback has finished setting the text
                     // before the caller reads it.
                     t1.Join();
