@@ -29,7 +29,6 @@ namespace Vallalia.Dts
         private readonly TextBox _properties = new TextBox { Dock = DockStyle.Bottom, Height = 110, Multiline = true, ReadOnly = true };
         private readonly Dictionary<Item, DTSCategoryEnum> _categories = new Dictionary<Item, DTSCategoryEnum>();
         private readonly LoaderProperties _loaderProps;
-        private readonly ItemProperties _itemProps;
         private ItemLoader _loader;
 
         public DTSMain(AuthInfo authInfo, string workingFolder, string dokPrefix, bool showDownloadWindow)
@@ -41,7 +40,6 @@ namespace Vallalia.Dts
             WorkingFolder = workingFolder;
             DokPrefix = dokPrefix;
             _loaderProps = new LoaderProperties(authInfo.Mandantnummer, authInfo.Untermandanten, authInfo.DtsOfficeDocsAktiv) { WorkingDir = workingFolder };
-            _itemProps = new ItemProperties(authInfo.Mandantnummer, authInfo.Untermandanten, authInfo.DtsOfficeDocsAktiv) { WorkingDir = workingFolder };
 
             Text = string.Format("Daten- und Dokumententransfer - {0} {1}", authInfo.Kanzlei, authInfo.Mandantnummer).TrimEnd();
             Width = 1000;
@@ -173,7 +171,7 @@ namespace Vallalia.Dts
             _properties.Text = item == null ? string.Empty : string.Join(Environment.NewLine,
                 "Dokument: " + item.Name,
                 "Kategorie: " + _categories[item],
-                "Dateityp: " + item.ItemTyp + " (" + _itemProps.GetFileTypFromItemTyp(item.ItemTyp) + ")",
+                "Dateityp: " + item.ItemTyp + " (" + _loaderProps.GetFileTypFromItemTyp(item.ItemTyp) + ")",
                 "Größe: " + item.FileSize.ToString("#,##0") + " Bytes",
                 "Mandant: " + (string.IsNullOrEmpty(item.Mandantnummer) ? AuthInfo.Mandantnummer : item.Mandantnummer),
                 "Datei: " + item.Filename);
