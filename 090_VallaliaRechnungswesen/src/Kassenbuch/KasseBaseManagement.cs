@@ -48,8 +48,8 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
             this.Kassenkonto = new SachkontoSimple();
             this.Einstellungen = new Kasse();
             this.ZeitraumDaten = new KassenZeitraumdaten();
-            // The year of the date, else the latest: the account lists (KasseManagement.LoadSachkonten) are read for it
-            // before a cash account is chosen.
+            // Das Jahr des Datums, sonst das letzte: für dieses werden die Kontenlisten (KasseManagement.LoadSachkonten)
+            // gelesen, bevor ein Kassenkonto gewählt ist.
             this.Wirtschaftsjahr = FindWirtschaftsjahr(datum) ?? this.wirtschaftsjahre.LastOrDefault();
         }
 
