@@ -6,7 +6,7 @@ using System.Diagnostics;
 namespace Vallalia.ApplicationServices
 {
     /// <summary>
-    /// Starts another program of the suite. Written for this build from its callers (073 VorgangManager.StartErfassung,
+    /// Starts another program of the suite. Written from its callers (073 VorgangManager.StartErfassung,
     /// 015 AnlagDokumentActivator): the program gets its data either as command-line arguments or as environment
     /// variables; the flag says whether to wait, at most the given milliseconds, until the started program is ready for
     /// input (judgement: both callers pass true together with a timeout).

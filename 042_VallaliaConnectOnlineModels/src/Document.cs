@@ -3,7 +3,7 @@ using System.IO;
 namespace Vallalia.ConnectOnline.Models
 {
     /// <summary>
-    /// A receipt file in the workspace. Written for this build from its caller (DocumentsManager).
+    /// A receipt file in the workspace. Written from its caller (DocumentsManager).
     /// </summary>
     public class Document
     {

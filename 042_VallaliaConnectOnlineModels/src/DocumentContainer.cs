@@ -4,7 +4,7 @@ namespace Vallalia.ConnectOnline.Models
 {
     /// <summary>
     /// A category of accounting receipts, kept in the folder of its name under the accounting root.
-    /// Written for this build from its caller (DocumentsManager).
+    /// Written from its caller (DocumentsManager).
     /// </summary>
     public class DocumentContainer
     {

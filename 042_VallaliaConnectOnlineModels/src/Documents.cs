@@ -4,7 +4,7 @@ namespace Vallalia.ConnectOnline.Models
 {
     /// <summary>
     /// The receipts of a client's workspace: incoming and outgoing invoices and the accounting categories.
-    /// Written for this build from its caller (DocumentsManager).
+    /// Written from its caller (DocumentsManager).
     /// </summary>
     public class Documents
     {

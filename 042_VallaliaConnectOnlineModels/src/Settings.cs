@@ -3,7 +3,7 @@ using System.IO;
 namespace Vallalia.ConnectOnline.Models
 {
     /// <summary>
-    /// Folders of the Connect Online workspace. Written for this build from its caller (DocumentsManager); the
+    /// Folders of the Connect Online workspace. Written from its caller (DocumentsManager); the
     /// program sets the working directory it is started with (Apps.StartConnectOnline hands it over).
     /// </summary>
     public static class Settings

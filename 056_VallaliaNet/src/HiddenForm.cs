@@ -6,7 +6,7 @@ namespace Vallalia.Net
 {
     /// <summary>
     /// Invisible window that gives the scanner drivers a window handle and a message loop. With a scanner it starts
-    /// scanning from it once the loop runs. Written for this build from its caller (DirectScanClientChannel).
+    /// scanning from it once the loop runs. Written from its caller (DirectScanClientChannel).
     /// </summary>
     internal sealed class HiddenForm : Form
     {

@@ -10,7 +10,7 @@ namespace Vallalia.FakturaLib
 {
     /// <summary>
     /// Lays out an invoice or credit note (and the invoice overview of the list) as a C1PrintDocument.
-    /// Written for this build from its callers (RechnungsdruckControl, DemoControl, RechnungenListControl):
+    /// Written from its callers (RechnungsdruckControl, DemoControl, RechnungenListControl):
     /// the documents are returned ungenerated, the callers generate, show, print or export them.
     /// </summary>
     internal static class RechnungsPrintManager

@@ -158,7 +158,7 @@ namespace Vallalia.FakturaLib
             return laender;
         }
 
-        /// <summary>The settings as loaded (no reload); written for this build from its caller (RechnungsdruckControl).</summary>
+        /// <summary>The settings as loaded (no reload); written from its caller (RechnungsdruckControl).</summary>
         public Ini GetConfig() => GetConfig(false);
 
         public Ini GetConfig(bool forceReload)

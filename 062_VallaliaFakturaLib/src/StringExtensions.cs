@@ -4,7 +4,7 @@ using System.Globalization;
 namespace Vallalia.FakturaLib
 {
     /// <summary>
-    /// Date entry of the invoice list's from/to boxes. Written for this build from its caller (RechnungenListControl).
+    /// Date entry of the invoice list's from/to boxes. Written from its caller (RechnungenListControl).
     /// </summary>
     internal static class StringExtensions
     {

@@ -5,7 +5,7 @@ namespace Vallalia.Kanzlei
 {
     /// <summary>
     /// Eine abgerechnete Pauschale mit ihrem Pauschalenstammsatz.
-    /// Für diesen Build aus dem Aufrufer (PauschalenManager.LoadAbgerechneteJahresPauschalen) geschrieben.
+    /// Aus dem Aufrufer (PauschalenManager.LoadAbgerechneteJahresPauschalen) geschrieben.
     /// </summary>
     [Serializable]
     public class AbgerechnetePauschale : AbgerechnetePauschaleBase

@@ -4,7 +4,7 @@ namespace Vallalia.Kanzlei
 {
     /// <summary>
     /// Eine abgerechnete Pauschale (Zeile der Tabelle AbgerechnetePauschalen), ohne den Pauschalenstammsatz.
-    /// Für diesen Build aus dem Aufrufer (PauschalenManager.LoadAbgerechnetePauschalen) geschrieben.
+    /// Aus dem Aufrufer (PauschalenManager.LoadAbgerechnetePauschalen) geschrieben.
     /// </summary>
     [Serializable]
     public class AbgerechnetePauschaleBase

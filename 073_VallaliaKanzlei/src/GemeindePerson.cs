@@ -1,4 +1,4 @@
-// Für diesen Build aus den Aufrufern (UnknownPerson.AddGemeinde) geschrieben.
+// Aus den Aufrufern (UnknownPerson.AddGemeinde) geschrieben.
 using System;
 using Vallalia.Stamm;
 

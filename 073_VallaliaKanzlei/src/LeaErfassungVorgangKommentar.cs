@@ -1,4 +1,4 @@
-// Für diesen Build aus dem Aufrufer (NotizManager.LoadLeaErfassungen) geschrieben.
+// Aus dem Aufrufer (NotizManager.LoadLeaErfassungen) geschrieben.
 using System;
 
 namespace Vallalia.Kanzlei

@@ -1,4 +1,4 @@
-// Für diesen Build aus den Aufrufern (NotizAnhangCollection, LinkedNotizen) geschrieben.
+// Aus den Aufrufern (NotizAnhangCollection, LinkedNotizen) geschrieben.
 using System;
 
 namespace Vallalia.Kanzlei

@@ -1,4 +1,4 @@
-// Für diesen Build aus dem Aufrufer (NotizManager.AddAuftragLink/LoadKommentare) geschrieben.
+// Aus dem Aufrufer (NotizManager.AddAuftragLink/LoadKommentare) geschrieben.
 using System;
 
 namespace Vallalia.Kanzlei

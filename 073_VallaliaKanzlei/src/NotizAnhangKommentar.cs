@@ -1,4 +1,4 @@
-// Für diesen Build aus dem Aufrufer (NotizManager.LoadDokumente) geschrieben.
+// Aus dem Aufrufer (NotizManager.LoadDokumente) geschrieben.
 using System;
 
 namespace Vallalia.Kanzlei

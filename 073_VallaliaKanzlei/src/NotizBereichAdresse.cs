@@ -1,4 +1,4 @@
-// Für diesen Build aus dem Aufrufer (NotizManager.LoadAdressen für mehrere Vorgänge) geschrieben.
+// Aus dem Aufrufer (NotizManager.LoadAdressen für mehrere Vorgänge) geschrieben.
 using System;
 using Vallalia.Stamm;
 

@@ -1,4 +1,4 @@
-// Für diesen Build aus dem Aufrufer (NotizManager.SaveKommentare) geschrieben.
+// Aus dem Aufrufer (NotizManager.SaveKommentare) geschrieben.
 using System.Collections.Generic;
 
 namespace Vallalia.Kanzlei

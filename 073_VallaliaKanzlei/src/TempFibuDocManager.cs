@@ -11,7 +11,7 @@ namespace Vallalia.Kanzlei
 {
 	/// <summary>
 	/// The temporary store of the text files extracted from Fibu documents (table tmp.fibudoc), per company identifier,
-	/// with their full-text vector for the rank search by amount and purpose of payment. Written for this build from its
+	/// with their full-text vector for the rank search by amount and purpose of payment. Written from its
 	/// caller (073 IndexingServiceComClient); only the members it calls.
 	/// </summary>
 	internal class TempFibuDocManager : MainManager

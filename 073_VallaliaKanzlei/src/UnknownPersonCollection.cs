@@ -1,4 +1,4 @@
-// Für diesen Build aus den Aufrufern (Notiz, UnknownPerson, NotizManager) geschrieben.
+// Aus den Aufrufern (Notiz, UnknownPerson, NotizManager) geschrieben.
 using System;
 using System.Collections.Generic;
 using Vallalia.Stamm;

@@ -1,4 +1,4 @@
-// Für diesen Build aus den Aufrufern (UnknownPerson.AddVerknuepftePerson) geschrieben.
+// Aus den Aufrufern (UnknownPerson.AddVerknuepftePerson) geschrieben.
 using System;
 using Vallalia.Stamm;
 

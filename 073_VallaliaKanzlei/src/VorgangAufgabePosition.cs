@@ -1,4 +1,4 @@
-// Für diesen Build aus den Aufrufern (VorgangAufgabePositionComparer, NotizManager) geschrieben.
+// Aus den Aufrufern (VorgangAufgabePositionComparer, NotizManager) geschrieben.
 using System;
 
 namespace Vallalia.Kanzlei

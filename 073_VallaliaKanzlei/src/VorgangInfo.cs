@@ -1,4 +1,4 @@
-// Für diesen Build aus den Aufrufern (Vorgang.LoadVorgaenge, VorgangManager) geschrieben.
+// Aus den Aufrufern (Vorgang.LoadVorgaenge, VorgangManager) geschrieben.
 using System;
 using System.Collections.Generic;
 

@@ -1,4 +1,4 @@
-// Für diesen Build aus dem Aufrufer (VorgangMessageBroadcaster) geschrieben.
+// Aus dem Aufrufer (VorgangMessageBroadcaster) geschrieben.
 using System;
 
 namespace Vallalia.Kanzlei

@@ -1,4 +1,4 @@
-// Für diesen Build aus dem Aufrufer (NotizManager) geschrieben.
+// Aus dem Aufrufer (NotizManager) geschrieben.
 using System;
 using System.Windows.Forms;
 using Vallalia.Messaging;

@@ -1,4 +1,4 @@
-// Für diesen Build aus den Aufrufern (Notiz, NotizManager) geschrieben.
+// Aus den Aufrufern (Notiz, NotizManager) geschrieben.
 using System;
 
 namespace Vallalia.Kanzlei

@@ -1,4 +1,4 @@
-// Für diesen Build aus den Aufrufern (UnknownPerson, BankPerson, FinanzamtPerson) geschrieben.
+// Aus den Aufrufern (UnknownPerson, BankPerson, FinanzamtPerson) geschrieben.
 using System;
 using Vallalia.Stamm;
 

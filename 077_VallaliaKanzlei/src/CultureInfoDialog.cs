@@ -1,4 +1,4 @@
-// Für diesen Build aus den Aufrufern geschrieben (077 HeaderFooterControl, 095 DavonPositionenForm: Sprache der
+// Aus den Aufrufern abgeleitet (077 HeaderFooterControl, 095 DavonPositionenForm: Sprache der
 // Texte wählen oder neu anlegen): der erste Stand enthält die Klasse nicht.
 using System;
 using System.Collections.Generic;

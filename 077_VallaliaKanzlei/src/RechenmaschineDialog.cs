@@ -1,4 +1,4 @@
-// Für diesen Build aus dem Aufrufer geschrieben (090 Kommentare/KommentareForm, Tippstreifen eines Kommentars):
+// Aus dem Aufrufer abgeleitet (090 Kommentare/KommentareForm, Tippstreifen eines Kommentars):
 // der erste Stand enthält die Klasse nicht. Der Dialog zeigt die vorhandene RechenmaschineControl und gibt
 // bei OK den Tippstreifen (den Verlauf der Rechenmaschine) als Bild zurück.
 using System.Drawing;

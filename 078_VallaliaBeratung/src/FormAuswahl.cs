@@ -1,4 +1,4 @@
-// Für diesen Build aus den Aufrufern geschrieben (FormGesellschafter, FormGeschaeftsfuehrer): Auswahl zur Laufzeit.
+// Aus den Aufrufern abgeleitet (FormGesellschafter, FormGeschaeftsfuehrer): Auswahl zur Laufzeit.
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;

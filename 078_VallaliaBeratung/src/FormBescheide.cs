@@ -1,4 +1,4 @@
-// Written for this build from its caller (Baustein.GetBescheid): the user picks one of several matching notices.
+// Written from its caller (Baustein.GetBescheid): the user picks one of several matching notices.
 using System.Windows.Forms;
 using Vallalia.Kanzlei.Bescheide;
 using Vallalia.Stamm.Kanzlei;

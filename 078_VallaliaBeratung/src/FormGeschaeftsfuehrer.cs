@@ -1,4 +1,4 @@
-// Für diesen Build aus dem Aufrufer geschrieben (BausteinKuerzelGeschaeftsfuehrer): Auswahl zur Laufzeit.
+// Aus dem Aufrufer abgeleitet (BausteinKuerzelGeschaeftsfuehrer): Auswahl zur Laufzeit.
 using System.Collections.Generic;
 using Vallalia.Beratung.Objects;
 

@@ -1,4 +1,4 @@
-// Für diesen Build aus dem Aufrufer geschrieben (BausteinKuerzelGesellschafter): Auswahl zur Laufzeit.
+// Aus dem Aufrufer abgeleitet (BausteinKuerzelGesellschafter): Auswahl zur Laufzeit.
 using System.Collections.Generic;
 using Vallalia.Beratung.Objects;
 

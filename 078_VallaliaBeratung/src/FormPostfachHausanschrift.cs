@@ -1,4 +1,4 @@
-// Für diesen Build aus dem Aufrufer geschrieben (Baustein.UsePostfach): fragt, ob die Postfach- oder die Hausanschrift gilt.
+// Aus dem Aufrufer abgeleitet (Baustein.UsePostfach): fragt, ob die Postfach- oder die Hausanschrift gilt.
 using System.Windows.Forms;
 
 namespace Vallalia.Beratung

@@ -1,4 +1,4 @@
-// Für diesen Build aus den Aufrufern geschrieben (BausteinKuerzelStop): fragt beim Auflösen des Stop-Bausteins einen Text ab.
+// Aus den Aufrufern abgeleitet (BausteinKuerzelStop): fragt beim Auflösen des Stop-Bausteins einen Text ab.
 using System.Windows.Forms;
 
 namespace Vallalia.Beratung

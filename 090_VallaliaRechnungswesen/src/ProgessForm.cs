@@ -1,4 +1,4 @@
-// Für diesen Build aus den Aufrufern geschrieben (BuchungUtils.CheckShowDialogIdNummer, Maske/BuchungIdNummerForm):
+// Aus den Aufrufern abgeleitet (BuchungUtils.CheckShowDialogIdNummer, Maske/BuchungIdNummerForm):
 // der erste Stand enthält die Klasse nicht. Nur was die Aufrufer nutzen: Titel und Text, Show/Refresh/Close.
 using System.Drawing;
 using System.Windows.Forms;

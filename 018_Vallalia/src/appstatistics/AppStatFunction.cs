@@ -2,7 +2,7 @@ namespace Vallalia.Common
 {
     /// <summary>
     /// Feature numbers of the usage statistics that callers name instead of writing the number
-    /// (<see cref="AppStatWriter.Collect(string, int, int, int)"/>); written for this build from the caller 095 ZisForm.
+    /// (<see cref="AppStatWriter.Collect(string, int, int, int)"/>); written from the caller 095 ZisForm.
     /// The master-data windows count under 23005xx (2300507 davon positions ... 2300519 check fields).
     /// </summary>
     public static class AppStatFunction

@@ -17,7 +17,7 @@ namespace Vallalia.Common.Ui.Controls
     /// (multi-page TIFF), and zooms, pans and selects on the current page as the control's
     /// mouse handlers ask. Positions are in view (canvas) coordinates; a page point p is shown at
     /// Off + p * Scale.
-    /// Written for this build from its callers (ImgPreviewControl, 107 PreviewControl); the first
+    /// Written from its callers (ImgPreviewControl, 107 PreviewControl); the first
     /// commit does not contain it.
     /// </summary>
     public sealed class ImagePreviewController : INotifyPropertyChanged

@@ -5,7 +5,7 @@ namespace Vallalia.Common.Ui.Controls
     /// <summary>
     /// Combo box whose entries (IMultiSelectionItem) are ticked and unticked one by one: choosing
     /// an entry toggles its IsSelected instead of replacing a single selection.
-    /// Written for this build from its caller (090 TransferMainWindow.xaml, the two filter
+    /// Written from its caller (090 TransferMainWindow.xaml, the two filter
     /// combos); the first commit does not contain it.
     /// </summary>
     public class MultiSelectComboBox : ComboBoxExt

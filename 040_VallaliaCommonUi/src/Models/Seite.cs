@@ -5,7 +5,7 @@ namespace Vallalia.Common.Ui.Models
 {
     /// <summary>
     /// One page of the image preview: its bitmap and where and how large it is shown (offset and scale).
-    /// Written for this build from its callers (FrameDef); the first commit does not contain it.
+    /// Written from its callers (FrameDef); the first commit does not contain it.
     /// </summary>
     public class Seite : INotifyPropertyChanged
     {

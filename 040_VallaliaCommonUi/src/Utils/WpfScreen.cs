@@ -1,4 +1,4 @@
-// Written for this build from its caller (090 Sondermeldungen/Views/OSSBuchungKorrekturenWindow, which fits its height to
+// Written from its caller (090 Sondermeldungen/Views/OSSBuchungKorrekturenWindow, which fits its height to
 // the screen): the first commit lacks the class. Only what the caller uses: the screen of a window and its working area.
 using System.Windows;
 using System.Windows.Interop;

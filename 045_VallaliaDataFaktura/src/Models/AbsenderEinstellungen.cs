@@ -4,7 +4,7 @@ namespace Vallalia.Data.Faktura.Models
 {
     /// <summary>
     /// The sender printed on the invoices: name, address, contact, tax and bank data and the individual footer.
-    /// Written for this build from its caller (062's SettingsDialog, which binds these members).
+    /// Written from its caller (062's SettingsDialog, which binds these members).
     /// </summary>
     [Serializable]
     public class AbsenderEinstellungen

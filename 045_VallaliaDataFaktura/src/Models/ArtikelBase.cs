@@ -21,14 +21,14 @@ namespace Vallalia.Data.Faktura.Models
         public ArtikelArt Art
         {
             get => DbData.Art;
-            set { DbData.Art = value; OnPropertyChanged(nameof(Art)); } // setter written for this build: 062's article editor binds it
+            set { DbData.Art = value; OnPropertyChanged(nameof(Art)); } // setter written: 062's article editor binds it
         }
 
         public long MandantId => DbData.MandantId;
 
         public virtual bool Changed => DbData.Changed;
 
-        // Written for this build from 062's callers (article list): the article's number and name, and the group
+        // Written from 062's callers (article list): the article's number and name, and the group
         // that holds it (set by Artikelgruppe.Add).
         public string Nummer
         {
@@ -50,7 +50,7 @@ namespace Vallalia.Data.Faktura.Models
         string IDataErrorInfo.this[string columnName] => ((IDataErrorInfo)DbData)[columnName];
 
         /// <summary>A copy to edit (062's article editor keeps the original as its backup): its own copy of the stored
-        /// data, the same group and price list. Written for this build from that caller.</summary>
+        /// data, the same group and price list. Written from that caller.</summary>
         public ArtikelBase Copy()
         {
             var copy = (ArtikelBase)MemberwiseClone();

@@ -46,7 +46,7 @@ namespace Vallalia.Data.Faktura.Models
 
         public string Bezeichnung => DbData.Bezeichnung;
 
-        // Written for this build from 062's article dialog: whether the stored data was changed, and the switch to the
+        // Written from 062's article dialog: whether the stored data was changed, and the switch to the
         // record a save returns.
         public bool Changed => DbData.Changed;
 
@@ -55,7 +55,7 @@ namespace Vallalia.Data.Faktura.Models
             DbData = dbData ?? throw new ArgumentNullException(nameof(dbData));
         }
 
-        /// <summary>Puts an article into this group (written for this build from 062's article list).</summary>
+        /// <summary>Puts an article into this group (written from 062's article list).</summary>
         public void Add(ArtikelBase artikel)
         {
             ArtikelCollection.Add(artikel);

@@ -17,7 +17,7 @@ namespace Vallalia.Data.Faktura.Models
         public DateTime GueltigAb
         {
             get => DbData.GueltigAb;
-            set => DbData.GueltigAb = value; // setter written for this build from 062's article editor
+            set => DbData.GueltigAb = value; // setter written from 062's article editor
         }
 
         public bool Standard => DbData.Standard;

@@ -26,7 +26,7 @@ namespace Vallalia.Data.Faktura.Models
         }
 
         /// <summary>The amount of the standard price valid today (the latest one from before today), 0 when there is
-        /// none. Written for this build from 062's article list.</summary>
+        /// none. Written from 062's article list.</summary>
         public decimal StandardEinzelpreis
         {
             get
@@ -39,7 +39,7 @@ namespace Vallalia.Data.Faktura.Models
             }
         }
 
-        /// <summary>The first input error of a price, null when there is none (written for this build from 062's
+        /// <summary>The first input error of a price, null when there is none (written from 062's
         /// article dialog).</summary>
         public string Error
         {
@@ -55,7 +55,7 @@ namespace Vallalia.Data.Faktura.Models
             }
         }
 
-        /// <summary>Takes a price out of the list (written for this build from 062's article editor).</summary>
+        /// <summary>Takes a price out of the list (written from 062's article editor).</summary>
         public bool Remove(Artikelpreis preis) => _preise.Remove(preis);
 
         public IEnumerator<Artikelpreis> GetEnumerator() => _preise.GetEnumerator();

@@ -3,7 +3,7 @@ using System;
 namespace Vallalia.Data.Faktura.Models
 {
     /// <summary>
-    /// A footer of three columns of the sender's own text. Written for this build from its caller (062's
+    /// A footer of three columns of the sender's own text. Written from its caller (062's
     /// SettingsDialog, which shows its markers while the footer has content).
     /// </summary>
     [Serializable]

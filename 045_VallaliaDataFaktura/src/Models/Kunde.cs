@@ -20,7 +20,7 @@ namespace Vallalia.Data.Faktura.Models
         }
 
         /// <summary>A customer with its standard payment days (the net days the customer repository loads it with;
-        /// written for this build from 045's sample invoice).</summary>
+        /// written from 045's sample invoice).</summary>
         public Kunde(Personenkonto personenkonto, FakturaKundendatenBase kundendatenBase, short standardnettotage)
             : this(personenkonto, kundendatenBase)
         {
@@ -36,7 +36,7 @@ namespace Vallalia.Data.Faktura.Models
 
         public bool IsDiverse => DbData.IsDiverse;
 
-        // Written for this build from 062's callers (customer list): read through the account, the prospect and
+        // Written from 062's callers (customer list): read through the account, the prospect and
         // their person.
         public Personenkonto PersonenkontoDbData => DbData.Personenkonto;
 
@@ -72,14 +72,13 @@ namespace Vallalia.Data.Faktura.Models
 
         public string Ort => Rechnungsanschrift?.Ort;
 
-        /// <summary>The contacts (phone, fax, mail, web) of the customer's person; written for this build from 062's
+        /// <summary>The contacts (phone, fax, mail, web) of the customer's person; written from 062's
         /// customer info, which lists them.</summary>
         public IEnumerable<Kontakt> Kontakte => (IEnumerable<Kontakt>)PersonDbData?.Kontakte ?? new Kontakt[0];
 
         public bool HasKontakte => Kontakte.Any();
 
-        /// <summary>The e-mail contact to send invoices to: the one marked standard, else the first (written for this
-        /// build from 062's invoice print view).</summary>
+        /// <summary>The e-mail contact to send invoices to: the one marked standard, else the first (written from 062's invoice print view).</summary>
         public Kontakt StandardeMailAdresse
         {
             get

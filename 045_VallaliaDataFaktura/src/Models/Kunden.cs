@@ -15,7 +15,7 @@ namespace Vallalia.Data.Faktura.Models
 
         public IEnumerable<Kunde> GetEnumerable() => _kunden;
 
-        // Written for this build from 062's customer list.
+        // Written from 062's customer list.
         /// <summary>The entry of the list that is this customer (the same instance or the same stored data).</summary>
         public Kunde GetKunde(Kunde kunde) => _kunden.Find(x => ReferenceEquals(x, kunde) || ReferenceEquals(x.DbData, kunde?.DbData));
 

@@ -5,7 +5,7 @@ using System.Drawing;
 namespace Vallalia.Data.Faktura.Models
 {
     /// <summary>
-    /// The logo printed on the invoices: the picture, its file name and its horizontal place. Written for this build
+    /// The logo printed on the invoices: the picture, its file name and its horizontal place. Written
     /// from its caller (062's SettingsDialog, whose alignment buttons are bound to the three Is... flags).
     /// </summary>
     [Serializable]

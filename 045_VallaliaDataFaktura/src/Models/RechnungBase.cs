@@ -19,7 +19,7 @@ namespace Vallalia.Data.Faktura.Models
             Positionen = new Rechnungspositionen(this);
         }
 
-        /// <summary>An invoice or credit note under a chart of accounts (written for this build from 045's sample
+        /// <summary>An invoice or credit note under a chart of accounts (written from 045's sample
         /// invoice; guess: the flag is the credit note flag).</summary>
         public RechnungBase(FakturaRechnungsBase rechnungsBase, Kunde kunde, bool gutschrift, long kontenplanId)
             : this(rechnungsBase, kunde)
@@ -43,7 +43,7 @@ namespace Vallalia.Data.Faktura.Models
             set => DbData.Datum = value;
         }
 
-        // Written for this build from 062's callers (invoice list, customer info, Fibu transfer): the invoice's own
+        // Written from 062's callers (invoice list, customer info, Fibu transfer): the invoice's own
         // stored values, read through.
         public int Nummer
         {
@@ -90,11 +90,11 @@ namespace Vallalia.Data.Faktura.Models
 
         public string GeaendertVon => DbData.GeaendertVon;
 
-        /// <summary>The one-off billing address of an invoice to the "diverse" customer (written for this build from
+        /// <summary>The one-off billing address of an invoice to the "diverse" customer (written from
         /// 062's callers).</summary>
         public FakturaDiverseAnschrift DiverseRechnungsanschrift { get; set; }
 
-        /// <summary>Sets the invoice's customer and its account or prospect in the stored data (written for this build
+        /// <summary>Sets the invoice's customer and its account or prospect in the stored data (written
         /// from 062's customer info).</summary>
         public void SetKunde(Kunde kunde)
         {
@@ -123,7 +123,7 @@ namespace Vallalia.Data.Faktura.Models
         }
 
         /// <summary>Stores each line's net amount and the gross invoice amount: the net sum plus the tax per rate.
-        /// Written for this build from its caller (045's sample invoice).</summary>
+        /// Written from its caller (045's sample invoice).</summary>
         public void RecalcRechnungsbetrag()
         {
             foreach (var position in Positionen.Where(p => !p.DbData.Geloescht))

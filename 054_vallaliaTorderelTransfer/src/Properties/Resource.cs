@@ -3,7 +3,7 @@ using System.Drawing;
 namespace vallalia.TorderelTransfer.Properties
 {
     /// <summary>
-    /// The images of the TORDEREL transfer library, written for this build from its caller (ProtokollDialog).
+    /// The images of the TORDEREL transfer library, written from its caller (ProtokollDialog).
     /// Neither this class nor the image files are in the first commit: each image is a blank 16x16 placeholder,
     /// the icon a blank 16x16 icon (see BUILD.md).
     /// </summary>

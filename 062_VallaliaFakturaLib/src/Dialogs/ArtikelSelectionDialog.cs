@@ -8,7 +8,7 @@ namespace Vallalia.FakturaLib.Dialogs
     using Vallalia.FakturaLib.Controls;
 
     /// <summary>
-    /// Picks an article for an invoice line (F5 in the article number box). Written for this build from its caller
+    /// Picks an article for an invoice line (F5 in the article number box). Written from its caller
     /// (EditRechnungspositionControl): the client's article list in list-only mode, filtered by the typed text; a
     /// double click or OK takes the selected article into <see cref="SelectedArtikel"/>.
     /// </summary>

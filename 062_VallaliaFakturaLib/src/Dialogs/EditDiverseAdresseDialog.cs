@@ -7,7 +7,7 @@ namespace Vallalia.FakturaLib.Dialogs
     using Vallalia.Warenwirtschaft;
 
     /// <summary>
-    /// Edits the one-off billing address of an invoice to the "diverse" customer. Written for this build from its
+    /// Edits the one-off billing address of an invoice to the "diverse" customer. Written from its
     /// caller (KundeninfoControl), which takes <see cref="EditDiverseAnschrift"/> back whatever the result: OK gives
     /// the edited copy, Cancel the address as it was.
     /// </summary>

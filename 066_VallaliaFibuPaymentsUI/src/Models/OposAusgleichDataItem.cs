@@ -8,7 +8,7 @@ namespace Vallalia.Fibu.Payments.UI.Models
 {
     /// <summary>
     /// Eine Zeile des OPOS-Ausgleichs: ein offener Beleg mit dem dafür erfassten Zahlungs- und Skontobetrag
-    /// (geschrieben für diesen Build aus den Aufrufern OposAusgleichEditViewModel und OposAusgleichDataItemComparer;
+    /// (geschrieben aus den Aufrufern OposAusgleichEditViewModel und OposAusgleichDataItemComparer;
     /// nur die Member, die sie verwenden).
     /// </summary>
     internal class OposAusgleichDataItem

@@ -7,7 +7,7 @@ namespace Vallalia.Fibu.Payments.UI.Models
 {
     /// <summary>
     /// One offsetting that the automatic OPOS offsetting found: payment documents of one account whose
-    /// open amounts add up to zero. Written for this build from its callers OposAutoVerrechnungViewModel
+    /// open amounts add up to zero. Written from its callers OposAutoVerrechnungViewModel
     /// and OposAutoVerrechnungBelegItem; only the members they use.
     /// </summary>
     internal class OposAutoVerrechnungDataItem

@@ -10,7 +10,7 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels
 {
     /// <summary>
     /// One line of the split of an OPOS payment (tax key, cost centre, cost unit, discount account,
-    /// amount and discount), as the OPOS settlement edit dialog shows it. Written for this build from
+    /// amount and discount), as the OPOS settlement edit dialog shows it. Written from
     /// its caller OposAusgleichEditViewModel; only the members it uses.
     /// </summary>
     internal class EditPaymentPreviewDetailsItemModel : ViewModelBase

@@ -25,7 +25,7 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels
     /// OPOS settlement of one booking: the open documents of the booking's open-item account, and
     /// the payment and discount assigned to each. Saving writes the assignment into the booking's
     /// OPOS list (ZusatzInfo), from which OposAusgleichService generates the settlement bookings.
-    /// Written for this build from OposAusgleichDialog and OposAusgleichStarter; only the members
+    /// Written from OposAusgleichDialog and OposAusgleichStarter; only the members
     /// they use.
     /// </summary>
     internal class OposAusgleichViewModel : DialogEditViewModelBase

@@ -9,7 +9,7 @@ using Vallalia.Data.Rechnungswesen.Repositories;
 namespace Vallalia.Fibu.Payments.UI.ViewModels
 {
     /// <summary>
-    /// Auswahl einer Bankverbindung für einen OPOS-Beleg bzw. ein Personenkonto (geschrieben für diesen Build aus den
+    /// Auswahl einer Bankverbindung für einen OPOS-Beleg bzw. ein Personenkonto (geschrieben aus den
     /// Aufrufern OposBankAccountSelector und OposBankAccountSelectorDialog). Lädt die Bankverbindungen über
     /// <see cref="IOposRepository.GetOposBankAccounts"/>; <see cref="SelectedBankAccount"/> null heißt Standard.
     /// </summary>

@@ -1,7 +1,7 @@
 namespace Vallalia.Fibu.Payments.UI.ViewModels
 {
     /// <summary>
-    /// View model of the payment dashboard (PaymentDashboardWindow) of a mandant. Written for this build from its caller
+    /// View model of the payment dashboard (PaymentDashboardWindow) of a mandant. Written from its caller
     /// OposPaymentStarter, which only creates it for a mandant; the first commit's view binds nothing
     /// more, so it holds only the mandant.
     /// </summary>

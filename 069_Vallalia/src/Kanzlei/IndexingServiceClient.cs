@@ -9,7 +9,7 @@ using Vallalia.Config;
 namespace Vallalia.Kanzlei {
 	/// <summary>
 	/// Client des Dokument-Indizierungsdienstes: seine Version, Binding und Adresse des Manager-Endpunkts des Dienstes
-	/// und der Remoting-Kanal zu den älteren Dienstversionen. Für diesen Build aus den Aufrufern geschrieben (069
+	/// und der Remoting-Kanal zu den älteren Dienstversionen. Aus den Aufrufern abgeleitet (069
 	/// UpdateClient, 073 IndexingServiceComClient für die Textextraktion); nur die Member, die sie rufen.
 	/// </summary>
 	public partial class IndexingServiceClient {

@@ -3,7 +3,7 @@ using System;
 namespace Vallalia.Kanzlei {
 	/// <summary>
 	/// Der Dokument-Indizierungsdienst lehnt eine Anfrage ab, weil er ausgelastet ist; der Aufrufer kann es später
-	/// erneut versuchen. Für diesen Build aus dem Aufrufer geschrieben (073 IndexingServiceComClient.ProcessFile).
+	/// erneut versuchen. Aus dem Aufrufer abgeleitet (073 IndexingServiceComClient.ProcessFile).
 	/// </summary>
 	[Serializable]
 	public class TooManyRequestsException : Exception {

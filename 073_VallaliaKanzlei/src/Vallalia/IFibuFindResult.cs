@@ -5,7 +5,7 @@ namespace Vallalia
 {
 	/// <summary>
 	/// COM-Schnittstelle eines Suchergebnisses für einen indizierten Fibu-Beleg.
-	/// Geschrieben für diesen Build nach <see cref="FibuFindResult"/>.
+	/// Geschrieben nach <see cref="FibuFindResult"/>.
 	/// </summary>
 	[ComVisible(true)]
 	[InterfaceType(ComInterfaceType.InterfaceIsDual)]

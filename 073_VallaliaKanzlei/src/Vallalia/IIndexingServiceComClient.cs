@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 namespace Vallalia
 {
 	/// <summary>
-	/// COM interface of <see cref="IndexingServiceComClient"/>; written for this build from the members the class
+	/// COM interface of <see cref="IndexingServiceComClient"/>; written from the members the class
 	/// implements.
 	/// </summary>
 	[ComVisible(true)]

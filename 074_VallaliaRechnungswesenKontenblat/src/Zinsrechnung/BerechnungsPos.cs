@@ -3,7 +3,7 @@ using System;
 namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Zinsrechnung
 {
     /// <summary>
-    /// Eine Zeile des Zinsprotokolls. Für diesen Build aus dem Aufrufer ZinsRechner geschrieben, nur die
+    /// Eine Zeile des Zinsprotokolls. Aus dem Aufrufer ZinsRechner geschrieben, nur die
     /// dort verwendeten Member.
     /// </summary>
     internal sealed class BerechnungsPos

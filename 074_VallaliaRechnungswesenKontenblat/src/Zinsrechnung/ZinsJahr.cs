@@ -4,7 +4,7 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Zinsrechnung
 {
     /// <summary>
     /// Das Wirtschaftsjahr der Zinsrechnung, eingeteilt in Monate, Quartale und Halbjahre ab seinem
-    /// Beginn. Für diesen Build aus dem Aufrufer ZinsRechner geschrieben, nur die dort verwendeten Member.
+    /// Beginn. Aus dem Aufrufer ZinsRechner geschrieben, nur die dort verwendeten Member.
     /// </summary>
     internal sealed class ZinsJahr
     {

@@ -3,8 +3,8 @@ using System;
 namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Zinsrechnung
 {
     /// <summary>
-    /// Ein Abschnitt (Monat, Quartal oder Halbjahr) eines Zinsjahres von Beginn bis Ende. Für diesen Build
-    /// aus dem Aufrufer ZinsRechner geschrieben.
+    /// Ein Abschnitt (Monat, Quartal oder Halbjahr) eines Zinsjahres von Beginn bis Ende. Aus dem
+    /// Aufrufer ZinsRechner abgeleitet.
     /// </summary>
     internal sealed class ZinsMonat
     {

@@ -4,8 +4,8 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Zinsrechnung
 {
     /// <summary>
     /// Eine Zinsperiode der Zinsrechnung: Beginn, letzter buchhalterischer Tag (Ende), Zinstermin
-    /// (letzter Kalendertag, an dem die Zinsen gebucht werden), Tage und Zinssatz. Für diesen Build aus
-    /// dem Aufrufer ZinsRechner geschrieben, nur die dort verwendeten Member.
+    /// (letzter Kalendertag, an dem die Zinsen gebucht werden), Tage und Zinssatz. Aus dem
+    /// Aufrufer ZinsRechner abgeleitet, nur die dort verwendeten Member.
     /// </summary>
     internal sealed class ZinsPeriode
     {

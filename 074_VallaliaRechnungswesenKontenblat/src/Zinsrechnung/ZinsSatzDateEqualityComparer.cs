@@ -4,7 +4,7 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Zinsrechnung
 {
     /// <summary>
     /// Zinssätze sind gleich, wenn sie am selben Tag gültig werden (nur der erste je Tag bleibt).
-    /// Für diesen Build aus dem Aufrufer ZinsRechner.ValidZinssatze geschrieben.
+    /// Aus dem Aufrufer ZinsRechner.ValidZinssatze geschrieben.
     /// </summary>
     internal sealed class ZinsSatzDateEqualityComparer : IEqualityComparer<ZinsSatz>
     {

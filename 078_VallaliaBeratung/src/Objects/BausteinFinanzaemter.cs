@@ -5,7 +5,7 @@ using System.Collections.Generic;
 namespace Vallalia.Beratung.Objects
 {
 	/// <summary>
-	/// All tax offices for letter templates, found by number (written for this build from its
+	/// All tax offices for letter templates, found by number (written from its
 	/// callers).
 	/// </summary>
 	public sealed class BausteinFinanzaemter : IEnumerable<BausteinFinanzamt>

@@ -4,7 +4,7 @@ namespace Vallalia.Beratung.Objects
 {
 	/// <summary>
 	/// A tax office for letter templates; exactly one of vbFinanzamt and pgFinanzamt is set
-	/// (written for this build from its callers).
+	/// (written from its callers).
 	/// </summary>
 	public sealed class BausteinFinanzamt
 	{

@@ -3,7 +3,7 @@ using System;
 namespace Vallalia.Beratung.Objects
 {
 	/// <summary>
-	/// A municipality for letter templates; exactly one source is set (written for this build
+	/// A municipality for letter templates; exactly one source is set (written
 	/// from its callers).
 	/// </summary>
 	public sealed class BausteinGemeinde

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 namespace Vallalia.Beratung.Objects
 {
 	/// <summary>
-	/// All municipalities for letter templates, found by number (written for this build from its
+	/// All municipalities for letter templates, found by number (written from its
 	/// callers).
 	/// </summary>
 	public sealed class BausteinGemeinden : IEnumerable<BausteinGemeinde>

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 namespace Vallalia.Beratung.Objects
 {
 	/// <summary>
-	/// The managing directors of a client for letter templates (written for this build from its
+	/// The managing directors of a client for letter templates (written from its
 	/// callers).
 	/// </summary>
 	public sealed class BausteinGeschaeftsfuehrerList : IEnumerable<BausteinGeschaeftsfuehrer>

@@ -6,7 +6,7 @@ using Vallalia.Rechnungswesen;
 namespace Vallalia.Beratung.Objects
 {
 	/// <summary>
-	/// The part of the account list that needs a <see cref="Baustein"/> (written for this build from its caller
+	/// The part of the account list that needs a <see cref="Baustein"/> (written from its caller
 	/// BausteinKuerzelBericht; in the Baustein cluster).
 	/// </summary>
 	public sealed partial class BausteinKonten

@@ -7,7 +7,7 @@ using Vallalia.Rechnungswesen;
 namespace Vallalia.Beratung.Objects
 {
 	/// <summary>
-	/// The accounts of one address for letter templates (written for this build from its callers).
+	/// The accounts of one address for letter templates (written from its callers).
 	/// </summary>
 	public sealed partial class BausteinKonten : IEnumerable<BausteinKonto>
 	{

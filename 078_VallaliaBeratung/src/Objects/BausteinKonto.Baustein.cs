@@ -4,7 +4,7 @@ using System.Linq;
 namespace Vallalia.Beratung.Objects
 {
 	/// <summary>
-	/// The part of the account that needs a <see cref="Baustein"/> (written for this build from its caller
+	/// The part of the account that needs a <see cref="Baustein"/> (written from its caller
 	/// BausteinKuerzelBericht; in the Baustein cluster).
 	/// </summary>
 	public sealed partial class BausteinKonto

@@ -6,7 +6,7 @@ namespace Vallalia.Beratung.Objects
 {
 	/// <summary>
 	/// An account for letter templates: a VB general-ledger or personal account, or a PG
-	/// general-ledger or personal account; at most one source is set (written for this build from
+	/// general-ledger or personal account; at most one source is set (written from
 	/// its callers). Accounts are equal when their numbers are equal and sort by the order number
 	/// of their assignment, then by number.
 	/// </summary>

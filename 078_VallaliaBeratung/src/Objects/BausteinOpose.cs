@@ -7,8 +7,8 @@ using Vallalia.Rechnungswesen.Opos;
 namespace Vallalia.Beratung.Objects
 {
 	/// <summary>
-	/// The open items of a client for letter templates, each wrapped as a BausteinOpos (written
-	/// for this build from its callers).
+	/// The open items of a client for letter templates, each wrapped as a BausteinOpos (derived
+	/// from its callers).
 	/// </summary>
 	public sealed class BausteinOpose : IEnumerable<BausteinOpos>
 	{

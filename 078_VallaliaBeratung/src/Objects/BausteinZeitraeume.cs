@@ -8,7 +8,7 @@ namespace Vallalia.Beratung.Objects
 {
 	/// <summary>
 	/// The fiscal years of one address for letter templates, each wrapped as a BausteinZeitraum
-	/// (written for this build from its callers).
+	/// (written from its callers).
 	/// </summary>
 	public sealed class BausteinZeitraeume : IEnumerable<BausteinZeitraum>
 	{

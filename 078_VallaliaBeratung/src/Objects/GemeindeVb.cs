@@ -1,8 +1,8 @@
 namespace Vallalia.Beratung.Objects
 {
 	/// <summary>
-	/// A municipality read from the VB address database with its main bank connection (written
-	/// for this build from Baustein.GetGemeinden, which fills it).
+	/// A municipality read from the VB address database with its main bank connection (derived
+	/// from Baustein.GetGemeinden, which fills it).
 	/// </summary>
 	public sealed class GemeindeVb
 	{

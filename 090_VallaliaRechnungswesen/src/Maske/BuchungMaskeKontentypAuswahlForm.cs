@@ -1,4 +1,4 @@
-// Für diesen Build aus dem Aufrufer geschrieben (BuchungUtils.ShowDialogAuswahlKontentyp): der erste Stand
+// Aus dem Aufrufer abgeleitet (BuchungUtils.ShowDialogAuswahlKontentyp): der erste Stand
 // enthält die Klasse nicht. Nur was der Aufrufer nutzt: Auswahl des Kontentyps, Verrechnungskonto-Schalter,
 // SelectedTyp und SelectedMultiVerrKto.
 using System;

@@ -1,4 +1,4 @@
-// Für diesen Build aus den Aufrufern geschrieben (BuchungUtils.ShowDialogSkontiManuell, aufgerufen mit F6 aus der
+// Aus den Aufrufern abgeleitet (BuchungUtils.ShowDialogSkontiManuell, aufgerufen mit F6 aus der
 // BuchungMaskeControl): der erste Stand enthält die Klasse nicht. Der Dialog erfasst den Skonto der Buchung so,
 // wie es auch der OP-Ausgleich tut (Zusatzbetrag SkontoRichtig mit Betrag, Skontokonto und Steuerschlüssel); die
 // Berechnung der Folgebeträge macht danach der Aufrufer (CheckBerechnung).

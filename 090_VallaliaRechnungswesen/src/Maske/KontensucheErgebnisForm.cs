@@ -1,4 +1,4 @@
-// Für diesen Build aus dem Aufrufer geschrieben (BuchungUtils.ShowDialogSearchKontoBezeichnung): der erste Stand
+// Aus dem Aufrufer abgeleitet (BuchungUtils.ShowDialogSearchKontoBezeichnung): der erste Stand
 // enthält die Klasse nicht. Nur was der Aufrufer nutzt: die Trefferliste der Kontensuche und SelectedKontoId.
 using System.Collections.Generic;
 using System.Drawing;

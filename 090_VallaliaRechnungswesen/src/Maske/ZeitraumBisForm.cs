@@ -1,4 +1,4 @@
-// Für diesen Build aus dem Aufrufer geschrieben (Maske/ZeitraumBisControl, Schaltfläche neben dem Datum "Zeitraum bis"):
+// Aus dem Aufrufer abgeleitet (Maske/ZeitraumBisControl, Schaltfläche neben dem Datum "Zeitraum bis"):
 // der erste Stand enthält die Klasse nicht. Nur was der Aufrufer nutzt: Datumsauswahl und SelectedDate.
 using System;
 using System.Drawing;

@@ -1,4 +1,4 @@
-// Für diesen Build aus dem Aufrufer geschrieben (UStVA/UStVAFirst_ContainerForm.ShowUStVA13B):
+// Aus dem Aufrufer abgeleitet (UStVA/UStVAFirst_ContainerForm.ShowUStVA13B):
 // der erste Stand enthält die Klasse nicht. Auswahl des Sachverhalts nach § 13b UStG für eine Buchung;
 // die Sachverhalte kommen aus UStVA13BSachverhalt (nur die im Jahr der Buchung gültigen).
 using System;

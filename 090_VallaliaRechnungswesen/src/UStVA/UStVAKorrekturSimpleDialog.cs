@@ -1,4 +1,4 @@
-// Für diesen Build aus dem Aufrufer geschrieben (UStVA/UStVAHandler.ShowDialogKorrekturSimple):
+// Aus dem Aufrufer abgeleitet (UStVA/UStVAHandler.ShowDialogKorrekturSimple):
 // der erste Stand enthält die Klasse nicht. Einfache Abfrage, in welchem Zeitraum die UStVA-Korrektur einer
 // bereits gemeldeten Buchung erfolgt: im Originalmonat oder im nächsten zu meldenden Monat.
 using System.Windows.Forms;

@@ -4,7 +4,7 @@ using System.Drawing;
 namespace Vallalia.Kanzlei.Scan.Twain
 {
     /// <summary>
-    /// Turns the DIB handle of a TWAIN native transfer into a bitmap, written for this build from
+    /// Turns the DIB handle of a TWAIN native transfer into a bitmap, written from
     /// InternalTwainController.TransferPictures. After a native transfer the application owns the
     /// handle, so it is freed here once the pixels are copied.
     /// </summary>

@@ -1,7 +1,7 @@
 namespace Vallalia.Kanzlei.Scan.Twain
 {
     /// <summary>
-    /// TWPT_* pixel types for ICAP_PIXELTYPE (standard TWAIN header values), written for this build
+    /// TWPT_* pixel types for ICAP_PIXELTYPE (standard TWAIN header values), written
     /// from InternalTwainController.SetDataSourceInformation.
     /// </summary>
     internal enum PixelType : short

@@ -4,7 +4,7 @@ namespace Vallalia.Kanzlei.Scan.Twain
 {
     /// <summary>
     /// The TWAIN operations (triplets DG/DAT/MSG) that InternalTwainController calls, each one a
-    /// DSM_Entry call through UnsafeNativeMethods. Written for this build from the callers.
+    /// DSM_Entry call through UnsafeNativeMethods. Written from the callers.
     /// </summary>
     internal static class Twain32
     {

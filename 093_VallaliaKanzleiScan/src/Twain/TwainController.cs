@@ -8,7 +8,7 @@ namespace Vallalia.Kanzlei.Scan.Twain
     /// <summary>
     /// Runs a TWAIN scan for the ScanController: lists the sources of the data source manager and
     /// scans from one of them through InternalTwainController, whose events it passes on.
-    /// Written for this build from the ScanController's calls.
+    /// Written from the ScanController's calls.
     /// </summary>
     internal sealed class TwainController : IDisposable
     {

@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 namespace Vallalia.Kanzlei.Scan.Twain
 {
     /// <summary>
-    /// TW_VERSION: version block of a TWAIN identity (Identity.Version), written for this build
+    /// TW_VERSION: version block of a TWAIN identity (Identity.Version), written
     /// from the callers in the standard TWAIN header layout. Serializable like the Identity that holds it.
     /// </summary>
     [Serializable]

@@ -5,7 +5,7 @@ namespace Vallalia.Kanzlei.Scan.Twain
 {
     /// <summary>
     /// The Windows MSG structure that TWAIN reads through EventMessage.WindowsMessagePointer,
-    /// written for this build from InternalTwainController.PassMessage.
+    /// written from InternalTwainController.PassMessage.
     /// </summary>
     [StructLayout(LayoutKind.Sequential)]
     internal struct WindowsMsg

@@ -7,7 +7,7 @@ namespace DrariRia
 {
     /// <summary>
     /// Verwaltet die Kundeninfo-Gruppen, die eine Person ausgeblendet hat (<see cref="KundeninfoGruppePersAus"/>).
-    /// Für diesen Build aus den Aufrufern geschrieben (EditPersonControl, EditKundeninfoPersonControl).
+    /// Aus den Aufrufern abgeleitet (EditPersonControl, EditKundeninfoPersonControl).
     /// </summary>
     public class KundeninfoGruppePersAusManager : ManagerBase<KundeninfoGruppePersAus>
     {

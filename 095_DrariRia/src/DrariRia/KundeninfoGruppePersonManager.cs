@@ -7,7 +7,7 @@ namespace DrariRia
 {
     /// <summary>
     /// Verwaltet die Kundeninfo-Gruppen, die einer Person zugeordnet sind (<see cref="KundeninfoGruppePerson"/>).
-    /// Für diesen Build aus den Aufrufern geschrieben (EditPersonControl, EditKundeninfoPersonExControl).
+    /// Aus den Aufrufern abgeleitet (EditPersonControl, EditKundeninfoPersonExControl).
     /// </summary>
     public class KundeninfoGruppePersonManager : ManagerBase<KundeninfoGruppePerson>
     {

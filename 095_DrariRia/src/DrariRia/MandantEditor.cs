@@ -7,7 +7,7 @@ namespace DrariRia
 {
     /// <summary>
     /// Opens a client in its own edit window (<see cref="MandantForm"/>), as <see cref="PersonEditor"/>
-    /// does for persons. Written for this build from its callers in EditMandantControl (special, supplementary and
+    /// does for persons. Written from its callers in EditMandantControl (special, supplementary and
     /// negative capital account clients of the partners).
     /// </summary>
     public static class MandantEditor

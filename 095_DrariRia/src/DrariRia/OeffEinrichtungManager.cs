@@ -1,4 +1,4 @@
-// Für diesen Build aus den Aufrufern geschrieben (EditOeffBaseControl): der gemeinsame Manager der öffentlichen
+// Aus den Aufrufern abgeleitet (EditOeffBaseControl): der gemeinsame Manager der öffentlichen
 // Einrichtungen (Banken, Finanzämter, Gemeinden), von dem BankManager, FinanzamtManager und GemeindeManager erben.
 using System;
 using System.Collections.Generic;

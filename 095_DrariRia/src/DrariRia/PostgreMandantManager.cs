@@ -7,7 +7,7 @@ using Vallalia.Security;
 namespace DrariRia
 {
     /// <summary>
-    /// The portal checks of a client of the PostgreSQL master data. Written for this build from its caller EditMandantControl
+    /// The portal checks of a client of the PostgreSQL master data. Written from its caller EditMandantControl
     /// (participation in the document service, SkyMaster), as <see cref="Vallalia.Rechnungswesen.Portal.FibuDTSTransferManager.CheckUserDtsShowDialog"/>
     /// does for the DTS.
     /// </summary>

@@ -30,7 +30,7 @@ namespace DrariRia
         /// Saves the fiscal year (new, changed or marked deleted, as <see cref="Vallalia.Data.ManagerBase{T}.Save(T)"/>)
         /// and then its loaded account assignments, in one transaction.
         /// </summary>
-        /// <remarks>Written from its callers for this build (FibuJahreswechselManager, UStVASecondErgebnisBuchungManager).</remarks>
+        /// <remarks>Derived from its callers (FibuJahreswechselManager, UStVASecondErgebnisBuchungManager).</remarks>
         public void SaveOrRemoveWirtschaftsjahr(Wirtschaftsjahr wirtschaftsjahr)
         {
             if (wirtschaftsjahr == null)

@@ -11,7 +11,7 @@ namespace DrariRia.Update.HeaderFooter {
     /// Importiert die mit <see cref="HeaderFooterExporter"/> exportierten Kopf-/Fußzeilen.
     /// </summary>
     /// <remarks>
-    /// Für diesen Build aus dem Aufrufer (MainForm) geschrieben, wie RechtsformenImporter: eine vorhandene Kopf-/Fußzeile
+    /// Aus dem Aufrufer (MainForm) geschrieben, wie RechtsformenImporter: eine vorhandene Kopf-/Fußzeile
     /// mit demselben Kenner wird überschrieben, sonst wird sie neu angelegt; die Sprachangaben werden über die Kultur zugeordnet.
     /// </remarks>
     internal sealed class HeaderFooterImporter : HeaderFooterManager {

@@ -1,7 +1,7 @@
 namespace Vallalia.Kanzlei.Scan.Properties
 {
     /// <summary>
-    /// User settings of the batch scan (document folder, wizard start), written for this build from
+    /// User settings of the batch scan (document folder, wizard start), written from
     /// DocumentAllocPropertyDialog and DocumentAllocWindow in place of the missing generated
     /// Settings.Designer.cs. The defaults are guesses: no folder, the wizard does not stop after one task.
     /// </summary>

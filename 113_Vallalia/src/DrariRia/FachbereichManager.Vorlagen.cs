@@ -10,7 +10,7 @@ namespace DrariRia
 {
     /// <summary>
     /// Die beiden Lader der Vorlagengruppen, die FachbereichManager aufruft und keine Datei des Projekts enthält.
-    /// Geschrieben für diesen Build aus ihren Aufrufern (LoadVorlagenBM, LoadVorlagenDokumente, LoadVorlagenKorrBausteine,
+    /// Geschrieben aus ihren Aufrufern (LoadVorlagenBM, LoadVorlagenDokumente, LoadVorlagenKorrBausteine,
     /// LoadVorlagenBerBausteine) und nach dem Muster von SaveVorlagenGruppen und LoadVorlagenBM.
     /// </summary>
     public partial class FachbereichManager

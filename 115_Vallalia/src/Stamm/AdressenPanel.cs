@@ -1,4 +1,4 @@
-// Für diesen Build aus den Aufrufern (095 MandantUebernahmeDialog, AdressenPanelDesigner) geschrieben:
+// Aus den Aufrufern (095 MandantUebernahmeDialog, AdressenPanelDesigner) geschrieben:
 // die schlichteste Anzeige einer Adresse.
 using System;
 using System.ComponentModel;

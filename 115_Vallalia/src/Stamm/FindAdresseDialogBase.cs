@@ -1,4 +1,4 @@
-// Für diesen Build aus dem Code-Behind (FindAdresseDialog<T>, FindAdressenForm) geschrieben:
+// Aus dem Code-Behind (FindAdresseDialog<T>, FindAdressenForm) geschrieben:
 // die nicht generische Grundform des Adressen-Suchdialogs mit den Elementen, die diese verwenden.
 using System;
 using System.ComponentModel;

@@ -1,4 +1,4 @@
-// Für diesen Build aus den Aufrufern (AdressenSelector) geschrieben.
+// Aus den Aufrufern (AdressenSelector) geschrieben.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

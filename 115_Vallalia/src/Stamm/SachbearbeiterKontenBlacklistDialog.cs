@@ -1,4 +1,4 @@
-// Für diesen Build aus dem Aufrufer (SachbearbeiterKontoBlacklistCreator) geschrieben: die
+// Aus dem Aufrufer (SachbearbeiterKontoBlacklistCreator) geschrieben: die
 // schlichteste Form, die die Kontenausschlussliste eines Sachbearbeiters lädt, bearbeiten lässt und
 // bei OK über SachbearbeiterKontenManager speichert.
 using System;

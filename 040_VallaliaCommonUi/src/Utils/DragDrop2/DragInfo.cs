@@ -6,7 +6,7 @@ namespace Vallalia.Common.Ui.Utils.DragDrop2
 
     /// <summary>
     /// A drag that starts: the item under the pointer, the control it comes from, and what the
-    /// source lets it carry. Written for this build from its caller (BausteineVerwaltenDialog).
+    /// source lets it carry. Written from its caller (BausteineVerwaltenDialog).
     /// </summary>
     public class DragInfo
     {

@@ -9,7 +9,7 @@ namespace Vallalia.Common.Ui.Utils.DragDrop2
 
     /// <summary>
     /// Where a drag would drop: the target control, the item container under the pointer and the insert position.
-    /// Written for this build from its readers (DropTargetInsertionAdorner, BausteineVerwaltenDialog).
+    /// Written from its readers (DropTargetInsertionAdorner, BausteineVerwaltenDialog).
     /// </summary>
     public class DropInfo
     {

@@ -6,7 +6,7 @@ namespace Vallalia.Common.Ui.Utils.DragDrop2
     #endregion
 
     /// <summary>
-    /// Base of the adorners that show where a drop would land. Written for this build from its only subclass
+    /// Base of the adorners that show where a drop would land. Written from its only subclass
     /// (DropTargetInsertionAdorner); the drag handler that places it is not in the first commit.
     /// </summary>
     public abstract class DropTargetAdorner : Adorner

@@ -2,7 +2,7 @@ namespace Vallalia.Common.Ui.Utils.DragDrop2
 {
     /// <summary>
     /// A control that decides whether and where a drag may drop on it (BausteineVerwaltenDialog).
-    /// Written for this build from its caller.
+    /// Written from its caller.
     /// </summary>
     public interface IDropTarget
     {

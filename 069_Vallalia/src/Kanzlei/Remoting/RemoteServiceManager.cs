@@ -3,7 +3,7 @@ using System;
 namespace Vallalia.Kanzlei.Remoting {
 	/// <summary>
 	/// Manager object that the older indexing service versions publish by remoting (tcp://host:port/DocIdxSvcManager).
-	/// Written for this build from its caller (069 UpdateClient, which asks it for the running version).
+	/// Written from its caller (069 UpdateClient, which asks it for the running version).
 	/// </summary>
 	public class RemoteServiceManager : MarshalByRefObject {
 		/// <summary>

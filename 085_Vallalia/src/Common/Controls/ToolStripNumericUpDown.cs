@@ -5,7 +5,7 @@ using System.Windows.Forms;
 namespace Vallalia.Common.Controls
 {
     /// <summary>
-    /// NumericUpDown in a ToolStrip (written for this build from its callers in 062 and 077): Value, Minimum,
+    /// NumericUpDown in a ToolStrip (written from its callers in 062 and 077): Value, Minimum,
     /// Maximum and ValueChanged of the hosted box; bindable (DataBindings) like a control.
     /// </summary>
     public class ToolStripNumericUpDown : ToolStripControlHost, ISupportInitialize, IBindableComponent

@@ -1,4 +1,4 @@
-// Für diesen Build aus dem Aufrufer geschrieben (Views/OSSBuchungKorrekturenWindow, das für jede gespeicherte
+// Aus dem Aufrufer abgeleitet (Views/OSSBuchungKorrekturenWindow, das für jede gespeicherte
 // OSS-Sondermeldung der Buchung eine Zeile anlegt): der erste Stand enthält die Klasse nicht. Nur die Werte, die der
 // Aufrufer setzt.
 using System;

@@ -1,4 +1,4 @@
-// Für diesen Build aus den Aufrufern geschrieben (Views/OSSBuchungKorrekturenWindow, ViewModels/OSSMaskeBuchungModel):
+// Aus den Aufrufern abgeleitet (Views/OSSBuchungKorrekturenWindow, ViewModels/OSSMaskeBuchungModel):
 // der erste Stand enthält die Klasse nicht. Anzeige der drei OSS-Beträge eines Landes (Steuer, Skonto, Steuer auf Skonto),
 // wie sie BuchungZusatzInfoSondermeldungOSS.CalcLandBetraege hält.
 namespace Vallalia.Rechnungswesen.Sondermeldungen.ViewModels

@@ -3,7 +3,7 @@ using System.Windows.Controls;
 namespace Vallalia.Rechnungswesen.UStVA.Views
 {
     /// <summary>
-    /// The correction step of UStVASecond_ContainerWindow (written for this build from that window, which focuses
+    /// The correction step of UStVASecond_ContainerWindow (written from that window, which focuses
     /// radioNaechsteZeitraum or radioOriginalZeitraum).
     /// </summary>
     internal partial class UStVASecond_ContainerKorrekturControl : UserControl

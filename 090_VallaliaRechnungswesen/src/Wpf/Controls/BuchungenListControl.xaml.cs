@@ -7,7 +7,7 @@ using Vallalia.Rechnungswesen.Wpf.ViewModels;
 namespace Vallalia.Rechnungswesen.Wpf.Controls
 {
     /// <summary>
-    /// WPF list of postings (written for this build from UStVASecond_ContainerWindow, its only caller): shows the rows
+    /// WPF list of postings (written from UStVASecond_ContainerWindow, its only caller): shows the rows
     /// of ItemsSource, and Selected/SelectionChanged carry the selected row to and from the host.
     /// </summary>
     public partial class BuchungenListControl : UserControl

@@ -56,7 +56,7 @@ namespace Vallalia.Rechnungswesen.Wpf.ViewModels
         AusschlussSb = 2
     }
     /// <summary>
-    /// One posting row of the WPF booking list (not in the first commit; written for this build from its callers:
+    /// One posting row of the WPF booking list (not in the first commit; written from its callers:
     /// the list's cell and drag-and-drop event args carry it, the OSS and UStVA row models derive from it). Only the
     /// display callbacks and the change notification the derived rows use are here.
     /// </summary>

@@ -7,7 +7,7 @@ namespace DrariRia.Design
 {
 	/// <summary>
 	/// Bearbeitet die Kanzleidaten (<see cref="Beraterdaten"/>): ohne Id alle nicht gelöschten Beraterdaten, mit Id nur
-	/// diese. OK speichert die geänderten Beraterdaten. Für diesen Build aus dem Aufrufer
+	/// diese. OK speichert die geänderten Beraterdaten. Aus dem Aufrufer
 	/// (<see cref="Editor"/>) geschrieben, in einfachster Form.
 	/// </summary>
 	internal class BeraterEditForm : Vallalia.Common.PositionedForm

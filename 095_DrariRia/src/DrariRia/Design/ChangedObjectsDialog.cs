@@ -7,7 +7,7 @@ namespace DrariRia.Design
 
 	/// <summary>
 	/// Fragt, ob die geänderten Objekte gespeichert werden sollen, und listet sie auf: Ja (<see cref="DialogResult.Yes"/>),
-	/// Nein (<see cref="DialogResult.No"/>) oder Abbrechen (<see cref="DialogResult.Cancel"/>). Für diesen Build aus dem
+	/// Nein (<see cref="DialogResult.No"/>) oder Abbrechen (<see cref="DialogResult.Cancel"/>). Aus dem
 	/// Aufrufer (<see cref="InstanceEditorForm"/>) geschrieben, in einfachster Form.
 	/// </summary>
 	internal class ChangedObjectsDialog : Form

@@ -7,7 +7,7 @@ namespace DrariRia.Design
 {
     /// <summary>
     /// Edits the choices of a ZIS selection field, one choice a line; <see cref="CustomSelectionText"/> holds them in the
-    /// stored form, separated by "|" (written for this build from its caller EditKundeninfoControl.SetCustomSelection).
+    /// stored form, separated by "|" (written from its caller EditKundeninfoControl.SetCustomSelection).
     /// </summary>
     internal sealed class CustomSelectionForm : Form
     {

@@ -6,7 +6,7 @@ namespace DrariRia.Design
 
 	/// <summary>
 	/// Zeigt das Objekt eines Eigenschaftenfensters mit allen Eigenschaften, auch den nicht sichtbaren (Doppelklick im
-	/// <see cref="InstanceEditorForm"/>). Für diesen Build aus dem Aufrufer geschrieben, in einfachster Form.
+	/// <see cref="InstanceEditorForm"/>). Aus dem Aufrufer abgeleitet, in einfachster Form.
 	/// </summary>
 	internal class DebugForm : Form
 	{

@@ -9,7 +9,7 @@ namespace DrariRia.Design
 	/// Bearbeitet die Kapitaleinträge (<see cref="GesellschafterKapital"/> mit Gültigkeit) eines Gesellschafters.
 	/// Die Einträge werden im Gesellschafter geändert, gespeichert wird mit dem Mandanten. Abbrechen stellt den Stand
 	/// beim Öffnen wieder her (<see cref="Gesellschafter.BackupKapital"/>/<see cref="Gesellschafter.ResetKapital"/>).
-	/// Für diesen Build aus den Aufrufern (<see cref="Editor"/>, EditGesellschafterControl) geschrieben.
+	/// Aus den Aufrufern (<see cref="Editor"/>, EditGesellschafterControl) geschrieben.
 	/// </summary>
 	internal class GesellschafterKapitalForm : Vallalia.Common.PositionedForm
 	{

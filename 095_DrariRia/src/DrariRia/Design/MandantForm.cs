@@ -8,7 +8,7 @@ namespace DrariRia.Design
 {
 	/// <summary>
 	/// Bearbeitet einen Mandanten im <see cref="EditMandantControl"/>; die Id 0 legt einen neuen an. OK prüft und
-	/// speichert wie die Mandantenliste (<see cref="MandantListForm"/>). Für diesen Build aus dem Aufrufer
+	/// speichert wie die Mandantenliste (<see cref="MandantListForm"/>). Aus dem Aufrufer
 	/// (<see cref="Editor.ShowDialogMandant"/>) geschrieben.
 	/// </summary>
 	internal class MandantForm : PositionedForm

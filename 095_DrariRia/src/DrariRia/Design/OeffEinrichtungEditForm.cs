@@ -8,7 +8,7 @@ namespace DrariRia.Design
 {
 	/// <summary>
 	/// Bearbeitet eine öffentliche Einrichtung (Bank, Finanzamt, Gemeinde, Behörde) im <see cref="EditOeffBaseControl"/>;
-	/// OK speichert sie mit ihren Anschriften, Bankverbindungen, Kontakten und Außenstellen. Für diesen Build aus dem
+	/// OK speichert sie mit ihren Anschriften, Bankverbindungen, Kontakten und Außenstellen. Aus dem
 	/// Aufrufer (<see cref="Editor"/>) geschrieben, in einfachster Form.
 	/// </summary>
 	internal class OeffEinrichtungEditForm : Vallalia.Common.PositionedForm

@@ -9,7 +9,7 @@ namespace DrariRia.Design
 {
 	/// <summary>
 	/// Bearbeitet die Steuerschlüssel eines Archivs (nach Nummer) in einem Eigenschaftenfenster; OK speichert die
-	/// geänderten mit ihren Daten. Für diesen Build aus dem Aufrufer (<see cref="Editor"/>) geschrieben, in einfachster
+	/// geänderten mit ihren Daten. Aus dem Aufrufer (<see cref="Editor"/>) geschrieben, in einfachster
 	/// Form.
 	/// </summary>
 	internal class SteuerschluesselForm : Vallalia.Common.PositionedForm

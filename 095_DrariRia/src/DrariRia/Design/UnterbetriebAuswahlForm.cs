@@ -6,7 +6,7 @@ namespace DrariRia.Design
 	using System.Windows.Forms;
 
 	/// <summary>
-	/// Wählt einen Mandanten, der einem Hauptbetrieb als Unterbetrieb zugeordnet werden soll. Für diesen Build aus dem
+	/// Wählt einen Mandanten, der einem Hauptbetrieb als Unterbetrieb zugeordnet werden soll. Aus dem
 	/// Aufrufer (<see cref="DrariRia.Controls.HauptbetriebOverviewControl"/>) geschrieben, in einfachster Form.
 	/// </summary>
 	internal class UnterbetriebAuswahlForm : Form

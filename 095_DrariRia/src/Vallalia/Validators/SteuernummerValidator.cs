@@ -7,7 +7,7 @@ namespace Vallalia.Validators
     /// Checks tax numbers and converts them between the state's format (e.g. 123/456/78901) and the nationwide 13-digit
     /// Elster format (tax office number, 0, district and distinguishing number with check digit).
     /// </summary>
-    /// <remarks>Written for this build from EditSteuerpflichtControl; the check digit is not verified.</remarks>
+    /// <remarks>Written from EditSteuerpflichtControl; the check digit is not verified.</remarks>
     public static class SteuernummerValidator
     {
         /// <summary>Whether the input means a tax number being applied for rather than a number.</summary>

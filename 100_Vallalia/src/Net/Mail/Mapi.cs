@@ -8,7 +8,7 @@ namespace Vallalia.Net.Mail
 {
     /// <summary>
     /// A new message in the user's mail program through Simple MAPI (MAPISendMail with the program's own window), with
-    /// recipients and file attachments. Written for this build from its caller (062 RechnungsdruckControl, "invoice
+    /// recipients and file attachments. Written from its caller (062 RechnungsdruckControl, "invoice
     /// as e-mail"). Where no MAPI mail program is installed (as on Linux) SendMailPopup throws.
     /// </summary>
     public sealed class Mapi : IDisposable

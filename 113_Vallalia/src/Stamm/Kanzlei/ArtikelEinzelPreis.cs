@@ -4,7 +4,7 @@ namespace Vallalia.Stamm.Kanzlei
 {
     /// <summary>
     /// Ein Einzelpreis eines <see cref="EinzelpreisArtikel"/>s (Nummer des Preises und Betrag).
-    /// Geschrieben für diesen Build nach den Aufrufern.
+    /// Geschrieben nach den Aufrufern.
     /// </summary>
     [Serializable]
     public class ArtikelEinzelPreis

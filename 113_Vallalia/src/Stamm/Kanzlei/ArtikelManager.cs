@@ -6,7 +6,7 @@ using Vallalia.Data;
 namespace Vallalia.Stamm.Kanzlei
 {
 	/// <summary>
-	/// Lädt Gebührenartikel eines Bereichs aus dessen Vorgangsdatenbank. Geschrieben für diesen Build aus dem Aufrufer
+	/// Lädt Gebührenartikel eines Bereichs aus dessen Vorgangsdatenbank. Geschrieben aus dem Aufrufer
 	/// (LeaManager für VorgangManager, der den Artikel eines Leistungstyps liest); keine Datei des Projekts nennt die Tabelle.
 	/// Ihre schlichteste Form (Entscheidung dieses Builds): Tabelle <c>artikel</c> mit den Spalten nummer, bezeichnung, art
 	/// (Zahl der <see cref="GebuehrenArten"/>). Auf PostgreSQL wird sie angelegt, wenn sie fehlt.

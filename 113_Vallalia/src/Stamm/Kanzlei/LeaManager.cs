@@ -7,7 +7,7 @@ namespace Vallalia.Stamm.Kanzlei
 {
 	/// <summary>
 	/// Liest die Leistungstypen (LEA) und Leistungsgruppen eines Kanzleibereichs aus dessen Vorgangsdatenbank.
-	/// Geschrieben für diesen Build aus den Aufrufern (LeaTypManager.LoadOldLea, VorgangManager, 095 LeistungstypenForm und
+	/// Geschrieben aus den Aufrufern (LeaTypManager.LoadOldLea, VorgangManager, 095 LeistungstypenForm und
 	/// Kundeninfo-Controls) und den Klassen <see cref="Leistungstyp"/>/<see cref="Leistungsgruppe"/>: keine Datei des
 	/// Projekts nennt die Tabellen. Ihre schlichteste Form (Entscheidung dieses Builds): Tabelle <c>lea</c> mit den Spalten
 	/// id, bezeichnung, gruppeid, folgeleistungid, mengeerforderlich, betragerforderlich und den Regeln, die VorgangManager

@@ -5,7 +5,7 @@ namespace Vallalia.Stamm.Kanzlei
 {
     /// <summary>
     /// Stammsatz einer Pauschale (Tabelle Pauschale): ein wiederkehrend abgerechneter Artikel eines Mandanten.
-    /// Für diesen Build aus den Aufrufern (PauschalenManager in 113 und 073) geschrieben.
+    /// Aus den Aufrufern (PauschalenManager in 113 und 073) geschrieben.
     /// </summary>
     [Serializable]
     public class PauschaleBase

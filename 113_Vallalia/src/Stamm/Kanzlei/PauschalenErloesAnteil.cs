@@ -4,7 +4,7 @@ namespace Vallalia.Stamm.Kanzlei
 {
     /// <summary>
     /// Anteil eines Sachbearbeiters am Erlös einer Pauschale (Zeile der Tabelle PauschalenErloesAufteilung).
-    /// Für diesen Build aus dem Aufrufer (PauschalenManager) geschrieben.
+    /// Aus dem Aufrufer (PauschalenManager) geschrieben.
     /// </summary>
     [Serializable]
     public class PauschalenErloesAnteil

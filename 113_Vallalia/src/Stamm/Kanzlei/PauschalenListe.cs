@@ -6,7 +6,7 @@ namespace Vallalia.Stamm.Kanzlei
 {
     /// <summary>
     /// Pauschalen nach ihrer Nummer (ID), in der Reihenfolge des Einlesens.
-    /// Für diesen Build aus dem Aufrufer (PauschalenManager.LoadPauschalen) geschrieben.
+    /// Aus dem Aufrufer (PauschalenManager.LoadPauschalen) geschrieben.
     /// </summary>
     [Serializable]
     public class PauschalenListe<T> : KeyedCollection<int, T> where T : PauschaleBase

@@ -4,7 +4,7 @@ namespace Vallalia.Stamm.Kanzlei
 {
     /// <summary>
     /// Basisklasse der Artikel mit frei angegebenem Betrag (Rabatt, Umlage), die keine
-    /// eigene Angelegenheit bilden. Geschrieben für diesen Build nach den abgeleiteten Artikeln.
+    /// eigene Angelegenheit bilden. Geschrieben nach den abgeleiteten Artikeln.
     /// </summary>
     [Serializable]
     public abstract class RealArtikel : ArtikelBase

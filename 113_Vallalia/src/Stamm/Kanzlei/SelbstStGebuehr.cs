@@ -6,7 +6,7 @@ namespace Vallalia.Stamm.Kanzlei
     /// <summary>
     /// Basisklasse der selbständigen Gebühren (Wert-, Zeit-, Einheiten- und Pauschalgebühr):
     /// der Artikel ist selbst die Angelegenheit, die er abrechnet.
-    /// Geschrieben für diesen Build nach den abgeleiteten Artikeln.
+    /// Geschrieben nach den abgeleiteten Artikeln.
     /// </summary>
     [Serializable]
     public abstract class SelbstStGebuehr : ArtikelBase, IAngelegenheit

@@ -4,7 +4,7 @@ namespace Vallalia.Stamm.Kanzlei
 {
     /// <summary>
     /// Basisklasse der Gebührentabellen nach der StBVV (Fassung vom 01.03.2004).
-    /// Geschrieben für diesen Build nach den abgeleiteten Tabellen und
+    /// Geschrieben nach den abgeleiteten Tabellen und
     /// <see cref="SteuerBeraterVerguetungsVerordnung"/>.
     /// </summary>
     [Serializable]

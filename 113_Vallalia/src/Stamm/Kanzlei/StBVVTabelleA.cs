@@ -4,7 +4,7 @@ namespace Vallalia.Stamm.Kanzlei
 {
     /// <summary>
     /// Tabelle A (Beratung) nach StBVV in der Fassung vom 01.03.2004.
-    /// Geschrieben für diesen Build: die Werte kommen aus der Tabelle A von
+    /// Geschrieben: die Werte kommen aus der Tabelle A von
     /// <see cref="Vallalia.Kanzlei.StBVVTabelle"/> in der Fassung vor dem 01.07.2020.
     /// </summary>
     [Serializable]

@@ -4,7 +4,7 @@ namespace Vallalia.Stamm.Kanzlei
 {
     /// <summary>
     /// Tabelle B (Abschluss) nach StBVV in der Fassung vom 01.03.2004.
-    /// Geschrieben für diesen Build: die Werte kommen aus der Tabelle B von
+    /// Geschrieben: die Werte kommen aus der Tabelle B von
     /// <see cref="Vallalia.Kanzlei.StBVVTabelle"/> in der Fassung vor dem 01.07.2020.
     /// </summary>
     [Serializable]

@@ -1,4 +1,4 @@
-// Für diesen Build aus dem Aufrufer (GeldverkehrManager.ShowStammdaten) geschrieben: die
+// Aus dem Aufrufer (GeldverkehrManager.ShowStammdaten) geschrieben: die
 // schlichteste Form, die die Geldverkehrseinstellungen eines Geldkontos lädt, zeigt und bei OK speichert.
 using System;
 using System.ComponentModel;

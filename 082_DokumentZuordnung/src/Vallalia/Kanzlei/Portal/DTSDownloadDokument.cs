@@ -4,7 +4,7 @@ namespace Vallalia.Kanzlei.Portal
 {
     /// <summary>
     /// Ein Dokument, das vom Portal heruntergeladen wird; sein Inhalt wächst blockweise über
-    /// AppendData. Für diesen Build aus den Aufrufern geschrieben (DTSDownloadManager,
+    /// AppendData. Aus den Aufrufern abgeleitet (DTSDownloadManager,
     /// DownloadCompleteEventArgs, DtsFibdkManager, 001 frm_Mandant), nur die dort verwendeten Member;
     /// die Form folgt der Tacho-Fassung DtsDownloadDokument (083).
     /// </summary>

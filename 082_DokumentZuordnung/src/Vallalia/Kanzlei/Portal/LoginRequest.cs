@@ -1,4 +1,4 @@
-// Written for this build from its caller (063's PortalUpload): the portal sign-in of an office client, run through the
+// Written from its caller (063's PortalUpload): the portal sign-in of an office client, run through the
 // scan client's sign-in (072's AuthManager, anmeldung.php at its PortalServer setting) and waited for.
 using System;
 using System.Threading;

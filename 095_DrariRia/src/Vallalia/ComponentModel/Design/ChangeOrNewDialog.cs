@@ -6,7 +6,7 @@ namespace Vallalia.ComponentModel.Design
 	/// <summary>
 	/// Fragt bei der Änderung gespeicherter, zum Stichtag zugeordneter Daten, ob die Änderung als neuer Eintrag ab einem
 	/// Datum gelten soll (<see cref="DialogResult.Yes"/>; das Datum wird in den übergebenen Zeitraum geschrieben) oder den
-	/// bestehenden Eintrag ändert (<see cref="DialogResult.No"/>); Abbrechen verwirft die Änderung. Für diesen Build aus dem
+	/// bestehenden Eintrag ändert (<see cref="DialogResult.No"/>); Abbrechen verwirft die Änderung. Aus dem
 	/// Aufrufer (<see cref="BaseObjectUIService.AskChangeOrNew"/>) geschrieben, in einfachster Form.
 	/// </summary>
 	internal class ChangeOrNewDialog : Form

@@ -4,7 +4,7 @@ using Vallalia;
 namespace Vallalia.Rechnungswesen.Maske.Dokumente.ViewModels.Filter
 {
   /// <summary>
-  /// One document-type entry of the transfer filter (not in the first commit; written for this build from the
+  /// One document-type entry of the transfer filter (not in the first commit; written from the
   /// derived entries KAM, SkyMaster and Workflow). It holds the type, its display text and whether it is selected.
   /// </summary>
   internal class TransferSelectableTyp : INotifyPropertyChanged
