@@ -1,5 +1,6 @@
 // Stand-in for the tax office portal server (the discovery script checkPortalUri.php and the client scripts anmeldung.php,
-// check_login.php, upload_dts.php, logo.php, getTerminalList.php, killSession.php, ... under ".../asp.client/<version>"), which can't be had: a small HTTP server on 127.0.0.1 that answers from its own
+// check_login.php, upload_dts.php, logo.php, getTerminalList.php, killSession.php, passwordchange.php, ... under
+// ".../asp.client/<version>"), which can't be had: a small HTTP server on 127.0.0.1 that answers from its own
 // store of accounts, sessions and uploaded files. The scan client is pointed at it through its PortalServer setting.
 using System;
 using System.Collections.Generic;
@@ -30,6 +31,10 @@ namespace Vallalia.Stubs.Portal
         public bool Belegmaster { get; set; }
         /// <summary>The document transfer right, carried in the sign-in answer as "dts".</summary>
         public bool Dts { get; set; }
+        /// <summary>The batch scan's largest document in pages (0: no limit), carried in the sign-in answer as "max_stack_size".</summary>
+        public long MaxStackSize { get; set; }
+        /// <summary>Whether the batch scan may scan in colour, carried in the sign-in answer as "color_scan_allowed".</summary>
+        public bool ColorScanAllowed { get; set; }
     }
 
     /// <summary>A file the client uploaded, as the portal stored it.</summary>
@@ -52,14 +57,19 @@ namespace Vallalia.Stubs.Portal
         private readonly Thread _thread;
 
         /// <param name="storeDirectory">where uploaded files are kept</param>
-        public PortalServer(string storeDirectory)
+        /// <param name="port">the port to listen on; 0: a free one</param>
+        public PortalServer(string storeDirectory, int port = 0)
         {
             _storeDirectory = storeDirectory;
             Directory.CreateDirectory(storeDirectory);
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            Port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            Port = port;
+            if (Port == 0)
+            {
+                var probe = new TcpListener(IPAddress.Loopback, 0);
+                probe.Start();
+                Port = ((IPEndPoint)probe.LocalEndpoint).Port;
+                probe.Stop();
+            }
             _listener.Prefixes.Add("http://127.0.0.1:" + Port + "/");
             _listener.Start();
             _thread = new Thread(Serve) { IsBackground = true, Name = "PortalServer" };
@@ -95,8 +105,8 @@ namespace Vallalia.Stubs.Portal
                 catch (Exception) { return; }
                 try
                 {
-                    var answer = Answer(context.Request);
-                    var bytes = Encoding.UTF8.GetBytes(answer);
+                    var bytes = Download(Path.GetFileName(context.Request.Url.AbsolutePath), HttpUtility.ParseQueryString(context.Request.Url.Query))
+                                ?? Encoding.UTF8.GetBytes(Answer(context.Request));
                     context.Response.ContentType = "text/plain; charset=utf-8";
                     context.Response.ContentLength64 = bytes.Length;
                     context.Response.OutputStream.Write(bytes, 0, bytes.Length);
@@ -118,7 +128,7 @@ namespace Vallalia.Stubs.Portal
         {
             var script = Path.GetFileName(request.Url.AbsolutePath);
             var query = HttpUtility.ParseQueryString(request.Url.Query);
-            var stacks = AnswerStacks(script, query);
+            var stacks = AnswerStacks(script, query) ?? AnswerDocuments(script, query);
             if (stacks != null)
                 return stacks;
             switch (script)
@@ -140,6 +150,8 @@ namespace Vallalia.Stubs.Portal
                     return string.Empty;
                 case "checkPortalUri.php":
                     return Discover(ReadForm(request)["portal"]);
+                case "passwordchange.php":
+                    return ChangePassword(ReadForm(request));
                 default:
                     throw new InvalidOperationException("unknown script " + script);
             }
@@ -192,6 +204,31 @@ namespace Vallalia.Stubs.Portal
             Add(user, "language", account.Multilingual ? "1" : "0");
             Add(user, "bm", account.Belegmaster ? "1" : "0");
             ((XmlElement)Add(user, "dts")).SetAttribute("allow", account.Dts ? "1" : "0");
+            Add(user, "color_scan_allowed", account.ColorScanAllowed ? "1" : "0");
+            Add(user, "max_stack_size", account.MaxStackSize.ToString());
+            return doc.OuterXml;
+        }
+
+        /// <summary>Sets the account's new password (pTwo) when the old one (pOne) is right, for the session's own account.</summary>
+        private string ChangePassword(NameValueCollection form)
+        {
+            var account = Session(form["sessId"]);
+            var doc = new XmlDocument();
+            var root = (XmlElement)doc.AppendChild(doc.CreateElement("pw_change"));
+            string result = "ERROR", message;
+            if (account == null || !string.Equals(account.User, form["userid"], StringComparison.OrdinalIgnoreCase)
+                || !string.Equals(account.Portal, form["portal"], StringComparison.OrdinalIgnoreCase))
+                message = "Die Sitzung ist nicht angemeldet.";
+            else if (account.Password != form["pOne"])
+                message = "Das alte Passwort ist falsch.";
+            else
+            {
+                account.Password = form["pTwo"];
+                result = "OK";
+                message = "Das Passwort wurde geändert.";
+            }
+            root.SetAttribute("result", result);
+            Add(root, "message", message);
             return doc.OuterXml;
         }
 

@@ -1,7 +1,6 @@
 // Part of the portal stand-in (PortalServer.cs): the document stacks the portal keeps for a firm portal's clients
 // with the processing states each went through, answered to the stack-status script getBMStatus.php and removed
-// through deleteStapel.php, the session keep-alive alive.php, and the client's download list getDTSDownloadList.php and
-// count getDownloadCount.php (no documents are kept here for download, the dashboard's figures included: none).
+// through deleteStapel.php, and the session keep-alive alive.php.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -28,20 +27,16 @@ namespace Vallalia.Stubs.Portal
             return stack;
         }
 
-        /// <summary>The answer to the stack, keep-alive and download scripts; null for another script.</summary>
+        /// <summary>The answer to the stack and keep-alive scripts; null for another script.</summary>
         private string AnswerStacks(string script, NameValueCollection query)
         {
-            if (Array.IndexOf(new[] { "getBMStatus.php", "deleteStapel.php", "alive.php", "getDTSDownloadList.php", "getDownloadCount.php" }, script) < 0)
+            if (Array.IndexOf(new[] { "getBMStatus.php", "deleteStapel.php", "alive.php" }, script) < 0)
                 return null;
             var account = Session(query["sessID"]);
             if (account == null)
                 return "FEHLER: session";
             if (script == "alive.php")
                 return string.Empty;
-            if (script == "getDTSDownloadList.php")
-                return "<Response><Downloads /></Response>";
-            if (script == "getDownloadCount.php")
-                return "0";
             lock (_stacks)
             {
                 var own = _stacks.FindAll(s => string.Equals(s.Portal, account.Portal, StringComparison.OrdinalIgnoreCase) && s.Mandant == account.Mandant);

@@ -1,10 +1,13 @@
 // Starts the stand-ins of the outside servers for a run by hand: the scan portal (stubs/Portal), the online services
-// (stubs/OnlineServer) and the FinTS bank (stubs/BankServer), each on 127.0.0.1 on a free port, with their accounts
-// and data from files made for the run. It prints their addresses and what each program is pointed at them with, and
-// runs until it is ended.
-//   Vallalia.StandIns.exe [portal=<accounts file>] [uploads=<folder>] [online=<accounts file> pg=<connection string>] [bank=<bank file>]
-// Portal accounts file, a line each, tab-separated (rights: the words bm and dts):
-//   <portal>  <user>  <password>  <mandant>  <role>  <full name>  [<rights>]
+// (stubs/OnlineServer) and the FinTS bank (stubs/BankServer), each on 127.0.0.1 on the port named in ports= (portal,
+// online, bank; left out or 0: a free port), with their accounts and data from files made for the run. It prints their
+// addresses and what each program is pointed at them with, and runs until it is ended.
+//   Vallalia.StandIns.exe [portal=<accounts file>] [uploads=<folder>] [online=<accounts file> pg=<connection string>] [bank=<bank file>] [ports=<portal>,<online>,<bank>]
+// Portal accounts file, a line each, tab-separated (rights: the words bm, dts and color; the batch scan's largest
+// document in pages, 0 or left out: no limit; a folder relative to the file's own folder):
+//   <portal>  <user>  <password>  <mandant>  <role>  <full name>  [<rights>  [<max stack size>]]
+//   stack  <portal>  <mandant>  <number>  [<state>  <yyyy-MM-dd HH:mm>] ...   (a document stack and the states it reached)
+//   documents  <portal>  <mandant>  <folder>   (the client's downloads: a subfolder per portal category number, 15 the dashboard)
 // Online accounts file, a line each, tab-separated (the clients sign in as "<berater>\<user>"):
 //   account  <berater>  <user>  <password>
 //   mandant  <id>  <number>  <name>
@@ -12,6 +15,7 @@
 // Bank file: the XML that BankServer.BankData.Load reads. Lines starting with # are comments.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -28,20 +32,34 @@ namespace Vallalia.Stubs.StandIns
                               .ToDictionary(a => a[0].ToLowerInvariant(), a => a[1]);
             if (options.Count == 0 || options.Count != args.Length || (options.ContainsKey("online") && !options.ContainsKey("pg")))
             {
-                Console.Error.WriteLine("Vallalia.StandIns.exe [portal=<accounts file>] [uploads=<folder>] [online=<accounts file> pg=<connection string>] [bank=<bank file>]");
+                Console.Error.WriteLine("Vallalia.StandIns.exe [portal=<accounts file>] [uploads=<folder>] [online=<accounts file> pg=<connection string>] [bank=<bank file>] [ports=<portal>,<online>,<bank>]");
                 return 2;
             }
+            var ports = (options.TryGetValue("ports", out var portList) ? portList : string.Empty).Split(',');
+            int Port(int i) => i < ports.Length && ports[i].Length > 0 ? int.Parse(ports[i]) : 0;
 
             PortalServer portal = null;
             if (options.TryGetValue("portal", out var portalFile))
             {
-                portal = new PortalServer(options.TryGetValue("uploads", out var uploads) ? uploads : Path.Combine(Path.GetTempPath(), "vallalia-portal-uploads"));
+                portal = new PortalServer(options.TryGetValue("uploads", out var uploads) ? uploads : Path.Combine(Path.GetTempPath(), "vallalia-portal-uploads"), Port(0));
                 foreach (var f in Lines(portalFile))
-                    portal.AddAccount(new PortalAccount
+                {
+                    if (f[0] == "stack")
                     {
-                        Portal = f[0], User = f[1], Password = f[2], Mandant = f[3], UserPerm = f[4], FullName = f[5],
-                        Belegmaster = f.Length > 6 && f[6].Contains("bm"), Dts = f.Length > 6 && f[6].Contains("dts")
-                    });
+                        var stack = portal.AddStack(new PortalStack { Portal = f[1], Mandant = f[2], Number = uint.Parse(f[3]) });
+                        for (var i = 4; i + 1 < f.Length; i += 2)
+                            stack.States.Add(new KeyValuePair<byte, DateTime>(byte.Parse(f[i]), DateTime.Parse(f[i + 1], CultureInfo.InvariantCulture)));
+                    }
+                    else if (f[0] == "documents")
+                        portal.AddDocuments(f[1], f[2], Path.Combine(Path.GetDirectoryName(Path.GetFullPath(portalFile)), f[3]));
+                    else
+                        portal.AddAccount(new PortalAccount
+                        {
+                            Portal = f[0], User = f[1], Password = f[2], Mandant = f[3], UserPerm = f[4], FullName = f[5],
+                            Belegmaster = f.Length > 6 && f[6].Contains("bm"), Dts = f.Length > 6 && f[6].Contains("dts"),
+                            ColorScanAllowed = f.Length > 6 && f[6].Contains("color"), MaxStackSize = f.Length > 7 ? long.Parse(f[7]) : 0
+                        });
+                }
                 Console.WriteLine("Portal: http://127.0.0.1:" + portal.Port);
                 Console.WriteLine("  001 ASPClient, user setting PortalServer: " + portal.ScriptAddress);
                 Console.WriteLine("  005 Vallalia.Stapelscan, appSetting PortalDiscovery: " + portal.DiscoveryAddress);
@@ -66,7 +84,7 @@ namespace Vallalia.Stubs.StandIns
                     else
                         throw new InvalidDataException(onlineFile + ": " + f[0]);
                 }
-                online.Start();
+                online.Start(Port(1));
                 if (portal != null)
                 {
                     // The portal's sign-in answer names the online server to the scan client, which hands it to the programs it starts.
@@ -82,7 +100,7 @@ namespace Vallalia.Stubs.StandIns
             if (options.TryGetValue("bank", out var bankFile))
             {
                 var bank = new FinTSBankServer(BankData.Load(bankFile));
-                bank.Start(0);
+                bank.Start(Port(2));
                 Console.WriteLine("Bank " + bank.Data.BankCode + ": 127.0.0.1:" + bank.Port + " (FinTS over TCP; over HTTP http://127.0.0.1:" + bank.Port + "/)");
                 foreach (var user in bank.Data.Users)
                     Console.WriteLine("  004 pad, contact file in " + Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "vallalia", "FinTS")

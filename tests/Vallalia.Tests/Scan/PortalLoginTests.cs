@@ -27,7 +27,7 @@ namespace Vallalia.Tests.Scan
         public PortalLoginTests()
         {
             _portal = new PortalServer(Path.Combine(Path.GetTempPath(), "vallalia-portal-" + Guid.NewGuid().ToString("N")));
-            _portal.AddAccount(new PortalAccount { Portal = "kanzlei1", User = "mueller", Password = "geheim", Mandant = "10042", UserPerm = "Kunde", FullName = "Erika Müller" });
+            _portal.AddAccount(new PortalAccount { Portal = "kanzlei1", User = "mueller", Password = "geheim", Mandant = "10042", UserPerm = "Kunde", FullName = "Erika Müller", MaxStackSize = 50, ColorScanAllowed = true });
             PortalSettings.Default.PortalServer = _portal.ScriptAddress;
         }
 
@@ -66,7 +66,40 @@ namespace Vallalia.Tests.Scan
             Assert.Equal("10042", auth.Mandantnummer);
             Assert.Equal("Erika Müller", auth.FullName);
             Assert.False(auth.Sachbearbeiter);
+            // the batch scan's settings of the account
+            Assert.Equal(50, auth.MaxStackSize);
+            Assert.True(auth.ColorScanAllowed);
             Assert.True(AuthManager.IsAuthenticated(auth));
+        }
+
+        [Fact]
+        public void PasswordChangeRefusesAWrongOldPasswordAndTheNewOneSignsIn()
+        {
+            var manager = new AuthManager();
+            Assert.Equal(AuthenticationStatusEnum.FinishLogin, SignIn(manager, "geheim").Last().Key);
+            // as the scan client's start sets it from the PortalServer setting
+            Vallalia.Portal.Connection.ServerInformation.PortalServer = "http://127.0.0.1:" + _portal.Port;
+            System.ComponentModel.AsyncCompletedEventArgs Change(string oldPassword, string newPassword)
+            {
+                var change = new Vallalia.Portal.Connection.PasswordChange();
+                System.ComponentModel.AsyncCompletedEventArgs result = null;
+                using (var done = new ManualResetEventSlim())
+                {
+                    change.TaskCompleted += (s, e) => { result = e; done.Set(); };
+                    var auth = manager.AuthenticationData;
+                    change.ChangeAsync(oldPassword, newPassword, auth.Kanzlei, auth.User, auth.SessionId);
+                    Assert.True(done.Wait(TimeSpan.FromSeconds(30)));
+                }
+                return result;
+            }
+
+            Assert.IsType<Vallalia.Portal.Connection.PortalException>(Change("falsch", "neuesPasswort").Error);
+            var changed = Change("geheim", "neuesPasswort");
+            Assert.Null(changed.Error);
+            Assert.Equal("Das Passwort wurde geändert.", changed.UserState);
+
+            Assert.Equal(AuthenticationStatusEnum.FinishError, SignIn(new AuthManager(), "geheim").Last().Key);
+            Assert.Equal(AuthenticationStatusEnum.FinishLogin, SignIn(new AuthManager(), "neuesPasswort").Last().Key);
         }
 
         [Fact]

@@ -31,6 +31,8 @@ namespace Vallalia.Tests.Scan
             _portal = new PortalServer(Path.Combine(_root, "portal"));
             _portal.AddAccount(new PortalAccount { Portal = "kanzlei1", User = "mueller", Password = "geheim", Mandant = "10042", FullName = "Erika Müller" });
             PortalSettings.Default.PortalServer = _portal.ScriptAddress;
+            // as the scan client's start sets it from the PortalServer setting
+            Vallalia.Portal.Connection.ServerInformation.PortalServer = "http://127.0.0.1:" + _portal.Port;
             var manager = new AuthManager();
             PortalLoginTests.SignIn(manager, "geheim");
             _auth = manager.AuthenticationData;
@@ -42,11 +44,79 @@ namespace Vallalia.Tests.Scan
             Directory.Delete(_root, true);
         }
 
-        [Fact]
-        public void TheClientWindowOpensWithItsDial()
+        /// <summary>A document for the client on the portal, in the folder of its category number.</summary>
+        private string PlaceDocument(int category, string name, Action<string> write)
         {
+            var folder = Path.Combine(_root, "documents", category.ToString());
+            Directory.CreateDirectory(folder);
+            _portal.AddDocuments("kanzlei1", "10042", Path.GetDirectoryName(folder));
+            write(Path.Combine(folder, name));
+            return Path.Combine(folder, name);
+        }
+
+        private static void Pump(Func<bool> done)
+        {
+            for (var i = 0; i < 400 && !done(); i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(25);
+            }
+            Assert.True(done());
+        }
+
+        [Fact]
+        public void TheClientWindowShowsTheDialFromTheClientsDashboardFile()
+        {
+            PlaceDocument(15, "bm_20261201090000.bmexz", file =>
+            {
+                using (var zip = System.IO.Compression.ZipFile.Open(file, System.IO.Compression.ZipArchiveMode.Create))
+                using (var w = new StreamWriter(zip.CreateEntry("Tacho Values").Open()))
+                    w.Write("[Allg]\r\nS=20261130\r\n[Liqui]\r\nS=-12500\r\nL=40000\r\nD=1\r\n");
+            });
             using (var window = new frm_Mandant(_auth))
-                Assert.Single(window.Controls.OfType<TachoControl>());
+            {
+                var dial = window.Controls.OfType<TachoControl>().Single();
+                window.Show();
+                Pump(() => dial.Visible && dial.DisplayAvailable);
+                Assert.Equal(new DateTime(2026, 12, 1, 9, 0, 0), dial.ExportDateTime);
+            }
+        }
+
+        [Fact]
+        public void TheClientsDocumentsAreListedAndDownloadedAndTheCountFalls()
+        {
+            PlaceDocument(5, "bescheid.txt", file => File.WriteAllText(file, "Bescheid 2025"));
+            int Count()
+            {
+                var count = -1;
+                using (var done = new ManualResetEventSlim())
+                {
+                    new Vallalia.Portal.Connection.getDownloadCount(_auth, (status, n, message) => { count = n; done.Set(); }).Start();
+                    Assert.True(done.Wait(TimeSpan.FromSeconds(30)));
+                }
+                return count;
+            }
+            Assert.Equal(1, Count());
+
+            // as the clerk window's download window (DTSDownloadForm) fetches the list and then the ticked documents
+            var list = new Vallalia.Portal.Connection.DownloadDocumentList();
+            using (var done = new ManualResetEventSlim())
+            {
+                new Vallalia.Portal.Connection.DownloadList(_auth, (status, docs, message) => { list = docs; done.Set(); }).Start();
+                Assert.True(done.Wait(TimeSpan.FromSeconds(30)));
+            }
+            var doc = Assert.Single(list);
+            Assert.Equal("bescheid.txt", doc.Filename);
+            Assert.Equal(Vallalia.Portal.Connection.DtsCategoryEnum.Steuerbescheide, doc.Category);
+            Assert.False(doc.Archiv);
+            using (var done = new ManualResetEventSlim())
+            {
+                new Vallalia.Portal.Connection.Download(_auth, list, (status, d, message) => { }, status => done.Set()).Start();
+                Assert.True(done.Wait(TimeSpan.FromSeconds(30)));
+            }
+            Assert.Equal("Bescheid 2025", System.Text.Encoding.UTF8.GetString(doc.Document));
+            // a downloaded document goes to the archive
+            Assert.Equal(0, Count());
         }
 
         [Fact]
