@@ -45,9 +45,12 @@ namespace TXTextControl
             set
             {
                 value = value ?? string.Empty;
-                Owner?.ReplaceRange(Start, text.Length, value);
-                Owner?.Shift(this, value.Length - text.Length);
+                // The later fields are moved and the field takes its new length before the document changes, so that
+                // the control, which drops fields lying past the new text's end, finds every field where it now is.
+                string old = text;
+                Owner?.Shift(this, value.Length - old.Length);
                 text = value;
+                Owner?.ReplaceRange(Start, old.Length, value);
             }
         }
 

@@ -48,8 +48,8 @@ namespace TXTextControl
             if (!fields.Contains(textField)) return false;
             if (!keepText)
             {
-                owner.ReplaceRange(textField.Start, textField.Length, string.Empty);
                 owner.Shift(textField, -textField.Length);
+                owner.ReplaceRange(textField.Start, textField.Length, string.Empty);
             }
             return Remove(textField);
         }
