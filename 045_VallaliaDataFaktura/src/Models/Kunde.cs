@@ -52,19 +52,13 @@ namespace Vallalia.Data.Faktura.Models
 
         public string Kundennummer => Personenkonto?.Kundennummer;
 
-        /// <summary>The account's Fibu name, else the first name line of the person's data.</summary>
-        public string Name
-        {
-            get
-            {
-                Personendaten daten = (PersonDbData as NatuerlichePerson)?.Daten?.Eigenschaft;
-                if (daten == null)
-                    daten = (PersonDbData as JuristischePerson)?.Daten?.Eigenschaft;
-                return Personenkonto?.CurrentDaten?.BezeichnungFibu ?? daten?.Name1;
-            }
-        }
+        /// <summary>The account's Fibu name, else the person's full name (as 033 OrgaRechnung.SetPerson takes it).</summary>
+        public string Name => Personenkonto?.CurrentDaten?.BezeichnungFibu ?? PersonDbData?.GetFullName();
 
-        private Anschrift Rechnungsanschrift => PersonDbData?.AnschriftRechnung?.Eigenschaft;
+        /// <summary>The address in the order 077 MahnwesenBausteinManager.CalculateBriefeCheckAnschrift picks it for
+        /// letters: billing, then company, home, PO box.</summary>
+        private Anschrift Rechnungsanschrift => new[] { AnschriftTypes.Rechnungsanschrift, AnschriftTypes.Unternehmensanschrift, AnschriftTypes.Wohnanschrift, AnschriftTypes.Postfachanschrift }
+            .Select(typ => PersonDbData?.GetAnschrift(typ)).FirstOrDefault(a => a != null);
 
         public string StrassePostfach => Rechnungsanschrift?.StrassePostfach;
 

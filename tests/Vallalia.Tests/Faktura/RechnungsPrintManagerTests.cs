@@ -68,6 +68,22 @@ namespace Vallalia.Tests.Faktura
         }
 
         [Fact]
+        public void CustomerWithAHomeAddressOnlyGetsNameStreetAndTown()
+        {
+            // The sample customer Max Mustermann has a home address and no billing address.
+            var rechnung = Demo.GetRechnung(4712, new DateTime(2026, 3, 2), 13, null, null, false, 0);
+
+            using (var doc = RechnungsPrintManager.CreateInvoicePrintdocument(rechnung, new AllgemeineEinstellungen(), true, false))
+            {
+                var texts = Texts(doc.Body);
+
+                Assert.Contains("Max Mustermann", texts);
+                Assert.Contains("Musterweg 2", texts);
+                Assert.Contains("12345 Musterstadt", texts);
+            }
+        }
+
+        [Fact]
         public void SmallBusinessInvoiceShowsNoTax()
         {
             using (var doc = RechnungsPrintManager.CreateInvoicePrintdocument(SampleWithSecondRate(), new AllgemeineEinstellungen(), false, true))
