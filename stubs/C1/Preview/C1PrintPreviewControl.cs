@@ -45,12 +45,16 @@ namespace C1.Win.C1Preview
     }
 
     /// <summary>Shows the text of each generated page of a C1PrintDocument, pages divided by a rule.</summary>
-    public class C1PreviewPane : Panel
+    public class C1PreviewPane : Panel, System.ComponentModel.ISupportInitialize
     {
         readonly TextBox view = new TextBox { Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both, Dock = DockStyle.Fill, WordWrap = false };
         object document;
 
         public C1PreviewPane() { Controls.Add(view); }
+
+        // The designer code brackets the pane's settings with these; the pane applies each setting as it comes.
+        public void BeginInit() { }
+        public void EndInit() { }
 
         public object Document
         {
