@@ -52,8 +52,8 @@ namespace Vallalia.Data.Faktura.Models
 
         public string Kundennummer => Personenkonto?.Kundennummer;
 
-        /// <summary>The account's Fibu name, else the person's full name (as 033 OrgaRechnung.SetPerson takes it).</summary>
-        public string Name => Personenkonto?.CurrentDaten?.BezeichnungFibu ?? PersonDbData?.GetFullName();
+        /// <summary>The person's full name (as 033 OrgaRechnung.SetPerson takes it for the recipient), else the account's Fibu name.</summary>
+        public string Name => PersonDbData?.GetFullName() ?? Personenkonto?.CurrentDaten?.BezeichnungFibu;
 
         /// <summary>The address in the order 077 MahnwesenBausteinManager.CalculateBriefeCheckAnschrift picks it for
         /// letters: billing, then company, home, PO box.</summary>
