@@ -5,8 +5,9 @@
 // library references the stubs), so the managers are found by name in the loaded client assembly, whose types the server
 // reads the clients' objects with. One connection serves all requests, one at a time.
 // Also here: the licence answer (GetLizenzen: the service's "empty" licence, which grants nothing), the clients the
-// signed-in user may open (LoadAllowedMandanten: all clients) and the user's rights per client (LoadMandantPrivileges:
-// the rights given to the account in the run's data, AddPrivileges).
+// signed-in user may open (LoadAllowedMandanten: all clients), the user's rights per client (LoadMandantPrivileges:
+// the rights given to the account in the run's data, AddPrivileges) and the check of one client right (CheckPermission:
+// a fault unless the account's rights for the client name the MandantPrivilege by its field name).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -39,8 +40,11 @@ namespace Vallalia.Stubs.OnlineServer
                         (berater + "\\" + user).ToLowerInvariant(), mandantId, right);
         }
 
-        /// <summary>Adds a client (mandant) with the given id, number and name through the client assembly's MandantManager.</summary>
-        public void AddMandant(long id, long number, string name)
+        /// <summary>
+        /// Adds a client (mandant) with the given id, number and name through the client assembly's MandantManager, assigned
+        /// (active, under its number) to the given firms (MandantFirmenManager).
+        /// </summary>
+        public void AddMandant(long id, long number, string name, params long[] firmaIds)
         {
             lock (_dataSync)
             {
@@ -53,6 +57,18 @@ namespace Vallalia.Stubs.OnlineServer
                     manager.InsertNew((dynamic)mandant);
                 else
                     manager.UpdateExisting((dynamic)mandant);
+                manager.LoadFirmen((dynamic)mandant);
+                var assigned = ((IEnumerable)Property(mandant, "Firmen")).Cast<object>().Select(f => (long)Property(f, "FirmaId")).ToList();
+                var firmen = (dynamic)Manager("DrariRia.MandantFirmenManager");
+                foreach (var firmaId in firmaIds.Except(assigned))
+                {
+                    var zuordnung = Activator.CreateInstance(LibraryType("DrariRia.MandantFirmen"));
+                    Set(zuordnung, "MandantId", id);
+                    Set(zuordnung, "FirmaId", firmaId);
+                    Set(zuordnung, "MdNrFirma", (int)number);
+                    Set(zuordnung, "Aktiv", true);
+                    firmen.Save((dynamic)zuordnung);
+                }
             }
         }
 
@@ -71,10 +87,22 @@ namespace Vallalia.Stubs.OnlineServer
                 {
                     var privilege = Activator.CreateInstance(LibraryType("Vallalia.Data.Online.WebFibu.FibuPrivilege"));
                     // The account's rights that are FibuPrivilege flags (the cash-book rights are KassePrivilegeEnum names).
-                    foreach (var row in Rows("SELECT name FROM online_privilege WHERE account = @p0 AND mandant_id = @p1",
-                                             account.ToLowerInvariant(), XmlConvert.ToInt64(Arg(call, "mandantId"))))
-                        privilege.GetType().GetProperty((string)row[0])?.SetValue(privilege, true);
+                    foreach (var name in Rights(account, XmlConvert.ToInt64(Arg(call, "mandantId"))))
+                        privilege.GetType().GetProperty(name)?.SetValue(privilege, true);
                     return ContractResult(operation, privilege);
+                }
+                case "CheckPermission":
+                {
+                    // The client sends the MandantPrivilege object; its own id (not its parent's) names the static field.
+                    var sent = call.ChildNodes.OfType<XmlElement>().First(x => x.LocalName == "privilege");
+                    var id = sent.ChildNodes.OfType<XmlElement>().First(x => x.LocalName == "id").InnerText;
+                    var type = LibraryType("Vallalia.Security.MandantPrivilege");
+                    var field = type.GetFields(BindingFlags.Public | BindingFlags.Static)
+                                    .FirstOrDefault(f => f.FieldType == type && Property(f.GetValue(null), "Id").ToString() == id);
+                    var mandantId = XmlConvert.ToInt64(Arg(call, "mandantId"));
+                    if (field == null || !Rights(account, mandantId).Contains(field.Name))
+                        throw new UnauthorizedAccessException("Der Benutzer hat das Recht " + (field?.Name ?? id) + " für den Mandanten " + mandantId + " nicht.");
+                    return EmptyResult(operation);
                 }
             }
             if (!ManagerOperations.Contains(operation))

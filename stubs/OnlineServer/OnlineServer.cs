@@ -1,6 +1,7 @@
 // Stand-in for the online services server (the Kanzlei services WebStamm, WebFibu, WebOpos, WebFaktura and WebDocument
-// that the clients of 047 reach at https://<hmdasphost>:<hmdasphostport>/<service>), which can't be had: a small
-// HTTPS server on 127.0.0.1 speaking SOAP 1.1 as the clients' basic HTTP binding does, with Basic credentials
+// that the clients of 047 reach at https://<hmdasphost>:<hmdasphostport>/<service>, and WebWorkflow, 108's workflow
+// client, OnlineServer.Workflow.cs), which can't be had: a small HTTPS server on 127.0.0.1 speaking SOAP 1.1 as the
+// clients' basic HTTP binding does (text messages, MTOM packages where the client sends them), with Basic credentials
 // "<berater>\<user>". What the project's own managers hold (clients, fiscal years, ledger accounts, ...) it reads and
 // writes through them (OnlineServer.Stamm.cs). The rest it keeps in the PostgreSQL database its connection string
 // names, in plain tables it creates when missing: accounts, their rights per client, bool settings, the cash book
@@ -48,8 +49,9 @@ namespace Vallalia.Stubs.OnlineServer
             _certificate = certificate ?? throw new ArgumentNullException(nameof(certificate));
             _connectionString = connectionString ?? throw new ArgumentNullException(nameof(connectionString));
             Execute("CREATE SEQUENCE IF NOT EXISTS online_id;"
-                    + "CREATE TABLE IF NOT EXISTS online_account (name text PRIMARY KEY, password text NOT NULL);"
+                    + "CREATE TABLE IF NOT EXISTS online_account (name text PRIMARY KEY, password text NOT NULL, id bigint NOT NULL DEFAULT nextval('online_id'));"
                     + "CREATE TABLE IF NOT EXISTS online_setting (key text PRIMARY KEY, value boolean NOT NULL);"
+                    + "CREATE TABLE IF NOT EXISTS online_ini (key text PRIMARY KEY, value text NOT NULL);"
                     + "CREATE TABLE IF NOT EXISTS online_privilege (account text, mandant_id bigint, name text, PRIMARY KEY (account, mandant_id, name));"
                     + "CREATE TABLE IF NOT EXISTS online_kasse (id bigint PRIMARY KEY, art text NOT NULL, mandant_id bigint NOT NULL, konto_id bigint NOT NULL, data bytea NOT NULL);"
                     + "CREATE TABLE IF NOT EXISTS kamkontoauszug (id bigint PRIMARY KEY, kamsachkontoid bigint NOT NULL, geloescht boolean NOT NULL DEFAULT FALSE, data bytea NOT NULL);"
@@ -95,11 +97,11 @@ namespace Vallalia.Stubs.OnlineServer
         /// <summary>The port it listens on after <see cref="Start"/>.</summary>
         public int Port { get; private set; }
 
-        /// <summary>Adds an account; the clients sign in as "berater\user".</summary>
-        public void AddAccount(int berater, string user, string password)
+        /// <summary>Adds an account; the clients sign in as "berater\user". Returns its id (the workflow service's user id).</summary>
+        public long AddAccount(int berater, string user, string password)
         {
-            Execute("INSERT INTO online_account (name, password) VALUES (@p0, @p1) ON CONFLICT (name) DO UPDATE SET password = EXCLUDED.password",
-                    (berater + "\\" + user).ToLowerInvariant(), password);
+            return (long)Scalar("INSERT INTO online_account (name, password) VALUES (@p0, @p1) ON CONFLICT (name) DO UPDATE SET password = EXCLUDED.password RETURNING id",
+                                (berater + "\\" + user).ToLowerInvariant(), password);
         }
 
         /// <summary>The session ids registered and not yet destroyed.</summary>
@@ -181,16 +183,19 @@ namespace Vallalia.Stubs.OnlineServer
 
             headers.TryGetValue("SOAPAction", out var action);
             action = (action ?? "").Trim('"');
+            headers.TryGetValue("Content-Type", out var contentType);
+            var mtom = IsMtom(contentType);
             string reply;
             var status = "200 OK";
             try
             {
                 var doc = new XmlDocument();
-                doc.LoadXml(Encoding.UTF8.GetString(body));
+                doc.LoadXml(mtom ? MtomRoot(body, contentType) : Encoding.UTF8.GetString(body));
                 var ns = new XmlNamespaceManager(doc.NameTable);
                 ns.AddNamespace("s", SoapNs);
                 var call = (XmlElement)doc.SelectSingleNode("/s:Envelope/s:Body/*", ns);
-                reply = Dispatch(account, action.Substring(action.LastIndexOf('/') + 1), call);
+                var path = action.Split('/');
+                reply = Dispatch(account, path.Length > 1 ? path[path.Length - 2] : "", path[path.Length - 1], call);
                 if (reply == null) status = "202 Accepted";
             }
             catch (Exception exc)
@@ -205,7 +210,9 @@ namespace Vallalia.Stubs.OnlineServer
                 return true;
             }
             var envelope = Encoding.UTF8.GetBytes("<s:Envelope xmlns:s=\"" + SoapNs + "\"><s:Body>" + reply + "</s:Body></s:Envelope>");
-            Write(stream, "HTTP/1.1 " + status + "\r\nContent-Type: text/xml; charset=utf-8\r\nContent-Length: " + envelope.Length + "\r\n\r\n", envelope);
+            var type = "text/xml; charset=utf-8";
+            if (mtom) envelope = MtomPackage(envelope, out type);
+            Write(stream, "HTTP/1.1 " + status + "\r\nContent-Type: " + type + "\r\nContent-Length: " + envelope.Length + "\r\n\r\n", envelope);
             return true;
         }
 
@@ -221,9 +228,11 @@ namespace Vallalia.Stubs.OnlineServer
             return password != null && password == pair.Substring(colon + 1) ? name : null;
         }
 
-        /// <summary>Runs an operation; returns the response element, or null for a one-way operation.</summary>
-        private string Dispatch(string account, string operation, XmlElement call)
+        /// <summary>Runs an operation of the service contract; returns the response element, or null for a one-way operation.</summary>
+        private string Dispatch(string account, string contract, string operation, XmlElement call)
         {
+            if (contract == WorkflowContract && operation != "Logout")
+                return DispatchWorkflow(account, operation, call);
             var data = DispatchStamm(account, operation, call) ?? DispatchKasse(account, operation, call) ?? DispatchBuchungen(account, operation, call)
                        ?? DispatchAuswertungen(operation, call) ?? DispatchKam(account, operation, call);
             if (data != null) return data;

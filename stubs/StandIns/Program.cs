@@ -7,8 +7,9 @@
 //   <portal>  <user>  <password>  <mandant>  <role>  <full name>  [<rights>]
 // Online accounts file, a line each, tab-separated (the clients sign in as "<berater>\<user>"):
 //   account  <berater>  <user>  <password>
-//   mandant  <id>  <number>  <name>
-//   privilege  <berater>  <user>  <mandant id>  <right> ...  (FibuPrivilege and KassePrivilegeEnum names)
+//   firma  <id>  <number>  <name>
+//   mandant  <id>  <number>  <name>  [<firma id> ...]
+//   privilege  <berater>  <user>  <mandant id>  <right> ...  (FibuPrivilege, KassePrivilegeEnum, MandantPrivilege and WorkflowPrivilege names)
 // Bank file: the XML that BankServer.BankData.Load reads. Lines starting with # are comments.
 using System;
 using System.Collections.Generic;
@@ -59,8 +60,10 @@ namespace Vallalia.Stubs.StandIns
                         online.AddAccount(int.Parse(f[1]), f[2], f[3]);
                         accounts.Add(f);
                     }
+                    else if (f[0] == "firma")
+                        online.AddFirma(long.Parse(f[1]), short.Parse(f[2]), f[3]);
                     else if (f[0] == "mandant")
-                        online.AddMandant(long.Parse(f[1]), long.Parse(f[2]), f[3]);
+                        online.AddMandant(long.Parse(f[1]), long.Parse(f[2]), f[3], f.Skip(4).Select(long.Parse).ToArray());
                     else if (f[0] == "privilege")
                         online.AddPrivileges(int.Parse(f[1]), f[2], long.Parse(f[3]), f.Skip(4).ToArray());
                     else
