@@ -223,7 +223,7 @@ namespace Vallalia.Kanzlei.Scan.ScanAndSave.DTS
 			buttonPanel.Controls.Add(sortBn);
 			buttonPanel.Controls.Add(closeBn);
 			buttonPanel.Dock = DockStyle.Bottom;
-			buttonPanel.Height = 42;
+			buttonPanel.Size = new Size(560, 42);
 
 			ClientSize = new Size(560, 380);
 			Controls.Add(documentsLv);

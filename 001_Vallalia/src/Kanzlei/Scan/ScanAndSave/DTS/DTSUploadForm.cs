@@ -166,7 +166,7 @@ namespace Vallalia.Kanzlei.Scan.ScanAndSave.DTS
 			buttonPanel.Controls.Add(sendBn);
 			buttonPanel.Controls.Add(cancelBn);
 			buttonPanel.Dock = DockStyle.Bottom;
-			buttonPanel.Height = 42;
+			buttonPanel.Size = new Size(610, 42);
 
 			ClientSize = new Size(610, 340);
 			Controls.Add(documentsLv);
