@@ -1071,6 +1071,7 @@ namespace C1.Win.C1FlexGrid
                         Select(row, col, h.Row, Math.Max(h.Column, Cols.Fixed));
                     else
                         Select(h.Row, Math.Max(h.Column, Cols.Fixed));
+                    ToggleCheck(h.Row, h.Column);
                 }
                 else if (h.Row >= 0 && h.Row < Rows.Fixed && h.Column >= Cols.Fixed && AllowSorting != AllowSortingEnum.None && Cols[h.Column].AllowSorting)
                 {
@@ -1086,6 +1087,20 @@ namespace C1.Win.C1FlexGrid
             }
             Focus();
             base.OnMouseDown(e);
+        }
+
+        /// <summary>A click on an editable check box cell ticks or clears it, as an edit of the cell.</summary>
+        void ToggleCheck(int r, int c)
+        {
+            if (c < Cols.Fixed || !AllowEditing || !Rows[r].AllowEditing || !Cols[c].AllowEditing) return;
+            var chk = GetCellCheck(r, c);
+            if (chk != CheckEnum.Checked && chk != CheckEnum.Unchecked) return;
+            var e = new RowColEventArgs(r, c);
+            OnBeforeEdit(e);
+            if (e.Cancel) return;
+            SetCellCheck(r, c, chk == CheckEnum.Checked ? CheckEnum.Unchecked : CheckEnum.Checked);
+            CellChecked?.Invoke(this, e);
+            OnAfterEdit(e);
         }
 
         /// <summary>The wheel scrolls by three rows, not past the last row.</summary>
