@@ -6,6 +6,7 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using Vallalia.Dts;
+using Vallalia.Kanzlei.Scan.ScanAndSave.DTS;
 using ImportItems = Vallalia.Kanzlei.DTS.ImportItems;
 using Vallalia.Portal.Connection;
 using Xunit;
@@ -15,7 +16,7 @@ namespace Vallalia.Tests.Dts
     /// <summary>
     /// The document transfer window as Program.Run opens it: the working folder's documents in the
     /// part's item lists, and a folder imported through ImportItems lands in the upload tree, where
-    /// it is selected with its preview and properties.
+    /// it is selected with its preview and properties. The scan client's own sort and upload windows show their buttons.
     /// </summary>
     public class DtsWindowTests
     {
@@ -61,6 +62,36 @@ namespace Vallalia.Tests.Dts
                     Assert.Equal(target, views[0].Selected.Single().Filename);
                     Assert.Contains("png (image/png)", properties.Text);
                     Assert.Contains("Mandant: 10001", properties.Text);
+                }
+            }
+            finally
+            {
+                Directory.Delete(work, true);
+            }
+        }
+
+        [Fact]
+        public void TheScanClientsSortAndUploadWindowsShowTheirButtons()
+        {
+            var work = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "dtsform-" + Guid.NewGuid().ToString("N"))).FullName;
+            try
+            {
+                var properties = new DTSProperties(work, false);
+                using (var sort = new DTSForm(properties, DTSForm.DTSFormEnum.Upload))
+                using (var upload = new DTSUploadForm(properties, new Vallalia.Kanzlei.Scan.Portal.Connection.AuthInfo()))
+                {
+                    foreach (var window in new Form[] { sort, upload })
+                    {
+                        window.Show();
+                        Application.DoEvents();
+                        foreach (var button in All<Button>(window))
+                        {
+                            var bounds = button.Bounds;
+                            for (var parent = button.Parent; parent != window; parent = parent.Parent)
+                                bounds.Offset(parent.Location);
+                            Assert.True(window.ClientRectangle.Contains(bounds), button.Text + " at " + bounds);
+                        }
+                    }
                 }
             }
             finally

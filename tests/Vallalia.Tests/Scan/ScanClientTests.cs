@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -9,6 +10,7 @@ using System.Windows.Forms;
 using Vallalia.Beratung.Tacho;
 using Vallalia.Kanzlei.Scan;
 using Vallalia.Kanzlei.Scan.Portal.Connection;
+using Vallalia.Kanzlei.Scan.ScanAndSave.DTS;
 using Vallalia.Stubs.Portal;
 using Vallalia.Tests.Deployment;
 using Xunit;
@@ -18,7 +20,7 @@ namespace Vallalia.Tests.Scan
 {
     /// <summary>
     /// The scan client behind its sign-in (AuthManager against the portal stand-in), as 001's start opens its windows:
-    /// the client window with its dial, the batch scan started from it, the stack tracking, and a clerk's scan.
+    /// the client window with its dial, the batch scan started from it, the stack tracking, and a clerk's scan and import.
     /// </summary>
     public class ScanClientTests : IDisposable
     {
@@ -102,6 +104,36 @@ namespace Vallalia.Tests.Scan
         }
 
         [Fact]
+        public void TheImportCopiesTheTickedDocumentsIntoTheUploadFolder()
+        {
+            var work = Directory.CreateDirectory(Path.Combine(_root, "work")).FullName;
+            var source = Directory.CreateDirectory(Path.Combine(_root, "import")).FullName;
+            File.WriteAllText(Path.Combine(source, "rechnung.pdf"), "%PDF-1.4");
+            using (var bmp = new Bitmap(40, 30))
+                bmp.Save(Path.Combine(source, "quittung.png"), ImageFormat.Png);
+            var properties = new DTSProperties(work, _auth.DtsOfficeDocsAktiv);
+
+            // As the clerk window's "Kopieren" opens it, with the last import folder.
+            using (var dialog = new DocumentImportDialog(properties, source))
+            {
+                var imported = new List<string>();
+                dialog.ImportedDocumentsEvent += (s, e) => imported.AddRange(e.ImportedDocuments);
+                dialog.Show();
+                var grid = (global::C1.Win.C1FlexGrid.C1FlexGrid)dialog.Controls.Find("docImportGrid", true).Single();
+                Pump(() => grid.Rows.Count == 3);
+                grid[1, "Selected"] = true;
+                grid[2, "Selected"] = true;
+                ((Button)dialog.Controls.Find("importBn", true).Single()).PerformClick();
+                Pump(() => dialog.IsDisposed);
+
+                Assert.Equal(2, imported.Count);
+                Assert.True(File.Exists(Path.Combine(properties.UploadDir, "rechnung.pdf")));
+                Assert.True(File.Exists(Path.Combine(properties.UploadDir, "quittung.png")));
+                Assert.True(File.Exists(Path.Combine(source, "quittung.png")));
+            }
+        }
+
+        [Fact]
         public void AClerksScanTakesThePageFromTheScanner()
         {
             Environment.SetEnvironmentVariable("VALLALIA_RDS_CHANNELS", "local");
@@ -122,6 +154,16 @@ namespace Vallalia.Tests.Scan
             {
                 Environment.SetEnvironmentVariable("VALLALIA_RDS_CHANNELS", null);
             }
+        }
+
+        private static void Pump(Func<bool> done)
+        {
+            for (var i = 0; i < 200 && !done(); i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(25);
+            }
+            Assert.True(done());
         }
     }
 }
