@@ -1171,10 +1171,15 @@ namespace C1.Win.C1FlexGrid
                     var style = GetCellStyleDisplay(r, c);
                     if (r >= Rows.Fixed && c >= Cols.Fixed && HighLight != HighLightEnum.Never && sel.Contains(r, c) && (HighLight == HighLightEnum.Always || Focused))
                         style = Styles.Highlight;
-                    string text = GetDataDisplay(r, c, out var img, out _);
-                    var args = new OwnerDrawCellEventArgs(this, g, r, c, style, rc, text, img);
+                    string text = GetDataDisplay(r, c, out var img, out var chk);
+                    // a true/false cell shows as a check box
+                    bool box = r >= Rows.Fixed && chk != CheckEnum.None && GetData(r, c) is bool;
+                    var args = new OwnerDrawCellEventArgs(this, g, r, c, style, rc, box ? "" : text, img);
                     if (drawMode == DrawModeEnum.OwnerDraw) OnOwnerDrawCell(args);
                     if (!args.Handled) args.DrawCell(DrawCellFlags.All);
+                    if (box && !args.Handled)
+                        ControlPaint.DrawCheckBox(g, new Rectangle(rc.X + (rc.Width - 13) / 2, rc.Y + (rc.Height - 13) / 2, 13, 13),
+                            chk == CheckEnum.Checked || chk == CheckEnum.TSChecked ? ButtonState.Checked | ButtonState.Flat : ButtonState.Flat);
                 }
             }
         }
