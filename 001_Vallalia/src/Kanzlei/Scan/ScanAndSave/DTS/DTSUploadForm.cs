@@ -152,15 +152,15 @@ namespace Vallalia.Kanzlei.Scan.ScanAndSave.DTS
 			documentsLv.Columns.Add("Status", 180);
 
 			sendBn.Anchor = AnchorStyles.Top | AnchorStyles.Right;
-			sendBn.Location = new Point(436, 9);
-			sendBn.Size = new Size(80, 23);
+			sendBn.Location = new Point(416, 9);
+			sendBn.Size = new Size(90, 23);
 			sendBn.Text = "Senden";
 			sendBn.Click += sendBn_Click;
 
 			cancelBn.Anchor = AnchorStyles.Top | AnchorStyles.Right;
 			cancelBn.DialogResult = DialogResult.Cancel;
-			cancelBn.Location = new Point(522, 9);
-			cancelBn.Size = new Size(80, 23);
+			cancelBn.Location = new Point(512, 9);
+			cancelBn.Size = new Size(90, 23);
 			cancelBn.Text = "Abbrechen";
 
 			buttonPanel.Controls.Add(sendBn);
