@@ -1071,6 +1071,7 @@ namespace C1.Win.C1FlexGrid
                         Select(row, col, h.Row, Math.Max(h.Column, Cols.Fixed));
                     else
                         Select(h.Row, Math.Max(h.Column, Cols.Fixed));
+                    ToggleCheck(h.Row, h.Column);
                 }
                 else if (h.Row >= 0 && h.Row < Rows.Fixed && h.Column >= Cols.Fixed && AllowSorting != AllowSortingEnum.None && Cols[h.Column].AllowSorting)
                 {
@@ -1086,6 +1087,20 @@ namespace C1.Win.C1FlexGrid
             }
             Focus();
             base.OnMouseDown(e);
+        }
+
+        /// <summary>A click on an editable check box cell ticks or clears it, as an edit of the cell.</summary>
+        void ToggleCheck(int r, int c)
+        {
+            if (c < Cols.Fixed || !AllowEditing || !Rows[r].AllowEditing || !Cols[c].AllowEditing) return;
+            var chk = GetCellCheck(r, c);
+            if (chk != CheckEnum.Checked && chk != CheckEnum.Unchecked) return;
+            var e = new RowColEventArgs(r, c);
+            OnBeforeEdit(e);
+            if (e.Cancel) return;
+            SetCellCheck(r, c, chk == CheckEnum.Checked ? CheckEnum.Unchecked : CheckEnum.Checked);
+            CellChecked?.Invoke(this, e);
+            OnAfterEdit(e);
         }
 
         /// <summary>The wheel scrolls by three rows, not past the last row.</summary>
@@ -1156,10 +1171,15 @@ namespace C1.Win.C1FlexGrid
                     var style = GetCellStyleDisplay(r, c);
                     if (r >= Rows.Fixed && c >= Cols.Fixed && HighLight != HighLightEnum.Never && sel.Contains(r, c) && (HighLight == HighLightEnum.Always || Focused))
                         style = Styles.Highlight;
-                    string text = GetDataDisplay(r, c, out var img, out _);
-                    var args = new OwnerDrawCellEventArgs(this, g, r, c, style, rc, text, img);
+                    string text = GetDataDisplay(r, c, out var img, out var chk);
+                    // a true/false cell shows as a check box
+                    bool box = r >= Rows.Fixed && chk != CheckEnum.None && GetData(r, c) is bool;
+                    var args = new OwnerDrawCellEventArgs(this, g, r, c, style, rc, box ? "" : text, img);
                     if (drawMode == DrawModeEnum.OwnerDraw) OnOwnerDrawCell(args);
                     if (!args.Handled) args.DrawCell(DrawCellFlags.All);
+                    if (box && !args.Handled)
+                        ControlPaint.DrawCheckBox(g, new Rectangle(rc.X + (rc.Width - 13) / 2, rc.Y + (rc.Height - 13) / 2, 13, 13),
+                            chk == CheckEnum.Checked || chk == CheckEnum.TSChecked ? ButtonState.Checked | ButtonState.Flat : ButtonState.Flat);
                 }
             }
         }
