@@ -35,10 +35,10 @@ namespace Vallalia.Rechnungswesen
         Wertaufholung,
         Gebaeude_Abschreibung,
         DirekteAbschreibung,
-        TeilabgangErloes,
-        AbgangTeil,
-        Luxusabschreibung,
-        RestwertAfa,
+        [Browsable(false)] TeilabgangErloes = Teilabgang, // the partial disposal as the HB postings (AfaBuchungHbCollection) read it
+        [Browsable(false)] AbgangTeil = Teilabgang, // the partial disposal as the tax postings (AfaBuchungSbCollection) read it
+        [Browsable(false)] Luxusabschreibung = Abschreibung, // the yearly depreciation as DegressivLinear reads the booking it builds on (a year later: 12 months), as Degressiv reads Abgang2
+        RestwertAfa = 28,
         Korrektur,
         Erstzugang,
         Wertzuschreibung,
@@ -60,8 +60,8 @@ namespace Vallalia.Rechnungswesen
         [Browsable(false)] EigenerWertAnkauf = Gebaeude_Abschreibung,
         Beginnafabettrag = 45,
         Sofortabschreibung,
-        AbgangVoll,
-        Restzahlung,
+        [Browsable(false)] AbgangVoll = Abgang, // the full disposal as the tax postings (AfaBuchungSbCollection) read it
+        Restzahlung = 48,
         SonderAfa,
         AHKMinderung,
         SofortAfaSammelpostenNeu,
@@ -83,8 +83,8 @@ namespace Vallalia.Rechnungswesen
         Entnahme,
         [Browsable(false)] AfaJahr = Abschreibung, // the year's depreciation of the period, as the tax depreciation (Abschreibung.19, .24) reads it
         AfaLaufend = 69,
-        VollabgangErloes,
-        Abgangserfassung,
+        [Browsable(false)] VollabgangErloes = Abgang, // the full disposal as the HB postings (AfaBuchungHbCollection) read it
+        Abgangserfassung = 71,
         AbgangVollNachBIMOG,
         Afa,
         AfaJahresbuchung,
@@ -97,8 +97,8 @@ namespace Vallalia.Rechnungswesen
         ErstbuchungAltwg,
         AHKUmbuchung,
         AHKGeringwertig,
-        Vollabgang,
-        AfaLaufendDirekt,
+        [Browsable(false)] Vollabgang = Abgang, // the full disposal as the HB/SB switches (Abschreibung, .25) name it; the bookkeeping (AfaOnlineManager) hands it in and the year-end run (GetMinderungsBuchungenRbwHb) reads it as Abgang
+        AfaLaufendDirekt = 85,
         Zuschuss,
         Abgang_HB_SB,
         AbwAmSb,
@@ -154,8 +154,8 @@ namespace Vallalia.Rechnungswesen
         WertreturZUkjahr,
         Zuschreibungsteuerfrei,
         DegressivInDirektAfA,
-        Vollabgangsbuchung,
-        IABMinderung,
+        [Browsable(false)] Vollabgangsbuchung = Abgang, // the full disposal as AfaWirtschaftsgut.11 looks for it
+        IABMinderung = 142,
         AbschreibungZusatz,
         IABAbzugsbetrag,
         SONDERAFA,
@@ -180,15 +180,15 @@ namespace Vallalia.Rechnungswesen
         UnterjaehrigerAbgang,
         AHK_Erhoehung,
         FehlmengeInventur,
-        AbgangVollstaendig,
-        SonderzugangKeineAfaMehr,
+        [Browsable(false)] AbgangVollstaendig = Abgang, // the full disposal as AfaWirtschaftsgut.7 looks for it
+        SonderzugangKeineAfaMehr = 168,
         UmbuchungAnschaffungswert,
         ZuschussZuschreibung,
         Book,
         BuchGeloescht,
         ZugangAbgangTeilbetr,
-        VollAbgang,
-        FimenuebergabeWgTransfer,
+        [Browsable(false)] VollAbgang = Abgang, // the full disposal as the HB summary (AfaWirtschaftsgut.designer) looks for it
+        FimenuebergabeWgTransfer = 175,
         AnschaffungMangelbehebung,
         Gutschriftanlage,
         EstUebernahme,

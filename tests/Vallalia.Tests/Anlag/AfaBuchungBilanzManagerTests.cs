@@ -11,7 +11,7 @@ namespace Vallalia.Tests.Anlag
 {
     /// <summary>
     /// The year-end depreciation posting of 015's AfaBuchungBilanzManager.GenerateAbschreibung (one year, declining balance
-    /// year after year, a second run, the tax run over two years) and a full disposal through AfaCalculator.BuchenAbschreibung, against the PostgreSQL
+    /// year after year, a second run, the tax run over two years) and a full disposal through AfaCalculator.BuchenAbschreibung and the run, against the PostgreSQL
     /// server that VALLALIA_TEST_PG names (a database of its own; without the variable the test does nothing).
     /// </summary>
     public sealed class AfaBuchungBilanzManagerTests : IDisposable
@@ -91,7 +91,7 @@ namespace Vallalia.Tests.Anlag
         }
 
         [Fact]
-        public void AFullDisposalDepreciatesTheMonthsBeforeItAndMovesTheRestToTheDisposal()
+        public void AFullDisposalDepreciatesTheMonthsBeforeItAndTheYearEndRunPostsTheRest()
         {
             if (adminConnectionString == null)
                 return;
@@ -100,17 +100,17 @@ namespace Vallalia.Tests.Anlag
             using (var con = new VallaliaDbConnection(server.Host, server.Port, server.Username, server.Password ?? string.Empty, database))
             using (var pool = new ManagerPool("W:", con))
             {
-                var (_, _, mandant, neu, _, _, _) = CreateAsset(pool);
+                var (_, _, mandant, neu, _, anlage, _) = CreateAsset(pool);
 
-                // the bookkeeping hands in the disposal (sold for 9,000 net on 30.09.2026) as the asset postings do
+                // the bookkeeping hands in the disposal (sold for 9,000 net on 30.09.2026) as AfaOnlineManager does: Abgang
                 var positionen = pool.GetManager<AfaPositionenManager>().GetPositionen(mandant, GliederungsdatenEnum.Wirtschaftsgut);
                 var wg = positionen.FindWirtschaftsgut(neu.Id);
-                var abgang = new AfaAccessFibuBuchung { AfaWgBuchungsart = AfaWgBuchungsart.Vollabgang, BuchungHbSb = BetrachtungBilanz.Handelsbilanz, Datum = new DateTime(2026, 9, 30), NettoBetrag = 9000m, ErfText = "Verkauf Regal" };
+                var abgang = new AfaAccessFibuBuchung { AfaWgBuchungsart = AfaWgBuchungsart.Abgang, BuchungHbSb = BetrachtungBilanz.Handelsbilanz, Datum = new DateTime(2026, 9, 30), NettoBetrag = 9000m, ErfText = "Verkauf Regal" };
                 AfaCalculator.BuchenAbschreibung(pool, mandant, positionen, wg, abgang);
 
                 // the whole cost leaves; April to August are depreciated (5 x 200, the month of the disposal not included),
                 // the book value of 11,000 left goes out as the rest
-                var b = Assert.Single(pool.GetManager<AfaBuchungManager>().LoadList(new long[0]).Values, x => x.AfaBuchungsart == AfaWgBuchungsart.Vollabgang);
+                var b = Assert.Single(pool.GetManager<AfaBuchungManager>().LoadList(new long[0]).Values, x => x.AfaBuchungsart == AfaWgBuchungsart.Abgang);
                 Assert.Equal(new DateTime(2026, 9, 30), b.Buchungsdatum);
                 Assert.Equal(12000m, b.Abgang);
                 Assert.Equal(1000m, b.AfaLaufend);
@@ -118,6 +118,14 @@ namespace Vallalia.Tests.Anlag
                 Assert.Equal(11000m, b.AbgangRestbuchwert);
                 Assert.Equal(9000m, b.AufwandErtrag);
                 Assert.Equal(wg.Id, abgang.WgId);
+
+                // the year-end run finds the disposal and posts the residual value against the account for book losses on
+                // disposals (sold below the book value)
+                pool.GetManager<AfaBuchungBilanzManager>().GenerateAbschreibung("W:", mandant, 3, new DateTime(2026, 12, 31), null, null);
+                var rbw = Assert.Single(pool.GetManager<BuchungBilanzBaseManager>().LoadList(new long[0]).Values, x => x.GKontoId == KontoId(mandant, "2310"));
+                Assert.Equal(11000m, rbw.Betrag);
+                Assert.Equal(anlage, rbw.KontoId);
+                Assert.Equal(new DateTime(2026, 12, 31), rbw.Belegdatum);
             }
         }
 
@@ -310,16 +318,16 @@ namespace Vallalia.Tests.Anlag
             pool.GetManager<SteuerschluesselManager>().SaveSteuerschluessel(new[] { sts99 });
 
             // the client with fiscal year 2026 and its accounts: asset 0490, depreciation 4830, special AfA 4850,
-            // AHK reduction 4860
+            // AHK reduction 4860, book loss on disposals 2310
             var plan = new Kontenplan { Nummer = 3, Bezeichnung = "SKR 03" };
             pool.GetManager<KontenplanManager>().SaveKontenplan(plan);
-            var wjs = Enumerable.Range(2026, jahre).Select(j => new DrariRia.Wirtschaftsjahr { KontenplanId = plan.Id, Beginndatum = new DateTime(j, 1, 1), Endedatum = new DateTime(j, 12, 31), Status = WirtschaftsjahrStatus.Aktuell }).ToList();
+            var wjs = Enumerable.Range(2026, jahre).Select(j => new DrariRia.Wirtschaftsjahr { Kontenplan = plan, Beginndatum = new DateTime(j, 1, 1), Endedatum = new DateTime(j, 12, 31), Status = WirtschaftsjahrStatus.Aktuell }).ToList();
             var wj = wjs[0];
             var stamm = new DrariRia.Mandant { Nummer = 1001, Bezeichnung = "Müller GmbH", Person = new DrariRia.JuristischePerson() };
             wjs.ForEach(stamm.Wirtschaftsjahre.Add);
             stamm.WirtschaftsjahreLoaded = true;
             pool.GetManager<DrariRia.MandantManager>().SaveMandant(stamm);
-            pool.GetManager<SachkontenManager>().SaveSachkonten(new[] { "0490", "4830", "4850", "4860" }.Select(n => Archivkonto(plan, n)).ToArray());
+            pool.GetManager<SachkontenManager>().SaveSachkonten(new[] { "0490", "4830", "4850", "4860", "2310" }.Select(n => Archivkonto(plan, n)).ToArray());
             pool.GetManager<SachkontenManager>().ImportSachkontenMandant(stamm.Id);
 
             var mandant = new AfaMandant { Id = stamm.Id };
@@ -370,7 +378,7 @@ namespace Vallalia.Tests.Anlag
 
         private static Sachkonto Archivkonto(Kontenplan plan, string nummer)
         {
-            var konto = new Sachkonto { Nummer = nummer, ArchivKz = ArchivKennzeichnen.Vallalia };
+            var konto = new Sachkonto { Nummer = nummer, ArchivKz = ArchivKennzeichnen.Vallalia, Funktion = nummer == "2310" ? Kontenfunktionen.AbgangBuchVerlust : Kontenfunktionen.Undefiniert };
             konto.SetKontonummer(plan, nummer);
             konto.AddDaten(new DateTime(2025, 1, 1)).BezeichnungFibu = nummer;
             return konto;

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Vallalia.Anlag.Lib;
 using Vallalia.Rechnungswesen;
 using Xunit;
@@ -8,7 +9,7 @@ namespace Vallalia.Tests.Anlag
     /// <summary>
     /// Declining-balance depreciation (HGB) through 015's Degressiv and DegressivLinear (as AbschreibungHB calls them): the
     /// straight-line rate times the factor, capped, on the cost in the year of acquisition, pro rata by months; the last
-    /// year keeps the memo value.
+    /// year keeps the memo value; with the switch, straight-line once it is the larger.
     /// </summary>
     public class DegressivAbschreibungTests
     {
@@ -60,22 +61,27 @@ namespace Vallalia.Tests.Anlag
         }
 
         [Fact]
-        public void TheSwitchToStraightLineTakesTheAcquisitionYearProRata()
+        public void TheSwitchToStraightLineComesWhenItIsTheLargerAndEndsAtTheMemoValue()
         {
-            // Bought 5 October 2023 for 50,000, 10 years, declining 20 % with the switch to straight-line: October to December.
+            // Bought 5 October 2023 for 50,000, 10 years, declining 2 x 10 % capped at 20 % with the switch to straight-line,
+            // as the asset card asks for the schedule (AfaCalculator.GetAfaHandelsbilanz with forecast).
             var anschaffung = new DateTime(2023, 10, 5);
             var mandant = new AfaMandant();
-            mandant.AddAfaZeitraum(new AfaZeitraum(1, new DateTime(2023, 1, 1), new DateTime(2023, 12, 31)), false);
-            var zugang = new AfaBuchung { Id = 1, AfaBuchungsart = AfaWgBuchungsart.Anschaffung, Buchungsdatum = anschaffung, AHK = 50000m, AHKUrspruenglich = 50000m, BuchwertAktuell = 50000m, MonateRestnutzung = 120 };
-            var wg = new AfaWirtschaftsgut { AfaArtHGB = new AfaArt(), AfaMonateHGB = 120, BeginnAbschreibung = anschaffung, ErinnerungswertHGB = AfaErinnerungswert.man1Eur, StammMandant = mandant };
-            wg.RefreshAfaBuchungenHb(new[] { zugang });
+            for (int jahr = 2023; jahr <= 2034; jahr++)
+                mandant.AddAfaZeitraum(new AfaZeitraum((uint)(jahr - 2022), new DateTime(jahr, 1, 1), new DateTime(jahr, 12, 31)), false);
             var hgb = new AfaBerechnungHGB { ErstesJahr = AfaErstesJahr.Zeitanteilig, Abschreibungsdauer = 120, Folgejahre = ArtenAfa.WechselDegLin, Satz = 2m, DegAfaMaxProzent = 20m };
-            var art = ArtenAfa.Undefiniert;
-            int monate = 0;
+            var art = new AfaArt { Id = 1 };
+            art.Gueltigkeiten.Add(new StichtagZuordnung<AfaArtGueltigkeit>(new AfaArtGueltigkeit { Id = 1, AfaArtGueltigVon = new DateTime(2000, 1, 1), AfaArtGueltigBis = new DateTime(2099, 12, 31), BerechnungHGB = hgb }));
+            var wg = new AfaWirtschaftsgut { AfaArtHGB = art, AfaMonateHGB = 120, BeginnAbschreibung = anschaffung, Anschaffungsdatum = anschaffung, ErinnerungswertHGB = AfaErinnerungswert.man1Eur, StammMandant = mandant };
+            wg.RefreshAfaBuchungenHb(new[] { new AfaBuchung { Id = 1, AfaBuchungsart = AfaWgBuchungsart.Anschaffung, Buchungsdatum = anschaffung, AHK = 50000m, AHKUrspruenglich = 50000m, BuchwertAktuell = 50000m, MonateRestnutzung = 120 } });
 
-            var afa2023 = new AfaBuchung { AfaBuchungsart = AfaWgBuchungsart.Abschreibung, Buchungsdatum = new DateTime(2023, 12, 31), AHK = 50000m, AHKUrspruenglich = 50000m, BuchwertAktuell = 50000m, MonateRestnutzung = 120 };
-            Assert.Equal(2500m, DegressivLinear.GetAbschreibung(zugang, afa2023, wg, hgb, new DateTime(2023, 1, 1), new DateTime(2023, 12, 31), mandant.ZeitraumCollection.GetZeitraumByDate(anschaffung), ref art, ref monate));
-            Assert.Equal(3, monate);
+            var plan = AfaCalculator.GetAfaHandelsbilanz(mandant, wg, true, false).Where(z => z.IsPrognose).ToList();
+
+            // October to December, then 20 % of each year's book value while it is more than the book value spread over the
+            // months left (2027: 4,864 against 24,320 / 81 x 12 = 3,603), straight-line from 2029, down to 1 in September 2033
+            Assert.Equal(new[] { 2500m, 9500m, 7600m, 6080m, 4864m, 3892m, 3277m, 3277m, 3277m, 3276m, 2456m }, plan.Select(z => z.AfaLfd));
+            Assert.Equal(new DateTime(2033, 9, 30), plan.Last().Buchungsdatum);
+            Assert.Equal(1m, plan.Last().RestbuchwertEndeWj);
         }
     }
 }
