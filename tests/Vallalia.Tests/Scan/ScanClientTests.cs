@@ -225,15 +225,5 @@ namespace Vallalia.Tests.Scan
                 Environment.SetEnvironmentVariable("VALLALIA_RDS_CHANNELS", null);
             }
         }
-
-        private static void Pump(Func<bool> done)
-        {
-            for (var i = 0; i < 200 && !done(); i++)
-            {
-                Application.DoEvents();
-                Thread.Sleep(25);
-            }
-            Assert.True(done());
-        }
     }
 }
