@@ -190,10 +190,11 @@ namespace Vallalia.Tests.Scan
                 dialog.ImportedDocumentsEvent += (s, e) => imported.AddRange(e.ImportedDocuments);
                 dialog.Show();
                 var grid = (global::C1.Win.C1FlexGrid.C1FlexGrid)dialog.Controls.Find("docImportGrid", true).Single();
-                Pump(() => grid.Rows.Count == 3);
+                var import = (Button)dialog.Controls.Find("importBn", true).Single();
+                Pump(() => grid.Rows.Count == 3 && import.Enabled);
                 grid[1, "Selected"] = true;
                 grid[2, "Selected"] = true;
-                ((Button)dialog.Controls.Find("importBn", true).Single()).PerformClick();
+                import.PerformClick();
                 Pump(() => dialog.IsDisposed);
 
                 Assert.Equal(2, imported.Count);
