@@ -168,8 +168,8 @@ namespace Vallalia.Rechnungswesen
         AfaNutzungsdauerVollUmbuchung,
         Fremd,
         Jahresabschreibung,
-        WGMengenaenderung,
-        AlterVSystemFuerUmstellung,
+        [Browsable(false)] WGMengenaenderung = Abgang, // the full disposal as CreateAbschreibungHB (Abschreibung.2) reads its base, where its mirror CreateAbschreibungSB (.19) reads Abgang: the year's AfA after the disposal takes over the disposal's depreciation
+        AlterVSystemFuerUmstellung = 156,
         Registrierung,
         FirmenuebergabeBetriebsuebertragung,
         Aufholung,

@@ -100,7 +100,7 @@ namespace Vallalia.Tests.Anlag
             using (var con = new VallaliaDbConnection(server.Host, server.Port, server.Username, server.Password ?? string.Empty, database))
             using (var pool = new ManagerPool("W:", con))
             {
-                var (_, _, mandant, neu, _, anlage, _) = CreateAsset(pool);
+                var (_, _, mandant, neu, _, anlage, afaKonto) = CreateAsset(pool);
 
                 // the bookkeeping hands in the disposal (sold for 9,000 net on 30.09.2026) as AfaOnlineManager does: Abgang
                 var positionen = pool.GetManager<AfaPositionenManager>().GetPositionen(mandant, GliederungsdatenEnum.Wirtschaftsgut);
@@ -119,9 +119,14 @@ namespace Vallalia.Tests.Anlag
                 Assert.Equal(9000m, b.AufwandErtrag);
                 Assert.Equal(wg.Id, abgang.WgId);
 
-                // the year-end run finds the disposal and posts the residual value against the account for book losses on
-                // disposals (sold below the book value)
-                pool.GetManager<AfaBuchungBilanzManager>().GenerateAbschreibung("W:", mandant, 3, new DateTime(2026, 12, 31), null, null);
+                // the year-end run finds the disposal: the year's AfA takes over the 1,000 depreciated up to it and posts
+                // it against the depreciation account, and the residual value goes against the account for book losses
+                // on disposals (sold below the book value)
+                decimal[] r = pool.GetManager<AfaBuchungBilanzManager>().GenerateAbschreibung("W:", mandant, 3, new DateTime(2026, 12, 31), null, null);
+                Assert.Equal(1000m, r[0]);
+                var afa = Assert.Single(pool.GetManager<BuchungBilanzBaseManager>().LoadList(new long[0]).Values, x => x.GKontoId == afaKonto);
+                Assert.Equal(1000m, afa.Betrag);
+                Assert.Equal(anlage, afa.KontoId);
                 var rbw = Assert.Single(pool.GetManager<BuchungBilanzBaseManager>().LoadList(new long[0]).Values, x => x.GKontoId == KontoId(mandant, "2310"));
                 Assert.Equal(11000m, rbw.Betrag);
                 Assert.Equal(anlage, rbw.KontoId);
