@@ -142,8 +142,8 @@ namespace Vallalia.Rechnungswesen
         private readonly Dictionary<long, Steuerschluessel> cacheSteuerschluessel = new Dictionary<long, Steuerschluessel>();
 
         /// <summary>
-        /// Das Konto mit der Id (zwischengespeichert); <c>null</c> für die Id 0 und unbekannte Ids. Geladen werden
-        /// Sachkonten; für Personenkonten gibt es in diesem Build keinen Manager, sie ergeben <c>null</c>.
+        /// Das Konto mit der Id (zwischengespeichert); <c>null</c> für die Id 0 und unbekannte Ids. Sachkonten lädt der
+        /// <see cref="SachkontenManager"/>, Personenkonten (Debitoren, Kreditoren) der <see cref="PersonenkontenManager"/>.
         /// </summary>
         public Konto CacheLoadKonto(long kontoId)
         {
@@ -152,7 +152,7 @@ namespace Vallalia.Rechnungswesen
             if (!cacheKonten.TryGetValue(kontoId, out Konto konto))
             {
                 Sachkonto sachkonto = GetManager<SachkontenManager>().LoadSachkonto(kontoId);
-                konto = sachkonto != null && sachkonto.Typ == KontenTypen.Sachkonto ? sachkonto : null;
+                konto = sachkonto == null || sachkonto.Typ == KontenTypen.Sachkonto ? sachkonto : (Konto)GetManager<PersonenkontenManager>().LoadPersonenkonto(kontoId);
                 cacheKonten.Add(kontoId, konto);
             }
             return konto;
