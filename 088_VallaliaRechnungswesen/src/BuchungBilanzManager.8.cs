@@ -413,8 +413,10 @@ namespace Vallalia.Rechnungswesen
                     // HINWEIS: unterschiedliche Berechnung wegen unterschiedlicher Kontenwerte
                     switch (buchung.Typ)
                     {
-                        case BuchungBilanzTypen.Bilanz:
                         case BuchungBilanzTypen.Finanzbuchhaltung:
+                            artenBerechnung.Add(KontenwertArt.Fibu);
+                            goto case BuchungBilanzTypen.Bilanz;
+                        case BuchungBilanzTypen.Bilanz:
                         case BuchungBilanzTypen.Handelsbilanz:
                             artenBerechnung.Add(KontenwertArt.Bilanz);
                             artenBerechnung.Add(KontenwertArt.StbS);

@@ -242,6 +242,7 @@ namespace Vallalia.Rechnungswesen
         {
             switch (art)
             {
+                case KontenwertArt.Fibu: return new[] { BuchungBilanzTypen.Finanzbuchhaltung };
                 case KontenwertArt.Bilanz: return handelsbilanzTypen;
                 case KontenwertArt.StbS: return handelsbilanzTypen.Concat(new[] { BuchungBilanzTypen.StbS, BuchungBilanzTypen.Steuerbilanz }).ToArray();
                 case KontenwertArt.StbH: return handelsbilanzTypen.Concat(new[] { BuchungBilanzTypen.StbS, BuchungBilanzTypen.Steuerbilanz, BuchungBilanzTypen.StbH }).ToArray();
