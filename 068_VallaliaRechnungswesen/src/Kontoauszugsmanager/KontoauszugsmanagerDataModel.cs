@@ -283,7 +283,7 @@ namespace Vallalia.Rechnungswesen.Kontoauszugsmanager
         public void ShowKontoblatt(long kontoId, long buchungsId)
         {
             if (Privileges.StartKontoblatt)
-                KontoblattWindowManager.Show(_fibuClientService, Mandant, BuchungBilanzTypen.Bilanz,
+                KontoblattWindowManager.Show(_fibuClientService, Mandant, BuchungBilanzTypen.Finanzbuchhaltung,
                     Wirtschaftsjahr.Id, kontoId, buchungsId);
         }
 
@@ -363,7 +363,7 @@ namespace Vallalia.Rechnungswesen.Kontoauszugsmanager
             // instead.
             return (Stichtag != Wirtschaftsjahr.Endedatum
                 ? _fibuClientService.LoadKontenwerteStichtag(kontenIds, MandantId, Wirtschaftsjahr.Beginndatum,
-                    Stichtag, BuchungBilanzTypen.Bilanz)
+                    Stichtag, BuchungBilanzTypen.Finanzbuchhaltung)
                 : _fibuClientService.LoadKontenwerteKumuliert(kontenIds, MandantId, Wirtschaftsjahr.Id, KontenwertArt.Fibu /* guess: the client's bookkeeping values */)).ToDictionary(i => i.Key, j => j.Value.Saldo);
         }
 
@@ -856,7 +856,7 @@ namespace Vallalia.Rechnungswesen.Kontoauszugsmanager
 
         public void CallKontoblatt(long kontoId, long buchungId)
         {
-            KontoblattWindowManager.Show(_fibuClientService, Mandant, BuchungBilanzTypen.Bilanz,
+            KontoblattWindowManager.Show(_fibuClientService, Mandant, BuchungBilanzTypen.Finanzbuchhaltung,
                 Wirtschaftsjahr.Id, kontoId, buchungId);
         }
 
