@@ -45,7 +45,7 @@ namespace C1.Win.C1Preview
     }
 
     /// <summary>Shows the text of each generated page of a C1PrintDocument, pages divided by a rule.</summary>
-    public class C1PreviewPane : Panel
+    public class C1PreviewPane : Panel, System.ComponentModel.ISupportInitialize
     {
         readonly TextBox view = new TextBox { Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both, Dock = DockStyle.Fill, WordWrap = false };
         object document;
@@ -87,6 +87,11 @@ namespace C1.Win.C1Preview
         {
             if (document is C1PrintDocument doc) doc.Print(PrinterSettings);
         }
+
+        /// <summary>The designer code's initialisation brackets: the layout waits until the pane is set up.</summary>
+        public void BeginInit() => SuspendLayout();
+
+        public void EndInit() => ResumeLayout();
     }
 
     public class C1PrintPreviewControl : Panel
