@@ -39,13 +39,13 @@ namespace Vallalia.Rechnungswesen
 
             var top = new TableLayoutPanel { Dock = DockStyle.Top, Height = 60, ColumnCount = 2, RowCount = 2 };
             top.Controls.Add(new Label { Text = "Wirtschaftsjahr:", AutoSize = true, Anchor = AnchorStyles.Left }, 0, 0);
-            wirtschaftsjahrComboBox = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 250 };
+            wirtschaftsjahrComboBox = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 250, FormattingEnabled = true };
             top.Controls.Add(wirtschaftsjahrComboBox, 1, 0);
             top.Controls.Add(new Label { Text = "Stichtag:", AutoSize = true, Anchor = AnchorStyles.Left }, 0, 1);
             stichtagPicker = new DateTimePicker { Format = DateTimePickerFormat.Short, Width = 120 };
             top.Controls.Add(stichtagPicker, 1, 1);
 
-            reportListBox = new ListBox { Dock = DockStyle.Fill, IntegralHeight = false };
+            reportListBox = new ListBox { Dock = DockStyle.Fill, IntegralHeight = false, FormattingEnabled = true };
             reportListBox.Format += (s, e) =>
             {
                 if (e.ListItem is ReportBaseEx r)
