@@ -12,7 +12,8 @@ namespace Vallalia.Tests.Online
 {
     /// <summary>
     /// The reports window's list (068 AuswertungenForm: the reports of the product's archive through
-    /// FibuClientService.LoadReports) comes from the project's ReportManager through the online stand-in.
+    /// FibuClientService.LoadReports) comes from the project's ReportManager through the online stand-in; the window shows
+    /// each report by its name.
     /// </summary>
     public sealed class AuswertungenOnlineTests : IDisposable
     {
@@ -27,6 +28,7 @@ namespace Vallalia.Tests.Online
             _certificate = OnlineServer.CreateCertificate("127.0.0.1");
             _server = new OnlineServer(_certificate, _database.ConnectionString);
             _server.AddAccount(4711, "anna", "geheim");
+            _server.AddMandant(12, 10012, "Bäckerei Korn");
             var db = new NpgsqlConnectionStringBuilder(_database.ConnectionString);
             using (var con = new VallaliaDbConnection(db.Host, db.Port, db.Username, db.Password ?? "", db.Database))
             using (var pool = new ManagerPool("W:", con))
@@ -55,6 +57,21 @@ namespace Vallalia.Tests.Online
             var environment = new AspEnvironment(4711, "anna", "geheim", _server.Port, _certificate.GetCertHashString(), "127.0.0.1");
             using (var fibu = FibuClientService.Create(environment))
                 Assert.Equal(new[] { "Summen und Salden" }, fibu.LoadReports(ArchivKennzeichnen.Vallalia).Values.Select(r => r.Bezeichnung));
+        }
+
+        [Fact]
+        public void TheReportsWindowShowsTheReportsNames()
+        {
+            if (_server == null)
+                return;
+            var environment = new AspEnvironment(4711, "anna", "geheim", _server.Port, _certificate.GetCertHashString(), "127.0.0.1");
+            using (var fibu = FibuClientService.Create(environment))
+            using (var form = new AuswertungenForm(fibu, 12, 0))
+            {
+                form.Show();
+                var liste = form.Controls.OfType<System.Windows.Forms.ListBox>().Single();
+                Assert.Equal(new[] { "Summen und Salden" }, liste.Items.Cast<object>().Select(liste.GetItemText));
+            }
         }
     }
 }

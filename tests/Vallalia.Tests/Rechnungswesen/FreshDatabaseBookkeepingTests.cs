@@ -13,8 +13,8 @@ namespace Vallalia.Tests.Rechnungswesen
 {
     /// <summary>
     /// Bookkeeping on a new, empty PostgreSQL database (VALLALIA_TEST_PG): one client with an activated fiscal year, a few
-    /// accounts and a debtor, postings saved through BuchungBilanzManager as the booking windows save them. Only the
-    /// program's own code creates the tables.
+    /// accounts and a debtor, postings saved with their account ids only through BuchungBilanzManager, as the online
+    /// stand-in's SaveBuchung saves the booking mask's postings. Only the program's own code creates the tables.
     /// </summary>
     public sealed class FreshDatabaseBookkeepingTests : IDisposable
     {
@@ -61,7 +61,7 @@ namespace Vallalia.Tests.Rechnungswesen
         {
             MandantId = mandant.Id, WirtschaftsjahrId = wj.Id, Belegdatum = datum, Belegnummer = beleg, Betrag = betrag,
             SollHaben = SollHabenKennzeichen.Soll, Typ = BuchungBilanzTypen.Finanzbuchhaltung, BetragTyp = BuchungswertKennzeichen.JVZ,
-            Konto = konto, GKonto = gegenkonto,
+            KontoId = konto.Id, GKontoId = gegenkonto.Id,
         };
 
         [Fact]
@@ -81,7 +81,31 @@ namespace Vallalia.Tests.Rechnungswesen
             // the tax balance's values, as the evaluations read them
             werte = pool.GetManager<KontenwertManager>().LoadKontenwerte(null, mandant.Id, wj.Id, KontenwertArt.BilanzST);
             Assert.Equal(1000m, werte[Konto("4210").Id].JvzSoll);
+            // the bookkeeping's own stored values agree with its postings
+            Assert.True(manager.PruefKontenwerte(mandant.Id, wj.Id, BuchungBilanzTypen.Finanzbuchhaltung, null, null));
         }
+
+        [Fact]
+        public void APostingsTAccountsShowInTheTAccountWindow()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            var manager = pool.GetManager<BuchungBilanzManager>();
+            BuchungBilanz buchung = Buchung(Konto("4210"), Konto("1200"), 1000m, new DateTime(2024, 2, 10));
+            manager.SaveBuchungBilanz(new[] { buchung });
+
+            using (var form = new BuchungTKontenForm())
+            {
+                form.DisplayTKonten(manager.LoadBuchungTKonten(buchung.Id));
+                string angezeigt = string.Concat(Texte(form));
+                Assert.Contains("4210", angezeigt);
+                Assert.Contains("1200", angezeigt);
+            }
+        }
+
+        private static IEnumerable<string> Texte(System.Windows.Forms.Control control) =>
+            control.Controls.Cast<System.Windows.Forms.Control>().SelectMany(Texte).Prepend(control.Text);
 
         [Fact]
         public void AnInvoicePostedOnADebtorWithOpenItemsIsAnOpenItem()
@@ -89,8 +113,10 @@ namespace Vallalia.Tests.Rechnungswesen
             if (adminConnectionString == null)
                 return;
 
+            // the invoice in two postings (goods and freight) under one document number
             var manager = pool.GetManager<BuchungBilanzManager>();
-            manager.SaveBuchungBilanz(new[] { Buchung(debitor, Konto("8400"), 119m, new DateTime(2024, 3, 5), "RE-1") });
+            manager.SaveBuchungBilanz(new[] { Buchung(debitor, Konto("8400"), 100m, new DateTime(2024, 3, 5), "RE-1"),
+                Buchung(debitor, Konto("8400"), 19m, new DateTime(2024, 3, 5), "RE-1") });
 
             using (var opos = new OposManager(pool))
             {
