@@ -91,6 +91,11 @@ namespace C1.Win.C1Preview
         {
             if (document is C1PrintDocument doc) doc.Print(PrinterSettings);
         }
+
+        /// <summary>The designer code's initialisation brackets: the layout waits until the pane is set up.</summary>
+        public void BeginInit() => SuspendLayout();
+
+        public void EndInit() => ResumeLayout();
     }
 
     public class C1PrintPreviewControl : Panel
