@@ -52,10 +52,6 @@ namespace C1.Win.C1Preview
 
         public C1PreviewPane() { Controls.Add(view); }
 
-        // The designer code brackets the pane's settings with these; the pane applies each setting as it comes.
-        public void BeginInit() { }
-        public void EndInit() { }
-
         public object Document
         {
             get => document;
