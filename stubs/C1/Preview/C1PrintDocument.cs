@@ -341,6 +341,17 @@ namespace C1.C1Preview
             exporter.Export(fileName);
         }
 
+        /// <summary>Saves the document as its Load reads it back: the text of the generated pages, line by line.</summary>
+        public void Save(Stream stream)
+        {
+            if (pages.Count == 0) Generate();
+            var writer = new StreamWriter(stream);
+            foreach (var page in pages)
+                foreach (var f in page.Fragments)
+                    writer.WriteLine(f.Text());
+            writer.Flush();
+        }
+
         /// <summary>Loads a document saved as C1D (this stand-in's RTF form is not readable back): the text becomes the body.</summary>
         public void Load(Stream stream)
         {

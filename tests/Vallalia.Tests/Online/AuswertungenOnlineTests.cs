@@ -33,6 +33,11 @@ namespace Vallalia.Tests.Online
             using (var con = new VallaliaDbConnection(db.Host, db.Port, db.Username, db.Password ?? "", db.Database))
             using (var pool = new ManagerPool("W:", con))
             using (var reports = new ReportManager(pool))
+            {
+                var plan = new Kontenplan { Nummer = 3, Bezeichnung = "SKR 03" };
+                pool.GetManager<KontenplanManager>().SaveKontenplan(plan);
+                pool.GetManager<DrariRia.WirtschaftsjahrManager>().InsertNew(new DrariRia.Wirtschaftsjahr
+                    { MandantId = 12, KontenplanId = plan.Id, Beginndatum = new DateTime(2026, 1, 1), Endedatum = new DateTime(2026, 12, 31) });
                 foreach (var (archiv, name) in new[] { (ArchivKennzeichnen.Vallalia, "Summen und Salden"), (ArchivKennzeichnen.Kanzlei, "Eigene Liste") })
                 {
                     var report = ReportManager.CreateReport(ReportTypes.Fibu);
@@ -40,6 +45,7 @@ namespace Vallalia.Tests.Online
                     report.Bezeichnung = name;
                     reports.SaveReport(report);
                 }
+            }
             _server.Start();
         }
 
@@ -71,6 +77,28 @@ namespace Vallalia.Tests.Online
                 form.Show();
                 var liste = form.Controls.OfType<System.Windows.Forms.ListBox>().Single();
                 Assert.Equal(new[] { "Summen und Salden" }, liste.Items.Cast<object>().Select(liste.GetItemText));
+            }
+        }
+
+        [Fact]
+        public void ThePreviewsDocumentIsTheReportAsTheServerCalculatesIt()
+        {
+            if (_server == null)
+                return;
+            var environment = new AspEnvironment(4711, "anna", "geheim", _server.Port, _certificate.GetCertHashString(), "127.0.0.1");
+            using (var fibu = FibuClientService.Create(environment))
+            using (var geladen = new System.Threading.ManualResetEventSlim())
+            {
+                // as AuswertungenForm.ShowReport and AuswertungenPreviewC1Form.OnShown/ShowPreview ask for and load it
+                var report = fibu.LoadReports(ArchivKennzeichnen.Vallalia).Values.Single();
+                var settings = ReportUtils.CreateSettings(report, true);
+                var view = new ReportViewSelectableBase { ReportId = report.Id, Kategorie = report.Kategorie, Bezeichnung = report.Bezeichnung,
+                    BaseSettings = settings.CreateBaseSettings(true, true, true), InheritedSettings = settings.CreateInheritedSettings() };
+                var doc = new Vallalia.Kanzlei.HeaderFooterPrintdocument();
+                fibu.AsyncCalculateReportC1(view, 12, new DateTime(2026, 12, 31), DateTime.Today, 96f, (stream, state) => { doc.Load(stream); geladen.Set(); }, null);
+                Assert.True(geladen.Wait(60000));
+                // no clerk signs in under this build, so the report's own permission check answers
+                Assert.Contains("keine Berechtigung die Fibu-Auswertungen", ((global::C1.C1Preview.RenderText)doc.Body.Children.Single()).Text);
             }
         }
     }
