@@ -21,7 +21,7 @@ namespace Vallalia.Tests.Payments
         private static SepaUeberweisung CreditTransferWithTwoPayments()
         {
             var ueberweisung = new SepaUeberweisung("20261213101500123") { InitiatingPartyName = "Steuerbüro Müller & Co" };
-            var sammler = ueberweisung.GetOrCreateSammler("COBADEFFXXX", "DE89 3704 0044 0532 0130 00", "Steuerbüro Müller & Co", new DateTime(2026, 12, 15));
+            var sammler = ueberweisung.GetOrCreateSammler("COBADEFFXXX", "DE89 3704 0044 0532 0130 00", "Steuerbüro Müller & Co", DateTime.Today);
             sammler.CreatePayment("BYLADEM1001", "DE02120300000000202051", "Erika Muster", 1250.40m, "EUR", "Rechnung 4711");
             sammler.CreatePayment(null, "DE02500105170137075030", "Max Mustermann", 99.60m, "EUR", "Rechnung 4712");
             return ueberweisung;
@@ -39,7 +39,7 @@ namespace Vallalia.Tests.Payments
             Assert.Equal("Steuerbuero Mueller + Co", read.InitiatingPartyName);
             var sammler = Assert.Single(read.GetSammlers());
             Assert.Equal("DE89370400440532013000", sammler.IBAN);
-            Assert.Equal(new DateTime(2026, 12, 15), sammler.RequestedExecutionDate);
+            Assert.Equal(DateTime.Today, sammler.RequestedExecutionDate);
             var payments = sammler.GetPayments().ToList();
             Assert.Equal(2, payments.Count);
             Assert.Equal(new[] { 1250.40m, 99.60m }, payments.Select(p => p.InstructedAmount));
@@ -68,7 +68,7 @@ namespace Vallalia.Tests.Payments
         {
             var lastschrift = new SepaLastschrift("LS-2026-12") { InitiatingPartyName = "Steuerbuero Mueller" };
             var sammler = lastschrift.GetOrCreateSammler("COBADEFFXXX", "DE89370400440532013000", "Steuerbuero Mueller",
-                new DateTime(2026, 12, 20), "DE98ZZZ09999999999", SepaPaymentSequenceType.Recurring);
+                DateTime.Today.AddDays(5), "DE98ZZZ09999999999", SepaPaymentSequenceType.Recurring);
             sammler.CreatePayment("MANDAT-17", new DateTime(2024, 3, 1), null, "DE02120300000000202051", "Erika Muster", 119.00m, "EUR", "Honorar Dezember");
             var file = Path.Combine(m_sDir, "lastschrift.xml");
             lastschrift.SaveXmlToFile(file, false);

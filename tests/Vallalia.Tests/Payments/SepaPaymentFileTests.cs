@@ -68,7 +68,7 @@ namespace Vallalia.Tests.Payments
         [Fact]
         public void CreditTransferMergesTheItemsOfOnePayeeAndPaysTheNegatedBalance()
         {
-            var settings = new SepaPaymentSettings(1) { PaymentType = SepaPaymentType.CreditTransferEbicsSct, ExecutionDate = new DateTime(2026, 12, 15) };
+            var settings = new SepaPaymentSettings(1) { PaymentType = SepaPaymentType.CreditTransferEbicsSct, ExecutionDate = DateTime.Today };
             var lieferant = new Ziel { Id = 70001, Type = PaymentTargetType.Kreditor, Number = "70001", Name = "Papier GmbH" };
             var andere = new Ziel { Id = 70002, Type = PaymentTargetType.Kreditor, Number = "70002", Name = "Strom AG" };
             var items = new IPaymentItem[]
@@ -96,7 +96,7 @@ namespace Vallalia.Tests.Payments
         {
             var settings = new SepaPaymentSettings(1)
             {
-                PaymentType = SepaPaymentType.DirectDebitEbicsB2b, ExecutionDate = new DateTime(2026, 12, 20), CreditorIdentifier = "DE98ZZZ09999999999",
+                PaymentType = SepaPaymentType.DirectDebitEbicsB2b, ExecutionDate = DateTime.Today.AddDays(5), CreditorIdentifier = "DE98ZZZ09999999999",
             };
             var kunde = new Ziel { Id = 10001, Type = PaymentTargetType.Debitor, Number = "10001", Name = "Bäckerei Korn" };
             var file = Path.Combine(m_sDir, "lastschrift.xml");
