@@ -30,6 +30,8 @@ namespace Vallalia.Tests.Scan
 
         public ScanClientTests()
         {
+            // Servers of earlier tests keep pool threads waiting; the dialogs' background workers need free ones at once.
+            ThreadPool.SetMinThreads(64, 64);
             _portal = new PortalServer(Path.Combine(_root, "portal"));
             _portal.AddAccount(new PortalAccount { Portal = "kanzlei1", User = "mueller", Password = "geheim", Mandant = "10042", FullName = "Erika Müller" });
             PortalSettings.Default.PortalServer = _portal.ScriptAddress;
