@@ -30,8 +30,6 @@ namespace Vallalia.Tests.Scan
 
         public ScanClientTests()
         {
-            // Servers of earlier tests keep pool threads waiting; the dialogs' background workers need free ones at once.
-            ThreadPool.SetMinThreads(64, 64);
             _portal = new PortalServer(Path.Combine(_root, "portal"));
             _portal.AddAccount(new PortalAccount { Portal = "kanzlei1", User = "mueller", Password = "geheim", Mandant = "10042", FullName = "Erika Müller" });
             PortalSettings.Default.PortalServer = _portal.ScriptAddress;
@@ -56,6 +54,21 @@ namespace Vallalia.Tests.Scan
             _portal.AddDocuments("kanzlei1", "10042", Path.GetDirectoryName(folder));
             write(Path.Combine(folder, name));
             return Path.Combine(folder, name);
+        }
+
+        /// <summary>
+        /// Hands the background workers' reports to this thread's messages, as the program's one UI thread gets them:
+        /// Mono's WindowsFormsSynchronizationContext posts to the thread that made the first one, an earlier test's.
+        /// </summary>
+        private sealed class ThisThreadsContext : SynchronizationContext
+        {
+            private readonly Control _target = new Control();
+
+            public ThisThreadsContext() => _target.CreateControl();
+
+            public override void Post(SendOrPostCallback d, object state) => _target.BeginInvoke(d, state);
+
+            public override void Send(SendOrPostCallback d, object state) => _target.Invoke(d, state);
         }
 
         private static void Pump(Func<bool> done)
@@ -190,6 +203,7 @@ namespace Vallalia.Tests.Scan
             {
                 var imported = new List<string>();
                 dialog.ImportedDocumentsEvent += (s, e) => imported.AddRange(e.ImportedDocuments);
+                SynchronizationContext.SetSynchronizationContext(new ThisThreadsContext());
                 dialog.Show();
                 var grid = (global::C1.Win.C1FlexGrid.C1FlexGrid)dialog.Controls.Find("docImportGrid", true).Single();
                 var import = (Button)dialog.Controls.Find("importBn", true).Single();
