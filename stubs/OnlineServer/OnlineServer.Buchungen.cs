@@ -4,7 +4,9 @@
 // kept per client and user by it, the firms read by the FirmaManager, the fiscal years by the WirtschaftsjahrManager;
 // whether the mask books a year follows the client's bookkeeping activation (MandantFibuAktivManager). The account
 // sheet's rows are the bookings split by the client assembly's own BuchungBilanzSeperated.CreateFrom, kept for the
-// asked accounts.
+// asked accounts. The accounts' balances (the statement manager's, 068 KontoauszugsmanagerDataModel.LoadKontenwerte):
+// up to a date summed from the bookings by the BuchungBilanzManager, for the whole year the values the KontenwertManager
+// keeps.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -18,7 +20,7 @@ namespace Vallalia.Stubs.OnlineServer
         private static readonly HashSet<string> BuchungOperations = new HashSet<string>
         {
             "SaveBuchung", "SaveBuchungen", "LoadBuchung", "LoadMaskeSettings", "SaveMaskeSettings", "SetActiveFirma", "LoadAllowedFirmen",
-            "IstTHLizenz", "IsFibuMaskeAktiv", "LoadMandantWirtschaftsjahre", "LoadBuchungenSeparat"
+            "IstTHLizenz", "IsFibuMaskeAktiv", "LoadMandantWirtschaftsjahre", "LoadBuchungenSeparat", "LoadKontenwerteStichtag", "LoadKontenwerteKumuliert"
         };
 
         /// <summary>Runs a Fibu booking operation; null for any other operation.</summary>
@@ -66,6 +68,12 @@ namespace Vallalia.Stubs.OnlineServer
                     }
                     case "LoadBuchungenSeparat":
                         return BoxResult(operation, LoadBuchungenSeparat(buchungen, call));
+                    case "LoadKontenwerteStichtag":
+                        return BoxResult(operation, LoadKontenwerteStichtag(buchungen, call));
+                    case "LoadKontenwerteKumuliert":
+                        return BoxResult(operation, ((dynamic)Manager("Vallalia.Rechnungswesen.KontenwertManager")).LoadKontenwerte(
+                            (IEnumerable<long>)Items(call, "kontenIds").Select(XmlConvert.ToInt64).ToList(), XmlConvert.ToInt64(Arg(call, "mandantId")),
+                            XmlConvert.ToInt64(Arg(call, "wirtschaftsjahrId")), (dynamic)Enum.Parse(LibraryType("Vallalia.KontenwertArt"), Arg(call, "art"))));
                     default:
                         throw new InvalidOperationException(operation);
                 }
@@ -111,6 +119,24 @@ namespace Vallalia.Stubs.OnlineServer
                     if (!result.Contains(kontoId)) result[kontoId] = Activator.CreateInstance(listType);
                     ((IList)result[kontoId]).Add(row);
                 }
+            return result;
+        }
+
+        /// <summary>The balances of the client's accounts from the bookings of the type in the date range, by account id.</summary>
+        private object LoadKontenwerteStichtag(dynamic buchungen, XmlElement call)
+        {
+            var werte = (IDictionary)buchungen.LoadKontenwerte((IEnumerable<long>)Items(call, "kontenIds").Select(XmlConvert.ToInt64).ToList(),
+                XmlConvert.ToInt64(Arg(call, "mandantId")), XmlConvert.ToDateTime(Arg(call, "beginn"), XmlDateTimeSerializationMode.Unspecified),
+                XmlConvert.ToDateTime(Arg(call, "ende"), XmlDateTimeSerializationMode.Unspecified), (dynamic)Enum.Parse(LibraryType("Vallalia.BuchungBilanzTypen"), Arg(call, "typ")));
+            var kontowert = LibraryType("Vallalia.Rechnungswesen.Kontowert");
+            var result = (IDictionary)Activator.CreateInstance(typeof(Dictionary<,>).MakeGenericType(typeof(long), kontowert));
+            foreach (DictionaryEntry wert in werte)
+            {
+                var kw = Activator.CreateInstance(kontowert);
+                foreach (var name in new[] { "KontoId", "EB", "JvzSoll", "JvzHaben", "UmbSoll", "UmbHaben" })
+                    Set(kw, name, Property(wert.Value, name));
+                result[wert.Key] = kw;
+            }
             return result;
         }
 

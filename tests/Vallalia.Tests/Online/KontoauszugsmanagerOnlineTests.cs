@@ -20,7 +20,8 @@ namespace Vallalia.Tests.Online
     /// The bank statement manager's data model (068 KontoauszugsmanagerDataModel, as KontoauszugsmanagerWindowManager
     /// builds it; its WPF window does not run under Mono, so the test makes the calls 076 ApplicationModel makes on
     /// opening and on booking) against the online stand-in: an MT940 file is uploaded and a CSV file imported, the bank
-    /// account's lines get the open item of the customer as proposal, the client's scoring chooses it, and its booking pays it.
+    /// account's lines get the open item of the customer as proposal, the client's scoring chooses it, and its booking pays it;
+    /// the bank account's balances (LoadKontenwerte) are those of its postings.
     /// </summary>
     public sealed class KontoauszugsmanagerOnlineTests : IDisposable
     {
@@ -196,6 +197,31 @@ namespace Vallalia.Tests.Online
                 Assert.Equal((_bankId, _debitorId, 1000.50m, SollHabenKennzeichen.Soll, "RE-4711", 1L),
                     (gespeichert.KontoId, gespeichert.GKontoId, gespeichert.Betrag, gespeichert.SollHaben, gespeichert.Belegnummer, gespeichert.Nummer));
                 Assert.Empty(pool.GetManager<OposZahlungsplanManager>().GetZahlungsbelege(12, 0, new ZahlungsbelegSearchParameters(), true, false));
+            }
+        }
+
+        [Fact]
+        public void BankAccountsBalancesAreThoseOfItsPostingsUpToTheDateAndForTheYear()
+        {
+            if (_server == null)
+                return;
+            var environment = new AspEnvironment(4711, "anna", "geheim", _server.Port, _certificate.GetCertHashString(), "127.0.0.1");
+            using (var fibu = FibuClientService.Create(environment))
+            {
+                Assert.True(fibu.LoadMandantAndWirtschaftsjahre(12, out _, out var jahre));
+                var jahr = jahre.Single();
+                foreach (var (datum, betrag, sh) in new[] { (new DateTime(2026, 3, 2), 119m, SollHabenKennzeichen.Soll), (new DateTime(2026, 5, 10), 50m, SollHabenKennzeichen.Haben) })
+                    fibu.SaveBuchung(0, new BuchungBilanz
+                    {
+                        MandantId = 12, WirtschaftsjahrId = jahr.Id, Typ = BuchungBilanzTypen.Finanzbuchhaltung, BetragTyp = BuchungswertKennzeichen.JVZ,
+                        KontoId = _bankId, GKontoId = _debitorId, Belegdatum = datum, Betrag = betrag, SollHaben = sh
+                    });
+
+                // The calls of KontoauszugsmanagerDataModel.LoadKontenwerte: a date before the year's end, then the year's end.
+                var stichtag = fibu.LoadKontenwerteStichtag(new[] { _bankId, _debitorId }, 12, jahr.Beginndatum, new DateTime(2026, 3, 31), BuchungBilanzTypen.Finanzbuchhaltung);
+                Assert.Equal((119m, -119m), (stichtag[_bankId].Saldo, stichtag[_debitorId].Saldo));
+                var jahreswerte = fibu.LoadKontenwerteKumuliert(new[] { _bankId, _debitorId }, 12, jahr.Id, KontenwertArt.Fibu);
+                Assert.Equal((69m, -69m), (jahreswerte[_bankId].Saldo, jahreswerte[_debitorId].Saldo));
             }
         }
     }
