@@ -274,7 +274,7 @@ namespace DrariRia
         }
 
         /// <summary>
-        /// Speichert die Person mit ihren Daten und Bankverbindungen; eine neue Person erhält dabei ihre Id.
+        /// Speichert die Person mit ihren Daten, Bankverbindungen und Anschriften; eine neue Person erhält dabei ihre Id.
         /// </summary>
         [ReadWriteDbAccess]
         public void SavePerson(Person person)
@@ -290,9 +290,17 @@ namespace DrariRia
                     GetManager<JuristischePersonManager>().SaveDaten(juristisch);
                 if (person.BankverbindungenLoaded || person.Bankverbindungen.Count > 0)
                     SaveBankverbindungen(person);
+                SaveAnschrift(person, nameof(Person.AnschriftPostfach), person.AnschriftPostfach);
                 SaveAnschrift(person, nameof(Person.AnschriftLieferung), person.AnschriftLieferung);
+                SaveAnschrift(person, nameof(Person.AnschriftAbholung), person.AnschriftAbholung);
+                SaveAnschrift(person, nameof(Person.AnschriftZustelllung), person.AnschriftZustelllung);
+                SaveAnschrift(person, nameof(Person.AnschriftRechnung), person.AnschriftRechnung);
                 if (person is NatuerlichePerson wohnend)
+                {
                     SaveAnschrift(person, nameof(NatuerlichePerson.AnschriftWohnort), wohnend.AnschriftWohnort);
+                    SaveAnschrift(person, nameof(NatuerlichePerson.AnschriftUntern), wohnend.AnschriftUntern);
+                    SaveAnschrift(person, nameof(NatuerlichePerson.AnschriftUrlaub), wohnend.AnschriftUrlaub);
+                }
                 if (person is NatuerlichePerson eltern && eltern.KinderLoaded)
                     GetManager<NatuerlichePersonManager>().SaveKinder(eltern);
                 else if (person is JuristischePerson unternehmen)

@@ -1,10 +1,14 @@
 using System;
 using System.Linq;
+using C1.C1Preview;
 using DrariRia;
 using DrariRia.Controls.Edit;
 using Npgsql;
 using Vallalia;
 using Vallalia.Data;
+using Vallalia.Data.Faktura.Models;
+using Vallalia.Data.Faktura.Statics;
+using Vallalia.FakturaLib;
 using Xunit;
 
 namespace Vallalia.Tests.Stammdaten
@@ -90,6 +94,61 @@ namespace Vallalia.Tests.Stammdaten
                     Assert.Equal("Kiel", geladen.Anschrift.Ort);
                     Assert.Null(manager.LoadPersonDirect(person.Id + 1000, DateTime.MinValue));
                 }
+            }
+        }
+
+        /// <summary>The person editor's save (PersonManager.SavePerson): the billing and the PO box address read back.</summary>
+        [Fact]
+        public void SavedPersonReadsBackItsBillingAndPoBoxAddress()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            Person person = SaveAndLoadCustomer();
+
+            Assert.Equal("Hafenstraße 5", person.AnschriftRechnung.Eigenschaft.StrassePostfach);
+            Assert.Equal("Postfach 1234", person.AnschriftPostfach.Eigenschaft.StrassePostfach);
+            Assert.Equal(new DateTime(2020, 1, 1), person.AnschriftRechnung.GueltigAb);
+        }
+
+        /// <summary>An invoice (062 RechnungsPrintManager, 045's sample invoice) to the stored person prints its billing address, not its home address.</summary>
+        [Fact]
+        public void InvoiceToAStoredCustomerPrintsTheBillingAddress()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            var rechnung = Demo.GetRechnung(4713, new DateTime(2026, 3, 2), 14, null, null, false, 0);
+            rechnung.Kunde.Personenkonto.CurrentDaten.Person = SaveAndLoadCustomer();
+
+            using (var doc = RechnungsPrintManager.CreateInvoicePrintdocument(rechnung, new AllgemeineEinstellungen(), true, false))
+            {
+                var texts = doc.Body.Children.OfType<RenderText>().Select(t => t.Text).ToList();
+                Assert.Contains("Hafenstraße 5", texts);
+                Assert.Contains("20457 Hamburg", texts);
+                Assert.DoesNotContain("Lindenweg", texts);
+            }
+        }
+
+        /// <summary>Saves a person with a home, a billing and a PO box address as the person editor does; loads it back with its addresses.</summary>
+        private Person SaveAndLoadCustomer()
+        {
+            var person = new NatuerlichePerson();
+            person.Daten.Eigenschaft.Name1 = "Berger";
+            person.SetAnschriftWohnort(new StrassenAnschrift { Strasse = "Lindenweg", PLZ = "24103", Ort = "Kiel" }, new DateTime(2020, 1, 1), DateTime.MaxValue);
+            person.SetAnschriftRechnung(new StrassenAnschrift { Strasse = "Hafenstraße", Hausnummer = "5", PLZ = "20457", Ort = "Hamburg" }, new DateTime(2020, 1, 1), DateTime.MaxValue);
+            person.SetAnschriftPostfach(new PostfachAnschrift { Postfach = "1234", PLZ = "24001", Ort = "Kiel" }, new DateTime(2020, 1, 1), DateTime.MaxValue);
+            using (VallaliaDbConnection con = Open())
+            using (var pool = new ManagerPool("W:", con))
+                pool.GetManager<PersonManager>().SavePerson(person);
+
+            using (VallaliaDbConnection con = Open())
+            using (var pool = new ManagerPool("W:", con))
+            {
+                var manager = pool.GetManager<PersonManager>();
+                Person geladen = manager.LoadPerson(person.Id);
+                manager.LoadAnschriften(geladen, true, false);
+                return geladen;
             }
         }
 
