@@ -31,7 +31,7 @@ namespace Vallalia.Tests.Scan
         public ScanClientTests()
         {
             _portal = new PortalServer(Path.Combine(_root, "portal"));
-            _portal.AddAccount(new PortalAccount { Portal = "kanzlei1", User = "mueller", Password = "geheim", Mandant = "10042", FullName = "Erika Müller" });
+            _portal.AddAccount(new PortalAccount { Portal = "kanzlei1", User = "mueller", Password = "geheim", Mandant = "10042", FullName = "Erika Müller", Dts = true });
             PortalSettings.Default.PortalServer = _portal.ScriptAddress;
             // as the scan client's start sets it from the PortalServer setting
             Vallalia.Portal.Connection.ServerInformation.PortalServer = "http://127.0.0.1:" + _portal.Port;
@@ -82,7 +82,7 @@ namespace Vallalia.Tests.Scan
         }
 
         [Fact]
-        public void TheClientWindowShowsTheDialFromTheClientsDashboardFile()
+        public void TheClientWindowShowsTheDialFromTheClientsDashboardFileAndTheCountOfNewDocuments()
         {
             PlaceDocument(15, "bm_20261201090000.bmexz", file =>
             {
@@ -90,12 +90,21 @@ namespace Vallalia.Tests.Scan
                 using (var w = new StreamWriter(zip.CreateEntry("Tacho Values").Open()))
                     w.Write("[Allg]\r\nS=20261130\r\n[Liqui]\r\nS=-12500\r\nL=40000\r\nD=1\r\n");
             });
+            PlaceDocument(5, "bescheid.txt", file => File.WriteAllText(file, "Bescheid 2025"));
+            PlaceDocument(2, "kontoauszug.txt", file => File.WriteAllText(file, "Auszug 12/2026"));
+            // With the document transfer right the window asks for the count of new documents 5 s after it is shown;
+            // the dial has taken its dashboard file by then.
             using (var window = new frm_Mandant(_auth))
             {
                 var dial = window.Controls.OfType<TachoControl>().Single();
                 window.Show();
                 Pump(() => dial.Visible && dial.DisplayAvailable);
                 Assert.Equal(new DateTime(2026, 12, 1, 9, 0, 0), dial.ExportDateTime);
+
+                // Mono shows the tray balloon as a window of its own, with the message as its text
+                Form Balloon() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "BalloonWindow");
+                Pump(() => Balloon() != null);
+                Assert.Equal("NewDocAvailableNum 2", Balloon().Text);
             }
         }
 
