@@ -967,8 +967,30 @@ namespace C1.Win.C1FlexGrid
             }
         }
 
-        /// <summary>The styles as the designer writes them; kept as given.</summary>
-        public string StyleInfo { get => styleInfo; set => styleInfo = value; }
+        /// <summary>
+        /// The styles as the designer writes them: "Name{Font:..;BackColor:..;ForeColor:..;}\t...". The string is kept as
+        /// given; a style it names is added to Styles with these elements.
+        /// </summary>
+        public string StyleInfo
+        {
+            get => styleInfo;
+            set
+            {
+                styleInfo = value;
+                foreach (var entry in (value ?? "").Split('\t'))
+                {
+                    int brace = entry.IndexOf('{');
+                    if (brace <= 0) continue;
+                    var style = Styles.Add(entry.Substring(0, brace).Trim());
+                    foreach (var kv in SplitPairs(entry.Substring(brace + 1).TrimEnd('}')))
+                    {
+                        if (kv.Key == "Font") style.Font = (Font)TypeDescriptor.GetConverter(typeof(Font)).ConvertFromInvariantString(kv.Value);
+                        else if (kv.Key == "BackColor") style.BackColor = (Color)TypeDescriptor.GetConverter(typeof(Color)).ConvertFromInvariantString(kv.Value);
+                        else if (kv.Key == "ForeColor") style.ForeColor = (Color)TypeDescriptor.GetConverter(typeof(Color)).ConvertFromInvariantString(kv.Value);
+                    }
+                }
+            }
+        }
 
         // ----- initialisation -----
 

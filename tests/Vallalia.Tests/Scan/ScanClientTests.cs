@@ -146,6 +146,25 @@ namespace Vallalia.Tests.Scan
         }
 
         [Fact]
+        public void TheClerksDownloadWindowListsTheClientsDocumentUnderItsCategory()
+        {
+            PlaceDocument(5, "bescheid.txt", file => File.WriteAllText(file, "Bescheid 2025"));
+            var work = Directory.CreateDirectory(Path.Combine(_root, "work")).FullName;
+
+            // as the clerk window's Download opens it
+            using (var window = new DTSDownloadForm(_auth, new DTSProperties(work, _auth.DtsOfficeDocsAktiv)))
+            {
+                window.Show();
+                var grid = (global::C1.Win.C1FlexGrid.C1FlexGrid)window.Controls.Find("downloadGrid", true).Single();
+                Pump(() => grid.Rows.Count == 3);
+                Assert.Equal(DTSDownloadForm.GetCategoryString(DTSCategoryEnum.Steuerbescheide), grid[0, 0]);
+                Assert.Equal("bescheid.txt", grid[1, 3]);
+                Assert.Equal(true, grid[1, 1]);
+                Assert.Equal("Archiv", grid[2, 0]);
+            }
+        }
+
+        [Fact]
         public void TheBatchScanStartsForTheSignedInClient()
         {
             var exe = BuiltProgram.CopyToTemp(BuiltProgram.Find("005_VallaliaKanzleiScan", "Vallalia.Stapelscan.exe"));
