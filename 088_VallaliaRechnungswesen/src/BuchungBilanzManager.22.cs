@@ -503,7 +503,7 @@ AND
             Dictionary<long, Kontowert> kontenwerteWjWirtschaftsjahrNachLadeLauf2;
             if (yearMonth == null)
             {
-                kontenwerteWjRechnung = LoadKontenwerte(new long[] { }, mandantId, wirtschaftsjahrId, typ, kontentyp);
+                kontenwerteWjRechnung = LoadKontenwerte(new long[] { }, mandantId, wirtschaftsjahrId, typ, true, kontentyp);
                 kontenwerteWjWirtschaftsjahrNachLadeLauf2 = GetManager<KontenwertManager>().LoadKontenwerte(new long[] { }, mandantId, wirtschaftsjahrId, kwt, kontentyp);
             }
             else
@@ -525,7 +525,7 @@ AND
                 {
                     end = wj.Endedatum;
                 }
-                kontenwerteWjRechnung = LoadKontenwerte(new long[] { }, mandantId, beg, end, typ, kontentyp);
+                kontenwerteWjRechnung = LoadKontenwerte(new long[] { }, mandantId, GetManager<WirtschaftsjahrManager>().LoadWirtschaftsjahrIds(mandantId, beg, end), beg, end, typ, true, kontentyp, null, CancellationToken.None);
                 kontenwerteWjWirtschaftsjahrNachLadeLauf2 = GetManager<KontenwertManager>().LoadKontenwerte(new long[] { }, mandantId, beg, end, kwt, kontentyp);
             }
 

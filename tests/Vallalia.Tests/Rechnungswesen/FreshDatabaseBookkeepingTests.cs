@@ -81,8 +81,28 @@ namespace Vallalia.Tests.Rechnungswesen
             // the tax balance's values, as the evaluations read them
             werte = pool.GetManager<KontenwertManager>().LoadKontenwerte(null, mandant.Id, wj.Id, KontenwertArt.BilanzST);
             Assert.Equal(1000m, werte[Konto("4210").Id].JvzSoll);
-            // the bookkeeping's own stored values agree with its postings
+        }
+
+        [Fact]
+        public void TheBookkeepingsStoredValuesAgreeWithItsPostingsBesideAYearEndPosting()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            // a bookkeeping posting and a year-end posting of the commercial balance on the same account
+            var manager = pool.GetManager<BuchungBilanzManager>();
+            manager.SaveBuchungBilanz(new[] { Buchung(Konto("4210"), Konto("1200"), 700m, new DateTime(2024, 12, 10)) });
+            BuchungBilanz abschluss = Buchung(Konto("4210"), Konto("0800"), 300m, new DateTime(2024, 12, 31));
+            abschluss.Typ = BuchungBilanzTypen.Handelsbilanz;
+            manager.SaveBuchungBilanz(new[] { abschluss });
+
             Assert.True(manager.PruefKontenwerte(mandant.Id, wj.Id, BuchungBilanzTypen.Finanzbuchhaltung, null, null));
+            Assert.True(manager.PruefKontenwerte(mandant.Id, wj.Id, BuchungBilanzTypen.Finanzbuchhaltung, (2024, 12), null));
+
+            // a stored value that no posting gives
+            pool.GetManager<KontenwertManager>().InsertNew(new KontenwertBase { MandantId = mandant.Id, WirtschaftsjahrId = wj.Id, KontoId = Konto("4210").Id,
+                Jahr = 2024, Monat = 12, Art = KontenwertArt.Fibu, Soll = 1m });
+            Assert.False(manager.PruefKontenwerte(mandant.Id, wj.Id, BuchungBilanzTypen.Finanzbuchhaltung, null, null));
         }
 
         [Fact]
