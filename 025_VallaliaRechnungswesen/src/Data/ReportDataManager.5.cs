@@ -150,11 +150,12 @@ namespace Vallalia.Rechnungswesen.Data
                 // 2023-03-01 to 2023-05-31 qualifies, but 2023-03-05 to 2023-05-31 does not.
                 if ((wj1 != null) && (wj2 != null) && (timeRange.Beginn.Date == wj1.Beginndatum.Date || timeRange.Beginn.Day == 1) && (timeRange.Ende.Date == wj2.Endedatum.Date || timeRange.Ende.Day == DateTime.DaysInMonth(timeRange.Ende.Year, timeRange.Ende.Month)))
                 {
-                    // A type other than Bilanz, GuV or Kasse leaves the default enum value, so the
-                    // load runs with whatever that default is.
+                    // A type other than Finanzbuchhaltung, Bilanz, GuV or Kasse keeps the default
+                    // kind (None).
                     KontenwertArt kwA = default(KontenwertArt);
                     switch (typ)
                     {
+                        case BuchungBilanzTypen.Finanzbuchhaltung: kwA = KontenwertArt.Fibu; break;
                         case BuchungBilanzTypen.Bilanz: kwA = KontenwertArt.Bilanz; break;
                         case BuchungBilanzTypen.GuV: kwA = KontenwertArt.GuVWert; break;
                         case BuchungBilanzTypen.Kasse: kwA = KontenwertArt.Kasse; break;

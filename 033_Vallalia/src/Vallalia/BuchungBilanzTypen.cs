@@ -83,13 +83,13 @@ namespace Vallalia
         Summenbilanz = 65, // guess: appended for 025
         StG_EÜR = 66, // guess: appended for 025
         StG_Bilanz = 67, // guess: appended for 025
-        NormalUndManuell = 68, // guess: appended for 025
+        [Browsable(false)] NormalUndManuell = Finanzbuchhaltung, // 025's account list (FibuKto) reads the bookkeeping's values under this name
         SummenSalden = 69, // guess: appended for 025
         SummenSaldenbilanz = 70, // guess: appended for 025
         Bilanztest = 71, // guess: appended for 025
         Ersatzsteuerbilanz = 72, // guess: appended for 025
         Umbuchungsbilanz = 73, // guess: appended for 025
-        BruttoMitErfassung = 74, // guess: appended for 025
+        [Browsable(false)] BruttoMitErfassung = Finanzbuchhaltung, // 025's journal (FibuErf) reads the bookkeeping's postings under this name
         BilanzAlt = 75, // guess: appended for 025
         BilanzNeu = 76, // guess: appended for 025
         Statistik = 77, // guess: appended for 025

@@ -63,8 +63,8 @@ namespace Vallalia
         KeinSaldo = 40, // guess: appended for 090 BuchungMaskeBaseManagement
         Anlage, // guess: appended for 025
         EBR, // guess: appended for 025
-        Standard, // guess: appended for 025
-        TeilGemeinsamMit, // guess: appended for 025
+        [Browsable(false)] Standard = JVZ, // 025's journal (FibuErf) reads the bookkeeping's entries under this name
+        TeilGemeinsamMit = 44, // guess: appended for 025
         Ubertrag, // guess: appended for 025
     }
 }

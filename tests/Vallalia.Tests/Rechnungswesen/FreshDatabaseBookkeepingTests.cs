@@ -4,6 +4,8 @@ using System.Linq;
 using Npgsql;
 using Vallalia.Data;
 using Vallalia.Rechnungswesen;
+using Vallalia.Rechnungswesen.Data;
+using Vallalia.Rechnungswesen.Design;
 using Vallalia.Rechnungswesen.Opos;
 using Vallalia.Rechnungswesen.UStVA;
 using Vallalia.Steuern;
@@ -39,7 +41,7 @@ namespace Vallalia.Tests.Rechnungswesen
 
             var plan = new Kontenplan { Nummer = 3, Bezeichnung = "SKR 03" };
             pool.GetManager<KontenplanManager>().SaveKontenplan(plan);
-            wj = new DrariRia.Wirtschaftsjahr { KontenplanId = plan.Id, Beginndatum = new DateTime(2024, 1, 1), Endedatum = new DateTime(2024, 12, 31),
+            wj = new DrariRia.Wirtschaftsjahr { Kontenplan = plan, Beginndatum = new DateTime(2024, 1, 1), Endedatum = new DateTime(2024, 12, 31),
                 Status = WirtschaftsjahrStatus.Aktuell, OposDebitoren = true, Versteuerungsart = Versteuerungsart.Soll };
             mandant = new DrariRia.Mandant { Nummer = 1001, Bezeichnung = "Müller GmbH", Person = new DrariRia.JuristischePerson() };
             mandant.Wirtschaftsjahre.Add(wj);
@@ -162,6 +164,64 @@ namespace Vallalia.Tests.Rechnungswesen
             UStVASecondBuchungZusatz steuer = Assert.Single(eintrag.Zusaetze);
             Assert.Equal(-19m, steuer.Betrag);
             Assert.Equal(-100m, steuer.Bemessungsgrundlage);
+        }
+
+        [Fact]
+        public void TheJournalListsEachPosting()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            pool.GetManager<BuchungBilanzManager>().SaveBuchungBilanz(new[] { Buchung(Konto("4210"), Konto("1200"), 1000m, new DateTime(2024, 2, 10)),
+                Buchung(Konto("1200"), Konto("8400"), 500m, new DateTime(2024, 3, 5)) });
+
+            Assert.Equal(new[] { $"1200 8400 {500m:N2}", $"4210 1200 {1000m:N2}" },
+                Fibuliste(ReportFibuTypes.Erfassungsliste, new DateTime(2024, 3, 31), ReportColumnType.KontoNr, ReportColumnType.GKontoNr, ReportColumnType.Betrag).OrderBy(z => z));
+        }
+
+        [Fact]
+        public void TheTotalsListShowsEachAccountsTotalsForAWholeAndAPartMonth()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            pool.GetManager<BuchungBilanzManager>().SaveBuchungBilanz(new[] { Buchung(Konto("4210"), Konto("1200"), 1000m, new DateTime(2024, 2, 10)),
+                Buchung(Konto("1200"), Konto("8400"), 500m, new DateTime(2024, 3, 5)) });
+
+            // up to the end of March from the stored values of whole months, up to 4 March summed from the postings
+            Assert.Equal(new[] { $"1200 {500m:N2} {1000m:N2}", $"4210 {1000m:N2} {0m:N2}", $"8400 {0m:N2} {500m:N2}" },
+                Fibuliste(ReportFibuTypes.Kontenliste, new DateTime(2024, 3, 31), ReportColumnType.KontoNr, ReportColumnType.JvzSoll, ReportColumnType.JvzHaben));
+            Assert.Equal(new[] { $"1200 {0m:N2} {1000m:N2}", $"4210 {1000m:N2} {0m:N2}" },
+                Fibuliste(ReportFibuTypes.Kontenliste, new DateTime(2024, 3, 4), ReportColumnType.KontoNr, ReportColumnType.JvzSoll, ReportColumnType.JvzHaben));
+        }
+
+        /// <summary>
+        /// The client's Fibu list up to the key date, calculated as ReportDataManager.CalculateReport does behind its permission
+        /// check; the period columns run from the start of the fiscal year to the key date. Its rows with an account number, as
+        /// the cells' texts.
+        /// </summary>
+        private string[] Fibuliste(ReportFibuTypes typ, DateTime stichtag, params ReportColumnType[] spalten)
+        {
+            var report = new ReportFibu { FibuType = typ };
+            foreach (ReportColumnType spalte in spalten)
+            {
+                report.AddColumn(spalte).Time.Type = ReportTimeTypes.Year;
+                report.Columns.Last().Time.BisStichtag = true;
+            }
+            var settings = (ReportSettingsFibu)ReportManager.CreateSettings(report);
+            settings.ListeKto.Kontentyp = ReportKontenTypenExtended.Sachkonten;
+            using (var daten = new ReportDataManager(96f, pool))
+            {
+                var liste = new ReportTableList(report, settings, mandant, wj, stichtag, null);
+                if (typ == ReportFibuTypes.Kontenliste)
+                    using (var kto = new ReportDataManager.FibuKto(daten, liste, report, settings))
+                        kto.Calculate();
+                else
+                    using (var erf = new ReportDataManager.FibuErf(daten, liste, report, settings))
+                        erf.Calculate();
+                return liste.Tables.SelectMany(t => t.Rows.Select(r => t.Columns.Select(c => t.GetCell(r, c).Value).ToArray()))
+                    .Where(z => !string.IsNullOrEmpty(z[0]?.Trim())).Select(z => string.Join(" ", z)).ToArray();
+            }
         }
 
         private static Sachkonto Archivkonto(Kontenplan plan, string nummer)
