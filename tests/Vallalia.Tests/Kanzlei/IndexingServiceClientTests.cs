@@ -3,6 +3,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.ServiceModel;
+using System.ServiceModel.Description;
 using System.Text;
 using Vallalia.Config;
 using Vallalia.IO;
@@ -70,6 +71,10 @@ namespace Vallalia.Tests.Kanzlei
             var address = IndexingServiceClient.GetServiceUri("127.0.0.1", port);
             var host = new ServiceHost(new TextDienst(), address);
             host.AddServiceEndpoint(typeof(IIndexingServiceManager), IndexingServiceClient.CreateClientBinding(), address);
+            // Each call opens a session of its own. Mono's net.tcp listener can lose a connection that comes in while the
+            // previous session's socket is closed but that session is still listed; with one session at a time it accepts
+            // the next connection only once the previous session is gone.
+            host.Description.Behaviors.Add(new ServiceThrottlingBehavior { MaxConcurrentSessions = 1 });
             host.Open();
             try
             {
