@@ -250,11 +250,19 @@ namespace Vallalia.Rechnungswesen
             }
         }
 
+        /// <summary>
+        /// Die Buchungstypen, aus denen die Kontenwerte des Buchungstyps bestehen: die der ersten Art, die ihn nimmt
+        /// (leer: der Typ hat keine gespeicherten Werte).
+        /// </summary>
+        internal static BuchungBilanzTypen[] GetBuchungTypen(BuchungBilanzTypen typ) =>
+            new[] { KontenwertArt.Fibu, KontenwertArt.Bilanz, KontenwertArt.StbS, KontenwertArt.StbH }.Select(art => GetBuchungTypen(art))
+                .FirstOrDefault(typen => typen.Contains(typ)) ?? new BuchungBilanzTypen[0];
+
         /// <summary>Summiert die Buchungswerte je Konto und Monat (Eröffnungswert, Soll/Haben, Umbuchungen Soll/Haben).</summary>
         private Dictionary<(long, int, int), KontenwertBase> LoadWerteAusBuchungen(long mandantId, long wirtschaftsjahrId, KontenwertArt art,
             BuchungBilanzTypen[] typen, HashSet<(int, int)> monate, long[] konten)
         {
-            string sql = BuchungBilanzBaseManager.GetKontenwerSql(Connection.ServerType, mandantId, new[] { wirtschaftsjahrId }, null, typen[0], konten,
+            string sql = BuchungBilanzBaseManager.GetKontenwerSql(Connection.ServerType, mandantId, new[] { wirtschaftsjahrId }, null, BuchungBilanzTypen.Alle, konten,
                 null, true, null, null, null, BuchungBilanzBaseManager.GetKontenwerSqlWithoutFields.BuchungscodeZusatz, string.Empty, null,
                 BuchungBilanzBaseManager.GetKontenwerSqlValueModus.RechnungsdatumValueAndDatumsbereiche, null, out var arrays);
             var kontenSet = new HashSet<long>(konten);

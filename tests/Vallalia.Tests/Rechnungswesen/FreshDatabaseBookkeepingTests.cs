@@ -207,6 +207,10 @@ namespace Vallalia.Tests.Rechnungswesen
 
             pool.GetManager<BuchungBilanzManager>().SaveBuchungBilanz(new[] { Buchung(Konto("4210"), Konto("1200"), 1000m, new DateTime(2024, 2, 10)),
                 Buchung(Konto("1200"), Konto("8400"), 500m, new DateTime(2024, 3, 5)) });
+            // a year-end posting of the commercial balance, which the bookkeeping's list leaves out
+            BuchungBilanz abschluss = Buchung(Konto("4210"), Konto("0800"), 300m, new DateTime(2024, 3, 3));
+            abschluss.Typ = BuchungBilanzTypen.Handelsbilanz;
+            pool.GetManager<BuchungBilanzManager>().SaveBuchungBilanz(new[] { abschluss });
 
             // up to the end of March from the stored values of whole months, up to 4 March summed from the postings
             Assert.Equal(new[] { $"1200 {500m:N2} {1000m:N2}", $"4210 {1000m:N2} {0m:N2}", $"8400 {0m:N2} {500m:N2}" },

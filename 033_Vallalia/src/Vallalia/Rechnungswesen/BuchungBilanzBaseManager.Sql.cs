@@ -201,7 +201,9 @@ namespace Vallalia.Rechnungswesen
         /// Gegenkonto, Soll/Haben gedreht) und je Zusatzbetrag dessen Konto. Teilbuchungen zählen mit ihren eigenen
         /// Konten. Die Id-Listen stehen als Array-Parameter in <paramref name="arrayParameters"/>, die der Aufrufer bindet.
         /// </summary>
-        /// <param name="mitAllenTypen">true: alle Buchungstypen (der Leser wählt nach Typ und Wertkennzeichen), sonst nur <paramref name="typ"/>.</param>
+        /// <param name="mitAllenTypen">true: die Buchungstypen, aus denen die Kontenwerte von <paramref name="typ"/> bestehen
+        /// (<see cref="KontenwertManager.GetBuchungTypen(BuchungBilanzTypen)"/>; ein Typ ohne solche Werte, etwa Alle: alle
+        /// Buchungstypen; der Leser wählt nach Typ und Wertkennzeichen), sonst nur <paramref name="typ"/>.</param>
         /// <param name="sqlWhereZusatz">weitere Bedingung über die Buchung (Alias b), leer für keine.</param>
         public static string GetKontenwerSql(ServerTypes serverType, long mandantId, IEnumerable<long> wirtschaftsjahrIds,
             IEnumerable<KeyValuePair<DateTime, DateTime>> datumsbereiche, BuchungBilanzTypen typ, IEnumerable<long> kontoIds,
@@ -253,6 +255,8 @@ namespace Vallalia.Rechnungswesen
             }
             if (!mitAllenTypen)
                 where.Append(" AND b.typ = ").Append(SqlFragmentParameters.Register(p + "_typ", (int)typ));
+            else if (KontenwertManager.GetBuchungTypen(typ) is { Length: > 0 } typen)
+                where.Append(" AND b.typ = ANY(").Append(SqlFragmentParameters.Register(p + "_typen", typen.Select(x => (int)x).ToArray())).Append(")");
             int[] codes = buchungscodes?.Select(x => (int)x).Distinct().ToArray() ?? new int[0];
             if (codes.Length > 0)
                 where.Append(" AND b.buchungscode = ANY(").Append(SqlFragmentParameters.Register(p + "_bc", codes)).Append(")");
