@@ -6,7 +6,8 @@
 // sheet's rows are the bookings split by the client assembly's own BuchungBilanzSeperated.CreateFrom, kept for the
 // asked accounts. The accounts' balances (the statement manager's, 068 KontoauszugsmanagerDataModel.LoadKontenwerte):
 // up to a date summed from the bookings by the BuchungBilanzManager, for the whole year the values the KontenwertManager
-// keeps.
+// keeps; the account sheet's balances of a fiscal year (068 KontoblattDataModel.LoadKontenwert) summed from the bookings
+// of that year by the BuchungBilanzManager.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -20,7 +21,8 @@ namespace Vallalia.Stubs.OnlineServer
         private static readonly HashSet<string> BuchungOperations = new HashSet<string>
         {
             "SaveBuchung", "SaveBuchungen", "LoadBuchung", "LoadMaskeSettings", "SaveMaskeSettings", "SetActiveFirma", "LoadAllowedFirmen",
-            "IstTHLizenz", "IsFibuMaskeAktiv", "LoadMandantWirtschaftsjahre", "LoadBuchungenSeparat", "LoadKontenwerteStichtag", "LoadKontenwerteKumuliert"
+            "IstTHLizenz", "IsFibuMaskeAktiv", "LoadMandantWirtschaftsjahre", "LoadBuchungenSeparat", "LoadKontenwerteStichtag", "LoadKontenwerteKumuliert",
+            "LoadKontenwerteWirtschaftsjahr"
         };
 
         /// <summary>Runs a Fibu booking operation; null for any other operation.</summary>
@@ -70,6 +72,12 @@ namespace Vallalia.Stubs.OnlineServer
                         return BoxResult(operation, LoadBuchungenSeparat(buchungen, call));
                     case "LoadKontenwerteStichtag":
                         return BoxResult(operation, LoadKontenwerteStichtag(buchungen, call));
+                    case "LoadKontenwerteWirtschaftsjahr":
+                    {
+                        var jahr = Wirtschaftsjahr(XmlConvert.ToInt64(Arg(call, "wirtschaftsjahrId")));
+                        return BoxResult(operation, Kontowerte((IDictionary)buchungen.LoadKontenwerte((IEnumerable<long>)Items(call, "kontenIds").Select(XmlConvert.ToInt64).ToList(),
+                            (long)jahr.MandantId, (long)jahr.Id, (dynamic)Enum.Parse(LibraryType("Vallalia.BuchungBilanzTypen"), Arg(call, "typ")))));
+                    }
                     case "LoadKontenwerteKumuliert":
                         return BoxResult(operation, ((dynamic)Manager("Vallalia.Rechnungswesen.KontenwertManager")).LoadKontenwerte(
                             (IEnumerable<long>)Items(call, "kontenIds").Select(XmlConvert.ToInt64).ToList(), XmlConvert.ToInt64(Arg(call, "mandantId")),
@@ -128,6 +136,12 @@ namespace Vallalia.Stubs.OnlineServer
             var werte = (IDictionary)buchungen.LoadKontenwerte((IEnumerable<long>)Items(call, "kontenIds").Select(XmlConvert.ToInt64).ToList(),
                 XmlConvert.ToInt64(Arg(call, "mandantId")), XmlConvert.ToDateTime(Arg(call, "beginn"), XmlDateTimeSerializationMode.Unspecified),
                 XmlConvert.ToDateTime(Arg(call, "ende"), XmlDateTimeSerializationMode.Unspecified), (dynamic)Enum.Parse(LibraryType("Vallalia.BuchungBilanzTypen"), Arg(call, "typ")));
+            return Kontowerte(werte);
+        }
+
+        /// <summary>The BuchungBilanzManager's balances as the client's Kontowert, by account id.</summary>
+        private object Kontowerte(IDictionary werte)
+        {
             var kontowert = LibraryType("Vallalia.Rechnungswesen.Kontowert");
             var result = (IDictionary)Activator.CreateInstance(typeof(Dictionary<,>).MakeGenericType(typeof(long), kontowert));
             foreach (DictionaryEntry wert in werte)

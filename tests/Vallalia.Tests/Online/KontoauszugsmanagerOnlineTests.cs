@@ -21,7 +21,8 @@ namespace Vallalia.Tests.Online
     /// builds it; its WPF window does not run under Mono, so the test makes the calls 076 ApplicationModel makes on
     /// opening and on booking) against the online stand-in: an MT940 file is uploaded and a CSV file imported, the bank
     /// account's lines get the open item of the customer as proposal, the client's scoring chooses it, and its booking pays it;
-    /// the bank account's balances (LoadKontenwerte) are those of its postings.
+    /// the bank account's balances (LoadKontenwerte) are those of its postings; the account sheet's data model (068
+    /// KontoblattDataModel) gets the balance of an earlier year.
     /// </summary>
     public sealed class KontoauszugsmanagerOnlineTests : IDisposable
     {
@@ -210,10 +211,13 @@ namespace Vallalia.Tests.Online
             {
                 Assert.True(fibu.LoadMandantAndWirtschaftsjahre(12, out _, out var jahre));
                 var jahr = jahre.Single();
-                foreach (var (datum, betrag, sh) in new[] { (new DateTime(2026, 3, 2), 119m, SollHabenKennzeichen.Soll), (new DateTime(2026, 5, 10), 50m, SollHabenKennzeichen.Haben) })
+                // the bookkeeping's postings and a year-end posting of the commercial balance
+                foreach (var (typ, datum, betrag, sh) in new[] { (BuchungBilanzTypen.Finanzbuchhaltung, new DateTime(2026, 3, 2), 119m, SollHabenKennzeichen.Soll),
+                             (BuchungBilanzTypen.Finanzbuchhaltung, new DateTime(2026, 5, 10), 50m, SollHabenKennzeichen.Haben),
+                             (BuchungBilanzTypen.Handelsbilanz, new DateTime(2026, 3, 10), 10m, SollHabenKennzeichen.Haben) })
                     fibu.SaveBuchung(0, new BuchungBilanz
                     {
-                        MandantId = 12, WirtschaftsjahrId = jahr.Id, Typ = BuchungBilanzTypen.Finanzbuchhaltung, BetragTyp = BuchungswertKennzeichen.JVZ,
+                        MandantId = 12, WirtschaftsjahrId = jahr.Id, Typ = typ, BetragTyp = BuchungswertKennzeichen.JVZ,
                         KontoId = _bankId, GKontoId = _debitorId, Belegdatum = datum, Betrag = betrag, SollHaben = sh
                     });
 
@@ -222,6 +226,35 @@ namespace Vallalia.Tests.Online
                 Assert.Equal((119m, -119m), (stichtag[_bankId].Saldo, stichtag[_debitorId].Saldo));
                 var jahreswerte = fibu.LoadKontenwerteKumuliert(new[] { _bankId, _debitorId }, 12, jahr.Id, KontenwertArt.Fibu);
                 Assert.Equal((69m, -69m), (jahreswerte[_bankId].Saldo, jahreswerte[_debitorId].Saldo));
+                // the commercial balance takes the year-end posting in, to the date and for the year
+                stichtag = fibu.LoadKontenwerteStichtag(new[] { _bankId }, 12, jahr.Beginndatum, jahr.Endedatum, BuchungBilanzTypen.Handelsbilanz);
+                jahreswerte = fibu.LoadKontenwerteKumuliert(new[] { _bankId }, 12, jahr.Id, KontenwertArt.Bilanz);
+                Assert.Equal((59m, 59m), (stichtag[_bankId].Saldo, jahreswerte[_bankId].Saldo));
+            }
+        }
+
+        [Fact]
+        public void TheAccountSheetGetsTheBalanceOfAnEarlierYear()
+        {
+            if (_server == null)
+                return;
+            var db = new NpgsqlConnectionStringBuilder(_database.ConnectionString);
+            var vorjahr = new Wirtschaftsjahr { MandantId = 12, Beginndatum = new DateTime(2025, 1, 1), Endedatum = new DateTime(2025, 12, 31) };
+            using (var con = new VallaliaDbConnection(db.Host, db.Port, db.Username, db.Password ?? "", db.Database))
+            using (var pool = new ManagerPool("W:", con))
+                pool.GetManager<WirtschaftsjahrManager>().InsertNew(vorjahr);
+            var environment = new AspEnvironment(4711, "anna", "geheim", _server.Port, _certificate.GetCertHashString(), "127.0.0.1");
+            using (var fibu = FibuClientService.Create(environment))
+            using (var model = new KontoblattDataModel(fibu, new DrariRia.Mandant { Id = 12 }, 0, ""))
+            {
+                fibu.SaveBuchung(0, new BuchungBilanz
+                {
+                    MandantId = 12, WirtschaftsjahrId = vorjahr.Id, Typ = BuchungBilanzTypen.Finanzbuchhaltung, BetragTyp = BuchungswertKennzeichen.JVZ,
+                    KontoId = _bankId, GKontoId = _debitorId, Belegdatum = new DateTime(2025, 11, 3), Betrag = 80m, SollHaben = SollHabenKennzeichen.Soll
+                });
+
+                // the balance the account sheet shows for the end of the year before (074 KontoDisplayModel's ObenVorjahrEnde)
+                Assert.Equal(80m, model.LoadKontenwert(_bankId, vorjahr, BuchungBilanzTypen.Finanzbuchhaltung).Saldo);
             }
         }
     }
