@@ -662,12 +662,19 @@ namespace DrariRia
         }
 
         /// <summary>
-        /// Speichert die Anschrift der Eigenschaft <paramref name="property"/> und ihre Zuordnung zur Person.
+        /// Speichert die Anschrift der Eigenschaft <paramref name="property"/> und ihre Zuordnung zur Person; eine als gelöscht
+        /// markierte Zuordnung wird gelöscht.
         /// </summary>
         internal void SaveAnschrift<TA>(Person person, string property, StichtagZuordnung<TA> zuordnung) where TA : Anschrift
         {
             if (zuordnung == null || zuordnung.Eigenschaft == null)
                 return;
+            if (zuordnung.Geloescht)
+            {
+                if (zuordnung.Id != 0)
+                    RemoveZuordnung(Connection, "person" + property.ToLowerInvariant(), "personid", AnschriftColumn, zuordnung.Id);
+                return;
+            }
             GetManager<AnschriftManager>().Save(zuordnung.Eigenschaft);
             if (zuordnung.Id == 0 || zuordnung.Changed)
             {

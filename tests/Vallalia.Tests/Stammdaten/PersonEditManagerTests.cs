@@ -130,6 +130,38 @@ namespace Vallalia.Tests.Stammdaten
             }
         }
 
+        /// <summary>
+        /// The person editor's remove of the billing address (EditPersonAnschriftenControl marks its assignment Geloescht), saved
+        /// by PersonManager.SavePerson: after reload the person has no billing address and the invoice prints the home address.
+        /// </summary>
+        [Fact]
+        public void RemovedBillingAddressIsGoneAfterReloadAndTheInvoicePrintsTheHomeAddress()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            Person person = SaveAndLoadCustomer();
+            person.AnschriftRechnung.Geloescht = true;
+            using (VallaliaDbConnection con = Open())
+            using (var pool = new ManagerPool("W:", con))
+            {
+                var manager = pool.GetManager<PersonManager>();
+                manager.SavePerson(person);
+                person = manager.LoadPerson(person.Id);
+                manager.LoadAnschriften(person, true, false);
+            }
+            Assert.Null(person.AnschriftRechnung.Eigenschaft);
+
+            var rechnung = Demo.GetRechnung(4714, new DateTime(2026, 3, 2), 14, null, null, false, 0);
+            rechnung.Kunde.Personenkonto.CurrentDaten.Person = person;
+            using (var doc = RechnungsPrintManager.CreateInvoicePrintdocument(rechnung, new AllgemeineEinstellungen(), true, false))
+            {
+                var texts = doc.Body.Children.OfType<RenderText>().Select(t => t.Text).ToList();
+                Assert.Contains("24103 Kiel", texts);
+                Assert.DoesNotContain("Hafenstraße 5", texts);
+            }
+        }
+
         /// <summary>Saves a person with a home, a billing and a PO box address as the person editor does; loads it back with its addresses.</summary>
         private Person SaveAndLoadCustomer()
         {
