@@ -493,7 +493,7 @@ namespace Vallalia.Anlag.Lib
                             buchung.SbExport = zr.BasisWirtschaftsjahr.AbschlussBilanz.Length == 2 ? false : true;
                             buchung.SollHaben = SollHabenKennzeichen.SollHaben;
                             buchung.Steuerschluessel = sts99;
-                            // In the commercial view, regular AfA is posted as a half-open type
+                            // In the commercial view, regular AfA is posted as a commercial-balance posting
                             // with commercial transition. Special AfA and AHK reductions are
                             // posted only for the tax view.
                             if (betrachtung == BetrachtungBilanz.Steuerbilanz)
@@ -503,7 +503,7 @@ namespace Vallalia.Anlag.Lib
                             }
                             else
                             {
-                                buchung.Typ = BuchungBilanzTypen.Halboffen;
+                                buchung.Typ = BuchungBilanzTypen.Handelsbilanz;
                                 buchung.Ueberleitungsart = BuchungUeberleitungsarten.Handelsbilanz;
                             }
                             buchung.Wirtschaftsjahr = zr.BasisWirtschaftsjahr;

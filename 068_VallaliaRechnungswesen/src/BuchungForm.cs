@@ -98,14 +98,14 @@ namespace Vallalia.Rechnungswesen
             this.fibuWindowManager = fibuWindowManager;
             this.mandantId = mandant.Id;
 
-            // This window always works in Buchhaltung mode with Plan and Ist, and new bookings are
-            // Ist.
+            // This window always works in Buchhaltung mode with Plan and JVZ, and new bookings are
+            // JVZ.
             buchungstyp = BuchungBilanzTypen.Finanzbuchhaltung;
             buchungsarten = new[]
             {
-                BuchungswertKennzeichen.Plan, BuchungswertKennzeichen.Ist
+                BuchungswertKennzeichen.Plan, BuchungswertKennzeichen.JVZ
             };
-            buchungsartForCreate = BuchungswertKennzeichen.Ist;
+            buchungsartForCreate = BuchungswertKennzeichen.JVZ;
 
             DescriptiveEnumConverter bilanzTypConverter = new DescriptiveEnumConverter(typeof(BuchungBilanzTypen));
             Text = String.Format("vallalia.onlinefibu: {1} - {2}", bilanzTypConverter.ConvertToString(buchungstyp), mandant.Nummer, mandant.Bezeichnung);
@@ -775,11 +775,11 @@ namespace Vallalia.Rechnungswesen
                                     buchUsableForInsert = true;
                                 }
                             }
-                            // A Plan or Ist booking is only edited while buchungsartForCreate is
-                            // Plan or Ist.
-                            if (buchung.BetragTyp == BuchungswertKennzeichen.Plan || buchung.BetragTyp == BuchungswertKennzeichen.Ist)
+                            // A Plan or JVZ booking is only edited while buchungsartForCreate is
+                            // Plan or JVZ.
+                            if (buchung.BetragTyp == BuchungswertKennzeichen.Plan || buchung.BetragTyp == BuchungswertKennzeichen.JVZ)
                             {
-                                if (buchungsartForCreate != BuchungswertKennzeichen.Plan && buchungsartForCreate != BuchungswertKennzeichen.Ist)
+                                if (buchungsartForCreate != BuchungswertKennzeichen.Plan && buchungsartForCreate != BuchungswertKennzeichen.JVZ)
                                 {
                                     buchUsableForInsert = true;
                                 }

@@ -336,7 +336,7 @@ namespace Vallalia.Rechnungswesen
             artfilter = artfilter.AppendText(" OR ") + $" (art = {(int)BuchungMultiArt.Mahnkosten_Kreditor}) ";
           }
 
-          sqlWhereBuchungsquellen = sqlWhereBuchungsquellen.AppendText(" OR ") + $" (buchungbilanzbase.typ = {(int)BuchungBilanzTypen.MultiBuchung} AND EXISTS (SELECT 1 FROM buchungmultibase AS multi WHERE multi.geloescht = FALSE AND multi.buchunghauptid = buchungbilanzbase.id AND ({artfilter}))) ";
+          sqlWhereBuchungsquellen = sqlWhereBuchungsquellen.AppendText(" OR ") + $" (buchungbilanzbase.typ = {(int)BuchungBilanzTypen.Finanzbuchhaltung} AND EXISTS (SELECT 1 FROM buchungmultibase AS multi WHERE multi.geloescht = FALSE AND multi.buchunghauptid = buchungbilanzbase.id AND ({artfilter}))) ";
         }
 
         // Mahnstufen additionally admits bookings that are the starting booking of a non-deleted
@@ -344,19 +344,19 @@ namespace Vallalia.Rechnungswesen
         if (bbe.ListeBuchungQuellen.HasFlag(BuchungListeQuellen.Mahnstufen))
         {
           // RAE-Mahnkostenzuordnung herausnehmen....
-          sqlWhereBuchungsquellen = sqlWhereBuchungsquellen.AppendText(" OR ") + $" (buchungbilanzbase.typ = {(int)BuchungBilanzTypen.MultiBuchung} AND EXISTS (SELECT 1 FROM rechnungsabgrenzung AS rec WHERE rec.geloescht = FALSE AND rec.mandantid = {bbe.MandantId} AND rec.anfangsbuchungid = buchungbilanzbase.id)) ";
+          sqlWhereBuchungsquellen = sqlWhereBuchungsquellen.AppendText(" OR ") + $" (buchungbilanzbase.typ = {(int)BuchungBilanzTypen.Finanzbuchhaltung} AND EXISTS (SELECT 1 FROM rechnungsabgrenzung AS rec WHERE rec.geloescht = FALSE AND rec.mandantid = {bbe.MandantId} AND rec.anfangsbuchungid = buchungbilanzbase.id)) ";
         }
 
         if (bbe.ListeBuchungQuellen.HasFlag(BuchungListeQuellen.AusFaktura))
         {
-          sqlWhereBuchungsquellen = sqlWhereBuchungsquellen.AppendText(" OR ") + $" (buchungbilanzbase.typ = {(int)BuchungBilanzTypen.MultiBuchung} AND EXISTS (SELECT 1 FROM fakturarechnungserfassungbase AS fak WHERE fak.geloescht = FALSE AND fak.erfassungid = buchungbilanzbase.id)) ";
+          sqlWhereBuchungsquellen = sqlWhereBuchungsquellen.AppendText(" OR ") + $" (buchungbilanzbase.typ = {(int)BuchungBilanzTypen.Finanzbuchhaltung} AND EXISTS (SELECT 1 FROM fakturarechnungserfassungbase AS fak WHERE fak.geloescht = FALSE AND fak.erfassungid = buchungbilanzbase.id)) ";
         }
 
         if (bbe.ListeBuchungQuellen.HasFlag(BuchungListeQuellen.AusKasse))
         {
           // Cash book entries are restricted to the selected fiscal years and linked through
           // fibuerfassungid.
-          sqlWhereBuchungsquellen = sqlWhereBuchungsquellen.AppendText(" OR ") + $" (buchungbilanzbase.typ = {(int)BuchungBilanzTypen.MultiBuchung} AND EXISTS (SELECT 1 FROM kassenbuchung AS kas WHERE kas.geloescht = FALSE AND kas.mandantid = {bbe.MandantId} AND kas.wirtschaftsjahrid IN( {VallaliaDbUtils.JoinCollection(bbe.WirtschaftsjahrIds)} )  AND kas.fibuerfassungid = buchungbilanzbase.id)) ";
+          sqlWhereBuchungsquellen = sqlWhereBuchungsquellen.AppendText(" OR ") + $" (buchungbilanzbase.typ = {(int)BuchungBilanzTypen.Finanzbuchhaltung} AND EXISTS (SELECT 1 FROM kassenbuchung AS kas WHERE kas.geloescht = FALSE AND kas.mandantid = {bbe.MandantId} AND kas.wirtschaftsjahrid IN( {VallaliaDbUtils.JoinCollection(bbe.WirtschaftsjahrIds)} )  AND kas.fibuerfassungid = buchungbilanzbase.id)) ";
         }
 
         // The parentheses keep the ORed sources from breaking out of the preceding AND chain.
@@ -544,9 +544,9 @@ namespace Vallalia.Rechnungswesen
       // SQL - UST VA KORREKTUREN
       //----------------------------------------------------------------
       string sqlUStVAKorrekturFilters = string.Empty;
-      // VAT return corrections are filtered only when listing MultiBuchung. HasValue false means
+      // VAT return corrections are filtered only when listing Finanzbuchhaltung. HasValue false means
       // no filter.
-      if (bbe.Typ == BuchungBilanzTypen.MultiBuchung)
+      if (bbe.Typ == BuchungBilanzTypen.Finanzbuchhaltung)
       {
         if (bbe.ListeBuchungSearchUStVAKorrekturen.HasValue)
         {
@@ -627,8 +627,8 @@ namespace Vallalia.Rechnungswesen
       // SQL - UST-MINDERUNGS-KENNZEICHEN
       // --------------------------------------------------------
       string sqlUStVAMinderungKzFilters = string.Empty;
-      // A kennziffer of 0 disables the filter. The filter applies only to MultiBuchung.
-      if (bbe.Typ == BuchungBilanzTypen.MultiBuchung && bbe.ListeBuchungSearchUStVAMinderungKz != 0)
+      // A kennziffer of 0 disables the filter. The filter applies only to Finanzbuchhaltung.
+      if (bbe.Typ == BuchungBilanzTypen.Finanzbuchhaltung && bbe.ListeBuchungSearchUStVAMinderungKz != 0)
       {
         // Reductions come from two sources: ustvaminderungen rows, and the latest
         // ustvasecondbuchung per booking. DISTINCT ON with zaehler DESC keeps only the highest

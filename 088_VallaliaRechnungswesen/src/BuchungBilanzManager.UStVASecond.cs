@@ -34,9 +34,9 @@ namespace Vallalia.Rechnungswesen
         {
             if (buchungen == null) throw new ArgumentNullException("buchungen");
 
-            // Only multi-postings with an offset account are handled. Everything else leaves
+            // Only bookkeeping postings with an offset account are handled. Everything else leaves
             // without touching the database.
-            buchungen = buchungen.Values.Where(x => x.Typ == BuchungBilanzTypen.MultiBuchung).Where(x => x.GKontoId != 0).ToDictionary(x => x.Id, x => x);
+            buchungen = buchungen.Values.Where(x => x.Typ == BuchungBilanzTypen.Finanzbuchhaltung).Where(x => x.GKontoId != 0).ToDictionary(x => x.Id, x => x);
             if (buchungen.Count == 0) return;
 
             // prüfung nur wirken, wenn für das Jahr die Sondermeldungen aktiv sind!

@@ -218,7 +218,7 @@ namespace Vallalia.Rechnungswesen.Data
                         // any row.
                         if (DataManager.GetZeitraum(this.TableList, column, out zr))
                         {
-                            Dictionary<Int64, BuchungBilanzKontenwert> kontenwerte = DataManager.CheckLoadKontenwerte(TableList.Mandant.Id, BuchungBilanzTypen.NormalUndManuell, zr);
+                            Dictionary<Int64, BuchungBilanzKontenwert> kontenwerte = DataManager.CheckLoadKontenwerte(TableList.Mandant.Id, BuchungBilanzTypen.Finanzbuchhaltung, zr);
 
                             if (kontenwerte.Count > 0)
                             {

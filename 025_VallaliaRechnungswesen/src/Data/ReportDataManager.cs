@@ -128,8 +128,8 @@ namespace Vallalia.Rechnungswesen.Data
 
             // The outer caches get one entry for every value of BuchungBilanzTypen in advance.
             // Lookups can then index by type without checking whether the key exists, as long as
-            // no type is added to the enum at run time. A name that is another name of a value counts once.
-            foreach (BuchungBilanzTypen t in Enum.GetValues(typeof(BuchungBilanzTypen)).Cast<BuchungBilanzTypen>().Distinct())
+            // no type is added to the enum at run time.
+            foreach (BuchungBilanzTypen t in Enum.GetValues(typeof(BuchungBilanzTypen)))
             {
                 loadedKontenwerte.Add(t, new Dictionary<long, Dictionary<TimeRange, Dictionary<long, BuchungBilanzKontenwert>>>());
                 loadedBuchungenSeperated.Add(t, new Dictionary<long, Dictionary<TimeRange, Dictionary<long, List<BuchungBilanzSeperated>>>>());

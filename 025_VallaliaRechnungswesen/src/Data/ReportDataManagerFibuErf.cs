@@ -103,8 +103,8 @@ namespace Vallalia.Rechnungswesen.Data
                                 {
                                     buchungenForTimeRange = manager.LoadBuchungenBilanz(
                                                 this.TableList.Mandant.Id, timeRange.Beginn, timeRange.Ende,
-                                                BuchungBilanzTypen.BruttoMitErfassung,
-                                                new[] { BuchungswertKennzeichen.Standard, BuchungswertKennzeichen.TeilGemeinsamMit }, true, false, konten != null ? konten.Keys : null);
+                                                BuchungBilanzTypen.Finanzbuchhaltung,
+                                                new[] { BuchungswertKennzeichen.JVZ, BuchungswertKennzeichen.TeilGemeinsamMit }, true, false, konten != null ? konten.Keys : null);
                                 }
 
                                 //Wenn nicht nur nach Konten gefragt ist würden

@@ -29,7 +29,6 @@ namespace Vallalia
         Buchungssatz = 14, // guess: appended for 015 AfaBuchungBilanzFibuManager.7.cs
         HB1 = 15, // guess: appended for 015 AfaVollstaendigkeitsChecker.cs
         HB2 = 16, // guess: appended for 015 AfaVollstaendigkeitsChecker.cs
-        [Browsable(false)] Halboffen = Handelsbilanz, // 015 AfaBuchungBilanzManager.2.cs posts the HB year-end AfA as Halboffen, the run loads it as Handelsbilanz
         Haupt = 18, // guess: appended for 015 AfaBuchungBilanzFibuManager.cs
         HgBHb = 19, // guess: appended for 015 AfaEBilanzAnlagespiegel.cs
         JvzAU = 20, // guess: appended for 015 AbschreibungsListenManager.cs
@@ -38,7 +37,6 @@ namespace Vallalia
         VorabBerechneteDaten = 23, // guess: appended for 015 AfaBuchungBilanzFibuManager.6.cs
         EB = 24, // guess: appended for 088 BuchungBilanzManager.10.cs
         GuV = 25, // guess: appended for 088 BuchungBilanzManager.10.cs
-        [Browsable(false)] MultiBuchung = Finanzbuchhaltung, // 088's name of the bookkeeping's postings (its VAT entries, its search by source: Faktura, cash book, dunning)
         FibuBilanz = 27, // guess: appended for 088 BuchungBilanzManager.14.cs
         Umbuchung = 28, // guess: appended for 088 BuchungBilanzManager.16.cs
         SK = 29, // guess: appended for 088 BuchungBilanzManager.18.cs
@@ -83,13 +81,11 @@ namespace Vallalia
         Summenbilanz = 65, // guess: appended for 025
         StG_EÜR = 66, // guess: appended for 025
         StG_Bilanz = 67, // guess: appended for 025
-        [Browsable(false)] NormalUndManuell = Finanzbuchhaltung, // 025's account list (FibuKto) reads the bookkeeping's values under this name
         SummenSalden = 69, // guess: appended for 025
         SummenSaldenbilanz = 70, // guess: appended for 025
         Bilanztest = 71, // guess: appended for 025
         Ersatzsteuerbilanz = 72, // guess: appended for 025
         Umbuchungsbilanz = 73, // guess: appended for 025
-        [Browsable(false)] BruttoMitErfassung = Finanzbuchhaltung, // 025's journal (FibuErf) reads the bookkeeping's postings under this name
         BilanzAlt = 75, // guess: appended for 025
         BilanzNeu = 76, // guess: appended for 025
         Statistik = 77, // guess: appended for 025
@@ -102,7 +98,6 @@ namespace Vallalia
         Steuersonderbilanz = 84, // guess: appended for 025
         Bwa = 85, // guess: appended for 025
         Informativ = 86, // guess: appended for 025
-        [Browsable(false)] Summen = Summenbilanz, // guess: other-version name of 088 UStVASecondWerteManager (period totals before the UStVA 2 starts)
         GewinnVortrag = 87, // guess: appended for 095 EditMandantControl (profit carried forward bookings)
         GewinnVortragVerrechenbareSteuern = 88, // guess: appended for 095 EditMandantControl
         Vorjahr = 89, // guess: appended for 026 FibuReportControl (BWA values of the previous year, offered where the closing balances hold them)

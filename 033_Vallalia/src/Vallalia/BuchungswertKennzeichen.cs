@@ -11,10 +11,9 @@ namespace Vallalia
     public enum BuchungswertKennzeichen
     {
         Unbekannt = 0,
-        // guess: the actual and planned values of 068's booking window (budget bookings beside the actual ones), numbers above the highest used
-        Ist = 100,
+        // guess: the planned values of 068's booking window (budget bookings beside the actual ones, JVZ and UMB) and the
+        // reductions of both, numbers above the highest used
         Plan = 101,
-        IstUmbuchung = 102,
         IstMinderung = 103,
         PlanMinderung = 104,
         [Description("Jahresverkehrszahl")]
@@ -63,7 +62,6 @@ namespace Vallalia
         KeinSaldo = 40, // guess: appended for 090 BuchungMaskeBaseManagement
         Anlage, // guess: appended for 025
         EBR, // guess: appended for 025
-        [Browsable(false)] Standard = JVZ, // 025's journal (FibuErf) reads the bookkeeping's entries under this name
         TeilGemeinsamMit = 44, // guess: appended for 025
         Ubertrag, // guess: appended for 025
     }

@@ -248,13 +248,13 @@ namespace Vallalia.Rechnungswesen.UI
 				}
 			}
 
-			// Actual and actual-reclassification bookings are always requested together, whichever
+			// JVZ and UMB (reclassification) bookings are always requested together, whichever
 			// of the two is selected.
 			BuchungswertKennzeichen[] bas = new BuchungswertKennzeichen[] { buchArt };
-			if (buchArt == BuchungswertKennzeichen.Ist)
-				bas = new BuchungswertKennzeichen[] { buchArt, BuchungswertKennzeichen.IstUmbuchung };
-			else if (buchArt == BuchungswertKennzeichen.IstUmbuchung)
-				bas = new BuchungswertKennzeichen[] { buchArt, BuchungswertKennzeichen.Ist };
+			if (buchArt == BuchungswertKennzeichen.JVZ)
+				bas = new BuchungswertKennzeichen[] { buchArt, BuchungswertKennzeichen.UMB };
+			else if (buchArt == BuchungswertKennzeichen.UMB)
+				bas = new BuchungswertKennzeichen[] { buchArt, BuchungswertKennzeichen.JVZ };
 
 			Task.Factory.StartNew(() =>
 			{

@@ -194,7 +194,7 @@ namespace Vallalia.Rechnungswesen.UStVA
 					bbmanager.BeforeLoadBuchungswerte += beforeLoad;
 					try
 					{
-						var kontowerte = bbmanager.LoadKontenwerte(kontoIds.Select(x => x.KontoID), mandantid, meldezeitraum.Beginn, meldezeitraum.Ende, BuchungBilanzTypen.Summen);
+						var kontowerte = bbmanager.LoadKontenwerte(kontoIds.Select(x => x.KontoID), mandantid, meldezeitraum.Beginn, meldezeitraum.Ende, BuchungBilanzTypen.Summenbilanz);
 						foreach (var wert in kontowerte.Values)
 						{
 							// Add throws on a duplicate account id, so each account may appear
