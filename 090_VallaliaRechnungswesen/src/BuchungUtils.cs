@@ -1129,7 +1129,11 @@ namespace Vallalia.Rechnungswesen
 			return ret;
 		}
 
-		private static BuchungMaskeKonteninfoWindow konteninfoWindow;
+		// The WPF window is held in a class of its own, so that BuchungUtils also loads where WPF does not (Mono).
+		private static class Konteninfo
+		{
+			internal static BuchungMaskeKonteninfoWindow Window;
+		}
 
 		/// <summary>
 		/// Zeigt die Konteninformationen an oder schließt sie.
@@ -1139,25 +1143,25 @@ namespace Vallalia.Rechnungswesen
 			// The shared info window is closed and rebuilt whenever a different management
 			// instance asks for it. This way one window never shows the accounts of another entry
 			// screen.
-			var close = konteninfoWindow != null && !konteninfoWindow.IsClosed && !(konteninfoWindow.LastManagement == management);
+			var close = Konteninfo.Window != null && !Konteninfo.Window.IsClosed && !(Konteninfo.Window.LastManagement == management);
 			if (closeIt || close || management == null)
 			{
-				if (konteninfoWindow != null && !konteninfoWindow.IsClosed)
+				if (Konteninfo.Window != null && !Konteninfo.Window.IsClosed)
 				{
-					konteninfoWindow.Close();
-					konteninfoWindow = null;
+					Konteninfo.Window.Close();
+					Konteninfo.Window = null;
 				}
 				// When the call only asks to close, or management is null, the method stops after
 				// closing, so no new window is created.
 				if (closeIt || management == null)
 					return;
 			}
-			if (konteninfoWindow == null || konteninfoWindow.IsClosed)
+			if (Konteninfo.Window == null || Konteninfo.Window.IsClosed)
 			{
-				konteninfoWindow = new BuchungMaskeKonteninfoWindow();
+				Konteninfo.Window = new BuchungMaskeKonteninfoWindow();
 				if (owner != null)
 				{
-					new WindowInteropHelper(konteninfoWindow).Owner = owner.Handle;
+					new WindowInteropHelper(Konteninfo.Window).Owner = owner.Handle;
 
 					var form = Control.FromHandle(owner.Handle)?.FindForm();
 					if (form != null)
@@ -1171,13 +1175,13 @@ namespace Vallalia.Rechnungswesen
 						// The window is placed at the lower edge of the owner form. Its top is the
 						// form's top plus the form height minus the window height. For example, a
 						// form at Y=100 that is 600 high, with a window 200 high, gives Y=500.
-						pos = new System.Drawing.Point(pos.X, pos.Y + (form.Height - (int)konteninfoWindow.Height));
-						konteninfoWindow.Left = pos.X;
-						konteninfoWindow.Top = pos.Y;
+						pos = new System.Drawing.Point(pos.X, pos.Y + (form.Height - (int)Konteninfo.Window.Height));
+						Konteninfo.Window.Left = pos.X;
+						Konteninfo.Window.Top = pos.Y;
 					}
 				}
 			}
-			konteninfoWindow.ShowBuchungKonteninfos(management, showField);
+			Konteninfo.Window.ShowBuchungKonteninfos(management, showField);
 		}
 		
 		/// <summary>

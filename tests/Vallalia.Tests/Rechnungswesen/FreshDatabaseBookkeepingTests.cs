@@ -3,12 +3,15 @@ using System.Collections.Generic;
 using System.Linq;
 using Npgsql;
 using Vallalia.Data;
+using Vallalia.Data.Online.WebDocument;
 using Vallalia.Rechnungswesen;
 using Vallalia.Rechnungswesen.Data;
 using Vallalia.Rechnungswesen.Design;
 using Vallalia.Rechnungswesen.Opos;
 using Vallalia.Rechnungswesen.UStVA;
 using Vallalia.Steuern;
+using Vallalia.Stubs.OnlineServer;
+using Vallalia.Web;
 using Xunit;
 
 namespace Vallalia.Tests.Rechnungswesen
@@ -16,7 +19,8 @@ namespace Vallalia.Tests.Rechnungswesen
     /// <summary>
     /// Bookkeeping on a new, empty PostgreSQL database (VALLALIA_TEST_PG): one client with an activated fiscal year, a few
     /// accounts and a debtor, postings saved with their account ids only through BuchungBilanzManager, as the online
-    /// stand-in's SaveBuchung saves the booking mask's postings. Only the program's own code creates the tables.
+    /// stand-in's SaveBuchung saves the booking mask's postings, or through the online stand-in itself on the same database.
+    /// Only the program's own code creates the tables.
     /// </summary>
     public sealed class FreshDatabaseBookkeepingTests : IDisposable
     {
@@ -184,6 +188,43 @@ namespace Vallalia.Tests.Rechnungswesen
             UStVASecondBuchungZusatz steuer = Assert.Single(eintrag.Zusaetze);
             Assert.Equal(-19m, steuer.Betrag);
             Assert.Equal(-100m, steuer.Bemessungsgrundlage);
+        }
+
+        [Fact]
+        public void TheBookingWindowsNewPostingIsSavedAndListedInTheJournal()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            // the online booking window (068 BuchungForm) over the online stand-in on this database: its new posting as
+            // DisplayNewBuchung makes it (a bookkeeping posting of the kind JVZ), saved as the mask saves it
+            var certificate = OnlineServer.CreateCertificate("127.0.0.1");
+            using (var server = new OnlineServer(certificate, new NpgsqlConnectionStringBuilder(adminConnectionString) { Database = database }.ConnectionString))
+            {
+                server.AddAccount(4711, "anna", "geheim");
+                server.Start();
+                var environment = new AspEnvironment(4711, "anna", "geheim", server.Port, certificate.GetCertHashString(), "127.0.0.1");
+                using (var fibu = FibuClientService.Create(environment))
+                using (var opos = OposClientService.Create(environment))
+                using (var documents = new DocumentClient(environment))
+                {
+                    Assert.True(fibu.LoadMandantAndWirtschaftsjahre(mandant.Id, out var online, out var jahre));
+                    var management = new BuchungManagement(fibu, opos, documents, online, jahre.Single(), (status, b) => { });
+                    BuchungBilanz buchung = management.CreateNew(BuchungBilanzTypen.Finanzbuchhaltung, BuchungswertKennzeichen.JVZ, null, false, false);
+                    buchung.Quelle = Buchungsquellen.DialogerfassungOnline;
+                    buchung.KontoId = Konto("4210").Id;
+                    buchung.GKontoId = Konto("1200").Id;
+                    buchung.Betrag = 1000m;
+                    buchung.Belegdatum = new DateTime(2024, 2, 10);
+                    BuchungBilanz gespeichert = fibu.SaveBuchung(management.ActiveFirmaId, buchung);
+                    Assert.Equal(1, gespeichert.Nummer);
+                    // each prints its own name
+                    Assert.Equal("Finanzbuchhaltung JVZ", $"{gespeichert.Typ} {gespeichert.BetragTyp}");
+                }
+            }
+
+            Assert.Equal(new[] { $"4210 1200 {1000m:N2}" },
+                Fibuliste(ReportFibuTypes.Erfassungsliste, new DateTime(2024, 3, 31), ReportColumnType.KontoNr, ReportColumnType.GKontoNr, ReportColumnType.Betrag));
         }
 
         [Fact]
