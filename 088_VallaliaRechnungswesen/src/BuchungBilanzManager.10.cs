@@ -529,6 +529,16 @@ namespace Vallalia.Rechnungswesen
             {
                 case BuchungswertKennzeichen.JVZ:
                 case BuchungswertKennzeichen.Jahresveraenderung:
+                // 015's fixed-asset postings keep the kinds its run reloads them by; each is a movement of the year
+                case BuchungswertKennzeichen.Vorsteuer:
+                case BuchungswertKennzeichen.absolut:
+                case BuchungswertKennzeichen.Absolutwert:
+                case BuchungswertKennzeichen.Wert:
+                case BuchungswertKennzeichen.Steuerrecht:
+                case BuchungswertKennzeichen.AnlagenSteuerbilyBetrag:
+                case BuchungswertKennzeichen.Soll:
+                case BuchungswertKennzeichen.Buchwert:
+                case BuchungswertKennzeichen.Mandantenwaehrung:
                     {
                         switch (shk)
                         {

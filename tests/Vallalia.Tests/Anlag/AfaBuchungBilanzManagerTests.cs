@@ -135,6 +135,71 @@ namespace Vallalia.Tests.Anlag
         }
 
         [Fact]
+        public void AfterTheYearEndRunOfADisposalYearTheAssetIsCreditedAndTheExpenseDebitedInTheStoredAndTheComputedValues()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            var server = new NpgsqlConnectionStringBuilder(adminConnectionString);
+            using (var con = new VallaliaDbConnection(server.Host, server.Port, server.Username, server.Password ?? string.Empty, database))
+            using (var pool = new ManagerPool("W:", con))
+            {
+                var (stamm, wj, mandant, neu, _, anlage, afaKonto) = CreateAsset(pool);
+                var positionen = pool.GetManager<AfaPositionenManager>().GetPositionen(mandant, GliederungsdatenEnum.Wirtschaftsgut);
+                AfaCalculator.BuchenAbschreibung(pool, mandant, positionen, positionen.FindWirtschaftsgut(neu.Id), new AfaAccessFibuBuchung { AfaWgBuchungsart = AfaWgBuchungsart.Abgang, BuchungHbSb = BetrachtungBilanz.Handelsbilanz, Datum = new DateTime(2026, 9, 30), NettoBetrag = 9000m, ErfText = "Verkauf Regal" });
+                pool.GetManager<AfaBuchungBilanzManager>().GenerateAbschreibung("W:", mandant, 3, new DateTime(2026, 12, 31), null, null);
+
+                // the year's AfA (1,000, its kind and flag of the asset run) and the residual value (11,000, kind absolut):
+                // the asset credited, the depreciation and the book-loss account debited, in the commercial balance's
+                // stored values and in the values summed from the postings
+                var gespeichert = pool.GetManager<KontenwertManager>().LoadKontenwerte(null, stamm.Id, wj.Id, KontenwertArt.Bilanz);
+                var berechnet = pool.GetManager<BuchungBilanzManager>().LoadKontenwerte(new long[0], stamm.Id, wj.Id, BuchungBilanzTypen.Handelsbilanz);
+                long verlust = KontoId(mandant, "2310");
+                Assert.Equal((0m, 12000m), (gespeichert[anlage].JvzSoll, gespeichert[anlage].JvzHaben));
+                Assert.Equal((0m, 12000m), (berechnet[anlage].JvzSoll, berechnet[anlage].JvzHaben));
+                Assert.Equal((1000m, 0m), (gespeichert[afaKonto].JvzSoll, gespeichert[afaKonto].JvzHaben));
+                Assert.Equal((1000m, 0m), (berechnet[afaKonto].JvzSoll, berechnet[afaKonto].JvzHaben));
+                Assert.Equal((11000m, 0m), (gespeichert[verlust].JvzSoll, gespeichert[verlust].JvzHaben));
+                Assert.Equal((11000m, 0m), (berechnet[verlust].JvzSoll, berechnet[verlust].JvzHaben));
+                // the residual value is a bookkeeping posting: its stored values agree with it
+                Assert.True(pool.GetManager<BuchungBilanzManager>().PruefKontenwerte(stamm.Id, wj.Id, BuchungBilanzTypen.Finanzbuchhaltung, null, null));
+            }
+        }
+
+        [Fact]
+        public void ASecondRunLeavesTheUsersOwnPostingsOnTheAssetAndExpenseAccountsAlone()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            var server = new NpgsqlConnectionStringBuilder(adminConnectionString);
+            using (var con = new VallaliaDbConnection(server.Host, server.Port, server.Username, server.Password ?? string.Empty, database))
+            using (var pool = new ManagerPool("W:", con))
+            {
+                var (stamm, wj, mandant, _, _, anlage, afaKonto) = CreateAsset(pool);
+                // the user's own depreciation posting of 300 in the bookkeeping (4830 to 0490)
+                var manager = pool.GetManager<BuchungBilanzManager>();
+                var eigene = new BuchungBilanz { MandantId = stamm.Id, WirtschaftsjahrId = wj.Id, Belegdatum = new DateTime(2026, 6, 30), Betrag = 300m,
+                    SollHaben = SollHabenKennzeichen.Soll, Typ = BuchungBilanzTypen.Finanzbuchhaltung, BetragTyp = BuchungswertKennzeichen.JVZ, KontoId = afaKonto, GKontoId = anlage };
+                manager.SaveBuchungBilanz(new[] { eigene });
+
+                pool.GetManager<AfaBuchungBilanzManager>().GenerateAbschreibung("W:", mandant, 3, new DateTime(2026, 12, 31), null, null);
+                pool.GetManager<AfaBuchungBilanzManager>().GenerateAbschreibung("W:", mandant, 3, new DateTime(2026, 12, 31), null, null);
+
+                // the user's posting stays, beside the run's one posting of the year's AfA (1,800); both count once
+                var buchungen = pool.GetManager<BuchungBilanzBaseManager>().LoadList(new long[0]).Values.Where(b => !b.Geloescht).ToList();
+                Assert.Equal(new[] { 300m, 1800m }, buchungen.OrderBy(b => b.Betrag).Select(b => b.Betrag));
+                Assert.Contains(buchungen, b => b.Id == eigene.Id && b.BetragTyp == BuchungswertKennzeichen.JVZ);
+                var gespeichert = pool.GetManager<KontenwertManager>().LoadKontenwerte(null, stamm.Id, wj.Id, KontenwertArt.Bilanz);
+                var berechnet = manager.LoadKontenwerte(new long[0], stamm.Id, wj.Id, BuchungBilanzTypen.Handelsbilanz);
+                Assert.Equal((0m, 2100m), (gespeichert[anlage].JvzSoll, gespeichert[anlage].JvzHaben));
+                Assert.Equal((0m, 2100m), (berechnet[anlage].JvzSoll, berechnet[anlage].JvzHaben));
+                Assert.Equal((2100m, 0m), (gespeichert[afaKonto].JvzSoll, gespeichert[afaKonto].JvzHaben));
+                Assert.Equal((2100m, 0m), (berechnet[afaKonto].JvzSoll, berechnet[afaKonto].JvzHaben));
+            }
+        }
+
+        [Fact]
         public void DecliningBalanceRunsYearAfterYearOnTheBookValueThePreviousRunLeft()
         {
             if (adminConnectionString == null)
