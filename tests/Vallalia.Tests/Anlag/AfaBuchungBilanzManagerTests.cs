@@ -149,7 +149,7 @@ namespace Vallalia.Tests.Anlag
                 AfaCalculator.BuchenAbschreibung(pool, mandant, positionen, positionen.FindWirtschaftsgut(neu.Id), new AfaAccessFibuBuchung { AfaWgBuchungsart = AfaWgBuchungsart.Abgang, BuchungHbSb = BetrachtungBilanz.Handelsbilanz, Datum = new DateTime(2026, 9, 30), NettoBetrag = 9000m, ErfText = "Verkauf Regal" });
                 pool.GetManager<AfaBuchungBilanzManager>().GenerateAbschreibung("W:", mandant, 3, new DateTime(2026, 12, 31), null, null);
 
-                // the year's AfA (1,000, its kind and flag of the asset run) and the residual value (11,000, kind absolut):
+                // the year's AfA (1,000, kind Vorsteuer, flag SollHaben) and the residual value (11,000, kind absolut):
                 // the asset credited, the depreciation and the book-loss account debited, in the commercial balance's
                 // stored values and in the values summed from the postings
                 var gespeichert = pool.GetManager<KontenwertManager>().LoadKontenwerte(null, stamm.Id, wj.Id, KontenwertArt.Bilanz);
