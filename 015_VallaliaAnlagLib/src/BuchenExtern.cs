@@ -85,6 +85,7 @@ namespace Vallalia.Interop.Fibu
             {
                 MandantId = this.mandantNr,
                 Typ = BuchungBilanzTypen.Finanzbuchhaltung,
+                BetragTyp = BuchungswertKennzeichen.JVZ,
                 Quelle = kzHerkunft == 90 ? Buchungsquellen.Anlag : Buchungsquellen.Unbekannt,
             };
 
@@ -104,7 +105,12 @@ namespace Vallalia.Interop.Fibu
             if (!werte.TryGetValue("datum", out string datum) || !TryParseDatum(datum, out DateTime belegdatum))
                 errors.Add("Kein gültiges Datum: " + datum);
             else
+            {
                 buchung.Belegdatum = belegdatum;
+                // das Wirtschaftsjahr des Mandanten, in dem das Belegdatum liegt (ohne eines bleibt die Buchung ohne Wirtschaftsjahr)
+                buchung.WirtschaftsjahrId = this.pool.GetManager<DrariRia.WirtschaftsjahrManager>()
+                    .LoadWirtschaftsjahrIds(this.mandantNr, belegdatum, belegdatum).FirstOrDefault();
+            }
 
             buchung.KontoId = FindId("konto", "Konto", werte, errors, true);
             buchung.GKontoId = FindId("gegenkonto", "Konto", werte, errors, true);
@@ -131,6 +137,7 @@ namespace Vallalia.Interop.Fibu
                     "SELECT COALESCE(MAX(nummer), 0) + 1 FROM " + BuchungBilanzBaseManager.StandardFromList + " WHERE mandantid = @MandantId",
                     (long)this.mandantNr);
             this.pool.GetManager<BuchungBilanzBaseManager>().Save(buchung);
+            BerechneKontenwerte(new[] { buchung });
             fehler = new string[0];
             return (int)buchung.Nummer;
         }
@@ -143,10 +150,24 @@ namespace Vallalia.Interop.Fibu
             manager.LoadList(new[] { -1L });
             object[] ids = ReadIds("SELECT id FROM " + BuchungBilanzBaseManager.StandardFromList
                 + " WHERE mandantid = @MandantId AND nummer = @Nummer AND geloescht = FALSE", (long)this.mandantNr, (long)erfassungsnummer);
+            List<BuchungBilanz> buchungen = ids.Length == 0 ? new List<BuchungBilanz>()
+                : this.pool.GetManager<BuchungBilanzManager>().LoadBuchungenBilanz<BuchungBilanz>(ids.Select(Convert.ToInt64)).Values.ToList();
             bool removed = false;
             foreach (object id in ids)
                 removed |= manager.RemoveExisting(Convert.ToInt64(id));
+            BerechneKontenwerte(buchungen);
             return removed;
+        }
+
+        /// <summary>
+        /// Führt die gespeicherten Kontenwerte der Konten und Monate der Buchungen nach, wie der BuchungBilanzManager beim
+        /// Speichern einer Buchung (<see cref="BuchungBilanzManager.CheckDoCalculateKontenwerte"/>).
+        /// </summary>
+        private void BerechneKontenwerte(ICollection<BuchungBilanz> buchungen)
+        {
+            this.pool.GetManager<BuchungBilanzManager>().CheckDoCalculateKontenwerte(buchungen,
+                buchungen.SelectMany(b => b.GetAllKontenIds()).Distinct().ToList(),
+                buchungen.SelectMany(b => KontenwertManager.WjYearMonth.GetKontenwertYearMonth(b, true)).Distinct().ToList());
         }
 
         public void Dispose()
@@ -223,7 +244,10 @@ namespace Vallalia.Interop.Fibu
             object[] ids;
             try
             {
-                ids = ReadIds("SELECT id FROM " + tabelle.ToLowerInvariant() + " WHERE nummer = @Nummer AND geloescht = FALSE ORDER BY id", wert);
+                // ein Konto des Mandanten vor einem gleich nummerierten des Archivs
+                ids = tabelle == "Konto"
+                    ? ReadIds("SELECT id FROM konto WHERE nummer = @Nummer AND geloescht = FALSE ORDER BY mandantid = @MandantId DESC, id", wert, (long)this.mandantNr)
+                    : ReadIds("SELECT id FROM " + tabelle.ToLowerInvariant() + " WHERE nummer = @Nummer AND geloescht = FALSE ORDER BY id", wert);
             }
             catch (Exception ex) when (ex is System.Data.Common.DbException || ex is VallaliaDbException)
             {

@@ -11,6 +11,8 @@ using Vallalia.Fibu.Clearing;
 using Vallalia.Fibu.Clearing.DTAUS;
 using Vallalia.Fibu.Clearing.Sepa;
 using Vallalia.Rechnungswesen;
+using Vallalia.Rechnungswesen.Design;
+using Vallalia.Tests.Rechnungswesen;
 using Mandant = Vallalia.Stamm.Mandant;
 using MandantenManager = Vallalia.Stamm.MandantenManager;
 using Xunit;
@@ -105,17 +107,7 @@ namespace Vallalia.Tests.Payments
             DTAUSExport.SetBuchungsDatum(new DateTime(2026, 12, 15));
             string datei = Path.Combine(laufwerk, "DTAUS1");
 
-            // the client's master comes from the company database; the licence check behind it stays in force
-            Assert.Throws<VallaliaLicenseException>(() => DTAUSExport.Export(null, laufwerk, 1001, 1200, laufwerk, false, null, null, export, ref bewegungen,
-                new DateTime(2026, 12, 18), false, false, false, false));
-
-            // behind the licence check, on the client's connection as the export opens it
-            var args = new object[] { null, 1200L, datei, export, bewegungen, new DateTime(2026, 12, 18), false, false, false, false };
-            using (var mand = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Mand, 1001, false))
-            {
-                args[0] = mand;
-                Assert.Equal(VerarbeitungsErgebnis.OK, Confirmed(() => typeof(DTAUSExport).GetMethod("Export", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, args)));
-            }
+            Assert.Equal(VerarbeitungsErgebnis.OK, ExportBehindTheLicenceCheck(export, bewegungen, datei));
 
             Assert.StartsWith("0128AGK37040044", File.ReadAllText(datei));
             using (var mand = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Mand, 1001, true))
@@ -127,6 +119,65 @@ namespace Vallalia.Tests.Payments
                 Assert.Equal(100.5m, VallaliaSQLValues.GetDecimal(reader, 2));
                 Assert.Equal(100.5m, VallaliaSQLValues.GetDecimal(reader, 3));
                 Assert.False(reader.Read());
+            }
+        }
+
+        /// <summary>063's DTAUS export up to the licence check, then behind it on the client's connection as the export opens it.</summary>
+        private object ExportBehindTheLicenceCheck(DTAUSExport export, List<IDTAUSBewegung> bewegungen, string datei)
+        {
+            // the client's master comes from the company database; the licence check behind it stays in force
+            Assert.Throws<VallaliaLicenseException>(() => DTAUSExport.Export(null, laufwerk, 1001, 1200, laufwerk, false, null, null, export, ref bewegungen,
+                new DateTime(2026, 12, 18), false, false, false, false));
+
+            var args = new object[] { null, 1200L, datei, export, bewegungen, new DateTime(2026, 12, 18), false, false, false, false };
+            using (var mand = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Mand, 1001, false))
+            {
+                args[0] = mand;
+                return Confirmed(() => typeof(DTAUSExport).GetMethod("Export", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, args));
+            }
+        }
+
+        [Fact]
+        public void ADtausExportsClearingPostingIsListedInTheJournalAndCountedInTheTotalsList()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            // the client's bookkeeping in its database: the client (its id is its number, as the export posts for it), its
+            // fiscal year 2026 and its accounts taken over from the archive
+            var stamm = new DrariRia.Mandant { Id = 1001, Nummer = 1001, Bezeichnung = "Müller GmbH" };
+            DrariRia.Wirtschaftsjahr wj;
+            using (var mand = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Mand, 1001, false))
+            using (var pool = new ManagerPool(laufwerk, mand))
+            {
+                pool.GetManager<DrariRia.MandantManager>().InsertNew(stamm);
+                wj = new DrariRia.Wirtschaftsjahr { MandantId = stamm.Id, Kontenplan = pool.GetManager<KontenplanManager>().LoadKontenplanByNr(3),
+                    Beginndatum = new DateTime(2026, 1, 1), Endedatum = new DateTime(2026, 12, 31), Status = WirtschaftsjahrStatus.Aktuell };
+                pool.GetManager<DrariRia.WirtschaftsjahrManager>().InsertNew(wj);
+                pool.GetManager<SachkontenManager>().ImportSachkontenMandant(stamm.Id);
+            }
+
+            // a credit transfer of 833.00 from account 1400, cleared against the bank account 1200 on 15.12.2026
+            var export = new DTAUSExport { Bankleitzahl = 37040044, Konto = 532013000, Kontoinhaber = "Steuerbuero Mueller", KennzeichenDTAUS = KennzeichenDTAUS.Gutschrift };
+            var bewegungen = new List<IDTAUSBewegung>
+            {
+                new DTAUSBewegung(37040044, 532013000, "Steuerbuero Mueller", 12030000, 202051, "Meier GmbH", new DateTime(2026, 11, 2), "R-18", 1400, 833m, 833m, 0m, 0, 0, 0, 0,
+                                  KennzeichenZahlung.NotSet, "R-18", string.Empty, string.Empty, 0),
+            };
+            DTAUSExport.SetBuchungsDatum(new DateTime(2026, 12, 15));
+            Assert.Equal(VerarbeitungsErgebnis.OK, ExportBehindTheLicenceCheck(export, bewegungen, Path.Combine(laufwerk, "DTAUS1")));
+
+            using (var mand = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Mand, 1001, false))
+            using (var pool = new ManagerPool(laufwerk, mand))
+            {
+                Assert.Equal(new[] { $"1400 1200 {833m:N2}" }, FreshDatabaseBookkeepingTests.Fibuliste(pool, stamm, wj, ReportFibuTypes.Erfassungsliste, new DateTime(2026, 12, 31),
+                    ReportColumnType.KontoNr, ReportColumnType.GKontoNr, ReportColumnType.Betrag));
+                // up to the end of December from the stored values of whole months, up to 20 December summed from the postings
+                var summen = new[] { $"1200 {0m:N2} {833m:N2}", $"1400 {833m:N2} {0m:N2}" };
+                Assert.Equal(summen, FreshDatabaseBookkeepingTests.Fibuliste(pool, stamm, wj, ReportFibuTypes.Kontenliste, new DateTime(2026, 12, 31),
+                    ReportColumnType.KontoNr, ReportColumnType.JvzSoll, ReportColumnType.JvzHaben));
+                Assert.Equal(summen, FreshDatabaseBookkeepingTests.Fibuliste(pool, stamm, wj, ReportFibuTypes.Kontenliste, new DateTime(2026, 12, 20),
+                    ReportColumnType.KontoNr, ReportColumnType.JvzSoll, ReportColumnType.JvzHaben));
             }
         }
 

@@ -215,12 +215,14 @@ namespace Vallalia.Tests.Rechnungswesen
                 Fibuliste(ReportFibuTypes.Kontenliste, new DateTime(2024, 3, 4), ReportColumnType.KontoNr, ReportColumnType.JvzSoll, ReportColumnType.JvzHaben));
         }
 
+        private string[] Fibuliste(ReportFibuTypes typ, DateTime stichtag, params ReportColumnType[] spalten) => Fibuliste(pool, mandant, wj, typ, stichtag, spalten);
+
         /// <summary>
         /// The client's Fibu list up to the key date, calculated as ReportDataManager.CalculateReport does behind its permission
         /// check; the period columns run from the start of the fiscal year to the key date. Its rows with an account number, as
         /// the cells' texts.
         /// </summary>
-        private string[] Fibuliste(ReportFibuTypes typ, DateTime stichtag, params ReportColumnType[] spalten)
+        internal static string[] Fibuliste(ManagerPool pool, DrariRia.Mandant mandant, DrariRia.Wirtschaftsjahr wj, ReportFibuTypes typ, DateTime stichtag, params ReportColumnType[] spalten)
         {
             var report = new ReportFibu { FibuType = typ };
             foreach (ReportColumnType spalte in spalten)
