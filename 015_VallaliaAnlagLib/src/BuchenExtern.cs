@@ -11,7 +11,8 @@ namespace Vallalia.Interop.Fibu
     /// <summary>
     /// Bucht in die Finanzbuchhaltung eines Mandanten von außen (Anlagenbuchhaltung, Zahlungsverkehr): eine Buchung wird als
     /// Parameterzeile <c>schluessel=wert</c> übergeben (Werte mit Leerzeichen in einfachen Hochkommas) und als
-    /// <see cref="BuchungBilanz"/> in der Mandantendatenbank gespeichert. Konten, Steuerschlüssel, Kostenstellen und
+    /// <see cref="BuchungBilanz"/> in der Mandantendatenbank gespeichert, wie die Finanzbuchhaltung bucht: als Jahresverkehrszahl
+    /// im Wirtschaftsjahr des Belegdatums, die gespeicherten Kontenwerte nachgeführt. Konten, Steuerschlüssel, Kostenstellen und
     /// Kostenträger werden über ihre Nummer gefunden. Die Erfassungsnummer ist die Nummer der Buchung.
     /// </summary>
     public sealed class BuchenExtern : IDisposable
