@@ -529,7 +529,7 @@ namespace Vallalia.Rechnungswesen
             {
                 case BuchungswertKennzeichen.JVZ:
                 case BuchungswertKennzeichen.Jahresveraenderung:
-                // 015's fixed-asset postings keep the kinds its run reloads them by; each is a movement of the year
+                // Anlagenbuchungen (015) behalten die Kennzeichen, nach denen ihr Lauf sie wieder lädt; jede ist eine Jahresverkehrszahl
                 case BuchungswertKennzeichen.Vorsteuer:
                 case BuchungswertKennzeichen.absolut:
                 case BuchungswertKennzeichen.Absolutwert:

@@ -327,8 +327,8 @@ namespace Vallalia.Rechnungswesen
             kontoId = Convert.ToInt64(reader.GetValue(0));
             wert = reader.IsDBNull(1) ? 0m : Convert.ToDecimal(reader.GetValue(1));
             sollHaben = (SollHabenKennzeichen)Int(reader, 2);
-            // 015's fixed-asset postings (SollHaben, VON_Haben_AN_Soll) credit the account (the asset); their contra
-            // account's row comes as Soll
+            // Anlagenbuchungen (015: SollHaben, VON_Haben_AN_Soll) stehen im Haben des Kontos (der Anlage); die Zeile
+            // ihres Gegenkontos kommt als Soll
             if (sollHaben == SollHabenKennzeichen.SollHaben || sollHaben == SollHabenKennzeichen.VON_Haben_AN_Soll)
                 sollHaben = SollHabenKennzeichen.Haben;
             buchungswertKennzeichen = (BuchungswertKennzeichen)Int(reader, 3);
