@@ -96,7 +96,7 @@ namespace Vallalia.Anlag.Lib
                     {
                         if (item.AfaBuchungsart != AfaWgBuchungsart.Einlage &&
                             item.AfaBuchungsart != AfaWgBuchungsart.Teilabgang &&
-                            item.AfaBuchungsart != AfaWgBuchungsart.Vollabgang &&
+                            item.AfaBuchungsart != AfaWgBuchungsart.Abgang &&
                             item.AfaBuchungsart != AfaWgBuchungsart.Aufwertung &&
                             item.AfaBuchungsart != AfaWgBuchungsart.Sonderabschreibung &&
                             item.AfaBuchungsart != AfaWgBuchungsart.GWGSofortAbschreibung &&
@@ -134,7 +134,7 @@ namespace Vallalia.Anlag.Lib
 
                         // A full disposal or immediate write-off is applied at once if no months
                         // remain or it falls in the start month.
-                        if ((item.AfaBuchungsart == AfaWgBuchungsart.Vollabgang || item.AfaBuchungsart == AfaWgBuchungsart.GWGSofortAbschreibung) &&
+                        if ((item.AfaBuchungsart == AfaWgBuchungsart.Abgang || item.AfaBuchungsart == AfaWgBuchungsart.GWGSofortAbschreibung) &&
                             (buchung.MonateRestnutzung == 0 || (monatDerBuchung != null && monatDerBuchung.IsBeginnMonat)))
                         {
                             var ddummy = CreateaDummyVollabgangHb(buchung, item);
@@ -291,7 +291,7 @@ namespace Vallalia.Anlag.Lib
                                 }
                             }
                             else if (
-                                flBuch.AfaBuchungsart == AfaWgBuchungsart.Vollabgang ||
+                                flBuch.AfaBuchungsart == AfaWgBuchungsart.Abgang ||
                                 flBuch.AfaBuchungsart == AfaWgBuchungsart.GWGSofortAbschreibung)
                             {
                                 if (mon.Start <= flBuch.Buchungsdatum.Date && flBuch.Buchungsdatum <= mon.Ende)

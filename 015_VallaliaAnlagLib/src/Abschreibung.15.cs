@@ -30,53 +30,53 @@ namespace Vallalia.Anlag.Lib
 			}
 			switch (fibuBuchung.AfaWgBuchungsart)
 			{
-				case AfaWgBuchungsart.ABSCHREIBUNG:
+				case AfaWgBuchungsart.Abschreibung:
 					CreateAbschreibungSB(afaBuchung, fibuBuchung, zr, anschaffungZr, afaBuchungAnschaffung, erstesJahr, erinnerung);
 					break;
 				case AfaWgBuchungsart.ABSCHREIBUNG_AUF_KALKULATION:
 					CreateKalkAbschreibungSB(afaBuchung, fibuBuchung, zr, anschaffungZr, afaBuchungAnschaffung, erstesJahr, erinnerung);
 					break;
-				case AfaWgBuchungsart.NEU:
+				case AfaWgBuchungsart.AnschaffungOhneAfa:
 					// New, contribution and new-transfer bookings start the chain, so no previous
 					// record is passed even when afaBuchung is set.
 					CreateNeuSB(null, fibuBuchung, zr, anschaffungZr, afaBuchungAnschaffung, erstesJahr, erinnerung);
 					break;
-				case AfaWgBuchungsart.EINLAGE:
+				case AfaWgBuchungsart.Einlage:
 					CreateEinlageSB(null, fibuBuchung, zr, anschaffungZr, afaBuchungAnschaffung, erstesJahr, erinnerung);
 					break;
 				case AfaWgBuchungsart.NEU_UMBUCHUNG:
 					CreateNeuUmbuchungSB(null, fibuBuchung, zr, anschaffungZr, afaBuchungAnschaffung, erstesJahr, erinnerung);
 					break;
-				case AfaWgBuchungsart.TEILABGANG:
+				case AfaWgBuchungsart.Teilabgang:
 					CreateTeilabgangSB(afaBuchung, fibuBuchung, zr, anschaffungZr, afaBuchungAnschaffung, erstesJahr, erinnerung);
 					break;
-				case AfaWgBuchungsart.ZUGANG:
+				case AfaWgBuchungsart.Zugang:
 					CreateZugangSB(afaBuchung, fibuBuchung, zr, anschaffungZr, afaBuchungAnschaffung, erstesJahr, erinnerung);
 					break;
-				case AfaWgBuchungsart.ZUSCHREIBUNG:
+				case AfaWgBuchungsart.Zuschreibung:
 				case AfaWgBuchungsart.ZUSCHREIBUNG_NEU:
 					CreateZuschreibungSB(afaBuchung, fibuBuchung, zr, anschaffungZr, afaBuchungAnschaffung, erstesJahr, erinnerung);
 					break;
-				case AfaWgBuchungsart.VOLLABGANG:
+				case AfaWgBuchungsart.Abgang:
 				case AfaWgBuchungsart.AFAVOLLABGANG:
 					CreateVollabgangSB(afaBuchung, fibuBuchung, zr, anschaffungZr, afaBuchungAnschaffung, erstesJahr, erinnerung);
 					break;
 				case AfaWgBuchungsart.MINDERUNG_AHK_IAB:
 					CreateAHKMinderungIABSB(afaBuchung, fibuBuchung, zr, anschaffungZr, afaBuchungAnschaffung, erstesJahr, erinnerung);
 					break;
-				case AfaWgBuchungsart.SONDER_AFA:
+				case AfaWgBuchungsart.Sonderabschreibung:
 					CreateSonderAfaSB(afaBuchung, fibuBuchung, zr, anschaffungZr, afaBuchungAnschaffung, erstesJahr, erinnerung);
 					break;
-				case AfaWgBuchungsart.MINDERUNG_AHK:
+				case AfaWgBuchungsart.AHKMinderung:
 					CreateAHKMinderungSB(afaBuchung, fibuBuchung, zr, anschaffungZr, afaBuchungAnschaffung, erstesJahr, erinnerung);
 					break;
 				case AfaWgBuchungsart.UEBERTRAG_AUF_WG:
 					CreateUebertragAufWgSB(afaBuchung, fibuBuchung, zr, anschaffungZr, afaBuchungAnschaffung, erstesJahr, erinnerung);
 					break;
-				case AfaWgBuchungsart.UMBUCHUNG:
+				case AfaWgBuchungsart.Umbuchung:
 					CreateUmbuchungSB(afaBuchung, fibuBuchung, zr, anschaffungZr, afaBuchungAnschaffung, erstesJahr, erinnerung);
 					break;
-				case AfaWgBuchungsart.MANUELLE_ABSCHREIBUNG:
+				case AfaWgBuchungsart.ManuelleAbschreibung:
 					CreateManuelleAbschreibungSB(afaBuchung, fibuBuchung, zr, anschaffungZr, afaBuchungAnschaffung, erstesJahr, erinnerung);
 					break;
 				case AfaWgBuchungsart.AUSSERPLAN_AFA:
@@ -228,7 +228,7 @@ namespace Vallalia.Anlag.Lib
 					AendBetriebsprueferRN = 0,
 					AfaAbgaengeWj = 0.0M,
 					AfaBeginnWj = afaBuchung.AfaBeginnWj,
-					AfaBuchungsart = AfaWgBuchungsart.MANUELLE_ABSCHREIBUNG,
+					AfaBuchungsart = AfaWgBuchungsart.ManuelleAbschreibung,
 					AfaEndeWj = afaBuchung.AfaEndeWj,
 					Restleistung = afaBuchung.Restleistung - fibuBuchung.Jahresleistung,
 					Gesamtleistung = afaBuchung.Gesamtleistung,
@@ -341,7 +341,7 @@ namespace Vallalia.Anlag.Lib
 			AfaBuchungEStG zugangsBuchung = null;
 			// After a previous transfer, the cost already includes it, so the latest acquisition
 			// or cost-reduction record is looked up only in other cases.
-			if(afaBuchung.AfaBuchungsart != AfaWgBuchungsart.UMBUCHUNG)
+			if(afaBuchung.AfaBuchungsart != AfaWgBuchungsart.Umbuchung)
 			{
 				zugangsBuchung = wg.GetLastZugangSbMinderungAHK(zr.Beginn, zr.Ende);
 			}
@@ -397,7 +397,7 @@ namespace Vallalia.Anlag.Lib
 				// Special depreciation booked before this period, or an acquisition booked as a
 				// new extraordinary or new write-down, is carried forward as already booked.
 				// Otherwise it stays zero, and the whole total is left open.
-				if(wg.FindBuchungSb(DateTime.MinValue, zr.Beginn, AfaWgBuchungsart.SONDER_AFA) != null)
+				if(wg.FindBuchungSb(DateTime.MinValue, zr.Beginn, AfaWgBuchungsart.Sonderabschreibung) != null)
 				{
 					newAfaBuchung.SonderafaGebucht = afaBuchung.SonderafaGebucht;
 				}

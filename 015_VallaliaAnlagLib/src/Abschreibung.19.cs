@@ -26,8 +26,8 @@ namespace Vallalia.Anlag.Lib
         // A write-down in the same assessment year is not a valid base; the yearly entry of the
         // period is used, or else the last posting before the write-down.
         if (afaBuchung.AfaBuchungsart == AfaWgBuchungsart.Teilwertabschreibung && afaBuchung.ZeitraumEst == fibuBuchung.EstZrNr)
-          if (wg.CheckHasBuchung(zr.Beginn, zr.Ende, AfaWgBuchungsart.AfaJahr))
-            afaBuchung = wg.FindBuchungSb(zr.Beginn, zr.Ende, AfaWgBuchungsart.AfaJahr);
+          if (wg.CheckHasBuchung(zr.Beginn, zr.Ende, AfaWgBuchungsart.Abschreibung))
+            afaBuchung = wg.FindBuchungSb(zr.Beginn, zr.Ende, AfaWgBuchungsart.Abschreibung);
           else
             afaBuchung = wg.LetzteBuchungSb(afaBuchung.Buchungsdatum.AddDays(-1));
       }
@@ -52,15 +52,15 @@ namespace Vallalia.Anlag.Lib
         }
         if (afaBuchung.AfaBuchungsart == AfaWgBuchungsart.Teilwertabschreibung &&
             AfaZeitraum.IsSameZeitraum(afaMandant.ZeitraumCollection, afaBuchung.Buchungsdatum, fibuBuchung.Datum))
-          if (wg.CheckHasBuchung(zr.Beginn, zr.Ende, AfaWgBuchungsart.AfaJahr))
-            afaBuchung = wg.FindBuchungSb(zr.Beginn, zr.Ende, AfaWgBuchungsart.AfaJahr);
+          if (wg.CheckHasBuchung(zr.Beginn, zr.Ende, AfaWgBuchungsart.Abschreibung))
+            afaBuchung = wg.FindBuchungSb(zr.Beginn, zr.Ende, AfaWgBuchungsart.Abschreibung);
           else
             afaBuchung = wg.LetzteBuchungSb(afaBuchung.Buchungsdatum.AddDays(-1));
 
         if (afaBuchung.AfaBuchungsart == AfaWgBuchungsart.Anschaffung &&
             AfaZeitraum.IsSameZeitraum(afaMandant.ZeitraumCollection, afaBuchung.Buchungsdatum, fibuBuchung.Datum))
-          if (wg.CheckHasBuchung(zr.Beginn, zr.Ende, AfaWgBuchungsart.AfaJahr))
-            afaBuchung = wg.FindBuchungSb(zr.Beginn, zr.Ende, AfaWgBuchungsart.AfaJahr);
+          if (wg.CheckHasBuchung(zr.Beginn, zr.Ende, AfaWgBuchungsart.Abschreibung))
+            afaBuchung = wg.FindBuchungSb(zr.Beginn, zr.Ende, AfaWgBuchungsart.Abschreibung);
           else
             afaBuchung = wg.LetzteBuchungSb(afaBuchung.Buchungsdatum.AddDays(-1));
       }
@@ -108,12 +108,12 @@ namespace Vallalia.Anlag.Lib
       var afaNew = new AfaBuchungEStG
                    {
                      Abgang = 0, AendBetriebsprueferAHK = 0, AendBetriebsprueferRN = 0, AfaAbgaengeWj = 0,
-                     AfaBeginnWj = afaBuchung.AfaBeginnWj, AfaBuchungsart = AfaWgBuchungsart.AfaMonat,
+                     AfaBeginnWj = afaBuchung.AfaBeginnWj, AfaBuchungsart = AfaWgBuchungsart.Abschreibung,
                      AfaEndeWj = afaBuchung.AfaEndeWj, Jahresleistung = fibuBuchung.Jahresleistung
                    };
       if (lastUmbuchung == null ||
           afaBuchung.AfaBuchungsart == AfaWgBuchungsart.Nachaktivierungen ||
-          afaBuchung.AfaBuchungsart == AfaWgBuchungsart.AfaJahr)
+          afaBuchung.AfaBuchungsart == AfaWgBuchungsart.Abschreibung)
       {
         // afaNew.Zugang is still 0 here because it is only assigned near the end of the method, so
         // AHK and AHKAlternativ are copied unchanged from the base posting.
@@ -257,7 +257,7 @@ namespace Vallalia.Anlag.Lib
             afaNew.AfaKum = afaBuchung.AfaKum + afaNew.AfaLaufend + afaNew.AusserPlanAfA;
             if (lastUmbuchung == null ||
                 afaBuchung.AfaBuchungsart == AfaWgBuchungsart.Nachaktivierungen ||
-                afaBuchung.AfaBuchungsart == AfaWgBuchungsart.AfaJahr)
+                afaBuchung.AfaBuchungsart == AfaWgBuchungsart.Abschreibung)
               afaNew.BuchwertAktuell = afaBuchung.BuchwertAktuell - afaNew.AfaLaufend - afaNew.AusserPlanAfA;
             else
               afaNew.BuchwertAktuell =

@@ -53,7 +53,7 @@ namespace Vallalia.Anlag.Lib
 				if (afaBuchung.AfaBuchungsart == AfaWgBuchungsart.Umbuchung ||
 					afaBuchung.AfaBuchungsart == AfaWgBuchungsart.Zugang ||
 					afaBuchung.AfaBuchungsart == AfaWgBuchungsart.Nachholung ||
-					afaBuchung.AfaBuchungsart == AfaWgBuchungsart.WGMengenaenderung ||
+					afaBuchung.AfaBuchungsart == AfaWgBuchungsart.Abgang ||
 					(afaBuchung.AfaBuchungsart == AfaWgBuchungsart.ZugangUmbuchung && afaBuchung.Umbuchung < 0))
 				{
 					// When the ledger entry is dated before the chosen base, the code walks back
@@ -67,7 +67,7 @@ namespace Vallalia.Anlag.Lib
 						while ((afaBuchung.AfaBuchungsart == AfaWgBuchungsart.Umbuchung ||
 							afaBuchung.AfaBuchungsart == AfaWgBuchungsart.Zugang ||
 							afaBuchung.AfaBuchungsart == AfaWgBuchungsart.Nachholung ||
-							afaBuchung.AfaBuchungsart == AfaWgBuchungsart.WGMengenaenderung) && fibuBuchung.Datum < afaBuchung.Buchungsdatum)
+							afaBuchung.AfaBuchungsart == AfaWgBuchungsart.Abgang) && fibuBuchung.Datum < afaBuchung.Buchungsdatum)
 						{
 							afaBuchung = wg.LetzteBuchungHb(afaBuchung.Buchungsdatum.AddDays(-1));
 						}
@@ -78,7 +78,7 @@ namespace Vallalia.Anlag.Lib
 				// ledger date, the amounts are copied instead of recalculated. See bUmbAbschr
 				// below.
 				if ((afaBuchung.AfaBuchungsart == AfaWgBuchungsart.Umbuchung ||
-					afaBuchung.AfaBuchungsart == AfaWgBuchungsart.WGMengenaenderung ||
+					afaBuchung.AfaBuchungsart == AfaWgBuchungsart.Abgang ||
 					(afaBuchung.AfaBuchungsart == AfaWgBuchungsart.ZugangUmbuchung && afaBuchung.Umbuchung < 0)) &&
 					afaBuchung.Buchungsdatum <= fibuBuchung.Datum)
 				{
@@ -114,7 +114,7 @@ namespace Vallalia.Anlag.Lib
 					AendBetriebsprueferRN = 0,
 					AfaAbgaengeWj = 0,
 					AfaBeginnWj = afaBuchung.AfaBeginnWj,
-					AfaBuchungsart = AfaWgBuchungsart.NichtInWaeGebucht,
+					AfaBuchungsart = AfaWgBuchungsart.Abschreibung,
 					AfaEndeWj = afaBuchung.AfaEndeWj,
 					Jahresleistung = fibuBuchung.Jahresleistung
 				};
@@ -357,7 +357,7 @@ namespace Vallalia.Anlag.Lib
 				if (afaBuchung.AfaBuchungsart == AfaWgBuchungsart.Umbuchung ||
 					afaBuchung.AfaBuchungsart == AfaWgBuchungsart.Zugang ||
 					afaBuchung.AfaBuchungsart == AfaWgBuchungsart.Nachholung ||
-					afaBuchung.AfaBuchungsart == AfaWgBuchungsart.WGMengenaenderung)
+					afaBuchung.AfaBuchungsart == AfaWgBuchungsart.Abgang)
 				{
 					// Only one step back is taken here. There is no loop as in the commercial
 					// version.
@@ -366,7 +366,7 @@ namespace Vallalia.Anlag.Lib
 				}
 
 				if (afaBuchung.AfaBuchungsart == AfaWgBuchungsart.Umbuchung ||
-					afaBuchung.AfaBuchungsart == AfaWgBuchungsart.WGMengenaenderung)
+					afaBuchung.AfaBuchungsart == AfaWgBuchungsart.Abgang)
 				{
 					if (afaBuchung.Buchungsdatum <= fibuBuchung.Datum)
 						bUmbAbschr = true;

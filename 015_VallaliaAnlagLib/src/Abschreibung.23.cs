@@ -142,10 +142,10 @@ namespace Vallalia.Anlag.Lib
                     rec.RestbuchwertBeginnWj = afaBuchung.BuchwertAktuell;
 
                 // Current depreciation is computed for a full disposal up to its date, by the chosen
-                // method (klAbgangTeilwert is the full disposal's kind, as the switch hands it in). A
+                // method (Abgang is the full disposal's kind, as the switch hands it in). A
                 // write-off in the acquisition year takes the posted amount. Any other disposal type
                 // leaves AfaLaufend at 0.
-                if (fibuBuchung.AfaWgBuchungsart == AfaWgBuchungsart.klAbgangTeilwert)
+                if (fibuBuchung.AfaWgBuchungsart == AfaWgBuchungsart.Abgang)
                 {
                     if (estg.Folgejahre == ArtenAfa.Degressiv)
                         rec.AfaLaufend = Degressiv.GetAbschreibungSB(afaBuchung, rec, wg, estg, zr.Beginn,

@@ -19,7 +19,7 @@ namespace Vallalia.Anlag.Lib
                 throw new System.Exception("Bisher keine Afa-Buchung vorhanden");
             }
 
-            AfaBuchungEStG abnutzungsbuchung = wg.FindBuchungSb(zr.Beginn, zr.Ende, AfaWgBuchungsart.AfaJahr);
+            AfaBuchungEStG abnutzungsbuchung = wg.FindBuchungSb(zr.Beginn, zr.Ende, AfaWgBuchungsart.Abschreibung);
 
             // When there is no depreciation booking yet in this period and the asset was bought
             // earlier, a missing prior-year depreciation is created first. A null result means

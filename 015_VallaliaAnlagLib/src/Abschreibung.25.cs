@@ -156,7 +156,7 @@ namespace Vallalia.Anlag.Lib
                 case AfaWgBuchungsart.Zuschreibung:
                     UpdateZuschreibungSB(buchungToChange, neueBuchung, zr, anschaffungZr, afaBuchungAnschaffung, erstesJahr, erinnerung);
                     break;
-                case AfaWgBuchungsart.Vollabgang:
+                case AfaWgBuchungsart.Abgang:
                 case AfaWgBuchungsart.Ausbuchung:
                     UpdateVollabgangSB(buchungToChange, neueBuchung, zr, anschaffungZr, afaBuchungAnschaffung, erstesJahr, erinnerung);
                     break;

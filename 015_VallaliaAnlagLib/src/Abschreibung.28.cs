@@ -233,7 +233,7 @@ namespace Vallalia.Anlag.Lib
                     item.AfaBuchungsart != AfaWgBuchungsart.Teilabgang &&
                     item.AfaBuchungsart != AfaWgBuchungsart.SAfA &&
                     item.AfaBuchungsart != AfaWgBuchungsart.AkZuschreibung &&
-                    item.AfaBuchungsart != AfaWgBuchungsart.Vollabgang &&
+                    item.AfaBuchungsart != AfaWgBuchungsart.Abgang &&
                     item.AfaBuchungsart != AfaWgBuchungsart.Verschmelzung &&
                     item.AfaBuchungsart != AfaWgBuchungsart.Spaltung)
                 {
@@ -268,7 +268,7 @@ namespace Vallalia.Anlag.Lib
                 // A full disposal or merger is applied here only when life is already used up or
                 // it falls in the first month; its running write-off is reduced by the scheduled
                 // write-offs already booked since the period start.
-                if ((item.AfaBuchungsart == AfaWgBuchungsart.Vollabgang || item.AfaBuchungsart == AfaWgBuchungsart.Verschmelzung)  && (berechnungsBasis.MonateRestnutzung == 0 || (afaMonat != null && afaMonat.IsBeginnMonat)))
+                if ((item.AfaBuchungsart == AfaWgBuchungsart.Abgang || item.AfaBuchungsart == AfaWgBuchungsart.Verschmelzung)  && (berechnungsBasis.MonateRestnutzung == 0 || (afaMonat != null && afaMonat.IsBeginnMonat)))
                 {
                     AfaBuchungEStG fullafaB = CreateaDummyVollabgangSb(berechnungsBasis, item);
                     fullafaB.AfaLaufend = item.AfaLaufend - GetPlanAbschreibungenSb(alc, zeitraum.Beginn, item.Buchungsdatum);
@@ -365,7 +365,7 @@ namespace Vallalia.Anlag.Lib
                                     berechnungsBasis = GetBasisbuchungSb(_sumAfaB, wg);
                                 }
                             }
-                            else if (item.AfaBuchungsart == AfaWgBuchungsart.Vollabgang || item.AfaBuchungsart == AfaWgBuchungsart.Verschmelzung)
+                            else if (item.AfaBuchungsart == AfaWgBuchungsart.Abgang || item.AfaBuchungsart == AfaWgBuchungsart.Verschmelzung)
                             {
                                 if (afaM.Start <= item.Buchungsdatum.Date && item.Buchungsdatum <= afaM.Ende)
                                 {

@@ -140,7 +140,7 @@ namespace Vallalia.Anlag.Lib
                 // This file named the disposal kind Afa and the methods BerechnungDegressiv, GWG and
                 // Leistung where the caller's switch and Abschreibung.cs name Vollabgang, Degressiv, Linear
                 // and WechselDegLin (as CreateVollabgangSB's chain), so no disposal booked its months.
-                if (fibuBuchung.AfaWgBuchungsart == AfaWgBuchungsart.Vollabgang)
+                if (fibuBuchung.AfaWgBuchungsart == AfaWgBuchungsart.Abgang)
                 {
                     if (hgb.Folgejahre == ArtenAfa.Degressiv)
                     {

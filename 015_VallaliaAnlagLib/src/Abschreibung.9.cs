@@ -96,7 +96,7 @@ internal partial class Abschreibung
 				dateTime2 = aktPrognoseZr.Ende;
 				num3 = aktPrognoseZr.MonateImWirtschaftsjahr;
 			}
-			if (afaBuchung2.AfaBuchungsart == AfaWgBuchungsart.AfaLaufendeAfa || afaBuchung2.AfaBuchungsart == AfaWgBuchungsart.AfaSonderAfaWertaufholungBeginndatumVollAbschreibung || afaBuchung2.AfaBuchungsart == AfaWgBuchungsart.AfaZeitraumumstellungVollAbschreibung || afaBuchung2.AfaBuchungsart == AfaWgBuchungsart.AfaNachtraeglicheAnschaffungskostenVollAbschreibung || afaBuchung2.AfaBuchungsart == AfaWgBuchungsart.AfaPlanmaessig)
+			if (afaBuchung2.AfaBuchungsart == AfaWgBuchungsart.Abschreibung || afaBuchung2.AfaBuchungsart == AfaWgBuchungsart.AfaSonderAfaWertaufholungBeginndatumVollAbschreibung || afaBuchung2.AfaBuchungsart == AfaWgBuchungsart.AfaZeitraumumstellungVollAbschreibung || afaBuchung2.AfaBuchungsart == AfaWgBuchungsart.AfaNachtraeglicheAnschaffungskostenVollAbschreibung || afaBuchung2.AfaBuchungsart == AfaWgBuchungsart.AfaPlanmaessig)
 			{
 				// No fiscal year covers the date: a year is appended after the last defined one,
 				// shifted by whole years. A short or partial last year cannot serve as a template,
@@ -165,7 +165,7 @@ internal partial class Abschreibung
 			afaAbschreibungsZeile.AenderungBpRN = 0;
 			afaAbschreibungsZeile.AfaAbgaengeWj = decimal.Zero;
 			afaAbschreibungsZeile.AfaBeginnWj = afaBuchung2.AfaBeginnWj;
-			afaAbschreibungsZeile.AfaBuchungsart = AfaWgBuchungsart.AfaLaufendeAfa;
+			afaAbschreibungsZeile.AfaBuchungsart = AfaWgBuchungsart.Abschreibung;
 			afaAbschreibungsZeile.AfaEndeWj = afaBuchung2.AfaEndeWj;
 			afaAbschreibungsZeile.MonateRestnutzung = afaBuchung2.MonateRestnutzung;
 			afaAbschreibungsZeile.RestbuchwertAktuell = afaBuchung2.BuchwertAktuell;
@@ -459,7 +459,7 @@ internal partial class Abschreibung
 				neueBuchungDatum = afaZeitraum.Ende;
 			}
 		}
-		if (afaBuchung.AfaBuchungsart == AfaWgBuchungsart.AfaLaufendeAfa || afaBuchung.AfaBuchungsart == AfaWgBuchungsart.AfaSonderAfaWertaufholungBeginndatumVollAbschreibung || afaBuchung.AfaBuchungsart == AfaWgBuchungsart.AfaZeitraumumstellungVollAbschreibung)
+		if (afaBuchung.AfaBuchungsart == AfaWgBuchungsart.Abschreibung || afaBuchung.AfaBuchungsart == AfaWgBuchungsart.AfaSonderAfaWertaufholungBeginndatumVollAbschreibung || afaBuchung.AfaBuchungsart == AfaWgBuchungsart.AfaZeitraumumstellungVollAbschreibung)
 		{
 			if (afaZeitraum == null)
 			{

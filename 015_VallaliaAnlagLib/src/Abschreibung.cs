@@ -92,7 +92,7 @@ namespace Vallalia.Anlag.Lib
                 case AfaWgBuchungsart.Teilabgang:
                     CreateTeilabgangHB(afaBuchung, fibuBuchung, zr, anschaffungZr, afaBuchungAnschaffung, erstesJahr, erinnerung);
                     break;
-                case AfaWgBuchungsart.Neu:
+                case AfaWgBuchungsart.AnschaffungOhneAfa:
                     // The new-asset types receive no base entry, since they create the first entry
                     // of the asset.
                     CreateNeuHB(null, fibuBuchung, zr, anschaffungZr, afaBuchungAnschaffung, erstesJahr, erinnerung);
@@ -110,7 +110,7 @@ namespace Vallalia.Anlag.Lib
                 case AfaWgBuchungsart.ZuschreibungBetrieblichesVermoegen:
                     CreateZuschreibungHB(afaBuchung, fibuBuchung, zr, anschaffungZr, afaBuchungAnschaffung, erstesJahr, erinnerung);
                     break;
-                case AfaWgBuchungsart.Vollabgang:
+                case AfaWgBuchungsart.Abgang:
                 case AfaWgBuchungsart.Buchgewinn:
                     CreateVollabgangHB(afaBuchung, fibuBuchung, zr, anschaffungZr, afaBuchungAnschaffung, erstesJahr, erinnerung);
                     break;

@@ -40,7 +40,7 @@ namespace Vallalia.Anlag.Lib
                 if (berechnungsBasis.Id == wg.AnschaffungsbuchungSb.Id)
                     bewegung.Buchungsdatum = neueBuchungDatum;
                 else if (berechnungsBasis.AfaBuchungsart == AfaWgBuchungsart.ANSCHAFFUNG ||
-                         berechnungsBasis.AfaBuchungsart == AfaWgBuchungsart.ZUSCHREIBUNG ||
+                         berechnungsBasis.AfaBuchungsart == AfaWgBuchungsart.Zuschreibung ||
                          berechnungsBasis.AfaBuchungsart == AfaWgBuchungsart.SAFASBGESAMT)
                 {
                     if (AfaZeitraum.IsDatuminZeitraum(wg.Anschaffungszeitraum, berechnungsBasis.Buchungsdatum))

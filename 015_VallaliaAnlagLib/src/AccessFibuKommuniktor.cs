@@ -61,7 +61,7 @@ namespace Vallalia.Anlag.Lib
             Interop.Auswertungen.Fibu.Buchungsbereiche bereich = Interop.Auswertungen.Fibu.Buchungsbereiche.KmF;
             if (buchungsart == Buchungsarten.Uebergabeprotokoll)
                 bereich = Interop.Auswertungen.Fibu.Buchungsbereiche.FA;
-            else if (buchungsart == Buchungsarten.Jahresabschluss)
+            else if (buchungsart == Buchungsarten.Handelsbilanz)
                 bereich = Interop.Auswertungen.Fibu.Buchungsbereiche.MAsch;
 
             return (Interop.Auswertungen.Fibu.GetRunningFibu(mandantNr, bereich) != IntPtr.Zero);
@@ -74,7 +74,7 @@ namespace Vallalia.Anlag.Lib
         public static IntPtr GetRunningFibuHandle(uint mandantNr, Buchungsarten buchungsart)
         {
             Interop.Auswertungen.Fibu.Buchungsbereiche bereich = Interop.Auswertungen.Fibu.Buchungsbereiche.KmF;
-            if (buchungsart == Buchungsarten.Uebergabeprotokoll || buchungsart == Buchungsarten.Jahresabschluss)
+            if (buchungsart == Buchungsarten.Uebergabeprotokoll || buchungsart == Buchungsarten.Handelsbilanz)
                 bereich = Interop.Auswertungen.Fibu.Buchungsbereiche.MAsch;
 
             // IntPtr.Zero when no matching window runs.

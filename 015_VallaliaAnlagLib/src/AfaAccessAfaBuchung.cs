@@ -127,7 +127,7 @@ namespace Vallalia.Anlag.Lib
             {
                 case Buchungsarten.Zahlungsreihe :      return 1;
                 case Buchungsarten.Erfassung :          return 4;
-                case Buchungsarten.Jahresabschluss :    return 3;
+                case Buchungsarten.Handelsbilanz :    return 3;
                 case Buchungsarten.Uebergabeprotokoll : return 5;
                 default :                               return 0;
             }
@@ -214,7 +214,7 @@ namespace Vallalia.Anlag.Lib
                     kom = kom.Substring(2);
                     int.TryParse(kom, out iDummyindex);
                     if (iDummyindex == 1)
-                        this.buchungsart = Buchungsarten.Jahresabschluss;
+                        this.buchungsart = Buchungsarten.Handelsbilanz;
                     if (iDummyindex == 3)
                         this.buchungsart = Buchungsarten.Uebergabeprotokoll;
 

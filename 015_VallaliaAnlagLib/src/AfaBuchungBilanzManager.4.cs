@@ -164,7 +164,7 @@ namespace Vallalia.Anlag.Lib
                 foreach (var awg in wgs)
                 {
                     var afab = new AfaAccessFibuBuchung();
-                    afab.AfaWgBuchungsart = AfaWgBuchungsart.AfaBuchung;
+                    afab.AfaWgBuchungsart = AfaWgBuchungsart.Abschreibung;
                     afab.Datum = zr.Ende.Date;
                     afab.ZrNr = awg.StammMandant.ZeitraumCollection.GetZrNrByDate(zr.Ende.Date);
                     afab.BuchungHbSb = betrachtung;
@@ -185,17 +185,17 @@ namespace Vallalia.Anlag.Lib
                         // When a real depreciation booking already exists, its entry number is
                         // reused and the new booking is posted as a correction rather than a
                         // second booking.
-                        if ((ab != null) && (ab.AfaBuchungsart == AfaWgBuchungsart.AfaBuchung))
+                        if ((ab != null) && (ab.AfaBuchungsart == AfaWgBuchungsart.Abschreibung))
                         {
                             afab.Erfassungsnummer = ab.Erfassungsnummer;
                             afab.IsKorrektur = true;
                         }
                     }
-                    else if (herkunft == Buchungsarten.E7)
+                    else if (herkunft == Buchungsarten.Steuerbilanz)
                     {
                         managerSteuer.RemoveDummyAfaBuchung(zr, awg);
                         var ab1 = awg.AbschreibungSb(zr.Ende, herkunft);
-                        if ((ab1 != null) && (ab1.AfaBuchungsart == AfaWgBuchungsart.AfaBuchung))
+                        if ((ab1 != null) && (ab1.AfaBuchungsart == AfaWgBuchungsart.Abschreibung))
                         {
                             afab.Erfassungsnummer = ab1.Erfassungsnummer;
                             afab.IsKorrektur = true;

@@ -99,7 +99,7 @@ namespace Vallalia.Anlag.Lib
                         anlnba.AfaWgNr = w.Nummer;
                         anlnba.Datum = transfer.Stichtag;
                         anlnba.ZrNr = quellZr.Nummer;
-                        anlnba.BuchungsArt = Buchungsarten.AfaAnlageBerechnetSteuer;
+                        anlnba.BuchungsArt = Buchungsarten.Steuerbilanz;
                         // Depreciation is calculated up to the month before the transfer date; the
                         // month of disposal itself is excluded.
                         anlnba.InclusiveAbgangsMonat = false;
@@ -192,7 +192,7 @@ namespace Vallalia.Anlag.Lib
                         anlnba.AfaWgNr = w.Nummer;
                         anlnba.Datum = transfer.Stichtag;
                         anlnba.ZrNr = quellZr.Nummer;
-                        anlnba.BuchungsArt = Buchungsarten.AfaAnlageBerechnetSteuer;
+                        anlnba.BuchungsArt = Buchungsarten.Steuerbilanz;
                         anlnba.InclusiveAbgangsMonat = false;
                         anlnba.BuchungHbSb = BetrachtungBilanz.HandelsSteueBilanz;
                         AfaCalculator.BuchenAbschreibung(Pool, transfer.QuellMandant, transfer.QuellPosCollection, w, anlnba);
@@ -467,12 +467,12 @@ namespace Vallalia.Anlag.Lib
                         // Prefers the calculated yearly depreciation. If there is none, the
                         // placeholder entry is taken over and marked as calculated, so later
                         // lookups by origin find it.
-                        abscheibungshb = wgBuchHb.BuchungHbCollection.FindJahresAbschreibungsbuchung(zr.Ende.Date, Buchungsarten.AfaAnlageBerechnet);
+                        abscheibungshb = wgBuchHb.BuchungHbCollection.FindJahresAbschreibungsbuchung(zr.Ende.Date, Buchungsarten.Handelsbilanz);
                         if (abscheibungshb == null)
                         {
                             abscheibungshb = wgBuchHb.BuchungHbCollection.FindDummyJahresAbschreibungsbuchung(zr.Ende.Date);
                             if (abscheibungshb != null)
-                                abscheibungshb.Buchungsherkunft = Buchungsarten.AfaAnlageBerechnet;
+                                abscheibungshb.Buchungsherkunft = Buchungsarten.Handelsbilanz;
                         }
                         // Records of type OhneAfa are never linked.
                         if (abscheibungshb != null && abscheibungshb.Abschreibungsart != ArtenAfa.OhneAfa)
@@ -503,7 +503,7 @@ namespace Vallalia.Anlag.Lib
                                     && it.AfaBuchungsart == AfaWgBuchungsart.Icl36Bestand)
                                 {
                                     it.Erfassungsnummer = (int)buchungbilanz.Nummer;
-                                    it.Buchungsherkunft = Buchungsarten.AfaAnlageBerechnetSteuer;
+                                    it.Buchungsherkunft = Buchungsarten.Steuerbilanz;
                                     it.BilanzBuchung = buchungbilanz;
                                     afaManagerEst.UpdateExisting(it);
                                 }
@@ -519,7 +519,7 @@ namespace Vallalia.Anlag.Lib
                             if (afaSb != null)
                             {
                                 afaSb.Erfassungsnummer = (int)buchungbilanz.Nummer;
-                                afaSb.Buchungsherkunft = Buchungsarten.AfaAnlageBerechnetSteuer;
+                                afaSb.Buchungsherkunft = Buchungsarten.Steuerbilanz;
                                 afaSb.BilanzBuchung = buchungbilanz;
                                 afaManagerEst.UpdateExisting(afaSb);
                             }
@@ -527,12 +527,12 @@ namespace Vallalia.Anlag.Lib
                         else
                         {
                             afaSb = wgBuchSb.BuchungSbCollection.FindJahresAbschreibungsbuchung(zr.Ende.Date,
-                                Buchungsarten.AfaAnlageBerechnetSteuer);
+                                Buchungsarten.Steuerbilanz);
                             if (afaSb == null)
                             {
                                 afaSb = wgBuchSb.BuchungSbCollection.FindDummyJahresAbschreibungsbuchung(zr.Ende.Date);
                                 if (afaSb != null)
-                                    afaSb.Buchungsherkunft = Buchungsarten.AfaAnlageBerechnetSteuer;
+                                    afaSb.Buchungsherkunft = Buchungsarten.Steuerbilanz;
                             }
                             if (afaSb != null && afaSb.Abschreibungsart != ArtenAfa.OhneAfa)
                             {
@@ -561,12 +561,12 @@ namespace Vallalia.Anlag.Lib
                 {
                     if (wgBuchHb.KostenstelleId <= 0)
                     {
-                        abscheibungshb = wgBuchHb.BuchungHbCollection.FindJahresAbschreibungsbuchung(zr.Ende.Date, Buchungsarten.AfaAnlageBerechnet);
+                        abscheibungshb = wgBuchHb.BuchungHbCollection.FindJahresAbschreibungsbuchung(zr.Ende.Date, Buchungsarten.Handelsbilanz);
                         if (abscheibungshb == null)
                         {
                             abscheibungshb = wgBuchHb.BuchungHbCollection.FindDummyJahresAbschreibungsbuchung(zr.Ende.Date);
                             if (abscheibungshb != null)
-                                abscheibungshb.Buchungsherkunft = Buchungsarten.AfaAnlageBerechnet;
+                                abscheibungshb.Buchungsherkunft = Buchungsarten.Handelsbilanz;
                         }
                         if (abscheibungshb != null && abscheibungshb.Abschreibungsart != ArtenAfa.OhneAfa)
                         {
@@ -593,7 +593,7 @@ namespace Vallalia.Anlag.Lib
                                     && it.AfaBuchungsart == AfaWgBuchungsart.Icl36Bestand)
                                 {
                                     it.Erfassungsnummer = (int)buchungbilanz.Nummer;
-                                    it.Buchungsherkunft = Buchungsarten.AfaAnlageBerechnetSteuer;
+                                    it.Buchungsherkunft = Buchungsarten.Steuerbilanz;
                                     it.BilanzBuchung = buchungbilanz;
                                     if (it.Changed) afaManagerEst.UpdateExisting(it);
                                 }
@@ -603,12 +603,12 @@ namespace Vallalia.Anlag.Lib
                         if (!sonderAfa)
                         {
                             afaSb = wgBuchSb.BuchungSbCollection.FindJahresAbschreibungsbuchung(zr.Ende.Date,
-                                    Buchungsarten.AfaAnlageBerechnetSteuer);
+                                    Buchungsarten.Steuerbilanz);
                             if (afaSb == null)
                             {
                                 afaSb = wgBuchSb.BuchungSbCollection.FindDummyJahresAbschreibungsbuchung(zr.Ende.Date);
                                 if (afaSb != null)
-                                    afaSb.Buchungsherkunft = Buchungsarten.AfaAnlageBerechnetSteuer;
+                                    afaSb.Buchungsherkunft = Buchungsarten.Steuerbilanz;
                             }
                             if (afaSb != null && afaSb.Abschreibungsart != ArtenAfa.OhneAfa)
                             {
@@ -623,7 +623,7 @@ namespace Vallalia.Anlag.Lib
                             if (afaSb != null)
                             {
                                 afaSb.Erfassungsnummer = (int)buchungbilanz.Nummer;
-                                afaSb.Buchungsherkunft = Buchungsarten.AfaAnlageBerechnetSteuer;
+                                afaSb.Buchungsherkunft = Buchungsarten.Steuerbilanz;
                                 afaSb.BilanzBuchung = buchungbilanz;
                                 if (afaSb.Changed) afaManagerEst.UpdateExisting(afaSb);
                             }

@@ -73,7 +73,7 @@ namespace Vallalia.Anlag.Lib
             List<BuchungBilanz> buchungen = new List<BuchungBilanz>();
             BuchungBilanzTypen mindestBuchungstyp = BuchungBilanzTypen.Handelsbilanz;
             BuchungBilanzTypen buchungentyp = BuchungBilanzTypen.Handelsbilanz;
-            Buchungsarten mindestBuchungsart = Buchungsarten.Jahresabschluss;
+            Buchungsarten mindestBuchungsart = Buchungsarten.Handelsbilanz;
             progress("Abschlussbuchungen werden geladen.....", 55);
             #region Par Gewinnermittlung preüfen Mindestbuchungstyp
             // For buchungsart 3 under EÜR, SB postings are cleaned up at asset level while the
@@ -83,13 +83,13 @@ namespace Vallalia.Anlag.Lib
             {
                 buchungentyp = BuchungBilanzTypen.Handelsbilanz;
                 mindestBuchungstyp= BuchungBilanzTypen.Steuerbilanz; //Mindestbuchungstyp
-                mindestBuchungsart = Buchungsarten.JahresAbschlussHST; //Mindestbuchungsart
+                mindestBuchungsart = Buchungsarten.Steuerbilanz; //Mindestbuchungsart
             }
             else if (buchungsart == 5)
             {
                 buchungentyp = BuchungBilanzTypen.Steuerbilanz;
                 mindestBuchungstyp= BuchungBilanzTypen.Steuerbilanz; //Mindestbuchungstyp
-                mindestBuchungsart = Buchungsarten.JahresAbschlussHST; //Mindestbuchungsart
+                mindestBuchungsart = Buchungsarten.Steuerbilanz; //Mindestbuchungsart
 
             }
             #endregion
@@ -447,13 +447,13 @@ namespace Vallalia.Anlag.Lib
             
             if (buchungsart == 3)
             {
-                buchungsartenBuchung = Buchungsarten.Jahresabschluss;
+                buchungsartenBuchung = Buchungsarten.Handelsbilanz;
                 betrachtung = BetrachtungBilanz.Handelsbilanz;
                 bilTyp = BuchungBilanzTypen.Handelsbilanz;
 
             } else if (buchungsart == 5)
             {
-                buchungsartenBuchung = Buchungsarten.JahresAbschlussHST;
+                buchungsartenBuchung = Buchungsarten.Steuerbilanz;
                 betrachtung = BetrachtungBilanz.Steuerbilanz;
                 bilTyp = BuchungBilanzTypen.Steuerbilanz;
             }

@@ -254,7 +254,7 @@ namespace Vallalia.Anlag.Lib
                 // Enumerating through this sorts the list first and also counts deleted bookings.
                 foreach (AfaBuchung afaBuchung in this)
                 {
-                    if (afaBuchung.AfaBuchungsart == AfaWgBuchungsart.JahresAfABetrag
+                    if (afaBuchung.AfaBuchungsart == AfaWgBuchungsart.Abschreibung
                         || afaBuchung.AfaBuchungsart == AfaWgBuchungsart.KalkAbschreibung
                         || afaBuchung.AfaBuchungsart == AfaWgBuchungsart.IstAbschreibung)
                     {
@@ -297,13 +297,13 @@ namespace Vallalia.Anlag.Lib
             // or an Einmalabschreibung counts anywhere inside the period. The first match in list
             // order wins.
             return list?.Find(item =>
-                ((item.AfaBuchungsart == AfaWgBuchungsart.JahresAfABetrag
+                ((item.AfaBuchungsart == AfaWgBuchungsart.Abschreibung
                   || item.AfaBuchungsart == AfaWgBuchungsart.IstAbschreibung
                   || item.AfaBuchungsart == AfaWgBuchungsart.KalkAbschreibung)
                  && AfaZeitraum.IsDatuminZeitraum(fibuZr, item.Buchungsdatum)
                  && item.Buchungsdatum.Date.Equals(fibuZr.Ende.Date))
 
-                 || ((item.AfaBuchungsart == AfaWgBuchungsart.VollabgangErloes || item.AfaBuchungsart == AfaWgBuchungsart.Einmalabschreibung )
+                 || ((item.AfaBuchungsart == AfaWgBuchungsart.Abgang || item.AfaBuchungsart == AfaWgBuchungsart.Einmalabschreibung )
                     && item.Buchungsdatum.Date >= fibuZr.Beginn.Date && item.Buchungsdatum.Date <= fibuZr.Ende.Date));
         }
 
@@ -316,7 +316,7 @@ namespace Vallalia.Anlag.Lib
         {
             // KalkAbschreibung is not searched here, unlike the overload that takes a period.
             return list?.Find(item =>
-                (item.AfaBuchungsart == AfaWgBuchungsart.JahresAfABetrag
+                (item.AfaBuchungsart == AfaWgBuchungsart.Abschreibung
                   || item.AfaBuchungsart == AfaWgBuchungsart.IstAbschreibung)
                  && item.Buchungsdatum.Date.Equals(endZeitraum.Date));
         }
@@ -335,7 +335,7 @@ namespace Vallalia.Anlag.Lib
                 // on the end day is therefore outside the range.
                 if (buchung.Buchungsdatum >= start.Date && buchung.Buchungsdatum <= ende.Date)
                 {
-                    if (buchung.AfaBuchungsart == AfaWgBuchungsart.JahresAfABetrag
+                    if (buchung.AfaBuchungsart == AfaWgBuchungsart.Abschreibung
                         || buchung.AfaBuchungsart == AfaWgBuchungsart.KalkAbschreibung
                         || buchung.AfaBuchungsart == AfaWgBuchungsart.IstAbschreibung)
                     {
@@ -359,7 +359,7 @@ namespace Vallalia.Anlag.Lib
                     && afaBuchung.Changed
                     )
                 {
-                    if (afaBuchung.AfaBuchungsart == AfaWgBuchungsart.JahresAfABetrag
+                    if (afaBuchung.AfaBuchungsart == AfaWgBuchungsart.Abschreibung
                         || afaBuchung.AfaBuchungsart ==  AfaWgBuchungsart.KalkAbschreibung
                         || afaBuchung.AfaBuchungsart ==  AfaWgBuchungsart.IstAbschreibung)
                     {
@@ -391,11 +391,11 @@ namespace Vallalia.Anlag.Lib
                 {
                     if (von <= buchung.Buchungsdatum && bis >= buchung.Buchungsdatum)
                     {
-                        if (buchung.AfaBuchungsart == AfaWgBuchungsart.JahresAfABetrag 
+                        if (buchung.AfaBuchungsart == AfaWgBuchungsart.Abschreibung 
                             || buchung.AfaBuchungsart == AfaWgBuchungsart.IstAbschreibung 
                             || buchung.AfaBuchungsart ==  AfaWgBuchungsart.KalkAbschreibung 
                             || buchung.AfaBuchungsart ==  AfaWgBuchungsart.SonderAfABetrag
-                            || (buchung.AfaBuchungsart == AfaWgBuchungsart.TeilabgangErloes 
+                            || (buchung.AfaBuchungsart == AfaWgBuchungsart.Teilabgang 
                                     && !this.CheckHasAbschreibungImTeilabgangMonat(buchung.Buchungsdatum) 
                                     && buchung.MonateRestnutzung > 0))
                         {
@@ -421,7 +421,7 @@ namespace Vallalia.Anlag.Lib
             var bis = new DateTime(buchungsdatum.Year, buchungsdatum.Month, DateTime.DaysInMonth(buchungsdatum.Year, buchungsdatum.Month));
             // Deleted bookings are not excluded here.
             return 
-                this.FindBuchung(von, bis, AfaWgBuchungsart.JahresAfABetrag) != null
+                this.FindBuchung(von, bis, AfaWgBuchungsart.Abschreibung) != null
                 || this.FindBuchung(von, bis, AfaWgBuchungsart.KalkAbschreibung) != null;
         }
 
@@ -436,7 +436,7 @@ namespace Vallalia.Anlag.Lib
             // The counterpart to the Teilabgang rule above: it sums the Teilabgänge with no
             // remaining months, which GetJahresAbschreibungBetrag leaves out.
             decimal ab = 0;
-            foreach (var buchung in this.FindBuchungen(von, bis, AfaWgBuchungsart.TeilabgangErloes))
+            foreach (var buchung in this.FindBuchungen(von, bis, AfaWgBuchungsart.Teilabgang))
             {
                 if (buchung.MonateRestnutzung <= 0)
                 {
@@ -468,7 +468,7 @@ namespace Vallalia.Anlag.Lib
                     // instead of AfaLaufend.
                     if (von <= buchung.Buchungsdatum && bis >= buchung.Buchungsdatum && (buchung.Buchungsherkunft == Buchungsarten.Wirtschaftsguttabelle))
                     {
-                        if (buchung.AfaBuchungsart == AfaWgBuchungsart.JahresAfABetrag || buchung.AfaBuchungsart == AfaWgBuchungsart.IstAbschreibung || buchung.AfaBuchungsart == AfaWgBuchungsart.TeilabgangErloes || buchung.AfaBuchungsart == AfaWgBuchungsart.SonderAfABetrag)
+                        if (buchung.AfaBuchungsart == AfaWgBuchungsart.Abschreibung || buchung.AfaBuchungsart == AfaWgBuchungsart.IstAbschreibung || buchung.AfaBuchungsart == AfaWgBuchungsart.Teilabgang || buchung.AfaBuchungsart == AfaWgBuchungsart.SonderAfABetrag)
                         {
                             jahresAbschreibungsbetrag += buchung.AfaGebucht;
                         }
@@ -496,9 +496,9 @@ namespace Vallalia.Anlag.Lib
                 // Compares by day only. Deleted bookings are included.
                 if (buchung.Buchungsdatum.Date.Equals(zeitpunkt.Date))
                 {
-                    if (buchung.AfaBuchungsart == AfaWgBuchungsart.JahresAfABetrag 
+                    if (buchung.AfaBuchungsart == AfaWgBuchungsart.Abschreibung 
                         || buchung.AfaBuchungsart  == AfaWgBuchungsart.IstAbschreibung 
-                        || buchung.AfaBuchungsart == AfaWgBuchungsart.TeilabgangErloes)
+                        || buchung.AfaBuchungsart == AfaWgBuchungsart.Teilabgang)
                     {
                         abschreibungsBetrag += buchung.AfaGebucht;
                     }
@@ -546,7 +546,7 @@ namespace Vallalia.Anlag.Lib
                 list.Find(
                     delegate(AfaBuchung item)
                     {
-                        if (item.AfaBuchungsart == AfaWgBuchungsart.JahresAfABetrag ||
+                        if (item.AfaBuchungsart == AfaWgBuchungsart.Abschreibung ||
                             item.AfaBuchungsart == AfaWgBuchungsart.IstAbschreibung ||
                             item.AfaBuchungsart == AfaWgBuchungsart.KalkAbschreibung)
                         {
@@ -576,7 +576,7 @@ namespace Vallalia.Anlag.Lib
                 list.Find(
                     delegate(AfaBuchung item)
                     {
-                        if (item.AfaBuchungsart == AfaWgBuchungsart.JahresAfABetrag 
+                        if (item.AfaBuchungsart == AfaWgBuchungsart.Abschreibung 
                             || item.AfaBuchungsart == AfaWgBuchungsart.IstAbschreibung
                             || item.AfaBuchungsart == AfaWgBuchungsart.KalkAbschreibung)
                         {
@@ -623,7 +623,7 @@ namespace Vallalia.Anlag.Lib
             {
                 if (beginZeitraum <= buchung.Buchungsdatum && buchung.Buchungsdatum <= endZeitraum 
                     && buchung.Buchungsherkunft == Buchungsarten.Wirtschaftsguttabelle 
-                    && (buchung.AfaBuchungsart == AfaWgBuchungsart.JahresAfABetrag 
+                    && (buchung.AfaBuchungsart == AfaWgBuchungsart.Abschreibung 
                     || buchung.AfaBuchungsart == AfaWgBuchungsart.KalkAbschreibung 
                     || buchung.AfaBuchungsart == AfaWgBuchungsart.IstAbschreibung))
                 {
@@ -677,7 +677,7 @@ namespace Vallalia.Anlag.Lib
                 list.Find(
                     item =>
                     {
-                        if (item.AfaBuchungsart == AfaWgBuchungsart.JahresAfABetrag)
+                        if (item.AfaBuchungsart == AfaWgBuchungsart.Abschreibung)
                         {
                             if (item.Buchungsdatum.Date.Equals((endZeitraum.Date)))
                             {
@@ -703,7 +703,7 @@ namespace Vallalia.Anlag.Lib
                 list.Find(
                     item =>
                     {
-                        if (item.AfaBuchungsart == AfaWgBuchungsart.JahresAfABetrag)
+                        if (item.AfaBuchungsart == AfaWgBuchungsart.Abschreibung)
                         {
                             if (item.Buchungsdatum.Date.Equals((endZeitraum.Date)))
                             {
@@ -1264,13 +1264,13 @@ namespace Vallalia.Anlag.Lib
                     if (fibubuchung.InFibuGeloescht)
                     {
                         //darf nur angepasst werden wenn fibu buchung im gleichen Monat wie afa Buchung liegt
-                        if ((fibubuchung.AfaWgBuchungsart == AfaWgBuchungsart.VollabgangErloes 
+                        if ((fibubuchung.AfaWgBuchungsart == AfaWgBuchungsart.Abgang 
                                 || fibubuchung.AfaWgBuchungsart == AfaWgBuchungsart.Einmalabschreibung)
                             && buchung.Buchungsdatum >= new DateTime(fibubuchung.Datum.Year, fibubuchung.Datum.Month, 1)
                             && buchung.Buchungsdatum <= new DateTime(fibubuchung.Datum.Year, fibubuchung.Datum.Month, DateTime.DaysInMonth(fibubuchung.Datum.Year, fibubuchung.Datum.Month))
-                            && (buchung.AfaBuchungsart == AfaWgBuchungsart.JahresAfABetrag
+                            && (buchung.AfaBuchungsart == AfaWgBuchungsart.Abschreibung
                                 || buchung.AfaBuchungsart == AfaWgBuchungsart.KalkAbschreibung
-                                || buchung.AfaBuchungsart == AfaWgBuchungsart.TeilabgangErloes))
+                                || buchung.AfaBuchungsart == AfaWgBuchungsart.Teilabgang))
                         {
                             if (listReorga == null)
                             {
@@ -1281,7 +1281,7 @@ namespace Vallalia.Anlag.Lib
                         else if (fibubuchung.AfaWgBuchungsart == AfaWgBuchungsart.Umbuchung
                             && buchung.Buchungsdatum >= fibzZr.Beginn
                             && buchung.Buchungsdatum <= fibzZr.Ende
-                            && buchung.AfaBuchungsart == AfaWgBuchungsart.JahresAfABetrag)
+                            && buchung.AfaBuchungsart == AfaWgBuchungsart.Abschreibung)
                         {
                             // A JahresAfA is recalculated after a deleted Umbuchung only if a year
                             // booking from the general ledger exists at the period end.
@@ -1297,9 +1297,9 @@ namespace Vallalia.Anlag.Lib
                                     || fibubuchung.AfaWgBuchungsart == AfaWgBuchungsart.ErhoehungAnschaffungskosten)
                             && buchung.Buchungsdatum >= fibzZr.Beginn
                             && buchung.Buchungsdatum <= fibzZr.Ende
-                            && (buchung.AfaBuchungsart == AfaWgBuchungsart.JahresAfABetrag
+                            && (buchung.AfaBuchungsart == AfaWgBuchungsart.Abschreibung
                                     || buchung.AfaBuchungsart == AfaWgBuchungsart.KalkAbschreibung 
-                                    || buchung.AfaBuchungsart == AfaWgBuchungsart.TeilabgangErloes))
+                                    || buchung.AfaBuchungsart == AfaWgBuchungsart.Teilabgang))
                         {
                             this.AddItemToUpdate(buchung);
                         }
@@ -1334,21 +1334,21 @@ namespace Vallalia.Anlag.Lib
                         /*
                          * Bei einer Abschreibung in der FiBu müssen die Abgänge und Umbuchungen ab dem Datum der FiBu-Buchung neu berechnet werden
                          */
-                        else if ((fibubuchung.AfaWgBuchungsart == AfaWgBuchungsart.JahresAfABetrag
+                        else if ((fibubuchung.AfaWgBuchungsart == AfaWgBuchungsart.Abschreibung
                                     || fibubuchung.AfaWgBuchungsart == AfaWgBuchungsart.KalkAbschreibung)
-                            && (buchung.AfaBuchungsart == AfaWgBuchungsart.VollabgangErloes 
+                            && (buchung.AfaBuchungsart == AfaWgBuchungsart.Abgang 
                                 || buchung.AfaBuchungsart == AfaWgBuchungsart.Einmalabschreibung 
                                 || buchung.AfaBuchungsart == AfaWgBuchungsart.Umbuchung
-                                || buchung.AfaBuchungsart == AfaWgBuchungsart.TeilabgangErloes))
+                                || buchung.AfaBuchungsart == AfaWgBuchungsart.Teilabgang))
                         {
                             if (buchung.Buchungsdatum.Date >= fibubuchung.Datum.Date)
                             {
                                 this.AddItemToUpdate(buchung);
                             }
                         }
-                        else if ((fibubuchung.AfaWgBuchungsart == AfaWgBuchungsart.JahresAfABetrag
+                        else if ((fibubuchung.AfaWgBuchungsart == AfaWgBuchungsart.Abschreibung
                                     || fibubuchung.AfaWgBuchungsart == AfaWgBuchungsart.KalkAbschreibung)
-                            && buchung.AfaBuchungsart == AfaWgBuchungsart.JahresAfABetrag
+                            && buchung.AfaBuchungsart == AfaWgBuchungsart.Abschreibung
                             && buchung.BilanzBuchungId > 0)
                         {
                             if (buchung.Buchungsdatum.Date >= fibubuchung.Datum.Date)
@@ -1379,7 +1379,7 @@ namespace Vallalia.Anlag.Lib
                                 // An imputed AfA at the period end is left alone when the added
                                 // booking is the JahresAfA on that same end date.
                                 if (buchung.Buchungsdatum.Date == fibzZr.Ende.Date 
-                                    && (addedBuchung.AfaBuchungsart == AfaWgBuchungsart.JahresAfABetrag))
+                                    && (addedBuchung.AfaBuchungsart == AfaWgBuchungsart.Abschreibung))
                                 {
                                     if (addedBuchung.Buchungsdatum.Date == fibzZr.Ende.Date)
                                     {
@@ -1403,15 +1403,15 @@ namespace Vallalia.Anlag.Lib
                             && this.list.IndexOf(buchung) > this.list.IndexOf(addedBuchung)
                             && (addedBuchung.Buchungsdatum <= buchung.Buchungsdatum 
                                 || (addedBuchung.Buchungsdatum >= buchung.Buchungsdatum 
-                                        && (buchung.AfaBuchungsart == AfaWgBuchungsart.JahresAfABetrag 
+                                        && (buchung.AfaBuchungsart == AfaWgBuchungsart.Abschreibung 
                                                 || buchung.AfaBuchungsart == AfaWgBuchungsart.KalkAbschreibung
                                                 || buchung.AfaBuchungsart == AfaWgBuchungsart.Erinnerung_HB
                                                 || buchung.AfaBuchungsart == AfaWgBuchungsart.Migration
                                                 || buchung.AfaBuchungsart == AfaWgBuchungsart.Umbuchung))
                                 || (addedBuchung.AfaBuchungsart == AfaWgBuchungsart.Zugaengeerfassung 
-                                        && buchung.AfaBuchungsart == AfaWgBuchungsart.TeilabgangErloes)
+                                        && buchung.AfaBuchungsart == AfaWgBuchungsart.Teilabgang)
                                 || (addedBuchung.AfaBuchungsart == AfaWgBuchungsart.ErhoehungAnschaffungskosten 
-                                        && buchung.AfaBuchungsart == AfaWgBuchungsart.TeilabgangErloes)
+                                        && buchung.AfaBuchungsart == AfaWgBuchungsart.Teilabgang)
                                 || (addedBuchung.AfaBuchungsart == AfaWgBuchungsart.Abgangserfassung 
                                         && buchung.AfaBuchungsart == AfaWgBuchungsart.Zugaengeerfassung)
                                 || (addedBuchung.AfaBuchungsart == AfaWgBuchungsart.Abgangserfassung 
@@ -1432,16 +1432,16 @@ namespace Vallalia.Anlag.Lib
                         {
                             if (addedBuchung.Buchungsdatum <= buchung.Buchungsdatum 
                                     || (addedBuchung.Buchungsdatum >= buchung.Buchungsdatum 
-                                            && (buchung.AfaBuchungsart == AfaWgBuchungsart.JahresAfABetrag 
+                                            && (buchung.AfaBuchungsart == AfaWgBuchungsart.Abschreibung 
                                                     || buchung.AfaBuchungsart == AfaWgBuchungsart.KalkAbschreibung
                                                     || buchung.AfaBuchungsart == AfaWgBuchungsart.Erinnerung_HB
                                                     || buchung.AfaBuchungsart == AfaWgBuchungsart.Migration
                                                     || buchung.AfaBuchungsart == AfaWgBuchungsart.ErhoehungLinearAfA 
                                                     || buchung.AfaBuchungsart == AfaWgBuchungsart.Umbuchung
                                                     || (addedBuchung.AfaBuchungsart == AfaWgBuchungsart.Zugaengeerfassung 
-                                                            && buchung.AfaBuchungsart == AfaWgBuchungsart.TeilabgangErloes)
+                                                            && buchung.AfaBuchungsart == AfaWgBuchungsart.Teilabgang)
                                                     || (addedBuchung.AfaBuchungsart == AfaWgBuchungsart.ErhoehungAnschaffungskosten 
-                                                            && buchung.AfaBuchungsart == AfaWgBuchungsart.TeilabgangErloes)
+                                                            && buchung.AfaBuchungsart == AfaWgBuchungsart.Teilabgang)
                                                     || (addedBuchung.AfaBuchungsart == AfaWgBuchungsart.Abgangserfassung 
                                                             && buchung.AfaBuchungsart == AfaWgBuchungsart.Zugaengeerfassung)
                                                     || (addedBuchung.AfaBuchungsart == AfaWgBuchungsart.Abgangserfassung 
@@ -1644,7 +1644,7 @@ namespace Vallalia.Anlag.Lib
             decimal result = 0;
             foreach (AfaBuchung buchung in this)
             {
-                if ((buchung.AfaBuchungsart == AfaWgBuchungsart.JahresAfABetrag || buchung.AfaBuchungsart == AfaWgBuchungsart.KalkAbschreibung || buchung.AfaBuchungsart == AfaWgBuchungsart.VollabgangErloes
+                if ((buchung.AfaBuchungsart == AfaWgBuchungsart.Abschreibung || buchung.AfaBuchungsart == AfaWgBuchungsart.KalkAbschreibung || buchung.AfaBuchungsart == AfaWgBuchungsart.Abgang
                         || buchung.AfaBuchungsart == AfaWgBuchungsart.Einmalabschreibung)
                     && (buchung.Buchungsdatum.Date >= von.Date && buchung.Buchungsdatum.Date <= bis.Date))
                 {
@@ -1678,7 +1678,7 @@ namespace Vallalia.Anlag.Lib
                 return null;
             }
             //wenn es sich am eine Verweildauerfonds-Vollabschreibung im Folgejahr handelt
-            if (letzteBuchungImZeitr != null && letzteBuchungImZeitr.AfaBuchungsart == AfaWgBuchungsart.VollabgangErloes 
+            if (letzteBuchungImZeitr != null && letzteBuchungImZeitr.AfaBuchungsart == AfaWgBuchungsart.Abgang 
                 && letzteBuchungImZeitr.Buchungsdatum < start)
             {
                 return null;
@@ -1697,7 +1697,7 @@ namespace Vallalia.Anlag.Lib
                 /*
                  * Durch den FiBu-Zeitraum können die Daten entstehen, daher diese verdichten.
                  */
-                if (buchung.AfaBuchungsart == AfaWgBuchungsart.TeilabgangErloes || buchung.AfaBuchungsart == AfaWgBuchungsart.VollabgangErloes)
+                if (buchung.AfaBuchungsart == AfaWgBuchungsart.Teilabgang || buchung.AfaBuchungsart == AfaWgBuchungsart.Abgang)
                 {
                     // Recomputed for each such booking, and it always covers the whole range. The
                     // kind marker keeps the kind of the last disposal in list order.
@@ -1706,7 +1706,7 @@ namespace Vallalia.Anlag.Lib
                     {
                         newBuchung.DtErloesErtrag = buchung.Buchungsdatum;
                     }
-                    newBuchung.TeilVollabgangKuerzel = buchung.AfaBuchungsart == AfaWgBuchungsart.TeilabgangErloes ? "(T)" : "(V)";
+                    newBuchung.TeilVollabgangKuerzel = buchung.AfaBuchungsart == AfaWgBuchungsart.Teilabgang ? "(T)" : "(V)";
                 }
                 #endregion fibuZeitraumBuchung
                 if (buchung.AfaBuchungsart == AfaWgBuchungsart.ErhoehungProzentsatz 
@@ -1739,16 +1739,16 @@ namespace Vallalia.Anlag.Lib
 
                     // The same Teilabgang rule as in GetJahresAbschreibungBetrag, so the report
                     // and the year sum agree.
-                    if (buchung.AfaBuchungsart == AfaWgBuchungsart.JahresAfABetrag 
+                    if (buchung.AfaBuchungsart == AfaWgBuchungsart.Abschreibung 
                         || buchung.AfaBuchungsart == AfaWgBuchungsart.IstAbschreibung 
                         || buchung.AfaBuchungsart == AfaWgBuchungsart.KalkAbschreibung 
                         || buchung.AfaBuchungsart == AfaWgBuchungsart.SonderAfABetrag 
-                        ||   (buchung.AfaBuchungsart == AfaWgBuchungsart.TeilabgangErloes 
+                        ||   (buchung.AfaBuchungsart == AfaWgBuchungsart.Teilabgang 
                         && buchung.MonateRestnutzung > 0 && !this.CheckHasAbschreibungImTeilabgangMonat(buchung.Buchungsdatum)))
                     {
                         newBuchung.AfaLaufend += buchung.AfaLaufend;
                     }
-                    if (buchung.AfaBuchungsart == AfaWgBuchungsart.TeilabgangErloes)
+                    if (buchung.AfaBuchungsart == AfaWgBuchungsart.Teilabgang)
                     {
                         // A Teilabgang with no remaining months adds its AfA here, the case the
                         // condition above leaves out.
@@ -1761,14 +1761,14 @@ namespace Vallalia.Anlag.Lib
                     }
                     // Year and imputed AfA are left out of Zugang, so their Zugang field, if set,
                     // does not count as an addition.
-                    if (buchung.AfaBuchungsart != AfaWgBuchungsart.JahresAfABetrag && buchung.AfaBuchungsart != AfaWgBuchungsart.KalkAbschreibung)
+                    if (buchung.AfaBuchungsart != AfaWgBuchungsart.Abschreibung && buchung.AfaBuchungsart != AfaWgBuchungsart.KalkAbschreibung)
                     {
                         newBuchung.Zugang += buchung.Zugang;
                     }
                     newBuchung.ZuschreibungenWj += buchung.ZuschreibungenWj;
                     newBuchung.Abgang += buchung.Abgang;
                     
-                    if (buchung.AfaBuchungsart == AfaWgBuchungsart.VollabgangErloes)
+                    if (buchung.AfaBuchungsart == AfaWgBuchungsart.Abgang)
                     {
                         // Overwrites rather than adds: after a Vollabgang the historical value of
                         // the disposal is the original acquisition cost.
@@ -1793,8 +1793,8 @@ namespace Vallalia.Anlag.Lib
             {
                 if (start <= buchung.Buchungsdatum && buchung.Buchungsdatum <= ende)
                 {
-                    if (buchung.AfaBuchungsart == AfaWgBuchungsart.VollabgangErloes 
-                        || buchung.AfaBuchungsart == AfaWgBuchungsart.TeilabgangErloes)
+                    if (buchung.AfaBuchungsart == AfaWgBuchungsart.Abgang 
+                        || buchung.AfaBuchungsart == AfaWgBuchungsart.Teilabgang)
                     {
                         result += buchung.AfaAbgaengeWj;
                     }
@@ -2100,13 +2100,13 @@ namespace Vallalia.Anlag.Lib
                         result = 6;
                         break;
                     }
-                case AfaWgBuchungsart.TeilabgangErloes:
+                case AfaWgBuchungsart.Teilabgang:
                     {
                         result = 7;
                         break;
                     }
                 case AfaWgBuchungsart.Einmalabschreibung:
-                case AfaWgBuchungsart.VollabgangErloes:
+                case AfaWgBuchungsart.Abgang:
                     {
                         result = 8;
                         break;
@@ -2116,7 +2116,7 @@ namespace Vallalia.Anlag.Lib
                         result = 9;
                         break;
                     }
-                case AfaWgBuchungsart.JahresAfABetrag:
+                case AfaWgBuchungsart.Abschreibung:
                 case AfaWgBuchungsart.KalkAbschreibung:
                 case AfaWgBuchungsart.IstAbschreibung:
                     {

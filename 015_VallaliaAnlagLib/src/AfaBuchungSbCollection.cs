@@ -237,7 +237,7 @@ namespace Vallalia.Anlag.Lib
                             item.AfaBuchungsart == AfaWgBuchungsart.JahresAbSchreibung)
                             && (item.ZeitraumEst == fibuZr.Veranlagungsjahr && item.Buchungsdatum.Date.Equals(fibuZr.Ende.Date))) {
                         return true;
-                    } else if (item.AfaBuchungsart == AfaWgBuchungsart.AbgangVoll || item.AfaBuchungsart == AfaWgBuchungsart.AbgangVollNachBIMOG) {
+                    } else if (item.AfaBuchungsart == AfaWgBuchungsart.Abgang || item.AfaBuchungsart == AfaWgBuchungsart.AbgangVollNachBIMOG) {
                         return item.Buchungsdatum.Date >= fibuZr.Beginn.Date &&
                                 item.Buchungsdatum.Date <= fibuZr.Ende.Date;
                     }
@@ -250,7 +250,7 @@ namespace Vallalia.Anlag.Lib
                         item.AfaBuchungsart == AfaWgBuchungsart.JahresAbSchreibung)
                         && (AfaZeitraum.IsDatuminZeitraum(fibuZr, item.Buchungsdatum) && item.Buchungsdatum.Date.Equals(fibuZr.Ende.Date))) {
                         return true;
-                    } else if (item.AfaBuchungsart == AfaWgBuchungsart.AbgangVoll || item.AfaBuchungsart == AfaWgBuchungsart.AbgangVollNachBIMOG) {
+                    } else if (item.AfaBuchungsart == AfaWgBuchungsart.Abgang || item.AfaBuchungsart == AfaWgBuchungsart.AbgangVollNachBIMOG) {
                         return item.Buchungsdatum.Date >= fibuZr.Beginn.Date &&
                                 item.Buchungsdatum.Date <= fibuZr.Ende.Date;
                     }
@@ -274,13 +274,13 @@ namespace Vallalia.Anlag.Lib
                     // midnight leaves out bookings later that day.
                     if (von <= d.Buchungsdatum && bis >= d.Buchungsdatum) {
                         // && binds tighter than ||, so the month check and MonateRestnutzung > 0
-                        // apply only to AbgangTeil. The other listed types always count when not
+                        // apply only to Teilabgang. The other listed types always count when not
                         // deleted and in range.
                         if (d.AfaBuchungsart == AfaWgBuchungsart.Abschreibung ||
                             d.AfaBuchungsart == AfaWgBuchungsart.AbschreibungKalk ||
                             d.AfaBuchungsart == AfaWgBuchungsart.JahresAbSchreibung ||
                             d.AfaBuchungsart == AfaWgBuchungsart.FiktiveAbschreibung ||
-                            d.AfaBuchungsart == AfaWgBuchungsart.AbgangTeil &&
+                            d.AfaBuchungsart == AfaWgBuchungsart.Teilabgang &&
                                 CheckHasAbschreibungImTeilabgangMonat(d.Buchungsdatum) != true &&
                                 d.MonateRestnutzung > 0) {
                             // Example: depreciation 1,000.00 plus a partial disposal of 120.00
@@ -322,7 +322,7 @@ namespace Vallalia.Anlag.Lib
         public decimal GetAbschreibungsbetragAusTeilabangOhneRestnutzungsdauer(DateTime von, DateTime bis) {
             decimal result = 0;
 
-            var teilabgangsBuchungen = this.FindBuchungen(von, bis, AfaWgBuchungsart.AbgangTeil);
+            var teilabgangsBuchungen = this.FindBuchungen(von, bis, AfaWgBuchungsart.Teilabgang);
             foreach (var buchung in teilabgangsBuchungen) {
                 if (buchung.MonateRestnutzung <= 0) {
                     result += buchung.AfaLaufend;
@@ -750,8 +750,8 @@ namespace Vallalia.Anlag.Lib
                 if (d.Buchungsdatum.Date == zeitpunkt.Date) {
                     if (d.AfaBuchungsart == AfaWgBuchungsart.Abschreibung || 
                         d.AfaBuchungsart == AfaWgBuchungsart.JahresAbSchreibung ||
-                        d.AfaBuchungsart == AfaWgBuchungsart.AbgangTeil ||
-                        d.AfaBuchungsart == AfaWgBuchungsart.AbgangVoll ||
+                        d.AfaBuchungsart == AfaWgBuchungsart.Teilabgang ||
+                        d.AfaBuchungsart == AfaWgBuchungsart.Abgang ||
                         d.AfaBuchungsart == AfaWgBuchungsart.AbgangVollNachBIMOG
                         ) {
                             result += d.AfaGebucht;
@@ -759,7 +759,7 @@ namespace Vallalia.Anlag.Lib
                     }
                 }
 
-                if (d.AfaBuchungsart == AfaWgBuchungsart.AbgangVoll ||
+                if (d.AfaBuchungsart == AfaWgBuchungsart.Abgang ||
                     d.AfaBuchungsart == AfaWgBuchungsart.AbgangVollNachBIMOG) {
                     if (d.Buchungsdatum.Date >= von && d.Buchungsdatum.Date <= zeitpunkt.Date) {
                         result += d.AfaGebucht;
@@ -922,7 +922,7 @@ namespace Vallalia.Anlag.Lib
 		internal decimal GetGlaettungsbetrag(DateTime von, DateTime bis) {
 			decimal result = 0;
 			foreach (var d in this) {
-				if (d.AfaBuchungsart == AfaWgBuchungsart.Abschreibung || d.AfaBuchungsart == AfaWgBuchungsart.AbschreibungKalk || d.AfaBuchungsart == AfaWgBuchungsart.AbgangVoll || d.AfaBuchungsart == AfaWgBuchungsart.AbgangVollNachBIMOG) {
+				if (d.AfaBuchungsart == AfaWgBuchungsart.Abschreibung || d.AfaBuchungsart == AfaWgBuchungsart.AbschreibungKalk || d.AfaBuchungsart == AfaWgBuchungsart.Abgang || d.AfaBuchungsart == AfaWgBuchungsart.AbgangVollNachBIMOG) {
 					if (d.Buchungsdatum.Date >= von.Date) {
 						if (d.Buchungsdatum.Date <= bis.Date) {
 							result += (d.AfaLaufend - (int)d.AfaLaufend);
@@ -955,7 +955,7 @@ namespace Vallalia.Anlag.Lib
             foreach (var d in this.list) {
                 if (!d.Geloescht && von <= d.Buchungsdatum && bis >= d.Buchungsdatum && d.Buchungsherkunft == Buchungsarten.Anlagenverwaltung) {
                     if (d.AfaBuchungsart == AfaWgBuchungsart.Abschreibung || d.AfaBuchungsart == AfaWgBuchungsart.JahresAbSchreibung ||
-                        d.AfaBuchungsart == AfaWgBuchungsart.AbgangTeil || d.AfaBuchungsart == AfaWgBuchungsart.FiktiveAbschreibung) {
+                        d.AfaBuchungsart == AfaWgBuchungsart.Teilabgang || d.AfaBuchungsart == AfaWgBuchungsart.FiktiveAbschreibung) {
                         result += d.AfaGebucht;
                     }
                 }
@@ -1150,7 +1150,7 @@ namespace Vallalia.Anlag.Lib
 			}
 
             // bei Vollabgang vor Beginn des Zeitraums unberücksichtigt lassen
-            if ((baEndeZeitraum.AfaBuchungsart == AfaWgBuchungsart.AbgangVoll ||
+            if ((baEndeZeitraum.AfaBuchungsart == AfaWgBuchungsart.Abgang ||
                     baEndeZeitraum.AfaBuchungsart == AfaWgBuchungsart.AbgangVollNachBIMOG) &&
                     baEndeZeitraum.Buchungsdatum < start) {
 					return null;
@@ -1160,12 +1160,12 @@ namespace Vallalia.Anlag.Lib
 			foreach (var d in list) {
 				// Set again for every disposal in the whole list. The last partial or full
 				// disposal in list order decides the marker, even when it lies outside the period.
-				if (d.AfaBuchungsart == AfaWgBuchungsart.AbgangTeil || d.AfaBuchungsart == AfaWgBuchungsart.AbgangVoll) {
+				if (d.AfaBuchungsart == AfaWgBuchungsart.Teilabgang || d.AfaBuchungsart == AfaWgBuchungsart.Abgang) {
 					buchung.AfaAbgaengeWj = this.GetAfaAbgaenge(start, ende);
 					if (d.Buchungsdatum.Date >= start && d.Buchungsdatum <= ende) {
 						buchung.DtErloesErtrag = d.Buchungsdatum;
 					}
-					buchung.TeilVollabgangKuerzel = (d.AfaBuchungsart == AfaWgBuchungsart.AbgangTeil ? "(T)" : "(V)");
+					buchung.TeilVollabgangKuerzel = (d.AfaBuchungsart == AfaWgBuchungsart.Teilabgang ? "(T)" : "(V)");
 				}
                 if ((d.AfaBuchungsart == AfaWgBuchungsart.IndividuelleBeginn && !basisWirtschaftsgut.IsUnterjaehrigerAltbestandSb) ||
                         d.AfaBuchungsart == AfaWgBuchungsart.ZugangAltbestand) {
@@ -1198,7 +1198,7 @@ namespace Vallalia.Anlag.Lib
                     if (d.AfaBuchungsart == AfaWgBuchungsart.Abschreibung ||
                         d.AfaBuchungsart == AfaWgBuchungsart.JahresAbSchreibung ||
                         d.AfaBuchungsart == AfaWgBuchungsart.AbschreibungKalk ||
-                        (d.AfaBuchungsart == AfaWgBuchungsart.AbgangTeil && d.MonateRestnutzung > 0 && this.CheckHasAbschreibungImTeilabgangMonat(d.Buchungsdatum) != true)) {
+                        (d.AfaBuchungsart == AfaWgBuchungsart.Teilabgang && d.MonateRestnutzung > 0 && this.CheckHasAbschreibungImTeilabgangMonat(d.Buchungsdatum) != true)) {
 						buchung.AfaLaufend += d.AfaLaufend;
 					}
                     if (d.AfaBuchungsart != AfaWgBuchungsart.Abschreibung &&
@@ -1208,14 +1208,14 @@ namespace Vallalia.Anlag.Lib
 					}
 					buchung.ZuschreibungenWj += d.ZuschreibungenWj;
 					buchung.Abgang += d.Abgang;
-					if (d.AfaBuchungsart == AfaWgBuchungsart.AbgangTeil) {
+					if (d.AfaBuchungsart == AfaWgBuchungsart.Teilabgang) {
                         if (d.MonateRestnutzung == 0) {
                             buchung.AfaLaufend += d.AfaLaufend;
                         }
 						buchung.AufwandErloes += d.AufwandErtrag;
 						buchung.AhkHistAbgang += d.Abgang;
 					}
-					if (d.AfaBuchungsart == AfaWgBuchungsart.AbgangVoll) {
+					if (d.AfaBuchungsart == AfaWgBuchungsart.Abgang) {
 						// Assigned, not added. The last full disposal in the period sets the
 						// historical cost.
 						buchung.AhkHistAbgang = d.AHKUrspruenglich;
@@ -1232,7 +1232,7 @@ namespace Vallalia.Anlag.Lib
 			decimal result = 0;
 			foreach (var d in this) {
 				if (start <= d.Buchungsdatum && d.Buchungsdatum <= ende) {
-					if (d.AfaBuchungsart == AfaWgBuchungsart.AbgangVoll || d.AfaBuchungsart == AfaWgBuchungsart.AbgangTeil) {
+					if (d.AfaBuchungsart == AfaWgBuchungsart.Abgang || d.AfaBuchungsart == AfaWgBuchungsart.Teilabgang) {
 						result += d.AfaAbgaengeWj;
 					}
 				}
@@ -1399,7 +1399,7 @@ namespace Vallalia.Anlag.Lib
 							if (d.Buchungsdatum.Date >= fibubuchung.Datum.Date) {
 								this.AddItemToUpdate(d);
 							}
-						} else if (fibubuchung.AfaWgBuchungsart == AfaWgBuchungsart.AbgangVoll ||
+						} else if (fibubuchung.AfaWgBuchungsart == AfaWgBuchungsart.Abgang ||
 													fibubuchung.AfaWgBuchungsart == AfaWgBuchungsart.AbgangVollNachBIMOG) {
 							// A full disposal invalidates depreciation and partial disposals of
 							// its own calendar month. For a disposal on 2024-02-10 that is
@@ -1408,7 +1408,7 @@ namespace Vallalia.Anlag.Lib
 													d.Buchungsdatum <= new DateTime(fibubuchung.Datum.Year, fibubuchung.Datum.Month, DateTime.DaysInMonth(fibubuchung.Datum.Year, fibubuchung.Datum.Month))) {
 									if (d.AfaBuchungsart == AfaWgBuchungsart.Abschreibung ||
                                             d.AfaBuchungsart == AfaWgBuchungsart.AbschreibungKalk ||
-                                        d.AfaBuchungsart == AfaWgBuchungsart.AbgangTeil) {
+                                        d.AfaBuchungsart == AfaWgBuchungsart.Teilabgang) {
 									this.AddItemToUpdate(d);
 								}
 							}
@@ -1419,10 +1419,10 @@ namespace Vallalia.Anlag.Lib
 								this.AddItemToUpdate(d);
 							}
 						} else if (fibubuchung.AfaWgBuchungsart == AfaWgBuchungsart.Abschreibung || fibubuchung.AfaWgBuchungsart == AfaWgBuchungsart.AbschreibungKalk) {
-                            if (d.AfaBuchungsart == AfaWgBuchungsart.AbgangVoll ||
+                            if (d.AfaBuchungsart == AfaWgBuchungsart.Abgang ||
                                     d.AfaBuchungsart == AfaWgBuchungsart.AbgangVollNachBIMOG ||
                                     d.AfaBuchungsart == AfaWgBuchungsart.MinderungAHKUmbuchungAfa ||
-                                    d.AfaBuchungsart == AfaWgBuchungsart.AbgangTeil) {
+                                    d.AfaBuchungsart == AfaWgBuchungsart.Teilabgang) {
 								if (d.Buchungsdatum.Date >= fibubuchung.Datum.Date) {
 									this.AddItemToUpdate(d);
 								}
@@ -1435,7 +1435,7 @@ namespace Vallalia.Anlag.Lib
 							if (d.Buchungsdatum >= fibzZr.Beginn && d.Buchungsdatum <= fibzZr.Ende) {
                                 if (d.AfaBuchungsart == AfaWgBuchungsart.Abschreibung ||
                                         d.AfaBuchungsart == AfaWgBuchungsart.AbschreibungKalk ||
-                                        d.AfaBuchungsart == AfaWgBuchungsart.AbgangTeil) {
+                                        d.AfaBuchungsart == AfaWgBuchungsart.Teilabgang) {
 									this.AddItemToUpdate(d);
 								} else if (d.Id == addedBuchung.Id &&
                                         (d.AfaBuchungsart == AfaWgBuchungsart.Zugang || d.AfaBuchungsart == AfaWgBuchungsart.ZugangSonderabschreibung)) {
@@ -1493,8 +1493,8 @@ namespace Vallalia.Anlag.Lib
                                                         d.AfaBuchungsart == AfaWgBuchungsart.EinheitGliederung ||
                                                         d.AfaBuchungsart == AfaWgBuchungsart.Arbeitsspeicher ||
                                                         d.AfaBuchungsart == AfaWgBuchungsart.MinderungAHKUmbuchungAfa)) ||
-                                                        (addedBuchung.AfaBuchungsart == AfaWgBuchungsart.Zugang && d.AfaBuchungsart == AfaWgBuchungsart.AbgangTeil) ||
-                                                        (addedBuchung.AfaBuchungsart == AfaWgBuchungsart.ZugangSonderabschreibung && d.AfaBuchungsart == AfaWgBuchungsart.AbgangTeil) ||
+                                                        (addedBuchung.AfaBuchungsart == AfaWgBuchungsart.Zugang && d.AfaBuchungsart == AfaWgBuchungsart.Teilabgang) ||
+                                                        (addedBuchung.AfaBuchungsart == AfaWgBuchungsart.ZugangSonderabschreibung && d.AfaBuchungsart == AfaWgBuchungsart.Teilabgang) ||
                                                         (addedBuchung.AfaBuchungsart == AfaWgBuchungsart.Uebertragung && d.AfaBuchungsart == AfaWgBuchungsart.Zugang) ||
                                                         (addedBuchung.AfaBuchungsart == AfaWgBuchungsart.Uebertragung && d.AfaBuchungsart == AfaWgBuchungsart.ZugangSonderabschreibung))) {
 									this.AddItemToUpdate(d);
@@ -1511,8 +1511,8 @@ namespace Vallalia.Anlag.Lib
 							d.AfaBuchungsart == AfaWgBuchungsart.Arbeitsspeicher ||
                             d.AfaBuchungsart == AfaWgBuchungsart.MinderungAHK ||
                             d.AfaBuchungsart == AfaWgBuchungsart.MinderungAHKUmbuchungAfa ||
-                                                        (addedBuchung.AfaBuchungsart == AfaWgBuchungsart.Zugang && d.AfaBuchungsart == AfaWgBuchungsart.AbgangTeil) ||
-                                                        (addedBuchung.AfaBuchungsart == AfaWgBuchungsart.ZugangSonderabschreibung && d.AfaBuchungsart == AfaWgBuchungsart.AbgangTeil) ||
+                                                        (addedBuchung.AfaBuchungsart == AfaWgBuchungsart.Zugang && d.AfaBuchungsart == AfaWgBuchungsart.Teilabgang) ||
+                                                        (addedBuchung.AfaBuchungsart == AfaWgBuchungsart.ZugangSonderabschreibung && d.AfaBuchungsart == AfaWgBuchungsart.Teilabgang) ||
                                                         (addedBuchung.AfaBuchungsart == AfaWgBuchungsart.Uebertragung && d.AfaBuchungsart == AfaWgBuchungsart.Zugang) ||
                                                         (addedBuchung.AfaBuchungsart == AfaWgBuchungsart.Uebertragung && d.AfaBuchungsart == AfaWgBuchungsart.ZugangSonderabschreibung)
                                                         )))) {
@@ -1571,10 +1571,10 @@ namespace Vallalia.Anlag.Lib
 				case AfaWgBuchungsart.MinderungAHK:
 					result = 6;
 					break;
-				case AfaWgBuchungsart.AbgangTeil:
+				case AfaWgBuchungsart.Teilabgang:
 					result = 7;
 					break;
-				case AfaWgBuchungsart.AbgangVoll:
+				case AfaWgBuchungsart.Abgang:
 				case AfaWgBuchungsart.AbgangVollNachBIMOG:
 					result = 8;
 					break;

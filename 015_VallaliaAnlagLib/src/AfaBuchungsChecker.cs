@@ -63,7 +63,7 @@ namespace Vallalia.Anlag.Lib
             {
                 if (buchungsherkunft == 3)
                 {
-                    ba = Buchungsarten.Jahresabschluss;
+                    ba = Buchungsarten.Handelsbilanz;
 
                     if (!stammMandant.AktuellerAfaZeitraum.IsBilmog)
                     {
@@ -103,7 +103,7 @@ namespace Vallalia.Anlag.Lib
             {
                 if (buchungsherkunft == 3)
                 {
-                    ba = Buchungsarten.Jahresabschluss;
+                    ba = Buchungsarten.Handelsbilanz;
 
                     if (!stammMandant.AktuellerAfaZeitraum.IsBilmog)
                     {
@@ -152,7 +152,7 @@ namespace Vallalia.Anlag.Lib
             {
                 if (buchungsherkunft == 3)
                 {
-                    ba = Buchungsarten.Jahresabschluss;
+                    ba = Buchungsarten.Handelsbilanz;
 
                     if (!stammMandant.AktuellerAfaZeitraum.IsBilmog)
                     {
@@ -647,10 +647,10 @@ namespace Vallalia.Anlag.Lib
                         // urspünglich untersucht da bei Abschlussbuchungen das Flag entstehensgrundlage (Herkunft) falsch gesetzt war.
                         if (sbBuchung.BilanzBuchungId > 0 && this.stammMandant.AktuellerAfaZeitraum != null
                             && this.stammMandant.AktuellerAfaZeitraum.BasisWirtschaftsjahr != null
-                            && bu == Buchungsarten.Jahresabschluss)
+                            && bu == Buchungsarten.Handelsbilanz)
                         {
                             bu = (this.stammMandant.AktuellerAfaZeitraum.BasisWirtschaftsjahr.Gewinnermittlung ==
-                            RechtsformGewinnermittlung.Undefiniert) ? Buchungsarten.AbschlussStEst : Buchungsarten.Jahresabschluss;
+                            RechtsformGewinnermittlung.Undefiniert) ? Buchungsarten.AbschlussStEst : Buchungsarten.Handelsbilanz;
                         }
 
                         if (bu == buchungToCheck.BuchungsArt &&
@@ -721,7 +721,7 @@ namespace Vallalia.Anlag.Lib
                         ba = Util.Buchungsarten.AnlBuchPr;
                     }
                 }
-                else if (buchungToCheck.BuchungsArt == Buchungsarten.Jahresabschluss)
+                else if (buchungToCheck.BuchungsArt == Buchungsarten.Handelsbilanz)
                 {
                     ba = Util.Buchungsarten.BuchProg;
                 }

@@ -404,7 +404,7 @@ namespace Vallalia.Anlag.Lib
                                     // no entry number is only written back, not posted.
                                     // DefGWG_SAfa is also written back when it has no balance
                                     // booking at all.
-                                    if (((estg.BilanzBuchungId > 0L) && (estg.Erfassungsnummer == 0)) && (((estg.AfaBuchungsart == AfaWgBuchungsart.Abgang) || (estg.AfaBuchungsart == AfaWgBuchungsart.AhkMinderungBeiVeraeusserung)) || ((estg.AfaBuchungsart == AfaWgBuchungsart.Auflösung) || (estg.AfaBuchungsart == AfaWgBuchungsart.DefGWG_SAfa))))
+                                    if (((estg.BilanzBuchungId > 0L) && (estg.Erfassungsnummer == 0)) && (((estg.AfaBuchungsart == AfaWgBuchungsart.Abgang) || (estg.AfaBuchungsart == AfaWgBuchungsart.AhkMinderungBeiVeraeusserung)) || ((estg.AfaBuchungsart == AfaWgBuchungsart.Aufloesung) || (estg.AfaBuchungsart == AfaWgBuchungsart.DefGWG_SAfa))))
                                     {
                                         manager.UpdateExisting(estg);
                                     }
@@ -609,7 +609,7 @@ namespace Vallalia.Anlag.Lib
                                 {
                                     // Unlike the tax balance, DefGWG_SAfa is not written back
                                     // here.
-                                    if (((buchung.BilanzBuchungId > 0L) && (buchung.Erfassungsnummer == 0)) && ((buchung.AfaBuchungsart == AfaWgBuchungsart.Abgang) || (buchung.AfaBuchungsart == AfaWgBuchungsart.AhkMinderungBeiVeraeusserung) || (buchung.AfaBuchungsart == AfaWgBuchungsart.Auflösung)))
+                                    if (((buchung.BilanzBuchungId > 0L) && (buchung.Erfassungsnummer == 0)) && ((buchung.AfaBuchungsart == AfaWgBuchungsart.Abgang) || (buchung.AfaBuchungsart == AfaWgBuchungsart.AhkMinderungBeiVeraeusserung) || (buchung.AfaBuchungsart == AfaWgBuchungsart.Aufloesung)))
                                     {
                                         manager.UpdateExisting(buchung);
                                     }

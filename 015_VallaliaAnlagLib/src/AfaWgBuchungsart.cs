@@ -5,7 +5,6 @@ namespace Vallalia.Rechnungswesen
     /// <summary>
     /// Kind of an asset posting (Buchungsart eines Wirtschaftsguts), as handed over from financial accounting
     /// and stored with the HB and SB postings. Undefiniert (0) is the kind of a posting not yet classified.
-    /// Names spelt with umlauts are the same kinds as their spelling with ae, oe, ue.
     /// </summary>
     [TypeConverter(typeof(Vallalia.ComponentModel.DescriptiveEnumConverter))]
     public enum AfaWgBuchungsart
@@ -25,7 +24,6 @@ namespace Vallalia.Rechnungswesen
         Uebergabe,
         Einlage,
         Nachaktivierung,
-        [Browsable(false)] JahresAfABetrag = Abschreibung, // the yearly depreciation, as the HB postings read it
         TeilwertAfa = 16,
         AbschreibungKalk,
         Zugang_HB_SB,
@@ -35,9 +33,6 @@ namespace Vallalia.Rechnungswesen
         Wertaufholung,
         Gebaeude_Abschreibung,
         DirekteAbschreibung,
-        [Browsable(false)] TeilabgangErloes = Teilabgang, // the partial disposal as the HB postings (AfaBuchungHbCollection) read it
-        [Browsable(false)] AbgangTeil = Teilabgang, // the partial disposal as the tax postings (AfaBuchungSbCollection) read it
-        [Browsable(false)] Luxusabschreibung = Abschreibung, // the yearly depreciation as DegressivLinear reads the booking it builds on (a year later: 12 months), as Degressiv reads Abgang2
         RestwertAfa = 28,
         Korrektur,
         Erstzugang,
@@ -52,15 +47,8 @@ namespace Vallalia.Rechnungswesen
         IstAbschreibung,
         ErhoehungAnschaffungskosten,
         MinderungAHKUmbuchungAfa,
-        // Degressiv names the kinds of Linear's "after a depreciation" case (its GetLetzteAbschreibungsbuchung
-        // mirrors Linear's member by member): without them the declining balance found no earlier depreciation
-        // and gave 0 for every year after the acquisition year
-        [Browsable(false)] Abgang2 = Abschreibung,
-        [Browsable(false)] VorjahresAfa = Sofortabschreibung,
-        [Browsable(false)] EigenerWertAnkauf = Gebaeude_Abschreibung,
         Beginnafabettrag = 45,
         Sofortabschreibung,
-        [Browsable(false)] AbgangVoll = Abgang, // the full disposal as the tax postings (AfaBuchungSbCollection) read it
         Restzahlung = 48,
         SonderAfa,
         AHKMinderung,
@@ -81,9 +69,7 @@ namespace Vallalia.Rechnungswesen
         NachtraeglicheAnschaffung,
         AnschaffungInEb,
         Entnahme,
-        [Browsable(false)] AfaJahr = Abschreibung, // the year's depreciation of the period, as the tax depreciation (Abschreibung.19, .24) reads it
         AfaLaufend = 69,
-        [Browsable(false)] VollabgangErloes = Abgang, // the full disposal as the HB postings (AfaBuchungHbCollection) read it
         Abgangserfassung = 71,
         AbgangVollNachBIMOG,
         Afa,
@@ -97,7 +83,6 @@ namespace Vallalia.Rechnungswesen
         ErstbuchungAltwg,
         AHKUmbuchung,
         AHKGeringwertig,
-        [Browsable(false)] Vollabgang = Abgang, // the full disposal as the HB/SB switches (Abschreibung, .25) name it; the bookkeeping (AfaOnlineManager) hands it in and the year-end run (GetMinderungsBuchungenRbwHb) reads it as Abgang
         AfaLaufendDirekt = 85,
         Zuschuss,
         Abgang_HB_SB,
@@ -154,7 +139,6 @@ namespace Vallalia.Rechnungswesen
         WertreturZUkjahr,
         Zuschreibungsteuerfrei,
         DegressivInDirektAfA,
-        [Browsable(false)] Vollabgangsbuchung = Abgang, // the full disposal as AfaWirtschaftsgut.11 looks for it
         IABMinderung = 142,
         AbschreibungZusatz,
         IABAbzugsbetrag,
@@ -168,7 +152,6 @@ namespace Vallalia.Rechnungswesen
         AfaNutzungsdauerVollUmbuchung,
         Fremd,
         Jahresabschreibung,
-        [Browsable(false)] WGMengenaenderung = Abgang, // the full disposal as CreateAbschreibungHB (Abschreibung.2) reads its base, where its mirror CreateAbschreibungSB (.19) reads Abgang: the year's AfA after the disposal takes over the disposal's depreciation
         AlterVSystemFuerUmstellung = 156,
         Registrierung,
         FirmenuebergabeBetriebsuebertragung,
@@ -180,14 +163,12 @@ namespace Vallalia.Rechnungswesen
         UnterjaehrigerAbgang,
         AHK_Erhoehung,
         FehlmengeInventur,
-        [Browsable(false)] AbgangVollstaendig = Abgang, // the full disposal as AfaWirtschaftsgut.7 looks for it
         SonderzugangKeineAfaMehr = 168,
         UmbuchungAnschaffungswert,
         ZuschussZuschreibung,
         Book,
         BuchGeloescht,
         ZugangAbgangTeilbetr,
-        [Browsable(false)] VollAbgang = Abgang, // the full disposal as the HB summary (AfaWirtschaftsgut.designer) looks for it
         FimenuebergabeWgTransfer = 175,
         AnschaffungMangelbehebung,
         Gutschriftanlage,
@@ -254,7 +235,6 @@ namespace Vallalia.Rechnungswesen
         BuchungswertKorrektur,
         Nutzungsdauer,
         MinderungSb,
-        [Browsable(false)] AfaBuchung = Abschreibung, // the yearly depreciation, as the depreciation run sets it
         Datenuebernahme = 242,
         Teilabgangsbuchung,
         Wiederherstellung,
@@ -267,7 +247,6 @@ namespace Vallalia.Rechnungswesen
         ZuschreibungAfa,
         Erinnerung_HB,
         Migration,
-        [Browsable(false)] AfaLaufendeAfa = Abschreibung, // the yearly depreciation, as the HB forecast (Abschreibung.9) creates it
         NacheraktivierungVollAbschreiben = 255,
         UmbuchungAbgang,
         GWGSofortAbschreibung,
@@ -293,13 +272,7 @@ namespace Vallalia.Rechnungswesen
         Zugang_Teilwert_Ohne_VoA,
         Enstnominechtung_1204,
         WertaufholungNachTeilwertabschreibung,
-        // The tax switch (Abschreibung.15) names these kinds in upper case; the callers hand them in, and the tax side's
-        // readers (UpdateAfaBuchungSB, the searches of the tax postings) read them, under the names of the HB switch
-        [Browsable(false)] ZUSCHREIBUNG = Zuschreibung, // the web booking (AfaOnlineManager) hands in Zuschreibung for the tax view
         MINDERUNG_AHK_IAB = 281,
-        [Browsable(false)] SONDER_AFA = Sonderabschreibung, // AfaPositionenManager.5 hands in Sonderabschreibung for the tax view and looks for it
-        [Browsable(false)] UMBUCHUNG = Umbuchung, // handed in by the web booking, written by Abschreibung.17; CreateUmbuchungSB reads UMBUCHUNG
-        [Browsable(false)] MANUELLE_ABSCHREIBUNG = ManuelleAbschreibung, // CreateManuelleAbschreibungSB writes it; Abschreibung.27 and AfaCalculator look for ManuelleAbschreibung
         Vollzugang = 285,
         Geldwerte_Mittelzuweisung,
         ZuschreibungenWJ,
@@ -440,17 +413,10 @@ namespace Vallalia.Rechnungswesen
         GwgAusbuchung,
         AhkAbschreibung,
         Normal,
-        [Browsable(false)] ABSCHREIBUNG = Abschreibung, // the year's depreciation as the tax switch (Abschreibung.15) names it; the year-end run hands in AfaBuchung
         ABSCHREIBUNG_AUF_KALKULATION = 426,
-        [Browsable(false)] NEU = Neu, // the new asset as the tax switch (Abschreibung.15) names it; the HB switch names the same kind Neu
-        [Browsable(false)] EINLAGE = Einlage, // the tax update (Abschreibung.24) reads the handed-in kind as Einlage
         NEU_UMBUCHUNG = 429,
-        [Browsable(false)] TEILABGANG = Teilabgang, // CreateTeilabgangSB (Abschreibung.21) reads its base as Teilabgang
-        [Browsable(false)] ZUGANG = Zugang, // the web booking hands in Zugang (corrections); the tax postings are searched as Zugang
         ZUSCHREIBUNG_NEU = 432,
-        [Browsable(false)] VOLLABGANG = Vollabgang, // the full disposal as the tax switch (Abschreibung.15) names it; the caller and the HB switch hand in Vollabgang
         AFAVOLLABGANG = 434,
-        [Browsable(false)] MINDERUNG_AHK = AHKMinderung, // the tax update (Abschreibung.24) reads the handed-in kind as AHKMinderung
         UEBERTRAG_AUF_WG = 436,
         AUSSERPLAN_AFA,
         AENDERUNG_BP,
@@ -487,7 +453,6 @@ namespace Vallalia.Rechnungswesen
         AbgangUmbuchung,
         AbgangGebucht,
         AbgangGegenKonto,
-        [Browsable(false)] klAbgangTeilwert = Vollabgang, // the full disposal as CreateVollabgangSB (Abschreibung.23) names it when it books the months before it; only VOLLABGANG/AFAVOLLABGANG reach it
         sofortabgaengeinJahrAnschaff = 473,
         keineaenderunganhk,
         Gebaeude_Zuschreibung,
@@ -507,7 +472,6 @@ namespace Vallalia.Rechnungswesen
         AnschaffungZuschreibung,
         NutzungAenderungZuschreibung,
         PpWertanpassung,
-        [Browsable(false)] Neu = AnschaffungOhneAfa, // the acquisition posting as CreateNeuHB/CreateNeuSB write it (no AfA of its own); AnschaffungsbuchungHb/Sb read AnschaffungOhneAfa
         NeuUmbuchung = 493,
         ZuschreibungBetrieblichesVermoegen,
         Buchgewinn,
@@ -589,7 +553,6 @@ namespace Vallalia.Rechnungswesen
         UmbuchungShow,
         RestAbgang,
         AktivierungSofortabschreibung,
-        [Browsable(false)] AfaMonat = Abschreibung, // the year's depreciation, as the tax depreciation (Abschreibung.19) creates it; AbschreibungSb looks for Abschreibung
         Wiederaufnahme = 575,
         Zugangskorrektur,
         NachtraeglicheAnschaffungskosten,
@@ -603,7 +566,6 @@ namespace Vallalia.Rechnungswesen
         ZugangSicherungsgutAnschaffungPlus,
         ZugangSicherungsgutAnschaffungMinus,
         KorrekturZugangAb,
-        [Browsable(false)] NichtInWaeGebucht = Abschreibung, // the yearly depreciation, as the HB calculation creates it
         BuchungOhneAfA = 589,
         AbgangHandelsbilanz,
         AfaHandelsbilanz,
@@ -662,10 +624,8 @@ namespace Vallalia.Rechnungswesen
         UmbuchungInStilleRuecklage,
         Zugang_AHK,
         Zugang_all,
-        [Browsable(false)] Übernahme = Uebernahme,
         TeilwertabschreibungNachträglich = 654,
         GewinnerhöhenderEntnahme,
-        [Browsable(false)] Auflösung = Aufloesung,
         AHKVermögensUebergang = 656,
         ÜbertragsonderafaNeu,
         Übertragsonderabschreibung,

@@ -306,13 +306,13 @@ namespace Vallalia.Anlag.Lib
         {
             afabuchungHbToRepair = null;
             afabuchungSbToRepair = null;
-            if (!this.CheckHasBuchung(DateTime.MinValue, DateTime.MaxValue, AfaWgBuchungsart.Vollabgangsbuchung))
+            if (!this.CheckHasBuchung(DateTime.MinValue, DateTime.MaxValue, AfaWgBuchungsart.Abgang))
             {
                 return false;
             }
 
-            var endbuchHb = this.FindBuchungHb(DateTime.MinValue, DateTime.MaxValue, AfaWgBuchungsart.Vollabgangsbuchung);
-            var endbuchSb = this.FindBuchungSb(DateTime.MinValue, DateTime.MaxValue, AfaWgBuchungsart.Vollabgangsbuchung);
+            var endbuchHb = this.FindBuchungHb(DateTime.MinValue, DateTime.MaxValue, AfaWgBuchungsart.Abgang);
+            var endbuchSb = this.FindBuchungSb(DateTime.MinValue, DateTime.MaxValue, AfaWgBuchungsart.Abgang);
 
             if (endbuchHb == null && endbuchSb == null)
             {
@@ -643,7 +643,7 @@ namespace Vallalia.Anlag.Lib
             {
                 if (this.CheckIsVollabgangOderEntnahmeVorDatum(ende, BetrachtungBilanz.Steuerbilanz))
                 {
-                    previousBuSin = this.FindBuchungSb(start, ende, AfaWgBuchungsart.Vollabgangsbuchung);
+                    previousBuSin = this.FindBuchungSb(start, ende, AfaWgBuchungsart.Abgang);
                     if (previousBuSin == null)
                     {
                         previousBuSin = this.FindBuchungSb(start, ende, AfaWgBuchungsart.Wiederherstellung);
@@ -837,7 +837,7 @@ namespace Vallalia.Anlag.Lib
             {
                 if (this.CheckIsVollabgangOderEntnahmeVorDatum(ende, BetrachtungBilanz.Handelsbilanz))
                 {
-                    previousBuHB = this.FindBuchungHb(start, ende, AfaWgBuchungsart.Vollabgangsbuchung);
+                    previousBuHB = this.FindBuchungHb(start, ende, AfaWgBuchungsart.Abgang);
                     if (previousBuHB == null)
                     {
                         previousBuHB = this.FindBuchungHb(start, ende, AfaWgBuchungsart.Wiederherstellung);

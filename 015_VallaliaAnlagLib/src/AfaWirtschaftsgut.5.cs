@@ -140,7 +140,7 @@ namespace Vallalia.Anlag.Lib
             {
                 if (AnschaffungsbuchungHb != null)
                 {
-                    if ((AnschaffungsbuchungHb.AfaBuchungsart == AfaWgBuchungsart.Anschaffung || AnschaffungsbuchungHb.AfaBuchungsart == AfaWgBuchungsart.Übernahme))
+                    if ((AnschaffungsbuchungHb.AfaBuchungsart == AfaWgBuchungsart.Anschaffung || AnschaffungsbuchungHb.AfaBuchungsart == AfaWgBuchungsart.Uebernahme))
                     {
                         // An Anschaffung or Übernahme booked on or after the depreciation start
                         // always wins, so the start date is ignored whatever the acquisition date
@@ -155,7 +155,7 @@ namespace Vallalia.Anlag.Lib
                 bool useBeginnAbschreibung = (12 * (this.BeginnAbschreibung.Year - this.Anschaffungsdatum.Year) + this.BeginnAbschreibung.Month - this.Anschaffungsdatum.Month > 0);
                 if (useBeginnAbschreibung == false)
                 {
-                    if (this.buchungenHbCol.Count > 0 && AnschaffungsbuchungHb != null && (AnschaffungsbuchungHb.AfaBuchungsart != AfaWgBuchungsart.Anschaffung && AnschaffungsbuchungHb.AfaBuchungsart != AfaWgBuchungsart.Übernahme))
+                    if (this.buchungenHbCol.Count > 0 && AnschaffungsbuchungHb != null && (AnschaffungsbuchungHb.AfaBuchungsart != AfaWgBuchungsart.Anschaffung && AnschaffungsbuchungHb.AfaBuchungsart != AfaWgBuchungsart.Uebernahme))
                     {
                         // When the first acquisition booking is neither Anschaffung nor Übernahme,
                         // the month difference to that booking decides instead, and any difference
@@ -202,7 +202,7 @@ namespace Vallalia.Anlag.Lib
             {
                 if (AnschaffungsbuchungSb != null)
                 {
-                    if ((AnschaffungsbuchungSb.AfaBuchungsart == AfaWgBuchungsart.Anschaffung || AnschaffungsbuchungSb.AfaBuchungsart == AfaWgBuchungsart.Übernahme))
+                    if ((AnschaffungsbuchungSb.AfaBuchungsart == AfaWgBuchungsart.Anschaffung || AnschaffungsbuchungSb.AfaBuchungsart == AfaWgBuchungsart.Uebernahme))
                     {
                         if (this.BeginnAbschreibung <= AnschaffungsbuchungSb.Buchungsdatum)
                             return false;
@@ -215,7 +215,7 @@ namespace Vallalia.Anlag.Lib
                 {
                     // The repeated null check on AnschaffungsbuchungSb changes nothing; the
                     // condition matches the commercial-law variant.
-                    if (this.buchungenSbCol.Count > 0 && AnschaffungsbuchungSb != null && (AnschaffungsbuchungSb != null && AnschaffungsbuchungSb.AfaBuchungsart != AfaWgBuchungsart.Anschaffung && AnschaffungsbuchungSb.AfaBuchungsart != AfaWgBuchungsart.Übernahme))
+                    if (this.buchungenSbCol.Count > 0 && AnschaffungsbuchungSb != null && (AnschaffungsbuchungSb != null && AnschaffungsbuchungSb.AfaBuchungsart != AfaWgBuchungsart.Anschaffung && AnschaffungsbuchungSb.AfaBuchungsart != AfaWgBuchungsart.Uebernahme))
                     {
                         useBeginnAbschreibung = (12 * (this.BeginnAbschreibung.Year - this.AnschaffungsbuchungSb.Buchungsdatum.Year) + this.BeginnAbschreibung.Month - this.AnschaffungsbuchungSb.Buchungsdatum.Month != 0);
                     }
@@ -277,7 +277,7 @@ namespace Vallalia.Anlag.Lib
                 // Anschaffung and a special depreciation type is set; all three are required.
                 if (this.stammMand != null && stammMand.WgsHrWieSr)
                 {
-                    if (AnschaffungsbuchungHb != null && (AnschaffungsbuchungHb.AfaBuchungsart == AfaWgBuchungsart.Übernahme || AnschaffungsbuchungHb.AfaBuchungsart == AfaWgBuchungsart.Anschaffung))
+                    if (AnschaffungsbuchungHb != null && (AnschaffungsbuchungHb.AfaBuchungsart == AfaWgBuchungsart.Uebernahme || AnschaffungsbuchungHb.AfaBuchungsart == AfaWgBuchungsart.Anschaffung))
                     {
                         if (AktuelleAfaArtSonder != null)
                             return true;
@@ -534,7 +534,7 @@ namespace Vallalia.Anlag.Lib
                     return false;
                 // An Übernahme booked on a day other than the start of the acquisition period
                 // counts as mid-year legacy stock, except for company-transfer moves.
-                if (this.AnschaffungsbuchungHb.AfaBuchungsart == AfaWgBuchungsart.Übernahme && AnschaffungsbuchungHb.Buchungsdatum != Anschaffungszeitraum.Beginn && IsFirmenUebergabeWgTransfer == false)
+                if (this.AnschaffungsbuchungHb.AfaBuchungsart == AfaWgBuchungsart.Uebernahme && AnschaffungsbuchungHb.Buchungsdatum != Anschaffungszeitraum.Beginn && IsFirmenUebergabeWgTransfer == false)
                 {
                     return true;
                 }
@@ -549,7 +549,7 @@ namespace Vallalia.Anlag.Lib
                     return false;
                 if (Anschaffungszeitraum == null)
                     return false;
-                if (this.AnschaffungsbuchungSb.AfaBuchungsart == AfaWgBuchungsart.Übernahme && AnschaffungsbuchungSb.Buchungsdatum != Anschaffungszeitraum.Beginn && IsFirmenUebergabeWgTransfer == false)
+                if (this.AnschaffungsbuchungSb.AfaBuchungsart == AfaWgBuchungsart.Uebernahme && AnschaffungsbuchungSb.Buchungsdatum != Anschaffungszeitraum.Beginn && IsFirmenUebergabeWgTransfer == false)
                 {
                     return true;
                 }
@@ -664,7 +664,7 @@ namespace Vallalia.Anlag.Lib
                         {
                             if (buchung.AfaBuchungsart == AfaWgBuchungsart.AnschaffungOhneAfa
                                     || buchung.AfaBuchungsart == AfaWgBuchungsart.Anschaffung
-                                    || buchung.AfaBuchungsart == AfaWgBuchungsart.Übernahme
+                                    || buchung.AfaBuchungsart == AfaWgBuchungsart.Uebernahme
                                     || buchung.AfaBuchungsart == AfaWgBuchungsart.Zubuchung
                                                      || buchung.AfaBuchungsart == AfaWgBuchungsart.FirmenuebergabeAnschaffung
                                     )
@@ -683,7 +683,7 @@ namespace Vallalia.Anlag.Lib
                     {
                         if (buchung.AfaBuchungsart == AfaWgBuchungsart.AnschaffungOhneAfa
                                     || buchung.AfaBuchungsart == AfaWgBuchungsart.Anschaffung
-                                    || buchung.AfaBuchungsart == AfaWgBuchungsart.Übernahme
+                                    || buchung.AfaBuchungsart == AfaWgBuchungsart.Uebernahme
                                     || buchung.AfaBuchungsart == AfaWgBuchungsart.Zubuchung
                                                      || buchung.AfaBuchungsart == AfaWgBuchungsart.FirmenuebergabeAnschaffung
                                     )
@@ -711,7 +711,7 @@ namespace Vallalia.Anlag.Lib
                         {
                             if (buchung.AfaBuchungsart == AfaWgBuchungsart.AnschaffungOhneAfa
                                     || buchung.AfaBuchungsart == AfaWgBuchungsart.Anschaffung
-                                    || buchung.AfaBuchungsart == AfaWgBuchungsart.Übernahme
+                                    || buchung.AfaBuchungsart == AfaWgBuchungsart.Uebernahme
                                     || buchung.AfaBuchungsart == AfaWgBuchungsart.Zubuchung
                                                      || buchung.AfaBuchungsart == AfaWgBuchungsart.FirmenuebergabeAnschaffung
                                     )
@@ -727,7 +727,7 @@ namespace Vallalia.Anlag.Lib
                     {
                         if (buchung.AfaBuchungsart == AfaWgBuchungsart.AnschaffungOhneAfa
                                     || buchung.AfaBuchungsart == AfaWgBuchungsart.Anschaffung
-                                    || buchung.AfaBuchungsart == AfaWgBuchungsart.Übernahme
+                                    || buchung.AfaBuchungsart == AfaWgBuchungsart.Uebernahme
                                     || buchung.AfaBuchungsart == AfaWgBuchungsart.Zubuchung
                                                      || buchung.AfaBuchungsart == AfaWgBuchungsart.FirmenuebergabeAnschaffung
                                     )
@@ -755,7 +755,7 @@ namespace Vallalia.Anlag.Lib
                             // only with a positive deduction.
                             if (buchung.AfaBuchungsart == AfaWgBuchungsart.SonderAfa ||
                                                     (buchung.AfaBuchungsart == AfaWgBuchungsart.Anschaffung && buchung.AHKAbzugsbetrag > 0) ||
-                                                     (buchung.AfaBuchungsart == AfaWgBuchungsart.Übernahme && buchung.AHKAbzugsbetrag > 0))
+                                                     (buchung.AfaBuchungsart == AfaWgBuchungsart.Uebernahme && buchung.AHKAbzugsbetrag > 0))
                             {
                                 yield return buchung;
                             }
@@ -768,7 +768,7 @@ namespace Vallalia.Anlag.Lib
                     {
                         if (buchung.AfaBuchungsart == AfaWgBuchungsart.SonderAfa ||
                                                 (buchung.AfaBuchungsart == AfaWgBuchungsart.Anschaffung && buchung.AHKAbzugsbetrag > 0) ||
-                                                 (buchung.AfaBuchungsart == AfaWgBuchungsart.Übernahme && buchung.AHKAbzugsbetrag > 0))
+                                                 (buchung.AfaBuchungsart == AfaWgBuchungsart.Uebernahme && buchung.AHKAbzugsbetrag > 0))
                         {
                             yield return buchung;
                         }
@@ -795,7 +795,7 @@ namespace Vallalia.Anlag.Lib
                                                     buchung.AfaBuchungsart == AfaWgBuchungsart.GrundAbbuchung ||
                                                     buchung.AfaBuchungsart == AfaWgBuchungsart.GrundAbzugskosten ||
                                                     (buchung.AfaBuchungsart == AfaWgBuchungsart.Anschaffung && buchung.AHKAbzugsbetrag > 0) ||
-                                                     (buchung.AfaBuchungsart == AfaWgBuchungsart.Übernahme && buchung.AHKAbzugsbetrag > 0))
+                                                     (buchung.AfaBuchungsart == AfaWgBuchungsart.Uebernahme && buchung.AHKAbzugsbetrag > 0))
                             {
                                 yield return buchung;
                             }
@@ -810,7 +810,7 @@ namespace Vallalia.Anlag.Lib
                                                 buchung.AfaBuchungsart == AfaWgBuchungsart.GrundAbbuchung ||
                                                 buchung.AfaBuchungsart == AfaWgBuchungsart.GrundAbzugskosten ||
                                                 (buchung.AfaBuchungsart == AfaWgBuchungsart.Anschaffung && buchung.AHKAbzugsbetrag > 0) ||
-                                                 (buchung.AfaBuchungsart == AfaWgBuchungsart.Übernahme && buchung.AHKAbzugsbetrag > 0))
+                                                 (buchung.AfaBuchungsart == AfaWgBuchungsart.Uebernahme && buchung.AHKAbzugsbetrag > 0))
                         {
                             yield return buchung;
                         }
@@ -835,7 +835,7 @@ namespace Vallalia.Anlag.Lib
                                                     buchung.AfaBuchungsart == AfaWgBuchungsart.GrundAbbuchung ||
                                                     buchung.AfaBuchungsart == AfaWgBuchungsart.GrundAbzugskosten ||
                                                     (buchung.AfaBuchungsart == AfaWgBuchungsart.Anschaffung && buchung.AHKAbzugsbetrag > 0) ||
-                                                     (buchung.AfaBuchungsart == AfaWgBuchungsart.Übernahme && buchung.AHKAbzugsbetrag > 0) ||
+                                                     (buchung.AfaBuchungsart == AfaWgBuchungsart.Uebernahme && buchung.AHKAbzugsbetrag > 0) ||
                                                      (buchung.AfaBuchungsart == AfaWgBuchungsart.EstUebernahme &&  buchung.AHKAbzugsbetrag < 0))
                             {
                                 yield return buchung;
@@ -851,7 +851,7 @@ namespace Vallalia.Anlag.Lib
                                                 buchung.AfaBuchungsart == AfaWgBuchungsart.GrundAbbuchung ||
                                                 buchung.AfaBuchungsart == AfaWgBuchungsart.GrundAbzugskosten ||
                                                 (buchung.AfaBuchungsart == AfaWgBuchungsart.Anschaffung && buchung.AHKAbzugsbetrag > 0) ||
-                                                 (buchung.AfaBuchungsart == AfaWgBuchungsart.Übernahme && buchung.AHKAbzugsbetrag > 0) ||
+                                                 (buchung.AfaBuchungsart == AfaWgBuchungsart.Uebernahme && buchung.AHKAbzugsbetrag > 0) ||
                                                  (buchung.AfaBuchungsart == AfaWgBuchungsart.EstUebernahme && buchung.AHKAbzugsbetrag < 0))
                         {
                             yield return buchung;
@@ -876,7 +876,7 @@ namespace Vallalia.Anlag.Lib
                 foreach (AfaBuchung buchung in this.buchungenHbCol)
                 {
                     if (buchung.AfaBuchungsart != AfaWgBuchungsart.AnschaffungOhneAfa
-                        && buchung.AfaBuchungsart != AfaWgBuchungsart.Übernahme
+                        && buchung.AfaBuchungsart != AfaWgBuchungsart.Uebernahme
                         && buchung.AfaBuchungsart != AfaWgBuchungsart.Anschaffung
                         && buchung.AfaBuchungsart != AfaWgBuchungsart.Zubuchung
                         && buchung.AfaBuchungsart != AfaWgBuchungsart.FirmenuebergabeAnschaffung
@@ -891,7 +891,7 @@ namespace Vallalia.Anlag.Lib
                     foreach (AfaBuchungEStG buchung in this.buchungenSbCol)
                     {
                         if (buchung.AfaBuchungsart != AfaWgBuchungsart.AnschaffungOhneAfa
-                            && buchung.AfaBuchungsart != AfaWgBuchungsart.Übernahme
+                            && buchung.AfaBuchungsart != AfaWgBuchungsart.Uebernahme
                             && buchung.AfaBuchungsart != AfaWgBuchungsart.Anschaffung
                             && buchung.AfaBuchungsart != AfaWgBuchungsart.Zubuchung
                             && buchung.AfaBuchungsart != AfaWgBuchungsart.FirmenuebergabeAnschaffung

@@ -95,7 +95,7 @@ namespace Vallalia.Anlag.Lib
                 // Any shortfall, disposal or extension in the range also clears running
                 // depreciation. Only bookings of the prognosis and special-disposal kinds inside
                 // the range add it back in the loops below.
-                if (this.CheckHasBuchung(start, ende, AfaWgBuchungsart.FehlmengeInventur) || this.CheckHasBuchung(start, ende, AfaWgBuchungsart.AbgangTeilweise) || this.CheckHasBuchung(start, ende, AfaWgBuchungsart.AbgangVollstaendig)
+                if (this.CheckHasBuchung(start, ende, AfaWgBuchungsart.FehlmengeInventur) || this.CheckHasBuchung(start, ende, AfaWgBuchungsart.AbgangTeilweise) || this.CheckHasBuchung(start, ende, AfaWgBuchungsart.Abgang)
                     || this.CheckHasBuchung(start, ende, AfaWgBuchungsart.ERWEITERUNG))
                 {
                     verdichteteBuchung.AfaLaufend = decimal.Zero;
@@ -124,7 +124,7 @@ namespace Vallalia.Anlag.Lib
                             }
                         }
 
-                        if (tuBuch.Buchungsdatum >= start && tuBuch.Buchungsdatum <= ende && (this.CheckHasBuchung(start, ende, AfaWgBuchungsart.FehlmengeInventur) || this.CheckHasBuchung(start, ende, AfaWgBuchungsart.AbgangVollstaendig)
+                        if (tuBuch.Buchungsdatum >= start && tuBuch.Buchungsdatum <= ende && (this.CheckHasBuchung(start, ende, AfaWgBuchungsart.FehlmengeInventur) || this.CheckHasBuchung(start, ende, AfaWgBuchungsart.Abgang)
                                                                                                                                               || this.CheckHasBuchung(start, ende, AfaWgBuchungsart.AbgangTeilweise)) && (tuBuch.AfaBuchungsart == AfaWgBuchungsart.NachtraeglichePersistenz || tuBuch.AfaBuchungsart == AfaWgBuchungsart.Sonderabgang))
                         {
                             verdichteteBuchung.AfaLaufend += tuBuch.AfaLaufend;
@@ -145,7 +145,7 @@ namespace Vallalia.Anlag.Lib
 
                         // Unlike the adjusted-off branch, a partial disposal alone does not add
                         // running depreciation back here.
-                        if (tuBuch.Buchungsdatum >= start && tuBuch.Buchungsdatum <= ende && (this.CheckHasBuchung(start, ende, AfaWgBuchungsart.FehlmengeInventur) || this.CheckHasBuchung(start, ende, AfaWgBuchungsart.AbgangVollstaendig))
+                        if (tuBuch.Buchungsdatum >= start && tuBuch.Buchungsdatum <= ende && (this.CheckHasBuchung(start, ende, AfaWgBuchungsart.FehlmengeInventur) || this.CheckHasBuchung(start, ende, AfaWgBuchungsart.Abgang))
                             && (tuBuch.AfaBuchungsart == AfaWgBuchungsart.NachtraeglichePersistenz || tuBuch.AfaBuchungsart == AfaWgBuchungsart.Sonderabgang))
                         {
                             verdichteteBuchung.AfaLaufend += tuBuch.AfaLaufend;
@@ -359,7 +359,7 @@ namespace Vallalia.Anlag.Lib
             // mit buchungen arbeiten wird benötigt damit man diese mit dem soll ist vergleich kann
             // im Berichtsausdruck AnlKategorie
             var minderungBuchungSb = this.FindBuchungSb(start, ende, AfaWgBuchungsart.FehlmengeInventur);
-            var minderungZuBuchSb = this.FindBuchungSb(start, ende, AfaWgBuchungsart.AbgangVollstaendig);
+            var minderungZuBuchSb = this.FindBuchungSb(start, ende, AfaWgBuchungsart.Abgang);
             var syncRestbuchwert = this.FindBuchungSb(start, ende, AfaWgBuchungsart.ZuschussZuschreibung);
             // Abgang
             if (!this.CheckHasBuchung(start, ende, AfaWgBuchungsart.AbgangTeilweise) && minderungBuchungSb == null && minderungZuBuchSb == null && syncRestbuchwert == null)

@@ -103,7 +103,7 @@ namespace Vallalia.Anlag.Lib
                 }
 
                 // Bei Zusammenfassung der Buchungen kann die AFA nach Abgang fehl erscheinen..
-                if (CheckHasBuchung(start, ende, AfaWgBuchungsart.VollAbgang)
+                if (CheckHasBuchung(start, ende, AfaWgBuchungsart.Abgang)
                     || CheckHasBuchung(start, ende, AfaWgBuchungsart.Tausch)
                     || CheckHasBuchung(start, ende, AfaWgBuchungsart.FimenuebergabeWgTransfer)
                     || CheckHasBuchung(start, ende, AfaWgBuchungsart.Umbuchung))
@@ -141,7 +141,7 @@ namespace Vallalia.Anlag.Lib
 
                         if (afabuch.Buchungsdatum >= start && afabuch.Buchungsdatum <= ende)
                         {
-                            if (CheckHasBuchung(start, ende, AfaWgBuchungsart.VollAbgang)
+                            if (CheckHasBuchung(start, ende, AfaWgBuchungsart.Abgang)
                                 || CheckHasBuchung(start, ende, AfaWgBuchungsart.FimenuebergabeWgTransfer))
                             {
                                 if (afabuch.AfaBuchungsart == AfaWgBuchungsart.WertreturZUkjahr
@@ -173,7 +173,7 @@ namespace Vallalia.Anlag.Lib
 
                         if (afabuch.Buchungsdatum >= start && afabuch.Buchungsdatum <= ende)
                         {
-                            if (CheckHasBuchung(start, ende, AfaWgBuchungsart.VollAbgang)
+                            if (CheckHasBuchung(start, ende, AfaWgBuchungsart.Abgang)
                                 || CheckHasBuchung(start, ende, AfaWgBuchungsart.FimenuebergabeWgTransfer)
                                 || CheckHasBuchung(start, ende, AfaWgBuchungsart.Tausch))
                             {
@@ -334,7 +334,7 @@ namespace Vallalia.Anlag.Lib
             }
 
             // Gibt es eine Buchung bei der ein laufende AfA berÃ¼cksichtigt ..
-            AfaBuchung vollabgang = FindBuchungHb(start, ende, AfaWgBuchungsart.VollAbgang);
+            AfaBuchung vollabgang = FindBuchungHb(start, ende, AfaWgBuchungsart.Abgang);
             AfaBuchung bchwertVorjahr = FindBuchungHb(start, ende, AfaWgBuchungsart.FimenuebergabeWgTransfer);
             AfaBuchung teilabgang = FindBuchungHb(start, ende, AfaWgBuchungsart.Teilabgang);
 

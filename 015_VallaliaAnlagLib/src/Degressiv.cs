@@ -176,7 +176,7 @@ namespace Vallalia.Anlag.Lib
                 if ((wg.BeginnAbschreibung.Month != anschaffungZr.Beginn.Month && hgb.ErstesJahr == AfaErstesJahr.Zeitanteilig)
                      || wg.IsFimenuebergabeWgTransferImZeitraumHb(von, bis) || anschaffungZr.AfaTaggenau || wg.IsUnterjaehrigerAltbestandHb)
                 {
-                    if (basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Abgang2 || basisBuchung.AfaBuchungsart == AfaWgBuchungsart.VorjahresAfa || basisBuchung.AfaBuchungsart == AfaWgBuchungsart.EigenerWertAnkauf)
+                    if (basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Abschreibung || basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Sofortabschreibung || basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Gebaeude_Abschreibung)
                     {
                         // The start month of these base bookings is excluded here because no +1 is
                         // added. The result is capped at the months in the fiscal year.
@@ -216,9 +216,9 @@ namespace Vallalia.Anlag.Lib
                             {
                                 abzuschreibendeMonate = GetAbzuschreibendeMonate(wg.Anschaffungsdatum, neueBuchung.Buchungsdatum) + (neueBuchung.TeilwertAktMonat ? 1 : 0);
                             }
-                            else if (neueBuchung.AfaBuchungsart == AfaWgBuchungsart.Abgang2
-                                || neueBuchung.AfaBuchungsart == AfaWgBuchungsart.VorjahresAfa
-                                || neueBuchung.AfaBuchungsart == AfaWgBuchungsart.EigenerWertAnkauf)
+                            else if (neueBuchung.AfaBuchungsart == AfaWgBuchungsart.Abschreibung
+                                || neueBuchung.AfaBuchungsart == AfaWgBuchungsart.Sofortabschreibung
+                                || neueBuchung.AfaBuchungsart == AfaWgBuchungsart.Gebaeude_Abschreibung)
                             {
                                 if (wg.UseBeginnAbschreibungHb)
                                 {
@@ -245,7 +245,7 @@ namespace Vallalia.Anlag.Lib
                 }
                 else
                 {
-                    if (basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Abgang2 || basisBuchung.AfaBuchungsart == AfaWgBuchungsart.VorjahresAfa || basisBuchung.AfaBuchungsart == AfaWgBuchungsart.EigenerWertAnkauf)
+                    if (basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Abschreibung || basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Sofortabschreibung || basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Gebaeude_Abschreibung)
                     {
                         abzuschreibendeMonate = GetAbzuschreibendeMonate(basisBuchung.Buchungsdatum, neueBuchung.Buchungsdatum);
                         test = wg.GetTage(basisBuchung.Buchungsdatum.AddDays(1), neueBuchung.Buchungsdatum);
@@ -276,7 +276,7 @@ namespace Vallalia.Anlag.Lib
             }
             else
             {
-                if (basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Abgang2 || basisBuchung.AfaBuchungsart == AfaWgBuchungsart.VorjahresAfa || basisBuchung.AfaBuchungsart == AfaWgBuchungsart.EigenerWertAnkauf)
+                if (basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Abschreibung || basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Sofortabschreibung || basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Gebaeude_Abschreibung)
                 {
                     if (basisBuchung.Buchungsdatum < von)
                     {
@@ -580,9 +580,9 @@ namespace Vallalia.Anlag.Lib
             {
                 if (abzuschreibendeMonate >= 1 && monat != null && monat.IsEndeMonat)
                 {
-                    if (basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Abgang2
-                        || basisBuchung.AfaBuchungsart == AfaWgBuchungsart.VorjahresAfa
-                        || basisBuchung.AfaBuchungsart == AfaWgBuchungsart.EigenerWertAnkauf)
+                    if (basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Abschreibung
+                        || basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Sofortabschreibung
+                        || basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Gebaeude_Abschreibung)
                     {
                         AfaZeitraum prevZr = wg.StammMandant.ZeitraumCollection.GetPreviousZeitraum(wjZr);
                         if ((prevZr != null && wg.AbschreibungHb(prevZr) == null) || AfaZeitraum.IsDatuminZeitraum(wg.Anschaffungszeitraum, neueBuchung.Buchungsdatum))
@@ -757,7 +757,7 @@ namespace Vallalia.Anlag.Lib
                 if ((wg.BeginnAbschreibung.Month != anschaffungZr.Beginn.Month && est.ErstesJahr == AfaErstesJahr.Zeitanteilig)
                  || wg.IsFimenuebergabeWgTransferImZeitraumSb(von, bis) || anschaffungZr.AfaTaggenau || wg.IsUnterjaehrigerAltbestandSb)
                 {
-                    if (basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Abgang2 || basisBuchung.AfaBuchungsart == AfaWgBuchungsart.VorjahresAfa || basisBuchung.AfaBuchungsart == AfaWgBuchungsart.EigenerWertAnkauf)
+                    if (basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Abschreibung || basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Sofortabschreibung || basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Gebaeude_Abschreibung)
                     {
                         abzuschreibendeMonate = GetAbzuschreibendeMonate(basisBuchung.Buchungsdatum, neueBuchung.Buchungsdatum);
                         test = wg.GetTage(basisBuchung.Buchungsdatum, neueBuchung.Buchungsdatum);
@@ -795,9 +795,9 @@ namespace Vallalia.Anlag.Lib
                                     abzuschreibendeMonate = GetAbzuschreibendeMonate(wg.Anschaffungsdatum, neueBuchung.Buchungsdatum) + (neueBuchung.TeilwertAktMonat ? 1 : 0);
                                 }
                             }
-                            else if (neueBuchung.AfaBuchungsart == AfaWgBuchungsart.Abgang2
-                                 || neueBuchung.AfaBuchungsart == AfaWgBuchungsart.VorjahresAfa
-                                 || neueBuchung.AfaBuchungsart == AfaWgBuchungsart.EigenerWertAnkauf)
+                            else if (neueBuchung.AfaBuchungsart == AfaWgBuchungsart.Abschreibung
+                                 || neueBuchung.AfaBuchungsart == AfaWgBuchungsart.Sofortabschreibung
+                                 || neueBuchung.AfaBuchungsart == AfaWgBuchungsart.Gebaeude_Abschreibung)
                             {
 
                                 if (wg.UseBeginnAbschreibungSb)
@@ -832,7 +832,7 @@ namespace Vallalia.Anlag.Lib
                 }
                 else
                 {
-                    if (basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Abgang2 || basisBuchung.AfaBuchungsart == AfaWgBuchungsart.VorjahresAfa || basisBuchung.AfaBuchungsart == AfaWgBuchungsart.EigenerWertAnkauf)
+                    if (basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Abschreibung || basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Sofortabschreibung || basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Gebaeude_Abschreibung)
                     {
                         abzuschreibendeMonate = GetAbzuschreibendeMonate(basisBuchung.Buchungsdatum, neueBuchung.Buchungsdatum);
                         test = wg.GetTage(basisBuchung.Buchungsdatum.AddDays(1), neueBuchung.Buchungsdatum);
@@ -863,7 +863,7 @@ namespace Vallalia.Anlag.Lib
             }
             else
             {
-                if (basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Abgang2 || basisBuchung.AfaBuchungsart == AfaWgBuchungsart.VorjahresAfa || basisBuchung.AfaBuchungsart == AfaWgBuchungsart.EigenerWertAnkauf)
+                if (basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Abschreibung || basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Sofortabschreibung || basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Gebaeude_Abschreibung)
                 {
                     if (basisBuchung.Buchungsdatum < von)
                     {
@@ -1151,9 +1151,9 @@ namespace Vallalia.Anlag.Lib
             {
                 if (abzuschreibendeMonate >= 1 && monat != null && monat.IsEndeMonat)
                 {
-                    if (basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Abgang2
-                        || basisBuchung.AfaBuchungsart == AfaWgBuchungsart.VorjahresAfa
-                        || basisBuchung.AfaBuchungsart == AfaWgBuchungsart.EigenerWertAnkauf)
+                    if (basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Abschreibung
+                        || basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Sofortabschreibung
+                        || basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Gebaeude_Abschreibung)
                     {
                         AfaZeitraum prevZr = wg.StammMandant.ZeitraumCollection.GetPreviousZeitraum(wjZr);
                         if ((prevZr != null && wg.AbschreibungSb(prevZr) == null) || AfaZeitraum.IsDatuminZeitraum(wg.Anschaffungszeitraum, neueBuchung.Buchungsdatum))
@@ -1489,11 +1489,11 @@ namespace Vallalia.Anlag.Lib
             foreach (AfaBuchung buchung in buchungen)
             {
                 if (((buchung.AfaBuchungsart == AfaWgBuchungsart.ZeitabHgsAbzug || buchung.AfaBuchungsart == AfaWgBuchungsart.ZeitabHgsAbzug2 || buchung.AfaBuchungsart == AfaWgBuchungsart.ErstbuchungAltwg) && buchung.Buchungsdatum >= max && buchung.Buchungsdatum <= neueBuchung.Buchungsdatum) ||
-                    ((buchung.AfaBuchungsart == AfaWgBuchungsart.Abgang2 ||
+                    ((buchung.AfaBuchungsart == AfaWgBuchungsart.Abschreibung ||
                     buchung.AfaBuchungsart == AfaWgBuchungsart.Teilwertabschreibung ||
                     buchung.AfaBuchungsart == AfaWgBuchungsart.KorrekturAfa ||
-                    buchung.AfaBuchungsart == AfaWgBuchungsart.VorjahresAfa ||
-                    buchung.AfaBuchungsart == AfaWgBuchungsart.EigenerWertAnkauf ||
+                    buchung.AfaBuchungsart == AfaWgBuchungsart.Sofortabschreibung ||
+                    buchung.AfaBuchungsart == AfaWgBuchungsart.Gebaeude_Abschreibung ||
                     buchung.AfaBuchungsart == AfaWgBuchungsart.UnterjaehrigerAbgang)
                      && buchung.Buchungsdatum >= max && buchung.Buchungsdatum < neueBuchung.Buchungsdatum))
                 {
@@ -1515,11 +1515,11 @@ namespace Vallalia.Anlag.Lib
             foreach (AfaBuchungEStG buchung in buchungen)
             {
                 if (((buchung.AfaBuchungsart == AfaWgBuchungsart.ZeitabHgsAbzug || buchung.AfaBuchungsart == AfaWgBuchungsart.ZeitabHgsAbzug2 || buchung.AfaBuchungsart == AfaWgBuchungsart.ErstbuchungAltwg) && buchung.Buchungsdatum >= max && buchung.Buchungsdatum <= neueBuchung.Buchungsdatum) ||
-                ((buchung.AfaBuchungsart == AfaWgBuchungsart.Abgang2 ||
+                ((buchung.AfaBuchungsart == AfaWgBuchungsart.Abschreibung ||
                     buchung.AfaBuchungsart == AfaWgBuchungsart.Teilwertabschreibung ||
                     buchung.AfaBuchungsart == AfaWgBuchungsart.KorrekturAfa ||
-                    buchung.AfaBuchungsart == AfaWgBuchungsart.VorjahresAfa ||
-                    buchung.AfaBuchungsart == AfaWgBuchungsart.EigenerWertAnkauf ||
+                    buchung.AfaBuchungsart == AfaWgBuchungsart.Sofortabschreibung ||
+                    buchung.AfaBuchungsart == AfaWgBuchungsart.Gebaeude_Abschreibung ||
                     buchung.AfaBuchungsart == AfaWgBuchungsart.UnterjaehrigerAbgang)
                      && buchung.Buchungsdatum >= max && buchung.Buchungsdatum < neueBuchung.Buchungsdatum))
                 {

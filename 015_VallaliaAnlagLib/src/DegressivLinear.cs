@@ -159,7 +159,7 @@ namespace Vallalia.Anlag.Lib
 
                         if (tmp.Buchungsdatum.Date < neueBuchung.Buchungsdatum.Date)
                         {
-                            if (tmp.AfaBuchungsart == AfaWgBuchungsart.Luxusabschreibung || tmp.AfaBuchungsart == AfaWgBuchungsart.RestwertAfa ||
+                            if (tmp.AfaBuchungsart == AfaWgBuchungsart.Abschreibung || tmp.AfaBuchungsart == AfaWgBuchungsart.RestwertAfa ||
                                 tmp.AfaBuchungsart == AfaWgBuchungsart.Teilwertabschreibung)
                             {
                                 basisLin -= tmp.AfaLaufend;
@@ -204,7 +204,7 @@ namespace Vallalia.Anlag.Lib
                 if ((wg.BeginnAbschreibung.Month != anschaffungZr.Beginn.Month && hgb.ErstesJahr == AfaErstesJahr.TaggenauePerAnschaffung) ||
                     wg.IsFimenuebergabeWgTransferImZeitraumHb(von, bis) || anschaffungZr.AfaTaggenau || wg.IsUnterjaehrigerAltbestandHb)
                 {
-                    if (basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Luxusabschreibung ||
+                    if (basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Abschreibung ||
                         basisBuchung.AfaBuchungsart == AfaWgBuchungsart.RestwertAfa ||
                         basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Teilwertabschreibung)
                     {
@@ -243,7 +243,7 @@ namespace Vallalia.Anlag.Lib
                                     abzuschreibendeMonate = GetAbzuschreibendeMonate(wg.BeginnAbschreibung, neueBuchung.Buchungsdatum) + (neueBuchung.TeilwertAktMonat ? 1 : 0);
                                 }
                             }
-                            else if (neueBuchung.AfaBuchungsart == AfaWgBuchungsart.Luxusabschreibung ||
+                            else if (neueBuchung.AfaBuchungsart == AfaWgBuchungsart.Abschreibung ||
                                 neueBuchung.AfaBuchungsart == AfaWgBuchungsart.RestwertAfa ||
                                 neueBuchung.AfaBuchungsart == AfaWgBuchungsart.Teilwertabschreibung)
                             {
@@ -265,7 +265,7 @@ namespace Vallalia.Anlag.Lib
                 }
                 else // Abschreibungsbeginn entspricht dem Beginn des Anschaffungszeitraums bzw. Abschreibungsbeginn im Februar (dann auch abschreibung von februar auf das jahr verteilen)
                 {
-                    if (basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Luxusabschreibung ||
+                    if (basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Abschreibung ||
                         basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Teilwertabschreibung ||
                         basisBuchung.AfaBuchungsart == AfaWgBuchungsart.RestwertAfa)
                     {
@@ -289,7 +289,7 @@ namespace Vallalia.Anlag.Lib
                     }
                 }
             }
-            else if (basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Luxusabschreibung ||
+            else if (basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Abschreibung ||
                      basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Teilwertabschreibung ||
                      basisBuchung.AfaBuchungsart == AfaWgBuchungsart.RestwertAfa)
             {
@@ -430,7 +430,7 @@ namespace Vallalia.Anlag.Lib
 
             if (monatlich)
             {
-                if ((basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Luxusabschreibung || basisBuchung.AfaBuchungsart == AfaWgBuchungsart.RestwertAfa) &&
+                if ((basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Abschreibung || basisBuchung.AfaBuchungsart == AfaWgBuchungsart.RestwertAfa) &&
                     neueBuchung.Buchungsdatum.Date > new DateTime(von.Date.Year, von.Date.Month, DateTime.DaysInMonth(von.Date.Year, von.Date.Month)) &&
                     basisBuchung.Abschreibungsart == ArtenAfa.NachgeholteAfa)
                 {
@@ -440,7 +440,7 @@ namespace Vallalia.Anlag.Lib
 
             bool diffLinTeilwert = false;
 
-            if (basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Luxusabschreibung || basisBuchung.AfaBuchungsart == AfaWgBuchungsart.RestwertAfa)
+            if (basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Abschreibung || basisBuchung.AfaBuchungsart == AfaWgBuchungsart.RestwertAfa)
             {
                 if (basisBuchung.Buchungsdatum > von && basisBuchung.Buchungsdatum < bis && basisBuchung.Abschreibungsart == ArtenAfa.NormaleAfa)
                 {
@@ -835,7 +835,7 @@ namespace Vallalia.Anlag.Lib
                 if (((tmp.AfaBuchungsart == AfaWgBuchungsart.Anschaffung || tmp.AfaBuchungsart == AfaWgBuchungsart.ZuschreibungAnschaffung ||
                      tmp.AfaBuchungsart == AfaWgBuchungsart.AltbestandDegressivToLinearMonatlich) && (tmp.Buchungsdatum >= datum && tmp.Buchungsdatum <= neueBuchung.Buchungsdatum))
                     ||
-                    ((tmp.AfaBuchungsart == AfaWgBuchungsart.Luxusabschreibung || tmp.AfaBuchungsart == AfaWgBuchungsart.TeilwertAfa || tmp.AfaBuchungsart == AfaWgBuchungsart.AltbestandVollAfa || tmp.AfaBuchungsart == AfaWgBuchungsart.Teilwertabschreibung ||
+                    ((tmp.AfaBuchungsart == AfaWgBuchungsart.Abschreibung || tmp.AfaBuchungsart == AfaWgBuchungsart.TeilwertAfa || tmp.AfaBuchungsart == AfaWgBuchungsart.AltbestandVollAfa || tmp.AfaBuchungsart == AfaWgBuchungsart.Teilwertabschreibung ||
                     tmp.AfaBuchungsart == AfaWgBuchungsart.RestwertAfa || tmp.AfaBuchungsart == AfaWgBuchungsart.UnterjaehrigerAltbestand) && (tmp.Buchungsdatum >= datum && tmp.Buchungsdatum < neueBuchung.Buchungsdatum)))
                 {
                     datum = tmp.Buchungsdatum;
@@ -984,7 +984,7 @@ namespace Vallalia.Anlag.Lib
 
                         if (tmp.Buchungsdatum.Date < neueBuchung.Buchungsdatum.Date)
                         {
-                            if (tmp.AfaBuchungsart == AfaWgBuchungsart.Luxusabschreibung || tmp.AfaBuchungsart == AfaWgBuchungsart.RestwertAfa ||
+                            if (tmp.AfaBuchungsart == AfaWgBuchungsart.Abschreibung || tmp.AfaBuchungsart == AfaWgBuchungsart.RestwertAfa ||
                                 tmp.AfaBuchungsart == AfaWgBuchungsart.Teilwertabschreibung)
                             {
                                 basisLin -= tmp.AfaLaufend;
@@ -1028,7 +1028,7 @@ namespace Vallalia.Anlag.Lib
             {
                 if (wg.BeginnAbschreibung.Month != anschaffungZr.Beginn.Month && est.ErstesJahr == AfaErstesJahr.TaggenauePerAnschaffung || wg.IsFimenuebergabeWgTransferImZeitraumSb(von, bis) || anschaffungZr.AfaTaggenau || wg.IsUnterjaehrigerAltbestandSb)
                 {
-                    if (basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Luxusabschreibung ||
+                    if (basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Abschreibung ||
                         basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Teilwertabschreibung ||
                         basisBuchung.AfaBuchungsart == AfaWgBuchungsart.RestwertAfa)
                     {
@@ -1067,7 +1067,7 @@ namespace Vallalia.Anlag.Lib
                                     abzuschreibendeMonate = GetAbzuschreibendeMonate(wg.BeginnAbschreibung, neueBuchung.Buchungsdatum) + (neueBuchung.TeilwertAktMonat ? 1 : 0);
                                 }
                             }
-                            else if (neueBuchung.AfaBuchungsart == AfaWgBuchungsart.Luxusabschreibung ||
+                            else if (neueBuchung.AfaBuchungsart == AfaWgBuchungsart.Abschreibung ||
                                 neueBuchung.AfaBuchungsart == AfaWgBuchungsart.Teilwertabschreibung ||
                                 neueBuchung.AfaBuchungsart == AfaWgBuchungsart.RestwertAfa)
                             {
@@ -1089,7 +1089,7 @@ namespace Vallalia.Anlag.Lib
                 }
                 else // Abschreibungsbeginn entspricht dem Beginn des Anschaffungszeitraums bzw. Abschreibungsbeginn im Februar (dann auch abschreibung von februar auf das jahr verteilen)
                 {
-                    if (basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Luxusabschreibung ||
+                    if (basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Abschreibung ||
                         basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Teilwertabschreibung ||
                         basisBuchung.AfaBuchungsart == AfaWgBuchungsart.RestwertAfa)
                     {
@@ -1113,7 +1113,7 @@ namespace Vallalia.Anlag.Lib
                     }
                 }
             }
-            else if (basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Luxusabschreibung ||
+            else if (basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Abschreibung ||
                      basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Teilwertabschreibung ||
                      basisBuchung.AfaBuchungsart == AfaWgBuchungsart.RestwertAfa)
             {
@@ -1263,7 +1263,7 @@ namespace Vallalia.Anlag.Lib
 
             if (monatlich)
             {
-                if ((basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Luxusabschreibung || basisBuchung.AfaBuchungsart == AfaWgBuchungsart.RestwertAfa) &&
+                if ((basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Abschreibung || basisBuchung.AfaBuchungsart == AfaWgBuchungsart.RestwertAfa) &&
                     neueBuchung.Buchungsdatum.Date > new DateTime(von.Date.Year, von.Date.Month, DateTime.DaysInMonth(von.Date.Year, von.Date.Month)) &&
                     basisBuchung.Abschreibungsart == ArtenAfa.NachgeholteAfa)
                 {
@@ -1273,7 +1273,7 @@ namespace Vallalia.Anlag.Lib
 
             bool diffLinTeilwert = false;
 
-            if (basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Luxusabschreibung || basisBuchung.AfaBuchungsart == AfaWgBuchungsart.RestwertAfa)
+            if (basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Abschreibung || basisBuchung.AfaBuchungsart == AfaWgBuchungsart.RestwertAfa)
             {
                 if (basisBuchung.Buchungsdatum > von && basisBuchung.Buchungsdatum < bis && basisBuchung.Abschreibungsart == ArtenAfa.NormaleAfa)
                 {
@@ -1666,7 +1666,7 @@ namespace Vallalia.Anlag.Lib
                 if (((tmp.AfaBuchungsart == AfaWgBuchungsart.Anschaffung || tmp.AfaBuchungsart == AfaWgBuchungsart.ZuschreibungAnschaffung ||
                      tmp.AfaBuchungsart == AfaWgBuchungsart.AltbestandDegressivToLinearMonatlich) && (tmp.Buchungsdatum >= datum && tmp.Buchungsdatum <= neueBuchung.Buchungsdatum))
                     ||
-                    ((tmp.AfaBuchungsart == AfaWgBuchungsart.Luxusabschreibung || tmp.AfaBuchungsart == AfaWgBuchungsart.TeilwertAfa || tmp.AfaBuchungsart == AfaWgBuchungsart.AltbestandVollAfa || tmp.AfaBuchungsart == AfaWgBuchungsart.Teilwertabschreibung ||
+                    ((tmp.AfaBuchungsart == AfaWgBuchungsart.Abschreibung || tmp.AfaBuchungsart == AfaWgBuchungsart.TeilwertAfa || tmp.AfaBuchungsart == AfaWgBuchungsart.AltbestandVollAfa || tmp.AfaBuchungsart == AfaWgBuchungsart.Teilwertabschreibung ||
                     tmp.AfaBuchungsart == AfaWgBuchungsart.RestwertAfa || tmp.AfaBuchungsart == AfaWgBuchungsart.UnterjaehrigerAltbestand) && (tmp.Buchungsdatum >= datum && tmp.Buchungsdatum < neueBuchung.Buchungsdatum)))
                 {
                     datum = tmp.Buchungsdatum;

@@ -419,12 +419,12 @@ namespace Vallalia.Rechnungswesen
                         case BuchungBilanzTypen.Bilanz:
                         case BuchungBilanzTypen.Handelsbilanz:
                             artenBerechnung.Add(KontenwertArt.Bilanz);
-                            artenBerechnung.Add(KontenwertArt.StbS);
+                            artenBerechnung.Add(KontenwertArt.BilanzST);
                             artenBerechnung.Add(KontenwertArt.StbH);
                             break;
                         case BuchungBilanzTypen.StbS:
                         case BuchungBilanzTypen.Steuerbilanz:
-                            artenBerechnung.Add(KontenwertArt.StbS);
+                            artenBerechnung.Add(KontenwertArt.BilanzST);
                             artenBerechnung.Add(KontenwertArt.StbH);
                             break;
                         case BuchungBilanzTypen.StbH:

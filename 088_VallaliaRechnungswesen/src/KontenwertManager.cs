@@ -244,7 +244,7 @@ namespace Vallalia.Rechnungswesen
             {
                 case KontenwertArt.Fibu: return new[] { BuchungBilanzTypen.Finanzbuchhaltung };
                 case KontenwertArt.Bilanz: return handelsbilanzTypen;
-                case KontenwertArt.StbS: return handelsbilanzTypen.Concat(new[] { BuchungBilanzTypen.StbS, BuchungBilanzTypen.Steuerbilanz }).ToArray();
+                case KontenwertArt.BilanzST: return handelsbilanzTypen.Concat(new[] { BuchungBilanzTypen.StbS, BuchungBilanzTypen.Steuerbilanz }).ToArray();
                 case KontenwertArt.StbH: return handelsbilanzTypen.Concat(new[] { BuchungBilanzTypen.StbS, BuchungBilanzTypen.Steuerbilanz, BuchungBilanzTypen.StbH }).ToArray();
                 default: return new BuchungBilanzTypen[0];
             }
@@ -255,7 +255,7 @@ namespace Vallalia.Rechnungswesen
         /// (leer: der Typ hat keine gespeicherten Werte).
         /// </summary>
         internal static BuchungBilanzTypen[] GetBuchungTypen(BuchungBilanzTypen typ) =>
-            new[] { KontenwertArt.Fibu, KontenwertArt.Bilanz, KontenwertArt.StbS, KontenwertArt.StbH }.Select(art => GetBuchungTypen(art))
+            new[] { KontenwertArt.Fibu, KontenwertArt.Bilanz, KontenwertArt.BilanzST, KontenwertArt.StbH }.Select(art => GetBuchungTypen(art))
                 .FirstOrDefault(typen => typen.Contains(typ)) ?? new BuchungBilanzTypen[0];
 
         /// <summary>Summiert die Buchungswerte je Konto und Monat (Eröffnungswert, Soll/Haben, Umbuchungen Soll/Haben).</summary>

@@ -17,7 +17,6 @@ namespace Vallalia
         Dauerbuchung,
         Zahlungsreihe = 6, // guess: appended for AfaAccessAfaBuchung (015)
         Erfassung = 7, // guess: appended for AfaAccessAfaBuchung (015)
-        [Browsable(false)] Jahresabschluss = Handelsbilanz, // the HB year-end run (buchungsart 3) of 015 AfaBuchungBilanzManager.cs
         Uebergabeprotokoll = 9, // guess: appended for AfaAccessAfaBuchung (015)
         Manuell = 10, // guess: appended for AfaCalculator/AfaBuchungBilanzFibuManager (015): posting entered by hand
         Auto = 11, // guess: appended for AfaCalculator (015): posting calculated by the program
@@ -31,8 +30,6 @@ namespace Vallalia
         Abschreibungssimulation = 19, // guess: appended for 015 AfaBuchungSbCollection.cs
         AeWg = 20, // guess: appended for 015 AfaBuchungBilanzFibuManager.2.cs
         AfA = 21, // guess: appended for 015 AfaBuchungBilanzFibuManager.4.cs, AfaBuchungBilanzFibuManager.8.cs ...
-        [Browsable(false)] AfaAnlageBerechnet = Handelsbilanz, // the HB year-end AfA as 015 AfaBuchungBilanzManager.9.cs links it to its posting
-        [Browsable(false)] AfaAnlageBerechnetSteuer = Steuerbilanz, // the SB year-end AfA as 015 AfaBuchungBilanzManager.9.cs links it to its posting
         AfaArchivBuchungsart = 24, // guess: appended for 015 BuchenInstanzCreator.cs
         AfaArchivJvzBuchungsart = 25, // guess: appended for 015 BuchenInstanzCreator.cs
         AfaBuchung = 26, // guess: appended for 015 AfaWirtschaftsgut.5.cs
@@ -59,7 +56,6 @@ namespace Vallalia
         BuchungsProg = 47, // guess: appended for 015 AfaWirtschaftsgut.2.cs
         BuchungsProgSb = 48, // guess: appended for 015 AfaWirtschaftsgut.2.cs
         Debitoren = 49, // guess: appended for 015 afabuchenexternmanager.cs
-        [Browsable(false)] E7 = Steuerbilanz, // the SB year-end run as 015 AfaBuchungBilanzManager.4.cs corrects it
         ETGFibuZeitraum = 51, // guess: appended for 015 AfaBuchungHbCollection.cs
         Eingang = 52, // guess: appended for 015 AfaWirtschaftsgut.11.cs
         Einlagen = 53, // guess: appended for 015 WgFilter.cs
@@ -72,7 +68,6 @@ namespace Vallalia
         Haupt = 60, // guess: appended for 015 Abschreibung.10.cs
         Importiert = 61, // guess: appended for 015 AfaBuchungBilanzFibuManager.3.cs
         Interne = 62, // guess: appended for 015 AfaWirtschaftsgut.3.cs
-        [Browsable(false)] JahresAbschlussHST = Steuerbilanz, // the SB year-end run (buchungsart 5) of 015 AfaBuchungBilanzManager.cs
         JahresbuchungVorjahr = 64, // guess: appended for 015 AfaWirtschaftsgut.4.cs
         Jahreswechsel = 65, // guess: appended for 015 AfaWirtschaftsgut.2.cs
         Jahreswert = 66, // guess: appended for 015 Abschreibung.25.cs

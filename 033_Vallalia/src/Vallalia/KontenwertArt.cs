@@ -23,7 +23,6 @@ namespace Vallalia
         Endkorrektur = 8, // guess: appended for 088 BuchungBilanzManager.19.cs
         Debitor = 9, // guess: appended for 088 BuchungBilanzManager.22.cs
         Kreditor = 10, // guess: appended for 088 BuchungBilanzManager.22.cs
-        [Browsable(false)] StbS = BilanzST, // 088 BuchungBilanzManager.8.cs computes the tax balance's values under this name, the evaluations read them as BilanzST
         StbH = 12, // guess: appended for 088 BuchungBilanzManager.8.cs
         Jahresabschluss = 13, // guess: appended for 087 GliederungCalculator
         Monatsabschluss = 14, // guess: appended for 087 GliederungCalculator

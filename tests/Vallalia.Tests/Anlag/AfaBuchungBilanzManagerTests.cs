@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
 using System.Linq;
+using System.Reflection;
+using C1.C1Preview;
 using Npgsql;
 using Vallalia.Anlag.Lib;
 using Vallalia.Data;
@@ -200,6 +202,35 @@ namespace Vallalia.Tests.Anlag
         }
 
         [Fact]
+        public void TheAssetHistoryPrintsTheYearsAfaByItsOwnKindAndOrigin()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            var server = new NpgsqlConnectionStringBuilder(adminConnectionString);
+            using (var con = new VallaliaDbConnection(server.Host, server.Port, server.Username, server.Password ?? string.Empty, database))
+            using (var pool = new ManagerPool("W:", con))
+            {
+                var (_, _, mandant, wg, _, _, _) = CreateAsset(pool);
+                pool.GetManager<AfaBuchungBilanzManager>().GenerateAbschreibung("W:", mandant, 3, new DateTime(2026, 12, 31), null, null);
+
+                var history = pool.GetManager<AfaWirtschaftsgutManager>().LoadHistory(wg.Id, mandant);
+                var printer = new AfaVerlaufWirtschaftsgutPrinter("W:", mandant);
+                // the page header names the installation's licence holder, which is refused here (no installation drive, no
+                // native licence library); the body is built behind it as CreatePrintDocument builds it
+                Assert.ThrowsAny<Exception>(() => printer.CreatePrintDocument(history));
+                var doc = new C1PrintDocument();
+                typeof(AfaVerlaufWirtschaftsgutPrinter).GetMethod("CreateVerlaufsDruck", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(printer, new object[] { doc, history });
+
+                // the commercial bookings: the acquisition, then the year's AfA of the run with its origin (commercial balance)
+                var hb = doc.Body.Children.OfType<RenderTable>().Single(t => (t.Cells[0, 0].RenderObject as RenderText)?.Text == "Buchungen Handelsrecht");
+                var zeilen = Enumerable.Range(2, hb.Rows.Count - 2).Select(r => (hb.Cells[r, 6].Text, hb.Cells[r, 7].Text, hb.Cells[r, 8].Text)).ToList();
+                Assert.Contains(("Handelsbilanz", new DateTime(2026, 12, 31).ToShortDateString(), "Abschreibung"), zeilen);
+                Assert.Contains(zeilen, z => z.Item3 == "Anschaffung");
+            }
+        }
+
+        [Fact]
         public void DecliningBalanceRunsYearAfterYearOnTheBookValueThePreviousRunLeft()
         {
             if (adminConnectionString == null)
@@ -270,11 +301,11 @@ namespace Vallalia.Tests.Anlag
                 // the same disposal as the commercial one, handed in for the tax view: CreateVollabgangSB books it
                 var positionen = pool.GetManager<AfaPositionenManager>().GetPositionen(mandant, GliederungsdatenEnum.Wirtschaftsgut);
                 var wg = positionen.FindWirtschaftsgut(neu.Id);
-                var abgang = new AfaAccessFibuBuchung { AfaWgBuchungsart = AfaWgBuchungsart.Vollabgang, BuchungHbSb = BetrachtungBilanz.Steuerbilanz, Datum = new DateTime(2026, 9, 30), NettoBetrag = 9000m, ErfText = "Verkauf Regal" };
+                var abgang = new AfaAccessFibuBuchung { AfaWgBuchungsart = AfaWgBuchungsart.Abgang, BuchungHbSb = BetrachtungBilanz.Steuerbilanz, Datum = new DateTime(2026, 9, 30), NettoBetrag = 9000m, ErfText = "Verkauf Regal" };
                 AfaCalculator.BuchenAbschreibung(pool, mandant, positionen, wg, abgang);
 
                 // as in the commercial view: April to August depreciated (5 x 200), the book value of 11,000 left goes out as the rest
-                var b = Assert.Single(pool.GetManager<AfaBuchungEStGManager>().LoadList(new long[0]).Values, x => x.AfaBuchungsart == AfaWgBuchungsart.Vollabgang);
+                var b = Assert.Single(pool.GetManager<AfaBuchungEStGManager>().LoadList(new long[0]).Values, x => x.AfaBuchungsart == AfaWgBuchungsart.Abgang);
                 Assert.Equal(new DateTime(2026, 9, 30), b.Buchungsdatum);
                 Assert.Equal(12000m, b.Abgang);
                 Assert.Equal(1000m, b.AfaLaufend);
@@ -337,7 +368,7 @@ namespace Vallalia.Tests.Anlag
                     // the new asset handed in for the tax view as the bookkeeping hands it in, then each year's tax run
                     var positionen = pool.GetManager<AfaPositionenManager>().GetPositionen(mandant, GliederungsdatenEnum.Wirtschaftsgut);
                     var wg = positionen.FindWirtschaftsgut(neu.Id);
-                    AfaCalculator.BuchenAbschreibung(pool, mandant, positionen, wg, new AfaAccessFibuBuchung { AfaWgBuchungsart = AfaWgBuchungsart.Neu, BuchungHbSb = BetrachtungBilanz.Steuerbilanz, Datum = new DateTime(2026, 4, 15), NettoBetrag = 12000m, ErfText = "Regal" });
+                    AfaCalculator.BuchenAbschreibung(pool, mandant, positionen, wg, new AfaAccessFibuBuchung { AfaWgBuchungsart = AfaWgBuchungsart.AnschaffungOhneAfa, BuchungHbSb = BetrachtungBilanz.Steuerbilanz, Datum = new DateTime(2026, 4, 15), NettoBetrag = 12000m, ErfText = "Regal" });
                     for (int jahr = 2026; jahr <= 2027; jahr++)
                     {
                         mandant.SetAktuellesWirtschafsjahr(new DateTime(jahr, 12, 31));
