@@ -20,7 +20,7 @@ namespace Vallalia.Interop.Fibu
         private readonly VallaliaDbConnection connection;
         private readonly bool ownConnection;
         private readonly ManagerPool pool;
-        private readonly uint mandantNr;
+        private readonly long mandantId;
         private readonly short buchungsart;
         private readonly int zeitraum;
 
@@ -46,7 +46,8 @@ namespace Vallalia.Interop.Fibu
             this.connection = connection ?? throw new ArgumentNullException(nameof(connection));
             this.ownConnection = ownConnection;
             this.pool = new ManagerPool(laufwerk, connection);
-            this.mandantNr = mandantNr;
+            // die Buchungen gehören dem Mandanten mit der Nummer: seine Datenbank-Id
+            this.mandantId = FibuAktivChecker.LoadMandantId(this.pool, (int)mandantNr);
             this.buchungsart = buchungsart;
             this.zeitraum = zeitraum;
         }
@@ -84,7 +85,7 @@ namespace Vallalia.Interop.Fibu
 
             var buchung = new BuchungBilanz
             {
-                MandantId = this.mandantNr,
+                MandantId = this.mandantId,
                 Typ = BuchungBilanzTypen.Finanzbuchhaltung,
                 BetragTyp = BuchungswertKennzeichen.JVZ,
                 Quelle = kzHerkunft == 90 ? Buchungsquellen.Anlag : Buchungsquellen.Unbekannt,
@@ -110,7 +111,7 @@ namespace Vallalia.Interop.Fibu
                 buchung.Belegdatum = belegdatum;
                 // das Wirtschaftsjahr des Mandanten, in dem das Belegdatum liegt (ohne eines bleibt die Buchung ohne Wirtschaftsjahr)
                 buchung.WirtschaftsjahrId = this.pool.GetManager<DrariRia.WirtschaftsjahrManager>()
-                    .LoadWirtschaftsjahrIds(this.mandantNr, belegdatum, belegdatum).FirstOrDefault();
+                    .LoadWirtschaftsjahrIds(this.mandantId, belegdatum, belegdatum).FirstOrDefault();
             }
 
             buchung.KontoId = FindId("konto", "Konto", werte, errors, true);
@@ -136,7 +137,7 @@ namespace Vallalia.Interop.Fibu
                 ? erfassungsnummer
                 : VallaliaDataConnector.ExecuteScalarLong(this.connection,
                     "SELECT COALESCE(MAX(nummer), 0) + 1 FROM " + BuchungBilanzBaseManager.StandardFromList + " WHERE mandantid = @MandantId",
-                    (long)this.mandantNr);
+                    this.mandantId);
             this.pool.GetManager<BuchungBilanzBaseManager>().Save(buchung);
             BerechneKontenwerte(new[] { buchung });
             fehler = new string[0];
@@ -150,7 +151,7 @@ namespace Vallalia.Interop.Fibu
             var manager = this.pool.GetManager<BuchungBilanzBaseManager>();
             manager.LoadList(new[] { -1L });
             object[] ids = ReadIds("SELECT id FROM " + BuchungBilanzBaseManager.StandardFromList
-                + " WHERE mandantid = @MandantId AND nummer = @Nummer AND geloescht = FALSE", (long)this.mandantNr, (long)erfassungsnummer);
+                + " WHERE mandantid = @MandantId AND nummer = @Nummer AND geloescht = FALSE", this.mandantId, (long)erfassungsnummer);
             List<BuchungBilanz> buchungen = ids.Length == 0 ? new List<BuchungBilanz>()
                 : this.pool.GetManager<BuchungBilanzManager>().LoadBuchungenBilanz<BuchungBilanz>(ids.Select(Convert.ToInt64)).Values.ToList();
             bool removed = false;
@@ -247,7 +248,7 @@ namespace Vallalia.Interop.Fibu
             {
                 // ein Konto des Mandanten vor einem gleich nummerierten des Archivs
                 ids = tabelle == "Konto"
-                    ? ReadIds("SELECT id FROM konto WHERE nummer = @Nummer AND geloescht = FALSE ORDER BY mandantid = @MandantId DESC, id", wert, (long)this.mandantNr)
+                    ? ReadIds("SELECT id FROM konto WHERE nummer = @Nummer AND geloescht = FALSE ORDER BY mandantid = @MandantId DESC, id", wert, this.mandantId)
                     : ReadIds("SELECT id FROM " + tabelle.ToLowerInvariant() + " WHERE nummer = @Nummer AND geloescht = FALSE ORDER BY id", wert);
             }
             catch (Exception ex) when (ex is System.Data.Common.DbException || ex is VallaliaDbException)

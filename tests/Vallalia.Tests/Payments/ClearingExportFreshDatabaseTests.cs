@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using Npgsql;
 using Vallalia.Common;
 using Vallalia.Data;
+using Vallalia.Fibu;
 using Vallalia.Fibu.Clearing;
 using Vallalia.Fibu.Clearing.DTAUS;
 using Vallalia.Fibu.Clearing.Sepa;
@@ -138,14 +139,14 @@ namespace Vallalia.Tests.Payments
         }
 
         [Fact]
-        public void ADtausExportsClearingPostingIsListedInTheJournalAndCountedInTheTotalsList()
+        public void ADtausExportsClearingPostingIsListedInTheJournalAndCountedInTheTotalsListAndDeletingTheRecordTakesItOut()
         {
             if (adminConnectionString == null)
                 return;
 
-            // the client's bookkeeping in its database: the client (its id is its number, as the export posts for it), its
-            // fiscal year 2026 and its accounts taken over from the archive
-            var stamm = new DrariRia.Mandant { Id = 1001, Nummer = 1001, Bezeichnung = "Müller GmbH" };
+            // the client's bookkeeping in its database: the client as the program makes one (the database gives its id, which
+            // differs from its number), its fiscal year 2026 and its accounts taken over from the archive
+            var stamm = new DrariRia.Mandant { Nummer = 1001, Bezeichnung = "Müller GmbH" };
             DrariRia.Wirtschaftsjahr wj;
             using (var mand = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Mand, 1001, false))
             using (var pool = new ManagerPool(laufwerk, mand))
@@ -178,7 +179,30 @@ namespace Vallalia.Tests.Payments
                     ReportColumnType.KontoNr, ReportColumnType.JvzSoll, ReportColumnType.JvzHaben));
                 Assert.Equal(summen, FreshDatabaseBookkeepingTests.Fibuliste(pool, stamm, wj, ReportFibuTypes.Kontenliste, new DateTime(2026, 12, 20),
                     ReportColumnType.KontoNr, ReportColumnType.JvzSoll, ReportColumnType.JvzHaben));
+                Assert.Equal(new[] { (0m, 833m), (833m, 0m) }, GespeicherteWerte(pool, stamm, wj));
             }
+
+            // the clearing run's record deleted as 113's ClearingManager does: the posting leaves the journal, the totals list and the stored values
+            var clearing = new ClearingManager(laufwerk, 1001);
+            var satz = Assert.Single(clearing.GetClearingDetails(laufwerk, 1001, Assert.Single(clearing.GetClearings())));
+            Assert.True(clearing.DeleteErfassung(satz));
+            using (var mand = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Mand, 1001, false))
+            using (var pool = new ManagerPool(laufwerk, mand))
+            {
+                Assert.Empty(FreshDatabaseBookkeepingTests.Fibuliste(pool, stamm, wj, ReportFibuTypes.Erfassungsliste, new DateTime(2026, 12, 31),
+                    ReportColumnType.KontoNr, ReportColumnType.GKontoNr, ReportColumnType.Betrag));
+                Assert.Empty(FreshDatabaseBookkeepingTests.Fibuliste(pool, stamm, wj, ReportFibuTypes.Kontenliste, new DateTime(2026, 12, 31),
+                    ReportColumnType.KontoNr, ReportColumnType.JvzSoll, ReportColumnType.JvzHaben));
+                Assert.All(GespeicherteWerte(pool, stamm, wj), w => Assert.Equal((0m, 0m), w));
+            }
+        }
+
+        /// <summary>The client's stored values of the bookkeeping in the fiscal year (debit, credit), by account number.</summary>
+        private static (decimal, decimal)[] GespeicherteWerte(ManagerPool pool, DrariRia.Mandant stamm, DrariRia.Wirtschaftsjahr wj)
+        {
+            var konten = pool.GetManager<SachkontenManager>().LoadList(new long[0]).Values.ToDictionary(k => k.Id, k => k.Nummer);
+            return pool.GetManager<KontenwertManager>().LoadKontenwerte(null, stamm.Id, wj.Id, KontenwertArt.Fibu).OrderBy(w => konten[w.Key])
+                .Select(w => (w.Value.JvzSoll, w.Value.JvzHaben)).ToArray();
         }
 
         [Fact]
