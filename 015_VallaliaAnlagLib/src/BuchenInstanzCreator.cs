@@ -30,7 +30,11 @@ namespace Vallalia.Anlag.Lib
             {
                 // Bei der normalen AfA Buchungsart MUSS IMMER (auch bei BILMOG und BILMOR) die BA 1 verwendet werden !!!
                 // Keine andere Verwendung ist gewünscht !!!
-                case Buchungsarten.AfaBuchungsart:
+                case Buchungsarten.Auto:
+                case Buchungsarten.BE:
+                case Buchungsarten.AuthAP:
+                case Buchungsarten.Vollbuchfuehrung:
+                case Buchungsarten.Abschreibung:
                     // The condition reduces to "other type or other period". A session is reopened
                     // only when the posting type or the period changes; otherwise the open
                     // instance is reused as it is.

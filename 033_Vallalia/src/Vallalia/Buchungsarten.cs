@@ -36,7 +36,6 @@ namespace Vallalia
         AfaArchivBuchungsart = 24, // guess: appended for 015 BuchenInstanzCreator.cs
         AfaArchivJvzBuchungsart = 25, // guess: appended for 015 BuchenInstanzCreator.cs
         AfaBuchung = 26, // guess: appended for 015 AfaWirtschaftsgut.5.cs
-        AfaBuchungsart = 27, // guess: appended for 015 BuchenInstanzCreator.cs
         AfaJvzBuchungsart = 28, // guess: appended for 015 BuchenInstanzCreator.cs
         AfaOriginaerbuchung = 29, // guess: appended for 015 Abschreibung.9.cs
         Anlag = 30, // guess: appended for 015 AfaBuchungsChecker.cs

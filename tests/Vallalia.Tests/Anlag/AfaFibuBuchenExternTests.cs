@@ -1,0 +1,144 @@
+using System;
+using System.IO;
+using System.Linq;
+using Npgsql;
+using Vallalia.Anlag.Lib;
+using Vallalia.Data;
+using Vallalia.Interop.Fibu;
+using Vallalia.Rechnungswesen;
+using Xunit;
+
+namespace Vallalia.Tests.Anlag
+{
+    /// <summary>
+    /// 015's postings into the client's bookkeeping through BuchenExtern, as BuchenInstanzCreator opens it for the origin a
+    /// caller names, on a client database that starts empty on the test PostgreSQL server (VALLALIA_TEST_PG; without it the
+    /// tests do nothing). The client's connection comes from the connection cache of the drive; the client is made as the
+    /// program makes one (its id differs from its number).
+    /// </summary>
+    public sealed class AfaFibuBuchenExternTests : IDisposable
+    {
+        private readonly string adminConnectionString = Environment.GetEnvironmentVariable("VALLALIA_TEST_PG");
+        private readonly string mandDatabase = "vallalia_mand_" + Guid.NewGuid().ToString("N").Substring(0, 12);
+        private readonly string laufwerk = Path.Combine(Path.GetTempPath(), "afafibu_" + Guid.NewGuid().ToString("N"));
+        private readonly DrariRia.Mandant stamm = new DrariRia.Mandant { Nummer = 1001, Bezeichnung = "Müller GmbH", Person = new DrariRia.JuristischePerson() };
+        private readonly AfaMandant mandant;
+
+        public AfaFibuBuchenExternTests()
+        {
+            Directory.CreateDirectory(laufwerk);
+            if (adminConnectionString == null)
+                return;
+            Execute("CREATE DATABASE " + mandDatabase);
+            var server = new NpgsqlConnectionStringBuilder(adminConnectionString);
+            ConnectionStringCache.AddConnectionString(new VallaliaDbKey(laufwerk, VallaliaDbTypEnum.Mand, 1001, true), new VallaliaConnectionString(ServerTypes.PostgreSQL,
+                server.Host, server.Port, MsSQLAuthTypes.UserPassword, server.Username, server.Password ?? string.Empty, mandDatabase));
+
+            // the client with fiscal year 2026 and its accounts: asset 0490, book loss on disposals 2310
+            using (var mand = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Mand, 1001, false))
+            using (var pool = new ManagerPool(laufwerk, mand))
+            {
+                var plan = new Kontenplan { Nummer = 3, Bezeichnung = "SKR 03" };
+                pool.GetManager<KontenplanManager>().SaveKontenplan(plan);
+                stamm.Wirtschaftsjahre.Add(new DrariRia.Wirtschaftsjahr { Kontenplan = plan, Beginndatum = new DateTime(2026, 1, 1), Endedatum = new DateTime(2026, 12, 31), Status = WirtschaftsjahrStatus.Aktuell });
+                stamm.WirtschaftsjahreLoaded = true;
+                pool.GetManager<DrariRia.MandantManager>().SaveMandant(stamm);
+                pool.GetManager<SachkontenManager>().SaveSachkonten(new[] { "0490", "2310" }.Select(n =>
+                {
+                    var konto = new Sachkonto { Nummer = n, ArchivKz = ArchivKennzeichnen.Vallalia };
+                    konto.SetKontonummer(plan, n);
+                    konto.AddDaten(new DateTime(2025, 1, 1)).BezeichnungFibu = n;
+                    return konto;
+                }).ToArray());
+                pool.GetManager<SachkontenManager>().ImportSachkontenMandant(stamm.Id);
+            }
+            mandant = new AfaMandant { Id = stamm.Id, AfaAccessMandant = new AfaAccessMandant(new Vallalia.Stamm.Mandant(laufwerk, 1001)) };
+        }
+
+        [Theory]
+        [InlineData(Buchungsarten.Auto)] // AfaCalculator's export and its deletion
+        [InlineData(Buchungsarten.BE)] // AfaPositionenManager, the commercial view
+        [InlineData(Buchungsarten.AuthAP)] // AfaPositionenManager, the tax view
+        [InlineData(Buchungsarten.Vollbuchfuehrung)] // AfaWirtschaftsgutManager.RemoveAbgangRBWBuchung
+        [InlineData(Buchungsarten.Abschreibung)] // Abschreibung's residual value after a disposal
+        public void TheCallersOriginsOfTheDepreciationGetAnInstanceWithPostingType1(Buchungsarten herkunft)
+        {
+            if (adminConnectionString == null)
+                return;
+
+            // as the callers start: no instance yet, posting type and period unset or 1
+            BuchenExtern buchen = null;
+            short ba = 0;
+            int zrNr = 0;
+            using (var mand = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Mand, 1001, false))
+            using (var pool = new ManagerPool(laufwerk, mand))
+                BuchenInstanzCreator.CreateBuchenInstanz(pool, ref ba, ref buchen, herkunft, 7, ref zrNr, mandant);
+
+            using (buchen)
+            {
+                Assert.NotNull(buchen);
+                Assert.Equal((short)1, buchen.Buchungsart);
+                Assert.Equal(7, buchen.Zeitraum);
+                Assert.Equal((short)1, ba);
+            }
+        }
+
+        [Fact]
+        public void RemovingTheResidualValueOfADisposalTakesTheFullAccountingEntrysPostingOutOfTheBookkeeping()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            using (var mand = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Mand, 1001, false))
+            using (var pool = new ManagerPool(laufwerk, mand))
+            {
+                pool.GetManager<AfaBuchErfassungManager>().LoadList(new long[0]);
+                // a full disposal on 30.09.2026 whose residual value of 11,000 the full accounting posted (0490 to 2310), its
+                // entry number kept with the disposal as Abschreibung keeps it
+                var wg = new AfaWirtschaftsgut { Nummer = 1, Bezeichnung = "Regal", BeginnAbschreibung = new DateTime(2026, 4, 15), Anschaffungsdatum = new DateTime(2026, 4, 15) };
+                pool.GetManager<AfaWirtschaftsgutManager>().InsertNew(wg);
+                var abgang = new AfaBuchung { WirtschaftsgutId = wg.Id, AfaBuchungsart = AfaWgBuchungsart.Abgang, Buchungsdatum = new DateTime(2026, 9, 30), Abgang = 12000m, AbgangRestbuchwert = 11000m, ZeitraumNummer = 7 };
+                pool.GetManager<AfaBuchungManager>().InsertNew(abgang);
+                var fehler = new string[0];
+                int nummer;
+                using (var buchen = new BuchenExtern(laufwerk, 1001, 1, new DateTime(2026, 9, 30)))
+                    nummer = buchen.Buchen("betrag=11000,00 sh=H sts=99 konto=0490 gegenkonto=2310 datum=30.09.2026 text='Abgang RBW Regal'", 90, ref fehler);
+                Assert.Empty(fehler);
+                pool.GetManager<AfaAfaBuchErfassungManager>().InsertNew(new AfaAfaBuchErfassung { AfaBuchung = abgang, Buchungsherkunft = Buchungsarten.Vollbuchfuehrung, Erfassungsnummer = nummer, Zeitraumnummer = 7 });
+                var buchung = Assert.Single(Buchungen(pool));
+                Assert.Equal((stamm.Id, 11000m), (buchung.MandantId, buchung.Betrag));
+
+                pool.GetManager<AfaWirtschaftsgutManager>().RemoveAbgangRBWBuchung(abgang, null, mandant, null);
+
+                // the posting is out of the client's bookkeeping, its stored values back to 0, the entry unlinked
+                Assert.Empty(Buchungen(pool));
+                Assert.All(pool.GetManager<KontenwertManager>().LoadKontenwerte(null, stamm.Id, buchung.WirtschaftsjahrId, KontenwertArt.Fibu).Values,
+                    w => Assert.Equal((0m, 0m), (w.JvzSoll, w.JvzHaben)));
+                Assert.Empty(pool.GetManager<AfaAfaBuchErfassungManager>().LoadBuchungsHbErfassung<AfaAfaBuchErfassung>(abgang.Id));
+            }
+        }
+
+        private static BuchungBilanzBase[] Buchungen(ManagerPool pool) =>
+            pool.GetManager<BuchungBilanzBaseManager>().LoadList(new long[0]).Values.Where(b => !b.Geloescht).ToArray();
+
+        public void Dispose()
+        {
+            ConnectionStringCache.Clear();
+            Directory.Delete(laufwerk, true);
+            if (adminConnectionString == null)
+                return;
+            NpgsqlConnection.ClearAllPools();
+            Execute("DROP DATABASE IF EXISTS " + mandDatabase + " WITH (FORCE)");
+        }
+
+        private void Execute(string sql)
+        {
+            using (var con = new NpgsqlConnection(adminConnectionString))
+            {
+                con.Open();
+                using (var cmd = new NpgsqlCommand(sql, con))
+                    cmd.ExecuteNonQuery();
+            }
+        }
+    }
+}
