@@ -662,8 +662,8 @@ namespace DrariRia
         }
 
         /// <summary>
-        /// Speichert die Anschrift der Eigenschaft <paramref name="property"/> und ihre Zuordnung zur Person; eine als gelöscht
-        /// markierte Zuordnung wird gelöscht.
+        /// Speichert die Anschrift der Eigenschaft <paramref name="property"/> und ihre Zuordnung zur Person; eine gespeicherte
+        /// Zuordnung erhält die (auch eine andere) Anschrift und ihren Zeitraum, eine als gelöscht markierte wird gelöscht.
         /// </summary>
         internal void SaveAnschrift<TA>(Person person, string property, StichtagZuordnung<TA> zuordnung) where TA : Anschrift
         {
@@ -673,10 +673,17 @@ namespace DrariRia
             {
                 if (zuordnung.Id != 0)
                     RemoveZuordnung(Connection, "person" + property.ToLowerInvariant(), "personid", AnschriftColumn, zuordnung.Id);
+                zuordnung.Id = 0;
                 return;
             }
             GetManager<AnschriftManager>().Save(zuordnung.Eigenschaft);
-            if (zuordnung.Id == 0 || zuordnung.Changed)
+            if (zuordnung.Id != 0 && zuordnung.Changed)
+            {
+                ModifyZuordnung(Connection, "person" + property.ToLowerInvariant(), "personid", AnschriftColumn, zuordnung.Id,
+                    zuordnung.Eigenschaft.Id, zuordnung.GueltigAb, zuordnung.GueltigBis);
+                zuordnung.Changed = false;
+            }
+            else if (zuordnung.Id == 0)
             {
                 zuordnung.Id = SaveZuordnung(Connection, "person" + property.ToLowerInvariant(), "personid", AnschriftColumn, new DatenZuordnung
                 {

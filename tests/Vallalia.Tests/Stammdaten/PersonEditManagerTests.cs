@@ -162,6 +162,44 @@ namespace Vallalia.Tests.Stammdaten
             }
         }
 
+        /// <summary>
+        /// The person editor's replace of the billing address (EditPersonAnschriftenControl: remove marks the stored assignment
+        /// Geloescht, add clears it and sets the new address into it, so the assignment keeps its id), saved by the editor's
+        /// PersonManager, then the address removed and saved: after reload it stays gone and the invoice prints the home address.
+        /// </summary>
+        [Fact]
+        public void ReplacedThenRemovedBillingAddressStaysGoneAndTheInvoicePrintsTheHomeAddress()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            Person person = SaveAndLoadCustomer();
+            person.AnschriftRechnung.Geloescht = true;
+            person.AnschriftRechnung.Geloescht = false;
+            person.SetAnschriftRechnung(new StrassenAnschrift { Strasse = "Domplatz", Hausnummer = "2", PLZ = "23552", Ort = "Lübeck" }, DateTime.MinValue, DateTime.MaxValue);
+            using (VallaliaDbConnection con = Open())
+            using (var pool = new ManagerPool("W:", con))
+            using (var manager = new PersonManager(pool))
+            {
+                manager.SavePerson(person);
+                person.AnschriftRechnung.Geloescht = true;
+                manager.SavePerson(person);
+                person = manager.LoadPerson(person.Id);
+                manager.LoadAnschriften(person, true, false);
+            }
+            Assert.Null(person.AnschriftRechnung.Eigenschaft);
+
+            var rechnung = Demo.GetRechnung(4715, new DateTime(2026, 3, 2), 14, null, null, false, 0);
+            rechnung.Kunde.Personenkonto.CurrentDaten.Person = person;
+            using (var doc = RechnungsPrintManager.CreateInvoicePrintdocument(rechnung, new AllgemeineEinstellungen(), true, false))
+            {
+                var texts = doc.Body.Children.OfType<RenderText>().Select(t => t.Text).ToList();
+                Assert.Contains("24103 Kiel", texts);
+                Assert.DoesNotContain("Hafenstraße 5", texts);
+                Assert.DoesNotContain("23552 Lübeck", texts);
+            }
+        }
+
         /// <summary>Saves a person with a home, a billing and a PO box address as the person editor does; loads it back with its addresses.</summary>
         private Person SaveAndLoadCustomer()
         {
