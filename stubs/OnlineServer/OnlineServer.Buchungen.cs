@@ -7,11 +7,16 @@
 // asked accounts. The accounts' balances (the statement manager's, 068 KontoauszugsmanagerDataModel.LoadKontenwerte):
 // up to a date summed from the bookings by the BuchungBilanzManager, for the whole year the values the KontenwertManager
 // keeps; the account sheet's balances of a fiscal year (068 KontoblattDataModel.LoadKontenwert) summed from the bookings
-// of that year by the BuchungBilanzManager.
+// of that year by the BuchungBilanzManager. The booking list (068 BuchungenListExControl, BuchungManagement.LoadBuchungen,
+// BuchungForm's search by number): the bookings of the year or date range through the BuchungBilanzManager's
+// LoadBuchungenBilanz, the list's filter (BuchungListFilter) handed to its load options (BeforeLoadBuchungswerteEventArgs
+// .AssignFrom) while it loads; the deleted bookings through its LoadDeletedFibuBuchungenSimple, filtered the same way;
+// a booking by its number through its LoadBuchungBilanzByNr.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Linq.Expressions;
 using System.Xml;
 
 namespace Vallalia.Stubs.OnlineServer
@@ -22,7 +27,7 @@ namespace Vallalia.Stubs.OnlineServer
         {
             "SaveBuchung", "SaveBuchungen", "LoadBuchung", "LoadMaskeSettings", "SaveMaskeSettings", "SetActiveFirma", "LoadAllowedFirmen",
             "IstTHLizenz", "IsFibuMaskeAktiv", "LoadMandantWirtschaftsjahre", "LoadBuchungenSeparat", "LoadKontenwerteStichtag", "LoadKontenwerteKumuliert",
-            "LoadKontenwerteWirtschaftsjahr"
+            "LoadKontenwerteWirtschaftsjahr", "LoadBuchungenWithWj", "LoadBuchungenWithDates", "LoadDeletedFibuBuchungenSimple", "LoadBuchungByNr"
         };
 
         /// <summary>Runs a Fibu booking operation; null for any other operation.</summary>
@@ -82,6 +87,16 @@ namespace Vallalia.Stubs.OnlineServer
                         return BoxResult(operation, ((dynamic)Manager("Vallalia.Rechnungswesen.KontenwertManager")).LoadKontenwerte(
                             (IEnumerable<long>)Items(call, "kontenIds").Select(XmlConvert.ToInt64).ToList(), XmlConvert.ToInt64(Arg(call, "mandantId")),
                             XmlConvert.ToInt64(Arg(call, "wirtschaftsjahrId")), (dynamic)Enum.Parse(LibraryType("Vallalia.KontenwertArt"), Arg(call, "art"))));
+                    case "LoadBuchungenWithWj":
+                    case "LoadBuchungenWithDates":
+                        return StreamResult(operation, LoadBuchungenListe(buchungen, operation == "LoadBuchungenWithDates", call));
+                    case "LoadDeletedFibuBuchungenSimple":
+                        return StreamResult(operation, MitListenfilter((object)buchungen, Unbox(call, "filter"), () => buchungen.LoadDeletedFibuBuchungenSimple(
+                            XmlConvert.ToInt64(Arg(call, "mandantId")), XmlConvert.ToInt64(Arg(call, "wirtschaftsjahrId")))));
+                    case "LoadBuchungByNr":
+                        return BoxResult(operation, buchungen.LoadBuchungBilanzByNr(XmlConvert.ToInt64(Arg(call, "mandantId")), XmlConvert.ToInt64(Arg(call, "wirtschaftsjahrId")),
+                            XmlConvert.ToInt64(Arg(call, "nr")), (dynamic)Enum.Parse(LibraryType("Vallalia.BuchungBilanzTypen"), Arg(call, "typ")),
+                            (dynamic)Enum.Parse(LibraryType("Vallalia.BuchungswertKennzeichen"), Arg(call, "art"))));
                     default:
                         throw new InvalidOperationException(operation);
                 }
@@ -128,6 +143,47 @@ namespace Vallalia.Stubs.OnlineServer
                     ((IList)result[kontoId]).Add(row);
                 }
             return result;
+        }
+
+        /// <summary>
+        /// The client's bookings of the fiscal year or of the date range (with their part bookings when asked), of the type and
+        /// kinds (all when none are named), on the asked accounts (all when none are named), by id, as the list's filter selects them.
+        /// </summary>
+        private object LoadBuchungenListe(dynamic buchungen, bool mitDaten, XmlElement call)
+        {
+            var mandantId = XmlConvert.ToInt64(Arg(call, "mandantId"));
+            var typ = Enum.Parse(LibraryType("Vallalia.BuchungBilanzTypen"), Arg(call, "typ"));
+            var artType = LibraryType("Vallalia.BuchungswertKennzeichen");
+            var arten = TypedList(artType, Items(call, "buchungsarten").Select(a => Enum.Parse(artType, a)));
+            var teilbuchungen = XmlConvert.ToBoolean(Arg(call, "loadTeilBuchungen"));
+            var konten = (IEnumerable<long>)Items(call, "kontenIds").Select(XmlConvert.ToInt64).ToList();
+            return MitListenfilter((object)buchungen, Unbox(call, "filter"), () => mitDaten
+                ? buchungen.LoadBuchungenBilanz(mandantId, XmlConvert.ToDateTime(Arg(call, "beginn"), XmlDateTimeSerializationMode.Unspecified),
+                    XmlConvert.ToDateTime(Arg(call, "ende"), XmlDateTimeSerializationMode.Unspecified), (dynamic)typ, (dynamic)arten, teilbuchungen, false, konten)
+                : buchungen.LoadBuchungenBilanz(mandantId, XmlConvert.ToInt64(Arg(call, "wirtschaftsjahrId")), (dynamic)typ, (dynamic)arten, teilbuchungen, false, konten));
+        }
+
+        /// <summary>
+        /// Loads through the BuchungBilanzManager with the list's filter (a BuchungListFilter, or none) assigned to its load options
+        /// (BeforeLoadBuchungswerteEventArgs.AssignFrom) each time it raises BeforeLoadBuchungswerte during the load.
+        /// </summary>
+        private static object MitListenfilter(object buchungen, object filter, Func<object> laden)
+        {
+            if (filter == null)
+                return laden();
+            var ereignis = buchungen.GetType().GetEvent("BeforeLoadBuchungswerte");
+            var sender = Expression.Parameter(typeof(object), "sender");
+            var optionen = Expression.Parameter(ereignis.EventHandlerType.GetMethod("Invoke").GetParameters()[1].ParameterType, "e");
+            var handler = Expression.Lambda(ereignis.EventHandlerType, Expression.Call(optionen, "AssignFrom", null, Expression.Constant(filter)), sender, optionen).Compile();
+            ereignis.AddEventHandler(buchungen, handler);
+            try
+            {
+                return laden();
+            }
+            finally
+            {
+                ereignis.RemoveEventHandler(buchungen, handler);
+            }
         }
 
         /// <summary>The balances of the client's accounts from the bookings of the type in the date range, by account id.</summary>

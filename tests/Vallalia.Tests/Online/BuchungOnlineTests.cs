@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Security.Cryptography.X509Certificates;
 using DrariRia;
@@ -7,6 +8,7 @@ using Vallalia.Data;
 using Vallalia.Data.Online.WebDocument;
 using Vallalia.Lizenzen;
 using Vallalia.Rechnungswesen;
+using Vallalia.Rechnungswesen.Maske;
 using Vallalia.Stubs.OnlineServer;
 using Vallalia.Web;
 using Xunit;
@@ -16,7 +18,9 @@ namespace Vallalia.Tests.Online
     /// <summary>
     /// The booking window's start as BuchungForm.OnShown runs it (068 BuchungManagement over FibuClientService) against
     /// the online stand-in: its licence check refuses; behind it a posting saved as the mask saves it
-    /// (BuchungMaskeManagement.SaveBuchung) is numbered by the project's booking manager and shows on its account.
+    /// (BuchungMaskeManagement.SaveBuchung) is numbered by the project's booking manager and shows on its account; the
+    /// booking list's calls (068 BuchungenListExControl, BuchungManagement.LoadBuchungen, BuchungForm's search by number)
+    /// list it, filtered, find it by its number and, once removed, among the deleted postings.
     /// </summary>
     public sealed class BuchungOnlineTests : IDisposable
     {
@@ -24,6 +28,9 @@ namespace Vallalia.Tests.Online
         private readonly OnlineServer _server;
         private readonly X509Certificate2 _certificate;
         private readonly long _jahrId;
+        private readonly long _kasseId;
+        private readonly long _bankId;
+        private readonly long _erloeseId;
 
         public BuchungOnlineTests()
         {
@@ -42,6 +49,15 @@ namespace Vallalia.Tests.Online
                 pool.GetManager<WirtschaftsjahrManager>().InsertNew(jahr);
                 _jahrId = jahr.Id;
                 pool.GetManager<MandantFibuAktivManager>().InsertNew(new MandantFibuAktiv { MandantId = 12, WirtschaftsjahrNiedrigstId = jahr.Id, WirtschaftsjahrHoechstId = jahr.Id });
+                long Konto(string nummer)
+                {
+                    var konto = new Sachkonto { MandantId = 12, Nummer = nummer };
+                    pool.GetManager<SachkontenManager>().InsertNew(konto);
+                    return konto.Id;
+                }
+                _kasseId = Konto("1000");
+                _bankId = Konto("1200");
+                _erloeseId = Konto("8400");
             }
             _server.Start();
         }
@@ -79,6 +95,68 @@ namespace Vallalia.Tests.Online
                 var zeilen = fibu.LoadBuchungenSeparat(12, jahre.Single().Beginndatum, jahre.Single().Endedatum, BuchungBilanzTypen.Finanzbuchhaltung,
                     new BuchungswertKennzeichen[0], new long[] { 1200 }, false, false);
                 Assert.Equal("R-17", Assert.Single(zeilen[1200]).Belegnummer);
+            }
+        }
+
+        [Fact]
+        public void TheListsCallsListTheSavedPostingFilteredFindItByNumberAndAsRemoved()
+        {
+            if (_server == null)
+                return;
+            var environment = new AspEnvironment(4711, "anna", "geheim", _server.Port, _certificate.GetCertHashString(), "127.0.0.1");
+            using (var fibu = FibuClientService.Create(environment))
+            using (var opos = OposClientService.Create(environment))
+            using (var documents = new DocumentClient(environment))
+            {
+                Assert.True(fibu.LoadMandantAndWirtschaftsjahre(12, out var mandant, out var jahre));
+                var management = new BuchungManagement(fibu, opos, documents, mandant, jahre.Single(), (status, buchung) => { });
+                // new postings as the booking window makes and saves them
+                BuchungBilanz Speichern(long kontoId, DateTime datum, string text)
+                {
+                    BuchungBilanz neu = management.CreateNew(BuchungBilanzTypen.Finanzbuchhaltung, BuchungswertKennzeichen.JVZ, null, false, false);
+                    neu.KontoId = kontoId;
+                    neu.GKontoId = _erloeseId;
+                    neu.Betrag = 119m;
+                    neu.Belegdatum = datum;
+                    neu.Zusatztext = text;
+                    var maske = (BuchungMaskeBaseManagement)management.CreateMaskeManagement(null, new BuchungMaskeKeys(), neu);
+                    maske.SaveBuchung();
+                    return maske.BuchungHaupt;
+                }
+                Speichern(_kasseId, new DateTime(2026, 3, 2), "Brötchen");
+                var juni = Speichern(_bankId, new DateTime(2026, 6, 15), "Mehl");
+                Speichern(_bankId, new DateTime(2026, 9, 1), "Zucker");
+
+                // the list's filter and kinds as BuchungenListExControl.LoadAndDisplayAsync makes them (first page, no other filter)
+                BuchungListFilter Filter(string text) => new BuchungListFilter
+                {
+                    LoadUStVAKorrekturZeitraumKorrektur = true, LoadVorprogrammKorrekturZaehler = true, LoadSondermeldungOSS = true,
+                    BuchungSearchDate = BuchungSearchDates.Default, ListeBuchungDescending = true, ListeBuchungStartNr = 0, ListeBuchungEndNr = 0,
+                    ListeBuchungResultOffset = 0, ListeBuchungResultCount = 2000, ListeBuchungOrderBy = BuchungListeOrderBy.Nummer,
+                    ListeBuchungOrderByDescending = false, ListeBuchungQuellen = BuchungListeQuellen.None, ListeBuchungOnlyWithKorrektur = false,
+                    ListeBuchungSearchText = text, ListeBuchungSearchBeleg = "", ListeBuchungSearchBetrag = 0m, ListeBuchungSearchBetragEqual = BooleanDefaultable.Default,
+                    ListeBuchungSearchBetragSHKz = SollHabenKennzeichen.Unbekannt, ListeBuchungSearchDirectKontoGKonto = false
+                };
+                var arten = new[] { BuchungswertKennzeichen.JVZ, BuchungswertKennzeichen.UMB };
+                string Texte(Dictionary<long, BuchungBilanz> liste) => string.Join(" ", liste.Values.OrderBy(b => b.Nummer).Select(b => b.Nummer + ":" + b.Zusatztext));
+
+                Assert.Equal("1:Brötchen 2:Mehl 3:Zucker", Texte(fibu.LoadBuchungenWithWj(12, _jahrId, BuchungBilanzTypen.Finanzbuchhaltung, arten, true, new List<long>(), Filter(null))));
+                Assert.Equal("2:Mehl", Texte(fibu.LoadBuchungenWithDates(12, new DateTime(2026, 6, 1), new DateTime(2026, 6, 30), BuchungBilanzTypen.Finanzbuchhaltung, arten, true, new List<long>(), Filter(null))));
+                Assert.Equal("3:Zucker", Texte(fibu.LoadBuchungenWithWj(12, _jahrId, BuchungBilanzTypen.Finanzbuchhaltung, arten, true, new List<long>(), Filter("zuck"))));
+                Assert.Equal("2:Mehl 3:Zucker", Texte(fibu.LoadBuchungenWithWj(12, _jahrId, BuchungBilanzTypen.Finanzbuchhaltung, arten, true, new List<long> { _bankId }, Filter(null))));
+                Assert.Equal("1:Brötchen", Texte(management.LoadBuchungen(12, new DateTime(2026, 3, 1), new DateTime(2026, 3, 31), arten, true, null)));
+
+                Assert.Equal(juni.Id, fibu.LoadBuchungByNr(12, _jahrId, 2, BuchungBilanzTypen.Finanzbuchhaltung, BuchungswertKennzeichen.JVZ).Id);
+                Assert.Null(fibu.LoadBuchungByNr(12, _jahrId, 4, BuchungBilanzTypen.Finanzbuchhaltung, BuchungswertKennzeichen.JVZ));
+
+                // removed by the project's booking manager, the posting leaves the list and is among the deleted ones
+                var db = new NpgsqlConnectionStringBuilder(_database.ConnectionString);
+                using (var con = new VallaliaDbConnection(db.Host, db.Port, db.Username, db.Password ?? "", db.Database))
+                using (var pool = new ManagerPool("W:", con))
+                    pool.GetManager<BuchungBilanzManager>().RemoveBuchungBilanz(pool.GetManager<BuchungBilanzManager>().LoadBuchungBilanz(juni.Id));
+                Assert.Equal("1:Brötchen 3:Zucker", Texte(fibu.LoadBuchungenWithWj(12, _jahrId, BuchungBilanzTypen.Finanzbuchhaltung, arten, true, new List<long>(), Filter(null))));
+                var geloescht = fibu.LoadDeletedFibuBuchungenSimple(12, _jahrId, new BuchungListFilter { BuchungSearchDate = BuchungSearchDates.Default, ListeBuchungDescending = true, ListeBuchungStartNr = 0, ListeBuchungEndNr = 0 });
+                Assert.Equal(2, Assert.Single(geloescht.Values).Nummer);
             }
         }
     }
