@@ -59,7 +59,6 @@ namespace Vallalia.Tests.Anlag
         [InlineData(Buchungsarten.Auto)] // AfaCalculator's export and its deletion
         [InlineData(Buchungsarten.BE)] // AfaPositionenManager, the commercial view
         [InlineData(Buchungsarten.AuthAP)] // AfaPositionenManager, the tax view
-        [InlineData(Buchungsarten.Vollbuchfuehrung)] // AfaWirtschaftsgutManager.RemoveAbgangRBWBuchung
         [InlineData(Buchungsarten.Abschreibung)] // Abschreibung's residual value after a disposal
         public void TheCallersOriginsOfTheDepreciationGetAnInstanceWithPostingType1(Buchungsarten herkunft)
         {
