@@ -639,13 +639,13 @@ namespace DrariRia
 
         /// <summary>
         /// Wie <see cref="LoadAnschrift{TA}(Person, string, StichtagZuordnung{TA})"/>; mit <paramref name="stichtag"/> die
-        /// zuletzt beginnende Zuordnung, die an dem Tag schon begonnen hat.
+        /// zuletzt beginnende Zuordnung, die an dem Tag gilt.
         /// </summary>
         internal void LoadAnschrift<TA>(Person person, string property, StichtagZuordnung<TA> zuordnung, DateTime? stichtag) where TA : Anschrift
         {
             List<DatenZuordnung> zuordnungen = LoadAllZuordnungen(Connection, "person" + property.ToLowerInvariant(), "personid", AnschriftColumn, new[] { person.Id });
             if (stichtag.HasValue)
-                zuordnungen = zuordnungen.Where(z => z.GueltigAb <= stichtag.Value).ToList();
+                zuordnungen = zuordnungen.Where(z => z.GueltigAb <= stichtag.Value && z.GueltigBis >= stichtag.Value).ToList();
             if (zuordnungen.Count == 0)
                 return;
             DatenZuordnung last = zuordnungen[zuordnungen.Count - 1];

@@ -200,6 +200,30 @@ namespace Vallalia.Tests.Stammdaten
             }
         }
 
+        [Fact]
+        public void TheClientsElsterTabTakesTheHomeAddressWhenTheBusinessAddressHasEnded()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            var person = new NatuerlichePerson();
+            person.Daten.Eigenschaft.Name1 = "Berger";
+            person.SetAnschriftWohnort(new StrassenAnschrift { Strasse = "Lindenweg", PLZ = "24103", Ort = "Kiel" }, new DateTime(2020, 1, 1), DateTime.MaxValue);
+            person.SetAnschriftUntern(new StrassenAnschrift { Strasse = "Hafenstraße", PLZ = "20457", Ort = "Hamburg" }, new DateTime(2020, 1, 1), new DateTime(2030, 12, 31));
+            using (VallaliaDbConnection con = Open())
+            using (var pool = new ManagerPool("W:", con))
+            {
+                pool.GetManager<PersonManager>().SavePerson(person);
+                // As EditMandantElsterControl.Initialize loads them: both addresses on the key date, the business address first.
+                var geladen = (NatuerlichePerson)pool.GetManager<PersonManager>().LoadPerson(person.Id);
+                var manager = pool.GetManager<NatuerlichePersonManager>();
+                manager.LoadAnschriftUntern(new[] { geladen }, new DateTime(2031, 1, 1));
+                manager.LoadAnschriftWohnort(new[] { geladen }, new DateTime(2031, 1, 1));
+                Assert.Equal(0, geladen.AnschriftUntern.EigenschaftId);
+                Assert.Equal("Kiel", geladen.AnschriftWohnort.Eigenschaft.Ort);
+            }
+        }
+
         /// <summary>Saves a person with a home, a billing and a PO box address as the person editor does; loads it back with its addresses.</summary>
         private Person SaveAndLoadCustomer()
         {
