@@ -379,17 +379,17 @@ namespace Vallalia.Rechnungswesen
                     string sqlBetrag1 = string.Empty;
 
                     string Operator = "=";
-                    // BooleanDefaultable is used as a three-way switch here: No means equal, Yes
-                    // means greater than, Default means less than.
+                    // BooleanDefaultable is used as a three-way switch here: Default means equal,
+                    // True means greater than, False means less than.
                     switch (evt.ListeBuchungSearchBetragEqual)
                     {
-                        case BooleanDefaultable.False:
+                        case BooleanDefaultable.Default:
                             Operator = "=";
                             break;
                         case BooleanDefaultable.True:
                             Operator = ">";
                             break;
-                        case BooleanDefaultable.Default:
+                        case BooleanDefaultable.False:
                             Operator = "<";
                             break;
                     }

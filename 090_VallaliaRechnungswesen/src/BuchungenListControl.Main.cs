@@ -661,6 +661,8 @@ namespace Vallalia.Rechnungswesen
         /// <summary>Stretches the text column over the width the other visible columns leave.</summary>
         protected void AdjustSize()
         {
+            if (colText == null) // the grid is scaled inside InitializeComponent, before the constructor reads its columns
+                return;
             int used = 0;
             foreach (Column col in listGrid.Cols)
             {

@@ -99,6 +99,36 @@ namespace Vallalia.Tests.Online
         }
 
         [Fact]
+        public void TheListsAmountSearchListsThePostingsOfTheTypedAmount()
+        {
+            if (_server == null)
+                return;
+            var environment = new AspEnvironment(4711, "anna", "geheim", _server.Port, _certificate.GetCertHashString(), "127.0.0.1");
+            using (var fibu = FibuClientService.Create(environment))
+            {
+                foreach (var betrag in new[] { 100m, 119m, 150m })
+                    fibu.SaveBuchung(0, new BuchungBilanz
+                    {
+                        MandantId = 12, WirtschaftsjahrId = _jahrId, Typ = BuchungBilanzTypen.Finanzbuchhaltung, BetragTyp = BuchungswertKennzeichen.JVZ,
+                        KontoId = _bankId, GKontoId = _erloeseId, Belegdatum = new DateTime(2026, 3, 2), Betrag = betrag, SollHaben = SollHabenKennzeichen.Soll
+                    });
+                // "119,00", "<119,00" and ">119,00" as BuchungenListExControl.LoadAndDisplayAsync sends them: the text cleared, the amount and its comparison set
+                decimal[] Betraege(BooleanDefaultable vergleich) => fibu.LoadBuchungenWithWj(12, _jahrId, BuchungBilanzTypen.Finanzbuchhaltung,
+                    new[] { BuchungswertKennzeichen.JVZ, BuchungswertKennzeichen.UMB }, true, new List<long>(), new BuchungListFilter
+                    {
+                        BuchungSearchDate = BuchungSearchDates.Default, ListeBuchungDescending = true, ListeBuchungResultCount = 2000,
+                        ListeBuchungOrderBy = BuchungListeOrderBy.Nummer, ListeBuchungQuellen = BuchungListeQuellen.None, ListeBuchungSearchText = "",
+                        ListeBuchungSearchBeleg = "", ListeBuchungSearchBetrag = 119m, ListeBuchungSearchBetragEqual = vergleich,
+                        ListeBuchungSearchBetragSHKz = SollHabenKennzeichen.Unbekannt
+                    }).Values.Select(b => b.Betrag).ToArray();
+
+                Assert.Equal(new[] { 119m }, Betraege(BooleanDefaultable.Default));
+                Assert.Equal(new[] { 150m }, Betraege(BooleanDefaultable.True));
+                Assert.Equal(new[] { 100m }, Betraege(BooleanDefaultable.False));
+            }
+        }
+
+        [Fact]
         public void TheListsCallsListTheSavedPostingFilteredFindItByNumberAndAsRemoved()
         {
             if (_server == null)

@@ -1,0 +1,26 @@
+using System.Linq;
+using System.Windows.Forms;
+using Vallalia.Rechnungswesen.UI;
+using Xunit;
+
+namespace Vallalia.Tests.Fibu
+{
+    /// <summary>
+    /// The booking window's list (068 BuchungenListExControl over 090 BuchungenListControl) on the test's X server: it is
+    /// made, though its grid is scaled while the designer's code lays it out, and shows its grid in a window.
+    /// </summary>
+    public sealed class BuchungenListExControlTests
+    {
+        [Fact]
+        public void TheListIsMadeAndShowsItsGrid()
+        {
+            using (var form = new Form())
+            using (var control = new BuchungenListExControl { Dock = DockStyle.Fill })
+            {
+                form.Controls.Add(control);
+                form.Show();
+                Assert.True(control.Controls.Find("listGrid", true).Single().Visible);
+            }
+        }
+    }
+}
