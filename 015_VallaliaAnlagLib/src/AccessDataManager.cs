@@ -17,7 +17,7 @@ namespace Vallalia.Anlag.Lib
     /// Die Anlagenbuchhaltung sieht die Buchungen der Finanzbuchhaltung im Modell der früheren Access-Mandanten
     /// (<see cref="AfaAccessMandant"/>, <see cref="AfaAccessFibuBuchung"/>: Erfassungsnummer, Zeitraumnummer, Kontonummern).
     /// Die Buchungen stehen in der Tabelle buchungbilanzbase der Mandantendatenbank, wie <see cref="Vallalia.Interop.Fibu.BuchenExtern"/>
-    /// sie schreibt: die Erfassungsnummer ist die Nummer der Buchung, der Mandant seine Nummer, der Zeitraum der des Belegdatums.
+    /// sie schreibt: die Erfassungsnummer ist die Nummer der Buchung, der Mandant seine Id (nach seiner Nummer gefunden), der Zeitraum der des Belegdatums.
     /// Die Nummer des Wirtschaftsguts an einer Erfassung steht nur in den Erfassungstabellen der Access-Datenbanken
     /// (erfassungen0007, erfassungenbilanz0007, ...); sie wird dort gepflegt, wo die Tabellen vorhanden sind. Die Verknüpfung
     /// einer Anlagenbuchung mit ihrer Buchung (BilanzBuchungId) pflegen die Aufrufer selbst.
@@ -259,15 +259,17 @@ namespace Vallalia.Anlag.Lib
                 throw new ArgumentNullException(nameof(conn));
             }
             var result = new List<AfaAccessFibuBuchung>();
-            if (!VallaliaDbUtils.IsTableInDatabase(conn, "buchungbilanzbase") || !VallaliaDbUtils.IsTableInDatabase(conn, "konto"))
+            if (!VallaliaDbUtils.IsTableInDatabase(conn, "buchungbilanzbase") || !VallaliaDbUtils.IsTableInDatabase(conn, "konto") || !VallaliaDbUtils.IsTableInDatabase(conn, "mandant"))
             {
                 return result;
             }
 
+            // die Buchungen tragen die Id des Mandanten: die kleinste des nicht gelöschten Mandanten mit der Nummer, wie
+            // FibuAktivChecker.LoadMandantId sie für BuchenExtern findet
             var values = new List<object> { (long)mandantNummer };
             string sql = "SELECT b.id, b.nummer, b.belegdatum, b.betrag, b.sollhaben, b.typ, b.quelle, b.keinanlag, k.nummer, g.nummer"
                 + " FROM buchungbilanzbase b LEFT JOIN konto k ON k.id = b.kontoid LEFT JOIN konto g ON g.id = b.gkontoid"
-                + " WHERE b.mandantid = @MandantId AND b.geloescht = FALSE";
+                + " WHERE b.mandantid = (SELECT MIN(m.id) FROM mandant m WHERE m.nummer = @MandantNr AND m.geloescht = FALSE) AND b.geloescht = FALSE";
 
             List<Zeitraum> zeitraeume = null;
             if (zrNrs != null)

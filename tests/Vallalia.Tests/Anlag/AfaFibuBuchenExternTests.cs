@@ -34,7 +34,7 @@ namespace Vallalia.Tests.Anlag
             ConnectionStringCache.AddConnectionString(new VallaliaDbKey(laufwerk, VallaliaDbTypEnum.Mand, 1001, true), new VallaliaConnectionString(ServerTypes.PostgreSQL,
                 server.Host, server.Port, MsSQLAuthTypes.UserPassword, server.Username, server.Password ?? string.Empty, mandDatabase));
 
-            // the client with fiscal year 2026 and its accounts: asset 0490, book loss on disposals 2310
+            // the client with fiscal year 2026 and its accounts: asset 0490, depreciation 4830, book loss on disposals 2310
             using (var mand = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Mand, 1001, false))
             using (var pool = new ManagerPool(laufwerk, mand))
             {
@@ -43,7 +43,7 @@ namespace Vallalia.Tests.Anlag
                 stamm.Wirtschaftsjahre.Add(new DrariRia.Wirtschaftsjahr { Kontenplan = plan, Beginndatum = new DateTime(2026, 1, 1), Endedatum = new DateTime(2026, 12, 31), Status = WirtschaftsjahrStatus.Aktuell });
                 stamm.WirtschaftsjahreLoaded = true;
                 pool.GetManager<DrariRia.MandantManager>().SaveMandant(stamm);
-                pool.GetManager<SachkontenManager>().SaveSachkonten(new[] { "0490", "2310" }.Select(n =>
+                pool.GetManager<SachkontenManager>().SaveSachkonten(new[] { "0490", "4830", "2310" }.Select(n =>
                 {
                     var konto = new Sachkonto { Nummer = n, ArchivKz = ArchivKennzeichnen.Vallalia };
                     konto.SetKontonummer(plan, n);
@@ -52,7 +52,7 @@ namespace Vallalia.Tests.Anlag
                 }).ToArray());
                 pool.GetManager<SachkontenManager>().ImportSachkontenMandant(stamm.Id);
             }
-            mandant = new AfaMandant { Id = stamm.Id, AfaAccessMandant = new AfaAccessMandant(new Vallalia.Stamm.Mandant(laufwerk, 1001)) };
+            mandant = new AfaMandant { Id = stamm.Id, Nummer = 1001, AfaAccessMandant = new AfaAccessMandant(new Vallalia.Stamm.Mandant(laufwerk, 1001)) };
         }
 
         [Theory]
@@ -114,6 +114,44 @@ namespace Vallalia.Tests.Anlag
                 Assert.All(pool.GetManager<KontenwertManager>().LoadKontenwerte(null, stamm.Id, buchung.WirtschaftsjahrId, KontenwertArt.Fibu).Values,
                     w => Assert.Equal((0m, 0m), (w.JvzSoll, w.JvzHaben)));
                 Assert.Empty(pool.GetManager<AfaAfaBuchErfassungManager>().LoadBuchungsHbErfassung<AfaAfaBuchErfassung>(abgang.Id));
+            }
+        }
+
+        [Fact]
+        public void DeletingTheExportFindsItsMonthlyAfaInTheClientsBookkeepingAndTakesItOut()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            using (var mand = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Mand, 1001, false))
+            using (var pool = new ManagerPool(laufwerk, mand))
+            {
+                // April's AfA of 200 as AfaCalculator.ExportFibuBuchungenDirekt posts it: through the BA-1 instance, 0490 to 4830
+                BuchenExtern buchen = null;
+                short ba = 0;
+                int zrNr = 0;
+                var fehler = new string[0];
+                BuchenInstanzCreator.CreateBuchenInstanz(pool, ref ba, ref buchen, Buchungsarten.Auto, 0, ref zrNr, mandant);
+                using (buchen)
+                    buchen.Buchen("betrag=200,00 sh=H sts=99 konto=0490 gegenkonto=4830 datum=30.04.2026 text='AfA 30.04.2026' KeinSteuerbilanzWert=1 ", 90, ref fehler);
+                Assert.Empty(fehler);
+                var buchung = Assert.Single(Buchungen(pool));
+
+                // AfaCalculator.ExportFibuBuchungenLoeschen from 01.04.2026: it reads the asset register's postings on the client's
+                // connection and deletes each through the BA-1 instance of its period
+                var fibu = Assert.Single(AccessDataManager.GetFibuAbschreibungsBuchungenAbDatum(mand, mandant, 1, 90, new DateTime(2026, 4, 1)));
+                buchen = null;
+                ba = 0;
+                BuchenInstanzCreator.CreateBuchenInstanz(pool, ref ba, ref buchen, Buchungsarten.Auto, (int)fibu.ZrNr, ref zrNr, mandant);
+                using (buchen)
+                    buchen.Loeschen((int)fibu.Erfassungsnummer);
+
+                // out of the journal, the totals list and the stored values
+                Assert.Empty(Buchungen(pool));
+                Assert.All(pool.GetManager<BuchungBilanzManager>().LoadKontenwerte(new long[0], stamm.Id, buchung.WirtschaftsjahrId, BuchungBilanzTypen.Finanzbuchhaltung).Values,
+                    w => Assert.Equal((0m, 0m), (w.JvzSoll, w.JvzHaben)));
+                Assert.All(pool.GetManager<KontenwertManager>().LoadKontenwerte(null, stamm.Id, buchung.WirtschaftsjahrId, KontenwertArt.Fibu).Values,
+                    w => Assert.Equal((0m, 0m), (w.JvzSoll, w.JvzHaben)));
             }
         }
 
