@@ -455,6 +455,9 @@ namespace Vallalia.Anlag.Lib
             }
 
             prgOuter("Werte speichern...", -3);
+            // A client without a stored last export date gets one, as SetVollstaendigkeitStatus adds its own value.
+            if (mandant.WerteSpeicherCollection.GetWertByType(AfaWerteSpeicherWerteTyp.ExportToFibuLetzteDatum) == null)
+                mandant.WerteSpeicherCollection.AddAfaWerteSpeicher(new AfaWerteSpeicher { Mandant = mandant, WertTyp = (short)AfaWerteSpeicherWerteTyp.ExportToFibuLetzteDatum });
             // A minimum date is stored as an empty string instead of a formatted date.
             mandant.WerteSpeicherCollection.GetWertByType(AfaWerteSpeicherWerteTyp.ExportToFibuLetzteDatum).WertString =
                 (letzterExportDate == DateTime.MinValue ? string.Empty : letzterExportDate.ToShortDateString());

@@ -1819,6 +1819,9 @@ namespace Vallalia.Anlag.Lib
                         }
 
                         progress("Werte speichern...", marquee);
+                        // A client without a stored last export date gets one, as SetVollstaendigkeitStatus adds its own value.
+                        if (stammMand.WerteSpeicherCollection.GetWertByType(AfaWerteSpeicherWerteTyp.ExportToFibuLetzteDatum) == null)
+                            stammMand.WerteSpeicherCollection.AddAfaWerteSpeicher(new AfaWerteSpeicher { Mandant = stammMand, WertTyp = (short)AfaWerteSpeicherWerteTyp.ExportToFibuLetzteDatum });
                         // The export date is stored only after every month has been processed. If
                         // an exception leaves earlier, the stored date stays unchanged.
                         stammMand.WerteSpeicherCollection.GetWertByType(AfaWerteSpeicherWerteTyp.ExportToFibuLetzteDatum).WertString = eingabeDatum.ToShortDateString();
@@ -2466,6 +2469,9 @@ namespace Vallalia.Anlag.Lib
                         }
 
                         progress("Werte speichern...", marquee);
+                        // A client without a stored last export date gets one, as SetVollstaendigkeitStatus adds its own value.
+                        if (stammMand.WerteSpeicherCollection.GetWertByType(AfaWerteSpeicherWerteTyp.ExportToFibuLetzteDatum) == null)
+                            stammMand.WerteSpeicherCollection.AddAfaWerteSpeicher(new AfaWerteSpeicher { Mandant = stammMand, WertTyp = (short)AfaWerteSpeicherWerteTyp.ExportToFibuLetzteDatum });
                         stammMand.WerteSpeicherCollection.GetWertByType(AfaWerteSpeicherWerteTyp.ExportToFibuLetzteDatum).WertString = eingabeDatum.ToShortDateString();
                         SaveWerte(pool, stammMand.WerteSpeicherCollection);
                     }
@@ -2766,6 +2772,9 @@ namespace Vallalia.Anlag.Lib
                     }
 
                     progress("Werte speichern...", marquee);
+                    // A client without a stored last export date gets one, as SetVollstaendigkeitStatus adds its own value.
+                    if (stammMand.WerteSpeicherCollection.GetWertByType(AfaWerteSpeicherWerteTyp.ExportToFibuLetzteDatum) == null)
+                        stammMand.WerteSpeicherCollection.AddAfaWerteSpeicher(new AfaWerteSpeicher { Mandant = stammMand, WertTyp = (short)AfaWerteSpeicherWerteTyp.ExportToFibuLetzteDatum });
                     // A MinValue next date is stored as an empty string, not as a date text.
                     stammMand.WerteSpeicherCollection.GetWertByType(AfaWerteSpeicherWerteTyp.ExportToFibuLetzteDatum).WertString = naechstesDatum == DateTime.MinValue ? string.Empty : naechstesDatum.ToShortDateString();
                     SaveWerte(pool, stammMand.WerteSpeicherCollection);

@@ -390,6 +390,27 @@ namespace Vallalia.Tests.Anlag
             }
         }
 
+        [Fact]
+        public void DeletingTheExportFromJulyFinishesAndStoresTheEndOfJuneAsTheLastExportDate()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            var server = new NpgsqlConnectionStringBuilder(adminConnectionString);
+            using (var con = new VallaliaDbConnection(server.Host, server.Port, server.Username, server.Password ?? string.Empty, database))
+            using (var pool = new ManagerPool("W:", con))
+            {
+                // a client with no last export date stored yet
+                var (stamm, _, mandant, _, _, _, _) = CreateAsset(pool);
+                var positionen = pool.GetManager<AfaPositionenManager>().GetPositionen(mandant, GliederungsdatenEnum.Wirtschaftsgut);
+
+                Assert.True(pool.GetManager<AfaBuchungBilanzFibuManager>().RemoveAfaFibu(mandant, positionen, new DateTime(2026, 7, 1), null, null));
+
+                var datum = pool.GetManager<AfaAfaWerteSpeicherManager>().LoadWerteSpeicher(stamm.Id, AfaWerteSpeicherWerteTyp.ExportToFibuLetzteDatum);
+                Assert.Equal(new DateTime(2026, 6, 30).ToShortDateString(), datum.WertString);
+            }
+        }
+
         private sealed class FailOnTracedError : TraceListener
         {
             public override void Write(string message) { }
