@@ -246,9 +246,10 @@ namespace Vallalia.Interop.Fibu
             object[] ids;
             try
             {
-                // ein Konto des Mandanten vor einem gleich nummerierten des Archivs
+                // ein Konto des Mandanten vor einem gleich nummerierten des Archivs; die Nummer ohne führende Nullen, wie die
+                // Anlagenbuchhaltung sie als Zahl übergibt (0490 als 490)
                 ids = tabelle == "Konto"
-                    ? ReadIds("SELECT id FROM konto WHERE nummer = @Nummer AND geloescht = FALSE ORDER BY mandantid = @MandantId DESC, id", wert, this.mandantId)
+                    ? ReadIds("SELECT id FROM konto WHERE TRIM(LEADING '0' FROM nummer) = @Nummer AND geloescht = FALSE ORDER BY mandantid = @MandantId DESC, id", nummer.TrimStart('0'), this.mandantId)
                     : ReadIds("SELECT id FROM " + tabelle.ToLowerInvariant() + " WHERE nummer = @Nummer AND geloescht = FALSE ORDER BY id", wert);
             }
             catch (Exception ex) when (ex is System.Data.Common.DbException || ex is VallaliaDbException)

@@ -35,10 +35,10 @@ namespace Vallalia.Anlag.Lib
                 case Buchungsarten.AuthAP:
                 case Buchungsarten.Vollbuchfuehrung:
                 case Buchungsarten.Abschreibung:
-                    // The condition reduces to "other type or other period". A session is reopened
-                    // only when the posting type or the period changes; otherwise the open
-                    // instance is reused as it is.
-                    if (ba != 1 || (ba == 1 && zrNr != buchungsZrNr))
+                    // The condition reduces to "none open, other type or other period". A session is
+                    // opened when none is open and reopened when the posting type or the period
+                    // changes; otherwise the open instance is reused as it is.
+                    if (buchen == null || ba != 1 || (ba == 1 && zrNr != buchungsZrNr))
                     {
                         ba = 1;
                         zrNr = buchungsZrNr;
@@ -55,7 +55,8 @@ namespace Vallalia.Anlag.Lib
                     }
                     break;
                 case Buchungsarten.AfaArchivBuchungsart:
-                    if (ba != 4 || (ba == 4 && zrNr != buchungsZrNr))
+                case Buchungsarten.Ergaenzung:
+                    if (buchen == null || ba != 4 || (ba == 4 && zrNr != buchungsZrNr))
                     {
                         ba = 4;
                         zrNr = buchungsZrNr;
@@ -67,7 +68,10 @@ namespace Vallalia.Anlag.Lib
                     }
                     break;
                 case Buchungsarten.AfaJvzBuchungsart:
-                    if (ba != 3 || (ba == 3 && zrNr != buchungsZrNr))
+                case Buchungsarten.Manuell:
+                case Buchungsarten.AuthCP1:
+                case Buchungsarten.Korrektur:
+                    if (buchen == null || ba != 3 || (ba == 3 && zrNr != buchungsZrNr))
                     {
                         ba = 3;
                         zrNr = buchungsZrNr;
@@ -79,7 +83,10 @@ namespace Vallalia.Anlag.Lib
                     }
                     break;
                 case Buchungsarten.AfaArchivJvzBuchungsart:
-                    if (ba != 5 || (ba == 5 && zrNr != buchungsZrNr))
+                case Buchungsarten.Automatisch:
+                case Buchungsarten.GasCP2:
+                case Buchungsarten.Bilanz:
+                    if (buchen == null || ba != 5 || (ba == 5 && zrNr != buchungsZrNr))
                     {
                         // In the archive year-end accrual case, session type 3 is used instead of
                         // 5 when the current depreciation period exists and is not flagged

@@ -488,7 +488,7 @@ namespace Vallalia.Tests.Anlag
         private static long KontoId(AfaMandant mandant, string nummer) => mandant.Sachkonten.Single(k => k.Nummer == nummer).Id;
 
         // tables that the loaders read with their own SQL (a manager creates its table on first use)
-        private static void CreateTables(ManagerPool pool)
+        internal static void CreateTables(ManagerPool pool)
         {
             pool.GetManager<WgFoerdermittelManager>().LoadList(new long[0]);
             pool.GetManager<AfaGesetzManager>().LoadList(new long[0]);

@@ -34,7 +34,7 @@ namespace Vallalia.Tests.Anlag
             ConnectionStringCache.AddConnectionString(new VallaliaDbKey(laufwerk, VallaliaDbTypEnum.Mand, 1001, true), new VallaliaConnectionString(ServerTypes.PostgreSQL,
                 server.Host, server.Port, MsSQLAuthTypes.UserPassword, server.Username, server.Password ?? string.Empty, mandDatabase));
 
-            // the client with fiscal year 2026 and its accounts: asset 0490, book loss on disposals 2310
+            // the client with fiscal year 2026 and its accounts: asset 0490, book loss on disposals 2310, depreciation 4830
             using (var mand = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Mand, 1001, false))
             using (var pool = new ManagerPool(laufwerk, mand))
             {
@@ -43,7 +43,7 @@ namespace Vallalia.Tests.Anlag
                 stamm.Wirtschaftsjahre.Add(new DrariRia.Wirtschaftsjahr { Kontenplan = plan, Beginndatum = new DateTime(2026, 1, 1), Endedatum = new DateTime(2026, 12, 31), Status = WirtschaftsjahrStatus.Aktuell });
                 stamm.WirtschaftsjahreLoaded = true;
                 pool.GetManager<DrariRia.MandantManager>().SaveMandant(stamm);
-                pool.GetManager<SachkontenManager>().SaveSachkonten(new[] { "0490", "2310" }.Select(n =>
+                pool.GetManager<SachkontenManager>().SaveSachkonten(new[] { "0490", "2310", "4830" }.Select(n =>
                 {
                     var konto = new Sachkonto { Nummer = n, ArchivKz = ArchivKennzeichnen.Vallalia };
                     konto.SetKontonummer(plan, n);
@@ -56,11 +56,18 @@ namespace Vallalia.Tests.Anlag
         }
 
         [Theory]
-        [InlineData(Buchungsarten.Auto)] // AfaCalculator's export and its deletion
-        [InlineData(Buchungsarten.BE)] // AfaPositionenManager, the commercial view
-        [InlineData(Buchungsarten.AuthAP)] // AfaPositionenManager, the tax view
-        [InlineData(Buchungsarten.Abschreibung)] // Abschreibung's residual value after a disposal
-        public void TheCallersOriginsOfTheDepreciationGetAnInstanceWithPostingType1(Buchungsarten herkunft)
+        [InlineData(Buchungsarten.Auto, 1)] // AfaCalculator's export and its deletion
+        [InlineData(Buchungsarten.BE, 1)] // AfaPositionenManager, the commercial view
+        [InlineData(Buchungsarten.AuthAP, 1)] // AfaPositionenManager, the tax view
+        [InlineData(Buchungsarten.Abschreibung, 1)] // Abschreibung's residual value after a disposal
+        [InlineData(Buchungsarten.Manuell, 3)] // AfaCalculator's deletion
+        [InlineData(Buchungsarten.AuthCP1, 3)] // AfaPositionenManager's memo value
+        [InlineData(Buchungsarten.Korrektur, 3)] // Abschreibung's removal of a disposal
+        [InlineData(Buchungsarten.Ergaenzung, 4)]
+        [InlineData(Buchungsarten.Automatisch, 5)]
+        [InlineData(Buchungsarten.GasCP2, 5)]
+        [InlineData(Buchungsarten.Bilanz, 5)]
+        public void TheCallersOriginsOfTheDepreciationGetAnInstanceWithTheirPostingType(Buchungsarten herkunft, short art)
         {
             if (adminConnectionString == null)
                 return;
@@ -76,9 +83,9 @@ namespace Vallalia.Tests.Anlag
             using (buchen)
             {
                 Assert.NotNull(buchen);
-                Assert.Equal((short)1, buchen.Buchungsart);
+                Assert.Equal(art, buchen.Buchungsart);
                 Assert.Equal(7, buchen.Zeitraum);
-                Assert.Equal((short)1, ba);
+                Assert.Equal(art, ba);
             }
         }
 
@@ -116,6 +123,53 @@ namespace Vallalia.Tests.Anlag
                 Assert.Empty(pool.GetManager<AfaAfaBuchErfassungManager>().LoadBuchungsHbErfassung<AfaAfaBuchErfassung>(abgang.Id));
             }
         }
+
+        [Fact]
+        public void ALaterDepreciationStartSavedAsTheAssetEditorSavesItReversesTheEarlierMonthsAfaInTheClientsBookkeeping()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            using (var mand = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Mand, 1001, false))
+            using (var pool = new ManagerPool(laufwerk, mand))
+            {
+                AfaBuchungBilanzManagerTests.CreateTables(pool);
+                stamm.Wirtschaftsjahre.ToList().ForEach(w => mandant.AddAfaZeitraum(new AfaZeitraum(w, false, false, false, false, false), false));
+                mandant.SetAktuellesWirtschafsjahr(new DateTime(2026, 12, 31));
+                pool.GetManager<AfaMandantManager>().LoadMandantenSachkonten(mandant);
+                mandant.AfaAccessMandant.Mand.Anlagenbuchhaltung.KontoAfA = 4830;
+
+                // the asset "Regal" bought on 15.04.2026 on account 0490, whose April AfA (200) the asset accounting posted
+                // directly in both views
+                DateTime von = new DateTime(2000, 1, 1), bis = new DateTime(2099, 12, 31);
+                var pos = new AfaWgPosition { MandantId = stamm.Id, MandId = stamm.Id, Bezeichnung = "BGA", PositionsTyp = AfaPositionsTyp.Immateriell };
+                pool.GetManager<AfaPositionenManager>().InsertNew(pos);
+                var konto = new AfaWgKonto { Kontonummer = 490, SachkontoId = KontoId("0490") };
+                pool.GetManager<WgKontoManager>().InsertNew(konto);
+                pool.GetManager<AfaPositionenManager>().AddWgKonten(von, bis, pos.Id, konto.Id);
+                var neu = new AfaWirtschaftsgut { Nummer = 1, Bezeichnung = "Regal", BeginnAbschreibung = new DateTime(2026, 4, 15), Anschaffungsdatum = new DateTime(2026, 4, 15) };
+                pool.GetManager<AfaWirtschaftsgutManager>().InsertNew(neu);
+                pool.GetManager<WgKontoManager>().AddWgListe(von, bis, konto.Id, neu.Id);
+                var april = new DateTime(2026, 4, 30);
+                pool.GetManager<AfaBuchungManager>().InsertNew(new AfaBuchung { WirtschaftsgutId = neu.Id, AfaBuchungsart = AfaWgBuchungsart.AfAHandelsbilanzDirekt, Buchungsherkunft = Buchungsarten.BE, Buchungsdatum = april, AfaLaufend = 200m, AfaGebucht = 200m });
+                pool.GetManager<AfaBuchungEStGManager>().InsertNew(new AfaBuchungEStG { WirtschaftsgutId = neu.Id, AfaBuchungsart = AfaWgBuchungsart.AfaSb, Buchungsherkunft = Buchungsarten.AuthAP, Buchungsdatum = april, AfaLaufend = 200m, AfaGebucht = 200m });
+
+                // the user moves the start of depreciation to 15.05.2026 in the asset editor and saves
+                var positionen = pool.GetManager<AfaPositionenManager>().GetPositionen(mandant, GliederungsdatenEnum.Wirtschaftsgut);
+                positionen.FindWirtschaftsgut(neu.Id).BeginnAbschreibung = new DateTime(2026, 5, 15);
+                pool.GetManager<AfaPositionenManager>().SaveAfaWgPosition(positionen, null, null);
+
+                // both views' April AfA reversed in the client's bookkeeping (0490 against 4830), the asset's entries gone
+                var storno = Buchungen(pool);
+                Assert.Equal(2, storno.Length);
+                Assert.All(storno, x => Assert.Equal((stamm.Id, -200m, SollHabenKennzeichen.Haben, KontoId("0490"), KontoId("4830"), april, "Storno: Regal AfA 30.04.2026"),
+                    (x.MandantId, x.Betrag, x.SollHaben, x.KontoId, x.GKontoId, x.Belegdatum, x.Zusatztext)));
+                Assert.DoesNotContain(pool.GetManager<AfaBuchungManager>().LoadList(new long[0]).Values, x => x.AfaBuchungsart == AfaWgBuchungsart.AfAHandelsbilanzDirekt);
+                Assert.DoesNotContain(pool.GetManager<AfaBuchungEStGManager>().LoadList(new long[0]).Values, x => x.AfaBuchungsart == AfaWgBuchungsart.AfaSb);
+            }
+        }
+
+        private long KontoId(string nummer) => mandant.Sachkonten.Single(k => k.Nummer == nummer).Id;
 
         private static BuchungBilanzBase[] Buchungen(ManagerPool pool) =>
             pool.GetManager<BuchungBilanzBaseManager>().LoadList(new long[0]).Values.Where(b => !b.Geloescht).ToArray();
