@@ -371,7 +371,7 @@ namespace Vallalia.Rechnungswesen
         #region Display
         /// <summary>
         /// Shows the bookings (with their partial bookings as tree children). Deleted bookings are
-        /// shown as greyed placeholder rows at their number's place.
+        /// shown as greyed placeholder rows at their number's place; the loading info is hidden.
         /// </summary>
         /// <param name="ohneZusatzinfos">
         /// guess: the bookings are not stored (suggestions, split parts), so no selection of a
@@ -410,6 +410,7 @@ namespace Vallalia.Rechnungswesen
 
             CheckDynamicColumns();
             AdjustSize();
+            ShowLoadingInfo(string.Empty);
             if (selectedId > 0)
                 GoToBuchung(selectedId);
             CheckSelectionChanged();
