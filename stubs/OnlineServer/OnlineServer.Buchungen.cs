@@ -11,7 +11,10 @@
 // BuchungForm's search by number): the bookings of the year or date range through the BuchungBilanzManager's
 // LoadBuchungenBilanz, the list's filter (BuchungListFilter) handed to its load options (BeforeLoadBuchungswerteEventArgs
 // .AssignFrom) while it loads; the deleted bookings through its LoadDeletedFibuBuchungenSimple, filtered the same way;
-// a booking by its number through its LoadBuchungBilanzByNr.
+// a booking by its number through its LoadBuchungBilanzByNr. Removing bookings (068 BuchungMaskeManagement.RemoveBuchung and
+// RemoveBuchungen, the mask's delete): its reconciliations by the KontenAbstimmungManager (LoadAbstimmungen, the client
+// from the fiscal year), whether the second advance VAT return applies by the UStVASecondManager, the split group of a
+// booking by the BuchungBilanzManager's IsSplittVerbund, the removal by its RemoveBuchungBilanz.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -27,7 +30,8 @@ namespace Vallalia.Stubs.OnlineServer
         {
             "SaveBuchung", "SaveBuchungen", "LoadBuchung", "LoadMaskeSettings", "SaveMaskeSettings", "SetActiveFirma", "LoadAllowedFirmen",
             "IstTHLizenz", "IsFibuMaskeAktiv", "LoadMandantWirtschaftsjahre", "LoadBuchungenSeparat", "LoadKontenwerteStichtag", "LoadKontenwerteKumuliert",
-            "LoadKontenwerteWirtschaftsjahr", "LoadBuchungenWithWj", "LoadBuchungenWithDates", "LoadDeletedFibuBuchungenSimple", "LoadBuchungByNr"
+            "LoadKontenwerteWirtschaftsjahr", "LoadBuchungenWithWj", "LoadBuchungenWithDates", "LoadDeletedFibuBuchungenSimple", "LoadBuchungByNr",
+            "LoadAbstimmungen", "IsActiveUStVASecond", "IsSplittVerbund", "RemoveBuchungen"
         };
 
         /// <summary>Runs a Fibu booking operation; null for any other operation.</summary>
@@ -97,6 +101,29 @@ namespace Vallalia.Stubs.OnlineServer
                         return BoxResult(operation, buchungen.LoadBuchungBilanzByNr(XmlConvert.ToInt64(Arg(call, "mandantId")), XmlConvert.ToInt64(Arg(call, "wirtschaftsjahrId")),
                             XmlConvert.ToInt64(Arg(call, "nr")), (dynamic)Enum.Parse(LibraryType("Vallalia.BuchungBilanzTypen"), Arg(call, "typ")),
                             (dynamic)Enum.Parse(LibraryType("Vallalia.BuchungswertKennzeichen"), Arg(call, "art"))));
+                    case "LoadAbstimmungen":
+                    {
+                        var jahr = Wirtschaftsjahr(XmlConvert.ToInt64(Arg(call, "wirtschaftsjahrId")));
+                        return BoxResult(operation, Generic(Manager("Vallalia.Rechnungswesen.KontenAbstimmungManager"), "LoadAbstimmungen", LibraryType("Vallalia.Rechnungswesen.KontenAbstimmung"),
+                            (long)jahr.MandantId, (long)jahr.Id, Items(call, "buchungIds").Select(XmlConvert.ToInt64).ToList()));
+                    }
+                    case "IsActiveUStVASecond":
+                        return Result(operation, ((dynamic)Manager("Vallalia.Rechnungswesen.UStVASecondManager")).IsActiveUStVASecond(XmlConvert.ToInt64(Arg(call, "mandantId")),
+                            XmlConvert.ToInt16(Arg(call, "year"))) ? "true" : "false");
+                    case "IsSplittVerbund":
+                    {
+                        var buchung = LibraryType("Vallalia.Rechnungswesen.BuchungBilanz");
+                        var args = new[] { Unbox(call, "buchung"), null, null };
+                        var verbund = (bool)((object)buchungen).GetType().GetMethod("IsSplittVerbund", new[] { buchung, buchung.MakeByRefType(),
+                            typeof(List<>).MakeGenericType(buchung).MakeByRefType() }).Invoke((object)buchungen, args);
+                        return "<" + operation + "Response xmlns=\"" + Tempuri + "\"><" + operation + "Result>" + (verbund ? "true" : "false") + "</" + operation + "Result>"
+                            + BoxElement("hauptAndSplitts", new[] { args[1], args[2] }) + "</" + operation + "Response>";
+                    }
+                    case "RemoveBuchungen":
+                        if (XmlConvert.ToBoolean(Arg(call, "dekrementObjectCounterIfPossible")))
+                            throw new NotSupportedException("Das Zurücksetzen des Buchungszählers beim Löschen bietet dieser Server nicht an.");
+                        buchungen.RemoveBuchungBilanz((dynamic)TypedList(LibraryType("Vallalia.Rechnungswesen.BuchungBilanz"), (IEnumerable)Unbox(call, "buchungen")));
+                        return EmptyResult(operation);
                     default:
                         throw new InvalidOperationException(operation);
                 }

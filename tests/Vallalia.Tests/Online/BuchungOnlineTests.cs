@@ -20,7 +20,8 @@ namespace Vallalia.Tests.Online
     /// the online stand-in: its licence check refuses; behind it a posting saved as the mask saves it
     /// (BuchungMaskeManagement.SaveBuchung) is numbered by the project's booking manager and shows on its account; the
     /// booking list's calls (068 BuchungenListExControl, BuchungManagement.LoadBuchungen, BuchungForm's search by number)
-    /// list it, filtered, find it by its number and, once removed, among the deleted postings.
+    /// list it, filtered, find it by its number and, once removed, among the deleted postings; removed as the mask removes
+    /// it (090 BuchungMaskeControl.RemoveBuchung, 068 BuchungMaskeManagement), a posting and a split group leave the list.
     /// </summary>
     public sealed class BuchungOnlineTests : IDisposable
     {
@@ -157,6 +158,64 @@ namespace Vallalia.Tests.Online
                 Assert.Equal("1:Brötchen 3:Zucker", Texte(fibu.LoadBuchungenWithWj(12, _jahrId, BuchungBilanzTypen.Finanzbuchhaltung, arten, true, new List<long>(), Filter(null))));
                 var geloescht = fibu.LoadDeletedFibuBuchungenSimple(12, _jahrId, new BuchungListFilter { BuchungSearchDate = BuchungSearchDates.Default, ListeBuchungDescending = true, ListeBuchungStartNr = 0, ListeBuchungEndNr = 0 });
                 Assert.Equal(2, Assert.Single(geloescht.Values).Nummer);
+            }
+        }
+
+        [Fact]
+        public void APostingRemovedAsTheMaskRemovesItAndASplitGroupLeaveTheList()
+        {
+            if (_server == null)
+                return;
+            var environment = new AspEnvironment(4711, "anna", "geheim", _server.Port, _certificate.GetCertHashString(), "127.0.0.1");
+            using (var fibu = FibuClientService.Create(environment))
+            using (var opos = OposClientService.Create(environment))
+            using (var documents = new DocumentClient(environment))
+            {
+                Assert.True(fibu.LoadMandantAndWirtschaftsjahre(12, out var mandant, out var jahre));
+                var management = new BuchungManagement(fibu, opos, documents, mandant, jahre.Single(), (status, buchung) => { });
+                BuchungBilanz Neu(long kontoId, string text)
+                {
+                    BuchungBilanz neu = management.CreateNew(BuchungBilanzTypen.Finanzbuchhaltung, BuchungswertKennzeichen.JVZ, null, false, false);
+                    neu.KontoId = kontoId;
+                    neu.GKontoId = _erloeseId;
+                    neu.Betrag = 119m;
+                    neu.Belegdatum = new DateTime(2026, 3, 2);
+                    neu.Zusatztext = text;
+                    return neu;
+                }
+                BuchungMaskeManagement Maske(BuchungBilanz buchung) => (BuchungMaskeManagement)management.CreateMaskeManagement(null, new BuchungMaskeKeys(), buchung);
+                var einzeln = Maske(Neu(_kasseId, "Brötchen"));
+                einzeln.SaveBuchung();
+                Maske(Neu(_kasseId, "Zucker")).SaveBuchung();
+                // a split group as the mask saves one (BuchungMaskeControl.SaveBuchungenInternal): the main posting first, then
+                // the posting it produced, linked by HauptbuchungSplitt, with it
+                var gruppe = Maske(Neu(_bankId, "Mehl"));
+                gruppe.SaveBuchung();
+                var skonto = Neu(_bankId, "Skonto");
+                skonto.HauptbuchungSplitt = gruppe.BuchungHaupt;
+                gruppe.SaveBuchungen(new[] { gruppe.BuchungHaupt, skonto });
+
+                // the mask's checks before it removes (no reconciliation, no split group, not the second UStVA), then,
+                // behind its question, its removal
+                var buchung = einzeln.BuchungHaupt;
+                Assert.Empty(management.LoadAbstimmungen(_jahrId, new[] { buchung.Id }));
+                Assert.Equal(BooleanDefaultable.Default, BuchungMaskeManagement.IsSplittVerbund(null, einzeln, buchung, true));
+                using (var generator = management.CreateUStVAGenerator())
+                    Assert.False(generator.IsActiveUStVASecond(2026));
+                buchung.Geloescht = true;
+                einzeln.RemoveBuchung();
+
+                // the main posting of the group: with its produced posting, as BuchungMaskeManagement.IsSplittVerbund removes
+                // them behind its question
+                Assert.True(management.IsSplittVerbund(gruppe.BuchungHaupt, out var haupt, out var erzeugt));
+                erzeugt.Add(haupt);
+                gruppe.RemoveBuchungen(erzeugt, false);
+
+                var arten = new[] { BuchungswertKennzeichen.JVZ, BuchungswertKennzeichen.UMB };
+                var filter = new BuchungListFilter { BuchungSearchDate = BuchungSearchDates.Default, ListeBuchungDescending = true, ListeBuchungStartNr = 0, ListeBuchungEndNr = 0 };
+                Assert.Equal("Zucker", Assert.Single(fibu.LoadBuchungenWithWj(12, _jahrId, BuchungBilanzTypen.Finanzbuchhaltung, arten, true, new List<long>(), filter).Values).Zusatztext);
+                Assert.Equal("1 3 4", string.Join(" ", fibu.LoadDeletedFibuBuchungenSimple(12, _jahrId, filter).Values.Select(b => b.Nummer).OrderBy(n => n)));
+                Assert.True(fibu.LoadBuchung(buchung.Id).Geloescht);
             }
         }
     }
