@@ -14,7 +14,8 @@
 // a booking by its number through its LoadBuchungBilanzByNr. Removing bookings (068 BuchungMaskeManagement.RemoveBuchung and
 // RemoveBuchungen, the mask's delete): its reconciliations by the KontenAbstimmungManager (LoadAbstimmungen, the client
 // from the fiscal year), whether the second advance VAT return applies by the UStVASecondManager, the split group of a
-// booking by the BuchungBilanzManager's IsSplittVerbund, the removal by its RemoveBuchungBilanz.
+// booking by the BuchungBilanzManager's IsSplittVerbund, the removal by its RemoveBuchungBilanz (a removal that asks to
+// reset the number counter, which the mask never does, is a fault).
 using System;
 using System.Collections;
 using System.Collections.Generic;
