@@ -13,8 +13,10 @@
 // .AssignFrom) while it loads; the deleted bookings through its LoadDeletedFibuBuchungenSimple, filtered the same way;
 // a booking by its number through its LoadBuchungBilanzByNr. Removing bookings (068 BuchungMaskeManagement.RemoveBuchung and
 // RemoveBuchungen, the mask's delete): its reconciliations by the KontenAbstimmungManager (LoadAbstimmungen, the client
-// from the fiscal year), whether the second advance VAT return applies by the UStVASecondManager, the split group of a
-// booking by the BuchungBilanzManager's IsSplittVerbund, the removal by its RemoveBuchungBilanz (a removal that asks to
+// from the fiscal year), whether the second advance VAT return applies and whether its activation runs for the client by
+// the UStVASecondManager, which bookings carry entries from the old return's migration by the UStVASecondBuchungManager
+// (IsMigrationAltePgUStVA; these two for BuchungMaskeBaseManagement.Removeable), the split group of a booking by the
+// BuchungBilanzManager's IsSplittVerbund, the removal by its RemoveBuchungBilanz (a removal that asks to
 // reset the number counter, which the mask never does, is a fault).
 using System;
 using System.Collections;
@@ -32,7 +34,7 @@ namespace Vallalia.Stubs.OnlineServer
             "SaveBuchung", "SaveBuchungen", "LoadBuchung", "LoadMaskeSettings", "SaveMaskeSettings", "SetActiveFirma", "LoadAllowedFirmen",
             "IstTHLizenz", "IsFibuMaskeAktiv", "LoadMandantWirtschaftsjahre", "LoadBuchungenSeparat", "LoadKontenwerteStichtag", "LoadKontenwerteKumuliert",
             "LoadKontenwerteWirtschaftsjahr", "LoadBuchungenWithWj", "LoadBuchungenWithDates", "LoadDeletedFibuBuchungenSimple", "LoadBuchungByNr",
-            "LoadAbstimmungen", "IsActiveUStVASecond", "IsSplittVerbund", "RemoveBuchungen"
+            "LoadAbstimmungen", "IsActiveUStVASecond", "IsSplittVerbund", "RemoveBuchungen", "IsUStVASecondActivationRunning", "UStVASecond_IsMigrationAltePgUStVA"
         };
 
         /// <summary>Runs a Fibu booking operation; null for any other operation.</summary>
@@ -111,6 +113,21 @@ namespace Vallalia.Stubs.OnlineServer
                     case "IsActiveUStVASecond":
                         return Result(operation, ((dynamic)Manager("Vallalia.Rechnungswesen.UStVASecondManager")).IsActiveUStVASecond(XmlConvert.ToInt64(Arg(call, "mandantId")),
                             XmlConvert.ToInt16(Arg(call, "year"))) ? "true" : "false");
+                    case "IsUStVASecondActivationRunning":
+                    {
+                        var manager = Manager("Vallalia.Rechnungswesen.UStVASecondManager");
+                        var args = new object[] { XmlConvert.ToInt64(Arg(call, "mandantid")), null };
+                        var laeuft = (bool)manager.GetType().GetMethod(operation, new[] { typeof(long), typeof(string).MakeByRefType() }).Invoke(manager, args);
+                        return "<" + operation + "Response xmlns=\"" + Tempuri + "\"><" + operation + "Result>" + (laeuft ? "true" : "false") + "</" + operation + "Result>"
+                            + (args[1] == null ? "<text xmlns:i=\"" + XsiNs + "\" i:nil=\"true\"/>" : "<text>" + Escape((string)args[1]) + "</text>") + "</" + operation + "Response>";
+                    }
+                    case "UStVASecond_IsMigrationAltePgUStVA":
+                    {
+                        var ids = (IEnumerable<long>)((dynamic)Manager("Vallalia.Rechnungswesen.UStVASecondBuchungManager")).IsMigrationAltePgUStVA(
+                            (IEnumerable<long>)Items(call, "buchungIds").Select(XmlConvert.ToInt64).ToList());
+                        return "<" + operation + "Response xmlns=\"" + Tempuri + "\"><" + operation + "Result xmlns:a=\"http://schemas.microsoft.com/2003/10/Serialization/Arrays\">"
+                            + string.Concat(ids.Select(id => "<a:long>" + XmlConvert.ToString(id) + "</a:long>")) + "</" + operation + "Result></" + operation + "Response>";
+                    }
                     case "IsSplittVerbund":
                     {
                         var buchung = LibraryType("Vallalia.Rechnungswesen.BuchungBilanz");

@@ -195,9 +195,10 @@ namespace Vallalia.Tests.Online
                 skonto.HauptbuchungSplitt = gruppe.BuchungHaupt;
                 gruppe.SaveBuchungen(new[] { gruppe.BuchungHaupt, skonto });
 
-                // the mask's checks before it removes (no reconciliation, no split group, not the second UStVA), then,
-                // behind its question, its removal
+                // the mask's checks before it removes (removable, no reconciliation, no split group, not the second UStVA),
+                // then, behind its question, its removal
                 var buchung = einzeln.BuchungHaupt;
+                Assert.True(BuchungMaskeBaseManagement.Removeable(management, buchung, out var warumNicht), warumNicht);
                 Assert.Empty(management.LoadAbstimmungen(_jahrId, new[] { buchung.Id }));
                 Assert.Equal(BooleanDefaultable.Default, BuchungMaskeManagement.IsSplittVerbund(null, einzeln, buchung, true));
                 using (var generator = management.CreateUStVAGenerator())
@@ -205,10 +206,11 @@ namespace Vallalia.Tests.Online
                 buchung.Geloescht = true;
                 einzeln.RemoveBuchung();
 
-                // the main posting of the group: with its produced posting, as BuchungMaskeManagement.IsSplittVerbund removes
-                // them behind its question
+                // the main posting of the group: with its produced posting, each removable, as BuchungMaskeManagement
+                // .IsSplittVerbund removes them behind its question
                 Assert.True(management.IsSplittVerbund(gruppe.BuchungHaupt, out var haupt, out var erzeugt));
                 erzeugt.Add(haupt);
+                Assert.All(erzeugt, b => Assert.True(BuchungMaskeBaseManagement.Removeable(management, b, out var nicht), nicht));
                 gruppe.RemoveBuchungen(erzeugt, false);
 
                 var arten = new[] { BuchungswertKennzeichen.JVZ, BuchungswertKennzeichen.UMB };
