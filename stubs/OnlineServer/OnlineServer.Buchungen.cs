@@ -11,7 +11,8 @@
 // BuchungForm's search by number): the bookings of the year or date range through the BuchungBilanzManager's
 // LoadBuchungenBilanz, the list's filter (BuchungListFilter) handed to its load options (BeforeLoadBuchungswerteEventArgs
 // .AssignFrom) while it loads; the deleted bookings through its LoadDeletedFibuBuchungenSimple, filtered the same way;
-// a booking by its number through its LoadBuchungBilanzByNr. Removing bookings (068 BuchungMaskeManagement.RemoveBuchung and
+// a booking by its number through its LoadBuchungBilanzByNr; the accounts the list shows by their ids through the
+// KontoManager's LoadKonten. Removing bookings (068 BuchungMaskeManagement.RemoveBuchung and
 // RemoveBuchungen, the mask's delete): its reconciliations by the KontenAbstimmungManager (LoadAbstimmungen, the client
 // from the fiscal year), whether the second advance VAT return applies and whether its activation runs for the client by
 // the UStVASecondManager, which bookings carry entries from the old return's migration by the UStVASecondBuchungManager
@@ -34,7 +35,8 @@ namespace Vallalia.Stubs.OnlineServer
             "SaveBuchung", "SaveBuchungen", "LoadBuchung", "LoadMaskeSettings", "SaveMaskeSettings", "SetActiveFirma", "LoadAllowedFirmen",
             "IstTHLizenz", "IsFibuMaskeAktiv", "LoadMandantWirtschaftsjahre", "LoadBuchungenSeparat", "LoadKontenwerteStichtag", "LoadKontenwerteKumuliert",
             "LoadKontenwerteWirtschaftsjahr", "LoadBuchungenWithWj", "LoadBuchungenWithDates", "LoadDeletedFibuBuchungenSimple", "LoadBuchungByNr",
-            "LoadAbstimmungen", "IsActiveUStVASecond", "IsSplittVerbund", "RemoveBuchungen", "IsUStVASecondActivationRunning", "UStVASecond_IsMigrationAltePgUStVA"
+            "LoadAbstimmungen", "IsActiveUStVASecond", "IsSplittVerbund", "RemoveBuchungen", "IsUStVASecondActivationRunning", "UStVASecond_IsMigrationAltePgUStVA",
+            "LoadKonten"
         };
 
         /// <summary>Runs a Fibu booking operation; null for any other operation.</summary>
@@ -104,6 +106,9 @@ namespace Vallalia.Stubs.OnlineServer
                         return BoxResult(operation, buchungen.LoadBuchungBilanzByNr(XmlConvert.ToInt64(Arg(call, "mandantId")), XmlConvert.ToInt64(Arg(call, "wirtschaftsjahrId")),
                             XmlConvert.ToInt64(Arg(call, "nr")), (dynamic)Enum.Parse(LibraryType("Vallalia.BuchungBilanzTypen"), Arg(call, "typ")),
                             (dynamic)Enum.Parse(LibraryType("Vallalia.BuchungswertKennzeichen"), Arg(call, "art"))));
+                    case "LoadKonten":
+                        return StreamResult(operation, ((dynamic)Manager("Vallalia.Rechnungswesen.KontoManager")).LoadKonten(
+                            (IEnumerable<long>)Items(call, "kontenIds").Select(XmlConvert.ToInt64).ToList(), XmlConvert.ToBoolean(Arg(call, "loadSachkontenKtoNrZuordnungen"))));
                     case "LoadAbstimmungen":
                     {
                         var jahr = Wirtschaftsjahr(XmlConvert.ToInt64(Arg(call, "wirtschaftsjahrId")));
