@@ -11,8 +11,8 @@
 // BuchungForm's search by number): the bookings of the year or date range through the BuchungBilanzManager's
 // LoadBuchungenBilanz, the list's filter (BuchungListFilter) handed to its load options (BeforeLoadBuchungswerteEventArgs
 // .AssignFrom) while it loads; the deleted bookings through its LoadDeletedFibuBuchungenSimple, filtered the same way;
-// a booking by its number through its LoadBuchungBilanzByNr; the accounts the list shows by their ids through the
-// KontoManager's LoadKonten. Removing bookings (068 BuchungMaskeManagement.RemoveBuchung and
+// a booking by its number through its LoadBuchungBilanzByNr; accounts by their ids (BuchungManagement.CheckLoadKonten)
+// through the KontoManager's LoadKonten. Removing bookings (068 BuchungMaskeManagement.RemoveBuchung and
 // RemoveBuchungen, the mask's delete): its reconciliations by the KontenAbstimmungManager (LoadAbstimmungen, the client
 // from the fiscal year), whether the second advance VAT return applies and whether its activation runs for the client by
 // the UStVASecondManager, which bookings carry entries from the old return's migration by the UStVASecondBuchungManager

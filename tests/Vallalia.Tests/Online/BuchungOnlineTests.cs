@@ -179,7 +179,7 @@ namespace Vallalia.Tests.Online
 
                 Assert.Equal(juni.Id, fibu.LoadBuchungByNr(12, _jahrId, 2, BuchungBilanzTypen.Finanzbuchhaltung, BuchungswertKennzeichen.JVZ).Id);
                 Assert.Null(fibu.LoadBuchungByNr(12, _jahrId, 4, BuchungBilanzTypen.Finanzbuchhaltung, BuchungswertKennzeichen.JVZ));
-                // the list's account columns, by the ids of the postings' accounts as the list asks them
+                // a posting's account by its id, as the mask and the cash book ask it (BuchungManagement.CheckLoadKonten)
                 Assert.Equal("1200", management.CheckLoadKonten(new[] { _bankId })[_bankId].Nummer);
 
                 // removed by the project's booking manager, the posting leaves the list and is among the deleted ones
