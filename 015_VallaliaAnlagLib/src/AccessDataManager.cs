@@ -272,7 +272,8 @@ namespace Vallalia.Anlag.Lib
                 + " WHERE b.mandantid = (SELECT MIN(m.id) FROM mandant m WHERE m.nummer = @MandantNr AND m.geloescht = FALSE) AND b.geloescht = FALSE";
 
             List<Zeitraum> zeitraeume = null;
-            if (zrNrs != null)
+            // Zeitraum 0 (ohne Zeitraumsdaten, wie auf einem Server) schränkt nicht nach dem Datum ein
+            if (zrNrs != null && zrNrs.Any(nr => nr != 0))
             {
                 zeitraeume = zrNrs.Distinct().Select(nr => mandant.MandZeitraeume?[nr]).Where(z => z != null).ToList();
                 if (zeitraeume.Count == 0)

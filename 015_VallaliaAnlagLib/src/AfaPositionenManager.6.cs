@@ -152,8 +152,8 @@ namespace Vallalia.Anlag.Lib
 
                         // Buchen can return an array of error texts that contains null entries.
                         // Only the non-null entries are joined, one per line, into the exception
-                        // message. If the array is non-empty but every entry is null, this counts
-                        // as a successful posting.
+                        // message. An empty array, or one whose entries are all null, counts as a
+                        // successful posting.
                         if (fehler.Length > 0)
                         {
                             string strFehler = string.Empty;
@@ -169,10 +169,9 @@ namespace Vallalia.Anlag.Lib
                             {
                                 throw new Exception(strFehler);
                             }
-
-                            gebucht = true;
                         }
 
+                        gebucht = true;
                         if (gebucht)
                         {
                             // An open Fibu for this client and origin is asked to reload its
@@ -296,10 +295,9 @@ namespace Vallalia.Anlag.Lib
                             {
                                 throw new Exception(strFehler);
                             }
-
-                            gebucht = true;
                         }
 
+                        gebucht = true;
                         if (gebucht)
                         {
                             // Unlike the Handelsbilanz part, the refresh here always looks for the

@@ -435,6 +435,8 @@ namespace Vallalia.Data
                     return new VallaliaDbDefinition("lse", "lseanlag",
                         VallaliaDatenbankTyp.MandantenDatenbank, "lseanlag.tdf");
                 case VallaliaDbTypEnum.Mand:
+                // Access is the client's bookkeeping database, as 015 opens it with the client number.
+                case VallaliaDbTypEnum.Access:
                     return new VallaliaDbDefinition("rew", "rew",
                         VallaliaDatenbankTyp.MandantenDatenbank, "rew.tdf");
                 case VallaliaDbTypEnum.MandAtt:

@@ -31,8 +31,11 @@ namespace Vallalia.Tests.Anlag
                 return;
             Execute("CREATE DATABASE " + mandDatabase);
             var server = new NpgsqlConnectionStringBuilder(adminConnectionString);
-            ConnectionStringCache.AddConnectionString(new VallaliaDbKey(laufwerk, VallaliaDbTypEnum.Mand, 1001, true), new VallaliaConnectionString(ServerTypes.PostgreSQL,
-                server.Host, server.Port, MsSQLAuthTypes.UserPassword, server.Username, server.Password ?? string.Empty, mandDatabase));
+            var mandConnectionString = new VallaliaConnectionString(ServerTypes.PostgreSQL,
+                server.Host, server.Port, MsSQLAuthTypes.UserPassword, server.Username, server.Password ?? string.Empty, mandDatabase);
+            ConnectionStringCache.AddConnectionString(new VallaliaDbKey(laufwerk, VallaliaDbTypEnum.Mand, 1001, true), mandConnectionString);
+            // 015 also opens the client's bookkeeping database as Access (the program finds both through the drive)
+            ConnectionStringCache.AddConnectionString(new VallaliaDbKey(laufwerk, VallaliaDbTypEnum.Access, 1001, true), mandConnectionString);
 
             // the client with fiscal year 2026 and its accounts: asset 0490, depreciation 4830, book loss on disposals 2310
             using (var mand = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Mand, 1001, false))
@@ -204,6 +207,57 @@ namespace Vallalia.Tests.Anlag
                     (x.MandantId, x.Betrag, x.SollHaben, x.KontoId, x.GKontoId, x.Belegdatum, x.Zusatztext)));
                 Assert.DoesNotContain(pool.GetManager<AfaBuchungManager>().LoadList(new long[0]).Values, x => x.AfaBuchungsart == AfaWgBuchungsart.AfAHandelsbilanzDirekt);
                 Assert.DoesNotContain(pool.GetManager<AfaBuchungEStGManager>().LoadList(new long[0]).Values, x => x.AfaBuchungsart == AfaWgBuchungsart.AfaSb);
+            }
+        }
+
+        [Fact]
+        public void AMemoValueChangedInTheAssetEditorPostsTheDifferenceOnTheAccountsOfTheExportedAfaInTheClientsBookkeeping()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            using (var mand = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Mand, 1001, false))
+            using (var pool = new ManagerPool(laufwerk, mand))
+            {
+                AfaBuchungBilanzManagerTests.CreateTables(pool);
+                stamm.Wirtschaftsjahre.ToList().ForEach(w => mandant.AddAfaZeitraum(new AfaZeitraum(w, false, false, false, false, false), false));
+                mandant.SetAktuellesWirtschafsjahr(new DateTime(2026, 12, 31));
+                pool.GetManager<AfaMandantManager>().LoadMandantenSachkonten(mandant);
+
+                // the low-value asset "Regal" on account 0490, written down to its memo value of 1 EUR on acquisition; the export
+                // posted that AfA (1,199) through the BA-1 instance, 0490 to 4830, and linked the entry to the posting's number
+                DateTime von = new DateTime(2000, 1, 1), bis = new DateTime(2099, 12, 31), april = new DateTime(2026, 4, 30);
+                var pos = new AfaWgPosition { MandantId = stamm.Id, MandId = stamm.Id, Bezeichnung = "BGA", PositionsTyp = AfaPositionsTyp.Immateriell };
+                pool.GetManager<AfaPositionenManager>().InsertNew(pos);
+                var konto = new AfaWgKonto { Kontonummer = 490, SachkontoId = KontoId("0490") };
+                pool.GetManager<WgKontoManager>().InsertNew(konto);
+                pool.GetManager<AfaPositionenManager>().AddWgKonten(von, bis, pos.Id, konto.Id);
+                var neu = new AfaWirtschaftsgut { Nummer = 1, Bezeichnung = "Regal", BeginnAbschreibung = april, Anschaffungsdatum = april, ErinnerungswertHGB = AfaErinnerungswert.man1Eur };
+                pool.GetManager<AfaWirtschaftsgutManager>().InsertNew(neu);
+                pool.GetManager<WgKontoManager>().AddWgListe(von, bis, konto.Id, neu.Id);
+                BuchenExtern buchen = null;
+                short ba = 0;
+                int zrNr = 0;
+                var fehler = new string[0];
+                int nummer;
+                BuchenInstanzCreator.CreateBuchenInstanz(pool, ref ba, ref buchen, Buchungsarten.Auto, 0, ref zrNr, mandant);
+                using (buchen)
+                    nummer = buchen.Buchen("betrag=1199,00 sh=H sts=99 konto=0490 gegenkonto=4830 datum=30.04.2026 text='AfA 30.04.2026' KeinSteuerbilanzWert=1 ", 90, ref fehler);
+                Assert.Empty(fehler);
+                pool.GetManager<AfaBuchungManager>().InsertNew(new AfaBuchung { WirtschaftsgutId = neu.Id, AfaBuchungsart = AfaWgBuchungsart.AnschaffungErstmaligeAnschaffung,
+                    Buchungsherkunft = Buchungsarten.Auto, Buchungsdatum = april, AHK = 1200m, AfaLaufend = 1199m, AfaGebucht = 1199m, BuchwertAktuell = 1m, Erfassungsnummer = nummer });
+
+                // in the asset editor the user picks "Ja", back to "1,00 EUR", then "0,00 EUR", and saves
+                var positionen = pool.GetManager<AfaPositionenManager>().GetPositionen(mandant, GliederungsdatenEnum.Wirtschaftsgut);
+                var wg = positionen.FindWirtschaftsgut(neu.Id);
+                foreach (var wert in new[] { AfaErinnerungswert.Ja, AfaErinnerungswert.man1Eur, AfaErinnerungswert.man0Eur })
+                    wg.ErinnerungswertHGB = wert;
+                pool.GetManager<AfaPositionenManager>().SaveAfaWgPosition(positionen, null, null);
+
+                // the memo value of 1 EUR is posted beside the export, on its accounts, under the client's id
+                var korrektur = Assert.Single(Buchungen(pool), b => b.Nummer != nummer);
+                Assert.Equal((stamm.Id, 1m, SollHabenKennzeichen.Haben, KontoId("0490"), KontoId("4830"), april, "AfA 30.04.2026"),
+                    (korrektur.MandantId, korrektur.Betrag, korrektur.SollHaben, korrektur.KontoId, korrektur.GKontoId, korrektur.Belegdatum, korrektur.Zusatztext));
             }
         }
 
