@@ -130,8 +130,7 @@ namespace Vallalia.Stubs.OnlineServer
                     {
                         var ids = (IEnumerable<long>)((dynamic)Manager("Vallalia.Rechnungswesen.UStVASecondBuchungManager")).IsMigrationAltePgUStVA(
                             (IEnumerable<long>)Items(call, "buchungIds").Select(XmlConvert.ToInt64).ToList());
-                        return "<" + operation + "Response xmlns=\"" + Tempuri + "\"><" + operation + "Result xmlns:a=\"http://schemas.microsoft.com/2003/10/Serialization/Arrays\">"
-                            + string.Concat(ids.Select(id => "<a:long>" + XmlConvert.ToString(id) + "</a:long>")) + "</" + operation + "Result></" + operation + "Response>";
+                        return ContractResult(operation, ids.ToArray());
                     }
                     case "IsSplittVerbund":
                     {
