@@ -234,7 +234,9 @@ namespace Vallalia.Stubs.OnlineServer
             if (contract == WorkflowContract && operation != "Logout")
                 return DispatchWorkflow(account, operation, call);
             var data = DispatchStamm(account, operation, call) ?? DispatchKasse(account, operation, call) ?? DispatchBuchungen(account, operation, call)
-                       ?? DispatchAuswertungen(operation, call) ?? DispatchKam(account, operation, call);
+                       ?? DispatchAuswertungen(operation, call) ?? DispatchKam(account, operation, call)
+                       ?? DispatchMaske(account, operation, call) ?? DispatchKontoblatt(account, operation, call) ?? DispatchTexte(account, operation, call)
+                       ?? DispatchMenues(account, operation, call) ?? DispatchSuche(account, operation, call);
             if (data != null) return data;
             switch (operation)
             {
