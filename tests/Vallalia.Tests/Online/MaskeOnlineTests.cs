@@ -1,0 +1,191 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Security.Cryptography.X509Certificates;
+using DrariRia;
+using Npgsql;
+using Vallalia.Data;
+using Vallalia.Data.Online.WebDocument;
+using Vallalia.Rechnungswesen;
+using Vallalia.Rechnungswesen.KontoAuszugManager.Data;
+using Vallalia.Rechnungswesen.Maske;
+using Vallalia.Rechnungswesen.UStVA;
+using Vallalia.Stubs.OnlineServer;
+using Vallalia.Web;
+using Xunit;
+
+namespace Vallalia.Tests.Online
+{
+    /// <summary>
+    /// The booking mask's checks around its save and removal (090 BuchungMaskeControl.SaveBuchung, RemoveBuchung; their
+    /// WinForms and WPF dialogs do not run in a test, so it makes the control's calls in its order) and the statement
+    /// manager's booking (076 ApplicationModel.Buchen: KontoauszugsmanagerDataModel.CheckShowDialogUStVA13b, then BookMany)
+    /// against the online stand-in; 2026 under the first advance VAT return with January filed, 2027 under the second.
+    /// </summary>
+    public sealed class MaskeOnlineTests : IDisposable
+    {
+        private readonly OnlineServerDatabase _database = new OnlineServerDatabase();
+        private readonly OnlineServer _server;
+        private readonly X509Certificate2 _certificate;
+        private readonly Dictionary<string, long> _konten = new Dictionary<string, long>();
+
+        public MaskeOnlineTests()
+        {
+            if (_database.ConnectionString == null)
+                return;
+            _certificate = OnlineServer.CreateCertificate("127.0.0.1");
+            _server = new OnlineServer(_certificate, _database.ConnectionString);
+            _server.AddAccount(4711, "anna", "geheim");
+            _server.AddMandant(12, 10012, "Bäckerei Korn");
+            _server.AddPrivileges(4711, "anna", 12, "StartFibu", "FibuErfassen", "KontoauszugmanagerBankbewegungenBuchen");
+            using (var pool = Pool())
+            {
+                var jahre = new[] { 2026, 2027 }.Select(j => new Wirtschaftsjahr { MandantId = 12, Beginndatum = new DateTime(j, 1, 1), Endedatum = new DateTime(j, 12, 31), OposDebitoren = true, UStVARhythmus = UStVARhythmus.Monat }).ToList();
+                jahre.ForEach(pool.GetManager<WirtschaftsjahrManager>().InsertNew);
+                pool.GetManager<MandantFibuAktivManager>().InsertNew(new MandantFibuAktiv { MandantId = 12, WirtschaftsjahrNiedrigstId = jahre[0].Id, WirtschaftsjahrHoechstId = jahre[1].Id });
+                pool.GetManager<UStVASecondManager>().InsertNew(new UStVASecond { MandantId = 12, UStVASecondIsActive = true, AbJahr = 2027 });
+                pool.GetManager<UStVAAbgabeManager>().InsertNew(new UStVAAbgabe { MandantId = 12, Zeitraum = 202601, Abgabeintervall = UStVARhythmus.Monat, Abgabeart = UStVAAbgabeart.ELSTER, Formularart = UStVAFormularArt.UStVADeutschland, Datum = new DateTime(2026, 2, 10) });
+                foreach (var (nummer, funktion) in new[] { ("1200", Kontenfunktionen.Undefiniert), ("8400", Kontenfunktionen.Undefiniert), ("0420", Kontenfunktionen.Anlagevermoegen) })
+                {
+                    var konto = new Sachkonto { MandantId = 12, Nummer = nummer, Funktion = funktion };
+                    konto.AddDaten(new DateTime(2026, 1, 1)).BezeichnungFibu = nummer;
+                    pool.GetManager<SachkontenManager>().SaveSachkonto(konto);
+                    _konten[nummer] = konto.Id;
+                }
+                var debitor = new Debitor { Nummer = "10000", MandantId = 12, AnzeigeOpos = true };
+                debitor.AddDaten(new DateTime(2026, 1, 1)).BezeichnungFibu = "Mueller GmbH";
+                pool.GetManager<PersonenkontenManager>().SavePersonenkonto(debitor);
+                _konten["10000"] = debitor.Id;
+            }
+            _server.Start();
+        }
+
+        public void Dispose()
+        {
+            _server?.Dispose();
+            _database.Dispose();
+        }
+
+        private ManagerPool Pool()
+        {
+            var db = new NpgsqlConnectionStringBuilder(_database.ConnectionString);
+            return new ManagerPool("W:", new VallaliaDbConnection(db.Host, db.Port, db.Username, db.Password ?? "", db.Database));
+        }
+
+        private AspEnvironment Environment() => new AspEnvironment(4711, "anna", "geheim", _server.Port, _certificate.GetCertHashString(), "127.0.0.1");
+
+        [Fact]
+        public void TheMasksSaveAndRemovalGetTheirVatAssetAndOpenItemChecksAnswered()
+        {
+            if (_server == null)
+                return;
+            using (var fibu = FibuClientService.Create(Environment()))
+            using (var opos = OposClientService.Create(Environment()))
+            using (var documents = new DocumentClient(Environment()))
+            {
+                Assert.True(fibu.LoadMandantAndWirtschaftsjahre(12, out var mandant, out var jahre));
+                BuchungManagement Management(int jahr) => new BuchungManagement(fibu, opos, documents, mandant, jahre.Single(j => j.Beginndatum.Year == jahr), (s, b) => { });
+                // SaveBuchung from its open-item checks on (ValidateBuchung and CheckBerechnung resolve repositories this build does not find)
+                BuchungMaskeManagement Speichern(BuchungManagement management, string konto, string gkonto, DateTime datum, bool anlage = false)
+                {
+                    var neu = management.CreateNew(BuchungBilanzTypen.Finanzbuchhaltung, BuchungswertKennzeichen.JVZ, null, false, false);
+                    (neu.KontoId, neu.GKontoId, neu.Betrag, neu.Belegdatum, neu.Belegnummer) = (_konten[konto], _konten[gkonto], 119m, datum, "R-1");
+                    var maske = (BuchungMaskeManagement)management.CreateMaskeManagement(null, new BuchungMaskeKeys(), neu);
+                    // the accounts dated as 088 CheckBerechnung leaves them
+                    management.CheckLoadKonten(new[] { neu.KontoId, neu.GKontoId }, false).Values.OfType<Sachkonto>().ToList().ForEach(k => k.Auswertungsdatum = datum);
+                    Assert.True(BuchungUtils.CheckShowDialogMaskeHinweise(null, maske, neu));
+                    Assert.Equal(Pool().GetManager<BuchungBilanzManager>().GetKontenZuweisungOpos(neu, false), (Vallalia.Rechnungswesen.BuchungKontenzuweisungen)management.GetKontenZuweisung(neu, false, true));
+                    using (var gen = management.CreateUStVAGenerator())
+                    {
+                        var pruefen = new Dictionary<BuchungBilanz, (bool, BuchungBilanz)> { { neu, (false, null) } };
+                        var (geprueft, _, zweites) = gen.CheckBuchungenForUStVASecond(pruefen);
+                        Assert.True(geprueft && gen.CheckZM(null, zweites, pruefen, true) && gen.CheckUStVA(null, zweites, pruefen) && gen.Check13B(null, zweites, pruefen, true)
+                                    && gen.CheckUStVA_CheckDelPool(null, zweites));
+                        gen.CheckUStVA_DoFirstUpdates(zweites);
+                        maske.SaveBuchung();
+                        if (anlage)
+                            Assert.True(fibu.NeedAnlagValidWizard(maske.BuchungHaupt, false));
+                        else
+                            Assert.Equal(BooleanDefaultable.Default, maske.CheckShowDialogAnlag(maske.BuchungHaupt, false));
+                        gen.CheckUStVA_DoLastUpdates(zweites, new[] { maske.BuchungHaupt });
+                    }
+                    return maske;
+                }
+                Speichern(Management(2026), "10000", "8400", new DateTime(2026, 3, 2));
+                Assert.Equal(2, Speichern(Management(2026), "0420", "1200", new DateTime(2026, 3, 5), true).BuchungHaupt.Nummer);
+                var zweites = Speichern(Management(2027), "1200", "8400", new DateTime(2027, 4, 1));
+                Assert.Equal(1, zweites.BuchungHaupt.Nummer);
+
+                // a posting into the filed January asks for the correction; its dialog (UStVAFirst_ContainerForm) writes it after the save
+                var januar = Management(2026).CreateNew(BuchungBilanzTypen.Finanzbuchhaltung, BuchungswertKennzeichen.JVZ, null, false, false);
+                (januar.KontoId, januar.GKontoId, januar.Betrag, januar.Belegdatum) = (_konten["1200"], _konten["8400"], 50m, new DateTime(2026, 1, 20));
+                var check = fibu.UStVAFirst_CheckUStVA(new Dictionary<BuchungBilanz, (bool, BuchungBilanz)> { { januar, (false, null) } });
+                Assert.Equal(UStVABuchungsZusatz.Korrektur, check.Ustvadialoge[januar.TemporaryGuid]);
+                Assert.Equal((new DateTime(2026, 1, 31), 202601, UStVARhythmus.Monat, true), (check.LetzteUStVAAbgabe[2026], check.UStVAAbgabeliste[2026].Single().Zeitraum, check.UStVARhytmusliste[2026][202601], check.IsVASent[(2026, 1)]));
+                januar = fibu.SaveBuchung(0, januar);
+                fibu.UStVAFirst_WriteUSTVAKorrektur(januar, null, UStVAKorrektur.KeineVerrechnungDatum);
+                Assert.Equal(new[] { 50m, -50m }.OrderBy(x => x), Pool().GetManager<UStVAAbgabeManager>().GetKorrekturenzuBuchungen(new[] { januar.Id }).Select(k => k.SollHaben == SollHabenKennzeichen.Soll ? k.Betrag : -k.Betrag).OrderBy(x => x));
+                Assert.Equal(januar.Id, fibu.LoadBuchungen(new[] { januar.Id }, false, false)[januar.Id].Id);
+
+                // RemoveBuchung: reloaded, its checks, then the removal
+                var entfernen = (BuchungMaskeManagement)Management(2027).CreateMaskeManagement(null, new BuchungMaskeKeys(), zweites.Management.LoadBuchung(zweites.BuchungHaupt.Id));
+                Assert.True(BuchungMaskeBaseManagement.Removeable(entfernen.Management, entfernen.BuchungHaupt, out var warum), warum);
+                using (var gen = entfernen.Management.CreateUStVAGenerator())
+                {
+                    var pruefen = new Dictionary<BuchungBilanz, (bool, BuchungBilanz)> { { entfernen.BuchungHaupt, (true, null) } };
+                    var (geprueft, _, zweitesVerfahren) = gen.CheckBuchungenForUStVASecond(pruefen);
+                    Assert.True(geprueft && zweitesVerfahren && gen.CheckZM(null, true, pruefen, true) && gen.CheckUStVA(null, true, pruefen) && gen.Check13B(null, true, pruefen, true)
+                                && gen.CheckUStVA_CheckDelPool(null, true));
+                    gen.CheckUStVA_DoLastUpdates(true, null);
+                    entfernen.Buchung.Geloescht = true;
+                    Assert.Equal(BooleanDefaultable.Default, entfernen.CheckShowDialogAnlag(entfernen.BuchungHaupt, true));
+                    entfernen.RemoveBuchungen(new List<BuchungBilanz> { entfernen.BuchungHaupt }, false);
+                }
+                Assert.True(fibu.LoadBuchung(zweites.BuchungHaupt.Id).Geloescht);
+            }
+        }
+
+        [Fact]
+        public void TheStatementManagersBuchenBooksTwoLines()
+        {
+            if (_server == null)
+                return;
+            var datei = Path.Combine(Path.GetTempPath(), "kam-" + Guid.NewGuid().ToString("N") + ".sta");
+            using (var pool = Pool())
+            {
+                var hausbank = new Bankverbindung { IBAN = "DE89370400440532013000" };
+                pool.GetManager<BankverbindungManager>().Save(hausbank);
+                pool.GetManager<KAMSachkontoManager>().InsertNew(new KAMSachkonto { SachkontoId = _konten["1200"], BankverbindungId = hausbank.Id, UseKontoauszugManager = true });
+            }
+            File.WriteAllLines(datei, new[]
+            {
+                ":20:STARTUMS", ":25:COBADEFFXXX/DE89370400440532013000EUR", ":28C:245/1", ":60F:C260311EUR1000,00",
+                ":61:2603120312CR119,00NTRFNONREF", ":86:166?00GUTSCHRIFT?20Brot", ":61:2603120312CR238,00NTRFNONREF", ":86:166?00GUTSCHRIFT?20Kuchen", ":62F:C260312EUR1357,00"
+            }, KamClearingFile.CharEncoding);
+            using (var fibu = FibuClientService.Create(Environment()))
+            {
+                Assert.True(fibu.LoadMandantAndWirtschaftsjahre(12, out var mandant, out var jahre));
+                var jahr = jahre.Single(j => j.Beginndatum.Year == 2026);
+                Assert.True(fibu.Kam.UploadStaFile(12, Path.GetFileName(datei), File.ReadAllBytes(datei).Box()));
+                File.Delete(datei);
+                var zeilen = Pool().GetManager<KAMBuchungManager>().LoadList(null).Values.OrderBy(z => z.Id).ToList();
+                // each line's chosen booking (bank against revenue), then ApplicationModel.Buchen's two steps
+                var buchungen = zeilen.ToDictionary(z => z.Id, z => new BuchungBilanzModel(null)
+                {
+                    MandantId = 12, WirtschaftsjahrId = jahr.Id, Typ = BuchungBilanzTypen.Finanzbuchhaltung, BetragTyp = BuchungswertKennzeichen.JVZ, UStVA13B = 1,
+                    KontoId = _konten["1200"], GKontoId = _konten["8400"], Betrag = z.Betrag, SollHaben = SollHabenKennzeichen.Soll, Belegdatum = new DateTime(2026, 3, 12)
+                });
+                // KontoauszugsmanagerDataModel does not load under Mono (WPF types): its CheckShowDialogUStVA13b's and BookMany's calls
+                foreach (var b in buchungen.Values)
+                    if (!(fibu.UStVASecond_CheckUStVADialoge(new (BuchungBilanz, bool)[] { (b, false) }).TryGetValue(b.TemporaryGuid, out var zusatz) && zusatz.HasFlag(UStVABuchungsZusatz.UStVA13b)))
+                        b.UStVA13B = 0;
+                Assert.All(buchungen.Values, b => Assert.Equal(0, b.UStVA13B));
+                var gebucht = fibu.Kam.BookKamBuchungen(12, buchungen.Box(), out var fehler).UnBox<Dictionary<long, List<ExternBuchung>>>();
+                Assert.Empty(fehler.UnBox<Dictionary<long, List<string>>>());
+                Assert.Equal(new[] { 119m, 238m }, gebucht.OrderBy(g => g.Key).Select(g => g.Value.Single().Betrag));
+                Assert.Equal(0, fibu.Kam.OffeneKamBuchungen(jahr.Id, jahr.Endedatum, out _));
+            }
+        }
+    }
+}
