@@ -5,7 +5,7 @@
 // CheckUStVADialoge13b finds a §13b tax key (not for a posting that is removed). The first procedure's check container
 // (UStVAFirst_CheckUStVA, 089 UStVAFirst_ContainerCheck), which no manager builds, from the stored data: those flags; per
 // year of the postings' value dates the client's filings (UStVAAbgabeManager; the ZM filings apart), the months of its
-// filings in the Elster pool and of its sent ones, the end of the last filed period (UStVAFirstSecondHelper
+// sent filings and of those still in the Elster pool (not sent), the end of the last filed period (UStVAFirstSecondHelper
 // .GetLetzteUStVAAbgabeDateTime) and the rhythm of the client's fiscal years by their first month; per posting and part the
 // earlier version's value date and 13b mark and the last correction stored for it (UStVAKorrekturen); the rest kept
 // nowhere, so empty. Whether the mask needs the asset wizard (NeedAnlagValidWizard): the account or the contra account is
@@ -228,10 +228,10 @@ namespace Vallalia.Stubs.OnlineServer
                     var intervall = Property(abgabe, "Abgabeintervall").ToString();
                     for (var m = intervall == "Quartal" ? bis - 2 : intervall == "Jahr" ? 1 : bis; m <= bis; m++)
                     {
-                        if ((long)Property(abgabe, "ElsterPoolId") != 0)
-                            imPool[ValueTuple.Create(jahr, m)] = true;
                         if ((int)Property(abgabe, "Abgabeart") != 0)
                             gesendet[ValueTuple.Create(jahr, m)] = true;
+                        else if ((long)Property(abgabe, "ElsterPoolId") != 0)
+                            imPool[ValueTuple.Create(jahr, m)] = true;
                     }
                 }
                 var letzte = (DateTime)helper.GetMethod("GetLetzteUStVAAbgabeDateTime").Invoke(null, new object[] { Pool(), mandantId, jahr });
