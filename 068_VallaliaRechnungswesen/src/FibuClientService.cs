@@ -676,7 +676,7 @@ namespace Vallalia.Rechnungswesen
 
         public Dictionary<long, KontenAbstimmung> LoadAbstimmungenFuerKonto(long wirtschaftsjahrId, long kontoId)
         {
-            TransportBox data = Client.LoadAbstimmungenFuerKonto(wirtschaftsjahrId, kontoId);
+            TransportBox data = Client.LoadAbstimmungenFuerKonto(kontoId, wirtschaftsjahrId);
             return TransportCompressor.UnBox<Dictionary<long, KontenAbstimmung>>(data);
         }
 
