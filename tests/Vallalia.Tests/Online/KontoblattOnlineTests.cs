@@ -51,8 +51,8 @@ namespace Vallalia.Tests.Online
                     pool.GetManager<SachkontenManager>().SaveSachkonto(konto);
                     return konto.Id;
                 }
-                _bankId = Sachkonto("1200", "Bank");
                 _erloeseId = Sachkonto("8400", "Erlöse 19 %");
+                _bankId = Sachkonto("1200", "Bank");
                 var debitor = new Debitor { Nummer = "10000", MandantId = 12 };
                 debitor.AddDaten(jahr.Beginndatum).BezeichnungFibu = "Mueller GmbH";
                 pool.GetManager<PersonenkontenManager>().SavePersonenkonto(debitor);
