@@ -3,11 +3,18 @@
 // (no manager in the tree holds them), so the server keeps them itself in one plain table (online_kasse: kind, client,
 // cash account, date and the client's object packed like the invoices) and answers the cash book's reads from it:
 // the entries of a date range, receipts and expenses, the last document number and entry date, the days with entries,
-// the entry texts. The cash accounts, tax keys and personal accounts come from the project's managers. The user's
-// cash-book rights are the KassePrivilegeEnum names among the account's rights; the licence checks always refuse.
+// the entry texts. Cash reports keep their movements (under the report's id); a save of a kept entry or report moves the
+// replaced version to its history (its corrections' count and LoadKasseBuchungHistory/LoadKassenBerichtHistory, newest
+// first); deleted reports are marked. The document service's CreateDokumentChecked creates a document through the
+// project's 033 DokumentManager; an entry's documents are links to those documents (the entry counts them); the account's documents are those of its entries and reports, by month. The
+// Torderel export (ExportKasseBuchungen) is the zip of 054's cash-ledger files and document.xml; the send's log (Dxso) is
+// kept and the sent entries refer to it. The cash accounts, tax keys and personal accounts come from the project's
+// managers. The user's cash-book rights are the KassePrivilegeEnum names among the account's rights; the licence checks
+// always refuse.
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Xml;
 
@@ -120,6 +127,91 @@ namespace Vallalia.Stubs.OnlineServer
                 case "SaveKassenBerichte":
                     return BoxResult(operation, TypedList(LibraryType("Vallalia.Rechnungswesen.KassenBericht"),
                         ((IEnumerable)Unbox(call, "kassenberichte")).Cast<object>().Select(b => StoreKasse("KassenBericht", b)).ToList()));
+                case "DeleteKassenberichte":
+                    foreach (var bericht in (IEnumerable)Unbox(call, "kassenberichte"))
+                    {
+                        Set(bericht, "Geloescht", true);
+                        StoreKasse("KassenBericht", bericht);
+                    }
+                    return EmptyResult(operation);
+                case "LoadKassenBerichtBewegungen":
+                    return BoxResult(operation, TypedList(LibraryType("Vallalia.Rechnungswesen.KassenBerichtBewegung"),
+                        KasseObjekte("KassenBerichtBewegung", Long("mandantId"), Long("kassenberichtId")).OrderBy(b => (short)Property(b, "Zaehler"))));
+                case "SaveKassenBerichtBewegungen":
+                    // Die Bewegungen eines Kassenberichts werden unter dem Bericht gehalten (konto_id: die Id des Berichts).
+                    return BoxResult(operation, TypedList(LibraryType("Vallalia.Rechnungswesen.KassenBerichtBewegung"),
+                        ((IEnumerable)Unbox(call, "bewegungen")).Cast<object>().Select(b => StoreKasse("KassenBerichtBewegung", b, Long("mandantId"), (long)Property(b, "KassenberichtId"))).ToList()));
+                case "LoadKassenBerichtHistory":
+                    return BoxResult(operation, TypedList(LibraryType("Vallalia.Rechnungswesen.KassenBericht"), KasseHistorie("KassenBericht", Long("mandantId"), Long("kassenberichtId"))));
+                case "LoadKasseBuchungHistory":
+                    return BoxResult(operation, TypedList(LibraryType("Vallalia.Rechnungswesen.KassenBuchung"), KasseHistorie("KassenBuchung", Long("mandantId"), Long("buchungId"))));
+                case "CreateDokumentChecked":
+                    // Der Dokumentdienst (WebDocument) legt das Dokument mit 033 DokumentManager an, in der Reihenfolge des Dienstes.
+                    lock (_dataSync)
+                        return BoxResult(operation, ((dynamic)Manager("Vallalia.Kanzlei.DokumentManager")).CreateDokument(new System.IO.MemoryStream((byte[])Unbox(call, "dokument")),
+                            Arg(call, "fileName"), Guid.Parse(Arg(call, "guid")), XmlConvert.ToDateTime(Arg(call, "lastWriteTime"), XmlDateTimeSerializationMode.Unspecified),
+                            (dynamic)Enum.Parse(LibraryType("Vallalia.DokumentHerkunft"), Arg(call, "dokumentHerkunft")), Long("personId"), Long("dokumentMandantId"),
+                            Long("wirtschaftsjahrId"), Long("fachbereichId"), Arg(call, "bezeichnung"), XmlConvert.ToBoolean(Arg(call, "readOnly")), null, null));
+                case "LoadKasseBuchungDokumente":
+                    return BoxResult(operation, TypedList(LibraryType("Vallalia.Kanzlei.Dokument"), Dokumente(KasseDokumentIds(Long("mandantId"), Long("buchungId"))).Values));
+                case "SaveKasseBuchungDokument":
+                {
+                    var buchung = Unbox(call, "buchung");
+                    Execute("INSERT INTO online_kasse (id, art, mandant_id, konto_id, data) VALUES (@p0, 'KassenBuchungDokument', @p1, @p2, @p3)",
+                            NextId(), (long)Property(buchung, "MandantId"), (long)Property(buchung, "Id"), Serialize(Long("dokumentId")));
+                    ZaehleKasseDokumente((long)Property(buchung, "MandantId"), (long)Property(buchung, "Id"));
+                    return EmptyResult(operation);
+                }
+                case "DeleteKasseBuchungDokument":
+                {
+                    var buchung = Unbox(call, "buchung");
+                    foreach (var link in Rows("SELECT id, data FROM online_kasse WHERE art = 'KassenBuchungDokument' AND mandant_id = @p0 AND konto_id = @p1",
+                                              (long)Property(buchung, "MandantId"), (long)Property(buchung, "Id")).Where(r => (long)Deserialize((byte[])r[1]) == Long("dokumentId")))
+                        Execute("DELETE FROM online_kasse WHERE id = @p0", (long)link[0]);
+                    ZaehleKasseDokumente((long)Property(buchung, "MandantId"), (long)Property(buchung, "Id"));
+                    return EmptyResult(operation);
+                }
+                case "LoadKasseDokumente":
+                {
+                    // Die Dokumente der Buchungen (zugeordnete und das Kassenbuchungsdokument) und der Kassenberichte (ihr Dokument)
+                    // des Zeitraums, je Monat ihres Datums.
+                    var von = Date("vonDatum");
+                    var bis = Date("bisDatum");
+                    var bezuege = KasseBuchungen(Long("mandantId"), Long("kontoId"), von, bis)
+                        .SelectMany(b => KasseDokumentIds(Long("mandantId"), (long)Property(b, "Id")).Append((long)Property(b, "AufDokumentId")).Select(id => (Datum: (DateTime)Property(b, "Datum"), Id: id)))
+                        .Concat(KasseObjekte("KassenBericht", Long("mandantId"), Long("kontoId"))
+                            .Where(k => !(bool)Property(k, "Geloescht") && ((DateTime)Property(k, "Datum")).Date >= von && ((DateTime)Property(k, "Datum")).Date <= bis)
+                            .Select(k => (Datum: (DateTime)Property(k, "Datum"), Id: (long)Property(k, "DokumentId"))))
+                        .Where(x => x.Id != 0).GroupBy(x => x.Id).Select(g => (Datum: g.Min(x => x.Datum), Id: g.Key)).OrderBy(x => x.Datum).ToList();
+                    var dokumente = Dokumente(bezuege.Select(x => x.Id));
+                    var dokumentTyp = LibraryType("Vallalia.Kanzlei.Dokument");
+                    var monate = (IDictionary)Activator.CreateInstance(typeof(Dictionary<,>).MakeGenericType(typeof(string), typeof(List<>).MakeGenericType(dokumentTyp)));
+                    foreach (var monat in bezuege.Where(x => dokumente.Contains(x.Id)).GroupBy(x => x.Datum.ToString("MMMM yyyy", CultureInfo.GetCultureInfo("de-DE"))))
+                        monate[monat.Key] = TypedList(dokumentTyp, monat.Select(x => dokumente[x.Id]));
+                    return BoxResult(operation, monate);
+                }
+                case "ExportKasseBuchungen":
+                    return RawStreamResult(operation, ExportKasse(Long("mandantId"), ((IEnumerable<long>)Unbox(call, "buchungIds")).ToList(),
+                        XmlConvert.ToInt32(Arg(call, "torderelBerater")), XmlConvert.ToInt32(Arg(call, "torderelMandant"))));
+                case "SaveKasseDxsoExport":
+                {
+                    // Das Protokoll des Versands; die versandten Buchungen bekommen es mit dem Exportdatum.
+                    var buchungen = ((IEnumerable)Unbox(call, "buchungen")).Cast<object>().ToList();
+                    var dxso = Unbox(call, "dxso");
+                    if ((long)Property(dxso, "Id") == 0)
+                        Set(dxso, "Id", NextId());
+                    Execute("INSERT INTO online_kasse (id, art, mandant_id, konto_id, data) VALUES (@p0, 'Dxso', @p1, 0, @p2) ON CONFLICT (id) DO UPDATE SET data = EXCLUDED.data",
+                            (long)Property(dxso, "Id"), buchungen.Select(b => (long)Property(b, "MandantId")).FirstOrDefault(), Serialize(dxso));
+                    foreach (var buchung in buchungen.Select(b => KasseBuchung((long)Property(b, "MandantId"), (long)Property(b, "Id"))).Where(b => b != null))
+                    {
+                        Set(buchung, "ExportiertAm", DateTime.Now);
+                        Set(buchung, "TorderelOnlineLogId", (long)Property(dxso, "Id"));
+                        StoreKasse("KassenBuchung", buchung, false);
+                    }
+                    return BoxResult(operation, dxso);
+                }
+                case "LoadKasseDxso":
+                    return BoxResult(operation, Rows("SELECT data FROM online_kasse WHERE art = 'Dxso' AND id = @p0 AND mandant_id = @p1", Long("dxsoId"), Long("mandantId")).Select(r => Deserialize((byte[])r[0])).FirstOrDefault());
                 case "LoadMandantKostenstellenTraegerNrBez":
                     // The online cash book's clients have no cost centres or cost units.
                     return StreamResult(operation, new object[] { new Dictionary<long, KeyValuePair<long, string>>(), new Dictionary<long, KeyValuePair<long, string>>() });
@@ -176,16 +268,137 @@ namespace Vallalia.Stubs.OnlineServer
                 .Select(r => Deserialize((byte[])r[0])).ToList();
         }
 
-        /// <summary>Keeps a cash-book object under its id (the next id when it has none); returns the kept object.</summary>
-        private object StoreKasse(string art, object objekt)
+        /// <summary>
+        /// Keeps a cash-book object under its id (the next id when it has none); returns the kept object. A cash entry or report
+        /// that replaces a kept version (with history) first moves that version to its history and counts its corrections.
+        /// </summary>
+        private object StoreKasse(string art, object objekt, bool historie = true)
+        {
+            return StoreKasse(art, objekt, (long)Property(objekt, "MandantId"), (long)Property(objekt, "KontoId"), historie);
+        }
+
+        private object StoreKasse(string art, object objekt, long mandantId, long kontoId, bool historie = true)
         {
             if ((long)Property(objekt, "Id") == 0)
                 Set(objekt, "Id", NextId());
+            var id = (long)Property(objekt, "Id");
+            if (historie && (art == "KassenBuchung" || art == "KassenBericht"))
+            {
+                // Die Historie eines Objekts: konto_id ist seine Id.
+                Execute("INSERT INTO online_kasse (id, art, mandant_id, konto_id, data) SELECT nextval('online_id'), art || 'Historie', mandant_id, id, data "
+                        + "FROM online_kasse WHERE id = @p0 AND art = @p1", id, art);
+                Set(objekt, "KorrekturCount", (int)(long)Scalar("SELECT count(*) FROM online_kasse WHERE art = @p0 AND konto_id = @p1", art + "Historie", id));
+            }
             var bytes = Serialize(objekt);
             Execute("INSERT INTO online_kasse (id, art, mandant_id, konto_id, data) VALUES (@p0, @p1, @p2, @p3, @p4) "
                     + "ON CONFLICT (id) DO UPDATE SET mandant_id = EXCLUDED.mandant_id, konto_id = EXCLUDED.konto_id, data = EXCLUDED.data",
-                    (long)Property(objekt, "Id"), art, (long)Property(objekt, "MandantId"), (long)Property(objekt, "KontoId"), bytes);
+                    id, art, mandantId, kontoId, bytes);
             return Deserialize(bytes);
+        }
+
+        /// <summary>The kept cash entry of the client with that id, or null.</summary>
+        private object KasseBuchung(long mandantId, long id)
+        {
+            return Rows("SELECT data FROM online_kasse WHERE art = 'KassenBuchung' AND mandant_id = @p0 AND id = @p1", mandantId, id)
+                .Select(r => Deserialize((byte[])r[0])).FirstOrDefault();
+        }
+
+        /// <summary>The kept version of the cash entry or report and the earlier ones its saves replaced, the newest first.</summary>
+        private IEnumerable<object> KasseHistorie(string art, long mandantId, long id)
+        {
+            return Rows("SELECT data FROM online_kasse WHERE mandant_id = @p0 AND (art = @p1 AND id = @p2 OR art = @p3 AND konto_id = @p2) ORDER BY art = @p1 DESC, id DESC",
+                        mandantId, art, id, art + "Historie").Select(r => Deserialize((byte[])r[0])).ToList();
+        }
+
+        /// <summary>The ids of the documents linked to the cash entry (a link: konto_id is the entry's id, data the document's id).</summary>
+        private IEnumerable<long> KasseDokumentIds(long mandantId, long buchungId)
+        {
+            return Rows("SELECT data FROM online_kasse WHERE art = 'KassenBuchungDokument' AND mandant_id = @p0 AND konto_id = @p1 ORDER BY id", mandantId, buchungId)
+                .Select(r => (long)Deserialize((byte[])r[0])).ToList();
+        }
+
+        /// <summary>The kept cash entry gets the count of its documents (no correction).</summary>
+        private void ZaehleKasseDokumente(long mandantId, long buchungId)
+        {
+            var buchung = KasseBuchung(mandantId, buchungId);
+            if (buchung == null) return;
+            Set(buchung, "DokumenteCount", KasseDokumentIds(mandantId, buchungId).Count());
+            StoreKasse("KassenBuchung", buchung, false);
+        }
+
+        /// <summary>The documents of those ids as the project's 033 DokumentManager loads them, by id.</summary>
+        private IDictionary Dokumente(IEnumerable<long> ids)
+        {
+            if (!ids.Any())
+                return new Dictionary<long, object>();
+            var load = LibraryType("Vallalia.Kanzlei.DokumentManager").GetMethods().First(m => m.Name == "LoadList" && m.IsGenericMethodDefinition
+                && m.GetParameters().Select(x => x.ParameterType).SequenceEqual(new[] { typeof(IEnumerable<long>) }));
+            lock (_dataSync)
+                return (IDictionary)load.MakeGenericMethod(LibraryType("Vallalia.Kanzlei.Dokument")).Invoke(Manager("Vallalia.Kanzlei.DokumentManager"), new object[] { ids.Distinct().ToList() });
+        }
+
+        /// <summary>
+        /// The Torderel export of the client's chosen cash entries as KasseTorderelManager unpacks and sends it (a cash-ledger
+        /// job): a zip of one cash-ledger file per month (054 CashLedgerImport: receipts positive, expenses negative, the counter
+        /// account's number, the tax key's rate at the date, the document number) and the archive's document.xml (054 Archive
+        /// with the Torderel numbers) naming each file with its month and the cash account's name, both written by 054's
+        /// XmlWriter. The entries are stamped as exported.
+        /// </summary>
+        private byte[] ExportKasse(long mandantId, List<long> ids, int torderelBerater, int torderelMandant)
+        {
+            var buchungen = ids.Select(id => KasseBuchung(mandantId, id)).Where(b => b != null)
+                .OrderBy(b => (DateTime)Property(b, "Datum")).ThenBy(b => (int)Property(b, "Beleg")).ToList();
+            IDictionary konten, steuerschluessel;
+            lock (_dataSync)
+            {
+                konten = ((dynamic)Manager("Vallalia.Rechnungswesen.KontoManager")).LoadKonten((IEnumerable<long>)buchungen
+                    .SelectMany(b => new[] { (long)Property(b, "GegenkontoId"), (long)Property(b, "KontoId") }).Where(id => id != 0).Distinct().ToList(), false);
+                steuerschluessel = ((dynamic)Manager("Vallalia.Rechnungswesen.SteuerschluesselManager")).LoadSteuerschluessel(
+                    (IEnumerable<long>)buchungen.Select(b => (long)Property(b, "SteuerschluesselId")).ToList());
+            }
+            Type Torderel(string name) => LibraryType("vallalia.TorderelTransfer." + name);
+            var write = Torderel("XmlWriter").GetMethod("Write", new[] { Torderel("TorderelXmlFileBase"), typeof(System.IO.Stream), typeof(string), typeof(string) });
+            var dokumente = TypedList(Torderel("Document"), new object[0]);
+            using (var stream = new System.IO.MemoryStream())
+            {
+                using (var zip = new System.IO.Compression.ZipArchive(stream, System.IO.Compression.ZipArchiveMode.Create, true))
+                {
+                    void Write(string name, object datei)
+                    {
+                        using (var entry = zip.CreateEntry(name).Open())
+                            write.Invoke(null, new[] { datei, entry, "Vallalia Kassenbuch", null });
+                    }
+                    foreach (var monat in buchungen.GroupBy(b => ((DateTime)Property(b, "Datum")).ToString("yyyy-MM")))
+                    {
+                        var ledgers = TypedList(Torderel("CashLedger"), monat.Select(b =>
+                        {
+                            dynamic sts = steuerschluessel.Contains((long)Property(b, "SteuerschluesselId")) ? steuerschluessel[(long)Property(b, "SteuerschluesselId")] : null;
+                            dynamic gegenkonto = konten.Contains((long)Property(b, "GegenkontoId")) ? konten[(long)Property(b, "GegenkontoId")] : null;
+                            return Activator.CreateInstance(Torderel("CashLedger"), (DateTime)Property(b, "Datum"),
+                                (bool)Property(b, "Einnahme") ? (decimal)Property(b, "Betrag") : -(decimal)Property(b, "Betrag"), (string)gegenkonto?.Nummer ?? "",
+                                sts == null ? 0m : (decimal)(sts.FindDaten((DateTime)Property(b, "Datum"))?.Steuersatz ?? 0m), null, "EUR",
+                                (string)Property(b, "Buchungstext"), XmlConvert.ToString((int)Property(b, "Beleg")));
+                        }));
+                        var datei = "Kassenbuch_" + monat.Key + ".xml";
+                        Write(datei, Activator.CreateInstance(Torderel("CashLedgerImport"), monat.Max(b => (DateTime)Property(b, "Datum")), ledgers));
+                        dynamic kasse = konten[(long)Property(monat.First(), "KontoId")];
+                        var extension = Activator.CreateInstance(Torderel("Extension"), datei, Enum.Parse(Torderel("ExtensionType"), "CashLedger"),
+                            new Dictionary<string, string> { { "1", monat.Key }, { "3", (string)kasse.BezeichnungFibu } });
+                        var extensions = Activator.CreateInstance(typeof(System.Collections.ObjectModel.Collection<>).MakeGenericType(Torderel("Extension")));
+                        ((IList)extensions).Add(extension);
+                        dokumente.Add(Activator.CreateInstance(Torderel("Document"), Enum.Parse(Torderel("DocumentType"), "OhneBelegtyp"),
+                            Enum.Parse(Torderel("Process"), "ZuBuchenOhneStrukturierteDaten"), Guid.Empty, extensions));
+                    }
+                    Write("document.xml", Activator.CreateInstance(Torderel("Archive"), torderelBerater, torderelMandant,
+                        new System.Collections.ObjectModel.Collection<string> { "Vallalia", "Kassenbuch" }, dokumente, "Kassenbuch"));
+                }
+                foreach (var buchung in buchungen)
+                {
+                    Set(buchung, "ExportiertAm", DateTime.Now);
+                    StoreKasse("KassenBuchung", buchung, false);
+                }
+                return stream.ToArray();
+            }
         }
     }
 }

@@ -1,5 +1,10 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
 using System.Linq;
+using System.Text;
+using System.Xml.Linq;
 using System.Security.Cryptography.X509Certificates;
 using DrariRia;
 using Npgsql;
@@ -17,7 +22,9 @@ namespace Vallalia.Tests.Online
     /// <summary>
     /// The online cash book as FibuWindowManager.ShowKassenbuch opens it (068 KasseManagement over FibuClientService)
     /// against the online stand-in: the client's cash account comes from its ledger accounts, the licence check refuses,
-    /// and behind it the settings and two entries are saved and give the day's receipts, expenses and next document number.
+    /// and behind it the settings and two entries are saved and give the day's receipts, expenses and next document number;
+    /// a cash report with its movements and history, an entry's documents and the Torderel export as 090's cash-book forms
+    /// call them.
     /// </summary>
     public sealed class KasseOnlineTests : IDisposable
     {
@@ -95,6 +102,129 @@ namespace Vallalia.Tests.Online
                 Assert.Equal(3, wieder.GetNaechsteBelegnummer(tag));
                 Assert.Equal(new[] { tag }, wieder.GetBebuchteTage());
             }
+        }
+
+        [Fact]
+        public void ACashReportWithTwoMovementsIsSavedChangedAndReadBackWithItsHistory()
+        {
+            if (_server == null)
+                return;
+            var tag = new DateTime(2026, 3, 2);
+            // As ErfassenKassenberichtForm.Speichern: the report, then its movements under the report's id.
+            Run(kasse =>
+            {
+                var bericht = kasse.SaveKassenBerichtInt(new KassenBericht { MandantId = 12, KontoId = _kasseId, WirtschaftsjahrId = kasse.Wirtschaftsjahr.Id, Datum = tag, Schein50 = 4 });
+                kasse.SaveKassenBerichtBewegungenInt(tag, new List<KassenBerichtBewegung>
+                {
+                    new KassenBerichtBewegung { KassenberichtId = bericht.Id, Zaehler = 1, Art = KassenberichtBewegung.Betriebsausgaben, Betrag = 11.90m, Bewegungstext = "Porto" },
+                    new KassenBerichtBewegung { KassenberichtId = bericht.Id, Zaehler = 2, Art = KassenberichtBewegung.Bareinlagen, Betrag = 100m, Bewegungstext = "Einlage" },
+                });
+            });
+            // Opened again (BelegenDaten works on clones) and changed: the count and the first movement's amount.
+            Run(kasse =>
+            {
+                Assert.True(kasse.TryGetKassenbericht(tag, out var bericht));
+                var bewegungen = kasse.GetCloneKassenBerichtBewegungen(kasse.GetKassenBerichtBewegungen(bericht));
+                bericht.Schein50 = 5;
+                kasse.SaveKassenBerichtInt(bericht);
+                bewegungen[0].Betrag = 12.50m;
+                kasse.SaveKassenBerichtBewegungenInt(tag, bewegungen);
+            });
+            Run(kasse =>
+            {
+                Assert.True(kasse.TryGetKassenbericht(tag, out var bericht));
+                Assert.Equal(1, bericht.KorrekturCount);
+                Assert.Equal(new[] { 12.50m, 100m }, kasse.GetKassenBerichtBewegungen(bericht).Select(b => b.Betrag));
+                // KorrekturuebersichtDialog: the current version first, the original last.
+                Assert.Equal(new short[] { 5, 4 }, kasse.LoadKassenBerichtHistory(12, bericht.Id).Select(b => b.Schein50));
+            });
+        }
+
+        [Fact]
+        public void AFileDroppedOnACashEntryIsListedWithItAndInItsMonthUntilRemoved()
+        {
+            if (_server == null)
+                return;
+            var tag = new DateTime(2026, 3, 2);
+            var datei = Path.Combine(Path.GetTempPath(), "quittung-" + Guid.NewGuid().ToString("N") + ".txt");
+            File.WriteAllText(datei, "Porto 11,90");
+            try
+            {
+                // As ErfassenKassenbuchForm's drop of a file on the entry.
+                Run(kasse => kasse.AddFileToKasseBuchungInt(SaveBuchungen(kasse, tag, (11.90m, false, "Porto")).Single(), datei));
+                Run(kasse =>
+                {
+                    var buchung = kasse.GetBuchungenFuerDatum(tag).Single();
+                    Assert.Equal(1, buchung.DokumenteCount);
+                    var dokument = Assert.Single(kasse.LoadKasseBuchungDokumente(12, buchung.Id));
+                    Assert.Equal("Porto 11,90", Encoding.UTF8.GetString(dokument.Chunks));
+                    var monat = Assert.Single(kasse.LoadKasseDokumente(12, _kasseId, kasse.Wirtschaftsjahr.Beginndatum, kasse.Wirtschaftsjahr.Endedatum));
+                    Assert.Equal("März 2026", monat.Key);
+                    Assert.Equal(dokument.Id, Assert.Single(monat.Value).Id);
+                    // KassenbuchungDokumenteForm's remove.
+                    kasse.RemoveDokumentFromKasseBuchungInt(buchung, dokument.Id);
+                    Assert.Empty(kasse.LoadKasseBuchungDokumente(12, buchung.Id));
+                    Assert.Empty(kasse.LoadKasseDokumente(12, _kasseId, kasse.Wirtschaftsjahr.Beginndatum, kasse.Wirtschaftsjahr.Endedatum));
+                });
+                Run(kasse => Assert.Equal(0, kasse.GetBuchungenFuerDatum(tag).Single().DokumenteCount));
+            }
+            finally
+            {
+                File.Delete(datei);
+            }
+        }
+
+        [Fact]
+        public void TheTorderelExportIsACashLedgerOfTheChosenEntriesAndTheSendsLogIsReadBack()
+        {
+            if (_server == null)
+                return;
+            var tag = new DateTime(2026, 3, 2);
+            Run(kasse =>
+            {
+                var buchungen = SaveBuchungen(kasse, tag, (250m, true, "Tageseinnahme"), (11.90m, false, "Porto"));
+                // As KasseTorderelManager.SendBuchungen unpacks the export: document.xml names the ledger file.
+                using (var zip = new ZipArchive(kasse.ExportKasseBuchungen(12, buchungen.Select(b => b.Id).ToArray(), 4711, 10012, false)))
+                {
+                    var archiv = XDocument.Load(zip.GetEntry("document.xml").Open());
+                    Assert.Equal(new[] { "4711", "10012" }, archiv.Descendants().Where(e => e.Name.LocalName == "consultantNumber" || e.Name.LocalName == "clientNumber").Select(e => e.Value));
+                    var ledger = XDocument.Load(zip.GetEntry(archiv.Descendants().Single(e => e.Name.LocalName == "extension").Attribute("datafile").Value).Open());
+                    Assert.Equal(new[] { "250.00", "-11.90" }, ledger.Descendants().Where(e => e.Name.LocalName == "amount").Select(e => e.Value));
+                }
+                // As TorderelExportDialog.onlineButton_Click keeps the send's log.
+                Assert.NotEqual(0, kasse.SaveKasseDxsoExport(buchungen, new Dxso { ClientId = "10012", DxsoJobId = "job-1", ProtocolEntriesJson = "[]" }).Id);
+            });
+            // The log button of an exported entry (buchungGrid_CellButtonClick).
+            Run(kasse =>
+            {
+                var buchung = kasse.GetBuchungenFuerDatum(tag).First();
+                Assert.NotNull(buchung.ExportiertAm);
+                Assert.Equal("job-1", kasse.LoadKasseDxso(12, buchung.TorderelOnlineLogId).DxsoJobId);
+            });
+        }
+
+        /// <summary>Runs the job on the cash book as FibuWindowManager.ShowKassenbuch opens it, on the client's cash account.</summary>
+        private void Run(Action<KasseManagement> job)
+        {
+            var environment = new AspEnvironment(4711, "anna", "geheim", _server.Port, _certificate.GetCertHashString(), "127.0.0.1");
+            using (var fibu = FibuClientService.Create(environment))
+            using (var documents = new DocumentClient(environment))
+            {
+                Assert.True(fibu.LoadMandantAndWirtschaftsjahre(12, out var mandant, out var jahre));
+                var kasse = new KasseManagement(fibu, documents, mandant, jahre, null, null);
+                kasse.ReloadSachkonten();
+                kasse.BelegenBuchungsgrundlagenKassenkonto(kasse.Sachkonten[_kasseId]);
+                job(kasse);
+            }
+        }
+
+        private List<KassenBuchung> SaveBuchungen(KasseManagement kasse, DateTime tag, params (decimal Betrag, bool Einnahme, string Text)[] buchungen)
+        {
+            kasse.Datum = tag;
+            return buchungen.Select(b => kasse.SaveKasseBuchungInt(new KassenBuchung
+            {
+                MandantId = 12, KontoId = _kasseId, Datum = tag, Beleg = kasse.GetNaechsteBelegnummer(tag), Betrag = b.Betrag, Einnahme = b.Einnahme, Buchungstext = b.Text
+            }, false)).ToList();
         }
     }
 }
