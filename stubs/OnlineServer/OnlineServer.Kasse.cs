@@ -103,7 +103,7 @@ namespace Vallalia.Stubs.OnlineServer
                                  .Where(b => (int)Property(b, "Beleg") >= Long("belegNr")))
                     {
                         Set(buchung, "Beleg", (int)Property(buchung, "Beleg") + XmlConvert.ToInt32(Arg(call, "wert")));
-                        StoreKasse("KassenBuchung", buchung);
+                        StoreKasse("KassenBuchung", buchung, false);
                     }
                     return EmptyResult(operation);
                 }
@@ -270,7 +270,8 @@ namespace Vallalia.Stubs.OnlineServer
 
         /// <summary>
         /// Keeps a cash-book object under its id (the next id when it has none); returns the kept object. A cash entry or report
-        /// that replaces a kept version (with history) first moves that version to its history and counts its corrections.
+        /// that replaces a kept version (with history) first moves that version to its history; both get the count of their
+        /// corrections, a cash entry the count of its documents.
         /// </summary>
         private object StoreKasse(string art, object objekt, bool historie = true)
         {
@@ -282,13 +283,16 @@ namespace Vallalia.Stubs.OnlineServer
             if ((long)Property(objekt, "Id") == 0)
                 Set(objekt, "Id", NextId());
             var id = (long)Property(objekt, "Id");
-            if (historie && (art == "KassenBuchung" || art == "KassenBericht"))
+            if (art == "KassenBuchung" || art == "KassenBericht")
             {
                 // Die Historie eines Objekts: konto_id ist seine Id.
-                Execute("INSERT INTO online_kasse (id, art, mandant_id, konto_id, data) SELECT nextval('online_id'), art || 'Historie', mandant_id, id, data "
-                        + "FROM online_kasse WHERE id = @p0 AND art = @p1", id, art);
+                if (historie)
+                    Execute("INSERT INTO online_kasse (id, art, mandant_id, konto_id, data) SELECT nextval('online_id'), art || 'Historie', mandant_id, id, data "
+                            + "FROM online_kasse WHERE id = @p0 AND art = @p1", id, art);
                 Set(objekt, "KorrekturCount", (int)(long)Scalar("SELECT count(*) FROM online_kasse WHERE art = @p0 AND konto_id = @p1", art + "Historie", id));
             }
+            if (art == "KassenBuchung")
+                Set(objekt, "DokumenteCount", KasseDokumentIds(mandantId, id).Count());
             var bytes = Serialize(objekt);
             Execute("INSERT INTO online_kasse (id, art, mandant_id, konto_id, data) VALUES (@p0, @p1, @p2, @p3, @p4) "
                     + "ON CONFLICT (id) DO UPDATE SET mandant_id = EXCLUDED.mandant_id, konto_id = EXCLUDED.konto_id, data = EXCLUDED.data",
@@ -317,13 +321,12 @@ namespace Vallalia.Stubs.OnlineServer
                 .Select(r => (long)Deserialize((byte[])r[0])).ToList();
         }
 
-        /// <summary>The kept cash entry gets the count of its documents (no correction).</summary>
+        /// <summary>The kept cash entry is kept again with the count of its documents (no correction).</summary>
         private void ZaehleKasseDokumente(long mandantId, long buchungId)
         {
             var buchung = KasseBuchung(mandantId, buchungId);
-            if (buchung == null) return;
-            Set(buchung, "DokumenteCount", KasseDokumentIds(mandantId, buchungId).Count());
-            StoreKasse("KassenBuchung", buchung, false);
+            if (buchung != null)
+                StoreKasse("KassenBuchung", buchung, false);
         }
 
         /// <summary>The documents of those ids as the project's 033 DokumentManager loads them, by id.</summary>
