@@ -6,11 +6,11 @@
 // the entry texts. Cash reports keep their movements (under the report's id); a save of a kept entry or report moves the
 // replaced version to its history (its corrections' count and LoadKasseBuchungHistory/LoadKassenBerichtHistory, newest
 // first); deleted reports are marked. The document service's CreateDokumentChecked creates a document through the
-// project's 033 DokumentManager; an entry's documents are links to those documents (the entry counts them); the account's documents are those of its entries and reports, by month. The
-// Torderel export (ExportKasseBuchungen) is the zip of 054's cash-ledger files and document.xml; the send's log (Dxso) is
-// kept and the sent entries refer to it. The cash accounts, tax keys and personal accounts come from the project's
-// managers. The user's cash-book rights are the KassePrivilegeEnum names among the account's rights; the licence checks
-// always refuse.
+// project's 033 DokumentManager; an entry's documents are links to those documents (the entry counts them); the
+// account's documents are those of its entries and reports, by month. The Torderel export (ExportKasseBuchungen) is the
+// zip of 054's cash-ledger files and document.xml, and stamps the entries as exported; the send's log (Dxso) is kept and
+// the sent entries refer to it. The cash accounts, tax keys and personal accounts come from the project's managers. The
+// user's cash-book rights are the KassePrivilegeEnum names among the account's rights; the licence checks always refuse.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -138,7 +138,7 @@ namespace Vallalia.Stubs.OnlineServer
                     return BoxResult(operation, TypedList(LibraryType("Vallalia.Rechnungswesen.KassenBerichtBewegung"),
                         KasseObjekte("KassenBerichtBewegung", Long("mandantId"), Long("kassenberichtId")).OrderBy(b => (short)Property(b, "Zaehler"))));
                 case "SaveKassenBerichtBewegungen":
-                    // Die Bewegungen eines Kassenberichts werden unter dem Bericht gehalten (konto_id: die Id des Berichts).
+                    // A report's movements are kept under the report (konto_id: the report's id).
                     return BoxResult(operation, TypedList(LibraryType("Vallalia.Rechnungswesen.KassenBerichtBewegung"),
                         ((IEnumerable)Unbox(call, "bewegungen")).Cast<object>().Select(b => StoreKasse("KassenBerichtBewegung", b, Long("mandantId"), (long)Property(b, "KassenberichtId"))).ToList()));
                 case "LoadKassenBerichtHistory":
@@ -146,7 +146,7 @@ namespace Vallalia.Stubs.OnlineServer
                 case "LoadKasseBuchungHistory":
                     return BoxResult(operation, TypedList(LibraryType("Vallalia.Rechnungswesen.KassenBuchung"), KasseHistorie("KassenBuchung", Long("mandantId"), Long("buchungId"))));
                 case "CreateDokumentChecked":
-                    // Der Dokumentdienst (WebDocument) legt das Dokument mit 033 DokumentManager an, in der Reihenfolge des Dienstes.
+                    // The document service (WebDocument): 033 DokumentManager creates the document, its arguments in the service's order.
                     lock (_dataSync)
                         return BoxResult(operation, ((dynamic)Manager("Vallalia.Kanzlei.DokumentManager")).CreateDokument(new System.IO.MemoryStream((byte[])Unbox(call, "dokument")),
                             Arg(call, "fileName"), Guid.Parse(Arg(call, "guid")), XmlConvert.ToDateTime(Arg(call, "lastWriteTime"), XmlDateTimeSerializationMode.Unspecified),
@@ -173,8 +173,8 @@ namespace Vallalia.Stubs.OnlineServer
                 }
                 case "LoadKasseDokumente":
                 {
-                    // Die Dokumente der Buchungen (zugeordnete und das Kassenbuchungsdokument) und der Kassenberichte (ihr Dokument)
-                    // des Zeitraums, je Monat ihres Datums.
+                    // The documents of the range's entries (linked ones and the entry's printed document) and reports (their document),
+                    // by the month of their date.
                     var von = Date("vonDatum");
                     var bis = Date("bisDatum");
                     var bezuege = KasseBuchungen(Long("mandantId"), Long("kontoId"), von, bis)
@@ -195,7 +195,7 @@ namespace Vallalia.Stubs.OnlineServer
                         XmlConvert.ToInt32(Arg(call, "torderelBerater")), XmlConvert.ToInt32(Arg(call, "torderelMandant"))));
                 case "SaveKasseDxsoExport":
                 {
-                    // Das Protokoll des Versands; die versandten Buchungen bekommen es mit dem Exportdatum.
+                    // The send's log; the sent entries refer to it and get the export date.
                     var buchungen = ((IEnumerable)Unbox(call, "buchungen")).Cast<object>().ToList();
                     var dxso = Unbox(call, "dxso");
                     if ((long)Property(dxso, "Id") == 0)
@@ -285,7 +285,7 @@ namespace Vallalia.Stubs.OnlineServer
             var id = (long)Property(objekt, "Id");
             if (art == "KassenBuchung" || art == "KassenBericht")
             {
-                // Die Historie eines Objekts: konto_id ist seine Id.
+                // An object's history rows: konto_id is its id.
                 if (historie)
                     Execute("INSERT INTO online_kasse (id, art, mandant_id, konto_id, data) SELECT nextval('online_id'), art || 'Historie', mandant_id, id, data "
                             + "FROM online_kasse WHERE id = @p0 AND art = @p1", id, art);
