@@ -128,6 +128,7 @@ namespace Vallalia.Stubs.OnlineServer
                                       ?? throw new InvalidOperationException("Der Mandant ist nicht vorhanden.");
                         mandanten.LoadWirtschaftsjahre((dynamic)mandant);
                         var jahre = TypedList(LibraryType("DrariRia.Wirtschaftsjahr"), (IEnumerable)Property(mandant, "Wirtschaftsjahre"));
+                        ((dynamic)Manager("DrariRia.WirtschaftsjahrManager")).LoadKontenplaene((dynamic)jahre);
                         return StreamResult(operation, new object[] { mandant, jahre });
                     }
                     case "GetIdByNumber":
