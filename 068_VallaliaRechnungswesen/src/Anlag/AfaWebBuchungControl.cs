@@ -31,7 +31,7 @@ namespace Vallalia.Rechnungswesen.Anlag
         {
             buchungLabel = new Label { Dock = DockStyle.Top, Height = 40 };
             buchungsartComboBox = new ComboBox { Dock = DockStyle.Top, DropDownStyle = ComboBoxStyle.DropDownList };
-            wgListBox = new ListBox { Dock = DockStyle.Fill, IntegralHeight = false };
+            wgListBox = new ListBox { Dock = DockStyle.Fill, IntegralHeight = false, FormattingEnabled = true };
             meldungenTextBox = new TextBox { Dock = DockStyle.Bottom, Height = 80, Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Vertical };
             buchenButton = new Button { Text = "Buchen", Width = 120 };
             verwerfenButton = new Button { Text = "Nicht verknüpfen", Width = 120 };
