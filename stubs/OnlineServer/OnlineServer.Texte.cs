@@ -1,7 +1,7 @@
 // Stand-in for the online services server, a posting's documents, comments and text blocks (068 BuchungManagement,
 // TextbausteineForm, KontoblattDataModel; 090 BuchungDokumenteForm, KommentareForm) (see OnlineServer.cs).
-// Documents: the document service's CreateDokumentChecked (068 BuchungManagement.SaveBuchungBilanzDokument stores the
-// file through DocumentClient.CreateDokumentForMandant) creates it with the project's DokumentManager; a posting's
+// Documents: 068 BuchungManagement.SaveBuchungBilanzDokument stores the file through DocumentClient
+// .CreateDokumentForMandant (the document service's CreateDokumentChecked, OnlineServer.Kasse.cs); a posting's
 // documents are linked, listed and unlinked by 088's BuchungBilanzManager (SaveBuchungBilanzDokument, LoadDokumente,
 // RemoveBuchungBilanzDokument); LoadDokumentContent (the action of AsyncLoadDokumentContent) is the stored content of
 // the document (DokumentManager.LoadDokument); LoadTemplate (the account sheet's print) the content of the client's
@@ -30,7 +30,7 @@ namespace Vallalia.Stubs.OnlineServer
     {
         private static readonly HashSet<string> TexteOperations = new HashSet<string>
         {
-            "CreateDokumentChecked", "LoadBuchungDokumente", "LoadDokumentContent", "SaveBuchungBilanzDokument", "RemoveBuchungBilanzDokument", "LoadTemplate",
+            "LoadBuchungDokumente", "LoadDokumentContent", "SaveBuchungBilanzDokument", "RemoveBuchungBilanzDokument", "LoadTemplate",
             "LoadKommentare", "LoadKommentarHistory", "LoadKommentarObject", "LoadKommentareSettings", "SaveKommentareSettings", "SaveKommentare",
             "LoadTextbausteineMandant", "LoadTextbausteineArchiv", "SaveTextbaustein", "ParseBuchungTextbausteinText",
             "ParseBuchungTextbausteinTextByBausteinId", "ParseBuchungTextbausteinTextBySuchname"
@@ -59,11 +59,6 @@ namespace Vallalia.Stubs.OnlineServer
                 bool Bool(string name) => XmlConvert.ToBoolean(Arg(call, name));
                 switch (operation)
                 {
-                    case "CreateDokumentChecked":
-                        return BoxResult(operation, dokumente.CreateDokument(new MemoryStream((byte[])Unbox(call, "dokument")), Arg(call, "fileName"),
-                            Guid.Parse(Arg(call, "guid")), XmlConvert.ToDateTime(Arg(call, "lastWriteTime"), XmlDateTimeSerializationMode.Unspecified),
-                            (dynamic)Enum.Parse(LibraryType("Vallalia.DokumentHerkunft"), Arg(call, "dokumentHerkunft")), Long("personId"), Long("dokumentMandantId"),
-                            Long("wirtschaftsjahrId"), Long("fachbereichId"), Arg(call, "bezeichnung"), Bool("readOnly")));
                     case "LoadBuchungDokumente":
                         return BoxResult(operation, buchungen.LoadDokumente(Long("buchungId")));
                     case "LoadDokumentContent":
