@@ -226,7 +226,7 @@ namespace Vallalia.Anlag.Lib
                 .ToList();
         }
 
-        private static IEnumerable<BuchungBilanzTypen> GetTypen(int buchungsart)
+        internal static IEnumerable<BuchungBilanzTypen> GetTypen(int buchungsart)
         {
             switch (buchungsart)
             {

@@ -222,6 +222,12 @@ namespace Vallalia.Anlag.Lib
                     }
                 }
             }
+            // A moved depreciation start reads the client's export method (direct or imputed) for a
+            // month without AfA booking. A client without the stored values gets them unset, so the
+            // direct method stays, as the readers start with it.
+            foreach (var typ in new[] { AfaWerteSpeicherWerteTyp.ExportToFibuArtDirekt, AfaWerteSpeicherWerteTyp.ExportToFibuArtKalk })
+                if (wg.BeginnAbschreibungAfaChanged && wg.StammMandant.WerteSpeicherCollection.GetWertByType(typ) == null)
+                    wg.StammMandant.WerteSpeicherCollection.AddAfaWerteSpeicher(new AfaWerteSpeicher { Mandant = wg.StammMandant, WertTyp = (short)typ });
             // Commercial balance bookings are saved before tax balance bookings. Both run even
             // when the first one already set the flag.
             if (this.SaveBuchungenHb(positionen, k, wg))

@@ -86,7 +86,8 @@ namespace Vallalia.Interop.Fibu
             var buchung = new BuchungBilanz
             {
                 MandantId = this.mandantId,
-                Typ = BuchungBilanzTypen.Finanzbuchhaltung,
+                // der Buchungstyp, unter dem AccessDataManager die Buchungen der Buchungsart liest (BA 4 Handelsbilanz, 5 Steuerbilanz)
+                Typ = Vallalia.Anlag.Lib.AccessDataManager.GetTypen(this.buchungsart)?.First() ?? BuchungBilanzTypen.Finanzbuchhaltung,
                 BetragTyp = BuchungswertKennzeichen.JVZ,
                 Quelle = kzHerkunft == 90 ? Buchungsquellen.Anlag : Buchungsquellen.Unbekannt,
             };

@@ -417,7 +417,8 @@ namespace Vallalia {
         /// </summary>
         Manuell = 3,
         AnschaffungsKosten = 4, // guess: appended for 015 Abschreibung.19.cs
-        Ausnahme = 5, // guess: appended for 015 AfaWirtschaftsgut.4.cs
+        [global::System.ComponentModel.BrowsableAttribute(false)]
+        Ausnahme = Manuell, // the hand-entered memo value under the name 015 AfaWirtschaftsgut.4.cs compares the booked manual value with
         Bruttoabgang = 6, // guess: appended for 015 Abschreibung.3.cs
         Bruttozeitwert = 7, // guess: appended for 015 Abschreibung.3.cs
         DESSAU = 8, // guess: appended for 015 AfaBuchungHbCollection.cs
@@ -438,13 +439,15 @@ namespace Vallalia {
         Gewoehnlich = 19, // guess: appended for 015 Abschreibung.20.cs
         HandRbwHB = 20, // guess: appended for 015 Abschreibung.24.cs
         InStammdatenErfasst = 21, // guess: appended for 015 AfaWirtschaftsgut.13.cs
-        Ja = 22, // guess: appended for 015 AfaWirtschaftsgut.4.cs
+        [global::System.ComponentModel.BrowsableAttribute(false)]
+        Ja = man0Eur, // the write-off to 0 EUR under the name 015 AfaWirtschaftsgut.4.cs compares a booked 1 EUR with
         KeinErinnerungswert = 23, // guess: appended for 015 Abschreibung.17.cs
         KeinenWert = 24, // guess: appended for 015 Abschreibung.20.cs
         LetztenTagZulaessigerNutzung = 25, // guess: appended for 015 Leistung.cs
         MitErinnerungswertEUR = 26, // guess: appended for 015 Abschreibung.2.cs
         MitRestwert = 27, // guess: appended for 015 Abschreibung.2.cs
-        Nein = 28, // guess: appended for 015 Abschreibung.24.cs, AfaWirtschaftsgut.4.cs
+        [global::System.ComponentModel.BrowsableAttribute(false)]
+        Nein = man1Eur, // the 1-EUR memo value under the name 015 AfaWirtschaftsgut.4.cs compares a booked 0 EUR with (and 015 Abschreibung.24.cs leaves alone)
         NieUnterNull = 29, // guess: appended for 015 AbschreibungHB.cs
         [global::System.ComponentModel.BrowsableAttribute(false)] // not listed twice: the descriptive converter keys by value
         Nominal = man1Eur, // the 1-EUR memo value under the name 015 Linear.cs reads

@@ -131,7 +131,7 @@ namespace DrariRia
             foreach (Person person in persons.Where(p => p != null))
             {
                 List<DatenZuordnung> zuordnungen = LoadAllZuordnungen(Connection, BankverbindungenTable, "personid", BankverbindungenColumn, new[] { person.Id })
-                    .Where(z => z.GueltigAb <= stichtag && z.GueltigBis >= stichtag).ToList();
+                    .Where(z => z.GueltigAb <= stichtag && z.GueltigBis >= stichtag.Date).ToList();
                 Dictionary<long, Bankverbindung> konten = zuordnungen.Count == 0 ? new Dictionary<long, Bankverbindung>()
                     : GetManager<BankverbindungManager>().LoadList(zuordnungen.Select(z => z.DatenId));
                 bool changed = person.Changed;
@@ -189,7 +189,7 @@ namespace DrariRia
         private void LoadStandardbanken(Person person, DateTime? stichtag)
         {
             List<DatenZuordnung> zuordnungen = LoadAllZuordnungen(Connection, StandardbankenTable, "personid", StandardbankenColumn, new[] { person.Id })
-                .Where(z => !stichtag.HasValue || (z.GueltigAb <= stichtag.Value && z.GueltigBis >= stichtag.Value)).ToList();
+                .Where(z => !stichtag.HasValue || (z.GueltigAb <= stichtag.Value && z.GueltigBis >= stichtag.Value.Date)).ToList();
             Dictionary<long, Standardbank> standardbanken = zuordnungen.Count == 0 ? new Dictionary<long, Standardbank>()
                 : GetManager<StandardbankManager>().LoadList(zuordnungen.Select(z => z.DatenId));
             bool changed = person.Changed;
@@ -407,7 +407,7 @@ namespace DrariRia
             {
                 List<DatenZuordnung> zuordnungen = LoadAllZuordnungen(Connection, BeziehungenTable, "personid", BeziehungenColumn, new[] { person.Id });
                 if (stichtag.HasValue)
-                    zuordnungen = zuordnungen.Where(z => z.GueltigAb <= stichtag.Value && z.GueltigBis >= stichtag.Value).ToList();
+                    zuordnungen = zuordnungen.Where(z => z.GueltigAb <= stichtag.Value && z.GueltigBis >= stichtag.Value.Date).ToList();
                 Dictionary<long, Beziehung> beziehungen = zuordnungen.Count == 0 ? new Dictionary<long, Beziehung>()
                     : GetManager<BeziehungManager>().LoadList(zuordnungen.Select(z => z.DatenId));
                 bool changed = person.Changed;
@@ -514,7 +514,7 @@ namespace DrariRia
             {
                 List<StichtagZuordnung<Vallalia.Steuern.Steuerpflicht>> zuordnungen = LoadAllSteuerpflichten(person.Id, stichtag ?? DateTime.Now);
                 if (stichtag.HasValue)
-                    zuordnungen = zuordnungen.Where(z => z.GueltigAb <= stichtag.Value && z.GueltigBis >= stichtag.Value).ToList();
+                    zuordnungen = zuordnungen.Where(z => z.GueltigAb <= stichtag.Value && z.GueltigBis >= stichtag.Value.Date).ToList();
                 bool changed = person.Changed;
                 person.Steuerpflichten.Clear();
                 foreach (StichtagZuordnung<Vallalia.Steuern.Steuerpflicht> zuordnung in zuordnungen)
@@ -645,7 +645,7 @@ namespace DrariRia
         {
             List<DatenZuordnung> zuordnungen = LoadAllZuordnungen(Connection, "person" + property.ToLowerInvariant(), "personid", AnschriftColumn, new[] { person.Id });
             if (stichtag.HasValue)
-                zuordnungen = zuordnungen.Where(z => z.GueltigAb <= stichtag.Value && z.GueltigBis >= stichtag.Value).ToList();
+                zuordnungen = zuordnungen.Where(z => z.GueltigAb <= stichtag.Value && z.GueltigBis >= stichtag.Value.Date).ToList();
             if (zuordnungen.Count == 0)
                 return;
             DatenZuordnung last = zuordnungen[zuordnungen.Count - 1];

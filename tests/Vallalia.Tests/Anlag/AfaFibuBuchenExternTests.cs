@@ -93,6 +93,38 @@ namespace Vallalia.Tests.Anlag
         }
 
         [Fact]
+        public void ATaxAndACommercialBalancePostingLandInTheirLedgersAndTheTaxOneIsReadBackUnderItsPostingType()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            using (var mand = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Mand, 1001, false))
+            using (var pool = new ManagerPool(laufwerk, mand))
+            {
+                // April's AfA of 200 (0490 to 4830) through the BA-5 instance of the tax view, then through the BA-4 instance
+                var fehler = new string[0];
+                var nummern = new[] { Buchungsarten.Automatisch, Buchungsarten.Ergaenzung }.Select(herkunft =>
+                {
+                    BuchenExtern buchen = null;
+                    short ba = 0;
+                    int zrNr = 0;
+                    BuchenInstanzCreator.CreateBuchenInstanz(pool, ref ba, ref buchen, herkunft, 0, ref zrNr, mandant);
+                    using (buchen)
+                        return buchen.Buchen("betrag=200,00 sh=H sts=99 konto=0490 gegenkonto=4830 datum=30.04.2026 text='AfA 30.04.2026'", 90, ref fehler);
+                }).ToArray();
+                Assert.Empty(fehler);
+
+                var buchungen = Buchungen(pool);
+                Assert.Equal(BuchungBilanzTypen.Steuerbilanz, buchungen.Single(b => b.Nummer == nummern[0]).Typ);
+                Assert.Equal(BuchungBilanzTypen.Handelsbilanz, buchungen.Single(b => b.Nummer == nummern[1]).Typ);
+                Assert.Equal(nummern[0], Assert.Single(AccessDataManager.GetFibuAbschreibungsBuchungenAbDatum(mand, mandant, 5, 90, new DateTime(2026, 4, 1))).Erfassungsnummer);
+                // the bookkeeping's values hold neither, the commercial balance's only the BA-4 posting
+                decimal Haben(KontenwertArt art) => pool.GetManager<KontenwertManager>().LoadKontenwerte(null, stamm.Id, buchungen[0].WirtschaftsjahrId, art).Values.Sum(w => w.JvzHaben);
+                Assert.Equal((0m, 200m), (Haben(KontenwertArt.Fibu), Haben(KontenwertArt.Bilanz)));
+            }
+        }
+
+        [Fact]
         public void RemovingTheResidualValueOfADisposalTakesTheFullAccountingEntrysPostingOutOfTheBookkeeping()
         {
             if (adminConnectionString == null)
@@ -211,6 +243,44 @@ namespace Vallalia.Tests.Anlag
         }
 
         [Fact]
+        public void ADepreciationStartMovedToAMonthWithoutAfaIsSavedForAClientWithoutAStoredExportMethod()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            using (var mand = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Mand, 1001, false))
+            using (var pool = new ManagerPool(laufwerk, mand))
+            {
+                AfaBuchungBilanzManagerTests.CreateTables(pool);
+                stamm.Wirtschaftsjahre.ToList().ForEach(w => mandant.AddAfaZeitraum(new AfaZeitraum(w, false, false, false, false, false), false));
+                mandant.SetAktuellesWirtschafsjahr(new DateTime(2026, 12, 31));
+                pool.GetManager<AfaMandantManager>().LoadMandantenSachkonten(mandant);
+                mandant.AfaAccessMandant.Mand.Anlagenbuchhaltung.KontoAfA = 4830;
+
+                // the asset "Regal" bought on 15.04.2026, depreciated from May on account 0490: the commercial view's AfA of the year
+                // (1,600) and May's AfA (200), none in April
+                DateTime von = new DateTime(2000, 1, 1), bis = new DateTime(2099, 12, 31);
+                var pos = new AfaWgPosition { MandantId = stamm.Id, MandId = stamm.Id, Bezeichnung = "BGA", PositionsTyp = AfaPositionsTyp.Immateriell };
+                pool.GetManager<AfaPositionenManager>().InsertNew(pos);
+                var konto = new AfaWgKonto { Kontonummer = 490, SachkontoId = KontoId("0490") };
+                pool.GetManager<WgKontoManager>().InsertNew(konto);
+                pool.GetManager<AfaPositionenManager>().AddWgKonten(von, bis, pos.Id, konto.Id);
+                var neu = new AfaWirtschaftsgut { Nummer = 1, Bezeichnung = "Regal", BeginnAbschreibung = new DateTime(2026, 5, 15), Anschaffungsdatum = new DateTime(2026, 4, 15) };
+                pool.GetManager<AfaWirtschaftsgutManager>().InsertNew(neu);
+                pool.GetManager<WgKontoManager>().AddWgListe(von, bis, konto.Id, neu.Id);
+                pool.GetManager<AfaBuchungManager>().InsertNew(new AfaBuchung { WirtschaftsgutId = neu.Id, AfaBuchungsart = AfaWgBuchungsart.Abschreibung, Buchungsherkunft = Buchungsarten.BE, Buchungsdatum = new DateTime(2026, 12, 31), AfaLaufend = 1600m });
+                pool.GetManager<AfaBuchungManager>().InsertNew(new AfaBuchung { WirtschaftsgutId = neu.Id, AfaBuchungsart = AfaWgBuchungsart.AfAHandelsbilanzDirekt, Buchungsherkunft = Buchungsarten.BE, Buchungsdatum = new DateTime(2026, 5, 31), AfaLaufend = 200m });
+
+                // the user moves the start of depreciation to 15.04.2026 in the asset editor and saves
+                var positionen = pool.GetManager<AfaPositionenManager>().GetPositionen(mandant, GliederungsdatenEnum.Wirtschaftsgut);
+                positionen.FindWirtschaftsgut(neu.Id).BeginnAbschreibung = new DateTime(2026, 4, 15);
+                pool.GetManager<AfaPositionenManager>().SaveAfaWgPosition(positionen, null, null);
+
+                Assert.Equal(new DateTime(2026, 4, 15), pool.GetManager<AfaWirtschaftsgutManager>().LoadList(new[] { neu.Id })[neu.Id].BeginnAbschreibung);
+            }
+        }
+
+        [Fact]
         public void AMemoValueChangedInTheAssetEditorPostsTheDifferenceOnTheAccountsOfTheExportedAfaInTheClientsBookkeeping()
         {
             if (adminConnectionString == null)
@@ -247,11 +317,9 @@ namespace Vallalia.Tests.Anlag
                 pool.GetManager<AfaBuchungManager>().InsertNew(new AfaBuchung { WirtschaftsgutId = neu.Id, AfaBuchungsart = AfaWgBuchungsart.AnschaffungErstmaligeAnschaffung,
                     Buchungsherkunft = Buchungsarten.Auto, Buchungsdatum = april, AHK = 1200m, AfaLaufend = 1199m, AfaGebucht = 1199m, BuchwertAktuell = 1m, Erfassungsnummer = nummer });
 
-                // in the asset editor the user picks "Ja", back to "1,00 EUR", then "0,00 EUR", and saves
+                // in the asset editor the user picks "0,00 EUR" and saves
                 var positionen = pool.GetManager<AfaPositionenManager>().GetPositionen(mandant, GliederungsdatenEnum.Wirtschaftsgut);
-                var wg = positionen.FindWirtschaftsgut(neu.Id);
-                foreach (var wert in new[] { AfaErinnerungswert.Ja, AfaErinnerungswert.man1Eur, AfaErinnerungswert.man0Eur })
-                    wg.ErinnerungswertHGB = wert;
+                positionen.FindWirtschaftsgut(neu.Id).ErinnerungswertHGB = AfaErinnerungswert.man0Eur;
                 pool.GetManager<AfaPositionenManager>().SaveAfaWgPosition(positionen, null, null);
 
                 // the memo value of 1 EUR is posted beside the export, on its accounts, under the client's id

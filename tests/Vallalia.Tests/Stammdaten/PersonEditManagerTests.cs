@@ -224,6 +224,27 @@ namespace Vallalia.Tests.Stammdaten
             }
         }
 
+        [Fact]
+        public void TheClientsElsterTabTakesTheBusinessAddressOnItsLastDay()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            var person = new NatuerlichePerson();
+            person.Daten.Eigenschaft.Name1 = "Berger";
+            person.SetAnschriftWohnort(new StrassenAnschrift { Strasse = "Lindenweg", PLZ = "24103", Ort = "Kiel" }, new DateTime(2020, 1, 1), DateTime.MaxValue);
+            person.SetAnschriftUntern(new StrassenAnschrift { Strasse = "Hafenstraße", PLZ = "20457", Ort = "Hamburg" }, new DateTime(2020, 1, 1), DateTime.Today);
+            using (VallaliaDbConnection con = Open())
+            using (var pool = new ManagerPool("W:", con))
+            {
+                pool.GetManager<PersonManager>().SavePerson(person);
+                // as EditMandantElsterControl.Initialize loads it, today
+                var geladen = (NatuerlichePerson)pool.GetManager<PersonManager>().LoadPerson(person.Id);
+                pool.GetManager<NatuerlichePersonManager>().LoadAnschriftUntern(new[] { geladen }, DateTime.Now);
+                Assert.Equal("Hamburg", geladen.AnschriftUntern.Eigenschaft.Ort);
+            }
+        }
+
         /// <summary>Saves a person with a home, a billing and a PO box address as the person editor does; loads it back with its addresses.</summary>
         private Person SaveAndLoadCustomer()
         {
