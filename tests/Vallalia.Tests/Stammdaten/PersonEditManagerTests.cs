@@ -241,7 +241,7 @@ namespace Vallalia.Tests.Stammdaten
                 // as EditMandantElsterControl.Initialize loads it, today
                 var geladen = (NatuerlichePerson)pool.GetManager<PersonManager>().LoadPerson(person.Id);
                 pool.GetManager<NatuerlichePersonManager>().LoadAnschriftUntern(new[] { geladen }, DateTime.Now);
-                Assert.Equal("Hamburg", geladen.AnschriftUntern.Eigenschaft.Ort);
+                Assert.Equal("Hamburg", geladen.AnschriftUntern.Eigenschaft?.Ort);
             }
         }
 
