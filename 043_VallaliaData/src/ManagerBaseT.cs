@@ -669,7 +669,7 @@ namespace Vallalia.Data
         /// <summary>
         /// Die gespeicherten Eigenschaften eines Typs: die öffentlichen les- und schreibbaren Eigenschaften einfacher Typen;
         /// von <see cref="BaseObject"/> nur Id, Löschkennzeichen und Protokollfelder. Die Kennzeichen „…Loaded“, ob ein
-        /// Bezug geladen ist, gehören zum Objekt im Speicher und werden nicht gespeichert.
+        /// Bezug geladen ist, und „Changed…“, ob ein Teil geändert ist, gehören zum Objekt im Speicher und werden nicht gespeichert.
         /// </summary>
         private static PropertyInfo[] GetColumns(Type type)
         {
@@ -680,7 +680,7 @@ namespace Vallalia.Data
                     columns = type.GetProperties(BindingFlags.Public | BindingFlags.Instance)
                         .Where(p => p.CanRead && p.CanWrite && p.GetSetMethod() != null && p.GetIndexParameters().Length == 0 && IsSimple(p.PropertyType))
                         .Where(p => p.DeclaringType != typeof(BaseObject) || baseColumns.Contains(p.Name))
-                        .Where(p => !(p.PropertyType == typeof(bool) && p.Name.EndsWith("Loaded", StringComparison.Ordinal)))
+                        .Where(p => !(p.PropertyType == typeof(bool) && (p.Name.EndsWith("Loaded", StringComparison.Ordinal) || p.Name.StartsWith("Changed", StringComparison.Ordinal))))
                         .GroupBy(p => p.Name.ToLowerInvariant())
                         .Select(g => g.OrderByDescending(p => Depth(p.DeclaringType)).First())
                         .ToArray();
