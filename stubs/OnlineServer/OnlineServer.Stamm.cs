@@ -1,9 +1,9 @@
 // Stand-in for the online services server, its master data and the hand-on to the project's managers (see
-// OnlineServer.cs). The server keeps no copy of what the project's own managers hold: clients, fiscal years and ledger
-// accounts are read and written through the managers of the client assembly (MandantManager, WirtschaftsjahrManager,
-// SachkontenManager, ...) in one ManagerPool over the server's database. The stubs can't reference the library (the
-// library references the stubs), so the managers are found by name in the loaded client assembly, whose types the server
-// reads the clients' objects with. One connection serves all requests, one at a time.
+// OnlineServer.cs). The server keeps no copy of what the project's own managers hold: clients, fiscal years (with their
+// chart of accounts) and ledger accounts are read and written through the managers of the client assembly (MandantManager,
+// WirtschaftsjahrManager, SachkontenManager, ...) in one ManagerPool over the server's database. The stubs can't reference
+// the library (the library references the stubs), so the managers are found by name in the loaded client assembly, whose
+// types the server reads the clients' objects with. One connection serves all requests, one at a time.
 // Also here: the licence answer (GetLizenzen: the service's "empty" licence, which grants nothing), the clients the
 // signed-in user may open (LoadAllowedMandanten: all clients), the user's rights per client (LoadMandantPrivileges:
 // the rights given to the account in the run's data, AddPrivileges) and the check of one client right (CheckPermission:
@@ -128,6 +128,7 @@ namespace Vallalia.Stubs.OnlineServer
                                       ?? throw new InvalidOperationException("Der Mandant ist nicht vorhanden.");
                         mandanten.LoadWirtschaftsjahre((dynamic)mandant);
                         var jahre = TypedList(LibraryType("DrariRia.Wirtschaftsjahr"), (IEnumerable)Property(mandant, "Wirtschaftsjahre"));
+                        ((dynamic)Manager("DrariRia.WirtschaftsjahrManager")).LoadKontenplaene((dynamic)jahre);
                         return StreamResult(operation, new object[] { mandant, jahre });
                     }
                     case "GetIdByNumber":

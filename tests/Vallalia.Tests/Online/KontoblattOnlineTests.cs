@@ -46,7 +46,7 @@ namespace Vallalia.Tests.Online
                 long Sachkonto(string nummer, string name)
                 {
                     var konto = new Sachkonto { MandantId = 12, Nummer = nummer };
-                    konto.AddDaten(jahr.Beginndatum).BezeichnungFibu = name;
+                    konto.AddDaten(DateTime.MinValue).BezeichnungFibu = name;
                     konto.SetKontonummer(plan, nummer);
                     pool.GetManager<SachkontenManager>().SaveSachkonto(konto);
                     return konto.Id;
@@ -54,7 +54,7 @@ namespace Vallalia.Tests.Online
                 _erloeseId = Sachkonto("8400", "Erlöse 19 %");
                 _bankId = Sachkonto("1200", "Bank");
                 var debitor = new Debitor { Nummer = "10000", MandantId = 12 };
-                debitor.AddDaten(jahr.Beginndatum).BezeichnungFibu = "Mueller GmbH";
+                debitor.AddDaten(DateTime.MinValue).BezeichnungFibu = "Mueller GmbH";
                 pool.GetManager<PersonenkontenManager>().SavePersonenkonto(debitor);
                 _debitorId = debitor.Id;
                 // client 13 settles with the bakery on its bank account
@@ -123,6 +123,7 @@ namespace Vallalia.Tests.Online
                 // SystemModel.LoadKonten: the posted accounts, their reconciliation states and accounts; a row with a cost centre
                 var bebucht = model.LoadBebuchteKonten(jahr, true, true, true);
                 Assert.Equal(new[] { _bankId, _debitorId, _erloeseId }.OrderBy(i => i), bebucht.OrderBy(i => i));
+                Assert.Equal(new[] { "10000 Mueller GmbH", "1200 Bank", "8400 Erlöse 19 %" }, model.Konten(jahr, bebucht).Values.Select(k => k.Number + " " + k.Name).OrderBy(k => k));
                 Assert.Empty(model.LoadAbtimmStatusse(jahr.Id));
                 var kostenstelle = model.SearchKostenstelleById(jahr, _kostenstelleId);
                 Assert.Equal(("100", "Backstube"), (kostenstelle.Number, kostenstelle.Name));

@@ -28,7 +28,7 @@ namespace Vallalia.Rechnungswesen
         {
         }
 
-        /// <summary>Die Konten mit den Ids; mit <paramref name="loadSachkontoKtoNrZuord"/> samt den Kontonummern der Sachkonten.</summary>
+        /// <summary>Die Konten mit den Ids und ihren Daten; mit <paramref name="loadSachkontoKtoNrZuord"/> samt den Kontonummern der Sachkonten.</summary>
         public Dictionary<long, Konto> LoadKonten(IEnumerable<long> kontoIds, bool loadSachkontoKtoNrZuord)
         {
             var sachkontenManager = GetManager<SachkontenManager>();
@@ -37,7 +37,10 @@ namespace Vallalia.Rechnungswesen
             if (loadSachkontoKtoNrZuord && sachkonten.Count > 0)
                 sachkontenManager.LoadKontenzuordnungen(sachkonten.Values);
             Dictionary<long, Konto> result = sachkonten.ToDictionary(p => p.Key, p => (Konto)p.Value);
-            foreach (Personenkonto konto in GetManager<PersonenkontenManager>().LoadPersonenkonten<Personenkonten<Personenkonto>, Personenkonto>(kontoIds.Where(id => id != 0 && !result.ContainsKey(id))))
+            var personenkontenManager = GetManager<PersonenkontenManager>();
+            var personenkonten = personenkontenManager.LoadPersonenkonten<Personenkonten<Personenkonto>, Personenkonto>(kontoIds.Where(id => id != 0 && !result.ContainsKey(id)));
+            personenkontenManager.LoadPersonenkontodaten(personenkonten);
+            foreach (Personenkonto konto in personenkonten)
                 result[konto.Id] = konto;
             return result;
         }
