@@ -46,7 +46,7 @@ namespace Vallalia.Tests.Online
                 long Sachkonto(string nummer, string name)
                 {
                     var konto = new Sachkonto { MandantId = 12, Nummer = nummer };
-                    konto.AddDaten(DateTime.MinValue).BezeichnungFibu = name;
+                    konto.AddDaten(DateTime.MinValue).BezeichnungFibu = name; // the first data, as the account editors lay them out
                     konto.SetKontonummer(plan, nummer);
                     pool.GetManager<SachkontenManager>().SaveSachkonto(konto);
                     return konto.Id;
