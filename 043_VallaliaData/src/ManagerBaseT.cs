@@ -62,11 +62,12 @@ namespace Vallalia.Data
 
         /// <summary>
         /// Die gespeicherten Spalten der Entität mit der Tabelle davor, in der Reihenfolge, in der
-        /// <see cref="LoadFromReader(DbDataReader, T, int)"/> sie liest (die Id zuerst).
+        /// <see cref="LoadFromReader(DbDataReader, T, int)"/> sie liest (die Id zuerst); klein geschrieben und ohne
+        /// Anführungszeichen, wie die von Hand geschriebenen Abfragen einzelne Spalten darin ersetzen (z. B. „tabelle.id, “).
         /// </summary>
         public static string StandardFieldList
         {
-            get { return string.Join(", ", StandardFields.Select(p => StandardFromList + "." + Quote(p.Name))); }
+            get { return string.Join(", ", StandardFields.Select(p => StandardFromList + "." + p.Name.ToLowerInvariant())); }
         }
 
         /// <summary>Die Zahl der Spalten von <see cref="StandardFieldList"/>.</summary>
@@ -762,16 +763,33 @@ namespace Vallalia.Data
             foreach (PropertyInfo column in GetColumns(type).Where(p => p.Name != "Id"))
                 sql.Append(" ALTER TABLE " + TableName + " ADD COLUMN IF NOT EXISTS " + Quote(column.Name) + " " + ColumnType(column.PropertyType) + ";");
             if (WritesHistory)
-            {
-                sql.Append(" CREATE TABLE IF NOT EXISTS " + StandardHistoryFromList + " (id bigserial PRIMARY KEY, " + Quote(HistoryParentColumn) + " bigint);");
-                foreach (PropertyInfo column in StandardFields.Where(p => p.Name != "Id"))
-                    sql.Append(" ALTER TABLE " + StandardHistoryFromList + " ADD COLUMN IF NOT EXISTS " + Quote(column.Name) + " " + ColumnType(column.PropertyType) + ";");
-            }
+                sql.Append(HistoryTableSql(StandardHistoryFromList));
             VallaliaDataConnector.ExecuteNonQuery(Connection, sql.ToString());
             lock (checkedTables)
             {
                 checkedTables.Add(key);
             }
+        }
+
+        /// <summary>
+        /// Legt auf PostgreSQL die Historientabelle <paramref name="tabelle"/> (mit dem Schema davor, wenn sie eines nennt) in
+        /// der Form an, die <see cref="WritesHistory"/> führt: eine eigene Id, die Id des Objekts (<c>&lt;tabelle&gt;id</c>),
+        /// dann seine Spalten.
+        /// </summary>
+        protected void EnsureHistoryTable(string tabelle)
+        {
+            if (Connection.ServerType != ServerTypes.PostgreSQL)
+                return;
+            string schema = tabelle.Contains(".") ? "CREATE SCHEMA IF NOT EXISTS " + tabelle.Substring(0, tabelle.IndexOf('.')) + ";" : "";
+            VallaliaDataConnector.ExecuteNonQuery(Connection, schema + HistoryTableSql(tabelle));
+        }
+
+        private static string HistoryTableSql(string tabelle)
+        {
+            var sql = new StringBuilder(" CREATE TABLE IF NOT EXISTS " + tabelle + " (id bigserial PRIMARY KEY, " + Quote(HistoryParentColumn) + " bigint);");
+            foreach (PropertyInfo column in StandardFields.Where(p => p.Name != "Id"))
+                sql.Append(" ALTER TABLE " + tabelle + " ADD COLUMN IF NOT EXISTS " + Quote(column.Name) + " " + ColumnType(column.PropertyType) + ";");
+            return sql.ToString();
         }
 
         #endregion

@@ -18,7 +18,12 @@
 // the UStVASecondManager, which bookings carry entries from the old return's migration by the UStVASecondBuchungManager
 // (IsMigrationAltePgUStVA; these two for BuchungMaskeBaseManagement.Removeable), the split group of a booking by the
 // BuchungBilanzManager's IsSplittVerbund, the removal by its RemoveBuchungBilanz (a removal that asks to
-// reset the number counter, which the mask never does, is a fault).
+// reset the number counter, which the mask never does, is a fault). The corrections of bookings (090 BuchungKorrekturenForm,
+// the account sheet's corrections dialog) by the BuchungBilanzManager's LoadKorrekturen: each booking with its earlier
+// versions, which its save keeps in the history. A booking's entry data (033 Buchungdetail) from the stored booking:
+// number, the main booking's for a part, who created and changed it and when, the firm it was created from. A user's name
+// for a short name (UserNameFrom): the firm's clerk (SachbearbeiterManager) whose online account is the caller's Berater
+// with that user name, his name from the PersonManager; none else.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -36,7 +41,7 @@ namespace Vallalia.Stubs.OnlineServer
             "IstTHLizenz", "IsFibuMaskeAktiv", "LoadMandantWirtschaftsjahre", "LoadBuchungenSeparat", "LoadKontenwerteStichtag", "LoadKontenwerteKumuliert",
             "LoadKontenwerteWirtschaftsjahr", "LoadBuchungenWithWj", "LoadBuchungenWithDates", "LoadDeletedFibuBuchungenSimple", "LoadBuchungByNr",
             "LoadAbstimmungen", "IsActiveUStVASecond", "IsSplittVerbund", "RemoveBuchungen", "IsUStVASecondActivationRunning", "UStVASecond_IsMigrationAltePgUStVA",
-            "LoadKonten"
+            "LoadKonten", "LoadBuchungKorrekturen", "LoadBuchungDetail", "UserNameFrom"
         };
 
         /// <summary>Runs a Fibu booking operation; null for any other operation.</summary>
@@ -141,6 +146,18 @@ namespace Vallalia.Stubs.OnlineServer
                         return "<" + operation + "Response xmlns=\"" + Tempuri + "\"><" + operation + "Result>" + (verbund ? "true" : "false") + "</" + operation + "Result>"
                             + BoxElement("hauptAndSplitts", new[] { args[1], args[2] }) + "</" + operation + "Response>";
                     }
+                    case "LoadBuchungKorrekturen":
+                        return BoxResult(operation, Generic((object)buchungen, "LoadKorrekturen", LibraryType("Vallalia.Rechnungswesen.BuchungKorrektur"),
+                            XmlConvert.ToInt64(Arg(call, "mandantId")), Enum.Parse(LibraryType("Vallalia.BuchungBilanzTypen"), Arg(call, "typ")),
+                            Items(call, "buchIds").Select(XmlConvert.ToInt64).ToList(), XmlConvert.ToBoolean(Arg(call, "mitTeilbuchungen"))));
+                    case "LoadBuchungDetail":
+                        return BoxResult(operation, LoadBuchungDetail(XmlConvert.ToInt64(Arg(call, "buchungId"))));
+                    case "UserNameFrom":
+                    {
+                        var name = UserNameFrom(account, Arg(call, "kuerzel"));
+                        return "<" + operation + "Response xmlns=\"" + Tempuri + "\"><" + operation + "Result" + (name == null ? " xmlns:i=\"" + XsiNs + "\" i:nil=\"true\"/>"
+                            : ">" + Escape(name) + "</" + operation + "Result>") + "</" + operation + "Response>";
+                    }
                     case "RemoveBuchungen":
                         if (XmlConvert.ToBoolean(Arg(call, "dekrementObjectCounterIfPossible")))
                             throw new NotSupportedException("Das Zurücksetzen des Buchungszählers beim Löschen bietet dieser Server nicht an.");
@@ -163,6 +180,48 @@ namespace Vallalia.Stubs.OnlineServer
             var hoechst = FindWirtschaftsjahr((long)Property(aktiv, "WirtschaftsjahrHoechstId"));
             var beginn = (DateTime)Property(jahr, "Beginndatum");
             return (niedrigst == null || (DateTime)Property(niedrigst, "Beginndatum") <= beginn) && (hoechst == null || (DateTime)Property(hoechst, "Beginndatum") >= beginn);
+        }
+
+        /// <summary>
+        /// The entry data of a stored booking (a main or a part booking, 033 Buchungdetail): its id, client and number (a part's
+        /// main booking's id and number), who created and changed it and when, the firm it was created from; null for an unknown id.
+        /// </summary>
+        private object LoadBuchungDetail(long buchungId)
+        {
+            var basis = (dynamic)Manager("Vallalia.Rechnungswesen.BuchungBilanzBaseManager");
+            var buchung = ((IDictionary)basis.LoadList((IEnumerable<long>)new List<long> { buchungId }))[buchungId];
+            if (buchung == null)
+                return null;
+            var detail = Activator.CreateInstance(LibraryType("Vallalia.Rechnungswesen.Buchungdetail"));
+            foreach (var name in new[] { "MandantId", "Nummer", "ErstelltAm", "ErstelltVon", "GeaendertAm", "GeaendertVon" })
+                Set(detail, name, Property(buchung, name));
+            Set(detail, "BuchungId", buchungId);
+            var hauptId = (long)Property(buchung, "HauptBuchungId");
+            if (hauptId > 0)
+            {
+                Set(detail, "HauptBuchungId", hauptId);
+                Set(detail, "HauptNummer", Property(((IDictionary)basis.LoadList((IEnumerable<long>)new List<long> { hauptId }))[hauptId], "Nummer"));
+            }
+            var firmaId = (long)Property(buchung, "ErstelltVonFirmaId");
+            var firma = ((IEnumerable)((dynamic)Manager("DrariRia.FirmaManager")).LoadFirmen(false)).Cast<object>().FirstOrDefault(f => (long)Property(f, "Id") == firmaId);
+            if (firma != null)
+                Set(detail, "ErstelltVonFirma", Property(firma, "Bezeichnung"));
+            return detail;
+        }
+
+        /// <summary>
+        /// The name (name and first name) of the firm's clerk (DrariRia.Sachbearbeiter) whose online account is the calling
+        /// account's Berater with that user name (the short name the bookings' entry data hold); null when there is none.
+        /// </summary>
+        private string UserNameFrom(string account, string kuerzel)
+        {
+            var berater = int.Parse(account.Substring(0, account.IndexOf('\\')));
+            var sb = ((IDictionary)((dynamic)Manager("DrariRia.SachbearbeiterManager")).LoadList((IEnumerable<long>)null)).Values.Cast<dynamic>()
+                .FirstOrDefault(s => s.MyVallaliaBerater == berater && string.Equals((string)s.MyVallaliaBenutzer, kuerzel, StringComparison.OrdinalIgnoreCase));
+            if (sb == null)
+                return null;
+            sb.Person = (dynamic)((dynamic)Manager("DrariRia.PersonManager")).LoadPerson((long)sb.PersonId);
+            return sb.NameVorname;
         }
 
         /// <summary>The rows of the client's bookings in the document-date range, by account id, for the asked accounts.</summary>

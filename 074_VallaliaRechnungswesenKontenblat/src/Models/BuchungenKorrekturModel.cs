@@ -44,7 +44,7 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Models
         {
             var dataModel = _kontoblatt.DataModel;
             Korrekturen = (dataModel.LoadKorrekturen(dataModel.MandantId, Buchung.BuchungsTyp, Buchung.ErfassungsId) ?? new List<BuchungKorrektur>())
-                .OrderBy(k => k.KorrekturZaehler).ToList();
+                .SelectMany(k => k.HistoryList).OrderBy(k => k.KorrekturZaehler).ToList();
         }
     }
 }

@@ -28,11 +28,29 @@ namespace Vallalia.Rechnungswesen
             return land;
         }
 
-        /// <summary>Schreibt eine geänderte, gespeicherte Buchung zurück.</summary>
+        /// <summary>
+        /// Schreibt eine geänderte, gespeicherte Buchung zurück. Ihre bisherige Fassung bleibt mit ihrem Korrekturzähler
+        /// und ihren Zusatzbeträgen in der Historie (<see cref="HistoryFromList"/>, <see cref="BuchungBilanzZusatzBetrManager.HistoryFromList"/>),
+        /// aus der BuchungBilanzManager.LoadKorrekturenPg die Korrekturen der Buchung liest; als Änderung trägt sie die, die
+        /// sie ablöst (wer, wann).
+        /// </summary>
         public void Update(BuchungBilanzBase buchung)
         {
             if (buchung == null) throw new ArgumentNullException(nameof(buchung));
+            long fassung = VallaliaDataConnector.ExecuteScalarLong(Connection, "INSERT INTO " + HistoryFromList + " (" + Spalten(StandardHistoryFieldList)
+                + ") SELECT " + Spalten(StandardFieldList) + " FROM " + StandardFromList + " WHERE id = @Id RETURNING id", buchung.Id);
+            VallaliaDataConnector.ExecuteNonQuery(Connection, "INSERT INTO " + BuchungBilanzZusatzBetrManager.HistoryFromList + " ("
+                + Spalten(BuchungBilanzZusatzBetrManager.StandardHistoryFieldList) + ") SELECT " + Spalten(BuchungBilanzZusatzBetrManager.StandardFieldList)
+                + " FROM " + BuchungBilanzZusatzBetrManager.StandardFromList + " WHERE buchungid = @Id AND geloescht = FALSE", buchung.Id);
             UpdateExisting(buchung);
+            VallaliaDataConnector.ExecuteNonQuery(Connection, "UPDATE " + HistoryFromList + " SET geaendertvon = @Von, geaendertam = @Am WHERE id = @Id",
+                buchung.GeaendertVon, buchung.GeaendertAm, fassung);
+        }
+
+        /// <summary>Die Spalten einer Spaltenliste ohne die Tabelle davor (Id und übrige Spalten in derselben Reihenfolge wie in der Historie).</summary>
+        private static string Spalten(string spaltenliste)
+        {
+            return string.Join(", ", spaltenliste.Split(',').Select(s => s.Substring(s.LastIndexOf('.') + 1)));
         }
 
         /// <summary>

@@ -36,6 +36,16 @@ namespace Vallalia.Rechnungswesen
             return base.ToDbValue(property, value);
         }
 
+        /// <summary>Die Historie der Buchungen: ihre früheren Fassungen (siehe <see cref="Update"/>).</summary>
+        public const string HistoryFromList = "history.buchungbilanzbase";
+
+        /// <summary>Die Tabelle der Buchungen und ihre Historie (<see cref="HistoryFromList"/>).</summary>
+        protected override void EnsureTables(System.Type[] entities)
+        {
+            base.EnsureTables(entities);
+            EnsureHistoryTable(HistoryFromList);
+        }
+
         #region Nummerierung
 
         /// <summary>

@@ -23,5 +23,15 @@ namespace Vallalia.Rechnungswesen
             : base(laufwerk, connection)
         {
         }
+
+        /// <summary>Die Historie der Zusatzbeträge: die einer früheren Fassung einer Buchung (siehe BuchungBilanzBaseManager.Update).</summary>
+        public const string HistoryFromList = "history.buchungbilanzzusatzbetr";
+
+        /// <summary>Die Tabelle der Zusatzbeträge und ihre Historie (<see cref="HistoryFromList"/>).</summary>
+        protected override void EnsureTables(System.Type[] entities)
+        {
+            base.EnsureTables(entities);
+            EnsureHistoryTable(HistoryFromList);
+        }
     }
 }
