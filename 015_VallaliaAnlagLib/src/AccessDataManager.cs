@@ -259,7 +259,9 @@ namespace Vallalia.Anlag.Lib
                 throw new ArgumentNullException(nameof(conn));
             }
             var result = new List<AfaAccessFibuBuchung>();
-            if (!VallaliaDbUtils.IsTableInDatabase(conn, "buchungbilanzbase") || !VallaliaDbUtils.IsTableInDatabase(conn, "konto") || !VallaliaDbUtils.IsTableInDatabase(conn, "mandant"))
+            // buchungbilanzbase selbst nicht: ihre Historie (Schema history) trägt denselben Namen, und IsTableInDatabase meldet
+            // einen Namen in zwei Schemata nicht; wo Konten und Mandanten angelegt sind, sind es auch die Buchungen
+            if (!VallaliaDbUtils.IsTableInDatabase(conn, "konto") || !VallaliaDbUtils.IsTableInDatabase(conn, "mandant"))
             {
                 return result;
             }
