@@ -1,0 +1,95 @@
+using System;
+using System.Linq;
+using System.Security.Cryptography.X509Certificates;
+using DrariRia;
+using Npgsql;
+using Vallalia.Data;
+using Vallalia.Data.Online.WebDocument;
+using Vallalia.Rechnungswesen;
+using Vallalia.Rechnungswesen.Anlag;
+using Vallalia.Rechnungswesen.Kassenbuch;
+using Vallalia.Rechnungswesen.Maske;
+using Vallalia.Stubs.OnlineServer;
+using Vallalia.Web;
+using Xunit;
+
+namespace Vallalia.Tests.Online
+{
+    /// <summary>
+    /// The windows of the online cash book (090: corrections overview, an entry's and the account's documents, the Torderel
+    /// export) and the asset wizard (068 AfaBuchungMainForm) made as their callers make them, on managers the online
+    /// stand-in serves: their designers read their resources.
+    /// </summary>
+    public sealed class FensterOnlineTests : IDisposable
+    {
+        private readonly OnlineServerDatabase _database = new OnlineServerDatabase();
+        private readonly OnlineServer _server;
+        private readonly X509Certificate2 _certificate;
+        private readonly long _kasseId;
+
+        public FensterOnlineTests()
+        {
+            if (_database.ConnectionString == null)
+                return;
+            _certificate = OnlineServer.CreateCertificate("127.0.0.1");
+            _server = new OnlineServer(_certificate, _database.ConnectionString);
+            _server.AddAccount(4711, "anna", "geheim");
+            _server.AddMandant(12, 10012, "Bäckerei Korn");
+            _server.AddPrivileges(4711, "anna", 12, "StartKasse", "StartKassenbuch");
+            var db = new NpgsqlConnectionStringBuilder(_database.ConnectionString);
+            using (var con = new VallaliaDbConnection(db.Host, db.Port, db.Username, db.Password ?? "", db.Database))
+            using (var pool = new ManagerPool("W:", con))
+            {
+                pool.GetManager<WirtschaftsjahrManager>().InsertNew(new Wirtschaftsjahr { MandantId = 12, Beginndatum = new DateTime(2026, 1, 1), Endedatum = new DateTime(2026, 12, 31) });
+                var kasse = new Sachkonto { MandantId = 12, Nummer = "1000", Funktion = Kontenfunktionen.Kasse };
+                pool.GetManager<SachkontenManager>().InsertNew(kasse);
+                _kasseId = kasse.Id;
+            }
+            _server.Start();
+        }
+
+        public void Dispose()
+        {
+            _server?.Dispose();
+            _database.Dispose();
+        }
+
+        [Fact]
+        public void TheCashBooksWindowsAndTheAssetWizardAreMade()
+        {
+            if (_server == null)
+                return;
+            var environment = new AspEnvironment(4711, "anna", "geheim", _server.Port, _certificate.GetCertHashString(), "127.0.0.1");
+            using (var fibu = FibuClientService.Create(environment))
+            using (var opos = OposClientService.Create(environment))
+            using (var documents = new DocumentClient(environment))
+            {
+                Assert.True(fibu.LoadMandantAndWirtschaftsjahre(12, out var mandant, out var jahre));
+                var kasse = new KasseManagement(fibu, documents, mandant, jahre, null, null);
+                kasse.ReloadSachkonten();
+                kasse.BelegenBuchungsgrundlagenKassenkonto(kasse.Sachkonten[_kasseId]);
+                var tag = new DateTime(2026, 3, 2);
+                kasse.Datum = tag;
+                var buchung = kasse.SaveKasseBuchungInt(new KassenBuchung { MandantId = 12, KontoId = _kasseId, Datum = tag, Beleg = 1, Betrag = 11.90m, Buchungstext = "Porto" }, false);
+                var bericht = kasse.SaveKassenBerichtInt(new KassenBericht { MandantId = 12, KontoId = _kasseId, WirtschaftsjahrId = kasse.Wirtschaftsjahr.Id, Datum = tag, Schein50 = 4 });
+                // BuchungMaskeManagement.CheckShowDialogAnlag's wizard for a posting of the mask
+                var management = new BuchungManagement(fibu, opos, documents, mandant, jahre.Single(), (status, b) => { });
+                var maske = (BuchungMaskeManagement)management.CreateMaskeManagement(null, new BuchungMaskeKeys(),
+                    management.CreateNew(BuchungBilanzTypen.Finanzbuchhaltung, BuchungswertKennzeichen.JVZ, null, false, false));
+
+                using (var korrekturen = new KorrekturuebersichtDialog(kasse, buchung))
+                using (var berichtKorrekturen = new KorrekturuebersichtDialog(kasse, bericht))
+                using (var dokumente = new KassenbuchungDokumenteForm(kasse))
+                using (var kasseDokumente = new KasseDokumenteDialog(kasse))
+                using (var export = new TorderelExportDialog(kasse))
+                using (var anlage = new AfaBuchungMainForm(maske))
+                {
+                    dokumente.ShowDokumente(buchung);
+                    Assert.Equal("Dokumente - Buchung 1 vom " + tag.ToShortDateString(), dokumente.Text);
+                    Assert.StartsWith("Dokumente - 1000 ", kasseDokumente.Text);
+                    Assert.Equal("vallalia.onlineanlag: 10012 - Bäckerei Korn", anlage.Text);
+                }
+            }
+        }
+    }
+}
