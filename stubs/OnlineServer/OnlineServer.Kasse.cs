@@ -271,7 +271,7 @@ namespace Vallalia.Stubs.OnlineServer
         /// <summary>
         /// Keeps a cash-book object under its id (the next id when it has none); returns the kept object. A cash entry or report
         /// that replaces a kept version (with history) first moves that version to its history; both get the count of their
-        /// corrections, a cash entry the count of its documents.
+        /// corrections and the audit fields of the save (as the project's managers stamp them), a cash entry the count of its documents.
         /// </summary>
         private object StoreKasse(string art, object objekt, bool historie = true)
         {
@@ -280,6 +280,8 @@ namespace Vallalia.Stubs.OnlineServer
 
         private object StoreKasse(string art, object objekt, long mandantId, long kontoId, bool historie = true)
         {
+            if (art == "KassenBuchung" || art == "KassenBericht")
+                ((dynamic)objekt).Stamp(Environment.UserName, DateTime.Now);
             if ((long)Property(objekt, "Id") == 0)
                 Set(objekt, "Id", NextId());
             var id = (long)Property(objekt, "Id");

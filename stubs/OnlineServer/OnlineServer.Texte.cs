@@ -3,8 +3,9 @@
 // Documents: 068 BuchungManagement.SaveBuchungBilanzDokument stores the file through DocumentClient
 // .CreateDokumentForMandant (the document service's CreateDokumentChecked, OnlineServer.Kasse.cs); a posting's
 // documents are linked, listed and unlinked by 088's BuchungBilanzManager (SaveBuchungBilanzDokument, LoadDokumente,
-// RemoveBuchungBilanzDokument); LoadDokumentContent (the action of AsyncLoadDokumentContent) is the stored content of
-// the document (DokumentManager.LoadDokument); LoadTemplate (the account sheet's print) the content of the client's
+// RemoveBuchungBilanzDokument); LoadDokumentContent (the action of AsyncLoadDokumentContent) and the document service's
+// LoadDokumentContentChecked (the previews of 090's document windows, DocumentClient) are the stored content of the
+// document (DokumentManager.LoadDokument); LoadTemplate (the account sheet's print) the content of the client's
 // newest document of that file name, none when there is none.
 // Comments: saved by 033's GliederungKontoKommentarManager; the stand-in keeps the stored version a save replaces in
 // the table online_kommentar_history (LoadKommentarHistory: those versions, oldest first); LoadKommentare the client's
@@ -30,7 +31,7 @@ namespace Vallalia.Stubs.OnlineServer
     {
         private static readonly HashSet<string> TexteOperations = new HashSet<string>
         {
-            "LoadBuchungDokumente", "LoadDokumentContent", "SaveBuchungBilanzDokument", "RemoveBuchungBilanzDokument", "LoadTemplate",
+            "LoadBuchungDokumente", "LoadDokumentContent", "LoadDokumentContentChecked", "SaveBuchungBilanzDokument", "RemoveBuchungBilanzDokument", "LoadTemplate",
             "LoadKommentare", "LoadKommentarHistory", "LoadKommentarObject", "LoadKommentareSettings", "SaveKommentareSettings", "SaveKommentare",
             "LoadTextbausteineMandant", "LoadTextbausteineArchiv", "SaveTextbaustein", "ParseBuchungTextbausteinText",
             "ParseBuchungTextbausteinTextByBausteinId", "ParseBuchungTextbausteinTextBySuchname"
@@ -62,6 +63,7 @@ namespace Vallalia.Stubs.OnlineServer
                     case "LoadBuchungDokumente":
                         return BoxResult(operation, buchungen.LoadDokumente(Long("buchungId")));
                     case "LoadDokumentContent":
+                    case "LoadDokumentContentChecked":
                     {
                         var dokument = dokumente.LoadDokument(Long("dokumentId")) ?? throw new InvalidOperationException("Das Dokument " + Long("dokumentId") + " gibt es nicht.");
                         return RawStreamResult(operation, (byte[])dokument.Chunks ?? new byte[0]);

@@ -137,6 +137,8 @@ namespace Vallalia.Tests.Online
                 Assert.Equal(new[] { 12.50m, 100m }, kasse.GetKassenBerichtBewegungen(bericht).Select(b => b.Betrag));
                 // KorrekturuebersichtDialog: the current version first, the original last.
                 Assert.Equal(new short[] { 5, 4 }, kasse.LoadKassenBerichtHistory(12, bericht.Id).Select(b => b.Schein50));
+                // Its column "Korrektur am - von": the change that made the current version.
+                Assert.NotEqual(DateTime.MinValue, kasse.LoadKassenBerichtHistory(12, bericht.Id).First().GeaendertAm);
             });
         }
 
@@ -158,6 +160,12 @@ namespace Vallalia.Tests.Online
                     Assert.Equal(1, buchung.DokumenteCount);
                     var dokument = Assert.Single(kasse.LoadKasseBuchungDokumente(12, buchung.Id));
                     Assert.Equal("Porto 11,90", Encoding.UTF8.GetString(dokument.Chunks));
+                    // KassenbuchungDokumenteForm's preview.
+                    string vorschau = null;
+                    var geladen = new System.Threading.ManualResetEventSlim();
+                    kasse.AsyncLoadDokumentContent(12, dokument.Id, (stream, zustand) => { vorschau = new StreamReader(stream).ReadToEnd(); geladen.Set(); }, null);
+                    Assert.True(geladen.Wait(30000));
+                    Assert.Equal("Porto 11,90", vorschau);
                     var monat = Assert.Single(kasse.LoadKasseDokumente(12, _kasseId, kasse.Wirtschaftsjahr.Beginndatum, kasse.Wirtschaftsjahr.Endedatum));
                     Assert.Equal("März 2026", monat.Key);
                     Assert.Equal(dokument.Id, Assert.Single(monat.Value).Id);
