@@ -8,7 +8,8 @@
 // sent filings and of those still in the Elster pool (not sent), the end of the last filed period (UStVAFirstSecondHelper
 // .GetLetzteUStVAAbgabeDateTime) and the rhythm of the client's fiscal years by their first month; per posting and part the
 // earlier version's value date and 13b mark and the last correction stored for it (UStVAKorrekturen); the rest kept
-// nowhere, so empty. Whether the mask needs the asset wizard (NeedAnlagValidWizard): the account or the contra account is
+// nowhere, so empty. Whether the mask needs the asset wizard (NeedAnlagValidWizard): a posting of a type the asset side
+// takes (015 AfABuchungenConverter: Handelsbilanz, Steuerbilanz, BuchungsSonderbilanz) whose account or contra account is
 // an asset account (function Anlagevermoegen or Anlage_Koerperschaft). The open-item and discount assignment of the
 // accounts (GetKontenZuweisung) by 088 BuchungBilanzManager.GetKontenZuweisungOpos/GetKontenZuweisungSkonto; postings and
 // their parts by id (LoadBuchungen) through its LoadBuchungenBilanz. The first procedure's pooled filings of a period
@@ -60,7 +61,9 @@ namespace Vallalia.Stubs.OnlineServer
                     case "NeedAnlagValidWizard":
                     {
                         var buchung = Unbox(call, "buchung");
-                        var ids = new[] { (long)Property(buchung, "KontoId"), (long)Property(buchung, "GKontoId") }.Where(id => id > 0).ToList();
+                        var typ = Property(buchung, "Typ").ToString();
+                        var ids = new[] { (long)Property(buchung, "KontoId"), (long)Property(buchung, "GKontoId") }.Where(id => id > 0
+                            && (typ == "Handelsbilanz" || typ == "Steuerbilanz" || typ == "BuchungsSonderbilanz")).ToList();
                         var konten = ids.Count == 0 ? new Hashtable() : (IDictionary)((dynamic)Manager("Vallalia.Rechnungswesen.KontoManager")).LoadKonten((IEnumerable<long>)ids, false);
                         var anlage = konten.Values.Cast<object>().Any(k => k != null && k.GetType().GetProperty("Funktion") != null
                             && (Property(k, "Funktion").ToString() == "Anlagevermoegen" || Property(k, "Funktion").ToString() == "Anlage_Koerperschaft"));

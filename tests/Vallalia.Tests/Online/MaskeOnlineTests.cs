@@ -87,9 +87,9 @@ namespace Vallalia.Tests.Online
                 Assert.True(fibu.LoadMandantAndWirtschaftsjahre(12, out var mandant, out var jahre));
                 BuchungManagement Management(int jahr) => new BuchungManagement(fibu, opos, documents, mandant, jahre.Single(j => j.Beginndatum.Year == jahr), (s, b) => { });
                 // SaveBuchung from its open-item checks on (ValidateBuchung and CheckBerechnung resolve repositories this build does not find)
-                BuchungMaskeManagement Speichern(BuchungManagement management, string konto, string gkonto, DateTime datum, bool anlage = false)
+                BuchungMaskeManagement Speichern(BuchungManagement management, string konto, string gkonto, DateTime datum, BuchungBilanzTypen typ = BuchungBilanzTypen.Finanzbuchhaltung)
                 {
-                    var neu = management.CreateNew(BuchungBilanzTypen.Finanzbuchhaltung, BuchungswertKennzeichen.JVZ, null, false, false);
+                    var neu = management.CreateNew(typ, BuchungswertKennzeichen.JVZ, null, false, false);
                     (neu.KontoId, neu.GKontoId, neu.Betrag, neu.Belegdatum, neu.Belegnummer) = (_konten[konto], _konten[gkonto], 119m, datum, "R-1");
                     var maske = (BuchungMaskeManagement)management.CreateMaskeManagement(null, new BuchungMaskeKeys(), neu);
                     // the accounts dated as 088 CheckBerechnung leaves them
@@ -104,16 +104,21 @@ namespace Vallalia.Tests.Online
                                     && gen.CheckUStVA_CheckDelPool(null, zweites));
                         gen.CheckUStVA_DoFirstUpdates(zweites);
                         maske.SaveBuchung();
-                        if (anlage)
+                        if (typ == BuchungBilanzTypen.Handelsbilanz)
                             Assert.True(fibu.NeedAnlagValidWizard(maske.BuchungHaupt, false));
                         else
+                        {
+                            Assert.False(fibu.NeedAnlagValidWizard(maske.BuchungHaupt, false));
                             Assert.Equal(BooleanDefaultable.Default, maske.CheckShowDialogAnlag(maske.BuchungHaupt, false));
+                        }
                         gen.CheckUStVA_DoLastUpdates(zweites, new[] { maske.BuchungHaupt });
                     }
                     return maske;
                 }
                 Speichern(Management(2026), "10000", "8400", new DateTime(2026, 3, 2));
-                Assert.Equal(2, Speichern(Management(2026), "0420", "1200", new DateTime(2026, 3, 5), true).BuchungHaupt.Nummer);
+                // on the asset account a bookkeeping posting is saved without the wizard, a commercial-balance one needs it
+                Assert.Equal(2, Speichern(Management(2026), "0420", "1200", new DateTime(2026, 3, 5)).BuchungHaupt.Nummer);
+                Speichern(Management(2026), "0420", "1200", new DateTime(2026, 3, 6), BuchungBilanzTypen.Handelsbilanz);
                 var zweites = Speichern(Management(2027), "1200", "8400", new DateTime(2027, 4, 1));
                 Assert.Equal(1, zweites.BuchungHaupt.Nummer);
 
