@@ -487,12 +487,12 @@ namespace Vallalia.Rechnungswesen {
 
             // am 29.08.2016 festgelegt, dass Verweise auf historische Sachkonten automatisch korrigiert werden
             if (konto is Sachkonto) {
-                if (konto != null && konto.ArchivKz != Vallalia.ArchivKennzeichnen.LiveVeraendern) {
+                if (konto != null && konto.ArchivKz != Vallalia.ArchivKennzeichnen.None) {
                     // A historical general ledger account is replaced by the client's current
                     // version of the same account.
                     konto = CacheLoadMandantKonto(kontenplan, mandantId, konto.Id, true);
                 }
-                if (konto != null && konto.ArchivKz != Vallalia.ArchivKennzeichnen.LiveVeraendern) {
+                if (konto != null && konto.ArchivKz != Vallalia.ArchivKennzeichnen.None) {
                     konto = null;
                 }
             }

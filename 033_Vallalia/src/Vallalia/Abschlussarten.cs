@@ -21,6 +21,7 @@ namespace Vallalia {
 		// guess: other-version kind the report placeholder names (value appended)
 		Vorjahr,
 		Konzernabschluss = 8, // guess: appended for 090 BuchungMaskeControl (no SB export field)
+		[Browsable(false)]
 		Bwa = Guv, // another version's name of the 4/3 closing (090 BuchungErgebnisblockControl)
 		Endgueltig = 9, // guess: appended for 025
 		Gesamthandsgemeinschaft = 10, // guess: appended for 095 EditMandantControl

@@ -32,8 +32,5 @@ namespace Vallalia
         Versandhandelsregelung_3_1b_UStG = 7, // guess: appended for 090 OSSMaskeBuchungModel (revenue kind of a booking without OSS info)
         Grenzueberschreitend = 8, // guess: appended for 090 OSSMaskeMainModel
         Sonstiges = 9, // guess: appended for 090 OSSMaskeMainModel
-        // names of another version (090 OSSMaskeNiederlWarenlHelper), read as 089 OSSGenerator reads these kinds
-        WarenlieferungExportLand = KonsignationTversOhneLiefHinterUrspr,
-        WarenlieferungInnergemeinschaftlichesDreiecksgeschaeft = KonsignationTversMitLiefHinterUrspr,
     }
 }

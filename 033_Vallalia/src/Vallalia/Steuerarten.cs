@@ -68,12 +68,12 @@ namespace Vallalia
         ESt2 = 31, // guess: appended for 078 BausteinGeselMand.cs
         Ertragsteuer = 32, // guess: appended for 078 BausteinGeselMand.cs
         ZM = 33, // guess: appended for 095 EditSteuerpflichtControl.cs (Zusammenfassende Meldung)
-        Verkaufssteuer = 34, // guess: appended for 095 EditPersonControl.5 (the person's tax tab)
         PrivatA = 34, // guess: appended for 095 EditSteuerpflichtControl.cs (its three private tax kinds)
         PrivatB = 35, // guess: appended for 095 EditSteuerpflichtControl.cs
         PrivatC = 36, // guess: appended for 095 EditSteuerpflichtControl.cs
         Bauabzugssteuer = 37, // guess: appended for 095 PersonImporter (tax numbers of the predecessor's clients)
         GrESt = 38, // guess: appended for 095 PersonImporter (Grunderwerbsteuer)
         SteuerId = 39, // guess: appended for 095 PersonImporter (Steuer-Identifikationsnummer)
+        Verkaufssteuer = 40, // guess: appended for 095 EditPersonControl.5 (the person's tax tab)
     }
 }

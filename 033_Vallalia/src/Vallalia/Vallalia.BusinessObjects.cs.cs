@@ -740,7 +740,6 @@ namespace Vallalia {
         NurArchiv = 8, // guess: appended for 015 AfaMandantManager.cs
         Dises = 9, // guess: appended for 088 BuchungBilanzManager.10.cs
         KanzleiarchivFindenImportieren = 10, // guess: appended for 088 BuchungBilanzManager.19.cs
-        LiveVeraendern = None, // the client's own live account, not an archive one (SachkontenManager copies them with None); read by 088 BuchungBilanzManager.23.cs
         Aktiv = 12, // guess: appended for 088 BuchungBilanzManager.25.cs
         NichtGeloeschteDaten = 13, // guess: appended for 088 BuchungBilanzManager.CheckBerechnung.cs
         Hauptkonten = 14, // guess: appended for 087 GliederungCalculator
