@@ -41,7 +41,5 @@ namespace Vallalia
         WorkflowWKB,
         WorkflowPruefer,
         Datenkombination, // guess: appended for 113 KundeninfoCalc (a value put together from other values; each person gets an item for it)
-        Risikoklassifizierungsfeld = Formel, // another version's name, read by 113 KundeninfoFormelParser: the formula fields a formula refers to, which KundeninfoCalc computes first (judgement)
-        Zahl = Numerisch, // another version's name of the number type; read by 113 KundeninfoCalc and 095 ZisAuswertungenDesignerForm
     }
 }

@@ -323,7 +323,7 @@ namespace DrariRia
             decimal sum = 0;
             foreach (KundeninfoWert value in group.Values)
             {
-                if (value.Datentyp == KundeninfoDatentyp.Zahl || value.Datentyp == KundeninfoDatentyp.Formel)
+                if (value.Datentyp == KundeninfoDatentyp.Numerisch || value.Datentyp == KundeninfoDatentyp.Formel)
                 {
                     KundeninfoWertPerson valuePerson;
                     if (valuesPerson.TryGetValue(value.Id, out valuePerson))
@@ -357,7 +357,7 @@ namespace DrariRia
 
             foreach (KundeninfoWert value in group.Values)
             {
-                if (value.Datentyp == KundeninfoDatentyp.Zahl || value.Datentyp == KundeninfoDatentyp.Formel)
+                if (value.Datentyp == KundeninfoDatentyp.Numerisch || value.Datentyp == KundeninfoDatentyp.Formel)
                 {
                     KundeninfoWertPerson valuePerson;
                     if (valuesPerson != null && valuesPerson.TryGetValue(value.Id, out valuePerson))

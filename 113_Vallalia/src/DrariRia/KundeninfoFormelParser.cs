@@ -433,9 +433,9 @@ namespace DrariRia
                                    }
                               }
                               catch { continue; }
-                              // Only fields of type Risikoklassifizierungsfeld are returned. All
+                              // Only fields of type Risikoklassifizierungsfeld (Formel) are returned. All
                               // other value fields and all group sums are skipped.
-                              if (value != null && value.Datentyp == KundeninfoDatentyp.Risikoklassifizierungsfeld)
+                              if (value != null && value.Datentyp == KundeninfoDatentyp.Formel)
                                    yield return value;
                          }
                     }
