@@ -641,7 +641,7 @@ namespace Vallalia.Rechnungswesen
 			if ((kt == null && gkt == null) ||
 				((kt != null && (kt.IsEbVortragKonto || kt.Funktion == Kontenfunktionen.EbKto)) || ((gkt != null && (gkt.IsEbVortragKonto || gkt.Funktion == Kontenfunktionen.EbKto)))))
 			{
-				umbTyp = Vallalia.SachkontoUmbKontotyp.keine;
+				umbTyp = Vallalia.SachkontoUmbKontotyp.Unbekannt;
 				umbProzent = 0;
 				umbKontoId = 0;
 				fromGKonto = false;
@@ -651,10 +651,10 @@ namespace Vallalia.Rechnungswesen
 			Sachkonto ktUmb = null;
 			// An account only takes part when target account, type and percentage are all set. A
 			// percentage of zero disables the transfer.
-			if (kt != null && kt.CurrentDaten.UmbKontoId != 0 && kt.CurrentDaten.UmbKontoTyp != Vallalia.SachkontoUmbKontotyp.keine && kt.CurrentDaten.UmbKontoProzent != 0)
+			if (kt != null && kt.CurrentDaten.UmbKontoId != 0 && kt.CurrentDaten.UmbKontoTyp != Vallalia.SachkontoUmbKontotyp.Unbekannt && kt.CurrentDaten.UmbKontoProzent != 0)
 				ktUmb = kt;
 			Sachkonto gktUmb = null;
-			if (gkt != null && gkt.CurrentDaten.UmbKontoId != 0 && gkt.CurrentDaten.UmbKontoTyp != Vallalia.SachkontoUmbKontotyp.keine && gkt.CurrentDaten.UmbKontoProzent != 0)
+			if (gkt != null && gkt.CurrentDaten.UmbKontoId != 0 && gkt.CurrentDaten.UmbKontoTyp != Vallalia.SachkontoUmbKontotyp.Unbekannt && gkt.CurrentDaten.UmbKontoProzent != 0)
 				gktUmb = gkt;
 
 			Sachkonto sktUmb = null;
@@ -704,7 +704,7 @@ namespace Vallalia.Rechnungswesen
 				return true;
 			}
 
-			umbTyp = Vallalia.SachkontoUmbKontotyp.keine;
+			umbTyp = Vallalia.SachkontoUmbKontotyp.Unbekannt;
 			umbProzent = 0;
 			umbKontoId = 0;
 			fromGKonto = false;

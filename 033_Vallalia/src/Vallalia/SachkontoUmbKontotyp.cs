@@ -4,24 +4,25 @@ namespace Vallalia
 {
     /// <summary>
     /// Art der Umbuchung auf das Umbuchungskonto eines Sachkontos (Sachkontodaten.UmbKontoTyp).
-    /// Die Mitglieder nennen die Aufrufer; ihre Nummern stehen in keiner Datei und sind fortlaufend vergeben.
+    /// Unbekannt bis Brutto tragen feste Nummern; die übrigen Mitglieder nennen die Aufrufer, sie folgen fortlaufend.
     /// </summary>
     [TypeConverter(typeof(ComponentModel.DescriptiveEnumConverter))]
     public enum SachkontoUmbKontotyp
     {
-        keine = 0,
-        None = keine,
-        Unbekannt = 1,
-        Aufwand = 2,
-        Ertrag = 3,
-        Netto = 4,
-        Vorsteuer = 5,
-        Brutto = 6,
-        StsPositiv = 7,
-        StsNegativ = 8,
-        UstNegativ = 9,
-        TaxRates = 10,
-        Sales = 11,
-        Budget = 12,
+        /// <summary>
+        /// Unbekannt is 0 and marks an unset account type.
+        /// </summary>
+        Unbekannt = 0,
+        Vorsteuer = 1,
+        Netto = 2,
+        Brutto = 3,
+        Aufwand = 4,
+        Ertrag = 5,
+        StsPositiv = 6,
+        StsNegativ = 7,
+        UstNegativ = 8,
+        TaxRates = 9,
+        Sales = 10,
+        Budget = 11,
     }
 }

@@ -353,7 +353,7 @@ namespace Vallalia.Rechnungswesen
                 {
                     fromGKonto = false;
 
-                    umbTyp = SachkontoUmbKontotyp.None;
+                    umbTyp = SachkontoUmbKontotyp.Unbekannt;
 
                     umbProzent = 0;
 
@@ -454,16 +454,16 @@ namespace Vallalia.Rechnungswesen
                         }
                     }
 
-                    // An UmbKz outside 0 to 5 leaves the type None and falls through to the base
+                    // An UmbKz outside 0 to 5 leaves the type Unbekannt and falls through to the base
                     // rule.
-                    if (umbTyp != SachkontoUmbKontotyp.None)
+                    if (umbTyp != SachkontoUmbKontotyp.Unbekannt)
                     {
                         return true;
                     }
                 }
                 else
                 {
-                    umbTyp = SachkontoUmbKontotyp.None;
+                    umbTyp = SachkontoUmbKontotyp.Unbekannt;
 
                     umbProzent = 0;
 
