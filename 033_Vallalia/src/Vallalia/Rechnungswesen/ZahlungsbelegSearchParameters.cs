@@ -77,7 +77,7 @@ namespace Vallalia.Rechnungswesen
         {
             get;
             set;
-        }
+        } = ZahlungsbelegSearchBetragType.None;
         public ZahlungsbelegSearchPaymentType PaymentType
         {
             get;

@@ -18,7 +18,9 @@ namespace Vallalia.Rechnungswesen
 
     public enum ZahlungsbelegSearchBetragType
     {
-        None, Exact, LessEqualThan, GreaterEqualThan, DiscrepancyInPercentage,
+        Exact, LessEqualThan, GreaterEqualThan, DiscrepancyInPercentage,
+        // no amount criterion, the start value of ZahlungsbelegSearchParameters.BetragType
+        None,
         // guess: appended for 066 OposSearchService (amount by its absolute value, items of either sign)
         AbsoluterBetragWithPositiveNegativeResult
     }
