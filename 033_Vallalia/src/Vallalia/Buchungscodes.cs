@@ -24,7 +24,7 @@ namespace Vallalia
 		Fibu = 13,
 		Sonstiges = 14,
 		Anlageeinkauf = 15,
-		Buchung1 = AfA, // 015 AfaBuchungBilanzManager.2.cs posts the year-end AfA as Buchung1 (code 1)
+		[System.ComponentModel.Browsable(false)] Buchung1 = AfA, // 015 AfaBuchungBilanzManager.2.cs posts the year-end AfA as Buchung1 (code 1)
 		Eroeffnungsbuchung = 17,
 		Abschreibung = 18,
 		ErtragssteuerFiktiv = 19,
@@ -49,13 +49,13 @@ namespace Vallalia
 		BilMoG = 38,
 		Eroeffnungsbilanz = 39,
 		Jahresende = 40,
-		Afa = 41,
+		[System.ComponentModel.Browsable(false)] Afa = 41, // the converter compares texts without case: AfA (1) keeps the text, this one shows by its name
 		EStGAfa = 42,
 		GWGSammelpostenAfa = 43,
 		TeilbuchungAbwKonto = 44,
 		SteuerabgrenzungEinbuchung = 45,
 		SteuerabgrenzungAusbuchung = 46,
-		Anschaffungskosten = AfA, // 015 AfaBuchungBilanzManager.cs loads the year-end AfA postings (BuchenMinderungRBWHb there reads them as AfA)
+		[System.ComponentModel.Browsable(false)] Anschaffungskosten = AfA, // 015 AfaBuchungBilanzManager.cs loads the year-end AfA postings (BuchenMinderungRBWHb there reads them as AfA)
 		AbschreibungGeringwertigeWG = 48,
 		AbschreibungSonderabschreibung = 49,
 		Normal = 50,
@@ -93,7 +93,7 @@ namespace Vallalia
 		Geschaeftsvorfall = 82,
 		sonstige = 83,
 		BilanzAfANormal = 84,
-		Buchung11 = AbschreibungSonderabschreibung, // 015 AfaBuchungBilanzManager.2.cs posts the special AfA as Buchung11, the run loads it as AbschreibungSonderabschreibung
+		[System.ComponentModel.Browsable(false)] Buchung11 = AbschreibungSonderabschreibung, // 015 AfaBuchungBilanzManager.2.cs posts the special AfA as Buchung11, the run loads it as AbschreibungSonderabschreibung
 		Zinsen = 86,
 		Buchung15 = 87,
 		BilanzUmbuchung = 88,

@@ -15,12 +15,12 @@ namespace Vallalia.Rechnungswesen {
         DontCheckBuchungKonten = 0x2,
         DontCheckSkontoSameBetraege = 0x4,
         // names of another version used by 090's booking mask
-        No = None,
-        False = None,
-        Sts = DontCheckSteuerschluessel,
-        SteuerschluesselKonto = DontCheckSteuerschluessel,
-        GegenkontoGesetzt = DontCheckSteuerschluessel,
-        Konto = DontCheckBuchungKonten,
-        KontoGegenkontoAktiv = DontCheckBuchungKonten,
+        [Browsable(false)] No = None,
+        [Browsable(false)] False = None,
+        [Browsable(false)] Sts = DontCheckSteuerschluessel,
+        [Browsable(false)] SteuerschluesselKonto = DontCheckSteuerschluessel,
+        [Browsable(false)] GegenkontoGesetzt = DontCheckSteuerschluessel,
+        [Browsable(false)] Konto = DontCheckBuchungKonten,
+        [Browsable(false)] KontoGegenkontoAktiv = DontCheckBuchungKonten,
     }
 }
