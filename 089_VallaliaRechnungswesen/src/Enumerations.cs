@@ -181,23 +181,6 @@ namespace Vallalia.Rechnungswesen
         GueltigBis = 5002, // guess: appended for 088 BuchungBilanzManager.3.cs
         SteuerPositiv13BGZ = 5003, // guess: appended for 088 BuchungBilanzManager.3.cs
         SondermeldungOSS = 5004, // guess: appended for 088 BuchungBilanzManager.3.cs
-        // names of another version used by 090's booking mask (BuchungAufteilungForm, BuchungMaskeControlsManagement)
-        Nothing = None,
-        KontoNr = Konto,
-        GegenkontoNr = GKonto,
-        SteuerschluesselNr = Steuerschluessel,
-        BuSchluessel = Steuerschluessel,
-        KostenstelleNr = Kostenstelle,
-        KostentraegerNr = Kostentraeger,
-        BelegNr1 = Belegnummer,
-        Belegfeld1 = Belegnummer,
-        BelegNr2 = Belegnummer2,
-        Belegfeld2 = Belegnummer2,
-        BetragBrutto = Betrag,
-        Text = Zusatztext,
-        Buchungstext = Zusatztext,
-        Faelligkeitsdatum = Faelligdatum,
-        CustomControl = CustomField,
         BerechnungsGrundlage = 5005, // guess: appended for 090 BuchungMaskeControlsManagement (re-read after a tax key change)
         AbgrStart = 5006, // guess: appended for 090 BuchungAufteilungForm (start of a tax accrual period)
         AbgrEnde = 5007, // guess: appended for 090 BuchungAufteilungForm (end of a tax accrual period)

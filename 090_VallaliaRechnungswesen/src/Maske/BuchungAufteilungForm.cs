@@ -328,19 +328,19 @@ namespace Vallalia.Rechnungswesen.Maske
             this.controlsManagement.EntryKeyPress += this.controlsManagement_EntryKeyPress;
             this.controlsManagement.EntryMouseDownFirst += this.controlsManagement_EntryMouseDownFirst;
             this.controlsManagement.AddEntry(BuchungMaskeControlFields.Betrag, this.aufteilungBetragTxt, this.aufteilungBetragLb);
-            this.controlsManagement.AddEntry(BuchungMaskeControlFields.SteuerschluesselNr, this.aufteilungStSNrTxt, this.aufteilungStSLb);
-            this.controlsManagement.EntryControlsExtendedCaptions.Add(BuchungMaskeControlFields.SteuerschluesselNr, this.aufteilungStSBezTxt);
-            this.controlsManagement.AddEntry(BuchungMaskeControlFields.GegenkontoNr, this.aufteilungGegenkontoNrTxt, this.aufteilungGegenkontoLb);
-            this.controlsManagement.EntryControlsExtendedCaptions.Add(BuchungMaskeControlFields.GegenkontoNr, this.aufteilungGegenkontoBezTxt);
-            this.controlsManagement.AddEntry(BuchungMaskeControlFields.BelegNr1, this.aufteilungBelegNr1Txt, this.aufteilungBelegNr1Lb);
-            this.controlsManagement.AddEntry(BuchungMaskeControlFields.BelegNr2, this.aufteilungBelegNr2Txt, this.aufteilungBelegNr2Lb);
-            this.controlsManagement.AddEntry(BuchungMaskeControlFields.KostenstelleNr, this.aufteilungKostenstelleNrTxt, this.aufteilungKostenstelleLb);
-            this.controlsManagement.EntryControlsExtendedCaptions.Add(BuchungMaskeControlFields.KostenstelleNr, this.aufteilungKostenstelleBezTxt);
-            this.controlsManagement.AddEntry(BuchungMaskeControlFields.KostentraegerNr, this.aufteilungKostentraegerNrTxt, this.aufteilungKostentraegerLb);
-            this.controlsManagement.EntryControlsExtendedCaptions.Add(BuchungMaskeControlFields.KostentraegerNr, this.aufteilungKostentraegerBezTxt);
+            this.controlsManagement.AddEntry(BuchungMaskeControlFields.Steuerschluessel, this.aufteilungStSNrTxt, this.aufteilungStSLb);
+            this.controlsManagement.EntryControlsExtendedCaptions.Add(BuchungMaskeControlFields.Steuerschluessel, this.aufteilungStSBezTxt);
+            this.controlsManagement.AddEntry(BuchungMaskeControlFields.GKonto, this.aufteilungGegenkontoNrTxt, this.aufteilungGegenkontoLb);
+            this.controlsManagement.EntryControlsExtendedCaptions.Add(BuchungMaskeControlFields.GKonto, this.aufteilungGegenkontoBezTxt);
+            this.controlsManagement.AddEntry(BuchungMaskeControlFields.Belegnummer, this.aufteilungBelegNr1Txt, this.aufteilungBelegNr1Lb);
+            this.controlsManagement.AddEntry(BuchungMaskeControlFields.Belegnummer2, this.aufteilungBelegNr2Txt, this.aufteilungBelegNr2Lb);
+            this.controlsManagement.AddEntry(BuchungMaskeControlFields.Kostenstelle, this.aufteilungKostenstelleNrTxt, this.aufteilungKostenstelleLb);
+            this.controlsManagement.EntryControlsExtendedCaptions.Add(BuchungMaskeControlFields.Kostenstelle, this.aufteilungKostenstelleBezTxt);
+            this.controlsManagement.AddEntry(BuchungMaskeControlFields.Kostentraeger, this.aufteilungKostentraegerNrTxt, this.aufteilungKostentraegerLb);
+            this.controlsManagement.EntryControlsExtendedCaptions.Add(BuchungMaskeControlFields.Kostentraeger, this.aufteilungKostentraegerBezTxt);
             this.controlsManagement.AddEntry(BuchungMaskeControlFields.Menge, this.aufteilungMengeTxt, this.aufteilungMengeLb);
-            this.controlsManagement.AddEntry(BuchungMaskeControlFields.Faelligkeitsdatum, this.aufteilungFaelligkeitsdatumTxt, this.aufteilungFaelligkeitsdatumLb);
-            this.controlsManagement.AddEntry(BuchungMaskeControlFields.Text, this.aufteilungTextTxt, this.aufteilungTextLb);
+            this.controlsManagement.AddEntry(BuchungMaskeControlFields.Faelligdatum, this.aufteilungFaelligkeitsdatumTxt, this.aufteilungFaelligkeitsdatumLb);
+            this.controlsManagement.AddEntry(BuchungMaskeControlFields.Zusatztext, this.aufteilungTextTxt, this.aufteilungTextLb);
             this.controlsManagement.Initialize();
 
             // Liste
@@ -428,9 +428,9 @@ namespace Vallalia.Rechnungswesen.Maske
             var hasKostenstellen = this.management.Management.Wirtschaftsjahr?.Kostenstellen == true;
             var hasKostentraeger = this.management.Management.Wirtschaftsjahr?.Kostentraeger == true;
             this.controlsManagement.AdjustMaxLength(this.management.Management.IsFibuMaskeAktiv);
-            this.controlsManagement.SetReadOnly(BuchungMaskeControlFields.KostenstelleNr, !hasKostenstellen);
+            this.controlsManagement.SetReadOnly(BuchungMaskeControlFields.Kostenstelle, !hasKostenstellen);
             // Cost units are editable only when cost centres are also enabled.
-            this.controlsManagement.SetReadOnly(BuchungMaskeControlFields.KostentraegerNr, !hasKostenstellen || !hasKostentraeger);
+            this.controlsManagement.SetReadOnly(BuchungMaskeControlFields.Kostentraeger, !hasKostenstellen || !hasKostentraeger);
             this.CheckReadOnlyMengeOrLeistRechDatum();
             this.AdjustMaskeSettings();
             this.Refresh();
@@ -461,7 +461,7 @@ namespace Vallalia.Rechnungswesen.Maske
             var isRG = this.Aufteilung?.Eingangsbuchung?.Typ == BuchungBilanzTypen.Rechnung;
             const string stern = "* ";
             foreach (var kvp in new KeyValuePair<Label, bool>[] {
-                new KeyValuePair<Label, bool>(this.controlsManagement.GetLabel(BuchungMaskeControlFields.Text), !management.Management.MaskeSettings.GetRemoveText(isRG))
+                new KeyValuePair<Label, bool>(this.controlsManagement.GetLabel(BuchungMaskeControlFields.Zusatztext), !management.Management.MaskeSettings.GetRemoveText(isRG))
             })
             {
                 var label = kvp.Key;
@@ -853,7 +853,7 @@ namespace Vallalia.Rechnungswesen.Maske
         {
             if (this.CurrentMaske == null)
                 return false;
-            var field = BuchungMaskeControlFields.GegenkontoNr;
+            var field = BuchungMaskeControlFields.GKonto;
             var text = (this.controlsManagement.GetEditControl(field)?.Text) ?? string.Empty;
             long id;
             if (!searchBez && !string.IsNullOrEmpty(text) && !long.TryParse(text, out id) && this.management.Management.Wirtschaftsjahr.Kontenplan.Typ == KontenplanTypen.Alpha)
@@ -905,7 +905,7 @@ namespace Vallalia.Rechnungswesen.Maske
         {
             if (this.CurrentMaske == null)
                 return false;
-            var field = BuchungMaskeControlFields.SteuerschluesselNr;
+            var field = BuchungMaskeControlFields.Steuerschluessel;
             var text = (this.controlsManagement.GetEditControl(field)?.Text) ?? string.Empty;
             long steuerschluesselId;
             BuchungMaskeBaseManagement.WriteInternalSteuerschluessel(this.CurrentMaske.Management, text, out steuerschluesselId);
@@ -931,7 +931,7 @@ namespace Vallalia.Rechnungswesen.Maske
                 return false;
             if (!this.management.Management.Wirtschaftsjahr.Kostenstellen)
                 return false;
-            var field = isKostentraeger ? BuchungMaskeControlFields.KostentraegerNr : BuchungMaskeControlFields.KostenstelleNr;
+            var field = isKostentraeger ? BuchungMaskeControlFields.Kostentraeger : BuchungMaskeControlFields.Kostenstelle;
             var text = (this.controlsManagement.GetEditControl(field)?.Text) ?? string.Empty;
             long kostenstelleTraegerId;
             BuchungMaskeBaseManagement.WriteInternalKostenstelleTraeger(this.CurrentMaske.Management, text, isKostentraeger, out kostenstelleTraegerId);
@@ -1051,7 +1051,7 @@ namespace Vallalia.Rechnungswesen.Maske
         /// <param name="e">Die Ereignisdaten.</param>
         private void controlsManagementEingangsbuchung_EntryKeyDown(object sender, BuchungMaskeControlsKeyEventArgs e)
         {
-            if (e.Entry == BuchungMaskeControlFields.Nothing || this.management == null)
+            if (e.Entry == BuchungMaskeControlFields.None || this.management == null)
                 return;
             if (e.KeyEvent.KeyData == Keys.Return || e.KeyEvent.KeyData == this.maskeKeys.SprungVor)
             {
@@ -1078,7 +1078,7 @@ namespace Vallalia.Rechnungswesen.Maske
         /// <param name="e">Die Ereignisdaten.</param>
         private void controlsManagementEingangsbuchung_EntryLeave(object sender, BuchungMaskeControlsEventArgs e)
         {
-            if (e.Entry == BuchungMaskeControlFields.Nothing || this.management == null)
+            if (e.Entry == BuchungMaskeControlFields.None || this.management == null)
                 return;
             if (!this.controlsManagementEingangsbuchung.IsReadOnly(e.Entry))
             {
@@ -1092,18 +1092,18 @@ namespace Vallalia.Rechnungswesen.Maske
                 this.management.DisableCheckBerechnung = canDoBerechnung2;
                 // While a tax key or account is written, the tax calculation is told which check
                 // to skip; the flag is reset to No afterwards in every case.
-                if (e.Entry == BuchungMaskeControlFields.SteuerschluesselNr)
+                if (e.Entry == BuchungMaskeControlFields.Steuerschluessel)
                 {
                     this.management.BuchungInterface.ZusatzInfo.DontCheckOnSteuerberechnung = BuchungDontCheckOnSteuerberechnungTypes.SteuerschluesselKonto;
                 }
-                else if (e.Entry == BuchungMaskeControlFields.KontoNr || e.Entry == BuchungMaskeControlFields.GegenkontoNr)
+                else if (e.Entry == BuchungMaskeControlFields.Konto || e.Entry == BuchungMaskeControlFields.GKonto)
                 {
                     this.management.BuchungInterface.ZusatzInfo.DontCheckOnSteuerberechnung = BuchungDontCheckOnSteuerberechnungTypes.Konto;
                     if (this.management.BuchungInterface.SteuerschluesselId != 0)
                     {
                         // With a tax key set and the other account still empty, the
                         // tax-key-to-account check is skipped too, since it cannot be done yet.
-                        if ((e.Entry == BuchungMaskeControlFields.GegenkontoNr && this.management.BuchungInterface.KontoId == 0L) || (e.Entry == BuchungMaskeControlFields.KontoNr && this.management.BuchungInterface.GKontoId == 0L))
+                        if ((e.Entry == BuchungMaskeControlFields.GKonto && this.management.BuchungInterface.KontoId == 0L) || (e.Entry == BuchungMaskeControlFields.Konto && this.management.BuchungInterface.GKontoId == 0L))
                         {
                             this.management.BuchungInterface.ZusatzInfo.DontCheckOnSteuerberechnung |= BuchungDontCheckOnSteuerberechnungTypes.SteuerschluesselKonto;
                         }
@@ -1320,7 +1320,7 @@ namespace Vallalia.Rechnungswesen.Maske
         /// <param name="e">Die Ereignisdaten.</param>
         private void controlsManagement_EntryKeyDown(object sender, BuchungMaskeControlsKeyEventArgs e)
         {
-            if (e.Entry == BuchungMaskeControlFields.Nothing || this.CurrentMaske?.Buchung == null)
+            if (e.Entry == BuchungMaskeControlFields.None || this.CurrentMaske?.Buchung == null)
                 return;
             // "shift-k" ist immer für kurzbuchung ...!
             var isShiftK = e.Entry != BuchungMaskeControlFields.Betrag && e.KeyEvent.KeyData == this.CurrentMaske.Keys.Kurzbuchung;
@@ -1368,13 +1368,13 @@ namespace Vallalia.Rechnungswesen.Maske
                 e.KeyEvent.Handled = true;
                 e.KeyEvent.SuppressKeyPress = true;
             }
-            else if ((e.Entry == BuchungMaskeControlFields.Betrag || e.Entry == BuchungMaskeControlFields.SteuerschluesselNr) && e.KeyEvent.KeyData == this.CurrentMaske.Keys.StSBruttoHochrechnung)
+            else if ((e.Entry == BuchungMaskeControlFields.Betrag || e.Entry == BuchungMaskeControlFields.Steuerschluessel) && e.KeyEvent.KeyData == this.CurrentMaske.Keys.StSBruttoHochrechnung)
             {
                 this.controlsManagement.DoBruttoHochrechnung(this.CurrentMaske, e.Control, e.Entry);
                 e.KeyEvent.Handled = true;
                 e.KeyEvent.SuppressKeyPress = true;
             }
-            else if (e.Entry == BuchungMaskeControlFields.Text && e.KeyEvent.KeyData == this.CurrentMaske.Keys.TextListeErfassungstexte)
+            else if (e.Entry == BuchungMaskeControlFields.Zusatztext && e.KeyEvent.KeyData == this.CurrentMaske.Keys.TextListeErfassungstexte)
             {
                 if (BuchungUtils.ShowDialogListeErfassungstexte(this, this.management.Management, this.CurrentMaske.Buchung))
                 {
@@ -1382,13 +1382,13 @@ namespace Vallalia.Rechnungswesen.Maske
                     return;
                 }
             }
-            else if (e.Entry == BuchungMaskeControlFields.Text && e.KeyEvent.KeyData == this.CurrentMaske.Keys.Selection)
+            else if (e.Entry == BuchungMaskeControlFields.Zusatztext && e.KeyEvent.KeyData == this.CurrentMaske.Keys.Selection)
             {
                 this.ShowDialogTextbausteine();
                 e.KeyEvent.Handled = true;
                 e.KeyEvent.SuppressKeyPress = true;
             }
-            else if (e.Entry == BuchungMaskeControlFields.GegenkontoNr &&
+            else if (e.Entry == BuchungMaskeControlFields.GKonto &&
                      (e.KeyEvent.KeyData == this.CurrentMaske.Keys.Selection || e.KeyEvent.KeyData == this.CurrentMaske.Keys.SearchKontoBez))
             {
                 if (this.ShowDialogGKonto(e.KeyEvent.KeyData == this.CurrentMaske.Keys.SearchKontoBez))
@@ -1403,7 +1403,7 @@ namespace Vallalia.Rechnungswesen.Maske
                     if (BuchungUtils.ShowDialogSearchOpos(this, this.CurrentMaske, this.CurrentMaske.BuchungInterface, e.Entry, e.Control.Text, true))
                     {
                         this.controlsManagement.ReadValues(this.CurrentMaske);
-                        var ctrl = this.controlsManagement.GetEditControl(BuchungMaskeControlFields.Text);
+                        var ctrl = this.controlsManagement.GetEditControl(BuchungMaskeControlFields.Zusatztext);
                         if (ctrl != null)
                         { 
                             ctrl.Focus();
@@ -1417,14 +1417,14 @@ namespace Vallalia.Rechnungswesen.Maske
                 e.KeyEvent.Handled = true;
                 e.KeyEvent.SuppressKeyPress = true;
             }
-            else if ((e.Entry == BuchungMaskeControlFields.Betrag || e.Entry == BuchungMaskeControlFields.GegenkontoNr) && 
+            else if ((e.Entry == BuchungMaskeControlFields.Betrag || e.Entry == BuchungMaskeControlFields.GKonto) && 
                      e.KeyEvent.KeyData == this.CurrentMaske.Keys.SearchOpos && this.management.Management.IsFibuMaskeAktiv)
             {
                 if (this.CurrentMaske.BuchungInterface != null)
                 {
                     // On the counter account the value is written only when open items are already
                     // attached.
-                    if (e.Entry != BuchungMaskeControlFields.GegenkontoNr || this.CurrentMaske.BuchungInterface.ZusatzInfo.OposListCount > 0)
+                    if (e.Entry != BuchungMaskeControlFields.GKonto || this.CurrentMaske.BuchungInterface.ZusatzInfo.OposListCount > 0)
                     {
                         this.controlsManagement.WriteValue(this.CurrentMaske, e.Entry, false);
                     }
@@ -1436,7 +1436,7 @@ namespace Vallalia.Rechnungswesen.Maske
                     else if (e.Entry == BuchungMaskeControlFields.Betrag && BuchungUtils.ShowDialogSearchOpos(this, this.CurrentMaske, this.CurrentMaske.BuchungInterface, e.Entry, this.CurrentMaske.BuchungInterface.Betrag, this.CurrentMaske.BuchungInterface.SollHaben))
                     {
                         this.controlsManagement.ReadValues(this.CurrentMaske);
-                        var ctrl = this.controlsManagement.GetEditControl(BuchungMaskeControlFields.Text);
+                        var ctrl = this.controlsManagement.GetEditControl(BuchungMaskeControlFields.Zusatztext);
                         if (ctrl != null)
                         {
                             ctrl.Focus();
@@ -1446,7 +1446,7 @@ namespace Vallalia.Rechnungswesen.Maske
                             this.controlsManagement.Jump(e.Control, true, true);
                         }
                     }
-                    else if (e.Entry == BuchungMaskeControlFields.GegenkontoNr && BuchungUtils.ShowDialogSearchOpos(this, this.CurrentMaske, this.CurrentMaske.BuchungInterface, e.Entry, e.Control.Text))
+                    else if (e.Entry == BuchungMaskeControlFields.GKonto && BuchungUtils.ShowDialogSearchOpos(this, this.CurrentMaske, this.CurrentMaske.BuchungInterface, e.Entry, e.Control.Text))
                     {
                         this.controlsManagement.ReadValues(this.CurrentMaske);
                         this.controlsManagement.Jump(e.Control, true, true);
@@ -1455,7 +1455,7 @@ namespace Vallalia.Rechnungswesen.Maske
                 e.KeyEvent.Handled = true;
                 e.KeyEvent.SuppressKeyPress = true;
             }
-            else if (e.Entry == BuchungMaskeControlFields.GegenkontoNr && e.KeyEvent.KeyData == Keys.Return && this.management.Management.IsFibuMaskeAktiv)
+            else if (e.Entry == BuchungMaskeControlFields.GKonto && e.KeyEvent.KeyData == Keys.Return && this.management.Management.IsFibuMaskeAktiv)
             {
                 var writeResult = true;
                 if (this.CurrentMaske.BuchungInterface != null)
@@ -1478,16 +1478,16 @@ namespace Vallalia.Rechnungswesen.Maske
                 e.KeyEvent.Handled = true;
                 e.KeyEvent.SuppressKeyPress = true;
             }
-            else if (e.Entry == BuchungMaskeControlFields.SteuerschluesselNr && e.KeyEvent.KeyData == this.CurrentMaske.Keys.Selection)
+            else if (e.Entry == BuchungMaskeControlFields.Steuerschluessel && e.KeyEvent.KeyData == this.CurrentMaske.Keys.Selection)
             {
                 if (this.ShowDialogStS())
                     this.ProcessTabKey(true);
                 e.KeyEvent.Handled = true;
                 e.KeyEvent.SuppressKeyPress = true;
             }
-            else if ((e.Entry == BuchungMaskeControlFields.KostenstelleNr || e.Entry == BuchungMaskeControlFields.KostentraegerNr) && e.KeyEvent.KeyData == this.CurrentMaske.Keys.Selection)
+            else if ((e.Entry == BuchungMaskeControlFields.Kostenstelle || e.Entry == BuchungMaskeControlFields.Kostentraeger) && e.KeyEvent.KeyData == this.CurrentMaske.Keys.Selection)
             {
-                if (this.ShowDialogSolmeRexKTr(e.Entry == BuchungMaskeControlFields.KostentraegerNr))
+                if (this.ShowDialogSolmeRexKTr(e.Entry == BuchungMaskeControlFields.Kostentraeger))
                     this.ProcessTabKey(true);
                 e.KeyEvent.Handled = true;
                 e.KeyEvent.SuppressKeyPress = true;
@@ -1515,17 +1515,17 @@ namespace Vallalia.Rechnungswesen.Maske
                 e.KeyEvent.Handled = true;
                 e.KeyEvent.SuppressKeyPress = true;
             }
-            else if (e.KeyEvent.KeyData == this.CurrentMaske.Keys.SprungErfassungstext && e.Entry != BuchungMaskeControlFields.Text)
+            else if (e.KeyEvent.KeyData == this.CurrentMaske.Keys.SprungErfassungstext && e.Entry != BuchungMaskeControlFields.Zusatztext)
             {
-                var ctrl = this.controlsManagement.GetEditControl(BuchungMaskeControlFields.Text);
+                var ctrl = this.controlsManagement.GetEditControl(BuchungMaskeControlFields.Zusatztext);
                 if (ctrl != null)
                     ctrl.Focus();
                 e.KeyEvent.Handled = true;
                 e.KeyEvent.SuppressKeyPress = true;
             }
-            else if (e.KeyEvent.KeyData == this.CurrentMaske.Keys.SprungKostenstelle && e.Entry != BuchungMaskeControlFields.Text)
+            else if (e.KeyEvent.KeyData == this.CurrentMaske.Keys.SprungKostenstelle && e.Entry != BuchungMaskeControlFields.Zusatztext)
             {
-                var ctrl = this.controlsManagement.GetEditControl(BuchungMaskeControlFields.KostenstelleNr);
+                var ctrl = this.controlsManagement.GetEditControl(BuchungMaskeControlFields.Kostenstelle);
                 if (ctrl != null)
                     ctrl.Focus();
                 e.KeyEvent.Handled = true;
@@ -1552,7 +1552,7 @@ namespace Vallalia.Rechnungswesen.Maske
         /// <param name="e">Die Ereignisdaten.</param>
         private void controlsManagement_EntryLeave(object sender, BuchungMaskeControlsEventArgs e)
         {
-            if (e.Entry == BuchungMaskeControlFields.Nothing || this.CurrentMaske?.Buchung == null)
+            if (e.Entry == BuchungMaskeControlFields.None || this.CurrentMaske?.Buchung == null)
                 return;
 
             // The old text is kept to detect an account that was cleared by the write below.
@@ -1566,16 +1566,16 @@ namespace Vallalia.Rechnungswesen.Maske
                 bool canDoBerechnung2, doBerechnung;
                 e.CanDoBerechnung(this.CurrentMaske, out canDoBerechnung2, out doBerechnung);
                 this.CurrentMaske.DisableCheckBerechnung = canDoBerechnung2;
-                if (e.Entry == BuchungMaskeControlFields.SteuerschluesselNr)
+                if (e.Entry == BuchungMaskeControlFields.Steuerschluessel)
                 {
                     this.CurrentMaske.BuchungInterface.ZusatzInfo.DontCheckOnSteuerberechnung = BuchungDontCheckOnSteuerberechnungTypes.SteuerschluesselKonto;
                 }
-                else if (e.Entry == BuchungMaskeControlFields.KontoNr || e.Entry == BuchungMaskeControlFields.GegenkontoNr)
+                else if (e.Entry == BuchungMaskeControlFields.Konto || e.Entry == BuchungMaskeControlFields.GKonto)
                 {
                     this.CurrentMaske.BuchungInterface.ZusatzInfo.DontCheckOnSteuerberechnung = BuchungDontCheckOnSteuerberechnungTypes.Konto;
                     if (this.CurrentMaske.BuchungInterface.SteuerschluesselId != 0)
                     {
-                        if ((e.Entry == BuchungMaskeControlFields.GegenkontoNr && this.CurrentMaske.BuchungInterface.KontoId == 0L) || (e.Entry == BuchungMaskeControlFields.KontoNr && this.CurrentMaske.BuchungInterface.GKontoId == 0L))
+                        if ((e.Entry == BuchungMaskeControlFields.GKonto && this.CurrentMaske.BuchungInterface.KontoId == 0L) || (e.Entry == BuchungMaskeControlFields.Konto && this.CurrentMaske.BuchungInterface.GKontoId == 0L))
                         {
                             this.CurrentMaske.BuchungInterface.ZusatzInfo.DontCheckOnSteuerberechnung |= BuchungDontCheckOnSteuerberechnungTypes.SteuerschluesselKonto;
                         }
@@ -1602,7 +1602,7 @@ namespace Vallalia.Rechnungswesen.Maske
                         this.CurrentMaske.BuchungInterface.ZusatzInfo.DontCheckOnSteuerberechnung = BuchungDontCheckOnSteuerberechnungTypes.No;
                     }
                 }
-                if (e.Entry == BuchungMaskeControlFields.GegenkontoNr || e.Entry == BuchungMaskeControlFields.KontoNr)
+                if (e.Entry == BuchungMaskeControlFields.GKonto || e.Entry == BuchungMaskeControlFields.Konto)
                 {
                     var newValue = e.Control?.Text ?? string.Empty;
                     // An account that was cleared keeps the focus so it can be filled again.
@@ -1619,7 +1619,7 @@ namespace Vallalia.Rechnungswesen.Maske
                     BuchungUtils.ShowOrCloseKonteninfos(this, this.CurrentMaske, false, e.Entry);
                 }
                 //frm 27607: Tbs suchen und einfügen
-                if (e.Entry == BuchungMaskeControlFields.Text)
+                if (e.Entry == BuchungMaskeControlFields.Zusatztext)
                 {
                     this.controlsManagement.CheckTextbaustein(this.CurrentMaske, true, true, false);
                 }
@@ -1706,8 +1706,8 @@ namespace Vallalia.Rechnungswesen.Maske
             /// </summary>
             private readonly ReadOnlyCollection<BuchungMaskeControlFields> endingFields = new ReadOnlyCollection<BuchungMaskeControlFields>(new List<BuchungMaskeControlFields>()
             {
-                BuchungMaskeControlFields.BelegNr2,
-                BuchungMaskeControlFields.Faelligkeitsdatum,
+                BuchungMaskeControlFields.Belegnummer2,
+                BuchungMaskeControlFields.Faelligdatum,
                 BuchungMaskeControlFields.AbgrStart,
                 BuchungMaskeControlFields.AbgrEnde
             });
@@ -1746,7 +1746,7 @@ namespace Vallalia.Rechnungswesen.Maske
             /// </summary>
             public override void FocusFirstNonReadonly(IBuchungMaskeBaseManagement maskeManagement)
             {
-                this.GetEditControl(BuchungMaskeControlFields.BelegNr1)?.Focus();
+                this.GetEditControl(BuchungMaskeControlFields.Belegnummer)?.Focus();
                 this.GetEditControl(BuchungMaskeControlFields.Betrag)?.Focus();
             }
 
@@ -1783,19 +1783,19 @@ namespace Vallalia.Rechnungswesen.Maske
                     return;
                 switch (uet)
                 {
-                    case BuchungMaskeControlFields.SteuerschluesselNr:
+                    case BuchungMaskeControlFields.Steuerschluessel:
                         var steuerschluesselId = maskeManagement?.Buchung?.SteuerschluesselId ?? 0;
                         ctrl.Text = steuerschluesselId == 0 ? string.Empty : maskeManagement.Management.GetDisplaySteuerschluessel(steuerschluesselId, true, BuchungBilanz.GetDatumBuchungSteuer(maskeManagement.Buchung), maskeManagement.Management.Wirtschaftsjahr.KontenplanId);
                         break;
-                    case BuchungMaskeControlFields.GegenkontoNr:
+                    case BuchungMaskeControlFields.GKonto:
                         var gKontoId = maskeManagement?.Buchung?.GKontoId ?? 0;
                         ctrl.Text = gKontoId == 0 ? string.Empty : maskeManagement.Management.GetDisplayKonto(gKontoId, true);
                         break;
-                    case BuchungMaskeControlFields.KostenstelleNr:
+                    case BuchungMaskeControlFields.Kostenstelle:
                         var kostenstelleId = maskeManagement?.Buchung?.KostenstelleId ?? 0;
                         ctrl.Text = kostenstelleId == 0 ? string.Empty : maskeManagement.Management.GetDisplayKostenstelleTraeger(kostenstelleId, true);
                         break;
-                    case BuchungMaskeControlFields.KostentraegerNr:
+                    case BuchungMaskeControlFields.Kostentraeger:
                         var kostentraegerId = maskeManagement?.Buchung?.KostentraegerId ?? 0;
                         ctrl.Text = kostentraegerId == 0 ? string.Empty : maskeManagement.Management.GetDisplayKostenstelleTraeger(kostentraegerId, true);
                         break;

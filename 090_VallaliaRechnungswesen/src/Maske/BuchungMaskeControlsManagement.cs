@@ -320,7 +320,7 @@ namespace Vallalia.Rechnungswesen.Maske
 
             if (this.CustomControls.Contains(control))
             {
-                return BuchungMaskeControlFields.CustomControl;
+                return BuchungMaskeControlFields.CustomField;
             }
 
             return BuchungMaskeControlFields.None;
@@ -357,13 +357,13 @@ namespace Vallalia.Rechnungswesen.Maske
         {
             if (maskeManagement?.Buchung is Vallalia.Rechnungswesen.KontoAuszugManager.Data.BuchungBilanzModel)
             {
-                this.GetEditControl(BuchungMaskeControlFields.Belegfeld1)?.Focus();
-                this.GetEditControl(BuchungMaskeControlFields.BuSchluessel)?.Focus();
+                this.GetEditControl(BuchungMaskeControlFields.Belegnummer)?.Focus();
+                this.GetEditControl(BuchungMaskeControlFields.Steuerschluessel)?.Focus();
             }
             else
             {
-                this.GetEditControl(BuchungMaskeControlFields.Belegfeld1)?.Focus();
-                this.GetEditControl(BuchungMaskeControlFields.BetragBrutto)?.Focus();
+                this.GetEditControl(BuchungMaskeControlFields.Belegnummer)?.Focus();
+                this.GetEditControl(BuchungMaskeControlFields.Betrag)?.Focus();
             }
         }
 
@@ -504,7 +504,7 @@ namespace Vallalia.Rechnungswesen.Maske
                 }
                 // The info text lives on the Buchungstext box. Repainting only on change avoids
                 // redrawing on every read.
-                if (uet == BuchungMaskeControlFields.Buchungstext)
+                if (uet == BuchungMaskeControlFields.Zusatztext)
                 {
                     var extTb = control as ExtendedTextBoxControl;
                     if (extTb != null)
@@ -646,10 +646,10 @@ namespace Vallalia.Rechnungswesen.Maske
                     {
                         this.ReadValue(maskeManagement, BuchungMaskeControlFields.BerechnungsGrundlage, true, false);
                     }
-                    if (uet != BuchungMaskeControlFields.Buchungstext)
+                    if (uet != BuchungMaskeControlFields.Zusatztext)
                     {
                         // Textbaustein ändert sich eventuell
-                        this.ReadValue(maskeManagement, BuchungMaskeControlFields.Buchungstext, true, false);
+                        this.ReadValue(maskeManagement, BuchungMaskeControlFields.Zusatztext, true, false);
                     }
                 }
             }
@@ -749,7 +749,7 @@ namespace Vallalia.Rechnungswesen.Maske
                 {
                     maskeManagement.Buchung.Zusatztext = newZusatztext;
                     maskeManagement.Buchung.TextbausteinId = textbausteintId;
-                    this.ReadValue(maskeManagement, BuchungMaskeControlFields.Buchungstext, null, false);
+                    this.ReadValue(maskeManagement, BuchungMaskeControlFields.Zusatztext, null, false);
                 }
                 else
                 {
@@ -791,7 +791,7 @@ namespace Vallalia.Rechnungswesen.Maske
                     {
                         maskeManagement.Buchung.Zusatztext = newZustatztext;
                         maskeManagement.Buchung.TextbausteinId = textbaustein;
-                        this.ReadValue(maskeManagement, BuchungMaskeControlFields.Buchungstext, null, false);
+                        this.ReadValue(maskeManagement, BuchungMaskeControlFields.Zusatztext, null, false);
                     }
                 }
             }
@@ -902,14 +902,14 @@ namespace Vallalia.Rechnungswesen.Maske
             try
             {
                 // Steuerschlüssel geändert
-                if (entry == BuchungMaskeControlFields.BuSchluessel && this.GetEntry(control) == entry)
+                if (entry == BuchungMaskeControlFields.Steuerschluessel && this.GetEntry(control) == entry)
                 {
                     long other;
                     BuchungMaskeBaseManagement.WriteInternalSteuerschluessel(maskeManagement.Management, control.Text, out other);
                     if (other != maskeManagement.Buchung.SteuerschluesselId)
                     {
-                        maskeManagement.WriteField(BuchungMaskeControlFields.BuSchluessel, control.Text);
-                        this.ReadValue(maskeManagement, BuchungMaskeControlFields.BuSchluessel, null, true);
+                        maskeManagement.WriteField(BuchungMaskeControlFields.Steuerschluessel, control.Text);
+                        this.ReadValue(maskeManagement, BuchungMaskeControlFields.Steuerschluessel, null, true);
                     }
                 }
 
@@ -922,8 +922,8 @@ namespace Vallalia.Rechnungswesen.Maske
                 decimal? brutto = maskeManagement.BerechnungBrutto(maskeManagement.Buchung.Betrag, maskeManagement.Buchung);
                 if (brutto != null)
                 {
-                    maskeManagement.WriteField(BuchungMaskeControlFields.BetragBrutto, brutto.Value.ToString());
-                    this.ReadValue(maskeManagement, BuchungMaskeControlFields.BetragBrutto, null, true);
+                    maskeManagement.WriteField(BuchungMaskeControlFields.Betrag, brutto.Value.ToString());
+                    this.ReadValue(maskeManagement, BuchungMaskeControlFields.Betrag, null, true);
                 }
             }
             finally
@@ -989,7 +989,7 @@ namespace Vallalia.Rechnungswesen.Maske
         public void AdjustMaxLength(bool isVallaliaFibuAktiv)
         {
             // Only TextBox controls are changed. Missing fields are filtered out by OfType.
-            foreach (TextBox txtN in new Control[] { this.GetEditControl(BuchungMaskeControlFields.Belegfeld1), this.GetEditControl(BuchungMaskeControlFields.Belegfeld2) }.OfType<TextBox>())
+            foreach (TextBox txtN in new Control[] { this.GetEditControl(BuchungMaskeControlFields.Belegnummer), this.GetEditControl(BuchungMaskeControlFields.Belegnummer2) }.OfType<TextBox>())
             {
                 txtN.MaxLength = isVallaliaFibuAktiv ? 50 : 12;
             }
