@@ -352,7 +352,7 @@ namespace Vallalia.Anlag.Lib
                         }
                         break;
 
-                    case AfaErinnerungswert.Nein:
+                    case AfaErinnerungswert.man1Eur:
                         // Gar nicht anwendbar, da zu sehr vom Normalfall abweichend.
                         break;
                 }

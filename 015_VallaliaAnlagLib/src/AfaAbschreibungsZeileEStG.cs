@@ -129,9 +129,9 @@ namespace Vallalia.Anlag.Lib
                     // Einheitswert or by the manually entered residual book value for EigenerWert.
                     if (this.wirtschaftsgut.CheckIsGwgMonat(BetrachtungBilanz.Steuerbilanz) || this.wirtschaftsgut.CheckIsGwgJahrSb(est.BerechnungEStG))
                     {
-                        if (this.wirtschaftsgut.Erinnerungswert == AfaErinnerungswert.Einheitswert)
+                        if (this.wirtschaftsgut.Erinnerungswert == AfaErinnerungswert.man1Eur)
                         { this.davonLfdAfaZugang -= 1; }
-                        else if (this.wirtschaftsgut.Erinnerungswert == AfaErinnerungswert.EigenerWert)
+                        else if (this.wirtschaftsgut.Erinnerungswert == AfaErinnerungswert.Manuell)
                         { this.davonLfdAfaZugang -= this.wirtschaftsgut.ManuellerRestbuchwertSB; }
                     }
                     return this.davonLfdAfaZugang;

@@ -412,7 +412,7 @@ namespace Vallalia.Anlag.Lib
                 }
                 // With a residual value of Reinvermoegen, a book value of 1 counts as fully
                 // depreciated, otherwise 0.
-                minimalspesenImAbschreibungsjahr = ((wg.ErinnerungswertHGB == AfaErinnerungswert.Reinvermoegen) ? 1 : 0);
+                minimalspesenImAbschreibungsjahr = ((wg.ErinnerungswertHGB == AfaErinnerungswert.man1Eur) ? 1 : 0);
 
                 // The acquisition booking of the selected balance sheet must exist here, or this
                 // line throws. Transferred and low-value assets count from their booking date, all
@@ -436,7 +436,7 @@ namespace Vallalia.Anlag.Lib
                 {
                     datumLetzterPlan = wg.DatumLetzteGeplanteAbschreibungSb(AfaCalculator.GetAfaEstG(mand, wg, true, false));
                 }
-                minimalspesenImAbschreibungsjahr = ((wg.Erinnerungswert == AfaErinnerungswert.Reinvermoegen) ? 1 : 0);
+                minimalspesenImAbschreibungsjahr = ((wg.Erinnerungswert == AfaErinnerungswert.man1Eur) ? 1 : 0);
 
                 if (wg.AnschaffungsbuchungSb.AfaBuchungsart == AfaWgBuchungsart.AHKUmbuchung || wg.AnschaffungsbuchungSb.AfaBuchungsart == AfaWgBuchungsart.AHKGeringwertig)
                 {

@@ -239,15 +239,15 @@ namespace Vallalia.Anlag.Lib
                 {
                     if (!IsAbgang(BeginnAbschreibung, letzteBuchung.Buchungsdatum, BetrachtungBilanz.Steuerbilanz))
                     {
-                        if (letzteBuchung.BuchwertAktuell == decimal.Zero && Erinnerungswert == AfaErinnerungswert.Nein)
+                        if (letzteBuchung.BuchwertAktuell == decimal.Zero && Erinnerungswert == AfaErinnerungswert.man1Eur)
                         {
                             ErinnerungsWertSbChanged = true;
                         }
-                        else if (letzteBuchung.BuchwertAktuell == decimal.One && Erinnerungswert == AfaErinnerungswert.Ja)
+                        else if (letzteBuchung.BuchwertAktuell == decimal.One && Erinnerungswert == AfaErinnerungswert.man0Eur)
                         {
                             ErinnerungsWertSbChanged = true;
                         }
-                        else if (letzteBuchung.BuchwertAktuell == ManuellerRestbuchwertSB && Erinnerungswert == AfaErinnerungswert.Ausnahme)
+                        else if (letzteBuchung.BuchwertAktuell == ManuellerRestbuchwertSB && Erinnerungswert == AfaErinnerungswert.Manuell)
                         {
                             ErinnerungsWertSbChanged = true;
                         }
@@ -298,15 +298,15 @@ namespace Vallalia.Anlag.Lib
                 {
                     if (!IsAbgang(BeginnAbschreibung, letzteBuchung.Buchungsdatum, BetrachtungBilanz.Handelsbilanz))
                     {
-                        if (letzteBuchung.BuchwertAktuell == decimal.Zero && ErinnerungswertHGB == AfaErinnerungswert.Nein)
+                        if (letzteBuchung.BuchwertAktuell == decimal.Zero && ErinnerungswertHGB == AfaErinnerungswert.man1Eur)
                         {
                             ErinnerungsWertHbChanged = true;
                         }
-                        else if (letzteBuchung.BuchwertAktuell == decimal.One && ErinnerungswertHGB == AfaErinnerungswert.Ja)
+                        else if (letzteBuchung.BuchwertAktuell == decimal.One && ErinnerungswertHGB == AfaErinnerungswert.man0Eur)
                         {
                             ErinnerungsWertHbChanged = true;
                         }
-                        else if (letzteBuchung.BuchwertAktuell == ManuellerRestbuchwertHB && ErinnerungswertHGB == AfaErinnerungswert.Ausnahme)
+                        else if (letzteBuchung.BuchwertAktuell == ManuellerRestbuchwertHB && ErinnerungswertHGB == AfaErinnerungswert.Manuell)
                         {
                             ErinnerungsWertHbChanged = true;
                         }

@@ -562,7 +562,7 @@ namespace Vallalia.Anlag.Lib
             // In the last period of useful life, the residual value is held back from the amount.
             if (monateRestnutzung - abzuschreibendeMonate == 0)
             {
-                if (manErinnerung == AfaErinnerungswert.Einheitswert)
+                if (manErinnerung == AfaErinnerungswert.man1Eur)
                 {
                     abgeschr -= decimal.One;
                 }
@@ -1136,7 +1136,7 @@ namespace Vallalia.Anlag.Lib
 
             if (monateRestnutzung - abzuschreibendeMonate == 0)
             {
-                if (manErinnerung == AfaErinnerungswert.Einheitswert)
+                if (manErinnerung == AfaErinnerungswert.man1Eur)
                 {
                     abgeschr -= decimal.One;
                 }
@@ -1289,7 +1289,7 @@ namespace Vallalia.Anlag.Lib
                         {
                             abzuschreibenderBetragGanz = afaBuchung.RestbuchwertEndeW;
                         }
-                        if (manErinnerung == AfaErinnerungswert.Einheitswert)
+                        if (manErinnerung == AfaErinnerungswert.man1Eur)
                         {
                             abzuschreibenderBetragAnteilig -= 1;
                             abzuschreibenderBetragGanz -= 1;
@@ -1314,12 +1314,12 @@ namespace Vallalia.Anlag.Lib
                             abzuschreibenderBetragGanz = afaBuchung.RestbuchwertEndeW;
                         }
 
-                        if (abzuschreibenderBetragAnteilig > 0 && manErinnerung == AfaErinnerungswert.Einheitswert)
+                        if (abzuschreibenderBetragAnteilig > 0 && manErinnerung == AfaErinnerungswert.man1Eur)
                         {
                             abzuschreibenderBetragAnteilig -= 1;
                         }
 
-                        if (abzuschreibenderBetragGanz > 0 && manErinnerung == AfaErinnerungswert.Einheitswert)
+                        if (abzuschreibenderBetragGanz > 0 && manErinnerung == AfaErinnerungswert.man1Eur)
                         {
                             abzuschreibenderBetragGanz -= 1;
                         }
@@ -1328,7 +1328,7 @@ namespace Vallalia.Anlag.Lib
                     {
                         if (wg.Anschaffungsdatum.Month < 7)
                         {
-                            if (manErinnerung == AfaErinnerungswert.Einheitswert)
+                            if (manErinnerung == AfaErinnerungswert.man1Eur)
                             {
                                 abzuschreibenderBetragAnteilig -= 1;
                                 abzuschreibenderBetragGanz -= 1;
@@ -1342,7 +1342,7 @@ namespace Vallalia.Anlag.Lib
                             abzuschreibenderBetragAnteilig = abzuschreibenderBetragAnteilig / 12 * (12 - anteiligMonate);
                             abzuschreibenderBetragGanz = abzuschreibenderBetragGanz / 12 * (12 - anteiligMonate);
 
-                            if (manErinnerung == AfaErinnerungswert.Einheitswert)
+                            if (manErinnerung == AfaErinnerungswert.man1Eur)
                             {
                                 abzuschreibenderBetragAnteilig -= 1;
                                 abzuschreibenderBetragGanz -= 1;
@@ -1376,7 +1376,7 @@ namespace Vallalia.Anlag.Lib
                 // remain.
                 if (afaBuchung.MonateRestnutzung == 12)
                 {
-                    if (manErinnerung == AfaErinnerungswert.Einheitswert)
+                    if (manErinnerung == AfaErinnerungswert.man1Eur)
                     {
                         abzuschreibenderBetragGanz -= 1;
                     }

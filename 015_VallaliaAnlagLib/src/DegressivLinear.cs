@@ -512,12 +512,12 @@ namespace Vallalia.Anlag.Lib
 
             if (rmNutzungMonate - abzuschreibendeMonate == 0)
             {
-                if (erinnerungswert == AfaErinnerungswert.EuroMinus)
+                if (erinnerungswert == AfaErinnerungswert.man1Eur)
                 {
                     summe = summe - decimal.One;
                 }
 
-                if (erinnerungswert == AfaErinnerungswert.Fortfuehrung)
+                if (erinnerungswert == AfaErinnerungswert.Manuell)
                 {
                     summe -= wg.ManuellerRestbuchwertHB;
 
@@ -527,7 +527,7 @@ namespace Vallalia.Anlag.Lib
                     }
                 }
             }
-            else if (erinnerungswert == AfaErinnerungswert.Fortfuehrung)
+            else if (erinnerungswert == AfaErinnerungswert.Manuell)
             {
                 if (basisBuchung.BuchwertAktuell - wg.ManuellerRestbuchwertHB - summe <= 0)
                 {
@@ -1345,12 +1345,12 @@ namespace Vallalia.Anlag.Lib
 
             if (rmNutzungMonate - abzuschreibendeMonate == 0)
             {
-                if (erinnerungswert == AfaErinnerungswert.EuroMinus)
+                if (erinnerungswert == AfaErinnerungswert.man1Eur)
                 {
                     summe = summe - decimal.One;
                 }
 
-                if (erinnerungswert == AfaErinnerungswert.Fortfuehrung)
+                if (erinnerungswert == AfaErinnerungswert.Manuell)
                 {
                     summe -= wg.ManuellerRestbuchwertSB;
 
@@ -1360,7 +1360,7 @@ namespace Vallalia.Anlag.Lib
                     }
                 }
             }
-            else if (erinnerungswert == AfaErinnerungswert.Fortfuehrung)
+            else if (erinnerungswert == AfaErinnerungswert.Manuell)
             {
                 if (basisBuchung.BuchwertAktuell - wg.ManuellerRestbuchwertSB - summe <= 0)
                 {
@@ -1798,7 +1798,7 @@ namespace Vallalia.Anlag.Lib
                     }
 
                     // Evtl. im letzten Jahr noch einen Euro berücksichtigen und beachten, dass der Erinnerungswert erreicht wird
-                    if (erinnerungswert == AfaErinnerungswert.EuroMinus)
+                    if (erinnerungswert == AfaErinnerungswert.man1Eur)
                     {
                         abschrWertLin = abschrWertLin - decimal.One;
                         abschrWertDeg = abschrWertDeg - decimal.One;
@@ -1824,12 +1824,12 @@ namespace Vallalia.Anlag.Lib
                         abschrWertDeg = afaBuchung.RestbuchwertEndeW;
                     }
 
-                    if (abschrWertLin > decimal.Zero && erinnerungswert == AfaErinnerungswert.EuroMinus)
+                    if (abschrWertLin > decimal.Zero && erinnerungswert == AfaErinnerungswert.man1Eur)
                     {
                         abschrWertLin = abschrWertLin - decimal.One;
                     }
 
-                    if (abschrWertDeg > decimal.Zero && erinnerungswert == AfaErinnerungswert.EuroMinus)
+                    if (abschrWertDeg > decimal.Zero && erinnerungswert == AfaErinnerungswert.man1Eur)
                     {
                         abschrWertDeg = abschrWertDeg - decimal.One;
                     }
@@ -1838,7 +1838,7 @@ namespace Vallalia.Anlag.Lib
                 {
                     if (wg.Anschaffungsdatum.Month < 7)
                     {
-                        if (erinnerungswert == AfaErinnerungswert.EuroMinus)
+                        if (erinnerungswert == AfaErinnerungswert.man1Eur)
                         {
                             abschrWertLin = abschrWertLin - decimal.One;
                             abschrWertDeg = abschrWertDeg - decimal.One;
@@ -1853,7 +1853,7 @@ namespace Vallalia.Anlag.Lib
                         abschrWertDeg = (abschrWertDeg / 12) * afaMonate;
 
                         // Evtl. im letzten Jahr noch einen Euro berücksichtigen und beachten, dass der Erinnerungswert erreicht wird
-                        if (erinnerungswert == AfaErinnerungswert.EuroMinus)
+                        if (erinnerungswert == AfaErinnerungswert.man1Eur)
                         {
                             abschrWertLin = abschrWertLin - decimal.One;
                             abschrWertDeg = abschrWertDeg - decimal.One;

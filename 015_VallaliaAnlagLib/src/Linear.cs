@@ -71,7 +71,7 @@ namespace Vallalia.Anlag.Lib
                 // value, a plain depreciation with no later postings and no building depreciation
                 // in the period yields -1. Value recoveries and appreciations are excluded,
                 // because they can raise the value again.
-                if ((erinnerung == AfaErinnerungswert.Nominal && basisBuchung.BuchwertAktuell == 1) ||
+                if ((erinnerung == AfaErinnerungswert.man1Eur && basisBuchung.BuchwertAktuell == 1) ||
             (erinnerung == AfaErinnerungswert.Manuell && basisBuchung.BuchwertAktuell == wg.ManuellerRestbuchwertHB))
                 {
                     if (!wg.CheckHasBuchung(von, bis, AfaWgBuchungsart.Gebaeude_Abschreibung) && neueBuchung.AfaBuchungsart == AfaWgBuchungsart.Abschreibung && !wg.ExistBuchungNachDatumHb(neueBuchung.Buchungsdatum))
@@ -774,7 +774,7 @@ namespace Vallalia.Anlag.Lib
             {
                 monateZeitanteilig = basisBuchung.BuchwertAktuell;
                 abzuschreibendeMonate = monateRestnutzung;
-                if (erinnerung == AfaErinnerungswert.Nominal)
+                if (erinnerung == AfaErinnerungswert.man1Eur)
                 {
                     monateZeitanteilig -= 1;
                 }
@@ -1089,7 +1089,7 @@ namespace Vallalia.Anlag.Lib
                 {
                     result = basisBuchung.BuchwertAktuell;
                 }
-                if (result >= 1 && erinnerung == AfaErinnerungswert.Nominal)
+                if (result >= 1 && erinnerung == AfaErinnerungswert.man1Eur)
                 {
                     result = result - 1;
                 }
@@ -1100,7 +1100,7 @@ namespace Vallalia.Anlag.Lib
             }
             else if (basisBuchung.BuchwertAktuell != 0 || wg.AktuelleFibuBuchung == null || wg.AktuelleFibuBuchung.AfaWgBuchungsart != AfaWgBuchungsart.Zuschuss)
             {
-                if (erinnerung == AfaErinnerungswert.Nominal && basisBuchung.BuchwertAktuell == 1)
+                if (erinnerung == AfaErinnerungswert.man1Eur && basisBuchung.BuchwertAktuell == 1)
                 {
                     return -1;
                 }
@@ -1344,7 +1344,7 @@ namespace Vallalia.Anlag.Lib
                 {
                     monateZeitanteilig = basisBuchung.BuchwertAktuell;
                 }
-                if (erinnerung == AfaErinnerungswert.Nominal)
+                if (erinnerung == AfaErinnerungswert.man1Eur)
                 {
                     monateZeitanteilig -= 1;
                 }
@@ -1367,7 +1367,7 @@ namespace Vallalia.Anlag.Lib
                 {
                     monateZeitanteilig = basisBuchung.BuchwertAktuell;
                 }
-                if (erinnerung == AfaErinnerungswert.Nominal)
+                if (erinnerung == AfaErinnerungswert.man1Eur)
                 {
                     monateZeitanteilig -= 1;
                 }
@@ -1549,7 +1549,7 @@ namespace Vallalia.Anlag.Lib
 
             if (neueBuchung.AfaBuchungsart != AfaWgBuchungsart.Wertaufholung && neueBuchung.AfaBuchungsart != AfaWgBuchungsart.Wertzuschreibung)
             {
-                if ((erinnerung == AfaErinnerungswert.Nominal && basisBuchung.BuchwertAktuell == 1) ||
+                if ((erinnerung == AfaErinnerungswert.man1Eur && basisBuchung.BuchwertAktuell == 1) ||
             (erinnerung == AfaErinnerungswert.Manuell && basisBuchung.BuchwertAktuell == wg.ManuellerRestbuchwertSB))
                 {
                     if (!wg.CheckHasBuchung(von, bis, AfaWgBuchungsart.Gebaeude_Abschreibung) && neueBuchung.AfaBuchungsart == AfaWgBuchungsart.Abschreibung && !wg.ExistBuchungNachDatumSb(neueBuchung.Buchungsdatum))
@@ -2219,7 +2219,7 @@ namespace Vallalia.Anlag.Lib
                     {
                         abzuschreibendeMonate = monateRestnutzung;
                     }
-                    if (erinnerung == AfaErinnerungswert.Nominal)
+                    if (erinnerung == AfaErinnerungswert.man1Eur)
                     {
                         monateZeitanteilig -= 1;
                     }
@@ -2512,7 +2512,7 @@ namespace Vallalia.Anlag.Lib
                 {
                     result = basisBuchung.BuchwertAktuell;
                 }
-                if (result >= 1 && erinnerung == AfaErinnerungswert.Nominal)
+                if (result >= 1 && erinnerung == AfaErinnerungswert.man1Eur)
                 {
                     result = result - 1;
                 }
@@ -2523,7 +2523,7 @@ namespace Vallalia.Anlag.Lib
             }
             else if (basisBuchung.BuchwertAktuell != 0 || wg.AktuelleFibuBuchung == null || wg.AktuelleFibuBuchung.AfaWgBuchungsart != AfaWgBuchungsart.Zuschuss)
             {
-                if (erinnerung == AfaErinnerungswert.Nominal && basisBuchung.BuchwertAktuell == 1)
+                if (erinnerung == AfaErinnerungswert.man1Eur && basisBuchung.BuchwertAktuell == 1)
                 {
                     return -1;
                 }
@@ -3595,7 +3595,7 @@ namespace Vallalia.Anlag.Lib
 
             if (monateRestnutzung - abzuschreibendeMonate == 0)
             {
-                if (erinnerung == AfaErinnerungswert.Nominal)
+                if (erinnerung == AfaErinnerungswert.man1Eur)
                 {
                     result -= 1;
                 }
@@ -3609,7 +3609,7 @@ namespace Vallalia.Anlag.Lib
             if (basisBuchung.BuchwertAktuell - result <= decimal.Zero)
             {
                 result = basisBuchung.BuchwertAktuell;
-                if (erinnerung == AfaErinnerungswert.Nominal)
+                if (erinnerung == AfaErinnerungswert.man1Eur)
                 {
                     result -= 1;
                 }
@@ -3855,7 +3855,7 @@ namespace Vallalia.Anlag.Lib
             artAbschreibung = ArtenAfa.Keine;
             if (monateRestnutzung - abzuschreibendeMonate == 0)
             {
-                if (erinnerung == AfaErinnerungswert.Nominal)
+                if (erinnerung == AfaErinnerungswert.man1Eur)
                 {
                     result -= 1;
                 }
@@ -3867,7 +3867,7 @@ namespace Vallalia.Anlag.Lib
             if (basisBuchung.BuchwertAktuell - result <= 0)
             {
                 result = basisBuchung.BuchwertAktuell;
-                if (erinnerung == AfaErinnerungswert.Nominal)
+                if (erinnerung == AfaErinnerungswert.man1Eur)
                 {
                     result -= 1;
                 }

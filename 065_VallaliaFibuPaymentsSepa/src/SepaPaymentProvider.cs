@@ -269,7 +269,7 @@ namespace Vallalia.Fibu.Payments.Sepa
                         throw new SepaPaymentException("Unbekanntes Interimskonto hinterlegt: " + interimId);
                     }
 
-                    if (interim.Funktion != Kontenfunktionen.KF_INTERIMS_DEBITOR)
+                    if (interim.Funktion != Kontenfunktionen.Interimskonto)
                     {
                         throw new SepaPaymentException($"Das Konto {interim.GetKontonummer()} ist kein Interimskonto");
                     }

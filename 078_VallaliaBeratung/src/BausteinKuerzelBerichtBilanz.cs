@@ -278,7 +278,7 @@ namespace Vallalia.Beratung
             // NETBilanzBereich argument. Only the balance sheet type uses the area that was passed
             // in.
             if(auswertungstyp.Zahl == (int)Vallalia.Bilanz.Auswertung2.Auswertung.Gewinn_und_Verlust)
-                bilanzBereich = new ArgumentName(new Argument(((int)BilanzBereich.Ergebnisbereich).ToString(), ArgumentWerteTyp.Zahl), BerichtBilanzArguments.NETBilanzBereich);
+                bilanzBereich = new ArgumentName(new Argument(((int)BilanzBereich.GuV).ToString(), ArgumentWerteTyp.Zahl), BerichtBilanzArguments.NETBilanzBereich);
             else if(auswertungstyp.Zahl == (int)Vallalia.Bilanz.Auswertung2.Auswertung.Anlagespiegel)
                 bilanzBereich = new ArgumentName(new Argument(((int)BilanzBereich.Anlagenspiegel).ToString(), ArgumentWerteTyp.Zahl), BerichtBilanzArguments.NETBilanzBereich);
 

@@ -38,10 +38,5 @@ namespace Vallalia.Bilanz.Auswertung2
         Keine,
         Kontoorientiert,
         LeerzeilenKontoorientiert,
-        // guess: other-version levels of BilanzAuswertungManager, which compares the level by number
-        // with GliederungNumerierung (3 = "1, 2, 3", 4 = "a, b, c", 5 = "aa, ab"): the sub-group level
-        // shares 4 with OhneKontenausweis, the accounts level 5 with MitKontenausweis.
-        UGruppenverdichtung = OhneKontenausweis,
-        KontenMitKonsogruppe = MitKontenausweis,
     }
 }

@@ -30,7 +30,7 @@ namespace Vallalia.Bilanz.Auswertung2
         {
             // T-account balances need condensation; any level above KontenMitKonsogruppe is
             // rejected before anything is loaded.
-            if (auswertungsEinstellungen.AuswertungsTyp == Auswertung.TKontenBilanz && auswertungsEinstellungen.Verdichtungsform > AuswertungsVerdichtung.KontenMitKonsogruppe)
+            if (auswertungsEinstellungen.AuswertungsTyp == Auswertung.TKontenBilanz && auswertungsEinstellungen.Verdichtungsform > AuswertungsVerdichtung.MitKontenausweis)
                 throw new InvalidOperationException("Die T-Konten Bilanz kann nicht in einer unverdichteten Form dargestellt werden.");
 
             Mandant mandant = bilanzGliederung.CheckLoadMandant(mp, bilanzGliederung.MandantPgId);
@@ -220,11 +220,11 @@ namespace Vallalia.Bilanz.Auswertung2
                     {
                         switch (einst.Verdichtungsform)
                         {
-                            case AuswertungsVerdichtung.UGruppenverdichtung:
+                            case AuswertungsVerdichtung.OhneKontenausweis:
                             case AuswertungsVerdichtung.Gruppenverdichtung:
                                 remove = (int)pos.OriginalNummerierung < 4;
                                 break;
-                            case AuswertungsVerdichtung.KontenMitKonsogruppe:
+                            case AuswertungsVerdichtung.MitKontenausweis:
                                 remove = (int)pos.OriginalNummerierung < 5;
                                 break;
                         }

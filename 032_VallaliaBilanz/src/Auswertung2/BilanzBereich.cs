@@ -39,7 +39,6 @@ namespace Vallalia.Bilanz.Auswertung2
         Aufwand = 0x08,
         // guess: other-version areas the placeholder editors name
         GuV = Ertrag | Aufwand,
-        Ergebnisbereich = GuV,
         Summe = 0x10,
         Anlagenspiegel = 0x20,
     }

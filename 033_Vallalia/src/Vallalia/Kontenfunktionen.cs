@@ -560,9 +560,6 @@ namespace Vallalia
         // guess: appended for AfaBuchungBilanz
         Eigenkapital,
 
-        // Another version's name of Interimskonto.
-        [Browsable(false)]
-        KF_INTERIMS_DEBITOR = Interimskonto,
         Abgangskonto = 182, // guess: appended for 015 AfaBuchungsChecker.cs
         AbgrenzungLiquiditaetVor = 183, // guess: appended for 015 AfaMandantManager.cs
         Afa = 184, // guess: appended for 015 AfaWirtschaftsgutManager.cs

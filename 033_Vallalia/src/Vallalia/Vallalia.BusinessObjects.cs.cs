@@ -417,45 +417,27 @@ namespace Vallalia {
         /// </summary>
         Manuell = 3,
         AnschaffungsKosten = 4, // guess: appended for 015 Abschreibung.19.cs
-        [global::System.ComponentModel.BrowsableAttribute(false)]
-        Ausnahme = Manuell, // the hand-entered memo value under the name 015 AfaWirtschaftsgut.4.cs compares the booked manual value with
         Bruttoabgang = 6, // guess: appended for 015 Abschreibung.3.cs
         Bruttozeitwert = 7, // guess: appended for 015 Abschreibung.3.cs
         DESSAU = 8, // guess: appended for 015 AfaBuchungHbCollection.cs
         EigenReserved = 9, // guess: appended for 015 Abschreibung.5.cs
         Eigene_Erinnerung = 10, // guess: appended for 015 AfaBuchungSbCollection.cs
-        [global::System.ComponentModel.BrowsableAttribute(false)]
-        EigenerWert = Manuell, // the hand-entered residual value under the name 015 AfaAbschreibungsZeileEStG.cs reads
-        [global::System.ComponentModel.BrowsableAttribute(false)]
-        Einheitswert = man1Eur, // the 1-EUR memo value under the name 015 Degressiv.cs and AfaAbschreibungsZeileEStG.cs read
         Erinnerung = 13, // guess: appended for 015 Abschreibung.24.cs, AfaWirtschaftsgutManager.cs
         Erinnerungswert2 = 14, // guess: appended for 015 UebernahmeAfaWirtschaftsgut.cs
         ErinnerungswertAutomatischEin = 15, // guess: appended for 015 AfaWirtschaftsgut.3.cs
-        [global::System.ComponentModel.BrowsableAttribute(false)]
-        EuroMinus = man1Eur, // the 1-EUR memo value under the name 015 DegressivLinear.cs reads
         EuroWert = 17, // guess: appended for 015 AfaWirtschaftsgut.5.cs
-        [global::System.ComponentModel.BrowsableAttribute(false)]
-        Fortfuehrung = Manuell, // the hand-entered residual value under the name 015 DegressivLinear.cs reads
         Gewoehnlich = 19, // guess: appended for 015 Abschreibung.20.cs
         HandRbwHB = 20, // guess: appended for 015 Abschreibung.24.cs
         InStammdatenErfasst = 21, // guess: appended for 015 AfaWirtschaftsgut.13.cs
-        [global::System.ComponentModel.BrowsableAttribute(false)]
-        Ja = man0Eur, // the write-off to 0 EUR under the name 015 AfaWirtschaftsgut.4.cs compares a booked 1 EUR with
         KeinErinnerungswert = 23, // guess: appended for 015 Abschreibung.17.cs
         KeinenWert = 24, // guess: appended for 015 Abschreibung.20.cs
         LetztenTagZulaessigerNutzung = 25, // guess: appended for 015 Leistung.cs
         MitErinnerungswertEUR = 26, // guess: appended for 015 Abschreibung.2.cs
         MitRestwert = 27, // guess: appended for 015 Abschreibung.2.cs
-        [global::System.ComponentModel.BrowsableAttribute(false)]
-        Nein = man1Eur, // the 1-EUR memo value under the name 015 AfaWirtschaftsgut.4.cs compares a booked 0 EUR with (and 015 Abschreibung.24.cs leaves alone)
         NieUnterNull = 29, // guess: appended for 015 AbschreibungHB.cs
-        [global::System.ComponentModel.BrowsableAttribute(false)] // not listed twice: the descriptive converter keys by value
-        Nominal = man1Eur, // the 1-EUR memo value under the name 015 Linear.cs reads
         NullBuchtAus = 31, // guess: appended for 015 Abschreibung.24.cs
         OhneErinnerungswert = 32, // guess: appended for 015 Abschreibung.2.cs
         PROGRAMM = 33, // guess: appended for 015 AfaBuchungHbCollection.cs
-        [global::System.ComponentModel.BrowsableAttribute(false)]
-        Reinvermoegen = man1Eur, // the 1-EUR memo value under the name 015 AfaInventarkarte.cs reads
         Restbuchwert = 35, // guess: appended for 015 AfaWirtschaftsgut.5.cs
         WennVollstaendigAbgewertet = 36, // guess: appended for 015 AbschreibungHB.cs
         ohne = 37, // guess: appended for 015 UebernahmeAfaWirtschaftsgut.cs
