@@ -3,14 +3,12 @@ using System.ComponentModel;
 namespace Vallalia.Rechnungswesen
 {
     /// <summary>
-    /// Program an asset was taken over from (Vorprogramm). Keine (0) for assets entered here; Kein is the
-    /// spelling some callers use for the same case.
+    /// Program an asset was taken over from (Vorprogramm). Keine (0) for assets entered here.
     /// </summary>
     [TypeConverter(typeof(Vallalia.ComponentModel.DescriptiveEnumConverter))]
     public enum AfaVorprogramm
     {
         Keine = 0,
-        Kein = Keine,
         Access,
         Addison,
         Agenda,

@@ -65,6 +65,7 @@ namespace Vallalia.Rechnungswesen
         AfaLaufendKalk,
         Zuschreibung_AHK_Aufloesung,
         Saldo,
+        [Browsable(false)]
         Sonderafa,
         NachtraeglicheAnschaffung,
         AnschaffungInEb,
@@ -142,6 +143,7 @@ namespace Vallalia.Rechnungswesen
         IABMinderung = 142,
         AbschreibungZusatz,
         IABAbzugsbetrag,
+        [Browsable(false)]
         SONDERAFA,
         AfaMonatlich,
         AktBezAfaBisherJahr,
@@ -151,6 +153,7 @@ namespace Vallalia.Rechnungswesen
         BilMogKorrektur,
         AfaNutzungsdauerVollUmbuchung,
         Fremd,
+        [Browsable(false)]
         Jahresabschreibung,
         AlterVSystemFuerUmstellung = 156,
         Registrierung,
@@ -177,6 +180,7 @@ namespace Vallalia.Rechnungswesen
         GrundAbbuchung,
         GrundAbzugskosten,
         Uebertrag,
+        [Browsable(false)]
         SonderAbschreibung,
         Kumuliert,
         Absetzung,
@@ -221,6 +225,7 @@ namespace Vallalia.Rechnungswesen
         BuUmbuchungOhne,
         Aufloesung,
         DefGWG_SAfa,
+        [Browsable(false)]
         AfA,
         WgImWj,
         AkZuschreibung,
@@ -230,6 +235,7 @@ namespace Vallalia.Rechnungswesen
         ZugangKeineAfaMehr,
         Sonderabgang,
         Retourekauf,
+        [Browsable(false)]
         AhkMinderung,
         Nachtrag,
         BuchungswertKorrektur,
@@ -263,6 +269,7 @@ namespace Vallalia.Rechnungswesen
         AusserplanmAfa,
         ZaehlerMonatlicheAfa,
         IAB,
+        [Browsable(false)]
         AusserplanAfa,
         WIAfaUp,
         WIAfa,
@@ -332,6 +339,7 @@ namespace Vallalia.Rechnungswesen
         Abschreibung_Anschaffungsjahr_Nachholung,
         Gwg,
         ErhoehungZeitgleichMitEntwicklung,
+        [Browsable(false)]
         TeilAbgang,
         Nichtanschaffungskostenmindernde,
         VomBuchwertAbgezogenerFoerderbetrag,
@@ -444,6 +452,7 @@ namespace Vallalia.Rechnungswesen
         Sammelposten,
         Beschleunigung_degressiv,
         AfaVorAnschaffung,
+        [Browsable(false)]
         LeistungsAfa,
         Wertvorgabe,
         ManuellerAlbestand,
@@ -475,6 +484,7 @@ namespace Vallalia.Rechnungswesen
         NeuUmbuchung = 493,
         ZuschreibungBetrieblichesVermoegen,
         Buchgewinn,
+        [Browsable(false)]
         KalkulatorischeAfa,
         AussplanAbschreibung,
         AenderungBp,
@@ -495,7 +505,9 @@ namespace Vallalia.Rechnungswesen
         KostenkonvSammelbuchung,
         KostenkonvGeborenBuchung,
         Ruecklagenauflosung,
+        [Browsable(false)]
         KorrekturBilMoG,
+        [Browsable(false)]
         AusserPlanAfa,
         VollabgangAbgangsverlust,
         UmwandlungVonIn,
@@ -515,6 +527,7 @@ namespace Vallalia.Rechnungswesen
         NachtraeglicheAHK,
         Sammelpost,
         RABUCHEN_PROGNOSE,
+        [Browsable(false)]
         ANSCHAFFUNG,
         SAFASBGESAMT,
         UMBUCHUNG_ANLAGENGRUPPE,
@@ -528,6 +541,7 @@ namespace Vallalia.Rechnungswesen
         Bruttowert,
         Feststellung,
         Sbwert,
+        [Browsable(false)]
         Iab,
         SammelGwg2018,
         RealGwgNach2018,
@@ -604,6 +618,7 @@ namespace Vallalia.Rechnungswesen
         VollerAfaBetrag,
         AbgangRbw,
         SbMinderungAHK,
+        [Browsable(false)]
         SonderAfA,
         Eroeffnung,
         Historienabbildung,
@@ -622,6 +637,7 @@ namespace Vallalia.Rechnungswesen
         Foerderungsmittel,
         ZusammenfassungStart,
         UmbuchungInStilleRuecklage,
+        [Browsable(false)]
         Zugang_AHK,
         Zugang_all,
         TeilwertabschreibungNachträglich = 654,

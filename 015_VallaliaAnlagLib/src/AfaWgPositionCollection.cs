@@ -2602,7 +2602,7 @@ namespace Vallalia.Anlag.Lib
       {
         // Applies to assets with UebernommeneAfa bookings or a prior program set.
         if (wg.CheckHasBuchung(DateTime.MinValue, DateTime.MaxValue, AfaWgBuchungsart.UebernommeneAfa) ||
-            wg.Vorprogramm != AfaVorprogramm.Kein)
+            wg.Vorprogramm != AfaVorprogramm.Keine)
         {
           exists = wg.CheckHasBuchung(DateTime.MinValue, DateTime.MaxValue, AfaWgBuchungsart.Abschreibung);
           if (exists)

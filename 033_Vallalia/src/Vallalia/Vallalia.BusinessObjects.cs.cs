@@ -643,7 +643,6 @@ namespace Vallalia {
         Unbekannt = 13, // guess: appended for 087 GliederungCalculator
         AktivUndPassiv = 14, // guess: appended for 087 GliederungCalculator
         Dreispaltig = 15, // guess: appended for 087 GliederungCalculator
-        GuV = 16, // guess: appended for 087 GliederungCalculator
         GuV2 = 17, // guess: appended for 087 GliederungCalculator
         Arbeitsbilanz = 18, // guess: appended for 087 GliederungCalculator
         Auswertungen = 19, // guess: appended for 087 GliederungCalculator
@@ -658,7 +657,6 @@ namespace Vallalia {
         BilanzPassivAPA,
         BilanzPosten,
         Ekr,
-        Guv,
         Schuldentilgung,
         Bilanz_Beide,
         Bilanz_Aktiv,

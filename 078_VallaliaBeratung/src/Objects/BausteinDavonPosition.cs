@@ -154,7 +154,7 @@ namespace Vallalia.Beratung.Objects
                 case Vb.AnzeigenIn.Ekr:
                     return Anzeigebereiche.Ekr;
                 case Vb.AnzeigenIn.GuV:
-                    return Anzeigebereiche.Guv;
+                    return Anzeigebereiche.GundV;
                 case Vb.AnzeigenIn.Schuldentilgung:
                     return Anzeigebereiche.Schuldentilgung;
                 default:

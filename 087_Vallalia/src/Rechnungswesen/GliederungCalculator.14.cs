@@ -555,7 +555,7 @@ public partial class GliederungCalculator : IDisposable
                                 case Anzeigebereiche.BilanzGuv:
                                     add = this.XbrlPosition.Bereich == GliederungBereich.Bilanz || this.XbrlPosition.Bereich == GliederungBereich.Guv || this.XbrlPosition.Bereich == GliederungBereich.FibuGuv;
                                     break;
-                                case Anzeigebereiche.GuV:
+                                case Anzeigebereiche.GundV:
                                     add = this.XbrlPosition.Bereich == GliederungBereich.Bilanz || this.XbrlPosition.Bereich == GliederungBereich.GuV;
                                     break;
                                 case Anzeigebereiche.FibuGuV:

@@ -439,7 +439,7 @@ namespace Vallalia.Rechnungswesen
 										case Anzeigebereiche.Dreispaltig:
 											flag = (Position.Bereich == GliederungBereich.Aktiva || Position.Bereich == GliederungBereich.Mittelspalte || Position.Bereich == GliederungBereich.Passiva);
 											break;
-										case Anzeigebereiche.GuV:
+										case Anzeigebereiche.GundV:
 											flag = (Position.Bereich == GliederungBereich.Aktiva || Position.Bereich == GliederungBereich.Aufwand);
 											break;
 										case Anzeigebereiche.Arbeitsbilanz:
