@@ -151,7 +151,7 @@ namespace Vallalia.Anlag.Lib
         /// <summary>
         /// Umstellung degressiv auf linear.
         /// </summary>
-        [Description("Ind. AfA-Prozent")]
+        [Description("Umstellung degressiv auf linear")]
         UmstellungDegressivLinear = 91,
     }
 }

@@ -201,7 +201,7 @@ namespace Vallalia.Anlag.Lib
             #region Berechnung der abzusch. Monate
             if (AfaZeitraum.IsDatuminZeitraum(anschaffungZr, neueBuchung.Buchungsdatum))
             {
-                if ((wg.BeginnAbschreibung.Month != anschaffungZr.Beginn.Month && hgb.ErstesJahr == AfaErstesJahr.TaggenauePerAnschaffung) ||
+                if ((wg.BeginnAbschreibung.Month != anschaffungZr.Beginn.Month && hgb.ErstesJahr == AfaErstesJahr.Zeitanteilig) ||
                     wg.IsFimenuebergabeWgTransferImZeitraumHb(von, bis) || anschaffungZr.AfaTaggenau || wg.IsUnterjaehrigerAltbestandHb)
                 {
                     if (basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Abschreibung ||
@@ -712,7 +712,7 @@ namespace Vallalia.Anlag.Lib
             {
                 if (!wg.CheckHasBuchung(von, bis, AfaWgBuchungsart.TeilwertAfa) &&
                     neueBuchung.Buchungsdatum.Date >= anschaffungZr.Beginn.Date && neueBuchung.Buchungsdatum.Date <= anschaffungZr.Ende.Date &&
-                    wg.AnschaffungsbuchungHb.Buchungsdatum.Month != anschaffungZr.Beginn.Month && hgb.ErstesJahr == AfaErstesJahr.TaggenauePerAnschaffung)
+                    wg.AnschaffungsbuchungHb.Buchungsdatum.Month != anschaffungZr.Beginn.Month && hgb.ErstesJahr == AfaErstesJahr.Zeitanteilig)
                 {
                     int monate = GetAbzuschreibendeMonate(wg.BeginnAbschreibung, neueBuchung.Buchungsdatum) + 1;
 
@@ -794,7 +794,7 @@ namespace Vallalia.Anlag.Lib
                 else
                 {
                     if (neueBuchung.Buchungsdatum.Date >= anschaffungZr.Beginn.Date && neueBuchung.Buchungsdatum.Date <= anschaffungZr.Ende.Date &&
-                        wg.BeginnAbschreibung.Month != anschaffungZr.Beginn.Month && hgb.ErstesJahr == AfaErstesJahr.TaggenauePerAnschaffung)
+                        wg.BeginnAbschreibung.Month != anschaffungZr.Beginn.Month && hgb.ErstesJahr == AfaErstesJahr.Zeitanteilig)
                     {
                         if (wg.IsUnterjaehrigerAltbestandHb)
                         {
@@ -1026,7 +1026,7 @@ namespace Vallalia.Anlag.Lib
             #region Berechnung der abzusch. Monate
             if ((!wg.IsEinkommensteuer && AfaZeitraum.IsDatuminZeitraum(anschaffungZr, neueBuchung.Buchungsdatum)) || (wg.IsEinkommensteuer && neueBuchung.ZeitraumEst == anschaffungZr.Veranlagungsjahr))
             {
-                if (wg.BeginnAbschreibung.Month != anschaffungZr.Beginn.Month && est.ErstesJahr == AfaErstesJahr.TaggenauePerAnschaffung || wg.IsFimenuebergabeWgTransferImZeitraumSb(von, bis) || anschaffungZr.AfaTaggenau || wg.IsUnterjaehrigerAltbestandSb)
+                if (wg.BeginnAbschreibung.Month != anschaffungZr.Beginn.Month && est.ErstesJahr == AfaErstesJahr.Zeitanteilig || wg.IsFimenuebergabeWgTransferImZeitraumSb(von, bis) || anschaffungZr.AfaTaggenau || wg.IsUnterjaehrigerAltbestandSb)
                 {
                     if (basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Abschreibung ||
                         basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Teilwertabschreibung ||
@@ -1544,7 +1544,7 @@ namespace Vallalia.Anlag.Lib
             {
                 if (!wg.CheckHasBuchung(von, bis, AfaWgBuchungsart.TeilwertAfa) &&
                     neueBuchung.Buchungsdatum.Date >= anschaffungZr.Beginn.Date && neueBuchung.Buchungsdatum.Date <= anschaffungZr.Ende.Date &&
-                    wg.AnschaffungsbuchungSb.Buchungsdatum.Month != anschaffungZr.Beginn.Month && est.ErstesJahr == AfaErstesJahr.TaggenauePerAnschaffung)
+                    wg.AnschaffungsbuchungSb.Buchungsdatum.Month != anschaffungZr.Beginn.Month && est.ErstesJahr == AfaErstesJahr.Zeitanteilig)
                 {
                     int monate = GetAbzuschreibendeMonate(wg.BeginnAbschreibung, neueBuchung.Buchungsdatum) + 1;
 
@@ -1626,7 +1626,7 @@ namespace Vallalia.Anlag.Lib
                 else
                 {
                     if (neueBuchung.Buchungsdatum.Date >= anschaffungZr.Beginn.Date && neueBuchung.Buchungsdatum.Date <= anschaffungZr.Ende.Date &&
-                        wg.BeginnAbschreibung.Month != anschaffungZr.Beginn.Month && est.ErstesJahr == AfaErstesJahr.TaggenauePerAnschaffung)
+                        wg.BeginnAbschreibung.Month != anschaffungZr.Beginn.Month && est.ErstesJahr == AfaErstesJahr.Zeitanteilig)
                     {
                         if (wg.IsUnterjaehrigerAltbestandSb)
                         {
@@ -1758,7 +1758,7 @@ namespace Vallalia.Anlag.Lib
             if (afaBuchung.ZeitraumNummer == anschaffungsZrNummer)
             {
                 // Abschreibung für den ersten Zeitraum ist nur anteilig
-                if (erstesJahr == AfaErstesJahr.TaggenauePerAnschaffung)
+                if (erstesJahr == AfaErstesJahr.Zeitanteilig)
                 {
                     rmMonateAbwAbschrzeitraum = zrEnde.Month - wg.Anschaffungsdatum.Month + 1;
                     afaMonate = 12 - rmMonateAbwAbschrzeitraum;
@@ -1806,7 +1806,7 @@ namespace Vallalia.Anlag.Lib
 
                     afaBuchung.MonateRestnutzung = afaBuchung.MonateRestnutzung - afaBuchung.MonateRestnutzung;
                 }
-                else if (erstesJahr == AfaErstesJahr.TaggenauePerAnschaffung)
+                else if (erstesJahr == AfaErstesJahr.Zeitanteilig)
                 {
                     rmMonateAbwAbschrzeitraum = zrEnde.Month - wg.Anschaffungsdatum.Month + 1;
                     afaMonate = 12 - rmMonateAbwAbschrzeitraum;

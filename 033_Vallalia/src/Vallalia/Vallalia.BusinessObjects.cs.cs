@@ -381,8 +381,6 @@ namespace Vallalia {
         Mitte = 9, // guess: appended for 015 Abschreibung.16.cs
         MonatsGenauerVerteilungszeitraum = 10, // guess: appended for 015 Abschreibung.13.cs
         PERIODENGERECHT = 11, // guess: appended for 015 Abschreibung_GenerateZeileSb.cs
-        [global::System.ComponentModel.BrowsableAttribute(false)]
-        TaggenauePerAnschaffung = Zeitanteilig, // the pro-rata first year under the name 015 DegressivLinear.cs reads
         VoellePeriode = 13, // guess: appended for 015 Abschreibung.4.cs
         Voll = 14, // guess: appended for 015 AfaWgKonto.cs
         ZeitanteiligHalbjarigSchlussbet = 15, // guess: appended for 015 ImportWirtschaftsgut.cs

@@ -1,5 +1,8 @@
+using System;
 using System.ComponentModel;
+using System.Linq;
 using Vallalia;
+using Vallalia.ComponentModel;
 using Xunit;
 
 namespace Vallalia.Tests.Entities
@@ -18,6 +21,24 @@ namespace Vallalia.Tests.Entities
 
             var bereiche = TypeDescriptor.GetConverter(typeof(AuftragFieldBereiche));
             Assert.Equal("Mandantenaufträge, Unteraufträge", bereiche.ConvertToString(AuftragFieldBereiche.MdAuftrag | AuftragFieldBereiche.Unterauftrag));
+        }
+
+        [Fact]
+        public void EveryEnumThatCarriesTheDescriptiveConverterGetsItMade()
+        {
+            Type[] types;
+            try { types = typeof(DescriptiveEnumConverter).Assembly.GetTypes(); }
+            catch (System.Reflection.ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); } // WPF types do not load under Mono
+            var enums = types.Where(t => t.IsEnum && Attribute.GetCustomAttributes(t, typeof(TypeConverterAttribute))
+                .Cast<TypeConverterAttribute>().Any(a => a.ConverterTypeName.StartsWith(typeof(DescriptiveEnumConverter).FullName + ",")));
+            var refused = enums.Where(t =>
+            {
+                try { return TypeDescriptor.GetConverter(t) == null; }
+                catch (Exception) { return true; }
+            }).Select(t => t.FullName).ToList();
+
+            Assert.True(enums.Count() > 100);
+            Assert.Empty(refused);
         }
     }
 }
