@@ -27,8 +27,6 @@ namespace Vallalia
         /// </summary>
         [Description("Umsätze für aus anderen Mitgliedstaaten durchgeführte innergem. Fernverkäufe")]
         IglFernverkaeufeAusAnderenMitgliedsstaaten,
-        KonsignationTversMitLiefHinterUrspr = 5, // guess: appended for 089 OSSGenerator.cs
-        KonsignationTversOhneLiefHinterUrspr = 6, // guess: appended for 089 OSSGenerator.cs
         Versandhandelsregelung_3_1b_UStG = 7, // guess: appended for 090 OSSMaskeBuchungModel (revenue kind of a booking without OSS info)
         Grenzueberschreitend = 8, // guess: appended for 090 OSSMaskeMainModel
         Sonstiges = 9, // guess: appended for 090 OSSMaskeMainModel

@@ -556,7 +556,7 @@ namespace Vallalia.Rechnungswesen.Sondermeldungen
                         else
                             _setError("NiederWarenlObjId", $"Die Niederlassung/Warenlieferer '{nieder.HandelsnameLand}' darf nur bis Buchungsdatum {nieder.GueltigBis:d} verwendet werden.");
                     }
-                    else if (nieder.Art == SonderMeldungOSSArtNiederWarenl.FesteNiederlassung && ossDaten.Umsatzart != SondermeldungOSSUmsatzArten.KonsignationTversOhneLiefHinterUrspr && ossDaten.Umsatzart != SondermeldungOSSUmsatzArten.KonsignationTversMitLiefHinterUrspr)
+                    else if (nieder.Art == SonderMeldungOSSArtNiederWarenl.FesteNiederlassung && ossDaten.Umsatzart != SondermeldungOSSUmsatzArten.DienstleistungenFesteNiederlassungen && ossDaten.Umsatzart != SondermeldungOSSUmsatzArten.IglFernverkaeufeAusAnderenMitgliedsstaaten)
                     {
                         if (!simpleErrors)
                             _setError("NiederWarenlObjId", $"Die Niederlassung '{nieder.HandelsnameLand}', bei den OSS (One-Stop-Shop) Daten, ist bei der Umsatzart '" + new DescriptiveEnumConverter(typeof(SondermeldungOSSUmsatzArten)).ConvertToString(ossDaten.Umsatzart) + "' unzulässig.");
@@ -564,7 +564,7 @@ namespace Vallalia.Rechnungswesen.Sondermeldungen
                             _setError("NiederWarenlObjId", $"Die Niederlassung '{nieder.HandelsnameLand}', ist bei der Umsatzart '" + new DescriptiveEnumConverter(typeof(SondermeldungOSSUmsatzArten)).ConvertToString(ossDaten.Umsatzart) + "' unzulässig.");
                     }
                     else if (nieder.Art == SonderMeldungOSSArtNiederWarenl.Warenlieferer &&
-                            ossDaten.Umsatzart != SondermeldungOSSUmsatzArten.KonsignationTversMitLiefHinterUrspr
+                            ossDaten.Umsatzart != SondermeldungOSSUmsatzArten.IglFernverkaeufeAusAnderenMitgliedsstaaten
                             )
                     {
                         if (!simpleErrors)

@@ -47,8 +47,8 @@ namespace Vallalia.Rechnungswesen.Sondermeldungen.ViewModels
                 // entry in the list.
                 IDictionary<long, OssNiederlWarenl> output = art switch
                 {
-                    SondermeldungOSSUmsatzArten.KonsignationTversOhneLiefHinterUrspr => rep.LoadSondermeldungOSSMandantNiederlWarenl(mandantId, SonderMeldungOSSArtNiederWarenl.FesteNiederlassung),
-                    SondermeldungOSSUmsatzArten.KonsignationTversMitLiefHinterUrspr => rep.LoadSondermeldungOSSMandantNiederlWarenl(mandantId, SonderMeldungOSSArtNiederWarenl.FesteNiederlassung).Values
+                    SondermeldungOSSUmsatzArten.DienstleistungenFesteNiederlassungen => rep.LoadSondermeldungOSSMandantNiederlWarenl(mandantId, SonderMeldungOSSArtNiederWarenl.FesteNiederlassung),
+                    SondermeldungOSSUmsatzArten.IglFernverkaeufeAusAnderenMitgliedsstaaten => rep.LoadSondermeldungOSSMandantNiederlWarenl(mandantId, SonderMeldungOSSArtNiederWarenl.FesteNiederlassung).Values
                         .Union(rep.LoadSondermeldungOSSMandantNiederlWarenl(mandantId, SonderMeldungOSSArtNiederWarenl.Warenlieferer).Values)
                         .GroupBy(x => x.Id, x => x)
                         .ToDictionary(x => x.Key, x => x.First()),
