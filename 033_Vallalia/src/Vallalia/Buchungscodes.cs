@@ -8,7 +8,7 @@ namespace Vallalia
 	[Serializable]
 	public enum Buchungscodes
 	{
-		Umbuchung = 0,
+		Keine = 0, // a posting without a code (the booking mask sets none); 088 reads 0 and NULL as no code
 		AfA = 1,
 		GuV_Konto = 2,
 		j = 3,
@@ -80,15 +80,15 @@ namespace Vallalia
 		BfuE = 69,
 		ErfassungGeprueft = 70,
 		ErfassungNichtGeprueft = 71,
-		Undefined = 72,
+		[System.ComponentModel.Browsable(false)] Undefined = Keine, // 087 AccessBuchungManager.8 gives a posting without a code the code of its origin
 		GewinnverbuchungAusEinerlusverbuchung = 73,
 		SimpleImportMandant = 74,
 		NotSet = 75,
 		Vortrag_Umbuchung = 76,
 		Skonto = 77,
 		SepaZahlung = 78,
-		Keine = 79,
-		None = 80,
+		Umbuchung = 79,
+		[System.ComponentModel.Browsable(false)] None = Keine, // 089 AbgrGenerator defers the postings without a code
 		SonderAfa = 81,
 		Geschaeftsvorfall = 82,
 		sonstige = 83,
@@ -98,7 +98,7 @@ namespace Vallalia
 		Buchung15 = 87,
 		BilanzUmbuchung = 88,
 		eroeffnung = 89,
-		Nicht_Definiert = 90,
+		[System.ComponentModel.Browsable(false)] Nicht_Definiert = Keine, // 088 BuchungBilanzManager.12 takes the NULL codes with it
 		Startwert = 91,
 		NullabschreibungSonderposten = 92,
 		Zuschreibung = 93,

@@ -453,6 +453,7 @@ namespace Vallalia.Rechnungswesen
 		{
 			switch (bereich)
 			{
+				case Steuerbereiche.VST:
 				case Steuerbereiche.VorsteuerNormal:
 				case Steuerbereiche.VorsteuerRed:
 				case Steuerbereiche.VorsteuerUSt1:
