@@ -87,8 +87,8 @@ namespace Vallalia.Tests.Fibu
                     Assert.Empty(errors);
                     // the tax leaves the service's month and comes back in the month of receipt
                     BuchungBilanz[] abgrenzung = Assert.Single(speichern).Value.OrderBy(b => b.Belegdatum).ToArray();
-                    Assert.Equal(new[] { Buchungscodes.SteuerabgrenzungAusbuchung, Buchungscodes.SteuerabgrenzungEinbuchung }, abgrenzung.Select(b => b.Buchungscode));
-                    Assert.Equal(new[] { new DateTime(2024, 3, 20), new DateTime(2024, 4, 6) }, abgrenzung.Select(b => b.Belegdatum));
+                    Assert.Equal(new[] { Buchungscodes.SteuerabgrenzungAusbuchung, Buchungscodes.SteuerabgrenzungEinbuchung }, abgrenzung.Select(b => b.Buchungscode).ToArray());
+                    Assert.Equal(new[] { new DateTime(2024, 3, 20), new DateTime(2024, 4, 6) }, abgrenzung.Select(b => b.Belegdatum).ToArray());
                     Assert.All(abgrenzung, b => Assert.Equal(19m, b.Betrag));
                 }
             }
