@@ -74,6 +74,5 @@ namespace Vallalia
         Bauabzugssteuer = 37, // guess: appended for 095 PersonImporter (tax numbers of the predecessor's clients)
         GrESt = 38, // guess: appended for 095 PersonImporter (Grunderwerbsteuer)
         SteuerId = 39, // guess: appended for 095 PersonImporter (Steuer-Identifikationsnummer)
-        Verkaufssteuer = 40, // guess: appended for 095 EditPersonControl.5 (the person's tax tab)
     }
 }

@@ -1336,7 +1336,7 @@ namespace DrariRia.Controls.Edit
             this.personSteuernControl.Location = new System.Drawing.Point(3, 48);
             this.personSteuernControl.Name = "personSteuernControl";
             this.personSteuernControl.Size = new System.Drawing.Size(897, 969);
-            this.personSteuernControl.SteuerArt = Vallalia.Steuerarten.Verkaufssteuer;
+            this.personSteuernControl.SteuerArt = Vallalia.Steuerarten.Unbekannt;
             this.personSteuernControl.TabIndex = 1;
             this.personSteuernControl.Text = "editPersonSteuernControl1";
             // 
