@@ -29,7 +29,7 @@ namespace Vallalia.Anlag.Lib
             Steuerschluessel steuerschluessel = null;
             // Tax key 99 is required for every ledger posting created below; without it nothing
             // can be posted, so the method stops before changing any data.
-            Pool.GetManager<SachkontenManager>().CheckLoadSteuerschluessel(ArchivKennzeichnen.AktuelleDaten).TryGetValue(99, out steuerschluessel);
+            Pool.GetManager<SachkontenManager>().CheckLoadSteuerschluessel(ArchivKennzeichnen.Vallalia).TryGetValue(99, out steuerschluessel);
 
             if (steuerschluessel == null)
             {

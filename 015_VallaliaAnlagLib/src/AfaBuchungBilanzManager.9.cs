@@ -46,7 +46,7 @@ namespace Vallalia.Anlag.Lib
             var ssm = GetManager<SachkontenManager>();
             // Every entry written here uses tax key 99, so the whole run is refused before
             // anything is posted if that key is absent from the current keys.
-            var dsts = ssm.CheckLoadSteuerschluessel(ArchivKennzeichnen.Aktuelle);
+            var dsts = ssm.CheckLoadSteuerschluessel(ArchivKennzeichnen.Vallalia);
             dsts.TryGetValue(99, out sts);
             if (sts == null)
             {

@@ -641,7 +641,7 @@ namespace Vallalia.Rechnungswesen
             if ((type & ReloadType.Steuerschluessel) == ReloadType.Steuerschluessel)
             {
                 SetStatus("Steuerschlüssel werden geladen...");
-                steuerschluessels = management.FibuService.GetSteuerschluessels(ArchivKennzeichnen.Aktuelle).ToDictionary(x => x.Id, x => x);
+                steuerschluessels = management.FibuService.GetSteuerschluessels(ArchivKennzeichnen.Vallalia).ToDictionary(x => x.Id, x => x);
             }
 
             if ((type & ReloadType.Kostenstellen) == ReloadType.Kostenstellen)

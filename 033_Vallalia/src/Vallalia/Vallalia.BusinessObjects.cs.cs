@@ -710,8 +710,6 @@ namespace Vallalia {
         Vallalia = 1,
         
         Kanzlei = 2,
-        Aktuelle = 3, // guess: appended for 015 AfaBuchungBilanzManager.9.cs
-        AktuelleDaten = 4, // guess: appended for 015 AfaBuchungBilanzFibuManager.3.cs
         Alle = 5, // guess: appended for 015 AfaBuchungBilanzManager.cs
         Archiv_unbekannt = 6, // guess: appended for 015 AfaBuchungBilanzFibuManager.2.cs
         MandantNurMandant = 7, // guess: appended for 015 AfaMandantManager.cs

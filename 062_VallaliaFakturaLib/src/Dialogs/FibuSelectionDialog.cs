@@ -213,7 +213,7 @@ namespace Vallalia.FakturaLib.Dialogs
 						{
 							// Only current entries are offered. The label is null when no data
 							// exists for today's chart of accounts.
-							if (schluessel.ArchivKz == ArchivKennzeichnen.Aktuelle)
+							if (schluessel.ArchivKz == ArchivKennzeichnen.Vallalia)
 							{
 								items.Add(new Selectable(schluessel.Nummer.ToString(),
 									schluessel.FindDatenWithPlanId(DateTime.Now, _runtimeEnvironment.GetKontenplanId(DateTime.Now))?.Bezeichnung,

@@ -109,7 +109,7 @@ namespace Vallalia.Rechnungswesen.Sondermeldungen
             #region Steuerschlüssel ohne feste Anbindung
 
             // A negative Id, or a key that is already loaded, skips the lookup. The lookup
-            // searches only the HEUTE archive. The assignments run between BeginInit and EndInit,
+            // searches only the vallalia archive. The assignments run between BeginInit and EndInit,
             // and finally makes sure EndInit runs even if loading throws.
             if (buchung.SteuerschluesselId > 0
                 && (buchung.Steuerschluessel == null || !buchung.Steuerschluessel.DatenLoaded))
@@ -118,7 +118,7 @@ namespace Vallalia.Rechnungswesen.Sondermeldungen
                 try
                 {
                     // hole, falls nötig, den Steuerschlüssel
-                    var steuerschluessel = CheckLoadSteuerschluessel(ArchivKennzeichnen.Aktuelle)
+                    var steuerschluessel = CheckLoadSteuerschluessel(ArchivKennzeichnen.Vallalia)
                         .FirstOrDefault(x => x.Id == buchung.SteuerschluesselId);
                     if (steuerschluessel != null)
                     {
