@@ -176,7 +176,7 @@ namespace Vallalia.Anlag.Lib
             this
                 .Pool
                 .GetManager<SachkontenManager>()
-                .CheckLoadSteuerschluessel(ArchivKennzeichnen.Archiv_unbekannt)
+                .CheckLoadSteuerschluessel(ArchivKennzeichnen.Vallalia)
                 .TryGetValue(Convert.ToInt16(99), out steuerschluessel);
             if (steuerschluessel == null)
             {

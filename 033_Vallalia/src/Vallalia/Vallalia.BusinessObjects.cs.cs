@@ -711,7 +711,6 @@ namespace Vallalia {
         
         Kanzlei = 2,
         Alle = 5, // guess: appended for 015 AfaBuchungBilanzManager.cs
-        Archiv_unbekannt = 6, // guess: appended for 015 AfaBuchungBilanzFibuManager.2.cs
         MandantNurMandant = 7, // guess: appended for 015 AfaMandantManager.cs
         NurArchiv = 8, // guess: appended for 015 AfaMandantManager.cs
         Dises = 9, // guess: appended for 088 BuchungBilanzManager.10.cs
