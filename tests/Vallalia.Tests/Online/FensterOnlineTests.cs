@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Security.Cryptography.X509Certificates;
 using DrariRia;
@@ -17,7 +18,7 @@ namespace Vallalia.Tests.Online
 {
     /// <summary>
     /// The windows of the online cash book (090: corrections overview, an entry's and the account's documents, the Torderel
-    /// export) and the asset wizard (068 AfaBuchungMainForm) made as their callers make them, on managers the online
+    /// export), the asset wizard (068 AfaBuchungMainForm) and the mask's choice list (090 SelectionSimpleForm) made as their callers make them, on managers the online
     /// stand-in serves: their designers read their resources.
     /// </summary>
     public sealed class FensterOnlineTests : IDisposable
@@ -83,11 +84,13 @@ namespace Vallalia.Tests.Online
                 using (var kasseDokumente = new KasseDokumenteDialog(kasse))
                 using (var export = new TorderelExportDialog(kasse))
                 using (var anlage = new AfaBuchungMainForm(maske))
+                using (var auswahl = new SelectionSimpleForm(new List<SelectionSimpleForm.Selectable> { new SelectionSimpleForm.Selectable("100", "Kostenträger Nord", null) }, null, "Kostenträger"))
                 {
                     dokumente.ShowDokumente(buchung);
                     Assert.Equal("Dokumente - Buchung 1 vom " + tag.ToShortDateString(), dokumente.Text);
                     Assert.StartsWith("Dokumente - 1000 ", kasseDokumente.Text);
                     Assert.Equal("vallalia.onlineanlag: 10012 - Bäckerei Korn", anlage.Text);
+                    Assert.Equal("Kostenträger", auswahl.Text);
                 }
             }
         }
