@@ -236,7 +236,8 @@ namespace Vallalia.Stubs.OnlineServer
             var data = DispatchStamm(account, operation, call) ?? DispatchKasse(account, operation, call) ?? DispatchBuchungen(account, operation, call)
                        ?? DispatchAuswertungen(operation, call) ?? DispatchKam(account, operation, call)
                        ?? DispatchMaske(account, operation, call) ?? DispatchKontoblatt(account, operation, call) ?? DispatchTexte(account, operation, call)
-                       ?? DispatchMenues(account, operation, call) ?? DispatchSuche(account, operation, call);
+                       ?? DispatchMenues(account, operation, call) ?? DispatchSuche(account, operation, call)
+                       ?? DispatchMaskeBerechnung(operation, call);
             if (data != null) return data;
             switch (operation)
             {

@@ -1,0 +1,144 @@
+using System;
+using System.Linq;
+using System.Security.Cryptography.X509Certificates;
+using DrariRia;
+using Npgsql;
+using Vallalia.Applications;
+using Vallalia.Data;
+using Vallalia.Data.Online;
+using Vallalia.Data.Online.WebDocument;
+using Vallalia.Data.Rechnungswesen.Online.Repositories;
+using Vallalia.Data.Rechnungswesen.Repositories;
+using Vallalia.Environments.Builders.Online;
+using Vallalia.Rechnungswesen;
+using Vallalia.Rechnungswesen.Maske;
+using Vallalia.Stubs.OnlineServer;
+using Vallalia.Web;
+using Xunit;
+
+namespace Vallalia.Tests.Online
+{
+    /// <summary>
+    /// The booking mask's save (090 BuchungMaskeControl.SaveBuchung; its dialogs do not run in a test, so it makes the
+    /// control's calls in its order): the calculation and the validation (068 BuchungMaskeManagement.CheckBerechnung and
+    /// ValidateBuchung, FibuClientService's CalculateBuchung/ValidateBuchung through 049's FibuDatenRepository) against the
+    /// online stand-in, the online data factory registered as the program's start registers it and 049's repository added
+    /// to it as the tests add repositories (044 finds none by itself: its signature check stays).
+    /// </summary>
+    public sealed class MaskeBerechnungOnlineTests : IDisposable
+    {
+        private readonly OnlineServerDatabase _database = new OnlineServerDatabase();
+        private readonly OnlineServer _server;
+        private readonly X509Certificate2 _certificate;
+        private readonly long _mandantId;
+        private readonly Sachkonten _konten;
+        private readonly long _ust19;
+
+        public MaskeBerechnungOnlineTests()
+        {
+            if (_database.ConnectionString == null)
+                return;
+            var db = new NpgsqlConnectionStringBuilder(_database.ConnectionString);
+            using (var pool = new ManagerPool("W:", new VallaliaDbConnection(db.Host, db.Port, db.Username, db.Password ?? "", db.Database)))
+            {
+                // a client with its fiscal year 2026 on SKR 03, the accounts 1200, 1776 and 8400, the tax key 3 booking 19 % output tax onto 1776
+                var plan = new Kontenplan { Nummer = 3, Bezeichnung = "SKR 03" };
+                pool.GetManager<KontenplanManager>().SaveKontenplan(plan);
+                var wj = new DrariRia.Wirtschaftsjahr { Kontenplan = plan, Beginndatum = new DateTime(2026, 1, 1), Endedatum = new DateTime(2026, 12, 31),
+                    Status = WirtschaftsjahrStatus.Aktuell, Versteuerungsart = Versteuerungsart.Soll };
+                var mandant = new DrariRia.Mandant { Nummer = 10012, Bezeichnung = "Bäckerei Korn", Person = new JuristischePerson() };
+                mandant.Wirtschaftsjahre.Add(wj);
+                mandant.WirtschaftsjahreLoaded = true;
+                pool.GetManager<MandantManager>().SaveMandant(mandant);
+                pool.GetManager<MandantFibuAktivManager>().InsertNew(new MandantFibuAktiv { MandantId = mandant.Id, WirtschaftsjahrNiedrigstId = wj.Id });
+                var archiv = new[] { "1200", "1776", "8400" }.Select(nummer =>
+                {
+                    var konto = new Sachkonto { Nummer = nummer, ArchivKz = ArchivKennzeichnen.Vallalia, Funktion = nummer == "1200" ? Kontenfunktionen.Bank : default };
+                    konto.SetKontonummer(plan, nummer);
+                    konto.AddDaten(new DateTime(2020, 1, 1)).BezeichnungFibu = nummer;
+                    return konto;
+                }).ToArray();
+                pool.GetManager<SachkontenManager>().SaveSachkonten(archiv);
+                pool.GetManager<SachkontenManager>().ImportSachkontenMandant(mandant.Id);
+                _konten = pool.GetManager<SachkontenManager>().LoadSachkontenMandant(mandant.Id);
+                var ust19 = new Steuerschluessel { Nummer = 3, ArchivKz = ArchivKennzeichnen.Kanzlei };
+                var daten = ust19.AddDaten(new DateTime(2020, 1, 1));
+                daten.Steuerbereich = Steuerbereiche.UST;
+                daten.Steuersatz = 19m;
+                daten.KontoFaellig = archiv[1];
+                pool.GetManager<SteuerschluesselManager>().SaveSteuerschluessel(new[] { ust19 });
+                (_mandantId, _ust19) = (mandant.Id, ust19.Id);
+            }
+            _certificate = OnlineServer.CreateCertificate("127.0.0.1");
+            _server = new OnlineServer(_certificate, _database.ConnectionString);
+            _server.AddAccount(4711, "anna", "geheim");
+            _server.AddPrivileges(4711, "anna", _mandantId, "StartFibu", "FibuErfassen");
+            _server.Start();
+        }
+
+        public void Dispose()
+        {
+            _server?.Dispose();
+            _database.Dispose();
+        }
+
+        private AspEnvironment Environment() => new AspEnvironment(4711, "anna", "geheim", _server.Port, _certificate.GetCertHashString(), "127.0.0.1");
+
+        private long Konto(string nummer) => _konten.Single(k => k.Nummer == nummer).Id;
+
+        [Fact]
+        public void TheMasksSaveGetsItsPostingCalculatedAndValidatedAndGoesOn()
+        {
+            if (_server == null)
+                return;
+            // the online data factory as the program's start registers it (once per process: a factory already registered is pointed at this server)
+            var factory = (OnlineDataFactory)DataFactoryRegistrar.GetDataFactory(DataAccessType.Online);
+            if (factory == null)
+            {
+                var configuration = new VallaliaOnlineBuilderConfiguration { IgnoreUiConfigurations = true };
+                var context = new VallaliaOnlineApplicationBuilderContext(configuration, Environment());
+                new VallaliaOnlineApplicationBuilder(configuration, context).ConfigureOnlineDataFactory(context);
+                factory = (OnlineDataFactory)DataFactoryRegistrar.GetDataFactory(DataAccessType.Online);
+            }
+            else
+            {
+                factory.Environment = Environment();
+                foreach (var service in new OnlineWebServiceCreator(factory.Environment).GetWebservices())
+                    factory.RegisterWebservice(service);
+            }
+            factory.AddRepository(typeof(IFibuDatenRepository), typeof(FibuDatenRepository));
+
+            using (var fibu = FibuClientService.Create(Environment()))
+            using (var opos = OposClientService.Create(Environment()))
+            using (var documents = new DocumentClient(Environment()))
+            {
+                Assert.True(fibu.LoadMandantAndWirtschaftsjahre(_mandantId, out var mandant, out var jahre));
+                var management = new BuchungManagement(fibu, opos, documents, mandant, jahre.Single(), (s, b) => { });
+                BuchungMaskeManagement Maske(long gkontoId)
+                {
+                    var neu = management.CreateNew(BuchungBilanzTypen.Finanzbuchhaltung, BuchungswertKennzeichen.JVZ, null, false, false);
+                    (neu.KontoId, neu.GKontoId, neu.SteuerschluesselId, neu.Betrag, neu.Belegdatum, neu.Belegnummer) = (Konto("1200"), gkontoId, _ust19, 119m, new DateTime(2026, 3, 2), "R-1");
+                    return (BuchungMaskeManagement)management.CreateMaskeManagement(null, new BuchungMaskeKeys(), neu);
+                }
+
+                // 1200 an 8400 of 119,00 with the output-tax key: the net amount (on the credit side) and the tax come back, no message
+                var maske = Maske(Konto("8400"));
+                maske.CheckBerechnung();
+                var steuer = maske.BuchungHaupt.ZusatzBetraege[BuchungBilZusatzBetraege.Steuer];
+                Assert.Equal((119m, -100m, 19m, Konto("1776")), (maske.BuchungHaupt.BetragKonto, maske.BuchungHaupt.BetragGegenkonto, steuer?.Betrag, steuer?.KontoId));
+                Assert.Empty(maske.ValidateBuchung(maske.BuchungHaupt, management.MaskeSettings, management.Wirtschaftsjahr.Endedatum, false, out var feld));
+                Assert.Null(feld);
+                // the save's next steps: the mask's notes, then the posting saved
+                Assert.True(BuchungUtils.CheckShowDialogMaskeHinweise(null, maske, maske.BuchungHaupt));
+                maske.SaveBuchung();
+                Assert.Equal(1, fibu.LoadBuchung(maske.BuchungHaupt.Id).Nummer);
+
+                // without a counter account: 088's message on the counter-account field
+                var ohne = Maske(0);
+                ohne.CheckBerechnung();
+                Assert.Equal(new[] { "Kein G-Konto angegeben." }, ohne.ValidateBuchung(ohne.BuchungHaupt, management.MaskeSettings, management.Wirtschaftsjahr.Endedatum, false, out feld));
+                Assert.Equal(BuchungMaskeControlFields.GKonto, feld);
+            }
+        }
+    }
+}
