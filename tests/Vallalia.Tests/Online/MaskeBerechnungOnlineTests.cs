@@ -19,8 +19,8 @@ using Xunit;
 namespace Vallalia.Tests.Online
 {
     /// <summary>
-    /// The booking mask's save (090 BuchungMaskeControl.SaveBuchung; its dialogs do not run in a test, so it makes the
-    /// control's calls in its order): the calculation and the validation (068 BuchungMaskeManagement.CheckBerechnung and
+    /// The booking mask's save (090 BuchungMaskeControl.SaveBuchung; the control and its dialogs do not run here, so it makes
+    /// the control's calls in its order): the calculation and the validation (068 BuchungMaskeManagement.CheckBerechnung and
     /// ValidateBuchung, FibuClientService's CalculateBuchung/ValidateBuchung through 049's FibuDatenRepository) against the
     /// online stand-in, the online data factory registered as the program's start registers it and 049's repository added
     /// to it as the tests add repositories (044 finds none by itself: its signature check stays).
@@ -128,7 +128,7 @@ namespace Vallalia.Tests.Online
                 Assert.Equal((119m, -100m, 19m, Konto("1776")), (maske.BuchungHaupt.BetragKonto, maske.BuchungHaupt.BetragGegenkonto, steuer?.Betrag, steuer?.KontoId));
                 Assert.Empty(maske.ValidateBuchung(maske.BuchungHaupt, management.MaskeSettings, management.Wirtschaftsjahr.Endedatum, false, out var feld));
                 Assert.Null(feld);
-                // the save's next steps: the mask's notes, then the posting saved
+                // the save goes on: its next step (the mask's notes), and at its end the posting saved
                 Assert.True(BuchungUtils.CheckShowDialogMaskeHinweise(null, maske, maske.BuchungHaupt));
                 maske.SaveBuchung();
                 Assert.Equal(1, fibu.LoadBuchung(maske.BuchungHaupt.Id).Nummer);
