@@ -8,7 +8,7 @@ namespace Vallalia.Rechnungswesen.Anlag
     /// <summary>
     /// One tab of AfaBuchungMainForm: links one (sub-)booking to a fixed asset. Initialize asks the service for
     /// the asset choices of the booking (AfaBuchungBilanzContainer), Display shows them, "Buchen" sends the
-    /// choice back to the service, "Nicht verknüpfen" leaves the booking unlinked. Written from the callers
+    /// choice back to the service (a new asset through AfaWebWirtschaftsgutDialog), "Nicht verknüpfen" leaves the booking unlinked. Written from the callers
     /// AfaBuchungMainForm and AfaWebBuchungControlCreator.
     /// </summary>
     internal sealed class AfaWebBuchungControl : UserControl
@@ -108,6 +108,29 @@ namespace Vallalia.Rechnungswesen.Anlag
             afaContainer.ClearAfaWebMeldungen();
             afaContainer.Buchen = true;
 
+            if (!SendContainer())
+                return;
+
+            // A Zugang that is no correction comes back with a draft new asset: it is entered in the asset dialog, whose
+            // OK sets SaveNewWg, and goes back to the service, which saves it and books the posting. Cancel leaves it open.
+            if (afaContainer.NewCreatedWg != null && !afaContainer.BuchungAbeschlossen)
+            {
+                using (var dialog = new AfaWebWirtschaftsgutDialog(afaContainer))
+                {
+                    if (dialog.ShowDialog(this) != DialogResult.OK)
+                        return;
+                }
+
+                if (!SendContainer())
+                    return;
+            }
+
+            if (afaContainer.BuchungAbeschlossen)
+                SetStatus(AfaBuchungBilanzStatusEnum.Finished);
+        }
+
+        private bool SendContainer()
+        {
             try
             {
                 Cursor = Cursors.WaitCursor;
@@ -117,7 +140,7 @@ namespace Vallalia.Rechnungswesen.Anlag
             catch (Exception ex)
             {
                 ClientExceptionHelper.ShowError(this, ex);
-                return;
+                return false;
             }
             finally
             {
@@ -125,8 +148,7 @@ namespace Vallalia.Rechnungswesen.Anlag
             }
 
             Display();
-            if (afaContainer.BuchungAbeschlossen)
-                SetStatus(AfaBuchungBilanzStatusEnum.Finished);
+            return true;
         }
 
         private void verwerfenButton_Click(object sender, EventArgs e)
