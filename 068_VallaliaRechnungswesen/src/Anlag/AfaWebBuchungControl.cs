@@ -29,6 +29,9 @@ namespace Vallalia.Rechnungswesen.Anlag
 
         public AfaWebBuchungControl()
         {
+            // The size of the wizard's tab page, so that the list has a height when Display selects its entry before the
+            // control is placed (without one, Mono scrolls the list past its last entry and its painting fails).
+            Size = new Size(795, 566);
             buchungLabel = new Label { Dock = DockStyle.Top, Height = 40 };
             buchungsartComboBox = new ComboBox { Dock = DockStyle.Top, DropDownStyle = ComboBoxStyle.DropDownList };
             wgListBox = new ListBox { Dock = DockStyle.Fill, IntegralHeight = false, FormattingEnabled = true };
