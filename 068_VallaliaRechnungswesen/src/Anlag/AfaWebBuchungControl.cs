@@ -8,8 +8,8 @@ namespace Vallalia.Rechnungswesen.Anlag
     /// <summary>
     /// One tab of AfaBuchungMainForm: links one (sub-)booking to a fixed asset. Initialize asks the service for
     /// the asset choices of the booking (AfaBuchungBilanzContainer), Display shows them, "Buchen" sends the
-    /// choice back to the service (a new asset through AfaWebWirtschaftsgutDialog), "Nicht verknüpfen" leaves the booking unlinked. Written from the callers
-    /// AfaBuchungMainForm and AfaWebBuchungControlCreator.
+    /// choice back to the service (a new asset through AfaWebWirtschaftsgutDialog), "Nicht verknüpfen" leaves
+    /// the booking unlinked. Written from the callers AfaBuchungMainForm and AfaWebBuchungControlCreator.
     /// </summary>
     internal sealed class AfaWebBuchungControl : UserControl
     {
