@@ -1,6 +1,6 @@
 // Stand-in for the online services server (the Kanzlei services WebStamm, WebFibu, WebOpos, WebFaktura and WebDocument
 // that the clients of 047 reach at https://<hmdasphost>:<hmdasphostport>/<service>, and WebWorkflow, 108's workflow
-// client, OnlineServer.Workflow.cs), which can't be had: a small HTTPS server on 127.0.0.1 speaking SOAP 1.1 as the
+// client, OnlineServer.Workflow.cs; WebOpos's own operations in OnlineServer.Opos.cs), which can't be had: a small HTTPS server on 127.0.0.1 speaking SOAP 1.1 as the
 // clients' basic HTTP binding does (text messages, MTOM packages where the client sends them), with Basic credentials
 // "<berater>\<user>". What the project's own managers hold (clients, fiscal years, ledger accounts, ...) it reads and
 // writes through them (OnlineServer.Stamm.cs). The rest it keeps in the PostgreSQL database its connection string
@@ -233,6 +233,8 @@ namespace Vallalia.Stubs.OnlineServer
         {
             if (contract == WorkflowContract && operation != "Logout")
                 return DispatchWorkflow(account, operation, call);
+            if (contract == OposContract)
+                return DispatchOpos(account, operation, call);
             var data = DispatchStamm(account, operation, call) ?? DispatchKasse(account, operation, call) ?? DispatchBuchungen(account, operation, call)
                        ?? DispatchAuswertungen(operation, call) ?? DispatchKam(account, operation, call)
                        ?? DispatchMaske(account, operation, call) ?? DispatchKontoblatt(account, operation, call) ?? DispatchTexte(account, operation, call)

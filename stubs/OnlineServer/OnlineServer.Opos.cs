@@ -1,0 +1,167 @@
+// Stand-in for the online services server's open-items service (WebOpos, 047 Vallalia.Data.Online.WebOpos.IOposService,
+// reached through 049's OposBelegRepository; see OnlineServer.cs). It answers the open-items search (066
+// OposBelegSearchViewModel and OposSearchService, 049 OposBelegRepository.GetZahlungsbelege): the client's items of the
+// chart of accounts from the project's open-items list (088 OposZahlungsplanManager.GetZahlungsbelege, which reads the
+// account, the account types, the account range, the key date and whether only open items count), with the criteria that
+// list leaves aside applied here as 033's ZahlungsbelegSearchParameters names them: the payment state (open, settled,
+// without amounts), the document number (exact or contained, case ignored), the amount against the open sum (exact, up to,
+// from, within the percentage; by its absolute value where the search asks so), the invoice date and its range, the sums
+// of invoice, payment and discount, the account name (contained), the selection, the posting text (the postings' texts,
+// which the list reads with its postings), incoming or outgoing payments (debtor items with an open amount and creditors'
+// credit notes come in, the others go out) and the result limit. Any other operation of the service is answered with a
+// SOAP fault that names it.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.Serialization;
+using System.Xml;
+
+namespace Vallalia.Stubs.OnlineServer
+{
+    public sealed partial class OnlineServer
+    {
+        private const string OposContract = "IOposService";
+
+        /// <summary>Runs an operation of the open-items service; a fault for one it doesn't offer.</summary>
+        private string DispatchOpos(string account, string operation, XmlElement call)
+        {
+            switch (operation)
+            {
+                case "GetZahlungsbelege":
+                {
+                    var parameters = ContractArg(call, "parameters", LibraryType("Vallalia.Rechnungswesen.ZahlungsbelegSearchParameters"))
+                                     ?? Activator.CreateInstance(LibraryType("Vallalia.Rechnungswesen.ZahlungsbelegSearchParameters"));
+                    return BoxResult(operation, Zahlungsbelege(XmlConvert.ToInt64(Arg(call, "mandantId")), XmlConvert.ToInt64(Arg(call, "kontenplanId")), (dynamic)parameters));
+                }
+                default:
+                    throw new NotSupportedException("Die Operation " + operation + " des OPOS-Dienstes bietet dieser Server nicht an.");
+            }
+        }
+
+        /// <summary>
+        /// The client's items that meet the search's criteria, in the order of the open-items list (account, document,
+        /// payment plan), at most as many as the search's limit (0 or less: all).
+        /// </summary>
+        private IList Zahlungsbelege(long mandantId, long kontenplanId, dynamic parameters)
+        {
+            var itemType = LibraryType("Vallalia.Rechnungswesen.OposZahlungsbeleg");
+            string text = parameters.ErfassungsText;
+            bool mitTexten = parameters.LoadErfassungsText || !string.IsNullOrWhiteSpace(text);
+            List<dynamic> belege;
+            Dictionary<long, string> selektionen = null;
+            lock (_dataSync)
+            {
+                var konten = (IDictionary)((dynamic)Manager("Vallalia.Rechnungswesen.OposZahlungsplanManager"))
+                    .GetZahlungsbelege(mandantId, kontenplanId, parameters, true, mitTexten);
+                belege = konten.Values.Cast<dynamic>().SelectMany(k => ((IEnumerable)k.Zahlungsbelege).Cast<dynamic>()).ToList();
+                if (!string.IsNullOrWhiteSpace((string)parameters.Selektion))
+                    selektionen = ((IDictionary)((dynamic)Manager("Vallalia.Rechnungswesen.OposBelegManager"))
+                            .LoadList((IEnumerable<long>)belege.Select(b => (long)b.BelegId).Distinct().ToList()))
+                        .Values.Cast<dynamic>().ToDictionary(b => (long)b.Id, b => (string)b.Selektion);
+            }
+
+            var result = TypedList(itemType, new object[0]);
+            int limit = parameters.LimitResultCount;
+            foreach (var beleg in belege)
+            {
+                if (mitTexten)
+                    beleg.Buchungstext = string.Join("; ", ((IEnumerable)beleg.OposBuchungen).Cast<dynamic>()
+                        .Select(b => (string)b.Erfassungstext).Where(t => !string.IsNullOrWhiteSpace(t)).Distinct());
+                if (!Passt(parameters, beleg, selektionen))
+                    continue;
+                result.Add(beleg);
+                if (limit > 0 && result.Count == limit)
+                    break;
+            }
+            return result;
+        }
+
+        /// <summary>Whether the item meets the criteria that the open-items list leaves aside.</summary>
+        private static bool Passt(dynamic p, dynamic beleg, Dictionary<long, string> selektionen)
+        {
+            decimal offen = beleg.SummeOffen;
+            string typ = beleg.KontoTyp.ToString();
+
+            // payment state: open, settled (amounts that balance), without amounts; none or all of them: any item
+            int state = Convert.ToInt32(p.PaymentState);
+            if (state != 0 && (state & 7) != 7)
+            {
+                bool leer = beleg.SummeRechnungsbetrag == 0m && beleg.SummeZahlungsbetrag == 0m && beleg.SummeSkontobetrag == 0m;
+                if (!((state & 1) != 0 && offen != 0m || (state & 2) != 0 && offen == 0m && !leer || (state & 4) != 0 && leer))
+                    return false;
+            }
+
+            string belegnummer = beleg.Belegnummer ?? string.Empty;
+            if (!string.IsNullOrWhiteSpace((string)p.BelegnummerExact) && !string.Equals(belegnummer, ((string)p.BelegnummerExact).Trim(), StringComparison.OrdinalIgnoreCase))
+                return false;
+            if (!string.IsNullOrWhiteSpace((string)p.BelegnummerContains) && belegnummer.IndexOf(((string)p.BelegnummerContains).Trim(), StringComparison.OrdinalIgnoreCase) < 0)
+                return false;
+
+            // the amount against the open sum
+            decimal? betrag = p.Betrag;
+            string betragTyp = p.BetragType.ToString();
+            if (betrag.HasValue && betragTyp != "None")
+            {
+                bool absolut = p.UseAbsoluteBetrag || betragTyp == "AbsoluterBetragWithPositiveNegativeResult";
+                decimal wert = absolut ? Math.Abs(offen) : offen;
+                decimal soll = absolut ? Math.Abs(betrag.Value) : betrag.Value;
+                switch (betragTyp)
+                {
+                    case "LessEqualThan":
+                        if (wert > soll) return false;
+                        break;
+                    case "GreaterEqualThan":
+                        if (wert < soll) return false;
+                        break;
+                    case "DiscrepancyInPercentage":
+                        if (Math.Abs(wert - soll) > Math.Abs(soll) * (int)p.BetragDiscrepancyInPercentage / 100m) return false;
+                        break;
+                    default:
+                        if (wert != soll) return false;
+                        break;
+                }
+            }
+
+            DateTime rechnungsdatum = ((DateTime)beleg.Rechnungsdatum).Date;
+            DateTime? datum = p.Rechnungsdatum, von = p.RechnungsdatumVon, bis = p.RechnungsdatumBis;
+            if (datum.HasValue && rechnungsdatum != datum.Value.Date || von.HasValue && rechnungsdatum < von.Value.Date || bis.HasValue && rechnungsdatum > bis.Value.Date)
+                return false;
+            decimal? rechnung = p.Rechnungsbetrag, zahlung = p.Zahlungsbetrag, skonto = p.Skontobetrag;
+            if (rechnung.HasValue && beleg.SummeRechnungsbetrag != rechnung.Value || zahlung.HasValue && beleg.SummeZahlungsbetrag != zahlung.Value
+                || skonto.HasValue && beleg.SummeSkontobetrag != skonto.Value)
+                return false;
+
+            if (!string.IsNullOrWhiteSpace((string)p.KontoName) && ((string)beleg.KontoName ?? string.Empty).IndexOf(((string)p.KontoName).Trim(), StringComparison.OrdinalIgnoreCase) < 0)
+                return false;
+            if (selektionen != null && !string.Equals(selektionen.TryGetValue((long)beleg.BelegId, out var selektion) ? selektion?.Trim() : null, ((string)p.Selektion).Trim(), StringComparison.OrdinalIgnoreCase))
+                return false;
+            if (!string.IsNullOrWhiteSpace((string)p.ErfassungsText) && ((string)beleg.Buchungstext ?? string.Empty).IndexOf(((string)p.ErfassungsText).Trim(), StringComparison.OrdinalIgnoreCase) < 0)
+                return false;
+
+            // incoming: the debtors' open amounts and the creditors' credit notes; outgoing the others
+            switch (p.PaymentType.ToString())
+            {
+                case "DebitorBased":
+                    return typ == "Debitor";
+                case "KreditorBased":
+                    return typ == "Kreditor";
+                case "Incoming":
+                    return typ == "Debitor" && offen > 0m || typ == "Kreditor" && offen < 0m;
+                case "Outgoing":
+                    return typ == "Kreditor" && offen > 0m || typ == "Debitor" && offen < 0m;
+                default:
+                    return true;
+            }
+        }
+
+        /// <summary>A data-contract argument of the call read with the DataContractSerializer as the client wrote it, or null.</summary>
+        private static object ContractArg(XmlElement call, string name, Type type)
+        {
+            var node = call.ChildNodes.OfType<XmlElement>().FirstOrDefault(x => x.LocalName == name);
+            if (node == null || node.GetAttribute("nil", XsiNs) == "true") return null;
+            using (var reader = new XmlNodeReader(node))
+                return new DataContractSerializer(type, node.LocalName, node.NamespaceURI).ReadObject(reader);
+        }
+    }
+}

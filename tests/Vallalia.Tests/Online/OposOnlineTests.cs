@@ -1,0 +1,131 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Security.Cryptography.X509Certificates;
+using System.Threading;
+using DrariRia;
+using Npgsql;
+using Vallalia.Applications;
+using Vallalia.Data;
+using Vallalia.Data.Online;
+using Vallalia.Data.Rechnungswesen.Online.Repositories;
+using Vallalia.Data.Rechnungswesen.Repositories;
+using Vallalia.Rechnungswesen;
+using Vallalia.Stubs.OnlineServer;
+using Vallalia.Web;
+using Xunit;
+
+namespace Vallalia.Tests.Online
+{
+    /// <summary>
+    /// The open-items search (068 MainForm's OPOS button: 066 OposBelegSucheStarter, OposBelegSearchViewModel; the mask's
+    /// search by number, OposSearchService) through 049's OposBelegRepository against the online stand-in, on a client with
+    /// three open debtor items and two open creditor items. The search window and its view model are WPF (its base class
+    /// holds a WPF window) and do not load under Mono, so the test makes the view model's repository calls in its way.
+    /// </summary>
+    public sealed class OposOnlineTests : IDisposable
+    {
+        private readonly OnlineServerDatabase _database = new OnlineServerDatabase();
+        private readonly OnlineServer _server;
+        private readonly X509Certificate2 _certificate;
+        private readonly Wirtschaftsjahr _jahr;
+        private readonly long _debitorId;
+
+        public OposOnlineTests()
+        {
+            if (_database.ConnectionString == null)
+                return;
+            _certificate = OnlineServer.CreateCertificate("127.0.0.1");
+            _server = new OnlineServer(_certificate, _database.ConnectionString);
+            _server.AddAccount(4711, "anna", "geheim");
+            _server.AddMandant(12, 10012, "Bäckerei Korn");
+            var db = new NpgsqlConnectionStringBuilder(_database.ConnectionString);
+            using (var pool = new ManagerPool("W:", new VallaliaDbConnection(db.Host, db.Port, db.Username, db.Password ?? "", db.Database)))
+            {
+                _jahr = new Wirtschaftsjahr { MandantId = 12, Beginndatum = new DateTime(2026, 1, 1), Endedatum = new DateTime(2026, 12, 31), OposDebitoren = true, OposKreditoren = true };
+                pool.GetManager<WirtschaftsjahrManager>().InsertNew(_jahr);
+                var debitor = new Debitor { Nummer = "10000", MandantId = 12, AnzeigeOpos = true };
+                debitor.AddDaten(new DateTime(2026, 1, 1)).BezeichnungFibu = "Mueller GmbH";
+                pool.GetManager<PersonenkontenManager>().SavePersonenkonto(debitor);
+                _debitorId = debitor.Id;
+                var kreditor = new Kreditor { Nummer = "70000", MandantId = 12, AnzeigeOpos = true };
+                kreditor.AddDaten(new DateTime(2026, 1, 1)).BezeichnungFibu = "Holzhandel Eiche";
+                pool.GetManager<PersonenkontenManager>().SavePersonenkonto(kreditor);
+                // the invoices' open items, as the booking mask's open-items entry saves them
+                OposBuchungBeleg Posten(long kontoId, string nummer, decimal betrag, int tag) =>
+                    new OposBuchungBeleg { MandantId = 12, KontoId = kontoId, Belegnummer = nummer, Rechnungsdatum = new DateTime(2026, 3, tag), Belegdatum = new DateTime(2026, 3, tag), Rechnungsbetrag = betrag };
+                pool.GetManager<OposBuchungManager>().SaveOposBuchungBelege(new[]
+                {
+                    Posten(debitor.Id, "RE-1", 119m, 2), Posten(debitor.Id, "RE-2", 250m, 3), Posten(debitor.Id, "RE-3", 47.5m, 4),
+                    Posten(kreditor.Id, "ER-1", 300m, 5), Posten(kreditor.Id, "ER-2", 65m, 6)
+                }, true, false);
+            }
+            _server.Start();
+        }
+
+        public void Dispose()
+        {
+            _server?.Dispose();
+            _database.Dispose();
+        }
+
+        /// <summary>
+        /// The online data factory the program registers once per process (060 ConfigureOnlineDataFactory, 090 BuchungUtils),
+        /// pointed at this test's server, with 049's repository registered as the signature check finds none by itself.
+        /// </summary>
+        private void RegisterFactory()
+        {
+            var environment = new AspEnvironment(4711, "anna", "geheim", _server.Port, _certificate.GetCertHashString(), "127.0.0.1");
+            var factory = (OnlineDataFactory)DataFactoryRegistrar.GetDataFactory(DataAccessType.Online);
+            if (factory == null)
+                (factory = new OnlineDataFactory(DefaultApplicationModel.CurrentInstance ?? DefaultApplicationModel.Register(ApplicationScenario.Online), environment)).Register();
+            else
+            {
+                factory.Environment = environment;
+                foreach (var service in new OnlineWebServiceCreator(environment).GetWebservices())
+                    factory.RegisterWebservice(service);
+            }
+            factory.AddRepository(typeof(IOposBelegRepository), typeof(OposBelegRepository));
+        }
+
+        /// <summary>The search's parameters as OposBelegSearchViewModel.CreateBaseSearchParameters makes them, all rights given.</summary>
+        private static ZahlungsbelegSearchParameters Grundsuche() =>
+            new ZahlungsbelegSearchParameters { PaymentState = OposPaymentState.OnlyOpen, LoadErfassungsText = false, LimitResultCount = 0 };
+
+        [Fact]
+        public void TheOpenItemsSearchFindsByNumberExactAmountAndPercentageAndAllWithoutCriterion()
+        {
+            if (_server == null)
+                return;
+            RegisterFactory();
+            // the view model's searches (Search with an empty field, LoadingData with the dialog's fields; the defaults of
+            // its amount type and percentage are Exact and 3) through the repository it resolves
+            string[] Suchen(Action<ZahlungsbelegSearchParameters> felder)
+            {
+                var parameter = Grundsuche();
+                parameter.BetragType = ZahlungsbelegSearchBetragType.Exact;
+                parameter.BetragDiscrepancyInPercentage = 3;
+                felder(parameter);
+                using (var repository = DataFactoryRegistrar.ResolveRepository<IOposBelegRepository>())
+                    return repository.GetZahlungsbelege(_jahr.MandantId, _jahr.KontenplanId, parameter).Select(b => b.Belegnummer).ToArray();
+            }
+            using (var repository = DataFactoryRegistrar.ResolveRepository<IOposBelegRepository>())
+            {
+                var alle = repository.GetZahlungsbelege(_jahr.MandantId, _jahr.KontenplanId, Grundsuche());
+                Assert.Equal(new[] { "ER-1", "ER-2", "RE-1", "RE-2", "RE-3" }, alle.Select(b => b.Belegnummer).OrderBy(x => x));
+                var re2 = alle.Single(b => b.Belegnummer == "RE-2");
+                Assert.Equal((250m, _debitorId, "Mueller GmbH", KontenTypen.Debitor), (re2.SummeOffen, re2.KontoId, re2.KontoName, re2.KontoTyp));
+            }
+            Assert.Equal(new[] { "RE-2" }, Suchen(p => p.BelegnummerExact = "RE-2"));
+            Assert.Equal(new[] { "RE-1" }, Suchen(p => p.Betrag = 119m));
+            Assert.Equal(new[] { "RE-1" }, Suchen(p => (p.Betrag, p.BetragType, p.BetragDiscrepancyInPercentage) = (100m, ZahlungsbelegSearchBetragType.DiscrepancyInPercentage, 20)));
+
+            // an empty field starts no search: the dialog searches at its start and the mask's search (066 OposSearchService,
+            // WPF-bound) at all only when the parameters hold a criterion (HasSearchParameters)
+            var leer = Grundsuche();
+            leer.BelegnummerExact = " ";
+            Assert.False(leer.HasSearchParameters);
+        }
+    }
+}
