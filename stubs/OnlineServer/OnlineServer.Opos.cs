@@ -8,8 +8,14 @@
 // from, within the percentage; by its absolute value where the search asks so), the invoice date and its range, the sums
 // of invoice, payment and discount, the account name (contained), the selection, the posting text (the postings' texts,
 // which the list reads with its postings), incoming or outgoing payments (debtor items with an open amount and creditors'
-// credit notes come in, the others go out) and the result limit. Any other operation of the service is answered with a
-// SOAP fault that names it.
+// credit notes come in, the others go out) and the result limit. The open-item clearing the booking mask runs on save
+// (090 BuchungUtils.CheckShowDialogOposAusgleich, 066 OposAusgleichService.Validate and Generate; 049 OposRepository and
+// OposBelegRepository): GetZahlungsplan and GetBeleg (the document with its person account) through 088's
+// OposZahlungsplanManager, OposBelegManager and 033's PersonenkontenManager; GetOposBelegSteuerInfo per payment plan from
+// its invoice postings (oposbuchung, read with its values as parameters) and their bookings' tax key, cost centre, cost
+// unit and §13b mark (BuchungBilanzManager); GetOposIdByBuchung the open-item account a stored booking pays or invoices
+// (OposBuchungManager.LoadBuchungBelegeByBuchungBilanzIds), 0 for a new booking or one without. Any other operation of the
+// service is answered with a SOAP fault that names it.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -33,6 +39,26 @@ namespace Vallalia.Stubs.OnlineServer
                     var parameters = ContractArg(call, "parameters", LibraryType("Vallalia.Rechnungswesen.ZahlungsbelegSearchParameters"))
                                      ?? Activator.CreateInstance(LibraryType("Vallalia.Rechnungswesen.ZahlungsbelegSearchParameters"));
                     return BoxResult(operation, Zahlungsbelege(XmlConvert.ToInt64(Arg(call, "mandantId")), XmlConvert.ToInt64(Arg(call, "kontenplanId")), (dynamic)parameters));
+                }
+                case "GetZahlungsplan":
+                    lock (_dataSync)
+                        return BoxResult(operation, Geladen("Vallalia.Rechnungswesen.OposZahlungsplanManager", XmlConvert.ToInt64(Arg(call, "id"))));
+                case "GetBeleg":
+                    lock (_dataSync)
+                        return BoxResult(operation, Beleg(XmlConvert.ToInt64(Arg(call, "id"))));
+                case "GetOposBelegSteuerInfo":
+                    return BoxResult(operation, SteuerInfos(LongArray(call, "zahlungsplanIds")));
+                case "GetOposIdByBuchung":
+                {
+                    dynamic buchung = Unbox(call, "buchung");
+                    if (buchung == null || (long)buchung.Id == 0)
+                        return Result(operation, "0");
+                    IDictionary belege;
+                    lock (_dataSync)
+                        belege = (IDictionary)((dynamic)Manager("Vallalia.Rechnungswesen.OposBuchungManager"))
+                            .LoadBuchungBelegeByBuchungBilanzIds((long)buchung.MandantId, (IEnumerable<long>)new[] { (long)buchung.Id }, System.Threading.CancellationToken.None);
+                    var verknuepft = belege.Values.Cast<IEnumerable>().SelectMany(l => l.Cast<dynamic>()).FirstOrDefault();
+                    return Result(operation, XmlConvert.ToString(verknuepft != null ? (long)verknuepft.KontoId : 0L));
                 }
                 default:
                     throw new NotSupportedException("Die Operation " + operation + " des OPOS-Dienstes bietet dieser Server nicht an.");
@@ -153,6 +179,64 @@ namespace Vallalia.Stubs.OnlineServer
                 default:
                     return true;
             }
+        }
+
+        /// <summary>The object of that id from the project's manager of that type, or null.</summary>
+        private object Geladen(string managerType, long id)
+        {
+            var geladen = (IDictionary)((dynamic)Manager(managerType)).LoadList((IEnumerable<long>)new[] { id });
+            return geladen.Contains(id) ? geladen[id] : null;
+        }
+
+        /// <summary>The open item (document) of that id with its account (the person account from the PersonenkontenManager), or null.</summary>
+        private object Beleg(long id)
+        {
+            dynamic beleg = Geladen("Vallalia.Rechnungswesen.OposBelegManager", id);
+            if (beleg != null && (long)beleg.KontoId != 0)
+                beleg.Konto = ((dynamic)Manager("Vallalia.Rechnungswesen.PersonenkontenManager")).LoadPersonenkonto((long)beleg.KontoId);
+            return beleg;
+        }
+
+        /// <summary>
+        /// The tax data of the payment plans (key: the plan's id; each plan listed): per invoice posting of the plan, its
+        /// booking's tax key, cost centre, cost unit and §13b mark (088 BuchungBilanzManager) with the posting's invoice amount.
+        /// </summary>
+        private object SteuerInfos(long[] planIds)
+        {
+            var infoType = LibraryType("Vallalia.Rechnungswesen.OposZahlungsplanSteuerInfo");
+            var result = (IDictionary)Activator.CreateInstance(typeof(Dictionary<,>).MakeGenericType(typeof(long), typeof(IList<>).MakeGenericType(infoType)));
+            foreach (var planId in planIds.Distinct())
+                result[planId] = TypedList(infoType, new object[0]);
+            var rechnungen = Rows("SELECT oposzahlungsplanid, buchungid, rechnungsbetrag FROM oposbuchung WHERE geloescht = FALSE AND rechnungsbetrag <> 0 AND buchungid > 0 AND oposzahlungsplanid = ANY(@p0) ORDER BY id",
+                                  planIds);
+            if (rechnungen.Count == 0)
+                return result;
+            IDictionary buchungen;
+            lock (_dataSync)
+                buchungen = (IDictionary)((dynamic)Manager("Vallalia.Rechnungswesen.BuchungBilanzManager"))
+                    .LoadList((IEnumerable<long>)rechnungen.Select(r => Convert.ToInt64(r[1])).Distinct().ToList());
+            foreach (var rechnung in rechnungen)
+            {
+                dynamic buchung = buchungen.Contains(Convert.ToInt64(rechnung[1])) ? buchungen[Convert.ToInt64(rechnung[1])] : null;
+                if (buchung == null)
+                    continue;
+                dynamic info = Activator.CreateInstance(infoType);
+                info.OposZahlungsplanId = Convert.ToInt64(rechnung[0]);
+                info.SteuerschluesselId = (long)buchung.SteuerschluesselId > 0 ? (long?)buchung.SteuerschluesselId : null;
+                info.KostenstelleId = (long)buchung.KostenstelleId > 0 ? (long?)buchung.KostenstelleId : null;
+                info.KostentraegerId = (long)buchung.KostentraegerId > 0 ? (long?)buchung.KostentraegerId : null;
+                info.UstVa13B = (short)buchung.UStVA13B;
+                info.Betrag = Convert.ToDecimal(rechnung[2]);
+                ((IList)result[info.OposZahlungsplanId]).Add(info);
+            }
+            return result;
+        }
+
+        /// <summary>An array of longs the call holds (a serialized long[]), empty when it holds none.</summary>
+        private static long[] LongArray(XmlElement call, string name)
+        {
+            var node = call.ChildNodes.OfType<XmlElement>().FirstOrDefault(x => x.LocalName == name);
+            return node == null ? new long[0] : node.ChildNodes.OfType<XmlElement>().Select(x => XmlConvert.ToInt64(x.InnerText)).ToArray();
         }
 
         /// <summary>A data-contract argument of the call read with the DataContractSerializer as the client wrote it, or null.</summary>

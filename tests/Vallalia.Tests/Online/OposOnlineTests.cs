@@ -11,6 +11,9 @@ using Vallalia.Data;
 using Vallalia.Data.Online;
 using Vallalia.Data.Rechnungswesen.Online.Repositories;
 using Vallalia.Data.Rechnungswesen.Repositories;
+using Vallalia.Data.Stammdaten.Online.Repositories;
+using Vallalia.Data.Stammdaten.Repositories;
+using Vallalia.Fibu.Payments.UI.Services;
 using Vallalia.Rechnungswesen;
 using Vallalia.Stubs.OnlineServer;
 using Vallalia.Web;
@@ -31,6 +34,8 @@ namespace Vallalia.Tests.Online
         private readonly X509Certificate2 _certificate;
         private readonly Wirtschaftsjahr _jahr;
         private readonly long _debitorId;
+        private readonly Debitor _debitor;
+        private readonly Dictionary<string, Sachkonto> _sachkonten = new Dictionary<string, Sachkonto>();
 
         public OposOnlineTests()
         {
@@ -40,15 +45,25 @@ namespace Vallalia.Tests.Online
             _server = new OnlineServer(_certificate, _database.ConnectionString);
             _server.AddAccount(4711, "anna", "geheim");
             _server.AddMandant(12, 10012, "Bäckerei Korn");
+            _server.AddPrivileges(4711, "anna", 12, "StartFibu", "FibuErfassen");
             var db = new NpgsqlConnectionStringBuilder(_database.ConnectionString);
             using (var pool = new ManagerPool("W:", new VallaliaDbConnection(db.Host, db.Port, db.Username, db.Password ?? "", db.Database)))
             {
                 _jahr = new Wirtschaftsjahr { MandantId = 12, Beginndatum = new DateTime(2026, 1, 1), Endedatum = new DateTime(2026, 12, 31), OposDebitoren = true, OposKreditoren = true };
                 pool.GetManager<WirtschaftsjahrManager>().InsertNew(_jahr);
+                pool.GetManager<MandantFibuAktivManager>().InsertNew(new MandantFibuAktiv { MandantId = 12, WirtschaftsjahrNiedrigstId = _jahr.Id, WirtschaftsjahrHoechstId = _jahr.Id });
+                foreach (var nummer in new[] { "1200", "8736" })
+                {
+                    var konto = new Sachkonto { MandantId = 12, Nummer = nummer, Funktion = nummer == "1200" ? Kontenfunktionen.Bank : Kontenfunktionen.Undefiniert };
+                    konto.AddDaten(new DateTime(2026, 1, 1)).BezeichnungFibu = nummer == "1200" ? "Bank" : "Gewährte Skonti";
+                    pool.GetManager<SachkontenManager>().SaveSachkonto(konto);
+                    _sachkonten[nummer] = konto;
+                }
                 var debitor = new Debitor { Nummer = "10000", MandantId = 12, AnzeigeOpos = true };
                 debitor.AddDaten(new DateTime(2026, 1, 1)).BezeichnungFibu = "Mueller GmbH";
                 pool.GetManager<PersonenkontenManager>().SavePersonenkonto(debitor);
                 _debitorId = debitor.Id;
+                _debitor = debitor;
                 var kreditor = new Kreditor { Nummer = "70000", MandantId = 12, AnzeigeOpos = true };
                 kreditor.AddDaten(new DateTime(2026, 1, 1)).BezeichnungFibu = "Holzhandel Eiche";
                 pool.GetManager<PersonenkontenManager>().SavePersonenkonto(kreditor);
@@ -87,6 +102,8 @@ namespace Vallalia.Tests.Online
                     factory.RegisterWebservice(service);
             }
             factory.AddRepository(typeof(IOposBelegRepository), typeof(OposBelegRepository));
+            factory.AddRepository(typeof(IOposRepository), typeof(OposRepository));
+            factory.AddRepository(typeof(IKontoRepository), typeof(KontoRepository));
         }
 
         /// <summary>The search's parameters as OposBelegSearchViewModel.CreateBaseSearchParameters makes them, all rights given.</summary>
@@ -126,6 +143,55 @@ namespace Vallalia.Tests.Online
             var leer = Grundsuche();
             leer.BelegnummerExact = " ";
             Assert.False(leer.HasSearchParameters);
+        }
+
+        [Fact]
+        public void TheMasksClearingOnSaveBooksAPaymentWithDiscountThatSettlesTheItem()
+        {
+            if (_server == null)
+                return;
+            RegisterFactory();
+            ZahlungsbelegSearchParameters Nummer(string belegnummer, OposPaymentState state)
+            {
+                var p = Grundsuche();
+                (p.BelegnummerExact, p.PaymentState) = (belegnummer, state);
+                return p;
+            }
+            OposZahlungsbeleg re1;
+            using (var repository = DataFactoryRegistrar.ResolveRepository<IOposBelegRepository>())
+                re1 = repository.GetZahlungsbelege(12, _jahr.KontenplanId, Nummer("RE-1", OposPaymentState.OnlyOpen)).Single();
+
+            // the payment of RE-1 less 2 % discount as the mask holds it after the open-items search: bank against the debtor,
+            // the item with its payment, its discount and the discount account
+            var zahlung = new BuchungBilanz
+            {
+                MandantId = 12, WirtschaftsjahrId = _jahr.Id, Wirtschaftsjahr = _jahr, Typ = BuchungBilanzTypen.Finanzbuchhaltung, BetragTyp = BuchungswertKennzeichen.JVZ,
+                KontoId = _sachkonten["1200"].Id, Konto = _sachkonten["1200"], GKontoId = _debitorId, GKonto = _debitor, Betrag = 116.62m,
+                SollHaben = SollHabenKennzeichen.Soll, Belegdatum = new DateTime(2026, 3, 20), Belegnummer = "RE-1"
+            };
+            zahlung.ZusatzInfo.OposListAdd(new BuchungZusatzinfoOpos { ZahlungsplanId = re1.ZahlungsplanId, Zahlungsbetrag = 116.62m, Skontobetrag = 2.38m, SkontokontoId = _sachkonten["8736"].Id });
+
+            // BuchungUtils.CheckShowDialogOposAusgleich on save (its dialog is WPF): the server's check, then CreateOposBuchungen
+            var pruefung = new OposAusgleichService().Validate(zahlung);
+            Assert.True(pruefung.HasSucceeded, pruefung.Message);
+            var service = new OposAusgleichService();
+            Assert.True(service.Generate(zahlung, out var fehler), fehler);
+            var buchungen = service.GetBuchungen();
+            Assert.Equal(new[] { zahlung }, buchungen);
+            // one item without a split: the discount goes on the booking itself
+            var skonto = zahlung.ZusatzBetraege.GetOrCreateZusatz(BuchungBilZusatzBetraege.SkontoRichtig);
+            Assert.Equal((_sachkonten["8736"].Id, 2.38m), (skonto.KontoId, skonto.Betrag));
+
+            // the mask saves the bookings; their open-item postings settle RE-1
+            using (var fibu = FibuClientService.Create(new AspEnvironment(4711, "anna", "geheim", _server.Port, _certificate.GetCertHashString(), "127.0.0.1")))
+                foreach (var buchung in buchungen)
+                    fibu.SaveBuchung(0, buchung);
+            using (var repository = DataFactoryRegistrar.ResolveRepository<IOposBelegRepository>())
+            {
+                Assert.Empty(repository.GetZahlungsbelege(12, _jahr.KontenplanId, Nummer("RE-1", OposPaymentState.OnlyOpen)));
+                var bezahlt = repository.GetZahlungsbelege(12, _jahr.KontenplanId, Nummer("RE-1", OposPaymentState.OnlyPaid)).Single();
+                Assert.Equal((119m, 116.62m, 2.38m), (bezahlt.SummeRechnungsbetrag, bezahlt.SummeZahlungsbetrag, bezahlt.SummeSkontobetrag));
+            }
         }
     }
 }
