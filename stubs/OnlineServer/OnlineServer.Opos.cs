@@ -6,7 +6,8 @@
 // list leaves aside applied here as 033's ZahlungsbelegSearchParameters names them: the payment state (open, settled,
 // without amounts), the document number (exact or contained, case ignored), the amount against the open sum (exact, up to,
 // from, within the percentage; by its absolute value where the search asks so), the invoice date and its range, the sums
-// of invoice, payment and discount, the account name (contained), the selection, the posting text (the postings' texts,
+// of invoice, payment and discount, the account name (contained), the account selection (a search mask, 089 ReweRegex, on
+// the account data valid at the key date), the posting text (the postings' texts,
 // which the list reads with its postings), incoming or outgoing payments (debtor items with an open amount and creditors'
 // credit notes come in, the others go out) and the result limit. The open-item clearing the booking mask runs on save
 // (090 BuchungUtils.CheckShowDialogOposAusgleich, 066 OposAusgleichService.Validate and Generate; 049 OposRepository and
@@ -21,6 +22,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
+using System.Text.RegularExpressions;
 using System.Xml;
 
 namespace Vallalia.Stubs.OnlineServer
@@ -81,11 +83,12 @@ namespace Vallalia.Stubs.OnlineServer
                 var konten = (IDictionary)((dynamic)Manager("Vallalia.Rechnungswesen.OposZahlungsplanManager"))
                     .GetZahlungsbelege(mandantId, kontenplanId, parameters, true, mitTexten);
                 belege = konten.Values.Cast<dynamic>().SelectMany(k => ((IEnumerable)k.Zahlungsbelege).Cast<dynamic>()).ToList();
-                if (!string.IsNullOrWhiteSpace((string)parameters.Selektion))
-                    selektionen = ((IDictionary)((dynamic)Manager("Vallalia.Rechnungswesen.OposBelegManager"))
-                            .LoadList((IEnumerable<long>)belege.Select(b => (long)b.BelegId).Distinct().ToList()))
-                        .Values.Cast<dynamic>().ToDictionary(b => (long)b.Id, b => (string)b.Selektion);
             }
+            // the accounts' selection from their data valid at the key date, as the open-items list reads their names
+            if (!string.IsNullOrWhiteSpace((string)parameters.Selektion) && belege.Count > 0)
+                selektionen = Rows("SELECT DISTINCT ON (kontoid) kontoid, selektion FROM kontodaten WHERE geloescht = FALSE AND kontoid = ANY(@p0) AND gueltigab <= @p1 ORDER BY kontoid, gueltigab DESC",
+                                   belege.Select(b => (long)b.KontoId).Distinct().ToArray(), ((DateTime?)parameters.Stichtag ?? DateTime.MaxValue).Date)
+                    .ToDictionary(r => Convert.ToInt64(r[0]), r => (string)r[1]);
 
             var result = TypedList(itemType, new object[0]);
             int limit = parameters.LimitResultCount;
@@ -160,7 +163,9 @@ namespace Vallalia.Stubs.OnlineServer
 
             if (!string.IsNullOrWhiteSpace((string)p.KontoName) && ((string)beleg.KontoName ?? string.Empty).IndexOf(((string)p.KontoName).Trim(), StringComparison.OrdinalIgnoreCase) < 0)
                 return false;
-            if (selektionen != null && !string.Equals(selektionen.TryGetValue((long)beleg.BelegId, out var selektion) ? selektion?.Trim() : null, ((string)p.Selektion).Trim(), StringComparison.OrdinalIgnoreCase))
+            // the account selection as a search mask (089 ReweRegex, as 088's reminder lists compare it), case ignored
+            if (selektionen != null && !Regex.IsMatch(selektionen.TryGetValue((long)beleg.KontoId, out var selektion) ? selektion ?? string.Empty : string.Empty,
+                    (string)LibraryType("Vallalia.Rechnungswesen.ReweRegex").GetMethod("GetSearchRegexPattern").Invoke(null, new object[] { ((string)p.Selektion).Trim() }), RegexOptions.IgnoreCase))
                 return false;
             if (!string.IsNullOrWhiteSpace((string)p.ErfassungsText) && ((string)beleg.Buchungstext ?? string.Empty).IndexOf(((string)p.ErfassungsText).Trim(), StringComparison.OrdinalIgnoreCase) < 0)
                 return false;

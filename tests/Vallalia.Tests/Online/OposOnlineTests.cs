@@ -60,7 +60,8 @@ namespace Vallalia.Tests.Online
                     _sachkonten[nummer] = konto;
                 }
                 var debitor = new Debitor { Nummer = "10000", MandantId = 12, AnzeigeOpos = true };
-                debitor.AddDaten(new DateTime(2026, 1, 1)).BezeichnungFibu = "Mueller GmbH";
+                var daten = debitor.AddDaten(new DateTime(2026, 1, 1));
+                (daten.BezeichnungFibu, daten.Selektion) = ("Mueller GmbH", "Stammkunde");
                 pool.GetManager<PersonenkontenManager>().SavePersonenkonto(debitor);
                 _debitorId = debitor.Id;
                 _debitor = debitor;
@@ -137,6 +138,8 @@ namespace Vallalia.Tests.Online
             Assert.Equal(new[] { "RE-2" }, Suchen(p => p.BelegnummerExact = "RE-2"));
             Assert.Equal(new[] { "RE-1" }, Suchen(p => p.Betrag = 119m));
             Assert.Equal(new[] { "RE-1" }, Suchen(p => (p.Betrag, p.BetragType, p.BetragDiscrepancyInPercentage) = (100m, ZahlungsbelegSearchBetragType.DiscrepancyInPercentage, 20)));
+            // the account selection is a search mask
+            Assert.Equal(new[] { "RE-1", "RE-2", "RE-3" }, Suchen(p => p.Selektion = "stamm*"));
 
             // an empty field starts no search: the dialog searches at its start and the mask's search (066 OposSearchService,
             // WPF-bound) at all only when the parameters hold a criterion (HasSearchParameters)
