@@ -7,9 +7,9 @@
 // without amounts), the document number (exact or contained, case ignored), the amount against the open sum (exact, up to,
 // from, within the percentage; by its absolute value where the search asks so), the invoice date and its range, the sums
 // of invoice, payment and discount, the account name (contained), the account selection (a search mask, 089 ReweRegex, on
-// the account data valid at the key date), the posting text (the postings' texts,
-// which the list reads with its postings), incoming or outgoing payments (debtor items with an open amount and creditors'
-// credit notes come in, the others go out) and the result limit. The open-item clearing the booking mask runs on save
+// the account data valid at the key date), the posting text (the postings' texts, which the list reads with its
+// postings), incoming or outgoing payments (debtor items with an open amount and creditors' credit notes come in, the
+// others go out) and the result limit. The open-item clearing the booking mask runs on save
 // (090 BuchungUtils.CheckShowDialogOposAusgleich, 066 OposAusgleichService.Validate and Generate; 049 OposRepository and
 // OposBelegRepository): GetZahlungsplan and GetBeleg (the document with its person account) through 088's
 // OposZahlungsplanManager, OposBelegManager and 033's PersonenkontenManager; GetOposBelegSteuerInfo per payment plan from
@@ -74,8 +74,10 @@ namespace Vallalia.Stubs.OnlineServer
         private IList Zahlungsbelege(long mandantId, long kontenplanId, dynamic parameters)
         {
             var itemType = LibraryType("Vallalia.Rechnungswesen.OposZahlungsbeleg");
-            string text = parameters.ErfassungsText;
-            bool mitTexten = parameters.LoadErfassungsText || !string.IsNullOrWhiteSpace(text);
+            // a search by posting text needs the texts, which the list reads with the postings
+            if (!string.IsNullOrWhiteSpace((string)parameters.ErfassungsText))
+                parameters.LoadErfassungsText = true;
+            bool mitTexten = parameters.LoadErfassungsText;
             List<dynamic> belege;
             Dictionary<long, string> selektionen = null;
             lock (_dataSync)
