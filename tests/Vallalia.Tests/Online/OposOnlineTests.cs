@@ -36,6 +36,7 @@ namespace Vallalia.Tests.Online
         private readonly long _debitorId;
         private readonly Debitor _debitor;
         private readonly Dictionary<string, Sachkonto> _sachkonten = new Dictionary<string, Sachkonto>();
+        private bool _registered;
 
         public OposOnlineTests()
         {
@@ -82,6 +83,10 @@ namespace Vallalia.Tests.Online
 
         public void Dispose()
         {
+            // A factory this test registered goes again, so that a later start in the process registers its own (one per
+            // access type); the registrar's Unregister is marked for no use in code.
+            if (_registered)
+                typeof(DataFactoryRegistrar).GetMethod("Unregister", Type.EmptyTypes).Invoke(null, null);
             _server?.Dispose();
             _database.Dispose();
         }
@@ -95,7 +100,10 @@ namespace Vallalia.Tests.Online
             var environment = new AspEnvironment(4711, "anna", "geheim", _server.Port, _certificate.GetCertHashString(), "127.0.0.1");
             var factory = (OnlineDataFactory)DataFactoryRegistrar.GetDataFactory(DataAccessType.Online);
             if (factory == null)
+            {
                 (factory = new OnlineDataFactory(DefaultApplicationModel.CurrentInstance ?? DefaultApplicationModel.Register(ApplicationScenario.Online), environment)).Register();
+                _registered = true;
+            }
             else
             {
                 factory.Environment = environment;
