@@ -7,6 +7,9 @@
 // the entry is changed, the text). ValidateBuchung: its Validate with the mask's settings and the VAT id checks asked
 // for, answered with its messages and the field of the first one (ValidationFaultyField). The date both hand on is the
 // end of the posting's fiscal year, as the mask passes it; the manager calculates by the posting's own tax date.
+// The deferral check of a stored posting (090 AbgrHandler, 089 AbgrGenerator): IsSteuerabgrenzungVerbund the manager's
+// own answer; GetWirtschaftsjahrByDate the client's year that holds the date (033 Mandant.FindWirtschaftsjahr), with its
+// chart of accounts when asked.
 using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;
@@ -19,11 +22,25 @@ namespace Vallalia.Stubs.OnlineServer
         /// <summary>Runs an operation of this group; null for any other operation.</summary>
         private string DispatchMaskeBerechnung(string operation, XmlElement call)
         {
-            if (operation != "CalculateBuchung" && operation != "ValidateBuchung")
+            if (operation != "CalculateBuchung" && operation != "ValidateBuchung" && operation != "IsSteuerabgrenzungVerbund" && operation != "GetWirtschaftsjahrByDate")
                 return null;
             lock (_dataSync)
             {
+                if (operation == "GetWirtschaftsjahrByDate")
+                {
+                    var mandanten = (dynamic)Manager("DrariRia.MandantManager");
+                    var mandant = Generic(mandanten, "LoadMandant", LibraryType("DrariRia.Mandant"), XmlConvert.ToInt64(Arg(call, "mandantId")));
+                    if (mandant == null)
+                        return BoxResult(operation, null);
+                    mandanten.LoadWirtschaftsjahre((dynamic)mandant);
+                    var gefunden = ((dynamic)mandant).FindWirtschaftsjahr(XmlConvert.ToDateTime(Arg(call, "date"), XmlDateTimeSerializationMode.Unspecified));
+                    if (gefunden != null && XmlConvert.ToBoolean(Arg(call, "loadKontenplan")))
+                        ((dynamic)Manager("DrariRia.WirtschaftsjahrManager")).LoadKontenplaene((dynamic)TypedList(LibraryType("DrariRia.Wirtschaftsjahr"), new[] { (object)gefunden }));
+                    return BoxResult(operation, (object)gefunden);
+                }
                 var buchungen = Manager("Vallalia.Rechnungswesen.BuchungBilanzManager");
+                if (operation == "IsSteuerabgrenzungVerbund")
+                    return BoxResult(operation, ((dynamic)buchungen).IsSteuerabgrenzungVerbund((long[])Unbox(call, "buchungIds"), XmlConvert.ToBoolean(Arg(call, "searchOnlyASAusloeser"))));
                 var buchung = Unbox(call, "buchung");
                 var jahr = FindWirtschaftsjahr((long)Property(buchung, "WirtschaftsjahrId"));
                 var stichtag = jahr != null ? (DateTime)Property(jahr, "Endedatum") : DateTime.MinValue;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Security.Cryptography.X509Certificates;
 using DrariRia;
@@ -12,6 +13,7 @@ using Vallalia.Data.Rechnungswesen.Repositories;
 using Vallalia.Environments.Builders.Online;
 using Vallalia.Rechnungswesen;
 using Vallalia.Rechnungswesen.Maske;
+using Vallalia.Rechnungswesen.Steuerabgrenzungen;
 using Vallalia.Stubs.OnlineServer;
 using Vallalia.Web;
 using Xunit;
@@ -33,6 +35,7 @@ namespace Vallalia.Tests.Online
         private readonly long _mandantId;
         private readonly Sachkonten _konten;
         private readonly long _ust19;
+        private bool _registered;
 
         public MaskeBerechnungOnlineTests()
         {
@@ -78,6 +81,9 @@ namespace Vallalia.Tests.Online
 
         public void Dispose()
         {
+            // a factory this test registered goes again, so that a later start in the process registers its own
+            if (_registered)
+                typeof(DataFactoryRegistrar).GetMethod("Unregister", Type.EmptyTypes).Invoke(null, null);
             _server?.Dispose();
             _database.Dispose();
         }
@@ -99,6 +105,7 @@ namespace Vallalia.Tests.Online
                 var context = new VallaliaOnlineApplicationBuilderContext(configuration, Environment());
                 new VallaliaOnlineApplicationBuilder(configuration, context).ConfigureOnlineDataFactory(context);
                 factory = (OnlineDataFactory)DataFactoryRegistrar.GetDataFactory(DataAccessType.Online);
+                _registered = true;
             }
             else
             {
@@ -107,6 +114,8 @@ namespace Vallalia.Tests.Online
                     factory.RegisterWebservice(service);
             }
             factory.AddRepository(typeof(IFibuDatenRepository), typeof(FibuDatenRepository));
+            factory.AddRepository(typeof(Vallalia.Data.Stammdaten.Repositories.ISteuerschluesselRepository), typeof(Vallalia.Data.Stammdaten.Online.Repositories.SteuerschluesselRepository));
+            factory.AddRepository(typeof(Vallalia.Data.Stammdaten.Repositories.IFibuStammRepository), typeof(Vallalia.Data.Stammdaten.Online.Repositories.FibuStammRepository));
 
             using (var fibu = FibuClientService.Create(Environment()))
             using (var opos = OposClientService.Create(Environment()))
@@ -132,6 +141,10 @@ namespace Vallalia.Tests.Online
                 Assert.True(BuchungUtils.CheckShowDialogMaskeHinweise(null, maske, maske.BuchungHaupt));
                 maske.SaveBuchung();
                 Assert.Equal(1, fibu.LoadBuchung(maske.BuchungHaupt.Id).Nummer);
+                // the stored posting changed: its deferral check asks whether it has deferrals (none)
+                var geaendert = new List<(BuchungBilanz, bool)> { (fibu.LoadBuchung(maske.BuchungHaupt.Id), false) };
+                Assert.True(AbgrHandler.CheckShowDialogAbgrenzungsbuchungen(null, management, geaendert, out var loeschen, out var speichern));
+                Assert.Empty(loeschen.Concat(speichern));
 
                 // without a counter account: 088's message on the counter-account field
                 var ohne = Maske(0);
