@@ -253,6 +253,9 @@ namespace Vallalia.Anlag.Lib
 
             AfaBuchung basis = wg.LetzteBuchungHb(fibuBuchung.Datum);
             wg.TemporaereBasisbuchungHb = basis == null ? null : GetBasisbuchungHb(basis, wg);
+            // Der Zugang eines Wirtschaftsguts ohne Buchung ist seine Anschaffung (Neu), die die erste Buchung anlegt.
+            if (fibuBuchung.AfaWgBuchungsart == AfaWgBuchungsart.Zugang && wg.BuchungHbCollection.Count == 0)
+                fibuBuchung.AfaWgBuchungsart = AfaWgBuchungsart.AnschaffungOhneAfa;
 
             CreateAfaBuchung(basis, zr, anschaffungZr, anschaffung);
 

@@ -565,6 +565,9 @@ namespace Vallalia.Anlag.Lib
 
             AfaBuchungEStG basis = wg.LetzteBuchungSb(fibuBuchung.Datum);
             wg.TemporaereBasisbuchungSb = basis == null ? null : GetBasisbuchungSb(basis, wg);
+            // Der Zugang eines Wirtschaftsguts ohne Buchung ist seine Anschaffung (Neu), wie in BuchenHB.
+            if (fibuBuchung.AfaWgBuchungsart == AfaWgBuchungsart.Zugang && wg.BuchungSbCollection.Count == 0)
+                fibuBuchung.AfaWgBuchungsart = AfaWgBuchungsart.AnschaffungOhneAfa;
 
             CreateAfaBuchungSB(basis, zr, anschaffungZr, anschaffung);
 
