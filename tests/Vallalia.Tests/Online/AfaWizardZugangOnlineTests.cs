@@ -41,6 +41,10 @@ namespace Vallalia.Tests.Online
             using (var pool = new ManagerPool("W:", con))
             {
                 Anlag.AfaBuchungBilanzManagerTests.CreateTables(pool);
+                // tax key 99 (depreciation postings) of the program's own archive
+                var sts99 = new Steuerschluessel { Nummer = 99, ArchivKz = ArchivKennzeichnen.Vallalia };
+                sts99.AddDaten(new DateTime(2000, 1, 1));
+                pool.GetManager<SteuerschluesselManager>().SaveSteuerschluessel(new[] { sts99 });
                 var plan = new Kontenplan { Nummer = 3, Bezeichnung = "SKR 03" };
                 pool.GetManager<KontenplanManager>().SaveKontenplan(plan);
                 var jahr = new Wirtschaftsjahr { Kontenplan = plan, Beginndatum = new DateTime(2026, 1, 1), Endedatum = new DateTime(2026, 12, 31), Status = WirtschaftsjahrStatus.Aktuell };
@@ -171,6 +175,103 @@ namespace Vallalia.Tests.Online
                 Assert.StartsWith("Bitte geben Sie die AfA-Monate an", marker);
                 // cancelled, the booking stays open (the mask then removes the new posting)
                 Assert.Equal(BooleanDefaultable.False, anlag);
+            }
+        }
+
+        [Fact]
+        public void TheAssetDialogFilledInAndOkdSavesTheNewAssetInThePositionAndLinksThePosting()
+        {
+            if (_server == null)
+                return;
+            WindowsFormsSynchronizationContext.AutoInstall = false;
+            var env = new AspEnvironment(4711, "anna", "geheim", _server.Port, _certificate.GetCertHashString(), "127.0.0.1");
+            using (var fibu = FibuClientService.Create(env))
+            using (var opos = OposClientService.Create(env))
+            using (var documents = new DocumentClient(env))
+            {
+                Assert.True(fibu.LoadMandantAndWirtschaftsjahre(_mandantId, out var mandant, out var jahre));
+                var management = new BuchungManagement(fibu, opos, documents, mandant, jahre.Single(), (s, b) => { });
+                var neu = management.CreateNew(BuchungBilanzTypen.Handelsbilanz, BuchungswertKennzeichen.JVZ, null, false, false);
+                (neu.KontoId, neu.GKontoId, neu.Betrag, neu.Belegdatum, neu.Zusatztext) = (_anlageId, _bankId, 2000m, new DateTime(2026, 5, 4), "Drehbank");
+                var maske = (BuchungMaskeManagement)management.CreateMaskeManagement(null, new BuchungMaskeKeys(), neu);
+                maske.SaveBuchung();
+
+                // Zugang, Buchen, in the asset dialog the AfA kind and a useful life of 60 months, OK; a message box
+                // (the service's fault) is noted and closed
+                string meldung = null;
+                int schritt = 0;
+                T Find<T>(Control c, string name) where T : Control => (T)c.Controls.Find(name, true).Single();
+                var ende = DateTime.Now.AddSeconds(60);
+                var timer = new Timer { Interval = 300 };
+                timer.Tick += (s, e) =>
+                {
+                    var forms = Application.OpenForms.Cast<Form>().ToList();
+                    var wizard = forms.OfType<AfaBuchungMainForm>().SingleOrDefault();
+                    var dialog = forms.OfType<AfaWebWirtschaftsgutDialog>().SingleOrDefault();
+                    var selector = forms.OfType<AfaGliederungsAfaArtSelectorForm>().SingleOrDefault();
+                    var box = forms.FirstOrDefault(f => f != wizard && f != dialog && f != selector);
+                    var control = All(wizard).OfType<AfaWebBuchungControl>().FirstOrDefault();
+                    if (box != null)
+                    {
+                        box.BeginInvoke((Action)(() =>
+                        {
+                            meldung = string.Join(" ", All(box).Select(c => c.Text));
+                            box.DialogResult = DialogResult.OK;
+                        }));
+                    }
+                    else if (schritt == 0 && control?.AfaContainer != null && control.Parent != null)
+                    {
+                        schritt = 1;
+                        All(control).OfType<ComboBox>().Single().SelectedItem = AfaWgBuchungsart.Zugang;
+                        control.BeginInvoke((Action)All(control).OfType<Button>().Single(b => b.Text == "Buchen").PerformClick);
+                    }
+                    else if (selector != null)
+                    {
+                        All(selector).OfType<ListView>().Single().Items[0].Selected = true;
+                        selector.DialogResult = DialogResult.OK;
+                    }
+                    else if (schritt == 1 && dialog != null)
+                    {
+                        schritt = 2;
+                        dialog.BeginInvoke((Action)Find<Button>(dialog, "allgHBAfaArtButton").PerformClick);
+                    }
+                    else if (schritt == 2 && dialog != null)
+                    {
+                        schritt = 3;
+                        Find<TextBox>(dialog, "allgHBAfaMonateTextBox").Text = "60";
+                        dialog.BeginInvoke((Action)Find<Button>(dialog, "okButton").PerformClick);
+                    }
+                    else if (wizard != null && DateTime.Now > ende)
+                    {
+                        timer.Stop();
+                        wizard.DialogResult = DialogResult.Cancel;
+                    }
+                };
+                timer.Start();
+                var anlag = maske.CheckShowDialogAnlag(maske.BuchungHaupt, false);
+                timer.Stop();
+
+                Assert.Null(meldung);
+                // the wizard finished: the asset is in the position's account 0420, its first commercial posting is the
+                // acquisition of the posting, which stays
+                Assert.Equal(BooleanDefaultable.True, anlag);
+                using (var con = new NpgsqlConnection(_database.ConnectionString))
+                {
+                    con.Open();
+                    var sql = "SELECT w.bezeichnung, w.afamonatehgb, b.afabuchungsart, b.bilanzbuchungid, k.sachkontoid, (SELECT geloescht FROM buchungbilanzbase WHERE id = @id) " +
+                              "FROM wirtschaftsgut w JOIN afabuchung b ON b.wirtschaftsgutid = w.id JOIN wgkontowgliste l ON l.wglisteid = w.id JOIN wgkonto k ON k.id = l.wgkontoid";
+                    using (var cmd = new NpgsqlCommand(sql, con))
+                    {
+                        cmd.Parameters.AddWithValue("id", maske.BuchungHaupt.Id);
+                        using (var r = cmd.ExecuteReader())
+                        {
+                            Assert.True(r.Read());
+                            Assert.Equal(("Drehbank", 60, (int)AfaWgBuchungsart.AnschaffungOhneAfa, maske.BuchungHaupt.Id, _anlageId, false),
+                                (r.GetString(0), r.GetInt32(1), r.GetInt32(2), r.GetInt64(3), r.GetInt64(4), r.GetBoolean(5)));
+                            Assert.False(r.Read());
+                        }
+                    }
+                }
             }
         }
 
