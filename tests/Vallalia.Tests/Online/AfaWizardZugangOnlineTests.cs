@@ -102,6 +102,7 @@ namespace Vallalia.Tests.Online
             if (_server == null)
                 return;
             WindowsFormsSynchronizationContext.AutoInstall = false;
+            System.Threading.SynchronizationContext.SetSynchronizationContext(null);
             var env = new AspEnvironment(4711, "anna", "geheim", _server.Port, _certificate.GetCertHashString(), "127.0.0.1");
             using (var fibu = FibuClientService.Create(env))
             using (var opos = OposClientService.Create(env))
@@ -122,6 +123,8 @@ namespace Vallalia.Tests.Online
                 var timer = new Timer { Interval = 300 };
                 timer.Tick += (s, e) =>
                 {
+                    // an online call made under the WinForms synchronization context may not return under Mono (README)
+                    System.Threading.SynchronizationContext.SetSynchronizationContext(null);
                     var forms = Application.OpenForms.Cast<Form>().ToList();
                     var wizard = forms.OfType<AfaBuchungMainForm>().SingleOrDefault();
                     var dialog = forms.OfType<AfaWebWirtschaftsgutDialog>().SingleOrDefault();
@@ -184,6 +187,7 @@ namespace Vallalia.Tests.Online
             if (_server == null)
                 return;
             WindowsFormsSynchronizationContext.AutoInstall = false;
+            System.Threading.SynchronizationContext.SetSynchronizationContext(null);
             var env = new AspEnvironment(4711, "anna", "geheim", _server.Port, _certificate.GetCertHashString(), "127.0.0.1");
             using (var fibu = FibuClientService.Create(env))
             using (var opos = OposClientService.Create(env))
@@ -205,6 +209,8 @@ namespace Vallalia.Tests.Online
                 var timer = new Timer { Interval = 300 };
                 timer.Tick += (s, e) =>
                 {
+                    // an online call made under the WinForms synchronization context may not return under Mono (README)
+                    System.Threading.SynchronizationContext.SetSynchronizationContext(null);
                     var forms = Application.OpenForms.Cast<Form>().ToList();
                     var wizard = forms.OfType<AfaBuchungMainForm>().SingleOrDefault();
                     var dialog = forms.OfType<AfaWebWirtschaftsgutDialog>().SingleOrDefault();
