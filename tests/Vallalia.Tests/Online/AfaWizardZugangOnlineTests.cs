@@ -119,13 +119,8 @@ namespace Vallalia.Tests.Online
                 string bezeichnung = null, marker = null;
                 bool gebucht = false, artGewaehlt = false, okOhneMonate = false, offenGeblieben = false, abgebrochen = false;
                 T Find<T>(Control c, string name) where T : Control => (T)c.Controls.Find(name, true).Single();
-                var ende = DateTime.Now.AddSeconds(60);
-                var timer = new Timer { Interval = 300 };
-                timer.Tick += (s, e) =>
+                var anlag = Drive(() => maske.CheckShowDialogAnlag(maske.BuchungHaupt, false), forms =>
                 {
-                    // an online call made under the WinForms synchronization context may not return under Mono (README)
-                    System.Threading.SynchronizationContext.SetSynchronizationContext(null);
-                    var forms = Application.OpenForms.Cast<Form>().ToList();
                     var wizard = forms.OfType<AfaBuchungMainForm>().SingleOrDefault();
                     var dialog = forms.OfType<AfaWebWirtschaftsgutDialog>().SingleOrDefault();
                     var selector = forms.OfType<AfaGliederungsAfaArtSelectorForm>().SingleOrDefault();
@@ -162,15 +157,12 @@ namespace Vallalia.Tests.Online
                         marker = errors.GetError(Find<TextBox>(dialog, "allgHBAfaMonateTextBox")) + errors.GetError(Find<TextBox>(dialog, "allgAfaMonateTextBox"));
                         dialog.BeginInvoke((Action)Find<Button>(dialog, "abbrechenButton").PerformClick);
                     }
-                    else if (wizard != null && dialog == null && (offenGeblieben || DateTime.Now > ende))
+                    else if (wizard != null && dialog == null && offenGeblieben)
                     {
                         abgebrochen = true;
-                        timer.Stop();
                         wizard.DialogResult = DialogResult.Cancel;
                     }
-                };
-                timer.Start();
-                var anlag = maske.CheckShowDialogAnlag(maske.BuchungHaupt, false);
+                });
 
                 Assert.True(abgebrochen);
                 Assert.Equal("Drehbank", bezeichnung);
@@ -205,13 +197,8 @@ namespace Vallalia.Tests.Online
                 string meldung = null;
                 int schritt = 0;
                 T Find<T>(Control c, string name) where T : Control => (T)c.Controls.Find(name, true).Single();
-                var ende = DateTime.Now.AddSeconds(60);
-                var timer = new Timer { Interval = 300 };
-                timer.Tick += (s, e) =>
+                var anlag = Drive(() => maske.CheckShowDialogAnlag(maske.BuchungHaupt, false), forms =>
                 {
-                    // an online call made under the WinForms synchronization context may not return under Mono (README)
-                    System.Threading.SynchronizationContext.SetSynchronizationContext(null);
-                    var forms = Application.OpenForms.Cast<Form>().ToList();
                     var wizard = forms.OfType<AfaBuchungMainForm>().SingleOrDefault();
                     var dialog = forms.OfType<AfaWebWirtschaftsgutDialog>().SingleOrDefault();
                     var selector = forms.OfType<AfaGliederungsAfaArtSelectorForm>().SingleOrDefault();
@@ -247,15 +234,7 @@ namespace Vallalia.Tests.Online
                         Find<TextBox>(dialog, "allgHBAfaMonateTextBox").Text = "60";
                         dialog.BeginInvoke((Action)Find<Button>(dialog, "okButton").PerformClick);
                     }
-                    else if (wizard != null && DateTime.Now > ende)
-                    {
-                        timer.Stop();
-                        wizard.DialogResult = DialogResult.Cancel;
-                    }
-                };
-                timer.Start();
-                var anlag = maske.CheckShowDialogAnlag(maske.BuchungHaupt, false);
-                timer.Stop();
+                });
 
                 Assert.Null(meldung);
                 // the wizard finished: the asset is in the position's account 0420, its first commercial posting is the
@@ -277,6 +256,53 @@ namespace Vallalia.Tests.Online
                             Assert.False(r.Read());
                         }
                     }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Shows the wizard through <paramref name="show"/> while a timer on the window's thread takes the user's steps on
+        /// the open windows. The steps have three minutes; then every window still open is cancelled, again each second
+        /// until the wizard has closed, since it refuses to close while it loads its bookings. This runs on a pool thread,
+        /// so it also reaches a window of another thread (a message box of the in-process stand-in while the window's
+        /// thread waits for its reply), and the test ends whatever the load.
+        /// </summary>
+        private static T Drive<T>(Func<T> show, Action<System.Collections.Generic.List<Form>> step)
+        {
+            var ende = DateTime.Now.AddMinutes(3);
+            var timer = new Timer { Interval = 300 };
+            timer.Tick += (s, e) =>
+            {
+                // an online call made under the WinForms synchronization context may not return under Mono (README)
+                System.Threading.SynchronizationContext.SetSynchronizationContext(null);
+                if (DateTime.Now < ende)
+                    step(Application.OpenForms.Cast<Form>().ToList());
+            };
+            void CancelAll(object state)
+            {
+                if (DateTime.Now < ende)
+                    return;
+                try
+                {
+                    foreach (var form in Application.OpenForms.Cast<Form>().Reverse().ToList())
+                        if (form.IsHandleCreated)
+                            form.BeginInvoke((Action)(() => form.DialogResult = DialogResult.Cancel));
+                }
+                catch (Exception)
+                {
+                    // the list changed while it was read: next second
+                }
+            }
+            using (new System.Threading.Timer(CancelAll, null, 1000, 1000))
+            {
+                timer.Start();
+                try
+                {
+                    return show();
+                }
+                finally
+                {
+                    timer.Dispose();
                 }
             }
         }

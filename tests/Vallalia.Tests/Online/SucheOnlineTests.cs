@@ -130,6 +130,7 @@ namespace Vallalia.Tests.Online
             // the control made below would install the WinForms synchronization context, under which an online call may not
             // return under Mono (README)
             System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = false;
+            System.Threading.SynchronizationContext.SetSynchronizationContext(null);
             using (var fibu = Fibu())
             using (var opos = OposClientService.Create(new AspEnvironment(4711, "anna", "geheim", _server.Port, _certificate.GetCertHashString(), "127.0.0.1")))
             using (var documents = new DocumentClient(new AspEnvironment(4711, "anna", "geheim", _server.Port, _certificate.GetCertHashString(), "127.0.0.1")))
