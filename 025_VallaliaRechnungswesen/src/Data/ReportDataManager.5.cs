@@ -235,12 +235,12 @@ namespace Vallalia.Rechnungswesen.Data
         /// <returns>Steuerschlüssel in Dictionary</returns>
         protected Dictionary<long, Steuerschluessel> CheckLoadSteuerschluessel()
         {
-            // Loaded once for all clients; both non-archived and archived keys are merged, and Add
+            // Loaded once for all clients; the vallalia and the office archive's keys are merged, and Add
             // throws if an id occurs in both sets.
             if (steuerschluessel == null)
             {
                 steuerschluessel = new Dictionary<long, Steuerschluessel>();
-                ArchivKennzeichnen[] ark = new ArchivKennzeichnen[] { ArchivKennzeichnen.NichtArchiviert, ArchivKennzeichnen.Archiviert };
+                ArchivKennzeichnen[] ark = new ArchivKennzeichnen[] { ArchivKennzeichnen.Vallalia, ArchivKennzeichnen.Kanzlei };
                 foreach (ArchivKennzeichnen ak in ark)
                 {
                     var skDict = Pool.GetManager<SachkontenManager>().CheckLoadSteuerschluessel(ak);

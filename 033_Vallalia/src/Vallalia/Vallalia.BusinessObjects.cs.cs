@@ -721,10 +721,7 @@ namespace Vallalia {
         Echt = 15, // guess: appended for 098 UStVAArchivKontenImporter.cs
         Test = 16, // guess: appended for 098 UStVAArchivKontenImporter.cs
         Basis = 17, // guess: appended for 098 TextanlageFile.cs
-        Archiven = 18, // guess: appended for 090 OSSMaskeMainModel (tax keys of the archive)
         AnlagSachkontoUebernommen, // guess: appended for 025
-        Archiviert, // guess: appended for 025
-        NichtArchiviert, // guess: appended for 025
         Kennzeichnen, // guess: appended for 025
         Specific, // guess: appended for 025
         StandardAndSpecific, // guess: appended for 025

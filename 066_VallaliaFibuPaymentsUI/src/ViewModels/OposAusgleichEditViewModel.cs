@@ -446,7 +446,7 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels
 					}
 					using (var repo = ResolveRepository<ISteuerschluesselRepository>())
 					{
-						Steuerschluessels = repo.GetSteuerschluessels(ArchivKennzeichnen.None);
+						Steuerschluessels = repo.GetSteuerschluessels(ArchivKennzeichnen.Vallalia);
 					}
 
 					// The collection is bound to the view, so it is changed only on the Owner's

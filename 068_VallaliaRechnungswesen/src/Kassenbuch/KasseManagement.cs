@@ -216,7 +216,7 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
         }
         protected override Dictionary<long, Steuerschluessel> LoadSteuerschluesselById()
         {
-            return this.fibuService.GetSteuerschluessels(ArchivKennzeichnen.None).ToDictionary(x => x.Id, x => x);
+            return this.fibuService.GetSteuerschluessels(ArchivKennzeichnen.Vallalia).ToDictionary(x => x.Id, x => x);
         }
         protected override void LoadKostenstellenTraegerNrBez(out Dictionary<long, KeyValuePair<long, string>> kostenstellen,
             out Dictionary<long, KeyValuePair<long, string>> kostentraeger)

@@ -525,7 +525,7 @@ namespace Vallalia.Stamm
 
             SachkontenManager sachMgr = pool.GetManager<SachkontenManager> ();
             Dictionary<Int64, Vallalia.Rechnungswesen.Kontenplan> kontenplaene = sachMgr.LoadKontenplaene ();
-            Dictionary<Int32, Vallalia.Rechnungswesen.Steuerschluessel> steuerschluessel = sachMgr.CheckLoadSteuerschluessel (ArchivKennzeichnen.None);
+            Dictionary<Int32, Vallalia.Rechnungswesen.Steuerschluessel> steuerschluessel = sachMgr.CheckLoadSteuerschluessel (ArchivKennzeichnen.Vallalia);
 
             Dictionary<Int64, List<KeyValuePair<Int64, String>>> zuordnungen = sachMgr.LoadKontenzuordnungMandant (mandant.Id);
             Dictionary<UInt64, Int64> sammelKonten = new Dictionary<UInt64, Int64> ();
@@ -700,7 +700,7 @@ namespace Vallalia.Stamm
 
             SachkontenManager sachMgr = pool.GetManager<SachkontenManager> ();
             Dictionary<Int64, Vallalia.Rechnungswesen.Kontenplan> kontenplaene = sachMgr.LoadKontenplaene ();
-            Dictionary<Int32, Vallalia.Rechnungswesen.Steuerschluessel> steuerschluessel = sachMgr.CheckLoadSteuerschluessel (ArchivKennzeichnen.None);
+            Dictionary<Int32, Vallalia.Rechnungswesen.Steuerschluessel> steuerschluessel = sachMgr.CheckLoadSteuerschluessel (ArchivKennzeichnen.Vallalia);
 
             Dictionary<Int64, List<KeyValuePair<Int64, String>>> zuordnungen = sachMgr.LoadKontenzuordnungMandant (mandant.Id);
             Dictionary<UInt64, Int64> sammelKonten = new Dictionary<UInt64, Int64> ();

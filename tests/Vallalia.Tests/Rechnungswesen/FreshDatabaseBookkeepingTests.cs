@@ -241,6 +241,24 @@ namespace Vallalia.Tests.Rechnungswesen
         }
 
         [Fact]
+        public void TheJournalsTaxKeyFilterFindsAKeyAsTheProgramStoresIt()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            // key 3 in the vallalia archive, as 098 KontenImporter stores the program's keys; one of two postings carries it
+            var sts3 = new Steuerschluessel { Nummer = 3, ArchivKz = ArchivKennzeichnen.Vallalia };
+            sts3.AddDaten(new DateTime(2020, 1, 1));
+            pool.GetManager<SteuerschluesselManager>().SaveSteuerschluessel(new[] { sts3 });
+            BuchungBilanz mitSchluessel = Buchung(Konto("1200"), Konto("8400"), 500m, new DateTime(2024, 3, 5));
+            mitSchluessel.SteuerschluesselId = sts3.Id;
+            pool.GetManager<BuchungBilanzManager>().SaveBuchungBilanz(new[] { Buchung(Konto("4210"), Konto("1200"), 1000m, new DateTime(2024, 2, 10)), mitSchluessel });
+
+            Assert.Equal(new[] { $"1200 8400 {500m:N2}" }, Fibuliste(pool, mandant, wj, ReportFibuTypes.Erfassungsliste, new DateTime(2024, 3, 31),
+                s => s.ListeErf.Steuerschluessel = "3", ReportColumnType.KontoNr, ReportColumnType.GKontoNr, ReportColumnType.Betrag));
+        }
+
+        [Fact]
         public void TheTotalsListShowsEachAccountsTotalsForAWholeAndAPartMonth()
         {
             if (adminConnectionString == null)
@@ -268,6 +286,10 @@ namespace Vallalia.Tests.Rechnungswesen
         /// the cells' texts.
         /// </summary>
         internal static string[] Fibuliste(ManagerPool pool, DrariRia.Mandant mandant, DrariRia.Wirtschaftsjahr wj, ReportFibuTypes typ, DateTime stichtag, params ReportColumnType[] spalten)
+            => Fibuliste(pool, mandant, wj, typ, stichtag, null, spalten);
+
+        /// <summary>The list with the user's filter settings (<paramref name="filter"/>).</summary>
+        internal static string[] Fibuliste(ManagerPool pool, DrariRia.Mandant mandant, DrariRia.Wirtschaftsjahr wj, ReportFibuTypes typ, DateTime stichtag, Action<ReportSettingsFibu> filter, params ReportColumnType[] spalten)
         {
             var report = new ReportFibu { FibuType = typ };
             foreach (ReportColumnType spalte in spalten)
@@ -277,6 +299,7 @@ namespace Vallalia.Tests.Rechnungswesen
             }
             var settings = (ReportSettingsFibu)ReportManager.CreateSettings(report);
             settings.ListeKto.Kontentyp = ReportKontenTypenExtended.Sachkonten;
+            filter?.Invoke(settings);
             using (var daten = new ReportDataManager(96f, pool))
             {
                 var liste = new ReportTableList(report, settings, mandant, wj, stichtag, null);

@@ -47,7 +47,7 @@ namespace Vallalia.Rechnungswesen.Sondermeldungen.ViewModels
                         (stsId, bezeichnung, stichtag, kPlanId) =>
                         {
                             // Nummer im Kontenplan ist total egal :-( wir verwenden immer den aktuellen!
-                            var sts = oSSGenerator.CheckLoadSteuerschluessel(ArchivKennzeichnen.Archiven).FirstOrDefault(s => s.Id == stsId);
+                            var sts = oSSGenerator.CheckLoadSteuerschluessel(ArchivKennzeichnen.Kanzlei).FirstOrDefault(s => s.Id == stsId) ?? oSSGenerator.CheckLoadSteuerschluessel(ArchivKennzeichnen.Vallalia).FirstOrDefault(s => s.Id == stsId);
                             if (sts != null)
                             {
                                 if (!bezeichnung) return sts.Nummer.ToString();

@@ -166,7 +166,7 @@ namespace Vallalia.Rechnungswesen.UStVA.ViewModels
 
                 this.buchungen.Add(new UStVASecond_ContainerBuchungModel(this, autoStep, (stsId, bezeichnung, stichtag, kPlanId) =>
                 {
-                    var sts = this.UStVAGenerator.CheckLoadSteuerschluessel(ArchivKennzeichnen.Aktiv).FirstOrDefault(s => s.Id == stsId);
+                    var sts = this.UStVAGenerator.CheckLoadSteuerschluessel(ArchivKennzeichnen.Kanzlei).FirstOrDefault(s => s.Id == stsId) ?? this.UStVAGenerator.CheckLoadSteuerschluessel(ArchivKennzeichnen.Vallalia).FirstOrDefault(s => s.Id == stsId);
                     // An unknown tax key shows its id between exclamation marks instead of
                     // throwing, so the list can still be shown.
                     return sts != null ? bezeichnung ? sts.FindDatenWithPlanId(stichtag, kPlanId).Bezeichnung : $"{sts.Nummer}" : $"! {stsId} !";
