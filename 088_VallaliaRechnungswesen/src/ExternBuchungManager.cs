@@ -1636,7 +1636,7 @@ namespace Vallalia.Rechnungswesen
             if (kontenIds.Count > 0)
             {
                 // The client's accounts are loaded first; whatever remains is looked up again with
-                // client id 0.
+                // client id 0, in the office's archive and then in the vallalia archive.
                 foreach (Konto konto in Pool.GetManager<KontoManager>().LoadKonten(mandantId, ArchivKennzeichnen.None, kontenIds.Keys, false).Values)
                 {
                     if (!usedKonten.ContainsKey(konto.Id))
@@ -1648,7 +1648,7 @@ namespace Vallalia.Rechnungswesen
             }
             if (kontenIds.Count > 0)
             {
-                foreach (Konto konto in Pool.GetManager<KontoManager>().LoadKonten(0, ArchivKennzeichnen.None, kontenIds.Keys, false).Values)
+                foreach (Konto konto in new[] { ArchivKennzeichnen.Kanzlei, ArchivKennzeichnen.Vallalia }.SelectMany(archivKz => Pool.GetManager<KontoManager>().LoadKonten(0, archivKz, kontenIds.Keys, false).Values).ToList())
                 {
                     if (!usedKonten.ContainsKey(konto.Id))
                     {
