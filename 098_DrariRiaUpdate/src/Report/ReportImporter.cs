@@ -186,7 +186,7 @@ namespace DrariRia.Update.Report
       }
 
       string stmt = "SELECT id FROM headerfooterbase" +
-        " WHERE geloescht = FALSE AND archivkz = " + (int)ArchivKennzeichnen.Basis + " AND kenner = @kenner";
+        " WHERE geloescht = FALSE AND archivkz = " + (int)ArchivKennzeichnen.Vallalia + " AND kenner = @kenner";
       using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(Pool.Connection, stmt, kennung))
       {
         if (reader.Read())

@@ -99,7 +99,7 @@ namespace DrariRia.Update.Vorlagen
 
             var manager = pool.GetManager<ReweVorlagenManager>();
 
-            var vorlagen = new List<ReweVorlageData>(manager.LoadVorlagenArchiv<ReweVorlageData>(ArchivKennzeichnen.Echt, typ, true, false).Values);
+            var vorlagen = new List<ReweVorlageData>(manager.LoadVorlagenArchiv<ReweVorlageData>(ArchivKennzeichnen.Vallalia, typ, true, false).Values);
 
             foreach (var item in vorlagen)
             {
@@ -154,7 +154,7 @@ namespace DrariRia.Update.Vorlagen
             using (var dbTran = pool.StartTransaction())
             {
                 var mgr = pool.GetManager<ReweVorlagenManager>();
-                var heute = mgr.LoadVorlagenArchiv<ReweVorlagen>(ArchivKennzeichnen.Echt, datas[0].Typ, true, true).Select(p=>p.Value).ToList();
+                var heute = mgr.LoadVorlagenArchiv<ReweVorlagen>(ArchivKennzeichnen.Vallalia, datas[0].Typ, true, true).Select(p=>p.Value).ToList();
                 var docMgr = pool.GetManager<DokumentManager>();
 
                 foreach (var data in datas)

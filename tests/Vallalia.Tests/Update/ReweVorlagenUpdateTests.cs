@@ -12,7 +12,8 @@ namespace Vallalia.Tests.Update
 {
     /// <summary>
     /// The update carries the archived accounting templates (dunning letters) with their documents from one database into
-    /// another: VorlagenUpdateFile.ExportReweVorlagen writes them, ImportReweVorlagen creates them with their content.
+    /// another: VorlagenUpdateFile.ExportReweVorlagen writes those of the vallalia archive, where 077's editor stores them,
+    /// ImportReweVorlagen creates them with their content, and 077's template selection lists them.
     /// </summary>
     public sealed class ReweVorlagenUpdateTests : IDisposable
     {
@@ -30,7 +31,7 @@ namespace Vallalia.Tests.Update
         }
 
         [Fact]
-        public void TheTemplatesAndTheirDocumentsArrive()
+        public void TheTemplatesAndTheirDocumentsArriveAndAreListedByTheSelection()
         {
             if (adminConnectionString == null)
                 return;
@@ -43,7 +44,7 @@ namespace Vallalia.Tests.Update
                     DokumentHerkunft.KanzleiSoftware, null, null);
                 pool.GetManager<ReweVorlagenManager>().InsertNew(new ReweVorlagen
                 {
-                    VorlagenGuid = vorlagenGuid, Archiv = ArchivKennzeichnen.Echt, Typ = ReweVorlagenTypen.Mahnbrief, Bezeichnung = "Mahnung 1", Vorlage = doc,
+                    VorlagenGuid = vorlagenGuid, Archiv = ArchivKennzeichnen.Vallalia, Typ = ReweVorlagenTypen.Mahnbrief, Bezeichnung = "Mahnung 1", Vorlage = doc,
                 });
                 using (var writer = new VorlagenUpdateFile(file, FileMode.Create, FileAccess.Write, FileShare.None))
                     writer.ExportReweVorlagen(pool, ReweVorlagenTypen.Mahnbrief);
@@ -54,10 +55,12 @@ namespace Vallalia.Tests.Update
                 using (var reader = new VorlagenUpdateFile(file, FileMode.Open, FileAccess.Read, FileShare.Read))
                     reader.ImportReweVorlagen(pool);
 
-                var vorlage = pool.GetManager<ReweVorlagenManager>().LoadVorlagenArchiv(ArchivKennzeichnen.Echt, ReweVorlagenTypen.Mahnbrief, true).Values.Single();
+                // the selection's query (ReweVorlagenTxtSelectionForm.OnShown) over the archives 077's editor offers
+                var manager = pool.GetManager<ReweVorlagenManager>();
+                var vorlage = Assert.Single(new[] { ArchivKennzeichnen.Vallalia, ArchivKennzeichnen.Kanzlei }.SelectMany(a => manager.LoadVorlagenArchiv(a, ReweVorlagenTypen.Mahnbrief, false).Values));
                 Assert.Equal(vorlagenGuid, vorlage.VorlagenGuid);
                 Assert.Equal("Mahnung 1", vorlage.Bezeichnung);
-                using (var stream = DokumentManager.OpenStream(pool, vorlage.Vorlage))
+                using (var stream = DokumentManager.OpenStream(pool, manager.LoadVorlage(vorlage.Id, true).Vorlage))
                 using (var ms = new MemoryStream())
                 {
                     stream.CopyTo(ms);
