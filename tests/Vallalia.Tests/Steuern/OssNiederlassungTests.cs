@@ -1,120 +1,218 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Runtime.Remoting.Messaging;
-using System.Runtime.Remoting.Proxies;
+using System.Reflection;
+using System.Security.Cryptography.X509Certificates;
 using DrariRia;
 using Npgsql;
+using Vallalia.Applications;
 using Vallalia.Data;
+using Vallalia.Data.Online;
+using Vallalia.Data.Online.WebDocument;
+using Vallalia.Data.Rechnungswesen.Online.Repositories;
 using Vallalia.Data.Rechnungswesen.Repositories;
+using Vallalia.Data.Stammdaten.Online.Repositories;
+using Vallalia.Data.Stammdaten.Repositories;
+using Vallalia.Environments.Builders.Online;
 using Vallalia.Rechnungswesen;
 using Vallalia.Rechnungswesen.Sondermeldungen;
 using Vallalia.Rechnungswesen.Sondermeldungen.ViewModels;
+using Vallalia.Stubs.OnlineServer;
+using Vallalia.Tests.Online;
+using Vallalia.Web;
 using Xunit;
 
 namespace Vallalia.Tests.Steuern
 {
     /// <summary>
     /// The OSS revenue kinds that take a fixed branch or a goods supplier (033 BuchungZusatzInfoSondermeldungOSS: kind 3
-    /// a branch, kind 4 a goods supplier): 089 OSSGenerator's check of a posting's OSS data as 088's validation calls it,
-    /// and 090's branch list of the OSS mask, on a client with the branch "Filiale Wien" and the goods supplier
-    /// "Lager Lyon" (against the PostgreSQL server that VALLALIA_TEST_PG names; without the variable the test does nothing).
+    /// a branch, kind 4 a goods supplier), on a client with the branch "Filiale Wien" and the goods supplier "Lager Lyon"
+    /// (against the PostgreSQL server that VALLALIA_TEST_PG names; without the variable the tests do nothing): 089
+    /// OSSGenerator's check of a posting's OSS data as 088's validation calls it; through the online stand-in, with the
+    /// online data factory registered as the program's start registers it and 049's and 051's repositories added as the
+    /// tests add repositories, 090's branch list of the OSS mask and the booking mask's OSS step of a changed posting
+    /// (090 OSSHandler's generator; its window is WPF and does not run here).
     /// </summary>
     public sealed class OssNiederlassungTests : IDisposable
     {
-        private readonly string adminConnectionString = Environment.GetEnvironmentVariable("VALLALIA_TEST_PG");
-        private readonly string database = "vallalia_ossniederl_" + Guid.NewGuid().ToString("N").Substring(0, 12);
+        private readonly OnlineServerDatabase _database = new OnlineServerDatabase();
+        private readonly OnlineServer _server;
+        private readonly X509Certificate2 _certificate;
+        private readonly DrariRia.Mandant _mandant;
+        private readonly Land _oesterreich;
+        private readonly OssNiederlWarenl _filiale = new OssNiederlWarenl { Nummer = 1, Handelsname = "Filiale Wien", Art = SonderMeldungOSSArtNiederWarenl.FesteNiederlassung };
+        private readonly OssNiederlWarenl _lager = new OssNiederlWarenl { Nummer = 2, Handelsname = "Lager Lyon", Art = SonderMeldungOSSArtNiederWarenl.Warenlieferer };
+        private readonly long _buchungId;
+        private bool _registered;
 
         public OssNiederlassungTests()
         {
-            if (adminConnectionString != null)
-                Execute("CREATE DATABASE " + database);
+            if (_database.ConnectionString == null)
+                return;
+            var db = new NpgsqlConnectionStringBuilder(_database.ConnectionString);
+            using (var pool = new ManagerPool("W:", new VallaliaDbConnection(db.Host, db.Port, db.Username, db.Password ?? "", db.Database)))
+            {
+                // a client with a VAT id taking part in the OSS in 2026 (SKR 03): bank 1200, 8338 revenue of services of fixed
+                // branches, the tax key 40 of the OSS
+                var plan = new Kontenplan { Nummer = 3, Bezeichnung = "SKR 03" };
+                pool.GetManager<KontenplanManager>().SaveKontenplan(plan);
+                var wj = new DrariRia.Wirtschaftsjahr { Kontenplan = plan, Beginndatum = new DateTime(2026, 1, 1), Endedatum = new DateTime(2026, 12, 31),
+                    Status = WirtschaftsjahrStatus.Aktuell, Versteuerungsart = Versteuerungsart.Soll, OSSTeilnahme = true };
+                _mandant = new DrariRia.Mandant { Nummer = 2001, Bezeichnung = "Handel GmbH", Person = new JuristischePerson(), UStId = "DE123456789" };
+                _mandant.Wirtschaftsjahre.Add(wj);
+                _mandant.WirtschaftsjahreLoaded = true;
+                pool.GetManager<MandantManager>().SaveMandant(_mandant);
+                pool.GetManager<MandantFibuAktivManager>().InsertNew(new MandantFibuAktiv { MandantId = _mandant.Id, WirtschaftsjahrNiedrigstId = wj.Id });
+                _oesterreich = new Land { Name = "Österreich", ISOCode2 = "AT", EULand = true };
+                pool.GetManager<LandManager>().InsertNew(_oesterreich);
+                _filiale.MandantId = _lager.MandantId = _mandant.Id;
+                pool.GetManager<OssNiederlWarenlManager>().InsertNew(_filiale);
+                pool.GetManager<OssNiederlWarenlManager>().InsertNew(_lager);
+                var archiv = new[] { ("1200", Kontenfunktionen.Bank), ("8338", Kontenfunktionen.SondermeldungDienstleistungenFesteNiederlassungen) }.Select(k =>
+                {
+                    var konto = new Sachkonto { Nummer = k.Item1, ArchivKz = ArchivKennzeichnen.Vallalia, Funktion = k.Item2 };
+                    konto.SetKontonummer(plan, k.Item1);
+                    konto.AddDaten(new DateTime(2020, 1, 1)).BezeichnungFibu = k.Item1;
+                    return konto;
+                }).ToArray();
+                pool.GetManager<SachkontenManager>().SaveSachkonten(archiv);
+                pool.GetManager<SachkontenManager>().ImportSachkontenMandant(_mandant.Id);
+                var konten = pool.GetManager<SachkontenManager>().LoadSachkontenMandant(_mandant.Id);
+                var oss = new Steuerschluessel { Nummer = 40, ArchivKz = ArchivKennzeichnen.Vallalia };
+                oss.AddDaten(new DateTime(2020, 1, 1)).Steuerbereich = Steuerbereiche.OSS;
+                pool.GetManager<SteuerschluesselManager>().SaveSteuerschluessel(new[] { oss });
+                // a service of the branch in Vienna, 100,00 plus 20 % Austrian VAT, with its OSS report as 088's save writes the first one
+                var buchung = new BuchungBilanz
+                {
+                    MandantId = _mandant.Id, WirtschaftsjahrId = wj.Id, Typ = BuchungBilanzTypen.Finanzbuchhaltung, BetragTyp = BuchungswertKennzeichen.JVZ,
+                    KontoId = konten.Single(k => k.Nummer == "1200").Id, GKontoId = konten.Single(k => k.Nummer == "8338").Id, SteuerschluesselId = oss.Id,
+                    Belegdatum = new DateTime(2026, 8, 3), Betrag = 120m, SollHaben = SollHabenKennzeichen.Soll, Zusatztext = "Wartung"
+                };
+                pool.GetManager<BuchungBilanzManager>().SaveBuchungBilanz(buchung);
+                _buchungId = buchung.Id;
+                pool.GetManager<BuchungSondermeldungOSSManager>().InsertNew(new BuchungSondermeldungOSS
+                {
+                    MandantId = _mandant.Id, BuchungId = buchung.Id, Datum = buchung.Belegdatum, UmsatzNetto = 100m, FuerLand = SonderMeldungOSSFor.Bestimmungsland,
+                    BestimmungslandId = _oesterreich.Id, BestimmungslandSteuersatz = 20m, BestimmungslandSteuerbetrag = 20m,
+                    Umsatzart = SondermeldungOSSUmsatzArten.DienstleistungenFesteNiederlassungen, NiederlWarenl = string.Empty, NiederWarenlObjId = _filiale.Id
+                });
+            }
+            _certificate = OnlineServer.CreateCertificate("127.0.0.1");
+            _server = new OnlineServer(_certificate, _database.ConnectionString);
+            _server.AddAccount(4711, "anna", "geheim");
+            _server.AddPrivileges(4711, "anna", _mandant.Id, "StartFibu", "FibuErfassen");
+            _server.Start();
+        }
+
+        public void Dispose()
+        {
+            // a factory this test registered goes again, so that a later start in the process registers its own
+            if (_registered)
+                typeof(DataFactoryRegistrar).GetMethod("Unregister", Type.EmptyTypes).Invoke(null, null);
+            _server?.Dispose();
+            _database.Dispose();
+        }
+
+        private AspEnvironment Environment() => new AspEnvironment(4711, "anna", "geheim", _server.Port, _certificate.GetCertHashString(), "127.0.0.1");
+
+        /// <summary>The online data factory as the program's start registers it (once per process), pointed at this server, with the repositories of the OSS step.</summary>
+        private void RegisterFactory()
+        {
+            var factory = (OnlineDataFactory)DataFactoryRegistrar.GetDataFactory(DataAccessType.Online);
+            if (factory == null)
+            {
+                var configuration = new VallaliaOnlineBuilderConfiguration { IgnoreUiConfigurations = true };
+                var context = new VallaliaOnlineApplicationBuilderContext(configuration, Environment());
+                new VallaliaOnlineApplicationBuilder(configuration, context).ConfigureOnlineDataFactory(context);
+                factory = (OnlineDataFactory)DataFactoryRegistrar.GetDataFactory(DataAccessType.Online);
+                _registered = true;
+            }
+            else
+            {
+                factory.Environment = Environment();
+                foreach (var service in new OnlineWebServiceCreator(factory.Environment).GetWebservices())
+                    factory.RegisterWebservice(service);
+            }
+            factory.AddRepository(typeof(IFibuDatenRepository), typeof(FibuDatenRepository));
+            factory.AddRepository(typeof(IFibuStammRepository), typeof(FibuStammRepository));
+            factory.AddRepository(typeof(ISteuerschluesselRepository), typeof(SteuerschluesselRepository));
+            factory.AddRepository(typeof(ILandRepository), typeof(LandRepository));
+            factory.AddRepository(typeof(IMandantRepository), typeof(MandantRepository));
         }
 
         [Fact]
         public void KindThreeTakesTheBranchAndKindFourTheGoodsSupplier()
         {
-            if (adminConnectionString == null)
+            if (_server == null)
                 return;
-
-            var server = new NpgsqlConnectionStringBuilder(adminConnectionString);
-            using (var con = new VallaliaDbConnection(server.Host, server.Port, server.Username, server.Password ?? string.Empty, database))
-            using (var pool = new ManagerPool("W:", con))
+            var db = new NpgsqlConnectionStringBuilder(_database.ConnectionString);
+            using (var pool = new ManagerPool("W:", new VallaliaDbConnection(db.Host, db.Port, db.Username, db.Password ?? "", db.Database)))
             using (var generator = new OSSGeneratorInternal(pool.GetManager<BuchungBilanzManager>()))
             {
-                var mandant = new Mandant { Nummer = 2001, Bezeichnung = "Handel GmbH", Person = new JuristischePerson() };
-                pool.GetManager<MandantManager>().SaveMandant(mandant);
-                var oesterreich = new Land { Name = "Österreich", ISOCode2 = "AT", EULand = true };
-                pool.GetManager<LandManager>().InsertNew(oesterreich);
-                var filiale = new OssNiederlWarenl { MandantId = mandant.Id, Nummer = 1, Handelsname = "Filiale Wien", Art = SonderMeldungOSSArtNiederWarenl.FesteNiederlassung };
-                var lager = new OssNiederlWarenl { MandantId = mandant.Id, Nummer = 2, Handelsname = "Lager Lyon", Art = SonderMeldungOSSArtNiederWarenl.Warenlieferer };
-                pool.GetManager<OssNiederlWarenlManager>().InsertNew(filiale);
-                pool.GetManager<OssNiederlWarenlManager>().InsertNew(lager);
-
                 List<string> Pruefen(SondermeldungOSSUmsatzArten art, long niederlWarenlId)
                 {
-                    var buchung = new BuchungBilanz { MandantId = mandant.Id, Belegdatum = new DateTime(2026, 8, 3), Typ = BuchungBilanzTypen.Finanzbuchhaltung };
+                    var buchung = new BuchungBilanz { MandantId = _mandant.Id, Belegdatum = new DateTime(2026, 8, 3), Typ = BuchungBilanzTypen.Finanzbuchhaltung };
                     buchung.ZusatzInfo.SondermeldungOSS = new BuchungZusatzInfoSondermeldungOSS(art)
-                        { FuerLand = SonderMeldungOSSFor.Bestimmungsland, BestimmungslandId = oesterreich.Id, BestimmungslandSteuersatzEx = 20m, NiederWarenlObjId = niederlWarenlId };
+                        { FuerLand = SonderMeldungOSSFor.Bestimmungsland, BestimmungslandId = _oesterreich.Id, BestimmungslandSteuersatzEx = 20m, NiederWarenlObjId = niederlWarenlId };
                     generator.ValidateOSSDaten(buchung, false, false, out var errors);
                     return errors.SelectMany(e => e.text).ToList();
                 }
 
-                Assert.Empty(Pruefen(SondermeldungOSSUmsatzArten.DienstleistungenFesteNiederlassungen, filiale.Id));
-                Assert.Empty(Pruefen(SondermeldungOSSUmsatzArten.IglFernverkaeufeAusAnderenMitgliedsstaaten, lager.Id));
+                Assert.Empty(Pruefen(SondermeldungOSSUmsatzArten.DienstleistungenFesteNiederlassungen, _filiale.Id));
+                Assert.Empty(Pruefen(SondermeldungOSSUmsatzArten.IglFernverkaeufeAusAnderenMitgliedsstaaten, _lager.Id));
                 Assert.Equal(new[] { "Der Warenlieferer 'Lager Lyon ()', bei den OSS (One-Stop-Shop) Daten, ist bei der Umsatzart 'Umsätze der festen Niederlassungen – Dienstleistungen' unzulässig." },
-                             Pruefen(SondermeldungOSSUmsatzArten.DienstleistungenFesteNiederlassungen, lager.Id));
+                             Pruefen(SondermeldungOSSUmsatzArten.DienstleistungenFesteNiederlassungen, _lager.Id));
                 Assert.Equal(new[] { "Es wurde Niederlassung bei den OSS (One-Stop-Shop) Daten für 'Umsätze der festen Niederlassungen – Dienstleistungen' nicht angegeben." },
                              Pruefen(SondermeldungOSSUmsatzArten.DienstleistungenFesteNiederlassungen, 0));
+            }
 
-                // 090's list, loaded by kind from the client's entries (the online repository's answer)
-                var helper = new OSSMaskeNiederlWarenlHelper();
-                var rep = (IFibuDatenRepository)new NiederlWarenlRepository(pool).GetTransparentProxy();
+            // 090's list, loaded by kind through the online repository
+            RegisterFactory();
+            var helper = new OSSMaskeNiederlWarenlHelper();
+            using (var rep = DataFactoryRegistrar.ResolveRepository<IFibuDatenRepository>())
                 foreach (var art in new[] { SondermeldungOSSUmsatzArten.DienstleistungenFesteNiederlassungen, SondermeldungOSSUmsatzArten.IglFernverkaeufeAusAnderenMitgliedsstaaten })
-                    helper.Initialize(rep, mandant.Id, art);
-                Assert.Equal(new[] { " ", "Filiale Wien ()" },
-                             helper.GetListReadOnly(mandant.Id, SondermeldungOSSUmsatzArten.DienstleistungenFesteNiederlassungen).Select(x => x.HandelsnameLand));
-                Assert.Equal(new[] { " ", "Filiale Wien ()", "Lager Lyon ()" },
-                             helper.GetListReadOnly(mandant.Id, SondermeldungOSSUmsatzArten.IglFernverkaeufeAusAnderenMitgliedsstaaten).Select(x => x.HandelsnameLand));
-            }
+                    helper.Initialize(rep, _mandant.Id, art);
+            Assert.Equal(new[] { " ", "Filiale Wien ()" },
+                         helper.GetListReadOnly(_mandant.Id, SondermeldungOSSUmsatzArten.DienstleistungenFesteNiederlassungen).Select(x => x.HandelsnameLand));
+            Assert.Equal(new[] { " ", "Filiale Wien ()", "Lager Lyon ()" },
+                         helper.GetListReadOnly(_mandant.Id, SondermeldungOSSUmsatzArten.IglFernverkaeufeAusAnderenMitgliedsstaaten).Select(x => x.HandelsnameLand));
         }
 
-        /// <summary>
-        /// The one repository call of 090's list, LoadSondermeldungOSSMandantNiederlWarenl(mandantid, art): the client's
-        /// entries of that kind as the master data load them (MandantManager.LoadOSSNiederlWarenl).
-        /// </summary>
-        private sealed class NiederlWarenlRepository : RealProxy
+        [Fact]
+        public void TheMasksOssStepOfAChangedPostingTakesItsStoredOssDataAndChecksItsBranch()
         {
-            private readonly ManagerPool pool;
-
-            public NiederlWarenlRepository(ManagerPool pool) : base(typeof(IFibuDatenRepository)) => this.pool = pool;
-
-            public override IMessage Invoke(IMessage msg)
-            {
-                var call = (IMethodCallMessage)msg;
-                if (call.MethodName != nameof(IFibuDatenRepository.LoadSondermeldungOSSMandantNiederlWarenl) || call.ArgCount != 2 || !(call.Args[1] is SonderMeldungOSSArtNiederWarenl art))
-                    return new ReturnMessage(new NotSupportedException(call.MethodName), call);
-                var mandant = new Mandant { Id = (long)call.Args[0] };
-                pool.GetManager<MandantManager>().LoadOSSNiederlWarenl(mandant);
-                return new ReturnMessage(mandant.OSSNiederlWarenl.Where(x => x.Art == art).ToDictionary(x => x.Id), null, 0, call.LogicalCallContext, call);
-            }
-        }
-
-        public void Dispose()
-        {
-            if (adminConnectionString == null)
+            if (_server == null)
                 return;
-            NpgsqlConnection.ClearAllPools();
-            Execute("DROP DATABASE IF EXISTS " + database + " WITH (FORCE)");
-        }
-
-        private void Execute(string sql)
-        {
-            using (var con = new NpgsqlConnection(adminConnectionString))
+            RegisterFactory();
+            using (var fibu = FibuClientService.Create(Environment()))
+            using (var opos = OposClientService.Create(Environment()))
+            using (var documents = new DocumentClient(Environment()))
             {
-                con.Open();
-                using (var cmd = new NpgsqlCommand(sql, con))
-                    cmd.ExecuteNonQuery();
+                Assert.True(fibu.LoadMandantAndWirtschaftsjahre(_mandant.Id, out var mandant, out var jahre));
+                var management = new BuchungManagement(fibu, opos, documents, mandant, jahre.Single(), (s, b) => { });
+                // the stored posting changed in the mask, and the OSS step's generator as OSSHandler.CheckShowDialogOSS makes it
+                var buchung = management.LoadBuchung(_buchungId);
+                buchung.Zusatztext = "Wartung Juli";
+                var generatorType = typeof(OSSHandler).GetNestedType("OwnOSSGenerator", BindingFlags.NonPublic);
+                using (var oss = (OSSGenerator)Activator.CreateInstance(generatorType, BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { management }, null))
+                {
+                    oss.CheckIsOSSBuchung(new[] { (buchung, false) }, out var ossBuchungen, out var fehler);
+                    Assert.Empty(fehler);
+                    Assert.Equal(new BuchungBilanzBase[] { buchung }, ossBuchungen);
+                    oss.CreatePreAllocation(ossBuchungen);
+                    var daten = buchung.ZusatzInfo.SondermeldungOSS;
+                    Assert.Equal((SondermeldungOSSUmsatzArten.DienstleistungenFesteNiederlassungen, _oesterreich.Id, (decimal?)20m, _filiale.Id),
+                                 (daten.Umsatzart, daten.BestimmungslandId, daten.BestimmungslandSteuersatzEx, daten.NiederWarenlObjId));
+                    Assert.True(oss.ValidateOSSDaten(buchung, false, false, out _));
+                    // the goods supplier chosen for the branch's services
+                    daten.NiederWarenlObjId = _lager.Id;
+                    Assert.False(oss.ValidateOSSDaten(buchung, false, false, out var errors));
+                    Assert.Equal(new[] { "Der Warenlieferer 'Lager Lyon ()', bei den OSS (One-Stop-Shop) Daten, ist bei der Umsatzart 'Umsätze der festen Niederlassungen – Dienstleistungen' unzulässig." },
+                                 errors.SelectMany(e => e.text));
+                }
+                // the OSS corrections window's list of the posting's reports
+                using (var rep = DataFactoryRegistrar.ResolveRepository<IFibuDatenRepository>())
+                    Assert.Equal(new[] { _filiale.Id }, rep.LoadListSondermeldungOSS(new[] { _buchungId })[_buchungId].Select(m => m.NiederWarenlObjId));
             }
         }
     }
