@@ -1,8 +1,11 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
 using DrariRia;
 using DrariRia.Design;
+using Vallalia.Kanzlei;
 using Vallalia.Kanzlei.Text;
 using Vallalia.Kanzlei.Text.Dialogs;
 using Vallalia.Kanzlei.Text20;
@@ -14,7 +17,7 @@ namespace Vallalia.Tests.Kanzlei
     /// <summary>
     /// The letter windows' dialogs (077: the templates' selection and editor, the text-block selectors, the template
     /// selectors) and the client's debtor/creditor list (095) made as their callers make them: their designers read
-    /// their resources, and the grids get the columns their code binds.
+    /// their resources, and the grids get the columns their code binds. The template dialog lists the drive's templates.
     /// </summary>
     public class VorlagenFensterTests
     {
@@ -38,7 +41,50 @@ namespace Vallalia.Tests.Kanzlei
             }
         }
 
-        private static string[] Spalten(System.Windows.Forms.Form form, string grid)
+        [Fact]
+        public void TheTemplateDialogListsTheTemplateFilesOfTheDrive()
+        {
+            var laufwerk = Path.Combine(Path.GetTempPath(), "lw_" + Guid.NewGuid().ToString("N"));
+            var ordner = Path.Combine(laufwerk, "Winhmd", "Vorlagen", "Korrespondenz");
+            Directory.CreateDirectory(ordner);
+            try
+            {
+                // a template as the template editor saves it, and a file of another kind
+                using (var vorlage = new VallaliaServerTextControl20())
+                {
+                    vorlage.InternalControl.LoadFromString("Anschreiben", false);
+                    vorlage.InternalControl.SaveToFileRtf(Path.Combine(ordner, "Anschreiben" + Korrespondenz20.ExtVorlagen));
+                }
+                File.WriteAllText(Path.Combine(ordner, "Notiz.txt"), "Notiz");
+
+                string[] gelistet = null;
+                var ende = DateTime.Now.AddSeconds(20);
+                using (var timer = new Timer { Interval = 100 })
+                {
+                    // reads the dialog's list once it is filled; closes every window it opened, at the latest after 20 s
+                    timer.Tick += (s, e) =>
+                    {
+                        var liste = Application.OpenForms.OfType<OpenTemplateDialog>().FirstOrDefault()?.Controls.Find("lvFiles", true).OfType<ListView>().Single();
+                        if (liste != null && liste.Items.Count > 0)
+                            gelistet = liste.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
+                        if (gelistet == null && DateTime.Now < ende)
+                            return;
+                        timer.Stop();
+                        foreach (var form in Application.OpenForms.Cast<Form>().Reverse().ToList())
+                            form.Close();
+                    };
+                    timer.Start();
+                    Assert.Null(TemplateManager.SelectTemplate(null, laufwerk, Korrespondenz20.ExtVorlagen));
+                }
+                Assert.Equal(new[] { "Anschreiben" + Korrespondenz20.ExtVorlagen }, gelistet);
+            }
+            finally
+            {
+                Directory.Delete(laufwerk, true);
+            }
+        }
+
+        private static string[] Spalten(Form form, string grid)
         {
             var g = (C1FlexGridBase)form.Controls.Find(grid, true).Single();
             return g.Cols.Cast<Column>().Skip(g.Cols.Fixed).Select(c => c.Name).ToArray();
