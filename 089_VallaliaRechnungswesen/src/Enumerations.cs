@@ -60,10 +60,6 @@ namespace Vallalia.Rechnungswesen
         Sachkonto = KontoRechnung, // ... of the first account's invoice item
         OposKonto = GKontoRechnung, // ... of the contra account's invoice item
         KreditOpos = GKontoZahlung, // ... of the contra account's payment item
-        Personen = 0x20000, // guess: appended for 090 BuchungUtils
-        GPersonen = 0x40000, // guess: appended for 090 BuchungUtils
-        Sachkonten = 0x80000, // guess: appended for 090 BuchungUtils
-        GSachkonten = 0x100000, // guess: appended for 090 BuchungUtils
     }
     [Serializable]
     public enum AfaBuchungsZiel

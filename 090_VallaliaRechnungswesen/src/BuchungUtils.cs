@@ -440,8 +440,8 @@ namespace Vallalia.Rechnungswesen
 			var zuweisung = management.Management.GetKontenZuweisung(buchung, oposEb, false);
 			// Manual cash discount is offered only when the account or the contra account is a
 			// personal account under the account assignment.
-			if ((zuweisung & BuchungKontenzuweisungen.Personen) == BuchungKontenzuweisungen.Personen ||
-				(zuweisung & BuchungKontenzuweisungen.GPersonen) == BuchungKontenzuweisungen.GPersonen)
+			if ((zuweisung & (BuchungKontenzuweisungen.KontoRechnung | BuchungKontenzuweisungen.KontoZahlung)) != 0 ||
+				(zuweisung & (BuchungKontenzuweisungen.GKontoRechnung | BuchungKontenzuweisungen.GKontoZahlung)) != 0)
 			{
 				using (var dialog = new BuchungSkontiManuellForm(management, buchung, oposEb))
 				{
@@ -863,9 +863,9 @@ namespace Vallalia.Rechnungswesen
 
 			var oposId = (long?)null;
 			var zuweisung = management.Management.GetKontenZuweisung((buchung as BuchungBilanzBase), false, true);
-			if (buchung.KontoId > 0L && (zuweisung & BuchungKontenzuweisungen.Personen) == BuchungKontenzuweisungen.Personen)
+			if (buchung.KontoId > 0L && (zuweisung & (BuchungKontenzuweisungen.KontoRechnung | BuchungKontenzuweisungen.KontoZahlung)) != 0)
 				oposId = konto.Id;
-			else if (buchung.GKontoId > 0L && (zuweisung & BuchungKontenzuweisungen.GPersonen) == BuchungKontenzuweisungen.GPersonen)
+			else if (buchung.GKontoId > 0L && (zuweisung & (BuchungKontenzuweisungen.GKontoRechnung | BuchungKontenzuweisungen.GKontoZahlung)) != 0)
 				oposId = gkonto.Id;
 
 			// Without a person account the open-item list is cleared. Split entries still
@@ -1052,8 +1052,8 @@ namespace Vallalia.Rechnungswesen
 					if (management.Management.IsFibuMaskeAktiv)
 					{
 						var zuweisung = management.Management.GetKontenZuweisung(buchung, false, true);
-						if ((zuweisung & BuchungKontenzuweisungen.Sachkonten) == BuchungKontenzuweisungen.Sachkonten ||
-							(zuweisung & BuchungKontenzuweisungen.GSachkonten) == BuchungKontenzuweisungen.GSachkonten)
+						if ((zuweisung & BuchungKontenzuweisungen.KontoRechnung) == BuchungKontenzuweisungen.KontoRechnung ||
+							(zuweisung & BuchungKontenzuweisungen.GKontoRechnung) == BuchungKontenzuweisungen.GKontoRechnung)
 						{
 							var pk = pgkonto != null ? pgkonto : pkonto;
 							// With setting True the duplicate check also matches the receipt date.
