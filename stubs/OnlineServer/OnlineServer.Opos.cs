@@ -15,8 +15,14 @@
 // OposZahlungsplanManager, OposBelegManager and 033's PersonenkontenManager; GetOposBelegSteuerInfo per payment plan from
 // its invoice postings (oposbuchung, read with its values as parameters) and their bookings' tax key, cost centre, cost
 // unit and §13b mark (BuchungBilanzManager); GetOposIdByBuchung the open-item account a stored booking pays or invoices
-// (OposBuchungManager.LoadBuchungBelegeByBuchungBilanzIds), 0 for a new booking or one without. Any other operation of the
-// service is answered with a SOAP fault that names it.
+// (OposBuchungManager.LoadBuchungBelegeByBuchungBilanzIds), 0 for a new booking or one without. The mask's duplicate
+// document-number check (090 BuchungUtils.CheckShowDialogMaskeHinweise): CountOposBuchungen the postings of the account's
+// open items of that number (case ignored), of any date, of another date or of that date as asked. Any other operation of the
+// service is answered with a SOAP fault that names it. Of the Fibu service, for a posting that holds only ids, as the
+// mask holds it, and for the search's quick search (051 KontoRepository, FibuStammRepository): GetKonto the account of
+// that id (033 KontoManager.LoadKonten), GetWirtschaftsjahr the client's fiscal year of that id (with its chart of accounts
+// when asked), GetKontoIdByNumber the id of the client's general-ledger, debtor or creditor account with that number
+// (KontoManager.GetIdsByNumbers), 0 when there is none.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -62,8 +68,54 @@ namespace Vallalia.Stubs.OnlineServer
                     var verknuepft = belege.Values.Cast<IEnumerable>().SelectMany(l => l.Cast<dynamic>()).FirstOrDefault();
                     return Result(operation, XmlConvert.ToString(verknuepft != null ? (long)verknuepft.KontoId : 0L));
                 }
+                case "CountOposBuchungen":
+                {
+                    // without a date (DateTime.MinValue) any date; with one, those of another date or, asked so, of that date
+                    var datum = XmlConvert.ToDateTime(Arg(call, "belegdatum"), XmlDateTimeSerializationMode.Unspecified).Date;
+                    var anzahl = Scalar("SELECT COUNT(*) FROM oposbuchung b JOIN oposzahlungsplan z ON z.id = b.oposzahlungsplanid AND z.geloescht = FALSE"
+                                        + " JOIN oposbeleg o ON o.id = z.oposbelegid AND o.geloescht = FALSE WHERE b.geloescht = FALSE AND o.mandantid = @p0"
+                                        + " AND o.kontoid = @p1 AND LOWER(o.belegnummer) = LOWER(@p2) AND (@p3 OR (b.belegdatum::date <> @p4) = @p5)",
+                                        XmlConvert.ToInt64(Arg(call, "mandantid")), XmlConvert.ToInt64(Arg(call, "kontoid")), Arg(call, "belegnummer") ?? string.Empty,
+                                        datum == DateTime.MinValue, datum, XmlConvert.ToBoolean(Arg(call, "belegdatumDifferent")));
+                    return Result(operation, XmlConvert.ToString(Convert.ToInt32(anzahl)));
+                }
                 default:
                     throw new NotSupportedException("Die Operation " + operation + " des OPOS-Dienstes bietet dieser Server nicht an.");
+            }
+        }
+
+        /// <summary>The Fibu service's operations of the clearing and the search that read accounts and years; null for any other.</summary>
+        private string DispatchOposStamm(string operation, XmlElement call)
+        {
+            if (operation != "GetKonto" && operation != "GetWirtschaftsjahr" && operation != "GetKontoIdByNumber")
+                return null;
+            lock (_dataSync)
+            {
+                var konten = (dynamic)Manager("Vallalia.Rechnungswesen.KontoManager");
+                if (operation == "GetKonto")
+                {
+                    var id = XmlConvert.ToInt64(Arg(call, "id"));
+                    var geladen = (IDictionary)konten.LoadKonten((IEnumerable<long>)new[] { id }, false);
+                    return BoxResult(operation, geladen.Contains(id) ? geladen[id] : null);
+                }
+                var mandantId = XmlConvert.ToInt64(Arg(call, "mandantId"));
+                if (operation == "GetKontoIdByNumber")
+                {
+                    var nummer = Arg(call, "number");
+                    foreach (var typ in new[] { "Sachkonto", "Debitor", "Kreditor" })
+                    {
+                        var ids = (IDictionary)konten.GetIdsByNumbers((IEnumerable<string>)new[] { nummer }, mandantId, (dynamic)Enum.Parse(LibraryType("Vallalia.KontenTypen"), typ));
+                        if (ids.Count > 0)
+                            return Result(operation, XmlConvert.ToString((long)ids[nummer]));
+                    }
+                    return Result(operation, "0");
+                }
+                dynamic jahr = FindWirtschaftsjahr(XmlConvert.ToInt64(Arg(call, "id")));
+                if (jahr != null && (long)jahr.MandantId != mandantId)
+                    jahr = null;
+                if (jahr != null && XmlConvert.ToBoolean(Arg(call, "loadKontenplan")))
+                    ((dynamic)Manager("DrariRia.WirtschaftsjahrManager")).LoadKontenplaene((dynamic)TypedList(LibraryType("DrariRia.Wirtschaftsjahr"), new[] { (object)jahr }));
+                return BoxResult(operation, (object)jahr);
             }
         }
 
