@@ -4,17 +4,20 @@ using System.Linq;
 using System.Reflection;
 using System.Security.Cryptography.X509Certificates;
 using System.Threading;
+using System.Windows.Forms;
 using DrariRia;
 using Npgsql;
 using Vallalia.Applications;
 using Vallalia.Data;
 using Vallalia.Data.Online;
+using Vallalia.Data.Online.WebDocument;
 using Vallalia.Data.Rechnungswesen.Online.Repositories;
 using Vallalia.Data.Rechnungswesen.Repositories;
 using Vallalia.Data.Stammdaten.Online.Repositories;
 using Vallalia.Data.Stammdaten.Repositories;
 using Vallalia.Fibu.Payments.UI.Services;
 using Vallalia.Rechnungswesen;
+using Vallalia.Rechnungswesen.Maske;
 using Vallalia.Stubs.OnlineServer;
 using Vallalia.Web;
 using Xunit;
@@ -25,7 +28,8 @@ namespace Vallalia.Tests.Online
     /// The open-items search (068 MainForm's OPOS button: 066 OposBelegSucheStarter, OposBelegSearchViewModel; the mask's
     /// search by number, OposSearchService) through 049's OposBelegRepository against the online stand-in, on a client with
     /// three open debtor items and two open creditor items. The search window and its view model are WPF (its base class
-    /// holds a WPF window) and do not load under Mono, so the test makes the view model's repository calls in its way.
+    /// holds a WPF window) and do not load under Mono, so the test makes the view model's repository calls in its way. The
+    /// booking mask's open-item steps (090 BuchungUtils) on postings held as the mask holds them, by ids.
     /// </summary>
     public sealed class OposOnlineTests : IDisposable
     {
@@ -34,7 +38,6 @@ namespace Vallalia.Tests.Online
         private readonly X509Certificate2 _certificate;
         private readonly Wirtschaftsjahr _jahr;
         private readonly long _debitorId;
-        private readonly Debitor _debitor;
         private readonly Dictionary<string, Sachkonto> _sachkonten = new Dictionary<string, Sachkonto>();
         private bool _registered;
 
@@ -53,10 +56,10 @@ namespace Vallalia.Tests.Online
                 _jahr = new Wirtschaftsjahr { MandantId = 12, Beginndatum = new DateTime(2026, 1, 1), Endedatum = new DateTime(2026, 12, 31), OposDebitoren = true, OposKreditoren = true };
                 pool.GetManager<WirtschaftsjahrManager>().InsertNew(_jahr);
                 pool.GetManager<MandantFibuAktivManager>().InsertNew(new MandantFibuAktiv { MandantId = 12, WirtschaftsjahrNiedrigstId = _jahr.Id, WirtschaftsjahrHoechstId = _jahr.Id });
-                foreach (var nummer in new[] { "1200", "8736" })
+                foreach (var (nummer, name) in new[] { ("1200", "Bank"), ("8736", "Gewährte Skonti"), ("8400", "Erlöse 19 % USt") })
                 {
                     var konto = new Sachkonto { MandantId = 12, Nummer = nummer, Funktion = nummer == "1200" ? Kontenfunktionen.Bank : Kontenfunktionen.Undefiniert };
-                    konto.AddDaten(new DateTime(2026, 1, 1)).BezeichnungFibu = nummer == "1200" ? "Bank" : "Gewährte Skonti";
+                    konto.AddDaten(DateTime.MinValue).BezeichnungFibu = name;
                     pool.GetManager<SachkontenManager>().SaveSachkonto(konto);
                     _sachkonten[nummer] = konto;
                 }
@@ -65,7 +68,6 @@ namespace Vallalia.Tests.Online
                 (daten.BezeichnungFibu, daten.Selektion) = ("Mueller GmbH", "Stammkunde");
                 pool.GetManager<PersonenkontenManager>().SavePersonenkonto(debitor);
                 _debitorId = debitor.Id;
-                _debitor = debitor;
                 var kreditor = new Kreditor { Nummer = "70000", MandantId = 12, AnzeigeOpos = true };
                 kreditor.AddDaten(new DateTime(2026, 1, 1)).BezeichnungFibu = "Holzhandel Eiche";
                 pool.GetManager<PersonenkontenManager>().SavePersonenkonto(kreditor);
@@ -113,6 +115,17 @@ namespace Vallalia.Tests.Online
             factory.AddRepository(typeof(IOposBelegRepository), typeof(OposBelegRepository));
             factory.AddRepository(typeof(IOposRepository), typeof(OposRepository));
             factory.AddRepository(typeof(IKontoRepository), typeof(KontoRepository));
+            factory.AddRepository(typeof(IFibuStammRepository), typeof(FibuStammRepository));
+        }
+
+        private AspEnvironment Environment() => new AspEnvironment(4711, "anna", "geheim", _server.Port, _certificate.GetCertHashString(), "127.0.0.1");
+
+        /// <summary>The mask's posting as it holds it after its fields are typed: the accounts and the year by their ids only.</summary>
+        private static BuchungMaskeManagement Maske(BuchungManagement management, long kontoId, long gkontoId, decimal betrag, string belegnummer)
+        {
+            var neu = management.CreateNew(BuchungBilanzTypen.Finanzbuchhaltung, BuchungswertKennzeichen.JVZ, null, false, false);
+            (neu.KontoId, neu.GKontoId, neu.Betrag, neu.Belegdatum, neu.Belegnummer) = (kontoId, gkontoId, betrag, new DateTime(2026, 3, 20), belegnummer);
+            return (BuchungMaskeManagement)management.CreateMaskeManagement(null, new BuchungMaskeKeys(), neu);
         }
 
         /// <summary>The search's parameters as OposBelegSearchViewModel.CreateBaseSearchParameters makes them, all rights given.</summary>
@@ -157,7 +170,46 @@ namespace Vallalia.Tests.Online
         }
 
         [Fact]
-        public void TheMasksClearingOnSaveBooksAPaymentWithDiscountThatSettlesTheItem()
+        public void TheAssignmentsFlagsOfferTheManualDiscountOnAPaymentAndCheckAnInvoicesDocumentNumber()
+        {
+            if (_server == null)
+                return;
+            RegisterFactory();
+            // an online call made under the WinForms synchronization context may not return under Mono (README)
+            WindowsFormsSynchronizationContext.AutoInstall = false;
+            SynchronizationContext.SetSynchronizationContext(null);
+            using (var fibu = FibuClientService.Create(Environment()))
+            using (var opos = OposClientService.Create(Environment()))
+            using (var documents = new DocumentClient(Environment()))
+            using (var timer = new System.Windows.Forms.Timer { Interval = 300 })
+            {
+                Assert.True(fibu.LoadMandantAndWirtschaftsjahre(12, out var mandant, out var jahre));
+                var management = new BuchungManagement(fibu, opos, documents, mandant, jahre.Single(), (s, b) => { });
+                // the windows the mask's steps open, closed as a user would leave them: the discount unconfirmed, the question with No
+                var geoeffnet = new List<string>();
+                timer.Tick += (o, e) =>
+                {
+                    foreach (var form in Application.OpenForms.Cast<Form>().Where(f => f.DialogResult == DialogResult.None).ToList())
+                    {
+                        geoeffnet.Add(form.Text);
+                        form.DialogResult = form is BuchungSkontiManuellForm ? DialogResult.Cancel : DialogResult.No;
+                    }
+                };
+                timer.Start();
+
+                // F6 on a payment 1200 an 10000: the discount assignment names its account (no open items), the dialog opens
+                var zahlung = Maske(management, _sachkonten["1200"].Id, _debitorId, 116.62m, "RE-9");
+                Assert.False(BuchungUtils.ShowDialogSkontiManuell(null, zahlung, zahlung.BuchungHaupt, false));
+                Assert.Equal(new[] { "Skonto manuell" }, geoeffnet);
+                // an invoice 10000 an 8400 whose account carries it as an invoice, numbered as the open item RE-2: the save asks
+                var rechnung = Maske(management, _debitorId, _sachkonten["8400"].Id, 250m, "RE-2");
+                Assert.False(BuchungUtils.CheckShowDialogMaskeHinweise(null, rechnung, rechnung.BuchungHaupt));
+                Assert.Equal(new[] { "Skonto manuell", "Belegnummer verwenden?" }, geoeffnet);
+            }
+        }
+
+        [Fact]
+        public void TheMasksSaveClearsAPaymentHeldByIdsWithDiscountAndSettlesTheItem()
         {
             if (_server == null)
                 return;
@@ -172,31 +224,33 @@ namespace Vallalia.Tests.Online
             using (var repository = DataFactoryRegistrar.ResolveRepository<IOposBelegRepository>())
                 re1 = repository.GetZahlungsbelege(12, _jahr.KontenplanId, Nummer("RE-1", OposPaymentState.OnlyOpen)).Single();
 
-            // the payment of RE-1 less 2 % discount as the mask holds it after the open-items search: bank against the debtor,
-            // the item with its payment, its discount and the discount account
-            var zahlung = new BuchungBilanz
+            using (var fibu = FibuClientService.Create(Environment()))
+            using (var opos = OposClientService.Create(Environment()))
+            using (var documents = new DocumentClient(Environment()))
             {
-                MandantId = 12, WirtschaftsjahrId = _jahr.Id, Wirtschaftsjahr = _jahr, Typ = BuchungBilanzTypen.Finanzbuchhaltung, BetragTyp = BuchungswertKennzeichen.JVZ,
-                KontoId = _sachkonten["1200"].Id, Konto = _sachkonten["1200"], GKontoId = _debitorId, GKonto = _debitor, Betrag = 116.62m,
-                SollHaben = SollHabenKennzeichen.Soll, Belegdatum = new DateTime(2026, 3, 20), Belegnummer = "RE-1"
-            };
-            zahlung.ZusatzInfo.OposListAdd(new BuchungZusatzinfoOpos { ZahlungsplanId = re1.ZahlungsplanId, Zahlungsbetrag = 116.62m, Skontobetrag = 2.38m, SkontokontoId = _sachkonten["8736"].Id });
+                Assert.True(fibu.LoadMandantAndWirtschaftsjahre(12, out var mandant, out var jahre));
+                var management = new BuchungManagement(fibu, opos, documents, mandant, jahre.Single(), (s, b) => { });
+                // the payment of RE-1 less 2 % discount, 1200 an 10000, with the item as the open-items search adds it
+                var zahlung = Maske(management, _sachkonten["1200"].Id, _debitorId, 116.62m, "RE-1").BuchungHaupt;
+                zahlung.ZusatzInfo.OposListAdd(new BuchungZusatzinfoOpos { ZahlungsplanId = re1.ZahlungsplanId, Zahlungsbetrag = 116.62m, Skontobetrag = 2.38m, SkontokontoId = _sachkonten["8736"].Id });
 
-            // BuchungUtils.CheckShowDialogOposAusgleich on save (its dialog is WPF): the server's check, then CreateOposBuchungen
-            var pruefung = new OposAusgleichService().Validate(zahlung);
-            Assert.True(pruefung.HasSucceeded, pruefung.Message);
-            var service = new OposAusgleichService();
-            Assert.True(service.Generate(zahlung, out var fehler), fehler);
-            var buchungen = service.GetBuchungen();
-            Assert.Equal(new[] { zahlung }, buchungen);
-            // one item without a split: the discount goes on the booking itself
-            var skonto = zahlung.ZusatzBetraege.GetOrCreateZusatz(BuchungBilZusatzBetraege.SkontoRichtig);
-            Assert.Equal((_sachkonten["8736"].Id, 2.38m), (skonto.KontoId, skonto.Betrag));
+                // BuchungUtils.CheckShowDialogOposAusgleich on save (its signature names WPF types, so Mono does not run it): the
+                // contra account carries the item, the server's check, then CreateOposBuchungen
+                Assert.Equal(BuchungKontenzuweisungen.GKontoZahlung, management.GetKontenZuweisung(zahlung, false, true));
+                var pruefung = new OposAusgleichService().Validate(zahlung);
+                Assert.True(pruefung.HasSucceeded, pruefung.Message);
+                var service = new OposAusgleichService();
+                Assert.True(service.Generate(zahlung, out var fehler), fehler);
+                var buchungen = service.GetBuchungen();
+                Assert.Equal(new[] { zahlung }, buchungen);
+                // one item without a split: the discount goes on the booking itself
+                var skonto = zahlung.ZusatzBetraege.GetOrCreateZusatz(BuchungBilZusatzBetraege.SkontoRichtig);
+                Assert.Equal((_sachkonten["8736"].Id, 2.38m), (skonto.KontoId, skonto.Betrag));
 
-            // the mask saves the bookings; their open-item postings settle RE-1
-            using (var fibu = FibuClientService.Create(new AspEnvironment(4711, "anna", "geheim", _server.Port, _certificate.GetCertHashString(), "127.0.0.1")))
+                // the mask saves the bookings; their open-item postings settle RE-1
                 foreach (var buchung in buchungen)
                     fibu.SaveBuchung(0, buchung);
+            }
             using (var repository = DataFactoryRegistrar.ResolveRepository<IOposBelegRepository>())
             {
                 Assert.Empty(repository.GetZahlungsbelege(12, _jahr.KontenplanId, Nummer("RE-1", OposPaymentState.OnlyOpen)));
