@@ -757,7 +757,8 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
             return new[] { string.Empty, string.Empty };
         }
 
-        /// <summary>Nummer [0] und Bezeichnung [1] eines Steuerschlüssels zum Erfassungsdatum (leer, wenn unbekannt).</summary>
+        /// <summary>Nummer [0] und Bezeichnung [1] eines Steuerschlüssels zum Erfassungsdatum ("0" und leer, wenn unbekannt:
+        /// die Übersichten zeigen die Nummer als Zahl).</summary>
         public string[] GetSteuerschluesselFuerAnzeige(long steuerschluesselId)
         {
             if (steuerschluesselId > 0 && SteuerschluesselById.TryGetValue(steuerschluesselId, out Steuerschluessel sts))
@@ -765,7 +766,7 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
                 Steuerschluesseldaten daten = sts.Daten?.Where(d => d.GueltigAb <= Datum).OrderBy(d => d.GueltigAb).LastOrDefault();
                 return new[] { sts.Nummer.ToString(), daten?.Bezeichnung ?? string.Empty };
             }
-            return new[] { string.Empty, string.Empty };
+            return new[] { "0", string.Empty };
         }
 
         /// <summary>Nummer [0] und Bezeichnung [1] einer Kostenstelle oder (<paramref name="kostentraeger"/>) eines Kostenträgers.</summary>
