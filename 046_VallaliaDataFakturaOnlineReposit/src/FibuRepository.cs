@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Vallalia.BusinessObjects;
+using Vallalia.Data.Faktura.Repositories;
 using Vallalia.Data.Online;
 using Vallalia.Rechnungswesen;
 using TransportCompressor = Vallalia.Data.TransportCompressor;
@@ -10,7 +11,7 @@ namespace Vallalia.Data.Faktura.Online.Repositories
     /// <summary>
     /// Repository for ledger accounts and tax keys from the invoicing service.
     /// </summary>
-    public class FibuRepository : OnlineRepositoryBase
+    public class FibuRepository : OnlineRepositoryBase, IFibuRepository
     {
         public FibuRepository( OnlineDataFactory dataFactory )
             : base( dataFactory  )

@@ -239,7 +239,7 @@ namespace Vallalia.Stubs.OnlineServer
                        ?? DispatchAuswertungen(operation, call) ?? DispatchKam(account, operation, call)
                        ?? DispatchMaske(account, operation, call) ?? DispatchKontoblatt(account, operation, call) ?? DispatchTexte(account, operation, call)
                        ?? DispatchMenues(account, operation, call) ?? DispatchSuche(account, operation, call)
-                       ?? DispatchMaskeBerechnung(operation, call);
+                       ?? DispatchMaskeBerechnung(operation, call) ?? DispatchFakturaFibu(operation, call);
             if (data != null) return data;
             switch (operation)
             {
