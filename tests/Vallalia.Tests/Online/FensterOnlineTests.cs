@@ -2,9 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Security.Cryptography.X509Certificates;
+using System.Windows.Forms;
+using C1.Win.C1FlexGrid;
 using DrariRia;
 using Npgsql;
+using Vallalia.Applications;
 using Vallalia.Data;
+using Vallalia.Data.Online;
+using Vallalia.Data.Stammdaten.Online.Repositories;
+using Vallalia.Data.Stammdaten.Repositories;
 using Vallalia.Data.Online.WebDocument;
 using Vallalia.Rechnungswesen;
 using Vallalia.Rechnungswesen.Anlag;
@@ -18,8 +24,9 @@ namespace Vallalia.Tests.Online
 {
     /// <summary>
     /// The windows of the online cash book (090: corrections overview, an entry's and the account's documents, the Torderel
-    /// export), the asset wizard (068 AfaBuchungMainForm) and the mask's choice list (090 SelectionSimpleForm) made as their callers make them, on managers the online
-    /// stand-in serves: their designers read their resources.
+    /// export, the entry and turnover overviews, the cash-report overviews, the part-movement dialog and the transfer-mark
+    /// control), the asset wizard (068 AfaBuchungMainForm) and the mask's choice list (090 SelectionSimpleForm) made as their callers make them, on managers the online
+    /// stand-in serves: their designers read their resources. The entry and turnover overviews list an entry without a tax key.
     /// </summary>
     public sealed class FensterOnlineTests : IDisposable
     {
@@ -27,6 +34,8 @@ namespace Vallalia.Tests.Online
         private readonly OnlineServer _server;
         private readonly X509Certificate2 _certificate;
         private readonly long _kasseId;
+        private readonly long _ustId;
+        private bool _registered;
 
         public FensterOnlineTests()
         {
@@ -45,12 +54,19 @@ namespace Vallalia.Tests.Online
                 var kasse = new Sachkonto { MandantId = 12, Nummer = "1000", Funktion = Kontenfunktionen.Kasse };
                 pool.GetManager<SachkontenManager>().InsertNew(kasse);
                 _kasseId = kasse.Id;
+                var ust = new Steuerschluessel { Nummer = 3 };
+                ust.AddDaten(new DateTime(2020, 1, 1)).Bezeichnung = "USt 19 %";
+                pool.GetManager<SteuerschluesselManager>().SaveSteuerschluessel(new[] { ust });
+                _ustId = ust.Id;
             }
             _server.Start();
         }
 
         public void Dispose()
         {
+            // a factory this test registered goes again, so that a later start in the process registers its own
+            if (_registered)
+                typeof(DataFactoryRegistrar).GetMethod("Unregister", Type.EmptyTypes).Invoke(null, null);
             _server?.Dispose();
             _database.Dispose();
         }
@@ -61,6 +77,21 @@ namespace Vallalia.Tests.Online
             if (_server == null)
                 return;
             var environment = new AspEnvironment(4711, "anna", "geheim", _server.Port, _certificate.GetCertHashString(), "127.0.0.1");
+            // the online data factory as the program registers it (once per process), with 051's tax-key repository, which
+            // the cash book's keys go through, added as the signature check finds none by itself
+            var factory = (OnlineDataFactory)DataFactoryRegistrar.GetDataFactory(DataAccessType.Online);
+            if (factory == null)
+            {
+                (factory = new OnlineDataFactory(DefaultApplicationModel.CurrentInstance ?? DefaultApplicationModel.Register(ApplicationScenario.Online), environment)).Register();
+                _registered = true;
+            }
+            else
+            {
+                factory.Environment = environment;
+                foreach (var service in new OnlineWebServiceCreator(environment).GetWebservices())
+                    factory.RegisterWebservice(service);
+            }
+            factory.AddRepository(typeof(ISteuerschluesselRepository), typeof(SteuerschluesselRepository));
             using (var fibu = FibuClientService.Create(environment))
             using (var opos = OposClientService.Create(environment))
             using (var documents = new DocumentClient(environment))
@@ -72,8 +103,10 @@ namespace Vallalia.Tests.Online
                 var tag = new DateTime(2026, 3, 2);
                 kasse.Datum = tag;
                 var buchung = kasse.SaveKasseBuchungInt(new KassenBuchung { MandantId = 12, KontoId = _kasseId, Datum = tag, Beleg = 1, Betrag = 11.90m, Buchungstext = "Porto" }, false);
+                kasse.SaveKasseBuchungInt(new KassenBuchung { MandantId = 12, KontoId = _kasseId, Datum = tag, Beleg = 2, Betrag = 250m, Einnahme = true, SteuerschluesselId = _ustId, Buchungstext = "Tageseinnahme" }, false);
                 var bericht = kasse.SaveKassenBerichtInt(new KassenBericht { MandantId = 12, KontoId = _kasseId, WirtschaftsjahrId = kasse.Wirtschaftsjahr.Id, Datum = tag, Schein50 = 4 });
                 // BuchungMaskeManagement.CheckShowDialogAnlag's wizard for a posting of the mask
+                var bewegung = new KassenBerichtBewegung { KassenberichtId = bericht.Id, Zaehler = 1, Art = KassenberichtBewegung.Betriebsausgaben, Betrag = 11.90m, Bewegungstext = "Porto" };
                 var management = new BuchungManagement(fibu, opos, documents, mandant, jahre.Single(), (status, b) => { });
                 var maske = (BuchungMaskeManagement)management.CreateMaskeManagement(null, new BuchungMaskeKeys(),
                     management.CreateNew(BuchungBilanzTypen.Finanzbuchhaltung, BuchungswertKennzeichen.JVZ, null, false, false));
@@ -85,7 +118,24 @@ namespace Vallalia.Tests.Online
                 using (var export = new TorderelExportDialog(kasse))
                 using (var anlage = new AfaBuchungMainForm(maske))
                 using (var auswahl = new SelectionSimpleForm(new List<SelectionSimpleForm.Selectable> { new SelectionSimpleForm.Selectable("100", "Kostenträger Nord", null) }, null, "Kostenträger"))
+                using (var erfassungen = new ErfassungsUebersichtForm(kasse))
+                using (var umsaetze = new UmsatzUebersichtForm(kasse))
+                using (var berichte = new KassenberichtUebersichtForm(kasse))
+                using (var bewegungen = new KassenberichtBewegungsUebersichtForm(kasse, bericht, new List<KassenBerichtBewegung> { bewegung }))
+                using (var teilbewegungen = new TeilbewegungenDialog(kasse, bericht, bewegung))
+                using (var uebernahme = new UebernahmeKennzeichenControl())
                 {
+                    // KassenHauptForm's entry and turnover overviews, shown (no online call waits under the WinForms context)
+                    WindowsFormsSynchronizationContext.AutoInstall = false;
+                    System.Threading.SynchronizationContext.SetSynchronizationContext(null);
+                    erfassungen.Show();
+                    umsaetze.Show();
+                    object[] Steuerschluessel(Form form) =>
+                        Enumerable.Range(1, ((C1FlexGrid)form.Controls.Find("grid", true).Single()).Rows.Count - 1)
+                            .Select(r => ((C1FlexGrid)form.Controls.Find("grid", true).Single())[r, "StSchl"]).ToArray();
+                    Assert.Equal(new object[] { (short)0, (short)3 }, Steuerschluessel(erfassungen));
+                    // the turnover overview between its balance lines
+                    Assert.Equal(new object[] { null, (short)0, (short)3, null }, Steuerschluessel(umsaetze));
                     dokumente.ShowDokumente(buchung);
                     Assert.Equal("Dokumente - Buchung 1 vom " + tag.ToShortDateString(), dokumente.Text);
                     Assert.StartsWith("Dokumente - 1000 ", kasseDokumente.Text);
