@@ -223,7 +223,7 @@ namespace Vallalia.Rechnungswesen {
                 ISteuerschluesseldaten daten = null;
                 bool isSteuerforKonto = steuerKonto == BerechnungSteuerFor.Konto;
                 // With no tax key, no tax side or plain data entry, the key is reset to 0 unless
-                // the flag suppresses the check or the key's data is special import.
+                // the flag suppresses the check or the key is a tax block.
                 if (steuerKonto == BerechnungSteuerFor.None || (buchung.Steuerschluessel == null) || versteuerungsArt == Vallalia.Versteuerungsart.Datenerfassung) {
                     // NOCHECK-STS-CONFLICT-KONTO-NOTSETSTS
                     bool bCheckSteu = true;
@@ -236,7 +236,7 @@ namespace Vallalia.Rechnungswesen {
                         bool resetSts = true;
                         if (buchung.Steuerschluessel != null) {
                             ISteuerschluesseldaten d = buchung.Steuerschluessel.FindDatenWithPlanId(stichtag, kontenplan != null ? kontenplan.Id : 0);
-                            resetSts = d == null || d.Steuerbereich != Steuerbereiche.ImportBesonders;
+                            resetSts = d == null || d.Steuerbereich != Steuerbereiche.Steuersperre;
                         }
                         if (resetSts) {
                             // !!! Neu Setzen von 0 !!! egal welche Fehler (ohne Anzeige, weil automatische)

@@ -221,11 +221,11 @@ namespace Vallalia.Rechnungswesen
                 {
                     Pool.GetManager<SteuerschluesselManager>().LoadSteuerschluesseldaten(new Steuerschluessel[] { buchung.Steuerschluessel });
                 }
-                // A posting key whose data for this date and plan is in Vsteuer_STL acts as a tax
+                // A posting key whose data for this date and plan is in Steuersperre acts as a tax
                 // block and ends the check before any account rules run. When the plan is null, id
                 // 0 is used for the lookup.
                 ISteuerschluesseldaten steuer = buchung.Steuerschluessel.FindDatenWithPlanId(stichtag, kontenplan?.Id ?? 0);
-                if (steuer?.Steuerbereich == Steuerbereiche.Vsteuer_STL)
+                if (steuer?.Steuerbereich == Steuerbereiche.Steuersperre)
                 {
                     return BerechnungResults.None;
                 }
@@ -268,10 +268,10 @@ namespace Vallalia.Rechnungswesen
                 // Without taxation, or when a carry-forward or payables account is involved, the
                 // current tax-block key replaces any other key. A note is shown only when the user
                 // had entered a key of their own.
-                if (versteuerungsart == Versteuerungsart.KeineVersteuerung ||
-                    ((skSkonto != null && (skSkonto.IsEbVortragKonto || skSkonto.Funktion == Kontenfunktionen.Verbindlichkeiten)) || (skGSkonto != null && (skGSkonto.IsEbVortragKonto || skGSkonto.Funktion == Kontenfunktionen.Verbindlichkeiten))))
+                if (versteuerungsart == Versteuerungsart.frei ||
+                    ((skSkonto != null && (skSkonto.IsEbVortragKonto || skSkonto.Funktion == Kontenfunktionen.Kreditoren_Sammelkonto)) || (skGSkonto != null && (skGSkonto.IsEbVortragKonto || skGSkonto.Funktion == Kontenfunktionen.Kreditoren_Sammelkonto))))
                 {
-                    Steuerschluessel steuersperre = Steuerschluessel.FindSteuersperre(GetManager<SachkontenManager>().CheckLoadSteuerschluessel(ArchivKennzeichnen.NichtGeloeschteDaten).Values, kontenplan?.Id ?? 0, stichtag);
+                    Steuerschluessel steuersperre = Steuerschluessel.FindSteuersperre(GetManager<SachkontenManager>().CheckLoadSteuerschluessel(ArchivKennzeichnen.Vallalia).Values, kontenplan?.Id ?? 0, stichtag);
                     if (steuersperre != null && buchung.SteuerschluesselId != steuersperre.Id)
                     {
                         if (buchung.SteuerschluesselId > 0)
@@ -284,7 +284,7 @@ namespace Vallalia.Rechnungswesen
                 }
             }
 
-            if (skSkonto != null && skSkonto.CurrentDaten.Steuerbereich == Steuerbereiche.Vsteuer_STL && skGSkonto != null && skGSkonto.CurrentDaten.Steuerbereich == Steuerbereiche.Vsteuer_STL)
+            if (skSkonto != null && skSkonto.CurrentDaten.Steuerbereich == Steuerbereiche.Steuersperre && skGSkonto != null && skGSkonto.CurrentDaten.Steuerbereich == Steuerbereiche.Steuersperre)
             {
                 return BerechnungResults.None;
             }
@@ -306,22 +306,22 @@ namespace Vallalia.Rechnungswesen
             {
                 if (checkSteuerschluessel)
                 {
-                    if (skSkonto.CurrentDaten.SteuerschluesselId > 0 && skSkonto.CurrentDaten.Steuerbereich != Steuerbereiche.Vsteuer_STL &&
-                    skGSkonto.CurrentDaten.SteuerschluesselId > 0 && skGSkonto.CurrentDaten.Steuerbereich != Steuerbereiche.Vsteuer_STL &&
+                    if (skSkonto.CurrentDaten.SteuerschluesselId > 0 && skSkonto.CurrentDaten.Steuerbereich != Steuerbereiche.Steuersperre &&
+                    skGSkonto.CurrentDaten.SteuerschluesselId > 0 && skGSkonto.CurrentDaten.Steuerbereich != Steuerbereiche.Steuersperre &&
                     skSkonto.CurrentDaten.SteuerschluesselId != skGSkonto.CurrentDaten.SteuerschluesselId)
                     {
                         return BerechnungResults.SteuerschluesselDifferent;
                     }
                 }
-                if (skSkonto.CurrentDaten.SteuerschluesselId > 0 && skSkonto.CurrentDaten.Steuerbereich != Steuerbereiche.Vsteuer_STL &&
-                    skGSkonto.CurrentDaten.SteuerschluesselId > 0 && skGSkonto.CurrentDaten.Steuerbereich != Steuerbereiche.Vsteuer_STL &&
+                if (skSkonto.CurrentDaten.SteuerschluesselId > 0 && skSkonto.CurrentDaten.Steuerbereich != Steuerbereiche.Steuersperre &&
+                    skGSkonto.CurrentDaten.SteuerschluesselId > 0 && skGSkonto.CurrentDaten.Steuerbereich != Steuerbereiche.Steuersperre &&
                     skSkonto.CurrentDaten.SteuerschluesselId == skGSkonto.CurrentDaten.SteuerschluesselId)
                 {
                     // Key 99 serves as the tax block only when its data for this date and plan is
-                    // in Vsteuer_STL. Otherwise the posting's key is cleared, because two accounts
+                    // in Steuersperre. Otherwise the posting's key is cleared, because two accounts
                     // with the same automatic key need no entered key.
-                    GetManager<SachkontenManager>().CheckLoadSteuerschluessel(ArchivKennzeichnen.NichtGeloeschteDaten).TryGetValue(99, out Steuerschluessel steuerschluessel);
-                    if (steuerschluessel == null || steuerschluessel.FindDatenWithPlanId(stichtag, kontenplan?.Id ?? 0)?.Steuerbereich != Steuerbereiche.Vsteuer_STL)
+                    GetManager<SachkontenManager>().CheckLoadSteuerschluessel(ArchivKennzeichnen.Vallalia).TryGetValue(99, out Steuerschluessel steuerschluessel);
+                    if (steuerschluessel == null || steuerschluessel.FindDatenWithPlanId(stichtag, kontenplan?.Id ?? 0)?.Steuerbereich != Steuerbereiche.Steuersperre)
                     {
                         buchung.SteuerschluesselId = 0;
                     }
@@ -344,7 +344,7 @@ namespace Vallalia.Rechnungswesen
 
             // If both accounts supply a usable key, the contra account's key overwrites the
             // account's key, so skSteuerschl ends up holding the contra account's key.
-            if (skSkonto != null && skSkonto.CurrentDaten.Steuerbereich != Steuerbereiche.Vsteuer_STL &&
+            if (skSkonto != null && skSkonto.CurrentDaten.Steuerbereich != Steuerbereiche.Steuersperre &&
                 skSkonto.CurrentDaten.SteuerschluesselId > 0)
             {
                 if (skSkonto.CurrentDaten.Steuerschluessel == null)
@@ -358,7 +358,7 @@ namespace Vallalia.Rechnungswesen
                 Pool.GetManager<SteuerschluesselManager>().LoadSteuerschluesseldaten(new Steuerschluessel[] { skSkonto.CurrentDaten.Steuerschluessel });
             }
 
-            if (skGSkonto != null && skGSkonto.CurrentDaten.Steuerbereich != Steuerbereiche.Vsteuer_STL &&
+            if (skGSkonto != null && skGSkonto.CurrentDaten.Steuerbereich != Steuerbereiche.Steuersperre &&
                 skGSkonto.CurrentDaten.SteuerschluesselId > 0)
             {
                 if (skGSkonto.CurrentDaten.Steuerschluessel == null)
@@ -392,16 +392,16 @@ namespace Vallalia.Rechnungswesen
                 if (checkSteuerschluessel)
                 {
                     ISteuerschluesseldaten steuer = skSteuerschl?.FindDatenWithPlanId(stichtag, kontenplan?.Id ?? 0);
-                    if (steuer != null && steuer.Steuerbereich != Steuerbereiche.Vsteuer_STL)
+                    if (steuer != null && steuer.Steuerbereich != Steuerbereiche.Steuersperre)
                     {
-                        if (skSkonto != null && skSkonto.CurrentDaten.Steuerbereich != Steuerbereiche.Vsteuer_STL && skSkonto.CurrentDaten.Steuerbereich != Steuerbereiche.Undefiniert && steuer.Steuerbereich != skSkonto.CurrentDaten.Steuerbereich)
+                        if (skSkonto != null && skSkonto.CurrentDaten.Steuerbereich != Steuerbereiche.Steuersperre && skSkonto.CurrentDaten.Steuerbereich != Steuerbereiche.Undefiniert && steuer.Steuerbereich != skSkonto.CurrentDaten.Steuerbereich)
                         {
                             if (skSkonto.CurrentDaten.Steuerbereich != Steuerbereiche.VST || !(Steuerschluessel.IsSteuerbereichVorsteuer(steuer.Steuerbereich)))
                             {
                                 return BerechnungResults.SteuerbereicheDifferent;
                             }
                         }
-                        if (skGSkonto != null && skGSkonto.CurrentDaten.Steuerbereich != Steuerbereiche.Vsteuer_STL && skGSkonto.CurrentDaten.Steuerbereich != Steuerbereiche.Undefiniert && steuer.Steuerbereich != skGSkonto.CurrentDaten.Steuerbereich)
+                        if (skGSkonto != null && skGSkonto.CurrentDaten.Steuerbereich != Steuerbereiche.Steuersperre && skGSkonto.CurrentDaten.Steuerbereich != Steuerbereiche.Undefiniert && steuer.Steuerbereich != skGSkonto.CurrentDaten.Steuerbereich)
                         {
                             if (skGSkonto.CurrentDaten.Steuerbereich != Steuerbereiche.VST || !(Steuerschluessel.IsSteuerbereichVorsteuer(steuer.Steuerbereich)))
                             {
@@ -414,7 +414,7 @@ namespace Vallalia.Rechnungswesen
             if (skSteuerschl != null)
             {
                 ISteuerschluesseldaten steuer = skSteuerschl.FindDatenWithPlanId(stichtag, kontenplan?.Id ?? 0);
-                if (steuer?.Steuerbereich == Steuerbereiche.Vsteuer_STL)
+                if (steuer?.Steuerbereich == Steuerbereiche.Steuersperre)
                 {
                     // Changed is raised only if it was already set or the key id really differs,
                     // so re-assigning the same blocking key does not mark the posting as dirty.
@@ -431,24 +431,24 @@ namespace Vallalia.Rechnungswesen
                 bool isSkonto = true;
                 if (skSkonto == null)
                     isSkonto = false;
-                else if (skSkonto.CurrentDaten.Steuerbereich == Steuerbereiche.Vsteuer_STL)
+                else if (skSkonto.CurrentDaten.Steuerbereich == Steuerbereiche.Steuersperre)
                     isSkonto = false;
                 else if (skSkonto.CurrentDaten.Steuerschluessel != null)
                 {
                     ISteuerschluesseldaten steuer = skSkonto.CurrentDaten.Steuerschluessel.FindDatenWithPlanId(stichtag, kontenplan?.Id ?? 0);
-                    if (steuer?.Steuerbereich == Steuerbereiche.Vsteuer_STL)
+                    if (steuer?.Steuerbereich == Steuerbereiche.Steuersperre)
                         isSkonto = false;
                 }
 
                 bool isGSkonto = true;
                 if (skGSkonto == null)
                     isGSkonto = false;
-                else if (skGSkonto.CurrentDaten.Steuerbereich == Steuerbereiche.Vsteuer_STL)
+                else if (skGSkonto.CurrentDaten.Steuerbereich == Steuerbereiche.Steuersperre)
                     isGSkonto = false;
                 else if (skGSkonto.CurrentDaten.Steuerschluessel != null)
                 {
                     ISteuerschluesseldaten steuer = skGSkonto.CurrentDaten.Steuerschluessel.FindDatenWithPlanId(stichtag, kontenplan?.Id ?? 0);
-                    if (steuer?.Steuerbereich == Steuerbereiche.Vsteuer_STL)
+                    if (steuer?.Steuerbereich == Steuerbereiche.Steuersperre)
                         isGSkonto = false;
                 }
 
@@ -482,9 +482,9 @@ namespace Vallalia.Rechnungswesen
                     // posting's key is not a block; the tax is then computed from the contra
                     // account's value. If the contra account has no number in this plan, its
                     // internal number is shown in parentheses.
-                    if (skSkonto != null && skSkonto.CurrentDaten.Steuerschluessel == null && skSkonto.CurrentDaten.Steuerbereich != Steuerbereiche.Vsteuer_STL &&
-                        skGSkonto != null && skGSkonto.CurrentDaten.Steuerschluessel == null && skGSkonto.CurrentDaten.Steuerbereich != Steuerbereiche.Vsteuer_STL &&
-                        buchung.Steuerschluessel != null && buchung.Steuerschluessel.FindDatenWithPlanId(stichtag, kontenplan?.Id ?? 0)?.Steuerbereich != Steuerbereiche.Vsteuer_STL)
+                    if (skSkonto != null && skSkonto.CurrentDaten.Steuerschluessel == null && skSkonto.CurrentDaten.Steuerbereich != Steuerbereiche.Steuersperre &&
+                        skGSkonto != null && skGSkonto.CurrentDaten.Steuerschluessel == null && skGSkonto.CurrentDaten.Steuerbereich != Steuerbereiche.Steuersperre &&
+                        buchung.Steuerschluessel != null && buchung.Steuerschluessel.FindDatenWithPlanId(stichtag, kontenplan?.Id ?? 0)?.Steuerbereich != Steuerbereiche.Steuersperre)
                     {
                         if (!skGSkonto.KontenzuordnungLoaded)
                         {
@@ -541,8 +541,8 @@ namespace Vallalia.Rechnungswesen
             // entered key is dropped.
             if (buchung.SteuerschluesselId > 0)
             {
-                GetManager<SachkontenManager>().CheckLoadSteuerschluessel(ArchivKennzeichnen.NichtGeloeschteDaten).TryGetValue(99, out Steuerschluessel steuerschluessel);
-                if (steuerschluessel != null && steuerschluessel.FindDatenWithPlanId(stichtag, kontenplan?.Id ?? 0)?.Steuerbereich == Steuerbereiche.Vsteuer_STL)
+                GetManager<SachkontenManager>().CheckLoadSteuerschluessel(ArchivKennzeichnen.Vallalia).TryGetValue(99, out Steuerschluessel steuerschluessel);
+                if (steuerschluessel != null && steuerschluessel.FindDatenWithPlanId(stichtag, kontenplan?.Id ?? 0)?.Steuerbereich == Steuerbereiche.Steuersperre)
                 {
                     if (buchung.SteuerschluesselId != steuerschluessel.Id)
                     {

@@ -903,7 +903,6 @@ namespace Vallalia
 		Default = 9, // guess: appended for 088 BuchungBilanzManager.24.cs
 		Vereinnahmungsseitig = 10, // guess: appended for 088 BuchungBilanzManager.25.cs
 		Konsequent = 11, // guess: appended for 088 BuchungBilanzManager.3.cs
-		KeineVersteuerung = 12, // guess: appended for 088 BuchungBilanzManager.CheckBerechnung.cs
 		EuEkSt = 13, // guess: appended for 066 OposAusgleichEditViewModel
 		UvaEkSt = 14, // guess: appended for 066 OposAusgleichEditViewModel
 		LeistungsaustauschUmsatzsteuersatz = 15, // guess: appended for 090 ErfassenKassenbuchForm (cash booking with tax key)

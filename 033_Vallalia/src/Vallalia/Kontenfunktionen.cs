@@ -635,7 +635,6 @@ namespace Vallalia
         BestandsminderungUnterjahr = 254, // guess: appended for 088 BuchungBilanzManager.9.cs
         Bestandsmehrung = 255, // guess: appended for 088 BuchungBilanzManager.9.cs
         BestandsmehrungUnterjahr = 256, // guess: appended for 088 BuchungBilanzManager.9.cs
-        Verbindlichkeiten = 257, // guess: appended for 088 BuchungBilanzManager.CheckBerechnung.cs
         VorlaeufigesEBKonto = 258, // guess: appended for 088 BuchungBilanzManager.UStVASecond.cs
         EBKonto = 259, // guess: appended for 088 BuchungBilanzManager.UStVASecond.cs
         Wechselkonto = 260, // guess: appended for 088 BuchungBilanzManager.UStVASecond.cs

@@ -37,7 +37,6 @@ namespace Vallalia
         VorsteuerUSt2 = 13,
         VorsteuerUSt3 = 14,
         VorsteuerUSt4 = 15,
-        ImportBesonders = 16, // guess: appended for 088 BuchungBilanzManager.23.cs
         EUSteuerpflichtig = 17, // guess: appended for 088 BuchungBilanzManager.23.cs
         OSS = 18, // guess: appended for 088 BuchungBilanzManager.24.cs
         InnergemeinschaftlicherErwerb = 19, // guess: appended for 088 BuchungBilanzManager.24.cs
@@ -49,7 +48,6 @@ namespace Vallalia
         AnpassungMwstSatz = 25, // guess: appended for 088 BuchungBilanzManager.25.cs
         Grunderwerbsteuer = 26, // guess: appended for 088 BuchungBilanzManager.25.cs
         Unbewegt = 27, // guess: appended for 088 BuchungBilanzManager.25.cs
-        Vsteuer_STL = 28, // guess: appended for 088 BuchungBilanzManager.CheckBerechnung.cs
         Vsteuer_OSS = 29, // guess: appended for 088 BuchungBilanzManager.CheckBerechnung.cs
         AutomatischeVerrechnung = 30, // guess: appended for 088 BuchungBilanzManager.cs
         AutomatischeVerrechnungNurInWeltspalte = 31, // guess: appended for 088 BuchungBilanzManager.cs

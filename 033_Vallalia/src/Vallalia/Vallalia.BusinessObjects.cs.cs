@@ -716,7 +716,6 @@ namespace Vallalia {
         Dises = 9, // guess: appended for 088 BuchungBilanzManager.10.cs
         KanzleiarchivFindenImportieren = 10, // guess: appended for 088 BuchungBilanzManager.19.cs
         Aktiv = 12, // guess: appended for 088 BuchungBilanzManager.25.cs
-        NichtGeloeschteDaten = 13, // guess: appended for 088 BuchungBilanzManager.CheckBerechnung.cs
         Hauptkonten = 14, // guess: appended for 087 GliederungCalculator
         Echt = 15, // guess: appended for 098 UStVAArchivKontenImporter.cs
         Test = 16, // guess: appended for 098 UStVAArchivKontenImporter.cs
