@@ -320,7 +320,8 @@ namespace Vallalia.Rechnungswesen
 			{
 				List<BuchungBilanz> toSave = new List<BuchungBilanz>();
 
-				Steuerschluessel st = Steuerschluessel.FindSteuersperre(GetManager<SachkontenManager>().CheckLoadSteuerschluessel(ArchivKennzeichnen.Kanzlei).Values, wirtschaftsjahr.KontenplanId, wirtschaftsjahr.Endedatum);
+				Steuerschluessel st = Steuerschluessel.FindSteuersperre(GetManager<SachkontenManager>().CheckLoadSteuerschluessel(ArchivKennzeichnen.Kanzlei).Values, wirtschaftsjahr.KontenplanId, wirtschaftsjahr.Endedatum)
+					?? Steuerschluessel.FindSteuersperre(GetManager<SachkontenManager>().CheckLoadSteuerschluessel(ArchivKennzeichnen.Vallalia).Values, wirtschaftsjahr.KontenplanId, wirtschaftsjahr.Endedatum);
 
 				// vorh. Haupt.buchung loeschen
 				List<BuchungBilanz> ab = new List<BuchungBilanz>(LoadBuchungenAuto(mandantId, wirtschaftsjahr.Id, typ).Values);
