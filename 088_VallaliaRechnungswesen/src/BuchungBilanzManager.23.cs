@@ -210,7 +210,7 @@ namespace Vallalia.Rechnungswesen {
                 // A stored offset booking is turned into a cash-discount payment with the opposite
                 // sign and the same account and tax key, then removed.
                 if (zusaetze[BuchungBilZusatzBetraege.Gegenbuchung] != null) {
-                    BuchungBilanzZusatzBetr add = zusaetze.CreateZusatz(BuchungBilZusatzBetraege.SkontoZhl);
+                    BuchungBilanzZusatzBetr add = zusaetze.CreateZusatz(BuchungBilZusatzBetraege.SkontoRichtig);
                     add.Betrag = zusaetze[BuchungBilZusatzBetraege.Gegenbuchung].Betrag * -1;
                     add.Konto = zusaetze[BuchungBilZusatzBetraege.Gegenbuchung].Konto;
                     add.KontoId = zusaetze[BuchungBilZusatzBetraege.Gegenbuchung].KontoId;
@@ -252,7 +252,7 @@ namespace Vallalia.Rechnungswesen {
                     }
                 }
                 bool isSkontoSts = false;
-                BuchungBilanzZusatzBetr skonto = zusaetze[BuchungBilZusatzBetraege.SkontoZhl];
+                BuchungBilanzZusatzBetr skonto = zusaetze[BuchungBilZusatzBetraege.SkontoRichtig];
                 // A cash discount with amount 0, or with neither tax key nor account, is dropped
                 // before any tax is computed.
                 if (skonto != null && (((skonto.Betrag == 0) || (skonto.Steuerschluessel == null && skonto.KontoId == 0)))) {
@@ -288,7 +288,7 @@ namespace Vallalia.Rechnungswesen {
                     res = BerechnungSkonto(kontenplan, zusaetze, daten != null ? daten.Steuerbereich : Steuerbereiche.Undefiniert, daten, versteuerungsArt, isSteuerforKonto, stichtag);
                     if (res != BerechnungResults.None) { return res; }
                     // A cash-discount payment that produced no correction amount is removed again.
-                    if (zusaetze[BuchungBilZusatzBetraege.SkontoZhl] != null && zusaetze[BuchungBilZusatzBetraege.BerichtigungSkonto] == null) {
+                    if (zusaetze[BuchungBilZusatzBetraege.SkontoRichtig] != null && zusaetze[BuchungBilZusatzBetraege.SkontoGKontoRichtig] == null) {
                         zusaetze.RemoveSkonto();
                         skonto = null;
                     }
@@ -315,10 +315,10 @@ namespace Vallalia.Rechnungswesen {
                             betrag.BetragGegenkonto *= -1;
                             break;
                         case BuchungBilZusatzBetraege.Gegenbuchung:
-                        case BuchungBilZusatzBetraege.SkontoZhl:
+                        case BuchungBilZusatzBetraege.SkontoRichtig:
                         case BuchungBilZusatzBetraege.AbzugSkonto:
                         case BuchungBilZusatzBetraege.RueckbezahlungSkonto:
-                        case BuchungBilZusatzBetraege.BerichtigungSkonto:
+                        case BuchungBilZusatzBetraege.SkontoGKontoRichtig:
                             // Soll wird von Brutto NIE abgezogen, weil könnte sein, dass es nur für Gegenkonto gilt
                             betrag.BetragGegenkonto *= -1;
                             break;
@@ -356,7 +356,7 @@ namespace Vallalia.Rechnungswesen {
                 // Both the entry's key and the cash discount's key must be allowed at the tax date
                 // for the chart's number; a key id of 0 is skipped.
                 var stss = new (long stsId, Steuerschluessel sts)[] {(buchung.SteuerschluesselId, buchung.Steuerschluessel),
-                    (zusaetze[BuchungBilZusatzBetraege.SkontoZhl]?.SteuerschluesselId ?? 0, zusaetze[BuchungBilZusatzBetraege.SkontoZhl]?.Steuerschluessel)};
+                    (zusaetze[BuchungBilZusatzBetraege.SkontoRichtig]?.SteuerschluesselId ?? 0, zusaetze[BuchungBilZusatzBetraege.SkontoRichtig]?.Steuerschluessel)};
                 foreach (var item in stss) {
                     if (item.stsId != 0) {
                         Steuerschluessel stsKto = item.sts ?? CacheLoadSteuerschluesselById(item.stsId);
@@ -401,7 +401,7 @@ namespace Vallalia.Rechnungswesen {
                 var steuer = buchungSep.FirstOrDefault(x => x.ZusatzBetrag == BuchungBilZusatzBetraege.Steuer);
                 // Credit amounts count negative, debit positive, in all figures here.
                 decimal steuerBetrag = steuer == null ? 0 : steuer.Betrag * (steuer.SollHaben == SollHabenKennzeichen.Haben ? -1 : 1);
-                var skonto = buchungSep.FirstOrDefault(x => x.ZusatzBetrag == BuchungBilZusatzBetraege.SkontoZhl);
+                var skonto = buchungSep.FirstOrDefault(x => x.ZusatzBetrag == BuchungBilZusatzBetraege.SkontoRichtig);
                 decimal skontoAbzug = skonto == null ? 0 : skonto.Betrag * (skonto.SollHaben == SollHabenKennzeichen.Haben ? -1 : 1);
                 var abzugSkonto = buchungSep.FirstOrDefault(x => x.ZusatzBetrag == BuchungBilZusatzBetraege.AbzugSkonto);
                 decimal abzugSkontoBetrag = abzugSkonto == null ? 0 : abzugSkonto.Betrag * (abzugSkonto.SollHaben == SollHabenKennzeichen.Haben ? -1 : 1);

@@ -295,10 +295,10 @@ namespace Vallalia.Rechnungswesen
                        && bilZusatz.Buchung.SollHaben == SollHabenKennzeichen.Haben)
                        || (bilZusatz.Buchung.GKonto.Typ == KontenTypen.Kreditor
                        && bilZusatz.Buchung.SollHaben == SollHabenKennzeichen.Soll)
-                       || (bilZusatz.Buchung.GKonto.Typ == KontenTypen.Aufwand
+                       || (bilZusatz.Buchung.GKonto.Typ == KontenTypen.Sachkonto
                        && bilZusatz.Buchung.SollHaben == SollHabenKennzeichen.Soll
                        && bilZusatz.Buchung.Steuerschluessel.FindDatenWithPlanId(stichtag, kontenplan?.Id ?? 0)?.Steuerbereich == Steuerbereiche.UST)
-                       || (bilZusatz.Buchung.GKonto.Typ == KontenTypen.Aufwand
+                       || (bilZusatz.Buchung.GKonto.Typ == KontenTypen.Sachkonto
                        && bilZusatz.Buchung.SollHaben == SollHabenKennzeichen.Haben
                        && bilZusatz.Buchung.Steuerschluessel.FindDatenWithPlanId(stichtag, kontenplan?.Id ?? 0)?.Steuerbereich != Steuerbereiche.UST)
                        )
@@ -334,7 +334,7 @@ namespace Vallalia.Rechnungswesen
                 return BerechnungResults.None;
 
             // The discount account comes from the tax data only when none was set. Any account id
-            // is then replaced by the active client account of type expense, or by 0 if none
+            // is then replaced by the client's own ledger account, or by 0 if none
             // exists.
             if (stsDat != null && skonto.KontoId == 0)
                 skonto.KontoId = stsDat.KontoSkontiId;
@@ -343,9 +343,9 @@ namespace Vallalia.Rechnungswesen
                 Konto konto = skonto.Konto ?? this.CacheLoadKonto(skonto.KontoId);
                 // An inactive or missing account is mapped to the client's active counterpart
                 // through the archive lookup, which may import it.
-                if (konto == null || konto.ArchivKz != ArchivKennzeichnen.Aktiv)
+                if (konto == null || konto.ArchivKz != ArchivKennzeichnen.None)
                     konto = this.CacheLoadMandantKonto(kontenplan, bilZusatz.Buchung.MandantId, skonto.KontoId, true);
-                if (konto == null || konto.ArchivKz != ArchivKennzeichnen.Aktiv || konto.Typ != KontenTypen.Aufwand)
+                if (konto == null || konto.ArchivKz != ArchivKennzeichnen.None || konto.Typ != KontenTypen.Sachkonto)
                     skonto.KontoId = 0;
                 else
                     skonto.KontoId = konto.Id;
@@ -398,7 +398,7 @@ namespace Vallalia.Rechnungswesen
             }
 
             // aufwandskonto betrag skonto + steuer nt
-            BuchungBilanzZusatzBetr zusatzBetr = bilZusatz.CreateZusatz(BuchungBilZusatzBetraege.SkontoAufwand);
+            BuchungBilanzZusatzBetr zusatzBetr = bilZusatz.CreateZusatz(BuchungBilZusatzBetraege.SkontoGKontoRichtig);
             // The expense posting sits on whichever side skontoForKonto selected.
             zusatzBetr.KontoId = skontoForKonto == true ? bilZusatz.Buchung.KontoId : bilZusatz.Buchung.GKontoId;
             zusatzBetr.Betrag = skonto.Betrag;
@@ -410,11 +410,11 @@ namespace Vallalia.Rechnungswesen
 
             // Wird das Skontokonto direkt im Konto geführt wird der neue _btr_skonto_bet. nur zur Information berechnet und nicht gebucht.
             if (
-                (skontoForKonto == true && bilZusatz.Buchung.Konto.Typ != KontenTypen.Aufwand)
-                || (skontoForKonto == false && bilZusatz.Buchung.GKonto.Typ != KontenTypen.Aufwand)
+                (skontoForKonto == true && bilZusatz.Buchung.Konto.Typ != KontenTypen.Sachkonto)
+                || (skontoForKonto == false && bilZusatz.Buchung.GKonto.Typ != KontenTypen.Sachkonto)
                 )
                 skontoVorSteuerBetrag2 = skonto.Betrag;
-            else if (bilZusatz.Buchung.Konto.Typ == KontenTypen.Aufwand && bilZusatz.Buchung.GKonto.Typ == KontenTypen.Aufwand)
+            else if (bilZusatz.Buchung.Konto.Typ == KontenTypen.Sachkonto && bilZusatz.Buchung.GKonto.Typ == KontenTypen.Sachkonto)
             {
                 if (bilZusatz.Buchung.Steuerschluessel == null)
                     skontoVorSteuerBetrag2 = skonto.Betrag;
@@ -617,7 +617,7 @@ namespace Vallalia.Rechnungswesen
                             if (konto == null)
                                 return BerechnungResults.NoMandSteuerKonto;
 
-                            skontoSteuer = bilZusatz.CreateZusatz(BuchungBilZusatzBetraege.SkontoSteuerZusatz);
+                            skontoSteuer = bilZusatz.CreateZusatz(BuchungBilZusatzBetraege.SkontoSteuerRichtig);
                             skontoSteuer.Betrag = betr;
                             skontoSteuer.Prozentsatz = stsDat.Steuersatz;
                             skontoSteuer.Konto = konto;
@@ -644,7 +644,7 @@ namespace Vallalia.Rechnungswesen
                                     // side only when there is no tax key or the key is a VAT rate
                                     // adjustment. This matches the gross rule in BerechnungSkonto.
                                     bool steuerInKonto = false;
-                                    if (bilZusatz.Buchung.Konto.Typ == KontenTypen.Aufwand && bilZusatz.Buchung.GKonto.Typ == KontenTypen.Aufwand)
+                                    if (bilZusatz.Buchung.Konto.Typ == KontenTypen.Sachkonto && bilZusatz.Buchung.GKonto.Typ == KontenTypen.Sachkonto)
                                     {
                                         if (bilZusatz.Buchung.Steuerschluessel == null)
                                             steuerInKonto = true;
@@ -753,7 +753,7 @@ namespace Vallalia.Rechnungswesen
                             // An empty number or "0" means the chart has no assignment.
                             if (!string.IsNullOrEmpty(num) && num != "0")
                             {
-                                sMgr.FindKontoIdWithKontonummer(mandantId, kontenplan.Nummer, ArchivKennzeichnen.Aktiv, new List<string>(new string[] { num })).TryGetValue(num, out id);
+                                sMgr.FindKontoIdWithKontonummer(mandantId, kontenplan.Nummer, ArchivKennzeichnen.None, new List<string>(new string[] { num })).TryGetValue(num, out id);
                             }
                         }
                     }

@@ -73,7 +73,7 @@ namespace Vallalia.Rechnungswesen
                 // Only the discount and VAT additional amounts are checked, in that order, and
                 // only when they carry a positive KontoId. An unresolved account for either of
                 // them returns NoMandSkontoKonto, which also covers the VAT case.
-                foreach (BuchungBilZusatzBetraege skontoTyp in new BuchungBilZusatzBetraege[] { BuchungBilZusatzBetraege.ZBetragSkonto, BuchungBilZusatzBetraege.ZBetragUst })
+                foreach (BuchungBilZusatzBetraege skontoTyp in new BuchungBilZusatzBetraege[] { BuchungBilZusatzBetraege.SkontoRichtig, BuchungBilZusatzBetraege.ZBetragUst })
                 {
                     BuchungBilanzZusatzBetr zb;
                     if ((zb = bilZusatz[skontoTyp]) != null && zb.KontoId > 0)
@@ -186,7 +186,7 @@ namespace Vallalia.Rechnungswesen
                 zb = bb.ZusatzBetraege;
             else if (buchung is BuchungBilanzTeil bbt)
                 zb = bbt.ZusatzBetraege;
-            foreach (BuchungBilZusatzBetraege zBetrag in new BuchungBilZusatzBetraege[] { BuchungBilZusatzBetraege.ZBetragSkonto, BuchungBilZusatzBetraege.ZBetragUst })
+            foreach (BuchungBilZusatzBetraege zBetrag in new BuchungBilZusatzBetraege[] { BuchungBilZusatzBetraege.SkontoRichtig, BuchungBilZusatzBetraege.ZBetragUst })
             {
                 // zb is null for posting types that are neither BuchungBilanz nor
                 // BuchungBilanzTeil, so this indexer assumes only those two types reach this

@@ -53,8 +53,6 @@ namespace Vallalia
         SkontiUmsatzsteuer = 23, // guess: appended for 088 BuchungBilanzManager.21.cs
         SkontiVorsteuer = 24, // guess: appended for 088 BuchungBilanzManager.21.cs
         Gegenbuchung = 25, // guess: appended for 088 BuchungBilanzManager.23.cs
-        SkontoZhl = 26, // guess: appended for 088 BuchungBilanzManager.23.cs
-        BerichtigungSkonto = 27, // guess: appended for 088 BuchungBilanzManager.23.cs
         AbzugSkonto = 28, // guess: appended for 088 BuchungBilanzManager.23.cs
         RueckbezahlungSkonto = 29, // guess: appended for 088 BuchungBilanzManager.23.cs
         GbpTrans = 30, // guess: appended for 088 BuchungBilanzManager.23.cs
@@ -83,10 +81,7 @@ namespace Vallalia
         UmbForderAllNoBrutto = 53, // guess: appended for 088 BuchungBilanzManager.25.cs
         UmbSchuldNoSteuer = 54, // guess: appended for 088 BuchungBilanzManager.25.cs
         UmbForderNoSteuer = 55, // guess: appended for 088 BuchungBilanzManager.25.cs
-        SkontoAufwand = 56, // guess: appended for 088 BuchungBilanzManager.25.cs
         AllginUmbNettoZuBrutto = 57, // guess: appended for 088 BuchungBilanzManager.25.cs
-        SkontoSteuerZusatz = 58, // guess: appended for 088 BuchungBilanzManager.25.cs
-        ZBetragSkonto = 59, // guess: appended for 088 BuchungBilanzManager.CheckBerechnung.cs
         ZBetragUst = 60, // guess: appended for 088 BuchungBilanzManager.CheckBerechnung.cs
         ReverseChargeIgSonstigeLeistung = 61, // guess: appended for 090 BuchungUtils
         GesamtBetrag = 62, // guess: appended for 089 AbgrGenerator.cs

@@ -30,7 +30,6 @@ namespace Vallalia
       Kreditor = 2,
       All = 3, // guess: appended for 088 BuchungBilanzManager.10.cs
       Personenkonto = 4, // guess: appended for 088 BuchungBilanzManager.23.cs
-      Aufwand = 5, // guess: appended for 088 BuchungBilanzManager.25.cs
       Unbekannt = 6, // guess: appended for 088 BuchungBilanzManager.6.cs
       Aktiv = 7, // guess: appended for 088 BuchungBilanzManager.6.cs
       Passiv = 8, // guess: appended for 088 BuchungBilanzManager.6.cs
