@@ -327,8 +327,14 @@ namespace Vallalia.Rechnungswesen {
                             // weiterberechnung ist auch negativ, nur ist treu!
                             betrag.BetragGegenkonto *= -1;
                             break;
-                        case BuchungBilZusatzBetraege.Umbuchung:
-                        case BuchungBilZusatzBetraege.UmbuchungWeiter:
+                        case BuchungBilZusatzBetraege.UmbVSt:
+                        case BuchungBilZusatzBetraege.UmbNetto:
+                        case BuchungBilZusatzBetraege.UmbBrutto:
+                        case BuchungBilZusatzBetraege.UmbBruttoSteuer:
+                        case BuchungBilZusatzBetraege.UmbVStGKonto:
+                        case BuchungBilZusatzBetraege.UmbNettoGKonto:
+                        case BuchungBilZusatzBetraege.UmbBruttoGKonto:
+                        case BuchungBilZusatzBetraege.UmbBruttoSteuerGKonto:
                             betrag.BetragGegenkonto *= -1;
                             break;
                         case BuchungBilZusatzBetraege.VstAbzug:

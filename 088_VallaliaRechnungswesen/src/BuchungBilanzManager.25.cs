@@ -42,10 +42,10 @@ namespace Vallalia.Rechnungswesen
             if (false == this.CheckBerechnungUmb(bilZusatz.Buchung, steuerForKonto, isSkontoSts, out umbKontotyp, out umbProzent, out umbKontoId, out umbKonto))
                 return BerechnungResults.None;
 
-            BuchungBilanzZusatzBetr zusBet = bilZusatz[BuchungBilZusatzBetraege.AllginUmbNettoZuBrutto];
+            BuchungBilanzZusatzBetr zusBet = bilZusatz[BuchungBilZusatzBetraege.Steuer];
             // A positive tax reclassification is built only from an existing net-to-gross amount,
             // so without one there is nothing to post.
-            if (zusBet == null && umbKontotyp == SachkontoUmbKontotyp.StsPositiv)
+            if (zusBet == null && umbKontotyp == SachkontoUmbKontotyp.Vorsteuer)
                 return BerechnungResults.None;
 
             // The reclassification account is resolved per client. A null result is reported as a
@@ -56,7 +56,7 @@ namespace Vallalia.Rechnungswesen
 
             switch (umbKontotyp)
             {
-                case SachkontoUmbKontotyp.StsPositiv:
+                case SachkontoUmbKontotyp.Vorsteuer:
                     // The base amount is taken as a magnitude. The sign is set by choosing which
                     // side each account goes on.
                     decimal sollBetrag = Math.Abs(zusBet != null ? zusBet.Betrag : 0.0m);
@@ -90,7 +90,7 @@ namespace Vallalia.Rechnungswesen
                         {
                             // umbKonto swaps debit and credit between the reclassification account
                             // and the account of the net-to-gross amount. zusBet cannot be null
-                            // here, because the StsPositiv case returned earlier when it was
+                            // here, because the Vorsteuer case returned earlier when it was
                             // missing.
                             Konto kontoSoll  = umbKonto == false ? konto : zusBet.Konto;
                             Konto kontoHaben = umbKonto == false ? zusBet.Konto : konto;
@@ -99,12 +99,12 @@ namespace Vallalia.Rechnungswesen
                             // the amount on the account side and the Forder entry on the contra
                             // side. Both must be created together or the booking no longer
                             // balances.
-                            BuchungBilanzZusatzBetr zusatzBetr = bilZusatz.CreateZusatz(BuchungBilZusatzBetraege.UmbSchuldYesNetto);
+                            BuchungBilanzZusatzBetr zusatzBetr = bilZusatz.CreateZusatz(BuchungBilZusatzBetraege.UmbVSt);
                             zusatzBetr.Betrag = betragNettoAny;
                             zusatzBetr.Prozentsatz = umbProzent;
                             zusatzBetr.BetragKonto = betragNettoAny;
                             zusatzBetr.Konto = kontoSoll;
-                            zusatzBetr = bilZusatz.CreateZusatz(BuchungBilZusatzBetraege.UmbForderYesNetto);
+                            zusatzBetr = bilZusatz.CreateZusatz(BuchungBilZusatzBetraege.UmbVStGKonto);
                             zusatzBetr.Betrag = betragNettoAny;
                             zusatzBetr.Prozentsatz = umbProzent;
                             zusatzBetr.BetragGegenkonto = betragNettoAny;
@@ -112,7 +112,7 @@ namespace Vallalia.Rechnungswesen
                         }
                     }
                     break;
-                case SachkontoUmbKontotyp.StsNegativ:
+                case SachkontoUmbKontotyp.Netto:
                     decimal abzugSkonto = zusBet != null ? zusBet.Betrag : 0.0m; // falls schon vorhandenen Skonto-USt abzgl.
 
                     // Any cash-discount tax already present is deducted before the percentage is
@@ -144,22 +144,22 @@ namespace Vallalia.Rechnungswesen
                         Konto kontoSoll = umbKonto == false ? bilZusatz.Buchung.Konto : konto;
                         Konto kontoHaben = umbKonto == false ? konto : bilZusatz.Buchung.GKonto;
 
-                        BuchungBilanzZusatzBetr zusatzBetr2 = bilZusatz.CreateZusatz(BuchungBilZusatzBetraege.UmbSchuldNoNetto);
+                        BuchungBilanzZusatzBetr zusatzBetr2 = bilZusatz.CreateZusatz(BuchungBilZusatzBetraege.UmbNetto);
                         zusatzBetr2.Betrag = betragNettoAnyN;
                         zusatzBetr2.Prozentsatz = umbProzent;
                         zusatzBetr2.BetragKonto = betragNettoAnyN;
                         zusatzBetr2.Konto = kontoSoll;
-                        zusatzBetr2 = bilZusatz.CreateZusatz(BuchungBilZusatzBetraege.UmbForderNoNetto);
+                        zusatzBetr2 = bilZusatz.CreateZusatz(BuchungBilZusatzBetraege.UmbNettoGKonto);
                         zusatzBetr2.Betrag = betragNettoAnyN;
                         zusatzBetr2.Prozentsatz = umbProzent;
                         zusatzBetr2.BetragGegenkonto = betragNettoAnyN;
                         zusatzBetr2.Konto = kontoHaben;
                     }
                     break;
-                case SachkontoUmbKontotyp.UstNegativ:
+                case SachkontoUmbKontotyp.Brutto:
                     decimal abzugSkonto2 = zusBet != null ? zusBet.Betrag : 0.0m; // falls schon vorhandenen Skonto-USt abzgl.
 
-                    // Unlike StsNegativ, the share here is taken from the full booking amount. The
+                    // Unlike Netto, the share here is taken from the full booking amount. The
                     // cash-discount tax is handled separately below as betragUst.
                     decimal betragR = Math.Round(bilZusatz.Buchung.Betrag * (umbProzent / 100), 2, MidpointRounding.AwayFromZero);
                     decimal betragHighR = Math.Truncate(bilZusatz.Buchung.Betrag * (umbProzent / 100) * 100) / 100;
@@ -229,7 +229,7 @@ namespace Vallalia.Rechnungswesen
                             }
                         }
 
-                        BuchungBilanzZusatzBetr zusatzBetr3 = bilZusatz.CreateZusatz(BuchungBilZusatzBetraege.UmbSchuldAllNoBrutto);
+                        BuchungBilanzZusatzBetr zusatzBetr3 = bilZusatz.CreateZusatz(BuchungBilZusatzBetraege.UmbBrutto);
                         zusatzBetr3.Betrag = betragAnyR;
                         zusatzBetr3.Prozentsatz = umbProzent;
                         // The gross pair carries the full share as Betrag, but the amount posted
@@ -237,7 +237,7 @@ namespace Vallalia.Rechnungswesen
                         // betragUst -1.90 post -17.10.
                         zusatzBetr3.BetragKonto = betragAnyR - betragUst;
                         zusatzBetr3.Konto = kontoSoll;
-                        zusatzBetr3 = bilZusatz.CreateZusatz(BuchungBilZusatzBetraege.UmbForderAllNoBrutto);
+                        zusatzBetr3 = bilZusatz.CreateZusatz(BuchungBilZusatzBetraege.UmbBruttoGKonto);
                         zusatzBetr3.Betrag = betragAnyR;
                         zusatzBetr3.Prozentsatz = umbProzent;
                         zusatzBetr3.BetragGegenkonto = betragAnyR - betragUst;
@@ -253,12 +253,12 @@ namespace Vallalia.Rechnungswesen
                             kontoSoll = umbKonto == false ? zusBet.Konto : konto;
                             kontoHaben = umbKonto == false ? konto : zusBet.Konto;
 
-                            BuchungBilanzZusatzBetr zusatzBetr2 = bilZusatz.CreateZusatz(BuchungBilZusatzBetraege.UmbSchuldNoSteuer);
+                            BuchungBilanzZusatzBetr zusatzBetr2 = bilZusatz.CreateZusatz(BuchungBilZusatzBetraege.UmbBruttoSteuer);
                             zusatzBetr2.Betrag = betragUst;
                             zusatzBetr2.Prozentsatz = umbProzent;
                             zusatzBetr2.BetragKonto = betragUst;
                             zusatzBetr2.Konto = kontoSoll;
-                            zusatzBetr2 = bilZusatz.CreateZusatz(BuchungBilZusatzBetraege.UmbForderNoSteuer);
+                            zusatzBetr2 = bilZusatz.CreateZusatz(BuchungBilZusatzBetraege.UmbBruttoSteuerGKonto);
                             zusatzBetr2.Betrag = betragUst;
                             zusatzBetr2.Prozentsatz = umbProzent;
                             zusatzBetr2.BetragGegenkonto = betragUst;
@@ -685,7 +685,7 @@ namespace Vallalia.Rechnungswesen
                             }
 
                             // Skonto an (vorhandene) UST anpassen
-                            BuchungBilanzZusatzBetr umb = bilZusatz[BuchungBilZusatzBetraege.AllginUmbNettoZuBrutto];
+                            BuchungBilanzZusatzBetr umb = bilZusatz[BuchungBilZusatzBetraege.Steuer];
                             if (skontoSteuer != null && umb != null)
                             {
                                 if (umb.KontoId == skontoSteuer.KontoId)

@@ -57,8 +57,6 @@ namespace Vallalia
         RueckbezahlungSkonto = 29, // guess: appended for 088 BuchungBilanzManager.23.cs
         GbpTrans = 30, // guess: appended for 088 BuchungBilanzManager.23.cs
         GbpTransWeiter = 31, // guess: appended for 088 BuchungBilanzManager.23.cs
-        Umbuchung = 32, // guess: appended for 088 BuchungBilanzManager.23.cs
-        UmbuchungWeiter = 33, // guess: appended for 088 BuchungBilanzManager.23.cs
         VstAbzug = 34, // guess: appended for 088 BuchungBilanzManager.23.cs
         VstAbzugMitteilung = 35, // guess: appended for 088 BuchungBilanzManager.23.cs
         VstAbzugWeiter = 36, // guess: appended for 088 BuchungBilanzManager.23.cs
@@ -73,15 +71,6 @@ namespace Vallalia
         SkontoBtrPVKSolmerex = 45, // guess: appended for 088 BuchungBilanzManager.24.cs
         EErwStBetrag = 46, // guess: appended for 088 BuchungBilanzManager.24.cs
         EErwEStBetrag = 47, // guess: appended for 088 BuchungBilanzManager.24.cs
-        UmbSchuldYesNetto = 48, // guess: appended for 088 BuchungBilanzManager.25.cs
-        UmbForderYesNetto = 49, // guess: appended for 088 BuchungBilanzManager.25.cs
-        UmbSchuldNoNetto = 50, // guess: appended for 088 BuchungBilanzManager.25.cs
-        UmbForderNoNetto = 51, // guess: appended for 088 BuchungBilanzManager.25.cs
-        UmbSchuldAllNoBrutto = 52, // guess: appended for 088 BuchungBilanzManager.25.cs
-        UmbForderAllNoBrutto = 53, // guess: appended for 088 BuchungBilanzManager.25.cs
-        UmbSchuldNoSteuer = 54, // guess: appended for 088 BuchungBilanzManager.25.cs
-        UmbForderNoSteuer = 55, // guess: appended for 088 BuchungBilanzManager.25.cs
-        AllginUmbNettoZuBrutto = 57, // guess: appended for 088 BuchungBilanzManager.25.cs
         ZBetragUst = 60, // guess: appended for 088 BuchungBilanzManager.CheckBerechnung.cs
         ReverseChargeIgSonstigeLeistung = 61, // guess: appended for 090 BuchungUtils
         GesamtBetrag = 62, // guess: appended for 089 AbgrGenerator.cs

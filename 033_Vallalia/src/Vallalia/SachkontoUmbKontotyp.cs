@@ -4,7 +4,7 @@ namespace Vallalia
 {
     /// <summary>
     /// Art der Umbuchung auf das Umbuchungskonto eines Sachkontos (Sachkontodaten.UmbKontoTyp).
-    /// Unbekannt bis Brutto tragen feste Nummern; die übrigen Mitglieder nennen die Aufrufer, sie folgen fortlaufend.
+    /// Unbekannt bis Brutto tragen feste Nummern; die übrigen Mitglieder nennen die Aufrufer.
     /// </summary>
     [TypeConverter(typeof(ComponentModel.DescriptiveEnumConverter))]
     public enum SachkontoUmbKontotyp
@@ -18,9 +18,6 @@ namespace Vallalia
         Brutto = 3,
         Aufwand = 4,
         Ertrag = 5,
-        StsPositiv = 6,
-        StsNegativ = 7,
-        UstNegativ = 8,
         TaxRates = 9,
         Sales = 10,
         Budget = 11,
