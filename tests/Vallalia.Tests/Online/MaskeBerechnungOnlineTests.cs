@@ -64,7 +64,7 @@ namespace Vallalia.Tests.Online
                 pool.GetManager<SachkontenManager>().SaveSachkonten(archiv);
                 pool.GetManager<SachkontenManager>().ImportSachkontenMandant(mandant.Id);
                 _konten = pool.GetManager<SachkontenManager>().LoadSachkontenMandant(mandant.Id);
-                var ust19 = new Steuerschluessel { Nummer = 3, ArchivKz = ArchivKennzeichnen.Kanzlei };
+                var ust19 = new Steuerschluessel { Nummer = 3, ArchivKz = ArchivKennzeichnen.Vallalia };
                 var daten = ust19.AddDaten(new DateTime(2020, 1, 1));
                 daten.Steuerbereich = Steuerbereiche.UST;
                 daten.Steuersatz = 19m;

@@ -68,7 +68,7 @@ namespace Vallalia.Tests.Online
                 _bankId = uebernommen[0];
                 _erloeseId = uebernommen[1];
                 _archivId = Archivkonto("4930", Kontenzuordnung.GuV);
-                var ust = new Steuerschluessel { Nummer = 3, ArchivKz = ArchivKennzeichnen.Kanzlei };
+                var ust = new Steuerschluessel { Nummer = 3, ArchivKz = ArchivKennzeichnen.Vallalia };
                 ust.AddDaten(new DateTime(2020, 1, 1)).Steuerbereich = Steuerbereiche.UST;
                 pool.GetManager<SteuerschluesselManager>().SaveSteuerschluessel(new[] { ust });
                 _ustId = ust.Id;

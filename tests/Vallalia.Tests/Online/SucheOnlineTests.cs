@@ -76,7 +76,7 @@ namespace Vallalia.Tests.Online
                 // cost centres 10 and 20, cost unit 7; the tax key 9 (19 %)
                 foreach (var (nummer, ktr) in new[] { (10L, false), (20L, false), (7L, true) })
                     pool.GetManager<KostenstelleManager>().InsertNew(new Kostenstelle { MandantId = mandant.Id, Nummer = nummer, IstKtr = ktr });
-                var sts = new Steuerschluessel { Nummer = 9, ArchivKz = ArchivKennzeichnen.Kanzlei };
+                var sts = new Steuerschluessel { Nummer = 9, ArchivKz = ArchivKennzeichnen.Vallalia };
                 var daten = sts.AddDaten(new DateTime(2020, 1, 1));
                 daten.Steuerbereich = Steuerbereiche.VST;
                 daten.Steuersatz = 19m;

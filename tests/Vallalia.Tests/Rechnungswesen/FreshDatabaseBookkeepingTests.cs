@@ -165,7 +165,7 @@ namespace Vallalia.Tests.Rechnungswesen
 
             // the VAT returns of 2024 are active, the tax key 3 books 19 % onto 1776, and its tax account 1776 is assigned to code 81
             pool.GetManager<UStVASecondManager>().Save(new UStVASecond { MandantId = mandant.Id, AbJahr = 2024, UStVASecondIsActive = true });
-            var ust19 = new Steuerschluessel { Nummer = 3, ArchivKz = ArchivKennzeichnen.Kanzlei };
+            var ust19 = new Steuerschluessel { Nummer = 3, ArchivKz = ArchivKennzeichnen.Vallalia };
             Steuerschluesseldaten daten = ust19.AddDaten(new DateTime(2020, 1, 1));
             daten.Steuerbereich = Steuerbereiche.UST;
             daten.Steuersatz = 19m;
