@@ -283,6 +283,7 @@ namespace Vallalia.Anlag.Lib
 				returnAfaBuchung.KontoBetrag = bilanzbuchung.KontoBetrag;
 			}
 			returnAfaBuchung.Betrag = bilanzbuchung.Betrag;
+			returnAfaBuchung.NettoBetrag = bilanzbuchung.GetNettobetrag();
 			returnAfaBuchung.GegenkontoBetrag = bilanzbuchung.GegenkontoBetrag;
 			returnAfaBuchung.AbgangRestbuchwert = bilanzbuchung.AbgangRbw;
 			returnAfaBuchung.Belegnummer = bilanzbuchung.Belegnummer;
