@@ -89,8 +89,8 @@ namespace Vallalia.Anlag.Lib.Web
             // asset's id.
             foreach (AfaWirtschaftsgut wg in this.positionen.Wirtschaftsgueter)
             {
-                container.AddHbBuchungen(wg.Id, wg.BuchungHbCollection.List);
-                container.AddSbBuchungen(wg.Id, wg.BuchungSbCollection.List);
+                container.AddHbBuchungen(wg.Id, new List<AfaBuchung>(wg.BuchungHbCollection));
+                container.AddSbBuchungen(wg.Id, new List<AfaBuchungEStG>(wg.BuchungSbCollection));
             }
 
             // This runs last, after Konto and GegenKonto are filled in on the same
@@ -1196,7 +1196,8 @@ namespace Vallalia.Anlag.Lib.Web
                 }
                 else if (afaContainer.SelectedBuchungsart == AfaWgBuchungsart.Winkz)
                 {
-                    this.fibuBuchung.AfaWgBuchungsart = afaContainer.SelectedBuchungsart;
+                    // An addition to the chosen asset, which Abschreibung books as Zugang.
+                    this.fibuBuchung.AfaWgBuchungsart = AfaWgBuchungsart.Zugang;
                     if (!this.fibuBuchung.InFibuGeloescht)
                     {
                         if (this.fibuBuchung.BuchungHbSb == BetrachtungBilanz.HandelsSteueBilanz)
