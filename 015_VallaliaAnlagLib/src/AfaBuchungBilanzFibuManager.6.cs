@@ -526,8 +526,8 @@ namespace Vallalia.Anlag.Lib
             aBuchBil.SbExport = (m.MonatsZeitraum.BasisWirtschaftsjahr.AbschlussBilanz.Length!=2);
             aBuchBil.SollHaben = SollHabenKennzeichen.Haben;
             aBuchBil.Steuerschluessel = sts99;
-            // Marked as precomputed data, so it is distinct from manually entered bookings.
-            aBuchBil.Typ = BuchungBilanzTypen.VorabBerechneteDaten;
+            // A bookkeeping posting, the type the journal and the account values read.
+            aBuchBil.Typ = BuchungBilanzTypen.Finanzbuchhaltung;
             aBuchBil.Ueberleitungsart = BuchungUeberleitungsarten.Nicht;
             aBuchBil.Wirtschaftsjahr = m.MonatsZeitraum.BasisWirtschaftsjahr;
             aBuchBil.Zusatztext = erfassungstext;

@@ -34,7 +34,6 @@ namespace Vallalia
         JvzAU = 20, // guess: appended for 015 AbschreibungsListenManager.cs
         JvzH = 21, // guess: appended for 015 AbschreibungsListenManager.cs
         JvzSB = 22, // guess: appended for 015 AbschreibungsListenManager.cs
-        VorabBerechneteDaten = 23, // guess: appended for 015 AfaBuchungBilanzFibuManager.6.cs
         EB = 24, // guess: appended for 088 BuchungBilanzManager.10.cs
         GuV = 25, // guess: appended for 088 BuchungBilanzManager.10.cs
         FibuBilanz = 27, // guess: appended for 088 BuchungBilanzManager.14.cs
