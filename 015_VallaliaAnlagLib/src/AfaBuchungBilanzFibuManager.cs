@@ -122,7 +122,7 @@ namespace Vallalia.Anlag.Lib
             bool useSolmerexDuringGeneration = mandant.UsePgKostenstellen(mandant.AktuellesWirtschaftsjahr) && mandant.HasPgKostenstellen;
 
             var stsMgr = Pool.GetManager<SachkontenManager>();
-            var sts = stsMgr.CheckLoadSteuerschluessel(ArchivKennzeichnen.None);
+            var sts = stsMgr.CheckLoadSteuerschluessel(ArchivKennzeichnen.Vallalia);
             Steuerschluessel sts99 = null;
             // Tax key 99 must exist before any booking is generated; its absence aborts the run.
             sts.TryGetValue(99, out sts99);
