@@ -454,7 +454,7 @@ namespace Vallalia.Anlag.Lib
 			Dictionary<string, long> kontoIds = null;
 			SachkontenManager skManager = GetManager<SachkontenManager>();
 			
-			kontoIds = skManager.FindKontoIdWithKontonummer(0, kontenPlan.Nummer, ArchivKennzeichnen.NurArchiv, konten);
+			kontoIds = skManager.FindKontoIdWithKontonummer(0, kontenPlan.Nummer, ArchivKennzeichnen.Kanzlei, konten);
 			
 			if (kontoIds.Count == 0)
 			{
@@ -489,7 +489,7 @@ namespace Vallalia.Anlag.Lib
 			
 			foreach (Kontenfunktionen kF in kontofunktionen)
 			{
-				kontoIds.AddRange(skManager.FindKontoIdWithFunction(0, kF, kontenPlan.Nummer, ArchivKennzeichnen.NurArchiv));
+				kontoIds.AddRange(skManager.FindKontoIdWithFunction(0, kF, kontenPlan.Nummer, ArchivKennzeichnen.Kanzlei));
 			}
 			
 			if (kontoIds.Count == 0) throw new Exception("Keine Konten der gefunden");
@@ -524,7 +524,7 @@ namespace Vallalia.Anlag.Lib
 			if (kontoNummernToImport.Count == 0) return;
 			
 			SachkontenManager skManager = GetManager<SachkontenManager>();
-			Dictionary<string, long> kontoIds = skManager.FindKontoIdWithKontonummer(0, kontenPlan.Nummer, ArchivKennzeichnen.NurArchiv, kontoNummernToImport);
+			Dictionary<string, long> kontoIds = skManager.FindKontoIdWithKontonummer(0, kontenPlan.Nummer, ArchivKennzeichnen.Kanzlei, kontoNummernToImport);
 			
 			if (kontoIds.Count > 0)
 			{

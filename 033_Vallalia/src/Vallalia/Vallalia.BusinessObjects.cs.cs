@@ -712,7 +712,6 @@ namespace Vallalia {
         Kanzlei = 2,
         Alle = 5, // guess: appended for 015 AfaBuchungBilanzManager.cs
         MandantNurMandant = 7, // guess: appended for 015 AfaMandantManager.cs
-        NurArchiv = 8, // guess: appended for 015 AfaMandantManager.cs
         Dises = 9, // guess: appended for 088 BuchungBilanzManager.10.cs
         KanzleiarchivFindenImportieren = 10, // guess: appended for 088 BuchungBilanzManager.19.cs
         Aktiv = 12, // guess: appended for 088 BuchungBilanzManager.25.cs
