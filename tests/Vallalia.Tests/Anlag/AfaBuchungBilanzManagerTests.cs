@@ -137,6 +137,30 @@ namespace Vallalia.Tests.Anlag
         }
 
         [Fact]
+        public void AYearEndRunWithADisposalTakesTheMissingLossAccountOverFromTheOfficesArchive()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            var server = new NpgsqlConnectionStringBuilder(adminConnectionString);
+            using (var con = new VallaliaDbConnection(server.Host, server.Port, server.Username, server.Password ?? string.Empty, database))
+            using (var pool = new ManagerPool("W:", con))
+            {
+                var (stamm, _, mandant, neu, _, anlage, _) = CreateAsset(pool, verlustkontoNurImArchiv: true);
+                var positionen = pool.GetManager<AfaPositionenManager>().GetPositionen(mandant, GliederungsdatenEnum.Wirtschaftsgut);
+                AfaCalculator.BuchenAbschreibung(pool, mandant, positionen, positionen.FindWirtschaftsgut(neu.Id), new AfaAccessFibuBuchung { AfaWgBuchungsart = AfaWgBuchungsart.Abgang, BuchungHbSb = BetrachtungBilanz.Handelsbilanz, Datum = new DateTime(2026, 9, 30), NettoBetrag = 9000m, ErfText = "Verkauf Regal" });
+
+                pool.GetManager<AfaBuchungBilanzManager>().GenerateAbschreibung("W:", mandant, 3, new DateTime(2026, 12, 31), null, null);
+
+                // the client had no account for book losses: the run takes the office's over and posts the residual value on it
+                var verlust = pool.GetManager<SachkontenManager>().LoadSachkontenMandant(stamm.Id).Single(k => k.Nummer == "2310");
+                Assert.Equal(ArchivKennzeichnen.Kanzlei, pool.GetManager<SachkontenManager>().LoadSachkonten(new[] { verlust.ArchivKontoId }).Values.Single().ArchivKz);
+                var rbw = Assert.Single(pool.GetManager<BuchungBilanzBaseManager>().LoadList(new long[0]).Values, x => x.GKontoId == verlust.Id);
+                Assert.Equal((11000m, anlage), (rbw.Betrag, rbw.KontoId));
+            }
+        }
+
+        [Fact]
         public void AfterTheYearEndRunOfADisposalYearTheAssetIsCreditedAndTheExpenseDebitedInTheStoredAndTheComputedValues()
         {
             if (adminConnectionString == null)
@@ -431,7 +455,7 @@ namespace Vallalia.Tests.Anlag
 
         // the client with fiscal years from 2026 and one asset bought on 15.04.2026 for 12,000, by default linear over
         // 60 months (HGB); with estg the same kind also holds the tax calculation, and the asset its tax acquisition
-        private static (DrariRia.Mandant, DrariRia.Wirtschaftsjahr, AfaMandant, AfaWirtschaftsgut, Steuerschluessel, long, long) CreateAsset(ManagerPool pool, AfaBerechnungHGB hgb = null, int jahre = 1, AfaBerechnungEStG estg = null, bool anschaffungSb = true)
+        private static (DrariRia.Mandant, DrariRia.Wirtschaftsjahr, AfaMandant, AfaWirtschaftsgut, Steuerschluessel, long, long) CreateAsset(ManagerPool pool, AfaBerechnungHGB hgb = null, int jahre = 1, AfaBerechnungEStG estg = null, bool anschaffungSb = true, bool verlustkontoNurImArchiv = false)
         {
             CreateTables(pool);
             // tax key 99 of the program's own archive, with its data since 2000
@@ -449,8 +473,14 @@ namespace Vallalia.Tests.Anlag
             wjs.ForEach(stamm.Wirtschaftsjahre.Add);
             stamm.WirtschaftsjahreLoaded = true;
             pool.GetManager<DrariRia.MandantManager>().SaveMandant(stamm);
-            pool.GetManager<SachkontenManager>().SaveSachkonten(new[] { "0490", "4830", "4850", "4860", "2310" }.Select(n => Archivkonto(plan, n)).ToArray());
+            pool.GetManager<SachkontenManager>().SaveSachkonten(new[] { "0490", "4830", "4850", "4860", "2310" }.Take(verlustkontoNurImArchiv ? 4 : 5).Select(n => Archivkonto(plan, n)).ToArray());
             pool.GetManager<SachkontenManager>().ImportSachkontenMandant(stamm.Id);
+            if (verlustkontoNurImArchiv)
+            {
+                // the loss account only in the archive: the product's, and its copy in the office's, as an update links it
+                pool.GetManager<SachkontenManager>().SaveSachkonten(new[] { Archivkonto(plan, "2310") });
+                pool.GetManager<SachkontenManager>().ImportSachkontenKanzlei();
+            }
 
             var mandant = new AfaMandant { Id = stamm.Id };
             wjs.ForEach(w => mandant.AddAfaZeitraum(new AfaZeitraum(w, false, false, false, false, false), false));
