@@ -90,7 +90,7 @@ namespace DrariRia.Update.Gliederungen {
 
         private GliederungenFileDatas StartExport(Int32[] exportableGliedNrs, KeyValuePair<Int32, KeyValuePair<Int32, Int32>>[] exportableLizenzen) {
             GliederungenFileDatas exportedDatas = new GliederungenFileDatas();
-            ArchivKennzeichnen archiv = ArchivKennzeichnen.None;
+            ArchivKennzeichnen archiv = ArchivKennzeichnen.Vallalia;
 
             Sachkonten konten = this.GetManager<SachkontenManager>().LoadSachkontenArchiv(archiv);
             List<Gliederung> glieds = new List<Gliederung>();

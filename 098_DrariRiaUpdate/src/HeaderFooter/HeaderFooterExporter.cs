@@ -21,7 +21,7 @@ namespace DrariRia.Update.HeaderFooter {
         public HeaderFooterFileDatas StartExport() {
             HeaderFooterFileDatas exportedDatas = new HeaderFooterFileDatas();
 
-            Dictionary<long, HeaderFooter> hfs = this.LoadHeaderFooter(Vallalia.ArchivKennzeichnen.None);
+            Dictionary<long, HeaderFooter> hfs = this.LoadHeaderFooter(Vallalia.ArchivKennzeichnen.Vallalia);
             this.LoadHeaderFooterLanguages(hfs.Values, false);
 
             foreach(HeaderFooter hf in hfs.Values) {

@@ -300,8 +300,8 @@ namespace DrariRia.Update.Konten
         [EditorBrowsable(EditorBrowsableState.Never)]
         public static KontenFileDatas ExportFromPostgre()
         {
-            // Uses the central drive and the current accounts (no archive mark, as GliederungenExporter exports them).
-            return ExportFromPostgre(Vallalia.Config.Winmenue.ZentralesLaufwerk, ArchivKennzeichnen.None);
+            // Uses the central drive and the current year's archive.
+            return ExportFromPostgre(Vallalia.Config.Winmenue.ZentralesLaufwerk, ArchivKennzeichnen.Vallalia);
         }
 
         /// <summary>

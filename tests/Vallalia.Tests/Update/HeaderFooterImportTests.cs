@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using DrariRia;
 using DrariRia.Update.HeaderFooter;
 using Npgsql;
@@ -11,8 +12,9 @@ using Xunit;
 namespace Vallalia.Tests.Update
 {
     /// <summary>
-    /// The master-data update reads the header/footer file (HeaderFooterFile) and imports it (HeaderFooterImporter):
-    /// a header with the same Kenner is overwritten with its language texts, not added a second time.
+    /// The update's header/footer file: HeaderFooterExporter writes the header/footers that 077's editor stores in the
+    /// vallalia archive, and the update reads the file (HeaderFooterFile) and imports it (HeaderFooterImporter): a header
+    /// with the same Kenner is overwritten with its language texts, not added a second time.
     /// </summary>
     public sealed class HeaderFooterImportTests : IDisposable
     {
@@ -27,35 +29,44 @@ namespace Vallalia.Tests.Update
         }
 
         [Fact]
-        public void TheFileOverwritesTheHeaderWithTheSameKenner()
+        public void TheExportCarriesTheStoredHeaderAndItsFileOverwritesTheHeaderWithTheSameKenner()
         {
             if (adminConnectionString == null)
                 return;
-
-            var kenner = Guid.NewGuid();
-            var datas = new HeaderFooterFileDatas();
-            var hf = new HeaderFooter { Bezeichnung = "Briefkopf neu", Kenner = kenner, ArchivKz = ArchivKennzeichnen.None };
-            hf.GetLanguage(new CultureInfo("de-DE"), true).BoxLeft = "links neu";
-            datas.HeaderFooters.Add(hf);
-            using (var writer = new HeaderFooterFile(file, FileMode.Create, FileAccess.Write, FileShare.None))
-                writer.Save(datas);
 
             var server = new NpgsqlConnectionStringBuilder(adminConnectionString);
             using (var con = new VallaliaDbConnection(server.Host, server.Port, server.Username, server.Password ?? string.Empty, database))
             using (var pool = new ManagerPool("W:", con))
             {
+                // stored as 077's HeaderFooterEditorForm saves it in the archive it edits
                 var manager = pool.GetManager<HeaderFooterManager>();
-                var old = new HeaderFooter { Bezeichnung = "Briefkopf alt", Kenner = kenner, ArchivKz = ArchivKennzeichnen.None };
-                old.GetLanguage(new CultureInfo("de-DE"), true).BoxLeft = "links alt";
-                manager.SaveHeaderFooter(old);
+                var hf = new HeaderFooter { Bezeichnung = "Briefkopf neu", Kenner = Guid.NewGuid(), ArchivKz = ArchivKennzeichnen.Vallalia };
+                hf.GetLanguage(new CultureInfo("de-DE"), true).BoxLeft = "links neu";
+                manager.SaveHeaderFooter(hf);
+
+                // The exporter opens its own pool on the drive, whose password the signature check keeps here; it
+                // starts behind that check on a connection of its own.
+                HeaderFooterFileDatas datas;
+                using (var exporter = new HeaderFooterExporter("W:"))
+                {
+                    typeof(ManagerPool).GetField("connection", BindingFlags.Instance | BindingFlags.NonPublic)
+                        .SetValue(exporter.Pool, new VallaliaDbConnection(server.Host, server.Port, server.Username, server.Password ?? string.Empty, database));
+                    datas = exporter.StartExport();
+                }
+                using (var writer = new HeaderFooterFile(file, FileMode.Create, FileAccess.Write, FileShare.None))
+                    writer.Save(datas);
+
+                hf.Bezeichnung = "Briefkopf alt";
+                hf.GetLanguage(new CultureInfo("de-DE"), false).BoxLeft = "links alt";
+                manager.SaveHeaderFooter(hf);
 
                 using (var reader = new HeaderFooterFile(file, FileMode.Open, FileAccess.Read, FileShare.Read))
                     pool.GetManager<HeaderFooterImporter>().StartImport(reader.GetContentData());
 
-                var stored = manager.LoadHeaderFooter(ArchivKennzeichnen.None).Values.Where(h => !h.Geloescht).ToList();
+                var stored = manager.LoadHeaderFooter(ArchivKennzeichnen.Vallalia).Values.Where(h => !h.Geloescht).ToList();
                 manager.LoadHeaderFooterLanguages(stored, true);
                 Assert.Single(stored);
-                Assert.Equal(old.Id, stored[0].Id);
+                Assert.Equal(hf.Id, stored[0].Id);
                 Assert.Equal("Briefkopf neu", stored[0].Bezeichnung);
                 Assert.Equal("links neu", stored[0].GetAllLanguages().Single(l => !l.Geloescht).BoxLeft);
             }
