@@ -202,11 +202,11 @@ namespace Vallalia.Rechnungswesen
             if (settings.PgSteuerschluessel == null)
             {
                 settings.PgSteuerschluessel = new Dictionary<long, Steuerschluessel>();
-                // Archived (Fibu) keys are loaded before active ones; an id present in both sets
+                // The office archive's keys are loaded before the vallalia archive's; an id present in both sets
                 // would make Add throw, so the two loads must stay disjoint.
-                foreach (Steuerschluessel stS in GetManager<SachkontenManager>().CheckLoadSteuerschluessel(ArchivKennzeichnen.Fibu).Values)
+                foreach (Steuerschluessel stS in GetManager<SachkontenManager>().CheckLoadSteuerschluessel(ArchivKennzeichnen.Kanzlei).Values)
                     settings.PgSteuerschluessel.Add(stS.Id, stS);
-                foreach (Steuerschluessel stS in GetManager<SachkontenManager>().CheckLoadSteuerschluessel(ArchivKennzeichnen.None).Values)
+                foreach (Steuerschluessel stS in GetManager<SachkontenManager>().CheckLoadSteuerschluessel(ArchivKennzeichnen.Vallalia).Values)
                     settings.PgSteuerschluessel.Add(stS.Id, stS);
             }
             if (settings.VbSteuerschluessel == null)

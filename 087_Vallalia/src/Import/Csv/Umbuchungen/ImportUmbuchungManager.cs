@@ -206,7 +206,7 @@ namespace Vallalia.Import.Csv.Umbuchungen
                     kreditoren = mgrPersonenkonten.LoadKreditoren(toMandantId);
 
                     var mgrSteuerschluessel = pool.GetManager<SteuerschluesselManager>();
-                    steuerschluessel = mgrSteuerschluessel.LoadSteuerschluessel(ArchivKennzeichnen.None);
+                    steuerschluessel = mgrSteuerschluessel.LoadSteuerschluessel(ArchivKennzeichnen.Vallalia);
 
                     // These are the booking types the fiscal year's closing balance accepts; the
                     // Umbuchung/JVZ check below tests against this list.
