@@ -22,7 +22,7 @@ namespace Vallalia.Rechnungswesen
   public partial class BuchungBilanzManager : BuchungBilanzBaseManager, INotifyStatusChanged
   {
     /// <summary>
-    /// Groups VER bookings by client, fiscal year and a removal flag, so each group is handled
+    /// Groups Finanzbuchhaltung bookings by client, fiscal year and a removal flag, so each group is handled
     /// against one set of stored OSS reports. Bookings of any other type are ignored.
     /// </summary>
     private void SaveBuchungSondermeldungenOSS(IEnumerable<BuchungBilanz> buchungen, bool removingBuchungen, HashSet<BuchungBilanzBase> newBuchungen)
@@ -38,7 +38,7 @@ namespace Vallalia.Rechnungswesen
 
       foreach (var buchung in buchungen)
       {
-        if (buchung.Typ == BuchungBilanzTypen.VER)
+        if (buchung.Typ == BuchungBilanzTypen.Finanzbuchhaltung)
         {
           Dictionary<long, BuchungBilanzBase> buchungenDictMand;
           if (!buchungenDict.TryGetValue(Tuple.Create(buchung.MandantId, buchung.WirtschaftsjahrId, removingBuchungen), out buchungenDictMand))

@@ -46,7 +46,6 @@ namespace Vallalia
         Kreditoren = 33, // guess: appended for 088 BuchungBilanzManager.22.cs
         Uebergang = 34, // guess: appended for 088 BuchungBilanzManager.3.cs
         Splittung = 35, // guess: appended for 088 BuchungBilanzManager.5.cs
-        VER = 36, // guess: appended for 088 BuchungBilanzManager.6.cs
         StbS = 37, // guess: appended for 088 BuchungBilanzManager.8.cs
         StbH = 38, // guess: appended for 088 BuchungBilanzManager.8.cs
         MA2 = 39, // guess: appended for 088 BuchungBilanzManager.cs
