@@ -53,7 +53,7 @@ namespace Vallalia.Tests.Steuern
             using (var pool = new ManagerPool("W:", new VallaliaDbConnection(db.Host, db.Port, db.Username, db.Password ?? "", db.Database)))
             {
                 // a client with a VAT id taking part in the OSS in 2026 (SKR 03): bank 1200, 8338 revenue of services of fixed
-                // branches, the tax key 40 of the OSS
+                // branches in the OSS tax area, the tax key 40 of the OSS with its tax onto 1767
                 var plan = new Kontenplan { Nummer = 3, Bezeichnung = "SKR 03" };
                 pool.GetManager<KontenplanManager>().SaveKontenplan(plan);
                 var wj = new DrariRia.Wirtschaftsjahr { Kontenplan = plan, Beginndatum = new DateTime(2026, 1, 1), Endedatum = new DateTime(2026, 12, 31),
@@ -68,34 +68,37 @@ namespace Vallalia.Tests.Steuern
                 _filiale.MandantId = _lager.MandantId = _mandant.Id;
                 pool.GetManager<OssNiederlWarenlManager>().InsertNew(_filiale);
                 pool.GetManager<OssNiederlWarenlManager>().InsertNew(_lager);
-                var archiv = new[] { ("1200", Kontenfunktionen.Bank), ("8338", Kontenfunktionen.SondermeldungDienstleistungenFesteNiederlassungen) }.Select(k =>
+                var archiv = new[] { ("1200", Kontenfunktionen.Bank), ("8338", Kontenfunktionen.SondermeldungDienstleistungenFesteNiederlassungen), ("1767", default(Kontenfunktionen)) }.Select(k =>
                 {
                     var konto = new Sachkonto { Nummer = k.Item1, ArchivKz = ArchivKennzeichnen.Vallalia, Funktion = k.Item2 };
                     konto.SetKontonummer(plan, k.Item1);
-                    konto.AddDaten(new DateTime(2020, 1, 1)).BezeichnungFibu = k.Item1;
+                    var daten = konto.AddDaten(new DateTime(2020, 1, 1));
+                    daten.BezeichnungFibu = k.Item1;
+                    if (k.Item1 == "8338")
+                        daten.Steuerbereich = Steuerbereiche.OSS;
                     return konto;
                 }).ToArray();
                 pool.GetManager<SachkontenManager>().SaveSachkonten(archiv);
                 pool.GetManager<SachkontenManager>().ImportSachkontenMandant(_mandant.Id);
                 var konten = pool.GetManager<SachkontenManager>().LoadSachkontenMandant(_mandant.Id);
                 var oss = new Steuerschluessel { Nummer = 40, ArchivKz = ArchivKennzeichnen.Vallalia };
-                oss.AddDaten(new DateTime(2020, 1, 1)).Steuerbereich = Steuerbereiche.OSS;
+                var ossDaten = oss.AddDaten(new DateTime(2020, 1, 1));
+                ossDaten.Steuerbereich = Steuerbereiche.OSS;
+                ossDaten.KontoFaellig = archiv[2];
                 pool.GetManager<SteuerschluesselManager>().SaveSteuerschluessel(new[] { oss });
-                // a service of the branch in Vienna, 100,00 plus 20 % Austrian VAT, with its OSS report as 088's save writes the first one
+                // a service of the branch in Vienna, 100,00 plus 20 % Austrian VAT, with its OSS data as the OSS window fills and
+                // calculates them; 088's save stores its first report
                 var buchung = new BuchungBilanz
                 {
                     MandantId = _mandant.Id, WirtschaftsjahrId = wj.Id, Typ = BuchungBilanzTypen.Finanzbuchhaltung, BetragTyp = BuchungswertKennzeichen.JVZ,
                     KontoId = konten.Single(k => k.Nummer == "1200").Id, GKontoId = konten.Single(k => k.Nummer == "8338").Id, SteuerschluesselId = oss.Id,
                     Belegdatum = new DateTime(2026, 8, 3), Betrag = 120m, SollHaben = SollHabenKennzeichen.Soll, Zusatztext = "Wartung"
                 };
+                buchung.ZusatzInfo.SondermeldungOSS = new BuchungZusatzInfoSondermeldungOSS(SondermeldungOSSUmsatzArten.DienstleistungenFesteNiederlassungen)
+                    { FuerLand = SonderMeldungOSSFor.Bestimmungsland, BestimmungslandId = _oesterreich.Id, BestimmungslandSteuersatzEx = 20m, NiederWarenlObjId = _filiale.Id };
+                pool.GetManager<BuchungBilanzManager>().Berechnung(buchung, buchung.Belegdatum);
                 pool.GetManager<BuchungBilanzManager>().SaveBuchungBilanz(buchung);
                 _buchungId = buchung.Id;
-                pool.GetManager<BuchungSondermeldungOSSManager>().InsertNew(new BuchungSondermeldungOSS
-                {
-                    MandantId = _mandant.Id, BuchungId = buchung.Id, Datum = buchung.Belegdatum, UmsatzNetto = 100m, FuerLand = SonderMeldungOSSFor.Bestimmungsland,
-                    BestimmungslandId = _oesterreich.Id, BestimmungslandSteuersatz = 20m, BestimmungslandSteuerbetrag = 20m,
-                    Umsatzart = SondermeldungOSSUmsatzArten.DienstleistungenFesteNiederlassungen, NiederlWarenl = string.Empty, NiederWarenlObjId = _filiale.Id
-                });
             }
             _certificate = OnlineServer.CreateCertificate("127.0.0.1");
             _server = new OnlineServer(_certificate, _database.ConnectionString);
@@ -213,6 +216,38 @@ namespace Vallalia.Tests.Steuern
                 // the OSS corrections window's list of the posting's reports
                 using (var rep = DataFactoryRegistrar.ResolveRepository<IFibuDatenRepository>())
                     Assert.Equal(new[] { _filiale.Id }, rep.LoadListSondermeldungOSS(new[] { _buchungId })[_buchungId].Select(m => m.NiederWarenlObjId));
+            }
+        }
+
+        [Fact]
+        public void TheSaveStoresThePostingsOssReportAndAChangeWritesItsReversalAndCorrection()
+        {
+            if (_server == null)
+                return;
+            RegisterFactory();
+            using (var fibu = FibuClientService.Create(Environment()))
+            using (var opos = OposClientService.Create(Environment()))
+            using (var documents = new DocumentClient(Environment()))
+            using (var rep = DataFactoryRegistrar.ResolveRepository<IFibuDatenRepository>())
+            {
+                (SondermeldungOSSKorrekturstatuse, int, decimal, decimal)[] Meldungen() => rep.LoadListSondermeldungOSS(new[] { _buchungId })[_buchungId]
+                    .Select(m => (m.Korrekturstatus, m.Zaehler, m.UmsatzNetto, m.BestimmungslandSteuerbetrag)).ToArray();
+                // the saved posting's report (revenue on the credit side, so negative)
+                Assert.Equal(new[] { (SondermeldungOSSKorrekturstatuse.None, 0, -100m, -20m) }, Meldungen());
+                // changed to 240,00 in the mask: its OSS step and the OSS window's calculation, then the save
+                Assert.True(fibu.LoadMandantAndWirtschaftsjahre(_mandant.Id, out var mandant, out var jahre));
+                var management = new BuchungManagement(fibu, opos, documents, mandant, jahre.Single(), (s, b) => { });
+                BuchungBilanzBase buchung = management.LoadBuchung(_buchungId);
+                buchung.Betrag = 240m;
+                var generatorType = typeof(OSSHandler).GetNestedType("OwnOSSGenerator", BindingFlags.NonPublic);
+                using (var oss = (OSSGenerator)Activator.CreateInstance(generatorType, BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { management }, null))
+                {
+                    oss.CreatePreAllocation(new[] { buchung });
+                    Assert.True(oss.CalcBuchung(ref buchung, out _));
+                }
+                fibu.SaveBuchung(_mandant.Id, (BuchungBilanz)buchung);
+                Assert.Equal(new[] { (SondermeldungOSSKorrekturstatuse.None, 0, -100m, -20m), (SondermeldungOSSKorrekturstatuse.Storno, 1, 100m, 20m),
+                                     (SondermeldungOSSKorrekturstatuse.Korrektur, 2, -200m, -40m) }, Meldungen());
             }
         }
     }
