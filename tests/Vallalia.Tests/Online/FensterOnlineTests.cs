@@ -54,7 +54,7 @@ namespace Vallalia.Tests.Online
                 var kasse = new Sachkonto { MandantId = 12, Nummer = "1000", Funktion = Kontenfunktionen.Kasse };
                 pool.GetManager<SachkontenManager>().InsertNew(kasse);
                 _kasseId = kasse.Id;
-                var ust = new Steuerschluessel { Nummer = 3 };
+                var ust = new Steuerschluessel { Nummer = 3, ArchivKz = ArchivKennzeichnen.Vallalia };
                 ust.AddDaten(new DateTime(2020, 1, 1)).Bezeichnung = "USt 19 %";
                 pool.GetManager<SteuerschluesselManager>().SaveSteuerschluessel(new[] { ust });
                 _ustId = ust.Id;
