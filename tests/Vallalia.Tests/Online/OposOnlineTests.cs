@@ -187,9 +187,11 @@ namespace Vallalia.Tests.Online
                 var management = new BuchungManagement(fibu, opos, documents, mandant, jahre.Single(), (s, b) => { });
                 // the windows the mask's steps open, closed as a user would leave them: the discount unconfirmed, the question with No
                 var geoeffnet = new List<string>();
+                // windows an earlier test left open (a scan notice) are not the steps'
+                var vorher = Application.OpenForms.Cast<Form>().ToList();
                 timer.Tick += (o, e) =>
                 {
-                    foreach (var form in Application.OpenForms.Cast<Form>().Where(f => f.DialogResult == DialogResult.None).ToList())
+                    foreach (var form in Application.OpenForms.Cast<Form>().Where(f => f.DialogResult == DialogResult.None).Except(vorher).ToList())
                     {
                         geoeffnet.Add(form.Text);
                         form.DialogResult = form is BuchungSkontiManuellForm ? DialogResult.Cancel : DialogResult.No;
