@@ -270,13 +270,15 @@ namespace Vallalia.Tests.Online
         private static T Drive<T>(Func<T> show, Action<System.Collections.Generic.List<Form>> step)
         {
             var ende = DateTime.Now.AddMinutes(3);
+            // windows an earlier test left open are not the wizard's
+            var vorher = Application.OpenForms.Cast<Form>().ToList();
             var timer = new Timer { Interval = 300 };
             timer.Tick += (s, e) =>
             {
                 // an online call made under the WinForms synchronization context may not return under Mono (README)
                 System.Threading.SynchronizationContext.SetSynchronizationContext(null);
                 if (DateTime.Now < ende)
-                    step(Application.OpenForms.Cast<Form>().ToList());
+                    step(Application.OpenForms.Cast<Form>().Except(vorher).ToList());
             };
             void CancelAll(object state)
             {
@@ -284,7 +286,7 @@ namespace Vallalia.Tests.Online
                     return;
                 try
                 {
-                    foreach (var form in Application.OpenForms.Cast<Form>().Reverse().ToList())
+                    foreach (var form in Application.OpenForms.Cast<Form>().Except(vorher).Reverse().ToList())
                         if (form.IsHandleCreated)
                             form.BeginInvoke((Action)(() => form.DialogResult = DialogResult.Cancel));
                 }

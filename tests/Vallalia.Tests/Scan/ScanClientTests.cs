@@ -105,6 +105,8 @@ namespace Vallalia.Tests.Scan
                 Form Balloon() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "BalloonWindow");
                 Pump(() => Balloon() != null);
                 Assert.Equal("NewDocAvailableNum 2", Balloon().Text);
+                // the balloon outlives the window: closed, so that no later test finds it open
+                Balloon().Close();
             }
         }
 
