@@ -15,6 +15,7 @@ using Vallalia.Data.Stammdaten.Online.Repositories;
 using Vallalia.Data.Stammdaten.Repositories;
 using Vallalia.Environments.Builders.Online;
 using Vallalia.Rechnungswesen;
+using Vallalia.Rechnungswesen.Maske;
 using Vallalia.Rechnungswesen.Sondermeldungen;
 using Vallalia.Rechnungswesen.Sondermeldungen.ViewModels;
 using Vallalia.Stubs.OnlineServer;
@@ -248,6 +249,62 @@ namespace Vallalia.Tests.Steuern
                 fibu.SaveBuchung(_mandant.Id, (BuchungBilanz)buchung);
                 Assert.Equal(new[] { (SondermeldungOSSKorrekturstatuse.None, 0, -100m, -20m), (SondermeldungOSSKorrekturstatuse.Storno, 1, 100m, 20m),
                                      (SondermeldungOSSKorrekturstatuse.Korrektur, 2, -200m, -40m) }, Meldungen());
+            }
+        }
+
+        [Fact]
+        public void ClearedOssDataAndARemovalWriteOnlyTheReversalOfTheLastReportOnce()
+        {
+            if (_server == null)
+                return;
+            RegisterFactory();
+            using (var fibu = FibuClientService.Create(Environment()))
+            using (var opos = OposClientService.Create(Environment()))
+            using (var documents = new DocumentClient(Environment()))
+            using (var rep = DataFactoryRegistrar.ResolveRepository<IFibuDatenRepository>())
+            {
+                (SondermeldungOSSKorrekturstatuse, int, decimal, decimal)[] Meldungen(long id) => rep.LoadListSondermeldungOSS(new[] { id }).TryGetValue(id, out var m)
+                    ? m.Select(x => (x.Korrekturstatus, x.Zaehler, x.UmsatzNetto, x.BestimmungslandSteuerbetrag)).ToArray() : new (SondermeldungOSSKorrekturstatuse, int, decimal, decimal)[0];
+                Assert.True(fibu.LoadMandantAndWirtschaftsjahre(_mandant.Id, out var mandant, out var jahre));
+                var management = new BuchungManagement(fibu, opos, documents, mandant, jahre.Single(), (s, b) => { });
+                BuchungMaskeManagement Maske(BuchungBilanzBase b) => (BuchungMaskeManagement)management.CreateMaskeManagement(null, new BuchungMaskeKeys(), b);
+                // removed as the mask removes it (090 BuchungMaskeControl.RemoveBuchung): reloaded, marked, removed
+                void Entfernen(long id)
+                {
+                    var maske = Maske(management.LoadBuchung(id));
+                    maske.BuchungHaupt.Geloescht = true;
+                    maske.RemoveBuchung();
+                }
+                BuchungBilanzBase buchung = management.LoadBuchung(_buchungId);
+                var generatorType = typeof(OSSHandler).GetNestedType("OwnOSSGenerator", BindingFlags.NonPublic);
+                using (var oss = (OSSGenerator)Activator.CreateInstance(generatorType, BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { management }, null))
+                {
+                    // the tax key taken off: the OSS step finds no OSS posting and leaves it without OSS data; the save reverses the report
+                    var steuerschluesselId = buchung.SteuerschluesselId;
+                    buchung.SteuerschluesselId = 0;
+                    oss.CheckIsOSSBuchung(new[] { ((BuchungBilanz)buchung, false) }, out var ossBuchungen, out _);
+                    Assert.Empty(ossBuchungen);
+                    Maske(buchung).SaveBuchung();
+                    Assert.Equal(new[] { (SondermeldungOSSKorrekturstatuse.None, 0, -100m, -20m), (SondermeldungOSSKorrekturstatuse.Storno, 1, 100m, 20m) }, Meldungen(_buchungId));
+                    // the key put back: the OSS step takes the stored data over, the save writes them as a correction
+                    buchung = management.LoadBuchung(_buchungId);
+                    buchung.SteuerschluesselId = steuerschluesselId;
+                    oss.CreatePreAllocation(new[] { buchung });
+                    Assert.True(oss.CalcBuchung(ref buchung, out _));
+                    Maske(buchung).SaveBuchung();
+                }
+                // removed twice: the reversal of the correction, once
+                Entfernen(_buchungId);
+                Entfernen(_buchungId);
+                Assert.Equal(new[] { (SondermeldungOSSKorrekturstatuse.None, 0, -100m, -20m), (SondermeldungOSSKorrekturstatuse.Storno, 1, 100m, 20m),
+                                     (SondermeldungOSSKorrekturstatuse.Korrektur, 2, -100m, -20m), (SondermeldungOSSKorrekturstatuse.Storno, 3, 100m, 20m) }, Meldungen(_buchungId));
+                // a posting without OSS data, saved and removed through the mask: no report
+                var ohne = management.CreateNew(BuchungBilanzTypen.Finanzbuchhaltung, BuchungswertKennzeichen.JVZ, null, false, false);
+                (ohne.KontoId, ohne.GKontoId, ohne.Betrag, ohne.Belegdatum) = (buchung.KontoId, buchung.GKontoId, 50m, new DateTime(2026, 8, 4));
+                var maskeOhne = Maske(ohne);
+                maskeOhne.SaveBuchung();
+                Entfernen(maskeOhne.BuchungHaupt.Id);
+                Assert.Empty(Meldungen(maskeOhne.BuchungHaupt.Id));
             }
         }
     }

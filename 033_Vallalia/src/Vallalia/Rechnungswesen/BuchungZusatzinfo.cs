@@ -77,8 +77,8 @@ namespace Vallalia.Rechnungswesen
     /// </summary>
     public BuchungZusatzInfoSondermeldungOSS SondermeldungOSS { get; set; }
 
-    /// <summary>Ob die Buchung eine OSS-Sondermeldung trägt (aus dem Aufrufer BuchungBilanzManager.6 abgeleitet).</summary>
-    public bool HatSondermeldungOSS => SondermeldungOSS != null;
+    /// <summary>Ob zur Buchung eine gespeicherte OSS-Sondermeldung bestehen kann: ihre letzte Meldung ist geladen und vorhanden oder nicht geladen (BuchungBilanzManager.LoadSondermeldungOSS).</summary>
+    public bool HatSondermeldungOSS => !(_buchung is IBuchung buchung) || !buchung.SondermeldungOSSLoaded || buchung.SondermeldungOSS != null;
 
 
     /// <summary>
