@@ -41,14 +41,14 @@ namespace Vallalia.Rechnungswesen
                 var kontenIdsHashSet = kontenIds?.ToHashSet() ?? new HashSet<long>();
                 // By default only rows of the requested ledger type are read. The
                 // loadWithFibuToHbOrHbToSb flag pulls lower-level bookings into the higher ledger,
-                // except the FibuBilanz correction bookings (BuchungskorrekturFibu).
+                // except the Finanzbuchhaltung correction bookings (BuchungskorrekturFibu).
                 string sqlWhereTyp = " AND buchungbilanzbase.typ = " + (int)typ;
-                // A commercial balance (HandelsBilanz) also reads FibuBilanz rows, except the
-                // FibuBilanz correction bookings.
+                // A commercial balance (HandelsBilanz) also reads Finanzbuchhaltung rows, except the
+                // Finanzbuchhaltung correction bookings.
                 if (loadWithFibuToHbOrHbToSb && typ == BuchungBilanzTypen.Handelsbilanz)
-                    sqlWhereTyp = " AND (buchungbilanzbase.typ = " + (int)typ + " OR (buchungbilanzbase.typ = " + (int)(BuchungBilanzTypen.FibuBilanz) + " AND buchungbilanzbase.buchungscode <> " + (int)Buchungscodes.BuchungskorrekturFibu + ") ) ";
+                    sqlWhereTyp = " AND (buchungbilanzbase.typ = " + (int)typ + " OR (buchungbilanzbase.typ = " + (int)(BuchungBilanzTypen.Finanzbuchhaltung) + " AND buchungbilanzbase.buchungscode <> " + (int)Buchungscodes.BuchungskorrekturFibu + ") ) ";
                 else if (loadWithFibuToHbOrHbToSb && typ == BuchungBilanzTypen.Steuerbilanz)
-                    sqlWhereTyp = " AND (buchungbilanzbase.typ = " + (int)typ + " OR (buchungbilanzbase.typ = " + (int)(BuchungBilanzTypen.FibuBilanz) + " AND buchungbilanzbase.buchungscode <> " + (int)Buchungscodes.BuchungskorrekturFibu + " AND buchungbilanzbase.sbexport = TRUE) OR (buchungbilanzbase.typ = " + (int)(BuchungBilanzTypen.Handelsbilanz) + " AND buchungbilanzbase.sbexport = TRUE)) ";
+                    sqlWhereTyp = " AND (buchungbilanzbase.typ = " + (int)typ + " OR (buchungbilanzbase.typ = " + (int)(BuchungBilanzTypen.Finanzbuchhaltung) + " AND buchungbilanzbase.buchungscode <> " + (int)Buchungscodes.BuchungskorrekturFibu + " AND buchungbilanzbase.sbexport = TRUE) OR (buchungbilanzbase.typ = " + (int)(BuchungBilanzTypen.Handelsbilanz) + " AND buchungbilanzbase.sbexport = TRUE)) ";
 
                 string sqlWhereBuchungcode = string.Empty;
                 // An empty code set adds no restriction at all, so every code is read.
@@ -272,7 +272,7 @@ namespace Vallalia.Rechnungswesen
                 //BuchungsQuelle extra conditions - these are always in main buchung
                 {
                     // Source filters check the main booking only. Selected sources are joined with
-                    // OR, and each one also requires a FibuBilanz row.
+                    // OR, and each one also requires a Finanzbuchhaltung row.
                     if (evt.ListeBuchungQuellen.HasFlag(BuchungListeQuellen.Anlagenbuchung) || evt.ListeBuchungQuellen.HasFlag(BuchungListeQuellen.AusRechnungsabrenzungen) || evt.ListeBuchungQuellen.HasFlag(BuchungListeQuellen.AusFaktura) || evt.ListeBuchungQuellen.HasFlag(BuchungListeQuellen.AusKasse))
                     {
                         string sqlBuchungsquellen1 = string.Empty;
@@ -289,7 +289,7 @@ namespace Vallalia.Rechnungswesen
                             if (evt.ListeBuchungQuellen.HasFlag(BuchungListeQuellen.AusRechnungsabrenzungen))
                                 sqlAnlagenbew = Common.Strings.AppendText(sqlAnlagenbew, " OR ") + string.Format(" (art = {0}) ", (int)BuchungMultiArt.Rechnungsabgrenzung);
 
-                            sqlBuchungsquellen1 = Common.Strings.AppendText(sqlBuchungsquellen1, " OR ") + string.Format(" (buchungbilanzbase.typ = {0} AND EXISTS (SELECT 1 FROM buchungmultibase AS multi WHERE multi.geloescht = FALSE AND multi.buchunghauptid = buchungbilanzbase.id AND ({1}))) ", (int)BuchungBilanzTypen.FibuBilanz, sqlAnlagenbew);
+                            sqlBuchungsquellen1 = Common.Strings.AppendText(sqlBuchungsquellen1, " OR ") + string.Format(" (buchungbilanzbase.typ = {0} AND EXISTS (SELECT 1 FROM buchungmultibase AS multi WHERE multi.geloescht = FALSE AND multi.buchunghauptid = buchungbilanzbase.id AND ({1}))) ", (int)BuchungBilanzTypen.Finanzbuchhaltung, sqlAnlagenbew);
                         }
 
                         // Rechnungsabgrenzung also matches directly through the starting booking
@@ -298,19 +298,19 @@ namespace Vallalia.Rechnungswesen
                         if (evt.ListeBuchungQuellen.HasFlag(BuchungListeQuellen.AusRechnungsabrenzungen))
                         {
 
-                            sqlBuchungsquellen1 = Common.Strings.AppendText(sqlBuchungsquellen1, " OR ") + string.Format(" (buchungbilanzbase.typ = {0} AND EXISTS (SELECT 1 FROM rechnungsabgrenzung AS rec WHERE rec.geloescht = FALSE AND rec.mandantid = {1} AND rec.anfangsbuchungid = buchungbilanzbase.id)) ", (int)BuchungBilanzTypen.FibuBilanz, mandantId);
+                            sqlBuchungsquellen1 = Common.Strings.AppendText(sqlBuchungsquellen1, " OR ") + string.Format(" (buchungbilanzbase.typ = {0} AND EXISTS (SELECT 1 FROM rechnungsabgrenzung AS rec WHERE rec.geloescht = FALSE AND rec.mandantid = {1} AND rec.anfangsbuchungid = buchungbilanzbase.id)) ", (int)BuchungBilanzTypen.Finanzbuchhaltung, mandantId);
                         }
 
                         if (evt.ListeBuchungQuellen.HasFlag(BuchungListeQuellen.AusFaktura))
                         {
-                            sqlBuchungsquellen1 = Common.Strings.AppendText(sqlBuchungsquellen1, " OR ") + string.Format(" (buchungbilanzbase.typ = {0} AND EXISTS (SELECT 1 FROM fakturarechnungserfassungbase AS fak WHERE fak.geloescht = FALSE AND fak.erfassungid = buchungbilanzbase.id)) ", (int)BuchungBilanzTypen.FibuBilanz);
+                            sqlBuchungsquellen1 = Common.Strings.AppendText(sqlBuchungsquellen1, " OR ") + string.Format(" (buchungbilanzbase.typ = {0} AND EXISTS (SELECT 1 FROM fakturarechnungserfassungbase AS fak WHERE fak.geloescht = FALSE AND fak.erfassungid = buchungbilanzbase.id)) ", (int)BuchungBilanzTypen.Finanzbuchhaltung);
                         }
 
                         if (evt.ListeBuchungQuellen.HasFlag(BuchungListeQuellen.AusKasse))
                         {
                             // Cash book links are limited to the wirtschaftsjahrIds argument, not
                             // to evt.WirtschaftsjahrIds.
-                            sqlBuchungsquellen1 = Common.Strings.AppendText(sqlBuchungsquellen1, " OR ") + string.Format(" (buchungbilanzbase.typ = {0} AND EXISTS (SELECT 1 FROM kassenbuchung AS kas WHERE kas.geloescht = FALSE AND kas.mandantid = {1} AND kas.wirtschaftsjahrid IN( {2} ) AND kas.fibuerfassungid = buchungbilanzbase.id)) ", (int)BuchungBilanzTypen.FibuBilanz, mandantId, VallaliaDbUtils.JoinCollection(wirtschaftsjahrIds));
+                            sqlBuchungsquellen1 = Common.Strings.AppendText(sqlBuchungsquellen1, " OR ") + string.Format(" (buchungbilanzbase.typ = {0} AND EXISTS (SELECT 1 FROM kassenbuchung AS kas WHERE kas.geloescht = FALSE AND kas.mandantid = {1} AND kas.wirtschaftsjahrid IN( {2} ) AND kas.fibuerfassungid = buchungbilanzbase.id)) ", (int)BuchungBilanzTypen.Finanzbuchhaltung, mandantId, VallaliaDbUtils.JoinCollection(wirtschaftsjahrIds));
                         }
 
                         buchungbilanzbaseSQL = " " + buchungbilanzbaseSQL + " AND (" + sqlBuchungsquellen1 + ") ";
@@ -474,8 +474,8 @@ namespace Vallalia.Rechnungswesen
                 //UStVA-Korrektur
                 string sqlUStVAKorrektur = string.Empty;
                 // VAT correction and reduction filters apply only when the requested type is
-                // FibuBilanz. For any other type they are ignored.
-                if (evt.Typ == BuchungBilanzTypen.FibuBilanz)
+                // Finanzbuchhaltung. For any other type they are ignored.
+                if (evt.Typ == BuchungBilanzTypen.Finanzbuchhaltung)
                 {
                     if (evt.ListeBuchungSearchUStVAKorrekturen.HasValue)
                     {
@@ -551,7 +551,7 @@ namespace Vallalia.Rechnungswesen
                 //UStVA-Minderungen
                 string sqlUStVAMinderung = string.Empty;
                 {
-                    if (evt.Typ == BuchungBilanzTypen.FibuBilanz)
+                    if (evt.Typ == BuchungBilanzTypen.Finanzbuchhaltung)
                     {
                         // A code of 0 turns the reduction filter off.
                         if (evt.ListeBuchungSearchUStVAMinderungKz != 0)

@@ -20,7 +20,8 @@ namespace Vallalia.Tests.Online
     /// FibuClientService) against the online stand-in, called as their callers call them: the year change (090
     /// FibuJahreswechselModel, BuchungForm), the VAT reduction of the booking list's menu (090 BuchungenListControl), an
     /// account the client lacks (068 BuchungMaskeManagement.WriteIncompleteKontoNeu, 090 KontoImportArchivToMandantForm),
-    /// the split dialog's group and the booking window's totals.
+    /// the split dialog's group and the booking window's totals; the list's VAT-reduction filter and the account sheet of the
+    /// commercial balance incl. the bookkeeping (068 KontoblattDataModel) over the bookkeeping's postings.
     /// </summary>
     public sealed class MenueOnlineTests : IDisposable
     {
@@ -147,6 +148,35 @@ namespace Vallalia.Tests.Online
                 Assert.Equal(50, management.IstUStVAMinderungGesetzt(buchung.Id));
                 management.LoeschenUStVAMinderung(buchung.Id);
                 Assert.Equal(0, management.IstUStVAMinderungGesetzt(buchung.Id));
+            }
+        }
+
+        [Fact]
+        public void TheBookkeepingsPostingsShowOnTheCommercialBalancesSheetAndTheListsVatReductionFilterFindsTheReducedOne()
+        {
+            if (_server == null)
+                return;
+            using (var fibu = Fibu())
+            using (var sheet = new KontoblattDataModel(fibu, new Mandant { Id = 12 }, 0, ""))
+            {
+                var management = Management(fibu);
+                var gemindert = management.LoadBuchung(Buchen(fibu, 119m).Id);
+                management.IstUStVAMinderungMoeglich(gemindert, out var minderungFuer);
+                management.SpeichernUStVAMinderung(gemindert, 50, minderungFuer, 0L);
+                Buchen(fibu, 100m);
+                fibu.SaveBuchung(0, new BuchungBilanz
+                {
+                    MandantId = 12, WirtschaftsjahrId = _jahrId, Typ = BuchungBilanzTypen.Handelsbilanz, BetragTyp = BuchungswertKennzeichen.JVZ, KontoId = _bankId,
+                    GKontoId = _erloeseId, Belegdatum = new DateTime(2026, 12, 31), Betrag = 7m, SollHaben = SollHabenKennzeichen.Soll
+                });
+
+                // the list with the reduction filter, as BuchungenListExControl sets it
+                var filter = new BuchungListFilter { BuchungSearchDate = BuchungSearchDates.Default, ListeBuchungDescending = true, ListeBuchungSearchUStVAMinderungKz = 50 };
+                Assert.Equal(gemindert.Id, Assert.Single(fibu.LoadBuchungenWithWj(12, _jahrId, BuchungBilanzTypen.Finanzbuchhaltung,
+                    new[] { BuchungswertKennzeichen.JVZ }, true, new List<long>(), filter).Values).Id);
+                // the account sheet of the commercial balance incl. the bookkeeping (074 KontoDisplayModel)
+                Assert.Equal(new[] { 7m, 100m, 119m }, sheet.GetBilanzBuchungen(_bankId, new Wirtschaftsjahr(), new DateTime(2026, 1, 1), new DateTime(2026, 12, 31),
+                    BuchungBilanzTypen.Handelsbilanz, true, false).Select(z => z.BuchungBilanzSeperated.Betrag).OrderBy(b => b));
             }
         }
 
