@@ -671,7 +671,8 @@ namespace DrariRia
 
         /// <summary>
         /// Speichert den Mandanten: zuerst eine geladene Person (ein neuer Mandant erhält so ihre Id), dann den Mandanten,
-        /// dann die geladenen Wirtschaftsjahre, Rechtsformen, Satzungen und Firmenfreigaben.
+        /// dann die geladenen Wirtschaftsjahre (mit ihren Kontenzuordnungen), Rechtsformen, Satzungen und Firmenfreigaben, die
+        /// geänderten Prüfeinträge, die Aufsichtsratsmitglieder und die OSS-Niederlassungen/Warenlieferer mit ihren Anschriften.
         /// </summary>
         [ReadWriteDbAccess]
         public void SaveMandant(Mandant mandant)
@@ -686,10 +687,14 @@ namespace DrariRia
                 if (mandant.WirtschaftsjahreLoaded)
                 {
                     WirtschaftsjahrManager wjManager = GetManager<WirtschaftsjahrManager>();
+                    var zuordnungen = GetManager<Vallalia.MandantKontozuordnungManager>();
                     foreach (Wirtschaftsjahr wj in mandant.Wirtschaftsjahre)
                     {
                         wj.MandantId = mandant.Id;
-                        wjManager.Save(wj);
+                        // A loaded year's stored assignments that its list no longer holds (the assignment dialog replaces the list) go.
+                        if (wj.MandantKontenzuordnungenLoaded)
+                            zuordnungen.LoadByWirtschaftsjahr(wj.Id).Where(z => wj.MandantKontenzuordnungen.All(x => x.Id != z.Id)).ToList().ForEach(z => zuordnungen.RemoveExisting(z));
+                        wjManager.SaveOrRemoveWirtschaftsjahr(wj);
                     }
                 }
                 if (mandant.MandantRechtsformLoaded)
@@ -718,6 +723,15 @@ namespace DrariRia
                         firma.MandantId = mandant.Id;
                         firmenManager.Save(firma);
                     }
+                }
+                GetManager<MandantCheckEintragManager>().Save(mandant.MandantCheckListe.Values.Where(e => e.Changed));
+                GetManager<AufsichtsratsmitgliedManager>().Save(mandant.Aufsichtsratsmitglieder);
+                foreach (Vallalia.Rechnungswesen.OssNiederlWarenl eintrag in mandant.OSSNiederlWarenl)
+                {
+                    if (eintrag.Anschrift != null && !eintrag.Geloescht)
+                        GetManager<StrassenAnschriftManager>().Save(eintrag.Anschrift);
+                    eintrag.MandantId = mandant.Id;
+                    GetManager<Vallalia.Rechnungswesen.OssNiederlWarenlManager>().Save(eintrag);
                 }
                 if (mandant.JahresueberschusskontenLoaded)
                     SaveGewinnverteilungskonten(mandant, mandant.Jahresueberschusskonten, false);

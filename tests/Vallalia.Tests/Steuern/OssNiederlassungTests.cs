@@ -31,7 +31,8 @@ namespace Vallalia.Tests.Steuern
     /// OSSGenerator's check of a posting's OSS data as 088's validation calls it; through the online stand-in, with the
     /// online data factory registered as the program's start registers it and 049's and 051's repositories added as the
     /// tests add repositories, 090's branch list of the OSS mask and the booking mask's OSS step of a changed posting
-    /// (090 OSSHandler's generator; its window is WPF and does not run here).
+    /// (090 OSSHandler's generator; its window is WPF and does not run here); and a second client's branch and goods supplier
+    /// entered in the client editor's OSS dialog (095 MandantOssNiederlWarenlForm) and stored by MandantManager.SaveMandant.
     /// </summary>
     public sealed class OssNiederlassungTests : IDisposable
     {
@@ -179,6 +180,56 @@ namespace Vallalia.Tests.Steuern
                          helper.GetListReadOnly(_mandant.Id, SondermeldungOSSUmsatzArten.DienstleistungenFesteNiederlassungen).Select(x => x.HandelsnameLand));
             Assert.Equal(new[] { " ", "Filiale Wien ()", "Lager Lyon ()" },
                          helper.GetListReadOnly(_mandant.Id, SondermeldungOSSUmsatzArten.IglFernverkaeufeAusAnderenMitgliedsstaaten).Select(x => x.HandelsnameLand));
+        }
+
+        [Fact]
+        public void BranchesEnteredInTheEditorsOssDialogAreSavedWithTheClientAndKindThreeOffersTheBranch()
+        {
+            if (_server == null)
+                return;
+            var db = new NpgsqlConnectionStringBuilder(_database.ConnectionString);
+            var mandant = new DrariRia.Mandant { Nummer = 2002, Bezeichnung = "Versand GmbH", Person = new JuristischePerson(), UStId = "DE987654321" };
+            using (var pool = new ManagerPool("W:", new VallaliaDbConnection(db.Host, db.Port, db.Username, db.Password ?? "", db.Database)))
+            {
+                var manager = pool.GetManager<MandantManager>();
+                var frankreich = new Land { Name = "Frankreich", ISOCode2 = "FR", EULand = true };
+                pool.GetManager<LandManager>().InsertNew(frankreich);
+                // the editor's load and save of a client, its OSS dialog's "new" between them (the dialog's load and checks
+                // open the signed-in clerk's pool, which refuses here), each entry filled as the dialog's fields bind it
+                manager.SaveMandant(mandant);
+                manager.LoadOSSNiederlWarenl(mandant);
+                using (var dialog = new DrariRia.Design.MandantOssNiederlWarenlForm("W:", mandant, mandant.UStId, false))
+                    foreach (var (art, name, ort, land) in new[] { (SonderMeldungOSSArtNiederWarenl.FesteNiederlassung, "Filiale Wien", "Wien", _oesterreich),
+                                                                   (SonderMeldungOSSArtNiederWarenl.Warenlieferer, "Lager Lyon", "Lyon", frankreich) })
+                    {
+                        dialog.GetType().GetMethod("NewStripBn_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, new object[] { null, EventArgs.Empty });
+                        var eintrag = mandant.OSSNiederlWarenl.Last();
+                        (eintrag.Art, eintrag.Handelsname, eintrag.StNr, eintrag.Anschrift.Ort, eintrag.Anschrift.Land) = (art, name, "12/345", ort, land);
+                    }
+                manager.SaveMandant(mandant);
+
+                DrariRia.Mandant Geladen()
+                {
+                    var geladen = manager.LoadMandant<DrariRia.Mandant>(mandant.Id);
+                    manager.LoadOSSNiederlWarenl(geladen);
+                    return geladen;
+                }
+                var wieder = Geladen();
+                Assert.Equal(new[] { ("Filiale Wien", "Wien", _oesterreich.Id), ("Lager Lyon", "Lyon", frankreich.Id) },
+                             wieder.OSSNiederlWarenl.Select(x => (x.Handelsname, x.Anschrift.Ort, x.Anschrift.LandId)));
+                // removed as the dialog removes a stored entry (marked deleted; its checks before open the clerk's pool) and saved
+                wieder.OSSNiederlWarenl[1].Geloescht = true;
+                manager.SaveMandant(wieder);
+                Assert.Equal(new[] { "Filiale Wien" }, Geladen().OSSNiederlWarenl.Select(x => x.Handelsname));
+            }
+
+            // the OSS window's branch list for a posting of kind 3, through the online stand-in
+            RegisterFactory();
+            var helper = new OSSMaskeNiederlWarenlHelper();
+            using (var rep = DataFactoryRegistrar.ResolveRepository<IFibuDatenRepository>())
+                helper.Initialize(rep, mandant.Id, SondermeldungOSSUmsatzArten.DienstleistungenFesteNiederlassungen);
+            Assert.Equal(new[] { " ", "Filiale Wien ()" },
+                         helper.GetListReadOnly(mandant.Id, SondermeldungOSSUmsatzArten.DienstleistungenFesteNiederlassungen).Select(x => x.HandelsnameLand));
         }
 
         [Fact]
