@@ -340,7 +340,9 @@ namespace Vallalia
 
 		/// <summary>
 		/// A copy of the object. With <paramref name="deep"/> the objects and lists it holds are copied as well
-		/// (through serialization), so parent and child references point into the copy; without, as <see cref="Clone()"/>.
+		/// (through serialization), so parent and child references point into the copy, and the copy and every
+		/// object it holds carry no database id (Id 0), to be saved as new rows or carried to another database;
+		/// without, as <see cref="Clone()"/>.
 		/// </summary>
 		public BaseObject Clone(bool deep)
 		{
@@ -348,11 +350,19 @@ namespace Vallalia
 				return (BaseObject)Clone();
 			using (var stream = new System.IO.MemoryStream())
 			{
-				var formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+				var formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter(null,
+					new System.Runtime.Serialization.StreamingContext(System.Runtime.Serialization.StreamingContextStates.Clone));
 				formatter.Serialize(stream, this);
 				stream.Position = 0;
 				return (BaseObject)formatter.Deserialize(stream);
 			}
+		}
+
+		[System.Runtime.Serialization.OnDeserialized]
+		private void ClearIdOfClone(System.Runtime.Serialization.StreamingContext context)
+		{
+			if (context.State == System.Runtime.Serialization.StreamingContextStates.Clone)
+				_id = 0;
 		}
 
 		/// <summary>The handlers currently listening to PropertyChanged.</summary>

@@ -4,6 +4,7 @@ namespace Vallalia.FakturaLib.Dialogs
     using System.Drawing;
     using System.Windows.Forms;
     using Vallalia.Common;
+    using Vallalia.Core;
     using Vallalia.Warenwirtschaft;
 
     /// <summary>
@@ -19,8 +20,8 @@ namespace Vallalia.FakturaLib.Dialogs
         public EditDiverseAdresseDialog(FakturaDiverseAnschrift diverseAnschrift)
         {
             _original = diverseAnschrift ?? throw new ArgumentNullException(nameof(diverseAnschrift));
-            // A deep copy, so the address under edit is the copy's own.
-            _kopie = (FakturaDiverseAnschrift)diverseAnschrift.Clone(true);
+            // A deep copy that keeps the ids, so the address under edit is the copy's own and OK keeps its rows.
+            _kopie = diverseAnschrift.DeepClone();
             EditDiverseAnschrift = _original;
 
             Font = SystemFonts.MessageBoxFont;

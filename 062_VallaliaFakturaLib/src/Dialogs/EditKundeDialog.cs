@@ -4,6 +4,7 @@ namespace Vallalia.FakturaLib.Dialogs
     using System.Drawing;
     using System.Windows.Forms;
     using Vallalia.Common;
+    using Vallalia.Core;
     using Vallalia.Data;
     using Vallalia.Data.Faktura.Models;
     using Vallalia.Data.Faktura.Repositories;
@@ -26,8 +27,8 @@ namespace Vallalia.FakturaLib.Dialogs
             _runtimeEnvironment = runtimeEnvironment ?? throw new ArgumentNullException(nameof(runtimeEnvironment));
             if (kunde == null) throw new ArgumentNullException(nameof(kunde));
 
-            // The copy holds its own account, prospect and person, so edits reach the original only through Save.
-            _kopie = new Kunde(null, (FakturaKundendatenBase)kunde.DbData.Clone(true));
+            // The copy holds its own account, prospect and person with their ids, so edits reach the original only through Save.
+            _kopie = new Kunde(null, (FakturaKundendatenBase)kunde.DbData.DeepClone());
             Kunde = kunde;
 
             Font = SystemFonts.MessageBoxFont;

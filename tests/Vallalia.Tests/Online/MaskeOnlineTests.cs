@@ -2,10 +2,17 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Security.Cryptography.X509Certificates;
 using DrariRia;
 using Npgsql;
 using Vallalia.Data;
+using Vallalia.Data.Online;
+using Vallalia.Data.Rechnungswesen.Online.Repositories;
+using Vallalia.Data.Rechnungswesen.Repositories;
+using Vallalia.Data.Stammdaten.Online.Repositories;
+using Vallalia.Data.Stammdaten.Repositories;
+using Vallalia.Environments.Builders.Online;
 using Vallalia.Data.Online.WebDocument;
 using Vallalia.Rechnungswesen;
 using Vallalia.Rechnungswesen.KontoAuszugManager.Data;
@@ -21,7 +28,9 @@ namespace Vallalia.Tests.Online
     /// The booking mask's checks around its save and removal (090 BuchungMaskeControl.SaveBuchung, RemoveBuchung; their
     /// WinForms and WPF dialogs do not run in a test, so it makes the control's calls in its order) and the statement
     /// manager's booking (076 ApplicationModel.Buchen: KontoauszugsmanagerDataModel.CheckShowDialogUStVA13b, then BookMany)
-    /// against the online stand-in; 2026 under the first advance VAT return with January filed, 2027 under the second.
+    /// and the reversal of a VAT reduction that the filed return reported (089 UStVAMinderungChecker through 090
+    /// UStVAMinderungHandler's checker) against the online stand-in; 2026 under the first advance VAT return with January
+    /// filed, 2027 under the second.
     /// </summary>
     public sealed class MaskeOnlineTests : IDisposable
     {
@@ -29,6 +38,7 @@ namespace Vallalia.Tests.Online
         private readonly OnlineServer _server;
         private readonly X509Certificate2 _certificate;
         private readonly Dictionary<string, long> _konten = new Dictionary<string, long>();
+        private bool _registered;
 
         public MaskeOnlineTests()
         {
@@ -41,7 +51,9 @@ namespace Vallalia.Tests.Online
             _server.AddPrivileges(4711, "anna", 12, "StartFibu", "FibuErfassen", "KontoauszugmanagerBankbewegungenBuchen");
             using (var pool = Pool())
             {
-                var jahre = new[] { 2026, 2027 }.Select(j => new Wirtschaftsjahr { MandantId = 12, Beginndatum = new DateTime(j, 1, 1), Endedatum = new DateTime(j, 12, 31), OposDebitoren = true, UStVARhythmus = UStVARhythmus.Monat }).ToList();
+                var plan = new Kontenplan { Nummer = 3, Bezeichnung = "SKR 03" };
+                pool.GetManager<KontenplanManager>().SaveKontenplan(plan);
+                var jahre = new[] { 2026, 2027 }.Select(j => new Wirtschaftsjahr { MandantId = 12, Kontenplan = plan, Beginndatum = new DateTime(j, 1, 1), Endedatum = new DateTime(j, 12, 31), OposDebitoren = true, UStVARhythmus = UStVARhythmus.Monat }).ToList();
                 jahre.ForEach(pool.GetManager<WirtschaftsjahrManager>().InsertNew);
                 pool.GetManager<MandantFibuAktivManager>().InsertNew(new MandantFibuAktiv { MandantId = 12, WirtschaftsjahrNiedrigstId = jahre[0].Id, WirtschaftsjahrHoechstId = jahre[1].Id });
                 pool.GetManager<UStVASecondManager>().InsertNew(new UStVASecond { MandantId = 12, UStVASecondIsActive = true, AbJahr = 2027 });
@@ -63,6 +75,9 @@ namespace Vallalia.Tests.Online
 
         public void Dispose()
         {
+            // a factory this test registered goes again, so that a later start in the process registers its own
+            if (_registered)
+                typeof(DataFactoryRegistrar).GetMethod("Unregister", Type.EmptyTypes).Invoke(null, null);
             _server?.Dispose();
             _database.Dispose();
         }
@@ -148,6 +163,61 @@ namespace Vallalia.Tests.Online
                     entfernen.RemoveBuchungen(new List<BuchungBilanz> { entfernen.BuchungHaupt }, false);
                 }
                 Assert.True(fibu.LoadBuchung(zweites.BuchungHaupt.Id).Geloescht);
+            }
+        }
+
+        [Fact]
+        public void AReductionReportedInTheFiledReturnIsReversedByANewPosting()
+        {
+            if (_server == null)
+                return;
+            using (var fibu = FibuClientService.Create(Environment()))
+            using (var opos = OposClientService.Create(Environment()))
+            using (var documents = new DocumentClient(Environment()))
+            {
+                Assert.True(fibu.LoadMandantAndWirtschaftsjahre(12, out var mandant, out var jahre));
+                var management = new BuchungManagement(fibu, opos, documents, mandant, jahre.Single(j => j.Beginndatum.Year == 2026), (s, b) => { });
+                // the online data factory as the program's start registers it (once per process), with the repositories the checker resolves
+                var factory = (OnlineDataFactory)DataFactoryRegistrar.GetDataFactory(DataAccessType.Online);
+                if (factory == null)
+                {
+                    var configuration = new VallaliaOnlineBuilderConfiguration { IgnoreUiConfigurations = true };
+                    var context = new VallaliaOnlineApplicationBuilderContext(configuration, Environment());
+                    new VallaliaOnlineApplicationBuilder(configuration, context).ConfigureOnlineDataFactory(context);
+                    factory = (OnlineDataFactory)DataFactoryRegistrar.GetDataFactory(DataAccessType.Online);
+                    _registered = true;
+                }
+                else
+                {
+                    factory.Environment = Environment();
+                    foreach (var service in new OnlineWebServiceCreator(factory.Environment).GetWebservices())
+                        factory.RegisterWebservice(service);
+                }
+                factory.AddRepository(typeof(IFibuDatenRepository), typeof(FibuDatenRepository));
+                factory.AddRepository(typeof(IFibuStammRepository), typeof(FibuStammRepository));
+                // a reduction of the base (KZ 50), reported in the filed January return, saved with its reduction data
+                var minderung = management.CreateNew(BuchungBilanzTypen.Umbuchung, BuchungswertKennzeichen.UMB, null, false, false);
+                (minderung.KontoId, minderung.GKontoId, minderung.Betrag, minderung.Belegdatum, minderung.Zusatztext, minderung.UStVAZeitraum) =
+                    (_konten["8400"], _konten["1200"], 100m, new DateTime(2026, 1, 20), "Minderung", 202601);
+                minderung.ZusatzInfo.IsUStVAMinderungStorno = Tuple.Create(50, UStVAMinderungKonten.Konto, 0L, 202601);
+                minderung = fibu.SaveBuchung(0, minderung);
+
+                // 090 UStVAMinderungHandler's checker takes the answer yes (its message box does not run in a test): the reversal made and saved
+                var checkerTyp = typeof(UStVAMinderungHandler).GetNestedType("OwnUStVAMinderungChecker", BindingFlags.NonPublic);
+                using (var checker = (UStVAMinderungChecker)Activator.CreateInstance(checkerTyp, BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { null, management }, null))
+                {
+                    var argumente = new object[] { management.LoadBuchung(minderung.Id), null };
+                    var storno = (BuchungBilanz)typeof(UStVAMinderungChecker).GetMethod("CreateStornoBuchung", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(checker, argumente);
+                    Assert.True(storno != null, (string)argumente[1]);
+                    checkerTyp.GetMethod("SaveStornobuchung", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(checker, new object[] { storno });
+                }
+
+                var quelle = fibu.LoadBuchung(minderung.Id);
+                Assert.Equal((minderung.Nummer, 100m, "Minderung"), (quelle.Nummer, quelle.Betrag, quelle.Zusatztext));
+                var gespeichert = Pool().GetManager<BuchungBilanzManager>().LoadList(null).Values.Where(b => !b.Geloescht && b.Id != minderung.Id).ToList();
+                var umkehr = Assert.Single(gespeichert);
+                Assert.Equal((-100m, "Storno zu Buchung " + minderung.Nummer + " Minderung Bemessung KZ 50 nach Abgabe der UStVA"), (umkehr.Betrag, umkehr.Zusatztext));
+                Assert.NotEqual(minderung.Nummer, umkehr.Nummer);
             }
         }
 

@@ -1,63 +1,85 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using DrariRia.Update.Report;
 using Npgsql;
 using Vallalia.Data;
 using Vallalia.Rechnungswesen;
 using Vallalia.Rechnungswesen.Design;
+using ReportFile = DrariRia.Update.Report.ReportFile;
 using Xunit;
 
 namespace Vallalia.Tests.Update
 {
     /// <summary>
-    /// The master-data update reads the report file (ReportFile) and imports it (ReportImporter), as MainForm runs it:
-    /// the file's reports are stored in the basis archive and a basis report that the file no longer holds is removed.
+    /// The master-data update's reports: 098's ReportExporter writes the basis archive's reports of one database, stored as
+    /// 025's ReportManager stores them, and the update reads the file (ReportFile) and imports it (ReportImporter), as
+    /// MainForm runs it, into an office's database that holds its own report under the same id.
     /// </summary>
     public sealed class ReportImportTests : IDisposable
     {
         private readonly string adminConnectionString = Environment.GetEnvironmentVariable("VALLALIA_TEST_PG");
-        private readonly string database = "vallalia_rep_" + Guid.NewGuid().ToString("N").Substring(0, 12);
+        private readonly string quelle = "vallalia_repq_" + Guid.NewGuid().ToString("N").Substring(0, 12);
+        private readonly string kanzlei = "vallalia_repk_" + Guid.NewGuid().ToString("N").Substring(0, 12);
         private readonly string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".upd");
 
         public ReportImportTests()
         {
-            if (adminConnectionString != null)
-                Execute("CREATE DATABASE " + database);
+            if (adminConnectionString == null)
+                return;
+            Execute("CREATE DATABASE " + quelle);
+            Execute("CREATE DATABASE " + kanzlei);
+        }
+
+        private VallaliaDbConnection Connect(string database)
+        {
+            var server = new NpgsqlConnectionStringBuilder(adminConnectionString);
+            return new VallaliaDbConnection(server.Host, server.Port, server.Username, server.Password ?? string.Empty, database);
         }
 
         [Fact]
-        public void TheFileReplacesTheBasisReports()
+        public void TheDeliveredReportsArriveOnceAndTheOfficesOwnReportStays()
         {
             if (adminConnectionString == null)
                 return;
 
-            var datas = new ReportFileDatas();
-            datas.Reports.Add(new ReportBilanz { Kennung = Guid.NewGuid(), Bezeichnung = "Saldenliste neu", ArchivKz = ArchivKennzeichnen.Basis, BilanzType = ReportBilanzTypes.Kontenliste });
-            using (var writer = new DrariRia.Update.Report.ReportFile(file, FileMode.Create, FileAccess.Write, FileShare.None))
-                writer.Save(datas);
-
-            var server = new NpgsqlConnectionStringBuilder(adminConnectionString);
-            using (var con = new VallaliaDbConnection(server.Host, server.Port, server.Username, server.Password ?? string.Empty, database))
-            using (var pool = new ManagerPool("W:", con))
+            long gelieferteId;
+            using (var pool = new ManagerPool("W:", Connect(quelle)))
+            using (var manager = new ReportManager(pool))
             {
-                // The report SQL reads reportbase before anything writes it: the manager creates its table on first use.
-                pool.GetManager<ReportBaseManager>().LoadList(new long[0]);
-                var old = new ReportBilanz { Kennung = Guid.NewGuid(), Bezeichnung = "Saldenliste alt", ArchivKz = ArchivKennzeichnen.Basis, BilanzType = ReportBilanzTypes.Kontenliste };
-                using (var manager = new ReportManager(pool))
-                    manager.SaveReport(old);
+                var basis = new ReportBilanz { Kennung = Guid.NewGuid(), Bezeichnung = "Saldenliste", ArchivKz = ArchivKennzeichnen.Basis, BilanzType = ReportBilanzTypes.Kontenliste };
+                manager.SaveReport(basis);
+                gelieferteId = basis.Id;
+            }
+            // The exporter opens its own pool on the drive, whose password the signature check keeps here; it starts
+            // behind that check on a connection of its own.
+            using (var exporter = new ReportExporter("W:"))
+            using (var writer = new ReportFile(file, FileMode.Create, FileAccess.Write, FileShare.None))
+            {
+                typeof(ManagerPool).GetField("connection", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(exporter.Pool, Connect(quelle));
+                writer.Save(exporter.StartExport());
+            }
 
-                using (var reader = new DrariRia.Update.Report.ReportFile(file, FileMode.Open, FileAccess.Read, FileShare.Read))
-                using (var importer = new ReportImporter(pool))
-                    importer.StartImport(reader.GetContentData());
+            using (var pool = new ManagerPool("W:", Connect(kanzlei)))
+            using (var manager = new ReportManager(pool))
+            {
+                var eigener = new ReportBilanz { Kennung = Guid.NewGuid(), Bezeichnung = "Meine Kontenliste", ArchivKz = ArchivKennzeichnen.Kanzlei, BilanzType = ReportBilanzTypes.Umbuchungsliste };
+                manager.SaveReport(eigener);
+                Assert.Equal(gelieferteId, eigener.Id);
 
-                using (var manager = new ReportManager(pool))
+                for (int lauf = 0; lauf < 2; lauf++)
                 {
-                    var stored = manager.LoadReports(ArchivKennzeichnen.Basis, new ReportTypes[0]).Values.ToList();
-                    var report = Assert.IsType<ReportBilanz>(Assert.Single(stored));
-                    Assert.Equal("Saldenliste neu", report.Bezeichnung);
-                    Assert.Equal(ReportBilanzTypes.Kontenliste, report.BilanzType);
+                    using (var reader = new ReportFile(file, FileMode.Open, FileAccess.Read, FileShare.Read))
+                    using (var importer = new ReportImporter(pool))
+                        importer.StartImport(reader.GetContentData());
                 }
+
+                var geliefert = Assert.IsType<ReportBilanz>(Assert.Single(manager.LoadReports(ArchivKennzeichnen.Basis, new ReportTypes[0]).Values));
+                Assert.Equal(("Saldenliste", ReportBilanzTypes.Kontenliste), (geliefert.Bezeichnung, geliefert.BilanzType));
+                var gespeichert = Assert.IsType<ReportBilanz>(Assert.Single(manager.LoadReports(ArchivKennzeichnen.Kanzlei, new ReportTypes[0]).Values));
+                Assert.Equal((eigener.Id, "Meine Kontenliste", ReportBilanzTypes.Umbuchungsliste), (gespeichert.Id, gespeichert.Bezeichnung, gespeichert.BilanzType));
+                Assert.Equal(2L, Convert.ToInt64(VallaliaDataConnector.ExecuteScalar(pool.Connection, "SELECT COUNT(*) FROM reportbase")));
             }
         }
 
@@ -67,7 +89,8 @@ namespace Vallalia.Tests.Update
             if (adminConnectionString == null)
                 return;
             NpgsqlConnection.ClearAllPools();
-            Execute("DROP DATABASE IF EXISTS " + database + " WITH (FORCE)");
+            Execute("DROP DATABASE IF EXISTS " + quelle + " WITH (FORCE)");
+            Execute("DROP DATABASE IF EXISTS " + kanzlei + " WITH (FORCE)");
         }
 
         private void Execute(string sql)

@@ -30,19 +30,19 @@ namespace Vallalia.Kanzlei
 		}
 
 		/// <summary>
-		/// Speichert die Bausteine einer Importdatei: ein Baustein, dessen Id gespeichert ist, wird ersetzt, die anderen
-		/// werden mit ihrer Id eingefügt (der Aufrufer: "Insert &amp; bausteine immer ersetzen"; die Zuordnungen der Datei
-		/// verweisen über diese Ids auf sie).
+		/// Speichert die Bausteine einer Importdatei: ein Baustein, dessen BausteinGuid gespeichert ist, wird ersetzt, die
+		/// anderen werden eingefügt (der Aufrufer: "Insert &amp; bausteine immer ersetzen"); die Zuordnungen der Datei halten
+		/// diese Bausteine und nehmen ihre Id.
 		/// </summary>
 		public void SaveBausteine(IEnumerable<KorrBaustein> bausteine)
 		{
 			if (bausteine == null)
 				throw new ArgumentNullException(nameof(bausteine));
-			List<KorrBaustein> list = bausteine.ToList();
-			Dictionary<long, KorrBaustein> saved = LoadList(list.Where(b => b.Id > 0).Select(b => b.Id));
-			foreach (KorrBaustein baustein in list)
+			foreach (KorrBaustein baustein in bausteine.ToList())
 			{
-				if (baustein.Id > 0 && saved.ContainsKey(baustein.Id))
+				KorrBaustein stored = LoadWhere("bausteinguid = @BausteinGuid", baustein.BausteinGuid).Values.OrderBy(b => b.Id).FirstOrDefault();
+				baustein.Id = stored == null ? 0 : stored.Id;
+				if (stored != null)
 					UpdateExisting(baustein);
 				else
 					InsertNew(baustein);
