@@ -22,7 +22,9 @@
 // mask holds it, and for the search's quick search (051 KontoRepository, FibuStammRepository): GetKonto the account of
 // that id (033 KontoManager.LoadKonten), GetWirtschaftsjahr the client's fiscal year of that id (with its chart of accounts
 // when asked), GetKontoIdByNumber the id of the client's general-ledger, debtor or creditor account with that number
-// (KontoManager.GetIdsByNumbers), 0 when there is none.
+// (KontoManager.GetIdsByNumbers), 0 when there is none; GetSkontoKontoIdByStsId, with or without the chart (065
+// OposFibuService, 066 SepaPaymentFibuBookingCreatorService), the client's discount account of the tax key as 088's
+// BerechnungSkonto takes it, none when the key has no discount account.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -87,7 +89,7 @@ namespace Vallalia.Stubs.OnlineServer
         /// <summary>The Fibu service's operations of the clearing and the search that read accounts and years; null for any other.</summary>
         private string DispatchOposStamm(string operation, XmlElement call)
         {
-            if (operation != "GetKonto" && operation != "GetWirtschaftsjahr" && operation != "GetKontoIdByNumber")
+            if (operation != "GetKonto" && operation != "GetWirtschaftsjahr" && operation != "GetKontoIdByNumber" && operation != "GetSkontoKontoIdByStsId")
                 return null;
             lock (_dataSync)
             {
@@ -99,6 +101,14 @@ namespace Vallalia.Stubs.OnlineServer
                     return BoxResult(operation, geladen.Contains(id) ? geladen[id] : null);
                 }
                 var mandantId = XmlConvert.ToInt64(Arg(call, "mandantId"));
+                if (operation == "GetSkontoKontoIdByStsId")
+                {
+                    var skontoKontoId = SkontoKontoId(mandantId, XmlConvert.ToInt64(Arg(call, "stsId")),
+                        XmlConvert.ToDateTime(Arg(call, "stichtag"), XmlDateTimeSerializationMode.Unspecified), Arg(call, "kontenplanId"));
+                    return "<" + operation + "Response xmlns=\"" + Tempuri + "\"><" + operation + "Result"
+                           + (skontoKontoId == 0 ? " xmlns:i=\"" + XsiNs + "\" i:nil=\"true\"/>" : ">" + XmlConvert.ToString(skontoKontoId) + "</" + operation + "Result>")
+                           + "</" + operation + "Response>";
+                }
                 if (operation == "GetKontoIdByNumber")
                 {
                     var nummer = Arg(call, "number");
@@ -117,6 +127,38 @@ namespace Vallalia.Stubs.OnlineServer
                     ((dynamic)Manager("DrariRia.WirtschaftsjahrManager")).LoadKontenplaene((dynamic)TypedList(LibraryType("DrariRia.Wirtschaftsjahr"), new[] { (object)jahr }));
                 return BoxResult(operation, (object)jahr);
             }
+        }
+
+        /// <summary>
+        /// The client's discount account of the tax key at the date, as 088 BuchungBilanzManager.BerechnungSkonto takes it: the
+        /// key's KontoSkontiId for the date and chart (without a chart, that of the client's year holding the date), taken to
+        /// the client's own ledger account (CacheLoadKonto, else CacheLoadMandantKonto); 0 when there is none.
+        /// </summary>
+        private long SkontoKontoId(long mandantId, long stsId, DateTime stichtag, string kontenplanId)
+        {
+            long planId = 0;
+            if (kontenplanId != null)
+                planId = XmlConvert.ToInt64(kontenplanId);
+            else
+            {
+                var mandanten = (dynamic)Manager("DrariRia.MandantManager");
+                dynamic mandant = Generic(mandanten, "LoadMandant", LibraryType("DrariRia.Mandant"), mandantId);
+                if (mandant != null)
+                    mandanten.LoadWirtschaftsjahre(mandant);
+                dynamic jahr = mandant?.FindWirtschaftsjahr(stichtag);
+                planId = jahr != null ? (long)jahr.KontenplanId : 0;
+            }
+            dynamic sts = ((dynamic)Manager("Vallalia.Rechnungswesen.SteuerschluesselManager")).LoadSteuerschluessel(stsId);
+            dynamic daten = sts?.FindDatenWithPlanId(stichtag, planId);
+            long kontoId = daten != null ? (long)daten.KontoSkontiId : 0;
+            if (kontoId == 0)
+                return 0;
+            var buchungen = Manager("Vallalia.Rechnungswesen.BuchungBilanzManager");
+            dynamic konto = ((dynamic)buchungen).CacheLoadKonto(kontoId);
+            if (konto == null || konto.ArchivKz.ToString() != "None")
+                konto = buchungen.GetType().GetMethod("CacheLoadMandantKonto", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(buchungen,
+                    new object[] { planId > 0 ? ((dynamic)Manager("Vallalia.Rechnungswesen.KontenplanManager")).LoadKontenplanById(planId) : null, mandantId, kontoId, true });
+            return konto == null || konto.ArchivKz.ToString() != "None" || konto.Typ.ToString() != "Sachkonto" ? 0 : (long)konto.Id;
         }
 
         /// <summary>

@@ -41,8 +41,9 @@ namespace Vallalia.Stubs.OnlineServer
         }
 
         /// <summary>
-        /// Adds a client (mandant) with the given id, number and name through the client assembly's MandantManager, assigned
-        /// (active, under its number) to the given firms (MandantFirmenManager).
+        /// Adds a client (mandant) with the given id, number and name through the client assembly's MandantManager, and moves
+        /// the table's id sequence past it; a client that exists keeps its data. Either is assigned (active, under its number)
+        /// to the given firms (MandantFirmenManager).
         /// </summary>
         public void AddMandant(long id, long number, string name, params long[] firmaIds)
         {
@@ -54,9 +55,10 @@ namespace Vallalia.Stubs.OnlineServer
                 Set(mandant, "Bezeichnung", name);
                 var manager = (dynamic)Manager("DrariRia.MandantManager");
                 if (Generic(manager, "LoadMandant", mandant.GetType(), id) == null)
+                {
                     manager.InsertNew((dynamic)mandant);
-                else
-                    manager.UpdateExisting((dynamic)mandant);
+                    Execute("SELECT setval(pg_get_serial_sequence('mandant', 'id'), @p0) WHERE @p0 >= nextval(pg_get_serial_sequence('mandant', 'id'))", id);
+                }
                 manager.LoadFirmen((dynamic)mandant);
                 var assigned = ((IEnumerable)Property(mandant, "Firmen")).Cast<object>().Select(f => (long)Property(f, "FirmaId")).ToList();
                 var firmen = (dynamic)Manager("DrariRia.MandantFirmenManager");

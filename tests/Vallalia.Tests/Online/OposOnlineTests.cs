@@ -29,7 +29,8 @@ namespace Vallalia.Tests.Online
     /// search by number, OposSearchService) through 049's OposBelegRepository against the online stand-in, on a client with
     /// three open debtor items and two open creditor items. The search window and its view model are WPF (its base class
     /// holds a WPF window) and do not load under Mono, so the test makes the view model's repository calls in its way. The
-    /// booking mask's open-item steps (090 BuchungUtils) on postings held as the mask holds them, by ids.
+    /// booking mask's open-item steps (090 BuchungUtils) on postings held as the mask holds them, by ids, and its clearing of
+    /// payments with discount on invoices it posted itself, whose tax keys name (or don't name) the discount account.
     /// </summary>
     public sealed class OposOnlineTests : IDisposable
     {
@@ -37,7 +38,7 @@ namespace Vallalia.Tests.Online
         private readonly OnlineServer _server;
         private readonly X509Certificate2 _certificate;
         private readonly Wirtschaftsjahr _jahr;
-        private readonly long _debitorId;
+        private readonly long _debitorId, _ust19, _ust7;
         private readonly Dictionary<string, Sachkonto> _sachkonten = new Dictionary<string, Sachkonto>();
         private bool _registered;
 
@@ -53,16 +54,35 @@ namespace Vallalia.Tests.Online
             var db = new NpgsqlConnectionStringBuilder(_database.ConnectionString);
             using (var pool = new ManagerPool("W:", new VallaliaDbConnection(db.Host, db.Port, db.Username, db.Password ?? "", db.Database)))
             {
-                _jahr = new Wirtschaftsjahr { MandantId = 12, Beginndatum = new DateTime(2026, 1, 1), Endedatum = new DateTime(2026, 12, 31), OposDebitoren = true, OposKreditoren = true };
+                // the program's archive as 098 stores it: SKR 03's accounts, tax key 3 (19 % onto 1776, discount onto 8736) and 2
+                // (7 % onto 1771, no discount account); the client's accounts copied from it (033 CopyKonten)
+                var plan = new Kontenplan { Nummer = 3, Bezeichnung = "SKR 03" };
+                pool.GetManager<KontenplanManager>().SaveKontenplan(plan);
+                var archiv = new[] { ("1200", "Bank"), ("1771", "USt 7 %"), ("1776", "USt 19 %"), ("8736", "Gewährte Skonti"), ("8400", "Erlöse 19 % USt") }.Select(k =>
+                {
+                    var konto = new Sachkonto { Nummer = k.Item1, ArchivKz = ArchivKennzeichnen.Vallalia, Funktion = k.Item1 == "1200" ? Kontenfunktionen.Bank : Kontenfunktionen.Undefiniert };
+                    konto.SetKontonummer(plan, k.Item1);
+                    konto.AddDaten(DateTime.MinValue).BezeichnungFibu = k.Item2; // the first data, as the account editors lay them out
+                    return konto;
+                }).ToDictionary(k => k.Nummer);
+                pool.GetManager<SachkontenManager>().SaveSachkonten(archiv.Values);
+                Steuerschluessel Schluessel(short nummer, decimal satz, string konto, string skonto)
+                {
+                    var sts = new Steuerschluessel { Nummer = nummer, ArchivKz = ArchivKennzeichnen.Vallalia };
+                    var daten = sts.AddDaten(new DateTime(2020, 1, 1));
+                    (daten.Steuerbereich, daten.Steuersatz, daten.KontoFaellig, daten.KontoSkonti) = (Steuerbereiche.UST, satz, archiv[konto], skonto == null ? null : archiv[skonto]);
+                    return sts;
+                }
+                var schluessel = new[] { Schluessel(3, 19m, "1776", "8736"), Schluessel(2, 7m, "1771", null) };
+                pool.GetManager<SteuerschluesselManager>().SaveSteuerschluessel(schluessel);
+                (_ust19, _ust7) = (schluessel[0].Id, schluessel[1].Id);
+                _jahr = new Wirtschaftsjahr { MandantId = 12, Kontenplan = plan, Beginndatum = new DateTime(2026, 1, 1), Endedatum = new DateTime(2026, 12, 31),
+                    Versteuerungsart = Versteuerungsart.Soll, OposDebitoren = true, OposKreditoren = true };
                 pool.GetManager<WirtschaftsjahrManager>().InsertNew(_jahr);
                 pool.GetManager<MandantFibuAktivManager>().InsertNew(new MandantFibuAktiv { MandantId = 12, WirtschaftsjahrNiedrigstId = _jahr.Id, WirtschaftsjahrHoechstId = _jahr.Id });
-                foreach (var (nummer, name) in new[] { ("1200", "Bank"), ("8736", "Gewährte Skonti"), ("8400", "Erlöse 19 % USt") })
-                {
-                    var konto = new Sachkonto { MandantId = 12, Nummer = nummer, Funktion = nummer == "1200" ? Kontenfunktionen.Bank : Kontenfunktionen.Undefiniert };
-                    konto.AddDaten(DateTime.MinValue).BezeichnungFibu = name;
-                    pool.GetManager<SachkontenManager>().SaveSachkonto(konto);
-                    _sachkonten[nummer] = konto;
-                }
+                pool.GetManager<SachkontenManager>().ImportSachkontenMandant(12);
+                foreach (var konto in pool.GetManager<SachkontenManager>().LoadSachkontenMandant(12))
+                    _sachkonten[konto.Nummer] = konto;
                 var debitor = new Debitor { Nummer = "10000", MandantId = 12, AnzeigeOpos = true };
                 var daten = debitor.AddDaten(new DateTime(2026, 1, 1));
                 (daten.BezeichnungFibu, daten.Selektion) = ("Mueller GmbH", "Stammkunde");
@@ -116,6 +136,7 @@ namespace Vallalia.Tests.Online
             factory.AddRepository(typeof(IOposRepository), typeof(OposRepository));
             factory.AddRepository(typeof(IKontoRepository), typeof(KontoRepository));
             factory.AddRepository(typeof(IFibuStammRepository), typeof(FibuStammRepository));
+            factory.AddRepository(typeof(IFibuDatenRepository), typeof(FibuDatenRepository));
         }
 
         private AspEnvironment Environment() => new AspEnvironment(4711, "anna", "geheim", _server.Port, _certificate.GetCertHashString(), "127.0.0.1");
@@ -211,7 +232,7 @@ namespace Vallalia.Tests.Online
         }
 
         [Fact]
-        public void TheMasksSaveClearsAPaymentHeldByIdsWithDiscountAndSettlesTheItem()
+        public void TheMasksSaveClearsPaymentsWithDiscountOnItsOwnInvoicesAndSettlesTheItems()
         {
             if (_server == null)
                 return;
@@ -222,9 +243,11 @@ namespace Vallalia.Tests.Online
                 (p.BelegnummerExact, p.PaymentState) = (belegnummer, state);
                 return p;
             }
-            OposZahlungsbeleg re1;
-            using (var repository = DataFactoryRegistrar.ResolveRepository<IOposBelegRepository>())
-                re1 = repository.GetZahlungsbelege(12, _jahr.KontenplanId, Nummer("RE-1", OposPaymentState.OnlyOpen)).Single();
+            OposZahlungsbeleg Beleg(string belegnummer, OposPaymentState state)
+            {
+                using (var repository = DataFactoryRegistrar.ResolveRepository<IOposBelegRepository>())
+                    return repository.GetZahlungsbelege(12, _jahr.KontenplanId, Nummer(belegnummer, state)).SingleOrDefault();
+            }
 
             using (var fibu = FibuClientService.Create(Environment()))
             using (var opos = OposClientService.Create(Environment()))
@@ -232,32 +255,39 @@ namespace Vallalia.Tests.Online
             {
                 Assert.True(fibu.LoadMandantAndWirtschaftsjahre(12, out var mandant, out var jahre));
                 var management = new BuchungManagement(fibu, opos, documents, mandant, jahre.Single(), (s, b) => { });
-                // the payment of RE-1 less 2 % discount, 1200 an 10000, with the item as the open-items search adds it
-                var zahlung = Maske(management, _sachkonten["1200"].Id, _debitorId, 116.62m, "RE-1").BuchungHaupt;
-                zahlung.ZusatzInfo.OposListAdd(new BuchungZusatzinfoOpos { ZahlungsplanId = re1.ZahlungsplanId, Zahlungsbetrag = 116.62m, Skontobetrag = 2.38m, SkontokontoId = _sachkonten["8736"].Id });
+                // key 3 names the discount account; key 2 has none, so the payment's own account (entered in the dialog) stays
+                foreach (var (belegnummer, sts, skontokontoId) in new[] { ("RE-5", _ust19, 0L), ("RE-6", _ust7, _sachkonten["8736"].Id) })
+                {
+                    // the invoice 10000 an 8400 of 119,00 with the key, calculated and saved as the mask saves it, makes the open item
+                    var rechnung = Maske(management, _debitorId, _sachkonten["8400"].Id, 119m, belegnummer);
+                    rechnung.BuchungHaupt.SteuerschluesselId = sts;
+                    rechnung.CheckBerechnung();
+                    rechnung.SaveBuchung();
+                    var beleg = Beleg(belegnummer, OposPaymentState.OnlyOpen);
+                    Assert.Equal(119m, beleg.SummeOffen);
 
-                // BuchungUtils.CheckShowDialogOposAusgleich on save (its signature names WPF types, so Mono does not run it): the
-                // contra account carries the item, the server's check, then CreateOposBuchungen
-                Assert.Equal(BuchungKontenzuweisungen.GKontoZahlung, management.GetKontenZuweisung(zahlung, false, true));
-                var pruefung = new OposAusgleichService().Validate(zahlung);
-                Assert.True(pruefung.HasSucceeded, pruefung.Message);
-                var service = new OposAusgleichService();
-                Assert.True(service.Generate(zahlung, out var fehler), fehler);
-                var buchungen = service.GetBuchungen();
-                Assert.Equal(new[] { zahlung }, buchungen);
-                // one item without a split: the discount goes on the booking itself
-                var skonto = zahlung.ZusatzBetraege.GetOrCreateZusatz(BuchungBilZusatzBetraege.SkontoRichtig);
-                Assert.Equal((_sachkonten["8736"].Id, 2.38m), (skonto.KontoId, skonto.Betrag));
+                    // its payment less 2 % discount, 1200 an 10000, with the item as the open-items search adds it
+                    var zahlung = Maske(management, _sachkonten["1200"].Id, _debitorId, 116.62m, belegnummer);
+                    zahlung.BuchungHaupt.ZusatzInfo.OposListAdd(new BuchungZusatzinfoOpos { ZahlungsplanId = beleg.ZahlungsplanId, Zahlungsbetrag = 116.62m, Skontobetrag = 2.38m, SkontokontoId = skontokontoId });
+                    // BuchungUtils.CheckShowDialogOposAusgleich on save (its signature names WPF types, so Mono does not run it): the
+                    // contra account carries the item, the server's check (the invoice's key asks for its discount account), then CreateOposBuchungen
+                    Assert.Equal(BuchungKontenzuweisungen.GKontoZahlung, management.GetKontenZuweisung(zahlung.BuchungHaupt, false, true));
+                    var pruefung = new OposAusgleichService().Validate(zahlung.BuchungHaupt);
+                    Assert.True(pruefung.HasSucceeded, pruefung.Message);
+                    var service = new OposAusgleichService();
+                    Assert.True(service.Generate(zahlung.BuchungHaupt, out var fehler), fehler);
+                    Assert.Equal(new[] { zahlung.BuchungHaupt }, service.GetBuchungen());
+                    // one item without a split: the discount goes on the booking itself, on the client's 8736
+                    var skonto = zahlung.BuchungHaupt.ZusatzBetraege[BuchungBilZusatzBetraege.SkontoRichtig];
+                    Assert.Equal((_sachkonten["8736"].Id, 2.38m), (skonto.KontoId, skonto.Betrag));
 
-                // the mask saves the bookings; their open-item postings settle RE-1
-                foreach (var buchung in buchungen)
-                    fibu.SaveBuchung(0, buchung);
-            }
-            using (var repository = DataFactoryRegistrar.ResolveRepository<IOposBelegRepository>())
-            {
-                Assert.Empty(repository.GetZahlungsbelege(12, _jahr.KontenplanId, Nummer("RE-1", OposPaymentState.OnlyOpen)));
-                var bezahlt = repository.GetZahlungsbelege(12, _jahr.KontenplanId, Nummer("RE-1", OposPaymentState.OnlyPaid)).Single();
-                Assert.Equal((119m, 116.62m, 2.38m), (bezahlt.SummeRechnungsbetrag, bezahlt.SummeZahlungsbetrag, bezahlt.SummeSkontobetrag));
+                    // the mask calculates and saves the bookings; their open-item postings settle the item
+                    foreach (var buchung in service.GetBuchungen())
+                        fibu.SaveBuchung(0, (BuchungBilanz)zahlung.CheckBerechnung(buchung, out _));
+                    Assert.Null(Beleg(belegnummer, OposPaymentState.OnlyOpen));
+                    var bezahlt = Beleg(belegnummer, OposPaymentState.OnlyPaid);
+                    Assert.Equal((119m, 116.62m, 2.38m, 0m), (bezahlt.SummeRechnungsbetrag, bezahlt.SummeZahlungsbetrag, bezahlt.SummeSkontobetrag, bezahlt.SummeOffen));
+                }
             }
         }
     }
