@@ -31,7 +31,7 @@ namespace Vallalia.Stubs.OnlineServer
         private const string WorkflowContract = "IWorkflowService";
         private const string MtomStart = "<http://tempuri.org/0>";
 
-        /// <summary>Adds a firm with the given id, number and name through the client assembly's FirmaManager.</summary>
+        /// <summary>Adds a firm with the given id, number and name through the client assembly's FirmaManager and moves the table's id sequence past it; a firm that exists keeps its data.</summary>
         public void AddFirma(long id, short number, string name)
         {
             lock (_dataSync)
@@ -42,9 +42,9 @@ namespace Vallalia.Stubs.OnlineServer
                 Set(firma, "Bezeichnung", name);
                 var manager = (dynamic)Manager("DrariRia.FirmaManager");
                 if (((IEnumerable)manager.LoadFirmen(true)).Cast<object>().Any(f => (long)Property(f, "Id") == id))
-                    manager.UpdateExisting((dynamic)firma);
-                else
-                    manager.InsertNew((dynamic)firma);
+                    return;
+                manager.InsertNew((dynamic)firma);
+                Execute("SELECT setval(pg_get_serial_sequence('firma', 'id'), @p0) WHERE @p0 >= nextval(pg_get_serial_sequence('firma', 'id'))", id);
             }
         }
 
