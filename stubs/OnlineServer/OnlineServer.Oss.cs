@@ -6,9 +6,9 @@
 // LoadListSondermeldungOSS: all of each posting's reports (not deleted), in the order of their counter; the reports'
 // ids are read from the manager's table with the posting ids as a parameter, the reports through the manager.
 // LoadSondermeldungOSSMandantNiederlWarenl: the client's branches or goods suppliers of the asked kind, as the master
-// data load them (MandantManager.LoadOSSNiederlWarenl, each with its address); ...ByIds: those of the ids through
-// OssNiederlWarenlManager.LoadListNiederlWarenl, each with its address the same way. The OSS step's country list
-// (StammdatenService GetLaenderRewe, 051 LandRepository): LandManager.LoadLaenderRewe.
+// data load them (MandantManager.LoadOSSNiederlWarenl, each with its address and its country); ...ByIds: those of the
+// ids through OssNiederlWarenlManager.LoadListNiederlWarenl, each with its address and its country the same way. The
+// OSS step's country list (StammdatenService GetLaenderRewe, 051 LandRepository): LandManager.LoadLaenderRewe.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -70,6 +70,8 @@ namespace Vallalia.Stubs.OnlineServer
                         var result = niederlWarenl.LoadListNiederlWarenl((IEnumerable<long>)LongArray(call, "ossNiederlWarenIds"));
                         foreach (var eintrag in ((IDictionary)result).Values)
                             niederlWarenl.LoadAllProperties((dynamic)eintrag, false);
+                        ((dynamic)Manager("DrariRia.AnschriftManager")).LoadLand((dynamic)TypedList(LibraryType("DrariRia.Anschrift"),
+                            ((IDictionary)result).Values.Cast<object>().Select(x => Property(x, "Anschrift"))), DateTime.Today);
                         return BoxResult(operation, (object)result);
                     }
                     default:

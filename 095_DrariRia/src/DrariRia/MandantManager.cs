@@ -528,7 +528,7 @@ namespace DrariRia
         }
 
         /// <summary>
-        /// Loads the client's (not deleted) OSS branches/warehouses (table ossniederlwarenl) by number, each with its address.
+        /// Loads the client's (not deleted) OSS branches/warehouses (table ossniederlwarenl) by number, each with its address and its country.
         /// </summary>
         public void LoadOSSNiederlWarenl(Mandant mandant)
         {
@@ -545,6 +545,7 @@ namespace DrariRia
                     manager.LoadAllProperties(eintrag, false);
                     mandant.OSSNiederlWarenl.Add(eintrag);
                 }
+                GetManager<AnschriftManager>().LoadLand<Land>(mandant.OSSNiederlWarenl.Select(x => x.Anschrift));
             }
             mandant.OSSNiederlWarenlLoaded = true;
         }

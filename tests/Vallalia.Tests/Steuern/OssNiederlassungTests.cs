@@ -216,8 +216,8 @@ namespace Vallalia.Tests.Steuern
                     return geladen;
                 }
                 var wieder = Geladen();
-                Assert.Equal(new[] { ("Filiale Wien", "Wien", _oesterreich.Id), ("Lager Lyon", "Lyon", frankreich.Id) },
-                             wieder.OSSNiederlWarenl.Select(x => (x.Handelsname, x.Anschrift.Ort, x.Anschrift.LandId)));
+                Assert.Equal(new[] { ("Filiale Wien", "Wien", _oesterreich.Id, "Österreich"), ("Lager Lyon", "Lyon", frankreich.Id, "Frankreich") },
+                             wieder.OSSNiederlWarenl.Select(x => (x.Handelsname, x.Anschrift.Ort, x.Anschrift.LandId, x.Anschrift.Land?.Name)));
                 // removed as the dialog removes a stored entry (marked deleted; its checks before open the clerk's pool) and saved
                 wieder.OSSNiederlWarenl[1].Geloescht = true;
                 manager.SaveMandant(wieder);
@@ -229,7 +229,7 @@ namespace Vallalia.Tests.Steuern
             var helper = new OSSMaskeNiederlWarenlHelper();
             using (var rep = DataFactoryRegistrar.ResolveRepository<IFibuDatenRepository>())
                 helper.Initialize(rep, mandant.Id, SondermeldungOSSUmsatzArten.DienstleistungenFesteNiederlassungen);
-            Assert.Equal(new[] { " ", "Filiale Wien ()" },
+            Assert.Equal(new[] { " ", "Filiale Wien (Österreich)" },
                          helper.GetListReadOnly(mandant.Id, SondermeldungOSSUmsatzArten.DienstleistungenFesteNiederlassungen).Select(x => x.HandelsnameLand));
         }
 
