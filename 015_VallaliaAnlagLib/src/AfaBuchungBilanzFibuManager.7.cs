@@ -45,7 +45,7 @@ namespace Vallalia.Anlag.Lib
 			buchBilBase.SbExport = !(m.MonatsZeitraum.BasisWirtschaftsjahr.AbschlussBilanz.Length == 2);
 			buchBilBase.SollHaben = SollHabenKennzeichen.Haben;
 			buchBilBase.Steuerschluessel = sts99;
-			buchBilBase.Typ = BuchungBilanzTypen.Buchungssatz;
+			buchBilBase.Typ = BuchungBilanzTypen.Finanzbuchhaltung; // a bookkeeping posting, as CreateAfaFibuBuchungBilanz writes the month's AfA
 			buchBilBase.Ueberleitungsart = BuchungUeberleitungsarten.Ueberleitet;
 			buchBilBase.Wirtschaftsjahr = m.MonatsZeitraum.BasisWirtschaftsjahr;
 			buchBilBase.Zusatztext = erfassungstext;

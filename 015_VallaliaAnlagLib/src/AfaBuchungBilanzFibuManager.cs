@@ -115,7 +115,7 @@ namespace Vallalia.Anlag.Lib
             // generators with the rest of the run's data.
             List<Buchungscodes> previousBuchungscodes = new List<Buchungscodes> { Buchungscodes.InPeriodeEröffnungWaehrendExport };
             var buchBilanzNonTemp = buchungMgr.LoadBuchungenWithBuchungscode(mandant.Id, mandant.AktuellerAfaZeitraum.BasisWirtschaftsjahr.Id,
-                BuchungBilanzTypen.Haupt, previousBuchungscodes);
+                BuchungBilanzTypen.Finanzbuchhaltung, previousBuchungscodes);
 
             // Cost-centre booking is used only if the fiscal year allows it and the mandant
             // actually has cost centres; otherwise booking is per account.
@@ -434,7 +434,7 @@ namespace Vallalia.Anlag.Lib
             Dictionary<long, BuchungBilanz> buchungenDic;
             try
             {
-                buchungenDic = LoadBuchungenBilanz(mandant.Id, date, mandant.AktuellerAfaZeitraum.Ende, BuchungBilanzTypen.Haupt, null, false, false);
+                buchungenDic = LoadBuchungenBilanz(mandant.Id, date, mandant.AktuellerAfaZeitraum.Ende, BuchungBilanzTypen.Finanzbuchhaltung, null, false, false);
             }
             finally
             {

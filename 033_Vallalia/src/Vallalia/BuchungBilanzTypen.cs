@@ -26,10 +26,8 @@ namespace Vallalia
         Abschluss = 11, // guess: appended for 015 AfaOnlineManager.cs
         Anlagespiegel = 12, // guess: appended for 015 AfaBuchungBilanzFibuManager.9.cs
         BuchungsSonderbilanz = 13, // guess: appended for 015 AfABuchungenConverter.cs
-        Buchungssatz = 14, // guess: appended for 015 AfaBuchungBilanzFibuManager.7.cs
         HB1 = 15, // guess: appended for 015 AfaVollstaendigkeitsChecker.cs
         HB2 = 16, // guess: appended for 015 AfaVollstaendigkeitsChecker.cs
-        Haupt = 18, // guess: appended for 015 AfaBuchungBilanzFibuManager.cs
         HgBHb = 19, // guess: appended for 015 AfaEBilanzAnlagespiegel.cs
         JvzAU = 20, // guess: appended for 015 AbschreibungsListenManager.cs
         JvzH = 21, // guess: appended for 015 AbschreibungsListenManager.cs

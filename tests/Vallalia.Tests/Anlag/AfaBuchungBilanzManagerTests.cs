@@ -435,6 +435,37 @@ namespace Vallalia.Tests.Anlag
             }
         }
 
+        [Fact]
+        public void DeletingTheExportTakesThePostingOpenedDuringTheExportOutOfTheBookkeeping()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            var server = new NpgsqlConnectionStringBuilder(adminConnectionString);
+            using (var con = new VallaliaDbConnection(server.Host, server.Port, server.Username, server.Password ?? string.Empty, database))
+            using (var pool = new ManagerPool("W:", con))
+            {
+                var (stamm, wj, mandant, _, sts99, anlage, afaKonto) = CreateAsset(pool);
+                var positionen = pool.GetManager<AfaPositionenManager>().GetPositionen(mandant, GliederungsdatenEnum.Wirtschaftsgut);
+                // July's AfA of 200 in the client's bookkeeping, opened during the export (4830 to 0490, tax key 99)
+                var manager = pool.GetManager<BuchungBilanzManager>();
+                var juli = new BuchungBilanz { MandantId = stamm.Id, WirtschaftsjahrId = wj.Id, Belegdatum = new DateTime(2026, 7, 31), Betrag = 200m, SteuerschluesselId = sts99.Id,
+                    SollHaben = SollHabenKennzeichen.Soll, Typ = BuchungBilanzTypen.Finanzbuchhaltung, BetragTyp = BuchungswertKennzeichen.JVZ, KontoId = afaKonto, GKontoId = anlage,
+                    Buchungscode = Buchungscodes.InPeriodeEröffnungWaehrendExport };
+                manager.SaveBuchungBilanz(new[] { juli });
+                Func<bool> gebucht = () => manager.LoadBuchungenBilanz(stamm.Id, wj.Beginndatum, wj.Endedatum, BuchungBilanzTypen.Finanzbuchhaltung, null, false, false).ContainsKey(juli.Id);
+                Func<decimal> afaSoll = () => pool.GetManager<KontenwertManager>().LoadKontenwerte(null, stamm.Id, wj.Id, KontenwertArt.Fibu).TryGetValue(afaKonto, out var w) ? w.JvzSoll : 0m;
+                Assert.True(gebucht());
+                Assert.Equal(200m, afaSoll());
+
+                pool.GetManager<AfaBuchungBilanzFibuManager>().RemoveAfaFibu(mandant, positionen, new DateTime(2026, 7, 1), null, null);
+
+                // gone from the bookkeeping's postings and from its account values
+                Assert.False(gebucht());
+                Assert.Equal(0m, afaSoll());
+            }
+        }
+
         private sealed class FailOnTracedError : TraceListener
         {
             public override void Write(string message) { }
