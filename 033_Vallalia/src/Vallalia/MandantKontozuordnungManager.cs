@@ -39,14 +39,15 @@ namespace Vallalia
 		}
 
 		/// <summary>
-		/// Lädt die Sachkonten der Zuordnungen; schon geladene nur mit <paramref name="reload"/> erneut.
+		/// Lädt die Sachkonten der Zuordnungen mit Daten und Kontonummern; schon geladene nur mit <paramref name="reload"/> erneut.
 		/// </summary>
 		public void LoadSachkonten(IEnumerable<MandantKontozuordnung> zuordnungen, bool reload)
 		{
 			List<MandantKontozuordnung> liste = zuordnungen.Where(z => z != null && z.SachkontoId > 0 && (reload || !z.SachkontoLoaded)).ToList();
 			if (liste.Count == 0)
 				return;
-			Dictionary<long, Sachkonto> konten = GetManager<SachkontenManager>().LoadList(liste.Select(z => z.SachkontoId).Distinct());
+			Dictionary<long, Sachkonto> konten = GetManager<SachkontenManager>().LoadSachkonten(liste.Select(z => z.SachkontoId).Distinct());
+			GetManager<SachkontenManager>().LoadKontenzuordnungen(konten.Values);
 			foreach (MandantKontozuordnung z in liste)
 			{
 				if (konten.TryGetValue(z.SachkontoId, out Sachkonto konto))

@@ -1,5 +1,7 @@
 using System;
+using System.Linq;
 using DrariRia;
+using DrariRia.Design;
 using Npgsql;
 using Vallalia;
 using Vallalia.Data;
@@ -11,7 +13,8 @@ namespace Vallalia.Tests.DrariRiaParts
     /// <summary>
     /// Jobs of the client editor's dialogs through the managers written for them, against the PostgreSQL server that
     /// VALLALIA_TEST_PG names: the income-tax persons by year (AbweichendeEstPersonForm) and the OSS filing range that
-    /// bounds the OSS dates (MandantFibuDialog).
+    /// bounds the OSS dates (MandantFibuDialog), and a year's account assignments (MandantKontenzuordnungenForm) saved with
+    /// the client and shown again in the numbers of the year's chart.
     /// </summary>
     public sealed class MandantClientEditorTests : IDisposable
     {
@@ -82,6 +85,68 @@ namespace Vallalia.Tests.DrariRiaParts
                 Assert.Equal(new DateTime(2021, 7, 1), range.beginn);
                 Assert.Equal(new DateTime(2022, 12, 31), range.ende);
                 Assert.Equal("3. Quartal 2021", range.beginnMonat);
+            }
+        }
+
+        [Fact]
+        public void AYearsAccountAssignmentsSavedWithTheClientShowTheirNumbersWhenTheDialogOpensAgain()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            long mandantId;
+            using (VallaliaDbConnection con = Open())
+            using (var pool = new ManagerPool("W:", con))
+            {
+                var plan = new Kontenplan { Nummer = 3, Bezeichnung = "SKR 03" };
+                pool.GetManager<KontenplanManager>().SaveKontenplan(plan);
+                var mandant = new Mandant { Nummer = 1001, Bezeichnung = "Müller KG", Person = Person("Anna") };
+                var wj = new Wirtschaftsjahr { Beginndatum = new DateTime(2025, 1, 1), Endedatum = new DateTime(2025, 12, 31), Status = WirtschaftsjahrStatus.Aktuell, Kontenplan = plan };
+                mandant.Wirtschaftsjahre.Add(wj);
+                mandant.WirtschaftsjahreLoaded = true;
+                MandantManager manager = pool.GetManager<MandantManager>();
+                manager.SaveMandant(mandant);
+                Sachkonto[] konten = new[] { "0800", "1800", "1890" }.Select(nummer =>
+                {
+                    var konto = new Sachkonto { Nummer = nummer, MandantId = mandant.Id };
+                    konto.SetKontonummer(plan, nummer);
+                    konto.AddDaten(new DateTime(2025, 1, 1)).BezeichnungFibu = "Konto " + nummer;
+                    return konto;
+                }).ToArray();
+                pool.GetManager<SachkontenManager>().SaveSachkonten(konten);
+
+                // the dialog's selections and OK, then the editor's save
+                pool.GetManager<WirtschaftsjahrManager>().LoadMandantKontenzuordnungen(new[] { wj });
+                var display = new MandantKontenzuordnungenForm.KontenzuordnungDisplay(new MandantKontenzuordnungen(wj), 3);
+                display.SetSachkonten(MandantKontozuordnungen.KkeFestkapital, new[] { konten[0] });
+                display.SetSachkonten(MandantKontozuordnungen.KkeEntnahmen, new[] { konten[1], konten[2] });
+                display.SetSachkonten(MandantKontozuordnungen.KkeEinlagen, new[] { konten[2] });
+                wj.MandantKontenzuordnungen.AssignFrom(display.Kontenzuordnungen);
+                manager.SaveMandant(mandant);
+                mandantId = mandant.Id;
+            }
+
+            using (VallaliaDbConnection con = Open())
+            using (var pool = new ManagerPool("W:", con))
+            {
+                // the editor's load of the client, then the dialog's load of the assignments' accounts (on this pool: its own does not
+                // sign in here) and its display
+                MandantManager manager = pool.GetManager<MandantManager>();
+                Mandant mandant = manager.LoadMandant<Mandant>(mandantId);
+                manager.LoadWirtschaftsjahre(mandant);
+                var wjManager = pool.GetManager<WirtschaftsjahrManager>();
+                wjManager.LoadKontenplaene(mandant.Wirtschaftsjahre, true);
+                wjManager.LoadMandantKontenzuordnungen(mandant.Wirtschaftsjahre, false, false);
+                Wirtschaftsjahr wj = mandant.Wirtschaftsjahre.Single();
+                pool.GetManager<MandantKontozuordnungManager>().LoadSachkonten(wj.MandantKontenzuordnungen, false);
+                var kopie = new MandantKontenzuordnungen(wj);
+                kopie.AssignFrom(wj.MandantKontenzuordnungen);
+                var display = new MandantKontenzuordnungenForm.KontenzuordnungDisplay(kopie, wj.Kontenplan.Nummer);
+
+                Assert.Equal("0800", display.Festkapital);
+                Assert.Equal("1800; 1890", display.Entnahmen);
+                Assert.Equal("1890", display.Einlagen);
+                Assert.Equal(string.Empty, display.Kommanditkapital);
             }
         }
 
