@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using Vallalia.Data.Faktura.Models;
+using Vallalia.Data.Faktura.Repositories;
 using Vallalia.Data.Online;
 using Vallalia.Data.Online.WebFaktura;
 using DrariRia;
@@ -11,7 +12,7 @@ namespace Vallalia.Data.Faktura.Online.Repositories
     /// Each call resolves a FakturaServiceClient and boxes or unboxes models through
     /// TransportCompressor.
     /// </summary>
-    public class KundenRepository : OnlineRepositoryBase, IDisposable
+    public class KundenRepository : OnlineRepositoryBase, IDisposable, IKundenRepository
     {
         public KundenRepository(OnlineDataFactory dataFactory) : base(dataFactory) { }
 

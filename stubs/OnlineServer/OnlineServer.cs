@@ -6,7 +6,7 @@
 // writes through them (OnlineServer.Stamm.cs). The rest it keeps in the PostgreSQL database its connection string
 // names, in plain tables it creates when missing: accounts, their rights per client, bool settings (and the workflow
 // service's text settings), the cash book (OnlineServer.Kasse.cs), the bank statements' heads (OnlineServer.Kam.cs),
-// the invoices and articles the Faktura service saves (as the clients' objects in the binary formatter, bytea keyed by
+// the invoices, articles and customers' invoicing data the Faktura service saves (as the clients' objects in the binary formatter, bytea keyed by
 // id, read back with the types of the loaded client assembly), new ids from one sequence. Sessions and file locks are live state of the running server
 // and stay in memory; an account's locks end with its logout or its last session. An operation it doesn't offer is
 // answered with a SOAP fault.
@@ -56,7 +56,8 @@ namespace Vallalia.Stubs.OnlineServer
                     + "CREATE TABLE IF NOT EXISTS online_kasse (id bigint PRIMARY KEY, art text NOT NULL, mandant_id bigint NOT NULL, konto_id bigint NOT NULL, data bytea NOT NULL);"
                     + "CREATE TABLE IF NOT EXISTS kamkontoauszug (id bigint PRIMARY KEY, kamsachkontoid bigint NOT NULL, geloescht boolean NOT NULL DEFAULT FALSE, data bytea NOT NULL);"
                     + "CREATE TABLE IF NOT EXISTS online_rechnung (id bigint PRIMARY KEY, mandant_id bigint NOT NULL, data bytea NOT NULL);"
-                    + "CREATE TABLE IF NOT EXISTS online_artikel (id bigint PRIMARY KEY, data bytea NOT NULL);");
+                    + "CREATE TABLE IF NOT EXISTS online_artikel (id bigint PRIMARY KEY, data bytea NOT NULL);"
+                    + "CREATE TABLE IF NOT EXISTS online_kunde (id bigint PRIMARY KEY, mandant_id bigint NOT NULL, interessent_id bigint NOT NULL, data bytea NOT NULL);");
         }
 
         /// <summary>
@@ -240,7 +241,7 @@ namespace Vallalia.Stubs.OnlineServer
                        ?? DispatchMaske(account, operation, call) ?? DispatchKontoblatt(account, operation, call) ?? DispatchTexte(account, operation, call)
                        ?? DispatchMenues(account, operation, call) ?? DispatchSuche(account, operation, call)
                        ?? DispatchMaskeBerechnung(operation, call) ?? DispatchOss(operation, call) ?? DispatchOposStamm(operation, call)
-                       ?? DispatchFakturaFibu(operation, call);
+                       ?? DispatchFakturaFibu(operation, call) ?? DispatchFakturaKunden(operation, call);
             if (data != null) return data;
             switch (operation)
             {
