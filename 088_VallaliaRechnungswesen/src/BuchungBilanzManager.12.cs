@@ -577,10 +577,10 @@ namespace Vallalia.Rechnungswesen
           string filter;
 
           // false selects uncorrected bookings, meaning the status is NULL or
-          // Unknown. The period sub-filter does not apply here.
+          // Keine. The period sub-filter does not apply here.
           if (!bbe.ListeBuchungSearchUStVAKorrekturen.Value)
           {
-            filter = $" (buchungbilanzbase.UStVAKorrekturStatus IS NULL OR buchungbilanzbase.UStVAKorrekturStatus = {(int)UStVAKorrektur.Unknown}) ";
+            filter = $" (buchungbilanzbase.UStVAKorrekturStatus IS NULL OR buchungbilanzbase.UStVAKorrekturStatus = {(int)UStVAKorrektur.Keine}) ";
           }
           else
           {
@@ -596,7 +596,7 @@ namespace Vallalia.Rechnungswesen
             }
             else // both
             {
-              filter = $" (buchungbilanzbase.UStVAKorrekturStatus IS NOT NULL AND buchungbilanzbase.UStVAKorrekturStatus <> {(int)UStVAKorrektur.Unknown} {zeitraumSubFilters} ) ";
+              filter = $" (buchungbilanzbase.UStVAKorrekturStatus IS NOT NULL AND buchungbilanzbase.UStVAKorrekturStatus <> {(int)UStVAKorrektur.Keine} {zeitraumSubFilters} ) ";
             }
           }
 

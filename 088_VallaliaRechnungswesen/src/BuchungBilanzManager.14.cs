@@ -507,14 +507,14 @@ namespace Vallalia.Rechnungswesen
 
                         string sqlUStVAKorrekturStatus = string.Empty;
                         // false means the booking has no correction: the status is NULL or
-                        // Unknown.
+                        // Keine.
                         if (evt.ListeBuchungSearchUStVAKorrekturen.Value == false)
-                            sqlUStVAKorrekturStatus = string.Format(" (buchungbilanzbase.UStVAKorrekturStatus IS NULL OR buchungbilanzbase.UStVAKorrekturStatus = {0}) ", (int)UStVAKorrektur.Unknown);
+                            sqlUStVAKorrekturStatus = string.Format(" (buchungbilanzbase.UStVAKorrekturStatus IS NULL OR buchungbilanzbase.UStVAKorrekturStatus = {0}) ", (int)UStVAKorrektur.Keine);
                         else
                         {
                             // StatusOriginal picks the set of statuses that
                             // GetUStVAKorrekturStatuse returns for true or false. Without
-                            // StatusOriginal, any status other than NULL or Unknown counts. The
+                            // StatusOriginal, any status other than NULL or Keine counts. The
                             // period subfilter, when present, is added to the status condition
                             // with AND.
                             if (evt.ListeBuchungSearchUStVAKorrekturenStatusOriginal.HasValue && evt.ListeBuchungSearchUStVAKorrekturenStatusOriginal.Value == true)
@@ -527,7 +527,7 @@ namespace Vallalia.Rechnungswesen
                             }
                             else
                             {
-                                sqlUStVAKorrekturStatus = string.Format(" (buchungbilanzbase.UStVAKorrekturStatus IS NOT NULL AND buchungbilanzbase.UStVAKorrekturStatus <> {0} {1} ) ", (int)UStVAKorrektur.Unknown, sqlUStVAKorrekturStatus1);
+                                sqlUStVAKorrekturStatus = string.Format(" (buchungbilanzbase.UStVAKorrekturStatus IS NOT NULL AND buchungbilanzbase.UStVAKorrekturStatus <> {0} {1} ) ", (int)UStVAKorrektur.Keine, sqlUStVAKorrekturStatus1);
                             }
                         }
                         string sqljoinHauptBuchung = $@"SELECT buchungbilanzbase.hauptbuchungid FROM buchungbilanzbase
@@ -690,7 +690,7 @@ SELECT DISTINCT ON (oss.buchungid) oss.buchungid, {isos} AS isocode2, oss.korrek
 LEFT JOIN land AS l ON l.id = COALESCE(oss.ursprungslandid, oss.bestimmungslandid)
 WHERE oss.geloescht = FALSE AND oss.mandantid = {mandantId} 
 ORDER BY oss.buchungid, oss.zaehler DESC
-) AS x ON x.buchungid =  buchungbilanzbase.id AND korrekturstatus <> {(int)UStVAKorrektur.Storniert}
+) AS x ON x.buchungid =  buchungbilanzbase.id AND korrekturstatus <> {(int)SondermeldungOSSKorrekturstatuse.Storno}
 ORDER BY x.isocode2 {(evt.ListeBuchungOrderByDescending ? "DESC NULLS LAST" : "ASC NULLS FIRST")}, buchungbilanzbase.nummer {(evt.ListeBuchungOrderByDescending ? "DESC" : "ASC")} ";
                             break;
                     }

@@ -64,12 +64,12 @@ namespace Vallalia.Rechnungswesen
 				throw new ArgumentNullException(nameof(buchungen));
 			}
 
-			// Only Umbuchungen are handled; they are grouped by Mandant, Wirtschaftsjahr and the
+			// Only the bookkeeping's postings are handled; they are grouped by Mandant, Wirtschaftsjahr and the
 			// year of the UStVA value date, because that year decides which return procedure
 			// applies.
 			var dict = new Dictionary<(long, long, int), List<T>>();
 			foreach (var buchung in buchungen) {
-				if (buchung.Typ == BuchungBilanzTypen.Umbuchung) {
+				if (buchung.Typ == BuchungBilanzTypen.Finanzbuchhaltung) {
 					var datum = BuchungBilanz.GetDatumBuchungUStVAWert(buchung, out var hasBetrag);
 					var year = datum.Year;
 					if (!dict.TryGetValue((buchung.MandantId, buchung.WirtschaftsjahrId, year), out var items)) {

@@ -306,7 +306,7 @@ namespace Vallalia.Rechnungswesen
 
             foreach (BuchungBilanz buchung in buchungen)
             {
-                if (buchung.Typ != BuchungBilanzTypen.Umbuchung)
+                if (buchung.Typ != BuchungBilanzTypen.Finanzbuchhaltung)
                 {
                     continue;
                 }
@@ -421,7 +421,7 @@ namespace Vallalia.Rechnungswesen
 
             foreach (BuchungBilanz buchung in buchungen)
             {
-                if (buchung.Typ != BuchungBilanzTypen.Umbuchung)
+                if (buchung.Typ != BuchungBilanzTypen.Finanzbuchhaltung)
                 {
                     continue;
                 }

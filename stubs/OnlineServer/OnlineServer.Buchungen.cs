@@ -11,7 +11,9 @@
 // BuchungForm's search by number): the bookings of the year or date range through the BuchungBilanzManager's
 // LoadBuchungenBilanz, the list's filter (BuchungListFilter) handed to its load options (BeforeLoadBuchungswerteEventArgs
 // .AssignFrom) while it loads; the deleted bookings through its LoadDeletedFibuBuchungenSimple, filtered the same way;
-// a booking by its number through its LoadBuchungBilanzByNr; accounts by their ids (BuchungManagement.CheckLoadKonten)
+// a booking by its number through its LoadBuchungBilanzByNr; postings by their ids (LoadBuchungenBilanz, 049
+// FibuDatenRepository.LoadBuchungen for 089 UStVAMinderungChecker and AbgrGenerator) through its LoadBuchungenBilanz with
+// their parts, additional amounts, VAT-reduction data, OSS reports and reported correction periods; accounts by their ids (BuchungManagement.CheckLoadKonten)
 // through the KontoManager's LoadKonten. Removing bookings (068 BuchungMaskeManagement.RemoveBuchung and
 // RemoveBuchungen, the mask's delete): its reconciliations by the KontenAbstimmungManager (LoadAbstimmungen, the client
 // from the fiscal year), whether the second advance VAT return applies and whether its activation runs for the client by
@@ -41,7 +43,7 @@ namespace Vallalia.Stubs.OnlineServer
             "IstTHLizenz", "IsFibuMaskeAktiv", "LoadMandantWirtschaftsjahre", "LoadBuchungenSeparat", "LoadKontenwerteStichtag", "LoadKontenwerteKumuliert",
             "LoadKontenwerteWirtschaftsjahr", "LoadBuchungenWithWj", "LoadBuchungenWithDates", "LoadDeletedFibuBuchungenSimple", "LoadBuchungByNr",
             "LoadAbstimmungen", "IsActiveUStVASecond", "IsSplittVerbund", "RemoveBuchungen", "IsUStVASecondActivationRunning", "UStVASecond_IsMigrationAltePgUStVA",
-            "LoadKonten", "LoadBuchungKorrekturen", "LoadBuchungDetail", "UserNameFrom"
+            "LoadKonten", "LoadBuchungKorrekturen", "LoadBuchungDetail", "UserNameFrom", "LoadBuchungenBilanz"
         };
 
         /// <summary>Runs a Fibu booking operation; null for any other operation.</summary>
@@ -152,6 +154,15 @@ namespace Vallalia.Stubs.OnlineServer
                             Items(call, "buchIds").Select(XmlConvert.ToInt64).ToList(), XmlConvert.ToBoolean(Arg(call, "mitTeilbuchungen"))));
                     case "LoadBuchungDetail":
                         return BoxResult(operation, LoadBuchungDetail(XmlConvert.ToInt64(Arg(call, "buchungId"))));
+                    case "LoadBuchungenBilanz":
+                    {
+                        // with the VAT-reduction data, the OSS reports and the reported correction periods the checks read
+                        var optionen = Activator.CreateInstance(LibraryType("Vallalia.Rechnungswesen.BuchungListFilter"));
+                        foreach (var name in new[] { "LoadUStVAMinderungen", "LoadSondermeldungOSS", "LoadUStVAKorrekturZeitraumKorrektur" })
+                            Set(optionen, name, true);
+                        return BoxResult(operation, MitListenfilter((object)buchungen, optionen, () => Generic((object)buchungen, "LoadBuchungenBilanz",
+                            LibraryType("Vallalia.Rechnungswesen.BuchungBilanz"), Items(call, "buchungsIds").Select(XmlConvert.ToInt64).ToList())));
+                    }
                     case "UserNameFrom":
                     {
                         var name = UserNameFrom(account, Arg(call, "kuerzel"));

@@ -34,7 +34,7 @@ namespace Vallalia
         JvzSB = 22, // guess: appended for 015 AbschreibungsListenManager.cs
         EB = 24, // guess: appended for 088 BuchungBilanzManager.10.cs
         GuV = 25, // guess: appended for 088 BuchungBilanzManager.10.cs
-        Umbuchung = 28, // guess: appended for 088 BuchungBilanzManager.16.cs
+        Umbuchung = 28, // guess: appended for 087 ImportUmbuchungManager and 088 BuchungBilanzManager.10.cs
         SK = 29, // guess: appended for 088 BuchungBilanzManager.18.cs
         Korrektur = 30, // guess: appended for 088 BuchungBilanzManager.19.cs
         Journal = 31, // guess: appended for 088 BuchungBilanzManager.21.cs

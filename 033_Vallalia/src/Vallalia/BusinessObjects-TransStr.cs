@@ -521,8 +521,6 @@ namespace Vallalia
 		/// <summary> Für die Korrektur wird keine UStVA Korrektur gebildet (Benutzt für die entgeltberichtigung) </summary>
 		[Description("Die Korrektur löst keine UStVAKorrektur aus")]
 		KeineVerrechnungDatum = 6,
-		Unknown = 7, // guess: appended for 088 BuchungBilanzManager.14.cs
-		Storniert = 8, // guess: appended for 088 BuchungBilanzManager.14.cs
 		KorrekturMinderung = 9, // guess: appended for 088 BuchungBilanzManager.7.cs
 		KorrekturMehrung = 10, // guess: appended for 088 BuchungBilanzManager.7.cs
 		Korrekturbuchung = 11, // guess: appended for 089 UStVAMinderungChecker.cs

@@ -29,7 +29,7 @@ namespace Vallalia.Tests.Online
     /// WinForms and WPF dialogs do not run in a test, so it makes the control's calls in its order) and the statement
     /// manager's booking (076 ApplicationModel.Buchen: KontoauszugsmanagerDataModel.CheckShowDialogUStVA13b, then BookMany)
     /// and the reversal of a VAT reduction that the filed return reported (089 UStVAMinderungChecker through 090
-    /// UStVAMinderungHandler's checker) against the online stand-in; 2026 under the first advance VAT return with January
+    /// UStVAMinderungHandler's checker and its load) and the booking list's VAT-correction filter against the online stand-in; 2026 under the first advance VAT return with January
     /// filed, 2027 under the second.
     /// </summary>
     public sealed class MaskeOnlineTests : IDisposable
@@ -195,29 +195,72 @@ namespace Vallalia.Tests.Online
                 }
                 factory.AddRepository(typeof(IFibuDatenRepository), typeof(FibuDatenRepository));
                 factory.AddRepository(typeof(IFibuStammRepository), typeof(FibuStammRepository));
-                // a reduction of the base (KZ 50), reported in the filed January return, saved with its reduction data
-                var minderung = management.CreateNew(BuchungBilanzTypen.Umbuchung, BuchungswertKennzeichen.UMB, null, false, false);
+                // a posting as the booking window stores it, in January with its period as the filing of the return sets it, its
+                // reduction of the base (KZ 50) marked as the list's menu marks it (090 BuchungenListControl)
+                var minderung = management.CreateNew(BuchungBilanzTypen.Finanzbuchhaltung, BuchungswertKennzeichen.JVZ, null, false, false);
                 (minderung.KontoId, minderung.GKontoId, minderung.Betrag, minderung.Belegdatum, minderung.Zusatztext, minderung.UStVAZeitraum) =
                     (_konten["8400"], _konten["1200"], 100m, new DateTime(2026, 1, 20), "Minderung", 202601);
-                minderung.ZusatzInfo.IsUStVAMinderungStorno = Tuple.Create(50, UStVAMinderungKonten.Konto, 0L, 202601);
                 minderung = fibu.SaveBuchung(0, minderung);
+                management.SpeichernUStVAMinderung(minderung, 50, UStVAMinderungKonten.Konto, 0L);
 
-                // 090 UStVAMinderungHandler's checker takes the answer yes (its message box does not run in a test): the reversal made and saved
+                // 090 UStVAMinderungHandler's checker with its own load (through the stand-in); its question is answered yes
+                // (its message box does not run in a test): the reversal made and saved
                 var checkerTyp = typeof(UStVAMinderungHandler).GetNestedType("OwnUStVAMinderungChecker", BindingFlags.NonPublic);
                 using (var checker = (UStVAMinderungChecker)Activator.CreateInstance(checkerTyp, BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { null, management }, null))
                 {
-                    var argumente = new object[] { management.LoadBuchung(minderung.Id), null };
+                    BuchungBilanz Laden(long id) => (BuchungBilanz)checkerTyp.GetMethod("LoadBuchung", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(checker, new object[] { id });
+                    var quelle = Laden(minderung.Id);
+                    Assert.Equal(UStVAMinderungUtils.ValidationResults.ErrorStornoSavePossible, UStVAMinderungUtils.ValidateBuchungInfoUStVAMinderung(quelle, false, out _));
+                    var argumente = new object[] { quelle, null };
                     var storno = (BuchungBilanz)typeof(UStVAMinderungChecker).GetMethod("CreateStornoBuchung", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(checker, argumente);
                     Assert.True(storno != null, (string)argumente[1]);
                     checkerTyp.GetMethod("SaveStornobuchung", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(checker, new object[] { storno });
-                }
 
-                var quelle = fibu.LoadBuchung(minderung.Id);
-                Assert.Equal((minderung.Nummer, 100m, "Minderung"), (quelle.Nummer, quelle.Betrag, quelle.Zusatztext));
-                var gespeichert = Pool().GetManager<BuchungBilanzManager>().LoadList(null).Values.Where(b => !b.Geloescht && b.Id != minderung.Id).ToList();
-                var umkehr = Assert.Single(gespeichert);
-                Assert.Equal((-100m, "Storno zu Buchung " + minderung.Nummer + " Minderung Bemessung KZ 50 nach Abgabe der UStVA"), (umkehr.Betrag, umkehr.Zusatztext));
-                Assert.NotEqual(minderung.Nummer, umkehr.Nummer);
+                    quelle = Laden(minderung.Id);
+                    Assert.Equal((minderung.Nummer, 100m, "Minderung"), (quelle.Nummer, quelle.Betrag, quelle.Zusatztext));
+                    var umkehr = Laden(Assert.Single(Pool().GetManager<BuchungBilanzManager>().LoadList(null).Values, b => !b.Geloescht && b.Id != minderung.Id).Id);
+                    Assert.Equal((-100m, "Storno zu Buchung " + minderung.Nummer + " Minderung Bemessung KZ 50 nach Abgabe der UStVA"), (umkehr.Betrag, umkehr.Zusatztext));
+                    Assert.NotEqual(minderung.Nummer, umkehr.Nummer);
+                    // the original loads as reversed by it, so a second check refuses (asking nothing); the reversal may only be deleted
+                    Assert.Equal((UStVAMinderungUtils.ValidationResults.Error, "Diese Buchung wurde bereits mit der Buchung " + umkehr.Nummer + " storniert und kann daher nicht korrigiert oder gelöscht werden!"),
+                        (UStVAMinderungUtils.ValidateBuchungInfoUStVAMinderung(quelle, false, out var warum), warum));
+                    Assert.False(checker.CheckUStVAMinderung(quelle, false, out var erledigt, out _) || erledigt);
+                    Assert.Equal(UStVAMinderungUtils.ValidationResults.ErrorStornoDeletePossible, UStVAMinderungUtils.ValidateBuchungInfoUStVAMinderung(umkehr, false, out _));
+                }
+            }
+        }
+
+        [Fact]
+        public void TheListsVatCorrectionFilterTellsThePostingsWithAStoredCorrectionFromTheOthers()
+        {
+            if (_server == null)
+                return;
+            using (var fibu = FibuClientService.Create(Environment()))
+            using (var opos = OposClientService.Create(Environment()))
+            using (var documents = new DocumentClient(Environment()))
+            {
+                Assert.True(fibu.LoadMandantAndWirtschaftsjahre(12, out var mandant, out var jahre));
+                var jahr = jahre.Single(j => j.Beginndatum.Year == 2026);
+                var management = new BuchungManagement(fibu, opos, documents, mandant, jahr, (s, b) => { });
+                BuchungBilanz Neu(DateTime datum)
+                {
+                    var neu = management.CreateNew(BuchungBilanzTypen.Finanzbuchhaltung, BuchungswertKennzeichen.JVZ, null, false, false);
+                    (neu.KontoId, neu.GKontoId, neu.Betrag, neu.Belegdatum) = (_konten["1200"], _konten["8400"], 119m, datum);
+                    return neu;
+                }
+                var maerz = fibu.SaveBuchung(0, Neu(new DateTime(2026, 3, 2)));
+                // into the filed January: the correction dialog's choice on the posting, saved as the mask saves it, then its correction written
+                var januar = Neu(new DateTime(2026, 1, 20));
+                januar.UStVAKorrekturStatus = UStVAKorrektur.OriginalMonat;
+                januar.ZusatzInfo.IgnoreUStVAKorrektur = true;
+                januar = fibu.SaveBuchung(0, januar);
+                fibu.UStVAFirst_WriteUSTVAKorrektur(januar, null, UStVAKorrektur.OriginalMonat);
+
+                // the list with the filter as BuchungenListExControl hands it on
+                long[] Liste(bool mitKorrekturen) => fibu.LoadBuchungenWithWj(12, jahr.Id, BuchungBilanzTypen.Finanzbuchhaltung, new[] { BuchungswertKennzeichen.JVZ, BuchungswertKennzeichen.UMB },
+                    true, new List<long>(), new BuchungListFilter { BuchungSearchDate = BuchungSearchDates.Default, ListeBuchungDescending = true, ListeBuchungSearchUStVAKorrekturen = mitKorrekturen }).Keys.ToArray();
+                Assert.Equal(new[] { januar.Id }, Liste(true));
+                Assert.Equal(new[] { maerz.Id }, Liste(false));
             }
         }
 
