@@ -143,6 +143,7 @@ namespace Vallalia.Tests.Online
                 var check = fibu.UStVAFirst_CheckUStVA(new Dictionary<BuchungBilanz, (bool, BuchungBilanz)> { { januar, (false, null) } });
                 Assert.Equal(UStVABuchungsZusatz.Korrektur, check.Ustvadialoge[januar.TemporaryGuid]);
                 Assert.Equal((new DateTime(2026, 1, 31), 202601, UStVARhythmus.Monat, true), (check.LetzteUStVAAbgabe[2026], check.UStVAAbgabeliste[2026].Single().Zeitraum, check.UStVARhytmusliste[2026][202601], check.IsVASent[(2026, 1)]));
+                januar.ZusatzInfo.IgnoreUStVAKorrektur = true; // as BuchungMaskeControl marks it before its save
                 januar = fibu.SaveBuchung(0, januar);
                 fibu.UStVAFirst_WriteUSTVAKorrektur(januar, null, UStVAKorrektur.KeineVerrechnungDatum);
                 Assert.Equal(new[] { 50m, -50m }.OrderBy(x => x), Pool().GetManager<UStVAAbgabeManager>().GetKorrekturenzuBuchungen(new[] { januar.Id }).Select(k => k.SollHaben == SollHabenKennzeichen.Soll ? k.Betrag : -k.Betrag).OrderBy(x => x));
