@@ -38,10 +38,10 @@ namespace Vallalia.FakturaLib.Dialogs
 
             _propertyGrid = new PropertyGrid { Dock = DockStyle.Fill, ToolbarVisible = false, SelectedObject = (object)_kopie.PersonDbData ?? _kopie.DbData };
 
-            var okButton = new Button { Text = "OK", Anchor = AnchorStyles.Right | AnchorStyles.Bottom, Location = new Point(330, 8), Size = new Size(80, 25) };
+            var okButton = new Button { Text = "OK", Anchor = AnchorStyles.Right | AnchorStyles.Bottom, Location = new Point(310, 8), Size = new Size(90, 25) };
             okButton.Click += okButton_Click;
-            var cancelButton = new Button { Text = "Abbrechen", DialogResult = DialogResult.Cancel, Anchor = AnchorStyles.Right | AnchorStyles.Bottom, Location = new Point(416, 8), Size = new Size(80, 25) };
-            var buttonPanel = new Panel { Dock = DockStyle.Bottom, Height = 40 };
+            var cancelButton = new Button { Text = "Abbrechen", DialogResult = DialogResult.Cancel, Anchor = AnchorStyles.Right | AnchorStyles.Bottom, Location = new Point(406, 8), Size = new Size(90, 25) };
+            var buttonPanel = new Panel { Dock = DockStyle.Bottom, Height = 40, Width = ClientSize.Width };
             buttonPanel.Controls.Add(okButton);
             buttonPanel.Controls.Add(cancelButton);
 
