@@ -2,9 +2,10 @@
 // operations of 046 KundenRepository that 062's customer list (KundenListControl) and customer editor (EditKundeDialog)
 // reach. A customer (045 Kunde) is one of the client's debtors that is not blocked, read through the project's 033
 // PersonenkontenManager, or one of its prospects (FakturaInteressent); each with its invoicing data
-// (FakturaKundendatenBase) and its person, read and saved through 095 PersonManager (with addresses and contacts). The
-// invoicing data, a prospect's within it, are kept as the invoices are (the clients' objects in the binary formatter, in
-// online_kunde), without the account and the person, which their managers keep.
+// (FakturaKundendatenBase) and its person, read and saved through 095 PersonManager (with addresses and contacts), its
+// contacts saved through the person editor's writer (EditManager.SavePersonKontakte). The invoicing data, a prospect's
+// within it, are kept as the invoices are (the clients' objects in the binary formatter, in online_kunde), without the
+// account and the person, which their managers keep.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -93,14 +94,19 @@ namespace Vallalia.Stubs.OnlineServer
         }
 
         /// <summary>
-        /// Stores a customer: its person through PersonManager (a new one gets its id); a new prospect and new invoicing data
-        /// get the next ids; the invoicing data are kept without account and person. Returns the customer as stored.
+        /// Stores a customer: its person through PersonManager (a new one gets its id), its contacts through EditManager; a new
+        /// prospect and new invoicing data get the next ids; the invoicing data are kept without account and person. Returns the
+        /// customer as stored.
         /// </summary>
         private object SaveKunde(object kunde)
         {
             var person = Property(kunde, "PersonDbData");
             if (person != null)
+            {
                 ((dynamic)Manager("DrariRia.PersonManager")).SavePerson((dynamic)person);
+                var edit = Manager("DrariRia.Controls.Edit.EditManager");
+                edit.GetType().GetMethod("SavePersonKontakte", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(edit, new[] { person });
+            }
             dynamic daten = Property(kunde, "DbData");
             if (daten.Interessent != null && (long)daten.Interessent.Id == 0)
                 daten.Interessent.Id = NextId();

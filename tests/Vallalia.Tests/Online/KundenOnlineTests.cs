@@ -106,6 +106,7 @@ namespace Vallalia.Tests.Online
                     {
                         var person = (NatuerlichePerson)editor.Controls.OfType<PropertyGrid>().Single().SelectedObject;
                         person.Daten.Eigenschaft.Name1 = "Bergmann";
+                        person.AddKontakte(new Kontakt { Art = Kontaktarten.Telefon, Nummer = "0431 987" }, DateTime.MinValue, DateTime.MaxValue);
                         editor.Show(fenster);
                         editor.AcceptButton.PerformClick();
                         if (editor.DialogResult == DialogResult.OK)
@@ -125,6 +126,8 @@ namespace Vallalia.Tests.Online
 
                 Anzeigen(liste);
                 Assert.Equal(new[] { "10000 Anna Korn", "10001 Otto Bergmann" }, namen());
+                Assert.Equal(new[] { "0431 987" }, ((Kunde)grid.Rows[grid.Rows.Fixed + 1].UserData).PersonDbData.Kontakte
+                    .Cast<StichtagZuordnung<Kontakt>>().Select(k => k.Eigenschaft.Nummer));
             }
         }
 
