@@ -2,8 +2,8 @@
 // operations of 046 KundenRepository that 062's customer list (KundenListControl) and customer editor (EditKundeDialog)
 // reach. A customer (045 Kunde) is one of the client's debtors that is not blocked, read through the project's 033
 // PersonenkontenManager, or one of its prospects (FakturaInteressent); each with its invoicing data
-// (FakturaKundendatenBase) and its person, read and saved through 095 PersonManager (with addresses and contacts), its
-// contacts saved through the person editor's writer (EditManager.SavePersonKontakte). The invoicing data, a prospect's
+// (FakturaKundendatenBase) and its person, read through 095 PersonManager (with addresses and contacts) and saved through
+// it, its contacts through the person editor's writer (EditManager.SavePersonKontakte). The invoicing data, a prospect's
 // within it, are kept as the invoices are (the clients' objects in the binary formatter, in online_kunde), without the
 // account and the person, which their managers keep.
 using System;
