@@ -13,8 +13,8 @@
 // .AssignFrom) while it loads; the deleted bookings through its LoadDeletedFibuBuchungenSimple, filtered the same way;
 // a booking by its number through its LoadBuchungBilanzByNr; postings by their ids (LoadBuchungenBilanz, 049
 // FibuDatenRepository.LoadBuchungen for 089 UStVAMinderungChecker and AbgrGenerator) through its LoadBuchungenBilanz with
-// their parts, additional amounts, VAT-reduction data, OSS reports and reported correction periods; accounts by their ids (BuchungManagement.CheckLoadKonten)
-// through the KontoManager's LoadKonten. Removing bookings (068 BuchungMaskeManagement.RemoveBuchung and
+// their parts, additional amounts, VAT-reduction data, OSS reports and reported correction periods; accounts by their
+// ids (BuchungManagement.CheckLoadKonten) through the KontoManager's LoadKonten. Removing bookings (068 BuchungMaskeManagement.RemoveBuchung and
 // RemoveBuchungen, the mask's delete): its reconciliations by the KontenAbstimmungManager (LoadAbstimmungen, the client
 // from the fiscal year), whether the second advance VAT return applies and whether its activation runs for the client by
 // the UStVASecondManager, which bookings carry entries from the old return's migration by the UStVASecondBuchungManager

@@ -10,6 +10,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Xml;
 
 namespace Vallalia.Stubs.OnlineServer
@@ -105,7 +106,7 @@ namespace Vallalia.Stubs.OnlineServer
             {
                 ((dynamic)Manager("DrariRia.PersonManager")).SavePerson((dynamic)person);
                 var edit = Manager("DrariRia.Controls.Edit.EditManager");
-                edit.GetType().GetMethod("SavePersonKontakte", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(edit, new[] { person });
+                edit.GetType().GetMethod("SavePersonKontakte", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(edit, new[] { person });
             }
             dynamic daten = Property(kunde, "DbData");
             if (daten.Interessent != null && (long)daten.Interessent.Id == 0)

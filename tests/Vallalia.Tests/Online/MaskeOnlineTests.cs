@@ -29,8 +29,8 @@ namespace Vallalia.Tests.Online
     /// WinForms and WPF dialogs do not run in a test, so it makes the control's calls in its order) and the statement
     /// manager's booking (076 ApplicationModel.Buchen: KontoauszugsmanagerDataModel.CheckShowDialogUStVA13b, then BookMany)
     /// and the reversal of a VAT reduction that the filed return reported (089 UStVAMinderungChecker through 090
-    /// UStVAMinderungHandler's checker and its load) and the booking list's VAT-correction filter against the online stand-in; 2026 under the first advance VAT return with January
-    /// filed, 2027 under the second.
+    /// UStVAMinderungHandler's checker and its load) and the booking list's VAT-correction filter against the online
+    /// stand-in; 2026 under the first advance VAT return with January filed, 2027 under the second.
     /// </summary>
     public sealed class MaskeOnlineTests : IDisposable
     {
