@@ -25,6 +25,11 @@
 // (KontoManager.GetIdsByNumbers), 0 when there is none; GetSkontoKontoIdByStsId, with or without the chart (065
 // OposFibuService, 066 SepaPaymentFibuBookingCreatorService), the client's discount account of the tax key as 088's
 // BerechnungSkonto takes it, none when the key has no discount account.
+// Also of the open-items service: the booking window's open sum of an account (068 BuchungForm's value timer):
+// LoadOposKontoSumByKontenIds through 088 Opos/OposManager.LoadOposeByKontenIds; the account sheet's open-items column
+// (068 KontoblattDataModel.GetBilanzBuchungen): LoadOposBelegByKontenIds the client's open items of the accounts
+// (OposBelegManager), GetExistingOposIdsByBuchungBilanzIds per posting the open items its open-item postings belong to,
+// each as its account and its id (OposBuchungManager).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -81,6 +86,26 @@ namespace Vallalia.Stubs.OnlineServer
                                         datum == DateTime.MinValue, datum, XmlConvert.ToBoolean(Arg(call, "belegdatumDifferent")));
                     return Result(operation, XmlConvert.ToString(Convert.ToInt32(anzahl)));
                 }
+                case "LoadOposKontoSumByKontenIds":
+                {
+                    // the open sums per account and item as 088 OposManager computes them (068 BuchungForm's value timer, the reminders)
+                    var kontentyp = Arg(call, "kontentyp");
+                    var arguments = new object[]
+                    {
+                        XmlConvert.ToInt64(Arg(call, "mandantId")), kontentyp == null ? null : Enum.Parse(LibraryType("Vallalia.KontenTypen"), kontentyp),
+                        XmlConvert.ToDateTime(Arg(call, "stichtag"), XmlDateTimeSerializationMode.Unspecified), Unbox(call, "ktoIdsWithBelege"),
+                        XmlConvert.ToBoolean(Arg(call, "onlyOffen")), XmlConvert.ToInt64(Arg(call, "kontenplanId"))
+                    };
+                    lock (_dataSync)
+                    {
+                        var opos = Activator.CreateInstance(LibraryType("Vallalia.Rechnungswesen.Opos.OposManager"), Pool());
+                        return BoxResult(operation, opos.GetType().GetMethods().Single(m => m.Name == "LoadOposeByKontenIds" && m.GetParameters().Length == 6).Invoke(opos, arguments));
+                    }
+                }
+                case "LoadOposBelegByKontenIds":
+                    return BoxResult(operation, BelegeDerKonten(XmlConvert.ToInt64(Arg(call, "mandantId")), ((IEnumerable<long>)Unbox(call, "kontenIds") ?? new long[0]).ToArray()));
+                case "GetExistingOposIdsByBuchungBilanzIds":
+                    return BoxResult(operation, OposIdsDerBuchungen(LongArray(call, "buchungBilanzIds")));
                 default:
                     throw new NotSupportedException("Die Operation " + operation + " des OPOS-Dienstes bietet dieser Server nicht an.");
             }
@@ -329,6 +354,52 @@ namespace Vallalia.Stubs.OnlineServer
                 info.UstVa13B = (short)buchung.UStVA13B;
                 info.Betrag = Convert.ToDecimal(rechnung[2]);
                 ((IList)result[info.OposZahlungsplanId]).Add(info);
+            }
+            return result;
+        }
+
+        /// <summary>The client's open items (documents) of those accounts, by account (068 KontoblattDataModel, its open-items column).</summary>
+        private object BelegeDerKonten(long mandantId, long[] kontenIds)
+        {
+            var belegType = LibraryType("Vallalia.Rechnungswesen.OposBeleg");
+            var result = (IDictionary)Activator.CreateInstance(typeof(Dictionary<,>).MakeGenericType(typeof(long), typeof(List<>).MakeGenericType(belegType)));
+            var ids = Rows("SELECT id FROM oposbeleg WHERE geloescht = FALSE AND mandantid = @p0 AND kontoid = ANY(@p1) ORDER BY kontoid, id", mandantId, kontenIds)
+                .Select(r => Convert.ToInt64(r[0])).ToList();
+            if (ids.Count == 0)
+                return result;
+            IDictionary belege;
+            lock (_dataSync)
+                belege = (IDictionary)((dynamic)Manager("Vallalia.Rechnungswesen.OposBelegManager")).LoadList((IEnumerable<long>)ids);
+            foreach (var id in ids)
+            {
+                dynamic beleg = belege[id];
+                if (!result.Contains((long)beleg.KontoId))
+                    result[(long)beleg.KontoId] = TypedList(belegType, new object[0]);
+                ((IList)result[(long)beleg.KontoId]).Add(beleg);
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// The open items the postings belong to (key: the posting's id; each as its open-item account and the item's id), from
+        /// their open-item postings (088 OposBuchungManager.LoadBuchungBelegeByBuchungBilanzIds, per client of the postings).
+        /// </summary>
+        private object OposIdsDerBuchungen(long[] buchungIds)
+        {
+            var result = new Dictionary<long, List<Tuple<long, long>>>();
+            foreach (var mandant in Rows("SELECT DISTINCT mandantid FROM buchungbilanzbase WHERE id = ANY(@p0)", buchungIds))
+            {
+                IDictionary belege;
+                lock (_dataSync)
+                    belege = (IDictionary)((dynamic)Manager("Vallalia.Rechnungswesen.OposBuchungManager"))
+                        .LoadBuchungBelegeByBuchungBilanzIds(Convert.ToInt64(mandant[0]), (IEnumerable<long>)buchungIds, System.Threading.CancellationToken.None);
+                foreach (DictionaryEntry buchung in belege)
+                {
+                    var opos = ((IEnumerable)buchung.Value).Cast<dynamic>().Where(b => (long)b.OposBelegId != 0)
+                        .Select(b => Tuple.Create((long)b.KontoId, (long)b.OposBelegId)).Distinct().ToList();
+                    if (opos.Count > 0)
+                        result[(long)buchung.Key] = opos;
+                }
             }
             return result;
         }

@@ -191,6 +191,26 @@ namespace Vallalia.Tests.Online
         }
 
         [Fact]
+        public void TheBookingWindowsOpenSumOfAnAccountIsTheRestOfItsItems()
+        {
+            if (_server == null)
+                return;
+            // 100,00 paid on RE-2, as the open-items entry saves a payment
+            var db = new NpgsqlConnectionStringBuilder(_database.ConnectionString);
+            using (var pool = new ManagerPool("W:", new VallaliaDbConnection(db.Host, db.Port, db.Username, db.Password ?? "", db.Database)))
+                pool.GetManager<OposBuchungManager>().SaveOposBuchungBelege(new[]
+                    { new OposBuchungBeleg { MandantId = 12, KontoId = _debitorId, Belegnummer = "RE-2", Rechnungsdatum = new DateTime(2026, 3, 3), Belegdatum = new DateTime(2026, 3, 10), Zahlungsbetrag = 100m } }, true, false);
+            using (var opos = OposClientService.Create(Environment()))
+            {
+                // as 068 BuchungForm's value timer asks for an account shown with its open items
+                decimal? Summe(long kontoId) => opos.LoadOposKontoSumByKontenIds(12, null, new DateTime(2026, 12, 31), new[] { kontoId }.ToDictionary(x => x, x => new List<string>()), false, 0L)
+                    .ToDictionary(x => x.Key, x => x.Value.Belege.Sum(y => y.Value.Rest)).TryGetValue(kontoId, out var summe) ? summe : (decimal?)null;
+                Assert.Equal(119m + 150m + 47.5m, Summe(_debitorId));
+                Assert.Null(Summe(_sachkonten["1200"].Id));
+            }
+        }
+
+        [Fact]
         public void TheAssignmentsFlagsOfferTheManualDiscountOnAPaymentAndCheckAnInvoicesDocumentNumber()
         {
             if (_server == null)
