@@ -103,9 +103,9 @@ namespace Vallalia.Rechnungswesen
                 kennziffer = KennzifferMinderungVorsteuer;
             else
                 return 0;
-            if (buchung.Konto is Sachkonto)
+            if ((buchung.Konto ?? pool.GetManager<KontoManager>().LoadKonten(new[] { buchung.KontoId }, false).Values.FirstOrDefault()) is Sachkonto)
                 minderungFuer = UStVAMinderungKonten.Konto;
-            else if (buchung.GKonto is Sachkonto)
+            else if ((buchung.GKonto ?? pool.GetManager<KontoManager>().LoadKonten(new[] { buchung.GKontoId }, false).Values.FirstOrDefault()) is Sachkonto)
                 minderungFuer = UStVAMinderungKonten.Gegenkonto;
             return kennziffer;
         }
