@@ -152,6 +152,32 @@ namespace Vallalia.Tests.Online
         }
 
         [Fact]
+        public void TheListsVatReductionIsStoredForTheSideHoldingTheLedgerAccount()
+        {
+            if (_server == null)
+                return;
+            using (var fibu = Fibu())
+            {
+                var management = Management(fibu);
+                // reloaded by id as the list's menu reloads it, the posting holds only the account ids; read back through the list's load
+                UStVAMinderungKonten Markieren(long kontoId, long gkontoId)
+                {
+                    var buchung = management.LoadBuchung(fibu.SaveBuchung(0, new BuchungBilanz
+                    {
+                        MandantId = 12, WirtschaftsjahrId = _jahrId, Typ = BuchungBilanzTypen.Finanzbuchhaltung, BetragTyp = BuchungswertKennzeichen.JVZ, KontoId = kontoId,
+                        GKontoId = gkontoId, Belegdatum = new DateTime(2026, 3, 2), Betrag = 119m, SollHaben = SollHabenKennzeichen.Soll, SteuerschluesselId = _ustId
+                    }).Id);
+                    Assert.Equal(50, management.IstUStVAMinderungMoeglich(buchung, out var minderungFuer));
+                    management.SpeichernUStVAMinderung(buchung, 50, minderungFuer, 0L);
+                    return fibu.LoadBuchungenWithWj(12, _jahrId, BuchungBilanzTypen.Finanzbuchhaltung, new[] { BuchungswertKennzeichen.JVZ }, true, new List<long>(),
+                        new BuchungListFilter { BuchungSearchDate = BuchungSearchDates.Default, ListeBuchungDescending = true })[buchung.Id].UStVAMinderung.MinderungFuer;
+                }
+                Assert.Equal(UStVAMinderungKonten.Konto, Markieren(_erloeseId, _bankId));
+                Assert.Equal(UStVAMinderungKonten.Gegenkonto, Markieren(_debitorId, _erloeseId));
+            }
+        }
+
+        [Fact]
         public void TheBookkeepingsPostingsShowOnTheCommercialBalancesSheetAndTheListsVatReductionFilterFindsTheReducedOne()
         {
             if (_server == null)
