@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Vallalia.Data.Faktura.Models;
+using Vallalia.Data.Faktura.Repositories;
 using Vallalia.Data.Online;
 using DrariRia;
 using TransportCompressor = Vallalia.Data.TransportCompressor;
@@ -13,7 +14,7 @@ namespace Vallalia.Data.Faktura.Online.Repositories
     /// entities cross the wire packed by TransportCompressor. So each result is a fresh unpacked
     /// object, not the instance that was passed in.
     /// </summary>
-    public class ArtikelRepository : OnlineRepositoryBase
+    public class ArtikelRepository : OnlineRepositoryBase, IArtikelRepository
     {
         public ArtikelRepository( OnlineDataFactory dataFactory )
             : base( dataFactory )

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Vallalia.BusinessObjects;
 using Vallalia.Data.Faktura.Models;
+using Vallalia.Data.Faktura.Repositories;
 using Vallalia.Data.Online;
 using Vallalia.Lizenzen;
 using Vallalia.Security;
@@ -17,7 +18,7 @@ namespace Vallalia.Data.Faktura.Online.Repositories
     /// Repository for Mandant-level settings, configuration, licence checks and printer checks
     /// through the invoicing service.
     /// </summary>
-    public class FakturaRepository : OnlineRepositoryBase
+    public class FakturaRepository : OnlineRepositoryBase, IFakturaRepository
     {
         public FakturaRepository( OnlineDataFactory dataFactory )
             : base( dataFactory )

@@ -241,7 +241,7 @@ namespace Vallalia.Stubs.OnlineServer
                        ?? DispatchMaske(account, operation, call) ?? DispatchKontoblatt(account, operation, call) ?? DispatchTexte(account, operation, call)
                        ?? DispatchMenues(account, operation, call) ?? DispatchSuche(account, operation, call)
                        ?? DispatchMaskeBerechnung(operation, call) ?? DispatchOss(operation, call) ?? DispatchOposStamm(operation, call)
-                       ?? DispatchFakturaFibu(operation, call) ?? DispatchFakturaKunden(operation, call);
+                       ?? DispatchFakturaFibu(operation, call) ?? DispatchFakturaKunden(operation, call) ?? DispatchFakturaArtikel(account, contract, operation, call);
             if (data != null) return data;
             switch (operation)
             {
@@ -308,11 +308,6 @@ namespace Vallalia.Stubs.OnlineServer
                         list.Add(Deserialize((byte[])row[0]));
                     return BoxResult(operation, list);
                 }
-                case "SaveArtikel":
-                {
-                    var artikel = Unbox(call, "artikelBase");
-                    return BoxResult(operation, Store("online_artikel", artikel, Property(artikel, "DbData")));
-                }
                 case "LoadArtikel":
                     return BoxResult(operation, Load("online_artikel", XmlConvert.ToInt64(Arg(call, "artikelId"))));
                 case "LoadArtikelCollection":
@@ -372,17 +367,6 @@ namespace Vallalia.Stubs.OnlineServer
             ((dynamic)data).Faelligkeitsdatum = DateTime.Today.AddDays(kunde != null ? (short)Property(kunde, "Nettotage") : 0);
             if (kunde != null) rechnung.SetKunde((dynamic)kunde);
             return rechnung;
-        }
-
-        /// <summary>Stores an entity under the id of its data (the next id when it has none); returns the stored entity.</summary>
-        private object Store(string table, object entity, object data)
-        {
-            if ((long)Property(data, "Id") == 0)
-                Set(data, "Id", NextId());
-            var bytes = Serialize(entity);
-            Execute("INSERT INTO " + table + " (id, data) VALUES (@p0, @p1) ON CONFLICT (id) DO UPDATE SET data = EXCLUDED.data",
-                    (long)Property(data, "Id"), bytes);
-            return Deserialize(bytes);
         }
 
         /// <summary>The stored entity with that id in the table, or null.</summary>

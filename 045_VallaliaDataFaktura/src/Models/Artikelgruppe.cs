@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
 using DrariRia;
 
 namespace Vallalia.Data.Faktura.Models
@@ -9,10 +11,11 @@ namespace Vallalia.Data.Faktura.Models
     /// repository, 062's group editor, which creates a group with its data, no articles yet and its parent group).
     /// </summary>
     [Serializable]
-    public class Artikelgruppe
+    public class Artikelgruppe : IDataErrorInfo
     {
         public Artikelgruppe(FakturaArtikelgruppeBase artikelgruppeBase, ArtikelCollection artikelCollection, Artikelgruppe parent)
         {
+            Childs = new Untergruppen(this);
             DbData = artikelgruppeBase ?? throw new ArgumentNullException(nameof(artikelgruppeBase));
             ArtikelCollection = artikelCollection ?? new ArtikelCollection();
             _parent = parent;
@@ -38,7 +41,29 @@ namespace Vallalia.Data.Faktura.Models
 
         private Artikelgruppe _parent;
 
-        public List<Artikelgruppe> Childs { get; } = new List<Artikelgruppe>();
+        /// <summary>
+        /// The subgroups; a group added becomes a subgroup of this one (its Parent, in the stored data too), as 062's article
+        /// list moves a group by adding it here and saving its data.
+        /// </summary>
+        public Untergruppen Childs { get; }
+
+        [Serializable]
+        public sealed class Untergruppen : Collection<Artikelgruppe>
+        {
+            private readonly Artikelgruppe _owner;
+
+            internal Untergruppen(Artikelgruppe owner) => _owner = owner;
+
+            /// <summary>Lists the group without making it a subgroup of this one (a copy's list).</summary>
+            internal void AddListed(Artikelgruppe artikelgruppe) => Items.Add(artikelgruppe);
+
+            protected override void InsertItem(int index, Artikelgruppe item)
+            {
+                base.InsertItem(index, item);
+                if (item.Parent != _owner)
+                    item.Parent = _owner;
+            }
+        }
 
         public long Id => DbData.Id;
 
@@ -49,6 +74,11 @@ namespace Vallalia.Data.Faktura.Models
         // Written from 062's article dialog: whether the stored data was changed, and the switch to the
         // record a save returns.
         public bool Changed => DbData.Changed;
+
+        // The group's input errors are those of its stored data (062's article dialog asks them before a save).
+        string IDataErrorInfo.Error => ((IDataErrorInfo)DbData).Error;
+
+        string IDataErrorInfo.this[string columnName] => ((IDataErrorInfo)DbData)[columnName];
 
         public void UpdateDbDataReference(FakturaArtikelgruppeBase dbData)
         {
@@ -70,7 +100,8 @@ namespace Vallalia.Data.Faktura.Models
         public Artikelgruppe Copy()
         {
             var copy = new Artikelgruppe((FakturaArtikelgruppeBase)DbData.Clone(), ArtikelCollection, Parent);
-            copy.Childs.AddRange(Childs);
+            foreach (var child in Childs)
+                copy.Childs.AddListed(child);
             return copy;
         }
 

@@ -1,0 +1,108 @@
+using System;
+using System.Linq;
+using System.Security.Cryptography.X509Certificates;
+using System.Threading;
+using System.Windows.Forms;
+using C1.Win.C1FlexGrid;
+using DrariRia;
+using Vallalia.Applications;
+using Vallalia.Data;
+using Vallalia.Data.Faktura.Models;
+using Vallalia.Data.Faktura.Online.Repositories;
+using Vallalia.Data.Faktura.Repositories;
+using Vallalia.Data.Online;
+using Vallalia.FakturaLib;
+using Vallalia.FakturaLib.Controls;
+using Vallalia.Stubs.OnlineServer;
+using Vallalia.Web;
+using Xunit;
+
+namespace Vallalia.Tests.Online
+{
+    /// <summary>
+    /// 062's article list (ArtikelListControl) resolves 045 IArtikelRepository from the registered online data factory:
+    /// 046 ArtikelRepository loads the client's article groups with their articles through the online stand-in.
+    /// </summary>
+    public sealed class ArtikelOnlineTests : IDisposable
+    {
+        private readonly OnlineServerDatabase _database = new OnlineServerDatabase();
+        private readonly OnlineServer _server;
+        private readonly X509Certificate2 _certificate;
+        private bool _registered;
+
+        public ArtikelOnlineTests()
+        {
+            if (_database.ConnectionString == null)
+                return;
+            _certificate = OnlineServer.CreateCertificate("127.0.0.1");
+            _server = new OnlineServer(_certificate, _database.ConnectionString);
+            _server.AddAccount(4711, "anna", "geheim");
+            _server.Start();
+        }
+
+        public void Dispose()
+        {
+            // a factory this test registered goes again, so that a later start in the process registers its own
+            if (_registered)
+                typeof(DataFactoryRegistrar).GetMethod("Unregister", Type.EmptyTypes).Invoke(null, null);
+            _server?.Dispose();
+            _database.Dispose();
+        }
+
+        [Fact]
+        public void TheListShowsTheClientsGroupsWithTheirArticles()
+        {
+            if (_server == null)
+                return;
+            // the online data factory as the program registers it (once per process), with 046's repository added
+            var environment = new AspEnvironment(4711, "anna", "geheim", _server.Port, _certificate.GetCertHashString(), "127.0.0.1");
+            var factory = (OnlineDataFactory)DataFactoryRegistrar.GetDataFactory(DataAccessType.Online);
+            if (factory == null)
+            {
+                (factory = new OnlineDataFactory(DefaultApplicationModel.CurrentInstance ?? DefaultApplicationModel.Register(ApplicationScenario.Online), environment)).Register();
+                _registered = true;
+            }
+            else
+            {
+                factory.Environment = environment;
+                foreach (var service in new OnlineWebServiceCreator(environment).GetWebservices())
+                    factory.RegisterWebservice(service);
+            }
+            factory.AddRepository(typeof(IArtikelRepository), typeof(ArtikelRepository));
+
+            // two groups of client 12 with an article each, and an article of another client, saved as the article dialog saves them
+            using (var repository = DataFactoryRegistrar.ResolveRepository<IArtikelRepository>())
+            {
+                var beratung = repository.SaveArtikelgruppe(new FakturaArtikelgruppeBase { MandantId = 12, Nummer = "1", Bezeichnung = "Beratung" });
+                var buecher = repository.SaveArtikelgruppe(new FakturaArtikelgruppeBase { MandantId = 12, Nummer = "2", Bezeichnung = "Bücher" });
+                repository.SaveArtikel(new EinheitArtikel(new FakturaArtikelBase { MandantId = 12, Nummer = "10", Bezeichnung = "Erstgespräch", ArtikelgruppeId = beratung.Id }));
+                repository.SaveArtikel(new TextArtikel(new FakturaArtikelBase { MandantId = 12, Nummer = "20", Bezeichnung = "Steuerrecht", ArtikelgruppeId = buecher.Id }));
+                repository.SaveArtikel(new TextArtikel(new FakturaArtikelBase { MandantId = 13, Nummer = "30", Bezeichnung = "Fremd" }));
+            }
+
+            using (var umgebung = new RuntimeEnvironment(new Mandant { Id = 12, Nummer = 10012 }, 1, null, null, new FakturaPrivilege { ArtikelBearbeiten = true }, Modus.Online, null))
+            using (var fenster = new Form())
+            using (var liste = new ArtikelListControl { Dock = DockStyle.Fill })
+            using (var schliessen = new System.Windows.Forms.Timer { Interval = 200 })
+            {
+                // a message box shown on a failure is closed, so that the test ends
+                schliessen.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f != fenster).ToList().ForEach(f => f.Close());
+                schliessen.Start();
+                var grid = (C1FlexGrid)typeof(ArtikelListControl).GetField("artikelGrid", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(liste);
+                fenster.Controls.Add(liste);
+                fenster.Show();
+                liste.Initialize(umgebung, (s, e) => { });
+                liste.Display();
+                for (var i = 0; i < 600 && !liste.Enabled; i++)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(50);
+                }
+
+                Assert.Equal(new[] { "0 1 Beratung", "1 10 Erstgespräch", "0 2 Bücher", "1 20 Steuerrecht" },
+                    Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed)
+                        .Select(r => grid.Rows[r].Node.Level + " " + grid.Rows[r]["Nummer"] + " " + grid.Rows[r]["Bezeichnung"]));
+            }
+        }
+    }
+}
