@@ -67,9 +67,18 @@ namespace Vallalia.Data.Faktura.Models
 
         public long Id => DbData.Id;
 
-        public string Nummer => DbData.Nummer;
+        // setters written: 062's group editor binds them
+        public string Nummer
+        {
+            get => DbData.Nummer;
+            set => DbData.Nummer = value;
+        }
 
-        public string Bezeichnung => DbData.Bezeichnung;
+        public string Bezeichnung
+        {
+            get => DbData.Bezeichnung;
+            set => DbData.Bezeichnung = value;
+        }
 
         // Written from 062's article dialog: whether the stored data was changed, and the switch to the
         // record a save returns.
