@@ -6,7 +6,7 @@
 // writes through them (OnlineServer.Stamm.cs). The rest it keeps in the PostgreSQL database its connection string
 // names, in plain tables it creates when missing: accounts, their rights per client, bool settings (and the workflow
 // service's text settings), the cash book (OnlineServer.Kasse.cs), the bank statements' heads (OnlineServer.Kam.cs),
-// the invoices, articles and customers' invoicing data the Faktura service saves (as the clients' objects in the binary formatter, bytea keyed by
+// the invoices, articles (with their groups and units), customers' invoicing data and settings the Faktura service saves (as the clients' objects in the binary formatter, bytea keyed by
 // id, read back with the types of the loaded client assembly), new ids from one sequence. Sessions and file locks are live state of the running server
 // and stay in memory; an account's locks end with its logout or its last session. An operation it doesn't offer is
 // answered with a SOAP fault.

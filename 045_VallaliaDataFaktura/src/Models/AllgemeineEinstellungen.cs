@@ -10,43 +10,70 @@ namespace Vallalia.Data.Faktura.Models
     [Serializable]
     public class AllgemeineEinstellungen
     {
-        public string RechnungstextVorRechnungsblock { get; set; }
+        public string RechnungstextVorRechnungsblock { get => _rechnungstextVorRechnungsblock; set => Set(ref _rechnungstextVorRechnungsblock, value); }
 
-        public string RechnungstextNachRechnungsblock { get; set; }
+        public string RechnungstextNachRechnungsblock { get => _rechnungstextNachRechnungsblock; set => Set(ref _rechnungstextNachRechnungsblock, value); }
 
-        public string GutschrifttextVorGutschriftblock { get; set; }
+        public string GutschrifttextVorGutschriftblock { get => _gutschrifttextVorGutschriftblock; set => Set(ref _gutschrifttextVorGutschriftblock, value); }
 
-        public string GutschrifttextNachGutschriftblock { get; set; }
+        public string GutschrifttextNachGutschriftblock { get => _gutschrifttextNachGutschriftblock; set => Set(ref _gutschrifttextNachGutschriftblock, value); }
 
-        public int TorderelBeraternummer { get; set; }
+        public int TorderelBeraternummer { get => _torderelBeraternummer; set => Set(ref _torderelBeraternummer, value); }
 
-        public int TorderelMandantennummer { get; set; }
+        public int TorderelMandantennummer { get => _torderelMandantennummer; set => Set(ref _torderelMandantennummer, value); }
 
-        public AbsenderEinstellungen Absender { get; set; }
+        public AbsenderEinstellungen Absender { get => _absender; set => Set(ref _absender, value); }
 
-        public Logo Rechnungslogo { get; set; }
+        public Logo Rechnungslogo { get => _rechnungslogo; set => Set(ref _rechnungslogo, value); }
 
-        public ExportTransferArt ExportTransferArt { get; set; }
+        public ExportTransferArt ExportTransferArt { get => _exportTransferArt; set => Set(ref _exportTransferArt, value); }
 
-        public short StandardNettotage { get; set; }
+        public short StandardNettotage { get => _standardNettotage; set => Set(ref _standardNettotage, value); }
 
-        public bool SteuersatzAusweisen { get; set; }
+        public bool SteuersatzAusweisen { get => _steuersatzAusweisen; set => Set(ref _steuersatzAusweisen, value); }
 
-        public string VorlaeufigeRechnungsbezeichnung { get; set; }
+        public string VorlaeufigeRechnungsbezeichnung { get => _vorlaeufigeRechnungsbezeichnung; set => Set(ref _vorlaeufigeRechnungsbezeichnung, value); }
 
-        public string VorlaeufigeRechnungsnummerbezeichnung { get; set; }
+        public string VorlaeufigeRechnungsnummerbezeichnung { get => _vorlaeufigeRechnungsnummerbezeichnung; set => Set(ref _vorlaeufigeRechnungsnummerbezeichnung, value); }
 
-        public bool VorlaeufigeRechnungsnummerAufEndgueltigeRechnung { get; set; }
+        public bool VorlaeufigeRechnungsnummerAufEndgueltigeRechnung { get => _vorlaeufigeRechnungsnummerAufEndgueltigeRechnung; set => Set(ref _vorlaeufigeRechnungsnummerAufEndgueltigeRechnung, value); }
 
-        public bool ZahlungszielAufVorlaeufigeRechnung { get; set; }
+        public bool ZahlungszielAufVorlaeufigeRechnung { get => _zahlungszielAufVorlaeufigeRechnung; set => Set(ref _zahlungszielAufVorlaeufigeRechnung, value); }
 
-        public string TextUeberweisung { get; set; }
+        public string TextUeberweisung { get => _textUeberweisung; set => Set(ref _textUeberweisung, value); }
 
-        public string TextLastschriftverfahren { get; set; }
+        public string TextLastschriftverfahren { get => _textLastschriftverfahren; set => Set(ref _textLastschriftverfahren, value); }
 
-        public string ReserveChargeText { get; set; }
+        public string ReserveChargeText { get => _reserveChargeText; set => Set(ref _reserveChargeText, value); }
 
-        /// <summary>Set when a member was changed; RuntimeEnvironment.SaveConfig saves only then.</summary>
+        /// <summary>Set when a member was changed (062's SettingsDialog binds them); RuntimeEnvironment.SaveConfig saves only then.</summary>
         public bool Changed { get; set; }
+
+        private string _rechnungstextVorRechnungsblock;
+        private string _rechnungstextNachRechnungsblock;
+        private string _gutschrifttextVorGutschriftblock;
+        private string _gutschrifttextNachGutschriftblock;
+        private int _torderelBeraternummer;
+        private int _torderelMandantennummer;
+        private AbsenderEinstellungen _absender;
+        private Logo _rechnungslogo;
+        private ExportTransferArt _exportTransferArt;
+        private short _standardNettotage;
+        private bool _steuersatzAusweisen;
+        private string _vorlaeufigeRechnungsbezeichnung;
+        private string _vorlaeufigeRechnungsnummerbezeichnung;
+        private bool _vorlaeufigeRechnungsnummerAufEndgueltigeRechnung;
+        private bool _zahlungszielAufVorlaeufigeRechnung;
+        private string _textUeberweisung;
+        private string _textLastschriftverfahren;
+        private string _reserveChargeText;
+
+        private void Set<T>(ref T field, T value)
+        {
+            if (Equals(field, value))
+                return;
+            field = value;
+            Changed = true;
+        }
     }
 }

@@ -89,6 +89,9 @@ namespace Vallalia.Data.Faktura.Models
 
         string IDataErrorInfo.this[string columnName] => ((IDataErrorInfo)DbData)[columnName];
 
+        /// <summary>The group's number, as 062's article editor shows the article's group.</summary>
+        public override string ToString() => Nummer;
+
         public void UpdateDbDataReference(FakturaArtikelgruppeBase dbData)
         {
             DbData = dbData ?? throw new ArgumentNullException(nameof(dbData));

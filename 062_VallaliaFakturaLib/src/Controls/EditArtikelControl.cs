@@ -1116,6 +1116,7 @@ namespace Vallalia.FakturaLib.Controls
             // 
             this.mengenbezComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
             this.mengenbezComboBox.FormattingEnabled = true;
+            this.mengenbezComboBox.DisplayMember = "Bezeichnung";
             this.mengenbezComboBox.Location = new Point(125, 85);
             this.mengenbezComboBox.Name = "mengenbezComboBox";
             this.mengenbezComboBox.Size = new Size(121, 21);
