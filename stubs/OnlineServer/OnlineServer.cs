@@ -1,15 +1,16 @@
 // Stand-in for the online services server (the Kanzlei services WebStamm, WebFibu, WebOpos, WebFaktura and WebDocument
 // that the clients of 047 reach at https://<hmdasphost>:<hmdasphostport>/<service>, and WebWorkflow, 108's workflow
-// client, OnlineServer.Workflow.cs; WebOpos's own operations in OnlineServer.Opos.cs), which can't be had: a small HTTPS server on 127.0.0.1 speaking SOAP 1.1 as the
-// clients' basic HTTP binding does (text messages, MTOM packages where the client sends them), with Basic credentials
-// "<berater>\<user>". What the project's own managers hold (clients, fiscal years, ledger accounts, ...) it reads and
-// writes through them (OnlineServer.Stamm.cs). The rest it keeps in the PostgreSQL database its connection string
-// names, in plain tables it creates when missing: accounts, their rights per client, bool settings (and the workflow
-// service's text settings), the cash book (OnlineServer.Kasse.cs), the bank statements' heads (OnlineServer.Kam.cs),
-// the invoices, articles (with their groups and units), customers' invoicing data and settings the Faktura service saves (as the clients' objects in the binary formatter, bytea keyed by
-// id, read back with the types of the loaded client assembly), new ids from one sequence. Sessions and file locks are live state of the running server
-// and stay in memory; an account's locks end with its logout or its last session. An operation it doesn't offer is
-// answered with a SOAP fault.
+// client, OnlineServer.Workflow.cs; WebOpos's own operations in OnlineServer.Opos.cs), which can't be had: a small
+// HTTPS server on 127.0.0.1 speaking SOAP 1.1 as the clients' basic HTTP binding does (text messages, MTOM packages
+// where the client sends them), with Basic credentials "<berater>\<user>". What the project's own managers hold
+// (clients, fiscal years, ledger accounts, ...) it reads and writes through them (OnlineServer.Stamm.cs). The rest it
+// keeps in the PostgreSQL database its connection string names, in plain tables it creates when missing: accounts,
+// their rights per client, bool settings (and the workflow service's text settings), the cash book
+// (OnlineServer.Kasse.cs), the bank statements' heads (OnlineServer.Kam.cs), the invoices, articles (with their groups
+// and units), customers' invoicing data and settings the Faktura service saves (as the clients' objects in the binary
+// formatter, bytea keyed by id, read back with the types of the loaded client assembly), new ids from one sequence.
+// Sessions and file locks are live state of the running server and stay in memory; an account's locks end with its
+// logout or its last session. An operation it doesn't offer is answered with a SOAP fault.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
