@@ -9,7 +9,9 @@
 // end of the posting's fiscal year, as the mask passes it; the manager calculates by the posting's own tax date.
 // The deferral check of a stored posting (090 AbgrHandler, 089 AbgrGenerator): IsSteuerabgrenzungVerbund the manager's
 // own answer; GetWirtschaftsjahrByDate the client's year that holds the date (033 Mandant.FindWirtschaftsjahr), with its
-// chart of accounts when asked.
+// chart of accounts when asked; the deferral account as 088 AbgrGeneratorInternal finds it: GetKontoIdByFunction through 033
+// SachkontenManager.FindKontoIdWithFunction, CopyArchivKontoToMandantWithFunction (the client lacks it) through its
+// ImportSachkontenWithFunctionFromKanzleiarchiv.
 using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;
@@ -22,10 +24,23 @@ namespace Vallalia.Stubs.OnlineServer
         /// <summary>Runs an operation of this group; null for any other operation.</summary>
         private string DispatchMaskeBerechnung(string operation, XmlElement call)
         {
-            if (operation != "CalculateBuchung" && operation != "ValidateBuchung" && operation != "IsSteuerabgrenzungVerbund" && operation != "GetWirtschaftsjahrByDate")
+            if (operation != "CalculateBuchung" && operation != "ValidateBuchung" && operation != "IsSteuerabgrenzungVerbund" && operation != "GetWirtschaftsjahrByDate"
+                && operation != "GetKontoIdByFunction" && operation != "CopyArchivKontoToMandantWithFunction")
                 return null;
             lock (_dataSync)
             {
+                if (operation == "GetKontoIdByFunction" || operation == "CopyArchivKontoToMandantWithFunction")
+                {
+                    var sachkonten = (dynamic)Manager("Vallalia.Rechnungswesen.SachkontenManager");
+                    var mandantId = XmlConvert.ToInt64(Arg(call, "mandantId"));
+                    var funktionen = LibraryType("Vallalia.Kontenfunktionen");
+                    var ids = operation == "GetKontoIdByFunction"
+                        ? (List<long>)sachkonten.FindKontoIdWithFunction(mandantId, (dynamic)Enum.Parse(funktionen, Arg(call, "funktion")), XmlConvert.ToInt64(Arg(call, "kontenplanNr")),
+                            (dynamic)Enum.Parse(LibraryType("Vallalia.ArchivKennzeichnen"), Arg(call, "kz")))
+                        : (List<long>)sachkonten.ImportSachkontenWithFunctionFromKanzleiarchiv(mandantId, (dynamic)Enum.Parse(funktionen, Arg(call, "kontenfunktion")),
+                            XmlConvert.ToInt64(Arg(call, "ktoPlanNr")));
+                    return ContractResult(operation, ids.ToArray());
+                }
                 if (operation == "GetWirtschaftsjahrByDate")
                 {
                     var mandanten = (dynamic)Manager("DrariRia.MandantManager");

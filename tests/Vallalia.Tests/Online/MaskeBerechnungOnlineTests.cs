@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Security.Cryptography.X509Certificates;
 using DrariRia;
 using Npgsql;
@@ -35,6 +36,9 @@ namespace Vallalia.Tests.Online
         private readonly long _mandantId;
         private readonly Sachkonten _konten;
         private readonly long _ust19;
+        private readonly long _vst19;
+        private readonly long _kreditorId;
+        private readonly long _kanzleiAbgrenzungId;
         private bool _registered;
 
         public MaskeBerechnungOnlineTests()
@@ -44,7 +48,7 @@ namespace Vallalia.Tests.Online
             var db = new NpgsqlConnectionStringBuilder(_database.ConnectionString);
             using (var pool = new ManagerPool("W:", new VallaliaDbConnection(db.Host, db.Port, db.Username, db.Password ?? "", db.Database)))
             {
-                // a client with its fiscal year 2026 on SKR 03, the accounts 1200, 1776 and 8400, the tax key 3 booking 19 % output tax onto 1776
+                // a client with its fiscal year 2026 on SKR 03, the accounts 1200, 1776, 8400, 1576, 1600 and 4930, the tax key 3 booking 19 % output tax onto 1776
                 var plan = new Kontenplan { Nummer = 3, Bezeichnung = "SKR 03" };
                 pool.GetManager<KontenplanManager>().SaveKontenplan(plan);
                 var wj = new DrariRia.Wirtschaftsjahr { Kontenplan = plan, Beginndatum = new DateTime(2026, 1, 1), Endedatum = new DateTime(2026, 12, 31),
@@ -54,7 +58,7 @@ namespace Vallalia.Tests.Online
                 mandant.WirtschaftsjahreLoaded = true;
                 pool.GetManager<MandantManager>().SaveMandant(mandant);
                 pool.GetManager<MandantFibuAktivManager>().InsertNew(new MandantFibuAktiv { MandantId = mandant.Id, WirtschaftsjahrNiedrigstId = wj.Id });
-                var archiv = new[] { "1200", "1776", "8400" }.Select(nummer =>
+                var archiv = new[] { "1200", "1776", "8400", "1576", "1600", "4930" }.Select(nummer =>
                 {
                     var konto = new Sachkonto { Nummer = nummer, ArchivKz = ArchivKennzeichnen.Vallalia, Funktion = nummer == "1200" ? Kontenfunktionen.Bank : default };
                     konto.SetKontonummer(plan, nummer);
@@ -69,8 +73,23 @@ namespace Vallalia.Tests.Online
                 daten.Steuerbereich = Steuerbereiche.UST;
                 daten.Steuersatz = 19m;
                 daten.KontoFaellig = archiv[1];
-                pool.GetManager<SteuerschluesselManager>().SaveSteuerschluessel(new[] { ust19 });
-                (_mandantId, _ust19) = (mandant.Id, ust19.Id);
+                // the tax key 9 booking 19 % input tax onto 1576, the key 99 the deferral postings carry (tax block), the office archive's
+                // deferral account, which the client lacks, and a creditor collected on 1600
+                var vst19 = new Steuerschluessel { Nummer = 9, ArchivKz = ArchivKennzeichnen.Vallalia };
+                var vstDaten = vst19.AddDaten(new DateTime(2020, 1, 1));
+                (vstDaten.Steuerbereich, vstDaten.Steuersatz, vstDaten.KontoFaellig) = (Steuerbereiche.VST, 19m, archiv[3]);
+                var sperre = new Steuerschluessel { Nummer = 99, ArchivKz = ArchivKennzeichnen.Vallalia };
+                sperre.AddDaten(new DateTime(2020, 1, 1)).Steuerbereich = Steuerbereiche.Steuersperre;
+                pool.GetManager<SteuerschluesselManager>().SaveSteuerschluessel(new[] { ust19, vst19, sperre });
+                var abgrenzung = new Sachkonto { Nummer = "1548", ArchivKz = ArchivKennzeichnen.Kanzlei, Funktion = Kontenfunktionen.UStAbgrenzung };
+                abgrenzung.SetKontonummer(plan, "1548");
+                abgrenzung.AddDaten(new DateTime(2020, 1, 1)).BezeichnungFibu = "Abgrenzung";
+                pool.GetManager<SachkontenManager>().SaveSachkonto(abgrenzung);
+                var kreditor = new Kreditor { Nummer = "70000", MandantId = mandant.Id };
+                var kreditorDaten = kreditor.AddDaten(new DateTime(2026, 1, 1));
+                (kreditorDaten.BezeichnungFibu, kreditorDaten.SammelKontoId) = ("Papier Meyer", _konten.Single(k => k.Nummer == "1600").Id);
+                pool.GetManager<PersonenkontenManager>().SavePersonenkonto(kreditor);
+                (_mandantId, _ust19, _vst19, _kreditorId, _kanzleiAbgrenzungId) = (mandant.Id, ust19.Id, vst19.Id, kreditor.Id, abgrenzung.Id);
             }
             _certificate = OnlineServer.CreateCertificate("127.0.0.1");
             _server = new OnlineServer(_certificate, _database.ConnectionString);
@@ -92,12 +111,9 @@ namespace Vallalia.Tests.Online
 
         private long Konto(string nummer) => _konten.Single(k => k.Nummer == nummer).Id;
 
-        [Fact]
-        public void TheMasksSaveGetsItsPostingCalculatedAndValidatedAndGoesOn()
+        /// <summary>The online data factory as the program's start registers it (once per process: a factory already registered is pointed at this server).</summary>
+        private void RegisterFactory()
         {
-            if (_server == null)
-                return;
-            // the online data factory as the program's start registers it (once per process: a factory already registered is pointed at this server)
             var factory = (OnlineDataFactory)DataFactoryRegistrar.GetDataFactory(DataAccessType.Online);
             if (factory == null)
             {
@@ -116,7 +132,15 @@ namespace Vallalia.Tests.Online
             factory.AddRepository(typeof(IFibuDatenRepository), typeof(FibuDatenRepository));
             factory.AddRepository(typeof(Vallalia.Data.Stammdaten.Repositories.ISteuerschluesselRepository), typeof(Vallalia.Data.Stammdaten.Online.Repositories.SteuerschluesselRepository));
             factory.AddRepository(typeof(Vallalia.Data.Stammdaten.Repositories.IFibuStammRepository), typeof(Vallalia.Data.Stammdaten.Online.Repositories.FibuStammRepository));
+            factory.AddRepository(typeof(Vallalia.Data.Stammdaten.Repositories.IKontoRepository), typeof(Vallalia.Data.Stammdaten.Online.Repositories.KontoRepository));
+        }
 
+        [Fact]
+        public void TheMasksSaveGetsItsPostingCalculatedAndValidatedAndGoesOn()
+        {
+            if (_server == null)
+                return;
+            RegisterFactory();
             using (var fibu = FibuClientService.Create(Environment()))
             using (var opos = OposClientService.Create(Environment()))
             using (var documents = new DocumentClient(Environment()))
@@ -151,6 +175,42 @@ namespace Vallalia.Tests.Online
                 ohne.CheckBerechnung();
                 Assert.Equal(new[] { "Kein G-Konto angegeben." }, ohne.ValidateBuchung(ohne.BuchungHaupt, management.MaskeSettings, management.Wirtschaftsjahr.Endedatum, false, out feld));
                 Assert.Equal(BuchungMaskeControlFields.GKonto, feld);
+            }
+        }
+
+        [Fact]
+        public void APostingsDeferralUsesTheAccountCopiedFromTheOfficeArchive()
+        {
+            if (_server == null)
+                return;
+            RegisterFactory();
+            using (var fibu = FibuClientService.Create(Environment()))
+            using (var opos = OposClientService.Create(Environment()))
+            using (var documents = new DocumentClient(Environment()))
+            {
+                Assert.True(fibu.LoadMandantAndWirtschaftsjahre(_mandantId, out var mandant, out var jahre));
+                var management = new BuchungManagement(fibu, opos, documents, mandant, jahre.Single(), (s, b) => { });
+                // 4930 an 70000 of 119,00 with the input-tax key, performed in February, the invoice received in March: calculated as the
+                // mask's save does, then its deferral check
+                var neu = management.CreateNew(BuchungBilanzTypen.Finanzbuchhaltung, BuchungswertKennzeichen.JVZ, null, false, false);
+                (neu.KontoId, neu.GKontoId, neu.SteuerschluesselId, neu.Betrag, neu.Belegdatum, neu.Leistungsdatum, neu.Rechnungseingang) =
+                    (Konto("4930"), _kreditorId, _vst19, 119m, new DateTime(2026, 2, 20), new DateTime(2026, 2, 20), new DateTime(2026, 3, 5));
+                var maske = (BuchungMaskeManagement)management.CreateMaskeManagement(null, new BuchungMaskeKeys(), neu);
+                maske.CheckBerechnung();
+                // 090 AbgrHandler's generator (its message box does not run in a test)
+                var generatorTyp = typeof(AbgrHandler).GetNestedType("OwnAbgrGenerator", BindingFlags.NonPublic);
+                using (var generator = (AbgrGenerator)Activator.CreateInstance(generatorTyp, BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { management }, null))
+                {
+                    generator.DoAbgrenzungsbuchungen(new[] { (maske.BuchungHaupt, false) }, out _, out var speichern, out var fehler);
+                    Assert.Empty(fehler);
+                    var db = new NpgsqlConnectionStringBuilder(_database.ConnectionString);
+                    using (var pool = new ManagerPool("W:", new VallaliaDbConnection(db.Host, db.Port, db.Username, db.Password ?? "", db.Database)))
+                    {
+                        var kopie = pool.GetManager<SachkontenManager>().LoadSachkontenMandant(_mandantId).Single(k => k.Funktion == Kontenfunktionen.UStAbgrenzung);
+                        Assert.Equal(_kanzleiAbgrenzungId, kopie.ArchivKontoId);
+                        Assert.Equal(new[] { (kopie.Id, Konto("1576")), (Konto("1576"), kopie.Id) }, speichern.Single().Value.Select(b => (b.KontoId, b.GKontoId)));
+                    }
+                }
             }
         }
     }
