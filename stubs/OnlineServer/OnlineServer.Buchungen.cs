@@ -25,7 +25,8 @@
 // versions, which its save keeps in the history. A booking's entry data (033 Buchungdetail) from the stored booking:
 // number, the main booking's for a part, who created and changed it and when, the firm it was created from. A user's name
 // for a short name (UserNameFrom): the firm's clerk (SachbearbeiterManager) whose online account is the caller's Berater
-// with that user name, his name from the PersonManager; none else.
+// with that user name, his name from the PersonManager; none else. Whether the mask books at a key date
+// (IsFibuMaskeAktiv2) from the same activation at that date.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -40,7 +41,7 @@ namespace Vallalia.Stubs.OnlineServer
         private static readonly HashSet<string> BuchungOperations = new HashSet<string>
         {
             "SaveBuchung", "SaveBuchungen", "LoadBuchung", "LoadMaskeSettings", "SaveMaskeSettings", "SetActiveFirma", "LoadAllowedFirmen",
-            "IstTHLizenz", "IsFibuMaskeAktiv", "LoadMandantWirtschaftsjahre", "LoadBuchungenSeparat", "LoadKontenwerteStichtag", "LoadKontenwerteKumuliert",
+            "IstTHLizenz", "IsFibuMaskeAktiv", "IsFibuMaskeAktiv2", "LoadMandantWirtschaftsjahre", "LoadBuchungenSeparat", "LoadKontenwerteStichtag", "LoadKontenwerteKumuliert",
             "LoadKontenwerteWirtschaftsjahr", "LoadBuchungenWithWj", "LoadBuchungenWithDates", "LoadDeletedFibuBuchungenSimple", "LoadBuchungByNr",
             "LoadAbstimmungen", "IsActiveUStVASecond", "IsSplittVerbund", "RemoveBuchungen", "IsUStVASecondActivationRunning", "UStVASecond_IsMigrationAltePgUStVA",
             "LoadKonten", "LoadBuchungKorrekturen", "LoadBuchungDetail", "UserNameFrom", "LoadBuchungenBilanz"
@@ -84,6 +85,9 @@ namespace Vallalia.Stubs.OnlineServer
                         return Result(operation, "false");
                     case "IsFibuMaskeAktiv":
                         return Result(operation, IsFibuMaskeAktiv(XmlConvert.ToInt64(Arg(call, "wirtschaftsjahrid"))) ? "true" : "false");
+                    case "IsFibuMaskeAktiv2":
+                        return Result(operation, IsFibuMaskeAktiv(XmlConvert.ToInt64(Arg(call, "mandantId")),
+                            XmlConvert.ToDateTime(Arg(call, "stichtag"), XmlDateTimeSerializationMode.Unspecified)) ? "true" : "false");
                     case "LoadMandantWirtschaftsjahre":
                     {
                         var jahre = (IDictionary)((dynamic)Manager("DrariRia.WirtschaftsjahrManager")).LoadMandantWirtschaftsjahre(XmlConvert.ToInt64(Arg(call, "mandantId")), false);
@@ -184,13 +188,18 @@ namespace Vallalia.Stubs.OnlineServer
         private bool IsFibuMaskeAktiv(long wirtschaftsjahrId)
         {
             var jahr = FindWirtschaftsjahr(wirtschaftsjahrId);
-            var aktiv = jahr == null ? null : (object)((dynamic)Manager("DrariRia.MandantFibuAktivManager")).LoadMandantFibuAktiv((long)Property(jahr, "MandantId"));
+            return jahr != null && IsFibuMaskeAktiv((long)Property(jahr, "MandantId"), (DateTime)Property(jahr, "Beginndatum"));
+        }
+
+        /// <summary>The mask books at the key date when the client's bookkeeping is activated for a range of years that holds it.</summary>
+        private bool IsFibuMaskeAktiv(long mandantId, DateTime stichtag)
+        {
+            var aktiv = (object)((dynamic)Manager("DrariRia.MandantFibuAktivManager")).LoadMandantFibuAktiv(mandantId);
             if (aktiv == null)
                 return false;
             var niedrigst = FindWirtschaftsjahr((long)Property(aktiv, "WirtschaftsjahrNiedrigstId"));
             var hoechst = FindWirtschaftsjahr((long)Property(aktiv, "WirtschaftsjahrHoechstId"));
-            var beginn = (DateTime)Property(jahr, "Beginndatum");
-            return (niedrigst == null || (DateTime)Property(niedrigst, "Beginndatum") <= beginn) && (hoechst == null || (DateTime)Property(hoechst, "Beginndatum") >= beginn);
+            return (niedrigst == null || (DateTime)Property(niedrigst, "Beginndatum") <= stichtag) && (hoechst == null || (DateTime)Property(hoechst, "Endedatum") >= stichtag);
         }
 
         /// <summary>
