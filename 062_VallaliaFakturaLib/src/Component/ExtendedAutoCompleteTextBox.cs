@@ -45,6 +45,8 @@ namespace Vallalia.FakturaLib.Component
             var host = (ToolStripControlHost)_popup.Items[0];
             host.Size = new Size(PopupWidth, Math.Min(Items.Count, 10) * _list.ItemHeight + 4);
             _popup.Show(this, new Point(PopupOffset.X, Height + PopupOffset.Y));
+            // Mono places the hosted list below its host, outside the popup; it belongs at the host's origin
+            _list.Location = Point.Empty;
         }
 
         protected override void OnTextChanged(System.EventArgs e)
