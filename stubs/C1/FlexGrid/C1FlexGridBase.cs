@@ -226,8 +226,9 @@ namespace C1.Win.C1FlexGrid
 
         void BoundListChanged(object sender, ListChangedEventArgs e)
         {
-            if (e.ListChangedType == ListChangedType.ItemChanged)
+            if (e.ListChangedType == ListChangedType.ItemChanged && e.PropertyDescriptor != null)
             {
+                // a property of an item changed; an item replaced by another (no property named) takes the rows' way below
                 Invalidate();
             }
             else if (e.ListChangedType == ListChangedType.PropertyDescriptorAdded || e.ListChangedType == ListChangedType.PropertyDescriptorDeleted
