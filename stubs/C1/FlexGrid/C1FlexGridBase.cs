@@ -31,6 +31,8 @@ namespace C1.Win.C1FlexGrid
         object dataSource;
         string dataMember = "";
         IBindingList boundList;
+        CurrencyManager currencyManager;
+        bool positioning;
         int row = -1, col = -1, rowSel = -1, colSel = -1;
         int initCount;
         bool redraw = true;
@@ -157,6 +159,8 @@ namespace C1.Win.C1FlexGrid
         {
             if (boundList != null) boundList.ListChanged -= BoundListChanged;
             boundList = null;
+            if (currencyManager != null) currencyManager.CurrentChanged -= CurrencyCurrentChanged;
+            currencyManager = null;
             foreach (var c in Cols) c.boundProperty = null;
             if (dataSource == null)
             {
@@ -202,7 +206,25 @@ namespace C1.Win.C1FlexGrid
             if (row >= Rows.Count) row = rowSel = Rows.Count - 1;
             if (row < Rows.Fixed && Rows.Count > Rows.Fixed) row = rowSel = Rows.Fixed;
             if (col < Cols.Fixed && Cols.Count > Cols.Fixed) col = colSel = Cols.Fixed;
+            // a binding source's current item and the cursor row follow each other
+            if (dataSource is ICurrencyManagerProvider provider && dataMember.Length == 0)
+            {
+                currencyManager = provider.CurrencyManager;
+                currencyManager.CurrentChanged += CurrencyCurrentChanged;
+                FollowCurrent();
+            }
             Invalidate();
+        }
+
+        void CurrencyCurrentChanged(object sender, EventArgs e) => FollowCurrent();
+
+        /// <summary>Puts the cursor on the row of the binding source's current item (once the rows show it).</summary>
+        void FollowCurrent()
+        {
+            if (positioning || currencyManager == null || currencyManager.Position < 0 || currencyManager.Position >= currencyManager.Count) return;
+            var item = currencyManager.List[currencyManager.Position];
+            int r = Rows.items.FindIndex(Rows.Fixed, x => x.DataSource != null && Equals(x.DataSource, item));
+            if (r >= 0 && r != row) Select(r, Math.Max(col, Cols.Fixed));
         }
 
         /// <summary>The properties of the bound list's items (a typed list's own, else those of the item type).</summary>
@@ -251,6 +273,7 @@ namespace C1.Win.C1FlexGrid
                     else Rows.items.Add(new Row(this) { DataSource = item });
                 }
                 if (row >= Rows.Count) row = rowSel = Rows.Count - 1;
+                FollowCurrent();
                 Invalidate();
             }
             OnDataRefresh(e);
@@ -531,6 +554,14 @@ namespace C1.Win.C1FlexGrid
             if (e.Cancel) return;
             if (editor != null) FinishEditing();
             this.row = row; this.col = col; this.rowSel = rowSel; this.colSel = colSel;
+            if (currencyManager != null && !positioning && row >= Rows.Fixed && Rows[row].DataSource != null)
+            {
+                // the selected row's item becomes the binding source's current one
+                int position = currencyManager.List.IndexOf(Rows[row].DataSource);
+                positioning = true;
+                try { if (position >= 0 && position != currencyManager.Position) currencyManager.Position = position; }
+                finally { positioning = false; }
+            }
             if (show && row >= 0 && col >= 0) ShowCell(row, col);
             if (rowColChanges)
             {

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Linq;
 using System.Security.Cryptography.X509Certificates;
 using System.Threading;
@@ -49,12 +50,9 @@ namespace Vallalia.Tests.Online
             _database.Dispose();
         }
 
-        [Fact]
-        public void TheListShowsTheClientsGroupsWithTheirArticles()
+        /// <summary>The online data factory as the program registers it (once per process), with 046's repository added.</summary>
+        private void RegisterFactory()
         {
-            if (_server == null)
-                return;
-            // the online data factory as the program registers it (once per process), with 046's repository added
             var environment = new AspEnvironment(4711, "anna", "geheim", _server.Port, _certificate.GetCertHashString(), "127.0.0.1");
             var factory = (OnlineDataFactory)DataFactoryRegistrar.GetDataFactory(DataAccessType.Online);
             if (factory == null)
@@ -69,6 +67,14 @@ namespace Vallalia.Tests.Online
                     factory.RegisterWebservice(service);
             }
             factory.AddRepository(typeof(IArtikelRepository), typeof(ArtikelRepository));
+        }
+
+        [Fact]
+        public void TheListShowsTheClientsGroupsWithTheirArticles()
+        {
+            if (_server == null)
+                return;
+            RegisterFactory();
 
             // two groups of client 12 with an article each, and an article of another client, saved as the article dialog saves them
             using (var repository = DataFactoryRegistrar.ResolveRepository<IArtikelRepository>())
@@ -102,6 +108,56 @@ namespace Vallalia.Tests.Online
                 Assert.Equal(new[] { "0 1 Beratung", "1 10 Erstgespräch", "0 2 Bücher", "1 20 Steuerrecht" },
                     Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed)
                         .Select(r => grid.Rows[r].Node.Level + " " + grid.Rows[r]["Nummer"] + " " + grid.Rows[r]["Bezeichnung"]));
+            }
+        }
+
+        [Fact]
+        public void TheUnitMasterStoresTwoNewUnitsWithTheirOwnTextsAndShowsTheSelectedOnes()
+        {
+            if (_server == null)
+                return;
+            RegisterFactory();
+            var typ = typeof(RuntimeEnvironment).Assembly.GetType("Vallalia.FakturaLib.Dialogs.MengenbezeichnungstammDialog");
+            T Feld<T>(Form dialog, string name) => (T)typ.GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(dialog);
+            void Warten(Form dialog)
+            {
+                for (var i = 0; i < 600 && (!(Feld<BindingSource>(dialog, "bindingSource").DataSource is IList) || dialog.Cursor != Cursors.Default); i++)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(50);
+                }
+            }
+
+            using (var umgebung = new RuntimeEnvironment(new Mandant { Id = 12, Nummer = 10012 }, 1, null, null, new FakturaPrivilege(), Modus.Online, null))
+            using (var schliessen = new System.Windows.Forms.Timer { Interval = 200 })
+            {
+                // a message box is closed, so that the test ends
+                schliessen.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => !typ.IsInstanceOfType(f)).ToList().ForEach(f => f.Close());
+                schliessen.Start();
+                using (var dialog = (Form)Activator.CreateInstance(typ, umgebung))
+                {
+                    dialog.Show();
+                    Warten(dialog);
+                    foreach (var (bezeichnung, kurz) in new[] { ("Stunde", "Std."), ("Tag", "Tg.") })
+                    {
+                        Feld<ToolStripButton>(dialog, "newBezToolStripButton").PerformClick();
+                        Feld<Control>(dialog, "bezExtendedTextBox").Text = bezeichnung;
+                        Feld<Control>(dialog, "kurzbezExtendedTextBox").Text = kurz;
+                        Feld<ToolStripButton>(dialog, "saveToolStripButton").PerformClick();
+                        Warten(dialog);
+                    }
+                }
+
+                using (var dialog = (Form)Activator.CreateInstance(typ, umgebung))
+                {
+                    dialog.Show();
+                    Warten(dialog);
+                    var grid = Feld<C1FlexGrid>(dialog, "bezGrid");
+                    Assert.Equal(new[] { "Stunde Std.", "Tag Tg." }, Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed)
+                        .Select(r => (FakturaMengenbezeichnung)grid.Rows[r].DataSource).Select(m => m.Bezeichnung + " " + m.Kurzbezeichnung));
+                    grid.Select(grid.Rows.Count - 1, 0);
+                    Assert.Equal("Tag Tg.", Feld<Control>(dialog, "bezExtendedTextBox").Text + " " + Feld<Control>(dialog, "kurzbezExtendedTextBox").Text);
+                }
             }
         }
     }
