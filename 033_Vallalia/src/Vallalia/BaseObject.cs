@@ -159,21 +159,20 @@ namespace Vallalia
 			get { return _initializing > 0; }
 		}
 
-		/// <summary>Errors of all columns, one a line; empty when the object is valid.</summary>
+		/// <summary>The first column error; empty when the object is valid.</summary>
 		[Browsable(false)]
 		[ListBrowsable(false)]
 		public virtual string Error
 		{
 			get
 			{
-				System.Text.StringBuilder sb = new System.Text.StringBuilder();
 				foreach (PropertyDescriptor property in TypeDescriptor.GetProperties(this))
 				{
 					string error = GetColumnError(property.Name);
 					if (!string.IsNullOrEmpty(error))
-						sb.AppendLine(error);
+						return error;
 				}
-				return sb.ToString().TrimEnd();
+				return string.Empty;
 			}
 		}
 
@@ -182,10 +181,20 @@ namespace Vallalia
 			get { return GetColumnError(columnName); }
 		}
 
-		/// <summary>The error of one column; a null or empty string means the column is valid.</summary>
+		/// <summary>
+		/// The error of one column; a null or empty string means the column is valid. A member marked
+		/// [Required(true)] that is not validly set (095 EditManager.InvalidRequiredPropertiesEx) is an error;
+		/// a reference counts as set when its key (the member's name with "Id", as MandantId) is.
+		/// </summary>
 		protected virtual string GetColumnError(string columnName)
 		{
-			return string.Empty;
+			System.Reflection.PropertyInfo property;
+			if (!DrariRia.Controls.Edit.EditManager.InvalidRequiredPropertiesEx(this).TryGetValue(columnName, out property))
+				return string.Empty;
+			System.Reflection.PropertyInfo key = property.PropertyType.IsValueType ? null : GetType().GetProperty(columnName + "Id", typeof(long));
+			if (key != null && (long)key.GetValue(this, null) != 0)
+				return string.Empty;
+			return "Fehlende Angaben (" + DrariRia.Controls.Edit.EditManager.GetDisplayName(property) + ")";
 		}
 
 		public void BeginInit()

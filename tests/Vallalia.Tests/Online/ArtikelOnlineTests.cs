@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Security.Cryptography.X509Certificates;
 using System.Threading;
 using System.Windows.Forms;
@@ -21,7 +23,8 @@ namespace Vallalia.Tests.Online
 {
     /// <summary>
     /// 062's article list (ArtikelListControl) resolves 045 IArtikelRepository from the registered online data factory:
-    /// 046 ArtikelRepository loads the client's article groups with their articles through the online stand-in.
+    /// 046 ArtikelRepository loads the client's article groups with their articles through the online stand-in;
+    /// 062's ArtikelstammDialog saves an article through it once the article reports no error.
     /// </summary>
     public sealed class ArtikelOnlineTests : IDisposable
     {
@@ -49,12 +52,9 @@ namespace Vallalia.Tests.Online
             _database.Dispose();
         }
 
-        [Fact]
-        public void TheListShowsTheClientsGroupsWithTheirArticles()
+        /// <summary>The online data factory as the program registers it (once per process), with 046's repository added.</summary>
+        private void RegisterFactory()
         {
-            if (_server == null)
-                return;
-            // the online data factory as the program registers it (once per process), with 046's repository added
             var environment = new AspEnvironment(4711, "anna", "geheim", _server.Port, _certificate.GetCertHashString(), "127.0.0.1");
             var factory = (OnlineDataFactory)DataFactoryRegistrar.GetDataFactory(DataAccessType.Online);
             if (factory == null)
@@ -69,6 +69,70 @@ namespace Vallalia.Tests.Online
                     factory.RegisterWebservice(service);
             }
             factory.AddRepository(typeof(IArtikelRepository), typeof(ArtikelRepository));
+        }
+
+        [Fact]
+        public void TheArticleDialogRefusesAnArticleWithoutNumberAndSavesItWithOne()
+        {
+            if (_server == null)
+                return;
+            RegisterFactory();
+            using (var repository = DataFactoryRegistrar.ResolveRepository<IArtikelRepository>())
+                repository.SaveArtikelgruppe(new FakturaArtikelgruppeBase { MandantId = 12, Nummer = "1", Bezeichnung = "Beratung" });
+
+            const BindingFlags privat = BindingFlags.NonPublic | BindingFlags.Instance;
+            Func<object, string, object> feld = (o, name) => o.GetType().GetField(name, privat).GetValue(o);
+            var meldungen = new List<string>();
+            using (var umgebung = new RuntimeEnvironment(new Mandant { Id = 12, Nummer = 10012 }, 1, null, null, new FakturaPrivilege { ArtikelBearbeiten = true }, Modus.Online, null))
+            using (var dialog = (Form)Activator.CreateInstance(typeof(RuntimeEnvironment).Assembly.GetType("Vallalia.FakturaLib.Dialogs.ArtikelstammDialog"), umgebung))
+            using (var antworten = new System.Windows.Forms.Timer { Interval = 200 })
+            {
+                // the dialog's message boxes are noted and closed, so that the test ends
+                antworten.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f != dialog).ToList()
+                    .ForEach(f => { meldungen.Add((string)f.GetType().GetField("msgbox_text", privat)?.GetValue(f) ?? f.Text); f.Close(); });
+                antworten.Start();
+                dialog.Show();
+                var liste = (ArtikelListControl)feld(dialog, "artikelListControl");
+                var grid = (C1FlexGrid)feld(liste, "artikelGrid");
+                for (var i = 0; i < 600 && grid.Rows.Count == grid.Rows.Fixed; i++)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(50);
+                }
+                grid.Row = grid.Rows.Fixed;
+                ((ToolStripItem)feld(liste, "newToolStripButton")).PerformClick();
+                var editor = feld(dialog, "editArtikelControl");
+                Action<string, string> eingeben = (name, text) =>
+                {
+                    var box = (TextBox)feld(editor, name);
+                    box.Focus();
+                    box.Text = text;
+                    dialog.SelectNextControl(box, true, true, true, true);
+                };
+                Func<string[]> gespeichert = () =>
+                {
+                    using (var repository = DataFactoryRegistrar.ResolveRepository<IArtikelRepository>())
+                        return repository.LoadArtikelCollection(12, null).GetEnumerable().Select(a => a.DbData.Nummer + " " + a.DbData.Bezeichnung).ToArray();
+                };
+
+                eingeben("artikelbeschreibungTextBox", "Erstgespräch");
+                ((ToolStripItem)feld(dialog, "saveArtikelToolStripButton")).PerformClick();
+                Assert.Equal(new[] { "Überprüfen Sie Ihre Angaben." }, meldungen);
+                Assert.Empty(gespeichert());
+
+                eingeben("artikelnummerTextBox", "10");
+                ((ToolStripItem)feld(dialog, "saveArtikelToolStripButton")).PerformClick();
+                Assert.Single(meldungen);
+                Assert.Equal(new[] { "10 Erstgespräch" }, gespeichert());
+            }
+        }
+
+        [Fact]
+        public void TheListShowsTheClientsGroupsWithTheirArticles()
+        {
+            if (_server == null)
+                return;
+            RegisterFactory();
 
             // two groups of client 12 with an article each, and an article of another client, saved as the article dialog saves them
             using (var repository = DataFactoryRegistrar.ResolveRepository<IArtikelRepository>())
