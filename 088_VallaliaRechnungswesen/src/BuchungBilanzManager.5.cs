@@ -589,10 +589,10 @@ LIMIT 1";
 
 			foreach (BuchungBilanz buchung in buchungen)
 			{
-				// Only Splittung postings take part in the tax deferral groups. Parts are grouped
+				// Only bookkeeping postings take part in the tax deferral groups. Parts are grouped
 				// by client, year and a removal flag, so a deleted part of a saved posting takes
 				// the removal path on its own.
-				if (buchung.Typ == BuchungBilanzTypen.Splittung)
+				if (buchung.Typ == BuchungBilanzTypen.Finanzbuchhaltung)
 				{
 					if (!allBuchungen.TryGetValue((buchung.MandantId, buchung.WirtschaftsjahrId, removingBuchungen), out var dicBuchungen))
 					{
@@ -649,9 +649,9 @@ LIMIT 1";
 
 						HashSet<long> delIds = new HashSet<long>();
 						string strSqlAbgren = $@" 
-SELECT id FROM {BuchungMultiBaseManager.StandardFromList} WHERE geloescht = FALSE AND art = {(int)BuchungMultiArt.Splittung} AND buchunghauptid IN ({VallaliaDbUtils.JoinCollection(holeIds)})
+SELECT id FROM {BuchungMultiBaseManager.StandardFromList} WHERE geloescht = FALSE AND art = {(int)BuchungMultiArt.Steuerabgrenzung} AND buchunghauptid IN ({VallaliaDbUtils.JoinCollection(holeIds)})
 UNION
-SELECT id FROM {BuchungMultiBaseManager.StandardFromList} WHERE geloescht = FALSE AND art = {(int)BuchungMultiArt.Splittung} AND buchungunterid IN ({VallaliaDbUtils.JoinCollection(holeIds)}) 
+SELECT id FROM {BuchungMultiBaseManager.StandardFromList} WHERE geloescht = FALSE AND art = {(int)BuchungMultiArt.Steuerabgrenzung} AND buchungunterid IN ({VallaliaDbUtils.JoinCollection(holeIds)}) 
 ";
 						using (DbCommand cmd = CreateCommand(strSqlAbgren, cancellationToken))
 						using (DbDataReader rdr = cmd.ExecuteReader())
@@ -672,10 +672,10 @@ SELECT id FROM {BuchungMultiBaseManager.StandardFromList} WHERE geloescht = FALS
 					{
 						cancellationToken.ThrowIfCancellationRequested();
 
-						// Only collective and stock postings with a triggering posting set are
-						// linked. The triggering posting must already have a database Id, because
-						// it is stored as the main posting of the link.
-						if (buch.Buchungscode == Buchungscodes.Sammelbuchung || buch.Buchungscode == Buchungscodes.Bestandsbuchung)
+						// Only deferral postings (tax taken out and put back in) with a triggering
+						// posting set are linked. The triggering posting must already have a
+						// database Id, because it is stored as the main posting of the link.
+						if (buch.Buchungscode == Buchungscodes.SteuerabgrenzungAusbuchung || buch.Buchungscode == Buchungscodes.SteuerabgrenzungEinbuchung)
 						{
 							if (buch.ZusatzInfo.IsSteuerabgrenzungFor != null)
 							{
@@ -683,7 +683,7 @@ SELECT id FROM {BuchungMultiBaseManager.StandardFromList} WHERE geloescht = FALS
 									throw new ArgumentException("Setzen des Abgrenzungsverbundes nicht möglich, auslösende Buchung hat noch keine Db-Id");
 
 								BuchungMultiBase? buchungMult = null;
-								string strSqlBuchungMulti = $@"SELECT {BuchungMultiBaseManager.StandardFieldList} FROM {BuchungMultiBaseManager.StandardFromList} WHERE geloescht = FALSE AND art = {(int)BuchungMultiArt.Splittung} AND buchungunterid = {buch.Id}";
+								string strSqlBuchungMulti = $@"SELECT {BuchungMultiBaseManager.StandardFieldList} FROM {BuchungMultiBaseManager.StandardFromList} WHERE geloescht = FALSE AND art = {(int)BuchungMultiArt.Steuerabgrenzung} AND buchungunterid = {buch.Id}";
 								using (DbCommand cmd = CreateCommand(strSqlBuchungMulti, cancellationToken))
 								using (DbDataReader rdr = cmd.ExecuteReader())
 								{
@@ -696,7 +696,7 @@ SELECT id FROM {BuchungMultiBaseManager.StandardFromList} WHERE geloescht = FALS
 									}
 								}
 
-								// When this sub posting has no active Splittung link yet, a new
+								// When this sub posting has no active deferral link yet, a new
 								// link is inserted. An existing link is updated only if changing
 								// the main Id marks it as changed.
 								if (buchungMult == null)
@@ -704,7 +704,7 @@ SELECT id FROM {BuchungMultiBaseManager.StandardFromList} WHERE geloescht = FALS
 									buchungMult = new BuchungMultiBase();
 								}
 
-								buchungMult.Art = BuchungMultiArt.Splittung;
+								buchungMult.Art = BuchungMultiArt.Steuerabgrenzung;
 								buchungMult.BuchungHauptId = buch.ZusatzInfo.IsSteuerabgrenzungFor.Id;
 								buchungMult.BuchungUnterId = buch.Id;
 								if (buchungMult.Id == 0)

@@ -32,7 +32,6 @@ namespace Vallalia
 
         [Description("Abgrenzungsbuchung (Ein-/Ausbuchung der Steuer)")]
         Steuerabgrenzung,
-        Splittung = 8, // guess: appended for 088 BuchungBilanzManager.5.cs
         Anlage = 9, // guess: appended for 088 BuchungBilanzManager.14.cs (Anlagenbuchungen)
         AC_Kreditor = 10, // guess: appended for 088 BuchungBilanzManager.12.cs
         Mahnkosten_Kreditor = 11, // guess: appended for 088 BuchungBilanzManager.12.cs

@@ -107,8 +107,6 @@ namespace Vallalia
 		SonderAfaAbschaffung = 96,
 		NullabschreibungAbgang = 97,
 		Teilwertabschreibung = 98,
-		Sammelbuchung = 99,
-		Bestandsbuchung = 100,
 		Gewerbesonderposten7g = 101,
 		AutoUmbClearing = 102,
 		Rueckstellungen = 103,

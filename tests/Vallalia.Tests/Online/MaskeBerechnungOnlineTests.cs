@@ -213,5 +213,53 @@ namespace Vallalia.Tests.Online
                 }
             }
         }
+
+        [Fact]
+        public void APostingRemovedInTheMaskTakesItsDeferralPostingsWithIt()
+        {
+            if (_server == null)
+                return;
+            RegisterFactory();
+            // the client's second VAT procedure on, as its migration (088 UStVASecondMigrationManager, not built) stores it
+            var db = new NpgsqlConnectionStringBuilder(_database.ConnectionString);
+            using (var pool = new ManagerPool("W:", new VallaliaDbConnection(db.Host, db.Port, db.Username, db.Password ?? "", db.Database)))
+                pool.GetManager<UStVASecondManager>().ActivateUStVASecond(_mandantId, 2026);
+            using (var fibu = FibuClientService.Create(Environment()))
+            using (var opos = OposClientService.Create(Environment()))
+            using (var documents = new DocumentClient(Environment()))
+            {
+                Assert.True(fibu.LoadMandantAndWirtschaftsjahre(_mandantId, out var mandant, out var jahre));
+                var management = new BuchungManagement(fibu, opos, documents, mandant, jahre.Single(), (s, b) => { });
+                var generatorTyp = typeof(AbgrHandler).GetNestedType("OwnAbgrGenerator", BindingFlags.NonPublic);
+                AbgrGenerator Generator() => (AbgrGenerator)Activator.CreateInstance(generatorTyp, BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { management }, null);
+                // 4930 an 70000 with deferrals, saved as the mask saves it: the posting first, then its two deferral postings pointing at it
+                var neu = management.CreateNew(BuchungBilanzTypen.Finanzbuchhaltung, BuchungswertKennzeichen.JVZ, null, false, false);
+                (neu.KontoId, neu.GKontoId, neu.SteuerschluesselId, neu.Betrag, neu.Belegdatum, neu.Leistungsdatum, neu.Rechnungseingang) =
+                    (Konto("4930"), _kreditorId, _vst19, 119m, new DateTime(2026, 2, 20), new DateTime(2026, 2, 20), new DateTime(2026, 3, 5));
+                var maske = (BuchungMaskeManagement)management.CreateMaskeManagement(null, new BuchungMaskeKeys(), neu);
+                maske.CheckBerechnung();
+                List<BuchungBilanz> abgrenzungen;
+                using (var generator = Generator())
+                {
+                    generator.DoAbgrenzungsbuchungen(new[] { (maske.BuchungHaupt, false) }, out _, out var speichern, out _);
+                    abgrenzungen = speichern.Single().Value;
+                }
+                maske.SaveBuchung();
+                abgrenzungen.ForEach(b => b.ZusatzInfo.IsSteuerabgrenzungFor = maske.BuchungHaupt);
+                var ids = maske.SaveBuchungen(abgrenzungen).Select(b => b.Id).Prepend(maske.BuchungHaupt.Id).ToList();
+
+                // removed in the mask: its deferral step hands the two deferral postings on to the removal
+                var entfernen = (BuchungMaskeManagement)management.CreateMaskeManagement(null, new BuchungMaskeKeys(), management.LoadBuchung(ids[0]));
+                using (var generator = Generator())
+                {
+                    generator.DoAbgrenzungsbuchungen(new[] { (entfernen.BuchungHaupt, true) }, out var loeschen, out _, out _);
+                    var alle = loeschen.SelectMany(x => x.Value).Prepend(entfernen.BuchungHaupt).ToList();
+                    alle.ForEach(b => b.Geloescht = true);
+                    entfernen.RemoveBuchungen(alle, false);
+                }
+                Assert.All(ids, id => Assert.True(fibu.LoadBuchung(id).Geloescht));
+                Assert.Equal(3, ids.Count);
+            }
+        }
     }
 }
