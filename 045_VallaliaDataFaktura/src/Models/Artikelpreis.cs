@@ -22,6 +22,10 @@ namespace Vallalia.Data.Faktura.Models
 
         public bool Standard => DbData.Standard;
 
-        public decimal Betrag => DbData.Betrag;
+        public decimal Betrag
+        {
+            get => DbData.Betrag;
+            set => DbData.Betrag = value; // typed into 062's price grid
+        }
     }
 }

@@ -1,16 +1,14 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
+using System.ComponentModel;
 using DrariRia;
 
 namespace Vallalia.Data.Faktura.Models
 {
-    /// <summary>The price list of an article.</summary>
+    /// <summary>The price list of an article; a binding list, so that 062's price grid shows prices added and removed.</summary>
     [Serializable]
-    public class Artikelpreise : IEnumerable<Artikelpreis>
+    public class Artikelpreise : BindingList<Artikelpreis>
     {
         private readonly ArtikelBase _artikel;
-        private readonly List<Artikelpreis> _preise = new List<Artikelpreis>();
 
         public Artikelpreise(ArtikelBase artikel)
         {
@@ -18,22 +16,22 @@ namespace Vallalia.Data.Faktura.Models
         }
 
         /// <summary>Creates a new price of this article, adds it to the list and returns its data.</summary>
-        public FakturaArtikelpreisBase AddNew()
+        public new FakturaArtikelpreisBase AddNew()
         {
             var preis = new FakturaArtikelpreisBase { Artikel = _artikel.DbData };
-            _preise.Add(new Artikelpreis(preis));
+            Add(new Artikelpreis(preis));
             return preis;
         }
 
-        /// <summary>The amount of the standard price valid today (the latest one from before today), 0 when there is
-        /// none. Written from 062's article list.</summary>
+        /// <summary>The amount of the price valid today (the latest one from before today, prices marked deleted left
+        /// out), 0 when there is none. Written from 062's article list.</summary>
         public decimal StandardEinzelpreis
         {
             get
             {
                 Artikelpreis gueltig = null;
-                foreach (Artikelpreis preis in _preise)
-                    if (preis.Standard && preis.GueltigAb <= DateTime.Today && (gueltig == null || preis.GueltigAb > gueltig.GueltigAb))
+                foreach (Artikelpreis preis in this)
+                    if (!preis.DbData.Geloescht && preis.GueltigAb <= DateTime.Today && (gueltig == null || preis.GueltigAb > gueltig.GueltigAb))
                         gueltig = preis;
                 return gueltig?.Betrag ?? 0m;
             }
@@ -45,7 +43,7 @@ namespace Vallalia.Data.Faktura.Models
         {
             get
             {
-                foreach (Artikelpreis preis in _preise)
+                foreach (Artikelpreis preis in this)
                 {
                     string error = ((System.ComponentModel.IDataErrorInfo)preis.DbData).Error;
                     if (!string.IsNullOrEmpty(error))
@@ -54,12 +52,5 @@ namespace Vallalia.Data.Faktura.Models
                 return null;
             }
         }
-
-        /// <summary>Takes a price out of the list (written from 062's article editor).</summary>
-        public bool Remove(Artikelpreis preis) => _preise.Remove(preis);
-
-        public IEnumerator<Artikelpreis> GetEnumerator() => _preise.GetEnumerator();
-
-        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 }

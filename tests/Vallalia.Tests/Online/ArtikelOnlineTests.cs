@@ -22,6 +22,7 @@ namespace Vallalia.Tests.Online
     /// <summary>
     /// 062's article list (ArtikelListControl) resolves 045 IArtikelRepository from the registered online data factory:
     /// 046 ArtikelRepository loads the client's article groups with their articles through the online stand-in.
+    /// Prices typed into the article editor (EditArtikelControl) are stored with the article through the same repository.
     /// </summary>
     public sealed class ArtikelOnlineTests : IDisposable
     {
@@ -54,21 +55,7 @@ namespace Vallalia.Tests.Online
         {
             if (_server == null)
                 return;
-            // the online data factory as the program registers it (once per process), with 046's repository added
-            var environment = new AspEnvironment(4711, "anna", "geheim", _server.Port, _certificate.GetCertHashString(), "127.0.0.1");
-            var factory = (OnlineDataFactory)DataFactoryRegistrar.GetDataFactory(DataAccessType.Online);
-            if (factory == null)
-            {
-                (factory = new OnlineDataFactory(DefaultApplicationModel.CurrentInstance ?? DefaultApplicationModel.Register(ApplicationScenario.Online), environment)).Register();
-                _registered = true;
-            }
-            else
-            {
-                factory.Environment = environment;
-                foreach (var service in new OnlineWebServiceCreator(environment).GetWebservices())
-                    factory.RegisterWebservice(service);
-            }
-            factory.AddRepository(typeof(IArtikelRepository), typeof(ArtikelRepository));
+            Register();
 
             // two groups of client 12 with an article each, and an article of another client, saved as the article dialog saves them
             using (var repository = DataFactoryRegistrar.ResolveRepository<IArtikelRepository>())
@@ -102,6 +89,85 @@ namespace Vallalia.Tests.Online
                 Assert.Equal(new[] { "0 1 Beratung", "1 10 Erstgespräch", "0 2 Bücher", "1 20 Steuerrecht" },
                     Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed)
                         .Select(r => grid.Rows[r].Node.Level + " " + grid.Rows[r]["Nummer"] + " " + grid.Rows[r]["Bezeichnung"]));
+            }
+        }
+
+        /// <summary>The online data factory as the program registers it (once per process), with 046's repository added.</summary>
+        private void Register()
+        {
+            var environment = new AspEnvironment(4711, "anna", "geheim", _server.Port, _certificate.GetCertHashString(), "127.0.0.1");
+            var factory = (OnlineDataFactory)DataFactoryRegistrar.GetDataFactory(DataAccessType.Online);
+            if (factory == null)
+            {
+                (factory = new OnlineDataFactory(DefaultApplicationModel.CurrentInstance ?? DefaultApplicationModel.Register(ApplicationScenario.Online), environment)).Register();
+                _registered = true;
+            }
+            else
+            {
+                factory.Environment = environment;
+                foreach (var service in new OnlineWebServiceCreator(environment).GetWebservices())
+                    factory.RegisterWebservice(service);
+            }
+            factory.AddRepository(typeof(IArtikelRepository), typeof(ArtikelRepository));
+        }
+
+        [Fact]
+        public void PricesTypedIntoTheEditorAreStoredAndTheListShowsTheOneValidToday()
+        {
+            if (_server == null)
+                return;
+            Register();
+            Artikelgruppe gruppe;
+            using (var repository = DataFactoryRegistrar.ResolveRepository<IArtikelRepository>())
+            {
+                repository.SaveArtikelgruppe(new FakturaArtikelgruppeBase { MandantId = 12, Nummer = "1", Bezeichnung = "Beratung" });
+                gruppe = repository.LoadArtikelgruppen(12).Single();
+            }
+
+            using (var umgebung = new RuntimeEnvironment(new Mandant { Id = 12, Nummer = 10012 }, 1, null, null, new FakturaPrivilege { ArtikelBearbeiten = true }, Modus.Online, null))
+            using (var fenster = new Form())
+            using (var editor = new EditArtikelControl())
+            using (var liste = new ArtikelListControl())
+            using (var schliessen = new System.Windows.Forms.Timer { Interval = 200 })
+            {
+                // a message box shown on a failure is closed, so that the test ends
+                schliessen.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f != fenster).ToList().ForEach(f => f.Close());
+                schliessen.Start();
+                T Feld<T>(object control, string name) => (T)control.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(control);
+                fenster.Controls.Add(editor);
+                fenster.Show();
+                editor.Initialize(umgebung);
+                editor.CreateNew(gruppe, ArtikelArt.Einheit);
+                editor.Artikel.DbData.Nummer = "10";
+                editor.Artikel.DbData.Bezeichnung = "Erstgespräch";
+                // three prices typed into the price grid, the last one removed again
+                var preise = Feld<C1FlexGrid>(editor, "artikelpreiseGrid");
+                foreach (var (ab, betrag) in new[] { (DateTime.Today.AddDays(-1), 90m), (DateTime.Today.AddMonths(1), 120m), (DateTime.Today.AddDays(-2), 80m) })
+                {
+                    Feld<ToolStripButton>(editor, "addPreisToolStripButton").PerformClick();
+                    preise[preise.Rows.Count - 1, "GueltigAb"] = ab;
+                    preise[preise.Rows.Count - 1, "Betrag"] = betrag;
+                }
+                preise.Row = preise.Rows.Count - 1;
+                Feld<ToolStripButton>(editor, "removePreisToolStripButton").PerformClick();
+                ArtikelBase gespeichert;
+                using (var repository = DataFactoryRegistrar.ResolveRepository<IArtikelRepository>())
+                    gespeichert = repository.LoadArtikel(repository.SaveArtikel(editor.Artikel).DbData.Id);
+
+                editor.Edit(gespeichert);
+                Assert.Equal(new[] { DateTime.Today.AddDays(-1) + " 90", DateTime.Today.AddMonths(1) + " 120" },
+                    Enumerable.Range(preise.Rows.Fixed, preise.Rows.Count - preise.Rows.Fixed).Select(r => preise[r, "GueltigAb"] + " " + ((decimal)preise[r, "Betrag"]).ToString("0")));
+
+                fenster.Controls.Add(liste);
+                liste.Initialize(umgebung, (s, e) => { });
+                liste.Display();
+                for (var i = 0; i < 600 && !liste.Enabled; i++)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(50);
+                }
+                var artikel = Feld<C1FlexGrid>(liste, "artikelGrid");
+                Assert.Equal(90m.ToString("C2"), artikel[artikel.Rows.Count - 1, "Einzelpreis"]);
             }
         }
     }
