@@ -26,6 +26,7 @@ namespace Vallalia.Tests.Online
     /// 062's article list (ArtikelListControl) resolves 045 IArtikelRepository from the registered online data factory:
     /// 046 ArtikelRepository loads the client's article groups with their articles through the online stand-in;
     /// 062's ArtikelstammDialog saves an article through it once the article reports no error.
+    /// Prices typed into the article editor (EditArtikelControl) are stored with the article through the same repository.
     /// </summary>
     public sealed class ArtikelOnlineTests : IDisposable
     {
@@ -217,6 +218,66 @@ namespace Vallalia.Tests.Online
                     grid.Select(grid.Rows.Count - 1, 0);
                     Assert.Equal("Tag Tg.", Feld<Control>(dialog, "bezExtendedTextBox").Text + " " + Feld<Control>(dialog, "kurzbezExtendedTextBox").Text);
                 }
+            }
+        }
+
+        [Fact]
+        public void PricesTypedIntoTheEditorAreStoredAndTheListShowsTheOneValidToday()
+        {
+            if (_server == null)
+                return;
+            RegisterFactory();
+            Artikelgruppe gruppe;
+            using (var repository = DataFactoryRegistrar.ResolveRepository<IArtikelRepository>())
+            {
+                repository.SaveArtikelgruppe(new FakturaArtikelgruppeBase { MandantId = 12, Nummer = "1", Bezeichnung = "Beratung" });
+                gruppe = repository.LoadArtikelgruppen(12).Single();
+            }
+
+            using (var umgebung = new RuntimeEnvironment(new Mandant { Id = 12, Nummer = 10012 }, 1, null, null, new FakturaPrivilege { ArtikelBearbeiten = true }, Modus.Online, null))
+            using (var fenster = new Form())
+            using (var editor = new EditArtikelControl())
+            using (var liste = new ArtikelListControl())
+            using (var schliessen = new System.Windows.Forms.Timer { Interval = 200 })
+            {
+                // a message box shown on a failure is closed, so that the test ends
+                schliessen.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f != fenster).ToList().ForEach(f => f.Close());
+                schliessen.Start();
+                T Feld<T>(object control, string name) => (T)control.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(control);
+                fenster.Controls.Add(editor);
+                fenster.Show();
+                editor.Initialize(umgebung);
+                editor.CreateNew(gruppe, ArtikelArt.Einheit);
+                editor.Artikel.DbData.Nummer = "10";
+                editor.Artikel.DbData.Bezeichnung = "Erstgespräch";
+                // three prices typed into the price grid, the last one removed again
+                var preise = Feld<C1FlexGrid>(editor, "artikelpreiseGrid");
+                foreach (var (ab, betrag) in new[] { (DateTime.Today.AddDays(-1), 90m), (DateTime.Today.AddMonths(1), 120m), (DateTime.Today.AddDays(-2), 80m) })
+                {
+                    Feld<ToolStripButton>(editor, "addPreisToolStripButton").PerformClick();
+                    preise[preise.Rows.Count - 1, "GueltigAb"] = ab;
+                    preise[preise.Rows.Count - 1, "Betrag"] = betrag;
+                }
+                preise.Row = preise.Rows.Count - 1;
+                Feld<ToolStripButton>(editor, "removePreisToolStripButton").PerformClick();
+                ArtikelBase gespeichert;
+                using (var repository = DataFactoryRegistrar.ResolveRepository<IArtikelRepository>())
+                    gespeichert = repository.LoadArtikel(repository.SaveArtikel(editor.Artikel).DbData.Id);
+
+                editor.Edit(gespeichert);
+                Assert.Equal(new[] { DateTime.Today.AddDays(-1) + " 90", DateTime.Today.AddMonths(1) + " 120" },
+                    Enumerable.Range(preise.Rows.Fixed, preise.Rows.Count - preise.Rows.Fixed).Select(r => preise[r, "GueltigAb"] + " " + ((decimal)preise[r, "Betrag"]).ToString("0")));
+
+                fenster.Controls.Add(liste);
+                liste.Initialize(umgebung, (s, e) => { });
+                liste.Display();
+                for (var i = 0; i < 600 && !liste.Enabled; i++)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(50);
+                }
+                var artikel = Feld<C1FlexGrid>(liste, "artikelGrid");
+                Assert.Equal(90m.ToString("C2"), artikel[artikel.Rows.Count - 1, "Einzelpreis"]);
             }
         }
     }
