@@ -171,7 +171,7 @@ namespace Vallalia.Stubs.OnlineServer
             var body = new byte[length];
             for (var read = 0; read < length;)
             {
-                var n = stream.Read(body, read, length - read);
+                var n = Read(stream, body, read, length - read);
                 if (n <= 0) return false;
                 read += n;
             }
@@ -532,13 +532,22 @@ namespace Vallalia.Stubs.OnlineServer
         private static string ReadLine(Stream stream)
         {
             var bytes = new List<byte>();
-            for (int b = stream.ReadByte(); b >= 0; b = stream.ReadByte())
+            var one = new byte[1];
+            while (Read(stream, one, 0, 1) > 0)
             {
-                if (b == '\n') return Encoding.ASCII.GetString(bytes.ToArray()).TrimEnd('\r');
-                bytes.Add((byte)b);
+                if (one[0] == '\n') return Encoding.ASCII.GetString(bytes.ToArray()).TrimEnd('\r');
+                bytes.Add(one[0]);
             }
             return bytes.Count == 0 ? null : Encoding.ASCII.GetString(bytes.ToArray());
         }
+
+        /// <summary>
+        /// Reads from the connection without holding a thread-pool thread: Mono's SslStream runs a synchronous read as a
+        /// blocking socket read on a thread-pool thread, so each kept-alive connection waiting for its next request would
+        /// hold one, and calls in the same process waited for the pool to grow.
+        /// </summary>
+        private static int Read(Stream stream, byte[] buffer, int offset, int count) =>
+            stream.ReadAsync(buffer, offset, count).GetAwaiter().GetResult();
 
         private static void Write(Stream stream, string head, byte[] body)
         {
