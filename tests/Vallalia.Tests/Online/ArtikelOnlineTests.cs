@@ -188,36 +188,46 @@ namespace Vallalia.Tests.Online
                 }
             }
 
-            using (var umgebung = new RuntimeEnvironment(new Mandant { Id = 12, Nummer = 10012 }, 1, null, null, new FakturaPrivilege(), Modus.Online, null))
-            using (var schliessen = new System.Windows.Forms.Timer { Interval = 200 })
+            // the dialog's background workers report on the window's thread, as under the program's Application.Run
+            var kontext = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(new Vallalia.Tests.Scan.ScanClientTests.ThisThreadsContext());
+            try
             {
-                // a message box is closed, so that the test ends
-                schliessen.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => !typ.IsInstanceOfType(f)).ToList().ForEach(f => f.Close());
-                schliessen.Start();
-                using (var dialog = (Form)Activator.CreateInstance(typ, umgebung))
+                using (var umgebung = new RuntimeEnvironment(new Mandant { Id = 12, Nummer = 10012 }, 1, null, null, new FakturaPrivilege(), Modus.Online, null))
+                using (var schliessen = new System.Windows.Forms.Timer { Interval = 200 })
                 {
-                    dialog.Show();
-                    Warten(dialog);
-                    foreach (var (bezeichnung, kurz) in new[] { ("Stunde", "Std."), ("Tag", "Tg.") })
+                    // a message box is closed, so that the test ends
+                    schliessen.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => !typ.IsInstanceOfType(f)).ToList().ForEach(f => f.Close());
+                    schliessen.Start();
+                    using (var dialog = (Form)Activator.CreateInstance(typ, umgebung))
                     {
-                        Feld<ToolStripButton>(dialog, "newBezToolStripButton").PerformClick();
-                        Feld<Control>(dialog, "bezExtendedTextBox").Text = bezeichnung;
-                        Feld<Control>(dialog, "kurzbezExtendedTextBox").Text = kurz;
-                        Feld<ToolStripButton>(dialog, "saveToolStripButton").PerformClick();
+                        dialog.Show();
                         Warten(dialog);
+                        foreach (var (bezeichnung, kurz) in new[] { ("Stunde", "Std."), ("Tag", "Tg.") })
+                        {
+                            Feld<ToolStripButton>(dialog, "newBezToolStripButton").PerformClick();
+                            Feld<Control>(dialog, "bezExtendedTextBox").Text = bezeichnung;
+                            Feld<Control>(dialog, "kurzbezExtendedTextBox").Text = kurz;
+                            Feld<ToolStripButton>(dialog, "saveToolStripButton").PerformClick();
+                            Warten(dialog);
+                        }
+                    }
+
+                    using (var dialog = (Form)Activator.CreateInstance(typ, umgebung))
+                    {
+                        dialog.Show();
+                        Warten(dialog);
+                        var grid = Feld<C1FlexGrid>(dialog, "bezGrid");
+                        Assert.Equal(new[] { "Stunde Std.", "Tag Tg." }, Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed)
+                            .Select(r => (FakturaMengenbezeichnung)grid.Rows[r].DataSource).Select(m => m.Bezeichnung + " " + m.Kurzbezeichnung));
+                        grid.Select(grid.Rows.Count - 1, 0);
+                        Assert.Equal("Tag Tg.", Feld<Control>(dialog, "bezExtendedTextBox").Text + " " + Feld<Control>(dialog, "kurzbezExtendedTextBox").Text);
                     }
                 }
-
-                using (var dialog = (Form)Activator.CreateInstance(typ, umgebung))
-                {
-                    dialog.Show();
-                    Warten(dialog);
-                    var grid = Feld<C1FlexGrid>(dialog, "bezGrid");
-                    Assert.Equal(new[] { "Stunde Std.", "Tag Tg." }, Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed)
-                        .Select(r => (FakturaMengenbezeichnung)grid.Rows[r].DataSource).Select(m => m.Bezeichnung + " " + m.Kurzbezeichnung));
-                    grid.Select(grid.Rows.Count - 1, 0);
-                    Assert.Equal("Tag Tg.", Feld<Control>(dialog, "bezExtendedTextBox").Text + " " + Feld<Control>(dialog, "kurzbezExtendedTextBox").Text);
-                }
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(kontext);
             }
         }
 

@@ -60,7 +60,7 @@ namespace Vallalia.Tests.Scan
         /// Hands the background workers' reports to this thread's messages, as the program's one UI thread gets them:
         /// Mono's WindowsFormsSynchronizationContext posts to the thread that made the first one, an earlier test's.
         /// </summary>
-        private sealed class ThisThreadsContext : SynchronizationContext
+        internal sealed class ThisThreadsContext : SynchronizationContext
         {
             private readonly Control _target = new Control();
 
