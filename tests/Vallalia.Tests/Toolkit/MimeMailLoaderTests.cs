@@ -56,5 +56,39 @@ namespace Vallalia.Tests.Toolkit
                 File.Delete(file);
             }
         }
+
+        [Fact]
+        public void AMalformedContentDispositionIsPassedOverAndTheAttachmentKept()
+        {
+            var file = Path.Combine(Path.GetTempPath(), "vallalia-mail-" + Guid.NewGuid() + ".eml");
+            File.WriteAllText(file, string.Join("\r\n",
+                "From: juergen@example.org",
+                "Subject: Mahnung",
+                "MIME-Version: 1.0",
+                "Content-Type: multipart/mixed; boundary=\"XYZ\"",
+                "",
+                "--XYZ",
+                "Content-Type: text/plain",
+                "",
+                "anbei",
+                "--XYZ",
+                "Content-Type: application/pdf; name=\"Mahnung.pdf\"",
+                "Content-Transfer-Encoding: base64",
+                "Content-Disposition: attachment; filename=\"Mahnung.pdf",
+                "",
+                "JVBERi0xLjQK",
+                "--XYZ--",
+                ""), System.Text.Encoding.ASCII);
+            try
+            {
+                // the unclosed quote makes MimeHelper throw its FormatException, which the loader passes over
+                using (var message = MimeMailLoader.ParseFile(file))
+                    Assert.Equal("Mahnung.pdf", Assert.Single(message.Attachments).Name);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
     }
 }
