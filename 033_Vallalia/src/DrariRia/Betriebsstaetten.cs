@@ -35,6 +35,17 @@ namespace DrariRia
 			}
 		}
 
+		/// <summary>
+		/// A new establishment (the client editor's "+") is one of the client's, made as MandantManager.LoadBetriebsstaetten
+		/// makes the loaded ones, with a Guid of its own.
+		/// </summary>
+		protected override object AddNewCore()
+		{
+			var neu = new Betriebsstaette { Guid = Guid.NewGuid(), Mandant = Mandant, MandantLoaded = true, UnternehmenLoaded = true };
+			Add(neu);
+			return neu;
+		}
+
 		protected override void RemoveItem(int index)
 		{
 			base.RemoveItem(index);

@@ -672,7 +672,7 @@ namespace DrariRia
 
         /// <summary>
         /// Speichert den Mandanten: zuerst eine geladene Person (ein neuer Mandant erhält so ihre Id), dann den Mandanten,
-        /// dann die geladenen Wirtschaftsjahre (mit ihren Kontenzuordnungen), Rechtsformen, Satzungen und Firmenfreigaben, die
+        /// dann die geladenen Wirtschaftsjahre (mit ihren Kontenzuordnungen), Rechtsformen, Satzungen, Firmenfreigaben und Betriebsstätten, die
         /// geänderten Prüfeinträge, die Aufsichtsratsmitglieder und die OSS-Niederlassungen/Warenlieferer mit ihren Anschriften.
         /// </summary>
         [ReadWriteDbAccess]
@@ -724,6 +724,13 @@ namespace DrariRia
                         firma.MandantId = mandant.Id;
                         firmenManager.Save(firma);
                     }
+                }
+                if (mandant.BetriebsstaettenLoaded)
+                {
+                    // The stored establishments the list no longer holds (the editor's "-") go.
+                    BetriebsstaetteBaseManager bsManager = GetManager<BetriebsstaetteBaseManager>();
+                    bsManager.LoadByMandant(mandant.Id).Where(b => mandant.Betriebsstaetten.All(x => x.Id != b.Id)).ToList().ForEach(b => bsManager.RemoveExisting(b));
+                    bsManager.Save(mandant.Betriebsstaetten);
                 }
                 GetManager<MandantCheckEintragManager>().Save(mandant.MandantCheckListe.Values.Where(e => e.Changed));
                 GetManager<AufsichtsratsmitgliedManager>().Save(mandant.Aufsichtsratsmitglieder);

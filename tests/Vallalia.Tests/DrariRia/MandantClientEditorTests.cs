@@ -1,6 +1,9 @@
 using System;
 using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using DrariRia;
+using DrariRia.Controls.Edit;
 using DrariRia.Design;
 using Npgsql;
 using Vallalia;
@@ -14,7 +17,8 @@ namespace Vallalia.Tests.DrariRiaParts
     /// Jobs of the client editor's dialogs through the managers written for them, against the PostgreSQL server that
     /// VALLALIA_TEST_PG names: the income-tax persons by year (AbweichendeEstPersonForm) and the OSS filing range that
     /// bounds the OSS dates (MandantFibuDialog), and a year's account assignments (MandantKontenzuordnungenForm) saved with
-    /// the client and shown again in the numbers of the year's chart.
+    /// the client and shown again in the numbers of the year's chart; an establishment added with the editor's "+" and
+    /// saved with the client.
     /// </summary>
     public sealed class MandantClientEditorTests : IDisposable
     {
@@ -148,6 +152,75 @@ namespace Vallalia.Tests.DrariRiaParts
                 Assert.Equal("1890", display.Einlagen);
                 Assert.Equal(string.Empty, display.Kommanditkapital);
             }
+        }
+
+        [Fact]
+        public void AnEstablishmentAddedWithTheEditorsPlusIsTheClientsIsCheckedAndIsSavedBesideTheStoredOne()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            long mandantId;
+            using (VallaliaDbConnection con = Open())
+            using (var pool = new ManagerPool("W:", con))
+            {
+                MandantManager manager = pool.GetManager<MandantManager>();
+                var mandant = new Mandant { Nummer = 1001, Bezeichnung = "Müller KG", Person = Person("Anna") };
+                manager.SaveMandant(mandant);
+                pool.GetManager<BetriebsstaetteBaseManager>().Save(new Betriebsstaette
+                    { Guid = Guid.NewGuid(), Mandant = mandant, Unternehmen = Firma(pool, "Werk Nord GmbH"), GueltigAb = new DateTime(2020, 1, 1), Kassenzeichen = "K-1" });
+                JuristischePerson lager = Firma(pool, "Lager Süd GmbH");
+
+                // the editor's load and binding of the client (its SetMandant opens the signed-in clerk's pool, which refuses
+                // here), its "+", the detail editor's fields and check, then the editor's save; the fields are written as their
+                // bindings write them (Mono stops making the detail editor's bindings at its municipality box, see README)
+                manager.LoadBetriebsstaetten(mandant);
+                const BindingFlags privat = BindingFlags.NonPublic | BindingFlags.Instance;
+                using (var form = new Form())
+                using (var editor = new EditMandantControl())
+                {
+                    form.Controls.Add(editor);
+                    form.Show();
+                    object Field(object control, string name) => control.GetType().GetField(name, privat).GetValue(control);
+                    typeof(EditMandantControl).GetField("mandant", privat).SetValue(editor, mandant);
+                    typeof(EditMandantControl).GetMethod("SetBindings", privat).Invoke(editor, null);
+                    ((ToolStripButton)Field(editor, "addBetriebsstaetteToolStripButton")).PerformClick();
+
+                    var neu = Assert.IsType<Betriebsstaette>(((BindingSource)Field(editor, "betriebsstaettenBindingSource")).Current);
+                    Assert.Same(mandant, neu.Mandant);
+                    var detail = (EditBetriebsstaetteControl)Field(editor, "editBetriebsstaetteControl");
+                    Assert.False(detail.ValidateData());
+                    // the company as the detail editor's selection sets it
+                    neu.Unternehmen = lager;
+                    neu.Kassenzeichen = "K-2";
+                    Assert.False(detail.ValidateData());
+                    neu.GueltigAbAsText = "01.03.2024";
+                    neu.GueltigBisAsText = "31.12.2023";
+                    Assert.False(detail.ValidateData());
+                    neu.GueltigBisAsText = "31.12.2030";
+                    Assert.True(detail.ValidateData());
+                }
+                manager.SaveMandant(mandant);
+                mandantId = mandant.Id;
+            }
+
+            using (VallaliaDbConnection con = Open())
+            using (var pool = new ManagerPool("W:", con))
+            {
+                MandantManager manager = pool.GetManager<MandantManager>();
+                Mandant mandant = manager.LoadMandant<Mandant>(mandantId);
+                manager.LoadBetriebsstaetten(mandant);
+                Assert.Equal(new[] { ("Werk Nord GmbH", new DateTime(2020, 1, 1), DateTime.MinValue, "K-1"), ("Lager Süd GmbH", new DateTime(2024, 3, 1), new DateTime(2030, 12, 31), "K-2") },
+                             mandant.Betriebsstaetten.Cast<Betriebsstaette>().Select(b => (b.Unternehmensbezeichnung, b.GueltigAb, b.GueltigBis, b.Kassenzeichen)));
+            }
+        }
+
+        private static JuristischePerson Firma(ManagerPool pool, string name)
+        {
+            var firma = new JuristischePerson();
+            firma.Daten.Eigenschaft.Name1 = name;
+            pool.GetManager<PersonManager>().SavePerson(firma);
+            return firma;
         }
 
         private static NatuerlichePerson Person(string vorname)
