@@ -1,6 +1,8 @@
 // Stand-in for ComponentOne C1FlexGrid (C1.Win.C1FlexGrid): the grid control, written from its callers.
 // It keeps rows, columns, cell values (its own or those of the bound list), cell styles, images and check marks,
 // the cursor and selection, and raises the events the callers handle. It paints cells with plain GDI+ text.
+// Its own cell editor (a text box, started by double-click, F2 or a typed character) commits on Enter and Tab,
+// discards on Escape and commits when focus leaves it.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -675,6 +677,13 @@ namespace C1.Win.C1FlexGrid
             {
                 editor.Bounds = GetCellRect(row, col);
             }
+            if (ownEditor)
+            {
+                // the own editor commits on Enter and Tab, discards on Escape and commits when focus leaves it
+                editor.PreviewKeyDown += (s, k) => k.IsInputKey |= k.KeyCode == Keys.Enter || k.KeyCode == Keys.Tab || k.KeyCode == Keys.Escape;
+                editor.KeyDown += EditorKeyDown;
+                editor.Leave += (s, a) => { if (ReferenceEquals(editor, s)) FinishEditing(); };
+            }
             OnStartEdit(e);
             OnSetupEditor(e);
             Controls.Add(editor);
@@ -702,6 +711,32 @@ namespace C1.Win.C1FlexGrid
             if (ownEditor) ed.Dispose();
             if (!cancel) OnAfterEdit(new RowColEventArgs(r, c));
             return true;
+        }
+
+        void EditorKeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.KeyCode != Keys.Enter && e.KeyCode != Keys.Tab && e.KeyCode != Keys.Escape) return;
+            e.Handled = e.SuppressKeyPress = true;
+            if (!FinishEditing(e.KeyCode == Keys.Escape)) return;
+            Focus();
+            if (e.KeyCode == Keys.Enter) Move(KeyActionEnter, false, true);
+            else if (e.KeyCode == Keys.Tab) Move(KeyActionTab, true, !e.Shift);
+        }
+
+        /// <summary>Moves the cursor as a key action says; Tab with no move (or past the last cell with MoveAcrossOut) leaves the grid.</summary>
+        void Move(KeyActionEnum action, bool tab, bool forward)
+        {
+            int r = row, c = col;
+            if (action == KeyActionEnum.MoveDown) r = Math.Min(Rows.Count - 1, r + 1);
+            else if (action == KeyActionEnum.MoveAcross || action == KeyActionEnum.MoveLeftRight) c = Math.Min(Cols.Count - 1, c + 1);
+            else if (action == KeyActionEnum.MoveAcrossOut && c < Cols.Count - 1) c++;
+            else if (action == KeyActionEnum.MoveAcrossOut && r < Rows.Count - 1) { r++; c = Cols.Fixed; }
+            else
+            {
+                if (tab) (FindForm() ?? Parent)?.SelectNextControl(this, forward, true, true, true);
+                return;
+            }
+            if (r >= 0 && c >= 0) Select(r, c, r, c, true);
         }
 
         // ----- sorting, subtotals, sizing -----
@@ -1173,6 +1208,18 @@ namespace C1.Win.C1FlexGrid
         {
             base.OnDoubleClick(e);
             if (AllowEditing && row >= Rows.Fixed && col >= Cols.Fixed) StartEditing(row, col);
+        }
+
+        /// <summary>A character typed on an editable cell starts the own editor with that character.</summary>
+        protected override void OnKeyPress(KeyPressEventArgs e)
+        {
+            base.OnKeyPress(e);
+            if (e.Handled || editor != null || char.IsControl(e.KeyChar) || row < Rows.Fixed || col < Cols.Fixed) return;
+            if (GetCellStyleDisplay(row, col).Editor != null || GetCellCheck(row, col) != CheckEnum.None || GetData(row, col) is bool) return;
+            if (!StartEditing(row, col) || !(editor is TextBox box)) return;
+            box.Text = e.KeyChar.ToString();
+            box.SelectionStart = box.Text.Length;
+            e.Handled = true;
         }
 
         protected override void OnKeyDown(KeyEventArgs e)

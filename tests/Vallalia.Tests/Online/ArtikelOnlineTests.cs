@@ -290,5 +290,86 @@ namespace Vallalia.Tests.Online
                 Assert.Equal(90m.ToString("C2"), artikel[artikel.Rows.Count - 1, "Einzelpreis"]);
             }
         }
+
+        [Fact]
+        public void PricesTypedIntoThePriceGridAreCommittedWithEnterAndTabAndDiscardedWithEscape()
+        {
+            if (_server == null)
+                return;
+            RegisterFactory();
+            Artikelgruppe gruppe;
+            using (var repository = DataFactoryRegistrar.ResolveRepository<IArtikelRepository>())
+            {
+                repository.SaveArtikelgruppe(new FakturaArtikelgruppeBase { MandantId = 12, Nummer = "1", Bezeichnung = "Beratung" });
+                gruppe = repository.LoadArtikelgruppen(12).Single();
+            }
+
+            // dates are typed as a German user types them
+            var kultur = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                using (var umgebung = new RuntimeEnvironment(new Mandant { Id = 12, Nummer = 10012 }, 1, null, null, new FakturaPrivilege { ArtikelBearbeiten = true }, Modus.Online, null))
+                using (var fenster = new Form())
+                using (var editor = new EditArtikelControl { Dock = DockStyle.Fill })
+                using (var schliessen = new System.Windows.Forms.Timer { Interval = 200 })
+                {
+                    // a message box shown on a failure is closed, so that the test ends
+                    schliessen.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f != fenster).ToList().ForEach(f => f.Close());
+                    schliessen.Start();
+                    T Feld<T>(object control, string name) => (T)control.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(control);
+                    fenster.Controls.Add(editor);
+                    fenster.Show();
+                    editor.Initialize(umgebung);
+                    editor.CreateNew(gruppe, ArtikelArt.Einheit);
+                    editor.Artikel.DbData.Nummer = "10";
+                    editor.Artikel.DbData.Bezeichnung = "Erstgespräch";
+                    Feld<TabControl>(editor, "artikelTabControl").SelectedTab = Feld<TabPage>(editor, "preiseTabPage");
+                    var preise = Feld<C1FlexGrid>(editor, "artikelpreiseGrid");
+                    Feld<ToolStripButton>(editor, "addPreisToolStripButton").PerformClick();
+                    Control Fokus(Control control) => control.Focused ? control : control.Controls.Cast<Control>().Select(Fokus).FirstOrDefault(c => c != null);
+                    // keys as the message loop hands them to the focused control: Enter, Tab and Escape as key-down messages, the rest as characters
+                    void Tasten(string tasten)
+                    {
+                        foreach (var zeichen in tasten)
+                        {
+                            var taste = zeichen == '\r' ? Keys.Enter : zeichen == '\t' ? Keys.Tab : zeichen == '\x1b' ? Keys.Escape : Keys.None;
+                            var ziel = Fokus(fenster);
+                            var nachricht = Message.Create(ziel.Handle, taste == Keys.None ? 0x102 : 0x100, (IntPtr)(taste == Keys.None ? zeichen : (int)taste), IntPtr.Zero);
+                            if (!ziel.PreProcessMessage(ref nachricht))
+                                typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(ziel, new object[] { nachricht });
+                            Application.DoEvents();
+                        }
+                    }
+                    void Tippen(string spalte, string tasten)
+                    {
+                        preise.Focus();
+                        preise.Select(preise.Rows.Count - 1, preise.Cols[spalte].Index);
+                        Tasten(tasten);
+                    }
+
+                    // typing on the selected cell starts its editor; Enter and Tab commit, Escape discards
+                    Tippen("Betrag", "90\r");
+                    Tippen("GueltigAb", "15.06.2024\t");
+                    Tippen("Betrag", "120\x1b");
+                    // a date that is none is refused: the editor stays open with it until Escape
+                    Tippen("GueltigAb", "31.02.2024\r");
+                    Assert.Equal("31.02.2024", preise.Editor?.Text);
+                    Tasten("\x1b");
+                    Assert.Null(preise.Editor);
+
+                    ArtikelBase gespeichert;
+                    using (var repository = DataFactoryRegistrar.ResolveRepository<IArtikelRepository>())
+                        gespeichert = repository.LoadArtikel(repository.SaveArtikel(editor.Artikel).DbData.Id);
+                    editor.Edit(gespeichert);
+                    Assert.Equal(new[] { new DateTime(2024, 6, 15) + " 90" },
+                        Enumerable.Range(preise.Rows.Fixed, preise.Rows.Count - preise.Rows.Fixed).Select(r => preise[r, "GueltigAb"] + " " + ((decimal)preise[r, "Betrag"]).ToString("0")));
+                }
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = kultur;
+            }
+        }
     }
 }
