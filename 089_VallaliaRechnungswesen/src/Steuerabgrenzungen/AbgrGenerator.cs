@@ -379,7 +379,7 @@ namespace Vallalia.Rechnungswesen.Steuerabgrenzungen
                     continue;
                 }
 
-                Steuerschluessel steuer = Steuerschluessel.FindSteuersperre(CheckLoadSteuerschluessel(ArchivKennzeichnen.Kanzlei), wj.KontenplanId, dt) ?? Steuerschluessel.FindSteuersperre(CheckLoadSteuerschluessel(ArchivKennzeichnen.Vallalia), wj.KontenplanId, dt);
+                Steuerschluessel steuer = Steuerschluessel.FindSteuersperre(CheckLoadSteuerschluessel(ArchivKennzeichnen.Vallalia), wj.KontenplanId, dt);
                 if (steuer == null)
                 {
                     error = error.AppendText(Environment.NewLine) + "Steuerschlüssel Steuersperre für die " + abgrText + " wurde nicht gefunden.";

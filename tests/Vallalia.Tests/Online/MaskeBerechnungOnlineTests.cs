@@ -81,6 +81,10 @@ namespace Vallalia.Tests.Online
                 var sperre = new Steuerschluessel { Nummer = 99, ArchivKz = ArchivKennzeichnen.Vallalia };
                 sperre.AddDaten(new DateTime(2020, 1, 1)).Steuerbereich = Steuerbereiche.Steuersperre;
                 pool.GetManager<SteuerschluesselManager>().SaveSteuerschluessel(new[] { ust19, vst19, sperre });
+                // 098's import keeps a linked copy of the key in the office archive
+                var sperreKanzlei = new Steuerschluessel { Nummer = 99, ArchivKz = ArchivKennzeichnen.Kanzlei, ArchivStsId = sperre.Id };
+                sperreKanzlei.AddDaten(new DateTime(2020, 1, 1)).Steuerbereich = Steuerbereiche.Steuersperre;
+                pool.GetManager<SteuerschluesselManager>().SaveSteuerschluessel(new[] { sperreKanzlei });
                 var abgrenzung = new Sachkonto { Nummer = "1548", ArchivKz = ArchivKennzeichnen.Kanzlei, Funktion = Kontenfunktionen.UStAbgrenzung };
                 abgrenzung.SetKontonummer(plan, "1548");
                 abgrenzung.AddDaten(new DateTime(2020, 1, 1)).BezeichnungFibu = "Abgrenzung";
@@ -190,6 +194,8 @@ namespace Vallalia.Tests.Online
             {
                 Assert.True(fibu.LoadMandantAndWirtschaftsjahre(_mandantId, out var mandant, out var jahre));
                 var management = new BuchungManagement(fibu, opos, documents, mandant, jahre.Single(), (s, b) => { });
+                // the booking window's keys, as BuchungForm.Reload hands them to its management
+                management.Init(fibu.GetSteuerschluessels(ArchivKennzeichnen.Vallalia).ToDictionary(x => x.Id, x => x), new Dictionary<long, KeyValuePair<long, string>>(), new Dictionary<long, KeyValuePair<long, string>>(), false);
                 // 4930 an 70000 of 119,00 with the input-tax key, performed in February, the invoice received in March: calculated as the
                 // mask's save does, then its deferral check
                 var neu = management.CreateNew(BuchungBilanzTypen.Finanzbuchhaltung, BuchungswertKennzeichen.JVZ, null, false, false);
@@ -209,6 +215,8 @@ namespace Vallalia.Tests.Online
                         var kopie = pool.GetManager<SachkontenManager>().LoadSachkontenMandant(_mandantId).Single(k => k.Funktion == Kontenfunktionen.UStAbgrenzung);
                         Assert.Equal(_kanzleiAbgrenzungId, kopie.ArchivKontoId);
                         Assert.Equal(new[] { (kopie.Id, Konto("1576")), (Konto("1576"), kopie.Id) }, speichern.Single().Value.Select(b => (b.KontoId, b.GKontoId)));
+                        // both carry the tax block 99 the booking window lists
+                        Assert.Equal(new[] { "99", "99" }, speichern.Single().Value.Select(b => management.GetDisplaySteuerschluessel(b.SteuerschluesselId, false, BuchungBilanz.GetDatumBuchungSteuer(b), management.Wirtschaftsjahr.KontenplanId)));
                     }
                 }
             }
