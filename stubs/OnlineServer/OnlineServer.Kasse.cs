@@ -222,8 +222,16 @@ namespace Vallalia.Stubs.OnlineServer
                                 (dynamic)Enum.Parse(LibraryType("Vallalia.ArchivKennzeichnen"), Arg(call, "archivKz")))).Values));
                 case "LoadSteuerschluessel":
                     lock (_dataSync)
-                        return BoxResult(operation, ((dynamic)Manager("Vallalia.Rechnungswesen.SteuerschluesselManager")).LoadSteuerschluessel(
-                            (IEnumerable<long>)Items(call, "stsIds").Select(XmlConvert.ToInt64).ToList()));
+                    {
+                        dynamic steuerschluessel = Manager("Vallalia.Rechnungswesen.SteuerschluesselManager");
+                        var stsIds = Items(call, "stsIds").Select(XmlConvert.ToInt64).ToList();
+                        // no ids: every key of both archives (068 KontoblattDataModel.LoadSteuerSchluessel, the account sheet's keys)
+                        if (stsIds.Count == 0)
+                            foreach (var archiv in new[] { "Vallalia", "Kanzlei" })
+                                foreach (dynamic sts in ((IDictionary)steuerschluessel.LoadSteuerschluessel((dynamic)Enum.Parse(LibraryType("Vallalia.ArchivKennzeichnen"), archiv))).Values)
+                                    stsIds.Add((long)sts.Id);
+                        return BoxResult(operation, steuerschluessel.LoadSteuerschluessel((IEnumerable<long>)stsIds));
+                    }
                 case "LoadMandantSachkontenSimple":
                     lock (_dataSync)
                         return StreamResult(operation, Page((IDictionary)((dynamic)Manager("Vallalia.Rechnungswesen.SachkontenManager")).LoadSachkontenSimpleMandant(

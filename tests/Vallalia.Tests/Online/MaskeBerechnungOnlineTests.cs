@@ -215,8 +215,10 @@ namespace Vallalia.Tests.Online
                         var kopie = pool.GetManager<SachkontenManager>().LoadSachkontenMandant(_mandantId).Single(k => k.Funktion == Kontenfunktionen.UStAbgrenzung);
                         Assert.Equal(_kanzleiAbgrenzungId, kopie.ArchivKontoId);
                         Assert.Equal(new[] { (kopie.Id, Konto("1576")), (Konto("1576"), kopie.Id) }, speichern.Single().Value.Select(b => (b.KontoId, b.GKontoId)));
-                        // both carry the tax block 99 the booking window lists
+                        // both carry the tax block 99 the booking window lists, and the account sheet's keys (074 SystemModel.SteuerSchluessel) hold it
                         Assert.Equal(new[] { "99", "99" }, speichern.Single().Value.Select(b => management.GetDisplaySteuerschluessel(b.SteuerschluesselId, false, BuchungBilanz.GetDatumBuchungSteuer(b), management.Wirtschaftsjahr.KontenplanId)));
+                        using (var blatt = new KontoblattDataModel(fibu, mandant, 0, ""))
+                            Assert.Equal(99, blatt.LoadSteuerSchluessel()[speichern.Single().Value[0].SteuerschluesselId].Single().Nummer);
                     }
                 }
             }
