@@ -13,9 +13,16 @@ using Vallalia.Data.Stammdaten.Online.Repositories;
 using Vallalia.Data.Stammdaten.Repositories;
 using Vallalia.Data.Online.WebDocument;
 using Vallalia.Rechnungswesen;
+using Vallalia.Fibu.Clearing;
 using Vallalia.Rechnungswesen.Anlag;
+using Vallalia.Rechnungswesen.Dauerbuchungen;
+using Vallalia.Rechnungswesen.Gew;
 using Vallalia.Rechnungswesen.Kassenbuch;
+using Vallalia.Rechnungswesen.KKE;
+using Vallalia.Rechnungswesen.Mahnwesen;
 using Vallalia.Rechnungswesen.Maske;
+using Vallalia.Rechnungswesen.Rechnungsabgrenzungen;
+using Vallalia.Rechnungswesen.Xbrl.BVV;
 using Vallalia.Stubs.OnlineServer;
 using Vallalia.Web;
 using Xunit;
@@ -76,22 +83,7 @@ namespace Vallalia.Tests.Online
         {
             if (_server == null)
                 return;
-            var environment = new AspEnvironment(4711, "anna", "geheim", _server.Port, _certificate.GetCertHashString(), "127.0.0.1");
-            // the online data factory as the program registers it (once per process), with 051's tax-key repository, which
-            // the cash book's keys go through, added as the signature check finds none by itself
-            var factory = (OnlineDataFactory)DataFactoryRegistrar.GetDataFactory(DataAccessType.Online);
-            if (factory == null)
-            {
-                (factory = new OnlineDataFactory(DefaultApplicationModel.CurrentInstance ?? DefaultApplicationModel.Register(ApplicationScenario.Online), environment)).Register();
-                _registered = true;
-            }
-            else
-            {
-                factory.Environment = environment;
-                foreach (var service in new OnlineWebServiceCreator(environment).GetWebservices())
-                    factory.RegisterWebservice(service);
-            }
-            factory.AddRepository(typeof(ISteuerschluesselRepository), typeof(SteuerschluesselRepository));
+            var environment = Register();
             using (var fibu = FibuClientService.Create(environment))
             using (var opos = OposClientService.Create(environment))
             using (var documents = new DocumentClient(environment))
@@ -143,6 +135,91 @@ namespace Vallalia.Tests.Online
                     Assert.Equal("Kostenträger", auswahl.Text);
                 }
             }
+        }
+
+        private AspEnvironment Register()
+        {
+            var environment = new AspEnvironment(4711, "anna", "geheim", _server.Port, _certificate.GetCertHashString(), "127.0.0.1");
+            // the online data factory as the program registers it (once per process), with 051's tax-key repository, which
+            // the cash book's keys go through, added as the signature check finds none by itself
+            var factory = (OnlineDataFactory)DataFactoryRegistrar.GetDataFactory(DataAccessType.Online);
+            if (factory == null)
+            {
+                (factory = new OnlineDataFactory(DefaultApplicationModel.CurrentInstance ?? DefaultApplicationModel.Register(ApplicationScenario.Online), environment)).Register();
+                _registered = true;
+            }
+            else
+            {
+                factory.Environment = environment;
+                foreach (var service in new OnlineWebServiceCreator(environment).GetWebservices())
+                    factory.RegisterWebservice(service);
+            }
+            factory.AddRepository(typeof(ISteuerschluesselRepository), typeof(SteuerschluesselRepository));
+            return environment;
+        }
+
+        [Fact]
+        public void TheBookkeepingWindowsAreMade()
+        {
+            if (_server == null)
+                return;
+            var environment = Register();
+            using (var fibu = FibuClientService.Create(environment))
+            using (var opos = OposClientService.Create(environment))
+            using (var documents = new DocumentClient(environment))
+            {
+                Assert.True(fibu.LoadMandantAndWirtschaftsjahre(12, out var mandant, out var jahre));
+                var tag = new DateTime(2026, 3, 2);
+                var jahr = jahre.Single();
+                var management = new BuchungManagement(fibu, opos, documents, mandant, jahr, (status, b) => { });
+                var konten = new List<IKontoSimple> { new SachkontoSimple { Id = _kasseId, Kontonummer = "1000", BezeichnungFibu = "Kasse" } };
+
+                // FilterKontenControl's choice of accounts, 063's clearing runs, the reports' filters and lists, the standing postings,
+                // deferrals, profit distribution, capital accounts, dunning and XBRL windows
+                using (var kontenForm = new FilterKontenSelectionForm(konten, "Konten"))
+                using (var clearings = new FormClearings())
+                using (var bwa = new FilterBwaPositionenColumnsForm(null, ""))
+                using (var ktr = new FilterSolmerexKtrSelectionForm("Kostenstellen", new List<(Kostenstellengruppe, List<Kostenstelle>)>(), ""))
+                using (var dauerbuchungen = new DauerbuchungenAktivierenDialog(management, tag))
+                using (var aktiviert = new DauerbuchungenAktiviertDialog(management))
+                using (var abgrenzungen = new RechnungsabgrenzungenAktivierenDialog(management, tag))
+                using (var zuordnen = new AktivierungZuordnenDialog(management, new[] { new AktivierungZuordnenDialog.IntervallListItem(new DauerbuchungBilanz(mandant) { Nummer = 1 }, new DateTime(2026, 2, 1), new DateTime(2026, 2, 28)) }))
+                using (var gewKonten = new GewinnverteilungKontenForm(new GewMandant(mandant, jahr, tag, BuchungBilanzTypen.Finanzbuchhaltung)))
+                using (var kkeKonten = new KKEKontenForm(new KKEMandant(mandant, jahr, tag, BuchungBilanzTypen.Finanzbuchhaltung)))
+                using (var quoten = new KKEVerteilungQuoteForm(new KKEMandant(mandant, jahr, tag, BuchungBilanzTypen.Finanzbuchhaltung)))
+                using (var druckspalten = new MahnungenListPrintColumnsForm(default(MahnungenListPrintManager.PrintColumns)))
+                using (var zuruecksetzen = new MahnungenZuruecksetzenForm(new MahnungManagement(fibu, opos, documents, mandant), "", "", ""))
+                {
+                    foreach (Control control in new Control[] { new FileReportListControl(), new FileReportListViewControl(), new ReportListViewControl(), new GewinnverteilungControl(),
+                        new KKEEigenkapitalControl(), new KKEFremdkapitalControl(), new RechnungsabgrenzungAktiviertControl(), new XbrlBVVControl() })
+                        control.Dispose();
+                    Assert.Equal(new object[] { "1000", "Kasse" }, Cells(kontenForm, "grid", "Nummer", "Bezeichnung"));
+                }
+                // UStVAHandler's correction of a posting's VAT period: the year's months with their filings, then cancelled
+                object[] monate = null;
+                var timer = new Timer { Interval = 200 };
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form form in Application.OpenForms.OfType<UStVAKorrekturDialog>().ToList())
+                    {
+                        monate = Cells(form, "abgabeGrid", "Monat", "Abgabe");
+                        form.DialogResult = DialogResult.Cancel;
+                    }
+                };
+                timer.Start();
+                var buchung = management.CreateNew(BuchungBilanzTypen.Finanzbuchhaltung, BuchungswertKennzeichen.JVZ, null, false, false);
+                buchung.Belegdatum = tag;
+                Assert.False(UStVAKorrekturDialog.ShowDialog(null, buchung, new List<UStVAAbgabe> { new UStVAAbgabe { Abgabeart = UStVAAbgabeart.Undefiniert } }, out _));
+                timer.Dispose();
+                Assert.Equal(new object[] { new DateTime(2026, 12, 1).ToString("MMMM yyyy"), "Keine Abgabe" }, monate);
+            }
+        }
+
+        /// <summary>The last row's cells of a window's grid, the columns by name.</summary>
+        private static object[] Cells(Form form, string grid, params string[] cols)
+        {
+            var g = (C1FlexGrid)form.Controls.Find(grid, true).Single();
+            return cols.Select(c => g[g.Rows.Count - 1, c]).ToArray();
         }
     }
 }
