@@ -34,6 +34,8 @@ namespace Vallalia.Tests.Online
     /// export, the entry and turnover overviews, the cash-report overviews, the part-movement dialog and the transfer-mark
     /// control), the asset wizard (068 AfaBuchungMainForm) and the mask's choice list (090 SelectionSimpleForm) made as their callers make them, on managers the online
     /// stand-in serves: their designers read their resources. The entry and turnover overviews list an entry without a tax key.
+    /// Likewise 026's report lists and filter forms, 063's clearing runs, 090's standing-posting, deferral, profit-distribution,
+    /// capital-account, dunning and XBRL windows and the VAT correction dialog; the account choice and the dialog's months show their rows.
     /// </summary>
     public sealed class FensterOnlineTests : IDisposable
     {
@@ -197,20 +199,24 @@ namespace Vallalia.Tests.Online
                 }
                 // UStVAHandler's correction of a posting's VAT period: the year's months with their filings, then cancelled
                 object[] monate = null;
-                var timer = new Timer { Interval = 200 };
-                timer.Tick += (s, e) =>
-                {
-                    foreach (Form form in Application.OpenForms.OfType<UStVAKorrekturDialog>().ToList())
-                    {
-                        monate = Cells(form, "abgabeGrid", "Monat", "Abgabe");
-                        form.DialogResult = DialogResult.Cancel;
-                    }
-                };
-                timer.Start();
                 var buchung = management.CreateNew(BuchungBilanzTypen.Finanzbuchhaltung, BuchungswertKennzeichen.JVZ, null, false, false);
                 buchung.Belegdatum = tag;
-                Assert.False(UStVAKorrekturDialog.ShowDialog(null, buchung, new List<UStVAAbgabe> { new UStVAAbgabe { Abgabeart = UStVAAbgabeart.Undefiniert } }, out _));
-                timer.Dispose();
+                // a thread timer posts to the dialog, which ticks whatever the modal loop does; it cancels once the months are
+                // listed, or after a minute in any case
+                var start = DateTime.Now;
+                using (new System.Threading.Timer(_ =>
+                {
+                    foreach (var form in Application.OpenForms.OfType<UStVAKorrekturDialog>().ToList())
+                        form.BeginInvoke((Action)(() =>
+                        {
+                            if (((C1FlexGrid)form.Controls.Find("abgabeGrid", true).Single()).Rows.Count == 13)
+                                monate = Cells(form, "abgabeGrid", "Monat", "Abgabe");
+                            else if (DateTime.Now - start < TimeSpan.FromMinutes(1))
+                                return;
+                            form.DialogResult = DialogResult.Cancel;
+                        }));
+                }, null, 200, 200))
+                    Assert.False(UStVAKorrekturDialog.ShowDialog(null, buchung, new List<UStVAAbgabe> { new UStVAAbgabe { Abgabeart = UStVAAbgabeart.Undefiniert } }, out _));
                 Assert.Equal(new object[] { new DateTime(2026, 12, 1).ToString("MMMM yyyy"), "Keine Abgabe" }, monate);
             }
         }
