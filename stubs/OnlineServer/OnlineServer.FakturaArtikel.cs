@@ -171,7 +171,7 @@ namespace Vallalia.Stubs.OnlineServer
             }
         }
 
-        /// <summary>The client's groups as a tree (its main groups), each with its articles; articles of no group in a group with id 0.</summary>
+        /// <summary>The client's groups as a tree (its main groups), each with its articles, as stored (unchanged); articles of no group in a group with id 0.</summary>
         private object Artikelgruppen(long mandantId)
         {
             var daten = Gruppendaten(mandantId);
@@ -185,6 +185,7 @@ namespace Vallalia.Stubs.OnlineServer
                 var elternDaten = daten.FirstOrDefault(d => (long)d.Id == (long)data.ParentId);
                 dynamic eltern = elternDaten != null ? Gruppe((object)elternDaten) : null;
                 var gruppe = Activator.CreateInstance(gruppeType, (object)data, null, (object)eltern);
+                data.Changed = false;
                 gruppen[(long)data.Id] = gruppe;
                 eltern?.Childs.Add((dynamic)gruppe);
                 return gruppe;
@@ -204,6 +205,7 @@ namespace Vallalia.Stubs.OnlineServer
                     }
                 }
                 ((dynamic)gruppe).Add(artikel);
+                artikel.DbData.Changed = false;
             }
             return TypedList(gruppeType, wurzeln);
         }

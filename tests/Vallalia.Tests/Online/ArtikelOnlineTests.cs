@@ -130,6 +130,77 @@ namespace Vallalia.Tests.Online
         }
 
         [Fact]
+        public void AnArticleOpenedFromTheListGoesBackUnaskedUntilChangedAndYesStoresTheChange()
+        {
+            if (_server == null)
+                return;
+            RegisterFactory();
+            using (var repository = DataFactoryRegistrar.ResolveRepository<IArtikelRepository>())
+            {
+                var beratung = repository.SaveArtikelgruppe(new FakturaArtikelgruppeBase { MandantId = 12, Nummer = "1", Bezeichnung = "Beratung" });
+                repository.SaveArtikel(new EinheitArtikel(new FakturaArtikelBase { MandantId = 12, Nummer = "10", Bezeichnung = "Erstgespräch", ArtikelgruppeId = beratung.Id }));
+            }
+
+            const BindingFlags privat = BindingFlags.NonPublic | BindingFlags.Instance;
+            Func<object, string, object> feld = (o, name) => o.GetType().GetField(name, privat).GetValue(o);
+            var meldungen = new List<string>();
+            using (var umgebung = new RuntimeEnvironment(new Mandant { Id = 12, Nummer = 10012 }, 1, null, null, new FakturaPrivilege { ArtikelBearbeiten = true }, Modus.Online, null))
+            using (var dialog = (Form)Activator.CreateInstance(typeof(RuntimeEnvironment).Assembly.GetType("Vallalia.FakturaLib.Dialogs.ArtikelstammDialog"), umgebung))
+            using (var antworten = new System.Windows.Forms.Timer { Interval = 200 })
+            {
+                // the dialog's message boxes are noted and answered with their first button ("Ja" of a question), so that the test ends
+                antworten.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f != dialog).ToList().ForEach(f =>
+                {
+                    meldungen.Add((string)f.GetType().GetField("msgbox_text", privat)?.GetValue(f) ?? f.Text);
+                    if (f.GetType().GetField("buttons", privat)?.GetValue(f) is Button[] knoepfe)
+                        knoepfe[0].PerformClick();
+                    f.Close();
+                });
+                antworten.Start();
+                dialog.Show();
+                var liste = (ArtikelListControl)feld(dialog, "artikelListControl");
+                var grid = (C1FlexGrid)feld(liste, "artikelGrid");
+                var seiten = (TabControl)feld(dialog, "artikelHiddenTabsTabControl");
+                void Laden()
+                {
+                    for (var i = 0; i < 600 && (grid.Rows.Count < grid.Rows.Fixed + 2 || !liste.Enabled); i++)
+                    {
+                        Application.DoEvents();
+                        Thread.Sleep(50);
+                    }
+                }
+                void Oeffnen()
+                {
+                    Laden();
+                    grid.Row = grid.Rows.Count - 1;
+                    ((ToolStripItem)feld(liste, "editToolStripButton")).PerformClick();
+                }
+                void Zurueck()
+                {
+                    ((ToolStripItem)feld(dialog, "backArtikelToolStripButton")).PerformClick();
+                    Laden();
+                }
+
+                Oeffnen();
+                Assert.Same(feld(dialog, "editArtikelTabPage"), seiten.SelectedTab);
+                Zurueck();
+                Assert.Empty(meldungen);
+                Assert.Same(feld(dialog, "artikelsearchTabPage"), seiten.SelectedTab);
+
+                Oeffnen();
+                var box = (TextBox)feld(feld(dialog, "editArtikelControl"), "artikelbeschreibungTextBox");
+                box.Focus();
+                box.Text = "Erstberatung";
+                dialog.SelectNextControl(box, true, true, true, true);
+                Zurueck();
+                Assert.Equal(new[] { "Möchten Sie den Artikel speichern?" }, meldungen);
+                Assert.Same(feld(dialog, "artikelsearchTabPage"), seiten.SelectedTab);
+                using (var repository = DataFactoryRegistrar.ResolveRepository<IArtikelRepository>())
+                    Assert.Equal(new[] { "10 Erstberatung" }, repository.LoadArtikelCollection(12, null).GetEnumerable().Select(a => a.DbData.Nummer + " " + a.DbData.Bezeichnung));
+            }
+        }
+
+        [Fact]
         public void TheListShowsTheClientsGroupsWithTheirArticles()
         {
             if (_server == null)
