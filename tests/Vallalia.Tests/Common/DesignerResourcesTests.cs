@@ -11,8 +11,9 @@ namespace Vallalia.Tests.Common
 {
     /// <summary>
     /// Windows whose designer resources are placeholders are made as their callers make them (062's invoice list and
-    /// its transfer and protocol dialogs, 072's upload error list, 078's period and error forms, 055's folder tree and
-    /// 092's load window, 035's proxy and message dialogs, 001's app sign-in, 098's update window).
+    /// its transfer and protocol dialogs, 072's upload error list, 078's period, error, consultant-data, table and
+    /// address-value choosers, 115's XBRL chooser, 055's folder dialog and tree, 092's load window, 035's proxy and
+    /// message dialogs, 054's protocol dialog, 001's app sign-in, 098's update window).
     /// </summary>
     public class DesignerResourcesTests
     {
@@ -42,6 +43,12 @@ namespace Vallalia.Tests.Common
                         () => new Vallalia.Common.RtfMsgBox(null, "Text", "Titel", MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1),
                         () => new Vallalia.AspClient.MyKanzleiApp.MyKanzleiAppAnmelder(new Vallalia.Portal.Connection.AuthInfo()),
                         () => new DrariRia.Update.MainForm(drive + "/", false),
+                        () => new Vallalia.DirectCopy.RemoteFolderDialog(IntPtr.Zero, "Ordner", "Ordner wählen", "/"),
+                        () => new Vallalia.Beratung.FormBeraterdaten(new List<Beraterdaten>(), null),
+                        () => new Vallalia.Beratung.Design.ZISAuswahlForm(drive, new long[0]),
+                        () => new Vallalia.Beratung.Design.BMTabelleSelectForm(drive, 0u, Vallalia.Beratung.BMTabelleSource.Archiv, true),
+                        () => new Vallalia.Stamm.XBRLNameAuswahlForm(drive, default(EBilanzVersionen), true, null, null, null),
+                        () => new vallalia.TorderelTransfer.TorderelUnternehmenOnline.Dialogs.ProtokollDialog(new Vallalia.Rechnungswesen.Kassenbuch.KasseTorderelManager(1, 1), new List<Vallalia.Web.Dxso>()),
                     };
                     foreach (var make in windows)
                         using (make()) { }
