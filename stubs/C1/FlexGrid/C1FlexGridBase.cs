@@ -23,7 +23,7 @@ namespace C1.Win.C1FlexGrid
         public Point Point { get; }
     }
 
-    public class C1FlexGridBase : Control, ISupportInitialize
+    public partial class C1FlexGridBase : Control, ISupportInitialize
     {
         readonly Dictionary<(Row, Column), CellStyle> cellStyles = new Dictionary<(Row, Column), CellStyle>();
         readonly Dictionary<(Row, Column), Image> cellImages = new Dictionary<(Row, Column), Image>();
