@@ -2,7 +2,8 @@
 // It keeps rows, columns, cell values (its own or those of the bound list), cell styles, images and check marks,
 // the cursor and selection, and raises the events the callers handle. It paints cells with plain GDI+ text.
 // Its own cell editor (a text box, started by double-click, F2 or a typed character) commits on Enter and Tab,
-// discards on Escape and commits when focus leaves it.
+// discards on Escape and commits when focus leaves it. Outline nodes open and close by a click on their glyph
+// (C1FlexGridBase.Tree.cs), raising BeforeCollapse and AfterCollapse.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -881,6 +882,7 @@ namespace C1.Win.C1FlexGrid
 
         public virtual void AutoSizeCols(int row1, int col1, int row2, int col2, int extraSpace, AutoSizeFlags flags)
         {
+            var levels = TreeLevels();
             for (int c = col1; c <= col2 && c < Cols.Count; c++)
             {
                 int w = 0;
@@ -888,7 +890,7 @@ namespace C1.Win.C1FlexGrid
                 {
                     if ((flags & AutoSizeFlags.IgnoreHidden) != 0 && !Rows[r].Visible) continue;
                     var s = GetCellStyleDisplay(r, c);
-                    w = Math.Max(w, TextRenderer.MeasureText(GetDataDisplay(r, c), s.Font).Width);
+                    w = Math.Max(w, TextRenderer.MeasureText(GetDataDisplay(r, c), s.Font).Width + TreeIndent(levels, r, c));
                 }
                 Cols[c].Width = w + extraSpace + 4;
                 AfterResizeColumn?.Invoke(this, new RowColEventArgs(-1, c));
@@ -1161,6 +1163,7 @@ namespace C1.Win.C1FlexGrid
                     else
                         Select(h.Row, Math.Max(h.Column, Cols.Fixed));
                     ToggleCheck(h.Row, h.Column);
+                    if (h.Column == Tree.Column) ClickTreeGlyph(h.Row, e.X);
                 }
                 else if (h.Row >= 0 && h.Row < Rows.Fixed && h.Column >= Cols.Fixed && AllowSorting != AllowSortingEnum.None && Cols[h.Column].AllowSorting)
                 {
@@ -1255,7 +1258,7 @@ namespace C1.Win.C1FlexGrid
             var g = e.Graphics;
             using (var b = new SolidBrush(Styles.EmptyArea.BackColor)) g.FillRectangle(b, ClientRectangle);
             var sel = Selection;
-            int[] tops = RowTops(), lefts = ColLefts();
+            int[] tops = RowTops(), lefts = ColLefts(), levels = TreeLevels();
             for (int r = 0; r < Rows.Count; r++)
             {
                 if (!Rows[r].Visible) continue;
@@ -1275,6 +1278,7 @@ namespace C1.Win.C1FlexGrid
                     string text = GetDataDisplay(r, c, out var img, out var chk);
                     // a true/false cell shows as a check box
                     bool box = r >= Rows.Fixed && chk != CheckEnum.None && GetData(r, c) is bool;
+                    if (levels != null && c == Tree.Column && r >= Rows.Fixed) rc = PaintTreeCell(g, r, levels, rc, style);
                     var args = new OwnerDrawCellEventArgs(this, g, r, c, style, rc, box ? "" : text, img);
                     if (drawMode == DrawModeEnum.OwnerDraw) OnOwnerDrawCell(args);
                     if (!args.Handled) args.DrawCell(DrawCellFlags.All);

@@ -60,8 +60,12 @@ namespace C1.Win.C1FlexGrid
             get => collapsed;
             set
             {
+                // a change of a node row raises BeforeCollapse (which may cancel it) and, once done, AfterCollapse
+                bool change = value != collapsed && !leaf && Row.Index >= 0;
+                if (change && !Row.grid.RaiseBeforeCollapse(this)) return;
                 collapsed = value;
                 Apply();
+                if (change) Row.grid.RaiseAfterCollapse(this);
             }
         }
 
@@ -183,10 +187,11 @@ namespace C1.Win.C1FlexGrid
         /// <summary>Expands the nodes up to the level and collapses those below.</summary>
         public void Show(int level)
         {
-            foreach (var r in grid.Rows)
-                if (r.OwnNode != null) r.OwnNode.Collapsed = r.OwnNode.Level >= level;
-            foreach (var r in grid.Rows)
-                if (r.OwnNode != null && r.OwnNode.Level < level) r.OwnNode.Collapsed = false;
+            // over a copy: the collapse events' handlers may add or remove rows
+            foreach (var r in grid.Rows.items.ToArray())
+                if (r.OwnNode != null && r.Index >= 0) r.OwnNode.Collapsed = r.OwnNode.Level >= level;
+            foreach (var r in grid.Rows.items.ToArray())
+                if (r.OwnNode != null && r.Index >= 0 && r.OwnNode.Level < level) r.OwnNode.Collapsed = false;
         }
     }
 }

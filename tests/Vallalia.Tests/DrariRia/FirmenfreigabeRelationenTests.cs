@@ -1,5 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using C1.Win.C1FlexGrid;
 using DrariRia;
 using DrariRia.Firmenfreigabe;
 using Npgsql;
@@ -76,6 +80,68 @@ namespace Vallalia.Tests.DrariRiaParts
                 Assert.Equal(new[] { filiale.Id }, pool.GetManager<PersonFirmenManager>().LoadByPerson(berater.Id).Where(f => f.Aktiv).Select(f => f.FirmaId).ToArray());
                 Assert.Equal(new[] { filiale.Id }, pool.GetManager<PersonFirmenManager>().LoadByPerson(person.Id).Where(f => f.Aktiv).Select(f => f.FirmaId).ToArray());
                 Assert.Empty(pool.GetManager<MandantFirmenManager>().LoadByMandant(mandant.Id).Where(f => f.Aktiv));
+            }
+        }
+
+        /// <summary>
+        /// The relations tree of the dialog (PersonRelationsControl, filled as OnShown fills it): a click on a person's glyph
+        /// opens the node, and its BeforeCollapse handler adds the person's relations, also below the first level.
+        /// </summary>
+        [Fact]
+        public void AClickOnAPersonsGlyphShowsItsRelations()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            var personen = new Person[3];
+            using (VallaliaDbConnection con = Open())
+            using (var pool = new ManagerPool("W:", con))
+            {
+                PersonManager manager = pool.GetManager<PersonManager>();
+                string[] namen = { "Anna", "Berta", "Clara" };
+                for (int i = 0; i < 3; i++)
+                {
+                    var p = new NatuerlichePerson();
+                    p.Daten.Eigenschaft.Name1 = namen[i];
+                    manager.SavePerson(p);
+                    personen[i] = p;
+                }
+                var art = new Beziehungsart { Bezeichnung = "Steuerberater" };
+                pool.GetManager<BeziehungsartManager>().Save(art);
+                for (int i = 0; i < 2; i++)
+                {
+                    var beziehung = new Beziehung { Art = art, Person = personen[i + 1] };
+                    pool.GetManager<BeziehungManager>().InsertNew(beziehung);
+                    manager.AddBeziehungen(DateTime.MinValue, DateTime.MaxValue, personen[i].Id, beziehung.Id);
+                }
+            }
+
+            using (VallaliaDbConnection con = Open())
+            using (var pool = new ManagerPool("W:", con))
+            using (var control = new DrariRia.Design.PersonRelationsControl())
+            {
+                control.DisplayRelation(RelationsManager.LoadRelationsFromPersonId(pool, personen[0].Id), null, pool.Firmen,
+                    new List<RelationTyp> { RelationTyp.PersonToPerson, RelationTyp.MandantToPerson });
+                var grid = (C1FlexGridBase)control.Controls[0];
+                Func<string[]> shown = () => grid.Rows.Cast<Row>().Where(r => r.Index >= grid.Rows.Fixed && r.Visible)
+                    .Select(r => r.Node.Level + " " + r[0]).ToArray();
+                Action<string> click = text =>
+                {
+                    Row row = grid.Rows.Cast<Row>().Single(r => r.Visible && (r[0] as string)?.Contains(text) == true);
+                    var rc = grid.GetCellRect(row.Index, 0);
+                    var down = new MouseEventArgs(MouseButtons.Left, 1,
+                        rc.X + row.Node.Level * grid.Tree.Indent + grid.Tree.Indent / 2, rc.Y + rc.Height / 2, 0);
+                    typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic)
+                        .Invoke(grid, new object[] { down });
+                };
+                Assert.Equal(new[] { "0 Person: Anna" }, shown());
+
+                click("Anna");
+                Assert.Equal(new[] { "0 Person: Anna", "1 Steuerberater: Berta" }, shown());
+                click("Berta");
+                Assert.Equal(new[] { "0 Person: Anna", "1 Steuerberater: Berta", "2 Steuerberater: Clara" }, shown());
+                click("Anna");
+                Assert.Equal(new[] { "0 Person: Anna" }, shown());
             }
         }
 
