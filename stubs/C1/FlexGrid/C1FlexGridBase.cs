@@ -2,7 +2,8 @@
 // It keeps rows, columns, cell values (its own or those of the bound list), cell styles, images and check marks,
 // the cursor and selection, and raises the events the callers handle. It paints cells with plain GDI+ text.
 // Its own cell editor (a text box, started by double-click, F2 or a typed character) commits on Enter and Tab,
-// discards on Escape and commits when focus leaves it.
+// discards on Escape and commits when focus leaves it; KeyDownEdit/KeyPressEdit see its keys first, and a cancelled
+// StartEdit opens none. "..."/"|..." cells show a button raising CellButtonClick (C1FlexGridBase.Buttons.cs).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -664,6 +665,8 @@ namespace C1.Win.C1FlexGrid
             OnBeforeEdit(e);
             if (e.Cancel) return false;
             Select(row, col);
+            OnStartEdit(e);
+            if (e.Cancel || IsButtonOnly(row, col)) return false;
             editRow = row; editCol = col;
             var custom = GetCellStyleDisplay(row, col).Editor;
             ownEditor = custom == null;
@@ -675,16 +678,16 @@ namespace C1.Win.C1FlexGrid
             }
             else
             {
-                editor.Bounds = GetCellRect(row, col);
+                editor.Bounds = EditorBounds(row, col);
             }
             if (ownEditor)
             {
                 // the own editor commits on Enter and Tab, discards on Escape and commits when focus leaves it
                 editor.PreviewKeyDown += (s, k) => k.IsInputKey |= k.KeyCode == Keys.Enter || k.KeyCode == Keys.Tab || k.KeyCode == Keys.Escape;
                 editor.KeyDown += EditorKeyDown;
+                editor.KeyPress += EditorKeyPress;
                 editor.Leave += (s, a) => { if (ReferenceEquals(editor, s)) FinishEditing(); };
             }
-            OnStartEdit(e);
             OnSetupEditor(e);
             Controls.Add(editor);
             editor.Focus();
@@ -715,6 +718,7 @@ namespace C1.Win.C1FlexGrid
 
         void EditorKeyDown(object sender, KeyEventArgs e)
         {
+            if (KeyDownEditTakes(sender, e)) return;
             if (e.KeyCode != Keys.Enter && e.KeyCode != Keys.Tab && e.KeyCode != Keys.Escape) return;
             e.Handled = e.SuppressKeyPress = true;
             if (!FinishEditing(e.KeyCode == Keys.Escape)) return;
@@ -974,6 +978,7 @@ namespace C1.Win.C1FlexGrid
                             case "AllowResizing": c.AllowResizing = bool.Parse(kv.Value); break;
                             case "AllowDragging": c.AllowDragging = bool.Parse(kv.Value); break;
                             case "Visible": c.Visible = bool.Parse(kv.Value); break;
+                            case "ComboList": c.ComboList = kv.Value; break;
                             case "DataType": c.DataType = Type.GetType(kv.Value); break;
                             case "Style":
                                 foreach (var s in SplitPairs(kv.Value))
@@ -1054,6 +1059,7 @@ namespace C1.Win.C1FlexGrid
                         if (kv.Key == "Font") style.Font = (Font)TypeDescriptor.GetConverter(typeof(Font)).ConvertFromInvariantString(kv.Value);
                         else if (kv.Key == "BackColor") style.BackColor = (Color)TypeDescriptor.GetConverter(typeof(Color)).ConvertFromInvariantString(kv.Value);
                         else if (kv.Key == "ForeColor") style.ForeColor = (Color)TypeDescriptor.GetConverter(typeof(Color)).ConvertFromInvariantString(kv.Value);
+                        else if (kv.Key == "ComboList") style.ComboList = kv.Value;
                     }
                 }
             }
@@ -1143,6 +1149,12 @@ namespace C1.Win.C1FlexGrid
             base.OnMouseMove(e);
         }
 
+        protected override void OnMouseUp(MouseEventArgs e)
+        {
+            base.OnMouseUp(e);
+            CellButtonMouseUp(e);
+        }
+
         protected override void OnMouseLeave(EventArgs e)
         {
             MouseRow = MouseCol = -1;
@@ -1151,6 +1163,7 @@ namespace C1.Win.C1FlexGrid
 
         protected override void OnMouseDown(MouseEventArgs e)
         {
+            CellButtonMouseDown(e);
             if (e.Button == MouseButtons.Left)
             {
                 var h = HitTest(e.Location);
@@ -1281,6 +1294,7 @@ namespace C1.Win.C1FlexGrid
                     if (box && !args.Handled)
                         ControlPaint.DrawCheckBox(g, new Rectangle(rc.X + (rc.Width - 13) / 2, rc.Y + (rc.Height - 13) / 2, 13, 13),
                             chk == CheckEnum.Checked || chk == CheckEnum.TSChecked ? ButtonState.Checked | ButtonState.Flat : ButtonState.Flat);
+                    if (ShowsCellButton(r, c)) DrawCellButton(g, rc);
                 }
             }
         }

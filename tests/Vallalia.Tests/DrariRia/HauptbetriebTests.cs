@@ -1,6 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using C1.Win.C1FlexGrid;
 using DrariRia;
+using DrariRia.Design;
 using Npgsql;
 using Vallalia;
 using Vallalia.Data;
@@ -10,8 +15,8 @@ using Xunit;
 namespace Vallalia.Tests.DrariRiaParts
 {
     /// <summary>
-    /// A main business's clearing accounts as HauptbetriebOverviewControl loads them, and dissolving the main
-    /// (MandantManager.RemoveBetriebe), against the PostgreSQL server that VALLALIA_TEST_PG names.
+    /// A main business's clearing accounts as HauptbetriebOverviewControl loads them, dissolving the main
+    /// (MandantManager.RemoveBetriebe) and the clearing-account window it opens (VerrechnungskontenForm), against the PostgreSQL server that VALLALIA_TEST_PG names.
     /// </summary>
     public sealed class HauptbetriebTests : IDisposable
     {
@@ -66,6 +71,76 @@ namespace Vallalia.Tests.DrariRiaParts
                 Assert.Empty(zuordnungen.LoadVerrechnungskontenZuordnungen(haupt));
                 Assert.Empty(zuordnungen.LoadVerrechnungskontenZuordnungen(betriebB));
                 Assert.Single(zuordnungen.LoadVerrechnungskontenZuordnungen(fremd));
+            }
+        }
+
+        [Fact]
+        public void TheClearingAccountIsNotTypedInButItsCellButtonOpensTheAccountChoice()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            using (VallaliaDbConnection con = Open())
+            using (var pool = new ManagerPool("W:", con))
+            {
+                MandantManager mandanten = pool.GetManager<MandantManager>();
+                var haupt = new Mandant { Nummer = 100, Bezeichnung = "Haupt", IsHauptbetrieb = true };
+                mandanten.SaveMandant(haupt);
+                var betriebA = new Mandant { Nummer = 101, Bezeichnung = "Betrieb A", Hauptbetrieb = haupt };
+                var betriebB = new Mandant { Nummer = 102, Bezeichnung = "Betrieb B", Hauptbetrieb = haupt };
+                mandanten.SaveMandant(betriebA);
+                mandanten.SaveMandant(betriebB);
+                var konto = new Sachkonto { Nummer = "1590", MandantId = betriebA.Id };
+                pool.GetManager<SachkontenManager>().SaveSachkonten(new[] { konto });
+                VerrechnungskontoZuordnungManager zuordnungen = pool.GetManager<VerrechnungskontoZuordnungManager>();
+                zuordnungen.InsertNew(new VerrechnungskontoZuordnung { VerrechnungsMandant = haupt, Mandant = betriebA, Verrechnungskonto = konto });
+
+                // as HauptbetriebOverviewControl loads the main's rows and offers the main and its businesses
+                List<VerrechnungskontoZuordnung> geladen = zuordnungen.LoadVerrechnungskontenZuordnungen(haupt);
+                foreach (VerrechnungskontoZuordnung zuordnung in geladen)
+                {
+                    zuordnungen.LoadVerrechnungskonto(zuordnung, false);
+                    zuordnungen.LoadMandant(zuordnung, false);
+                }
+                var angeboten = new List<Mandant> { haupt };
+                angeboten.AddRange(mandanten.GetBetriebe(haupt));
+
+                using (var form = new VerrechnungskontenForm("W:", haupt, geladen, angeboten, true))
+                using (var schliessen = new System.Windows.Forms.Timer { Interval = 200 })
+                {
+                    // a window the click opens is closed, so that the test ends
+                    schliessen.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f != form).ToList().ForEach(f => f.Close());
+                    schliessen.Start();
+                    form.Show();
+                    Application.DoEvents();
+                    var grid = (C1FlexGridBase)typeof(VerrechnungskontenForm).GetField("vkzGrid", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                    int col = grid.Cols["Verrechnungskonto"].Index;
+                    int row = Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed)
+                        .Single(r => ((VerrechnungskontoZuordnung)grid.Rows[r].DataSource).Mandant.Id == betriebB.Id);
+
+                    // the account is not typed in: vkzGrid_StartEdit cancels the edit, and no editor opens
+                    Assert.False(grid.StartEditing(row, col));
+                    Assert.Null(grid.Editor);
+
+                    // a click on the button at the right edge of the (last, stretched) account cell
+                    grid.Select(row, col);
+                    System.Drawing.Rectangle zelle = grid.GetCellRect(row, col);
+                    var klick = new MouseEventArgs(MouseButtons.Left, 1, grid.ClientSize.Width - 5, zelle.Top + zelle.Height / 2, 0);
+                    string auswahl = null;
+                    try
+                    {
+                        foreach (string maus in new[] { "OnMouseDown", "OnMouseUp" })
+                            typeof(Control).GetMethod(maus, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { klick });
+                    }
+                    catch (TargetInvocationException x) when (x.InnerException is InvalidOperationException)
+                    {
+                        auswahl = x.InnerException.StackTrace;
+                    }
+                    // the click opens the account choice through vkzGrid_CellButtonClick; the choice loads the accounts through a
+                    // ManagerPool(laufwerk) of its own, which does not connect here
+                    Assert.Contains("VerrechnungskontenForm.vkzGrid_CellButtonClick", auswahl);
+                    Assert.Contains("SachkontenAuswahlEx.LoadSachkonten", auswahl);
+                }
             }
         }
 
