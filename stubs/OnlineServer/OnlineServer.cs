@@ -242,7 +242,8 @@ namespace Vallalia.Stubs.OnlineServer
                        ?? DispatchMaske(account, operation, call) ?? DispatchKontoblatt(account, operation, call) ?? DispatchTexte(account, operation, call)
                        ?? DispatchMenues(account, operation, call) ?? DispatchSuche(account, operation, call)
                        ?? DispatchMaskeBerechnung(operation, call) ?? DispatchOss(operation, call) ?? DispatchOposStamm(operation, call)
-                       ?? DispatchFakturaFibu(operation, call) ?? DispatchFakturaKunden(operation, call) ?? DispatchFakturaArtikel(account, contract, operation, call);
+                       ?? DispatchFakturaFibu(operation, call) ?? DispatchFakturaKunden(operation, call) ?? DispatchFakturaArtikel(account, contract, operation, call)
+                       ?? DispatchFakturaRechnungen(contract, operation, call);
             if (data != null) return data;
             switch (operation)
             {
