@@ -1,8 +1,8 @@
 // Stand-in for ComponentOne C1FlexGrid (C1.Win.C1FlexGrid): the grid control, written from its callers.
 // It keeps rows, columns, cell values (its own or those of the bound list), cell styles, images and check marks,
 // the cursor and selection, and raises the events the callers handle. It paints cells with plain GDI+ text.
-// Its own cell editor (a text box, started by double-click, F2 or a typed character) commits on Enter and Tab,
-// discards on Escape and commits when focus leaves it.
+// Its own cell editor (a text box, started by double-click, F2 or a typed character; a drop-down for a cell with a DataMap
+// or a ComboList of items) commits on Enter and Tab, discards on Escape and commits when focus leaves it.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -667,7 +667,7 @@ namespace C1.Win.C1FlexGrid
             editRow = row; editCol = col;
             var custom = GetCellStyleDisplay(row, col).Editor;
             ownEditor = custom == null;
-            editor = custom ?? new TextBox { BorderStyle = System.Windows.Forms.BorderStyle.None, Text = GetDataDisplay(row, col) };
+            editor = custom ?? (Control)ListEditor(row, col) ?? new TextBox { BorderStyle = System.Windows.Forms.BorderStyle.None, Text = GetDataDisplay(row, col) };
             if (editor is IC1EmbeddedEditor embedded)
             {
                 embedded.C1EditorInitialize(GetData(row, col), null);
@@ -703,7 +703,7 @@ namespace C1.Win.C1FlexGrid
                 var ve = new ValidateEditEventArgs(r, c, GetCellCheck(r, c));
                 OnValidateEdit(ve);
                 if (ve.Cancel) return false;
-                var value = ed is IC1EmbeddedEditor embedded ? embedded.C1EditorGetValue() : ed.Text;
+                var value = ed is IC1EmbeddedEditor embedded ? embedded.C1EditorGetValue() : ownEditor && ed is ComboBox list ? ListValue(list, r, c) : ed.Text;
                 if (!SetDataEdit(r, c, value, true)) return false;
             }
             editor = null;

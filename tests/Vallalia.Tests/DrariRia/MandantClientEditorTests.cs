@@ -215,6 +215,82 @@ namespace Vallalia.Tests.DrariRiaParts
             }
         }
 
+        [Fact]
+        public void AYearsTaxationTypeChosenFromTheGridsDropDownIsStoredAndAnUnchangedOneStoresNothing()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            long mandantId;
+            using (VallaliaDbConnection con = Open())
+            using (var pool = new ManagerPool("W:", con))
+            {
+                var mandant = new Mandant { Nummer = 1001, Bezeichnung = "Müller KG", Person = Person("Anna") };
+                mandant.Wirtschaftsjahre.Add(new Wirtschaftsjahr { Beginndatum = new DateTime(2025, 1, 1), Endedatum = new DateTime(2025, 12, 31), Versteuerungsart = Versteuerungsart.Soll });
+                mandant.WirtschaftsjahreLoaded = true;
+                MandantManager manager = pool.GetManager<MandantManager>();
+                manager.SaveMandant(mandant);
+                mandantId = mandant.Id;
+
+                // the editor's load and binding of the client (its SetMandant opens the signed-in clerk's pool, which refuses here),
+                // then keys as the message loop hands them to the grid or its open editor, then the editor's save
+                mandant = manager.LoadMandant<Mandant>(mandantId);
+                manager.LoadWirtschaftsjahre(mandant);
+                Wirtschaftsjahr wj = mandant.Wirtschaftsjahre.Single();
+                const BindingFlags privat = BindingFlags.NonPublic | BindingFlags.Instance;
+                using (var form = new Form())
+                using (var editor = new EditMandantControl { Dock = DockStyle.Fill })
+                using (var schliessen = new System.Windows.Forms.Timer { Interval = 200 })
+                {
+                    // a message box shown on a failure is closed, so that the test ends
+                    schliessen.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f != form).ToList().ForEach(f => f.Close());
+                    schliessen.Start();
+                    form.Controls.Add(editor);
+                    form.Show();
+                    object Field(string name) => typeof(EditMandantControl).GetField(name, privat).GetValue(editor);
+                    ((TabControl)Field("tabControl")).SelectedTab = (TabPage)Field("wirtschaftszeitraeumeTabPage");
+                    typeof(EditMandantControl).GetField("mandant", privat).SetValue(editor, mandant);
+                    typeof(EditMandantControl).GetMethod("SetBindings", privat).Invoke(editor, null);
+                    var grid = (global::C1.Win.C1FlexGrid.C1FlexGrid)Field("wirtschaftsjahreGrid");
+                    void Press(params Keys[] keys)
+                    {
+                        foreach (var key in keys)
+                        {
+                            Control target = grid.Editor ?? grid;
+                            var message = Message.Create(target.Handle, 0x100, (IntPtr)(int)key, IntPtr.Zero);
+                            if (!target.PreProcessMessage(ref message))
+                                typeof(Control).GetMethod("WndProc", privat).Invoke(target, new object[] { message });
+                            Application.DoEvents();
+                        }
+                    }
+                    grid.Focus();
+                    grid.Select(grid.Rows.Fixed, (int)Field("colWjVersteuerungsart"));
+
+                    // F2 opens the drop-down on the year's type; Escape discards a choice, an unchanged one changes nothing
+                    Press(Keys.F2);
+                    Assert.Equal("Sollversteuerer", Assert.IsType<ComboBox>(grid.Editor).Text);
+                    Press(Keys.Down, Keys.Escape, Keys.F2, Keys.Enter);
+                    Assert.Null(grid.Editor);
+                    Assert.Equal(Versteuerungsart.Soll, wj.Versteuerungsart);
+                    Assert.False(wj.Changed);
+                    // the next item, committed with Enter, stores its key
+                    Press(Keys.F2, Keys.Down, Keys.Enter);
+                    Assert.Equal(Versteuerungsart.Ist, wj.Versteuerungsart);
+                    Assert.Equal("Istversteuerer", grid.GetDataDisplay(grid.Rows.Fixed, (int)Field("colWjVersteuerungsart")));
+                }
+                manager.SaveMandant(mandant);
+            }
+
+            using (VallaliaDbConnection con = Open())
+            using (var pool = new ManagerPool("W:", con))
+            {
+                MandantManager manager = pool.GetManager<MandantManager>();
+                Mandant mandant = manager.LoadMandant<Mandant>(mandantId);
+                manager.LoadWirtschaftsjahre(mandant);
+                Assert.Equal(Versteuerungsart.Ist, mandant.Wirtschaftsjahre.Single().Versteuerungsart);
+            }
+        }
+
         private static JuristischePerson Firma(ManagerPool pool, string name)
         {
             var firma = new JuristischePerson();
