@@ -248,7 +248,6 @@ namespace Vallalia.Tests.DrariRiaParts
                     form.Controls.Add(editor);
                     form.Show();
                     object Field(string name) => typeof(EditMandantControl).GetField(name, privat).GetValue(editor);
-                    ((TabControl)Field("tabControl")).SelectedTab = (TabPage)Field("wirtschaftszeitraeumeTabPage");
                     typeof(EditMandantControl).GetField("mandant", privat).SetValue(editor, mandant);
                     typeof(EditMandantControl).GetMethod("SetBindings", privat).Invoke(editor, null);
                     var grid = (global::C1.Win.C1FlexGrid.C1FlexGrid)Field("wirtschaftsjahreGrid");
