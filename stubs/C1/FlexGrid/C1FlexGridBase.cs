@@ -6,6 +6,7 @@
 // discards on Escape and commits when focus leaves it; KeyDownEdit/KeyPressEdit see its keys first, and a cancelled
 // StartEdit opens none. "..."/"|..." cells show a button raising CellButtonClick (C1FlexGridBase.Buttons.cs).
 // Outline nodes open and close by a click on their glyph (C1FlexGridBase.Tree.cs), raising BeforeCollapse and AfterCollapse.
+// A column header dragged onto another column's place moves the column (C1FlexGridBase.Drag.cs).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -1149,6 +1150,7 @@ namespace C1.Win.C1FlexGrid
                 MouseCol = h.Column;
                 OnMouseHoverCell(EventArgs.Empty);
             }
+            ColumnDragMouseMove(e);
             base.OnMouseMove(e);
         }
 
@@ -1156,6 +1158,7 @@ namespace C1.Win.C1FlexGrid
         {
             base.OnMouseUp(e);
             CellButtonMouseUp(e);
+            ColumnDragMouseUp(e);
         }
 
         protected override void OnMouseLeave(EventArgs e)
@@ -1179,20 +1182,25 @@ namespace C1.Win.C1FlexGrid
                     ToggleCheck(h.Row, h.Column);
                     if (h.Column == Tree.Column) ClickTreeGlyph(h.Row, e.X);
                 }
-                else if (h.Row >= 0 && h.Row < Rows.Fixed && h.Column >= Cols.Fixed && AllowSorting != AllowSortingEnum.None && Cols[h.Column].AllowSorting)
-                {
-                    var order = Cols[h.Column].Sort == SortFlags.Ascending ? SortFlags.Descending : SortFlags.Ascending;
-                    var se = new SortColEventArgs(h.Column, order);
-                    OnBeforeSort(se);
-                    if (!se.Cancel)
-                    {
-                        if (!se.Handled) Sort(se.Order, h.Column);
-                        OnAfterSort(se);
-                    }
-                }
+                else if (h.Row >= 0 && h.Row < Rows.Fixed && h.Column >= Cols.Fixed && !ColumnDragMouseDown(h.Column, e.Location))
+                    SortByHeader(h.Column);
             }
             Focus();
             base.OnMouseDown(e);
+        }
+
+        /// <summary>A click on a column's header sorts by it, the other way round than it is sorted.</summary>
+        void SortByHeader(int c)
+        {
+            if (AllowSorting == AllowSortingEnum.None || !Cols[c].AllowSorting) return;
+            var order = Cols[c].Sort == SortFlags.Ascending ? SortFlags.Descending : SortFlags.Ascending;
+            var se = new SortColEventArgs(c, order);
+            OnBeforeSort(se);
+            if (!se.Cancel)
+            {
+                if (!se.Handled) Sort(se.Order, c);
+                OnAfterSort(se);
+            }
         }
 
         /// <summary>A click on an editable check box cell ticks or clears it, as an edit of the cell.</summary>
@@ -1302,6 +1310,7 @@ namespace C1.Win.C1FlexGrid
                     if (ShowsCellButton(r, c)) DrawCellButton(g, rc);
                 }
             }
+            PaintColumnDrag(g);
         }
     }
 
