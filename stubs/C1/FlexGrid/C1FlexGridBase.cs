@@ -1148,6 +1148,7 @@ namespace C1.Win.C1FlexGrid
                 MouseRow = h.Row;
                 MouseCol = h.Column;
                 OnMouseHoverCell(EventArgs.Empty);
+                ErrorTipFollowMouse(h.Row, h.Column);
             }
             base.OnMouseMove(e);
         }
@@ -1161,6 +1162,7 @@ namespace C1.Win.C1FlexGrid
         protected override void OnMouseLeave(EventArgs e)
         {
             MouseRow = MouseCol = -1;
+            ErrorTipFollowMouse(-1, -1);
             base.OnMouseLeave(e);
         }
 
@@ -1296,6 +1298,7 @@ namespace C1.Win.C1FlexGrid
                     var args = new OwnerDrawCellEventArgs(this, g, r, c, style, rc, box ? "" : text, img);
                     if (drawMode == DrawModeEnum.OwnerDraw) OnOwnerDrawCell(args);
                     if (!args.Handled) args.DrawCell(DrawCellFlags.All);
+                    if (ShowErrors) PaintErrorSign(g, r, c, rc);
                     if (box && !args.Handled)
                         ControlPaint.DrawCheckBox(g, new Rectangle(rc.X + (rc.Width - 13) / 2, rc.Y + (rc.Height - 13) / 2, 13, 13),
                             chk == CheckEnum.Checked || chk == CheckEnum.TSChecked ? ButtonState.Checked | ButtonState.Flat : ButtonState.Flat);

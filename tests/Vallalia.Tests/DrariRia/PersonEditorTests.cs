@@ -1,5 +1,9 @@
 using System;
+using System.Drawing;
+using System.Linq;
+using C1.Win.C1FlexGrid;
 using DrariRia;
+using DrariRia.Controls.Edit;
 using Npgsql;
 using Vallalia;
 using Vallalia.Data;
@@ -49,6 +53,43 @@ namespace Vallalia.Tests.DrariRiaParts
                 var geladen = (NatuerlichePerson)manager.LoadPersonen(new[] { anna.Id }, DateTime.MinValue)[0].Person;
                 Assert.Equal("Meier", geladen.Daten.Eigenschaft.Name1);
                 Assert.Equal("Anna", geladen.Daten.Eigenschaft.Vorname1);
+            }
+        }
+
+        [Fact]
+        public void TwoBankAccountsWithOneIbanShowTheirRowsErrorSignOnceRefused()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            var server = new NpgsqlConnectionStringBuilder(adminConnectionString);
+            using (var con = new VallaliaDbConnection(server.Host, server.Port, server.Username, server.Password ?? string.Empty, database))
+            using (var pool = new ManagerPool("W:", con))
+            using (var manager = new ExtendedDbManager(pool))
+            using (var control = new EditPersonBankverbindungenControl { Size = new Size(900, 600) })
+            {
+                var anna = new NatuerlichePerson();
+                anna.AddBankverbindungen(new Bankverbindung { IBAN = "DE02120300000000202051" }, DateTime.MinValue, DateTime.MaxValue);
+                anna.AddBankverbindungen(new Bankverbindung { IBAN = "DE02120300000000202051" }, DateTime.MinValue, DateTime.MaxValue);
+                pool.GetManager<PersonManager>().SavePerson(anna);
+
+                // the bank account tab as EditPersonControl sets it up (Init, SetPerson) and its save checks it (ValidateSettings)
+                control.Init("W:", null, con);
+                control.SetPerson(manager.LoadPersonen(new[] { anna.Id }, DateTime.MinValue)[0].Person, con);
+                Assert.False(control.ValidSettings());
+
+                // each row's text (bankverbindungenGrid_GetRowErrorInfo) is drawn as a red sign in its error cell
+                var grid = (C1FlexGridBase)control.Controls.Find("bankverbindungenGrid", true).Single();
+                using (var bild = new Bitmap(grid.Width, grid.Height))
+                {
+                    grid.DrawToBitmap(bild, new Rectangle(0, 0, grid.Width, grid.Height));
+                    foreach (int row in new[] { grid.Rows.Fixed, grid.Rows.Fixed + 1 })
+                    {
+                        Rectangle zelle = grid.GetCellRect(row, grid.Cols["Error"].Index);
+                        Assert.Contains(Enumerable.Range(zelle.Left, zelle.Width).SelectMany(x => Enumerable.Range(zelle.Top, zelle.Height).Select(y => bild.GetPixel(x, y))),
+                            c => c.R > 200 && c.G < 60 && c.B < 60);
+                    }
+                }
             }
         }
 
