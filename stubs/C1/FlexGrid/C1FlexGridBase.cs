@@ -7,6 +7,7 @@
 // StartEdit opens none. "..."/"|..." cells show a button raising CellButtonClick (C1FlexGridBase.Buttons.cs).
 // Outline nodes open and close by a click on their glyph (C1FlexGridBase.Tree.cs), raising BeforeCollapse and AfterCollapse.
 // A column header dragged onto another column's place moves the column (C1FlexGridBase.Drag.cs).
+// With ShowErrors on, cells and rows with an error text show a sign and a tooltip (C1FlexGridBase.Errors.cs).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -1149,6 +1150,7 @@ namespace C1.Win.C1FlexGrid
                 MouseRow = h.Row;
                 MouseCol = h.Column;
                 OnMouseHoverCell(EventArgs.Empty);
+                ErrorTipFollowMouse(h.Row, h.Column);
             }
             ColumnDragMouseMove(e);
             base.OnMouseMove(e);
@@ -1164,6 +1166,7 @@ namespace C1.Win.C1FlexGrid
         protected override void OnMouseLeave(EventArgs e)
         {
             MouseRow = MouseCol = -1;
+            ErrorTipFollowMouse(-1, -1);
             base.OnMouseLeave(e);
         }
 
@@ -1304,6 +1307,7 @@ namespace C1.Win.C1FlexGrid
                     var args = new OwnerDrawCellEventArgs(this, g, r, c, style, rc, box ? "" : text, img);
                     if (drawMode == DrawModeEnum.OwnerDraw) OnOwnerDrawCell(args);
                     if (!args.Handled) args.DrawCell(DrawCellFlags.All);
+                    if (ShowErrors) PaintErrorSign(g, r, c, rc);
                     if (box && !args.Handled)
                         ControlPaint.DrawCheckBox(g, new Rectangle(rc.X + (rc.Width - 13) / 2, rc.Y + (rc.Height - 13) / 2, 13, 13),
                             chk == CheckEnum.Checked || chk == CheckEnum.TSChecked ? ButtonState.Checked | ButtonState.Flat : ButtonState.Flat);
