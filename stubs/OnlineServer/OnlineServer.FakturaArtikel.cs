@@ -256,7 +256,7 @@ namespace Vallalia.Stubs.OnlineServer
             return artikel;
         }
 
-        /// <summary>The article with what its data refer to: unit, revenue accounts and tax key.</summary>
+        /// <summary>The article with what its data refer to: unit, revenue accounts, tax key and group (with its tax key).</summary>
         private object MitEigenschaften(dynamic artikel)
         {
             var daten = artikel.DbData;
@@ -272,6 +272,14 @@ namespace Vallalia.Stubs.OnlineServer
             }
             if ((long)daten.SteuerschluesselId != 0)
                 daten.Steuerschluessel = ((dynamic)Manager("Vallalia.Rechnungswesen.SteuerschluesselManager")).LoadSteuerschluessel((long)daten.SteuerschluesselId);
+            // its group as the article list gives it, with the group's tax key (the article's when it has no account of its own)
+            if (daten.Artikelgruppe == null && (long)daten.ArtikelgruppeId != 0)
+                daten.Artikelgruppe = (dynamic)Load("online_artikelgruppe", (long)daten.ArtikelgruppeId);
+            if (daten.Artikelgruppe != null && (long)daten.Artikelgruppe.SteuerschluesselId != 0)
+            {
+                daten.Artikelgruppe.Steuerschluessel = ((dynamic)Manager("Vallalia.Rechnungswesen.SteuerschluesselManager")).LoadSteuerschluessel((long)daten.Artikelgruppe.SteuerschluesselId);
+                daten.Artikelgruppe.Changed = false;
+            }
             daten.Changed = false;
             return artikel;
         }

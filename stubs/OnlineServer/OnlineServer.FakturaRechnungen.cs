@@ -4,7 +4,8 @@
 // range, each nullable flag null = no filter (already posted: UebergabeFibuAm set; final: Endgueltig; exported:
 // ExportiertAm set), with their lines and documents (033 DokumentManager) only when asked. VerbucheRechnungen: per
 // invoice one posting of the fiscal year handed in, dated and numbered as the invoice, its personal account against the
-// revenue account of its lines' articles (online_artikel) with the article's tax key, cost centre and cost unit (lines of
+// revenue account of its lines' articles (online_artikel) with the article's tax key (an article without the account: its
+// group's account and tax key, online_artikelgruppe), cost centre and cost unit (lines of
 // the same ones summed: net plus the tax of the sum, as the invoice's own total; lines that differ give a posting each),
 // a credit note the other way round, calculated and saved by 088's BuchungBilanzManager as the mask's postings are; then
 // the invoice gets its transfer date. A cancelled invoice that was posted gets the reversal of those postings (the same
@@ -162,7 +163,7 @@ namespace Vallalia.Stubs.OnlineServer
                 var jetzt = DateTime.Now;
                 var dateiname = "FibuUebergabeprotokoll_" + jetzt.ToString("yyyyMMdd_HHmmss", CultureInfo.InvariantCulture) + ".txt";
                 var text = "Übergabe an die Finanzbuchhaltung vom " + jetzt.ToString("g", de) + Environment.NewLine + protokoll;
-                var dokument = ((dynamic)Manager("Vallalia.Kanzlei.DokumentManager")).CreateDokument(new System.IO.MemoryStream(Encoding.UTF8.GetBytes(text)), dateiname, Guid.NewGuid(), jetzt,
+                var dokument = ((dynamic)Manager("Vallalia.Kanzlei.DokumentManager")).CreateDokument(new System.IO.MemoryStream(Encoding.UTF8.GetPreamble().Concat(Encoding.UTF8.GetBytes(text)).ToArray()), dateiname, Guid.NewGuid(), jetzt,
                     (dynamic)Enum.Parse(LibraryType("Vallalia.DokumentHerkunft"), "Generiert"), 0L, (long)mandant.Id, (long)jahr.Id, 0L, dateiname, true, null, null);
                 dynamic log = Activator.CreateInstance(LibraryType("Vallalia.Data.Faktura.Models.FibuUebergabeprotokoll"));
                 log.ProtokollId = (long)dokument.Id;
@@ -208,12 +209,17 @@ namespace Vallalia.Stubs.OnlineServer
                 var artikel = (long)position.DbData.ArtikelId != 0 ? Load("online_artikel", (long)position.DbData.ArtikelId) : null;
                 var artikelDaten = artikel != null ? ((dynamic)artikel).DbData : position.DbData.Artikel;
                 var kontoId = artikelDaten != null ? (long)Property((object)artikelDaten, kontoArt + "Id") : 0L;
+                var steuerschluesselId = artikelDaten != null ? (long)artikelDaten.SteuerschluesselId : 0L;
+                // without an own account of the kind the group's, with the group's tax key (062 EditArtikelControl's rule)
+                dynamic gruppe = kontoId == 0 && artikelDaten != null && (long)artikelDaten.ArtikelgruppeId != 0 ? Load("online_artikelgruppe", (long)artikelDaten.ArtikelgruppeId) : null;
+                if (gruppe != null && (long)Property((object)gruppe, kontoArt + "Id") != 0)
+                    (kontoId, steuerschluesselId) = ((long)Property((object)gruppe, kontoArt + "Id"), (long)gruppe.SteuerschluesselId);
                 if (kontoId == 0)
                 {
                     fehler.Add(name + ": die Position " + nummer + " (" + position.DbData.Bezeichnung + ") hat kein Erlöskonto (" + kontoArt + ").");
                     continue;
                 }
-                var key = (kontoId, (long)artikelDaten.SteuerschluesselId, (long)artikelDaten.KostenstelleId, (long)artikelDaten.KostentraegerId);
+                var key = (kontoId, steuerschluesselId, (long)artikelDaten.KostenstelleId, (long)artikelDaten.KostentraegerId);
                 gruppen.TryGetValue(key, out var netto);
                 gruppen[key] = netto + (decimal)position.Betrag;
             }

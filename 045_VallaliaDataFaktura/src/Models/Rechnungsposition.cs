@@ -116,14 +116,18 @@ namespace Vallalia.Data.Faktura.Models
         public decimal Betrag => Math.Round(Menge * Einzelpreis, 2, MidpointRounding.AwayFromZero) - RabattBetrag;
 
         /// <summary>The tax rate at the invoice date in the invoice's chart of accounts: the article's own tax key, else
-        /// the key of its domestic revenue account; none gives 0.</summary>
+        /// the key of its domestic revenue account; an article without that account in a group with one takes the
+        /// group's (062 EditArtikelControl's rule); none gives 0.</summary>
         public decimal Steuersatz
         {
             get
             {
                 var datum = Rechnung?.Datum ?? DateTime.Today;
                 var artikel = DbData.Artikel;
-                var steuerschluessel = artikel?.Steuerschluessel ?? artikel?.ErloeskontoInland?.FindDaten(datum)?.Steuerschluessel;
+                var gruppe = artikel?.Artikelgruppe;
+                var steuerschluessel = gruppe == null || gruppe.ErloeskontoInlandId == 0 || artikel.ErloeskontoInlandId > 0
+                    ? artikel?.Steuerschluessel ?? artikel?.ErloeskontoInland?.FindDaten(datum)?.Steuerschluessel
+                    : gruppe.Steuerschluessel ?? gruppe.ErloeskontoInland?.FindDaten(datum)?.Steuerschluessel;
                 return steuerschluessel?.FindDatenWithPlanId(datum, Rechnung?.KontenplanId ?? 0)?.Steuersatz ?? 0m;
             }
         }

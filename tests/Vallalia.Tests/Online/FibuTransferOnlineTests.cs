@@ -36,6 +36,7 @@ namespace Vallalia.Tests.Online
         private readonly DrariRia.Mandant _mandant;
         private readonly long _erloese;
         private readonly long _debitor;
+        private readonly long _gruppenErloese;
         private bool _registered;
 
         public FibuTransferOnlineTests()
@@ -44,7 +45,7 @@ namespace Vallalia.Tests.Online
                 return;
             using (var pool = Pool())
             {
-                // a client with its fiscal year of this year, the accounts 8400, 1776 and 1400, the tax key 3 booking 19 % onto 1776, a debtor on 1400
+                // a client with its fiscal year of this year, the accounts 8400, 1776, 1400, 8300 and 1771, the tax keys 3 booking 19 % onto 1776 and 2 booking 7 % onto 1771, a debtor on 1400
                 var plan = new Kontenplan { Nummer = 3, Bezeichnung = "SKR 03" };
                 pool.GetManager<KontenplanManager>().SaveKontenplan(plan);
                 var jahr = DateTime.Today.Year;
@@ -54,7 +55,7 @@ namespace Vallalia.Tests.Online
                 _mandant.Wirtschaftsjahre.Add(wj);
                 _mandant.WirtschaftsjahreLoaded = true;
                 pool.GetManager<MandantManager>().SaveMandant(_mandant);
-                var archiv = new[] { "8400", "1776", "1400" }.Select(nummer =>
+                var archiv = new[] { "8400", "1776", "1400", "8300", "1771" }.Select(nummer =>
                 {
                     var konto = new Sachkonto { Nummer = nummer, ArchivKz = ArchivKennzeichnen.Vallalia };
                     konto.SetKontonummer(plan, nummer);
@@ -67,13 +68,16 @@ namespace Vallalia.Tests.Online
                 var ust19 = new Steuerschluessel { Nummer = 3, ArchivKz = ArchivKennzeichnen.Vallalia };
                 var daten = ust19.AddDaten(new DateTime(2020, 1, 1));
                 (daten.Steuerbereich, daten.Steuersatz, daten.KontoFaellig) = (Steuerbereiche.UST, 19m, archiv[1]);
-                pool.GetManager<SteuerschluesselManager>().SaveSteuerschluessel(new[] { ust19 });
+                var ust7 = new Steuerschluessel { Nummer = 2, ArchivKz = ArchivKennzeichnen.Vallalia };
+                daten = ust7.AddDaten(new DateTime(2020, 1, 1));
+                (daten.Steuerbereich, daten.Steuersatz, daten.KontoFaellig) = (Steuerbereiche.UST, 7m, archiv[4]);
+                pool.GetManager<SteuerschluesselManager>().SaveSteuerschluessel(new[] { ust19, ust7 });
                 var debitor = new Debitor { Nummer = "10000", Kundennummer = "10000", MandantId = _mandant.Id };
                 var debitorDaten = debitor.AddDaten(DateTime.MinValue);
                 (debitorDaten.BezeichnungFibu, debitorDaten.SammelKontoId) = ("Korn", konten.Single(k => k.Nummer == "1400").Id);
                 pool.GetManager<PersonenkontenManager>().SavePersonenkonto(debitor);
-                (_erloese, _debitor) = (konten.Single(k => k.Nummer == "8400").Id, debitor.Id);
-                Steuer = ust19.Id;
+                (_erloese, _debitor, _gruppenErloese) = (konten.Single(k => k.Nummer == "8400").Id, debitor.Id, konten.Single(k => k.Nummer == "8300").Id);
+                (Steuer, Steuer7) = (ust19.Id, ust7.Id);
             }
             _certificate = OnlineServer.CreateCertificate("127.0.0.1");
             _server = new OnlineServer(_certificate, _database.ConnectionString);
@@ -82,6 +86,8 @@ namespace Vallalia.Tests.Online
         }
 
         private long Steuer { get; }
+
+        private long Steuer7 { get; }
 
         private ManagerPool Pool()
         {
@@ -120,36 +126,43 @@ namespace Vallalia.Tests.Online
         }
 
         [Fact]
-        public void TheDialogPostsTheTickedFinalInvoicesAndShowsTheReasonOfOneWithoutRevenueAccount()
+        public void TheDialogPostsTheTickedFinalInvoicesOnTheArticlesOrTheirGroupsAccountAndShowsTheReasonOfOneWithoutRevenueAccount()
         {
             if (_server == null)
                 return;
             RegisterFactory();
             var rechnungen = DataFactoryRegistrar.ResolveRepository<IRechnungRepository>();
             Kunde kunde;
-            ArtikelBase beratung, ohneKonto;
+            ArtikelBase beratung, ohneKonto, versand;
             using (var artikel = DataFactoryRegistrar.ResolveRepository<IArtikelRepository>())
             using (var kunden = DataFactoryRegistrar.ResolveRepository<IKundenRepository>())
             {
                 artikel.SaveArtikel(new EinheitArtikel(new FakturaArtikelBase { MandantId = _mandant.Id, Nummer = "10", Bezeichnung = "Beratung", ErloeskontoInlandId = _erloese, SteuerschluesselId = Steuer }));
-                artikel.SaveArtikel(new EinheitArtikel(new FakturaArtikelBase { MandantId = _mandant.Id, Nummer = "20", Bezeichnung = "Porto" }));
+                // articles without an account of their own: in a group with 8300 and the key 2, in a group without an account
+                var mitKonto = artikel.SaveArtikelgruppe(new FakturaArtikelgruppeBase { MandantId = _mandant.Id, Nummer = "1", Bezeichnung = "Versand", ErloeskontoInlandId = _gruppenErloese, SteuerschluesselId = Steuer7 });
+                var ohne = artikel.SaveArtikelgruppe(new FakturaArtikelgruppeBase { MandantId = _mandant.Id, Nummer = "2", Bezeichnung = "Sonstiges" });
+                artikel.SaveArtikel(new EinheitArtikel(new FakturaArtikelBase { MandantId = _mandant.Id, Nummer = "20", Bezeichnung = "Porto", ArtikelgruppeId = ohne.Id }));
+                artikel.SaveArtikel(new EinheitArtikel(new FakturaArtikelBase { MandantId = _mandant.Id, Nummer = "30", Bezeichnung = "Kurier", ArtikelgruppeId = mitKonto.Id }));
                 // as the position editor finds them by number
-                (beratung, ohneKonto) = (artikel.FindArtikel("10", _mandant.Id), artikel.FindArtikel("20", _mandant.Id));
+                (beratung, ohneKonto, versand) = (artikel.FindArtikel("10", _mandant.Id), artikel.FindArtikel("20", _mandant.Id), artikel.FindArtikel("30", _mandant.Id));
                 kunde = kunden.LoadKunden(_mandant.Id).GetEnumerable().Single();
             }
-            // two final invoices of 100,00 and 50,00 net and a provisional one, stored as the invoice editor stores them
-            RechnungBase Rechnung(int nummer, bool endgueltig, ArtikelBase artikel, decimal preis)
+            // two final invoices of 100,00 and of 50,00 plus 30,00 of the group's article net and a provisional one, stored as the invoice editor stores them
+            RechnungBase Rechnung(int nummer, bool endgueltig, ArtikelBase artikel, decimal preis, ArtikelBase artikel2 = null, decimal preis2 = 0m)
             {
                 var rechnung = new RechnungBase(new FakturaRechnungsBase { MandantId = _mandant.Id, Nummer = nummer, Vorlaeufigenummer = nummer, Datum = DateTime.Today, Endgueltig = endgueltig }, null);
                 rechnung.SetKunde(kunde);
-                var position = rechnung.Positionen.CreateNew();
-                (position.Artikel, position.Menge, position.Einzelpreis) = (artikel, 1m, preis);
-                rechnung.Positionen.Add(position);
+                foreach (var (a, p) in new[] { (artikel, preis), (artikel2, preis2) }.Where(z => z.Item1 != null))
+                {
+                    var position = rechnung.Positionen.CreateNew();
+                    (position.Artikel, position.Menge, position.Einzelpreis) = (a, 1m, p);
+                    rechnung.Positionen.Add(position);
+                }
                 rechnung.RecalcRechnungsbetrag();
                 return rechnungen.SaveRechnung(rechnung, _mandant.Wirtschaftsjahre.Single());
             }
             Rechnung(1, true, beratung, 100m);
-            Rechnung(2, true, beratung, 50m);
+            Assert.Equal(91.60m, Rechnung(2, true, beratung, 50m, versand, 30m).Rechnungsbetrag);
             Rechnung(3, false, beratung, 70m);
 
             var meldungen = new List<string>();
@@ -199,10 +212,12 @@ namespace Vallalia.Tests.Online
                     using (var pool = Pool())
                     {
                         var buchungen = pool.GetManager<BuchungBilanzManager>().LoadBuchungenBilanz(_mandant.Id, _mandant.Wirtschaftsjahre.Single().Id, BuchungBilanzTypen.Finanzbuchhaltung,
-                            new[] { BuchungswertKennzeichen.JVZ }, false, false).Values.OrderBy(b => b.Belegnummer).ToList();
-                        Assert.Equal(new[] { "1 119,00 19,00", "2 59,50 9,50" }, buchungen.Select(b => b.Belegnummer + " " + b.Betrag.ToString("N2", new System.Globalization.CultureInfo("de-DE"))
+                            new[] { BuchungswertKennzeichen.JVZ }, false, false).Values.OrderBy(b => b.Belegnummer).ThenBy(b => -b.Betrag).ToList();
+                        // invoice 2: the article's account and key and the group's, together the invoice's total
+                        Assert.Equal(new[] { "1 119,00 19,00", "2 59,50 9,50", "2 32,10 2,10" }, buchungen.Select(b => b.Belegnummer + " " + b.Betrag.ToString("N2", new System.Globalization.CultureInfo("de-DE"))
                             + " " + b.ZusatzBetraege[BuchungBilZusatzBetraege.Steuer]?.Betrag.ToString("N2", new System.Globalization.CultureInfo("de-DE"))));
-                        Assert.All(buchungen, b => Assert.Equal((_debitor, _erloese, SollHabenKennzeichen.Soll), (b.KontoId, b.GKontoId, b.SollHaben)));
+                        Assert.Equal(new[] { (_erloese, Steuer), (_erloese, Steuer), (_gruppenErloese, Steuer7) }, buchungen.Select(b => (b.GKontoId, b.SteuerschluesselId)));
+                        Assert.All(buchungen, b => Assert.Equal((_debitor, SollHabenKennzeichen.Soll), (b.KontoId, b.SollHaben)));
                     }
 
                     // a final invoice whose article has no revenue account: its reason, no posting; invoice 1 cancelled: its reversal
@@ -214,7 +229,7 @@ namespace Vallalia.Tests.Online
                     Assert.Equal(new[] { "1 True", "4 True" }, Buchen(g => meldungen.Count > 0));
                     Assert.Equal(new[] { "Die Rechnung 4: die Position 1 (Porto) hat kein Erlöskonto (ErloeskontoInland)." + Environment.NewLine }, meldungen);
                     using (var pool = Pool())
-                        Assert.Equal(new[] { "1 Soll", "1 Haben", "2 Soll" }, pool.GetManager<BuchungBilanzManager>().LoadBuchungenBilanz(_mandant.Id, _mandant.Wirtschaftsjahre.Single().Id,
+                        Assert.Equal(new[] { "1 Soll", "1 Haben", "2 Soll", "2 Soll" }, pool.GetManager<BuchungBilanzManager>().LoadBuchungenBilanz(_mandant.Id, _mandant.Wirtschaftsjahre.Single().Id,
                             BuchungBilanzTypen.Finanzbuchhaltung, new[] { BuchungswertKennzeichen.JVZ }, false, false).Values.OrderBy(b => b.Belegnummer).ThenBy(b => b.Id).Select(b => b.Belegnummer + " " + b.SollHaben));
                     Assert.NotEqual(DateTime.MinValue, rechnungen.LoadRechnungen(_mandant.Id).First().StorniertUebergabeFibuAm);
                 }
