@@ -1,4 +1,4 @@
-// Stand-in for ComponentOne C1FlexGrid (C1.Win.C1FlexGrid): cell buttons (ComboList "..." or "|..."), which raise CellButtonClick, and the own editor's KeyDownEdit/KeyPressEdit.
+// Stand-in for ComponentOne C1FlexGrid (C1.Win.C1FlexGrid): cell buttons (ComboList "..." or "|..."), shown where BeforeEdit does not refuse the cell, which raise CellButtonClick, and the own editor's KeyDownEdit/KeyPressEdit.
 using System;
 using System.Drawing;
 using System.Windows.Forms;
@@ -17,10 +17,10 @@ namespace C1.Win.C1FlexGrid
             return string.IsNullOrEmpty(list) ? Cols[c].ComboList : list;
         }
 
-        /// <summary>An editable cell (not of a node row) whose combo list is "..." (button only) or "|..." (text and button) has a button.</summary>
+        /// <summary>An editable cell (a node row's too) whose combo list is "..." (button only) or "|..." (text and button) has a button.</summary>
         bool HasCellButton(int r, int c)
         {
-            if (r < Rows.Fixed || c < Cols.Fixed || r >= Rows.Count || c >= Cols.Count || Rows[r].IsNode) return false;
+            if (r < Rows.Fixed || c < Cols.Fixed || r >= Rows.Count || c >= Cols.Count) return false;
             if (!AllowEditing || !Rows[r].AllowEditing || !Cols[c].AllowEditing) return false;
             var list = CellComboList(r, c);
             return list == "..." || list == "|...";
@@ -29,9 +29,17 @@ namespace C1.Win.C1FlexGrid
         /// <summary>"..." alone: the cell's text is not edited, only its button is clicked.</summary>
         bool IsButtonOnly(int r, int c) => HasCellButton(r, c) && CellComboList(r, c) == "...";
 
-        /// <summary>The button shows on every button cell with ShowButtons Always, otherwise on the cursor cell.</summary>
+        /// <summary>The button shows on every button cell with ShowButtons Always, otherwise on the cursor cell, unless BeforeEdit refuses the cell.</summary>
         bool ShowsCellButton(int r, int c) =>
-            ShowButtons != ShowButtonsEnum.Never && (ShowButtons == ShowButtonsEnum.Always || (r == row && c == col)) && HasCellButton(r, c);
+            ShowButtons != ShowButtonsEnum.Never && (ShowButtons == ShowButtonsEnum.Always || (r == row && c == col)) && HasCellButton(r, c) && EditAllowed(r, c);
+
+        /// <summary>BeforeEdit asked for the cell (as on each paint of its button); no edit starts.</summary>
+        bool EditAllowed(int r, int c)
+        {
+            var e = new RowColEventArgs(r, c);
+            OnBeforeEdit(e);
+            return !e.Cancel;
+        }
 
         /// <summary>The cell as painted (the last column stretched with ExtendLastCol).</summary>
         Rectangle PaintedCellRect(int r, int c)
@@ -67,7 +75,11 @@ namespace C1.Win.C1FlexGrid
         {
             var h = HitTest(p);
             r = h.Row; c = h.Column >= 0 || !ExtendLastCol ? h.Column : Cols.Count - 1;
-            return r >= 0 && c >= 0 && ShowsCellButton(r, c) && ButtonPart(PaintedCellRect(r, c)).Contains(p);
+            if (r < 0 || c < 0 || !HasCellButton(r, c)) return false;
+            // in the tree column the button is painted right of the indent, which keeps its glyph
+            var cell = PaintedCellRect(r, c);
+            int indent = TreeIndent(TreeLevels(), r, c);
+            return ButtonPart(new Rectangle(cell.X + indent, cell.Y, Math.Max(0, cell.Width - indent), cell.Height)).Contains(p) && ShowsCellButton(r, c);
         }
 
         /// <summary>A press on a shown button; CellButtonClick follows when the button is released over it.</summary>

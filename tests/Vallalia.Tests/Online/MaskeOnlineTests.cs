@@ -26,7 +26,8 @@ namespace Vallalia.Tests.Online
 {
     /// <summary>
     /// The booking mask's checks around its save and removal (090 BuchungMaskeControl.SaveBuchung, RemoveBuchung; their
-    /// WinForms and WPF dialogs do not run in a test, so it makes the control's calls in its order) and the statement
+    /// WinForms and WPF dialogs do not run in a test, so it makes the control's calls in its order), the VAT steps window
+    /// its save opens (090 UStVAFirst_ContainerForm through 068's CheckUStVA, its 13b buttons clicked) and the statement
     /// manager's booking (076 ApplicationModel.Buchen: KontoauszugsmanagerDataModel.CheckShowDialogUStVA13b, then BookMany)
     /// and the reversal of a VAT reduction that the filed return reported (089 UStVAMinderungChecker through 090
     /// UStVAMinderungHandler's checker and its load) and the booking list's VAT-correction filter against the online
@@ -164,6 +165,83 @@ namespace Vallalia.Tests.Online
                     entfernen.RemoveBuchungen(new List<BuchungBilanz> { entfernen.BuchungHaupt }, false);
                 }
                 Assert.True(fibu.LoadBuchung(zweites.BuchungHaupt.Id).Geloescht);
+            }
+        }
+
+        [Fact]
+        public void TheVatStepsWindowOffersThe13bChoiceOnlyForThePostingThatNeedsIt()
+        {
+            if (_server == null)
+                return;
+            var steuer = new Dictionary<Steuerbereiche, long>();
+            using (var pool = Pool())
+                foreach (var (nummer, bereich) in new[] { (3, Steuerbereiche.UST), (94, Steuerbereiche.B13mVST) })
+                {
+                    var schluessel = new Steuerschluessel { Nummer = nummer, ArchivKz = ArchivKennzeichnen.Vallalia };
+                    var daten = schluessel.AddDaten(new DateTime(2020, 1, 1));
+                    (daten.Steuerbereich, daten.Steuersatz) = (bereich, 19m);
+                    pool.GetManager<SteuerschluesselManager>().SaveSteuerschluessel(new[] { schluessel });
+                    steuer[bereich] = schluessel.Id;
+                }
+            using (var fibu = FibuClientService.Create(Environment()))
+            using (var opos = OposClientService.Create(Environment()))
+            using (var documents = new DocumentClient(Environment()))
+            {
+                Assert.True(fibu.LoadMandantAndWirtschaftsjahre(12, out var mandant, out var jahre));
+                var management = new BuchungManagement(fibu, opos, documents, mandant, jahre.Single(j => j.Beginndatum.Year == 2026), (s, b) => { });
+                BuchungBilanz Neu(string konto, string gkonto, Steuerbereiche bereich, DateTime datum)
+                {
+                    var neu = management.CreateNew(BuchungBilanzTypen.Finanzbuchhaltung, BuchungswertKennzeichen.JVZ, null, false, false);
+                    (neu.KontoId, neu.GKontoId, neu.SteuerschluesselId, neu.Betrag, neu.Belegdatum) = (_konten[konto], _konten[gkonto], steuer[bereich], 119m, datum);
+                    return neu;
+                }
+                // an ordinary 19 % posting into the filed January needs only the correction step, a §13b one in March only the 13b step
+                var normal = Neu("1200", "8400", Steuerbereiche.UST, new DateTime(2026, 1, 20));
+                var bau = Neu("0420", "1200", Steuerbereiche.B13mVST, new DateTime(2026, 3, 2));
+                var pruefen = new Dictionary<BuchungBilanz, (bool, BuchungBilanz)> { { normal, (false, null) }, { bau, (false, null) } };
+                var gewaehlt = new Dictionary<BuchungBilanz, bool>();
+                var geklickt = false;
+                var ende = DateTime.Now.AddMinutes(3);
+                System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = false;
+                using (var gen = management.CreateUStVAGenerator())
+                using (var timer = new System.Windows.Forms.Timer { Interval = 200 })
+                {
+                    timer.Tick += (s, e) =>
+                    {
+                        System.Threading.SynchronizationContext.SetSynchronizationContext(null);
+                        var fenster = System.Windows.Forms.Application.OpenForms.OfType<UStVAFirst_ContainerForm>().SingleOrDefault();
+                        // a question on closing is answered yes, so that the test ends whatever the load
+                        foreach (var frage in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f != fenster && f.Modal).ToList())
+                            frage.DialogResult = System.Windows.Forms.DialogResult.Yes;
+                        if (fenster == null)
+                            return;
+                        if (!geklickt && (fenster.MdiChildren.Length > 0 || DateTime.Now > ende))
+                        {
+                            geklickt = true;
+                            // a click on each posting's 13b button (the grid's CellButtonClick); the choice opens as a dialog of the window
+                            var grid = (global::C1.Win.C1FlexGrid.C1FlexGridBase)typeof(UStVAFirst_ContainerForm).GetField("grid", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fenster);
+                            BuchungBilanzBase Buchung(object zeile) => (BuchungBilanzBase)zeile?.GetType().GetProperty("Buchung").GetValue(zeile);
+                            foreach (var buchung in new[] { normal, bau })
+                            {
+                                int row = Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed).Single(r => Buchung(grid.Rows[r].DataSource) == buchung);
+                                var zelle = grid.GetCellRect(row, grid.Cols["Button13B"].Index);
+                                var klick = new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Left, 1, zelle.Right - 5, zelle.Top + zelle.Height / 2, 0);
+                                foreach (string maus in new[] { "OnMouseDown", "OnMouseUp" })
+                                    typeof(System.Windows.Forms.Control).GetMethod(maus, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { klick });
+                                gewaehlt[buchung] = fenster.MdiChildren.OfType<UStVAFirst_13bDialog>().Any(d => Buchung(d.Tag) == buchung);
+                            }
+                        }
+                        // the window aborted outside the tick, so that the timer answers its questions
+                        if (geklickt && fenster.IsHandleCreated)
+                            fenster.BeginInvoke((Action)(() => { if (!fenster.IsDisposed) fenster.DialogResult = System.Windows.Forms.DialogResult.Abort; }));
+                    };
+                    timer.Start();
+                    var (_, _, zweites) = gen.CheckBuchungenForUStVASecond(pruefen);
+                    Assert.False(gen.CheckUStVA(null, zweites, pruefen));
+                }
+                // the ordinary posting's 13b cell shows no button (BeforeEdit refuses it), so its click opens nothing
+                Assert.False(gewaehlt[normal]);
+                Assert.True(gewaehlt[bau]);
             }
         }
 
