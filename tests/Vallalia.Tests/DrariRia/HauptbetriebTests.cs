@@ -136,6 +136,8 @@ namespace Vallalia.Tests.DrariRiaParts
                     {
                         auswahl = x.InnerException.StackTrace;
                     }
+                    // Mono leaves the end of the stopped choice's modal loop pending, which would end the next dialog opened; it is taken here
+                    Application.DoEvents();
                     // the click opens the account choice through vkzGrid_CellButtonClick; the choice loads the accounts through a
                     // ManagerPool(laufwerk) of its own, which does not connect here
                     Assert.Contains("VerrechnungskontenForm.vkzGrid_CellButtonClick", auswahl);
