@@ -154,7 +154,11 @@ namespace Vallalia.Stubs.OnlineServer
             }
         }
 
-        /// <summary>Reads one HTTP request and answers it; false when the connection ends.</summary>
+        /// <summary>
+        /// Reads one HTTP request and answers it; false when the connection ends. Each answer ends its connection
+        /// ("Connection: close"): Mono's HttpWebRequest at times never sent a call on a kept-alive connection, and the
+        /// caller waited for its send timeout.
+        /// </summary>
         private bool HandleRequest(Stream stream)
         {
             var requestLine = ReadLine(stream);
@@ -179,8 +183,8 @@ namespace Vallalia.Stubs.OnlineServer
             var account = Authenticate(headers);
             if (account == null)
             {
-                Write(stream, "HTTP/1.1 401 Unauthorized\r\nWWW-Authenticate: Basic realm=\"Vallalia\"\r\nContent-Length: 0\r\n\r\n", null);
-                return true;
+                Write(stream, "HTTP/1.1 401 Unauthorized\r\nWWW-Authenticate: Basic realm=\"Vallalia\"\r\nContent-Length: 0\r\nConnection: close\r\n\r\n", null);
+                return false;
             }
 
             headers.TryGetValue("SOAPAction", out var action);
@@ -208,14 +212,14 @@ namespace Vallalia.Stubs.OnlineServer
 
             if (reply == null)
             {
-                Write(stream, "HTTP/1.1 " + status + "\r\nContent-Length: 0\r\n\r\n", null);
-                return true;
+                Write(stream, "HTTP/1.1 " + status + "\r\nContent-Length: 0\r\nConnection: close\r\n\r\n", null);
+                return false;
             }
             var envelope = Encoding.UTF8.GetBytes("<s:Envelope xmlns:s=\"" + SoapNs + "\"><s:Body>" + reply + "</s:Body></s:Envelope>");
             var type = "text/xml; charset=utf-8";
             if (mtom) envelope = MtomPackage(envelope, out type);
-            Write(stream, "HTTP/1.1 " + status + "\r\nContent-Type: " + type + "\r\nContent-Length: " + envelope.Length + "\r\n\r\n", envelope);
-            return true;
+            Write(stream, "HTTP/1.1 " + status + "\r\nContent-Type: " + type + "\r\nContent-Length: " + envelope.Length + "\r\nConnection: close\r\n\r\n", envelope);
+            return false;
         }
 
         private string Authenticate(IDictionary<string, string> headers)
