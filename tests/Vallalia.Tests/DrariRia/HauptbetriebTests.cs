@@ -127,6 +127,10 @@ namespace Vallalia.Tests.DrariRiaParts
                     System.Drawing.Rectangle zelle = grid.GetCellRect(row, col);
                     var klick = new MouseEventArgs(MouseButtons.Left, 1, grid.ClientSize.Width - 5, zelle.Top + zelle.Height / 2, 0);
                     string auswahl = null;
+                    // Mono's thread state of the message loops, whose context the stopped choice leaves behind (see below)
+                    object thread = typeof(Application).GetNestedType("MWFThread", BindingFlags.NonPublic).GetProperty("Current").GetValue(null);
+                    PropertyInfo context = thread.GetType().GetProperty("Context");
+                    object vorher = context.GetValue(thread);
                     try
                     {
                         foreach (string maus in new[] { "OnMouseDown", "OnMouseUp" })
@@ -136,8 +140,10 @@ namespace Vallalia.Tests.DrariRiaParts
                     {
                         auswahl = x.InnerException.StackTrace;
                     }
-                    // Mono leaves the end of the stopped choice's modal loop pending, which would end the next dialog opened; it is taken here
+                    // Mono leaves the end of the stopped choice's modal loop pending, which would end the next dialog opened; it is taken here.
+                    // Its loop's context, with the disposed choice as main form, stays the thread's: later drop-downs and dialogs would use it
                     Application.DoEvents();
+                    context.SetValue(thread, vorher);
                     // the click opens the account choice through vkzGrid_CellButtonClick; the choice loads the accounts through a
                     // ManagerPool(laufwerk) of its own, which does not connect here
                     Assert.Contains("VerrechnungskontenForm.vkzGrid_CellButtonClick", auswahl);
