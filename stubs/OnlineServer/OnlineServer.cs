@@ -548,7 +548,7 @@ namespace Vallalia.Stubs.OnlineServer
 
         /// <summary>
         /// Reads from the connection without holding a thread-pool thread: Mono's SslStream runs a synchronous read as a
-        /// blocking socket read on a thread-pool thread, so each kept-alive connection waiting for its next request would
+        /// blocking socket read on a thread-pool thread, so each connection waiting for its request would
         /// hold one, and calls in the same process waited for the pool to grow.
         /// </summary>
         private static int Read(Stream stream, byte[] buffer, int offset, int count) =>
