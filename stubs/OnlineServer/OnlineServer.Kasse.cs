@@ -1,16 +1,18 @@
 // Stand-in for the online services server, its cash book (see OnlineServer.cs): the WebFibu operations of the online
 // cash book (068 KasseManagement). No code of the tree keeps cash-book entries, settings, period data or cash reports
 // (no manager in the tree holds them), so the server keeps them itself in one plain table (online_kasse: kind, client,
-// cash account, date and the client's object packed like the invoices) and answers the cash book's reads from it:
-// the entries of a date range, receipts and expenses, the last document number and entry date, the days with entries,
-// the entry texts. Cash reports keep their movements (under the report's id); a save of a kept entry or report moves the
-// replaced version to its history (its corrections' count and LoadKasseBuchungHistory/LoadKassenBerichtHistory, newest
-// first); deleted reports are marked. The document service's CreateDokumentChecked creates a document through the
-// project's 033 DokumentManager; an entry's documents are links to those documents (the entry counts them); the
-// account's documents are those of its entries and reports, by month. The Torderel export (ExportKasseBuchungen) is the
-// zip of 054's cash-ledger files and document.xml, and stamps the entries as exported; the send's log (Dxso) is kept and
-// the sent entries refer to it. The cash accounts, tax keys and personal accounts come from the project's managers. The
-// user's cash-book rights are the KassePrivilegeEnum names among the account's rights; the licence checks always refuse.
+// cash account, date and the client's object packed like the invoices) and answers the cash book's reads from it: the
+// entries of a date range (a split entry's parts inside it, each with an id of its own and its head's id), receipts and
+// expenses, the last document number and entry date, the days with entries, the entry texts. Cash reports keep their
+// movements (under the report's id); a save of a kept entry or report moves the replaced version to its history (its
+// corrections' count and LoadKasseBuchungHistory/LoadKassenBerichtHistory, newest first); deleted reports are marked.
+// The document service's CreateDokumentChecked creates a document through the project's 033 DokumentManager; an entry's
+// documents are links to those documents (the entry counts them); the account's documents are those of its entries and
+// reports, by month. The Torderel export (ExportKasseBuchungen) is the zip of 054's cash-ledger files and document.xml,
+// and stamps the entries as exported; the send's log (Dxso) is kept and the sent entries refer to it; both find a part
+// by its id and stamp it inside its head. The cash accounts, tax keys and personal accounts come from the project's
+// managers. The user's cash-book rights are the KassePrivilegeEnum names among the account's rights; the licence checks
+// always refuse.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -202,11 +204,14 @@ namespace Vallalia.Stubs.OnlineServer
                         Set(dxso, "Id", NextId());
                     Execute("INSERT INTO online_kasse (id, art, mandant_id, konto_id, data) VALUES (@p0, 'Dxso', @p1, 0, @p2) ON CONFLICT (id) DO UPDATE SET data = EXCLUDED.data",
                             (long)Property(dxso, "Id"), buchungen.Select(b => (long)Property(b, "MandantId")).FirstOrDefault(), Serialize(dxso));
-                    foreach (var buchung in buchungen.Select(b => KasseBuchung((long)Property(b, "MandantId"), (long)Property(b, "Id"))).Where(b => b != null))
+                    foreach (var (haupt, gesendet) in KasseBuchungenUndTeile(buchungen.Select(b => (long)Property(b, "MandantId")).FirstOrDefault(), buchungen.Select(b => (long)Property(b, "Id"))))
                     {
-                        Set(buchung, "ExportiertAm", DateTime.Now);
-                        Set(buchung, "TorderelOnlineLogId", (long)Property(dxso, "Id"));
-                        StoreKasse("KassenBuchung", buchung, false);
+                        foreach (var buchung in gesendet)
+                        {
+                            Set(buchung, "ExportiertAm", DateTime.Now);
+                            Set(buchung, "TorderelOnlineLogId", (long)Property(dxso, "Id"));
+                        }
+                        StoreKasse("KassenBuchung", haupt, false);
                     }
                     return BoxResult(operation, dxso);
                 }
@@ -302,7 +307,17 @@ namespace Vallalia.Stubs.OnlineServer
                 Set(objekt, "KorrekturCount", (int)(long)Scalar("SELECT count(*) FROM online_kasse WHERE art = @p0 AND konto_id = @p1", art + "Historie", id));
             }
             if (art == "KassenBuchung")
+            {
                 Set(objekt, "DokumenteCount", KasseDokumentIds(mandantId, id).Count());
+                // A split entry's parts are kept inside it: each gets an id of its own (the next id when it has none) and the
+                // entry's id as its head's.
+                foreach (var teil in (IEnumerable)Property(objekt, "Teilbuchungen"))
+                {
+                    if ((long)Property(teil, "Id") == 0)
+                        Set(teil, "Id", NextId());
+                    Set(teil, "HauptBuchungId", id);
+                }
+            }
             var bytes = Serialize(objekt);
             Execute("INSERT INTO online_kasse (id, art, mandant_id, konto_id, data) VALUES (@p0, @p1, @p2, @p3, @p4) "
                     + "ON CONFLICT (id) DO UPDATE SET mandant_id = EXCLUDED.mandant_id, konto_id = EXCLUDED.konto_id, data = EXCLUDED.data",
@@ -315,6 +330,19 @@ namespace Vallalia.Stubs.OnlineServer
         {
             return Rows("SELECT data FROM online_kasse WHERE art = 'KassenBuchung' AND mandant_id = @p0 AND id = @p1", mandantId, id)
                 .Select(r => Deserialize((byte[])r[0])).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The client's kept cash entries and parts of split entries with those ids, by the kept entry that holds them (a part is
+        /// kept inside its head, an entry holds itself).
+        /// </summary>
+        private List<(object Haupt, List<object> Buchungen)> KasseBuchungenUndTeile(long mandantId, IEnumerable<long> ids)
+        {
+            var gesucht = new HashSet<long>(ids);
+            return Rows("SELECT data FROM online_kasse WHERE art = 'KassenBuchung' AND mandant_id = @p0 ORDER BY id", mandantId)
+                .Select(r => Deserialize((byte[])r[0]))
+                .Select(h => (Haupt: h, Buchungen: ((IEnumerable)Property(h, "Teilbuchungen")).Cast<object>().Prepend(h).Where(b => gesucht.Contains((long)Property(b, "Id"))).ToList()))
+                .Where(x => x.Buchungen.Count > 0).ToList();
         }
 
         /// <summary>The kept version of the cash entry or report and the earlier ones its saves replaced, the newest first.</summary>
@@ -353,14 +381,16 @@ namespace Vallalia.Stubs.OnlineServer
         /// <summary>
         /// The Torderel export of the client's chosen cash entries as KasseTorderelManager unpacks and sends it (a cash-ledger
         /// job): a zip of one cash-ledger file per month (054 CashLedgerImport: receipts positive, expenses negative, the counter
-        /// account's number, the tax key's rate at the date, the document number) and the archive's document.xml (054 Archive
-        /// with the Torderel numbers) naming each file with its month and the cash account's name, both written by 054's
-        /// XmlWriter. The entries are stamped as exported.
+        /// account's number, the tax key's rate at the date, the document number: a part's is its head's) and the archive's
+        /// document.xml (054 Archive with the Torderel numbers) naming each file with its month and the cash account's name, both
+        /// written by 054's XmlWriter. The entries and parts are stamped as exported where they are kept.
         /// </summary>
         private byte[] ExportKasse(long mandantId, List<long> ids, int torderelBerater, int torderelMandant)
         {
-            var buchungen = ids.Select(id => KasseBuchung(mandantId, id)).Where(b => b != null)
-                .OrderBy(b => (DateTime)Property(b, "Datum")).ThenBy(b => (int)Property(b, "Beleg")).ToList();
+            var gefunden = KasseBuchungenUndTeile(mandantId, ids);
+            // A part carries the document number of its head.
+            int Beleg(object b) => (int)Property(gefunden.First(x => x.Buchungen.Any(y => ReferenceEquals(y, b))).Haupt, "Beleg");
+            var buchungen = gefunden.SelectMany(x => x.Buchungen).OrderBy(b => (DateTime)Property(b, "Datum")).ThenBy(Beleg).ToList();
             IDictionary konten, steuerschluessel;
             lock (_dataSync)
             {
@@ -390,7 +420,7 @@ namespace Vallalia.Stubs.OnlineServer
                             return Activator.CreateInstance(Torderel("CashLedger"), (DateTime)Property(b, "Datum"),
                                 (bool)Property(b, "Einnahme") ? (decimal)Property(b, "Betrag") : -(decimal)Property(b, "Betrag"), (string)gegenkonto?.Nummer ?? "",
                                 sts == null ? 0m : (decimal)(sts.FindDaten((DateTime)Property(b, "Datum"))?.Steuersatz ?? 0m), null, "EUR",
-                                (string)Property(b, "Buchungstext"), XmlConvert.ToString((int)Property(b, "Beleg")));
+                                (string)Property(b, "Buchungstext"), XmlConvert.ToString(Beleg(b)));
                         }));
                         var datei = "Kassenbuch_" + monat.Key + ".xml";
                         Write(datei, Activator.CreateInstance(Torderel("CashLedgerImport"), monat.Max(b => (DateTime)Property(b, "Datum")), ledgers));
@@ -405,10 +435,11 @@ namespace Vallalia.Stubs.OnlineServer
                     Write("document.xml", Activator.CreateInstance(Torderel("Archive"), torderelBerater, torderelMandant,
                         new System.Collections.ObjectModel.Collection<string> { "Vallalia", "Kassenbuch" }, dokumente, "Kassenbuch"));
                 }
-                foreach (var buchung in buchungen)
+                foreach (var (haupt, exportiert) in gefunden)
                 {
-                    Set(buchung, "ExportiertAm", DateTime.Now);
-                    StoreKasse("KassenBuchung", buchung, false);
+                    foreach (var buchung in exportiert)
+                        Set(buchung, "ExportiertAm", DateTime.Now);
+                    StoreKasse("KassenBuchung", haupt, false);
                 }
                 return stream.ToArray();
             }

@@ -191,23 +191,38 @@ namespace Vallalia.Tests.Online
             Run(kasse =>
             {
                 var buchungen = SaveBuchungen(kasse, tag, (250m, true, "Tageseinnahme"), (11.90m, false, "Porto"));
+                // An expense split into two parts, saved as ErfassenKassenbuchForm.SpeichernErfassung saves it; the dialog's
+                // choice (ExportBuchungen) holds a split entry's parts, not the entry.
+                var aufgeteilt = new KassenBuchung { MandantId = 12, KontoId = _kasseId, Datum = tag, Beleg = kasse.GetNaechsteBelegnummer(tag), Betrag = 100m, Buchungstext = "Einkauf" };
+                foreach (var betrag in new[] { 60m, 40m })
+                {
+                    var teil = aufgeteilt.CreateTeilbuchung();
+                    teil.Betrag = betrag;
+                    aufgeteilt.AddTeilbuchung(teil);
+                }
+                aufgeteilt.UpdateTeilbuchungen();
+                buchungen.AddRange(kasse.SaveKasseBuchungInt(aufgeteilt, false).Teilbuchungen);
                 // As KasseTorderelManager.SendBuchungen unpacks the export: document.xml names the ledger file.
                 using (var zip = new ZipArchive(kasse.ExportKasseBuchungen(12, buchungen.Select(b => b.Id).ToArray(), 4711, 10012, false)))
                 {
                     var archiv = XDocument.Load(zip.GetEntry("document.xml").Open());
                     Assert.Equal(new[] { "4711", "10012" }, archiv.Descendants().Where(e => e.Name.LocalName == "consultantNumber" || e.Name.LocalName == "clientNumber").Select(e => e.Value));
                     var ledger = XDocument.Load(zip.GetEntry(archiv.Descendants().Single(e => e.Name.LocalName == "extension").Attribute("datafile").Value).Open());
-                    Assert.Equal(new[] { "250.00", "-11.90" }, ledger.Descendants().Where(e => e.Name.LocalName == "amount").Select(e => e.Value));
+                    Assert.Equal(new[] { "250.00", "-11.90", "-60.00", "-40.00" }, ledger.Descendants().Where(e => e.Name.LocalName == "amount").Select(e => e.Value));
                 }
                 // As TorderelExportDialog.onlineButton_Click keeps the send's log.
                 Assert.NotEqual(0, kasse.SaveKasseDxsoExport(buchungen, new Dxso { ClientId = "10012", DxsoJobId = "job-1", ProtocolEntriesJson = "[]" }).Id);
             });
-            // The log button of an exported entry (buchungGrid_CellButtonClick).
+            // The log button of an exported entry or part (buchungGrid_CellButtonClick); the parts are rows under their entry.
             Run(kasse =>
             {
-                var buchung = kasse.GetBuchungenFuerDatum(tag).First();
-                Assert.NotNull(buchung.ExportiertAm);
-                Assert.Equal("job-1", kasse.LoadKasseDxso(12, buchung.TorderelOnlineLogId).DxsoJobId);
+                var geladen = kasse.GetBuchungenFuerDatum(tag);
+                Assert.All(geladen.SelectMany(b => b.Teilbuchungen), t => Assert.True(t.IsTeilbuchung));
+                foreach (var buchung in geladen.Where(b => !b.ContainsTeilbuchungen).Concat(geladen.SelectMany(b => b.Teilbuchungen)))
+                {
+                    Assert.NotNull(buchung.ExportiertAm);
+                    Assert.Equal("job-1", kasse.LoadKasseDxso(12, buchung.TorderelOnlineLogId).DxsoJobId);
+                }
             });
         }
 
