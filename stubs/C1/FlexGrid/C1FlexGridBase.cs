@@ -594,7 +594,7 @@ namespace C1.Win.C1FlexGrid
             if (show) ShowCell(row, col);
             var r = Rows[row];
             var c = Cols[col];
-            int x = col < Cols.Fixed ? c.Left - scrollPosition.X : c.Left;
+            int x = col < Cols.Fixed + Cols.Frozen ? c.Left - scrollPosition.X : c.Left;
             int y = row < Rows.Fixed ? r.Top - scrollPosition.Y : r.Top;
             return new Rectangle(x, y, c.WidthDisplay, r.HeightDisplay);
         }
@@ -638,14 +638,14 @@ namespace C1.Win.C1FlexGrid
             return tops;
         }
 
-        /// <summary>The left edge of each column on screen; fixed columns do not scroll.</summary>
+        /// <summary>The left edge of each column on screen; fixed and frozen columns do not scroll.</summary>
         int[] ColLefts()
         {
             var lefts = new int[Cols.Count];
             int x = 0;
             for (int i = 0; i < Cols.Count; i++)
             {
-                lefts[i] = i < Cols.Fixed ? x : x + scrollPosition.X;
+                lefts[i] = i < Cols.Fixed + Cols.Frozen ? x : x + scrollPosition.X;
                 x += Cols[i].WidthDisplay;
             }
             return lefts;
@@ -933,13 +933,13 @@ namespace C1.Win.C1FlexGrid
 
         // ----- layout strings -----
 
-        /// <summary>The column layout as the designer writes it: "count,fixed,...,Columns:index{Name:"..";Caption:"..";Width:n;...}\t...".</summary>
+        /// <summary>The column layout as the designer writes it: "count,fixed,frozen,...,Columns:index{Name:"..";Caption:"..";Width:n;...}\t...".</summary>
         public string ColumnInfo
         {
             get
             {
                 var sb = new StringBuilder();
-                sb.Append(Cols.Count).Append(',').Append(Cols.Fixed).Append(",0,0,0,").Append(Rows.DefaultSize * 5).Append(",Columns:");
+                sb.Append(Cols.Count).Append(',').Append(Cols.Fixed).Append(',').Append(Cols.Frozen).Append(",0,0,").Append(Rows.DefaultSize * 5).Append(",Columns:");
                 for (int i = 0; i < Cols.Count; i++)
                 {
                     var c = Cols[i];
@@ -963,6 +963,7 @@ namespace C1.Win.C1FlexGrid
                 {
                     Cols.Count = count;
                     Cols.Fixed = fixedCols;
+                    if (head.Length > 2 && int.TryParse(head[2], out int frozen)) Cols.Frozen = frozen;
                 }
                 if (colon < 0) return;
                 foreach (var entry in value.Substring(colon + 8).Split('\t'))
