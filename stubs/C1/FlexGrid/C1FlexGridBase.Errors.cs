@@ -1,5 +1,6 @@
-// Stand-in for ComponentOne C1FlexGrid (C1.Win.C1FlexGrid): error texts. With ShowErrors on, a painted data cell asks
-// GetCellErrorInfo and a painted data row GetRowErrorInfo (with the column of its first visible scrollable cell);
+// Stand-in for ComponentOne C1FlexGrid (C1.Win.C1FlexGrid): error texts. With ShowErrors on, a painted data cell and a
+// data row's header cell (its first visible fixed column) ask GetCellErrorInfo; a painted data row asks GetRowErrorInfo
+// with the column of its header cell and, where that gives no text, with the column of its first visible scrollable cell;
 // a cell or row with a text gets an error sign, and the text shows as a tooltip while the mouse rests on that cell.
 using System;
 using System.Drawing;
@@ -31,12 +32,23 @@ namespace C1.Win.C1FlexGrid
             return -1;
         }
 
-        /// <summary>The texts a data cell shows with ShowErrors: its own and, in the row's sign cell, the row's.</summary>
+        /// <summary>The row header: the first visible fixed column with a width (-1 for none).</summary>
+        int RowHeaderCol()
+        {
+            for (int c = 0; c < Cols.Fixed && c < Cols.Count; c++)
+                if (Cols[c].Visible && Cols[c].WidthDisplay > 0) return c;
+            return -1;
+        }
+
+        /// <summary>The texts a data cell or row header shows with ShowErrors: its own and, in the row's sign cell, the row's
+        /// (in the header where the row has a text there, else in the first scrollable cell).</summary>
         string ErrorText(int r, int c)
         {
-            if (!ShowErrors || r < Rows.Fixed || c < Cols.Fixed || r >= Rows.Count || c >= Cols.Count) return null;
+            if (!ShowErrors || r < Rows.Fixed || c < 0 || r >= Rows.Count || c >= Cols.Count) return null;
+            int header = RowHeaderCol();
+            if (c < Cols.Fixed && c != header) return null;
             string cell = GetCellError(r, c);
-            string rowText = c == RowErrorCol() ? GetRowError(r, c) : null;
+            string rowText = c == header || c == RowErrorCol() && (header < 0 || string.IsNullOrEmpty(GetRowError(r, header))) ? GetRowError(r, c) : null;
             if (string.IsNullOrEmpty(cell)) return string.IsNullOrEmpty(rowText) ? null : rowText;
             return string.IsNullOrEmpty(rowText) ? cell : rowText + Environment.NewLine + cell;
         }
@@ -71,7 +83,7 @@ namespace C1.Win.C1FlexGrid
             }
             errorTipTimer.Stop();
             errorTip.Hide(this);
-            if (r >= Rows.Fixed && c >= Cols.Fixed) errorTipTimer.Start();
+            if (r >= Rows.Fixed && c >= 0) errorTipTimer.Start();
         }
 
         void ErrorTipTick(object sender, EventArgs e)

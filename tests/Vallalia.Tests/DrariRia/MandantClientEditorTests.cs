@@ -18,7 +18,7 @@ namespace Vallalia.Tests.DrariRiaParts
     /// VALLALIA_TEST_PG names: the income-tax persons by year (AbweichendeEstPersonForm) and the OSS filing range that
     /// bounds the OSS dates (MandantFibuDialog), and a year's account assignments (MandantKontenzuordnungenForm) saved with
     /// the client and shown again in the numbers of the year's chart; an establishment added with the editor's "+" and
-    /// saved with the client.
+    /// saved with the client; the error signs of a refused save in the rows of the faulty year and shareholder.
     /// </summary>
     public sealed class MandantClientEditorTests : IDisposable
     {
@@ -287,6 +287,58 @@ namespace Vallalia.Tests.DrariRiaParts
                 Mandant mandant = manager.LoadMandant<Mandant>(mandantId);
                 manager.LoadWirtschaftsjahre(mandant);
                 Assert.Equal(Versteuerungsart.Ist, mandant.Wirtschaftsjahre.Single().Versteuerungsart);
+            }
+        }
+
+        [Fact]
+        public void ARefusedSaveShowsTheSignOfTheFaultyYearAndShareholderInTheirRowHeaders()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            using (VallaliaDbConnection con = Open())
+            using (var pool = new ManagerPool("W:", con))
+            {
+                var mandant = new Mandant { Nummer = 1001, Bezeichnung = "Müller KG", Person = Person("Anna") };
+                mandant.Wirtschaftsjahre.Add(new Wirtschaftsjahr { Beginndatum = new DateTime(2024, 1, 1), Endedatum = new DateTime(2024, 12, 31) });
+                mandant.Wirtschaftsjahre.Add(new Wirtschaftsjahr { Endedatum = new DateTime(2025, 12, 31) });
+                mandant.WirtschaftsjahreLoaded = true;
+                MandantManager manager = pool.GetManager<MandantManager>();
+                manager.SaveMandant(mandant);
+
+                // the editor's load and binding of the client (its SetMandant opens the signed-in clerk's pool, which refuses here),
+                // a shareholder added as its "+" adds one and ticked liable without a kind of liability, then the check of its Save
+                mandant = manager.LoadMandant<Mandant>(mandant.Id);
+                manager.LoadWirtschaftsjahre(mandant);
+                pool.GetManager<GesellschafterManager>().CreateNewGesellschafter(mandant).Haftend = true;
+                const BindingFlags privat = BindingFlags.NonPublic | BindingFlags.Instance;
+                using (var form = new Form { Size = new System.Drawing.Size(1000, 700) })
+                using (var editor = new EditMandantControl { Dock = DockStyle.Fill })
+                {
+                    form.Controls.Add(editor);
+                    form.Show();
+                    object Field(string name) => typeof(EditMandantControl).GetField(name, privat).GetValue(editor);
+                    typeof(EditMandantControl).GetField("mandant", privat).SetValue(editor, mandant);
+                    typeof(EditMandantControl).GetMethod("SetBindings", privat).Invoke(editor, null);
+                    Assert.False(editor.ValidSettings(pool));
+
+                    // a red sign in a row's header cell (column 0, where the editor's error handlers answer)
+                    bool Zeichen(string gridName, Func<object, bool> item)
+                    {
+                        var grid = (global::C1.Win.C1FlexGrid.C1FlexGridBase)Field(gridName);
+                        int row = Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed).Single(r => item(grid.Rows[r].DataSource));
+                        using (var bild = new System.Drawing.Bitmap(grid.Width, grid.Height))
+                        {
+                            grid.DrawToBitmap(bild, new System.Drawing.Rectangle(0, 0, grid.Width, grid.Height));
+                            System.Drawing.Rectangle zelle = grid.GetCellRect(row, 0);
+                            return Enumerable.Range(zelle.Left, zelle.Width).SelectMany(x => Enumerable.Range(zelle.Top, zelle.Height).Select(y => bild.GetPixel(x, y)))
+                                .Any(c => c.R > 200 && c.G < 60 && c.B < 60);
+                        }
+                    }
+                    Assert.True(Zeichen("wirtschaftsjahreGrid", wj => ((Wirtschaftsjahr)wj).Beginndatum == DateTime.MinValue));
+                    Assert.False(Zeichen("wirtschaftsjahreGrid", wj => ((Wirtschaftsjahr)wj).Beginndatum.Year == 2024));
+                    Assert.True(Zeichen("gesellschafterGrid", g => g is Gesellschafter));
+                }
             }
         }
 

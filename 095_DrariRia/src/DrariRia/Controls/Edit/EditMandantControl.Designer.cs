@@ -323,6 +323,7 @@ namespace DrariRia.Controls.Edit
       this.label13 = new Label();
       this.SuspendLayout();
       this.tabControl.Dock = System.Windows.Forms.DockStyle.Fill;
+      this.tabControl.ImageList = this.imageList;
       this.allgemeinTabPage.Text = "Allgemein";
       this.allgemeinTabPage.Name = "allgemeinTabPage";
       this.tabControl.TabPages.Add(this.allgemeinTabPage);
@@ -482,6 +483,7 @@ namespace DrariRia.Controls.Edit
       this.removeBetriebsstaetteToolStripButton.Text = "Remove Betriebsstaette";
       this.gesellschafterGrid.ContextMenuStrip = this.gesellschafterContextMenuStrip;
       this.gesellschafterGrid.Dock = System.Windows.Forms.DockStyle.Fill;
+      this.gesellschafterGrid.ShowErrors = true;
       this.gesellschafterGrid.AutoGenerateColumns = false;
       this.gesellschafterGrid.Cols.Count = 13;
       this.gesellschafterGrid.Cols.Fixed = 1;
@@ -512,12 +514,15 @@ namespace DrariRia.Controls.Edit
       this.gesellschafterGrid.DataSource = this.gesellschafterBindingSource;
       this.gesellschafterToolStrip.Dock = System.Windows.Forms.DockStyle.Top;
       this.geschaeftsfuehrerGrid.Dock = System.Windows.Forms.DockStyle.Fill;
+      this.geschaeftsfuehrerGrid.ShowErrors = true;
       this.geschaeftsfuehrerGrid.DataSource = this.geschaeftsfuehrerBindingSource;
       this.geschaeftsfuehrerToolStripEx.Dock = System.Windows.Forms.DockStyle.Top;
       this.aufsichtsratGrid.Dock = System.Windows.Forms.DockStyle.Fill;
+      this.aufsichtsratGrid.ShowErrors = true;
       this.aufsichtsratGrid.DataSource = this.aufsichtsratBindingSource;
       this.aufsichtsratToolStripEx.Dock = System.Windows.Forms.DockStyle.Top;
       this.wirtschaftsjahreGrid.Dock = System.Windows.Forms.DockStyle.Fill;
+      this.wirtschaftsjahreGrid.ShowErrors = true;
       this.wirtschaftsjahreGrid.AutoGenerateColumns = false;
       this.wirtschaftsjahreGrid.Cols.Count = 11;
       this.wirtschaftsjahreGrid.Cols.Fixed = 1;
