@@ -48,7 +48,7 @@ namespace C1.Win.C1FlexGrid
             int header = RowHeaderCol();
             if (c < Cols.Fixed && c != header) return null;
             string cell = GetCellError(r, c);
-            string rowText = c == header || c == RowErrorCol() && (header < 0 || string.IsNullOrEmpty(GetRowError(r, header))) ? GetRowError(r, c) : null;
+            string rowText = c == header || (c == RowErrorCol() && (header < 0 || string.IsNullOrEmpty(GetRowError(r, header)))) ? GetRowError(r, c) : null;
             if (string.IsNullOrEmpty(cell)) return string.IsNullOrEmpty(rowText) ? null : rowText;
             return string.IsNullOrEmpty(rowText) ? cell : rowText + Environment.NewLine + cell;
         }
