@@ -9,10 +9,10 @@
 // The document service's CreateDokumentChecked creates a document through the project's 033 DokumentManager; an entry's
 // documents are links to those documents (the entry counts them); the account's documents are those of its entries and
 // reports, by month. The Torderel export (ExportKasseBuchungen) is the zip of 054's cash-ledger files and document.xml,
-// and stamps the entries as exported; the send's log (Dxso) is kept and the sent entries refer to it; both find a part
-// by its id and stamp it inside its head. The cash accounts, tax keys and personal accounts come from the project's
-// managers. The user's cash-book rights are the KassePrivilegeEnum names among the account's rights; the licence checks
-// always refuse.
+// and stamps the entries as exported; the send's log (Dxso) is kept with its created and changed date, and the sent
+// entries refer to it; both find a part by its id and stamp it inside its head. The cash accounts, tax keys and personal
+// accounts come from the project's managers. The user's cash-book rights are the KassePrivilegeEnum names among the
+// account's rights; the licence checks always refuse.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -197,9 +197,10 @@ namespace Vallalia.Stubs.OnlineServer
                         XmlConvert.ToInt32(Arg(call, "torderelBerater")), XmlConvert.ToInt32(Arg(call, "torderelMandant"))));
                 case "SaveKasseDxsoExport":
                 {
-                    // The send's log; the sent entries refer to it and get the export date.
+                    // The send's log, with the audit fields of its save; the sent entries refer to it and get the export date.
                     var buchungen = ((IEnumerable)Unbox(call, "buchungen")).Cast<object>().ToList();
                     var dxso = Unbox(call, "dxso");
+                    ((dynamic)dxso).Stamp(Environment.UserName, DateTime.Now);
                     if ((long)Property(dxso, "Id") == 0)
                         Set(dxso, "Id", NextId());
                     Execute("INSERT INTO online_kasse (id, art, mandant_id, konto_id, data) VALUES (@p0, 'Dxso', @p1, 0, @p2) ON CONFLICT (id) DO UPDATE SET data = EXCLUDED.data",

@@ -194,7 +194,7 @@ namespace C1.Win.C1FlexGrid
                 else
                 {
                     foreach (var c in Cols)
-                        if (!string.IsNullOrEmpty(c.Name)) c.boundProperty = props.Find(c.Name, true);
+                        if (!string.IsNullOrEmpty(c.Name)) c.boundProperty = FindProperty(list, props, c.Name);
                 }
                 Rows.items.RemoveRange(Rows.Fixed, Rows.items.Count - Rows.Fixed);
                 if (list != null)
@@ -210,16 +210,16 @@ namespace C1.Win.C1FlexGrid
             finally { binding = false; }
             boundList = list as IBindingList;
             if (boundList != null) boundList.ListChanged += BoundListChanged;
-            if (row >= Rows.Count) row = rowSel = Rows.Count - 1;
-            if (row < Rows.Fixed && Rows.Count > Rows.Fixed) row = rowSel = Rows.Fixed;
-            if (col < Cols.Fixed && Cols.Count > Cols.Fixed) col = colSel = Cols.Fixed;
             // a binding source's current item and the cursor row follow each other
             if (dataSource is ICurrencyManagerProvider provider && dataMember.Length == 0)
             {
                 currencyManager = provider.CurrencyManager;
                 currencyManager.CurrentChanged += CurrencyCurrentChanged;
-                FollowCurrent();
             }
+            int cursor = CurrentRow();
+            if (cursor < 0) cursor = Math.Min(row, Rows.Count - 1);
+            if (cursor < Rows.Fixed && Rows.Count > Rows.Fixed) cursor = Rows.Fixed;
+            MoveCursor(cursor, col < Cols.Fixed && Cols.Count > Cols.Fixed ? Cols.Fixed : col);
             Invalidate();
         }
 
@@ -228,10 +228,25 @@ namespace C1.Win.C1FlexGrid
         /// <summary>Puts the cursor on the row of the binding source's current item (once the rows show it).</summary>
         void FollowCurrent()
         {
-            if (positioning || currencyManager == null || currencyManager.Position < 0 || currencyManager.Position >= currencyManager.Count) return;
-            var item = currencyManager.List[currencyManager.Position];
-            int r = Rows.items.FindIndex(Rows.Fixed, x => x.DataSource != null && Equals(x.DataSource, item));
+            int r = positioning ? -1 : CurrentRow();
             if (r >= 0 && r != row) Select(r, Math.Max(col, Cols.Fixed));
+        }
+
+        /// <summary>The row of the binding source's current item; -1 where there is none or no row shows it.</summary>
+        int CurrentRow()
+        {
+            if (currencyManager == null || currencyManager.Position < 0 || currencyManager.Position >= currencyManager.Count) return -1;
+            var item = currencyManager.List[currencyManager.Position];
+            return Rows.items.FindIndex(Rows.Fixed, x => x.DataSource != null && Equals(x.DataSource, item));
+        }
+
+        /// <summary>
+        /// Moves the cursor where binding or rows and columns coming and going put it, raising the events a move in code raises;
+        /// the move cannot be cancelled (the old cell may be gone), finishes no edit and leaves the binding source's position.
+        /// </summary>
+        void MoveCursor(int r, int c)
+        {
+            if (r != row || c != col) Select(r, c, r, c, false, true);
         }
 
         /// <summary>The properties of the bound list's items (a typed list's own, else those of the item type).</summary>
@@ -243,11 +258,23 @@ namespace C1.Win.C1FlexGrid
             return type == null ? PropertyDescriptorCollection.Empty : TypeDescriptor.GetProperties(type);
         }
 
+        /// <summary>
+        /// The item property a named column binds; a binding source over a plain list leaves properties that are not browsable out
+        /// of its item properties, and a named column binds them there as it does on the plain list.
+        /// </summary>
+        static PropertyDescriptor FindProperty(IList list, PropertyDescriptorCollection props, string name)
+        {
+            var p = props.Find(name, true);
+            if (p == null && list is BindingSource source && !(source.List is ITypedList))
+                p = ItemProperties(source.List).Find(name, true);
+            return p;
+        }
+
         bool ItemTypeChanged(IList list)
         {
             var props = ItemProperties(list);
             foreach (var c in Cols)
-                if (c.boundProperty != null && props.Find(c.boundProperty.Name, false)?.ComponentType != c.boundProperty.ComponentType) return true;
+                if (c.boundProperty != null && FindProperty(list, props, c.boundProperty.Name)?.ComponentType != c.boundProperty.ComponentType) return true;
             int browsable = 0;
             foreach (PropertyDescriptor p in props) if (p.IsBrowsable) browsable++;
             return AutoGenerateColumns && Cols.Count - Cols.Fixed != browsable;
@@ -279,8 +306,8 @@ namespace C1.Win.C1FlexGrid
                     if (item != null && old.TryGetValue(item, out var kept)) { old.Remove(item); Rows.items.Add(kept); }
                     else Rows.items.Add(new Row(this) { DataSource = item });
                 }
-                if (row >= Rows.Count) row = rowSel = Rows.Count - 1;
-                FollowCurrent();
+                int r = positioning ? -1 : CurrentRow();
+                MoveCursor(r >= 0 ? r : Math.Min(row, Rows.Count - 1), col);
                 Invalidate();
             }
             OnDataRefresh(e);
@@ -291,8 +318,7 @@ namespace C1.Win.C1FlexGrid
         internal void OnStructureChanged()
         {
             if (binding) return;
-            if (row >= Rows.Count) row = rowSel = Rows.Count - 1;
-            if (col >= Cols.Count) col = colSel = Cols.Count - 1;
+            MoveCursor(Math.Min(row, Rows.Count - 1), Math.Min(col, Cols.Count - 1));
             Invalidate();
         }
 
@@ -539,7 +565,9 @@ namespace C1.Win.C1FlexGrid
         public void Select(CellRange range) => Select(range.r1, range.c1, range.r2, range.c2, true);
         public void Select(CellRange range, bool show) => Select(range.r1, range.c1, range.r2, range.c2, show);
 
-        public virtual void Select(int row, int col, int rowSel, int colSel, bool show)
+        public virtual void Select(int row, int col, int rowSel, int colSel, bool show) => Select(row, col, rowSel, colSel, show, false);
+
+        void Select(int row, int col, int rowSel, int colSel, bool show, bool forced)
         {
             if (row >= Rows.Count) row = rowSel = Rows.Count - 1;
             if (col >= Cols.Count) col = colSel = Cols.Count - 1;
@@ -555,13 +583,13 @@ namespace C1.Win.C1FlexGrid
             if (rowColChanges)
             {
                 OnBeforeRowColChange(e);
-                if (e.Cancel) return;
+                if (e.Cancel && !forced) return;
             }
             OnBeforeSelChange(e);
-            if (e.Cancel) return;
-            if (editor != null) FinishEditing();
+            if (e.Cancel && !forced) return;
+            if (editor != null && !forced) FinishEditing();
             this.row = row; this.col = col; this.rowSel = rowSel; this.colSel = colSel;
-            if (currencyManager != null && !positioning && row >= Rows.Fixed && Rows[row].DataSource != null)
+            if (currencyManager != null && !positioning && !forced && row >= Rows.Fixed && Rows[row].DataSource != null)
             {
                 // the selected row's item becomes the binding source's current one
                 int position = currencyManager.List.IndexOf(Rows[row].DataSource);

@@ -6,7 +6,11 @@ using System.Linq;
 using System.Text;
 using System.Xml.Linq;
 using System.Security.Cryptography.X509Certificates;
+using System.Threading;
+using System.Windows.Forms;
+using C1.Win.C1FlexGrid;
 using DrariRia;
+using Newtonsoft.Json;
 using Npgsql;
 using Vallalia.Data;
 using Vallalia.Data.Online.WebDocument;
@@ -15,6 +19,8 @@ using Vallalia.Rechnungswesen;
 using Vallalia.Rechnungswesen.Kassenbuch;
 using Vallalia.Stubs.OnlineServer;
 using Vallalia.Web;
+using vallalia.TorderelTransfer.TorderelUnternehmenOnline.Dialogs;
+using vallalia.TorderelTransfer.TorderelUnternehmenOnline.Models;
 using Xunit;
 
 namespace Vallalia.Tests.Online
@@ -210,8 +216,16 @@ namespace Vallalia.Tests.Online
                     var ledger = XDocument.Load(zip.GetEntry(archiv.Descendants().Single(e => e.Name.LocalName == "extension").Attribute("datafile").Value).Open());
                     Assert.Equal(new[] { "250.00", "-11.90", "-60.00", "-40.00" }, ledger.Descendants().Where(e => e.Name.LocalName == "amount").Select(e => e.Value));
                 }
-                // As TorderelExportDialog.onlineButton_Click keeps the send's log.
-                Assert.NotEqual(0, kasse.SaveKasseDxsoExport(buchungen, new Dxso { ClientId = "10012", DxsoJobId = "job-1", ProtocolEntriesJson = "[]" }).Id);
+                // As TorderelExportDialog.onlineButton_Click keeps the send's log, its entries as JSON.
+                var eintraege = new List<DxsoProtocolEntry>
+                {
+                    new DxsoProtocolEntry { Time = tag.AddHours(9), Type = "info", Text = "Kassenbuch 03/2026 übertragen" },
+                    new DxsoProtocolEntry { Time = tag.AddHours(9.5), Type = "info", Text = "Verarbeitung abgeschlossen" }
+                };
+                Assert.NotEqual(0, kasse.SaveKasseDxsoExport(buchungen, new Dxso
+                {
+                    ClientId = "10012", DxsoJobId = "job-1", Status = DxsoJobStatus.DataTransferSuccessfully, LastUpdate = DateTime.Now, ProtocolEntriesJson = JsonConvert.SerializeObject(eintraege)
+                }).Id);
             });
             // The log button of an exported entry or part (buchungGrid_CellButtonClick); the parts are rows under their entry.
             Run(kasse =>
@@ -222,6 +236,26 @@ namespace Vallalia.Tests.Online
                 {
                     Assert.NotNull(buchung.ExportiertAm);
                     Assert.Equal("job-1", kasse.LoadKasseDxso(12, buchung.TorderelOnlineLogId).DxsoJobId);
+                }
+                // The log as the button shows it: the log with its created date, its entries and status without a click.
+                var dxso = kasse.LoadKasseDxso(12, geladen[0].TorderelOnlineLogId);
+                dxso.ProtocolEntries = JsonConvert.DeserializeObject<List<DxsoProtocolEntry>>(dxso.ProtocolEntriesJson);
+                using (var kdm = new KasseTorderelManager(4711, 10012))
+                using (var dialog = new ProtokollDialog(kdm, new List<Dxso> { dxso }))
+                {
+                    var protokolle = (C1FlexGrid)dialog.Controls.Find("protokollGrid", true)[0];
+                    var eintraege = (C1FlexGrid)dialog.Controls.Find("dxsoGrid", true)[0];
+                    dialog.Show();
+                    for (var i = 0; i < 200 && protokolle.Rows.Count == protokolle.Rows.Fixed; i++)
+                    {
+                        Application.DoEvents();
+                        Thread.Sleep(20);
+                    }
+                    Assert.Equal(DateTime.Today, ((DateTime)protokolle[protokolle.Row, "ErstelltAm"]).Date);
+                    Assert.Equal(new[] { "info Kassenbuch 03/2026 übertragen", "info Verarbeitung abgeschlossen" },
+                        Enumerable.Range(eintraege.Rows.Fixed, eintraege.Rows.Count - eintraege.Rows.Fixed).Select(r => eintraege[r, "Type"] + " " + eintraege[r, "Text"]));
+                    Assert.Equal(tag.AddHours(9), eintraege[eintraege.Rows.Fixed, "Time"]);
+                    Assert.Equal("data transfer (dxso-job) has been processed successfully", dialog.Controls.Find("dxsoStatusTextBox", true)[0].Text);
                 }
             });
         }
