@@ -197,12 +197,13 @@ namespace Vallalia.Stubs.OnlineServer
                         XmlConvert.ToInt32(Arg(call, "torderelBerater")), XmlConvert.ToInt32(Arg(call, "torderelMandant"))));
                 case "SaveKasseDxsoExport":
                 {
-                    // The send's log, with the audit fields of its save; the sent entries refer to it and get the export date.
+                    // The send's log, with the audit fields of its save, kept unchanged; the sent entries refer to it and get the export date.
                     var buchungen = ((IEnumerable)Unbox(call, "buchungen")).Cast<object>().ToList();
                     var dxso = Unbox(call, "dxso");
                     ((dynamic)dxso).Stamp(Environment.UserName, DateTime.Now);
                     if ((long)Property(dxso, "Id") == 0)
                         Set(dxso, "Id", NextId());
+                    ((dynamic)dxso).Changed = false;
                     Execute("INSERT INTO online_kasse (id, art, mandant_id, konto_id, data) VALUES (@p0, 'Dxso', @p1, 0, @p2) ON CONFLICT (id) DO UPDATE SET data = EXCLUDED.data",
                             (long)Property(dxso, "Id"), buchungen.Select(b => (long)Property(b, "MandantId")).FirstOrDefault(), Serialize(dxso));
                     foreach (var (haupt, gesendet) in KasseBuchungenUndTeile(buchungen.Select(b => (long)Property(b, "MandantId")).FirstOrDefault(), buchungen.Select(b => (long)Property(b, "Id"))))

@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
+using Microsoft.Win32;
 using DrariRia;
 using DrariRia.Design;
 using Vallalia.Kanzlei;
@@ -47,6 +49,16 @@ namespace Vallalia.Tests.Kanzlei
             var laufwerk = Path.Combine(Path.GetTempPath(), "lw_" + Guid.NewGuid().ToString("N"));
             var ordner = Path.Combine(laufwerk, "Winhmd", "Vorlagen", "Korrespondenz");
             Directory.CreateDirectory(ordner);
+            // the user's recently-used templates (the dialog's list for this filter) are put aside while the dialog runs, as it
+            // opens on them when one of them still exists, and put back after
+            const string zuletzt = @"Software\vallalia\Serienbrief\All";
+            var gemerkt = new Dictionary<string, object>();
+            using (var key = Registry.CurrentUser.OpenSubKey(zuletzt, true))
+                foreach (var name in key?.GetValueNames() ?? new string[0])
+                {
+                    gemerkt[name] = key.GetValue(name);
+                    key.DeleteValue(name);
+                }
             try
             {
                 // a template as the template editor saves it, and a file of another kind
@@ -81,6 +93,10 @@ namespace Vallalia.Tests.Kanzlei
             finally
             {
                 Directory.Delete(laufwerk, true);
+                if (gemerkt.Count > 0)
+                    using (var key = Registry.CurrentUser.CreateSubKey(zuletzt))
+                        foreach (var wert in gemerkt)
+                            key.SetValue(wert.Key, wert.Value);
             }
         }
 

@@ -257,6 +257,8 @@ namespace Vallalia.Tests.Online
                     Assert.Equal(tag.AddHours(9), eintraege[eintraege.Rows.Fixed, "Time"]);
                     Assert.Equal("data transfer (dxso-job) has been processed successfully", dialog.Controls.Find("dxsoStatusTextBox", true)[0].Text);
                 }
+                // closed without a change: the button saves the log again only when it is marked changed
+                Assert.False(dxso.Changed);
             });
         }
 
