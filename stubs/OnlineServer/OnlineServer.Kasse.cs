@@ -9,10 +9,10 @@
 // The document service's CreateDokumentChecked creates a document through the project's 033 DokumentManager; an entry's
 // documents are links to those documents (the entry counts them); the account's documents are those of its entries and
 // reports, by month. The Torderel export (ExportKasseBuchungen) is the zip of 054's cash-ledger files and document.xml,
-// and stamps the entries as exported; the send's log (Dxso) is kept with its created and changed date, and the sent
-// entries refer to it; both find a part by its id and stamp it inside its head. The cash accounts, tax keys and personal
-// accounts come from the project's managers. The user's cash-book rights are the KassePrivilegeEnum names among the
-// account's rights; the licence checks always refuse.
+// and stamps the entries as exported; the send's log (Dxso) is kept unchanged with its created and changed date, and the
+// sent entries refer to it; both find a part by its id and stamp it inside its head. The cash accounts, tax keys and
+// personal accounts come from the project's managers. The user's cash-book rights are the KassePrivilegeEnum names among
+// the account's rights; the licence checks always refuse.
 using System;
 using System.Collections;
 using System.Collections.Generic;
