@@ -102,6 +102,7 @@ namespace Vallalia.AspClient
         {
             lvAnwendungen.View = View.Tile;
             lvAnwendungen.Clear();
+            lvAnwendungen.Groups.Clear();
             var groupApps = lvAnwendungen.Groups.Add("apps", Resources.FollowingApps);
             // The order of the Add calls fixes the ImageIndex values used below: 0 scanner, 1
             // synchronize, 2 fibu, 3 search, 4 autoList16, 7 upload icon, 8 workflow, 10 faktura.
@@ -326,7 +327,7 @@ namespace Vallalia.AspClient
 
                 // Each client gets its own subfolder, for example "C:\Work" with Mandantnummer
                 // "4711" gives "C:\Work\4711".
-                var workingDirectory = Path.Combine(Properties.props.Default.WorkingDirectory,
+                var workingDirectory = Path.Combine(Properties.props.Default.WorkingDirectory ?? string.Empty,
                     _auth.Mandantnummer);
                 Trace.TraceInformation(
                     $"Anwendung {anwendung} wird gestartet. Mandantenverzeichnis: '{workingDirectory}'");

@@ -134,6 +134,7 @@ namespace Vallalia.Kanzlei.Scan
 
             lvAnwendungen.View = View.Tile;
             lvAnwendungen.Clear();
+            lvAnwendungen.Groups.Clear();
 
             var group = lvAnwendungen.Groups.Add("apps", Resources.FollowingApps);
 
