@@ -100,7 +100,9 @@ namespace Vallalia.AspClient.MyKanzleiApp
                 using (var qrCodeData = qrGenerator.CreateQrCode(textToEncode, QrCodeGenerator.EccLevel.Medium))
                 using (var qrCode = new QrCode(qrCodeData))
                 {
+                    var oldImage = pictureBox1.Image;
                     pictureBox1.Image = qrCode.GetGraphic(10);
+                    oldImage?.Dispose();
                 }
             }
         }
