@@ -31,6 +31,7 @@ namespace Vallalia.AspClient.News
         private AuthInfo _authInfo;
         private string _currentUrl;
         private readonly Random _random;
+        private bool _eventScriptsAdded;
 
         public WebView2NewsControl()
         {
@@ -125,10 +126,10 @@ namespace Vallalia.AspClient.News
             }
 
             var randomizable = Math.Abs(_authInfo.SlideRandomize / 1000);
-            var min = Math.Abs(_authInfo.SlideInterval / 1000) - randomizable;
+            var min = Math.Max(1, Math.Abs(_authInfo.SlideInterval / 1000) - randomizable);
             var max = Math.Abs(_authInfo.SlideInterval / 1000) + randomizable;
 
-            return _random.Next(min, max) * 1000;
+            return _random.Next(min, Math.Max(min, max)) * 1000;
         }
 
         /// <summary>
@@ -292,8 +293,12 @@ namespace Vallalia.AspClient.News
 
             // These scripts run in documents created after this call, not in the one that just
             // loaded.
-            await webView2.CoreWebView2.AddScriptToExecuteOnDocumentCreatedAsync(ScrollEventJavascript);
-            await webView2.CoreWebView2.AddScriptToExecuteOnDocumentCreatedAsync(ClickEventJavascript);
+            if (!_eventScriptsAdded)
+            {
+                _eventScriptsAdded = true;
+                await webView2.CoreWebView2.AddScriptToExecuteOnDocumentCreatedAsync(ScrollEventJavascript);
+                await webView2.CoreWebView2.AddScriptToExecuteOnDocumentCreatedAsync(ClickEventJavascript);
+            }
         }
 
         private void CoreWebView2_NewWindowRequested(object sender, CoreWebView2NewWindowRequestedEventArgs e)
