@@ -92,10 +92,10 @@ namespace Vallalia.AspClient
                                     case "Mandant":
                                     case "WorkingDirectory":
                                         {
-                                            // Both values must be empty here for the copy to
-                                            // happen, so a value that is already set in the new
-                                            // section is never overwritten.
-                                            if (string.IsNullOrEmpty(rSetting.Value.ValueXml.InnerText) && string.IsNullOrEmpty(se.Value.ValueXml.InnerText))
+                                            // The new value must be empty and the old one set for
+                                            // the copy to happen, so a value that is already set in
+                                            // the new section is never overwritten.
+                                            if (string.IsNullOrEmpty(rSetting.Value.ValueXml.InnerText) && !string.IsNullOrEmpty(se.Value.ValueXml.InnerText))
                                             {
                                                 rSetting.Value.ValueXml = se.Value.ValueXml;
                                                 requireSave = true;
@@ -169,11 +169,11 @@ namespace Vallalia.AspClient
                                     case "SettingsNeedUpdate": continue;
                                     case "DefaultImportDirectory":
                                         {
-                                            // The value is only copied if both entries are empty;
-                                            // a value set in either of them leaves the new entry
-                                            // as it is.
+                                            // The value is only copied if the new entry is empty
+                                            // and the old one is set; otherwise the new entry
+                                            // stays as it is.
                                             if (!(string.IsNullOrEmpty(rSetting.Value.ValueXml.InnerText)) ||
-                                                !(string.IsNullOrEmpty(se.Value.ValueXml.InnerText)))
+                                                string.IsNullOrEmpty(se.Value.ValueXml.InnerText))
                                                 continue;
 
                                             rSetting.Value.ValueXml = se.Value.ValueXml;
