@@ -22,14 +22,14 @@ using Vallalia.Portal; namespace Vallalia.Kanzlei.Scan { internal static class D
 
             // gibt es die Datei schon? -> Index anhängen
             string path = Path.GetDirectoryName(FileTo);
+            string pureFileName = Path.GetFileNameWithoutExtension(FileTo);
+            string fileNameExt = Path.GetExtension(FileTo);
             int k = 1;
             while (File.Exists(FileTo))
             {
-                string pureFileName = Path.GetFileNameWithoutExtension(FileTo);
-                string fileNameExt = Path.GetExtension(FileTo);
-
                 string fileTo = pureFileName + "_" + k.ToString() + fileNameExt;
                 FileTo = Path.Combine(path, fileTo);
+                k++;
             }
             // Files under MIN_CONVERT_SIZE bytes, and all PDFs, are transferred unchanged. Only
             // larger images are re-encoded.
@@ -62,16 +62,24 @@ using Vallalia.Portal; namespace Vallalia.Kanzlei.Scan { internal static class D
                         epsMultiframe.Param[1] = epMultiframe;
                         ImageCodecInfo ici = getEncoderInfo("image/tiff");
 
+                        Bitmap first = null;
                         for (int i = 0; i < imgCount; i++)
                         {
                             img.SelectActiveFrame(FrameDimension.Page, i);
-                            resizeImage(img);
-                            if (img.PixelFormat != System.Drawing.Imaging.PixelFormat.Format1bppIndexed)
-                                convertTo1bbpIndexed((Bitmap)img);
+                            Bitmap frame = new Bitmap(img);
+                            frame.SetResolution(img.HorizontalResolution, img.VerticalResolution);
+                            Bitmap page = resizeImage(frame);
+                            if (page.PixelFormat != System.Drawing.Imaging.PixelFormat.Format1bppIndexed)
+                            {
+                                Bitmap mono = convertTo1bbpIndexed(page);
+                                page.Dispose();
+                                page = mono;
+                            }
 
                             if (i == 0) //save first
                             {
-                                img.Save(FileTo, ici, epsMultiframe);
+                                first = page;
+                                first.Save(FileTo, ici, epsMultiframe);
                             }
                             else //save the others
                             {
@@ -79,9 +87,12 @@ using Vallalia.Portal; namespace Vallalia.Kanzlei.Scan { internal static class D
                                 epCompression = new EncoderParameter(System.Drawing.Imaging.Encoder.Compression, (long)EncoderValue.CompressionCCITT4);
                                 epsMultiframe.Param[0] = epCompression;
                                 epsMultiframe.Param[1] = epMultiframe;
-                                img.SaveAdd(img, epsMultiframe);
+                                first.SaveAdd(page, epsMultiframe);
+                                page.Dispose();
                             }
                         }
+                        if (first != null)
+                            first.Dispose();
                     }
 
                     // The source is deleted only after the read stream has been disposed. Deleting
