@@ -108,6 +108,7 @@ namespace Vallalia.AspClient
             // synchronize, 2 fibu, 3 search, 4 autoList16, 7 upload icon, 8 workflow, 10 faktura.
             // Inserting or reordering an image shifts every later index. The ImageList scales each
             // image to 16x16.
+            lvAnwendungen.LargeImageList?.Dispose();
             lvAnwendungen.LargeImageList = new ImageList
             {
                 ColorDepth = ColorDepth.Depth32Bit,

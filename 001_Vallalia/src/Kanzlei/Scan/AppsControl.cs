@@ -141,6 +141,7 @@ namespace Vallalia.Kanzlei.Scan
             // The order of these Images.Add calls fixes the indices that the items below use as
             // ImageIndex (0, 1, 2, 3, 4, 7, 8, 10), so inserting or reordering an image shifts
             // every later icon.
+            lvAnwendungen.LargeImageList?.Dispose();
             lvAnwendungen.LargeImageList = new ImageList {ColorDepth = ColorDepth.Depth32Bit, ImageSize = new Size(16, 16)};
             lvAnwendungen.LargeImageList.Images.Add(Resources.Scanner_24);
             lvAnwendungen.LargeImageList.Images.Add(Resources.synchronize_32x32);
@@ -305,7 +306,7 @@ namespace Vallalia.Kanzlei.Scan
 
                 // Each client gets a subfolder named by its client number below the working
                 // directory, e.g. working directory plus "12345".
-                var mandantWorkingDirectory = Path.Combine(props.Default.WorkingDirectory, _auth.Mandantnummer);
+                var mandantWorkingDirectory = Path.Combine(props.Default.WorkingDirectory ?? string.Empty, _auth.Mandantnummer);
 
                 Trace.TraceInformation($"Anwendung {anwendung} wird gestartet. Mandantenverzeichnis: '{mandantWorkingDirectory}'");
 
