@@ -139,6 +139,8 @@ namespace Vallalia.Kanzlei.Scan
                 dtsProperties.CheckFolders();
                 if (!string.IsNullOrEmpty(folderTxt.Text))
                 {
+                    ShowProgressBar(true);
+                    SetControls(false);
                     loadFilesBW.RunWorkerAsync(folderTxt.Text);
                 }
             }
@@ -305,6 +307,7 @@ namespace Vallalia.Kanzlei.Scan
                 // The controls are locked while loading because RunWorkerAsync throws if the
                 // worker is still busy, for example after a second profile change.
                 SetControls(false);
+                documents.Clear();
                 loadFilesBW.RunWorkerAsync(documentImportGroup.SourceDirectory);
 
                 destinationCB.Items.Clear();
@@ -379,7 +382,7 @@ namespace Vallalia.Kanzlei.Scan
         {
             // A tooltip is shown only in Belegmaster mode, because only there can a state be other
             // than green.
-            if (docImportGrid.MouseCol == colStatus && docImportGrid.MouseRow > 1 && mode == ImportMode.Belegmaster)
+            if (docImportGrid.MouseCol == colStatus && docImportGrid.MouseRow > 0 && mode == ImportMode.Belegmaster)
             {
                 ImportDocument doc = docImportGrid.Rows[docImportGrid.MouseRow].DataSource as ImportDocument;
                 if (doc != null)
@@ -532,13 +535,13 @@ namespace Vallalia.Kanzlei.Scan
                                filename;
                     }
 
-                    // The destination is recorded before the copy, so a document whose copy throws
-                    // is still listed in the result.
-                    paths.Add(dest);
                     // Overwrite is on, so a file of the same name in the upload folder is
                     // replaced. After the character stripping, "A&B.pdf" and "AB.pdf" both become
                     // "AB.pdf", and the later one wins.
                     File.Copy(idoc.DocumentPath, dest, true);
+                    // The destination is recorded after the copy, so a document whose copy throws
+                    // is not listed in the result.
+                    paths.Add(dest);
                 }
                 catch (Exception ee)
                 {
