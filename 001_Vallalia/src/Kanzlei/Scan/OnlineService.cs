@@ -14,10 +14,14 @@ namespace Vallalia.Kanzlei.Scan
         private readonly AuthInfo _auth;
         private string _rinetId;
         private readonly Timer _keepAliveTimer;
+        private readonly System.Threading.SynchronizationContext _uiContext;
+        private readonly int _uiThreadId;
 
         internal OnlineService(AuthInfo auth)
         {
             _auth = auth;
+            _uiContext = System.Threading.SynchronizationContext.Current;
+            _uiThreadId = System.Threading.Thread.CurrentThread.ManagedThreadId;
             int kanzleinr;
             // If the Kanzlei value is not a number, TryParse leaves kanzleinr at 0 and the
             // environment is built with 0.
@@ -195,36 +199,47 @@ namespace Vallalia.Kanzlei.Scan
             YellowpagesRequests.KeepAliveRinet(_auth, _rinetId);
         }
         /// <summary>
-        /// Runs on a thread-pool thread, since no SynchronizingObject is set. It returns while the
+        /// Raised on a thread-pool thread, since no SynchronizingObject is set, and posted to the UI
+        /// context captured at construction when one exists. It returns while the
         /// Fibu process is still running, so the other processes are only released once Fibu has
         /// ended or was never started.
         /// </summary>
         private void process_Exited(object sender, EventArgs e)
         {
+            if (_uiContext != null && System.Threading.Thread.CurrentThread.ManagedThreadId != _uiThreadId)
+            {
+                _uiContext.Post(state => process_Exited(sender, e), null);
+                return;
+            }
+
             if (_fibuProcess != null && !_fibuProcess.HasExited)
                 return;
 
             if (_fibuProcess != null)
             {
                 _fibuProcess.Exited -= process_Exited;
+                _fibuProcess.Dispose();
                 _fibuProcess = null;
             }
 
             if (_searchProcess != null && _searchProcess.HasExited)
             {
                 _searchProcess.Exited -= process_Exited;
+                _searchProcess.Dispose();
                 _searchProcess = null;
             }
 
             if (_fakturaProcess != null && _fakturaProcess.HasExited)
             {
                 _fakturaProcess.Exited -= process_Exited;
+                _fakturaProcess.Dispose();
                 _fakturaProcess = null;
             }
             
             if (_workflowProcess != null && _workflowProcess.HasExited)
             {
                 _workflowProcess.Exited -= process_Exited;
+                _workflowProcess.Dispose();
                 _workflowProcess = null;
             }
 
