@@ -322,8 +322,8 @@ namespace Vallalia.Kanzlei.Scan
 
 
             // Only keys already present in the file are rewritten; a key that is missing is not
-            // added. Prefixes are matched from the start of the line, so an "alternate full
-            // address" line never matches the "full address" branch.
+            // added, except the size lines in windowed mode. Prefixes are matched from the start of
+            // the line, so an "alternate full address" line never matches the "full address" branch.
             for (var i = 0; i < lines.Length; i++)
             {
                 if (lines[i].StartsWith("use multimon:i:", StringComparison.OrdinalIgnoreCase))
@@ -382,12 +382,25 @@ namespace Vallalia.Kanzlei.Scan
             }
 
             string content = string.Empty;
+            bool hasWidth = false;
+            bool hasHeight = false;
             foreach (string line in lines)
             {
                 if (!string.IsNullOrEmpty(line))
                 {
                     content = content + line + Environment.NewLine;
+                    hasWidth |= line.StartsWith("desktopwidth:i:", StringComparison.OrdinalIgnoreCase);
+                    hasHeight |= line.StartsWith("desktopheight:i:", StringComparison.OrdinalIgnoreCase);
                 }
+            }
+
+            if (!fullScreen && !hasWidth)
+            {
+                content = content + string.Format("desktopwidth:i:{0}", width) + Environment.NewLine;
+            }
+            if (!fullScreen && !hasHeight)
+            {
+                content = content + string.Format("desktopheight:i:{0}", height) + Environment.NewLine;
             }
 
             // The whole file is overwritten with the rebuilt content.
@@ -531,6 +544,12 @@ namespace Vallalia.Kanzlei.Scan
             if (_ypHandler != null && !string.IsNullOrEmpty(_ypHandler.TsConnectionId))
             {
                 _ypHandler.RinetdCloseSynchrone();
+            }
+
+            if (_keepAliveTimer != null)
+            {
+                _keepAliveTimer.Stop();
+                _keepAliveTimer.Dispose();
             }
 
             // Kill is called only while the client is still running, so an exited process is just
