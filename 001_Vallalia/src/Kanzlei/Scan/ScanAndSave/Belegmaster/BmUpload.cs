@@ -259,13 +259,14 @@ namespace Vallalia.Kanzlei.Scan.ScanAndSave.Belegmaster
                 return;
             }
 
-            // Status arrives on the worker thread and is marshalled to the UI thread. The lock
-            // lets only one marshalled call run at a time.
+            // Status arrives on the worker thread and is queued to the UI thread without waiting,
+            // so closing the dialog can join the worker. The lock lets only one thread queue a call
+            // at a time.
             if (InvokeRequired)
             {
                 lock (_worker)
                 {
-                    Invoke(new BmDocsTransfer.BmTransferStatusChanged(UploadWorker_StatusChanged), document, stapelNr, status, msg);
+                    BeginInvoke(new BmDocsTransfer.BmTransferStatusChanged(UploadWorker_StatusChanged), document, stapelNr, status, msg);
                 }
 
                 return;
