@@ -81,7 +81,7 @@ namespace Vallalia.Kanzlei.Scan
             {
                 using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
                 {
-                    using (StreamReader sr = new StreamReader(response.GetResponseStream(), Encoding.UTF7))
+                    using (StreamReader sr = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
                     {
                         while (sr.Peek() != -1)
                         {
