@@ -35,7 +35,7 @@ namespace Vallalia.Kanzlei.Scan
                 "vallaliaReport.php",
                 System.Web.HttpUtility.UrlEncode(auth.User),
                 auth.SessionId,
-                auth.Kanzlei,
+                System.Web.HttpUtility.UrlEncode(auth.Kanzlei),
                 System.Threading.Thread.CurrentThread.CurrentUICulture.IetfLanguageTag);
 
             this.userLoginReportWebBrowser.Navigate(new Uri(options));
