@@ -457,8 +457,10 @@ namespace Vallalia.Kanzlei.Scan
 
         void verbindungstestToolStripMenuItem_Click( object sender, EventArgs e )
         {
-            var dialog = new ConnectionTest( _auth, _tslist );
-            dialog.ShowDialog();
+            using ( var dialog = new ConnectionTest( _auth, _tslist ) )
+            {
+                dialog.ShowDialog();
+            }
         }
 
         void lvTerminalServer_MouseDoubleClick( object sender, MouseEventArgs e )
@@ -555,9 +557,6 @@ namespace Vallalia.Kanzlei.Scan
             if ( _notifyIsShown )
                 return;
 
-            _notifyIsShown = true;
-            notifyTimer.Start();
-
             var mes = string.Empty;
 
             foreach ( var rdc in _rdcList )
@@ -567,6 +566,8 @@ namespace Vallalia.Kanzlei.Scan
 
             if ( !string.IsNullOrEmpty( mes ) )
             {
+                _notifyIsShown = true;
+                notifyTimer.Start();
                 notify.ShowBalloonTip( 10000, Resources.FollowingExistingASPcon, mes, ToolTipIcon.Info );
             }
         }
@@ -577,13 +578,17 @@ namespace Vallalia.Kanzlei.Scan
         /// </summary>
         private void btnTest_Click(object sender, EventArgs e)
         {
+            if (!_auth.RechteDts)
+                return;
+
             var t = new Thread(GetNow) { IsBackground = true, Name = "Test.Start()", Priority = ThreadPriority.BelowNormal };
             t.Start();
         }
 
         private void GetNow()
         {
-            docTimer_Tick(this, new EventArgs());
+            if (Disposing || IsDisposed) return;
+            BeginInvoke(new EventHandler(docTimer_Tick), this, new EventArgs());
         }
 
         private void btnShowPDF_Click(object sender, EventArgs e)
