@@ -262,8 +262,10 @@ namespace Vallalia.Kanzlei.Scan
 			var destFolder = _dtsProperties.GetCategoryUploadPath(DTSCategoryEnum.Scanningestelle);
 			foreach (var image in e.Images)
 			{
-				var sourcePath = Path.Combine(destFolder,
-                    DateTime.Now.ToString(@"yyyyMMdd_HHmmss_ff") + ".tif");
+				var stamp = DateTime.Now.ToString(@"yyyyMMdd_HHmmss_ff");
+				var sourcePath = Path.Combine(destFolder, stamp + ".tif");
+				for (var i = 1; File.Exists(sourcePath) || sourcePaths.Contains(sourcePath); i++)
+					sourcePath = Path.Combine(destFolder, stamp + "_" + i + ".tif");
 				ImageManager.SaveImage(sourcePath, image);
 				sourcePaths.Add(sourcePath);
 			}
