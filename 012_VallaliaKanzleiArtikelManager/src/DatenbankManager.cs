@@ -921,7 +921,7 @@ namespace Vallalia.Kanzlei.ArtikelManager
             List<T> persList = new List<T>();
 
             // Always filtered by StandardFirmaId, even when it is 0.
-            string strStatement = "SELECT id FROM wakrikunde WHERE geloescht = false AND erstelltvonfirmaid = " + this.StandardFirmaId.ToString();
+            string strStatement = "SELECT kundeid FROM wakrikunde WHERE geloescht = false AND erstelltvonfirmaid = " + this.StandardFirmaId.ToString();
             List<long> personIds = new List<long>();
 
             using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(this.Connection, strStatement))
