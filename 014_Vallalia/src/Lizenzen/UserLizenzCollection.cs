@@ -247,7 +247,20 @@ namespace Vallalia.Lizenzen
 				return Compare(x.Parent, y);
 			}
 
-			var cp = Compare(x.Parent, y.Parent);
+			var dx = x.Level;
+			var dy = y.Level;
+			int cp;
+			if (dx > dy)
+			{
+				cp = Compare(x.Parent, y);
+				return cp == 0 ? 1 : cp;
+			}
+			if (dx < dy)
+			{
+				cp = Compare(x, y.Parent);
+				return cp == 0 ? -1 : cp;
+			}
+			cp = Compare(x.Parent, y.Parent);
 			if (cp != 0)
 			{
 				return cp;
