@@ -254,6 +254,7 @@ namespace Vallalia.Lizenzen
                 feature.Parent.RemoveChild(feature);
             // Remaining features that list the removed feature as a dependency lose that link.
             this.FixFeatureDependencies();
+            this.OnListChanged(ListChangedType.Reset);
         }
 
         /// <summary>
@@ -279,11 +280,13 @@ namespace Vallalia.Lizenzen
             if (oldParent == null && newParent != null)
             {
                 parents.Remove(feature);
+                feature.PropertyChanged -= this.OnFeaturePropertyChanged;
                 this.SortFeatures();
             }
             else if (oldParent != null && newParent == null)
             {
                 parents.Add(feature);
+                feature.PropertyChanged += this.OnFeaturePropertyChanged;
                 this.SortFeatures();
             }
             
