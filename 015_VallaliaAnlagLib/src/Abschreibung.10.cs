@@ -502,7 +502,7 @@ namespace Vallalia.Anlag.Lib
                                     }
 
                                     // Abschreibungen
-                                    gkNr = SetGegenkontoHb((_afaBuchung as AfaBuchung), ak, p);
+                                    gkNr = SetGegenkontoHb(b, ak, p);
                                     // The offset account is determined again for each booking
                                     // because it depends on the booking kind. Imputed depreciation
                                     // uses its own account.
@@ -643,6 +643,8 @@ namespace Vallalia.Anlag.Lib
                     ret = true;
                 }
             }
+            if (buchExt != null)
+                buchExt.Dispose();
             return ret;
         }
         /// <summary>
@@ -789,6 +791,8 @@ namespace Vallalia.Anlag.Lib
                             " text='" + "Abgang RBW " + wg.Bezeichnung + "' " +
                             "KeinSteuerbilanzWert=1 ";
                     }
+                    else
+                        return ret;
                     int erg = buchen.Buchen(buchungstext, (short)90, ref fehler);
                     Trace.TraceInformation("vallalia.anlag UpdateNachTeilabgangHb Kostenstelle: {0} Konto: {1} Betrag: {2} Datum: {3} Fehler: {4}",
                         0,
@@ -806,11 +810,12 @@ namespace Vallalia.Anlag.Lib
                     abe.Erfassungsnummer = erg;
                     abe.Zeitraumnummer = b.ZeitraumNummer;
                     erfBuchMgr.InsertNew(abe);
+                    ret = true;
 
                 }
             }
-            // The result stays false even after a posting, so a partial disposal never counts as a
-            // change for the caller.
+            // The result is true once a partial disposal has been posted and its entry recorded,
+            // so the caller counts it as a change.
             return ret;
         }
     }
