@@ -180,10 +180,13 @@ namespace Vallalia.Anlag.Lib
                                     }
                                 }
 
-                                bs.AfaGebucht = bs.AfaLaufend;
-                                buchMgr.UpdateExisting(bs);
-                                // continue keeps this booking. It was brought up to date and
-                                // saved, and the removal step below is skipped for it.
+                                if (buchen != null)
+                                {
+                                    bs.AfaGebucht = bs.AfaLaufend;
+                                    buchMgr.UpdateExisting(bs);
+                                }
+                                // continue keeps this booking. When posted it was brought up to
+                                // date and saved, and the removal step below is skipped for it.
                                 continue;
 
                             }
@@ -361,8 +364,11 @@ namespace Vallalia.Anlag.Lib
                                     }
                                 }
 
-                                bs.AfaGebucht = bs.AfaLaufend;
-                                buchMgr.UpdateExisting(bs);
+                                if (buchen != null)
+                                {
+                                    bs.AfaGebucht = bs.AfaLaufend;
+                                    buchMgr.UpdateExisting(bs);
+                                }
                                 continue;
                             }
 
@@ -453,7 +459,7 @@ namespace Vallalia.Anlag.Lib
             zrNummer = b.ZeitraumNummer;
             if (zrNummer == 0)
             {
-                if (!zeitraum.IsVbZeitaum)
+                if (zeitraum == null || !zeitraum.IsVbZeitaum)
                 {
                     vbZr = afaMandant.ZeitraumCollection.GetVbZeitraumByDate(b.Buchungsdatum);
                     if (vbZr != null)

@@ -588,8 +588,11 @@ namespace Vallalia.Anlag.Lib
                                     }
                                 }
 
-                                sb.AfaGebucht = sb.AfaLaufend;
-                                buchMgr.UpdateExisting(sb);
+                                if (buchen != null)
+                                {
+                                    sb.AfaGebucht = sb.AfaLaufend;
+                                    buchMgr.UpdateExisting(sb);
+                                }
                                 continue;
                             }
                             else
@@ -784,8 +787,11 @@ namespace Vallalia.Anlag.Lib
                                     }
                                 }
 
-                                sb.AfaGebucht = sb.AfaLaufend;
-                                buchMgr.UpdateExisting(sb);
+                                if (buchen != null)
+                                {
+                                    sb.AfaGebucht = sb.AfaLaufend;
+                                    buchMgr.UpdateExisting(sb);
+                                }
                                 continue;
                             }
                             else
