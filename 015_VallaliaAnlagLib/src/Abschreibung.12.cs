@@ -368,7 +368,7 @@ namespace Vallalia.Anlag.Lib
                     zeitraum = wg.StammMandant.ZeitraumCollection.GetZeitraumByDate(tempMonat);
                     if (zeitraum == null)
                     {
-                        zeitraum = afaMandant.TempZeitraumCollection.GetZeitraumByDate(monat);
+                        zeitraum = afaMandant.TempZeitraumCollection.GetZeitraumByDate(tempMonat);
                     }
 
                     if (zeitraum == null && zr != null)
