@@ -235,7 +235,7 @@ namespace Vallalia.Anlag.Lib
                                 planAbschreibungOzAk += GetPlanAbschreibungenHb(existingBuchungszeilen, aktzr.Beginn, new DateTime(zuschreibung.Buchungsdatum.Year, zuschreibung.Buchungsdatum.Month, DateTime.DaysInMonth(zuschreibung.Buchungsdatum.Year, zuschreibung.Buchungsdatum.Month)));
                             }
                         }
-                        else if (wg.AktuelleAfaArtHb != null && wg.AktuelleAfaArtHb.IsGWG == false && wg.IsManuelleAfaHb && estg.ErstesJahr == AfaErstesJahr.Zeitanteilig && wg.IsUnterjaehrigerAltbestandHb)
+                        else if (wg.AktuelleAfaArtHb != null && wg.AktuelleAfaArtHb.IsGWG == false && wg.IsManuelleAfaHb && hgb.ErstesJahr == AfaErstesJahr.Zeitanteilig && wg.IsUnterjaehrigerAltbestandHb)
                         {
                             var anschMonate = aktzr.MonateImWirtschaftsjahr;
                             var mapab = 0;
