@@ -385,6 +385,10 @@ namespace Vallalia.Anlag.Lib
                             + "KeinSteuerbilanzWert="
                             + (wg.StammMandant.AktuellerAfaZeitraum.IsBilmog ? 1 : 0 ) + " ";
                     }
+                    else
+                    {
+                        return bRet;
+                    }
 
                     int nr = buchen.Buchen(buchung, (short)90, ref fehler);
 
@@ -396,6 +400,7 @@ namespace Vallalia.Anlag.Lib
                     erf.Erfassungsnummer = nr;
                     erf.Zeitraumnummer = b.ZeitraumNummer;
                     erfBuchMgr.InsertNew(erf);
+                    bRet = true;
                 }
             } // VallaliaDbConnection
 
@@ -907,7 +912,7 @@ namespace Vallalia.Anlag.Lib
 			// found, it stays 0.
 			if (zrnr == 0)
 			{
-				if (!zr.IsVbZeitaum)
+				if (zr == null || !zr.IsVbZeitaum)
 				{
 					AfaZeitraum vbZr = afaMandant.ZeitraumCollection.GetVbZeitraumByDate(b.Buchungsdatum);
 					if (vbZr != null)
