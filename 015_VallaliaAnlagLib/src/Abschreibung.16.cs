@@ -93,6 +93,10 @@ namespace Vallalia.Anlag.Lib
                                     afaBuchungAnschaffung,
                                     erstesJahr,
                                     erinnerung);
+                                if (afaBuchung == null)
+                                {
+                                    return;
+                                }
                             }
                         }
                     }
