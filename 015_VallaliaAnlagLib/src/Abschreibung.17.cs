@@ -344,7 +344,7 @@ namespace Vallalia.Anlag.Lib
 							// period's deduction, and the start-of-year value uses the previous
 							// period's book value. Both become 0 when there is no consolidation.
 							AfaZeitraum vj = afaMandant.ZeitraumCollection.GetPreviousZeitraum(zr);
-							AfaBerichtsBuchung gebuchtVj = fibuBuchung.UmbuchungQuellWirtschaftsgut.GetVerdichteteBuchung(vj.Beginn, vj.Ende, BetrachtungBilanz.Steuerbilanz, true, AuswertungMonatlichEnum.NichtMonatlich);
+							AfaBerichtsBuchung gebuchtVj = vj == null ? null : fibuBuchung.UmbuchungQuellWirtschaftsgut.GetVerdichteteBuchung(vj.Beginn, vj.Ende, BetrachtungBilanz.Steuerbilanz, true, AuswertungMonatlichEnum.NichtMonatlich);
 
 							afaBuchung.RestbuchwertEndeW = afaBuchung.AHK - (gebuchtVj == null ? 0 : gebuchtVj.AHKAbzugsbetrag);
 							afaBuchung.BuchwertAktuell = afaBuchung.RestbuchwertEndeW;
@@ -569,7 +569,7 @@ namespace Vallalia.Anlag.Lib
 					}
 					else
 					{
-						afaBuchungNeu.AHKAbzugsbetrag = wg.IABMinderungsbetragManuell + wg.BetragVorRgm - wg.GetAbzugsbetrag(zr.Beginn);
+						afaBuchungNeu.AHKAbzugsbetrag = wg.BetragVorRgm - wg.GetAbzugsbetrag(zr.Beginn);
 						ahkNeuAbgeschriebeneIAP = afaBuchungNeu.AHKAbzugsbetrag;
 					}
 
@@ -646,6 +646,17 @@ namespace Vallalia.Anlag.Lib
 				}
 			}
 
+			// Reductions booked outside the acquisition period are dated to the start of the
+			// period.
+			if (AfaZeitraum.IsDatuminZeitraum(anschaffungZr, fibuBuchung.Datum))
+			{
+				afaBuchungNeu.Buchungsdatum = fibuBuchung.Datum;
+			}
+			else
+			{
+				afaBuchungNeu.Buchungsdatum = zr.Beginn;
+			}
+
 			afaBuchungNeu.ZeitraumNummer = afaBuchung.ZeitraumNummer;
 
 			if (wg.StammMandant.IsEStModus == false)
@@ -678,17 +689,6 @@ namespace Vallalia.Anlag.Lib
 			afaBuchungNeu.Wirtschaftsgut = wg;
 			afaBuchungNeu.AfaBuchungsart = AfaWgBuchungsart.IAB;
 			afaBuchungNeu.AnzahlKorrektur = fibuBuchung.AnzahlKorrekturen;
-
-			// Reductions booked outside the acquisition period are dated to the start of the
-			// period.
-			if (AfaZeitraum.IsDatuminZeitraum(anschaffungZr, fibuBuchung.Datum))
-			{
-				afaBuchungNeu.Buchungsdatum = fibuBuchung.Datum;
-			}
-			else
-			{
-				afaBuchungNeu.Buchungsdatum = zr.Beginn;
-			}
 
 			if (afaBuchung.AfaBuchungsart == AfaWgBuchungsart.Zugang)
 			{
