@@ -103,7 +103,8 @@ namespace Vallalia.Anlag.Lib
             // If the new entry falls in another period or assessment year than its basis, the
             // basis cost becomes the original cost. Within the same period the original cost is
             // carried forward, so repeated reductions keep the first value.
-            if (!AfaZeitraum.IsSameZeitraum(wg.StammMandant.ZeitraumCollection, buchungIAB.Buchungsdatum,
+            if (!AfaZeitraum.IsSameZeitraum(wg.StammMandant.ZeitraumCollection,
+                AfaZeitraum.IsDatuminZeitraum(anschaffungZr, fibuBuchung.Datum) ? fibuBuchung.Datum : zr.Beginn,
                 afaBuchung.Buchungsdatum) || buchungIAB.ZeitraumEst != afaBuchung.ZeitraumEst)
             {
                 buchungIAB.AHKUrspruenglich = afaBuchung.AHK;
@@ -365,6 +366,7 @@ namespace Vallalia.Anlag.Lib
                 }
 
                 buchungMinderungAHK.Abschreibungsart = artAbschreibung;
+                buchungMinderungAHK.RestbuchwertEndeW -= buchungMinderungAHK.AfaLaufend;
                 buchungMinderungAHK.AfaLaufend = 0;
                 buchungMinderungAHK.AfaKum = wg.AnschaffungsbuchungSb.AfaKum;
                 buchungMinderungAHK.Buchungsdatum = fibuBuchung.Datum;
