@@ -342,7 +342,7 @@ namespace Vallalia.Anlag.Lib
 			{
 				// The catch-up also requires that no cost-accounting normal entry exists at the
 				// previous period's end.
-				if (hgb.Folgejahre != ArtenAfa.Sofortabschreibung &&
+				if (afaMandant.ZeitraumCollection.GetPreviousZeitraum(zr) != null && hgb.Folgejahre != ArtenAfa.Sofortabschreibung &&
 					!AfaZeitraum.IsDatuminZeitraum(zr, wg.AnschaffungsbuchungHb.Buchungsdatum) &&
 					wg.AbschreibungHb(afaMandant.ZeitraumCollection.GetPreviousZeitraum(zr)) == null &&
 					wg.AbschreibungKalkHb(afaMandant.ZeitraumCollection.GetPreviousZeitraum(zr).Ende, Buchungsarten.Normal) == null)
