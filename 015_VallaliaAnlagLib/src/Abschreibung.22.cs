@@ -677,8 +677,8 @@ namespace Vallalia.Anlag.Lib
                     afaNeu.Buchungstext = fibuBuchung.ErfText;
 
                     afaNeu.IAB = 0;
-                    // RestbuchwertEndeW was never set in this branch, so it ends up at its default
-                    // minus 0.
+                    // The write-up leaves the end value equal to the raised book value, minus 0.
+                    afaNeu.RestbuchwertEndeW = afaNeu.BuchwertAktuell;
                     afaNeu.RestbuchwertEndeW -= afaNeu.AfaLaufend;
                     afaNeu.Umbuchung = 0;
                     afaNeu.Wirtschaftsgut = wg;
