@@ -76,7 +76,8 @@ namespace Vallalia.Anlag.Lib
                                                                                 anschaffungZr,
                                                                                 afaBuchungAnschaffung, erstesJahr,
                                                                                 erinnerung);
-
+                                    if (afaBuchung == null)
+                                        return;
                                 }
                             }
                         }
@@ -413,7 +414,7 @@ namespace Vallalia.Anlag.Lib
             else
                 rec.AHKUrspruenglich = afaBuchung.AHKUrspruenglich;
 
-            rec.RestbuchwertEndeW = rec.AHK;
+            rec.RestbuchwertEndeW = rec.BuchwertAktuell;
             rec.MonateRestnutzung = afaBuchung.MonateRestnutzung;
             rec.Wirtschaftsgut = wg;
             rec.AfaBuchungsart = fibuBuchung.AfaWgBuchungsart;
