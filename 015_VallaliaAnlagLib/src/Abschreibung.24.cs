@@ -340,6 +340,7 @@ namespace Vallalia.Anlag.Lib
                     case AfaErinnerungswert.NullBuchtAus:
                         if (buchungToChange.BuchwertAktuell - restWert < decimal.Zero)
                         {
+                            afaAbgBetrag = restWert;
                             restWert = decimal.Zero;
                         }
                         break;
@@ -381,7 +382,7 @@ namespace Vallalia.Anlag.Lib
 
                     buchungToChange.SonderafaGesamt = (int)(safaBmg * sonderafa.DegAfaMaxProzent / 100);
 
-                    buchungToChange.SonderafaRest = buchungToChange.SonderafaRest;
+                    buchungToChange.SonderafaRest = buchungToChange.SonderafaGesamt - buchungToChange.SonderafaGebucht;
                     buchungToChange.SonderafaStichtag = neueBuchung.SonderafaStichtag;
 
                     buchungToChange.SAfaKum = neueBuchung.SAfaKum - buchungToChange.SAfaLfd;
