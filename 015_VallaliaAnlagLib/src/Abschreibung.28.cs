@@ -412,7 +412,7 @@ namespace Vallalia.Anlag.Lib
                     //tempzeitraeume
                     zeitraum = wg.StammMandant.ZeitraumCollection.GetZeitraumByDate(startBuchungDatum);
                     if(zeitraum == null)
-                        zeitraum = afaMandant.TempZeitraumCollection.GetZeitraumByDate(date);
+                        zeitraum = afaMandant.TempZeitraumCollection.GetZeitraumByDate(startBuchungDatum);
 
                     // Future fiscal years are created by shifting the last known period by whole
                     // years; this is done only when that period is not a short fiscal year, since
@@ -485,7 +485,7 @@ namespace Vallalia.Anlag.Lib
             sumAfaB = GetBasisbuchungSb(item, wg);
             sumAfaB.BuchwertAktuell = berechungsBasis.BuchwertAktuell - item.SAfaLfd;
             sumAfaB.AfaKum = berechungsBasis.AfaKum;
-            if (sumAfaB.BuchwertAktuell < 0)
+            if (sumAfaB.BuchwertAktuell <= 0)
             {
                 sumAfaB.BuchwertAktuell = 0;
                 sumAfaB.MonateRestnutzung = 0;
