@@ -322,6 +322,7 @@ namespace Vallalia.Anlag.Lib
                     // The write-up reverses earlier depreciation. Example: accumulated 800 with a
                     // write-up of 200 leaves 600.
                     newAfaBuchung.AfaKum = afaBuchung.AfaKum - newAfaBuchung.ZuschreibungenWj;
+                    newAfaBuchung.RestbuchwertEndeW = newAfaBuchung.BuchwertAktuell;
 
                     // For buildings, the remaining useful life is recalculated from the new
                     // values.
