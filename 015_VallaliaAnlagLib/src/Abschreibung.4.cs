@@ -191,7 +191,7 @@ namespace Vallalia.Anlag.Lib
               newAfaBuchung.SonderafaGebucht = afaBuchung.SonderafaGebucht;
               // The total is truncated to whole units by the int cast, not rounded.
               newAfaBuchung.SonderafaGesamt = (int)(newAfaBuchung.AHK * sonderafa.DegAfaMaxProzent / 100);
-              newAfaBuchung.SonderafaRest = newAfaBuchung.SonderafaRest;
+              newAfaBuchung.SonderafaRest = newAfaBuchung.SonderafaGesamt - newAfaBuchung.SonderafaGebucht;
               newAfaBuchung.SonderafaStichtag = afaBuchung.SonderafaStichtag;
               newAfaBuchung.SAfaKum = (afaBuchung.SAfaKum - newAfaBuchung.SAfaLfd);
             }
@@ -357,7 +357,7 @@ namespace Vallalia.Anlag.Lib
             {
               newAfaBuchung.SonderafaGebucht = afaBuchung.SonderafaGebucht;
               newAfaBuchung.SonderafaGesamt = (int)(newAfaBuchung.AHK * sonderafa.DegAfaMaxProzent / 100);
-              newAfaBuchung.SonderafaRest = newAfaBuchung.SonderafaRest;
+              newAfaBuchung.SonderafaRest = newAfaBuchung.SonderafaGesamt - newAfaBuchung.SonderafaGebucht;
               newAfaBuchung.SonderafaStichtag = afaBuchung.SonderafaStichtag;
               newAfaBuchung.SAfaKum = (afaBuchung.SAfaKum - newAfaBuchung.SAfaLfd);
             }
