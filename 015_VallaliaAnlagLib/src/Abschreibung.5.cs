@@ -439,7 +439,7 @@ namespace Vallalia.Anlag.Lib
                             // summary, and is 0 when no summary exists.
                             AfaZeitraum vorZeitraum = afaMandant.ZeitraumCollection.GetPreviousZeitraum(zr);
                             AfaBerichtsBuchung vorSumLetzeBuchung = fibuBuchung.UmbuchungQuellWirtschaftsgut.GetVerdichteteBuchung(vorZeitraum.Beginn, vorZeitraum.Ende, BetrachtungBilanz.Handelsbilanz, true, AuswertungMonatlichEnum.NichtMonatlich);
-                            quellBuchung.RestbuchwertEndeW = quellBuchung.AHK - vorSumLetzeBuchung.AHKAbzugsbetrag;
+                            quellBuchung.RestbuchwertEndeW = quellBuchung.AHK - (vorSumLetzeBuchung?.AHKAbzugsbetrag ?? 0);
                             quellBuchung.BuchwertAktuell = quellBuchung.RestbuchwertEndeW;
                             quellBuchung.RestbuchwertBeginnWj = vorSumLetzeBuchung == null ? 0 : vorSumLetzeBuchung.BuchwertAktuell;
                         }
