@@ -482,7 +482,7 @@ namespace Vallalia.Anlag.Lib
         /// </summary>
         private void CreateAenderungBpSB(AfaBuchungEStG afaBuchung, AfaAccessFibuBuchung fibuBuchung, AfaZeitraum zr)
         {
-            if (afaBuchung == null && estg == null)
+            if (estg == null)
                 return;
 
             if (estg.Folgejahre == ArtenAfa.tatsandschAbschreibung)

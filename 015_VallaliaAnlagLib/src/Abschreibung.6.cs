@@ -478,9 +478,8 @@ internal partial class Abschreibung
     /// </summary>
     private void CreateAenderungBpHB(AfaBuchung afaBuchung, AfaAccessFibuBuchung fibuBuchung, AfaZeitraum zr)
     {
-        // Does nothing only when both the booking and the commercial depreciation settings are
-        // missing.
-        if (afaBuchung is null && hgb is null)
+        // Does nothing when the commercial depreciation settings are missing.
+        if (hgb is null)
         {
             return;
         }
