@@ -490,27 +490,27 @@ namespace Vallalia.Anlag.Lib
         {
             buchungToChange.AHK = neueBuchung.AHK;
             buchungToChange.BuchwertAktuell = neueBuchung.BuchwertAktuell;
-            // The method is chosen from the tax-law follow-up setting (estg), while the
+            // The method is chosen from the commercial follow-up setting (hgb), and the
             // calculation itself receives the commercial settings (hgb).
-            if (this.estg.Folgejahre == ArtenAfa.AfaIaWirtschaftsgutDegressivXKZ)
+            if (this.hgb.Folgejahre == ArtenAfa.AfaIaWirtschaftsgutDegressivXKZ)
             {
                 buchungToChange.AfaLaufend = Degressiv.GetAbschreibung(neueBuchung,
                     buchungToChange, this.wg, this.hgb, zr.Beginn, zr.Ende, anschaffungZr,
                     ref this.artAbschreibung, ref this.abgeschriebeneMonate);
             }
-            else if (this.estg.Folgejahre == ArtenAfa.AfaIaWirtschaftsgutLinearXKZ)
+            else if (this.hgb.Folgejahre == ArtenAfa.AfaIaWirtschaftsgutLinearXKZ)
             {
                 buchungToChange.AfaLaufend = Linear.GetAbschreibung(neueBuchung,
                      buchungToChange, this.wg, this.hgb, zr.Beginn, zr.Ende, anschaffungZr,
                      ref this.artAbschreibung, ref this.abgeschriebeneMonate);
             }
-            else if (this.estg.Folgejahre == ArtenAfa.AfaIaWirtschaftsgutDegressivLinXKZ)
+            else if (this.hgb.Folgejahre == ArtenAfa.AfaIaWirtschaftsgutDegressivLinXKZ)
             {
                 buchungToChange.AfaLaufend = DegressivLinear.GetAbschreibung(neueBuchung,
                     buchungToChange, this.wg, this.hgb, zr.Beginn, zr.Ende, anschaffungZr,
                     ref this.artAbschreibung, ref this.abgeschriebeneMonate);
             }
-            else if (this.estg.Folgejahre == ArtenAfa.AfaIaWirtschaftsgutLeistungXKZ)
+            else if (this.hgb.Folgejahre == ArtenAfa.AfaIaWirtschaftsgutLeistungXKZ)
             {
                 buchungToChange.AfaLaufend = Leistung.GetAbschreibung(
                     neueBuchung, buchungToChange, this.wg, this.hgb, zr.Beginn, zr.Ende, anschaffungZr,
