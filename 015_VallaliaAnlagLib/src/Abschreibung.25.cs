@@ -374,6 +374,8 @@ namespace Vallalia.Anlag.Lib
                 }
 
                 buchungToChange.AfaLaufend = 0;
+                buchungToChange.Abschreibungsart = artAbschreibung;
+                buchungToChange.RestbuchwertEndeW = buchungToChange.BuchwertAktuell;
                 buchungToChange.AfaKum = neueBuchung.AfaKum + buchungToChange.AusserPlanAfA;
 
                 if (sonderafa != null)

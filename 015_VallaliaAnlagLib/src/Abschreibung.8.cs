@@ -253,6 +253,8 @@ namespace Vallalia.Anlag.Lib
                 // AfaLaufend is reset after the method call, so only artAbschreibung and
                 // abgeschriebeneMonate survive from the calculation.
                 buchungToChange.AfaLaufend = 0M;
+                buchungToChange.Abschreibungsart = artAbschreibung;
+                buchungToChange.RestbuchwertEndeW = buchungToChange.BuchwertAktuell;
                 // Unplanned depreciation of this booking is added to the cumulative depreciation
                 // carried forward.
                 buchungToChange.AfaKum = neueBuchung.AfaKum + buchungToChange.AusserPlanAfA;
