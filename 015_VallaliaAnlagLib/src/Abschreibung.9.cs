@@ -272,7 +272,7 @@ internal partial class Abschreibung
 				{
 					if (wg.AnschaffungsbuchungHb != null && AfaZeitraum.IsSameZeitraum(afaMandant.ZeitraumCollection, wg.AnschaffungsbuchungHb.Buchungsdatum, afaBuchung2.Buchungsdatum))
 					{
-						if ((wg.AnschaffungsbuchungSb.AfaBuchungsart == AfaWgBuchungsart.AfaNutzungsdauerVollUmbuchung && !wg.IsUnterjaehrigerAltbestandHb) || wg.AnschaffungsbuchungSb.AfaBuchungsart == AfaWgBuchungsart.AfaBilanzverkuerzungVollAbschreibung)
+						if ((wg.AnschaffungsbuchungHb.AfaBuchungsart == AfaWgBuchungsart.AfaNutzungsdauerVollUmbuchung && !wg.IsUnterjaehrigerAltbestandHb) || wg.AnschaffungsbuchungHb.AfaBuchungsart == AfaWgBuchungsart.AfaBilanzverkuerzungVollAbschreibung)
 						{
 							afaAbschreibungsZeile.RestbuchwertBeginnWj = wg.AnschaffungsbuchungHb.BuchwertAktuell;
 						}
