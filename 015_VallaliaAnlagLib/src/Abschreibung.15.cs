@@ -384,9 +384,9 @@ namespace Vallalia.Anlag.Lib
                                                     afaBuchung.AHKUrspruenglich : !AfaZeitraum.IsSameZeitraum(wg.StammMandant.ZeitraumCollection, newAfaBuchung.Buchungsdatum, afaBuchung.Buchungsdatum) ? 
                                                         afaBuchung.AHK : 
                                                         afaBuchung.AHKUrspruenglich;
-			// Closing value starts at the new cost; the running depreciation is deducted from it
-			// further down.
-			newAfaBuchung.RestbuchwertEndeW = newAfaBuchung.AHK;
+			// Closing value starts at the new book value; the running depreciation is deducted from
+			// it further down.
+			newAfaBuchung.RestbuchwertEndeW = newAfaBuchung.BuchwertAktuell;
 			newAfaBuchung.MonateRestnutzung = afaBuchung.MonateRestnutzung;
 			newAfaBuchung.RestbuchwertBeginnWj = (!zr.IsVeranlagungsjahr && AfaZeitraum.IsSameZeitraum(afaMandant.ZeitraumCollection, newAfaBuchung.Buchungsdatum, afaBuchung.Buchungsdatum)) ||
 				(zr.IsVeranlagungsjahr && newAfaBuchung.ZeitraumEst == afaBuchung.ZeitraumEst) ?

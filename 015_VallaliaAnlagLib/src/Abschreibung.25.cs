@@ -635,9 +635,9 @@ namespace Vallalia.Anlag.Lib
             // die berechnungen natürlich falsch (im speziellen Fall);
             buchungToChange.AHK = neueBuchung.AHK + buchungToChange.Umbuchung;
             buchungToChange.AHKUrspruenglich = neueBuchung.AHKUrspruenglich;
-            // The closing residual value is set to the new cost.
-            buchungToChange.RestbuchwertEndeW = buchungToChange.AHK;
+            // The closing residual value is set to the new book value.
             buchungToChange.BuchwertAktuell = neueBuchung.BuchwertAktuell + buchungToChange.Umbuchung;
+            buchungToChange.RestbuchwertEndeW = buchungToChange.BuchwertAktuell;
             buchungToChange.MonateRestnutzung = neueBuchung.MonateRestnutzung;
             if (AfaZeitraum.IsSameZeitraum(afaMandant.ZeitraumCollection, buchungToChange.Buchungsdatum, neueBuchung.Buchungsdatum))
             {

@@ -600,8 +600,8 @@ namespace Vallalia.Anlag.Lib
             buchungToChange.AHK = neueBuchung.AHK + buchungToChange.Umbuchung;
 
             buchungToChange.AHKUrspruenglich = neueBuchung.AHKUrspruenglich;
-            buchungToChange.RestbuchwertEndeW = buchungToChange.AHK;
             buchungToChange.BuchwertAktuell = neueBuchung.BuchwertAktuell + buchungToChange.Umbuchung;
+            buchungToChange.RestbuchwertEndeW = buchungToChange.BuchwertAktuell;
             if (this.hgb.Folgejahre != ArtenAfa.AfaIaWirtschaftsgutKeineAfaXKZ && buchungToChange.MonateRestnutzung == 0)
             {
                 buchungToChange.MonateRestnutzung = buchungToChange.MonateRestnutzung;

@@ -454,8 +454,8 @@ namespace Vallalia.Anlag.Lib
             {
                 b.AHKUrspruenglich = afaBuchung.AHKUrspruenglich;
             }
-            // The year-end residual book value is set to the new AHK, not to the book value.
-            b.RestbuchwertEndeW = b.AHK;
+            // The year-end residual book value is set to the new book value.
+            b.RestbuchwertEndeW = b.BuchwertAktuell;
             b.MonateRestnutzung = afaBuchung.MonateRestnutzung;
 
             if (AfaZeitraum.IsSameZeitraum(afaMandant.ZeitraumCollection, b.Buchungsdatum, afaBuchung.Buchungsdatum))
