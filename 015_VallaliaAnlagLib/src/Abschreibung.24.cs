@@ -309,9 +309,9 @@ namespace Vallalia.Anlag.Lib
                             estg, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
                 }
 
-                // The book value loses the running depreciation, the unscheduled write-down and
-                // the disposed residual value, in that order of fields.
-                buchungToChange.BuchwertAktuell = buchungToChange.BuchwertAktuell - buchungToChange.AfaLaufend - buchungToChange.AusserPlanAfA - buchungToChange.AbgangRestbuchwert;
+                // The book value loses the running depreciation and the unscheduled write-down.
+                // The residual value of the disposal is taken off below.
+                buchungToChange.BuchwertAktuell = buchungToChange.BuchwertAktuell - buchungToChange.AfaLaufend - buchungToChange.AusserPlanAfA;
                 buchungToChange.AfaKum = neueBuchung.AfaKum + buchungToChange.AfaLaufend;
 
                 // The share of the disposal still carried as book value is the disposed cost minus
@@ -357,6 +357,8 @@ namespace Vallalia.Anlag.Lib
                         // Gar nicht anwendbar, da zu sehr vom Normalfall abweichend.
                         break;
                 }
+                buchungToChange.AbgangRestbuchwert = restWert;
+                buchungToChange.BuchwertAktuell -= restWert;
 
                 int monateLfdAfa = (int)buchungToChange.AfaLaufend;
                 // This keeps only the fractional part of the running depreciation. Example:

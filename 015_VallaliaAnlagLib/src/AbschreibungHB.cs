@@ -89,10 +89,10 @@ namespace Vallalia.Anlag.Lib
                         {
                             buchungToChange.AfaLaufend = Leistung.GetAbschreibung(neueBuchung, buchungToChange, wg, hgb, zr.Beginn, zr.Ende, anschaffungZr, ref artAbschreibung, ref abgeschriebeneMonate);
                         }
-					// Book value after this year's running depreciation, unscheduled depreciation
-					// and the residual value of the disposal. It starts from the predecessor's
-					// value set above.
-					buchungToChange.BuchwertAktuell = buchungToChange.BuchwertAktuell - buchungToChange.AfaLaufend - buchungToChange.AusserPlanAfA - buchungToChange.AbgangRestbuchwert;
+					// Book value after this year's running depreciation and unscheduled
+					// depreciation. The residual value of the disposal is taken off below. It
+					// starts from the predecessor's value set above.
+					buchungToChange.BuchwertAktuell = buchungToChange.BuchwertAktuell - buchungToChange.AfaLaufend - buchungToChange.AusserPlanAfA;
 					// The accumulated total includes this year's depreciation before the disposed
 					// share is taken out below.
 					buchungToChange.AfaKum = neueBuchung.AfaKum + buchungToChange.AfaLaufend;
@@ -129,6 +129,8 @@ namespace Vallalia.Anlag.Lib
                             }
                             break;
 					}
+					buchungToChange.AbgangRestbuchwert = restbuchwert;
+					buchungToChange.BuchwertAktuell -= restbuchwert;
 					// The cast truncates toward zero, so teilabgangAfa keeps the sign of
 					// AfaLaufend and is never 1 or more in size.
 					int ganzeAfa = (int) buchungToChange.AfaLaufend;
