@@ -37,6 +37,7 @@ namespace Vallalia.Anlag.Lib
 			decimal revBetrag;
 			foreach (AfaBuchung hb in wg.BuchungHbCollection)
 			{
+				changed = false;
 				// Only bookings dated strictly after b are corrected; same-day and earlier ones
 				// are left alone.
 				if (hb.Buchungsdatum <= b.Buchungsdatum) continue;
@@ -82,13 +83,13 @@ namespace Vallalia.Anlag.Lib
 							// calculation succeeded.
 							SetBuchungBilanzFibu(BetrachtungBilanz.Handelsbilanz, bs, m, k);
 						}
-						// b counts as fully posted from here on. hb takes the same value only when
+						// b counts as fully posted from here on. hb is marked fully posted only when
 						// its date falls inside month m.
 						b.AfaGebucht = b.AfaLaufend;
 						buchMgr.UpdateExisting(b);
 						if (m.ContainsDate(hb.Buchungsdatum))
 						{
-							hb.AfaGebucht = b.AfaGebucht;
+							hb.AfaGebucht = hb.AfaLaufend;
 							buchMgr.UpdateExisting(hb);
 						}
 						changed = true;

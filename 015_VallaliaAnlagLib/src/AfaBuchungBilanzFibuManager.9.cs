@@ -508,13 +508,13 @@ namespace Vallalia.Anlag.Lib
                   SetBuchungBilanzFibu(BetrachtungBilanz.Steuerbilanz, bilBuch, monat, k);
                 }
 
-                // The later depreciation takes over the disposal's posted amount only when its
-                // date lies in the month used for the posting.
+                // The later depreciation counts as fully posted only when its date lies in the
+                // month used for the posting.
                 b.AfaGebucht = b.AfaLaufend;
 
                 if (monat.ContainsDate(bd.Buchungsdatum))
                 {
-                  bd.AfaGebucht = b.AfaGebucht;
+                  bd.AfaGebucht = bd.AfaLaufend;
                   buchMgr.UpdateExisting(bd);
                 }
 
@@ -700,7 +700,7 @@ namespace Vallalia.Anlag.Lib
 
                 if (monat.ContainsDate(bd.Buchungsdatum))
                 {
-                  bd.AfaGebucht = b.AfaGebucht;
+                  bd.AfaGebucht = bd.AfaLaufend;
 
                   buchMgr.UpdateExisting(bd);
                 }
@@ -917,7 +917,7 @@ namespace Vallalia.Anlag.Lib
 
                 if (monat.ContainsDate(bd.Buchungsdatum))
                 {
-                  bd.AfaGebucht = b.AfaGebucht;
+                  bd.AfaGebucht = bd.AfaLaufend;
                   buchMgr.UpdateExisting(bd);
                 }
 
