@@ -323,6 +323,7 @@ namespace Vallalia.Anlag.Lib
 					((Sachkonto)habenKonto).Funktion == Kontenfunktionen.Anlage_Koerperschaft)
 				{
 					returnAfaBuchung.AnlageKontoImGegenkonto = true;
+					returnAfaBuchung.HasAnlageKonto = true;
 				}
 			}
 
