@@ -80,6 +80,10 @@ namespace Vallalia.Anlag.Lib
         private void SetCalcAfaWerte()
         {
             AfaZeitraum zr = null;
+            if (wirtschaftsgut == null)
+            {
+                return;
+            }
             if (wirtschaftsgut.StammMandant != null)
             {
                 zr = wirtschaftsgut.StammMandant.ZeitraumCollection.GetZeitraumByDate(basisBuchung.Buchungsdatum);    
@@ -212,16 +216,15 @@ namespace Vallalia.Anlag.Lib
 
                     if (deg <= hgb.BerechnungHGB.DegAfaMaxProzent)
                     {
-                        // The share of the year comes from the abzuschreibendeMonate field, which
-                        // is set only through AbzuschreibendeMonate. A row that has not had that
-                        // property set yields 0 here.
-                        return Math.Round((betrag / new decimal(100) * deg * (abzuschreibendeMonate / new decimal(zr.MonateImWirtschaftsjahr))), 2);
+                        // The share of the year comes from the asset's months to depreciate in the
+                        // fiscal year for this booking.
+                        return Math.Round((betrag / new decimal(100) * deg * (wirtschaftsgut.GetAbzuschreibendeMonateImWjHb(zr, basisBuchung) / new decimal(zr.MonateImWirtschaftsjahr))), 2);
                     }
                     else
                     {
                         // At the capped rate, the months are divided by a fixed 12 rather than by
                         // the months in the fiscal year.
-                        return Math.Round((betrag / new decimal(100) * hgb.BerechnungHGB.DegAfaMaxProzent * (abzuschreibendeMonate / new decimal(12))), 2);
+                        return Math.Round((betrag / new decimal(100) * hgb.BerechnungHGB.DegAfaMaxProzent * (wirtschaftsgut.GetAbzuschreibendeMonateImWjHb(zr, basisBuchung) / new decimal(12))), 2);
                     }
                 }
                 else
@@ -451,11 +454,11 @@ namespace Vallalia.Anlag.Lib
         public AfaWirtschaftsgut Wirtschaftsgut
         {
             get { return wirtschaftsgut; }
-            // Setting a new asset can set the past-year flag but never resets it. A flag set by an
-            // earlier asset remains true.
+            // Setting a new asset recomputes the past-year flag for that asset.
             internal set
             {
                 wirtschaftsgut = value;
+                wgInVergangenheit = false;
                 if (basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Anschaffung
                     || basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Vorkauf
                     || basisBuchung.AfaBuchungsart == AfaWgBuchungsart.ManuelleAnschaffung)

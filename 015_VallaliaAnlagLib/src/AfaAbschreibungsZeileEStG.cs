@@ -384,11 +384,11 @@ namespace Vallalia.Anlag.Lib
         public AfaWirtschaftsgut Wirtschaftsgut
         {
             get { return this.wirtschaftsgut; }
-            // Repeats the past-year check from the constructor against the new asset. The flag is
-            // only ever set to true here, never reset, so a newer asset does not clear it.
+            // Repeats the past-year check from the constructor against the new asset.
             internal set
             {
                 this.wirtschaftsgut = value;
+                this.wgInVergangenheit = false;
 
                 if (this.basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Anschaffung ||
                     this.basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Altbestand ||
