@@ -173,12 +173,16 @@ namespace Vallalia.Anlag.Lib
 
         public void BeginInit()
         {
-            ((ISupportInitialize)list).BeginInit();
+            ISupportInitialize init = list as ISupportInitialize;
+            if (init != null)
+                init.BeginInit();
         }
 
         public void EndInit()
         {
-            ((ISupportInitialize)list).EndInit();
+            ISupportInitialize init = list as ISupportInitialize;
+            if (init != null)
+                init.EndInit();
         }
 
         #endregion
