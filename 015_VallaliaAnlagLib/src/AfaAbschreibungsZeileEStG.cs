@@ -166,16 +166,15 @@ namespace Vallalia.Anlag.Lib
             {
                 if (!this.wirtschaftsgut.AktuelleAfaArtSb.GebaeudeAfa)
                 {
-                    // Same rate formula as for Degressiv_Immer, but the proration uses the stored
-                    // abzuschreibendeMonate field, not the months from the asset. That field is
-                    // only set through the property, so it is still 0 during construction.
+                    // Same rate formula as for Degressiv_Immer, prorated by the depreciable months
+                    // of the fiscal year taken from the asset.
                     wert = 100m / ((decimal)abschreibungsdauer / 12) * est.BerechnungEStG.Satz;
 
                     // Below the cap the divisor is the months in the fiscal year; in the capped
                     // branch the divisor is a fixed 12.
                     if (wert <= est.BerechnungEStG.DegAfaMaxProzent)
-                    { return Math.Round(((betrag / 100) * wert) * ((decimal)this.abzuschreibendeMonate / zr.MonateImWirtschaftsjahr), 2); }
-                    { return Math.Round(((betrag / 100) * est.BerechnungEStG.DegAfaMaxProzent) * ((decimal)this.abzuschreibendeMonate / 12), 2); }
+                    { return Math.Round(((betrag / 100) * wert) * ((decimal)this.wirtschaftsgut.GetAbzuschreibendeMonateImWjSb(zr, basisBuchung) / zr.MonateImWirtschaftsjahr), 2); }
+                    { return Math.Round(((betrag / 100) * est.BerechnungEStG.DegAfaMaxProzent) * ((decimal)this.wirtschaftsgut.GetAbzuschreibendeMonateImWjSb(zr, basisBuchung) / 12), 2); }
                 }
                 else
                 {
