@@ -116,14 +116,13 @@ namespace Vallalia.Anlag.Lib
         }
 
         /// <summary>
-        /// Both bounds count and are cut to whole days. A booking on ende with a time after
-        /// midnight falls outside the range.
+        /// Both bounds count and are compared by whole days.
         /// </summary>
         public bool ExistAbschreibung(DateTime start, DateTime ende)
         {
             foreach (var buchung in this)
             {
-                if (buchung.Buchungsdatum >= start.Date && buchung.Buchungsdatum <= ende.Date)
+                if (buchung.Buchungsdatum >= start.Date && buchung.Buchungsdatum.Date <= ende.Date)
                 {
                     if (buchung.AfaBuchungsart == Rechnungswesen.AfaWgBuchungsart.Afa ||
                         buchung.AfaBuchungsart == Rechnungswesen.AfaWgBuchungsart.AfaZugang ||
@@ -146,7 +145,7 @@ namespace Vallalia.Anlag.Lib
 
             foreach (var buchung in this)
             {
-                if (buchung.Buchungsdatum >= start.Date && buchung.Buchungsdatum <= ende.Date)
+                if (buchung.Buchungsdatum >= start.Date && buchung.Buchungsdatum.Date <= ende.Date)
                 {
                     summeLaufAfa += buchung.DavonLfdAfaZugang;
                 }
@@ -255,15 +254,15 @@ namespace Vallalia.Anlag.Lib
         }
 
         /// <summary>
-        /// Same as GetGruppiert, but only for rows dated between start and ende; the start is
-        /// compared as a date and the end with its time. ErfNr is reset on every row.
+        /// Same as GetGruppiert, but only for rows dated between start and ende, both compared
+        /// as dates. ErfNr is reset on every row.
         /// </summary>
         public IEnumerable<AfaAbschreibungsZeile> GetGruppiertMonatlich(AfaWirtschaftsgut wg, bool fuer, DateTime start, DateTime ende)
         {
             var dict = new Dictionary<ZeitraumBuchungsart, AfaAbschreibungsZeile>();
             foreach (var item in list)
             {
-                if (item.Buchungsdatum.Date >= start.Date && item.Buchungsdatum <= ende.Date)
+                if (item.Buchungsdatum.Date >= start.Date && item.Buchungsdatum.Date <= ende.Date)
                 {
 
                     var zb = new ZeitraumBuchungsart();

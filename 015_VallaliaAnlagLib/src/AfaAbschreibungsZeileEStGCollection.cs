@@ -260,9 +260,8 @@ namespace Vallalia.Anlag.Lib
         {
             foreach (AfaAbschreibungsZeileEStG z in this)
             {
-                // Both bounds are inclusive. start and ende are cut to the date, but Buchungsdatum
-                // keeps its time of day, so a row at 14:00 on the end date is not counted.
-                if (z.Buchungsdatum >= start.Date && z.Buchungsdatum <= ende.Date)
+                // Both bounds are inclusive and compared by date.
+                if (z.Buchungsdatum >= start.Date && z.Buchungsdatum.Date <= ende.Date)
                 {
                     // Only these three types count as depreciation here. SonderAfa and
                     // VollerAfaBetrag rows are not counted.
@@ -291,7 +290,7 @@ namespace Vallalia.Anlag.Lib
             {
                 // Every booking type inside the range is counted. Only DavonLfdAfaZugang is
                 // summed.
-                if (buchung.Buchungsdatum >= start.Date && buchung.Buchungsdatum <= ende.Date)
+                if (buchung.Buchungsdatum >= start.Date && buchung.Buchungsdatum.Date <= ende.Date)
                 {
                     betrag += buchung.DavonLfdAfaZugang;
                 }
@@ -323,12 +322,20 @@ namespace Vallalia.Anlag.Lib
 
         public void BeginInit()
         {
-            ((ISupportInitialize)this.list).BeginInit();
+            ISupportInitialize init = this.list as ISupportInitialize;
+            if (init != null)
+            {
+                init.BeginInit();
+            }
         }
 
         public void EndInit()
         {
-            ((ISupportInitialize)this.list).EndInit();
+            ISupportInitialize init = this.list as ISupportInitialize;
+            if (init != null)
+            {
+                init.EndInit();
+            }
         }
 
         /// <summary>
@@ -459,9 +466,8 @@ namespace Vallalia.Anlag.Lib
             var summierterSpiegel = new Dictionary<AfaAbschreibungsZeileEStGCollection.ZeitraumBuchungsart, AfaAbschreibungsZeileEStG>();
             foreach (AfaAbschreibungsZeileEStG z in this.list)
             {
-                // The start is compared by date only, but the end is compared against the full
-                // Buchungsdatum including its time.
-                if (z.Buchungsdatum.Date >= start.Date && z.Buchungsdatum <= ende.Date)
+                // Both the start and the end are compared by date only.
+                if (z.Buchungsdatum.Date >= start.Date && z.Buchungsdatum.Date <= ende.Date)
                 {
                     AfaAbschreibungsZeileEStGCollection.ZeitraumBuchungsart key = new ZeitraumBuchungsart();
                     key.Buchungsart = z.AfaBuchungsart;
