@@ -173,8 +173,8 @@ namespace Vallalia.Anlag.Lib
             else
             {
 
-                // Without a comma the whole string is the number and IndexOf returns -1, so kom
-                // below becomes the whole string.
+                // Without a comma the whole string is the number and IndexOf returns -1; then
+                // only erfNr is set.
                 iDummyKommaPos = erfNrFibu.IndexOf(",");
                 if (iDummyKommaPos > 0)
                 {
@@ -186,6 +186,10 @@ namespace Vallalia.Anlag.Lib
                 }
                 // A non-numeric part leaves erfNr at 0 without an error.
                 long.TryParse(mandant, out this.erfNr);
+                if (iDummyKommaPos < 0)
+                {
+                    return;
+                }
 
                 // dezimalstellen MandantNummer in Feld "Komunituerzeichenfeld" 
                 kom = erfNrFibu.Substring(erfNrFibu.IndexOf(",") + 1); // zr nummer + ggf. buchungsart die in der fibu benutzt wird.
