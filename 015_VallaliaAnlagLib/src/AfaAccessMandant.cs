@@ -800,7 +800,7 @@ namespace Vallalia.Anlag.Lib
             {
                 // Same fallback rule as SelectedZrNr: an explicit selection wins, otherwise the
                 // client's ledger period applies.
-                if (this.selectedZrNr > 0)
+                if (this.selectedZrNr > 0 && this.MandZeitraeume != null)
                 {
                     return this.MandZeitraeume[this.selectedZrNr];
                 }
