@@ -51,6 +51,8 @@ namespace Vallalia.Anlag.Lib
         /// </summary>
         public bool Remove(AfaAfaArt afaart)
         {
+            if (list == null)
+                return false;
             foreach (var afa in list)
             {
                 if (afa.AfaArtGuid.Equals(afaart.AfaArtGuid))
@@ -101,12 +103,12 @@ namespace Vallalia.Anlag.Lib
 
         public void BeginInit()
         {
-            ((ISupportInitialize)list).BeginInit();
+            if (list is ISupportInitialize) ((ISupportInitialize)list).BeginInit();
         }
 
         public void EndInit()
         {
-            ((ISupportInitialize)list).EndInit();
+            if (list is ISupportInitialize) ((ISupportInitialize)list).EndInit();
         }
 
         #endregion
