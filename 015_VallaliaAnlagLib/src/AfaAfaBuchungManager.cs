@@ -479,11 +479,12 @@ namespace Vallalia.Anlag.Lib
                 this.Pool.GetManager<AfaWirtschaftsgutManager>().UpdateExisting(wg);
             }
             bool saveDone = false;
+            bool retried = false;
 
             using (var hmddb = new VallaliaDbConnection(Pool.Laufwerk, VallaliaDbTypEnum.VallaliaStammDb, (uint)wg.StammMandant.Nummer, false))
             {
-                // On an InvalidOperationException the whole conversion and save runs again. It
-                // repeats until a pass finishes without one. Postings inserted before the failure
+                // On an InvalidOperationException the whole conversion and save runs again once.
+                // If the second pass fails too, the exception is passed on. Postings inserted before the failure
                 // now have an Id other than 0, so the next pass no longer inserts them with
                 // InsertNew.
                 while (!saveDone)
@@ -541,9 +542,10 @@ namespace Vallalia.Anlag.Lib
                         }
                         saveDone = true;
                     }
-                    catch (System.InvalidOperationException)
+                    catch (System.InvalidOperationException) when (!retried)
                     {
                         saveDone = false;
+                        retried = true;
                     }
                 }
             }
