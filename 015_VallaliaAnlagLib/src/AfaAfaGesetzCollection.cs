@@ -182,12 +182,12 @@ namespace Vallalia.Anlag.Lib
 
         public void BeginInit()
         {
-            ((ISupportInitialize)list).BeginInit();
+            (list as ISupportInitialize)?.BeginInit();
         }
 
         public void EndInit()
         {
-            ((ISupportInitialize)list).EndInit();
+            (list as ISupportInitialize)?.EndInit();
         }
         #endregion
         #region IEnumerable<AfaAfaGesetz> Member
