@@ -311,7 +311,7 @@ namespace Vallalia.Anlag.Lib
 
 		public Int32 GetFolgeJahr(DateTime dt)
 		{
-			for (int X = 1; X <= 3; X++)
+			for (int X = 1; X <= GetMaxFolgezeitraeume(); X++)
 			{
 				if (AfaZeitraum.IsDatuminZeitraum(GetFolgeZeitraum(X), dt)) return X;
 			}
