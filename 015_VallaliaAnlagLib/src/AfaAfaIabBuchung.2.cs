@@ -299,6 +299,9 @@ namespace Vallalia.Anlag.Lib
       pc("Buchungen werden gespeichert...", -3);
       foreach (AfaIabBuchung item in buchungen)
       {
+        if (cancel != null && cancel())
+          return false;
+
         // Unchanged bookings are skipped, but new ones with Id 0 are always written.
         if (item.Changed == false && item.Id != 0L)
           continue;
