@@ -94,6 +94,10 @@ namespace Vallalia.Anlag.Lib
 			decimal zinsen = 0;
 			foreach (AfaAfaWgFkZinsen zins in this)
 			{
+				if (zins.Geloescht)
+				{
+					continue;
+				}
 				if (zr.BasisWirtschaftsjahr != null
 					&& zins.AfaZeitraum.BasisWirtschaftsjahr != null)
 				{
