@@ -155,10 +155,10 @@ namespace Vallalia.Anlag.Lib
                             }
                         }
 
-                        // Missing month is only created if the commercial-balance rule says the
-                        // month is depreciable, although the posting is written to the tax
+                        // Missing month is only created if the tax-balance rule says the
+                        // month is depreciable, as the posting is written to the tax
                         // balance.
-                        if (afaBuchung == null && wg.CheckIsAbzuschreibenHb(monat.Ende))
+                        if (afaBuchung == null && wg.CheckIsAbzuschreibenSb(monat.Ende))
                         {
                             // Recomputed per created month; the last value decides whether old
                             // postings are re-posted in the final loop.
@@ -307,10 +307,10 @@ namespace Vallalia.Anlag.Lib
 
                     AfaMonat oldm = zrBeginn.AfaMonate.Find(oldAfaBuchungSb.Buchungsdatum);
 
-                    // A posting outside the start period ends the whole method, so later old
-                    // postings are not processed either.
+                    // A posting outside the start period is skipped; later old postings are
+                    // still processed.
                     if (oldm == null)
-                        return;
+                        continue;
 
                     //BilanzBuchung erstellen
                     BuchungBilanz afw = CreateAfaFibuBuchungBilanz(null, amount, oldm, gKonto, pgKonto, wg.Kostenstelle, wg.StammMandant, steuerschluessel, "AfA " + oldm.Ende.ToString("dd.MM.yyyy"));
@@ -354,19 +354,18 @@ namespace Vallalia.Anlag.Lib
 
                     AfaCalculator.BuchenAbschreibung(Pool, wg.StammMandant, positionen, wg, temp);
 
-                    // Looked up with the booking type chosen above, not the type of the old
-                    // posting, so an old posting of the other type finds nothing here and is not
-                    // linked.
-                    AfaBuchungEStG outer = wg.FindBuchungSb(temp.Datum, temp.Datum, buchungsart);
+                    // Looked up with the booking type of the old posting, which the re-posted
+                    // entry carries.
+                    AfaBuchungEStG outer = wg.FindBuchungSb(temp.Datum, temp.Datum, temp.AfaWgBuchungsart);
 
                     if (outer != null)
                     {
                         AfaMonat oldm = zrBeginn.AfaMonate.Find(outer.Buchungsdatum);
 
-                        // As in the reversal branch, leaving the start period ends the whole
-                        // method.
+                        // As in the reversal branch, a posting outside the start period is
+                        // skipped.
                         if (oldm == null)
-                            return;
+                            continue;
 
                         SetBuchungBilanzFibu(BetrachtungBilanz.Steuerbilanz, temp.BilanzBuchung, oldm, k);
                     }
