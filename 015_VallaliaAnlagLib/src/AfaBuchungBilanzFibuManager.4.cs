@@ -81,13 +81,16 @@ namespace Vallalia.Anlag.Lib {
 
 				foreach (AfaMonat m in mandant.AktuellerAfaZeitraum.AfaMonate) {
 					//Wenn der AfA-Monat nach dem geöffneten AfA-Monat liegt, dann muss die Erstellung der AfAs stoppen!
-					if (m.Ende > mEingabe.Ende) {
+					if (cancelled || (m.Ende > mEingabe.Ende)) {
 						return;
 					}
 
 					abzuschreibenderBetrag = 0;
 
 					foreach (AfaWgKonto k in positionen.Konten) {
+						if (cancelled) {
+							return;
+						}
 						if (direkt) {//Sofortabschreibung bzw. Saldenwirksam
 							// A direct write-off is posted per asset account, so the amount
 							// restarts at zero for each account instead of accumulating over the
@@ -217,7 +220,7 @@ namespace Vallalia.Anlag.Lib {
 
 				foreach (AfaMonat m in mandant.AktuellerAfaZeitraum.AfaMonate) {
 					//Wenn der AfA-Monat nach dem geöffneten AfA-Monat liegt, dann muss die Erstellung der AfAs stoppen!
-					if (m.Ende > mEingabe.Ende) {
+					if (cancelled || (m.Ende > mEingabe.Ende)) {
 						return;
 					}
 
@@ -226,6 +229,9 @@ namespace Vallalia.Anlag.Lib {
 					abzuschreibenderBetrag = 0;
 
 					foreach (AfaWgKonto k in positionen.Konten) {
+						if (cancelled) {
+							return;
+						}
 						if (direkt) {//Sofortabschreibung bzw. Saldenwirksam
 							abzuschreibenderBetrag = 0;
 							// Das nicht auf Positionsebene machen, nehme den ersten Sachkontozuordnung in Position
@@ -417,27 +423,27 @@ namespace Vallalia.Anlag.Lib {
 								abzuschreibenderBetrag += abzuschreibenderBetragTemp;
 							} else {
 								if (abschreibung == AfaWgBuchungsart.Kalkulatorisch) {
-									abzuschreibenderBetrag += wg.KalkAbschreibungsBetragHb(m.Ende);
+									abzuschreibenderBetrag += subwg.KalkAbschreibungsBetragHb(m.Ende);
 								} else {
-									abzuschreibenderBetrag += wg.AbschreibungsBetragHb(m.Ende);
+									abzuschreibenderBetrag += subwg.AbschreibungsBetragHb(m.Ende);
 								}
 							}
 
 							// Only a positive amount is reduced by what has already been booked
 							// within the month. A negative amount is passed on unchanged.
 							if (abzuschreibenderBetrag > 0) {
-								abzuschreibenderBetrag -= wg.AbschreibungsBetragHbGebucht(m.MonatsZeitraum.Beginn, m.MonatsZeitraum.Ende);
+								abzuschreibenderBetrag -= subwg.AbschreibungsBetragHbGebucht(m.MonatsZeitraum.Beginn, m.MonatsZeitraum.Ende);
 							}
 
 							//Nach Kostenstelle gruppiert da verschiedene Gegenkonten
-							if (wg.Kostenstelle != null) {
-								if (!kostenstellenBetraege.ContainsKey(wg.Kostenstelle)) {
-									kostenstellenBetraege.Add(wg.Kostenstelle, abzuschreibenderBetrag);
+							if (subwg.Kostenstelle != null) {
+								if (!kostenstellenBetraege.ContainsKey(subwg.Kostenstelle)) {
+									kostenstellenBetraege.Add(subwg.Kostenstelle, abzuschreibenderBetrag);
 								} else {
-									kostenstellenBetraege[wg.Kostenstelle] += abzuschreibenderBetrag;
+									kostenstellenBetraege[subwg.Kostenstelle] += abzuschreibenderBetrag;
 								}
 							} else {//Kumulieren der Afa-Werte für jedes Wirtschaftsgut des Kontos (für das Klippen des Verteilerkontos)
-								ab = wg.AbschreibungHb(m.Ende);
+								ab = subwg.AbschreibungHb(m.Ende);
 								// Only the first balance posting found per account is recorded.
 								// The entry is null if that posting is not in the map of existing
 								// postings.
