@@ -113,11 +113,11 @@ namespace Vallalia.Anlag.Lib
 						    {
                                 if (abschreibung == AfaWgBuchungsart.AbschreibungBeruecksichtigung)
                                 {
-                                    buchungsBetrag += w.KalkAbschreibungsBetragSb(m.Ende);
+                                    buchungsBetrag += ww.KalkAbschreibungsBetragSb(m.Ende);
                                 }
                                 else
                                 {
-                                    buchungsBetrag += w.AbschreibungsBetragSb(m.Ende);
+                                    buchungsBetrag += ww.AbschreibungsBetragSb(m.Ende);
                                 }
 						    }
 
@@ -126,21 +126,21 @@ namespace Vallalia.Anlag.Lib
 						    //
 						    if (buchungsBetrag > 0)
 						    {
-							    buchungsBetrag -= w.AbschreibungsBetragSbGebucht(m.MonatsZeitraum.Beginn, m.MonatsZeitraum.Ende);
+							    buchungsBetrag -= ww.AbschreibungsBetragSbGebucht(m.MonatsZeitraum.Beginn, m.MonatsZeitraum.Ende);
 						    }
 
                             // With a cost center the amount is totalled per cost center. Otherwise
                             // it is totalled per asset account k.
-                            if (w.Kostenstelle != null)
+                            if (ww.Kostenstelle != null)
 						    {
-							    if (!kostenstellenBetraege.ContainsKey(w.Kostenstelle))
-								    kostenstellenBetraege.Add(w.Kostenstelle, buchungsBetrag);
+							    if (!kostenstellenBetraege.ContainsKey(ww.Kostenstelle))
+								    kostenstellenBetraege.Add(ww.Kostenstelle, buchungsBetrag);
 							    else
-								    kostenstellenBetraege[w.Kostenstelle] += buchungsBetrag;
+								    kostenstellenBetraege[ww.Kostenstelle] += buchungsBetrag;
 						    }
 						    else
 						    {
-							    AfaBuchungEStG buchu = w.AbschreibungSb(m.Ende);
+							    AfaBuchungEStG buchu = ww.AbschreibungSb(m.Ende);
 
 							    if (buchu != null)
 							    {
