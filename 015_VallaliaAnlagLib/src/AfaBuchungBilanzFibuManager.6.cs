@@ -22,8 +22,8 @@ namespace Vallalia.Anlag.Lib
         {
             bool cancelled = false;
             // Wraps the caller's progress callback so every progress report also polls the cancel
-            // delegate. The result lands in the captured cancelled flag, but the loops below never
-            // read it.
+            // delegate. The result lands in the captured cancelled flag, which the loops below
+            // check before each account.
             Vallalia.Common.ProgressChangedDelegate pc = delegate(string statusText, int percentComplete)
             {
                 if (progressChanged != null)
@@ -59,12 +59,11 @@ namespace Vallalia.Anlag.Lib
             {
                 AfaAfaBuchungManager aaMgr = Pool.GetManager<AfaAfaBuchungManager>();
                 // The imputed method needs both accounts from the client master data. The check
-                // fails only when both are missing. If just one is missing, bookings are still
-                // built with a null account.
+                // fails when either one is missing.
                 if (!direkt)
                 {
                     GetKontenKalkAfa(mandant, out sKyKon, out sKySoll);
-                    if (sKyKon == null && sKySoll == null)
+                    if (sKyKon == null || sKySoll == null)
                     {
                         throw new Exception("Bitte legen Sie Konto und Gegenkonto für die kalkulatorische Abschreibung im Mandantenstamm/Anlagenbuchhaltung fest");
                     }
@@ -77,6 +76,10 @@ namespace Vallalia.Anlag.Lib
                     {
                         foreach (AfaWgKonto aKonten in positionen.Konten)
                         {
+                            if (cancelled)
+                            {
+                                return;
+                            }
                             // The sums are per account and per month. Without clearing them,
                             // amounts from the previous account or month would be booked again.
                             kostenKontoJahreswert.Clear();
@@ -271,7 +274,7 @@ namespace Vallalia.Anlag.Lib
                 if (!direkt)
                 {
                     GetKontenKalkAfa(mandant, out sKyKon, out sKySoll);
-                    if (sKyKon == null && sKySoll == null)
+                    if (sKyKon == null || sKySoll == null)
                     {
                         throw new Exception("Bitte legen Sie Konto und Gegenkonto für die kalkulatorische Abschreibung im Mandantenstamm/Anlagenbuchhaltung fest");
                     }
@@ -282,6 +285,10 @@ namespace Vallalia.Anlag.Lib
                     {
                         foreach (AfaWgKonto aKonten in positionen.Konten)
                         {
+                            if (cancelled)
+                            {
+                                return;
+                            }
                             kostenKontoJahreswert.Clear();
                             KontoJahreswert.Clear();
 
@@ -503,7 +510,7 @@ namespace Vallalia.Anlag.Lib
             if (afaBuchungenBilanzBase != null)
             {
                 // konto must not be null here, or this throws when afaBuchungenBilanzBase is set.
-                // In the imputed method that happens when only the counter account is configured.
+                // The imputed method requires both accounts, so it never passes null here.
                 afaBuchungenBilanzBase.TryGetValue(konto.Id, out aBuchBil);
             }
             if (aBuchBil == null)
