@@ -546,12 +546,15 @@ namespace Vallalia.Anlag.Lib
 							{
 								kontobetrag += AfaDespaSb;
 							}
+							else if (buchungsart == AfaWgBuchungsart.KalkAfa)
+							{
+								// Children in tax-balance pools add the amount matching the
+								// booking kind, unless a correction difference was found.
+								kontobetrag = kontobetrag + child.KalkAbschreibungsBetragSb(m.Ende);
+							}
 							else
 							{
-								// Children in tax-balance pools always add the KalkAfa amount,
-								// even during an Afa pass, unless a correction difference was
-								// found.
-								kontobetrag = kontobetrag + child.KalkAbschreibungsBetragSb(m.Ende);
+								kontobetrag = kontobetrag + child.AbschreibungsBetragSb(m.Ende);
 							}
 						} // end foreach child...
 						continue;
