@@ -633,11 +633,11 @@ namespace Vallalia.Anlag.Lib
                         AfaAfaBuchEStgErfassungManager buchungBilanzErfassung = GetManager<AfaAfaBuchEStgErfassungManager>();
 
                         // Without an account for the asset in the positions, no position can be
-                        // reset and the method reports that nothing was updated.
+                        // reset and the result so far is returned.
                         AfaWgKonto konto = positionen.FindWirtschaftsgutKonto(wg.Id);
                         if (konto == null)
                         {
-                            return false;
+                            return res;
                         }
 
                         // Gegenkonto of the direct-afa is the AfAVSonder of the position now (instead of an Erloeskonto)

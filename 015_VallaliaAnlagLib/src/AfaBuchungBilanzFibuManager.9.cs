@@ -191,7 +191,7 @@ namespace Vallalia.Anlag.Lib
             AfaBuchungManager buchMgr = GetManager<AfaBuchungManager>();
             erfBuchMgr = GetManager<AfaAfaBuchErfassungManager>();
             AfaWgKonto gevKto = positionen.FindWirtschaftsgutKonto(wg.Id);
-            if (gevKto == null) return false;
+            if (gevKto == null) return wasUpdatedAbgangs;
             AfaWgPosition gevPos = positionen.FindPosition(gevKto.Kontonummer);
 
             Sachkonto gKonto = GetGegenkontoDirekteAfa(mandant, gevKto, positionen);
