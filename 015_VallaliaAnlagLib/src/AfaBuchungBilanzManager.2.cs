@@ -286,6 +286,7 @@ namespace Vallalia.Anlag.Lib
                                 {
                                     // Zusätzliche AHK-Minderungen in Vorjahren abziehen
                                     decimal abzugAhkMinderungsBetragVJ = 0;
+                                    bool hinzurechnungAbgezogen = false;
                                     // The inner additions run once per AHK-reduction entry. With
                                     // no entries, abzugAhkMinderungsBetragVJ stays 0 and the full
                                     // add-back amount goes into tslgStorno.
@@ -311,13 +312,12 @@ namespace Vallalia.Anlag.Lib
                                             }
                                         }
 
-                                        // This check does not depend on the current entry. Each
-                                        // reduction entry therefore subtracts
-                                        // IabHinzurechnungsbetrag once more. For example, with 2
-                                        // entries and an add-back of 1000, 2000 is subtracted.
-                                        if (wgAfa.IABMinderungsbetragManuell == 0 && !AfaZeitraum.IsDatuminZeitraum(wgAfa.Anschaffungszeitraum, zr.Beginn))
+                                        // This check does not depend on the current entry, so
+                                        // IabHinzurechnungsbetrag is subtracted once per asset.
+                                        if (wgAfa.IABMinderungsbetragManuell == 0 && !hinzurechnungAbgezogen && !AfaZeitraum.IsDatuminZeitraum(wgAfa.Anschaffungszeitraum, zr.Beginn))
                                         {
                                             abzugAhkMinderungsBetragVJ += wgAfa.IabHinzurechnungsbetrag;
+                                            hinzurechnungAbgezogen = true;
                                         }
                                     }
 
@@ -354,16 +354,15 @@ namespace Vallalia.Anlag.Lib
 
                                     int afaJahrzehntelJahr = 0;
                                     // The key is the number of years between the end of the
-                                    // reversal period and IABJahrVollRGM. Only 1 to 3 are kept.
+                                    // reversal period and the reversal year. Only 1 to 3 are kept.
                                     // For example, a period ending in year X+2 with IABJahrVollRGM
-                                    // = X gives key 2. Both blocks use IABJahrVollRGM, so the
-                                    // partial reversal uses the same year offset.
+                                    // = X gives key 2. The partial reversal uses IABJahrTeilwRGM.
                                     if (wgAfa.IABJahrTeilwRGM > 0 && wgAfa.ZeitraumDerRgm != null)
                                     {
                                         if (rgmAfaJahrzehntel == null)
                                             rgmAfaJahrzehntel = new Dictionary<int, decimal>();
 
-                                        afaJahrzehntelJahr = wgAfa.ZeitraumDerRgm.Ende.Year - wgAfa.IABJahrVollRGM;
+                                        afaJahrzehntelJahr = wgAfa.ZeitraumDerRgm.Ende.Year - wgAfa.IABJahrTeilwRGM;
 
                                         if (afaJahrzehntelJahr > 0 && afaJahrzehntelJahr <= 3)
                                         {

@@ -474,6 +474,7 @@ namespace Vallalia.Anlag.Lib
                                     // IAB Hinzurechnung 
                                     // Wenn die Minderung in der Hinzurechnung enthalten ist, dann vorher wieder abziehen
                                     decimal IABMinderungInHinzurechnung = 0;
+                                    bool hinzurechnungAbgezogen = false;
                                     foreach (AfaBuchungEStG buchungEStG in awg.AHKMinderungenIAB)
                                     {
                                         // Cost reductions booked before this period are already
@@ -487,12 +488,13 @@ namespace Vallalia.Anlag.Lib
                                         // This check runs once per cost-reduction booking. When no
                                         // manual reduction is set and the period start lies
                                         // outside the acquisition period, the whole add-back
-                                        // amount is subtracted again for every booking.
-                                        if (awg.IABMinderungsbetragManuell == decimal.Zero)
+                                        // amount is subtracted once per asset.
+                                        if (awg.IABMinderungsbetragManuell == decimal.Zero && !hinzurechnungAbgezogen)
                                         {
                                             if (!AfaZeitraum.IsDatuminZeitraum(awg.Anschaffungszeitraum, zr.Beginn))
                                             {
                                                 IABMinderungInHinzurechnung += awg.IabHinzurechnungsbetrag;
+                                                hinzurechnungAbgezogen = true;
                                             }
                                         }
                                     }
@@ -532,11 +534,11 @@ namespace Vallalia.Anlag.Lib
                                             iABBetragRGM = new Dictionary<int, decimal>();
                                         }
 
-                                        // The offset is worked out from the year of the full
-                                        // reversal, even in this partial-reversal branch. Only
-                                        // offsets from 1 to 3 are kept. Example: a period ending
-                                        // in 2023 with a full reversal year of 2021 gives key 2.
-                                        rgmJahr = awg.ZeitraumDerRgm.Ende.Year - awg.IABJahrVollRGM;
+                                        // The offset is worked out from the year of the partial
+                                        // reversal. Only offsets from 1 to 3 are kept. Example: a
+                                        // period ending in 2023 with a partial reversal year of
+                                        // 2021 gives key 2.
+                                        rgmJahr = awg.ZeitraumDerRgm.Ende.Year - awg.IABJahrTeilwRGM;
 
                                         if (rgmJahr > 0 && rgmJahr <= 3)
                                         {
