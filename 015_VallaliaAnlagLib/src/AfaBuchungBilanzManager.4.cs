@@ -341,15 +341,14 @@ namespace Vallalia.Anlag.Lib
                 {
                     ret += a.AHKAbzugsbetrag;
                 }
-                // This check does not depend on the loop item, so once it holds, every later
-                // reduction replaces the running sum instead of adding to it.
-                if (!AfaZeitraum.IsDatuminZeitraum(wgchild.Anschaffungszeitraum, zr.Beginn))
+            }
+            // This check does not depend on any reduction, so it is made once after the sum.
+            if (!AfaZeitraum.IsDatuminZeitraum(wgchild.Anschaffungszeitraum, zr.Beginn))
+            {
+                if ((wgchild.IABMinderungsbetragManuell == 0) ||
+                    (wgchild.IABMinderungsbetragManuell < wgchild.IabHinzurechnungsbetrag))
                 {
-                    if ((wgchild.IABMinderungsbetragManuell == 0) ||
-                        (wgchild.IABMinderungsbetragManuell < wgchild.IabHinzurechnungsbetrag))
-                    {
-                        ret = wgchild.IabHinzurechnungsbetrag;
-                    }
+                    ret = wgchild.IabHinzurechnungsbetrag;
                 }
             }
             return ret;
@@ -529,9 +528,9 @@ namespace Vallalia.Anlag.Lib
                 // lstGespeicherteBuchungen.
                 managerNeu.SaveBuchungBilanz(new[] { b });
                 managerSb.UpdateExisting(afaSb);
-                // The list is never cleared inside the loop, so a booking collected for one
-                // disposal is added again for every later disposal.
+                // The list is cleared after each disposal, so each collected booking is added once.
                 lstGespeicherteBuchungen.AddRange(lstZuLoeschendeAfaBuchungenBilanz);
+                lstZuLoeschendeAfaBuchungenBilanz.Clear();
             }
         }
     }
