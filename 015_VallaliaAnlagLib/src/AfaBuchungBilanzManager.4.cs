@@ -430,9 +430,9 @@ namespace Vallalia.Anlag.Lib
                 gk = AfaBuchungBilanzFibuHelper.GetAbgangGegenkontoSb(Pool, afaSb, k, positionen, mandant, zr, wg, SetProgress, CancellationPending);
                 if (gk == null)
                 {
-                    // A disposal with no counter account ends the whole method, and later
-                    // disposals of this asset are skipped too.
-                    return;//keine gegenkonto zugewiesen abbruch.
+                    // A disposal with no counter account is skipped; the other disposals are
+                    // still posted.
+                    continue;//keine gegenkonto zugewiesen
                 }
                 List<BuchungBilanz> keep = null;
                 BuchungBilanz b = null;

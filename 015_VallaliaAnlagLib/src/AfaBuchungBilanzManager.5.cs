@@ -50,9 +50,9 @@ namespace Vallalia.Anlag.Lib
 			{
 				return;
 			}
-			// A correction already linked to a balance posting (Id 0 or above) that comes from a
+			// A correction already linked to a balance posting (BilanzBuchungId above 0) that comes from a
 			// manual capitalisation is skipped so that it is not posted twice.
-			if ( afaBuchung.BilanzBuchung.Id >= 0 &&
+			if ( afaBuchung.BilanzBuchungId > 0 &&
 				 afaBuchung.Buchungsherkunft == Buchungsarten.manuelle_Aktivierung )
 			{
 				return;
@@ -71,11 +71,10 @@ namespace Vallalia.Anlag.Lib
 			{
 				if ( oldB.Value.Buchungscode == Buchungscodes.AfA )
 				{
-					// gkonto stays null when KontoLfdAfAId is zero or less, so reaching this
-					// comparison with a matching AfA posting in the pool would throw a
-					// NullReferenceException.
-					if ( oldB.Value.KontoId == gkonto.Id ||
-						 oldB.Value.GKontoId == gkonto.Id )
+					// gkonto stays null when KontoLfdAfAId is zero or less; then no old
+					// posting is matched.
+					if ( gkonto != null && ( oldB.Value.KontoId == gkonto.Id ||
+						 oldB.Value.GKontoId == gkonto.Id ) )
 					{
 						if ( oldB.Value.KontoId == k.PgSachkonto.Id ||
 							 oldB.Value.GKontoId == k.PgSachkonto.Id )
@@ -231,10 +230,9 @@ namespace Vallalia.Anlag.Lib
 				gkonto = AfaBuchungBilanzFibuHelper.GetAbgangGegenkontoHb( Pool, bAbgang, k, positionen, mandant, zr, wg, SetProgress );
 				if ( gkonto == null )
 				{
-					// A missing counter account stops the whole method, so later disposals are not
-					// posted and lstGespeicherteBuchungen gets none of the postings already saved
-					// in this loop.
-					return;
+					// A disposal without a counter account is skipped; the other disposals are
+					// still posted.
+					continue;
 				}
 				lstRemove = null;
 				buch = null;
@@ -486,9 +484,9 @@ namespace Vallalia.Anlag.Lib
 						// changed posting, unlike the balance postings above, which are always
 						// saved.
 						mgrBuchung_Rw.SaveBuchungBilanz( tmpbuch99_solmerex );
-						afaBuchungenBilanzBase.Remove( tmpbuch99_solmerex.Id );
 					}
 				}
+				afaBuchungenBilanzBase.Remove( tmpbuch99_solmerex.Id );
 				// The amount is added even when the calculation fails, so the total can include
 				// sums that were never saved; for example 100 and 50 give 150.
 				betragAhkMinderung += kvp.Value;
