@@ -314,8 +314,8 @@ namespace Vallalia.Anlag.Lib
           }
           //Anpassung Steuerrecht      
           this.MoveSteuerrecht(wgToMove, zielKonto, quellKonto, afaMandant, mgrSteuerbilanzBuchung, erfMgrSteuerBilanzBuchung);
-          positionen.FindPosition(zielKonto.Kontonummer);
-          if (positionen == null)
+          var zielPosition = positionen.FindPosition(zielKonto.Kontonummer);
+          if (zielPosition == null)
           {
             throw new Exception("Es konnte keine dem Zielkonto zugeordnete Position gefunden werden!");
           }
@@ -484,6 +484,7 @@ namespace Vallalia.Anlag.Lib
               }
               else
               {
+                buchSbMgr.UpdateExisting(buchung);
                 continue; // nicht von Abhängigkeit reinschreiben
               }
               if (mgrBuchBilanz.Berechnung(bilanzBuch, afaMandant.AktuellesWirtschaftsjahr.Ende) == BuchungBilanzManager.BerechnungResults.None)

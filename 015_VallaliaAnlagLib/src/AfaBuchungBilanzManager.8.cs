@@ -188,6 +188,7 @@ namespace Vallalia.Anlag.Lib
                         }
                         else
                         {
+                            buchHbMgr.UpdateExisting(hbBuch);
                             continue;
                         }
 
