@@ -103,7 +103,8 @@ namespace Vallalia.Anlag.Lib
                     }
                     else
                     {
-                        return;
+                        buchHbMgr.UpdateExisting(hbBuch);
+                        continue;
                     }
 
                     if (bilanzBuchManager.Berechnung(bilanzBuchung, afaMandant.AktuellesWirtschaftsjahr.Ende) ==
