@@ -13,8 +13,8 @@ namespace Vallalia.Anlag.Lib
         /// Posts the asset transfer between two clients: depreciation and disposal entries in the
         /// source client, acquisition entries in the target client. Supplementary-balance transfers
         /// and transfers flagged KeineAbgangsbuchungen skip the source side; KeineZugangsbuchungen
-        /// skips the target side. Returns false only when tax key 99 cannot be loaded; otherwise
-        /// the result is always true.
+        /// skips the target side. Returns false when tax key 99 cannot be loaded or when an
+        /// external ledger posting reports an error; otherwise the result is true.
         /// </summary>
         public bool CreateWgTransferBuchungen(AfaWgTransfer transfer
             , AfaZeitraum quellZr, AfaZeitraum zielZr
@@ -53,8 +53,8 @@ namespace Vallalia.Anlag.Lib
                 msg += "StS99 konnte nicht gefunden werden.";
                 return false;
             }
-            // ret is never set to false after this point, so a failed individual posting does not
-            // change the return value.
+            // ret is set to false after this point only when an external ledger posting reports
+            // an error.
             var ret = true;
             var percent = 0;
             // count is the number of transferred assets and is used as a divisor for the progress
@@ -87,6 +87,7 @@ namespace Vallalia.Anlag.Lib
                     AfaWirtschaftsgut w = null;
                     foreach (AfaWirtschaftsgut wg in transfer.UebergebeneWirtschaftsgueter)
                     {
+                        if (CheckCancel()) break;
                         // Each transferred asset carries the id of the asset it came from. The
                         // depreciation is booked on that source asset, not on the transferred
                         // copy.
@@ -146,12 +147,21 @@ namespace Vallalia.Anlag.Lib
                                                " text='" + "AfA " + transfer.Stichtag.ToString("dd.MM.yyyy") + "'" +
                                                " KeinSteuerbilanzWert=1";
                                 // The returned number links the depreciation record to the
-                                // external ledger entry. The error text is filled by reference,
-                                // but it is not read here.
+                                // external ledger entry. The error text is filled by reference;
+                                // when it is set, it is added to msg and the record is not linked.
+                                errormessage = null;
                                 erfassungsnummer = expertSv.Buchen(buchungstext, 0, ref errormessage);
-                                sValue.Erfassungsnummer = erfassungsnummer;
-                                transfer.AddAnlagEntnahmeBuchungSb(sValue);
-                                afaManagerEst.UpdateExisting(sValue);
+                                if (errormessage != null && errormessage.Length > 0)
+                                {
+                                    msg += String.Join(" ", errormessage) + " ";
+                                    ret = false;
+                                }
+                                else
+                                {
+                                    sValue.Erfassungsnummer = erfassungsnummer;
+                                    transfer.AddAnlagEntnahmeBuchungSb(sValue);
+                                    afaManagerEst.UpdateExisting(sValue);
+                                }
                             }
                             using (
                                 var expertH = new Interop.Fibu.BuchenExtern(Pool.Laufwerk, transfer.QuellMandant.AfaAccessMandant.Mand.Nummer,
@@ -165,10 +175,19 @@ namespace Vallalia.Anlag.Lib
                                                " datum=" + transfer.Stichtag.ToShortDateString() +
                                                " text='" + "AfA " + transfer.Stichtag.ToString("dd.MM.yyyy") + "'" +
                                                " KeinSteuerbilanzWert=1";
+                                errormessage = null;
                                 erfassungsnummer = expertH.Buchen(buchungstext, 0, ref errormessage);
-                                hValue.Erfassungsnummer = erfassungsnummer;
-                                transfer.AddAnlagEntnahmeBuchungHb(hValue);
-                                afaManager.UpdateExisting(hValue);
+                                if (errormessage != null && errormessage.Length > 0)
+                                {
+                                    msg += String.Join(" ", errormessage) + " ";
+                                    ret = false;
+                                }
+                                else
+                                {
+                                    hValue.Erfassungsnummer = erfassungsnummer;
+                                    transfer.AddAnlagEntnahmeBuchungHb(hValue);
+                                    afaManager.UpdateExisting(hValue);
+                                }
                             }
                             #endregion
                         }
@@ -185,6 +204,7 @@ namespace Vallalia.Anlag.Lib
                     AfaWirtschaftsgut w = null;
                     foreach (AfaWirtschaftsgut wg in transfer.UebergebeneWirtschaftsgueter)
                     {
+                        if (CheckCancel()) break;
                         w = transfer.QuellPosCollection.FindWirtschaftsgut(wg.UebergabeQuellWirtschaftsgutId);
                         var anlnba = new AfaAccessFibuBuchung();
                         anlnba.AfaWgBuchungsart = AfaWgBuchungsart.Abschreibung;
@@ -196,9 +216,10 @@ namespace Vallalia.Anlag.Lib
                         anlnba.InclusiveAbgangsMonat = false;
                         anlnba.BuchungHbSb = BetrachtungBilanz.HandelsSteueBilanz;
                         AfaCalculator.BuchenAbschreibung(Pool, transfer.QuellMandant, transfer.QuellPosCollection, w, anlnba);
-                        // Only the tax-balance entries are reloaded in this loop; the commercial
-                        // entry is looked up from the collection as it already is.
+                        // Both entry collections are reloaded before the period's entries are
+                        // looked up.
                         w.RefreshAfaBuchungenSb(afaManagerEst.LoadBuchungen<AfaBuchungEStG>(w.Id));
+                        w.RefreshAfaBuchungenHb(afaManager.LoadBuchungen<AfaBuchung>(w.Id));
                         k = transfer.QuellPosCollection.FindWirtschaftsgutKonto(w.Id);
                         sValue = w.FindBuchungSb(quellZr.Beginn, quellZr.Ende, AfaWgBuchungsart.Abschreibung);
                         hValue = w.FindBuchungHb(quellZr.Beginn, quellZr.Ende, AfaWgBuchungsart.Abschreibung);
@@ -312,6 +333,7 @@ namespace Vallalia.Anlag.Lib
                         AfaBuchungEStG sValue = null;
                         foreach (AfaWirtschaftsgut wg in transfer.UebergebeneWirtschaftsgueter)
                         {
+                            if (CheckCancel()) break;
                             // Target-side accounts are looked up by the transferred asset's own
                             // id, not by the source id.
                             k = transfer.ZielPosCollection.FindWirtschaftsgutKonto(wg.Id);
@@ -333,9 +355,18 @@ namespace Vallalia.Anlag.Lib
                                                " text='" + "AfA " + transfer.Stichtag.ToString("dd.MM.yyyy") + "' KeinSteuerbilanzWert=1 ";
                                 // The second argument is 90 here, where the disposal postings pass
                                 // 0.
+                                errormessage = null;
                                 erfassungsnummer = expert.Buchen(buchungstext, 90, ref errormessage);
-                                sValue.Erfassungsnummer = erfassungsnummer;
-                                afaManagerEst.UpdateExisting(sValue);
+                                if (errormessage != null && errormessage.Length > 0)
+                                {
+                                    msg += String.Join(" ", errormessage) + " ";
+                                    ret = false;
+                                }
+                                else
+                                {
+                                    sValue.Erfassungsnummer = erfassungsnummer;
+                                    afaManagerEst.UpdateExisting(sValue);
+                                }
                             }
                         }
                     }
@@ -348,6 +379,7 @@ namespace Vallalia.Anlag.Lib
                     AfaBuchungEStG sValue = null;
                     foreach (AfaWirtschaftsgut wg in transfer.UebergebeneWirtschaftsgueter)
                     {
+                        if (CheckCancel()) break;
                         k = transfer.ZielPosCollection.FindWirtschaftsgutKonto(wg.Id);
                         sValue = wg.AnschaffungsbuchungSb;
                         if (k != null && k.PgSachkonto != null && sValue != null)
@@ -375,9 +407,9 @@ namespace Vallalia.Anlag.Lib
                             buchung.Wirtschaftsjahr = zielZr.BasisWirtschaftsjahr;
                             buchung.Zusatztext = "Einlage Zugang Wirtschaftsgut";
                             BerechnungResults result;
-                            // The calculation date is the end of the source period, even though
-                            // client and fiscal year belong to the target.
-                            result = bilanzManager.Berechnung(buchung, quellZr.Ende);
+                            // The calculation date is the end of the target period, matching the
+                            // target client and fiscal year.
+                            result = bilanzManager.Berechnung(buchung, zielZr.Ende);
                             if (result == BerechnungResults.None)
                             {
                                 if (buchung.Id == 0 || buchung.Changed)
