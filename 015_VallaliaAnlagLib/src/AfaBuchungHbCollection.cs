@@ -1194,7 +1194,7 @@ namespace Vallalia.Anlag.Lib
         /// </summary>
         public void BeginInit()
         {
-            ((ISupportInitialize)this.list).BeginInit();
+            (this.list as ISupportInitialize)?.BeginInit();
         }
         /// <summary>
         /// Kann verwendet verwendet werden, um die Liste aus dem Initialisierungsmodus auszunehmen.
@@ -1202,7 +1202,7 @@ namespace Vallalia.Anlag.Lib
         /// </summary>
         public void EndInit()
         {
-            ((ISupportInitialize)this.list).EndInit();
+            (this.list as ISupportInitialize)?.EndInit();
         }
         #endregion
         #region IEnumerable<AfaBuchung> VE000 Members
@@ -1536,8 +1536,8 @@ namespace Vallalia.Anlag.Lib
         {
            AfaBuchung result;
 
-            // A negative index is not caught and throws. A null list throws as well.
-            if (list.Count <= index)
+            // A negative index or a null list gives null as well.
+            if (list == null || index < 0 || list.Count <= index)
             {
                 result = null;
             }
@@ -1967,7 +1967,7 @@ namespace Vallalia.Anlag.Lib
                                 AfaZeitraum periodeX = afaMandant.ZeitraumCollection.GetZeitraumByDate(x.Buchungsdatum);
                                 // A date outside the regular periods is looked up in the
                                 // TempZeitraumCollection. If neither collection knows one of the
-                                // dates, result stays -1, which is not symmetric for that pair.
+                                // dates, the booking dates are compared instead.
                                 if (periodeX == null)
                                 {
                                     periodeX = afaMandant.TempZeitraumCollection.GetZeitraumByDate(x.Buchungsdatum);
@@ -1980,6 +1980,10 @@ namespace Vallalia.Anlag.Lib
                                 if (periodeX != null && periodeY != null)
                                 {
                                     result = periodeX.Beginn.CompareTo(periodeY.Beginn);
+                                }
+                                else
+                                {
+                                    result = x.Buchungsdatum.CompareTo(y.Buchungsdatum);
                                 }
                             }
                             else
@@ -2002,10 +2006,10 @@ namespace Vallalia.Anlag.Lib
                             result = x.Buchungsdatum.CompareTo(y.Buchungsdatum);
                             if (result == 0)
                             {
-                                // A new booking with Id 0 on the y side reverses the Id
+                                // A new booking with Id 0 on either side reverses the Id
                                 // comparison. For example, x.Id 5 against y.Id 0 gives
                                 // 0.CompareTo(5) = -1, so the saved booking x comes first.
-                                if (y.Id == 0)
+                                if (y.Id == 0 || x.Id == 0)
                                 {
 #pragma warning disable 253
                                     result = y.Id.CompareTo(x.Id);

@@ -771,7 +771,7 @@ namespace Vallalia.Anlag.Lib
 
         public AfaBuchungEStG GetBuchungAtIndex(int index) {
 
-            if (this.list.Count <= index) {
+            if (this.list == null || index < 0 || this.list.Count <= index) {
                 return null;
             }
 
@@ -1330,7 +1330,7 @@ namespace Vallalia.Anlag.Lib
                         if (result != 0) {
                             // Outside EStG mode, the fiscal periods decide the order by their
                             // start date, with the temporary periods as fallback. If either date
-                            // has no period, the earlier result stays.
+                            // has no period, the assessment years or else the booking dates decide.
                             if (this.afaMandant != null && this.afaMandant.IsEStModus == false && this.afaMandant.ZeitraumCollection != null) {
                                 var xZeitraum = this.afaMandant.ZeitraumCollection.GetZeitraumByDate(x.Buchungsdatum);
                                 if (xZeitraum == null) { xZeitraum = this.afaMandant.TempZeitraumCollection.GetZeitraumByDate(x.Buchungsdatum); }
@@ -1338,6 +1338,8 @@ namespace Vallalia.Anlag.Lib
                                 if (yZeitraum == null) { yZeitraum = this.afaMandant.TempZeitraumCollection.GetZeitraumByDate(y.Buchungsdatum); }
                                 if (xZeitraum != null && yZeitraum != null) {
                                     result = xZeitraum.Beginn.CompareTo(yZeitraum.Beginn);
+                                } else if (x.ZeitraumEst == 0) {
+                                    result = x.Buchungsdatum.CompareTo(y.Buchungsdatum);
                                 }
                             } else {
                                 // In EStG mode, or without a period table, the calendar year of
@@ -1351,9 +1353,9 @@ namespace Vallalia.Anlag.Lib
                             if (result == 0) {
                                 result = x.Buchungsdatum.CompareTo(y.Buchungsdatum);
                                 if (result == 0) {
-                                    // When y has Id 0 the Id comparison is reversed. For example,
+                                    // When either side has Id 0 the Id comparison is reversed. For example,
                                     // x.Id 5 against y.Id 0 gives -1, so x comes first.
-                                    if (y.Id == 0) {
+                                    if (y.Id == 0 || x.Id == 0) {
                                         result = y.Id.CompareTo(x.Id);
                                     } else {
                                         result = x.Id.CompareTo(y.Id);
