@@ -664,14 +664,14 @@ namespace Vallalia.Anlag.Lib
         }
 
         /// <summary>
-        /// The result shares the booking instances, not copies. It holds only asset-management
-        /// bookings.
+        /// The result shares the booking instances, not copies. It holds only bookings of the
+        /// given source.
         /// </summary>
         public AfaBuchungSbCollection GetAllBuchungen(Buchungsarten herkunft) {
             var result = new AfaBuchungSbCollection();
             result.AfaMandant = this.afaMandant;
             foreach (var d in this) {
-                if (d.Buchungsherkunft == Buchungsarten.Anlagenverwaltung) {
+                if (d.Buchungsherkunft == herkunft) {
                     result.Add(d);
                 }
             }
@@ -690,11 +690,17 @@ namespace Vallalia.Anlag.Lib
         /// The list is cast to ISupportInitialize.
         /// </summary>
         public void BeginInit() {
-            ((ISupportInitialize)this.list).BeginInit();
+            var init = this.list as ISupportInitialize;
+            if (init != null) {
+                init.BeginInit();
+            }
         }
 
         public void EndInit() {
-            ((ISupportInitialize)this.list).EndInit();
+            var init = this.list as ISupportInitialize;
+            if (init != null) {
+                init.EndInit();
+            }
         }
 
 		/// <summary>
