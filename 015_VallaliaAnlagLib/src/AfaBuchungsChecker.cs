@@ -391,9 +391,9 @@ namespace Vallalia.Anlag.Lib
                                 ulong.TryParse(wgKontoSAfa.Nummer, out wgIdSAfa);
                             }
 
-                            // This compares the account id with the parsed account numbers, not
-                            // numbers with numbers.
-                            if (buchungToCheck.Gegenkonto.PgSachkonto.Id == (int)wgIdAfa || buchungToCheck.Gegenkonto.PgSachkonto.Id == (int)wgIdSAfa)
+                            // This compares the posting's account number with the parsed
+                            // depreciation account numbers.
+                            if (buchungToCheck.KontoNummer == (int)wgIdAfa || buchungToCheck.KontoNummer == (int)wgIdSAfa)
                             {
                                 buchen = false;
                             }
