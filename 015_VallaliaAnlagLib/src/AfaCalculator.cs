@@ -444,8 +444,10 @@ namespace Vallalia.Anlag.Lib
                     {
                         buchung.Zugang = buchung.AHK;
                     }
-                    // This path always sets the opening residual value, also for additions.
-                    buchung.RestbuchwertBeginnWj = wg.UebernahmeBuchungSb.Restbuchwert;
+                    else
+                    {
+                        buchung.RestbuchwertBeginnWj = wg.UebernahmeBuchungSb.Restbuchwert;
+                    }
                     buchung.AfaKum = wg.UebernahmeBuchungSb.AfaKumuliert;
                     buchung.AHKUrspruenglich = wg.UebernahmeBuchungSb.KontoBetrag;
                     buchung.AHKAbzugsbetrag = wg.UebernahmeBuchungSb.IabMinderungAhk;
@@ -575,8 +577,8 @@ namespace Vallalia.Anlag.Lib
             if (wg.AktuelleAfaArtSb != null)
             {
                 gueltigkeit = GetGueltigkeit(wg);
-                // Without a validity and with UebernahmeOhneGueltigkeitSb set, BerechnungEStG may
-                // be null on the next access. A failure is shown and swallowed.
+                // Without a validity and with UebernahmeOhneGueltigkeitSb set, no calculation kind
+                // is taken over. A failure is shown and swallowed.
                 if ((gueltigkeit != null && gueltigkeit.BerechnungEStG != null && gueltigkeit.BerechnungEStG.Id > 0) || wg.UebernahmeOhneGueltigkeitSb)
                 {
                     try 
@@ -590,7 +592,8 @@ namespace Vallalia.Anlag.Lib
                         // The opening residual value is the amount minus accumulated AfA, e.g.
                         // 10,000 − 3,000 = 7,000, and it is also the current book value.
                         buchung.RestbuchwertBeginnWj = buchung.AHK - wg.AktuelleFibuBuchung.AfaKumuliert;
-                        buchung.Abschreibungsart = gueltigkeit.BerechnungEStG.Folgejahre;
+                        if (gueltigkeit != null && gueltigkeit.BerechnungEStG != null)
+                            buchung.Abschreibungsart = gueltigkeit.BerechnungEStG.Folgejahre;
                         buchung.AfaKum = wg.AktuelleFibuBuchung.AfaKumuliert;
                         buchung.AHKUrspruenglich = wg.AktuelleFibuBuchung.Betrag;
                         buchung.AHKAbzugsbetrag = wg.AktuelleFibuBuchung.IabMinderungAhk;
@@ -742,11 +745,11 @@ namespace Vallalia.Anlag.Lib
                 {
                     // Validities that are not found are kept from the previous child, so a child
                     // without its own AfA kind uses the last one found.
-                    gueltigkeitSb = GetGueltigkeit(innerWg);
+                    gueltigkeitSb = GetGueltigkeit(innerWg) ?? gueltigkeitSb;
                 }
                 if (innerWg.AktuelleAfaArtHb != null)
                 {
-                    gueltigkeitHb = GetGueltigkeitHB(innerWg);
+                    gueltigkeitHb = GetGueltigkeitHB(innerWg) ?? gueltigkeitHb;
                 }
                 var abschreibung = new Abschreibung(afaMandant, innerWg, gueltigkeitSb.BerechnungEStG,
                                                           gueltigkeitHb.BerechnungHGB, gueltigheitSbSonder.BerechnungEStG,
@@ -1384,6 +1387,8 @@ namespace Vallalia.Anlag.Lib
             BuchenExtern fibuBuchungen = null;
             short libinr = 0;
             var liAzfrNr = 0;
+            try
+            {
             using (var pool = new ManagerPool(laufwerk))
             {
                 using (var conRead = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Mand, stammMand.AfaAccessMandant.MandNummer))
@@ -1710,7 +1715,7 @@ namespace Vallalia.Anlag.Lib
                                         wg.RefreshAfaBuchungenSb(abschreibungManager.LoadBuchungen<AfaBuchungEStG>(wg.Id));
                                         if (wg.IsParent && wg.GwgBerechnungsMethode == GwgPoolBerechnungsMethode.Methode2)
                                         {
-                                            wg.RefreshAfaBuchungenSb(abschreibungManager.LoadBuchungen<AfaBuchungEStG>(wg.Id));
+                                            wg.RefreshParentWgAfaBuchungenSb(abschreibungManager.LoadBuchungen<AfaBuchungEStG>(wg.Id));
                                         }
                                         var fibuBuchungSb = wg.FindBuchungSb(afaMonat.Start, afaMonat.Ende,
                                                                              AfaWgBuchungsart.DirekteAbschreibung);
@@ -1831,11 +1836,15 @@ namespace Vallalia.Anlag.Lib
                     }
                 }
             }
-            // The booking instance is disposed only here on the normal path, because it is reused
-            // across all months and accounts.
-            if (fibuBuchungen != null)
+            }
+            finally
             {
-                fibuBuchungen.Dispose();
+                // The booking instance is disposed only here, because it is reused
+                // across all months and accounts.
+                if (fibuBuchungen != null)
+                {
+                    fibuBuchungen.Dispose();
+                }
             }
             return true;
         }
@@ -1885,6 +1894,8 @@ namespace Vallalia.Anlag.Lib
             BuchenExtern fibuBuchungen = null;
             short libinr = 0;
             var liAzfrNr = 0;
+            try
+            {
             using (var pool = new ManagerPool(laufwerk))
             {
                 using (var conRead = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Mand, stammMand.AfaAccessMandant.MandNummer))
@@ -2266,10 +2277,9 @@ namespace Vallalia.Anlag.Lib
                                     kostenstellenErfNrs = new Dictionary<SolmerexKtr, int>();
                                     foreach (var kostenstelleBetrag in kostenstellenBetraege)
                                     {
-                                        // Unlike the direct export, only positive cost-centre
-                                        // totals are posted here, so net negative corrections are
-                                        // not posted per cost centre.
-                                        if (kostenstelleBetrag.Value > 0)
+                                        // As in the direct export, every non-zero cost-centre
+                                        // total is posted here, including net negative corrections.
+                                        if (kostenstelleBetrag.Value != 0)
                                         {
                                             var parameter =
                                                 new StringBuilder(
@@ -2477,6 +2487,14 @@ namespace Vallalia.Anlag.Lib
                     }
                 }
             }
+            }
+            finally
+            {
+                if (fibuBuchungen != null)
+                {
+                    fibuBuchungen.Dispose();
+                }
+            }
 
             return true;
         }
@@ -2634,7 +2652,7 @@ namespace Vallalia.Anlag.Lib
                             progress("Buchungen löschen...", marquee);
                         }
                         progress("Fibu-Buchungen löschen...", marquee);
-                        // The same set of ledger postings is deleted again in the tax-law branch
+                        // The tax-law branch does not delete these ledger postings again
                         // when both lists are filled.
                         foreach (var fibu in fibuAfaBuchungen)
                         {
@@ -2728,6 +2746,7 @@ namespace Vallalia.Anlag.Lib
                             progress("Buchungen löschen...", marquee);
                         }
                         progress("Fibu-Buchungen löschen...", marquee);
+                        if (loeschungsListeHB.Count == 0)
                         foreach (var fibu in fibuAfaBuchungen)
                         {
                             BuchenInstanzCreator.CreateBuchenInstanz(pool, ref libinr, ref fibuBuchungen, Buchungsarten.Auto, (int)fibu.ZrNr, ref extSeqNr, stammMand);
@@ -3342,7 +3361,7 @@ namespace Vallalia.Anlag.Lib
                             ZrNr = (uint)buchung.ZeitraumNummer,
                             InFibuGeloescht = true,
                             Datum = buchung.Buchungsdatum,
-                            BuchungHbSb = BetrachtungBilanz.Handelsbilanz,
+                            BuchungHbSb = BetrachtungBilanz.Steuerbilanz,
                         };
                         wg = wgMgr.LoadWirtschaftsgut(buchung.WirtschaftsgutId);
                         wg.StammMandant = stammMand;
