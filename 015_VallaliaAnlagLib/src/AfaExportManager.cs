@@ -34,7 +34,7 @@ namespace Vallalia.Anlag.Lib
       // appended next, then the commercial ones, mirroring the order in which the figures are
       // written.
       var spaltenNamen = new List<string> {"Position", "Konto", "WGNummer", "Bezeichnung", "Suchname", "Seriennummer", "Anschaffung", "BeginnAbschreibung", "Kostenstelle", "Kostentraeger", "Standort", "Beweglichkeit", "AfaArtSb", "AfaArtSbGuid", "AfaArtHb", "AfaArtHbGuid", "SonderAfa", "SonderAfaGuid", "ErinnerungswertSb", "ErinnerungswertHb", "WgBemerkung", "ErstesJahrSb", "ErstesJahrHb", "AfaMonateSb", "AfaMonateHb", "IAB", "IabBetrag", "IabFuerJahr", "IabProzent", "IabFunktion", "IabGrundRgm", "IabBetragTeilRgm", "IabJahrTeilwRgm", "IabBetragVollRgm", "IabJahrVollRgm", "PoolWgNr", "ManuellerRbwHb", "ManuellerRbwSb"};
-      var addSpalten = new[] { "HbAHKUrspruenglich", "HbAhk", "HbAhkImAnschaffungsjahr", "HbRestbuchwertBeginnWj", "HbZugang", "HbAbgang", "HbAfaLaufend", "HbAfaKum", "HbAHKAbzugsbetrag", "HbZuschreibungenWj", "HbMonateRestnutzung", "HbAendBetriebsprueferAHK", "HbAendBetriebsprueferRN", "HbUmbuchung", "HbAbschreibungsart", "HbDegAbschreibungsSatz", "HbAbgangRestbuchwert", "HbBuchwertAktuell", "HbJahresleistung", "HbGesamtleistung", "HbRestleistung", "HbAhkHistAbgang", "HbAufwandErloes", "HbGewinnVerlust", "HbDtErloesErtrag", "HbTeilVollabgangKuerzel", "SbGrundAhkAbzug"};
+      var addSpalten = new[] { "HbAHKUrspruenglich", "HbAhk", "HbAhkImAnschaffungsjahr", "HbRestbuchwertBeginnWj", "HbZugang", "HbAbgang", "HbAfaLaufend", "HbAfaKum", "HbAHKAbzugsbetrag", "HbZuschreibungenWj", "HbMonateRestnutzung", "HbAendBetriebsprueferAHK", "HbAendBetriebsprueferRN", "HbUmbuchung", "HbAbschreibungsart", "HbDegAbschreibungsSatz", "HbAbgangRestbuchwert", "HbBuchwertAktuell", "HbJahresleistung", "HbGesamtleistung", "HbRestleistung", "HbAhkHistAbgang", "HbAufwandErloes", "HbGewinnVerlust", "HbDtErloesErtrag", "HbTeilVollabgangKuerzel", "HbGrundAhkAbzug"};
       var sbSpalten = new[] { "SbAHKUrspruenglich", "SbAhk", "SbAhkImAnschaffungsjahr", "SbRestbuchwertBeginnWj", "SbZugang", "SbAbgang", "SbAfaLaufend", "SbAfaKum", "SbAHKAbzugsbetrag", "SbZuschreibungenWj", "SbMonateRestnutzung", "SbAendBetriebsprueferAHK", "SbAendBetriebsprueferRN", "SbUmbuchung", "SbAbschreibungsart", "SbDegAbschreibungsSatz", "SbAbgangRestbuchwert", "SbBuchwertAktuell", "SbJahresleistung", "SbGesamtleistung", "SbRestleistung", "SbAhkHistAbgang", "SbAufwandErloes", "SbGewinnVerlust", "SbDtErloesErtrag", "SbTeilVollabgangKuerzel", "SbGrundAhkAbzug", "SbSAfAlaufend", "SbSAfAkum", "SbSonderafaGesamt", "SbSAfAGebucht", "SbSAfARest", "SbSAfAStichtag"};
 
       // Tax columns always follow the master data, because the tax figures are written before the
@@ -58,12 +58,12 @@ namespace Vallalia.Anlag.Lib
       int wertAlt = 0;
       int wert = 0;
 
-      // The date part comes from ToShortDateString and so follows the current culture; a culture
-      // whose short date uses slashes would put path separators into the file name.
+      // The date part comes from ToShortDateString and so follows the current culture; slashes
+      // are replaced so no path separators end up in the file name.
       zielpfad = Path.Combine(zielpfad,
                               "vallalia.anlag.export_" +
                               mandant.Nummer + "_" +
-                              DateTime.Now.ToShortDateString() + "_" +
+                              DateTime.Now.ToShortDateString().Replace('/', '.') + "_" +
                               DateTime.Now.ToString("HH_mm_ss") + ".csv");
       // Encoding.Default is the system ANSI code page, so umlauts come out in the local encoding
       // rather than UTF-8. The buffer is 65536 * 4 = 262144 characters.
@@ -114,11 +114,11 @@ namespace Vallalia.Anlag.Lib
             stream.Write(string.Empty + ";");
 
           stream.Write(Escape(wg.Nummer, ";") + ";");
-          // When the consolidated asset has no StammMandant, this field is left out entirely and
-          // every later value in the row moves one column to the left of its header.
-          if (isKonsolidiert && wg.StammMandant != null)
+          // When the consolidated asset has no StammMandant, this field is written empty so every
+          // later value in the row stays under its header.
+          if (isKonsolidiert)
           {
-            stream.Write(Escape(wg.StammMandant.Nummer, ";") + ";");
+            stream.Write(Escape((wg.StammMandant != null ? (object)wg.StammMandant.Nummer : string.Empty), ";") + ";");
           }
           stream.Write(Escape(wg.Bezeichnung, ";") + ";");
           stream.Write(Escape(wg.Suchname, ";") + ";");
@@ -165,8 +165,8 @@ namespace Vallalia.Anlag.Lib
                                           bis.Date < selectedZeitraum.Ende.Date
                                             ? AuswertungMonatlichEnum.Monatsweise
                                             : AuswertungMonatlichEnum.Normal);
-          // When no tax booking comes back, its 33 fields are left out, so the commercial values
-          // that follow move under the tax headers.
+          // When no tax booking comes back, its 33 fields are written empty, so the commercial
+          // values that follow stay under their own headers.
           if (buchung != null)
           {
             stream.Write(Escape(buchung.AHKUrspruenglich, ";") + ";");
@@ -205,6 +205,11 @@ namespace Vallalia.Anlag.Lib
             stream.Write(Escape(buchung.SonderafaRest, ";") + ";");
             stream.Write(Escape((buchung.SonderafaStichtag != DateTime.MinValue ? buchung.SonderafaStichtag.ToShortDateString() : string.Empty), ";") + ";");
 
+          }
+          else
+          {
+            for (int i = 0; i < sbSpalten.Length; i++)
+              stream.Write(";");
           }
           // Only 27 commercial values are written, while addSpalten holds 27 names, so the header
           // and data line up here.
@@ -339,8 +344,8 @@ namespace Vallalia.Anlag.Lib
       zielpfad = Path.Combine(zielpfad,
                               "vallalia.anlag.export_ebilanz_handelsrecht_" +
                               mandant.Nummer + "_" +
-                              selectedZeitraum.Ende.ToShortDateString() + "_" +
-                              DateTime.Now.ToShortDateString() + "_" +
+                              selectedZeitraum.Ende.ToShortDateString().Replace('/', '.') + "_" +
+                              DateTime.Now.ToShortDateString().Replace('/', '.') + "_" +
                               DateTime.Now.ToString("HH_mm_ss") + ".csv");
       using (var stream = new StreamWriter(zielpfad, false, Encoding.Default, 65536 * 4))
       {
@@ -385,11 +390,15 @@ namespace Vallalia.Anlag.Lib
             if (isKonsolidiert)
             {
               var wg = positionen.FindWirtschaftsgut(wgBewegung.WgId);
-              // Without a StammMandant the client column is left out, so the row's values move one
-              // column left.
+              // Without a StammMandant the client column is written empty, so the row's values keep
+              // their columns.
               if (wg != null && wg.StammMandant != null)
               {
                 stream.Write(Escape(wg.StammMandant.Nummer, ";") + ";");
+              }
+              else
+              {
+                stream.Write(";");
               }
             }
             foreach (var entw in positionen.EBilanzAnlagespiegelHb.Entwicklungen)
@@ -422,8 +431,8 @@ namespace Vallalia.Anlag.Lib
       zielpfad = Path.Combine(zielpfad,
                               "vallalia.anlag.export_ebilanz_steuerrecht_" +
                               mandant.Nummer + "_" +
-                              selectedZeitraum.Ende.ToShortDateString() + "_" +
-                              DateTime.Now.ToShortDateString() + "_" +
+                              selectedZeitraum.Ende.ToShortDateString().Replace('/', '.') + "_" +
+                              DateTime.Now.ToShortDateString().Replace('/', '.') + "_" +
                               DateTime.Now.ToString("HH_mm_ss") + ".csv");
       using (var stream = new StreamWriter(zielpfad, false, Encoding.Default, 65536 * 4))
       {
@@ -465,6 +474,10 @@ namespace Vallalia.Anlag.Lib
               if (wg != null && wg.StammMandant != null)
               {
                 stream.Write(Escape(wg.StammMandant.Nummer, ";") + ";");
+              }
+              else
+              {
+                stream.Write(";");
               }
             }
             foreach (var entw in positionen.EBilanzAnlagespiegelSb.Entwicklungen)
