@@ -336,9 +336,8 @@ namespace Vallalia.Anlag.Lib
                                     wgNew.AfaArt = afaWirtschaftsgut.AfaArt;
                                     wgNew.AfaArtHGB = afaWirtschaftsgut.AfaArtHGB;
                                     wgNew.AfaMonate = afaWirtschaftsgut.AfaMonate;
-                                    // The commercial month count is taken from AfaMonate, not from
-                                    // AfaMonateHGB.
-                                    wgNew.AfaMonateHGB = afaWirtschaftsgut.AfaMonate;
+                                    // The commercial month count is taken from AfaMonateHGB.
+                                    wgNew.AfaMonateHGB = afaWirtschaftsgut.AfaMonateHGB;
 
                                     //Sonder AFA wird übernommen
                                     wgNew.AfaArtSonder = afaWirtschaftsgut.AfaArtSonder;
@@ -447,10 +446,9 @@ namespace Vallalia.Anlag.Lib
                                                 }
 
                                                 // In this pool branch the cumulative depreciation is
-                                                // taken from the tax condensation, not the
-                                                // commercial one, and SAfaKum is filled with the
-                                                // special depreciation booked.
-                                                buchung.AfaKum = verdichteteBuchungSb.AfaKum;
+                                                // taken from the commercial condensation, and SAfaKum
+                                                // is filled with the special depreciation booked.
+                                                buchung.AfaKum = verdichteteBuchungHb.AfaKum;
                                                 buchung.SonderafaGebucht = verdichteteBuchungHb.SonderafaGebucht;
                                                 buchung.SAfaKum = verdichteteBuchungHb.SonderafaGebucht;
                                                 buchung.BuchwertAktuell = verdichteteBuchungHb.BuchwertAktuell;
@@ -558,21 +556,20 @@ namespace Vallalia.Anlag.Lib
                                             {
                                                 if (sourceZeitraum.BasisWirtschaftsjahr != null)
                                                 {
-                                                    if (buchununEstG.Buchungsdatum != sourceZeitraum.BasisWirtschaftsjahr.Beginndatum && buchununEstG.Buchungsdatum != targetZeitraum.BasisWirtschaftsjahr.Beginndatum)
+                                                    if (buchununEstG.Buchungsdatum != sourceZeitraum.BasisWirtschaftsjahr.Beginndatum && buchununEstG.Buchungsdatum != (targetZeitraum.BasisWirtschaftsjahr != null ? targetZeitraum.BasisWirtschaftsjahr.Beginndatum : targetZeitraum.Beginn))
                                                     {
                                                         // The running depreciation on the tax booking is
-                                                        // taken from the commercial condensation here and in
-                                                        // the branches below. Here the year-start check also
-                                                        // reads targetZeitraum.BasisWirtschaftsjahr without
-                                                        // a null test.
-                                                        buchununEstG.AfaLaufend = verdichteteBuchungHb.AfaLaufend;
+                                                        // taken from the tax condensation here and in
+                                                        // the branches below. Without a target base year the
+                                                        // year-start check uses the target period start.
+                                                        buchununEstG.AfaLaufend = verdichteteBuchungSb.AfaLaufend;
                                                     }
                                                 }
                                                 else
                                                 {
                                                     if (buchununEstG.Buchungsdatum != sourceZeitraum.Beginn && buchununEstG.Buchungsdatum != targetZeitraum.Beginn)
                                                     {
-                                                        buchununEstG.AfaLaufend = verdichteteBuchungHb.AfaLaufend;
+                                                        buchununEstG.AfaLaufend = verdichteteBuchungSb.AfaLaufend;
                                                     }
                                                 }
 
@@ -588,16 +585,16 @@ namespace Vallalia.Anlag.Lib
                                             //in den neuen Mandanten mitgeben
                                             if (sourceZeitraum.BasisWirtschaftsjahr != null)
                                             {
-                                                if (buchununEstG.Buchungsdatum != sourceZeitraum.BasisWirtschaftsjahr.Beginndatum && buchununEstG.Buchungsdatum != targetZeitraum.BasisWirtschaftsjahr.Beginndatum)
+                                                if (buchununEstG.Buchungsdatum != sourceZeitraum.BasisWirtschaftsjahr.Beginndatum && buchununEstG.Buchungsdatum != (targetZeitraum.BasisWirtschaftsjahr != null ? targetZeitraum.BasisWirtschaftsjahr.Beginndatum : targetZeitraum.Beginn))
                                                 {
-                                                    buchununEstG.AfaLaufend = verdichteteBuchungHb.AfaLaufend;
+                                                    buchununEstG.AfaLaufend = verdichteteBuchungSb.AfaLaufend;
                                                 }
                                             }
                                             else
                                             {
                                                 if (buchununEstG.Buchungsdatum != sourceZeitraum.Beginn && buchununEstG.Buchungsdatum != targetZeitraum.Beginn)
                                                 {
-                                                    buchununEstG.AfaLaufend = verdichteteBuchungHb.AfaLaufend;
+                                                    buchununEstG.AfaLaufend = verdichteteBuchungSb.AfaLaufend;
                                                 }
                                             }
 
