@@ -254,10 +254,9 @@ namespace Vallalia.Anlag.Lib
                 }
                 if (zeitraum.Beginn == wg.Anschaffungszeitraum.Beginn && zeitraum.Ende == wg.Anschaffungszeitraum.Ende)
                 {
-                    // The second operand checks the first-month booking for null, but the first
-                    // does not. With a WgImWj booking and no first-month booking, this line
-                    // throws.
-                    if (wg.CheckHasBuchung(zeitraum.Beginn, zeitraum.Ende, AfaWgBuchungsart.WgImWj) || (wg.IsParent && wg.GwgBerechnungsMethode == GwgPoolBerechnungsMethode.Methode1 && berichtsBuchungBeginnWJ != null))
+                    // Both operands check the first-month booking for null. With a WgImWj booking
+                    // and no first-month booking, the acquisition booking is used instead.
+                    if ((wg.CheckHasBuchung(zeitraum.Beginn, zeitraum.Ende, AfaWgBuchungsart.WgImWj) && berichtsBuchungBeginnWJ != null) || (wg.IsParent && wg.GwgBerechnungsMethode == GwgPoolBerechnungsMethode.Methode1 && berichtsBuchungBeginnWJ != null))
                     {
                         return berichtsBuchungBeginnWJ.MonateRestnutzung;
                     }
