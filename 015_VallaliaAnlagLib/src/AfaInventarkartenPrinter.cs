@@ -193,9 +193,10 @@ namespace Vallalia.Anlag.Lib
                     }
                     break;
                 case Anlagen.AnlageVV:
-                    // Unlike the two cases above, the area lookup here is used without a null
-                    // check.
+                    // As in the two cases above, a position without this area yields no cards.
                     bereich = position.FindEstBereich(mandant.MandCockpitPositionGuid);
+                    if (bereich == null)
+                        break;
 
                     // Assets with no current depreciation type are skipped, then those with
                     // increased or subsidy depreciation, which the separate annexes below print,
@@ -220,6 +221,8 @@ namespace Vallalia.Anlag.Lib
                     break;
                 case Anlagen.AnlageVVBeweglich:
                     bereich = position.FindEstBereich(mandant.MandCockpitPositionGuid);
+                    if (bereich == null)
+                        break;
 
                     // Movable assets only; the increased-depreciation ones belong to the increased
                     // annex. This is the only rental annex that also applies the temporary and
@@ -246,6 +249,8 @@ namespace Vallalia.Anlag.Lib
                     break;
                 case Anlagen.AnlageVVErhoeht:
                     bereich = position.FindEstBereich(mandant.MandCockpitPositionGuid);
+                    if (bereich == null)
+                        break;
 
                     // Only assets whose current depreciation type is marked as increased
                     // depreciation get a card here.
@@ -262,6 +267,8 @@ namespace Vallalia.Anlag.Lib
                     break;
                 case Anlagen.AnlageVVFoerder:
                     bereich = position.FindEstBereich(mandant.MandCockpitPositionGuid);
+                    if (bereich == null)
+                        break;
 
                     // Only assets whose current depreciation type is marked as subsidy
                     // depreciation get a card here.
