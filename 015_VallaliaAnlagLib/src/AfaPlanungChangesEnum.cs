@@ -7,7 +7,7 @@ namespace Vallalia.Anlag.Lib
     public enum AfaPlanungChangesEnum : int
     {
         /// <summary> Im Vergleich ist alles gleich. </summary>
-        Keine = 1,
+        Keine = 0,
         /// <summary>Es wurden AfA-Arten in Wirtschaftsjahren geändert.</summary>
         AfaArt = 2,
         /// <summary>Es wurden Nutzungsdauern in einzelnen Jahren geändert.</summary>
