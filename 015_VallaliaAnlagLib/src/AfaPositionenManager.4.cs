@@ -467,6 +467,10 @@ namespace Vallalia.Anlag.Lib
                         return false;
                     }
                     SavePosition(positionen, pos, setProgDelegate, cancelDelegate);
+                    if (cancelled)
+                    {
+                        return false;
+                    }
                 }
                 // StartTransaction may return null, for example when a transaction is already
                 // running, in which case there is nothing to commit here.
