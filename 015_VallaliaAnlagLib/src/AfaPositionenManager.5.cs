@@ -138,10 +138,10 @@ namespace Vallalia.Anlag.Lib
                                 {
                                     buchung.Datum = wg.Anschaffungsdatum;
                                 }
-                                AfaCalculator.BuchenAbschreibung(this.Pool, wg.StammMandant, positionen, wg, buchung);
-                                // The amount is set only after BuchenAbschreibung has returned, so
-                                // that call sees the booking without this sum.
+                                // The amount is set before BuchenAbschreibung is called, so
+                                // that call sees the booking with this sum.
                                 buchung.Betrag = wg.IabXwgCollection.GetSummeMinderungssbetragImZeitraum(wg.StammMandant.AktuellerAfaZeitraum.Beginn, wg.StammMandant.AktuellerAfaZeitraum.Ende);
+                                AfaCalculator.BuchenAbschreibung(this.Pool, wg.StammMandant, positionen, wg, buchung);
                                 manager.SaveWirtschaftsgutIab(wg.IabXwgCollection, SetProgress, CancellationPending);
                             }
                         }
@@ -462,8 +462,8 @@ namespace Vallalia.Anlag.Lib
                 {
                     // After an IAB removal, each AHK reduction booked for the IAB is reversed by a
                     // tax balance special depreciation correction. With several IAB entries this
-                    // is repeated for every deleted entry, and the list is not cleared in between,
-                    // so earlier reductions are posted again for each further deleted entry.
+                    // is repeated for every deleted entry, and the list is cleared in between,
+                    // so earlier reductions are not posted again for each further deleted entry.
                     if (wg.IsWgXiab && (wg.IabXwgCollection.Count > 1))
                     {
                         System.Collections.Generic.List<AfaBuchungEStG> list = new System.Collections.Generic.List<AfaBuchungEStG>();
@@ -474,6 +474,7 @@ namespace Vallalia.Anlag.Lib
                             {
                                 // Copied into a list first because posting can change
                                 // AHKMinderungenIAB while it is enumerated.
+                                list.Clear();
                                 foreach (AfaBuchungEStG estg2 in wg.AHKMinderungenIAB)
                                 {
                                     list.Add(estg2);
