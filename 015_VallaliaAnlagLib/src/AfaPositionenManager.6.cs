@@ -36,6 +36,8 @@ namespace Vallalia.Anlag.Lib
             bool gebucht = false;
             Int16 zIdx = 0;
             BuchenExtern buchenExtern = null;
+            try
+            {
 #region Handelsbilanzbuchung
             UInt64 kontoNr;
             // The Handelsbilanz part runs only when its memorial value was flagged as changed and
@@ -314,12 +316,15 @@ namespace Vallalia.Anlag.Lib
                 }
             }
 #endregion Steuerbilanzbuchung
-
-            // One posting instance serves both balance sheets, so it is disposed once at the end
-            // of the method.
-            if (buchenExtern != null)
+            }
+            finally
             {
-                buchenExtern.Dispose();
+                // One posting instance serves both balance sheets, so it is disposed once at the
+                // end of the method, also after an early return or an error.
+                if (buchenExtern != null)
+                {
+                    buchenExtern.Dispose();
+                }
             }
         }
 
@@ -508,6 +513,8 @@ namespace Vallalia.Anlag.Lib
 
 #region Steuerbilanzbuchung
             BuchenExtern buchenExtern = null;
+            try
+            {
             Int16 zIndex = 1;
             bool hasBeginnAfaVorverlegt = false;
             AfaWgBuchungsart buchungsArt = AfaWgBuchungsart.AfaSb;
@@ -613,8 +620,8 @@ namespace Vallalia.Anlag.Lib
 
                             AfaAccessFibuBuchung accessBuchung = new AfaAccessFibuBuchung();
                             accessBuchung.AfaWgBuchungsart = buchungsArt;
-                            accessBuchung.Datum = datum;
-                            accessBuchung.ZrNr = wg.StammMandant.ZeitraumCollection.GetZrNrByDate(datum);
+                            accessBuchung.Datum = monat.Ende;
+                            accessBuchung.ZrNr = wg.StammMandant.ZeitraumCollection.GetZrNrByDate(monat.Ende);
                             accessBuchung.BuchungHbSb = BetrachtungBilanz.Steuerbilanz;
                             accessBuchung.BuchungsArt = Buchungsarten.AuthAP;
                             accessBuchung.BeginnAbschreibungVorverlegt = hasBeginnAfaVorverlegt;
@@ -673,7 +680,7 @@ namespace Vallalia.Anlag.Lib
 
                                     if (!string.IsNullOrEmpty(strFehler))
                                     {
-                                        throw new Exception(fehler[0].ToString());
+                                        throw new Exception(strFehler);
                                     }
                                 }
 
@@ -765,7 +772,7 @@ namespace Vallalia.Anlag.Lib
 
                                 if (!string.IsNullOrEmpty(strFehler))
                                 {
-                                    throw new Exception(fehler[0].ToString());
+                                    throw new Exception(strFehler);
                                 }
                             }
 
@@ -863,7 +870,7 @@ namespace Vallalia.Anlag.Lib
 
                                 if (!string.IsNullOrEmpty(strFehler))
                                 {
-                                    throw new Exception(fehler[0].ToString());
+                                    throw new Exception(strFehler);
                                 }
                             }
 
@@ -894,10 +901,13 @@ namespace Vallalia.Anlag.Lib
                 }
             }
 #endregion Vorhandene Buchungen stornieren
-
-            if (buchenExtern != null)
+            }
+            finally
             {
-                buchenExtern.Dispose();
+                if (buchenExtern != null)
+                {
+                    buchenExtern.Dispose();
+                }
             }
         }
     }
