@@ -75,6 +75,9 @@ namespace Vallalia.Anlag.Lib
             var konto = (ulong) k.Kontonummer;
             int erfNr = 0;
 
+            try
+            {
+
             // Smallest possible AfaDate 
             var afaDate = new DateTime(wg.BeginnAbschreibung.Year, wg.BeginnAbschreibung.Month, DateTime.DaysInMonth(wg.BeginnAbschreibung.Year, wg.BeginnAbschreibung.Month));
 
@@ -172,7 +175,7 @@ namespace Vallalia.Anlag.Lib
                         }
 
                         // A month that must be depreciated but has no posting yet gets a new one;
-                        // it is dated afaDate, the end of the start month, not monat.Ende.
+                        // it is dated monat.Ende, the end of that month.
                         if (afaBuchung == null && wg.CheckIsAbzuschreibenHb(monat.Ende))
                         {
                             // ziel is true when a mid-year annual depreciation posting already
@@ -184,8 +187,8 @@ namespace Vallalia.Anlag.Lib
                             var buchung = new AfaAccessFibuBuchung
                             {
                                 AfaWgBuchungsart = kontoart,
-                                Datum = afaDate,
-                                ZrNr = wg.StammMandant.ZeitraumCollection.GetZrNrByDate(afaDate),
+                                Datum = monat.Ende,
+                                ZrNr = wg.StammMandant.ZeitraumCollection.GetZrNrByDate(monat.Ende),
                                 BuchungHbSb = BetrachtungBilanz.Handelsbilanz,
                                 BuchungsArt = Buchungsarten.BE,
                                 BeginnAbschreibungVorverlegt = ziel
@@ -222,7 +225,7 @@ namespace Vallalia.Anlag.Lib
 
                                 // Buchen returns the entry number of the new posting and fills
                                 // fehler; any non-null entry in fehler aborts the whole operation
-                                // with an exception carrying the first entry, so postings already
+                                // with an exception carrying the first non-null entry, so postings already
                                 // sent earlier in this call stay in the ledger.
                                 erfNr = instanz.Buchen(param, 90, ref fehler);
                                 if (fehler.Length != 0)
@@ -237,7 +240,7 @@ namespace Vallalia.Anlag.Lib
                                     }
                                     if (!string.IsNullOrEmpty(sFehler))
                                     {
-                                        throw new Exception(fehler[0].ToString());
+                                        throw new Exception(fehler.First(f => f != null).ToString());
                                     }
                                 }
 
@@ -307,7 +310,7 @@ namespace Vallalia.Anlag.Lib
                                 }
                                 if (!string.IsNullOrEmpty(sFehler))
                                 {
-                                    throw new Exception(fehler[0].ToString());
+                                    throw new Exception(fehler.First(f => f != null).ToString());
                                 }
                             }
 
@@ -381,7 +384,7 @@ namespace Vallalia.Anlag.Lib
                         }
                         if (!string.IsNullOrEmpty(sFehler))
                         {
-                            throw new Exception(fehler[0].ToString());
+                            throw new Exception(fehler.First(f => f != null).ToString());
                         }
                     }
 
@@ -410,11 +413,15 @@ namespace Vallalia.Anlag.Lib
                 }
             }
 
-            // The instance may never have been created when nothing was booked, hence the null
-            // check.
-            if (instanz != null)
+            }
+            finally
             {
-                instanz.Dispose();
+                // The instance may never have been created when nothing was booked, hence the null
+                // check.
+                if (instanz != null)
+                {
+                    instanz.Dispose();
+                }
             }
         }
 
@@ -450,12 +457,19 @@ namespace Vallalia.Anlag.Lib
                         dok.Dokument = null;
                         dok.DokumentId = dokId;
                     }
-                    else
+                    else if (dok.Id == 0)
                     {
                         dok.Dokument = dokManager.CreateDokument(dok.FullFileName, DateTime.Now, DokumentHerkunft.AfaAnlage);
                     }
 
-                    wgDokManager.InsertNew(dok);
+                    if (dok.Id == 0)
+                    {
+                        wgDokManager.InsertNew(dok);
+                    }
+                    else
+                    {
+                        wgDokManager.UpdateExisting(dok);
+                    }
                 }
             }
         }
