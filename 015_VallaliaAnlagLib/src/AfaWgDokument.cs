@@ -84,10 +84,9 @@ namespace Vallalia.Anlag.Lib
                 {
                     this.fi = value;
                     // Name and FullName are copied here, so FullFileName keeps the path of the
-                    // last FileInfo that was set. Setting null after a non-null value throws,
-                    // because fi.Name is read from null.
-                    this.fileName = this.fi.Name;
-                    this.fullFileName = this.fi.FullName;
+                    // last FileInfo that was set. Setting null clears both.
+                    this.fileName = this.fi != null ? this.fi.Name : null;
+                    this.fullFileName = this.fi != null ? this.fi.FullName : null;
 
                     // An empty property name signals that all properties may have changed, so
                     // bound views refresh FileName, Groesse, Image and the date together.
