@@ -32,14 +32,14 @@ namespace Vallalia.Anlag.Lib
 
         public void BeginInit()
         {
-            // stcol is created only by the first Add. Calling BeginInit or EndInit before any Add
-            // throws NullReferenceException.
+            // stcol is created by BeginInit or by the first Add, whichever comes first.
+            if (stcol == null) stcol = new StichtagZuordnungCollection<AfaWgEstBereich>();
             stcol.BeginInit();
         }
 
         public void EndInit()
         {
-            stcol.EndInit();
+            if (stcol != null) stcol.EndInit();
         }
 
         #endregion System.ComponentModel.ISupportInitialize Member
@@ -75,7 +75,7 @@ namespace Vallalia.Anlag.Lib
             if(list == null)
             {
                 list = new List<AfaWgEstBereich>();
-                stcol = new StichtagZuordnungCollection<AfaWgEstBereich>();
+                if (stcol == null) stcol = new StichtagZuordnungCollection<AfaWgEstBereich>();
             }
 
             // Only areas with a positive Id are deduplicated. Areas with Id 0 or below, such as
@@ -119,10 +119,12 @@ namespace Vallalia.Anlag.Lib
         {
             // Remove only marks the assignment and the area as deleted. Count and enumeration
             // still include the area. stcol is null before the first Add, so calling Remove first
-            // throws.
+            // returns false.
+            if (stcol == null) return false;
             foreach (StichtagZuordnung<AfaWgEstBereich> stz in stcol)
             {
-                if (stz.Eigenschaft.Id == wgestBereich.Id)
+                if (stz.Eigenschaft.Id > 0 ? stz.Eigenschaft.Id == wgestBereich.Id
+                                           : ReferenceEquals(stz.Eigenschaft, wgestBereich))
                 {
                    stz.Geloescht = true;
                    wgestBereich.Geloescht = true;

@@ -99,14 +99,16 @@ namespace Vallalia.Anlag.Lib {
         }
 
         /// <summary>
-        /// Nothing is taken out of either collection. The first assignment with a matching Id and
-        /// the passed account are flagged Geloescht, and the account is still enumerated
-        /// afterwards. Returns false if nothing was ever added or no Id matches.
+        /// Nothing is taken out of either collection. The first assignment with a matching Id (for
+        /// an unsaved account, the assignment of that very account) and the passed account are
+        /// flagged Geloescht, and the account is still enumerated afterwards. Returns false if
+        /// nothing was ever added or nothing matches.
         /// </summary>
         public bool Remove(AfaWgKonto konto) {
             if (stcol == null) { return false; }
             foreach (StichtagZuordnung<AfaWgKonto> stkto in this.stcol) {
-                if (stkto.Eigenschaft.Id == konto.Id) {
+                if (stkto.Eigenschaft.Id > 0 ? stkto.Eigenschaft.Id == konto.Id
+                                             : ReferenceEquals(stkto.Eigenschaft, konto)) {
                     stkto.Geloescht = true;
                     konto.Geloescht = true;
                     return true;
