@@ -1162,15 +1162,17 @@ namespace Vallalia.Anlag.Lib
 			// A start-amount booking between the fiscal year start and the month before the
 			// depreciation start means the start was set back; the result is true without flagging
 			// anything.
-			if (wg.BuchungSbCollection.FindBuchung(wg.StammMandant.AktuellesWirtschaftsjahr.Beginn, vorabStichTag, AfaWgBuchungsart.Beginnafabettrag) != null)
+			DateTime wjBeginn = wg.StammMandant.AktuellesWirtschaftsjahr != null ? wg.StammMandant.AktuellesWirtschaftsjahr.Beginn : wg.StammMandant.AktuellerAfaZeitraum.Beginn;
+			DateTime wjEnde = wg.StammMandant.AktuellesWirtschaftsjahr != null ? wg.StammMandant.AktuellesWirtschaftsjahr.Ende : wg.StammMandant.AktuellerAfaZeitraum.Ende;
+			if (wg.BuchungSbCollection.FindBuchung(wjBeginn, vorabStichTag, AfaWgBuchungsart.Beginnafabettrag) != null)
 				return true;
 
 			Rechnungswesen.AfaBuchungEStG buchungAnfang = wg.BuchungSbCollection.FindBuchung(
 						beginnAbschreibung,
-						wg.StammMandant.AktuellesWirtschaftsjahr.Ende,
+						wjEnde,
 						AfaWgBuchungsart.Beginnafabettrag);
 
-			Rechnungswesen.AfaBuchungEStG buchungDummyJahresAbschreibung = wg.BuchungSbCollection.FindDummyJahresAbschreibungsbuchung(wg.StammMandant.AktuellesWirtschaftsjahr.Ende);
+			Rechnungswesen.AfaBuchungEStG buchungDummyJahresAbschreibung = wg.BuchungSbCollection.FindDummyJahresAbschreibungsbuchung(wjEnde);
 
 			// The depreciation start has moved when no start-amount booking sits exactly on the
 			// normalised start month-end but one exists later in the fiscal year. In that case
@@ -1335,15 +1337,17 @@ namespace Vallalia.Anlag.Lib
 			vorabStichTag = new DateTime(vorabStichTag.Year, vorabStichTag.Month, DateTime.DaysInMonth(vorabStichTag.Year, vorabStichTag.Month));
 			// A start-amount booking before the start month means the start was set back; true
 			// without flagging.
-			if (wg.BuchungHbCollection.FindBuchung(wg.StammMandant.AktuellesWirtschaftsjahr.Beginn, vorabStichTag, AfaWgBuchungsart.Beginnafabettrag) != null)
+			DateTime wjBeginn = wg.StammMandant.AktuellesWirtschaftsjahr != null ? wg.StammMandant.AktuellesWirtschaftsjahr.Beginn : wg.StammMandant.AktuellerAfaZeitraum.Beginn;
+			DateTime wjEnde = wg.StammMandant.AktuellesWirtschaftsjahr != null ? wg.StammMandant.AktuellesWirtschaftsjahr.Ende : wg.StammMandant.AktuellerAfaZeitraum.Ende;
+			if (wg.BuchungHbCollection.FindBuchung(wjBeginn, vorabStichTag, AfaWgBuchungsart.Beginnafabettrag) != null)
 				return true;
 
 			Rechnungswesen.AfaBuchung buchungAnfang = wg.BuchungHbCollection.FindBuchung(
 						beginnAbschreibung,
-						wg.StammMandant.AktuellesWirtschaftsjahr.Ende,
+						wjEnde,
 						AfaWgBuchungsart.Beginnafabettrag); // Ticket 3213 
 
-			Rechnungswesen.AfaBuchung buchungDummyJahresAbschreibung = wg.BuchungHbCollection.FindDummyJahresAbschreibungsbuchung(wg.StammMandant.AktuellesWirtschaftsjahr.Ende);
+			Rechnungswesen.AfaBuchung buchungDummyJahresAbschreibung = wg.BuchungHbCollection.FindDummyJahresAbschreibungsbuchung(wjEnde);
 
 			// Same rule as the tax side: no start-amount booking on the start month-end but a
 			// later one this year means the start moved, and all start-amount bookings get flagged
