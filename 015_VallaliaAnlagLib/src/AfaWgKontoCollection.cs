@@ -7,8 +7,8 @@ namespace Vallalia.Anlag.Lib {
     /// <summary>
     /// Holds the asset accounts of one position. Each account is kept twice: once in list, which is
     /// sorted by Kontonummer and enumerated, and once in stcol, which carries its date assignment
-    /// and deletion flag. Both are created together on the first Add, so before that Count is 0 and
-    /// enumeration yields nothing.
+    /// and deletion flag. Both are created together on the first Add or BeginInit, so before that
+    /// Count is 0 and enumeration yields nothing.
     /// </summary>
     [Serializable]
     public class AfaWgKontoCollection: IEnumerable<AfaWgKonto>, ISupportInitialize {
@@ -30,9 +30,13 @@ namespace Vallalia.Anlag.Lib {
         }
 
         /// <summary>
-        /// stcol exists only after the first Add.
+        /// stcol is created here if no Add has happened yet.
         /// </summary>
         public void BeginInit() {
+            if (list == null) {
+                list = new List<AfaWgKonto>();
+                this.stcol = new StichtagZuordnungCollection<AfaWgKonto>();
+            }
             stcol.BeginInit();
         }
 
