@@ -142,7 +142,7 @@ namespace Vallalia.Anlag.Lib
                 if (autorenummerieren != value)
                 {
                     this.autorenummerieren = value;
-                    this.OnPropertyChanged(nameof(ZielMandant));
+                    this.OnPropertyChanged(nameof(Autorenummerieren));
                 }
             }
         }
@@ -521,7 +521,7 @@ namespace Vallalia.Anlag.Lib
                         wgNew.AfaArt = slwg.Wirtschaftsgut.AfaArt;
                         wgNew.AfaArtHGB = slwg.Wirtschaftsgut.AfaArtHGB;
                         wgNew.AfaMonate = slwg.Wirtschaftsgut.AfaMonate;
-                        wgNew.AfaMonateHGB = slwg.Wirtschaftsgut.AfaMonate;
+                        wgNew.AfaMonateHGB = slwg.Wirtschaftsgut.AfaMonateHGB;
                         wgNew.AfaArtSonder = slwg.Wirtschaftsgut.AfaArtSonder;
                         wgNew.Altbestand = true;
                         wgNew.WgTransfer = true;
@@ -547,7 +547,7 @@ namespace Vallalia.Anlag.Lib
                         // cut-off.
                         if (slwg.Wirtschaftsgut.HasParent)
                         {
-                            if (pWg.UebergabeQuellWirtschaftsgutId == slwg.Wirtschaftsgut.ParentWgId)
+                            if (pWg != null && pWg.UebergabeQuellWirtschaftsgutId == slwg.Wirtschaftsgut.ParentWgId)
                                 wgNew.AfaParentWg = pWg;
                             transferWgBhb = new AfaBerichtsBuchung(slwg.Wirtschaftsgut.AnschaffungsbuchungHb, null);
                             transferWgBsb = new AfaBerichtsBuchung(null, slwg.Wirtschaftsgut.AnschaffungsbuchungSb);
@@ -615,7 +615,7 @@ namespace Vallalia.Anlag.Lib
                                              && afaZugBhb.Buchungsdatum != zrZielZeitraum.Beginn)
                                             afaZugBhb.AfaLaufend = transferWgBhb.AfaLaufend;
                                     }
-                                    afaZugBhb.AfaKum = transferWgBsb.AfaKum;
+                                    afaZugBhb.AfaKum = transferWgBhb.AfaKum;
                                     afaZugBhb.SonderafaGebucht = transferWgBhb.SonderafaGebucht;
                                     afaZugBhb.SAfaKum = transferWgBhb.SonderafaGebucht;
                                     afaZugBhb.BuchwertAktuell = transferWgBhb.BuchwertAktuell;
@@ -723,13 +723,13 @@ namespace Vallalia.Anlag.Lib
                                         // of the target, not the target period start.
                                         if (afaZugBsb.Buchungsdatum != zrQuellzeitraum.BasisWirtschaftsjahr.Beginndatum
                                              && afaZugBsb.Buchungsdatum != zrZielZeitraum.BasisWirtschaftsjahr.Beginndatum)
-                                            afaZugBsb.AfaLaufend = transferWgBhb.AfaLaufend;
+                                            afaZugBsb.AfaLaufend = transferWgBsb.AfaLaufend;
                                     }
                                     else
                                     {
                                         if (afaZugBsb.Buchungsdatum != zrQuellzeitraum.Beginn
                                              && afaZugBsb.Buchungsdatum != zrZielZeitraum.Beginn)
-                                            afaZugBsb.AfaLaufend = transferWgBhb.AfaLaufend;
+                                            afaZugBsb.AfaLaufend = transferWgBsb.AfaLaufend;
                                     }
                                     afaZugBsb.AfaKum = transferWgBsb.AfaKum;
                                     afaZugBsb.SonderafaGebucht = transferWgBsb.SonderafaGebucht;
@@ -743,13 +743,13 @@ namespace Vallalia.Anlag.Lib
                                 {
                                     if (afaZugBsb.Buchungsdatum != zrQuellzeitraum.BasisWirtschaftsjahr.Beginndatum
                                          && afaZugBsb.Buchungsdatum != zrZielZeitraum.BasisWirtschaftsjahr.Beginndatum)
-                                        afaZugBsb.AfaLaufend = transferWgBhb.AfaLaufend;
+                                        afaZugBsb.AfaLaufend = transferWgBsb.AfaLaufend;
                                 }
                                 else
                                 {
                                     if (afaZugBsb.Buchungsdatum != zrQuellzeitraum.Beginn
                                          && afaZugBsb.Buchungsdatum != zrZielZeitraum.Beginn)
-                                        afaZugBsb.AfaLaufend = transferWgBhb.AfaLaufend;
+                                        afaZugBsb.AfaLaufend = transferWgBsb.AfaLaufend;
                                 }
                                 afaZugBsb.AfaKum = transferWgBsb.AfaKum;
                                 afaZugBsb.SonderafaGebucht = transferWgBsb.SonderafaGebucht;
