@@ -931,7 +931,7 @@ namespace Vallalia.Anlag.Lib
 
             if (abBerechnung.Folgejahre == ArtenAfa.Linear)
             {
-                if (!this.AktuelleAfaArtSb.IsPoolGwg)
+                if (!this.AktuelleAfaArtHb.IsPoolGwg)
                 {
                     Linear.GetAbschreibung(prevBu, aktBu, this, abBerechnung, start, ende, this.Anschaffungszeitraum, ref artAfa, ref folgjahre, ref afaAbschreibung);
                 }
