@@ -295,9 +295,7 @@ namespace Vallalia.Anlag.Lib {
         if (IAB) {
           if (base.IABMinderungsbetragManuell != value) {
             base.IABMinderungsbetragManuell = value;
-            if (value == 0) {
-              iabMinderungManualNull = true;
-            }
+            iabMinderungManualNull = value == 0;
 
             base.OnPropertyChanged("IABMinderungsbetragManuell");
             return;
