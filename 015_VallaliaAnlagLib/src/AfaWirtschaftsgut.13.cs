@@ -100,6 +100,12 @@ namespace Vallalia.Anlag.Lib
                 // The allowed write-up is that book value minus the actual current book value.
                 // Example: 8,000 minus 5,000 allows up to 3,000, so a net amount of 3,500 is
                 // refused. If the net amount equals the difference, it is accepted.
+                if (geschBuchung == null || aktBuchung == null)
+                {
+                    rtfmsg = "{\\rtf1 Im Wirtschaftsgut: {\\b " + (Nummer + " - " + Bezeichnung + " } \\par konnte keine Berechnungsbasis im Zeitraum " + zeitraum.ZeitraumAnzeige
+                                                               + " gefunden werden!}");
+                    return false;
+                }
                 differenz = geschBuchung.BuchwertAktuell - aktBuchung.BuchwertAktuell;
                 if (differenz < fibuBuchung.NettoBetrag)
                 {
@@ -153,8 +159,8 @@ namespace Vallalia.Anlag.Lib
             long artHb = 0L;
 
             srGleichHr = true;
-            // Without stammMand, the method only continues when a selected period exists. The line
-            // that follows still reads stammMand.
+            // Without stammMand, the method only continues when a selected period exists. The
+            // check on the client's current AfA period is then skipped.
             if (stammMand == null)
             {
                 if (accessMandant == null || accessMandant.AktSelectedZeitraum == null)
@@ -168,7 +174,7 @@ namespace Vallalia.Anlag.Lib
             }
 
             // Both the selected period and the client's current AfA period must be BilMoG periods.
-            if (!stammMand.AktuellerAfaZeitraum.IsBilmog)
+            if (stammMand != null && !stammMand.AktuellerAfaZeitraum.IsBilmog)
                 srGleichHr = false;
 
             // A missing AfA type counts as Id 0. If both sides lack one, they compare as equal.
@@ -254,7 +260,7 @@ namespace Vallalia.Anlag.Lib
 
             // If neither side produced a summary for the current period, the acquisition period is
             // used instead, but only when both acquisition bookings are saved. A null
-            // Anschaffungszeitraum still reaches zeitraum.Beginn.
+            // Anschaffungszeitraum clears the flag and ends the method.
             if (BerichtsBuchungHb == null && BerichtsBuchungSb == null)
             {
                 if (AnschaffungsbuchungHb != null && AnschaffungsbuchungHb.Id != 0L && AnschaffungsbuchungSb != null && AnschaffungsbuchungSb.Id != 0L)
@@ -263,6 +269,7 @@ namespace Vallalia.Anlag.Lib
                     if (zeitraum == null)
                     {
                         srGleichHr = false;
+                        return;
                     }
 
                     BerichtsBuchungHb = GetVerdichteteBuchung(zeitraum.Beginn, zeitraum.Ende, BetrachtungBilanz.Handelsbilanz);
@@ -411,10 +418,10 @@ namespace Vallalia.Anlag.Lib
             foreach (AfaBuchung buchung in buchungenHbCol)
             {
                 AfaZeitraum zeitraum = stammMand.ZeitraumCollection.GetZeitraumByDate(buchung.Buchungsdatum);
-                // The Hb bookings are checked in collection order. The first booking in a
-                // non-BilMoG period ends the Hb check. Bookings after it are not examined.
+                // The Hb bookings are checked in collection order. Bookings in a non-BilMoG
+                // period are skipped, and the check goes on with the next booking.
                 if (!zeitraum.IsBilmog)
-                    break;
+                    continue;
                 if (zeitraum.SperrKzBilanz || zeitraum.SperrKzFibu)
                 {
                     msg += "Es bestehen Buchungen der Handelsbilanz im gesperrten Zeitraum " + zeitraum.ZeitraumAnzeige + Environment.NewLine;
