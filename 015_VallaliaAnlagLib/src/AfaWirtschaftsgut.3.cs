@@ -443,9 +443,8 @@ namespace Vallalia.Anlag.Lib
             {
                 SetAktuelleFibuBuchung();
             }
-            // This throws a NullReferenceException if art is null, because AfaArt is dereferenced
-            // without a check.
-            if (!AfaArt.IsPoolGwg)
+            // Pool GWG types get no ledger posting record here.
+            if (AfaArt != null && !AfaArt.IsPoolGwg)
             {
                 CreateFibuBuchungSb();
             }
