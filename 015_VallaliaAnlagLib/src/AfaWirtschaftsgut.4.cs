@@ -638,9 +638,11 @@ namespace Vallalia.Anlag.Lib
                 ZrNr = stammMand.AktuellerAfaZeitraum.Nummer
             };
 
-            AnschaffungsbuchungHb.Changed = true;
+            if (AnschaffungsbuchungHb != null)
+                AnschaffungsbuchungHb.Changed = true;
 
-            AnschaffungsbuchungSb.Changed = true;
+            if (AnschaffungsbuchungSb != null)
+                AnschaffungsbuchungSb.Changed = true;
             
             aktuelleFibuBuchung.BuchungHbSb = BetrachtungBilanz.HandelsSteueBilanz;
 
@@ -844,6 +846,11 @@ namespace Vallalia.Anlag.Lib
                     {
                         isVollabgang = IsVollabgangOderEntnahmeVorDatumSb(dt, wg.buchungenSbCol);
                     }
+
+                    // The pool is fully gone only when every child is; a child still in stock ends
+                    // the check.
+                    if (!isVollabgang)
+                        break;
                 }
             }
             else
