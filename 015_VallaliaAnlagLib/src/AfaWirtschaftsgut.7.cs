@@ -445,12 +445,12 @@ namespace Vallalia.Anlag.Lib
                     {
                         sumAHKAbzugsbetrag += ahkMinderung.AHKAbzugsbetrag;
                         verdichteteBuchung.AhkAbgangKorrekturDurchTeilabgang += ahkMinderung.AHKAbzugsbetrag;
-                        // The cumulative correction is added to year-end AHK on every partial
-                        // disposal. With two partial disposals of 10 and 20, AhkEndeWj rises by 10
-                        // and then by 30.
-                        verdichteteBuchung.AhkEndeWj += verdichteteBuchung.AhkAbgangKorrekturDurchTeilabgang;
-                        verdichteteBuchung.Abgang -= verdichteteBuchung.AhkAbgangKorrekturDurchTeilabgang;
-                        verdichteteBuchung.AfaAbgaengeWj -= verdichteteBuchung.AhkAbgangKorrekturDurchTeilabgang;
+                        // Each partial disposal's own correction is added to year-end AHK. With
+                        // two partial disposals of 10 and 20, AhkEndeWj rises by 10 and then by
+                        // 20.
+                        verdichteteBuchung.AhkEndeWj += ahkMinderung.AHKAbzugsbetrag;
+                        verdichteteBuchung.Abgang -= ahkMinderung.AHKAbzugsbetrag;
+                        verdichteteBuchung.AfaAbgaengeWj -= ahkMinderung.AHKAbzugsbetrag;
                     }
                     else if (ahkMinderung.AfaBuchungsart == AfaWgBuchungsart.ZuschussZuschreibung && ahkMinderung.GrundAhkAbzug == AfaGrundAhkAbzug.Zuschuss)
                     {
@@ -621,11 +621,11 @@ namespace Vallalia.Anlag.Lib
             // Rundungsdifferenz ausgleichen
             var rundungsdifferenz = verdichteteBuchung.AfaLaufend - verdichteteBuchung.LfdAfaAnteilZugaenge;
             // A difference smaller than 0.8 in either direction is treated as rounding and added
-            // as an absolute value. For example, 100.30 against 100.00 makes the share 100.30, and
-            // 99.70 against 100.00 also makes it 100.30.
+            // with its sign. For example, 100.30 against 100.00 makes the share 100.30, and
+            // 99.70 against 100.00 makes it 99.70.
             if (rundungsdifferenz < 0.8m && rundungsdifferenz > -0.8m)
             {
-                verdichteteBuchung.LfdAfaAnteilZugaenge += Math.Abs(rundungsdifferenz);
+                verdichteteBuchung.LfdAfaAnteilZugaenge += rundungsdifferenz;
             }
 
             // AFA Vorjahr um alle Buchungen erhöhen/verringern

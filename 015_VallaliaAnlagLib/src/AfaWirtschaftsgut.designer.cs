@@ -578,7 +578,7 @@ namespace Vallalia.Anlag.Lib
             // Rundungswert unter 1 dann aufsummieren.
             if (diffGlaettung < 0.8m && diffGlaettung > -0.8m)
             {
-                verdichtetBuchung.LfdAfaAnteilZugaenge += Math.Abs(diffGlaettung);
+                verdichtetBuchung.LfdAfaAnteilZugaenge += diffGlaettung;
             }
 
             SetVorjahreswerteHb(
