@@ -23,10 +23,10 @@ namespace Vallalia.Anlag.Lib
 					{
 						if (!existInPlanung)
 						{
-							// A forecast line counts its running depreciation only when the
-							// posting falls strictly inside the period. Otherwise the period shows
+							// A forecast line counts its running depreciation when the posting
+							// falls inside the period, bounds included. Otherwise the period shows
 							// no movement and opens at the forecast residual value.
-							if (start < bu.Buchungsdatum && bu.Buchungsdatum < ende)
+							if (start <= bu.Buchungsdatum && bu.Buchungsdatum <= ende)
 							{
 								bu.AfaLaufend = letzteZeile.AfaLfd;
 							}

@@ -29,9 +29,9 @@ namespace Vallalia.Anlag.Lib
                     {
                         if (!existInPlanung)
                         {
-                            // Both bounds are exclusive, so a booking dated exactly on start or
-                            // ende counts as outside and takes the else branch.
-                            if (start < bu.Buchungsdatum && bu.Buchungsdatum < ende)
+                            // Both bounds are inclusive, so only a booking dated before start or
+                            // after ende counts as outside and takes the else branch.
+                            if (start <= bu.Buchungsdatum && bu.Buchungsdatum <= ende)
                             {
                                 bu.AfaLaufend = letzteZeile.AfaLfd;                                
                             }
