@@ -592,9 +592,9 @@ namespace Vallalia.Anlag.Lib
             get
             {
 				// An asset counts as a pool parent when it has children, or when it has no parent
-				// and its tax depreciation type is a pool type. Both sides of the OR test the tax
-				// type.
-				bool poolGwg = (ChildsCount > 0 || (ParentWgId == 0 && (AktuelleAfaArtSb != null && AktuelleAfaArtSb.IsPoolGwg || AktuelleAfaArtSb != null && AktuelleAfaArtSb.IsPoolGwg)));
+				// and its commercial or tax depreciation type is a pool type. The OR tests the
+				// commercial type first, then the tax type.
+				bool poolGwg = (ChildsCount > 0 || (ParentWgId == 0 && (AktuelleAfaArtHb != null && AktuelleAfaArtHb.IsPoolGwg || AktuelleAfaArtSb != null && AktuelleAfaArtSb.IsPoolGwg)));
 
 				// Pools that began from a balance carried forward, from a business transfer that
 				// is not an asset transfer, or from a balance taken over from an earlier program
