@@ -5,6 +5,7 @@ using DrariRia;
 using System;
 using System.Collections.Generic;
 using System.Data.Common;
+using System.Linq;
 
 namespace Vallalia.Anlag.Lib
 {
@@ -73,8 +74,13 @@ namespace Vallalia.Anlag.Lib
       /// </summary>
       IEnumerable<T> LoadWirtschaftsgutChanges<T>( IEnumerable<long> wgIds, bool includeDeleted ) where T : AfaWirtschaftsgutChanges, new()
       {
-         // The id list is built into the SQL text, so an empty wgIds yields "in ( )"; unless
-         // includeDeleted is true, rows flagged geloescht are left out.
+         // The id list is built into the SQL text, so an empty wgIds returns nothing without a
+         // query; unless includeDeleted is true, rows flagged geloescht are left out.
+         if ( !wgIds.Any() )
+         {
+            yield break;
+         }
+
          using ( DbDataReader reader = VallaliaDataConnector
                         .ExecuteReader( Connection, System.Data.CommandBehavior.SingleResult, "SELECT " + StandardFieldList +
                                           " FROM " + StandardFromList +
