@@ -176,9 +176,12 @@ namespace Vallalia.Anlag.Lib {
         /// <param name="wg"></param>
         /// <returns></returns>
         public StichtagZuordnung<AfaWirtschaftsgut> FindStichtagzuordnung(AfaWirtschaftsgut wg) {
-            // Throws if nothing has been added yet, because the date assignment collection is
+            // Returns null if nothing has been added yet, because the date assignment collection is
             // created on the first Add.
             StichtagZuordnung<AfaWirtschaftsgut> sc = null;
+            if (this.stcol == null) {
+                return sc;
+            }
             foreach (StichtagZuordnung<AfaWirtschaftsgut> smc in this.stcol) {
                 if (smc.Eigenschaft.Id == wg.Id) {
                     sc = smc;
@@ -204,6 +207,9 @@ namespace Vallalia.Anlag.Lib {
             foreach (AfaWirtschaftsgut foundWg in this.list) {
                 if (foundWg.Id == wirtschaftsgut.Id) {
                     this.list.Remove(foundWg);
+                    if (this.stcol != null) {
+                        this.stcol.Remove(this.stcol.Find(smc => ReferenceEquals(smc.Eigenschaft, foundWg)));
+                    }
                     return true;
                 }
             }
@@ -222,15 +228,21 @@ namespace Vallalia.Anlag.Lib {
         #region ISupportInitialize Members
 
         /// <summary>
-        /// Casts the inner list to ISupportInitialize, which throws if the list is null or does not
-        /// implement the interface.
+        /// Forwards to the inner list only if it implements ISupportInitialize; otherwise does
+        /// nothing.
         /// </summary>
         public void BeginInit() {
-            ((ISupportInitialize)this.list).BeginInit();
+            ISupportInitialize init = this.list as ISupportInitialize;
+            if (init != null) {
+                init.BeginInit();
+            }
         }
 
         public void EndInit() {
-            ((ISupportInitialize)this.list).EndInit();
+            ISupportInitialize init = this.list as ISupportInitialize;
+            if (init != null) {
+                init.EndInit();
+            }
         }
         #endregion
 
