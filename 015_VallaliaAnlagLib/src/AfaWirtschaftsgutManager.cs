@@ -126,8 +126,8 @@ namespace Vallalia.Anlag.Lib {
         public AfaWirtschaftsgut GetTatsaechlichesIabWg(long iabId) {
             String strSql = "select id from wirtschaftsgut where geloescht = false and iabid = @iabId";
             long wgId = VallaliaDataConnector.ExecuteScalarLong(Connection, strSql, iabId);
-            // A missing IAB asset is detected by 0 here, not by -1.
-            if (wgId == 0) {
+            // A missing IAB asset is detected by a value of 0 or below.
+            if (wgId <= 0) {
                 return null;
             } else {
                 return LoadWirtschaftsgut(wgId);
@@ -1064,6 +1064,9 @@ namespace Vallalia.Anlag.Lib {
                         }
                     }
                 }
+                if (!(bookIntern is null)) {
+                    bookIntern.Dispose();
+                }
                 // The stored entry links are removed only after all ledger corrections have been
                 // posted.
                 if (buSbGuids.Count > 0) {
@@ -1192,14 +1195,14 @@ namespace Vallalia.Anlag.Lib {
 
             //Alle anderen Buchungen löschen
             foreach (AfaBuchung buchHb in wg.BuchungenHb) {
-                // This assumes both acquisition bookings exist. Every other booking is deleted.
-                if (buchHb.Id != wg.AnschaffungsbuchungHb.Id) {
+                // The acquisition bookings stay, if there are any. Every other booking is deleted.
+                if (wg.AnschaffungsbuchungHb == null || buchHb.Id != wg.AnschaffungsbuchungHb.Id) {
                     afaBuchungMan.RemoveExisting(buchHb);
                 }
             }
 
             foreach (AfaBuchungEStG buchEstg in wg.BuchungenSb) {
-                if (buchEstg.Id != wg.AnschaffungsbuchungSb.Id) {
+                if (wg.AnschaffungsbuchungSb == null || buchEstg.Id != wg.AnschaffungsbuchungSb.Id) {
                     afaBuchungEstMan.RemoveExisting(buchEstg);
                 }
             }
@@ -1315,12 +1318,12 @@ namespace Vallalia.Anlag.Lib {
                 // period, restarts the running total from the asset's own figures. The total is
                 // AHK minus deduction, current book value, booked special depreciation and current
                 // depreciation. Example: 1000 - 0 - 600 - 0 - 100 gives 300.
-                if (afah.AfaBuchungsart == AfaWgBuchungsart.HerkunftAhk || (afah.AfaBuchungsart == AfaWgBuchungsart.AkhNachaktivierung && wg.IsFimenuebergabeWgTransferImZeitraumSb(zr.Beginn, zr.Ende))) {
+                if (afah.AfaBuchungsart == AfaWgBuchungsart.HerkunftAhk || (afah.AfaBuchungsart == AfaWgBuchungsart.AkhNachaktivierung && zr != null && wg.IsFimenuebergabeWgTransferImZeitraumSb(zr.Beginn, zr.Ende))) {
                     kumAfaWert = afah.AHK - afah.AHKAbzugsbetrag - afah.BuchwertAktuell - afah.SonderafaGebucht - afah.AfaLaufend;
                 }
                 // Outside such a transfer, an AkhNachaktivierung row or an IabZugang row takes its
                 // stored AfaKum as the new starting total instead of recomputing it.
-                if (afah.AfaBuchungsart == AfaWgBuchungsart.AkhNachaktivierung && !wg.IsFimenuebergabeWgTransferImZeitraumSb(zr.Beginn, zr.Ende) || afah.AfaBuchungsart == AfaWgBuchungsart.IabZugang) {
+                if (afah.AfaBuchungsart == AfaWgBuchungsart.AkhNachaktivierung && (zr == null || !wg.IsFimenuebergabeWgTransferImZeitraumSb(zr.Beginn, zr.Ende)) || afah.AfaBuchungsart == AfaWgBuchungsart.IabZugang) {
                     kumAfaWert = afah.AfaKum;
                 }
                 if (afah.AfaBuchungsart == AfaWgBuchungsart.AfaLaufend || afah.AfaBuchungsart == AfaWgBuchungsart.IabAfa || afah.AfaBuchungsart == AfaWgBuchungsart.Beteiligung) {
@@ -1399,10 +1402,10 @@ namespace Vallalia.Anlag.Lib {
             foreach (AfaBuchung afa in wg.BuchungHbCollection) {
                 // This mirrors the tax-balance calculation above for the commercial-balance
                 // bookings. Any rule changed in one method has to be changed in the other as well.
-                if (afa.AfaBuchungsart == AfaWgBuchungsart.HerkunftAhk || (afa.AfaBuchungsart == AfaWgBuchungsart.AkhNachaktivierung && wg.IsFimenuebergabeWgTransferImZeitraumHb(zr.Beginn, zr.Ende))) {
+                if (afa.AfaBuchungsart == AfaWgBuchungsart.HerkunftAhk || (afa.AfaBuchungsart == AfaWgBuchungsart.AkhNachaktivierung && zr != null && wg.IsFimenuebergabeWgTransferImZeitraumHb(zr.Beginn, zr.Ende))) {
                     kumAfaWert = afa.AHK - afa.AHKAbzugsbetrag - afa.BuchwertAktuell - afa.SonderafaGebucht - afa.AfaLaufend;
                 }
-                if (afa.AfaBuchungsart == AfaWgBuchungsart.AkhNachaktivierung && !wg.IsFimenuebergabeWgTransferImZeitraumHb(zr.Beginn, zr.Ende) || afa.AfaBuchungsart == AfaWgBuchungsart.IabZugang) {
+                if (afa.AfaBuchungsart == AfaWgBuchungsart.AkhNachaktivierung && (zr == null || !wg.IsFimenuebergabeWgTransferImZeitraumHb(zr.Beginn, zr.Ende)) || afa.AfaBuchungsart == AfaWgBuchungsart.IabZugang) {
                     kumAfaWert = afa.AfaKum;
                 }
                 if (afa.AfaBuchungsart == AfaWgBuchungsart.AfaLaufend || afa.AfaBuchungsart == AfaWgBuchungsart.IabAfa || afa.AfaBuchungsart == AfaWgBuchungsart.Beteiligung) {
@@ -1766,6 +1769,9 @@ namespace Vallalia.Anlag.Lib {
                     if (fibuBuchungQuell == null) {
                         // When an acquisition booking has no ledger entry, the whole method
                         // returns and later bookings are not processed or saved.
+                        if (!(bookIntern is null)) {
+                            bookIntern.Dispose();
+                        }
                         return;
                     }
                     buchungSb.AnzahlKorrektur = fibuBuchungQuell.AnzahlKorrekturen;
@@ -1944,6 +1950,9 @@ namespace Vallalia.Anlag.Lib {
                     if (fibuBuchungQuell == null) {
                         // As in the tax variant, a missing ledger entry for an acquisition booking
                         // ends the whole move.
+                        if (!(bookIntern is null)) {
+                            bookIntern.Dispose();
+                        }
                         return;
                     }
                     buchungHb.AnzahlKorrektur = fibuBuchungQuell.AnzahlKorrekturen;
@@ -2211,9 +2220,9 @@ namespace Vallalia.Anlag.Lib {
                 PostfachAnschrift anschrPf = new PostfachAnschrift();
                 using (IDataReader rdr = VallaliaDataConnector.ExecuteReader(this.Connection, CommandBehavior.SingleRow, strQuery)) {
                     while (rdr.Read()) {
-                        anschr.BeginInit();
+                        anschrPf.BeginInit();
                         PostfachAnschriftManager.LoadFromReader(rdr, anschrPf, 0);
-                        anschr.EndInit();
+                        anschrPf.EndInit();
                     }
                 }
                 wg.GrStueckDaten.Anschrift = anschrPf;
