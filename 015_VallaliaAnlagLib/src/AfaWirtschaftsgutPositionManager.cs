@@ -310,9 +310,10 @@ namespace Vallalia.Anlag.Lib {
                 throw new ArgumentException("Ein Mandant mit der Nummer 0 kann nicht geladen werden");
             }
             // The manager created here is not used for the query. The connection opened below is
-            // not disposed by this method.
-            using (var m = new AfaWirtschaftsgutPositionManager(laufwerk)) {
-                return LoadKontoPositionenId(MainManager.GetConnection(laufwerk), kontoNummer, mandNr);
+            // disposed after the query.
+            using (var m = new AfaWirtschaftsgutPositionManager(laufwerk))
+            using (VallaliaDbConnection con = MainManager.GetConnection(laufwerk)) {
+                return LoadKontoPositionenId(con, kontoNummer, mandNr);
             }
         }
 
