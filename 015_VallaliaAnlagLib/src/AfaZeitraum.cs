@@ -583,7 +583,7 @@ namespace Vallalia.Anlag.Lib
                     {
                         tageAbzuschreiben += monat.ActualDaysInAfaMonat;
                     }
-                    if (monat.Ende > buchungsdatumMonat.Ende)
+                    if (monat.Ende >= buchungsdatumMonat.Ende)
                     {
                         break;
                     }
@@ -681,6 +681,7 @@ namespace Vallalia.Anlag.Lib
             if (!Exist(afaZr))
             {
                 list.Add(afaZr);
+                isSorted = false;
             }
         }
 
@@ -699,6 +700,7 @@ namespace Vallalia.Anlag.Lib
             if (zeitraum == null)
             {
                 list.Add(afaZr);
+                isSorted = false;
             }
             else
             {
@@ -1050,6 +1052,10 @@ namespace Vallalia.Anlag.Lib
 
         public AfaZeitraum GetActiveWirtschaftsjahr()
         {
+            if (list == null)
+            {
+                return null;
+            }
             foreach (AfaZeitraum zr in list)
             {
                 if (zr.BasisWirtschaftsjahr != null && 
@@ -1167,6 +1173,10 @@ namespace Vallalia.Anlag.Lib
 
         public IEnumerable<uint> GetVBZeitraeumeByDate(AfaZeitraum wj)
         {
+            if (list == null)
+            {
+                yield break;
+            }
             foreach (AfaZeitraum zr in list)
             {
                 if (zr.Nummer > 0)
