@@ -145,9 +145,8 @@ namespace Vallalia.Anlag.Lib
                         int mandNr;
                         if (this.CheckMandant(sMand, pool, out mandNr))
                         {
-                            // This branch passes the client's own Nummer, not the mandNr found by
-                            // CheckMandant.
-                            this.StartAnlag(Convert.ToUInt32(sMand.Nummer), propertyName, 0, afaLog.Id);
+                            // This branch passes the mandNr found by CheckMandant.
+                            this.StartAnlag(Convert.ToUInt32(mandNr), propertyName, 0, afaLog.Id);
                         }
                     }
                 }
