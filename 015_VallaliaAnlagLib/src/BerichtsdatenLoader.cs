@@ -306,7 +306,7 @@ namespace Vallalia.Anlag.Lib
                 {
                     // For later years, additions made during the year are removed to get the
                     // opening value. Example: end value 700 + AfA 100 - addition 0 gives 800.
-                    return buchSb.BuchwertAktuell + buchSb.AfaLaufend - buchSb.Zugang;
+                    return buchSb.BuchwertAktuell + buchSb.AfaLaufend + buchSb.AusserPlanAfA - buchSb.Zugang;
                 }
             }
         }
