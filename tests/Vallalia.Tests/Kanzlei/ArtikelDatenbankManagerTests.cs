@@ -3,6 +3,7 @@ using Npgsql;
 using Vallalia.Data;
 using Vallalia.Kanzlei;
 using Vallalia.Kanzlei.ArtikelManager;
+using Vallalia.Warenwirtschaft;
 using Xunit;
 
 namespace Vallalia.Tests.Kanzlei
@@ -74,6 +75,30 @@ namespace Vallalia.Tests.Kanzlei
                 Assert.Equal(2, geladen.Bestaende.Count);
                 Assert.Equal(7, neu.GetVerfuegbarenBestand(geladen.Id));
                 Assert.Same(neu.LoadHauptgruppen()[hauptgruppe.Id], Assert.Single(neu.LoadGruppen().Values).Hauptgruppe);
+            }
+        }
+
+        [Fact]
+        public void TheCustomersOfTheMerchandiseManagementAreLoadedAsTheirPersons()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            var server = new NpgsqlConnectionStringBuilder(adminConnectionString);
+            using (var con = new VallaliaDbConnection(server.Host, server.Port, server.Username, server.Password ?? string.Empty, database))
+            using (var pool = new ManagerPool("W:", con))
+            {
+                // a person who is no customer, then the customer as PersonImporter links it
+                var andere = new DrariRia.JuristischePerson();
+                andere.Daten.Eigenschaft.Name1 = "Lieferant GmbH";
+                pool.GetManager<DrariRia.PersonManager>().SavePerson(andere);
+                var kunde = new DrariRia.JuristischePerson();
+                kunde.Daten.Eigenschaft.Name1 = "Schmidt GmbH";
+                pool.GetManager<DrariRia.PersonManager>().SavePerson(kunde);
+                pool.GetManager<WaKriKundeManager>().InsertNew(new WaKriKunde { KundeId = kunde.Id });
+
+                DrariRia.JuristischePerson person = Assert.Single(new DatenbankManager(pool).LoadWarenwirtschaftPersonen<DrariRia.JuristischePerson>());
+                Assert.Equal(kunde.Id, person.Id);
             }
         }
 
