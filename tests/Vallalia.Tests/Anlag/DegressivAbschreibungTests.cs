@@ -37,6 +37,25 @@ namespace Vallalia.Tests.Anlag
         }
 
         [Fact]
+        public void TheAcquisitionRowShowsThisYearsShareOfTheAddition()
+        {
+            // The same asset as above on the asset card (AfaCalculator.GetAfaHandelsbilanz): its acquisition row shows the
+            // depreciation of the year that falls on the cost added, 25 % of 12,000 for April to December.
+            var anschaffung = new DateTime(2024, 4, 15);
+            var mandant = new AfaMandant();
+            for (int jahr = 2024; jahr <= 2025; jahr++)
+                mandant.AddAfaZeitraum(new AfaZeitraum((uint)(jahr - 2023), new DateTime(jahr, 1, 1), new DateTime(jahr, 12, 31)), false);
+            var hgb = new AfaBerechnungHGB { ErstesJahr = AfaErstesJahr.Zeitanteilig, Abschreibungsdauer = 120, Folgejahre = ArtenAfa.Degressiv, Satz = 2.5m, DegAfaMaxProzent = 25m };
+            var art = new AfaArt { Id = 1 };
+            art.Gueltigkeiten.Add(new StichtagZuordnung<AfaArtGueltigkeit>(new AfaArtGueltigkeit { Id = 1, AfaArtGueltigVon = new DateTime(2000, 1, 1), AfaArtGueltigBis = new DateTime(2099, 12, 31), BerechnungHGB = hgb }));
+            var wg = new AfaWirtschaftsgut { AfaArtHGB = art, AfaMonateHGB = 120, BeginnAbschreibung = anschaffung, Anschaffungsdatum = anschaffung, ErinnerungswertHGB = AfaErinnerungswert.man1Eur, StammMandant = mandant };
+            wg.RefreshAfaBuchungenHb(new[] { new AfaBuchung { Id = 1, AfaBuchungsart = AfaWgBuchungsart.Anschaffung, Buchungsdatum = anschaffung, AHK = 12000m, AHKUrspruenglich = 12000m, Zugang = 12000m, BuchwertAktuell = 12000m, MonateRestnutzung = 120 } });
+
+            var zeile = Assert.Single(AfaCalculator.GetAfaHandelsbilanz(mandant, wg, false, false), z => z.Basisbuchung.Id == 1);
+            Assert.Equal(2250m, zeile.DavonLfdAfaZugang);
+        }
+
+        [Fact]
         public void TheLastYearOfUsefulLifeKeepsTheMemoValue()
         {
             // Bought 1 January 2024 for 1,000, 5 years; 2028 starts with a book value of 316 and 12 months left.
