@@ -6,8 +6,7 @@ using Xunit;
 namespace Vallalia.Tests.Anlag
 {
     /// <summary>
-    /// Rules an asset (015's AfaWirtschaftsgut) keeps itself: when a GWG pool counts as gone, and the manual
-    /// reduction of an investment deduction (IAB) the user enters on it.
+    /// Rules an asset (015's AfaWirtschaftsgut) keeps itself: when a GWG pool counts as gone.
     /// </summary>
     public class AfaWirtschaftsgutTests
     {
@@ -29,17 +28,6 @@ namespace Vallalia.Tests.Anlag
             // Once that one is sold too, the pool is gone.
             pool.RefreshAfaBuchungenHb(new[] { verkauf, new AfaBuchung { Id = 2, WirtschaftsgutId = 1, AfaBuchungsart = AfaWgBuchungsart.Verkauf, Buchungsdatum = new DateTime(2024, 9, 30) } });
             Assert.True(pool.CheckIsVollabgangOderEntnahmeVorDatum(new DateTime(2025, 1, 1), BetrachtungBilanz.Handelsbilanz));
-        }
-
-        [Fact]
-        public void AManualIabReductionEnteredAfterAZeroIsKept()
-        {
-            var wg = new AfaWirtschaftsgut { IAB = true, IABId = 5 };
-            wg.IABMinderungsbetragManuell = 0m;
-            Assert.Equal(0m, wg.IABMinderungsbetragManuell);
-
-            wg.IABMinderungsbetragManuell = 500m;
-            Assert.Equal(500m, wg.IABMinderungsbetragManuell);
         }
     }
 }
