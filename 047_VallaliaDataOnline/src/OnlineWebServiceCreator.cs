@@ -4,6 +4,9 @@ using System.Net;
 using System.Net.Security;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
+using System.ServiceModel.Description;
+using System.ServiceModel.Dispatcher;
+using System.Threading;
 using Vallalia.Data.Online.Services;
 using Vallalia.Data.Online.WebDocument;
 using Vallalia.Data.Online.WebFaktura;
@@ -106,6 +109,43 @@ namespace Vallalia.Data.Online
       credentials.UserName.Password = _environment.Password;
       // Each request carries the session id of OnlineSession in the HMDSESSIONID header.
       endpoint.EndpointBehaviors.Add(new CustomHeaderEndpointBehavior());
+      endpoint.EndpointBehaviors.Add(new WithoutCallersContext());
+    }
+
+    /// <summary>
+    /// Sends each request without the calling thread's synchronization context and gives it back with the reply.
+    /// Mono's HttpWebRequest resumes some of its awaits on that context: a call made on a window's thread then
+    /// waits for that thread, which waits for the call. A reply that does not come back on that thread (an
+    /// asynchronous call, a failed one) gives it back with the thread's next message.
+    /// </summary>
+    private sealed class WithoutCallersContext : IEndpointBehavior, IClientMessageInspector
+    {
+      public object BeforeSendRequest(ref Message request, IClientChannel channel)
+      {
+        var context = SynchronizationContext.Current;
+        if (context == null || context.GetType() == typeof(SynchronizationContext))
+          return null;
+        var thread = Thread.CurrentThread;
+        SynchronizationContext.SetSynchronizationContext(null);
+        context.Post(state => GiveBack(context, thread), null);
+        return new Action(() => GiveBack(context, thread));
+      }
+
+      public void AfterReceiveReply(ref Message reply, object correlationState) => (correlationState as Action)?.Invoke();
+
+      private static void GiveBack(SynchronizationContext context, Thread thread)
+      {
+        if (Thread.CurrentThread == thread && SynchronizationContext.Current == null)
+          SynchronizationContext.SetSynchronizationContext(context);
+      }
+
+      public void ApplyClientBehavior(ServiceEndpoint endpoint, ClientRuntime clientRuntime) => clientRuntime.MessageInspectors.Add(this);
+
+      public void AddBindingParameters(ServiceEndpoint endpoint, BindingParameterCollection bindingParameters) { }
+
+      public void ApplyDispatchBehavior(ServiceEndpoint endpoint, EndpointDispatcher endpointDispatcher) { }
+
+      public void Validate(ServiceEndpoint endpoint) { }
     }
   }
 }
