@@ -172,10 +172,9 @@ namespace Vallalia.Anlag.Lib
             // without a fiscal year.
             if (wj.Beginn <= AfaBeginn && wj.Ende >= AfaBeginn)
             {
-                // The month is taken from the calendar, so a fiscal year that does not start in
-                // January still counts to December. For example, a start in October takes off 12 -
-                // 10 + 1 = 3 months.
-                int monthDiff = 12 - AfaBeginn.Month;
+                // Months are counted up to the end of the fiscal year, which need not be December.
+                // For example, a start in October with a fiscal year ending in June takes off 9 months.
+                int monthDiff = (wj.Ende.Year - AfaBeginn.Year) * 12 + wj.Ende.Month - AfaBeginn.Month;
                 // Berechnung der Monate des laufenden Wirtschaftsjahres
                 // ist die Inputnummer ((als Monate) immer genau 12 Monate
                 // Beispiel: Afabeginn ist 01.01.2004 dann resNutzMon: 12-1 ergibt 11 + 1 = 12 ergibt die 
