@@ -308,9 +308,8 @@ namespace Vallalia.Anlag.Lib
                 }
                 else if (basisBuchung.AfaBuchungsart == AfaWgBuchungsart.Teilwertabschreibung)
                 {
-                    // The month of the base booking is subtracted once more after the month
-                    // difference.
-                    abzuschreibendeMonate = GetAbzuschreibendeMonate(basisBuchung.Buchungsdatum, neueBuchung.Buchungsdatum) - basisBuchung.Buchungsdatum.Month + (neueBuchung.TeilwertAktMonat ? 0 : 1);
+                    // Months are counted from the month of the base booking.
+                    abzuschreibendeMonate = GetAbzuschreibendeMonate(basisBuchung.Buchungsdatum, neueBuchung.Buchungsdatum) + (neueBuchung.TeilwertAktMonat ? 0 : 1);
                 }
                 else if (basisBuchung.AfaBuchungsart == AfaWgBuchungsart.KorrekturAfa)
                 {
@@ -971,7 +970,7 @@ namespace Vallalia.Anlag.Lib
                         if (wjZr.AfaTaggenau && monat != null &&
                             (monat.IsBeginnMonat ||
                                 monat.IsEndeMonat ||
-                                (monat.Start <= wg.AnschaffungsbuchungHb.Buchungsdatum && monat.Ende >= wg.AnschaffungsbuchungHb.Buchungsdatum)))
+                                (monat.Start <= wg.AnschaffungsbuchungSb.Buchungsdatum && monat.Ende >= wg.AnschaffungsbuchungSb.Buchungsdatum)))
                         {
                             abschreibungsbetragDeg = (basis / 100 * abschreibungsbetragDegressiv) * (test / wjZr.ShouldDaysAfaWirtschaftjahr);
                         }
@@ -1005,7 +1004,7 @@ namespace Vallalia.Anlag.Lib
                         if (wjZr.AfaTaggenau && monat != null &&
                             (monat.IsBeginnMonat ||
                                 monat.IsEndeMonat ||
-                                (monat.Start <= wg.AnschaffungsbuchungHb.Buchungsdatum && monat.Ende >= wg.AnschaffungsbuchungHb.Buchungsdatum)))
+                                (monat.Start <= wg.AnschaffungsbuchungSb.Buchungsdatum && monat.Ende >= wg.AnschaffungsbuchungSb.Buchungsdatum)))
                         {
                             abschreibungsbetragDeg = (basis / 100 * abschreibungsbetragDegressiv) * (test / wjZr.ShouldDaysAfaWirtschaftjahr);
                         }
@@ -1263,9 +1262,9 @@ namespace Vallalia.Anlag.Lib
                     }
                     else if (ersteJahr == AfaErstesJahr.Vereinfachung)
                     {
-                        // With the half-year rule, acquisitions from August onward get 6 months.
+                        // With the half-year rule, acquisitions from July onward get 6 months.
                         // Earlier ones keep the full year.
-                        if (wg.Anschaffungsdatum.Month > 7)
+                        if (wg.Anschaffungsdatum.Month > 6)
                         {
                             anteiligMonate = 6;
                             abzuschreibenderBetragAnteilig = abzuschreibenderBetragAnteilig / 12 * anteiligMonate;

@@ -1768,7 +1768,7 @@ namespace Vallalia.Anlag.Lib
                 }
                 else if (erstesJahr == AfaErstesJahr.Vereinfachung)
                 {
-                    if (wg.Anschaffungsdatum.Month > 7)
+                    if (wg.Anschaffungsdatum.Month > 6)
                     {
                         rmMonateAbwAbschrzeitraum = 6;
                         afaMonate = 12 - rmMonateAbwAbschrzeitraum;
