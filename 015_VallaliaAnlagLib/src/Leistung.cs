@@ -64,7 +64,7 @@ namespace Vallalia.Anlag.Lib
             }
 
             // Restwerts ist erreicht
-            if (neueBuchung.Restleistung == 0)
+            if (neueBuchung.Restleistung == 0 && basisBuchung.Restleistung > 0)
             {
                 // If the output is used up exactly, the amount is reduced by the memo value of 1
                 // or by the manual residual value, so that value stays on the books.
@@ -150,7 +150,7 @@ namespace Vallalia.Anlag.Lib
             }
 
             // Restwerts ist erreicht
-            if (neueBuchung.Restleistung == 0)
+            if (neueBuchung.Restleistung == 0 && basisBuchung.Restleistung > 0)
             {
                 // If the output is used up exactly, the tax memo value or the manual tax residual
                 // value stays on the books.
