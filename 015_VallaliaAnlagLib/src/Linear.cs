@@ -2406,6 +2406,10 @@ namespace Vallalia.Anlag.Lib
                                         {
                                             afaAbzuschreibendeMonate = GetAbzuschreibendeMonate(wg.BeginnAbschreibung, bis) + 1;
                                         }
+                                        else
+                                        {
+                                            afaAbzuschreibendeMonate = GetAbzuschreibendeMonate(wg.AnschaffungsbuchungSb.Buchungsdatum, bis) + 1;
+                                        }
                                         planAbschreibung = CheckPlanabschreibungSr(wg, von, bis, planAbschreibung, afaMonateImWj, afaAbzuschreibendeMonate);
                                     }
                                 }
@@ -2599,7 +2603,7 @@ namespace Vallalia.Anlag.Lib
             {
                 if (zr.AfaTaggenau && abzuschreibendeMonate > 1)
                 {
-                    if (wg.AktuelleAfaArtHb.GebaeudeAfa)
+                    if (wg.AktuelleAfaArtSb.GebaeudeAfa)
                     {
                         jahresAbschreibung = Math.Ceiling((basis / 100 * prozLin) * (wg.GetTage(von, bis) / zr.ShouldDaysAfaWirtschaftjahr));
                     }
@@ -3800,7 +3804,7 @@ namespace Vallalia.Anlag.Lib
             //wenn im Folgejahr der Zugang als altbestand gestellt
             if (wg.IsUnterjaehrigerAltbestandSb && AfaZeitraum.IsDatuminZeitraum(anschaffungZr, neueBuchung.Buchungsdatum))
             {
-                dBisZBetrag += wg.AnschaffungsbuchungHb.AfaLaufend;
+                dBisZBetrag += wg.AnschaffungsbuchungSb.AfaLaufend;
             }
             if (wg.IsFrmenuebergabeQuellWirtschaftsgut)
             {
