@@ -590,17 +590,16 @@ namespace Vallalia.Anlag.Lib
 			string strSql = "";
 			List<long> mandWgIds = GetMandWgIds(con, mandNr);
 		
-			// When the client has no assets, the query drops the asset filter and returns
-			// income-tax bookings of all assets for the given periods, not an empty list. This
-			// differs from the sibling methods, which return empty in that case.
+			// When the client has no assets, an empty list is returned and no query is sent, as in
+			// the sibling methods.
 			if (mandWgIds == null || mandWgIds.Count == 0)
 			{
-				// Here the period filter uses the zeitraumest column, while the other
-				// afabuchungestg queries filter on zeitraumnummer.
-				strSql = "SELECT DISTINCT id FROM afabuchungestg WHERE geloescht=FALSE AND zeitraumest in (" + VallaliaDbUtils.JoinCollection(zrNr, ServerTypes.PostgreSQL) + ")";				
+				return new List<long>();
 			}
 			else
 			{
+				// Here the period filter uses the zeitraumest column, while the other
+				// afabuchungestg queries filter on zeitraumnummer.
 				strSql = "SELECT DISTINCT id FROM afabuchungestg WHERE geloescht=FALSE AND zeitraumest in (" + VallaliaDbUtils.JoinCollection(zrNr, ServerTypes.PostgreSQL) + ") AND wirtschaftsgutid in (" + VallaliaDbUtils.JoinCollection(mandWgIds, ServerTypes.PostgreSQL) + ")";				
 			}
 
@@ -632,11 +631,10 @@ namespace Vallalia.Anlag.Lib
 			string strSql = "";
 			List<long> mandWgIds = GetMandWgIdsPerMandId(con, mandId);
 
-			// As in the mandNr variant, an empty asset list widens the query to every asset for
-			// the periods rather than returning nothing.
+			// As in the mandNr variant, an empty asset list returns an empty list without a query.
 			if (mandWgIds == null || mandWgIds.Count == 0)
 			{
-				strSql = "SELECT DISTINCT id FROM afabuchungestg WHERE geloescht=FALSE AND zeitraumest in (" + VallaliaDbUtils.JoinCollection(zrNr, ServerTypes.PostgreSQL) + ")";
+				return new List<long>();
 			}
 			else
 			{
