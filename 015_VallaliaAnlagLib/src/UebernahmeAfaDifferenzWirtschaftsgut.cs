@@ -34,8 +34,8 @@ namespace Vallalia.Anlag.Lib
 
        #region Properties
        /// <summary>
-       /// An item that is not in the asset module reports number 0. The collection therefore treats
-       /// all such items as duplicates of one another.
+       /// An item that is not in the asset module reports number 0. The collection keeps each such
+       /// item, as it cannot tell them apart by number.
        /// </summary>
        public override Int64 Nummer
        {

@@ -49,7 +49,7 @@ namespace Vallalia.Anlag.Lib
                 this.list = new List<UebernahmeAfaDifferenzWirtschaftsgut>();
 
             // Darf Eintrag nur einmal geben
-            if (!Exists(diffWg))
+            if (diffWg.Nummer == 0 || !Exists(diffWg))
             {
                 diffWg.StammMandant = this.afamand;
                 diffWg.AccessMandant = this.accessMandant;
@@ -58,8 +58,8 @@ namespace Vallalia.Anlag.Lib
         }
 
         /// <summary>
-        /// Items are matched by Nummer alone. Because every item not in the asset module reports 0,
-        /// only the first such item is ever kept.
+        /// Items are matched by Nummer alone. Every item not in the asset module reports 0, so Add
+        /// keeps such items without this check.
         /// </summary>
         public bool Exists(UebernahmeAfaDifferenzWirtschaftsgut diffWg)
         {
