@@ -1705,11 +1705,12 @@ namespace Vallalia.Anlag.Lib
                     // performance by the AHK per unit. Example: AHK 10000, basis 100000 gives a
                     // factor of 0.1. AfA 4000 / 0.1 = 40000, so the remainder is 60000.
                     if (this.AfaArt.AfaArtGuid.Equals(this.leistungsAfaGuid) &&
-                        this.accessWg.Bemessungsgrundlage > decimal.Zero)
+                        this.accessWg.Bemessungsgrundlage > decimal.Zero &&
+                        this.accessWg.Ahk != decimal.Zero)
                     {
                         this.UebernahmeBuchungSb.Gesamtleistung = this.accessWg.Bemessungsgrundlage;
-                        // faktor is AHK per unit of performance. If AHK is 0, faktor is 0 and the
-                        // next line divides by zero.
+                        // faktor is AHK per unit of performance; a zero AHK is left out above, as
+                        // the next line divides by faktor.
                         decimal faktor = this.accessWg.Ahk / this.accessWg.Bemessungsgrundlage;
                         decimal gesamtAfaLeistung = this.UebernahmeBuchungSb.AfaKumuliert / faktor;
                         this.UebernahmeBuchungSb.Restleistung = this.UebernahmeBuchungSb.Gesamtleistung - gesamtAfaLeistung;
@@ -1872,7 +1873,8 @@ namespace Vallalia.Anlag.Lib
             if(this.AfaArtHGB != null)
             {
                 if (this.AfaArtHGB.AfaArtGuid.Equals(this.leistungsAfaGuid) &&
-                    this.accessWg.Bemessungsgrundlage > decimal.Zero)
+                    this.accessWg.Bemessungsgrundlage > decimal.Zero &&
+                    this.accessWg.Ahk != decimal.Zero)
                 {
                     this.UebernahmeBuchungHb.Gesamtleistung = this.accessWg.Bemessungsgrundlage;
                     decimal faktor = this.accessWg.Ahk / this.accessWg.Bemessungsgrundlage;
