@@ -664,7 +664,10 @@ namespace Vallalia.Anlag.Lib
 				if (afaArtenAlteAnlag)
 				{
 					uWg.AfaArt = (AfaAfaArt)this.gesetze.FindAfaArt(codeSb);
-					Trace.TraceInformation(string.Format("AfaCode {0} Guid: {1}", codeSb, uWg.AfaArt.AfaArtGuid));
+					if (uWg.AfaArt != null)
+					{
+						Trace.TraceInformation(string.Format("AfaCode {0} Guid: {1}", codeSb, uWg.AfaArt.AfaArtGuid));
+					}
 					// Outside BilMoG the commercial balance sheet simply follows the tax
 					// depreciation method and book value.
 					if (!stammMand.AktuellerAfaZeitraum.IsBilmog)
@@ -682,7 +685,7 @@ namespace Vallalia.Anlag.Lib
 							aWg.Restnutzungsdauer = 0;
 						}
 						
-						uWg.RestNdHb = GetRestnutzungsdauerSb(uWg);
+						uWg.RestNdHb = Math.Max(0, GetRestnutzungsdauerSb(uWg));
 						
 						CheckSetSofortabschreibungEinMonatHb(aWg, uWg);
 						CheckSetSofortabschreibung12MonateHb(aWg, uWg);
@@ -703,7 +706,7 @@ namespace Vallalia.Anlag.Lib
 							//beim Hb immer RND von der AfaArt holen wenn FiBu aktiv ist
 							if (this.isFibuAktiv)
 							{
-								uWg.RestNdHb = GetRestnutzungsdauerSb(uWg);
+								aWg.Restnutzungsdauer = GetRestnutzungsdauerSb(uWg);
 							}
 							uWg.RestbuchwertHb = aWg.Restbuchwert;
 						
@@ -736,7 +739,10 @@ namespace Vallalia.Anlag.Lib
 				if (afaArtenAlteAnlag)
 				{
 					uWg.AfaArtSonder = (AfaAfaArt)this.gesetze.FindAfaArt(aWg.SafaCode);
-					Trace.TraceInformation(string.Format("AfaCode {0} Guid: {1}", aWg.SafaCode, uWg.AfaArtSonder.AfaArtGuid));
+					if (uWg.AfaArtSonder != null)
+					{
+						Trace.TraceInformation(string.Format("AfaCode {0} Guid: {1}", aWg.SafaCode, uWg.AfaArtSonder.AfaArtGuid));
+					}
 				}
 				else
 				{
@@ -1662,7 +1668,7 @@ namespace Vallalia.Anlag.Lib
 					}
 					else
 					{
-						uWg.AfaArtHGB = (AfaAfaArt)this.ConvertAddisonAfaArt(aWg.AfaArt, aWg.AfaSatz, addisonAfaArten, true);
+						uWg.AfaArtHGB = (AfaAfaArt)this.ConvertAddisonAfaArt(aWg.AfaArt, aWg.AfaSatz, addisonAfaArten, false);
 					}
 				}
 
