@@ -151,9 +151,9 @@ namespace Vallalia.Anlag.Lib
             }
             foreach (UebernahmeAlteAnlagDiffWirtschaftsgut wg in this.list)
             {
-                // The stored take-over asset numbers are compared against the comparison asset
+                // The stored take-over asset numbers are compared against the take-over asset
                 // number of the candidate.
-                if (wg.UebernahmeWg.Nummer == diffWg.VergleichsWg.Nummer)
+                if (wg.UebernahmeWg.Nummer == diffWg.UebernahmeWg.Nummer)
                 {
                     return true;
                 }
