@@ -197,6 +197,7 @@ namespace Vallalia.Anlag.Lib
         private decimal GetDecimal(string s)
         {
             decimal num = new decimal();
+            s = s ?? string.Empty;
             if (s.Contains("€"))
             {
                 s = s.Replace("€", "");
