@@ -69,6 +69,10 @@ namespace Vallalia.Anlag.Lib
     private decimal GetDecimal(string s)
     {
       var result = 0m;
+      if (s == null)
+      {
+        return result;
+      }
 
       // Currency and percent signs are stripped before parsing because decimal parsing rejects
       // them. For example, "12,50 €" becomes "12,50".
