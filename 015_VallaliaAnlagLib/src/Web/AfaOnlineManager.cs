@@ -331,6 +331,8 @@ namespace Vallalia.Anlag.Lib.Web
                         this.SetBuchungsartenGwgPool(container);
                     }
                 }
+
+                container.RaisePropertyChanged = true;
             }
             else
             {
@@ -809,8 +811,6 @@ namespace Vallalia.Anlag.Lib.Web
                         {
                             container.AddAfaPosKontoWg(posKtoWgKto);
                         }
-
-                        container.AddAfaPosKontoWg(posKtoWgKto);
                     }
 
                     foreach (AfaWirtschaftsgut wg_iteration in kto.Wirtschaftsgueter)
@@ -1046,11 +1046,6 @@ namespace Vallalia.Anlag.Lib.Web
         {
             try
             {
-                if (wg == null)
-                {
-                    return false;
-                }
-
                 // Outside of corrections a Zugang is never booked here, because new assets go
                 // through SaveNewWirtschaftsgut.
                 if (!afaContainer.AfaBuchungBilanz.IsKorrektur)
