@@ -187,6 +187,38 @@ namespace Vallalia.Anlag.Stammdaten.Updater
 
                                 if (artFind != null)
                                 {
+                                    foreach (StichtagZuordnung<AfaArtGueltigkeit> gueltig in artFind.Eigenschaft.Gueltigkeiten)
+                                    {
+                                        gueltig.Id = 0;
+
+                                        if (gueltig.Eigenschaft != null)
+                                        {
+                                            gueltig.Eigenschaft.Id = 0;
+
+                                            if (gueltig.Eigenschaft.BerechnungEStG != null)
+                                            {
+                                                gueltig.Eigenschaft.BerechnungEStG.Id = 0;
+                                                gueltig.Eigenschaft.BerechnungEStG.Changed = true;
+                                                foreach (StichtagZuordnung<AfaBerechnungZyklus> zyklus in gueltig.Eigenschaft.BerechnungEStG.Zyklen)
+                                                {
+                                                    zyklus.Eigenschaft.Id = 0;
+                                                    zyklus.Eigenschaft.Changed = true;
+                                                }
+                                            }
+
+                                            if (gueltig.Eigenschaft.BerechnungHGB != null)
+                                            {
+                                                gueltig.Eigenschaft.BerechnungHGB.Id = 0;
+                                                gueltig.Eigenschaft.BerechnungHGB.Changed = true;
+                                                foreach (StichtagZuordnung<AfaBerechnungZyklus> zyklus in gueltig.Eigenschaft.BerechnungHGB.Zyklen)
+                                                {
+                                                    zyklus.Eigenschaft.Id = 0;
+                                                    zyklus.Eigenschaft.Changed = true;
+                                                }
+                                            }
+                                        }
+                                    }
+
                                     SetGueltigkeiten(art, artFind);
                                 }
                             }
@@ -289,12 +321,12 @@ namespace Vallalia.Anlag.Stammdaten.Updater
                         // Re-points the stored references only when the archive resolves a
                         // different type than the one currently linked, so the row's own Guid
                         // fields stay matched to the archive pair.
-                        if (erlaubteSAfaFind.AfaArtGuid != afaQuelle.AfaArtGuid)
+                        if (afaQuelle != null && erlaubteSAfaFind.AfaArtGuid != afaQuelle.AfaArtGuid)
                         {
                             erlaubteSAfaFind.AfaArt = afaQuelle;
                         }
 
-                        if (erlaubteSAfaFind.SAfaArtGuid != afaZiel.AfaArtGuid)
+                        if (afaZiel != null && erlaubteSAfaFind.SAfaArtGuid != afaZiel.AfaArtGuid)
                         {
                             erlaubteSAfaFind.ErlaubteSafaArt = afaZiel;
                         }
@@ -388,7 +420,7 @@ namespace Vallalia.Anlag.Stammdaten.Updater
                 if (gueltigFind.Eigenschaft != null)
                 {
                     gueltigFind.Eigenschaft.Changed = true;
-                    if (gueltigFind.Eigenschaft.BerechnungEStG != null)
+                    if (gueltigFind.Eigenschaft.BerechnungEStG != null && gueltig.Eigenschaft.BerechnungEStG != null)
                     {
                         // If the owning type has not been stored yet, its calculation cannot be an
                         // existing row either, so its Id is forced to 0 and SaveToDb inserts it.
@@ -435,7 +467,7 @@ namespace Vallalia.Anlag.Stammdaten.Updater
                         gueltigFind.Eigenschaft.Changed = true;
                     }
 
-                    if (gueltigFind.Eigenschaft.BerechnungHGB != null)
+                    if (gueltigFind.Eigenschaft.BerechnungHGB != null && gueltig.Eigenschaft.BerechnungHGB != null)
                     {
                         if (artFind.Eigenschaft.Id == 0)
                         {
@@ -640,7 +672,7 @@ namespace Vallalia.Anlag.Stammdaten.Updater
                                                         foreach (StichtagZuordnung<AfaBerechnungZyklus> zyklus in gueltig.Eigenschaft.BerechnungHGB.Zyklen)
                                                         {
                                                             afaZyklusMan.RemoveExisting(zyklus.Eigenschaft);
-                                                            afaHgbMan.RemoveZyklen(zyklus.Eigenschaft.Id);
+                                                            afaHgbMan.RemoveZyklen(zyklus.Id);
                                                         }
 
                                                         afaHgbMan.RemoveExisting(gueltig.Eigenschaft.BerechnungHGB);
@@ -704,7 +736,7 @@ namespace Vallalia.Anlag.Stammdaten.Updater
                                                         foreach (StichtagZuordnung<AfaBerechnungZyklus> zyklus in gueltig.Eigenschaft.BerechnungEStG.Zyklen)
                                                         {
                                                             afaZyklusMan.RemoveExisting(zyklus.Eigenschaft);
-                                                            afaEstgMan.RemoveZyklen(zyklus.Eigenschaft.Id);
+                                                            afaEstgMan.RemoveZyklen(zyklus.Id);
                                                         }
 
                                                         afaEstgMan.RemoveExisting(gueltig.Eigenschaft.BerechnungEStG);
@@ -720,7 +752,7 @@ namespace Vallalia.Anlag.Stammdaten.Updater
                                                                     if (zyklus.Geloescht || zyklus.Eigenschaft.Geloescht)
                                                                     {
                                                                         afaZyklusMan.RemoveExisting(zyklus.Eigenschaft);
-                                                                        afaEstgMan.RemoveZyklen(zyklus.Eigenschaft.Id);
+                                                                        afaEstgMan.RemoveZyklen(zyklus.Id);
                                                                     }
                                                                     else
                                                                     {
@@ -943,16 +975,23 @@ namespace Vallalia.Anlag.Stammdaten.Updater
                 AfaAfaGesetzCollection gesetze = afaGesetzMan.LoadGesetze();
                 if (gesetze != null && gesetze.CountAfaArten > 0)
                 {
+                    if (existingCol == null)
+                    {
+                        existingCol = new AfaWgPositionCollection();
+                    }
+
                     foreach (AfaWgPosition item in importCol)
                     {
                         item.MandantId = mandId;
                         item.MandId = mandId;
                         item.MandantenNummer = mandNr;
                         // A position that already exists by PosGuid is not inserted again.
-                        if (!existingCol.ExistsPosition(item.PosGuid))
+                        if (existingCol.ExistsPosition(item.PosGuid))
                         {
-                            positions.InsertNew(item);
+                            continue;
                         }
+
+                        positions.InsertNew(item);
 
                         foreach (AfaAfaArt afaArt in item.AfaArten)
                         {
