@@ -213,8 +213,13 @@ namespace Vallalia.ApplicationServices
             
             byte[] temp = Encoding.Default.GetBytes(s);
 
+            while (temp.Length > fixedLength) {
+                s = s.Substring(0, s.Length - 1);
+                temp = Encoding.Default.GetBytes(s);
+            }
+
             for (int i = 0; i < fixedLength; i++) {
-                data[offset + i] = temp[i];
+                data[offset + i] = i < temp.Length ? temp[i] : (byte)' ';
             }
 
             offset += fixedLength;     
