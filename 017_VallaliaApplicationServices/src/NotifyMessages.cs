@@ -179,9 +179,10 @@ namespace Vallalia.ApplicationServices
         {
             BinaryFormatter formatter = new BinaryFormatter();
 
-            using (MemoryStream ms = new MemoryStream())
-            using (C1ZStreamWriter bw = new C1ZStreamWriter(ms, CompressionLevelEnum.BestCompression)) {
-                formatter.Serialize(bw, this);
+            using (MemoryStream ms = new MemoryStream()) {
+                using (C1ZStreamWriter bw = new C1ZStreamWriter(ms, CompressionLevelEnum.BestCompression)) {
+                    formatter.Serialize(bw, this);
+                }
                 return ms.ToArray();
             }
         }
