@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Runtime.InteropServices;
+using System.Text.RegularExpressions;
 using System.Threading;
 using Microsoft.Win32;
 
@@ -93,7 +94,7 @@ namespace Vallalia.ApplicationServices
                 // /a:" -x". Without an appName the updater starts with no arguments.
                 args = "/e:\"" + this.appName + "\"";
                 if (!string.IsNullOrEmpty(this.appArgs))
-                    args += " /a:\"" + this.appArgs + "\"";
+                    args += " /a:\"" + Regex.Replace(Regex.Replace(this.appArgs, @"(\\*)""", @"$1$1\"""), @"(\\+)$", "$1$1") + "\"";
             }
             else
             {
