@@ -9,7 +9,7 @@ namespace Vallalia.ApplicationServices
         /// </summary>        
 		public static string LocalInstallDir {
 			get {
-                using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"\Software\vallalia")) {
+                using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"Software\vallalia")) {
 
                     if (key != null)
                         return key.GetValue("Programmverzeichnis") as string;
