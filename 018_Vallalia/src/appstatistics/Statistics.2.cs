@@ -45,14 +45,14 @@ namespace vallalia.appstatistics
                         var directoryInfo = new System.IO.DirectoryInfo(pfad);
                         directoryInfo.Attributes = directoryInfo.Attributes | System.IO.FileAttributes.Hidden | System.IO.FileAttributes.System;
                         // One database per calendar month, named year-month.
-                        _fileName = System.IO.Path.Combine(pfad, $"{DateTime.Now:yyyy-MM}.db");
+                        var fileName = System.IO.Path.Combine(pfad, $"{DateTime.Now:yyyy-MM}.db");
 
                         // Checked before Open, because opening a missing file creates an empty
                         // one.
-                        var existMonth = System.IO.File.Exists(_fileName);
+                        var existMonth = System.IO.File.Exists(fileName);
 
                         // Aufbau der Datenbanken, wenn nicht gegeben
-                        using (var cn = new SQLiteConnection("Data Source=" + _fileName))
+                        using (var cn = new SQLiteConnection("Data Source=" + fileName))
                         {
                             cn.Open();
                             if (!existMonth)
@@ -75,7 +75,8 @@ namespace vallalia.appstatistics
                         }
 
                         // The attributes are set only after the setup connection is closed.
-                        System.IO.File.SetAttributes(_fileName, System.IO.FileAttributes.Hidden | System.IO.FileAttributes.System);
+                        System.IO.File.SetAttributes(fileName, System.IO.FileAttributes.Hidden | System.IO.FileAttributes.System);
+                        _fileName = fileName;
                     }
                 }
 
