@@ -46,7 +46,7 @@ namespace Vallalia.Deployment
             info.EnvironmentVariables[AppInfo.ServiceProcessIdEnvToken] = parentPid.ToString();
             try
             {
-                Process.Start(info);
+                Process.Start(info)?.Dispose();
                 logInfo?.Invoke($"{updateHost} wurde aus dem Parent-Prozess {parentPid} gestartet.");
 
                 // Null means the event did not appear within 60 tries of 500 ms, about 30 seconds.

@@ -52,7 +52,7 @@ namespace Vallalia.Deployment
             try
             {
                 // The Process object is not kept. Success is judged only by the ready event.
-                Process.Start(psi);
+                Process.Start(psi)?.Dispose();
                 logInfo?.Invoke($"{installerHostExecutableName} wurde aus dem Parent-Prozess {currentPid} gestartet.");
                 // Two separate waits apply: up to 30 s for the event to exist, then up to 30 s for
                 // it to be signalled, about 60 s in all.
