@@ -110,12 +110,15 @@ namespace Vallalia.Deployment
 
                 // Administrator-Mitgliedschaft ermitteln
                 var identity = ServiceSecurityContext.Current.WindowsIdentity;
-                // A missing Windows identity fails the resume without setting ExitCode, so Program
-                // goes on to wait for the install with no session.
+                // A missing Windows identity fails the resume, drops the session and sets ExitCode
+                // to 1, so Program exits without waiting for an install.
                 if (identity == null)
                 {
                     error = "Ihr Benutzerkonto konnte nicht identifiziert werden.";
                     LogError(error, nameof(ResumeSession));
+                    activeSession.Dispose();
+                    activeSession = null;
+                    ExitCode = 1;
                     return null;
                 }
 
@@ -143,6 +146,9 @@ namespace Vallalia.Deployment
             {
                 error = "Update-Sitzung konnte nicht fortgesetzt werden: " + ex.Message;
                 LogError(error, nameof(ResumeSession));
+                activeSession?.Dispose();
+                activeSession = null;
+                ExitCode = 1;
                 return null;
             }
             finally
@@ -222,13 +228,13 @@ namespace Vallalia.Deployment
         public void Bye()
         {
             LogInformation($"Der Client hat sich verabschiedet. Sitzung {activeSession?.SessionId} wird beendet.", nameof(Bye));
+            // Releasing installReady is what lets Main return and restart the service.
+            installReady?.Set();
             if (activeSession != null)
             {
                 activeSession.Dispose();
                 activeSession = null;
             }
-            // Releasing installReady is what lets Main return and restart the service.
-            installReady?.Set();
         }
 
         #endregion IMsiInstallerService-Implementierung
