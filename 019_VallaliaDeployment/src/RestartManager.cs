@@ -267,8 +267,8 @@ namespace Vallalia.Deployment
 
         public void Dispose()
         {
-            // Zero marks a session already ended, so repeated Dispose calls do nothing.
-            if (handle == 0)
+            // RM_INVALID_SESSION marks a session already ended, so repeated Dispose calls do nothing.
+            if (handle == unchecked((uint)NativeMethods.RM_INVALID_SESSION))
             {
                 return;
             }
@@ -276,7 +276,7 @@ namespace Vallalia.Deployment
             var ret = NativeMethods.RmEndSession(handle);
             // Cleared before checking the result so a failed RmEndSession is not retried on a
             // later Dispose.
-            handle = 0;
+            handle = unchecked((uint)NativeMethods.RM_INVALID_SESSION);
             if (ret == NativeMethods.ERROR_SUCCESS)
             {
                 logInfo?.Invoke("Restart Manager Sitzung " + sessionKey + " beendet.");
