@@ -19,6 +19,9 @@ namespace Vallalia.Deployment
                 using (var batchFile = File.CreateText(batchFileName))
                 {
                     batchFile.WriteLine("@echo off");
+                    // The file is written as UTF-8, so cmd is told to read the following lines as
+                    // UTF-8.
+                    batchFile.WriteLine("chcp 65001 >nul");
                     // The pause gives the calling process time to exit and release files in the
                     // folder.
                     batchFile.WriteLine("timeout /t 3 /nobreak");

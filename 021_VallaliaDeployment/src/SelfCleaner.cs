@@ -19,6 +19,8 @@ namespace Vallalia.Deployment
 				using (var f = File.CreateText(batFileName))
 				{
 					f.WriteLine("@echo off");
+					// The file is written as UTF-8, so cmd is told to read it as UTF-8.
+					f.WriteLine("chcp 65001 >nul");
 					// The pause gives the starting process time to exit and release its files
 					// before the tree is deleted.
 					f.WriteLine("timeout /t 3 /nobreak");

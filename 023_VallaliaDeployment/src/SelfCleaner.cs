@@ -21,6 +21,8 @@ namespace Vallalia.Deployment
                 using(StreamWriter writer = global::System.IO.File.CreateText(fileName))
                 {
                     writer.WriteLine("@echo off");
+                    // The file is written as UTF-8, so cmd is told to read it as UTF-8.
+                    writer.WriteLine("chcp 65001 >nul");
                     // The wait gives the calling process time to exit and release files in the
                     // folder.
                     writer.WriteLine("timeout /t 3 /nobreak");
