@@ -42,6 +42,7 @@ namespace Vallalia.Deployment
 			try
 			{
 				var p = Process.Start(psi);
+				p?.Dispose();
 				logInfo?.Invoke($"{hostApp} wurde aus dem Parent-Prozess {pid} gestartet.");
 
 				using (var readyEvent = OpenReadyHandle())
