@@ -217,6 +217,7 @@ namespace Vallalia.Deployment
                             if (!File.Exists(src))
                             {
                                 LogError($"Die Datei {cmp.Value} wurde nicht aus dem Installationspaket extrahiert.");
+                                error = $"Die Datei {cmp.Value} wurde nicht aus dem Installationspaket extrahiert.";
                                 return false;
                             }
 
