@@ -36,12 +36,13 @@ namespace Vallalia.Rechnungswesen.Data
 				List<IKontoSimple> konten = new List<IKontoSimple>();
 				foreach (IKontoSimple kto in sortedKonten)
 				{
-                    // Accounts missing from the balance dictionary count as Unknown and are always
-                    // dropped below, so the Sachkonten branch that checks for a missing key never
-                    // sees such an account.
+                    // Accounts missing from the balance dictionary count as Unknown and are dropped
+                    // below, except Sachkonten with Mit0Salden, which the Sachkonten branch that
+                    // checks for a missing key handles.
                     if (!kontenIds.TryGetValue(kto.Id, out SaldoType saldoType))
 						saldoType = SaldoType.Unknown;
-					if (saldoType == SaldoType.Unknown)
+					if (saldoType == SaldoType.Unknown
+						&& !(settingsBilanz.ListeKto.Mit0Salden && settingsBilanz.ListeKto.Kontentyp == ReportKontenTypenExtended.Sachkonten))
 						// Saldo nicht im Stichtag gefunden
 						continue;
                     // Zero balances are dropped here unless Mit0Salden is set, so the zero-balance
