@@ -262,7 +262,7 @@ namespace Vallalia.Rechnungswesen.Data
 										if (isFirst)
 										{
 											item = new OposListItem(belege, beleg, buchung, gKontoNummer, true,
-												k == beleg.OposBuchungen.Count - 1);
+												j == belege.Count - 1 && k == beleg.OposBuchungen.Count - 1);
 											opoLi.Add(item);
 										}
 										else if (addressLines != null && addressLines.Count > 0)
