@@ -503,7 +503,7 @@ namespace Vallalia.Rechnungswesen.Data
                         {
                             // Only the column that received the profit or loss line gets it added
                             // to its grand total; every other column repeats its plain sum. On a
-                            // loss the difference is negative, so subtracting it via the addition
+                            // loss the difference is negative, so subtracting it
                             // raises the expense total by the loss amount.
                             if (c == hueErtragColumn && ergebnisdifferenz >= 0)
                             {
@@ -511,7 +511,7 @@ namespace Vallalia.Rechnungswesen.Data
                             }
                             else if (c == hueAufwandColumn && ergebnisdifferenz < 0)
                             {
-                                cell.Value = DataManager.CheckCuttingText(cell, (sums[c.ReportColumn] + ergebnisdifferenz).ToString("N2"));
+                                cell.Value = DataManager.CheckCuttingText(cell, (sums[c.ReportColumn] - ergebnisdifferenz).ToString("N2"));
                             }
                             else
                             {
