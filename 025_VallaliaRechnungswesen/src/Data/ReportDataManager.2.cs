@@ -319,17 +319,18 @@ namespace Vallalia.Rechnungswesen.Data
 					}
 
 					// If no month of the quarter is covered, the quarter is dropped.
-					if (endeMonth < startMonth)
+					if (endeMonth < startMonth && startMonth <= endeQuarter.Month)
 					{
 						found = false;
 					}
 
 					if (found)
 					{
-						Wirtschaftsjahr wjStart = tableList.Mandant.FindWirtschaftsjahr(new DateTime(endeQuarter.Year, startMonth, DateTime.DaysInMonth(endeQuarter.Year, startMonth)));
+						DateTime startQuarter = endeQuarter.AddMonths(-2);
+						Wirtschaftsjahr wjStart = tableList.Mandant.FindWirtschaftsjahr(new DateTime(startQuarter.Year, startMonth, DateTime.DaysInMonth(startQuarter.Year, startMonth)));
 						// The first day of a month is used unless a fiscal year starts within that
 						// month, in which case its start date is used.
-						from = (wjStart != null && wjStart.Beginndatum.Year == endeQuarter.Year && wjStart.Beginndatum.Month == endeQuarter.Month ? wjStart.Beginndatum : new DateTime(endeQuarter.Year, startMonth, 1));
+						from = (wjStart != null && wjStart.Beginndatum.Year == startQuarter.Year && wjStart.Beginndatum.Month == startMonth ? wjStart.Beginndatum : new DateTime(startQuarter.Year, startMonth, 1));
 
 						// A running quarter that contains the Stichtag ends at the Stichtag itself
 						// rather than at the end of the month.
@@ -352,6 +353,10 @@ namespace Vallalia.Rechnungswesen.Data
 						if (!rt.StartRangeFromBeginWj)
 						{
 							endeMonth = endeRange.AddMonths(rt.RangeMonth);
+							if (endeRange.Day == DateTime.DaysInMonth(endeRange.Year, endeRange.Month))
+							{
+								endeMonth = new DateTime(endeMonth.Year, endeMonth.Month, DateTime.DaysInMonth(endeMonth.Year, endeMonth.Month));
+							}
 						}
 						else
 						{
@@ -395,6 +400,10 @@ namespace Vallalia.Rechnungswesen.Data
 							{
 								endeMonth = test;
 							}
+						}
+						if (endeRange.Day == DateTime.DaysInMonth(endeRange.Year, endeRange.Month))
+						{
+							endeMonth = new DateTime(endeMonth.Year, endeMonth.Month, DateTime.DaysInMonth(endeMonth.Year, endeMonth.Month));
 						}
 					}
 
