@@ -478,7 +478,7 @@ namespace Vallalia.Rechnungswesen.Data
                     cacheCheck = new List<AfaWgKonto>();
                     dictCacheCheck.Add(kontoNummer, cacheCheck);
 
-                    foreach (AfaWgKonto konto2 in kontenNummer.Values)
+                    foreach (AfaWgKonto konto2 in posCollection.Konten)
                     {
                         if (konto2 == konto || konto2.KontoNummer != kontoNummer)
                         {
