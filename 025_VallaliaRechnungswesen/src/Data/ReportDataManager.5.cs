@@ -70,9 +70,9 @@ namespace Vallalia.Rechnungswesen.Data
         {
             Dictionary<long,PersonenkontoSimple> pkSimpleDict = Pool.GetManager<PersonenkontenManager>().LoadPersonenkontenSimpleMandant(mandantid, Vallalia.KontenTypen.Kreditor, stichtag, System.Threading.CancellationToken.None);
             PersonenkontoSimpleList pkSimpleList = new PersonenkontoSimpleList(pkSimpleDict.Values);
-            // The date is stored under the Debitor slot even though this list holds supplier
+            // The date is stored under the Kreditor slot because this list holds supplier
             // accounts.
-            pkSimpleList.KontenDate[KontenDatesTypes.Debitor] = stichtag;
+            pkSimpleList.KontenDate[KontenDatesTypes.Kreditor] = stichtag;
             return pkSimpleList;
         }
 
@@ -715,12 +715,12 @@ namespace Vallalia.Rechnungswesen.Data
             // reference to them.
             if (disposing)
             {
-                if (ownManagerPool)
+                if (ownManagerPool && managerPool != null)
                 {
                     managerPool.Dispose();
                 }
                 managerPool = null;
-                if (ownConnectionPool)
+                if (ownConnectionPool && connectionPool != null)
                 {
                     connectionPool.Dispose();
                 }

@@ -17,5 +17,6 @@ namespace Vallalia.Rechnungswesen
         Anzeige = 6, // guess: appended for 087 GliederungCalculator
         LetztesCheckdatumVorgabekonten = 7, // guess: appended for 087 GliederungCalculator
         Debitor, // guess: appended for 025
+        Kreditor, // guess: appended for 025
     }
 }
