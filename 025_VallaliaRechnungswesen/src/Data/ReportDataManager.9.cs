@@ -25,7 +25,7 @@ public partial class ReportDataManager
         /// printable descendants. Positions taken over from a Verbund are skipped together with
         /// their whole subtree.
         /// </summary>
-        internal IEnumerable<GliederungCalculator.Positionwert> GetPrintablePositions(IEnumerable<GliederungCalculator.Positionwert> positions, bool checkVerdichtung)
+        internal IEnumerable<GliederungCalculator.Positionwert> GetPrintablePositions(IEnumerable<GliederungCalculator.Positionwert> positions, bool checkVerdichtung = true)
         {
             foreach (GliederungCalculator.Positionwert positionwert in positions)
             {
