@@ -317,9 +317,10 @@ namespace Vallalia.Rechnungswesen.Data
 							if (aktivaSummeEmptyRow != null && aktivaSummeEmptyRow.Table == aktivaSummeRow.Table)
 								aktivaSummeRow.Table.RemoveRow(aktivaSummeEmptyRow);
 							// The total row may sit in an earlier table than the current one;
-							// RemoveEmptyTable drops that table if it became empty and returns the
-							// last table.
-							table = this.RemoveEmptyTable(aktivaSummeRow.Table);
+							// RemoveEmptyTable drops that table if it became empty; work then
+							// continues in the last table.
+							this.RemoveEmptyTable(aktivaSummeRow.Table);
+							table = this.TableList.Tables[this.TableList.Tables.Count - 1];
 						}
 					}
 					if (passivaSummeRow != null)
@@ -349,7 +350,8 @@ namespace Vallalia.Rechnungswesen.Data
 							passivaSummeRow.Table.RemoveRow(passivaSummeRow);
 							if (passivaSummeEmptyRow != null && passivaSummeEmptyRow.Table == passivaSummeRow.Table)
 								passivaSummeRow.Table.RemoveRow(passivaSummeEmptyRow);
-							table = this.RemoveEmptyTable(passivaSummeRow.Table);
+							this.RemoveEmptyTable(passivaSummeRow.Table);
+							table = this.TableList.Tables[this.TableList.Tables.Count - 1];
 						}
 					}
 				}
