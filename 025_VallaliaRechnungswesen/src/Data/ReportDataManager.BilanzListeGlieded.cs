@@ -245,7 +245,7 @@ namespace Vallalia.Rechnungswesen.Data
                             // first. Larger blocks let GetTransferRows choose how many rows move.
                             if (rowsAdded.Count < 5)
                             {
-                                if (addedRowPos && rowsAdded.Count > 0)
+                                if (addedRowPos)
                                 {
                                     rowsAdded.Insert(0, rowPos);
                                 }
