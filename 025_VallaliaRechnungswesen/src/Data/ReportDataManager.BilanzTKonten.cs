@@ -158,6 +158,7 @@ namespace Vallalia.Rechnungswesen.Data
 				ReportTableRow rowSumA = null;
 				ReportTableRow rowSumB = null;
 				int max = Math.Max(tlA.Tables.Count, tlB.Tables.Count);
+				int firstOuterTable = this.TableList.Tables.Count;
 				for (int i = 0; i < max; i++)
 				{
 					ReportTable outerTable = this.TableList.AddTable();
@@ -252,6 +253,7 @@ namespace Vallalia.Rechnungswesen.Data
 				AutoSizeColumns();
 				foreach (ReportTable outerTable in this.TableList.Tables)
 				{
+					if (outerTable.Index < firstOuterTable) continue;
 					ReportTableColumn col;
 					// Two 1-unit spacer columns are added after the sum rows have been placed.
 					// After that the left side is column 0, and only column 1 gets the right
