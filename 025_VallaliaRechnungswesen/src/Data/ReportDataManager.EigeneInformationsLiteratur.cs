@@ -49,6 +49,7 @@ namespace Vallalia.Rechnungswesen.Data
                     
                     var pwRow = table.AddRow();
                     posTableRow.Add(pw, pwRow);
+                    posRows.Add(pw, pwRow);
 
                     SetCellValue(pwRow, pw);
 
@@ -73,7 +74,7 @@ namespace Vallalia.Rechnungswesen.Data
                         //Für Positionen
                         
                         //nimm die Summenzeile der darüberliegenden Kopf-Position, falls es sich um ein letzte Unterposition handelt
-                        if (pw.Parent != null && GetPositionSum(pw.Parent))
+                        if (pw.Parent != null && !GetPositionSum(pw.Parent))
                         {
                             //ist pw der letzte sichtbare Unterkonto der darüliegenden Kopf-Position
 
@@ -161,8 +162,8 @@ namespace Vallalia.Rechnungswesen.Data
                         ReportTableRow prevPwRow = null;
                         if (prevPw != null)
                         {
-                            // posRows is cleared after every split and never filled in the code
-                            // shown, so prevPwRow stays null unless entries are added elsewhere.
+                            // posRows is cleared after every split, so prevPwRow stays null when
+                            // the previous position lay before the split.
                             // The branches that use it then do not run.
                             posRows.TryGetValue(prevPw, out prevPwRow);
                         }
