@@ -538,7 +538,7 @@ namespace Vallalia.Rechnungswesen.Data
                         {
                             cel.Value = string.Empty;
                         }
-                        else if (this.GruppensummenInHauptspalte && this.saldoVorspalte.ContainsKey(col.ReportColumn))
+                        else if (this.GruppensummenInHauptspalte && this.vorspalteSaldo.ContainsKey(col.ReportColumn))
                         {
                             // Wert in der 1. Spalte soll leer belassen werden
                             cel.Value = string.Empty;
