@@ -127,9 +127,9 @@ namespace Vallalia.Rechnungswesen.Data
 
                     if (!DataManager.GetZeitraum(TableList, c, out zeitraum))
                         continue;
-                    // Only the start and end dates are checked. A fiscal year lying completely
-                    // between them is not added.
-                    foreach (var d in new[] { zeitraum.Beginn, zeitraum.Ende })
+                    // Every day of the range is checked, so fiscal years lying completely between
+                    // the start and end dates are added as well.
+                    for (var d = zeitraum.Beginn; d <= zeitraum.Ende; d = d.AddDays(1))
                     {
                         var w = TableList.Mandant.FindWirtschaftsjahr(d);
                         if (w == null)
