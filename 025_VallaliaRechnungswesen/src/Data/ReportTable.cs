@@ -94,6 +94,7 @@ namespace Vallalia.Rechnungswesen.Data
             : this(outerCell.Table.parentList, outerCell.Table.parentList.Report, rowHeaderCounts, indexOfRowCaption)
         {
             this.outerCell = outerCell ?? throw new ArgumentNullException(nameof(outerCell));
+            this.AutoSizeExpandablePageColumns();
         }
 
         internal ReportTable(ReportTableList parentList, ReportBaseEx baseReport, int rowHeaderCounts, int indexOfRowCaption)
