@@ -548,7 +548,14 @@ namespace Vallalia.Rechnungswesen.Data
 
             set
             {
-                // Keeps the current alignments when only the image changes.
+                // Keeps the current alignments when only the image changes. A null image also
+                // resets the alignments.
+                if (value == null)
+                {
+                    this.imageTuple = null;
+                    return;
+                }
+
                 this.SetImageTuple(value, this.ImageAlignmentHort, this.ImageAlignmentVert);
             }
         }
@@ -628,8 +635,8 @@ namespace Vallalia.Rechnungswesen.Data
             // styleWithBorder is set.
             if (!onlyStyle | styleWithBorder)
             {
-                // The border array reference is shared with the source, not copied.
-                this.borders = cell.borders;
+                // The border array is copied, not shared with the source.
+                this.borders = (int[])cell.borders?.Clone();
                 this.BorderBottomDoubleLine = cell.BorderBottomDoubleLine;
                 this.BorderHorzOnlyText = cell.BorderHorzOnlyText;
             }
