@@ -79,12 +79,14 @@ namespace Vallalia.Rechnungswesen
 							}
 						} else
 						{
+							bool guidParsed = false;
 							try
 							{
 								// A placeholder that is not a number is read as a GUID and matched
 								// against the runtime GUID of the table's columns; an unknown or
 								// unparsable GUID falls through to the error marker.
 								Guid guid = new Guid(match.Groups[groupMatchNr].Value);
+								guidParsed = true;
 								foreach(Data.ReportTableColumn column in table.Columns)
 								{
 									if(column.ReportColumn.RuntimeGuid == guid)
@@ -93,7 +95,7 @@ namespace Vallalia.Rechnungswesen
 									}
 								}
 
-							} catch
+							} catch (Exception) when (!guidParsed)
 							{
 								// no action
 							}
