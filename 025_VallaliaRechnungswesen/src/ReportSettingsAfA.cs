@@ -472,7 +472,7 @@ namespace Vallalia.Rechnungswesen
 
 			[DisplayName("Gruppierung")]
 			[Description("Bestimmt ob nur WG's, WG's mit Konten oder nur Konten angezeigt werden sollen")]
-			[TypeConverter( typeof( Vallalia.ComponentModel.JaNeinConverter))]
+			[TypeConverter( typeof( Vallalia.ComponentModel.DescriptiveEnumConverter))]
 			public WgListeGruppierung Gruppierung
 			{
 				get { return gruppierung; }
