@@ -265,9 +265,9 @@ namespace Vallalia.Rechnungswesen
             get
             {
                 // A new instance holds Custom here, because Custom is the zero value of PaperKind.
-                // The getter then reports DefPaperKind. The setter and the PageWidth/PageHeight
-                // guards compare the field, not this getter.
-                if (paperKind == PaperKind.Custom)
+                // While no page size is set either, the getter then reports DefPaperKind. The setter
+                // and the PageWidth/PageHeight guards compare the field, not this getter.
+                if (paperKind == PaperKind.Custom && pageWidth == 0 && pageHeight == 0)
                     return ReportBaseEx.DefPaperKind;
                 return paperKind;
             }
@@ -726,13 +726,12 @@ namespace Vallalia.Rechnungswesen
             if (baseStringArray.Length > 5 && int.TryParse(baseStringArray[5], out tempInt))
                 PaperKind = (PaperKind)tempInt;
 
-            // This reads the PaperKind getter, which reports DefPaperKind in place of Custom. The
-            // width is applied only when that comparison holds, because the PageWidth setter
-            // throws for any other paper kind.
-            if (baseStringArray.Length > 6 && int.TryParse(baseStringArray[6], out tempInt) && PaperKind == PaperKind.Custom)
+            // This reads the field, as the PageWidth setter does. The width is applied only when
+            // that comparison holds, because the PageWidth setter throws for any other paper kind.
+            if (baseStringArray.Length > 6 && int.TryParse(baseStringArray[6], out tempInt) && paperKind == PaperKind.Custom)
                 PageWidth = tempInt;
 
-            if (baseStringArray.Length > 7 && int.TryParse(baseStringArray[7], out tempInt) && PaperKind == PaperKind.Custom)
+            if (baseStringArray.Length > 7 && int.TryParse(baseStringArray[7], out tempInt) && paperKind == PaperKind.Custom)
                 PageHeight = tempInt;
 
             if (baseStringArray.Length > 8 && int.TryParse(baseStringArray[8], out tempInt))
@@ -852,7 +851,7 @@ namespace Vallalia.Rechnungswesen
                 retVal += ReportUtils.ConvertToEscaping(FontSize.ToString());
             retVal += ReportUtils.SmallIsolator;
 
-            // This writes the getter value, so a stored Custom kind is written as DefPaperKind.
+            // This writes the getter value, so a stored Custom kind without page size is written as DefPaperKind.
             if (withPageSettings)
                 retVal += (int)PaperKind;
             retVal += ReportUtils.SmallIsolator;
