@@ -166,8 +166,8 @@ namespace Vallalia.Rechnungswesen
 		{
 			if (!this.settingsByReportId.TryGetValue(reportId, out List<ReportSettingsGroupItem> results))
 				return null;
-			// With no ZusatzKrit the first item of the matching BilanzTyp is returned even if
-			// several exist; with a ZusatzKrit exactly one case-insensitive match is required.
+			// With no ZusatzKrit the first item of the matching BilanzTyp without a ZusatzKrit is
+			// returned even if several exist; with a ZusatzKrit exactly one case-insensitive match is required.
 			results = results.FindAll(item => item.BilanzTyp == bilanzTyp);
 			if (!string.IsNullOrEmpty(zusatzKrit))
 			{
@@ -175,7 +175,7 @@ namespace Vallalia.Rechnungswesen
 			}
 			else
 			{
-				return results.FirstOrDefault();
+				return results.FirstOrDefault(item => string.IsNullOrEmpty(item.ZusatzKrit));
 			}
 			if (results.Count != 1)
 				return null;
