@@ -1702,7 +1702,7 @@ namespace Vallalia.Rechnungswesen
 		{
 			if (disposing)
 			{
-				if (this.ownManagerPool)
+				if (this.ownManagerPool && this.managerPool != null)
 				{
 					// A pool passed in from outside is only released here, never disposed; its
 					// owner disposes it.

@@ -471,7 +471,7 @@ namespace Vallalia.Rechnungswesen.View
             {
                 // The pool is disposed only when this instance created it from a drive path; a
                 // pool handed in by the caller is left open for its owner.
-                if (this.ownManagerPool)
+                if (this.ownManagerPool && this.managerPool != null)
                     this.managerPool.Dispose();
 
                 // Cleared in both cases so Pool returns null after disposal instead of a pool that
