@@ -69,7 +69,10 @@ namespace Vallalia.Rechnungswesen.View
                 using (XmlTextWriter xtw = new XmlTextWriter(stream, encoding))
                 {
                     xtw.Formatting = Formatting.Indented;
-                    xtw.WriteStartDocument();
+                    if (!onlyInnerBodyHtml)
+                    {
+                        xtw.WriteStartDocument();
+                    }
 
                     if (!onlyInnerBodyHtml)
                     {
@@ -92,7 +95,7 @@ namespace Vallalia.Rechnungswesen.View
                     xtw.Flush();
 
                     // The whole document is read back in the same encoding it was written in, so
-                    // the returned string contains the XML declaration too.
+                    // for a full document the returned string contains the XML declaration too.
                     stream.Position = 0;
                     using (StreamReader sr = new StreamReader(stream, encoding))
                     {
@@ -626,16 +629,16 @@ namespace Vallalia.Rechnungswesen.View
 
                                 int colSpan;
                                 // HTML colspan counts the columns covered, while ColSpan stores
-                                // one more than that value. For example, colspan="2" gives ColSpan
-                                // 3, and the counter moves ahead 2 plus the 1 below, so the next
+                                // one less than that value. For example, colspan="2" gives ColSpan
+                                // 1, and the counter moves ahead 1 plus the 1 below, so the next
                                 // cell lands two columns to the right. Values that are missing,
                                 // not numeric, or zero or less are ignored.
                                 if (int.TryParse((string)xn.Attributes["colspan"]?.Value, out colSpan) && colSpan > 0)
                                 {
-                                    cell.ColSpan = colSpan + 1;
+                                    cell.ColSpan = colSpan - 1;
 
                                     // ++ beachten !!
-                                    htmlTableHelpColCounter += colSpan;
+                                    htmlTableHelpColCounter += colSpan - 1;
                                 }
 
                                 GetAttributeAlignAndVAlign(cell, xn);
