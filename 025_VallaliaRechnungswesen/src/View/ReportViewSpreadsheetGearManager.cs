@@ -118,11 +118,16 @@ namespace Vallalia.Rechnungswesen.View
                 needToRelease = true;
             }
 
-            workbook.SaveAs(fileName, format);
-
-            if (needToRelease)
+            try
             {
-                workbook.WorkbookSet.ReleaseLock();
+                workbook.SaveAs(fileName, format);
+            }
+            finally
+            {
+                if (needToRelease)
+                {
+                    workbook.WorkbookSet.ReleaseLock();
+                }
             }
         }
 
@@ -168,61 +173,67 @@ namespace Vallalia.Rechnungswesen.View
                 workbook.WorkbookSet.GetLock();
                 needToRelease = true;
             }
-            int nextNr = 0;
-
-            foreach (IWorksheet sheet in workbook.Worksheets)
+            try
             {
-                int nr;
-                // Sheets already named with the prefix plus a number move the numbering forward,
-                // so new sheet names do not clash with existing ones.
-                if (sheet.Name.StartsWith(sheetPraefix, StringComparison.OrdinalIgnoreCase) && int.TryParse(sheet.Name.Substring(sheetPraefix.Length), out nr) && nr > nextNr)
-                {
-                    nextNr = nr + 1;
+                int nextNr = 0;
 
-                }
-            }
-            IWorksheet first = null;
-            foreach (ReportTable table in tableList.Tables)
-            {
-                IWorksheet worksheet = workbook.Worksheets.Add();
-                worksheet.Name = string.Format("{0}{1}", sheetPraefix, ++nextNr);
-                // The workbook-wide font is set on the whole sheet first. FillRange then sets a
-                // font only where a cell differs from it.
-                worksheet.Cells.Font.Name = tableList.Settings.FontName;
-                worksheet.Cells.Font.Size = tableList.Settings.FontSize;
-                FillWorksheet(table, worksheet);
-                // Columns are autofitted before wrapping is switched on, so widths follow the
-                // unwrapped text. Rows are fitted afterwards to the wrapped text.
-                worksheet.Cells.Columns.AutoFit();
-                worksheet.Cells.WrapText = true;
-                worksheet.Cells.Rows.AutoFit();
-                foreach (IRange col in worksheet.UsedRange.Columns)
+                foreach (IWorksheet sheet in workbook.Worksheets)
                 {
-                    // Columns with a width of 0 stay hidden; only visible columns and rows get the
-                    // extra padding of 2.
-                    if (col.ColumnWidth > 0)
+                    int nr;
+                    // Sheets already named with the prefix plus a number move the numbering forward,
+                    // so new sheet names do not clash with existing ones.
+                    if (sheet.Name.StartsWith(sheetPraefix, StringComparison.OrdinalIgnoreCase) && int.TryParse(sheet.Name.Substring(sheetPraefix.Length), out nr) && nr > nextNr)
                     {
-                        col.ColumnWidth += 2;
+                        nextNr = nr + 1;
+
                     }
                 }
-                foreach (IRange row in worksheet.UsedRange.Rows)
+                IWorksheet first = null;
+                foreach (ReportTable table in tableList.Tables)
                 {
-                    if (row.RowHeight > 0)
+                    IWorksheet worksheet = workbook.Worksheets.Add();
+                    worksheet.Name = string.Format("{0}{1}", sheetPraefix, ++nextNr);
+                    // The workbook-wide font is set on the whole sheet first. FillRange then sets a
+                    // font only where a cell differs from it.
+                    worksheet.Cells.Font.Name = tableList.Settings.FontName;
+                    worksheet.Cells.Font.Size = tableList.Settings.FontSize;
+                    FillWorksheet(table, worksheet);
+                    // Columns are autofitted before wrapping is switched on, so widths follow the
+                    // unwrapped text. Rows are fitted afterwards to the wrapped text.
+                    worksheet.Cells.Columns.AutoFit();
+                    worksheet.Cells.WrapText = true;
+                    worksheet.Cells.Rows.AutoFit();
+                    foreach (IRange col in worksheet.UsedRange.Columns)
                     {
-                        row.RowHeight += 2;
+                        // Columns with a width of 0 stay hidden; only visible columns and rows get the
+                        // extra padding of 2.
+                        if (col.ColumnWidth > 0)
+                        {
+                            col.ColumnWidth += 2;
+                        }
                     }
-                }
+                    foreach (IRange row in worksheet.UsedRange.Rows)
+                    {
+                        if (row.RowHeight > 0)
+                        {
+                            row.RowHeight += 2;
+                        }
+                    }
 
-                if (first == null)
-                {
-                    first = worksheet;
-                }
+                    if (first == null)
+                    {
+                        first = worksheet;
+                    }
 
+                }
+                first.Select();
             }
-            first.Select();
-            if (needToRelease)
+            finally
             {
-                workbook.WorkbookSet.ReleaseLock();
+                if (needToRelease)
+                {
+                    workbook.WorkbookSet.ReleaseLock();
+                }
             }
         }
 
