@@ -260,7 +260,7 @@ namespace Vallalia.Rechnungswesen.View
 
             txTable.Select();
             // The control takes font size in twips, 20 per point; 10 pt becomes 200.
-            txt.Selection.FontSize = (int)dataTable.ParentList.Settings.FontSize * 20; // Font Size für die gesamte Tabelle setzen
+            txt.Selection.FontSize = (int)(dataTable.ParentList.Settings.FontSize * 20); // Font Size für die gesamte Tabelle setzen
             txt.Selection.FontName = dataTable.ParentList.Settings.FontName;
 
             // Spaltenköpfe setzen
@@ -388,8 +388,8 @@ namespace Vallalia.Rechnungswesen.View
                         } // if (...)
 
                         // Font Size
-                        if (cell.FontSize != dataTable.ParentList.Settings.FontSize) txt.Selection.FontSize = (int)cell.FontSize * 20;
-                        else if (gettingCurrentCellSettings) txt.Selection.FontSize = (int)dataTable.ParentList.Settings.FontSize * 20;
+                        if (cell.FontSize != dataTable.ParentList.Settings.FontSize) txt.Selection.FontSize = (int)(cell.FontSize * 20);
+                        else if (gettingCurrentCellSettings) txt.Selection.FontSize = (int)(dataTable.ParentList.Settings.FontSize * 20);
 
                         // Font
                         if (cell.FontName != dataTable.ParentList.Settings.FontName) txt.Selection.FontName = cell.FontName;
@@ -549,7 +549,7 @@ namespace Vallalia.Rechnungswesen.View
             if (txTable == null) return;
 
             txTable.Select();
-            txt.Selection.FontSize = (int)tableList.Settings.FontSize * 20;
+            txt.Selection.FontSize = (int)(tableList.Settings.FontSize * 20);
             txt.Selection.FontName = tableList.Settings.FontName;
             txt.Selection.Bold = true;
             txt.Selection.ParagraphFormat.Alignment = StringAlignment.Center;
