@@ -103,9 +103,15 @@ namespace Vallalia.Rechnungswesen
 				}
 			}
 
-			// Returns with nothing usable, leaving the old rows and selection in place and raising
-			// no event.
-			if (archives.Count == 0) { return; }
+			// With nothing usable the old rows are dropped and the event is raised.
+			if (archives.Count == 0)
+			{
+				this.displayingList = true;
+				this.grid.Rows.Count = this.grid.Rows.Fixed;
+				this.displayingList = false;
+				this.OnSelectionChanged(EventArgs.Empty);
+				return;
+			}
 
 			var files = new List<ReportFileSimple>();
 			using (var repository = DataFactoryRegistrar.ResolveRepository<IAuswertungRepository>(null))

@@ -193,7 +193,17 @@ namespace Vallalia.Rechnungswesen
       }
 
       // Count check...
-      if (archToLoad.Count == 0) { return; }
+      if (archToLoad.Count == 0)
+      {
+        displayingList = true;
+        grid.Rows.Count = grid.Rows.Fixed;
+        displayingList = false;
+        settingsList.RaiseListChangedEvents = false;
+        settingsList.Clear();
+        settingsList.RaiseListChangedEvents = true;
+        OnSelectionChanged(EventArgs.Empty);
+        return;
+      }
 
       // Liste
       List<ReportFileSimple> display = new List<ReportFileSimple>();
