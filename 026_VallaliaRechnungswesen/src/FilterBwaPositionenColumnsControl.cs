@@ -86,6 +86,11 @@ namespace Vallalia.Rechnungswesen
 		public void DisplayBWA(long gliederungId, DateTime stichtag)
 		{
 			this.gliederungId = gliederungId;
+			if (this.stichtag != stichtag)
+			{
+				this.bwas.Clear();
+			}
+
 			this.stichtag = stichtag;
 
 			this.DisplayInternal();
@@ -97,8 +102,8 @@ namespace Vallalia.Rechnungswesen
 			// marker.
 			if (this.gliederungId == 0) { return null; }
 
-			// The cache key is only the outline Id, so a later Stichtag for an already cached
-			// outline reuses the first loaded result.
+			// The cache key is only the outline Id; DisplayBWA empties the cache whenever the
+			// Stichtag changes.
 			if (!this.bwas.TryGetValue(this.gliederungId, out var result))
 			{
 				try
