@@ -51,7 +51,6 @@ namespace Vallalia.Rechnungswesen
                 if (this.textBox.Text != value)
                 {
                     this.textBox.Text = value;
-                    this.OnTextChanged(EventArgs.Empty);
                 }
             }
         }
