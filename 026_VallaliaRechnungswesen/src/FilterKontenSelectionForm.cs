@@ -134,7 +134,7 @@ namespace Vallalia.Rechnungswesen
             return;
 
          HashSet<long> selectedIds = new();
-         if (!string.IsNullOrEmpty(Text))
+         if (!string.IsNullOrEmpty(bereichTxt.Text))
             selectedIds = ReportUtils.GetItemsFromBereich(konten, bereichTxt.Text)
                .Keys.ToHashSet();
 

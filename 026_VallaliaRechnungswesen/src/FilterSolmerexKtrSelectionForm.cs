@@ -176,7 +176,7 @@ namespace Vallalia.Rechnungswesen
 
             HashSet<long> items = new();
 
-            if (!string.IsNullOrEmpty(Text))
+            if (!string.IsNullOrEmpty(bereichTxt.Text))
             {
                 items = ReportUtils.GetItemsFromBereich(solmerexKtrs.SelectMany(x => x.Item2), bereichTxt.Text).Keys.ToHashSet();
             }
