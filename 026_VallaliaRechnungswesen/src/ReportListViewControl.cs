@@ -280,9 +280,18 @@ namespace Vallalia.Rechnungswesen
             }
 
             // Without at least one archive other than Ohne there is nothing to load, and the grid
-            // is left unchanged.
+            // and the settings list are emptied.
             if (archiveList.Count == 0)
+            {
+                displayingList = true;
+                grid.Rows.Count = grid.Rows.Fixed;
+                displayingList = false;
+                settingsList.RaiseListChangedEvents = false;
+                settingsList.Clear();
+                settingsList.RaiseListChangedEvents = true;
+                OnSelectionChanged(EventArgs.Empty);
                 return;
+            }
 
             Boolean isFibuAktiv;
             using (var datRep = DataFactoryRegistrar.ResolveRepository<IFibuDatenRepository>())
@@ -331,7 +340,7 @@ namespace Vallalia.Rechnungswesen
 
                 // Bilanzen, Fibu, etc. entfernen je nach Rechnertyp
                 // ==================================================
-                if (spezial43Rechner || !personengesellschaft)
+                if (spezial43Rechner || !personengesellschaft || !isFibuAktiv)
                 {
                     reportList.RemoveAll(x =>
                     {
@@ -356,9 +365,8 @@ namespace Vallalia.Rechnungswesen
                         }
                         else if (x is ReportFibu report4)
                         {
-                            // Fibu and AfA reports are removed only inside this block, so with an
-                            // inactive Fibu mask they remain for a partnership outside the 4(3)
-                            // case.
+                            // Fibu and AfA reports are removed whenever the Fibu mask is
+                            // inactive, whatever the legal form.
                             if (!isFibuAktiv)
                             {
                                 if (report4.FibuType == ReportFibuTypes.FibuWerte || report4.FibuType == ReportFibuTypes.FibuSALDEN || report4.FibuType == ReportFibuTypes.FibuKONTEN)
@@ -1333,7 +1341,7 @@ namespace Vallalia.Rechnungswesen
             Boolean found = false;
             Boolean notFound = false;
             // Only direct siblings at r's level count towards the parent's state. Siblings without
-            // a Boolean value, which are in the grayed state, are ignored.
+            // a Boolean value, which are in the grayed state, count as both checked and unchecked.
             for (Int32 i = firstChildIndex; i <= lastChildIndex; ++i)
             {
                 Row row = grid.Rows[i];
@@ -1344,6 +1352,11 @@ namespace Vallalia.Rechnungswesen
                         Boolean val = (Boolean)row[colSelected.Index];
                         found = found || val;
                         notFound = notFound || !val;
+                    }
+                    else
+                    {
+                        found = true;
+                        notFound = true;
                     }
                 }
             }
