@@ -204,6 +204,8 @@ namespace Vallalia.Rechnungswesen {
                         // least one report. Otherwise it is discarded.
                         if (reportListCtl.ReportsVisible())
                             tabPages.Add(tabPage);
+                        else
+                            tabPage.Dispose();
                     }
                 }
 
@@ -220,6 +222,8 @@ namespace Vallalia.Rechnungswesen {
                     reportListCtl.ReportsVisibility(true);
                     if (reportListCtl.ReportsVisible())
                         tabPages.Add(tabPage);
+                    else
+                        tabPage.Dispose();
                 }
             } catch (Exception exc) {
                 // On error, pages built so far are disposed and dropped. The finally block then
