@@ -332,6 +332,7 @@ namespace Vallalia.Rechnungswesen.View
             wgListeIabGebildetFuerCb.DataBindings.Clear();
             wgListeKonsolidiertChk.DataBindings.Clear();
             wgListeKonsolidiertEinzelausweisChk.DataBindings.Clear();
+            wgListeZusatztextCheckBox.DataBindings.Clear();
             wgListeUseVerdichtungskontoChk.DataBindings.Clear();
 
             fmListeNummerVonTxt.DataBindings.Clear();
