@@ -557,6 +557,9 @@ namespace Vallalia.Rechnungswesen.View
                 // Bindings are removed on disposal so the controls no longer hold references to
                 // the settings through the binding source.
                 RemoveBindings();
+
+                if (ReportSettings != null)
+                    ReportSettings.PropertyChanged -= new PropertyChangedEventHandler(reportSettings_PropertyChanged);
             }
 
             if (disposing && (components != null))
