@@ -159,6 +159,7 @@ namespace Vallalia.Rechnungswesen.View
             ktoDruckListeKontensummenChk.DataBindings.Clear();
             ktoDruckListeKontenChoiceCb.DataBindings.Clear();
             ktoDruckListeKontenChoiceBwaGliederungIdCb.DataBindings.Clear();
+            ktoDruckListeKontenChoiceKontenauswahlFilter.DataBindings.Clear();
             ktoDruckListeDatumVonTxt.DataBindings.Clear();
             ktoDruckListeDatumBisTxt.DataBindings.Clear();
             bwaKompListeGliederungIdCb.DataBindings.Clear();
@@ -241,6 +242,7 @@ namespace Vallalia.Rechnungswesen.View
             // from a previous report type is detached before the new one is bound.
             umbListeBindingSource.DataSource = typeof(ReportSettingsSolmerex.UmbListe);
             ktoDruckListeBindingSource.DataSource = typeof(ReportSettingsSolmerex.KtoDruckListe);
+            bwaKompListeBindingSource.DataSource = typeof(ReportSettingsSolmerex.BwaKompListe);
             // Missing settings, a missing report or an invalid type all show the empty page. No
             // settings object is bound then.
             if (settings == null || report == null || report.SolmerexType == ReportSolmerexTypes.None)
