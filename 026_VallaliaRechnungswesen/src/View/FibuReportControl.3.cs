@@ -89,6 +89,8 @@ namespace Vallalia.Rechnungswesen.View
             bwaListeKostentraegerGruppenauswertungChk.DataBindings.Clear();
             bwaListeExtraColumnsProzentSummeChk.DataBindings.Clear();
             bwaListeExtraColumnsProzentGruppeChk.DataBindings.Clear();
+            bwaListeDatumVonTxt.DataBindings.Clear();
+            bwaListeDatumBisTxt.DataBindings.Clear();
 
             // OPOS
             oposListeKontentypCb.DataBindings.Clear();
@@ -362,6 +364,10 @@ namespace Vallalia.Rechnungswesen.View
             erfassungslisteBindingSource.DataSource = typeof(ReportSettingsFibu.ErfListe);
             saldenbilanzListeBindingSource.DataSource = typeof(ReportSettingsFibu.SaldenbilanzListe);
             bwaBindingSource.DataSource = typeof(ReportSettingsFibu.BwaListe);
+            oposBindingSource.DataSource = typeof(ReportSettingsFibu.OposListe);
+            dauerbuchungBindingSource.DataSource = typeof(ReportSettingsFibu.DauerbuchungenListe);
+            rapBindingSource.DataSource = typeof(ReportSettingsFibu.RapListe);
+            infobriefBindingSource.DataSource = typeof(ReportSettingsFibu.InfobriefListe);
 
             // All sort-column combo boxes get one shared empty list. Only the active report type
             // then assigns its real columns.

@@ -347,6 +347,8 @@ namespace Vallalia.Rechnungswesen.View
             sachkontenBindingSource.DataSource = typeof(ReportSettingsStamm.SachkontenListe);
             sachkontenPropertyColumnsGrid.DataSource = new List<ReportSettingsStamm.PropertyColumn>();
             personenkontenBindingSource.DataSource = typeof(ReportSettingsStamm.PersonenkontenListe);
+            kstktrBindingSource.DataSource = typeof(ReportSettingsStamm.SolmerexKtrListe);
+            gruppekstktrBindingSource.DataSource = typeof(ReportSettingsStamm.SolmerexKtrGruppeListe);
             personenkontenPropertyColumnsGrid.DataSource = new List<ReportSettingsStamm.PropertyColumn>();
             kstktrPropertyColumnsGrid.DataSource = new List<ReportSettingsStamm.PropertyColumn>();
             gruppekstktrPropertyColumnsGrid.DataSource = new List<ReportSettingsStamm.PropertyColumn>();
