@@ -21,7 +21,7 @@ namespace Vallalia.Security {
         public static IAccount Authenticate(string laufwerk) {
             // The caller's Windows SID identifies the user both in the profile database and in the
             // master records.
-            WindowsIdentity windowsUser = WindowsIdentity.GetCurrent();
+            using(WindowsIdentity windowsUser = WindowsIdentity.GetCurrent()) {
             List<ASPUserMand> allowedMandanten;
             // Profile clients are loaded through an activator-created instance, presumably in a
             // separate process, which is disposed before the admin pool opens.
@@ -61,6 +61,7 @@ namespace Vallalia.Security {
             // Firm id 0 is passed when the drive has no standard firm.
             AuthContext.SetAuthenticatedUser(AuthenticationMode.ClassicASP, laufwerk, standardFirma == null ? 0 : standardFirma.Id, account);
             return account;
+            }
         }
 
         /// <summary>
