@@ -701,7 +701,7 @@ namespace Vallalia.Security
 		{
 			lock (syncRoot)
 			{
-				foreach (var agent in agents.Values)
+				foreach (var agent in new List<AuthServerClient>(agents.Values))
 				{
 					agent.OnQuitRequest();
 				}
