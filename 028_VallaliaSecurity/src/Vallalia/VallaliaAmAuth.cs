@@ -601,7 +601,8 @@ default: throw new InvalidOperationException(Properties.Strings.WrongAuthenticat
 //After authentication...
 //...from external or built-in source...
 if(doLogin)
-if(RunLoginCallbacks(laufwerk,instance.mode))
+if(RunLoginCallbacks(laufwerk,Mode))
+lock(syncRoot)
 return instance.GetAuthenticatedAccount(laufwerk);
 
 return null;
