@@ -83,12 +83,12 @@ namespace Vallalia.BankFinaGem.Loader
             this.previewDataGrid.Rows.Count = 3;
             this.previewDataGrid.Cols.Count = 3;
 
+            OleDbConnection objConn = null;
             try
             {
                 List<string> tabellen;
-                OleDbConnection objConn;
                 Funktionen.GetExcelDbConnection(this.filename, out tabellen, out objConn);
-                if (objConn == null) return;
+                if (objConn == null) throw new InvalidOperationException("Die Datei " + this.filename + " konnte nicht geöffnet werden.");
                 uint bundeslandNummer = 0;
                 for (int i = 0; i < tabellen.Count; i++)
                 {
@@ -114,7 +114,7 @@ namespace Vallalia.BankFinaGem.Loader
                         this.previewDataGrid.Cols.Count = 3;
                         this.previewDataGrid.Rows.Count = 1;
                         this.previewDataGrid.Cols.Count = 10;
-                        OleDbCommand objCommand = new OleDbCommand(String.Format("SELECT * FROM [{0}]", excelTabelle), objConn);
+                        using (OleDbCommand objCommand = new OleDbCommand(String.Format("SELECT * FROM [{0}]", excelTabelle), objConn))
                         using (OleDbDataReader reader = objCommand.ExecuteReader())
                         {
                             try
@@ -199,6 +199,11 @@ namespace Vallalia.BankFinaGem.Loader
                 // The sheet name in the message shows which sheet failed. Later sheets are not
                 // read, while rates collected from earlier sheets stay in hebesaetze.
                 Vallalia.Common.ExceptionHandler.Show(this, ex, "Tabelle: "+ this.excelTabelle, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+                if (objConn != null)
+                {
+                    objConn.Close();
+                    objConn.Dispose();
+                }
             }
             // Runs after the sheets are processed and after a caught error, leaving the status
             // strip idle before the form closes itself.
@@ -273,12 +278,12 @@ namespace Vallalia.BankFinaGem.Loader
             this.previewDataGrid.Rows.Count = 3;
             this.previewDataGrid.Cols.Count = 3;
 
+            OleDbConnection objConn = null;
             try
             {
                 List<string> tabellen;
-                OleDbConnection objConn;
                 Funktionen.GetExcelDbConnection(this.filename, out tabellen, out objConn);
-                if (objConn == null) return;
+                if (objConn == null) throw new InvalidOperationException("Die Datei " + this.filename + " konnte nicht geöffnet werden.");
                 for (int i = 0; i < tabellen.Count; i++)
                 {
                     // Only sheets whose names start with Land or Anhang and end in "$'" are read.
@@ -300,7 +305,7 @@ namespace Vallalia.BankFinaGem.Loader
                             this.previewDataGrid.Cols.Count = 3;
                             this.previewDataGrid.Rows.Count = 1;
                             this.previewDataGrid.Cols.Count = 10;
-                            OleDbCommand objCommand = new OleDbCommand(String.Format("SELECT * FROM [{0}]", excelTabelle), objConn);
+                            using (OleDbCommand objCommand = new OleDbCommand(String.Format("SELECT * FROM [{0}]", excelTabelle), objConn))
                             using (OleDbDataReader reader = objCommand.ExecuteReader())
                             {
                                 try
@@ -372,6 +377,11 @@ namespace Vallalia.BankFinaGem.Loader
             catch (Exception ex)
             {
                 Vallalia.Common.ExceptionHandler.Show(this, ex, "Tabelle: "+ this.excelTabelle, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+                if (objConn != null)
+                {
+                    objConn.Close();
+                    objConn.Dispose();
+                }
             }
             this.previewDataGrid.Redraw = true;
             this.previewDataGrid.Visible = true;
@@ -592,11 +602,11 @@ namespace Vallalia.BankFinaGem.Loader
                                             // and never overwrites. Otherwise the current rate
                                             // moves into the Alt field and the new one takes its
                                             // place: stored 380 with Alt 0 and new 400 give 400
-                                            // with Alt 380. A new rate equal to the stored Alt
+                                            // with Alt 380. A new rate equal to the stored rate or Alt
                                             // value leaves both fields as they are.
                                             if (hebesatz.HebesatzGewerbe != 0 )
                                             {
-                                                if (gh.HebesatzGewerbeAlt == 0 || gh.HebesatzGewerbeAlt != hebesatz.HebesatzGewerbe)
+                                                if ((gh.HebesatzGewerbeAlt == 0 || gh.HebesatzGewerbeAlt != hebesatz.HebesatzGewerbe) && gh.HebesatzGewerbe != hebesatz.HebesatzGewerbe)
                                                 {
                                                     gh.HebesatzGewerbeAlt = gh.HebesatzGewerbe;
                                                     gh.HebesatzGewerbe = hebesatz.HebesatzGewerbe;
@@ -604,13 +614,13 @@ namespace Vallalia.BankFinaGem.Loader
                                             }
                                             if (hebesatz.HebesatzGrundA != 0)
                                             {
-                                                if (gh.HebesatzGrundAAlt == 0 || gh.HebesatzGrundAAlt != hebesatz.HebesatzGrundA)
+                                                if ((gh.HebesatzGrundAAlt == 0 || gh.HebesatzGrundAAlt != hebesatz.HebesatzGrundA) && gh.HebesatzGrundA != hebesatz.HebesatzGrundA)
                                                 {
                                                     gh.HebesatzGrundAAlt = gh.HebesatzGrundA;
                                                     gh.HebesatzGrundA = hebesatz.HebesatzGrundA;
                                                 }
                                             }
-                                            if (hebesatz.HebesatzGrundB != 0 && (gh.HebesatzGrundBAlt == 0 || gh.HebesatzGrundBAlt != hebesatz.HebesatzGrundB))
+                                            if (hebesatz.HebesatzGrundB != 0 && (gh.HebesatzGrundBAlt == 0 || gh.HebesatzGrundBAlt != hebesatz.HebesatzGrundB) && gh.HebesatzGrundB != hebesatz.HebesatzGrundB)
                                             {
                                                 gh.HebesatzGrundBAlt = gh.HebesatzGrundB;
                                                 gh.HebesatzGrundB = hebesatz.HebesatzGrundB;
@@ -766,7 +776,7 @@ namespace Vallalia.BankFinaGem.Loader
                         {
                             if (hebesatz.HebesatzGewerbe != 0)
                             {
-                                if (gh.HebesatzGewerbeAlt == 0 || gh.HebesatzGewerbeAlt != hebesatz.HebesatzGewerbe)
+                                if ((gh.HebesatzGewerbeAlt == 0 || gh.HebesatzGewerbeAlt != hebesatz.HebesatzGewerbe) && gh.HebesatzGewerbe != hebesatz.HebesatzGewerbe)
                                 {
                                     gh.HebesatzGewerbeAlt = gh.HebesatzGewerbe;
                                     gh.HebesatzGewerbe = hebesatz.HebesatzGewerbe;
@@ -774,13 +784,13 @@ namespace Vallalia.BankFinaGem.Loader
                             }
                             if (hebesatz.HebesatzGrundA != 0)
                             {
-                                if (gh.HebesatzGrundAAlt == 0 || gh.HebesatzGrundAAlt != hebesatz.HebesatzGrundA)
+                                if ((gh.HebesatzGrundAAlt == 0 || gh.HebesatzGrundAAlt != hebesatz.HebesatzGrundA) && gh.HebesatzGrundA != hebesatz.HebesatzGrundA)
                                 {
                                     gh.HebesatzGrundAAlt = gh.HebesatzGrundA;
                                     gh.HebesatzGrundA = hebesatz.HebesatzGrundA;
                                 }
                             }
-                            if (hebesatz.HebesatzGrundB != 0 && (gh.HebesatzGrundBAlt == 0 || gh.HebesatzGrundBAlt != hebesatz.HebesatzGrundB))
+                            if (hebesatz.HebesatzGrundB != 0 && (gh.HebesatzGrundBAlt == 0 || gh.HebesatzGrundBAlt != hebesatz.HebesatzGrundB) && gh.HebesatzGrundB != hebesatz.HebesatzGrundB)
                             {
                                 gh.HebesatzGrundBAlt = gh.HebesatzGrundB;
                                 gh.HebesatzGrundB = hebesatz.HebesatzGrundB;
