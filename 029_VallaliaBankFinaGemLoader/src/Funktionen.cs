@@ -70,8 +70,8 @@ namespace Vallalia.BankFinaGem.Loader
             {
                 ext = ext.Substring(1);
             }
-            // The match is case-sensitive, so ".XLSX" falls into the default branch.
-            switch (ext)
+            // The match ignores case, so ".XLSX" is treated like ".xlsx".
+            switch (ext.ToLowerInvariant())
             {
                 case "xlsx":
                     cnStr.Provider = "Microsoft.ACE.OLEDB.12.0";
