@@ -148,6 +148,9 @@ namespace Vallalia.BankFinaGem.Loader
           return;
         }
 
+        try
+        {
+
         foreach (var str in list)
         {
           if (ImportArten.Hebesaetze == art)
@@ -210,7 +213,7 @@ namespace Vallalia.BankFinaGem.Loader
           this.previewDataGrid.Cols.Count = 3;
           this.previewDataGrid.Rows.Count = 1;
           this.previewDataGrid.Cols.Count = 10;
-          OleDbCommand cmd = new OleDbCommand("SELECT * FROM [" + sheetname.Replace("]", "]]") + "]", excelDbConnection);
+          using (OleDbCommand cmd = new OleDbCommand("SELECT * FROM [" + sheetname.Replace("]", "]]") + "]", excelDbConnection))
           using (var reader = cmd.ExecuteReader())
           {
             try
@@ -238,7 +241,8 @@ namespace Vallalia.BankFinaGem.Loader
             }
             catch
             {
-
+              this.previewDataGrid.Rows.Count = 1;
+              throw;
             }
           }
 
@@ -248,8 +252,12 @@ namespace Vallalia.BankFinaGem.Loader
           this.previewDataGrid.AutoSizeRows();
           this.previewDataGrid.Refresh();
         }
-        excelDbConnection.Close();
-        excelDbConnection.Dispose();
+        }
+        finally
+        {
+          excelDbConnection.Close();
+          excelDbConnection.Dispose();
+        }
       }
       catch (Exception ex)
       {
@@ -695,7 +703,7 @@ namespace Vallalia.BankFinaGem.Loader
                                             foreach (XmlAttribute a in entry.Attributes)
                                             {
                                             }
-                                            fadaten.Oeffnungszeiten += liste.InnerText;
+                                            fadaten.Oeffnungszeiten += entry.InnerText;
                                         }
                                 }
                                 foreach (XmlNode liste in amt.SelectNodes("dummy:BemerkungListe", xmlNsMgr))
@@ -706,7 +714,7 @@ namespace Vallalia.BankFinaGem.Loader
                                             foreach (XmlAttribute a in entry.Attributes)
                                             {
                                             }
-                                            fadaten.Bemerkung += liste.InnerText;
+                                            fadaten.Bemerkung += entry.InnerText;
                                         }
                                 }
                                 foreach (XmlNode liste in amt.SelectNodes("dummy:VorgesetzteFinanzbehoerde", xmlNsMgr))
@@ -791,6 +799,7 @@ namespace Vallalia.BankFinaGem.Loader
                         }
                     }
                 }
+                result = true;
             }
             catch
             {
@@ -845,6 +854,10 @@ namespace Vallalia.BankFinaGem.Loader
           {
             Console.Out.WriteLine(temp.BUFA_Nr + " konkurriert mit " + finanzamtsDaten.BUFA_Nr);
             File.AppendAllText(path, temp.BUFA_Nr + " konkurriert mit " + finanzamtsDaten.BUFA_Nr + "\r\n");
+          }
+          else
+          {
+            finanzaemter[uintFromString] = finanzamtsDaten;
           }
         }
       }
@@ -1246,7 +1259,8 @@ namespace Vallalia.BankFinaGem.Loader
       }
       try
       {
-        StreamReader textReader = new StreamReader(dateiGemeinden, Encoding.GetEncoding(1250), true);
+        using (StreamReader textReader = new StreamReader(dateiGemeinden, Encoding.GetEncoding(1250), true))
+        {
         while (!textReader.EndOfStream)
         {
           string str = textReader.ReadLine();
@@ -1326,6 +1340,7 @@ namespace Vallalia.BankFinaGem.Loader
           }
         }
         textReader.Close();
+        }
       }
       catch (Exception ex)
       {
@@ -1415,7 +1430,8 @@ namespace Vallalia.BankFinaGem.Loader
       }
       try
       {
-        StreamReader streamReader = new StreamReader(dateiFinanzaemter, Encoding.Default, true);
+        using (StreamReader streamReader = new StreamReader(dateiFinanzaemter, Encoding.Default, true))
+        {
         while (!streamReader.EndOfStream)
         {
           string str = streamReader.ReadLine();
@@ -1508,6 +1524,7 @@ namespace Vallalia.BankFinaGem.Loader
           }
         }
         streamReader.Close();
+        }
       }
       catch (Exception ex)
       {
