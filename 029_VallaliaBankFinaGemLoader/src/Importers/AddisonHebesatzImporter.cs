@@ -68,9 +68,9 @@ namespace Vallalia.BankFinaGem.Loader.Importers
                         throw new InvalidOperationException(string.Format("Es muss eine Gemeindenummer angegeben sein. (Zeile {0})", row));
                     }
                     long ags;
-                    // Accepts 7 to 11 digit numbers below 17000000000; a leading zero is lost in
+                    // Accepts 7 to 10 digit numbers that fit an unsigned 32-bit value; a leading zero is lost in
                     // parsing, so GetBundesLand receives the raw text instead.
-                    if (!long.TryParse (rowValues [0], out ags) || (ags < 1000000) || (ags >= 17000000000))
+                    if (!long.TryParse (rowValues [0], out ags) || (ags < 1000000) || (ags >= 17000000000) || (ags > uint.MaxValue))
                     {
                         throw new InvalidOperationException(string.Format("Es muss eine gültige Gemeindenummer ({0}) angegeben sein. (Zeile {1})", rowValues [0], row));
                     }
@@ -204,6 +204,7 @@ namespace Vallalia.BankFinaGem.Loader.Importers
             if (gemPlz.StartsWith("8") && ags.StartsWith("9")) { return "09"; }
             if (gemPlz.StartsWith("9") && ags.StartsWith("9")) { return "09"; }
             if (gemPlz.StartsWith("6") && ags.StartsWith("10")) { return "10"; }
+            if (gemPlz.StartsWith("2") && ags.StartsWith("13")) { return "13"; }
             if (gemPlz.StartsWith("2") && ags.StartsWith("1")) { return "01"; }
             if (gemPlz.StartsWith("2") && ags.StartsWith("01")) { return "01"; }
             if (gemPlz.StartsWith("2") && ags.StartsWith("2")) { return "02"; }
@@ -288,8 +289,8 @@ namespace Vallalia.BankFinaGem.Loader.Importers
             foreach (var kvp in hebesaetze)
             {
                 System.Collections.Generic.IDictionary<int , int> addisonHebesaetze;
-                // The uint key is cast to int to look up the long-keyed map.
-                if (_hebesaetze.TryGetValue ((int)kvp.Key , out addisonHebesaetze))
+                // The uint key is cast to long to look up the long-keyed map.
+                if (_hebesaetze.TryGetValue ((long)kvp.Key , out addisonHebesaetze))
                 {
                     foreach (var addison in addisonHebesaetze)
                     {
