@@ -87,6 +87,17 @@ namespace Vallalia.Beratung.Tacho
             this.Close();
         }
 
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            // Closing the window any other way than Save undoes the edits; after Save or Cancel
+            // the snapshots are already gone and these calls do nothing.
+            this.tachoSettings.Liquiditaet.CancelEdit();
+            this.tachoSettings.Ergebnis.CancelEdit();
+            this.tachoSettings.Aussenstaende.CancelEdit();
+
+            base.OnFormClosed(e);
+        }
+
         protected override void Dispose( Boolean disposing )
         {
 	        if (disposing && this.components != null)
