@@ -57,6 +57,16 @@ namespace Vallalia.Beratung.Tacho
         {
 	        if (disposing && this.components != null)
 		        this.components.Dispose();
+	        if (disposing && !String.IsNullOrEmpty( this.tempFile ))
+	        {
+		        try
+		        {
+			        File.Delete( this.tempFile );
+		        }
+		        catch (IOException)
+		        {
+		        }
+	        }
 	        base.Dispose( disposing );
         }
 
