@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Text.RegularExpressions;
 using Vallalia.Beratung.Tacho.Felder;
@@ -10,6 +11,8 @@ namespace Vallalia.Beratung.Tacho
     /// </summary>
     public static class TachoIO
     {
+        private static readonly NumberFormatInfo ZahlFormat = new NumberFormatInfo { NumberDecimalSeparator = "," };
+
         /// <summary>
         /// Schreibt das uebergebene TachoAufbau Objekt in eine temporaere Datei
         /// </summary>
@@ -34,24 +37,24 @@ namespace Vallalia.Beratung.Tacho
                 sw.WriteLine(String.Format("{0}={1}", "S", aufbau.Stichtag.Value.Year * 10000 + aufbau.Stichtag.Value.Month * 100 + aufbau.Stichtag.Value.Day));
                 // Liquiditaet
                 sw.WriteLine(String.Format("[{0}]", TachoLiqui.Title));
-                // Decimals are formatted with the current culture and without group separators.
+                // Decimals are formatted with a comma as separator and without group separators.
                 // The reader accepts only digits, an optional leading minus and a comma as
                 // separator, e.g. "-1234,5". Only Saldo is stored here; SaldoManuell is not part
                 // of the file.
-                sw.WriteLine(String.Format("{0}={1}", TachoLiqui.TitleSaldo, aufbau.Liquiditaet.Saldo));
-                sw.WriteLine(String.Format("{0}={1}", TachoLiqui.TitleLimit, aufbau.Liquiditaet.Limit));
+                sw.WriteLine(String.Format(ZahlFormat, "{0}={1}", TachoLiqui.TitleSaldo, aufbau.Liquiditaet.Saldo));
+                sw.WriteLine(String.Format(ZahlFormat, "{0}={1}", TachoLiqui.TitleLimit, aufbau.Liquiditaet.Limit));
                 sw.WriteLine(String.Format("{0}={1}", TachoLiqui.TitleDisplay, Convert.ToByte(aufbau.Liquiditaet.DisplayLiquiditaet)));
                 // Ergebnis
                 sw.WriteLine(String.Format("[{0}]", TachoErgebnis.Title));
-                sw.WriteLine(String.Format("{0}={1}", TachoErgebnis.TitleAktJahr, aufbau.Ergebnis.AktJahr));
-                sw.WriteLine(String.Format("{0}={1}", TachoErgebnis.TitleVorjahr, aufbau.Ergebnis.Vorjahr));
+                sw.WriteLine(String.Format(ZahlFormat, "{0}={1}", TachoErgebnis.TitleAktJahr, aufbau.Ergebnis.AktJahr));
+                sw.WriteLine(String.Format(ZahlFormat, "{0}={1}", TachoErgebnis.TitleVorjahr, aufbau.Ergebnis.Vorjahr));
                 sw.WriteLine(String.Format("{0}={1}", TachoErgebnis.TitleDisplay, Convert.ToByte(aufbau.Ergebnis.DisplayErgebnis)));
                 // Aussenstaende
                 sw.WriteLine(String.Format("[{0}]", TachoAussen.Title));
-                sw.WriteLine(String.Format("{0}={1}", TachoAussen.TitleForderuAktJahr, aufbau.Aussenstaende.ForderungenAktJahr));
-                sw.WriteLine(String.Format("{0}={1}", TachoAussen.TitleForderuVorjahr, aufbau.Aussenstaende.ForderungenVorjahr));
-                sw.WriteLine(String.Format("{0}={1}", TachoAussen.TitleVerbindlAktJahr, aufbau.Aussenstaende.VerbindlichkeitenAktJahr));
-                sw.WriteLine(String.Format("{0}={1}", TachoAussen.TitleVerbindlVorjahr, aufbau.Aussenstaende.VerbindlichkeitenVorjahr));
+                sw.WriteLine(String.Format(ZahlFormat, "{0}={1}", TachoAussen.TitleForderuAktJahr, aufbau.Aussenstaende.ForderungenAktJahr));
+                sw.WriteLine(String.Format(ZahlFormat, "{0}={1}", TachoAussen.TitleForderuVorjahr, aufbau.Aussenstaende.ForderungenVorjahr));
+                sw.WriteLine(String.Format(ZahlFormat, "{0}={1}", TachoAussen.TitleVerbindlAktJahr, aufbau.Aussenstaende.VerbindlichkeitenAktJahr));
+                sw.WriteLine(String.Format(ZahlFormat, "{0}={1}", TachoAussen.TitleVerbindlVorjahr, aufbau.Aussenstaende.VerbindlichkeitenVorjahr));
                 sw.WriteLine(String.Format("{0}={1}", TachoAussen.TitleDisplay, Convert.ToByte(aufbau.Aussenstaende.DisplayAussenstaende)));
             }
             return fileName;
@@ -141,7 +144,7 @@ namespace Vallalia.Beratung.Tacho
         private static void SetLiquiFelder(Match m, TachoAufbau ta)
         {
             decimal wert;
-            if (decimal.TryParse(m.Groups["Wert"].Value, out wert))
+            if (decimal.TryParse(m.Groups["Wert"].Value, NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint, ZahlFormat, out wert))
             {
                 switch (m.Groups["Punkt"].Value)
                 {
@@ -161,7 +164,7 @@ namespace Vallalia.Beratung.Tacho
         private static void SetErgebnisFelder(Match m, TachoAufbau ta)
         {
             decimal wert;
-            if (decimal.TryParse(m.Groups["Wert"].Value, out wert))
+            if (decimal.TryParse(m.Groups["Wert"].Value, NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint, ZahlFormat, out wert))
             {
                 switch (m.Groups["Punkt"].Value)
                 {
@@ -181,7 +184,7 @@ namespace Vallalia.Beratung.Tacho
         private static void SetAussenFelder(Match m, TachoAufbau ta)
         {
             decimal wert;
-            if (decimal.TryParse(m.Groups["Wert"].Value, out wert))
+            if (decimal.TryParse(m.Groups["Wert"].Value, NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint, ZahlFormat, out wert))
             {
                 switch (m.Groups["Punkt"].Value)
                 {
