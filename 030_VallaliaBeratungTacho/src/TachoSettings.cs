@@ -42,24 +42,20 @@ namespace Vallalia.Beratung.Tacho
             if ((target = rk.OpenSubKey("vallalia", true)) == null)
             {
                 if (Create)
-                    rk = rk.CreateSubKey("vallalia");
+                    target = rk.CreateSubKey("vallalia");
             }
-            else
-            {
-                rk = target;
-            }
+            rk.Close();
+            rk = target;
 
             if (rk != null)
             {
 	            if ((target = rk.OpenSubKey( "BeratungsManagerTacho", WriteMode )) == null)
 	            {
 		            if (Create)
-			            rk = rk.CreateSubKey( "BeratungsManagerTacho" );
+			            target = rk.CreateSubKey( "BeratungsManagerTacho" );
 	            }
-	            else
-	            {
-		            rk = target;
-	            }
+	            rk.Close();
+	            rk = target;
             }
 
             target = null;
