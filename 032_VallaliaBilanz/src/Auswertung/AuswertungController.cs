@@ -87,9 +87,10 @@ namespace Vallalia.Bilanz.Auswertung
             bool usePrinterForDefaultPageSettings = C1.C1Preview.C1PrintDocument.UsePrinterForDefaultPageSettings;
             C1.C1Preview.C1PrintDocument.UsePrinterForDefaultPageSettings = false;
 
+            C1.C1Preview.C1PrintDocument printDocument = null;
             try
             {
-                C1.C1Preview.C1PrintDocument printDocument = new C1.C1Preview.C1PrintDocument();
+                printDocument = new C1.C1Preview.C1PrintDocument();
                 // Custom tag delimiters, so that "#:" and ":#" mark tags in the document text.
                 printDocument.TagOpenParen = "#:";
                 printDocument.TagCloseParen = ":#";
@@ -170,6 +171,14 @@ namespace Vallalia.Bilanz.Auswertung
                 printDocument.Generate();
 
                 return printDocument;
+            }
+            catch
+            {
+                if (printDocument != null)
+                {
+                    printDocument.Dispose();
+                }
+                throw;
             }
             finally
             {
