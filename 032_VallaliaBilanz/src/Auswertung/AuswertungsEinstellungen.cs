@@ -106,6 +106,7 @@ namespace Vallalia.Bilanz.Auswertung
             this.ZusatzText = einstellungen.ZusatzText;
             this.HauptspalteAnpassen = einstellungen.HauptspalteAnpassen;
             // The remaining values are copied field by field, like the first block.
+            this.gruppenSummeHaupt = einstellungen.gruppenSummeHaupt;
             this.removeNewLinesInBez = einstellungen.removeNewLinesInBez;
             this.indentBezRight = einstellungen.indentBezRight;
             this.indentLeft = einstellungen.indentLeft;
