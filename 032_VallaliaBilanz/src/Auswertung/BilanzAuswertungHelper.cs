@@ -925,6 +925,7 @@ namespace Vallalia.Bilanz.Auswertung
             table.Cols[3].Width = numWidth;
             table.Cols[4].Width = numWidth;
             Unit hgh = new Unit(table.CalcSize(new Unit(pageWidth, UnitTypeEnum.Twip), Unit.Auto).Height, InternalTextRenderer.Renderer.ResolvedUnit).ConvertUnit(UnitTypeEnum.Twip);
+            InternalTextRenderer.Renderer.Body.Children.Remove(table);
             if (pos.AuswertungsPositionen.Count > 0 & recrusiv)
             {
                 hgh = (double)hgh + BilanzAuswertungHelper.GetPositionHeight(pos.AuswertungsPositionen[0], level + 1, auswertungsEinstellungen, recrusiv, maxWidthNum, pageWidth, maxKtoWidth, maxWidthWerte).Value;
@@ -1066,9 +1067,9 @@ namespace Vallalia.Bilanz.Auswertung
                     if (summe && pos != null)
                     {
                         decimal nenner = pos.GetBereichSumme(zeitraum.Nummer);
-                        // This assumes ubertrag contains the period, because the indexer throws
-                        // when the key is missing.
-                        decimal zaehler = ubertrag[zeitraum.Nummer];
+                        // The carry-over value read above, which is 0 when the period has no
+                        // entry.
+                        decimal zaehler = wert;
                         double prozent;
                         string prozetWert = "-";
                         if (BilanzAuswertungHelper.GetProzent(nenner, zaehler, out prozent))

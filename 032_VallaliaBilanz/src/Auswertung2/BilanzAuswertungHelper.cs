@@ -1062,9 +1062,9 @@ namespace Vallalia.Bilanz.Auswertung2
                     if (summe && pos != null)
                     {
                         decimal nenner = pos.GetBereichSumme(zr);
-                        // Indexes ubertrag directly, so with summe and pos set every period must
-                        // already have an entry.
-                        decimal zaehler = ubertrag[zr];
+                        // The carry-over value read above, which is 0 when the period has no
+                        // entry.
+                        decimal zaehler = val;
                         double wert;
 
                         string strProz = "-";
