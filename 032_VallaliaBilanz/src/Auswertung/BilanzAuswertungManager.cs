@@ -941,7 +941,7 @@ namespace Vallalia.Bilanz.Auswertung
                     dDavPos[-1][aktuell.Nummer] += (decimal.Zero - wertSonder);
                 }
 
-                if (posBil.Gliederungsposition == 23400)
+                if (posBil.Gliederungsposition == 23400 && Math.Abs(wertSonder) - Math.Abs(davonNichtGedeckt) < 0)
                 {
                     if (!dDavPos.ContainsKey(-1))
                     {
