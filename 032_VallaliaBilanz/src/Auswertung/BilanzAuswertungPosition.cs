@@ -424,7 +424,12 @@ namespace Vallalia.Bilanz.Auswertung
 
         internal Dictionary<int, Dictionary<uint, decimal>> GetDavonPositionen()
         {
-            Dictionary<int, Dictionary<uint, decimal>> ret = this.DDavonPositionen;
+            Dictionary<int, Dictionary<uint, decimal>> ret = new Dictionary<int, Dictionary<uint, decimal>>();
+
+            foreach (KeyValuePair<int, Dictionary<uint, decimal>> entry in this.DDavonPositionen)
+            {
+                ret.Add(entry.Key, new Dictionary<uint, decimal>(entry.Value));
+            }
 
             foreach (BilanzAuswertungPosition pos in this.AuswertungsPositionen)
             {
