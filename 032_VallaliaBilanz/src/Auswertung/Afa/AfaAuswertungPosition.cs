@@ -399,8 +399,8 @@ namespace Vallalia.Bilanz.Auswertung.Afa
                             retVal = ahkAltWdth;
 
                         // A negative transfer is added to the disposals column. Example: disposals
-                        // 500 and transfer -200 give 300, measured as "300.00".
-                        ahkAltWdth = InternalTextRenderer.MeasureText((wert.AbgangAHK + ((wert.Umbuchung < 0) ? wert.Umbuchung : 0)).ToString("N2"), f).Width;
+                        // 500 and transfer -200 give 700, measured as "700.00".
+                        ahkAltWdth = InternalTextRenderer.MeasureText((wert.AbgangAHK - ((wert.Umbuchung < 0) ? wert.Umbuchung : 0)).ToString("N2"), f).Width;
                         if (ahkAltWdth > retVal)
                             retVal = ahkAltWdth;
 

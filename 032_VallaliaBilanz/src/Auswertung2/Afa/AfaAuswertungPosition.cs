@@ -382,7 +382,7 @@ namespace Vallalia.Bilanz.Auswertung2.Afa
                         rightTabStop = InternalTextRenderer.MeasureText(zu.ToString("N2"), wertsmfont).Width;
                         if (rightTabStop > max) max = rightTabStop;
 
-                        var ab = Werte.AbgangAHK + (Werte.Umbuchung < 0 ? Werte.Umbuchung : 0);
+                        var ab = Werte.AbgangAHK - (Werte.Umbuchung < 0 ? Werte.Umbuchung : 0);
                         rightTabStop = InternalTextRenderer.MeasureText(ab.ToString("N2"), wertsmfont).Width;
                         if (rightTabStop > max) max = rightTabStop;
 
