@@ -133,10 +133,11 @@ namespace Vallalia.Bilanz.Auswertung2
 
             bool oldUsePrinterForDefaultPageSettings = C1PrintDocument.UsePrinterForDefaultPageSettings;
             C1PrintDocument.UsePrinterForDefaultPageSettings = false;
+            C1PrintDocument doc = null;
 
             try
             {
-                var doc = new C1PrintDocument();
+                doc = new C1PrintDocument();
                 // Custom tag delimiters keep ordinary parentheses in account and item texts from
                 // being read as tag references.
                 doc.TagOpenParen = "#:";
@@ -225,6 +226,11 @@ namespace Vallalia.Bilanz.Auswertung2
                 // or those changes would not show up in the pages.
                 doc.Generate();
                 return doc;
+            }
+            catch
+            {
+                doc?.Dispose();
+                throw;
             }
             finally
             {
