@@ -90,6 +90,7 @@ namespace Vallalia.Bilanz.Auswertung2
             this.NurFremdbezeichnung = einstellungen.NurFremdbezeichnung;
             this.ZusatzText = einstellungen.ZusatzText;
             this.HauptspalteAnpassen = einstellungen.HauptspalteAnpassen;
+            this.gruppenSummeHaupt = einstellungen.gruppenSummeHaupt;
             this.removeNewLinesInBez = einstellungen.removeNewLinesInBez;
             this.indentBezRight = einstellungen.indentBezRight;
             this.indentLeft = einstellungen.indentLeft;
