@@ -357,7 +357,7 @@ namespace Vallalia.Bilanz.Auswertung
         internal Zeitraum GetPreviousZeitraum(Zeitraum z)
         {
             int i = (this.zeitraeume.IndexOf(z) + 1);
-            if (this.zeitraeume.Count <= i)
+            if (i == 0 || this.zeitraeume.Count <= i)
             {
                 return null;
             }

@@ -290,7 +290,7 @@ namespace Vallalia.Bilanz.Auswertung2
             // end, a new default CalcZeitraum is returned.
             int index = this.zeitraeume.IndexOf(z) + 1;
 
-            if (this.zeitraeume.Count > index)
+            if (index > 0 && this.zeitraeume.Count > index)
             {
                 return this.zeitraeume[index];
             }
