@@ -903,6 +903,7 @@ namespace Vallalia.Bilanz.Auswertung2
             // CalcSize returns the height in the renderer's resolved unit. It is converted to
             // document units to match the page size.
             Unit height = (Unit)new Unit(table.CalcSize(new Unit(page.Width, UnitTypeEnum.Document), Unit.Auto).Height, InternalTextRenderer.Renderer.ResolvedUnit).ConvertUnit(UnitTypeEnum.Document);
+            InternalTextRenderer.Renderer.Body.Children.Remove(table);
 
 
             if (pos.AuswertungsPositionen.Count > 0 && recrusiv)
