@@ -543,7 +543,7 @@ namespace Vallalia.Bilanz.Auswertung2
                             if (this.davonPositionen.TryGetValue(dPos.DavonNr, out dPosVariable))
                             {
                                 // Davon Jahr-Position hinzufüghen?
-                                if (dPos.BilRUG == BooleanDefaultable.Default || !pw.Position.Gliederung.IsBilRUG
+                                if (dPos.BilRUG == BooleanDefaultable.Default
                                     || ((dPos.BilRUG != BooleanDefaultable.True || pw.Position.Gliederung.IsBilRUG)
                                         && (dPos.BilRUG != BooleanDefaultable.False || !pw.Position.Gliederung.IsBilRUG)))
                                 {
