@@ -518,7 +518,9 @@ namespace Vallalia.Bilanz.Auswertung2
         {
             // Alle Davon-Positionen der Unterpositionen zusammenfassen
             // Es gibt jeweils eine pro Summenzeile
-            Dictionary<int, Dictionary<CalcZeitraum, decimal>> result = this.DDavonPositionen;
+            Dictionary<int, Dictionary<CalcZeitraum, decimal>> result = new Dictionary<int, Dictionary<CalcZeitraum, decimal>>();
+            foreach (KeyValuePair<int, Dictionary<CalcZeitraum, decimal>> own in this.DDavonPositionen)
+                result.Add(own.Key, new Dictionary<CalcZeitraum, decimal>(own.Value));
             foreach (BilanzAuswertungPosition pos in this.AuswertungsPositionen)
             {
                 Dictionary<int, Dictionary<CalcZeitraum, decimal>> subResult = pos.GetDavonPositionen();
