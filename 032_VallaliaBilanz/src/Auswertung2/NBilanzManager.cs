@@ -340,6 +340,7 @@ namespace Vallalia.Bilanz.Auswertung2
                     // does not break after it.
                     ubertrag.Clear();
                     first = true;
+                    return;
                 }
             }
 
