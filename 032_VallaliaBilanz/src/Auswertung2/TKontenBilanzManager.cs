@@ -285,12 +285,17 @@ namespace Vallalia.Bilanz.Auswertung2
             Metafile mf = null;
 
             // The bitmap only supplies a device context for the metafile's reference size.
-            using (Graphics destGraph = Graphics.FromImage(new Bitmap(tableWidth, height)))
+            using (Bitmap refBitmap = new Bitmap(tableWidth, height))
+            using (Graphics destGraph = Graphics.FromImage(refBitmap))
             {
                 mf = new Metafile(tempFile, destGraph.GetHdc(), new RectangleF(0, 0, tableWidth, height), MetafileFrameUnit.Pixel);
             }
 
-            int lineheight = InternalTextRenderer.MeasureText("T", AuswertungPositionStyle.FromStyle(auswertung.DefaultStyle, auswertung.Offset)).Height;
+            int lineheight;
+            using (Font lineFont = AuswertungPositionStyle.FromStyle(auswertung.DefaultStyle, auswertung.Offset))
+            {
+                lineheight = InternalTextRenderer.MeasureText("T", lineFont).Height;
+            }
 
             using (Graphics g = Graphics.FromImage(mf))
             {
