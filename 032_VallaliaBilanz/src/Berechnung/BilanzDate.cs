@@ -72,11 +72,13 @@ namespace Vallalia.Bilanz.Berechnung
 		/// <param name="other">A BilanzDate to compare with this instance.</param>
 		public int CompareTo(BilanzDate other)
 		{
-			// Orders by end first, then by begin, on full DateTime values. Two values that Equals
+			// Orders by end first, then by begin, on full DateTime values, then by zeitraumNr. Two values that Equals
 			// treats as equal can still compare unequal when their days differ.
 			int retVal = EndeOrDateForBilanz.CompareTo(other.EndeOrDateForBilanz);
 			if (retVal == 0)
 				retVal = BeginnForFibu.CompareTo(other.BeginnForFibu);
+			if (retVal == 0)
+				retVal = zeitraumNr.CompareTo(other.zeitraumNr);
 
 			return retVal;
 		}
