@@ -318,7 +318,8 @@ namespace Vallalia.Bilanz.Berechnung
 				// so a lookup with either sign finds it.
 				string kList = bilanzBerechnung.GetKontenFuerPosition(spalteVb, posId * -1);
 				cacheKontenFuerPosColumn.Add(posId, kList);
-				cacheKontenFuerPosColumn.Add(posId * -1, kList); // yes, this also works for negative values
+				if (posId != 0)
+					cacheKontenFuerPosColumn.Add(posId * -1, kList); // yes, this also works for negative values
 
 				if (!string.IsNullOrEmpty(kList))
 				{
