@@ -382,7 +382,7 @@ namespace Vallalia.Bilanz
                 throw new ArgumentNullException("bilanzErgebnis");
             }
 
-            using (var vallaliaDbCon = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Stammdaten, false))
+            using (var vallaliaDbCon = new VallaliaDbConnection(laufwerk, VallaliaDbTypEnum.Stammdaten, mandant, false))
             {
                 SaveBilanzergebnisSt(vallaliaDbCon, bilanzErgebnis);
             }
