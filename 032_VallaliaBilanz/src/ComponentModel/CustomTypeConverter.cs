@@ -191,7 +191,7 @@ namespace Vallalia.Bilanz.ComponentModel
                 }
                 // Set only after the range, because NumericUpDown throws
                 // ArgumentOutOfRangeException for a value outside Minimum..Maximum.
-                numericUpDown.Value = Convert.ToDecimal(value);
+                numericUpDown.Value = Math.Min(numericUpDown.Maximum, Math.Max(numericUpDown.Minimum, Convert.ToDecimal(value)));
 
                 edSvc.DropDownControl(numericUpDown);
                 // Converted back to the property's own type, for example from decimal to int.
