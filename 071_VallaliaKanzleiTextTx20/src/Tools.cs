@@ -483,10 +483,10 @@ namespace Vallalia.Kanzlei.Text.Tx20
                         var cTopTextDist = cFirst.CellFormat.TopTextDistance;
                         var cBottomTextDist = cFirst.CellFormat.BottomTextDistance;
 
-                        var rowsWidth = new Dictionary<int, List<TableCell>>();
-
                         foreach (TXTextControl.Table subTable in table.NestedTables)
                         {
+                            var rowsWidth = new Dictionary<int, List<TableCell>>();
+
                             foreach (TXTextControl.TableCell c in subTable.Cells)
                             {
                                 if (!rowsWidth.ContainsKey(c.Row)) { rowsWidth.Add(c.Row, new List<TableCell>()); }
@@ -494,8 +494,6 @@ namespace Vallalia.Kanzlei.Text.Tx20
                                 rowsWidth[c.Row].Add(c);
                             }
 
-                            // rowsWidth is not reset between nested tables, so rows already
-                            // widened by an earlier nested table are widened again.
                             foreach (var row in rowsWidth.Keys)
                             {
                                 var addWidth = (int)((double)cLeftTextDist / rowsWidth[row].Count);
@@ -582,12 +580,11 @@ namespace Vallalia.Kanzlei.Text.Tx20
 
                                 if (textControl.Selection.FontSize != appFontSize) { textControl.Selection.FontSize = appFontSize; } // ... SetSelectionFontSize >= 50
                                 if (textControl.Selection.FontName != appFontName) { textControl.Selection.FontName = appFontName; }
-
-                                appFontSize = -1;
-                                appFontName = null;
-                                changeFont = false;
                             }
                         }
+                        appFontSize = -1;
+                        appFontName = null;
+                        changeFont = false;
                         if (sumLine)
                         {
                             DesignLastRowAsSumFromBilanzauswertung(textControl, table, lastRow);
@@ -717,11 +714,15 @@ namespace Vallalia.Kanzlei.Text.Tx20
                 // second '#'.
                 if (string.Compare(textControl.Selection.Text, "#", true) == 0)
                 {
+                    int prevLength;
                     do
                     {
+                        prevLength = textControl.Selection.Length;
                         textControl.Selection.Length += 1;
                     }
-                    while (!textControl.Selection.Text.EndsWith("#"));
+                    while (!textControl.Selection.Text.EndsWith("#") && textControl.Selection.Length > prevLength);
+
+                    if (!textControl.Selection.Text.EndsWith("#")) { continue; }
 
                     // wmf und emf vorsichtig behandeln
                     var text = textControl.Selection.Text;
@@ -805,22 +806,29 @@ namespace Vallalia.Kanzlei.Text.Tx20
         {
             // => wird genutzt von "FormatRtfTableFromBilanzauswertung()" interner Aufruf
 
-            string tempFile = Path.GetTempFileName();
             string exe = Path.Combine(Vallalia.Config.Winmenue.LocalAssemblyDir, "emf2wmf.exe");
 
             if (!File.Exists(exe)) { return string.Empty; }
 
-            var proc = new System.Diagnostics.Process();
-            // Quotes are removed from the source path so it cannot break out of the quoted
-            // arguments.
-            proc.StartInfo = new System.Diagnostics.ProcessStartInfo(exe, string.Format("\"{0}\" \"{1}\"", (file ?? string.Empty).Replace("\"", string.Empty), tempFile));
-            proc.StartInfo.UseShellExecute = true;
-            proc.StartInfo.CreateNoWindow = true;
-            proc.StartInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden;
-            proc.Start();
-            // Waits at most five seconds; the temp file name is returned even if conversion has
-            // not finished or failed, and an empty string only when the converter is missing.
-            proc.WaitForExit(5000);
+            string tempFile = Path.GetTempFileName();
+
+            using (var proc = new System.Diagnostics.Process())
+            {
+                // Quotes are removed from the source path so it cannot break out of the quoted
+                // arguments.
+                proc.StartInfo = new System.Diagnostics.ProcessStartInfo(exe, string.Format("\"{0}\" \"{1}\"", (file ?? string.Empty).Replace("\"", string.Empty), tempFile));
+                proc.StartInfo.UseShellExecute = true;
+                proc.StartInfo.CreateNoWindow = true;
+                proc.StartInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden;
+                proc.Start();
+                // Waits at most five seconds; an empty string comes back when the converter is
+                // missing or has not finished by then.
+                if (!proc.WaitForExit(5000))
+                {
+                    try { File.Delete(tempFile); } catch (IOException) { }
+                    return string.Empty;
+                }
+            }
 
             return tempFile;
         }

@@ -73,7 +73,7 @@ namespace Vallalia.Bilanz.Tools
             {
                 // Called for its side effect of creating the window handle before loading. The
                 // returned Graphics is not kept.
-                txControl.CreateGraphics();
+                txControl.CreateGraphics().Dispose();
                 // No undo history is kept for the many edits below.
                 txControl.AllowUndo = false;
                 txControl.Load(rtf, TXTextControl.StringStreamType.RichTextFormat);
@@ -100,9 +100,9 @@ namespace Vallalia.Bilanz.Tools
                             int cellLeftTextDistance = cell.CellFormat.LeftTextDistance;
                             int cellTop = cell.CellFormat.TopTextDistance;
                             int cellBottom = cell.CellFormat.BottomTextDistance;
-                            Dictionary<int, List<TXTextControl.TableCell>> dic = new Dictionary<int, List<TXTextControl.TableCell>>();
                             foreach (TXTextControl.Table subtable in table.NestedTables)
                             {
+                                Dictionary<int, List<TXTextControl.TableCell>> dic = new Dictionary<int, List<TXTextControl.TableCell>>();
                                 foreach (TXTextControl.TableCell subcell in subtable.Cells)
                                 {
                                     if (!dic.ContainsKey(subcell.Row)) { dic.Add(subcell.Row, new List<TXTextControl.TableCell>()); }
@@ -183,10 +183,10 @@ namespace Vallalia.Bilanz.Tools
                                 {
                                     txControl.Selection.FontName = cfontName;
                                 }
-                                cfontSize = -1;
-                                cfontName = null;
-                                cFontSizeFontNameDifferent = false;
                             }
+                            cfontSize = -1;
+                            cfontName = null;
+                            cFontSizeFontNameDifferent = false;
                             if (sumRow)
                             {
                                 DesignLastRowAsSum(txControl, table, currentRow);
@@ -273,6 +273,7 @@ namespace Vallalia.Bilanz.Tools
                 // adds to and removes from the Images collection. Each image paragraph is centered
                 // here.
                 List<TXTextControl.Image> images = new List<TXTextControl.Image>();
+                List<string> tempFiles = new List<string>();
                 foreach (TXTextControl.Image img in txControl.Images)
                 {
                     images.Add(img);
@@ -287,11 +288,17 @@ namespace Vallalia.Bilanz.Tools
                     // grows until it ends with the closing '#'.
                     if (string.Compare(txControl.Selection.Text, "#", true) == 0)
                     {
+                        int prevLength;
                         do
                         {
+                            prevLength = txControl.Selection.Length;
                             // select the text
                             txControl.Selection.Length = txControl.Selection.Length + 1;
-                        } while (!txControl.Selection.Text.EndsWith("#"));
+                        } while (!txControl.Selection.Text.EndsWith("#") && txControl.Selection.Length > prevLength);
+                        if (!txControl.Selection.Text.EndsWith("#"))
+                        {
+                            continue;
+                        }
 
                         string t = txControl.Selection.Text;
                         int startpos = img.TextPosition;
@@ -312,6 +319,7 @@ namespace Vallalia.Bilanz.Tools
                         // stays in place.
                         if (!string.IsNullOrEmpty(t))
                         {
+                            tempFiles.Add(t);
                             // add to RTF document
                             TXTextControl.Image image = new TXTextControl.Image(t, 3);
                             // Stored as data so the RTF does not refer to the temporary file.
@@ -330,6 +338,7 @@ namespace Vallalia.Bilanz.Tools
                     }
                 }
                 txControl.Save(out rtf, TXTextControl.StringStreamType.RichTextFormat);
+                foreach (string tempFile in tempFiles) { TryDeleteFile(tempFile); }
             }
             return rtf;
         }
@@ -386,27 +395,43 @@ namespace Vallalia.Bilanz.Tools
         /// <summary>
         /// Converts the given file with emf2wmf.exe from the local assembly folder into a new
         /// temporary file. Returns that path after waiting up to 5 seconds, or an empty string when
-        /// the converter is missing.
+        /// the converter is missing or does not finish in time.
         /// </summary>
         private static string GetWMF(string file)
         {
-            string tempFileWMF = Path.GetTempFileName();
             string winmenueTempDir = Vallalia.Config.Winmenue.LocalAssemblyDir;
             string emf2wmfexe = Path.Combine(winmenueTempDir, @"emf2wmf.exe");
             if (!System.IO.File.Exists(emf2wmfexe))
             {
                 return string.Empty;
             }
+            string tempFileWMF = Path.GetTempFileName();
 
-            Process p = new Process();
-            // Quotes are stripped from the input path so it cannot break the quoted argument.
-            p.StartInfo = new System.Diagnostics.ProcessStartInfo(emf2wmfexe, string.Format("\"{0}\" \"{1}\"", (file ?? string.Empty).Replace("\"", string.Empty), tempFileWMF));
-            p.StartInfo.UseShellExecute = true;
-            p.StartInfo.CreateNoWindow = true;
-            p.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
-            p.Start();
-            p.WaitForExit(5000);
+            using (Process p = new Process())
+            {
+                // Quotes are stripped from the input path so it cannot break the quoted argument.
+                p.StartInfo = new System.Diagnostics.ProcessStartInfo(emf2wmfexe, string.Format("\"{0}\" \"{1}\"", (file ?? string.Empty).Replace("\"", string.Empty), tempFileWMF));
+                p.StartInfo.UseShellExecute = true;
+                p.StartInfo.CreateNoWindow = true;
+                p.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
+                p.Start();
+                if (!p.WaitForExit(5000))
+                {
+                    TryDeleteFile(tempFileWMF);
+                    return string.Empty;
+                }
+            }
             return tempFileWMF;
+        }
+        private static void TryDeleteFile(string path)
+        {
+            try
+            {
+                File.Delete(path);
+            }
+            catch (IOException)
+            {
+            }
         }
         [System.ComponentModel.DesignerCategory("code")]
         private class TxControl : TXTextControl.TextControl
