@@ -68,7 +68,7 @@ namespace DrariRia
 			string ldapPath = "LDAP://<SID=" + user.User + ">";
 			// The user is still created when the directory query fails. The names then fall back
 			// to values taken from the Windows identity.
-			DirectoryEntry de;
+			DirectoryEntry de = null;
 			try
 			{
 				de = new DirectoryEntry(ldapPath);
@@ -81,6 +81,8 @@ namespace DrariRia
 			{
 				Trace.TraceWarning("Der Benutzer {0} konnte nicht aus Active Directory abgefragt werden: {1}",
 				   user.Name, x.Message);
+				if (de != null)
+					de.Dispose();
 				de = null;
 			}
 
@@ -112,6 +114,7 @@ namespace DrariRia
 				}
 
 				intials = de.Properties["initials"].Value as string;
+				de.Dispose();
 			}
 
 			// Display names are capped at 250 characters.
@@ -370,9 +373,11 @@ namespace DrariRia
 		{
 			get
 			{
-				// Created on first access. An empty collection is used when no blob was set.
+				// Created on first access from the stored blob. An empty collection is used when no blob was set.
 				if (this.privileges == null)
-					this.privileges = new PrivilegeCollection();
+					this.privileges = base.RightsBlob == null
+						? new PrivilegeCollection()
+						: PrivilegeSerializer.Deserialize(base.RightsBlob, out bool changed);
 				return this.privileges;
 			}
 		}
@@ -474,7 +479,11 @@ namespace DrariRia
 			// Nested BeginEdit calls keep the first snapshot. MemberwiseClone is a shallow copy,
 			// so reference fields are shared with this object.
 			if (this.editCopy == null)
+			{
 				this.editCopy = (ASPUser)MemberwiseClone();
+				if (this.privileges != null)
+					this.editCopy.privileges = PrivilegeSerializer.Deserialize(PrivilegeSerializer.Serialize(this.privileges), out bool changed);
+			}
 		}
 
 		void IEditableObject.CancelEdit()
