@@ -50,7 +50,7 @@ namespace DrariRia
         }
 
         [TypeConverter(typeof(Vallalia.ComponentModel.DateConverter))]
-        [DefaultValue(typeof(DateTime), "12/31/9999 12:59:59.99999999")]
+        [DefaultValue(typeof(DateTime), "12/31/9999 23:59:59.9999999")]
         [DisplayName("Gültig bis")]
         public override DateTime GueltigBis
         {

@@ -47,7 +47,7 @@ namespace Vallalia
         }
 
         [DisplayName("Gültig bis")]
-        [DefaultValue(typeof(DateTime), "12/31/9999 12:59:59.99999999")]
+        [DefaultValue(typeof(DateTime), "12/31/9999 23:59:59.9999999")]
         [TypeConverter(typeof(DateConverter))]
         public DateTime GueltigBis
         {

@@ -83,7 +83,7 @@ namespace Vallalia.Core.UI.Entities
 		}
 
 		[DisplayName("Gültig bis")]
-		[DefaultValue(typeof(DateTime), "12/31/9999 12:59:59.99999999")]
+		[DefaultValue(typeof(DateTime), "12/31/9999 23:59:59.9999999")]
 		public DateTime GueltigBis
 		{
 			get => _gueltigBis;
