@@ -27,14 +27,13 @@ namespace DrariRia {
 		}
         
 		/// <summary>
-		/// Equality is left entirely to Urkunde; ignoreProperty is not passed on, so it has no
-		/// effect here.
+		/// Equality is left entirely to Urkunde, with the same ignoreProperty.
 		/// </summary>
 		public static bool BaseObjectEquals(Ausweis x, Ausweis y, bool treatNullAndEmptyArrayAsEqual, Predicate<string> ignoreProperty = null)
 		{
 			if (ReferenceEquals(x, y)) return true;
 			if (x == null || y == null) return false;
-			if(!Urkunde.BaseObjectEquals(x, y, treatNullAndEmptyArrayAsEqual)) return false;
+			if(!Urkunde.BaseObjectEquals(x, y, treatNullAndEmptyArrayAsEqual, ignoreProperty)) return false;
             return true;
         }
         #endregion

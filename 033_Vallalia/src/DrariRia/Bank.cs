@@ -192,14 +192,13 @@ namespace DrariRia {
 		}
         
 		/// <summary>
-		/// Checks the OeffEinrichtung fields first, without ignoreProperty, so ignoring a base
-		/// property has no effect here.
+		/// Checks the OeffEinrichtung fields first, with the same ignoreProperty.
 		/// </summary>
 		public static bool BaseObjectEquals(Bank x, Bank y, bool treatNullAndEmptyArrayAsEqual, Predicate<string> ignoreProperty = null)
 		{
 			if (ReferenceEquals(x, y)) return true;
 			if (x == null || y == null) return false;
-			if(!OeffEinrichtung.BaseObjectEquals(x, y, treatNullAndEmptyArrayAsEqual)) return false;
+			if(!OeffEinrichtung.BaseObjectEquals(x, y, treatNullAndEmptyArrayAsEqual, ignoreProperty)) return false;
 					// Each Bank field must match unless ignored; strings are compared ordinally
 					// and null equals only null.
 					if((ignoreProperty != null && ignoreProperty("BLZ")) || x.BLZ == y.BLZ)

@@ -171,7 +171,7 @@ namespace DrariRia
             }
 
             // Basisklasse prüfen
-                if (!OeffEinrichtung.BaseObjectEquals(x, y, treatNullAndEmptyArrayAsEqual, null))
+                if (!OeffEinrichtung.BaseObjectEquals(x, y, treatNullAndEmptyArrayAsEqual, ignoreProperty))
             {
                 return false;
             }

@@ -268,9 +268,8 @@ namespace DrariRia
                 return false;
             }
 
-            // Inherited fields are compared first; the ignore predicate is not passed on, so it
-            // only affects this class's own properties.
-            if (!DrariRia.Personendaten.BaseObjectEquals(x, y, treatNullAndEmptyArrayAsEqual, null))
+            // Inherited fields are compared first, with the same ignore predicate.
+            if (!DrariRia.Personendaten.BaseObjectEquals(x, y, treatNullAndEmptyArrayAsEqual, ignoreProperty))
             {
                 return false;
             }

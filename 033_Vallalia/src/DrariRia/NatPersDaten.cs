@@ -493,9 +493,8 @@ namespace DrariRia
 				return true;
 			if (x == null || y == null)
 				return false;
-			// The inherited fields are compared first and in full. ignoreProperty is not passed
-			// on, so it only skips fields of this class.
-			if (!Personendaten.BaseObjectEquals(x, y, treatNullAndEmptyArrayAsEqual, null))
+			// The inherited fields are compared first, with the same ignoreProperty.
+			if (!Personendaten.BaseObjectEquals(x, y, treatNullAndEmptyArrayAsEqual, ignoreProperty))
 				return false;
 			// && binds tighter than ||, so each line skips a property the predicate accepts and
 			// otherwise needs equal values. Strings compare ordinally, with null unequal to "".

@@ -118,8 +118,8 @@ namespace DrariRia
             if ((x == null) || (y == null))
                 return false;
             // Only the inherited person fields are compared; members are ignored, and
-            // ignoreProperty is not passed on, so every inherited field counts.
-            if (!Person.BaseObjectEquals((Person)x, y, treatNullAndEmptyArrayAsEqual, null))
+            // ignoreProperty is passed on.
+            if (!Person.BaseObjectEquals((Person)x, y, treatNullAndEmptyArrayAsEqual, ignoreProperty))
                 return false;
             return true;
         }

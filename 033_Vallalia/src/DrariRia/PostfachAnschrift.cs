@@ -74,9 +74,9 @@ namespace DrariRia
         {
             if (ReferenceEquals(x, y)) { return true; }
             if (x == null || y == null) { return false; }
-            // The base comparison runs without ignoreProperty, so inherited address fields are
-            // always compared and cannot be skipped.
-            if (!Anschrift.BaseObjectEquals(x, y, treatNullAndEmptyArrayAsEqual)) { return false; }
+            // The base comparison gets the same ignoreProperty, so inherited address fields can
+            // be skipped too.
+            if (!Anschrift.BaseObjectEquals(x, y, treatNullAndEmptyArrayAsEqual, ignoreProperty)) { return false; }
             if (!(ignoreProperty != null && ignoreProperty("Postfach")) && x.Postfach != y.Postfach) { return false; }
 
             return true;

@@ -453,7 +453,7 @@ namespace DrariRia
 			}
 			// Alle Pflicht und Wert Eigenschaften vergleichen
 
-            if (!DrariRia.Urkunde.BaseObjectEquals(x, y, treatNullAndEmptyArrayAsEqual, null)) return false;
+            if (!DrariRia.Urkunde.BaseObjectEquals(x, y, treatNullAndEmptyArrayAsEqual, ignoreProperty)) return false;
 			return true;
 		}
 	}	
