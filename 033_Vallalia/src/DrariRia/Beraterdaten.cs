@@ -97,8 +97,8 @@ namespace DrariRia
                 {
                     if (ErstelltVonSachbearbeiter != null)
                     {
-                        // "hh" is the 12-hour clock with no AM/PM marker, so 14:15 shows as 02:15.
-                        return string.Format("{0} - {1:dd.MM.yyyy hh:mm}", ErstelltVonSachbearbeiter.Initialen, ErstelltAm);
+                        // "HH" is the 24-hour clock, so 14:15 shows as 14:15.
+                        return string.Format("{0} - {1:dd.MM.yyyy HH:mm}", ErstelltVonSachbearbeiter.Initialen, ErstelltAm);
                     }
                     else if (ErstelltAm == DateTime.MinValue)
                     {
@@ -107,18 +107,18 @@ namespace DrariRia
                     }
                     else
                     {
-                        return ErstelltAm.ToString("dd.MM.yyyy hh:mm");
+                        return ErstelltAm.ToString("dd.MM.yyyy HH:mm");
                     }
                 }
                 else
                 {
                     if (GeaendertVonSachbearbeiter != null)
                     {
-                        return string.Format("{0} - {1:dd.MM.yyyy hh:mm}", GeaendertVonSachbearbeiter.Initialen, GeaendertAm);
+                        return string.Format("{0} - {1:dd.MM.yyyy HH:mm}", GeaendertVonSachbearbeiter.Initialen, GeaendertAm);
                     }
                     else
                     {
-                        return GeaendertAm.ToString("dd.MM.yyyy hh:mm");
+                        return GeaendertAm.ToString("dd.MM.yyyy HH:mm");
                     }
                 }
             }
