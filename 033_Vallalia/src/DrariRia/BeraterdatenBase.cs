@@ -787,9 +787,9 @@ namespace DrariRia
     }
 
     /// <summary>
-    /// The getter derives the value from bit 2 of Giltfuer on every read. The setter rebuilds
-    /// Giltfuer from all three cached flags. Example: Giltfuer 2, read Einkommensteuer, then set
-    /// Ustva = true with Unternehmensteuern cached false, and Giltfuer becomes 6.
+    /// The getter derives the value from bit 2 of Giltfuer on every read. The setter reads the
+    /// other two flags from Giltfuer and rebuilds Giltfuer from all three. Example: Giltfuer 3,
+    /// set Ustva = true, and Giltfuer becomes 7.
     /// </summary>
     public bool Einkommensteuer
     {
@@ -807,6 +807,8 @@ namespace DrariRia
       }
       set
       {
+        this._unternehmensteuern = this.Unternehmensteuern;
+        this._ustva = this.Ustva;
         this._einkommensteuer = value;
         this.CheckGiltFuer();
       }
@@ -831,6 +833,8 @@ namespace DrariRia
       }
       set
       {
+        this._einkommensteuer = this.Einkommensteuer;
+        this._ustva = this.Ustva;
         this._unternehmensteuern = value;
         this.CheckGiltFuer();
       }
@@ -855,6 +859,8 @@ namespace DrariRia
       }
       set
       {
+        this._unternehmensteuern = this.Unternehmensteuern;
+        this._einkommensteuer = this.Einkommensteuer;
         this._ustva = value;
         this.CheckGiltFuer();
       }
