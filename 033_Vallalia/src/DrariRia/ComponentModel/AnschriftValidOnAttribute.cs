@@ -72,7 +72,7 @@ namespace DrariRia.ComponentModel
         /// <value>
         /// der übergeordnete Objekt Typ.
         /// </value>
-        public Type ObjectType => objectType ?? Type.GetType(typeName);
+        public Type ObjectType => objectType ?? (typeName == null ? null : Type.GetType(typeName));
 
         #endregion
 
