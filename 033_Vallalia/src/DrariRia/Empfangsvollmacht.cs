@@ -6,7 +6,7 @@ using Vallalia;
 namespace DrariRia
   {
   [Serializable]
-  [System.Diagnostics.DebuggerDisplay("Empfangsvollmacht @CompleteName")]
+  [System.Diagnostics.DebuggerDisplay("Empfangsvollmacht {CompleteName}")]
   public class Empfangsvollmacht : INotifyPropertyChanged, IDataErrorInfo
     {
     #region private fields
