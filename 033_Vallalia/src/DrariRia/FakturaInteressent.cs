@@ -556,9 +556,9 @@ namespace DrariRia
 			if (object.ReferenceEquals(x, y)) return true;
 			if (x == null || y == null) return false;
 
-			// Person is not part of this comparison, so two interested parties differing only in
-			// PersonId are equal. References compare by id.
+			// References compare by id.
 			return ((ignoreProperty != null && ignoreProperty("MandantId")) || x.MandantId == y.MandantId)
+				&& ((ignoreProperty != null && ignoreProperty("PersonId")) || x.PersonId == y.PersonId)
 				&& ((ignoreProperty != null && ignoreProperty("Nettotage")) || x.Nettotage == y.Nettotage)
 				&& ((ignoreProperty != null && ignoreProperty("Skontotage1")) || x.Skontotage1 == y.Skontotage1)
 				&& ((ignoreProperty != null && ignoreProperty("Skontosatz1")) || x.Skontosatz1 == y.Skontosatz1)
