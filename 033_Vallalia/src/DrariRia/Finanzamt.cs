@@ -292,9 +292,9 @@ namespace DrariRia
 			else if (x == null || y == null)
 				return false;
 
-			// The base comparison always gets no ignore predicate, so ignored names only affect
-			// this class's own fields.
-			if (!OeffEinrichtung.BaseObjectEquals(x, y, treatNullAndEmptyArrayAsEqual, null))
+			// The base comparison gets the same ignore predicate, so ignored names also affect
+			// inherited fields.
+			if (!OeffEinrichtung.BaseObjectEquals(x, y, treatNullAndEmptyArrayAsEqual, ignoreProperty))
 				return false;
  
 			// The nested ifs act as a chain of ANDs: true only if every field is equal or ignored.
