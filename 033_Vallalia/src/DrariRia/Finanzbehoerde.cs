@@ -142,7 +142,7 @@ namespace DrariRia
 			else if (x == null || y == null)
 				return false;
 
-			if (!OeffEinrichtung.BaseObjectEquals(x, y, treatNullAndEmptyArrayAsEqual, null))
+			if (!OeffEinrichtung.BaseObjectEquals(x, y, treatNullAndEmptyArrayAsEqual, ignoreProperty))
 				return false;
  
 			// Both fields must be equal or ignored for a true result.
