@@ -21,7 +21,7 @@ namespace DrariRia
     public class FirmaDatenCollection<T> : Vallalia.ComponentModel.BindingListView<T> where T : IFirmaDaten
     {
         /// <summary>
-        /// Must match the list at all times; only InsertItem, RemoveItem and ClearItems change it.
+        /// Must match the list at all times; only InsertItem, SetItem, RemoveItem and ClearItems change it.
         /// </summary>
         private readonly Dictionary<long, T> dict;
         /// <summary>
@@ -87,8 +87,9 @@ namespace DrariRia
         public void SortByFirmenNr()
         {
             // Sorts the inner list directly, so the index needs no update because it is keyed by
-            // id, not position. No ListChanged is raised, so the cached lists are not reset.
+            // id, not position. A reset is raised afterwards, so bound views and the cached lists follow.
             base.List.Sort((a, b) => a.FirmenNr.CompareTo(b.FirmenNr));
+            ResetBindings();
         }
 
 
@@ -441,6 +442,30 @@ namespace DrariRia
             // unchanged.
             dict.Add(item.FirmaId, item);
             base.InsertItem(index, item);
+        }
+
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        protected override void SetItem(int index, T item)
+        {
+            if (item == null)
+            {
+                throw new ArgumentNullException("item");
+            }
+
+            if (item.FirmaId == 0)
+            {
+                throw new ArgumentException("Die Auflistung darf keine nicht-gespeicherte Firmen enthalten.");
+            }
+
+            T old = base[index];
+            if (item.FirmaId != old.FirmaId && Contains(item.FirmaId))
+            {
+                throw new ArgumentException("Eine Firma mit der angegebene Id ist bereits enthalten.", "item");
+            }
+
+            base.SetItem(index, item);
+            dict.Remove(old.FirmaId);
+            dict[item.FirmaId] = item;
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
