@@ -251,9 +251,9 @@ namespace DrariRia.Firmenfreigabe
             var firmsReleaseTasks = new FirmReleaseTasks();
 
             // The root relation is appended even if GetAllRelations already contains it; Add keeps
-            // one task per company and record, so duplicates do no harm. A null result from a
-            // relation without a Relations manager throws here.
-            var allRelations = relation.GetAllRelations().ToList();
+            // one task per company and record, so duplicates do no harm. A relation without a
+            // Relations manager is treated as having no further relations.
+            var allRelations = (relation.GetAllRelations() ?? Enumerable.Empty<Relation>()).ToList();
             allRelations.Add(relation);
             foreach (var r in allRelations)
             {
@@ -337,6 +337,7 @@ namespace DrariRia.Firmenfreigabe
             switch (this.Typ)
             {
                 case RelationTyp.PersonToPerson:
+                case RelationTyp.MandantToPerson:
                     firmList = this.PersonActiveFirms;
                     break;
                 case RelationTyp.PersonToMandant:
@@ -346,8 +347,7 @@ namespace DrariRia.Firmenfreigabe
                     firmList = this.SachbearbeiterActiveFirms;
                     break;
                 default:
-                    // MandantToPerson is not handled and throws, although the other methods
-                    // support it.
+                    // Unknown types are not handled and throw.
                     throw new System.ArgumentOutOfRangeException();
             }
             var count = 0;
