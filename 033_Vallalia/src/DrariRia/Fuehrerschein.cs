@@ -87,7 +87,7 @@ namespace DrariRia
 			if (object.ReferenceEquals(x, y)) return true;
 			if (x == null || y == null) return false;
 			// the method comparing the base object type
-			if (!DrariRia.Urkunde.BaseObjectEquals((DrariRia.Urkunde)x, (DrariRia.Urkunde)y, treatNullAndEmptyArrayAsEqual, null)) return false;
+			if (!DrariRia.Urkunde.BaseObjectEquals((DrariRia.Urkunde)x, (DrariRia.Urkunde)y, treatNullAndEmptyArrayAsEqual, ignoreProperty)) return false;
 			// Klasse is compared by string value, and two null classes are equal.
 			if ((ignoreProperty != null && ignoreProperty("Klasse")) || x.Klasse == y.Klasse)
 			{
