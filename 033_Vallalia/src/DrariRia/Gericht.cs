@@ -94,9 +94,9 @@ namespace DrariRia
 				return false;
 			}
 
-			// The base comparison runs without ignoreProperty, so only Gerichtsnummer can be
-			// ignored here.
-			if (!OeffEinrichtung.BaseObjectEquals(x, y, treatNullAndEmptyArrayAsEqual, null))
+			// The base comparison receives ignoreProperty, so inherited properties can be
+			// ignored as well.
+			if (!OeffEinrichtung.BaseObjectEquals(x, y, treatNullAndEmptyArrayAsEqual, ignoreProperty))
             {
 				return false;
 			}
