@@ -71,6 +71,22 @@ namespace DrariRia
                 KapitalAnteilZaehler = this.KapitalAnteilZaehler
                 ,
                 AgioProzent = this.AgioProzent
+                ,
+                Taetigkeitsverguetung = this.Taetigkeitsverguetung
+                ,
+                TaetigkeitsverguetungProzent = this.TaetigkeitsverguetungProzent
+                ,
+                Tantieme = this.Tantieme
+                ,
+                TantiemeProzent = this.TantiemeProzent
+                ,
+                Darlehensverzinsung = this.Darlehensverzinsung
+                ,
+                DarlehensverzinsungProzent = this.DarlehensverzinsungProzent
+                ,
+                Gebrauchsueberlassung = this.Gebrauchsueberlassung
+                ,
+                GebrauchsueberlassungProzent = this.GebrauchsueberlassungProzent
 
                 ,
                 ErstelltAm = this.ErstelltAm
