@@ -54,8 +54,8 @@ namespace DrariRia
 			}
 
 			// Adds no fields of its own; equality is that of OeffEinrichtung, with ignoreProperty
-			// not passed on.
-			if (!OeffEinrichtung.BaseObjectEquals(x, y, treatNullAndEmptyArrayAsEqual, null))
+			// passed on.
+			if (!OeffEinrichtung.BaseObjectEquals(x, y, treatNullAndEmptyArrayAsEqual, ignoreProperty))
             {
 				return false;
 			}
