@@ -316,8 +316,8 @@ namespace DrariRia
                 // Entries with fewer parts, or with a non-numeric x or y, are skipped silently.
                 String[] values = part.Split(new char[] { ';' }, 3);
                 if (values.Length == 3 &&
-                    float.TryParse(values[0].Trim(), out var x) &&
-                    float.TryParse(values[1].Trim(), out var y))
+                    float.TryParse(values[0].Trim().Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out var x) &&
+                    float.TryParse(values[1].Trim().Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out var y))
                 {
                     // x;y;Dateiname?Flag|...
                     string filename = values[2].Trim();
