@@ -295,9 +295,9 @@ namespace DrariRia
                 return false;
             }
 
-            // The base comparison runs without ignoreProperty, so only the two dates here can be
-            // ignored. The dated Daten and address are not compared.
-            if (!Person.BaseObjectEquals(x, y, treatNullAndEmptyArrayAsEqual, null))
+            // The base comparison gets the same ignoreProperty. The dated Daten and address are
+            // not compared.
+            if (!Person.BaseObjectEquals(x, y, treatNullAndEmptyArrayAsEqual, ignoreProperty))
             {
                 return false;
             }
@@ -356,10 +356,16 @@ namespace DrariRia
             }
             else
             {
-                // If no entry has the current Id, FindIndex returns -1 and the indexer throws
-                // ArgumentOutOfRangeException after the list has already been replaced.
+                // If no entry has the current Id, the current Daten is appended instead.
                 var tmp = datenAll.FindIndex(item => item.Id == this.Daten.Id);
-                datenAll[tmp] = this.Daten;
+                if (tmp >= 0)
+                {
+                    datenAll[tmp] = this.Daten;
+                }
+                else
+                {
+                    datenAll.Add(this.Daten);
+                }
             }
             datenAllLoaded = true;
         }
@@ -381,10 +387,9 @@ namespace DrariRia
             {
                 throw new InvalidOperationException("Die angegebenen Daten sind nicht in der Daten Auflistung enthalten.");
             }
-            // _daten is readonly, so it is replaced through reflection. GetType() returns the
-            // runtime type, so this only finds the field if that type declares a non-public field
-            // of this name.
-            this.GetType().GetField("_daten", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(this, daten);
+            // _daten is readonly, so it is replaced through reflection on the declaring type,
+            // which also works for derived runtime types.
+            typeof(JuristischePerson).GetField("_daten", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(this, daten);
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
