@@ -86,7 +86,8 @@ namespace DrariRia
 				result.Add(normalized);
 				// For "+49301234" with landesvorwahl "49" the national form "0301234" is added;
 				// the 2 skips the 00 prefix.
-				if (!string.IsNullOrEmpty(landesvorwahl) && normalized.Length > 2 + landesvorwahl.Length)
+				if (!string.IsNullOrEmpty(landesvorwahl) && normalized.Length > 2 + landesvorwahl.Length &&
+					normalized.StartsWith("00" + landesvorwahl, StringComparison.Ordinal))
 				{
 					result.Add("0" + FilterPhoneNumber(normalized.Substring(2 + landesvorwahl.Length)));
 				}
