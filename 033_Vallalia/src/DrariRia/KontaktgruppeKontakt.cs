@@ -237,8 +237,8 @@ namespace DrariRia
         }
         
         /// <summary>
-        /// Compares only KontaktId and GruppeId. When a predicate is given, it replaces the
-        /// comparison: a property counts as equal only if the predicate returns true for its name.
+        /// Compares only KontaktId and GruppeId. When a predicate is given, a property for which it
+        /// returns true is skipped; the other properties are still compared.
         /// treatNullAndEmptyArrayAsEqual is not read here.
         /// </summary>
         public static bool BaseObjectEquals(KontaktgruppeKontakt x, KontaktgruppeKontakt y, bool treatNullAndEmptyArrayAsEqual, Predicate<string> ignoreProperty = null)
@@ -252,9 +252,9 @@ namespace DrariRia
             {
                 return false;
             }
-            if ((ignoreProperty != null) ? ignoreProperty("KontaktId") : (Convert.ToBoolean(x.KontaktId == y.KontaktId)))
+            if ((ignoreProperty != null && ignoreProperty("KontaktId")) || x.KontaktId == y.KontaktId)
             {
-                return (ignoreProperty != null) ? ignoreProperty("GruppeId") : (Convert.ToBoolean(x.GruppeId == y.GruppeId));
+                return (ignoreProperty != null && ignoreProperty("GruppeId")) || x.GruppeId == y.GruppeId;
             }
             return false;
         }
