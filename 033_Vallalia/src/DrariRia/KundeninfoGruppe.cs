@@ -258,7 +258,7 @@ namespace DrariRia
 
             int index = Parent.Childs.IndexOf(this);
             // Returns false at the first position when moving up or the last when moving down, and
-            // also if this group is not in the parent's list (index -1 moving up).
+            // also if this group is not in the parent's list (index -1).
             if (moveUp && index > 0)
             {
                 KundeninfoGruppe prevGroup = Parent.Childs[index - 1];
@@ -270,7 +270,7 @@ namespace DrariRia
                 return true;
             }
 
-            if (!moveUp && index < Parent.Childs.Count - 1)
+            if (!moveUp && index >= 0 && index < Parent.Childs.Count - 1)
             {
                 KundeninfoGruppe nextGroup = Parent.Childs[index + 1];
                 Parent.Childs[index + 1] = this;

@@ -729,9 +729,8 @@ namespace DrariRia
             // it. Returns false at the top or bottom edge, when the list is empty or when there is
             // no group.
             int index = KundeninfoGruppe.Values.IndexOf(this);
-            // IndexOf returns -1 if this value is missing from the list. With moveUp the index > 0
-            // check then catches it. Downwards, the index 0 would be assigned and the first
-            // element overwritten.
+            // IndexOf returns -1 if this value is missing from the list; both directions then
+            // return false.
             if (moveUp && index > 0)
             {
                 // Nach oben verschieben
@@ -746,7 +745,7 @@ namespace DrariRia
 
                 return true;
             }
-            else if (!moveUp && index < KundeninfoGruppe.Values.Count - 1)
+            else if (!moveUp && index >= 0 && index < KundeninfoGruppe.Values.Count - 1)
             {
                 // Nach unten verschieben
                 var valueh = KundeninfoGruppe.Values[index + 1];
