@@ -881,7 +881,7 @@ namespace DrariRia
 		{
 			// Only multiple-selection values use the '|' format; other types must not be rewritten
 			// here.
-			if (KundeninfoWert.Datentyp != KundeninfoDatentyp.Mehrfachauswahl)
+			if (KundeninfoWert.Datentyp != KundeninfoDatentyp.Mehrfachauswahl || string.IsNullOrEmpty(WertText))
 			{
 				return;
 			}
