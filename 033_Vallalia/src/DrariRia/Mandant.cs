@@ -3039,7 +3039,7 @@ namespace DrariRia
             if (this.mandantRechtsformLoaded)
             {
                 // Sortieren nach Beginndatum
-                this.mandantRechtsform.Sort((x, y) => { return x.GueltigAb.CompareTo(y.GueltigAb); });
+                this.Rechtsformen.Sort((x, y) => { return x.GueltigAb.CompareTo(y.GueltigAb); });
 
                 // The list is sorted in place by GueltigAb on every call, so the order seen
                 // through Rechtsformen changes as a side effect. List.Sort is not stable, so
@@ -3133,7 +3133,7 @@ namespace DrariRia
             if (this.mandantSatzungLoaded == true)
             {
                 // Sortieren nach Beginndatum
-                this.mandantSatzung.Sort((x, y) => { return x.GueltigAb.CompareTo(y.GueltigAb); });
+                this.Satzungen.Sort((x, y) => { return x.GueltigAb.CompareTo(y.GueltigAb); });
 
                 // Same in-place sort and backward search as FindRechtsform, with the same null
                 // results.
