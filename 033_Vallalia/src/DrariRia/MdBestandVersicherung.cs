@@ -317,13 +317,16 @@ namespace DrariRia {
 		#endregion
 		
 		/// <summary>
-		/// The list of checked properties is empty, so this always returns an empty string; the
-		/// column checks are reached only through the per-column indexer.
+		/// Collects the messages of the column checks for the listed properties through the
+		/// per-column indexer.
 		/// </summary>
 		public override string Error {
 			get {
 				System.Text.StringBuilder error = new System.Text.StringBuilder();
 				foreach (string name in new string[] {
+						"Jahrespraemie",
+						"Versicherungssumme",
+						"Beginn"
 				}) {
 					string msg = ((System.ComponentModel.IDataErrorInfo)this)[name];
 					if ((!string.IsNullOrEmpty(msg))) {
@@ -351,10 +354,9 @@ namespace DrariRia {
 					break;
 
 				case "Beginn":
-					// An unset Ende is MinValue, so any set Beginn fails this check until an end
-					// date is entered. An unset Beginn is never reported, although the property is
-					// marked required.
-					if (Beginn > Ende)
+					// An unset Ende is MinValue and is not compared. An unset Beginn is never
+					// reported, although the property is marked required.
+					if ((Ende != System.DateTime.MinValue) && (Beginn > Ende))
 					{
 						return "Das Biginn-Datum kann nicht älter als das Ende-Datum sein.";
 					}
