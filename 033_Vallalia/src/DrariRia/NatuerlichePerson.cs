@@ -906,7 +906,7 @@ namespace DrariRia
             // If one is null, but not both, return false.
             if ((x == null) || (y == null)) { return false; }
             // Check the baseclass
-            if (!Person.BaseObjectEquals(x, y, treatNullAndEmptyArrayAsEqual))
+            if (!Person.BaseObjectEquals(x, y, treatNullAndEmptyArrayAsEqual, ignoreProperty))
             { return false; }
             // The properties are compared one after another; the first difference that is not
             // ignored ends the comparison with false. The documents are compared by Id only,
@@ -1245,11 +1245,11 @@ namespace DrariRia
                 throw new InvalidOperationException("Die angegebenen Daten sind nicht in der Daten Auflistung enthalten.");
             }
             // Replaces the current record by writing the private field through reflection, because
-            // Daten has no setter. The lookup uses GetType(), so in a derived runtime type the
-            // non-public field "_daten" declared here is not found and GetField returns null. The
+            // Daten has no setter. The lookup uses the declaring type, so the non-public field
+            // "_daten" declared here is also found when the runtime type is derived. The
             // record must already be an element of DatenAll, so the current record stays one of
             // the loaded records.
-            GetType().GetField("_daten", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(this, daten);
+            typeof(NatuerlichePerson).GetField("_daten", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(this, daten);
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
