@@ -1312,8 +1312,9 @@ namespace DrariRia
                 }
                 else
                 {
+                    var items = new List<Mandant>(value);
                     mandanten.Clear();
-                    mandanten.AddRange(value);
+                    mandanten.AddRange(items);
                 }
 
                 OnPropertyChanged("Mandanten");
