@@ -740,7 +740,10 @@ namespace DrariRia
                   sb.Privileges[new PrivilegeKey(PrivilegeId.FirmenRegCRUD, FirmaId)] = AccessState.Full; 
                }
                else 
+               {
+                  sb.Privileges.Remove(new PrivilegeKey(PrivilegeId.FirmenRegCRUD, FirmaId));
                   sb.Privileges[key] = AccessState.Full;
+               }
             }
          }
          else
