@@ -974,10 +974,16 @@ namespace DrariRia
         #region IEditableObject
         void IEditableObject.BeginEdit()
         {
-            // A shallow copy taken only once. Nested BeginEdit calls keep the first snapshot.
+            // A shallow copy with its own copy of the rights, taken only once. Nested BeginEdit
+            // calls keep the first snapshot.
             if (editCopy == null)
             {
                 editCopy = (Sachbearbeiter)MemberwiseClone();
+                if (privileges != null)
+                {
+                    bool changed;
+                    editCopy.privileges = PrivilegeSerializer.Deserialize(PrivilegeSerializer.Serialize(privileges), out changed);
+                }
             }
         }
 
