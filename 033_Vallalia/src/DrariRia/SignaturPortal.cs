@@ -124,22 +124,22 @@ namespace DrariRia
 
             // The Bezeichnung prefix is checked on both sides before Description, so a Bezeichnung
             // match outranks a Description match.
-            if (Bezeichnung.StartsWith("Mitgliedsausweis"))
+            if (Bezeichnung.StartsWith("Mitgliedsausweis") && !other.Bezeichnung.StartsWith("Mitgliedsausweis"))
             {
                 return -1;
             }
 
-            if (other.Bezeichnung.StartsWith("Mitgliedsausweis"))
+            if (other.Bezeichnung.StartsWith("Mitgliedsausweis") && !Bezeichnung.StartsWith("Mitgliedsausweis"))
             {
                 return 1;
             }
 
-            if (Description.StartsWith("Mitgliedsausweis"))
+            if (Description.StartsWith("Mitgliedsausweis") && !other.Description.StartsWith("Mitgliedsausweis"))
             {
                 return -1;
             }
 
-            if (other.Description.StartsWith("Mitgliedsausweis"))
+            if (other.Description.StartsWith("Mitgliedsausweis") && !Description.StartsWith("Mitgliedsausweis"))
             {
                 return 1;
             }
