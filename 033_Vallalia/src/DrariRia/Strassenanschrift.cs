@@ -162,7 +162,7 @@ namespace DrariRia
                 return false;
 
             //Prüfe Basisklasse
-            if (!Anschrift.BaseObjectEquals(x, y, treatNullAndEmptyArrayAsEqual))
+            if (!Anschrift.BaseObjectEquals(x, y, treatNullAndEmptyArrayAsEqual, ignoreProperty))
                 return false;
 
             //Prüfe eigene Properties
