@@ -104,7 +104,7 @@ namespace DrariRia
 
         /// <summary>Beginndatum des Wirtschaftsjahres</summary>
         [DisplayName("Beginn Datum"),Description("Beginndatum des Wirtschaftsjahres")]
-		[Required(true), TypeConverter(typeof(DateConverter)), DisplayFormat("MMyyyy")]
+		[Required(true), TypeConverter(typeof(DateConverter)), DisplayFormat("dd.MM.yyyy")]
         public virtual DateTime Beginndatum { get { return _beginndatum; }
 			// Like every property setter here, this runs only when the value really changes.
 			// Changed is set before PropertyChanged is raised, so listeners already see the object
