@@ -34,6 +34,8 @@ namespace Vallalia.ComponentModel
 				// The list is cached before it is filled, so a later call inside the loop for the
 				// same type sees the entry instead of looping again.
 				propertyCache.Add(objectType, info);
+				try
+				{
 				// Includes objectType itself, so fields typed as any class from objectType up to
 				// but not including BaseObject are found.
 				HashSet<Type> baseTypes = GetBaseTypes(objectType, true).ToHashSet();
@@ -66,6 +68,12 @@ namespace Vallalia.ComponentModel
 						}
 					}
 				}
+				}
+				catch
+				{
+					propertyCache.Remove(objectType);
+					throw;
+				}
 				return info;
 			}
 		}
@@ -78,7 +86,7 @@ namespace Vallalia.ComponentModel
 			ReflectedProperty match = GetReflectionInfo(objectType).FirstOrDefault(x => x.PropertyName == propertyName);
 			// Thrown when no generated type holds a matching field with this property name.
 			if (match == null)
-				throw new MissingMemberException("FullName", propertyName);
+				throw new MissingMemberException(objectType.FullName, propertyName);
 
 			return match;
 		}
@@ -129,7 +137,7 @@ namespace Vallalia.ComponentModel
 				{
 					if (generatedTypes == null)
 					{
-						generatedTypes = new List<Type>();
+						List<Type> types = new List<Type>();
 						Type objType = typeof(BaseObject);
 						Type[] allTypes = objType.Assembly.GetTypes();
 						foreach (Type type in allTypes)
@@ -143,8 +151,9 @@ namespace Vallalia.ComponentModel
 							// with CompilerGeneratedAttribute, taken from BaseObject's own
 							// assembly, count as generated types.
 							if (type.IsSubclassOf(objType) && IsCompilerGenerated(type))
-								generatedTypes.Add(type);
+								types.Add(type);
 						}
+						generatedTypes = types;
 					}
 				}
 			}
