@@ -158,7 +158,7 @@ namespace Vallalia.Hausverwaltung
 		/// <summary>
 		/// Ruft den Betrag in Euro der zusätzlichen Kosten ab oder legt sie fest.
 		/// </summary>
-		[DisplayFormat("0.")]
+		[DisplayFormat("0.00")]
 
 		public virtual decimal Betrag
 		{
