@@ -64,7 +64,7 @@ namespace Vallalia.Hausverwaltung {
             }
         }
 
-        [DisplayFormat("0.")]
+        [DisplayFormat("0.00")]
         public virtual decimal Betrag {
             get {
                 return this.@_betrag;

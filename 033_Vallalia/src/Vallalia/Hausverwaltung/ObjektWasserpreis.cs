@@ -70,7 +70,7 @@ namespace Vallalia.Hausverwaltung
             }
         }
         
-        [DisplayFormat("0.")]
+        [DisplayFormat("0.00")]
         public virtual decimal Betrag
         {
             get
