@@ -60,6 +60,7 @@ namespace Vallalia
 					throw new ArgumentException("Es dürfen keine null-Elemente hinzugefügt werden.", "values");
 				}
 				this.list.Add(value);
+				this.isSorted = false;
 			}
 			// Appended values sit at the end in arrival order, so the next read must sort again.
 			this.isSorted = false;
