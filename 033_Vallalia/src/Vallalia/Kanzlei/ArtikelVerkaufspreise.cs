@@ -72,7 +72,7 @@ namespace Vallalia.Kanzlei
 		}
 
 		[Required(true)]
-		[DisplayFormat("N0")]
+		[DisplayFormat("N2")]
 		public virtual decimal Preis
 		{
 			get { return _preis; }
