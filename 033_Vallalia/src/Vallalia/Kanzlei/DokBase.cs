@@ -622,9 +622,8 @@ namespace Vallalia.Kanzlei
         [EditorBrowsable(EditorBrowsableState.Advanced)]
         protected override void RollbackTransaction()
         {
-            // Rollback restores only the fields from _dokumentGuid through _herkunft. Person,
-            // Mandant, Wirtschaftsjahr, Fachbereich, their ids, the loaded flags and the remaining
-            // fields keep whatever values they had when the rollback happened.
+            // Rollback restores all fields, including Person, Mandant, Wirtschaftsjahr,
+            // Fachbereich, their ids and the loaded flags, from the snapshot.
             base.RollbackTransaction();
             if (savedCopy != null)
             {
@@ -636,6 +635,25 @@ namespace Vallalia.Kanzlei
                 _parentHistId = savedCopy._parentHistId;
                 _dateiDatum = savedCopy._dateiDatum;
                 _herkunft = savedCopy._herkunft;
+                _person = savedCopy._person;
+                _mandant = savedCopy._mandant;
+                _wirtschaftsjahr = savedCopy._wirtschaftsjahr;
+                _fachbereich = savedCopy._fachbereich;
+                _dateibezeichnung = savedCopy._dateibezeichnung;
+                _readonly = savedCopy._readonly;
+                _absender = savedCopy._absender;
+                _empfaenger = savedCopy._empfaenger;
+                _loeschvorschlag = savedCopy._loeschvorschlag;
+                _cRC32 = savedCopy._cRC32;
+                _isPurged = savedCopy._isPurged;
+                _personLoaded = savedCopy._personLoaded;
+                _personId = savedCopy._personId;
+                _mandantLoaded = savedCopy._mandantLoaded;
+                _mandantId = savedCopy._mandantId;
+                _wirtschaftsjahrLoaded = savedCopy._wirtschaftsjahrLoaded;
+                _wirtschaftsjahrId = savedCopy._wirtschaftsjahrId;
+                _fachbereichLoaded = savedCopy._fachbereichLoaded;
+                _fachbereichId = savedCopy._fachbereichId;
                 // The copy is dropped, so a second rollback without a new BeginTransaction
                 // restores nothing.
                 savedCopy = null;
