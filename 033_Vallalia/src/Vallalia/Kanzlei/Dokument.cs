@@ -236,8 +236,7 @@ namespace Vallalia.Kanzlei
 		bool IAttachment.IsDeleted
 		{
 			get { return this.Geloescht; }
-			// Any value set here marks the document deleted; false never undeletes it.
-			set { this.Geloescht = true; }
+			set { this.Geloescht = value; }
 		}
 
 		bool IAttachment.RenameAllowed
