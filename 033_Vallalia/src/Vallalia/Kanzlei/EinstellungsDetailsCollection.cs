@@ -32,6 +32,23 @@ namespace Vallalia.Kanzlei
 		}
 
 		/// <inheritdoc />
+		protected override void RemoveItem(int index)
+		{
+			EinstellungsDetails item = this[index];
+			base.RemoveItem(index);
+			item.Collection = null;
+		}
+
+		/// <inheritdoc />
+		protected override void ClearItems()
+		{
+			List<EinstellungsDetails> items = new List<EinstellungsDetails>(this);
+			base.ClearItems();
+			foreach (EinstellungsDetails item in items)
+				item.Collection = null;
+		}
+
+		/// <inheritdoc />
 		public override void AddRange(IEnumerable collection)
 		{
 			// Each element goes through Add and so through InsertItem. A non-details element makes
