@@ -226,7 +226,7 @@ namespace Vallalia.Kanzlei
         {
             get
             {
-                // Counts as deleted if it is deleted itself or its template is deleted.
+                // Counts as deleted if it is deleted itself or its template or client is deleted.
                 if (base.Geloescht)
                     return true;
 
@@ -235,7 +235,7 @@ namespace Vallalia.Kanzlei
                         return true;
 
                 var mandant = Mandant;
-                if (stdAuftrag != null && stdAuftrag.Geloescht)
+                if (mandant != null && mandant.Geloescht)
                     return true;
 
                 return false;
@@ -378,7 +378,7 @@ namespace Vallalia.Kanzlei
             // kept.
             if (BeginntAm > DateTime.MinValue)
             {
-                if (EndetAm < BeginntAm)
+                if (EndetAm > DateTime.MinValue && EndetAm < BeginntAm)
                 {
                     // This goes through the overriding setter. Outside initialization CheckZR
                     // therefore runs again nested on the new end before this call continues.
