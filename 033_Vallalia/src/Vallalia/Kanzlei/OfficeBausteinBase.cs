@@ -416,8 +416,8 @@ namespace Vallalia.Kanzlei
 			// Only RTF and plain text are accepted. Html, image and other formats throw.
 			switch (Format) {
 				case OfficeBausteinFormat.Rtf:
-					PlainText = PlainText;
-					PlainText = null;
+					Content = AltContent;
+					AltContent = null;
 
 					Format = OfficeBausteinFormat.Text;
 					OnPropertyChanged("PlainText");
