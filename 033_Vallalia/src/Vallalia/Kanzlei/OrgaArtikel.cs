@@ -1160,9 +1160,21 @@ namespace Vallalia.Kanzlei
                 {
                     return true;
                 }
+                if (this.Art == ArtikelArt.Undefiniert || !Enum.IsDefined(typeof(ArtikelArt), this.Art))
+                {
+                    return true;
+                }
+                if (this.Art == ArtikelArt.Auslagenpauschale && (this.MinGGW == null || this.MinGGW.Value < 1.0M))
+                {
+                    return true;
+                }
                 if (this.Art == ArtikelArt.Wert)
                 {
                     if (string.IsNullOrEmpty(this.StBVVTab))
+                    {
+                        return true;
+                    }
+                    if (this.MinGGW != null && this.MinGGW.Value < decimal.Zero)
                     {
                         return true;
                     }
@@ -1190,6 +1202,10 @@ namespace Vallalia.Kanzlei
                     {
                         if (this.MaxSatz.Value < decimal.Zero || this.MaxSatz.Value > 99.99M)
                             return true;
+                    }
+                    if (!string.IsNullOrEmpty(CheckSatz(this.MinSatz) + CheckSatz(this.MidSatz) + CheckSatz(this.MaxSatz)))
+                    {
+                        return true;
                     }
                 }
 
