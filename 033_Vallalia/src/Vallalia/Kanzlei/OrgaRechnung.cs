@@ -378,7 +378,7 @@ namespace Vallalia.Kanzlei
 						case RgZahlungsart.Lastschrift:
 							if (SepaMandat == null && SepaMandatId < 1)
 								return "Für die Zahlungsart Lastschrift muss ein SEPA-Mandat angegeben werden.";
-							if ((RdIBAN?.Length ?? 0) != 34)
+							if (String.IsNullOrEmpty(RdIBAN) || RdIBAN.Length > 34)
 								return "Für die Zahlungsart Lastschrift muss eine gültige IBAN angegeben werden.";
 							if (String.IsNullOrEmpty(RdMandatsreferenz))
 								return "Für die Zahlungsart Lastschrift muss eine Mandatsreferenz angegeben werden.";
