@@ -371,8 +371,9 @@ namespace Vallalia.Kanzlei
 				case ArtikelArt.Wert:
 					// SatzNenner is set before building the rate, because the rate takes its
 					// denominator from it.
-					this.SatzNenner = artikel.SatzNenner.GetValueOrDefault();
-					if (artikel.MidSatz != null && this.SatzNenner.HasValue)
+					if (artikel.SatzNenner.HasValue)
+						this.SatzNenner = artikel.SatzNenner;
+					if (artikel.MidSatz != null && artikel.SatzNenner.HasValue)
 						this.Zehntel = new Zehntel((decimal) artikel.MidSatz, (ushort)this.SatzNenner.Value);
 					break;
 			}
