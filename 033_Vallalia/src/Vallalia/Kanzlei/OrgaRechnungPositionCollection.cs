@@ -278,7 +278,7 @@ namespace Vallalia.Kanzlei
 				foreach (var pos in positions)
 					{
 					if (pos.Art != RgPosArt.Artikel
-						|| (!pos.Artikel?.Auslagen ?? false))
+						|| (!pos.Artikel?.Auslagen ?? true))
 						continue;
 
 					long angelId = pos.Artikel.AngelegenheitId;
@@ -289,6 +289,8 @@ namespace Vallalia.Kanzlei
 
 					if (!angelCollection.dict.TryGetValue(key, out var list))
 						angelCollection.dict.Add(key, list = new List<OrgaRechnungPosition>());
+					else
+						key = angelCollection.dict.Keys.First(k => k.Equals(key));
 
 					key.LastRow = pos.Position;
 
