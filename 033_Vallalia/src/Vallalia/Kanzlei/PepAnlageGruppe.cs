@@ -242,10 +242,11 @@ namespace Vallalia.Kanzlei
             switch (e.ListChangedType)
             {
                 case ListChangedType.ItemAdded:
+                case ListChangedType.ItemMoved:
                 case ListChangedType.ItemDeleted:
                 case ListChangedType.Reset:
-                    // Adding, deleting or resetting activities changes TaetigkeitenIDs and so
-                    // marks the group dirty. Moves and item edits do not.
+                    // Adding, moving, deleting or resetting activities changes TaetigkeitenIDs and
+                    // so marks the group dirty. Item edits do not.
                     Changed = true;
                     break;
             }
