@@ -118,8 +118,9 @@ namespace Vallalia.Kanzlei
         if (Initializing) return;
 
         // Tagesuebergreifend and ZeitBisEingabe are both derived from ZeitBis, so bindings on
-        // Tagesuebergreifend must be told to refresh here.
+        // both must be told to refresh here.
         OnPropertyChanged("Tagesuebergreifend");
+        OnPropertyChanged("ZeitBisEingabe");
         OnPropertyChanged("InputErrorMessage");
         }
       }
