@@ -109,19 +109,19 @@ namespace Vallalia.Kanzlei
             else if (e.ListChangedType == ListChangedType.ItemChanged)
             {
                 // A null descriptor or a change of Geloescht can affect both rules, because
-                // deleted items are skipped by both. Nummer and Sachbearbeiter changes only need
-                // their own check.
+                // deleted items are skipped by both. Nummer and Sachbearbeiter changes also run
+                // both checks, because both rules write the same error message.
                 if (e.PropertyDescriptor == null || e.PropertyDescriptor.Name == "Geloescht")
                 {
                     this.CheckTaetigkeiten(true, true, e.NewIndex);
                 }
                 else if (e.PropertyDescriptor.Name == "Nummer")
                 {
-                    this.CheckTaetigkeiten(false, true, e.NewIndex);
+                    this.CheckTaetigkeiten(true, true, e.NewIndex);
                 }
                 else if (e.PropertyDescriptor.Name == "Sachbearbeiter")
                 {
-                    this.CheckTaetigkeiten(true, false, e.NewIndex);
+                    this.CheckTaetigkeiten(true, true, e.NewIndex);
                 }
             }
         }
