@@ -98,8 +98,9 @@ namespace Vallalia.Kanzlei
 							{
 							if (create && !pi.IsEmpty)
 								{
-								sbPermissions.Add(pi.Sb.Id, pi.Data);
-								permissions.Add(pi);
+								var npi = (ProzPermissionItem)pi.Clone();
+								sbPermissions.Add(pi.Sb.Id, npi.Data);
+								permissions.Add(npi);
 								changed = true;
 								}
 							}
@@ -123,8 +124,9 @@ namespace Vallalia.Kanzlei
 							{
 							if (create && !pi.IsEmpty)
 								{
-								groupPermissions.Add(pi.Gruppe.Id, pi.Data);
-								permissions.Add(pi);
+								var npi = (ProzPermissionItem)pi.Clone();
+								groupPermissions.Add(pi.Gruppe.Id, npi.Data);
+								permissions.Add(npi);
 								changed = true;
 								}
 							}
