@@ -161,9 +161,9 @@ namespace Vallalia.Kanzlei {
 	}
 
 	int GetIndex(DateTime stichtag) {
-	    // Comparison uses the full timestamp but the search below uses only the date; with
-	    // GueltigBis at midnight, any time on that day after midnight already throws.
-	    if (stichtag > GueltigBis) {
+	    // Comparison uses only the date, like the search below, so any time of day on
+	    // GueltigBis is still valid.
+	    if (stichtag.Date > GueltigBis) {
 		throw new InvalidOperationException(
 		    "Die Tabelle " + Kennung + " - " + Name + " ist nur bis "
 		    + GueltigBis.ToShortDateString() + " gültig.");
