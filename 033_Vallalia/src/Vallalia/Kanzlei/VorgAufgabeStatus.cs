@@ -54,10 +54,10 @@ namespace Vallalia.Kanzlei
         }
 
         /// <summary>
-        /// Unlike the other references this one is not Required, so ZustSBId may stay 0. It still
-        /// cascades: deleting the staff member deletes this status row.
+        /// Unlike the other references this one is not Required, so ZustSBId may stay 0. Deleting
+        /// the staff member clears this reference and keeps the status row.
         /// </summary>
-        [OnReferredDeleted(DeleteReferrerAction.Cascade)]
+        [OnReferredDeleted(DeleteReferrerAction.SetNull)]
         [DefaultValue(null)]
         public virtual Stammdaten.SbBase ZustSB
         {
