@@ -91,7 +91,7 @@ namespace Vallalia.Rechnungswesen
 				{
 					result.Append(this.UrsprungslandName + " / " + this.BestimmungslandName);
 				}
-				else if (!String.IsNullOrEmpty(this.UrsprungslandISO))
+				else if (!String.IsNullOrEmpty(this.UrsprungslandName))
 				{
 					result.Append(this.UrsprungslandName);
 				}
