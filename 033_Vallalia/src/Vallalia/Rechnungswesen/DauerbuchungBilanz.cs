@@ -379,10 +379,10 @@ namespace Vallalia.Rechnungswesen
                         year = AktivierungsintervallBeginn.Year;
 
                         int idx = 1;
-                        // The loop stops once the month passes the interval's end month, so an
+                        // The loop stops at the interval's end month, so an
                         // index beyond the interval is not reached.
                         while (idx != i &&
-                               month <= AktivierungsintervallEnde.Month &&
+                               month < AktivierungsintervallEnde.Month &&
                                year <= AktivierungsintervallEnde.Year)
                         {
                             idx++;
@@ -413,8 +413,8 @@ namespace Vallalia.Rechnungswesen
 
 
 
-            // LetztesAktivierungsdatum is only ever raised and is not reset here, so repeated
-            // calls can keep a value from an earlier check.
+            // LetztesAktivierungsdatum is recomputed from the activations on every call.
+            LetztesAktivierungsdatum = null;
             foreach (var idx in Aktivierungen)
             {
                 // Activations after the interval end are ignored, so a later activation does not
