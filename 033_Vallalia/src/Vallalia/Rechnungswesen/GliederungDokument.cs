@@ -1173,11 +1173,11 @@ namespace Vallalia.Rechnungswesen
 				return false;
 			}
 
-			// The match is made only by Id within the list of the same assignment and object; the
+			// The match is made by Id and Stichtag within the list of the same assignment and object; the
 			// stored entry is replaced by the passed instance.
 			int idx = kl.FindIndex( delegate( GliederungKontoKommentar x )
 			{
-				return x.Id == kommentar.Id;
+				return x.Id == kommentar.Id && x.Stichtag == kommentar.Stichtag;
 			} );
 			if ( idx < 0 )
 			{
