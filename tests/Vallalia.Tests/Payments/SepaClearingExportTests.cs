@@ -75,7 +75,7 @@ namespace Vallalia.Tests.Payments
             string datei;
             try
             {
-                ergebnis = SEPAExport.Export(null, laufwerk, exportOrdner, false, null, null, export, ref bewegungen, false, false, new DateTime(2026, 12, 18), false, false, false, out datei);
+                ergebnis = SEPAExport.Export(null, laufwerk, exportOrdner, false, null, null, export, ref bewegungen, false, false, DateTime.Today, false, false, false, out datei);
             }
             finally
             {
@@ -88,7 +88,7 @@ namespace Vallalia.Tests.Payments
             XDocument xml = XDocument.Load(datei);
             XElement pmtInf = xml.Descendants(ns + "PmtInf").Single();
             Assert.Equal("DE89370400440532013000", pmtInf.Element(ns + "DbtrAcct").Descendants(ns + "IBAN").Single().Value);
-            Assert.Equal("2026-12-18", pmtInf.Element(ns + "ReqdExctnDt").Value);
+            Assert.Equal(DateTime.Today.ToString("yyyy-MM-dd"), pmtInf.Element(ns + "ReqdExctnDt").Value);
             // the two invoices of account 70001 are one transfer
             var zahlungen = pmtInf.Elements(ns + "CdtTrfTxInf").Select(t => new
             {
