@@ -70,5 +70,15 @@ namespace Vallalia.Tests.Anlag
             var fast = new ContaxImportWirtschaftsgut(wj) { RestnutzungsdauerJahre = 0, RestnutzungsdauerMonate = 7, AfaBeginn = new DateTime(2018, 4, 1) };
             Assert.Equal(0, fast.GetMonaterestnutzung());
         }
+
+        [Fact]
+        public void RemainingLifeLeavesOutTheMonthsUpToTheEndOfAFiscalYearEndingInJune()
+        {
+            var wj = new ContaxWirtschaftsjahr { Beginn = new DateTime(2020, 7, 1), Ende = new DateTime(2021, 6, 30), Jahr = 2021 };
+
+            // Started in October: October to June, 9 months, are taken off 3 years 5 months.
+            var wg = new ContaxImportWirtschaftsgut(wj) { RestnutzungsdauerJahre = 3, RestnutzungsdauerMonate = 5, AfaBeginn = new DateTime(2020, 10, 1) };
+            Assert.Equal(32, wg.GetMonaterestnutzung());
+        }
     }
 }

@@ -80,6 +80,41 @@ namespace Vallalia.Tests.Anlag
         }
 
         [Fact]
+        public void AfterAWriteDownLaterInTheYearTheMonthsCountFromTheWriteDown()
+        {
+            // Bought 1 January 2024 for 10,000, 10 years, 25 %; written down to 6,000 on 31 October 2025.
+            var anschaffung = new DateTime(2024, 1, 1);
+            var mandant = new AfaMandant();
+            for (int jahr = 2024; jahr <= 2025; jahr++)
+                mandant.AddAfaZeitraum(new AfaZeitraum((uint)(jahr - 2023), new DateTime(jahr, 1, 1), new DateTime(jahr, 12, 31)), false);
+            var zugang = new AfaBuchung { Id = 1, AfaBuchungsart = AfaWgBuchungsart.Anschaffung, Buchungsdatum = anschaffung, AHK = 10000m, AHKUrspruenglich = 10000m, BuchwertAktuell = 10000m, MonateRestnutzung = 120 };
+            var wg = new AfaWirtschaftsgut { AfaArtHGB = new AfaArt(), AfaMonateHGB = 120, BeginnAbschreibung = anschaffung, ErinnerungswertHGB = AfaErinnerungswert.man1Eur, StammMandant = mandant };
+            wg.RefreshAfaBuchungenHb(new[] { zugang });
+            var hgb = new AfaBerechnungHGB { ErstesJahr = AfaErstesJahr.Zeitanteilig, Abschreibungsdauer = 120, Folgejahre = ArtenAfa.Degressiv, Satz = 2.5m, DegAfaMaxProzent = 25m };
+            var teilwert = new AfaBuchung { Id = 2, AfaBuchungsart = AfaWgBuchungsart.Teilwertabschreibung, Buchungsdatum = new DateTime(2025, 10, 31), AHK = 10000m, BuchwertAktuell = 6000m, MonateRestnutzung = 99 };
+            var afa2025 = new AfaBuchung { AfaBuchungsart = AfaWgBuchungsart.Abschreibung, Buchungsdatum = new DateTime(2025, 12, 31), AHK = 10000m, BuchwertAktuell = 6000m, RestbuchwertEndeW = 6000m, MonateRestnutzung = 99 };
+            var art = ArtenAfa.Undefiniert;
+            int monate = 0;
+
+            // 25 % of 6,000 for October to December: 1,500 x 3/12.
+            Assert.Equal(375m, Degressiv.GetAbschreibung(teilwert, afa2025, wg, hgb, new DateTime(2025, 1, 1), new DateTime(2025, 12, 31), mandant.ZeitraumCollection.GetZeitraumByDate(anschaffung), ref art, ref monate));
+            Assert.Equal(3, monate);
+        }
+
+        [Fact]
+        public void WithTheHalfYearRuleAJulyAcquisitionGetsHalfAYear()
+        {
+            // Income tax, bought 15 July 2024 for 12,000, 10 years, 25 %: July is in the second half of the year.
+            var wg = new Wirtschaftsgut { AfaArt = new AfaArt(), Anschaffungsdatum = new DateTime(2024, 7, 15), Erinnerungswert = AfaErinnerungswert.man1Eur };
+            var estg = new AfaBerechnungEStG { ErstesJahr = AfaErstesJahr.Vereinfachung, Abschreibungsdauer = 120, Folgejahre = ArtenAfa.Degressiv, Satz = 2.5m, DegAfaMaxProzent = 25m };
+            var afa2024 = new AfaBuchungEStG { AfaBuchungsart = AfaWgBuchungsart.Abschreibung, ZeitraumEst = 2024, ZeitraumNummer = 1, AHK = 12000m, RestbuchwertEndeW = 12000m, MonateRestnutzung = 120 };
+            var art = ArtenAfa.Undefiniert;
+
+            // 3,000 for the year, half of it.
+            Assert.Equal(1500m, Degressiv.GetAbschreibungEinkommensteuer(afa2024, wg, estg, new DateTime(2024, 12, 31), 1, ref art));
+        }
+
+        [Fact]
         public void TheSwitchToStraightLineComesWhenItIsTheLargerAndEndsAtTheMemoValue()
         {
             // Bought 5 October 2023 for 50,000, 10 years, declining 2 x 10 % capped at 20 % with the switch to straight-line,

@@ -35,5 +35,12 @@ namespace Vallalia.Tests.Anlag
         {
             Assert.Equal(499m, Hgb(500m, 1000m, 1500m, -500m));
         }
+
+        [Fact]
+        public void OutputUsedUpBeforeGivesNoFurtherDepreciation()
+        {
+            // The output was used up (and the memo value kept) in an earlier year: a year without output writes off nothing.
+            Assert.Equal(0m, Hgb(1m, 0m, 0m, 0m));
+        }
     }
 }
