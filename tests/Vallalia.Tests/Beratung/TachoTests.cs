@@ -136,6 +136,26 @@ namespace Vallalia.Tests.Beratung
         }
 
         [Fact]
+        public void AmountsKeepTheirCentsUnderACultureWithADecimalPoint()
+        {
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = CultureInfo.GetCultureInfo("en-US");
+            try
+            {
+                var aufbau = new TachoAufbau { Stichtag = new DateTime(2024, 2, 29) };
+                aufbau.Liquiditaet.Saldo = -30000.5m;
+                aufbau.Aussenstaende.ForderungenAktJahr = 1234.75m;
+                var temp = TachoIO.WriteString(aufbau);
+                var werte = TachoIO.ReadString(File.ReadAllText(temp));
+                File.Delete(temp);
+
+                Assert.Equal(-30000.5m, werte.Liquiditaet.Saldo);
+                Assert.Equal(1234.75m, werte.Aussenstaende.ForderungenAktJahr);
+            }
+            finally { Thread.CurrentThread.CurrentCulture = culture; }
+        }
+
+        [Fact]
         public void UnknownSectionsAndBadNumbersKeepTheDefaults()
         {
             InGerman(() =>

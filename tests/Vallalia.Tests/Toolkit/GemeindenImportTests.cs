@@ -55,5 +55,52 @@ namespace Vallalia.Tests.Toolkit
                 Directory.Delete(dir, true);
             }
         }
+
+        [Fact]
+        public void AddisonMunicipalityOfMecklenburgWithPostcodeTwoIsInStateThirteen()
+        {
+            var dir = TempDir();
+            var culture = Thread.CurrentThread.CurrentUICulture;
+            try
+            {
+                Thread.CurrentThread.CurrentUICulture = CultureInfo.GetCultureInfo("de-DE");
+                var cells = Enumerable.Repeat("", 40).ToArray();
+                cells[0] = "13074032"; cells[1] = "Grevesmühlen"; cells[7] = "23936"; cells[8] = "Grevesmühlen";
+                cells[18] = "380";
+                var csv = Path.Combine(dir, "addison.csv");
+                File.WriteAllText(csv, string.Join(";", cells) + "\r\n", Encoding.Default);
+
+                var gemeinden = new Dictionary<uint, GemeindeAdresse>();
+                string message;
+                Assert.True(new ImportManager(null, dir, false, null).ImportHebesaetzeAddison(csv, null, gemeinden, new Dictionary<uint, GemeindeHebesaetze>(), out message), message);
+                Assert.Equal("13", gemeinden[13074032u].BundeslandNr);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentUICulture = culture;
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void TaxOfficeXmlIsReportedAsReadAndKeepsEachOpeningTimeOnce()
+        {
+            var dir = TempDir();
+            try
+            {
+                var xml = Path.Combine(dir, "gemfa.xml");
+                File.WriteAllText(xml, "<Export xmlns=\"http://www.itzbund.de/GEMFA/Export/01\"><FinanzamtListe><Finanzamt BuFaNr=\"2241\" Name=\"Finanzamt Husum\">"
+                    + "<OeffnungszeitListe><Oeffnungszeit>Mo 8-12 </Oeffnungszeit><Oeffnungszeit>Do 14-18</Oeffnungszeit></OeffnungszeitListe></Finanzamt></FinanzamtListe></Export>");
+
+                Dictionary<uint, FinanzamtsDaten> finanzaemter;
+                List<FinanzamtsDaten> ofds;
+                Assert.True(new ImportManager(null, dir, false, null).ImportFADatenXml(xml, out finanzaemter, out ofds));
+                Assert.Equal("Mo 8-12 Do 14-18", finanzaemter[2241u].Oeffnungszeiten);
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
     }
 }
