@@ -38,6 +38,16 @@ namespace Vallalia.Tests.Bilanz
         }
 
         [Fact]
+        public void APositionWithIdZeroGetsItsColumn()
+        {
+            using (var bi = Create())
+            {
+                bi.BilanzAuswertung.Positionen.Add(new PositionBilanz { ID = 0 });
+                Assert.Equal(1, bi.AddSpalte(new DateTime(2025, 3, 31)));
+            }
+        }
+
+        [Fact]
         public void CacheModeLoadsTheWholeFiscalYearAndClosesTheCalculation()
         {
             using (var bi = Create())

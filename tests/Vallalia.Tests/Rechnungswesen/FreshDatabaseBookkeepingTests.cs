@@ -278,6 +278,29 @@ namespace Vallalia.Tests.Rechnungswesen
                 Fibuliste(ReportFibuTypes.Kontenliste, new DateTime(2024, 3, 4), ReportColumnType.KontoNr, ReportColumnType.JvzSoll, ReportColumnType.JvzHaben));
         }
 
+        [Fact]
+        public void APriorMonthColumnAtTheEndOfAThirtyDayMonthTakesThePriorMonthsLastDay()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            pool.GetManager<BuchungBilanzManager>().SaveBuchungBilanz(new[] { Buchung(Konto("1200"), Konto("8400"), 500m, new DateTime(2024, 3, 31)) });
+            // key date 30 April; the debit column shows the month before it
+            var report = new ReportFibu { FibuType = ReportFibuTypes.Kontenliste };
+            report.AddColumn(ReportColumnType.KontoNr);
+            report.AddColumn(ReportColumnType.JvzSoll).Time.Type = ReportTimeTypes.Month;
+            report.Columns.Last().Time.RangeMonth = -1;
+            var settings = (ReportSettingsFibu)ReportManager.CreateSettings(report);
+            settings.ListeKto.Kontentyp = ReportKontenTypenExtended.Sachkonten;
+            using (var daten = new ReportDataManager(96f, pool))
+            {
+                var liste = new ReportTableList(report, settings, mandant, wj, new DateTime(2024, 4, 30), null);
+                using (var kto = new ReportDataManager.FibuKto(daten, liste, report, settings))
+                    kto.Calculate();
+                Assert.Contains($"1200 {500m:N2}", liste.Tables.SelectMany(t => t.Rows.Select(r => string.Join(" ", t.Columns.Select(c => t.GetCell(r, c).Value)))));
+            }
+        }
+
         private string[] Fibuliste(ReportFibuTypes typ, DateTime stichtag, params ReportColumnType[] spalten) => Fibuliste(pool, mandant, wj, typ, stichtag, spalten);
 
         /// <summary>

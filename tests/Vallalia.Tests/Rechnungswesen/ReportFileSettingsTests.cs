@@ -1,4 +1,6 @@
+using System.Drawing.Printing;
 using Vallalia.Rechnungswesen;
+using Vallalia.Rechnungswesen.Design;
 using Xunit;
 
 namespace Vallalia.Tests.Rechnungswesen
@@ -24,6 +26,23 @@ namespace Vallalia.Tests.Rechnungswesen
             Assert.Equal(BuchungBilanzTypen.Bilanz, read.WertHerkunft);
             Assert.Equal("Bilanz; 2025", read.AlternateDokumentName);
             Assert.Equal("Entwurf", read.Watermark);
+        }
+
+        [Fact]
+        public void AReportsCustomPaperSizeIsReadBackFromTheStoredText()
+        {
+            var report = new ReportFibu { FibuType = ReportFibuTypes.Kontenliste };
+            var settings = ReportManager.CreateSettings(report);
+            settings.PaperKind = PaperKind.Custom;
+            settings.PageWidth = 200;
+            settings.PageHeight = 250;
+
+            var read = ReportManager.CreateSettings(report);
+            read.ParseBaseSettings(settings.CreateBaseSettings(true, true, true));
+
+            Assert.Equal(PaperKind.Custom, read.PaperKind);
+            Assert.Equal(200, read.PageWidth);
+            Assert.Equal(250, read.PageHeight);
         }
     }
 }
