@@ -145,6 +145,20 @@ namespace Vallalia.Tests.DrariRiaParts
             }
         }
 
+        /// <summary>
+        /// PersonRelationsControl asks each shown relation, also a client's relation to a person, whether a removal takes
+        /// away all of its firms; that relation answers from the person's firms.
+        /// </summary>
+        [Fact]
+        public void AClientsRelationToAPersonIsCheckedAgainstThePersonsFirms()
+        {
+            var relation = new Relation(1, 2, 0, RelationTyp.MandantToPerson, "Inhaber", false, null);
+            relation.PersonActiveFirms.Add(7, new Firma { Nummer = 1 });
+
+            Assert.True(relation.CheckFullRelease(new List<long> { 7 }));
+            Assert.False(relation.CheckFullRelease(new List<long> { 8 }));
+        }
+
         private VallaliaDbConnection Open()
         {
             var server = new NpgsqlConnectionStringBuilder(adminConnectionString);

@@ -127,6 +127,21 @@ namespace Vallalia.Tests.DrariRiaParts
             }
         }
 
+        /// <summary>
+        /// GesellschafterKapitalForm starts a new period from a copy of the last one, and the partner's snapshot for a
+        /// reset is a copy too.
+        /// </summary>
+        [Fact]
+        public void ACopyOfAPartnersCapitalKeepsThePaymentsToHim()
+        {
+            var kapital = new GesellschafterKapital { Tantieme = 2500m, GebrauchsueberlassungProzent = 4m };
+
+            GesellschafterKapital kopie = kapital.Copy();
+
+            Assert.Equal(2500m, kopie.Tantieme);
+            Assert.Equal(4m, kopie.GebrauchsueberlassungProzent);
+        }
+
         private VallaliaDbConnection Open()
         {
             var server = new NpgsqlConnectionStringBuilder(adminConnectionString);

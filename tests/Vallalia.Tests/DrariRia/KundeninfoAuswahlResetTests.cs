@@ -50,6 +50,14 @@ namespace Vallalia.Tests.DrariRiaParts
             }
         }
 
+        [Fact]
+        public void AFreshMultipleSelectionValueReadsEmpty()
+        {
+            var wert = new KundeninfoWertPerson { KundeninfoWert = new KundeninfoWert { Datentyp = KundeninfoDatentyp.Mehrfachauswahl, AuswahlAngaben = "A|B" } };
+
+            Assert.True(string.IsNullOrEmpty(wert.Wert));
+        }
+
         public void Dispose()
         {
             if (adminConnectionString == null)

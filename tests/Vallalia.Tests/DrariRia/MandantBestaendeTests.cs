@@ -64,6 +64,16 @@ namespace Vallalia.Tests.DrariRiaParts
             }
         }
 
+        [Fact]
+        public void AnInsuranceWithoutEndDateIsValidAndANegativePremiumIsReported()
+        {
+            var versicherung = new MdBestandVersicherung { Beginn = new DateTime(2024, 1, 1) };
+            Assert.Equal(string.Empty, versicherung.Error);
+
+            versicherung.Jahrespraemie = -1m;
+            Assert.NotEqual(string.Empty, versicherung.Error);
+        }
+
         private VallaliaDbConnection Open()
         {
             var server = new NpgsqlConnectionStringBuilder(adminConnectionString);

@@ -129,6 +129,47 @@ namespace Vallalia.Tests.Security
             Assert.Same(KanzleiPrivilege.CreateFremdVorgang, Privilege.GetKnownPrivilege(PrivilegeId.CreateFremdVorgang));
         }
 
+        [Fact]
+        public void ACancelledEditOfAnAspUserKeepsItsStoredRights()
+        {
+            var key = new PrivilegeKey(PrivilegeId.CreateVorgang, Firma);
+            var stored = new PrivilegeCollection();
+            stored[key] = AccessState.Allowed;
+            var user = new ASPUser { RightsBlob = PrivilegeSerializer.Serialize(stored) };
+
+            ((System.ComponentModel.IEditableObject)user).BeginEdit();
+            user.Privileges[key] = AccessState.Denied;
+            user.Changed = true;
+            ((System.ComponentModel.IEditableObject)user).CancelEdit();
+
+            Assert.Equal(AccessState.Allowed, user.Privileges[key]);
+        }
+
+        [Fact]
+        public void CancelEditTakesBackTheRightsChangedSinceBeginEdit()
+        {
+            Sachbearbeiter user = clerks[0];
+            ((IEntity)user).SetPrivilegeValue(PrivilegeId.CreateVorgang, Firma, 0, 0, AccessState.Allowed);
+
+            ((System.ComponentModel.IEditableObject)user).BeginEdit();
+            ((IEntity)user).SetPrivilegeValue(PrivilegeId.CreateVorgang, Firma, 0, 0, AccessState.Denied);
+            ((System.ComponentModel.IEditableObject)user).CancelEdit();
+
+            Assert.Equal(AccessState.Allowed, Rights(user, KanzleiPrivilege.CreateVorgang, 0));
+        }
+
+        [Fact]
+        public void RevokedFirmAdminRightsTakeTheFirmAdministrationAway()
+        {
+            Sachbearbeiter user = clerks[0];
+            var zugang = new SBFirmen { Sachbearbeiter = user, FirmaId = Firma };
+
+            zugang.HasAdminRights = true;
+            zugang.HasAdminRights = false;
+
+            Assert.Equal(AccessState.None, user.Privileges[new PrivilegeKey(PrivilegeId.FirmenRegCRUD, Firma)]);
+        }
+
         public void Dispose()
         {
             if (adminConnectionString == null)
