@@ -24,6 +24,14 @@ namespace Vallalia.Tests.Entities
         }
 
         [Fact]
+        public void AStartDateKeepsAnOpenEnd()
+        {
+            var auftrag = new MandantAuftrag();
+            auftrag.BeginntAm = new DateTime(2021, 5, 17);
+            Assert.Equal(DateTime.MinValue, auftrag.EndetAm);
+        }
+
+        [Fact]
         public void FieldValuesAreCheckedAgainstTypeAndAllowedValues()
         {
             var culture = Thread.CurrentThread.CurrentCulture;

@@ -69,5 +69,45 @@ namespace Vallalia.Tests.Kanzlei
             position.SetEinzelpreis(3000.01m);
             Assert.Equal(114m, position.Gesamtbetrag);
         }
+
+        [Fact]
+        public void ATableIsStillValidAtAnyTimeOfItsLastDay()
+        {
+            // Table E (Rechtsbehelf) is valid until 30 June 2020; 1,000 is charged at the 1,200 step (89).
+            var artikel = new OrgaArtikel { Art = ArtikelArt.Wert, Bezeichnung = "Einspruch", StBVVTab = "E", SatzNenner = 10, MidSatz = 10m };
+            var rechnung = new OrgaRechnung { AutoCalcEnabled = true, Datum = new DateTime(2020, 6, 30, 9, 30, 0) };
+            var position = new OrgaRechnungPosition { Art = RgPosArt.Artikel };
+            rechnung.AddPosition(position);
+            position.InitFromArtikel(artikel);
+            position.SetEinzelpreis(1000m);
+            Assert.Equal(89m, position.Gesamtbetrag);
+        }
+
+        [Fact]
+        public void ExpenseFlatRateFollowsTheLastPositionOfItsMatter()
+        {
+            var rechnung = new OrgaRechnung { AutoCalcEnabled = true };
+            rechnung.AuslagenGebuehr = new OrgaArtikel { Art = ArtikelArt.Auslagenpauschale, Bezeichnung = "Auslagen", MinGGW = 20m, Einzelpreis = 20m };
+            rechnung.AuslagenPauschaleArt = AuslagenPauschaleArt.Einzeln;
+            // A new line before its article is chosen has no article yet.
+            rechnung.AddPosition(new OrgaRechnungPosition { Art = RgPosArt.Artikel });
+            var erste = Position(rechnung, 1m, 50m, 19m);
+            var zweite = Position(rechnung, 1m, 30m, 19m);
+            erste.Artikel.Auslagen = zweite.Artikel.Auslagen = true;
+            erste.Artikel.AngelegenheitId = zweite.Artikel.AngelegenheitId = 5;
+            rechnung.AuslagenPauschaleArt = AuslagenPauschaleArt.Summe;
+            rechnung.AuslagenPauschaleArt = AuslagenPauschaleArt.Einzeln;
+
+            Assert.Equal(4, rechnung.Positionen.Count);
+            Assert.Equal(RgPosArt.Auslagen, rechnung.Positionen[3].Art);
+            Assert.Equal(16m, rechnung.Positionen[3].Gesamtbetrag);
+        }
+
+        [Fact]
+        public void ADirectDebitWithAGermanIbanIsValid()
+        {
+            var rechnung = new OrgaRechnung { Zahlungsart = RgZahlungsart.Lastschrift, SepaMandatId = 7, RdIBAN = "DE89370400440532013000", RdMandatsreferenz = "M-7", Verwendungszweck = "Rechnung 1" };
+            Assert.True(string.IsNullOrEmpty(rechnung["RdIBAN"]));
+        }
     }
 }
