@@ -718,7 +718,7 @@ namespace Vallalia.Rechnungswesen
         /// </summary>
         protected override void OnPropertyChanged(PropertyChangedEventArgs e)
         {
-            ClearPositionCaches(!String.Equals(e.PropertyName, "Changed"));
+            ClearPositionCaches(String.Equals(e.PropertyName, "Changed"));
             if (RaisePropertyChangedEvent)
             {
                 base.OnPropertyChanged(e);
