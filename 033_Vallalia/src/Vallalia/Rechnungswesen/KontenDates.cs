@@ -47,7 +47,7 @@ namespace Vallalia.Rechnungswesen
 		{
 			if(types == null) throw new ArgumentNullException("types");
 
-			if(this.dates == null) return true;
+			if(this.dates == null || this.dates.Count == 0) return true;
 
 			foreach(var t in types)
 			{
