@@ -147,7 +147,7 @@ namespace Vallalia.Rechnungswesen
 				if (stelle < 0)
 					throw new ArgumentException("Negative Stellenangabe unzulässig.", "stelle");
 
-				if (stelle > kontenplan.Stellen)
+				if (stelle >= kontenplan.Stellen)
 					throw new ArgumentException("Stellenangabe ist größer als erlaubte Anzahl Stellen im Kontenplan.", "stelle");
 
 				if (descTyp == AlphaFormatDescriptionTypes.Unknow)
