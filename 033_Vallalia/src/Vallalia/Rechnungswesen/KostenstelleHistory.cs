@@ -175,20 +175,21 @@ KostenstellengruppeId = kostenstelle.KostenstellengruppeId;
 
 				// The fixed names set the column order; any other browsable property follows after
 				// them in the order the dictionary yields its values.
-				listBrowsableProperties = new List<PropertyInfo>();
+				List<PropertyInfo> list = new List<PropertyInfo>();
 				foreach (string propName in new string[] { "Id", "Bezeichnung", "BeginnSolmerex", "EndeSolmerex", "Buchungssperre", "Jahresuebergreifend", "BezeichnungFremd", "Selektion", "KostenstellengruppeId" })
 				{
 					PropertyInfo pi;
 					if(dc.TryGetValue(propName, out pi))
 					{
-						listBrowsableProperties.Add(pi);
+						list.Add(pi);
 						// Removing the match keeps it from being added a second time by the
 						// AddRange below.
 						dc.Remove(propName);
 					}
 				}
 				if(dc.Count > 0)
-					listBrowsableProperties.AddRange(dc.Values);
+					list.AddRange(dc.Values);
+				listBrowsableProperties = list;
 			}
 			// A new array is returned on each call, so changing it leaves the cached list
 			// untouched.

@@ -592,7 +592,7 @@ namespace Vallalia.Rechnungswesen
                 //
                 // Reihenfolge dem gewünschten Ergebnis anpassen
                 //
-                listBrowsableProperties = new List<PropertyInfo>();
+                List<PropertyInfo> list = new List<PropertyInfo>();
 
 
                 foreach (string name in browsablesNameOrder)
@@ -601,7 +601,7 @@ namespace Vallalia.Rechnungswesen
                     PropertyInfo pi;
                     if (allBrowsableProperties.TryGetValue(name, out pi))
                     {
-                        listBrowsableProperties.Add(pi);
+                        list.Add(pi);
 
 
                         // Removing each matched entry leaves only the browsable properties that
@@ -615,7 +615,8 @@ namespace Vallalia.Rechnungswesen
                 // Alle nicht in der Reihenfolge aufgelisteten Eigenschaften dem Ergebnis hinzufügen.
                 //
                 if (allBrowsableProperties.Count > 0)
-                    listBrowsableProperties.AddRange(allBrowsableProperties.Values);
+                    list.AddRange(allBrowsableProperties.Values);
+                listBrowsableProperties = list;
             }
 
 
