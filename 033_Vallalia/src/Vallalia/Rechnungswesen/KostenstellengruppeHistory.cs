@@ -88,21 +88,22 @@ namespace Vallalia.Rechnungswesen
 					}
 				}
 
-				listBrowsableProperties = new List<PropertyInfo>();
+				var list = new List<PropertyInfo>();
 				// Id and Bezeichnung are put first in that order; the remaining browsable
 				// properties follow in dictionary order.
 				foreach (var n in new string[]{"Id","Bezeichnung"})
 				{
 					if (dict.TryGetValue(n, out var p))
 					{
-						listBrowsableProperties.Add(p);
+						list.Add(p);
 						dict.Remove(n);
 					}
 				}
 				if (dict.Count > 0)
 				{
-					listBrowsableProperties.AddRange(dict.Values);
+					list.AddRange(dict.Values);
 				}
+				listBrowsableProperties = list;
 			}
 			// A copy is returned, so callers cannot change the cached list.
 			return listBrowsableProperties.ToArray();
