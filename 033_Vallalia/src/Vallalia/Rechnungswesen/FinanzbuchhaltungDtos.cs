@@ -588,6 +588,8 @@ namespace Vallalia.Rechnungswesen
             cacheKontenByKtoNr = new Dictionary<string, List<SachkontoSimple>>();
             // The cast to Collection<T> makes the cache see exactly the items that enumerator
             // yields from the stored list, whatever BindingListView itself enumerates.
+            try
+            {
             using (var enumerator = ((System.Collections.ObjectModel.Collection<SachkontoSimple>)this).GetEnumerator())
             {
                 while (enumerator.MoveNext())
@@ -603,8 +605,7 @@ namespace Vallalia.Rechnungswesen
                     }
                     // Indexnummer is keyed without a null check: a null Indexnummer throws
                     // ArgumentNullException, and two items sharing an Indexnummer throw
-                    // ArgumentException from Add, leaving the cache half-built until the next
-                    // ClearCache.
+                    // ArgumentException from Add, and the half-built caches are dropped again.
                     cacheKontenByIdxNr.Add(konto.Indexnummer, konto);
                     // Account numbers may repeat within the list, so each number maps to a list;
                     // items without a number are not reachable by account number.
@@ -618,6 +619,12 @@ namespace Vallalia.Rechnungswesen
                         konten.Add(konto);
                     }
                 }
+            }
+            }
+            catch
+            {
+                ClearCache();
+                throw;
             }
         }
 
@@ -800,6 +807,8 @@ namespace Vallalia.Rechnungswesen
             }
             cacheKontenById = new Dictionary<long, PersonenkontoSimple>();
             cacheKontenByNr = new Dictionary<string, PersonenkontoSimple>();
+            try
+            {
             using (var enumerator = ((System.Collections.ObjectModel.Collection<PersonenkontoSimple>)this).GetEnumerator())
             {
                 while (enumerator.MoveNext())
@@ -814,6 +823,12 @@ namespace Vallalia.Rechnungswesen
                     // Nummer makes Add throw while the cache is being built.
                     cacheKontenByNr.Add(konto.Nummer, konto);
                 }
+            }
+            }
+            catch
+            {
+                ClearCache();
+                throw;
             }
         }
 

@@ -173,6 +173,8 @@ namespace Vallalia.Rechnungswesen
             this.cacheKontenByNr = new Dictionary<string, T>();
             this.cacheKonten = new Dictionary<Konto, object>();
 
+            try
+            {
             using (IEnumerator<T> enumerator = this.GetEnumerator())
             {
                 while (enumerator.MoveNext())
@@ -186,6 +188,12 @@ namespace Vallalia.Rechnungswesen
                     cacheKontenByNr.Add(current.Nummer, current);
                     cacheKonten.Add(current, null);
                 }
+            }
+            }
+            catch
+            {
+                this.ClearCacheIdNrKto();
+                throw;
             }
         }
 
