@@ -40,9 +40,9 @@ namespace Vallalia.Rechnungswesen
       else if ((y == null) || (x == null))
         return false;
 
-      // The base comparison always gets a null ignoreProperty, so ignored names only apply to the
-      // fields below.
-      if (!Konto.BaseObjectEquals(x, y, treatNullAndEmptyArrayAsEqual, null))
+      // The base comparison gets the same ignoreProperty, so ignored names apply to the base
+      // fields as well as to the fields below.
+      if (!Konto.BaseObjectEquals(x, y, treatNullAndEmptyArrayAsEqual, ignoreProperty))
         return false;
 
       if (((ignoreProperty != null) && ignoreProperty("Steuernummer")) || (x.Steuernummer == y.Steuernummer))

@@ -376,9 +376,9 @@ namespace Vallalia.Rechnungswesen
 				return false;
 			}
 
-			// The base comparison does not receive ignoreProperty, so the filter applies only to
-			// the properties compared below.
-			if (!BaseObjectEquals((Konto) x, y, treatNullAndEmptyArrayAsEqual))
+			// The base comparison receives ignoreProperty too, so the filter applies to the
+			// inherited properties as well as to the properties compared below.
+			if (!BaseObjectEquals((Konto) x, y, treatNullAndEmptyArrayAsEqual, ignoreProperty))
 			{
 				return false;
 			}
