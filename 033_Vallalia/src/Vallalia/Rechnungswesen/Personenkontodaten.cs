@@ -1795,10 +1795,10 @@ namespace Vallalia.Rechnungswesen
 			// kann die Aussage getroffen werden, die Objekte sind unterschiedlich.
 
 
-			if (!BaseObjectEquals((Kontodaten)x, (Kontodaten)y, treatNullAndEmptyArrayAsEqual, null))
+			if (!BaseObjectEquals((Kontodaten)x, (Kontodaten)y, treatNullAndEmptyArrayAsEqual, ignoreProperty))
 			{
-				// The base comparison runs first and is passed null instead of ignoreProperty, so
-				// names from the predicate only skip the properties of this class.
+				// The base comparison runs first and is passed ignoreProperty, so names from the
+				// predicate also skip inherited properties.
 				return false;
 			}
 
