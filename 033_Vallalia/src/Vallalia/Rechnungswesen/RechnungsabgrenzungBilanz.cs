@@ -769,8 +769,9 @@ namespace Vallalia.Rechnungswesen
             else
                 Aktivierungsdatum = stichtag;
 
-            // Only activations up to the interval's end count. LetztesAktivierungsdatum is never
-            // cleared here, so it keeps a later value from an earlier call on this instance.
+            // Only activations up to the interval's end count. LetztesAktivierungsdatum is
+            // cleared first, so a value from an earlier call on this instance is not kept.
+            LetztesAktivierungsdatum = null;
             foreach (var a in Aktivierungen.Select(i => i.Item2))
             {
                 if (a <= AktivierungsintervallEnde)
