@@ -78,7 +78,7 @@ namespace Vallalia.Rechnungswesen
 
       long maxValue = (long)Math.Pow(10, anzahlStellenKontenplan) - 1;
       long l;
-      if (Int64.TryParse(kontoNummer, out l) && l > 0 && l <= maxValue)
+      if (anzahlStellenKontenplan >= 4 && Int64.TryParse(kontoNummer, out l) && l > 0 && l <= maxValue)
       {
         // die letzten 2,3,4 geben das Hauptkonto wieder
         long mul = anzahlStellenKontenplan - 4 + 1;
@@ -89,8 +89,8 @@ namespace Vallalia.Rechnungswesen
         long mainAccount = l - rst;
         if (mainAccount > 0)
         {
-          // With 4 digits, mul is 10 and mul2 is 1000; mul / 10 is zero with fewer than 4 digits,
-          // which makes this divide by zero.
+          // With 4 digits, mul is 10 and mul2 is 1000; plans with fewer than 4 digits are rejected
+          // above, so mul / 10 is never zero.
           long mul2 = 1000 / (mul / 10);
           hauptkonto = mainAccount;
           rest = rst;
