@@ -643,7 +643,7 @@ namespace Vallalia.Rechnungswesen
                 }
 
 
-                listBrowsableProperties = new System.Collections.Generic.List<PropertyInfo>();
+                List<PropertyInfo> list = new System.Collections.Generic.List<PropertyInfo>();
 
                 // This array fixes the display order of the history columns. A name listed here
                 // that has no ListBrowsable(true) property is skipped silently, so renaming a
@@ -655,7 +655,7 @@ namespace Vallalia.Rechnungswesen
                     PropertyInfo pi;
                     if (dict.TryGetValue(str, out pi))
                     {
-                        listBrowsableProperties.Add(pi);
+                        list.Add(pi);
                         // Removing the matched entry leaves only unordered properties in the
                         // dictionary for the append step below, so no property is listed twice
                         // even if a name repeats in the ordering array.
@@ -670,8 +670,10 @@ namespace Vallalia.Rechnungswesen
                 // so it always lands in this tail.
                 if (dict.Count > 0)
                 {
-                    listBrowsableProperties.AddRange(dict.Values);
+                    list.AddRange(dict.Values);
                 }
+
+                listBrowsableProperties = list;
             }
 
             return listBrowsableProperties.ToArray();
