@@ -1556,9 +1556,9 @@ namespace Vallalia.Rechnungswesen
                 return false;
             }
 
-            // The base-class fields are compared first, always without the ignore callback. That
-            // means ignoreProperty affects only the properties declared in this class.
-            if (!Vallalia.Rechnungswesen.Kontodaten.BaseObjectEquals(x, y, treatNullAndEmptyArrayAsEqual, null))
+            // The base-class fields are compared first, with the same ignore callback. That
+            // means ignoreProperty also affects the inherited properties.
+            if (!Vallalia.Rechnungswesen.Kontodaten.BaseObjectEquals(x, y, treatNullAndEmptyArrayAsEqual, ignoreProperty))
             {
                 return false;
             }
@@ -1576,7 +1576,7 @@ namespace Vallalia.Rechnungswesen
                         {
                             if ((ignoreProperty != null && ignoreProperty("Jahreswechsel")) || x.Jahreswechsel == y.Jahreswechsel)
                             {
-                                if ((ignoreProperty != null && ignoreProperty("HauptKontoId")) || x.HauptKontoId == y.HauptKontoId)
+                                if (((ignoreProperty != null && ignoreProperty("HauptKontoId")) || x.HauptKontoId == y.HauptKontoId) && ((ignoreProperty != null && ignoreProperty("EbKontoId")) || x.EbKontoId == y.EbKontoId))
                                 {
                                     if ((ignoreProperty != null && ignoreProperty("ZinsKontoId")) || x.ZinsKontoId == y.ZinsKontoId)
                                     {
@@ -1592,7 +1592,7 @@ namespace Vallalia.Rechnungswesen
                                                         {
                                                             if ((ignoreProperty != null && ignoreProperty("Privatkonto")) || x.Privatkonto == y.Privatkonto)
                                                             {
-                                                                if ((ignoreProperty != null && ignoreProperty("Steuerbereich")) || x.Steuerbereich == y.Steuerbereich)
+                                                                if (((ignoreProperty != null && ignoreProperty("Steuerbereich")) || x.Steuerbereich == y.Steuerbereich) && ((ignoreProperty != null && ignoreProperty("SteuerschluesselId")) || x.SteuerschluesselId == y.SteuerschluesselId))
                                                                 {
                                                                     if ((ignoreProperty != null && ignoreProperty("XbrlKey")) || x.XbrlKey == y.XbrlKey)
                                                                     {
