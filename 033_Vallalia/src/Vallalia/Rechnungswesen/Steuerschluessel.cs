@@ -228,12 +228,12 @@ namespace Vallalia.Rechnungswesen
 		{
 			get
 			{
-				// An unsaved key (Id 0), or any unsaved or changed period entry, counts as a
+				// An unsaved key (Id 0), or any unsaved, changed or deleted period entry, counts as a
 				// pending change.
 				if (Changed || Id == 0)
 					return true;
-				foreach (Steuerschluesseldaten dat in Daten)
-					if (dat.Id == 0 || dat.Changed || dat.ChangedDatas)
+				foreach (Steuerschluesseldaten dat in datenAll)
+					if (dat.Id == 0 || dat.Geloescht || dat.Changed || dat.ChangedDatas)
 						return true;
 				return false;
 			}
