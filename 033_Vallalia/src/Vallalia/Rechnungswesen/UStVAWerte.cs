@@ -49,6 +49,7 @@ namespace Vallalia.Rechnungswesen
                     // finds the new object's Id equal to the value and keeps the reference instead
                     // of clearing it.
                     _mandant = value;
+                    _mandantLoaded = true;
                     this.Changed = true;
                     // A null Mandant stores Id 0, so "no Mandant" and "Id 0" look the same to
                     // MandantId and to BaseObjectEquals.
