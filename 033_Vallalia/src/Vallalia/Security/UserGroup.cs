@@ -631,7 +631,7 @@ namespace Vallalia.Security
 		        PrivilegeKey key = new PrivilegeKey(PrivilegeId.FirmaAnzeigen, firmaId);
 		        foreach (ASPUser user in this.ASPUsers)
 		        {
-		            if (user.Privileges[key] != AccessState.Allowed)
+		            if (user.Privileges[key] == AccessState.Allowed)
 		            {
 		                return true;
 		            }
