@@ -75,10 +75,10 @@ namespace Vallalia.Stamm.Kanzlei
       if (jahr != 0)
       {
         if(jahr < 1900 || jahr > 2100)
-          throw new ArgumentOutOfRangeException("Jahr", (object)"jahr", "Jahr muss zwischen 1900 und 2100 liegen");
+          throw new ArgumentOutOfRangeException("Jahr", (object)jahr, "Jahr muss zwischen 1900 und 2100 liegen");
       }
       if(monat < 0 || monat > 12)
-        throw new ArgumentOutOfRangeException("Monat", (object) "monat", "Monat muss zwischen 0 und 12 liegen.");
+        throw new ArgumentOutOfRangeException("Monat", (object) monat, "Monat muss zwischen 0 und 12 liegen.");
       if(monat != 0 && jahr == 0)
         throw new ArgumentException("Für ein Zeitraum kann nicht ein Monat ohne Jahr angegeben werden.");
 
