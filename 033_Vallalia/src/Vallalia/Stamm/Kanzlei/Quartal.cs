@@ -239,7 +239,7 @@ namespace Vallalia.Stamm.Kanzlei
                     // into false.
                     try
                     {
-                        value = new Quartal(jahr, quartal);
+                        value = new Quartal(jahr, quartal) { Jahr = jahr, Quartalszahl = quartal };
                         return true;
                     }
                     catch (ArgumentOutOfRangeException) { }
@@ -256,7 +256,7 @@ namespace Vallalia.Stamm.Kanzlei
                     jahr += 2000;
                 try
                 {
-                    value = new Quartal(jahr, quartal);
+                    value = new Quartal(jahr, quartal) { Jahr = jahr, Quartalszahl = quartal };
                     return true;
                 }
                 catch (ArgumentOutOfRangeException) { }
