@@ -254,9 +254,8 @@ namespace Vallalia.Rechnungswesen
             // Ensure that neither is null
             if (x == null || y == null) return false;
 
-            // Base fields are compared first; the ignoreProperty filter is not passed down, so it
-            // applies only to the fields declared in this class.
-            if (!KontoBestandBase.BaseObjectEquals(x, y, treatNullAndEmptyArrayAsEqual)) return false;
+            // Base fields are compared first, with the same ignoreProperty filter.
+            if (!KontoBestandBase.BaseObjectEquals(x, y, treatNullAndEmptyArrayAsEqual, ignoreProperty)) return false;
 
             // A field is skipped only when the predicate returns true; with a null predicate every
             // field is compared. The trailing true only closes the && chain so lines can be added

@@ -122,7 +122,7 @@ namespace Vallalia.Steuern
 
 			// Base fields are compared first. Any difference there means unequal before the fiscal
 			// year and balance type are checked.
-			if (!SteuerBerechnung.BaseObjectEquals(x, y, treatNullAndEmptyArrayAsEqual, null))
+			if (!SteuerBerechnung.BaseObjectEquals(x, y, treatNullAndEmptyArrayAsEqual, ignoreProperty))
 				return false;
 			// Only the fiscal-year key and balance type are added on top of the base comparison.
 			if (ignoreProperty != null && ignoreProperty("WirtschaftsjahrId") || x.WirtschaftsjahrId == y.WirtschaftsjahrId)

@@ -841,9 +841,9 @@ namespace Vallalia.Steuern
 			if (x == null || y == null)
 				return false;		
 
-			// The base comparison runs first and does not receive ignoreProperty, so properties
-			// compared there are always compared.
-			if(! SteuerBerechnung.BaseObjectEquals(x, y, treatNullAndEmptyArrayAsEqual))
+			// The base comparison runs first and receives ignoreProperty, so ignored names also
+			// skip the properties compared there.
+			if(! SteuerBerechnung.BaseObjectEquals(x, y, treatNullAndEmptyArrayAsEqual, ignoreProperty))
 				return false;
 
 

@@ -744,9 +744,8 @@ namespace Vallalia.Steuern
             if (x == null || y == null)
                 return false;
 
-            // Inherited fields are compared first. The ignore predicate is not passed on, so
-            // inherited fields are always compared.
-            if (!SteuerBerechnung.BaseObjectEquals(x, y, treatNullAndEmptyArrayAsEqual))
+            // Inherited fields are compared first, with the same ignore predicate.
+            if (!SteuerBerechnung.BaseObjectEquals(x, y, treatNullAndEmptyArrayAsEqual, ignoreProperty))
                 return false;
 
             // References compare by key only, through the Id getters, so two records that point to

@@ -295,7 +295,7 @@ namespace Vallalia.Steuern
             if (x == null || y == null)
                 return false;
 
-            if (!SteuerBerechnung.BaseObjectEquals(x, y, treatNullAndEmptyArrayAsEqual))
+            if (!SteuerBerechnung.BaseObjectEquals(x, y, treatNullAndEmptyArrayAsEqual, ignoreProperty))
                 return false;
 
             if (!((ignoreProperty?.Invoke(nameof(Model)) ?? false) || (ArrayHelper.Equals(x.Model, y.Model, treatNullAndEmptyArrayAsEqual))))
