@@ -1124,6 +1124,11 @@ namespace Vallalia.Steuern
 			}
 
 			// Uses the full four-digit year. Example: 2024 with code 12 gives "202412".
+			if (monatOrQuartalOrSonstigerZeitraum == -1)
+			{
+				return jahr.ToString() + @"00";
+			}
+
 			return jahr.ToString() + monatOrQuartalOrSonstigerZeitraum.ToString("00");
 		}
 
@@ -1172,7 +1177,7 @@ namespace Vallalia.Steuern
 			string s = dbString.Substring(0, 4);
 
 			int jahr;
-			if (int.TryParse(s, out jahr))
+			if (int.TryParse(s, out jahr) && (jahr >= 1900) && (jahr <= 2100))
 			{
 				s = dbString.Substring(4);
 
@@ -1185,13 +1190,19 @@ namespace Vallalia.Steuern
 
 				int monatOrQuartal;
 
-				// A numeric code or year outside the allowed ranges does not return false: the
-				// ZMZeitraum constructor throws ArgumentOutOfRangeException. Example: "202407"
-				// throws.
+				// A numeric code outside the allowed ranges makes the ZMZeitraum constructor throw
+				// ArgumentOutOfRangeException, and false is returned. Example: "202407" gives
+				// false.
 				if (int.TryParse(s, out monatOrQuartal))
 				{
-					zeitraum = new ZMZeitraum(jahr, monatOrQuartal);
-					return true;
+					try
+					{
+						zeitraum = new ZMZeitraum(jahr, monatOrQuartal);
+						return true;
+					}
+					catch (ArgumentOutOfRangeException)
+					{
+					}
 				}
 			}
 
