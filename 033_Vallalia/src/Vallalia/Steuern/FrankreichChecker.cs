@@ -15,11 +15,11 @@ namespace Vallalia.Steuern
 			error = null;
 			if (!CheckLength(id, ref error, 11))
 				return false;
-			// 11 characters. Position 2 accepts any character, position 3 a digit or letter, and
+			// 11 characters. Positions 2 and 3 accept a digit or letter, and
 			// the rest must be digits.
 			for (int i = 2; i < id.Length; ++i)
 			{
-				if ((i == 2)
+				if ((i == 2 && IsAlphaNumeric(id, i))
 					|| (i == 3 && IsAlphaNumeric(id, i))
 					|| IsDigit(id, i))
 				{
