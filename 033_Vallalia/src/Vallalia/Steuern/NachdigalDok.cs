@@ -368,11 +368,12 @@ namespace Vallalia.Steuern
             set {
 				if (!string.Equals(value, this.fullFilename))
                 {
-					this.fullFilename = value;
 					// The FileInfo constructor throws on an empty or invalid path. Only the name
 					// part is kept, e.g. "C:\a\b.pdf" gives "b.pdf".
-					fileInfo = new FileInfo(value);
-					filename = fileInfo.Name;
+					FileInfo info = string.IsNullOrEmpty(value) ? null : new FileInfo(value);
+					this.fullFilename = value;
+					fileInfo = info;
+					filename = (info != null) ? info.Name : null;
 					Changed = true;
 				}
 			}
