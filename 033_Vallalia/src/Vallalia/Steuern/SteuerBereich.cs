@@ -44,6 +44,7 @@ namespace Vallalia.Steuern
 				if (_berechnung != value)
 				{
 					_berechnung = value;
+					this._berechnungLoaded = true;
 					this.Changed = true;
 					// Keeps the key in step with the reference. A null reference stores 0 as the
 					// key.
@@ -112,6 +113,7 @@ namespace Vallalia.Steuern
 		protected internal void SetBerechnung(SteuerBerechnung value, bool raisePropertyChanged)
 		{
 			this._berechnung = value;
+			this._berechnungLoaded = true;
 			if (value == null)
 				this._berechnungId = 0;
 			else
