@@ -393,8 +393,8 @@ namespace Vallalia.Steuern
 					this.fullFilename = value;
 					// FileInfo does not touch the disk here. Existence is checked later where Size
 					// and Datum read it.
-					this.fileInfo = new FileInfo(value);
-					this.filename = fileInfo.Name;
+					this.fileInfo = string.IsNullOrEmpty(value) ? null : new FileInfo(value);
+					this.filename = this.fileInfo?.Name;
 					this.Changed = true;
 				}
 			}
