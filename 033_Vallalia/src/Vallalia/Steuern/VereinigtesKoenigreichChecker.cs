@@ -17,7 +17,7 @@ namespace Vallalia.Steuern
 				return false;
 			// 9 or 12 characters after the prefix must be digits. The 5-character form must start
 			// with "GD" or "HA" followed by letters or digits.
-			if (id.Length == 11 || id.Length == 13)
+			if (id.Length == 11 || id.Length == 14)
 			{
 				if (!CheckDigitsOnly(id, ref error))
 					return false;
