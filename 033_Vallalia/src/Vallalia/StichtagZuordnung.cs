@@ -89,8 +89,11 @@ namespace Vallalia {
 				if(value != eigenschaftId) {
 					// Dropping a linked object whose Id differs keeps the id and the object from
 					// contradicting each other.
-					if(eigenschaft != null && eigenschaft.Id != value)
+					if(eigenschaft != null && eigenschaft.Id != value) {
+						if(eigenschaftWired)
+							UnwireEigenschaft();
 						eigenschaft = null;
+					}
 					eigenschaftId = value;
 					Changed = true;
 				}
