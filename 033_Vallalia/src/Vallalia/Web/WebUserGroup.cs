@@ -38,19 +38,24 @@ namespace Vallalia.Web
 
         public void SetMembers(IEnumerable<WebUser> members)
         {
-            users.Clear();
+            Dictionary<long, WebUser> newUsers = new Dictionary<long, WebUser>();
             if (members != null)
             {
                 foreach (WebUser user in members)
                 {
                     // SetMembers rejects Ids below 1, but AddMember rejects only 0. A duplicate Id
-                    // makes Dictionary.Add throw after the list was already cleared.
+                    // makes Dictionary.Add throw before the current members are replaced.
                     if (user.Id < 1L)
                     {
                         throw new ArgumentException("Es dürfen nur bereits gespeicherte Benutzer einer Gruppe hinzugefügt werden.", nameof(members));
                     }
-                    users.Add(user.Id, user);
+                    newUsers.Add(user.Id, user);
                 }
+            }
+            users.Clear();
+            foreach (KeyValuePair<long, WebUser> pair in newUsers)
+            {
+                users.Add(pair.Key, pair.Value);
             }
             UpdateUserIds();
         }
