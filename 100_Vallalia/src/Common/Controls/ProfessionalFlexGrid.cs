@@ -743,13 +743,10 @@ namespace Vallalia.Common.Controls
     {
       if (e != null)
       {
-        if (this.usePropertyTypeConverters)
+        if (e.GridChangedType == GridChangedTypeEnum.ColumnInfo)
         {
-          if (e.GridChangedType == GridChangedTypeEnum.ColumnInfo)
-          {
-            this.converters = null;
-            this.isBound = this.DataSource != null;
-          }
+          this.converters = null;
+          this.isBound = this.DataSource != null;
         }
       }
       base.OnGridChanged(sender, e);
@@ -1254,11 +1251,12 @@ namespace Vallalia.Common.Controls
         // e.g. 0xFF88 becomes -120 for one notch toward the user.
         int delta = unchecked((short)((wParam >> 16) & 0xffff));
 
-        // The low and high words of lParam hold the pointer position as the message delivers it;
-        // they are masked to 16 bits and not sign-extended.
-        int x = lParam & 0xffff;
-        int y = (lParam >> 0x10) & 0xffff;
-        MouseEventArgs e = new MouseEventArgs(System.Windows.Forms.MouseButtons.None, 0, x, y, delta);
+        // The low and high words of lParam hold the sign-extended screen position, which is
+        // converted to client coordinates before being passed on.
+        int x = unchecked((short)(lParam & 0xffff));
+        int y = unchecked((short)((lParam >> 0x10) & 0xffff));
+        Point clientPoint = this.PointToClient(new Point(x, y));
+        MouseEventArgs e = new MouseEventArgs(System.Windows.Forms.MouseButtons.None, 0, clientPoint.X, clientPoint.Y, delta);
         this.OnMouseWheel(e);
       }
       else

@@ -535,7 +535,7 @@ namespace Vallalia.Common.Controls
 		[EditorBrowsable(EditorBrowsableState.Never), DebuggerNonUserCode()]
 		protected override void OnGridChanged(object sender, GridChangedEventArgs e)
 		{
-			if (e != null && usePropertyTypeConverters && e.GridChangedType == GridChangedTypeEnum.DataSource)
+			if (e != null && e.GridChangedType == GridChangedTypeEnum.DataSource)
 			{
 				converters = null;
 				isBound = DataSource != null;
@@ -923,11 +923,12 @@ namespace Vallalia.Common.Controls
 					// Wheel delta sits in the high word of wParam; the cast to short keeps its
 					// sign, so a downward turn of 0xFF88 becomes -120.
 					int tilt_huge_or_tiny = (short)((wParam >> 16) & 0xFFFF);
-					// These are screen coordinates from the message, not client coordinates, and
-					// they are passed on as they are without sign extension.
-					int mouse_x = lParam & 0xFFFF;
-					int mouse_y = (lParam >> 16) & 0xFFFF;
-					MouseEventArgs args = new MouseEventArgs(MouseButtons.None, 0, mouse_x, mouse_y, tilt_huge_or_tiny);
+					// The message carries sign-extended screen coordinates, which are converted
+					// to client coordinates before being passed on.
+					int mouse_x = (short)(lParam & 0xFFFF);
+					int mouse_y = (short)((lParam >> 16) & 0xFFFF);
+					Point clientPoint = PointToClient(new Point(mouse_x, mouse_y));
+					MouseEventArgs args = new MouseEventArgs(MouseButtons.None, 0, clientPoint.X, clientPoint.Y, tilt_huge_or_tiny);
 					OnMouseWheel(args);
 				}
 			}
