@@ -228,9 +228,9 @@ namespace Vallalia.Common.Controls
                         }
                         else
                         {
-                            // Non-RTF cells are sized by the base grid, but a larger RTF height
-                            // set later in the loop overrides them.
-                            base.AutoSizeRows(g, r, c, r, c, extra, flags); continue;
+                            // Non-RTF cells are sized by the base grid; the tallest of these and
+                            // the RTF cells is kept.
+                            base.AutoSizeRows(g, r, c, r, c, extra, flags); height = Math.Max(height, this.Rows[r].HeightDisplay); continue;
                         }
                     }
                 }
@@ -274,6 +274,10 @@ namespace Vallalia.Common.Controls
                 if (column.DataType == typeof(string))
                 {
                     IRtfContentProvider rowData = (row.DataSource as IRtfContentProvider); string rtf;
+                    if (rowData == null)
+                    {
+                        rowData = row.UserData as IRtfContentProvider;
+                    }
                     if (rowData != null && rowData.TryGetContent(column.Name, out rtf))
                     {
                         PrintableRichTextBox rtfBox = this.EditingRtfBox; CellStyle style = this.GetCellStyleDisplay(row.Index, column.Index); rtfBox.Font = style.Font;
