@@ -493,10 +493,14 @@ public event EventHandler<SelectionItemClickedEventArgs> SelectionItemClicked;
             }
             else
             {
-                // Every row in the Rows collection is written, whatever the selection.
+                // Every editable row in the Rows collection is written, whatever the selection;
+                // the new-entry row and read-only cells are skipped.
                 foreach (DataGridViewRow row in grid.Rows)
                 {
-                    row.Cells[columnIndex].Value = checkValue;
+                    if (!row.IsNewRow && !row.Cells[columnIndex].ReadOnly)
+                    {
+                        row.Cells[columnIndex].Value = checkValue;
+                    }
                 }
             }
         }

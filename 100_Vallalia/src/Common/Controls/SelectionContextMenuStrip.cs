@@ -397,11 +397,14 @@ namespace Vallalia.Common.Controls
             }
             else
             {
-                // Every row is included, which can also include the new-row placeholder when
-                // adding rows is allowed.
+                // Every row is included except the new-row placeholder and rows whose cell is
+                // read-only.
                 foreach (DataGridViewRow row in grid.Rows)
                 {
-                    row.Cells[columnIndex].Value = check;
+                    if (!row.IsNewRow && row.Cells[columnIndex].ReadOnly == false)
+                    {
+                        row.Cells[columnIndex].Value = check;
+                    }
                 }
             }
         }
