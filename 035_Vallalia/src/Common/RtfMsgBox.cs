@@ -128,6 +128,7 @@ namespace Vallalia.Common
                 case MessageBoxButtons.OKCancel:
                     shownButtons.Add(okButton);
                     shownButtons.Add(cancelButton);
+                    CancelButton = cancelButton;
                     break;
                 case MessageBoxButtons.RetryCancel:
                     shownButtons.Add(retryButton);
