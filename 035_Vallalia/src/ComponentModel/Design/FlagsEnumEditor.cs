@@ -239,9 +239,8 @@ namespace Vallalia.ComponentModel.Design
                         newValue ^= i;
                     }
 
-                    // An int is stored rather than the enum type, so Value leaves this editor as
-                    // an int once any item has been toggled.
-                    this.Value = newValue;
+                    // The int is converted back to the enum type before it is stored.
+                    this.Value = Enum.ToObject(this.enumValue.GetType(), newValue);
                 }
             }
         }

@@ -245,7 +245,7 @@ namespace Vallalia.ComponentModel.Design
                     val ^= flg;
                 }
 
-                Value = val;
+                Value = Enum.ToObject(this.enumType, val);
             }
         }
 
