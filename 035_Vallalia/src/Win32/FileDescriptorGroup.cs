@@ -315,13 +315,30 @@ namespace Vallalia.Win32
                     // default handler
                     try
                     {
-                        // The requested tymed is passed on so GetDataHere can fill a medium of
-                        // that type.
-                        medium.tymed = format.tymed;
+                        // An HGLOBAL request gets a small moveable block that GetDataHere can
+                        // grow; any other requested tymed is passed on as it is.
+                        if ((format.tymed & TYMED.TYMED_HGLOBAL) != 0)
+                        {
+                            medium.tymed = TYMED.TYMED_HGLOBAL;
+                            medium.unionmember = NativeMethods.GlobalAlloc(2, 1);
+                            if (medium.unionmember == IntPtr.Zero)
+                            {
+                                Marshal.ThrowExceptionForHR(NativeMethods.E_OUTOFMEMORY);
+                            }
+                        }
+                        else
+                        {
+                            medium.tymed = format.tymed;
+                        }
                         ((IDataObject)this).GetDataHere(ref format, ref medium);
                     }
                     catch (Exception)
                     {
+                        if (medium.tymed == TYMED.TYMED_HGLOBAL && medium.unionmember != IntPtr.Zero)
+                        {
+                            NativeMethods.GlobalFree(new HandleRef(this, medium.unionmember));
+                            medium.unionmember = IntPtr.Zero;
+                        }
                         throw;
                     }
                 }
@@ -374,6 +391,10 @@ namespace Vallalia.Win32
                     CheckMedium(medium.tymed, TYMED.TYMED_HGLOBAL);
                     // A null handle or a failed lock yields null and raises no error.
                     dropDescription = GetDropDescription(medium.unionmember);
+                    if (release)
+                    {
+                        NativeMethods.ReleaseStgMedium(ref medium);
+                    }
                     if (dropDescription != null)
                     {
                         return;
@@ -482,6 +503,7 @@ namespace Vallalia.Win32
                     // for the allocation.
                     descriptorPtr = new IntPtr(descriptorPtr.ToInt64() + fileDescriptorSize);
                 }
+                NativeMethods.GlobalUnlock(new HandleRef(this, hglobal));
                 IntPtr result = hglobal;
                 hglobal = IntPtr.Zero;
                 return result;
