@@ -166,12 +166,16 @@ namespace Vallalia.Common.OsTools.Io
                 throw new InvalidOperationException("Überschriften oder Datenzeilen geschrieben, aber unbekannte Anzahl Zellen?");
             }
 
-            // The first data row also fixes the layout. Because _cellCount is still 0 at that
-            // point, a first row without a header must itself be empty, and an empty row then
-            // fails at index 0.
+            // The first data row also fixes the layout when no header was written. An empty
+            // first row then fails at index 0.
+            var valuesArray = values as object[] ?? values.ToArray();
+            if (!_headerWritten)
+            {
+                _cellCount = valuesArray.Length;
+            }
+
             _headerWritten = true;
 
-            var valuesArray = values as object[] ?? values.ToArray();
             // formats may be null. If given, it needs one entry per value, and a null or empty
             // entry falls back to the default formatting.
             var formatsArray = formats as string[] ?? (formats == null ? null : formats.ToArray());
@@ -263,26 +267,25 @@ namespace Vallalia.Common.OsTools.Io
             {
                 switch (value)
                 {
-                    // Integer types are returned without quoting and use the current thread
-                    // culture rather than _cultureInfo. A format that adds a cell delimiter or
-                    // quote is not escaped.
+                    // Integer types use _cultureInfo and go through the string overload, so a
+                    // format that adds a cell delimiter or quote is escaped.
                     case short @short:
-                        return @short.ToString(format);
+                        return ToCsv(@short.ToString(format, _cultureInfo));
 
                     case ushort @ushort:
-                        return @ushort.ToString(format);
+                        return ToCsv(@ushort.ToString(format, _cultureInfo));
 
                     case int @int:
-                        return @int.ToString(format);
+                        return ToCsv(@int.ToString(format, _cultureInfo));
 
                     case uint @uint:
-                        return @uint.ToString(format);
+                        return ToCsv(@uint.ToString(format, _cultureInfo));
 
                     case long @long:
-                        return @long.ToString(format);
+                        return ToCsv(@long.ToString(format, _cultureInfo));
 
                     case ulong @ulong:
-                        return @ulong.ToString(format);
+                        return ToCsv(@ulong.ToString(format, _cultureInfo));
 
                     case float @float:
                         // Floating types and dates go through the string overload, because culture
@@ -333,15 +336,15 @@ namespace Vallalia.Common.OsTools.Io
                     return @ulong.ToString();
 
                 case float @float:
-                    // "F" defaults to the culture's usual number of decimals, for example 1.2345
-                    // becomes "1.23" in en-US, so extra precision is lost.
-                    return ToCsv(@float.ToString("F", _cultureInfo));
+                    // "R" and "G" keep the full precision of the value.
+                    return ToCsv(@float.ToString("R", _cultureInfo));
 
                 case double @double:
-                    return ToCsv(@double.ToString("F", _cultureInfo));
+                    return ToCsv(@double.ToString("R", _cultureInfo));
 
                 case decimal @decimal:
-                    return ToCsv(@decimal.ToString("F", _cultureInfo));
+                    // "F" with the culture's usual decimals, unless the value has more digits.
+                    return ToCsv(@decimal.ToString(decimal.Round(@decimal, _cultureInfo.NumberFormat.NumberDecimalDigits) == @decimal ? "F" : "G", _cultureInfo));
 
                 case bool @bool:
                     return ToCsv(@bool.ToString(_cultureInfo));
