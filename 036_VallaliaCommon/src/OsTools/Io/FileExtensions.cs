@@ -274,7 +274,7 @@ namespace Vallalia.Common.OsTools.Io
                 if (cache)
                 {
                     hash = content.Hash();
-                    if (TempFileNameCache.TryGetValue(hash, out tmpName))
+                    if (TempFileNameCache.TryGetValue(hash, out tmpName) && File.Exists(tmpName))
                         return tmpName;
                 }
 
