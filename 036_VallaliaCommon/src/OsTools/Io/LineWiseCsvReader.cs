@@ -330,7 +330,8 @@ namespace Vallalia.Common.OsTools.Io
     public virtual IEnumerable<T> ReadAll()
     {
       if (_propertyInfos == null)
-        yield return (T)(object)ReadStringArray();
+        foreach (var row in ReadAllReadStringArray())
+          yield return (T)(object)row;
       else
       {
         T t;
