@@ -34,7 +34,7 @@ namespace Vallalia.Common.OsTools.Io
 
         protected LineWiseCsvReaderBase(CultureInfo cultureInfo = null, string cellDelimiter = null, string textDelimiter = null, string recordDelimiter = null)
         {
-            CultureInfo = cultureInfo ?? CultureInfo.CurrentUICulture;
+            CultureInfo = cultureInfo ?? CultureInfo.CurrentCulture;
             _cellDelimiter = cellDelimiter ?? CultureInfo.TextInfo.ListSeparator;
             _textDelimiter = textDelimiter ?? DefaultTextDelimiter;
             // An empty record delimiter means it is detected from the first line break outside
