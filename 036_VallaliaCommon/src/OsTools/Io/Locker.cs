@@ -157,6 +157,7 @@ namespace Vallalia.Common.OsTools.Io
                 // is refused, which is the lock itself. DeleteOnClose removes the file once the
                 // stream closes, and that includes the end of the process.
                 _lockStream = new FileStream(LockFileName, FileMode.OpenOrCreate, FileAccess.Write, FileShare.Read, 64, FileOptions.DeleteOnClose);
+                _lockStream.SetLength(0);
                 // This writer only flushes when it is disposed, so _lockStream stays open and the
                 // lock is kept.
                 using (var writer = new OpenLeavingStreamWriter(_lockStream))
@@ -171,6 +172,7 @@ namespace Vallalia.Common.OsTools.Io
             {
                 // Any exception counts as "held by someone else" and is then checked by the
                 // existence test and the read below.
+                try { _lockStream?.Dispose(); } catch { }
                 _lockStream = null;
             }
 
@@ -194,14 +196,14 @@ namespace Vallalia.Common.OsTools.Io
                 {
                     using (var reader = new StreamReader(stream))
                     {
-                        // Keys are matched in lower case. The value is whatever follows the last
-                        // colon, so a value that holds a colon itself comes back cut short. A
+                        // Keys are matched in lower case. The value is whatever follows the first
+                        // colon, so a value may hold a colon itself. A
                         // repeated key makes ToDictionary throw, and that ends up as HasFailed.
                         var dic = reader.ReadToEnd()
                                         .Split('\n')
                                         .Select(l => l.Trim('\r', '\n').Trim())
                                         .Where(l => !String.IsNullOrEmpty(l))
-                                        .ToDictionary(l => l.Split(':').First().ToLower(), l => l.Split(':').Last());
+                                        .ToDictionary(l => l.Split(':').First().ToLower(), l => l.Substring(l.IndexOf(':') + 1));
                         foreach (var kv in dic)
                         {
                             switch (kv.Key)
