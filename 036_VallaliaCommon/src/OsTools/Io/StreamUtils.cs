@@ -12,7 +12,7 @@ namespace Vallalia.Common.OsTools.Io
     {
         /// <summary>
         /// With force set, this waits in delay-ms steps until all 4 bytes have come in, and it
-        /// always returns true. At end of stream Read keeps returning 0, so the loop never exits.
+        /// returns false if the stream ends before that.
         /// Without force, a short read returns false, and the bytes already read are lost.
         /// </summary>
         public static bool ReadInt(this Stream stream, out int value, bool force = false, int delay = 10)
@@ -27,6 +27,11 @@ namespace Vallalia.Common.OsTools.Io
                 // bytes reach 4 and leave the loop.
                 while ((readed = stream.Read(buffer, readpos, readcount)) + readpos < 4)
                 {
+                    if (readed == 0)
+                    {
+                        value = 0;
+                        return false;
+                    }
                     Thread.Sleep(delay);
                     readcount = readcount - readed;
                     readpos = readpos + readed;
@@ -55,6 +60,11 @@ namespace Vallalia.Common.OsTools.Io
                 int readed;
                 while ((readed = stream.Read(buffer, readpos, readcount)) + readpos < 2)
                 {
+                    if (readed == 0)
+                    {
+                        value = 0;
+                        return false;
+                    }
                     Thread.Sleep(delay);
                     readcount = readcount - readed;
                     readpos = readpos + readed;
@@ -83,6 +93,11 @@ namespace Vallalia.Common.OsTools.Io
                 int readed;
                 while ((readed = stream.Read(buffer, readpos, readcount)) + readpos < 8)
                 {
+                    if (readed == 0)
+                    {
+                        value = 0;
+                        return false;
+                    }
                     Thread.Sleep(delay);
                     readcount = readcount - readed;
                     readpos = readpos + readed;
@@ -131,7 +146,12 @@ namespace Vallalia.Common.OsTools.Io
                             content.Write(buffer, 0, readed);
                             remaining = remaining - readed;
                             // The string is read to the full length whether force is set or not.
-                            // Once the stream has ended this loops forever.
+                            // If the stream ends first, false is returned.
+                            if (readed == 0)
+                            {
+                                value = null;
+                                return false;
+                            }
                             if (readed < request)
                                 Thread.Sleep(delay);
                         }
