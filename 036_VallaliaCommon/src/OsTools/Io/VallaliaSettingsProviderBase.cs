@@ -104,8 +104,8 @@ namespace Vallalia.Common.OsTools.Io
 
             var settingsPropertyValues = new SettingsPropertyValueCollection();
 
-            // Each value is taken from the XML as its serialized string. A missing node gives an
-            // empty string, not the default.
+            // Each value is taken from the XML as its serialized string. A missing node gives the
+            // setting's default.
             foreach (var settingsPropertyValue in collection.OfType<SettingsProperty>().Select(setting =>
                 new SettingsPropertyValue(setting) {SerializedValue = GetValue(context, setting)}))
             {
@@ -177,8 +177,9 @@ namespace Vallalia.Common.OsTools.Io
                 catch (Exception ex)
                 {
                     Trace.TraceError("VallaliaSettingsProviderBase.SettingsXml: " + ex.Formatted());
-                    // After a failed load, the partly filled document may already hold nodes, so
-                    // these appends can throw.
+                    // After a failed load, the partly filled document is replaced by an empty one
+                    // before the declaration and root are appended.
+                    _settingsXml = new XmlDocument();
                     _settingsXml.AppendChild(_settingsXml.CreateXmlDeclaration("1.0", "utf-8", string.Empty));
                     _settingsXml.AppendChild(_settingsXml.CreateNode(XmlNodeType.Element, "configuration", string.Empty));
                 }
@@ -194,7 +195,7 @@ namespace Vallalia.Common.OsTools.Io
                 // Uses the same path as SetValue, e.g. "configuration/Default/<name>".
                 var path = string.Concat(SettingsRoot(context), "/", setting.Name);
 
-                return SettingsXml.SelectSingleNode(path)?.InnerText ?? string.Empty;
+                return SettingsXml.SelectSingleNode(path)?.InnerText ?? setting.DefaultValue?.ToString();
             }
             catch (Exception)
             {
@@ -207,7 +208,7 @@ namespace Vallalia.Common.OsTools.Io
         {
             var path = string.Concat(SettingsRoot(context), '/', propertyValue.Name);
 
-            var value = propertyValue.SerializedValue.ToString();
+            var value = propertyValue.SerializedValue?.ToString();
 
             // An empty value leaves the element in place but empties it instead of removing it. A
             // missing element is not created.
