@@ -37,9 +37,8 @@ namespace Vallalia
 
         public static IList<KeyValuePair<T, string>> GetOrderedKeys<T>(Func<T, string, string> getNameFunc = null) where T : struct, Enum, IConvertible
         {
-            // The unboxing cast to int throws InvalidCastException for enums whose underlying type
-            // is not int, such as long or byte.
-            return GetValues(getNameFunc).OrderBy(x => (int)(object)x.Key).ToList();
+            // Sorts by the underlying numeric value, whatever the enum's underlying type.
+            return GetValues(getNameFunc).OrderBy(x => Convert.ToDecimal(x.Key)).ToList();
         }
 
         public static IList<KeyValuePair<T, string>> GetOrderedKeys<T>(T firstItem, Func<T, string, string> getNameFunc = null) where T : struct, Enum, IConvertible

@@ -39,7 +39,7 @@ namespace Vallalia.Common.OsTools.Misc
 			where T : struct, IConvertible
 		{
 			// Sorts by the underlying numeric value, not by declaration order or by name.
-			return GetValues(getNameFunc).OrderBy(x => (int) (object) x.Key).ToList();
+			return GetValues(getNameFunc).OrderBy(x => Convert.ToDecimal(x.Key)).ToList();
 		}
 
 		public static IList<KeyValuePair<T, string>> GetOrderedKeys<T>(T firstItem, Func<T, string, string> getNameFunc = null)
