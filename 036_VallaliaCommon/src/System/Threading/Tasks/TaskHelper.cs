@@ -164,7 +164,7 @@ namespace System.Threading.Tasks
         {
             // A task already faulted on entry makes Result throw an AggregateException. One that
             // faults while waiting throws its inner exception from Await.
-            return task.Await().Result;
+            return task.Await(throwOnFaulted).Result;
         }
 
         /// <summary>
