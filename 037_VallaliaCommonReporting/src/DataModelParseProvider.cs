@@ -60,7 +60,7 @@ namespace Vallalia.Common.Reporting
                 // indexed by its values. Without an index, colIndex is -1, and Skip treats a
                 // negative count as 0, so the first element is used. An index beyond the end makes
                 // First throw.
-                value = values.OfType<object>().Skip(colIndex).First();
+                value = values.Cast<object>().Skip(colIndex).First();
             }
             // A null property is reported as resolved with null text, so no later provider gets to
             // replace it.
