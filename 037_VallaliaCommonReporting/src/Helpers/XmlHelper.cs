@@ -27,7 +27,7 @@ namespace Vallalia.Common.Reporting.Helpers
 
             for (var i = startIndex; i < length; i++)
             {
-                if (IsLegalXmlChar(s[i]))
+                if (IsLegalXmlCharAt(s, i))
                     stringBuilder.Append(s[i]);
             }
 
@@ -46,11 +46,22 @@ namespace Vallalia.Common.Reporting.Helpers
 
             for (var i = startIndex; i < length; i++)
             {
-                if (!IsLegalXmlChar(s[i]))
+                if (!IsLegalXmlCharAt(s, i))
                     return i;
             }
 
             return -1;
+        }
+
+        private static bool IsLegalXmlCharAt(string s, int i)
+        {
+            if (Char.IsHighSurrogate(s[i]))
+                return i + 1 < s.Length && Char.IsLowSurrogate(s[i + 1]);
+
+            if (Char.IsLowSurrogate(s[i]))
+                return i > 0 && Char.IsHighSurrogate(s[i - 1]);
+
+            return IsLegalXmlChar(s[i]);
         }
 
         private static bool IsLegalXmlChar(char c)
