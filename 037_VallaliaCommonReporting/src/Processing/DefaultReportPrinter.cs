@@ -41,14 +41,29 @@ namespace Vallalia.Common.Reporting.Processing
 
         private void SetDefaultPrinter(PrintDialog dialog, string name)
         {
-            PrintServer myPrintServer = new PrintServer();
-            // The name must match at most one local or connected queue, because SingleOrDefault
-            // throws on more than one match.
-            PrintQueue pq = myPrintServer.GetPrintQueues(new[] { EnumeratedPrintQueueTypes.Local, EnumeratedPrintQueueTypes.Connections }).SingleOrDefault(x => x.Name == name);
+            using (PrintServer myPrintServer = new PrintServer())
+            {
+                // The name must match at most one local or connected queue, because SingleOrDefault
+                // throws on more than one match.
+                var queues = myPrintServer.GetPrintQueues(new[] { EnumeratedPrintQueueTypes.Local, EnumeratedPrintQueueTypes.Connections }).ToList();
+                PrintQueue pq = null;
+                try
+                {
+                    pq = queues.SingleOrDefault(x => x.Name == name);
+                }
+                finally
+                {
+                    foreach (PrintQueue q in queues)
+                        if (q != pq)
+                            q.Dispose();
+                }
 
-            // An unknown or unavailable printer leaves the dialog on its own default queue.
-            if (pq != null && !pq.IsNotAvailable)
-                dialog.PrintQueue = pq;
+                // An unknown or unavailable printer leaves the dialog on its own default queue.
+                if (pq != null && !pq.IsNotAvailable)
+                    dialog.PrintQueue = pq;
+                else if (pq != null)
+                    pq.Dispose();
+            }
         }
     }
 }
