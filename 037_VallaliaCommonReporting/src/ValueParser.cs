@@ -34,7 +34,7 @@ namespace Vallalia.Common.Reporting
         /// Each IF branch ends at the first ENDIF, so nested IF blocks do not pair up correctly.
         /// </summary>
         private readonly Regex _ifRegex = new(
-            "(?<b>%!IF\\s*(?<p>\\w*)%(?<i>.*?)(%!ELSE%(?<e>.*)){0,1}%!ENDIF%)",
+            "(?<b>%!IF\\s*(?<p>\\w*)%(?<i>.*?)(%!ELSE%(?<e>.*?)){0,1}%!ENDIF%)",
             RegexOptions.Compiled | RegexOptions.Singleline | RegexOptions.IgnoreCase | RegexOptions.CultureInvariant);
 
         public ValueParser(params IValueParseProvider[] valueProviders)

@@ -19,7 +19,7 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Drucken
         /// </summary>
         private const string BlockRegex = @"(?<b>\<!--\s*%{0}%\s-->(?<c>.*)\<!--\s*%{1}%\s-->)";
         private readonly Regex _regex = new Regex(@"(?<m>%(?<v>[a-z0-9]+)(\[(?<i>\d{1,3})\]){0,1}[:]{0,1}(?<f>[\w\., #\-/]*)%)", RegexOptions.IgnoreCase | RegexOptions.CultureInvariant | RegexOptions.Compiled);
-        private readonly Regex _ifRegex = new Regex(@"(?<b>%!IF\s*(?<p>\w*)%(?<i>.*?)(%!ELSE%(?<e>.*)){0,1}%!ENDIF%)", RegexOptions.IgnoreCase | RegexOptions.CultureInvariant | RegexOptions.Compiled | RegexOptions.Singleline);
+        private readonly Regex _ifRegex = new Regex(@"(?<b>%!IF\s*(?<p>\w*)%(?<i>.*?)(%!ELSE%(?<e>.*?)){0,1}%!ENDIF%)", RegexOptions.IgnoreCase | RegexOptions.CultureInvariant | RegexOptions.Compiled | RegexOptions.Singleline);
         private readonly IAmParsing[] _valueProviders;
 
         public ValueParser(params IAmParsing[] valueProviders)
