@@ -18,8 +18,7 @@ namespace Vallalia.Common.Reporting
     public class XamlReport
     {
         /// <summary>
-        /// Shared across instances because PackageStore is process-wide and every report uses the
-        /// same URI.
+        /// Shared across instances because PackageStore is process-wide.
         /// </summary>
         private static readonly object _locker = new();
 
@@ -216,12 +215,11 @@ namespace Vallalia.Common.Reporting
                     documentPaginator.CreatePages();
                     // The stream stays open for as long as the returned document is in use.
                     Package package = Package.Open(new MemoryStream(), FileMode.Create, FileAccess.ReadWrite);
-                    Uri uri = new Uri("memorystream://xamlreport.xps");
+                    Uri uri = new Uri("memorystream://xamlreport" + Guid.NewGuid().ToString("N") + ".xps");
                     lock (_locker)
                     {
-                        // Each new report replaces the package registered under the shared URI, so
-                        // a document created earlier can no longer be reached through
-                        // PackageStore.
+                        // Each report registers its package under its own URI, so documents
+                        // created earlier stay reachable through PackageStore.
                         if (PackageStore.GetPackage(uri) != null)
                         {
                             PackageStore.RemovePackage(uri);
