@@ -182,6 +182,12 @@ namespace Vallalia.Common.Reporting
                         //Zu wenig Platz für die nächste Zeile
                         if (!IsEnoughSpaceForRow(creator, currentSectionPage, curPageRowIndex, pageStartIndex, ref ignoreMessureIndex))
                         {
+                            if (!creator.HasContent && tbl.RowGroups[0].Rows.Count <= tableRows.Count)
+                            {
+                                throw new ReportingException("Zu wenig druckbarer Platz in " +
+                nameof(XamlTableGroupedReportSection<TGroup, TItem>) + ": " + Name);
+                            }
+
                             //TableRow aus der Section entfernen
                             foreach (TableRow tr in tableRows)
                             {
