@@ -213,7 +213,7 @@ namespace Vallalia.Common.Reporting
                             }
                             // The item rows are created again on the next iterations, so no rows
                             // are carried over here.
-                            CreateNewPageAndAddCurrentRow(creator, template, parser, new TableRow[0], curPageRowIndex, ref currentSectionPage, out tbl, out ignoreMessureIndex, out pageStartIndex);
+                            CreateNewPageAndAddCurrentRow(creator, template, parser, new TableRow[0], curPageRowIndex + 1, ref currentSectionPage, out tbl, out ignoreMessureIndex, out pageStartIndex);
                         }
                     }
 

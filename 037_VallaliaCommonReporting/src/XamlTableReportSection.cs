@@ -139,6 +139,12 @@ namespace Vallalia.Common.Reporting
                             tbl.RowGroups[0].Rows.Remove(tbr);
                         }
 
+                        if (i == curPageStartIndex && !creator.HasContent)
+                        {
+                            throw new ReportingException("Zu wenig druckbarer Platz in " +
+                                nameof(XamlTableReportSection<T>) + ": " + Name);
+                        }
+
                         // Together with the loop's i++, this renders the item that overflowed
                         // again on the next page.
                         i--;
@@ -159,8 +165,8 @@ namespace Vallalia.Common.Reporting
                         creator.RequestNewPage();
 
                         // Both counters start at the item that is rendered first on the new page.
-                        curPageStartIndex = i;
-                        ignoreMessureIndex = i;
+                        curPageStartIndex = i + 1;
+                        ignoreMessureIndex = i + 1;
 
                         //neue Seite erstellen
                         currentSectionPage = CreateSectionGrid(creator, false);
