@@ -330,14 +330,14 @@ namespace Vallalia.Common.Sepa.Camt53 {
 				// Both the debtor and creditor branches log a message when their account element
 				// is missing, so a detail with only one side still adds one message.
 				if (ParseKonto(node, ref messages, out var konto, "DbtrAcct", node["Dbtr"], txDtlsNode["RltdAgts"]?["DbtrAgt"])) {
-					details.Zahlungsempfaenger = konto;
-					details.ZahlungsempfaengerAbweichend = txDtlsNode["RltdPties"]?["UltmtDbtr"]?.InnerText;
+					details.Auftraggeber = konto;
+					details.AuftraggeberAbweichend = txDtlsNode["RltdPties"]?["UltmtDbtr"]?.InnerText;
 				}
 			}
 			if (node != null) {
 				if (ParseKonto(node, ref messages, out var konto, "CdtrAcct", node["Cdtr"], txDtlsNode["RltdAgts"]?["CdtrAgt"])) {
-					details.Auftraggeber = konto;
-					details.AuftraggeberAbweichend = txDtlsNode["RltdPties"]?["UltmtCdtr"]?.InnerText;
+					details.Zahlungsempfaenger = konto;
+					details.ZahlungsempfaengerAbweichend = txDtlsNode["RltdPties"]?["UltmtCdtr"]?.InnerText;
 				}
 			}
 
