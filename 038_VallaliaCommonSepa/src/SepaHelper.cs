@@ -71,8 +71,10 @@ namespace Vallalia.Common.Sepa
                         Assembly assembly = Assembly.GetExecutingAssembly();
                         const String schemaName = "Vallalia.Common.Sepa.Resources.pain.008.001.02.xsd";
 
-                        XmlTextReader reader = new XmlTextReader(assembly.GetManifestResourceStream(schemaName));
-                        schemas.Add("urn:iso:std:iso:20022:tech:xsd:pain.008.001.02", reader);
+                        using (XmlTextReader reader = new XmlTextReader(assembly.GetManifestResourceStream(schemaName)))
+                        {
+                            schemas.Add("urn:iso:std:iso:20022:tech:xsd:pain.008.001.02", reader);
+                        }
                     }
                     catch (NullReferenceException)
                     {
@@ -95,8 +97,10 @@ namespace Vallalia.Common.Sepa
                         Assembly assembly = Assembly.GetExecutingAssembly();
                         const String schemaName = "Vallalia.Common.Sepa.Resources.pain.001.001.03.xsd";
 
-                        XmlTextReader reader = new XmlTextReader(assembly.GetManifestResourceStream(schemaName));
-                        schemas.Add("urn:iso:std:iso:20022:tech:xsd:pain.001.001.03", reader);
+                        using (XmlTextReader reader = new XmlTextReader(assembly.GetManifestResourceStream(schemaName)))
+                        {
+                            schemas.Add("urn:iso:std:iso:20022:tech:xsd:pain.001.001.03", reader);
+                        }
                     }
                     catch (Exception ex)
                     {
