@@ -166,11 +166,18 @@ namespace Vallalia.Common.Sepa
             }
 
             // An empty identifier becomes the BIC, an underscore and the current local time. The
-            // hour has no leading zero, so 9:05:07 is written as "90507".
+            // hour has no leading zero, so 9:05:07 is written as "90507". If that value is already
+            // used in the file, an underscore and a running number are appended.
             if (String.IsNullOrWhiteSpace(sammler.PaymentInfo.PaymentInformationIdentification))
             {
-                sammler.PaymentInfo.PaymentInformationIdentification =
-                    $"{sammler.BIC.ReplaceSpaces()}_{DateTime.Now:yyyyMMddHmmss}";
+                String baseId = $"{sammler.BIC.ReplaceSpaces()}_{DateTime.Now:yyyyMMddHmmss}";
+                String id = baseId;
+                for (int i = 1; DirectDebit.PaymentInformations.Any(p => p.PaymentInformationIdentification == id); i++)
+                {
+                    id = $"{baseId}_{i}";
+                }
+
+                sammler.PaymentInfo.PaymentInformationIdentification = id;
             }
 
             // The wrapper list and the underlying list are checked separately, so adding the same
