@@ -155,8 +155,15 @@ namespace Vallalia.Common.Sepa
             // the hour written without a leading zero.
             if (String.IsNullOrWhiteSpace(sammler.PaymentInfo.PaymentInformationIdentification))
             {
-                sammler.PaymentInfo.PaymentInformationIdentification =
-                    $"{sammler.BIC.ReplaceSpaces()}_{DateTime.Now:yyyyMMddHmmss}";
+                String baseId = $"{sammler.BIC.ReplaceSpaces()}_{DateTime.Now:yyyyMMddHmmss}";
+                String id = baseId;
+                Int32 suffix = 0;
+                while (CreditTransfer.PaymentInformations.Any(p => p.PaymentInformationIdentification == id))
+                {
+                    id = $"{baseId}_{++suffix}";
+                }
+
+                sammler.PaymentInfo.PaymentInformationIdentification = id;
             }
 
             // Each list is checked separately, so adding the same collector again creates no
