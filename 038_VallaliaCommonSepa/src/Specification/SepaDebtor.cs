@@ -38,8 +38,8 @@ namespace Vallalia.Common.Sepa.Specification
 			// Id is only emitted when Identification has content, via the helper.
 			return new XElement(none + "Dbtr",
 				new XElement(none + "Nm", Name.AsRestrictedText().AsMaxLength(70)),
-				SepaHelper.AsNoneEmptyXElement(Identification, none + "Id"),
-				PostalAddress.GetXml(none)
+				PostalAddress.GetXml(none),
+				SepaHelper.AsNoneEmptyXElement(Identification, none + "Id")
 			);
 		}
 
