@@ -19,11 +19,11 @@ namespace Vallalia.Common.Sepa.Specification
 
 		public IEnumerable<SepaValidationMessage> GetValidationMessages()
 		{
-			// Both checks run, so an empty IBAN can yield two errors.
+			// The format check runs only when an IBAN was given, so an empty IBAN yields one error.
 			if (string.IsNullOrWhiteSpace(IBAN))
 				yield return SepaValidationMessage.CreateError("Es muss zwingend eine gültige IBAN-Nummer für den Zahlungsempfänger übergeben werden.");
 
-			if (!IBAN.IsIban(false))
+			else if (!IBAN.IsIban(false))
 				yield return SepaValidationMessage.CreateError("Es wurde keine gültige IBAN-Nummer für den Zahlungsempfänger übergeben: " + IBAN);
 		}
 	}

@@ -13,8 +13,8 @@ namespace Vallalia.Common.Sepa.Specification
 			if (string.IsNullOrWhiteSpace(IBAN))
 				yield return SepaValidationMessage.CreateError("Es muss zwingend eine gültige IBAN-Nummer für den Zahlungspflichtigen übergeben werden.");
 
-			// Runs even after the empty check, so a missing IBAN reports twice.
-			if (!IBAN.IsIban(false))
+			// Runs only when an IBAN was given, so a missing IBAN reports once.
+			else if (!IBAN.IsIban(false))
 				yield return SepaValidationMessage.CreateError("Es wurde keine gültige IBAN-Nummer für den Zahlungspflichtigen übergeben: " + IBAN);
 		}
 		
