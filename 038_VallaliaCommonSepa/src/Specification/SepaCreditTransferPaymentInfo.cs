@@ -73,7 +73,7 @@ namespace Vallalia.Common.Sepa.Specification
                 new XElement(none + "NbOfTxs", NumberOfTransactions),
                 new XElement(none + "CtrlSum", ControlSum.ToString("0.00", CultureInfo.InvariantCulture)),
                 new XElement(none + "PmtTpInf", new XElement(none + "SvcLvl", new XElement(none + "Cd", "SEPA"))),
-                new XElement(none + "ReqdExctnDt", RequestedExecutionDate.ToString("yyyy-MM-dd")),
+                new XElement(none + "ReqdExctnDt", RequestedExecutionDate.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture)),
                 Debtor.ToXml(none),
                 DebtorAccount.ToXml(none),
                 DebtorAgent.ToXml(none),

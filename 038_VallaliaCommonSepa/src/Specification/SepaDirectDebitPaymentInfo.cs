@@ -61,7 +61,7 @@ namespace Vallalia.Common.Sepa.Specification
                     new XElement(none + "LclInstrm",
                         new XElement(none + "Cd", LocalInstrumentCode.GetCode())),
                     new XElement(none + "SeqTp", PaymentSequenceType.GetTypeName())),
-                new XElement(none + "ReqdColltnDt", RequestedCollectionDate.ToString("yyyy-MM-dd")),
+                new XElement(none + "ReqdColltnDt", RequestedCollectionDate.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture)),
                 Creditor.ToXml(none),
                 CreditorAccount.ToXml(none),
                 CreditorAgent.ToXml(none),
