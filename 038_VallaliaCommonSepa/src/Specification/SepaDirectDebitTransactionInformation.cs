@@ -105,7 +105,7 @@ namespace Vallalia.Common.Sepa.Specification
 				yield return SepaValidationMessage.CreateError("Es muss zwingend ein Mandat für eine Transaktion angegeben werden.");
 
 			// Signing today is allowed; only future dates fail.
-			if (MandatDateOfSignature > DateTime.Today)
+			if (MandatDateOfSignature.Date > DateTime.Today)
 				yield return SepaValidationMessage.CreateError($"Es wurde ein ungültiges Datum für die Unterzeichnung des Mandats übergeben: {MandatDateOfSignature:d}");
 
 		    foreach (var validationMessage in Debtor.GetValidationMessages())
