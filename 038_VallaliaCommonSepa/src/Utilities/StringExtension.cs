@@ -17,7 +17,7 @@ namespace Vallalia.Common.Sepa.Utilities
 
             // Keeps only runs of allowed characters and concatenates them, so any other character
             // is dropped rather than replaced.
-            var pattern = new Regex(@"([A-Za-z0-9]|[\+|\?|/|\-|:|\(|\)|\.|,|'| ])+");
+            var pattern = new Regex(@"([A-Za-z0-9]|[\+\?/\-:\(\)\.,' ])+");
             var value = string.Empty;
 
             // Umlauts, asterisk and ampersand are mapped first so they survive as allowed
@@ -42,7 +42,7 @@ namespace Vallalia.Common.Sepa.Utilities
 
 	        // Matches are limited to 35 characters each but concatenated, so the final cut to 35
 	        // is still required.
-	        var pattern = new Regex(@"([A-Za-z0-9]|[\+|\?|/|\-|:|\(|\)|\.|,|'| ]){1,35}");
+	        var pattern = new Regex(@"([A-Za-z0-9]|[\+\?/\-:\(\)\.,' ]){1,35}");
 	        var value = string.Empty;
 
 	        foreach (var match in pattern.Matches(text.ReplaceUmlaute()))
@@ -63,7 +63,7 @@ namespace Vallalia.Common.Sepa.Utilities
 
             // Matches a country code, two check digits, three business characters and up to 28
             // more, at most 35 in all.
-            var pattern = new Regex(@"[a-zA-Z]{2,2}[0-9]{2,2}([A-Za-z0-9]|[\+|\?|/|\-|:|\(|\)|\.|,|']){3,3}([A-Za-z0-9]|[\+|\?|/|\-|:|\(|\)|\.|,|']){1,28}");
+            var pattern = new Regex(@"[a-zA-Z]{2,2}[0-9]{2,2}([A-Za-z0-9]|[\+\?/\-:\(\)\.,']){3,3}([A-Za-z0-9]|[\+\?/\-:\(\)\.,']){1,28}");
             var value = string.Empty;
 
             foreach (var match in pattern.Matches(text.ReplaceUmlaute()))
