@@ -87,14 +87,12 @@ namespace Vallalia.Common.Ui.Behaviors
 
                     if (e.Delta < 0 && scrollBar.Maximum > scrollBar.Value)
                     {
-                        element = scrollViewer;
-                        continue;
+                        return;
                     }
 
                     if (e.Delta > 0 && scrollBar.Minimum < scrollBar.Value)
                     {
-                        element = scrollViewer;
-                        continue;
+                        return;
                     }
 
                     e.Handled = true;
