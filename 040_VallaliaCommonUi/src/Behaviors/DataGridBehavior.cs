@@ -220,7 +220,7 @@ namespace Vallalia.Common.Ui.Behaviors {
                 }
 
                 if (GetUseColumnFormat(self)) {
-                    if (o is ColumnFormatAttribute cfa && !string.IsNullOrEmpty(cfa.Format)) (e.Column as DataGridTextColumn).Binding.StringFormat = cfa.Format;
+                    if (o is ColumnFormatAttribute cfa && !string.IsNullOrEmpty(cfa.Format) && e.Column is DataGridTextColumn textCol) textCol.Binding.StringFormat = cfa.Format;
                 }
 
                 if (o is IsThreeStateAttribute tsa) {
@@ -363,7 +363,8 @@ namespace Vallalia.Common.Ui.Behaviors {
             if (e.PropertyType == typeof(bool?)) {
                 var checkBoxColumn = new DataGridCheckBoxColumn {
                     Header = e.Column.Header,
-                    Binding = new System.Windows.Data.Binding(e.PropertyName),
+                    Binding = new System.Windows.Data.Binding(e.PropertyName) { Mode = pd.IsReadOnly ? System.Windows.Data.BindingMode.OneWay : System.Windows.Data.BindingMode.TwoWay },
+                    IsReadOnly = e.Column.IsReadOnly,
                     IsThreeState = isThreeState,
                     HeaderStyle = e.Column.HeaderStyle,
                     CellStyle = e.Column.CellStyle,
