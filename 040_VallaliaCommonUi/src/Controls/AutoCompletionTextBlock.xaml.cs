@@ -152,7 +152,7 @@ namespace Vallalia.Common.Ui.Controls
             {
                 // The comparison ignores case. For Text "Hamburg" and search "BUR", idx is 3,
                 // giving Vorn "Ham", Mitte "bur" and Hinten "g". Mitte keeps Text's own casing.
-                var idx = Text.IndexOf(searchText, StringComparison.InvariantCultureIgnoreCase);
+                var idx = Text.IndexOf(searchText, StringComparison.OrdinalIgnoreCase);
                 // When there is no match, the whole text goes to Vorn, the same as for empty
                 // input.
                 if (idx >= 0)
