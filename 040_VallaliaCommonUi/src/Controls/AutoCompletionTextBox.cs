@@ -169,6 +169,11 @@ namespace Vallalia.Common.Ui.Controls
         /// Belongs to the newest search only, and is nulled when that search finishes.
         /// </summary>
         private CancellationTokenSource _tokenSource;
+        /// <summary>
+        /// The newest search whose results may still be shown. Null once typing, Enter or the
+        /// catalogue make pending results outdated.
+        /// </summary>
+        private Task<IList<ISearchResult>> _searchTask;
         private TextBoxExt _textBoxExt;
         private Popup _popup;
         private DispatcherTimer _dispatcherTimer;
@@ -197,18 +202,21 @@ namespace Vallalia.Common.Ui.Controls
                 return;
             }
 
-            // The timer is created before the part checks, so it exists even when one of the
-            // exceptions below is thrown.
+            // A positive SearchDelay gets its timer before the part checks, so it exists even when
+            // one of the exceptions below is thrown.
             _textBoxExt = GetTemplateChild("TextBox_PART") as TextBoxExt;
             _popup = GetTemplateChild("Popup_PART") as Popup;
             var listBox = GetTemplateChild("ListBox_PART") as ListBox;
 
-            _dispatcherTimer = new DispatcherTimer(DispatcherPriority.Background, Dispatcher)
+            if (SearchDelay > 0)
             {
-                Interval = TimeSpan.FromMilliseconds(SearchDelay)
-            };
+                _dispatcherTimer = new DispatcherTimer(DispatcherPriority.Background, Dispatcher)
+                {
+                    Interval = TimeSpan.FromMilliseconds(SearchDelay)
+                };
 
-            _dispatcherTimer.Tick += DispatcherTimerOnTick;
+                _dispatcherTimer.Tick += DispatcherTimerOnTick;
+            }
 
             if (_textBoxExt == null)
             {
@@ -598,6 +606,7 @@ namespace Vallalia.Common.Ui.Controls
             control._providerKatalogCommand = new DelegateCommand(o =>
                 {
                     control._tokenSource?.Cancel();
+                    control._searchTask = null;
                     control._dispatcherTimer?.Stop();
                     control._popup.IsOpen = false;
                     control.IsLoading = false;
@@ -665,6 +674,7 @@ namespace Vallalia.Common.Ui.Controls
             // Every edit cancels the running search, so its results are never shown for outdated
             // text.
             control._tokenSource?.Cancel();
+            control._searchTask = null;
             if (control.AutoCompleteProvider == null || !control.UseAutoCompletion)
             {
                 return;
@@ -697,7 +707,7 @@ namespace Vallalia.Common.Ui.Controls
                     control.IsLoading = false;
                 }
 
-                return Task.FromResult<IList<ISearchResult>>(null);
+                return control._searchTask = Task.FromResult<IList<ISearchResult>>(null);
             }
 
             // Values are read on the UI thread, because dependency properties cannot be read from
@@ -720,7 +730,7 @@ namespace Vallalia.Common.Ui.Controls
             var source = control._tokenSource;
             var cancellationToken = control._tokenSource.Token;
 
-            return Task.Run(() =>
+            return control._searchTask = Task.Run(() =>
                 {
                     try
                     {
@@ -742,12 +752,12 @@ namespace Vallalia.Common.Ui.Controls
 
                         // Only the search that still owns the field clears it. A newer search's
                         // source is never nulled here.
-                        if (source == control._tokenSource)
-                        {
-                            control._tokenSource = null;
-                        }
+                        Interlocked.CompareExchange(ref control._tokenSource, null, source);
 
-                        source.TryDispose();
+                        // Disposed on the dispatcher, where the field is cancelled, so a cancel
+                        // never meets a disposed source.
+                        var finished = source;
+                        control.Dispatcher.BeginInvoke(new Action(() => finished.TryDispose()));
                         source = null;
                     }
                 }, cancellationToken
@@ -762,6 +772,11 @@ namespace Vallalia.Common.Ui.Controls
         {
             control.Dispatcher.BeginInvoke(new Action(() =>
                 {
+                    if (t != control._searchTask)
+                    {
+                        return;
+                    }
+
                     control.SearchResults = t.Result;
 
                     if (control.SearchResults == null)
@@ -879,6 +894,7 @@ namespace Vallalia.Common.Ui.Controls
             {
                 case Key.Return:
                     _dispatcherTimer?.Stop();
+                    _searchTask = null;
                     if (CurrentItem != null)
                     {
                         if (_popup?.IsOpen == true)
@@ -1300,9 +1316,9 @@ namespace Vallalia.Common.Ui.Controls
                 _popup.IsOpen = false;
             }
 
-            // This unguarded write runs OnCurrentItemChanged, which may already copy the Number
-            // into SearchText and set Item. The following Item write is then a no-op.
-            CurrentItem = searchResult;
+            // This guarded write skips OnCurrentItemChanged, so SearchText is not written
+            // unguarded and no search starts. The following Item write commits the selection.
+            SetCurrentItem(searchResult);
             Item = searchResult;
             var previousText = Text;
             var current = CurrentItem is not null ? GetDisplayName(this, CurrentItem) : SearchText;
