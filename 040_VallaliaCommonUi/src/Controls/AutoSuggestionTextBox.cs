@@ -500,14 +500,14 @@ namespace Vallalia.Common.Ui.Controls
         {
             switch (e.Key) {
                 case Key.Return: {
-                    _dispatcherTimer.Stop();
+                    _dispatcherTimer?.Stop();
                     // Accepts the highlighted suggestion. e.Handled stays false and the popup is
                     // closed by now, so the bubbling KeyUp handler then performs the field jump.
                     if (CurrentText != null && (_popup?.IsOpen ?? false)) {
+                        var ov2 = Text;
                         Text = CurrentText;
                         SearchResults = null;
                         _popup.IsOpen = false;
-                        var ov2 = Text;
                         var newValue2 = CurrentText ?? SearchText;
                         if (!CanBeEmpty && string.IsNullOrWhiteSpace(newValue2)) {
                             Text = ov2;
@@ -602,7 +602,7 @@ namespace Vallalia.Common.Ui.Controls
                     break;
                 }
                 case Key.Tab: {
-                    _dispatcherTimer.Stop();
+                    _dispatcherTimer?.Stop();
                     break;
                 }
             }
@@ -625,7 +625,7 @@ namespace Vallalia.Common.Ui.Controls
                 case Key.Escape: {
                     // Any pending lookup is cancelled first. With the popup open, the typed text
                     // is discarded and SearchText is restored from the committed Text.
-                    _dispatcherTimer.Stop();
+                    _dispatcherTimer?.Stop();
                     if (_popup?.IsOpen == false) {
                         return;
                     }
@@ -653,7 +653,7 @@ namespace Vallalia.Common.Ui.Controls
 
         private void TextBox_OnLostFocus(object sender, RoutedEventArgs e)
         {
-            _dispatcherTimer.Stop();
+            _dispatcherTimer?.Stop();
             if (_popup != null) {
                 _popup.IsOpen = false;
             }
@@ -706,9 +706,9 @@ namespace Vallalia.Common.Ui.Controls
             if (_popup != null) {
                 _popup.IsOpen = false;
             }
-            // Set directly, so OnCurrentItemChanged copies the pick into SearchText and Text
-            // unless it matches SearchText ignoring case.
-            CurrentText = result;
+            // Set under the guard, so OnCurrentItemChanged does not copy the pick into
+            // SearchText or start a new lookup.
+            SetCurrentItem(result);
             var ov = Text;
             var newValue = CurrentText ?? SearchText;
             Text = !CanBeEmpty && string.IsNullOrEmpty(newValue) ? ov : newValue;
