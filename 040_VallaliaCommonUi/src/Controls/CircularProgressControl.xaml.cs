@@ -225,7 +225,7 @@ namespace Vallalia.Common.Ui.Controls
 
             //hack - in case of complete data circle, ensure that rendering the relevant
             // arc actually draws the circle that arc is part of
-            if (Math.Abs(startPoint.X - Math.Round(endPoint.X)) < Double.Epsilon &&
+            if (Math.Abs(Math.Round(endPoint.X - startPoint.X)) < Double.Epsilon &&
                 Math.Abs(startPoint.Y - Math.Round(endPoint.Y)) < Double.Epsilon)
             {
                 // Rounding absorbs the sin/cos error at 0° and 360°, where the end falls on the
