@@ -656,9 +656,18 @@ namespace Vallalia.Common.Ui.Controls
             var control = dependencyObject as ColorPickerControl;
             if (control == null) return;
 
-            // Turning the toggle off here detaches nothing; the handlers are removed only in the
-            // button-up and Escape paths, which also set IsPipette to false.
-            if (!control.IsPipette) return;
+            // Turning the toggle off detaches the handlers, releases capture and restores the
+            // cursor; the button-up and Escape paths also set IsPipette to false.
+            if (!control.IsPipette)
+            {
+                control._isPipetting = false;
+                control.ReleaseMouseCapture();
+                control.MouseLeftButtonUp -= control.OnMouseLeftButtonUp;
+                control.PreviewMouseMove -= control.OnMouseMoving;
+                control.PreviewKeyDown -= control.OnPreviewKeyDown;
+                Mouse.OverrideCursor = Cursors.Arrow;
+                return;
+            }
             control.MouseLeftButtonUp += control.OnMouseLeftButtonUp;
             control.PreviewMouseMove += control.OnMouseMoving;
             control.PreviewKeyDown += control.OnPreviewKeyDown;
