@@ -18,7 +18,7 @@ namespace Vallalia.Common.Ui.Controls
     /// </summary>
     internal sealed class HighlightAdorner : Adorner
     {
-        private static readonly Uri FontAwesomeBaseUri = new Uri("pack://application:,,,vallalia.common.ui;Component/Resources/Fonts/");
+        private static readonly Uri FontAwesomeBaseUri = new Uri("pack://application:,,,/vallalia.common.ui;Component/Resources/Fonts/");
         /// <summary>
         /// These glyph texts are static and shared by every adorner. IsHighlightVisible reapplies
         /// their brush before adorners are added.
