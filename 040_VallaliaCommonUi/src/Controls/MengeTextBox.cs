@@ -258,9 +258,9 @@ namespace Vallalia.Common.Ui.Controls
 			text = Value.Value.ToString((ShowThousandsDelimiter ? "N" : "F") + NumDigits.ToString());
 			if (text.Contains(NumberFormatInfo.CurrentInfo.NumberDecimalSeparator))
 			{
-				// Trim('0') cuts zeros at both ends. Example: "100.00" becomes "100.", and the
+				// TrimEnd('0') cuts trailing zeros. Example: "100.00" becomes "100.", and the
 				// separator is dropped below.
-				text = text.Trim('0');
+				text = text.TrimEnd('0');
 
 			}
 
@@ -270,7 +270,7 @@ namespace Vallalia.Common.Ui.Controls
 
 			}
 
-			// "0.00" trims down to an empty string, so zero is shown as "0".
+			// An empty string is shown as "0".
 			if (string.IsNullOrEmpty(text))
 			{
 				text = "0";
