@@ -89,11 +89,15 @@ namespace Vallalia.Common.Ui.Controls
                     return;
             }
 
-            // Top-row and numpad digits pass through. Every other key not listed above is
-            // swallowed.
+            // Top-row and numpad digits, the minus keys and the paste shortcut Ctrl+V pass
+            // through. Every other key not listed above is swallowed.
             if (e.Key >= Key.D0 && e.Key <= Key.D9)
                 return;
             if (e.Key >= Key.NumPad0 && e.Key <= Key.NumPad9)
+                return;
+            if (e.Key == Key.OemMinus || e.Key == Key.Subtract)
+                return;
+            if ((Keyboard.Modifiers & ModifierKeys.Control) != 0 && e.Key == Key.V)
                 return;
             e.Handled = true;
         }
@@ -122,7 +126,11 @@ namespace Vallalia.Common.Ui.Controls
             if (string.IsNullOrEmpty(e.Text))
                 return;
 
-            // Rejects any keystroke text that is not an integer by itself.
+            // A minus sign is allowed when negative values are in range.
+            if (e.Text == "-" && Minimum < 0)
+                return;
+
+            // Rejects any other keystroke text that is not an integer by itself.
             if (!int.TryParse(e.Text, out var value))
             {
                 e.Handled = true;
@@ -130,10 +138,10 @@ namespace Vallalia.Common.Ui.Controls
             }
 
             // Each typed character is parsed alone, so this compares a single digit with the
-            // bounds. With Minimum -5, digits up to 5 are rejected. With Maximum 3, digits from 3
-            // up are rejected.
+            // bounds. With Minimum -5, digits up to 5 are rejected. With Maximum 3, digits above 3
+            // are rejected.
             if      (Minimum < 0 && value <= Minimum) e.Handled = true;
-            else if (Maximum > 0 && value >= Maximum) e.Handled = true;
+            else if (Maximum > 0 && value > Maximum) e.Handled = true;
         }
 
         public event RoutedPropertyChangedEventHandler<int> ValueChanged
