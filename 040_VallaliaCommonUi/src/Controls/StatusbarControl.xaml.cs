@@ -182,7 +182,7 @@ namespace Vallalia.Common.Ui.Controls
         private void VersionDingens_OnMouseEnter(object sender, MouseEventArgs e)
         {
             // The hand cursor is shown only when someone listens to VersionClicked.
-            // Mouse.OverrideCursor is global, so leaving restores the arrow.
+            // Mouse.OverrideCursor is global, so leaving clears the override again.
             if (VersionClicked != null)
                 Mouse.OverrideCursor = Cursors.Hand;
         }
@@ -190,7 +190,7 @@ namespace Vallalia.Common.Ui.Controls
         private void VersionDingens_OnMouseLeave(object sender, MouseEventArgs e)
         {
             if (VersionClicked != null)
-                Mouse.OverrideCursor = Cursors.Arrow;
+                Mouse.OverrideCursor = null;
         }
 
         public static readonly DependencyProperty SystemCommandProperty =
