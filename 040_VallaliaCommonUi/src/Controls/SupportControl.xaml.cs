@@ -309,7 +309,7 @@ namespace Vallalia.Common.Ui.Controls
             {
                 try
                 {
-                    var process = new Process
+                    using var process = new Process
                     {
                         StartInfo =
                         {
