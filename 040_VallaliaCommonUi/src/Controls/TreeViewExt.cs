@@ -25,10 +25,9 @@ namespace Vallalia.Common.Ui.Controls
         {
             // This guard ends the round trip. Selecting a container raises this override again
             // with the same value, which must not set the property once more.
-            if (SelectedItem == e.NewValue)
-                return;
+            if (SelectedItem != e.NewValue)
+                SelectedItem = e.NewValue;
 
-            SelectedItem = e.NewValue;
             base.OnSelectedItemChanged(e);
         }
 
@@ -46,6 +45,13 @@ namespace Vallalia.Common.Ui.Controls
             // Loaded.
             if (treeView.IsLoaded)
             {
+                    if (e.NewValue == null)
+                    {
+                        var selected = FindSelectedContainer(treeView);
+                        if (selected != null) selected.IsSelected = false;
+                        return;
+                    }
+
                     // 获取TreeViewItem，并让其处于选中状态
                     var item = treeView.ItemContainerGenerator.ContainerFromItem(e.NewValue) as TreeViewItem;
                     if (item != null)
@@ -79,6 +85,13 @@ namespace Vallalia.Common.Ui.Controls
         {
             if (!IsLoaded) return;
             Loaded -= treeView_LoadedA;
+            if (SelectedItem == null)
+            {
+                var selected = FindSelectedContainer(this);
+                if (selected != null) selected.IsSelected = false;
+                return;
+            }
+
             // The current SelectedItem is used, so only the last value set before loading gets
             // selected.
             var item = ItemContainerGenerator.ContainerFromItem(SelectedItem) as TreeViewItem;
@@ -154,6 +167,22 @@ namespace Vallalia.Common.Ui.Controls
             }
 
             return found;
+        }
+
+        private static TreeViewItem FindSelectedContainer(ItemsControl parent)
+        {
+            for (int i = 0; i < parent.Items.Count; i++)
+            {
+                if (!(parent.ItemContainerGenerator.ContainerFromIndex(i) is TreeViewItem child))
+                    continue;
+                if (child.IsSelected)
+                    return child;
+                var found = FindSelectedContainer(child);
+                if (found != null)
+                    return found;
+            }
+
+            return null;
         }
 
         public object SelectedItem
