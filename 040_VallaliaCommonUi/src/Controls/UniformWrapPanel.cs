@@ -15,7 +15,7 @@ namespace Vallalia.Common.Ui.Controls
        
          private static void SizeModeChanged(DependencyObject sender, DependencyPropertyChangedEventArgs e)
          {
-             (sender as UniformWrapPanel)?.InvalidateVisual();
+             (sender as UniformWrapPanel)?.InvalidateMeasure();
          }
 
          public SizeMode SizeMode
