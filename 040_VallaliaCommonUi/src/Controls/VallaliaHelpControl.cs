@@ -41,6 +41,7 @@ namespace Vallalia.Common.Ui.Controls
       }
 
       _helpBorders = new List<Border>();
+      SizeChanged -= HelpCanvas_SizeChanged;
       SizeChanged += HelpCanvas_SizeChanged;
       // Borders from an earlier help session are dropped before the tree is walked again.
       Children.Clear();
@@ -187,7 +188,7 @@ namespace Vallalia.Common.Ui.Controls
                   if ( children.Any(c => c.FrameworkElement.DataContext == hasHelp && c.Rect.Contains(rect)) ) { }
                   else
                   {
-                    children.Add(new TopicHelper(rect.Value, false, topic, fe));
+                    children.Add(new TopicHelper(rect.Value, false, hasHelp.HelpTopic, fe));
                   }
                 }
               }
