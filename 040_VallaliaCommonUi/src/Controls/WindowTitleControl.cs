@@ -38,7 +38,7 @@ namespace Vallalia.Common.Ui.Controls
         /// Mouse.OverrideCursor applies to the whole application, so every enter must be matched by
         /// this leave or the hand cursor stays everywhere.
         /// </summary>
-        private void Logo_OnMouseLeave(object sender, MouseEventArgs e) { Mouse.OverrideCursor = Cursors.Arrow; }
+        private void Logo_OnMouseLeave(object sender, MouseEventArgs e) { Mouse.OverrideCursor = null; }
 
         private void Logo_OnMouseEnter(object sender, MouseEventArgs e) { Mouse.OverrideCursor = Cursors.Hand; }
 
