@@ -88,7 +88,7 @@ namespace Vallalia.Common.Ui.Controls
 				case Key.Subtract:
 				case Key.OemMinus:
 					{
-						Value = date.Add(TimeSpan.FromMinutes(-1.0d));
+						Value = date >= TimeSpan.FromMinutes(1.0d) ? date.Add(TimeSpan.FromMinutes(-1.0d)) : TimeSpan.Zero;
 						break;
 					}
 				// Other keys return true and take the normal input path. The shortcut keys rewrite

@@ -366,7 +366,7 @@ namespace Vallalia.Core.UI.Controls
                             if (tb.ValueIsValid(tb.Text))
                             {
                                 TimeSpan ts = tb.GetValue(tb.Text);
-                                ts = ts.Add(TimeSpan.FromMinutes(-1));
+                                ts = ts >= TimeSpan.FromMinutes(1) ? ts.Add(TimeSpan.FromMinutes(-1)) : TimeSpan.Zero;
                                 string s = ts.ToString(tb.GetFormattedString());
                                 tb.Text = tb.GetUnFormattedValueString(s);
                             }
