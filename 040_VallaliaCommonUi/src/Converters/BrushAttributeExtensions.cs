@@ -46,18 +46,17 @@ namespace Vallalia.Common.Ui.Converters
                 return NormalBrushes[attribute.NormalColor] = BrushCache.SolidColorBrush(attribute.NormalColor);
                 }
 
-            // The dark cache is also keyed by NormalColor, so an explicit InverseColor is cached
-            // under the normal name.
-            if (InvertedBrushes.TryGetValue(attribute.NormalColor, out Brush inverted))
-                {
-                return inverted;
-                }
-
             // An explicit inverse color wins over both the registered pair and the computed
             // inversion.
             if (!string.IsNullOrEmpty(attribute.InverseColor))
                 {
-                return InvertedBrushes[attribute.NormalColor] = BrushCache.SolidColorBrush(attribute.InverseColor);
+                return BrushCache.SolidColorBrush(attribute.InverseColor);
+                }
+
+            // The dark cache is keyed by NormalColor and holds only brushes derived from it.
+            if (InvertedBrushes.TryGetValue(attribute.NormalColor, out Brush inverted))
+                {
+                return inverted;
                 }
 
             if (Themes.RegisteredColorsByName.ContainsKey(attribute.NormalColor))
