@@ -40,10 +40,12 @@ public sealed class AwesomeFontToIconConverter : IValueConverter
             return null;
             }
 
-        // The parameter is the icon size as text, parsed with the current thread culture rather
-        // than the binding culture; a missing or unparsable value falls back to 16.1.
+        // The parameter is the icon size as text, parsed with the invariant culture; a missing or
+        // unparsable value falls back to 16.1.
         if (!(parameter is string parameterAsString)
          || !double.TryParse(parameterAsString,
+                             NumberStyles.Float,
+                             CultureInfo.InvariantCulture,
                              out double size))
             {
             size = 16.1;

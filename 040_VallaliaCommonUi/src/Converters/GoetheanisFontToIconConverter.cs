@@ -22,9 +22,9 @@ namespace Vallalia.Common.Ui.Converters
         {
             if (!(value is char))
                 return null;
-            // A missing or unparsable parameter falls back to 14, and the parse uses the current
+            // A missing or unparsable parameter falls back to 14, and the parse uses the invariant
             // culture.
-            if (!(parameter is string) || !double.TryParse((string)parameter, out var fontSize))
+            if (!(parameter is string) || !double.TryParse((string)parameter, NumberStyles.Float, CultureInfo.InvariantCulture, out var fontSize))
                 fontSize = 14D;
             // Width and height equal the font size, so the glyph fills a centred square box.
             return new TextBlock
