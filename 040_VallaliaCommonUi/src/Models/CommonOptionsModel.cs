@@ -219,7 +219,12 @@ namespace Vallalia.Common.Ui.Models
         [NotifyPropertyChangedInvocator]
         private static void OnPropertyChanged(string propertyName)
         {
-            foreach (var m in Instances.Values)
+            List<CommonOptionsModel> models;
+            lock (Instances)
+            {
+                models = new List<CommonOptionsModel>(Instances.Values);
+            }
+            foreach (var m in models)
             {
                 m.RaisePropertyChanged(propertyName);
             }
