@@ -156,8 +156,10 @@ namespace Vallalia.Common.Ui.Models
             // Convert.ToInt32 rounds half to even. x2 and y2 are exclusive ends.
             var x1 = Convert.ToInt32(Left * _scale);
             var y1 = Convert.ToInt32(Top*_scale);
-            var x2 = x1 + Convert.ToInt32(Width*_scale);
-            var y2 = y1 + Convert.ToInt32(Height*_scale);
+            var x2 = Math.Min(_pixelWidth, x1 + Convert.ToInt32(Width*_scale));
+            var y2 = Math.Min(_pixelHeight, y1 + Convert.ToInt32(Height*_scale));
+            x1 = Math.Max(0, x1);
+            y1 = Math.Max(0, y1);
 
             // Short-circuiting restarts from the left after any side grows. The loop ends after a
             // full pass in which no side moves. Each true result means strict growth inside the
@@ -212,7 +214,7 @@ namespace Vallalia.Common.Ui.Models
                 }
                 if (found)
                 {
-                    x1--;
+                    x1 = Math.Max(0, x1 - 1);
                     continue;
                 }
                 return x1 < begin;
