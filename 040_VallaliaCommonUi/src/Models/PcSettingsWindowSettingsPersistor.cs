@@ -46,7 +46,10 @@ namespace Vallalia.Common.Ui.Models
 
         public void Save()
         {
-            PcSettings.Default.WindowSettings = JsonConvert.SerializeObject(_settings);
+            if (_settings != null)
+            {
+                PcSettings.Default.WindowSettings = JsonConvert.SerializeObject(_settings);
+            }
             PcSettings.Default.Save();
         }
     }
