@@ -11,7 +11,7 @@ namespace Vallalia.Common.Ui.Paging
     /// Loads one page at a time through an IPageItemsLoader. A page size of 0 puts every item on a
     /// single page, so MaxPageIndex is then 0.
     /// </summary>
-    public sealed class PagingData : IPagingData
+    public sealed class PagingData : IPagingData, INotifyPropertyChanged
     {
         private IPageItemsLoader _itemsLoader;
         private int _pageIndex;
@@ -24,6 +24,8 @@ namespace Vallalia.Common.Ui.Paging
         /// IsLoading stays true until the outer call lowers it.
         /// </summary>
         private int _isLoading;
+        private readonly object _loadingLock = new object();
+        private bool _reloadRequested;
         public ICollection<KeyValuePair<int,string>> PageSizes { get; } = new List<KeyValuePair<int, string>>()
             {
                 new KeyValuePair<int,string>(0, "Alle Datensätze"),
@@ -113,7 +115,7 @@ namespace Vallalia.Common.Ui.Paging
                 OnPropertyChanged(nameof(PagingText));
 
                 // Loads on a thread-pool task, so ItemsSource and its events arrive off the
-                // calling thread. Skipped while another load runs.
+                // calling thread. Deferred while another load runs.
                 ReloadAsync();
             }
         }
@@ -224,11 +226,14 @@ namespace Vallalia.Common.Ui.Paging
             get => _isLoading > 0;
             private set
             {
-                if (!value && _isLoading <= 0)
+                lock (_loadingLock)
                 {
-                    return;
+                    if (!value && _isLoading <= 0)
+                    {
+                        return;
+                    }
+                    _isLoading += value ? 1 : -1;
                 }
-                _isLoading += value ? 1 : -1;
                 OnPropertyChanged(nameof(IsLoading));
             }
         }
@@ -245,23 +250,39 @@ namespace Vallalia.Common.Ui.Paging
 
         /// <summary>
         /// ignoreIsLoading lets a caller that already raised the counter load anyway. Every other
-        /// call is dropped while a load runs.
+        /// call made while a load runs is deferred until that load ends.
         /// </summary>
         private void Reload(bool ignoreIsLoading)
         {
-            if (!ignoreIsLoading && IsLoading)
+            lock (_loadingLock)
             {
-                return;
+                if (!ignoreIsLoading && IsLoading)
+                {
+                    _reloadRequested = true;
+                    return;
+                }
+
+                _reloadRequested = false;
+                IsLoading = true;
             }
 
             try
             {
-                IsLoading = true;
                 ItemsSource = _itemsLoader.GetPageItems(PageIndex, PageSize);
             }
             finally
             {
-                IsLoading = false;
+                bool reloadAgain;
+                lock (_loadingLock)
+                {
+                    IsLoading = false;
+                    reloadAgain = _reloadRequested && !IsLoading;
+                }
+
+                if (reloadAgain)
+                {
+                    ReloadAsync();
+                }
             }
         }
 

@@ -17,6 +17,8 @@ namespace Vallalia.Core.UI.Entities
         private IEnumerable _itemsSource;
         private int _itemsCount;
         private bool _isLoading;
+        private readonly object _loadingLock = new object();
+        private bool _reloadRequested;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="PagingData"/> class.
@@ -376,20 +378,35 @@ namespace Vallalia.Core.UI.Entities
         /// </summary>
         private void Reload(bool ignoreIsLoading)
         {
-            // The public Reload and background reloads are dropped while a load runs. A page
-            // change made during a load does not fetch the new page.
-            if (!ignoreIsLoading && IsLoading)
-                return;
+            // The public Reload and background reloads made while a load runs are remembered and
+            // run once that load ends, so a page change made during a load fetches the new page.
+            lock (_loadingLock)
+            {
+                if (!ignoreIsLoading && IsLoading)
+                {
+                    _reloadRequested = true;
+                    return;
+                }
+
+                _reloadRequested = false;
+                IsLoading = true;
+            }
 
             try
             {
-                IsLoading = true;
-
                 ItemsSource = _itemsLoader.GetPageItems(pageIndex: PageIndex, pageSize: PageSize);
             }
             finally
             {
-                IsLoading = false;
+                bool reloadAgain;
+                lock (_loadingLock)
+                {
+                    IsLoading = false;
+                    reloadAgain = _reloadRequested;
+                }
+
+                if (reloadAgain)
+                    ReloadAsync();
             }
         }
 
