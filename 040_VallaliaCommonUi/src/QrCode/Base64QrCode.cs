@@ -40,16 +40,16 @@ namespace Vallalia.Common.Ui.QrCode
 
         public string GetGraphic(int pixelsPerModule, Color darkColor, Color lightColor, bool drawQuietZones = true, ImageType imgType = ImageType.Png)
         {
-            Bitmap bitmap = _qr.GetGraphic(pixelsPerModule, darkColor, lightColor, drawQuietZones);
-            return BitmapToBase64(bitmap, imgType);
+            using (Bitmap bitmap = _qr.GetGraphic(pixelsPerModule, darkColor, lightColor, drawQuietZones))
+                return BitmapToBase64(bitmap, imgType);
         }
 
         public string GetGraphic(int pixelsPerModule, Color darkColor, Color lightColor, Bitmap icon, int iconSizePercent = 15, int iconBorderWidth = 6, bool drawQuietZones = true, ImageType imgType = ImageType.Png)
         {
             // iconSizePercent and iconBorderWidth are passed to QrCode unchanged; their meaning is
             // set there.
-            Bitmap bitmap = _qr.GetGraphic(pixelsPerModule, darkColor, lightColor, icon, iconSizePercent, iconBorderWidth, drawQuietZones);
-            return BitmapToBase64(bitmap, imgType);
+            using (Bitmap bitmap = _qr.GetGraphic(pixelsPerModule, darkColor, lightColor, icon, iconSizePercent, iconBorderWidth, drawQuietZones))
+                return BitmapToBase64(bitmap, imgType);
         }
 
         private string BitmapToBase64(Bitmap bmp, ImageType imgType)
