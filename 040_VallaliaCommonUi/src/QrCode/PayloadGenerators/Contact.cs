@@ -88,7 +88,7 @@ namespace Vallalia.Common.Ui.QrCode.PayloadGenerators
 
             if (!string.IsNullOrEmpty(_title))
             {
-                sb.AppendLine("ORG:" + _title);
+                sb.AppendLine("TITLE:" + _title);
             }
 
             // Teléfono
@@ -136,7 +136,7 @@ namespace Vallalia.Common.Ui.QrCode.PayloadGenerators
             }
 
             // Revision
-            sb.AppendLine(string.Format("REV:{0:yyyyMMdd}T{1:HHmmss}Z", DateTime.Now, DateTime.Now));
+            sb.AppendLine(string.Format("REV:{0:yyyyMMdd}T{0:HHmmss}Z", DateTime.UtcNow));
             // Append rather than AppendLine, so the payload ends without a trailing line break.
             sb.Append("END:VCARD");
             return sb.ToString();
