@@ -22,7 +22,7 @@ namespace Vallalia.Common.Ui.QrCode.PayloadGenerators
             // When the value is null or empty, its segment and leading colon are left off. For
             // example, the output ends in ":theme" instead of ":theme:".
             return
-                $"vallalia:c:{CurrentTimeInSecsSince2000:x}:{_intervall:D}:{_setting.UrlEncode()}" + (string.IsNullOrEmpty(_value) ? "" : $":{_value}");
+                $"vallalia:c:{CurrentTimeInSecsSince2000:x}:{_intervall:D}:{_setting.UrlEncode()}" + (string.IsNullOrEmpty(_value) ? "" : $":{_value.UrlEncode()}");
         }
 
         #endregion
