@@ -143,13 +143,13 @@ namespace Vallalia.Common.Ui.QrCode
 					// In fancy mode with quiet zones, border rows and columns are skipped, so
 					// nothing is painted there.
 					if (_fancyOutput && drawQuietZones && y < pixelsPerModule * 4 ||
-						_fancyOutput && drawQuietZones && y > sizePx + offset - ((pixelsPerModule + 1) * 4))
+						_fancyOutput && drawQuietZones && y >= sizePx + offset - pixelsPerModule * 4)
 						continue;
 
 					for (var x = 0; x < sizePx + offset; x += pixelsPerModule)
 					{
 						if (_fancyOutput && drawQuietZones && x < pixelsPerModule * 4 ||
-							_fancyOutput && drawQuietZones && x > sizePx + offset - ((pixelsPerModule + 1) * 4))
+							_fancyOutput && drawQuietZones && x >= sizePx + offset - pixelsPerModule * 4)
 							continue;
 
 						// This equals y / pixelsPerModule, the module row. The column comes from x
