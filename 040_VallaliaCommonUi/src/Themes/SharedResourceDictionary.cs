@@ -4,6 +4,7 @@ using System;
 using System.Collections;
 using System.ComponentModel;
 using System.Windows;
+using System.Windows.Markup;
 using System.Collections.Generic;
 
 /// <summary>
@@ -53,6 +54,9 @@ public sealed class SharedResourceDictionary : ResourceDictionary
             }
             lock (((ICollection)SharedDictionaries).SyncRoot)
             {
+                var baseUri = ((IUriContext)this).BaseUri;
+                if (!value.IsAbsoluteUri && baseUri != null)
+                    value = new Uri(baseUri, value);
                 var appPath = AppDomain.CurrentDomain.BaseDirectory;
                 // A siteoforigin pack URI is turned into an absolute path under the base
                 // directory, but only when that directory lacks a trailing backslash. The
