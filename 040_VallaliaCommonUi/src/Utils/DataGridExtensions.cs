@@ -122,7 +122,10 @@ namespace Vallalia.Common.Ui.Utils
         private static void OnDataGridLoaded(object sender, RoutedEventArgs e)
         {
             if (sender is DataGrid dataGrid)
+            {
+                dataGrid.SizeChanged -= OnDataGridSizeChanged;
                 dataGrid.SizeChanged += OnDataGridSizeChanged;
+            }
             OnDataGridLoadingRow(sender, null);
         }
     }
