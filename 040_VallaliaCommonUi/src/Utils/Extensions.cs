@@ -513,7 +513,7 @@ public static class Extensions
             {
                 value = defaultValue;
 
-                if (value is ICollection collection2 && collection2.Count == 0)
+                if (value is null || value is ICollection collection2 && collection2.Count == 0)
                     return string.Empty;
             }
         }
@@ -1123,7 +1123,7 @@ public static class Extensions
             : timeSpan.Hours > 0
                 ? "{1}h {2}m {3}s"
                 : "{2}m {3}s",
-            timeSpan.TotalDays,
+            timeSpan.Days,
             timeSpan.Hours,
             timeSpan.Minutes,
             timeSpan.Seconds);
