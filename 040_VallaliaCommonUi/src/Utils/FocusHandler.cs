@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
@@ -163,7 +164,7 @@ namespace Vallalia.Common.Ui.Utils
 
             // With AcceptReturn set, plain Enter in a text input inserts a line break instead of
             // jumping.
-            if (ValidateAcceptReturn(fe))
+            if (direction == FieldJumpDirection.Next && ValidateAcceptReturn(fe))
             {
                 return false;
             }
@@ -373,7 +374,7 @@ namespace Vallalia.Common.Ui.Utils
 
             int selectionStart = textBox.SelectionStart;
             textBox.Text = string.IsNullOrEmpty(textBox.Text) ? Environment.NewLine : textBox.Text.Insert(textBox.SelectionStart, Environment.NewLine);
-            textBox.SelectionStart = selectionStart + 1;
+            textBox.SelectionStart = selectionStart + Environment.NewLine.Length;
 
             return true;
         }
@@ -964,6 +965,8 @@ namespace Vallalia.Common.Ui.Utils
             DependencyProperty.RegisterAttached("FocusName", typeof(string), typeof(FocusHandler),
                 new PropertyMetadata(FocusNameChanged));
 
+        private static readonly ConditionalWeakTable<FrameworkElement, Tuple<PropertyChangedEventHandler, DependencyPropertyChangedEventHandler>> FocusNameHandlers = new();
+
         private static void FocusNameChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             if (!(d is FrameworkElement element))
@@ -973,22 +976,27 @@ namespace Vallalia.Common.Ui.Utils
 
             // An empty or null name detaches from the data context and its view model. A non-empty
             // name attaches to both.
+            Tuple<PropertyChangedEventHandler, DependencyPropertyChangedEventHandler> handlers = FocusNameHandlers.GetValue(element,
+                _ => Tuple.Create<PropertyChangedEventHandler, DependencyPropertyChangedEventHandler>(FocusViewModelPropertyChanged, FocusElementDataContextChanged));
+
             if (string.IsNullOrEmpty(GetFocusName(element)))
             {
-                element.DataContextChanged -= FocusElementDataContextChanged;
+                element.DataContextChanged -= handlers.Item2;
 
                 if (element.DataContext is IFocusHandlerFocusModel obsoleteFocusModel)
                 {
-                    obsoleteFocusModel.PropertyChanged -= FocusViewModelPropertyChanged;
+                    obsoleteFocusModel.PropertyChanged -= handlers.Item1;
                 }
             }
             else
             {
-                element.DataContextChanged += FocusElementDataContextChanged;
+                element.DataContextChanged -= handlers.Item2;
+                element.DataContextChanged += handlers.Item2;
 
                 if (element.DataContext is IFocusHandlerFocusModel newFocusModel)
                 {
-                    newFocusModel.PropertyChanged += FocusViewModelPropertyChanged;
+                    newFocusModel.PropertyChanged -= handlers.Item1;
+                    newFocusModel.PropertyChanged += handlers.Item1;
                 }
             }
 
