@@ -60,7 +60,7 @@ namespace Vallalia.Common.Ui.Utils
             }
         }
 
-        public SortedObservableCollection(Func<T, T, int> comparer)
+        public SortedObservableCollection(Func<T, T, int> comparer) : this(false)
         {
             _comparer = comparer;
         }
