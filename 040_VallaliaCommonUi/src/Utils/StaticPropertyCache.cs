@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using System.Windows;
 
 namespace Vallalia.Common.Ui.Utils
@@ -10,11 +11,11 @@ namespace Vallalia.Common.Ui.Utils
     internal static class StaticPropertyCache
     {
         /// <summary>
-        /// Keyed by the object instance. An object's entry stays here until ClearProp removes its
-        /// last property.
+        /// Keyed weakly by the object instance. An object's entry stays here until ClearProp removes its
+        /// last property or the object is collected.
         /// </summary>
         private static readonly
-            Dictionary<DependencyObject, Dictionary<string, (Type, object)>> Cache = new Dictionary<DependencyObject,
+            ConditionalWeakTable<DependencyObject, Dictionary<string, (Type, object)>> Cache = new ConditionalWeakTable<DependencyObject,
                 Dictionary<string, (Type, object)>>();
 
         /// <summary>
@@ -26,7 +27,7 @@ namespace Vallalia.Common.Ui.Utils
             if (!Cache.TryGetValue(dependencyObject, out var propertyDictionary))
             {
                 propertyDictionary = new Dictionary<string, (Type, object)> {{propertyName, (typeof(T), defaultValue)}};
-                Cache[dependencyObject] = propertyDictionary;
+                Cache.Add(dependencyObject, propertyDictionary);
                 return defaultValue;
             }
 
@@ -53,7 +54,7 @@ namespace Vallalia.Common.Ui.Utils
             if (!Cache.TryGetValue(dependencyObject, out var propertyDictionary))
             {
                 propertyDictionary = new Dictionary<string, (Type, object)> {{propertyName, (typeof(T), value)}};
-                Cache[dependencyObject] = propertyDictionary;
+                Cache.Add(dependencyObject, propertyDictionary);
                 return;
             }
 
