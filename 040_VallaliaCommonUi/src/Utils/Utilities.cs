@@ -172,7 +172,7 @@ namespace Vallalia.Common.Ui.Utils
             // browser is used instead.
             if (CommonFileDialog.IsPlatformSupported)
             {
-                CommonOpenFileDialog dialog = new CommonOpenFileDialog
+                using (CommonOpenFileDialog dialog = new CommonOpenFileDialog
                 {
                     InitialDirectory = initialDirectory,
                     Title = title,
@@ -180,28 +180,30 @@ namespace Vallalia.Common.Ui.Utils
                     EnsurePathExists = true,
                     AllowNonFileSystemItems = false,
                     DefaultFileName = ""
-                };
-
-                if (dialog.ShowDialog(parent) == CommonFileDialogResult.Ok)
+                })
                 {
-                    return dialog.FileName;
+                    if (dialog.ShowDialog(parent) == CommonFileDialogResult.Ok)
+                    {
+                        return dialog.FileName;
+                    }
                 }
             }
             else
             {
-                FolderBrowserDialog dialog = new FolderBrowserDialog
+                using (FolderBrowserDialog dialog = new FolderBrowserDialog
                 {
                     Description = title,
                     RootFolder = Environment.SpecialFolder.MyComputer,
                     SelectedPath = initialDirectory,
                     ShowNewFolderButton = true
-                };
-
-                // The Windows Forms dialog expects a Windows Forms owner, so the WPF window's
-                // handle is wrapped first.
-                if (dialog.ShowDialog(new WindowWrapper(parent)) == DialogResult.OK)
+                })
                 {
-                    return dialog.SelectedPath;
+                    // The Windows Forms dialog expects a Windows Forms owner, so the WPF window's
+                    // handle is wrapped first.
+                    if (dialog.ShowDialog(new WindowWrapper(parent)) == DialogResult.OK)
+                    {
+                        return dialog.SelectedPath;
+                    }
                 }
             }
 
@@ -213,32 +215,33 @@ namespace Vallalia.Common.Ui.Utils
         {
             if (CommonFileDialog.IsPlatformSupported)
             {
-                CommonOpenFileDialog dialog = new CommonOpenFileDialog
+                using (CommonOpenFileDialog dialog = new CommonOpenFileDialog
                 {
                     InitialDirectory = initialDirectory,
                     Title = title,
                     DefaultFileName = defaultFileName,
                     DefaultExtension = defaultExtension
-                };
-
-                if (filters != null)
+                })
                 {
-                    foreach (var (name, filter) in filters)
+                    if (filters != null)
                     {
-                        dialog.Filters.Add(new CommonFileDialogFilter(name, filter));
+                        foreach (var (name, filter) in filters)
+                        {
+                            dialog.Filters.Add(new CommonFileDialogFilter(name, filter));
+                        }
                     }
+
+                    if (dialog.ShowDialog(parent) != CommonFileDialogResult.Ok)
+                    {
+                        return null;
+                    }
+
+                    // The ref value is only updated after a confirmed choice; on cancel the caller's
+                    // directory stays as it was.
+                    initialDirectory = System.IO.Path.GetDirectoryName(dialog.FileName);
+
+                    return dialog.FileName;
                 }
-
-                if (dialog.ShowDialog(parent) != CommonFileDialogResult.Ok)
-                {
-                    return null;
-                }
-
-                // The ref value is only updated after a confirmed choice; on cancel the caller's
-                // directory stays as it was.
-                initialDirectory = System.IO.Path.GetDirectoryName(dialog.FileName);
-
-                return dialog.FileName;
             }
             else
             {
@@ -314,33 +317,34 @@ namespace Vallalia.Common.Ui.Utils
         {
             if (CommonFileDialog.IsPlatformSupported)
             {
-                CommonOpenFileDialog dialog = new CommonOpenFileDialog
+                using (CommonOpenFileDialog dialog = new CommonOpenFileDialog
                 {
                     InitialDirectory = initialDirectory,
                     Title = title,
                     DefaultFileName = defaultFileName,
                     DefaultExtension = defaultExtension,
                     Multiselect = true
-                };
-
-                if (filters != null)
+                })
                 {
-                    foreach (var (name, filter) in filters)
+                    if (filters != null)
                     {
-                        dialog.Filters.Add(new CommonFileDialogFilter(name, filter));
+                        foreach (var (name, filter) in filters)
+                        {
+                            dialog.Filters.Add(new CommonFileDialogFilter(name, filter));
+                        }
                     }
+
+                    if (dialog.ShowDialog(parent) != CommonFileDialogResult.Ok)
+                    {
+                        return null;
+                    }
+
+                    // With several files picked, the folder of the first one is kept for the next
+                    // call.
+                    initialDirectory = System.IO.Path.GetDirectoryName(dialog.FileNames.FirstOrDefault());
+
+                    return dialog.FileNames.ToList();
                 }
-
-                if (dialog.ShowDialog(parent) != CommonFileDialogResult.Ok)
-                {
-                    return null;
-                }
-
-                // With several files picked, the folder of the first one is kept for the next
-                // call.
-                initialDirectory = System.IO.Path.GetDirectoryName(dialog.FileNames.FirstOrDefault());
-
-                return dialog.FileNames.ToList();
             }
             else
             {
@@ -417,30 +421,31 @@ namespace Vallalia.Common.Ui.Utils
             
             if (CommonFileDialog.IsPlatformSupported)
             {
-                CommonSaveFileDialog dialog = new CommonSaveFileDialog
+                using (CommonSaveFileDialog dialog = new CommonSaveFileDialog
                 {
                     InitialDirectory = initialDirectory,
                     Title = title,
                     DefaultFileName = defaultFileName,
                     DefaultExtension = defaultExtension
-                };
-
-                if (filters != null)
+                })
                 {
-                    foreach (var (name, filter) in filters)
+                    if (filters != null)
                     {
-                        dialog.Filters.Add(new CommonFileDialogFilter(name, filter));
+                        foreach (var (name, filter) in filters)
+                        {
+                            dialog.Filters.Add(new CommonFileDialogFilter(name, filter));
+                        }
                     }
+
+                    if (dialog.ShowDialog(parent) != CommonFileDialogResult.Ok)
+                    {
+                        return null;
+                    }
+
+                    initialDirectory = System.IO.Path.GetDirectoryName(dialog.FileName);
+
+                    return dialog.FileName;
                 }
-
-                if (dialog.ShowDialog(parent) != CommonFileDialogResult.Ok)
-                {
-                    return null;
-                }
-
-                initialDirectory = System.IO.Path.GetDirectoryName(dialog.FileName);
-
-                return dialog.FileName;
             }
             else
             {
