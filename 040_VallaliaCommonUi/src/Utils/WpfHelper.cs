@@ -352,6 +352,7 @@ namespace Vallalia.Common.Ui.Utils
             var listChildren = parent.FindChildren<FrameworkElement>();
 
             bool found = false;
+            var ownDescendants = new HashSet<FrameworkElement>(frameworkElement.FindChildren<FrameworkElement>());
 
             foreach (var currentFrameworkElement in listChildren)
             {
@@ -364,6 +365,8 @@ namespace Vallalia.Common.Ui.Utils
                     found = true; //标记已经找到元素
                     continue; //不对当前元素进行操作
                 }
+
+                if (ownDescendants.Contains(currentFrameworkElement)) continue;
 
                 if (currentFrameworkElement.GetType() == typeof(T))
                 {
