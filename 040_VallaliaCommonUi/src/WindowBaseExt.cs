@@ -572,6 +572,8 @@ namespace Vallalia.Common.Ui
     private readonly Thickness _maximizedThickness;
     private Size _scalingContentSize = Size.Empty;
     private bool _isLoaded;
+    private PropertyChangedEventHandler _themeChangedHandler;
+    private PropertyChangedEventHandler _optionsVisibleChangedHandler;
     #endregion
 
     private AdornerDecorator _scalingContent;
@@ -766,7 +768,7 @@ namespace Vallalia.Common.Ui
 
         // The icon is drawn again on a theme change only for windows that have a title bar,
         // because the subscription is made inside this block.
-        CommonOptionsModel.Instance.PropertyChanged += (_, args) =>
+        CommonOptionsModel.Instance.PropertyChanged += _themeChangedHandler = (_, args) =>
         {
           if (args.PropertyName == nameof(CommonOptionsModel.CurrentTheme))
           {
@@ -860,7 +862,7 @@ namespace Vallalia.Common.Ui
 
         // IsOptionsVisible lives on the shared CommonOptionsModel instance. Every window with an
         // options panel opens or closes it together.
-        CommonOptionsModel.Instance.PropertyChanged += (_, args) =>
+        CommonOptionsModel.Instance.PropertyChanged += _optionsVisibleChangedHandler = (_, args) =>
         {
           if (args.PropertyName == nameof(CommonOptionsModel.IsOptionsVisible))
           {
@@ -946,7 +948,7 @@ namespace Vallalia.Common.Ui
         };
         circularProgressControl.SetBinding(CircularProgressControl.PercentageProperty, new Binding("Percentage") { Source = this });
         circularProgressControl.SetBinding(CircularProgressControl.TextProperty, new Binding("PercentageText") { Source = this });
-        loadingWait.SetBinding(CircularProgressControl.CancelCommandProperty, new Binding("CancelBusyCommand") { Source = this });
+        circularProgressControl.SetBinding(CircularProgressControl.CancelCommandProperty, new Binding("CancelBusyCommand") { Source = this });
 
         Border overlayBorder = new()
         {
@@ -1094,7 +1096,7 @@ namespace Vallalia.Common.Ui
         // That inner pass sees a non-null IconForeground, so it does not recurse any further and
         // draws with that brush. The outer pass then continues with its local foreground and
         // assigns Icon last, so its bitmap is the one that stays.
-        SetValue(IconForegroundProperty, background);
+        SetValue(IconForegroundProperty, foreground);
       }
 
       // Corner radii are scaled by 0.75 for windows and by about 0.857 for dialogs. The default
@@ -1312,6 +1314,8 @@ namespace Vallalia.Common.Ui
       // The listener added in the constructor is removed only here. A window that is never closed
       // stays registered.
       Vallalia.Environments.VallaliaEnvironment.Instance?.EventDispatcher?.RemoveListener(_handler);
+      CommonOptionsModel.Instance.PropertyChanged -= _themeChangedHandler;
+      CommonOptionsModel.Instance.PropertyChanged -= _optionsVisibleChangedHandler;
     }
 
     protected override void WindowBasePreviewMouseWheelInner(object sender, MouseWheelEventArgs e)
