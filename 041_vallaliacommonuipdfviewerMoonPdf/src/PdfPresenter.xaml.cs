@@ -74,7 +74,17 @@ namespace vallalia.common.ui.pdfviewer.MoonPdf
     private void PART_Canvas_OnDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
     {
       var canvas = (Canvas)sender;
-      _editor = (PageEditor)e.NewValue;
+      var oldEditor = e.OldValue as PageEditor;
+      if (oldEditor != null && oldEditor.Elements != null)
+      {
+        oldEditor.Elements.CollectionChanged -= ElementsOnCollectionChanged;
+      }
+      var newEditor = e.NewValue as PageEditor;
+      if (newEditor == null)
+      {
+        return;
+      }
+      _editor = newEditor;
       _editor.PdfPresenter = this;
       _editMode = _editor.EditMode;
       if (_editor.Elements != null)
@@ -98,6 +108,9 @@ namespace vallalia.common.ui.pdfviewer.MoonPdf
       }
       else
       {
+        MyCanvas.MouseLeftButtonDown -= CanvasMouseDown;
+        MyCanvas.MouseMove -= CanvasMouseMove;
+        MyCanvas.MouseLeftButtonUp -= CanvasMouseUp;
         MyCanvas.MouseLeftButtonDown += CanvasMouseDown;
         MyCanvas.MouseMove += CanvasMouseMove;
         MyCanvas.MouseLeftButtonUp += CanvasMouseUp;
