@@ -243,22 +243,29 @@ namespace Vallalia.ConnectOnline.Models
         /// </summary>
         public static void MoveFilesTo(List<Document> documents, DocumentContainer fromDc, DocumentContainer toDc)
         {
-            foreach (var document in documents)
+            var moved = new List<Document>();
+            try
             {
-                string destinationFile = Path.Combine(Settings.TorderelAccountingDocuments, toDc.Name, document.Name);
-                if (File.Exists(destinationFile))
+                foreach (var document in documents)
                 {
-                    // On a name clash the destination is prefixed with the current time down to
-                    // hundredths, for example "20240101_120000_05_scan.pdf".
-                    destinationFile = Path.Combine(Settings.TorderelAccountingDocuments, toDc.Name, string.Format("{0:yyyyMMdd_HHmmss_ff}_{1}", DateTime.Now, document.Name));
+                    string destinationFile = Path.Combine(Settings.TorderelAccountingDocuments, toDc.Name, document.Name);
+                    if (File.Exists(destinationFile))
+                    {
+                        // On a name clash the destination is prefixed with the current time down to
+                        // hundredths, for example "20240101_120000_05_scan.pdf".
+                        destinationFile = Path.Combine(Settings.TorderelAccountingDocuments, toDc.Name, string.Format("{0:yyyyMMdd_HHmmss_ff}_{1}", DateTime.Now, document.Name));
+                    }
+                    File.Move(document.FullName, destinationFile);
+                    moved.Add(document);
+                    toDc.Documents.Add(new Document(new FileInfo(destinationFile)));
                 }
-                File.Move(document.FullName, destinationFile);
-                toDc.Documents.Add(new Document(new FileInfo(destinationFile)));
             }
-
-            // Removal from the source list happens after all moves, so a failed move leaves the
-            // source list unchanged.
-            fromDc.Documents.RemoveAll(documents);
+            finally
+            {
+                // Removal from the source list happens after the moves and covers only the
+                // documents actually moved, so a failed move leaves the rest listed.
+                fromDc.Documents.RemoveAll(moved);
+            }
         }
     }
 }
