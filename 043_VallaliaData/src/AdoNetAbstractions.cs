@@ -608,7 +608,12 @@ namespace Vallalia.Data
                 {
                     try
                     {
-                        dbConnection.Dispose();
+                        // An Access connection still enlisted stays open until the transaction
+                        // completes; OnTransactionCompleted disposes it then.
+                        if (enlistedIn == null)
+                        {
+                            dbConnection.Dispose();
+                        }
                     }
                     catch (NullReferenceException)
                     {
@@ -859,6 +864,7 @@ namespace Vallalia.Data
 
         private void OnTransactionCompleted(object sender, System.Transactions.TransactionEventArgs e)
         {
+            var conn = enlistedIn.Connection;
             switch (e.Transaction.TransactionInformation.Status)
             {
                 case System.Transactions.TransactionStatus.Committed:
@@ -870,6 +876,10 @@ namespace Vallalia.Data
             }
             enlistedIn.Dispose();
             enlistedIn = null;
+            if (dbConnection == null)
+            {
+                conn?.Dispose();
+            }
         }
 
         #endregion Event-Handlers
