@@ -88,8 +88,8 @@ namespace Vallalia.Data
 
         public static Task PrepareAsync(this DbCommand command, CancellationToken cancellationToken = default(CancellationToken))
         {
-            // Unlike the parameter helpers, an AutoCancelCommand is not unwrapped here and is
-            // rejected.
+            // As in the parameter helpers, an AutoCancelCommand is unwrapped before the type check.
+            if (command is AutoCancelCommand cmd) command = cmd.BaseCommand;
             if (!(command is NpgsqlCommand npgsqlCommand)) throw new NotSupportedException("Es werden nur NpgsqlCommand Objekte unterstützt.");
             return npgsqlCommand.PrepareAsync(cancellationToken);
         }
