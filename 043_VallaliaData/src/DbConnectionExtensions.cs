@@ -57,7 +57,7 @@ namespace Vallalia.Data
         {
             // A null connection or unknown version makes the lifted comparison false, so null
             // counts as unsupported.
-            return connection?.PostgreSqlVersion >= new Version(9, 1, 24);
+            return connection?.PostgreSqlVersion >= new Version(9, 1);
         }
 
         public static bool IsExtensionInstalled(this DbConnection connection, string extensionName)
