@@ -209,9 +209,8 @@ namespace Vallalia.Data
                     if (serverType == ServerTypes.Access && paramDateTime == DateTime.MinValue) { paramDateTime = DateTime.FromOADate(0); }
                     return VallaliaDbUtils.DateToSQL(paramDateTime, serverType);
                 default:
-                    // A Guid is always written as a PostgreSQL uuid cast, whatever the server
-                    // type.
-                    if (paramType == typeof(Guid)) { return "'" + ((Guid)parameter).ToString() + "'::uuid"; }
+                    // A Guid is written as a quoted string, with a uuid cast for PostgreSQL only.
+                    if (paramType == typeof(Guid)) { return "'" + ((Guid)parameter).ToString() + "'" + (serverType == ServerTypes.PostgreSQL ? "::uuid" : ""); }
                     if (paramType == typeof(byte[])) { throw new ArgumentException("Ein Byte-Array kann nicht in eine Zeichenfolge umgewandelt werden."); }
                     throw new NotImplementedException("Parametertyp noch unbekannt: " + paramType.Name);
             }
