@@ -993,6 +993,18 @@ namespace Vallalia.Data
                 this.processManager = null;
                 return true;
             }
+            if (object.ReferenceEquals(connection, this.vallaliaRew))
+            {
+                this.vallaliaRew.Dispose();
+                this.vallaliaRew = null;
+                return true;
+            }
+            if (object.ReferenceEquals(connection, this.vallaliaRwArc))
+            {
+                this.vallaliaRwArc.Dispose();
+                this.vallaliaRwArc = null;
+                return true;
+            }
 
             foreach (var entry in this.orgs)
             {
@@ -1420,7 +1432,8 @@ namespace Vallalia.Data
             // Only the registration in the current thread's dictionary is removed here.
             // Connections are released only when disposing is true, because during finalization
             // they may already have been finalized themselves.
-            activePools?.Remove(this.Laufwerk);
+            if (activePools != null && activePools.TryGetValue(this.Laufwerk, out var wr) && object.ReferenceEquals(wr.Target, this))
+                activePools.Remove(this.Laufwerk);
             if (disposing)
                 this.DisposeConnections();
         }
