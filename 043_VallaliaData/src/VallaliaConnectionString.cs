@@ -120,7 +120,7 @@ namespace Vallalia.Data
         null,
         "vallalia.personupdater.exe",
         "vallalia.prozessmanager.exe",
-        "Vallalia.Fibu.Kontenmanager.exe",
+        "vallalia.fibu.kontenmanager.exe",
         "vallalia.ticketmanager.exe",
         "vallalia.vorgang.exe",
         "aspcockpit.exe",
@@ -129,7 +129,7 @@ namespace Vallalia.Data
         "starter.exe",
         "hmdprgtm.exe",
         "hmderg.exe",
-        "vallaliaCLL.exe",
+        "vallaliacll.exe",
         "hmdtelmn.exe",
         null,
         null
