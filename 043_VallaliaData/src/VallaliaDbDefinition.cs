@@ -196,9 +196,9 @@ namespace Vallalia.Data
         {
             if (string.IsNullOrEmpty(dbToken))
                 throw new ArgumentException("Kein Datenbankkürzel angegeben.", "dbToken");
-            // ToLower uses the current culture, so the result of the comparison depends on the
-            // thread culture for non-ASCII input.
-            var laufwerk = dbToken.ToLower();
+            // ToLowerInvariant ignores the current culture, so the result of the comparison does
+            // not depend on the thread culture.
+            var laufwerk = dbToken.ToLowerInvariant();
             switch (laufwerk)
             {
                 case "adr": return VallaliaDbTypEnum.Adr;
