@@ -8,6 +8,7 @@ using System.Data.OleDb;
 using System.Data.SqlClient;
 using System.IO;
 using System.Text;
+using System.Threading;
 using MySql.Data.MySqlClient;
 using Npgsql;
 
@@ -45,13 +46,13 @@ namespace Vallalia.Data
             if (lastParamCounter == 0) {
                 // Math.Abs keeps the seed non-negative, so names look like "@param123" and never
                 // "@param-123".
-                lastParamCounter = Math.Abs(Environment.TickCount);
+                Interlocked.CompareExchange(ref lastParamCounter, Math.Abs(Environment.TickCount), 0);
             }
             // The prefix increment means the seeded value itself is never used. With the counter
             // at 100 and a count of 3, the result is "(@param101,@param102,@param103)". A count of
             // 0 yields "()".
             for (int i = 0; i < retval.Length; i++) {
-                retval[i] = "@param" + (++lastParamCounter);
+                retval[i] = "@param" + (Interlocked.Increment(ref lastParamCounter) & int.MaxValue);
             }
             return "(" + string.Join(",", retval) + ")";
         }
