@@ -25,7 +25,12 @@ namespace Vallalia.Applications
 		public static DefaultApplicationModel Register(ApplicationScenario scenario)
 		{
 			if (RegisteredScenarios.TryGetValue(scenario, out var result))
-				return result;
+			{
+				if (CurrentInstance != null)
+					return result;
+
+				((ICollection<KeyValuePair<ApplicationScenario, DefaultApplicationModel>>)RegisteredScenarios).Remove(new KeyValuePair<ApplicationScenario, DefaultApplicationModel>(scenario, result));
+			}
 
 			if (CurrentInstance != null)
 				throw new InvalidOperationException("Es wurde bereits eine Instanz registriert.");
