@@ -108,13 +108,17 @@ namespace Vallalia.Rechnungswesen
         /// <returns>Ein Wert, der die relative Reihenfolge der verglichenen Objekte angibt.</returns>
         public int CompareTo(object obj)
         {
+            if (obj == null)
+            {
+                return 1;
+            }
+
             if (obj is TextNumberComparable comparable)
             {
                 return CompareTo(comparable);
             }
 
-            // Any object that is not a TextNumberComparable, including null, is treated as larger
-            // than this one.
+            // Any other object that is not a TextNumberComparable is treated as larger than this one.
             return -1;
         }
 

@@ -61,6 +61,7 @@ namespace Vallalia.Comparable
 
         public int CompareTo(object obj)
         {
+            if (obj == null) return 1;
             var other = obj as TextNumberComparable;
             return other != null ? CompareTo(other) : -1;
         }

@@ -71,11 +71,14 @@ namespace Vallalia.Data.Faktura.Comparable
         }
 
         /// <summary>
-        /// Anything that is not a TextNumberComparable, null included, makes this instance sort
-        /// first.
+        /// Null sorts first; anything else that is not a TextNumberComparable makes this instance
+        /// sort first.
         /// </summary>
         public int CompareTo(object obj)
         {
+            if (obj == null)
+                return 1;
+
             var temp = obj as TextNumberComparable;
 
             if (temp == null)
