@@ -232,7 +232,7 @@ namespace Vallalia.Data {
             var assemblyName = GetAssemblyNameByInterface(typeInterface);
             var classType = (GetLoadedAssemblyByName(assemblyName) ?? LoadAssemblyByName(assemblyName)
                        ?? throw new VallaliaDataException("Die konkrete Implementierung vom Interface " + typeInterface.FullName + " konnte nicht in der Assembly '" + assemblyName + "' gefunden werden.")).GetTypes()
-                                     .SingleOrDefault(x => x.GetInterfaces().Contains(typeInterface));
+                                     .SingleOrDefault(x => x.IsClass && !x.IsAbstract && x.GetInterfaces().Contains(typeInterface));
 
 
             if (classType == null) {
