@@ -75,7 +75,7 @@ namespace Vallalia.Data.Online
                     exception
                 );
             }
-            if (exception is CommunicationException)
+            if (exception is CommunicationException && !IsQuotaExceededException(exception))
             {
                 return new OnlineExceptionResult
                 (
