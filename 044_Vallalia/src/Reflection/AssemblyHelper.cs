@@ -47,10 +47,9 @@ namespace Vallalia.Reflection
 			{
 				try
 				{
-					// Creates the instance by assembly and type name, which resolves the assembly
-					// through the normal load context rather than the LoadFile context the type
-					// came from.
-					T instance = (T)Activator.CreateInstance(type.Assembly.FullName, type.FullName).Unwrap();
+					// Creates the instance directly from the type found, so the assembly it was
+					// loaded from is used.
+					T instance = (T)Activator.CreateInstance(type);
 					// A creation that yields null is skipped; any creation error is written to the
 					// console and the remaining types still get created.
 					if (instance == null) continue;
@@ -96,7 +95,7 @@ namespace Vallalia.Reflection
 			{
 				try
 				{
-					T instance = (T)Activator.CreateInstance(type.Assembly.FullName, type.FullName).Unwrap();
+					T instance = (T)Activator.CreateInstance(type);
 					if (instance == null) continue;
 					Console.WriteLine("AssemblyHelper.GetTypeCreatedInstancesFromAssembly: Registrierte Instanz: {0}", instance.GetType().Name);
 					res.Add(instance);
