@@ -120,8 +120,16 @@ namespace Vallalia.ServiceModel
             using (input)
             {
                 Stream stream = new FileStream(Path.GetTempFileName(), FileMode.Create, FileAccess.ReadWrite, FileShare.Read, bufferSize, FileOptions.DeleteOnClose);
-                using (DeflateStream ds = new DeflateStream(stream, CompressionMode.Compress, true))
-                    await input.CopyToAsync(ds, bufferSize, cancellationToken);
+                try
+                {
+                    using (DeflateStream ds = new DeflateStream(stream, CompressionMode.Compress, true))
+                        await input.CopyToAsync(ds, bufferSize, cancellationToken);
+                }
+                catch
+                {
+                    stream.Dispose();
+                    throw;
+                }
                 stream.Position = 0;
                 return stream;
             }

@@ -135,9 +135,17 @@ namespace Vallalia.ServiceModel
             using (input)
             {
                 var output = new FileStream(Path.GetTempFileName(), FileMode.Create, FileAccess.ReadWrite, FileShare.Read, 128 * 1024, FileOptions.DeleteOnClose);
-                using (var zip = new DeflateStream(output, CompressionMode.Compress, true))
+                try
                 {
-                    await input.CopyToAsync(zip, 128 * 1024, cancellationToken);
+                    using (var zip = new DeflateStream(output, CompressionMode.Compress, true))
+                    {
+                        await input.CopyToAsync(zip, 128 * 1024, cancellationToken);
+                    }
+                }
+                catch
+                {
+                    output.Dispose();
+                    throw;
                 }
                 output.Position = 0;
                 return output;
