@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.Linq;
 
 namespace Vallalia.Data.Faktura.Models.Extensions
@@ -20,11 +21,11 @@ namespace Vallalia.Data.Faktura.Models.Extensions
 				return new TimeSpan(0,0,0);
 			}
 			
-			// A comma or dot means decimal hours, e.g. "1,5" gives 1:30:00. Which character counts
-			// as the decimal separator depends on the current culture.
+			// A comma or dot means decimal hours, e.g. "1,5" gives 1:30:00. Both characters count
+			// as the decimal separator, whatever the current culture.
 			if (s.Contains(",") || s.Contains("."))
 			{
-				if (!Double.TryParse(s, out var dblwert))
+				if (!Double.TryParse(s.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out var dblwert))
 				{
 					return new TimeSpan(0, 0, 0);
 				}
