@@ -50,9 +50,9 @@ namespace Vallalia.Data.Online
       // The session is destroyed before the clients are cleared, so its DestroySession call can
       // still resolve the service client.
       OnlineSession.Destroy();
-      // Take(1) means only the first client is logged out and disposed here; each attempt waits at
+      // Every client is logged out and disposed here; each attempt waits at
       // most 15 seconds (15 * 1000 ms), and errors are traced, not thrown.
-      _webServices.Values.Take(1).ForEach(x => Task.Factory.StartNew(() =>
+      _webServices.Values.ForEach(x => Task.Factory.StartNew(() =>
                                                                       {
                                                                         try
                                                                         {
@@ -64,7 +64,7 @@ namespace Vallalia.Data.Online
                                                                           Trace.TraceError(exc.Formatted());
                                                                         }
                                                                       }).Wait(15 * 1000));
-      // Clearing drops every client, including those not logged out above.
+      // Clearing drops every client after each has been logged out above.
       _webServices.Clear();
     }
 

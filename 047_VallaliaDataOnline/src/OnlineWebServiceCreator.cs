@@ -32,7 +32,7 @@ namespace Vallalia.Data.Online
 
     public IEnumerable<IOnlineService> GetWebservices()
     {
-      // The Stamm client comes first: the factory logs out only the first client on disposal.
+      // The factory logs out and disposes every client on disposal.
       var stamm = new StammdatenServiceClient(CreateBinding("WebStamm"), Address("WebStamm"));
       Configure(stamm.ClientCredentials, stamm.Endpoint);
       yield return stamm;
