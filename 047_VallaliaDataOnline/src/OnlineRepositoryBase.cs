@@ -38,7 +38,20 @@ namespace Vallalia.Data.Online
       }
 
       // Any other unit-of-work type is rejected with ArgumentException.
-      _unitOfWork = unitOfWork as OnlineUnitOfWork ?? throw new ArgumentException("UnitOfWork muss zwingend vom Typ OnlineUnitOfWork sein.", nameof(unitOfWork));
+      var onlineUnitOfWork = unitOfWork as OnlineUnitOfWork ?? throw new ArgumentException("UnitOfWork muss zwingend vom Typ OnlineUnitOfWork sein.", nameof(unitOfWork));
+
+      if (!ReferenceEquals(_unitOfWork, onlineUnitOfWork))
+      {
+        // A unit of work created here is released before a passed one takes its place.
+        if (_ownsUnitOfWork)
+        {
+          _unitOfWork?.Dispose();
+        }
+
+        _ownsUnitOfWork = false;
+      }
+
+      _unitOfWork = onlineUnitOfWork;
     }
 
     public T ResolveWebservice<T>() where T : class, IOnlineService
