@@ -15,6 +15,8 @@ namespace Vallalia.Data.Online
     private static OnlineSession __instance;
     private        Timer         _timer;
     private        bool          _isKeepingAlive;
+    private        bool          _disposed;
+    private readonly object      _sync = new object();
 
     private OnlineSession()
     {
@@ -107,8 +109,12 @@ namespace Vallalia.Data.Online
       {
         // The timer is stopped before the server session is destroyed, so no keep-alive follows
         // the destroy call.
-        _timer?.Dispose();
-        _timer = null;
+        lock (_sync)
+        {
+          _disposed = true;
+          _timer?.Dispose();
+          _timer = null;
+        }
         Destroying();
       }
       catch (Exception)
@@ -131,7 +137,13 @@ namespace Vallalia.Data.Online
         else
         {
           // First tick after 45 seconds, then every 45 seconds.
-          _timer = new Timer(KeepAliveInternal, null, TimeSpan.FromSeconds(45), TimeSpan.FromSeconds(45));
+          lock (_sync)
+          {
+            if (!_disposed)
+            {
+              _timer = new Timer(KeepAliveInternal, null, TimeSpan.FromSeconds(45), TimeSpan.FromSeconds(45));
+            }
+          }
         }
       }
       catch (Exception exc)
