@@ -40,7 +40,7 @@ namespace Vallalia.Data.Rechnungswesen.Models
             if (!IBAN.IsIban())
                 errorInfo = "keine gültige IBAN angegeben";
 
-            if (!BIC.IsBic())
+            if ((!string.IsNullOrWhiteSpace(BIC) || IBAN?.StartsWith("DE", StringComparison.OrdinalIgnoreCase) != true) && !BIC.IsBic())
             {
                 if (errorInfo != null)
                     errorInfo += ", ";
