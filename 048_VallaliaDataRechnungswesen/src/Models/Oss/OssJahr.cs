@@ -49,10 +49,10 @@ namespace Vallalia.Data.Rechnungswesen.Models.Oss
                     foreach (var quartal in QuartaleImJahr)
                     {
                         // A Wirtschaftsjahr is given to a quarter when it covers the quarter's
-                        // first or last day. One lying wholly inside a quarter matches neither
-                        // test.
+                        // first or last day, or lies wholly inside the quarter.
                         quartal.SetEnthalteneWirtschaftsjahre(EnthalteneWirtschaftsjahre.FindAll(x => (x.Beginndatum <= quartal.Beginn && x.Endedatum >= quartal.Beginn)
-                                                                                                    ||(x.Beginndatum <= quartal.Ende && x.Endedatum >= quartal.Ende)));
+                                                                                                    ||(x.Beginndatum <= quartal.Ende && x.Endedatum >= quartal.Ende)
+                                                                                                    ||(x.Beginndatum >= quartal.Beginn && x.Endedatum <= quartal.Ende)));
                     }
                 }
             }
