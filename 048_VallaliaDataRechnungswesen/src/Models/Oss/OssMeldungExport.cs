@@ -38,7 +38,8 @@ namespace Vallalia.Data.Rechnungswesen.Models.Oss
             OssMeldungBase            = meldungBase ?? throw new ArgumentNullException(nameof(meldungBase));
             // With this constructor there are no bookings and no quarter, so both groupings stay
             // empty apart from the per-branch placeholders. A null list counts as an empty report.
-            OssMeldungBuchungenBase   = (ossMeldungBuchungenBase?.ToList() ?? new List<Vallalia.Rechnungswesen.OssMeldungBuchungen>()).AsReadOnly();
+            _ossMeldungen.AddRange(ossMeldungBuchungenBase ?? new List<Vallalia.Rechnungswesen.OssMeldungBuchungen>());
+            OssMeldungBuchungenBase   = new ReadOnlyCollection<Vallalia.Rechnungswesen.OssMeldungBuchungen>(_ossMeldungen);
             Prepare();
         }
 
