@@ -323,6 +323,8 @@ namespace Vallalia.Data.Rechnungswesen.Models
                     // individually chosen mandate.
                     _beleg.AlternativeSepaMandatId = null;
 
+                    RaisePropertyChanged(nameof(AlternativeBankverbindungId));
+                    RaisePropertyChanged(nameof(AlternativeSepaMandatId));
                     RaisePropertyChanged(nameof(SelectedBankverbindung));
                     RaisePropertyChanged(nameof(BankverbindungSourceName));
                     RaisePropertyChanged(nameof(HasValidBankverbindung));
