@@ -46,8 +46,8 @@ namespace Vallalia.Data.Rechnungswesen.Models
         decimal IOposAufteilung.Zahlungsbetrag
         {
             get => NettoPaymentAmount;
-            // If DiscountPercentage is null, the sum is null and Betrag becomes 0.
-            set => Betrag = (value + DiscountPercentage) ?? 0;
+            // A null DiscountAmount counts as 0.
+            set => Betrag = value + (DiscountAmount ?? 0);
         }
 
         decimal IOposAufteilung.Skontobetrag
