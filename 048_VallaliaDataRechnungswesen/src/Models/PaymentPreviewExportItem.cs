@@ -198,6 +198,7 @@ namespace Vallalia.Data.Rechnungswesen.Models
 				SkontoValue = (dataItem.DiscountType == SkontoEditType.Amount ? dataItem.DiscountAmount : dataItem.DiscountPercentage) ?? 0,
 				SteuerschluesselId = dataItem.SteuerschluesselId,
 				SkontoKontoId = dataItem.SkontoKontoId,
+				CustomNoteToPayee = dataItem.CustomNoteToPayee,
 				UseCustomPaymentLayout = dataItem.UseCustomPaymentLayout,
 				DetailedPaymentItems = dataItem.DetailedPaymentItems
 			};
