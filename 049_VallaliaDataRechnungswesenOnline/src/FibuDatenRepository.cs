@@ -132,6 +132,11 @@ public sealed class FibuDatenRepository : OnlineRepositoryBase, IFibuDatenReposi
 
     private static void ExternBuchenReferenceModulation(Dictionary<ExternBuchungArgs, List<ExternBuchung>> buchs, Dictionary<ExternBuchungArgs, List<string>> buchenErrors, IEnumerable<ExternBuchungArgs> buchenArgs)
     {
+        if (buchenArgs == null)
+        {
+            return;
+        }
+
         var buchenArgsGuids = buchenArgs.Union(buchenArgs.Select(x => x.Teilbuchungen).SelectMany(x => x)).GroupBy(x => x.TemporaryGuid, x => x).ToDictionary(x => x.Key, x => x.First());
 
         foreach (var buch in buchs.Keys.ToList())
