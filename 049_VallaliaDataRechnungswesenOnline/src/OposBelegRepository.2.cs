@@ -52,7 +52,7 @@ namespace Vallalia.Data.Rechnungswesen.Online.Repositories
 
         public IList<SteuerschluesselModel> GetSteuerschluessel(long mandantId)
         {
-            return ResolveWebservice<OposServiceClient>().GetBankAccounts(mandantId).UnBox<IList<SteuerschluesselModel>>();
+            return ResolveWebservice<OposServiceClient>().GetSteuerschluessel(mandantId).UnBox<IList<SteuerschluesselModel>>();
         }
 
         public IList<OposErfassungDetail> GetDetailedOposBookings(long mandantId, long kontoId, string oposBelegNumber)

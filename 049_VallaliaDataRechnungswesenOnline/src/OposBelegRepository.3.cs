@@ -127,7 +127,7 @@ namespace Vallalia.Data.Rechnungswesen.Online.Repositories
 		public IList<SteuerschluesselModel> GetSteuerschluessel(long mandantId)
 		{
 			var client = ResolveWebservice<OposServiceClient>();
-			return client.GetBankAccounts(mandantId).UnBox<IList<SteuerschluesselModel>>();
+			return client.GetSteuerschluessel(mandantId).UnBox<IList<SteuerschluesselModel>>();
 		}
 
 		/// <summary>
