@@ -57,7 +57,7 @@ namespace Vallalia.Data.Rechnungswesen.Online.Repositories
         public IList<SteuerschluesselModel> GetSteuerschluessel(long mandantId)
         {
             var ws = this.ResolveWebservice<OposServiceClient>();
-            return TransportCompressor.UnBox<IList<SteuerschluesselModel>>(ws.GetBankAccounts(mandantId));
+            return TransportCompressor.UnBox<IList<SteuerschluesselModel>>(ws.GetSteuerschluessel(mandantId));
         }
 
         public IList<OposErfassungDetail> GetDetailedOposBookings(long mandantId, long kontoId, string oposBelegNumber)
