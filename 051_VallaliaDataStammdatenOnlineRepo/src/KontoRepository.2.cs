@@ -149,9 +149,9 @@ namespace Vallalia.Data.Stammdaten.Online.Repositories
         public Sachkonto GetSachkonto(long id)
         {
             var service = this.ResolveWebservice<FibuServiceClient>();
-            // A general ledger account is loaded through the GetPersonenkonto service operation
+            // A general ledger account is loaded through the GetSachkonto service operation
             // and unboxed as Sachkonto, so the id is resolved by that operation.
-            return service.GetPersonenkonto(id).UnBox<Sachkonto>();
+            return service.GetSachkonto(id).UnBox<Sachkonto>();
         }
 
 
