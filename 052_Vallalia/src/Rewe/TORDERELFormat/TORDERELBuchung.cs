@@ -110,7 +110,7 @@ namespace Vallalia.Rewe.TORDERELFormat
 		public TORDERELBuchung(string[] zeile, int vorgabeJahr, DateTime von, DateTime bis)
 		{
 			// nur bei brachbaren zeilen
-			if (zeile == null || zeile.Length == 0)
+			if (zeile == null || zeile.Length < 10)
 				return;
 
 			// konversion und zuweisung der felder
@@ -1328,12 +1328,12 @@ namespace Vallalia.Rewe.TORDERELFormat
         public TORDERELDateTimeTTMMJJJJ ZugeordneteFaelligkeit { get; set; }
 
 		[MaxLength(1)]
-		[HeaderDescription("Zugeordnete Fälligkeit")]
+		[HeaderDescription("Skontotyp")]
 		[FieldOrder(94)]
         public byte Skontotyp { get; set; }
 
 		[MaxLength(30)]
-		[HeaderDescription("Zugeordnete Fälligkeit")]
+		[HeaderDescription("Auftragsnummer")]
 		[FieldOrder(95)]
         public string Auftragsnummer { get; set; }
 
