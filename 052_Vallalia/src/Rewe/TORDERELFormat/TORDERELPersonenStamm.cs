@@ -266,9 +266,7 @@ namespace Vallalia.Rewe.TORDERELFormat
                 catch { }
             }
 
-            // Bank links 4 and 5 share this one try, covering indices 73 to 94. A row that ends
-            // inside link 4, or a failing conversion there, also leaves all of link 5 unset,
-            // unlike links 1 to 3, which each recover independently.
+            // Bank link 4 covers indices 73 to 83 and follows the same eleven-column layout.
             if (zeile.Length > 73)
             {
                 try
@@ -284,7 +282,14 @@ namespace Vallalia.Rewe.TORDERELFormat
                     this.KennzHauptbankverb4 = TORDERELFormatManager.GetValueAsString(zeile[81]);
                     this._bankverb4Gueltigvon = TORDERELFormatManager.GetValueAsDatevdatetimettmmjjjj(zeile[82]);
                     this._bankverb4Gueltigbis = TORDERELFormatManager.GetValueAsDatevdatetimettmmjjjj(zeile[83]);
-                    // Link 5 starts at index 84, exactly 11 after link 4's first column at 73.
+                }
+                catch { }
+            }
+            // Link 5 starts at index 84, exactly 11 after link 4's first column at 73.
+            if (zeile.Length > 84)
+            {
+                try
+                {
                     this._bankleitzahl5 = TORDERELFormatManager.GetValueAsString(zeile[84]);
                     this._bankbezeichnung5 = TORDERELFormatManager.GetValueAsString(zeile[85]);
                     this._bankkontonummer5 = TORDERELFormatManager.GetValueAsString(zeile[86]);
@@ -353,28 +358,29 @@ namespace Vallalia.Rewe.TORDERELFormat
                 }
                 catch { }
             }
-            // Indices 120 to 135 hold dunning, statement, interest and direct-debit settings under
-            // a single try.
+            // Indices 120 to 135 hold dunning, statement, interest and direct-debit settings. Each
+            // converted value has its own try, so one that cannot be converted leaves only that
+            // field at its default.
             if (zeile.Length > 120)
             {
                 try
                 {
-                    this._mahnung = TORDERELFormatManager.GetValueAsShort(zeile[120]);
-                    this._kontoauszug = TORDERELFormatManager.GetValueAsShort(zeile[121]);
-                    this._mahntext1 = TORDERELFormatManager.GetValueAsShort(zeile[122]);
-                    this._mahntext2 = TORDERELFormatManager.GetValueAsShort(zeile[123]);
-                    this._mahntext3 = TORDERELFormatManager.GetValueAsShort(zeile[124]);
-                    this._kontoauszugstext = TORDERELFormatManager.GetValueAsShort(zeile[125]);
-                    this._mahnlimitbetrag = TORDERELFormatManager.GetValueAsDecimal(zeile[126]);
-                    this._mahnlimitproz = TORDERELFormatManager.GetValueAsDecimal(zeile[127]);
-                    this._zinsberechnung = TORDERELFormatManager.GetValueAsShort(zeile[128]);
-                    this._mahnzinssatz1 = TORDERELFormatManager.GetValueAsDecimal(zeile[129]);
-                    this._mahnzinssatz2 = TORDERELFormatManager.GetValueAsDecimal(zeile[130]);
-                    this._mahnzinssatz3 = TORDERELFormatManager.GetValueAsDecimal(zeile[131]);
+                    try { this._mahnung = TORDERELFormatManager.GetValueAsShort(zeile[120]); } catch { }
+                    try { this._kontoauszug = TORDERELFormatManager.GetValueAsShort(zeile[121]); } catch { }
+                    try { this._mahntext1 = TORDERELFormatManager.GetValueAsShort(zeile[122]); } catch { }
+                    try { this._mahntext2 = TORDERELFormatManager.GetValueAsShort(zeile[123]); } catch { }
+                    try { this._mahntext3 = TORDERELFormatManager.GetValueAsShort(zeile[124]); } catch { }
+                    try { this._kontoauszugstext = TORDERELFormatManager.GetValueAsShort(zeile[125]); } catch { }
+                    try { this._mahnlimitbetrag = TORDERELFormatManager.GetValueAsDecimal(zeile[126]); } catch { }
+                    try { this._mahnlimitproz = TORDERELFormatManager.GetValueAsDecimal(zeile[127]); } catch { }
+                    try { this._zinsberechnung = TORDERELFormatManager.GetValueAsShort(zeile[128]); } catch { }
+                    try { this._mahnzinssatz1 = TORDERELFormatManager.GetValueAsDecimal(zeile[129]); } catch { }
+                    try { this._mahnzinssatz2 = TORDERELFormatManager.GetValueAsDecimal(zeile[130]); } catch { }
+                    try { this._mahnzinssatz3 = TORDERELFormatManager.GetValueAsDecimal(zeile[131]); } catch { }
                     this._lastschrift = TORDERELFormatManager.GetValueAsString(zeile[132]);
                     // Leerfeld11 is a placeholder that keeps Mandantenbank at index 134.
                     this.Leerfeld11 = TORDERELFormatManager.GetValueAsString(zeile[133]);
-                    this._mandantenbank = TORDERELFormatManager.GetValueAsShort(zeile[134]);
+                    try { this._mandantenbank = TORDERELFormatManager.GetValueAsShort(zeile[134]); } catch { }
                     this._zahlungstraeger = TORDERELFormatManager.GetValueAsString(zeile[135]);
                 }
                 catch { }
@@ -438,11 +444,11 @@ namespace Vallalia.Rewe.TORDERELFormat
                 }
             }
             catch { }
-            // One try covers indices 164 to 253: bank links 6 to 10, the external number, SEPA
-            // references, blocks, fees and deadlines. A row needs 254 entries to fill LetzteFrist.
-            // One missing index or failing conversion anywhere in this range leaves every later
-            // field in it at its default. For example, a failing value in Bank link 7 also drops
-            // all SEPA references and every dunning deadline.
+            // Bank links 6 to 10 at indices 164 to 218 each have their own try, like links 1 to 5.
+            // A last try covers indices 219 to 253: the external number, SEPA references, blocks,
+            // fees and deadlines. A row needs 254 entries to fill LetzteFrist. Inside that last
+            // try each converted value has its own try, so a value that cannot be converted leaves
+            // only that field at its default.
             if (zeile.Length > 164)
             {
                 try
@@ -460,6 +466,13 @@ namespace Vallalia.Rewe.TORDERELFormat
                     this.KennzHauptBankverb6 = TORDERELFormatManager.GetValueAsString(zeile[172]);
                     this.Bankverb6GueltigVon = TORDERELFormatManager.GetValueAsDatevdatetimettmmjjjj(zeile[173]);
                     this.Bankverb6GueltigBis = TORDERELFormatManager.GetValueAsDatevdatetimettmmjjjj(zeile[174]);
+                }
+                catch { }
+            }
+            if (zeile.Length > 175)
+            {
+                try
+                {
                     this.Bankleitzahl7 = TORDERELFormatManager.GetValueAsString(zeile[175]);
                     this.Bankbezeichnung7 = TORDERELFormatManager.GetValueAsString(zeile[176]);
                     this.Bankkontonummer7 = TORDERELFormatManager.GetValueAsString(zeile[177]);
@@ -471,6 +484,13 @@ namespace Vallalia.Rewe.TORDERELFormat
                     this.KennzHauptBankverb7 = TORDERELFormatManager.GetValueAsString(zeile[183]);
                     this.Bankverb7GueltigVon = TORDERELFormatManager.GetValueAsDatevdatetimettmmjjjj(zeile[184]);
                     this.Bankverb7GueltigBis = TORDERELFormatManager.GetValueAsDatevdatetimettmmjjjj(zeile[185]);
+                }
+                catch { }
+            }
+            if (zeile.Length > 186)
+            {
+                try
+                {
                     this.Bankleitzahl8 = TORDERELFormatManager.GetValueAsString(zeile[186]);
                     this.Bankbezeichnung8 = TORDERELFormatManager.GetValueAsString(zeile[187]);
                     this.Bankkontonummer8 = TORDERELFormatManager.GetValueAsString(zeile[188]);
@@ -482,6 +502,13 @@ namespace Vallalia.Rewe.TORDERELFormat
                     this.KennzHauptBankverb8 = TORDERELFormatManager.GetValueAsString(zeile[194]);
                     this.Bankverb8GueltigVon = TORDERELFormatManager.GetValueAsDatevdatetimettmmjjjj(zeile[195]);
                     this.Bankverb8GueltigBis = TORDERELFormatManager.GetValueAsDatevdatetimettmmjjjj(zeile[196]);
+                }
+                catch { }
+            }
+            if (zeile.Length > 197)
+            {
+                try
+                {
                     this.Bankleitzahl9 = TORDERELFormatManager.GetValueAsString(zeile[197]);
                     this.Bankbezeichnung9 = TORDERELFormatManager.GetValueAsString(zeile[198]);
                     this.Bankkontonummer9 = TORDERELFormatManager.GetValueAsString(zeile[199]);
@@ -493,6 +520,13 @@ namespace Vallalia.Rewe.TORDERELFormat
                     this.KennzHauptBankverb9 = TORDERELFormatManager.GetValueAsString(zeile[205]);
                     this.Bankverb9GueltigVon = TORDERELFormatManager.GetValueAsDatevdatetimettmmjjjj(zeile[206]);
                     this.Bankverb9GueltigBis = TORDERELFormatManager.GetValueAsDatevdatetimettmmjjjj(zeile[207]);
+                }
+                catch { }
+            }
+            if (zeile.Length > 208)
+            {
+                try
+                {
                     this.Bankleitzahl10 = TORDERELFormatManager.GetValueAsString(zeile[208]);
                     this.Bankbezeichnung10 = TORDERELFormatManager.GetValueAsString(zeile[209]);
                     this.Bankkontonummer10 = TORDERELFormatManager.GetValueAsString(zeile[210]);
@@ -504,14 +538,20 @@ namespace Vallalia.Rewe.TORDERELFormat
                     this.KennzHauptBankverb10 = TORDERELFormatManager.GetValueAsString(zeile[216]);
                     this.Bankverb10GueltigVon = TORDERELFormatManager.GetValueAsDatevdatetimettmmjjjj(zeile[217]);
                     this.Bankverb10GueltigBis = TORDERELFormatManager.GetValueAsDatevdatetimettmmjjjj(zeile[218]);
-
+                }
+                catch { }
+            }
+            if (zeile.Length > 219)
+            {
+                try
+                {
                     // NummerFremdsystem at index 219 directly follows Bankverb10GueltigBis at 218.
                     // FieldOrder 220 matches that index plus one.
                     this.NummerFremdsystem = TORDERELFormatManager.GetValueAsString(zeile[219]);
                     // Insolvent, Gebuehrenberechnung, Pauschalenberechnung, Status, the two
                     // "manuell geaendert" flags and FristberechnungBeiDebitor are converted to
                     // byte.
-                    this.Insolvent = TORDERELFormatManager.GetValueAsByte(zeile[220]);
+                    try { this.Insolvent = TORDERELFormatManager.GetValueAsByte(zeile[220]); } catch { }
                     this.SepaMandatsreferenz1 = TORDERELFormatManager.GetValueAsString(zeile[221]);
                     this.SepaMandatsreferenz2 = TORDERELFormatManager.GetValueAsString(zeile[222]);
                     this.SepaMandatsreferenz3 = TORDERELFormatManager.GetValueAsString(zeile[223]);
@@ -524,33 +564,33 @@ namespace Vallalia.Rewe.TORDERELFormat
                     this.SepaMandatsreferenz10 = TORDERELFormatManager.GetValueAsString(zeile[230]);
                     // VerknuepftesOposKonto is converted the same way as Konto, as an unsigned
                     // account number.
-                    this.VerknuepftesOposKonto = TORDERELFormatManager.GetValueAsUint(zeile[231]);
-                    this.MahnsperreBis = TORDERELFormatManager.GetValueAsDatevdatetimettmmjjjj(zeile[232]);
-                    this.LastschriftsperreBis = TORDERELFormatManager.GetValueAsDatevdatetimettmmjjjj(zeile[233]);
-                    this.ZahlungssperreBis = TORDERELFormatManager.GetValueAsDatevdatetimettmmjjjj(zeile[234]);
-                    this.Gebuehrenberechnung = TORDERELFormatManager.GetValueAsByte(zeile[235]);
-                    this.Mahngebuehr1 = TORDERELFormatManager.GetValueAsDecimal(zeile[236]);
-                    this.Mahngebuehr2 = TORDERELFormatManager.GetValueAsDecimal(zeile[237]);
-                    this.Mahngebuehr3 = TORDERELFormatManager.GetValueAsDecimal(zeile[238]);
-                    this.Pauschalenberechnung = TORDERELFormatManager.GetValueAsByte(zeile[239]);
-                    this.Verzugspauschale1 = TORDERELFormatManager.GetValueAsDecimal(zeile[240]);
-                    this.Verzugspauschale2 = TORDERELFormatManager.GetValueAsDecimal(zeile[241]);
-                    this.Verzugspauschale3 = TORDERELFormatManager.GetValueAsDecimal(zeile[242]);
+                    try { this.VerknuepftesOposKonto = TORDERELFormatManager.GetValueAsUint(zeile[231]); } catch { }
+                    try { this.MahnsperreBis = TORDERELFormatManager.GetValueAsDatevdatetimettmmjjjj(zeile[232]); } catch { }
+                    try { this.LastschriftsperreBis = TORDERELFormatManager.GetValueAsDatevdatetimettmmjjjj(zeile[233]); } catch { }
+                    try { this.ZahlungssperreBis = TORDERELFormatManager.GetValueAsDatevdatetimettmmjjjj(zeile[234]); } catch { }
+                    try { this.Gebuehrenberechnung = TORDERELFormatManager.GetValueAsByte(zeile[235]); } catch { }
+                    try { this.Mahngebuehr1 = TORDERELFormatManager.GetValueAsDecimal(zeile[236]); } catch { }
+                    try { this.Mahngebuehr2 = TORDERELFormatManager.GetValueAsDecimal(zeile[237]); } catch { }
+                    try { this.Mahngebuehr3 = TORDERELFormatManager.GetValueAsDecimal(zeile[238]); } catch { }
+                    try { this.Pauschalenberechnung = TORDERELFormatManager.GetValueAsByte(zeile[239]); } catch { }
+                    try { this.Verzugspauschale1 = TORDERELFormatManager.GetValueAsDecimal(zeile[240]); } catch { }
+                    try { this.Verzugspauschale2 = TORDERELFormatManager.GetValueAsDecimal(zeile[241]); } catch { }
+                    try { this.Verzugspauschale3 = TORDERELFormatManager.GetValueAsDecimal(zeile[242]); } catch { }
                     this.AlternativerSuchname = TORDERELFormatManager.GetValueAsString(zeile[243]);
                     // The individual address texts at indices 246 and 248 allow up to 306
                     // characters, far longer than any other column in this record.
-                    this.Status = TORDERELFormatManager.GetValueAsByte(zeile[244]);
-                    this.AnschriftManuelGeaendertKorrespondenzadresse = TORDERELFormatManager.GetValueAsByte(zeile[245]);
+                    try { this.Status = TORDERELFormatManager.GetValueAsByte(zeile[244]); } catch { }
+                    try { this.AnschriftManuelGeaendertKorrespondenzadresse = TORDERELFormatManager.GetValueAsByte(zeile[245]); } catch { }
                     this.AnschriftIndividuellKorrespondenzadresse = TORDERELFormatManager.GetValueAsString(zeile[246]);
-                    this.AnschriftManuelGeaendertRechnungsadresse = TORDERELFormatManager.GetValueAsByte(zeile[247]);
+                    try { this.AnschriftManuelGeaendertRechnungsadresse = TORDERELFormatManager.GetValueAsByte(zeile[247]); } catch { }
                     this.AnschriftIndividuellRechnungsadresse = TORDERELFormatManager.GetValueAsString(zeile[248]);
-                    this.FristberechnungBeiDebitor = TORDERELFormatManager.GetValueAsByte(zeile[249]);
+                    try { this.FristberechnungBeiDebitor = TORDERELFormatManager.GetValueAsByte(zeile[249]); } catch { }
                     // The dunning deadlines are read as short with a width of 3, so a valid column
                     // holds at most 999.
-                    this.Mahnfrist1 = TORDERELFormatManager.GetValueAsShort(zeile[250]);
-                    this.Mahnfrist2 = TORDERELFormatManager.GetValueAsShort(zeile[251]);
-                    this.Mahnfrist3 = TORDERELFormatManager.GetValueAsShort(zeile[252]);
-                    this.LetzteFrist = TORDERELFormatManager.GetValueAsShort(zeile[253]);
+                    try { this.Mahnfrist1 = TORDERELFormatManager.GetValueAsShort(zeile[250]); } catch { }
+                    try { this.Mahnfrist2 = TORDERELFormatManager.GetValueAsShort(zeile[251]); } catch { }
+                    try { this.Mahnfrist3 = TORDERELFormatManager.GetValueAsShort(zeile[252]); } catch { }
+                    try { this.LetzteFrist = TORDERELFormatManager.GetValueAsShort(zeile[253]); } catch { }
                 }
                 catch { }
             }
