@@ -73,8 +73,8 @@ namespace Vallalia.TORDEREL.Documents
                 pfad = pfad.Substring(0, pfad.Length - this.beschreibung.Length);
                 if (pfad.StartsWith("\\")) pfad = pfad.Substring(1);
                 if (pfad.EndsWith("\\")) pfad = pfad.Substring(0, pfad.Length - 1);
-                // Index 0 is the client folder, 1 the folder, 2 the register; with more than four
-                // parts ordner and register stay null.
+                // Index 0 is the client folder, 1 the folder, 2 the register; with four or more
+                // parts any deeper folders are ignored.
                 string[] ordnerliste = pfad.Split('\\');
                 switch (ordnerliste.Length)
                 {
@@ -91,7 +91,7 @@ namespace Vallalia.TORDEREL.Documents
                         this.ordner = ordnerliste[1];
                         this.register = ordnerliste[2];
                         break;
-                    case 4:
+                    default:
                         this.ordner = ordnerliste[1];
                         this.register = ordnerliste[2];
                         break;
