@@ -26,9 +26,9 @@ namespace Vallalia.TORDEREL.Documents
             bool doccount = false;
             Dictionary<uint, string> ordnerstrukur = new Dictionary<uint, string>();
 
-            // The reader is never disposed here, so the file handle stays open until it is garbage
-            // collected.
-            XmlReader reader = XmlReader.Create(xmlFile);
+            // The reader is disposed when the using block ends, which releases the file handle.
+            using (XmlReader reader = XmlReader.Create(xmlFile))
+            {
             // StartOrdner is static and only set when blank, so the first index file read fixes it
             // for all later calls and for every Dateiname setter.
             if (string.IsNullOrWhiteSpace(StartOrdner))
@@ -197,15 +197,16 @@ namespace Vallalia.TORDEREL.Documents
                                     if (reader.HasValue)
                                     {
                                         Console.WriteLine(reader.Value);
-                                        // Dictionary.Add throws if two items share the same level,
-                                        // which aborts the whole read.
-                                        ordnerstrukur.Add(level, reader.Value);
+                                        // If two items share the same level, the later one replaces
+                                        // the earlier entry.
+                                        ordnerstrukur[level] = reader.Value;
                                     }
                                 }
                                 break;
                         }
                     }
                 }
+            }
             }
             if (Datei != null) { Dateien.Add(Datei); }
             return Dateien;
