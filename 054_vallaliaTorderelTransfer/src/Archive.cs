@@ -464,6 +464,16 @@ namespace vallalia.TorderelTransfer
                                     {
                                         extList = new List<Extension>();
                                     }
+                                    // An empty extension element has no end element, so its pending
+                                    // path is stored with its own type before the next one is read.
+                                    if (!string.IsNullOrWhiteSpace(extensionPath))
+                                    {
+                                        var pendingTyp = GetExtensionType(string.IsNullOrWhiteSpace(extensionType) ? "File" : extensionType);
+                                        extList.Add(new Extension(extensionPath, pendingTyp, props ?? new Dictionary<string, string>()));
+                                        extensionPath = null;
+                                        extensionType = null;
+                                        props = new Dictionary<string, string>();
+                                    }
                                     elem = mReader.Name;
                                     break;
 
@@ -501,9 +511,8 @@ namespace vallalia.TorderelTransfer
                                     switch (mReader.Name)
                                     {
                                         case "guid":
-                                            // A missing or unparsable guid leaves the previous
-                                            // value in place, so a document without a guid keeps
-                                            // the guid of the one before.
+                                            // A missing guid leaves Guid.Empty, which is set again
+                                            // when the previous document ends.
                                             Guid.TryParse(mReader.Value, out currPropGuid);
 
                                             break;
@@ -558,6 +567,10 @@ namespace vallalia.TorderelTransfer
 
                                         case "value":
                                             propValue = mReader.Value;
+                                            break;
+
+                                        case "datafile":
+                                            extensionPath = mReader.Value;
                                             break;
 
                                         case "id":
@@ -693,9 +706,9 @@ namespace vallalia.TorderelTransfer
                                 _documents.Add(doc);
 
                                 // Fresh collections for the next document, so entries do not leak
-                                // from one document into another. props and the guid are not reset
-                                // here.
+                                // from one document into another. props are not reset here.
                                 reps = new Dictionary<string, string>();
+                                currPropGuid = Guid.Empty;
 
                                 additionalInfo = string.Empty;
                                 description = string.Empty;
