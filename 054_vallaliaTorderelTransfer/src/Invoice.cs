@@ -121,7 +121,7 @@ namespace vallalia.TorderelTransfer
         public override string GeneratorInfoAttribute
         {
             //max length: 30 chars
-            get { return "vallalia software ag"; }
+            get { return "generator_info"; }
         }
 
 
@@ -223,10 +223,10 @@ namespace vallalia.TorderelTransfer
                 priceLineAmountXmlElement.SetAttribute( "tax",
                     invoiceItem.Steuersatz.ToString( "F2",
                         CultureInfo.InvariantCulture ) ); // max 2 Nachkommastellen!
-                // The unit price Einzelpreis is written as the line amount; Betrag is not
+                // The line total Betrag is written as the line amount; Einzelpreis is not
                 // exported.
                 priceLineAmountXmlElement.SetAttribute( "gross_price_line_amount",
-                    invoiceItem.Einzelpreis.ToString( "F2",
+                    invoiceItem.Betrag.ToString( "F2",
                         CultureInfo.InvariantCulture ) ); // max 2 Nachkommastellen!
                 var invoiceItemXmlElement = doc.CreateElement( "accounting_info" );
                 invoiceItemListXmlElement.AppendChild( invoiceItemXmlElement );

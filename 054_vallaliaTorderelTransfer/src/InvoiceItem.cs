@@ -10,8 +10,8 @@ namespace vallalia.TorderelTransfer
         /// </summary>
         public InvoiceItem( decimal menge, string kurzbeschreibung, string waehrung, decimal einzelpreis, decimal betrag, decimal steuerbetrag, decimal steuersatz, string erloeskonto, string erloeskontobezeichnung )
         {
-            // Menge, Einzelpreis, Steuerbetrag and Steuersatz are exported rounded to two
-            // decimals; Betrag is held but not written.
+            // Menge, Betrag, Steuerbetrag and Steuersatz are exported rounded to two
+            // decimals; Einzelpreis is held but not written.
             Menge = menge;
             Kurzbeschreibung = kurzbeschreibung;
             Waehrung = waehrung;
