@@ -432,8 +432,8 @@ namespace vallalia.TorderelTransfer
             // These start as null. If the consolidatedAmount or consolidatedDate attribute is
             // missing, the parse at the end throws.
             string sollBetrag = null, datE = null, beleg = null, wshrcode = null;
-            // These field buffers are never cleared between entries. A field missing from a later
-            // entry keeps the previous entry's value, including the discount and the cost centre.
+            // The discount, cost centre, booking text and account name are cleared after each
+            // entry. Any other field missing from a later entry keeps the previous entry's value.
             string navKonto = string.Empty,
                 belegText = string.Empty,
                 skonto = string.Empty,
@@ -566,7 +566,7 @@ namespace vallalia.TorderelTransfer
                             case "bpAccountNo":
                                 cpaId = mReader.Value;
                                 break;
-                            case "supplierName":
+                            case "accountName":
                                 kontoName = mReader.Value;
                                 break;
                             case "supplierCity":
@@ -615,11 +615,9 @@ namespace vallalia.TorderelTransfer
                             case "accountsPayableLedger":
                                 break;
                             case "consolidate":
-                                // Dots become commas and then the current culture is used to
-                                // parse. This only gives the right value on a culture that uses a
-                                // comma for the decimal separator; for example "10.50" becomes
-                                // "10,50".
-                                if (summeBeleg != Decimal.Parse(sollBetrag.Replace('.', ','))) throw new System.InvalidOperationException("Die Beträge der Sammelbuchungen weichen vom Gesamtbetrag ab!");
+                                // The total is parsed with the invariant culture, the same format
+                                // the writer uses, so "10.50" is read as 10.50 on any machine.
+                                if (summeBeleg != Decimal.Parse(sollBetrag, CultureInfo.InvariantCulture)) throw new System.InvalidOperationException("Die Beträge der Sammelbuchungen weichen vom Gesamtbetrag ab!");
                                 // The consolidate end tag ends the method, so the check and return
                                 // after the loop only run if the document ends early.
                                 return new LedgerImport(
@@ -644,12 +642,12 @@ namespace vallalia.TorderelTransfer
                         // position.
                         if (string.IsNullOrWhiteSpace(betrag))
                             betrag = "0";
-                        decimal betr = Decimal.Parse(betrag.Replace('.', ','));
+                        decimal betr = Decimal.Parse(betrag, CultureInfo.InvariantCulture);
                         summeBeleg += betr;
                         decimal? skontoV = null;
                         if (!string.IsNullOrWhiteSpace(skonto))
                         {
-                            skontoV = Decimal.Parse(skonto.Replace('.', ','));
+                            skontoV = Decimal.Parse(skonto, CultureInfo.InvariantCulture);
                         }
                         long glnr = 0, //bpAccountNo
                              gknr = 0, //accNo
@@ -676,6 +674,7 @@ namespace vallalia.TorderelTransfer
                             positions.Add(currPosition);
                             currPosition = null;
                         }
+                        belegText = skonto = ccCode = kontoName = string.Empty;
                         break;
                     default:
                         throw new NotImplementedException(mReader.NodeType.ToString());
@@ -688,7 +687,7 @@ namespace vallalia.TorderelTransfer
             // entries it returns null.
             if (positions != null && positions.Count > 0)
             {
-                if (summeBeleg != Decimal.Parse(sollBetrag.Replace('.', ','))) throw new System.InvalidOperationException("Die Beträge der Sammelbuchungen weichen vom Gesamtbetrag ab!");
+                if (summeBeleg != Decimal.Parse(sollBetrag, CultureInfo.InvariantCulture)) throw new System.InvalidOperationException("Die Beträge der Sammelbuchungen weichen vom Gesamtbetrag ab!");
                 return new LedgerImport(
                     DateTime.ParseExact(datE, "yyyy-MM-dd", CultureInfo.CurrentCulture),
                     beleg, true, 0, string.Empty,
