@@ -60,9 +60,15 @@ namespace vallalia.TorderelTransfer
             // becomes "1234.50", whatever the machine locale.
             consolidate.SetAttribute("consolidatedAmount", ConsolidatedAmount.ToString("F2", CultureInfo.InvariantCulture));
             consolidate.SetAttribute("consolidatedDate", ConsolidatedDate);
-            // The total is always marked EUR, even though each entry carries its own currency
-            // code.
-            consolidate.SetAttribute("consolidatedCurrencyCode", "EUR");
+            // The total takes the CurrencyCode of the first entry; with no entries it says "EUR".
+            string consolidatedCurrency = "EUR";
+            foreach (var first in CashLedgers)
+            {
+                if (!string.IsNullOrEmpty(first.CurrencyCode))
+                    consolidatedCurrency = first.CurrencyCode;
+                break;
+            }
+            consolidate.SetAttribute("consolidatedCurrencyCode", consolidatedCurrency);
 
             foreach (var cashLedger in CashLedgers)
             {

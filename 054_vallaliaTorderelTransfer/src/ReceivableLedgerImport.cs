@@ -102,9 +102,15 @@ namespace vallalia.TorderelTransfer
             consolidated.SetAttribute("consolidatedAmount", Amount.ToString("F2", CultureInfo.InvariantCulture));
             consolidated.SetAttribute("consolidatedDate", InvoiceDate.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture));
             consolidated.SetAttribute("consolidatedInvoiceId", InvoiceId);
-            // The header always says "EUR", but each entry writes its own CurrencyCode, so the two
-            // can differ.
-            consolidated.SetAttribute("consolidatedCurrencyCode", "EUR");
+            // The header takes the CurrencyCode of the first entry; with no entries it says "EUR".
+            string consolidatedCurrency = "EUR";
+            foreach (var first in ReceivableLedgers)
+            {
+                if (!string.IsNullOrEmpty(first.CurrencyCode))
+                    consolidatedCurrency = first.CurrencyCode;
+                break;
+            }
+            consolidated.SetAttribute("consolidatedCurrencyCode", consolidatedCurrency);
 
             foreach (var ledger in ReceivableLedgers)
             {
