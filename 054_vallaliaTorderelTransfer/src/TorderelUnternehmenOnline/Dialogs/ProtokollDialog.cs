@@ -102,6 +102,7 @@ namespace vallalia.TorderelTransfer.TorderelUnternehmenOnline.Dialogs
                     // Set here as well because the selection handler updates the label only when
                     // the selection changes.
                     lastUpdateToolStripLabel.Text = dxso.LastUpdate.ToString("dd.MM.yyyy HH:mm");
+                    protocolEntriesBindingSource.DataSource = dxso.ProtocolEntries;
                 }
                 catch (Exception ex)
                 {
