@@ -392,8 +392,8 @@ namespace vallalia.TorderelTransfer.TorderelUnternehmenOnline.Models
         }
 
         /// <summary>
-        /// Errors are only traced. The timer keeps running with the old interval, so a failed
-        /// refresh is retried after that interval.
+        /// Errors are traced. A failed refresh is retried after the minimum interval of the
+        /// refresh timer.
         /// </summary>
         private void _refreshTokenTimer_Tick(object sender, EventArgs e)
         { 
@@ -404,6 +404,7 @@ namespace vallalia.TorderelTransfer.TorderelUnternehmenOnline.Models
             catch (Exception ex)
             {
                 Trace.TraceError(ex.ToString());
+                StartRefreshTokenTimer(0);
             }
         }
 
