@@ -28,16 +28,20 @@ namespace vallalia.TorderelTransfer.TorderelUnternehmenOnline.Models
             var beleg = "vallalia.TorderelTransfer.Resources.Document_v040.xsd";
             // A missing embedded resource throws InvalidOperationException here, so renaming or
             // moving an .xsd file fails at enumeration rather than at build time.
-            var belegReader = new XmlTextReader(assembly.GetManifestResourceStream(beleg) ??
-                                                throw new InvalidOperationException());
-            // Each schema is added under its own target namespace, and the types schema supplies
-            // the definitions the document schema relies on.
-            xmlSchemaSet.Add("http://xml.torderel.de/bedi/tps/document/v04.0", belegReader);
+            using (var belegReader = new XmlTextReader(assembly.GetManifestResourceStream(beleg) ??
+                                                throw new InvalidOperationException()))
+            {
+                // Each schema is added under its own target namespace, and the types schema supplies
+                // the definitions the document schema relies on.
+                xmlSchemaSet.Add("http://xml.torderel.de/bedi/tps/document/v04.0", belegReader);
+            }
 
             var datenstatz = "vallalia.TorderelTransfer.Resources.Document_types_v040.xsd";
-            var datenstatzReader = new XmlTextReader(assembly.GetManifestResourceStream(datenstatz) ??
-                                                     throw new InvalidOperationException());
-            xmlSchemaSet.Add("http://xml.torderel.de/DD/DE/bedi/tps/document/v040", datenstatzReader);
+            using (var datenstatzReader = new XmlTextReader(assembly.GetManifestResourceStream(datenstatz) ??
+                                                     throw new InvalidOperationException()))
+            {
+                xmlSchemaSet.Add("http://xml.torderel.de/DD/DE/bedi/tps/document/v040", datenstatzReader);
+            }
 
             List<TorderelXmlSchemaException> result = new List<TorderelXmlSchemaException>();
 
@@ -75,14 +79,18 @@ namespace vallalia.TorderelTransfer.TorderelUnternehmenOnline.Models
             var assembly = Assembly.GetExecutingAssembly();
 
             var beleg = "vallalia.TorderelTransfer.Resources.Belegverwaltung_online_ledger_import_v040.xsd";
-            var belegReader = new XmlTextReader(assembly.GetManifestResourceStream(beleg) ??
-                                                throw new InvalidOperationException());
-            xmlSchemaSet.Add("http://xml.torderel.de/bedi/tps/ledger/v040", belegReader);
+            using (var belegReader = new XmlTextReader(assembly.GetManifestResourceStream(beleg) ??
+                                                throw new InvalidOperationException()))
+            {
+                xmlSchemaSet.Add("http://xml.torderel.de/bedi/tps/ledger/v040", belegReader);
+            }
 
             var datenstatz = "vallalia.TorderelTransfer.Resources.Belegverwaltung_online_ledger_types_v040.xsd";
-            var datenstatzReader = new XmlTextReader(assembly.GetManifestResourceStream(datenstatz) ??
-                                                     throw new InvalidOperationException());
-            xmlSchemaSet.Add("http://xml.torderel.de/DD/DE/bedi/tps/ledger/v040", datenstatzReader);
+            using (var datenstatzReader = new XmlTextReader(assembly.GetManifestResourceStream(datenstatz) ??
+                                                     throw new InvalidOperationException()))
+            {
+                xmlSchemaSet.Add("http://xml.torderel.de/DD/DE/bedi/tps/ledger/v040", datenstatzReader);
+            }
 
             List<TorderelXmlSchemaException> result = new List<TorderelXmlSchemaException>();
 
