@@ -81,6 +81,14 @@ namespace Vallalia.DirectCopy {
             get { return channel; }
         }
 
+        private void CloseChannel() {
+            if (this.channel != IntPtr.Zero) {
+                Wts32Api.CloseChannel(this.channel);
+                this.channel = IntPtr.Zero;
+            }
+            this.connected = false;
+        }
+
         public string GetDirectory(string title, string description, string selectedPath) {
             if(!this.connected)
                 return null;
@@ -233,7 +241,12 @@ namespace Vallalia.DirectCopy {
 
         public static string GetRemoteDirectory(IWin32Window owner, string wmdrive, string title, string description, string selectedPath) {
             DirectCopyManager man = new DirectCopyManager(owner, wmdrive);
-            return man.GetDirectory(title, description, selectedPath);
+            try {
+                return man.GetDirectory(title, description, selectedPath);
+            }
+            finally {
+                man.CloseChannel();
+            }
         }
 
         public static List<RemoteFile> GetRemoteFiles(IWin32Window owner, string wmdrive, string filter) {
@@ -242,7 +255,12 @@ namespace Vallalia.DirectCopy {
 
         public static List<RemoteFile> GetRemoteFiles(IWin32Window owner, string wmdrive, string filter, string selectedPath) {
             DirectCopyManager man = new DirectCopyManager(owner, wmdrive);
-            return man.GetFiles(true, filter, selectedPath);
+            try {
+                return man.GetFiles(true, filter, selectedPath);
+            }
+            finally {
+                man.CloseChannel();
+            }
         }
 
         public static RemoteFile GetRemoteFile(IWin32Window owner, string wmdrive, string filter) {
@@ -251,7 +269,13 @@ namespace Vallalia.DirectCopy {
 
         public static RemoteFile GetRemoteFile(IWin32Window owner, string wmdrive, string filter, string selectedPath) {
             DirectCopyManager man = new DirectCopyManager(owner, wmdrive);
-            List<RemoteFile> list = man.GetFiles(false, filter, selectedPath);
+            List<RemoteFile> list;
+            try {
+                list = man.GetFiles(false, filter, selectedPath);
+            }
+            finally {
+                man.CloseChannel();
+            }
             if (list.Count > 0)
                 return list[0];
             return null;
@@ -259,12 +283,22 @@ namespace Vallalia.DirectCopy {
 
         public static bool PutRemoteFile(IWin32Window owner, string wmdrive, string filter, RemoteFile file) {
             DirectCopyManager man = new DirectCopyManager(owner, wmdrive);
-            return man.PutFile(filter, file);
+            try {
+                return man.PutFile(filter, file);
+            }
+            finally {
+                man.CloseChannel();
+            }
         }
 
         public static bool IsAvailible(IWin32Window owner, string wmdrive) {
             DirectCopyManager man = new DirectCopyManager(owner, wmdrive);
-            return man.Connected;
+            try {
+                return man.Connected;
+            }
+            finally {
+                man.CloseChannel();
+            }
         }
     }
 }
