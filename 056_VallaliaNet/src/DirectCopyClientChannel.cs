@@ -64,6 +64,10 @@ namespace Vallalia.Net
             {
                 this.ProzessLengthFileRequest(lfrq);
             }
+            else if (request is SetLengthFileRequest slfrq)
+            {
+                this.ProzessSetLengthFileRequest(slfrq);
+            }
             else if (request is PositionFileRequest pfrq)
             {
                 this.ProzessPositionFileRequest(pfrq);
