@@ -103,9 +103,9 @@ namespace Vallalia.Dts
         public static Process StartHost(bool x64, AuthInfo authInfo, string workingDir, string dokPrefix, bool showDownloadWindow)
         {
             string proc = x64 ? "vallalia.dts.x64host.exe" : "vallalia.dts.x86host.exe";
-            // The name is resolved against the current directory, not the executable's folder, so
-            // a changed current directory makes the File.Exists check fail.
-            proc = Path.GetFullPath(proc);
+            // The name is resolved against the application's base folder, so the current
+            // directory has no influence on which host executable is found.
+            proc = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, proc));
 
             if (!File.Exists(proc))
                 throw new FileNotFoundException("Das Modul vallalia.dts wurde nicht gefunden.", proc);
