@@ -142,6 +142,7 @@ namespace Vallalia.Dts
         }
         // A factor of exactly 1 shows the loaded image itself, with no scaled copy. This covers
         // the 100% view and a fit-to-window ratio that happens to be 1.
+        Image oldImage=picture.Image;
         if (fac!=1F)
         {
           // The size is truncated, not rounded: 333 px at 75% is 249.75, which becomes 249.
@@ -153,6 +154,8 @@ namespace Vallalia.Dts
         {
           picture.Image = _iPreview;
         }
+        if (oldImage!=null && oldImage!=_iPreview && oldImage!=picture.Image)
+          oldImage.Dispose();
       } 
       catch
       {

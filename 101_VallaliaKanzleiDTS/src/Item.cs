@@ -102,10 +102,10 @@ namespace Vallalia.Kanzlei.DTS
             set
             {
                 if (_flipH == value) return;
-                // Toggling a flip on a rotated item turns the angle by 180, e.g. 90 becomes 270.
+                // Toggling a flip on a rotated item mirrors the angle, e.g. 90 becomes 270 and 180 stays.
                 // An angle of 0 stays 0. Setting the same value again changes nothing.
                 if (_rotate != 0)
-                    _rotate = (_rotate + 180) % 360;
+                    _rotate = (360 - _rotate) % 360;
                 _flipH = value;
             }
         }
@@ -120,7 +120,7 @@ namespace Vallalia.Kanzlei.DTS
             {
                 if (_flipV == value) return;
                 if (_rotate != 0)
-                    _rotate = (_rotate + 180) % 360;
+                    _rotate = (360 - _rotate) % 360;
                 _flipV = value;
             }
         }

@@ -142,6 +142,7 @@ namespace Vallalia.Kanzlei.DTS
                 }
                 // At factor 1 the box shows _iPreview itself; any other factor builds a new scaled
                 // image on each call.
+                Image oldImage = picture.Image;
                 if (zoomFactor != 1)
                 {
                     int w = (int)Math.Truncate((_iPreview.Width - 0) * zoomFactor);
@@ -153,6 +154,8 @@ namespace Vallalia.Kanzlei.DTS
                 {
                     picture.Image = _iPreview;
                 }
+                if (oldImage != null && oldImage != _iPreview && oldImage != picture.Image)
+                    oldImage.Dispose();
 			}
 			catch
 			{
