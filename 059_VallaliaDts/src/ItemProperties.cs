@@ -155,7 +155,7 @@ namespace Vallalia.Dts
                 case ItemTypeEnum.gif:
                     return "image/gif";
                 case ItemTypeEnum.jpg:
-                    return "image/jpg";
+                    return "image/jpeg";
                 case ItemTypeEnum.pdf:
                     return "application/pdf";
                 case ItemTypeEnum.png:

@@ -534,7 +534,7 @@ namespace Vallalia.Kanzlei.DTS
                 case ItemTypeEnum.gif:
                     return "image/gif";
                 case ItemTypeEnum.jpg:
-                    return "image/jpg";
+                    return "image/jpeg";
                 case ItemTypeEnum.pdf:
                     return "application/pdf";
                 case ItemTypeEnum.png:
