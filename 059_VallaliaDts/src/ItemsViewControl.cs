@@ -97,7 +97,7 @@ namespace Vallalia.Dts
             int heightTreeView = this.Height;
             int widthTotal = this.Width;
 
-            if (widthTotal <= 0)
+            if (widthTotal <= 180)
                 return;
             // Same 180-pixel reserve as in DockManager_PropertyChanged, applied whenever the
             // control is resized.

@@ -108,7 +108,7 @@ namespace Vallalia.Kanzlei.DTS
             int h = this.Height;
             int vw = this.Width;
 
-            if (vw <= 0) return;
+            if (vw <= 180) return;
 
             if (180 + w <= vw) return;
 
