@@ -403,6 +403,8 @@ namespace Vallalia.FakturaLib.Controls
                     artikelRepository.RemoveArtikel(artikelBase);
                 }
 
+                artikelBase.RemoveFromArtikelgruppe();
+
                 // Only the selected row is removed. An article row has no child rows.
                 artikelGrid.Rows.Remove(artikelGrid.Row);
             }
@@ -410,6 +412,16 @@ namespace Vallalia.FakturaLib.Controls
             {
                 ExceptionHelper.ShowError(this, ex);
             }
+        }
+
+        private static bool IsDescendantOf(Artikelgruppe gruppe, Artikelgruppe ancestor)
+        {
+            for (Artikelgruppe parent = gruppe.Parent; parent != null; parent = parent.Parent)
+            {
+                if (parent == ancestor)
+                    return true;
+            }
+            return false;
         }
 
         private void StatusChanged(object sender, StatusChangedEventArgs e)
@@ -721,9 +733,9 @@ namespace Vallalia.FakturaLib.Controls
                 {
                     if(moveGruppe != null)
                     {
-                        // A group is not dropped onto itself, onto one of its direct children, or
+                        // A group is not dropped onto itself, onto any of its descendants, or
                         // onto the group it already belongs to.
-                        if(moveGruppe != zeilenGruppe && !moveGruppe.Childs.Contains(zeilenGruppe) && (moveGruppe.Parent == null || moveGruppe.Parent != zeilenGruppe))
+                        if(moveGruppe != zeilenGruppe && !moveGruppe.Childs.Contains(zeilenGruppe) && !IsDescendantOf(zeilenGruppe, moveGruppe) && (moveGruppe.Parent == null || moveGruppe.Parent != zeilenGruppe))
                         {
                             // The group is taken out of the top-level list before it is added
                             // under the new group, so it is not listed twice. == is reference
@@ -816,15 +828,15 @@ namespace Vallalia.FakturaLib.Controls
             {
                 makeHauptartikelgruppeToolStripButton.Enabled = selArtikelgruppe.Parent != null;
                 // The Id 0 group cannot be edited or removed. Copy applies to articles only.
-                editToolStripButton.Enabled = selArtikelgruppe.Id > 0; 
+                editToolStripButton.Enabled = selArtikelgruppe.Id > 0 && _runtimeEnvironment.Benutzerrechte.ArtikelBearbeiten;
                 copyToolStripButton.Enabled = false; 
-                removeToolStripButton.Enabled = selArtikelgruppe.Id > 0;
+                removeToolStripButton.Enabled = selArtikelgruppe.Id > 0 && _runtimeEnvironment.Benutzerrechte.ArtikelBearbeiten;
             }
             else if(artikelGrid.Rows[artikelGrid.Row].UserData is ArtikelBase)
             {
                 copyToolStripButton.Enabled = true;
-                editToolStripButton.Enabled = true;
-                removeToolStripButton.Enabled = true;
+                editToolStripButton.Enabled = _runtimeEnvironment.Benutzerrechte.ArtikelBearbeiten;
+                removeToolStripButton.Enabled = _runtimeEnvironment.Benutzerrechte.ArtikelBearbeiten;
             }
         }
     }
