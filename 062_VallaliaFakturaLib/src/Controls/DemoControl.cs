@@ -229,13 +229,13 @@ namespace Vallalia.FakturaLib.Controls
                                       config.AllgemeineEinstellungen.GutschrifttextVorGutschriftblock,
                                       config.AllgemeineEinstellungen.GutschrifttextNachGutschriftblock,
                                         _lastschriftTsi.Checked, 
-                                        wj.Wirtschaftsjahr.KontenplanId)
+                                        wj?.Wirtschaftsjahr.KontenplanId ?? 0)
 								  : Demo.GetRechnung(
 									        wj?.BeginnRechnungsnummer ?? 0, datum, wj?.BeginnVorlaeufigeRechnungsnummer ?? 0,
 									        config.AllgemeineEinstellungen.RechnungstextVorRechnungsblock,
 									        config.AllgemeineEinstellungen.RechnungstextNachRechnungsblock,
                                             _lastschriftTsi.Checked, 
-											wj.Wirtschaftsjahr.KontenplanId);
+											wj?.Wirtschaftsjahr.KontenplanId ?? 0);
                 // Only the credit-note case sets the flag; for an invoice the value from
                 // GetRechnung is left as is.
                 if (_gutschriftTsi.Checked)
