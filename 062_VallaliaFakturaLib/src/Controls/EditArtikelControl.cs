@@ -416,6 +416,7 @@ namespace Vallalia.FakturaLib.Controls
 
         private void RemoveArtikelpreis()
         {
+            if (this.artikelpreiseGrid.Row < 0) return;
             var row = this.artikelpreiseGrid.Rows[this.artikelpreiseGrid.Row];
             // The current row may be the header row, whose DataSource is not an Artikelpreis. That
             // case returns without removing anything.
@@ -647,7 +648,7 @@ namespace Vallalia.FakturaLib.Controls
                     break;
             }
 
-            var owner = (System.Windows.Interop.IWin32Window)this.ParentForm?.Owner;
+            System.Windows.Interop.IWin32Window owner = this.ParentForm?.Owner != null ? new Vallalia.Common.Ui.Utils.WindowWrapper(this.ParentForm.Owner.Handle) : null;
             var mandantId = this._runtimeEnvironment.Mandant.Id;
             var wj = this._runtimeEnvironment.Mandant.FindWirtschaftsjahr(DateTime.Now);
             var showArchiv = false;
@@ -793,6 +794,7 @@ namespace Vallalia.FakturaLib.Controls
                 // Errors are only traced. If ChangeArtikelart throws, _artikel keeps the previous
                 // article.
                 Trace.TraceError(exception.ToString());
+                this.ArtikelTypeSet();
             }
         }
 
