@@ -191,7 +191,7 @@ namespace Vallalia.FakturaLib.Controls
                     break;
             }
 
-            System.Windows.Interop.IWin32Window owner = (System.Windows.Interop.IWin32Window)ParentForm?.Owner;
+            System.Windows.Interop.IWin32Window owner = ParentForm?.Owner != null ? new Vallalia.Common.Ui.Utils.WindowWrapper(ParentForm.Owner.Handle) : null;
             long mandantId = _runtimeEnvironment.Mandant.Id;
             Wirtschaftsjahr wj = _runtimeEnvironment.Mandant.FindWirtschaftsjahr(DateTime.Now);
             // Passed both as an argument and in the options so both agree; archived accounts may
