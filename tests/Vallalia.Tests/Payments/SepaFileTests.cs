@@ -124,7 +124,7 @@ namespace Vallalia.Tests.Payments
             Assert.Equal(Camt53CreditDebitIndicator.DBIT, auszug.Umsaetze[1].SollHaben);
             var details = Assert.Single(auszug.Umsaetze[0].Details);
             Assert.Equal("Rechnung 4711", details.Verwendungszweck);
-            Assert.Equal("DE02120300000000202051", details.Zahlungsempfaenger.IBAN);
+            Assert.Equal("DE02120300000000202051", details.Auftraggeber.IBAN);
             Assert.Equal("Miete", auszug.Umsaetze[1].Kurztext);
         }
     }

@@ -24,9 +24,11 @@ namespace Vallalia.Tests.Toolkit
         {
             var dir = TempDir();
             var culture = Thread.CurrentThread.CurrentUICulture;
+            var regional = Thread.CurrentThread.CurrentCulture;
             try
             {
                 Thread.CurrentThread.CurrentUICulture = CultureInfo.GetCultureInfo("de-DE");
+                Thread.CurrentThread.CurrentCulture = CultureInfo.GetCultureInfo("de-DE");
                 var cells = Enumerable.Repeat("", 40).ToArray();
                 cells[0] = "9162000"; cells[1] = "München"; cells[7] = "80331"; cells[8] = "München";
                 cells[18] = "490"; cells[19] = "abc"; cells[20] = "480";
@@ -52,6 +54,7 @@ namespace Vallalia.Tests.Toolkit
             finally
             {
                 Thread.CurrentThread.CurrentUICulture = culture;
+                Thread.CurrentThread.CurrentCulture = regional;
                 Directory.Delete(dir, true);
             }
         }
@@ -61,9 +64,11 @@ namespace Vallalia.Tests.Toolkit
         {
             var dir = TempDir();
             var culture = Thread.CurrentThread.CurrentUICulture;
+            var regional = Thread.CurrentThread.CurrentCulture;
             try
             {
                 Thread.CurrentThread.CurrentUICulture = CultureInfo.GetCultureInfo("de-DE");
+                Thread.CurrentThread.CurrentCulture = CultureInfo.GetCultureInfo("de-DE");
                 var cells = Enumerable.Repeat("", 40).ToArray();
                 cells[0] = "13074032"; cells[1] = "Grevesmühlen"; cells[7] = "23936"; cells[8] = "Grevesmühlen";
                 cells[18] = "380";
@@ -78,6 +83,7 @@ namespace Vallalia.Tests.Toolkit
             finally
             {
                 Thread.CurrentThread.CurrentUICulture = culture;
+                Thread.CurrentThread.CurrentCulture = regional;
                 Directory.Delete(dir, true);
             }
         }
