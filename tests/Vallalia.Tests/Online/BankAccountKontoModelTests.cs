@@ -36,5 +36,13 @@ namespace Vallalia.Tests.Online
             Assert.Equal("keine gültige BIC angegeben", konto.GetErrorMessage(SepaPaymentType.DirectDebitEbicsB2b));
             Assert.Equal(1360, konto.GetInterimKontoIdDebitor());
         }
+
+        [Fact]
+        public void AGermanAccountWithoutBicHasNoError()
+        {
+            var model = new BankAccountKontoModel { IBAN = "DE89370400440532013000", BIC = "", AccountOwner = "Steuerbüro Müller", InterimKontoId = 1360 };
+
+            Assert.Null(model.GetErrorMessage());
+        }
     }
 }

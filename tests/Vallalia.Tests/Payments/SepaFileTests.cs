@@ -52,6 +52,21 @@ namespace Vallalia.Tests.Payments
         }
 
         [Fact]
+        public void TwoCollectorsOfOneAccountGetDifferentPaymentInformationIds()
+        {
+            var ueberweisung = new SepaUeberweisung("20261213101500124");
+            ueberweisung.GetOrCreateSammler("COBADEFFXXX", "DE89370400440532013000", "Steuerbuero Mueller", DateTime.Today)
+                .CreatePayment(null, "DE02120300000000202051", "Erika Muster", 10.00m, "EUR", "Rechnung 1");
+            ueberweisung.GetOrCreateSammler("COBADEFFXXX", "DE89370400440532013000", "Steuerbuero Mueller", DateTime.Today.AddDays(1))
+                .CreatePayment(null, "DE02500105170137075030", "Max Mustermann", 20.00m, "EUR", "Rechnung 2");
+
+            var ids = ueberweisung.GetXmlDocument().Descendants().Where(e => e.Name.LocalName == "PmtInfId").Select(e => e.Value).ToList();
+
+            Assert.Equal(2, ids.Count);
+            Assert.NotEqual(ids[0], ids[1]);
+        }
+
+        [Fact]
         public void CreditTransferIsValidAgainstItsSchemaAndABrokenOneIsNot()
         {
             var document = CreditTransferWithTwoPayments().GetXmlDocument();

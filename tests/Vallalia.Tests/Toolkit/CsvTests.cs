@@ -70,5 +70,26 @@ namespace Vallalia.Tests.Toolkit
                 File.Delete(file);
             }
         }
+
+        [Fact]
+        public void ObjectsWrittenWithoutHeaderKeepEveryRowAndDecimal()
+        {
+            var de = CultureInfo.GetCultureInfo("de-DE");
+            var file = Path.Combine(Path.GetTempPath(), "vallalia-csv-" + Guid.NewGuid() + ".csv");
+            try
+            {
+                using (var writer = new CsvWriter(file, de, Encoding.UTF8, ";", recordDelimiter: "\r\n"))
+                {
+                    writer.WriteValues(new object[] { 1200, 1234.5m });
+                    writer.WriteValues(new object[] { 8400, 0.12345m });
+                }
+
+                Assert.Equal(new[] { "1200;1234,50", "8400;0,12345" }, File.ReadAllLines(file, Encoding.UTF8));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
     }
 }

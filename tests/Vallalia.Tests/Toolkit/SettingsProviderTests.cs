@@ -18,6 +18,14 @@ namespace Vallalia.Tests.Toolkit.Properties
             get => (string)this[nameof(Farbe)];
             set => this[nameof(Farbe)] = value;
         }
+
+        [UserScopedSetting]
+        [DefaultSettingValue("Eingang")]
+        public string Ablage
+        {
+            get => (string)this[nameof(Ablage)];
+            set => this[nameof(Ablage)] = value;
+        }
     }
 }
 
@@ -44,6 +52,23 @@ namespace Vallalia.Tests.Toolkit
                 xml.LoadXml(File.ReadAllText(file));
                 Assert.Equal("Blau", xml.SelectSingleNode("configuration/Vallalia.Tests.Toolkit/Farbe")?.InnerText);
                 Assert.Equal("Blau", new Settings().Farbe);
+            }
+            finally
+            {
+                if (Directory.Exists(laufwerk))
+                    Directory.Delete(laufwerk, true);
+            }
+        }
+
+        [Fact]
+        public void UnsavedUserSettingHasItsDefault()
+        {
+            var laufwerk = Path.Combine(Path.GetTempPath(), "vallalia-cfg-" + Guid.NewGuid());
+            try
+            {
+                VallaliaSettingsProviderBase.Init(laufwerk, "Kontoblatt", 17);
+
+                Assert.Equal("Eingang", new Settings().Ablage);
             }
             finally
             {

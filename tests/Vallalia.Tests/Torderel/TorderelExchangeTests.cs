@@ -185,5 +185,57 @@ namespace Vallalia.Tests.Torderel
                 Assert.Equal("RE-17", back[1].Extension.Single().Properties["Belegnummer"]);
             }
         }
+
+        [Fact]
+        public void ArchiveIndexKeepsTheLedgerFileAndNoGuidOfTheSecondDocument()
+        {
+            var documents = new List<Document>
+            {
+                new Document(DocumentType.OhneBelegtyp, Process.Festzuschreiben, Guid.Parse("0b9d2c4e-1a2b-4c3d-8e9f-001122334455"),
+                    new System.Collections.ObjectModel.Collection<Extension> { new Extension("Rechnung 17.pdf", ExtensionType.File, null) }),
+                new Document(DocumentType.OhneBelegtyp, Process.Festzuschreiben, Guid.Empty,
+                    new System.Collections.ObjectModel.Collection<Extension> { new Extension("buchung.xml", ExtensionType.AccountsPayableLedger, new Dictionary<string, string>()) })
+            };
+            string file = Path.Combine(dir, Archive.XmlFileName);
+            vallalia.TorderelTransfer.XmlWriter.Write(new Archive(4711, 10001, new System.Collections.ObjectModel.Collection<string> { "Vallalia" }, documents, "DTS-Dokumente"), file, "vallalia - DTS", null);
+
+            using (var reader = new XmlTextReader(file))
+            {
+                reader.MoveToContent();
+                var back = ((Archive)Archive.ReadContent(reader)).Dokumente.ToList();
+                Assert.Equal(Guid.Empty, back[1].Guid);
+                Assert.Equal("buchung.xml", back[1].Extension.Single().Dateiname);
+            }
+        }
+
+        [Fact]
+        public void ReadsBackTheAmountsAndAccountNamesOfALedgerImport()
+        {
+            var micro = new LedgerImport(new DateTime(2024, 3, 15), "RE-17", true, 70001, "Lieferant GmbH", "Köln",
+                null, null, false, null, null,
+                new List<LedgerPosition>
+                {
+                    new LedgerPosition(false, 100m, 19m, "Büromaterial", "Papier", 4930, "Bürobedarf", 12),
+                    new LedgerPosition(false, 19.5m, 7m, "Bücher", "Fachliteratur", 4940, "Zeitschriften", null)
+                });
+            var stream = new MemoryStream();
+            vallalia.TorderelTransfer.XmlWriter.Write(micro, stream, "vallalia.workflow3", "Kanzlei Muster");
+            stream.Position = 0;
+
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-US");
+            try
+            {
+                var reader = new XmlTextReader(stream);
+                reader.MoveToContent();
+                var back = (LedgerImport)LedgerImport.ReadContent(reader);
+                Assert.Equal(new[] { 100m, 19.5m }, back.Positions.Select(p => p.Betrag));
+                Assert.Equal(new[] { "Bürobedarf", "Zeitschriften" }, back.Positions.Select(p => p.GegemKontoName));
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
     }
 }

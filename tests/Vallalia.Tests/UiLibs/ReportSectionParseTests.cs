@@ -53,5 +53,15 @@ namespace Vallalia.Tests.UiLibs
                 Thread.CurrentThread.CurrentCulture = culture;
             }
         }
+
+        [Fact]
+        public void EachIfBlockTakesItsOwnElsePart()
+        {
+            var parser = new ValueParser();
+            var posten = new DataModelParseProvider<Posten>(new Posten { Text = "Strom", Storno = false });
+
+            Assert.Equal("offen, gebucht",
+                parser.Parse("%!IF Storno%storniert%!ELSE%offen%!ENDIF%, %!IF Storno%entfernt%!ELSE%gebucht%!ENDIF%", 0, posten));
+        }
     }
 }
