@@ -71,8 +71,8 @@ namespace Vallalia.Data.Faktura.Comparable
         }
 
         /// <summary>
-        /// Null sorts first; anything else that is not a TextNumberComparable makes this instance
-        /// sort first.
+        /// Null sorts before this instance; any other object that is not a TextNumberComparable
+        /// sorts after it.
         /// </summary>
         public int CompareTo(object obj)
         {
