@@ -124,7 +124,7 @@ namespace Vallalia.FakturaLib.Controls
 
         private void SetMengenLabel()
         {
-            this.mengeLabel.Text = this._rechnungsposition?.Artikel?.DbData?.Mengenbezeichnung != null ? this._rechnungsposition?.Artikel?.DbData?.Mengenbezeichnung.Bezeichnung : "Menge";
+            this.mengeLabel.Text = this._rechnungsposition?.Artikel?.DbData?.Mengenbezeichnung != null ? this._rechnungsposition?.Artikel?.DbData?.Mengenbezeichnung.Bezeichnung : this.mengeLabel.Text;
         }
 
         private void SetControlsForArtikelart()
@@ -167,7 +167,7 @@ namespace Vallalia.FakturaLib.Controls
             }
 
             // This runs last, so an article's Mengenbezeichnung replaces the "Zeit"/"Menge" text
-            // set above. Without one, the label is "Menge", even for Dienstleistung.
+            // set above. Without one, the text set above stays.
             SetMengenLabel();
         }
 
