@@ -423,7 +423,7 @@ namespace Vallalia.FakturaLib.Controls
         {
             foreach (Row row in kundenGrid.Rows)
             {
-                if (!row.Visible)
+                if (!row.Visible || row.Index < kundenGrid.Rows.Fixed || row.Height == 0)
                     continue;
                 kundenGrid.Select(row.Index, 0, true);
                 return;
@@ -480,12 +480,14 @@ namespace Vallalia.FakturaLib.Controls
             int mouseRow = kundenGrid.MouseRow;
             if (mouseRow <= 0)
             {
+                toolTip.SetToolTip(kundenGrid, null);
                 return;
             }
 
             var k = kundenGrid.Rows[mouseRow].UserData as Kunde;
             if (k == null || k.HasPersonkontoPerson)
             {
+                toolTip.SetToolTip(kundenGrid, null);
                 return;
             }
             toolTip.SetToolTip(kundenGrid, "Zu dem Personenkonto ist keine Person hinterlegt.");
