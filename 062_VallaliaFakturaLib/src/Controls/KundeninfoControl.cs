@@ -133,13 +133,15 @@ namespace Vallalia.FakturaLib.Controls
 
                     using (Dialogs.EditDiverseAdresseDialog dlg = new Dialogs.EditDiverseAdresseDialog(_rechnung.DiverseRechnungsanschrift))
                     {
-                        dlg.ShowDialog(this);
-                        // Unlike the customer branch, this applies the dialog's address and raises
-                        // KundeEdited whatever the dialog result, including on cancel.
-                        _rechnung.DiverseRechnungsanschrift = dlg.EditDiverseAnschrift;
+                        // Like the customer branch, this applies the dialog's address and raises
+                        // KundeEdited only on OK.
+                        if (dlg.ShowDialog(this) == DialogResult.OK)
+                        {
+                            _rechnung.DiverseRechnungsanschrift = dlg.EditDiverseAnschrift;
 
-                        Display(_rechnung);
-                        OnKundeEdited();
+                            Display(_rechnung);
+                            OnKundeEdited();
+                        }
                     }
                 }
                 else

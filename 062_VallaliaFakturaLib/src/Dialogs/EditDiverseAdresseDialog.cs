@@ -9,7 +9,7 @@ namespace Vallalia.FakturaLib.Dialogs
 
     /// <summary>
     /// Edits the one-off billing address of an invoice to the "diverse" customer. Written from its
-    /// caller (KundeninfoControl), which takes <see cref="EditDiverseAnschrift"/> back whatever the result: OK gives
+    /// caller (KundeninfoControl), which takes <see cref="EditDiverseAnschrift"/> back on OK only: OK gives
     /// the edited copy, Cancel the address as it was.
     /// </summary>
     internal sealed class EditDiverseAdresseDialog : PositionedForm
