@@ -409,9 +409,9 @@ namespace Vallalia.FakturaLib.Controls
         }
 
         /// <summary>
-        /// Shows every invoice dated after today minus the configured months; the boundary day
-        /// itself is hidden because the comparison is &gt;=. Status, type, Fibu, export and
-        /// date-box filters are ignored here. Assumes user settings exist.
+        /// Shows every invoice dated on or after today minus the configured months; the boundary
+        /// day itself is shown because the comparison is &gt;. Status, type, Fibu, export and
+        /// date-box filters are ignored here. Without user settings every invoice is shown.
         /// </summary>
         private void ResetGridFilter()
         {
@@ -419,9 +419,10 @@ namespace Vallalia.FakturaLib.Controls
 
             var vonDateTime = DateTime.MinValue;
 
-            if (config.UserBezogeneEinstellungen.AnzahlMonateRechnungsansicht > 0)
+            var anzMonate = config.UserBezogeneEinstellungen?.AnzahlMonateRechnungsansicht ?? 0;
+            if (anzMonate > 0)
             {
-                vonDateTime = DateTime.Now.AddMonths(-config.UserBezogeneEinstellungen.AnzahlMonateRechnungsansicht)
+                vonDateTime = DateTime.Now.AddMonths(-anzMonate)
                     .Date;
             }
 
@@ -433,7 +434,7 @@ namespace Vallalia.FakturaLib.Controls
                     continue;
                 }
 
-                if (vonDateTime.Date >= rechnung.Datum.Date)
+                if (vonDateTime.Date > rechnung.Datum.Date)
                 {
                     row.Visible = false;
                     continue;
