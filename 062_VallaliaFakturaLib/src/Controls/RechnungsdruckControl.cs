@@ -41,6 +41,7 @@ namespace Vallalia.FakturaLib.Controls
         /// Display must run before any button is used.
         /// </summary>
         private RechnungBase _rechnung = null;
+        private RechnungBase _geladeneRechnung = null;
 
         public event EventHandler ShowInvoice;
 
@@ -90,13 +91,14 @@ namespace Vallalia.FakturaLib.Controls
                 pdfPanel.Visible = true;
                 previewControl.Visible = false;
                 previewBox.Text = "Rechnungsdokument wird geladen...";
-                // A call made while this worker is busy starts no new load. The running load
-                // completes and fills the view.
+                // A call made while this worker is busy starts no new load here. The completion of
+                // the running load then starts the load of the current invoice.
                 if (loadPdfInvoiceBackgroundWorker.IsBusy)
                     return;
 
                 Cursor = Cursors.WaitCursor;
 
+                _geladeneRechnung = rechnungBase;
                 loadPdfInvoiceBackgroundWorker.RunWorkerAsync(rechnungBase);
             }
             else
@@ -259,7 +261,7 @@ namespace Vallalia.FakturaLib.Controls
                     }
                 }
 
-                C1PrintDocument c1DocumentRechnung = e.Result as C1PrintDocument;
+                C1PrintDocument c1DocumentRechnung = e.Error == null ? e.Result as C1PrintDocument : null;
                 previewControl.Document = c1DocumentRechnung;
             }
             catch (Exception ex)
@@ -303,6 +305,12 @@ namespace Vallalia.FakturaLib.Controls
             Cursor = Cursors.Default;
             _runtimeEnvironment.SetStatus(this, new StatusChangedEventArgs(null, -2));
 
+            if (_rechnung != null && _rechnung.Endgueltig && !ReferenceEquals(_rechnung, _geladeneRechnung))
+            {
+                Display(_rechnung);
+                return;
+            }
+
             if (e.Error != null)
             {
                 ExceptionHelper.ShowError(this, e.Error);
@@ -339,7 +347,7 @@ namespace Vallalia.FakturaLib.Controls
 
                 try
                 {
-                    System.IO.File.Copy(_runtimeEnvironment.GetRechnung(_rechnung.DbData.DokumentId), sfd.FileName);
+                    System.IO.File.Copy(_runtimeEnvironment.GetRechnung(_rechnung.DbData.DokumentId), sfd.FileName, true);
                 }
                 catch (Exception ex)
                 {
