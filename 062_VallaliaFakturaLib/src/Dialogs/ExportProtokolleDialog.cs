@@ -179,6 +179,7 @@ namespace Vallalia.FakturaLib.Dialogs
             // On error the previous list and grid stay unchanged.
             if (e.Error != null)
             {
+                status_ProgressChanged(this, new ProgressChangedEventArgs(-1, string.Empty));
                 ExceptionHelper.ShowError(this, e.Error);
                 return;
             }
@@ -215,12 +216,21 @@ namespace Vallalia.FakturaLib.Dialogs
 
                 using (IRechnungRepository repository = DataFactoryRegistrar.ResolveRepository<IRechnungRepository>())
                 {
-                    using (var stream = repository.LoadDokumentContent(_runtimeEnvironment.Mandant.Id, exportEntry.ProtokollId))
+                    try
                     {
-                        using (var fileStream = File.Create(exportEntry.Protokollpfad))
+                        using (var stream = repository.LoadDokumentContent(_runtimeEnvironment.Mandant.Id, exportEntry.ProtokollId))
                         {
-                            stream.CopyTo(fileStream);
+                            using (var fileStream = File.Create(exportEntry.Protokollpfad))
+                            {
+                                stream.CopyTo(fileStream);
+                            }
                         }
+                    }
+                    catch
+                    {
+                        File.Delete(exportEntry.Protokollpfad);
+                        exportEntry.Protokollpfad = null;
+                        throw;
                     }
                     // Result is set only after the file is completely written. With a null
                     // argument it stays null and the completed handler does nothing.
