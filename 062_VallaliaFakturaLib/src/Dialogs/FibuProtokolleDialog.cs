@@ -148,6 +148,7 @@ namespace Vallalia.FakturaLib.Dialogs
             // On error the previous entries and grid contents stay as they were.
             if (e.Error != null)
             {
+                status_ProgressChanged(this, new System.ComponentModel.ProgressChangedEventArgs(-1, string.Empty));
                 ExceptionHelper.ShowError(this, e.Error);
                 return;
             }
@@ -183,11 +184,20 @@ namespace Vallalia.FakturaLib.Dialogs
                 // UserData, so later selections reuse the downloaded file and OnClosing hands it
                 // over for cleanup. The extension comes from ProtokollDateiname.
                 protokoll.Protokollpfad = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Vallalia.IO.Path.CreateTempFileName(System.IO.Path.GetTempPath(), "FibuUebergabeprotokoll", System.IO.Path.GetExtension(protokoll.ProtokollDateiname)));
-                using (var repository = DataFactoryRegistrar.ResolveRepository<IRechnungRepository>(null))
-                using (var memoryStream = repository.LoadDokumentContent(_runtimeEnvironment.Mandant.Id, protokoll.ProtokollId))
-                using (var fileStream = File.Create(protokoll.Protokollpfad))
+                try
                 {
-                    memoryStream.CopyTo(fileStream);
+                    using (var repository = DataFactoryRegistrar.ResolveRepository<IRechnungRepository>(null))
+                    using (var memoryStream = repository.LoadDokumentContent(_runtimeEnvironment.Mandant.Id, protokoll.ProtokollId))
+                    using (var fileStream = File.Create(protokoll.Protokollpfad))
+                    {
+                        memoryStream.CopyTo(fileStream);
+                    }
+                }
+                catch
+                {
+                    File.Delete(protokoll.Protokollpfad);
+                    protokoll.Protokollpfad = null;
+                    throw;
                 }
                 e.Result = protokoll;
             }
