@@ -214,7 +214,7 @@ namespace Vallalia.FakturaLib.Dialogs
             using (IRechnungRepository rechnungRepository = DataFactoryRegistrar.ResolveRepository<IRechnungRepository>())
             {
                 //Rechnungen verbuchen
-                e.Result = rechnungRepository.VerbucheRechnungen(_runtimeEnvironment.Mandant, _selected,
+                e.Result = rechnungRepository.VerbucheRechnungen(_runtimeEnvironment.Mandant, (List<RechnungBase>)e.Argument,
                     _runtimeEnvironment.Mandant.FindWirtschaftsjahr(DateTime.Now));
             }
 
@@ -278,7 +278,7 @@ namespace Vallalia.FakturaLib.Dialogs
         {
             // Disable first so a second click cannot start the busy worker, which would throw.
             bookingButton.Enabled = false;
-            bookingBackgroundWorker.RunWorkerAsync();
+            bookingBackgroundWorker.RunWorkerAsync(new List<RechnungBase>(_selected));
         }
 
         private void rechnungenGrid_AfterEdit(object sender, RowColEventArgs e)
