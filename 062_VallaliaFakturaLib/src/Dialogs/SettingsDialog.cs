@@ -236,7 +236,7 @@ namespace Vallalia.FakturaLib.Dialogs
 		}
 		private void SetWjBezogenAktuell()
 		{
-			var currentWjDataset = _config.GetWjBezogeneEinstellung(DateTime.Now);
+			var currentWjDataset = _config?.GetWjBezogeneEinstellung(DateTime.Now);
 			if (currentWjDataset == null)
 			{
 				// With no entry for today, the newest (last) entry is shown.
@@ -296,6 +296,7 @@ namespace Vallalia.FakturaLib.Dialogs
 
 			// The active row keeps its highlight colour from ShowMenu.
 			if (panel.BackColor == _activColor) return;
+			if (panel is SplitterPanel) return;
 
 			panel.BackColor = _beforHoverColor;
 		}
@@ -384,7 +385,8 @@ namespace Vallalia.FakturaLib.Dialogs
 			}
 
 			Cursor = Cursors.Default;
-			DialogResult = DialogResult.OK;
+			if (e.Error == null)
+				DialogResult = DialogResult.OK;
 		}
 
 		private void nextWjToolStripButton_Click(object sender, EventArgs e)
@@ -467,7 +469,7 @@ namespace Vallalia.FakturaLib.Dialogs
 
 		private void removeLogoToolStripButton_Click(object sender, EventArgs e)
 		{
-		    if (_config.AllgemeineEinstellungen.Rechnungslogo == null) return;
+		    if (_config?.AllgemeineEinstellungen?.Rechnungslogo == null) return;
 		    _config.AllgemeineEinstellungen.Rechnungslogo.Bild = null;
 		    // The logo object is kept and flagged Geloescht instead of being set to null.
 		    _config.AllgemeineEinstellungen.Rechnungslogo.Geloescht = true;
@@ -478,7 +480,7 @@ namespace Vallalia.FakturaLib.Dialogs
 		{
 			// The button's Checked state is bound to the same flag, so the button reflects the
 			// change through the binding.
-			if (_config.AllgemeineEinstellungen.Rechnungslogo != null)
+			if (_config?.AllgemeineEinstellungen?.Rechnungslogo != null)
 			{
 				_config.AllgemeineEinstellungen.Rechnungslogo.IsLinksbuendig = true;
 			}
@@ -486,7 +488,7 @@ namespace Vallalia.FakturaLib.Dialogs
 
 		private void rlZentriertToolStripButton_Click(object sender, EventArgs e)
 		{
-		    if (_config.AllgemeineEinstellungen.Rechnungslogo != null)
+		    if (_config?.AllgemeineEinstellungen?.Rechnungslogo != null)
 		    {
 		        _config.AllgemeineEinstellungen.Rechnungslogo.IsZentriert = true;
 		    }
@@ -494,7 +496,7 @@ namespace Vallalia.FakturaLib.Dialogs
 
 		private void rlRechtsbuendigtoolStripButton_Click(object sender, EventArgs e)
 		{
-		    if (_config.AllgemeineEinstellungen.Rechnungslogo != null)
+		    if (_config?.AllgemeineEinstellungen?.Rechnungslogo != null)
 		    {
 		        _config.AllgemeineEinstellungen.Rechnungslogo.IsRechtsbuendig = true;
 		    }
