@@ -834,7 +834,7 @@ namespace Vallalia.Fibu.Clearing.DTAUS
                 foreach (var kvp in dict)
                 {
                     // Single-output mode: each entry becomes its own record. Only a Zahlbetrag
-                    // above zero is kept, whatever guthabenAbrechnen says, and entries left out
+                    // with the sign for this mode is kept, and entries left out
                     // keep Uebernommen unset.
                     for (int j = kvp.Value.Count, k = 0; k < j; k++)
                     {
@@ -876,7 +876,7 @@ namespace Vallalia.Fibu.Clearing.DTAUS
                                                  + kvp.Value[k].Zahlbetrag.ToString("#0.00").Replace(",", ".") + ","
                                                  + kvp.Value[k].Skontobetrag.ToString("#0.00").Replace(",", ".") + ","
                                                  + kvp.Value[k].SkontoStS.ToString();
-                        if (current.Zahlbetrag > 0m)
+                        if (guthabenAbrechnen && current.Zahlbetrag < 0m || !guthabenAbrechnen && current.Zahlbetrag > 0m)
                         {
                             current.Ergebnis = VerarbeitungsErgebnis.OK;
                             current.position = ct;
