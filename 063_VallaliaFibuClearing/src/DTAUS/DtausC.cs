@@ -179,7 +179,7 @@ namespace Vallalia.Fibu.Clearing.DTAUS
             // Position 128 is reached before the ordering party name, so the first block holds the
             // payment data and the recipient name.
             sb.Append(this.srcName); //+27
-            int tmpVZount = this.vZweck.Count;
+            int tmpVZount = Math.Min(this.vZweck.Count, 16);
             int iEndLaenge = 0;
 
             if (tmpVZount > 0)
