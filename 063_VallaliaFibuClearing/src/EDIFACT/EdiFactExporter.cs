@@ -32,8 +32,8 @@ namespace Vallalia.Fibu.Clearing.EDIFACT
 
     /// <summary>
     /// Fills Vt with up to 14 upper-case purpose lines of exactly 27 characters; any overflow past
-    /// 27 is moved to the front of the next line. Vt must hold at least 15 entries if the 14th line
-    /// runs over, since index i + 1 is written. AnzVt and i are value parameters, so what is
+    /// 27 is moved to the front of the next line; overflow of the last line of Vt is dropped.
+    /// AnzVt and i are value parameters, so what is
     /// counted here never reaches the caller.
     /// </summary>
     static void checkVerwendungsText(ref string[] Vt, ref string[] Vz, int AnzVt, int i1, int i)
@@ -73,7 +73,8 @@ namespace Vallalia.Fibu.Clearing.EDIFACT
           // padded to 27 characters at least.
           if(Vt[i].Length > 27)
           {
-            Vt[i + 1]=Vt[i].Substring(27) + Vt[i + 1];
+            if(i + 1 < Vt.Length)
+              Vt[i + 1]=Vt[i].Substring(27) + Vt[i + 1];
             Vt[i]=Vt[i].Substring(0, 27);
             AnzVt=i;
           }
@@ -165,9 +166,10 @@ namespace Vallalia.Fibu.Clearing.EDIFACT
 
       Cursor.Current=Cursors.WaitCursor;
 
-      // ASCII encoding: characters outside ASCII, such as umlauts in names, are written as "?",
-      // which EDIFACT also reads as the release character.
-      TextWriter oStreamWriter=new StreamWriter(ausgabeDateiname, false, System.Text.Encoding.ASCII);
+      // ISO-8859-1 encoding, so umlauts in names are written as they are.
+      TextWriter oStreamWriter=new StreamWriter(ausgabeDateiname, false, System.Text.Encoding.GetEncoding("ISO-8859-1"));
+      try
+      {
 
       transNr=0;
       sumSegmente=0;
@@ -201,11 +203,11 @@ namespace Vallalia.Fibu.Clearing.EDIFACT
       }
 
       nachricht=nachricht + "BGM+452+9'";
-      nachricht=nachricht + "DTM+137" + DateTime.Now.ToString("yyyyMMddHHmmss") + ":204'";
+      nachricht=nachricht + "DTM+137:" + DateTime.Now.ToString("yyyyMMddHHmmss") + ":204'";
 
       nachricht=nachricht + "FII+MR+" + export.Bankleitzahl + "+" + export.Konto + ":25";
       // Country decides the code list qualifier: 131 for Germany, 137 for Austria. Any other
-      // country value adds no qualifier and leaves the segment without its closing apostrophe.
+      // country value adds no qualifier; the segment is closed all the same.
       switch(MandAdr.Land)
       {
         case "DE":
@@ -219,9 +221,13 @@ namespace Vallalia.Fibu.Clearing.EDIFACT
         case "AT":
           nachricht=nachricht + ":137'";
           break;
+        default:
+          nachricht=nachricht + "'";
+          break;
       }
       nachricht=nachricht + "NAD+MS++" + export.Kontoinhaber.ToUpper().Trim() + "'";
       nachricht=nachricht + "TE'";
+      sumSegmente+=ZaehleSegmente(nachricht);
       schreiben2(nachricht2, cntNachSatzArt1, sumSegmente, nachricht, oStreamWriter);
 
       // 5. einmalige Sammlerrecords "MOA" Summe aller Zahlungen
@@ -247,15 +253,21 @@ namespace Vallalia.Fibu.Clearing.EDIFACT
       switch(MandAdr.Land)
       {
         case "DE":
+        case "D":
         case "":
         case "0":
           nachricht=nachricht + ":131'";
           break;
         case "1":
+        case "A":
         case "AT":
           nachricht=nachricht + ":137'";
           break;
+        default:
+          nachricht=nachricht + "'";
+          break;
       }
+      sumSegmente+=ZaehleSegmente(nachricht);
       schreiben2(nachricht2, cntNachSatzArt1, sumSegmente, nachricht, oStreamWriter);
 
       // 6. variable Anzahl: Blöcke pro Transaktion
@@ -271,15 +283,13 @@ namespace Vallalia.Fibu.Clearing.EDIFACT
         // Passed by value: the counters and index given here are not changed for the caller, and
         // only the refilled array VwZwArrLoesch carries the result.
         checkVerwendungsText(ref VwZwArrLoesch, ref VwZwArr, cntTextVor, cntVwZwStart, cntVwZw1);
-        // Every payment is handed the same shared array instance, so after the loop all payments
-        // point at the text lines of the last one processed.
-        bewegung.VwZwArr=VwZwArrLoesch;
+        // Every payment is handed its own copy of the text lines.
+        bewegung.VwZwArr=(string[])VwZwArrLoesch.Clone();
 
         if(gutschrift)
         {
-          // The sequence number is the running index with "1" appended: 0 becomes "01", 1 becomes
-          // "11", 12 becomes "121".
-          nachricht="SEQ++" + transNr.ToString() + "1" + "'";
+          // The sequence number is the running index plus one: 0 becomes "1", 1 becomes "2".
+          nachricht="SEQ++" + (transNr + 1).ToString() + "'";
         }
         else
         {
@@ -287,13 +297,13 @@ namespace Vallalia.Fibu.Clearing.EDIFACT
           {
             case "1":
             case "AT":
-              nachricht="SEQ++" + transNr.ToString() + "1" + ":82:EBA:137'";
+              nachricht="SEQ++" + (transNr + 1).ToString() + ":82:EBA:137'";
               break;
             case "DE":
             case "":
             case "0":
             default:
-              nachricht="SEQ++" + transNr.ToString() + "1" + "'";
+              nachricht="SEQ++" + (transNr + 1).ToString() + "'";
               break;
           }
         }
@@ -305,13 +315,18 @@ namespace Vallalia.Fibu.Clearing.EDIFACT
         switch(MandAdr.Land)
         {
           case "DE":
+          case "D":
           case "":
           case "0":
             nachricht=nachricht + ":131'";
             break;
           case "1":
+          case "A":
           case "AT":
             nachricht=nachricht + ":137'";
+            break;
+          default:
+            nachricht=nachricht + "'";
             break;
         }
 
@@ -330,6 +345,7 @@ namespace Vallalia.Fibu.Clearing.EDIFACT
         }
         nachricht=nachricht + "'";
 
+        sumSegmente+=ZaehleSegmente(nachricht);
         schreiben2(nachricht2, cntNachSatzArt1, sumSegmente, nachricht, oStreamWriter);
         transNr++;
         summeBetrag+=bewegung.Zahlbetrag;
@@ -431,13 +447,17 @@ namespace Vallalia.Fibu.Clearing.EDIFACT
       nachricht="CNT+1:" + summeBetrag.ToString("#0.00") + "'";
       nachricht=nachricht + "CNT+2:1'";
       nachricht=nachricht + "CNT+27:" + transNr.ToString() + "'";
-      // The segment count written here is the caller's sumSegmente, never raised by schreiben2,
-      // with "4" appended.
-      nachricht=nachricht + "UNT+" + sumSegmente.ToString() + "4" + "+" + interchangeRef + "'";
+      // The segment count written here is sumSegmente, raised before each write, plus the three
+      // CNT segments and UNT itself.
+      nachricht=nachricht + "UNT+" + (sumSegmente + 4).ToString() + "+" + interchangeRef + "'";
       schreiben2(nachricht2, cntNachSatzArt1, sumSegmente, nachricht, oStreamWriter);
 
       oStreamWriter.Flush();
-      oStreamWriter.Close();
+      }
+      finally
+      {
+        oStreamWriter.Close();
+      }
 
       Cursor.Current=Cursors.Default;
 
@@ -471,14 +491,31 @@ namespace Vallalia.Fibu.Clearing.EDIFACT
 
     /// <summary>
     /// Escapes the EDIFACT separators with the release character "?". An existing "?" in the text
-    /// is not escaped, e.g. "A?B" stays "A?B".
+    /// is escaped as well, e.g. "A?B" becomes "A??B".
     /// </summary>
     private static string FilternSegmentString(string quelle)
     {
+      quelle=quelle.Replace("?", "??");
       quelle=quelle.Replace("'", "?'");
       quelle=quelle.Replace("+", "?+");
       quelle=quelle.Replace(":", "?:");
       return quelle;
+    }
+
+    private static int ZaehleSegmente(string satz)
+    {
+      int anzahl=0;
+      foreach(string teil in satz.Split(new string[] { "'" }, StringSplitOptions.None))
+      {
+        if(string.IsNullOrEmpty(teil))
+          continue;
+        int freigaben=0;
+        while(freigaben < teil.Length && teil[teil.Length - 1 - freigaben]=='?')
+          freigaben++;
+        if(freigaben % 2==0)
+          anzahl++;
+      }
+      return anzahl;
     }
 
     [Obsolete("NICHT MEHR VERWENDEN!", true)]
