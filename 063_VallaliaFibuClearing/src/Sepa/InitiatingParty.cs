@@ -182,8 +182,7 @@ namespace Vallalia.Fibu.Clearing.Sepa
 
         /// <summary>
         /// Returns the first block whose creditor name, BIC, IBAN, creditor identifier, sequence
-        /// type and collection date all match, or null if none does. localInstrument is not part of
-        /// the match, so debits with different local instruments can land in the same block. A null
+        /// type, collection date and local instrument all match, or null if none does. A null
         /// absName, absBic, absIban or credId throws NullReferenceException. The DateTime
         /// comparison includes the time of day, so dates must be stored without a time part to
         /// match a value read back from a file.
@@ -199,7 +198,8 @@ namespace Vallalia.Fibu.Clearing.Sepa
                     absIban.Equals(pmtLasts.CdtrAcct.Id.Iban) &&
                     credId.Equals(pmtLasts.CdtrSchmeId.CreditorIdentifier) && 
                     seqType == pmtLasts.SeqType &&
-                    datumLastschrift == pmtLasts.ReqdColltnDt
+                    datumLastschrift == pmtLasts.ReqdColltnDt &&
+                    localInstrument == pmtLasts.PmtTpInf.LclInstrm.Cd
                     )
                 {
                     result = pmtLasts;
@@ -407,8 +407,8 @@ namespace Vallalia.Fibu.Clearing.Sepa
         /// <summary>
         /// Expects the elements in the order written below it: PmtInfId, PmtMtd, PmtTpInf, date,
         /// party, account, agent, ChrgBr, then transactions. ReadStartElement throws XmlException
-        /// on any other order. Only SvcLvl is read inside PmtTpInf, so a LclInstrm or SeqTp element
-        /// there makes ReadEndElement throw.
+        /// on any other order. Inside PmtTpInf, SvcLvl is read, then LclInstrm and SeqTp if
+        /// present.
         /// </summary>
         internal void ReadXml(XmlReader reader)
         {
@@ -416,25 +416,36 @@ namespace Vallalia.Fibu.Clearing.Sepa
 
             ReadPmtMtd(reader);
 
+            if (reader.IsStartElement("NbOfTxs")) reader.ReadElementString("NbOfTxs");
+            if (reader.IsStartElement("CtrlSum")) reader.ReadElementString("CtrlSum");
+
             reader.ReadStartElement("PmtTpInf");
             reader.ReadStartElement("SvcLvl");
             reader.ReadElementString("Cd");
             reader.ReadEndElement();
+            if (reader.IsStartElement("LclInstrm"))
+            {
+                reader.ReadStartElement("LclInstrm");
+                PmtTpInf.LclInstrm.SetCode(reader.ReadElementString("Cd"));
+                reader.ReadEndElement();
+            }
+            if (reader.IsStartElement("SeqTp"))
+                SeqType = (Vallalia.Stamm.SepaSequenceTypes)Enum.Parse(typeof(Vallalia.Stamm.SepaSequenceTypes), reader.ReadElementString("SeqTp"));
             reader.ReadEndElement();
 
             ReqdColltnDt = XmlConvert.ToDateTime(reader.ReadElementString("ReqdColltnDt"), "yyyy-MM-dd");
 
             Cdtr.ReadXml(reader);
 
-            // The account and agent are read from the Dbtr* elements but stored in the creditor
-            // fields. WriteXml writes them back as CdtrAcct and CdtrAgt.
-            reader.ReadStartElement("DbtrAcct");
+            // The account and agent are read from the CdtrAcct and CdtrAgt elements, as WriteXml
+            // writes them.
+            reader.ReadStartElement("CdtrAcct");
             reader.ReadStartElement("Id");
             CdtrAcct.Id.Iban = reader.ReadElementString("IBAN");
             reader.ReadEndElement();
             reader.ReadEndElement();
 
-            reader.ReadStartElement("DbtrAgt");
+            reader.ReadStartElement("CdtrAgt");
             reader.ReadStartElement("FinInstnId");
             CdtrAgt.FinInstnId.Bic = reader.ReadElementString("BIC");
             reader.ReadEndElement();
@@ -737,6 +748,9 @@ namespace Vallalia.Fibu.Clearing.Sepa
             ReadPmtInfId(reader);
 
             ReadPmtMtd(reader);
+
+            if (reader.IsStartElement("NbOfTxs")) reader.ReadElementString("NbOfTxs");
+            if (reader.IsStartElement("CtrlSum")) reader.ReadElementString("CtrlSum");
 
             reader.ReadStartElement("PmtTpInf");
             reader.ReadStartElement("SvcLvl");
