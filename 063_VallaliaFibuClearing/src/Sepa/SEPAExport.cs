@@ -223,6 +223,8 @@ namespace Vallalia.Fibu.Clearing.Sepa
 			dateinameErstellterXml = string.Empty;
 			parentWindow = ownerWindow;
 			hmdlw = vallaliaLw;
+			mandantennummer = 0;
+			mandant = null;
 
 			if (export.KennzeichenDTAUS == KennzeichenDTAUS.Lastschrift && String.IsNullOrEmpty(export.CreditorIdentifier)) throw new InvalidOperationException("Gläubiger-ID (CI) wurde nicht angegeben!");
 			if (export.KennzeichenDTAUS == KennzeichenDTAUS.Lastschrift && !Clearing.CheckCreditorIdentifier(export.CreditorIdentifier)) throw new InvalidOperationException("Gläubiger-ID (CI) ist ungültig!");
@@ -634,7 +636,11 @@ namespace Vallalia.Fibu.Clearing.Sepa
 
 			bool fehler = false;
 			bool isGutschrift = (export.KennzeichenDTAUS == KennzeichenDTAUS.Gutschrift);
-			if (!isGutschrift && string.IsNullOrEmpty(export.CreditorIdentifier)) return VerarbeitungsErgebnis.AngabenFehlen;
+			if (!isGutschrift && string.IsNullOrEmpty(export.CreditorIdentifier))
+			{
+				bExtern?.Dispose();
+				return VerarbeitungsErgebnis.AngabenFehlen;
+			}
 
 			List<ISEPABewegung> sortierteBewegungen;
 			SortierenUndZusammenfassen(ref bewegungenListe, bewegungenEinzelnAusgeben, true, out sortierteBewegungen);
@@ -645,6 +651,7 @@ namespace Vallalia.Fibu.Clearing.Sepa
 			{
 				if (frm.ShowDialog(parentWindow) != DialogResult.OK)
 				{
+					bExtern?.Dispose();
 					return VerarbeitungsErgebnis.Abbruch;
 				}
 
@@ -971,6 +978,7 @@ namespace Vallalia.Fibu.Clearing.Sepa
 				string meldung = (result == VerarbeitungsErgebnis.None) ? "Es wurden keine SEPA-Buchungen erstellt!" : "Es sind Fehler bei der Verarbeitung der Buchungen aufgetreten!";
 				MessageBox.Show(parentWindow, meldung, "Ausgabe SEPA-XML", MessageBoxButtons.OK, MessageBoxIcon.Error);
 
+				bExtern?.Dispose();
 				return result;
 			}
 
@@ -991,6 +999,11 @@ namespace Vallalia.Fibu.Clearing.Sepa
 			catch (Exception ex)
 			{
 				Trace.TraceError("SEPAExport.Export: Fehler beim Speichern der Sepa-Datei: " + ex.Message);
+				Clearing.AddBuchungsLog(buchlogFile, ex.Message);
+				ErfassungenZuruecksetzen(dbcMand, erfassungen, clearingSaetze, looProId);
+				MessageBox.Show(parentWindow, "Die SEPA-Datei konnte nicht gespeichert werden!", "Ausgabe SEPA-XML", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				bExtern?.Dispose();
+				return VerarbeitungsErgebnis.Fehlerhaft;
 			}
 
             // Datei validieren
@@ -1115,6 +1128,12 @@ namespace Vallalia.Fibu.Clearing.Sepa
 			    catch (Exception ex)
 			    {
 			        Clearing.AddBuchungsLog(buchlogFile, ex.Message);
+			        if (result == VerarbeitungsErgebnis.OK)
+			        {
+			            File.Delete(exportDateiname);
+			            ErfassungenZuruecksetzen(dbcMand, erfassungen, clearingSaetze, looProId);
+			        }
+			        result = VerarbeitungsErgebnis.Fehlerhaft;
 			    }
 			}
 			else
@@ -1538,6 +1557,22 @@ namespace Vallalia.Fibu.Clearing.Sepa
 		}
 
 		#endregion Fehleranzeige
+
+		private static void ErfassungenZuruecksetzen(VallaliaDbConnection dbcMand, List<int> erfassungen, Dictionary<int, int> clearingSaetze, uint looProId)
+		{
+			Clearing.AddBuchungsLog(buchlogFile, "Erfassungen werden zurück gesetzt!");
+			using (BuchenExtern bookIntern = new BuchenExtern(hmdlw, mandantennummer, 1, LetztesBuchungsDatum.Date))
+			{
+				for (int i = erfassungen.Count - 1; i >= 0; i--)
+				{
+					bookIntern.Loeschen(erfassungen[i]);
+					if (clearingSaetze.ContainsKey(erfassungen[i]))
+					{
+						ClearingManager.DeleteClearing(dbcMand, clearingSaetze[erfassungen[i]], looProId, erfassungen[i], clearingDatum);
+					}
+				}
+			}
+		}
 
 		private static void WriteToActionsLog(string entry)
 		{
