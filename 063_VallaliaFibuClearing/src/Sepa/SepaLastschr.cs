@@ -136,10 +136,10 @@ namespace Vallalia.Fibu.Clearing.Sepa
                     // 1-    that the document contains exactly one root element:
                     reader.ReadStartElement("Document");
                     #region begin testing (ReadStartElement vs. IsStartElement)
-                    // IsStartElement(name) compares the element's local name with the pain version
-                    // string, so the root's child must be named after the version.
-                    if (reader.IsStartElement(SepaLastschr.currentPainVersion)) { reader.ReadStartElement(); }
-                    else if(reader.IsStartElement(SepaUeberw.currentPainVersion)) { throw new System.IO.InvalidDataException("Die gewählte Datei ist eine SEPA-Überweisungsdatei!"); }
+                    // IsStartElement(name) compares the element's local name with the message type
+                    // element, so the root's child must be named after the message type.
+                    if (reader.IsStartElement("CstmrDrctDbtInitn")) { reader.ReadStartElement(); }
+                    else if(reader.IsStartElement("CstmrCdtTrfInitn")) { throw new System.IO.InvalidDataException("Die gewählte Datei ist eine SEPA-Überweisungsdatei!"); }
                     else { throw new System.IO.InvalidDataException("Die gewählte Datei ist keine gültige PAIN-Überweisungs- bzw. Lastschriftendatei!"); }
                     #endregion
                     ReadXml(reader);
@@ -159,7 +159,7 @@ namespace Vallalia.Fibu.Clearing.Sepa
         internal void ReadXml(XmlReader reader)
         {
             // Element order must match the order WriteXml produces; ReadElementString throws on
-            // any other order. CtrlSum and InitgPty are optional, Grpg is required.
+            // any other order. CtrlSum, Grpg and InitgPty are optional.
             reader.ReadStartElement("GrpHdr");
             _grpHdr = new GroupHeader();
             _grpHdr.MsgId = reader.ReadElementString("MsgId");
@@ -170,7 +170,10 @@ namespace Vallalia.Fibu.Clearing.Sepa
             {
                 _grpHdr.CtrlSum = XmlConvert.ToDecimal(reader.ReadElementString());
             }
-            _grpHdr.GrpgConvert(reader.ReadElementString("Grpg"));
+            if (reader.IsStartElement("Grpg"))
+            {
+                _grpHdr.GrpgConvert(reader.ReadElementString("Grpg"));
+            }
 
             if (reader.IsStartElement("InitgPty"))
             {
@@ -206,8 +209,7 @@ namespace Vallalia.Fibu.Clearing.Sepa
 
             #endregion
             #region __PmntInf__
-            // WriteXml writes no Grpg element, yet ReadXml requires one, so a file written here
-            // cannot be read back by ReadXml.
+            // WriteXml writes no Grpg element; ReadXml treats it as optional.
             foreach (PaymentInformationLasts currPInf in PmtInf)
             {
                 currPInf.WriteXml(writer);
