@@ -125,16 +125,16 @@ namespace Vallalia.Fibu.Clearing.Sepa
                 {
                     reader.MoveToContent();
                     reader.ReadStartElement("Document");
-                    // The child of Document must be named after the current pain version; a
+                    // The child of Document must be CstmrCdtTrfInitn, as written by WriteXml; a
                     // direct-debit root gets its own message so users can tell the two file kinds
                     // apart.
-                    if (reader.IsStartElement(currentPainVersion))
+                    if (reader.IsStartElement("CstmrCdtTrfInitn"))
                     {
                         reader.ReadStartElement();
                     }
                     else
                     {
-                        if (reader.IsStartElement(SepaLastschr.currentPainVersion))
+                        if (reader.IsStartElement("CstmrDrctDbtInitn"))
                         {
                             throw new System.IO.InvalidDataException("Die gewählte Datei ist eine SEPA-Lastschriftendatei!");
                         }
@@ -166,13 +166,15 @@ namespace Vallalia.Fibu.Clearing.Sepa
             // the same instant.
             _grpHdr.CreDtTm = System.Xml.XmlConvert.ToDateTime(reader.ReadElementString("CreDtTm"), System.Xml.XmlDateTimeSerializationMode.Local);
             _grpHdr.NbOfTxs = System.Xml.XmlConvert.ToInt32(reader.ReadElementString("NbOfTxs"));
-            // CtrlSum and InitgPty are optional on reading, but Grpg is required; a file without
-            // Grpg fails in ReadElementString.
+            // CtrlSum, Grpg and InitgPty are optional on reading.
             if (reader.IsStartElement("CtrlSum"))
             {
                 _grpHdr.CtrlSum = System.Xml.XmlConvert.ToDecimal(reader.ReadElementString());
             }
-            _grpHdr.GrpgConvert(reader.ReadElementString("Grpg"));
+            if (reader.IsStartElement("Grpg"))
+            {
+                _grpHdr.GrpgConvert(reader.ReadElementString("Grpg"));
+            }
             if (reader.IsStartElement("InitgPty"))
             {
                 reader.ReadStartElement();
