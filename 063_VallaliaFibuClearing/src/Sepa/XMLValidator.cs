@@ -55,6 +55,8 @@ namespace Vallalia.Fibu.Clearing.Sepa
 
             try
             {
+                _builder.Length = 0;
+                errors.Clear();
                 byte[] byteArray = Encoding.UTF8.GetBytes(xmlFile);
                 MemoryStream stream = new MemoryStream(byteArray);
 
@@ -67,13 +69,23 @@ namespace Vallalia.Fibu.Clearing.Sepa
                 settings.ValidationType = ValidationType.Schema;
                 // The target namespace is taken from the schema file itself because null is
                 // passed.
-                settings.Schemas.Add(null, XmlReader.Create(xsdFilePath));
+                using (XmlReader schemaReader = XmlReader.Create(xsdFilePath))
+                {
+                    settings.Schemas.Add(null, schemaReader);
+                }
 
                 // Create the XmlReader object.
                 reader = XmlReader.Create(stream, settings);
 
                 // Parse the file. 
-                while (reader.Read()) ;
+                try
+                {
+                    while (reader.Read()) ;
+                }
+                finally
+                {
+                    reader.Close();
+                }
 
                 // Success depends only on whether the handler wrote anything; warnings also make
                 // the result false.
