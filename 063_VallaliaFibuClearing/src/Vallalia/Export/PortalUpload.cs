@@ -39,11 +39,11 @@ namespace Vallalia.Export
                 return false;
             }
 
-            // This overload returns false on login failure with errorText still null; only the
-            // Mandant overload fills in a login message.
+            // On login failure this overload fills in the same login message as the Mandant overload.
             if (!LoginMandant((int) M.Nummer))
             {
                 erg = false;
+                errorText = "Der Login ist fehlgeschlagen.\r\nPrüfen Sie Ihre Lizenz oder Anmeldedaten.";
                 return erg;
             }
 
@@ -104,8 +104,9 @@ namespace Vallalia.Export
                 auth = login.StartLoginSync();
                 erg = true;
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                ExceptionHandler.Show(e);
                 erg = false;
             }
             return erg;
