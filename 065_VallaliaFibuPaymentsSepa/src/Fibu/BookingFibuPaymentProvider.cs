@@ -72,9 +72,9 @@ public sealed class BookingFibuPaymentProvider : FibuPaymentProviderBase
                     model.DetailedPaymentItems[0].DiscountPercentage = model.DiscountPercentage;
                     model.DetailedPaymentItems[0].DiscountAmount = model.DiscountAmount;
                 }
-                else if (model.DiscountAmount == null || model.DiscountPercentage == null)
+                else if (model.DiscountAmount == null)
                 {
-                    // Without both discount values, stale per-line discounts are cleared so
+                    // Without a discount amount, stale per-line discounts are cleared so
                     // validation sees a sum of zero.
                     model.DetailedPaymentItems.ForEach(x => x.DiscountAmount = x.DiscountPercentage = null);
                 }
@@ -233,7 +233,10 @@ public sealed class BookingFibuPaymentProvider : FibuPaymentProviderBase
             return;
         }
 
-        System.Diagnostics.Debugger.Break();
+        if (System.Diagnostics.Debugger.IsAttached)
+        {
+            System.Diagnostics.Debugger.Break();
+        }
         throw new SepaPaymentException("Das aktuelle Wirtschaftsjahr ist nicht für die vallalia.fibu freigeschalten: " + _wj.DisplayText);
     }
 
