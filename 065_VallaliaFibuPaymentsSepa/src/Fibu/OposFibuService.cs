@@ -10,8 +10,8 @@ namespace Vallalia.Fibu.Payments.Sepa.Fibu
     {
         /// <summary>
         /// Process-wide cache of account id to the fixed-asset-or-discount-eligible result. It is
-        /// never cleared, so a changed account function is not seen until restart, and the unlocked
-        /// Dictionary is not safe for concurrent callers.
+        /// never cleared, so a changed account function is not seen until restart, and every
+        /// access to the Dictionary is guarded by a lock on it.
         /// </summary>
         private static readonly Dictionary<long, bool> __dicAnlagSkontoKonto = new Dictionary<long, bool>();
 
@@ -26,8 +26,12 @@ namespace Vallalia.Fibu.Payments.Sepa.Fibu
             // argument.
             if (kontoId <= 0)
                 throw new ArgumentNullException(nameof(kontoId));
-            if (__dicAnlagSkontoKonto.ContainsKey(kontoId))
-                return __dicAnlagSkontoKonto[kontoId];
+            lock (__dicAnlagSkontoKonto)
+            {
+                bool cached;
+                if (__dicAnlagSkontoKonto.TryGetValue(kontoId, out cached))
+                    return cached;
+            }
             using (var repoKonto = DataFactoryRegistrar.ResolveRepository<IKontoRepository>(unitOfWork))
             {
                 var sachKnt = repoKonto.GetSachkonto(kontoId);
@@ -38,12 +42,14 @@ namespace Vallalia.Fibu.Payments.Sepa.Fibu
                     if (sachKnt.Funktion == Kontenfunktionen.Anlagevermoegen ||
                         sachKnt.Funktion == Kontenfunktionen.Skontoberechtigung)
                     {
-                        __dicAnlagSkontoKonto.Add(kontoId, true);
+                        lock (__dicAnlagSkontoKonto)
+                            __dicAnlagSkontoKonto[kontoId] = true;
                         return true;
                     }
                 }
 
-                __dicAnlagSkontoKonto.Add(kontoId, false);
+                lock (__dicAnlagSkontoKonto)
+                    __dicAnlagSkontoKonto[kontoId] = false;
                 return false;
             }
         }
