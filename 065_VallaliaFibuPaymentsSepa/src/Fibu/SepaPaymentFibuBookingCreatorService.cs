@@ -46,7 +46,7 @@ namespace Vallalia.Fibu.Payments.Sepa.Fibu
             var bookTaxKey = calculateGrossBookingAmount
                              && (versteuerungsart == Versteuerungsart.Ist
                                  || versteuerungsart == Versteuerungsart.SollIst
-                                 && _wj.VersteuerungAb >= _settings.ClearingBookingDate);
+                                 && _wj.VersteuerungAb > _settings.ClearingBookingDate);
 
             var sepaPaymentBookingItems =
                 files.SelectMany(x => x.TransactionItems);
@@ -102,6 +102,7 @@ namespace Vallalia.Fibu.Payments.Sepa.Fibu
                         (baseNetEntrySettings && skontoGroups.Count > 1)
                         || skontoGroups.Any(x => OposFibuService.IsAnlagSkonto(x.Key.SkontoKontoId))
                         || (skontoBetrag != decimal.Zero
+                            && transactionBooking.NettoPaymentAmount != decimal.Zero
                             && skontoBetrag / transactionBooking.NettoPaymentAmount < decimal.Zero);
 
                     IBuchung booking = fibuBooking;
@@ -113,8 +114,8 @@ namespace Vallalia.Fibu.Payments.Sepa.Fibu
                         var subtractAmount = transactionBooking.NettoPaymentAmount;
 
                         var splitBooking = fibuBooking.CreateTeilbuchung();
-                        splitBooking.GKonto = fibuBooking.GKonto;
-                        splitBooking.GKontoId = fibuBooking.GKontoId;
+                        splitBooking.GKonto = transactionBooking.InterimKontoId == fibuBooking.GKontoId ? fibuBooking.GKonto : null;
+                        splitBooking.GKontoId = transactionBooking.InterimKontoId;
                         splitBooking.Betrag = Math.Abs(subtractAmount);
                         splitBooking.Zusatztext = fibuBooking.Zusatztext;
                         // Open-item links are attached explicitly per payment plan below instead

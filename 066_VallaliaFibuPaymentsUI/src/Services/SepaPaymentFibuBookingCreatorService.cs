@@ -32,9 +32,9 @@ namespace Vallalia.Fibu.Payments.UI.Services
 			var vart = _wj.Versteuerungsart;
 			bool isAnlagen = vart != Versteuerungsart.Kein;
 			// Tax keys go on the bookings only when the discount carries tax. That means TORDEREL
-			// taxation, or a quarterly prepayer whose VersteuerungAb falls on or after the
-			// clearing booking date.
-			bool isStBuchung = isSkontoSteuer && (vart == Versteuerungsart.VersteuerungPerTorderel || (vart == Versteuerungsart.VierteljahresvorausZahler && _wj.VersteuerungAb >= _settings.GetClearingBookingDate()));
+			// taxation, or a quarterly prepayer whose VersteuerungAb falls after the clearing
+			// booking date.
+			bool isStBuchung = isSkontoSteuer && (vart == Versteuerungsart.VersteuerungPerTorderel || (vart == Versteuerungsart.VierteljahresvorausZahler && _wj.VersteuerungAb > _settings.GetClearingBookingDate()));
 			using (var fdr = ResolveRepository<IFibuDatenRepository>())
 				foreach (var item in _files.SelectMany(x => x.TransactionItems))
 				{
@@ -69,7 +69,7 @@ namespace Vallalia.Fibu.Payments.UI.Services
 						// of 100 with a discount of -3 gives -0.03, which is below zero.
 						bool needsTeilbuchung = (isAnlagen && skontoItems.Count > 1) 
 												|| (skontoItems.Count > 0 && skontoItems.Any(x=>OposAusgleichService.IsAnlagSkonto(x.Key.SkontoKontoId)))
-												|| (skontoTotal != 0 && skontoTotal / eb.Netto < 0);
+												|| (skontoTotal != 0 && eb.Netto != 0 && skontoTotal / eb.Netto < 0);
 						IBuchung buchung = headerBuchung;
 						// Each item gets its own partial booking when the transaction covers
 						// several items or the discount must be split. Otherwise the header itself
@@ -79,8 +79,8 @@ namespace Vallalia.Fibu.Payments.UI.Services
 							var nettoBetrag = eb.Netto;
 
 							buchung = headerBuchung.CreateTeilbuchung();
-							buchung.GKonto = headerBuchung.GKonto;
-							buchung.GKontoId = headerBuchung.GKontoId;
+							buchung.GKonto = eb.InterimKontoId == headerBuchung.GKontoId ? headerBuchung.GKonto : null;
+							buchung.GKontoId = eb.InterimKontoId;
 							buchung.Betrag = Math.Abs(nettoBetrag);
 							((BuchungBilanzBase) buchung).Zusatztext = headerBuchung.Zusatztext;
 							buchung.ZusatzInfo.IgnoreOpos = true;
