@@ -11,7 +11,7 @@ namespace Vallalia.Fibu.Payments.UI.Helpers.Wpf {
               "IsFocused",
               typeof(Nullable<bool>),
               typeof(FocusExtension),
-              new FrameworkPropertyMetadata((Nullable<bool>)false, new PropertyChangedCallback(IsFocusedChanged))
+              new FrameworkPropertyMetadata((Nullable<bool>)null, new PropertyChangedCallback(IsFocusedChanged))
               {
                   DefaultUpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged,
                   BindsTwoWayByDefault = true
