@@ -159,13 +159,13 @@ namespace Vallalia.Fibu.Payments.UI.Models.Validations
                     else if (DataItem.DetailedPaymentItems.Any(x => (x.DiscountAmount ?? 0) != 0 && SteuerschluesselHelper.SondermeldungIds.Contains(x.SteuerschluesselId ?? 0)))
                         AddMessage(ref errorMessage, "Der Skonto in der Aufteilung kann für den Sachverhalt Sondermeldung (OSS) nicht automatisch verbucht werden. Der Skonto ist manuell zu verbuchen.");
                 }
-                else if (DataItem.DetailedPaymentItems.Any(x => (x.DiscountAmount ?? 0) != 0.0m && x.SkontoKontoId == 0L && (x.SteuerschluesselId ?? 0) == 0))
+                else if (DataItem.DetailedPaymentItems.Any(x => (x.DiscountAmount ?? 0) != 0.0m && x.SkontoKontoId == 0L))
                 {
-                    if (DataItem.DetailedPaymentItems.Any(x => (x.SteuerschluesselId ?? 0) == 0))
+                    if (DataItem.DetailedPaymentItems.Any(x => (x.DiscountAmount ?? 0) != 0.0m && x.SkontoKontoId == 0L && (x.SteuerschluesselId ?? 0) == 0))
                         AddMessage(ref errorMessage, "Kein Steuerschlüssel oder Skontokonto in der Aufteilung ausgewählt");
-                    else if (DataItem.DetailedPaymentItems.Any(x => x.SteuerschluesselId == SteuerschluesselHelper.SteuerbefreitId))
+                    else if (DataItem.DetailedPaymentItems.Any(x => (x.DiscountAmount ?? 0) != 0.0m && x.SkontoKontoId == 0L && x.SteuerschluesselId == SteuerschluesselHelper.SteuerbefreitId))
                         AddMessage(ref errorMessage, "Es muss ein von 99 abweichender Steuerschlüssel oder ein Skontokonto in der Aufteilung angegeben werden");
-                    else if (DataItem.DetailedPaymentItems.Any(x => (x.DiscountAmount ?? 0) != 0 &&
+                    else if (DataItem.DetailedPaymentItems.Any(x => (x.DiscountAmount ?? 0) != 0 && x.SkontoKontoId == 0L &&
                                                                     SteuerschluesselHelper.SondermeldungIds.Contains(x.SteuerschluesselId ?? 0)))
                         AddMessage(ref errorMessage, "Der Skonto in der Aufteilung kann für den Sachverhalt Sondermeldung (OSS) nicht automatisch verbucht werden. Der Skonto ist manuell zu verbuchen.");
                 }
