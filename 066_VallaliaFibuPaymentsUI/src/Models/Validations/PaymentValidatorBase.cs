@@ -55,9 +55,9 @@ namespace Vallalia.Fibu.Payments.UI.Models.Validations
         public IList<IPaymentValidationError> ValidationErrors { get; }
 
         /// <summary>
-        /// Items without a mandate on either side count as equal only when they share both a
-        /// positive Bankverbindung id and the same Opos id; without a positive Bankverbindung id
-        /// they are never equal to anything.
+        /// Two items without a mandate count as equal only when they share both a positive
+        /// Bankverbindung id and the same Opos id; without a positive Bankverbindung id they are
+        /// never equal to anything. An item with a mandate equals only items with the same mandate.
         /// </summary>
         protected sealed class SepaMandatEqualityComparer : IEqualityComparer<PaymentPreviewDataItem>
         {
@@ -69,7 +69,7 @@ namespace Vallalia.Fibu.Payments.UI.Models.Validations
                 }
 
                 // An Id of 0 is treated the same as no mandate at all.
-                if ((x.SelectedSepaMandat?.Id ?? 0) == 0 || (y.SelectedSepaMandat?.Id ?? 0) == 0)
+                if ((x.SelectedSepaMandat?.Id ?? 0) == 0 && (y.SelectedSepaMandat?.Id ?? 0) == 0)
                 {
                     // ReSharper disable once InvertIf
                     if (x.SelectedBankverbindung?.Id > 0)
