@@ -161,6 +161,11 @@ namespace Vallalia.Fibu.Payments.UI.Services
                     }
                     // In validation mode nothing is generated, so GetBuchungen keeps throwing
                     // afterwards.
+                    if (!isValidation)
+                    {
+                        _fibuBuchungen.Add((BuchungBilanz)hauptbuchung);
+                    }
+
                     _isGenerated = !isValidation;
                     return GenerateResult.Create(true);
                 }
@@ -399,13 +404,13 @@ namespace Vallalia.Fibu.Payments.UI.Services
             // Every taxation type except Soll is treated as cash-basis tax here.
             bool isIstSteuer = versteuerung != Versteuerungsart.Soll;
             // Tax on cash discount applies only to debtor open-item accounts. It applies under
-            // Ist, or under SollIst when VersteuerungAb is on or after the
+            // Ist, or under SollIst when VersteuerungAb is after the
             // document date. && binds tighter than ||, so the date condition only affects the
             // second type.
             bool isSkontoSteuer = opos.Typ == KontenTypen.Debitor
                                   && (versteuerung == Versteuerungsart.Ist
                                       || versteuerung == Versteuerungsart.SollIst
-                                      && referenz.Wirtschaftsjahr.VersteuerungAb >= referenz.Belegdatum);
+                                      && referenz.Wirtschaftsjahr.VersteuerungAb > referenz.Belegdatum);
 
             long kontenplanId = referenz.Wirtschaftsjahr.KontenplanId;
 
@@ -484,9 +489,9 @@ namespace Vallalia.Fibu.Payments.UI.Services
 
             // Separate discount bookings are needed when a discount account calls for it, or when
             // the total discount and the total payment have opposite signs. For example, a
-            // discount of 3 against a payment of -100 gives a ratio of -0.03.
+            // discount of 3 against a payment of -100; a payment total of 0 has no sign.
             bool isAnlagSkonto = skontoBuchungen.Count > 0 && skontoBuchungen.Any(x => OposFibuService.IsAnlagSkonto(_unitOfWork, x.SkontoKontoId))
-                                 || skontoSum != 0 && skontoSum / items.Sum(x => x.Zahlungsbetrag) < 0;
+                                 || skontoSum != 0 && Math.Sign(skontoSum) * Math.Sign(items.Sum(x => x.Zahlungsbetrag)) < 0;
 
             // A booking with amount zero has no sign of its own. Its debit/credit flag is flipped
             // when the sum of payments and discounts points the other way for this account type.
