@@ -200,11 +200,10 @@ namespace Vallalia.Fibu.Payments.UI.Services
 
 			if ((searchRules & OposSearchRules.CanChangeSollHaben) == 0)
 			{
-				// This condition holds for both Soll and Haben, so any entry with one of those
-				// sides searches incoming payments only.
+				// A Soll entry searches incoming payments; a Haben entry searches outgoing
+				// payments.
 				parameters.PaymentType =
-					(buchung.SollHaben == SollHabenKennzeichen.Soll ||
-					 buchung.SollHaben == SollHabenKennzeichen.Haben)
+					buchung.SollHaben == SollHabenKennzeichen.Soll
 						? ZahlungsbelegSearchPaymentType.Incoming : ZahlungsbelegSearchPaymentType.Outgoing;
 			}
 
