@@ -267,10 +267,9 @@ namespace Vallalia.Fibu.Payments.UI.Services
                     }
                     else
                     {
-                        // If either the amount or the percentage is missing, the discount is
-                        // cleared on every line, so no partial discount is posted.
-                        if (item.DiscountAmount == null ||
-                            item.DiscountPercentage == null)
+                        // Without a discount amount, the discount is cleared on every line,
+                        // so no partial discount is posted.
+                        if (item.DiscountAmount == null)
                         {
                             item.DetailedPaymentItems.ForEach(x =>
                             {
@@ -284,13 +283,13 @@ namespace Vallalia.Fibu.Payments.UI.Services
                             // line's Betrag, rounded to 2 decimals, with each line's share written
                             // back through the setter callback. For example, a discount of 3.00
                             // over lines of 100 and 200 gives 1.00 and 2.00. The percentage is
-                            // copied unchanged to every line.
+                            // copied to every line, a missing one as 0.
                             var calculator = new ValueSplitter();
 
                             item.DetailedPaymentItems.ForEach(x =>
                             {
                                 calculator.AddPartialValue(x.Betrag, y => x.DiscountAmount = y);
-                                x.DiscountPercentage = item.DiscountPercentage.Value;
+                                x.DiscountPercentage = item.DiscountPercentage ?? 0;
                             });
 
                             calculator.CalcAndSetValues(item.DiscountAmount.Value, 2);
@@ -318,7 +317,7 @@ namespace Vallalia.Fibu.Payments.UI.Services
             {
                 if (!fibuRepository.IsActivePostgresFibu(_wj.Id))
                 {
-                    Debugger.Break();
+                    if (Debugger.IsAttached) Debugger.Break();
                     throw new SepaPaymentException("Das aktuelle Wirtschaftsjahr ist nicht für Postgres freigeschalten: " + _wj.DisplayText);
                 }
             }
