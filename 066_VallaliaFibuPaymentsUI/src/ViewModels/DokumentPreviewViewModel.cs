@@ -21,6 +21,10 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels
 
         private Dokument selectedDokument;
 
+        private readonly object previewLock = new object();
+
+        private int previewVersion;
+
         public DokumentPreviewViewModel(long mandantId, string erfassungsnummer, IEnumerable<Dokument> dokumente)
         {
             // Zero is rejected because it cannot identify a client for loading documents.
@@ -72,6 +76,7 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels
         private void ShowPreview(Dokument dokument)
         {
             // Loading runs on a worker thread; IsBusy marks the running load.
+            int version = Interlocked.Increment(ref previewVersion);
             Task.Run(() =>
             {
                 string fullTempFileName = null;
@@ -81,7 +86,7 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels
 
                     if (dokument == null)
                     {
-                        ((DokumentPreviewDialog)Owner).ShowPreview(null);                        
+                        ShowPreviewIfCurrent(version, null);
                     }
                     else
                     {
@@ -103,7 +108,7 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels
                             // locked.
                             WaitForFileNotBlocked(fullTempFileName);
 
-                            ((DokumentPreviewDialog)Owner).ShowPreview(fullTempFileName);
+                            ShowPreviewIfCurrent(version, fullTempFileName);
                         }
                     }
                 }
@@ -120,9 +125,21 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels
                     {
                         TempFileManager.AddTempFile(fullTempFileName, false);
                     }
+                    // IsBusy counts the running loads, so every load ends its own count.
                     IsBusy = false;
                 }
             });            
+        }
+
+        private void ShowPreviewIfCurrent(int version, string fileName)
+        {
+            lock (previewLock)
+            {
+                if (version == previewVersion)
+                {
+                    ((DokumentPreviewDialog)Owner).ShowPreview(fileName);
+                }
+            }
         }
 
         /// <summary>
