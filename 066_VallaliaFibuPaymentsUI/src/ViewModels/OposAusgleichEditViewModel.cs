@@ -395,6 +395,8 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels
 				OnPropertyChanged(nameof(UseCustomPayment));
 				OnPropertyChanged(nameof(VerbleibenderBetrag));
 				OnPropertyChanged(nameof(VerbleibenderSkonto));
+				OnPropertyChanged(nameof(CanEditSkontoKonto));
+				OnPropertyChanged(nameof(CanEditSteuerschluessel));
 
 				if (!value) ResetDetailItems();
 			}
