@@ -148,7 +148,7 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels
                     OnPropertyChanged(nameof(PaymentState));
 
                     // Changing the state filter starts a background reload without waiting; the
-                    // sum properties are not raised on this path.
+                    // reload also raises the sum properties.
                     ReloadZahlungsbelegeAsTask();
                 }
             }
@@ -239,6 +239,7 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels
             {
                 IsBusy = true;
                 ReloadZahlungsbelege(customState);
+                RaisePropertyChangedForSumValues();
             }
             catch (Exception ex)
             {
@@ -405,6 +406,7 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels
                     // The reload after saving uses the current filter, which also undoes an
                     // all-states load made above.
                     ReloadZahlungsbelege();
+                    RaisePropertyChangedForSumValues();
                 }
                 catch (Exception ex)
                 {
@@ -430,7 +432,10 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels
             var dlgResult = dlg.ShowDialog(Owner);
 
             if (dlgResult == true)
+            {
+                HasSavedChanges = true;
                 ReloadZahlungsbelegeAsTask();
+            }
         }
 
         public override string? this[string columnName] => null;
