@@ -887,6 +887,7 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels
             if (SelectedItem == null)
                 return;
 
+            UseZahlungsbetrag = GetZahlungsbetrag(SelectedItem);
             UseSkontoBetrag = skontoBetrag;
 
             Close(true);
