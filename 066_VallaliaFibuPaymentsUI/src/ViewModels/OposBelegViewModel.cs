@@ -224,8 +224,7 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels
 
 					// Load all matching OPOS-bookings ...
 					IList<PreviewOposKonto> kontos;
-					// Failures here are not caught, so an exception ends the task silently after
-					// IsBusy is reset.
+					// Failures here are caught below and shown to the user.
 					using (var repository = DataFactoryRegistrar.ResolveRepository<IOposBelegRepository>(null))
 					{
 						kontos = repository.GetOpos(
@@ -240,6 +239,10 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels
 						kontos.SelectMany(OposDataItem.CreateFromOposKonto)
 							.ToList()
 					);
+				}
+				catch (System.Exception ex)
+				{
+					MessageBox.Show(ex.Message);
 				}
 				finally
 				{
@@ -260,6 +263,8 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels
 				return;
 			}
 
+			var selectedItem = SelectedItem;
+
 			System.Threading.Tasks.Task.Run(() =>
 			{
 				try
@@ -267,7 +272,7 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels
 					IsBusy = true;
 
 					// Clear if no matching OPOS selected ...
-					if (SelectedItem == null)
+					if (selectedItem == null)
 					{
 						// An empty list rather than null keeps the details grid bound to a valid
 						// source.
@@ -277,18 +282,21 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels
 
 					// Load all matching detailed OPOS-bookings ...
 					IList<OposErfassungDetail> erfassungen;
-					// The selection is read again inside the task, so it may differ from the one
-					// that started the load.
+					// The selection is taken when the load starts, so the task works on that entry.
 					using (var repository = this.ResolveRepository<IOposBelegRepository>())
 					{
 						erfassungen = repository.GetDetailedOposBookings(
 							_mandantId,
-							SelectedItem.OposId,
-							SelectedItem.BelegNumber,
+							selectedItem.OposId,
+							selectedItem.BelegNumber,
 							false
 						);
 					}
 					Erfassungen = erfassungen;
+				}
+				catch (System.Exception ex)
+				{
+					MessageBox.Show(ex.Message);
 				}
 				finally
 				{
