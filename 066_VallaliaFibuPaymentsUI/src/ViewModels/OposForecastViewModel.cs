@@ -28,6 +28,8 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels
 		private OposKontoPaymentPlan _selectedKontoPaymentPlan;
 		private IList<OposBelegPaymentPlan> _belegPaymentPlans;
 		private OposBelegPaymentPlan _selectedBelegPaymentPlan;
+		private readonly object _belegLoadLock = new object();
+		private int _belegLoadVersion;
 
 		#endregion
 		#region Public Interface
@@ -146,6 +148,12 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels
 			// Cleared first so the booking command cannot act on a row from the previous account.
 			SelectedBelegPaymentPlan = null;
 
+			int loadVersion;
+			lock (_belegLoadLock)
+			{
+				loadVersion = ++_belegLoadVersion;
+			}
+
 			// Require selected OPOS-balance-account ...
 			if (SelectedKontoPaymentPlan == null)
 			{
@@ -156,7 +164,8 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels
 			}
 
 			// Unlike the other loads there is no IsBusy check, so quick selection changes can run
-			// overlapping loads and the last one to finish wins.
+			// overlapping loads; only the most recently started one publishes its result.
+			var kontoId = SelectedKontoPaymentPlan.KontoId;
 			System.Threading.Tasks.Task.Run(() =>
 			{
 				try
@@ -166,9 +175,15 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels
 					// Process the belegs of the selected OPOS-balance-account ...
 					using (var repository = this.ResolveRepository<IOposBelegRepository>())
 					{
-						// SelectedKontoPaymentPlan is read on the worker thread and may have
-						// changed since the task started.
-						BelegPaymentPlans = repository.GetOposPaymentPlan(_mandantId, SelectedKontoPaymentPlan.KontoId);
+						// The account id is taken when the load starts.
+						var plans = repository.GetOposPaymentPlan(_mandantId, kontoId);
+						lock (_belegLoadLock)
+						{
+							if (loadVersion == _belegLoadVersion)
+							{
+								BelegPaymentPlans = plans;
+							}
+						}
 					}
 				}
 				catch (Exception ex)
