@@ -182,7 +182,7 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels
                                   : DefaultExportPath;
 
 
-            var dialog = new CommonOpenFileDialog { InitialDirectory = initialPath, IsFolderPicker = true };
+            using(var dialog = new CommonOpenFileDialog { InitialDirectory = initialPath, IsFolderPicker = true })
             if(dialog.ShowDialog() == CommonFileDialogResult.Ok)
             {
                 // Kept only when the user confirms; cancelling leaves the previous path unchanged.
