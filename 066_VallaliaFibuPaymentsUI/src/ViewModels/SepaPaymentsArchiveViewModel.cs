@@ -173,7 +173,7 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels
                 _selectedClearingBank = value;
                 OnPropertyChanged(nameof(SelectedClearingBank));
                 // Each real change of selection starts a separate background load, so loads may
-                // overlap; the last one to finish decides which transactions are shown.
+                // overlap; only a load whose clearing is still selected shows its transactions.
                 LoadingClearingTransactions();
             }
         }
@@ -219,19 +219,23 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels
 
         private void LoadingClearingTransactions()
         {
+            var selected = SelectedClearingBank;
             Task.Run(() =>
             {
                 try
                 {
                     IsBusy = true;
-                    // SelectedClearingBank is read again on the worker thread; if it changes in
-                    // the meantime, that load already shows the transactions of the newer
-                    // clearing.
-                    if(SelectedClearingBank != null)
+                    // The clearing is taken when the load starts; its transactions are only shown
+                    // if it is still selected when the load finishes.
+                    if(selected != null)
                     {
                         using(var repository = ResolveRepository<IClearingRepository>())
                         {
-                            ClearingTransactions = repository.GetTransactionsByClearingId(SelectedClearingBank.Id);
+                            var transactions = repository.GetTransactionsByClearingId(selected.Id);
+                            if(ReferenceEquals(SelectedClearingBank, selected))
+                            {
+                                ClearingTransactions = transactions;
+                            }
                         }
                     }
                     else
@@ -363,7 +367,7 @@ namespace Vallalia.Fibu.Payments.UI.ViewModels
                     StartInfo =
                     {
                         FileName = "explorer.exe",
-                        Arguments = $"/select,{path}",
+                        Arguments = $"/select,\"{path}\"",
                         UseShellExecute = true
                     }
                 };
