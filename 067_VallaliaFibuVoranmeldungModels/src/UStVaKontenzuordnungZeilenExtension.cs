@@ -26,7 +26,7 @@ public static class UStVaKontenzuordnungZeilenExtension
     foreach (var item in zuordnungszeilen.Zuordnungszeilen)
     {
       // Rebuilt per row as a mutable copy, so removals below never touch the row's own KontenIds.
-      dictKontoArt = item.KontenIds.ToDictionary(x => x.Key, y => y.Value);
+      dictKontoArt = item.KontenIds?.ToDictionary(x => x.Key, y => y.Value) ?? new Dictionary<long, UStVaKontoArt>();
 
       if (item.Zeile.Kennziffern.Any(x => x.ZmRelevant))
       {
