@@ -64,8 +64,9 @@ namespace Vallalia.Fibu.Voranmeldung.Models {
 
 		public void SetMeldezeitraeume(IEnumerable<(UStVARhythmus rhythmus, DateTime beginn)> rhythmen) {
 			MeldeZeitraeumeImJahr.Clear();
-			// Rhythms are appended, not replaced, so a second call adds to the earlier entries and
-			// the loop walks both sets.
+			// Rhythms are replaced, so a second call discards the earlier entries and the loop
+			// walks only the new set.
+			_uStVaRhythmen.Clear();
 			_uStVaRhythmen.AddRange(rhythmen);
 
 			var ende = DateTime.MinValue;
@@ -156,9 +157,9 @@ namespace Vallalia.Fibu.Voranmeldung.Models {
 				}
 			}
 
-			// Unlike the filter above, this search also sees deleted fiscal years and may return
+			// Like the filter above, this search skips deleted fiscal years and may return
 			// null.
-			CallUpWirtschaftsjahr = wirtschaftsjahre.FirstOrDefault(x => x.Beginndatum <= CallupStichtag && x.Endedatum >= CallupStichtag);
+			CallUpWirtschaftsjahr = wirtschaftsjahre.FirstOrDefault(x => !x.Geloescht && x.Beginndatum <= CallupStichtag && x.Endedatum >= CallupStichtag);
 
 			// Must run after CallUpWirtschaftsjahr is set, since the deviating periods are built
 			// from its dates.
