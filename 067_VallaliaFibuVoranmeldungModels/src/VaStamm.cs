@@ -62,7 +62,7 @@ namespace Vallalia.Fibu.Voranmeldung.Models
                             b = true;
                         }
                     }
-                    else if (mandant.VonDatum != DateTime.MinValue && mandant.VonDatum <= vaMeldezeitraum.Ende)
+                    else if (mandant.BisDatum == DateTime.MinValue && mandant.VonDatum != DateTime.MinValue && mandant.VonDatum <= vaMeldezeitraum.Ende)
                     {
                         b = true;
                     }
@@ -94,7 +94,7 @@ namespace Vallalia.Fibu.Voranmeldung.Models
                             b = true;
                         }
                     }
-                    else if (mandant.VonDatumZM != DateTime.MinValue && mandant.VonDatumZM <= vaMeldezeitraum.Ende)
+                    else if (mandant.BisDatumZM == DateTime.MinValue && mandant.VonDatumZM != DateTime.MinValue && mandant.VonDatumZM <= vaMeldezeitraum.Ende)
                     {
                         b = true;
                     }
@@ -147,7 +147,7 @@ namespace Vallalia.Fibu.Voranmeldung.Models
                         return true;
                     }
                 }
-                else if (KonsoHauptmandantSetting.VonDatum != DateTime.MinValue &&
+                else if (KonsoHauptmandantSetting.BisDatum == DateTime.MinValue && KonsoHauptmandantSetting.VonDatum != DateTime.MinValue &&
                          KonsoHauptmandantSetting.VonDatum <= vaMeldezeitraum.Ende)
                 {
                     return true;
@@ -170,7 +170,7 @@ namespace Vallalia.Fibu.Voranmeldung.Models
                         return true;
                     }
                 }
-                else if (KonsoHauptmandantSetting.VonDatumZM != DateTime.MinValue &&
+                else if (KonsoHauptmandantSetting.BisDatumZM == DateTime.MinValue && KonsoHauptmandantSetting.VonDatumZM != DateTime.MinValue &&
                          KonsoHauptmandantSetting.VonDatumZM <= vaMeldezeitraum.Ende)
                 {
                     return true;
