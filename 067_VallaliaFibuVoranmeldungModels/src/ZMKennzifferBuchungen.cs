@@ -69,8 +69,7 @@ namespace Vallalia.Fibu.Voranmeldung.Models
         public void AddGKontoBuchung(UStVASecondBuchung buchung, HashSet<long> mandPerskontenIds)
         {
             UStVaSecondbuchungen.Add(buchung);
-            // The export line uses BetragGegenkonto, but the running total below adds
-            // buchung.Betrag. The two sums differ when the two amounts differ.
+            // The export line and the running total below both use BetragGegenkonto.
             ZMBuchungen.Add(new ZMUStIdBuchung(buchung)
             {
                 Betrag = (buchung.BetragGegenkonto) * (Kennziffer.Betragdrehen ? -1 : 1),
@@ -81,7 +80,7 @@ namespace Vallalia.Fibu.Voranmeldung.Models
 
             });
             // The sign rule is the same as in AddKontoBuchung.
-            Betrag = Betrag + (buchung.Betrag * (Kennziffer.Betragdrehen ? -1 : 1));
+            Betrag = Betrag + (buchung.BetragGegenkonto * (Kennziffer.Betragdrehen ? -1 : 1));
         }
 
         /// <summary>
