@@ -141,8 +141,9 @@ namespace Vallalia.Fibu.Voranmeldung.Models
         void GenerateZMSecondMeldungToSave()
         {
             // Clearing makes a repeat call rebuild the sums instead of doubling them.
-            // _uStVaSecondMeldungBuchungen is not cleared, so it still grows on each call.
+            // _uStVaSecondMeldungBuchungen is cleared as well, so it is rebuilt on each call.
             _zmUStIdBuchungen.Clear();
+            _uStVaSecondMeldungBuchungen.Clear();
 
             foreach (var kzContainer in _kzZmZeilen)
             {
