@@ -140,6 +140,7 @@ namespace Vallalia.Rechnungswesen.Anlag {
 
 		private void InitControlsFinished(Exception error) {
 			if (error != null) {
+				isWorking = false;
 				Common.ExceptionHandler.Show(this, error);
 				Close();
 			}
