@@ -62,7 +62,7 @@ namespace Vallalia.Rechnungswesen.Anlag
             }
             else
             {
-                this.buchwertHb = letzteBuchungHb.BuchwertAktuell;
+                this.buchwertHb = letzteBuchungHb != null ? letzteBuchungHb.BuchwertAktuell : decimal.Zero;
 
                 if (letzteBuchungSb != null)
                 {
@@ -107,6 +107,7 @@ namespace Vallalia.Rechnungswesen.Anlag
             if (string.IsNullOrEmpty(((TextBox)sender).Text))
             {
                 ((TextBox)sender).Text = "0,00";
+                dBetrag = decimal.Zero;
                 this.buchwertEditTextBox.ReadOnly = false;
                 return;
             }
@@ -147,7 +148,7 @@ namespace Vallalia.Rechnungswesen.Anlag
 
                 // In a correction the share refers to ahkBasis: ahk 8,000 plus Abgang 2,000 gives
                 // 10,000, so 1,000 € shows as 10,00 %.
-                if (container.AfaBuchungBilanz.IsKorrektur)
+                if (container.AfaBuchungBilanz.IsKorrektur && this.ahkBasis != decimal.Zero)
                 {
                     this.ahkEditProzTextBox.Text = ((dBetrag / this.ahkBasis) * 100).ToString("N2");
                 }
