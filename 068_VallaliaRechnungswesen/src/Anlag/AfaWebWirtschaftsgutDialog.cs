@@ -286,6 +286,9 @@ namespace Vallalia.Rechnungswesen.Anlag
                 }
             }
 
+            anschaffungBuchungBindingSource.DataSource = anschaffungsbuchung;
+            anschaffungBuchungSBBindingSource.DataSource = anschaffungsbuchungSB;
+
             // Runs last, so the asset object is bound only after the tab choice.
             SetBindings();
         }
@@ -559,7 +562,7 @@ namespace Vallalia.Rechnungswesen.Anlag
             {
                 text += " " + container.Wirtschaftsjahr.Beginndatum.ToShortDateString() + " - " + container.Wirtschaftsjahr.Endedatum.ToShortDateString();
             }
-            text.Trim();
+            text = text.Trim();
             this.Text = text;
         }
 
@@ -572,6 +575,7 @@ namespace Vallalia.Rechnungswesen.Anlag
             if (container.NewCreatedWg == null)
                 return false;
 
+            errorProvider.Clear();
             bool validated = true;
 
             // An AfA-Art in either the commercial or the tax view is enough. Both markers are set
@@ -638,7 +642,7 @@ namespace Vallalia.Rechnungswesen.Anlag
 
             if (container.ExistBuchungSbImZeitraum(container.NewCreatedWg.Id, DateTime.MinValue, container.NewCreatedWg.Anschaffungsdatum))
             {
-                errorProvider.SetError(allgHBAnschaffungsdatumTextBox, "Das Anschaffungsdatum darf nicht nach der ersten Buchung des Wirtschaftsgutes liegen");
+                errorProvider.SetError(txtAnschaffungsdatum, "Das Anschaffungsdatum darf nicht nach der ersten Buchung des Wirtschaftsgutes liegen");
                 validated = false;
             }
 
@@ -656,8 +660,8 @@ namespace Vallalia.Rechnungswesen.Anlag
             }
 
             // Id 0 marks an asset that has not been saved yet. Such an asset must be acquired
-            // inside the current fiscal year, with both bounds inclusive.
-            if (container.NewCreatedWg.Id == 0)
+            // inside the current fiscal year, when there is one, with both bounds inclusive.
+            if (container.NewCreatedWg.Id == 0 && container.Wirtschaftsjahr != null)
             {
                 if (container.NewCreatedWg.Anschaffungsdatum < container.Wirtschaftsjahr.Beginndatum || container.NewCreatedWg.Anschaffungsdatum > container.Wirtschaftsjahr.Endedatum)
                 {
