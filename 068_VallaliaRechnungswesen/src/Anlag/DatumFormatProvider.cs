@@ -32,11 +32,14 @@ namespace Vallalia.Rechnungswesen.Anlag
                 return ret;
             }
 
-            // Any non-DateTime argument other than null falls through to the cast below and throws
-            // InvalidCastException.
+            // Any non-DateTime argument other than null is formatted by its own type.
             if (arg is DateTime && (DateTime)arg == DateTime.MinValue)
             {
                 ret = "";
+            }
+            else if (!(arg is DateTime))
+            {
+                ret = arg is IFormattable ? ((IFormattable)arg).ToString(fmt, null) : arg.ToString();
             }
             else
             {
