@@ -104,10 +104,17 @@ namespace Vallalia.Rechnungswesen
             {
                 if (stream == null)
                 {
-                    this.BeginInvoke(new Action(() =>
+                    try
                     {
-                        this.SetStatus("Auswertung konnte nicht erstellt werden.");
-                    }));
+                        this.BeginInvoke(new Action(() =>
+                        {
+                            this.SetStatus("Auswertung konnte nicht erstellt werden.");
+                        }));
+                    }
+                    catch (InvalidOperationException)
+                    {
+                        // The form was closed before the result arrived.
+                    }
                     return;
                 }
 
@@ -123,11 +130,22 @@ namespace Vallalia.Rechnungswesen
                 }
                 // Generating is reset before ShowPreview so the preview panel is visible when the
                 // document is assigned.
-                this.BeginInvoke(new Action(() =>
+                try
                 {
-                    Generating = false;
-                    ShowPreview(tempFile);
-                }));
+                    this.BeginInvoke(new Action(() =>
+                    {
+                        Generating = false;
+                        ShowPreview(tempFile);
+                    }));
+                }
+                catch (InvalidOperationException)
+                {
+                    // The form was closed before the result arrived, so nothing will show the file.
+                    if (Vallalia.IO.Path.TryDeleteFile(tempFile))
+                    {
+                        TempFileManager.RemoveTempFile(tempFile);
+                    }
+                }
             }, null);
         }
 
