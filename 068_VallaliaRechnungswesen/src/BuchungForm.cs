@@ -1382,6 +1382,8 @@ namespace Vallalia.Rechnungswesen
                     {
                         // There is one service call per account, and they run in parallel. Both
                         // dictionaries are written from several threads, hence the locks.
+                        try
+                        {
                         Parallel.ForEach(loadKtoIds, ktoId =>
                         {
                             var wertKtoS = fibuService.LoadKontenwerteStichtag(new[] { ktoId }, buchung.MandantId, zeitraumBeginn, zeitraumEnde, this.buchungstyp);
@@ -1428,6 +1430,12 @@ namespace Vallalia.Rechnungswesen
                             {
                                 werte.Add(ktoId, new KeyValuePair<Kontowert, decimal?>(ktoWert, opos));
                             }
+                        }
+                        }
+                        catch (Exception exp)
+                        {
+                            // A failed load is only traced, and the completion below still runs.
+                            Trace.TraceError(exp.Message);
                         }
                     }
 
