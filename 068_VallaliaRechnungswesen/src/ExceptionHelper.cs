@@ -75,13 +75,13 @@ namespace Vallalia.Rechnungswesen
             ExceptionHandler.Show(owner, exception);
             return;
          }
-         if (exception is CommunicationException)
+         if (exception is CommunicationException && !IsQuotaExceededException(exception))
          {
             System.Windows.Forms.MessageBox.Show(owner, "Eine Verbindung zum Kanzleiserver ist nicht möglich", "Keine Verbindung", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
             return;
          }
-         // Reached only when no earlier branch matched, so this covers quota exceptions that are
-         // not themselves CommunicationExceptions.
+         // Reached only when no earlier branch matched, so this covers quota exceptions, including
+         // those wrapped in a CommunicationException.
          if (IsQuotaExceededException(exception))
          {
             System.Windows.Forms.MessageBox.Show(owner, "Die Daten überschreiten die maximal erlaubte Größe.", "Zu große Daten", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);

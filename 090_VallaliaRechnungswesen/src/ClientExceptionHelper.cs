@@ -71,7 +71,7 @@ namespace Vallalia.Rechnungswesen
                 // Alles andere von WCF wird generisch behandelt
                 ExceptionHandler.Show(owner, exception);
             }
-            else if (exception is CommunicationException)
+            else if (exception is CommunicationException && !IsQuotaExceededException(exception))
             {
                 // Alle nicht von WCF kommenden
                 MessageBox.Show(owner, "Eine Verbindung zum Kanzleiserver ist nicht möglich", "Keine Verbindung", MessageBoxButtons.OK, MessageBoxIcon.Hand);
@@ -83,9 +83,7 @@ namespace Vallalia.Rechnungswesen
             }
             else
             {
-                // Also reached for TimeoutException subclasses only if not matched above; the
-                // quota check runs after CommunicationException, so a quota error wrapped in a
-                // CommunicationException shows the connection message.
+                // Also reached for TimeoutException subclasses only if not matched above.
                 ExceptionHandler.Show(owner, exception);
             }
         }
