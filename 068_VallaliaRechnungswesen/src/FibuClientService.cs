@@ -2101,6 +2101,7 @@ namespace Vallalia.Rechnungswesen
             }
             catch
             {
+                Client?.Abort();
             }
         }
 
