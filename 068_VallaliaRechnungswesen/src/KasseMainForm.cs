@@ -241,10 +241,14 @@ namespace Vallalia.Rechnungswesen
 
 		/// <summary>
 		/// A double-click starts the cash book by the same path as the button, including the check
-		/// for a missing selection. It bypasses the button's Enabled state.
+		/// for a missing selection. A selected company is only started when the button is enabled.
 		/// </summary>
 		private void mandantenGrid_MouseDoubleClick(object sender, MouseEventArgs e)
 		{
+			if (SelectedMandant != null && !programmKasseBn.Enabled)
+			{
+				return;
+			}
 			programmKasseBn_Click(this, e);
 		}
 
