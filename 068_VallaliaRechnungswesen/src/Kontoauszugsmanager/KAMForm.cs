@@ -84,6 +84,11 @@ namespace Vallalia.Rechnungswesen.Kontoauszugsmanager
          }
          catch (Exception ex)
          {
+            if (dataModel != null)
+            {
+               dataModel.Dispose();
+               dataModel = null;
+            }
             ExceptionHandler.Show(this, ex);
          }
          base.OnLoad(e);
