@@ -27,7 +27,12 @@ namespace Vallalia.Rechnungswesen.Kontoauszugsmanager
             // Stream.Read may return fewer bytes than asked, so keep reading until the buffer is
             // full.
             while (offset < 4)
-                offset += stream.Read(b, offset, 4 - offset);
+            {
+                int n = stream.Read(b, offset, 4 - offset);
+                if (n == 0)
+                    throw new System.IO.EndOfStreamException();
+                offset += n;
+            }
             // BitConverter uses the machine's byte order, so the writer must use the same order.
             surprise = (StreamSurprises)BitConverter.ToInt32(b, 0);
             return true;
@@ -41,7 +46,12 @@ namespace Vallalia.Rechnungswesen.Kontoauszugsmanager
             byte[] b = new byte[1];
             int offset = stream.Read(b, 0, 1);
             while (offset < 1)
-                offset += stream.Read(b, offset, 1 - offset);
+            {
+                int n = stream.Read(b, offset, 1 - offset);
+                if (n == 0)
+                    throw new System.IO.EndOfStreamException();
+                offset += n;
+            }
             return BitConverter.ToBoolean(b, 0);
         }
 
@@ -53,7 +63,12 @@ namespace Vallalia.Rechnungswesen.Kontoauszugsmanager
             byte[] b = new byte[4];
             int offset = stream.Read(b, 0, 4);
             while (offset < 4)
-                offset += stream.Read(b, offset, 4 - offset);
+            {
+                int n = stream.Read(b, offset, 4 - offset);
+                if (n == 0)
+                    throw new System.IO.EndOfStreamException();
+                offset += n;
+            }
             return BitConverter.ToInt32(b, 0);
         }
 
@@ -65,7 +80,12 @@ namespace Vallalia.Rechnungswesen.Kontoauszugsmanager
             byte[] b = new byte[8];
             int offset = stream.Read(b, 0, 8);
             while (offset < 8)
-                offset += stream.Read(b, offset, 8 - offset);
+            {
+                int n = stream.Read(b, offset, 8 - offset);
+                if (n == 0)
+                    throw new System.IO.EndOfStreamException();
+                offset += n;
+            }
             return BitConverter.ToInt64(b, 0);
         }
 
@@ -81,7 +101,12 @@ namespace Vallalia.Rechnungswesen.Kontoauszugsmanager
             byte[] b = new byte[len];
             int offset = stream.Read(b, 0, len);
             while (offset < len)
-                offset += stream.Read(b, offset, len - offset);
+            {
+                int n = stream.Read(b, offset, len - offset);
+                if (n == 0)
+                    throw new System.IO.EndOfStreamException();
+                offset += n;
+            }
             T value = TransportCompressor.UnPack<T>(b);
             return value;
         }
@@ -97,7 +122,7 @@ namespace Vallalia.Rechnungswesen.Kontoauszugsmanager
 
             for (int i = 0; i < result.Count; i++)
             {
-                Merge(result[i], source[i]);
+                Merge(source[i], result[i], allProperties);
             }
         }
 
