@@ -919,7 +919,7 @@ namespace Vallalia.Rechnungswesen.Kontoauszugsmanager
         {
             ConfigDict(perMandant, userName, programName, sectionName)[keyName ?? ""] = value;
             if (typeof(T) != typeof(bool)) return;
-            _fibuClientService.Kam.SaveConfig(MandantId, userName, programName, sectionName, keyName, Convert.ToBoolean(value));
+            _fibuClientService.Kam.SaveConfig(perMandant ? MandantId : 0, userName, programName, sectionName, keyName, Convert.ToBoolean(value));
         }
 
         /// <summary>
