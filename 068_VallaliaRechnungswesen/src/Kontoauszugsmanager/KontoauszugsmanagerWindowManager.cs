@@ -47,7 +47,7 @@ namespace Vallalia.Rechnungswesen.Kontoauszugsmanager
                     IApplicationModel ctx = tuple.Item1;
                     // An open window for the same company and mode is reused. It gets the new
                     // arguments and is brought forward instead of a second window being opened.
-                    ctx.SetArgs(new KamProgArgs(modus) { MandantId = (mandant != null) ? mandant.Id : 0, WirtschaftsjahrId = (wirtschaftsjahr != null) ? wirtschaftsjahr.Id : 0, KontoId = kontoId, BuchungId = buchungId, Stichtag = wirtschaftsjahr?.Endedatum });
+                    ctx.SetArgs(new KamProgArgs(modus) { MandantId = (mandant != null) ? mandant.Id : 0, WirtschaftsjahrId = (wirtschaftsjahr != null) ? wirtschaftsjahr.Id : 0, KontoId = kontoId, BuchungId = buchungId, Stichtag = stichtag });
                     ctx.Activate(tuple.Item2);
                 }
                 else
@@ -172,7 +172,7 @@ namespace Vallalia.Rechnungswesen.Kontoauszugsmanager
                 // Only InvalidOperationException is caught. The window stays registered and is not
                 // closed here.
                 System.Windows.MessageBox.Show(window, $"Der Kontoauszugmanager konnte für den den Mandanten " +
-                                         $"{parms.Mandant.Bezeichnung} nicht gestartet werden:" + Environment.NewLine + ex.Message,
+                                         $"{parms.Mandant?.Bezeichnung} nicht gestartet werden:" + Environment.NewLine + ex.Message,
                                         "Mandant ungültig", MessageBoxButton.OK, MessageBoxImage.Exclamation);
                 return;
             }
