@@ -91,6 +91,13 @@ namespace Vallalia.Rechnungswesen.Kontoblatt
                 // Set only after ShowWindow returns; if window creation throws, initialization
                 // runs again on the next call.
                 _kontoBlattUiInitDone = true;
+
+                // The new window opens on the default view; another view that ShowKonto maps, or a
+                // date range, is applied afterwards as on an open window.
+                if (typ == Vallalia.BuchungBilanzTypen.BilanzAbgeschlossen || typ == Vallalia.BuchungBilanzTypen.BilanzOffen || typ == Vallalia.BuchungBilanzTypen.Buchung_VortragOffen || startDatum.HasValue || endeDatum.HasValue)
+                {
+                    Mandants[mandant.Id].Item1.ShowKonto(wirtschaftsjahrId, null, startDatum, endeDatum, BuchungBilanzTypToInt(typ), kontoId, 0, buchungId, 0);
+                }
             }
         }
 
