@@ -186,10 +186,10 @@ namespace Vallalia.Rechnungswesen.Mahnwesen
             foreach (var kvp in belege)
             {
                 // The first receipt supplies the account number, so an empty list throws here. The
-                // timestamp has one-second resolution and uses the 12-hour "hh", so two letters
-                // for the same account within a second, or twelve hours apart, get the same name,
+                // timestamp has one-second resolution and uses the 24-hour "HH", so two letters
+                // for the same account within a second get the same name,
                 // for example m12_k10000_Mahnbrief_05032024_020105.
-                var dokNamePrefix = $"m{Mandant.Nummer}_k{kvp.Value[0].MahnungKonto.Kontonummer}_Mahnbrief_{System.DateTime.Now.ToString("ddMMyyyy_hhmmss")}";
+                var dokNamePrefix = $"m{Mandant.Nummer}_k{kvp.Value[0].MahnungKonto.Kontonummer}_Mahnbrief_{System.DateTime.Now.ToString("ddMMyyyy_HHmmss")}";
                 var dokument = documentService.CreateDokument(Mandant.Id, $"{dokNamePrefix}.pdf", System.Guid.Empty, System.DateTime.Now, DokumentHerkunft.Created, 0,
                                           Mandant.Id, 0, dokNamePrefix, true, kvp.Key);
 
