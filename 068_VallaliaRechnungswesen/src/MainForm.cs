@@ -142,8 +142,8 @@ namespace Vallalia.Rechnungswesen {
                 oposButton.Enabled = false;
             } else {
                 var privileges = fibuService.LoadMandantPrivileges(this.SelectedMandant.Id);
-                // In payments-only mode this block is skipped, so these four buttons keep whatever
-                // state they had.
+                // In payments-only mode this block is skipped and these four buttons are disabled
+                // instead.
                 if (!_onlyZahlungsverkehr) {
                     bool fibuLizenz = lizenzen.CheckLizenz(Vallalia.Lizenzen.WebFeatureId.OnlineFibu, this.SelectedMandant.Id, 0) == Vallalia.Lizenzen.LicenseCheckResult.Lizensiert;
                     bool auswLizenz = lizenzen.CheckLizenz(Vallalia.Lizenzen.WebFeatureId.OnlineAuswertungen, this.SelectedMandant.Id, 0) == Vallalia.Lizenzen.LicenseCheckResult.Lizensiert;
@@ -158,6 +158,11 @@ namespace Vallalia.Rechnungswesen {
                     // privilege of its own. It accepts either the bookkeeping licence or the
                     // OPOS_Fibu licence.
                     oposButton.Enabled = privileges.StartFibu && (fibuLizenz || oposLizenzFibu);
+                } else {
+                    programmFibuBn.Enabled = false;
+                    kontoblattButton.Enabled = false;
+                    programmAuswBn.Enabled = false;
+                    oposButton.Enabled = false;
                 }
                 // Evaluated in both modes. This is the only button payments-only mode can enable.
                 _btnZahlungsverkehr.Enabled = privileges.StartZahlungsverkehr && lizenzen.CheckLizenz(WebFeatureId.OnlineZahlungsverkehr, SelectedMandant.Id, 0) == Vallalia.Lizenzen.LicenseCheckResult.Lizensiert;
