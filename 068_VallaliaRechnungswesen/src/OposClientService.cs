@@ -255,6 +255,7 @@ namespace Vallalia.Rechnungswesen
             }
             catch
             {
+                this.client?.Abort();
             }
         }
 
