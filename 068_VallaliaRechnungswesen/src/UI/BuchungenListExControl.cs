@@ -312,6 +312,7 @@ namespace Vallalia.Rechnungswesen.UI
 						catch (Exception ex)
 						{
 							Trace.TraceError("Task Liste normale Buchungen: " + ex.Message);
+							_ao.Post((oe) => { if (!IsDisposed) ClientExceptionHelper.ShowError(this, ex); }, null);
 						}
 					}
 					return resListBuch;
@@ -351,6 +352,7 @@ namespace Vallalia.Rechnungswesen.UI
 						catch (Exception ex)
 						{
 							Trace.TraceError("Task Liste gelöschte Buchungen: " + ex.Message);
+							_ao.Post((oe) => { if (!IsDisposed) ClientExceptionHelper.ShowError(this, ex); }, null);
 						}
 					}
 					return resListBuchDel;
@@ -405,7 +407,11 @@ namespace Vallalia.Rechnungswesen.UI
 
 					// Completes a GoToBuchung that was deferred because a load was running.
 					if (AsyncGotoBuchungId > 0)
-						GoToBuchung(AsyncGotoBuchungId);
+					{
+						var gotoId = AsyncGotoBuchungId;
+						this.asyncGotoBuchungId = 0;
+						GoToBuchung(gotoId);
+					}
 
 				}, null);
 			});
