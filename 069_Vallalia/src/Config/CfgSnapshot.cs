@@ -133,8 +133,8 @@ namespace Vallalia.Config
 
 				lastCheckTime = DateTime.Now;
 				// These comparisons are ordinal and case-sensitive. The central data folder and
-				// archive server settings below are compared ignoring case, so a change only in
-				// letter case there is not reported.
+				// archive server settings below, except the archive server password, are compared
+				// ignoring case, so a change only in letter case there is not reported.
 				if (!string.Equals(Host, config.DbServerAddress))
 				{
 					Trace.TraceWarning("Die Adresse des PostgreSQL-Servers in der Konfigurationsdatei {0} hat sich geändert. Diese Installation wird nicht mehr überwacht.", WinhmdRoot);
@@ -201,7 +201,7 @@ namespace Vallalia.Config
 					changed = true;
 				}
 
-				if (!string.Equals(ArchivServerPassword, config.ArchivServerPassword, StringComparison.OrdinalIgnoreCase))
+				if (!string.Equals(ArchivServerPassword, config.ArchivServerPassword, StringComparison.Ordinal))
 				{
 					Trace.TraceWarning("Das Kennwort für den Archivserver in {0} hat sich geändert. Diese Installation wird nicht mehr überwacht.", WinhmdRoot);
 					changed = true;
