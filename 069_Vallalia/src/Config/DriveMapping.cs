@@ -93,9 +93,11 @@ namespace Vallalia.Config
         case System.IO.DriveType.Fixed:
         case System.IO.DriveType.Ram:
         case System.IO.DriveType.CDRom:
-          // Writes the field directly, so no PropertyChanged is raised and ResolvedPath keeps its
-          // old value.
-          return IO.Path.IsSubstedDrive(DriveLetter, out uncPath);
+          // Goes through the UNCPath setter, so PropertyChanged is raised and ResolvedPath is reset.
+          string substPath;
+          bool isSubsted = IO.Path.IsSubstedDrive(DriveLetter, out substPath);
+          UNCPath = substPath;
+          return isSubsted;
         // NoRootDirectory, meaning no drive behind the letter, cannot resolve.
         default:
           return false;

@@ -118,10 +118,12 @@ namespace Vallalia.IO
 				case DriveType.CDRom:
 				case DriveType.Fixed:
 				case DriveType.Ram:
-					// The out argument writes the uncPath field directly, so unlike the network
-					// case this skips the UNCPath setter: ResolvedPath is kept and no change is
-					// raised.
-					return Path.IsSubstedDrive(DriveLetter, out uncPath);
+					// Goes through the UNCPath setter, so ResolvedPath is reset and the change is
+					// raised as in the network case.
+					String substPath;
+					Boolean isSubsted = Path.IsSubstedDrive(DriveLetter, out substPath);
+					UNCPath = substPath;
+					return isSubsted;
 			}
 
 			// NoRootDirectory ends here, so a letter with no drive behind it returns false.
