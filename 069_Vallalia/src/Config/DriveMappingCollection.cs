@@ -98,6 +98,8 @@ namespace Vallalia.Config
 			if (e.ListChangedType == ListChangedType.ItemChanged)
 			{
 				statusString = null; // Invalidating Count-dependent status message
+				dict.Clear(); // Re-keying mappings, since an edited item may carry a new drive letter
+				foreach (DriveMapping m in this) dict[m.DriveLetter] = m;
 				ResetBindings(); // If an item got changed, request data bound controls to reset themselves
 			}
 		}

@@ -144,6 +144,9 @@ namespace Vallalia.IO
             if (e.ListChangedType == ListChangedType.ItemChanged)
             {
                 this.statusString = null;
+                // An edited item may carry a new drive letter, so the dictionary is keyed anew.
+                this.dict.Clear();
+                foreach (DriveMapping m in this) this.dict[m.DriveLetter] = m;
                 this.ResetBindings();
             }
         }
