@@ -42,7 +42,7 @@ public class ProxySettings : IWebProxy
 
             try
             {
-                uri = new Uri(value);
+                uri = value.Contains("://") ? new Uri(value) : new Uri("http://" + value);
             }
             catch (UriFormatException)
             {
