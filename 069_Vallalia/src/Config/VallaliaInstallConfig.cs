@@ -134,9 +134,9 @@ namespace Vallalia.Config
 			}
 
 			DriveMappings.Add(char.ToUpperInvariant(driveLetter)).UNCPath = shareName;
-			// Only resolvedDbPfad is cleared here. uncDbPfad keeps its old value until
-			// ResolvedDbPfad is read again, and that read recomputes both.
+			// Both cached paths are cleared here, and the next read of either recomputes both.
 			resolvedDbPfad = null;
+			uncDbPfad = null;
 		}
 
 		/// <summary>
@@ -185,8 +185,8 @@ namespace Vallalia.Config
 				return path;
 			}
 
-			// Path.Substring(3) below assumes "X:\" form. A one-character path passes this check
-			// and then throws ArgumentOutOfRangeException there.
+			// Path.Substring(3) below assumes "X:\" form. A shorter path passes this check and
+			// resolves to the drive root.
 			if (path.Length > 1 && path[1] != ':')
 			{
 				throw new ArgumentException("'" + path + "' ist keine gültige Pfadangabe", nameof(path));
@@ -212,7 +212,7 @@ namespace Vallalia.Config
 				return string.Empty;
 			}
 
-			var remainder = path.Substring(3);
+			var remainder = path.Length > 3 ? path.Substring(3) : string.Empty;
 			if (!string.IsNullOrEmpty(unc))
 			{
 				unc = Path.Combine(unc, remainder);
@@ -300,6 +300,9 @@ namespace Vallalia.Config
 					target.UNCPath = m.UNCPath;
 				}
 			}
+
+			resolvedDbPfad = null;
+			uncDbPfad = null;
 		}
 
 		public void ResolveMappings()
