@@ -125,7 +125,10 @@ namespace Vallalia.Deployment
                 {
                     cancellationToken.ThrowIfCancellationRequested();
                     if (i < 9)
+                    {
                         Trace.TraceInformation("Warten, bis der neue Dienstversion gestartet wurde ({0})...", i + 1);
+                        await Task.Delay(500, cancellationToken);
+                    }
                     else
                     {
                         Trace.TraceError("Es konnte keine Verbindung zum Dienst aufgebaut werden: {0}.", x);
