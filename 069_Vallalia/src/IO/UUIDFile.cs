@@ -65,6 +65,7 @@ namespace Vallalia.IO
             {
                 Guid guid = Guid.NewGuid();
                 File.WriteAllText(info.FullName, guid.ToString(), Encoding.ASCII);
+                info.Refresh();
                 info.Attributes |= FileAttributes.Hidden;
                 return guid;
             }
@@ -94,6 +95,7 @@ namespace Vallalia.IO
                 if (info.Exists)
                     info.Attributes = FileAttributes.Normal;
                 File.WriteAllText(info.FullName, kennung.ToString(), Encoding.ASCII);
+                info.Refresh();
                 info.Attributes |= FileAttributes.Hidden;
             }
         }
@@ -113,7 +115,7 @@ namespace Vallalia.IO
             if (!File.Exists(this.ParentFileName))
                 throw new FileNotFoundException("Die Datei wurde nicht gefunden.", this.ParentFileName);
 
-            this.UUIDFileName = parentFileName + "." + UUIDFile.Extension;
+            this.UUIDFileName = this.ParentFileName + "." + UUIDFile.Extension;
             this.info = new FileInfo(this.UUIDFileName);
         }
 
@@ -164,9 +166,11 @@ namespace Vallalia.IO
             var id = Guid.NewGuid();
 
             File.WriteAllText(this.info.FullName, id.ToString(), Encoding.ASCII);
+            this.info.Refresh();
             this.info.Attributes |= FileAttributes.Hidden;
             this.lastFileTimeStamp = this.info.LastWriteTime;
             this.UUID = id;
+            this.IsInvalid = false;
         }
 
         private bool IsOutOfDate
@@ -185,6 +189,7 @@ namespace Vallalia.IO
         {
             string fileData = File.ReadAllText(this.UUIDFileName, Encoding.ASCII);
 
+            this.IsInvalid = false;
             if (String.IsNullOrEmpty(fileData))
                 IsInvalid = true;
             try { this.UUID = new Guid(fileData); }
