@@ -26,6 +26,7 @@ namespace Vallalia.Drawing.Printing {
 		AutoFitStyle	origFitStyle;
 		bool			autoFitStyleChanged;
 		bool			printFilters;
+		string			filterFooterText;
 
 		/// <summary>
 		/// Neue Instanz mit Default-Einstellungen aufbauen und Default-Texte setzen.
@@ -110,6 +111,10 @@ namespace Vallalia.Drawing.Printing {
 		protected override void OnBeginPrint(PrintEventArgs e) {
 			// Reset each run so OnPrintEnded restores the fit style only when this run changed it.
 			this.autoFitStyleChanged = false;
+			if (this.filterFooterText != null && Footer.TextLeft == this.filterFooterText) {
+				Footer.TextLeft = string.Empty;
+			}
+			this.filterFooterText = null;
 			if (this.Grid != null) {
 				if (printFilters) {
 					var sb = new StringBuilder();
@@ -130,10 +135,11 @@ namespace Vallalia.Drawing.Printing {
 							}
 						}
 					}
-					// With no active filters the left footer keeps its previous text, including a
-					// filter text from an earlier print.
+					// A filter text from an earlier print was removed above; with no active filters
+					// the left footer stays empty.
 					if (sb.Length > 0) {
 						Footer.TextLeft = "Filter: " + sb.ToString(0, sb.Length - 2);
+						this.filterFooterText = Footer.TextLeft;
 					}
 				}
 				this.origFitStyle = ((UltraGridBase)this.Grid).DisplayLayout.AutoFitStyle;
