@@ -102,14 +102,15 @@ namespace Vallalia.Kanzlei.Text.Tx20.Dialogs
             }
 
             // Starts at 1 in Arabic numbers. The field is added to the header or footer first,
-            // then the library's own page number dialog edits it.
+            // then the library's own page number dialog edits it; on cancel it is removed again.
             var seitennummerierung = new PageNumberField(1, NumberFormat.ArabicNumbers);
 
             seitennummerierung.ShowActivated = true;
             seitennummerierung.DoubledInputPosition = true;
 
             hf.PageNumberFields.Add(seitennummerierung);
-            seitennummerierung.PageNumberDialog();
+            if (seitennummerierung.PageNumberDialog() == TXTextControl.Selection.DialogResult.Cancelled)
+                hf.PageNumberFields.Remove(seitennummerierung);
         }
 
         private void btnOk_Click(object sender, EventArgs e)
