@@ -143,9 +143,14 @@ namespace Vallalia.Kanzlei.Text.Tx20
 
         public ITxImage Create(String fileName, Boolean withPrintDpiFromImage)
         {
-            // The source image is disposed once Create returns. The copying path does not depend
-            // on it afterwards.
-            using (System.Drawing.Image img = System.Drawing.Image.FromFile(fileName))
+            // On the copying path the source image is disposed once Create returns, as that path
+            // does not depend on it afterwards. The wrapping path keeps it alive.
+            System.Drawing.Image img = System.Drawing.Image.FromFile(fileName);
+            if (withPrintDpiFromImage)
+            {
+                return Create(img, withPrintDpiFromImage);
+            }
+            using (img)
             {
                 return Create(img, withPrintDpiFromImage);
             }
