@@ -152,7 +152,7 @@ namespace Vallalia.Kanzlei.Text.Tx20
                 }
                 else if (value == TxFrame._outside)
                 {
-                    this.internalP.Frame = TXTextControl.Frame.Horizontal | TXTextControl.Frame.Vertical | TXTextControl.Frame.Top | TXTextControl.Frame.Bottom;
+                    this.internalP.Frame = TXTextControl.Frame.Left | TXTextControl.Frame.Right | TXTextControl.Frame.Top | TXTextControl.Frame.Bottom;
                     return;
                 }
 
