@@ -55,9 +55,9 @@ namespace Vallalia.Kanzlei.Text.Tx20
 
 		public ITxTextChar GetLastTextChar()
 		{
-			// Asks for the character nearest a point far below any real text, so the nearest match
+			// Asks for the character nearest a point far below and to the right of any real text, so the nearest match
 			// is the last one; returns null when the collection yields none.
-			TextChar textChar = this.internalCollection.GetItem(new Point(0, 36000000), true);
+			TextChar textChar = this.internalCollection.GetItem(new Point(36000000, 36000000), true);
 
 			if (textChar != null)
 			{
