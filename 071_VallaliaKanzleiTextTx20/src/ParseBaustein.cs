@@ -698,9 +698,9 @@ namespace Vallalia.Kanzlei.Text.Tx20
                                     }
                                     else if (isLogo)
                                     {
-                                        // The rest of the first line after the logo marker is used
-                                        // as the image file path.
-                                        logoFile = erg[0].Substring("#BausteinLOGO#:".Length);
+                                        // The rest of the first line that carries the logo marker
+                                        // is used as the image file path.
+                                        logoFile = erg.Find(l => l != null && l.StartsWith("#BausteinLOGO#:")).Substring("#BausteinLOGO#:".Length);
                                     }
 
                                     if (isBaseDoc)
@@ -870,7 +870,8 @@ namespace Vallalia.Kanzlei.Text.Tx20
                                     {
                                         content = content.Remove(content.Length - Environment.NewLine.Length);
                                     }
-                                    else
+
+                                    if (string.IsNullOrEmpty(content))
                                     {
                                         content = " ";
                                     }
