@@ -153,11 +153,11 @@ namespace Vallalia.Kanzlei.Text.Tx20 {
 		/// </summary>
 		public InternalDocumentTarget DocumentTarget {
 			// Wraps the component's target lazily and caches the wrapper, so repeated reads return
-			// the same object while the link keeps its target. The cache is not cleared when the
+			// the same object while the link keeps its target. The cache is replaced when the
 			// component's target changes by other means.
 			get {
 				if (this.internalLink.DocumentTarget != null) {
-					if (this.documentTarget == null) {
+					if (this.documentTarget == null || !object.ReferenceEquals(this.documentTarget.InternalTarget, this.internalLink.DocumentTarget)) {
 						this.documentTarget = new InternalDocumentTarget(this.internalLink.DocumentTarget);
 					}
 					return this.documentTarget;
