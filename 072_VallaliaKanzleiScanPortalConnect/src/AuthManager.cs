@@ -29,8 +29,8 @@ namespace Vallalia.Kanzlei.Scan.Portal.Connection
         private Thread _thread;
 
         /// <summary>
-        /// Non-null while an app-password update is running; Working2 clears it only when it
-        /// reaches its last line.
+        /// Non-null while an app-password update is running; Working2 clears it when the request
+        /// ends.
         /// </summary>
         private Thread _anotherThread;
         private Thread _staticsThread;
@@ -79,8 +79,8 @@ namespace Vallalia.Kanzlei.Scan.Portal.Connection
         {
             _statusDelegate = statusChangedDelegate;
 
-            // Working2 leaves this field set when it returns early from an error reply or a null
-            // stream, and every later call then returns here without doing anything.
+            // Working2 clears this field when the request ends, so a later call can start a new
+            // update.
             if (_anotherThread != null)
             {
                 return;
@@ -89,6 +89,7 @@ namespace Vallalia.Kanzlei.Scan.Portal.Connection
             _anotherThread = new Thread(Working2)
             {
                 CurrentCulture = Application.CurrentCulture,
+                CurrentUICulture = Thread.CurrentThread.CurrentUICulture,
                 Priority = ThreadPriority.BelowNormal,
                 IsBackground = true
             };
@@ -208,7 +209,10 @@ namespace Vallalia.Kanzlei.Scan.Portal.Connection
                     using (var dataStream = response.GetResponseStream())
                     {
                         if (dataStream == null)
+                        {
+                            _anotherThread = null;
                             return;
+                        }
 
                         using (var reader = new StreamReader(dataStream, Encoding.UTF8))
                         {
@@ -219,6 +223,7 @@ namespace Vallalia.Kanzlei.Scan.Portal.Connection
                             if (data.Length >= "FEHLER:".Length && data.Substring(0, "FEHLER:".Length).Equals("FEHLER:", StringComparison.CurrentCultureIgnoreCase))
                             {
                                 _statusDelegate.Invoke(AuthenticationStatusEnum.Error, data.Substring("FEHLER:".Length, data.Length - "FEHLER:".Length).TrimStart(' '));
+                                _anotherThread = null;
                                 return;
                             }
                         }
@@ -226,8 +231,7 @@ namespace Vallalia.Kanzlei.Scan.Portal.Connection
 
                 }
 
-                // Also reached when the response stream is null, because that early return leaves
-                // the using blocks and skips this line.
+                // Not reached after the early returns above for a null stream or an error reply.
                 _statusDelegate.Invoke(AuthenticationStatusEnum.FinishLogin, "OK");
             }
             catch (WebException ex)
@@ -241,7 +245,7 @@ namespace Vallalia.Kanzlei.Scan.Portal.Connection
                 _statusDelegate.Invoke(AuthenticationStatusEnum.Error, ex.Message);
             }
 
-            // Skipped on the early returns above, which leaves _anotherThread set.
+            // The early returns for the response above clear _anotherThread themselves.
             _anotherThread = null;
         }
 

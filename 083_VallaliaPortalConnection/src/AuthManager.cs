@@ -32,6 +32,7 @@ namespace Vallalia.Portal.Connection
             _anotherThread = new Thread(Working2)
             {
                 CurrentCulture = Application.CurrentCulture,
+                CurrentUICulture = Thread.CurrentThread.CurrentUICulture,
                 Priority = ThreadPriority.BelowNormal,
                 IsBackground = true
             };
