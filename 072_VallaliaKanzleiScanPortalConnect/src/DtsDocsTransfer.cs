@@ -45,7 +45,7 @@ namespace Vallalia.Kanzlei.Scan.Portal.Connection
 			if (_thread != null) return;
 			// A background thread does not keep the process alive. Copying the culture makes the
 			// lang query and Resources texts match the UI.
-			_thread = new Thread(Working) {CurrentUICulture = Application.CurrentCulture, Priority = ThreadPriority.BelowNormal, IsBackground = true };
+			_thread = new Thread(Working) {CurrentUICulture = Thread.CurrentThread.CurrentUICulture, Priority = ThreadPriority.BelowNormal, IsBackground = true };
 			_thread.Start();
 		}
 
@@ -59,8 +59,9 @@ namespace Vallalia.Kanzlei.Scan.Portal.Connection
 
 		public void Join()
 		{
-			if (_thread != null && _thread.IsAlive)
-				_thread.Join();
+			var thread = _thread;
+			if (thread != null && thread.IsAlive)
+				thread.Join();
 		}
 
 		public void Abort()
@@ -94,7 +95,15 @@ namespace Vallalia.Kanzlei.Scan.Portal.Connection
 				foreach (var doc in _transDocs)
 				{
 					_transChanged(doc, TransferStatusEnum.FileUploading, Resources.PrepareTransfer);
-					UploadDtsBeleg(doc, uploadtimeout);
+					try
+					{
+						UploadDtsBeleg(doc, uploadtimeout);
+					}
+					catch (Exception e)
+					{
+						doc.Errors.Add(e.Message);
+						_transChanged(doc, TransferStatusEnum.Error, e.ToString());
+					}
 				}
 			}
 
@@ -133,7 +142,7 @@ namespace Vallalia.Kanzlei.Scan.Portal.Connection
 				header.Append("--" + boundary + "\r\nContent-Disposition: form-data; name=\"file\"; ");
 				header.Append("filename=\"" + doc.Name + "\"\r\nContent-Type: application/octet-stream\r\n\r\n");
 				var postHeader = Encoding.UTF8.GetBytes(header.ToString());
-				var boundaryBytes = Encoding.UTF8.GetBytes("\r\n--" + boundary + "\r\n");
+				var boundaryBytes = Encoding.UTF8.GetBytes("\r\n--" + boundary + "--\r\n");
 				// The portal's client scripts, as Transfer reaches upload_dts.php.
 				var url = Properties.Settings.Default.PortalServer;
 
@@ -174,8 +183,10 @@ namespace Vallalia.Kanzlei.Scan.Portal.Connection
 				}
 				catch (Exception e)
 				{
+					doc.Errors.Add(e.Message);
 					_transChanged(doc, TransferStatusEnum.Error, e.ToString());
 					errors = true;
+					return;
 				}
 				// The file is closed before waiting for the server reply.
 				file.Flush();

@@ -222,8 +222,8 @@ namespace Vallalia.Kanzlei.Scan.Portal.Connection
                 header.Append( "filename=\"" + doc.Name + "\"\r\nContent-Type: application/octet-stream\r\n\r\n" );
                 var bytes = System.Text.Encoding.UTF8.GetBytes( header.ToString() );
 
-                // Only the boundary line is written after the file, without the closing "--".
-                var endstring = System.Text.Encoding.UTF8.GetBytes( "\r\n--" + boundary + "\r\n" );
+                // The closing boundary line is written after the file.
+                var endstring = System.Text.Encoding.UTF8.GetBytes( "\r\n--" + boundary + "--\r\n" );
 
                 var req = WebRequest.Create( String.Format( "{0}/{1}?lang={2}", Properties.Settings.Default.PortalServer,
 				ServerInformation.SCRIPT_UPLOAD_DTS, System.Threading.Thread.CurrentThread.CurrentUICulture.IetfLanguageTag) + "&filename=" + Uri.EscapeDataString(doc.Name) ) ;
