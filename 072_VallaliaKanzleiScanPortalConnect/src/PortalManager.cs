@@ -263,9 +263,9 @@ namespace Vallalia.Kanzlei.Scan.Portal.Connection
                 return false;
             }
 
-            // These early returns leave the response undisposed.
-            if( webResponse.StatusCode != HttpStatusCode.OK && webResponse.StatusCode != HttpStatusCode.MovedPermanently && webResponse.StatusCode != HttpStatusCode.Found ) return false;
-            if( !webResponse.ContentType.StartsWith( "image", StringComparison.OrdinalIgnoreCase ) ) return false;
+            // These early returns close the response before leaving.
+            if( webResponse.StatusCode != HttpStatusCode.OK && webResponse.StatusCode != HttpStatusCode.MovedPermanently && webResponse.StatusCode != HttpStatusCode.Found ) { webResponse.Close(); return false; }
+            if( !webResponse.ContentType.StartsWith( "image", StringComparison.OrdinalIgnoreCase ) ) { webResponse.Close(); return false; }
 
             using( var stream = webResponse.GetResponseStream() )
             {
