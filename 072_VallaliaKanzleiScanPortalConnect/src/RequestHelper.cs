@@ -36,8 +36,10 @@ namespace Vallalia.Kanzlei.Scan.Portal.Connection
             // Only accurate to seconds, but that's all that we need. 
 
             DateTime t1970 = new DateTime(1970, 1, 1, 0, 0, 0, 0);
-            // The date's Kind is ignored, so a local time gives local seconds since 1970; the int
+            // A local time is converted to UTC first, so the result is UTC seconds since 1970; the int
             // cast overflows for dates after 2038.
+            if (date.Kind == DateTimeKind.Local)
+                date = date.ToUniversalTime();
             TimeSpan tSpan = new TimeSpan(date.Ticks - t1970.Ticks);
             return (int)tSpan.TotalSeconds;
         }
