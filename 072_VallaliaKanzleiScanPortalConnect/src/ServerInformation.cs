@@ -43,7 +43,7 @@ namespace Vallalia.Kanzlei.Scan.Portal.Connection
         public const string SCRIPT_BM_FINISH = "finish.php";
         public const string SCRIPT_STATISTIK = "anlegenStatistikAspClient.php";
 
-        public const string SETUP_BINARY = "http://www.portal-service.example/beleg.master/setup/ASPClient.msi";
+        public const string SETUP_BINARY = "https://www.portal-service.example/beleg.master/setup/ASPClient.msi";
 
         #endregion
 
