@@ -140,12 +140,14 @@ namespace Vallalia.Kanzlei.Scan.Portal.Connection
                     // If SendAsync throws before sending, the flag is cleared here so a later
                     // Update can try again.
                     _pinging = false;
+                    ping.Dispose();
                 }
             }
         }
 
         private void ping_PingCompleted(object sender, PingCompletedEventArgs e)
         {
+            ((Ping)sender).Dispose();
             bool reachable = false;
             // A cancelled ping, an error, a missing reply or any non-success status all count as
             // unreachable.

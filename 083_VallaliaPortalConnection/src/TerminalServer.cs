@@ -104,12 +104,14 @@ namespace Vallalia.Portal.Connection
         catch
         {
           _pinging = false;
+          pingSender.Dispose();
         }
       }
     }
 
     private void ping_PingCompleted(object sender, PingCompletedEventArgs e)
     {
+      ((Ping)sender).Dispose();
       var alive = false;
 
       // Cancellation, a missing reply or any non-success status all count as down.
