@@ -83,14 +83,15 @@ namespace Vallalia.Kanzlei.Scan.Portal.Connection
         /// <summary>
         /// Prüft ob der ThreadWorker im lauf ist
         /// </summary>
-        public bool IsRunning { get { return _thread != null && _thread.IsAlive && !_stopped && !_finished; } }
+        public bool IsRunning { get { var t = _thread; return t != null && t.IsAlive && !_stopped && !_finished; } }
 
         /// <summary>
         /// blockiert den Thread bis der Worker fertig ist
         /// </summary>
         public void Join()
         {
-            if (_thread != null && _thread.IsAlive) _thread.Join();
+            var t = _thread;
+            if (t != null && t.IsAlive) t.Join();
         }
 
         /// <summary>
@@ -98,10 +99,11 @@ namespace Vallalia.Kanzlei.Scan.Portal.Connection
         /// </summary>
         public void Abort()
         {
-            if (_thread != null && _thread.IsAlive)
+            var t = _thread;
+            if (t != null && t.IsAlive)
             {
                 _stopped = true;
-                _thread.Abort();
+                t.Abort();
             }
         }
 

@@ -51,22 +51,24 @@ namespace Vallalia.Portal.Connection
 
     public bool IsFinished => _finished;
 
-    public bool IsRunning => (_thread != null) && _thread.IsAlive && !_stopped && !_finished;
+    public bool IsRunning { get { var t = _thread; return (t != null) && t.IsAlive && !_stopped && !_finished; } }
 
     public void Join()
     {
-      if (_thread != null && _thread.IsAlive)
+      var t = _thread;
+      if (t != null && t.IsAlive)
       {
-        _thread.Join();
+        t.Join();
       }
     }
 
     public void Abort()
     {
-      if (_thread != null && _thread.IsAlive)
+      var t = _thread;
+      if (t != null && t.IsAlive)
       {
         _stopped = true;
-        _thread.Abort();
+        t.Abort();
       }
     }
 
