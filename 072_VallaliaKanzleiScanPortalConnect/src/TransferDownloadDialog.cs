@@ -245,7 +245,7 @@ namespace Vallalia.Kanzlei.Scan.Portal.Connection
                 {
                     if (!this.downld.IsStopped)
                     {
-                        this.Invoke(new DownloadStatusChanged(downloadStatusChange), new object[] { Status, doc, message });
+                        this.BeginInvoke(new DownloadStatusChanged(downloadStatusChange), new object[] { Status, doc, message });
                     }
                 }
             }
@@ -285,10 +285,16 @@ namespace Vallalia.Kanzlei.Scan.Portal.Connection
             }
             else
             {
-                MessageBox.Show(Properties.Resources.AllDocsSucDownloaded,
-                                Properties.Resources.DatenUndDokumenteTransfer,
-                                MessageBoxButtons.OK,
-                                MessageBoxIcon.Information);
+                if (Status == DownloadStatusEnum.Finished)
+                    MessageBox.Show(Properties.Resources.AllDocsSucDownloaded,
+                                    Properties.Resources.DatenUndDokumenteTransfer,
+                                    MessageBoxButtons.OK,
+                                    MessageBoxIcon.Information);
+                else
+                    MessageBox.Show(Properties.Resources.FehlerBeimAbrufen,
+                                    Properties.Resources.DatenUndDokumenteTransfer,
+                                    MessageBoxButtons.OK,
+                                    MessageBoxIcon.Error);
                 DialogResult = System.Windows.Forms.DialogResult.OK;
                 btnCancel.Text = Properties.Resources.OK; 
                 // Once true, Cancel and closing keep the OK result.

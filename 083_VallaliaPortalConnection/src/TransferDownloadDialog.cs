@@ -232,7 +232,7 @@ namespace Vallalia.Portal.Connection
                 lock (downld)
                 {
                     if (!downld.IsStopped)
-                        Invoke(new DownloadStatusChanged(DownloadStatusChange), status, doc, message);
+                        BeginInvoke(new DownloadStatusChanged(DownloadStatusChange), status, doc, message);
                 }
             }
             else
