@@ -41,8 +41,8 @@ namespace Vallalia.Kanzlei.Scan.Portal.Connection
             // already throws from GetResponse before this point.
             if (answer.StartsWith("FEHLER:", StringComparison.OrdinalIgnoreCase))
                 throw new HttpException(answer);
-            // The whole body is returned as the connection id, including any trailing line break.
-            return answer;
+            // The whole body, without any trailing line break, is returned as the connection id.
+            return answer.TrimEnd('\r', '\n');
         }
 
         /// <summary>

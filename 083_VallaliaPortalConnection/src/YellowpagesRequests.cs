@@ -40,8 +40,8 @@ namespace Vallalia.Portal.Connection
             {
                 throw new HttpException(retval);
             }
-            // Returned unchanged, so any trailing line break from the server is kept in the id.
-            return retval;
+            // Returned without any trailing line break from the server.
+            return retval.TrimEnd('\r', '\n');
         }
 
         /// <summary>
