@@ -156,8 +156,7 @@ namespace Vallalia.Kanzlei.Scan.Portal.Connection
 
             var webRequest = WebRequest.Create(url);
             var builder = new StringBuilder();
-            // Network failures are only traced; the reply then stays empty and goes on as if the
-            // portal had answered nothing.
+            // Network failures are traced and reported as an error of the request.
             try
             {
                 using (var response = (HttpWebResponse)webRequest.GetResponse())
@@ -174,11 +173,11 @@ namespace Vallalia.Kanzlei.Scan.Portal.Connection
             catch (Exception ex)
             {
                 Trace.TraceError(ex.ToString());
+                request.Error = ex.Message;
             }
 
-            // Only start replies are examined for errors; a failed disconnect or keep-alive still
-            // reaches the success branch.
-            if (request.Action == YellowePageAction.Start)
+            // Replies of every action are examined for errors; only a start reply carries an id.
+            if (string.IsNullOrEmpty(request.Error))
             {
                 // The length must exceed 7 so that a bare "FEHLER:" is not treated as an error and
                 // becomes the id instead. The prefix is compared ignoring case under the current
@@ -189,7 +188,7 @@ namespace Vallalia.Kanzlei.Scan.Portal.Connection
                     var error = builder.ToString(7, builder.Length - 7).TrimStart();
                     request.Error = error;
                 }
-                else
+                else if (request.Action == YellowePageAction.Start)
                 {
                     // AppendLine added line breaks, so they are stripped to leave the bare id. An
                     // empty reply gives an empty id and is still reported as a success.

@@ -202,14 +202,13 @@ namespace Vallalia.Portal.Connection
             }
             catch (Exception ex)
             {
-                // Failures are only traced; the empty reply then makes Start succeed with an empty
-                // id, and Disconnect/KeepAlive report success.
+                // Failures are traced and reported as an error of the request.
                 Trace.TraceError(ex.ToString());
+                request.Error = ex.Message;
             }
 
-            // Only Start parses the reply; for Disconnect and KeepAlive any body, even an error,
-            // counts as success.
-            if (request.Action == YellowePageAction.Start)
+            // Replies of every action are examined for errors; only a Start reply carries an id.
+            if (string.IsNullOrEmpty(request.Error))
             {
                 // A reply of exactly "FEHLER:" is too short for this check and becomes the
                 // connection id.
@@ -218,7 +217,7 @@ namespace Vallalia.Portal.Connection
                     var fehlerMsg = rueckgabe.ToString(7, rueckgabe.Length - 7).TrimStart();
                     request.Error = fehlerMsg;
                 }
-                else
+                else if (request.Action == YellowePageAction.Start)
                 {
                     var ret = rueckgabe.ToString().Replace("\n", "").Replace("\r", "");
                     request.Tsconid = ret;
