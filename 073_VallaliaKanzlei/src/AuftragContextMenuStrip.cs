@@ -482,7 +482,8 @@ namespace Vallalia.Kanzlei
                                 case Stamm.MandantRechtsForm.Einzelunternehmen:
                                 case Stamm.MandantRechtsForm.GbR:
 
-                                    if (mandant.Rechnungswesen.Abschluss != Stamm.MandantAbschluss.Bilanz
+                                    if (mandant.Rechnungswesen == null
+                                        || mandant.Rechnungswesen.Abschluss != Stamm.MandantAbschluss.Bilanz
                                         || mandant.Rechnungswesen.BilanziererNichtNachHGB)
                                     {
                                         continue;
