@@ -75,9 +75,8 @@ namespace Vallalia.Kanzlei
 		{
 			get
 			{
-				// The totals are computed once and cached; AddLeaData does not clear this flag, so
-				// after adding data ReCalculate must be called explicitly or the stale totals are
-				// returned.
+				// The totals are computed once and cached; AddLeaData clears this flag, so the
+				// totals are computed again on the next read after adding data.
 				if(false == this.calculated)
 				{
 					this.ReCalculate();
@@ -184,9 +183,8 @@ namespace Vallalia.Kanzlei
 					foreach( var kvp in this.Values )
 					{
 						// The comparison with a null cache is false, so the HasValue test is what
-						// seeds the first value; clerks whose first date is still MinValue can win
-						// as the minimum.
-						if( (kvp.DatumErsterVorgang < this.ersteLea) || false == this.ersteLea.HasValue )
+						// seeds the first value; clerks whose first date is still MinValue are skipped.
+						if( kvp.DatumErsterVorgang > DateTime.MinValue && ((kvp.DatumErsterVorgang < this.ersteLea) || false == this.ersteLea.HasValue) )
 						{
 							this.ersteLea = kvp.DatumErsterVorgang;
 						}
@@ -253,6 +251,7 @@ namespace Vallalia.Kanzlei
 			lea.Aufwand += aufwand;
 			lea.VorgCount += vorgCount;
 			lea.Stunden += stunden;
+			this.calculated = false;
 			// MinValue marks "no date" and is ignored; a clerk's stored MinValue is replaced by
 			// the first real date.
 			if( erstesLEADatum > DateTime.MinValue )
@@ -265,7 +264,7 @@ namespace Vallalia.Kanzlei
 				}
 			}
 			// The date caches are cleared only when a clerk's own boundary actually moves; the
-			// sums are not cleared here.
+			// sums are marked for recalculation above.
 			if( letztesLEADatum > lea.DatumLetzterVorgang )
 			{
 				lea.DatumLetzterVorgang = letztesLEADatum;
