@@ -278,7 +278,7 @@ namespace Vallalia.Kanzlei
 
             CompleteAuftrag(vorg, auftrag.Standardauftrag);
 
-            Leistungstyp leatyp = SelectLea(owner, auftrag.Standardauftrag, new[] {AuftragProgramme.DocStart, AuftragProgramme.Email});
+            Leistungstyp leatyp = SelectLea(owner, auftrag.Standardauftrag, new[] {AuftragProgramme.Email, AuftragProgramme.DocStart});
 
             int id = 0;
             if (leatyp != null)
@@ -678,7 +678,7 @@ namespace Vallalia.Kanzlei
 
                                 // GeaendertSeitExport is set only for work items that were already
                                 // exported (ExpDate>0).
-                                string vorgSql = "UPDATE Vorgänge SET Status = 'F', GeaendertSeitExport = ExpDate>0, LetzteAenderung = NOW, LetzteAenderungSB = @SB";
+                                string vorgSql = "UPDATE Vorgänge SET Status = 'F', GeaendertSeitExport = ExpDate>0, LetzteAenderung = NOW(), LetzteAenderungSB = @SB";
                                 if (vorg.ServerType == ServerTypes.MySQL)
                                 {
                                     vorgSql += " WHERE LOWER(Auftrag) = @Auftrag  AND LOWER(Adresscode) = @Adresscode" +
@@ -758,6 +758,11 @@ namespace Vallalia.Kanzlei
             }
             finally
             {
+                if (torderelReady != null)
+                {
+                    torderelReady.WaitOne();
+                    torderelReady.Close();
+                }
                 if (torderelConn != null)
                 {
                     torderelConn.Dispose();
@@ -1006,11 +1011,11 @@ namespace Vallalia.Kanzlei
             }
             sql += " AND Zuordnung.VZR = @VZR) ORDER BY CheckLists.Bezeichnung";
 
-            // The order of the values must follow the placeholders: BerNr, Adresscode, Auftrag,
-            // VZR, then Auftrag2 for the same order code in the subquery.
+            // The order of the values must follow the placeholders: Auftrag, BerNr, Adresscode,
+            // Auftrag2 for the same order code in the subquery, then VZR.
             using (DbDataReader rd = VallaliaDataConnector.ExecuteReader(chkl, sql,
-                bereichNr, auftrag.Adresscode.ToLower(), auftrag.Auftragscode.ToLower(), auftrag.VZR.ToFloat,
-                auftrag.Auftragscode.ToLower()))
+                auftrag.Auftragscode.ToLower(), bereichNr, auftrag.Adresscode.ToLower(), auftrag.Auftragscode.ToLower(),
+                auftrag.VZR.ToFloat))
             {
                 while (rd.Read())
                 {
@@ -1215,7 +1220,8 @@ namespace Vallalia.Kanzlei
                                                   Zehntel.Empty, 0, 0, false,
                                                   out creatingFirst);
 
-            // If this created the first work item, the engagement's defined status becomes Fertig.
+            // If the engagement was billed, creating the work item reset it to Fertig in the
+            // database (the out value reports that reset), so its defined status follows.
             if(creatingFirst)
             {
                 auftrag.DefinedStatus = VorgangStatus.Fertig;
