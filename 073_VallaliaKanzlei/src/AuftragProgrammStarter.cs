@@ -331,7 +331,7 @@ namespace Vallalia.Kanzlei
 			{
 				// Same field layout as StartAuftragProgramm. The process id goes into the seventh
 				// field, which is left empty there, and PM2 selects the phase-2 program.
-				Process.Start(PrgTmExe,
+				using (Process.Start(PrgTmExe,
 					string.Format("1;$#{0};$#{1};$#{2};$#{3};$#{4};$#{5};$#{6};$#",
 					wmDrive,
 					item.Prozess.IsPM2 ? (int)AuftragProgramme.EngagementPhase2 : (int)AuftragProgramme.EngagementPhase1,
@@ -339,7 +339,9 @@ namespace Vallalia.Kanzlei
 					item.Auftrag.Adresscode,
 					item.Auftrag.VZR.ToString(),
 					bereich.Nummer,
-					item.ProzessId));
+					item.ProzessId)))
+				{
+				}
 			}
 			catch (Exception ex)
 			{
