@@ -329,7 +329,7 @@ namespace Vallalia.Kanzlei
             if (auftraege.ContainsKey(key))
             {
                 throw new ArgumentException(String.Format("Auftrag {0}/{1}/{2} bereits in der Liste.",
-                    auftrag.Adresscode, auftrag.Adresscode, auftrag.VZR));
+                    auftrag.Adresscode, auftrag.Auftragscode, auftrag.VZR));
             }
 
             auftraege[key] = auftrag;
