@@ -100,6 +100,10 @@ namespace Vallalia.Kanzlei
         /// <returns>Wert, der für Punkte dieses Typs geeignet ist.</returns>
         public override int GetHashCode() => hashcode;
 
+        /// <summary> Gibt an, ob das Objekt gleich einem anderen Objekt ist.</summary>
+        /// <param name="obj">Das Objekt, das mit diesem Objekt verglichen werden soll.</param>
+        public override bool Equals(object obj) => Equals(obj as IBereichAuftrag);
+
         /// <summary> Gibt an, ob das Objekt gleich einem anderen Objekt vom gleichen Typ ist.</summary>
         /// <param name="other">Das Objekt, das mit diesem Objekt verglichen werden soll.</param>
         public bool Equals(BereichAuftragKey other)
