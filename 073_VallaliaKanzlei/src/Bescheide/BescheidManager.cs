@@ -315,6 +315,16 @@ namespace Vallalia.Kanzlei.Bescheide {
                     findZerlegungCommand = null;
                 }
 
+                if (findMessbescheidCommand != null) {
+                    findMessbescheidCommand.Dispose ();
+                    findMessbescheidCommand = null;
+                }
+
+                if (findVorherigeCommand != null) {
+                    findVorherigeCommand.Dispose ();
+                    findVorherigeCommand = null;
+                }
+
                 // Only a connection this instance opened is disposed.
                 if (ownPbConnection && pbConn != null) {
                     pbConn.Dispose ();
@@ -1036,7 +1046,7 @@ namespace Vallalia.Kanzlei.Bescheide {
                 }
 
                 // Cancelled notices are left out; Gesperrt ones are included.
-                var dict = LoadBescheide<FullBescheid> (laufwerk, lPbConn, rPbConn, false, true, listTypes, onlyMandanten, null, null, null, DateTime.MinValue, DateTime.MaxValue, vonJahr, bisJahr, null, null);
+                var dict = LoadBescheide<FullBescheid> (laufwerk, lPbConn, rPbConn, false, true, listTypes, mdnList, null, null, null, DateTime.MinValue, DateTime.MaxValue, vonJahr, bisJahr, null, null);
 
                 foreach (var bescheid in dict) {
                     var md = (int) bescheid.MdNummer;
@@ -1326,7 +1336,7 @@ namespace Vallalia.Kanzlei.Bescheide {
                         DocName = reader.GetString (1),
                         EmpfaengerAdresscode = reader.GetString (3)
                     };
-                    ret.SetAttIDs (reader.GetInt (5), reader.GetInt (4), reader.GetInt (7), (Postbuecher) reader.GetInt (9), reader.GetInt (10));
+                    ret.SetAttIDs (reader.GetInt (5), reader.GetInt (4), reader.GetInt (7), (Postbuecher) reader.GetInt (9), reader.GetInt (8));
                     ret.TemplateName = reader.GetString (2);
                     ret.SbNummer = reader.GetInt (10);
                     yield return ret;
