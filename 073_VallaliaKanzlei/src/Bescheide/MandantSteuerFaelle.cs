@@ -32,8 +32,7 @@ namespace Vallalia.Kanzlei.Bescheide
         public int ZustSbNummer => (int)mandant.StandardSachbearbeiter;
 
         /// <summary>
-        /// Cached year list; AddEreignis clears it, but AddBerechnung and planning do not, so years
-        /// they create appear only after the next AddEreignis.
+        /// Cached year list; AddEreignis clears it, and so does the creation of any new year.
         /// </summary>
         public ReadOnlyCollection<JahresSteuerEreignisse> Ereignisse
         {
@@ -347,6 +346,7 @@ namespace Vallalia.Kanzlei.Bescheide
             if (!yearDict.TryGetValue(jahr, out result))
             {
                 yearDict.Add(jahr, result = new JahresSteuerEreignisse(this, jahr));
+                alles = null;
             }
 
             return result;
