@@ -99,6 +99,7 @@ namespace Vallalia.Kanzlei
 					// entry.
 					DokProtokoll p = protokolle.Find(delegate (DokProtokoll item) { 
 						return (
+							prot.Erfassungsnummern[0] > 0 &&
 							item.Erfassungsnummern[0] > 0 &&
 							item.Konto == prot.Konto && 
 							item.Zeitraum == prot.Zeitraum && 
@@ -165,13 +166,14 @@ namespace Vallalia.Kanzlei
 			// The same merge rule as in the filtered load applies here, so results from both loads
 			// look the same.
 			var result = new List<DokProtokoll>();
+			var gelesen = new Dictionary<int, bool>();
 
 			// The self-join widens each requested ID to every row of its group (same account,
 			// period and document number when ErfNr > 0), so the merge below sees the whole group.
 			// A row with ErfNr = 0 joins only to itself. Unlike the filtered load, this query does
 			// not exclude deleted batches.
 			string q = " SELECT DokProtokoll.[ID], DokProtokoll.Art, DokProtokoll.Stapel, DokProtokoll.BearbeitetAm, DokProtokoll.BearbeitetVon, DokProtokoll.[Status], DokProtokoll.Bild, DokProtokoll.Zr, DokProtokoll.Ba, DokProtokoll.ErfNr, DokProtokoll.Konto, DokProtokoll.Belegnummer, DokProtokoll.Belegdatum, DokProtokoll.StapelGeloescht, DokProtokoll.IDAnhang FROM DokProtokoll AS a INNER JOIN DokProtokoll ON "+
-				" (DokProtokoll.ErfNr>0 AND DokProtokoll.Konto = a.Konto AND DokProtokoll.Zr = a.Zr AND DokProtokoll.Belegnummer = a.Belegnummer) OR " +
+				" (a.ErfNr>0 AND DokProtokoll.ErfNr>0 AND DokProtokoll.Konto = a.Konto AND DokProtokoll.Zr = a.Zr AND DokProtokoll.Belegnummer = a.Belegnummer) OR " +
 				" (DokProtokoll.ErfNr=0 AND DokProtokoll.[Id] = a.[Id]) " + 
 				" WHERE a.[ID] IN(" + VallaliaDbUtils.JoinCollection(protokollIds) + ")";
 
@@ -179,9 +181,16 @@ namespace Vallalia.Kanzlei
 			{
 				while (reader.Read())
 				{
+					int id = VallaliaSQLValues.GetInt(reader, "ID");
+					if (gelesen.ContainsKey(id))
+					{
+						continue;
+					}
+					gelesen[id] = true;
 					DokProtokoll prot = FromReader(reader, mandCon.MandantVorgangsNummer);
 					DokProtokoll p = result.Find(delegate(DokProtokoll item) {
 						return (
+							prot.Erfassungsnummern[0] > 0 &&
 							item.Erfassungsnummern[0] > 0 &&
 							item.Konto == prot.Konto &&
 							item.Zeitraum == prot.Zeitraum &&
