@@ -101,6 +101,8 @@ namespace Vallalia.Kanzlei
                     {
                         if (owning)
                         {
+                            try
+                            {
                             string exePath = Path.Combine(Winmenue.LocalVallaliaDir, "hmderg.exe");
                             if (!File.Exists(exePath))
                             {
@@ -116,10 +118,18 @@ namespace Vallalia.Kanzlei
                                 // WaitForInputIdle timed out.
                                 return true;
                             }
+                            }
+                            finally
+                            {
+                                mutex.ReleaseMutex();
+                            }
                         }
                         else
                         {
-                            mutex.WaitOne(20000, false);
+                            if (mutex.WaitOne(20000, false))
+                            {
+                                mutex.ReleaseMutex();
+                            }
                             return IsRunning;
                         }
                     }
