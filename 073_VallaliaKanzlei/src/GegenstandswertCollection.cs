@@ -73,7 +73,7 @@ namespace Vallalia.Kanzlei
                 }
                 if (vuvBezeichnung != null)
                 {
-                    if (o.VuVObjektBezeichnung != vuvBezeichnung)
+                    if ((o.VuVObjektBezeichnung ?? string.Empty) != vuvBezeichnung)
                     {
                         o.VuVObjektBezeichnung = vuvBezeichnung;
                         changedAny = true;
