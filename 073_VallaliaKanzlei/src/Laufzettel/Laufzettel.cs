@@ -400,7 +400,7 @@ namespace Vallalia.Kanzlei.Laufzettel
                 // the template row stays in the table.
                 if (ReferenceEquals(row, row2))
                 {
-                    row = LaufzettelTable.Rows[row2.Reihenfolge];
+                    row = LaufzettelTable.Rows[row2.Reihenfolge + 1];
                 }
                 var i = row.Reihenfolge;
                 LaufzettelTable.RemoveRow(row);
