@@ -25,6 +25,10 @@ namespace Vallalia.Kanzlei.Laufzettel
                     // Changing the function forces its fixed data type, for example Integer for
                     // account numbers.
                     Datentyp = GetDataType(value);
+                    if (ReadOnly)
+                    {
+                        base.Pflichtfeld = false;
+                    }
                 }
             }
         }
