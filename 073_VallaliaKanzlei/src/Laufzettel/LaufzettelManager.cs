@@ -95,7 +95,7 @@ namespace Vallalia.Kanzlei.Laufzettel
 											INNER JOIN LaufzettelSbGroup AS sbGroup ON 
 											sbGroup.geloescht = FALSE AND sbGroup.id = perm.sbgruppeid 
 											INNER JOIN LaufzettelSb AS sb ON 
-											sb.geloescht = FALSE AND sb.sachbearbeiterid IN(" + VallaliaDbUtils.JoinCollection(idListe) + @")
+											sb.geloescht = FALSE AND sb.sbgruppeid = sbGroup.id AND sb.sachbearbeiterid IN(" + VallaliaDbUtils.JoinCollection(idListe) + @")
 											WHERE perm.geloescht = FALSE AND perm.laufzettelzeileid = {0})";
 				// A slip matches if either its current row or the table's first permission row
 				// grants a group to one of the clerks; a row ID of 0 means no such row and is
