@@ -236,8 +236,9 @@ namespace Vallalia.Kanzlei.Laufzettel
 
             // Replaces the list instead of merging. The caller's collection is copied, so changing
             // it later has no effect.
+            List<LaufzettelSbGruppe> neu = new List<LaufzettelSbGruppe>(collection);
             this.sbGruppen.Clear();
-            this.sbGruppen.AddRange(collection);
+            this.sbGruppen.AddRange(neu);
 
             // Stays true until the caller resets it after saving; the event refreshes the joined
             // group names.
