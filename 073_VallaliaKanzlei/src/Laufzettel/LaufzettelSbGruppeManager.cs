@@ -185,6 +185,7 @@ namespace Vallalia.Kanzlei.Laufzettel
         lbsn.Sachbearbeiter = sb;
 
         lsbm.InsertNew(lbsn);
+        existingSb[sb.Id] = new KeyValuePair<long, bool>(lbsn.Id, false);
         // Relies on InsertNew setting lbsn.Id so the new link is excluded from the deletion query
         // below.
         seriennummern.Add(lbsn.Id);
