@@ -613,13 +613,15 @@ namespace Vallalia.Kanzlei.Laufzettel
 
         /// <summary>
         /// The table is removed only when removing the checklist record succeeded. The return value
-        /// is always false, whatever the outcome.
+        /// tells whether the checklist record was removed.
         /// </summary>
         private bool RemoveLaufzettel(long laufzettelId, long tableId)
         {
+            bool removed;
             using (var trans = StartTransaction())
             {
-                if (base.RemoveExisting(laufzettelId))
+                removed = base.RemoveExisting(laufzettelId);
+                if (removed)
                 {
                     TableManager tManager = GetManager<TableManager>();
                     tManager.RemoveTable(tableId);
@@ -627,7 +629,7 @@ namespace Vallalia.Kanzlei.Laufzettel
 
                 if (trans != null) trans.Commit();
             }
-            return false;
+            return removed;
         }
 
         /// <summary>
