@@ -569,9 +569,10 @@ namespace Vallalia.Kanzlei
 
 			if (erinnernAm > DateTime.MinValue)
 			{
-				if (this.ownErinnerung.ErinnernAm != erinnernAm)
+				if (this.ownErinnerung.ErinnernAm != erinnernAm || this.ownErinnerung.Geloescht)
 				{
 					this.ownErinnerung.ErinnernAm = erinnernAm;
+					this.ownErinnerung.Geloescht = false;
 					changed = true;
 				}
 			}
@@ -621,6 +622,7 @@ namespace Vallalia.Kanzlei
 				if (value > DateTime.MinValue)
 				{
 					this.ownErinnerung.ErinnernAm = value;
+					this.ownErinnerung.Geloescht = false;
 					changed = true;
 				}
 				else if (this.ownErinnerung.ErinnernAm > DateTime.MinValue)
