@@ -42,11 +42,12 @@ namespace Vallalia.Kanzlei
 
         public bool Add(string fileName)
         {
-            if (Add(fileName, null) != null && inAdd > 0)
+            bool added = Add(fileName, null) != null;
+            if (added && inAdd > 0)
             {
                 somethingAdded = true;
             }
-            return false;
+            return added;
         }
 
         public NotizAnhang Add(string fileName, string description)
