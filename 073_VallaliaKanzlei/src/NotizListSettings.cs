@@ -95,6 +95,9 @@ namespace Vallalia.Kanzlei {
             {
                 // The cache is cleared first so that a null or empty value leaves an empty list
                 // instead of the old selection.
+                if( value != null ) {
+                    value = new List<NotizStatus>( value );
+                }
                 if( status != null ) {
                     status.Clear();
                 }
@@ -155,6 +158,9 @@ namespace Vallalia.Kanzlei {
             }
             set 
             {
+                if( value != null ) {
+                    value = new List<Int64>( value );
+                }
                 if( fachbereichIds != null ) {
                     fachbereichIds.Clear();
                 }
@@ -208,12 +214,11 @@ namespace Vallalia.Kanzlei {
                     return false;
                 if( !IncludeDeleted )
                     return false;
-                // Status and FachbereichIds are read only for their side effect of filling the
-                // cache. Because they are lazy iterators they are never enumerated here, so the
-                // cached field may still be null or stale at this point.
-                if( Status != null && status != null && status.Count > 0 )
+                // Status and FachbereichIds are lazy iterators, so they are enumerated here to
+                // run the reload and see whether any entry is selected.
+                if( Status.GetEnumerator().MoveNext() )
                     return false;
-                if( FachbereichIds != null && fachbereichIds != null && fachbereichIds.Count > 0 )
+                if( FachbereichIds.GetEnumerator().MoveNext() )
                     return false;
                 return true;
             }
