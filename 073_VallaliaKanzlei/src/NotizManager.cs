@@ -192,10 +192,9 @@ namespace Vallalia.Kanzlei
 					if (cancelled) return false;
 
 					callProgressChanged("Anhänge werden gespeichert...", -1);
-					// SaveDocs gets the unwrapped cancel delegate, and its false return value is
-					// ignored. A cancel inside it stops the attachment loop but does not stop the
-					// save.
-					SaveDocs(notiz, callProgressChanged, cancel);
+					// SaveDocs gets the unwrapped cancel delegate. A cancel inside it stops the
+					// attachment loop and its false return value stops the save.
+					if (!SaveDocs(notiz, callProgressChanged, cancel)) return false;
 					if (cancelled) return false;
 
 					callProgressChanged("Wiedervorlage wird gespeichert...", -1);
