@@ -102,7 +102,7 @@ namespace Vallalia.Kanzlei
 			// Only rows whose period covers exactly the calendar year jahr are read, from 1
 			// January to 31 December.
 			string selList = String.Join(", ", APFieldList.Select(x => "A."+x));
-			selList = selList.Replace("Position", "[Position]");
+			if (vorg.ServerType == ServerTypes.Mssql || vorg.ServerType == ServerTypes.Access) { selList = selList.Replace("Position", "[Position]"); }
 			string selList2 = String.Join(", ", Stamm.Kanzlei.PauschalenManager.FieldList.Select(x => "B."+x));
 			string where = 
 @"SELECT " + selList + ", " + selList2 + @" 
