@@ -69,14 +69,15 @@ namespace Vallalia.Kanzlei
 		internal static bool IsPaused(IntPtr hWnd, int pid)
 		{
 			IntPtr result;
-			// Waits at most 1000 ms. A failure with last error 0 is a timeout and counts as
+			// Waits at most 1000 ms. A failure with last error 0 or 1460 is a timeout and counts as
 			// paused. Any other error means the helper is gone. pid is only used in the trace
 			// message.
 			int code = NativeMethods.SendMessageTimeout(hWnd, ProgTimerMessages.AM_IsPaused, IntPtr.Zero, IntPtr.Zero,
 				NativeMethods.SendMessageTimeoutFlags.AbortIfHung, 1000, out result);
 			if(code == 0)
 			{
-				if(Marshal.GetLastWin32Error() == 0)
+				int lastError = Marshal.GetLastWin32Error();
+				if(lastError == 0 || lastError == 1460)
 				{
 					System.Diagnostics.Trace.TraceWarning("State query for ProgTimer {0} timed out.", pid);
 					// Falls Prozess hängt, wahrscheinlich eine MessageBox offen, 
