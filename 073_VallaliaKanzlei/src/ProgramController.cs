@@ -98,7 +98,7 @@ namespace Vallalia.Kanzlei
 		public event EventHandler Closed
 		{
 			// After Dispose, timerProcess is null and add/remove do nothing.
-			add { if (timerProcess != null) timerProcess.Exited += value; }
+			add { if (timerProcess != null) { timerProcess.EnableRaisingEvents = true; timerProcess.Exited += value; } }
 			remove { if (timerProcess != null) timerProcess.Exited -= value; }
 		}
 
@@ -466,7 +466,7 @@ namespace Vallalia.Kanzlei
 			// used.
 			using (var cp = loadAuftragData ? new VallaliaConnectionPool(wmDrive) : null)
 			{
-				using (RegistryKey parentKey = Registry.CurrentUser.OpenSubKey(RegKeyName))
+				using (RegistryKey parentKey = Registry.CurrentUser.OpenSubKey(RegKeyName, true))
 				{
 					if(parentKey != null)
 					{
@@ -484,7 +484,7 @@ namespace Vallalia.Kanzlei
 									{
 										// Job data is read only for helpers with a BereichNr.
 										// Those without one are returned without data.
-										if (loadAuftragData && ctr.bereichNr > 0) { ctr.ReadAuftragData(cp.GetVorg((uint)ctr.bereichNr)); }
+										if (loadAuftragData && ctr.bereichNr > 0) { try { ctr.ReadAuftragData(cp.GetVorg((uint)ctr.bereichNr)); } catch { ctr.Dispose(); throw; } }
 										progList.Add(ctr);
 									}
 								}
@@ -530,16 +530,16 @@ namespace Vallalia.Kanzlei
 				{
 					if (prog.CreatedProcessId == processId)
 					{
-						return prog;
+						return DisposeAllExcept(controllerList, prog);
 					}
-					if (prog.IsControlledChildProcess(processId)) { return prog; }
-					if (prog.ProcessId == processId) { return prog; }
+					if (prog.IsControlledChildProcess(processId)) { return DisposeAllExcept(controllerList, prog); }
+					if (prog.ProcessId == processId) { return DisposeAllExcept(controllerList, prog); }
 					// A matching controller is returned undisposed and belongs to the caller.
 					prog.Dispose();	// Nicht passender Kontroller wird nicht mehr benötigt
 				}
 				catch (ProgTimerDeadException) { }
 			}
-			return null;
+			return DisposeAllExcept(controllerList, null);
 		}
 
 		/// <summary>
@@ -561,9 +561,18 @@ namespace Vallalia.Kanzlei
 			var controllerList = ProgramController.GetRunningControllers();
 			foreach (var prog in controllerList)
 			{
-				if (BereichAuftragKey.Equals(auftrag, prog) && prog.progId == programm) { return prog; }
+				if (BereichAuftragKey.Equals(auftrag, prog) && prog.progId == programm) { return DisposeAllExcept(controllerList, prog); }
 			}
-			return null;
+			return DisposeAllExcept(controllerList, null);
+		}
+
+		private static ProgramController DisposeAllExcept(ReadOnlyCollection<ProgramController> list, ProgramController keep)
+		{
+			foreach (var ctr in list)
+			{
+				if (ctr != keep) { ctr.Dispose(); }
+			}
+			return keep;
 		}
 		#endregion
 
@@ -590,8 +599,8 @@ namespace Vallalia.Kanzlei
 
 		/// <summary>
 		/// Returns null for a non-numeric key suffix or an unsupported controller type. Every other
-		/// failure, including a missing key, an unanswered message or an ended helper process,
-		/// becomes InvalidProgTimerRegistryDataException.
+		/// failure, including a missing key or an ended helper process, becomes
+		/// InvalidProgTimerRegistryDataException; an unanswered message passes on as ProgTimerDeadException.
 		/// </summary>
 		static ProgramController FromRegistry(string keyName)
 		{
@@ -653,6 +662,10 @@ namespace Vallalia.Kanzlei
 			catch (NotImplementedException)
 			{
 				return null;
+			}
+			catch (ProgTimerDeadException)
+			{
+				throw;
 			}
 			catch (Exception exc)
 			{
