@@ -326,8 +326,8 @@ namespace Vallalia.Kanzlei.Reflection
       prop = SearchForProperty(typeof(Vallalia.Rechnungswesen.ReweVorlagen), "Vorlage");
       if (prop != null)
       {
-        DeletedDataDokument = new DokumentContainerInfo(DokumentContainer.Kein, prop, null, ASPUsage.Disabled);
-        allRefs.Add(DeletedDataDokument);
+        DokumentContainerInfo reweVorlage = new DokumentContainerInfo(DokumentContainer.Kein, prop, null, ASPUsage.Disabled);
+        allRefs.Add(reweVorlage);
       }
 
       prop = SearchForProperty(typeof(Vallalia.Rechnungswesen.Bundesanzeiger), "XmlDatei");
