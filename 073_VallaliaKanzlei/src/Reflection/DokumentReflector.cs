@@ -861,15 +861,15 @@ namespace Vallalia.Kanzlei.Reflection
 				foreach (BilanzBuchungDok buchung in list)
 				{
 					dmgr.LoadBuchung(buchung, false);
-					// The booking's deleted state is stored on the row object. The flag passed to
-					// the referrer below is false.
+					// The booking's deleted state is stored on the row object and passed to the
+					// referrer below.
 					buchung.ChainDeleted = buchung.Buchung.Geloescht;
 					bmgr.LoadMandant(buchung.Buchung, false);
 					// Type Finanzbuchhaltung is described as "Fibuerfassungsdokument". Every other booking type
 					// is described as "Umbuchungsdokument".
 					string str = (buchung.Buchung.Typ == BuchungBilanzTypen.Finanzbuchhaltung ? "Fibuerfassungsdokument" : "Umbuchungsdokument") +
 						" des Mandanten " + ToString(buchung.Buchung.Mandant);
-					yield return new DokumentReferrer(buchung, DokumentContainerInfo.BilanzBuchung, dokumentId, false, str);
+					yield return new DokumentReferrer(buchung, DokumentContainerInfo.BilanzBuchung, dokumentId, buchung.ChainDeleted, str);
 				}
 			}
 			yield break;
