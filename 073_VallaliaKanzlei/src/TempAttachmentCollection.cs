@@ -130,8 +130,15 @@ namespace Vallalia.Kanzlei
 			if (attachments.TryGetValue(attachment, out WeakReference weak)) {
 				att = weak.Target as TempAttachment;
 
-				// A collected object or a missing file drops the entry.
-				if (att is null || !att.Exists) {
+				// A collected or disposed object or a missing file drops the entry.
+				bool exists;
+				try {
+					exists = !(att is null) && att.Exists;
+				}
+				catch (ObjectDisposedException) {
+					exists = false;
+				}
+				if (!exists) {
 					attachments.Remove(attachment);
 					return false;
 				}
