@@ -616,8 +616,8 @@ namespace Vallalia
 				return;
 			}
 
-			// Indexing needs a company identifier, a successful extraction and non-empty text.
-			if (job.MandKennung != Guid.Empty && job.Result == IndexingServiceClientResult.Ok && !String.IsNullOrEmpty(job.Content))
+			// Indexing needs a company identifier, a destination file, a successful extraction and non-empty text.
+			if (job.MandKennung != Guid.Empty && !String.IsNullOrEmpty(job.DestFileName) && job.Result == IndexingServiceClientResult.Ok && !String.IsNullOrEmpty(job.Content))
 			{
 				try
 				{
