@@ -453,8 +453,7 @@ namespace Vallalia.Kanzlei
                 foreach (DataRow row in dt.Rows)
                 {
                     T lea = new T();
-                    // This loader fills only the first 20 columns; quantity and single amount stay
-                    // at their defaults.
+                    // This loader fills all 22 columns, including quantity and single amount.
                     LoadLeaFromDataRow(row, isZeitDateTime, lea);
 
                     list.Add(lea);
@@ -1594,10 +1593,14 @@ namespace Vallalia.Kanzlei
                 throw new ArgumentNullException("vorg");
 
             List<T> retList = new List<T>();
+            // An empty ID list returns an empty list without a query.
+            List<int> ids = vorgangIds == null ? null : new List<int>(vorgangIds);
+            if (ids != null && ids.Count == 0)
+                return retList;
             // The IDs go into the SQL text and only type 1 attachments are read.
             string query = "SELECT ID, VorgangID, Datum, Sachbearbeiter, Komprimiert, LetzteAenderung, AenderungSB, ServTableNr, " +
                 "Dateiname, LEFTB(Anlage, 512), FSize, LENB(Anlage), Ratio FROM VorgangAnlage WHERE Typ = 1 AND VorgangID IN (" +
-                VallaliaDbUtils.JoinCollection(vorgangIds) + ")";
+                VallaliaDbUtils.JoinCollection(ids) + ")";
 
             using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(vorg, CommandBehavior.SingleResult | CommandBehavior.SequentialAccess, query))
             {
@@ -1695,8 +1698,7 @@ namespace Vallalia.Kanzlei
         }
 
         /// <summary>
-        /// Same column mapping as the reader version, but quantity and single amount (20, 21) are
-        /// not read.
+        /// Same column mapping as the reader version, including quantity and single amount (20, 21).
         /// </summary>
         private static void LoadLeaFromDataRow(DataRow row, bool isZeitDateTime, LeaErfassungBase lea)
         {
@@ -1722,6 +1724,8 @@ namespace Vallalia.Kanzlei
             lea.Kurzinfo = VallaliaSQLValues.GetString(row, 17);
             lea.AnzahlAnlagen = VallaliaSQLValues.GetInt(row, 18);
             lea.KategorieId = VallaliaSQLValues.GetInt(row, 19);
+            lea.Menge = VallaliaSQLValues.GetDecimal(row, 20);
+            lea.Einzelbetrag = VallaliaSQLValues.GetDecimal(row, 21);
         }
 
         /// <summary>
