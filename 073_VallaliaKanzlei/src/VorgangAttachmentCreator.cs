@@ -244,14 +244,30 @@ namespace Vallalia.Kanzlei
 					// awaited, because the await happens inside this using block.
 					Task<(string tempFile, int uncompressedSize, int compressedSize)> compress = CompressFile(fs, description, cancellationToken);
 
-					vorgConn = await GetVorgConn();
-					cancellationToken.ThrowIfCancellationRequested();
-					adresscode = await GetAdresscode(vorgangId);
-					cancellationToken.ThrowIfCancellationRequested();
-					kdNr = await GetKundennummer(adresscode);
-					cancellationToken.ThrowIfCancellationRequested();
-					tableNr = await GetTableNr();
-					cancellationToken.ThrowIfCancellationRequested();
+					try
+					{
+						vorgConn = await GetVorgConn();
+						cancellationToken.ThrowIfCancellationRequested();
+						adresscode = await GetAdresscode(vorgangId);
+						cancellationToken.ThrowIfCancellationRequested();
+						kdNr = await GetKundennummer(adresscode);
+						cancellationToken.ThrowIfCancellationRequested();
+						tableNr = await GetTableNr();
+						cancellationToken.ThrowIfCancellationRequested();
+					}
+					catch
+					{
+						// The compression task still reads the source stream, so it is awaited
+						// before the stream is closed, and its temporary file is removed.
+						try
+						{
+							Vallalia.IO.Path.TryDeleteFile((await compress).tempFile);
+						}
+						catch { }
+
+						throw;
+					}
+
 					(zipName, uncompressedSize, compressedSize) = await compress;
 				}
 
