@@ -39,7 +39,7 @@ namespace Vallalia.Kanzlei
         {
             // A missing value reads as the default 0 and therefore as false; any stored value
             // other than 0 counts as true.
-            get { return !object.Equals(Registry.GetValue(RegKeyName, "AutoCreateMandAuftrag", 0), 0); }
+            get { return !object.Equals(Registry.GetValue(RegKeyName, "AutoCreateMandAuftrag", 0) ?? 0, 0); }
             // Stored as a DWORD 1 or 0.
             set { Registry.SetValue(RegKeyName, "AutoCreateMandAuftrag", value ? 1 : 0, RegistryValueKind.DWord); }
         }
@@ -430,9 +430,9 @@ namespace Vallalia.Kanzlei
                 // The article is read from the service type before any insert, so invalid master
                 // data aborts before a row exists.
                 Stamm.Kanzlei.ArtikelBase artikel = lea.Artikel;
-                // This flag is never set to true here, so the multi-quantity branches below never
-                // apply and the quantity is always stored.
-                bool isMultiMengenArtikel = false;
+                // This flag is true when the service type's article is a multi-quantity article;
+                // then the single quantity is not stored.
+                bool isMultiMengenArtikel = artikel is MultiMengenArtikel;
                 if (artikel is InvalidArtikel)
                     throw new InvalidStammdatenException(string.Format("Die Nummer {2} des im Leistungstyp {0} {1} hinterlegten Artikels ist ungültig.", lea.Id, lea.Bezeichnung, lea.ArtikelNr));
 
@@ -498,7 +498,7 @@ namespace Vallalia.Kanzlei
                     // (in der Abrechnung wird danach gesucht)
                     auftragscode = auftrag.Auftragscode;
                 }
-                else if (auftragscode == null)
+                else if (string.IsNullOrEmpty(auftragscode))
                 {
                     auftragscode = string.Empty;
                 }
@@ -1387,7 +1387,7 @@ namespace Vallalia.Kanzlei
             #endregion
 
             return (VallaliaDataConnector.ExecuteNonQuery(vorg,
-                "UPDATE Vorgänge SET Status = @status, GeaendertSeitExport = ExpDate>0, LetzteAenderung = NOW, " +
+                "UPDATE Vorgänge SET Status = @status, GeaendertSeitExport = ExpDate>0, LetzteAenderung = NOW(), " +
                 "LetzteAenderungSB = @SB WHERE ID = @ID",
                 status, account.SBNummer, vorgangId) == 1);
         }
@@ -1426,10 +1426,10 @@ namespace Vallalia.Kanzlei
             if (!vorgangInfo.Changed)
                 return true; // Success if nothing to change
 
-            // Only an existing info row is updated; the Offshore flag is not written.
-            if (VallaliaDataConnector.ExecuteNonQuery(vorg, "UPDATE VorgInfo SET Zusatztaetigkeit = @Zusatztaetigkeit, " +
+            // Only an existing info row is updated.
+            if (VallaliaDataConnector.ExecuteNonQuery(vorg, "UPDATE VorgInfo SET Offshore = @Offshore, Zusatztaetigkeit = @Zusatztaetigkeit, " +
                 "FahrtID = @FahrtID, UebernachtungID = @UebernachtungID, MitfahrerIDs = @MitfahrerIDs WHERE VorgangID = @ID",
-                vorgangInfo.Zusatztaetigkeit, vorgangInfo.VorgangFahrtId,
+                (vorgangInfo.Offshore ? 1 : 0), vorgangInfo.Zusatztaetigkeit, vorgangInfo.VorgangFahrtId,
                 vorgangInfo.VorgangUebernachtungId, VallaliaSQLValues.IntsToByteArray(vorgangInfo.VorgangMitfahrerIds),
                 vorgangInfo.VorgangId) == 1)
             {
