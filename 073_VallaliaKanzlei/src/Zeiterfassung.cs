@@ -359,14 +359,14 @@ VALUES (@AnAbMeldung, @Nummer, @SbStatus, @Status, @StatusArt, @TerminId)",
 
 				// Updates every row in the table. Only when no row is affected is a single row
 				// inserted with Id 1.
-				if (VallaliaDataConnector.ExecuteNonQuery(zeit, @"UPDATE ZeitEinstellung SET TaKrank = ?, TaUrlaub = ?, TaFrei = ?, VgBereiche = ?, InterneAuftraege = ?",
-					settings.TerminartKrank, settings.TerminartUrlaub, settings.TerminartFrei, vorgb, sb.ToString().TrimEnd()) > 0)
+				if (VallaliaDataConnector.ExecuteNonQuery(zeit, @"UPDATE ZeitEinstellung SET TaKrank = ?, TaUrlaub = ?, TaFrei = ?, VgBereiche = ?, InterneAuftraege = ?, AutoPause = ?, AbDatum = ?",
+					settings.TerminartKrank, settings.TerminartUrlaub, settings.TerminartFrei, vorgb, sb.ToString().TrimEnd(), (short)(settings.PauseAbziehen ? 1 : 0), settings.ErfassungAb) > 0)
 				{
 					return;
 				}
 
-				VallaliaDataConnector.ExecuteNonQuery(zeit, @"INSERT INTO ZeitEinstellung (Id, TaKrank, TaUrlaub, TaFrei, VgBereiche, InterneAuftraege) VALUES (?, ?, ?, ?, ?, ?)",
-					1, settings.TerminartKrank, settings.TerminartUrlaub, settings.TerminartFrei, vorgb, sb.ToString().TrimEnd());
+				VallaliaDataConnector.ExecuteNonQuery(zeit, @"INSERT INTO ZeitEinstellung (Id, TaKrank, TaUrlaub, TaFrei, VgBereiche, InterneAuftraege, AutoPause, AbDatum) VALUES (?, ?, ?, ?, ?, ?, ?, ?)",
+					1, settings.TerminartKrank, settings.TerminartUrlaub, settings.TerminartFrei, vorgb, sb.ToString().TrimEnd(), (short)(settings.PauseAbziehen ? 1 : 0), settings.ErfassungAb);
 			}
 		}
 
