@@ -307,6 +307,9 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Controls
             // Marking the event handled keeps the DataGrid from sorting the view itself; the model
             // does the sorting and the header arrow is set by hand.
             e.Handled = true;
+            foreach (var otherColumn in DataGrid.Columns)
+                if (otherColumn != e.Column)
+                    otherColumn.SortDirection = null;
             e.Column.SortDirection = direction;
             model.Sorting(column, direction);
 
@@ -369,8 +372,8 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Controls
             if (DataGrid.SelectedIndex < 0)
                 return;
 
-            ((DataGridRow)DataGrid.ItemContainerGenerator.ContainerFromIndex(DataGrid.SelectedIndex))
-                .MoveFocus(new TraversalRequest(FocusNavigationDirection.Next));
+            (DataGrid.ItemContainerGenerator.ContainerFromIndex(DataGrid.SelectedIndex) as DataGridRow)
+                ?.MoveFocus(new TraversalRequest(FocusNavigationDirection.Next));
         }
     }
 }
