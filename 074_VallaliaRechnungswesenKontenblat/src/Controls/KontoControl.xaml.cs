@@ -38,7 +38,7 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Controls
         /// <summary>
         /// Runs on every SortCount change, including changes made by the model. It only sets the
         /// header arrow of the column whose SortMemberPath equals model.SortColumn. Other columns
-        /// keep their arrow, and if no column matches, nothing is marked.
+        /// have their arrow cleared, and if no column matches, nothing is marked.
         /// </summary>
         private static void SortCounterChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
@@ -53,11 +53,11 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Controls
             {
                 if (column.SortMemberPath != model.SortColumn)
                 {
+                    column.SortDirection = null;
                     continue;
                 }
 
                 column.SortDirection = model.SortDirection;
-                break;
             }
         }
 
@@ -394,7 +394,7 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Controls
 
         private void SplitterMouseLeaveNs(object sender, MouseEventArgs e)
         {
-            Mouse.OverrideCursor = Cursors.Arrow;
+            Mouse.OverrideCursor = null;
         }
 
         private void SplitterMouseEnterNs(object sender, MouseEventArgs e)
@@ -404,7 +404,7 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Controls
 
         private void SplitterMouseLeaveWe(object sender, MouseEventArgs e)
         {
-            Mouse.OverrideCursor = Cursors.Arrow;
+            Mouse.OverrideCursor = null;
         }
 
         private void SplitterMouseEnterWe(object sender, MouseEventArgs e)
