@@ -83,7 +83,7 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Controls
 
         private void SplitterMouseLeaveWe( object sender, MouseEventArgs e )
         {
-            Mouse.OverrideCursor = Cursors.Arrow;
+            Mouse.OverrideCursor = null;
         }
     }
 }
