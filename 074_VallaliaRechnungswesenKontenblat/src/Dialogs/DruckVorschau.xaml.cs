@@ -140,6 +140,8 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Dialogs
         {
             _xpsDoc?.Close();
             _package?.Close();
+            var kontoBlatt = _paginator as KontoBlattPaginator;
+            if (kontoBlatt != null) kontoBlatt.Progressing -= KontoBlattPaginatorOnProgressing;
             base.OnClosing(e);
         }
 
@@ -208,8 +210,9 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Dialogs
                 var kontoBlatt = _paginator as KontoBlattPaginator;
                 if (kontoBlatt != null)
                 {
-                    // The handler is added on every call without being removed, so repeated
-                    // refreshes register it more than once.
+                    // The handler is removed before being added, so repeated refreshes
+                    // register it only once.
+                    kontoBlatt.Progressing -= KontoBlattPaginatorOnProgressing;
                     kontoBlatt.Progressing += KontoBlattPaginatorOnProgressing;
                     kontoBlatt.Reset();
                 }
@@ -221,8 +224,11 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Dialogs
                         xaml.CreatePages();
                     }
                 }
-                // Each call replaces Stream and _package without closing the earlier ones;
-                // OnClosing only closes the last pair.
+                // Each call closes the earlier rendering before replacing Stream and _package;
+                // OnClosing closes the last pair.
+                _xpsDoc?.Close();
+                _package?.Close();
+                Stream?.Dispose();
                 Stream = new MemoryStream();
                 _package = Package.Open(Stream, FileMode.Create, FileAccess.ReadWrite);
                 var packageUri = new Uri("memorystream://print.xps");
