@@ -93,7 +93,7 @@ internal sealed class KontoBlattPaginator : DocumentPaginator, IAmParsing
         if (_pages != null)
         {
             // Cached lookups clamp the number into range instead of returning null.
-            return _pages[Math.Min(_pages.Count - 1, Math.Max(0, pageNumber))];
+            return _pages.Count > 0 ? _pages[Math.Min(_pages.Count - 1, Math.Max(0, pageNumber))] : null;
         }
 
         _pages = new List<DocumentPage>();
@@ -272,7 +272,7 @@ internal sealed class KontoBlattPaginator : DocumentPaginator, IAmParsing
                         // already in currentBlockHeight. Example: a page 1100 high leaves 1000
                         // once the two 50 margins are taken off.
                         if (currentBlockHeight + documentScrollViewer.DesiredSize.Height <=
-                            PageSize.Height - (Margin.Top + Margin.Bottom))
+                            PageSize.Height - (Margin.Top + Margin.Bottom) || table.RowGroups[0].Rows.Count <= 1)
                         {
                             continue;
                         }
