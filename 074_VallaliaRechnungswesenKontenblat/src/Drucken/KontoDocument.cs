@@ -354,7 +354,7 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Drucken
                     header.Cell().Element(ReportUtilities.HeaderCellStyle).AlignRight().Text("EB Wert");
                     header.Cell().Element(ReportUtilities.HeaderCellStyle).AlignRight().Text(kontoDisplayModel.ReportColumns.First(x => x.colType == "BetragSoll").colCaption);
                     header.Cell().Element(ReportUtilities.HeaderCellStyle).AlignRight().Text(kontoDisplayModel.ReportColumns.First(x => x.colType == "BetragHaben").colCaption);
-                    header.Cell().Element(ReportUtilities.HeaderCellStyle).AlignRight().Text("Saldo Alt");
+                    header.Cell().Element(ReportUtilities.HeaderCellStyle).AlignRight().Text("Saldo Neu");
                 });
                 //Obige Beträge
                 table.Cell().Element(ReportUtilities.HeaderContentCellStyle).AlignRight().Text("");
@@ -367,7 +367,7 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Drucken
                 table.Cell().Element(ReportUtilities.HeaderContentCellStyle).AlignRight().Text(String.Format("{0:N2}", kontoDisplayModel.UntenEbWert));
                 table.Cell().Element(ReportUtilities.HeaderContentCellStyle).AlignRight().Text(String.Format("{0:N2}", kontoDisplayModel.UntenBetragSoll));
                 table.Cell().Element(ReportUtilities.HeaderContentCellStyle).AlignRight().Text(String.Format("{0:N2}", kontoDisplayModel.UntenBetragHaben));
-                // This cell sits under the "Saldo Alt" caption but shows the new balance
+                // This cell sits under the "Saldo Neu" caption and shows the new balance
                 // UntenSaldoNeu.
                 table.Cell().Element(ReportUtilities.HeaderContentCellStyle).AlignRight().Text(String.Format("{0:N2}", kontoDisplayModel.UntenSaldoNeu));
             });
@@ -524,7 +524,7 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Drucken
                         // ReportColumnsPortrait, so both lists need these colTypes.
                         header.Cell().Element(ReportUtilities.HeaderCellStyle).AlignRight().Text(kontoDisplayModel.ReportColumns.First(x => x.colType=="BetragSoll").colCaption);
                         header.Cell().Element(ReportUtilities.HeaderCellStyle).AlignRight().Text(kontoDisplayModel.ReportColumns.First(x => x.colType == "BetragHaben").colCaption);
-                        header.Cell().Element(ReportUtilities.HeaderCellStyle).AlignRight().Text("Saldo Alt");
+                        header.Cell().Element(ReportUtilities.HeaderCellStyle).AlignRight().Text("Saldo Neu");
                     });
                     //Obige Beträge
                     table.Cell().Element(ReportUtilities.HeaderContentCellStyle).AlignRight().Text("");
