@@ -106,7 +106,7 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Drucken
             // The name combines the date with the seconds since midnight, padded to five digits,
             // for example 20240105-45296_Zinsprotokoll_Kto_… at 12:34:56. Two runs within the same
             // second write to the same path.
-            string fileName = Path.Combine(Path.GetTempPath(), string.Format("{0:yyyyMMdd}-{1:D5}_{2}.pdf", DateTime.Today, (int)DateTime.Now.TimeOfDay.TotalSeconds, report.ReportName));
+            string fileName = Path.Combine(Path.GetTempPath(), string.Format("{0:yyyyMMdd}-{1:D5}_{2}.pdf", DateTime.Today, (int)DateTime.Now.TimeOfDay.TotalSeconds, string.Concat(report.ReportName.Select(c => Path.GetInvalidFileNameChars().Contains(c) ? '_' : c))));
 
             PdfReportExporter exporter = new PdfReportExporter();
             exporter.Author = string.Format("{0}-{1}",kontoblatt.DataModel.LoggedInSbNummer,kontoblatt.DataModel.LoggedInSbName);
