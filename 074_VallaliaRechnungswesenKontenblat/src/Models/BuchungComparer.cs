@@ -260,18 +260,14 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Models
         }
 
         /// <summary>
-        /// Equal enum values fall through past the null checks to the final -1, not to the
-        /// tie-break.
+        /// Equal enum values fall back to the date, entry and part tie-break.
         /// </summary>
         private static int Compare(Buchung b1, Buchung b2, Enum v1, Enum v2)
         {
             if (v1 != null && v2 != null)
             {
                 var result = v1.CompareTo(v2);
-                if (result != 0)
-                {
-                    return result;
-                }
+                return result != 0 ? result : CompareFinal(b1, b2);
             }
 
             if (v1 == null && v2 == null)
