@@ -624,6 +624,8 @@ internal sealed class GlobaleSucheModel : INotifyPropertyChanged, IFocusHandlerE
         BetragUpper = null;
         BelegnummerFilterType = TextFilterTypes.None;
         BelegNummer = string.Empty;
+        Belegnummer2FilterType = TextFilterTypes.None;
+        BelegNummer2 = string.Empty;
         ErfassungstextFilterType = TextFilterTypes.None;
         Erfassungstext = string.Empty;
         Ergebnisse = null;
