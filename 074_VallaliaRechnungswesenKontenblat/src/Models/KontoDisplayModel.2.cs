@@ -339,11 +339,11 @@ internal sealed partial class KontoDisplayModel : KontoHistoryModel, INotifyProp
                 }
             }
         }
-        // Changes to the account itself count only when the edited ids include the current
-        // account.
+        // Changes to the account itself count only when the edited ids include the account of
+        // this sheet.
         if(e.MessageType is Rechnungswesen.Messaging.ReweMessageType.Kontobearbeitet) {
             foreach (var kontobearbeitet in e.TypKontoIds) {
-                if (kontobearbeitet.Value.Contains(Kontoblatt.CurrentKonto.Id)) {
+                if (kontobearbeitet.Value.Contains(Id)) {
                     refreshNeeded = true;
                     break;
                 }
