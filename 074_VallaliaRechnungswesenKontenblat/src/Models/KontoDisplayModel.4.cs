@@ -663,7 +663,7 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Models
       // Otherwise it is kept only if it has a sub-booking whose text differs from its own, and
       // then it is expanded.
       if(IsTextFiltered(ErfassungstextFilterType, b.ErfassungsText, ErfassungstextFilterText)) {
-        if(b.HasTeilBuchung && b.TeilBuchungen.All(tb => tb.ErfassungsText.Contains(ErfassungstextFilterText, StringComparison.CurrentCultureIgnoreCase))) {
+        if(b.HasTeilBuchung && b.TeilBuchungen.All(tb => tb.ErfassungsText?.Contains(ErfassungstextFilterText, StringComparison.CurrentCultureIgnoreCase) == true)) {
           b.IsExpanded = true;
           return true;
         }
@@ -676,7 +676,7 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Models
       }
       // The voucher-number filter follows the same rules as the text filter above.
       if(IsTextFiltered(BelegnummerFilterType, b.BelegNummer, BelegnummerFilterText)) {
-        if(b.HasTeilBuchung && b.TeilBuchungen.All(tb => tb.BelegNummer.Contains(BelegnummerFilterText, StringComparison.CurrentCultureIgnoreCase))) {
+        if(b.HasTeilBuchung && b.TeilBuchungen.All(tb => tb.BelegNummer?.Contains(BelegnummerFilterText, StringComparison.CurrentCultureIgnoreCase) == true)) {
           b.IsExpanded = true;
           return true;
         }
