@@ -84,7 +84,7 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Models {
                                 new FilterContentItem(0, "<leer>", "ist leer", BuchungenRaw.OfType<Buchung>().Count(k => !k.AbstimmKennzeichen.HasValue)),
                             }
                             .Union(BuchungenRaw.OfType<Buchung>()
-                                .Where(k => !k.AbstimmKreisEven || k.AbstimmKreisEven).GroupBy(k => k.AbstimmKreisEven).Select(g => {
+                                .Where(k => !k.AbstimmKennzeichen.HasValue || !k.AbstimmKreisEven).GroupBy(k => k.AbstimmKreisEven).Select(g => {
                                     var b = g.First();
                                     return new FilterContentItem(-1, "<nicht abg.>", string.Empty, g.Count(), b.AbstimmKreisEven);
                                 })
