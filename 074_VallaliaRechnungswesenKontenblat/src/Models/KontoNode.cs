@@ -292,7 +292,7 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Models
         {
             // Created lazily on first read as an unchanged, open status for this fiscal year and
             // account, so bindings never see null.
-            get => _abstimmStatus ?? (_abstimmStatus = new KontenAbstimmStatusEx()
+            get => _abstimmStatus ?? (AbstimmStatus = new KontenAbstimmStatusEx()
             {
                 Changed = false,
                 WirtschaftsjahrId = WirtschaftsJahr.Id,
@@ -301,10 +301,18 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Models
             });
             set
             {
+                if (_abstimmStatus != null)
+                {
+                    _abstimmStatus.PropertyChanged -= _abstimmStatus_PropertyChanged;
+                }
+
                 _abstimmStatus = value;
                 // Forwards inner status changes as a change of AbstimmStatus so bindings on this
                 // node refresh when the status object is edited.
-                _abstimmStatus.PropertyChanged += _abstimmStatus_PropertyChanged;
+                if (_abstimmStatus != null)
+                {
+                    _abstimmStatus.PropertyChanged += _abstimmStatus_PropertyChanged;
+                }
             }
         }
 
