@@ -45,9 +45,8 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Models
         [PublicAPI]
         public void Shutdown(bool force)
         {
-            // ForcedShutdown is set before the window closes so close handlers can see it; the
-            // force argument is not read.
-            ForcedShutdown = true;
+            // ForcedShutdown is set before the window closes so close handlers can see it.
+            ForcedShutdown = force;
             System.Windows.Application.Current.MainWindow.Close();
         }
 
@@ -306,9 +305,8 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Models
             }
 
             // Entries per key are taken to be ordered by GueltigAb ascending; the last one valid
-            // strictly before the booking date wins, so a key becoming valid on the booking date
-            // itself is not used for that date.
-            return schluessel.LastOrDefault(s => s.GueltigAb < belegDatum);
+            // on or before the booking date wins.
+            return schluessel.LastOrDefault(s => s.GueltigAb <= belegDatum);
         }
 
         internal List<ITreeNode> Wirtschaftsjahre(KontoblattModel kontoblatt)
