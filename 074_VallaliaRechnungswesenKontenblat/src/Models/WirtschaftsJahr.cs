@@ -71,6 +71,7 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Models
             // The single placeholder node with a null search result lets the tree show an expand
             // arrow before any account is loaded.
             _childNodes = new ObservableCollection<ITreeNode>{new KontoNode(this, null)};
+            OnPropertyChanged(nameof(ChildNodes));
             HasDummy = true;
         }
 
