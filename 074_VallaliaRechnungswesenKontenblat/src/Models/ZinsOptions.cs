@@ -74,9 +74,9 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Models
             {
                 // Going from null to a list, or from a list to null, counts as a change.
                 if (value == null && _zinsSaetze == null) return;
-                // Order is ignored: equal counts plus a distinct union of that same size count as
-                // no change, so only a different count or a new element marks the list changed.
-                if (value != null && _zinsSaetze != null && value.Count == _zinsSaetze.Count && value.Count == value.Union(_zinsSaetze).Distinct().Count()) return;
+                // Order is ignored: equal counts with every element occurring equally often in both
+                // lists count as no change, so only a different count or element marks the list changed.
+                if (value != null && _zinsSaetze != null && value.Count == _zinsSaetze.Count && value.GroupBy(z => z).All(g => g.Count() == _zinsSaetze.Count(z => EqualityComparer<ZinsSatz>.Default.Equals(z, g.Key)))) return;
                 _zinsSaetze = value;
                 IsChanged = true;
             }
