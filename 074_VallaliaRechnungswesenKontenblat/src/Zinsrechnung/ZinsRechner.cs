@@ -27,6 +27,10 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Zinsrechnung
         /// The fixed-interval overload hands out clones so callers cannot change cached entries.
         /// </summary>
         static readonly Dictionary<DateTime, Dictionary<ZinsPeriodenTyp, List<ZinsPeriode>>> PeriodenCache = new Dictionary<DateTime, Dictionary<ZinsPeriodenTyp, List<ZinsPeriode>>>();
+        /// <summary>
+        /// Fiscal year end and convention used to build each cached fixed-interval list.
+        /// </summary>
+        static readonly Dictionary<Tuple<DateTime, ZinsPeriodenTyp>, Tuple<DateTime, VerzinsungsTyp>> PeriodenParameter = new Dictionary<Tuple<DateTime, ZinsPeriodenTyp>, Tuple<DateTime, VerzinsungsTyp>>();
 
 
         public static int? EchteTage(this DateTime? mwStart, DateTime? mwEnde)
@@ -88,7 +92,7 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Zinsrechnung
                             Dictionary<ZinsPeriodenTyp, List<ZinsPeriode>> perioden;
                             if (!PeriodenCache.TryGetValue(zinssatz.EditGueltigAb.Value, out perioden)) perioden = PeriodenCache[zinssatz.EditGueltigAb.Value] = new Dictionary<ZinsPeriodenTyp, List<ZinsPeriode>>();
                             else if (!perioden.ContainsKey(zinssatz.ZinsPeriodenTyp.Value)) { PeriodenCache.Remove(zinssatz.EditGueltigAb.Value); perioden.Clear(); }
-                            var liste = perioden[zinssatz.ZinsPeriodenTyp.Value] = new List<ZinsPeriode>();
+                            var liste = new List<ZinsPeriode>();
                             var startDatum = zinssatz.EditGueltigAb.Value;
                             var naechsterZinstermin = startDatum;
                             var countStart = 0;
@@ -108,7 +112,7 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Zinsrechnung
                                         r.Add(new ZinsPeriode(periodenStatus, ZinsPeriodenTyp.Monatlich, naechsterZinstermin,
                                             PeriodenEnde(naechsterZinstermin, zinsJahr, zinssatz.ZinsPeriodenTyp.Value, prevZinssatz?.EditGueltigAb).LetzterBuchhalterischerImMonat(zinssatz.VerzinsungsTyp.Value),
                                             PeriodenEnde(naechsterZinstermin, zinsJahr, zinssatz.ZinsPeriodenTyp.Value, prevZinssatz?.EditGueltigAb).LetzterImMonat(),
-                                            30,
+                                            ZinsRechner.BuchhalterTage(naechsterZinstermin, PeriodenEnde(naechsterZinstermin, zinsJahr, zinssatz.ZinsPeriodenTyp.Value, prevZinssatz?.EditGueltigAb).LetzterImMonat(), zinssatz.VerzinsungsTyp.Value),
                                             countStart++,
                                             zinssatz.VerzinsungsTyp.Value)
                                         { Satz = zinssatz.Satz });
@@ -287,8 +291,9 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Zinsrechnung
         {
             startPeriode = startPeriode.Date;
             if (!PeriodenCache.TryGetValue(startPeriode, out Dictionary<ZinsPeriodenTyp, List<ZinsPeriode>> perioden)) perioden = PeriodenCache[startPeriode] = new Dictionary<ZinsPeriodenTyp, List<ZinsPeriode>>();
-            if (!perioden.TryGetValue(zinsPeriodeTyp, out List<ZinsPeriode> candidate)) {
+            if (!perioden.TryGetValue(zinsPeriodeTyp, out List<ZinsPeriode> candidate) || !PeriodenParameter.TryGetValue(Tuple.Create(startPeriode, zinsPeriodeTyp), out Tuple<DateTime, VerzinsungsTyp> parameter) || !parameter.Equals(Tuple.Create(endeWirtschaftsjahr, verzinsungsTyp))) {
                 candidate = perioden[zinsPeriodeTyp] = new List<ZinsPeriode>();
+                PeriodenParameter[Tuple.Create(startPeriode, zinsPeriodeTyp)] = Tuple.Create(endeWirtschaftsjahr, verzinsungsTyp);
                 // Intervals always begin on the first of the month, whatever the start day.
                 DateTime start = new DateTime(startPeriode.Year, startPeriode.Month, 1);
                 DateTime end = endeWirtschaftsjahr;
@@ -348,9 +353,9 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Zinsrechnung
         }
 
         /// <summary>
-        /// Counts months as 30 days, years as 365 days, and end exclusive.
+        /// Counts months as 30 days, years as 360 days, and end exclusive.
         /// </summary>
-        internal static int VzFrench(DateTime start, DateTime ende) { return (ende.Year - start.Year) * 365 + (ende.Month - start.Month) * 30 + (ende.Day - start.Day); }
+        internal static int VzFrench(DateTime start, DateTime ende) { return (ende.Year - start.Year) * 360 + (ende.Month - start.Month) * 30 + (ende.Day - start.Day); }
 
         internal static int VzEnglish(DateTime start, DateTime ende) { return Convert.ToInt32((ende - start).TotalDays); }
 
@@ -363,6 +368,7 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Zinsrechnung
             // date comparer, which keeps the first one.
             var r = zinsSaetze.Where(z => z.EditGueltigAb.HasValue && z.EditSatz.HasValue && z.GueltigAb < startWirtschaftsjahr.AddYears(1)).OrderBy(z => z.GueltigAb).Select(z => new ZinsSatz(z.GueltigAb, z.Satz, z.VerzinsungsTyp, z.BerechnungsMethode, z.ZinsPeriodenTyp)).Distinct(new ZinsSatzDateEqualityComparer()).ToList();
             while (r.Count(z => z.GueltigAb <= startWirtschaftsjahr) > 1) r.RemoveAt(0);
+            if (r.Count > 0 && r[0].GueltigAb < startWirtschaftsjahr) r[0] = new ZinsSatz(startWirtschaftsjahr, r[0].Satz, r[0].VerzinsungsTyp, r[0].BerechnungsMethode, r[0].ZinsPeriodenTyp);
             // With no rate in force at the year start, a 0 % rate on that day fills the gap, so
             // the first period always begins at the year start.
             if (!r.Any(z => z.GueltigAb <= startWirtschaftsjahr)) r.Insert(0, new ZinsSatz(startWirtschaftsjahr, 0, verzinsungsTyp, methode, zinsPeriodenTyp));
