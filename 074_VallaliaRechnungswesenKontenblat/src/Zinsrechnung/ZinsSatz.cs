@@ -267,7 +267,7 @@ namespace Vallalia.Rechnungswesen.Kontenblatt.Lib.Zinsrechnung
 		{
 			// A null date adds 0; a null rate makes the lifted OR null, so the hash is 0. Example:
 			// date hash 3, rate hash 5 gives (3 << 12) | 5 = 12293.
-			return (((obj.EditGueltigAb?.GetHashCode() ?? 0) << 12) | obj.EditSatz?.GetHashCode()).GetValueOrDefault();
+			return (((obj.EditGueltigAb?.Date.GetHashCode() ?? 0) << 12) | obj.EditSatz?.GetHashCode()).GetValueOrDefault();
 		}
 	}
 }
