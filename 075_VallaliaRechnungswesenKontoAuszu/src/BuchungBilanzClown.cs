@@ -69,8 +69,8 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Data
                              Kostenstelle = _kostenstelle,
                              Kostentraeger = _kostentraeger
                          };
-            // The per-split auto-text dictionaries are captured by reference, not copied. Changes
-            // to the source model's dictionaries after capture show up here. Add throws if the new
+            // The per-split auto-text dictionaries are copied at capture. Changes to the source
+            // model's dictionaries after capture do not show up here. Add throws if the new
             // model already holds one of the keys.
             foreach (var kp in _teilbuchungenAutoZusatztextJson)
             {
@@ -130,9 +130,9 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Data
             _oposIsAmbiguous = model.OposIsAmbiguous;
             _zusatztext = model.Zusatztext;
             _autoZusatztextJson = model.AutoZusatztextJson;
-            _teilbuchungenAutoZusatztextJson = model.TeilbuchungenAutoZusatztextJson;
+            _teilbuchungenAutoZusatztextJson = new Dictionary<Guid, string>(model.TeilbuchungenAutoZusatztextJson);
             _autoBelegnummerJson = model.AutoBelegnummerJson;
-            _teilbuchungenAutoBelegnummerJson = model.TeilbuchungenAutoBelegnummerJson;
+            _teilbuchungenAutoBelegnummerJson = new Dictionary<Guid, string>(model.TeilbuchungenAutoBelegnummerJson);
             _steuerSchluessel = model.Steuerschluessel;
             _kostenstelle = model.Kostenstelle;
             _kostentraeger = model.Kostentraeger;
