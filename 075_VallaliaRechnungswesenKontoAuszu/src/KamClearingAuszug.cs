@@ -42,8 +42,8 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Data
         public KamClearingAuszug(KAMKontoauszug auszug, IList<KAMBuchung> buchungen)
         {
             Auszug = auszug;
-            // If buchungen is null, Umsaetze stays null and AddUmsatz would fail.
-            Umsaetze = buchungen?.Select(b => new KamClearingUmsatz(b)).ToList();
+            // If buchungen is null, Umsaetze starts as an empty list.
+            Umsaetze = buchungen?.Select(b => new KamClearingUmsatz(b)).ToList() ?? new List<KamClearingUmsatz>();
             if (string.IsNullOrEmpty(Auszug.KontoauszugsNummer))
             {
                 return;
