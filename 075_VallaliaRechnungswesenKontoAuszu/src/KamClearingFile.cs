@@ -275,26 +275,31 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Data {
 						if (auszug != null) {
 							var endSaldo = ParseSaldo(line.LineNumber, content);
 							// A statement whose closing date lies before the start of the range is
-							// reported and not closed. DateTime.MinValue for either bound means no
+							// reported and discarded. DateTime.MinValue for either bound means no
 							// limit on that side.
 							if (zeitraumVon != DateTime.MinValue &&
 							    endSaldo != null && endSaldo.Datum < zeitraumVon) {
 								ParseError(
 									"Endedatum des Kontoauszugs ist außerhalb des übergebenen Zeitraums.",
 									line.LineNumber, content);
+								auszug = null;
+								inAuszug = false;
 							}
 							else {
-								auszug.SetEndeSaldo(endSaldo);
+								// A balance line that did not parse was reported; the statement
+								// is closed without a closing balance.
+								if (endSaldo != null) {
+									auszug.SetEndeSaldo(endSaldo);
+								}
 								if (index) {
 									AuszugDone(konto, ref auszug, line.LineNumber, content);
 									index = false;
 									auszugCount++;
 								}
 								// Keeps the latest closing balance seen for this account across
-								// all its statements. This reads konto and endSaldo without null
-								// checks, so it relies on a :25: line having set konto and on the
-								// balance line having parsed.
-								if (konto.EndSaldo == null || konto.EndSaldo.Datum < endSaldo.Datum) {
+								// all its statements. This reads konto without a null check, so it
+								// relies on a :25: line having set konto.
+								if (endSaldo != null && (konto.EndSaldo == null || konto.EndSaldo.Datum < endSaldo.Datum)) {
 									konto.EndSaldo = endSaldo;
 								}
 
@@ -354,7 +359,7 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Data {
 
 								// Keeps the earliest opening balance seen for this account across
 								// all its statements.
-								if (konto.BeginSaldo == null || konto.BeginSaldo.Datum > beginSaldo.Datum) {
+								if (beginSaldo != null && (konto.BeginSaldo == null || konto.BeginSaldo.Datum > beginSaldo.Datum)) {
 									konto.BeginSaldo = beginSaldo;
 								}
 							}
