@@ -64,9 +64,8 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Data
 
             EndSaldo = endSaldoAusz?.GetEndeSaldo();
 
-            // Joining without a separator lets different pairs give the same text, for example 12
-            // and 345 against 123 and 45.
-            _hashcode = $"{Bankleitzahl}{Kontonummer}".GetHashCode();
+            // A separator keeps different pairs apart, for example 12 and 345 against 123 and 45.
+            _hashcode = $"{Bankleitzahl}/{Kontonummer}".GetHashCode();
         }
 
         /// <summary>
@@ -125,8 +124,8 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Data
                 return false;
             }
 
-            // Compares hash codes only, so two accounts whose strings hash alike count as equal.
-            return object.Equals(_hashcode, other._hashcode);
+            // Compares bank code and account number.
+            return Bankleitzahl == other.Bankleitzahl && Kontonummer == other.Kontonummer;
         }
 
         public override string ToString()
