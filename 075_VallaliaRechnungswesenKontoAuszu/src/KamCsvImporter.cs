@@ -39,6 +39,8 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Data
             if (settings.ZeilennummerBeginn.HasValue)
                 if (settings.ZeilennummerBeginn.Value <= lines.Count)
                     lines.RemoveRange(0, (int)(settings.ZeilennummerBeginn.Value - 1));
+                else
+                    lines.Clear();
 
             for (int i = 0; i < lines.Count; i++)
             {
@@ -194,7 +196,7 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Data
                         betrag = b3;
 
                         buchung.Betrag = Math.Abs(b3);
-                        buchung.SollHabenKz = GetSollHabenKz(b3);
+                        buchung.SollHabenKz = typ == KamCsvImportColumnTyp.BetragSoll ? "D" : GetSollHabenKz(b3);
                         break;
                     case KamCsvImportColumnTyp.BetragBrutto:
                         if (!decimal.TryParse(data[i], out decimal b4))
