@@ -52,6 +52,7 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Data
         public void SetMatchScoreMandant(MatchScoreModel matchScoreModel)
         {
             _matchScoreMandant = matchScoreModel;
+            _matchScoreMandantLoaded = true;
         }
 
         /// <summary>
