@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Serialization;
 using System.Text;
 using Vallalia.Common.OsTools.Annotations;
 using Vallalia.Common.OsTools.Collections;
@@ -46,7 +47,13 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Data
         public string IbanKontoNummer { get; }
 
         [NonSerialized]
-        private readonly bool _autoMatic = true;
+        private bool _autoMatic = true;
+
+        [OnDeserialized]
+        private void OnDeserialized(StreamingContext context)
+        {
+            _autoMatic = true;
+        }
 
         [VariableField(141, 14103, "Automatisch zugewiesen", "Die Zuweisung erfolgte automatisch",
             VariableFieldTypes.Boolesch, BausteineVerwendung.None, false)]
