@@ -80,7 +80,7 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Data
             // Null and whitespace-only input fail. Exactly 8 digits are required.
             str = str?.Replace(" ", "");
             return !string.IsNullOrEmpty(str) && str.Length == 8 &&
-                   long.TryParse(str, NumberStyles.Integer, null, out _);
+                   long.TryParse(str, NumberStyles.None, null, out _);
         }
 
         public static bool EqualsIban(this string iban, string other)
