@@ -36,10 +36,23 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Lib.Controls
             Instance = this;
             InitializeComponent();
             DataContextChanged += OnDataContextChanged;
+            Unloaded += (s, e) => CommonOptionsModel.Instance.PropertyChanged -= CommonOptionsModel_PropertyChanged;
+            Loaded += (s, e) =>
+            {
+                if (!(DataContext is ApplicationModel))
+                    return;
+                CommonOptionsModel.Instance.PropertyChanged -= CommonOptionsModel_PropertyChanged;
+                CommonOptionsModel.Instance.PropertyChanged += CommonOptionsModel_PropertyChanged;
+                CommonOptionsModel_PropertyChanged(CommonOptionsModel.Instance, new PropertyChangedEventArgs(nameof(CommonOptionsModel.IsUnlocked)));
+            };
         }
 
         private void OnDataContextChanged(object sender, DependencyPropertyChangedEventArgs dependencyPropertyChangedEventArgs)
         {
+            if (dependencyPropertyChangedEventArgs.OldValue is ApplicationModel oldModel)
+                oldModel.PropertyChanged -= ApplicationModelOnPropertyChanged;
+            CommonOptionsModel.Instance.PropertyChanged -= CommonOptionsModel_PropertyChanged;
+
             // Any other kind of DataContext leaves the control unwired.
             if (!(DataContext is ApplicationModel model))
                 return;
@@ -121,7 +134,7 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Lib.Controls
         }
         private void SplitterMouseLeaveWe(object sender, MouseEventArgs e)
         {
-            Mouse.OverrideCursor = Cursors.Arrow;
+            Mouse.OverrideCursor = null;
         }
 
         private void KontenGridOnSorting(object sender, DataGridSortingEventArgs e)
