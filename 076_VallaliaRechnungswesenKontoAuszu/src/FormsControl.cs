@@ -87,13 +87,18 @@ public sealed partial class FormsControl : System.Windows.Forms.UserControl {
   /// Keys are dropped when the data context does not implement IDigestKeyboard.
   /// </summary>
   private static void OnKamControlPreviewKeyDown(object sender, KeyEventArgs e) {
-    ((sender as KamControl)?.DataContext as IDigestKeyboard)?.DigestCommand(e);
+    if (((sender as KamControl)?.DataContext as IDigestKeyboard)?.DigestCommand(e) == true) {
+      e.Handled = true;
+    }
   }
 
   [PublicAPI]
   public IApplicationModel ApplicationModel {
     get { return _applicationModel; }
     set {
+      if (_applicationModel != null) {
+        _applicationModel.KamEvent -= _applicationModel_KamEvent;
+      }
       _applicationModel = value;
       // Before Load the child controls don't exist yet, so Load applies the stored model through
       // UpdateDataContext instead.
