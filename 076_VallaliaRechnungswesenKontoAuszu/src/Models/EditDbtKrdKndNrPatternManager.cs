@@ -91,9 +91,10 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Lib.Models
 				CanEdit = false;
 			}
 			// The setter of NummernKreise has already attached OnChanged to these items, so each
-			// is attached a second time here and a single edit raises OnChanged twice.
+			// is detached first here and a single edit raises OnChanged only once.
 			foreach (var c in NummernKreise)
 			{
+				((EditDbtKrdKndNrPatternModel)c).PropertyChanged -= OnChanged;
 				((EditDbtKrdKndNrPatternModel)c).PropertyChanged += OnChanged;
 			}
 			// Clears the flag on MandantModel when one exists, otherwise on AllModel.
