@@ -366,10 +366,10 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Lib.Models
             var manager = new BausteineManager(verwendung, am, "Buchungstext bei OPOS-Zuordnung bearbeiten", am.KamSession.OposTextBausteineAll.Clone(), am.KamSession.OposTextBausteineMandant?.Clone(), BausteineModel.DefaultBaustein(verwendung));
             var result = new EditBausteineDialog(manager).ShowDialog(am.MainWindow);
             // Only the all-clients result is written here when no client model exists. The
-            // selection setter below handles the client case, and it also runs when the dialog was
-            // cancelled.
+            // selection setter below handles the client case, and it runs only when the dialog was
+            // confirmed.
             if (result == true && manager.MandantModel is null) am.UpdateBausteineModel(manager.Verwendung, am.KamSession.OposTextBausteineAll, manager.AllModel, true);
-            SelectedOposBaustein = manager.MandantModel ?? manager.AllModel;
+            if (result == true) SelectedOposBaustein = manager.MandantModel ?? manager.AllModel;
         }));
         ICommand _showOposTextBausteineDialogCommand;
 
@@ -404,7 +404,7 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Lib.Models
             var result = new EditBausteineDialog(manager).ShowDialog(am.MainWindow);
 
             if (result == true && manager.MandantModel is null) am.UpdateBausteineModel(manager.Verwendung, am.KamSession.StandardTextBausteineAll, manager.AllModel, true);
-            SelectedTextBaustein = manager.MandantModel ?? manager.AllModel;
+            if (result == true) SelectedTextBaustein = manager.MandantModel ?? manager.AllModel;
         }));
         ICommand _showStandardTextBausteineDialogCommand;
         
@@ -416,7 +416,7 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Lib.Models
             var result = new EditBausteineDialog(manager).ShowDialog(am.MainWindow);
 
             if (result == true && manager.MandantModel is null) am.UpdateBausteineModel(manager.Verwendung, am.KamSession.StandardBelegBausteineAll, manager.AllModel, true);
-            SelectedBelegBaustein = manager.MandantModel ?? manager.AllModel;
+            if (result == true) SelectedBelegBaustein = manager.MandantModel ?? manager.AllModel;
         }));
         ICommand _showStandardBelegBausteineDialogCommand;
 
