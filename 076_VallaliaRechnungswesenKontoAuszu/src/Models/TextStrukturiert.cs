@@ -114,9 +114,9 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Lib.Models
                             verwzwExt[3] = match.Groups["value"].Value;
                             break;
                         default:
-                            // Add throws on a duplicate key, so the same unknown key appearing
-                            // twice in one text fails the constructor.
-                            this.Add("(" + match.Groups["key"].Value + ")", match.Groups["value"].Value);
+                            // The indexer overwrites a duplicate key, so the same unknown key
+                            // appearing twice in one text keeps its last value.
+                            this["(" + match.Groups["key"].Value + ")"] = match.Groups["value"].Value;
                             Trace.TraceInformation("Spannendes 86er gefunden: "+match.Groups["key"].Value +":" + match.Groups["value"].Value);
                             break;
                     }
