@@ -22,9 +22,9 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Lib.Models
             }
             if ((x.Konto?.Id ?? 0) == (y.Konto?.Id ?? 0))
             {
-                // A null search text compares as empty on the left only, so null never equals
+                // A null search text equals only another null search text, so null never equals
                 // empty here.
-                if ((x.Suchtext ?? "").Equals(y.Suchtext, StringComparison.InvariantCultureIgnoreCase))
+                if (string.Equals(x.Suchtext, y.Suchtext, StringComparison.InvariantCultureIgnoreCase))
                 {
                     if (x.Betrag == y.Betrag)
                     {
