@@ -232,9 +232,9 @@ namespace Vallalia.Kanzlei.Text.Tx20
             if (section != null)
             {
                 var textUnit = textControl.PageUnit;
-                // Millimeter is set only for the duration of this calculation and the original
+                // Twips are set only for the duration of this calculation and the original
                 // unit is restored before returning; an exception in between leaves it changed.
-                textControl.PageUnit = TXTextControl.MeasuringUnit.Millimeter;
+                textControl.PageUnit = TXTextControl.MeasuringUnit.Twips;
 
                 int topTemp = 0, topFooter = 0, topHeader = 0;
                 int currentPage = textControl.GetPages().GetItem().Number;
@@ -749,6 +749,7 @@ namespace Vallalia.Kanzlei.Text.Tx20
                         // over 1000 gives 200 percent.
                         img2.VerticalScaling = (int)((float)img.Size.Height / img2.Size.Height * 100);
                         img2.HorizontalScaling = (int)((float)img.Size.Width / img2.Size.Width * 100);
+                        try { File.Delete(text); } catch (IOException) { }
                     }
                 }
             }
