@@ -1,4 +1,6 @@
+using System;
 using System.ComponentModel;
+using System.Net;
 using Vallalia.Config;
 using Xunit;
 
@@ -27,6 +29,20 @@ namespace Vallalia.Tests.Common
 
             config.ServicePort = 65536;
             Assert.NotEqual(string.Empty, ((IDataErrorInfo)config)["ServicePort"]);
+        }
+
+        [Fact]
+        public void AProxyGivenAsHostAndPortIsReachedOverHttp()
+        {
+            var config = new IndexingServiceConfig();
+            config.ProxySettings.Active = true;
+            config.ProxySettings.Address = "proxy.kanzlei.local:3128";
+
+            var proxy = ((IWebProxy)config.ProxySettings).GetProxy(new Uri("http://update.example/"));
+
+            Assert.Equal("http", proxy.Scheme);
+            Assert.Equal("proxy.kanzlei.local", proxy.Host);
+            Assert.Equal(3128, proxy.Port);
         }
     }
 }

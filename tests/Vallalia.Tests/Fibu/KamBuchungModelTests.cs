@@ -59,5 +59,23 @@ namespace Vallalia.Tests.Fibu
             Assert.Equal(("4711", 97.50m, 2.50m), (opos.Belegnummer, opos.Zahlungsbetrag, opos.Skontobetrag));
             Assert.Same(umsatz, zurueck.NotifiedBuchung);
         }
+
+        [Fact]
+        public void SnapshotKeepsTheSplitsGeneratedDocumentNumberAsItWasWhenTaken()
+        {
+            var buchung = new BuchungBilanzModel(new Umsatz()) { Belegnummer = "RE4711", AutoBelegnummerJson = "[{\"Id\":15104}]" };
+            var teil = buchung.CreateTeilbuchung();
+            teil.Belegnummer = "RE4711/1";
+            teil.Belegnummer = "RE4711";
+            Assert.Equal("[{\"Id\":15104}]", buchung.TeilbuchungenAutoBelegnummerJson[teil.TemporaryGuid]);
+
+            var snapshot = buchung.Clown();
+            // Typing over the split's number after the snapshot drops its template on the live booking only.
+            teil.Belegnummer = "RE4712";
+            Assert.Equal(string.Empty, buchung.TeilbuchungenAutoBelegnummerJson[teil.TemporaryGuid]);
+
+            var zurueck = BuchungBilanzModel.UnClown(snapshot);
+            Assert.Equal("[{\"Id\":15104}]", zurueck.TeilbuchungenAutoBelegnummerJson[teil.TemporaryGuid]);
+        }
     }
 }

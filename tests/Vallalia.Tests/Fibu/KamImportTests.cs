@@ -87,6 +87,25 @@ namespace Vallalia.Tests.Fibu
         }
 
         [Fact]
+        public void CsvStatementWithDebitAndCreditColumnsBooksTheDebitColumnAsDebit()
+        {
+            var file = Path.Combine(m_sDir, "sollhaben.csv");
+            File.WriteAllLines(file, new[] { "Datum;Soll;Haben;Text", "10.12.2026;;250;Rechnung 4711", "11.12.2026;40;;Gebuehren" });
+            var settings = new KamCsvImportSettings(0) { Schluessel = "Testbank", TrennzeichenDatensatz = ';', ZeilennummerBeginn = 2 };
+            settings[KamCsvImportColumnTyp.Valutadatum].Nummer = 1;
+            settings[KamCsvImportColumnTyp.BetragSoll].Nummer = 2;
+            settings[KamCsvImportColumnTyp.BetragHaben].Nummer = 3;
+            settings[KamCsvImportColumnTyp.Verwendungszweck].Nummer = 4;
+            var konto = Bankkonto();
+
+            Assert.Equal(2, KamCsvImporter.ImportCsv(file, Jahr2026(), false, false, konto, settings, out _));
+
+            var auszug = Assert.Single(konto.Auszuege);
+            Assert.Equal(new[] { "C", "D" }, auszug.Umsaetze.Select(u => u.KamBuchung.SollHabenKz));
+            Assert.Equal(210m, auszug.Auszug.EndeSaldo);
+        }
+
+        [Fact]
         public void Mt940StatementLinesBecomeBookingsWithTheirPurposeText()
         {
             var file = Path.Combine(m_sDir, "auszug.sta");
@@ -107,6 +126,51 @@ namespace Vallalia.Tests.Fibu
             Assert.Equal("TRF", umsaetze[0].KamBuchung.Buchungsschluessel);
             Assert.Contains("Rechnung 4711", umsaetze[0].Text);
             Assert.Equal("D", umsaetze[1].KamBuchung.SollHabenKz);
+        }
+
+        [Fact]
+        public void Mt940StatementClosingBeforeTheRangeIsLeftOutAndTheNextOneIsRead()
+        {
+            var file = Path.Combine(m_sDir, "zeitraum.sta");
+            File.WriteAllLines(file, new[]
+            {
+                ":20:STARTUMS", ":25:COBADEFFXXX/DE89370400440532013000EUR", ":28C:244/1", ":60F:C261130EUR500,00",
+                ":61:2611301130CR500,00NTRFNONREF", ":86:166?00GUTSCHRIFT?20November", ":62F:C261130EUR1000,00",
+                ":20:STARTUMS", ":25:COBADEFFXXX/DE89370400440532013000EUR", ":28C:245/1", ":60F:C261211EUR1000,00",
+                ":61:2612121212CR1000,50NTRFNONREF", ":86:166?00GUTSCHRIFT?20Rechnung 4711", ":62F:C261212EUR2000,50"
+            }, KamClearingFile.CharEncoding);
+            var konto = Bankkonto();
+
+            Assert.True(KamClearingFile.Read(file, new List<KamClearingKonto> { konto }, new DateTime(2026, 12, 1), DateTime.MinValue,
+                false, false, out var errors));
+
+            var auszug = Assert.Single(konto.Auszuege);
+            Assert.Equal(new DateTime(2026, 12, 11), auszug.Auszug.BeginnSaldoDatum);
+            Assert.Equal(1000.50m, Assert.Single(auszug.Umsaetze).Betrag);
+            Assert.NotNull(errors);
+        }
+
+        [Fact]
+        public void Mt940StatementWithUnreadableBalancesIsReadWithoutItsBalances()
+        {
+            var file = Path.Combine(m_sDir, "saldo.sta");
+            File.WriteAllLines(file, new[]
+            {
+                ":20:STARTUMS", ":25:COBADEFFXXX/DE89370400440532013000EUR", ":28C:244/1", ":60F:C261130EUR500,00",
+                ":61:2611301130CR500,00NTRFNONREF", ":86:166?00GUTSCHRIFT?20November", ":62F:C261130EUR1000,00",
+                ":20:STARTUMS", ":25:COBADEFFXXX/DE89370400440532013000EUR", ":28C:245/1", ":60F:C261311EUR1000,00",
+                ":61:2612121212CR1000,50NTRFNONREF", ":86:166?00GUTSCHRIFT?20Rechnung 4711", ":62F:C261312EUR2000,50"
+            }, KamClearingFile.CharEncoding);
+            var konto = Bankkonto();
+
+            Assert.True(KamClearingFile.Read(file, new List<KamClearingKonto> { konto }, false, false, out var errors));
+
+            Assert.Equal(2, konto.Auszuege.Count);
+            Assert.Equal(1000.50m, Assert.Single(konto.Auszuege[1].Umsaetze).Betrag);
+            Assert.False(konto.Auszuege[1].HasEndeSaldo);
+            Assert.Equal(new DateTime(2026, 11, 30), konto.BeginSaldo.Datum);
+            Assert.Equal(1000m, konto.EndSaldo.Betrag);
+            Assert.Equal(2, errors.Count);
         }
     }
 }

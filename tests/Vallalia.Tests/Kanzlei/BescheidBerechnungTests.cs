@@ -50,6 +50,31 @@ namespace Vallalia.Tests.Kanzlei
             }
         }
 
+        [Fact]
+        public void LetterOfANoticeIsLinkedToThePostbookDocumentOfItsAttachment()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            var server = new NpgsqlConnectionStringBuilder(adminConnectionString) { Database = database };
+            Execute(server.ConnectionString, "CREATE TABLE Bescheide (ID integer, VZR double precision)");
+            Execute(server.ConnectionString, "CREATE TABLE BescheidKorr (Datum timestamp, DocName varchar(100), TemplateName varchar(100), AnAdresscode varchar(20), "
+                + "AnlageID integer, BereichNr integer, BescheidID integer, PbAttID integer)");
+            Execute(server.ConnectionString, "CREATE TABLE Anlagen (ID integer, Pb integer, BelegID integer, Sachbearbeiter integer)");
+            Execute(server.ConnectionString, "CREATE TABLE Postbuch (ID integer, Pb integer)");
+            Execute(server.ConnectionString, "INSERT INTO Bescheide VALUES (1, 2024)");
+            Execute(server.ConnectionString, "INSERT INTO BescheidKorr VALUES ('2025-02-03', 'Einspruch.docx', 'Einspruch', 'm100', 0, 1, 1, 10)");
+            Execute(server.ConnectionString, "INSERT INTO Anlagen VALUES (10, 2, 77, 5)");
+            Execute(server.ConnectionString, "INSERT INTO Postbuch VALUES (77, 2)");
+            using (var con = new VallaliaDbConnection(server.Host, server.Port, server.Username, server.Password ?? string.Empty, database))
+            {
+                var brief = Assert.Single(BescheidManager.LoadKorrespondenz<BescheidBrief>(con, null, 2024, 2024));
+                Assert.Equal(10, brief.PostbuchAttId);
+                Assert.Equal(77, brief.BelegId);
+                Assert.Equal(5, brief.SbNummer);
+            }
+        }
+
         public void Dispose()
         {
             if (adminConnectionString == null)

@@ -127,6 +127,69 @@ namespace Vallalia.Tests.Kanzlei
             }
         }
 
+        [Fact]
+        public void ClerkGroupWithAClerkListedTwiceIsSavedAgainWithOneLink()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            using (VallaliaDbConnection con = Open())
+            using (var pool = new ManagerPool("W:", con))
+            {
+                var anna = new Sachbearbeiter(new FirmaCollection(new Firma[0]), 0) { Initialen = "AH" };
+                pool.GetManager<SbBaseManager>().InsertNew(anna);
+
+                var manager = pool.GetManager<LaufzettelSbGruppeManager>();
+                var gruppe = new LaufzettelSbGruppe { Bezeichnung = "Lohn" };
+                gruppe.ResetSachbearbeiter(new[] { anna, anna });
+                manager.SaveGruppe(gruppe);
+                manager.SaveGruppe(gruppe);
+
+                Assert.Equal(1, VallaliaDataConnector.ExecuteScalarInt(con, "SELECT COUNT(*) FROM laufzettelsb WHERE sbgruppeid = @Id", gruppe.Id));
+            }
+        }
+
+        [Fact]
+        public void RemovingTheTemplateOfARepeatedRowRemovesItsFirstCopy()
+        {
+            var table = new LaufzettelTable { Bezeichnung = "Eingangsrechnung" };
+            table.AddColumn();
+            LaufzettelRow vorlage = table.AddRow();
+            vorlage.Wiederholungsbereich = true;
+            table.AddRow();
+            var laufzettel = new Laufzettel { Tabelle = table };
+            laufzettel.InsertDynamicRow(vorlage);
+            LaufzettelRow zweite = laufzettel.InsertDynamicRow(vorlage);
+
+            laufzettel.RemoveDynamicRow(vorlage);
+
+            Assert.Equal(3, table.RowCount);
+            Assert.Same(vorlage, table.Rows[0]);
+            Assert.Same(zweite, table.Rows[1]);
+            Assert.Same(vorlage, zweite.ZeileOriginal);
+        }
+
+        [Fact]
+        public void RemovingASavedChecklistReportsSuccess()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            using (VallaliaDbConnection con = Open())
+            using (var pool = new ManagerPool("W:", con))
+            {
+                var table = new LaufzettelTable { Bezeichnung = "Ausgangsrechnung" };
+                table.AddColumn();
+                table.AddRow();
+                table[0, 0].Displaytext = "Rechnung";
+                var manager = pool.GetManager<LaufzettelTableManager>();
+                manager.SaveLaufzettel(table);
+
+                Assert.True(manager.RemoveLaufzettel(table.LaufzettelId));
+                Assert.False(manager.LoadListTabellen(new long[0]).ContainsKey(table.LaufzettelId));
+            }
+        }
+
         public void Dispose()
         {
             if (adminConnectionString == null)

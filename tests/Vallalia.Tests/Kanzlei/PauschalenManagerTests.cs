@@ -96,6 +96,28 @@ namespace Vallalia.Tests.Kanzlei
             }
         }
 
+        [Fact]
+        public void BilledFlatRatesOfAYearAreReadWithTheirFlatRate()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            using (var vorg = Open())
+            {
+                VallaliaDataConnector.ExecuteNonQuery(vorg, "INSERT INTO Pauschale (ID, Adresscode, Betrag1, Bezeichnung) VALUES (1, @a, 250, 'Finanzbuchhaltung')", "MUSTER");
+                VallaliaDataConnector.ExecuteNonQuery(vorg, "INSERT INTO AbgerechnetePauschalen (ID, PauschaleID, Position, DatumVon, DatumBis, Betrag, Adresscode) VALUES (1, 1, 3, '2025-01-01', '2025-12-31', 250, @a)", "MUSTER");
+                VallaliaDataConnector.ExecuteNonQuery(vorg, "INSERT INTO AbgerechnetePauschalen (ID, PauschaleID, Position, DatumVon, DatumBis, Betrag, Adresscode) VALUES (2, 1, 1, '2025-01-01', '2025-03-31', 60, @a)", "MUSTER");
+
+                var jahr = new List<global::Vallalia.Kanzlei.AbgerechnetePauschale>(
+                    global::Vallalia.Kanzlei.PauschalenManager.LoadAbgerechneteJahresPauschalen<global::Vallalia.Kanzlei.AbgerechnetePauschale>(vorg, 2025));
+                var einzige = Assert.Single(jahr);
+                Assert.Equal(1, einzige.Id);
+                Assert.Equal(3, einzige.Position);
+                Assert.Equal(250m, einzige.Betrag);
+                Assert.Equal("Finanzbuchhaltung", einzige.Pauschale.Text);
+            }
+        }
+
         private VallaliaDbConnection Open()
         {
             var server = new NpgsqlConnectionStringBuilder(adminConnectionString) { Database = database };

@@ -29,5 +29,21 @@ namespace Vallalia.Tests.Kanzlei
                 Assert.False(File.Exists(file));
             }
         }
+
+        [Fact]
+        public void DisposedCopyIsDroppedInsteadOfThrowing()
+        {
+            var anhang = new VorgangAttachment { Id = 8, Name = "bescheid.pdf", ErstelltAm = new DateTime(2026, 3, 1) };
+            string file = Path.GetTempFileName();
+            using (var copies = new TempAttachmentCollection())
+            {
+                var copy = new TempAttachment(anhang, file);
+                copies.Add(copy);
+                copy.Dispose();
+
+                Assert.False(copies.TryGetAttachment(anhang, out TempAttachment _));
+                GC.KeepAlive(copy);
+            }
+        }
     }
 }

@@ -66,6 +66,38 @@ namespace Vallalia.Tests.Kanzlei
         }
 
         [Fact]
+        public void AnEntryWithAnEmptyOrderCodeIsCreatedWithoutOrder()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            var server = new NpgsqlConnectionStringBuilder(adminConnectionString);
+            using (var vorg = new VallaliaDbConnection(server.Host, server.Port, server.Username, server.Password ?? string.Empty, database))
+            {
+                VorgangStatus status = VorgangStatus.Offen;
+                LeaErfassungBase lea = VorgangManager.CreateVorgang<LeaErfassungBase>(vorg, new Adresse { Adresscode = "10001" },
+                    new Sachbearbeiter { Nummer = 4 }, CreateBeratung(vorg), new DateTime(2026, 3, 2), TimeSpan.FromMinutes(30), 0m, null,
+                    string.Empty, MonatJahr.Empty, ref status, null, "Telefonat", 0m, default(Zehntel), 0m, 0, false, false, out bool _, laufwerk: null);
+
+                Assert.Equal(string.Empty, lea.Auftragscode);
+                Assert.Equal(1, vorg.ExecuteScalarInt("SELECT COUNT(*) FROM Vorgänge WHERE ID = @ID", lea.Id));
+            }
+        }
+
+        [Fact]
+        public void NoAttachmentsAreLoadedForAnEmptyListOfEntries()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            var server = new NpgsqlConnectionStringBuilder(adminConnectionString);
+            using (var vorg = new VallaliaDbConnection(server.Host, server.Port, server.Username, server.Password ?? string.Empty, database))
+            {
+                Assert.Empty(VorgangManager.LoadAttachments<VorgangAttachment>(vorg, 1, new int[0]));
+            }
+        }
+
+        [Fact]
         public void AttachedFileIsFoundAgainWithItsNameAndContent()
         {
             if (adminConnectionString == null)

@@ -51,5 +51,16 @@ namespace Vallalia.Tests.Kontenblatt
 
             Assert.Equal(new long[] { 4, 2, 3, 1 }, Sort(nameof(Buchung.BetragSoll), ListSortDirection.Ascending, h50, s30, h20, s10));
         }
+
+        [Fact]
+        public void EqualReconciliationKindsFallBackToDateOrder()
+        {
+            var a = new Buchung { ErfassungsNummer = 1, Datum = new DateTime(2024, 2, 1), AbstimmArt = Vallalia.AbstimmArt.Manuell };
+            var b = new Buchung { ErfassungsNummer = 2, Datum = new DateTime(2024, 4, 1), AbstimmArt = Vallalia.AbstimmArt.Manuell };
+            var c = new Buchung { ErfassungsNummer = 3, Datum = new DateTime(2024, 1, 1), AbstimmArt = Vallalia.AbstimmArt.Manuell };
+            var d = new Buchung { ErfassungsNummer = 4, Datum = new DateTime(2024, 3, 1), AbstimmArt = Vallalia.AbstimmArt.Manuell };
+
+            Assert.Equal(new long[] { 3, 1, 4, 2 }, Sort(nameof(Buchung.AbstimmArt), ListSortDirection.Ascending, a, b, c, d));
+        }
     }
 }

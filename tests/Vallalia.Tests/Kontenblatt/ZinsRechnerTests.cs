@@ -44,5 +44,42 @@ namespace Vallalia.Tests.Kontenblatt
             Assert.Equal(75m, zinsBuchung.Betrag);
             Assert.Contains("Zinsberechnung", protokoll.ToString());
         }
+
+        [Fact]
+        public void ARateSetInAnEarlierYearAppliesFromTheFiscalYearStart()
+        {
+            var start = new DateTime(2025, 1, 1);
+            var ende = new DateTime(2025, 12, 31);
+            var buchungen = new List<BuchungBilanzSeperated>();
+            var saetze = new[] { new ZinsSatz(new DateTime(2023, 1, 1), 6m, VerzinsungsTyp.Deutsch, BerechnungsMethoden.Kumuliert, ZinsPeriodenTyp.Jaehrlich) };
+
+            var ok = ZinsRechner.BerechneZinsen(start, ende, ref buchungen, saetze, ZinsPeriodenTyp.Jaehrlich, VerzinsungsTyp.Deutsch,
+                BerechnungsMethoden.Kumuliert, 1000m, (datum, betrag, text, zinsen) => Zeile(datum, betrag, text), out var berechnungen);
+
+            Assert.True(ok);
+            var zinstermin = Assert.Single(berechnungen, b => b.ProtokollType == ProtokollType.Zinstermin);
+            Assert.Equal(ende, zinstermin.Datum);
+            Assert.Equal(60m, zinstermin.ZinsGutschrift);
+            Assert.Equal(1060m, zinstermin.Kontostand);
+        }
+
+        [Fact]
+        public void AMonthlyRateStartingMidMonthPaysOnlyItsDaysInThatMonth()
+        {
+            var start = new DateTime(2025, 1, 1);
+            var ende = new DateTime(2025, 12, 31);
+            var buchungen = new List<BuchungBilanzSeperated>();
+            // 6 % on 1,200 from 15 January (30/360): 16 days give 3.20, a full month 6.00.
+            var saetze = new[] { new ZinsSatz(new DateTime(2025, 1, 15), 6m, VerzinsungsTyp.Deutsch, BerechnungsMethoden.Kumuliert, ZinsPeriodenTyp.Monatlich) };
+
+            var ok = ZinsRechner.BerechneZinsen(start, ende, ref buchungen, saetze, ZinsPeriodenTyp.Monatlich, VerzinsungsTyp.Deutsch,
+                BerechnungsMethoden.Kumuliert, 1200m, (datum, betrag, text, zinsen) => Zeile(datum, betrag, text), out var berechnungen);
+
+            Assert.True(ok);
+            var januar = berechnungen.First(b => b.ProtokollType == ProtokollType.KontoStand);
+            Assert.Equal(new DateTime(2025, 1, 15), januar.Datum);
+            Assert.Equal(16, januar.Tage);
+            Assert.Equal(3.20m, januar.Zinsen);
+        }
     }
 }

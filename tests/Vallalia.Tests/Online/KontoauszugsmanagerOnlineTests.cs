@@ -202,6 +202,31 @@ namespace Vallalia.Tests.Online
         }
 
         [Fact]
+        public void AStatementAnswerCutOffInsideAMarkerOrNumberEndsTheReadWithAnError()
+        {
+            // the reads of the data model's LoadAuszuegeAndOrdneZu on an answer whose connection ended early
+            Assert.IsType<EndOfStreamException>(ReadCutOff(new byte[] { 7, 0 }, s => s.ReadType(out _)));
+            Assert.IsType<EndOfStreamException>(ReadCutOff(new byte[] { 7, 0 }, s => s.ReadInt()));
+            Assert.IsType<EndOfStreamException>(ReadCutOff(new byte[] { 7, 0, 0, 0 }, s => s.ReadLong()));
+            Assert.IsType<EndOfStreamException>(ReadCutOff(new byte[0], s => s.ReadBool()));
+        }
+
+        [Fact]
+        public void AStatementAnswerCutOffInsideABoxEndsTheReadWithAnError()
+        {
+            // a box announced with 10 bytes of which 3 arrived
+            Assert.IsType<EndOfStreamException>(ReadCutOff(BitConverter.GetBytes(10).Concat(new byte[] { 1, 2, 3 }).ToArray(), s => s.ReadBox<List<string>>()));
+        }
+
+        /// <summary>The exception of the read on the bytes, or a failure when it has not ended after ten seconds.</summary>
+        private static Exception ReadCutOff(byte[] bytes, Action<Stream> read)
+        {
+            var ende = System.Threading.Tasks.Task.Run(() => Record.Exception(() => read(new MemoryStream(bytes))));
+            Assert.True(ende.Wait(TimeSpan.FromSeconds(10)), "the read is still waiting for bytes that never come");
+            return ende.Result;
+        }
+
+        [Fact]
         public void BankAccountsBalancesAreThoseOfItsPostingsUpToTheDateAndForTheYear()
         {
             if (_server == null)

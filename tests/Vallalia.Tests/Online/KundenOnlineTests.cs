@@ -131,6 +131,48 @@ namespace Vallalia.Tests.Online
             }
         }
 
+        [Fact]
+        public void ASearchSelectsTheFirstMatchingCustomer()
+        {
+            if (_server == null)
+                return;
+            var environment = new AspEnvironment(4711, "anna", "geheim", _server.Port, _certificate.GetCertHashString(), "127.0.0.1");
+            var factory = (OnlineDataFactory)DataFactoryRegistrar.GetDataFactory(DataAccessType.Online);
+            if (factory == null)
+            {
+                (factory = new OnlineDataFactory(DefaultApplicationModel.CurrentInstance ?? DefaultApplicationModel.Register(ApplicationScenario.Online), environment)).Register();
+                _registered = true;
+            }
+            else
+            {
+                factory.Environment = environment;
+                foreach (var service in new OnlineWebServiceCreator(environment).GetWebservices())
+                    factory.RegisterWebservice(service);
+            }
+            factory.AddRepository(typeof(IKundenRepository), typeof(KundenRepository));
+
+            using (var umgebung = new RuntimeEnvironment(new Mandant { Id = 12, Nummer = 10012 }, 1, null, null, new FakturaPrivilege(), Modus.Online, null))
+            using (var fenster = new Form())
+            using (var liste = new KundenListControl { Dock = DockStyle.Fill })
+            {
+                fenster.Controls.Add(liste);
+                fenster.Show();
+                liste.Initialize(umgebung, (s, e) => { });
+                Anzeigen(liste);
+
+                // the user types "Berg" into the search box; the search runs once typing pauses
+                var suche = (Vallalia.Common.Controls.SearchPanel)typeof(KundenListControl).GetField("searchPanel", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(liste);
+                suche.Text = "Berg";
+                for (var i = 0; i < 40 && liste.SelectedKunde?.Kundennummer != "10001"; i++)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(50);
+                }
+
+                Assert.Equal("10001", liste.SelectedKunde?.Kundennummer);
+            }
+        }
+
         /// <summary>Shows the list and waits until it has loaded (at most half a minute).</summary>
         private static void Anzeigen(KundenListControl liste)
         {

@@ -52,5 +52,35 @@ namespace Vallalia.Tests.Payments
             Assert.Equal(new[] { "2", "8500" }, dtaus.GetDTAUSE().Take(2));
             Assert.Contains("51000", dtaus.GetDTAUSString());
         }
+
+        [Fact]
+        public void InACreditRunEachNegativeMovementBecomesARecordOfItsOwnWhenMovementsAreNotMerged()
+        {
+            var bewegungen = new List<IDTAUSBewegung>
+            {
+                Bewegung(70001, 12030000, 202051, "Meier GmbH", "17", -50m),
+                Bewegung(70001, 12030000, 202051, "Meier GmbH", "18", -25m),
+            };
+            foreach (IDTAUSBewegung b in bewegungen)
+            {
+                IDTAUSBewegung bew = b;
+                DTAUSExport.CheckBewegung(ref bew, KennzeichenZahlung.Gutschrift);
+            }
+            // the run mode as DTAUSExport.Export sets it for a credit run (abrechnungGuthaben)
+            bool vorher = DTAUSExport.guthabenAbrechnen;
+            DTAUSExport.guthabenAbrechnen = true;
+            List<IDTAUSBewegung> zahlungen;
+            try
+            {
+                zahlungen = DTAUSExport.SortierenUndZusammenfassen(ref bewegungen, true);
+            }
+            finally
+            {
+                DTAUSExport.guthabenAbrechnen = vorher;
+            }
+
+            Assert.Equal(new[] { -50m, -25m }, zahlungen.Cast<DTAUSBewegung>().Select(z => z.Zahlbetrag));
+            Assert.All(bewegungen, b => Assert.Equal(VerarbeitungsErgebnis.OK, b.Ergebnis));
+        }
     }
 }

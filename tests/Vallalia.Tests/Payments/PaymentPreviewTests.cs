@@ -67,6 +67,27 @@ namespace Vallalia.Tests.Payments
         }
 
         [Fact]
+        public void ADiscountSplitOverLinesWithTaxKey99AndNoDiscountAccountIsReported()
+        {
+            var item = PaymentPreviewDataItem.CreateFromOposKonto(Lieferant("4711")).Single();
+            item.PayingBankAccount = new Konto();
+            item.ResetPaymentDetails();
+            item.BruttoPaymentAmount = -100m;
+            // two lines of the payment, both on the tax-exempt key 99, each with its share of the 2 % discount and no discount account
+            item.DetailedPaymentItems.Clear();
+            item.DetailedPaymentItems.Add(new PaymentPreviewDetailsItem { Betrag = -60m, SteuerschluesselId = 99, DiscountAmount = -1.20m });
+            item.DetailedPaymentItems.Add(new PaymentPreviewDetailsItem { Betrag = -40m, SteuerschluesselId = 99, DiscountAmount = -0.80m });
+            item.DiscountAmount = -2m;
+            var wj = new Wirtschaftsjahr { Versteuerungsart = Versteuerungsart.Soll };
+
+            var validator = new SepaUeberweisungValidator(new[] { item }, wj, SepaPaymentType.CreditTransferEbicsSct, false, null, null, null, null);
+
+            var error = Assert.Single(validator.ValidationErrors);
+            Assert.Contains("von 99 abweichender Steuerschlüssel oder ein Skontokonto in der Aufteilung", error.Message);
+            Assert.Empty(validator.GetValidItems());
+        }
+
+        [Fact]
         public void PostingsOfATransactionAreGroupedByTaxKeyOnTheInterimAccountOfThePaymentType()
         {
             var item = PaymentPreviewDataItem.CreateFromOposKonto(Lieferant("4711")).Single();
