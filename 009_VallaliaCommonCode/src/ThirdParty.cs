@@ -295,7 +295,7 @@ namespace Vallalia.Common.Code
         [DescriptionDe(".NET Framework 4.7.2 auf Systemen mit Windows 10 April 2018 Update")]
         V4_7_2_W10 = 461808,
         [Description(".NET Framework 4.7.2 On Prior Windows 10 April 2018 Update systems")]
-        [DescriptionDe(".NET Framework 4.7.2 auf Systemen mit Windows 10 April 2018 Update")]
+        [DescriptionDe(".NET Framework 4.7.2 auf Systemen vor Windows 10 April 2018 Update")]
         V4_7_2 = 461814,
         [Description(".NET Framework 4.8 On Windows 10 May 2019 Update systems")]
         [DescriptionDe(".NET Framework 4.8 auf Systemen mit Windows 10 May 2019 Update")]

@@ -63,11 +63,11 @@ namespace Vallalia.Common.Code
         [DescriptionDeAttribute(".NET Framework 4.7.2 auf Systemen mit Windows 10 April 2018 Update")]
         V4_7_2_W10 = 461808,
         /// <summary>
-        /// The German text here repeats the wording of the member above, so callers that show the
-        /// German description cannot tell these two apart.
+        /// The German text here differs from the wording of the member above, so callers that show the
+        /// German description can tell these two apart.
         /// </summary>
         [Description(".NET Framework 4.7.2 On Prior Windows 10 April 2018 Update systems")]
-        [DescriptionDeAttribute(".NET Framework 4.7.2 auf Systemen mit Windows 10 April 2018 Update")]
+        [DescriptionDeAttribute(".NET Framework 4.7.2 auf Systemen vor Windows 10 April 2018 Update")]
         V4_7_2 = 461814,
         /// <summary>
         /// The highest member; any larger release number still maps here until a newer member is
