@@ -367,7 +367,10 @@ namespace Vallalia.Kanzlei.Excel
             // Bold covers characters 0 to Aufbau.Length-1, e.g. 4 characters for "PI()". Aufbau
             // contains no line breaks, so the line breaks added after it do not shift this range.
             this.infoRich.SelectionLength = f.Aufbau.Length;
-            this.infoRich.SelectionFont = new Font(this.infoRich.Font, FontStyle.Bold);
+            using (Font bold = new Font(this.infoRich.Font, FontStyle.Bold))
+            {
+                this.infoRich.SelectionFont = bold;
+            }
             // Collapses the selection so the bold syntax is not shown highlighted.
             this.infoRich.SelectionLength = 0;
         }
