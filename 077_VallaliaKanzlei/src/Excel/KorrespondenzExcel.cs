@@ -32,9 +32,9 @@ namespace Vallalia.Kanzlei.Excel
                 Process togndume = new Process();
                 togndume.StartInfo.WindowStyle = ProcessWindowStyle.Hidden; 
                 togndume.StartInfo.FileName = vtsConverterPath;
-                // Unlike the fallback call, the paths here are not quoted, so a path containing
-                // spaces is split into separate arguments.
-                togndume.StartInfo.Arguments = "/quelle:" + source_path + " /ziel:" +   dest_path;
+                // As in the fallback call, the paths are quoted so that a path containing
+                // spaces stays a single argument.
+                togndume.StartInfo.Arguments = "/quelle:\"" + source_path + "\" /ziel:\"" +   dest_path + "\"";
                 togndume.Start();
                 do
                 {
@@ -128,11 +128,10 @@ namespace Vallalia.Kanzlei.Excel
                 if (cell.ValueType == SpreadsheetGear.ValueType.Text && !string.IsNullOrEmpty(cell.Text) && !cell.WrapText)
                 {
                     Font font;
-                    // Italic takes precedence over bold; a bold italic cell is measured with the
-                    // italic style only.
+                    // A bold italic cell is measured with both styles combined.
                     if (cell.Font.Italic)
                     {
-                        font = new Font(cell.Font.Name, (float)cell.Font.Size, FontStyle.Italic, GraphicsUnit.Pixel);
+                        font = new Font(cell.Font.Name, (float)cell.Font.Size, cell.Font.Bold ? FontStyle.Italic | FontStyle.Bold : FontStyle.Italic, GraphicsUnit.Pixel);
                     }
                     else if (cell.Font.Bold)
                     {
