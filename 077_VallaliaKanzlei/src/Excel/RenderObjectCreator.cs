@@ -302,7 +302,7 @@ namespace Vallalia.Kanzlei.Excel
                 renderArea.Children.Add(renderLine);
             }
 
-            if (ir.Borders[BordersIndex.EdgeRight].LineStyle == LineStyle.Double && worksheet.Cells[ir.Row, ir.Column + 1].Borders[BordersIndex.EdgeLeft].LineStyle != LineStyle.None)
+            if (ir.Borders[BordersIndex.EdgeRight].LineStyle == LineStyle.Double && worksheet.Cells[ir.Row, ir.Column + 1].Borders[BordersIndex.EdgeLeft].LineStyle == LineStyle.None)
             {
                 RenderLine renderLineRight = new RenderLine();
                 renderLineRight.X = 0;
