@@ -209,8 +209,11 @@ namespace Vallalia.Kanzlei.Excel
             this.workbookView.GetLock();
             try
             {
+                IWorkbook vorher = this.workbookView.ActiveWorkbook;
                 this.workbookView.ActiveWorkbook
                     = this.workbookView.ActiveWorkbookSet.Workbooks.OpenFromMemory( fileData );
+                if ( vorher != null )
+                    vorher.Close();
             }
             finally
             {
@@ -246,6 +249,8 @@ namespace Vallalia.Kanzlei.Excel
 		private void workbookView_RangeSelectionChanged( object sender, RangeSelectionChangedEventArgs e )
 		{
 			this.workbookView.GetLock();
+			try
+			{
 
 			this.toolStripButtonFett.Checked = workbookView.RangeSelection.Font.Bold;
 			this.toolStripButtonKursiv.Checked = workbookView.RangeSelection.Font.Italic;
@@ -290,10 +295,20 @@ namespace Vallalia.Kanzlei.Excel
 			this.toolStripComboBoxFonts.SelectedIndexChanged += toolStripComboBoxFonts_SelectedIndexChanged;
 
 			this.toolStripNumericUpDownSchriftgrad.ValueChanged -= toolStripNumericUpDownSchriftgrad_ValueChanged;
-			this.toolStripNumericUpDownSchriftgrad.Value = (decimal)workbookView.RangeSelection.Font.Size;
-			this.toolStripNumericUpDownSchriftgrad.ValueChanged += toolStripNumericUpDownSchriftgrad_ValueChanged;
+			try
+			{
+				this.toolStripNumericUpDownSchriftgrad.Value = (decimal)workbookView.RangeSelection.Font.Size;
+			}
+			finally
+			{
+				this.toolStripNumericUpDownSchriftgrad.ValueChanged += toolStripNumericUpDownSchriftgrad_ValueChanged;
+			}
 
-			this.workbookView.ReleaseLock();
+			}
+			finally
+			{
+				this.workbookView.ReleaseLock();
+			}
 		}
 
 		private void workbookView_ShowError( object sender, ShowErrorEventArgs e )
