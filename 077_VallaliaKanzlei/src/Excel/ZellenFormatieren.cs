@@ -135,6 +135,8 @@ namespace Vallalia.Kanzlei.Excel
             }
 
             workbookView.GetLock();
+            try
+            {
             // This local shadows the field numberFormat; the field is assigned only by the
             // category handler and buttonOK.
             String numberFormat = workbookView.RangeSelection.NumberFormat;
@@ -293,8 +295,11 @@ namespace Vallalia.Kanzlei.Excel
             // Bound only after every entry holds the selection's values, because the selection
             // handler copies the selected entry into linie_art and rahmenFarbe.
             rahmen.DataSource = alleRahmen;
-
+            }
+            finally
+            {
             workbookView.ReleaseLock();
+            }
             
         }
 
@@ -595,7 +600,10 @@ namespace Vallalia.Kanzlei.Excel
                 workbookView.RangeSelection.WrapText = zeilenumbruch.Checked;
                 workbookView.RangeSelection.MergeCells = zellen_verbinden.Checked;
 
-                workbookView.RangeSelection.Font.Name = schriftart.SelectedItem.ToString();
+                if (schriftart.SelectedItem != null)
+                {
+                    workbookView.RangeSelection.Font.Name = schriftart.SelectedItem.ToString();
+                }
 
                 int wert = schriftschnnitt.SelectedIndex;
                 switch (wert)
