@@ -2023,7 +2023,7 @@ namespace Vallalia.Kanzlei
 			protected override void OnFormClosing(FormClosingEventArgs e)
 			{
 				base.OnFormClosing(e);
-				if (e.Cancel == false && e.CloseReason != CloseReason.FormOwnerClosing && e.CloseReason != CloseReason.MdiFormClosing)
+				if (e.Cancel == false && e.CloseReason == CloseReason.UserClosing)
 				{
 					e.Cancel = true;
 					this.Hide();
