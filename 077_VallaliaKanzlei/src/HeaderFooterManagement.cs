@@ -414,7 +414,7 @@ namespace Vallalia.Kanzlei
                 cellFormat.LeftTextDistance = 0;
                 cellFormat.RightTextDistance = 0;
                 cellFormat.TopTextDistance = 0;
-                cellFormat.RightTextDistance = 0;
+                cellFormat.BottomTextDistance = 0;
 
                 if (hf.BlackLine)
                 {
