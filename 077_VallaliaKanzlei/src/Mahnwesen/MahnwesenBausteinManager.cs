@@ -111,6 +111,8 @@ namespace Vallalia.Kanzlei.Mahnwesen
                 if (string.IsNullOrEmpty(rtfTempFile) || !File.Exists(rtfTempFile))
                     return;
 
+                try
+                {
                 Mandant mandant = null;
 
                 // The client named in the parameters must exist, because the placeholder manager
@@ -182,9 +184,13 @@ namespace Vallalia.Kanzlei.Mahnwesen
                     bm.InternalParser.ParseTxTextControl(bm, textControl, true);
                 }
 
+                }
+                finally
+                {
                 // The template has already been loaded into the control, so the temp file is no
-                // longer needed once parsing is done.
+                // longer needed once parsing is done or has been abandoned.
                 Path.TryDeleteFile(rtfTempFile);
+                }
             }
         }
 
@@ -225,6 +231,8 @@ namespace Vallalia.Kanzlei.Mahnwesen
                 if (string.IsNullOrEmpty(rtfTempFile) || !File.Exists(rtfTempFile))
                     return;
 
+                try
+                {
                 Mandant mandant = null;
                 if (!managerPool.GetManager<MandantManager>().LoadMandantDict<Mandant>(new long[] { mahnParameter.MandantId }).TryGetValue(mahnParameter.MandantId, out mandant))
                     return;
@@ -264,8 +272,11 @@ namespace Vallalia.Kanzlei.Mahnwesen
 
                     bm.InternalParser.ParseTxTextControl(bm, textControl, true);
                 }
-
+                }
+                finally
+                {
                 Path.TryDeleteFile(rtfTempFile);
+                }
             }
         }
 
