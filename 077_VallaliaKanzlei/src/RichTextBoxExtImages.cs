@@ -413,6 +413,8 @@ namespace Vallalia.Kanzlei
 				this.images.Clear();
 
 				DisposeNativeInfoText();
+				toolTip.Dispose();
+				imageContextMenu.Dispose();
 			}
 
 			base.Dispose(disposing);
@@ -730,7 +732,7 @@ namespace Vallalia.Kanzlei
 				// Die Prozent Position berechen.
 				// Internal Position vom Bild berechnen.
 				if (!this.mouseDownPoint.IsEmpty && !mouseScreen.IsEmpty &&
-					this.mouseDownPoint.X != mouseScreen.X && this.mouseDownPoint.Y != mouseScreen.Y)
+					(this.mouseDownPoint.X != mouseScreen.X || this.mouseDownPoint.Y != mouseScreen.Y))
 				{
 					Int32 changeX = this.mouseDownPoint.X > mouseScreen.X ?
 						-(this.mouseDownPoint.X - mouseScreen.X) :
