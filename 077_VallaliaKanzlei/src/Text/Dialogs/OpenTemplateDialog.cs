@@ -142,7 +142,7 @@ namespace Vallalia.Kanzlei.Text.Dialogs
 			{
                 // Entries are taken as given, separated by '|', e.g. ".dot|.dotx" gives two
                 // filters. Unlike the constructor, no leading dot is added here.
-                string[] filter = value.Split('|');
+                string[] filter = value.Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
 				filters.Clear();
                 if (filter.Length > 0)
                 {
@@ -367,8 +367,8 @@ namespace Vallalia.Kanzlei.Text.Dialogs
         private void AddFile(string file)
         {
             string extension = Path.GetExtension(@file);
-            // List.Contains compares case-sensitively, so ".DOT" does not match the filter ".dot".
-            if (!filters.Contains(extension))
+            // The extension is compared case-insensitively, so ".DOT" matches the filter ".dot".
+            if (!filters.Exists((string f) => string.Equals(f, extension, StringComparison.OrdinalIgnoreCase)))
             {
                 return;
             }
@@ -394,7 +394,7 @@ namespace Vallalia.Kanzlei.Text.Dialogs
 
             // The key is the full path, the text only the file name. SelectedTemplates returns the
             // key.
-            lvFiles.Items.Add(file, Path.GetFileName(@file), extension).SubItems.Add(File.GetLastAccessTime(@file).ToString());
+            lvFiles.Items.Add(file, Path.GetFileName(@file), extension).SubItems.Add(File.GetLastWriteTime(@file).ToString());
         }
 
         /// <summary>
@@ -472,7 +472,7 @@ namespace Vallalia.Kanzlei.Text.Dialogs
         private bool IsAllowedFile(string file)
         {
             string ext = Path.GetExtension(file);
-            return filters.Contains(ext);
+            return filters.Exists((string f) => string.Equals(f, ext, StringComparison.OrdinalIgnoreCase));
         }
 
 		/// <summary>
