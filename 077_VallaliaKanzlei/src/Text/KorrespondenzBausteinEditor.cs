@@ -326,6 +326,7 @@ namespace Vallalia.Kanzlei.Text
 					g.Changed = changed;
 				}
 				fachbereich.VorlagenKorrBausteine.RaiseListChangedEvents = oldRaiseEvents;
+				fachbereich.VorlagenKorrBausteine.ResetBindings();
 
 				oldRaiseEvents = fachbereich.VorlagenBerBausteine.RaiseListChangedEvents;
 				fachbereich.VorlagenBerBausteine.RaiseListChangedEvents = false;
@@ -338,6 +339,7 @@ namespace Vallalia.Kanzlei.Text
 					g.Changed = changed;
 				}
 				fachbereich.VorlagenBerBausteine.RaiseListChangedEvents = oldRaiseEvents;
+				fachbereich.VorlagenBerBausteine.ResetBindings();
 			}
 
 			// Übrige Bausteine...
