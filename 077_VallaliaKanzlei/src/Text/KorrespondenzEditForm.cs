@@ -166,6 +166,9 @@ namespace Vallalia.Kanzlei.Text
                 else if (result == DialogResult.Yes)
                 {
                     this.Save();
+                    // A cancelled or failed save leaves the undo history, so the window stays open.
+                    if (this.vallaliaTextControl.CanUndo)
+                        e.Cancel = true;
                 }
             }
 
@@ -230,11 +233,17 @@ namespace Vallalia.Kanzlei.Text
                 this.vallaliaTextControl.Save(this.fileStream, StreamType.RichTextFormat);
 
                 this.vallaliaTextControl.ClearUndo();
+                this.SetTitel();
 
                 this.saved = true;
             }
             catch (Exception ex)
             {
+                if (this.fileStream == null)
+                {
+                    this.fileName = null;
+                    this.SetTitel();
+                }
                 Vallalia.Common.ExceptionHandler.Show(this, ex);
             }
         }
