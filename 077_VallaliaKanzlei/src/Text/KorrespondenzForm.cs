@@ -496,6 +496,7 @@ namespace Vallalia.Kanzlei.Text
             if (this.dokumentReadOnly) return false;
 
             string cacheFile = null;
+            bool cacheReady = false;
 
             try
             {
@@ -520,6 +521,7 @@ namespace Vallalia.Kanzlei.Text
                     cacheFile = Vallalia.IO.Path.CreateTempFileName(Path.GetTempPath(), "docCache", Korrespondenz.ExtDocument);
 
                     File.Copy(this.dokument, cacheFile, true);
+                    cacheReady = true;
                 }
                                 
                 // The stream is truncated before saving so that a shorter document leaves no bytes
@@ -545,7 +547,7 @@ namespace Vallalia.Kanzlei.Text
 
                 // A rollback happens only for a file that existed before this save. A newly
                 // created temp document has no earlier content to restore.
-                if (cacheFile != null)
+                if (cacheReady)
                 {
                     this.fileStream.SetLength(0);
 
