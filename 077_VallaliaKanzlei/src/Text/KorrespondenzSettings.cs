@@ -95,10 +95,10 @@ namespace Vallalia.Kanzlei.Text
                     if (value > 0)
                     {
                         if ((Fachbereich != null) && (Fachbereich.Id != value))
-                            Fachbereich = null;
+                            fachbereich = null;
                     }
                     else
-                        Fachbereich = null;
+                        fachbereich = null;
 
                     fachbereichId = value;
                     OnPropertyChanged(new PropertyChangedEventArgs("FachbereichId"));
