@@ -1040,7 +1040,7 @@ namespace Vallalia.Kanzlei.Text
 
                                     if (!String.IsNullOrEmpty(text))
                                         text = text.Remove(text.Length - Environment.NewLine.Length);
-                                    else
+                                    if (String.IsNullOrEmpty(text))
                                         text = " ";
 
                                     textField.Text = text;
