@@ -173,6 +173,8 @@ namespace Vallalia.Kanzlei.Text20
                 // blocked area, matching the double-click guard.
                 propertyGrid.Enabled = !textControl.DocumentTargetAreaCheckChanged || !textControl.BlockedArea;
             }
+            else
+                propertyGrid.SelectedObject = null;
         }
 
         private BausteinKuerzelCollection GetBausteinCollection()

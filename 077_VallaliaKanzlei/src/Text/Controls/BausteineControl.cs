@@ -138,7 +138,7 @@ namespace Vallalia.Kanzlei.Text.Controls
 
         /// <summary>
         /// Runs on every field enter and leave. An empty text at the input position clears the
-        /// grid. If the lookup fails, the grid keeps the object it showed before.
+        /// grid, and so does a text that matches no block.
         /// </summary>
         private void SetPropertyGrid()
         {
@@ -159,7 +159,10 @@ namespace Vallalia.Kanzlei.Text.Controls
             Bausteintext bt;
             object editable = null;
             if (!Baustein.TryGetBaustein(field, GetBausteinCollection(), TextTyp.Normal, out bt))
+            {
+                this.propertyGrid.SelectedObject = null;
                 return;
+            }
             object data = bt.Objekt;
             BeforeBausteinEditableBaseShowedEventArgs eva = new BeforeBausteinEditableBaseShowedEventArgs(bt);
             this.OnBeforBausteinEditableShowed(eva);
