@@ -255,7 +255,7 @@ namespace Vallalia.Kanzlei.Text20 {
                                 }
 
                                 if (beginn + lenght >= 0) {
-                                    lineStyles.Add((Math.Max(beginn, 0), lenght - beginn, style.Style));
+                                    lineStyles.Add((Math.Max(beginn, 0), lenght - Math.Max(beginn, 0), style.Style));
                                 }
                             }
                         }
@@ -911,7 +911,7 @@ namespace Vallalia.Kanzlei.Text20 {
 
                                 // Zeiger/Position im Source korrigieren (kalam keiern Tocken ersetzen)
                                 // -> in der Schleife wird am Ende wieder um 1 erhöht (Unterschied zwischen Länge und Index
-                                i += (j - i) + 1;
+                                i += (j - i);
 
                                 break;
                             }
