@@ -1073,6 +1073,10 @@ namespace Vallalia.Kanzlei.Text20
 					text = text.Substring(0, 400);
 				}
 				string[] textLines = Vallalia.Common.Strings.WrapText(text, 100);
+				for (int i = 0; i < textLines.Length; i++)
+				{
+					textLines[i] = textLines[i].Replace(@"\", @"\\").Replace("{", @"\{").Replace("}", @"\}");
+				}
 				text = string.Join<string>(@" \par ", textLines);
 				text += @" \par ...";
 				// Anzeigen im Dokument
