@@ -160,6 +160,13 @@ namespace Vallalia.Kanzlei.Text20
 				if (result == DialogResult.Yes)
 				{
 					Save();
+
+					// A failed or aborted save leaves the changes pending, so the form stays open.
+					if (vallaliaTextControl.CanUndo)
+					{
+						e.Cancel = true;
+						return;
+					}
 				}
 			}
 
@@ -238,6 +245,7 @@ namespace Vallalia.Kanzlei.Text20
 				vallaliaTextControl.SaveToStreamRtf(fileStream);
 
 				vallaliaTextControl.ClearUndo();
+				SetTitel();
 
 				saved = true;
 			}
@@ -325,6 +333,7 @@ namespace Vallalia.Kanzlei.Text20
 					message = message.Substring(0, 400);
 				}
 
+				message = message.Replace(@"\", @"\\").Replace("{", @"\{").Replace("}", @"\}");
 				message = string.Join(@" \par ", Strings.WrapText(message, 100));
 				message += @" \par ...";
 
