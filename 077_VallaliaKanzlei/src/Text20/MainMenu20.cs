@@ -105,7 +105,7 @@ namespace Vallalia.Kanzlei.Text20
                 this.textControl = value;
                 this.EventsTextControlEnterLeave(false);
 
-                if (this.textControl != null)
+                if (this.textControl != null && this.internalControl != null)
                 {
                     // Brings the shortcut state in line with the current focus right away, because
                     // no Enter or Leave event fires for a focus the control already has. This
