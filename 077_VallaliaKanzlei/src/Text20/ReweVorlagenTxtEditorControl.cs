@@ -276,6 +276,8 @@ namespace Vallalia.Kanzlei.Text20
             // GetTempFileName creates an empty file on disk, and SaveToFileRtf overwrites it. The
             // file is removed only after the transaction block has finished.
             var tempFilePath = System.IO.Path.GetTempFileName();
+            try
+            {
             this.txt.SaveToFileRtf(tempFilePath);
 
             // Änderungen uebernehmen:
@@ -314,15 +316,18 @@ namespace Vallalia.Kanzlei.Text20
 
                 // The commit runs only when a transaction object was returned. If the block is
                 // left by an exception, nothing is committed, and the temp file further down is
-                // not deleted.
+                // still deleted.
                 if (tr != null)
                 {
                     tr.Commit();
                 }
             }
-
-            // Aufräumen in temporärer Datei
-            Vallalia.IO.Path.TryDeleteFile(tempFilePath);
+            }
+            finally
+            {
+                // Aufräumen in temporärer Datei
+                Vallalia.IO.Path.TryDeleteFile(tempFilePath);
+            }
             vorlage.Changed = false;
             // Save treats undo/redo history as the dirty marker, so clearing it here keeps
             // IsChanged false and the save command inactive right after a successful save. The
