@@ -195,7 +195,7 @@ namespace Vallalia.Kanzlei.Text20
                 {
                     // Rows are matched by Id, not by reference, because the reload produced new
                     // objects. Rows without template data give null and never match.
-                    if ((r.UserData as ReweVorlagen)?.Id == select.Id)
+                    if ((r.DataSource as ReweVorlagen)?.Id == select.Id)
                     {
                         this.startGrid.Row = r.Index;
                         this.startGrid.TopRow = r.Index;
@@ -404,7 +404,7 @@ namespace Vallalia.Kanzlei.Text20
             {
                 // The editor's default extension is used both in the filter label and as the
                 // pattern. The file name starts as the template's name.
-                sfd.Filter = $"Vorlage (*{this.editorControl.DefaultFileExtension})|{this.editorControl.DefaultFileExtension}";
+                sfd.Filter = $"Vorlage (*{this.editorControl.DefaultFileExtension})|*{this.editorControl.DefaultFileExtension}";
                 sfd.FileName = vorlage.Bezeichnung;
                 if (sfd.ShowDialog(this) != DialogResult.OK)
                     return;
