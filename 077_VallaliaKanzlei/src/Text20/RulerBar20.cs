@@ -84,12 +84,12 @@ namespace Vallalia.Kanzlei.Text20
                 {
                     case DockStyle.Top:
                     case DockStyle.Bottom:
-                        InternalControl.RulerAlignmentLeft = false;
+                        if (InternalControl != null) { InternalControl.RulerAlignmentLeft = false; }
                         break;
 
                     case DockStyle.Left:
                     case DockStyle.Right:
-                        InternalControl.RulerAlignmentLeft = true;
+                        if (InternalControl != null) { InternalControl.RulerAlignmentLeft = true; }
                         break;
                 }
 
