@@ -209,6 +209,7 @@ namespace Vallalia.Kanzlei.Text20
           using (EnhancedBinaryWriter writer = new EnhancedBinaryWriter(this.documentStream))
             writer.Write(File.ReadAllBytes(backupFile));
 
+          this.documentStream.Position = 0;
           this.vallaliaTextControl20.LoadFromStreamRtf(this.documentStream);
         }
         return false;
@@ -511,11 +512,11 @@ namespace Vallalia.Kanzlei.Text20
               format.FormatFlags = StringFormatFlags.DirectionVertical;
               format.Alignment = StringAlignment.Center;
 
-              // The text is drawn vertically and inset by 2 pixels on each side of the painted
-              // area.
+              // The text is drawn vertically and inset by 2 pixels on each side of the
+              // button.
               e.Graphics.DrawString(this.verticalText, this.Font, brush, new Rectangle(
-               e.ClipRectangle.Left + 2, e.ClipRectangle.Top + 2,
-               e.ClipRectangle.Width - 4, e.ClipRectangle.Height - 4), format);
+               this.ClientRectangle.Left + 2, this.ClientRectangle.Top + 2,
+               this.ClientRectangle.Width - 4, this.ClientRectangle.Height - 4), format);
             }
       }
     }
