@@ -71,7 +71,7 @@ namespace Vallalia.Kanzlei.Text20
         {
             // The one-argument overload keeps the field's text in the document while it removes
             // the field.
-            return this.Remove(textField, false);
+            return this.Remove(textField, true);
         }
         /// <summary>
         /// removes a specified <see cref="TxTextField20"></see> object from the collection.
