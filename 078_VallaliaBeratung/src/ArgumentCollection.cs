@@ -119,9 +119,6 @@ namespace Vallalia.Beratung
                     if (eintext != innerFunction.Length)
                     {
                         innerFunction = innerFunction.Remove(eintext, newString.Length);
-
-                        if (Typ == TextTyp.RTF)
-                            eintext--;
                     }
                 }
 
@@ -242,7 +239,7 @@ namespace Vallalia.Beratung
         {
             // Resolves to the static two-argument overload, not object.Equals, because the
             // argument type matches exactly.
-            return Equals(this, arg);
+            return !ReferenceEquals(arg, null) && Equals(this, arg);
         }
 
         /// <summary>
