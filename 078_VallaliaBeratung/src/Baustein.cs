@@ -1443,9 +1443,9 @@ namespace Vallalia.Beratung
                                 if (gefKonto != null)
                                 {
                                     retList.Add(gefKonto);
+                                    kontenNr.Add(na);
                                     break;
                                 }
-                                kontenNr.Add(na);
                             }
                         }
                     }
@@ -3102,7 +3102,7 @@ namespace Vallalia.Beratung
                 foreach (SteuerArtEnum ddic in hochrechnungen.Keys)
                 {
                     foreach (BausteinSteuerhochrechnung bsh in hochrechnungen[ddic].Values)
-                        bsh.Dispose();
+                        if (bsh != null) bsh.Dispose();
                 }
                 hochrechnungen.Clear();
                 postfachUses.Clear();
