@@ -657,7 +657,7 @@ namespace Vallalia.Beratung
                 return true;
 
             // Pg- und PgMandanten Adressen
-            if (this.PgPerson != null && adr.PgPerson != null && this.PgPerson.Id == adr.PgPerson.Id)
+            if (this.GetPgPerson() != null && adr.GetPgPerson() != null && this.GetPgPerson().Id == adr.GetPgPerson().Id)
                 return true;
             if (this.PgMandant != null && adr.PgMandant != null && this.PgMandant.Id == adr.PgMandant.Id)
                 return true;
