@@ -56,8 +56,7 @@ namespace Vallalia.Beratung
             else
             {
                 // GetZeitraumByDate may give no period for stichtag. The checks further down test
-                // zeitraum for null before use, but the temporary-asset date lines below read
-                // zeitraum.Ende without such a test.
+                // zeitraum for null before use.
                 zeitraum = GetZeitraeume(baustein).GetZeitraumByDate(stichtag);
                 // Keyed by account number so that each account is read once and the accounts are
                 // visited in ascending number order.
@@ -125,13 +124,18 @@ namespace Vallalia.Beratung
                 else
                 {
                     // A temporary asset has no acquisition date, so it is dated at the last day of
-                    // the period's end month in its IAB year. Example: an IAB year of 2024 with a
+                    // the period's end month in its IAB year, or at the end of its IAB year when
+                    // there is no period. Example: an IAB year of 2024 with a
                     // period ending in February gives 29 February 2024.
-                    imVermDat = new DateTime(wg.IABDatumJahr, zeitraum.Ende.Month, DateTime.DaysInMonth(wg.IABDatumJahr, zeitraum.Ende.Month));
+                    imVermDat = zeitraum != null
+                        ? new DateTime(wg.IABDatumJahr, zeitraum.Ende.Month, DateTime.DaysInMonth(wg.IABDatumJahr, zeitraum.Ende.Month))
+                        : new DateTime(wg.IABDatumJahr, 12, 31);
                 }
                 // Computed for every asset, even those that are not temporary. The ZeitraumMitIAB
                 // case uses it to match an IAB year that falls in the period.
-                imVermDatAfa = new DateTime(wg.IABDatumJahr, zeitraum.Ende.Month, DateTime.DaysInMonth(wg.IABDatumJahr, zeitraum.Ende.Month));
+                imVermDatAfa = zeitraum != null
+                    ? new DateTime(wg.IABDatumJahr, zeitraum.Ende.Month, DateTime.DaysInMonth(wg.IABDatumJahr, zeitraum.Ende.Month))
+                    : DateTime.MinValue;
                 if (!wg.IsTemporaeresWg)
                 {
                     // Parent assets are kept even without bookings of their own, since their
@@ -312,14 +316,12 @@ namespace Vallalia.Beratung
                                 && (zeitraum != null && zeitraum.Beginn.Date <= imVermDat && imVermDat <= zeitraum.Ende.Date))
                                 wirtschaftsgueter.Add(wg);
                             break;
-                        // Unlike the other cases, this one reads zeitraum.Ende without a null
-                        // check.
                         case AfaNetWgHerkunft.AlleIabOhneWjHinzurechnung:   // ignoriert Neuanschaffungen in diesem Wj
                             if (wg.IsWgXiab)
                             {
                                 // An X-IAB asset acquired after the period is listed once, if at
                                 // least one of its IABs was fully reversed only after the period.
-                                if (wg.Anschaffungsdatum > zeitraum.Ende)
+                                if (zeitraum != null && wg.Anschaffungsdatum > zeitraum.Ende)
                                 {
                                     foreach( AfaAfaWirtschaftsgutAfaIab iab in wg.IabXwgCollection )
                                     {
@@ -424,8 +426,7 @@ namespace Vallalia.Beratung
             List<AfaAfaWirtschaftsgutAfaIab> iabItemListe = new List<AfaAfaWirtschaftsgutAfaIab>();
 
             // In the income-tax filter mode zeitraum stays null, so the ZeitraumMitIAB case adds
-            // nothing, and the AlleIabOhneWjHinzurechnung case reads zeitraum.Ende for fully
-            // reversed entries.
+            // nothing, and the AlleIabOhneWjHinzurechnung case skips fully reversed entries.
             if (!(filter.FilterEnabled && filter.IsEinkommensteuer))
             {
                 zeitraum = GetZeitraeume( baustein ).GetZeitraumByDate( stichtag );
@@ -473,7 +474,7 @@ namespace Vallalia.Beratung
                             (
                                     !iabWg.HasWirtschaftsgut && iabWg.AfaIab.GebildetInZeitraum.Beginn < stichtag && !iabWg.IsVollstRgm
                             )
-                            || (iabWg.IsVollstRgm && iabWg.DatumVollRgm > zeitraum.Ende))
+                            || (iabWg.IsVollstRgm && zeitraum != null && iabWg.DatumVollRgm > zeitraum.Ende))
                             iabListe.Add(iabWg);
                         break;
                     case AfaNetWgHerkunft.IabHinzuRueck:
