@@ -543,9 +543,9 @@ namespace Vallalia.Beratung
                             {
                                 if (actWg.IsWgXiab)
                                 {
-                                    // The fiscal-year deduction column is filled from the add-back
+                                    // The fiscal-year deduction column is filled from the deduction
                                     // sum of linked entries within the main period.
-                                    werte[spalte][++row] = new Zellenwert(actWg.IabXwgCollection.GetSummeHinzurechnungsbetragImZeitraum(zeitraum.Beginn, zeitraum.Ende).ToString("N2"));
+                                    werte[spalte][++row] = new Zellenwert(actWg.IabXwgCollection.GetSummeAbzusgsbetragImZeitraum(zeitraum.Beginn, zeitraum.Ende).ToString("N2"));
                                 }
                                 else
                                     werte[spalte][++row] = new Zellenwert("0,00");
