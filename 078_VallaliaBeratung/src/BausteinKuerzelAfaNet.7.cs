@@ -209,7 +209,7 @@ namespace Vallalia.Beratung
                         else if (spalte.Typ == TabelleAfaNetIabs.SpalteIabGebildetInWj)
                         {
                             // Only the year in which the IAB period ends is shown.
-                            spaltenBetraege[spalte][zCount] = new Zellenwert(wg_iab.AfaIab.GebildetInZeitraum.Ende.Year.ToString());
+                            spaltenBetraege[spalte][zCount] = new Zellenwert(wg_iab.AfaIab.GebildetInZeitraum != null ? wg_iab.AfaIab.GebildetInZeitraum.Ende.Year.ToString() : string.Empty);
                         }
                         else if (spalte.Typ == TabelleAfaNetIabs.SpalteIabProzente)
                         {
@@ -289,8 +289,7 @@ namespace Vallalia.Beratung
                             // The reduction amount is taken over the whole time range, not only
                             // start to ende.
                             decimal betrag = wg_iab.GetMinderungsbetragImZeitraum(DateTime.MinValue, DateTime.MaxValue);
-                            spaltenBetraege[spalte][zCounter] = new Zellenwert(betrag.ToString("N2"));
-                            summen.SummeMinderungsbetrag += betrag;
+                            spaltenBetraege[spalte][zCount] = new Zellenwert(betrag.ToString("N2"));
                         }
 
                         if (!zeilen.Contains(zCount))
