@@ -263,9 +263,9 @@ namespace Vallalia.Beratung
                     summen.SummeGeminderteAHK += geminderteAhk;
                     summen.SummeGeplanteAhk += wg.IABBetrag;
                     summen.SummeHinzurechnung += hinzurechnung;
-                    // The reversal total picks full or partial by the IsVollstaendigRgmIab flag,
-                    // while the column above picks by whether the partial amount is zero.
-                    summen.SummeBetragDerRGM += wg.IsVollstaendigRgmIab ? wg.IABBetragVollRGM : wg.IABBetragTeilRGM;
+                    // The reversal total picks full or partial like the column above, by whether
+                    // the partial amount is zero.
+                    summen.SummeBetragDerRGM += wg.IABBetragTeilRGM != decimal.Zero ? wg.IABBetragTeilRGM : wg.IABBetragVollRGM;
                 }
             }
             // Dictionary.Add throws on a repeated key, so each call must end on a row number not
@@ -643,11 +643,11 @@ namespace Vallalia.Beratung
             }
             // The linear monthly flag is part of the key because it changes the computed booking
             // for the same period.
-            key = new AfaBerichtsBuchungKey(beginn, ende, betrachtungBilanz, filter.TypMonatlicheAuswertung == AuswertungMonatlichEnum.MitMonatlicherAnteilLinear);
+            key = new AfaBerichtsBuchungKey(beginn, ende, betrachtungBilanz, filter != null && filter.TypMonatlicheAuswertung == AuswertungMonatlichEnum.MitMonatlicherAnteilLinear);
 
             if (!col.TryGetValue(key, out buchung))
             {
-                buchung = wg.GetVerdichteteBuchung(beginn, ende, betrachtungBilanz, true,filter.TypMonatlicheAuswertung);
+                buchung = filter != null ? wg.GetVerdichteteBuchung(beginn, ende, betrachtungBilanz, true,filter.TypMonatlicheAuswertung) : wg.GetVerdichteteBuchung(beginn, ende, betrachtungBilanz);
                 col.Add(key, buchung);
             }
 
