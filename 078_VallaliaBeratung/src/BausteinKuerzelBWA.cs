@@ -117,6 +117,7 @@ namespace Vallalia.Beratung
       else if (Typ == BausteinKuerzelTyp.BwaKtoSaldo)
       {
         bool drehen = arguments[ArgumentenNamen.Vorzeichendrehen] != null ? arguments[ArgumentenNamen.Vorzeichendrehen].Boolean : false;
+        List<string> gesehen = new List<string>();
         foreach (BausteinAdresse mandant in mandanten)
         {
           DateTime von, bis;
@@ -133,6 +134,8 @@ namespace Vallalia.Beratung
               {
                 foreach (BausteinKonto konto in kontenlist[pos])
                 {
+                  if (gesehen.Contains(konto.Nummer)) continue;
+                  gesehen.Add(konto.Nummer);
                   decimal wert = 0;
                   ulong dummy;
                   // Accounts whose number is not purely numeric are still output, but as a
