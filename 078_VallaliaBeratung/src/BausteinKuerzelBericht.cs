@@ -490,11 +490,12 @@ namespace Vallalia.Beratung
                             Dictionary<uint, List<BausteinKonto>> positionsKonten = GetKonten(baustein, mandant, arguments, wjEnde, ztr, 0);
                             foreach (uint position in positionsKonten.Keys)
                             {
-                                Dictionary<string, decimal> kontowerte = GetKontenwerte(baustein, mandant, GetKontenBetragArt(spalteWert.BetragArt), zeitraum.Key, zeitraum.Value, position, kontenListe, false, arguments);
+                                Dictionary<string, decimal> kontowerte = GetKontenwerte(baustein, mandant, GetKontenBetragArt(spalteWert.BetragArt), zeitraum.Key, zeitraum.Value, position, positionsKonten[position], false, arguments);
                                 if (spalte.Typ == TabelleBase.SpalteDiffVjBetrag || spalte.Typ == TabelleBase.SpalteDiffVjProzent)
                                 {
                                     KeyValuePair<DateTime, DateTime> zeitraum2 = zeitraumSetzen(ztr - 1);
-                                    Dictionary<string, decimal> kontowerte2 = GetKontenwerte(baustein, mandant, GetKontenBetragArt(spalteWert.BetragArt), zeitraum2.Key, zeitraum2.Value, position, kontenListe, false, arguments);
+                                    GetKonten(baustein, mandant, arguments, wjEnde, ztr - 1, 0).TryGetValue(position, out List<BausteinKonto> vorjahrKonten);
+                                    Dictionary<string, decimal> kontowerte2 = GetKontenwerte(baustein, mandant, GetKontenBetragArt(spalteWert.BetragArt), zeitraum2.Key, zeitraum2.Value, position, vorjahrKonten ?? new List<BausteinKonto>(), false, arguments);
                                     // The keys are copied to a list because the dictionary is
                                     // written to inside the loop.
                                     foreach (string bezeichnung in new List<string>(kontowerte.Keys))
@@ -538,9 +539,10 @@ namespace Vallalia.Beratung
                                     }
                                     else
                                     {
-                                        // This assumes the current-period pass has already created
-                                        // a cell for the account number.
-                                        Zellenwert zellenwert = zellenwerte[spalteWert][kontoNummer];
+                                        // An account without a cell from the current-period pass
+                                        // gets one with a current value of 0.
+                                        if (!zellenwerte[spalteWert].TryGetValue(kontoNummer, out Zellenwert zellenwert))
+                                            zellenwert = new Zellenwert(0m.ToString());
                                         // A missing or unparsable prior-year text starts the sum
                                         // at 0.
                                         decimal.TryParse(zellenwert.Vorjahreswert, out decimal vorjahresWert);
@@ -811,11 +813,11 @@ namespace Vallalia.Beratung
                                     continue;
                                 if (davonPosAnzeige == Anzeigebereiche.Bilanz_Passiv && bPos.Bereich != GliederungBereich.Passiva)
                                     continue;
-                                if (davonPosAnzeige == Anzeigebereiche.BilanzUndGuV_Beide && !(bPos.Bereich == GliederungBereich.Aussenfinanzierung && bPos.Bereich == GliederungBereich.Innenfinanzierung))
+                                if (davonPosAnzeige == Anzeigebereiche.BilanzUndGuV_Beide && !(bPos.Bereich == GliederungBereich.Aussenfinanzierung || bPos.Bereich == GliederungBereich.Innenfinanzierung))
                                     continue;
-                                if (davonPosAnzeige == Anzeigebereiche.BilanzUndGuV_Aktiv && !((bPos.Bereich == GliederungBereich.Aussenfinanzierung && bPos.Bereich == GliederungBereich.Innenfinanzierung) && bPos.Bereich == GliederungBereich.Aktiva))
+                                if (davonPosAnzeige == Anzeigebereiche.BilanzUndGuV_Aktiv && !((bPos.Bereich == GliederungBereich.Aussenfinanzierung || bPos.Bereich == GliederungBereich.Innenfinanzierung) || bPos.Bereich == GliederungBereich.Aktiva))
                                     continue;
-                                if (davonPosAnzeige == Anzeigebereiche.BilanzUndGuV_Passiv && !((bPos.Bereich == GliederungBereich.Aussenfinanzierung && bPos.Bereich == GliederungBereich.Innenfinanzierung) && bPos.Bereich == GliederungBereich.Passiva))
+                                if (davonPosAnzeige == Anzeigebereiche.BilanzUndGuV_Passiv && !((bPos.Bereich == GliederungBereich.Aussenfinanzierung || bPos.Bereich == GliederungBereich.Innenfinanzierung) || bPos.Bereich == GliederungBereich.Passiva))
                                     continue;
                             }
                             // Accounts without a balance in either period add nothing, so no empty
@@ -922,8 +924,9 @@ namespace Vallalia.Beratung
                     {
                         // Every account gets an entry, even with no value, so accounts with a 0
                         // balance still produce a line.
-                        if (!ktoBetraege.ContainsKey(konto.Nummer))
-                            ktoBetraege.Add(konto.Nummer, 0);
+                        if (ktoBetraege.ContainsKey(konto.Nummer))
+                            continue;
+                        ktoBetraege.Add(konto.Nummer, 0);
                         // An account assigned to several positions has its values from all of them
                         // summed.
                         foreach (Dictionary<string, decimal> posKonteWerte in daten.Values)
@@ -1050,7 +1053,7 @@ namespace Vallalia.Beratung
                     bilTyp = BuchungBilanzTypen.Fortschreibung;
                 else if (betragArt.Art != BausteinKontoArten.Saldo_Jahr)
                 {
-                    if (FibuErfFound(baustein, mandant, bZeitraum))
+                    if (bZeitraum != null && FibuErfFound(baustein, mandant, bZeitraum))
                         bilTyp = BuchungBilanzTypen.Fortschreibung;
                 }
                 // Account values are cached for the lifetime of this instance, keyed by client
