@@ -42,9 +42,9 @@ namespace Vallalia.Beratung
             }
 
             var text = this.normalTxt.Text;
-            // One past the caret, so a caret right after the last character still counts as inside
-            // the shortcut.
-            var baustellePos = this.normalTxt.SelectionStart + 1;
+            // The caret position itself, so a caret right after the last character still counts as
+            // inside the shortcut.
+            var baustellePos = this.normalTxt.SelectionStart;
 
             foreach (var bst in kuerzel)
             {
@@ -58,8 +58,8 @@ namespace Vallalia.Beratung
 
                 while ((searchPosBeginn = text.IndexOf(bst.CompleteText, searchPosBeginn)) > -1)
                 {
-                    // With text "ab XY cd" and shortcut "XY", a caret at 3 to 5 gives positions 4
-                    // to 6, and both bounds of 3 to 5 hold.
+                    // With text "ab XY cd" and shortcut "XY", a caret at 3 to 5 gives positions 3
+                    // to 5, and both bounds of 3 to 5 hold.
                     if (searchPosBeginn <= baustellePos && searchPosBeginn + bst.CompleteText.Length >= baustellePos)
                     {
                         beginn = searchPosBeginn;
