@@ -113,7 +113,9 @@ namespace Vallalia.Beratung
             {
                 if (mahnungen)
                 {
-                    return GetKuerzelValueMahnungen(baustein, arguments);
+                    result = GetKuerzelValueMahnungen(baustein, arguments);
+                    perskontoNummern = null;
+                    return result;
                 }
                 if (Typ == BausteinKuerzelTyp.OPOSAltersreport)
                 {
@@ -935,18 +937,24 @@ namespace Vallalia.Beratung
         }
 
         /// <summary>
-        /// Orders the aging rows by due date alone, so the table runs from the earliest to the
-        /// latest due date.
+        /// Orders the aging rows by due date, then by account number and document number, so the
+        /// table runs from the earliest to the latest due date.
         /// </summary>
         private class OPOSKEyComparer : IComparer<OPOSKey>
         {
             /// <summary>
             /// The SortedDictionary uses this comparer rather than Equals, so two keys count as one
-            /// row when their due dates compare equal.
+            /// row only when due date, account number and document number all match.
             /// </summary>
             public int Compare(OPOSKey x, OPOSKey y)
             {
-                return x.Faelligkeitsdatum.CompareTo(y.Faelligkeitsdatum);
+                int cmp = x.Faelligkeitsdatum.CompareTo(y.Faelligkeitsdatum);
+                if (cmp != 0)
+                    return cmp;
+                cmp = String.CompareOrdinal(x.Kontonummer, y.Kontonummer);
+                if (cmp != 0)
+                    return cmp;
+                return String.CompareOrdinal(x.Belegnummer, y.Belegnummer);
             }
         }
 
