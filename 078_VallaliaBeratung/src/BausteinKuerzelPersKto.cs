@@ -149,9 +149,10 @@ namespace Vallalia.Beratung
                                 // account.
                                 if (konto.VbPersKonto != null && konto.VbPersKonto.Konzern != 0) //       Konzernkonto suchen
                                 {
+                                    string konzernNummer = konto.VbPersKonto.Konzern.ToString();
                                     foreach (Vallalia.Beratung.Objects.BausteinKonten bausteinKonten in konten)
                                     {
-                                        if ((konto = bausteinKonten.FindKontoByNummer(konto.VbPersKonto.Konzern.ToString())) != null)
+                                        if ((konto = bausteinKonten.FindKontoByNummer(konzernNummer)) != null)
                                             break;
                                     }
                                 }
