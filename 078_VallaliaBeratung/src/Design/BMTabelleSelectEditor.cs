@@ -16,7 +16,7 @@ namespace Vallalia.Beratung.Design
     {
         public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
         {
-            // Stays 0 here, so a Mandant selection is written as origin 0, the same as Archiv.
+            // Mandant number of the current origin; written back when a Mandant table is selected.
             uint mand = 0;
             if (context.Instance is BausteinEditableBMTabelle)
             {
@@ -46,6 +46,7 @@ namespace Vallalia.Beratung.Design
                     else if (bms.BMTabelleHerkunft > 0)
                     {   
                         source = BMTabelleSource.Mandant;
+                        mand = (uint)bms.BMTabelleHerkunft;
                     }
                     else
                         throw new ArgumentException("Unbekannte Tabellenherkunft!");
