@@ -9,6 +9,7 @@ namespace Vallalia.Beratung.Design
 	{
 
 		private BerichtZusatzdatenControl control;
+		private object controlLw;
 
 
 		public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
@@ -22,10 +23,13 @@ namespace Vallalia.Beratung.Design
                 BausteinEditableBase baustein = (BausteinEditableBase)context.Instance;
 
 				
-                // The control is built once per editor instance and reused, so it keeps the
-                // VallaliaLw of the first instance it was created for.
-                if (control == null)
+                // The control is built per editor instance and reused as long as the
+                // VallaliaLw of the edited instance stays the same.
+                if (control == null || !Equals(controlLw, baustein.VallaliaLw))
+				{
+					controlLw = baustein.VallaliaLw;
 					control = new BerichtZusatzdatenControl(((BausteinEditableBase)context.Instance).VallaliaLw );
+				}
 
 				control.Selected = (decimal) value;
 				control.WindowsFormsEditorService = editorService;
