@@ -58,6 +58,8 @@ namespace Vallalia.Beratung.Design
 
 		readonly List<TabellenDefinition.DefaultDefinition> defaultDefinitions;
 
+		readonly Dictionary<Font, Font> markierteSpalteFonts = new Dictionary<Font, Font>();
+
 
 
 		#region LastClickedColumn
@@ -103,6 +105,7 @@ namespace Vallalia.Beratung.Design
 
 			this.formatControl.Selected = this.tabellenDefinition.Formatierung;
 
+			this.LastClickedColumn = -1;
 			this.spaltenGrid.Columns.Clear();
 
 			// Pass false because these columns already belong to the definition. Passing true
@@ -137,6 +140,14 @@ namespace Vallalia.Beratung.Design
 			// Runs on every close, including Cancel. Callers must use DialogResult to decide
 			// whether to take the result.
 			this.tabellenDefinition.Formatierung = this.formatControl.Selected;
+		}
+
+		protected override void OnFormClosed(FormClosedEventArgs e)
+		{
+			base.OnFormClosed(e);
+			foreach (Font f in this.markierteSpalteFonts.Values)
+				f.Dispose();
+			this.markierteSpalteFonts.Clear();
 		}
 		#endregion
 
@@ -389,7 +400,13 @@ namespace Vallalia.Beratung.Design
 			if (this.LastClickedColumn == e.ColumnIndex)
 			{
 				// Marks the selected column, including its header cell.
-				e.CellStyle.Font = new Font(e.CellStyle.Font, FontStyle.Bold | FontStyle.Underline);
+				Font markiert;
+				if (!this.markierteSpalteFonts.TryGetValue(e.CellStyle.Font, out markiert))
+				{
+					markiert = new Font(e.CellStyle.Font, FontStyle.Bold | FontStyle.Underline);
+					this.markierteSpalteFonts.Add(e.CellStyle.Font, markiert);
+				}
+				e.CellStyle.Font = markiert;
 				e.CellStyle.ForeColor = Color.Blue;
 			}
 		}
