@@ -239,7 +239,7 @@ namespace Vallalia.Beratung.Editable
             {
                 if (paraMonatFest != Math.Floor(value))
                 {
-                    paraMonatFest = value;
+                    paraMonatFest = Math.Floor(value);
                     // The mirror rule of ParaMonat: a fixed month clears the relative month unless
                     // the new fixed value is 51 or 52, in which case both are kept.
                     if (paraMonatFest != 51 && paraMonatFest != 52)
