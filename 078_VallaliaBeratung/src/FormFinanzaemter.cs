@@ -104,18 +104,19 @@ namespace Vallalia.Beratung
                     // only the types the client has. The break adds each type at most once.
                     if (mandSteuerarten == null)
                     {
-                        mandSteuerarten = new List<SteuerArtCollection.SteuerArt>();
+                        List<SteuerArtCollection.SteuerArt> arten = new List<SteuerArtCollection.SteuerArt>();
                         foreach (SteuerArtCollection.SteuerArt col in new SteuerArtCollection())
                         {
                             foreach (BausteinPersonFinanzamt pf in baustein.GetFinanzaemterMandant(bausteinAdresse))
                             {
                                 if (col.Art == pf.SteuerArt)
                                 {
-                                    mandSteuerarten.Add(col);
+                                    arten.Add(col);
                                     break;
                                 }
                             }
                         }
+                        mandSteuerarten = arten;
                     }
                     // Rebinding clears the current selection whenever the type changes.
                     listBox.DataSource = mandSteuerarten;
@@ -127,18 +128,19 @@ namespace Vallalia.Beratung
                     // Same caching for the client's tax offices, matched by number.
                     if (mandFinanzaemter == null)
                     {
-                        mandFinanzaemter = new List<BausteinFinanzamt>();
+                        List<BausteinFinanzamt> aemter = new List<BausteinFinanzamt>();
                         foreach (BausteinFinanzamt fin in finanzaemter)
                         {
                             foreach (BausteinPersonFinanzamt pf in baustein.GetFinanzaemterMandant(bausteinAdresse))
                             {
                                 if (fin.Nummer == pf.FinanzamtsNummer)
                                 {
-                                    mandFinanzaemter.Add(fin);
+                                    aemter.Add(fin);
                                     break;
                                 }
                             }
                         }
+                        mandFinanzaemter = aemter;
                     }
                     listBox.DataSource = mandFinanzaemter;
                     listBox.DisplayMember = "Name";
