@@ -249,13 +249,12 @@ namespace Vallalia.Beratung
 				{
 					// interne Binärdaten schreiben
 					zsw.Write(internFormat, 0, internFormat.Length);
-					// Flush pushes the written bytes through the compressor into ms3 before
-					// ToArray reads it.
-					zsw.Flush();
-
-					// Binärdaten in einen Unicode-String umwandeln
-					return "\\txtunibyte" + Convert.ToBase64String(ms3.ToArray());
+					// Closing the writer at the end of this block pushes the final compressed
+					// bytes into ms3 before ToArray reads it.
 				}
+
+				// Binärdaten in einen Unicode-String umwandeln
+				return "\\txtunibyte" + Convert.ToBase64String(ms3.ToArray());
 			}
 		}
 		#endregion
@@ -565,7 +564,7 @@ namespace Vallalia.Beratung
 				textControl.FormattingPrinter = "Display";
 
 				//TextControl duch Aufruf von CreateGraphics initialisieren (geht nicht in Designer)
-				textControl.CreateGraphics();
+				textControl.CreateGraphics().Dispose();
 
 				textControl.Text = String.Empty;
 				// A control created here belongs to the wrapper and is disposed with it.
