@@ -957,6 +957,8 @@ namespace Vallalia.Beratung
             // Without a sum row, the last data row is two rows above Rows.Count, because one more
             // row was appended under it.
             int lastRow = this.summenZeile == -1 ? renderTable.Rows.Count - 2 : this.summenZeile;
+            if (lastRow < 0)
+                return;
             if ((this.tabellenDefinition.Anzeige & TabellenAnzeigeArten.SummenzeilenFettdruck) != 0)
                 renderTable.Rows[lastRow].Style.FontBold = true;
 
