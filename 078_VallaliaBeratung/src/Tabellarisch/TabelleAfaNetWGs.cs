@@ -98,7 +98,7 @@ namespace Vallalia.Beratung.Tabellarisch
         public static readonly TabellenSpaltenTypen SpalteAfaIABBetragRueckgaengigmachung = new TabellenSpaltenTypen( "IAB: Betrag der Rückgängigmachung", "AIBRG", SpaltenDarstellung.None, true, SpaltenSummen.Sum );
         public static readonly TabellenSpaltenTypen SpalteAfaIABJahrRueckgaengigmachung = new TabellenSpaltenTypen( "IAB: Jahr der Rückgängigmachung", "AIJRG", SpaltenDarstellung.None, false, SpaltenSummen.None );
         public static readonly TabellenSpaltenTypen SpalteAfaIABAbzugsbetragImJahrDerBildung = new TabellenSpaltenTypen( "IAB: Abzugsbetrag im Jahr der Bildung", "AIAIJB", SpaltenDarstellung.None, true, SpaltenSummen.Sum );
-        public static readonly TabellenSpaltenTypen SpalteAfaIABProzentImJahrDerBildung = new TabellenSpaltenTypen( "IAB: Abzugsbetrag im Jahr der Bildung", "AIPIJB", SpaltenDarstellung.None, true, SpaltenSummen.Sum );
+        public static readonly TabellenSpaltenTypen SpalteAfaIABProzentImJahrDerBildung = new TabellenSpaltenTypen( "IAB: Prozent im Jahr der Bildung", "AIPIJB", SpaltenDarstellung.None, true, SpaltenSummen.Sum );
         public static readonly TabellenSpaltenTypen SpalteAfaAbzugsbetragAufstockungFolgejahr1 = new TabellenSpaltenTypen( "IAB: Abzugsbetrag Aufstockung Folgejahr 1", "AIABZUGAFJ1", SpaltenDarstellung.None, true, SpaltenSummen.Sum );
         public static readonly TabellenSpaltenTypen SpalteAfaAbzugsbetragAufstockungFolgejahr2 = new TabellenSpaltenTypen( "IAB: Abzugsbetrag Aufstockung Folgejahr 2", "AIABZUGAFJ2", SpaltenDarstellung.None, true, SpaltenSummen.Sum );
         public static readonly TabellenSpaltenTypen SpalteAfaIABAufstockungAhkFolgejahr1 = new TabellenSpaltenTypen( "IAB: AHK Aufstockung im Folgejahr 1", "AIAUFAHKFJ1", SpaltenDarstellung.None, true, SpaltenSummen.Sum );
@@ -201,15 +201,15 @@ namespace Vallalia.Beratung.Tabellarisch
             // header.
             yield return new DefaultDefinition("Vorschau der Abschreibung", "#,##0.00|0=AKTO;1=AKTOB;2=NR;3=BEZ;4=AM;5=AART;6=APROZ;7=AAN;8=ALA;9=ALKASA;10=ALRBW;11=ALLASA;12=ALLASA;13=ALLASA;14=ALLASA;15=ALRBW|11=1;12=2;13=3;14=4;15=4||511|0=15;1=54;3=56;4=7;5=7;6=11;8=23;9=21;10=22;11=19;12=19;13=19;14=19;15=22|0=WG-Nr./!r!n Konto;1=Bezeichnung;2=WG-Nr.;3=Bezeichnung;4=ND!r!nMte.;5=AfA-!r!n Art;6=AfA!r!n %;7=Datum !r!nAK/HK;8=AHK!r!n!r!n;9=AfA/SAfA kum.!r!n#20#;10=RBW!r!n#20#!r!n;11=AfA!r!n#20(1)#!r!n;12=AfA!r!n#20(2)#!r!n;13=AfA!r!n#20(3)#!r!n;14=AfA!r!n#20(4)#!r!n;15=RBW!r!n#20(4)#!r!n|9=1|26,26|0=2;1=3;-1=-1;-1=-1|");
             yield return new DefaultDefinition("IAB - Bildung aktuelles WJ", "#,##0.00|0=NR;1=BEZ;2=AIF;3=AIVAHK;4=AIJ;5=AIP;6=AIA|||271|0=12;1=48;2=38;3=29;4=16;5=14;6=28|0=WG-Nr.;1=Bezeichnung WG;2=Funktion;3=geplante AK/HK;4=gebildet für WJ;5=max.40% d. gepl.AK/HK|||");
-            yield return new DefaultDefinition("IAB - Hinzurechnung - Rückgängigmachung (quer)", "#,##0.00|0=NR;1=BEZ;2=AIVAHK;3=AIJ;4=AIA;5=AAN;6=ALA;7=AIHIB;8=AIGAHK;9=AIBRG;10=AIJRG|6=1||271|0=11;1=54;2=26;3=12;4=26;5=17;6=26;7=23;8=27;9=27;10=26|0=WG-Nr.;1=Bezeichnung;2=geplante AK / HK;3=gebildet für WJ;4=Abzugsbetrag||28,29|");
-            yield return new DefaultDefinition("IAB - Hinzurechnung - Rückgängigmachung (hoch)", "#,##0.00|0=NR;1=BEZ;2=AIVAHK;3=AIJ;4=AIA;5=AAN;6=ALA;7=AIHIB;8=AIGAHK;9=AIBRG;10=AIJRG|6=1||271|0=13;1=32;2=19;3=10;4=15;5=13;6=19;7=15;8=20;9=16;10=14|0=WG-Nr.;1=Bezeichnung;2=geplante AK / HK;3=gebildet für WJ;4=Abzugsbetrag||28,29||");
+            yield return new DefaultDefinition("IAB - Hinzurechnung - Rückgängigmachung (quer)", "#,##0.00|0=NR;1=BEZ;2=AIVAHK;3=AIJ;4=AIA;5=AAN;6=ALA;7=AIHIB;8=AIGAHKAktZr;9=AIBRG;10=AIJRG|6=1||271|0=11;1=54;2=26;3=12;4=26;5=17;6=26;7=23;8=27;9=27;10=26|0=WG-Nr.;1=Bezeichnung;2=geplante AK / HK;3=gebildet für WJ;4=Abzugsbetrag||28,29|");
+            yield return new DefaultDefinition("IAB - Hinzurechnung - Rückgängigmachung (hoch)", "#,##0.00|0=NR;1=BEZ;2=AIVAHK;3=AIJ;4=AIA;5=AAN;6=ALA;7=AIHIB;8=AIGAHKAktZr;9=AIBRG;10=AIJRG|6=1||271|0=13;1=32;2=19;3=10;4=15;5=13;6=19;7=15;8=20;9=16;10=14|0=WG-Nr.;1=Bezeichnung;2=geplante AK / HK;3=gebildet für WJ;4=Abzugsbetrag||28,29||");
             yield return new DefaultDefinition("IAB - alle geplante Investitionen", "#,##0.00|0=NR;1=BEZ;2=AIF;3=AIVAHK;4=AIJ;5=AIP;6=AIA|||271|0=13;1=48;2=43;3=26;4=15;5=15;6=23|0=WG-Nr.;1=Bezeichnung Wirtschaftsgut;2=Funktion;3=geplante AK / HK;4=gebildet für WJ;5=in % (max. 40% der gepl. AHK);6=Abzugsbetrag|||");
             // This preset and the next differ only by the ALABR column at position 7 and the
             // widths.
             yield return new DefaultDefinition("Liste der Wirtschaftsgüter mit Abgang", "#,##0.00|0=AKTO;1=NR;2=BEZ;3=AAN;4=ALAHZU;5=ALAKUM;6=ALSAAA;7=ALABR;8=ALRBW|||63|0=15;1=15;2=35;3=16;4=20;5=20;6=20;7=22;8=22|0=Konto;1=WG-Nr.;2=Bezeichnung;3=Zugangsdatum;4=AHK;5=AfA kum.;6=S-AfA kum.;7=Abgang RBW;8=RBW||||2=1");
             yield return new DefaultDefinition("Liste der Wirtschaftsgüter", "#,##0.00|0=AKTO;1=NR;2=BEZ;3=AAN;4=ALAHZU;5=ALAKUM;6=ALSAAA;7=ALRBW|||63|0=15;1=15;2=40;3=17;4=26;5=24;6=24;7=24|0=Konto;1=WG-Nr.;2=Bezeichnung;3=Zugangsdatum;4=AHK;5=AfA kum.;6=S-AfA kum.;7=RBW||||2=1");
             // TEXT appears twice here, at columns 6 and 10, each given a width of 2.
-            yield return new DefaultDefinition("Steuerliches Verzeichnis § 5 Abs. 1 EStG", "#,##0.00|0=NR;1=AM;2=BEZ;3=AAN;4=ALAHZU;5=AIGAHK;6=TEXT;7=AGGS;8=ALSAG;9=ALSAL;10=TEXT;11=AGG;12=ALALFD;13=ALAKUM;14=ALRBW|||271|0=14;1=7;2=40;3=20;4=25;5=26;6=2;7=18;8=22;9=22;10=2;11=17;12=19;13=22;14=23|0=WG-Nr.;1=ND;2=Bezeichnung des!r!nWirtschaftsgutes;3=Datum der!r!nAnschaffung!r!nHerstellung;4=Anschaffungs-/!r!nHerstellungskosten;9=S-AfA !r!nlfd. Jahr;12=AfA!r!nlfd. Jahr;13=kumulierte AfA!r!ninkl. lfd. Jahr;14=Buchwert des WG!r!nzum Ende des WJ||||");
+            yield return new DefaultDefinition("Steuerliches Verzeichnis § 5 Abs. 1 EStG", "#,##0.00|0=NR;1=AM;2=BEZ;3=AAN;4=ALAHZU;5=AIGAHKAktZr;6=TEXT;7=AGGS;8=ALSAG;9=ALSAL;10=TEXT;11=AGG;12=ALALFD;13=ALAKUM;14=ALRBW|||271|0=14;1=7;2=40;3=20;4=25;5=26;6=2;7=18;8=22;9=22;10=2;11=17;12=19;13=22;14=23|0=WG-Nr.;1=ND;2=Bezeichnung des!r!nWirtschaftsgutes;3=Datum der!r!nAnschaffung!r!nHerstellung;4=Anschaffungs-/!r!nHerstellungskosten;9=S-AfA !r!nlfd. Jahr;12=AfA!r!nlfd. Jahr;13=kumulierte AfA!r!ninkl. lfd. Jahr;14=Buchwert des WG!r!nzum Ende des WJ||||");
         }
 
         /// <summary>
@@ -489,6 +489,8 @@ namespace Vallalia.Beratung.Tabellarisch
             else if ( typ == SpalteAfaIABAufstockungsDatum )
                 return new SpaltenDefinitionWertEinfach(this, typ);
             else if ( typ == SpalteAfaIABGeminderteAHKAktuellerZeitraum )
+                return new SpaltenDefinitionWertEinfach(this, typ);
+            else if ( typ == SpalteAfaIABGeminderteAHKGesamt )
                 return new SpaltenDefinitionWertEinfach(this, typ);
             else if ( typ == SpalteAfaIABBetragRueckgaengigmachung )
                 return new SpaltenDefinitionWertEinfach(this, typ);
