@@ -89,6 +89,11 @@ namespace Vallalia.Beratung.Wrapper.EBilanz
                 managerPool.GetManager<MandantManager>().LoadWirtschaftsjahre(mandant);
             // Kept in fields because xbrl_GetCalculator has no other access to them. Both must be
             // set before the component is created and the event can fire.
+            if (calcStichtag != stichtag)
+            {
+                sachkontenMand.Clear();
+                gliedCalcMand.Clear();
+            }
             calcStichtag = stichtag;
             wirtschaftsjahr = mandant.FindWirtschaftsjahr(stichtag);
             // LoadValues returns null when no fiscal year covers stichtag, when no calculator
@@ -195,7 +200,8 @@ namespace Vallalia.Beratung.Wrapper.EBilanz
             if (skonten != null)
                 managerPool.GetManager<SachkontenManager>().LoadKontenzuordnungen(skonten, false);
             // Null is cached as well, so a failed load is not retried for this mandant. The key
-            // ignores stichtag, so the first stichtag loaded stays in use for later calls.
+            // ignores stichtag, so the first stichtag loaded stays in use until LoadValues is
+            // called with another stichtag.
             sachkontenMand.Add(mandantId, skonten);
 
             return skonten;
@@ -216,7 +222,7 @@ namespace Vallalia.Beratung.Wrapper.EBilanz
 
             gliedCalculator = LoadGliederungCalculator(mandantId, gliederungId, stichtag);
             // As with the Sachkonten, a null calculator is cached and stichtag is not part of the
-            // key. The first load per mandant and gliederung wins.
+            // key. The first load per mandant and gliederung wins until the stichtag changes.
             mandantCalculator.Add(gliederungId, gliedCalculator);
             return gliedCalculator;
         }
