@@ -108,6 +108,7 @@ namespace Vallalia.Beratung.Wrapper
 				if (piName == null)
 					piName = refCell.GetType().GetProperty("Name");
 				string cellname = string.Concat(piName.GetValue(refCell, null));
+				namedCellsList.Add(cellname);
 			}
 
 			this.listedNamedCells = new ReadOnlyCollection<string>(namedCellsList);
