@@ -96,8 +96,9 @@ namespace Vallalia.Messaging
                 }
                 return target as BroadcastMessage;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Trace.TraceError("BroadcastMessage.Deserialize: {0}", ex);
                 return null;
             }
         }
