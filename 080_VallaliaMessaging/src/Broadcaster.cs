@@ -504,8 +504,12 @@ namespace Vallalia.Messaging
 
         internal ILocalClient GetHostClient()
         {
-            ClientProxy proxy = clients.Find(x => !x.HasExited && !x.IsRemote);
-            return proxy == null ? null : proxy.Client;
+            lock (syncRoot)
+            {
+                if (clients == null) return null;
+                ClientProxy proxy = clients.Find(x => !x.HasExited && !x.IsRemote);
+                return proxy == null ? null : proxy.Client;
+            }
         }
 
         #region Private methods
@@ -615,7 +619,7 @@ namespace Vallalia.Messaging
             
             if (disposing)
             {
-                bool lockTaken = Monitor.TryEnter(syncRoot);
+                bool lockTaken = Monitor.TryEnter(syncRoot, Timeout.Infinite);
                 try
                 {
                     if (fsTimer != null)
@@ -636,6 +640,21 @@ namespace Vallalia.Messaging
                 {
                     ((IDisposable)hostFile).Dispose();
                     hostFile = null;
+                }
+
+                if (tcpServerChannel != null)
+                {
+                    ChannelServices.UnregisterChannel(tcpServerChannel);
+                    tcpServerChannel = null;
+
+                    for (int i = 0; i < 3; i++)
+                    {
+                        IChannel clientChannel = ChannelServices.GetChannel("tcp client " + (i + 1) + " " + laufwerk);
+                        if (clientChannel != null)
+                        {
+                            ChannelServices.UnregisterChannel(clientChannel);
+                        }
+                    }
                 }
             }
         }
