@@ -543,7 +543,7 @@ namespace Vallalia.Messaging
                         log = new StringBuilder();
                         DelimitedListTraceListener listener = new DelimitedListTraceListener(new StringWriter(log));
                         listener.TraceOutputOptions = TraceOptions.DateTime | TraceOptions.ThreadId;
-                        Trace.Listeners.Add(listener);
+                        traceSource.Listeners.Add(listener);
                     }
                 }
             }
