@@ -23,7 +23,7 @@ namespace Vallalia.Messaging
     {
         const string HostsDirName = "Hosts";
         readonly string directoryName;
-        readonly int port;
+        int port;
         [NonSerialized]
         IPAddress ipaddress;
         string fileName;
@@ -214,6 +214,9 @@ namespace Vallalia.Messaging
             }
 
             var sw = Stopwatch.StartNew();
+            // Reset before the scan; an event arriving during the scan sets it again and
+            // forces one more reload.
+            this.fschanged = false;
             // The own file is always in this directory and is skipped below by comparing names
             // without regard to case.
             var files = Directory.GetFiles(this.directoryName, "*", SearchOption.TopDirectoryOnly);
@@ -244,9 +247,6 @@ namespace Vallalia.Messaging
                 this.others.Add(host);
             }
             Trace.TraceInformation("Hosts eingelesen in {0} ms.", sw.ElapsedMilliseconds);
-            // Reset only after the full scan; an event arriving during the scan sets it again and
-            // forces one more reload.
-            this.fschanged = false;
         }
 
         /// <summary>
@@ -390,6 +390,9 @@ namespace Vallalia.Messaging
             // The parent of the Hosts directory is the data directory, which GetFileName appends
             // Hosts to again.
             this.fileName = GetFileName(Directory.GetParent(this.directoryName).FullName, url, out remoteUri);
+            this.ipaddress = IPAddress.Parse(remoteUri.Host);
+            this.port = remoteUri.Port;
+            this.Url = url;
             Tracer.TraceInformation("Resuming from Suspend Mode. New file name: {0}", fileName);
 
             this.CreateFile();
