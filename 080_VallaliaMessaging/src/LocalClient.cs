@@ -266,10 +266,20 @@ namespace Vallalia.Messaging
 			// Nachrichtentyp in der Liste registrieren
 			this.messageTypes.Add(messageType);
 
-			// Rufe eine Instanz der Implementierung ab. Wenn es geklappt hat, weiter zum nächsten Schritt
-			return RemoteServiceManager.
-				GetRemoteService().
-				AddClientMessageType(this, messageType.AssemblyQualifiedName);
+			var registered = false;
+			try
+			{
+				// Rufe eine Instanz der Implementierung ab. Wenn es geklappt hat, weiter zum nächsten Schritt
+				registered = RemoteServiceManager.
+					GetRemoteService().
+					AddClientMessageType(this, messageType.AssemblyQualifiedName);
+				return registered;
+			}
+			finally
+			{
+				if (!registered)
+					this.messageTypes.Remove(messageType);
+			}
 		}
 
 		/// <summary>
@@ -359,8 +369,13 @@ namespace Vallalia.Messaging
 			if (null == msg)
 				return;
 
+			var op = this.asyncOp;
+
+			if (op == null)
+				return;
+
 			// Ruf's im Call-Thread des Clienten auf.
-			this.asyncOp.Post(_ =>
+			op.Post(_ =>
 				{
 					// The handler is read again on the target thread because it may have been
 					// changed, or cleared by Dispose, after posting.
@@ -376,7 +391,12 @@ namespace Vallalia.Messaging
 		{
 			// Raised on the thread whose context was captured at construction, not on the remoting
 			// thread.
-			this.asyncOp.Post(_ =>
+			var op = this.asyncOp;
+
+			if (op == null)
+				return;
+
+			op.Post(_ =>
 				{
 					var handler = this.hostsChanged;
 
