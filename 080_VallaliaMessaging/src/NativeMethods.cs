@@ -42,7 +42,7 @@ namespace Vallalia.Messaging
 			ERROR_CONNECTION_UNAVAIL = 0x4B1,
 			ERROR_NO_NETWORK = 0x4C6,
 			ERROR_EXTENDED_ERROR = 0x4B8,
-			ERROR_NO_NET_OR_BAD_PATH = 0x4BB
+			ERROR_NO_NET_OR_BAD_PATH = 0x4B3
 		}
 
 		#endregion WNetGetUniversalName
