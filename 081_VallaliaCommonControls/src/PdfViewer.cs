@@ -904,6 +904,7 @@ namespace Vallalia.Common.Controls
 					axPdf.Dock = DockStyle.Fill;
 					this.Controls.Add(axPdf);
 					((System.ComponentModel.ISupportInitialize)(axPdf)).EndInit();
+					IntPtr handle = axPdf.Handle; // creates the ActiveX object also while the form is not yet shown
 					axPdf.SetShowToolbar(this.showToolbar);
 				}
 				catch

@@ -176,6 +176,7 @@ namespace Vallalia.Common.Controls
                     this.axPdf.Dock = DockStyle.Fill;
                     this.Controls.Add(this.axPdf);
                     ((System.ComponentModel.ISupportInitialize)(this.axPdf)).EndInit();
+                    IntPtr handle = this.axPdf.Handle; // creates the ActiveX object also while the form is not yet shown
                     this.axPdf.SetShowToolbar(this.showToolbar);
                 }
                 catch
