@@ -42,8 +42,12 @@ namespace DokumentZuordnung
                 {
                     mOwner = Form.ActiveForm;
                 }
-                // St can be null here after an earlier InitEx call with ShowStatus false, and this
-                // line would then throw.
+                // St can be null here after an earlier InitEx call with ShowStatus false, so a new
+                // one is created first.
+                if (St == null)
+                {
+                    St = new Status();
+                }
                 St.Owner = mOwner;
             }
             else
@@ -279,8 +283,7 @@ namespace DokumentZuordnung
 
             ClearState();
 
-            // St stays null, so a later InitEx with ShowStatus true would fail when setting
-            // St.Owner.
+            // St stays null until a later InitEx with ShowStatus true creates a new one.
             St = null;
         }
         /// <summary>
