@@ -712,9 +712,9 @@ namespace DokumentZuordnung
 								strto_del = strto_del.Substring(0, strto_del.Length - 1);
 							}
 							strto_del =  "(" + strto_del + ")";
-							// The local delete covers all finished rows (status 'F') with ID > 0,
-							// selected by status rather than by the collected ID list.
-							int lDBD = VallaliaDataConnector.ExecuteNonQuery(dbcOrg, "DELETE FROM MandantenDokumente WHERE status=@status AND ID > 0", "F");
+							// The local delete covers the finished rows (status 'F') in the
+							// collected ID list.
+							int lDBD = VallaliaDataConnector.ExecuteNonQuery(dbcOrg, "DELETE FROM MandantenDokumente WHERE status=@status AND ID IN " + strto_del, "F");
 							if (lDBD != 0)
 							{
 								LogContent(LogEntryType.Info, string.Format("{0} Datensätze aus MandantenDokumente gelöscht.", lDBD));
@@ -824,6 +824,8 @@ namespace DokumentZuordnung
 						                    "Verarbeiten Sie bitte alle Dokumente des Mandanten " + _FoundByMand + " und rufen Sie die Dokumente erneut ab." + "\r\n" + "\r\n" +
 						                    "Mit OK nächstes Dokument prüfen oder Abbrechen?", "Warnung", MessageBoxButtons.OKCancel, MessageBoxIcon.Warning) == DialogResult.Cancel)
 						{
+							if (mandDBC != null)
+								mandDBC.Dispose();
 							return false;
 						}
 						else
@@ -946,6 +948,8 @@ namespace DokumentZuordnung
 								                    "Verarbeiten Sie bitte alle Dokumente des Mandanten " + _FoundByMand + " und rufen Sie die Dokumente erneut ab." + "\r\n" + "\r\n" +
 								                    "Mit OK nächstes Dokument prüfen oder Abbrechen?", "Warnung", MessageBoxButtons.OKCancel, MessageBoxIcon.Warning) == DialogResult.Cancel)
 								{
+									if (mandDBC != null)
+										mandDBC.Dispose();
 									return false;
 								}
 								else
@@ -1045,7 +1049,7 @@ namespace DokumentZuordnung
 								{
 									LogContent(LogEntryType.Info, "Keine Verarbeitung durch ZugFerd.");
 
-									savedFile = SaveDoc(ref attachmentpath, "tmp", ref file);
+									savedFile = SaveDoc(ref attachmentpath, string.IsNullOrEmpty(extension) ? "tmp" : extension, ref file);
 									if (!string.IsNullOrEmpty(savedFile))
 										WriteProtokoll(mandDBC, ref savedFile);
 									paras.Add(savedFile);
@@ -1109,6 +1113,7 @@ namespace DokumentZuordnung
 							else
 							{
 								LogContent(LogEntryType.Warning, "Das Dokument ist gültig, aber die Angabe zum Mandanten ist ungültig!");
+								Size = 0;
 							}
 						}
 
@@ -1139,6 +1144,8 @@ namespace DokumentZuordnung
 				}
 			}
 
+			if (mandDBC != null)
+				mandDBC.Dispose();
 			return true;
 		}
 
@@ -1772,10 +1779,21 @@ namespace DokumentZuordnung
 							}
 							else
 							{
-								// The "rew" subfolder is not created here. If it is missing,
-								// WriteAllBytes throws and the outer catch ends the whole
-								// distribution loop.
+								// The "rew" subfolder is created here if it is missing.
 								Pfad = Path.Combine(Pfad, "rew");
+								if (!Directory.Exists(Pfad))
+								{
+									try
+									{
+										Directory.CreateDirectory(Pfad);
+									}
+									catch (Exception ex)
+									{
+										LogContent(LogEntryType.Error, 
+										           string.Format ("Fehler: {0}\r\nbei Datei {1}, Mandant: {2}!", ex.Message, Name, MdNr), true); 
+										continue;
+									}
+								}
 							}
 							string localName = Path.GetFileName(Name);
 							// Existing files are never overwritten. A numbered prefix is chosen
