@@ -206,6 +206,8 @@ namespace DokumentZuordnung
                 }
                 catch (Exception ex)
                 {
+                    if (ex is ApplicationException && ex.Message == ErrorText)
+                        throw;
                     ErrorText = string.Format("Unbekannte Serverantwort.\r\n{0}", ex.Message);
                     throw (new ApplicationException(ErrorText));
                 }
