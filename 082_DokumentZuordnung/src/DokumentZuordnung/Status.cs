@@ -22,7 +22,7 @@ namespace DokumentZuordnung
                 {
                     CreateForm();
                     x.Hide();
-                    x.Show(mOwner);
+                    x.Show(value);
                     mOwner = value;
                 }
                 catch
