@@ -87,13 +87,14 @@ namespace Vallalia.Kanzlei.Portal
             requestBuilder.Append("filename=\"" + doc.Dateiname + "\"\r\nContent-Type: application/octet-stream\r\n\r\n");
 
             byte[] pdata = System.Text.Encoding.UTF8.GetBytes(requestBuilder.ToString());
-            byte[] bfooter = System.Text.Encoding.UTF8.GetBytes("\r\n--" + boundary + "\r\n");
+            byte[] bfooter = System.Text.Encoding.UTF8.GetBytes("\r\n--" + boundary + "--\r\n");
 
             HttpWebRequest webReq = (HttpWebRequest)WebRequest.Create(string.Format("{0}/{1}", ServerStrings.Condir(), ServerStrings.upload_script));
 
             webReq.Method = "POST";
             webReq.ContentType = "multipart/form-data; boundary=" + boundary;
             webReq.ContentLength = pdata.Length + clientFileSize + bfooter.Length;
+            webReq.ServicePoint.Expect100Continue = false;
 
             int completeWrite = 0;
             using (FileStream fileReader = new FileStream(doc.Pfad, FileMode.Open, FileAccess.Read, FileShare.Delete))
@@ -115,9 +116,9 @@ namespace Vallalia.Kanzlei.Portal
                     stream.Write(bfooter, 0, bfooter.Length);
                     stream.Flush();
                 }
-                catch
+                catch (Exception ex)
                 {
-                    throw new Exception("Fehler beim Hochladen der Datei");
+                    throw new Exception("Fehler beim Hochladen der Datei", ex);
                 }
 
                 fileReader.Flush();
@@ -129,12 +130,10 @@ namespace Vallalia.Kanzlei.Portal
             string response = string.Empty;
             try
             {
-                webReq.ServicePoint.Expect100Continue = false;
                 using (HttpWebResponse webRes = (HttpWebResponse)webReq.GetResponse())
                 {
-                    // The reply is decoded as UTF-7, unlike the UTF-8 or default decoding used in
-                    // DtsFibdkManager.
-                    using (StreamReader reader = new StreamReader(webRes.GetResponseStream(), System.Text.Encoding.UTF7))
+                    // The reply is decoded as UTF-8.
+                    using (StreamReader reader = new StreamReader(webRes.GetResponseStream(), System.Text.Encoding.UTF8))
                     {
                         response = reader.ReadToEnd();
                     }
@@ -262,13 +261,14 @@ namespace Vallalia.Kanzlei.Portal
             requestBuilder.Append("filename=\"" + doc.Dateiname + "\"\r\nContent-Type: application/octet-stream\r\n\r\n");
 
             byte[] pdata = System.Text.Encoding.UTF8.GetBytes(requestBuilder.ToString());
-            byte[] bfooter = System.Text.Encoding.UTF8.GetBytes("\r\n--" + boundary + "\r\n");
+            byte[] bfooter = System.Text.Encoding.UTF8.GetBytes("\r\n--" + boundary + "--\r\n");
 
             HttpWebRequest webReq = (HttpWebRequest)WebRequest.Create(string.Format("{0}/{1}", ServerStrings.Condir(), ServerStrings.upload_script));
 
             webReq.Method = "POST";
             webReq.ContentType = "multipart/form-data; boundary=" + boundary;
             webReq.ContentLength = pdata.Length + clientFileSize + bfooter.Length;
+            webReq.ServicePoint.Expect100Continue = false;
 
             int completeWrite = 0;
             using (FileStream fileReader = new FileStream(doc.Pfad, FileMode.Open, FileAccess.Read, FileShare.Delete))
@@ -299,10 +299,9 @@ namespace Vallalia.Kanzlei.Portal
             string response = string.Empty;
             try
             {
-                webReq.ServicePoint.Expect100Continue = false;
                 using (HttpWebResponse webRes = (HttpWebResponse)webReq.GetResponse())
                 {
-                    using (StreamReader reader = new StreamReader(webRes.GetResponseStream(), System.Text.Encoding.UTF7))
+                    using (StreamReader reader = new StreamReader(webRes.GetResponseStream(), System.Text.Encoding.UTF8))
                     {
                         response = reader.ReadToEnd();
                     }

@@ -49,7 +49,7 @@ namespace Vallalia.Kanzlei.Portal
             requestBuilder.Append("\r\nContent-Type: application/octet-stream\r\n\r\n");
 
             byte[] pdata = System.Text.Encoding.UTF8.GetBytes(requestBuilder.ToString());
-            byte[] bfooter = System.Text.Encoding.UTF8.GetBytes("\r\n--" + boundary + "\r\n");
+            byte[] bfooter = System.Text.Encoding.UTF8.GetBytes("\r\n--" + boundary + "--\r\n");
 
             // istTestBereich depends only on whether the configured base address contains "/v2/",
             // not on anything the server answers.
@@ -66,6 +66,7 @@ namespace Vallalia.Kanzlei.Portal
             // are measured as UTF-8 bytes, not characters, so non-ASCII values in guid or mdnr
             // still add up.
             webReq.ContentLength = pdata.Length + bfooter.Length;
+            webReq.ServicePoint.Expect100Continue = false;
 
             using (Stream stream = webReq.GetRequestStream())
             {
@@ -75,20 +76,15 @@ namespace Vallalia.Kanzlei.Portal
                     stream.Write(bfooter, 0, bfooter.Length);
                     stream.Flush();
                 }
-                catch
+                catch (Exception ex)
                 {
-                    // The original exception is dropped here, so callers only see this fixed
-                    // message.
-                    throw new Exception("Fehler beim Löschen der Datei");
+                    throw new Exception("Fehler beim Löschen der Datei", ex);
                 }
             }
 
             string response = string.Empty;
             try
             {
-                // This is set after the body has already been written, so it only affects later
-                // requests to the same service point.
-                webReq.ServicePoint.Expect100Continue = false;
                 using (HttpWebResponse webRes = (HttpWebResponse)webReq.GetResponse())
                 {
                     using (StreamReader reader = new StreamReader(webRes.GetResponseStream()))
@@ -143,7 +139,7 @@ namespace Vallalia.Kanzlei.Portal
             requestBuilder.Append("filename=\"" + doc.Filename + "\"\r\nContent-Type: application/octet-stream\r\n\r\n");
 
             byte[] pdata = System.Text.Encoding.UTF8.GetBytes(requestBuilder.ToString());
-            byte[] bfooter = System.Text.Encoding.UTF8.GetBytes("\r\n--" + boundary + "\r\n");
+            byte[] bfooter = System.Text.Encoding.UTF8.GetBytes("\r\n--" + boundary + "--\r\n");
 
             string request = string.Format("{0}/{1}", ServerStrings.CondirDtsFibdk(), ServerStrings.dts_download_script);
             istTestBereich = request.Contains("/v2/");
@@ -153,6 +149,7 @@ namespace Vallalia.Kanzlei.Portal
             webReq.Method = "POST";
             webReq.ContentType = "multipart/form-data; boundary=" + boundary;
             webReq.ContentLength = pdata.Length + bfooter.Length;
+            webReq.ServicePoint.Expect100Continue = false;
 
             using (Stream stream = webReq.GetRequestStream())
             {
@@ -162,16 +159,15 @@ namespace Vallalia.Kanzlei.Portal
                     stream.Write(bfooter, 0, bfooter.Length);
                     stream.Flush();
                 }
-                catch
+                catch (Exception ex)
                 {
-                    throw new Exception("Fehler beim Anfordern des Dokuments");
+                    throw new Exception("Fehler beim Anfordern des Dokuments", ex);
                 }
             }
 
             string response = string.Empty;
             try
             {
-                webReq.ServicePoint.Expect100Continue = false;
                 using (HttpWebResponse webRes = (HttpWebResponse)webReq.GetResponse())
                 {
                     // The body is read in 8 KB blocks and appended to doc. A full block is passed
@@ -365,7 +361,7 @@ namespace Vallalia.Kanzlei.Portal
             requestBuilder.Append("filename=\"" + doc.Filename + "\"\r\nContent-Type: application/octet-stream\r\n\r\n");
 
             byte[] pdata = System.Text.Encoding.UTF8.GetBytes(requestBuilder.ToString());
-            byte[] bfooter = System.Text.Encoding.UTF8.GetBytes("\r\n--" + boundary + "\r\n");
+            byte[] bfooter = System.Text.Encoding.UTF8.GetBytes("\r\n--" + boundary + "--\r\n");
 
             string request = string.Format("{0}/{1}", ServerStrings.CondirDtsFibdk(), ServerStrings.dts_upload_script);
             istTestBereich = request.Contains("/v2/");
@@ -377,6 +373,7 @@ namespace Vallalia.Kanzlei.Portal
             // shrinks before it is streamed, the written byte count no longer matches
             // ContentLength, and the write or the request fails.
             webReq.ContentLength = pdata.Length + fileSize + bfooter.Length;
+            webReq.ServicePoint.Expect100Continue = false;
 
             int completeWrite = 0;
             // FileShare.Delete lets other processes delete or rename the file while it is being
@@ -397,9 +394,9 @@ namespace Vallalia.Kanzlei.Portal
                     stream.Write(bfooter, 0, bfooter.Length);
                     stream.Flush();
                 }
-                catch
+                catch (Exception ex)
                 {
-                    throw new Exception("Fehler beim Hochladen der Datei");
+                    throw new Exception("Fehler beim Hochladen der Datei", ex);
                 }
                 fileReader.Flush();
                 fileReader.Close();
@@ -408,7 +405,6 @@ namespace Vallalia.Kanzlei.Portal
             string response = string.Empty;
             try
             {
-                webReq.ServicePoint.Expect100Continue = false;
                 using (HttpWebResponse webRes = (HttpWebResponse)webReq.GetResponse())
                 {
                     using (StreamReader reader = new StreamReader(webRes.GetResponseStream()))
@@ -501,13 +497,14 @@ namespace Vallalia.Kanzlei.Portal
                 requestBuilder.Append("\r\nContent-Type: application/octet-stream\r\n\r\n");
 
                 byte[] pdata = System.Text.Encoding.UTF8.GetBytes(requestBuilder.ToString());
-                byte[] bfooter = System.Text.Encoding.UTF8.GetBytes("\r\n--" + boundary + "\r\n");
+                byte[] bfooter = System.Text.Encoding.UTF8.GetBytes("\r\n--" + boundary + "--\r\n");
 
                 HttpWebRequest webReq = (HttpWebRequest)WebRequest.Create(request);
 
                 webReq.Method = "POST";
                 webReq.ContentType = "multipart/form-data; boundary=" + boundary;
                 webReq.ContentLength = pdata.Length + bfooter.Length;
+                webReq.ServicePoint.Expect100Continue = false;
 
                 using (Stream stream = webReq.GetRequestStream())
                 {
@@ -525,7 +522,6 @@ namespace Vallalia.Kanzlei.Portal
 
                 try
                 {
-                    webReq.ServicePoint.Expect100Continue = false;
                     using (HttpWebResponse webRes = (HttpWebResponse)webReq.GetResponse())
                     {
                         using (StreamReader reader = new StreamReader(webRes.GetResponseStream()))
