@@ -207,7 +207,7 @@ namespace Vallalia.Portal.Connection
             }
             set
             {
-                if (_slideInterval == value)
+                if (_slideInterval == value && value != 0)
                     return;
 
                 // min: 2 Sekunden, max: ca. 7,7 Stunden
