@@ -78,9 +78,10 @@ namespace Vallalia.Portal.Connection
 
         public void Join()
         {
-            if ((_thread != null) && _thread.IsAlive)
+            System.Threading.Thread thread = _thread;
+            if ((thread != null) && thread.IsAlive)
             {
-                _thread.Join();
+                thread.Join();
             }
         }
 
@@ -97,10 +98,14 @@ namespace Vallalia.Portal.Connection
         {
             _finished = false;
 
-            // Stop is not checked between documents, so the whole list is processed unless Abort
-            // is used.
+            // Stop is checked between documents, so the remaining documents are skipped once Stop
+            // is called.
             foreach (DownloadDocument doc in _list)
             {
+                if (IsStopped)
+                {
+                    break;
+                }
                 _statusChanged(DownloadStatusEnum.FileDownloading, doc, "Download wird vorbereitet...");
                 DownloadDocument(doc);
             }
