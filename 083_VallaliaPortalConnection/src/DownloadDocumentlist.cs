@@ -104,7 +104,7 @@ namespace Vallalia.Portal.Connection
             {
                 using (System.Net.HttpWebResponse response = (System.Net.HttpWebResponse)request.GetResponse())
                 {
-                    using (System.IO.StreamReader stream = new System.IO.StreamReader(response.GetResponseStream() ?? throw new System.InvalidOperationException(), System.Text.Encoding.UTF7))
+                    using (System.IO.StreamReader stream = new System.IO.StreamReader(response.GetResponseStream() ?? throw new System.InvalidOperationException(), System.Text.Encoding.UTF8))
                     {
                         // ReadToEnd drains the stream on the first pass, so this loop runs at most
                         // once. An empty body leaves erge null and no callback fires.
