@@ -71,8 +71,9 @@ namespace Vallalia.Portal.Connection
 
         public void Join()
         {
-            if (_thread != null && _thread.IsAlive) {
-                _thread.Join();
+            Thread thread = _thread;
+            if (thread != null && thread.IsAlive) {
+                thread.Join();
             }
         }
 
