@@ -165,7 +165,7 @@ namespace Vallalia.Portal.Connection
             {
                 using (System.Net.HttpWebResponse response = (HttpWebResponse)request.GetResponse())
                 {
-                    using (System.IO.StreamReader stream = new System.IO.StreamReader(response.GetResponseStream() ?? throw new System.InvalidOperationException(), System.Text.Encoding.UTF7))
+                    using (System.IO.StreamReader stream = new System.IO.StreamReader(response.GetResponseStream() ?? throw new System.InvalidOperationException(), System.Text.Encoding.UTF8))
                     {
                         while (-1 != stream.Peek())
                         {
@@ -174,7 +174,7 @@ namespace Vallalia.Portal.Connection
                     }
                 }
                 // Anything not starting with "FEHLER" is parsed as XML. An empty body leaves erge
-                // null, and the else branch then sets error without any callback.
+                // null, and the else branch then reports an error.
                 if ((erge != null) && !erge.StartsWith("FEHLER"))
                 {
                     XmlDocument document = new XmlDocument();
@@ -274,6 +274,10 @@ namespace Vallalia.Portal.Connection
                         // "FEHLER" throws, and the outer catch then reports it with the exception
                         // text.
                         _listMandatenComplete(DownloadStatusEnum.Error, null, erge.Substring(7, erge.Length - 7));
+                    }
+                    else
+                    {
+                        _listMandatenComplete(DownloadStatusEnum.Error, null, "Leere Antwort vom Server");
                     }
 
                     error = true;
