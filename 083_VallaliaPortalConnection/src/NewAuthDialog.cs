@@ -493,6 +493,10 @@ namespace Vallalia.Portal.Connection
                components.Dispose();
             }
             base.Dispose(disposing);
+            if (disposing)
+            {
+                boldFont?.Dispose();
+            }
         }
     }
 }
