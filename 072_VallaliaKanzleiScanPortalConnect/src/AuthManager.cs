@@ -151,7 +151,7 @@ namespace Vallalia.Kanzlei.Scan.Portal.Connection
                     {
                         if (stream != null)
                         {
-                            using (var sr = new StreamReader(stream, Encoding.UTF7))
+                            using (var sr = new StreamReader(stream, Encoding.UTF8))
                             {
                                 // ReadLine drops line breaks, so a reply of "1" followed by a
                                 // newline still joins to "1".

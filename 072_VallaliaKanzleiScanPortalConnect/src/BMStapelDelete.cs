@@ -17,7 +17,7 @@ namespace Vallalia.Kanzlei.Scan.Portal.Connection
                 Properties.Settings.Default.PortalServer, ServerInformation.SCRIPT_STAPEL_DELETE, auth.Kanzlei, auth.SessionId,
                 stapelNr, Thread.CurrentThread.CurrentUICulture.IetfLanguageTag)); // guess: the parameter name "stapel"
             using (var response = (HttpWebResponse)request.GetResponse())
-            using (var reader = new StreamReader(response.GetResponseStream(), Encoding.UTF7))
+            using (var reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
             {
                 var answer = reader.ReadToEnd().Trim();
                 // A reply "FEHLER: text" is handed on as its text.

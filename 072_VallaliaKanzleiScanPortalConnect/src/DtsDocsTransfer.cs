@@ -197,7 +197,7 @@ namespace Vallalia.Kanzlei.Scan.Portal.Connection
 				{
 					using (var response = (HttpWebResponse)request.GetResponse())
 					{
-						using (var streamReader = (new StreamReader(response.GetResponseStream(), Encoding.UTF7)))
+						using (var streamReader = (new StreamReader(response.GetResponseStream(), Encoding.UTF8)))
 						{
 							while (streamReader.Peek() != -1)
 							{

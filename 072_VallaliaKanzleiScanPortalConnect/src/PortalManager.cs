@@ -64,7 +64,7 @@ namespace Vallalia.Kanzlei.Scan.Portal.Connection
             {
                 using( var webResponse = (HttpWebResponse)req.GetResponse() )
 				{
-                    using( var stream = new StreamReader( webResponse.GetResponseStream(), System.Text.Encoding.UTF7 ) )
+                    using( var stream = new StreamReader( webResponse.GetResponseStream(), System.Text.Encoding.UTF8 ) )
 					{
 
                         // ReadToEnd consumes the whole stream, so this loop runs at most once;
@@ -122,7 +122,7 @@ namespace Vallalia.Kanzlei.Scan.Portal.Connection
             {
                 using( var webResponse = (HttpWebResponse)req.GetResponse() )
                 {
-                    using( var stream = new StreamReader( webResponse.GetResponseStream(), System.Text.Encoding.UTF7 ) )
+                    using( var stream = new StreamReader( webResponse.GetResponseStream(), System.Text.Encoding.UTF8 ) )
                     {
                         while( stream.Peek() != -1 )
                         {
@@ -153,7 +153,7 @@ namespace Vallalia.Kanzlei.Scan.Portal.Connection
 				{
 					if( respStream != null )
 					{
-						using( var reader = new StreamReader( respStream, System.Text.Encoding.UTF7 ) )
+						using( var reader = new StreamReader( respStream, System.Text.Encoding.UTF8 ) )
 						{
 							var answer = reader.ReadToEnd();
 							Trace.TraceInformation( string.Format( "Kill Portal-Session: {0}", answer ) );

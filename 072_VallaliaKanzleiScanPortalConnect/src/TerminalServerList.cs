@@ -129,7 +129,7 @@ namespace Vallalia.Kanzlei.Scan.Portal.Connection
             {
                 using (var webresp = (HttpWebResponse)portalreq.GetResponse())
                 {
-                    using (StreamReader response = new StreamReader(webresp.GetResponseStream(), System.Text.Encoding.UTF7))
+                    using (StreamReader response = new StreamReader(webresp.GetResponseStream(), System.Text.Encoding.UTF8))
                     {
                         while (response.Peek() != -1)
                         {

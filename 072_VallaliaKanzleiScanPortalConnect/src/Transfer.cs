@@ -283,7 +283,7 @@ namespace Vallalia.Kanzlei.Scan.Portal.Connection
                 {
                     using( var temp = (HttpWebResponse)req.GetResponse() )
                     {
-                        using( var reader = new StreamReader( temp.GetResponseStream(), System.Text.Encoding.UTF7 ) )
+                        using( var reader = new StreamReader( temp.GetResponseStream(), System.Text.Encoding.UTF8 ) )
                         {
                             // The lines are joined without separators.
                             while( reader.Peek() != -1 )

@@ -32,7 +32,7 @@ namespace Vallalia.Kanzlei.Scan.Portal.Connection
                 // A missing stream is read as an empty reply, which passes the error check and
                 // yields an empty id.
                 if (responseStream != null)
-                    using (var reader = new StreamReader(responseStream, Encoding.UTF7))
+                    using (var reader = new StreamReader(responseStream, Encoding.UTF8))
                         answer = reader.ReadToEnd();
                 else
                     answer = string.Empty;
@@ -58,7 +58,7 @@ namespace Vallalia.Kanzlei.Scan.Portal.Connection
             using (var responseStream = response.GetResponseStream())
             {
                 if (responseStream != null)
-                    using (var reader = new StreamReader(responseStream, Encoding.UTF7))
+                    using (var reader = new StreamReader(responseStream, Encoding.UTF8))
                         answer = reader.ReadToEnd();
                 else
                     answer = string.Empty;
@@ -81,7 +81,7 @@ namespace Vallalia.Kanzlei.Scan.Portal.Connection
             using (var responseStream = response.GetResponseStream())
             {
                 if (responseStream != null)
-                    using (var reader = new StreamReader(responseStream, Encoding.UTF7))
+                    using (var reader = new StreamReader(responseStream, Encoding.UTF8))
                         answer = reader.ReadToEnd();
                 else
                     answer = string.Empty;

@@ -37,7 +37,7 @@ namespace Vallalia.Portal.Connection
         {
           using (var webResponse = (HttpWebResponse) request1.GetResponse())
           {
-            using (var reader = new StreamReader(webResponse.GetResponseStream() ?? throw new InvalidOperationException(), Encoding.UTF7))
+            using (var reader = new StreamReader(webResponse.GetResponseStream() ?? throw new InvalidOperationException(), Encoding.UTF8))
             {
               // ReadToEnd consumes the whole stream, so this loop runs at most once; on an empty
               // body text1 stays null.
@@ -95,7 +95,7 @@ namespace Vallalia.Portal.Connection
         {
           using (var webResponse = (HttpWebResponse) request1.GetResponse())
           {
-            using (StreamReader reader = new StreamReader(webResponse.GetResponseStream() ?? throw new InvalidOperationException(), Encoding.UTF7))
+            using (StreamReader reader = new StreamReader(webResponse.GetResponseStream() ?? throw new InvalidOperationException(), Encoding.UTF8))
             {
               while (reader.Peek() != -1)
               {
@@ -124,7 +124,7 @@ namespace Vallalia.Portal.Connection
         {
           if(stream != null)
           {
-            using (var reader = new StreamReader(stream, Encoding.UTF7))
+            using (var reader = new StreamReader(stream, Encoding.UTF8))
             {
               var text = reader.ReadToEnd();
               Trace.TraceInformation(string.IsNullOrEmpty(text) ? "Portal-Session entfernt" : "Kill Portal-Session: " + text);
@@ -219,15 +219,16 @@ namespace Vallalia.Portal.Connection
       {
         return false;
       }
+      using (imageResponse)
       if (imageResponse.StatusCode == HttpStatusCode.OK || imageResponse.StatusCode == HttpStatusCode.MovedPermanently || imageResponse.StatusCode == HttpStatusCode.Found)
       {
         if (imageResponse.ContentType.StartsWith("image", StringComparison.OrdinalIgnoreCase))
         {
           using (Stream mem = imageResponse.GetResponseStream())
           {
-            // OpenWrite does not truncate, so a smaller new image leaves trailing bytes of an
+            // Create truncates, so a smaller new image leaves no trailing bytes of an
             // older, larger file.
-            using (Stream outStream = File.OpenWrite(savePath))
+            using (Stream outStream = File.Create(savePath))
             {
               var buffer = new byte[4096];
               if(mem != null)

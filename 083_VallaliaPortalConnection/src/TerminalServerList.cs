@@ -90,7 +90,7 @@ namespace Vallalia.Portal.Connection
       {
         using (var response = (HttpWebResponse) webRequest.GetResponse())
         {
-          using (var resposeText = new StreamReader(response.GetResponseStream() ?? throw new InvalidOperationException(), Encoding.UTF7))
+          using (var resposeText = new StreamReader(response.GetResponseStream() ?? throw new InvalidOperationException(), Encoding.UTF8))
           {
             while (resposeText.Peek() != -1)
             {

@@ -27,7 +27,7 @@ namespace Vallalia.Portal.Connection
                 {
                     if (objStream != null)
                     {
-                        using (StreamReader reader = new StreamReader(objStream, System.Text.Encoding.UTF7))
+                        using (StreamReader reader = new StreamReader(objStream, System.Text.Encoding.UTF8))
                         {
                             retval = reader.ReadToEnd();
                         }
@@ -58,7 +58,7 @@ namespace Vallalia.Portal.Connection
                 {
                     if (objStream != null)
                     {
-                        using (StreamReader reader = new StreamReader(objStream, System.Text.Encoding.UTF7))
+                        using (StreamReader reader = new StreamReader(objStream, System.Text.Encoding.UTF8))
                         {
                             retval = reader.ReadToEnd();
                         }
@@ -82,7 +82,7 @@ namespace Vallalia.Portal.Connection
                 {
                     if (objStream != null)
                     {
-                        using (StreamReader reader = new StreamReader(objStream, System.Text.Encoding.UTF7))
+                        using (StreamReader reader = new StreamReader(objStream, System.Text.Encoding.UTF8))
                         {
                             retval = reader.ReadToEnd();
                         }

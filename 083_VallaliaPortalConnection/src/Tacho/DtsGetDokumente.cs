@@ -49,7 +49,7 @@ namespace Vallalia.Portal.Connection.Tacho
 
                 //Message senden
                 using (var response = (HttpWebResponse)request.GetResponse())
-                using (var strm1 = new StreamReader(response.GetResponseStream() ?? throw new InvalidOperationException(), System.Text.Encoding.UTF7))
+                using (var strm1 = new StreamReader(response.GetResponseStream() ?? throw new InvalidOperationException(), System.Text.Encoding.UTF8))
                 {
                     responseFromServer = strm1.ReadToEnd();
                 }

@@ -261,7 +261,7 @@ namespace Vallalia.Kanzlei.Scan.Portal
 
                 using (HttpWebResponse hwr = (HttpWebResponse)wr.GetResponse())
                 {
-                    using (StreamReader reader = new StreamReader(hwr.GetResponseStream(), Encoding.UTF7))
+                    using (StreamReader reader = new StreamReader(hwr.GetResponseStream(), Encoding.UTF8))
                     {
                         while (reader.Peek() != -1)
                         {
@@ -302,7 +302,7 @@ namespace Vallalia.Kanzlei.Scan.Portal
 
                 using (HttpWebResponse hwr = (HttpWebResponse)wr.GetResponse())
                 {
-                    using (StreamReader reader = new StreamReader(hwr.GetResponseStream(), Encoding.UTF7))
+                    using (StreamReader reader = new StreamReader(hwr.GetResponseStream(), Encoding.UTF8))
                     {
                         while (reader.Peek() != -1)
                         {
@@ -343,7 +343,7 @@ namespace Vallalia.Kanzlei.Scan.Portal
 
                 using (HttpWebResponse hwr = (HttpWebResponse)wr.GetResponse())
                 {
-                    using (StreamReader reader = new StreamReader(hwr.GetResponseStream(), Encoding.UTF7))
+                    using (StreamReader reader = new StreamReader(hwr.GetResponseStream(), Encoding.UTF8))
                     {
                         while (reader.Peek() != -1)
                         {

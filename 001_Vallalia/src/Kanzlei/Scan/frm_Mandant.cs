@@ -760,7 +760,7 @@ namespace Vallalia.Kanzlei.Scan
                     {
                         if (stream != null)
                         {
-                            using (var reader = new StreamReader(stream, System.Text.Encoding.UTF7))
+                            using (var reader = new StreamReader(stream, System.Text.Encoding.UTF8))
                             {
                                 sState = reader.ReadToEnd();
                             }
