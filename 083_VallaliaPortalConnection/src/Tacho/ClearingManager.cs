@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
+using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Security.Cryptography;
@@ -55,9 +56,9 @@ namespace Vallalia.Portal.Connection.Tacho
                     try
                     {
                         var lSek = int.Parse(lPara[1]);
-                        // Dot is swapped for comma, so the parse relies on a culture with comma as
-                        // decimal separator; "12.50" becomes 12,50.
-                        saldo = decimal.Parse(lPara[0].Replace('.',','));
+                        // Comma is swapped for dot and parsed with the invariant culture, so
+                        // "12,50" and "12.50" both become 12.50.
+                        saldo = decimal.Parse(lPara[0].Replace(',','.'), CultureInfo.InvariantCulture);
                         date = RequestHelper.getDateTime(lSek);
                     }
                     catch

@@ -194,10 +194,9 @@ namespace Vallalia.Kanzlei.Portal
                         try
                         {
                             int dayCount = Int32.Parse(parts[1]);
-                            // The dot is swapped for a comma and parsed with the current culture,
-                            // so this only reads correctly where the comma is the decimal
-                            // separator.
-                            salResponse.Saldo = Decimal.Parse(parts[0].Replace('.', ','));
+                            // A comma is swapped for a dot and parsed with the invariant culture,
+                            // so "12,50" and "12.50" both read as 12.50 under any culture.
+                            salResponse.Saldo = Decimal.Parse(parts[0].Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                             // The day count is turned into a date by RequestHelper.getDateTime,
                             // the reverse of getTimeStamp used when setting.
                             salResponse.SaldoDate = RequestHelper.getDateTime(dayCount);
@@ -274,7 +273,7 @@ namespace Vallalia.Kanzlei.Portal
                     try
                     {
                         int dayCount = Int32.Parse(parts[1]);
-                        Saldo = Decimal.Parse(parts[0].Replace('.', ','));
+                        Saldo = Decimal.Parse(parts[0].Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         SaldoDate = RequestHelper.getDateTime(dayCount);
                     }
                     catch
