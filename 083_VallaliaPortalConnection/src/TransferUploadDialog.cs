@@ -97,11 +97,13 @@ namespace Vallalia.Portal.Connection
             {
                 // When not authenticated, no upload starts. The user signs in here and has to
                 // press Send again with the new auth data.
-                AuthDialog dialog = new AuthDialog();
-                dialog.Kanzlei = this._auth.Kanzlei;
-                dialog.Mandant = this._auth.User;
-                dialog.ShowDialog();
-                _auth = dialog.AuthenticationData;
+                using (AuthDialog dialog = new AuthDialog())
+                {
+                    dialog.Kanzlei = this._auth.Kanzlei;
+                    dialog.Mandant = this._auth.User;
+                    dialog.ShowDialog();
+                    _auth = dialog.AuthenticationData;
+                }
             }
         }
 
@@ -116,9 +118,9 @@ namespace Vallalia.Portal.Connection
                 if (MessageBox.Show(Properties.Resources.TransferNotComplete, Properties.Resources.Transfer, MessageBoxButtons.YesNo) == DialogResult.Yes)
                 {
                     _transfer.Stop();
-                    _transfer.Join();
-                    // The token is cancelled after the worker has joined.
+                    // The token is cancelled before the worker is joined.
                     this._cancellationTokenSource?.Cancel();
+                    _transfer.Join();
                     DialogResult = System.Windows.Forms.DialogResult.Cancel;
                 }
             }
@@ -256,8 +258,8 @@ namespace Vallalia.Portal.Connection
                 if (MessageBox.Show(Properties.Resources.TransferNotComplete, Properties.Resources.Transfer, MessageBoxButtons.YesNo) == DialogResult.Yes)
                 {
                     _transfer.Stop();
-                    _transfer.Join();
                     this._cancellationTokenSource?.Cancel();
+                    _transfer.Join();
                     DialogResult = System.Windows.Forms.DialogResult.Cancel;
                 }
                 else
