@@ -73,7 +73,7 @@ namespace Vallalia.Portal.Connection
 
                             totalBytesRead += bytesRead;
 
-                            var progressPercentage = (int) (totalBytesRead / fileSize);
+                            var progressPercentage = fileSize > 0 ? (int) (totalBytesRead / fileSize) : 0;
 
                             var diff = (DateTime.Now - startTime).TotalSeconds;
 
