@@ -56,6 +56,7 @@ namespace Vallalia.Portal.Connection
                 catch (HttpRequestException e)
                 {
                     Console.WriteLine("Message :{0} ", e.Message);
+                    throw;
                 }
             }
             return key;
@@ -117,7 +118,8 @@ namespace Vallalia.Portal.Connection
                         }
                     }
                 }
-                return isSelfSigned;
+                var localRequest = sender as HttpRequestMessage;
+                return isSelfSigned && localRequest != null && localRequest.RequestUri.Host == "127.0.0.1";
             }
             if ((sslPolicyErrors & System.Net.Security.SslPolicyErrors.RemoteCertificateNameMismatch) != 0 && certificate.Subject.Contains("localhost"))
             {
