@@ -73,6 +73,7 @@ namespace Vallalia.Portal.Connection
                 // _stopped is set before Abort so IsRunning already reads false while the thread
                 // unwinds.
                 _thread.Abort();
+                _thread = null;
             }
         }
 
@@ -96,19 +97,22 @@ namespace Vallalia.Portal.Connection
         }
 
         /// <summary>
-        /// Unlike StartRInetd this skips the _thread guard, so it overwrites _req even while a
-        /// thread request is in flight.
+        /// Like StartRInetd this is ignored while a thread request is in flight; the request
+        /// runs on a BackgroundWorker instead of _thread.
         /// </summary>
         public void StartRInetdAsBackgroundWorker(TerminalServer ts, rinetdStatus rinetd)
         {
-            _req = new ypRequest();
-            _req.action = ActionEnum.start;
-            _req.ts = ts;
-            _rinetdDelegate = rinetd;
-            System.ComponentModel.BackgroundWorker backgroundWorker = new System.ComponentModel.BackgroundWorker();
-            backgroundWorker.DoWork += StartRInetdBW_DoWork;
-            backgroundWorker.RunWorkerCompleted += StartRInetdBW_RunWorkerCompleted;
-            backgroundWorker.RunWorkerAsync();
+            if (_thread == null)
+            {
+                _req = new ypRequest();
+                _req.action = ActionEnum.start;
+                _req.ts = ts;
+                _rinetdDelegate = rinetd;
+                System.ComponentModel.BackgroundWorker backgroundWorker = new System.ComponentModel.BackgroundWorker();
+                backgroundWorker.DoWork += StartRInetdBW_DoWork;
+                backgroundWorker.RunWorkerCompleted += StartRInetdBW_RunWorkerCompleted;
+                backgroundWorker.RunWorkerAsync();
+            }
         }
 
         private void StartRInetdBW_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
@@ -190,6 +194,7 @@ namespace Vallalia.Portal.Connection
         {
             // Reset here so a reused instance reports unfinished until this run ends.
             _finished = false;
+            _stopped = false;
 
             string sscript = ServerInformation.ScriptYellowpages + "?portal=" + _auth.Kanzlei + "&sessID=" + _auth.SessionId + "&action=" + _req.action.ToString() +
                             "&lang=" + System.Threading.Thread.CurrentThread.CurrentUICulture.IetfLanguageTag;
@@ -220,9 +225,8 @@ namespace Vallalia.Portal.Connection
             {
                 using (System.Net.HttpWebResponse webResponse = (System.Net.HttpWebResponse)request.GetResponse())
                 {
-                    // The reply is decoded as UTF-7; all other readers of this script do the same,
-                    // so the server reply must keep that encoding.
-                    using (System.IO.StreamReader strm1 = new System.IO.StreamReader(webResponse.GetResponseStream(), System.Text.Encoding.UTF7))
+                    // The reply is decoded as UTF-8.
+                    using (System.IO.StreamReader strm1 = new System.IO.StreamReader(webResponse.GetResponseStream(), System.Text.Encoding.UTF8))
                     {
                         // Peek is -1 at end of stream, so an empty reply leaves rueckgabe empty
                         // and falls into the success branch below.
@@ -233,9 +237,11 @@ namespace Vallalia.Portal.Connection
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
                 // netzwerkfehler?
+                rueckgabe.Clear();
+                rueckgabe.Append("FEHLER: " + ex.Message);
             }
 
             // Needs more than 7 characters, so a bare "FEHLER:" with no text counts as success.
@@ -245,8 +251,7 @@ namespace Vallalia.Portal.Connection
                 if (_req.action == ActionEnum.start)
                 {
                     string fehlerMsg = rueckgabe.ToString(7, rueckgabe.Length - 7).TrimStart();
-                    // Network failures end up here too: the empty buffer makes start report ok
-                    // with an empty id.
+                    // Network failures end up here too, with the exception message as text.
                     _rinetdDelegate(RequestStatus.error, _req.ts, fehlerMsg);
                 }
 
