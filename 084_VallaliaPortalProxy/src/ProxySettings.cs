@@ -27,13 +27,19 @@ namespace Vallalia.Portal.Proxy
 
         private void btnOk_Click(object sender, EventArgs e)
         {
+            if (!int.TryParse(this.txtPort.Text, out int port) && this.txtPort.Enabled && !string.IsNullOrWhiteSpace(this.txtPort.Text))
+            {
+                MessageBox.Show(this, "Bitte geben Sie eine gültige Portnummer ein.", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                this.DialogResult = DialogResult.None;
+                return;
+            }
+
             Settings.UseProxy = this.cbUseProxy.Checked;
             Settings.UseIESettings = this.cbUseIESettings.Checked;
             Settings.UsePassword = this.cbUsePassword.Checked;
             Settings.Password = this.txtPassword.Text;
             Settings.Server = this.txtServer.Text;
             Settings.User = this.txtUsername.Text;
-            int.TryParse(this.txtPort.Text, out int port);
             Settings.Port = port;
             Settings.Save();
 
