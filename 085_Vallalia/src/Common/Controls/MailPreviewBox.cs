@@ -262,7 +262,7 @@ namespace Vallalia.Common.Controls
 										Int32 read = s.Read(buffer, 0, length);
 										if (read > 0)
 										{
-											html = Encoding.Default.GetString(buffer, 0, read);
+											html = GetViewEncoding(view.ContentType).GetString(buffer, 0, read);
 											break;
 										}
 									}
@@ -505,6 +505,19 @@ namespace Vallalia.Common.Controls
 		{
 			if (this.DisplayMailDone != null)
 				this.DisplayMailDone(this, e);
+		}
+
+		private static Encoding GetViewEncoding(ContentType contentType)
+		{
+			try
+			{
+				if (!String.IsNullOrEmpty(contentType.CharSet))
+					return Encoding.GetEncoding(contentType.CharSet);
+			}
+			catch (ArgumentException)
+			{
+			}
+			return Encoding.Default;
 		}
 
 		private static String GetOrigFileName(System.Net.Mail.Attachment att)
@@ -964,7 +977,11 @@ namespace Vallalia.Common.Controls
 		private void ParseDone(String fileName, System.Net.Mail.MailMessage mail, Exception error, Boolean cancelled)
 		{
 			if (this.IsDisposed || this.Disposing || !this.IsHandleCreated)
+			{
+				if (mail != null)
+					mail.Dispose();
 				return;
+			}
 
 			if (this.InvokeRequired)
 			{

@@ -163,7 +163,7 @@ namespace Vallalia.Common.Controls
                                         int read = stream.Read(buffer, 0, length);
                                         if ( read > 0 )
                                         {
-                                            mailBody = Encoding.Default.GetString(buffer, 0, read);
+                                            mailBody = GetViewEncoding(view.ContentType).GetString(buffer, 0, read);
                                             break;
                                         }
                                     }
@@ -411,6 +411,19 @@ namespace Vallalia.Common.Controls
         private string mailFileName;
 
         private ExtendedWebBrowser webBrowser;
+
+        private static Encoding GetViewEncoding( ContentType contentType )
+        {
+            try
+            {
+                if ( !string.IsNullOrEmpty(contentType.CharSet) )
+                    return Encoding.GetEncoding(contentType.CharSet);
+            }
+            catch ( ArgumentException )
+            {
+            }
+            return Encoding.Default;
+        }
 
         private static string GetOrigFileName( Attachment att )
         {
@@ -874,7 +887,11 @@ namespace Vallalia.Common.Controls
         private void ParseDone( string fileName, MailMessage mail, Exception error, bool cancelled )
         {
             if ( IsDisposed || Disposing || !IsHandleCreated )
+            {
+                if ( mail != null )
+                    mail.Dispose();
                 return;
+            }
 
             if ( InvokeRequired )
             {
