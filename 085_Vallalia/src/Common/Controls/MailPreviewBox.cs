@@ -312,7 +312,7 @@ namespace Vallalia.Common.Controls
 												try
 												{
 													Uri uri = new Uri(src);
-													if (!uri.IsFile)
+													if (!uri.IsFile || uri.IsUnc)
 													{
 														element.SetAttribute(attName, String.Empty);
 														element.SetAttribute(blockedSrcPrexif + attName, src);

@@ -403,7 +403,7 @@ namespace Vallalia.Common.Controls
 								try
 								{
 									Uri uri = new Uri( link );
-									if ( !uri.IsFile )
+									if ( !uri.IsFile || uri.IsUnc )
 									{
 										element.SetAttribute( attribute, string.Empty );
 										element.SetAttribute( blockedSrcPrexif + attribute, link );

@@ -211,7 +211,7 @@ namespace Vallalia.Common.Controls
                                             {
                                                 var url = new Uri(urlStr);
 
-                                                if ( !url.IsFile )
+                                                if ( !url.IsFile || url.IsUnc )
                                                 {
                                                     element.SetAttribute(attName,
                                                                          string.Empty);
