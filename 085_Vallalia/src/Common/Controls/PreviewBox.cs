@@ -172,6 +172,8 @@ namespace Vallalia.Common.Controls
 			this.displayedFileName = fileName;
 			this.OnDisplayedFileChanged(new DisplayedFileChangedEventArgs(fileName));
 
+			this.mailPreviewBox?.Cancel();
+
 			if (this.EnsureMailBox())
 			{
 				try
@@ -979,8 +981,13 @@ namespace Vallalia.Common.Controls
             // null, so nothing matches.
             if (string.Equals(this.displayedFileName, e.FileName))
             {
+                this.ClearImageBox();
                 this.imageBox.Image = e.Preview;
                 this.Mode = Modes.ImageBox;
+            }
+            else
+            {
+                e.Preview?.Dispose();
             }
         }
 
