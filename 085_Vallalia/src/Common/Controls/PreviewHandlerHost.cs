@@ -125,6 +125,9 @@ namespace Vallalia.Common.Controls
 							handler.Dispose();
 						}
 					}
+					else {
+						handler.Dispose();
+					}
 				}
 			}
 
