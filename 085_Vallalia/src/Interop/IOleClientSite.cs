@@ -22,7 +22,7 @@ namespace Vallalia.Interop
 		int GetMoniker([In, MarshalAs(UnmanagedType.U4)] int dwAssign, [In, MarshalAs(UnmanagedType.U4)] int dwWhichMoniker, [MarshalAs(UnmanagedType.Interface)] out IMoniker moniker);
 
 		[PreserveSig]
-		int GetContainer(IOleContainer container);
+		int GetContainer([MarshalAs(UnmanagedType.Interface)] out IOleContainer container);
 
 		[PreserveSig]
 		int ShowObject();
