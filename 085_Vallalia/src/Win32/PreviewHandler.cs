@@ -255,6 +255,7 @@ namespace Vallalia.Win32 {
                 NativeMethods.SHILCreateFromPath(fileName, out pItem, ref attrs);
 
                 NativeMethods.SHCreateShellItem(IntPtr.Zero, IntPtr.Zero, pItem, out shellItem);
+                Marshal.FreeCoTaskMem(pItem);
 
                 // This call reports failure as an HRESULT, so the code is turned into an exception
                 // here to reach the catch below.
@@ -452,6 +453,13 @@ namespace Vallalia.Win32 {
 
         protected virtual void Dispose(bool disposing)
           { 
+            if (handler != null && asyncOperation != null && NativeMethods.InSendMessage())
+            {
+                // must release the handler asynchronously after processing
+                asyncOperation.Post(delegate { Dispose(disposing); }, null);
+                return;
+            }
+
             // CleanUp comes first so that Unload reaches the handler before its wrapper is
             // released.
             CleanUp();
