@@ -58,7 +58,7 @@ namespace Vallalia.Net
             // well.
             if (String.IsNullOrEmpty(name) || name.Length > 7)
             {
-                throw new ArgumentException("Der Name des Virtual Channels muss aus 1 bis 7 Zeichen bestehen.", name);
+                throw new ArgumentException("Der Name des Virtual Channels muss aus 1 bis 7 Zeichen bestehen.", "name");
             }
 
             // The write limit is checked but not stored, so it does not cap the writes tracked in
@@ -323,7 +323,7 @@ namespace Vallalia.Net
             // TryEnter without a timeout keeps Dispose, including from the finalizer, from
             // blocking on a writer. Pending buffers are only counted here; FreeWriteBuffer still
             // frees them.
-            if (Monitor.TryEnter(writeBuffers))
+            if (writeBuffers != null && Monitor.TryEnter(writeBuffers))
             {
                 if (writeBuffers.Count > 0)
                 {
@@ -336,7 +336,7 @@ namespace Vallalia.Net
 
                 Monitor.Exit(writeBuffers);
             }
-            else
+            else if (writeBuffers != null)
             {
                 Trace.TraceWarning("Writebuffers locked. {0} {1} closed.", this.GetType().Name, this.Name); ;
             }

@@ -51,7 +51,7 @@ namespace Vallalia.Net
         {
             if (String.IsNullOrEmpty(name) || name.Length > 7)
             {
-                throw new ArgumentException("Der Name eines Virtual Channel muss aus 1 bis 7 Zeichen bestehen.", name);
+                throw new ArgumentException("Der Name eines Virtual Channel muss aus 1 bis 7 Zeichen bestehen.", "name");
             }
 
             this.syncRoot = new Object();
