@@ -45,7 +45,8 @@ namespace Vallalia.Net.Messages
             {
                 reply = value;
                 // The reply is stored before signalling, so a woken waiter always sees it.
-                replyArrived.Set();
+                ManualResetEvent arrived = replyArrived;
+                if (arrived != null) arrived.Set();
             }     
         }
 
