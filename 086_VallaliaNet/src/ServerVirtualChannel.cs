@@ -209,6 +209,11 @@ namespace Vallalia.Net
                 this.stream.Dispose();
             }
 
+            if (disposing && this.clientRespondedEvent != null)
+            {
+                this.clientRespondedEvent.Dispose();
+            }
+
             if (this.channelHandle != IntPtr.Zero)
             {
                 if (!NativeMethods.WTSVirtualChannelClose(this.channelHandle))
@@ -287,11 +292,13 @@ namespace Vallalia.Net
         private void ReadEnded(IAsyncResult asyncResult)
         {
             Boolean retry = true;
+            Boolean readCompleted = false;
             MemoryStream buffer = asyncResult.AsyncState as MemoryStream;
             try
             {
                 // read data the client sent
                 Int32 bytesRead = this.stream.EndRead(asyncResult);
+                readCompleted = true;
 
                 // Returning without a new BeginRead ends the read loop for good.
                 if (bytesRead == 0)
@@ -395,6 +402,20 @@ namespace Vallalia.Net
             catch (Exception ex)
             {
                 Trace.TraceError(ex.ToString());
+                if (readCompleted && this.channelHandle != IntPtr.Zero)
+                {
+                    try
+                    {
+                        if (this.stream.CanRead)
+                        {
+                            this.stream.BeginRead(this.readBuffer, 0, this.readBuffer.Length, new AsyncCallback(this.ReadEnded), null);
+                        }
+                    }
+                    catch (Exception readEx)
+                    {
+                        Trace.TraceError(readEx.ToString());
+                    }
+                }
             }
         }
 
