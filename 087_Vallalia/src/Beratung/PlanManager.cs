@@ -233,24 +233,26 @@ namespace Vallalia.Beratung
 
 		/// <summary>
 		/// The assignment string is a ';'-separated list. An empty string never matches. If the
-		/// account number appears anywhere in the string as text, that counts as a match before any
-		/// ranges are checked.
+		/// account number equals one of the list entries or range bounds, that counts as a match
+		/// before any ranges are checked.
 		/// </summary>
 		private static Boolean IsInZuordnung(UInt64 kto, String zuordnung)
 		{
 			if (zuordnung == "") {
 				return false;
 			}
-			if (zuordnung.IndexOf(kto.ToString()) > -1) {
+			if (Array.Exists(zuordnung.Split(';', '-'), s => s.Trim() == kto.ToString())) {
 				return true;
 			}
 			string[] arrayZuordnung = zuordnung.Split(';');
 			for (int i = 0; i < arrayZuordnung.Length; i++) {
-				// Range bounds are exclusive. With "4000-4999", account 4500 matches, but 4000 and
-				// 4999 do not. A bound that is not a number makes Convert.ToUInt64 throw.
+				// Accounts between the bounds match here; the bounds themselves matched above.
+				// With "4000-4999", account 4500 matches. A range whose bound is not a number is
+				// ignored.
 				if (arrayZuordnung[i].IndexOf('-') > -1) {
 					string[] arrayString2 = arrayZuordnung[i].Split('-');
-					if ((arrayString2.Length == 2) && (((Convert.ToUInt64(arrayString2[0]) < kto) && (kto < Convert.ToUInt64(arrayString2[1]))))) {
+					UInt64 von, bis;
+					if ((arrayString2.Length == 2) && UInt64.TryParse(arrayString2[0], out von) && UInt64.TryParse(arrayString2[1], out bis) && (von < kto) && (kto < bis)) {
 						return true;
 					}
 				}
