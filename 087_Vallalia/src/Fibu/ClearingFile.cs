@@ -176,9 +176,19 @@ namespace Vallalia.Fibu
         if ((readyForEndSaldo == true) && (currentAnfangSaldo != null))
         {
           ClearingLine endsaldo = l.GetNextEndSaldo(currentAnfangSaldo);
-          currentKonto.AddBeginSaldo(ParseEndSaldo(currentAnfangSaldo.LineContent));
+          EndSaldo beginSaldo = ParseEndSaldo(currentAnfangSaldo.LineContent);
+          if (beginSaldo != null)
+            currentKonto.AddBeginSaldo(beginSaldo);
+          else
+            ParseError(string.Format("Saldo im ungültigen Format: '{0}'", currentAnfangSaldo.LineContent));
           if (endsaldo != null)
-            currentKonto.AddEndSaldo(ParseEndSaldo(endsaldo.LineContent));
+          {
+            EndSaldo endSaldoValue = ParseEndSaldo(endsaldo.LineContent);
+            if (endSaldoValue != null)
+              currentKonto.AddEndSaldo(endSaldoValue);
+            else
+              ParseError(string.Format("Saldo im ungültigen Format: '{0}'", endsaldo.LineContent));
+          }
           else
             ParseError("Beginsaldo ohne Endsaldo.");
 
@@ -200,8 +210,7 @@ namespace Vallalia.Fibu
 
     private static EndSaldo ParseEndSaldo(string lineContent)
     {
-      // Any malformed part returns null; callers that pass this on to AddBeginSaldo or AddEndSaldo
-      // then throw ArgumentNullException.
+      // Any malformed part returns null.
       if (string.IsNullOrEmpty(lineContent))
         return null;
       // Splits the content into a one-letter marker, a six-digit date, a three-letter currency and
