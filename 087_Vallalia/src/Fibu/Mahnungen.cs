@@ -83,12 +83,12 @@ namespace Vallalia.Fibu
                                 if (CheckSetNeueMahnstufe(para, mandant, stichtag, mahnung))
                                 {
                                     // Gebühr aus den Mahnparametern ziehen
-                                    if (!kt.DebitorDaten.Mahngebuehren && MitMahngebuehr(mahnung, para, out var val))
+                                    if (kt.DebitorDaten?.Mahngebuehren != true && MitMahngebuehr(mahnung, para, out var val))
                                     {
                                         mahnung.Mahngebuehr = val;
                                     }
                                     // Zinsen aus den Mahnparametern ziehen
-                                    if (!kt.DebitorDaten.Zinsbelastung && MitZinsen(mahnung, para, out var zis))
+                                    if (kt.DebitorDaten?.Zinsbelastung != true && MitZinsen(mahnung, para, out var zis))
                                     {
                                         if (zis > 0M)
                                         {
