@@ -168,16 +168,16 @@ namespace Vallalia.Fibu.OPOS
 
             List<OPOS> dList = GetOPOSByKonto(konto);
 
-            // List.Contains makes grouping quadratic in the number of items on the account. A
-            // voucher number seen again after another one does not start a new group; its amounts
-            // are added to whichever group is current.
+            // List.Contains makes grouping quadratic in the number of items on the account. Items
+            // are walked grouped by voucher number, in order of first appearance, so each voucher
+            // forms one group.
             var belegnrs = new List<string>();
 
             decimal saldoSoll = 0;
             decimal saldoHaben = 0;
             string vorigeBelegnummer = "";
 
-            foreach (OPOS o in dList)
+            foreach (OPOS o in dList.GroupBy(x => x.Belegnummer).SelectMany(g => g))
             {
                 if (!belegnrs.Contains(o.Belegnummer))
                 {
