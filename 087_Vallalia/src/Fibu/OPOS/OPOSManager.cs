@@ -274,7 +274,7 @@ namespace Vallalia.Fibu.OPOS
             // for 1 to 299 numbers. Above these limits the query runs without that condition and
             // filtering happens only in the loop below.
             sql += kontenDict.Count > 0 && kontenDict.Count < 500 ? " AND Kontonummer IN( " + VallaliaDbUtils.JoinCollection(kontenDict.Keys, conMand.ServerType) + " ) " : string.Empty;
-            sql += belegNummern.Count > 0 && belegNummern.Count < 300 ? " AND Belegnummer IN( " + VallaliaDbUtils.JoinCollection(belegNummern.Keys, conMand.ServerType) + " ) " : string.Empty;
+            sql += belegNummern.Count > 0 && belegNummern.Count < 300 ? " AND " + (conMand.ServerType == ServerTypes.PostgreSQL ? "LOWER(Belegnummer)" : "Belegnummer") + " IN( " + VallaliaDbUtils.JoinCollection(belegNummern.Keys, conMand.ServerType) + " ) " : string.Empty;
             sql += " GROUP BY Kontonummer, Belegnummer ORDER BY Kontonummer, Belegnummer";
 
             using (var reader = VallaliaDataConnector.ExecuteReader(conMand, sql, stichtag))
@@ -735,7 +735,7 @@ namespace Vallalia.Fibu.OPOS
                 if (opos.SkontoZiel.Date >= stichtag)
                 {
                     datum = opos.SkontoZiel.Date;
-                    skonto = GetSkontoBetrag(konto, opos, onlyMaxBetrag);
+                    skonto = onlyMaxBetrag ? GetSkontoBetrag(konto, opos, onlyMaxBetrag) : GetSkonto(konto, opos, onlyMaxBetrag);
                     return true;
                 }
             }
@@ -1025,9 +1025,9 @@ namespace Vallalia.Fibu.OPOS
             var erfassungsTyp = new Dictionary<ErfassungsBuchungsart, Dictionary<uint, List<T>>>();
 
             var belegFeld = "Belegnummer";
-            // Document numbers are lowercased below. On OLEDB the column is lowercased too, so the
-            // comparison does not depend on case there.
-            if (con.ServerType == ServerTypes.Access)
+            // Document numbers are lowercased below. On OLEDB and PostgreSQL the column is
+            // lowercased too, so the comparison does not depend on case there.
+            if (con.ServerType == ServerTypes.Access || con.ServerType == ServerTypes.PostgreSQL)
             {
                 belegFeld = "LOWER(Belegnummer)";
             }
@@ -1977,7 +1977,7 @@ namespace Vallalia.Fibu.OPOS
                     VallaliaDataConnector.ExecuteNonQuery(mandCon,
                         "INSERT INTO OffenePostenTemp(LfdNr, Kontonummer, Belegnummer, Belegdatum, Faelligkeitsdatum, Betrag, Bearbeitet, Dokument, HasDokument, UStId, Adresscode, KontoKennung, Erfassungstext, Kostenstelle, Steuernummer, Dateiname, AnFibu, Adresspflege, ErstelltAm,BVKontoNummer) " +
                         "VALUES(@LfdNr, @Kontonummer, @Belegnummer, @Belegdatum, @Faelligkeitsdatum, @Betrag, @Bearbeitet, @Dokument, @HasDokument, @UStId, @Adresscode, @KontoKennung, @Erfassungstext, @Kostenstelle, @Steuernummer, @Dateiname, @AnFibu, @Adresspflege, @ErstelltAm,@BVKontoNummer)",
-                        lfdNummer, (uint)tmpOpos.Kontonummer, belegnr, tmpOpos.Belegdatum, tmpOpos.Faelligkeitsdatum, tmpOpos.Betrag, tmpOpos.Bearbeitet ? 1 : 0, tmpOpos.Dokument, tmpOpos.Dokument != null ? 1 : 0, tmpOpos.UStId, tmpOpos.Adresscode, (int)tmpOpos.Kontokennung, tmpOpos.Erfassungstext, tmpOpos.Kostenstelle, tmpOpos.Steuernummer, tmpOpos.DokumentName, tmpOpos.AnFibu, tmpOpos.Adresspflege, tmpOpos.ErstelltAm, (int)tmpOpos.BankverbindungKontoNummer);
+                        lfdNummer, (uint)tmpOpos.Kontonummer, belegnr, tmpOpos.Belegdatum, tmpOpos.Faelligkeitsdatum, tmpOpos.Betrag, tmpOpos.Bearbeitet ? 1 : 0, tmpOpos.Dokument, tmpOpos.Dokument != null ? 1 : 0, tmpOpos.UStId, tmpOpos.Adresscode, (int)tmpOpos.Kontokennung, tmpOpos.Erfassungstext, tmpOpos.Kostenstelle, tmpOpos.Steuernummer, tmpOpos.DokumentName, tmpOpos.AnFibu, tmpOpos.Adresspflege, tmpOpos.ErstelltAm, (uint)tmpOpos.BankverbindungKontoNummer);
                     tmpOpos.LfdNr = lfdNummer;
                 }
             }
