@@ -370,9 +370,9 @@ namespace Vallalia.Rechnungswesen
                             fromGKonto = i.VbBuchung.UmbKz == 0;
 
                             // Percentage of the reallocation in the tax amount, e.g. UmbBetrag 19
-                            // on SteuerBetrag 95 gives 20.00. A SteuerBetrag of 0 throws
-                            // DivideByZeroException on decimal division.
-                            umbProzent = Math.Round(Math.Abs(i.VbBuchung.UmbBetrag / i.VbBuchung.SteuerBetrag * 100), 2, MidpointRounding.ToEven);
+                            // on SteuerBetrag 95 gives 20.00. A SteuerBetrag of 0 leaves the
+                            // percentage at 0.
+                            umbProzent = i.VbBuchung.SteuerBetrag != 0 ? Math.Round(Math.Abs(i.VbBuchung.UmbBetrag / i.VbBuchung.SteuerBetrag * 100), 2, MidpointRounding.ToEven) : 0;
 
                             // Of the two reallocation accounts, the one matching the booking's own
                             // account is the source, so the other one is the target looked up
