@@ -496,7 +496,9 @@ namespace Vallalia.Rechnungswesen {
           }
 
           // prüfen ob Skonto Steuerschlüssel Postgre bekannt ist
-          if ( !import.Settings.PgSteuerschluessel.TryGetValue( vbBuchung.SkontoStsNr, out var skontoSts ) &&
+          Steuerschluessel skontoSts = null;
+          if ( vbBuchung.SkontoStsNr != 0 &&
+               !import.Settings.PgSteuerschluessel.TryGetValue( vbBuchung.SkontoStsNr, out skontoSts ) &&
                !vbBuchung.Geloescht ) {
             import.AddWarning( ImportExportWarnings.MissingSteuerschluessel, vbBuchung, $"Skonto Steuerschlüssel {vbBuchung.SkontoStsNr} konnte in den neuen Stammdaten nicht gefunden werden." );
             return;
