@@ -175,25 +175,25 @@ namespace Vallalia.Rechnungswesen
 			case Gliederungstyp.Bilanz:
 				// Loaded evaluations are cached per instance, keyed by evaluation number only, so
 				// repeated calls do not reopen the database.
-				if (!this.auswDict.TryGetValue(auswertungNr, out auswBaseData))
+				if (!this.auswDict.TryGetValue(auswertungNr, out auswBaseData) || !(auswBaseData is AuswertungBilanz))
 				{
 					using (VallaliaDbConnection cnn2 = this.CreateVbConnection())
 					{
 						auswBaseData = AuswertungManager.GetBilanzAuswertung(this.laufwerk, cnn2, auswertungNr);
 					}
-					this.auswDict.Add(auswertungNr, auswBaseData);
+					this.auswDict[auswertungNr] = auswBaseData;
 				}
 				auswPosBaseData = new PositionBaseCollection<PositionBase>(auswBaseData);
 				auswPosBaseData.AddRange(((AuswertungBilanz)auswBaseData).Positionen.ToArray());
 				break;
 			case Gliederungstyp.BWA:
-				if (!this.auswDict.TryGetValue(auswertungNr, out auswBaseData))
+				if (!this.auswDict.TryGetValue(auswertungNr, out auswBaseData) || !(auswBaseData is AuswertungBWA))
 				{
 					using (VallaliaDbConnection cnn = this.CreateVbConnection())
 					{
 						auswBaseData = AuswertungManager.GetBWAAuswertung(this.laufwerk, cnn, auswertungNr);
 					}
-					this.auswDict.Add(auswertungNr, auswBaseData);
+					this.auswDict[auswertungNr] = auswBaseData;
 				}
 				auswPosBaseData = new PositionBaseCollection<PositionBase>(auswBaseData);
 				auswPosBaseData.AddRange(((AuswertungBWA)auswBaseData).Positionen.ToArray());
