@@ -1177,6 +1177,8 @@ namespace Vallalia.Rechnungswesen
                             // If its relation was not loaded, none is created, so KamSachkonto may
                             // still be null here.
                             CreateKamSachkontoIfNotExists(PgKonto);
+                            if (PgKonto.KamSachkonto == null)
+                                continue;
                             PgKonto.KamSachkonto.PfadLastschrift = BankKonto.LastschriftPfad;
                             break;
                         }
@@ -1186,6 +1188,8 @@ namespace Vallalia.Rechnungswesen
                                 continue;
 
                             CreateKamSachkontoIfNotExists(PgKonto);
+                            if (PgKonto.KamSachkonto == null)
+                                continue;
                             PgKonto.KamSachkonto.PfadUeberweisung = BankKonto.UeberweisungPfad;
                             break;
                         }
@@ -1195,6 +1199,8 @@ namespace Vallalia.Rechnungswesen
                                 continue;
 
                             CreateKamSachkontoIfNotExists(PgKonto);
+                            if (PgKonto.KamSachkonto == null)
+                                continue;
                             AssignColumnInformationsKamBankverbindung();
                             break;
                         }
