@@ -294,39 +294,41 @@ namespace Vallalia.Rechnungswesen.DiFin
                     return false;
                 }
 
-                Process p = new Process();
-                p.StartInfo = new ProcessStartInfo(PSCP_p(), PSCP_a());
-                p.StartInfo.RedirectStandardError = true;
-                p.StartInfo.CreateNoWindow = true;
-                p.StartInfo.UseShellExecute = false;
-                p.Start();
-                // Standard error is read to the end before WaitForExit so a full stderr pipe
-                // cannot block the child while this process waits on it.
-                string errorString = p.StandardError.ReadToEnd(); // Wird nur benötigt, weil wir auf die Fertigmeldung des Prozesses warten müssen
-                p.WaitForExit();
-                if (p.ExitCode != 0)
+                using (Process p = new Process())
                 {
-                    errorText = errorString;
-                    return false;
+                    p.StartInfo = new ProcessStartInfo(PSCP_p(), PSCP_a());
+                    p.StartInfo.RedirectStandardError = true;
+                    p.StartInfo.CreateNoWindow = true;
+                    p.StartInfo.UseShellExecute = false;
+                    p.Start();
+                    // Standard error is read to the end before WaitForExit so a full stderr pipe
+                    // cannot block the child while this process waits on it.
+                    string errorString = p.StandardError.ReadToEnd(); // Wird nur benötigt, weil wir auf die Fertigmeldung des Prozesses warten müssen
+                    p.WaitForExit();
+                    if (p.ExitCode != 0)
+                    {
+                        errorText = errorString;
+                        return false;
+                    }
+                    // Exit code 0 alone is not trusted; a missing or zero-length file also counts as
+                    // failure.
+                    if (!File.Exists(PSCP_to))
+                    {
+                        errorText = "Datei wurde nicht gefunden.";
+                        return false;
+                    }
+                    FileInfo checkRoutingFile = new FileInfo(PSCP_to);
+                    if (checkRoutingFile.Length == 0)
+                    {
+                        errorText = "Datei wurde nicht ordnungsgemäß heruntergeladen.";
+                        return false;
+                    }
+                    // Overwrite is allowed because the live file normally exists already; the ".check"
+                    // file stays behind and is replaced by the next download.
+                    File.Copy(PSCP_to, GetRoutingFile(laufwerk, forTest), true);
+                    errorText = string.Empty;
+                    return true;
                 }
-                // Exit code 0 alone is not trusted; a missing or zero-length file also counts as
-                // failure.
-                if (!File.Exists(PSCP_to))
-                {
-                    errorText = "Datei wurde nicht gefunden.";
-                    return false;
-                }
-                FileInfo checkRoutingFile = new FileInfo(PSCP_to);
-                if (checkRoutingFile.Length == 0)
-                {
-                    errorText = "Datei wurde nicht ordnungsgemäß heruntergeladen.";
-                    return false;
-                }
-                // Overwrite is allowed because the live file normally exists already; the ".check"
-                // file stays behind and is replaced by the next download.
-                File.Copy(PSCP_to, GetRoutingFile(laufwerk, forTest), true);
-                errorText = string.Empty;
-                return true;
             }
             catch (Exception e)
             {
