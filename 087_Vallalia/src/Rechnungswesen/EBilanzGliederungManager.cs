@@ -153,6 +153,8 @@ namespace Vallalia.Rechnungswesen
             // non-deleted years.
             if (wirtschaftsjahr.GliederungTaxonomieId > 0)
             {
+                if (!mandant.MandantRechtsformLoaded)
+                    pool.GetManager<MandantManager>().LoadRechtsform(mandant);
                 foreach (var wj in mandant.Wirtschaftsjahre)
                 {
                     if (!wj.Geloescht)
