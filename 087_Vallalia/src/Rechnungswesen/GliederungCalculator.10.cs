@@ -209,7 +209,10 @@ namespace Vallalia.Rechnungswesen
                             // duplicate, so the remaining sub-positions of this entry are not
                             // checked.
                             if (posCount > 1)
-                            { break; }
+                            {
+                                if (posIndex > kpos.Count) { posIndex = kpos.Count; }
+                                break;
+                            }
 
                             // Removing positions can shrink kpos below posIndex; the clamp keeps
                             // the next decrement of posIndex within the list. The removed entries
