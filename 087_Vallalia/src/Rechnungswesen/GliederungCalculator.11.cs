@@ -154,15 +154,15 @@ namespace Vallalia.Rechnungswesen {
 			}
 
 			// Both values are parsed, and a failure on either side reports that value as
-			// non-numeric. An empty string fails to parse as well, so when only one of the two is
-			// set, the empty one is also reported as non-numeric.
+			// non-numeric. When only one of the two is set, there is nothing to compare and the
+			// period is skipped.
 			foreach (var (NetProfit, NetLoss) in dup) {
 				var xvNetProfit = NetProfit == null ? null : xbrlValues.GetFirstValue(NetProfit);
 				var xvNetLoss = NetLoss == null ? null : xbrlValues.GetFirstValue(NetLoss);
 				if (xvNetProfit != null || xvNetLoss != null) {
 					foreach (var (NetProfit_, NetLoss_, Vorjahr) in new[] { (xvNetProfit?.Wert ?? string.Empty, xvNetLoss?.Wert ?? string.Empty, false),
 													(xvNetProfit?.WertVorjahr ?? string.Empty, xvNetLoss?.WertVorjahr ?? string.Empty, true) }) {
-						if (string.IsNullOrEmpty(NetProfit_) && string.IsNullOrEmpty(NetLoss_)) { continue; }
+						if (string.IsNullOrEmpty(NetProfit_) || string.IsNullOrEmpty(NetLoss_)) { continue; }
 						var infoText = Vorjahr ? "Vorjahr" : "Geschäftsjahr";
 						decimal decNetProfit;
 						if (!decimal.TryParse(NetProfit_, out decNetProfit)) {
