@@ -261,10 +261,10 @@ namespace Vallalia.Rechnungswesen
         managerPool.GetManager<MandantManager>().LoadWirtschaftsjahre(this.mandantPg);
       Wirtschaftsjahr wirtschaftsjahr = this.mandantPg?.FindWirtschaftsjahr(stichtag);
       KontenwertArt wertArt = zr.WertArt;
-      // Bilanz periods map to Jahresabschluss when there is no mandant or the fiscal year has two
-      // closing balance types, and otherwise to Monatsabschluss.
+      // Bilanz periods map to Jahresabschluss when there is no mandant or fiscal year, or the
+      // fiscal year has two closing balance types, and otherwise to Monatsabschluss.
       if (zr.WertArt == KontenwertArt.Bilanz)
-        wertArt = this.mandantPg == null || wirtschaftsjahr.AbschlussBilanz.Length == 2 ? KontenwertArt.Jahresabschluss : KontenwertArt.Monatsabschluss;
+        wertArt = this.mandantPg == null || wirtschaftsjahr == null || wirtschaftsjahr.AbschlussBilanz.Length == 2 ? KontenwertArt.Jahresabschluss : KontenwertArt.Monatsabschluss;
       BetrachtungBilanz? betrachtung = new BetrachtungBilanz?();
       if (wertArt == KontenwertArt.Jahresabschluss)
       {
