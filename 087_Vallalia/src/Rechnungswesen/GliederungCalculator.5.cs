@@ -303,8 +303,8 @@ namespace Vallalia.Rechnungswesen
 					switch (davonPos.GetAnzeige(rechtsform))
 					{
 						case Anzeigebereiche.Aktiva: zuordnung = position.Bereich == GliederungBereich.Aktiva; break;
-						case Anzeigebereiche.AktivaPassiva: zuordnung = position.Bereich == GliederungBereich.Aktiva || position.Bereich == GliederungBereich.Bew || position.Bereich == GliederungBereich.Gwv; break;
-						case Anzeigebereiche.AktivaPnL: zuordnung = position.Bereich == GliederungBereich.Aktiva || position.Bereich == GliederungBereich.Passiva; break;
+						case Anzeigebereiche.AktivaPassiva: zuordnung = position.Bereich == GliederungBereich.Aktiva || position.Bereich == GliederungBereich.Passiva; break;
+						case Anzeigebereiche.AktivaPnL: zuordnung = position.Bereich == GliederungBereich.Aktiva || position.Bereich == GliederungBereich.Bew || position.Bereich == GliederungBereich.Gwv; break;
 						case Anzeigebereiche.BewGwv: zuordnung = position.Bereich == GliederungBereich.Bew || position.Bereich == GliederungBereich.Gwv; break;
 						case Anzeigebereiche.Unbekannt: zuordnung = true; break;
 						case Anzeigebereiche.Passiva: zuordnung = position.Bereich == GliederungBereich.Passiva; break;
