@@ -374,7 +374,7 @@ namespace Vallalia.Rechnungswesen
                     if (xbrlBeginnStGew != null)
                     {
                         var xbrlPosBeginnStGew = posForWert.ParentList.FindPosition(xbrlBeginnStGew);
-                        wert2 = GetWert(stichtag, zeitraum, xbrlPosBeginnStGew, xbrlValues);
+                        if (xbrlPosBeginnStGew != null) wert2 = GetWert(stichtag, zeitraum, xbrlPosBeginnStGew, xbrlValues);
                     }
                 }
                 else if (posForWert.Xbrl.CategoryType == XBRLCategoryTypes.JahresabPeriod && posForWert.Positionen.Count == 1)
