@@ -341,10 +341,10 @@ namespace Vallalia.Rechnungswesen
                     {
                         var kontenwert = new KontenwertSumme(item.EB, item.JvzHaben, item.JvzSoll, item.UmbHaben, item.UmbSoll);
                         // Add throws on a duplicate key. This happens if two loaded values resolve
-                        // to the same account id, or if an archive id matches an id that is
-                        // already present.
+                        // to the same account id, or if an account id matches an archive id that
+                        // is already present.
                         kontenwerte.Add(kontoId, kontenwert);
-                        if (kontoIdArchiv > 0L && gliederung.ArchivKz != ArchivKennzeichnen.Hauptkonten)
+                        if (kontoIdArchiv > 0L && gliederung.ArchivKz != ArchivKennzeichnen.Hauptkonten && !kontenwerte.ContainsKey(kontoIdArchiv))
                         {
                             // The same KontenwertSumme instance is stored under both the account
                             // id and its archive id. Changing one entry changes the other.
@@ -435,7 +435,7 @@ namespace Vallalia.Rechnungswesen
                     {
                         var kontenwert = new KontenwertSumme(item.EB, item.JvzHaben, item.JvzSoll, item.UmbHaben, item.UmbSoll);
                         kontenwerte.Add(kontoId, kontenwert);
-                        if (kontoIdArchiv > 0L && gliederung.ArchivKz != ArchivKennzeichnen.Hauptkonten)
+                        if (kontoIdArchiv > 0L && gliederung.ArchivKz != ArchivKennzeichnen.Hauptkonten && !kontenwerte.ContainsKey(kontoIdArchiv))
                         {
                             kontenwerte.Add(kontoIdArchiv, kontenwert);
                         }
