@@ -829,12 +829,13 @@ namespace Vallalia.Rechnungswesen.KKE
 						else
 						{
 							// An account listed in jvzCombined takes its kind from there.
+							var skArt = ga;
 							if (jvzCombined != null && jvzCombined.ContainsKey(Sk.Id))
-								ga = jvzCombined[Sk.Id];
+								skArt = jvzCombined[Sk.Id];
 							gesk = new GesellschafterKonto
 							{
 								Gesellschafter = ges.Gesellschafter,
-								Kontoart = ga,
+								Kontoart = skArt,
 								Sachkonto = Sk
 							};
 							ges.Gesellschafter.Konten.Add(gesk);
