@@ -101,6 +101,7 @@ namespace Vallalia.Rechnungswesen
                 // refresh them too.
                 OnPropertyChanged("KontoNr");
                 OnPropertyChanged("BezeichnungVbKonto");
+                OnPropertyChanged("Bezeichnung");
             }
         }
 
