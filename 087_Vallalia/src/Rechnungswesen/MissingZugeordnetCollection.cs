@@ -494,6 +494,15 @@ namespace Vallalia.Rechnungswesen
 				throw new ArgumentNullException("mz");
 			}
 
+			if (this.assignedChangedList == null)
+			{
+				this.assignedChangedList = new Dictionary<Sachkonto, DisconnectedSachkontoProperties>();
+			}
+			if (this.assignedCreatedList == null)
+			{
+				this.assignedCreatedList = new Dictionary<Sachkonto, MissingZugeordnet>();
+			}
+
 			if (mz.ExistingKonto != null)
 			{
 				// Das Konto existiert bereits, es wird geändert.
