@@ -174,7 +174,7 @@ namespace Vallalia.Rechnungswesen
 									je.KontonummerKontenplan = hkonto.KontonummerKontenplan;
 
 									var shk = b.SollHaben;
-									je.FromHB = true;
+									je.FromHB = bilanzTyp == BuchungBilanzTypen.Handelsbilanz;
 									// On the contra-account side the debit/credit mark is flipped.
 									// A debit of 100 booked against this account is shown here as
 									// a credit of 100.
@@ -214,9 +214,7 @@ namespace Vallalia.Rechnungswesen
 									je.Text = b.Zusatztext;
 									je.UberleitungArt = b.Ueberleitungsart;
 
-									// An entry loaded for the commercial balance still has FromHB
-									// set and is added to the commercial list. Only the balance
-									// type chosen decides the list.
+									// Only the balance type chosen decides the list.
 									if (bilanzTyp == BuchungBilanzTypen.Handelsbilanz) hkonto.AddHandelbilanz(je);
 									else if(bilanzTyp == BuchungBilanzTypen.Steuerbilanz) hkonto.AddSteuerbilanz(je);
 								}
