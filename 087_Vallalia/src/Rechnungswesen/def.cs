@@ -66,7 +66,7 @@ namespace Vallalia.Rechnungswesen
         [DispId(8)]
         decimal SbErgebnis { [return: MarshalAs(UnmanagedType.Currency)] get; }
         [DispId(9)]
-        double SbErgebnisVerteilt { [return: MarshalAs(UnmanagedType.Currency)] get; }
+        double SbErgebnisVerteilt { get; }
 
         [DispId(10)]
         decimal HbAfa { [return: MarshalAs(UnmanagedType.Currency)] get; }
@@ -106,7 +106,7 @@ namespace Vallalia.Rechnungswesen
         decimal UStVA { [return: MarshalAs(UnmanagedType.Currency)] get; }
 
         /// <summary>
-        /// This is the only member returned without Currency marshalling.
+        /// Besides the double SbErgebnisVerteilt, this is the only member returned without Currency marshalling.
         /// </summary>
         [DispId(27)]
         bool AbschlussCheckStatus { get; }
