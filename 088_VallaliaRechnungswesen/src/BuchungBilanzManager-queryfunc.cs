@@ -439,10 +439,13 @@ namespace Vallalia.Rechnungswesen
             {
                 while (reader.Read())
                 {
-                    // GROUP BY buchungscode yields one row per code, so Add cannot meet a
-                    // duplicate key.
-                    result.Add((Buchungscodes)VallaliaSQLValues.GetInt(reader, 0),
-                        VallaliaSQLValues.GetDateTime(reader, 1));
+                    // GROUP BY buchungscode yields one row per code, but a null code and code 0
+                    // read as the same key; then the later date is kept.
+                    var buchungscode = (Buchungscodes)VallaliaSQLValues.GetInt(reader, 0);
+                    DateTime date = VallaliaSQLValues.GetDateTime(reader, 1);
+                    DateTime existing;
+                    if (!result.TryGetValue(buchungscode, out existing) || date > existing)
+                        result[buchungscode] = date;
                 }
             }
 
