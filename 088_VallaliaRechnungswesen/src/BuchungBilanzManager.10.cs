@@ -307,6 +307,7 @@ namespace Vallalia.Rechnungswesen
                 // BuchungswertKennzeichen          = 3 - JVZ: (SollHaben<->BuchungswertArt: Soll->-) 
 
                 var bbe = new BeforeLoadBuchungswerteEventArgs(mandantId, typ, wirtschaftsjahrIds, beginn, ende, kontenIds);
+                OnBeforeLoadBuchungswerte(bbe);
 
                 GetKontenwerSqlWithoutFields sqlWithoutFields = GetKontenwerSqlWithoutFields.None;
                 if (!monateLiefern)
