@@ -399,7 +399,7 @@ namespace Vallalia.Rechnungswesen
           else
           {
             // Regex mode uses ~*, a case-insensitive POSIX regular expression match.
-            filter = " " + filter.AppendText(" AND ") + " buchungbilanzbase.zusatztext ~* " + ToPsqlEscapeLiteral(VallaliaDbUtils.EscapeStringForPsqlLike(bbe.ListeBuchungSearchText)) + " ";
+            filter = " " + filter.AppendText(" AND ") + " buchungbilanzbase.zusatztext ~* " + ToPsqlEscapeLiteral(bbe.ListeBuchungSearchText) + " ";
           }
         }
         if (!string.IsNullOrEmpty(bbe.ListeBuchungSearchBeleg))
@@ -410,7 +410,7 @@ namespace Vallalia.Rechnungswesen
           }
           else
           {
-            filter = " " + filter.AppendText(" AND ") + " buchungbilanzbase.belegnummer ~* " + ToPsqlEscapeLiteral(VallaliaDbUtils.EscapeStringForPsqlLike(bbe.ListeBuchungSearchBeleg)) + " ";
+            filter = " " + filter.AppendText(" AND ") + " buchungbilanzbase.belegnummer ~* " + ToPsqlEscapeLiteral(bbe.ListeBuchungSearchBeleg) + " ";
           }
         }
 
