@@ -38,7 +38,7 @@ namespace Vallalia.Rechnungswesen
 
                 //evt.KontenIds ist hingegen ein HashSet - in der Hoffnung, dadurch ganz viele Ids in einer Abfrage schneller verarbeiten zu können,
                 //anstatt mehrere loadBuchungsBilanz Aufrufe zu starten (für jede Konto einen einzelnen)
-                var kontenIdsHashSet = kontenIds?.ToHashSet() ?? new HashSet<long>();
+                var kontenIdsHashSet = evt.KontenIds?.ToHashSet() ?? new HashSet<long>();
                 // By default only rows of the requested ledger type are read. The
                 // loadWithFibuToHbOrHbToSb flag pulls lower-level bookings into the higher ledger,
                 // except the Finanzbuchhaltung correction bookings (BuchungskorrekturFibu).
@@ -345,7 +345,7 @@ namespace Vallalia.Rechnungswesen
                         if (!evt.ListeBuchungSearchTextIsRegexPattern)
                             sqlSearch1 = " " + Common.Strings.AppendText(sqlSearch1, " AND ") + " buchungbilanzbase.zusatztext ILIKE E'%" + VallaliaDbUtils.EscapeStringForPsqlLike(evt.ListeBuchungSearchText) + "%' ";
                         else
-                            sqlSearch1 = " " + Common.Strings.AppendText(sqlSearch1, " AND ") + " buchungbilanzbase.zusatztext ~* '" + VallaliaDbUtils.EscapeStringForPsqlLike(evt.ListeBuchungSearchText) + "' ";
+                            sqlSearch1 = " " + Common.Strings.AppendText(sqlSearch1, " AND ") + " buchungbilanzbase.zusatztext ~* " + VallaliaDbUtils.StringToSQL(evt.ListeBuchungSearchText, Connection.ServerType) + " ";
                     }
 
                     if (!string.IsNullOrEmpty(evt.ListeBuchungSearchBeleg))
@@ -353,7 +353,7 @@ namespace Vallalia.Rechnungswesen
                         if (!evt.ListeBuchungSearchBelegIsRegexPattern)
                             sqlSearch1 = " " + Common.Strings.AppendText(sqlSearch1, " AND ") + " buchungbilanzbase.belegnummer ILIKE E'%" + VallaliaDbUtils.EscapeStringForPsqlLike(evt.ListeBuchungSearchBeleg) + "%' ";
                         else
-                            sqlSearch1 = " " + Common.Strings.AppendText(sqlSearch1, " AND ") + " buchungbilanzbase.belegnummer ~* '" + VallaliaDbUtils.EscapeStringForPsqlLike(evt.ListeBuchungSearchBeleg) + "' ";
+                            sqlSearch1 = " " + Common.Strings.AppendText(sqlSearch1, " AND ") + " buchungbilanzbase.belegnummer ~* " + VallaliaDbUtils.StringToSQL(evt.ListeBuchungSearchBeleg, Connection.ServerType) + " ";
                     }
 
 
