@@ -349,9 +349,9 @@ m.buchungunterid = ANY(@buchungunterids1)
                 var dict = list.GroupBy(x => x.BilanzbuchungId, x => x).ToDictionary(x => x.Key, x => x.Count());
                 foreach (var buchung in byMandWj[(mandantId, wirtschaftsjahrId)])
                 {
-                    // Corrections are keyed by BilanzbuchungId but looked up by the booking's
-                    // Nummer, so the count is found only where that key equals Nummer.
-                    if (dict.TryGetValue(buchung.Nummer, out var count))
+                    // Corrections are keyed by BilanzbuchungId and looked up by the booking's
+                    // Id.
+                    if (dict.TryGetValue(buchung.Id, out var count))
                     {
                         buchung.VorprogrammKorrekturZaehler = count;
                         continue;
