@@ -118,7 +118,7 @@ namespace Vallalia.Rechnungswesen
                             }
                             // Back-links the partner so that it also sees the same mv instance,
                             // even when it is not among the input bookings.
-                            mv.BuchungUnter.MultiBuchungVerrechnung = mv;
+                            if (mv.BuchungUnter != null) { mv.BuchungUnter.MultiBuchungVerrechnung = mv; }
                         }
                         else if (mv.BuchungUnterId == buch.Id)
                         {
@@ -131,7 +131,7 @@ namespace Vallalia.Rechnungswesen
                             {
                                 mv.BuchungHaupt = tmp;
                             }
-                            mv.BuchungHaupt.MultiBuchungVerrechnung = mv;
+                            if (mv.BuchungHaupt != null) { mv.BuchungHaupt.MultiBuchungVerrechnung = mv; }
                         }
                         // If the partner could not be loaded, the link is dropped. Because mv
                         // becomes null, the finally block skips EndInit, and the booking ends up
@@ -244,7 +244,7 @@ namespace Vallalia.Rechnungswesen
             if ((tmp == null) || (tmp.Geloescht)) { return; }
             if ((tmp.MandantId == 0) || (tmp.WirtschaftsjahrId == 0)) { return; }
             // This returns only when both accounts are set. If only one is missing, the side
-            // chosen below is written, and it can be overwritten with 0 when no lookup runs.
+            // chosen below is written only when that side is missing.
             if ((tmp.KontoId > 0) && (tmp.GKontoId > 0)) { return; }
 
             Wirtschaftsjahr wj = buchung.Wirtschaftsjahr;
@@ -332,8 +332,9 @@ namespace Vallalia.Rechnungswesen
                 }
             }
 
-            // The result is written even when it is 0. If no account is found, or no lookup ran,
-            // the target id on the partner is set to 0.
+            // The result is written only when the target side was missing, even when it is 0. If
+            // no account is found, the target id on the partner stays 0.
+            if (!doLookup) { return; }
             if (buchung.MultiBuchungVerrechnung.IstGKontoVerrechnungskonto)
             {
                 tmp.KontoId = kId;
