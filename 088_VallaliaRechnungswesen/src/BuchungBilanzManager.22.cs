@@ -389,9 +389,9 @@ GROUP BY wirtschaftsjahrid
                             // Otherwise, treat it as a regular expression and search the pattern in a case-insensitive way
                             else
                             {
-                                // In the regex case the same escaping is applied before ~*, the
+                                // In the regex case only single quotes are doubled before ~*, the
                                 // case-insensitive PostgreSQL regex match.
-                                sql += " AND bTrue.zusatztext ~* '" + VallaliaDbUtils.EscapeStringForPsqlLike(bbe.ListeBuchungSearchText) + "' ";
+                                sql += " AND bTrue.zusatztext ~* '" + bbe.ListeBuchungSearchText.Replace("'", "''") + "' ";
                             }
                         }
                         if (bbe.ListeBuchungSearchBetrag != 0)
