@@ -596,10 +596,10 @@ namespace Vallalia.Rechnungswesen
 				foreach (BuchungBilanz umb in umbs)
 					umb.Changed = false;
 
-				// Multi-bookings to remove are handled only when there are none to save.
+				// Multi-bookings to save and multi-bookings to remove are both handled.
 				if (list.Count > 0)
 					this.SaveMultiBuchungen(list, cancellationToken);
-				else if (list2.Count > 0)
+				if (list2.Count > 0)
 					this.RemoveMultiBuchungen(list2, true, cancellationToken);
 
 				ReweMessageController.RegisterMessageBuchungen(this.Pool, ReweMessageType.BuchungenAddedOrChanged, changedUmbs);
