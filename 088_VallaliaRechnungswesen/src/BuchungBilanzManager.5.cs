@@ -65,10 +65,10 @@ namespace Vallalia.Rechnungswesen
 			{
 				if (rdr.Read())
 				{
-					// GetDateTime is read straight from both MAX columns with no NULL check.
-					// DateTime.MinValue is returned only when no row is read.
-					DateTime erst = rdr.GetDateTime(0);
-					DateTime aend = rdr.GetDateTime(1);
+					// A NULL in either MAX column counts as DateTime.MinValue.
+					// DateTime.MinValue is also returned when no row is read.
+					DateTime erst = rdr.IsDBNull(0) ? DateTime.MinValue : rdr.GetDateTime(0);
+					DateTime aend = rdr.IsDBNull(1) ? DateTime.MinValue : rdr.GetDateTime(1);
 					erg = erst > aend ? erst : aend;
 				}
 			}
