@@ -224,7 +224,7 @@ namespace Vallalia.Rechnungswesen
                 // A posting key whose data for this date and plan is in Steuersperre acts as a tax
                 // block and ends the check before any account rules run. When the plan is null, id
                 // 0 is used for the lookup.
-                ISteuerschluesseldaten steuer = buchung.Steuerschluessel.FindDatenWithPlanId(stichtag, kontenplan?.Id ?? 0);
+                ISteuerschluesseldaten steuer = buchung.Steuerschluessel?.FindDatenWithPlanId(stichtag, kontenplan?.Id ?? 0);
                 if (steuer?.Steuerbereich == Steuerbereiche.Steuersperre)
                 {
                     return BerechnungResults.None;
