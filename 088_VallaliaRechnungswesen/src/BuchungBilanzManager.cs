@@ -563,14 +563,6 @@ namespace Vallalia.Rechnungswesen
                 return false;
             }
 
-            // Saved bookings skip the Fibu-conflict check below. Only new EB/JVZ bookings are
-            // refused once Fibu entries exist.
-            if (hauptbuchung.Id != 0)
-            {
-                berechnungsFehler = null;
-                return true;
-            }
-
             // This applies when the fiscal year supports one statement type, or two types and this
             // is a Bilanz booking. For an MA2 booking in a year with two types, the Fibu check
             // does not apply.
