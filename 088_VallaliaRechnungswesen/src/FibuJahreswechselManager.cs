@@ -275,6 +275,10 @@ namespace Vallalia.Rechnungswesen
                 // contained in the new range.
                 if (settings.NextWirtschaftsjahr.Id == 0 && Pool.GetManager<WirtschaftsjahrManager>().LoadMandantWirtschaftsjahre(settings.CurrentWirtschaftsjahr.MandantId, false).Any(x =>
                 {
+                    if (x.Value.Geloescht)
+                    {
+                        return false;
+                    }
                     if (settings.NextWirtschaftsjahr.Beginndatum <= x.Value.Beginndatum && settings.NextWirtschaftsjahr.Endedatum >= x.Value.Beginndatum)
                     {
                         return true;
