@@ -202,7 +202,12 @@ namespace Vallalia.Rechnungswesen.FileIO
 
             // Only the top folder is searched, and the extension check ignores case, so ".PDF" is
             // accepted.
-            var fileList = Directory.GetFiles(scanPath, "*.*", SearchOption.TopDirectoryOnly).Where(s => ext.Contains(Path.GetExtension(s).ToLower())).ToList();
+            List<string> fileList;
+            try
+            {
+                fileList = Directory.GetFiles(scanPath, "*.*", SearchOption.TopDirectoryOnly).Where(s => ext.Contains(Path.GetExtension(s).ToLower())).ToList();
+            }
+            catch { this.IsBusy = false; throw; }
             
             // Created on the calling thread so that status and completion events are raised on
             // that thread's synchronization context.
