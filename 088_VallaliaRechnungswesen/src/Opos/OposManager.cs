@@ -1,6 +1,7 @@
 using Vallalia.Data;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 
 namespace Vallalia.Rechnungswesen.Opos
@@ -146,7 +147,7 @@ namespace Vallalia.Rechnungswesen.Opos
             string whereKontonr = ktonrs.Count > 0 && ktonrs.Count < 300 ? " AND lower(konto.nummer) IN( " + VallaliaDbUtils.JoinCollection(ktonrs.Keys, this.Pool.Connection.ServerType) + " ) " : string.Empty;
             // Same 300 limit as for account numbers. Above it, document numbers are matched only
             // in memory.
-            string whereBelegnr = belegnrs.Count > 0 && belegnrs.Count < 300 ? " AND lower(oposbeleg.belegnummer) IN( " + VallaliaDbUtils.JoinCollection(belegnrs.Keys, this.Pool.Connection.ServerType) + " ) " : string.Empty;
+            string whereBelegnr = belegnrs.Count > 0 && belegnrs.Count < 300 && ktonrs.Values.All(b => b.Count > 0) ? " AND lower(oposbeleg.belegnummer) IN( " + VallaliaDbUtils.JoinCollection(belegnrs.Keys, this.Pool.Connection.ServerType) + " ) " : string.Empty;
             // An account type of NULL is treated as 0.
             string tmpKontentyp = kontentyp.HasValue ? string.Format(" AND COALESCE(konto.typ, 0) = {0} ", (int)kontentyp.Value) : string.Empty;
 
@@ -315,7 +316,7 @@ namespace Vallalia.Rechnungswesen.Opos
             // Account ids are filtered in SQL only for 1 to 499 ids, and document numbers only for
             // 1 to 299. Larger lists are filtered in memory when the rows are read.
             string whereKontoids = ktoIdsWithBelegsStrs.Count > 0 && ktoIdsWithBelegsStrs.Count < 500 ? " AND " + whereBuchungen + ".kontoid IN( " + VallaliaDbUtils.JoinCollection(ktoIdsWithBelegsStrs.Keys) + " ) " : string.Empty;
-            string whereBelegnr = belegnrs.Count > 0 && belegnrs.Count < 300 ? " AND lower(" + whereBuchungen + ".belegnummer) IN( " + VallaliaDbUtils.JoinCollection(belegnrs.Keys, this.Pool.Connection.ServerType) + " ) " : string.Empty;
+            string whereBelegnr = belegnrs.Count > 0 && belegnrs.Count < 300 && ktoIdsWithBelegsStrs.Values.All(b => b.Count > 0) ? " AND lower(" + whereBuchungen + ".belegnummer) IN( " + VallaliaDbUtils.JoinCollection(belegnrs.Keys, this.Pool.Connection.ServerType) + " ) " : string.Empty;
 
 
             string oesumrg = "SUM(obuch.rechnungsbetrag)";
