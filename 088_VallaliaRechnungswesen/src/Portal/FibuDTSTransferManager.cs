@@ -127,7 +127,7 @@ namespace Vallalia.Rechnungswesen.Portal
             // The client does not exist in the portal. The create dialog opens only when DTS is
             // wanted. With dts false the dialog is skipped and the permission is simply re-read
             // below.
-            if (dts && !UserCommunicator.ShowDialogCreateUser(owner, portalKanzleiId, portalUserIdMNr, createUser: true, dtsDokBelegZuord: false))
+            if (dts && !UserCommunicator.ShowDialogCreateUser(owner, portalKanzleiId, portalUserIdMNr, createUser: true, dtsDokBelegZuord: true))
             {
                 dts = false;
                 belegmaster = false;
