@@ -371,9 +371,9 @@ namespace Vallalia.Rechnungswesen
                                     lustva.Add(uVA.Year, leztUStVA1);
                                 }
 
-                                // A booking whose UStVA date lies before the last filing of that
-                                // year would alter a filed return.
-                                if (leztUStVA1 > DateTime.MinValue && uVA < leztUStVA1)
+                                // A booking whose UStVA date lies on or before the last filing of
+                                // that year would alter a filed return.
+                                if (leztUStVA1 > DateTime.MinValue && uVA <= leztUStVA1)
                                 {
                                     bzErrors.Add((i, new List<string> { $"UStVA-Datum der Buchung {uVA:dd.MM.yyyy}" }));
                                     change = false;
