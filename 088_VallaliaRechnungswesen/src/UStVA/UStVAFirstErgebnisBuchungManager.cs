@@ -42,7 +42,7 @@ namespace Vallalia.Rechnungswesen.UStVA
             UStVAAbgabeManager abgbManager = pool.GetManager<UStVAAbgabeManager>();
             UStVAAbgabe abgabe = abgbManager.GetAbgabe(mandantId, zeitraum, art, hauptmandant) ?? new UStVAAbgabe();
 
-            fehler = new List<string>();
+            fehler.Clear();
             // No reversal is attempted when the return has no result booking id; the method then
             // returns false, and a missing return is treated the same way through the empty
             // placeholder.
@@ -74,9 +74,10 @@ namespace Vallalia.Rechnungswesen.UStVA
                 }
 
                 // Beenden des Transaktion als Ok.
-                if (transaction != null && !transaction.Completed)
+                if ((fehler == null || fehler.Count == 0) && (transaction == null || !transaction.Completed))
                 {
-                    transaction.Commit();
+                    if (transaction != null)
+                        transaction.Commit();
 
                     // After a commit with no created booking, 0 signals that nothing was posted.
                     if (results.Count == 0)
@@ -84,7 +85,7 @@ namespace Vallalia.Rechnungswesen.UStVA
                     else
                         return results.First().Id;
                 }
-                else
+                else if (transaction != null)
                     transaction.Rollback();
             }
             // Reached only after a rollback, so 0 means no booking exists.
@@ -128,7 +129,10 @@ namespace Vallalia.Rechnungswesen.UStVA
                 storno.SollHaben = ergebnisbuchung.SollHaben;
 
                 // Stornobuchung
-                long buchungId = Verbuchen(pool, mandantId, storno, out fehler);
+                List<string> buchungFehler;
+                long buchungId = Verbuchen(pool, mandantId, storno, out buchungFehler);
+                if (fehler != null && buchungFehler != null)
+                    fehler.AddRange(buchungFehler);
 
                 // The link is cleared only after the reversal was posted; if posting returned 0,
                 // the return still points to the original booking.
