@@ -98,11 +98,12 @@ namespace Vallalia.Rechnungswesen.UStVA
                     .OrderByDescending(x => x.Meldedatum).FirstOrDefault();
 
                 // The previous posting is only reversed if that return has an ELSTER id and a
-                // stored posting id. This reversal replaces the fehler list, and its result is not
-                // checked.
+                // stored posting id. This reversal replaces the fehler list, and if it fails or
+                // reports errors, nothing new is posted.
                 if (vorgaengerMeldung != null && vorgaengerMeldung.ElsterPoolId > 0 && vorgaengerMeldung != null && vorgaengerMeldung.ErgebnisbuchungId > 0)
                 {
-                    StornoUStVAErgebnis(pool, vorgaengerMeldung.ElsterPoolId, true, out fehler);
+                    if (!StornoUStVAErgebnis(pool, vorgaengerMeldung.ElsterPoolId, true, out fehler) || fehler.Count > 0)
+                        return false;
                 }
             }
 
