@@ -310,9 +310,9 @@ namespace Vallalia.Rechnungswesen.UStVA
                 && x.Korrekturstatus == UStVAKorrektur.UStVAZeitraum
                 && (x.BuchungTeil == korrektur.BuchungTeil || x.BuchungTeil == BuchungBilZusatzBetraege.Standard));
             var ind = kor.FindIndex(x => x.Id == korrektur.Id && x.BuchungTeil == korrektur.BuchungTeil);
-            // A correction that is not found, or is last in the list, posts only its own values in
-            // the following period.
-            if (ind == -1 || ind == kor.Count - 1)
+            // A correction that is not found, or is the only one in the list, posts only its own
+            // values in the following period.
+            if (ind == -1 || kor.Count == 1)
             {
                 current = null;
                 naechste = new[] { (korrektur.Betrag, korrektur.BetragBemessung, korrektur.SteuerschluesselId, UStVASecondMigrationArt.Voranmeldung) };
