@@ -489,7 +489,7 @@ LIMIT 1
         {
             // Periods 01 to 12 of the year are read, non-deleted only, filtered by form type and
             // consolidation flag.
-            var sql = $"SELECT {UStVAWerteManager.StandardFieldList} FROM {UStVAWerteManager.StandardFromList} WHERE mandantid = {mandantId} AND zeitraum >= {jahr * 100 + 1} and zeitraum <= {jahr * 100 + 12} AND geloescht = false AND formualrart = {(int)formularArt} AND konsolidiert = {konsolidiert}";
+            var sql = $"SELECT {UStVAWerteManager.StandardFieldList} FROM {UStVAWerteManager.StandardFromList} WHERE mandantid = {mandantId} AND zeitraum >= {jahr * 100 + 1} and zeitraum <= {jahr * 100 + 12} AND geloescht = false AND formularart = {(int)formularArt} AND konsolidiert = {konsolidiert}";
 
             // For EU sales lists only rows with a positive key figure are kept.
             if (formularArt == UStVAFormularArt.ZM)
