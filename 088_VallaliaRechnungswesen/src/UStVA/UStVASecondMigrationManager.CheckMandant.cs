@@ -297,9 +297,9 @@ namespace Vallalia.Rechnungswesen.UStVA
 						&& string.Compare(GetMandant(x.HauptmandantId).UStId, GetMandant(x.NebenmandantId).UStId) == 0
 						&& ((x.VonDatumZM == DateTime.MinValue && x.BisDatumZM == DateTime.MinValue)
 						|| (x.VonDatumZM != DateTime.MinValue && zeitraum >= (x.VonDatumZM.Year * 100 + x.VonDatumZM.Month)
-						&& (x.BisDatumZM == DateTime.MinValue || zeitraum <= (x.BisDatumZM.Year * 100 + x.BisDatumZM.Month)))
+						&& (x.BisDatumZM == DateTime.MinValue || zeitraum <= (x.BisDatumZM.Year * 100 + x.BisDatumZM.Month))))
 						&& (x.VonDatum == DateTime.MinValue || jahr * 100 + monat >= (x.VonDatum.Year * 100 + x.VonDatum.Month))
-						&& (x.BisDatum == DateTime.MinValue || jahr * 100 + monat <= (x.BisDatum.Year * 100 + x.BisDatum.Month))))
+						&& (x.BisDatum == DateTime.MinValue || jahr * 100 + monat <= (x.BisDatum.Year * 100 + x.BisDatum.Month)))
 					: konsolidierungen.Where(x => x.HauptmandantId == MandantId
 						&& (x.VonDatum == DateTime.MinValue || jahr * 100 + monat >= (x.VonDatum.Year * 100 + x.VonDatum.Month))
 						&& (x.BisDatum == DateTime.MinValue || jahr * 100 + monat <= (x.BisDatum.Year * 100 + x.BisDatum.Month)));
