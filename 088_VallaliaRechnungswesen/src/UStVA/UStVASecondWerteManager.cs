@@ -57,8 +57,8 @@ namespace Vallalia.Rechnungswesen.UStVA
 		/// </summary>
 		public static bool CheckMonatlicheObergrenzeZMErreicht(ManagerPool pool, Mandant mandant, KontenwertArt art, int jahr, VaMeldezeitraum meldezeitraum, BuchungSearchDates buchungSearchDates, bool chckOnlyAktMeldezeitraum)
 		{
-			// Collects values from every checked quarter, so the threshold test below always works
-			// on the running total.
+			// Holds the values of the quarter being checked, so the threshold test below works on
+			// that quarter's own total.
 			var werte = new List<(decimal OK, decimal IK, UStVASecondMeldung meld, string kontoname, decimal? verbrauchterbetrag)>();
 
 			// Bestimmen des Meldezeitraumes, in dem die Rechnung liegt
@@ -112,6 +112,8 @@ namespace Vallalia.Rechnungswesen.UStVA
             // The account mapping and the threshold both come from the client's chart of accounts
             // for the given year.
             var kontenzuordnung = GetKontenzuordnung(pool, mandant, jahr, out Kontenplan kontenplan);
+            if (kontenzuordnung == null)
+                return false;
 			//Liste der ids für die Bestimmung des Wertes nach § 18.4a UstVag
 			var kIds = kontenzuordnung.GetZMKontoIds(ZMArt.OhneMehrwertsteuer).Union(kontenzuordnung.GetZMKontoIds(ZMArt.MitMehrwertsteuer)).ToList();
 
@@ -119,12 +121,12 @@ namespace Vallalia.Rechnungswesen.UStVA
 
 			foreach (VaMeldezeitraum m in meldezeitraueme)
 			{
+				werte.Clear();
 				foreach (var wert in UStVaSecond_LoadZMMeldezeitraumsWerte(pool, mandant.Id, kIds, art, jahr, m, buchungSearchDates))
 					werte.Add((wert.OK, wert.IK, wert.usta, wert.kontoname, wert.verbrauchterbetrag));
 
-				// The sum is cumulative across all quarters loaded so far, not per quarter, so the
-				// result becomes true as soon as the running total of IK and OK reaches the limit,
-				// and later quarters are never loaded.
+				// The sum is taken per quarter, so the result becomes true as soon as one quarter's
+				// total of IK and OK reaches the limit, and later quarters are never loaded.
 				if (werte.Sum(x => x.IK + x.OK) >= grenze)
 					return true;
 			}
@@ -159,12 +161,11 @@ namespace Vallalia.Rechnungswesen.UStVA
 			{
 				// Es dürfen nur  Buchungen lt. VA einbezogen werden
 				var meldungsmanager = pool.GetManager<UStVASecondMeldungManager>();
-				var meldungen = meldungsmanager.LoadListMeldungen(mandantid, jahr, UStVAFormularArt.VA);
+				var meldungen = meldungsmanager.LoadListMeldungen(mandantid, meldezeitraum.Jahr, UStVAFormularArt.VA);
 
 				var bmanager = pool.GetManager<UStVASecondBuchungManager>();
-				// The query uses the year passed in, not the period's own year, together with the
-				// period's number and rhythm.
-				var tmpWerte = bmanager.LoadZeitraumswerte(mandantid, tmpKontoIds, jahr, meldezeitraum.Zeitraum, meldezeitraum.Rhythmus, false, false, UStVAFormularArt.VA);
+				// The query uses the period's own year together with the period's number and rhythm.
+				var tmpWerte = bmanager.LoadZeitraumswerte(mandantid, tmpKontoIds, meldezeitraum.Jahr, meldezeitraum.Zeitraum, meldezeitraum.Rhythmus, false, false, UStVAFormularArt.VA);
 				foreach (var w in tmpWerte)
 				{
 					decimal tmpOK = w.okWert;
