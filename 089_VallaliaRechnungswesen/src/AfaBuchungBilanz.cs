@@ -675,7 +675,7 @@ namespace Vallalia.Rechnungswesen
 				}
 				else
 				{
-					if (skKonto.Funktion == Kontenfunktionen.Anlagen_im_Bau && buchungBase.SollHaben == SollHabenKennzeichen.Soll)
+					if (skKonto != null && skKonto.Funktion == Kontenfunktionen.Anlagen_im_Bau && buchungBase.SollHaben == SollHabenKennzeichen.Soll)
 						return Math.Abs(KontoBetrag);
 					else
 						return KontoBetrag;
