@@ -136,8 +136,8 @@ namespace Vallalia.Rechnungswesen
                 return result;
             }
 
-            // SB postings are searched for the combined target and for Steuerbilanz.
-            if (zielBilanz == AfaBuchungsZiel.HandelsSteueBilanz || zielBilanz == AfaBuchungsZiel.Steuerbilanz)
+            // SB postings are searched for the combined target, for Steuerbilanz and for Alle.
+            if (zielBilanz == AfaBuchungsZiel.HandelsSteueBilanz || zielBilanz == AfaBuchungsZiel.Steuerbilanz || zielBilanz == AfaBuchungsZiel.Alle)
             {
                 if (this.dictWgSbBuchungen.TryGetValue(this.wgId, out List<AfaBuchungEStG> buchungenGefunden))
                 {
