@@ -371,7 +371,10 @@ namespace Vallalia.Rechnungswesen.DiFin
 
             // Remove matches by reference through List.Remove. A document from another
             // transmission, or one not in this list, returns false.
-            return this.dokuments.Remove(dok);
+            var removed = this.dokuments.Remove(dok);
+            if (removed)
+                OnPropertyChanged("Dokuments");
+            return removed;
         }
         #endregion
 
