@@ -657,11 +657,15 @@ public class GewVerteilung : Gewinnverteilung
          this.UserEdit |= feld;
       }
 
-      // Only values that enter the remainder raise it again. The fixed payments do not enter
-      // Restverteilung.
+      // Only values that enter the remainder raise Restverteilung again. The fixed payments do
+      // not enter it, so they raise only ErgebnisanteilGesamt.
       if (restwertChanged)
       {
          this.OnPropertyChanged("Restverteilung");
+         this.OnPropertyChanged("ErgebnisanteilGesamt");
+      }
+      else if (feld != GewinnverteilungFelder.None)
+      {
          this.OnPropertyChanged("ErgebnisanteilGesamt");
       }
    }
