@@ -201,11 +201,14 @@ namespace Vallalia.Rechnungswesen.KKE
         }
 
         /// <summary>
-        /// Unlike the equity handler, every property change here, including IsEditable, triggers a
-        /// rebalance.
+        /// Like the equity handler, changes of UserChanges and IsEditable are skipped; every other
+        /// property change triggers a rebalance.
         /// </summary>
         private void fremdkapital_PropertyChanged(Object sender, PropertyChangedEventArgs e)
         {
+            if (e.PropertyName == "UserChanges" || e.PropertyName == "IsEditable")
+                return;
+
             KKEWertFremdkapital unverteilt = (KKEWertFremdkapital)sender;
             KKEWertFremdkapital entw = this.GetEntwicklungFremdkapital(unverteilt.Kontenart);
 
