@@ -73,7 +73,7 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
                 if (barentnahmen != value)
                 {
                     barentnahmen = value;
-                    OnPropertyChanged("Barentnahmen");
+                    OnPropertyChanged("BarEntnahmen");
                 }
             }
         }
@@ -90,7 +90,7 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
                 if (bareinlagen != value)
                 {
                     bareinlagen = value;
-                    OnPropertyChanged("Bareinlagen");
+                    OnPropertyChanged("BarEinlagen");
                 }
             }
         }
