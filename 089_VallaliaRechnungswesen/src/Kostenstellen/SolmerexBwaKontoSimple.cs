@@ -145,7 +145,7 @@ namespace Vallalia.Rechnungswesen.Kostenstellen
 
         #region ISearchResult Members
 
-        public string Number { get { return DisplayNummer.ToString(); } }
+        public string Number { get { return DisplayNummer; } }
         public string Name { get { return BezeichnungFibu; } }
 
         #endregion
