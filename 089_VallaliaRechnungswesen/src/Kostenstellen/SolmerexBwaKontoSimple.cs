@@ -12,6 +12,7 @@ namespace Vallalia.Rechnungswesen.Kostenstellen
     {
         #region INotifyPropertyChanged Members
 
+        [field: NonSerialized]
         public event PropertyChangedEventHandler PropertyChanged;
 
         protected virtual void OnPropertyChanged(string propertyName)

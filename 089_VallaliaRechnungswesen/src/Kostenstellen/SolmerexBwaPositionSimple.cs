@@ -524,6 +524,7 @@ namespace Vallalia.Rechnungswesen.Kostenstellen
         /// <summary>
         /// Dieses Ereignis wird ausgelöst, wenn der Wert einer Eigenschaft geändert wird.
         /// </summary>
+        [field: NonSerialized]
         public event PropertyChangedEventHandler PropertyChanged;
 
         /// <summary>
