@@ -64,11 +64,12 @@ namespace Vallalia.Rechnungswesen.SBSTransfer
 
             var version = ExportVersion.UnKnow;
 
-            // The version comes from the start of the path string, so the check only matches when
-            // the path or file name begins with LWC or LOWC (any case). Every other name is read
+            // The version comes from the start of the file name, so the check only matches when
+            // the file name begins with LWC or LOWC (any case). Every other name is read
             // as version A, and then every non-blank line must be 200 characters long.
-            if ((file.Length >= 3 && string.Equals(file.Substring(0, 3), "LWC", StringComparison.OrdinalIgnoreCase)) ||
-                (file.Length >= 4 && string.Equals(file.Substring(0, 4), "LOWC", StringComparison.OrdinalIgnoreCase)))
+            var fileName = Path.GetFileName(file);
+            if ((fileName.Length >= 3 && string.Equals(fileName.Substring(0, 3), "LWC", StringComparison.OrdinalIgnoreCase)) ||
+                (fileName.Length >= 4 && string.Equals(fileName.Substring(0, 4), "LOWC", StringComparison.OrdinalIgnoreCase)))
                 version = ExportVersion.VersionC;
             else
                 version = ExportVersion.VersionA;
