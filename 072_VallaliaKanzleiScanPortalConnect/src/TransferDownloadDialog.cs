@@ -371,6 +371,9 @@ namespace Vallalia.Kanzlei.Scan.Portal.Connection
 
         private void selectRows(bool all)
         {
+            // While a download runs, the rows and the Download button stay as they are.
+            if ((downld != null) && (downld.IsRunning))
+                return;
             bool first = true;
             foreach (Row row in _c1Flex.Rows)
             {

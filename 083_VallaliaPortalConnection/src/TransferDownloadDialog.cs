@@ -268,7 +268,10 @@ namespace Vallalia.Portal.Connection
             }
             else
             {
-                MessageBox.Show(Properties.Resources.AllDocsSucDownloaded, Properties.Resources.DatenUndDokumenteTransfer, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                if (status == DownloadStatusEnum.Finished)
+                    MessageBox.Show(Properties.Resources.AllDocsSucDownloaded, Properties.Resources.DatenUndDokumenteTransfer, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                else
+                    MessageBox.Show(Properties.Resources.FehlerBeimAbrufen, Properties.Resources.DatenUndDokumenteTransfer, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 DialogResult = System.Windows.Forms.DialogResult.OK;
                 btnCancel.Text = Properties.Resources.OK;
                 // Once true, Cancel and closing the form both end with OK instead of prompting.
@@ -334,6 +337,10 @@ namespace Vallalia.Portal.Connection
 
         private void SelectRows(bool all)
         {
+            // While a download runs, the rows and the Download button stay as they are.
+            Download test = downld;
+            if (test != null && test.IsRunning)
+                return;
             bool skip = true;
             foreach (C1.Win.C1FlexGrid.Row row in _c1Flex.Rows)
             {
