@@ -164,7 +164,7 @@ namespace Vallalia.Kanzlei.Scan.Portal.Connection
                     using (var responseStream = response.GetResponseStream())
                     {
                         if (responseStream != null)
-                            using (var reader = new StreamReader(responseStream, Encoding.UTF7))
+                            using (var reader = new StreamReader(responseStream, Encoding.UTF8))
                                 while (reader.Peek() != -1)
                                     builder.AppendLine(reader.ReadLine());
                     }
@@ -275,7 +275,7 @@ namespace Vallalia.Kanzlei.Scan.Portal.Connection
                 using (var responseStream = response.GetResponseStream())
                 {
                     if (responseStream != null)
-                        using (var reader = new StreamReader(responseStream, Encoding.UTF7))
+                        using (var reader = new StreamReader(responseStream, Encoding.UTF8))
                             while (reader.Peek() != -1)
                                 builder.AppendLine(reader.ReadLine());
                 }

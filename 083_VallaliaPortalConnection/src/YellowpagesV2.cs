@@ -189,7 +189,7 @@ namespace Vallalia.Portal.Connection
                     {
                         if (dataStream != null)
                         {
-                            using (var sr = new StreamReader(dataStream, System.Text.Encoding.UTF7))
+                            using (var sr = new StreamReader(dataStream, System.Text.Encoding.UTF8))
                             {
                                 while (sr.Peek() != -1)
                                 {
@@ -285,7 +285,7 @@ namespace Vallalia.Portal.Connection
                     {
                         if (dataStream != null)
                         {
-                            using (var sr = new StreamReader(dataStream, System.Text.Encoding.UTF7))
+                            using (var sr = new StreamReader(dataStream, System.Text.Encoding.UTF8))
                             {
                                 while (sr.Peek() != -1)
                                 {
