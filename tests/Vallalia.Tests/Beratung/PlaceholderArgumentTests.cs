@@ -21,5 +21,22 @@ namespace Vallalia.Tests.Beratung
             Assert.True(named[ArgumentenNamen.Boolean1].Boolean);
             Assert.Null(named[ArgumentenNamen.Monat]);
         }
+
+        [Fact]
+        public void AnArrayInRtfTextIsReadLikeInPlainText()
+        {
+            var names = new[] { ArgumentenNamen.Nummern, ArgumentenNamen.Boolean1 };
+            foreach (var (text, typ) in new[] { ("{4400, 4410}, ja", TextTyp.Normal), ("\\{4400, 4410\\}, ja", TextTyp.RTF) })
+            {
+                var arguments = new ArgumentCollection(text, typ);
+                Assert.Equal(2, arguments.Count);
+                var named = new ArgumentNameCollection();
+                for (int i = 0; i < arguments.Count; i++)
+                    named.Add(new ArgumentName(arguments[i], names[i]));
+
+                Assert.Equal(new[] { 4400m, 4410m }, named[ArgumentenNamen.Nummern].ZahlArray);
+                Assert.True(named[ArgumentenNamen.Boolean1].Boolean);
+            }
+        }
     }
 }

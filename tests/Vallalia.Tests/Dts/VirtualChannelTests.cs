@@ -123,6 +123,73 @@ namespace Vallalia.Tests.Dts
             }
         }
 
+        /// <summary>
+        /// A DataReceived handler that fails on one message does not end the session side's reading: the next
+        /// request still gets its reply.
+        /// </summary>
+        [Fact]
+        public void ServerChannelKeepsReadingAfterDataHandlerFails()
+        {
+            using (var host = new PluginHost())
+            {
+                DirectCopyClientChannel client = host.Load(() => new DirectCopyClientChannel());
+                using (var server = new ServerVirtualChannel(client.Name, null))
+                {
+                    Assert.True(server.WaitForClientInfo(30000));
+                    int calls = 0;
+                    server.DataReceived += (s, e) =>
+                    {
+                        if (System.Threading.Interlocked.Increment(ref calls) == 1)
+                            throw new InvalidOperationException("Handler failed.");
+                    };
+
+                    var first = new LengthFileRequest(4711);
+                    server.SendRequest(first);
+                    Assert.False(first.WaitForReply(2000));
+
+                    var second = new LengthFileRequest(4712);
+                    server.SendRequest(second);
+                    Assert.True(second.WaitForReply(15000));
+                    Assert.IsType<VirtualChannelErrorMessage>(second.Reply);
+                }
+            }
+        }
+
+        /// <summary>
+        /// A reply that arrives after its request was given up and disposed still reaches MessageReceived.
+        /// </summary>
+        [Fact]
+        public void ReplyToDisposedRequestReachesMessageReceived()
+        {
+            using (var host = new PluginHost())
+            {
+                DirectCopyClientChannel client = host.Load(() => new DirectCopyClientChannel());
+                using (var server = new ServerVirtualChannel(client.Name, null))
+                using (var arrived = new System.Threading.ManualResetEvent(false))
+                {
+                    Assert.True(server.WaitForClientInfo(30000));
+                    var request = new LengthFileRequest(4711);
+                    VirtualChannelReplyMessage received = null;
+                    server.MessageReceived += (s, e) =>
+                    {
+                        if (e.Message.RequestId == request.Id)
+                        {
+                            received = e.Message;
+                            arrived.Set();
+                        }
+                    };
+
+                    server.SendRequest(request);
+                    request.WaitForReply(0);
+                    request.Dispose();
+
+                    Assert.True(arrived.WaitOne(15000));
+                    Assert.IsType<VirtualChannelErrorMessage>(received);
+                    Assert.Same(received, request.Reply);
+                }
+            }
+        }
+
         [Fact]
         public void SessionCopiesClientFileThroughDirectCopyChannel()
         {

@@ -100,6 +100,60 @@ namespace Vallalia.Tests.Kanzlei
             }
         }
 
+        [Fact]
+        public void TheTemplateDialogListsATemplateWhoseExtensionIsWrittenInCapitals()
+        {
+            var laufwerk = Path.Combine(Path.GetTempPath(), "lw_" + Guid.NewGuid().ToString("N"));
+            var ordner = Path.Combine(laufwerk, "Winhmd", "Vorlagen", "Korrespondenz");
+            Directory.CreateDirectory(ordner);
+            const string zuletzt = @"Software\vallalia\Serienbrief\All";
+            var gemerkt = new Dictionary<string, object>();
+            using (var key = Registry.CurrentUser.OpenSubKey(zuletzt, true))
+                foreach (var name in key?.GetValueNames() ?? new string[0])
+                {
+                    gemerkt[name] = key.GetValue(name);
+                    key.DeleteValue(name);
+                }
+            try
+            {
+                // a template as the editor saves it, under a name given in capitals, as older templates were copied in
+                var datei = "ANSCHREIBEN" + Korrespondenz20.ExtVorlagen.ToUpperInvariant();
+                using (var vorlage = new VallaliaServerTextControl20())
+                {
+                    vorlage.InternalControl.LoadFromString("Anschreiben", false);
+                    vorlage.InternalControl.SaveToFileRtf(Path.Combine(ordner, datei));
+                }
+
+                string[] gelistet = null;
+                var ende = DateTime.Now.AddSeconds(20);
+                using (var timer = new Timer { Interval = 100 })
+                {
+                    timer.Tick += (s, e) =>
+                    {
+                        var liste = Application.OpenForms.OfType<OpenTemplateDialog>().FirstOrDefault()?.Controls.Find("lvFiles", true).OfType<ListView>().Single();
+                        if (liste != null && liste.Items.Count > 0)
+                            gelistet = liste.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
+                        if (gelistet == null && DateTime.Now < ende)
+                            return;
+                        timer.Stop();
+                        foreach (var form in Application.OpenForms.Cast<Form>().Reverse().ToList())
+                            form.Close();
+                    };
+                    timer.Start();
+                    Assert.Null(TemplateManager.SelectTemplate(null, laufwerk, Korrespondenz20.ExtVorlagen));
+                }
+                Assert.Equal(new[] { datei }, gelistet);
+            }
+            finally
+            {
+                Directory.Delete(laufwerk, true);
+                if (gemerkt.Count > 0)
+                    using (var key = Registry.CurrentUser.CreateSubKey(zuletzt))
+                        foreach (var wert in gemerkt)
+                            key.SetValue(wert.Key, wert.Value);
+            }
+        }
+
         private static string[] Spalten(Form form, string grid)
         {
             var g = (C1FlexGridBase)form.Controls.Find(grid, true).Single();

@@ -56,6 +56,39 @@ namespace Vallalia.Tests.Rechnungswesen
             }
         }
 
+        [Fact]
+        public void ABeforeLoadHandlersBookingCodesFilterTheAccountValues()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            var server = new NpgsqlConnectionStringBuilder(adminConnectionString);
+            using (var con = new VallaliaDbConnection(server.Host, server.Port, server.Username, server.Password ?? string.Empty, database))
+            using (var pool = new ManagerPool("W:", con))
+            {
+                var wj = new DrariRia.Wirtschaftsjahr { MandantId = 7, Beginndatum = new DateTime(2026, 1, 1), Endedatum = new DateTime(2026, 12, 31) };
+                pool.GetManager<DrariRia.WirtschaftsjahrManager>().InsertNew(wj);
+                var manager = pool.GetManager<BuchungBilanzManager>();
+                // one consolidation posting and one posting without a booking code
+                foreach (var (betrag, code) in new[] { (119.00m, Buchungscodes.Konsolidierung), (50.00m, default(Buchungscodes)) })
+                {
+                    manager.Save(new BuchungBilanz
+                    {
+                        MandantId = 7, WirtschaftsjahrId = wj.Id, Belegdatum = new DateTime(2026, 3, 31), Betrag = betrag,
+                        SollHaben = SollHabenKennzeichen.Soll, Typ = BuchungBilanzTypen.Finanzbuchhaltung,
+                        BetragTyp = BuchungswertKennzeichen.JVZ, KontoId = 4210, GKontoId = 1200, Buchungscode = code,
+                    });
+                }
+
+                // the handler asks for the consolidation postings only
+                manager.BeforeLoadBuchungswerte += (sender, e) => e.Buchungscodes.Add(Buchungscodes.Konsolidierung);
+                Dictionary<long, BuchungBilanzKontenwert> werte = manager.LoadKostenstellenwerte(new long[] { 4210 }, null, null, 7,
+                    new DateTime(2026, 1, 1), new DateTime(2026, 12, 31), BuchungBilanzTypen.Finanzbuchhaltung, false, System.Threading.CancellationToken.None);
+
+                Assert.Equal(119.00m, werte[4210].JvzSoll);
+            }
+        }
+
         public void Dispose()
         {
             if (adminConnectionString == null)

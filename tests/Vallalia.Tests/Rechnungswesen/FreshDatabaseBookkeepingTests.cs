@@ -158,6 +158,41 @@ namespace Vallalia.Tests.Rechnungswesen
         }
 
         [Fact]
+        public void OpenItemsOfADebtorAskedWithoutDocumentNumbersStayBesideOnesAskedByNumber()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            var zweiter = new Debitor { Nummer = "10001", MandantId = mandant.Id, AnzeigeOpos = true };
+            zweiter.AddDaten(new DateTime(2024, 1, 1)).SammelKontoId = Konto("1400").Id;
+            pool.GetManager<PersonenkontenManager>().SavePersonenkonto(zweiter);
+            pool.GetManager<BuchungBilanzManager>().SaveBuchungBilanz(new[] { Buchung(debitor, Konto("8400"), 100m, new DateTime(2024, 3, 5), "RE-1"),
+                Buchung(debitor, Konto("8400"), 200m, new DateTime(2024, 3, 6), "RE-2"), Buchung(zweiter, Konto("8400"), 300m, new DateTime(2024, 3, 7), "RE-3") });
+
+            // the first debtor with its invoice RE-1 only, the second with all of its documents
+            var auswahl = new Dictionary<long, List<string>> { { debitor.Id, new List<string> { "RE-1" } }, { zweiter.Id, new List<string>() } };
+            using (var opos = new OposManager(pool))
+            {
+                var offen = opos.LoadOposeByKontenIds(mandant.Id, KontenTypen.Debitor, new DateTime(2024, 12, 31), auswahl, true, 0);
+                Assert.Equal("RE-1", Assert.Single(offen[debitor.Id].Belege.Values).Belegnummer);
+                Assert.Equal(300m, Assert.Single(offen[zweiter.Id].Belege.Values).Rechnung);
+            }
+        }
+
+        [Fact]
+        public void TheLastChangeOfAYearWhosePostingsWereNeverChangedIsTheirCreation()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            var manager = pool.GetManager<BuchungBilanzManager>();
+            BuchungBilanz buchung = Buchung(Konto("4210"), Konto("1200"), 1000m, new DateTime(2024, 2, 10));
+            manager.SaveBuchungBilanz(new[] { buchung });
+
+            Assert.Equal(manager.LoadFull<BuchungBilanzBase>(buchung.Id).ErstelltAm, manager.LoadLastChangedDate(mandant.Id, wj.Id));
+        }
+
+        [Fact]
         public void ARevenuePostingWithATaxKeyWritesItsVatEntry()
         {
             if (adminConnectionString == null)

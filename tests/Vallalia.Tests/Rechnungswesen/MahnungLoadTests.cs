@@ -84,6 +84,36 @@ namespace Vallalia.Tests.Rechnungswesen
             }
         }
 
+        [Fact]
+        public void TheRemindersPrintedForTheChosenAccountsAreListed()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            var server = new NpgsqlConnectionStringBuilder(adminConnectionString) { Database = database };
+            Execute(server.ConnectionString,
+                "CREATE TABLE konto (id bigint, nummer varchar(20), mandantid bigint, typ integer, geloescht boolean DEFAULT FALSE);" +
+                "CREATE TABLE kontodaten (id bigint, kontoid bigint, gueltigab date, bezeichnungfibu varchar(40), selektion varchar(20), geloescht boolean DEFAULT FALSE);" +
+                "CREATE TABLE personenkontodaten (id bigint, geloescht boolean DEFAULT FALSE);" +
+                "CREATE TABLE oposbeleg (id bigint, kontoid bigint, mandantid bigint, belegnummer varchar(20), geloescht boolean DEFAULT FALSE);" +
+                "CREATE TABLE mahnungsdruck (id bigint, belegid bigint, mzaehler integer, mahndatum timestamp, pdfausdruckid bigint, geloescht boolean DEFAULT FALSE);" +
+                // debtors 10001 and 10002 of client 7, each reminded once for one invoice
+                "INSERT INTO konto VALUES (1, '10001', 7, 1), (2, '10002', 7, 1);" +
+                "INSERT INTO kontodaten VALUES (11, 1, '2020-01-01', 'Müller', ''), (12, 2, '2020-01-01', 'Schmidt', '');" +
+                "INSERT INTO personenkontodaten VALUES (11), (12);" +
+                "INSERT INTO oposbeleg VALUES (100, 1, 7, 'R-1'), (200, 2, 7, 'R-9');" +
+                "INSERT INTO mahnungsdruck VALUES (1, 100, 1, '2026-06-25', 0), (2, 200, 1, '2026-06-26', 0)");
+
+            using (var con = new VallaliaDbConnection(server.Host, server.Port, server.Username, server.Password ?? string.Empty, database))
+            using (var pool = new ManagerPool("W:", con))
+            using (var manager = new MahnungManager(pool))
+            {
+                MahnungsdruckSimple druck = Assert.Single(manager.LoadMahnungsdrucke(7, new long[] { 1 }).Values);
+                Assert.Equal("R-1", druck.OposBelegNr);
+                Assert.Equal(new DateTime(2026, 6, 25), druck.Mahndatum);
+            }
+        }
+
         public void Dispose()
         {
             if (adminConnectionString == null)

@@ -52,11 +52,36 @@ namespace Vallalia.Tests.Rechnungswesen
             }
         }
 
-        private static UStVASecondBuchung Eintrag(long buchungId, int zaehler, short monat, long kontoId, long gkontoId, decimal betragKonto, decimal betragGegenkonto)
+        [Fact]
+        public void AQuarterOfThePreviousYearSumsThatYearsEntries()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            var server = new NpgsqlConnectionStringBuilder(adminConnectionString);
+            using (var con = new VallaliaDbConnection(server.Host, server.Port, server.Username, server.Password ?? string.Empty, database))
+            using (var pool = new ManagerPool("W:", con))
+            {
+                pool.GetManager<UStVASecondManager>().Save(new UStVASecond { MandantId = 7, AbJahr = 2023, UStVASecondIsActive = true });
+                var buchungen = pool.GetManager<UStVASecondBuchungManager>();
+                // November 2023 and November 2024 on the same account
+                buchungen.Save(Eintrag(201, 1, 11, 500, 0, 70m, 0m, 2023));
+                buchungen.Save(Eintrag(202, 1, 11, 500, 0, 900m, 0m));
+
+                // the check of 2024 looks back at the fourth quarter of 2023
+                var quartal = new VaMeldezeitraum(UStVARhythmus.Quartal, new DateTime(2023, 10, 1), new DateTime(2023, 12, 31), 2023);
+                var werte = UStVASecondWerteManager.UStVaSecond_LoadZMMeldezeitraumsWerte(pool, 7, new[] { (false, 500L) },
+                    default(KontenwertArt), 2024, quartal, default(BuchungSearchDates));
+
+                Assert.Equal(70m, Assert.Single(werte).OK);
+            }
+        }
+
+        private static UStVASecondBuchung Eintrag(long buchungId, int zaehler, short monat, long kontoId, long gkontoId, decimal betragKonto, decimal betragGegenkonto, short jahr = 2024)
         {
             return new UStVASecondBuchung
             {
-                MandantId = 7, BuchungId = buchungId, Zaehler = zaehler, VAJahr = 2024, VAMonat = monat, Datum = new DateTime(2024, monat, 10),
+                MandantId = 7, BuchungId = buchungId, Zaehler = zaehler, VAJahr = jahr, VAMonat = monat, Datum = new DateTime(jahr, monat, 10),
                 KontoId = kontoId, GKontoId = gkontoId, BetragKonto = betragKonto, BetragGegenkonto = betragGegenkonto
             };
         }
