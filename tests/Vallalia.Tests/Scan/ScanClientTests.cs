@@ -148,6 +148,33 @@ namespace Vallalia.Tests.Scan
         }
 
         [Fact]
+        public void AStoppedDownloadLeavesTheRemainingDocuments()
+        {
+            for (var i = 1; i <= 3; i++)
+                PlaceDocument(5, "bescheid" + i + ".txt", file => File.WriteAllText(file, "Bescheid 2025"));
+            var list = new Vallalia.Portal.Connection.DownloadDocumentList();
+            using (var done = new ManualResetEventSlim())
+            {
+                new Vallalia.Portal.Connection.DownloadList(_auth, (status, docs, message) => { list = docs; done.Set(); }).Start();
+                Assert.True(done.Wait(TimeSpan.FromSeconds(30)));
+            }
+            Assert.Equal(3, list.Count);
+            Vallalia.Portal.Connection.Download download = null;
+            using (var done = new ManualResetEventSlim())
+            {
+                // the user cancels once the first document has arrived
+                download = new Vallalia.Portal.Connection.Download(_auth, list, (status, d, message) =>
+                {
+                    if (status == Vallalia.Portal.Connection.DownloadStatusEnum.FileFinished)
+                        download.Stop();
+                }, status => done.Set());
+                download.Start();
+                Assert.True(done.Wait(TimeSpan.FromSeconds(30)));
+            }
+            Assert.Single(list, d => d.Document != null);
+        }
+
+        [Fact]
         public void TheClerksDownloadWindowListsTheClientsDocumentUnderItsCategory()
         {
             PlaceDocument(5, "bescheid.txt", file => File.WriteAllText(file, "Bescheid 2025"));
