@@ -138,9 +138,16 @@ namespace Vallalia.Kanzlei.DTS
         /// </summary>
         public void Join()
         {
-            // Workers are joined before the main thread and every slot is cleared. Afterwards, a
-            // new Start call can run.
+            // The main thread is joined first: it starts the workers and joins them itself, so no
+            // slot is cleared while it still fills it. Workers left by an Abort are joined after it
+            // and every slot is cleared. Afterwards, a new Start call can run.
             // The loader's own threads clear these fields when they end, so each is read once.
+            Thread mainThread = _mainThread;
+            if ((mainThread != null) 
+                && (mainThread.IsAlive))
+                mainThread.Join();
+            _mainThread = null;
+
             for (int i = 0; i < _subThreads.Length; i++)
             {
                 Thread subThread = _subThreads[i];
@@ -149,12 +156,6 @@ namespace Vallalia.Kanzlei.DTS
                     subThread.Join();
                 _subThreads[i] = null;
             }
-   
-            Thread mainThread = _mainThread;
-            if ((mainThread != null) 
-                && (mainThread.IsAlive))
-                mainThread.Join();
-            _mainThread = null;
         }
 
 
