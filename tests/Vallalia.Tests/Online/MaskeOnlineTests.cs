@@ -218,18 +218,22 @@ namespace Vallalia.Tests.Online
                         if (!geklickt && (fenster.MdiChildren.Length > 0 || DateTime.Now > ende))
                         {
                             geklickt = true;
-                            // a click on each posting's 13b button (the grid's CellButtonClick); the choice opens as a dialog of the window
-                            var grid = (global::C1.Win.C1FlexGrid.C1FlexGridBase)typeof(UStVAFirst_ContainerForm).GetField("grid", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fenster);
-                            BuchungBilanzBase Buchung(object zeile) => (BuchungBilanzBase)zeile?.GetType().GetProperty("Buchung").GetValue(zeile);
-                            foreach (var buchung in new[] { normal, bau })
+                            // a click on each posting's 13b button (the grid's CellButtonClick); the choice opens as a dialog of the window;
+                            // clicked outside the tick too, so that the timer answers a question the click may ask
+                            fenster.BeginInvoke((Action)(() =>
                             {
-                                int row = Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed).Single(r => Buchung(grid.Rows[r].DataSource) == buchung);
-                                var zelle = grid.GetCellRect(row, grid.Cols["Button13B"].Index);
-                                var klick = new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Left, 1, zelle.Right - 5, zelle.Top + zelle.Height / 2, 0);
-                                foreach (string maus in new[] { "OnMouseDown", "OnMouseUp" })
-                                    typeof(System.Windows.Forms.Control).GetMethod(maus, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { klick });
-                                gewaehlt[buchung] = fenster.MdiChildren.OfType<UStVAFirst_13bDialog>().Any(d => Buchung(d.Tag) == buchung);
-                            }
+                                var grid = (global::C1.Win.C1FlexGrid.C1FlexGridBase)typeof(UStVAFirst_ContainerForm).GetField("grid", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fenster);
+                                BuchungBilanzBase Buchung(object zeile) => (BuchungBilanzBase)zeile?.GetType().GetProperty("Buchung").GetValue(zeile);
+                                foreach (var buchung in new[] { normal, bau })
+                                {
+                                    int row = Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed).Single(r => Buchung(grid.Rows[r].DataSource) == buchung);
+                                    var zelle = grid.GetCellRect(row, grid.Cols["Button13B"].Index);
+                                    var klick = new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Left, 1, zelle.Right - 5, zelle.Top + zelle.Height / 2, 0);
+                                    foreach (string maus in new[] { "OnMouseDown", "OnMouseUp" })
+                                        typeof(System.Windows.Forms.Control).GetMethod(maus, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { klick });
+                                    gewaehlt[buchung] = fenster.MdiChildren.OfType<UStVAFirst_13bDialog>().Any(d => Buchung(d.Tag) == buchung);
+                                }
+                            }));
                         }
                         // the window aborted outside the tick, so that the timer answers its questions
                         if (geklickt && fenster.IsHandleCreated)
