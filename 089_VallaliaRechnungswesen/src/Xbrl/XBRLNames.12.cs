@@ -269,8 +269,8 @@ namespace Vallalia.Rechnungswesen.Xbrl
 							continue;
 						xxn = GetXbrlKeyGcd(item);
 						// Items keyed as the micro-entity income statement or as the EUER parts
-						// are added without passing through the name switch. That also includes
-						// the "S" part when its key is one of these three.
+						// are left out, as in the other taxonomy versions; only the other items
+						// pass through the name switch.
 						if (xxn != XbrlKeyGcd.BerichtsbestandteileGuVMicroBilG && xxn != XbrlKeyGcd.BerichtsbestandteileEUEB && xxn != XbrlKeyGcd.BerichtsbestandteileEUES)
 							switch (item.NameOriginal)
 							{
