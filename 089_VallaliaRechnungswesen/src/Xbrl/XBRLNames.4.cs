@@ -101,7 +101,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
             {
                 switch (xn.Bereich)
                 {
-                    case GliederungBereich.AnlageAk:
+                    case GliederungBereich.Aktiva:
                         TryGetXbrl("hbst.transfer.bsAss", out keySeqBeginn);
                         TryGetXbrl("hbst.transfer.bsAss.name", out keyPosName);
                         TryGetXbrl("hbst.transfer.bsAss.changeValueActualPeriod", out keyValueAkt);
