@@ -254,9 +254,9 @@ namespace Vallalia.Rechnungswesen.Xbrl
 				{
 					if (xatt.Name == "creationdate")
 					{
-						// Parsed with the current culture, so the stored date format must match
-						// the culture of the machine.
-						this.creationDate = DateTime.Parse(xatt.Value);
+						// Parsed with the German culture the file's dates are written in (as the
+						// dd.MM.yyyy label dates below), whatever the culture of the machine.
+						this.creationDate = DateTime.Parse(xatt.Value, CultureInfo.GetCultureInfo("de-DE"));
 					}
 				}
 
