@@ -72,7 +72,7 @@ namespace Vallalia.Rechnungswesen.Xbrl
                 // and again further down with an idNo path prefix. Because this category is added
                 // first, FindItem meets these entries before the prefixed ones.
                 cat.Add(new XbrlWizardCategory(string.Empty, false, "Berichtsinformationen", XbrlWizardPrograms.All,
-                   new XbrlWizardItem("genInfo.report.authorisedExperts", "Sachverständige", XbrlWizardPrograms.All, 0, XbrlWizardPrograms.None, XbrlWizardPrograms.EBilanz),
+                   new XbrlWizardItem("genInfo.report.autorisedExperts", "Sachverständige", XbrlWizardPrograms.All, 0, XbrlWizardPrograms.None, XbrlWizardPrograms.EBilanz),
                    new XbrlWizardItem("genInfo.report.autorisedExperts.nameOfActuaryEstimatingPensionProvisions", "Gutachter für Pensionsrückstellung", XbrlWizardPrograms.None, 1, XbrlWizardPrograms.None, XbrlWizardPrograms.EBilanz,
                        (XbrlWizardPrograms.All, "Hier sind Name und bzw. Firma des Gutachters und ggf. Verweise zum Gutachten einzutragen. Bei mehreren Gutachtern sind diese getrennt mit Semikolon zu erfassen.")
                        ),
