@@ -166,6 +166,16 @@ namespace Vallalia.Rechnungswesen
             this.DialogResult = this.activated ? DialogResult.OK : DialogResult.Cancel;
         }
 
+        protected override void OnFormClosing(FormClosingEventArgs e)
+        {
+            if (this.activated)
+            {
+                this.DialogResult = DialogResult.OK;
+            }
+
+            base.OnFormClosing(e);
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing && (this.components != null))
