@@ -321,26 +321,50 @@ namespace Vallalia.Rechnungswesen
 
                 // The temp name keeps the original extension so ShowPreview and Process.Start can
                 // pick the handler by file type.
-                string tempFile = Vallalia.IO.Path.CreateTempFileName(System.IO.Path.GetTempPath(), System.IO.Path.GetFileNameWithoutExtension(userSelected.Dateiname), System.IO.Path.GetExtension(userSelected.Dateiname));
-                using (FileStream fs = new FileStream(tempFile, FileMode.Create, FileAccess.Write, FileShare.Read, 128 * 1024))
+                string tempFile = null;
+                try
                 {
-                    // Copies in 128 KB segments, matching the FileStream buffer size, until Read
-                    // returns 0.
-                    int nRead, nBytesPerSegment = 128 * 1024;
-                    byte[] buffer = new byte[nBytesPerSegment];
-                    while ((nRead = stream.Read(buffer, 0, nBytesPerSegment)) != 0)
-                        fs.Write(buffer, 0, nRead);
+                    tempFile = Vallalia.IO.Path.CreateTempFileName(System.IO.Path.GetTempPath(), System.IO.Path.GetFileNameWithoutExtension(userSelected.Dateiname), System.IO.Path.GetExtension(userSelected.Dateiname));
+                    using (FileStream fs = new FileStream(tempFile, FileMode.Create, FileAccess.Write, FileShare.Read, 128 * 1024))
+                    {
+                        // Copies in 128 KB segments, matching the FileStream buffer size, until Read
+                        // returns 0.
+                        int nRead, nBytesPerSegment = 128 * 1024;
+                        byte[] buffer = new byte[nBytesPerSegment];
+                        while ((nRead = stream.Read(buffer, 0, nBytesPerSegment)) != 0)
+                            fs.Write(buffer, 0, nRead);
+                    }
+                }
+                catch (Exception)
+                {
+                    if (!string.IsNullOrEmpty(tempFile))
+                        TryDeleteFile(tempFile);
+                    tempFile = string.Empty;
                 }
 
-                this.BeginInvoke((MethodInvoker)delegate()
+                try
                 {
-                    if (userSelected.Id == this.SelectedDokumentId)
-                        this.previewBox.ShowPreview(tempFile);
-                    // Dictionary.Add throws on a duplicate id; the loadingDokuments guard keeps a
-                    // second load for the same id from starting while one is pending.
-                    this.tempFiles.Add(userSelected.Id, tempFile);
-                    this.loadingDokuments.Remove(userSelected.Id);
-                });
+                    this.BeginInvoke((MethodInvoker)delegate()
+                    {
+                        if (userSelected.Id == this.SelectedDokumentId)
+                        {
+                            if (string.IsNullOrEmpty(tempFile))
+                                this.previewBox.Clear("Dokument konnte nicht erstellt werden.");
+                            else
+                                this.previewBox.ShowPreview(tempFile);
+                        }
+                        // Dictionary.Add throws on a duplicate id; the loadingDokuments guard keeps a
+                        // second load for the same id from starting while one is pending.
+                        this.tempFiles.Add(userSelected.Id, tempFile);
+                        this.loadingDokuments.Remove(userSelected.Id);
+                    });
+                }
+                catch (InvalidOperationException)
+                {
+                    // The window is already closed; the copy is no longer needed.
+                    if (!string.IsNullOrEmpty(tempFile))
+                        TryDeleteFile(tempFile);
+                }
 
             });
             this.management.AsyncLoadDokumentContent(selectedDok.Id, callback, selectedDok);
@@ -441,7 +465,15 @@ namespace Vallalia.Rechnungswesen
                     }
                     // Overwrites the target, since the SaveFileDialog has already asked about
                     // replacing it.
-                    File.Copy(filename, sd.FileName, true);
+                    try
+                    {
+                        File.Copy(filename, sd.FileName, true);
+                    }
+                    catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
+                    {
+                        MessageBox.Show(this, selectedDok.Dateiname + " konnte nicht gespeichert werden.\r\n" + ex.Message, "Dokument speichern", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                        return;
+                    }
                     MessageBox.Show(this, selectedDok.Dateiname + " wurde gespeichert.", "Dokument speichern", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 }
             }

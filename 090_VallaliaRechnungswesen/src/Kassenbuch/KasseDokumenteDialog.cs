@@ -301,7 +301,14 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
 
                 // Overwrite is allowed because SaveFileDialog already asks before replacing an
                 // existing file.
-                File.Copy(temp, dlg.FileName, true);
+                try
+                {
+                    File.Copy(temp, dlg.FileName, true);
+                }
+                catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
+                {
+                    MessageBox.Show(this, "Dokument " + dok.Dateiname + " konnte nicht gespeichert werden.\r\n" + ex.Message, "Dokument speichern", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                }
             }
         }
 

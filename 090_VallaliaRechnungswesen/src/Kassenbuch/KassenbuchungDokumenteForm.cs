@@ -279,7 +279,15 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
                     return;
                 }
 
-                File.Copy(fileName, saveDialog.FileName, true);
+                try
+                {
+                    File.Copy(fileName, saveDialog.FileName, true);
+                }
+                catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
+                {
+                    MessageBox.Show(this, $"Dokument {dokument.Dateiname} konnte nicht gespeichert werden.\r\n{ex.Message}",
+                        "Dokument speichern", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
             }
         }
 
