@@ -877,6 +877,11 @@ namespace Vallalia.Rechnungswesen
 					return null;
 			}
 
+			// The open-item dialog and its check take a BuchungBilanz only; other entries have
+			// nothing to show.
+			if (buchungBilanz == null)
+				return null;
+
 			if (management.Management.DataFactory.ApplicationModel.ApplicationScenario != Vallalia.Applications.ApplicationScenario.ViewModelDesign && DataFactoryRegistrar.Current == null)
 				DataFactoryRegistrar.Register(management.Management.DataFactory);
 
