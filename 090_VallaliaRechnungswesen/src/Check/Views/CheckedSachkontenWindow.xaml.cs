@@ -13,10 +13,10 @@ namespace Vallalia.Rechnungswesen.Check.Views
     {
         /// <summary>
         /// Declared as an Object but registered with the property type
-        /// CheckedSachkontoPropertyTypes, so only values of that enum or null can be set.
+        /// nullable CheckedSachkontoPropertyTypes, so only values of that enum or null can be set.
         /// </summary>
         public static readonly DependencyProperty TagHeaderProperty =
-            DependencyProperty.RegisterAttached("TagHeader", typeof(CheckedSachkontoPropertyTypes), typeof(CheckedSachkontenWindowAttachedProperties), new FrameworkPropertyMetadata(null));
+            DependencyProperty.RegisterAttached("TagHeader", typeof(CheckedSachkontoPropertyTypes?), typeof(CheckedSachkontenWindowAttachedProperties), new FrameworkPropertyMetadata(null));
 
         public static Object GetTagHeader(DependencyObject dependencyObject)
         {
