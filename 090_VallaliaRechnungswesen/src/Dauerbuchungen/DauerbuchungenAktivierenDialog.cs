@@ -418,6 +418,7 @@ namespace Vallalia.Rechnungswesen.Dauerbuchungen
         private void LoadAndDisplay()
         {
             dauerbuchungen.Clear();
+            dauerbuchungenBetragNull.Clear();
             try
             {
                 using (WorkerStatus ws = GetWorkerStatus())
