@@ -107,10 +107,11 @@ namespace Vallalia.Rechnungswesen.EmbeddedProcess
 
 
         /// <summary>
-        /// Passes everything to the base class; MessageReceived is not called from here.
+        /// Passes everything to the base class, then to MessageReceived.
         /// </summary>
         protected override void WndProc(ref System.Windows.Forms.Message m) {
             base.WndProc(ref m);
+            MessageReceived(ref m);
         }
         #endregion
 
