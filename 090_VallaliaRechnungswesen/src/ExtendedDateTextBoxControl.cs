@@ -28,7 +28,7 @@ namespace Vallalia.Rechnungswesen
             {
                 // Backspace, Return and '+' keep their default behaviour instead of being written
                 // into the text.
-                if (!this.ReadOnly && e.KeyChar != (char)Keys.Back && e.KeyChar != (char)Keys.Return && e.KeyChar != '+')
+                if (!this.ReadOnly && e.KeyChar != (char)Keys.Back && e.KeyChar != (char)Keys.Return && e.KeyChar != '+' && !char.IsControl(e.KeyChar))
                 {
                     // Only the caret position is used; a selected range is not replaced as a
                     // whole.
