@@ -290,8 +290,8 @@ internal class FileAttachments
 
         foreach (C1ZipEntry en in zip.Entries)
         {
-          // Entries whose attributes are exactly Directory are skipped; only files are extracted.
-          if (en.Attributes != FileAttributes.Directory)
+          // Entries whose attributes include Directory are skipped; only files are extracted.
+          if ((en.Attributes & FileAttributes.Directory) != FileAttributes.Directory)
           {
             if (onlyCheck)
               return true;
