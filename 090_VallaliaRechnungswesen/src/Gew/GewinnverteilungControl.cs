@@ -477,6 +477,7 @@ namespace Vallalia.Rechnungswesen.Gew
             }
 
             this.grid.Invalidate();
+            this.SetBilanzergebnis();
         }
 
         /// <summary>
