@@ -190,6 +190,8 @@ namespace Vallalia.Rechnungswesen.KKE
             kontenStripMenu.Enabled = false;
             verteilungQuoteStripMenu.Tag = null;
             verteilungQuoteStripMenu.Enabled = false;
+            importStammdatenStripMenu.Enabled = false;
+            ergebnisverwendungStripMenu.Enabled = false;
             if (contextMenuStrip.SourceControl == kkeEigenkapitalControl) {
                 KKEWertEigenkapital entw = kkeEigenkapitalControl.CurrentEigenkapital;
                 if (entw != null && entw.Container != null) {
@@ -213,7 +215,7 @@ namespace Vallalia.Rechnungswesen.KKE
                             isImportAllowed = false;
                         }
                         // The two import items are set only inside the valid-entry branch. Without
-                        // a valid entry they keep the state they had when the menu last opened.
+                        // a valid entry they stay disabled from the reset above.
                         importStammdatenStripMenu.Enabled = isImportAllowed;
                         // Taking over the result share is offered only on the
                         // GewinnverteilungOderVERGV column, because that is the column
