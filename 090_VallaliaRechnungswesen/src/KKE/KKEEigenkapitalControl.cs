@@ -249,6 +249,13 @@ namespace Vallalia.Rechnungswesen.KKE
 		/// </summary>
 		public void Clear()
 		{
+			foreach (Row gridrow in this.sharedGrid.Rows)
+				if (gridrow.UserData is DisplayEigenkapital)
+					((DisplayEigenkapital)gridrow.UserData).Detach();
+			foreach (Row gridrow in this.spreadGrid.Rows)
+				if (gridrow.UserData is DisplayEigenkapital)
+					((DisplayEigenkapital)gridrow.UserData).Detach();
+
 			// Fixed rows are kept: the header in the upper grid and none in the lower grid.
 			this.sharedGrid.Rows.Count = this.sharedGrid.Rows.Fixed;
 			this.spreadGrid.Rows.Count = this.spreadGrid.Rows.Fixed;
@@ -1181,6 +1188,14 @@ namespace Vallalia.Rechnungswesen.KKE
 			{
 				if (this.PropertyChanged != null)
 					this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+			}
+
+			/// <summary>
+			/// Meldet die Zeile vom Ereignis der Kapitalkontenwerte ab
+			/// </summary>
+			internal void Detach()
+			{
+				this.wertentwicklung.PropertyChanged -= new PropertyChangedEventHandler(wertentwicklung_PropertyChanged);
 			}
 
 		}
