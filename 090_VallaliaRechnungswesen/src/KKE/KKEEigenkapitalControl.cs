@@ -372,7 +372,7 @@ namespace Vallalia.Rechnungswesen.KKE
 			this.sharedGrid.Redraw = true;
 			// Redraw is switched back on first, so clearing the row selection (row −1) goes
 			// through the normal AfterSelChange handling.
-			this.sharedGrid.Select(-1, this.spreadGrid.Col);
+			this.sharedGrid.Select(-1, this.sharedGrid.Col);
 		}
 
 		/// <summary>

@@ -189,6 +189,15 @@ namespace Vallalia.Rechnungswesen.KKE
         /// </summary>
         public void Clear()
         {
+            foreach (C1FlexGrid grid in new C1FlexGrid[] { sharedGrid, spreadGrid })
+            {
+                foreach (Row gridRow in grid.Rows)
+                {
+                    DisplayFremdkapital display = gridRow.UserData as DisplayFremdkapital;
+                    if (display != null)
+                        display.Detach();
+                }
+            }
             // Fixed rows are kept, so the upper grid keeps its header row. The lower grid has no
             // fixed rows and is emptied completely.
             sharedGrid.Rows.Count = sharedGrid.Rows.Fixed;
@@ -305,7 +314,7 @@ namespace Vallalia.Rechnungswesen.KKE
 
             sharedGrid.Redraw = true;
             // Row -1 leaves no row selected, while the column cursor is kept.
-            sharedGrid.Select(-1, spreadGrid.Col);
+            sharedGrid.Select(-1, sharedGrid.Col);
         }
 
         private void DisplaySpread()
@@ -920,6 +929,11 @@ namespace Vallalia.Rechnungswesen.KKE
             public decimal? Endbestand
             {
                 get { return wertentwicklung.Endbestand; }
+            }
+
+            internal void Detach()
+            {
+                this.wertentwicklung.PropertyChanged -= new PropertyChangedEventHandler(wertentwicklung_PropertyChanged);
             }
 
             private void wertentwicklung_PropertyChanged(object sender, PropertyChangedEventArgs e)
