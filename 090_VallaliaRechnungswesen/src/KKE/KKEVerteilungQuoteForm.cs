@@ -113,6 +113,10 @@ namespace Vallalia.Rechnungswesen.KKE
       this.entwicklungsarten.RaiseListChangedEvents = false;
       try
       {
+        foreach(DisplayableEntwicklungsarten old in this.entwicklungsarten)
+        {
+          old.Detach();
+        }
         this.entwicklungsarten.Clear();
 
         // Columns from the previous kind are removed before the list is refilled, otherwise the
@@ -275,7 +279,7 @@ namespace Vallalia.Rechnungswesen.KKE
 
       // Only the fixed header rows are resized so the wrapped kind captions fit; merged cells are
       // ignored.
-      this.gesellGrid.AutoSizeRows(0, 0, this.gesellGrid.Rows.Fixed, 
+      this.gesellGrid.AutoSizeRows(0, 0, this.gesellGrid.Rows.Fixed - 1, 
         this.gesellGrid.Cols.Count - 1, 5, AutoSizeFlags.IgnoreMerged);
     }
 
@@ -285,6 +289,10 @@ namespace Vallalia.Rechnungswesen.KKE
       this.gesellschafter.RaiseListChangedEvents = false;
       try
       {
+        foreach(DisplayableGesellschafter old in this.gesellschafter)
+        {
+          old.Detach();
+        }
         this.gesellschafter.Clear();
         if(this.mandant == null)
         {
@@ -657,6 +665,11 @@ namespace Vallalia.Rechnungswesen.KKE
       {
         this.OnPropertyChanged("Entwicklung");
       }
+
+      internal void Detach()
+      {
+        this.entwicklung.PropertyChanged -= entwicklung_PropertyChanged;
+      }
       #region INotifyPropertyChanged Members
 
       public event PropertyChangedEventHandler PropertyChanged;
@@ -768,6 +781,14 @@ namespace Vallalia.Rechnungswesen.KKE
       private void unverteieltRest_PropertyChanged(object sender, PropertyChangedEventArgs e)
       {
         this.OnPropertyChanged("UnverteieltRest");
+      }
+
+      internal void Detach()
+      {
+        if(this.unverteieltRest != null)
+        {
+          this.unverteieltRest.PropertyChanged -= unverteieltRest_PropertyChanged;
+        }
       }
 
       #region INotifyPropertyChanged Members
