@@ -347,14 +347,14 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
 
         private void SetzenStatusEinstellungen(bool status)
         {
-            this.saveButton.Enabled = status;
             this.einstellungenChanged = status;
+            this.saveButton.Enabled = status || this.zeitraumsdatenChanged;
         }
 
         private void SetzenStatusZeitraumsdaten(bool status)
         {
-            this.saveButton.Enabled = status;
             this.zeitraumsdatenChanged = status;
+            this.saveButton.Enabled = status || this.einstellungenChanged;
         }
 
         private void BelegenDaten()
