@@ -529,9 +529,9 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
         private void BelegenDatum()
         {
             dateTimePicker1.Value = management.Datum;
-            // The picker is held to a fixed date range.
+            // The picker is held to a fixed earliest date.
             dateTimePicker1.MinDate = new DateTime(2010, 1, 1);
-            dateTimePicker1.MaxDate = new DateTime(2026, 12, 31);
+            dateTimePicker1.MaxDate = DateTimePicker.MaximumDateTime;
             this.BelegenWirtschaftsjahr();
         }
 
@@ -822,7 +822,7 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
             if (lastEndgueltig != null)
             {
                 // For each gap day a stored or new report is given the last final report's count
-                // and clones of that report's movements. Day D itself is the first item in the
+                // and clones of its own stored movements. Day D itself is the first item in the
                 // list.
                 for (var date = lastEndgueltig.Datum.AddDays(1); date < this.dateTimePicker1.Value; date = date.AddDays(1))
                 {
@@ -834,7 +834,7 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
 
                     kb.CopyKassenbestand(lastEndgueltig);
 
-                    var bewegungen = management.GetKassenBerichtBewegungen(lastEndgueltig);
+                    var bewegungen = management.GetKassenBerichtBewegungen(kb);
                     if (bewegungen == null || bewegungen.Count == 0)
                     {
                         bewegungen = new List<KassenBerichtBewegung>();

@@ -645,9 +645,9 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
         private void BelegenDatum()
         {
             dateTimePicker1.Value = management.Datum;
-            // Sets the allowed range of the picker to the years 2010 to 2026.
+            // Sets the earliest date the picker allows to 1 January 2010.
             dateTimePicker1.MinDate = new DateTime(2010, 1, 1);
-            dateTimePicker1.MaxDate = new DateTime(2026, 12, 31);
+            dateTimePicker1.MaxDate = DateTimePicker.MaximumDateTime;
 
             BelegenWirtschaftsjahr();
         }
