@@ -470,22 +470,28 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
 
       private DialogResult CheckZaehlprotokollDatum(bool loeschen)
       {
+         return CheckZaehlprotokollDatum(loeschen, buchung.Datum);
+      }
+
+
+      private DialogResult CheckZaehlprotokollDatum(bool loeschen, DateTime datum)
+      {
          DialogResult dlgres = DialogResult.Yes;
          KassenBericht kb = management.GetLetztenKassenbericht();
          string msg = "";
          // Any counting report dated on or after the entry day would be affected, so the user has
          // to confirm.
-         if (kb.Datum >= buchung.Datum)
+         if (kb.Datum >= datum)
          {
             if (loeschen)
             {
-               msg = "Es sind bereits Zählprotokolle für den " + buchung.Datum.ToShortDateString() + " oder später vorhanden. " +
+               msg = "Es sind bereits Zählprotokolle für den " + datum.ToShortDateString() + " oder später vorhanden. " +
                      "Wenn Sie die aktuelle Buchung löschen, müssen diese Zählprotokolle nachträglich angepasst werden." + Environment.NewLine + Environment.NewLine +
                      "Möchten Sie diese Buchung wirklich löschen?";
             }
             else
             {
-               msg = "Es sind bereits Zählprotokolle für den " + buchung.Datum.ToShortDateString() + " oder später vorhanden. " +
+               msg = "Es sind bereits Zählprotokolle für den " + datum.ToShortDateString() + " oder später vorhanden. " +
                      "Wenn Sie die aktuelle Buchung speichern, müssen diese Zählprotokolle nachträglich angepasst werden." + Environment.NewLine + Environment.NewLine +
                      "Möchten Sie diese Buchung wirklich speichern?";
             }
@@ -742,7 +748,7 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
 
          // The totals are reduced only after both confirmations, so cancelling at either step
          // leaves them unchanged.
-         if (CheckZaehlprotokollDatum(true) != DialogResult.Yes)
+         if (CheckZaehlprotokollDatum(true, buchung.Datum) != DialogResult.Yes)
          {
             return;
          }
