@@ -64,12 +64,15 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
 
             DateTime datum = management.DatumBuchungenBis;
             // MinValue means nothing is booked yet, so the calendar starts at the first day of the
-            // fiscal year.
-            if (datum == DateTime.MinValue) datum = management.Wirtschaftsjahr.Beginndatum;
+            // fiscal year, or today when no fiscal year is set.
+            if (datum == DateTime.MinValue) datum = management.Wirtschaftsjahr?.Beginndatum ?? DateTime.Today;
 
             // MinDate and MaxDate keep the selection inside the fiscal year.
-            monthCalendar1.MinDate = management.Wirtschaftsjahr.Beginndatum;
-            monthCalendar1.MaxDate = management.Wirtschaftsjahr.Endedatum;
+            if (management.Wirtschaftsjahr is not null)
+            {
+                monthCalendar1.MinDate = management.Wirtschaftsjahr.Beginndatum;
+                monthCalendar1.MaxDate = management.Wirtschaftsjahr.Endedatum;
+            }
             // SetDate raises DateChanged, which is wired to monthCalendar1_DateSelected, so this
             // also loads the first day's entries.
             monthCalendar1.SetDate(datum);
