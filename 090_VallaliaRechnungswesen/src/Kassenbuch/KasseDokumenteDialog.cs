@@ -240,33 +240,58 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
                         return;
                     }
 
-                    //temp datei erstellen
-                    string tempFile = Vallalia.IO.Path.CreateTempFileName(System.IO.Path.GetTempPath(), System.IO.Path.GetFileNameWithoutExtension(userSelected.Dateiname), System.IO.Path.GetExtension(userSelected.Dateiname));
+                    if (IsDisposed || Disposing) return;
 
-                    using (var tempFileStream = new FileStream(tempFile, FileMode.Create, FileAccess.Write, FileShare.Read, 131072))
+                    //temp datei erstellen
+                    string tempFile = null;
+                    try
                     {
-                        int read;
-                        const int bufSize = 131072; //128kb
-                        byte[] buffer = new byte[bufSize];
-                        while ((read = stream.Read(buffer, 0, bufSize)) != 0)
+                        tempFile = Vallalia.IO.Path.CreateTempFileName(System.IO.Path.GetTempPath(), System.IO.Path.GetFileNameWithoutExtension(userSelected.Dateiname), System.IO.Path.GetExtension(userSelected.Dateiname));
+
+                        using (var tempFileStream = new FileStream(tempFile, FileMode.Create, FileAccess.Write, FileShare.Read, 131072))
                         {
-                            tempFileStream.Write(buffer, 0, read);
+                            int read;
+                            const int bufSize = 131072; //128kb
+                            byte[] buffer = new byte[bufSize];
+                            while ((read = stream.Read(buffer, 0, bufSize)) != 0)
+                            {
+                                tempFileStream.Write(buffer, 0, read);
+                            }
                         }
                     }
-
-                    BeginInvoke(new MethodInvoker(() =>
+                    catch (Exception)
                     {
-                        // Same check as for the error path. The file is cached either way, so
-                        // reselecting later shows it without reloading.
-                        if (userSelected.Id == SelectedDokumentId)
-                        {
-                            previewBox.ShowPreview(tempFile);
-                            saveButton.Enabled = true;
-                        }
+                        if (!string.IsNullOrEmpty(tempFile)) Vallalia.IO.TempFileManager.TryDeleteFile(tempFile);
+                        tempFile = string.Empty;
+                    }
 
-                        tempFiles.Add(userSelected.Id, tempFile);
-                        loadingFiles.Remove(userSelected.Id);
-                    }));
+                    try
+                    {
+                        BeginInvoke(new MethodInvoker(() =>
+                        {
+                            // Same check as for the error path. The file is cached either way, so
+                            // reselecting later shows it without reloading.
+                            if (userSelected.Id == SelectedDokumentId)
+                            {
+                                if (string.IsNullOrEmpty(tempFile))
+                                {
+                                    previewBox.Clear("Dokument " + userSelected.Dateiname + " konnte nicht geladen werden.");
+                                }
+                                else
+                                {
+                                    previewBox.ShowPreview(tempFile);
+                                    saveButton.Enabled = true;
+                                }
+                            }
+
+                            tempFiles.Add(userSelected.Id, tempFile);
+                            loadingFiles.Remove(userSelected.Id);
+                        }));
+                    }
+                    catch (InvalidOperationException)
+                    {
+                        if (!string.IsNullOrEmpty(tempFile)) Vallalia.IO.TempFileManager.TryDeleteFile(tempFile);
+                    }
                 });
 
                 management.AsyncLoadDokumentContent(management.Mandant.Id, dok.Id, callback, dok);
