@@ -56,6 +56,7 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
 				Text = "Zählprotokollübersicht";
 				druckToolStripButton.Text = "Druck Zählprotokoll";
 				endgueltigToolStripButton.Visible = toolStripSeparator1.Visible = false;
+				loeschenToolStripButton.Visible = true;
 			}
 			else
 			{
@@ -357,9 +358,10 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
 				// reloaded.
 				if (management.CheckKassenBerichtChanged(new KassenBericht[] { kassenbericht })) { return; }
 
+				DateTime statusDatum = kassenbericht.Datum;
 				management.UndoKassenBerichtEndgueltig(kassenbericht);
 				BelegenKassenbericht();
-				management.OnKassenberichtStatusChanged(kassenbericht.Datum);
+				management.OnKassenberichtStatusChanged(statusDatum);
 			}
 		}
 		#endregion
