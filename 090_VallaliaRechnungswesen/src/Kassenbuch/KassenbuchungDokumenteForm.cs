@@ -200,27 +200,50 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
                             System.IO.Path.GetFileNameWithoutExtension(userSelected.Dateiname),
                             System.IO.Path.GetExtension(userSelected.Dateiname));
 
-                        using (FileStream fileStream = new FileStream(fileName, FileMode.Create, FileAccess.Write,
-                            FileShare.Read, 0x20000))
+                        try
                         {
-                            int count;
-                            const int bufferSize = 0x20000;
-                            byte[] buffer = new byte[bufferSize];
-                            while ((count = stream.Read(buffer, 0, bufferSize)) != 0)
+                            using (FileStream fileStream = new FileStream(fileName, FileMode.Create, FileAccess.Write,
+                                FileShare.Read, 0x20000))
                             {
-                                fileStream.Write(buffer, 0, count);
+                                int count;
+                                const int bufferSize = 0x20000;
+                                byte[] buffer = new byte[bufferSize];
+                                while ((count = stream.Read(buffer, 0, bufferSize)) != 0)
+                                {
+                                    fileStream.Write(buffer, 0, count);
+                                }
                             }
                         }
-
-                        BeginInvoke(new MethodInvoker(() =>
+                        catch (Exception)
                         {
-                            if (userSelected.Id == SelectedDokumentId)
+                            TempFileManager.TryDeleteFile(fileName);
+                            fileName = string.Empty;
+                        }
+
+                        try
+                        {
+                            BeginInvoke(new MethodInvoker(() =>
                             {
-                                previewBox.ShowPreview(fileName);
-                            }
-                            tempFiles.Add(userSelected.Id, fileName);
-                            loadingFiles.Remove(userSelected.Id);
-                        }));
+                                if (userSelected.Id == SelectedDokumentId)
+                                {
+                                    if (string.IsNullOrEmpty(fileName))
+                                    {
+                                        previewBox.Clear($"Dokument {userSelected.Dateiname} konnte nicht geladen werden.");
+                                    }
+                                    else
+                                    {
+                                        previewBox.ShowPreview(fileName);
+                                    }
+                                }
+                                tempFiles.Add(userSelected.Id, fileName);
+                                loadingFiles.Remove(userSelected.Id);
+                            }));
+                        }
+                        catch (InvalidOperationException)
+                        {
+                            // The form is already closed, so the file is no longer tracked.
+                            if (!string.IsNullOrEmpty(fileName)) TempFileManager.TryDeleteFile(fileName);
+                        }
                     }
                 };
 
