@@ -214,7 +214,7 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
 			{
 				if (berichtGeloeschtStyle == null)
 				{
-					berichtGeloeschtStyle = berichtGrid.Styles.Add("geloescht", buchungGrid.Styles.Normal);
+					berichtGeloeschtStyle = berichtGrid.Styles.Add("geloescht", berichtGrid.Styles.Normal);
 					berichtGeloeschtStyle.Font = new Font(berichtGeloeschtStyle.Font, FontStyle.Strikeout);
 				}
 				return berichtGeloeschtStyle;
