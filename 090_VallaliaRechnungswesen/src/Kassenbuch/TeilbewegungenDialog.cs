@@ -280,6 +280,8 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
                     if (currentTeilBewegungKorrektur)
                     {
                         DisplayBewegung(null);
+                        DisplayList();
+                        CalcRestbetrag();
                         e.Handled = true;
                         return;
                     }

@@ -409,6 +409,8 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
                     if (currentTeilBuchungKorrektur)
                     {
                         DisplayBuchung(null);
+                        DisplayList();
+                        CalcRestbetrag();
                         e.Handled = true;
                     }
                     break;
