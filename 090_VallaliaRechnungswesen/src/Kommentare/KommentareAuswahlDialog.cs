@@ -260,15 +260,19 @@ namespace Vallalia.Rechnungswesen.Kommentare {
         /// panel collapses, giving the grid the full width.
         /// </summary>
         private void ShowRechenstreifen(GliederungKontoKommentar kommentar) {
+            Image oldImage = rechenstreifenPictureBox.Image;
             if ((kommentar != null) && kommentar.HasRechenstreifen) {
                 splitContainer.Panel2Collapsed = false;
                 using (MemoryStream stream = new MemoryStream(kommentar.Rechenstreifen)) {
-                    rechenstreifenPictureBox.Image = Image.FromStream(stream);
+                    using (Image streamImage = Image.FromStream(stream)) {
+                        rechenstreifenPictureBox.Image = new Bitmap(streamImage);
+                    }
                 }
             } else {
                 rechenstreifenPictureBox.Image = null;
                 splitContainer.Panel2Collapsed = true;
             }
+            oldImage?.Dispose();
         }
 
         private void ShowHelp() => maskeManagement.ShowHelp(true, HelpNavigator.TopicId, "1246");
