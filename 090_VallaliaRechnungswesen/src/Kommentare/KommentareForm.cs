@@ -609,15 +609,18 @@ namespace Vallalia.Rechnungswesen.Kommentare {
         /// when there is no note or no tape.
         /// </summary>
         private void ShowRechenstreifen(GliederungKontoKommentar kommentar) {
+            var oldImage = rechenstreifenPictureBox.Image;
             if (kommentar != null && kommentar.HasRechenstreifen) {
                 rechenstreifenSplitContainer.Panel2Collapsed = false;
-                using (var ms = new MemoryStream(kommentar.Rechenstreifen)) {
-                    rechenstreifenPictureBox.Image = Image.FromStream(ms);
+                using (var ms = new MemoryStream(kommentar.Rechenstreifen))
+                using (var img = Image.FromStream(ms)) {
+                    rechenstreifenPictureBox.Image = new Bitmap(img);
                 }
             } else {
                 rechenstreifenPictureBox.Image = null;
                 rechenstreifenSplitContainer.Panel2Collapsed = true;
             }
+            oldImage?.Dispose();
         }
 
         /// <summary>
@@ -1205,6 +1208,7 @@ namespace Vallalia.Rechnungswesen.Kommentare {
             HideDetails(true);
 
             var vorjahrsKommentare = LoadKommentare(wjList[index - 1]);
+            if (vorjahrsKommentare == null) { return; }
             var kommentare = new List<GliederungKontoKommentar>();
             // MinValue as the key date asks for the notes without a key date limit.
             foreach (var kommentar in vorjahrsKommentare.EnumerateAllKommentare(currentZuordnung, DateTime.MinValue)) {
@@ -1243,6 +1247,7 @@ namespace Vallalia.Rechnungswesen.Kommentare {
             HideDetails(true);
 
             var vorjahrsKommentare = LoadKommentare(wjList[index - 1]);
+            if (vorjahrsKommentare == null) { return; }
             var kommentare = new List<GliederungKontoKommentar>();
             foreach (var kommentar in vorjahrsKommentare.EnumerateKommentare(currentZuordnung, currentObjektId, DateTime.MinValue)) {
                 var neuKommentar = (GliederungKontoKommentar)kommentar.Clone(true);
