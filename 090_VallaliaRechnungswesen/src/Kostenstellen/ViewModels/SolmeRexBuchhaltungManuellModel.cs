@@ -75,13 +75,19 @@ namespace Vallalia.Rechnungswesen.Kostenstellen.ViewModels
                 // The busy flag works as a counter: true increments it and false decrements it,
                 // but never below zero. For example, with two loads running the value is 2; when
                 // one finishes it drops to 1 and the flag is still true.
-                if (value || this.isBusyBuchungsliste > 0) {
-                    this.isBusyBuchungsliste += value ? 1 : -1;
-                    this.OnPropertyChanged("IsBusyBuchungsliste");
+                bool changed = false;
+                lock (this.isBusyBuchungslisteLock) {
+                    if (value || this.isBusyBuchungsliste > 0) {
+                        this.isBusyBuchungsliste += value ? 1 : -1;
+                        changed = true;
+                    }
                 }
+                if (changed)
+                    this.OnPropertyChanged("IsBusyBuchungsliste");
             }
         }
         int isBusyBuchungsliste = 0;
+        readonly object isBusyBuchungslisteLock = new object();
 
         /// <summary>
         /// ObservableCollection aller manuellen Buchungen
