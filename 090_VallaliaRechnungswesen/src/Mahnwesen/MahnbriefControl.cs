@@ -229,9 +229,9 @@ namespace Vallalia.Rechnungswesen.Mahnwesen
                 }
             }
 
-            // The cache key and mahnbriefId use the derived level, but CalculateMahnbrief receives
-            // CurrentMahnstufe.
-            MahnbriefPrinted brief = briefe.GetCreateBrief(MahnungKonto, curMahnstufe);
+            // Only mahnbriefId uses the derived level. The cache key is CurrentMahnstufe, as in
+            // SaveTxtToCache and Print, and CalculateMahnbrief receives it too.
+            MahnbriefPrinted brief = briefe.GetCreateBrief(MahnungKonto, CurrentMahnstufe);
             // Reset before each attempt; set again in the catch block, which SaveTxtToCache and
             // Print check.
             brief.ErrorOnDisplay = false;
