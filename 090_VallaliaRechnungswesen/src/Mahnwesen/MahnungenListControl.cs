@@ -601,10 +601,10 @@ namespace Vallalia.Rechnungswesen.Mahnwesen
 					{
 						List<MahnungBeleg> mbl = mb[key];
 						// Documents after the last upper-bound match are removed only when that
-						// match is neither the first nor the last entry. With no match, documents
+						// match is not the last entry. With no match, documents
 						// not matching the lower bound are dropped.
 						int gi = mbl.FindLastIndex(x => regexBisBelegNr.IsMatch(x.Belegnummer));
-						if (gi > 0 && gi < mbl.Count - 1)
+						if (gi >= 0 && gi < mbl.Count - 1)
 						{
 							foreach (var beleg in mbl.GetRange(gi + 1, mbl.Count - gi - 1))
 							{
