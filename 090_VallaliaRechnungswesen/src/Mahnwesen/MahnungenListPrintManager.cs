@@ -214,12 +214,12 @@ namespace Vallalia.Rechnungswesen.Mahnwesen
 				if (tableColumns[PrintColumns.Bezeichnung].Visible)
 				{
 					// The account name also spans the visible Belegdatum and Faellig columns,
-					// because the account row has no values there. The span counts only visible
-					// columns, so a hidden date column does not stretch it over MS.
+					// because the account row has no values there. The span reaches the last visible
+					// of these columns, so a hidden date column does not stretch it over MS.
 					rTable.Cells[rowHeaderTitle, tableColumns[PrintColumns.Bezeichnung].Ordinal].SpanCols = 1 + (from x in tableColumns
 																												 where x.Value.Visible &&
 																															 (new PrintColumns[] { PrintColumns.Belegdatum, PrintColumns.Faellig }).Contains(x.Key)
-																												 select x).Count();
+																												 select x.Value.Ordinal - tableColumns[PrintColumns.Bezeichnung].Ordinal).DefaultIfEmpty(0).Max();
 				}
 				#endregion
 
