@@ -585,7 +585,7 @@ namespace Vallalia.Rechnungswesen.Mahnwesen {
 					// Drops everything after the last "bis" match. If nothing matches "bis", only
 					// "von" matches stay.
 					int idxBisBeleg = displayList.FindLastIndex(x => regexBisBelegNr.IsMatch(x.Belegnummer));
-					if(idxBisBeleg > 0 && idxBisBeleg < displayList.Count - 1) {
+					if(idxBisBeleg >= 0 && idxBisBeleg < displayList.Count - 1) {
 						foreach(OposKontoSumBeleg remItem in displayList.GetRange(idxBisBeleg + 1, displayList.Count - idxBisBeleg - 1)) {
 							displayList.Remove(remItem);
 						}
