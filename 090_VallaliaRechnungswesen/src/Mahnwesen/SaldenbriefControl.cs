@@ -122,7 +122,7 @@ namespace Vallalia.Rechnungswesen.Mahnwesen
         internal void Print(PrinterSettings ps)
         {
             // Printing is skipped silently after a failed Display, and no Printed event is raised.
-            if (errorOnDisplay) return;
+            if (errorOnDisplay || this.oposKonto == null) return;
             using (PrintDocument pd = new PrintDocument())
             {
                 pd.DocumentName = "Saldenbestätigung";
