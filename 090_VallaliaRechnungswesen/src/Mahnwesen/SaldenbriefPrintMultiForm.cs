@@ -126,9 +126,9 @@ namespace Vallalia.Rechnungswesen.Mahnwesen
                 Boolean allPrinted = false;
                 Boolean allComplete = true;
 
-                // allPrinted turns true once any account in the list is printed. allComplete stays
-                // true only if every account is printed.
-                foreach (var o in this.persKontoBindingSource.List.Cast<OposKontoSum>())
+                // allPrinted turns true once any entry of this row's account is printed. allComplete
+                // stays true only if every entry of this row's account is printed.
+                foreach (var o in this.oposBelege.Where(b => item.Equals(b.OposKonto)).Select(b => b.OposKonto))
                 {
                     if (this.saldenBestUserControl.PrintedKonten.Contains(o.KontoId))
                         allPrinted = true;
