@@ -145,9 +145,12 @@ namespace Vallalia.Rechnungswesen.Maske
                 buchung.Zusatztext = lastInView?.Zusatztext ?? zusatztext;
                 // The suggestion takes the absolute remainder, so it is never negative; with an
                 // incoming amount of 100.00 and 60.00 already split, the new entry proposes 40.00
-                // on the incoming booking's debit/credit side.
+                // on the incoming booking's debit/credit side; a negative remainder is proposed on
+                // the opposite side.
                 buchung.Betrag = Math.Abs(this.Restbetrag);
-                buchung.SollHaben = this.Eingangsbuchung.SollHaben;
+                buchung.SollHaben = this.Restbetrag < decimal.Zero
+                    ? (this.Eingangsbuchung.SollHaben == SollHabenKennzeichen.Soll ? SollHabenKennzeichen.Haben : SollHabenKennzeichen.Soll)
+                    : this.Eingangsbuchung.SollHaben;
                 buchung.SteuerschluesselId = 0;
                 var result = buchung;
                 // The mask settings may then clear document number 2, cost centre with cost unit,
@@ -1685,6 +1688,10 @@ namespace Vallalia.Rechnungswesen.Maske
                 if (this.controlsManagement != null)
                 {
                     this.controlsManagement.Dispose();
+                }
+                if (this.controlsManagementEingangsbuchung != null)
+                {
+                    this.controlsManagementEingangsbuchung.Dispose();
                 }
                 this.RemoveBindings();
             }
