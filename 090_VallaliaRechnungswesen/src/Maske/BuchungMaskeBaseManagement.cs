@@ -438,7 +438,7 @@ namespace Vallalia.Rechnungswesen.Maske
                 }
 
                 // Without a foreign currency, fremdText stays empty. An existing "FW" tag is then
-                // replaced by empty text, and if none exists a leading blank is still prepended.
+                // replaced by empty text, and if none exists nothing is prepended.
                 string fremdText = string.Empty;
 
                 Land land;
@@ -462,12 +462,12 @@ namespace Vallalia.Rechnungswesen.Maske
 
                 if (String.IsNullOrEmpty(buchung.Zusatztext))
                 {
-                    buchung.Zusatztext = fremdText + " ";
+                    buchung.Zusatztext = fremdText.Length > 0 ? fremdText + " " : string.Empty;
                 }
                 else
                 {
                     buchung.Zusatztext = Regex.Replace(buchung.Zusatztext, regexFW, fremdEvaluation, regexOptions);
-                    if (!isReplaced)
+                    if (!isReplaced && fremdText.Length > 0)
                         buchung.Zusatztext = fremdText + " " + buchung.Zusatztext;
                 }
             }
@@ -1324,19 +1324,22 @@ namespace Vallalia.Rechnungswesen.Maske
             {
                 // The ending year is tried first, so in a fiscal year from 01.07.2023 to
                 // 30.06.2024 "1503" becomes 15.03.2024 and "1509" becomes 15.09.2023. A 29.02 in a
-                // non-leap year makes this constructor throw.
-                DateTime[] checks = new DateTime[]
+                // non-leap year is skipped as a candidate.
+                int[] years = new int[]
                     {
-                            new DateTime(wirtschaftsjahr.Endedatum.Year, dt.Month, dt.Day),
-                            new DateTime(wirtschaftsjahr.Beginndatum.Year, dt.Month, dt.Day)
+                            wirtschaftsjahr.Endedatum.Year,
+                            wirtschaftsjahr.Beginndatum.Year
                     };
-                for (int i = 0; i < checks.Length; i++)
+                for (int i = 0; i < years.Length; i++)
                 {
+                    if (dt.Day > DateTime.DaysInMonth(years[i], dt.Month))
+                        continue;
+                    DateTime check = new DateTime(years[i], dt.Month, dt.Day);
                     // A date outside the fiscal year in both candidate years is rejected, even
                     // though it is a valid calendar date.
-                    if (wirtschaftsjahr.Beginndatum <= checks[i] && wirtschaftsjahr.Endedatum >= checks[i])
+                    if (wirtschaftsjahr.Beginndatum <= check && wirtschaftsjahr.Endedatum >= check)
                     {
-                        dt = checks[i];
+                        dt = check;
                         return true;
                     }
                 }
