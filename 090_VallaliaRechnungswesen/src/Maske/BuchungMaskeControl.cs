@@ -705,10 +705,6 @@ namespace Vallalia.Rechnungswesen.Maske
 					return false;
 				}
 
-				// Deletion passes null to the final UStVA updates. Saving passes the postings that
-				// were actually written.
-				gen.CheckUStVA_DoLastUpdates(tpl.bUstVAGuid, null);
-
 				foreach (var (bu, remove) in saveOrRemoveBuchungen)
 				{
 					// Sicherstellen, dass die Buchungen beim speichern
@@ -740,6 +736,10 @@ namespace Vallalia.Rechnungswesen.Maske
 							return false;
 						}
 					}
+
+					// Deletion passes null to the final UStVA updates. Saving passes the postings that
+					// were actually written.
+					gen.CheckUStVA_DoLastUpdates(tpl.bUstVAGuid, null);
 
 					saveOrRemoveBuchungen.Where(x => x.remove).ToList().ForEach(x => x.bu.Geloescht = x.remove);
 					List<BuchungBilanz> removeBuchungen = saveOrRemoveBuchungen.Where(x => x.remove).Select(x => x.bu).ToList();
@@ -2351,6 +2351,8 @@ namespace Vallalia.Rechnungswesen.Maske
 			{
 				this.CloseFormErrors();
 
+				if (this.management?.MaskeSettings != null)
+					this.management.MaskeSettings.PropertyChanged -= management_MaskeSettings_PropertyChanged;
 				this.management = null;
 				if (this.maskeManagement != null)
 				{
