@@ -154,6 +154,8 @@ namespace Vallalia.Rechnungswesen.Maske
             {
                 this.AddOrRemoveEvents(customControl, false);
             }
+
+            this.IsInitialized = true;
         }
 
         /// <summary>
