@@ -85,7 +85,8 @@ namespace Vallalia.Rechnungswesen.Maske.Dokumente
                 changeCount = mustResetPool || GetDokumenteInView().Count == 0 || LoadDocuments().Count > 0;
 
             // Consumed here so an assignment change forces at most one reload.
-            mustResetPool = false;
+            if (CurrentKAMBuchungId != buchung)
+                mustResetPool = false;
 
             if (CurrentKAMBuchungId != buchung)
             {
