@@ -208,6 +208,10 @@ namespace Vallalia.Rechnungswesen.Maske.Dokumente.ViewModels.Items
           return;
         this.stammObject = value;
         this.OnPropertyChanged(nameof (StammObject));
+        this.OnPropertyChanged("Wert");
+        this.OnPropertyChanged("IsReadOnly");
+        this.OnPropertyChanged("StammChanged");
+        this.OnPropertyChanged("CanAssignItemValuesToStamm");
       }
     }
 
@@ -232,7 +236,11 @@ namespace Vallalia.Rechnungswesen.Maske.Dokumente.ViewModels.Items
       {
         if (this.wertStammdaten == value)
           return;
+        if (this.wertStammdaten != null)
+          this.wertStammdaten.PropertyChanged -= new PropertyChangedEventHandler(this.wertStammdaten_PropertyChanged);
         this.wertStammdaten = value;
+        if (value != null)
+          value.PropertyChanged += new PropertyChangedEventHandler(this.wertStammdaten_PropertyChanged);
         this.OnPropertyChanged("WertStammdaten");
         this.OnPropertyChanged("CanAssignItemValuesToStamm");
       }
@@ -242,6 +250,12 @@ namespace Vallalia.Rechnungswesen.Maske.Dokumente.ViewModels.Items
     /// Explicit interface member that exposes WertStammdaten without its generic type.
     /// </summary>
     ITransferDokumentItemModel ITransferDokumentItemModel.WertStamm => (ITransferDokumentItemModel) this.WertStammdaten;
+
+    private void wertStammdaten_PropertyChanged(object sender, PropertyChangedEventArgs e)
+    {
+      if (string.Equals(e.PropertyName, "IsReadOnly"))
+        this.OnPropertyChanged("CanAssignItemValuesToStamm");
+    }
 
     /// <summary>
     /// Copying needs a writable target field; subclasses add conditions on the source value.
