@@ -56,7 +56,8 @@ namespace Vallalia.Rechnungswesen.Maske.Dokumente.Views
             {
                 e.Effects = DragDropEffects.None;
             }
-            else if (e.Data.GetDataPresent(ClipboardHelper.CFSTR_FILEDESCRIPTOR) || (e.Data is DataObject dataObject && dataObject.ContainsFileDropList()) || e.Data.GetDataPresent(DataFormats.FileDrop))
+            else if (e.Data.GetDataPresent(ClipboardHelper.CFSTR_FILEDESCRIPTOR) || (e.Data is DataObject dataObject && dataObject.ContainsFileDropList()) || e.Data.GetDataPresent(DataFormats.FileDrop)
+                || e.Data.GetDataPresent(typeof(DokBase[])) || e.Data.GetDataPresent(typeof(DokBase)))
             {
                 e.Effects = e.AllowedEffects & DragDropEffects.Copy;
             }
