@@ -21,6 +21,8 @@ namespace Vallalia.Rechnungswesen.Maske.Dokumente.Views
 	{
 		private const int PageCountToLoad = 3;
 
+		private readonly object tempFilesLock = new object();
+
 		public TransferMaskeKostenbelegeWindow(
 			ITransferDokumentManagement management, List<KeyValuePair<TransferDokument, decimal>> belege)
 		{
@@ -240,7 +242,11 @@ namespace Vallalia.Rechnungswesen.Maske.Dokumente.Views
 			System.Windows.Media.ImageSource alternate = null;
 			// One CreateTempFiles call covers the whole batch. Ids missing from the result fall
 			// back to the placeholder.
-			var dokumentPaths = tempFilesCreated ? Management.CreateTempFiles(load.Select(x => x.TransferDokument.DokumentId)) : new Dictionary<long, string>();
+			var dokumentPaths = WithTempFilesLock(() => IsDisposed ? null : (tempFilesCreated ? Management.CreateTempFiles(load.Select(x => x.TransferDokument.DokumentId)) : new Dictionary<long, string>()));
+			if (dokumentPaths == null)
+			{
+				return;
+			}
 
 			foreach (var dokument in load)
 			{
@@ -267,6 +273,14 @@ namespace Vallalia.Rechnungswesen.Maske.Dokumente.Views
 			}
 		}
 
+		private T WithTempFilesLock<T>(Func<T> action)
+		{
+			lock (tempFilesLock)
+			{
+				return action();
+			}
+		}
+
 		#endregion
 
 		protected override void OnClosed(EventArgs e)
@@ -278,9 +292,12 @@ namespace Vallalia.Rechnungswesen.Maske.Dokumente.Views
 				previewControl.ShowPreview(string.Empty, true);
 
 				// Temp files must be removed while Management is still set.
-				Management.RemoveTempFiles();
+				lock (tempFilesLock)
+				{
+					Management.RemoveTempFiles();
 
-				Management = null;
+					Management = null;
+				}
 				DataContext = null;
 
 				GC.Collect();
