@@ -880,7 +880,7 @@ namespace Vallalia.Rechnungswesen.Rechnungsabgrenzungen
 
                         foreach (var item in fehler)
                         {
-                            var rb = externBuchungenRA.TryGetValue(item.Key, out ExternBuchungArgs buchung) ? rechnungsabgrenzungen.SelectMany(i => i.Value).First(i => i.RechnungsabgrenzungId == buchung.RechnungsabgrenzungId) : null;
+                            var rb = externBuchungenRAQuellen.TryGetValue(item.Key, out RechnungsabgrenzungBilanz quelle) ? quelle : null;
                             foreach (var errorMessage in item.Value)
                             {
                                 if (rb != null)
@@ -1025,7 +1025,7 @@ namespace Vallalia.Rechnungswesen.Rechnungsabgrenzungen
 
                         foreach (var item in fehler)
                         {
-                            var rb = externBuchungenRA.TryGetValue(item.Key, out ExternBuchungArgs buchung) ? rechnungsabgrenzungen.SelectMany(i => i.Value).First(i => i.RechnungsabgrenzungId == buchung.RechnungsabgrenzungId) : null;
+                            var rb = externBuchungenAnf.TryGetValue(item.Key, out RechnungsabgrenzungBilanz anf) ? anf : externBuchungenRA.TryGetValue(item.Key, out ExternBuchungArgs buchung) ? rechnungsabgrenzungen.SelectMany(i => i.Value).First(i => i.RechnungsabgrenzungId == buchung.RechnungsabgrenzungId) : null;
                             foreach (var errorMessage in item.Value)
                             {
                                 if (rb != null)
