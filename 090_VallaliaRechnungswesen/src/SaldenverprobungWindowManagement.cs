@@ -65,7 +65,7 @@ namespace Vallalia.Rechnungswesen
             // close if no owner or other owner
             if (staticWindow != null)
             {
-                if (owner == null && staticWindow.Owner != null)
+                if (owner == null && new WindowInteropHelper(staticWindow).Owner != IntPtr.Zero)
                 {
                     CloseSaldenverprobung();
                 }
@@ -74,7 +74,7 @@ namespace Vallalia.Rechnungswesen
                     // An open window is reused only if it is already owned by the resolved form.
                     // Otherwise it is closed and a new one is built below, because the owner is
                     // set only when the window is created.
-                    if (staticWindow.Owner == null || new WindowInteropHelper(staticWindow).Owner != owner.Handle)
+                    if (new WindowInteropHelper(staticWindow).Owner != owner.Handle)
                     {
                         CloseSaldenverprobung();
                     }
