@@ -158,6 +158,7 @@ namespace Vallalia.Rechnungswesen.UStVA
             }
             else
             {
+                uStVaBuch.UStVADialog &= ~UStVABuchungsZusatz.UStVA13b;
                 var nextNotFinished = FirstNotFinished();
                 if (nextNotFinished != null)
                 {
@@ -243,7 +244,10 @@ namespace Vallalia.Rechnungswesen.UStVA
                     }
                     // Runs on every path, including after the container was closed, so a closed
                     // dialog is never reused from the cache.
-                    this.formsUStVA13b.Remove(d.TemporaryGuid);
+                    if (this.formsUStVA13b.TryGetValue(d.TemporaryGuid, out var cached) && cached == f)
+                    {
+                        this.formsUStVA13b.Remove(d.TemporaryGuid);
+                    }
                 };
                 // Keeps the grid row in step with whichever embedded dialog becomes visible, for
                 // example after the user clicks another row.
@@ -395,7 +399,10 @@ namespace Vallalia.Rechnungswesen.UStVA
                             }
                         }
                         // Runs on every path so a closed dialog is never reused from the cache.
-                        this.formsUStVAKorrektur.Remove(d.TemporaryGuid);
+                        if (this.formsUStVAKorrektur.TryGetValue(d.TemporaryGuid, out var cached) && cached == f)
+                        {
+                            this.formsUStVAKorrektur.Remove(d.TemporaryGuid);
+                        }
                     };
                     form.VisibleChanged += (sender, eargs) =>
                     {
