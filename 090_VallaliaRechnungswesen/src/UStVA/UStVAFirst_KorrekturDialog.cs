@@ -216,7 +216,10 @@ namespace Vallalia.Rechnungswesen.UStVA
                                                         "Erfassung (mit F9) ab und löschen die entsprechende bereitgestellte Voranmeldung manuell aus " +
                                                         "dem ELSTER-Pool. Anschließend können Sie die Korrekturbuchung vornehmen und den Original-Zeitraum verrechnen.",
                                                         this.Text, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                bool belegenAlt = this.belegen;
+                this.belegen = true;
                 this.radioButton1.Checked = true;
+                this.belegen = belegenAlt;
             }
 
             if (this.datumKorrektur && this.radioButton2.Checked)
@@ -285,7 +288,7 @@ namespace Vallalia.Rechnungswesen.UStVA
             // rejects, so the search begins at 1. For quarterly filers after a May return, 6 is
             // accepted at once.
             while (!AnzeigeMonatOk(this.uStVARhytmusliste, this.ustvaAbgabeliste, 
-                                                            this.naechsterMonat, stichtag.Year, ref s, ref rhythmus))
+                                                            this.naechsterMonat, stichtag.Year - 1, ref s, ref rhythmus))
             {
                 this.naechsterMonat++;
                 
