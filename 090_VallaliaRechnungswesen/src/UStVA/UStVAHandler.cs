@@ -66,9 +66,10 @@ namespace Vallalia.Rechnungswesen.UStVA
                         return false;
                     if (buchung.IdNummerBinnenmarkt != optOriginal.IdNummerBinnenmarkt)
                         return false;
-                    // Only the month is compared, not the year, so a shift from March of one year
-                    // to March of another passes.
-                    if (Vallalia.Rechnungswesen.BuchungBilanz.GetDatumBuchungUStVAWert(buchung, out _).Month != Vallalia.Rechnungswesen.BuchungBilanz.GetDatumBuchungUStVAWert(optOriginal, out _).Month)
+                    // Month and year are compared, so a shift from March of one year to March of
+                    // another is refused.
+                    if (Vallalia.Rechnungswesen.BuchungBilanz.GetDatumBuchungUStVAWert(buchung, out _).Month != Vallalia.Rechnungswesen.BuchungBilanz.GetDatumBuchungUStVAWert(optOriginal, out _).Month
+                        || Vallalia.Rechnungswesen.BuchungBilanz.GetDatumBuchungUStVAWert(buchung, out _).Year != Vallalia.Rechnungswesen.BuchungBilanz.GetDatumBuchungUStVAWert(optOriginal, out _).Year)
                         return false;
                 }
                 return true;
@@ -220,7 +221,8 @@ Für eine Korrektur muss die Erfassung zunächst storniert werden, danach erzeug
                     return false;
                 if (buchung.IdNummerBinnenmarkt != optOriginal.IdNummerBinnenmarkt)
                     return false;
-                if (Vallalia.Rechnungswesen.BuchungBilanz.GetDatumBuchungUStVAWert(buchung, out _).Month != Vallalia.Rechnungswesen.BuchungBilanz.GetDatumBuchungUStVAWert(optOriginal, out _).Month)
+                if (Vallalia.Rechnungswesen.BuchungBilanz.GetDatumBuchungUStVAWert(buchung, out _).Month != Vallalia.Rechnungswesen.BuchungBilanz.GetDatumBuchungUStVAWert(optOriginal, out _).Month
+                    || Vallalia.Rechnungswesen.BuchungBilanz.GetDatumBuchungUStVAWert(buchung, out _).Year != Vallalia.Rechnungswesen.BuchungBilanz.GetDatumBuchungUStVAWert(optOriginal, out _).Year)
                     return false;
             }
             return true;
