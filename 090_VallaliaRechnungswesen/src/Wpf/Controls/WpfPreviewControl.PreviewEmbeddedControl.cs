@@ -51,7 +51,7 @@ public partial class WpfPreviewControl : WpfUserControl
                         new EmbeddedCopyDataStruct()
                         {
                             dwData = (UIntPtr)(uint)EmbeddedMessageKeys.MsgOpenFile,
-                            cbData = file.Length * 2,
+                            cbData = System.Text.Encoding.Default.GetByteCount(file) + 1,
                             lpData = lpDataPointer
                         }, structPointer, false);
                     var resultA = SendMessageTimeout(
