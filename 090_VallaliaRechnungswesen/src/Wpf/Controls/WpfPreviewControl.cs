@@ -219,11 +219,12 @@ public partial class WpfPreviewControl : UserControl
     private void ShowPreviewNormal(string file, bool isClearingPreview)
     {
         // A missing file shows as UnableToPreview, which the XAML maps to the PDF viewer; the
-        // message text is still chosen below from the original type.
+        // message text is therefore written below through the PDF branch.
         var previewTyp = this.PreviewType = GetPreviewType(file);
         if (!string.IsNullOrEmpty(file) && !File.Exists(file))
         {
-            previewTyp = this.PreviewType = WpfPreviewTypes.UnableToPreview;
+            this.PreviewType = WpfPreviewTypes.UnableToPreview;
+            previewTyp = WpfPreviewTypes.Pdf;
         }
 
         this.Dispatcher.Invoke(() =>
@@ -416,6 +417,7 @@ public partial class WpfPreviewControl : UserControl
                     // last size change, because each change restarts the timer.
                     pec.SizeChanged += (os, oe) =>
                     {
+                        this.embeddedResizeTimer.Stop();
                         this.embeddedResizeTimer.Start();
                         pec.Visible = false;
                     };
