@@ -256,9 +256,9 @@ namespace Vallalia.Rechnungswesen.Wpf.ViewModels
                     // kept and an earlier true is never cleared.
                     StammdatenChangedExcludedNextWj |= stammdatenChangedExcludedNextWj;
 
-                    // A failed load closes the dialog with DialogResult true, while an exception
-                    // below closes it with false.
-                    window.MsgBox(messageFehler, (x) => CloseInternal(true), "Fehler", button: MbButtons.Ok, captionButtonDefault: MbButtons.Ok, icon: MbIcons.Warning);
+                    // A failed load closes the dialog with DialogResult false, as does an exception
+                    // below.
+                    window.MsgBox(messageFehler, (x) => CloseInternal(false), "Fehler", button: MbButtons.Ok, captionButtonDefault: MbButtons.Ok, icon: MbIcons.Warning);
                     return;
                 }
                 StammdatenChangedExcludedNextWj |= stammdatenChangedExcludedNextWj;
