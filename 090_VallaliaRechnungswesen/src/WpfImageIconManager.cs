@@ -27,17 +27,17 @@ namespace Vallalia.Rechnungswesen
 
 		public ImageSource GetIcon(Dispatcher dispatcher, String extension)
 		{
+			ImageSource icon;
+
 			lock (this.generatedImages)
 			{
-				ImageSource icon;
-
 				if (this.generatedImages.TryGetValue(extension, out icon))
 					return icon;
+			}
 
 				WriteableBitmap bms = null;
 
-				// Icon drawing runs on the given dispatcher's thread while the lock is held. If
-				// that thread is itself waiting on this lock, both threads block.
+				// Icon drawing runs on the given dispatcher's thread without holding the lock.
 				dispatcher.Invoke(() =>
 				{
 					var icon2 = this.fileIconCache.GetIcon(extension);
@@ -78,11 +78,17 @@ namespace Vallalia.Rechnungswesen
 
 				// A null result is cached too, so an extension without an icon is not looked up
 				// again.
-				icon = bms;
-				this.generatedImages.Add(extension, icon);
+				lock (this.generatedImages)
+				{
+					ImageSource existing;
+					if (this.generatedImages.TryGetValue(extension, out existing))
+						return existing;
+
+					icon = bms;
+					this.generatedImages.Add(extension, icon);
+				}
 
 				return icon;
-			}
 		}
 
 		public void Dispose()
