@@ -311,7 +311,7 @@ namespace Vallalia.Rechnungswesen
       if (!string.Equals(extension, ".rtf", StringComparison.OrdinalIgnoreCase))
       {
         string readLine = string.Empty;
-        using (var sr = new StreamReader(file))
+        using (var sr = new StreamReader(new FileStream(file, FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite)))
         {
           // read first line only
           readLine = sr.ReadLine();
@@ -1345,7 +1345,7 @@ namespace Vallalia.Rechnungswesen
 
                 // Line breaks are inserted from the end backwards so that the indexes not yet
                 // visited stay valid. Nothing is inserted before the first inline.
-                for (int i = inlinesMergedFromTableCell.Count - 2; i >= 0; i--)
+                for (int i = inlinesMergedFromTableCell.Count - 1; i >= 0; i--)
                 {
                   if (i != 0) inlinesMergedFromTableCell.Insert(i, new System.Windows.Documents.Run(Environment.NewLine));
                 }
@@ -1914,9 +1914,9 @@ namespace Vallalia.Rechnungswesen
                     paragraphWpf.Inlines.Add(wpfText);
 
                     double width = 0;
-                    // The loop stops one column short of the full span. For example, a span of 3
-                    // starting at i=2 adds the widths of columns 2 and 3 only.
-                    for (int k = i; k < i + rowColumnSpan.ColumnSpan - 1; k++)
+                    // The loop covers the full span. For example, a span of 3 starting at i=2
+                    // adds the widths of columns 2, 3 and 4.
+                    for (int k = i; k < i + rowColumnSpan.ColumnSpan; k++)
                     {
                       if (parentTable.Columns.Count <= k) break;
 
@@ -2445,7 +2445,8 @@ namespace Vallalia.Rechnungswesen
             //---------------------------
 
             // for first page
-            var img = ppc.GetPreviewPageInfo()?.FirstOrDefault()?.Image;
+            var previewPages = ppc.GetPreviewPageInfo();
+            var img = previewPages?.FirstOrDefault()?.Image;
             if (img != null)
             {
               using (var resultBitmap = new Bitmap(thumbSize.Width, thumbSize.Height))
@@ -2471,6 +2472,11 @@ namespace Vallalia.Rechnungswesen
                   bms = ConvertToWriteableBitmap(resultBitmap);
                 }
               }
+            }
+
+            if (previewPages != null)
+            {
+              foreach (var previewPage in previewPages) previewPage.Image?.Dispose();
             }
           }
 
