@@ -450,7 +450,7 @@ namespace Vallalia.Rechnungswesen.Xbrl.Anlagenspiegel {
                 }
 
                 RefreshView();
-                grid.Rows.Frozen = colPos.Index - grid.Rows.Fixed;
+                grid.Rows.Frozen = 0;
 
             } finally {
                 if (grid.Redraw != redraw) {
