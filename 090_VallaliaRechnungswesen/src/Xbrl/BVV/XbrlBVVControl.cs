@@ -574,6 +574,8 @@ namespace Vallalia.Rechnungswesen.Xbrl.BVV
                 // Clear drops the reference to the report and removes all data rows before the
                 // components are disposed.
                 this.Clear();
+                this.styleOberPosition?.Font?.Dispose();
+                this.styleTitle?.Font?.Dispose();
             }
             if (disposing && (this.components != null))
             {
