@@ -20,11 +20,11 @@ namespace Vallalia.Kanzlei.Scan
 
         /// <summary>
         /// Shrinks src to fit inside dest keeping the aspect ratio; the size is returned unchanged
-        /// unless it exceeds dest in both width and height.
+        /// unless it exceeds dest in width or height.
         /// </summary>
         public static Size GetScaledSize(Size src, Size dest)
         {
-            if (src.Width > dest.Width && src.Height > dest.Height)
+            if (src.Width > dest.Width || src.Height > dest.Height)
             {
                 // The smaller ratio wins so both sides fit, e.g. 2480x3508 into 1240x1240 gives
                 // min(0.5, 0.353) = 0.353 and 876x1240.
@@ -120,7 +120,7 @@ namespace Vallalia.Kanzlei.Scan
                 for (int x = 0; x < width; x++)
                 {
                     // Compute pixel brightness (i.e. total of Red, Green, and Blue values)
-                    pixelTotal = sourceBuffer[sourceIndex + 1] + sourceBuffer[sourceIndex + 2] + sourceBuffer[sourceIndex + 3];
+                    pixelTotal = sourceBuffer[sourceIndex] + sourceBuffer[sourceIndex + 1] + sourceBuffer[sourceIndex + 2];
                     if (pixelTotal > threshold)
                     {
                         destinationValue += (byte)pixelValue;
@@ -191,23 +191,28 @@ namespace Vallalia.Kanzlei.Scan
                 if (pages.Contains(i))
                     continue;
                 loadedimage.SelectActiveFrame(FrameDimension.Page, i);
-                // The same Image object is added for every page, so the list holds references to
-                // one object and not separate frames.
-                otherpages.Add(loadedimage);
+                // Each kept page is copied into its own bitmap, so the list holds separate frames;
+                // a bitonal page stays bitonal.
+                var pageCopy = new Bitmap(loadedimage);
+                pageCopy.SetResolution(loadedimage.HorizontalResolution, loadedimage.VerticalResolution);
+                otherpages.Add(loadedimage.PixelFormat == PixelFormat.Format1bppIndexed ? ConvertToBitonal(pageCopy) : pageCopy);
             }
 
             var newfilename = FileSystem.Path.CreateTempFileName(Path.GetTempPath(), "hmdscan", ".tif");
-            // When every page is deleted no new file is written, and the File.Move at the end then
-            // has no source file.
+            // When every page is deleted no new file is written, and the original is only moved
+            // away.
             if (otherpages.Count > 0)
                 ImageManager.SaveMultipage(otherpages, newfilename, ImageFormat.Tiff);
+            foreach (var savedPage in otherpages)
+                savedPage.Dispose();
 
             // The original file stays locked by GDI+ until it is disposed, so the moves must come
             // after this.
             loadedimage.Dispose();
 
             File.Move(filename, FileSystem.Path.CreateTempFileName(Path.GetTempPath(), "hmdscan_orig", ".tif"));
-            File.Move(newfilename, filename);
+            if (otherpages.Count > 0)
+                File.Move(newfilename, filename);
         }
 
         /// <summary>
