@@ -146,6 +146,7 @@ namespace Vallalia.Kanzlei.Scan
                 catch
                 {
                     // No partial file is left behind; the original exception is still rethrown.
+                    ds.Dispose();
                     FileSystem.Path.TryDeleteFile(destination);
                     throw;
                 }
@@ -189,8 +190,7 @@ namespace Vallalia.Kanzlei.Scan
             if (imageList.Count == 0)
                 throw new ArgumentException("Es wurden keine Bilder angegeben.");
 
-            // Only the pixel format of the first image decides the compression used for every
-            // page.
+            // The pixel format of each image decides its compression: CCITT4 for bitonal pages.
             if (imageList.Count == 1)
             {
                 Image img = imageList[0];
@@ -205,7 +205,7 @@ namespace Vallalia.Kanzlei.Scan
                     }
                 }
                 else
-                    img.Save(destinationFileName);
+                    img.Save(destinationFileName, ici, null);
             }
             else
             {
@@ -226,7 +226,7 @@ namespace Vallalia.Kanzlei.Scan
                     var imgX = imageList[i];
 
                     var eps1 =
-                        GetEncoderParameters(isBitonal
+                        GetEncoderParameters(imgX.PixelFormat == PixelFormat.Format1bppIndexed
                             ? EncoderParams.FrameDimensionPageCcitt4
                             : EncoderParams.FrameDimensionPage);
                     src.SaveAdd(imgX, eps1);
@@ -449,7 +449,7 @@ namespace Vallalia.Kanzlei.Scan
                                 tiff.Save(destinationFileName, ici, epsBitonal);
                         }
                         else
-                            src.Save(destinationFileName);
+                            src.Save(destinationFileName, ici, null);
                     }
                 }
                 else
@@ -464,13 +464,13 @@ namespace Vallalia.Kanzlei.Scan
 
                         img0.Save(destinationFileName, ici, eps);
 
-                        // Later pages are encoded with the first page's compression choice,
-                        // whatever their own format.
+                        // Later pages are encoded with CCITT4 only when they are bitonal
+                        // themselves.
                         for (var i = 1; i < sourceNames.Length; i++)
                         {
                             using (var img = Image.FromFile(sourceNames[i]))
                             {
-                                var eps1 = GetEncoderParameters(isBitonal ? EncoderParams.FrameDimensionPageCcitt4 : EncoderParams.FrameDimensionPage);
+                                var eps1 = GetEncoderParameters(img.PixelFormat == PixelFormat.Format1bppIndexed ? EncoderParams.FrameDimensionPageCcitt4 : EncoderParams.FrameDimensionPage);
 
                                 img0.SaveAdd(img, eps1);
                             }
