@@ -126,7 +126,8 @@ namespace Vallalia.Kanzlei.Scan.RemoteScan
                 {
                     Trace.TraceInformation("Image size: {0}", reply.Image.Length);
 
-                    using (MemoryStream stream = new MemoryStream(reply.Image))
+                    // The stream stays open for the image's lifetime, as GDI+ reads from it lazily.
+                    MemoryStream stream = new MemoryStream(reply.Image);
                     {
                         Image image = Image.FromStream(stream);
                         // Each page is raised as soon as it is decoded, before the whole set.
