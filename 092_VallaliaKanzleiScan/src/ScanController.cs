@@ -195,9 +195,16 @@ namespace Vallalia.Kanzlei.Scan
         private void TwainController_ScanningFinished(object sender, EventArgs e)
         {
             // The controller is released here so the next scan builds a new one with fresh
-            // subscriptions. It is not disposed at this point; Dispose only reaches a controller
-            // that has not finished yet.
+            // subscriptions. It is unsubscribed and disposed at this point.
+            TwainController finishedController = twainController;
             twainController = null;
+            if (finishedController != null)
+            {
+                finishedController.ImageScanned -= TwainController_ImageScanned;
+                finishedController.ImagesScanned -= TwainController_ImagesScanned;
+                finishedController.ScanningFinished -= TwainController_ScanningFinished;
+                finishedController.Dispose();
+            }
             OnScanningFinished();
         }
 
