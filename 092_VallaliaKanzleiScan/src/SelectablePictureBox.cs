@@ -82,7 +82,12 @@ namespace Vallalia.Kanzlei.Scan
 		private void MakeThumbnail()
 		{
 			var size = ImageHelper.GetScaledSize(this.image.Size, this.pictureBox.Size);
+			var alterThumbnail = this.pictureBox.Image;
 			this.pictureBox.Image = this.image.GetThumbnailImage(size.Width, size.Height, () => false, IntPtr.Zero);
+			if (alterThumbnail != null)
+			{
+				alterThumbnail.Dispose();
+			}
 		}
 
 		/// <remarks>
@@ -97,6 +102,7 @@ namespace Vallalia.Kanzlei.Scan
 		/// </remarks>>
 		private void CalcImage()
 		{
+			this.trennblatt = false;
 			using (var img = this.image.GetThumbnailImage(50, 50, () => false, IntPtr.Zero))
 			using (Bitmap bmp = (Bitmap)img)
 			{
@@ -172,7 +178,7 @@ namespace Vallalia.Kanzlei.Scan
 					{
 						//Verdacht auf schwarz-weiss?
 						var bw = false;
-						if (img.PixelFormat == PixelFormat.Format1bppIndexed)
+						if (this.image.PixelFormat == PixelFormat.Format1bppIndexed)
 						{
 							bw = true;
 						}
@@ -180,15 +186,15 @@ namespace Vallalia.Kanzlei.Scan
 						{
 							// A two-entry palette counts as black and white only if every
 							// component is 0 or 255, making each modulo term zero.
-							if (img.Palette.Entries.Length == 2)
+							if (this.image.Palette.Entries.Length == 2)
 							{
 								bw = 
-									(img.Palette.Entries[0].R % 255) +
-									(img.Palette.Entries[0].G % 255) +
-									(img.Palette.Entries[0].B % 255) +
-									(img.Palette.Entries[1].R % 255) +
-									(img.Palette.Entries[1].G % 255) +
-									(img.Palette.Entries[1].B % 255) == 0;
+									(this.image.Palette.Entries[0].R % 255) +
+									(this.image.Palette.Entries[0].G % 255) +
+									(this.image.Palette.Entries[0].B % 255) +
+									(this.image.Palette.Entries[1].R % 255) +
+									(this.image.Palette.Entries[1].G % 255) +
+									(this.image.Palette.Entries[1].B % 255) == 0;
 							}
 						}
 
@@ -249,12 +255,12 @@ namespace Vallalia.Kanzlei.Scan
 		}
 
 		/// <summary>
-		/// Calls through an IDisposable reference land here and dispose only the thumbnail; calling
-		/// Dispose() on the control runs Dispose(bool) instead.
+		/// Calls through an IDisposable reference land here and are forwarded to Dispose(), which
+		/// runs Dispose(bool).
 		/// </summary>
 		void IDisposable.Dispose()
 		{
-			this.pictureBox.Image.Dispose();
+			this.Dispose();
 		}
 
 		protected override void Dispose(bool disposing)
@@ -266,6 +272,10 @@ namespace Vallalia.Kanzlei.Scan
 			if (disposing && this.image != null)
 			{
 				this.image.Dispose();
+			}
+			if (disposing && this.pictureBox != null && this.pictureBox.Image != null)
+			{
+				this.pictureBox.Image.Dispose();
 			}
 			base.Dispose(disposing);
 		}
