@@ -85,6 +85,11 @@ namespace Vallalia.Kanzlei.Scan.Twain
 			// The source is closed before the manager itself is closed with CloseDSM.
 			source?.Close();
 			memManager = null;
+			if (eventMsg.WindowsMessagePointer != IntPtr.Zero)
+			{
+				Marshal.FreeHGlobal(eventMsg.WindowsMessagePointer);
+				eventMsg.WindowsMessagePointer = IntPtr.Zero;
+			}
 			// parentHandle is readonly, so it can only be passed by ref through a local copy
 			// outside the constructor.
 			IntPtr handle = parentHandle;
@@ -306,6 +311,8 @@ namespace Vallalia.Kanzlei.Scan.Twain
 
 		private void InitMessageHandler()
 		{
+			if (eventMsg.WindowsMessagePointer != IntPtr.Zero)
+				Marshal.FreeHGlobal(eventMsg.WindowsMessagePointer);
 			eventMsg = new EventMessage
 			{
 				WindowsMessagePointer = Marshal.AllocHGlobal(Marshal.SizeOf(winMsg))

@@ -423,9 +423,11 @@ namespace Vallalia.Kanzlei.Scan.Twain
         private void InitMessageHandler()
         {
             //Allocating corresponding memory structures
+            // The buffer of an earlier scan is freed before a new one is allocated.
+            if (this.eventMsg.WindowsMessagePointer != IntPtr.Zero)
+                Marshal.FreeHGlobal(this.eventMsg.WindowsMessagePointer);
             this.eventMsg = new EventMessage();
-            // Unmanaged buffer for the native message structure that TWAIN reads. It is allocated
-            // again on every scan.
+            // Unmanaged buffer for the native message structure that TWAIN reads.
             this.eventMsg.WindowsMessagePointer = Marshal.AllocHGlobal(Marshal.SizeOf(this.winMsg));
 
             Trace.TraceInformation("InitMessageHandler WindowsMessagePointer: {0}", this.eventMsg.WindowsMessagePointer);
