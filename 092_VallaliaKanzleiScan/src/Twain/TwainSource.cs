@@ -849,7 +849,7 @@ namespace Vallalia.Kanzlei.Scan.Twain
                 // 1000 the span is 2000 and a quarter is 500, so a level of 0 gives -1000 + 2 *
                 // 500 = 0.
                 bright = minBrigthnes + ((int)this.Brightness + 2) * (diffBright / 4);
-                bright = (float)Math.Round(bright * brightnessStep, 0) * brightnessStep;
+                bright = (float)Math.Round(bright / brightnessStep, 0) * brightnessStep;
             }
             else
             {
