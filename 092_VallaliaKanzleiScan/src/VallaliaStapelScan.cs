@@ -269,8 +269,8 @@ namespace Vallalia.Kanzlei.Scan
                         scanningDialog.ShowDialog(owner);
                     }
 
-                    // No pages scanned: cancelling stops the worker, and the finally block then
-                    // removes the PDF it already created.
+                    // No pages scanned: cancelling stops the worker, which then removes the PDF
+                    // it already created.
                     if (images.Count < 1)
                     {
                         cancelTokenSource?.Cancel();
@@ -404,8 +404,8 @@ namespace Vallalia.Kanzlei.Scan
                 while (true)
                 {
                     var taskIndex = WaitHandle.WaitAny(waitTasks);
-                    // Cancellation wins over pending pages; the partial file is left for the
-                    // caller to delete.
+                    // Cancellation wins over pending pages; the partial file is deleted once
+                    // the document is closed.
                     if (taskIndex == 0)
                     {
                         break;
@@ -450,9 +450,10 @@ namespace Vallalia.Kanzlei.Scan
                         GC.Collect();
                     }
                 }
-                // Reached only on cancellation.
-                return null;
             }
+            // Reached only on cancellation.
+            Path.TryDeleteFile(tempfile, true);
+            return null;
         }
         #endregion
     }
