@@ -50,12 +50,11 @@ namespace Vallalia.Kanzlei.Scan.WIA
 		object GetParentItem();
 
 		[return: MarshalAs(UnmanagedType.Interface)]
-		void GetRootItem();
+		object GetRootItem();
 
 		[return: MarshalAs(UnmanagedType.Interface)]
 		object GetPreviewComponent(int lFlags);
 
-		[PreserveSig]
 		void EnumRegisterEventInfo([In] int lFlags, [In] ref Guid eventGuid, [MarshalAs(UnmanagedType.Interface)] out object iEnum);
 
 		void Diagnostic([In] int nSize, [In] byte[] buffer);
