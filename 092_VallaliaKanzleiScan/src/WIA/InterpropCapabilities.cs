@@ -110,13 +110,11 @@ namespace Vallalia.Kanzlei.Scan.WIA
     /// This is a counted array of wide-string pointers as held in a PROPVARIANT. cElems gives how
     /// many pointers pElems holds; read each with Marshal.PtrToStringUni.
     /// </summary>
-    [StructLayout(LayoutKind.Explicit)]
+    [StructLayout(LayoutKind.Sequential)]
     struct CALPWSTR
     {
-        [FieldOffset(0)]
         internal uint cElems;
 
-        [FieldOffset(4)]
         internal IntPtr pElems;
     }
 
