@@ -10,6 +10,9 @@ namespace Vallalia.Kanzlei.Scan.WIA
 
 		private IScanProfileMgr _comObject;
 
+		[DllImport("ole32.dll")]
+		private static extern int PropVariantClear(ref PropVariant pvar);
+
 		public ScanProfileManager()
 		{
 			// Activator.CreateInstance throws COMException when this class is not registered.
@@ -103,6 +106,8 @@ namespace Vallalia.Kanzlei.Scan.WIA
 
 					const int a4 = 2;
 
+					try
+					{
 					values[0].SetValue((int)a4);
 					// A4 at 300 dpi: 210 mm / 25.4 * 300 = 2480 and 297 mm / 25.4 * 300 = 3507
 					// pixels.
@@ -122,6 +127,14 @@ namespace Vallalia.Kanzlei.Scan.WIA
 					scanProfile.Save();
 					// The new profile becomes the device default.
 					_comObject.SetDefault(scanProfile);
+					}
+					finally
+					{
+						for (int i = 0; i < values.Length; i++)
+						{
+							PropVariantClear(ref values[i]);
+						}
+					}
 				}
 			}
 			catch (Exception ex)
