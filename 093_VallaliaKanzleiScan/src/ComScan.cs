@@ -29,7 +29,8 @@ namespace Vallalia.Kanzlei.Scan
             EnableVisualStyles();
             // COM hosts do not probe this component's folder, so dependent assemblies are loaded
             // from beside this assembly.
-            AppDomain.CurrentDomain.AssemblyResolve += new ResolveEventHandler(CurrentDomain_AssemblyResolve);
+            if (System.Threading.Interlocked.Exchange(ref s_ResolveHooked, 1) == 0)
+                AppDomain.CurrentDomain.AssemblyResolve += new ResolveEventHandler(CurrentDomain_AssemblyResolve);
             m_Images = new List<Image>();
         }
 
@@ -114,12 +115,17 @@ namespace Vallalia.Kanzlei.Scan
                         sFilename = dialog.FileName;
                 }
 
-                ImageManager.SaveMultipage(m_Images.ToArray(), sFilename, ImageFormat.Tiff);
-
-                // Images are disposed here after saving, since the dialog handed them over via the
-                // event.
-                foreach (Image img in m_Images)
-                    if (img != null)  img.Dispose();
+                try
+                {
+                    ImageManager.SaveMultipage(m_Images.ToArray(), sFilename, ImageFormat.Tiff);
+                }
+                finally
+                {
+                    // Images are disposed here after saving, since the dialog handed them over via the
+                    // event.
+                    foreach (Image img in m_Images)
+                        if (img != null)  img.Dispose();
+                }
             }
             
             // Returns null when nothing was scanned or no scanner was found.
@@ -156,6 +162,8 @@ namespace Vallalia.Kanzlei.Scan
         #region Felder
 
         private List<Image> m_Images;
+
+        private static int s_ResolveHooked;
 
         #endregion
     }
