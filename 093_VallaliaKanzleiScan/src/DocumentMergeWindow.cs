@@ -347,10 +347,10 @@ namespace Vallalia.Kanzlei.Scan
 								{
 									img.SelectActiveFrame(FrameDimension.Page, i);
 
-									// The file time makes each split page's name distinct. Pages
+									// The file time and page index make each split page's name distinct. Pages
 									// are written beside the source, after GetFiles has run, so
 									// this pass does not list them.
-									string tgt = Path.Combine(dir, String.Format("{0}_{1}.{2}", Path.GetFileNameWithoutExtension(file), DateTime.Now.ToFileTimeUtc(), "tif"));
+									string tgt = Path.Combine(dir, String.Format("{0}_{1}_{2}.{3}", Path.GetFileNameWithoutExtension(file), DateTime.Now.ToFileTimeUtc(), i, "tif"));
 									img.Save(tgt);
 
 									//use a memory stream as temporary object
@@ -512,7 +512,8 @@ namespace Vallalia.Kanzlei.Scan
 							if (sPb == selected || sPb == pb)
 							{
 								sPb.Selected = true;
-								bScroll = !bScroll;
+								if (selected != pb)
+									bScroll = !bScroll;
 							}
 							else
 								sPb.Selected = bScroll;
@@ -574,6 +575,8 @@ namespace Vallalia.Kanzlei.Scan
 					{
 						// Only separators were selected: their files are removed at once and the
 						// dialog returns Cancel.
+						foreach (var pb in items)
+							pb.Image.Dispose();
 						foreach (var file in filesToDelete)
 						{
 							File.Delete(file);
@@ -621,6 +624,8 @@ namespace Vallalia.Kanzlei.Scan
 				{
 					preview.Image.RotateFlip(RotateFlipType.Rotate270FlipNone);
 					preview.Refresh();
+					selected.Image.RotateFlip(RotateFlipType.Rotate270FlipNone);
+					selected.Refresh();
 				}
 			}
 		}
@@ -633,6 +638,8 @@ namespace Vallalia.Kanzlei.Scan
 				{
 					preview.Image.RotateFlip(RotateFlipType.Rotate90FlipNone);
 					preview.Refresh();
+					selected.Image.RotateFlip(RotateFlipType.Rotate90FlipNone);
+					selected.Refresh();
 				}
 			}
 		}
