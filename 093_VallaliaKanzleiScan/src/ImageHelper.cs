@@ -19,7 +19,7 @@ namespace Vallalia.Kanzlei.Scan
         /// <returns></returns>
         public static Size GetScaledSize(Size src, Size dest)
         {
-            if (src.Width > dest.Width && src.Height > dest.Height)
+            if (src.Width > dest.Width || src.Height > dest.Height)
             {
                 float ratio = (float)Math.Min((float)dest.Width / (float)src.Width, (float)dest.Height / (float)src.Height);
                 int width = (int)Math.Truncate((src.Width - 0f) * ratio);
@@ -89,9 +89,9 @@ namespace Vallalia.Kanzlei.Scan
 
                 for (int x = 0; x < width; x++)
                 {
-                    // Bytes at offsets 1 to 3 of each 4-byte pixel are added; the byte at offset 0
-                    // is left out.
-                    tmp_d = data[o32 + 1] + data[o32 + 2] + data[o32 + 3];
+                    // Bytes at offsets 0 to 2 (blue, green, red) of each 4-byte pixel are added;
+                    // the alpha byte at offset 3 is left out.
+                    tmp_d = data[o32] + data[o32 + 1] + data[o32 + 2];
                     if (tmp_d > thresc)
                         val += (byte)c;
 
@@ -164,22 +164,24 @@ namespace Vallalia.Kanzlei.Scan
                     //Das Prinzip: immer nur einen Frame gleichzeitig beachten
                     //Das ist schneller und weniger Speicherhungrig
                     img.SelectActiveFrame(FrameDimension.Page, k);
-                    // The same Image object is added for every kept page, so the list holds
-                    // repeated references whose active frame is the last one selected.
-                    frames.Add(img);
+                    // Each kept page is copied into its own bitmap while its frame is active.
+                    frames.Add(new Bitmap(img));
                 } 
             }
 
             string newname = Vallalia.IO.Path.CreateTempFileName(System.IO.Path.GetTempPath(), "hmdscan", ".tif");
-            // If every page is deleted no new file is written, and the following move of newname
-            // then fails.
+            // If every page is deleted no new file is written, and the original is only moved
+            // away.
             if (frames.Count > 0)
                 ImageManager.SaveMultipage(frames, newname, ImageFormat.Tiff);
 
             img.Dispose();
+            foreach (Image frame in frames)
+                frame.Dispose();
 
             System.IO.File.Move(filename, Vallalia.IO.Path.CreateTempFileName(System.IO.Path.GetTempPath(), "hmdscan_orig", ".tif"));
-            System.IO.File.Move(newname, filename);
+            if (frames.Count > 0)
+                System.IO.File.Move(newname, filename);
         }
 
     }
