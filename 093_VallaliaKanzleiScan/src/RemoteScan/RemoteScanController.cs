@@ -44,6 +44,14 @@ namespace Vallalia.Kanzlei.Scan.RemoteScan
         {
             ExtendedTrace.WriteLine("Try to open Channel '" + "hmdsc" + "'");
 
+            if (channelPtr != IntPtr.Zero)
+                CloseChannel();
+            if (controllerBase != null)
+            {
+                controllerBase.Dispose();
+                controllerBase = null;
+            }
+
             // A zero handle means no remote session or no client-side channel; all later calls
             // then return empty results.
             channelPtr = Wts32Api.OpenChannel("hmdsc");
@@ -94,10 +102,12 @@ namespace Vallalia.Kanzlei.Scan.RemoteScan
         {
             ExtendedTrace.WriteLine("Close VirtualChannel");
 
-            // The handle is not reset after closing, so a second call would close it again.
+            // The handle is reset after closing, so a second call does nothing.
             if (channelPtr == IntPtr.Zero) return;
 
-            if (!UnsafeNativeMethods.WTSVirtualChannelClose(channelPtr))
+            IntPtr closingPtr = channelPtr;
+            channelPtr = IntPtr.Zero;
+            if (!UnsafeNativeMethods.WTSVirtualChannelClose(closingPtr))
                 throw new Win32Exception();
         }
 
