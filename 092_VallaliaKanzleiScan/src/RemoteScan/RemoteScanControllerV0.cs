@@ -98,8 +98,8 @@ namespace Vallalia.Kanzlei.Scan.RemoteScan
 
             bool finished = false;
 
-            // Only a DsScanFinishedReply ends the loop; null reads and unrelated message types are
-            // skipped and reading continues.
+            // A DsScanFinishedReply or a failed read ends the loop (the pages received so far are
+            // still delivered); unrelated message types are skipped and reading continues.
             do
             {
                 VirtualChannelReplyMessage msg = Wts32Api.ReadFromChannel(Channel, uint.MaxValue);
@@ -107,7 +107,7 @@ namespace Vallalia.Kanzlei.Scan.RemoteScan
                 if (msg == null)
                 {
                     Trace.TraceError("No Message read from VirtualChannel");
-                    continue;
+                    break;
                 }
 
                 Trace.TraceInformation(string.Format("Respone: {0}", msg.GetType()));

@@ -84,8 +84,8 @@ namespace Vallalia.Kanzlei.Scan.RemoteScan
     }
 
     /// <summary>
-    /// Protocol V0: messages go out without a header, and the scan loop ends only on
-    /// SendImagesFinished.
+    /// Protocol V0: messages go out without a header, and the scan loop ends on
+    /// SendImagesFinished or on a failed read.
     /// </summary>
     class RemoteScanControllerV0 : RemoteScanControllerBase
     {
@@ -203,12 +203,12 @@ namespace Vallalia.Kanzlei.Scan.RemoteScan
             do
             {
                 response = Wts32Api.ReadFromChannel(Channel, UInt32.MaxValue);
-                // A failed read is logged and retried. Because continue jumps to the while check,
-                // a channel that stays broken keeps the loop running forever.
+                // A failed read is logged and ends the loop; the images received so far are still
+                // delivered.
                 if (response == null)
                 {
                     ExtendedTrace.WriteLine("No Message read from VirtualChannel");
-                    continue;
+                    break;
                 }
 
                 ExtendedTrace.WriteLine(string.Format("Respone: {0}", response.DataType));
@@ -223,10 +223,10 @@ namespace Vallalia.Kanzlei.Scan.RemoteScan
                     case DataType.ScanImage:
                         ScanImage scanImg = (ScanImage)response;
                         ExtendedTrace.WriteLine(string.Format("Image size: {0}", scanImg.Image.Length));
-                        using (MemoryStream ms = new MemoryStream(scanImg.Image))
+                        MemoryStream ms = new MemoryStream(scanImg.Image);
                         {
-                            // The MemoryStream is disposed after FromStream, even though GDI+
-                            // images usually need their stream for as long as they live.
+                            // The MemoryStream stays open, since GDI+ images usually need their
+                            // stream for as long as they live.
                             Image img = Image.FromStream(ms);
                             OnImageScanned(img);
                             images.Add(img);
@@ -341,7 +341,7 @@ namespace Vallalia.Kanzlei.Scan.RemoteScan
                 {
                     System.Windows.Forms.MessageBox.Show(ParentWindow, "Fehler bei der Kommunikation mit der Gegenstelle. Der Vorgang konnte nicht abgeschlossen werden!",
                         "Verbindungsprobleme", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                    // Unlike V0, a failed read ends the loop; the images received so far are still
+                    // As in V0, a failed read ends the loop; the images received so far are still
                     // delivered.
                     break;
                 }
@@ -359,7 +359,7 @@ namespace Vallalia.Kanzlei.Scan.RemoteScan
                     case DataType.ScanImage:
                         ScanImage scanImg = (ScanImage)response;
                         ExtendedTrace.WriteLine(string.Format("Image size: {0}", scanImg.Image.Length));
-                        using (MemoryStream ms = new MemoryStream(scanImg.Image))
+                        MemoryStream ms = new MemoryStream(scanImg.Image);
                         {
                             Image img = Image.FromStream(ms);
                             OnImageScanned(img);
