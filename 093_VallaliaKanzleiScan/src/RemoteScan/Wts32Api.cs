@@ -108,7 +108,7 @@ namespace Vallalia.Kanzlei.Scan.RemoteScan
                 // Loop until no more data in pipe
                 int BytesRead = 0;
 
-                byte[] buffer = new byte[1600];
+                byte[] buffer = new byte[1608]; // FILE_TRANSFER_CHUNK_MAX_SIZE + hdr
                 do
                 {
                     UnsafeNativeMethods.WTSVirtualChannelRead(channelPtr, 1000, buffer, buffer.Length, ref BytesRead);
