@@ -330,7 +330,11 @@ namespace Vallalia.Kanzlei.Scan
                 throw new ArgumentException("Keinen Pfad übergeben.");
             }
 
-            LoadImage(new Bitmap(fileName));
+            // The Bitmap is disposed once its pages have been cloned, so the file is released.
+            using (var bitmap = new Bitmap(fileName))
+            {
+                LoadImage(bitmap);
+            }
         }
 
         /// <summary>Laden einer Bilddatei</summary>
@@ -342,7 +346,10 @@ namespace Vallalia.Kanzlei.Scan
                 throw new ArgumentException("Keinen Stream übergeben.");
             }
 
-            LoadImage(new Bitmap(stream));
+            using (var bitmap = new Bitmap(stream))
+            {
+                LoadImage(bitmap);
+            }
         }
 
         /// <summary>Laden einer Bilddatei</summary>

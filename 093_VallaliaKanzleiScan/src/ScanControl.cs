@@ -233,14 +233,18 @@ namespace Vallalia.Kanzlei.Scan {
         public void LoadImage(string fileName) {
             if (string.IsNullOrEmpty(fileName))
                 throw new ArgumentException("Keinen Pfad übergeben.");
-            // The Bitmap is not disposed here, so the file may stay locked after loading.
-            this.LoadImage(new Bitmap(fileName));
+            // The Bitmap is disposed once its pages have been cloned, so the file is released after loading.
+            using (var bmp = new Bitmap(fileName)) {
+                this.LoadImage(bmp);
+            }
         }
 
         public void LoadImage(Stream stream) {
             if (stream == null)
                 throw new ArgumentException("Keinen Stream übergeben.");
-            this.LoadImage(new Bitmap(stream));
+            using (var bmp = new Bitmap(stream)) {
+                this.LoadImage(bmp);
+            }
         }
 
         public void LoadImage(byte[] bytes) {
