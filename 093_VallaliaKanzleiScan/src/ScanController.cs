@@ -102,9 +102,12 @@ namespace Vallalia.Kanzlei.Scan
 
         void twainController_ScanningFinished(object sender, EventArgs e)
         {
-            // The controller is dropped after each scan so the next scan opens the TWAIN manager
-            // again; it is not disposed here.
+            // The controller is disposed and dropped after each scan so the next scan opens the
+            // TWAIN manager again.
+            TwainController finished = this.twainController;
             this.twainController = null;
+            if (finished != null)
+                finished.Dispose();
             this.OnScanningFinished();
         }
 
