@@ -102,7 +102,10 @@ namespace Vallalia.Kanzlei.Scan
             // Large images are scaled down to fit the picture box; smaller ones are shown at their
             // own size.
             Size s = ImageHelper.GetScaledSize(image.Size, pictureBox.Size);
+            Image oldThumb = pictureBox.Image;
             pictureBox.Image = image.GetThumbnailImage(s.Width, s.Height, delegate { return false; }, IntPtr.Zero);
+            if (oldThumb != null)
+                oldThumb.Dispose();
         }
 
         /// <summary>
@@ -111,6 +114,7 @@ namespace Vallalia.Kanzlei.Scan
         /// </summary>
         private void CalcImage()
         {
+            trennblatt = false;
             // Casting the thumbnail to Bitmap yields the same object, so the second using disposes
             // it a second time.
             using (Image small = image.GetThumbnailImage(50, 50, delegate { return false; }, IntPtr.Zero))
@@ -187,21 +191,22 @@ namespace Vallalia.Kanzlei.Scan
                     // values.
                     bool blackwhite = false;
 
-                    if (b.PixelFormat == System.Drawing.Imaging.PixelFormat.Format1bppIndexed)
+                    if (image.PixelFormat == System.Drawing.Imaging.PixelFormat.Format1bppIndexed)
                     {
                         blackwhite = true;
                     }
-                    else if ((long)b.Palette.Entries.LongLength == 2)
+                    else if ((long)image.Palette.Entries.LongLength == 2)
                     {
                         int count = 0;
+                        Color[] pal = image.Palette.Entries;
 
-                        count += b.Palette.Entries[0].R % 255;
-                        count += b.Palette.Entries[0].G % 255;
-                        count += b.Palette.Entries[0].B % 255;
+                        count += pal[0].R % 255;
+                        count += pal[0].G % 255;
+                        count += pal[0].B % 255;
 
-                        count += b.Palette.Entries[1].R % 255;
-                        count += b.Palette.Entries[1].G % 255;
-                        count += b.Palette.Entries[1].B % 255;
+                        count += pal[1].R % 255;
+                        count += pal[1].G % 255;
+                        count += pal[1].B % 255;
 
 
                         blackwhite = count == 0;
@@ -259,12 +264,12 @@ namespace Vallalia.Kanzlei.Scan
 
         #region IDispose
         /// <summary>
-        /// Explicit IDisposable implementation; a call through the interface disposes only the
-        /// thumbnail, not the base control.
+        /// Explicit IDisposable implementation; a call through the interface disposes the whole
+        /// control.
         /// </summary>
         void IDisposable.Dispose()
         {
-            this.pictureBox.Image.Dispose();
+            Dispose();
         }
         protected override void Dispose(bool disposing)
         {
@@ -275,6 +280,10 @@ namespace Vallalia.Kanzlei.Scan
             if (disposing && image != null)
             {
                 image.Dispose();
+            }
+            if (disposing && pictureBox != null && pictureBox.Image != null)
+            {
+                pictureBox.Image.Dispose();
             }
             base.Dispose(disposing);
         }
