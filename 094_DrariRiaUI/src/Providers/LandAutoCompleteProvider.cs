@@ -63,6 +63,13 @@ namespace DrariRia.UI.Providers
                         _laender = laenderRewe ? repository.GetLaenderRewe() : repository.GetLaender();
                     }
                 }
+                catch
+                {
+                    // An empty list lets searches return no countries instead of failing; the
+                    // exception still goes to the task.
+                    _laender = new List<Land>();
+                    throw;
+                }
                 finally
                 {
                     // Cleared in finally so waiting searches stop waiting even when the repository
