@@ -48,8 +48,13 @@ namespace DrariRia.UI.Providers
 
         public override ISearchResult SearchById(long id)
         {
-            // Nothing guards id here: zero or negative ids go to the repository, so the none entry
-            // is never returned by id.
+            // When empty results are allowed, id zero gives the none entry; other ids go to the
+            // repository.
+            if (AllowEmptyResult && id == 0)
+            {
+                return EmptyResult;
+            }
+
             var result = ResolveRepository<IMandantRepository>()
                 .SearchMandanten(null, 2, new MandantSearchParameters
                 {
