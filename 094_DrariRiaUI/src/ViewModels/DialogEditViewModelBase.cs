@@ -25,7 +25,7 @@ namespace DrariRia.UI.ViewModels
         private void Initialize()
         {
             // Apply passes false so the implementation knows the dialog will stay open.
-            ApplyCommand = new DelegateCommand(o => ApplyingAsync(false), o => !HasValidationErrors);
+            ApplyCommand = new DelegateCommand(o => ApplyAndReportAsync(), o => !HasValidationErrors);
             SaveCommand = new DelegateCommand(o => SavingAsync(), o => !HasValidationErrors);
             AbortCommand = new DelegateCommand(o => Aborting());
         }
@@ -108,6 +108,18 @@ namespace DrariRia.UI.ViewModels
             {
                 // Exceptions thrown by the implementation are shown here instead of escaping the
                 // async command.
+                ShowMessageBox(ex);
+            }
+        }
+
+        private async Task ApplyAndReportAsync()
+        {
+            try
+            {
+                await ApplyingAsync(false);
+            }
+            catch (Exception ex)
+            {
                 ShowMessageBox(ex);
             }
         }
