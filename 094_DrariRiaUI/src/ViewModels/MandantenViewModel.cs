@@ -39,12 +39,15 @@ namespace DrariRia.UI.ViewModels
         }
 
         /// <summary>
-        /// The options are assigned after the chained constructor has already started Initialize,
-        /// so the background task may read them as still null.
+        /// The options are assigned before Initialize starts the background task.
         /// </summary>
-        public MandantenViewModel(bool isSelectionMode, MandantDialogOptions parameters, bool allowMultiSelection = false) : this(isSelectionMode, allowMultiSelection)
+        public MandantenViewModel(bool isSelectionMode, MandantDialogOptions parameters, bool allowMultiSelection = false)
         {
+            IsSelectionMode = isSelectionMode;
+            AllowMultiSelection = allowMultiSelection;
             _parameters = parameters;
+
+            Initialize();
         }
         #endregion
 
