@@ -77,7 +77,7 @@ namespace DrariRia.UI.ViewModels
             // either case and ends the initializing phase.
             Initialize().ContinueWith(_ =>
             {
-                Dispatcher.BeginInvoke(new Action(() =>
+                Dispatcher.Invoke(new Action(() =>
                 {
                     // Navigation has to be set up on the UI thread after loading. Selecting the
                     // current record there overwrites Name1 through CurrentChanged.
@@ -111,7 +111,7 @@ namespace DrariRia.UI.ViewModels
             IsNew = false;
             Initialize().ContinueWith(_ =>
             {
-                Dispatcher.BeginInvoke(new Action(() =>
+                Dispatcher.Invoke(new Action(() =>
                 {
                     InitializeNavigation(stichtag);
                     SetTitle();

@@ -81,7 +81,7 @@ namespace DrariRia.UI.ViewModels
                 // focus are marshalled back to the UI thread. The continuation is skipped when
                 // loading faulted, because Initialize has already shown the error and asked the
                 // dialog to close.
-                Dispatcher.BeginInvoke(() =>
+                Dispatcher.Invoke(() =>
                 {
                     InitializeNavigation(null);
                     SetTitle();
@@ -106,7 +106,7 @@ namespace DrariRia.UI.ViewModels
             // reference date is passed through to ToNavigationModel as it is.
             Initialize().ContinueWith(t =>
             {
-                Dispatcher.BeginInvoke(() =>
+                Dispatcher.Invoke(() =>
                 {
                     InitializeNavigation(stichtag);
                     SetTitle();
