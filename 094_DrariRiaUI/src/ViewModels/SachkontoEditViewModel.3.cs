@@ -57,6 +57,8 @@ namespace DrariRia.UI.ViewModels
 {
 	internal partial class SachkontoEditViewModel : DialogEditViewModelBase
 	{
+		private readonly object _navigationLock = new object();
+
 		#region Initializing
 		private void InitializeSelectionLists()
 		{
@@ -149,24 +151,28 @@ namespace DrariRia.UI.ViewModels
 			NavigationModel = _konto.ToNavigationModel();
 			NavigationModel.NotifyItemChanged = () =>
 			{
-				// This runs on a thread-pool thread. The previous IsBusy is saved and restored so
-				// an outer busy state is not cleared early. Errors are only traced and never
-				// shown.
+				// This runs on a thread-pool thread, one load at a time. The previous IsBusy is
+				// saved and restored so an outer busy state is not cleared early. The period is
+				// assigned on the UI thread. Errors are only traced and never shown.
 				Task.Run(() =>
 				{
-					var busy = IsBusy;
-					try
+					lock (_navigationLock)
 					{
-						IsBusy = true;
-						CurrentDaten = _konto.CurrentDaten;
-					}
-					catch (Exception ex)
-					{
-						Trace.TraceError($"{nameof(SachkontoEditViewModel)}.{nameof(InitializeNavigation)}: {ex.Formatted()}");
-					}
-					finally
-					{
-						IsBusy = busy;
+						var busy = IsBusy;
+						try
+						{
+							IsBusy = true;
+							var daten = _konto.CurrentDaten;
+							Dispatcher.Invoke(() => CurrentDaten = daten);
+						}
+						catch (Exception ex)
+						{
+							Trace.TraceError($"{nameof(SachkontoEditViewModel)}.{nameof(InitializeNavigation)}: {ex.Formatted()}");
+						}
+						finally
+						{
+							IsBusy = busy;
+						}
 					}
 				});
 			};
@@ -191,15 +197,15 @@ namespace DrariRia.UI.ViewModels
 				return Task.CompletedTask;
 			}
 
+			// The flag is set before the task starts so later tab switches return early.
+			_isZuordnungInitalized = true;
 			return Task.Run(() =>
 			{
 				try
 				{
 					IsBusy = true;
-					// The flag is set before the work starts so later tab switches return early.
-					// It is reset on failure so the next visit retries. The finally clears IsBusy
-					// whatever its earlier value.
-					_isZuordnungInitalized = true;
+					// The flag is reset on failure so the next visit retries. The finally clears
+					// IsBusy whatever its earlier value.
 					InitializeKontoNummerZuordnung(_konto, null);
 				}
 				catch (Exception ex)

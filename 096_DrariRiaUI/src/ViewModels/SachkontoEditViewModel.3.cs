@@ -441,30 +441,36 @@ namespace DrariRia.UI.ViewModels
             }
         }
 
+        private readonly object _navigationLock = new object();
+
         private void InitializeNavigation()
         {
             NavigationModel = _konto.ToNavigationModel();
 
-            // The callback runs on a thread-pool task, not the UI thread. It keeps the previous
-            // IsBusy value and restores it in finally, so a busy state set by someone else is not
-            // cleared when navigation finishes. Exceptions are traced and swallowed because
-            // nothing awaits the task.
+            // The callback runs on a thread-pool task, not the UI thread, one load at a time. It
+            // keeps the previous IsBusy value and restores it in finally, so a busy state set by
+            // someone else is not cleared when navigation finishes. The period is assigned on the
+            // UI thread. Exceptions are traced and swallowed because nothing awaits the task.
             NavigationModel.NotifyItemChanged = () => System.Threading.Tasks.Task.Run(() => {
-                var isBudy = IsBusy;
+                lock (_navigationLock)
+                {
+                    var isBudy = IsBusy;
 
-                try
-                {
-                    IsBusy = true;
+                    try
+                    {
+                        IsBusy = true;
 
-                    CurrentDaten = _konto.CurrentDaten;
-                }
-                catch (Exception exception)
-                {
-                    Trace.TraceError($@"{nameof(SachkontoEditViewModel)}.{nameof(InitializeNavigation)}: {exception.Formatted()}");
-                }
-                finally
-                {
-                    IsBusy = isBudy;
+                        var daten = _konto.CurrentDaten;
+                        Dispatcher.Invoke(() => CurrentDaten = daten);
+                    }
+                    catch (Exception exception)
+                    {
+                        Trace.TraceError($@"{nameof(SachkontoEditViewModel)}.{nameof(InitializeNavigation)}: {exception.Formatted()}");
+                    }
+                    finally
+                    {
+                        IsBusy = isBudy;
+                    }
                 }
             });
 
@@ -479,9 +485,9 @@ namespace DrariRia.UI.ViewModels
         // ReSharper disable once UnusedMethodReturnValue.Local
         private Task InitializeKontoNummerZuordnung(bool force = false)
         {
-            // The mapping is built at most once per view model. The flag is set inside the task
-            // and reset only when building fails, so a failed attempt can be retried on the next
-            // tab switch.
+            // The mapping is built at most once per view model. The flag is set before the task
+            // starts and reset only when building fails, so a failed attempt can be retried on the
+            // next tab switch.
             if (_isZuordnungInitalized)
             {
                 return Task.CompletedTask;
@@ -494,15 +500,16 @@ namespace DrariRia.UI.ViewModels
                 return Task.CompletedTask;
             }
 
+            // The flag is set before the task starts. A second tab switch that arrives while the
+            // task is still running then returns at the check above instead of starting a
+            // parallel build.
+            _isZuordnungInitalized = true;
+
             return Task.Run(() =>
             {
                 try
                 {
                     IsBusy = true;
-                    // The flag is set before the work starts. A second tab switch that arrives
-                    // while the task is still running then returns at the check above instead of
-                    // starting a parallel build.
-                    _isZuordnungInitalized = true;
 
                     InitializeKontoNummerZuordnung(_konto, null);
                 }
