@@ -466,13 +466,22 @@ namespace DrariRia.UI.ViewModels
             });
         } // DeleteKonto
 
+        private readonly object _verdichtungCheckLock = new object();
+        private int _verdichtungCheckVersion;
+
         private void ValidateSelectedVerdichtungsKonto()
         {
-            // Reset to true first, so a missing target or a non-consolidatable account counts as
-            // valid while the background check runs.
-            _isSelectedVerdichtbar = true;
+            int version;
+            lock (_verdichtungCheckLock)
+            {
+                version = ++_verdichtungCheckVersion;
+                // Reset to true first, so a missing target or a non-consolidatable account counts as
+                // valid while the background check runs.
+                _isSelectedVerdichtbar = true;
+            }
+            var target = KontoVerdichtung;
             // The check runs only for a selected target with a positive id.
-            if (IsVerdichtbar && KontoVerdichtung?.Id > 0L)
+            if (IsVerdichtbar && target?.Id > 0L)
                 Task.Run(() =>
                 {
                     try
@@ -481,7 +490,13 @@ namespace DrariRia.UI.ViewModels
                         {
                             // A target is invalid when it is this account itself, or when it is
                             // already consolidated as of the current GueltigAb.
-                            _isSelectedVerdichtbar = _konto.Id != KontoVerdichtung.Id && !repo.IsKontoVerdichtet(KontoVerdichtung.Id, CurrentDaten.GueltigAb);
+                            var result = _konto.Id != target.Id && !repo.IsKontoVerdichtet(target.Id, CurrentDaten.GueltigAb);
+                            lock (_verdichtungCheckLock)
+                            {
+                                // Only the most recently started check may set the result.
+                                if (version != _verdichtungCheckVersion) return;
+                                _isSelectedVerdichtbar = result;
+                            }
                             // Raised so the bound target field re-evaluates with the new result.
                             OnPropertyChanged(nameof(KontoVerdichtung));
                         }

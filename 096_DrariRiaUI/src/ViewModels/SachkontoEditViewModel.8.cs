@@ -497,13 +497,22 @@ internal partial class SachkontoEditViewModel
         }
     }
 
+    private readonly object _verdichtungCheckLock = new object();
+    private int _verdichtungCheckVersion;
+
     private void ValidateSelectedVerdichtungsKonto()
     {
-        // The target is treated as valid until the background check says otherwise, and also when
-        // it is not consolidatable or no target is chosen.
-        _isSelectedVerdichtbar = true;
+        int version;
+        lock (_verdichtungCheckLock)
+        {
+            version = ++_verdichtungCheckVersion;
+            // The target is treated as valid until the background check says otherwise, and
+            // also when it is not consolidatable or no target is chosen.
+            _isSelectedVerdichtbar = true;
+        }
+        var target = KontoVerdichtung;
 
-        if (!IsVerdichtbar || !(KontoVerdichtung?.Id > 0))
+        if (!IsVerdichtbar || !(target?.Id > 0))
             return;
 
         Task.Run(() =>
@@ -514,7 +523,13 @@ internal partial class SachkontoEditViewModel
                 {
                     // A target is invalid if it is the account itself, or if it is already
                     // consolidated as of the current data's validity date.
-                    _isSelectedVerdichtbar = _konto.Id != KontoVerdichtung.Id && !repository.IsKontoVerdichtet(KontoVerdichtung.Id, CurrentDaten.GueltigAb);
+                    var result = _konto.Id != target.Id && !repository.IsKontoVerdichtet(target.Id, CurrentDaten.GueltigAb);
+                    lock (_verdichtungCheckLock)
+                    {
+                        // Only the most recently started check may set the result.
+                        if (version != _verdichtungCheckVersion) return;
+                        _isSelectedVerdichtbar = result;
+                    }
 
                     // Raising the change for KontoVerdichtung makes validation run again against
                     // the updated flag.
