@@ -427,7 +427,7 @@ namespace DrariRia.UI.ViewModels
             {
               errorMessageCurrent = "Das Ende der Gültigkeit muss größer als der Beginn der Gültigkeit sein";
             }
-            else if (ValidFrom?.Year < 2000)
+            else if (ValidTo?.Year < 2000)
             {
               errorMessageCurrent = "Das Ende der Gültigkeit darf nicht vor dem Jahr 2000 liegen";
             }
