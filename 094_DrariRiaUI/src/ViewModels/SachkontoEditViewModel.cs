@@ -289,8 +289,20 @@ namespace DrariRia.UI.ViewModels
 
             // InitializeReference must finish before Initialize(null) runs, because Initialize
             // works on the _konto it sets up. The inner Task.WaitAll blocks a pool thread until
-            // Initialize finishes, so the final continuation only sees fully loaded values.
-            var taskInit = InitializeReference(options).ContinueWith(_ => Task.WaitAll(Initialize(null))).ContinueWith(_ =>
+            // Initialize finishes, so the final continuation only sees fully loaded values. When
+            // InitializeReference fails, its error is shown, the dialog closes and nothing more
+            // is loaded.
+            var taskInit = InitializeReference(options).ContinueWith(t =>
+            {
+                if (t.IsFaulted)
+                {
+                    var ex = t.Exception.GetBaseException();
+                    Trace.TraceError("SachkontoEditViewModel.InitializeReference: " + ex.Formatted());
+                    ShowMessageBox(ex, _ => Close(null, hasError: true), false);
+                }
+                t.Wait();
+                Task.WaitAll(Initialize(null));
+            }).ContinueWith(_ =>
             {
                 InitializeNavigation();
                 SetTitle();

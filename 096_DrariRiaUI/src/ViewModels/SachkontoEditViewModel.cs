@@ -211,6 +211,14 @@ namespace DrariRia.UI.ViewModels
 			// replace or create.
 			InitializeReference(options).ContinueWith(t =>
 			{
+				// A failed reference copy is shown and closes the dialog; nothing more is loaded.
+				if (t.IsFaulted)
+				{
+					var ex = t.Exception.GetBaseException();
+					Trace.TraceError($"{nameof(SachkontoEditViewModel)}.{nameof(InitializeReference)}: {ex.Formatted()}");
+					ShowMessageBox(ex, button => Close(null, true), false);
+				}
+				t.Wait();
 				// Task.WaitAll blocks this continuation until Initialize finishes; only then does
 				// the next continuation set up navigation and the title.
 				Task.WaitAll(Initialize(null));
