@@ -528,8 +528,8 @@ namespace DrariRia.Controls.Edit
 				return;
 			}
 
-			// mandant.Person is dereferenced here without a null check.
-			using (EstPersonAuswahlDialog eap = new EstPersonAuswahlDialog(Laufwerk, mandant, mandant.Person.ImportInformation))
+			// Without an assigned person, no import information is passed.
+			using (EstPersonAuswahlDialog eap = new EstPersonAuswahlDialog(Laufwerk, mandant, mandant.Person != null ? mandant.Person.ImportInformation : null))
 			{
 				if (eap.ShowDialog(this) == DialogResult.OK)
 				{
