@@ -466,7 +466,7 @@ namespace DrariRia.Controls.Edit
             var val = SelectedAussenstelle;
             if (val != null)
             {
-                var zuordnung = aussenstellenList.Find(item => item.EigenschaftId == val.Id);
+                var zuordnung = aussenstellenList.Find(item => item.Eigenschaft == val);
                 zuordnung.Geloescht = true;
                 zuordnung.Eigenschaft.Geloescht = true;
 
@@ -500,6 +500,9 @@ namespace DrariRia.Controls.Edit
         private void addStripBn_Click(object sender, EventArgs e)
         {
             AussenstelleAdd();
+
+            if (SelectedAussenstelle == null)
+                return;
 
             using (var pool = new ManagerPool(Laufwerk))
                 editAnschriftControl.SetAnschrift(SelectedAussenstelle.Anschrift, pool.Connection);
