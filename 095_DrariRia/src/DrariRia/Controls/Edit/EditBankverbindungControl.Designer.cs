@@ -130,8 +130,8 @@ namespace DrariRia.Controls.Edit
 	}
 	
 	private void blzBinding_Parse(object sender, ConvertEventArgs e) {
-	    Bankverbindung bv = e.Value as Bankverbindung;
-	    if (bv != null && bv.Bank.BLZ == 0) {
+	    Bank bank = e.Value as Bank;
+	    if (bank != null && bank.BLZ == 0) {
 		e.Value = null;
 	    }
 	}
