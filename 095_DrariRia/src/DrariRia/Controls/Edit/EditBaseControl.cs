@@ -321,10 +321,10 @@ namespace DrariRia.Controls.Edit
 				result.Height = result.Height - this.HeaderHeight;
 				result.Y += this.Padding.Top;
 				result.X += this.Padding.Left;
-				// The padding is subtracted as a difference of left and right (and of top and
-				// bottom), so equal padding on both sides leaves the width and height unchanged.
-				result.Width = result.Width - (this.Padding.Left - this.Padding.Right);
-				result.Height = result.Height - (this.Padding.Top - this.Padding.Bottom);
+				// The padding of both sides is subtracted from the width (left and right) and
+				// from the height (top and bottom).
+				result.Width = result.Width - (this.Padding.Left + this.Padding.Right);
+				result.Height = result.Height - (this.Padding.Top + this.Padding.Bottom);
 				if (this.AutoScroll)
 				{
 					result.Y += scrollPosition.Y;
