@@ -88,6 +88,7 @@ namespace DrariRia.Controls.Edit
             else
             {
                 // Needs Init to have filled the combo first; index 0 on an empty list throws.
+                this.comboBoxHauptgruppe.SelectedIndex = -1;
                 this.comboBoxHauptgruppe.SelectedIndex = 0;
             }
 
