@@ -87,9 +87,10 @@ namespace DrariRia.Controls.Edit
             }
             set
             {
-                // Only the entity flag is reset here. Baustein edits are dropped when
-                // SetFachbereich creates a new editor.
+                // Only the entity flag and the Lea selection flag are reset here. Baustein edits
+                // are dropped when SetFachbereich creates a new editor.
                 base.Changed = value;
+                leaSelChanged &= value;
                 if (!value && fachbereich != null)
                 {
                     fachbereich.Changed = false;
