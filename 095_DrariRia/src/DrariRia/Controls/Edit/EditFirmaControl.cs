@@ -165,7 +165,7 @@ namespace DrariRia.Controls.Edit {
 			set {
 				bool isAdmin = false;
 				if (firma == null) {
-					isAdmin = true;
+					isAdmin = false;
 				} else {
 					Vallalia.Security.IAccount user = Vallalia.Security.AuthContext.GetAuthenticatedUser(this.Laufwerk, false);
 					if (user == null || !user.IsAdminOfFirma(firma.Id)) {
