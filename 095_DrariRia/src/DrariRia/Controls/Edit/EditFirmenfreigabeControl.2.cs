@@ -61,6 +61,8 @@ namespace DrariRia.Controls.Edit {
 
           // Ticking the edited company leaves at least one active entry, so HasDefinedFirms reads
           // true. EditCurrentFirma must be set.
+          if (EditCurrentFirma == null)
+            return;
           Freigaben.ReleaseForFirmaId(EditCurrentFirma.Id);
 
           OnPropertyChanged("HasDefinedFirms");
