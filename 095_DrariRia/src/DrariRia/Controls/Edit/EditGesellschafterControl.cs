@@ -156,6 +156,7 @@ internal class EditGesellschafterControl : EditBaseControl
         {
             steuerNrInfoLb.Text = string.Empty;
             steuerIdInfoLb.Text = string.Empty;
+            DisplayDates();
         }
         else
         {
@@ -322,6 +323,7 @@ internal class EditGesellschafterControl : EditBaseControl
         // A partner that has never been saved gets the whole Mandant saved first. This happens
         // before the checks below, so the save also takes place when one of the messages then
         // cancels the dialog.
+        if (gesellschafter == null) return;
         if (gesellschafter.Id == 0)
         {
             using (var manager = new MandantManager(Laufwerk))
@@ -470,6 +472,8 @@ internal class EditGesellschafterControl : EditBaseControl
                     if (value > gesellschafter.Austrittsdatum)
                     {
                         errorProvider.SetError(this.datenEintrittsdatumTxt, "Das Austrittsdatum darf nicht vor dem Eintrittsdatum liegen");
+                        e.Cancel = true;
+                        return;
                     }
                     else
                     {
