@@ -41,6 +41,12 @@ namespace DrariRia.Controls.Edit
 				OnPropertyChanged(e.PropertyName);
 			}
 
+			internal void Detach()
+			{
+				this.kirchensteuer.PropertyChanged -= kirchensteuer_PropertyChanged;
+				this.kirchensteuer.EigenschaftPropertyChanged -= kirchensteuer_PropertyChanged;
+			}
+
 			public StichtagZuordnung<Kirchensteuer> Kirchensteuer
 			{
 				get
@@ -346,8 +352,8 @@ namespace DrariRia.Controls.Edit
 				if (kirch.Geloescht || kirch.Eigenschaft.Geloescht)
 					continue;
 				string errString = string.Empty;
-				// Only the years are compared, e.g. 2021-01-01 against 2020-12-31 fails.
-				if (kirch.GueltigAb.Year > kirch.GueltigBis.Year)
+				// The full dates are compared, e.g. 2020-06-01 against 2020-03-01 fails.
+				if (kirch.GueltigAb > kirch.GueltigBis)
 					errString = "Gültig Ab darf nicht größer Gültig Bis sein.";
 				if (ExistsUngueltigKirche(kirchensteuern, kirch))
 					errString = "Gültigkeiten überschneiden sich";
@@ -371,10 +377,10 @@ namespace DrariRia.Controls.Edit
 		{
 			return kirchensteuern.Exists(item =>
 			{
-				// Only containment counts: an entry is flagged when another live entry of the same
-				// Konfession starts on or before it and ends on or after it. Two entries with
-				// identical periods flag each other, and so does 2010–2020 around 2015–2016.
-				return (dk != item) && !item.Geloescht && !item.Eigenschaft.Geloescht && (item.GueltigAb <= dk.GueltigAb) && (item.GueltigBis >= dk.GueltigBis)
+				// Any intersection counts: an entry is flagged when another live entry of the same
+				// Konfession starts on or before its end and ends on or after its start. Two entries with
+				// identical periods flag each other, and so do 2010–2020 and 2015–2016.
+				return (dk != item) && !item.Geloescht && !item.Eigenschaft.Geloescht && (item.GueltigAb <= dk.GueltigBis) && (item.GueltigBis >= dk.GueltigAb)
 					 && (item.Eigenschaft.Konfession == dk.Eigenschaft.Konfession);
 			});
 		}
@@ -430,6 +436,8 @@ namespace DrariRia.Controls.Edit
 			// The flag stops AfterSelChange from loading details while the list is rebuilt. The
 			// final Select(-1) then clears the detail fields and makes them read-only.
 			displayKirchensteuern = true;
+			foreach (DisplayKirchensteuer oldDk in kirchensteuerBindList)
+				oldDk.Detach();
 			kirchensteuerBindList.Clear();
 			if (instance != null)
 			{
