@@ -523,9 +523,8 @@ namespace DrariRia.Controls.Edit
         }
 
         /// <summary>
-        /// Main contacts are filtered by KontaktArt. Spouse contacts are added only if their Id is
-        /// not listed yet. Once an unsaved contact (Id 0) has been listed, every unsaved spouse
-        /// contact is skipped as well.
+        /// Contacts of both owners are filtered by KontaktArt. Spouse contacts are added only if
+        /// their Id is not listed yet; unsaved contacts (Id 0) are compared by reference instead.
         /// </summary>
         private void Display()
         {
@@ -552,7 +551,9 @@ namespace DrariRia.Controls.Edit
                 {
                     foreach (StichtagZuordnung<Kontakt> item in this.instance.ObjectInstance2.KontaktList)
                     {
-                        if (!item.Geloescht && !item.Eigenschaft.Geloescht && !(insertKontaktIds.Contains(item.Eigenschaft.Id)))
+                        if (!item.Geloescht && !item.Eigenschaft.Geloescht
+                            && (this.KontaktArt == Kontaktarten.Undefiniert || item.Eigenschaft.Art == this.KontaktArt)
+                            && !(item.Eigenschaft.Id > 0L ? insertKontaktIds.Contains(item.Eigenschaft.Id) : tmpList.Exists(kd => ReferenceEquals(kd.Kontakt, item.Eigenschaft))))
                         {
                             // Built with the main instance even for spouse contacts, so Zuordnung
                             // is worked out against both owners.
