@@ -95,6 +95,7 @@ namespace DrariRia.Controls.Edit
             {
                 datenGueltigAbStripTxt.Text = string.Empty;
                 datenEditStripBn.Enabled = false;
+                datenDelStripBn.Enabled = false;
                 datenLeftStripBn.Enabled = false;
                 datenRightStripBn.Enabled = false;
             }
