@@ -194,7 +194,7 @@ namespace DrariRia.Controls.Edit
 		{
 			// Current is null when the list is empty, which disables both buttons.
 			editAdresseToolStripButton.Enabled = bindingSource.Current is AdressenVerknuepfung;
-			changeAdresseToolStripButton.Enabled = bindingSource.Current is AdressenVerknuepfung;
+			changeAdresseToolStripButton.Enabled = bindingSource.Current is AdressenVerknuepfung && ( (AdressenVerknuepfung)bindingSource.Current ).Direkt;
 		}
 
 		private void contextMenuStrip_Opening( object sender, CancelEventArgs e )
