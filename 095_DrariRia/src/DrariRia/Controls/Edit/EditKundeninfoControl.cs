@@ -691,7 +691,7 @@ namespace DrariRia.Controls.Edit
             {
                 return;
             }
-            if (e.Col == _colFormatAuswahl && !value.FormatSupported)
+            if (e.Col == _colFormatAuswahl && !value.FormatSupported && !value.AuswahlSupported)
             {
                 e.Cancel = true;
                 return;
@@ -797,7 +797,7 @@ namespace DrariRia.Controls.Edit
             {
                 Leistungsgruppe leistungsgruppe;
                 int bereichNummer;
-                if (LeistungsSelector.ShowDialogBereichGruppeSelection(this, _laufwerk, "Leistunggruppe auswählen", value.Leistungstypnummer, value.Leistungstypbereichsnummer, out leistungsgruppe, out bereichNummer))
+                if (LeistungsSelector.ShowDialogBereichGruppeSelection(this, _laufwerk, "Leistunggruppe auswählen", value.Leistungsgruppennummer, value.Leistungsgruppebereichsnummer, out leistungsgruppe, out bereichNummer))
                 {
                     LeaDefinition leaDef;
                     if (bereichNummer > 0 && !_leaDefCache.ContainsKey(bereichNummer))
