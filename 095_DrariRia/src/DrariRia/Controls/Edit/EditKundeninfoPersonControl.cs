@@ -1268,6 +1268,7 @@ namespace DrariRia.Controls.Edit
 
             KundeninfoWert kundeninfoWert = this.groupGrid.Rows[e.Row].UserData as KundeninfoWert;
             if (kundeninfoWert == null || !kundeninfoWert.IsDialogWert) { return; }
+            if (!Vallalia.Security.AuthContext.CheckPermission(this._laufwerk, Vallalia.Security.ZisGroupPrivilege.EditZis, 0, kundeninfoWert.KundeninfoGruppeId)) { return; }
 
             KundeninfoWertPerson personWert;
             this._werte.TryGetValue(kundeninfoWert.Id, out personWert);
