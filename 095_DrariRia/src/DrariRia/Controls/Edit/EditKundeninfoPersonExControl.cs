@@ -260,19 +260,36 @@ namespace DrariRia.Controls.Edit
 
             internal async Task<bool> LoadDataAsync(long personId)
             {
-                if (this.Loading)
-                    return false;
-                this.Loading = true;
-                // Ids enqueued while a load runs are handled here in turn, so the final PersonId
-                // is always the most recently requested one.
-                while (this._loadPersonQueue.Count > 0)
+                lock (this._locker)
                 {
-                    lock (this._locker)
-                        this.PersonId = this._loadPersonQueue.Dequeue();
-                    await this.RunLoader();
+                    if (this._loading)
+                        return false;
+                    this._loading = true;
                 }
-                this.Loading = false;
-                return true;
+                try
+                {
+                    // Ids enqueued while a load runs are handled here in turn, so the final PersonId
+                    // is always the most recently requested one.
+                    while (true)
+                    {
+                        lock (this._locker)
+                        {
+                            if (this._loadPersonQueue.Count == 0)
+                            {
+                                this._loading = false;
+                                return true;
+                            }
+                            this.PersonId = this._loadPersonQueue.Dequeue();
+                        }
+                        await this.RunLoader();
+                    }
+                }
+                catch
+                {
+                    this.Loading = false;
+                    this._progress.Report((string)null);
+                    throw;
+                }
             }
 
             internal void EnqueuePersonId(long personId)
