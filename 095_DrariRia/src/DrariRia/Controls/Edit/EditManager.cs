@@ -292,9 +292,10 @@ namespace DrariRia.Controls.Edit
                     if (Convert.ToInt64(propertyInfo.GetValue(instance, null)) == 0)
                         return false;
                 }
-                else // (int32)
+                else // (other value types, including nullable ones)
                 {
-                    if (Convert.ToInt32(propertyInfo.GetValue(instance, null)) == 0)
+                    var val = propertyInfo.GetValue(instance, null);
+                    if (val == null || val.Equals(Activator.CreateInstance(val.GetType())))
                         return false;
                 }
             }
