@@ -429,6 +429,8 @@ namespace DrariRia.Controls.Edit
          importMandantTxt.DataBindings.Clear();
          erweiterteFirmenangabenInfoTxt.DataBindings.Clear();
          creditorIdentifierTxt.DataBindings.Clear();
+         ortDerGeschaeftsleitungTextBox.DataBindings.Clear();
+         mandantentypTextBox.DataBindings.Clear();
          rechtsformInfoTxt.DataBindings.Clear();
          steuerIdInfoTxt.DataBindings.Clear();
          edLohnNummerTxt.DataBindings.Clear();
