@@ -191,6 +191,8 @@ namespace DrariRia.Controls.Edit
 				// The options flag from the portal check decides the other participation box.
 				this.teilnahmeSkyMasterChk.Checked = optionsChanged;
 				this.portaltransferChk.Checked = dtsTeilnahme;
+
+				this.Changed = true;
 			}
 			finally
 			{
@@ -456,6 +458,7 @@ namespace DrariRia.Controls.Edit
 								this.errorListGesellschafter.Add(gesell, nextMessage_GG.Trim());
 							}
 
+							valRes |= TabPages.Gesellschafter;
 							this.gesellschafterTabPage.ImageKey = "Error";
 						}
 						if (!string.IsNullOrEmpty(error))
