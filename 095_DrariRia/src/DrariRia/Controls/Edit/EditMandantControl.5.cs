@@ -74,6 +74,8 @@ namespace DrariRia.Controls.Edit
 
         #region Steuerung der Steuerelemente
 
+        private bool bestandTabPageHiddenForPerson;
+
         private void CheckReadOnlyControls()
         {
             tabControl.SuspendLayout();
@@ -137,7 +139,23 @@ namespace DrariRia.Controls.Edit
                 if (esPersonHidden)
                 {
                     tabControl.TabPages.Remove(betriebsstaettenTabPage);
-                    tabControl.TabPages.Remove(bestandTabPage);
+                    // Init may already have removed the inventory tab for want of a licence; only
+                    // a tab removed here is put back later.
+                    if (tabControl.TabPages.Contains(bestandTabPage))
+                    {
+                        tabControl.TabPages.Remove(bestandTabPage);
+                        bestandTabPageHiddenForPerson = true;
+                    }
+                }
+                else
+                {
+                    if (!tabControl.TabPages.Contains(betriebsstaettenTabPage))
+                        tabControl.TabPages.Insert(tabControl.TabPages.IndexOf(wirtschaftszeitraeumeTabPage) + 1, betriebsstaettenTabPage);
+                    if (bestandTabPageHiddenForPerson)
+                    {
+                        tabControl.TabPages.Insert(tabControl.TabPages.IndexOf(bvTabPage) + 1, bestandTabPage);
+                        bestandTabPageHiddenForPerson = false;
+                    }
                 }
             }
             finally
