@@ -607,11 +607,11 @@ namespace DrariRia.Controls.Edit
                 {
                     mandant.Aufsichtsratsmitglieder.Remove(aufsichtsratsmitglied);
                 }
-            }
 
-            // Refresh and Changed run even when the question was answered with No.
-            this.AufsichtsratmitgliedDisplay();
-            this.Changed = true;
+                // Refresh and Changed run only when the question was answered with Yes.
+                this.AufsichtsratmitgliedDisplay();
+                this.Changed = true;
+            }
         }
 
         /// <summary>
@@ -831,6 +831,10 @@ namespace DrariRia.Controls.Edit
             if (mandant.AktuellesWirtschaftsjahr == null)
             {
                 MessageBox.Show(this, "Für den aktuellen Mandant existiert kein aktuelles Wirtschaftsjahr. Legen Sie ein aktuelles Wirtschaftsjahr an.", "Fehlendes aktuelles Wirtschaftsjahr", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            }
+            else if (mandant.AktuellesWirtschaftsjahr.Kontenplan == null)
+            {
+                MessageBox.Show(this, "Bitte einen Kontenplan für das Wirtschaftsjahr angeben.", "Kein Kontenplan angegeben", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             }
             else
             {
