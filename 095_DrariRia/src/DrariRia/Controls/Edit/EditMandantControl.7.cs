@@ -343,7 +343,7 @@ namespace DrariRia.Controls.Edit {
 
         private void gesellschafterGrid_StartEdit(object sender, RowColEventArgs e) {
             if (e.Row > -1) {
-                if (e.Col == colGeselSonderbilanz || e.Col == colGeselErgaenzungsbilanz) {
+                if (e.Col == colGeselSonderbilanz || e.Col == colGeselErgaenzungsbilanz || e.Col == colGeselNegativbilanz) {
                     Gesellschafter gesellschafter = gesellschafterGrid.Rows[e.Row].DataSource as Gesellschafter;
                     if (gesellschafter != null) {
                         var range = gesellschafterGrid.GetCellRange(e.Row, e.Col);
@@ -542,6 +542,7 @@ namespace DrariRia.Controls.Edit {
                         } else if (dt < wirtschaftsjahr.Beginndatum || dt > wirtschaftsjahr.Endedatum) {
                             MessageBox.Show(this, $"Das Datum '{dt.ToString("dd.MM.yyyy")}' für Ist-Versteuerung ab liegt außerhalb des Wirtschaftsjahres.", "Datum außerhalb des Wirtschaftsjahres", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                             e.Cancel = true;
+                            return;
                         }
 
                         wirtschaftsjahr.VersteuerungAb = dt;
