@@ -155,6 +155,12 @@ namespace DrariRia.Controls.Edit
                 return;
             }
 
+            if (mandant.AktuellesWirtschaftsjahr.Kontenplan == null)
+            {
+                MessageBox.Show(this, "Dem aktuellen Wirtschaftsjahr ist kein Kontenplan zugeordnet. Ordnen Sie dem aktuellen Wirtschaftsjahr einen Kontenplan zu.", "Fehlender Kontenplan", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                return;
+            }
+
             // The current fiscal year supplies the chart-of-accounts number, so the overview
             // cannot open without one.
             using (var editForm = new GesellschafterKontouebersichtForm(Laufwerk, mandant.Id, bindListGesellschafter, mandant.AktuellesWirtschaftsjahr.Kontenplan.Nummer))
