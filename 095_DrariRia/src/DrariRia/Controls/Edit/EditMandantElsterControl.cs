@@ -114,7 +114,7 @@ namespace DrariRia.Controls.Edit
 
 					if (anschrift == null) anschrift = new StrassenAnschrift();
 				}
-				else //(mandant.Person is JuristischePerson)
+				else if (mandant.Person is JuristischePerson)
 				{
 					JuristischePerson jp = mandant.Person as JuristischePerson;
 					//AnschriftUntern ist typisierte Anschrift
