@@ -103,8 +103,9 @@ namespace DrariRia.Controls.Edit
         {
             this.UseWaitCursor = true;
             this.Cursor = Cursors.WaitCursor;
-            // A wait cursor is shown during the load; the reset runs only on the normal paths, so
-            // an exception from the manager leaves the wait cursor on.
+            // A wait cursor is shown during the load; the reset also runs when the manager throws.
+            try
+            {
             AnnuitaetendarlehenCollection darlehenCollection = null;
             if (annuitaetendarlehenCache.TryGetValue(darlehen, out darlehenCollection))
             {
@@ -124,6 +125,12 @@ namespace DrariRia.Controls.Edit
             Cursor = Cursors.Default;
             this.UseWaitCursor = false;
             return darlehenCollection2;
+            }
+            finally
+            {
+                Cursor = Cursors.Default;
+                this.UseWaitCursor = false;
+            }
         }
         /// <summary>
         /// Same caching scheme for repayment-loan schedules. The parameter is not used: key and
@@ -133,6 +140,8 @@ namespace DrariRia.Controls.Edit
         {
             this.UseWaitCursor = true;
             this.Cursor = Cursors.WaitCursor;
+            try
+            {
             TilgungsdarlehenCollection darlehenCollection = null;
             if (tilgungsdarlehenCache.TryGetValue(darlehen, out darlehenCollection))
             {
@@ -150,6 +159,12 @@ namespace DrariRia.Controls.Edit
             Cursor = Cursors.Default;
             this.UseWaitCursor = false;
             return darlehenCollection2;
+            }
+            finally
+            {
+                Cursor = Cursors.Default;
+                this.UseWaitCursor = false;
+            }
         }
         /// <summary>
         /// Same caching scheme as above for the planned annuity schedules, kept in a separate cache
@@ -159,6 +174,8 @@ namespace DrariRia.Controls.Edit
         {
             this.UseWaitCursor = true;
             this.Cursor = Cursors.WaitCursor;
+            try
+            {
             AnnuitaetendarlehenCollection darlehenCollection = null;
             if (planungAnnuitaetendarlehenCache.TryGetValue(darlehen, out darlehenCollection))
             {
@@ -176,6 +193,12 @@ namespace DrariRia.Controls.Edit
             Cursor = Cursors.Default;
             this.UseWaitCursor = false;
             return darlehenCollection2;
+            }
+            finally
+            {
+                Cursor = Cursors.Default;
+                this.UseWaitCursor = false;
+            }
         }
         /// <summary>
         /// Planned repayment schedules; as in the non-planning variant, only the field darlehen is
@@ -185,6 +208,8 @@ namespace DrariRia.Controls.Edit
         {
             this.UseWaitCursor = true;
             this.Cursor = Cursors.WaitCursor;
+            try
+            {
             TilgungsdarlehenCollection darlehenCollection = null;
             if (planungTilgungsdarlehenCache.TryGetValue(darlehen, out darlehenCollection))
             {
@@ -202,6 +227,12 @@ namespace DrariRia.Controls.Edit
             Cursor = Cursors.Default;
             this.UseWaitCursor = false;
             return darlehenCollection2;
+            }
+            finally
+            {
+                Cursor = Cursors.Default;
+                this.UseWaitCursor = false;
+            }
         }
 
         /// <summary>
@@ -468,12 +499,19 @@ namespace DrariRia.Controls.Edit
         }
 
         /// <summary>
-        /// Unlike the loan-account picker, this one does not load the chart of accounts first, so
-        /// an unloaded Kontenplan leads to the "no chart of accounts" message.
+        /// Like the loan-account picker, this one loads the chart of accounts first, so an
+        /// unloaded Kontenplan is not reported as missing.
         /// </summary>
         private void zinskontoSelButton_Click(object sender, EventArgs e)
         {
             Wirtschaftsjahr wj = darlehen.Mandant.AktuellesWirtschaftsjahrFiBu;
+            if (wj != null && !wj.KontenplanLoaded)
+            {
+                using (WirtschaftsjahrManager manager = new WirtschaftsjahrManager(laufwerk))
+                {
+                    manager.LoadKontenplan(wj, false);
+                }
+            }
             if (wj == null)
             {
                 MessageBox.Show(this, "Es existiert kein aktuelles Wirtschaftsjahr.", "Kein Wirtschaftsjahr",
