@@ -281,14 +281,14 @@ namespace DrariRia.Controls.Edit
 
         public void Display(MdBestandDarlehen darlehen)
         {
-            kontoTextBox.Text = string.Empty;
-            zinskontoTextBox.Text = string.Empty;
-
             // Early return when the same loan is shown again, so bindings, caches and the
             // PropertyChanged subscription are not redone. The two account boxes are cleared
-            // before it and SetKonten is skipped, so they stay empty in that case.
+            // after it, so they keep their content in that case.
             if ( this.darlehen == darlehen )
                 return;
+
+            kontoTextBox.Text = string.Empty;
+            zinskontoTextBox.Text = string.Empty;
 
             bezeichnungTextBox.Focus();
 
@@ -314,16 +314,21 @@ namespace DrariRia.Controls.Edit
                     if (darlehen.Mandant.AktuellesWirtschaftsjahrFiBu != null && !darlehen.Mandant.AktuellesWirtschaftsjahrFiBu.KontenplanLoaded)
                         pool.GetManager<WirtschaftsjahrManager>().LoadKontenplan(darlehen.Mandant.AktuellesWirtschaftsjahrFiBu, false);
                 }
-                // Cost centres are fetched only when the loan has a client number above zero and
-                // at least one cost-centre share. This runs only inside the lazy-load branch, so a
-                // loan whose client was already loaded keeps the previous cache.
-                if (darlehen.VbMandantennummer > 0 && darlehen.Kostenstellen.Count > 0)
-                     kostenstellenCache = KostenstellenManager.LoadKostenstellen(laufwerk, (uint) darlehen.VbMandantennummer);
-
             }
+            // Cost centres are fetched only when the loan has a client number above zero and
+            // at least one cost-centre share. This runs for every newly shown loan, whether or
+            // not its client was already loaded; otherwise the cache is emptied, so the
+            // cost-centre picker loads the list of this loan's client.
+            if (darlehen.VbMandantennummer > 0 && darlehen.Kostenstellen.Count > 0)
+                 kostenstellenCache = KostenstellenManager.LoadKostenstellen(laufwerk, (uint) darlehen.VbMandantennummer);
+            else
+                 kostenstellenCache = null;
+
 
             // The field is set before the period map and tab refresh, because tabControl_Selected
             // and the Check methods read this.darlehen rather than the parameter.
+            if (this.darlehen != null)
+                ((System.ComponentModel.INotifyPropertyChanged)this.darlehen).PropertyChanged -= new System.ComponentModel.PropertyChangedEventHandler(darlehen_PropertyChanged);
             this.darlehen = darlehen;
             // The period list is only replaced for a positive client number. Otherwise
             // zeitraeumeVp keeps the periods of the previously shown loan.
