@@ -78,9 +78,8 @@ namespace DrariRia.Controls.Edit
 
 		private void sicherheitenGrid_AfterDataRefresh(object sender, ListChangedEventArgs e)
 		{
-			// ItemChanged is not in this list, so a change inside one item does not recompute the
-			// row heights here.
-			if (e.ListChangedType == ListChangedType.Reset || e.ListChangedType == ListChangedType.ItemAdded
+			// ItemChanged is in this list, so a saved security flagged Geloescht is hidden at once.
+			if (e.ListChangedType == ListChangedType.Reset || e.ListChangedType == ListChangedType.ItemAdded || e.ListChangedType == ListChangedType.ItemChanged
 				|| e.ListChangedType == ListChangedType.ItemDeleted || e.ListChangedType == ListChangedType.ItemMoved)
 			{
 				foreach (Row row in sicherheitenGrid.Rows)

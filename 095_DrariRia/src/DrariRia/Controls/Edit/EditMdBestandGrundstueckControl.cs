@@ -201,6 +201,7 @@ namespace DrariRia.Controls.Edit
             // this run.
             allgemeinTabPage.ImageKey = string.Empty;
             sicherheitTabPage.ImageKey = string.Empty;
+            versicherungTabPage.ImageKey = string.Empty;
 
             // ErrorWithoutCollections leaves out the child lists, so a faulty security marks only
             // the Sicherheit tab and not the Allgemein tab as well.
@@ -213,6 +214,12 @@ namespace DrariRia.Controls.Edit
             if (!string.IsNullOrEmpty(grundstueck.Sicherheiten.Error))
             {
                 sicherheitTabPage.ImageKey = "Error";
+                b = true;
+            }
+
+            if (!string.IsNullOrEmpty(grundstueck.Versicherungen.Error))
+            {
+                versicherungTabPage.ImageKey = "Error";
                 b = true;
             }
 
@@ -409,10 +416,11 @@ namespace DrariRia.Controls.Edit
 
         private void sicherheitenGrid_AfterDataRefresh(object sender, ListChangedEventArgs e)
         {
-            // After a reset, add, delete or move, every row is checked again and rows of items
+            // After a reset, add, change, delete or move, every row is checked again and rows of items
             // flagged Geloescht are hidden.
             if (e.ListChangedType == ListChangedType.Reset
                 || e.ListChangedType == ListChangedType.ItemAdded
+                || e.ListChangedType == ListChangedType.ItemChanged
                 || e.ListChangedType == ListChangedType.ItemDeleted
                 || e.ListChangedType == ListChangedType.ItemMoved)
             {
