@@ -594,6 +594,7 @@ namespace DrariRia.Controls.Edit
 
 			// A copy, so removing grid rows never changes the entity's own collection.
 			List<Bankverbindung> bankverbindungen = new List<Bankverbindung>(this.oeffEinrichtung.Bankverbindungen);
+			bankverbindungen.RemoveAll(b => b.Geloescht);
 
 			if (isLoaded && bankverbindungen.Count > 0)
 			{
