@@ -553,11 +553,11 @@ namespace DrariRia.Controls.Edit
                         // comparison below only applies to direct address properties.
                         continue;
                      }
-                     if (p1.Id == p2.Id)
+                     if (p1.Id > 0 && p1.Id == p2.Id)
                      {
                         if (!ReferenceEquals(p1, p2))
                         {
-                           p2 = p1;
+                           info.SetValue(persons[i + 1], p1, null);
                         }
                      }
                   }
@@ -1482,7 +1482,7 @@ namespace DrariRia.Controls.Edit
                   var anschrift = _propertyAnschrift.GetValue(pRemove, null) as Anschrift;
                   if (anschrift != null)
                   {
-                     if (anschrift.Id == _anschrift.Id)
+                     if (anschrift.Id > 0 && anschrift.Id == _anschrift.Id || ReferenceEquals(anschrift, _anschrift))
                      {
                         _propertyAnschrift.SetValue(pRemove, null, null);
                      }
