@@ -250,7 +250,7 @@ namespace DrariRia.Controls.Edit
 
             // Display and SetBindingsAndControl may set Changed, so the previous value is restored
             // afterwards.
-            LoadBankverbindungen(null); // neu laden - gab es schon mal, evtl auch noch geändert
+            LoadBankverbindungen(connection); // neu laden - gab es schon mal, evtl auch noch geändert
             Display();
 
             Changed = changed;
@@ -387,6 +387,8 @@ namespace DrariRia.Controls.Edit
 
         private void Display()
         {
+            foreach (BankverbindungDisplay old in bindList)
+                old.Detach();
             bindList.Clear();
 
             if (person != null)
@@ -547,8 +549,9 @@ namespace DrariRia.Controls.Edit
 
             // prüfen ob IBAN-doppelt vorkommt.
             var ibanDuplicates = bindList.Where(x => !string.IsNullOrEmpty(x.IBAN))
-                .GroupBy(x => new { x.Zuordnung, IBAN = x.IBAN.ToLower() }).Where(x => x.Count() > 1)
-                .SelectMany(x => x);
+                .SelectMany(x => x.Zuordnung == BvZuordnung.Beide ? new[] { (x, BvZuordnung.Person), (x, BvZuordnung.Ehegatte) } : new[] { (x, x.Zuordnung) })
+                .GroupBy(x => new { x.Item2, IBAN = x.Item1.IBAN.ToLower() }).Where(x => x.Count() > 1)
+                .SelectMany(x => x).Select(x => x.Item1).Distinct();
             foreach (BankverbindungDisplay bv in ibanDuplicates)
             {
                 if (errList.ContainsKey(bv))
@@ -1235,6 +1238,11 @@ namespace DrariRia.Controls.Edit
             private void bankverbindung_PropertyChanged(object sender, PropertyChangedEventArgs e)
             {
                 OnPropertyChanged(e.PropertyName);
+            }
+
+            internal void Detach()
+            {
+                _bankverbindung.PropertyChanged -= bankverbindung_PropertyChanged;
             }
 
             private NatuerlichePerson Ehegatte
