@@ -556,8 +556,11 @@ namespace DrariRia.Controls.Edit
         {
           foreach (StichtagZuordnung<Beziehung> sbz in Ehegatte.Beziehungen)
           {
-            // Duplicates are skipped by Id, so a Beziehung linked to both spouses shows once.
-            if (!sbz.Geloescht && !sbz.Eigenschaft.Geloescht && !bzIDs.Contains(sbz.Eigenschaft.Id))
+            // Duplicates are skipped by Id, or by reference when unsaved, so a Beziehung linked to
+            // both spouses shows once.
+            if (!sbz.Geloescht && !sbz.Eigenschaft.Geloescht && (sbz.Eigenschaft.Id == 0
+              ? !list.Exists(d => d.Beziehung == sbz.Eigenschaft)
+              : !bzIDs.Contains(sbz.Eigenschaft.Id)))
             {
               // Wrapped with the edited person rather than the spouse, so Zuordnung is always read
               // from the edited person's side.
@@ -716,6 +719,7 @@ namespace DrariRia.Controls.Edit
               if (szV.Id != 0)
               {
                 pm.RemoveBeziehungen(szV.Id);
+                szV.Id = 0;
                 if (!BeziehungInUse(szV.Eigenschaft, pers, em))
                   bm.RemoveExisting(szV.Eigenschaft);
               }
@@ -828,7 +832,10 @@ namespace DrariRia.Controls.Edit
           // Person is replaced only when the dialog returns true.
           if (Selector.ShowDialogPersonen(this, Laufwerk, PersonExtendedTypes.AllePersonen,
             AllowCreatePerson, ref pers))
-            db.Beziehung.Person = pers;
+          {
+            db.Person = pers;
+            SetChanged();
+          }
         }
       }
     }
