@@ -261,6 +261,12 @@ namespace DrariRia.Controls.Edit
             // once loading finishes.
             this.init = true;
 
+            this.accessAdresse = null;
+            this.accessBindingSource.DataSource = typeof(Adresse);
+            syncLockCb.Checked = false;
+            adresscodeTxt.Text = String.Empty;
+            firmaTxt.Text = String.Empty;
+
             if (this.person != null && this.person.Id > 0)
             {
                 using (ManagerPool mgrPool = new ManagerPool(Laufwerk, connection))
@@ -975,6 +981,7 @@ namespace DrariRia.Controls.Edit
 
                 // The person is saved before its bank accounts, contacts and taxes, all within the
                 // same transaction.
+                bool wasNew = this.person.Id == 0;
                 mgrPerson.SavePerson(this.person);
 
                 this.personBankverbindungenControl.Save(mgrPool.Connection);
@@ -1035,7 +1042,10 @@ namespace DrariRia.Controls.Edit
                 // After a save the same person is set again. A person that had Id 0 before saving
                 // gets a new Id, so it is fully reloaded. Otherwise the Id is unchanged and only
                 // the buttons are rechecked.
-                this.SetPerson(person, mgrPool.Connection);
+                Person savedPerson = this.person;
+                if (wasNew)
+                    this.person = null;
+                this.SetPerson(savedPerson, mgrPool.Connection);
                 this.Changed = false;
             }
 
