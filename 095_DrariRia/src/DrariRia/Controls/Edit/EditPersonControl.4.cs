@@ -164,7 +164,9 @@ namespace DrariRia.Controls.Edit
                 firmaTxt.Text = string.Empty;
                 if (person.ImportInformation != null)
                 {
+                    init = true;
                     this.syncLockCb.Checked = person.ImportInformation.Geloescht;
+                    init = false;
                     adresscodeTxt.Text = person.ImportInformation.Adresscode;
                     // An import firm that is not found leaves the firm field empty.
                     var firma = pool.Firmen[person.ImportInformation.ImportFirmaId];
