@@ -773,7 +773,7 @@ namespace DrariRia.Controls.Edit
         {
             // A null person is rejected with an exception instead of being added to the list.
             if (pers == null) throw new ArgumentNullException("pers");
-            if (changedPersonen.Contains(personNatuerlich))
+            if (changedPersonen.Contains(pers))
                 return;
             // The search is by reference. A different instance with the same Id is added as a
             // separate entry; the ChangedPersonen getter later reduces entries to one per Id.
@@ -835,11 +835,11 @@ namespace DrariRia.Controls.Edit
             // with a four-digit year, and the dotted form. For example, "010224", "01022024" and
             // "01.02.2024" all parse to the same day. The culture argument is null, so the current
             // culture supplies any culture-dependent details.
-            DateTime.TryParseExact((string)e.Value, new string[] { "ddMMyy", "ddMMyyyy", "dd.MM.yyyy" }, null, System.Globalization.DateTimeStyles.None, out  t);
-            // The value handed back to the binding is always a string in dd.MM.yyyy form, so the
+            if (DateTime.TryParseExact((string)e.Value, new string[] { "ddMMyy", "ddMMyyyy", "dd.MM.yyyy" }, null, System.Globalization.DateTimeStyles.None, out  t))
+            // When the text parses, the value handed back to the binding is a string in dd.MM.yyyy form, so the
             // later conversion to VMUebermitteltAm sees one uniform format whatever shape was
             // typed.
-            e.Value = String.Format("{0:dd.MM.yyyy}", t);
+                e.Value = String.Format("{0:dd.MM.yyyy}", t);
         }
         #endregion
     }
