@@ -614,6 +614,16 @@ namespace DrariRia.Controls.Edit {
             }
         }
 
+        // Text of the valid-from box when it got the focus. The Validated handlers make a new
+        // record only when the date shown on leaving differs from it, so merely passing through
+        // the box changes nothing. The binding reformats the text, so a date typed in another
+        // form still compares by its value.
+        private string gueltigAbTextBeimBetreten;
+
+        private void gueltigAbTxt_Enter(object sender, EventArgs e) {
+            gueltigAbTextBeimBetreten = ((TextBox)sender).Text;
+        }
+
         /// <summary>
         /// Bei Änderung des Gültig-ab-Datums einen neuen Datensatz
         /// der Erziehungsberechtigung anlegen.
@@ -625,7 +635,7 @@ namespace DrariRia.Controls.Edit {
             // Wenn kein neuer Datensatz ist das Datum geändert.
             // Es darf kein Datensatz existieren mit dem Datum des aktuellen Datensatzes
 
-            if (person.Erziehungsberechtigung.Id != 0 && !person.Erziehungsberechtigungen.ContainsKey(0)) {
+            if (((TextBox)sender).Text != gueltigAbTextBeimBetreten && person.Erziehungsberechtigung.Id != 0 && !person.Erziehungsberechtigungen.ContainsKey(0)) {
                 // Clone copies the current field values, including the date just written back by
                 // the binding, into the new record.
                 Erziehungsberechtigung erziehungsB = (Erziehungsberechtigung)person.Erziehungsberechtigung.Clone();
@@ -668,7 +678,7 @@ namespace DrariRia.Controls.Edit {
             // Wenn kein neuer Datensatz ist das Datum geändert.
             // Es darf kein Datensatz existieren mit dem Datum des aktuellen Datensatzes
 
-            if (person.Vertretungsberechtigung.Id != 0 && !person.Vertretungsberechtigungen.ContainsKey(0)) {
+            if (((TextBox)sender).Text != gueltigAbTextBeimBetreten && person.Vertretungsberechtigung.Id != 0 && !person.Vertretungsberechtigungen.ContainsKey(0)) {
                 var vertretungsB = (Vertretungsberechtigung)person.Vertretungsberechtigung.Clone();
 
                 vertretungsB.Id = 0;
@@ -1021,7 +1031,7 @@ namespace DrariRia.Controls.Edit {
             // Wenn kein neuer Datensatz ist das Datum geändert.
             // Es darf kein Datensatz existieren mit dem Datum des aktuellen Datensatzes
 
-            if (person.Kostenuebernahme.Id != 0 && !person.Kostenuebernahmen.ContainsKey(0)) {
+            if (((TextBox)sender).Text != gueltigAbTextBeimBetreten && person.Kostenuebernahme.Id != 0 && !person.Kostenuebernahmen.ContainsKey(0)) {
                 Kostenuebernahme kostenU = (Kostenuebernahme)person.Kostenuebernahme.Clone();
 
                 kostenU.Id = 0;
@@ -1083,9 +1093,9 @@ namespace DrariRia.Controls.Edit {
         /// Tooltips für einzelne Steuerelemente anlegen
         /// </summary>
         private void SetTooltips() {
-            // One tooltip component serves all buttons. It is not added to components, so Dispose
-            // does not release it.
-            ToolTip tt = new System.Windows.Forms.ToolTip();
+            // One tooltip component serves all buttons. It is added to components, so Dispose
+            // releases it.
+            ToolTip tt = new System.Windows.Forms.ToolTip(this.components);
 
             // Patientenverfuegung
             tt.SetToolTip(this.dokumentPatientenVerfügungBn, "Dokument auswählen");
@@ -1462,7 +1472,7 @@ namespace DrariRia.Controls.Edit {
             // 
             // dokumentFd
             // 
-            this.dokumentFd.Filter = "pdf-Dateien|*.pdf|Bilddateien|*.bmp,*.jpg,*.jpeg,*.tif|Alle Dateien|*.*";
+            this.dokumentFd.Filter = "pdf-Dateien|*.pdf|Bilddateien|*.bmp;*.jpg;*.jpeg;*.tif|Alle Dateien|*.*";
             this.dokumentFd.Title = "Vertretungsberechtigung - Dokument";
             // 
             // natErziehungsBerPanel
@@ -1620,6 +1630,7 @@ namespace DrariRia.Controls.Edit {
             this.erziehungsBerGueltigAbTxt.Size = new System.Drawing.Size(294, 20);
             this.erziehungsBerGueltigAbTxt.TabIndex = 5;
             this.erziehungsBerGueltigAbTxt.Validated += new System.EventHandler(this.erziehungsBerGueltigAbTxt_Validated);
+            this.erziehungsBerGueltigAbTxt.Enter += new System.EventHandler(this.gueltigAbTxt_Enter);
             // 
             // erziehungsBerGueltigAbLb
             // 
@@ -1984,6 +1995,7 @@ namespace DrariRia.Controls.Edit {
             this.vertretungsBerGueltigAbTxt.Size = new System.Drawing.Size(294, 20);
             this.vertretungsBerGueltigAbTxt.TabIndex = 0;
             this.vertretungsBerGueltigAbTxt.Validated += new System.EventHandler(this.vertretungsBerGueltigAbTxt_Validated);
+            this.vertretungsBerGueltigAbTxt.Enter += new System.EventHandler(this.gueltigAbTxt_Enter);
             // 
             // vetretungsBerGueltigAbLb
             // 
@@ -2113,6 +2125,7 @@ namespace DrariRia.Controls.Edit {
             this.kostenUenBerGueltigAbTxt.Size = new System.Drawing.Size(294, 20);
             this.kostenUenBerGueltigAbTxt.TabIndex = 4;
             this.kostenUenBerGueltigAbTxt.Validated += new System.EventHandler(this.kostenUenBerGueltigAbTxt_Validated);
+            this.kostenUenBerGueltigAbTxt.Enter += new System.EventHandler(this.gueltigAbTxt_Enter);
             // 
             // kostenUenGueltigAbLb
             // 
