@@ -144,6 +144,8 @@ namespace DrariRia.Controls.Edit
                 // without a date.
                 foreach (NatuerlichePerson kind in Eltern.Values)
                 {
+                    if (onlyKindWithPersonId != 0 && kind.Id != onlyKindWithPersonId)
+                        continue;
                     NatuerlichePersonManager mgr = pool.GetManager<NatuerlichePersonManager>();
                     if (!kind.AnschriftWohnortLoaded)
                         if (StichtagInit.HasValue)
