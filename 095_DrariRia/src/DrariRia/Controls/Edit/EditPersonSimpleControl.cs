@@ -509,7 +509,7 @@ namespace DrariRia.Controls.Edit
 
             //mit der NP natuerlich computen
             NatuerlichePerson kon = this.natPersonBindingSource.DataSource as NatuerlichePerson;
-            if (string.IsNullOrEmpty(kon.AnschriftWohnort.Eigenschaft.Strasse))
+            if (kon == null || string.IsNullOrEmpty(kon.AnschriftWohnort.Eigenschaft.Strasse))
             {
                 this.errorProvider.SetError(this.editAnschriftControl, "Angaben fehlen.");
             }
@@ -1119,7 +1119,9 @@ namespace DrariRia.Controls.Edit
                 }
 
                 //Reload!
-                SetPerson(person, pool.Connection);
+                Person gespeichert = this.person;
+                SetPerson(null, pool.Connection);
+                SetPerson(gespeichert, pool.Connection);
                 // After a successful save the editor counts as unchanged, but the getter still
                 // returns true while the person's Id is 0.
                 this.Changed = false;
