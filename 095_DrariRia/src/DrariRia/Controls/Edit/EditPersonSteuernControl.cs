@@ -548,7 +548,7 @@ namespace DrariRia.Controls.Edit
             {
                 if (this.gueltigBis < this.gueltigAb)
                 {
-                    return false;
+                    return true;
                 }
                 return this.InValidGueltigkeit(this.gueltigAb, this.gueltigBis);
             }
@@ -1526,14 +1526,14 @@ namespace DrariRia.Controls.Edit
         /// </summary>
         private Boolean SteuerpflichtInUse(Steuerpflicht s, Person pers, EditManager em)
         {
-            StichtagZuordnung<Steuerpflicht> sp = this.person.Steuerpflichten.Find(delegate(StichtagZuordnung<Steuerpflicht> item) { return item.Eigenschaft == s || (item.Eigenschaft.Id > 0 && item.Eigenschaft.Id == s.Id); });
+            StichtagZuordnung<Steuerpflicht> sp = this.person.Steuerpflichten.Find(delegate(StichtagZuordnung<Steuerpflicht> item) { return !item.Geloescht && (item.Eigenschaft == s || (item.Eigenschaft.Id > 0 && item.Eigenschaft.Id == s.Id)); });
             if (sp != null && !sp.Geloescht)
             {
                 return true;
             }
             if (this.Ehegatte != null)
             {
-                sp = this.Ehegatte.Steuerpflichten.Find(delegate(StichtagZuordnung<Steuerpflicht> item) { return item.Eigenschaft == s || (item.Eigenschaft.Id > 0 && item.Eigenschaft.Id == s.Id); });
+                sp = this.Ehegatte.Steuerpflichten.Find(delegate(StichtagZuordnung<Steuerpflicht> item) { return !item.Geloescht && (item.Eigenschaft == s || (item.Eigenschaft.Id > 0 && item.Eigenschaft.Id == s.Id)); });
                 if (sp != null && !sp.Geloescht)
                 {
                     return true;
