@@ -162,13 +162,16 @@ namespace DrariRia.Controls.Edit {
             // loading does not mark the control as changed or raise SteuerpflichtChanged.
             changingBinding = true;
             // Binding back to the type first detaches the bindings from the previous object. For
-            // null, the texts and the unbound checkbox are then cleared by hand.
+            // null, the texts and the checkboxes are then cleared by hand.
             bindingSource.DataSource = typeof(Steuerpflicht);
             if (steuerpflicht == null) {
                 steuernummerTxt.Text = string.Empty;
                 finanzamtTxt.Text = string.Empty;
                 gemeindeTxt.Text = string.Empty;
                 kassenzeichenTxt.Text = string.Empty;
+                finSbNameTxt.Text = string.Empty;
+                finSbTelTxt.Text = string.Empty;
+                grosskundeChk.Checked = false;
                 neuChk.Checked = false;
             } else {
                 bindingSource.DataSource = steuerpflicht;
@@ -194,7 +197,7 @@ namespace DrariRia.Controls.Edit {
 
                 // Returns before any field check, and ClearErrors has already run, so a ZM record
                 // without a tax number shows no error icons at all.
-                if (steuerpflicht.Steuerart == Vallalia.Steuerarten.ZM && steuerpflicht.StNr.Trim().Length == 0)
+                if (steuerpflicht.Steuerart == Vallalia.Steuerarten.ZM && string.IsNullOrWhiteSpace(steuerpflicht.StNr))
                     return false;
 
                 // The && short-circuits, so when the tax number fails, the other bound fields are
@@ -218,7 +221,7 @@ namespace DrariRia.Controls.Edit {
             }
 
             // Bei ZM ohne Steuernummer keine weiteren Prüfungen vornehmen
-            if (steuerpflicht.Steuerart == Vallalia.Steuerarten.ZM && steuerpflicht.StNr.Trim().Length == 0) {
+            if (steuerpflicht.Steuerart == Vallalia.Steuerarten.ZM && string.IsNullOrWhiteSpace(steuerpflicht.StNr)) {
                 errorProvider.SetError(steuernummerTxt, null);
                 return false;
             }
