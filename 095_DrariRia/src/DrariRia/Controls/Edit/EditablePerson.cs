@@ -322,9 +322,10 @@ namespace DrariRia.Controls.Edit
 					// Gültigkeiten ab weiter prüfen, nicht mehr gültige Einträge entfernen
 					foreach (EditableDaten edp in new List<EditableDaten>(peEhegatteAlt.DatenList))
 					{
-						// Looks for the old spouse's record whose period contains the end date of
-						// the corrected record; only an unsaved one (Id 0) is removed, stored ones
-						// are kept. Only the first match is considered.
+						// Looks for another record of the old spouse whose period contains the end
+						// date of the corrected record; only an unsaved one (Id 0) is removed, stored
+						// ones are kept. Only the first match is considered.
+						if (edp.Daten == ddEhegatte.Daten) continue;
 						if ((edp.GueltigAb.Date <= ddEhegatte.GueltigBis.Date) && (edp.GueltigBis.Date >= ddEhegatte.GueltigBis.Date))
 						{
 							if (edp.Daten.Id != 0)
@@ -720,6 +721,13 @@ namespace DrariRia.Controls.Edit
 				int newIndex = e.NewIndex;
 				int oldIndex = _person.DatenList.IndexOf(this);
 
+				// A wrapper that is no longer part of the list stops listening.
+				if (oldIndex < 0)
+				{
+					_person.DatenList.ListChanged -= this.personDatenList_ListChanged;
+					return;
+				}
+
 				if (newIndex == oldIndex) return;
 
 				int index = (oldIndex < newIndex) ? -1 : 1;
@@ -765,6 +773,9 @@ namespace DrariRia.Controls.Edit
 						case "JurBranche": this.JurBranche = source.JurBranche; break;
 						case "JurFusionsdatum": this.JurFusionsdatum = source.JurFusionsdatum; break;
 						case "JurFusionMit": this.JurFusionMit = source.JurFusionMit; break;
+						case "JurGeschlecht": this.JurGeschlecht = source.JurGeschlecht; break;
+						case "JurTitel1": this.JurTitel1 = source.JurTitel1; break;
+						case "JurVorname1": this.JurVorname1 = source.JurVorname1; break;
 					}
 				}
 				finally
