@@ -104,8 +104,8 @@ namespace DrariRia.Controls.Edit
                 // Verschiebe X nach links, wenn Editor breiter als rc.
                 ptNew.X -= (Width - rc.Width);
             }
-            Location = new System.Drawing.Point(rc.Left, rc.Bottom);
-            Width = rc.Width;
+            Location = new System.Drawing.Point(ptNew.X, rc.Bottom);
+            Width = Math.Max(Width, rc.Width);
         }
 
         bool IC1EmbeddedEditor.C1EditorValueIsValid()
