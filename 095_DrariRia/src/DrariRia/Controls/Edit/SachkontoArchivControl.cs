@@ -521,6 +521,12 @@ namespace DrariRia.Controls.Edit
                     unlinkedImage = null;
                 }
                 toolTip = null;
+                if (sachkonto != null)
+                {
+                    sachkonto.PropertyChanged -= sachkonto_PropertyChanged;
+                    sachkonto.CurrentDatenPropertyChanged -= sachkonto_CurrentDatenPropertyChanged;
+                    sachkonto = null;
+                }
             }
 
             base.Dispose(disposing);
