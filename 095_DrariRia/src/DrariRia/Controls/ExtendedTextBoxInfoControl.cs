@@ -44,6 +44,7 @@ namespace DrariRia.Controls
                 if (infoText != value)
                 {
                     this.infoText = value;
+                    this.Invalidate();
 
                     // An empty hint drops the painter, so nothing is drawn and its pen, brush,
                     // font and window hook are released.
@@ -77,6 +78,18 @@ namespace DrariRia.Controls
             {
                 this.nativeInfoText.Dispose();
                 this.nativeInfoText = null;
+            }
+        }
+
+        /// <summary>
+        /// <see cref="Control.OnHandleCreated(EventArgs)"/>
+        /// </summary>
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            if (this.nativeInfoText != null && this.nativeInfoText.Handle == IntPtr.Zero)
+            {
+                this.nativeInfoText.AssignHandle(this.Handle);
             }
         }
 
