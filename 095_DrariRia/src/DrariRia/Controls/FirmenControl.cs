@@ -206,21 +206,26 @@ namespace DrariRia.Controls
 
             // While set, selection timer ticks do not raise SelectionChanged during the reload.
             displayList = true;
-            // The filter is dropped before the list is emptied and refilled.
-            bindList.RemoveFilter();
-            bindList.Clear();
-            // The pool wraps the given connection and is disposed after loading. The manager comes
-            // from the pool and is not disposed here.
-            using (ManagerPool pool = new ManagerPool(laufwerk, connection))
+            try
             {
-                var firmMan = pool.GetManager<FirmaManager>();
-                // Only the Firmen that ForCurrentUser keeps for this laufwerk are shown.
-                bindList.AddRange(firmMan.LoadFirmen(true).ForCurrentUser(laufwerk));
+                // The filter is dropped before the list is emptied and refilled.
+                bindList.RemoveFilter();
+                bindList.Clear();
+                // The pool wraps the given connection and is disposed after loading. The manager comes
+                // from the pool and is not disposed here.
+                using (ManagerPool pool = new ManagerPool(laufwerk, connection))
+                {
+                    var firmMan = pool.GetManager<FirmaManager>();
+                    // Only the Firmen that ForCurrentUser keeps for this laufwerk are shown.
+                    bindList.AddRange(firmMan.LoadFirmen(true).ForCurrentUser(laufwerk));
+                }
+                // After loading, no row is preselected.
+                firmGrid.Select(-1, -1);
             }
-            // After loading, no row is preselected.
-            firmGrid.Select(-1, -1);
-
-            displayList = false;
+            finally
+            {
+                displayList = false;
+            }
         }
 
         /// <summary>
