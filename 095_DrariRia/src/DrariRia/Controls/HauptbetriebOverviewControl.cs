@@ -44,6 +44,7 @@ namespace DrariRia.Controls
     private Mandant         _mandant;
 
     private bool _readOnly;
+    private bool? _readOnlyVorSperre;
 
     private VerrechnungsMandant       _hauptbetrieb;
     private readonly int              _colTree;
@@ -133,6 +134,8 @@ namespace DrariRia.Controls
         // Disables the whole toolbar, including the main-business toggle, and the whole grid along
         // with its context menu.
         this._readOnly = value;
+        // A value set from outside replaces the one kept back by a denied load.
+        this._readOnlyVorSperre = null;
 
         this.konsolidierungToolStrip.Enabled = !this._readOnly;
         this.betriebeGrid.Enabled            = !this._readOnly;
@@ -171,6 +174,11 @@ namespace DrariRia.Controls
       }
       // The panel is hidden on every call, so it shows only while the latest load was denied.
       this.missingFirmenzuordnungVisualStylePanel.Visible = false;
+      // A lock left by a denied load is lifted again; the setter drops the kept value.
+      if (this._readOnlyVorSperre.HasValue)
+      {
+        this.ReadOnly = this._readOnlyVorSperre.Value;
+      }
       
       // The client is stored before the button is set. If setting Checked changes the button,
       // CheckStateChanged calls Display again. That nested call finds the flag already matching
@@ -192,7 +200,11 @@ namespace DrariRia.Controls
         Trace.TraceError(aEx.ToString());
 
         this.missingFirmenzuordnungVisualStylePanel.Visible = true;
+        this._hauptbetrieb = null;
+        this._unterbetriebe.Clear();
+        bool readOnlyVorSperre = this._readOnlyVorSperre ?? this._readOnly;
         this.ReadOnly = true;
+        this._readOnlyVorSperre = readOnlyVorSperre;
       }
 
       // Adding, removing and checking all need a loaded main.
@@ -456,7 +468,7 @@ namespace DrariRia.Controls
     private void RemoveUnterbetrieb()
     {
       VerrechnungsMandant selectedMandant = this.SelectedVerrechnungsMandant;
-      if (selectedMandant == null)
+      if (selectedMandant == null || selectedMandant == this._hauptbetrieb)
       {
         return;
       }
