@@ -245,37 +245,42 @@ namespace DrariRia.Controls
             // ResetBindings instead of once per Add.
             bindList.RaiseListChangedEvents = false;
 
-            using (MandantManager mandantManager = new MandantManager(managerPool))
+            try
             {
-                List<Mandant> mandanten = mandantManager.LoadMandanten<Mandant>();
-                if (mandanten.Count > 0)
+                using (MandantManager mandantManager = new MandantManager(managerPool))
                 {
-                    mandantManager.LoadPerson(mandanten, stichtag);
-
-                    foreach (Mandant mandant in mandanten)
+                    List<Mandant> mandanten = mandantManager.LoadMandanten<Mandant>();
+                    if (mandanten.Count > 0)
                     {
-                        // Mandanten listed in FilterMandantenList are excluded by Id. Those
-                        // created after the cut-off date are excluded too, with only the date
-                        // parts compared.
-                        if (FilterMandantenList.Find(delegate(Mandant tmp) { return (mandant.Id == tmp.Id); }) == null)
+                        mandantManager.LoadPerson(mandanten, stichtag);
+
+                        foreach (Mandant mandant in mandanten)
                         {
-                            if (mandant.ErstelltAm.Date <= stichtag.Date)
+                            // Mandanten listed in FilterMandantenList are excluded by Id. Those
+                            // created after the cut-off date are excluded too, with only the date
+                            // parts compared.
+                            if (FilterMandantenList.Find(delegate(Mandant tmp) { return (mandant.Id == tmp.Id); }) == null)
                             {
-                                bindList.Add(mandant);
+                                if (mandant.ErstelltAm.Date <= stichtag.Date)
+                                {
+                                    bindList.Add(mandant);
+                                }
                             }
                         }
                     }
                 }
+                // The list is ordered by Nummer before the filter is applied.
+                bindList.Sort(delegate(Mandant x, Mandant y) { return x.Nummer.CompareTo(y.Nummer); });
+                SetFilter();
             }
-            // The list is ordered by Nummer before the filter is applied.
-            bindList.Sort(delegate(Mandant x, Mandant y) { return x.Nummer.CompareTo(y.Nummer); });
-            SetFilter();
-
-            bindList.RaiseListChangedEvents = true;
-            bindList.ResetBindings();
-            // After a load no Mandant is selected, and the search box gets focus.
-            mandGrid.Select(-1, -1);
-            displayList = false;
+            finally
+            {
+                bindList.RaiseListChangedEvents = true;
+                bindList.ResetBindings();
+                // After a load no Mandant is selected, and the search box gets focus.
+                mandGrid.Select(-1, -1);
+                displayList = false;
+            }
             searchTxt.Focus();
         }
 
