@@ -486,6 +486,10 @@ namespace DrariRia.Design
 
         private void addEstPersonToolStripButton_Click(object sender, EventArgs e)
         {
+            if (_estPersonen == null || CheckBusy())
+            {
+                return;
+            }
             var item = _estPersonen.Add();
             SelectedEstPerson = item;
             abveranlagungsjahrTextBox.SelectAll();
@@ -496,6 +500,11 @@ namespace DrariRia.Design
         {
             var selected = SelectedEstPerson;
             if (selected == null)
+            {
+                return;
+            }
+
+            if (CheckBusy())
             {
                 return;
             }
@@ -628,6 +637,11 @@ namespace DrariRia.Design
         {
             var selected = SelectedEstPerson;
             if (selected == null)
+            {
+                return;
+            }
+
+            if (CheckBusy())
             {
                 return;
             }
