@@ -139,12 +139,12 @@ namespace DrariRia.Design {
 				set {
 					if(this.rechtsform != value) {
 						var oldRf = this.rechtsform;
+						var oldAnzeige = this.Anzeige;
 						this.rechtsform = value;
 						// The old legal form is passed so that its entry moves to the new key
-						// together with the current display area. Anzeige still reads under the
-						// old key here, because rechtsform is already reassigned but the map is
-						// not yet changed.
-						SetInternal(oldRf, this.Anzeige);
+						// together with the current display area. Anzeige is read under the
+						// old key before rechtsform is reassigned.
+						SetInternal(oldRf, oldAnzeige);
 						this.OnPropertyChanged(nameof(Rechtsform));
 					}
 				}
