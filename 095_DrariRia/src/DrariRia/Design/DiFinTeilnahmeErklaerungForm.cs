@@ -41,10 +41,11 @@ namespace DrariRia.Design
       // changes to the object, and the caller saves them later.
       saveSpeichernBn.Text = saveDirect ? "Speichern" : "Übernehmen";
 
-      // Snapshot of the fields this dialog can change. ResetOldValues writes exactly these four
+      // Snapshot of the fields this dialog can change. ResetOldValues writes exactly these five
       // back, so a new edited field must be added here and there.
       oldNimmtTeil = teilnahme.NimmtTeil;
       oldTemporaryDbSaveFile = teilnahme.TemporaryDbSaveFile;
+      oldTemporaryDocumentName = teilnahme.TemporaryDocumentName;
       oldTemporaryDbRemoveFile = teilnahme.TemporaryDbRemoveFile;
       oldChanged = teilnahme.Changed;
     }
@@ -55,6 +56,7 @@ namespace DrariRia.Design
     private readonly bool saveDirect;
     private readonly bool oldNimmtTeil;
     private readonly string oldTemporaryDbSaveFile;
+    private readonly string oldTemporaryDocumentName;
     private readonly bool oldTemporaryDbRemoveFile;
     private readonly bool oldChanged;
     private IContainer components;
@@ -85,7 +87,8 @@ namespace DrariRia.Design
                 this.teilnahme.Bankverbindung == null)
               pool.GetManager<DiFinTeilnahmeManager>().LoadBankverbindung(this.teilnahme, true);
 
-            if (this.teilnahme.Bankverbindung.BankId > 0 && 
+            if (this.teilnahme.Bankverbindung != null &&
+                this.teilnahme.Bankverbindung.BankId > 0 && 
                 this.teilnahme.Bankverbindung.Bank == null)
               pool.GetManager<BankverbindungManager>().LoadBank(this.teilnahme.Bankverbindung, true);
           }
@@ -325,6 +328,7 @@ namespace DrariRia.Design
     {
       teilnahme.NimmtTeil = oldNimmtTeil;
       teilnahme.TemporaryDbSaveFile = oldTemporaryDbSaveFile;
+      teilnahme.TemporaryDocumentName = oldTemporaryDocumentName;
       teilnahme.TemporaryDbRemoveFile = oldTemporaryDbRemoveFile;
       teilnahme.Changed = oldChanged;
     }
