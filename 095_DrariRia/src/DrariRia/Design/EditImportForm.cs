@@ -104,7 +104,10 @@ namespace DrariRia.Design
         private void loadDataBackgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             if (e.Error != null)
+            {
+                pg_ProgressChanged(this, new ProgressChangedEventArgs(0, null));
                 ExceptionHandler.Show(this, e.Error);
+            }
 
             importinformationBindingSource.DataSource = _importinformation;
             mdimportGrid.DataSource = _importinformation.MandantenImportinformationen;
@@ -131,6 +134,7 @@ namespace DrariRia.Design
         {
             if (e.Error != null)
             {
+                pg_ProgressChanged(this, new ProgressChangedEventArgs(0, null));
                 ExceptionHandler.Show(this, e.Error);
                 return;
             }
@@ -145,8 +149,15 @@ namespace DrariRia.Design
                 {
                     mandant.MandantennummerVorprogramm = (int)mdnr;
                     // This throws InvalidOperationException when the chosen client has no address
-                    // code. The row's number has already been assigned by then.
-                    _importinformation.SetAdresscodeFromMandant((int)mdnr);
+                    // code. The row's number has already been assigned by then and stays.
+                    try
+                    {
+                        _importinformation.SetAdresscodeFromMandant((int)mdnr);
+                    }
+                    catch (InvalidOperationException ex)
+                    {
+                        ExceptionHandler.Show(this, ex);
+                    }
                     mdimportGrid.Invalidate();
                 }
             }
@@ -308,6 +319,8 @@ namespace DrariRia.Design
         }
         private void selAdresseButton_Click(object sender, EventArgs e)
         {
+            if (RunningProcess)
+                return;
             // The bindings are refreshed even when the selection is cancelled.
             if (AdressenSelector.ShowDialog<Adresse>(this, _laufwerk, 0, 0, null, out Adresse selectedAdresse))
                 _importinformation.SetPersonImportinformation(selectedAdresse.Adresscode, (int)selectedAdresse.Mandantennummer);
@@ -317,6 +330,8 @@ namespace DrariRia.Design
         }
         private void delAdrButton_Click(object sender, EventArgs e)
         {
+            if (RunningProcess)
+                return;
             _importinformation.DeleteAdressverknuepfung();
             importinformationBindingSource.ResetBindings(false);
             mdimportGrid.Invalidate();
