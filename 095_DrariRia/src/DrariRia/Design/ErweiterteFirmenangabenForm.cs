@@ -244,8 +244,8 @@ namespace DrariRia.Design
             if (e.KeyCode != Keys.Enter && e.KeyCode != Keys.Return)
                 return;
 
-            // Enter skips the merger date while that box is disabled.
-            if (jurFusionsdatumTxt.Enabled)
+            // Enter skips the merger date while that box is read-only.
+            if (!jurFusionsdatumTxt.ReadOnly)
                 jurFusionsdatumTxt.Focus();
             else
                 insolvenzBeginnTxt.Focus();
