@@ -106,9 +106,13 @@ namespace DrariRia.Design {
         }
 
         private void speichernBn_Click(object sender, EventArgs e) {
-            if(Save()) {
-                DialogResult = DialogResult.OK;
-                this.Close();
+            try {
+                if(Save()) {
+                    DialogResult = DialogResult.OK;
+                    this.Close();
+                }
+            } catch(Exception ex) {
+                ExceptionHandler.Show(this, ex);
             }
         }
     }
