@@ -17,6 +17,7 @@ namespace DrariRia.Design
 
 		private void InitializeComponent()
 		{
+			this.components = new System.ComponentModel.Container();
 			this.auswButtonPanel = new System.Windows.Forms.Panel();
 			this.abbrBn = new System.Windows.Forms.Button();
 			this.uebernehmenBn = new System.Windows.Forms.Button();
@@ -31,7 +32,7 @@ namespace DrariRia.Design
 			this.removeFirmaStripBn = new System.Windows.Forms.ToolStripButton();
 			this.showDeletedToolStripButton = new System.Windows.Forms.ToolStripButton();
 			this.splitContainer = new System.Windows.Forms.SplitContainer();
-			this.contextMenuStrip = new System.Windows.Forms.ContextMenuStrip();
+			this.contextMenuStrip = new System.Windows.Forms.ContextMenuStrip(this.components);
 			this.neuenFirmaAnlegenToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.firmaBearbeitenToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.toolStripSeparator3 = new System.Windows.Forms.ToolStripSeparator();
