@@ -29,7 +29,7 @@ namespace DrariRia.Design
         {
             if (string.IsNullOrEmpty(laufwerk))
             {
-                throw new ArgumentNullException("Kein Laufwerk angegeben.", "laufwerk");
+                throw new ArgumentNullException("laufwerk", "Kein Laufwerk angegeben.");
             }
             this.InitializeComponent();
             this.Font = System.Drawing.SystemFonts.MessageBoxFont;

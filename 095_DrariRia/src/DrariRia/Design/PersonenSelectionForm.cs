@@ -61,7 +61,7 @@ namespace DrariRia.Design
 
             if (string.IsNullOrEmpty(laufwerk))
             {
-                throw new ArgumentNullException("Kein Laufwerk angegeben.", "laufwerk");
+                throw new ArgumentNullException("laufwerk", "Kein Laufwerk angegeben.");
             }
 
             // Column indexes are looked up once by name. These names must match the columns
