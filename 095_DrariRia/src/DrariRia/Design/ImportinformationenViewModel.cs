@@ -402,7 +402,7 @@ namespace DrariRia.Design
                         // Each client appears once per firm, so it is saved once per row.
                         pool.GetManager<MandantManager>().SaveMandant(mIfr.Mandant);
 
-                        if (mIfr.OldMandantennummer != mIfr.Mandant.Nummer)
+                        if (mIfr.FirmaId == StandardFirmaId && mIfr.OldMandantennummer != mIfr.Mandant.Nummer)
                         {
                             var prozess = pool.GetManager<ProzessManager>().FindMandantProzess(mIfr.Mandant.Id);
 
