@@ -145,6 +145,8 @@ namespace DrariRia.Design
       {
         components.Dispose();
       }
+      if (disposing && debugForm != null)
+        debugForm.Dispose();
       base.Dispose(disposing);
     }
 
@@ -209,10 +211,12 @@ namespace DrariRia.Design
 
         // With the panel shown, a 3-pixel gap is left below it; when hidden, the grid takes the
         // panel's place.
+        int bottom = splitContainer.Bottom;
         if (value)
           splitContainer.Top = deletedPanel.Bottom + 3;
         else
           splitContainer.Top = deletedPanel.Top;
+        splitContainer.Height = bottom - splitContainer.Top;
       }
     }
 
@@ -517,7 +521,7 @@ namespace DrariRia.Design
 
     private void ShowDebugForm()
     {
-      if (debugForm == null)
+      if (debugForm == null || debugForm.IsDisposed)
       {
         debugForm = new DebugForm(propertyGrid, this.Text);
         debugForm.Show();
