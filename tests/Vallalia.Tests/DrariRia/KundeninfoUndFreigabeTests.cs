@@ -114,6 +114,23 @@ namespace Vallalia.Tests.DrariRiaParts
         }
 
         [Fact]
+        public void TickingDefinedFirmsWithNoCompanyShownKeepsTheReleasesGlobal()
+        {
+            // The company editor shows no company (EditFirmenfreigabeControl.Display(pool, null)); the user then ticks
+            // the defined-companies option.
+            using (var pool = new ManagerPool("W:"))
+            {
+                var model = new EditFirmenfreigabeControl.ViewModel();
+                model.Load(pool, null);
+
+                model.HasDefinedFirms = true;
+
+                Assert.True(model.IsGlobal);
+                Assert.False(model.HasChanges);
+            }
+        }
+
+        [Fact]
         public void AChildSavedWithItsParentFindsTheParent()
         {
             if (adminConnectionString == null)
@@ -166,6 +183,47 @@ namespace Vallalia.Tests.DrariRiaParts
                 pool.GetManager<BeziehungManager>().LoadPerson(item);
                 Assert.Equal("Steuerberater", item.Art.Bezeichnung);
                 Assert.Equal(berater.Id, item.Person.Id);
+            }
+        }
+
+        [Fact]
+        public void ARelationTakenFromThePersonAndSavedThenGivenBackIsStoredAgain()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            using (VallaliaDbConnection con = Open())
+            using (var pool = new ManagerPool("W:", con))
+            using (var control = new EditPersonBeziehungenControl())
+            {
+                var art = new Beziehungsart { Bezeichnung = "Steuerberater" };
+                pool.GetManager<BeziehungsartManager>().Save(art);
+                var berater = new JuristischePerson();
+                var person = new NatuerlichePerson();
+                PersonManager personen = pool.GetManager<PersonManager>();
+                personen.SavePerson(berater);
+                personen.SavePerson(person);
+                var beziehung = new Beziehung { Art = art, Person = berater };
+                pool.GetManager<BeziehungManager>().InsertNew(beziehung);
+                personen.AddBeziehungen(DateTime.MinValue, DateTime.MaxValue, person.Id, beziehung.Id);
+
+                // the relations tab as EditPersonControl sets it up (Init, SetPerson); the row's Zuordnung cell emptied and the
+                // person's save, then the person chosen in it again and saved once more
+                control.Init("W:", null, con);
+                control.SetPerson(personen.LoadPerson(person.Id), con);
+                var zeilen = (System.Collections.IList)typeof(EditPersonBeziehungenControl)
+                    .GetField("bindList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(control);
+                object zeile = Assert.Single(zeilen.Cast<object>());
+                System.Reflection.PropertyInfo zuordnung = zeile.GetType().GetProperty("Zuordnung");
+                zuordnung.SetValue(zeile, Enum.Parse(zuordnung.PropertyType, "None"));
+                control.Save(con);
+                zuordnung.SetValue(zeile, Enum.Parse(zuordnung.PropertyType, "Person"));
+                control.Save(con);
+
+                var geladen = new NatuerlichePerson { Id = person.Id };
+                personen.LoadBeziehungen(geladen, false);
+                StichtagZuordnung<Beziehung> link = Assert.Single(geladen.Beziehungen.Cast<StichtagZuordnung<Beziehung>>().Where(z => !z.Geloescht));
+                Assert.Equal(beziehung.Id, link.Eigenschaft.Id);
             }
         }
 

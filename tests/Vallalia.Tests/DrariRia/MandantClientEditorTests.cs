@@ -18,7 +18,8 @@ namespace Vallalia.Tests.DrariRiaParts
     /// VALLALIA_TEST_PG names: the income-tax persons by year (AbweichendeEstPersonForm) and the OSS filing range that
     /// bounds the OSS dates (MandantFibuDialog), and a year's account assignments (MandantKontenzuordnungenForm) saved with
     /// the client and shown again in the numbers of the year's chart; an establishment added with the editor's "+" and
-    /// saved with the client; the error signs of a refused save in the rows of the faulty year and shareholder.
+    /// saved with the client; the error signs of a refused save in the rows of the faulty year and shareholder; a shareholder
+    /// who joins before the client was founded refused by the save's check; a cash-basis start outside its year refused in the grid.
     /// </summary>
     public sealed class MandantClientEditorTests : IDisposable
     {
@@ -338,6 +339,98 @@ namespace Vallalia.Tests.DrariRiaParts
                     Assert.True(Zeichen("wirtschaftsjahreGrid", wj => ((Wirtschaftsjahr)wj).Beginndatum == DateTime.MinValue));
                     Assert.False(Zeichen("wirtschaftsjahreGrid", wj => ((Wirtschaftsjahr)wj).Beginndatum.Year == 2024));
                     Assert.True(Zeichen("gesellschafterGrid", g => g is Gesellschafter));
+                }
+            }
+        }
+
+        [Fact]
+        public void AShareholderWhoJoinsBeforeTheClientWasFoundedIsRefusedAndTakenOnceHeJoinsAfter()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            using (VallaliaDbConnection con = Open())
+            using (var pool = new ManagerPool("W:", con))
+            {
+                var mandant = new Mandant { Nummer = 1001, Bezeichnung = "Müller KG", Person = Person("Anna"), Gruendungsdatum = new DateTime(2020, 1, 1) };
+                mandant.Wirtschaftsjahre.Add(new Wirtschaftsjahr { Beginndatum = new DateTime(2024, 1, 1), Endedatum = new DateTime(2024, 12, 31) });
+                mandant.WirtschaftsjahreLoaded = true;
+                MandantManager manager = pool.GetManager<MandantManager>();
+                manager.SaveMandant(mandant);
+                NatuerlichePerson bernd = Person("Bernd");
+                pool.GetManager<PersonManager>().SavePerson(bernd);
+
+                // the editor's load and binding of the client and its bank accounts tab (its SetMandant opens the signed-in
+                // clerk's pool, which refuses here), a shareholder added as its "+" adds one, with the person and the entry
+                // date the detail editor sets, then the check of its Save
+                mandant = manager.LoadMandant<Mandant>(mandant.Id);
+                mandant.Person = pool.GetManager<PersonManager>().LoadPerson(mandant.PersonId);
+                manager.LoadWirtschaftsjahre(mandant);
+                Gesellschafter gesellschafter = pool.GetManager<GesellschafterManager>().CreateNewGesellschafter(mandant);
+                gesellschafter.Person = bernd;
+                gesellschafter.Eintrittsdatum = new DateTime(2019, 7, 1);
+                const BindingFlags privat = BindingFlags.NonPublic | BindingFlags.Instance;
+                using (var form = new Form())
+                using (var editor = new EditMandantControl { Dock = DockStyle.Fill })
+                {
+                    form.Controls.Add(editor);
+                    form.Show();
+                    typeof(EditMandantControl).GetField("mandant", privat).SetValue(editor, mandant);
+                    typeof(EditMandantControl).GetMethod("SetBindings", privat).Invoke(editor, null);
+                    var konten = (EditPersonBankverbindungenControl)typeof(EditMandantControl).GetField("editPersonBankverbindungenControl", privat).GetValue(editor);
+                    konten.Init("W:", null, con);
+                    konten.SetPerson(mandant.Person, con, mandant);
+                    Assert.False(editor.ValidSettings(pool));
+
+                    gesellschafter.Eintrittsdatum = new DateTime(2020, 7, 1);
+                    Assert.True(editor.ValidSettings(pool));
+                }
+            }
+        }
+
+        [Fact]
+        public void ACashBasisStartOutsideTheYearIsRefusedAndTheYearKeepsItsDate()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            using (VallaliaDbConnection con = Open())
+            using (var pool = new ManagerPool("W:", con))
+            {
+                var mandant = new Mandant { Nummer = 1001, Bezeichnung = "Müller KG", Person = Person("Anna") };
+                mandant.Wirtschaftsjahre.Add(new Wirtschaftsjahr { Beginndatum = new DateTime(2024, 1, 1), Endedatum = new DateTime(2024, 12, 31),
+                    Versteuerungsart = Versteuerungsart.Ist, VersteuerungAb = new DateTime(2024, 4, 1) });
+                mandant.WirtschaftsjahreLoaded = true;
+                MandantManager manager = pool.GetManager<MandantManager>();
+                manager.SaveMandant(mandant);
+
+                // the editor's load and binding of the client (its SetMandant opens the signed-in clerk's pool, which refuses here),
+                // then a date typed into the year's "Ist-Versteuerung ab" cell and committed as Enter commits it
+                mandant = manager.LoadMandant<Mandant>(mandant.Id);
+                manager.LoadWirtschaftsjahre(mandant);
+                Wirtschaftsjahr wj = mandant.Wirtschaftsjahre.Single();
+                const BindingFlags privat = BindingFlags.NonPublic | BindingFlags.Instance;
+                using (var form = new Form())
+                using (var editor = new EditMandantControl { Dock = DockStyle.Fill })
+                using (var schliessen = new System.Windows.Forms.Timer { Interval = 200 })
+                {
+                    // the warning the editor shows is closed, so that the test ends
+                    schliessen.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f != form).ToList().ForEach(f => f.Close());
+                    schliessen.Start();
+                    form.Controls.Add(editor);
+                    form.Show();
+                    object Field(string name) => typeof(EditMandantControl).GetField(name, privat).GetValue(editor);
+                    typeof(EditMandantControl).GetField("mandant", privat).SetValue(editor, mandant);
+                    typeof(EditMandantControl).GetMethod("SetBindings", privat).Invoke(editor, null);
+                    var grid = (global::C1.Win.C1FlexGrid.C1FlexGrid)Field("wirtschaftsjahreGrid");
+                    grid.Focus();
+                    Assert.True(grid.StartEditing(grid.Rows.Fixed, (int)Field("colWjVersteuerungAb")));
+                    Assert.Equal("01.04.2024", grid.Editor.Text);
+                    grid.Editor.Text = "15.06.2025";
+                    Assert.False(grid.FinishEditing());
+
+                    Assert.Equal(new DateTime(2024, 4, 1), wj.VersteuerungAb);
+                    grid.FinishEditing(true);
                 }
             }
         }

@@ -31,5 +31,26 @@ namespace Vallalia.Tests.Fibu
                 Assert.Equal(UStVAKorrektur.GeloeschtNaechsterMonat, dialog.GetKorrektur());
             }
         }
+
+        [Fact]
+        public void NextReturnDueIsJudgedByTheRhythmOfTheBookingYear()
+        {
+            // Monthly returns in 2024, quarterly from 2025 on; January to March 2024 are filed.
+            var buchung = new BuchungBilanz { Belegdatum = new DateTime(2024, 2, 15), UStVAPreferredDate = BuchungUStVAPreferredDate.Belegdatum, UStVAZeitraum = 202402 };
+            var rhythmus = new SortedDictionary<int, UStVARhythmus> { { 202401, UStVARhythmus.Monat }, { 202501, UStVARhythmus.Quartal } };
+            var abgaben = new List<UStVAAbgabe>();
+            for (int monat = 1; monat <= 3; monat++)
+                abgaben.Add(new UStVAAbgabe { Zeitraum = 202400 + monat, Abgabeart = UStVAAbgabeart.ELSTER });
+
+            using (var dialog = new UStVAFirst_KorrekturDialog(buchung, rhythmus, abgaben, new List<UStVAAbgabe>(), false, false, false,
+                UStVAKorrektur.Keine, false, 0, null))
+            {
+                dialog.Show();
+
+                Assert.Equal(UStVAKorrektur.NaechsterMonat, dialog.GetKorrektur());
+                // April 2024 is the next monthly return, not June under the quarterly rhythm of 2025.
+                Assert.Equal(string.Format("im nächsten abzugebenden Monat ({0:MMMM yyyy})", new DateTime(2024, 4, 1)), dialog.Controls.Find("radioButton1", true)[0].Text);
+            }
+        }
     }
 }

@@ -26,5 +26,15 @@ namespace Vallalia.Tests.Fibu
             Assert.True(UStVAHandler.CheckZM(null, new Dictionary<BuchungBilanz, (bool, BuchungBilanz)> { { Buchung(120m, "ATU12345678"), (false, original) } }, false));
             Assert.False(UStVAHandler.CheckZM(null, new Dictionary<BuchungBilanz, (bool, BuchungBilanz)> { { Buchung(100m, "FR12345678901"), (false, original) } }, false));
         }
+
+        [Fact]
+        public void ReportedBookingMayNotMoveToTheSameMonthOfAnotherYear()
+        {
+            var original = Buchung(100m, "ATU12345678");
+            var verschoben = Buchung(100m, "ATU12345678");
+            verschoben.Belegdatum = new DateTime(2025, 1, 15);
+
+            Assert.False(UStVAHandler.CheckZM(null, new Dictionary<BuchungBilanz, (bool, BuchungBilanz)> { { verschoben, (false, original) } }, false));
+        }
     }
 }

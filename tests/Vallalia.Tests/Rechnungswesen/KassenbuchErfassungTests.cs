@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using DrariRia;
 using Vallalia.Kanzlei;
@@ -111,6 +113,60 @@ namespace Vallalia.Tests.Rechnungswesen
 
             m.SaveKassenBerichtInt(new KassenBericht { MandantId = 1, KontoId = 10, WirtschaftsjahrId = 3, Datum = new DateTime(2024, 5, 5) });
             Assert.True(m.CheckZaehlprotokollIntervall(new DateTime(2024, 5, 6), out faellig, out meldung));
+        }
+
+        [Fact]
+        public void TheCashReportWindowOpensOnItsDayIn2027()
+        {
+            var wj = new Wirtschaftsjahr { Id = 4, Beginndatum = new DateTime(2027, 1, 1), Endedatum = new DateTime(2027, 12, 31) };
+            var m = new TestKasse(new Mandant { Id = 1 }, wj);
+            m.BelegenBuchungsgrundlagenKassenkonto(m.Kasse);
+            m.Datum = new DateTime(2027, 3, 1);
+
+            // KassenHauptForm opens the cash report window on the cash book's day.
+            using (var form = new ErfassenKassenberichtForm(m))
+            {
+                form.Show();
+                Assert.Equal(new DateTime(2027, 3, 1), ((DateTimePicker)form.Controls.Find("dateTimePicker1", true).Single()).Value.Date);
+            }
+        }
+
+        [Fact]
+        public void APartCorrectedAndLeftWithF9CountsInTheRemainderLeftToSplit()
+        {
+            var wj = new Wirtschaftsjahr { Id = 3, Beginndatum = new DateTime(2024, 1, 1), Endedatum = new DateTime(2024, 12, 31) };
+            var m = new TestKasse(new Mandant { Id = 1 }, wj);
+            m.BelegenBuchungsgrundlagenKassenkonto(m.Kasse);
+            var bericht = new KassenBericht { MandantId = 1, KontoId = 10, WirtschaftsjahrId = 3, Datum = new DateTime(2024, 5, 2) };
+            // 100.00 paid out on the cash report, 60.00 and 30.00 of it split so far
+            var bewegung = new KassenBerichtBewegung { Zaehler = 1, Art = KassenberichtBewegung.Betriebsausgaben, Betrag = 100m, Bewegungstext = "Büromaterial" };
+            foreach (var betrag in new[] { 60m, 30m })
+            {
+                var teil = bewegung.CreateTeilbuchung();
+                teil.Betrag = betrag;
+                bewegung.AddTeilbewegung(teil);
+            }
+
+            using (var dialog = new TeilbewegungenDialog(m, bericht, bewegung))
+            {
+                dialog.Show();
+                Control Feld(string name) => dialog.Controls.Find(name, true).Single();
+                void Raise(Control control, string handler, EventArgs e) =>
+                    typeof(Control).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { e.GetType() }, null).Invoke(control, new object[] { e });
+                Assert.Equal(10m.ToString("#,###,##0.00"), Feld("restbetragSumTextBox").Text);
+
+                // the first part is double-clicked for correction and its amount taken as 50.00, then F9 leaves the correction
+                var grid = (global::C1.Win.C1FlexGrid.C1FlexGridBase)Feld("buchungGrid");
+                grid.Row = grid.Rows.Fixed;
+                Raise(grid, "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, 0, 0, 0));
+                Feld("betragTextBox").Text = 50m.ToString("N2");
+                Raise(Feld("betragTextBox"), "OnValidating", new CancelEventArgs());
+                Raise(dialog, "OnKeyUp", new KeyEventArgs(Keys.F9));
+
+                // 50.00 and 30.00 leave 20.00 to split, and the save button's check reads that remainder
+                Assert.Equal(new[] { 50m, 30m }, bewegung.Teilbewegungen.Select(t => t.Betrag).ToArray());
+                Assert.Equal(20m.ToString("#,###,##0.00"), Feld("restbetragSumTextBox").Text);
+            }
         }
 
         private sealed class TestKasse : KasseBaseManagement

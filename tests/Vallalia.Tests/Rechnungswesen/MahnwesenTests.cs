@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using DrariRia;
 using Vallalia.Kanzlei.Text;
@@ -42,12 +43,68 @@ namespace Vallalia.Tests.Rechnungswesen
             }
         }
 
+        [Fact]
+        public void DocumentRangeWhoseUpperBoundIsTheFirstDocumentShowsOnlyThatDocument()
+        {
+            var konto = Konto("1000", 0);
+            using (var form = new Form())
+            using (var liste = new MahnungenListControl { Dock = DockStyle.Fill })
+            {
+                form.Controls.Add(liste);
+                form.Show();
+                liste.DisplayMahnungen(new Dictionary<long, MahnungKonto> { { konto.KontoId, konto } });
+
+                liste.Controls.Find("filterVonBelegTxt", true)[0].Text = "R1";
+                liste.Controls.Find("filterBisBelegTxt", true)[0].Text = "R1";
+                // the list is filtered once typing pauses for 500 ms
+                for (var ende = DateTime.Now.AddSeconds(2); DateTime.Now < ende; System.Threading.Thread.Sleep(20))
+                    Application.DoEvents();
+
+                Assert.Equal(new[] { "R1" }, liste.GetBelegeInView(false).Select(b => b.Belegnummer));
+            }
+        }
+
+        [Fact]
+        public void EditedLetterIsKeptWhenItsAccountIsShownAgain()
+        {
+            // one letter per account for all levels, written with the template of the highest level
+            var parameter = new MahnParameter { MahnstufeAlle = true, MahnbriefHoechsterStufe = true };
+            var stichtag = new DateTime(2024, 6, 30);
+            var berechnet = 0;
+            using (var management = new TestMahnung(new Mandant { Id = 7 }) { Berechnen = (konto, text) => { berechnet++; text.Text = "Mahnbrief " + konto.Kontonummer; } })
+            using (var form = new Form())
+            using (var brief = new MahnbriefControl { Dock = DockStyle.Fill })
+            {
+                form.Controls.Add(brief);
+                form.Show();
+                MahnungKonto a = Konto("1000", 2), b = Konto("1001", 1);
+
+                brief.Display(management, parameter, a, true, stichtag, stichtag);
+                brief.TextControl.InternalControl.Text = "Mahnbrief 1000 geaendert";
+                brief.Display(management, parameter, b, false, stichtag, stichtag);
+                brief.Display(management, parameter, a, false, stichtag, stichtag);
+
+                Assert.Contains("Mahnbrief 1000 geaendert", brief.TextControl.InternalControl.Text);
+                Assert.Equal(2, berechnet);
+            }
+        }
+
+        private static MahnungKonto Konto(string nummer, int mahnstufe)
+        {
+            var konto = new MahnungKonto(7, long.Parse(nummer), 0, nummer, "Kunde " + nummer, "", false, false, "K1");
+            var faellig = new DateTime(2024, 3, 31);
+            for (int i = 1; i <= 3; i++)
+                konto.Belege.Add("R" + i, new MahnungBeleg(konto, 10 + i, "R" + i, faellig, faellig, DateTime.MinValue, 0, 100m, 0m, "") { Mahnstufe = mahnstufe });
+            return konto;
+        }
+
         private sealed class TestMahnung : MahnungBaseManagement
         {
             public TestMahnung(Mandant mandant) : base(mandant) { }
 
             public string KontoVon, KontoBis, Selektion;
             public List<long> Saved;
+            public Action<MahnungKonto, ITxServerTextControl> Berechnen;
 
             public override bool HasPrivileg => true;
             public override bool HasLizenz => true;
@@ -84,7 +141,7 @@ namespace Vallalia.Tests.Rechnungswesen
             protected internal override void ResetMahnungsdrucke(IEnumerable<MahnungsdruckSimple> drucke) => throw new NotSupportedException();
             protected internal override Dictionary<long, ReweVorlagen> LoadMahnbriefVorlagenMandant() => new Dictionary<long, ReweVorlagen>();
             protected internal override string GetErstelltDurch() => "test";
-            protected internal override void CalculateMahnbrief(MahnParameter mahnParameter, MahnungKonto konto, ITxServerTextControl textControl, DateTime beruecksichtigtBis, DateTime zahlbarBis, long vorlageId, int? mahnstufe) => throw new NotSupportedException();
+            protected internal override void CalculateMahnbrief(MahnParameter mahnParameter, MahnungKonto konto, ITxServerTextControl textControl, DateTime beruecksichtigtBis, DateTime zahlbarBis, long vorlageId, int? mahnstufe) => (Berechnen ?? throw new NotSupportedException())(konto, textControl);
             protected internal override void CalculateSaldenbrief(MahnParameter mahnParameter, OposKontoSum konto, DateTime stichtag, ITxServerTextControl textControl, long vorlageId) => throw new NotSupportedException();
             protected internal override void LoadDokument(long dokumentId, string fileName) => throw new NotSupportedException();
             protected internal override void BeginWriteKz() { }

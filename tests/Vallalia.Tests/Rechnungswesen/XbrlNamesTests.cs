@@ -1,5 +1,7 @@
 using System;
+using System.Globalization;
 using System.IO;
+using System.Threading;
 using Vallalia.Rechnungswesen.Xbrl;
 using Xunit;
 
@@ -19,6 +21,45 @@ namespace Vallalia.Tests.Rechnungswesen
 
             Assert.Equal(EBilanzVersionen.E509R31, names.Version);
             Assert.Equal("Bilanz_6.4", XBRLNames.GetElsterDatenart(names.Version));
+        }
+
+        /// <summary>
+        /// The taxonomy file's creation date is written as its other dates are (dd.MM.yyyy); on a machine with
+        /// English regional settings the file is still read and gives that date.
+        /// </summary>
+        [Fact]
+        public void TaxonomyFileIsReadUnderEnglishRegionalSettings()
+        {
+            string laufwerk = WriteTaxonomy("de_xbrl_64.hbf", "<XBRL creationdate=\"31.12.2019\"><TAXO Category=\"gcd\" /></XBRL>");
+            CultureInfo regional = Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = CultureInfo.GetCultureInfo("en-US");
+                XBRLNames names = XBRLNames.GetXbrlNames(laufwerk, EBilanzVersionen.E509R31);
+
+                Assert.Equal(new DateTime(2019, 12, 31), names.CreationDate);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = regional;
+                Directory.Delete(laufwerk, true);
+            }
+        }
+
+        /// <summary>
+        /// Writes the taxonomy as the program's data directory holds it (de_xbrl*.hbf under WINHMD/DATEN/xbrl) and
+        /// returns the drive root.
+        /// </summary>
+        private static string WriteTaxonomy(string fileName, string content)
+        {
+            string laufwerk = Path.Combine(Path.GetTempPath(), "vallalia_xbrl_" + Guid.NewGuid().ToString("N"));
+            string dir = Path.Combine(laufwerk, "WINHMD", "DATEN", "xbrl");
+            Directory.CreateDirectory(dir);
+            string xml = Path.Combine(laufwerk, "taxonomie.xml");
+            File.WriteAllText(xml, content);
+            using (var file = new XbrlFile(Path.Combine(dir, fileName), FileMode.Create, FileAccess.ReadWrite, FileShare.None))
+                file.Save(xml);
+            return laufwerk;
         }
     }
 }

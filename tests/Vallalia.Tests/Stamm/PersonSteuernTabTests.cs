@@ -1,4 +1,7 @@
 using System;
+using System.Linq;
+using System.Reflection;
+using C1.Win.C1FlexGrid;
 using DrariRia;
 using DrariRia.Controls.Edit;
 using Npgsql;
@@ -60,6 +63,84 @@ namespace Vallalia.Tests.Stamm
                     Assert.Equal(Steuerarten.Koerperschaftsteuer, Shown(tab, kst));
                 }
             }
+        }
+
+        [Fact]
+        public void ALiabilityTakenFromThePersonAndGivenBackIsStillStoredAfterSaving()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            var server = new NpgsqlConnectionStringBuilder(adminConnectionString);
+            using (var con = new VallaliaDbConnection(server.Host, server.Port, server.Username, server.Password ?? string.Empty, database))
+            using (var pool = new ManagerPool("W:", con))
+            using (var manager = new ExtendedDbManager(pool))
+            {
+                var anna = new NatuerlichePerson();
+                anna.Daten.Eigenschaft.Name1 = "Berger";
+                pool.GetManager<PersonManager>().SavePerson(anna);
+                long est = Pflicht(pool, anna, Steuerarten.Einkommensteuer);
+
+                using (var tab = new EditPersonSteuernControl { SteuerArt = Steuerarten.Unbekannt })
+                {
+                    tab.Init("W:", null, con);
+                    tab.SetPerson(manager.LoadPersonen(new[] { anna.Id }, DateTime.MinValue)[0].Person, con);
+
+                    // in the row's "Zuordnung" drop-down the user picks nobody, then the person again, and saves
+                    C1FlexGridBase grid = Grid(tab);
+                    int row = Row(grid, tab, est);
+                    grid[row, "Zuordnung"] = "None";
+                    grid[row, "Zuordnung"] = "Person";
+                    tab.Save(con);
+                }
+
+                var gespeichert = pool.GetManager<PersonManager>().LoadAllSteuerpflichten(anna.Id, DateTime.Today).Where(z => z.Eigenschaft.Id == est).ToList();
+                Assert.False(Assert.Single(gespeichert).Eigenschaft.Geloescht);
+            }
+        }
+
+        [Fact]
+        public void APeriodThatEndsBeforeItBeginsIsRefused()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            var server = new NpgsqlConnectionStringBuilder(adminConnectionString);
+            using (var con = new VallaliaDbConnection(server.Host, server.Port, server.Username, server.Password ?? string.Empty, database))
+            using (var pool = new ManagerPool("W:", con))
+            using (var manager = new ExtendedDbManager(pool))
+            {
+                var anna = new NatuerlichePerson();
+                anna.Daten.Eigenschaft.Name1 = "Berger";
+                pool.GetManager<PersonManager>().SavePerson(anna);
+                long est = Pflicht(pool, anna, Steuerarten.Einkommensteuer);
+
+                using (var tab = new EditPersonSteuernControl { SteuerArt = Steuerarten.Unbekannt })
+                {
+                    tab.Init("W:", null, con);
+                    tab.SetPerson(manager.LoadPersonen(new[] { anna.Id }, DateTime.MinValue)[0].Person, con);
+                    C1FlexGridBase grid = Grid(tab);
+                    int row = Row(grid, tab, est);
+                    // the tax office as its cell button's choice sets it; the stored row from 01.01.2020 on is then complete
+                    grid[row, "FA"] = new Finanzamt { Name = "Finanzamt Musterstadt" };
+                    Assert.True(tab.ValidSettings());
+
+                    grid[row, "GueltigBis"] = new DateTime(2019, 12, 31);
+                    Assert.False(tab.ValidSettings());
+                }
+            }
+        }
+
+        /// <summary>The tab's grid of liabilities.</summary>
+        private static C1FlexGridBase Grid(EditPersonSteuernControl tab) =>
+            (C1FlexGridBase)typeof(EditPersonSteuernControl).GetField("steuerpflichtenGrid", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tab);
+
+        /// <summary>The grid row the tab selects for the liability with this id.</summary>
+        private static int Row(C1FlexGridBase grid, EditPersonSteuernControl tab, long steuerpflichtId)
+        {
+            tab.SelectedSteuerpflichtId = steuerpflichtId;
+            Assert.Equal(steuerpflichtId, tab.SelectedSteuerpflicht.Id);
+            return grid.Row;
         }
 
         /// <summary>The kind of the liability the tab selects for this id (null: no row shows it).</summary>

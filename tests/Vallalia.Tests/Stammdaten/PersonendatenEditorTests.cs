@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using DrariRia;
 using DrariRia.Controls.Edit;
 using Npgsql;
@@ -69,6 +70,29 @@ namespace Vallalia.Tests.Stammdaten
             {
                 Assert.Equal("Kraft-Lenz", ((NatuerlichePerson)pool.GetManager<NatuerlichePersonManager>().LoadPerson(personId)).Name1);
             }
+        }
+
+        [Fact]
+        public void ASpouseRemovedFromANewVersionIsAlsoRemovedFromTheOldSpousesDataFromThatDateOn()
+        {
+            // two stored spouses, each with the data of the other, as the editor holds them after loading them
+            // (LoadPersonendatendaten with the spouses' data)
+            var anna = new NatuerlichePerson { Id = 1 };
+            var bernd = new NatuerlichePerson { Id = 2 };
+            anna.SetDatenAll(Array.Empty<StichtagZuordnung<NatPersDaten>>());
+            bernd.SetDatenAll(Array.Empty<StichtagZuordnung<NatPersDaten>>());
+            anna.Daten.Eigenschaft.Ehegatte = bernd;
+            bernd.Daten.Eigenschaft.Ehegatte = anna;
+
+            // a new version of Anna's data from 01.01.2024 on, whose spouse the user removes (NatEhegatteRemoveStripBn)
+            var editable = new EditablePerson(anna);
+            var ab2024 = editable.DatenAdd(anna.Daten.Eigenschaft, new DateTime(2024, 1, 1));
+            editable.ChangeOldEhegatte(ab2024, null);
+
+            Assert.Null(ab2024.NatEhegatte);
+            NatPersDaten BerndAm(DateTime tag) => bernd.DatenAll.Single(d => !d.Geloescht && d.GueltigAb <= tag && d.GueltigBis >= tag).Eigenschaft;
+            Assert.Same(anna, BerndAm(new DateTime(2023, 6, 1)).Ehegatte);
+            Assert.Null(BerndAm(new DateTime(2024, 6, 1)).Ehegatte);
         }
 
         private VallaliaDbConnection Open()
