@@ -10,9 +10,6 @@ namespace Vallalia.Kanzlei.Scan.WIA
 
 		private IScanProfileMgr _comObject;
 
-		[DllImport("ole32.dll")]
-		private static extern int PropVariantClear(ref PropVariant pvar);
-
 		public ScanProfileManager()
 		{
 			// Activator.CreateInstance throws COMException when this class is not registered.
@@ -132,7 +129,7 @@ namespace Vallalia.Kanzlei.Scan.WIA
 					{
 						for (int i = 0; i < values.Length; i++)
 						{
-							PropVariantClear(ref values[i]);
+							values[i].Clear();
 						}
 					}
 				}
