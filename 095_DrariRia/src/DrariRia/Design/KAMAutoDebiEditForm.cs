@@ -63,6 +63,14 @@ namespace DrariRia.Design
             DialogResult = DialogResult.Cancel;
         }
 
+        protected override void OnFormClosing(FormClosingEventArgs e)
+        {
+            base.OnFormClosing(e);
+
+            if (!e.Cancel && DialogResult != DialogResult.OK)
+                autoDebi = backupAutoDebi;
+        }
+
         private void ClearErrors()
         {
             errorProvider.SetError(errorLabel, string.Empty);
