@@ -183,7 +183,7 @@ namespace DrariRia.Design
       // Abort comes from Abbrechen and discards silently, and OK follows a successful save. Any
       // other close asks when there are unsaved changes: Cancel keeps the form open, Yes saves and
       // stays open if saving fails, No closes without saving.
-      if (!e.Cancel && this.DialogResult != DialogResult.Abort && this.DialogResult != DialogResult.OK && this.Sachkonto.ChangedDatas)
+      if (!e.Cancel && this.DialogResult != DialogResult.Abort && this.DialogResult != DialogResult.OK && this.Sachkonto != null && this.Sachkonto.ChangedDatas)
       {
         DialogResult result = System.Windows.Forms.MessageBox.Show(this, "Sie haben Änderungen am Konto vorgenommen.\r\nMöchten Sie diese speichern?", "Änderungen speichern?", System.Windows.Forms.MessageBoxButtons.YesNoCancel, System.Windows.Forms.MessageBoxIcon.Question);
         if (result == System.Windows.Forms.DialogResult.Cancel)
@@ -197,7 +197,7 @@ namespace DrariRia.Design
       }
 
       // A cancelled close leaves the form open, and the title must keep following the Bezeichnung.
-      if (!e.Cancel)
+      if (!e.Cancel && this.currentKonto != null)
       {
         this.currentKonto.CurrentDatenPropertyChanged -= this.currentKonto_CurrentDatenPropertyChanged;
       }
