@@ -38,7 +38,14 @@ namespace DrariRia.Design
 
 			protected override void SetItem(int index, DisplayObject item)
 			{
+				var oldItem = this[index];
+
 				base.SetItem(index, item);
+
+				if (oldItem.Konto != null)
+				{
+					existingKonten.Remove(oldItem.Konto);
+				}
 
 				if (item.Konto != null)
 				{
