@@ -112,7 +112,7 @@ namespace DrariRia.Design
 					if (fromKtoNr > 0 && fromKontenplanNr > 0)
 					{
 						int.TryParse(konto.GetKontonummer(fromKontenplanNr), out var nr);
-						isVisible = nr >= fromKtoNr;
+						isVisible = isVisible && nr >= fromKtoNr;
 					}
 				}
 				// A set function filter overrides everything evaluated above. A row is shown only
@@ -2796,7 +2796,7 @@ namespace DrariRia.Design
 
 			var textDrawn = e.Bounds;
 			textDrawn.X += treeIndent * grid.Tree.Indent + (vallaliaKontenFileExists ? vallaliaKontenFileKontoInsideImage.Width : 0);
-			textDrawn.Width -= treeIndent * grid.Tree.Indent - (vallaliaKontenFileExists ? vallaliaKontenFileKontoInsideImage.Width : 0);
+			textDrawn.Width -= treeIndent * grid.Tree.Indent + (vallaliaKontenFileExists ? vallaliaKontenFileKontoInsideImage.Width : 0);
 
 			var maxWidthNr = 0;
 			if (disp.IsPosition)
@@ -3072,13 +3072,13 @@ namespace DrariRia.Design
 			if (managerPool == null)
 				throw new ArgumentNullException("managerPool");
 
+			var redrawOld = kontenGrid.Redraw;
 			try
 			{
 				if (askBeforeChangeView && !AskYesNoChangeView())
 					return false;
 
 				Cursor = Cursors.WaitCursor;
-				var redrawOld = kontenGrid.Redraw;
 				kontenGrid.Redraw = false;
 
 				// kontenplaene is the same list instance that columnFilter was given in the
@@ -3119,6 +3119,7 @@ namespace DrariRia.Design
 			finally
 			{
 				Cursor = Cursors.Default;
+				kontenGrid.Redraw = redrawOld;
 				if (display)
 					DisplayKonten();
 			}
