@@ -977,6 +977,7 @@ namespace DrariRia.Design
 				Dictionary<long, Kontenplan> dict;
 				using (SachkontenManager manager = new SachkontenManager(this.laufwerk))
 					dict = manager.LoadKontenplaene();
+				this.bindList.Clear();
 				bindList.AddRange(dict.Values);
 
 				// The list is ordered by plan number, ascending.
