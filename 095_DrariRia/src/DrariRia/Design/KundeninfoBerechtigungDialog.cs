@@ -561,9 +561,9 @@ namespace DrariRia.Design {
 			public bool SelectedGroupPermissionMayRead {
 				get => this.SelectedGroupPermission?.MayRead == true;
 				set {
-					// Precondition: SelectedGroupPermission must be set. The getter tolerates
-					// null, but this setter does not.
-					if (this.SelectedGroupPermission.MayRead != value) {
+					// Like the getter, this setter tolerates a null SelectedGroupPermission and
+					// then does nothing.
+					if (this.SelectedGroupPermission != null && this.SelectedGroupPermission.MayRead != value) {
 						this.SelectedGroupPermission.MayRead = value;
 						this.SelectedGroupPermission.Changed = true;
 						this.OnPropertyChanged(nameof(SelectedGroupPermissionMayRead));
@@ -593,7 +593,7 @@ namespace DrariRia.Design {
 			public bool SelectedGroupPermissionMayWrite {
 				get => this.SelectedGroupPermission?.MayWrite == true;
 				set {
-					if (this.SelectedGroupPermission.MayWrite != value) {
+					if (this.SelectedGroupPermission != null && this.SelectedGroupPermission.MayWrite != value) {
 						this.SelectedGroupPermission.MayWrite = value;
 						this.SelectedGroupPermission.Changed = true;
 						this.OnPropertyChanged(nameof(SelectedGroupPermissionMayWrite));
@@ -650,7 +650,7 @@ namespace DrariRia.Design {
 			private void SetChildPermissions(KundeninfoGruppe group, bool? mayRead, bool? mayWrite) {
 				foreach (var child in group.Childs) {
 					ZisGroupPermission permission = this.Permissions.FirstOrDefault(x => x.ZisGroup == child);
-					if (permission == null) return;
+					if (permission == null) continue;
 					if (mayRead != null) permission.MayRead = mayRead.Value;
 					if (mayWrite != null) permission.MayWrite = mayWrite.Value;
 					if (child.Childs.Count > 0) {
