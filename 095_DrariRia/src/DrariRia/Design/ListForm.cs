@@ -261,6 +261,11 @@ namespace DrariRia.Design
             {
                 bindingSource.Position = index;
                 this.SelectTabPage(t);
+                MyTabPage selectedPage = this.tabControl1.SelectedTab as MyTabPage;
+                if (selectedPage != null)
+                {
+                    this.OnTabPageEnter(selectedPage, EventArgs.Empty);
+                }
                 return true;
             }
             return false;
