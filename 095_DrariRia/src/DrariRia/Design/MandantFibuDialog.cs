@@ -442,6 +442,10 @@ namespace DrariRia.Design
                     // Yes runs the Übernehmen handler, so the same OSS and VAT ID checks apply as
                     // for the button.
                     ueberBn.PerformClick();
+                    if (!isButtonClose) {
+                        e.Cancel = true;
+                        return;
+                    }
                     DialogResult = DialogResult.OK;
                 }
             }
@@ -641,7 +645,7 @@ namespace DrariRia.Design
                     mandant.UStId = ustidTextBox.Text;
                 }
                 else {
-                    if (result != null && !string.IsNullOrWhiteSpace(errorMessage)) {
+                    if (!string.IsNullOrWhiteSpace(errorMessage)) {
                         MessageBox.Show(this, errorMessage, "Fehler beim Aufruf", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     }
                     return;
@@ -904,10 +908,10 @@ namespace DrariRia.Design
                     mandant.UStVAKonsoHauptmandant = false;
                 }
                 else {
-                    if (result != null && !string.IsNullOrWhiteSpace(message)) {
+                    if (!string.IsNullOrWhiteSpace(message)) {
                         MessageBox.Show(this, message, "Fehler beim Aufruf", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     }
-                    mandant.UStVAKonsoHauptmandant = true;
+                    mandant.UStVAKonsoHauptmandant = string.IsNullOrWhiteSpace(message);
                 }
             }
             else {
@@ -962,7 +966,10 @@ namespace DrariRia.Design
                         ExecuteUstvalibWithReflectionEx("AuswahlUStVAVerbuchungskonten", parameterTypes.ToArray(), new object[] { this, laufwerk, mandant }, out zzzNoMessageZzz);
                         string checkMessage;
                         var isOk = ExecuteUstvalibWithReflectionEx("CheckKonten", new[] { typeof(string), typeof(Mandant) }, new object[] { laufwerk, mandant }, out checkMessage);
-                        if (!(isOk is bool)) {
+                        if (isOk is bool ok && ok) {
+                            mandant.UStVAVerbuchung = true;
+                        }
+                        else {
                             mandant.UStVAVerbuchung = false;
                             verbuchungUstvaSvzErgebnisCheckBox.Checked = false;
                         }
