@@ -211,6 +211,10 @@ namespace DrariRia.Design
             decimal betragPrev = 0;
             for (int i = 0; i < stichtagZuordnungCollection.Count; ++i)
             {
+                if (stichtagZuordnungCollection[i].Geloescht)
+                {
+                    continue;
+                }
                 decimal betragNext = 0;
                 // An entry without Eigenschaft counts as 0 paid-in capital and still becomes the
                 // base for the next difference.
