@@ -23,6 +23,7 @@ namespace DrariRia.Design
         private readonly string laufwerk;
         private readonly Mandant mandant;
         private readonly bool changedBackup;
+        private readonly bool autoGewinnverbuchungBackup;
 
         private Vallalia.ComponentModel.BindingListView<MandantGewinnverteilungskonto> jahresueberschussKontoListBackup;
         private Vallalia.ComponentModel.BindingListView<MandantGewinnverteilungskonto> jahresfehlbetragKontoListBackup;
@@ -101,6 +102,7 @@ namespace DrariRia.Design
             // Captured before any binding or loading can touch the Mandant, so Cancel can restore
             // it.
             changedBackup = mandant.Changed;
+            autoGewinnverbuchungBackup = mandant.AutoGewinnverbuchung;
             this.laufwerk = laufwerk;
             this.mandant = mandant;
 
@@ -225,7 +227,7 @@ namespace DrariRia.Design
             MandantGewinnverteilungskonto konto = SelectedJahresueberschusskonto;
             if (konto != null)
             {
-                // The selected row receives the remaining share, rounded to 2 places, and its
+                // The selected row receives the remaining share, rounded to 9 places, and its
                 // fraction is derived from it. For example, a remainder of 25 gives 1/4.
                 konto.Prozent = this.ProzentRestwert(konto, this.mandant.Jahresueberschusskonten);
                 Fraction frac = new Fraction(konto.Prozent / 100);
@@ -295,7 +297,7 @@ namespace DrariRia.Design
 
                         // Strikes out rows whose chosen Sachkonto is itself marked deleted. The
                         // share is still shown.
-                        if (konto != null && konto.Konto != null && konto.Konto.Geloescht)
+                        if (konto != null && konto.Konto != null && konto.Konto.Geloescht && !row.StyleNew.Font.Strikeout)
                         {
                             row.StyleNew.Font = new Font(row.StyleNew.Font, FontStyle.Strikeout);
                         }
@@ -572,7 +574,7 @@ namespace DrariRia.Design
                             continue;
                         }
 
-                        if (konto != null && konto.Konto != null && konto.Konto.Geloescht)
+                        if (konto != null && konto.Konto != null && konto.Konto.Geloescht && !row.StyleNew.Font.Strikeout)
                         {
                             row.StyleNew.Font = new Font(row.StyleNew.Font, FontStyle.Strikeout);
                         }
@@ -739,6 +741,7 @@ namespace DrariRia.Design
         {
             // Restores the Changed flag captured when the dialog opened. This undoes the change
             // marks set by edits.
+            this.mandant.AutoGewinnverbuchung = this.autoGewinnverbuchungBackup;
             this.mandant.Changed = this.changedBackup;
 
             // List change events are suspended while each list is rebuilt, so the grids do not
@@ -930,8 +933,8 @@ namespace DrariRia.Design
 
         /// <summary>
         /// Gives the share still missing to reach 100% for the given row. Other rows are matched by
-        /// KontoId, not by reference. Rows marked Geloescht are still added in. The result is
-        /// rounded to 2 places: if the others sum to 33.333333333, the result is 66.67.
+        /// KontoId, not by reference. Rows marked Geloescht are skipped. The result is
+        /// rounded to 9 places: if the others sum to 33.333333333, the result is 66.666666667.
         /// </summary>
         private decimal ProzentRestwert(MandantGewinnverteilungskonto konto, IEnumerable<MandantGewinnverteilungskonto> konten)
         {
@@ -939,13 +942,13 @@ namespace DrariRia.Design
 
             foreach (MandantGewinnverteilungskonto item in konten)
             {
-                if (item.KontoId != konto.KontoId)
+                if (item.KontoId != konto.KontoId && !item.Geloescht)
                 {
                     gesamt += item.Prozent;
                 }
             }
 
-            return Math.Round(100 - gesamt, 2, MidpointRounding.ToEven);
+            return Math.Round(100 - gesamt, 9, MidpointRounding.ToEven);
         }
 
         private bool ValidateData()
@@ -1019,7 +1022,7 @@ namespace DrariRia.Design
 
             /// <summary>
             /// Works on absolute values so that negative numerators reduce as well. Euclid's
-            /// algorithm by repeated subtraction: 125 and 1000 end at 125.
+            /// algorithm by repeated remainders: 125 and 1000 end at 125.
             /// </summary>
             private long GreatestCommonDivider()
             {
@@ -1033,10 +1036,9 @@ namespace DrariRia.Design
 
                 while (b != 0)
                 {
-                    if (a > b)
-                        a = a - b;
-                    else
-                        b = b - a;
+                    long t = a % b;
+                    a = b;
+                    b = t;
                 }
 
                 return a;
