@@ -620,8 +620,11 @@ namespace DrariRia.Design
         {
             // Replaces the whole list with the snapshot. Added entries, Geloescht flags and edits
             // to the shown objects are all dropped.
-            mandant.OSSNiederlWarenl.Clear();
-            mandant.OSSNiederlWarenl.AddRange(oldList);
+            if (oldList != null)
+            {
+                mandant.OSSNiederlWarenl.Clear();
+                mandant.OSSNiederlWarenl.AddRange(oldList);
+            }
 
             isButtonClose = true;
             DialogResult  = DialogResult.Cancel;
