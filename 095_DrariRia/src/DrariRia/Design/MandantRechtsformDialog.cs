@@ -335,8 +335,8 @@ namespace DrariRia.Design
 
                 if (!String.IsNullOrEmpty(fileName))
                 {
-                    PreviewDokumentForm dokForm = new PreviewDokumentForm(fileName);
-                    dokForm.ShowDialog(parentForm);
+                    using (PreviewDokumentForm dokForm = new PreviewDokumentForm(fileName))
+                        dokForm.ShowDialog(parentForm);
                 }
 
                 if (parentForm != null)

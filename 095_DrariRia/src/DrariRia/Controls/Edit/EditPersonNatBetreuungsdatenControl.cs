@@ -1150,8 +1150,8 @@ namespace DrariRia.Controls.Edit {
 
                 // An empty name opens no preview, but the cursor is still reset.
                 if (!string.IsNullOrEmpty(fileName)) {
-                    PreviewDokumentForm docFrm = new PreviewDokumentForm(fileName);
-                    docFrm.ShowDialog(frm);
+                    using (PreviewDokumentForm docFrm = new PreviewDokumentForm(fileName))
+                        docFrm.ShowDialog(frm);
                 }
 
                 if (frm != null)
