@@ -99,8 +99,9 @@ namespace DrariRia.Design
 
         private void saveButton_Click(object sender, EventArgs e)
         {
-            // The worker receives the same list instance the grid edits.
-            backgroundWorker.RunWorkerAsync(_selected);
+            // The worker receives a copy of the list the grid edits.
+            if(backgroundWorker.IsBusy) return;
+            backgroundWorker.RunWorkerAsync(new List<Mandant>(_selected));
         }
 
         private void backgroundWorker_DoWork(object sender, DoWorkEventArgs e)
@@ -164,7 +165,7 @@ namespace DrariRia.Design
                 if(!File.Exists(data)) return;
                 
                 Help.ShowHelp(this, data, HelpNavigator.TopicId, "1098");
-                hlpevent.Handled = false;
+                hlpevent.Handled = true;
             }
             catch (Exception ex)
             {
