@@ -226,7 +226,7 @@ namespace DrariRia.Design
                 level = 1;
             }
 
-            for (int i = 0; i < collection.Count; i++)
+            for (int i = 0; collection != null && i < collection.Count; i++)
             {
                 AnnuitaetendarlehenItem item = collection[i];
 
@@ -641,6 +641,11 @@ namespace DrariRia.Design
                 info.UseShellExecute = false;
 
                 System.Diagnostics.Process p = System.Diagnostics.Process.Start(info);
+
+                if (p != null)
+                {
+                    p.Dispose();
+                }
             }
         }
 
