@@ -463,9 +463,16 @@ namespace DrariRia.Design
                 }
             }
 
-            await _viewModel.DetermineFirmsRelease(firmIds.ToArray());
-            // Runs after the await, back on the UI thread, with the newly determined tasks.
-            relationsControl.DisplayTasks(_viewModel.Tasks);
+            try
+            {
+                await _viewModel.DetermineFirmsRelease(firmIds.ToArray());
+                // Runs after the await, back on the UI thread, with the newly determined tasks.
+                relationsControl.DisplayTasks(_viewModel.Tasks);
+            }
+            catch (Exception exc)
+            {
+                ExceptionHandler.Show(this, exc);
+            }
         }
 
         private async void okBn_Click(object sender, EventArgs e)
