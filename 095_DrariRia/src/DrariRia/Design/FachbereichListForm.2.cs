@@ -205,7 +205,7 @@ namespace DrariRia.Design
 			// means the current state is shown.
 			if (!string.IsNullOrEmpty(this.stichtagTxt.Text))
 			{
-				stichtag = System.DateTime.Parse(this.stichtagTxt.Text);
+				stichtag = System.DateTime.ParseExact(this.stichtagTxt.Text, "dd.MM.yyyy", CultureInfo.InvariantCulture);
 			}
 
 			// The data is reloaded only on the first call or when the cutoff date has changed.

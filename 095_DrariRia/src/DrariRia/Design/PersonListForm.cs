@@ -240,7 +240,7 @@ namespace DrariRia.Design
 
             // Stichtag wenn dann einlesen
             if (!string.IsNullOrEmpty(stichtagTxt.Text))
-                stichtag = DateTime.Parse(stichtagTxt.Text);
+                stichtag = DateTime.ParseExact(stichtagTxt.Text, "dd.MM.yyyy", CultureInfo.InvariantCulture);
 
             // Loads only on the first run or when the key date has changed; Reload clears
             // secondRun to force a load anyway. Changing the filter or the selection alone never
