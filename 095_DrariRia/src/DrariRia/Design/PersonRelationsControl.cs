@@ -240,7 +240,7 @@ namespace DrariRia.Design
           }
 
           personRelations = prx.GetPersonRelations().ToList();
-          mandantRelations = pr.GetMandantRelations().ToList();
+          mandantRelations = prx.GetMandantRelations().ToList();
           if (personRelations.Count > 0 || mandantRelations.Count > 0)
           {
             CreatePlaceholderRow(prRow);
