@@ -92,6 +92,7 @@ namespace DrariRia.Design
             set
             {
                 Boolean bSelected = false;
+                this.asyncSelId = 0;
 
                 if (value > 0)
                 {
@@ -327,6 +328,7 @@ namespace DrariRia.Design
                     ExceptionHandler.Show(e.Error);
                 }
 
+                this.asyncTimer_Tick(this.asyncTimer, EventArgs.Empty);
                 this.selectIds = null;
                 this.StatusChanged(new StatusChangedEventArgs(string.Empty, -2));
                 GC.Collect();
@@ -402,6 +404,7 @@ namespace DrariRia.Design
             if (selPersonen.Count == 0 && !this.allowNone)
             {
                 MessageBox.Show("Bitte wählen Sie zuerst mindestens eine Person aus.", "Keine Person ausgewählt", System.Windows.Forms.MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                this.SetFilter();
                 return;
             }
 
@@ -442,6 +445,10 @@ namespace DrariRia.Design
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            if (disposing && this.extendedAsyncDbManager != null && this.extendedAsyncDbManager.IsBusy)
+            {
+                this.extendedAsyncDbManager.CancelAsync();
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
