@@ -975,6 +975,10 @@ namespace DrariRia.Design
             {
                 personTextBox.Text = _currentKonto.CurrentDaten.Person.GetFullName();
             }
+            else
+            {
+                personTextBox.Text = string.Empty;
+            }
 
             DisplayBankverbindungen();
 
@@ -1542,13 +1546,9 @@ namespace DrariRia.Design
         private void SelBank(ComboBox blzComboBox, List<BankDisplay> bankList)
         {
             BankDisplay bd = blzComboBox.SelectedItem as BankDisplay;
-            if (bd == null)
-            {
-                return;
-            }
 
             // The dialog works on OeffEinrichtung, so the current bank is passed in as the base
-            // type.
+            // type. Without a selection, null is passed in.
             OeffEinrichtung tmp = bd;
             if (!Selector.ShowDialogOeffEinrichtungen(this, _laufwerk, OeffEinrichtungExtendedTypes.Bank, ref tmp))
             {
