@@ -369,13 +369,13 @@ namespace DrariRia.Design
         }
 
         /// <summary>
-        /// A date of DateTime.MaxValue is shown as an empty field.
+        /// A date of DateTime.MaxValue or the DateTime.MinValue placeholder is shown as an empty field.
         /// </summary>
         private void bindingGueltig_Format(object sender, ConvertEventArgs e)
         {
             if (e.Value is DateTime time)
             {
-                if (time.Date == DateTime.MaxValue.Date)
+                if (time.Date == DateTime.MaxValue.Date || time.Date == DateTime.MinValue.Date)
                 {
                     e.Value = null;
                 }
