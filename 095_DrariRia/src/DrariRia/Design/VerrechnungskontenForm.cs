@@ -292,7 +292,7 @@ namespace DrariRia.Design
 	        this.vkzGrid.Rows.DefaultSize = 17;
 	        this.vkzGrid.Rows.MinSize = 20;
 	        this.vkzGrid.SelectionMode = C1.Win.C1FlexGrid.SelectionModeEnum.Cell;
-	        this.vkzGrid.ShowButtons = C1.Win.C1FlexGrid.ShowButtonsEnum.WhenEditing;
+	        this.vkzGrid.ShowButtons = C1.Win.C1FlexGrid.ShowButtonsEnum.Always;
 	        this.vkzGrid.Size = new System.Drawing.Size(565, 268);
 	        this.vkzGrid.StyleInfo = resources.GetString("vkzGrid.StyleInfo");
 	        this.vkzGrid.TabIndex = 11;
