@@ -144,6 +144,7 @@ namespace DrariRia.Design
 				}else{
 					DialogResult result = MessageBox.Show(this, "Es wurden Änderungen an den Bausteinen vorgenommen.\r\nMöchten Sie diese Übernehmen?", "Bausteine übernehmen?", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
 					if (result == DialogResult.Yes) {
+						this.EditFinish();
 						this.bausteinEditor.EndEdit();
 					}else if (result == DialogResult.No) {
 						this.bausteinEditor.CancelEdit();
