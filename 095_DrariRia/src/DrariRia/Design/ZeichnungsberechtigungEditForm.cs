@@ -21,6 +21,7 @@ namespace DrariRia.Design
         private bool backupZeichnB;
         private IDictionary<long, long> backupListZeichnB;
         private List<GeschaeftsfuehrerLimit> backupLimits;
+        private List<Tuple<DateTime, decimal, bool>> backupLimitWerte;
         private readonly int colLimitGueltigAb;
         private readonly DateTime stichTag;
         private bool nurEinGeschaeftsfuehrer;
@@ -51,9 +52,11 @@ namespace DrariRia.Design
 
             zeichnungsberechtigungCb.Enabled = true;
             backupLimits =new List<GeschaeftsfuehrerLimit>();
+            backupLimitWerte = new List<Tuple<DateTime, decimal, bool>>();
             foreach (GeschaeftsfuehrerLimit limit in gf.Limits)
             {
                 backupLimits.Add(limit);
+                backupLimitWerte.Add(Tuple.Create(limit.GueltigAb, limit.LimitBerechtigung, limit.Geloescht));
             }
 
             geschaeftsfuehrer = gf;
@@ -268,8 +271,12 @@ namespace DrariRia.Design
             geschaeftsfuehrer.Zeichnungsberechtigt = backupZeichnB;
             geschaeftsfuehrer.ZeichnungsBerZugeordneteGeschaeftsfuehrer = backupListZeichnB;
             geschaeftsfuehrer.Limits.Clear();
-            foreach (GeschaeftsfuehrerLimit limit in backupLimits)
+            for (int i = 0; i < backupLimits.Count; i++)
             {
+                GeschaeftsfuehrerLimit limit = backupLimits[i];
+                limit.GueltigAb = backupLimitWerte[i].Item1;
+                limit.LimitBerechtigung = backupLimitWerte[i].Item2;
+                limit.Geloescht = backupLimitWerte[i].Item3;
                 geschaeftsfuehrer.AddLimit(limit);
             }
             DialogResult = DialogResult.Cancel;
@@ -698,6 +705,10 @@ namespace DrariRia.Design
             if (disposing && components != null)
             {
                 components.Dispose();
+            }
+            if (disposing && geschaeftsfuehrer != null)
+            {
+                geschaeftsfuehrer.PropertyChanged -= geschaeftsfuehrer_PropertyChanged;
             }
             base.Dispose(disposing);
         }
