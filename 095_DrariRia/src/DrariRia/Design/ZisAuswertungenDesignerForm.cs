@@ -85,12 +85,12 @@ namespace DrariRia.Design
         {
             base.OnShown(e);
             // Usage statistics are recorded only in intranet mode. Without an authenticated user
-            // the method returns before any report is loaded or shown.
+            // no statistics are recorded.
             if (AuthContext.Mode == AuthenticationMode.Intranet)
             {
                 IAccount user = AuthContext.GetAuthenticatedUser(this.laufwerk, true);
-                if (user == null) return;
-                vallalia.appstatistics.Statistics.Instance.Collect(this.laufwerk, 24101, (uint)user.SBNummer, 1);
+                if (user != null)
+                    vallalia.appstatistics.Statistics.Instance.Collect(this.laufwerk, 24101, (uint)user.SBNummer, 1);
             }
             // Reports must be bound first, because SelectedAuswertung reads the grid row that
             // binding creates.
@@ -404,7 +404,7 @@ namespace DrariRia.Design
             if (this.auswertungColsGrid.ClientRectangle.Width - minWidth < 200)
                 col2.WidthDisplay = 200;
             else
-                col2.WidthDisplay = this.auswertungColsGrid.ClientRectangle.Width - 50;
+                col2.WidthDisplay = this.auswertungColsGrid.ClientRectangle.Width - minWidth;
         }
 
         private void auswertungColsGrid_SizeChanged(object sender, EventArgs e)
