@@ -69,6 +69,7 @@ namespace DrariRia.Design
         {
             base.OnShown(e);
 
+            var shownGroup = this.mainGroup;
             foreach (var kundeninfoGruppe in this.mainGroups)
             {
                 // Matching by Id, not by reference, lets mainGroup be a different instance from
@@ -76,13 +77,14 @@ namespace DrariRia.Design
                 if (kundeninfoGruppe.Id == this.mainGroup.Id)
                 {
                     this.mainGroupComboBox.SelectedItem = kundeninfoGruppe;
+                    shownGroup = kundeninfoGruppe;
                     break;
                 }
             }
 
             // Setting SelectedItem in code does not raise SelectionChangeCommitted, so the tree is
             // shown here directly.
-            this.editKundeninfoControl.DisplayValueSelectionMode(this.mainGroup);
+            this.editKundeninfoControl.DisplayValueSelectionMode(shownGroup);
         }
 
         private void operationStripBtn_Click(object sender, EventArgs e)
