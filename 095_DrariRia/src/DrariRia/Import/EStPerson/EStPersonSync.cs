@@ -170,13 +170,13 @@ namespace DrariRia.Import.EStPerson
                 else
                 {
                     // Otherwise the deletion flag is taken over and the fields are copied into the
-                    // target's own address object. If that address is live but has no address
+                    // target's own address object. If that address has no address
                     // object, it first gets a new empty one with the source's validity.
-                    targetPerson.AnschriftWohnort.Geloescht = sourcePerson.AnschriftWohnort.Geloescht;
-                    if( !targetPerson.AnschriftWohnort.Geloescht && targetPerson.AnschriftWohnort.Eigenschaft == null )
+                    if( targetPerson.AnschriftWohnort.Eigenschaft == null )
                     {
                         targetPerson.SetAnschriftWohnort(new StrassenAnschrift(), sourcePerson.AnschriftWohnort.GueltigAb, sourcePerson.AnschriftWohnort.GueltigBis);
                     }
+                    targetPerson.AnschriftWohnort.Geloescht = sourcePerson.AnschriftWohnort.Geloescht;
                     targetPerson.AnschriftWohnort.Eigenschaft.AbwName  = sourcePerson.AnschriftWohnort.Eigenschaft.AbwName;
                     targetPerson.AnschriftWohnort.Eigenschaft.Strasse  = sourcePerson.AnschriftWohnort.Eigenschaft.Strasse;
                     targetPerson.AnschriftWohnort.Eigenschaft.Hausnummer = sourcePerson.AnschriftWohnort.Eigenschaft.Hausnummer;
@@ -222,6 +222,11 @@ namespace DrariRia.Import.EStPerson
             // and the source link is marked deleted.
             foreach(var kind in sourcePerson.Kinder)
             {
+                if(kind.Geloescht)
+                {
+                    continue;
+                }
+
                 var eigenschaft = new Kind() 
                 {
                     Id                 = kind.EigenschaftId,
