@@ -22,8 +22,8 @@ namespace DrariRia.Import
     {
         private readonly Vallalia.ComponentModel.BindingListView<MandantenAdresse> adressenList;
         private string laufwerk;
-        private bool visibleSearchPanel;
-        private bool visibleRechtsform;
+        private bool visibleSearchPanel = true;
+        private bool visibleRechtsform = true;
         private Firma firma;
 
         #region Designer stuff
