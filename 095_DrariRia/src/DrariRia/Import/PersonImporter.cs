@@ -400,6 +400,8 @@ namespace DrariRia.Import
             using (PersonImporter import = new PersonImporter(laufwerk, MainManager.GetFirma(laufwerk)))
             {
                 MandantenAdresse estAdresse = import.LoadMandantenAdresse(adresscode, false);
+                if (estAdresse == null)
+                    return null;
                 estAdresse.Mandantentyp = Mandantentyp.Person;
                 AdressenList<MandantenAdresse> importList = new AdressenList<MandantenAdresse>();
                 importList.Add(estAdresse);
@@ -1783,7 +1785,7 @@ namespace DrariRia.Import
             catch (Exception ex)
             {
                 throw new Exception("Fehler bei der Aktualisierung einer Anschrift. Adresscode: " + adresse.Adresscode,
-                    ex.InnerException);
+                    ex);
             }
 
             return wohnort;
@@ -2500,7 +2502,7 @@ namespace DrariRia.Import
             catch (Exception ex)
             {
                 throw new Exception("Fehler bei der anlage einer Anschrift. Adresscode: " + adresse.Adresscode,
-                    ex.InnerException);
+                    ex);
             }
 
             return wohnort;
