@@ -204,6 +204,13 @@ namespace DrariRia.Import
         #region syncBackgroundWorker
         private void syncButton_Click(object sender, EventArgs e)
         {
+            // The sync waits until loading has finished, since both workers use the same person objects.
+            if (loadBackgroundWorker.IsBusy)
+            {
+                MessageBox.Show(this, "Die benötigten Daten werden noch geladen, bitte warten Sie diesen Vorgang ab und versuchen es erneut.", "Prozess läuft bereits", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                return;
+            }
+
             // Bindings are suspended because the worker changes both person objects on another
             // thread.
             aPersonSyncControl.SuspendBindings();
