@@ -386,13 +386,15 @@ namespace DrariRia
         /// </summary>
         private void SolmerexKtrStartEdit()
         {
-            // The selected entry is checked before the save prompt, and read again afterwards
-            // because saving may change the selection.
-            if (SelectedSolmerexKtr != null && SolmerexKtrSaveCheck(true))
+            // The selected entry is taken before the save prompt, because saving may change the
+            // selection; it is selected again afterwards.
+            Kostenstelle selected = SelectedSolmerexKtr;
+            if (selected != null && SolmerexKtrSaveCheck(true))
             {
                 try
                 {
-                    long solmerexKtrId = SelectedSolmerexKtr.Id;
+                    long solmerexKtrId = selected.Id;
+                    SelectedSolmerexKtrId = solmerexKtrId;
                     Kostenstelle solmerexKtr = null;
                     using (var mgr = new KostenstelleManager(laufwerk))
                         solmerexKtr = mgr.LoadKostenstelleTraeger(solmerexKtrId);
