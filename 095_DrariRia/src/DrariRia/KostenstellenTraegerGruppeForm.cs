@@ -418,11 +418,12 @@ namespace DrariRia
         {
             if (this.SelectedGruppe != null)
             {
+                long id = this.SelectedGruppe.Id;
                 if (this.GruppeSaveCheck(true))
                 {
                     try
                     {
-                        long id = this.SelectedGruppe.Id;
+                        this.SelectedGruppeId = id;
                         // The group is loaded again from storage, so edits work on their own copy
                         // and the list row stays unchanged until the save replaces it.
                         Kostenstellengruppe kg = null;
