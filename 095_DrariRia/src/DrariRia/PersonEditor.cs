@@ -149,14 +149,13 @@ namespace DrariRia
 				throw new ArgumentException("Kein Zentrallaufwerk angegeben.");
 
 			// A fresh unsaved NatuerlichePerson is passed as an object because it has no Id the
-			// form could load. The reference date is always MinValue here, whatever
-			// validatorStichtag was passed.
+			// form could load. The passed validatorStichtag is used as the reference date.
 			Person person = new NatuerlichePerson();
 
 			// No SetCheckPersonendaten call is made for a new person, since it has no property ids
 			// to compare against yet.
 			using (PersonForm dlg = new PersonForm(laufwerk, person, propertyNameSelect, extraValidators, string.Empty,
-				false, DateTime.MinValue))
+				false, validatorStichtag))
 			{
 				if (dlg.ShowDialog(owner) == DialogResult.OK)
 				{
@@ -189,7 +188,7 @@ namespace DrariRia
 			Person person = new JuristischePerson();
 
 			using (PersonForm dlg = new PersonForm(laufwerk, person, propertyNameSelect, extraValidators, string.Empty,
-				false, DateTime.MinValue))
+				false, validatorStichtag))
 			{
 				if (dlg.ShowDialog(owner) == DialogResult.OK)
 				{
@@ -218,7 +217,7 @@ namespace DrariRia
 			Person person = new JuristischePerson();
 
 			using (var dlg = new PersonForm(laufwerk, person, propertyNameSelect, extraValidators, string.Empty,
-				false, DateTime.MinValue))
+				false, validatorStichtag))
 			{
 				// The flag must be set before ShowDialog so the form opens in its Betriebsstaette
 				// contact mode. Apart from this flag, the method is the same as
