@@ -182,6 +182,8 @@ namespace DrariRia
 			if (!(node.Nodes.Count > 0 &&
 				!(node.Nodes[0] is PlaceholderNode)))
 			{
+				try
+				{
 				using (this.GetWorkerStatus(ToString(node.Instance) +
 					" wird analysiert..."))
 				{
@@ -208,6 +210,11 @@ namespace DrariRia
 							}
 						}
 					}
+				}
+				}
+				catch (Exception exc)
+				{
+					ExceptionHandler.Show(this, exc);
 				}
 			}
 		}
