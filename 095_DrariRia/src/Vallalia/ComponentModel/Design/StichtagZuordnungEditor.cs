@@ -145,7 +145,7 @@ namespace Vallalia.ComponentModel.Design
                 IStichtagZuordnung retVal = AddValue(owner, descriptor.Name, newValue, gueltigkeit);
                 // Only added assignments are marked as changed; the single-value path returns what
                 // the property holds after the Set call.
-                retVal.Changed = true;
+                if (retVal != null) { retVal.Changed = true; }
                 return retVal;
             }
             else
