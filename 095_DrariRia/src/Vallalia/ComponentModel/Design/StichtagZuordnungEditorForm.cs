@@ -441,7 +441,14 @@ namespace Vallalia.ComponentModel.Design
 		[SuppressMessage("Microsoft.Design", "CA1031:DoNotCatchGeneralExceptionTypes", Justification = "B. Beispiel - Da hier nur der federführende Handler, daruaf kann man nicht eingehen.")]
 		private void RemoveZuordnung(IStichtagZuordnung selected)
 		{
-			designerHost.DataService.RemoveZuordnung(ownerObject, this.property.Name, selected.Id);
+			try
+			{
+				designerHost.DataService.RemoveZuordnung(ownerObject, this.property.Name, selected.Id);
+			}
+			catch (Exception ex)
+			{
+				ExceptionHandler.Show(this, ex);
+			}
 		}
 
 		#endregion
