@@ -93,8 +93,10 @@ namespace Vallalia.ComponentModel {
 			set {
 				// Setting true with neither bound set starts validity today. Setting false does
 				// nothing.
-				if (value && !this.VonSet && !this.BisSet)
+				if (value && !this.VonSet && !this.BisSet) {
 					this.myZeitraum.GueltigAb = DateTime.Today;
+					this.OnPropertyChanged(string.Empty);
+				}
 			}
 		}
 		
