@@ -26,7 +26,7 @@ namespace Vallalia.ComponentModel {
 
 		/// <summary>
 		/// Aus einem <see cref="string">Wert</see> eine <see cref="Kontakt">Instanz</see> erzeugen,
-		/// wenn die Ausgangsinstanz "null" ist.
+		/// wenn die Ausgangsinstanz "null" ist, sonst die vorhandene Instanz aktualisieren.
 		/// </summary>
 		/// <param name="context"></param>
 		/// <param name="culture"></param>
@@ -47,10 +47,12 @@ namespace Vallalia.ComponentModel {
 			}
 
 			// Otherwise a Kontakt is only created when the property holds none. An existing
-			// Kontakt leaves the text unapplied, and null is returned.
-			if (!(context.PropertyDescriptor.GetValue(context.Instance) is Kontakt))
+			// Kontakt is updated from the text and returned.
+			var current = context.PropertyDescriptor.GetValue(context.Instance) as Kontakt;
+			if (current == null)
 				return CreateInstanceFromString(stringRepresentation);
-			return null;
+			UpdateFromString(current, stringRepresentation, CreateInstanceFromString(stringRepresentation).Art);
+			return current;
 		}
 
 		private static Kontakt CreateInstanceFromString(string value) {
