@@ -27,11 +27,12 @@ namespace Vallalia.ComponentModel {
 
 		#region Ctr
 		/// <summary>
-		/// The property name is the type name of the assigned Eigenschaft. RefreshProperties.All
+		/// The property name is the type name of the assigned Eigenschaft, or of the element type
+		/// while no Eigenschaft is assigned. RefreshProperties.All
 		/// makes the grid requery the whole list after a change. The zuordnung's change events are
 		/// hooked at once, so callers must Dispose the descriptor to detach them.
 		/// </summary>
-		internal StichtagZuordnungDescriptor(BaseObject collectionOwner, PropertyDescriptor collectionDescriptor, IStichtagZuordnungCollection collection, IStichtagZuordnung zuordnung, int index) : base(zuordnung.Eigenschaft.GetType().Name, new Attribute[] { RefreshPropertiesAttribute.All }) {
+		internal StichtagZuordnungDescriptor(BaseObject collectionOwner, PropertyDescriptor collectionDescriptor, IStichtagZuordnungCollection collection, IStichtagZuordnung zuordnung, int index) : base(GetPropertyName(collection, zuordnung), new Attribute[] { RefreshPropertiesAttribute.All }) {
 			if (collection == null) throw new ArgumentNullException("collection");
 			if (zuordnung == null) throw new ArgumentNullException("zuordnung");
 			if (collectionOwner == null) throw new ArgumentNullException("collectionOwner");
@@ -54,6 +55,11 @@ namespace Vallalia.ComponentModel {
 		/// </summary>
 		~StichtagZuordnungDescriptor() {
 			this.Dispose(false);
+		}
+
+		private static string GetPropertyName(IStichtagZuordnungCollection collection, IStichtagZuordnung zuordnung) {
+			if (zuordnung.Eigenschaft != null) return zuordnung.Eigenschaft.GetType().Name;
+			return collection.GetType().GetGenericArguments()[0].Name;
 		}
 
 		#endregion
