@@ -257,7 +257,7 @@ namespace Vallalia.Validators
 					checkedEhegatten.Add(datei.Eigenschaft.EhegatteId);
 					NatuerlichePerson ep = datei.Eigenschaft.Ehegatte;
 					// Spouses are loaded only for positive Ids.
-					if (ep == null && datei.Eigenschaft.EhegatteId > 0)
+					if (ep == null && datei.Eigenschaft.EhegatteId > 0 && dalc != null)
 					{
 						dalc.LoadPropertyValue(datei.Eigenschaft, "Ehegatte");
 						ep = datei.Eigenschaft.Ehegatte;
