@@ -369,6 +369,10 @@ namespace DrariRia.UI.Controls
                 case PostfachAnschrift postf:
                     SelectedAnschriftart = Anschriftarten.FirstOrDefault(x => x.Key == 2);
                     Postfach = postf.Postfach;
+                    Strasse = null;
+                    Hausnummer = null;
+                    HausnummerZusatz = null;
+                    AdressZusatz = null;
                     break;
                 case StrassenAnschrift str:
                     SelectedAnschriftart = Anschriftarten.FirstOrDefault(x => x.Key == 1);
