@@ -125,26 +125,23 @@ namespace DrariRia.UI.Controls
         }
 
         /// <summary>
-        /// Fills bank and account number from a German IBAN; non-IBAN and non-DE input leaves them
-        /// as they are, and null passes both checks.
+        /// Fills bank and account number from a German IBAN; null, non-IBAN and non-DE input
+        /// leaves them as they are.
         /// </summary>
         private void AssignBankAndAccountNumberFromIban(string iban)
         {
-            if (iban?.IsIban() == false)
+            if (iban?.IsIban() != true)
                 return;
 
             if (iban?.StartsWith("DE", StringComparison.InvariantCultureIgnoreCase) == false)
                 return;
 
-            // The lookup runs off the UI thread, so SelectedBank and AccountNumber may be set
-            // after the IBAN setter has already returned.
-            System.Threading.Tasks.Task.Run(() =>
-            {
-                // For a DE IBAN such as DE89370400440532013000, characters 4 to 11 are the bank
-                // code "37040044" and 12 to 21 the account "0532013000", trimmed to "532013000".
-                SelectedBank = BankProvider.SearchUnique(iban?.Substring(4, 8));
-                AccountNumber = iban?.Substring(12, 10).TrimStart('0');
-            });
+            // The lookup runs on the calling thread, so SelectedBank and AccountNumber are set
+            // before the IBAN setter returns.
+            // For a DE IBAN such as DE89370400440532013000, characters 4 to 11 are the bank
+            // code "37040044" and 12 to 21 the account "0532013000", trimmed to "532013000".
+            SelectedBank = BankProvider.SearchUnique(iban?.Substring(4, 8));
+            AccountNumber = iban?.Substring(12, 10).TrimStart('0');
         }
 
         /// <summary>
@@ -252,6 +249,7 @@ namespace DrariRia.UI.Controls
             if (IsForeignBank)
             {
                 item.Bank = null;
+                item.BankId = 0;
                 item.AuslandBankBIC = ForeignBankBIC?.Trim();
                 item.AuslandBankName = ForeignBankName?.Trim();
                 SelectedBank = null;
@@ -302,13 +300,16 @@ namespace DrariRia.UI.Controls
         protected override void SetEditItemValues()
         {
             if (EditItem != null)
-                DataFactoryRegistrar.ResolveRepository<IBankRepository>().LoadSepaMandat(EditItem);
+            {
+                using (var repo = DataFactoryRegistrar.ResolveRepository<IBankRepository>())
+                    repo.LoadSepaMandat(EditItem);
+            }
 
             // Deleted or missing items are shown read-only.
             MainGrid.IsEnabled = EditItem != null && !EditItem.Geloescht;
             SelectedBank = BankProvider.SearchById(EditItem?.BankId ?? 0);
-            // IBAN is set before AccountNumber, so the synchronous value wins over the background
-            // lookup unless that lookup finishes later.
+            // IBAN is set before AccountNumber, so the stored account number wins over the one
+            // derived from the IBAN.
             IBAN = EditItem?.IBAN;
             AccountNumber = EditItem?.Kontonummer;
             AccountOwner = EditItem?.Kontoinhaber;
