@@ -19,7 +19,7 @@ namespace DrariRia.UI.Controls
 
         protected override string RemovingQuestion => "Soll die Anschrift wirklich entfernt werden?";
 
-        protected override Stammdaten.UI.Models.AnschriftEditModel CreateItem()
+        protected override Models.AnschriftEditModel CreateItem()
         {
             throw new System.NotSupportedException();
         }
