@@ -23,12 +23,12 @@ namespace DrariRia.UI.Controls
         public static void ShowMessageBox(this UserControl control, string message, string title = null, MbIcons icon = MbIcons.Info, string helpTopic = null, params MessageBoxButton[] buttons)
         {
             // Nothing is shown when the control is null.
-            control?.GetWindow().MsgBox(message, title, icon, helpTopic, buttons);
+            control?.GetWindow()?.MsgBox(message, title, icon, helpTopic, buttons);
         }
 
         public static void ShowMessageBox(this UserControl control, string message, Action<MbButtons> action, string title = null, MbButtons buttons = MbButtons.Ok, MbButtons defaultButton = MbButtons.Ok, MbIcons icon = MbIcons.Info, string helpTopic = null)
         {
-            control?.GetWindow().MsgBox(message, action, title, buttons, defaultButton, icon, helpTopic);
+            control?.GetWindow()?.MsgBox(message, action, title, buttons, defaultButton, icon, helpTopic);
         }
 
         public static void ShowMessageBox(this UserControl control, Exception exception, bool verbose = false, string helpTopic = null)
@@ -38,7 +38,7 @@ namespace DrariRia.UI.Controls
 
         public static void ShowMessageBox(this UserControl control, Exception exception, Action<MbButtons> action, bool verbose = false, string helpTopic = null)
         {
-            control?.GetWindow().MsgBox(exception, action, verbose, helpTopic);
+            control?.GetWindow()?.MsgBox(exception, action, verbose, helpTopic);
         }
 
         /// <summary>
