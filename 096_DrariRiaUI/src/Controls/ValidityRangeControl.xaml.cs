@@ -219,6 +219,11 @@ namespace DrariRia.UI.Controls
 
         private static void NavigationModelChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
+            if (d is ValidityRangeControl control && e.OldValue is ValidityNavigationModelBase oldModel)
+            {
+                oldModel.CurrentErrorsChanged -= control.RefreshCurrentErrors;
+            }
+
             (d as ValidityRangeControl)?.RefreshNavigation();
         }
 
