@@ -140,10 +140,14 @@ namespace DrariRia.UI.Models
                 model.CurrentItem = previous ?? next;
                 model.NotifyCurrentItemChanged();
             };
-            // Only raises the item-changed notification; CurrentItem itself stays unchanged.
+            // Moves CurrentItem to the period containing the date and raises the item-changed notification.
             model.SetCurrentItem = date =>
             {
                 var item = GetByDate(person, date);
+                if (item != null)
+                {
+                    model.CurrentItem = item;
+                }
                 model.NotifyItemChanged((item?.Eigenschaft) as Personendaten);
             };
             model.ToPreviousItem = () =>
@@ -234,7 +238,7 @@ namespace DrariRia.UI.Models
             }
 
             // Takes the first period containing the date, with both bounds inclusive.
-            return daten.FirstOrDefault(x => x.GueltigAb <= date && x.GueltigBis >= date);
+            return daten.FirstOrDefault(x => !x.Geloescht && x.GueltigAb <= date && x.GueltigBis >= date);
         }
 
         /// <summary>
@@ -268,7 +272,7 @@ namespace DrariRia.UI.Models
 
             // The nearest earlier period is the one with the latest end not after the current
             // start. Ties on the end are broken by the later start.
-            return daten.Where(x => x.GueltigBis <= current.GueltigAb && x.GueltigBis < current.GueltigBis)
+            return daten.Where(x => !x.Geloescht && x.GueltigBis <= current.GueltigAb && x.GueltigBis < current.GueltigBis)
                 .OrderByDescending(x => x.GueltigBis).ThenByDescending(x => x.GueltigAb).FirstOrDefault();
         }
 
