@@ -61,6 +61,7 @@ namespace DrariRia.UI.ViewModels
             if (IsInDesignMode)
                 return;
 
+            var initialized = false;
             Task.Run(() =>
             {
                 try
@@ -87,6 +88,7 @@ namespace DrariRia.UI.ViewModels
                     _options.Parameters.IncludeSachkontenArchiv = false; 
                     _options.Parameters.IncludeSachkontenVallaliaArchiv = false;
                     _options.Parameters.IgnoreKontoValidity = true;
+                    initialized = true;
                 }
                 catch (Exception ex)
                 {
@@ -104,7 +106,8 @@ namespace DrariRia.UI.ViewModels
             })
             .ContinueWith(t =>
             {
-                Searching();
+                if (initialized)
+                    Searching();
             });
         }
 
