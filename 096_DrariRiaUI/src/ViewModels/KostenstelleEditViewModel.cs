@@ -341,6 +341,7 @@ namespace DrariRia.UI.ViewModels
                + (IsNew ? "erstellen" : "bearbeiten");
          IsBuchungssperreText = (_item.IstKtr ? "Der Kostenträger" : "Die Kostenstelle")
                               + " darf nicht gebucht werden";
+         OnPropertyChanged(nameof(IsBuchungssperreText));
       }
 
 
@@ -357,8 +358,14 @@ namespace DrariRia.UI.ViewModels
          // Without a number there is nothing to check, so this reports no duplicate.
          if (!_number.HasValue) return false;
 
-         // A repository created here is not disposed.
-         repository = repository ?? ResolveRepository<IKostenstelleRepository>();
+         // A repository created here is disposed after the check.
+         if (repository == null)
+         {
+            using (var ownRepository = ResolveRepository<IKostenstelleRepository>())
+            {
+               return ExistsNumber(ownRepository);
+            }
+         }
          long number = _number.GetValueOrDefault();
          if (!_item.IstKtr)
          {
