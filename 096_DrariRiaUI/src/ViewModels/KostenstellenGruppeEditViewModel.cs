@@ -157,7 +157,11 @@ namespace DrariRia.UI.ViewModels
          // their own error messages.
          if (number <= 0) return false;
 
-         repository = repository ?? ResolveRepository<IKostenstelleRepository>();
+         if (repository == null)
+         {
+            using (var ownRepository = ResolveRepository<IKostenstelleRepository>())
+               return ExistsNumber(ownRepository);
+         }
          if (!_group.IstKtr)
          {
             return repository.ExistsKostenstellengruppeNumber(_mandantId, number);
@@ -177,6 +181,7 @@ namespace DrariRia.UI.ViewModels
       {
          // Skips the save while another one is running.
          if (IsBusy) return Task.FromResult(false);
+         IsBusy = true;
 
          return Task.Run(() =>
          {
@@ -184,7 +189,6 @@ namespace DrariRia.UI.ViewModels
             {
                if (HasValidationErrors) return false;
 
-               IsBusy = true;
                using (var repository = ResolveRepository<IKostenstelleRepository>())
                {
                   if (IsNew)
@@ -192,7 +196,7 @@ namespace DrariRia.UI.ViewModels
                      // These are the same checks as the validation, repeated right before saving
                      // because the number may have been taken since.
                      if (_number == null || _number <= 0) return false;
-                     if (ExistsNumber()) return false;
+                     if (ExistsNumber(repository)) return false;
                      _group.Nummer = _number.GetValueOrDefault();
                   }
 
