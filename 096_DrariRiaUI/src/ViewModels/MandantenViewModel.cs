@@ -44,6 +44,7 @@ namespace DrariRia.UI.ViewModels
 	    _parameters = parameters;
       IsSelectionMode = isSelectionMode;
       this.allowMultiSelection = allowMultiSelection;
+      AllowMultiSelection = allowMultiSelection;
       Initialize();
     }
 
