@@ -73,14 +73,13 @@ namespace DrariRia.UI.ViewModels
                 return Task.FromResult(false);
             }
 
-            // The save runs on a worker thread. IsBusy is set inside and reset in finally, so it
-            // drops back to false on every return path and on exceptions.
+            // The save runs on a worker thread. IsBusy is set before it starts and reset in finally,
+            // so it drops back to false on every return path and on exceptions.
+            IsBusy = true;
             return Task.Run(() =>
             {
                 try
                 {
-                    IsBusy = true;
-
                     if (IsNew)
                     {
                         // The index number and the chart-specific account number are only set when
