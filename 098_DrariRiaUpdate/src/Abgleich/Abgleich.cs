@@ -438,6 +438,11 @@ namespace DrariRia.Update.Abgleich
 				{
 					this.components.Dispose();
 				}
+				if (this.imageStift != null)
+				{
+					this.imageStift.Dispose();
+					this.imageStift = null;
+				}
 			}
 			base.Dispose(disposing);
 		}
