@@ -29,6 +29,7 @@ namespace DrariRia.Update.Abgleich
         private XbrlValues lastXbrlValues = null;
         private XbrlValues lastXbrlValuesArchiv = null;
         private XBRLNames lastXbrls = null;
+        private XbrlPrograms lastXbrlProgram;
 
         /// <summary>
         /// Dictionary.Add throws if the package holds the same property twice, or a position holds
@@ -111,11 +112,13 @@ namespace DrariRia.Update.Abgleich
             }
 
             // The XBRL names, positions and pseudo values are rebuilt only when no cache exists or
-            // the E-Bilanz version differs. A call with the same version reuses them, even when
-            // xbrlProgram differs.
-            if (this.lastXbrls == null || this.lastXbrls.Version != ebilanzversion)
+            // the E-Bilanz version or the XBRL program differs. A call with the same version and
+            // program reuses them.
+            if (this.lastXbrls == null || this.lastXbrls.Version != ebilanzversion ||
+                !object.Equals(this.lastXbrlProgram, xbrlProgram))
             {
                 this.lastXbrls = XBRLNames.GetXbrlNames(this.laufwerk, ebilanzversion);
+                this.lastXbrlProgram = xbrlProgram;
                 this.lastXbrlGliederung = new XbrlPositionen(this.lastXbrls, this.package.Gliederung);
                 this.lastXbrlGliederungArchiv = new XbrlPositionen(this.lastXbrls, this.package.GliederungArchiv);
                 // Both position trees are initialised with the same pool, and the pool is disposed
