@@ -680,8 +680,7 @@ namespace DrariRia.Update.Abgleich
     static EBilanzTypes GetEBilanzType(PackageGliederung package)
     {
       var ret = EBilanzTypes.None;
-      // If one outline has a known number and the other an unknown one, the loop keeps whichever
-      // was read last, so the archive number decides.
+      // If either outline has an unknown number, the result is None.
       foreach (var nr in new int[] { package.Gliederung.Nummer, package.GliederungArchiv.Nummer })
       {
         var t = EBilanzTypes.None;
@@ -700,6 +699,8 @@ namespace DrariRia.Update.Abgleich
             t = EBilanzTypes.SpezialBank;
             break;
         }
+
+        if (t == EBilanzTypes.None) return EBilanzTypes.None;
 
         // Only two different known types lead to None here.
         if (ret != EBilanzTypes.None && t != EBilanzTypes.None && ret != t)
