@@ -778,7 +778,7 @@ namespace DrariRia.Update.Abgleich.Objects
 						case DisconnectedGliederungPositiondatenProperties.WertUebernahmeKonten:
 							// A GuV value transfer is kept only if the client set one and the
 							// archive has none.
-							if (propDat.Daten.Gliederung.Typ != Gliederungstyp.GuV || propDat.Daten.WertUebernahmeKonten == GliederungWertUebernahmeKonten.None || propDat.DatenArchiv.WertUebernahmeKonten != GliederungWertUebernahmeKonten.None)
+							if (propDat.Daten.Gliederung.Typ != Gliederungstyp.GuV || propDat.Daten.WertUebernahmeKonten == GliederungWertUebernahmeKonten.None || (propDat.DatenArchiv != null && propDat.DatenArchiv.WertUebernahmeKonten != GliederungWertUebernahmeKonten.None))
 								break;
 							propDat.Daten.DisconnectedProperties |= propDat.Property;
 							set = true;
