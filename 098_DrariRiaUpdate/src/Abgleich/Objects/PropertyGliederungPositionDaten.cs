@@ -76,6 +76,7 @@ namespace DrariRia.Update.Abgleich.Objects
         // These settings are shown but can never be taken over, whatever the values are.
         case DisconnectedGliederungPositiondatenProperties.Kartei:
           SelectedDisabled = true;
+          Bezeichnung = new DescriptiveEnumConverter(typeof(DisconnectedGliederungPositiondatenProperties)).ConvertToString(property);
           break;
         case DisconnectedGliederungPositiondatenProperties.Text:
           Bezeichnung = "Gliederungstext";
