@@ -186,7 +186,7 @@ namespace DrariRia.Update.Konten.Data
             if (GetSerializationMembers(info).Contains("bezeichnungerweitert"))
             {
                 kontobezeichnungErweitert = info.GetString("bezeichnungerweitert");
-                canUpdate |= KontenFileDatas.CanUpdate.InterimskontoKreditor;
+                canUpdate |= KontenFileDatas.CanUpdate.KontobezeichnungErweitert;
             }
             if (GetSerializationMembers(info).Contains("waehrung"))
             {
