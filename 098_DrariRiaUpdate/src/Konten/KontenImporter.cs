@@ -153,6 +153,7 @@ namespace DrariRia.Update.Konten
 			}
 
 			GetManager<KontenplanManager>().SaveKontenplaene(this.kontenplaene.Values);
+			vallaliaKontenplaene = LoadKontenplaene();
 			#endregion kontenplaene create/update
 
 			#region kontenplaene UpdateSachkonten
