@@ -51,7 +51,7 @@ namespace DrariRia.Update.Textanlagen
               string path = Path.Combine(Laufwerk, @"winhmd\daten\"+dbprefix+"\\Textanlagen\\"+file);
               if (File.Exists(path))
               {
-                using (FileStream fs = new FileStream(path, FileMode.Open))
+                using (FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read))
                 {
                   using (MemoryStream ms = new MemoryStream())
                   {
