@@ -31,7 +31,7 @@ namespace DrariRia.Update.UStVAKontenzuordnungen
                 var outKontozuordnungen = new UStVAArchivKontoZuordnungen();
 
                 var vallaliaKontozuordnungen = pool.GetManager<KontenzuordnungNetManager>()
-                                                    .LoadArchivKontenzuordnungen(new int[0], new[] { KontenzuordnungProgram.UmsatzsteuerVoranmeldung }, ArchivKennzeichnen.Test)
+                                                    .LoadArchivKontenzuordnungen(new int[0], new[] { KontenzuordnungProgram.UmsatzsteuerVoranmeldung }, this.ArchivKz)
                                                     .ToList();
                 vallaliaKontozuordnungen.RemoveAll(zo => zo.Geloescht);
 

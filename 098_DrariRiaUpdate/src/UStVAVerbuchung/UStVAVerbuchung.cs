@@ -127,10 +127,10 @@ namespace DrariRia.Update.UStVAVerbuchung
             {
                 var outDatas = new UStVAVerbuchung();
 
-                var vallaliaDatas = pool.GetManager<UStVAWerteManager>().LoadArchivVerbuchung(ArchivKennzeichnen.Test);
+                var vallaliaDatas = pool.GetManager<UStVAWerteManager>().LoadArchivVerbuchung(this.ArchivKz);
 
                 LoadKonten(pool, vallaliaDatas);
-                var data = new UStVAVerbuchungData(ArchivKennzeichnen.Test,
+                var data = new UStVAVerbuchungData(this.ArchivKz,
                                                    vallaliaDatas.KontoForderung.Nummer,
                                                    vallaliaDatas.KontoVerbindlichkeit.Nummer,
                                                    vallaliaDatas.Gegenkonto.Nummer,
