@@ -1062,8 +1062,8 @@ namespace DrariRia.Update
                         if (string.IsNullOrEmpty(faData.IBAN_oertlich) == false ||
                            string.IsNullOrEmpty(faData.Kontonummer_oertlich) == false)
                         {
-                           // An existing account is matched by bank only, so local and UStVA
-                           // accounts at the same bank resolve to the same record.
+                           // An existing account is matched by bank; the UStVA account skips
+                           // the record already taken as the local account.
                            bvKasse = GetBankVerbFor(bankverbindungen, bankKasse);
                            if (bvKasse == null)
                            {
@@ -1117,7 +1117,7 @@ namespace DrariRia.Update
                         if (string.IsNullOrEmpty(faData.IBAN_1) == false ||
                            string.IsNullOrEmpty(faData.Kontonummer_1) == false)
                         {
-                           bvStva = GetBankVerbFor(bankverbindungen, bankStva);
+                           bvStva = GetBankVerbFor(bankverbindungen, bankStva, bvKasse);
                            if (bvStva == null)
                            {
                               bvStva = new Bankverbindung();
@@ -1237,6 +1237,18 @@ namespace DrariRia.Update
          foreach (StichtagZuordnung<Bankverbindung> bv in bvs)
          {
             if (bv.Eigenschaft.BankId.Equals(bank.Id))
+            {
+               return bv.Eigenschaft;
+            }
+         }
+         return null;
+      }
+
+      private static Bankverbindung GetBankVerbFor(StichtagZuordnungCollection<Bankverbindung> bvs, Bank bank, Bankverbindung ausser)
+      {
+         foreach (StichtagZuordnung<Bankverbindung> bv in bvs)
+         {
+            if (bv.Eigenschaft.BankId.Equals(bank.Id) && (ReferenceEquals(bv.Eigenschaft, ausser) == false))
             {
                return bv.Eigenschaft;
             }
@@ -1532,7 +1544,7 @@ namespace DrariRia.Update
                   // A stored bank counts as present if any update record has its BIC, or failing
                   // that its BLZ; one shared BIC is enough to keep several stored banks.
                   if ((string.IsNullOrEmpty(bankData.BIC) == false) &&
-                     (kvpBanken.Value.BIC.Equals(bankData.BIC)))
+                     (bankData.BIC.Equals(kvpBanken.Value.BIC)))
                   {
                      nichtImUpdate = false;
                      break;
