@@ -73,7 +73,13 @@ namespace DrariRia.Update.Vorlagen
                 using (var stream = DokumentManager.OpenStream(pool, this.Vorlage))
                 {
                     this.binData = new byte[this.Vorlage.Groesse];
-                    stream.Read(this.binData, 0, this.Vorlage.Groesse);
+                    int gelesen = 0;
+                    while (gelesen < this.Vorlage.Groesse)
+                    {
+                        int n = stream.Read(this.binData, gelesen, this.Vorlage.Groesse - gelesen);
+                        if (n <= 0) break;
+                        gelesen += n;
+                    }
                 }
 
                 this.Id = 0; // setzt auch bei den Releationen die Ids zurück (im mgr)
