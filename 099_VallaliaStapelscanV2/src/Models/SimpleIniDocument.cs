@@ -55,9 +55,9 @@ namespace Vallalia.Stapelscan.V2.Models
         {
             foreach (string line in GetSection(sectionName))
             {
-                // Matches by prefix only, ignoring case: key "Port" also matches a line "PortB=1".
+                // Matches the whole key before the '=', ignoring case: key "Port" does not match a line "PortB=1".
                 // The first matching line in file order wins.
-                if (string.Compare(key, 0, line, 0, key.Length, true) == 0)
+                if (MatchesKey(line, key))
                 {
                     // Splits at the first '=' only, so values may contain '='. A matching line
                     // without '=' has no second element and throws.
@@ -133,7 +133,7 @@ namespace Vallalia.Stapelscan.V2.Models
             int i = 0;
             foreach (string line in lines)
             {
-                if (string.Compare(key, 0, line, 0, key.Length, true) == 0)
+                if (MatchesKey(line, key))
                 {
                     if (string.IsNullOrEmpty(value))
                     {
@@ -145,7 +145,7 @@ namespace Vallalia.Stapelscan.V2.Models
                     {
                         lines[i] = key + "=" + value;
                     }
-                    // Only the first line matching the prefix is replaced; later matches stay.
+                    // Only the first line matching the key is replaced; later matches stay.
                     SaveSection(sectionName, lines, fileName);
                     return;
                 }
@@ -169,12 +169,22 @@ namespace Vallalia.Stapelscan.V2.Models
             var lines = LoadSection(sectionName, fileName);
             foreach (string line in lines)
             {
-                if (string.Compare(key, 0, line, 0, key.Length, true) == 0)
+                if (MatchesKey(line, key))
                 {
                     return line.Split(new[] { '=' }, 2)[1];
                 }
             }
             return defaultValue;
+        }
+
+        private static bool MatchesKey(string line, string key)
+        {
+            if (string.Compare(key, 0, line, 0, key.Length, true) != 0)
+            {
+                return false;
+            }
+            string rest = line.Substring(key.Length).TrimStart();
+            return rest.Length == 0 || rest[0] == '=';
         }
 
         internal static string[] LoadSection(string sectionName, string fileName)
