@@ -32,8 +32,8 @@ namespace Vallalia.Stapelscan.V2.Models
         // Public
         public void Start()
         {
-            // A second Start while a run is active does nothing; the thread field is cleared only
-            // when a run completes.
+            // A second Start while a run is active does nothing; the thread field is cleared when
+            // a run completes or is aborted.
             if (_thread != null)
             {
                 return;
@@ -45,6 +45,7 @@ namespace Vallalia.Stapelscan.V2.Models
             // The dictionary is rebuilt from archiv.dat on every run, so entries left over from an
             // earlier run are dropped.
             _archivDatContent.Clear();
+            _stopped = false;
 
             _thread = new Thread(Working) { Priority = ThreadPriority.BelowNormal, IsBackground = true };
 
@@ -188,21 +189,25 @@ namespace Vallalia.Stapelscan.V2.Models
 
         public void Join()
         {
-            if (_thread != null && _thread.IsAlive)
+            var thread = _thread;
+            if (thread != null && thread.IsAlive)
             {
-                _thread.Join();
+                thread.Join();
             }
         }
 
         public void Abort()
         {
-            if (_thread == null || !_thread.IsAlive)
+            var thread = _thread;
+            if (thread == null || !thread.IsAlive)
             {
                 return;
             }
             // Set before aborting so IsRunning reports false straight away.
             _stopped = true;
-            _thread.Abort();
+            thread.Abort();
+            thread.Join();
+            _thread = null;
         }
     }
 }
