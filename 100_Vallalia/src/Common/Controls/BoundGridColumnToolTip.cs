@@ -18,7 +18,7 @@ namespace Vallalia.Common.Controls
         /// <summary>
         /// Maps each registered grid to its cached item properties. A null value means "not yet
         /// read"; FindProperty fills it on the first header hover, and the data-binding handlers
-        /// remove the entry to force a fresh lookup.
+        /// reset the entry to null to force a fresh lookup.
         /// </summary>
         Dictionary<C1FlexGridBase, PropertyDescriptorCollection> pdcs;
         bool useDisplayName;
@@ -148,8 +148,7 @@ namespace Vallalia.Common.Controls
 
             PropertyDescriptorCollection pdc;
             // A missing key and a cached null both leave pdc null. Both cases fall through to a
-            // fresh lookup and store the result, which also re-adds an entry removed by a binding
-            // change.
+            // fresh lookup and store the result.
             pdcs.TryGetValue(grid, out pdc);
             if( pdc == null )
             {
@@ -243,7 +242,10 @@ namespace Vallalia.Common.Controls
                     {
                         // A changed binding collection can change what the grid displays, so the
                         // cached properties are dropped and read again on the next hover.
-                        pdcs.Remove(grid);
+                        if ( pdcs.ContainsKey(grid) )
+                        {
+                            pdcs[grid] = null;
+                        }
                     }
                 }
             }
@@ -259,7 +261,11 @@ namespace Vallalia.Common.Controls
             {
                 // This is a direct cast, so the handler expects to be attached only to C1FlexGrid
                 // instances.
-                pdcs.Remove((C1FlexGrid)sender);
+                C1FlexGrid changed = (C1FlexGrid)sender;
+                if ( pdcs.ContainsKey(changed) )
+                {
+                    pdcs[changed] = null;
+                }
             }
         }
     }
