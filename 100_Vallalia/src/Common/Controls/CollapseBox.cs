@@ -220,7 +220,7 @@ namespace Vallalia.Common.Controls
             {
                 if (headerFont != value)
                 {
-                    if (headerFont == Font)
+                    if (value == Font)
                     {
                         headerFont = null;
                     }
@@ -583,9 +583,9 @@ namespace Vallalia.Common.Controls
                     // The requested value is kept separately in autoSize. The base class
                     // auto-sizes only while the box is expanded.
                     base.AutoSize = value && !collapsed;
-                    // This raises the base event, which is what handlers added through
-                    // AutoSizeChanged are attached to.
-                    base.OnAutoSizeChanged(EventArgs.Empty);
+                    // While collapsed the base value does not change, so the base event, which is
+                    // what handlers added through AutoSizeChanged are attached to, is raised here.
+                    if (collapsed) { base.OnAutoSizeChanged(EventArgs.Empty); }
                 }
             }
         }
@@ -798,8 +798,9 @@ namespace Vallalia.Common.Controls
         private void OnToolStripManagerRendererChanged(object sender, EventArgs e)
         {
             // Runs again whenever the toolbar renderer is replaced, so the box follows the current
-            // renderer. Only the colour fields are changed here.
+            // renderer. The colour fields are changed and the box is repainted.
             this.InitColors();
+            this.Invalidate();
         }
         #endregion
 
