@@ -116,6 +116,8 @@ namespace Vallalia.Common.Controls
 
         public void DisplayImage(Image image, bool keepZoom)
         {
+            // An image loaded by LoadFile belongs to this control and is released when replaced.
+            Image ownedImage = this.lastFileName != null ? (this.origImage ?? this.image) : (Image)null;
             this.lastFileName = (string)null;
             this.CancelSelection();
             // When origImage is set, image is a rotated copy made by this control and is disposed
@@ -133,6 +135,8 @@ namespace Vallalia.Common.Controls
                 this.singlePage.Dispose();
                 this.singlePage = (Image)null;
             }
+            if (ownedImage != null && ownedImage != image)
+                ownedImage.Dispose();
             this.image = image;
             if (image != null)
             {
@@ -164,7 +168,11 @@ namespace Vallalia.Common.Controls
                     this.SetZoomMode(ImageBox.ZoomModes.FullPage, true);
             }
             else
+            {
                 this.FrameCount = 0;
+                if (this.pictureHolder != null)
+                    this.pictureHolder.Invalidate();
+            }
         }
 
         [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
@@ -217,6 +225,11 @@ namespace Vallalia.Common.Controls
             // Page selection must act on the multi-page source, not on a rotated single-page copy.
             if (this.origImage != null)
             {
+                if (this.singlePage != null)
+                {
+                    this.singlePage.Dispose();
+                    this.singlePage = (Image)null;
+                }
                 this.image.Dispose();
                 this.image = this.origImage;
                 this.origImage = (Image)null;
@@ -509,7 +522,11 @@ namespace Vallalia.Common.Controls
                 // After this step image holds a single-page copy, so RotateFlip acts on the
                 // visible page only.
                 if (this.frameCount > 0)
-                    this.image = (Image)ImageBox.CloneCurrentPage(this.image);
+                {
+                    Image previousCopy = this.image;
+                    this.image = (Image)ImageBox.CloneCurrentPage(previousCopy);
+                    previousCopy.Dispose();
+                }
                 this.image.RotateFlip(rotateFlipType);
                 // The cached page copy shows the unrotated page and must be dropped so
                 // PaintPicture rebuilds it.
@@ -586,7 +603,7 @@ namespace Vallalia.Common.Controls
         private void rotateRightToolStripButton_Click(object sender, EventArgs e)
         {
             this.Rotate(RotateFlipType.Rotate90FlipNone);
-            // Rotation leaves discarded full-size page copies behind, so a collection is forced
+            // Rotation creates full-size page copies, so a collection is forced
             // right afterwards.
             GC.Collect();
         }
@@ -679,7 +696,7 @@ namespace Vallalia.Common.Controls
                 return;
             // Only a selection with some extent is reported. The selection state is cleared either
             // way.
-            if (!this.selection.IsEmpty)
+            if (this.selection.Width > 0 && this.selection.Height > 0)
                 this.OnImageAreaSelected(this.selection);
             this.CancelSelection();
         }
@@ -738,13 +755,18 @@ namespace Vallalia.Common.Controls
         {
             if (disposing && this.components != null)
                 this.components.Dispose();
-            // The rotated copy is disposed and the source image is put back into image. The source
-            // image itself is not disposed here.
+            // The rotated copy is disposed and the source image is put back into image. A source
+            // image handed in by the caller is not disposed here.
             if (disposing && this.origImage != null)
             {
                 this.image.Dispose();
                 this.image = this.origImage;
                 this.origImage = (Image)null;
+            }
+            if (disposing && this.lastFileName != null && this.image != null)
+            {
+                this.image.Dispose();
+                this.image = (Image)null;
             }
             if (disposing && this.singlePage != null)
             {
