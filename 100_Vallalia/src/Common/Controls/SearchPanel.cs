@@ -346,6 +346,10 @@ namespace Vallalia.Common.Controls {
 		/// </summary>
 		/// <param name="disposing"><b>true</b>, wenn verwaltete Ressourcen gelöscht werden sollen, andernfalls <b>false</b>.</param>
 		protected override void Dispose( bool disposing ) {
+			if( disposing ) {
+				searchTimer.Stop();
+				searchTimer.Dispose();
+			}
 			base.Dispose( disposing );
 		}
 
