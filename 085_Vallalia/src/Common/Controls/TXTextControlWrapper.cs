@@ -139,6 +139,8 @@ namespace Vallalia.Common.Controls
 					loadDLLs = true;
 				}
 				else {
+					if (txHandle != IntPtr.Zero) NativeMethods.FreeLibrary(txHandle);
+					if (toolsHandle != IntPtr.Zero) NativeMethods.FreeLibrary(toolsHandle);
 					Trace.TraceWarning("tx15.dll und TX15_TLS.DLL konnten aus {0} nicht geladen werden.", dir);
 				}
 			}

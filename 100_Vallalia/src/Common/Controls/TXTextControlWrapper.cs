@@ -123,6 +123,12 @@ namespace Vallalia.Common.Controls {
 					refCountField.SetValue( null, 1 );
 					libsLdd = true;
 				} else {
+					if( tx15 != IntPtr.Zero ) {
+						NativeMethods.FreeLibrary( tx15 );
+					}
+					if( tx15tls != IntPtr.Zero ) {
+						NativeMethods.FreeLibrary( tx15tls );
+					}
 					Trace.TraceWarning( "tx15.dll und TX15_TLS.DLL konnten aus {0} nicht geladen werden.", dir );
 				}
 			} else {
