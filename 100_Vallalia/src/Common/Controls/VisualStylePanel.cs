@@ -66,6 +66,7 @@ namespace Vallalia.Common.Controls
 				// DisplayRectangle depends on the style, so docked children must be laid out
 				// again.
 				PerformLayout();
+				Invalidate();
 			}
 		}
 
