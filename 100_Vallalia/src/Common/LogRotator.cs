@@ -32,6 +32,7 @@ namespace Vallalia.Common
       const int maxTryLock = 1000;
       int countTryLock = 0;
       string strLck;
+      bool locked = false;
 
       if (FullPath == null)
         throw new ArgumentNullException("FullPath", "FullPath darf keine Nullreferenz sein!");
@@ -53,6 +54,7 @@ namespace Vallalia.Common
            System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write,
            System.IO.FileShare.Read, 8, System.IO.FileOptions.DeleteOnClose))
           {
+            locked = true;
             System.DateTime ct = System.IO.File.GetCreationTime(FullPath);
             // A rotation happens only after more than 30 whole days since the file's creation
             // time.
@@ -94,8 +96,10 @@ namespace Vallalia.Common
         }
         catch
         {
-          // Any exception, including a failure during rotation, counts as a failed lock attempt
-          // and triggers another try.
+          // A failure during rotation is passed on; any other exception counts as a failed lock
+          // attempt and triggers another try.
+          if (locked)
+            throw;
           countTryLock += 1;
         }
       }
