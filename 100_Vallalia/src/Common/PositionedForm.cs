@@ -505,6 +505,11 @@ namespace Vallalia.Common
 				propVariant.SetValue(relaunchDisplayNameResource);
 				store.SetValue(ref key, ref propVariant);
 				propVariant.Clear();
+
+				key = PropertyKey.PKEY_AppUserModel_RelaunchIconResource;
+				propVariant.SetValue(relaunchIconResource);
+				store.SetValue(ref key, ref propVariant);
+				propVariant.Clear();
 			}
 			finally
 			{
@@ -1009,11 +1014,11 @@ namespace Vallalia.Common
 
 				if (NativeMethods.GetWindowPlacement(new HandleRef(this, Handle), ref wp))
 				{
-					// One is added to each difference, so a placement of left 10 and right 109
-					// gives a width of 100.
+					// The right and bottom edges are exclusive, so a placement of left 10 and
+					// right 110 gives a width of 100.
 					return new Rectangle(wp.rcNormalPosition_left, wp.rcNormalPosition_top, 
-										  wp.rcNormalPosition_right - wp.rcNormalPosition_left + 1,
-										  wp.rcNormalPosition_bottom - wp.rcNormalPosition_top + 1);
+										  wp.rcNormalPosition_right - wp.rcNormalPosition_left,
+										  wp.rcNormalPosition_bottom - wp.rcNormalPosition_top);
 				}
 				else
 				{
