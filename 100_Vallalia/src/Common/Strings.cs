@@ -631,9 +631,9 @@ namespace Vallalia.Common
                     iAkzept = i;
                     shouldBe = test;
                 }
-                // Accepted and rejected lengths are adjacent, so the longest acceptable prefix is
-                // known and no bytes are lost.
-                if (iAkzept + 1 >= iNichtAkzept) { lostBytes = 0; break; } // gefunden.
+                // No untested length remains above the accepted one, so the longest acceptable
+                // prefix is known and no bytes are lost.
+                if (iAkzept >= iNichtAkzept) { lostBytes = 0; break; } // gefunden.
 
                 // Bei hohem Speicherplatzverbrauch zwangsweise die GC aufrufen.
                 if (testbytes > (10 * 1024 * 1024))
