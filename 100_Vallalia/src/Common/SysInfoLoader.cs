@@ -148,8 +148,8 @@ namespace Vallalia.Common
                     return this.instVerException.Message;
                 // A default Version (0.0) is the marker GetVallaliaVersions stores when
                 // version.ver is missing. If GetVallaliaVersions never ran, installedVersion is
-                // null and ToString below would throw.
-                if (this.installedVersion == new Version())
+                // null; both cases are reported as unknown.
+                if (this.installedVersion == null || this.installedVersion == new Version())
                     return "unbekannt";
                 return this.installedVersion.ToString();
             }
