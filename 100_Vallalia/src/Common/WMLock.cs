@@ -157,7 +157,9 @@ namespace Vallalia.Common {
 			if (OpenExisting(wmDrive, fileName, out fullLockFileName, out existing)) {
 				return null;
 			}
-			return new WMLock(fullLockFileName, progName, sbName, null, true);
+			var created = new WMLock(fullLockFileName, progName, sbName, null, true);
+			created.laufwerk = wmDrive;
+			return created;
 		}
 		/// <summary>
 		/// Öffnet ein exklusives Arbeitslock. Gibt true zurück, wenn bereits ein Lock dieser Ressource existiert und tatsächlich verwendet wird.
@@ -254,7 +256,7 @@ namespace Vallalia.Common {
 		protected const string DefaultLockPath = "winhmd\\lock";
 		protected const string DefaultLockPrefix = "wml";
 
-		private readonly string laufwerk;
+		private string laufwerk;
 		private string fileName;
 		private string progName;
 		private string machineName;
