@@ -142,14 +142,23 @@ namespace Vallalia.ComponentModel
 
             foreach (T item in collection)
             {
-                // Calls base.InsertItem directly, so the per-item re-sort and backup copying in
-                // InsertItem are skipped. The list is sorted once below.
+                // Calls base.InsertItem directly, so the per-item re-sort in InsertItem is
+                // skipped. The item is copied into the backups here, and all lists are sorted
+                // once below.
                 base.InsertItem(this.Count, item);
+                foreach (FilterBackupList list in filterStack)
+                {
+                    list.List.Add(item);
+                }
             }
 
             if (sorts != null)
             {
                 List.Sort(new PropertyListComparer(sorts));
+                foreach (FilterBackupList list in filterStack)
+                {
+                    list.List.Sort(new PropertyListComparer(sorts));
+                }
             }
 
             if (needToRaiseListChanged)
@@ -561,6 +570,10 @@ namespace Vallalia.ComponentModel
             if (filterStack.Count > 0)
             {
                 RestoreList(filterStack.Pop());
+                if (filterStack.Count == 0)
+                {
+                    filter = null;
+                }
             }
         }
 
@@ -861,17 +874,17 @@ namespace Vallalia.ComponentModel
             if (mi != null)
             {
                 HookItemInvoker invoker = (HookItemInvoker)Delegate.CreateDelegate(typeof(HookItemInvoker), this, mi);
-                foreach (T item in List)
-                {
-                    invoker(item);
-                }
-
+                // The bottom backup holds every live and backed-up item, so each item is hooked
+                // once.
+                FilterBackupList bottom = null;
                 foreach (var filter in filterStack)
                 {
-                    foreach (T item in filter.List)
-                    {
-                        invoker(item);
-                    }
+                    bottom = filter;
+                }
+
+                foreach (T item in (bottom != null) ? bottom.List : List)
+                {
+                    invoker(item);
                 }
             }
             else
