@@ -203,8 +203,12 @@ namespace Vallalia.ComponentModel
                     first = false;
                 }
             }
-            // Returns empty when nothing matched, and the caller then falls back to the base
-            // converter.
+            // Returns empty when nothing matched or bits remain unmatched, and the caller then
+            // falls back to the base converter.
+            if( rawValue != 0 )
+            {
+                return string.Empty;
+            }
             return retval.ToString();
         }
 
@@ -225,11 +229,32 @@ namespace Vallalia.ComponentModel
             {
                 Enum enumValue;
 
-                // Descriptions are matched case-insensitively; other text goes to the
-                // EnumConverter, which parses member names.
+                // Descriptions, also comma-joined for flags, are matched case-insensitively; other
+                // text goes to the EnumConverter, which parses member names.
                 if( descDict.TryGetValue( stringValue, out enumValue ) )
                 {
                     return enumValue;
+                }
+
+                if( stringValue.IndexOf( ',' ) != -1 && EnumType.IsDefined( typeof( FlagsAttribute ), false ) )
+                {
+                    ulong combined = 0;
+                    bool allFound = true;
+
+                    foreach( string part in stringValue.Split( ',' ) )
+                    {
+                        if( !descDict.TryGetValue( part.Trim(), out enumValue ) )
+                        {
+                            allFound = false;
+                            break;
+                        }
+                        combined |= ToUInt64( enumValue );
+                    }
+
+                    if( allFound )
+                    {
+                        return Enum.ToObject( EnumType, combined );
+                    }
                 }
             }
             return base.ConvertFrom( context, culture, value );
