@@ -482,6 +482,9 @@ namespace Vallalia.ComponentModel
         {
             if (disposing)
             {
+                this.ParentControl = null;
+                this.dragControls.Clear();
+                this.dropControls.Clear();
                 this.form.Dispose();
             }
 

@@ -883,12 +883,15 @@ namespace Vallalia.ComponentModel
         #region Disposing
 
         /// <summary>
-        /// Only the caption form is disposed; handlers on drag and drop controls stay attached.
+        /// Detaches the handlers from the parent, drag and drop controls and disposes the caption form.
         /// </summary>
         protected override void Dispose( bool disposing )
         {
             if( disposing )
             {
+                ParentControl = null;
+                dragControls.Clear();
+                dropControls.Clear();
                 form.Dispose();
             }
             base.Dispose( disposing );
