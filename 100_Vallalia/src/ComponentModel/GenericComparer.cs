@@ -32,7 +32,7 @@ namespace Vallalia.ComponentModel
             object a = property.GetValue(x);
             object b = property.GetValue(y);
 
-            return CompareValues(a, b);
+            return direction == System.ComponentModel.ListSortDirection.Descending ? CompareValues(b, a) : CompareValues(a, b);
         }
         /// <summary>
         /// Reference-equal values, including two nulls, are equal. Boxed value types are never
