@@ -8,7 +8,7 @@ namespace Vallalia.ComponentModel
     /// A property descriptor with a sort rank. Instances are ordered by Order, then by display
     /// name.
     /// </summary>
-    [DebuggerDisplay("{order} - {name}")]
+    [DebuggerDisplay("{order} - {DisplayName}")]
     class OrderedProperty : IComparable<OrderedProperty>
     {
         private readonly PropertyDescriptor descriptor;
