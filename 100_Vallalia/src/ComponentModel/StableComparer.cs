@@ -90,7 +90,7 @@ namespace Vallalia.ComponentModel
 			int xIndex, yIndex;
 			// If either item is missing from the index (null, added later, or not from the list),
 			// the comparer returns 0, and the order between them is not stable.
-			if (indexes.TryGetValue(x, out xIndex) && indexes.TryGetValue(y, out yIndex)) {
+			if (x != null && y != null && indexes.TryGetValue(x, out xIndex) && indexes.TryGetValue(y, out yIndex)) {
 				result = xIndex.CompareTo(yIndex);
 				return result;
 			} else {
