@@ -57,9 +57,14 @@ namespace Vallalia.ComponentModel
 			decimal flooredStunden = Math.Floor(stunden);
 			// The minutes part is rounded to 2 decimals but formatted with "00". For example, 1.5
 			// gives "01:30", and -0.25 gives "-00:15". A value like 1.999 gives 59.94 minutes,
-			// which is formatted as "01:60".
+			// which carries over into the next hour and is formatted as "02:00".
+			decimal minuten = Math.Round(Math.Round(60 * (stunden - flooredStunden), 2, MidpointRounding.AwayFromZero), 0, MidpointRounding.AwayFromZero);
+			if (minuten >= 60) {
+				flooredStunden += 1;
+				minuten -= 60;
+			}
 			return string.Format("{2}{0:00}:{1:00}", flooredStunden,
-			                     Math.Round(60 * (stunden - flooredStunden), 2, MidpointRounding.AwayFromZero), prefix);
+			                     minuten, prefix);
 		}
 		
 		/// <summary>
@@ -87,8 +92,13 @@ namespace Vallalia.ComponentModel
 				prefix = string.Empty;
 			
 			double flooredHours = Math.Floor(span.TotalHours);
+			double minutes = Math.Round(Math.Round(60 * (span.TotalHours - flooredHours), 2, MidpointRounding.AwayFromZero), 0, MidpointRounding.AwayFromZero);
+			if (minutes >= 60) {
+				flooredHours += 1;
+				minutes -= 60;
+			}
 			return string.Format("{2}{0:00}:{1:00}", flooredHours,
-			                     Math.Round(60 * (span.TotalHours - flooredHours), 2, MidpointRounding.AwayFromZero), prefix);
+			                     minutes, prefix);
 		}
 	}
 }
