@@ -98,12 +98,12 @@ namespace Vallalia.ComponentModel
 			int hourMinute;
 			// The last two digits are the minutes, and everything before them is the hours. "0130"
 			// gives 1:30. Minutes are not capped, so "199" gives 1:99, which is 2:39. If the hours
-			// part is zero, the minutes are dropped, so "030" gives zero.
+			// part is zero, the minutes still count, so "030" gives 0:30 and "-030" gives -0:30.
 			if (text.Length > 2) {
 				int hours, minutes;
 				if (int.TryParse(text.Substring(0, text.Length - 2), out hours)
 				    && int.TryParse(text.Substring(text.Length - 2), out minutes)) {
-					value = new TimeSpan(hours, Math.Sign(hours) * minutes, 0);
+					value = new TimeSpan(hours, (text.StartsWith("-") ? -1 : 1) * minutes, 0);
 					return true;
 				} else {
 					value = TimeSpan.Zero;
