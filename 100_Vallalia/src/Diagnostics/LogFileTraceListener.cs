@@ -22,6 +22,10 @@ namespace Vallalia.Diagnostics
 		/// one entry. It is null whenever nothing is buffered.
 		/// </summary>
 		private string pendingWrite;
+		/// <summary>
+		/// Guards every access to <see cref="pendingWrite"/>.
+		/// </summary>
+		private readonly object pendingWriteLock = new object();
 		
 		/// <summary>
 		/// Erzeugt einen neuen <see cref="LogFileTraceListener"/> der die Daten in einer Protokolldatei in einem Unterverzeichnis des
@@ -184,7 +188,9 @@ namespace Vallalia.Diagnostics
 		public override void Write(string message, string category)
 		{
 			// Nothing is written yet. The category is ignored, and a null message adds nothing.
-			pendingWrite += message;
+			lock (pendingWriteLock) {
+				pendingWrite += message;
+			}
 		}
 		
 		/// <summary>
@@ -222,8 +228,10 @@ namespace Vallalia.Diagnostics
 		{
 			// Any text buffered by earlier Write calls becomes the start of this line. If the
 			// buffer is null, it simply adds nothing.
-			logFile.LogEntry(LogEntryType.Info, pendingWrite + message, false);
-			pendingWrite = null;
+			lock (pendingWriteLock) {
+				logFile.LogEntry(LogEntryType.Info, pendingWrite + message, false);
+				pendingWrite = null;
+			}
 		}
 		
 		/// <summary>
@@ -268,16 +276,18 @@ namespace Vallalia.Diagnostics
 		public override bool IsThreadSafe {
 			get {
 				// The framework uses this flag to skip its global lock. The pendingWrite buffer
-				// itself has no synchronization.
+				// is guarded by its own lock.
 				return true;
 			}
 		}
 		
 		private void SavePendingWrite()
 		{
-			if (!string.IsNullOrEmpty(pendingWrite)) {
-				logFile.LogInfo(pendingWrite);
-				pendingWrite = null;
+			lock (pendingWriteLock) {
+				if (!string.IsNullOrEmpty(pendingWrite)) {
+					logFile.LogInfo(pendingWrite);
+					pendingWrite = null;
+				}
 			}
 		}
 	}
