@@ -17,6 +17,7 @@ namespace Vallalia.Drawing.Printing
     private AutoFitStyle origFitStyle;
     private bool autoFitStyleChanged;
     private bool printFilters;
+    private string filterFooterText;
 
     public GridPrintDocument()
     {
@@ -116,7 +117,9 @@ namespace Vallalia.Drawing.Printing
           }
           // The last two characters drop the trailing "; ", e.g. "A; B; " becomes "A; B".
           if (filters.Length > 0)
-            Footer.TextLeft = "Filter: " + filters.ToString(0, filters.Length - 2);
+            Footer.TextLeft = filterFooterText = "Filter: " + filters.ToString(0, filters.Length - 2);
+          else if (filterFooterText != null && Footer.TextLeft == filterFooterText)
+            Footer.TextLeft = string.Empty;
         }
         // Auto fit is switched off while printing and the previous style is kept so it can be
         // restored when printing ends.
