@@ -212,9 +212,8 @@ namespace Vallalia.Config
 		internal string GetResolvedPath(char driveLetter, out string unc)
 		{
 			DriveMapping m;
-			// Lookup uses the letter as passed, without upper-casing, so the caller must already
-			// pass the upper-case letter stored as the key; a lower-case letter returns null here.
-			if (dict.TryGetValue(driveLetter, out m))
+			// The letter is upper-cased to match the keys, so a lower-case letter finds its mapping too.
+			if (dict.TryGetValue(char.ToUpperInvariant(driveLetter), out m))
 			{
 				unc = m.UNCPath;
 				// Only a path starting with two backslashes is reported as UNC; any other

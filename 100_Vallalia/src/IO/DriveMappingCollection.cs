@@ -65,8 +65,10 @@ namespace Vallalia.IO
                 {
                     throw new DriveNotFoundException("Für das Laufwerk '" + driveLetter + "' wurde kein Mapping hinterlegt.");
                 }
+
+                return mapping.UNCPath.TrimEnd('\\') + (path.Length > 2 ? path.Substring(2) : string.Empty);
             }
-            return null;
+            return path;
         }
 
         #region Overrides
@@ -255,7 +257,7 @@ namespace Vallalia.IO
         public string GetResolvedPath(char driveLetter, out string unc)
         {
             DriveMapping mapping;
-            if (this.dict.TryGetValue(driveLetter, out mapping))
+            if (this.dict.TryGetValue(char.ToUpperInvariant(driveLetter), out mapping))
             {
                 unc = mapping.UNCPath;
                 if (!string.IsNullOrEmpty(unc) && !unc.StartsWith(@"\\"))
