@@ -33,6 +33,7 @@ namespace Vallalia.Interop
         private readonly Int32 threadId;
         private X86Activator activator;
         private VallaliaMenueDll dll;
+        private Boolean disposed;
 
         public VallaliaMenueWrapper()
         {
@@ -407,7 +408,11 @@ namespace Vallalia.Interop
                 // it, so that path can only trace.
                 if (disposing)
                 {
-                    Monitor.Exit(SyncRoot);
+                    if (!this.disposed)
+                    {
+                        this.disposed = true;
+                        Monitor.Exit(SyncRoot);
+                    }
                 }
                 else
                 {
