@@ -495,7 +495,7 @@ namespace Vallalia.Net.Mail
 					if (String.IsNullOrEmpty(extension))
 					{
 						// choose an default for given media type
-						extension = MimeHelper.GetExtension(ContentType.MediaType);
+						extension = MimeHelper.GetExtension(ContentType != null ? ContentType.MediaType : MediaTypeNames.Application.Octet);
 					}
 					else
 					{
@@ -510,7 +510,7 @@ namespace Vallalia.Net.Mail
 				{
 					// cannot guess a filename
 					baseFileName = "att";
-					extension = MimeHelper.GetExtension(ContentType.MediaType);
+					extension = MimeHelper.GetExtension(ContentType != null ? ContentType.MediaType : MediaTypeNames.Application.Octet);
 				}
 
 				if (ContentType != null)
@@ -581,6 +581,13 @@ namespace Vallalia.Net.Mail
 			{
 				// clean
 				CloseContentStream();
+				if (this.children != null)
+				{
+					foreach (MimeEntity entity in this.children)
+					{
+						entity.Dispose();
+					}
+				}
 			}
 			if (!String.IsNullOrEmpty(tempFileName))
 			{
