@@ -76,6 +76,10 @@ namespace Vallalia.Net.Mail
             {
                 // Nach dem ParseMail wird, erfahrungsgemäß, keine Case da sein in der eine Exception vom Anwender geworfen werden sollte.
                 // Deshalb wird hier einfach nur der Vorgang abgebrochen.
+                if (mail != null)
+                {
+                    mail.Dispose();
+                }
                 return null;
             }
 
@@ -502,7 +506,7 @@ namespace Vallalia.Net.Mail
         }
 
         /// <summary>
-        /// Decodes encoded words first, then splits on commas. Empty pieces are skipped;
+        /// Decodes encoded words first, then splits on commas outside quoted text. Empty pieces are skipped;
         /// unparseable ones are added as InvalidMailAddress.
         /// </summary>
         internal static void AddMailAddresses(string addresses, MailAddressCollection collection)
@@ -518,7 +522,7 @@ namespace Vallalia.Net.Mail
                 addresses = decAddr;
             }
             
-            string[] singleAddresses = addresses.Split(new char[] { ',' });
+            string[] singleAddresses = SplitAddressList(addresses);
             foreach (string singleAddress in singleAddresses)
             {
                 MailAddress mailAddress = GetMailAddress(singleAddress);
@@ -538,6 +542,33 @@ namespace Vallalia.Net.Mail
                     AddMailAddresses(address, collection);
                 }
             }
+        }
+
+        private static string[] SplitAddressList(string addresses)
+        {
+            List<string> result = new List<string>();
+            bool inQuotes = false;
+            int start = 0;
+            for (int i = 0; i < addresses.Length; i++)
+            {
+                char c = addresses[i];
+                if (c == '\\' && inQuotes)
+                {
+                    i++;
+                }
+                else if (c == '"')
+                {
+                    inQuotes = !inQuotes;
+                }
+                else if (c == ',' && !inQuotes)
+                {
+                    result.Add(addresses.Substring(start, i - start));
+                    start = i + 1;
+                }
+            }
+
+            result.Add(addresses.Substring(start));
+            return result.ToArray();
         }
 
         private static MimeMail ProcessMail(StreamReader reader, CancelDelegate cancelCallback)
@@ -564,6 +595,7 @@ namespace Vallalia.Net.Mail
                 {
                     if (cancelCallback())
                     {
+                        message.Dispose();
                         return null;
                     }
                 }
