@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Net.Mime;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -66,7 +67,7 @@ namespace Vallalia.Net.Mime
 
 					var parameterAttribute = ReadParameterAttribute(data, ref offset);
 
-					if (data[offset++] != '=') return false;
+					if (offset >= data.Length || data[offset++] != '=') return false;
 
                     string parameterValue;
 					// Nothing after '=' gives an empty value, which the check below rejects.
@@ -85,7 +86,7 @@ namespace Vallalia.Net.Mime
 						// Date parameters go to the typed properties and are never added to
 						// Parameters.
 						var date = DateFromString(parameterValue);
-						if (date.Hour != 0 && date.Minute != 0 && date.Second != 0)
+						if (date != DateTime.MinValue)
 						{
                             if (string.Equals(parameterAttribute, "creation-date", StringComparison.OrdinalIgnoreCase))
 							{
@@ -160,7 +161,7 @@ namespace Vallalia.Net.Mime
 			// Read token
 			while (offset < data.Length)
 			{
-				if (data[offset] > ttext.Length) throw new FormatException(Strings.MailHeaderFieldInvalidCharacter);
+				if (data[offset] >= ttext.Length) throw new FormatException(Strings.MailHeaderFieldInvalidCharacter);
 				if (ttext[data[offset]] == false) break;
 
 				offset++;
@@ -186,7 +187,7 @@ namespace Vallalia.Net.Mime
 			{
 				if (data[offset] > 127) throw new FormatException(Strings.MailHeaderFieldInvalidCharacter);
 				if (data[offset] == '\\' && commentEnd > 0)
-					offset+=2;
+					offset++;
 				else if (data[offset] == '(')
 					commentEnd++;
 				else if (data[offset] == ')')
@@ -295,8 +296,8 @@ namespace Vallalia.Net.Mime
 				var md = s.Substring(0, last); // "MM dd yyyy hh:mm:ss"
 				var zone = s.Substring(last + 1);
 				
-				// Convert.ToDateTime parses with the current culture.
-				var d = Convert.ToDateTime(md);
+				// Convert.ToDateTime parses with the invariant culture.
+				var d = Convert.ToDateTime(md, CultureInfo.InvariantCulture);
 
 				if (!string.IsNullOrEmpty(dayOfWeek))
 				{
