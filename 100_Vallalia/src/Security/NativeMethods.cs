@@ -8,8 +8,8 @@ namespace Vallalia.Security
 	using Microsoft.Win32.SafeHandles;
 
 	/// <summary>
-	/// Buffer points to native memory; Length and MaximumLength are in bytes, and ToString reads up
-	/// to the first null character.
+	/// Buffer points to native memory; Length and MaximumLength are in bytes, and ToString reads
+	/// exactly Length bytes.
 	/// </summary>
 	[StructLayout(LayoutKind.Sequential)]
 	internal struct OUT_LSA_UNICODE_STRING
@@ -23,7 +23,7 @@ namespace Vallalia.Security
 			if(Buffer == IntPtr.Zero)
 				return null;
 
-			return Marshal.PtrToStringUni(Buffer);
+			return Marshal.PtrToStringUni(Buffer, Length / 2);
 		}
 	}
 
