@@ -115,8 +115,14 @@ namespace Vallalia.Security {
 		/// returned.
 		/// </summary>
 		public static DirectoryEntry FindADUser(string userName) {
-			DirectoryEntry usersContainer;
-			return FindADUser(userName, out usersContainer);
+			DirectoryEntry usersContainer = null;
+			try {
+				return FindADUser(userName, out usersContainer);
+			} finally {
+				if (usersContainer != null) {
+					usersContainer.Dispose();
+				}
+			}
 		}
 
 		/// <summary>
@@ -134,8 +140,9 @@ namespace Vallalia.Security {
 		}
 
 		public static DirectoryEntry GetUsersContainer() {
-			DirectoryEntry rootDse = new DirectoryEntry("LDAP://rootDSE");
-			return new DirectoryEntry("LDAP://CN=Users," + rootDse.Properties["defaultNamingContext"].Value);
+			using (DirectoryEntry rootDse = new DirectoryEntry("LDAP://rootDSE")) {
+				return new DirectoryEntry("LDAP://CN=Users," + rootDse.Properties["defaultNamingContext"].Value);
+			}
 		}
 
 		/// <summary>
@@ -184,6 +191,7 @@ namespace Vallalia.Security {
 				root.RefreshCache();
 				return root;
 			} catch (DirectoryServicesCOMException e) {
+				root.Dispose();
 				// http://forums.asp.net/t/966494.aspx/1/10
 				switch (e.ExtendedError) {
 					// Benutzer wurde nicht gefunden
@@ -321,7 +329,9 @@ namespace Vallalia.Security {
 				return false;
 			}
 
-			entry.DeleteTree();
+			using (entry) {
+				entry.DeleteTree();
+			}
 
 			return true;
 		}
@@ -337,7 +347,9 @@ namespace Vallalia.Security {
 				return false;
 			}
 
-			entry.DeleteTree();
+			using (entry) {
+				entry.DeleteTree();
+			}
 
 			return true;
 		}
@@ -678,7 +690,7 @@ namespace Vallalia.Security {
 							password = null;
 							return false;
 						default:
-							throw new Win32Exception();
+							throw new Win32Exception((int)ret);
 					}
 				} finally {
 					// Inmemorykennwort in nicht-geverwaltetem Speicher im physischen Speicher wird nun ungültig gemacht (= überschrieben).
@@ -758,7 +770,8 @@ namespace Vallalia.Security {
 			try {
 				if (NativeMethods.LogonUser(username, domain, passwordPtr, (int)logonType, 0, ref userToken)) {
 					WindowsIdentity identity = new WindowsIdentity(userToken);
-					// WindowsIdentity cleans up the token itself.
+					// WindowsIdentity holds its own copy of the token, so the original is closed here.
+					NativeMethods.CloseHandle(userToken);
 					userToken = IntPtr.Zero;
 					return identity;
 				}
@@ -792,13 +805,14 @@ namespace Vallalia.Security {
 		/// inheritable. The source process id must still be running.
 		/// </summary>
 		internal static SafeHandle DuplicateInheritedToken(int sourceProcessId, IntPtr token) {
-			Process currentProcess = Process.GetCurrentProcess();
-			Process originalProcess = Process.GetProcessById(sourceProcessId);
-			SafeTokenHandle duplicate;
-			if (NativeMethods.DuplicateHandle(originalProcess.Handle, token, currentProcess.Handle, out duplicate, 0, true, NativeMethods.DuplicateHandleFlags.SameAccess)) {
-				return duplicate;
-			} else {
-				throw new Win32Exception();
+			using (Process currentProcess = Process.GetCurrentProcess())
+			using (Process originalProcess = Process.GetProcessById(sourceProcessId)) {
+				SafeTokenHandle duplicate;
+				if (NativeMethods.DuplicateHandle(originalProcess.Handle, token, currentProcess.Handle, out duplicate, 0, true, NativeMethods.DuplicateHandleFlags.SameAccess)) {
+					return duplicate;
+				} else {
+					throw new Win32Exception();
+				}
 			}
 		}
 
