@@ -17,6 +17,9 @@ namespace Vallalia.ServiceProcess
 		private delegate bool ChangeServiceStatusCallback(ServiceController controller, ServiceControllerStatus desiredStatus, bool showLogin, IWin32Window parent);
 		private const string ServicesRegKey = @"SYSTEM\CurrentControlSet\Services";
 
+		[DllImport("kernel32.dll", SetLastError = true)]
+		private static extern bool CloseHandle(IntPtr handle);
+
 		public static ServiceController FindService(string machineName, string serviceName)
 		{
 			IntPtr logonToken = IntPtr.Zero;
@@ -250,9 +253,17 @@ namespace Vallalia.ServiceProcess
 				if(logonToken != IntPtr.Zero)
 				{
 					// The impersonation context is returned to the caller, who must dispose it to
-					// end impersonation.
-					WindowsIdentity identity = new WindowsIdentity(logonToken);
-					impersonationContext = identity.Impersonate();
+					// end impersonation. The identity holds its own copy of the token and stays alive
+					// while the thread impersonates it, so only the logon token is closed here.
+					try
+					{
+						WindowsIdentity identity = new WindowsIdentity(logonToken);
+						impersonationContext = identity.Impersonate();
+					}
+					finally
+					{
+						CloseHandle(logonToken);
+					}
 					
 					return true;
 				}
