@@ -57,10 +57,10 @@ namespace Vallalia.Stapelscan.V2.Models
             {
                 // Matches the whole key before the '=', ignoring case: key "Port" does not match a line "PortB=1".
                 // The first matching line in file order wins.
-                if (MatchesKey(line, key))
+                if (MatchesKey(line, key) && line.IndexOf('=') >= 0)
                 {
                     // Splits at the first '=' only, so values may contain '='. A matching line
-                    // without '=' has no second element and throws.
+                    // without '=' is skipped.
                     return line.Split(new[] { '=' }, 2)[1];
                 }
             }
@@ -169,7 +169,7 @@ namespace Vallalia.Stapelscan.V2.Models
             var lines = LoadSection(sectionName, fileName);
             foreach (string line in lines)
             {
-                if (MatchesKey(line, key))
+                if (MatchesKey(line, key) && line.IndexOf('=') >= 0)
                 {
                     return line.Split(new[] { '=' }, 2)[1];
                 }

@@ -379,10 +379,10 @@ namespace Vallalia.Utils.Ini
 					// The cast to int limits this path to files under 2 GB.
 					stream.Read(contents, 0, (int)stream.Length);
 
-					// Lines are split only on Environment.NewLine, so a file that uses bare LF
-					// line endings is read as one single line.
+					// Lines are split on Environment.NewLine and on bare LF, so files with either
+					// line ending are read line by line.
 					string[] lines = Encoding.Default.GetString(contents).Split(
-						new string[] { Environment.NewLine }, StringSplitOptions.None);
+						new string[] { Environment.NewLine, "\n" }, StringSplitOptions.None);
 
 					bool sectionFound = false;
 					bool changed = false;
@@ -446,11 +446,14 @@ namespace Vallalia.Utils.Ini
 									lines[i] = key + "=" + value;
 									// Keys are stored in lower case so the missing-key check below
 									// can match them regardless of case.
-									found.Add(key.ToLower());
+									if (!found.Contains(key.ToLower()))
+									{
+										found.Add(key.ToLower());
+									}
 									changed = true;
 								}
 								// Alles schon wie gewünscht? Nichts tun
-								else 
+								else if (!found.Contains(key.ToLower()))
 								{
 									found.Add(key.ToLower());
 								}
@@ -601,12 +604,11 @@ namespace Vallalia.Utils.Ini
 
 			foreach(string line in LoadSection(sectionName, fileName, out IniLastWriteTime)) 
 			{
-				// Only the key's length is compared, as a prefix ignoring case. Key "a" therefore
-				// also matches a line "abc=1".
-				if (string.Compare(key, 0, line, 0, key.Length, true) == 0)
+				// The whole key before '=' is compared ignoring case. Lines without '=' are skipped.
+				string[] kv = line.Split(new char[]{'='}, 2);
+				if (kv.Length == 2 && string.Equals(key, kv[0].Trim(), StringComparison.OrdinalIgnoreCase))
 				{
-					// A line without '=' makes index 1 go out of range, so an exception is thrown.
-					return line.Split(new char[]{'='}, 2)[1];
+					return kv[1];
 
 				}
 		
