@@ -95,9 +95,9 @@ namespace Vallalia.Utils.VTS
         // Umsetzung des Koordinatensystems in eine Zahl
         public long GetKey()
         {
-            // The casts to long are needed because Blatt 254 times 100000000 exceeds the int
-            // range. Example: 3;12;7 gives 300000000 + 1200000 + 7 = 301200007.
-            return (long)this.spalte + (long)this.zeile * 100000 + (long)this.blatt * 100000000;
+            // The casts to long are needed because Blatt 254 times 10000000000 exceeds the int
+            // range. Example: 3;12;7 gives 30000000000 + 1200000 + 7 = 30001200007.
+            return (long)this.spalte + (long)this.zeile * 100000 + (long)this.blatt * 10000000000L;
         }
 
         /// <summary>
