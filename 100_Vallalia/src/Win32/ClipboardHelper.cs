@@ -176,11 +176,11 @@ namespace Vallalia.Win32
             htmlBuf.Append("<HTML>\r\n<BODY>\r\n<!--StartFragment-->\r\n"); // \r\n is important, EndFragment must be on new line
             int startFragment = htmlBuf.Length;
             htmlBuf.Append(string.Format("<a href={0}>{1}</a>", url, string.IsNullOrEmpty(linktext) ? url : HttpUtility.HtmlEncode(linktext)));
-            int endFragment = htmlBuf.Length;
+            int endFragment = Encoding.UTF8.GetByteCount(htmlBuf.ToString());
             htmlBuf.Append("\r\n<!--EndFragment-->\r\n</BODY>\r\n</HTML>");
 
             htmlBuf.Replace("<<<<<<<1", startHtml.ToString("D8"));
-            htmlBuf.Replace("<<<<<<<2", htmlBuf.Length.ToString("D8"));
+            htmlBuf.Replace("<<<<<<<2", Encoding.UTF8.GetByteCount(htmlBuf.ToString()).ToString("D8"));
             htmlBuf.Replace("<<<<<<<3", startFragment.ToString("D8"));
             htmlBuf.Replace("<<<<<<<4", endFragment.ToString("D8"));
             string clipHtml = htmlBuf.ToString();
@@ -423,9 +423,9 @@ namespace Vallalia.Win32
                                         NativeMethods.ReleaseStgMedium(ref file);
                                     }
                                 }
-                                catch (COMException)
+                                catch (COMException ex)
                                 {
-                                    return files;
+                                    Trace.TraceWarning("Datei {0} konnte nicht gespeichert werden: {1}", i, ex.Message);
                                 }
                             }
                         }
