@@ -89,9 +89,12 @@ namespace Vallalia.Win32
 					{
 						NativeMethods.SendMessage(nextViewer, m.Msg, m.WParam, m.LParam);
 					}
-					// Whether this window forwarded the message or the next viewer itself is
-					// leaving, the window after it becomes our new successor.
-					nextViewer = m.LParam;
+					// Only when the next viewer itself is leaving does the window after it
+					// become our new successor.
+					if (nextViewer == m.WParam)
+					{
+						nextViewer = m.LParam;
+					}
 					m.Result = IntPtr.Zero;
 					break;
 
