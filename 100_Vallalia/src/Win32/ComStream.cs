@@ -105,8 +105,8 @@ namespace Vallalia.Win32
 					Marshal.WriteInt64(plibNewPosition, newPosition);
 				}
 			} else {
-				// A non-seekable stream is never moved. The caller always gets back the current
-				// read position, and only an unknown origin fails.
+				// A non-seekable stream is never moved. Only a seek to the current read position
+				// succeeds and reports that position; any other seek fails.
 				bool isNop = false;
 
 				switch (origin) {
@@ -130,6 +130,10 @@ namespace Vallalia.Win32
 						// oder "Ungültiges Argument" (HEX 80070057).
 						Marshal.ThrowExceptionForHR(STG_E_INVALIDFUNCTION);
 						break;
+				}
+
+				if (!isNop) {
+					Marshal.ThrowExceptionForHR(STG_E_INVALIDFUNCTION);
 				}
 
 				if (plibNewPosition != IntPtr.Zero) {
@@ -197,19 +201,19 @@ namespace Vallalia.Win32
 			// A zero count is answered without touching either stream.
 			if (cb == 0) {
 				if (pcbRead != IntPtr.Zero) {
-					Marshal.WriteInt32(pcbRead, 0);
+					Marshal.WriteInt64(pcbRead, 0);
 				}
 
 				if (pcbWritten != IntPtr.Zero) {
-					Marshal.WriteInt32(pcbWritten, 0);
+					Marshal.WriteInt64(pcbWritten, 0);
 				}
 
 				return;
 			}
 
 			const int bufSize = 8192;
-			int bytesRead = 0;
-			int bytesWritten = 0;
+			long bytesRead = 0;
+			long bytesWritten = 0;
 			// The buffer is at most 8192 bytes and never larger than cb. For example, cb = 20000
 			// copies in chunks of 8192, 8192 and 3616.
 			byte[] buffer = new byte[(int)Math.Min(cb, bufSize)];
@@ -242,11 +246,11 @@ namespace Vallalia.Win32
 				}
 
 				if (pcbRead != IntPtr.Zero) {
-					Marshal.WriteInt32(pcbRead, bytesRead);
+					Marshal.WriteInt64(pcbRead, bytesRead);
 				}
 
 				if (pcbWritten != IntPtr.Zero) {
-					Marshal.WriteInt32(pcbWritten, bytesWritten);
+					Marshal.WriteInt64(pcbWritten, bytesWritten);
 				}
 			} finally {
 				Marshal.FreeHGlobal(pcbData);
