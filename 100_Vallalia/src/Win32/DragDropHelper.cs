@@ -50,7 +50,7 @@ namespace Vallalia.Win32
 			/// </summary>
 			public IntPtr hbmpDragImage;
 			/// <summary>
-			/// ARGB value of the bitmap's background that should be transparent
+			/// COLORREF value of the bitmap's background that should be transparent
 			/// </summary>
 			public int crColorKey;
 		}
@@ -296,7 +296,7 @@ namespace Vallalia.Win32
 			{
 				sizeDragImage = new Win32Size(image.Width, image.Height),
 				ptOffset = new NativePoint(cursorOffset.X, cursorOffset.Y),
-				crColorKey = backgroundColor.ToArgb(),
+				crColorKey = ColorTranslator.ToWin32(backgroundColor),
 				hbmpDragImage = image.GetHbitmap(backgroundColor)
 			};
 
