@@ -407,6 +407,10 @@ namespace Vallalia.Win32
                     if (string.Equals(formatName, "TargetCLSID", StringComparison.OrdinalIgnoreCase))
                     {
                         CheckMedium(medium.tymed, TYMED.TYMED_HGLOBAL);
+                        if (release)
+                        {
+                            NativeMethods.ReleaseStgMedium(ref medium);
+                        }
                         return;
                     }
 
@@ -805,8 +809,7 @@ namespace Vallalia.Win32
         }
 
         /// <summary>
-        /// Only registered instances are removed. A callback for the type stays, so the next
-        /// GetService call creates a new instance.
+        /// Removes both the registered instance and the callback for the type.
         /// </summary>
         public void RemoveService(Type serviceType, bool promote)
         {
@@ -818,6 +821,10 @@ namespace Vallalia.Win32
             if (services != null)
             {
                 services.Remove(serviceType);
+            }
+            if (callbacks != null)
+            {
+                callbacks.Remove(serviceType);
             }
         }
 

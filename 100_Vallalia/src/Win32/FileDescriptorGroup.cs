@@ -90,6 +90,8 @@ namespace Vallalia.Win32
 				throw new ArgumentNullException("serviceType");
 			if (services != null)
 				services.Remove(serviceType);
+			if (callbacks != null)
+				callbacks.Remove(serviceType);
 		}
 
 		public void RemoveService(Type serviceType)
@@ -332,12 +334,14 @@ namespace Vallalia.Win32
 				{
 					CheckMedium(medium.tymed, TYMED.TYMED_HGLOBAL);
 					dropDescription = GetDropDescription(medium.unionmember);
+					if (release) NativeMethods.ReleaseStgMedium(ref medium);
 				}
 				else if (string.Equals(formatName, "TargetCLSID", StringComparison.OrdinalIgnoreCase))
 				{
 					// The medium type is validated but the contents are ignored, so this format is
 					// accepted instead of failing with E_NOTIMPL.
 					CheckMedium(medium.tymed, TYMED.TYMED_HGLOBAL);
+					if (release) NativeMethods.ReleaseStgMedium(ref medium);
 				}
 				else Marshal.ThrowExceptionForHR(E_NOTIMPL);
 			}
@@ -398,6 +402,7 @@ namespace Vallalia.Win32
 
 				// Zeroing hglobal hands ownership to the caller, so the finally block frees the
 				// memory only when an exception occurs before this point.
+				NativeMethods.GlobalUnlock(new HandleRef(this, hglobal));
 				IntPtr ptrRet = hglobal;
 				hglobal = IntPtr.Zero;
 				return ptrRet;
