@@ -241,21 +241,22 @@ namespace Vallalia.Win32
             string file = System.IO.Path.GetFileName(filename);
             IShellFolder desktop;
             NativeMethods.SHGetDesktopFolder(out desktop);
+            IntPtr conv = IntPtr.Zero;
+            IntPtr fileConv = IntPtr.Zero;
+            IShellFolder dir = null;
 
             try
             {
-                IntPtr conv;
-
                 desktop.ParseDisplayName(IntPtr.Zero, IntPtr.Zero, directory, IntPtr.Zero, out conv, IntPtr.Zero);
                 Guid dirProxy = NativeMethods.IIDIShellFolder;
                 object dirProxyObject;
                 Marshal.ThrowExceptionForHR(desktop.BindToObject(conv, IntPtr.Zero, ref dirProxy, out dirProxyObject));
                 
-                var dir = dirProxyObject as IShellFolder;
-                dir.ParseDisplayName(IntPtr.Zero, IntPtr.Zero, file, IntPtr.Zero, out conv, IntPtr.Zero);
+                dir = dirProxyObject as IShellFolder;
+                dir.ParseDisplayName(IntPtr.Zero, IntPtr.Zero, file, IntPtr.Zero, out fileConv, IntPtr.Zero);
                 Guid imageProxy = NativeMethods.IIDIExtractImage;
                 object imageProxyObject;
-                Marshal.ThrowExceptionForHR(dir.BindToObject(conv, IntPtr.Zero, ref imageProxy, out imageProxyObject));
+                Marshal.ThrowExceptionForHR(dir.BindToObject(fileConv, IntPtr.Zero, ref imageProxy, out imageProxyObject));
                 
                 var image = imageProxyObject as IExtractImage;
                 
@@ -270,6 +271,7 @@ namespace Vallalia.Win32
                 IntPtr bitmap;
                 image.Extract(out bitmap);
                 var result = Image.FromHbitmap(bitmap);
+                DeleteObject(bitmap);
 
                 Marshal.ReleaseComObject(image);
                 Marshal.ReleaseComObject(imageProxyObject);
@@ -281,9 +283,25 @@ namespace Vallalia.Win32
             }
             finally
             {
+                if (conv != IntPtr.Zero)
+                {
+                    Marshal.FreeCoTaskMem(conv);
+                }
+                if (fileConv != IntPtr.Zero)
+                {
+                    Marshal.FreeCoTaskMem(fileConv);
+                }
+                if (dir != null)
+                {
+                    Marshal.ReleaseComObject(dir);
+                }
                 Marshal.ReleaseComObject(desktop);
             }
         }
+
+        [DllImport("gdi32.dll")]
+        [return: MarshalAs(UnmanagedType.Bool)]
+        private static extern bool DeleteObject(IntPtr hObject);
 
         /// <summary>
         /// True only when the file's class is found and that class registers misc status for the
