@@ -42,9 +42,13 @@ namespace Vallalia.Win32 {
       this.watchSubtree = watchSubtree;
       this.changeFilter = changeFilter;
       this.subKeyName = subKeyName;
-      if (hkey != IntPtr.Zero && RegistryHelper.RegNotifyChangeKeyValue(hkey, watchSubtree, 
-      (uint)changeFilter, regEvent.SafeWaitHandle, true) != 0) {
-        throw new Win32Exception();
+      if (hkey != IntPtr.Zero) {
+        var error = RegistryHelper.RegNotifyChangeKeyValue(hkey, watchSubtree, 
+        (uint)changeFilter, regEvent.SafeWaitHandle, true);
+        if (error != 0) {
+          Dispose();
+          throw new Win32Exception((int)error);
+        }
       }
       // The worker is queued even when nothing is registered, so later reopening can still signal
       // the same event.
@@ -77,9 +81,10 @@ namespace Vallalia.Win32 {
         regKey = parent.OpenSubKey(subKeyName, RegistryKeyPermissionCheck.ReadSubTree, RegistryRights.Notify);
         if (regKey != null) {
           hkey = RegistryHelper.GetRegKeyHandle(regKey);
-          if (RegistryHelper.RegNotifyChangeKeyValue(hkey, watchSubtree, 
-          (uint)changeFilter, regEvent.SafeWaitHandle, true) != 0) {
-            var e2 = new Win32Exception();
+          var error = RegistryHelper.RegNotifyChangeKeyValue(hkey, watchSubtree, 
+          (uint)changeFilter, regEvent.SafeWaitHandle, true);
+          if (error != 0) {
+            var e2 = new Win32Exception((int)error);
             Trace.TraceError("Failed to re-register change notifications ({0}) for {1}\r\n{2}", 
               changeFilter, subKeyName, e2);
           } else {
@@ -93,7 +98,9 @@ namespace Vallalia.Win32 {
     Justification = "Exceptions are logged internally.")]
     private void WaitWorker(object state) {
       var registryEvent = (AutoResetEvent)state;
-      Thread.CurrentThread.Name = "RegChange " + parent + @"\" + subKeyName;
+      if (Thread.CurrentThread.Name == null) {
+        Thread.CurrentThread.Name = "RegChange " + parent + @"\" + subKeyName;
+      }
       while (!abortFlag) {
         try {
           // A one-second timeout lets the loop notice abortFlag without a signal.
@@ -103,9 +110,10 @@ namespace Vallalia.Win32 {
             // The registration fires once per call, so it must be renewed after every signal.
             lock (parent) {
               if (hkey == IntPtr.Zero) continue;
-              if (RegistryHelper.RegNotifyChangeKeyValue(hkey, watchSubtree, 
-              (uint)changeFilter, registryEvent.SafeWaitHandle, true) != 0) {
-                var e2 = new Win32Exception();
+              var error = RegistryHelper.RegNotifyChangeKeyValue(hkey, watchSubtree, 
+              (uint)changeFilter, registryEvent.SafeWaitHandle, true);
+              if (error != 0) {
+                var e2 = new Win32Exception((int)error);
                 Trace.TraceWarning("Failed to re-register change notifications ({0}) for {1}\\{2}\r\n{3}",
                   changeFilter, parent, subKeyName, e2);
               }
