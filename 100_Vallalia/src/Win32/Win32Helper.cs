@@ -181,6 +181,10 @@ namespace Vallalia.Win32
 		{
 			// Unlike the instance method, this caches nothing and falls back to the generic
 			// document icon when no other icon is found.
+			if (extension != null && extension.StartsWith(".")) {
+				extension = extension.Substring(1);
+			}
+
 			if (string.IsNullOrEmpty(extension)) {
 				return large ? VallaliaFileIconsLarge.GenericDocument : VallaliaFileIconsSmall.GenericDocument;
 			}
