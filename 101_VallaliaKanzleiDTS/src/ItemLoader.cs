@@ -358,7 +358,7 @@ namespace Vallalia.Kanzlei.DTS
                 }
 
                 if (fy == null)
-                    return;
+                    continue;
 
                 foreach (String file in fy)
                 {
