@@ -214,6 +214,8 @@ namespace Vallalia.Dts
 		            return ItemTypeEnum.csv;
 		        case ".rar":
 		            return ItemTypeEnum.rar;
+		        case ".tar":
+		            return ItemTypeEnum.tar;
 		        case ".7z":
 		            return ItemTypeEnum.SevenZip;
 		        case ".zip":

@@ -352,6 +352,8 @@ namespace Vallalia.Kanzlei.DTS
                     return ItemTypeEnum.csv;
                 case ".rar":
                     return ItemTypeEnum.rar;
+                case ".tar":
+                    return ItemTypeEnum.tar;
                 case ".7z":
                     return ItemTypeEnum.SevenZip;
                 case ".zip":
