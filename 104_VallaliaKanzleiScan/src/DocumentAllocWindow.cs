@@ -234,7 +234,9 @@ namespace Vallalia.Kanzlei.Scan
             _dicNone = new Dictionary<StapelScanModeEnum, ScanModeContainer>();
             _belege = new TransferBelege();
             initializeTopicBar();
-            // The loader calls addImage once per image, from its own thread.
+            // The loader calls addImage once per image, from its own thread. The handle must exist
+            // first, so that addImage can post its calls to the UI thread.
+            IntPtr handle = this.Handle;
             _loader = new ScanImageLoader(_props, addImage);
             _loader.Start();
             viewNone(false, StapelScanModeEnum.Empty);
@@ -302,7 +304,14 @@ namespace Vallalia.Kanzlei.Scan
                 lock (_loader)
                 {
                     if (_loader.IsStopped == false)
-                        this.BeginInvoke(new ScanImageLoaded(addImage), new object[] { image, mode });
+                    {
+                        int generation = _loadGeneration;
+                        this.BeginInvoke(new MethodInvoker(delegate
+                        {
+                            if (generation == _loadGeneration)
+                                addImage(image, mode);
+                        }));
+                    }
                 }
             }
             else
@@ -479,6 +488,7 @@ namespace Vallalia.Kanzlei.Scan
                 _loader.Stop();
                 _loader.Join();
             }
+            _loadGeneration++;
             _scanControl.Clear();
             _scanControl.IsAutoSelect = true;
             clearNoneAllocatedDocuments();
@@ -1515,6 +1525,10 @@ namespace Vallalia.Kanzlei.Scan
         /// </summary>
         private StapelScanModeEnum _mode;
         private ScanImageLoader _loader;
+        /// <summary>
+        /// Raised on every reload; posted images of an earlier load are dropped.
+        /// </summary>
+        private int _loadGeneration;
         /// <summary>
         /// Set by the scan callback; startScanning reloads once after Scan returns.
         /// </summary>
