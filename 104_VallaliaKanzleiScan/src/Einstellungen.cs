@@ -118,7 +118,7 @@ namespace Vallalia.Kanzlei.Scan
             StringBuilder s = new StringBuilder(256);
             // The native call returns the number of characters written or -1; anything not above
             // zero leaves an empty GUID.
-            if (GetKundennummer(zentrLW, s) > 0)
+            if (GetKundennummer(zentrLW.Substring(0, 1), s) > 0)
             {
                 _guid = new Guid(s.ToString());
             }
