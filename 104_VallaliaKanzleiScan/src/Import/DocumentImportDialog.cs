@@ -86,7 +86,7 @@ namespace Vallalia.Kanzlei.Scan.Import
 			falseStyle.BackColor = Color.Tomato;
 			falseDpiStyle.BackColor = Color.Tomato;
 
-			if (group != null && !String.IsNullOrEmpty(group.SourceDirectory))
+			if (group != null && !String.IsNullOrEmpty(group.SourceDirectory) && System.IO.Directory.Exists(group.SourceDirectory))
 			{
 				foreach (string file in System.IO.Directory.GetFiles(group.SourceDirectory))
 				{
