@@ -205,7 +205,7 @@ namespace Vallalia.Kanzlei.Scan.Portal
                 _errMsg = "Ungültige Anmeldekennung";
                 return;
             }
-            if (tmp[1].Length != 1 && tmp[1] != "1"
+            if (tmp[1] != "1"
                 && tmp[1].Length < 5)
             {
                 _errMsg = "Sie haben keine Rechte, Dokumente über vallalia.BelegMaster zu verarbeiten";
@@ -255,7 +255,7 @@ namespace Vallalia.Kanzlei.Scan.Portal
             try
             {
                 WebRequest wr = WebRequest.Create(string.Format("{0}/{1}?portal={2}&userid={3}&passwd={4}&version={5}",
-                    VALLALIA_WEB, STR_PRG_PATH, Portal, User, MD5Passwort, TransferAuthentication.CURRENT_VERSION));
+                    VALLALIA_WEB, STR_PRG_PATH, Uri.EscapeDataString(Portal ?? string.Empty), Uri.EscapeDataString(User ?? string.Empty), MD5Passwort, TransferAuthentication.CURRENT_VERSION));
 
                 StringBuilder logStr = new StringBuilder();
 
