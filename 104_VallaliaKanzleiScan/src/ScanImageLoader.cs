@@ -158,7 +158,10 @@ namespace Vallalia.Kanzlei.Scan
             Image img = null;
             if (string.Equals(System.IO.Path.GetExtension(file), ".pdf", StringComparison.CurrentCultureIgnoreCase))
             {
-                img = CreateThumbImage(Vallalia.Kanzlei.Scan.Properties.Resources.PDF);
+                using (Image pdf = Vallalia.Kanzlei.Scan.Properties.Resources.PDF)
+                {
+                    img = CreateThumbImage(pdf);
+                }
             }
             else
             {
@@ -166,6 +169,7 @@ namespace Vallalia.Kanzlei.Scan
             }
             if (_stopped)
             {
+                img.Dispose();
                 return;
             }
             _delegLoaded(new StapelScanImage(file, img), mode); 
