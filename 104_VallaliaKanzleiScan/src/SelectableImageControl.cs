@@ -34,6 +34,11 @@ namespace Vallalia.Kanzlei.Scan
             _image = Image;
             _image.ThumbnailChanged += new EventHandler<EventArgs>(_image_ThumbnailChanged);
             SetSideLength(SideLength);
+            if (_picBox.Image == null)
+            {
+                setImage();
+                setBackColor();
+            }
             setToolTip();
         }
 
@@ -144,7 +149,12 @@ namespace Vallalia.Kanzlei.Scan
                 height = _picBox.Size.Width;
                 width = (int)Math.Round((height * ((decimal)_image.Thumbnail.Width / (decimal)_image.Thumbnail.Height)));
             }
+            System.Drawing.Image oldImage = _picBox.Image;
             _picBox.Image = _image.Thumbnail.GetThumbnailImage(width, height, null, System.IntPtr.Zero);
+            if (oldImage != null)
+            {
+                oldImage.Dispose();
+            }
         }
 
         /// <summary>
@@ -301,6 +311,12 @@ namespace Vallalia.Kanzlei.Scan
                 if (components != null)
                 {
                     components.Dispose();
+                }
+                if (_picBox != null && _picBox.Image != null)
+                {
+                    System.Drawing.Image oldImage = _picBox.Image;
+                    _picBox.Image = null;
+                    oldImage.Dispose();
                 }
                 // Disposes the StapelScanImage passed to the constructor; it must not be used once
                 // the control is disposed.
