@@ -56,10 +56,10 @@ namespace Vallalia.Kanzlei.Scan {
 
       int index = 0;
       foreach (String line in lines) {
-        // Prefix match, case-insensitive: key "Scan" also matches a line "ScanPath=...", so the
-        // first line that merely starts with the key is replaced. A line shorter than the key
-        // compares as different rather than throwing.
-        if (String.Compare(key, 0, line, 0, key.Length, true) == 0) {
+        // Case-insensitive match on the key followed by '=', blanks allowed before the '=': key
+        // "Scan" does not match a line "ScanPath=...". A line shorter than the key compares as
+        // different rather than throwing.
+        if (MatchesKey(line, key)) {
           // An empty or null value blanks the line instead of removing it; SaveSection joins the
           // array, so the blank stays in the joined text but is dropped on the next read because
           // empty lines are skipped.
@@ -103,7 +103,7 @@ namespace Vallalia.Kanzlei.Scan {
     /// <returns>Gelesenen Wert.</returns>
     public static String GetLine(String sectionName, String key, String fileName, String defaultValue) {
       foreach (String line in LoadSection(sectionName, fileName))
-        if (String.Compare(key, 0, line, 0, key.Length, true) == 0)
+        if (MatchesKey(line, key))
           return line.Split(new char[] { '=' }, 2)[1];
 
       return defaultValue;
@@ -128,7 +128,7 @@ namespace Vallalia.Kanzlei.Scan {
     /// <returns></returns>
     public String GetLineCached(String sectionName, String key, String defaultValue) {
       foreach (String line in GetSection(sectionName))
-        if (String.Compare(key, 0, line, 0, key.Length, true) == 0)
+        if (MatchesKey(line, key))
           return line.Split(new char[] { '=' }, 2)[1];
 
       return defaultValue;
@@ -191,6 +191,10 @@ namespace Vallalia.Kanzlei.Scan {
     #endregion
 
     #region Interne Methoden
+
+    private static Boolean MatchesKey(String line, String key) {
+      return String.Compare(key, 0, line, 0, key.Length, true) == 0 && line.Substring(key.Length).TrimStart().StartsWith("=");
+    }
 
     /// <summary>
     /// Liest die Einträge einer Section in ein String-Array ein.
