@@ -25,7 +25,7 @@ namespace Vallalia.Kanzlei.Scan
         public event EventHandler<ActiveImageChangedEventArgs> ActivatedImage;
 
         /// <summary>
-        /// The control takes ownership of Image and disposes it with itself.
+        /// The control does not dispose Image; the StapelScanControl that shows it does so with itself.
         /// </summary>
         public SelectableImageControl(StapelScanImage Image, int SideLength)
         {
@@ -318,11 +318,11 @@ namespace Vallalia.Kanzlei.Scan
                     _picBox.Image = null;
                     oldImage.Dispose();
                 }
-                // Disposes the StapelScanImage passed to the constructor; it must not be used once
-                // the control is disposed.
+                // The StapelScanImage passed to the constructor stays with the caller, which may show
+                // it again; StapelScanControl disposes the pages it still shows with itself.
                 if (_image != null)
                 {
-                    _image.Dispose();
+                    _image.ThumbnailChanged -= _image_ThumbnailChanged;
                     _image = null;
                 }
             }

@@ -75,7 +75,7 @@ namespace Vallalia.Kanzlei.Scan
                 // Keeps 400 pixels beside the docked pane for the thumbnail panel. For example,
                 // Width 533 with a 337 pane gives 737 > 533, so the pane shrinks to 133 and takes
                 // the full height.
-                if (width > 0 && nwPreview + w > width)
+                if (width > nwPreview && nwPreview + w > width)
                 {
                     w = width - nwPreview;
 
@@ -145,7 +145,7 @@ namespace Vallalia.Kanzlei.Scan
             {
                 var file = Path.Combine(GetSettingsPath(true), "DockingBM.xml");
 
-                stream = new FileStream(file, FileMode.OpenOrCreate, FileAccess.ReadWrite);
+                stream = new FileStream(file, FileMode.Create, FileAccess.ReadWrite);
                 DockManager.SaveAsXML(stream);
 
             }
@@ -522,6 +522,7 @@ namespace Vallalia.Kanzlei.Scan
                 tDel.MouseUp -= _selectableImageControl_MouseUp;
                 tDel.MouseMove -= _selectableImageControl_MouseMove;
                 _flowImages.Controls.Remove(tDel);
+                tDel.Dispose();
             }
 
             // Clears the preview if it showed this image, even when no thumbnail was found.
@@ -534,7 +535,12 @@ namespace Vallalia.Kanzlei.Scan
         /// </summary>
         public void Clear()
         {
+            var removed = GetImageControls().ToList();
             _flowImages.Controls.Clear();
+
+            foreach (var tSelf in removed)
+                tSelf.Dispose();
+
             _scanPreview.LoadScanImage(null);
         }
 
@@ -651,8 +657,7 @@ namespace Vallalia.Kanzlei.Scan
                             if (selectableImage == clicked || selectableImage == _imgSel)
                             {
                                 selectableImage.IsSelected = true;
-                                if (selectableImage != clicked ||
-                                    selectableImage != _imgSel)
+                                if (_imgSel != null && clicked != _imgSel)
                                     fSel = !fSel;
                             }
                             else
@@ -764,6 +769,11 @@ namespace Vallalia.Kanzlei.Scan
         {
             if (disposing && components != null)
                 components.Dispose();
+
+            // The tiles leave their pages to the caller; the pages still shown go with this control.
+            if (disposing)
+                foreach (var tSelf in GetImageControls().ToList())
+                    tSelf.ScanImage.Dispose();
 
             base.Dispose(disposing);
         }
