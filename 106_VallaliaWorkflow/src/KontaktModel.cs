@@ -36,7 +36,7 @@ namespace Vallalia.Workflow
                 case Kontaktarten.EMail:
                     Icon = "\uF003";
                     // The address is used unchanged. Unknown entries get no Url, so it stays null.
-                    Url = "mailto://" + kommunikationseintrag.Nummer;
+                    Url = "mailto:" + kommunikationseintrag.Nummer;
                     break;
 
                 case Kontaktarten.HomePage:
