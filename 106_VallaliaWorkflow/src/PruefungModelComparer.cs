@@ -66,12 +66,12 @@ namespace Vallalia.Workflow {
 					return x.User.Nummer.CompareTo(y.User.Nummer);
 
 				case Mode.AktivIdDesc:
-					// Deleted entries sort before active ones, then by Id descending, so the
+					// Active entries sort before deleted ones, then by Id descending, so the
 					// newest Id comes first.
 					if (x.Geloescht != y.Geloescht) {
 						return x.Geloescht
-							? -1
-							: 1;
+							? 1
+							: -1;
 					}
 
 					return y.Id.CompareTo(x.Id);
