@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
+using System.Threading;
 
 using Vallalia.Rechnungswesen;
 using Vallalia.Security;
@@ -341,7 +342,7 @@ namespace Vallalia.Workflow
 					if (mapping == null)
 					{
 						FieldInfo[] fields = typeof(Permissions).GetFields();
-						mapping = new Dictionary<PrivilegeId, Permissions>(fields.Length);
+						var map = new Dictionary<PrivilegeId, Permissions>(fields.Length);
 						foreach (FieldInfo field in fields)
 						{
 							if (field.FieldType != typeof(Permissions))
@@ -351,12 +352,14 @@ namespace Vallalia.Workflow
 
 							foreach (PrivilegeAttribute attr in field.GetCustomAttributes(typeof(PrivilegeAttribute), false))
 							{
-								if (!mapping.ContainsKey(attr.Privilege))
+								if (!map.ContainsKey(attr.Privilege))
 								{
-									mapping.Add(attr.Privilege, (Permissions)field.GetValue(null));
+									map.Add(attr.Privilege, (Permissions)field.GetValue(null));
 								}
 							}
 						}
+
+						Volatile.Write(ref mapping, map);
 					}
 				}
 			}
