@@ -428,13 +428,21 @@ namespace vallalia.workflow3.ui.Controls.DocumentEdit
 					nextIndex = WrapIndex( TheList.Children.IndexOf( row ) + direction );
 					break;
 			}
-			// Hidden, disabled and read-only rows are skipped. If every row were skipped,
-			// WrapIndex would cycle forever. With line items in use, the search instead leaves the
+			// Hidden, disabled and read-only rows are skipped. If every row is skipped, the search
+			// stops after one full pass. With line items in use, the search instead leaves the
 			// list for the position grid once it passes an end, and WrapIndex returns null.
+			var skipped = 0;
 			while( nextIndex.HasValue && ( TheList.Children[nextIndex.Value].Visibility != Visibility.Visible ||
 											TheList.Children[nextIndex.Value].IsTextInputChildDisabled() || TheList.Children[nextIndex.Value].IsTextInputChildReadonly() ||
 											TheList.Children[nextIndex.Value].IsChildDisabled<CheckBox>() ) )
+			{
+				if( ++skipped > TheList.Children.Count )
+				{
+					nextIndex = null;
+					break;
+				}
 				nextIndex = WrapIndex( nextIndex + direction );
+			}
 
 			if( !nextIndex.HasValue )
 			{
@@ -599,7 +607,8 @@ namespace vallalia.workflow3.ui.Controls.DocumentEdit
 		{
 			// Simulates a Return key-up so the normal forward navigation runs from the current
 			// field.
-			TheListOnPreviewKeyUp(this, new KeyEventArgs(Keyboard.PrimaryDevice, new HwndSource(0,0,0,0,0,"",IntPtr.Zero),0,Key.Return){RoutedEvent = Keyboard.KeyDownEvent});
+			using( var source = new HwndSource(0,0,0,0,0,"",IntPtr.Zero) )
+				TheListOnPreviewKeyUp(this, new KeyEventArgs(Keyboard.PrimaryDevice, source,0,Key.Return){RoutedEvent = Keyboard.KeyDownEvent});
 		}
 	}
 }
