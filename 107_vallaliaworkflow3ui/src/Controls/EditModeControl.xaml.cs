@@ -71,9 +71,9 @@ namespace vallalia.workflow3.ui.Controls
 
         private void Logo_OnMouseLeave(object sender, MouseEventArgs e)
         {
-            // OverrideCursor is set for the whole application, so leaving the logo must put the
-            // arrow back.
-            Mouse.OverrideCursor = Cursors.Arrow;
+            // OverrideCursor is set for the whole application, so leaving the logo must clear
+            // it again.
+            Mouse.OverrideCursor = null;
         }
 
         private void Logo_OnMouseEnter(object sender, MouseEventArgs e)
