@@ -76,6 +76,8 @@ namespace vallalia.workflow3.ui.Controls
                 return;
             }
 
+            _downed = null;
+
             // Mode 1 writes the value into the document, mode 2 hands it to ExternalValue
             // listeners, and any other mode ignores the click.
             switch (OcrMode)
