@@ -471,6 +471,8 @@ namespace vallalia.workflow3.ui.Controls
 
 		private void PreviewControl_Loaded(object sender, RoutedEventArgs e)
 		{
+			this.PreviewBox.DragOver -= this.PreviewBox_DragOver;
+			this.PreviewBox.DragDrop -= this.PreviewBox_DragDrop;
 			this.PreviewBox.DragOver += this.PreviewBox_DragOver;
 			this.PreviewBox.DragDrop += this.PreviewBox_DragDrop;
 			this.PreviewBox.AllowDrop = true;
@@ -498,10 +500,11 @@ namespace vallalia.workflow3.ui.Controls
 			if (control == null)
 				return;
 
-			// The same path as last time ends here, so re-selecting a document or calling Show()
-			// again does not reload the viewer or re-run OCR. The cache only changes when the path
+			// The same path as last time ends here while a WPF viewer shows it, so re-selecting a
+			// document or calling Show() again does not reload that viewer or re-run OCR. The
+			// cleared WinForms box is always filled again. The cache only changes when the path
 			// changes, including to null.
-			if (string.Equals(_lastFileName, fileName))
+			if (string.Equals(_lastFileName, fileName) && this.UseWpfControl)
 				return;
 
 			_lastFileName = fileName;
@@ -683,9 +686,8 @@ namespace vallalia.workflow3.ui.Controls
 							fils.Write(buff, 0, read);
 						}
 					}
-					// Unlike the file-list path, this one does not check FilesDroppedCommand for
-					// null before calling it.
-					FilesDroppedCommand.Execute(new List<string> { tempFileName });
+					// The command is called only when one is bound.
+					FilesDroppedCommand?.Execute(new List<string> { tempFileName });
 					return;
 				}
 			}
