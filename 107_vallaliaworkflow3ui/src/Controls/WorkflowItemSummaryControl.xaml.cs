@@ -110,7 +110,7 @@ namespace vallalia.workflow3.ui.Controls
         {
             if (!(dependencyObject is WorkflowItemSummaryControl self)) return;
             // Example: font 9 gives width 16 and icon 11. Font 11 gives width 20 and icon 14. Font
-            // 15 gives icon 19, while width and spacing stay as they were.
+            // 15 gives icon 19, while width and spacing return to their defaults.
             if (self.BoxFontSize < 10)
             {
                 self.BoxSpacing = new Thickness(1);
@@ -125,8 +125,9 @@ namespace vallalia.workflow3.ui.Controls
             }
             else
             {
-                // At 12 and above, width and spacing are not reset. After shrinking and growing
-                // again, the small width (16 or 20) remains instead of the default 28.
+                // At 12 and above, width and spacing return to their defaults.
+                self.ClearValue(BoxSpacingProperty);
+                self.ClearValue(BoxWidthProperty);
                 self.BoxIconSize = self.BoxFontSize + 4;
             }
         }
