@@ -94,7 +94,7 @@ namespace vallalia.workflow3.ui.Converters
             {
                 if (string.IsNullOrEmpty(str))
                 {
-                    return 0;
+                    return 0L;
                 }
                 return long.TryParse(str, out var result) ? result : 0;
             }
@@ -102,7 +102,7 @@ namespace vallalia.workflow3.ui.Converters
             {
                 if (string.IsNullOrEmpty(str))
                 {
-                    return 0;
+                    return 0U;
                 }
                 return uint.TryParse(str, out var result) ? result : 0;
             }
@@ -110,7 +110,7 @@ namespace vallalia.workflow3.ui.Converters
             {
                 if (string.IsNullOrEmpty(str))
                 {
-                    return 0;
+                    return 0UL;
                 }
                 return ulong.TryParse(str, out var result) ? result : 0;
             }
