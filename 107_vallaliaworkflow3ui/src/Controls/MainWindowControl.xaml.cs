@@ -116,7 +116,7 @@ namespace vallalia.workflow3.ui.Controls
 
         private void VertSplitterOnMouseLeave(object sender, MouseEventArgs e)
         {
-            Mouse.OverrideCursor = Cursors.Arrow;
+            Mouse.OverrideCursor = null;
         }
 
         /// <summary>

@@ -158,7 +158,7 @@ internal sealed partial class BausteineVerwaltenDialog : IDropTarget, IDragSourc
     /// <param name="e">      Maus-Ereignisinformation. </param>
     private void VertSplitterOnMouseLeave(object sender, MouseEventArgs e)
     {
-        Mouse.OverrideCursor = Cursors.Arrow;
+        Mouse.OverrideCursor = null;
     }
 
     #region IDropTarget Member
@@ -191,6 +191,7 @@ internal sealed partial class BausteineVerwaltenDialog : IDropTarget, IDragSourc
             else
             {
                 Rubbish.Background = Brushes.Transparent;
+                Rubbish.ClearValue(UIElement.OpacityProperty);
                 dropInfo.DropTargetAdorner = DropTargetAdorners.Insert;
                 dropInfo.Effects = dropInfo.DragInfo.VisualSource is TreeView ? DragDropEffects.Copy : DragDropEffects.Move;
             }
@@ -204,6 +205,7 @@ internal sealed partial class BausteineVerwaltenDialog : IDropTarget, IDragSourc
     public void Drop(DropInfo dropInfo)
     {
         Rubbish.Background = Brushes.Transparent;
+        Rubbish.ClearValue(UIElement.OpacityProperty);
         if (!(dropInfo.DragInfo.SourceItem is ITextbaustein tb) || !tb.IsLeaf)
         {
             return;
