@@ -35,6 +35,7 @@ namespace vallalia.workflow3.ui.Dialogs
       // Follows theme changes while open so the WinForms editor, which does not take WPF styles,
       // is recoloured.
       CommonOptionsModel.Instance.PropertyChanged += CommonOptionsPropertyChanged;
+      Closed += (s, e) => CommonOptionsModel.Instance.PropertyChanged -= CommonOptionsPropertyChanged;
     }
 
     public string Rtf { get; private set; }
