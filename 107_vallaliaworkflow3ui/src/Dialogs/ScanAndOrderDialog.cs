@@ -177,7 +177,7 @@ namespace vallalia.workflow3.ui.Dialogs
 
         /// <summary>
         /// The _isSaving flag keeps a second Enter press or click from saving twice while Save is
-        /// still running. If Save throws, the flag stays set and OK does nothing after that.
+        /// still running. The flag is cleared again once Save finishes, even if it throws.
         /// </summary>
         private void Ok_Click(object sender, RoutedEventArgs e)
         {
@@ -185,12 +185,18 @@ namespace vallalia.workflow3.ui.Dialogs
                 return;
 
             _isSaving = true;
-            // The second argument is true only in scan mode, when no mailbox files were given.
-            _scanManager.Save(FileNames, PostBoxFiles == null);
+            try
+            {
+                // The second argument is true only in scan mode, when no mailbox files were given.
+                _scanManager.Save(FileNames, PostBoxFiles == null);
 
-            DialogResult = true;
-            Close();
-            _isSaving = false;
+                DialogResult = true;
+                Close();
+            }
+            finally
+            {
+                _isSaving = false;
+            }
         }
 
         private void Cancel_Click(object sender, RoutedEventArgs e)
@@ -332,8 +338,8 @@ namespace vallalia.workflow3.ui.Dialogs
         }
 
         /// <summary>
-        /// Overrides the cursor for the whole app while over a splitter; MouseLeave sets it back to
-        /// the arrow.
+        /// Overrides the cursor for the whole app while over a splitter; MouseLeave clears the
+        /// override again.
         /// </summary>
         private void VertSplitterOnMouseEnter(object sender, MouseEventArgs e)
         {
@@ -342,7 +348,7 @@ namespace vallalia.workflow3.ui.Dialogs
 
         private void VertSplitterOnMouseLeave(object sender, MouseEventArgs e)
         {
-            Mouse.OverrideCursor = Cursors.Arrow;
+            Mouse.OverrideCursor = null;
         }
 
         /// <summary>
