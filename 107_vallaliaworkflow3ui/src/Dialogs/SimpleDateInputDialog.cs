@@ -70,13 +70,20 @@ namespace vallalia.workflow3.ui.Dialogs
         }
 
         /// <summary>
-        /// Enter and Escape are handled before the DatePicker sees them, so Enter confirms even
-        /// while the date text is being edited.
+        /// Enter and Escape are handled before the DatePicker sees them; while the date text is
+        /// being edited, Enter first lets the DatePicker take the typed date, then confirms.
         /// </summary>
         protected override void OnPreviewKeyDown(System.Windows.Input.KeyEventArgs e)
         {
             if (e.Key == System.Windows.Input.Key.Enter || e.Key == System.Windows.Input.Key.Return)
             {
+                if (e.OriginalSource is System.Windows.Controls.Primitives.DatePickerTextBox)
+                {
+                    Dispatcher.BeginInvoke(new Action(() => Ok_Click(null, null)));
+                    base.OnPreviewKeyDown(e);
+                    return;
+                }
+
                 e.Handled = true;
                 Ok_Click(null, null);
             }
