@@ -175,10 +175,17 @@ internal sealed class HelpItemMapper : IHelpItemMapper
 
         // An unknown topic is recorded mapped to itself and the whole dictionary is rewritten. The
         // page id then equals the lowered topic, e.g. "Foo" yields "foo", and the file can be
-        // edited later to point it elsewhere. A failing write throws out of Map.
+        // edited later to point it elsewhere. A failing write is logged and the topic is still returned.
         Trace.TraceWarning($"Helptopic {helpTopic} is unknown");
         _mappings[helpTopic] = helpTopic;
-        File.WriteAllText("vallalia.workflow3.help.mapppings", JsonConvert.SerializeObject(_mappings, Formatting.Indented));
+        try
+        {
+            File.WriteAllText("vallalia.workflow3.help.mapppings", JsonConvert.SerializeObject(_mappings, Formatting.Indented));
+        }
+        catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
+        {
+            Trace.TraceWarning($"Help mappings could not be written: {ex.Message}");
+        }
         return helpTopic;
     }
 }
