@@ -57,6 +57,8 @@ namespace vallalia.workflow3.ui.Models
         {
             if (_data == null)
                 _data = _dataGetter(_mandantContainer);
+            if (_data == null)
+                _data = new List<IAutoCompleteItem>();
             // An item not in the loaded list is wrapped on the fly instead of returning null.
             return _data.FirstOrDefault(d => d.Item.Equals(item)) ?? new AutoCompleteKonto(item as KontoModel);
         }
