@@ -94,20 +94,34 @@ namespace vallalia.workflow3.ui.Models.Bausteine
             groups.RemoveAll(i => roots.Any(r => r.Id == i.Id));
 
             //=> apply nodes
-            foreach (var dfg in groups)
+            var pending = groups;
+            bool attached;
+            do
             {
-                // A child is found only if its parent was attached earlier; with name sorting, a
-                // child ordered before its parent ends up orphaned and is only traced.
-                var node = FindNode(BrickTree, dfg.ParentId);
+                attached = false;
+                var remaining = new List<VariableGroupAttribute>();
+                foreach (var dfg in pending)
+                {
+                    // A child whose parent is not attached yet is retried in a later pass; groups
+                    // that never find their parent end up orphaned and are only traced.
+                    var node = FindNode(BrickTree, dfg.ParentId);
 
-                if (node != null)
-                {
-                    node.Nodes.Add(new AttributeNode(dfg));
+                    if (node != null)
+                    {
+                        AddSorted(node, new AttributeNode(dfg));
+                        attached = true;
+                    }
+                    else
+                    {
+                        remaining.Add(dfg);
+                    }
                 }
-                else
-                {
-                    Trace.TraceWarning(dfg.Name + " is orphaned node");
-                }
+                pending = remaining;
+            } while (attached && pending.Count > 0);
+
+            foreach (var dfg in pending)
+            {
+                Trace.TraceWarning(dfg.Name + " is orphaned node");
             }
 
             foreach (var propertyInfo in x.GetProperties())
