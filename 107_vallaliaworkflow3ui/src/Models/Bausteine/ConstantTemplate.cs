@@ -132,9 +132,9 @@ namespace vallalia.workflow3.ui.Models.Bausteine
 
         public virtual ITextbaustein Clone()
         {
-            // Passes the displayed Name. A clone of a non-runtime constant with a value therefore
-            // gets that value as its base name.
-            return new ConstantTemplate(Id, Name, Description, FieldType, Typ, Runtime, Value);
+            // Passes the displayed Name, or the base name for runtime constants. A clone of a
+            // non-runtime constant with a value therefore gets that value as its base name.
+            return new ConstantTemplate(Id, Runtime ? _name : Name, Description, FieldType, Typ, Runtime, Value) { NewName = NewName };
         }
 
         /// <summary>
