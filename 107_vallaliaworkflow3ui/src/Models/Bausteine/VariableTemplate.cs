@@ -109,12 +109,15 @@ namespace vallalia.workflow3.ui.Models.Bausteine
         }
 
         /// <summary>
-        /// Always yields a Variable with the default format for its field type. Variable inherits
-        /// this method, so cloning a Variable drops its current Format.
+        /// Always yields a Variable; a template's copy gets the default format for its field type.
+        /// Variable inherits this method, so cloning a Variable carries over its current Format.
         /// </summary>
         public ITextbaustein Clone()
         {
-            return new Variable(this);
+            var clone = new Variable(this);
+            if (this is Variable)
+                clone.Format = Format;
+            return clone;
         }
 
         /// <summary>
