@@ -49,12 +49,21 @@ namespace vallalia.workflow3.ui.Models
             // to stay open for as long as the decoder is used.
             _stream = new FileStream(f, FileMode.Open, FileAccess.Read, FileShare.None);
 
-            _decoder = new TiffBitmapDecoder(_stream,
-                BitmapCreateOptions.PreservePixelFormat | BitmapCreateOptions.IgnoreImageCache, BitmapCacheOption.None);
-            foreach (var frame in _decoder.Frames)
+            try
             {
-                // Pages record the original file name, not the temp copy.
-                Seiten.Add(new ScanSeite(this, frame, file, autoDelete));
+                _decoder = new TiffBitmapDecoder(_stream,
+                    BitmapCreateOptions.PreservePixelFormat | BitmapCreateOptions.IgnoreImageCache, BitmapCacheOption.None);
+                foreach (var frame in _decoder.Frames)
+                {
+                    // Pages record the original file name, not the temp copy.
+                    Seiten.Add(new ScanSeite(this, frame, file, autoDelete));
+                }
+            }
+            catch
+            {
+                _stream.Dispose();
+                _stream = null;
+                throw;
             }
             foreach (var s in Seiten)
             {
@@ -124,6 +133,10 @@ namespace vallalia.workflow3.ui.Models
 
         public void Dispose()
         {
+            // Pages moved to another document still read from this stream, so it stays open while
+            // one of them is held there.
+            if (_scanManager?.Dokumente.OfType<ScanDokument>().Any(d => d != this && d.Seiten.Any(s => s.FileName == _file)) != true)
+                _stream?.Dispose();
             _stream = null;
             _scanManager = null;
             _decoder?.TryDispose();
