@@ -660,7 +660,7 @@ namespace vallalia.workflow3.ui.Models
             // recomputed after every property change.
             if (stornierenContextMenuItem != null)
             {
-                stornierenContextMenuItem.IsEnabled = Actions.HasStornieren && StornierenCommand.CanExecute();
+                SystemModel.Dispatcher.Invoke(DispatcherPriority.Send, new Action(() => stornierenContextMenuItem.IsEnabled = Actions.HasStornieren && StornierenCommand.CanExecute()));
             }
         }
 
