@@ -173,7 +173,6 @@ namespace vallalia.workflow3.ui.Models
 			var dialog = newDialog;
 
 			WorkflowModel.IsBusy = true;
-			WorkflowModel.IsBusy = false;
 			var nullable = dialog.ShowDialog();
 			// A cancelled or closed dialog, with a null result, counts as no change.
 			if (!nullable.GetValueOrDefault())
@@ -355,6 +354,7 @@ namespace vallalia.workflow3.ui.Models
 			// remaining limit wins and the unlimited group is the fallback.
 			cockpitGroups.Sort((x, y) =>
 			{
+				if (x.Grenzbetrag == 0 && y.Grenzbetrag == 0) return 0;
 				if (x.Grenzbetrag == 0) return 1;
 				if (y.Grenzbetrag == 0) return -1;
 				return x.Grenzbetrag.CompareTo(y.Grenzbetrag);
