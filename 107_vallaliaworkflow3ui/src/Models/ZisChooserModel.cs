@@ -163,14 +163,14 @@ namespace vallalia.workflow3.ui.Models
             get => _selectedChildNode;
             set
             {
-                if (Equals(value, _selectedChildNode)) return;
-                _selectedChildNode = value;
-                OnPropertyChanged(nameof(SelectedChildNode));
-
                 // Only top-level groups hold the chooser. Nested groups and value leaves are built
                 // without it, so their selections never reach SelectedZisItem.
                 if (_zisChooser != null)
                     _zisChooser.SelectedZisItem = value as ZisGruppe;
+
+                if (Equals(value, _selectedChildNode)) return;
+                _selectedChildNode = value;
+                OnPropertyChanged(nameof(SelectedChildNode));
             }
         }
 
@@ -188,7 +188,8 @@ namespace vallalia.workflow3.ui.Models
                                                              // The selection is updated before Done closes the
                                                              // dialog with true.
                                                              SelectedChildNode = z.IsValue ? z : null;
-                                                             _zisChooser?.Done();
+                                                             if (z.IsValue)
+                                                                 _zisChooser?.Done();
                                                          }, null));
 
         #region INotifyPropertyChanged
