@@ -60,7 +60,7 @@ namespace vallalia.workflow3online.Models
         /// Lazily built, sorted list of customers. Null means it must be rebuilt from
         /// StartupMandantContainer.Kunden on the next call.
         /// </summary>
-        private List<KontoModel> _kundenCache = new List<KontoModel>();
+        private List<KontoModel> _kundenCache;
         private readonly Ini _ini;
         private WorkflowServiceClient _serviceClient;
         private IAutoSuggestProvider _erfassungsTextAutoSuggestionProvider;
