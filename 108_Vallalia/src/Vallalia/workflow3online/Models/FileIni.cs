@@ -286,7 +286,13 @@ namespace vallalia.workflow3online.Models
 
                         // Next(0, 2) returns 0 or 1, so the wait is at most one millisecond, or
                         // just a yield.
-                        Thread.Sleep(Rnd.Next(TimeoutLower, TimeoutUpper));
+                        int delay;
+                        lock (Rnd)
+                        {
+                            delay = Rnd.Next(TimeoutLower, TimeoutUpper);
+                        }
+
+                        Thread.Sleep(delay);
                     }
                 }
                 finally
@@ -341,7 +347,13 @@ namespace vallalia.workflow3online.Models
                             throw new TimeoutException();
                         }
 
-                        Thread.Sleep(Rnd.Next(TimeoutLower, TimeoutUpper));
+                        int delay;
+                        lock (Rnd)
+                        {
+                            delay = Rnd.Next(TimeoutLower, TimeoutUpper);
+                        }
+
+                        Thread.Sleep(delay);
                     }
                 }
                 finally
