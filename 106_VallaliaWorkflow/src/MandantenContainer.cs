@@ -69,10 +69,10 @@ namespace Vallalia.Workflow
         {
             if (this.LoadedData.HasFlag(MandantDaten.Lieferanten) && !reload)
                 return;
-            // The dictionary is read as of the fiscal year's end date. Reading Endedatum throws if
-            // no current fiscal year is found.
+            // The dictionary is read as of the fiscal year's end date, or as of today when no
+            // current fiscal year is found.
             this.lieferanten = new Dictionary<long, KontoModel>();
-            foreach (var k in this.DataModel.LoadKreditoren(this.Mandant.Id, this.AktuellesFibuWirtschaftsjahr.Endedatum))
+            foreach (var k in this.DataModel.LoadKreditoren(this.Mandant.Id, this.WirtschaftsjahrEnde ?? DateTime.Today))
                 this.lieferanten[k.Id] = new KontoModel(k);
 
             this.LoadedData |= MandantDaten.Lieferanten;
@@ -83,7 +83,7 @@ namespace Vallalia.Workflow
             if (this.LoadedData.HasFlag(MandantDaten.Kunden) && !reload)
                 return;
             this.kunden = new Dictionary<long, KontoModel>();
-            foreach (var k in this.DataModel.LoadDebitoren(this.Mandant.Id, this.AktuellesFibuWirtschaftsjahr.Endedatum))
+            foreach (var k in this.DataModel.LoadDebitoren(this.Mandant.Id, this.WirtschaftsjahrEnde ?? DateTime.Today))
                 this.kunden[k.Id] = new KontoModel(k);
 
             this.LoadedData |= MandantDaten.Kunden;

@@ -87,7 +87,7 @@ namespace vallalia.workflow3online.Models
             _lieferanten = new Dictionary<long, KontoModel>();
 
             foreach (Vallalia.Rechnungswesen.Kreditor kreditor in
-                _dataModel.LoadKreditoren(Mandant.Id, AktuellesWirtschaftsjahrFiBu.Endedatum))
+                _dataModel.LoadKreditoren(Mandant.Id, WirtschaftsjahrEnde ?? DateTime.Today))
             {
                 // Indexer assignment lets a duplicate id overwrite the earlier entry instead of
                 // throwing.
@@ -105,7 +105,7 @@ namespace vallalia.workflow3online.Models
             _kunden = new Dictionary<long, KontoModel>();
 
             foreach (Vallalia.Rechnungswesen.Debitor debitor in
-                _dataModel.LoadDebitoren(Mandant.Id, AktuellesWirtschaftsjahrFiBu.Endedatum))
+                _dataModel.LoadDebitoren(Mandant.Id, WirtschaftsjahrEnde ?? DateTime.Today))
             {
                 _kunden[debitor.Id] = new WfKonto(debitor);
             }
@@ -154,7 +154,7 @@ namespace vallalia.workflow3online.Models
                 LoadSachbearbeiters();
             }
 
-            if (_alleSachbearbeiters == null)
+            if (mySachbearbeiters != null)
             {
                 // Duplicate Kuerzel values make ToDictionary throw.
                 _alleSachbearbeiters = mySachbearbeiters.Values
@@ -185,6 +185,7 @@ namespace vallalia.workflow3online.Models
 
             // Address details load on a pool thread; the dispatcher is handed on so each address
             // can update the UI thread.
+            _adressenLoaded = true;
             System.Threading.ThreadPool.QueueUserWorkItem(LoadAdressenDatenWorker, dispatcher);
         }
 
