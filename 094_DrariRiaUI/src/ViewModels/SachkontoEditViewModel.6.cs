@@ -301,7 +301,7 @@ namespace DrariRia.UI.ViewModels
         private string SelectFolder(string currentFolder)
         {
             // neuen Auswahldialog verwenden
-            var openFileDialog = new CommonOpenFileDialog
+            using var openFileDialog = new CommonOpenFileDialog
             {
                 InitialDirectory = currentFolder,
                 IsFolderPicker = true

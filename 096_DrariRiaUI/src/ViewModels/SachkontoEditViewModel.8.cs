@@ -311,7 +311,7 @@ internal partial class SachkontoEditViewModel
     /// </summary>
     string SelectFolder(string currentFolder)
     {
-        var folderDialog = new CommonOpenFileDialog
+        using var folderDialog = new CommonOpenFileDialog
         {
             IsFolderPicker = true,
             InitialDirectory = currentFolder
