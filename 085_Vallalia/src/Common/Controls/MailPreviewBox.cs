@@ -445,8 +445,14 @@ namespace Vallalia.Common.Controls
 			if (this.lastCancelEvent != null)
 			{
 				// Ereignis nur auslösen, wenn es noch offen ist
-				if (!this.lastCancelEvent.SafeWaitHandle.IsClosed)
-					this.lastCancelEvent.Set();
+				try
+				{
+					if (!this.lastCancelEvent.SafeWaitHandle.IsClosed)
+						this.lastCancelEvent.Set();
+				}
+				catch (ObjectDisposedException)
+				{
+				}
 				this.lastCancelEvent = null;
 			}
 		}
@@ -989,9 +995,12 @@ namespace Vallalia.Common.Controls
 			}
 			else
 			{
-				if (cancelled)
+				if (cancelled || !String.Equals(fileName, this.mailFileName))
 				{
+					cancelled = true;
 					Trace.TraceInformation("Parsing of mail cancelled.");
+					if (mail != null)
+						mail.Dispose();
 				}
 				else
 				{

@@ -324,8 +324,14 @@ namespace Vallalia.Common.Controls
         {
             if (lastCancelEvent != null)
             {
-                if (!lastCancelEvent.SafeWaitHandle.IsClosed)
-                    lastCancelEvent.Set();
+                try
+                {
+                    if (!lastCancelEvent.SafeWaitHandle.IsClosed)
+                        lastCancelEvent.Set();
+                }
+                catch (ObjectDisposedException)
+                {
+                }
                 lastCancelEvent = null;
             }
         }
@@ -899,9 +905,12 @@ namespace Vallalia.Common.Controls
             }
             else
             {
-                if ( cancelled )
+                if ( cancelled || !string.Equals( fileName, mailFileName ) )
                 {
+                    cancelled = true;
                     Trace.TraceInformation("Parsing of mail cancelled.");
+                    if ( mail != null )
+                        mail.Dispose();
                 }
                 else
                 {
