@@ -65,12 +65,14 @@ namespace Vallalia.Common.Controls
     {
       using (var ms = new MemoryStream(Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAYAAAADCAYAAACwAX77AAAAHUlEQVQI12NgQIADDAwMDgxoACYIwwyMUMEGdJUAj6QDwuDjHOMAAAAASUVORK5CYII=")))
       {
-        ascendingGlyph = (Bitmap)Bitmap.FromStream(ms);
+        using (var image = Bitmap.FromStream(ms))
+          ascendingGlyph = new Bitmap(image);
       }
 
       using (var ms = new MemoryStream(Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAYAAAADCAYAAACwAX77AAAAH0lEQVQI12NkYGA4wIAG/v//D2c7wPD///8xFKIIAgCRxQw5kSp5vwAAAABJRU5ErkJggg==")))
       {
-        descendingGlyph = (Bitmap)Bitmap.FromStream(ms);
+        using (var image = Bitmap.FromStream(ms))
+          descendingGlyph = new Bitmap(image);
       }
     }
 
@@ -284,10 +286,9 @@ namespace Vallalia.Common.Controls
         if (value != this.sortGlyphType)
         {
 
-          // The switch reads the old field, not value, so the base ShowSort is adjusted from the
-          // previous glyph type and the exception names the new value. Any type outside Default
-          // and Top throws only when it was already stored.
-          switch (sortGlyphType)
+          // The switch reads the new value, so the base ShowSort is adjusted for the new glyph
+          // type. Any type outside Default and Top throws before it is stored.
+          switch (value)
           {
             case SortGlyphType.Default:
               if (ShowSort)

@@ -74,12 +74,14 @@ namespace Vallalia.Common.Controls
 			using (var stream = new MemoryStream(Convert.FromBase64String(
 				"iVBORw0KGgoAAAANSUhEUgAAAAYAAAADCAYAAACwAX77AAAAHUlEQVQI12NgQIADDAwMDgxoACYIwwyMUMEGdJUAj6QDwuDjHOMAAAAASUVORK5CYII=")))
 			{
-				ascendingGlyph = (Bitmap)Image.FromStream(stream);
+				using (var image = Image.FromStream(stream))
+					ascendingGlyph = new Bitmap(image);
 			}
 			using (var stream = new MemoryStream(Convert.FromBase64String(
 				"iVBORw0KGgoAAAANSUhEUgAAAAYAAAADCAYAAACwAX77AAAAH0lEQVQI12NkYGA4wIAG/v//D2c7wPD///8xFKIIAgCRxQw5kSp5vwAAAABJRU5ErkJggg==")))
 			{
-				descendingGlyph = (Bitmap)Image.FromStream(stream);
+				using (var image = Image.FromStream(stream))
+					descendingGlyph = new Bitmap(image);
 			}
 		}
 
