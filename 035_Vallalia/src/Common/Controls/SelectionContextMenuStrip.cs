@@ -471,13 +471,16 @@ public event EventHandler<SelectionItemClickedEventArgs> SelectionItemClicked;
             if (action.HasFlag(CheckActions.Selected))
             {
                 // With FullRowSelect, whole selected rows are written. In any other mode, only
-                // selected cells in the target column are written, and read-only cells are
-                // skipped.
+                // selected cells in the target column are written. Read-only cells are skipped
+                // in both.
                 if (grid.SelectionMode == DataGridViewSelectionMode.FullRowSelect)
                 {
                     foreach (DataGridViewRow row in grid.SelectedRows)
                     {
-                        row.Cells[columnIndex].Value = checkValue;
+                        if (!row.Cells[columnIndex].ReadOnly)
+                        {
+                            row.Cells[columnIndex].Value = checkValue;
+                        }
                     }
                 }
                 else

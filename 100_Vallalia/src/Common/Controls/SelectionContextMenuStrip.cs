@@ -376,9 +376,11 @@ namespace Vallalia.Common.Controls
                     case DataGridViewSelectionMode.FullRowSelect:
                         foreach (DataGridViewRow row in grid.SelectedRows)
                         {
-                            // Unlike the cell-range path, this does not check the cell's ReadOnly
-                            // flag; every row selected gets the value.
-                            row.Cells[columnIndex].Value = check;
+                            // As in the cell-range path, read-only cells are skipped.
+                            if (row.Cells[columnIndex].ReadOnly == false)
+                            {
+                                row.Cells[columnIndex].Value = check;
+                            }
                         }
                         break;
                     default:
