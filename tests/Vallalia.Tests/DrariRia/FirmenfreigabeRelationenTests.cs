@@ -146,6 +146,60 @@ namespace Vallalia.Tests.DrariRiaParts
         }
 
         /// <summary>
+        /// The relations tree below a client's relation to its person (Anna, client 4711): Anna's adviser Berta, who has
+        /// no relations of her own, is shown as a leaf, without a glyph that would open onto nothing.
+        /// </summary>
+        [Fact]
+        public void APersonWithoutRelationsBelowAClientsPersonIsALeaf()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            var anna = new NatuerlichePerson();
+            anna.Daten.Eigenschaft.Name1 = "Anna";
+            var berta = new NatuerlichePerson();
+            berta.Daten.Eigenschaft.Name1 = "Berta";
+            using (VallaliaDbConnection con = Open())
+            using (var pool = new ManagerPool("W:", con))
+            {
+                PersonManager personen = pool.GetManager<PersonManager>();
+                personen.SavePerson(anna);
+                personen.SavePerson(berta);
+                var art = new Beziehungsart { Bezeichnung = "Steuerberater" };
+                pool.GetManager<BeziehungsartManager>().Save(art);
+                var beziehung = new Beziehung { Art = art, Person = berta };
+                pool.GetManager<BeziehungManager>().InsertNew(beziehung);
+                personen.AddBeziehungen(DateTime.MinValue, DateTime.MaxValue, anna.Id, beziehung.Id);
+                pool.GetManager<MandantManager>().Save(new Mandant { Nummer = 4711, PersonId = anna.Id });
+            }
+
+            using (VallaliaDbConnection con = Open())
+            using (var pool = new ManagerPool("W:", con))
+            using (var control = new DrariRia.Design.PersonRelationsControl())
+            {
+                control.DisplayRelation(RelationsManager.LoadRelationsFromPersonId(pool, anna.Id), null, pool.Firmen,
+                    new List<RelationTyp> { RelationTyp.PersonToPerson, RelationTyp.MandantToPerson });
+                var grid = (C1FlexGridBase)control.Controls[0];
+                Action<Row> click = row =>
+                {
+                    var rc = grid.GetCellRect(row.Index, 0);
+                    var down = new MouseEventArgs(MouseButtons.Left, 1,
+                        rc.X + row.Node.Level * grid.Tree.Indent + grid.Tree.Indent / 2, rc.Y + rc.Height / 2, 0);
+                    typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic)
+                        .Invoke(grid, new object[] { down });
+                };
+                Func<RelationTyp, Row> shownRow = typ => grid.Rows.Cast<Row>().Single(r => r.Visible && (r.UserData as Relation)?.Typ == typ);
+
+                click(grid.Rows[grid.Rows.Fixed]);
+                click(shownRow(RelationTyp.PersonToMandant));
+                click(shownRow(RelationTyp.MandantToPerson));
+
+                Row bertaRow = grid.Rows.Cast<Row>().Single(r => r.Visible && r.Node.Level == 3 && (r[0] as string)?.Contains("Berta") == true);
+                Assert.False(bertaRow.Index + 1 < grid.Rows.Count && grid.Rows[bertaRow.Index + 1].Node.Level > bertaRow.Node.Level);
+            }
+        }
+
+        /// <summary>
         /// PersonRelationsControl asks each shown relation, also a client's relation to a person, whether a removal takes
         /// away all of its firms; that relation answers from the person's firms.
         /// </summary>

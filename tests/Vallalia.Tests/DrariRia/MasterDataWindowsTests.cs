@@ -105,5 +105,81 @@ namespace Vallalia.Tests.DrariRiaParts
             }
             Assert.True(failed.Count == 0, string.Join(Environment.NewLine, failed));
         }
+
+        /// <summary>
+        /// ListForm with records of two types (one tab each) and a preselected record of the second type, as
+        /// Selector opens it: the grid shows the preselected record's tab, so Selected is that record.
+        /// </summary>
+        [Fact]
+        public void APreselectedRecordOnTheSecondTabIsSelected()
+        {
+            var host = new BaseObjectDesignerHost(null, "W:");
+            var bank = new Bank { Name = "Sparkasse" };
+            var land = new Land { Name = "Österreich" };
+            using (var form = new ListForm(typeof(Vallalia.BaseObject), new List<Vallalia.BaseObject> { bank, land }, "W:", "Auswahl", null, host, land, true))
+                Assert.Same(land, form.Selected);
+        }
+
+        /// <summary>
+        /// MandantGewinnverteilungForm, bound as LoadData binds it: "Rest berechnen" gives the selected row what the
+        /// other rows leave of 100 %, to 9 places as the rows hold it; a removed row's share no longer counts.
+        /// </summary>
+        [Fact]
+        public void TheRemainderOfTheProfitDistributionLeavesOutARemovedRow()
+        {
+            var mandant = new Mandant { Id = 7, Nummer = 1001, Bezeichnung = "Müller KG" };
+            var drittel = new MandantGewinnverteilungskonto { KontoId = 1, Prozent = 33.333333333m };
+            var entfernt = new MandantGewinnverteilungskonto { KontoId = 2, Prozent = 50m, Geloescht = true };
+            var rest = new MandantGewinnverteilungskonto { KontoId = 3 };
+            mandant.Jahresueberschusskonten.AddRange(new[] { drittel, entfernt, rest });
+            using (var form = new MandantGewinnverteilungForm("W:", mandant))
+            {
+                const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+                ((System.Windows.Forms.BindingSource)typeof(MandantGewinnverteilungForm).GetField("jUeberschussKontoBindingSource", flags).GetValue(form))
+                    .DataSource = mandant.Jahresueberschusskonten;
+                var grid = (global::C1.Win.C1FlexGrid.C1FlexGridBase)typeof(MandantGewinnverteilungForm).GetField("jUeberKontoGrid", flags).GetValue(form);
+                grid.Row = grid.Rows.Cast<global::C1.Win.C1FlexGrid.Row>().Single(r => r.DataSource == rest).Index;
+
+                typeof(MandantGewinnverteilungForm).GetMethod("calcJUeberKontoTsb_Click", flags).Invoke(form, new object[] { null, EventArgs.Empty });
+
+                Assert.Equal(66.666666667m, rest.Prozent);
+                Assert.Equal(66666666667L, rest.Zaehler);
+                Assert.Equal(100000000000L, rest.Nenner);
+            }
+        }
+
+        [Fact]
+        public void CancelInTheSigningRightsWindowRestoresAnEditedAndARemovedLimit()
+        {
+            var mandant = new Mandant { Id = 7, Nummer = 1001, Bezeichnung = "Müller KG" };
+            var gf = new Geschaeftsfuehrer(mandant) { Id = 3, Zeichnungsberechtigt = true };
+            var bearbeitet = new GeschaeftsfuehrerLimit { Id = 5, GueltigAb = new DateTime(2020, 1, 1), LimitBerechtigung = 1000m };
+            var entfernt = new GeschaeftsfuehrerLimit { Id = 6, GueltigAb = new DateTime(2022, 1, 1), LimitBerechtigung = 5000m };
+            gf.AddLimit(bearbeitet);
+            gf.AddLimit(entfernt);
+
+            // as EditGeschaeftsfuehrerControl opens the window
+            using (var form = new ZeichnungsberechtigungEditForm(DateTime.Today))
+            {
+                var privat = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+                // Mono's ListBox sets SelectedIndex when its DataSource is bound, which it refuses under the designer's SelectionMode.None
+                ((System.Windows.Forms.ListBox)typeof(ZeichnungsberechtigungEditForm).GetField("gemeinsameZeichnBerechGeschaeftsfLb", privat).GetValue(form))
+                    .SelectionMode = System.Windows.Forms.SelectionMode.One;
+                form.Init(gf, false);
+                form.Show();
+                System.Windows.Forms.Application.DoEvents();
+                // the amount box writes through the limit's row; the remove button flags a stored limit deleted
+                bearbeitet.LimitBerechtigung = 2500m;
+                entfernt.Geloescht = true;
+                var abbrechen = (System.Windows.Forms.Button)typeof(ZeichnungsberechtigungEditForm)
+                    .GetField("abbrechenBn", privat).GetValue(form);
+                abbrechen.PerformClick();
+                Assert.Equal(System.Windows.Forms.DialogResult.Cancel, form.DialogResult);
+            }
+
+            Assert.Equal(new[] { bearbeitet, entfernt }, gf.Limits);
+            Assert.Equal(1000m, bearbeitet.LimitBerechtigung);
+            Assert.False(entfernt.Geloescht);
+        }
     }
 }

@@ -44,5 +44,28 @@ namespace Vallalia.Tests.Dts
                 if (Directory.Exists(work)) Directory.Delete(work, true);
             }
         }
+
+        [Fact]
+        public void LoaderReportsATarArchiveAmongTheFirmsMessages()
+        {
+            var work = Path.Combine(Path.GetTempPath(), "dts101-" + Guid.NewGuid().ToString("N"));
+            try
+            {
+                var props = new ItemProperties("10001", new List<string>(), true) { WorkingDir = work };
+                Directory.CreateDirectory(props.GetCategoryUploadPath(DTSCategoryEnum.Kanzlei));
+                File.WriteAllText(Path.Combine(props.GetCategoryUploadPath(DTSCategoryEnum.Kanzlei), "belege.tar"), "belege");
+
+                var found = new Dictionary<string, Tuple<DTSCategoryEnum, ItemTypeEnum>>();
+                var loader = new ItemLoader(props);
+                loader.StartWorkingDir((item, cat, dir) => { lock (found) found.Add(item.Name, Tuple.Create(cat, item.ItemTyp)); }, null);
+                loader.Join();
+
+                Assert.Equal(Tuple.Create(DTSCategoryEnum.Kanzlei, ItemTypeEnum.tar), Assert.Single(found).Value);
+            }
+            finally
+            {
+                if (Directory.Exists(work)) Directory.Delete(work, true);
+            }
+        }
     }
 }

@@ -24,6 +24,15 @@ namespace Vallalia.Tests.Entities
         }
 
         [Fact]
+        public void CombinedFlagsReadBackFromTheirDescriptions()
+        {
+            var bereiche = TypeDescriptor.GetConverter(typeof(AuftragFieldBereiche));
+            var beide = AuftragFieldBereiche.Mandantenauftrag | AuftragFieldBereiche.Unterauftrag;
+
+            Assert.Equal(beide, bereiche.ConvertFromString(bereiche.ConvertToString(beide)));
+        }
+
+        [Fact]
         public void EveryEnumThatCarriesTheDescriptiveConverterGetsItMade()
         {
             Type[] types;

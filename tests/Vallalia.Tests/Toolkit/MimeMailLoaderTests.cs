@@ -90,5 +90,30 @@ namespace Vallalia.Tests.Toolkit
                 File.Delete(file);
             }
         }
+
+        [Fact]
+        public void AQuotedDisplayNameWithACommaGivesOneRecipient()
+        {
+            var file = Path.Combine(Path.GetTempPath(), "vallalia-mail-" + Guid.NewGuid() + ".eml");
+            File.WriteAllText(file, string.Join("\r\n",
+                "From: juergen@example.org",
+                "To: \"Schmitt, Anna\" <anna@example.org>, kanzlei@example.org",
+                "Subject: Termin",
+                "",
+                "Guten Tag",
+                ""), System.Text.Encoding.ASCII);
+            try
+            {
+                using (var message = MimeMailLoader.ParseFile(file))
+                {
+                    Assert.Equal(new[] { "anna@example.org", "kanzlei@example.org" }, message.To.Select(a => a.Address).ToArray());
+                    Assert.Equal("Schmitt, Anna", message.To[0].DisplayName);
+                }
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
     }
 }

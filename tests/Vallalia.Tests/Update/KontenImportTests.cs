@@ -28,14 +28,14 @@ namespace Vallalia.Tests.Update
                 Execute("CREATE DATABASE " + database);
         }
 
-        private static FileData.SachkontoDaten Konto(FileData.Kontenplan plan, string nummer, string bezeichnung, string info)
+        private static FileData.SachkontoDaten Konto(FileData.Kontenplan plan, string nummer, string bezeichnung, string info, string erweitert = "")
         {
             var konto = new FileData.SachkontoDaten(nummer, default(Kontenfachbereiche), new DateTime(2020, 1, 1), DateTime.MaxValue, false,
                 Kontenarten.Undefiniert, default(Kontenfunktionen), false, info, false, 0, false, default(Kontenklassen),
                 default(KontenGegenstandswerte), default(KontenGegenstandswerte), false, default(KKEEntwicklungsarten), false, true);
             konto.Sachkontodaten.Add(new FileData.SachkontoDatenZeitraumsdaten(konto, new DateTime(2020, 1, 1), bezeichnung, bezeichnung, string.Empty,
                 null, null, 0m, default(Kontenzuordnung), default(Kontenzuordnung), false, null, false, default(Steuerbereiche), null, null, null, null, null,
-                string.Empty, null, 0m, default(SachkontoUmbKontotyp), false, null, null, default(KontenVerdichtung), null, string.Empty, string.Empty, string.Empty, false));
+                string.Empty, null, 0m, default(SachkontoUmbKontotyp), false, null, null, default(KontenVerdichtung), null, erweitert, string.Empty, string.Empty, false));
             konto.Konten.Add(plan, nummer);
             return konto;
         }
@@ -99,6 +99,63 @@ namespace Vallalia.Tests.Update
                 Sachkonto kanzlei = pool.GetManager<SachkontenManager>().LoadSachkontenArchiv(ArchivKennzeichnen.Kanzlei).FindKontoByIdxNr("1400");
                 Assert.Equal(forderungen.Id, kanzlei.ArchivKontoId);
                 Assert.Equal("1400", kanzlei.GetKontonummer(3));
+            }
+        }
+
+        [Fact]
+        public void TheExtendedAccountNameOfTheFileIsStored()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            var datas = new KontenFileDatas();
+            var plan = new FileData.Kontenplan(3, "SKR 03", 4, 0, 0, 0);
+            datas.Kontenplaene.Add(plan.Nummer, plan);
+            datas.Sachkonten.Add("1200", Konto(plan, "1200", "Bank", "neu", "Bank Girokonto"));
+            string file = Path.Combine(laufwerk, "konten.dat");
+            using (var writer = new KontenFile(file, FileMode.Create, FileAccess.Write, FileShare.None))
+                writer.Save(datas);
+
+            var server = new NpgsqlConnectionStringBuilder(adminConnectionString);
+            using (var con = new VallaliaDbConnection(server.Host, server.Port, server.Username, server.Password ?? string.Empty, database))
+            using (var pool = new ManagerPool(laufwerk, con))
+            {
+                pool.GetManager<KontenplanManager>().SaveKontenplan(new Kontenplan { Nummer = 3, Bezeichnung = "SKR 03", Stellen = 4 });
+
+                using (var reader = new KontenFile(file, FileMode.Open, FileAccess.Read, FileShare.Read))
+                    pool.GetManager<KontenImporter>().StartImport(reader.GetContentData(), new long[] { 3 });
+
+                Sachkonto bank = pool.GetManager<SachkontenManager>().LoadSachkontenArchiv(ArchivKennzeichnen.Vallalia).FindKontoByIdxNr("1200");
+                Assert.Equal("Bank Girokonto", Assert.Single(bank.Daten).KontobezeichnungErweitert);
+            }
+        }
+
+        [Fact]
+        public void ANewChartIsLinkedToTheNewSimilarChartOfTheFile()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            var datas = new KontenFileDatas();
+            var skr03 = new FileData.Kontenplan(3, "SKR 03", 4, 0, 0, 0);
+            var skr04 = new FileData.Kontenplan(4, "SKR 04", 4, 3, 0, 0);
+            datas.Kontenplaene.Add(skr03.Nummer, skr03);
+            datas.Kontenplaene.Add(skr04.Nummer, skr04);
+            datas.Sachkonten.Add("1200", Konto(skr03, "1200", "Bank", "neu"));
+            string file = Path.Combine(laufwerk, "konten.dat");
+            using (var writer = new KontenFile(file, FileMode.Create, FileAccess.Write, FileShare.None))
+                writer.Save(datas);
+
+            var server = new NpgsqlConnectionStringBuilder(adminConnectionString);
+            using (var con = new VallaliaDbConnection(server.Host, server.Port, server.Username, server.Password ?? string.Empty, database))
+            using (var pool = new ManagerPool(laufwerk, con))
+            {
+                using (var reader = new KontenFile(file, FileMode.Open, FileAccess.Read, FileShare.Read))
+                    pool.GetManager<KontenImporter>().StartImport(reader.GetContentData(), new long[] { 3, 4 });
+
+                var plaene = pool.GetManager<SachkontenManager>().LoadKontenplaene();
+                Assert.NotEqual(0, plaene[3].Id);
+                Assert.Equal(plaene[3].Id, plaene[4].AehnlichKontenplanId);
             }
         }
 

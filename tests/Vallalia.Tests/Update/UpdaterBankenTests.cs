@@ -88,6 +88,41 @@ namespace Vallalia.Tests.Update
             }
         }
 
+        [Fact]
+        public void AStoredBankWithoutBicThatTheFileNoLongerHoldsIsDeleted()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            var update = new StammdatenUpdate { Banken = new Dictionary<BankKey, BankDaten>() };
+            update.Banken.Add(new BankKey(10020030, "BELADEBEXXX"), new BankDaten
+            {
+                Bankleitzahl = "10020030", BIC = "BELADEBEXXX", Bezeichnung = "Landesbank Berlin", Kurzbezeichnung = "LBB", PLZ = "10889", Ort = "Berlin",
+                Merkmal = "1", PAN = "", Pruefzifferberechnungsmethode = "09", Datensatznummer = "000123", Aenderungskennzeichen = "A",
+                Bankleitzahlloeschung = "0", NachfolgeBankleitzahl = "00000000", IbanRegel = "000000",
+            });
+            string file = Path.Combine(laufwerk, "bank.hbf");
+            using (var writer = new UpdateWriter(file))
+                writer.Save(update);
+
+            var server = new NpgsqlConnectionStringBuilder(adminConnectionString);
+            using (var con = new VallaliaDbConnection(server.Host, server.Port, server.Username, server.Password ?? string.Empty, database))
+            using (var pool = new ManagerPool(laufwerk, con))
+            {
+                var alt = new Bank { BLZ = 37040044, BIC = null };
+                ((OeffEinrichtung)alt).Name = "Sparkasse";
+                pool.GetManager<BankManager>().InsertNew(alt);
+
+                StammdatenUpdate su;
+                using (var reader = new BfgBinaryFile(file, FileMode.Open, FileAccess.Read, FileShare.Read))
+                    su = new BinaryFormatter().Deserialize(reader.GetContentData(), StammdatenUpdateHeaderHandler.HeaderHandlerDelegate()) as StammdatenUpdate;
+                new Updater(pool).Update(su, Updater.StammdatenBereiche.Banken, out List<string> errors);
+
+                Assert.Empty(errors);
+                Assert.True(pool.GetManager<BankManager>().LoadList(new[] { alt.Id })[alt.Id].Geloescht);
+            }
+        }
+
         public void Dispose()
         {
             Directory.Delete(laufwerk, true);
