@@ -17,9 +17,6 @@ namespace Vallalia.ServiceProcess
 		private delegate bool ChangeServiceStatusCallback(ServiceController controller, ServiceControllerStatus desiredStatus, bool showLogin, IWin32Window parent);
 		private const string ServicesRegKey = @"SYSTEM\CurrentControlSet\Services";
 
-		[DllImport("kernel32.dll", SetLastError = true)]
-		private static extern bool CloseHandle(IntPtr handle);
-
 		public static ServiceController FindService(string machineName, string serviceName)
 		{
 			IntPtr logonToken = IntPtr.Zero;
@@ -262,7 +259,7 @@ namespace Vallalia.ServiceProcess
 					}
 					finally
 					{
-						CloseHandle(logonToken);
+						NativeMethods.CloseHandle(logonToken);
 					}
 					
 					return true;

@@ -271,7 +271,7 @@ namespace Vallalia.Win32
                 IntPtr bitmap;
                 image.Extract(out bitmap);
                 var result = Image.FromHbitmap(bitmap);
-                DeleteObject(bitmap);
+                NativeMethods.DeleteObject(bitmap);
 
                 Marshal.ReleaseComObject(image);
                 Marshal.ReleaseComObject(imageProxyObject);
@@ -298,10 +298,6 @@ namespace Vallalia.Win32
                 Marshal.ReleaseComObject(desktop);
             }
         }
-
-        [DllImport("gdi32.dll")]
-        [return: MarshalAs(UnmanagedType.Bool)]
-        private static extern bool DeleteObject(IntPtr hObject);
 
         /// <summary>
         /// True only when the file's class is found and that class registers misc status for the
