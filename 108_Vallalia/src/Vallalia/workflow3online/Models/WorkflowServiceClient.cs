@@ -112,6 +112,7 @@ namespace vallalia.workflow3online.Models
             }
             catch
             {
+                _client?.Abort();
             }
         }
 
