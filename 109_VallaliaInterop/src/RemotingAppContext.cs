@@ -4,6 +4,7 @@ using System.Runtime.Remoting;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Ipc;
 using System.Runtime.Serialization.Formatters;
+using System.Security.Principal;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -22,6 +23,7 @@ namespace Vallalia.Interop
 
 			Hashtable properties = new Hashtable();
             properties.Add("portName", X64HostManager.GetChannelName(Program.MyProcId));
+            properties.Add("authorizedGroup", WindowsIdentity.GetCurrent().Name);
 
             BinaryServerFormatterSinkProvider serverProv = new BinaryServerFormatterSinkProvider();
             serverProv.TypeFilterLevel = TypeFilterLevel.Full;
