@@ -147,7 +147,7 @@ namespace Vallalia.Common
             // Both parts are cleared first, so no earlier value survives a failed or short input.
             _plz = string.Empty;
             _ort = string.Empty;
-            // Input shorter than five characters leaves both postcode and town empty. A null value
+            // Input shorter than five characters gives no postcode. A null value
             // throws here.
             if (PlzOrt.Length >= 5)
             {
@@ -159,8 +159,10 @@ namespace Vallalia.Common
                 }
             }
             // das Leerzeichen wird auch entfernt
-            if (PlzOrt.Length > 5)
+            if (_plz.Length > 0)
                 _ort = PlzOrt.Substring(5).Trim();
+            else
+                _ort = PlzOrt.Trim();
         }
     }
 }
