@@ -80,11 +80,16 @@ namespace Vallalia.Common {
                     berater = new Dictionary<string, BeraterDaten>(StringComparer.OrdinalIgnoreCase);
                 else
                     berater.Clear();
-                foreach (BeraterDaten itm in LoadAll(org)) {
-                    // Add throws on a duplicate key, which leaves the cache partly filled after
-                    // Clear. Keys are compared ignoring case, so keys differing only in case also
-                    // collide.
-                    berater.Add(itm.Key, itm);
+                try {
+                    foreach (BeraterDaten itm in LoadAll(org)) {
+                        // Add throws on a duplicate key, which discards the cache so the next
+                        // lookup loads it again. Keys are compared ignoring case, so keys differing only in case also
+                        // collide.
+                        berater.Add(itm.Key, itm);
+                    }
+                } catch {
+                    berater = null;
+                    throw;
                 }
             }
         }
