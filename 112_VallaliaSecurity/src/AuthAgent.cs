@@ -340,6 +340,7 @@ namespace Vallalia.Security
 				if( mdAuth.VerifyPassword( passwortArt, mandantennummer, password ) )
 				{
 					CachePassword( key, password );
+					OnMandAuthorized( mandantennummer, passwortArt );
 					return true;
 				}
 
@@ -353,10 +354,14 @@ namespace Vallalia.Security
 					{
 						password = pwf.Password;
 						CachePassword( key, password );
+						OnMandAuthorized( mandantennummer, passwortArt );
 						return true;
 					}
 					else
+					{
+						password = null;
 						return false;
+					}
 				}
 			}
 		}
