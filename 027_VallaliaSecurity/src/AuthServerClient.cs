@@ -713,7 +713,7 @@ namespace Vallalia.Security
 			AssemblyName asmName = new AssemblyName(args.Name);
 			// Only requests for System with a major version above 2 are redirected; all other
 			// names return null so normal resolution continues.
-			if (string.Equals(asmName.Name, "System", StringComparison.OrdinalIgnoreCase) && asmName.Version.Major > 2)
+			if (string.Equals(asmName.Name, "System", StringComparison.OrdinalIgnoreCase) && asmName.Version != null && asmName.Version.Major > 2)
 			{
 				#region Redirect System.dll (net3.5) to mscorlib.dll (net4.0)
 

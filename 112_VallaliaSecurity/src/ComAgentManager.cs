@@ -68,7 +68,7 @@ namespace Vallalia.Security
 			// When a runtime below 4 is asked for System version 3 or higher, the already loaded
 			// System assembly (the one that holds Debug) is returned instead.
 			if( string.Equals( name.Name, "system", StringComparison.OrdinalIgnoreCase )
-				&& name.Version.Major > 2 && Environment.Version.Major < 4 )
+				&& name.Version != null && name.Version.Major > 2 && Environment.Version.Major < 4 )
 			{
 				return typeof( Debug ).Assembly;
 			}
