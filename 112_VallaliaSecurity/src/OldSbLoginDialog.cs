@@ -75,8 +75,8 @@ namespace Vallalia.Security
 		}
 
 		/// <summary>
-		/// Sets the binding position even on a miss, where -1 clears the selection; callers rely on
-		/// that as well as on the return value.
+		/// Sets the binding position even on a miss, where -1 moves a non-empty list to its first entry;
+		/// callers rely on that as well as on the return value.
 		/// </summary>
 		private bool SelectSb(int nr)
 		{
@@ -104,8 +104,8 @@ namespace Vallalia.Security
 		{
 			get
 			{
-				// Position is -1 after an empty combo box or a failed lookup; Current must not be
-				// read then.
+				// Position is -1 only while the list is empty, since -1 is moved to the first entry
+				// otherwise; Current must not be read then.
 				if (sachbearbeiterBindingSource.Position <= -1)
 				{
 					return null;
@@ -145,6 +145,12 @@ namespace Vallalia.Security
 
 		private void loginButton_Click(object sender, EventArgs e)
 		{
+			// Enter reaches here through AcceptButton without leaving the box, so the box is validated
+			// first; a number that is not in the list or an empty box keeps the dialog open.
+			if (!Validate())
+			{
+				return;
+			}
 			MySachbearbeiter entry = CurrentSachbearbeiter;
 			if (entry == null)
 			{
@@ -219,7 +225,7 @@ namespace Vallalia.Security
 			}
 			else // kein text drinnen
 			{
-				// Emptying the box clears the selection and still keeps focus here, so an entry
+				// Emptying the box keeps focus here, so an entry
 				// has to be chosen before leaving.
 				sachbearbeiterBindingSource.Position = -1;
 				e.Cancel = true;
