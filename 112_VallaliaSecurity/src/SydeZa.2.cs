@@ -513,6 +513,10 @@ namespace Vallalia.Security {
                 userManager = new UserManagerClass();
                 userManager.Initialize(laufwerk);
             } catch (Exception ex) {
+                if (userManager != null) {
+                    Marshal.ReleaseComObject(userManager);
+                    userManager = null;
+                }
                 throw ExceptionHelper.TranslateException(ex);
             }
         }
