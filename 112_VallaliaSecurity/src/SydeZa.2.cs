@@ -636,11 +636,13 @@ namespace Vallalia.Security {
         }
 
         /// <summary>
-        /// Only the account type is rolled back, the snapshot stays until EndEdit.
+        /// The account type and the name are rolled back, and the snapshot is dropped.
         /// </summary>
         void IEditableObject.CancelEdit () {
             if (origCopy != null) {
                 EntityType = origCopy.EntityType;
+                Name = origCopy.Name;
+                origCopy = null;
             }
         }
 

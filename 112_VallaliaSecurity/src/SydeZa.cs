@@ -621,9 +621,11 @@ namespace Vallalia.Security
         {
             if (origCopy != null)
             {
-                // Only EntityType is restored. Name and the rights keep their edited values after
-                // a cancel, and origCopy is not cleared, so the snapshot stays until EndEdit.
+                // EntityType and Name are restored. The rights keep their edited values after a
+                // cancel, and the snapshot is dropped so the next BeginEdit takes a new one.
                 EntityType = origCopy.EntityType;
+                Name = origCopy.Name;
+                origCopy = null;
             }
         }
 
