@@ -57,9 +57,9 @@ namespace Vallalia.Security
             StartPosition = startPosition;
             ShowInTaskbar = showInTaskbar;
 
-            // This may re-enable the box even when the Windows identity could not be read, leaving
+            // The box stays disabled when the Windows identity could not be read, leaving
             // sid null.
-            autoLoginCheckBox.Enabled = agent.IsUserLoginActive;
+            autoLoginCheckBox.Enabled = agent.IsUserLoginActive && sid != null;
             Text += " (" + agent.Laufwerk + ")";
 
             using (var cs = new VallaliaMenueWrapper())
