@@ -324,6 +324,7 @@ namespace Vallalia.Archiv.Kontenzuordnung
 			res.restrict = this.restrict;
 			res.einzigartig = this.einzigartig;
 			res.verwendung = this.verwendung;
+			res.ignoreEbWert = this.ignoreEbWert;
 			foreach (KontenzuordnungKonto ktn in this.KontenListe)
 			{
 				res.KontenListe.Add(ktn.Clone() as KontenzuordnungKonto);
@@ -374,7 +375,14 @@ namespace Vallalia.Archiv.Kontenzuordnung
 
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			unchecked
+			{
+				int hash = this.anteil.GetHashCode();
+				hash = hash * 31 + this.nachkomma.GetHashCode();
+				hash = hash * 31 + this.runden.GetHashCode();
+				hash = hash * 31 + this.saldo.GetHashCode();
+				return hash;
+			}
 		}
 
 		#endregion
