@@ -74,7 +74,7 @@ namespace Vallalia.Archiv.Kontenzuordnung
 
         public override int GetHashCode()
         {
-            return (base.GetHashCode());
+            return (GetKey().GetHashCode());
         }
 
         #region ICloneable Member
