@@ -647,6 +647,11 @@ ORDER BY A.Sheet, A.Zeile, A.Spalte, B.Konto" );
 
 				#region Archiv
 
+				if ( dbReader.IsDBNull( 11 ) )
+				{
+					continue;
+				}
+
 				// Check the Account
 				uint accountNrArchivKtzAlle = VallaliaSQLValues.GetUInt(dbReader, 11);
 				KontenzuordnungKonto accountArchivKtz = ktz.Archiv.KontenListe.GetKonto(accountNrArchivKtzAlle);
@@ -784,10 +789,10 @@ ORDER BY A.Sheet, A.Zeile, A.Spalte, B.Konto" );
 						catch ( Exception exc )
 						{
 							Trace.WriteLine( exc.StackTrace );
-							// On failure the whole migration is rolled back and the method returns
-							// without error, so loading continues against whatever tables exist.
+							// On failure the whole migration is rolled back and the error is passed
+							// on, so loading does not continue against whatever tables exist.
 							cmd.Transaction.Rollback();
-							return;
+							throw;
 						}
 
 						cmd.Transaction.Commit();
