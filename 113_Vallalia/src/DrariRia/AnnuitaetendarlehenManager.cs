@@ -97,12 +97,12 @@ namespace DrariRia
 			if (darlehen.Laufzeitart == MdBestandLaufzeitart.Monate)
 			{
 				// One month is added to the term, presumably so postings in the month after the
-				// last instalment are still read; the year-based term gets no such extra month.
+				// last instalment are still read; the year-based term gets the same extra month.
 				bisDatum = darlehen.Beginndatum.Date.AddMonths(darlehen.Laufzeit + 1);
 			}
 			else if (darlehen.Laufzeitart == MdBestandLaufzeitart.Jahre)
 			{
-				bisDatum = darlehen.Beginndatum.Date.AddYears((int)darlehen.Laufzeit);
+				bisDatum = darlehen.Beginndatum.Date.AddYears((int)darlehen.Laufzeit).AddMonths(1);
 			}
 			using (VallaliaDbConnection myConnection = new VallaliaDbConnection(pool.Laufwerk, VallaliaDbTypEnum.Rechnungswesen, (uint)darlehen.Mandant.Nummer, true))
 			{
@@ -126,6 +126,7 @@ namespace DrariRia
 				// and adds the opening item to the collection before any repayment is processed;
 				// every later balance is derived by subtracting from this value.
 				decimal salto = DarlehenssummeErfassung(darlehen, (long)darlehenskontonr, collection, datumErfassungen);
+				List<Erfassung> verwendeteZinserfassungen = new List<Erfassung>();
 				foreach (var erf in datumErfassungen) // enthält Bewegungen aller Darlehenstransaktionen (auch Korrekturen direkt auf dem Darlehenskonto, die als Tilgungen ausgewiesen werden)
 				{
 					if (erf.Gegenkontenart == VallaliaKontenArt.Eigener)
@@ -172,13 +173,17 @@ namespace DrariRia
 					AnnuitaetendarlehenItem zinsitem = null;
 
 					// Interest is matched only by an equal amount on the interest account, with no
-					// date check, so the same interest posting can be matched by several
-					// repayments in different months.
+					// date check; an interest posting already assigned to an earlier repayment is
+					// not matched again.
 					if (zinsbetrag > decimal.Zero && erfassungenMap.TryGetValue(zinskontonr, out erfassungen))
 					{
 						List<Erfassung> zinserfassungen = new List<Erfassung>();
 						foreach (Erfassung zinserfassung in erfassungen)
 						{
+							if (verwendeteZinserfassungen.Contains(zinserfassung))
+							{
+								continue;
+							}
 							decimal zinserfassungbetrag = 0;
 							MdBestandErfassungskorrektur zinskorrektur = darlehen.Erfassungskorrekturen.GetErfassungskorrektur((short)zinserfassung.Zeitraumsnummer, (int)zinserfassung.Nummer);
 							if (zinskorrektur != null)
@@ -200,26 +205,30 @@ namespace DrariRia
 							}
 						}
 						// Exactly one interest posting with the matching amount counts as found;
-						// if there are several, the first one is used in both branches, so the
-						// text search only decides which branch runs.
+						// if there are several, the one whose text mentions the loan number is
+						// used, otherwise the first one.
 						if (zinserfassungen.Count == 1)
 						{
 							found = true;
 							zinsitem = AnnuitaetendarlehenItem.CreateZins(darlehen, (long)zinskontonr, zinserfassungen[0], salto);
 							collection.Add(zinsitem);
+							verwendeteZinserfassungen.Add(zinserfassungen[0]);
 						}
 						else if (zinserfassungen.Count > 1)
 						{
 							found = true;
-							if (FindDarlehenserfassung(darlehen.Nummer, zinserfassungen) != null)
+							Erfassung darlehenserfassung = FindDarlehenserfassung(darlehen.Nummer, zinserfassungen);
+							if (darlehenserfassung != null)
 							{
-								zinsitem = AnnuitaetendarlehenItem.CreateZins(darlehen, (long)zinskontonr, zinserfassungen[0], salto);
+								zinsitem = AnnuitaetendarlehenItem.CreateZins(darlehen, (long)zinskontonr, darlehenserfassung, salto);
 								collection.Add(zinsitem);//Darlehenserfassung
+								verwendeteZinserfassungen.Add(darlehenserfassung);
 							}
 							else
 							{
 								zinsitem = AnnuitaetendarlehenItem.CreateZins(darlehen, (long)zinskontonr, zinserfassungen[0], salto);
 								collection.Add(zinsitem);
+								verwendeteZinserfassungen.Add(zinserfassungen[0]);
 							}
 						}
 					}
@@ -529,8 +538,8 @@ namespace DrariRia
 			pageSettings.PaperKind = System.Drawing.Printing.PaperKind.A4;
 			printDoc.PageLayout = new C1.C1Preview.PageLayout(pageSettings);
 			// The global default is switched off so the fixed A4 landscape layout is used instead
-			// of the printer settings. The previous value is stored but never put back, so the
-			// change stays in effect for the whole process.
+			// of the printer settings. The previous value is stored and put back once the
+			// document is built.
 			bool oldValue = C1PrintDocument.UsePrinterForDefaultPageSettings;
 			C1PrintDocument.UsePrinterForDefaultPageSettings = false;
 
@@ -634,6 +643,7 @@ namespace DrariRia
             }
 
 			printDoc.Body.Children.Add(tableMain);
+			C1PrintDocument.UsePrinterForDefaultPageSettings = oldValue;
 
 			return printDoc;
 		}
@@ -701,6 +711,7 @@ namespace DrariRia
 			}
 
 			printDoc.Body.Children.Add(tableMain);
+			C1PrintDocument.UsePrinterForDefaultPageSettings = oldValue;
 
 			return printDoc;
 		}
@@ -731,8 +742,8 @@ namespace DrariRia
 
 		/// <summary>
 		/// Adds up interest, instalments, repayments and special repayments for the calendar year.
-		/// The balance shown is the payout amount minus only that year's repayments, not a running
-		/// total over the years.
+		/// The balance shown is the remaining amount of the last loan, repayment, instalment or
+		/// special repayment item up to the end of the year.
 		/// </summary>
 		private static void FillYearRow(int year, AnnuitaetendarlehenCollection collection, TableRow row)
 		{
@@ -743,8 +754,14 @@ namespace DrariRia
 			decimal zins = decimal.Zero; ;
 			decimal tilgung = decimal.Zero; ;
 			decimal restbetrag = decimal.Zero;
+			DateTime letztesDatum = DateTime.MinValue;
 			foreach (AnnuitaetendarlehenItem item in collection)
 			{
+				if (item.Datum <= e && item.Datum >= letztesDatum && (item.Typ == DarlehenItemTyp.Darlehen || item.Typ == DarlehenItemTyp.Tilgung || item.Typ == DarlehenItemTyp.Rate || item.Typ == DarlehenItemTyp.Sondertilgung))
+				{
+					letztesDatum = item.Datum;
+					restbetrag = item.Restbetrag;
+				}
 				if (item.Datum >= b && item.Datum <= e)
 				{
 					if (item.Typ == DarlehenItemTyp.Zins)
@@ -762,8 +779,6 @@ namespace DrariRia
 					}
 				}
 			}
-			restbetrag = collection.Darlehen.Auszahlungsbetrag - tilgung;
-
 			row[(int)ColIndex.Datum].Text = b.Year.ToString();
 			row[(int)ColIndex.Darlehen].Text = collection.Darlehen.Darlehensumme.ToString("N2");
 			row[(int)ColIndex.Disagio].Text = collection.Darlehen.Disagio.ToString("N2");
@@ -971,8 +986,8 @@ namespace DrariRia
 
 		/// <summary>
 		/// Continues the schedule in the month after the last non-interest item. If no period in
-		/// the term matches that month, cnt stays 0 and becomes 1, so the schedule starts again
-		/// from the second period. Special repayments are not planned here.
+		/// the term matches that month, cnt stays 0, so the schedule starts from the first
+		/// period. Special repayments are not planned here.
 		/// </summary>
 		public static void CalcComplete(AnnuitaetendarlehenCollection collection)
 		{
@@ -1004,11 +1019,10 @@ namespace DrariRia
 					DateTime d = sdt.AddMonths(i);
 					if (d.Month == date.Month && d.Year == date.Year)
 					{
-						cnt = i;
+						cnt = i + 1;
 						break;
 					}
 				}
-				cnt = cnt + 1;
 			}
 			else
 			{

@@ -119,7 +119,7 @@ namespace DrariRia
             else if (darlehen.Laufzeitart == MdBestandLaufzeitart.Jahre)
             {
                 von = darlehen.Beginndatum.Date;
-                bis = von.AddYears((int)darlehen.Laufzeit);
+                bis = von.AddYears((int)darlehen.Laufzeit).AddMonths(1);
             }
 
             using (var sgdb = new VallaliaDbConnection(pool.Laufwerk, VallaliaDbTypEnum.Rechnungswesen, (uint)darlehen.Mandant.Nummer))
