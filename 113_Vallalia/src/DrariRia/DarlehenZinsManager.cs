@@ -109,7 +109,7 @@ namespace DrariRia
             
             if(mdnr <= 0)
             {
-                throw new ArgumentNullException("mdnr");
+                throw new ArgumentOutOfRangeException("mdnr");
             }
             
             Mandant mandant = null; 
