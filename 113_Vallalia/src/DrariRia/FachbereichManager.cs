@@ -230,7 +230,7 @@ namespace DrariRia
                         + " FROM fbzustsb "
                         + "INNER JOIN sbbase ON fbzustsb.sachbearbeiterid = sbbase.id";
             if (count > 0)
-                sqlSb += " WHERE sbbase.sachbearbeiterid IN (" + fbIdList + ") AND sbbase.geloescht = false";
+                sqlSb += " WHERE fbzustsb.fachbereichid IN (" + fbIdList + ") AND sbbase.geloescht = false";
 
             using (var cmd = Connection.CreateCommand())
             {
@@ -337,7 +337,10 @@ namespace DrariRia
                     undelete = true;
                 }
                 else if (VallaliaSQLValues.GetInt(reader, 2) != sbIdx)
+                {
+                    fbZustSbId = VallaliaSQLValues.GetLong(reader, 0);
                     update = true;
+                }
             }
 
             if (insert)
@@ -360,6 +363,7 @@ namespace DrariRia
             {
                 var obj = new FBZustSB
                 {
+                    Id = fbZustSbId,
                     FachbereichId = fbId,
                     SachbearbeiterId = sachBearbeiter.Id,
                     SbIdx = sbIdx
