@@ -61,9 +61,8 @@ namespace DrariRia
 				{
 					if (accessSelektionBezeichnungenInUse.Contains(selektion.Bezeichnung))
 					{
-						// Matching by name is case-sensitive here, while the name-to-id lookup
-						// below ignores case.
-						Kontaktgruppe kontaktgruppe = existingKontaktgruppen.Find(x => x.Bezeichnung == selektion.Bezeichnung);
+						// Matching by name ignores case, like the name-to-id lookup below.
+						Kontaktgruppe kontaktgruppe = existingKontaktgruppen.Find(x => string.Equals(x.Bezeichnung, selektion.Bezeichnung, StringComparison.OrdinalIgnoreCase));
 						if (kontaktgruppe == null)
 						{
 							kontaktgruppe = new Kontaktgruppe() { Bezeichnung = selektion.Bezeichnung, AusVorprogramm = true };
