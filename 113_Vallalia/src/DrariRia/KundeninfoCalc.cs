@@ -93,6 +93,8 @@ namespace DrariRia
                 _formelParser.Formel = value.Formel; // weiter als der Callstack ist, wird die verwendete Formel geändert
             }
 
+            _formelIdEndlessLoopCache.Remove(value.Id);
+
             // eigenen Wert berechnen
             KundeninfoWertPerson valuePerson;
             if (!_valuesPerson.TryGetValue(value.Id, out valuePerson))
