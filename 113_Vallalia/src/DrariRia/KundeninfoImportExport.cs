@@ -199,9 +199,8 @@ namespace DrariRia
 				dialog.Title = title;
 				dialog.AddExtension = true;
 				dialog.DefaultExt = ".json";
-				// The filter has no pattern after the bar, so the dialog may not restrict files to
-				// .json.
-				dialog.Filter = "Json (*.json)|";
+				// The filter restricts the dialog to .json files.
+				dialog.Filter = "Json (*.json)|*.json";
 				dialog.InitialDirectory = GetVallaliaZisDirectory();
 				dialog.RestoreDirectory = true;
 
@@ -220,7 +219,7 @@ namespace DrariRia
 				dialog.Title = title;
 				dialog.AddExtension = true;
 				dialog.DefaultExt = ".json";
-				dialog.Filter = "Json (*.json)|";
+				dialog.Filter = "Json (*.json)|*.json";
 				dialog.InitialDirectory = GetVallaliaZisDirectory();
 				dialog.RestoreDirectory = true;
 				dialog.FileName = filename;
