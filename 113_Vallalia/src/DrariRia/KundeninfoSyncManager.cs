@@ -47,6 +47,8 @@ namespace DrariRia
 				_mgrPool = pool;
 			}
 
+			try
+			{
 			Vallalia.Security.IAccount user;
 			// Only the modes that know a logged-in user are accepted. Every other mode fails
 			// before any data is touched.
@@ -86,6 +88,12 @@ namespace DrariRia
             // log files.
             _logFile = new LogFileTraceListener(_mgrPool.Laufwerk, "KundeninfoUpdater");
             ts.Listeners.Add(_logFile);
+			}
+			catch
+			{
+				if (_ownPool) { _mgrPool.Dispose(); }
+				throw;
+			}
 		}
 
         private VallaliaDbConnection AdrConn
@@ -138,6 +146,8 @@ namespace DrariRia
                     return false;
                 }
 
+                foreach (var w in kwps.Where(x => !x.KundeninfoWert.SyncInformationLoaded)) { _mgrPool.GetManager<KundeninfoWertManager>().LoadSyncInformation(w.KundeninfoWert); }
+
                 // Builds the distinct type ids of all values that carry sync information, so the
                 // types can be loaded with a single query. A value without a type id is mapped to
                 // 0.
@@ -150,9 +160,8 @@ namespace DrariRia
 
                 foreach (var kiwp in kwps)
                 {
-                    // Sync information is loaded lazily here, because the type ids above were
-                    // taken only from values that already had it loaded. A value loaded here finds
-                    // its type only if that id is already in the dictionary.
+                    // Sync information has already been loaded above for every value, so the type
+                    // ids include all values.
                     if (!kiwp.KundeninfoWert.SyncInformationLoaded) { _mgrPool.GetManager<KundeninfoWertManager>().LoadSyncInformation(kiwp.KundeninfoWert); }
 
                     // Only values whose sync information says they are not deleted are written.
@@ -163,7 +172,7 @@ namespace DrariRia
                         if (kiac != null)
                         {
                             var update = "UPDATE KundenInfo SET Wert=@Wert WHERE Adresscode=@Adresscode AND TypId=@TypId";
-                            if (VallaliaDataConnector.ExecuteScalarInt(AdrConn, update, kiac.Wert, kiac.Adresscode, kiac.TypId) > 0)
+                            if (VallaliaDataConnector.ExecuteNonQuery(AdrConn, update, kiac.Wert, kiac.Adresscode, kiac.TypId) == 0)
                             {
                                 kiac.Id = VallaliaDbUtils.GetNewID(AdrConn, "KundenInfo");
 
@@ -244,7 +253,7 @@ namespace DrariRia
 
         public void UpdateZis(string adresscode, bool broadcastNotifyMessage = false)
         {
-            var adrToPers = _mgrPool.GetManager<AdresseToPersonManager>().Load(adresscode, _destFirma.Id);
+            var adrToPers = _mgrPool.GetManager<AdresseToPersonManager>().Load(adresscode, _destFirma?.Id ?? _mgrPool.StandardFirmaId);
             if (adrToPers == null)
             {
                 Trace.TraceInformation("Zu dem angegebenen Adresscode {0} aus der FirmaId {1} wurden keine Importinformationen gefunden.", adresscode, _destFirma?.Id);
@@ -254,7 +263,7 @@ namespace DrariRia
             List<KundenInfoAdresscode> kias;
             Dictionary<long, Stamm.KundenInfoTyp> typs;
             List<long> typIds;
-            using (var conn = new VallaliaDbConnection(_mgrPool.Laufwerk, VallaliaDbTypEnum.Adresse, true))
+            using (var conn = _destFirma == null ? new VallaliaDbConnection(_mgrPool.Laufwerk, VallaliaDbTypEnum.Adresse, true) : new VallaliaDbConnection(_mgrPool.Laufwerk, System.IO.Path.Combine(_destFirma.AccessPfad, @"vallalia\hmdadr.mdb"), true))
             {
                 kias = Stamm.KundenInfoManager.LoadKundeninfoAdresse(conn, adresscode);
                 typIds = kias.GroupBy(x => x.TypId).Select(x => x.Key).ToList();
@@ -264,7 +273,7 @@ namespace DrariRia
                 typs = Stamm.KundenInfoManager.LoadKundenInfoTypen(conn, typIds);
             }
 
-            var kwps = _mgrPool.GetManager<KundeninfoWertSyncManager>().Load(adrToPers.PersonId, typIds, _destFirma.Id);
+            var kwps = _mgrPool.GetManager<KundeninfoWertSyncManager>().Load(adrToPers.PersonId, typIds, _destFirma?.Id ?? _mgrPool.StandardFirmaId);
 
             var keys = new List<KundeninfoWert>(kwps.Keys);
             foreach (var key in keys)
@@ -395,8 +404,8 @@ namespace DrariRia
 
                         // Only the first entry found for this value is loaded. Its changed flag is
                         // reset so that only the conversion below marks it dirty.
-                        var sql = $@"SELECT {KundeninfoWertPersonManager.StandardFieldList} FROM {KundeninfoWertPersonManager.StandardFromList} WHERE kundeninfowertid=@kundeninfowertid";
-                        using (var dr = VallaliaDataConnector.ExecuteReader(_mgrPool.Connection, sql, kiw.Id))
+                        var sql = $@"SELECT {KundeninfoWertPersonManager.StandardFieldList} FROM {KundeninfoWertPersonManager.StandardFromList} WHERE kundeninfowertid=@kundeninfowertid AND personid=@personid";
+                        using (var dr = VallaliaDataConnector.ExecuteReader(_mgrPool.Connection, sql, kiw.Id, personId))
                         {
                             if (dr.Read())
                             {
