@@ -142,14 +142,17 @@ namespace DrariRia
                                              t.OldLeaTyp = ltFound;
                                         else
                                         {
-                                             // A placeholder with Id -1 marks an old number that
-                                             // was not found, so OldLeaTyp is never null after
-                                             // loading.
+                                             // A placeholder with the stored number and a
+                                             // "not found" text marks an old number that was not
+                                             // found, so OldLeaTyp is never null after loading.
+                                             var oldLeaNr = t.OldLeaNr;
+                                             var bezeichnung = t.Bezeichnung;
                                              t.OldLeaTyp = new Leistungstyp()
                                              {
-                                                  Id = -1,
-                                                  Bezeichnung = "Leistungstyp " + t.OldLeaNr + " wurde nicht gefunden."
+                                                  Id = oldLeaNr,
+                                                  Bezeichnung = "Leistungstyp " + oldLeaNr + " wurde nicht gefunden."
                                              };
+                                             t.Bezeichnung = bezeichnung;
                                         }
                                         // This is set for found and missing entries alike, so both
                                         // count as loaded.
