@@ -529,7 +529,7 @@ namespace DrariRia
         /// <summary>
         /// Zins, Tilgung and Sondertilgung cover only the given year. The balance, however, uses
         /// repayments summed over all years up to 31 December of that year, starting from the
-        /// payout amount.
+        /// loan sum.
         /// </summary>
         private static void FillYearRow(int year, TilgungsdarlehenCollection collection, TableRow row)
         {
@@ -558,7 +558,7 @@ namespace DrariRia
                 }
             }
 
-            restbetrag = collection.Darlehen.Auszahlungsbetrag - tilgungKumuliert;
+            restbetrag = collection.Darlehen.Darlehensumme - tilgungKumuliert;
 
             row[(int)ColIndex.Datum].Text = dtVon.Year.ToString();
             row[(int)ColIndex.Darlehen].Text = collection.Darlehen.Darlehensumme.ToString("N2");
@@ -672,8 +672,8 @@ namespace DrariRia
 
         /// <summary>
         /// Each month adds one interest item, then one regular repayment, then any planned
-        /// Sondertilgungen in that month's window. It stops early once the balance reaches exactly
-        /// 0.
+        /// Sondertilgungen in that month's window. It stops early once the balance is fully
+        /// repaid.
         /// </summary>
         private static void AddCalculation(TilgungsdarlehenCollection collection)
         {
@@ -701,9 +701,8 @@ namespace DrariRia
 
             for (int i = 0; i < monate; i++)
             {
-                // The check is for exactly 0, so a balance that skips past zero keeps the loop
-                // running until the term ends.
-                if (restbetrag == 0) return;
+                // The loop stops once the balance is fully repaid.
+                if (restbetrag <= 0) return;
 
                 DateTime dtFalligkeit = tilgungsStart.AddMonths(i);
 
@@ -728,6 +727,7 @@ namespace DrariRia
                 // The regular repayment is a fixed share of the original loan sum, not of the
                 // balance. For example, 120,000.00 at 2 % gives 2,400.00 every month.
                 tilgungsbetrag = collection.Darlehen.Darlehensumme * (collection.Darlehen.Tilgungsprozentsatz / 100);
+                tilgungsbetrag = Math.Min(tilgungsbetrag, restbetrag);
                 restbetrag -= tilgungsbetrag;
                 collection.Add(TilgungsdarlehenItem.CreatePlanungTilgung(collection.Darlehen, dtFalligkeit, tilgungsbetrag, restbetrag));
 
@@ -735,8 +735,10 @@ namespace DrariRia
                 {
                     foreach (var sondertilgung in collection.Darlehen.Sondertilgung.FindAllSondertilgungen(dtFalligkeit, dtTilgungBis))
                     {
-                        restbetrag -= sondertilgung.Betrag;
-                        collection.Add(TilgungsdarlehenItem.CreatePlanungSondertilgung(collection.Darlehen, sondertilgung.Stichtag, sondertilgung.Betrag, restbetrag));
+                        if (restbetrag <= 0) break;
+                        decimal sonderBetrag = Math.Min(sondertilgung.Betrag, restbetrag);
+                        restbetrag -= sonderBetrag;
+                        collection.Add(TilgungsdarlehenItem.CreatePlanungSondertilgung(collection.Darlehen, sondertilgung.Stichtag, sonderBetrag, restbetrag));
                     }
                 }
             }
@@ -776,12 +778,14 @@ namespace DrariRia
                 restbetrag = lastItem.Restbetrag;
 
                 DateTime dtLastItem = lastItem.Datum;
+                if (dtLastItem < dtStart) startMonat = -1;
 
                 for (int i = 0; i < monate; i++)
                 {
                     DateTime dt = dtStart.AddMonths(i);
-                    // If no month in the term matches the last item's month, startMonat stays 0
-                    // and the increment below resumes at month index 1.
+                    // A last item dated before the first due date resumes at month index 0.
+                    // Otherwise, if no month in the term matches the last item's month,
+                    // startMonat stays 0 and the increment below resumes at month index 1.
                     if ((dt.Month == dtLastItem.Month) && (dt.Year == dtLastItem.Year))
                     {
                         startMonat = i;
@@ -800,7 +804,7 @@ namespace DrariRia
 
             for (int i = startMonat; i < monate; i++)
             {
-                if (restbetrag == 0) return;
+                if (restbetrag <= 0) return;
 
                 DateTime dtFalligkeit = dtStart.AddMonths(i);
 
@@ -816,6 +820,7 @@ namespace DrariRia
 
                 decimal tilgungsbetrag = 0;
                 tilgungsbetrag = collection.Darlehen.Darlehensumme * (collection.Darlehen.Tilgungsprozentsatz / 100);
+                tilgungsbetrag = Math.Min(tilgungsbetrag, restbetrag);
                 restbetrag -= tilgungsbetrag;
                 collection.Add(TilgungsdarlehenItem.CreatePlanungTilgung(collection.Darlehen, dtFalligkeit, tilgungsbetrag, restbetrag));
             }
