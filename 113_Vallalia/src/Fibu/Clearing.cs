@@ -401,7 +401,7 @@ namespace Vallalia.Fibu
 
                     // The variable is called haben, but it is true when the flag is "S". Entries
                     // flagged "S" add to the balance and every other flag subtracts. The already
-                    // posted amount is always subtracted, whatever the flag.
+                    // posted amount is taken off the open amount of either flag.
                     bool haben = String.Equals(VallaliaSQLValues.GetString(reader, 1), "S", StringComparison.OrdinalIgnoreCase);
 
                     decimal betrag = VallaliaSQLValues.GetDecimal(reader, 3);
@@ -413,8 +413,8 @@ namespace Vallalia.Fibu
                     else
                     {
                         // Example for a flag other than "S": Betrag 100 and BetragVerbucht 30 give
-                        // -100 - 30 = -130. With flag "S" the same numbers give 100 - 30 = 70.
-                        saldo.Betrag += (-1) * betrag - verbucht;
+                        // -100 + 30 = -70. With flag "S" the same numbers give 100 - 30 = 70.
+                        saldo.Betrag += (-1) * betrag + verbucht;
                     }
                 }
             }
@@ -675,15 +675,15 @@ namespace Vallalia.Fibu
             object[] SqlArgs = { (decimal)bankkontoNummer, dtVon, dtBis };
             string erfnr = "";
             bool clsolsk = false;
-            // Unlike LoadClearingSalden, this join matches on the bank account number alone,
-            // without the bank code.
+            // Like LoadClearingSalden, this join matches on the bank code and the bank account
+            // number together.
             string query = "SELECT clearing.Bankleitzahl, clearing.Bankkontonummer, clearing.Kontonummer, clearingbuchungen.Betrag, " +
                 "clearingbuchungen.Datum, clearingbuchungen.KZSollHaben, clearingbuchungen.VW1, clearingbuchungen.VW10, clearingbuchungen.VW11, clearingbuchungen.VW12, " +
                 "clearingbuchungen.VW13, clearingbuchungen.VW14, clearingbuchungen.VW2,  clearingbuchungen.VW3, clearingbuchungen.VW4, clearingbuchungen.VW5, " +
                 "clearingbuchungen.VW6, clearingbuchungen.VW7, clearingbuchungen.VW8, clearingbuchungen.VW9, clearingbuchungen.Valuta, clearingbuchungen.ErfNr, " +
                 "clearingbuchungen.VW15, clearingbuchungen.VW16, clearingbuchungen.VW17, clearingbuchungen.VW18, clearingbuchungen.VW19, clearingbuchungen.VW20, " +
                 "clearingbuchungen.VerweisArt, clearingbuchungen.VerweisIdx, clearingbuchungen.Buchungstext,clearingbuchungen.KzGeloescht " +
-                "FROM clearing INNER JOIN clearingbuchungen ON clearing.Bankkontonummer = clearingbuchungen.Kontonummer " +
+                "FROM clearing INNER JOIN clearingbuchungen ON clearing.Bankleitzahl = clearingbuchungen.Bankleitzahl AND clearing.Bankkontonummer = clearingbuchungen.Kontonummer " +
                 "WHERE  clearing.Kontonummer = @bankkontoNummer and datum between @von and @bis";
 
             List<ClearingBuchung> liste = new List<ClearingBuchung>();
