@@ -512,10 +512,15 @@ namespace Vallalia.Fibu
             }
 
             // If no tag in the text is known, pos stays 0 and the whole text becomes one free text
-            // element. In that case value starts with a comma here.
+            // element. In that case no comma is written before it.
             if (buchungstext.Length > pos)
             {
-                value += "," + GetFreitext(buchungstext.Substring(pos));
+                if (!string.IsNullOrEmpty(value))
+                {
+                    value += ",";
+                }
+
+                value += GetFreitext(buchungstext.Substring(pos));
             }
 
             return "[" + value + "]";
