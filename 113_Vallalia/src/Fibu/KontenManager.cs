@@ -602,11 +602,10 @@ namespace Vallalia.Fibu
           betragsFelder = "Kontonummer, SUM(PVZSoll), SUM(PVZHaben), SUM(EBWert)," +
                           "SUM(UmbuchungSoll), SUM(UmbuchungHaben)";
           break;
-        // DocBase leaves both the table and the field list empty, so the SELECT built below has no
-        // valid column list or table name.
+        // DocBase has no table or field list here, so it is rejected before a SELECT is built.
         case VallaliaErfBereich.DocBase:
           tabelle = "";
-          break;
+          throw new ArgumentException(string.Format("Ungültiger Bereich {0}.", erfbereich), "erfbereich");
         case VallaliaErfBereich.Steuerbilanz:
           tabelle = "KontenwerteBilanzSt";
           betragsFelder = "Kontonummer, SUM(PVZSoll), SUM(PVZHaben), SUM(EBWert)," +
