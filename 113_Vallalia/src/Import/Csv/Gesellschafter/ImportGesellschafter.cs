@@ -282,19 +282,19 @@ namespace Vallalia.Import.Csv.Gesellschafter
             {
                 DrariRia.Gesellschafter g = obj as DrariRia.Gesellschafter;
                 // Order matters: IsAssignableFrom is true for base types too, so a property
-                // declared on Person would also match the first branch; this gives
-                // NatuerlichePerson, which is null for a juristic person.
-                if (property.PropertyInfo.DeclaringType.IsAssignableFrom(typeof(NatuerlichePerson)))
+                // declared on Person is checked first and resolves to the person itself,
+                // whether natural or juristic.
+                if (property.PropertyInfo.DeclaringType.IsAssignableFrom(typeof(Person)))
+                {
+                    obj = g.Person;
+                }
+                else if (property.PropertyInfo.DeclaringType.IsAssignableFrom(typeof(NatuerlichePerson)))
                 {
                     obj = (g.Person as NatuerlichePerson);
                 }
                 else if (property.PropertyInfo.DeclaringType.IsAssignableFrom(typeof(JuristischePerson)))
                 {
                     obj = (g.Person as JuristischePerson);
-                }
-                else if (property.PropertyInfo.DeclaringType.IsAssignableFrom(typeof(Person)))
-                {
-                    obj = g.Person;
                 }
                 else if (property.PropertyInfo.DeclaringType.IsAssignableFrom(typeof(NatPersDaten)) ||
                     property.PropertyInfo.DeclaringType.IsAssignableFrom(typeof(JurPersDaten)) ||
