@@ -448,8 +448,9 @@ namespace Vallalia.Import.Csv.Gesellschafter
             Dictionary<string, ImportGesellschafter> adresscodes = new(StringComparer.OrdinalIgnoreCase);
             foreach (var impGesell in lImpGesells)
             {
-                // A row that was skipped with an error has a null shareholder, which would fail
+                // A row that was skipped with an error has a null shareholder and is not checked
                 // here.
+                if (impGesell.Gesellschafter == null) { continue; }
                 if (impGesell.Gesellschafter.Nummer <= 0)
                 {
                     impGesell.AddImportResult(new ImportResult(ImportResult.Results.Error, "Keine oder negative Gesellschafternummer."));
