@@ -565,7 +565,7 @@ namespace Vallalia.Stamm
                 {
                     return;
                 }
-                this.geburtsdatum = value;
+                this.geburtsdatum = newValue;
                 this.Changed = true;
             }
         }
@@ -1391,7 +1391,11 @@ namespace Vallalia.Stamm
                 : requestedMandatsReferenz;
             // This runs before the new entry is added, so the reference search never compares
             // against the entry itself.
-            newBank.MandatsReferenz = this.GetNewMandatsReferenz(glaeubigerId, ibanBelastung, requestedMandatsReferenz, einmaligeAusfuehrung);
+            var mandatsReferenz = this.GetNewMandatsReferenz(glaeubigerId, ibanBelastung, requestedMandatsReferenz, einmaligeAusfuehrung);
+            if (!string.IsNullOrEmpty(mandatsReferenz))
+            {
+                newBank.MandatsReferenz = mandatsReferenz;
+            }
             this.BankLastschriftDaten.Add(newBank);
         }
 
