@@ -335,7 +335,7 @@ namespace Vallalia.Stamm {
                 CreateKommunikationCommand();
             }
 
-            kommunikationACParam.Value = adresse.Adresscode;
+            kommunikationACParam.Value = adresse.Adresscode.ToLower();
             var kommunikation = new List<Kommunikationseintrag>();
 
             using (DbDataReader reader = kommCommand.ExecuteReader(CommandBehavior.SingleResult)) {
@@ -456,15 +456,20 @@ namespace Vallalia.Stamm {
 
             // The same code is bound to both placeholders, so the query returns links where the
             // address is on either side.
-            vkAcParam.Value = adresse.Adresscode;
-            vkVkParam.Value = adresse.Adresscode;
+            vkAcParam.Value = adresse.Adresscode.ToLower();
+            vkVkParam.Value = adresse.Adresscode.ToLower();
 
             var verknuepfungen = new List<AdressenVerknuepfung>();
+            var rows = new List<string[]>();
             using (DbDataReader reader = getVerknuepfungen.ExecuteReader(CommandBehavior.SingleResult)) {
                 while (reader.Read()) {
-                    string ac = VallaliaSQLValues.GetString(reader, 0);
-                    string vkAc = VallaliaSQLValues.GetString(reader, 1);
-                    string kennzeichen = VallaliaSQLValues.GetString(reader, 2);
+                    rows.Add(new string[] { VallaliaSQLValues.GetString(reader, 0), VallaliaSQLValues.GetString(reader, 1), VallaliaSQLValues.GetString(reader, 2) });
+                }
+            }
+            foreach (string[] row in rows) {
+                    string ac = row[0];
+                    string vkAc = row[1];
+                    string kennzeichen = row[2];
                     bool direktVerknuepfung;
                     T vkAdresse;
 
@@ -483,7 +488,6 @@ namespace Vallalia.Stamm {
                         var verknuepfung = new AdressenVerknuepfung(vkAdresse, kennzeichen, direktVerknuepfung);
                         verknuepfungen.Add(verknuepfung);
                     }
-                }
             }
 
             adresse.SetVerknuepfungen(verknuepfungen);
