@@ -128,7 +128,14 @@ namespace Vallalia.Stamm
                 throw new ArgumentOutOfRangeException("bereichNr", bereichNr, "Bereichsnummer kann nicht negativ sein.");
 
             if (bereichNr != this.bereichNr)
+            {
                 this.Reset();
+                if (adrCon != null)
+                {
+                    pool.DisposeConnection(adrCon);
+                    adrCon = null;
+                }
+            }
 
             // Area 0 is accepted without asking the pool. The negative check above keeps the uint
             // cast in range.
