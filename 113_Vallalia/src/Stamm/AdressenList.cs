@@ -158,6 +158,7 @@ namespace Vallalia.Stamm {
                 if (adresse.KdNummer != 0) {
                     T existing;
                     if (this.nrDict.TryGetValue(adresse.KdNummer, out existing)) {
+                        this.nrDict = null;
                         throw new InvalidOperationException(string.Format("Die Kundennummer {0} ist mehrmals vergeben: Adresscode {1} und Adresscode {2}", adresse.KdNummer, adresse.Adresscode, existing.Adresscode));
                     }
                     this.nrDict.Add(adresse.KdNummer, adresse);
