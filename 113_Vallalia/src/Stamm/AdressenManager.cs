@@ -253,14 +253,14 @@ namespace Vallalia.Stamm
 					  adresse.Erstanlage,
 					  adresse.ErstanlageSachbearbeiter,
 					  adresse.MandatsReferenz,
-					  adresse.Zahlungsmethode == Zahlungsmethoden.Lastschrift,
+					  adresse.Zahlungsmethode == Zahlungsmethoden.Lastschrift || adresse.Zahlungsmethode == Zahlungsmethoden.Abbuchung,
 					  adresse.Zahlungsmethode == Zahlungsmethoden.Abbuchung,
 					  adresse.DatumSignatur,
 					  adresse.Branche,
 					  (short)adresse.RechnungVersandart,
 					  adresse.Bundesland,
 					  adresse.Kanzleigruppe,
-					  adresse.ERechnungBenachrichtigung,
+					  !adresse.ERechnungBenachrichtigung,
 					  adresse.RechnungEMail,
 					  adresse.ZustSbNummer,
 					  adresse.IDNummer,
@@ -1214,9 +1214,9 @@ namespace Vallalia.Stamm
 				sql = sql + " WHERE Adresscode = @Adresscode";
 			}
 
-			// Unlike LoadAdresse, the code is passed here without lowering. On PostgreSQL it
-			// therefore only matches a code that is stored in lower case.
-			using (DbDataReader rd = VallaliaDataConnector.ExecuteReader(adrConn, CommandBehavior.SingleRow, sql, adresse.Adresscode))
+			// As in LoadAdresse, the code is passed in lower case, so on PostgreSQL it matches
+			// the lowered column.
+			using (DbDataReader rd = VallaliaDataConnector.ExecuteReader(adrConn, CommandBehavior.SingleRow, sql, adresse.Adresscode.ToLower()))
 			{
 				if (rd.Read())
 				{
@@ -1359,6 +1359,11 @@ namespace Vallalia.Stamm
 			string adresscodeClip = null;
 			if (adresscodeList.Count > 0)
 			{
+				// On PostgreSQL the codes are lowered for the LOWER(Adresscode) comparisons here
+				// and in the sub-loaders.
+				if (adr.ServerType == ServerTypes.PostgreSQL)
+					adresscodeList = adresscodeList.ConvertAll(a => a.ToLower());
+
 				// adresscodeClip is embedded in the SQL as literals and passed to the sub-loaders.
 				// When the list is empty it stays null, and the sub-loaders then read their whole
 				// table.
@@ -1367,9 +1372,6 @@ namespace Vallalia.Stamm
 				if (adr.ServerType == ServerTypes.PostgreSQL)
 				{
 					sql += "LOWER(Adresscode) IN (";
-					// Lowers only the list that LoadKommunikationsdaten uses for its single-code
-					// case. adresscodeClip was built before this line.
-					adresscodeList = adresscodeList.ConvertAll(a => a.ToLower());
 				}
 				else
 				{
