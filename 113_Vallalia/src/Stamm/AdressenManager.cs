@@ -2306,6 +2306,7 @@ AND B.PhoneNumber {(exact ? "=" : "LIKE")} @PhoneNumber";
 					};
 					if (!reader.IsDBNull(9))
 						ba.Ibanchecksb = VallaliaSQLValues.GetString(reader, 9);
+					ba.Changed = false;
 					List<Bankverbindung> list;
 					if (!banken.TryGetValue(ac, out list))
 					{

@@ -29,8 +29,8 @@ namespace Vallalia.Stamm
             this.bankleitzahl = blz;
             this.kontonummer = kontonummer;
             this.isStandard = standard;
-            // Iban goes through its setter and may already set Changed on a new object.
-            this.Iban = iban;
+            // Iban is assigned directly as well, so Changed stays false on a new object.
+            this.iban = iban;
             this.bic = bic;
         }
 
