@@ -73,9 +73,9 @@ namespace Vallalia.Stamm
             {
                 case CompareMode.Key:
                     // The hash ignores case like Equals, so "ab" and "AB" share a bucket.
-                    // StringComparer.OrdinalIgnoreCase throws ArgumentNullException for a null
-                    // Adresscode.
-                    return obj.BereichNr.GetHashCode() ^ StringComparer.OrdinalIgnoreCase.GetHashCode( obj.Adresscode );
+                    // A null Adresscode hashes as 0, since StringComparer.OrdinalIgnoreCase
+                    // throws ArgumentNullException for null.
+                    return obj.BereichNr.GetHashCode() ^ ( obj.Adresscode == null ? 0 : StringComparer.OrdinalIgnoreCase.GetHashCode( obj.Adresscode ) );
             }
             throw new NotImplementedException();
         }
