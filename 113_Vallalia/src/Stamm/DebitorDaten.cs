@@ -175,15 +175,16 @@ namespace Vallalia.Stamm
             // Beachten das die Mandatsreferenz nachher noch ersetzt wird
             if (string.IsNullOrEmpty(requestedMandatsReferenz))
             {
-                // Without a requested reference the account number is assigned, but line 383
-                // overwrites this value in every case.
+                // Without a requested reference the account number is assigned; it is kept unless
+                // a reference is found below.
                 bl.MandatsReferenz = persKonto.Nummer.ToString();
             }
             else bl.MandatsReferenz = requestedMandatsReferenz;
 
             // Runs against the list before the new record is added, so the new record never
             // matches itself.
-            bl.MandatsReferenz = GetNewMandatsReferenz(glaeubigerId, ibanBelastung, requestedMandatsReferenz, einmaligeAusfuehrung);
+            string neueMandatsReferenz = GetNewMandatsReferenz(glaeubigerId, ibanBelastung, requestedMandatsReferenz, einmaligeAusfuehrung);
+            if (!string.IsNullOrEmpty(neueMandatsReferenz)) bl.MandatsReferenz = neueMandatsReferenz;
             this.BankLastschriftDaten.Add(bl);
         }
 
