@@ -103,7 +103,7 @@ namespace Vallalia.Stamm
             // Later calls ignore orgCon and serve the cache.
             if (listFinanzaemter == null)
             {
-                listFinanzaemter = new Finanzaemter();
+                Finanzaemter geladen = new Finanzaemter();
                 // ORDER BY keeps the cached list sorted by office number.
                 using (System.Data.Common.DbDataReader reader = VallaliaDataConnector.ExecuteReader(orgCon, "SELECT Finanzamtsnummer, FinanzamtsName, " +
                     "Adresscode, Bankverbindung, Bankbezeichnung, Kontonummer, bic, iban FROM Finanzaemter ORDER BY Finanzamtsnummer"))
@@ -112,9 +112,10 @@ namespace Vallalia.Stamm
                     {
                         Finanzamt finanz = new Vallalia.Stamm.Finanzamt(VallaliaSQLValues.GetUInt(reader, 0));
                         FinanzamtManager.LoadFromReader(finanz, reader, 0);
-                        listFinanzaemter.Add(finanz);
+                        geladen.Add(finanz);
                     }
                 }
+                listFinanzaemter = geladen;
             }
             // Callers get a clone, so adding or removing offices in their list does not change the
             // shared cache.
