@@ -135,6 +135,7 @@ namespace Vallalia.Stamm
                 dVon = list[i];
                 if (nSpecZaehler == 0 && dVon > dKStart)
                     dKStart = dVon;
+                nSpecZaehler++;
                 if (i < list.Count - 1)
                 {
                     dBis = list[i + 1];
