@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 
 namespace Vallalia.Stamm.Kanzlei
 {
@@ -62,21 +63,23 @@ namespace Vallalia.Stamm.Kanzlei
     /// <returns>true, wenn die Bescheidzeile gefunden wurde</returns>
     public bool TryGetBescheidRow(int rowId, out BescheidRow row)
     {
-      if (this.rowDict == null)
+      var rows = Volatile.Read(ref this.rowDict);
+      if (rows == null)
       {
-        this.rowDict = new Dictionary<int, BescheidRow>();
+        rows = new Dictionary<int, BescheidRow>();
         foreach (var b in this.dict.Values)
         {
           foreach (var r in b.Rows)
           {
             // Row ids must be unique across all definitions, not only within one; a duplicate
             // throws here.
-            this.rowDict.Add(r.Id, r);
+            rows.Add(r.Id, r);
           }
         }
+        Volatile.Write(ref this.rowDict, rows);
       }
 
-      return this.rowDict.TryGetValue(rowId, out row);
+      return rows.TryGetValue(rowId, out row);
     }
 
     /// <summary>
