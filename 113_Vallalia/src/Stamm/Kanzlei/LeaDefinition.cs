@@ -119,8 +119,9 @@ namespace Vallalia.Stamm.Kanzlei
 			foreach (Leistungstyp lea in this.leistungen.Values)
 			{
 				Leistungsgruppe gruppe;
-				// An ID that cannot be resolved here is reset to 0 on the shared instance, while a
-				// Parent link set earlier is left as it is.
+				// A group ID that cannot be resolved here is reset to 0 on the shared instance, while a
+				// Parent link set earlier is left as it is. A follow-up ID is reset only if no
+				// Folgeleistung link was set earlier.
 				if (this.gruppen.TryGetValue(lea.GruppeId, out gruppe))
 					lea.Parent = gruppe;
 				else
@@ -129,7 +130,7 @@ namespace Vallalia.Stamm.Kanzlei
 				Leistungstyp folgelea;
 				if (this.leistungen.TryGetValue(lea.FolgeleistungId, out folgelea))
 					lea.Folgeleistung = folgelea;
-				else
+				else if (lea.Folgeleistung == null)
 					lea.FolgeleistungId = 0;
 			}
 			this.isSorted = true;
