@@ -124,7 +124,7 @@ namespace Vallalia.Stamm.Kanzlei
 			get { return vorgStatusAbgerechnet; }
 			set
 			{
-				if(vorgStatusAbgerechnet != value)
+				if(vorgStatusAbgerechnet != value && !(value == VorgangStatus.Undefiniert && vorgStatusAbgerechnet == VorgangStatus.Fertig))
 				{
 					// Undefiniert is mapped to Fertig, which makes Fertig the default. Any status
 					// other than Fertig or Abgerechnet throws before the field changes.
