@@ -73,8 +73,8 @@ namespace Vallalia.Stamm.Kanzlei
         public static Quartal operator +(Quartal a, int i)
         {
             int num = (a.quartalszahl - 1) + i;
-            int num2 = num / 4;
-            byte quartal = (byte) ((num % 4) + 1);
+            int num2 = (num >= 0) ? (num / 4) : ((num - 3) / 4);
+            byte quartal = (byte) ((num - (4 * num2)) + 1);
             return new Quartal(a.jahr + num2, quartal);
         }
 
