@@ -27,13 +27,13 @@ namespace Vallalia.Stamm.Kanzlei
 
         /// <summary>
         /// Volle Gebühr aus einer Tabelle in den Werten von 2004; die Cent des Gegenstandswerts
-        /// fallen wie in den übrigen Tabellen dieser Fassung weg.
+        /// werden wie in den übrigen Tabellen dieser Fassung auf den vollen Euro aufgerundet.
         /// </summary>
         internal static decimal GetAlteGebuehr(Vallalia.Kanzlei.StBVVTabelle tabelle, decimal gegenstandswert)
         {
             if (gegenstandswert < decimal.Zero)
                 throw new ArgumentOutOfRangeException("gegenstandswert", gegenstandswert, "Der Gegenstandswert darf nicht negativ sein.");
-            return tabelle.CalcGebuehr(stichtag2004, decimal.Truncate(gegenstandswert), new Zehntel(10, 10));
+            return tabelle.CalcGebuehr(stichtag2004, gegenstandswert, new Zehntel(10, 10));
         }
     }
 }

@@ -49,7 +49,7 @@ namespace Vallalia.Stamm.Kanzlei
             if (gegenstandswert <= grenzwerte[grenzwerte.Length -1])
             {
                 // zum niedrigten Grenzwert aufrunden
-                int i = StBVVTabelle.FindGrenzIndex(grenzwerte, (int)gegenstandswert);
+                int i = StBVVTabelle.FindGrenzIndex(grenzwerte, (int)Math.Ceiling(gegenstandswert));
                 // Values up to 500000 should always find an index; the fall-through to the
                 // surcharge formula only happens if FindGrenzIndex returns -1.
                 if (i > -1)

@@ -53,8 +53,8 @@ namespace Vallalia.Stamm.Kanzlei
             if (betriebsflaeche <= grenzwerte[grenzwerte.Length -1])
             {
                 // zum niedrigten Grenzwert aufrunden
-                int i = StBVVTabelle.FindGrenzIndex(grenzwerte, (int)betriebsflaeche);
-                // The cast to int drops the fractional hectares before the table lookup, so the
+                int i = StBVVTabelle.FindGrenzIndex(grenzwerte, (int)Math.Ceiling(betriebsflaeche));
+                // Fractional hectares are rounded up before the table lookup, so the
                 // table is searched by whole hectares.
                 if (i > -1)
                     return gebuehren[i];

@@ -54,8 +54,8 @@ namespace Vallalia.Stamm.Kanzlei
             // Bis 500 TEUR Tabellarische Liste.
             if (jahresumsatz <= grenzwerte[grenzwerte.Length -1])
             {
-                // The cast to int drops cents; values up to 500000 fit easily.
-                int i = StBVVTabelle.FindGrenzIndex(grenzwerte, (int)jahresumsatz);
+                // Cents are rounded up to the next whole euro; values up to 500000 fit easily.
+                int i = StBVVTabelle.FindGrenzIndex(grenzwerte, (int)Math.Ceiling(jahresumsatz));
                 if (i > -1)
                     return gebuehren[i];
             }

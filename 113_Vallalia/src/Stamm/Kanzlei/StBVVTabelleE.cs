@@ -29,8 +29,8 @@ namespace Vallalia.Stamm.Kanzlei
             }
             if (gegenstandswert <= grenzwerte[grenzwerte.Length - 1])
             {
-                // The cast to int drops any cents before the threshold lookup.
-                int index = FindGrenzIndex(grenzwerte, (int) gegenstandswert);
+                // Any cents are rounded up to the next whole euro before the threshold lookup.
+                int index = FindGrenzIndex(grenzwerte, (int) Math.Ceiling(gegenstandswert));
                 if (index > -1)
                 {
                     return gebuehren[index];
