@@ -125,7 +125,7 @@ namespace Vallalia.Stamm.Kanzlei
         /// </summary>
         public static decimal operator *(decimal betrag, Zehntel satz)
         {
-            return (betrag * (satz.Zaehler / ((decimal) satz.nenner)));
+            return (betrag * satz.Value);
         }
     }
 }

@@ -146,9 +146,8 @@ namespace Vallalia.Stamm.Kanzlei
 
         public static decimal operator *(decimal betrag, Zehntel satz)
         {
-            // 1000 * 3/20 = 150. A default Zehntel (nenner 0) makes the decimal division throw
-            // DivideByZeroException.
-            return betrag * (satz.Zaehler / (decimal)satz.nenner);
+            // 1000 * 3/20 = 150. A default Zehntel (nenner 0) gives 0, as Value does.
+            return betrag * satz.Value;
         }
 
 
