@@ -304,11 +304,14 @@ namespace Vallalia.Stamm
                     ++ueberTage;
                     ++ueberLaufend;
                 }
-                else if (ueberLaufend > ueberZusammenhaengendeTage)
+                else
                 {
-                    ueberZusammenhaengendeTage = ueberLaufend;
+                    if (ueberLaufend > ueberZusammenhaengendeTage)
+                    {
+                        ueberZusammenhaengendeTage = ueberLaufend;
+                        ++ueberZusammenhaengendeIntervall;
+                    }
                     ueberLaufend = 0;
-                    ++ueberZusammenhaengendeIntervall;
                 }
 
                 if (saldo > 0)
@@ -316,11 +319,14 @@ namespace Vallalia.Stamm
                     ++nichtTage;
                     ++nichtLaufend;
                 }
-                else if (nichtLaufend > nichtZusammenhaengendeTage)
+                else
                 {
-                    nichtZusammenhaengendeTage = nichtLaufend;
+                    if (nichtLaufend > nichtZusammenhaengendeTage)
+                    {
+                        nichtZusammenhaengendeTage = nichtLaufend;
+                        ++nichtZusammenhaengendeIntervall;
+                    }
                     nichtLaufend = 0;
-                    ++nichtZusammenhaengendeIntervall;
                 }
             }
 
