@@ -30,7 +30,7 @@ namespace Vallalia.Stamm
         private readonly MandantAfa anlagenbuchhaltung;
         /// <summary>
         /// The drive is not serialized, so after deserialization it is null and the Adresse getter
-        /// would open a connection without a drive.
+        /// falls back to the central drive from the configuration.
         /// </summary>
         [NonSerialized]
         private readonly string vallaliaLw;
@@ -139,7 +139,7 @@ namespace Vallalia.Stamm
                     // lookup also stays null and is retried on the next access.
                     if (!string.IsNullOrEmpty(Adresscode))
                     {
-                        using (var con = new VallaliaDbConnection(vallaliaLw, VallaliaDbTypEnum.Org, 0))
+                        using (var con = new VallaliaDbConnection(vallaliaLw ?? Config.Winmenue.ZentralesLaufwerk, VallaliaDbTypEnum.Org, 0))
                         {
                             var adressen = new Adressen(con);
                             this.adresse = adressen.TryGetAdresse(Adresscode);
