@@ -71,7 +71,7 @@ namespace Vallalia.Stamm
         public bool Remove(T item)
         {
             bool result = list.Remove(item);
-            if (item != null)
+            if (result && item != null)
             {
                 dict.Remove(item.Nummer);
             }
@@ -136,9 +136,8 @@ namespace Vallalia.Stamm
         T IList<T>.this[int index] {
             get => list[index];
 
-            // Swapping in a different object also moves the dictionary entry. The new number is
-            // not checked for duplicates, so it can replace another client's dictionary entry
-            // while that client stays in the list.
+            // Swapping in a different object also moves the dictionary entry. A new number that
+            // already belongs to another client is rejected.
             set
             {
                 if (value == null)
@@ -149,6 +148,10 @@ namespace Vallalia.Stamm
 
                 if (!ReferenceEquals(oldValue, value))
                 {
+                    if (value.Nummer != oldValue.Nummer && dict.ContainsKey(value.Nummer))
+                    {
+                        throw new ArgumentException($"Ein Mandant mit der Nummer {value.Nummer} befindet sich bereits in der Auflistung.");
+                    }
                     list[index] = value;
                     dict.Remove(oldValue.Nummer);
                     dict[value.Nummer] = value;
@@ -287,6 +290,10 @@ namespace Vallalia.Stamm
                 if (value == null)
                 {
                     throw new ArgumentNullException(nameof(value));
+                }
+                if (value.Nummer != key && dict.ContainsKey(value.Nummer))
+                {
+                    throw new ArgumentException($"Ein Mandant mit der Nummer {value.Nummer} befindet sich bereits in der Auflistung.");
                 }
                 if (dict.TryGetValue(key, out T old))
                 {
