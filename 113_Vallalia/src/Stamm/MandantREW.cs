@@ -992,8 +992,12 @@ namespace Vallalia.Stamm
 		/// <returns>true wenn für Datenzugriff berechtigt, sonst false.</returns>
 		public bool CheckAuswertungsPasswort(System.Windows.Forms.IWin32Window owner)
 		{
-			// This flag is set only by the obsolete IsAuswertungsPasswortErforderlich getter.
-			// Until that getter has run, this method returns true without prompting.
+			// The flag is read fresh on every call from the client's Mandant database, which holds
+			// its Passwoerter table.
+			using(Vallalia.Data.VallaliaDbConnection con = Vallalia.Data.VallaliaConnection.GetConnection(Vallalia.Data.VallaliaDbTypEnum.Mandant, Vallalia.Config.Winmenue.ZentralesLaufwerk, mand.Nummer))
+			{
+				this.isAuswertungsPasswortErforderlich = AuswertungsPasswort.IsPasswortVorhanden(con);
+			}
 			if(this.isAuswertungsPasswortErforderlich)
 			{
 				if(!this.isAuswertungsPasswortKorrekt)
