@@ -177,6 +177,10 @@ namespace Vallalia.Stamm
         {
             lock (syncRoot)
             {
+                if (!ReferenceEquals(sender, timer) || timer.Enabled)
+                {
+                    return;
+                }
                 Clear();
             }
         }
