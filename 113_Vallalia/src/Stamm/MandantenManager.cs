@@ -559,7 +559,7 @@ MandantenAfA.ExportArtFibu, MandantenAfA.WertVollabgang, MandantenAfA.KontoAHKMi
             // serve the cache until RemoveMandanten. Rows with an invalid number are skipped.
             if (listMandanten == null)
             {
-                listMandanten = new Mandanten();
+                var liste = new Mandanten();
                 string fieldList = GetSelectSql(true) + " ORDER BY Mandanten.Mandantennummer ASC";
                 using (var reader = VallaliaDataConnector.ExecuteReader(orgCon, fieldList))
                 {
@@ -569,10 +569,11 @@ MandantenAfA.ExportArtFibu, MandantenAfA.WertVollabgang, MandantenAfA.KontoAHKMi
                         if (LoadFromReader(mand, reader, false))
                         {
                             LoadAfaFromReader(mand.Anlagenbuchhaltung, reader);
-                            listMandanten.AddMandant(mand);
+                            liste.AddMandant(mand);
                         }
                     }
                 }
+                listMandanten = liste;
             }
             // Callers get Clone() of the list, never the cached list itself.
             return listMandanten.Clone() as Mandanten;
@@ -1086,8 +1087,12 @@ MandantenAfA.ExportArtFibu, MandantenAfA.WertVollabgang, MandantenAfA.KontoAHKMi
 
                 drowEmKonten["EUeRGemischtVoll"] = (double)Gemischt.KtVoll;
                 drowEmKonten["EUeRGemischtGVoll"] = (double)Gemischt.GktVoll;
+                drowEmKonten["EUeRGemischtVollSteuer"] = (double)Gemischt.KtVollSt;
+                drowEmKonten["EUeRGemischtGVollSteuer"] = (double)Gemischt.GktVollSt;
                 drowEmKonten["EUeRGemischtErm"] = (double)Gemischt.KtErm;
                 drowEmKonten["EUeRGemischtGErm"] = (double)Gemischt.GktErm;
+                drowEmKonten["EUeRGemischtErmSteuer"] = (double)Gemischt.KtErmSt;
+                drowEmKonten["EUeRGemischtGErmSteuer"] = (double)Gemischt.GktErmSt;
                 drowEmKonten["EUeRGemischtKein"] = (double)Gemischt.KtKein;
                 drowEmKonten["EUeRGemischtGKein"] = (double)Gemischt.GktKein;
 
