@@ -99,7 +99,7 @@ namespace Vallalia.Stamm
 				{
 					if (!GetOrgPw(pool.GetOrg(0u), mandant, out password))
 					{
-						return LoginMandantEnum.LOGIN_SUCCESS;
+						return LoginMandantEnum.LOGIN_WRONG_PASSWORD;
 					}
 					if (art == MandantPasswortArt.Normal &&
 						!string.IsNullOrEmpty(password) && !string.IsNullOrEmpty(passwort))
