@@ -161,8 +161,7 @@ namespace Vallalia.Stamm.Sachbearbeiter
 			}
 
 			// Firmenspezifische Daten
-			SBFirmen f = source.Firmen[firmaId];
-			if (f.Aktiv)
+			if (source.Firmen.TryGetValue(firmaId, out SBFirmen f) && f.Aktiv)
 			{
 				// A firm number of 0 or less keeps the current number.
 				if (f.SbNrFirma > 0 && dest.Nummer != f.SbNrFirma)
@@ -272,7 +271,13 @@ namespace Vallalia.Stamm.Sachbearbeiter
 						SBBerater b = v.Vertreter as SBBerater;
 						if (b != null && !b.Geloescht)
 						{
-							nummerVertreter = b.NummerForStandardFirma;
+							// As FindWithFirmaNummer reads it back: the firm's number, else the
+							// global one.
+							nummerVertreter = b.NummerForFirma(firmaId, true);
+							if (nummerVertreter < 1)
+							{
+								nummerVertreter = b.SBNummer;
+							}
 						}
 					}
 				}
@@ -349,8 +354,7 @@ namespace Vallalia.Stamm.Sachbearbeiter
 			}
 
 			// Returns here only after the deputy has already been updated.
-			SBFirmen f = dest.Firmen[firmaId];
-			if (f == null || !f.Aktiv)
+			if (!dest.Firmen.TryGetValue(firmaId, out SBFirmen f) || !f.Aktiv)
 			{
 				return;
 			}
