@@ -116,8 +116,9 @@ namespace Vallalia.Stamm.Sachbearbeiter
 				}
 				else
 				{
+					var geladen = SachbearbeiterManager.LoadAll<Sachbearbeiter>(org, false);
 					alle.Clear();
-					alle.AddRange(SachbearbeiterManager.LoadAll<Sachbearbeiter>(org, false));
+					alle.AddRange(geladen);
 				}
 				isLoaded = true;
 			}
