@@ -52,8 +52,8 @@ namespace Vallalia.Stamm.Sachbearbeiter
                     VallaliaDataConnector.ExecuteNonQuery(conMand, query, sbEntry.Key);
                     foreach (var kontonummer in sbEntry.Value)
                     {
-                        query = "INSERT INTO sachbearbeiterKontoBlackList (sbnummer, kontonummer) VALUES(@sbnummer, @kontonummer) ";
-                        VallaliaDataConnector.ExecuteNonQuery(conMand, query, sbEntry.Key, kontonummer);
+                        string insertQuery = "INSERT INTO sachbearbeiterKontoBlackList (sbnummer, kontonummer) VALUES(@sbnummer, @kontonummer) ";
+                        VallaliaDataConnector.ExecuteNonQuery(conMand, insertQuery, sbEntry.Key, kontonummer);
                     }
                 }
                 // Commits only after all deletes and inserts have run. When no transaction was
