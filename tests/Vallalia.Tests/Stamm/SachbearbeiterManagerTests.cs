@@ -8,7 +8,7 @@ using Xunit;
 namespace Vallalia.Tests.Stamm
 {
     /// <summary>
-    /// The office's clerks are listed from the organisation database: former clerks are left out, and a deputy who left is dropped.
+    /// The office's clerks are listed from the organisation database: former clerks are left out, and a deputy who left is not linked while the clerk keeps his number.
     /// </summary>
     public sealed class SachbearbeiterManagerTests : IDisposable
     {
@@ -41,7 +41,7 @@ namespace Vallalia.Tests.Stamm
                 var current = SachbearbeiterManager.LoadAll<Sachbearbeiter>(org, true);
                 Assert.Equal(new uint[] { 1, 2, 4 }, current.Select(s => s.Nummer).ToArray());
                 Assert.Equal("KS", current[0].Vertreter.Kurzbezeichnung);
-                Assert.Equal(0u, current[2].NummerVertreter);
+                Assert.Equal(3u, current[2].NummerVertreter);
 
                 Assert.Equal(4, SachbearbeiterManager.LoadAll<Sachbearbeiter>(org, false).Count);
             }

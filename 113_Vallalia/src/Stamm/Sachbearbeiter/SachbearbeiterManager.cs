@@ -180,10 +180,10 @@ namespace Vallalia.Stamm.Sachbearbeiter
                 else
                 {
                     // When the deputy is not among the loaded staff, for example because they are
-                    // filtered out as former staff or missing from sbs, the number is reset to 0
-                    // on the returned object. A later SaveSachbearbeiter of that object writes the
-                    // 0.
-                    sb.NummerVertreter = 0;
+                    // filtered out as former staff or missing from sbs, the number is kept and no
+                    // Vertreter object is linked. A later SaveSachbearbeiter of that object keeps
+                    // the stored number.
+                    sb.Vertreter = null;
                 }
             }
 
