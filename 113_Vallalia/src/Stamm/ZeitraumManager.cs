@@ -1186,7 +1186,7 @@ namespace Vallalia.Stamm
             #endregion
             // Any existing period that overlaps the planned range, even by one day, stops the
             // insert, so periods never overlap from this path.
-            using (DbDataReader dbReader = VallaliaDataConnector.ExecuteReader (mandCon, sQuery_LS_NXG, wj.Beginndatum, wj.Endedatum))
+            using (DbDataReader dbReader = VallaliaDataConnector.ExecuteReader (mandCon, sQuery_LS_NXG, wj.Endedatum, wj.Beginndatum))
             {
                 if (dbReader.Read ())
                 {
