@@ -142,6 +142,7 @@ namespace Vallalia.Steuern.EUeR
         private readonly string laufwerk = string.Empty;
         private Berechnung berechnung = null;
         private readonly ushort jahr;
+        private ushort werteJahr;
 
         /// <summary>
         /// One calculation is created for the given tax type and year and reused by every
@@ -151,6 +152,7 @@ namespace Vallalia.Steuern.EUeR
         {
             this.laufwerk = laufwerk;
             this.jahr = jahr;
+            this.werteJahr = jahr;
             this.berechnung = new Berechnung(art, jahr);
         }
 
@@ -160,6 +162,7 @@ namespace Vallalia.Steuern.EUeR
             // and the jahr argument may differ from the year the workbook was opened for.
             Formular.FeldWerte fws = Formular.FeldWerteManager.GetFeldWerte(this.laufwerk, Formular.SteuerArtEnum.Einkommensteuer, mdnr, jahr);
             this.berechnung.SetFeldWerte(fws);
+            this.werteJahr = jahr;
             return this.berechnung;
         }
 
@@ -170,9 +173,9 @@ namespace Vallalia.Steuern.EUeR
 
         public void SaveWerte(uint mdnr, Berechnung berechnung)
         {
-            // Saves under the year given to the constructor, not under a year passed to
-            // GetBerechnung.
-            Formular.FeldWerteManager.SaveFeldWerte(laufwerk, mdnr, this.jahr, berechnung.Werte);
+            // Saves under the year the values were last loaded for by GetBerechnung, or the
+            // constructor's year if none were loaded.
+            Formular.FeldWerteManager.SaveFeldWerte(laufwerk, mdnr, this.werteJahr, berechnung.Werte);
         }
 
         public void Dispose()
