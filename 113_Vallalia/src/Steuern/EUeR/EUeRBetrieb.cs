@@ -246,13 +246,12 @@ namespace Vallalia.Steuern.EUeR
                     {
                         DateTime tmp;
                         DateTime.TryParse(daten[0], out tmp);
-                        this.JahrVon = tmp.Year;
+                        this.JahrVon = tmp.Year > DateTime.MinValue.Year ? tmp.Year : this.JahrESt;
                     }
                     else { this.JahrVon = this.JahrESt; }
                 }
-                // This overwrites whatever was derived above, so JahrVon always ends up equal to
-                // JahrESt.
-                this.JahrVon = this.JahrESt;
+                // Without a period text, JahrVon falls back to JahrESt.
+                else { this.JahrVon = this.JahrESt; }
                 this.zeitraumIndex = value;
             }
         }
