@@ -64,6 +64,7 @@ namespace Vallalia.Steuern.EUeR
                 try
                 {
                     double eStMandant = 0;
+                    bool zeileGelesen = false;
 
                     string cmdText = "SELECT Mandantennummer FROM MandantenEUeR WHERE FibuMandant=@MandNr";
 
@@ -79,14 +80,15 @@ namespace Vallalia.Steuern.EUeR
                             // More than one row for the same accounting client makes the link
                             // ambiguous, so the second row is enough to stop. The early return
                             // leaves the reader to the finally block.
-                            if (eStMandant != 0)
+                            if (zeileGelesen)
                             {
                                 return EUeRMandantStatusEnum.UngueltigeZuordnung;
-                            } // if (EStMandant != 0)
+                            } // if (zeileGelesen)
                             // The decimal is turned into a double. Any fraction stays until the
                             // uint cast below, which drops it; for example 12.7 looks up client
                             // 12.
                             eStMandant = (double)VallaliaSQLValues.GetDecimal(dr, 0);
+                            zeileGelesen = true;
                         } // while (dr.Read())
                     }
                     else
