@@ -190,9 +190,10 @@ namespace Vallalia.Steuern.EUeR
                     s.KontoVollSteuer.BezeichnungFibu = "USt Forderungen allg. Steuersatz (EÜR)";
                     s.KontoErm = new Konto(1446UL);
                     s.KontoErm.BezeichnungFibu = "Forderungen aus L+L ermäßigter Steuersatz";
-                    // Full and reduced rate share one tax account here, and also one tax
-                    // counter-account further down, so they cannot be split by tax account.
-                    s.KontoErmSteuer = s.KontoVollSteuer;
+                    // Full and reduced rate each have their own tax account here, but share one tax
+                    // counter-account further down.
+                    s.KontoErmSteuer = new Konto(9894UL);
+                    s.KontoErmSteuer.BezeichnungFibu = "USt Forderungen erm. Steuersatz (EÜR)";
                     s.KontoKein = new Konto(1447UL);
                     s.KontoKein.BezeichnungFibu = "Forderungen aus steuerfreien/n.stb. L+L";
                     s.GegenkontoVoll = new Konto(1499UL);
