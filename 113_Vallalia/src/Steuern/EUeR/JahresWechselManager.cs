@@ -117,9 +117,8 @@ namespace Vallalia.Steuern.EUeR
                             {
                                 while (reader.Read())
                                 {
-                                    // A row that fails to read or insert is skipped silently. The
-                                    // copy can therefore be partial while SetYearAllocation still
-                                    // returns true.
+                                    // A row that fails to read or insert ends the copy. Rows
+                                    // already inserted stay, and SetYearAllocation returns false.
                                     try
                                     {
                                         sbSql = new StringBuilder(updStr);
@@ -142,8 +141,8 @@ namespace Vallalia.Steuern.EUeR
                                             // in the insert text from
                                             // SetIndividuelleZuordnungBuch, so keep both in step.
                                             // The last value moves the copy into the new period. A
-                                            // NULL or mismatched column type throws, and that row
-                                            // is dropped.
+                                            // NULL or mismatched column type throws, and the copy
+                                            // stops.
                                             Data.VallaliaDataConnector.ExecuteNonQuery(conn, sbSql.ToString(), reader.GetDouble(ordAbwMand), reader.GetInt16(ordAbwZeitr), reader.GetDouble(ordAnteil), reader.GetString(ordErfass), reader.GetDouble(ordKonto), reader.GetInt16(ordSheet), reader.GetInt16(ordCol), reader.GetInt16(ordRow), (int)zeitraum.Nummer);
                                         }
                                         else
@@ -176,7 +175,7 @@ namespace Vallalia.Steuern.EUeR
                                             Data.VallaliaDataConnector.ExecuteNonQuery(conn, sbSql.ToString(), reader.GetDouble(ordAnteil), reader.GetByte(ordBesch), reader.GetByte(ordEinzig), reader.GetInt16(ordForm), reader.GetString(ordKtavr), reader.GetInt16(ordNachk), reader.GetByte(ordNeg), reader.GetByte(ordRund), reader.GetInt16(ordSheet), reader.GetInt16(ordCol), reader.GetInt16(ordVerw), reader.GetInt16(ordRow), (int)zeitraum.Nummer);
                                         }
                                     }
-                                    catch { }
+                                    catch { throw; }
                                 }
                             }
                         }
