@@ -321,7 +321,7 @@ namespace Vallalia.Steuern.Formular
 
                         if(!string.IsNullOrEmpty(wert))
                         {
-                            using(Font font =  new Font("Arial", 10, FontStyle.Bold))
+                            Font font =  new Font("Arial", 10, FontStyle.Bold);
                             {
                                 // The alignment given here is overwritten by the switch below.
                                 RenderText text = new RenderText(wert, font, AlignHorzEnum.Right);
@@ -351,7 +351,7 @@ namespace Vallalia.Steuern.Formular
                                 } // switch
                             
                                 renderGraph.Children.Add(text);
-                            } // using Font
+                            } // Font
                         } // if
                     } // if
                 } // foreach
