@@ -696,13 +696,14 @@ namespace Vallalia.Steuern.Formular
             }
         }
         /// <summary>
-        /// Only the three listed numeric types are right-aligned. Zahl_Mit_Nk is not in the list,
-        /// so it falls to the default and is left-aligned along with every non-numeric type.
+        /// Only the four listed numeric types are right-aligned. Every non-numeric type falls to
+        /// the default and is left-aligned.
         /// </summary>
         internal StringAlignment FormatFromHAlign()
         {
             switch (this.InputTyp)
             {
+                case FormularInputTypEnum.Zahl_Mit_Nk:
                 case FormularInputTypEnum.Zahl_Ohne_Nk:
                 case FormularInputTypEnum.Zahl_Mit_Nk_Unterteilt:
                 case FormularInputTypEnum.Zahl_Ohne_Nk_Unterteilt:
