@@ -51,6 +51,7 @@ namespace Vallalia.Steuern.Formular
 
             if (!initVTS())
             {
+                this.Dispose();
                 throw new System.IO.IOException("Ungültige Datei: " + Datei);
             }
         }
@@ -223,10 +224,9 @@ namespace Vallalia.Steuern.Formular
                 // the target and then restored, leaving the user's view where it was.
                 int oldSheet = this.F1Book.Sheet;
                 this.F1Book.Sheet = Koord.Blatt;
-                // This clears the whole row span from Spalte to Spalte + offset, while writing
-                // above touches only the single cell at Spalte + offset; with offset 2 a clear
-                // empties three cells.
-                this.F1Book.ClearRange(Koord.Zeile, Koord.Spalte, Koord.Zeile, Koord.Spalte + offset, F1ClearTypeConstants.F1ClearValues);
+                // This clears only the single cell at Spalte + offset, the same cell that writing
+                // above touches.
+                this.F1Book.ClearRange(Koord.Zeile, Koord.Spalte + offset, Koord.Zeile, Koord.Spalte + offset, F1ClearTypeConstants.F1ClearValues);
                 this.F1Book.Sheet = oldSheet;
             }
         }
