@@ -142,7 +142,9 @@ namespace Vallalia.Steuern.Formular
 		/// <returns>Ein Formular-Objekt, sonst <c>null</c></returns>
         public Formular Item(int formularId, int offset)
         {
-            Formular result = (Formular)_list[formularId];
+            Formular result;
+            if(!_list.TryGetValue(formularId, out result))
+                result = null;
 
             // Fields load only once. The offset only takes effect on the first load, and later
             // calls with another offset return the fields already loaded.
