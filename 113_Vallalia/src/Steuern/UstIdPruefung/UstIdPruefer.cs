@@ -150,9 +150,9 @@ namespace Vallalia.Steuern.UstIdPruefung
       if (!CheckLength(id, ref error, 5, 9, 12))
         return false;
 
-      // Total lengths 11 and 13 (prefix included) must be digits only. Every other length
+      // Total lengths 11 and 14 (prefix included) must be digits only. Every other length
       // CheckLength accepts must continue with a "GD" or "HA" block.
-      if (id.Length == 11 || id.Length == 13)
+      if (id.Length == 11 || id.Length == 14)
       {
         if (!CheckDigitsOnly(id, ref error))
           return false;
