@@ -172,6 +172,8 @@ namespace Vallalia.Util
 
 
                 rdr = VallaliaDataConnector.ExecuteReader(con, sql);
+                try
+                {
 
                 // Column ordinals are looked up once per period. Every column named here must
                 // exist in the statement from getErfSQL.
@@ -504,7 +506,7 @@ namespace Vallalia.Util
                                 nSkKontoTyp = VallaliaSQLValues.GetInt(rdr, ordGKtyp);
                             }
 
-                            setSkontoKonten(nSkKontoTyp, erfKzSH, d_SkontoBetrag > 0, skBasisKonto, skKonto, ref erfKonto, ref erfGKonto);
+                            setSkontoKonten(nSkKontoTyp, erfKzSH, VallaliaSQLValues.GetDecimal(rdr, ordSkBetrag) > 0, skBasisKonto, skKonto, ref erfKonto, ref erfGKonto);
                             // Records whether the cash-discount account ended up on the Konto
                             // side. The rebooking block uses this to choose sides when UmbKonto is
                             // the cash-discount account.
@@ -615,7 +617,11 @@ namespace Vallalia.Util
                         }
                     }
                 }
-                rdr.Close();
+                }
+                finally
+                {
+                    rdr.Close();
+                }
             }
         }
 

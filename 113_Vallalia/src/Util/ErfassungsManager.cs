@@ -231,9 +231,8 @@ namespace Vallalia.Util
                             decimal steuerEG = VallaliaSQLValues.GetDecimal(RdrErf, fldSteuerEGint);
                             decimal ustNF = VallaliaSQLValues.GetDecimal(RdrErf, fldUSTSteuerNFint);
                             decimal ustEG = VallaliaSQLValues.GetDecimal(RdrErf, fldSteuerUSTEGint);
-                            // Discount amounts are taken as absolute values here, so skb > 0 below
-                            // is always true for a non-zero discount and the negative branch is
-                            // not used.
+                            // Discount amounts are taken as absolute values here; the side of the
+                            // discount line comes from the raw stored sign, which is re-read below.
                             decimal skb = System.Math.Abs(VallaliaSQLValues.GetDecimal(RdrErf, fldSkontoBetragint));
                             decimal sks = System.Math.Abs(VallaliaSQLValues.GetDecimal(RdrErf, fldSkontoSteuerBetragint));
                             decimal ub = VallaliaSQLValues.GetDecimal(RdrErf, fldUmbBetragint);
@@ -469,7 +468,7 @@ namespace Vallalia.Util
                                         erfSkontoKonto = (ulong)VallaliaSQLValues.GetInt(RdrErf, fldGKtoint);
                                     }
 
-                                    if (skb > decimal.Zero)
+                                    if (VallaliaSQLValues.GetDecimal(RdrErf, fldSkontoBetragint) > decimal.Zero)
                                     {
                                         if (brutto == 1)
                                         {
