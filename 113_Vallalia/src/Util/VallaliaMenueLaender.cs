@@ -814,7 +814,7 @@ namespace Vallalia.Util
 					WaehrungKuerzel = "CNY",
 					WaehrungBezeichnung = "Yuan",
 					EGLand = false,
-					Vorwahl = "+886",
+					Vorwahl = "+86",
 					HatEuro = false,
 					NummerIntern = 54,
 					OrdnungsMerkmalBesteuerung = "",
