@@ -266,7 +266,7 @@ namespace Vallalia.Archiv.Kontenzuordnung
         #region Methoden
         /// <summary>
         /// Accounts are cloned one by one, so the clone shares no account objects with the
-        /// original; event subscribers and IgnoreEbWert are not copied.
+        /// original; event subscribers are not copied.
         /// </summary>
         public object Clone()
         {
@@ -278,6 +278,7 @@ namespace Vallalia.Archiv.Kontenzuordnung
             clone._restrict = this._restrict;
             clone._einzigartig = this._einzigartig;
             clone._verwendung = this._verwendung;
+            clone._ignoreEbWert = this._ignoreEbWert;
 
             foreach (KontenzuordnungKonto konto in KontenListe)
             {
@@ -309,11 +310,19 @@ namespace Vallalia.Archiv.Kontenzuordnung
         }
 
         /// <summary>
-        /// The hash code is per instance, so equal instances can have different hash codes.
+        /// The hash code is built from the compared settings, so equal instances have equal hash codes.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                int hash = 17;
+                hash = hash * 31 + _anteil.GetHashCode();
+                hash = hash * 31 + _nachkomma.GetHashCode();
+                hash = hash * 31 + _runden.GetHashCode();
+                hash = hash * 31 + _saldo.GetHashCode();
+                return hash;
+            }
         }
         #endregion
 
