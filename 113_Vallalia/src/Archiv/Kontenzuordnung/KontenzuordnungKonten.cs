@@ -116,7 +116,12 @@ namespace Vallalia.Archiv.Kontenzuordnung
 
         public override int GetHashCode()
         {
-            return (base.GetHashCode());
+            int hash = table.Count;
+            foreach (object key in table.Keys)
+            {
+                unchecked { hash += key.GetHashCode(); }
+            }
+            return (hash);
         }
 
         #region interface IEnumerable
