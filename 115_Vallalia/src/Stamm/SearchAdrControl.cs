@@ -230,7 +230,11 @@ namespace Vallalia.Stamm {
         private void searchTextBox_Enter (object sender, EventArgs e) {
             // The form's own accept button is saved here so Leave can restore it after TextChanged
             // has replaced it.
-            this.acceptButton = this.ParentForm.AcceptButton;
+            // A button of this control was already set by TextChanged and is not the form's own.
+            var current = this.ParentForm.AcceptButton as Control;
+            if ( current == null || !this.Contains(current) ) {
+                this.acceptButton = this.ParentForm.AcceptButton;
+            }
         }
 
         /// <summary>
