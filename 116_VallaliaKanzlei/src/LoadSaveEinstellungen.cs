@@ -151,8 +151,7 @@ namespace Vallalia.Kanzlei
                                     break;
                                 case "number":
                                     // Convert throws on non-numeric text, aborting the whole read
-                                    // into the catch with whatever was collected so far kept in
-                                    // fileContent.
+                                    // into the catch, which drops what was collected so far.
                                     count = Convert.ToInt32(readervar.ReadString());
                                     break;
                                 case "consolidated":
@@ -229,9 +228,10 @@ namespace Vallalia.Kanzlei
                 }
                 catch (Exception ex)
                 {
-                    // The error is only written to the console; callers get a partly filled or
-                    // empty fileContent and no exception.
+                    // The error is only written to the console; fileContent is reset to null so a
+                    // partial read is never written back, and callers get no exception.
                     Console.WriteLine("Validierung fehlgeschlagen. \n{0}", ex.Message);
+                    fileContent = null;
                 }
                 // Reached after the catch as well, but not if something outside the catch throws,
                 // since the reader is not in a using block.
@@ -339,8 +339,7 @@ namespace Vallalia.Kanzlei
             }
             else
             {
-                // Only reached if fileContent is still null after reading, which the shown read
-                // never leaves it.
+                // Reached when the file could not be read.
                 throw new Exception("Datei existiert nicht, beziehungsweise beinhaltet keine Einträge.");
             }
             return new List<SaveVorlagenProperties>();
@@ -348,12 +347,12 @@ namespace Vallalia.Kanzlei
 
         /// <summary>
         /// speichert die gegebenen Werte als Vorlage unter dem gegebenen Namen ab.
-        /// Eine vorhandene Vorlage mit demselben Namen wird vorher gelöscht.
+        /// Eine vorhandene Vorlage mit demselben Namen und Mandanten wird vorher gelöscht.
         /// </summary>
         /// <param name="name">der Name unter dem gespeichert werden soll</param>
         /// <param name="values">die Werte, also die Vorlagendetails die gespeichert werden sollen.</param>
         /// <exception cref="ArgumentNullException">triggert wenn Name null oder Values null</exception>
-        /// <exception cref="Exception">triggert wenn Values leer ist.</exception>
+        /// <exception cref="Exception">triggert wenn Values leer ist oder die Datei nicht gelesen werden kann.</exception>
         public void SaveEinstellung(string[] name, List<SaveVorlagenProperties> values)
         {
             if (name == null)
@@ -363,14 +362,13 @@ namespace Vallalia.Kanzlei
             if (values.Count == 0)
                 throw new Exception("values");
 
-            // A matching name under a different client is replaced too, since the name check
-            // ignores the client number.
+            // Only an entry with the same name and client number is replaced.
             if (NameAlreadyExist(name))
             {//dann das Lösch-Element löschen, dann neues einfügen!!!!!!
                 string[] delTmp = null;
                 foreach (KeyValuePair<string[], List<SaveVorlagenProperties>> pair in fileContent)
                 {//der Einfachheit halber, rausfinden welcher Schlüssel das war
-                    if (pair.Key[0] == name[0])
+                    if (pair.Key[0] == name[0] && pair.Key[1] == name[1])
                     {
                         delTmp = pair.Key;
                         break;
@@ -382,6 +380,8 @@ namespace Vallalia.Kanzlei
                     DeleteEinstellung(delTmp);
                 }
             }
+            if (fileContent == null)
+                throw new Exception("Datei kann nicht gelesen werden.");
            
             // The caller's array becomes the key; changing its elements later changes the stored
             // entry.
@@ -568,8 +568,13 @@ namespace Vallalia.Kanzlei
                 throw new ArgumentNullException("deleteName");
 
             bool isContained = false;
-            // Throws if fileContent is still null; this method does not read the file itself, so
-            // it relies on an earlier read.
+            // Reads the file first if it has not been read yet.
+            if (fileContent == null)
+            {//wenn die datei noch nicht eingelesen ist, dann einlesen
+                ReadEinstellungenFromFile();
+            }
+            if (fileContent == null)
+                throw new Exception("Datei kann nicht gelesen werden.");
             foreach (KeyValuePair<string[], List<SaveVorlagenProperties>> pair in fileContent)
             {
                 if (pair.Key[0] == deleteName[0] && pair.Key[1] == deleteName[1])
