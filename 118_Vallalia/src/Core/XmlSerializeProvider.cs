@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml;
@@ -10,10 +11,20 @@ namespace Vallalia.Core
     public sealed class XmlSerializeProvider
     {
         /// <summary>
-        /// One shared instance; it holds no state, and each call builds its own XmlSerializer.
+        /// One shared instance; each call builds its own XmlSerializer, except serializers
+        /// with a root node name, which are cached and reused.
         /// </summary>
         private static readonly Lazy<XmlSerializeProvider> lazy =
             new Lazy<XmlSerializeProvider>(() => new XmlSerializeProvider());
+
+        private static readonly ConcurrentDictionary<Tuple<Type, string>, XmlSerializer> rootSerializers =
+            new ConcurrentDictionary<Tuple<Type, string>, XmlSerializer>();
+
+        private static XmlSerializer GetRootSerializer(Type type, string rootNodeName)
+        {
+            return rootSerializers.GetOrAdd(Tuple.Create(type, rootNodeName),
+                key => new XmlSerializer(key.Item1, new XmlRootAttribute(key.Item2)));
+        }
 
         public static XmlSerializeProvider Instance
         {
@@ -58,7 +69,7 @@ namespace Vallalia.Core
             {
                 // The root attribute replaces the default ArrayOf root name of a List, so reading
                 // must pass the same rootNodeName as writing.
-                var ser = new XmlSerializer(typeof(List<T>), new XmlRootAttribute(rootNodeName));
+                var ser = GetRootSerializer(typeof(List<T>), rootNodeName);
 
                 using (StreamWriter writer = new StreamWriter(filename))
                 {
@@ -97,7 +108,7 @@ namespace Vallalia.Core
 
             try
             {
-                var ser = new XmlSerializer(typeof(List<T>), new XmlRootAttribute(rootNodeName));
+                var ser = GetRootSerializer(typeof(List<T>), rootNodeName);
 
                 using (StringReader stringReader = new StringReader(xml))
                 {
@@ -119,7 +130,7 @@ namespace Vallalia.Core
 
             try
             {
-                var ser = new XmlSerializer(typeof(List<T>), new XmlRootAttribute(rootNodeName));
+                var ser = GetRootSerializer(typeof(List<T>), rootNodeName);
 
                 // A missing file throws inside the try, so it arrives wrapped in
                 // XmlSerializeProviderException.
