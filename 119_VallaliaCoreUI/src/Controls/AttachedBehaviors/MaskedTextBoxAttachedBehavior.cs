@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using System.Globalization;
 using System.Windows;
@@ -25,8 +26,8 @@ namespace Vallalia.Core.UI.Controls.AttachedBehaviors
 
 			if ((bool)e.NewValue)
 			{
-				// These handlers are added each time the property turns true, so toggling it on
-				// again attaches a second set.
+				// These handlers are added each time the property turns true and removed again
+				// when it turns false.
 				textBox.PreviewTextInput += OnTextBoxOnPreviewTextInput;
 				textBox.PreviewKeyDown += OnTextBoxPreviewKeyDown;
 				textBox.GotFocus += OnTextBoxGotFocus;
@@ -36,20 +37,29 @@ namespace Vallalia.Core.UI.Controls.AttachedBehaviors
 				var dpd = DependencyPropertyDescriptor.FromProperty(TextBox.TextProperty, typeof(TextBox));
 				if (dpd != null)
 				{
-					// The value-changed handler is never removed on deactivation, so mask
-					// normalisation continues after IsActive turns false.
-					dpd.AddValueChanged(textBox, (s, args) =>
-					{
-						UpdateText(dependencyObject, textBox);
-					});
+					// The value-changed handler is removed again on deactivation, so mask
+					// normalisation stops when IsActive turns false.
+					dpd.AddValueChanged(textBox, OnTextBoxTextValueChanged);
 				}
 			}
 			else
 			{
 				textBox.PreviewTextInput -= OnTextBoxOnPreviewTextInput;
 				textBox.PreviewKeyDown -= OnTextBoxPreviewKeyDown;
+				textBox.GotFocus -= OnTextBoxGotFocus;
 				DataObject.RemovePastingHandler(textBox, Pasting);
+
+				var dpdRemove = DependencyPropertyDescriptor.FromProperty(TextBox.TextProperty, typeof(TextBox));
+				if (dpdRemove != null)
+					dpdRemove.RemoveValueChanged(textBox, OnTextBoxTextValueChanged);
 			}
+		}
+
+		private static void OnTextBoxTextValueChanged(object sender, EventArgs e)
+		{
+			var textBox = sender as TextBox;
+			if (textBox != null)
+				UpdateText(textBox, textBox);
 		}
 
 		/// <summary>
@@ -61,7 +71,7 @@ namespace Vallalia.Core.UI.Controls.AttachedBehaviors
 		{
 			var textBox = dependencyObject as TextBox;
 
-			if (e.NewValue is string)
+			if (e.NewValue != null)
 			{
 				if (string.IsNullOrEmpty(textBox.Text))
 				{
