@@ -34,7 +34,7 @@ namespace Vallalia.Core.UI.Controls.AttachedBehaviors
 				_activePopup = popup;
 				// The window is found through the placement target, so a popup without a
 				// PlacementTarget inside a window subscribes to nothing.
-				var window = Window.GetWindow(popup.PlacementTarget);
+				var window = popup.PlacementTarget != null ? Window.GetWindow(popup.PlacementTarget) : null;
 				if ((bool)e.NewValue && window != null)
 				{
 					window.LocationChanged += OnWindowLocationChanged;
