@@ -119,6 +119,7 @@ public class VallaliaSplashScreen : Window, IDisposable
 
     public VallaliaSplashScreen()
     {
+        SetCurrentValue(MessagesProperty, new ObservableCollection<string>());
     }
 
     #endregion
