@@ -717,6 +717,7 @@ namespace Vallalia.Core.UI.Controls.Dialogs
 			}
 
 			VallaliaDialog vallaliaDialog = new VallaliaDialog();
+			SetDialogId(dialog, vallaliaDialog.DialogId);
 			Window? window = ExternalVallaliaDialog(vallaliaDialog, dialog, null);
 			// This sets a WinForms window as owner after the WPF owner (null here) is applied, so
 			// centring below uses the interop owner.
@@ -845,7 +846,7 @@ namespace Vallalia.Core.UI.Controls.Dialogs
 			}
 
 			List<IVallaliaWindow> windows = Application.Current.Windows.OfType<IVallaliaWindow>()
-				.Where(x => (IViewModel)x.DataContext == viewModel).ToList();
+				.Where(x => (x.DataContext as IViewModel) == viewModel).ToList();
 
 			switch (windows.Count)
 			{
@@ -879,19 +880,17 @@ namespace Vallalia.Core.UI.Controls.Dialogs
 
             // An embedded dialog lives in the owner's adorner, so it is hidden instead of closed,
             // and the owner window stays open. The view model gets OnUiUnloading as a veto. If it
-            // returns false, the overlay is already hidden but the id stays in _openWindows.
+            // returns false, the overlay stays visible and the id stays in _openWindows.
             if (window is VallaliaWindow { OverlayAdorner: { IsAdornerVisible: true } } vallaliaWindow)
             {
+
+                // Abräumen IViewModel
+                if (viewModel is not null && !viewModel.OnUiUnloading()) return;
 
 				// Ausblenden OverlayAdorner aus VallaliaDialog
 				vallaliaWindow.OverlayAdorner.IsAdornerVisible = false;
 
-                // Abräumen IViewModel
-                if (viewModel is not null)
-                {
-                    if (!viewModel.OnUiUnloading()) return;
-                    viewModel.OnUiUnloaded();
-                }
+                viewModel?.OnUiUnloaded();
 
             }
             else
