@@ -16,11 +16,10 @@ public partial class LightNavigationTree
     #region Fields
 
     /// <summary>
-    /// Static, so one flag is shared by every instance of this control: a click in one tree flips
-    /// the state the next click in any other tree will apply. It starts false, so the first click
-    /// collapses.
+    /// One flag per instance of this control, so each tree keeps its own state. It starts false,
+    /// so the first click collapses.
     /// </summary>
-    private static bool __allExpanded;
+    private bool __allExpanded;
 
     #endregion
 
@@ -264,8 +263,8 @@ public partial class LightNavigationTree
         // Creating anonymous function to determine if to show the hide the tree-node
         Func<GenericTree<TreeNavigationNode>, bool> isFilterMatched =
             treeNode => IsFilteringCaseSensitive
-                ? (!string.IsNullOrWhiteSpace(treeNode.Node.DisplayText) && treeNode.Node.DisplayText.Contains(searchText))
-                : (!string.IsNullOrWhiteSpace(treeNode.Node.DisplayText) && treeNode.Node.DisplayText.ToLower().Contains(searchText.ToLower()));
+                ? (!string.IsNullOrWhiteSpace(treeNode.Node?.DisplayText) && treeNode.Node.DisplayText.Contains(searchText))
+                : (!string.IsNullOrWhiteSpace(treeNode.Node?.DisplayText) && treeNode.Node.DisplayText.ToLower().Contains(searchText.ToLower()));
 
         // Set filter-matched for all to false: Hide all
         TreeFilterSetToFalseToAll((IEnumerable<object>)ItemsSource);
@@ -353,7 +352,7 @@ public partial class LightNavigationTree
         }
 
         // Conditional changes
-        if (condition(treeView))
+        if (condition(treeView) || treeView.Node?.IsVisible == true)
         {
             // Update node
             treeView.Node.IsExpanded = true;
@@ -361,10 +360,10 @@ public partial class LightNavigationTree
             // hide pass is what clears them.
             treeView.Node.IsVisible = true;
             // Update parent
-            if (parent != null)
+            if (parent?.Node != null)
             {
-                // Only the immediate parent is revealed. For root > A > B with only B matching, A
-                // becomes visible and root keeps the hidden state from the hide pass.
+                // The parent is revealed, and since a revealed node passes this on to its own
+                // parent, every ancestor of a match becomes visible.
                 parent.Node.IsExpanded = true;
                 parent.Node.IsVisible = true;
             }

@@ -266,8 +266,8 @@ public partial class NavigationTree
         // Creating anonymous function to determine if to show the hide the tree-node
         Func<GenericTree<TreeNavigationNode>, bool> isFilterMatched =
             treeNode => IsFilteringCaseSensitive
-                ? (!string.IsNullOrWhiteSpace(treeNode.Node.DisplayText) && treeNode.Node.DisplayText.Contains(searchText))
-                : (!string.IsNullOrWhiteSpace(treeNode.Node.DisplayText) && treeNode.Node.DisplayText.ToLower().Contains(searchText.ToLower()));
+                ? (!string.IsNullOrWhiteSpace(treeNode.Node?.DisplayText) && treeNode.Node.DisplayText.Contains(searchText))
+                : (!string.IsNullOrWhiteSpace(treeNode.Node?.DisplayText) && treeNode.Node.DisplayText.ToLower().Contains(searchText.ToLower()));
 
         // Set filter-matched for all to false: Hide all
         TreeFilterSetToFalseToAll((IEnumerable<object>)ItemsSource);
