@@ -16,11 +16,10 @@ public partial class NavigationTree
     #region Fields
 
     /// <summary>
-    /// Static, so one flag is shared by every instance of this control: a click in one tree flips
-    /// the state the next click in any other tree will apply. It starts false, so the first click
-    /// collapses.
+    /// Per instance, so each tree keeps its own flag: a click in one tree does not change the state
+    /// the next click in another tree will apply. It starts false, so the first click collapses.
     /// </summary>
-    private static bool __allExpanded;
+    private bool __allExpanded;
 
     #endregion
 
@@ -355,7 +354,7 @@ public partial class NavigationTree
         }
         
         // Conditional changes
-        if (condition(treeView))
+        if (condition(treeView) || treeView.Node?.IsVisible == true)
         {
             // Update node
             treeView.Node.IsExpanded = true;
@@ -363,10 +362,10 @@ public partial class NavigationTree
             // hide pass is what clears them.
             treeView.Node.IsVisible = true;
             // Update parent
-            if (parent != null)
+            if (parent?.Node != null)
             {
-                // Only the immediate parent is revealed. For root > A > B with only B matching, A
-                // becomes visible and root keeps the hidden state from the hide pass.
+                // The immediate parent is revealed here; since it is then visible, its own pass
+                // reveals its parent in turn, up to the root.
                 parent.Node.IsExpanded = true;
                 parent.Node.IsVisible = true;
             }
