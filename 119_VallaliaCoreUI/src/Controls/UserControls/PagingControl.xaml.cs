@@ -43,6 +43,8 @@ namespace Vallalia.Core.UI.Controls.UserControls
             new PropertyMetadata((o, args) =>
             {
                 var pagingControl = o as PagingControl;
+                if (pagingControl != null && args.OldValue is IPagingData oldData)
+                    oldData.PropertyChanged -= pagingControl.PagingData_PropertyChanged;
                 // Runs whenever PagingData is assigned. If the template is not applied yet,
                 // SetTemplateBindings returns at once, and OnApplyTemplate repeats the wiring
                 // later. So either order of template and data works.
@@ -230,6 +232,7 @@ namespace Vallalia.Core.UI.Controls.UserControls
 
             // Listens for changes that alter which buttons are valid, such as page size, loading
             // state or the page count.
+            PagingData.PropertyChanged -= PagingData_PropertyChanged;
             PagingData.PropertyChanged += PagingData_PropertyChanged;
         }
 
@@ -250,6 +253,7 @@ namespace Vallalia.Core.UI.Controls.UserControls
                 // data loads.
                 Dispatcher.BeginInvoke(new Action(() =>
                 {
+                    if (PagingData == null) return;
                     IsEnabled = !PagingData.IsLoading;
                     RefreshCanExecuteCommand();
                 }));
@@ -320,9 +324,12 @@ namespace Vallalia.Core.UI.Controls.UserControls
             // < MaxPageIndex. For example, with MaxPageIndex 4 and PageIndex 4 only first and
             // previous are enabled. With MaxPageIndex 0 all four are off.
             _firstPageButton.IsEnabled = PagingData != null && PagingData.PageIndex > 0;
-            _previousPageButton.IsEnabled = PagingData != null && PagingData.PageIndex > 0;
-            _nextPageButton.IsEnabled = PagingData != null && PagingData.PageIndex < PagingData.MaxPageIndex;
-            _lastPageButton.IsEnabled = PagingData != null && PagingData.PageIndex < PagingData.MaxPageIndex;
+            if (_previousPageButton != null)
+                _previousPageButton.IsEnabled = PagingData != null && PagingData.PageIndex > 0;
+            if (_nextPageButton != null)
+                _nextPageButton.IsEnabled = PagingData != null && PagingData.PageIndex < PagingData.MaxPageIndex;
+            if (_lastPageButton != null)
+                _lastPageButton.IsEnabled = PagingData != null && PagingData.PageIndex < PagingData.MaxPageIndex;
         }
 
         #endregion
