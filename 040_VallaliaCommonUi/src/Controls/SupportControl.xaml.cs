@@ -314,7 +314,7 @@ namespace Vallalia.Common.Ui.Controls
                         StartInfo =
                         {
                             FileName = @"explorer.exe",
-                            Arguments = @"/select," + logFilePath,
+                            Arguments = "/select,\"" + logFilePath + "\"",
                             UseShellExecute = true
                         }
                     };

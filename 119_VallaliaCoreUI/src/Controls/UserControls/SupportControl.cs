@@ -211,8 +211,8 @@ internal partial class SupportControl {
     private static void SelectLogFilesInWindowsExplorer() {
       foreach (var file in VallaliaEnvironment.Instance?.SupportProvider.GetLogFilePaths() ?? Enumerable.Empty<string>())
         try {
-          Process process = new() {
-            StartInfo = { FileName = "explorer.exe", Arguments = "/select," + file, UseShellExecute = true }
+          using Process process = new() {
+            StartInfo = { FileName = "explorer.exe", Arguments = "/select,\"" + file + "\"", UseShellExecute = true }
           };
           process.Start();
         } catch { }
