@@ -20,10 +20,11 @@ namespace Vallalia.Core
             foreach (var currentPath in path.Replace(" ", "").Split('.'))
             {
                 // Later segments are resolved recursively against the previous property's type. An
-                // unknown later segment adds nothing and is skipped silently.
+                // unknown later segment makes the whole result empty.
                 if (propertyInfo != null)
                 {
-                    var next = ResolvePathPropertyInfo(propertyInfo.PropertyType, currentPath);
+                    var next = ResolvePathPropertyInfo(propertyInfo.PropertyType, currentPath).ToList();
+                    if (next.Count == 0) return Enumerable.Empty<PropertyInfo>();
                     foreach (var item in next)
                     {
                         result.Add(item);
@@ -35,7 +36,7 @@ namespace Vallalia.Core
                     // Interfaces are searched too, because Type.GetProperties on an interface type
                     // does not include properties of inherited interfaces.
                     propertyInfo = type.GetPropertyInClassesOrInterfacesFromTypeAndPath(currentPath);
-                    // Only an unknown first segment makes the whole result empty.
+                    // An unknown first segment makes the whole result empty.
                     if (propertyInfo == null)
                     {
                         System.Diagnostics.Debug.WriteLine($"The parameter {type.Name} has no property", $"named {path} ");

@@ -26,7 +26,8 @@ namespace Vallalia.Core.UI.Controls
                 {
                     // Each later segment is resolved against the type of the previous property,
                     // and the last one found becomes the new base.
-                    var subpropertys = ResolvePathPropertyInfo(propertyInfo.PropertyType, pathpart);
+                    var subpropertys = ResolvePathPropertyInfo(propertyInfo.PropertyType, pathpart).ToList();
+                    if (subpropertys.Count == 0) return Enumerable.Empty<PropertyInfo>();
                     foreach (var property in subpropertys)
                     {
                         props.Add(property);
@@ -123,7 +124,7 @@ namespace Vallalia.Core.UI.Controls
 
                 // Looks only at the last segment on the runtime type of source, which should
                 // already be the owning object.
-                return source.GetType().GetProperty(pathparts.LastOrDefault());
+                return source.GetType().GetPropertyUnambiguous(pathparts.LastOrDefault(), BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static);
             }
             else return null;
         }
