@@ -97,8 +97,8 @@ namespace Vallalia.Core.UI.Controls.Validations
                             foreach (var error in validationBindable.GetEntityErrors(Property.Name))
                             {
                                 // Avoids adding the same error again; MemberNames is compared by
-                                // reference.
-                                if (_resultsList.All(x => x.ErrorMessage != error.ErrorMessage && x.MemberNames != error.MemberNames))
+                                // content.
+                                if (_resultsList.All(x => x.ErrorMessage != error.ErrorMessage || !x.MemberNames.SequenceEqual(error.MemberNames)))
                                     _resultsList.Add(error);
                             }
                         }
