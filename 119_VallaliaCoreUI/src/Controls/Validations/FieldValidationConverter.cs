@@ -51,6 +51,10 @@ namespace Vallalia.Core.UI.Controls.Validations
                 {
                     _errorValues[Source] = (Source as IValidationBindable).GetFieldErrors(Property.Name);
                 }
+                else
+                {
+                    _errorValues.Remove(Source);
+                }
 
             }
 
