@@ -32,13 +32,16 @@ public class NumericValidationRule : ValidationRule
     /// 
     /// Needed while this<see cref="ValidationRule"/> class is self used by WPF
     /// </summary>
-    public NumericValidationRule() : this(null, string.Empty, null)
+    public NumericValidationRule()
     {
+        ValidationType = null!;
+        PropertyName = string.Empty;
+        Source = null!;
     }
 
     /// <summary>
     /// Both source and propertyName must be set, and a null or empty one throws. The parameterless
-    /// constructor passes null and an empty name, so creating the rule that way always throws.
+    /// constructor does not chain here, so WPF can create the rule and set the properties afterwards.
     /// </summary>
     public NumericValidationRule(Type validationType, string propertyName, IValidationBindable source)
     {
