@@ -72,27 +72,31 @@ namespace Vallalia.Core.UI.Commands
 			return _canExecute?.Invoke() ?? true;
 		}
 
-		public override void Execute(object parameter)
+		public override async void Execute(object parameter)
 		{
 			// The task is not bind on a ui element, so there`s no possibility
 			// to bind the data context
-			ExecuteAsync();
+			await ExecuteAsync();
 		}
 
 		/// <summary>
-		/// Finish notification only runs on success; a failing task leaves the command marked as
-		/// executing.
+		/// Finish notification runs whether the task succeeds or fails.
 		/// </summary>
 		private async Task ExecuteAsync()
 		{
 			//Wir starten den Command --> es ist nun ein Ausfuehrung vorhanden.
 			_cancelCommand.NotifyCommandStarting();
 
-			//Async aufrufen...
-			await _execute(_cancelCommand.CancellationTokenSource);
-
-			//Wir beenden nun den Command
-			_cancelCommand.NotifyCommandFinished();
+			try
+			{
+				//Async aufrufen...
+				await _execute(_cancelCommand.CancellationTokenSource);
+			}
+			finally
+			{
+				//Wir beenden nun den Command
+				_cancelCommand.NotifyCommandFinished();
+			}
 		}
 
 		#endregion Routinen

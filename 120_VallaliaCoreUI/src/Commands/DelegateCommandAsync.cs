@@ -95,9 +95,9 @@ namespace Vallalia.Core.UI.Commands
 		}
 
 		/// <summary>
-		/// Execute returns at the first await; exceptions of the task are not observed here.
+		/// Execute returns at the first await; exceptions of the task are rethrown when it ends.
 		/// </summary>
-		public override void Execute(object parameter)
+		public override async void Execute(object parameter)
 		{
 			T castedParameter;
 
@@ -116,12 +116,12 @@ namespace Vallalia.Core.UI.Commands
 				{
 					// Der Wert ist null, die AsyncMethode wird gestartet.
 					// Dann übergebe ich für den Parameter null.
-					ExecuteAsync(default(T));
+					await ExecuteAsync(default(T));
 					return;
 				}
 			}
 
-			ExecuteAsync(castedParameter);
+			await ExecuteAsync(castedParameter);
 		}
 
 		/// <summary>
