@@ -125,19 +125,24 @@ namespace Vallalia.Core.UI.Commands
 		}
 
 		/// <summary>
-		/// NotifyCommandFinished is skipped when the work throws, leaving the cancel command
-		/// enabled until the next run.
+		/// NotifyCommandFinished is also called when the work throws, so the cancel command
+		/// is disabled after every run.
 		/// </summary>
 		private async Task ExecuteAsync(T parameter)
 		{
 			//Wir starten den Command --> es ist nun ein Ausfuehrung vorhanden.
 			_cancelCommand.NotifyCommandStarting();
 
-			//Async aufrufen...
-			await _execute(parameter, _cancelCommand.CancellationTokenSource);
-
-			//Wir beenden nun den Command
-			_cancelCommand.NotifyCommandFinished();
+			try
+			{
+				//Async aufrufen...
+				await _execute(parameter, _cancelCommand.CancellationTokenSource);
+			}
+			finally
+			{
+				//Wir beenden nun den Command
+				_cancelCommand.NotifyCommandFinished();
+			}
 		}
 
 		#endregion Routinen
