@@ -83,7 +83,7 @@ namespace Vallalia.Core.UI.Entities
                     var items = GetChildren().ToArray();
 
                     // remove obsolete elements
-                    var itemsToRemove = CachedChildrenList.ToArray().Where(i => items.All(n => !i.Equals(n)));
+                    var itemsToRemove = CachedChildrenList.ToArray().Where(i => items.All(n => !i.Node.Equals(n.Node)));
                     foreach (var item in itemsToRemove)
                         CachedChildrenList.Remove(item);
 
