@@ -231,9 +231,9 @@ namespace Vallalia.Core.UI.Entities
             var current = GetValidityByDate(stichtag.Value);
             if (current == null)
                 throw new InvalidOperationException($" Es gibt das gesuchte Item nicht: {nameof(CurrentItem)}");
-            // This compares the whole stored value, not only the date, so a cut-off carrying a
-            // time of day never matches here and falls through to the split below.
-            if (current.GueltigAb.Date == stichtag.Value)
+            // Only the date is compared, so a cut-off carrying a time of day on the first day of
+            // the range updates that range instead of splitting it.
+            if (current.GueltigAb.Date == stichtag.Value.Date)
             {
                 CurrentItem = UpdateStichtagDaten(current.Id, Parent, CurrentItem);
                 UpdateProperties();
