@@ -33,7 +33,7 @@ namespace Vallalia.Core.UI.Entities
 		/// Property names that change notifications never record; replaced as a whole by
 		/// SetExclusionChangedPropertiesFromEigenschaft.
 		/// </summary>
-		private readonly List<string> _exclusionChangedPropertiesFromEigenschaft = new List<string>();
+		private List<string> _exclusionChangedPropertiesFromEigenschaft = new List<string>();
 
 		/// <summary>
 		/// Keyed by property name, so repeated changes to one property keep only the latest new
@@ -233,11 +233,12 @@ namespace Vallalia.Core.UI.Entities
 			protected internal set
 			{
 				// Setting an id that differs from the entity's own drops the entity, because id
-				// and entity must agree; the entity stays subscribed since no unwire happens here.
+				// and entity must agree; the dropped entity is unsubscribed first.
 				if (value != _eigenschaftId)
 				{
 					if (_eigenschaft != null && _eigenschaft.Id != value)
 					{
+						UnwireEigenschaft();
 						_eigenschaft = default(T);
 						ResetChangedPropertiesFromEigenschaft();
 					}
@@ -318,15 +319,18 @@ namespace Vallalia.Core.UI.Entities
 		}
 
 		/// <summary>
-		/// MemberwiseClone copies the event subscription state and change dictionary by reference;
-		/// assigning a cloned entity then rewires the copy to its own entity. Throws if Eigenschaft
-		/// is null.
+		/// MemberwiseClone copies the event subscription state; the change dictionary and exclusion
+		/// list get their own copies, and assigning a cloned entity then rewires the copy to its own
+		/// entity. Throws if Eigenschaft is null.
 		/// </summary>
 		public new object Clone()
 		{
 			var view = (ValidityStichtagZuordnung<T>)MemberwiseClone();
 
 			//Neue Referenzen
+			view._changedPropertiesFromEigenschaft =
+				new System.Collections.Generic.Dictionary<string, ChangedPropertyWithValues>(_changedPropertiesFromEigenschaft);
+			view._exclusionChangedPropertiesFromEigenschaft = new List<string>(_exclusionChangedPropertiesFromEigenschaft);
 			view.Eigenschaft = (T)Eigenschaft.Clone();
 
 			return view;
