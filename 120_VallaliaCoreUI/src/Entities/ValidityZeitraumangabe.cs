@@ -61,15 +61,15 @@ namespace Vallalia.Core.UI.Entities
 				if (value > DateTime.MinValue)
 				{
 					//Nur das Datum
-					_gueltigAb = value.Date;
+					value = value.Date;
 				}
 				else
 				{
-					_gueltigAb = DateTime.MinValue;
+					value = DateTime.MinValue;
 				}
 
-				// The field already holds the new value here, so whether SetProperty raises a
-				// notification depends on its comparison with the raw value passed in.
+				// SetProperty stores the normalized value and raises the notification when it
+				// differs from the current field.
 				SetProperty(ref _gueltigAb, value);
 
 				//Nun verschiebe ich automatisch bei Bedarf das jeweils andere Datum
@@ -99,11 +99,11 @@ namespace Vallalia.Core.UI.Entities
 				if (value > DateTime.MinValue && value < DateTime.MaxValue)
 				{
 					//Nur das Datum
-					_gueltigBis = value.Date;
+					value = value.Date;
 				}
 				else
 				{
-					_gueltigBis = DateTime.MaxValue;
+					value = DateTime.MaxValue;
 				}
 
 				SetProperty(ref _gueltigBis, value);
