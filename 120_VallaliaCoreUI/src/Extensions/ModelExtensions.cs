@@ -35,7 +35,7 @@ namespace Vallalia.Core.UI.Extensions
             if (interfacesV1.All(x => x.Name != typeof(TModel).Name))
                 return;
 
-            var propertyInfo = instance.GetType().GetProperties();
+            var propertyInfo = instance.GetType().GetProperties().Where(x => x.CanRead && x.GetIndexParameters().Length == 0);
 
             foreach (var p in propertyInfo)
             {
