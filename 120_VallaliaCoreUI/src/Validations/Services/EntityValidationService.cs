@@ -131,7 +131,12 @@ namespace Vallalia.Core.UI.Validations.Services
       IEntityValidation entityValidation = GetEntityValidation(entity);
 
       if (entityValidation == null)
+      {
+        if (string.IsNullOrEmpty(propertyName) && withChildren)
+          ValidateChildrenEntity(entity);
+
         return;
+      }
 
       if (string.IsNullOrEmpty(propertyName))
       {

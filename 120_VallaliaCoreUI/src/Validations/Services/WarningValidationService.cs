@@ -113,7 +113,12 @@ namespace Vallalia.Core.UI.Validations.Services
       IWarningValidation warningValidation = GetWarningValidation(entity);
 
       if (warningValidation == null)
+      {
+        if (string.IsNullOrEmpty(propertyName) && withChildren)
+          ValidateChildrenEntity(entity);
+
         return;
+      }
 
       if (string.IsNullOrEmpty(propertyName))
       {
