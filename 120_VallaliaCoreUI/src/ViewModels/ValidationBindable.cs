@@ -456,11 +456,13 @@ namespace Vallalia.Core.UI.ViewModels
             // Property names are captured before clearing, because after Clear() no keys remain to
             // notify. Union removes duplicates, so each property is notified once.
             var names = _fieldErrors.Select(x => x.Key)
+                .Union(_typeConvertErrors.Select(x => x.Key))
                 .Union(_entityErrors.Select(x => x.Key))
                 .Union(_warningValidations.Select(x => x.Key)).ToList();
 
             // The dictionaries are emptied before ErrorsChanged is raised, so handlers that call
             // GetErrors already see the cleared state.
+            _typeConvertErrors.Clear();
             _fieldErrors.Clear();
             _entityErrors.Clear();
             _warningValidations.Clear();
@@ -475,11 +477,13 @@ namespace Vallalia.Core.UI.ViewModels
         public void ClearAllErrors()
         {
             var names = _fieldErrors.Select(x => x.Key)
+                .Union(_typeConvertErrors.Select(x => x.Key))
                 .Union(_entityErrors.Select(x => x.Key))
                 .Union(_warningValidations.Select(x => x.Key)).ToList();
 
             _fieldErrors.Clear();
             _entityErrors.Clear();
+            _typeConvertErrors.Clear();
             NotifyPropertyChanging(nameof(HasErrors));
             foreach (var name in names)
             {
