@@ -11,7 +11,7 @@ namespace Vallalia.Core.UI.ViewModels
     class ValidationResultEqualityComparer : IEqualityComparer<ValidationResult>
     {
         public bool Equals(ValidationResult x, ValidationResult y) {
-            return x.ErrorMessage.Equals(y.ErrorMessage) || x.MemberNames.Equals(y.MemberNames);
+            return x.ErrorMessage.Equals(y.ErrorMessage) && x.MemberNames.SequenceEqual(y.MemberNames);
         }
 
         public int GetHashCode(ValidationResult obj) {
