@@ -236,6 +236,9 @@ namespace Vallalia.Core.UI.ViewModels
                         // above zero. Example: true, true, false leaves 1, so it stays busy until
                         // the second false. The lock keeps concurrent increments and decrements
                         // from overwriting each other.
+                        if (!value && _isBusy <= 0)
+                            throw new InvalidOperationException($"{nameof(IsBusy)} darf nicht kleiner als 0 werden.");
+
                         SetProperty(ref _isBusy, _isBusy + (value ? 1 : -1));
 
                         // Die Zählung darf nie kleiner als Null werden. Sonst hat man
