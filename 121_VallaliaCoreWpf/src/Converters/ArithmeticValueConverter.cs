@@ -17,9 +17,9 @@ namespace Vallalia.Core.Wpf.Converters {
 
 			string operandString = parameter.ToString().Substring(1);
 			double operand;
-			// Parsing uses the current thread culture, not the culture argument, so the decimal
-			// separator must match it.
-			if(!double.TryParse(operandString, out operand)) throw new ArgumentException("operand ist nicht in double convertierbar");
+			// The operand is parsed with the invariant culture, not the culture argument, so the
+			// decimal separator is a dot.
+			if(!double.TryParse(operandString, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out operand)) throw new ArgumentException("operand ist nicht in double convertierbar");
 
 
 			double basis;
