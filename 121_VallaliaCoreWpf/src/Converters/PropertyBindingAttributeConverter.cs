@@ -19,6 +19,9 @@ namespace Vallalia.Core.Wpf.Converters {
 		/// </summary>
 		private WeakReference _source;
 		private WeakReference _target;
+		private WeakReference _subscribedSource;
+		private PropertyChangedEventHandler _sourceChangedHandler;
+		private PropertyChangingEventHandler _sourceChangingHandler;
 
 		protected virtual object Source {
 			get => _source == null ? null : (_source.IsAlive ? _source.Target : null);
@@ -56,18 +59,21 @@ namespace Vallalia.Core.Wpf.Converters {
 					// Subscribes only when the DataContext's own type declares the first path
 					// property, not a base type.
 					if(first != null && Source.GetType() == first.DeclaringType && Source is INotifyPropertyChanged) {
+						_subscribedSource = new WeakReference(Source);
 						if (Source is INotifyPropertyChanging) {
-							((INotifyPropertyChanging)Source).PropertyChanging += delegate (object s, PropertyChangingEventArgs e) {
+							_sourceChangingHandler = delegate (object s, PropertyChangingEventArgs e) {
 								if(e.PropertyName == _propertyResolution.First().Name) {
 									ResolveTrueSource();
 								}
 							};
+							((INotifyPropertyChanging)Source).PropertyChanging += _sourceChangingHandler;
 						}
-						((INotifyPropertyChanged)Source).PropertyChanged += delegate (object s, PropertyChangedEventArgs e) {
+						_sourceChangedHandler = delegate (object s, PropertyChangedEventArgs e) {
 							if(e.PropertyName == _propertyResolution.First().Name) {
 								ResolveTrueSource();
 							}
 						};
+						((INotifyPropertyChanged)Source).PropertyChanged += _sourceChangedHandler;
 					}
 
 					// GetProperty takes the whole path as one name, so it only matches a
@@ -81,6 +87,13 @@ namespace Vallalia.Core.Wpf.Converters {
 			// previous state.
 			Target.DataContextChanged += delegate (object s, DependencyPropertyChangedEventArgs e) {
 				if(Target?.DataContext == null) return;
+				if(_subscribedSource?.Target is INotifyPropertyChanged previous && _sourceChangedHandler != null)
+					previous.PropertyChanged -= _sourceChangedHandler;
+				if(_subscribedSource?.Target is INotifyPropertyChanging previousChanging && _sourceChangingHandler != null)
+					previousChanging.PropertyChanging -= _sourceChangingHandler;
+				_subscribedSource = null;
+				_sourceChangedHandler = null;
+				_sourceChangingHandler = null;
 				DataContext = Target.DataContext;
 				Source = Target.DataContext;
 
@@ -89,12 +102,15 @@ namespace Vallalia.Core.Wpf.Converters {
 					PropertyInfo first = _propertyResolution.FirstOrDefault();
 
 					// Only PropertyChanged is watched here, unlike in the constructor.
-					if(first != null && Source.GetType() == first.DeclaringType && Source is INotifyPropertyChanged source)
-						source.PropertyChanged += delegate (object __, PropertyChangedEventArgs args) {
+					if(first != null && Source.GetType() == first.DeclaringType && Source is INotifyPropertyChanged source) {
+						_sourceChangedHandler = delegate (object __, PropertyChangedEventArgs args) {
 							if(args.PropertyName == _propertyResolution.First().Name) {
 								ResolveTrueSource();
 							}
 						};
+						_subscribedSource = new WeakReference(source);
+						source.PropertyChanged += _sourceChangedHandler;
+					}
 
 					Property = GetPropertyInfoFromTypeAndNullableType(Source, path);
 				}
