@@ -433,12 +433,13 @@ namespace IFilterTextReader
                         var embeddedImages = GetImagesFromPdfDict(pdf.GetPageN(p), pdf);
                         for (int i = 1; i <= embeddedImages.Count; i++)
                         {
+                            string? tempFile = null;
                             try
                             {
                                 // GetTempFileName creates an empty file. It is deleted, and the
                                 // name with ".tif" appended is used instead, so the helper chooses
                                 // the image path by the extension.
-                                string tempFile = Path.GetTempFileName();
+                                tempFile = Path.GetTempFileName();
                                 File.Delete(tempFile);
                                 tempFile += ".tif";
                                 embeddedImages[i - 1].Save(tempFile);
@@ -453,6 +454,8 @@ namespace IFilterTextReader
                             }
                             catch
                             {
+                                if (tempFile is not null)
+                                    try { File.Delete(tempFile); } catch { }
                                 // wenn das Einlesen der Grafiken per OCR nicht klappen sollte, 
                                 // brauchen wir eben hier nicht mehr tun 
                             }
@@ -476,7 +479,7 @@ namespace IFilterTextReader
             try
             {
                 string pipeName = Guid.NewGuid().ToString("N");
-                Process myProcess = new()
+                using Process myProcess = new()
                 {
                     StartInfo =
                     {
@@ -558,7 +561,7 @@ namespace IFilterTextReader
                     }
                     // Join only after a normal exit, so the callback has finished setting the text
                     // before the caller reads it.
-                    t1.Join();
+                    t1.Join(timeout);
                 }
 
                 // The fixed codes do not overlap with each other: -200 means timeout and -100
