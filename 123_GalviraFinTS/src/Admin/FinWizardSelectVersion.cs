@@ -174,6 +174,7 @@ namespace Galvira.FinTS.Admin
         private void _FillInSecProc(string sSecProcCode, int nSecProcVersion)
         {
             m_aProfileComboBox.Items.Clear();
+            m_aProfileComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
             switch (sSecProcCode)
             {
                 case "DDV":
@@ -193,6 +194,7 @@ namespace Galvira.FinTS.Admin
                 default:
                     // For other security methods the list stays empty and disabled, so reading it
                     // back gives 0.
+                    m_aProfileComboBox.DropDownStyle = ComboBoxStyle.DropDown;
                     m_aProfileComboBox.Text = "Nicht zutreffend";
                     m_aProfileComboBox.Enabled = false;
                     break;
