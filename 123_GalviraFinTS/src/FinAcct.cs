@@ -377,7 +377,10 @@ public class FinAcct : FinPersist {
 	/// the same CountryCode, BankCode and SubAcctCharacteristic.
 	/// </remarks>
 	public override bool Equals(object obj) {
-		FinAcct aAcct = (FinAcct) obj;
+		FinAcct aAcct = obj as FinAcct;
+		if (aAcct == null) {
+			return false;
+		}
 		
 		return  FinUtil.CompareAcctNo(m_sAcctNo, aAcct.m_sAcctNo) == 0 &&
 				m_sCountryCode == aAcct.m_sCountryCode &&
