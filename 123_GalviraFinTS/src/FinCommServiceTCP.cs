@@ -100,7 +100,8 @@ namespace Galvira.FinTS
             // Use default port.
             int nPort = 3000;
             int nColonIndex = sCommAddress.LastIndexOf(':');
-            if (nColonIndex >= 0)
+            if ((nColonIndex >= 0) &&
+                ((sCommAddress.IndexOf(':') == nColonIndex) || (sCommAddress[nColonIndex - 1] == ']')))
             {
                 // Explicit port is specified, so strip it from address for now.
                 try
@@ -171,6 +172,14 @@ namespace Galvira.FinTS
 			catch (SocketException xSocket)
 			{
 				_RethrowSocketException(xSocket);
+			}
+			finally
+			{
+				if ((m_nState != FinCommServiceState.Connected) && (m_aTcpClient != null))
+				{
+					m_aTcpClient.Close();
+					m_aTcpClient = null;
+				}
 			}
         }
 
@@ -296,6 +305,14 @@ namespace Galvira.FinTS
             {
                 IPHostEntry aHostEntry = Dns.GetHostEntry(sCommAddress);
                 IPAddress aIPAddress = aHostEntry.AddressList[0];
+                foreach (IPAddress aAddress in aHostEntry.AddressList)
+                {
+                    if (aAddress.AddressFamily == AddressFamily.InterNetwork)
+                    {
+                        aIPAddress = aAddress;
+                        break;
+                    }
+                }
                 return aIPAddress;
             }
             catch (SocketException xSocket)
