@@ -130,7 +130,7 @@ namespace Galvira.FinTS
             long nBeneficOrDebtBankCode = long.Parse(aRemitt.PayeePayerAcct.BankCode);
 
             decimal nAmountDec = aRemitt.Amount.Value;
-            // Amount in cents, e.g. 12.34 becomes 1234; the cast to int later truncates any
+            // Amount in cents, e.g. 12.34 becomes 1234; the cast to long later truncates any
             // fraction below one cent.
             decimal nAmount = nAmountDec * 100;
 
@@ -179,7 +179,7 @@ namespace Galvira.FinTS
             _AppendNum((string)null, 11);
             _AppendNum(aRemitt.OrderingCustAcct.BankCode, 8);
             _AppendNum(aRemitt.OrderingCustAcct.AcctNo, 10);
-            _AppendNum((int)nAmount, 11);
+            _AppendNum((long)nAmount, 11);
             _AppendAlpha((string)null, 3);
             _AppendAlpha(aRemitt.PayeePayerName1, 27);
             _AppendAlpha((string)null, 8);
