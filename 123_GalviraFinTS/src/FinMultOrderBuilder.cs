@@ -121,9 +121,9 @@ namespace Galvira.FinTS
             int nCountOffset = aDataBuffer.Offset + aDataBuffer.Length - 128 + 10;
             int nTransferValueOffset = aDataBuffer.Offset + aDataBuffer.Length - 128 + 64;
 
-            // Reads a fixed position of the A record assuming the buffer starts at offset 0; an
+            // Reads a fixed position of the A record relative to the buffer offset; an
             // all-blank field means no execution date, so today is used.
-            string sOrderingCustAcct = System.Text.Encoding.ASCII.GetString(aBytes, 95, 8);
+            string sOrderingCustAcct = System.Text.Encoding.ASCII.GetString(aBytes, aDataBuffer.Offset + 95, 8);
             string sCount = System.Text.Encoding.ASCII.GetString(aBytes, nCountOffset, 7);
             string sOrderingCustAcctBankCode = System.Text.Encoding.ASCII.GetString(aBytes, nOrderingCustAcctOffset, 17);
             string sTransferValue = System.Text.Encoding.ASCII.GetString(aBytes, nTransferValueOffset, 13);
