@@ -300,9 +300,9 @@ namespace Galvira.FinTS
 			CardDataObject			aRootDO;
 
 			aRootDO = _GenerateContactDataObject(aContact);
-            // The cache is updated before the card write, so if ZkaWriteNotepad fails the cache
-            // and the card disagree until release.
-            m_vaNotepadRecords[nContactIndex] = aRootDO;
+            // The cached record is dropped before the card write, so the next read takes the
+            // record from the card.
+            m_vaNotepadRecords[nContactIndex] = null;
 
 			vbData = aRootDO.Generate(CardDataObjectEncoding.Iso7816);
 			m_aSigApi.ZkaWriteNotepad(nContactIndex + 1, vbData);
