@@ -150,7 +150,12 @@ namespace Galvira.FinTS
 
       int nIndex = _Locate(nDEG+1, 1);
       // The index is the insertion point of (nDEG+1, 1), so the element before it is the last one
-      // at or before nDEG. If nIndex is 0 there is no element before it, so this throws.
+      // at or before nDEG. If nIndex is 0 there is no element before it, so the result is 0.
+      if (nIndex == 0)
+      {
+        return 0;
+      }
+
       FinDataElement mvaDE = m_vaDataElement[nIndex-1];
 
       if (mvaDE.DEG == nDEG)
@@ -262,6 +267,11 @@ namespace Galvira.FinTS
 
             // The binary payload is taken raw, without scanning, because it may contain delimiter
             // bytes. The offset and the remaining length then skip over it.
+            if (mvaScanner.BinLength > nLength)
+            {
+              throw new FinParseException(FinParseExceptionCode.IncompleteSegment, "End of data inside of segment.");
+            }
+
             _AddBinaryElement(vbSegmentBytes, nOffset, mvaScanner.BinLength, mvaScanner.DEG, mvaScanner.GD);
 
             nOffset += mvaScanner.BinLength;
