@@ -160,6 +160,8 @@ namespace Galvira.FinTS
 
             int nTxInfCount = aTxInfs.Count;
             int nMaxTxInfCount = MaxNumberOfTransactions;
+            if (nMaxTxInfCount > 0 && nTxInfCount > nMaxTxInfCount)
+                throw new ArgumentException("SEPA document contains too many TxInf!");
 
             // Batch booking only has meaning for multiple orders, so single orders clear it before
             // the remittance data is serialized.
