@@ -101,10 +101,10 @@ namespace Galvira.FinTS
 						if (sChallenge.StartsWith("CHLGUC  ")  &&  sChallenge.Length > 12)
 						{
 							int nLength							= FinUtil.TryParseInt32(sChallenge.Substring(8,4),0);
-							// The challenge must be longer than 12 + nLength, so data that fills
-							// the string exactly to its end is not split off. An unparsable length
+							// The challenge must hold at least 12 + nLength characters, so data that
+							// fills the string exactly to its end is also split off. An unparsable length
 							// becomes 0 and leaves the challenge as it is.
-							if (nLength > 0  &&  sChallenge.Length > 12 + nLength)
+							if (nLength > 0  &&  sChallenge.Length >= 12 + nLength)
 							{
 								m_aChallengeInfo.ChallengeHHDUC	= sChallenge.Substring(12,nLength);
 								sChallenge						= sChallenge.Substring(12 + nLength); 
