@@ -29,6 +29,8 @@ namespace Galvira.FinTS.Forms
 		private FinDocketIcon		m_nAppendScriptIcon;
 		private string				m_sAppendScriptText;
 		private string				m_sTraceText;
+		[NonSerialized]
+		private readonly object		m_aInvokeLock = new object();
 
 		private TabControl			m_aTabControl;
 		private TabPage				m_aDocketTabPage;
@@ -285,7 +287,8 @@ namespace Galvira.FinTS.Forms
 				throw new ObjectDisposedException("FinDocketForm");
 
 			// The state is checked on the calling thread before marshalling, so a cross-thread
-			// Cancel can pass this check while the UI thread changes state just before it runs.
+			// Cancel can pass this check while the UI thread changes state just before it runs;
+			// Delegate_Cancel checks it again on the UI thread.
 			if (m_nState != FinDocketState.Running)
 				throw new InvalidOperationException();
 
@@ -317,11 +320,14 @@ namespace Galvira.FinTS.Forms
 			if (this.InvokeRequired)
 			{
 				// The icon and text go through fields because Delegate_Append takes no arguments;
-				// Invoke blocks until the UI thread has read them, but two worker threads calling
-				// together could overwrite each other's values.
-				m_nAppendScriptIcon = nIcon;
-				m_sAppendScriptText = sText;
-				this.Invoke(new MethodInvoker(Delegate_Append));
+				// Invoke blocks until the UI thread has read them, and the lock keeps other worker
+				// threads from overwriting them meanwhile.
+				lock (m_aInvokeLock)
+				{
+					m_nAppendScriptIcon = nIcon;
+					m_sAppendScriptText = sText;
+					this.Invoke(new MethodInvoker(Delegate_Append));
+				}
 			}
 			else
 			{
@@ -342,8 +348,11 @@ namespace Galvira.FinTS.Forms
 			// too, unlike Append.
 			if (this.InvokeRequired)
 			{
-				m_sTraceText = sText;
-				this.Invoke(new MethodInvoker(Delegate_Trace));
+				lock (m_aInvokeLock)
+				{
+					m_sTraceText = sText;
+					this.Invoke(new MethodInvoker(Delegate_Trace));
+				}
 			}
 			else
 			{
@@ -365,8 +374,11 @@ namespace Galvira.FinTS.Forms
 			sText += Environment.NewLine;
 			if (this.InvokeRequired)
 			{
-				m_sTraceText = sText;
-				this.Invoke(new MethodInvoker(Delegate_Trace));
+				lock (m_aInvokeLock)
+				{
+					m_sTraceText = sText;
+					this.Invoke(new MethodInvoker(Delegate_Trace));
+				}
 			}
 			else
 			{
@@ -395,7 +407,8 @@ namespace Galvira.FinTS.Forms
 
 		private void Delegate_Cancel()
 		{
-			_Cancel();
+			if (m_nState == FinDocketState.Running)
+				_Cancel();
 		}
 
 		private void Delegate_Append()
