@@ -775,6 +775,7 @@ namespace Galvira.FinTS.Online
             if (aContact.IsRDH && aContact.GetBankKey(FinSecureKeyType.BankCipheringKey) == null) {
                 oRes = _InitBankKeys(aContact);
                 if (oRes != FinOnlineBankingResult.Success) {
+                    _DisposeDialog();
                     return oRes;
                 }
                 aContact.ActivateBankKeys();
@@ -824,6 +825,8 @@ namespace Galvira.FinTS.Online
                     switch (nInitMsgResult)
                     {
                     case FinMessageResult.Success:
+                        // The Sync dialog is signed off, so only a later pass can still succeed.
+                        oRes = FinOnlineBankingResult.Failed;
                         // A Sync dialog that succeeded but still left no system ID cannot be
                         // improved by retrying, so the loop stops.
                         if (aContact.NeedCustSysID) {
@@ -1859,11 +1862,13 @@ namespace Galvira.FinTS.Online
 
             bool valueChanged = false;
             try {
-                var webClient = new WebClient();
                 var urlBuilder = new UriBuilder(BankInfoURL);
                 // Only the bank code is sent to the lookup service, and XML format is requested.
                 urlBuilder.Query = "bankCode=" + aContact.BankCode + "&format=XML";
-                string xmlText = webClient.DownloadString(urlBuilder.Uri);
+                string xmlText;
+                using (var webClient = new WebClient()) {
+                    xmlText = webClient.DownloadString(urlBuilder.Uri);
+                }
 
                 var xmlDoc = new XmlDocument();
                 // A null resolver keeps the parser from fetching any external resource referenced
