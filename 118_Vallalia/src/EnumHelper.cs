@@ -63,10 +63,10 @@ namespace Vallalia
 
         private static void SetFirstItemInList<T>(IList<KeyValuePair<T, string>> list, T firstItem) where T : struct, Enum, IConvertible
         {
-            // SingleOrDefault throws if two members share the same value (aliases), since both
-            // match firstItem. When nothing matches it returns default(KeyValuePair), which the
-            // Contains check then rejects.
-            var item = list.SingleOrDefault(x => Equals(x.Key, firstItem));
+            // FirstOrDefault takes the first match if two members share the same value (aliases).
+            // When nothing matches it returns default(KeyValuePair), which the Contains check then
+            // rejects.
+            var item = list.FirstOrDefault(x => Equals(x.Key, firstItem));
             // Leaves the order untouched when firstItem is not in the list.
             if (!list.Contains(item)) return;
             list.Remove(item);

@@ -48,7 +48,7 @@ namespace Vallalia.Common.OsTools.Misc
 			IList<KeyValuePair<T, string>> pairs = GetOrderedKeys(getNameFunc);
 			// Moves the chosen member to the front. The rest keep their sorted order. If the
 			// member is not in the list, nothing moves.
-			KeyValuePair<T, string> item = pairs.SingleOrDefault(x => Equals(x.Key, firstItem));
+			KeyValuePair<T, string> item = pairs.FirstOrDefault(x => Equals(x.Key, firstItem));
 			if (pairs.Contains(item))
 			{
 				pairs.Remove(item);
@@ -68,7 +68,7 @@ namespace Vallalia.Common.OsTools.Misc
 			where T : struct, IConvertible
 		{
 			IList<KeyValuePair<T, string>> pairs = GetOrderedValues(getNameFunc);
-			KeyValuePair<T, string> item = pairs.SingleOrDefault(x => Equals(x.Key, firstItem));
+			KeyValuePair<T, string> item = pairs.FirstOrDefault(x => Equals(x.Key, firstItem));
 			if (pairs.Contains(item))
 			{
 				pairs.Remove(item);
