@@ -74,7 +74,7 @@ namespace Vallalia.Core.UI.Controls
                         {
                             command.Execute(tb.Text);
                         }
-                        else if (isSollHaben == false)
+                        else if (isSollHaben == false && tb.ValueIsValid(tb.Text))
                         {
                             // The dynamic cast resolves Math.Abs against the runtime type of the
                             // parsed value, e.g. -12.50 becomes 12.50; ToString drops the mask
