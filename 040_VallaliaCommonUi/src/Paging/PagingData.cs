@@ -112,6 +112,7 @@ namespace Vallalia.Common.Ui.Paging
                 _pageIndex = value;
 
                 OnPropertyChanged(nameof(PageIndex));
+                OnPropertyChanged(nameof(PageNumber));
                 OnPropertyChanged(nameof(PagingText));
 
                 // Loads on a thread-pool task, so ItemsSource and its events arrive off the

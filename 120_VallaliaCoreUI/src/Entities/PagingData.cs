@@ -128,13 +128,14 @@ namespace Vallalia.Core.UI.Entities
         {
             // Except uses default equality rather than Id, returns a lazy query, and also drops
             // duplicate elements.
+            var oldCount = ItemsSource.Cast<T>().Count();
             ItemsSource = Remove(ItemsSource.Cast<T>(), item);
-            // ItemsCount becomes the number of items held in ItemsSource, which is the loaded
-            // page. The comparison skips the setter's MaxPageIndex and PagingText notifications
-            // when nothing changed.
-            if (ItemsSource?.Cast<T>()?.Count() != ItemsCount)
+            // ItemsCount changes by the number of items that left the loaded page. The comparison
+            // skips the setter's MaxPageIndex and PagingText notifications when nothing changed.
+            var newCount = ItemsSource.Cast<T>().Count();
+            if (newCount != oldCount)
             {
-                ItemsCount = ItemsSource.Cast<T>().Count();
+                ItemsCount += newCount - oldCount;
             }
         }
 
@@ -147,10 +148,12 @@ namespace Vallalia.Core.UI.Entities
             where T : IPresentationEntity
         {
             // Concat is lazy, so ItemsSource becomes a query over the previous sequence.
+            var oldCount = ItemsSource.Cast<T>().Count();
             ItemsSource = Add(ItemsSource.Cast<T>(), item);
-            if (ItemsSource?.Cast<T>()?.Count() != ItemsCount)
+            var newCount = ItemsSource.Cast<T>().Count();
+            if (newCount != oldCount)
             {
-                ItemsCount = ItemsSource.Cast<T>().Count();
+                ItemsCount += newCount - oldCount;
             }
         }
 
@@ -219,6 +222,7 @@ namespace Vallalia.Core.UI.Entities
                 _pageIndex = value;
 
                 NotifyPropertyChanged("PageIndex");
+                NotifyPropertyChanged("PageNumber");
                 NotifyPropertyChanged("PagingText");
 
                 // The setter returns before the page is loaded. ItemsSource is then set from a
