@@ -37,6 +37,25 @@ namespace Vallalia.Tests.DrariRiaParts
         }
 
         [Fact]
+        public void AFormulaUsedTwiceInAnotherIsComputedAndNoEndlessLoop()
+        {
+            var umsatz = new KundeninfoWert { Id = 1, Bezeichnung = "Umsatz", Datentyp = KundeninfoDatentyp.Numerisch };
+            var doppelt = new KundeninfoWert { Id = 2, Bezeichnung = "Doppelt", Datentyp = KundeninfoDatentyp.Formel, Formel = "{1}*2" };
+            var summe = new KundeninfoWert { Id = 3, Bezeichnung = "Summe", Datentyp = KundeninfoDatentyp.Formel, Formel = "{2}+{2}" };
+            var gruppe = new KundeninfoGruppe { Id = 12, Bezeichnung = "Kennzahlen" };
+            gruppe.Values.Add(umsatz);
+            gruppe.Values.Add(summe);
+            gruppe.Values.Add(doppelt);
+            var werte = new Dictionary<long, KundeninfoWertPerson> { { 1, new KundeninfoWertPerson { KundeninfoWert = umsatz, WertNumerisch = 100m } } };
+
+            using (var calc = new KundeninfoCalc(new[] { gruppe }, werte))
+                calc.CalcStructure();
+
+            Assert.Null(doppelt.CalcErrorMsg);
+            Assert.Equal(400m, werte[3].WertNumerisch);
+        }
+
+        [Fact]
         public void FormulaReferringToItselfIsReportedAsEndlessLoop()
         {
             var zirkel = new KundeninfoWert { Id = 4, Bezeichnung = "Zirkel", Datentyp = KundeninfoDatentyp.Formel, Formel = "{4}+1" };

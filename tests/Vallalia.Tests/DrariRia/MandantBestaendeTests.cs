@@ -74,6 +74,20 @@ namespace Vallalia.Tests.DrariRiaParts
             Assert.NotEqual(string.Empty, versicherung.Error);
         }
 
+        [Fact]
+        public void ARepaymentPlanEndsWhenTheLoanIsPaidOff()
+        {
+            var mandant = new Mandant { Id = 7, PersonLoaded = true, WirtschaftsjahreLoaded = true };
+            var darlehen = new MdBestandDarlehen { Mandant = mandant, MandantLoaded = true, Art = MdBestandDarlehenart.ZinsTilgung, Darlehensumme = 100000m,
+                Tilgungsprozentsatz = 3m, Beginndatum = new DateTime(2024, 1, 1), Laufzeit = 3, Laufzeitart = MdBestandLaufzeitart.Jahre };
+
+            var tilgungen = TilgungsdarlehenManager.LoadPlanungTilgungsdarlehenCollection(darlehen, "W:").Where(i => i.Typ == DarlehenItemTyp.Tilgung).ToList();
+
+            Assert.Equal(34, tilgungen.Count);
+            Assert.Equal(1000m, tilgungen.Last().Betrag);
+            Assert.Equal(0m, tilgungen.Last().Restbetrag);
+        }
+
         private VallaliaDbConnection Open()
         {
             var server = new NpgsqlConnectionStringBuilder(adminConnectionString);

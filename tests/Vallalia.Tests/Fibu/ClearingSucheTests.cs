@@ -72,6 +72,32 @@ namespace Vallalia.Tests.Fibu
             Assert.Equal(zeilen[0].Id, zeilen[1].HauptbuchungId);
         }
 
+        [Fact]
+        public void ATextWithOnlyUnknownTagsIsImportedAsOneFreeTextElement()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            string dbConnectionString = new NpgsqlConnectionStringBuilder(adminConnectionString) { Database = database }.ConnectionString;
+            Execute(dbConnectionString,
+                "CREATE TABLE clearingsucheneu (Art integer, Beleg text, Betrag numeric, Buchungstext text, GueltigBis timestamp, " +
+                "Kostenstelle integer, Kostentraeger integer, KZSollHaben text, Steuerschluessel smallint, Gegenkonto integer, " +
+                "Idx integer, Suchtext text, zuIdx integer);" +
+                "INSERT INTO clearingsucheneu VALUES (1, '', 50, 'Abschlag |xy|', '2030-12-31', 0, 0, 'S', 0, 4210, 1, 'ABSCHLAG', 0);");
+
+            var server = new NpgsqlConnectionStringBuilder(adminConnectionString);
+            using (var con = new VallaliaDbConnection(server.Host, server.Port, server.Username, server.Password ?? string.Empty, database))
+            using (var pool = new ManagerPool("W:", con))
+                ClearingSucheManager.ImportToPSQL(7, 3, ClearingSucheManager.LoadClearingSuche<ClearingSuche>(con).Values, pool);
+
+            using (var con = new NpgsqlConnection(dbConnectionString))
+            {
+                con.Open();
+                using (var cmd = new NpgsqlCommand("SELECT buchungstext FROM kamsuche WHERE mandantid = 7", con))
+                    Assert.Equal("[{\"Id\":301, \"Cn\":\"CT\", \"Value\":\"Abschlag |xy|\"}]", cmd.ExecuteScalar());
+            }
+        }
+
         public void Dispose()
         {
             if (adminConnectionString == null)

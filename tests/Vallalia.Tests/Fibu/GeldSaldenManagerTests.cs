@@ -62,6 +62,34 @@ namespace Vallalia.Tests.Fibu
             }
         }
 
+        [Fact]
+        public void APartlyPostedDebitEntryLowersTheBankBalanceByItsOpenAmountOnly()
+        {
+            if (adminConnectionString == null)
+                return;
+
+            var db = new NpgsqlConnectionStringBuilder(adminConnectionString) { Database = database }.ConnectionString;
+            Execute(db, "CREATE TABLE sachkonten (kontonummer double precision, kontobezeichnungfibu text, kontenart text, interimskonto bigint);"
+                + "CREATE TABLE clearing (kontonummer double precision, bankleitzahl integer, bankkontonummer bigint, clearingdaten text, dateiextension text, "
+                + "iban text, interimdeb bigint, interimkred bigint, lastschriftpfad text, ueberweisungpfad text, absender text, absender2 text, ausgabeformat integer);"
+                + "CREATE TABLE clearingbuchungen (bankleitzahl integer, kontonummer bigint, kzsollhaben text, datum timestamp, betrag numeric, "
+                + "betragverbucht numeric, kzgeloescht boolean, sammelpos integer);"
+                + "CREATE TABLE kontenwerte (kontonummer double precision, wirtschaftsjahr integer, monat integer, ebwert numeric, pvzsoll numeric, pvzhaben numeric);"
+                + "INSERT INTO sachkonten VALUES (1200, 'Bank', 'b', 0);"
+                + "INSERT INTO clearing (kontonummer, bankleitzahl, bankkontonummer, ausgabeformat) VALUES (1200, 37040044, 532013000, 0);"
+                // a debit of 100, of which 30 are posted already
+                + "INSERT INTO clearingbuchungen VALUES (37040044, 532013000, 'H', '2025-02-10', 100, 30, false, NULL)");
+
+            var server = new NpgsqlConnectionStringBuilder(adminConnectionString);
+            using (var con = new VallaliaDbConnection(server.Host, server.Port, server.Username, server.Password ?? string.Empty, database))
+            {
+                SortedDictionary<ulong, GeldSaldo> salden = GeldSaldenManager.LoadSalden<GeldSaldo>("W:", con, rewPath, new ulong[] { 1200 },
+                    new DateTime(2025, 1, 1), new DateTime(2025, 2, 28), out List<string> messages);
+
+                Assert.Equal(-70m, Assert.Single(salden.Values).Saldo);
+            }
+        }
+
         public void Dispose()
         {
             Directory.Delete(rewPath, true);

@@ -32,5 +32,18 @@ namespace Vallalia.Tests.Fibu
             aktuell.Negativ = KontenzuordnungSaldoEnum.HabenSaldo;
             Assert.Equal(-250.03m, aktuell.GetValue());
         }
+
+        [Fact]
+        public void WorkingCopyOfAClientAssignmentKeepsIgnoringOpeningValues()
+        {
+            var position = new KontenzuordnungBase();
+            position.Mandant.KontenListe.Add(new KontenzuordnungKonto(1200));
+            position.Mandant.IgnoreEbWert = true;
+
+            var aktuell = position.Aktuell;
+            aktuell.KontenListe.GetKonto(1200).SetValue(500m, 40m, 0m);
+            Assert.True(aktuell.IgnoreEbWert);
+            Assert.Equal(40m, aktuell.GetValue());
+        }
     }
 }

@@ -44,6 +44,9 @@ namespace Vallalia.Tests.FinTS
 
             byte[] vbCut = Encoding.ASCII.GetBytes("HKTST:1:1+abc");
             Assert.Throws<FinParseException>(() => new FinSegment().ParseBytes(vbCut, 0, vbCut.Length));
+            // A binary length that runs past the segment into the next one is refused too.
+            byte[] vbOver = Encoding.ASCII.GetBytes("HKTST:1:1+@9@abc'HKNXT:2:1'");
+            Assert.Throws<FinParseException>(() => new FinSegment().ParseBytes(vbOver, 0, 17));
         }
     }
 }

@@ -17,5 +17,14 @@ namespace Vallalia.Tests.Kanzlei
             // Table C (Buchführung): 16000 EUR falls on the 17500 step (67 EUR).
             Assert.Equal(67m, SteuerBeraterVerguetungsVerordnung.GetGebuehr("C", 16000m, new Zehntel(10, 10)));
         }
+
+        [Fact]
+        public void AValueJustAboveALimitIsChargedAtTheNextLimit()
+        {
+            // Table Da (farm area): 40.5 ha falls on the 45 ha step (333 EUR), not on the 40 ha one.
+            Assert.Equal(333m, SteuerBeraterVerguetungsVerordnung.GetGebuehr("Da", 40.5m, new Zehntel(10, 10)));
+            // Table C: 17500.50 EUR falls on the 20000 step (74 EUR).
+            Assert.Equal(74m, SteuerBeraterVerguetungsVerordnung.GetGebuehr("C", 17500.50m, new Zehntel(10, 10)));
+        }
     }
 }

@@ -41,5 +41,18 @@ namespace Vallalia.Tests.Kanzlei
             Assert.Single(gelesen.GetListOfEinstellungen("10001"));
             Assert.Empty(gelesen.GetListOfEinstellungen("10002"));
         }
+
+        [Fact]
+        public void SameNameOfAnotherClientKeepsItsOwnSetting()
+        {
+            var werte = new List<SaveVorlagenProperties> { new SaveVorlagenProperties(Guid.NewGuid(), 1, false, false, false, false, false, 0, 0, 0, 0, 0, 2) };
+            new LoadSaveEinstellungen(laufwerk).SaveEinstellung(new[] { "Jahresabschluss", "10001" }, werte);
+            new LoadSaveEinstellungen(laufwerk).SaveEinstellung(new[] { "Jahresabschluss", "10002" }, werte);
+            new LoadSaveEinstellungen(laufwerk).DeleteEinstellung(new[] { "Jahresabschluss", "10002" });
+
+            var gelesen = new LoadSaveEinstellungen(laufwerk);
+            Assert.Single(gelesen.GetListOfEinstellungen("10001"));
+            Assert.Empty(gelesen.GetListOfEinstellungen("10002"));
+        }
     }
 }

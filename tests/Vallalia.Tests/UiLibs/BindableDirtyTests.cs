@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Generic;
 using Vallalia.Core.UI.Attributes;
+using Vallalia.Core.UI.Entities;
 using Vallalia.Core.UI.ViewModels;
 using Xunit;
 
@@ -32,6 +34,33 @@ namespace Vallalia.Tests.UiLibs
             {
                 yield return Posten;
             }
+        }
+
+        public sealed class Konto : Bindable, IPresentationEntity, ICloneable
+        {
+            private string _bezeichnung;
+
+            public long Id { get; set; }
+            public bool Geloescht { get; set; }
+            public string Bezeichnung { get => _bezeichnung; set => SetProperty(ref _bezeichnung, value); }
+
+            public object Clone() => new Konto { Id = Id, Bezeichnung = Bezeichnung };
+        }
+
+        [Fact]
+        public void ValidityPeriodKeepsDatesAndEachCopyTracksItsOwnChanges()
+        {
+            var zuordnung = new ValidityStichtagZuordnung<Konto>(new Konto { Id = 7, Bezeichnung = "Kasse" });
+            zuordnung.GueltigAb = new DateTime(2020, 3, 5, 14, 30, 0);
+            zuordnung.GueltigBis = new DateTime(2020, 12, 31, 8, 0, 0);
+            Assert.Equal(new DateTime(2020, 3, 5), zuordnung.GueltigAb);
+            Assert.Equal(new DateTime(2020, 12, 31), zuordnung.GueltigBis);
+
+            var kopie = (ValidityStichtagZuordnung<Konto>)zuordnung.Clone();
+            kopie.Eigenschaft.Bezeichnung = "Bank";
+
+            Assert.Empty(zuordnung.GetChangedPropertiesFromEigenschaft());
+            Assert.Equal("Bank", kopie.GetChangedPropertiesFromEigenschaft()[nameof(Konto.Bezeichnung)].NewValue);
         }
 
         [Fact]

@@ -1,7 +1,10 @@
+using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Diagnostics;
 using Microsoft.Extensions.DependencyInjection;
 using Vallalia.Core.UI.Builders;
+using Vallalia.Core.UI.Validations.Entities;
+using Vallalia.Core.UI.Validations.Services;
 using Vallalia.Core.UI.ViewModels;
 using Vallalia.Environments;
 using Vallalia.Environments.Builders;
@@ -48,6 +51,69 @@ namespace Vallalia.Tests.UiLibs
 
             [Required]
             public string Name { get => _name; set => SetProperty(ref _name, value); }
+        }
+
+        public sealed class Posten : ValidationBindable
+        {
+            public decimal Betrag { get; set; }
+        }
+
+        public sealed class Beleg : ValidationBindable
+        {
+            public Posten Posten { get; } = new Posten();
+
+            public override IEnumerable<IBindable> GetChildModels()
+            {
+                yield return Posten;
+            }
+        }
+
+        public sealed class PostenPruefung : EntityValidation<Posten>
+        {
+            public PostenPruefung(object dataContext) : base(dataContext)
+            {
+            }
+
+            public IEnumerable<ValidationResult> Betrag(Posten entity, object value)
+            {
+                if ((decimal)value < 0m)
+                    yield return new ValidationResult("Betrag negativ", new[] { nameof(Betrag) });
+            }
+        }
+
+        public sealed class PostenWarnung : WarningValidation<Posten>
+        {
+            public PostenWarnung(object dataContext) : base(dataContext)
+            {
+            }
+
+            public IEnumerable<ValidationResult> Betrag(Posten entity, object value)
+            {
+                if ((decimal)value == 0m)
+                    yield return new ValidationResult("Betrag 0", new[] { nameof(Betrag) });
+            }
+        }
+
+        [Fact]
+        public void ChildrenAreValidatedUnderAParentWithoutValidationsOfItsOwn()
+        {
+            var entities = new EntityValidationDictionary();
+            entities.EntityValidations[typeof(Posten).FullName] = typeof(PostenPruefung);
+            var warnings = new WarningValidationDictionary();
+            warnings.WarningValidations[typeof(Posten).FullName] = typeof(PostenWarnung);
+            var service = new ValidationService(new FieldValidationService(),
+                dataContext => new EntityValidationService(entities, dataContext),
+                dataContext => new WarningValidationService(warnings, dataContext), null);
+            var beleg = new Beleg();
+
+            service.Validate(beleg);
+            Assert.True(beleg.Posten.HasWarnings);
+            Assert.False(beleg.GetHasErrorsWithChildren());
+
+            beleg.Posten.Betrag = -5m;
+            service.Validate(beleg);
+            Assert.False(beleg.Posten.HasWarnings);
+            Assert.True(beleg.GetHasErrorsWithChildren());
         }
 
         [Fact]
