@@ -49,33 +49,33 @@ namespace Vallalia.Data.Stammdaten.Models
         public string Generate()
         {
             //Erster Versuch: weiter an letzte vorhandene.
-            long num = (_existingNumbers.Count > 0 ? _existingNumbers.Last() : _min) + 1;
+            long nummer = (_existingNumbers.Count > 0 ? _existingNumbers.Last() : _min) + 1;
             // The first attempt continues after the highest existing number. Example: existing
             // 100, 101 and 105 in range 100 to 500 give "106".
-            if (num <= _max)
+            if (nummer <= _max)
             {
                 // "F0" writes the number without decimal places or group separators.
-                return num.ToString("F0");
+                return nummer.ToString("F0");
             }
 
             // Default-Min setzen.
-            num = _min;
+            nummer = _min;
 
             // Sonst alle schleifen und guggn, ob was fehlt.
             foreach (var bNummer in _existingNumbers)
             {
-                //current, num wird die startposition
-                if (bNummer > num + 1)
+                //current, nummer wird die startposition
+                if (bNummer > nummer + 1)
                 {
                     //1 dazu, sieht eleganter aus
-                    var curNum = num + 1;
+                    var curNum = nummer + 1;
                     // Once the highest number is used up, the first gap in the sorted list is
                     // returned. Example: 100, 101, 105, ..., 500 give "102".
                     return curNum.ToString("F0");
                 }
 
-                //Falls kein Fehler kommt, num setzen und weitermachen
-                num = bNummer;
+                //Falls kein Fehler kommt, nummer setzen und weitermachen
+                nummer = bNummer;
             }
 
             // Thrown when neither the number after the highest one nor a gap inside the list is
