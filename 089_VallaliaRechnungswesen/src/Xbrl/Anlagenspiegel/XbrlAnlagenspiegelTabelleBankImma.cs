@@ -91,7 +91,6 @@ namespace Vallalia.Rechnungswesen.Xbrl.Anlagenspiegel
 						break;
 
 					case "allBanks_Prev_periodTanIntan":
-                        // #7361
                         retval.Add(EntwBuchwertEndeVj = new XbrlAnlagenspiegelEntwicklung(this, itm, "Buchwert\r\nzum Ende\r\nder Vorperiode", false, true, true));
 						break;
 
@@ -104,19 +103,19 @@ namespace Vallalia.Rechnungswesen.Xbrl.Anlagenspiegel
 						break;
 
 					case "grossBanksTanIntan.diff":
-						retval.Add(this.EntwAKHKDiffVj = new XbrlAnlagenspiegelEntwicklung(this, itm, "AK/HK Differenz\r\nz.Vorjahr", false, false, false)); // #7139
+						retval.Add(this.EntwAKHKDiffVj = new XbrlAnlagenspiegelEntwicklung(this, itm, "AK/HK Differenz\r\nz.Vorjahr", false, false, false));
 						break;
 
 					case "grossBanksTanIntan.diff.currDiff":
-						retval.Add(this.EntwAKHKWaehrungsdiffVj = new XbrlAnlagenspiegelEntwicklung(this, itm, "AK/HK\r\nWährungsdiff.\r\nz.Vorjahr", false, false, false)); // #7139
+						retval.Add(this.EntwAKHKWaehrungsdiffVj = new XbrlAnlagenspiegelEntwicklung(this, itm, "AK/HK\r\nWährungsdiff.\r\nz.Vorjahr", false, false, false));
 						break;
 
 					case "grossBanksTanIntan.diff.otherDiff":
-						retval.Add(this.EntwAKHKAndereDiffVj = new XbrlAnlagenspiegelEntwicklung(this, itm, "AK/HK Andere\r\nDifferenz\r\nz.Vorjahr", false, false, false)); //#7139
+						retval.Add(this.EntwAKHKAndereDiffVj = new XbrlAnlagenspiegelEntwicklung(this, itm, "AK/HK Andere\r\nDifferenz\r\nz.Vorjahr", false, false, false));
 						break;
 
 					case "grossBanksTanIntan.diff.otherDiff.comment":
-						retval.Add(this.EntwAKHKErlaeuterungDiffVj = new XbrlAnlagenspiegelEntwicklung(this, itm, "AK/HK\r\nErläuterung\r\nDifferenz\r\nz.Vorjahr", false, false, false)); //#7139
+						retval.Add(this.EntwAKHKErlaeuterungDiffVj = new XbrlAnlagenspiegelEntwicklung(this, itm, "AK/HK\r\nErläuterung\r\nDifferenz\r\nz.Vorjahr", false, false, false));
 						break;
 
 					case "grossBanksTanIntan.addition":
@@ -144,19 +143,19 @@ namespace Vallalia.Rechnungswesen.Xbrl.Anlagenspiegel
 						break;
 
 					case "accDeprBanksTanIntan.diff":
-						retval.Add(this.EntwKumAfaDiffVj = new XbrlAnlagenspiegelEntwicklung(this, itm, "kum. AfA\r\nDifferenz\r\nz. Vorjahr", false, false, false)); //#7139
+						retval.Add(this.EntwKumAfaDiffVj = new XbrlAnlagenspiegelEntwicklung(this, itm, "kum. AfA\r\nDifferenz\r\nz. Vorjahr", false, false, false));
 						break;
 
 					case "accDeprBanksTanIntan.diff.currDiff":
-						retval.Add(this.EntwKumAfaWaehrungsdiffVj = new XbrlAnlagenspiegelEntwicklung(this, itm, "kum. AfA\r\nWährungsdiff.\r\nz. Vorjahr", false, false, false)); //#7139
+						retval.Add(this.EntwKumAfaWaehrungsdiffVj = new XbrlAnlagenspiegelEntwicklung(this, itm, "kum. AfA\r\nWährungsdiff.\r\nz. Vorjahr", false, false, false));
 						break;
 
 					case "accDeprBanksTanIntan.diff.otherDiff":
-						retval.Add(this.EntwKumAfaAndereDiffVj = new XbrlAnlagenspiegelEntwicklung(this, itm, "kum. AfA\r\nandere Differenz\r\nz. Vorjahr", false, false, false)); //#7139
+						retval.Add(this.EntwKumAfaAndereDiffVj = new XbrlAnlagenspiegelEntwicklung(this, itm, "kum. AfA\r\nandere Differenz\r\nz. Vorjahr", false, false, false));
 						break;
 
 					case "accDeprBanksTanIntan.diff.otherDiff.comment":
-						retval.Add(this.EntwKumAfaErlaeuterungDiffVj = new XbrlAnlagenspiegelEntwicklung(this, itm, "kum. AfA\r\nErläuterung\r\nDifferenz\r\nz. Vorjahr", false, false, false)); //#7139
+						retval.Add(this.EntwKumAfaErlaeuterungDiffVj = new XbrlAnlagenspiegelEntwicklung(this, itm, "kum. AfA\r\nErläuterung\r\nDifferenz\r\nz. Vorjahr", false, false, false));
 						break;
 
 					case "accDeprBanksTanIntan.DeprPeriod":
@@ -243,7 +242,7 @@ namespace Vallalia.Rechnungswesen.Xbrl.Anlagenspiegel
 			internalGroup++;
 			order.ForEach(x => { if (x != null && x.InternalGroup == 0) x.InternalGroup = internalGroup; });
 
-			//Zuschreibung  (#7138)
+			//Zuschreibung
 			order.Add(this.EntwZuschreibungen);
 			order.Add(this.EntwZuschreibungenBegruendung);
 			internalGroup++;
