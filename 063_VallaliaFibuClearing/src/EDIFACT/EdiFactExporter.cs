@@ -338,9 +338,9 @@ namespace Vallalia.Fibu.Clearing.EDIFACT
         for(int i=0; i < 14; ++i)
         {
           // Lines holding only padding spaces are skipped, so no empty FTX elements are written.
-          if(!string.IsNullOrEmpty(VwZwArrLoesch[(int)i]) && !string.IsNullOrEmpty(VwZwArrLoesch[(int)i].Trim()))
+          if(!string.IsNullOrEmpty(VwZwArrLoesch[i]) && !string.IsNullOrEmpty(VwZwArrLoesch[i].Trim()))
           {
-            nachricht=nachricht + "+" + FilternSegmentString(VwZwArrLoesch[(int)i].Trim());
+            nachricht=nachricht + "+" + FilternSegmentString(VwZwArrLoesch[i].Trim());
           }
         }
         nachricht=nachricht + "'";
