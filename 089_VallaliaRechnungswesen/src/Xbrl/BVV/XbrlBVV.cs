@@ -269,7 +269,7 @@ namespace Vallalia.Rechnungswesen.Xbrl.BVV {
             }
             private set {
                 this.IsDefinedValueNum = value.HasValue;
-                this.valueNum = value ?? (decimal)0.0M;
+                this.valueNum = value ?? 0.0M;
             }
         }
 
@@ -296,7 +296,7 @@ namespace Vallalia.Rechnungswesen.Xbrl.BVV {
             }
             private set {
                 this.IsDefinedValueNumCalculationPosition = value.HasValue;
-                this.valueNumCalculationPosition = value ?? (decimal)0.0M;
+                this.valueNumCalculationPosition = value ?? 0.0M;
             }
         }
 
