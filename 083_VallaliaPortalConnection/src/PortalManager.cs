@@ -27,23 +27,23 @@ namespace Vallalia.Portal.Connection
       // with no statistics rather than stale ones; only DtsStatistik is refilled below.
       mandant.DtsStatistik.Clear();
       mandant.BmStatistik.Clear();
-      string text1 = null;
+      string responseText = null;
       // Query values other than the user id are appended without URL encoding, so they must not
       // contain '&', '=' or spaces.
-      HttpWebRequest request1 = WebRequest.Create(ServerInformation.ScriptMandantenDetails + "?portal=" + this.authInfo.Kanzlei + "&sessID=" + this.authInfo.SessionId + "&userId=" + mandant.UserID + "&lang=" + Thread.CurrentThread.CurrentUICulture.IetfLanguageTag + "&variante=" + 1) as HttpWebRequest;
+      HttpWebRequest request = WebRequest.Create(ServerInformation.ScriptMandantenDetails + "?portal=" + this.authInfo.Kanzlei + "&sessID=" + this.authInfo.SessionId + "&userId=" + mandant.UserID + "&lang=" + Thread.CurrentThread.CurrentUICulture.IetfLanguageTag + "&variante=" + 1) as HttpWebRequest;
       try
       {
-        if (request1 != null)
+        if (request != null)
         {
-          using (var webResponse = (HttpWebResponse) request1.GetResponse())
+          using (var webResponse = (HttpWebResponse) request.GetResponse())
           {
             using (var reader = new StreamReader(webResponse.GetResponseStream() ?? throw new InvalidOperationException(), Encoding.UTF8))
             {
               // ReadToEnd consumes the whole stream, so this loop runs at most once; on an empty
-              // body text1 stays null.
+              // body responseText stays null.
               while (reader.Peek() != -1)
               {
-                text1 = reader.ReadToEnd();
+                responseText = reader.ReadToEnd();
               }
             }
           }
@@ -55,19 +55,19 @@ namespace Vallalia.Portal.Connection
       }
       // An empty body or a body starting with "FEHLER:" is a server-side error; the message after
       // the prefix becomes the exception text.
-      if ((string.IsNullOrEmpty(text1)) || (text1.StartsWith("FEHLER:", StringComparison.Ordinal)))
+      if ((string.IsNullOrEmpty(responseText)) || (responseText.StartsWith("FEHLER:", StringComparison.Ordinal)))
       {
-        var text2 = "Ein unbekannter Fehler ist aufgetreten!";
-        if (!string.IsNullOrEmpty(text1))
+        var message = "Ein unbekannter Fehler ist aufgetreten!";
+        if (!string.IsNullOrEmpty(responseText))
         {
-          text2 = text1.Replace("FEHLER:", "");
+          message = responseText.Replace("FEHLER:", "");
         }
-        throw new InvalidOperationException(text2);
+        throw new InvalidOperationException(message);
       }
       var document = new XmlDocument();
       try
       {
-        document.LoadXml(text1);
+        document.LoadXml(responseText);
         // Each Response/Mandant/DTStat/File element becomes one DtsStatFile; a missing child
         // element yields an empty string instead of failing.
         foreach (XmlNode node in document.SelectNodes("Response/Mandant/DTStat/File"))
@@ -88,12 +88,12 @@ namespace Vallalia.Portal.Connection
     /// </summary>
     public void KeepAlive()
     {
-      HttpWebRequest request1 = WebRequest.Create(ServerInformation.ScriptAlive + "?portal=" + this.authInfo.Kanzlei + "&sessID=" + this.authInfo.SessionId + "&lang=" + Thread.CurrentThread.CurrentUICulture.IetfLanguageTag) as HttpWebRequest;
+      HttpWebRequest request = WebRequest.Create(ServerInformation.ScriptAlive + "?portal=" + this.authInfo.Kanzlei + "&sessID=" + this.authInfo.SessionId + "&lang=" + Thread.CurrentThread.CurrentUICulture.IetfLanguageTag) as HttpWebRequest;
       try
       {
-        if (request1 != null)
+        if (request != null)
         {
-          using (var webResponse = (HttpWebResponse) request1.GetResponse())
+          using (var webResponse = (HttpWebResponse) request.GetResponse())
           {
             using (StreamReader reader = new StreamReader(webResponse.GetResponseStream() ?? throw new InvalidOperationException(), Encoding.UTF8))
             {
@@ -251,21 +251,21 @@ namespace Vallalia.Portal.Connection
 
     private string GetString(XmlNode node, string name)
     {
-      XmlNode node2 = node.SelectSingleNode(name);
-      if (node2 != null)
+      XmlNode child = node.SelectSingleNode(name);
+      if (child != null)
       {
-        return node2.InnerText;
+        return child.InnerText;
       }
       return string.Empty;
     }
 
     private int GetInt(XmlNode node, string name)
     {
-      XmlNode node2 = node.SelectSingleNode(name);
-      int num;
-      if ((node2 != null) && int.TryParse(node2.InnerText, out num))
+      XmlNode child = node.SelectSingleNode(name);
+      int value;
+      if ((child != null) && int.TryParse(child.InnerText, out value))
       {
-        return num;
+        return value;
       }
       return 0;
     }

@@ -57,15 +57,15 @@ namespace Vallalia.Portal.Connection
 		private static string CfgPath()
 		{
 			var o = Environment.SpecialFolder.ApplicationData;
-			var str1 = Environment.GetFolderPath(o);
-			var str2 = Path.Combine(str1, "vallalia");
-			str1 = Path.Combine(str2, "ASP.Client");
-			if (!Directory.Exists(str1))
+			var path = Environment.GetFolderPath(o);
+			var vallaliaFolder = Path.Combine(path, "vallalia");
+			path = Path.Combine(vallaliaFolder, "ASP.Client");
+			if (!Directory.Exists(path))
 			{
-				Directory.CreateDirectory(str1);
+				Directory.CreateDirectory(path);
 			}
-			str1 = Path.Combine(str1, "Settings.cfg");
-			return str1;
+			path = Path.Combine(path, "Settings.cfg");
+			return path;
 		}
 	}
 
