@@ -476,8 +476,8 @@ namespace DrariRia.Design
             }
             // The editor may return another instance. The old one is replaced by it in the list of
             // the old record's type.
-            BaseObject obj2 = Editor.Edit(this, this.laufwerk, selected, null, this.Site as BaseObjectDesignerHost, false);
-            if (obj2 != null)
+            BaseObject edited = Editor.Edit(this, this.laufwerk, selected, null, this.Site as BaseObjectDesignerHost, false);
+            if (edited != null)
             {
                 Type t = selected.GetType();
                 BaseObjectBindingSource bindingSource;
@@ -491,8 +491,8 @@ namespace DrariRia.Design
                 }
                 this.SelectTabPage(t);
                 bindingSource.Remove(selected);
-                bindingSource.Add(obj2);
-                bindingSource.Position = bindingSource.IndexOf(obj2);
+                bindingSource.Add(edited);
+                bindingSource.Position = bindingSource.IndexOf(edited);
             }
         }
 

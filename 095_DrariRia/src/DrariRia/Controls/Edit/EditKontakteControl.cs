@@ -425,17 +425,17 @@ namespace DrariRia.Controls.Edit
 
             if (inst != null)
             {
-                ObjectInstance obj2 = null;
+                ObjectInstance ehegatteInstance = null;
 
                 NatuerlichePerson natPers = inst as NatuerlichePerson;
                 if (natPers == null) VisibleZuordnung = false;
                 else
                 {
                     VisibleZuordnung = true;
-                    if (natPers.Daten.Eigenschaft.Ehegatte != null) obj2 = new ObjectInstance(natPers.Daten.Eigenschaft.Ehegatte, propName);
+                    if (natPers.Daten.Eigenschaft.Ehegatte != null) ehegatteInstance = new ObjectInstance(natPers.Daten.Eigenschaft.Ehegatte, propName);
                 }
 
-                instance = new ObjectInstance(inst, propName, obj2);
+                instance = new ObjectInstance(inst, propName, ehegatteInstance);
             }
             else instance = null;
 

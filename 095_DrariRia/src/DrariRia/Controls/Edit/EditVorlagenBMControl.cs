@@ -130,12 +130,12 @@ namespace DrariRia.Controls.Edit
 		public EditVorlagenBMControl()
 		{
 			InitializeComponent();
-			int num = -1;
+			int insertIndex = -1;
 			// Adding an item to another ToolStrip removes it from its old owner, so this loop
 			// ends. The rising index keeps the original order.
 			while (editVorlagenGruppenControl.ToolStrip.Items.Count > 0)
 			{
-				bmVorlagenControlTS.Items.Insert(++num, editVorlagenGruppenControl.ToolStrip.Items[0]);
+				bmVorlagenControlTS.Items.Insert(++insertIndex, editVorlagenGruppenControl.ToolStrip.Items[0]);
 			}
 			editVorlagenGruppenControl.ToolStrip.Visible = false;
 			// Must run after InitializeComponent, because the columns only exist once ColumnInfo
@@ -179,27 +179,27 @@ namespace DrariRia.Controls.Edit
 
 		private void LoadBMData()
 		{
-			List<TabelleSimple> list = new List<TabelleSimple>();
+			List<TabelleSimple> kanzleiTabellen = new List<TabelleSimple>();
 			using (VallaliaConnectionPool vallaliaConnectionPool = new VallaliaConnectionPool(laufwerk))
 			{
-				list = TabellenManager.GetSimpleTabellen(vallaliaConnectionPool.GetRwArc());
+				kanzleiTabellen = TabellenManager.GetSimpleTabellen(vallaliaConnectionPool.GetRwArc());
 			}
-			list.RemoveAll((TabelleSimple _ts) => !_ts.IsHaupttabelle);
-			SetTableHerkunft(list, BMTabellenHerkunft.Kanzlei);
-			List<TabelleSimple> list2 = new List<TabelleSimple>();
+			kanzleiTabellen.RemoveAll((TabelleSimple _ts) => !_ts.IsHaupttabelle);
+			SetTableHerkunft(kanzleiTabellen, BMTabellenHerkunft.Kanzlei);
+			List<TabelleSimple> mandantTabellen = new List<TabelleSimple>();
 			using (VallaliaConnectionPool vallaliaConnectionPool2 = new VallaliaConnectionPool(laufwerk))
 			{
-				list2 = TabellenManager.GetSimpleTabellen(vallaliaConnectionPool2.GetRew());
+				mandantTabellen = TabellenManager.GetSimpleTabellen(vallaliaConnectionPool2.GetRew());
 			}
-			list2.RemoveAll((TabelleSimple _ts) => !_ts.IsHaupttabelle);
-			SetTableHerkunft(list2, BMTabellenHerkunft.Mandant);
-			List<TabelleSimple> list3 = new List<TabelleSimple>();
+			mandantTabellen.RemoveAll((TabelleSimple _ts) => !_ts.IsHaupttabelle);
+			SetTableHerkunft(mandantTabellen, BMTabellenHerkunft.Mandant);
+			List<TabelleSimple> alleTabellen = new List<TabelleSimple>();
 			// Kanzlei tables must stay ahead of Mandant tables. The subtotal grouping by origin
 			// joins consecutive rows, so mixing the two would split the groups.
-			list3.AddRange(list);
-			list3.AddRange(list2);
-			bmList = list3;
-			bmTabellenGrid.DataSource = list3;
+			alleTabellen.AddRange(kanzleiTabellen);
+			alleTabellen.AddRange(mandantTabellen);
+			bmList = alleTabellen;
+			bmTabellenGrid.DataSource = alleTabellen;
 		}
 
 		private void SetTableHerkunft(List<TabelleSimple> lTS, BMTabellenHerkunft tabellenHerkunft)
