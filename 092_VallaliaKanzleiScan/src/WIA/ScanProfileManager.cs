@@ -105,12 +105,12 @@ namespace Vallalia.Kanzlei.Scan.WIA
 
 					try
 					{
-					values[0].SetValue((int)a4);
+					values[0].SetValue(a4);
 					// A4 at 300 dpi: 210 mm / 25.4 * 300 = 2480 and 297 mm / 25.4 * 300 = 3507
 					// pixels.
-					values[1].SetValue((int)2480);
-					values[2].SetValue((int)3507);
-					values[3].SetValue((int)300);
+					values[1].SetValue(2480);
+					values[2].SetValue(3507);
+					values[3].SetValue(300);
 					values[4].SetValue(WiaIpaDatatype.WIA_DATA_THRESHOLD);
 					values[5].SetValue(WiaTYMED.TYMED_MULTIPAGE_FILE);
 					values[6].SetValue(WiaFormat.wiaFormatTIFF);
