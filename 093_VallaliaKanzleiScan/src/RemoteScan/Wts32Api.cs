@@ -113,7 +113,7 @@ namespace Vallalia.Kanzlei.Scan.RemoteScan
                 {
                     UnsafeNativeMethods.WTSVirtualChannelRead(channelPtr, 1000, buffer, buffer.Length, ref BytesRead);
                     Trace.WriteLine(string.Format("Direct.Scan: Read {0} bytes", BytesRead));
-                } while (BytesRead == (int)buffer.Length);
+                } while (BytesRead == buffer.Length);
 
             }
         }
