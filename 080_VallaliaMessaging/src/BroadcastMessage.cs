@@ -65,8 +65,7 @@ namespace Vallalia.Messaging
                         target.WriteByte(0);
                         serializer.Serialize(target, this);
                     }
-                    var result = target.ToArray();
-                    return result;
+                    return target.ToArray();
                 }
             }
         }
