@@ -94,8 +94,7 @@ namespace Vallalia.Kanzlei.Scan.Twain
 			// outside the constructor.
 			IntPtr handle = parentHandle;
 
-			ReturnCodes rc = DsmNativeMethods.DataSourceManagerParent(appIdentity, IntPtr.Zero, DataGroup.Control, DataArgument.Parent, Messages.CloseDSM, ref handle);
-			return rc;
+			return DsmNativeMethods.DataSourceManagerParent(appIdentity, IntPtr.Zero, DataGroup.Control, DataArgument.Parent, Messages.CloseDSM, ref handle);
 		}
 		
 		internal ConditionCodes GetConditionCode()
