@@ -204,8 +204,7 @@ namespace DrariRia.Controls.Edit
         {
             get
             {
-                var ret = this.CurrentDisplayDaten?.StichtagZuordnung.Eigenschaft as Personendaten;
-                return ret;
+                return this.CurrentDisplayDaten?.StichtagZuordnung.Eigenschaft as Personendaten;
             }
             set
             {
