@@ -27,8 +27,7 @@ namespace DrariRia.UI.Forms.Starters
             using (IKontoRepository repository = DataFactoryRegistrar.ResolveRepository<IKontoRepository>(null))
             { konto = repository.GetKonto(kontoId); }
 
-            Boolean result = konto != null && EditKonto(owner, konto);
-            return result;
+            return konto != null && EditKonto(owner, konto);
         }
 
         /// <summary>
