@@ -47,9 +47,9 @@ namespace Vallalia.Portal.Connection
         private void FillFlexGrid()
         {
             _c1Flex.Rows.Count = _c1Flex.Rows.Fixed;
-            // Walks the categories in enum order, from Rechnungswesen up to and including the enum
-            // value 7.
-            for (var cat = DtsCategoryEnum.Rechnungswesen; cat <= (DtsCategoryEnum)7; cat = cat + 1)
+            // Walks the categories in enum order, from Rechnungswesen up to and including
+            // MaxValue.
+            for (var cat = DtsCategoryEnum.Rechnungswesen; cat <= DtsCategoryEnum.MaxValue; cat = cat + 1)
             {
                 // foreach with an explicit element type casts each item, so any item that is not a
                 // TransferDocumentDTS throws InvalidCastException.
