@@ -39,41 +39,41 @@ namespace Vallalia.BankFinaGem.Loader
       if (!File.Exists(Werte.GemEinstellungsDatei))
       {
         IWin32Window owner1 = owner;
-        string str1 = "Die Datei " + Werte.GemEinstellungsDatei + " kann nicht gefunden werden!" + "\r\n" + "Diese ist für die Funktion des Programms erforderlich!";
+        string message = "Die Datei " + Werte.GemEinstellungsDatei + " kann nicht gefunden werden!" + "\r\n" + "Diese ist für die Funktion des Programms erforderlich!";
         string caption = "Programm wird beendet";
         MessageBoxButtons buttons = MessageBoxButtons.OK;
         MessageBoxIcon icon = MessageBoxIcon.Exclamation;
-        int num = (int)MessageBox.Show(owner1, str1, caption, buttons, icon);
+        int dialogResult = (int)MessageBox.Show(owner1, message, caption, buttons, icon);
         return false;
       }
       if (!File.Exists(Werte.GemStrukturDB))
       {
         IWin32Window owner1 = owner;
-        string str1 = "Die Datei " + Werte.GemStrukturDB + " kann nicht gefunden werden!" + "\r\n" + "Diese ist für die Funktion des Programms erforderlich!";
+        string message = "Die Datei " + Werte.GemStrukturDB + " kann nicht gefunden werden!" + "\r\n" + "Diese ist für die Funktion des Programms erforderlich!";
         string caption = "Programm wird beendet";
         MessageBoxButtons buttons = MessageBoxButtons.OK;
         MessageBoxIcon icon = MessageBoxIcon.Exclamation;
-        int num = (int)MessageBox.Show(owner1, str1, caption, buttons, icon);
+        int dialogResult = (int)MessageBox.Show(owner1, message, caption, buttons, icon);
         return false;
       }
       if (!File.Exists(Werte.FADatEinstellungsDatei))
       {
         IWin32Window owner1 = owner;
-        string str1 = "Die Datei " + Werte.FADatEinstellungsDatei + " kann nicht gefunden werden!" + "\r\n" + "Diese ist für die Funktion des Programms erforderlich!";
+        string message = "Die Datei " + Werte.FADatEinstellungsDatei + " kann nicht gefunden werden!" + "\r\n" + "Diese ist für die Funktion des Programms erforderlich!";
         string caption = "Programm wird beendet";
         MessageBoxButtons buttons = MessageBoxButtons.OK;
         MessageBoxIcon icon = MessageBoxIcon.Exclamation;
-        int num = (int)MessageBox.Show(owner1, str1, caption, buttons, icon);
+        int dialogResult = (int)MessageBox.Show(owner1, message, caption, buttons, icon);
         return false;
       }
       if (!File.Exists(Werte.FADatStrukturDB))
       {
         IWin32Window owner1 = owner;
-        string str1 = "Die Datei " + Werte.FADatStrukturDB + " kann nicht gefunden werden!" + "\r\n" + "Diese ist für die Funktion des Programms erforderlich!";
+        string message = "Die Datei " + Werte.FADatStrukturDB + " kann nicht gefunden werden!" + "\r\n" + "Diese ist für die Funktion des Programms erforderlich!";
         string caption = "Programm wird beendet";
         MessageBoxButtons buttons = MessageBoxButtons.OK;
         MessageBoxIcon icon = MessageBoxIcon.Exclamation;
-        int num = (int)MessageBox.Show(owner1, str1, caption, buttons, icon);
+        int dialogResult = (int)MessageBox.Show(owner1, message, caption, buttons, icon);
         return false;
       }
       return true;
@@ -86,7 +86,7 @@ namespace Vallalia.BankFinaGem.Loader
       this.changeAndAddNew = addToExisting;
       if (addToExisting)
       {
-        bool flag = false;
+        bool oldUpdateLoaded = false;
         if (!string.IsNullOrEmpty(oldFileName))
         {
           if (File.Exists(oldFileName))
@@ -96,13 +96,13 @@ namespace Vallalia.BankFinaGem.Loader
             {
               this.oldUpdate = binaryFormatter.Deserialize((Stream) fileStream) as StammdatenUpdate;
               if (this.oldUpdate != null)
-                flag = true;
+                oldUpdateLoaded = true;
               else
                 this.oldUpdate = (StammdatenUpdate) null;
             }
           }
         }
-        if (!flag)
+        if (!oldUpdateLoaded)
         {
           this.oldUpdate = new StammdatenUpdate();
           this.gemeindenAltUebernommen = true;
@@ -222,14 +222,14 @@ namespace Vallalia.BankFinaGem.Loader
               int i = 0;
               while (reader.Read())
               {
-                string[] objArray = new string[reader.FieldCount];
+                string[] values = new string[reader.FieldCount];
                 for (int index = 0; index < reader.FieldCount; ++index)
-                  objArray[index] = reader.GetValue(index).ToString();
+                  values[index] = reader.GetValue(index).ToString();
                 if (this.previewDataGrid.Rows.Count < rowIndex + 1)
                   this.previewDataGrid.Rows.Count = rowIndex + 1;
-                if (this.previewDataGrid.Cols.Count < objArray.Length + 1)
-                  this.previewDataGrid.Cols.Count = objArray.Length + 1;
-                foreach (string str in objArray)
+                if (this.previewDataGrid.Cols.Count < values.Length + 1)
+                  this.previewDataGrid.Cols.Count = values.Length + 1;
+                foreach (string str in values)
                 {
                   CellRange range = this.previewDataGrid.GetCellRange(rowIndex, i);
                   range.Clip = str;
@@ -363,90 +363,90 @@ namespace Vallalia.BankFinaGem.Loader
           }
         }
       }
-      for (int index1 = hdrIndex + 1; index1 < this.previewDataGrid.Rows.Count; ++index1)
+      for (int row = hdrIndex + 1; row < this.previewDataGrid.Rows.Count; ++row)
       {
         BankDaten bankDaten = new BankDaten();
         if (aendkennzIndex != -1)
         {
-          CellRange cellRange = this.previewDataGrid.GetCellRange(index1, aendkennzIndex);
+          CellRange cellRange = this.previewDataGrid.GetCellRange(row, aendkennzIndex);
           if (!string.IsNullOrEmpty(cellRange.Clip))
             bankDaten.Aenderungskennzeichen = cellRange.Clip;
         }
         if (loeschankIndex != -1)
         {
-          CellRange cellRange = this.previewDataGrid.GetCellRange(index1, loeschankIndex);
+          CellRange cellRange = this.previewDataGrid.GetCellRange(row, loeschankIndex);
           if (!string.IsNullOrEmpty(cellRange.Clip))
             bankDaten.Bankleitzahlloeschung = cellRange.Clip;
         }
         if (bezeichnungIndex != -1)
         {
-          CellRange cellRange = this.previewDataGrid.GetCellRange(index1, bezeichnungIndex);
+          CellRange cellRange = this.previewDataGrid.GetCellRange(row, bezeichnungIndex);
           if (!string.IsNullOrEmpty(cellRange.Clip))
             bankDaten.Bezeichnung = cellRange.Clip;
         }
         if (bicIndex != -1)
         {
-          CellRange cellRange = this.previewDataGrid.GetCellRange(index1, bicIndex);
+          CellRange cellRange = this.previewDataGrid.GetCellRange(row, bicIndex);
           if (!string.IsNullOrEmpty(cellRange.Clip))
             bankDaten.BIC = cellRange.Clip;
         }
         if (blzIndex != -1)
         {
-          CellRange cellRange = this.previewDataGrid.GetCellRange(index1, blzIndex);
+          CellRange cellRange = this.previewDataGrid.GetCellRange(row, blzIndex);
           if (!string.IsNullOrEmpty(cellRange.Clip))
             bankDaten.Bankleitzahl = cellRange.Clip;
         }
         if (datensatzIndex != -1)
         {
-          CellRange cellRange = this.previewDataGrid.GetCellRange(index1, datensatzIndex);
+          CellRange cellRange = this.previewDataGrid.GetCellRange(row, datensatzIndex);
           if (!string.IsNullOrEmpty(cellRange.Clip))
             bankDaten.Datensatznummer = cellRange.Clip;
         }
         if (ibanregelIndex != -1)
         {
-          CellRange cellRange = this.previewDataGrid.GetCellRange(index1, ibanregelIndex);
+          CellRange cellRange = this.previewDataGrid.GetCellRange(row, ibanregelIndex);
           if (!string.IsNullOrEmpty(cellRange.Clip))
             bankDaten.IbanRegel = cellRange.Clip;
         }
         if (kurzbezIndex != -1)
         {
-          CellRange cellRange = this.previewDataGrid.GetCellRange(index1, kurzbezIndex);
+          CellRange cellRange = this.previewDataGrid.GetCellRange(row, kurzbezIndex);
           if (!string.IsNullOrEmpty(cellRange.Clip))
             bankDaten.Kurzbezeichnung = cellRange.Clip;
         }
         if (eigeneBlzIndex != -1)
         {
-          CellRange cellRange = this.previewDataGrid.GetCellRange(index1, eigeneBlzIndex);
+          CellRange cellRange = this.previewDataGrid.GetCellRange(row, eigeneBlzIndex);
           if (!string.IsNullOrEmpty(cellRange.Clip))
             bankDaten.Merkmal = cellRange.Clip;
         }
         if (nachfolgeblzIndex != -1)
         {
-          CellRange cellRange = this.previewDataGrid.GetCellRange(index1, nachfolgeblzIndex);
+          CellRange cellRange = this.previewDataGrid.GetCellRange(row, nachfolgeblzIndex);
           if (!string.IsNullOrEmpty(cellRange.Clip))
             bankDaten.NachfolgeBankleitzahl = cellRange.Clip;
         }
         if (ortIndex != -1)
         {
-          CellRange cellRange = this.previewDataGrid.GetCellRange(index1, ortIndex);
+          CellRange cellRange = this.previewDataGrid.GetCellRange(row, ortIndex);
           if (!string.IsNullOrEmpty(cellRange.Clip))
             bankDaten.Ort = cellRange.Clip;
         }
         if (panIndex != -1)
         {
-          CellRange cellRange = this.previewDataGrid.GetCellRange(index1, panIndex);
+          CellRange cellRange = this.previewDataGrid.GetCellRange(row, panIndex);
           if (!string.IsNullOrEmpty(cellRange.Clip))
             bankDaten.PAN = cellRange.Clip;
         }
         if (plzIndex != -1)
         {
-          CellRange cellRange = this.previewDataGrid.GetCellRange(index1, plzIndex);
+          CellRange cellRange = this.previewDataGrid.GetCellRange(row, plzIndex);
           if (!string.IsNullOrEmpty(cellRange.Clip))
             bankDaten.PLZ = cellRange.Clip;
         }
         if (prufzifferformelIndex != -1)
         {
-          CellRange cellRange = this.previewDataGrid.GetCellRange(index1, prufzifferformelIndex);
+          CellRange cellRange = this.previewDataGrid.GetCellRange(row, prufzifferformelIndex);
           if (!string.IsNullOrEmpty(cellRange.Clip))
             bankDaten.Pruefzifferberechnungsmethode = cellRange.Clip;
         }
@@ -865,7 +865,7 @@ namespace Vallalia.BankFinaGem.Loader
 
     public bool ImportHebesaetze(string dateiRealSteuerHebesaetze, Dictionary<uint, GemeindeAdresse> gemeindeAdressen, out Dictionary<uint, GemeindeHebesaetze> gemHebesaetze, bool extraFileHebesaetze, DateTime extraWerteGueltigAb)
     {
-      bool flag = true;
+      bool success = true;
       gemHebesaetze = new Dictionary<uint, GemeindeHebesaetze>();
       if (string.IsNullOrEmpty(dateiRealSteuerHebesaetze) || !File.Exists(dateiRealSteuerHebesaetze))
         throw new FileNotFoundException("Die angegebene Datei kann nicht gelesen werden. Sorgen Sie dafür dass sie existiert!", dateiRealSteuerHebesaetze);
@@ -880,11 +880,11 @@ namespace Vallalia.BankFinaGem.Loader
       }
       catch
       {
-        flag = false;
+        success = false;
       }
       if (changeAndAddNew && !extraFileHebesaetze)
         this.UebernehmeHebesaetzeAlt(ref gemHebesaetze);
-      return flag;
+      return success;
     }
 
     public void UebernehmeHebesaetzeAlt(ref Dictionary<uint, GemeindeHebesaetze> gemHebesaetze)
@@ -940,7 +940,7 @@ namespace Vallalia.BankFinaGem.Loader
 
     public bool ImportGemeindeAdressenXml(string dateiGemeinden, out Dictionary<uint, GemeindeAdresse> gemAdressen)
     {
-      bool flag1 = true;
+      bool success = true;
       gemAdressen = new Dictionary<uint, GemeindeAdresse>();
       this.anredeSchluessel = new Dictionary<uint, string>();
       this.spaltenGemeindeAdressen = new Dictionary<uint, string>();
@@ -978,14 +978,14 @@ namespace Vallalia.BankFinaGem.Loader
                   Werte.satzlaengeStammdatei = uint.Parse(iniReader.Value);
                 continue;
               case EinstellungenTypes.Anredeschluessel:
-                uint num1;
-                if (uint.TryParse(iniReader.Name, out num1) && !this.anredeSchluessel.ContainsKey(num1))
-                  this.anredeSchluessel.Add(num1, iniReader.Value);
+                uint anredeNr;
+                if (uint.TryParse(iniReader.Name, out anredeNr) && !this.anredeSchluessel.ContainsKey(anredeNr))
+                  this.anredeSchluessel.Add(anredeNr, iniReader.Value);
                 continue;
               case EinstellungenTypes.Spalten:
-                uint num2;
-                if (uint.TryParse(iniReader.Name, out num2) && !this.spaltenGemeindeAdressen.ContainsKey(num2))
-                  this.spaltenGemeindeAdressen.Add(num2, iniReader.Value);
+                uint spaltenNr;
+                if (uint.TryParse(iniReader.Name, out spaltenNr) && !this.spaltenGemeindeAdressen.ContainsKey(spaltenNr))
+                  this.spaltenGemeindeAdressen.Add(spaltenNr, iniReader.Value);
                 continue;
               default:
                 continue;
@@ -1096,12 +1096,12 @@ namespace Vallalia.BankFinaGem.Loader
       }
       catch (Exception ex)
       {
-        int num = (int) MessageBox.Show("Der Fehler:\r\n" + ex.Message + "\r\ntrat durch\r\n" + ex.InnerException + "\r\nauf.", "unbehandelter Fehler", MessageBoxButtons.OK, MessageBoxIcon.Hand);
-        flag1 = false;
+        int dialogResult = (int) MessageBox.Show("Der Fehler:\r\n" + ex.Message + "\r\ntrat durch\r\n" + ex.InnerException + "\r\nauf.", "unbehandelter Fehler", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+        success = false;
       }
       if (changeAndAddNew)
         this.UebernehmeGemeindeAdressenAlt(ref gemAdressen);
-      return flag1;
+      return success;
     }
     private string GetBundeslandNummer(string bundeslandAusgeschrieben)
     {
@@ -1193,7 +1193,7 @@ namespace Vallalia.BankFinaGem.Loader
     }
     public bool ImportGemeindeAdressen(string dateiGemeinden, out Dictionary<uint, GemeindeAdresse> gemAdressen)
     {
-      bool flag1 = true;
+      bool success = true;
       gemAdressen = new Dictionary<uint, GemeindeAdresse>();
       this.anredeSchluessel = new Dictionary<uint, string>();
       this.spaltenGemeindeAdressen = new Dictionary<uint, string>();
@@ -1231,14 +1231,14 @@ namespace Vallalia.BankFinaGem.Loader
                   Werte.satzlaengeStammdatei = uint.Parse(iniReader.Value);
                 continue;
               case EinstellungenTypes.Anredeschluessel:
-                uint num1;
-                if (uint.TryParse(iniReader.Name, out num1) && !this.anredeSchluessel.ContainsKey(num1))
-                  this.anredeSchluessel.Add(num1, iniReader.Value);
+                uint anredeNr;
+                if (uint.TryParse(iniReader.Name, out anredeNr) && !this.anredeSchluessel.ContainsKey(anredeNr))
+                  this.anredeSchluessel.Add(anredeNr, iniReader.Value);
                 continue;
               case EinstellungenTypes.Spalten:
-                uint num2;
-                if (uint.TryParse(iniReader.Name, out num2) && !this.spaltenGemeindeAdressen.ContainsKey(num2))
-                  this.spaltenGemeindeAdressen.Add(num2, iniReader.Value);
+                uint spaltenNr;
+                if (uint.TryParse(iniReader.Name, out spaltenNr) && !this.spaltenGemeindeAdressen.ContainsKey(spaltenNr))
+                  this.spaltenGemeindeAdressen.Add(spaltenNr, iniReader.Value);
                 continue;
               default:
                 continue;
@@ -1264,71 +1264,71 @@ namespace Vallalia.BankFinaGem.Loader
         while (!textReader.EndOfStream)
         {
           string str = textReader.ReadLine();
-          string[] strArray = new string[startindizes.Count];
+          string[] felder = new string[startindizes.Count];
           if (str.Length == (int) Werte.satzlaengeStammdatei || str.Length >= 50)
           {
-            for (int index = 0; index < strArray.Length; ++index)
+            for (int index = 0; index < felder.Length; ++index)
             {
-              if (index == strArray.Length - 1)
+              if (index == felder.Length - 1)
               {
                 if (str.Length > startindizes[index])
-                  strArray[index] = str.Substring(startindizes[index]);
+                  felder[index] = str.Substring(startindizes[index]);
               }
               else if (str.Length > startindizes[index])
               {
                 if (str.Length > startindizes[index + 1])
-                  strArray[index] = str.Substring(startindizes[index], startindizes[index + 1] - startindizes[index]);
+                  felder[index] = str.Substring(startindizes[index], startindizes[index + 1] - startindizes[index]);
                 else
-                  strArray[index] = str.Substring(startindizes[index]);
+                  felder[index] = str.Substring(startindizes[index]);
               }
               if (str.Length < startindizes[index])
                 break;
             }
             GemeindeAdresse gemeindeAdresse = new GemeindeAdresse();
-            for (int index = 0; index < strArray.Length; ++index)
+            for (int index = 0; index < felder.Length; ++index)
             {
-              if (strArray[index] == null)
-                strArray[index] = string.Empty;
+              if (felder[index] == null)
+                felder[index] = string.Empty;
               switch (index)
               {
                 case 0:
-                gemeindeAdresse.BundeslandNr = strArray[index];
+                gemeindeAdresse.BundeslandNr = felder[index];
                 continue;
                 case 1:
-                gemeindeAdresse.KreisNr = strArray[index];
+                gemeindeAdresse.KreisNr = felder[index];
                 continue;
                 case 2:
-                gemeindeAdresse.GemeindeNr = strArray[index];
+                gemeindeAdresse.GemeindeNr = felder[index];
                 continue;
                 case 3:
-                gemeindeAdresse.Bundesfinanzamtnummer = strArray[index];
+                gemeindeAdresse.Bundesfinanzamtnummer = felder[index];
                 continue;
                 case 4:
-                gemeindeAdresse.GemeindeNamePLZ = strArray[index];
+                gemeindeAdresse.GemeindeNamePLZ = felder[index];
                 continue;
                 case 5:
-                gemeindeAdresse.GemeindeName = strArray[index];
+                gemeindeAdresse.GemeindeName = felder[index];
                 continue;
                 case 6:
-                gemeindeAdresse.OrtPLZ = strArray[index];
+                gemeindeAdresse.OrtPLZ = felder[index];
                 continue;
                 case 7:
-                gemeindeAdresse.GemeindeOrt = strArray[index];
+                gemeindeAdresse.GemeindeOrt = felder[index];
                 continue;
                 case 8:
-                gemeindeAdresse.AnredeSchluesselGemeinde = strArray[index];
+                gemeindeAdresse.AnredeSchluesselGemeinde = felder[index];
                 continue;
                 case 9:
-                gemeindeAdresse.AnredeBezeichnung = strArray[index];
+                gemeindeAdresse.AnredeBezeichnung = felder[index];
                 continue;
                 case 10:
-                gemeindeAdresse.GemeindeStrasse = strArray[index];
+                gemeindeAdresse.GemeindeStrasse = felder[index];
                 continue;
                 case 11:
-                gemeindeAdresse.GemeindeKreisname = strArray[index];
+                gemeindeAdresse.GemeindeKreisname = felder[index];
                 continue;
                 case 12:
-                gemeindeAdresse.GemeindeAmtsgerichtSchluessel = strArray[index];
+                gemeindeAdresse.GemeindeAmtsgerichtSchluessel = felder[index];
                 continue;
                 default:
                 continue;
@@ -1344,12 +1344,12 @@ namespace Vallalia.BankFinaGem.Loader
       }
       catch (Exception ex)
       {
-        int num = (int) MessageBox.Show("Der Fehler:\r\n" + ex.Message + "\r\ntrat durch\r\n" + ex.InnerException + "\r\nauf.", "unbehandelter Fehler", MessageBoxButtons.OK, MessageBoxIcon.Hand);
-        flag1 = false;
+        int dialogResult = (int) MessageBox.Show("Der Fehler:\r\n" + ex.Message + "\r\ntrat durch\r\n" + ex.InnerException + "\r\nauf.", "unbehandelter Fehler", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+        success = false;
       }
       if (changeAndAddNew)
         this.UebernehmeGemeindeAdressenAlt(ref gemAdressen);
-      return flag1;
+      return success;
     }
 
     public void UebernehmeGemeindeAdressenAlt(ref Dictionary<uint, GemeindeAdresse> gemAdressen)
@@ -1373,7 +1373,7 @@ namespace Vallalia.BankFinaGem.Loader
     }
     public bool ImportFADatenText(string dateiFinanzaemter, out Dictionary<uint, FinanzamtsDaten> finanzaemter)
     {
-      bool flag1 = true;
+      bool success = true;
       finanzaemter = new Dictionary<uint, FinanzamtsDaten>();
       this.spaltenFADaten = new Dictionary<uint, string>();
       EinstellungenTypes einstellungenTypes = EinstellungenTypes.None;
@@ -1407,9 +1407,9 @@ namespace Vallalia.BankFinaGem.Loader
                   Werte.satzlaengeStammdatei = uint.Parse(iniReader.Value);
                 continue;
               case EinstellungenTypes.Spalten:
-                uint num1;
-                if (uint.TryParse(iniReader.Name, out num1) && !this.spaltenFADaten.ContainsKey(num1))
-                  this.spaltenFADaten.Add(num1, iniReader.Value);
+                uint spaltenNr;
+                if (uint.TryParse(iniReader.Name, out spaltenNr) && !this.spaltenFADaten.ContainsKey(spaltenNr))
+                  this.spaltenFADaten.Add(spaltenNr, iniReader.Value);
                 continue;
               default:
                 continue;
@@ -1435,89 +1435,89 @@ namespace Vallalia.BankFinaGem.Loader
         while (!streamReader.EndOfStream)
         {
           string str = streamReader.ReadLine();
-          string[] strArray = new string[startindizes.Count];
+          string[] felder = new string[startindizes.Count];
           if (str.Length == (int) Werte.satzlaengeStammdatei || str.Length >= 1000)
           {
-            for (int index = 0; index < strArray.Length; ++index)
+            for (int index = 0; index < felder.Length; ++index)
             {
-              if (index == strArray.Length - 1)
+              if (index == felder.Length - 1)
               {
                 if (str.Length > startindizes[index])
-                  strArray[index] = str.Substring(startindizes[index]);
+                  felder[index] = str.Substring(startindizes[index]);
               }
               else if (str.Length > startindizes[index])
               {
                 if (str.Length > startindizes[index] + startindizes[index + 1] - startindizes[index])
-                  strArray[index] = str.Substring(startindizes[index], startindizes[index + 1] - startindizes[index]);
+                  felder[index] = str.Substring(startindizes[index], startindizes[index + 1] - startindizes[index]);
                 else
-                  strArray[index] = str.Substring(startindizes[index]);
+                  felder[index] = str.Substring(startindizes[index]);
               }
               if (str.Length < startindizes[index])
                 break;
             }
             FinanzamtsDaten finanzamtsDaten = new FinanzamtsDaten();
-            for (int index = 0; index < strArray.Length; ++index)
+            for (int index = 0; index < felder.Length; ++index)
             {
               if (index == 0)
-                finanzamtsDaten.BUFA_Nr = strArray[index];
+                finanzamtsDaten.BUFA_Nr = felder[index];
               else if (index == 8)
-                finanzamtsDaten.Finanzamtsname = strArray[index];
+                finanzamtsDaten.Finanzamtsname = felder[index];
               else if (index == 10)
-                finanzamtsDaten.Ergaenzung_FAName = strArray[index];
+                finanzamtsDaten.Ergaenzung_FAName = felder[index];
               else if (index == 12)
-                finanzamtsDaten.Strasse = strArray[index];
+                finanzamtsDaten.Strasse = felder[index];
               else if (index == 14)
-                finanzamtsDaten.PLZ = strArray[index];
+                finanzamtsDaten.PLZ = felder[index];
               else if (index == 16)
-                finanzamtsDaten.Ort = strArray[index];
+                finanzamtsDaten.Ort = felder[index];
               else if (index == 18)
-                finanzamtsDaten.Bundesland = strArray[index];
+                finanzamtsDaten.Bundesland = felder[index];
               else if (index == 19)
-                finanzamtsDaten.Telefon = strArray[index];
+                finanzamtsDaten.Telefon = felder[index];
               else if (index == 20)
-                finanzamtsDaten.FAX = strArray[index];
+                finanzamtsDaten.FAX = felder[index];
               else if (index == 21)
-                finanzamtsDaten.PLZ_Grosskunden = strArray[index];
+                finanzamtsDaten.PLZ_Grosskunden = felder[index];
               else if (index == 22)
-                finanzamtsDaten.PLZ_Postfach = strArray[index];
+                finanzamtsDaten.PLZ_Postfach = felder[index];
               else if (index == 23)
-                finanzamtsDaten.Postfach_Nr = strArray[index];
+                finanzamtsDaten.Postfach_Nr = felder[index];
               else if (index == 24)
-                finanzamtsDaten.BLZ_1 = strArray[index];
+                finanzamtsDaten.BLZ_1 = felder[index];
               else if (index == 25)
-                finanzamtsDaten.Kontonummer_1 = strArray[index];
+                finanzamtsDaten.Kontonummer_1 = felder[index];
               else if (index == 26)
-                finanzamtsDaten.Bankbezeichnung_1 = strArray[index];
+                finanzamtsDaten.Bankbezeichnung_1 = felder[index];
               else if (index == 27)
-                finanzamtsDaten.IBAN_1 = strArray[index];
+                finanzamtsDaten.IBAN_1 = felder[index];
               else if (index == 28)
-                finanzamtsDaten.BIC_1 = strArray[index];
+                finanzamtsDaten.BIC_1 = felder[index];
               else if (index == 29)
-                finanzamtsDaten.Kontoinhaber_1_BUFA_Nr = strArray[index];
+                finanzamtsDaten.Kontoinhaber_1_BUFA_Nr = felder[index];
               else if (index == 30)
-                finanzamtsDaten.BLZ_oertlich = strArray[index];
+                finanzamtsDaten.BLZ_oertlich = felder[index];
               else if (index == 31)
-                finanzamtsDaten.Kontonummer_oertlich = strArray[index];
+                finanzamtsDaten.Kontonummer_oertlich = felder[index];
               else if (index == 32)
-                finanzamtsDaten.Bankbezeichnung_oertlich = strArray[index];
+                finanzamtsDaten.Bankbezeichnung_oertlich = felder[index];
               else if (index == 33)
-                finanzamtsDaten.IBAN_oertlich = strArray[index];
+                finanzamtsDaten.IBAN_oertlich = felder[index];
               else if (index == 34)
-                finanzamtsDaten.BIC_oertlich = strArray[index];
+                finanzamtsDaten.BIC_oertlich = felder[index];
               else if (index == 35)
-                finanzamtsDaten.Kontoinhaber_oertlich_BUFA_Nr = strArray[index];
+                finanzamtsDaten.Kontoinhaber_oertlich_BUFA_Nr = felder[index];
               else if (index == 36)
-                finanzamtsDaten.Oeffnungszeiten = strArray[index];
+                finanzamtsDaten.Oeffnungszeiten = felder[index];
               else if (index == 37)
-                finanzamtsDaten.EMail_Adresse_neuerDS = strArray[index];
+                finanzamtsDaten.EMail_Adresse_neuerDS = felder[index];
               else if (index == 38)
-                finanzamtsDaten.URL_neuerDS = strArray[index];
+                finanzamtsDaten.URL_neuerDS = felder[index];
               else if (index == 39)
-                finanzamtsDaten.Bemerkung = strArray[index];
+                finanzamtsDaten.Bemerkung = felder[index];
               else if (index == 40)
-                finanzamtsDaten.Hauptstelle_BUFA_Nr = strArray[index];
+                finanzamtsDaten.Hauptstelle_BUFA_Nr = felder[index];
               else if (index == 41)
-                finanzamtsDaten.Hauptstelle_Aussenstellen = strArray[index];
+                finanzamtsDaten.Hauptstelle_Aussenstellen = felder[index];
             }
             uint key = uint.Parse(finanzamtsDaten.BUFA_Nr);
             finanzaemter.Add(key, finanzamtsDaten);
@@ -1528,15 +1528,15 @@ namespace Vallalia.BankFinaGem.Loader
       }
       catch (Exception ex)
       {
-        int num = (int) MessageBox.Show("Der Fehler:\r\n" + ex.Message + "\r\ntrat durch\r\n" + ex.InnerException + "\r\nauf.", "unbehandelter Fehler", MessageBoxButtons.OK, MessageBoxIcon.Hand);
-        flag1 = false;
+        int dialogResult = (int) MessageBox.Show("Der Fehler:\r\n" + ex.Message + "\r\ntrat durch\r\n" + ex.InnerException + "\r\nauf.", "unbehandelter Fehler", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+        success = false;
       }
-      return flag1;
+      return success;
     }
 
     public bool ImportFADatenExcel(string dateiFinanzaemter, out Dictionary<uint, FinanzamtsDaten> finanzaemter)
     {
-      bool flag = true;
+      bool success = true;
       finanzaemter = new Dictionary<uint, FinanzamtsDaten>();
       try
       {
@@ -1547,9 +1547,9 @@ namespace Vallalia.BankFinaGem.Loader
             }
       catch
       {
-        flag = false;
+        success = false;
       }
-      return flag;
+      return success;
     }
         private void ImportiereDatenOfd(ref Dictionary<uint, FinanzamtsDaten> finanzaemter)
         {
