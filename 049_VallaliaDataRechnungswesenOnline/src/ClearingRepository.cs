@@ -48,9 +48,7 @@ namespace Vallalia.Data.Rechnungswesen.Online.Repositories
                 TransportBox outGet = client.GetTransactionsByClearingId(clearingBankId);
                 // The unboxed list is returned as it is. A null box is not checked here, so it
                 // reaches UnBox.
-                var transactions = TransportCompressor.UnBox<IList<ClearingTransaction>>(outGet);
-
-                return transactions;
+                return TransportCompressor.UnBox<IList<ClearingTransaction>>(outGet);
             }
             catch (Exception exception)
             {
