@@ -23,15 +23,13 @@ namespace Vallalia.Data.Stammdaten.Online.Repositories
         public bool ExistsKostenstellenNumber(long mandantId, long number)
         {
             var webservice = ResolveWebservice<FibuServiceClient>();
-            var exists = webservice.ExistsKostenstellenNumber(mandantId, number);
-            return exists;
+            return webservice.ExistsKostenstellenNumber(mandantId, number);
         }
 
         public bool ExistsKostentraegerNumber(long mandantId, long number)
         {
             var webservice = ResolveWebservice<FibuServiceClient>();
-            var exists = webservice.ExistsKostentraegerNumber(mandantId, number);
-            return exists;
+            return webservice.ExistsKostentraegerNumber(mandantId, number);
         }
 
         public Kostenstelle GetKostenstelle(long id)
@@ -73,15 +71,13 @@ namespace Vallalia.Data.Stammdaten.Online.Repositories
         public bool ExistsKostenstellengruppeNumber(long mandantId, long number)
         {
             var webservice = ResolveWebservice<FibuServiceClient>();
-            var exists = webservice.ExistsKostenstellengruppeNumber(mandantId, number);
-            return exists;
+            return webservice.ExistsKostenstellengruppeNumber(mandantId, number);
         }
 
         public bool ExistsKostentraegergruppeNumber(long mandantId, long number)
         {
             var webservice = ResolveWebservice<FibuServiceClient>();
-            var exists = webservice.ExistsKostentraegergruppeNumber(mandantId, number);
-            return exists;
+            return webservice.ExistsKostentraegergruppeNumber(mandantId, number);
         }
 
         public Kostenstellengruppe GetKostenstellengruppe(long id)
