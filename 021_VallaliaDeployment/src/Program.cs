@@ -152,8 +152,7 @@ namespace Vallalia.Deployment
 		{
 			try
 			{
-				var svcCtl = ServiceController.GetServices().FirstOrDefault(x => String.Equals(x.ServiceName, AppInfo.ServiceName, StringComparison.OrdinalIgnoreCase));
-				return svcCtl;
+				return ServiceController.GetServices().FirstOrDefault(x => String.Equals(x.ServiceName, AppInfo.ServiceName, StringComparison.OrdinalIgnoreCase));
 			}
 			// Mono has no service control manager: the service list is not implemented there, so
 			// the controller of the named service is taken as it is and its own calls fail below.
