@@ -163,9 +163,7 @@ namespace Vallalia.Security
     }
     List<T> IAccount.GetAllowedFirmen<T>()
     {
-      var tmp = new List<T>();
-
-      return tmp;
+      return new List<T>();
     }
 
     public bool IsSuperAdmin { get { return false; } }
