@@ -124,8 +124,7 @@ namespace Vallalia.Security
 		{
 			// Only the firm id's low 4 bits reach bits 28-31. Privilege keeps 10 bits and the
 			// parameters 18. Firm 3 with privilege 1 gives 0x30040000 before the parameter bits.
-			var hash = (this.FirmaId << 28) | (((int)this.Privilege & 0x3ff) << 18) | ((this.Parameter1.GetHashCode() | this.Parameter2.GetHashCode()) & 0x3ffff);
-			return hash;
+			return (this.FirmaId << 28) | (((int)this.Privilege & 0x3ff) << 18) | ((this.Parameter1.GetHashCode() | this.Parameter2.GetHashCode()) & 0x3ffff);
 		}
 
 		public bool Equals(PrivilegeKey other)
@@ -138,8 +137,7 @@ namespace Vallalia.Security
 
 			// Comparing both blobs compares all 16 bytes, so work area and object id are not told
 			// apart: area 5 under firm 0 equals object id 5 with the same privilege.
-			var result = blob1 == other.blob1 && blob2 == other.blob2;
-			return result;
+			return blob1 == other.blob1 && blob2 == other.blob2;
 		}
 
 		public override bool Equals(object obj)
