@@ -1000,8 +1000,7 @@ namespace Vallalia.BankFinaGem.Loader
         {
             if (Funktionen.IsNumeric(vorgabeAgs) && vorgabeAgs.Length > 6)
             {
-                uint result = Funktionen.GetUintFromString(vorgabeAgs);
-                return result;
+                return Funktionen.GetUintFromString(vorgabeAgs);
             }
             // bundesland ggf. normalisieren (damit testweise die Länge sicher stimmt)
             while (land.StartsWith("0") && land.Length > 2)
