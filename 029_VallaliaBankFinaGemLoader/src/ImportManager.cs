@@ -94,11 +94,11 @@ namespace Vallalia.BankFinaGem.Loader
             BinaryFormatter binaryFormatter = new BinaryFormatter();
             using (FileStream fileStream = new FileStream(oldFileName, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
             {
-              this.oldUpdate = binaryFormatter.Deserialize((Stream) fileStream) as StammdatenUpdate;
+              this.oldUpdate = binaryFormatter.Deserialize(fileStream) as StammdatenUpdate;
               if (this.oldUpdate != null)
                 oldUpdateLoaded = true;
               else
-                this.oldUpdate = (StammdatenUpdate) null;
+                this.oldUpdate = null;
             }
           }
         }
@@ -945,7 +945,7 @@ namespace Vallalia.BankFinaGem.Loader
       this.anredeSchluessel = new Dictionary<uint, string>();
       this.spaltenGemeindeAdressen = new Dictionary<uint, string>();
       EinstellungenTypes einstellungenTypes = EinstellungenTypes.None;
-      TextReader reader = (TextReader) new StreamReader(Werte.GemEinstellungsDatei, Encoding.GetEncoding(1250), false);
+      TextReader reader = new StreamReader(Werte.GemEinstellungsDatei, Encoding.GetEncoding(1250), false);
       IniReader iniReader = new IniReader(reader);
       while (iniReader.Read())
       {
@@ -1198,7 +1198,7 @@ namespace Vallalia.BankFinaGem.Loader
       this.anredeSchluessel = new Dictionary<uint, string>();
       this.spaltenGemeindeAdressen = new Dictionary<uint, string>();
       EinstellungenTypes einstellungenTypes = EinstellungenTypes.None;
-      TextReader reader = (TextReader) new StreamReader(Werte.GemEinstellungsDatei, Encoding.GetEncoding(1250), false);
+      TextReader reader = new StreamReader(Werte.GemEinstellungsDatei, Encoding.GetEncoding(1250), false);
       IniReader iniReader = new IniReader(reader);
       while (iniReader.Read())
       {
@@ -1377,7 +1377,7 @@ namespace Vallalia.BankFinaGem.Loader
       finanzaemter = new Dictionary<uint, FinanzamtsDaten>();
       this.spaltenFADaten = new Dictionary<uint, string>();
       EinstellungenTypes einstellungenTypes = EinstellungenTypes.None;
-      TextReader reader = (TextReader) new StreamReader(Werte.FADatEinstellungsDatei, Encoding.GetEncoding(1252), false);
+      TextReader reader = new StreamReader(Werte.FADatEinstellungsDatei, Encoding.GetEncoding(1252), false);
       IniReader iniReader = new IniReader(reader);
       while (iniReader.Read())
       {
