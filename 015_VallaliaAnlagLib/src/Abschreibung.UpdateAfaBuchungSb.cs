@@ -199,7 +199,7 @@ namespace Vallalia.Anlag.Lib
             }
         }
 
-#if ANDERE_VERSION // other version of UpdateTeilabgangSB; the fuller one in Abschreibung.24.cs is built
+#if ANDERE_VERSION // other version of UpdateTeilabgangSB; the fuller one in Abschreibung.UpdateTeilabgangSb.cs is built
         /// <summary>
         /// Recalculates a partial disposal. Cost is reduced by the disposed amount, book value by
         /// the deduction amount, and the running depreciation is zeroed while the method routine's
