@@ -6,7 +6,7 @@ namespace Vallalia.Anlag.Lib
     /// </summary>
     public enum TypeFile : short
     {
-        Anlagen = 1, // guess: written for AfaBuchungBilanzManager.9 (the asset-accounting file, as Buchungsherkunft.Anlagenbuchhaltung)
-        Vallalia = 2, // guess: written for AfaBuchungBilanzManager.9
+        Anlagen = 1, // guess: written for AfaBuchungBilanzManager.WgTransfer (the asset-accounting file, as Buchungsherkunft.Anlagenbuchhaltung)
+        Vallalia = 2, // guess: written for AfaBuchungBilanzManager.WgTransfer
     }
 }
