@@ -6,7 +6,7 @@ namespace Vallalia.Anlag.Lib
     public enum SpecialProgressStates
     {
         /// <summary>Kein Fortschritt in Prozent bekannt.</summary>
-        Undefined = -1, // guess: written for AfaPositionenManager.4
+        Undefined = -1, // guess: written for AfaPositionenManager.SavePosition
         /// <summary>Laufende Anzeige ohne Prozentwert (AfaCalculator meldet dafür -3).</summary>
         Marquee = -3,
     }
