@@ -15,7 +15,7 @@ namespace Vallalia.Anlag.Lib
         /// <summary>Methode2</summary>
         [Description("Methode2")]
         Methode2,
-        Keine = 3, // guess: appended for 015 AfaWgKonto.cs, AfaWirtschaftsgut.6.cs
+        Keine = 3, // guess: appended for 015 AfaWgKonto.cs, AfaWirtschaftsgut.BuchungenSb.cs
         PoolAnschaffung = 4, // guess: appended for 078 BausteinKuerzelAfaNet.2.cs (pool shown with X-IAB in its year of acquisition)
         Poolverfahren, // guess: appended for 025
     }
