@@ -27,9 +27,9 @@ internal partial class Abschreibung
 		AfaBuchung anschaffungsbuchungHb = wg.AnschaffungsbuchungHb;
 		AfaBuchung afaBuchung3 = null;
 		AfaZeitraum zeitraumByDate = afaMandant.ZeitraumCollection.GetZeitraumByDate(wg.AnschaffungsbuchungHb.Buchungsdatum);
-		int num = 0;
+		int angehaengteJahre = 0;
 		bool changed = false;
-		decimal num2 = default(decimal);
+		decimal planJahresabschreibungDeg = default(decimal);
 		foreach (AfaBuchung buchungenHb in wg.BuchungenHb)
 		{
 			if (buchungenHb.Geloescht)
@@ -84,7 +84,7 @@ internal partial class Abschreibung
 				afaBuchung2.MonateRestnutzung = afaWirtschaftsgutChanges.ChangedRndHb;
 			}
 		}
-		int num3 = 0;
+		int monateImWj = 0;
 		uint maxZeitraumnummer = afaMandant.ZeitraumCollection.MaxZeitraumnummer;
 		// Runs while life and book value remain, or while a pending remaining-life change dated on
 		// or after the last booking still has to restart an exhausted asset.
@@ -94,7 +94,7 @@ internal partial class Abschreibung
 			if (aktPrognoseZr != null)
 			{
 				dateTime2 = aktPrognoseZr.Ende;
-				num3 = aktPrognoseZr.MonateImWirtschaftsjahr;
+				monateImWj = aktPrognoseZr.MonateImWirtschaftsjahr;
 			}
 			if (afaBuchung2.AfaBuchungsart == AfaWgBuchungsart.Abschreibung || afaBuchung2.AfaBuchungsart == AfaWgBuchungsart.AfaSonderAfaWertaufholungBeginndatumVollAbschreibung || afaBuchung2.AfaBuchungsart == AfaWgBuchungsart.AfaZeitraumumstellungVollAbschreibung || afaBuchung2.AfaBuchungsart == AfaWgBuchungsart.AfaNachtraeglicheAnschaffungskostenVollAbschreibung || afaBuchung2.AfaBuchungsart == AfaWgBuchungsart.AfaPlanmaessig)
 			{
@@ -104,18 +104,18 @@ internal partial class Abschreibung
 				if (aktPrognoseZr == null)
 				{
 					AfaZeitraum letzterZeitraum = afaMandant.ZeitraumCollection.GetLetztenZeitraum();
-					num3 = letzterZeitraum.MonateImWirtschaftsjahr;
-					if (letzterZeitraum.IsRumpfWirtschaftsgjahr || num3 < 12)
+					monateImWj = letzterZeitraum.MonateImWirtschaftsjahr;
+					if (letzterZeitraum.IsRumpfWirtschaftsgjahr || monateImWj < 12)
 					{
 						return list;
 					}
-					num++;
+					angehaengteJahre++;
 					// Period numbers continue after the highest defined one, e.g. max 8 and the
 					// second added year gives 10.
-					int num8 = (int)(maxZeitraumnummer + num);
-					DateTime dateTime5 = letzterZeitraum.Beginn.AddYears(num);
+					int zeitraumNummer = (int)(maxZeitraumnummer + angehaengteJahre);
+					DateTime dateTime5 = letzterZeitraum.Beginn.AddYears(angehaengteJahre);
 					DateTime dateTime6 = letzterZeitraum.Ende;
-					aktPrognoseZr = new AfaZeitraum((uint)num8, dateTime5, dateTime6.AddYears(num));
+					aktPrognoseZr = new AfaZeitraum((uint)zeitraumNummer, dateTime5, dateTime6.AddYears(angehaengteJahre));
 					wg.StammMandant.AddAfaZeitraum(aktPrognoseZr, true);
 					dateTime2 = aktPrognoseZr.Ende;
 				}
@@ -134,20 +134,20 @@ internal partial class Abschreibung
 					if (aktPrognoseZr == null)
 					{
 						AfaZeitraum letztenZeitraum = afaMandant.ZeitraumCollection.GetLetztenZeitraum();
-						num3 = letztenZeitraum.MonateImWirtschaftsjahr;
+						monateImWj = letztenZeitraum.MonateImWirtschaftsjahr;
 						if (letztenZeitraum.IsRumpfWirtschaftsgjahr)
 						{
 							return list;
 						}
-						if (num3 < 12)
+						if (monateImWj < 12)
 						{
 							return list;
 						}
-						num++;
-						int num5 = (int)(maxZeitraumnummer + num);
-						DateTime dateTime3 = letztenZeitraum.Beginn.AddYears(num);
+						angehaengteJahre++;
+						int zeitraumNummer = (int)(maxZeitraumnummer + angehaengteJahre);
+						DateTime dateTime3 = letztenZeitraum.Beginn.AddYears(angehaengteJahre);
 						DateTime dateTime4 = letztenZeitraum.Ende;
-						aktPrognoseZr = new AfaZeitraum((uint)num5, dateTime3, dateTime4.AddYears(num));
+						aktPrognoseZr = new AfaZeitraum((uint)zeitraumNummer, dateTime3, dateTime4.AddYears(angehaengteJahre));
 						wg.StammMandant.AddAfaZeitraum(aktPrognoseZr, true);
 					}
 					dateTime2 = aktPrognoseZr.Ende;
@@ -202,16 +202,16 @@ internal partial class Abschreibung
 					{
 						// For a full-life reposting inside this period one month is already
 						// covered by the booking itself; never below zero.
-						int num6 = afaAbschreibungsZeile.MonateRestnutzung;
+						int monateRestnutzung = afaAbschreibungsZeile.MonateRestnutzung;
 						if (afaBuchung2.AfaBuchungsart == AfaWgBuchungsart.AfaNutzungsdauerVollUmbuchung && AfaZeitraum.IsDatuminZeitraum(aktPrognoseZr, afaBuchung2.Buchungsdatum))
 						{
-							num6--;
+							monateRestnutzung--;
 						}
-						if (num6 < 0)
+						if (monateRestnutzung < 0)
 						{
-							num6 = 0;
+							monateRestnutzung = 0;
 						}
-						afaAbschreibungsZeile.Buchungsdatum = afaBuchung2.Buchungsdatum.AddMonths(num6);
+						afaAbschreibungsZeile.Buchungsdatum = afaBuchung2.Buchungsdatum.AddMonths(monateRestnutzung);
 						afaAbschreibungsZeile.Buchungsdatum = new DateTime(afaAbschreibungsZeile.Buchungsdatum.Year, afaAbschreibungsZeile.Buchungsdatum.Month, DateTime.DaysInMonth(afaAbschreibungsZeile.Buchungsdatum.Year, afaAbschreibungsZeile.Buchungsdatum.Month));
 						if (afaAbschreibungsZeile.Buchungsdatum > aktPrognoseZr.Ende)
 						{
@@ -320,7 +320,7 @@ internal partial class Abschreibung
 			// charge; for other methods AfaLaufend keeps its default.
 			if (hgb.Folgejahre == ArtenAfa.Degressiv)
 			{
-				afaBuchung3.AfaLaufend = Degressiv.GetAbschreibung(afaBuchung2, afaBuchung3, wg, hgb, aktPrognoseZr.Beginn, aktPrognoseZr.Ende, zeitraumByDate, ref artAbschreibung, ref abgeschriebeneMonate, ref bemessungsgrundlage, ref num2);
+				afaBuchung3.AfaLaufend = Degressiv.GetAbschreibung(afaBuchung2, afaBuchung3, wg, hgb, aktPrognoseZr.Beginn, aktPrognoseZr.Ende, zeitraumByDate, ref artAbschreibung, ref abgeschriebeneMonate, ref bemessungsgrundlage, ref planJahresabschreibungDeg);
 			}
 			else if (hgb.Folgejahre == ArtenAfa.Linear)
 			{
@@ -417,10 +417,10 @@ internal partial class Abschreibung
 			// its end is inserted before that booking, and the next iteration continues from the
 			// booking's own base entry instead of the forecast. Index 0 is treated as not found,
 			// so a match at the head of the list is appended instead.
-			int num7 = list.FindIndex((AfaAbschreibungsZeile f) => f.Buchungsdatum == aktPrognoseZr.Ende && f.AfaBuchungsart == AfaWgBuchungsart.AfaPlanmaessig);
-			if (num7 > 0)
+			int planIndex = list.FindIndex((AfaAbschreibungsZeile f) => f.Buchungsdatum == aktPrognoseZr.Ende && f.AfaBuchungsart == AfaWgBuchungsart.AfaPlanmaessig);
+			if (planIndex > 0)
 			{
-				list.Insert(num7, afaAbschreibungsZeile);
+				list.Insert(planIndex, afaAbschreibungsZeile);
 				afaBuchung2 = list.Find((AfaAbschreibungsZeile f) => f.Buchungsdatum == aktPrognoseZr.Ende && f.AfaBuchungsart == AfaWgBuchungsart.AfaPlanmaessig).Basisbuchung;
 			}
 			else
@@ -484,10 +484,10 @@ internal partial class Abschreibung
 					// year from the last defined period.
 					countTempZr++;
 					AfaZeitraum letztenZeitraum = afaMandant.ZeitraumCollection.GetLetztenZeitraum();
-					int num = afaBuchung.ZeitraumNummer + 1;
+					int zeitraumNummer = afaBuchung.ZeitraumNummer + 1;
 					DateTime dateTime = letztenZeitraum.Beginn.AddYears(countTempZr);
 					DateTime dateTime2 = letztenZeitraum.Ende;
-					afaZeitraum = new AfaZeitraum((uint)num, dateTime, dateTime2.AddYears(countTempZr));
+					afaZeitraum = new AfaZeitraum((uint)zeitraumNummer, dateTime, dateTime2.AddYears(countTempZr));
 					lstTempZeitraeume.Add(afaZeitraum);
 					if (monatsberechnung)
 					{
@@ -531,10 +531,10 @@ internal partial class Abschreibung
 					{
 						countTempZr++;
 						AfaZeitraum letztenZeitraum2 = afaMandant.ZeitraumCollection.GetLetztenZeitraum();
-						int num2 = afaBuchung.ZeitraumNummer + 1;
+						int zeitraumNummer = afaBuchung.ZeitraumNummer + 1;
 						DateTime dateTime = letztenZeitraum2.Beginn.AddYears(countTempZr);
 						DateTime dateTime2 = letztenZeitraum2.Ende;
-						afaZeitraum = new AfaZeitraum((uint)num2, dateTime, dateTime2.AddYears(countTempZr));
+						afaZeitraum = new AfaZeitraum((uint)zeitraumNummer, dateTime, dateTime2.AddYears(countTempZr));
 						lstTempZeitraeume.Add(afaZeitraum);
 						if (monatsberechnung)
 						{

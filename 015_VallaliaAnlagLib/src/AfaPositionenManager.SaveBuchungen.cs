@@ -16,7 +16,7 @@ namespace Vallalia.Anlag.Lib
         /// </summary>
         private bool SaveWirtschaftsgut(AfaWgPositionCollection positionen, AfaWgKonto k, AfaWirtschaftsgut wg, ProgressChangedDelegate SetProgress, CancelDelegate CancellationPending)
         {
-            bool flag = false;
+            bool buchungGeaendert = false;
             AfaAfaWirtschaftsgutIabManager manager = this.GetManager<AfaAfaWirtschaftsgutIabManager>();
             // The asset row itself is written only when it is new (Id 0) or changed. The booking,
             // change, subsidy, interest and document saves below run for every asset, because
@@ -52,7 +52,7 @@ namespace Vallalia.Anlag.Lib
                         else
                         {
                             manager3.InsertNew(wg);
-                            flag = true;
+                            buchungGeaendert = true;
                         }
                         // Checked again after the insert: a takeover asset that was not inserted
                         // still has Id 0 and must not be linked to the account.
@@ -83,12 +83,12 @@ namespace Vallalia.Anlag.Lib
                                 if (((wg.AnschaffungsbuchungHb.AfaBuchungsart == AfaWgBuchungsart.Erstzugang) && (wg.AnschaffungsbuchungHb.Id == 0L)))
                                 {
                                     this.GetManager<AfaBuchungManager>().InsertNew(wg.AnschaffungsbuchungHb);
-                                    flag = true;
+                                    buchungGeaendert = true;
                                 }
                                 if (((wg.AnschaffungsbuchungSb.AfaBuchungsart == AfaWgBuchungsart.Erstzugang) && (wg.AnschaffungsbuchungSb.Id == 0L)))
                                 {
                                     this.GetManager<AfaBuchungEStGManager>().InsertNew(wg.AnschaffungsbuchungSb);
-                                    flag = true;
+                                    buchungGeaendert = true;
                                 }
                             }
                             else if (((wg.AktuelleFibuBuchung != null) && !wg.AktuelleFibuBuchung.IsIAB) && (!wg.AktuelleFibuBuchung.IsPoolParentWg && !wg.AktuelleFibuBuchung.IsTempAusUebernahme))
@@ -97,7 +97,7 @@ namespace Vallalia.Anlag.Lib
                                 // away. IAB, pool-parent and temporary takeover bookings are
                                 // excluded from this posting.
                                 AfaCalculator.BuchenAbschreibung(this.Connection, this.Laufwerk, wg.StammMandant, positionen, wg, wg.AktuelleFibuBuchung);
-                                flag = true;
+                                buchungGeaendert = true;
                             }
                             else if (((wg.UebernahmeBuchungHb != null) && !wg.UebernahmeBuchungHb.IsIAB) || ((wg.UebernahmeBuchungSb != null) && !wg.UebernahmeBuchungSb.IsIAB))
                             {
@@ -232,11 +232,11 @@ namespace Vallalia.Anlag.Lib
             // when the first one already set the flag.
             if (this.SaveBuchungenHb(positionen, k, wg))
             {
-                flag = true;
+                buchungGeaendert = true;
             }
             if (this.SaveBuchungenSb(positionen, k, wg))
             {
-                flag = true;
+                buchungGeaendert = true;
             }
             // Extra AHK reductions are stored only for assets whose acquisition booking is an
             // Erstzugang, separately for each balance.
@@ -264,7 +264,7 @@ namespace Vallalia.Anlag.Lib
                     }
                 }
             }
-            return flag;
+            return buchungGeaendert;
         }
 
         /// <summary>
@@ -344,7 +344,7 @@ namespace Vallalia.Anlag.Lib
                 }
             }
             long buchungId = 0L;
-            bool flag = false;
+            bool buchungGeaendert = false;
             if (wg.ErinnerungsWertHbChanged || wg.ErinnerungsWertSbChanged)
             {
                 // Called from both the commercial and the tax balance save, so a change to the
@@ -353,13 +353,13 @@ namespace Vallalia.Anlag.Lib
             }
             if (wg.BuchungenSb != null)
             {
-                bool flag2 = false;
+                bool durchlaufFertig = false;
                 // Retries the whole pass whenever enumeration throws InvalidOperationException,
                 // which happens when posting a depreciation changes wg.BuchungenSb while it is
                 // being enumerated. Bookings handled before the exception are handled again on the
                 // next pass, so each step inside has to tolerate a repeat. A pass that throws
                 // every time never ends.
-                while (!flag2)
+                while (!durchlaufFertig)
                 {
                     try
                     {
@@ -373,7 +373,7 @@ namespace Vallalia.Anlag.Lib
                                 manager.RemoveExisting(estg);
                                 if ((estg.AfaBuchungsart != AfaWgBuchungsart.Abgang) && (estg.AfaBuchungsart != AfaWgBuchungsart.AhkMinderungBeiVeraeusserung))
                                 {
-                                    flag = true;
+                                    buchungGeaendert = true;
                                 }
                             }
                             if (estg.Changed && !estg.Geloescht)
@@ -427,7 +427,7 @@ namespace Vallalia.Anlag.Lib
                                                 manager.InsertNew(estg);
                                                 if ((estg.AfaBuchungsart != AfaWgBuchungsart.Abgang) && (estg.AfaBuchungsart != AfaWgBuchungsart.AhkMinderungBeiVeraeusserung))
                                                 {
-                                                    flag = true;
+                                                    buchungGeaendert = true;
                                                 }
                                             }
                                             else if (((estg.AfaBuchungsart != AfaWgBuchungsart.Abgang) && (estg.AfaBuchungsart != AfaWgBuchungsart.AhkMinderungBeiVeraeusserung)) || (wg.AktuelleFibuBuchung.AfaWgBuchungsart != AfaWgBuchungsart.AfA))
@@ -439,7 +439,7 @@ namespace Vallalia.Anlag.Lib
                                                     AfaCalculator.BuchenAbschreibung(this.Pool, wg.StammMandant, positionen, wg, wg.AktuelleFibuBuchung);
                                                     if (!wg.AktuelleFibuBuchung.IsKorrektur && ((estg.AfaBuchungsart != AfaWgBuchungsart.Abgang) && (estg.AfaBuchungsart != AfaWgBuchungsart.AhkMinderungBeiVeraeusserung)))
                                                     {
-                                                        flag = true;
+                                                        buchungGeaendert = true;
                                                     }
                                                 }
                                             }
@@ -448,7 +448,7 @@ namespace Vallalia.Anlag.Lib
                                 }
                             }
                         }
-                        flag2 = true;
+                        durchlaufFertig = true;
                     }
                     catch (InvalidOperationException)
                     {
@@ -503,15 +503,15 @@ namespace Vallalia.Anlag.Lib
                     {
                         // With a single IAB the reductions are marked as deleted in bookkeeping
                         // (InFibuGeloescht) instead of being posted as corrections.
-                        System.Collections.Generic.List<AfaBuchungEStG> list2 = new System.Collections.Generic.List<AfaBuchungEStG>();
+                        System.Collections.Generic.List<AfaBuchungEStG> minderungen = new System.Collections.Generic.List<AfaBuchungEStG>();
                         AfaBuchungEStGManager manager3 = this.GetManager<AfaBuchungEStGManager>();
                         foreach (AfaBuchungEStG estg4 in wg.AHKMinderungenIAB)
                         {
-                            list2.Add(estg4);
+                            minderungen.Add(estg4);
                         }
-                        for (int j = 0; j < list2.Count; j++)
+                        for (int j = 0; j < minderungen.Count; j++)
                         {
-                            AfaBuchungEStG estg5 = list2[j];
+                            AfaBuchungEStG estg5 = minderungen[j];
                             AfaAccessFibuBuchung buchung2 = new AfaAccessFibuBuchung
                             {
                                 BuchungsId = estg5.BilanzBuchungId,
@@ -529,12 +529,12 @@ namespace Vallalia.Anlag.Lib
                     }
                 }
             }
-            return flag;
+            return buchungGeaendert;
         }
 
         /// <summary>
         /// Saves the commercial balance bookings of an asset. Returns the same kind of change flag
-        /// as the tax balance save. Here flag only ends the retry loop and flag2 is the result.
+        /// as the tax balance save.
         /// </summary>
         private bool SaveBuchungenHb(AfaWgPositionCollection positionen, AfaWgKonto k, AfaWirtschaftsgut wg)
         {
@@ -554,14 +554,14 @@ namespace Vallalia.Anlag.Lib
             {
                 this.HandleErinnerungwertChanged(positionen, wg, k);
             }
-            bool flag = false;
-            bool flag2 = false;
+            bool durchlaufFertig = false;
+            bool buchungGeaendert = false;
             if (wg.BuchungenHb != null)
             {
                 // Same retry loop as for the tax balance: a collection change during posting
                 // restarts enumeration from the first booking, and the loop ends only after one
                 // full pass without an exception.
-                while (!flag)
+                while (!durchlaufFertig)
                 {
                     try
                     {
@@ -573,7 +573,7 @@ namespace Vallalia.Anlag.Lib
                                 manager.RemoveExisting(buchung);
                                 if ((buchung.AfaBuchungsart != AfaWgBuchungsart.Abgang) && (buchung.AfaBuchungsart != AfaWgBuchungsart.AhkMinderungBeiVeraeusserung))
                                 {
-                                    flag2 = true;
+                                    buchungGeaendert = true;
                                 }
                             }
                             if (buchung.Changed && !buchung.Geloescht)
@@ -597,7 +597,7 @@ namespace Vallalia.Anlag.Lib
                                             manager.InsertNew(buchung);
                                             if ((buchung.AfaBuchungsart != AfaWgBuchungsart.Abgang) && (buchung.AfaBuchungsart != AfaWgBuchungsart.AhkMinderungBeiVeraeusserung))
                                             {
-                                                flag2 = true;
+                                                buchungGeaendert = true;
                                             }
                                         }
                                         else
@@ -627,7 +627,7 @@ namespace Vallalia.Anlag.Lib
                                             manager.InsertNew(buchung);
                                             if ((buchung.AfaBuchungsart != AfaWgBuchungsart.Abgang) && (buchung.AfaBuchungsart != AfaWgBuchungsart.AhkMinderungBeiVeraeusserung))
                                             {
-                                                flag2 = true;
+                                                buchungGeaendert = true;
                                             }
                                         }
                                         else if (!wg.HasParent || (wg.AfaParentWg.GwgBerechnungsMethode != GwgPoolBerechnungsMethode.Methode2))
@@ -635,14 +635,14 @@ namespace Vallalia.Anlag.Lib
                                             AfaCalculator.BuchenAbschreibung(this.Pool, wg.StammMandant, positionen, wg, wg.AktuelleFibuBuchung);
                                             if (!wg.AktuelleFibuBuchung.IsKorrektur && ((buchung.AfaBuchungsart != AfaWgBuchungsart.Abgang) && (buchung.AfaBuchungsart != AfaWgBuchungsart.AhkMinderungBeiVeraeusserung)))
                                             {
-                                                flag2 = true;
+                                                buchungGeaendert = true;
                                             }
                                         }
                                     }
                                 }
                             }
                         }
-                        flag = true;
+                        durchlaufFertig = true;
                     }
                     catch (InvalidOperationException)
                     {
@@ -653,7 +653,7 @@ namespace Vallalia.Anlag.Lib
                     wg.BuchungHbCollection.AfaKumManualChanged = false;
                 }
             }
-            return flag2;
+            return buchungGeaendert;
         }
 
         /// <summary>

@@ -223,12 +223,12 @@ namespace Vallalia.Anlag.Lib
             if (mandant == null)
                 throw new Exception(string.Format("Der Mandant mit der Nummer {0} konnte nicht geladen werden", (object)mandNr));
             AfaMandantManager afaMandantManager = this.GetAfaMandantManager();
-            long num = afaMandantManager.FindMandant(mandNr);
+            long mandantId = afaMandantManager.FindMandant(mandNr);
             // FindMandant returning zero or a negative value is treated as not found.
-            if (num <= 0L)
+            if (mandantId <= 0L)
                 throw new Exception(string.Format("Der Mandant mit der Nummer {0} konnte nicht in den Postgre gefunden werden", (object)mandNr));
             AfaAccessMandant convertedAccessMandant = AccessDataManager.GetConvertedAccessMandant(mandant, this.Laufwerk, false);
-            AfaMandant afaMandant = afaMandantManager.LoadAfaMandant(num, convertedAccessMandant, 0U, stichtag, Guid.Empty, Guid.Empty);
+            AfaMandant afaMandant = afaMandantManager.LoadAfaMandant(mandantId, convertedAccessMandant, 0U, stichtag, Guid.Empty, Guid.Empty);
             afaMandant.ShowKonsolidiert = konsolidiert;
             return this.GetPositionen(afaMandant, datenToLoad);
         }
@@ -241,12 +241,12 @@ namespace Vallalia.Anlag.Lib
             new AfaWgPositionCollection();
             this.GetManager<AfaGesetzeManager>().LoadGesetze();
             AfaMandantManager afaMandantManager = this.GetAfaMandantManager();
-            long num = afaMandantManager.FindMandant((int)vbMandant.Nummer);
+            long mandantId = afaMandantManager.FindMandant((int)vbMandant.Nummer);
             // Only zero is treated as not found here.
-            if (num == 0L)
+            if (mandantId == 0L)
                 throw new Exception(string.Format("Der Mandant mit der Nummer {0} konnte nicht in den Postgre gefunden werden", (object)vbMandant.Nummer));
             AfaAccessMandant convertedAccessMandant = AccessDataManager.GetConvertedAccessMandant(vbMandant, this.Laufwerk, false);
-            AfaMandant afaMandant = afaMandantManager.LoadAfaMandant(num, convertedAccessMandant, 0U, Guid.Empty, Guid.Empty);
+            AfaMandant afaMandant = afaMandantManager.LoadAfaMandant(mandantId, convertedAccessMandant, 0U, Guid.Empty, Guid.Empty);
             afaMandant.ShowKonsolidiert = konsolidiert;
             return this.GetPositionen(afaMandant, datenToLoad);
         }

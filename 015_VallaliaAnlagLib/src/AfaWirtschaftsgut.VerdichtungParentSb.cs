@@ -122,11 +122,11 @@ namespace Vallalia.Anlag.Lib
 		/// </summary>
 		private AfaBerichtsBuchung GetVerdichtungParentSb(DateTime start, DateTime ende, AfaBerichtsBuchung bu, AuswertungMonatlichEnum typMonatlicheAuswertung, bool reloadChildBuchungen)
 		{
-			bool flag = typMonatlicheAuswertung != AuswertungMonatlichEnum.NichtMonatlich;
-			AfaAbschreibungsZeileEStGCollection afaParentWgEstG = AfaCalculator.GetAfaParentWgEstG(stammMand, this, true, false, flag, reloadChildBuchungen);
+			bool monatlich = typMonatlicheAuswertung != AuswertungMonatlichEnum.NichtMonatlich;
+			AfaAbschreibungsZeileEStGCollection afaParentWgEstG = AfaCalculator.GetAfaParentWgEstG(stammMand, this, true, false, monatlich, reloadChildBuchungen);
 			bool isFuerMonat = typMonatlicheAuswertung == AuswertungMonatlichEnum.Fuer;
 			List<AfaAbschreibungsZeileEStG> list;
-			if (flag)
+			if (monatlich)
 			{
 				list = new List<AfaAbschreibungsZeileEStG>(afaParentWgEstG.GetGruppiertMonatlich(this, isFuerMonat, start, ende));
 			}
@@ -142,7 +142,7 @@ namespace Vallalia.Anlag.Lib
 			}
 			AfaAbschreibungsZeileEStG afaAbschreibungsZeileEStG = null;
 			AfaZeitraum zeitraumByDate = stammMand.ZeitraumCollection.GetZeitraumByDate(start);
-			bool flag2 = false;
+			bool zeileImZeitraum = false;
 			if (BeginnAbschreibung > ende)
 			{
 				return null;
@@ -166,15 +166,15 @@ namespace Vallalia.Anlag.Lib
 					AfaBerichtsBuchung fuerMonatBerechungSb = GetFuerMonatBerechungSb(start, ende, list, bu);
 					return fuerMonatBerechungSb;
 				}
-				bool flag3 = true;
-				decimal num = default(decimal);
+				bool bereinigteAnzeige = true;
+				decimal spaetereZugaenge = default(decimal);
 				if (stammMand.WerteSpeicherCollection != null)
 				{
 					AfaWerteSpeicher wertByType = stammMand.WerteSpeicherCollection.GetWertByType(AfaWerteSpeicherWerteTyp.BereinigteMonatlicheAnzeige);
 					// A missing stored setting counts as true.
-					flag3 = ((wertByType == null) ? true : wertByType.WertBool);
+					bereinigteAnzeige = ((wertByType == null) ? true : wertByType.WertBool);
 				}
-				if (flag)
+				if (monatlich)
 				{
 					if (start.Date > bu.Buchungsdatum.Date)
 					{
@@ -184,7 +184,7 @@ namespace Vallalia.Anlag.Lib
 					{
 						bu.AfaLaufend = decimal.Zero;
 					}
-					if (!flag3)
+					if (!bereinigteAnzeige)
 					{
 						// This setting is off here, so additions and cost reductions from the
 						// whole fiscal period are added into Zugang. The posting's own amount is
@@ -206,10 +206,10 @@ namespace Vallalia.Anlag.Lib
 						foreach (AfaBuchungEStG item3 in buchungenSbCol)
 						{
 							// This setting is on here. Additions dated on or after the period end
-							// are collected in num and later taken off the current book value.
+							// are collected in spaetereZugaenge and later taken off the current book value.
 							if (bu.Id != item3.Id && item3.Buchungsdatum >= ende && (item3.AfaBuchungsart == AfaWgBuchungsart.Zugang || item3.AfaBuchungsart == AfaWgBuchungsart.AHKMinderung))
 							{
-								num += item3.Zugang;
+								spaetereZugaenge += item3.Zugang;
 							}
 							if ((CheckHasBuchung(start, ende, AfaWgBuchungsart.Abgang) || CheckHasBuchung(start, ende, AfaWgBuchungsart.WISZusammenfassung)) && (item3.AfaBuchungsart == AfaWgBuchungsart.WISonderAfa || item3.AfaBuchungsart == AfaWgBuchungsart.Zuschreibung))
 							{
@@ -219,11 +219,11 @@ namespace Vallalia.Anlag.Lib
 					}
 				}
 				bu.AhkEndeWj = bu.AHK;
-				// Only lines dated inside the period add their amounts. flag2 records whether any
+				// Only lines dated inside the period add their amounts. zeileImZeitraum records whether any
 				// did.
 				if (start <= item.Buchungsdatum && ende >= item.Buchungsdatum)
 				{
-					flag2 = true;
+					zeileImZeitraum = true;
 					if (item.Buchungsdatum <= ende && (item.AfaBuchungsart == AfaWgBuchungsart.WISonderAfa || item.AfaBuchungsart == AfaWgBuchungsart.Zuschreibung || item.AfaBuchungsart == AfaWgBuchungsart.AbgangsfehlerWiederherstellen))
 					{
 						bu.BuchwertAktuell = item.RestbuchwertAktuell;
@@ -261,7 +261,7 @@ namespace Vallalia.Anlag.Lib
 					{
 						bu.Zugang = decimal.Zero;
 					}
-					if (flag)
+					if (monatlich)
 					{
 						if (!isFuerMonat)
 						{
@@ -287,7 +287,7 @@ namespace Vallalia.Anlag.Lib
 									bu.RestbuchwertBeginnWj += item.SonderAfaGebucht;
 								}
 							}
-							bu.BuchwertAktuell -= num;
+							bu.BuchwertAktuell -= spaetereZugaenge;
 						}
 					}
 					else if (start <= Anschaffungsdatum && ende >= Anschaffungsdatum)
@@ -312,7 +312,7 @@ namespace Vallalia.Anlag.Lib
 			}
 			// No line falls inside the period. The figures carry over from the latest line, and
 			// running depreciation counts only for a disposal dated strictly inside the period.
-			if (!flag2 && afaAbschreibungsZeileEStG != null)
+			if (!zeileImZeitraum && afaAbschreibungsZeileEStG != null)
 			{
 				if ((bu.AfaBuchungsart == AfaWgBuchungsart.Abgang || bu.AfaBuchungsart == AfaWgBuchungsart.WISZusammenfassung) && start < bu.Buchungsdatum && bu.Buchungsdatum < ende)
 				{
@@ -388,14 +388,14 @@ namespace Vallalia.Anlag.Lib
 			}
 			else if (Anschaffungszeitraum.Ende < start)
 			{
-				decimal num2 = default(decimal);
+				decimal ahkAbzugsbetraege = default(decimal);
 				if (AnschaffungsbuchungHb.AfaBuchungsart == AfaWgBuchungsart.WIAfAiaV || AnschaffungsbuchungHb.AfaBuchungsart == AfaWgBuchungsart.WIAfa)
 				{
 					if (Anschaffungsdatum < start)
 					{
 						foreach (AfaBuchungEStG aHKMinderung in AHKMinderungen)
 						{
-							num2 += aHKMinderung.AHKAbzugsbetrag;
+							ahkAbzugsbetraege += aHKMinderung.AHKAbzugsbetrag;
 						}
 					}
 				}
@@ -421,7 +421,7 @@ namespace Vallalia.Anlag.Lib
 							bu.BuchwertEndeVorjahr = verdichtungParentSb.BuchwertAktuell;
 						}
 					}
-					if (AfaZeitraum.CompareZeitraeume(Anschaffungszeitraum, previousZeitraum2) && flag && bu.RestbuchwertBeginnWj == decimal.Zero)
+					if (AfaZeitraum.CompareZeitraeume(Anschaffungszeitraum, previousZeitraum2) && monatlich && bu.RestbuchwertBeginnWj == decimal.Zero)
 					{
 						bu.RestbuchwertBeginnWj = bu.BuchwertEndeVorjahr;
 					}
@@ -440,7 +440,7 @@ namespace Vallalia.Anlag.Lib
 				// disposal in the period.
 				if (afaBuchungEStG == null)
 				{
-					bu.AfaKumVorjahr += num2;
+					bu.AfaKumVorjahr += ahkAbzugsbetraege;
 				}
 			}
 			SetBerechnungsgrundlageSb(bu, start, ende);

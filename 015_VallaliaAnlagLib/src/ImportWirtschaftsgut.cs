@@ -623,9 +623,9 @@ namespace Vallalia.Anlag.Lib
             }
 
             //zusätzlich noch die gerade neu übernommenen Nummern prüfen
-            foreach (long num in schonUebernommeneWgNummern)
+            foreach (long nummer in schonUebernommeneWgNummern)
             {
-                int anz = (int)num;
+                int anz = (int)nummer;
                 if (anz >= letzteNummer)
                     letzteNummer = anz;
             }

@@ -196,7 +196,7 @@ namespace Vallalia.Anlag.Lib
         /// </summary>
         private decimal GetDecimal(string s)
         {
-            decimal num = new decimal();
+            decimal wert = new decimal();
             s = s ?? string.Empty;
             if (s.Contains("€"))
             {
@@ -207,8 +207,8 @@ namespace Vallalia.Anlag.Lib
                 s = s.Replace("%", "");
             }
             s = s.Trim();
-            decimal.TryParse(s, out num);
-            return num;
+            decimal.TryParse(s, out wert);
+            return wert;
         }
 
         private DateTime GetDateTime(string s)
