@@ -789,7 +789,7 @@ namespace Vallalia.Kanzlei.ArtikelManager
         /// </summary>
         public ArtikelListe LoadList(string name)
         {
-            long num = -1;
+            long listeId = -1;
             string str = string.Empty;
             if (this.StandardFirmaId > 0L)
                 str = "SELECT id FROM artikelliste WHERE name = @name AND geloescht = FALSE AND erstelltvonfirmaid = " + this.StandardFirmaId.ToString();
@@ -798,22 +798,22 @@ namespace Vallalia.Kanzlei.ArtikelManager
             using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(this.Connection, str, (object)name))
             {
                 while (((DbDataReader)reader).Read())
-                    num = VallaliaSQLValues.GetLong((DbDataReader)reader, 0);
+                    listeId = VallaliaSQLValues.GetLong((DbDataReader)reader, 0);
             }
-            if (num == -1L)
+            if (listeId == -1L)
                 return (ArtikelListe)null;
             ArtikelListeManager manager = this.GetManager(typeof(ArtikelListe)) as ArtikelListeManager;
             // The indexer throws KeyNotFoundException if the manager does not return the id.
             return manager.LoadList((IEnumerable<long>)new List<long>()
             {
-                num
-            }, true)[num];
+                listeId
+            }, true)[listeId];
         }
 
         public ArtikelListeStruktur LoadListStruktur(string name)
         {
             // -1 means not found. Stored ids are taken to be positive.
-            long num = -1;
+            long strukturId = -1;
             string str = string.Empty;
             if (this.StandardFirmaId > 0L)
                 str = "SELECT id FROM artikellistestruktur WHERE name = @name AND geloescht = FALSE AND erstelltvonfirmaid = " + this.StandardFirmaId.ToString();
@@ -822,15 +822,15 @@ namespace Vallalia.Kanzlei.ArtikelManager
             using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(this.Connection, str, (object)name))
             {
                 while (((DbDataReader)reader).Read())
-                    num = VallaliaSQLValues.GetLong((DbDataReader)reader, 0);
+                    strukturId = VallaliaSQLValues.GetLong((DbDataReader)reader, 0);
             }
-            if (num == -1L)
+            if (strukturId == -1L)
                 return (ArtikelListeStruktur)null;
             ArtikelListeStrukturManager manager = this.GetManager(typeof(ArtikelListeStruktur)) as ArtikelListeStrukturManager;
             return manager.LoadList((IEnumerable<long>)new List<long>()
             {
-                num
-            })[num];
+                strukturId
+            })[strukturId];
         }
 
         public void SaveArtikelliste(ArtikelListe liste)
