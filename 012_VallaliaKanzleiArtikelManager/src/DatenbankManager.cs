@@ -80,8 +80,8 @@ namespace Vallalia.Kanzlei.ArtikelManager
                 str = "SELECT id FROM artikelgruppe WHERE geloescht = FALSE AND hauptgruppeid IS NULL";
             using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(this.Connection, str))
             {
-                while (((DbDataReader)reader).Read())
-                    idList.Add(VallaliaSQLValues.GetLong((DbDataReader)reader, 0));
+                while (reader.Read())
+                    idList.Add(VallaliaSQLValues.GetLong(reader, 0));
             }
             // An empty result still gives an empty dictionary, so the cache is set and the query
             // is not repeated.
@@ -106,8 +106,8 @@ namespace Vallalia.Kanzlei.ArtikelManager
                 str = "SELECT id FROM artikelgruppe WHERE geloescht = FALSE AND hauptgruppeid IS NOT NULL";
             using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(this.Connection, str))
             {
-                while (((DbDataReader)reader).Read())
-                    idList.Add(VallaliaSQLValues.GetLong((DbDataReader)reader, 0));
+                while (reader.Read())
+                    idList.Add(VallaliaSQLValues.GetLong(reader, 0));
             }
             this.gruppen = new Dictionary<long, Gruppe>(idList.Count);
             if (idList.Count > 0)
@@ -133,8 +133,8 @@ namespace Vallalia.Kanzlei.ArtikelManager
             List<long> idList = new List<long>();
             using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(this.Connection, "SELECT id FROM fachbereiche WHERE geloescht = FALSE"))
             {
-                while (((DbDataReader)reader).Read())
-                    idList.Add(VallaliaSQLValues.GetLong((DbDataReader)reader, 0));
+                while (reader.Read())
+                    idList.Add(VallaliaSQLValues.GetLong(reader, 0));
             }
             this.fachbereiche = new Dictionary<long, DrariRia.Fachbereiche>(idList.Count);
             if (idList.Count > 0)
@@ -159,8 +159,8 @@ namespace Vallalia.Kanzlei.ArtikelManager
             Dictionary<long, Anlage> dictionary;
             using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(this.Connection, str))
             {
-                while (((DbDataReader)reader).Read())
-                    idList.Add(VallaliaSQLValues.GetLong((DbDataReader)reader, 0));
+                while (reader.Read())
+                    idList.Add(VallaliaSQLValues.GetLong(reader, 0));
             }
             dictionary = new Dictionary<long, Anlage>(idList.Count);
             if (idList.Count > 0)
@@ -191,8 +191,8 @@ namespace Vallalia.Kanzlei.ArtikelManager
             Dictionary<long, ArtikelVerkaufspreise> dictionary;
             using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(this.Connection, str))
             {
-                while (((DbDataReader)reader).Read())
-                    idList.Add(VallaliaSQLValues.GetLong((DbDataReader)reader, 0));
+                while (reader.Read())
+                    idList.Add(VallaliaSQLValues.GetLong(reader, 0));
             }
             dictionary = new Dictionary<long, ArtikelVerkaufspreise>(idList.Count);
             if (idList.Count > 0)
@@ -219,8 +219,8 @@ namespace Vallalia.Kanzlei.ArtikelManager
                 str = "SELECT id FROM artikelpersonverkaufspreis WHERE artikelid = " + artikelId.ToString() + " AND geloescht = FALSE";
             using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(this.Connection, str))
             {
-                while (((DbDataReader)reader).Read())
-                    idList.Add(VallaliaSQLValues.GetLong((DbDataReader)reader, 0));
+                while (reader.Read())
+                    idList.Add(VallaliaSQLValues.GetLong(reader, 0));
             }
             if (idList.Count > 0)
             {
@@ -249,8 +249,8 @@ namespace Vallalia.Kanzlei.ArtikelManager
                 str = "SELECT artikelid FROM artikelverkaufspreise WHERE preisgruppeid = " + preisgruppeId.ToString() + " AND geloescht = FALSE";
             using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(this.Connection, str))
             {
-                while (((DbDataReader)reader).Read())
-                    idList.Add(VallaliaSQLValues.GetLong((DbDataReader)reader, 0));
+                while (reader.Read())
+                    idList.Add(VallaliaSQLValues.GetLong(reader, 0));
             }
             return idList;
         }
@@ -266,8 +266,8 @@ namespace Vallalia.Kanzlei.ArtikelManager
             Dictionary<long, ArtikelVerkaufspreise> dictionary;
             using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(this.Connection, str))
             {
-                while (((DbDataReader)reader).Read())
-                    idList.Add(VallaliaSQLValues.GetLong((DbDataReader)reader, 0));
+                while (reader.Read())
+                    idList.Add(VallaliaSQLValues.GetLong(reader, 0));
             }
             dictionary = new Dictionary<long, ArtikelVerkaufspreise>(idList.Count);
             if (idList.Count > 0)
@@ -301,8 +301,8 @@ namespace Vallalia.Kanzlei.ArtikelManager
             Dictionary<long, ArtikelBestand> dictionary;
             using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(this.Connection, str))
             {
-                while (((DbDataReader)reader).Read())
-                    idList.Add(VallaliaSQLValues.GetLong((DbDataReader)reader, 0));
+                while (reader.Read())
+                    idList.Add(VallaliaSQLValues.GetLong(reader, 0));
             }
             dictionary = new Dictionary<long, ArtikelBestand>(idList.Count);
             if (idList.Count > 0)
@@ -379,8 +379,8 @@ namespace Vallalia.Kanzlei.ArtikelManager
                 str = "SELECT id FROM artikelbase WHERE archivid IS NULL AND nummer::integer >= '" + loadfrom.ToString() + "' AND geloescht = FALSE";
             using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(this.Connection, str))
             {
-                while (((DbDataReader)reader).Read())
-                    idList.Add(VallaliaSQLValues.GetLong((DbDataReader)reader, 0));
+                while (reader.Read())
+                    idList.Add(VallaliaSQLValues.GetLong(reader, 0));
             }
             return this.LoadArtikel(idList, loadPersonbezogeneVks);
         }
@@ -395,8 +395,8 @@ namespace Vallalia.Kanzlei.ArtikelManager
                 str = "SELECT id FROM artikelbase WHERE archivid IS NULL AND geloescht = FALSE";
             using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(this.Connection, str))
             {
-                while (((DbDataReader)reader).Read())
-                    idList.Add(VallaliaSQLValues.GetLong((DbDataReader)reader, 0));
+                while (reader.Read())
+                    idList.Add(VallaliaSQLValues.GetLong(reader, 0));
             }
             return this.LoadArtikel(idList, loadPersonbezogeneVks);
         }
@@ -476,8 +476,8 @@ namespace Vallalia.Kanzlei.ArtikelManager
             // The article number goes in as the @nummer parameter.
             using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(this.Connection, str, (object)artikelNr))
             {
-                while (((DbDataReader)reader).Read())
-                    idList.Add(VallaliaSQLValues.GetLong((DbDataReader)reader, 0));
+                while (reader.Read())
+                    idList.Add(VallaliaSQLValues.GetLong(reader, 0));
             }
             List<Artikel> artikelList = new List<Artikel>();
             if (idList.Count > 0)
@@ -546,8 +546,8 @@ namespace Vallalia.Kanzlei.ArtikelManager
                     str = "SELECT id FROM artikelgruppe WHERE geloescht = FALSE AND hauptgruppeid = " + id.ToString();
                 using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(this.Connection, str))
                 {
-                    while (((DbDataReader)reader).Read())
-                        gruppenIds.Add(VallaliaSQLValues.GetLong((DbDataReader)reader, 0));
+                    while (reader.Read())
+                        gruppenIds.Add(VallaliaSQLValues.GetLong(reader, 0));
                 }
             }
             if (gruppenIds.Count > 0)
@@ -562,8 +562,8 @@ namespace Vallalia.Kanzlei.ArtikelManager
                         str = "SELECT id FROM artikelbase WHERE geloescht = FALSE AND gruppeid = " + gruppeId.ToString();
                     using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(this.Connection, str))
                     {
-                        while (((DbDataReader)reader).Read())
-                            artikelIds.Add(VallaliaSQLValues.GetLong((DbDataReader)reader, 0));
+                        while (reader.Read())
+                            artikelIds.Add(VallaliaSQLValues.GetLong(reader, 0));
                     }
                 }
                 if (artikelIds.Count > 0)
@@ -586,9 +586,9 @@ namespace Vallalia.Kanzlei.ArtikelManager
             List<long> idList = new List<long>();
             using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(this.Connection, str))
             {
-                while (((DbDataReader)reader).Read())
+                while (reader.Read())
                 {
-                    long id = VallaliaSQLValues.GetLong((DbDataReader)reader, 0);
+                    long id = VallaliaSQLValues.GetLong(reader, 0);
                     // Duplicate ids are dropped before loading.
                     if (!idList.Contains(id))
                         idList.Add(id);
@@ -613,9 +613,9 @@ namespace Vallalia.Kanzlei.ArtikelManager
             List<long> idList = new List<long>();
             using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(this.Connection, str))
             {
-                while (((DbDataReader)reader).Read())
+                while (reader.Read())
                 {
-                    long id = VallaliaSQLValues.GetLong((DbDataReader)reader, 0);
+                    long id = VallaliaSQLValues.GetLong(reader, 0);
                     if (!idList.Contains(id))
                         idList.Add(id);
                 }
@@ -679,8 +679,8 @@ namespace Vallalia.Kanzlei.ArtikelManager
             List<long> bestandToDelete = new List<long>();
             using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(this.Connection, strStatement, (object)this.StandardFirmaId, (object)((Vallalia.BaseObject)artikel).Id))
             {
-                while (((DbDataReader)reader).Read())
-                    bestandToDelete.Add(VallaliaSQLValues.GetLong((DbDataReader)reader, 0));
+                while (reader.Read())
+                    bestandToDelete.Add(VallaliaSQLValues.GetLong(reader, 0));
             }
             // New stock rows are inserted here, walking backwards. Afterwards they carry an Id, so
             // the loop below treats them as existing and does not insert them a second time.
@@ -748,8 +748,8 @@ namespace Vallalia.Kanzlei.ArtikelManager
             Dictionary<long, ArtikelListe> dictionary;
             using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(this.Connection, str))
             {
-                while (((DbDataReader)reader).Read())
-                    idList.Add(VallaliaSQLValues.GetLong((DbDataReader)reader, 0));
+                while (reader.Read())
+                    idList.Add(VallaliaSQLValues.GetLong(reader, 0));
             }
             dictionary = new Dictionary<long, ArtikelListe>(idList.Count);
             if (idList.Count > 0)
@@ -771,8 +771,8 @@ namespace Vallalia.Kanzlei.ArtikelManager
             Dictionary<long, ArtikelListeStruktur> dictionary;
             using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(this.Connection, str))
             {
-                while (((DbDataReader)reader).Read())
-                    idList.Add(VallaliaSQLValues.GetLong((DbDataReader)reader, 0));
+                while (reader.Read())
+                    idList.Add(VallaliaSQLValues.GetLong(reader, 0));
             }
             dictionary = new Dictionary<long, ArtikelListeStruktur>(idList.Count);
             if (idList.Count > 0)
@@ -797,8 +797,8 @@ namespace Vallalia.Kanzlei.ArtikelManager
                 str = "SELECT id FROM artikelliste WHERE name = @name AND geloescht = FALSE";
             using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(this.Connection, str, (object)name))
             {
-                while (((DbDataReader)reader).Read())
-                    listeId = VallaliaSQLValues.GetLong((DbDataReader)reader, 0);
+                while (reader.Read())
+                    listeId = VallaliaSQLValues.GetLong(reader, 0);
             }
             if (listeId == -1L)
                 return (ArtikelListe)null;
@@ -821,8 +821,8 @@ namespace Vallalia.Kanzlei.ArtikelManager
                 str = "SELECT id FROM artikellistestruktur WHERE name = @name AND geloescht = FALSE";
             using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(this.Connection, str, (object)name))
             {
-                while (((DbDataReader)reader).Read())
-                    strukturId = VallaliaSQLValues.GetLong((DbDataReader)reader, 0);
+                while (reader.Read())
+                    strukturId = VallaliaSQLValues.GetLong(reader, 0);
             }
             if (strukturId == -1L)
                 return (ArtikelListeStruktur)null;
@@ -882,8 +882,8 @@ namespace Vallalia.Kanzlei.ArtikelManager
                 str = "SELECT DISTINCT name FROM artikelverkaufspreise WHERE geloescht = FALSE";
             using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(this.Connection, str))
             {
-                while (((DbDataReader)reader).Read())
-                    stringList.Add(VallaliaSQLValues.GetString((DbDataReader)reader, 0));
+                while (reader.Read())
+                    stringList.Add(VallaliaSQLValues.GetString(reader, 0));
             }
             return stringList;
         }
@@ -926,9 +926,9 @@ namespace Vallalia.Kanzlei.ArtikelManager
 
             using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(this.Connection, strStatement))
             {
-                while (((DbDataReader)reader).Read())
+                while (reader.Read())
                 {
-                    long personId = VallaliaSQLValues.GetLong((DbDataReader)reader, 0);
+                    long personId = VallaliaSQLValues.GetLong(reader, 0);
                     // Duplicate customer rows give one person.
                     if (!personIds.Contains(personId))
                         personIds.Add(personId);
@@ -960,9 +960,9 @@ namespace Vallalia.Kanzlei.ArtikelManager
 
             using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(this.Connection, strStatement))
             {
-                while (((DbDataReader)reader).Read())
+                while (reader.Read())
                 {
-                    long id = VallaliaSQLValues.GetLong((DbDataReader)reader, 0);
+                    long id = VallaliaSQLValues.GetLong(reader, 0);
                     if (!ids.Contains(id))
                         ids.Add(id);
                 }
@@ -1025,9 +1025,9 @@ namespace Vallalia.Kanzlei.ArtikelManager
             List<long> ids = new List<long>();
             using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(this.Connection, str, (object)this.StandardFirmaId, (object)artikelId))
             {
-                while (((DbDataReader)reader).Read())
+                while (reader.Read())
                 {
-                    ids.Add(VallaliaSQLValues.GetLong((DbDataReader)reader, 0));
+                    ids.Add(VallaliaSQLValues.GetLong(reader, 0));
                 }
             }
             return ids;
@@ -1153,8 +1153,8 @@ namespace Vallalia.Kanzlei.ArtikelManager
             List<long> ids = new List<long>();
             using (DbDataReader reader = VallaliaDataConnector.ExecuteReader(this.Connection, strStatement, (object)kundennummer))
             {
-                while (((DbDataReader)reader).Read())
-                    ids.Add(VallaliaSQLValues.GetLong((DbDataReader)reader, 0));
+                while (reader.Read())
+                    ids.Add(VallaliaSQLValues.GetLong(reader, 0));
             }
             List<DrariRia.Person> personList = new List<DrariRia.Person>();
 
