@@ -221,12 +221,12 @@ namespace Vallalia.Anlag.Lib
             // load before any accounting data is read.
             Vallalia.Stamm.Mandant mandant = MandantenManager.GetMandant(this.Laufwerk, (uint)mandNr);
             if (mandant == null)
-                throw new Exception(string.Format("Der Mandant mit der Nummer {0} konnte nicht geladen werden", (object)mandNr));
+                throw new Exception(string.Format("Der Mandant mit der Nummer {0} konnte nicht geladen werden", mandNr));
             AfaMandantManager afaMandantManager = this.GetAfaMandantManager();
             long mandantId = afaMandantManager.FindMandant(mandNr);
             // FindMandant returning zero or a negative value is treated as not found.
             if (mandantId <= 0L)
-                throw new Exception(string.Format("Der Mandant mit der Nummer {0} konnte nicht in den Postgre gefunden werden", (object)mandNr));
+                throw new Exception(string.Format("Der Mandant mit der Nummer {0} konnte nicht in den Postgre gefunden werden", mandNr));
             AfaAccessMandant convertedAccessMandant = AccessDataManager.GetConvertedAccessMandant(mandant, this.Laufwerk, false);
             AfaMandant afaMandant = afaMandantManager.LoadAfaMandant(mandantId, convertedAccessMandant, 0U, stichtag, Guid.Empty, Guid.Empty);
             afaMandant.ShowKonsolidiert = konsolidiert;
@@ -244,7 +244,7 @@ namespace Vallalia.Anlag.Lib
             long mandantId = afaMandantManager.FindMandant((int)vbMandant.Nummer);
             // Only zero is treated as not found here.
             if (mandantId == 0L)
-                throw new Exception(string.Format("Der Mandant mit der Nummer {0} konnte nicht in den Postgre gefunden werden", (object)vbMandant.Nummer));
+                throw new Exception(string.Format("Der Mandant mit der Nummer {0} konnte nicht in den Postgre gefunden werden", vbMandant.Nummer));
             AfaAccessMandant convertedAccessMandant = AccessDataManager.GetConvertedAccessMandant(vbMandant, this.Laufwerk, false);
             AfaMandant afaMandant = afaMandantManager.LoadAfaMandant(mandantId, convertedAccessMandant, 0U, Guid.Empty, Guid.Empty);
             afaMandant.ShowKonsolidiert = konsolidiert;
