@@ -99,8 +99,7 @@ namespace Vallalia.Kanzlei
 
 			// Account type is only the last tie-breaker, after identical contact, class and
 			// account number.
-			int typeCmp = System.StringComparer.CurrentCultureIgnoreCase.Compare(x.AccountType, y.AccountType);
-			return typeCmp;
+			return System.StringComparer.CurrentCultureIgnoreCase.Compare(x.AccountType, y.AccountType);
 		}
 
 		/// <summary>
