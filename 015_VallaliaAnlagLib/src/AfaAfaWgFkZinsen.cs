@@ -29,13 +29,11 @@ namespace Vallalia.Anlag.Lib
 			{
 				if (WirtschaftsjahrId > 0)
 				{
-					AfaZeitraum zr = mand.ZeitraumCollection.Find(WirtschaftsjahrId);
-					return zr;
+					return mand.ZeitraumCollection.Find(WirtschaftsjahrId);
 				}
 				else if (VbZeitraumnummer > 0)
 				{
-					AfaZeitraum zr = mand.ZeitraumCollection.Find(VbZeitraumnummer);
-					return zr;
+					return mand.ZeitraumCollection.Find(VbZeitraumnummer);
 				}
 
 				return null;

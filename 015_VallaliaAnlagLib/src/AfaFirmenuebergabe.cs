@@ -691,8 +691,7 @@ namespace Vallalia.Anlag.Lib
         {
             // Whole calendar months between the two dates, with the days ignored: Jan 15 to Dec 3
             // gives 11. Callers add 1 to count both end months.
-            int anteiligeMonate = 12 * (bis.Year - von.Year) + (bis.Month - von.Month);
-            return anteiligeMonate;
+            return 12 * (bis.Year - von.Year) + (bis.Month - von.Month);
         }
 
         /// <summary>

@@ -163,8 +163,7 @@ namespace Vallalia.Anlag.Lib
 				// yearly aggregation below.
 				if (isFuerMonat)
 				{
-					AfaBerichtsBuchung fuerMonatBerechungSb = GetFuerMonatBerechungSb(start, ende, list, bu);
-					return fuerMonatBerechungSb;
+					return GetFuerMonatBerechungSb(start, ende, list, bu);
 				}
 				bool bereinigteAnzeige = true;
 				decimal spaetereZugaenge = default(decimal);

@@ -93,8 +93,7 @@ namespace Vallalia.Anlag.Lib {
 
 
         private AfaWirtschaftsgutPosition FromPosDb(WgPosition pos) {
-            AfaWirtschaftsgutPosition position = new AfaWirtschaftsgutPosition(pos);
-            return position;
+            return new AfaWirtschaftsgutPosition(pos);
         }
 
         /// <summary>
