@@ -59,7 +59,7 @@ namespace Vallalia.Beratung.Tabellarisch {
         /// </summary>
         SummenzeilenFettdruck = 0x100,
 
-        VermerkSollHaben = 0x200, // guess: other-version flag (debit/credit note in account tables) that 078 BausteinKuerzelAfaNet.6.cs clears
+        VermerkSollHaben = 0x200, // guess: other-version flag (debit/credit note in account tables) that 078 BausteinKuerzelAfaNet.Anlagenspiegel.cs clears
 
         /// <summary>
         /// All sets every bit from 0x1 to 0x100, which is 0x1FF. Including None changes nothing
