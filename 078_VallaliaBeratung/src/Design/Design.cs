@@ -62,11 +62,11 @@ namespace Vallalia.Beratung.Design
                 {
                     // With several objects selected, the first building block in the selection
                     // supplies the connection.
-                    foreach (object obj2 in (Array) context.Instance)
+                    foreach (object selected in (Array) context.Instance)
                     {
-                        if (obj2 is Editable.BausteinEditableBase)
+                        if (selected is Editable.BausteinEditableBase)
                         {
-                            vallaliaLw = ((Editable.BausteinEditableBase) obj2).VallaliaLw;
+                            vallaliaLw = ((Editable.BausteinEditableBase) selected).VallaliaLw;
                             break;
                         }
                     }
@@ -134,10 +134,10 @@ namespace Vallalia.Beratung.Design
             {
                 Editable.BausteinEditableBase instance = (Editable.BausteinEditableBase) context.Instance;
                 List<PropertyDescriptor> list = new List<PropertyDescriptor>();
-                List<string> list2 = instance.VisibleProperties();
+                List<string> visibleProperties = instance.VisibleProperties();
                 foreach (PropertyDescriptor descriptor in base.GetProperties(context, value, attributes))
                 {
-                    if (list2.Contains(descriptor.Name))
+                    if (visibleProperties.Contains(descriptor.Name))
                     {
                         list.Add(descriptor);
                     }
