@@ -68,14 +68,14 @@ namespace Vallalia.Stamm.Kanzlei
 
         /// <summary>
         /// Works on a zero-based quarter so that division carries whole years: III/2020 + 3 gives
-        /// num 5, so year + 1 and quarter 2, which is II/2021.
+        /// index 5, so year + 1 and quarter 2, which is II/2021.
         /// </summary>
         public static Quartal operator +(Quartal a, int i)
         {
-            int num = (a.quartalszahl - 1) + i;
-            int num2 = (num >= 0) ? (num / 4) : ((num - 3) / 4);
-            byte quartal = (byte) ((num - (4 * num2)) + 1);
-            return new Quartal(a.jahr + num2, quartal);
+            int index = (a.quartalszahl - 1) + i;
+            int jahre = (index >= 0) ? (index / 4) : ((index - 3) / 4);
+            byte quartal = (byte) ((index - (4 * jahre)) + 1);
+            return new Quartal(a.jahr + jahre, quartal);
         }
 
         public static bool operator !=(Quartal a, Quartal b)
@@ -187,10 +187,10 @@ namespace Vallalia.Stamm.Kanzlei
 
         public int CompareTo(Quartal other)
         {
-            int num = this.jahr.CompareTo(other.jahr);
-            if (num != 0)
+            int result = this.jahr.CompareTo(other.jahr);
+            if (result != 0)
             {
-                return num;
+                return result;
             }
             return this.quartalszahl.CompareTo(other.quartalszahl);
         }

@@ -353,11 +353,11 @@ namespace Vallalia.Steuern.EUeR
             {
                 if (a3)
                 {
-                    int num = page + 1;
-                    page = num;
+                    int nextPage = page + 1;
+                    page = nextPage;
                     // In A3 mode every second object is skipped, because two form pages share one
                     // sheet: pages 2 and 3 go to graphicsB, and pages 1 and 4 to graphicsA.
-                    if (num % 2 == 0)
+                    if (nextPage % 2 == 0)
                     {
                         continue;
                     }
