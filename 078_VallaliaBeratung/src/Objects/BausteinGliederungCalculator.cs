@@ -245,10 +245,9 @@ namespace Vallalia.Beratung.Objects
 
             // The definition lists cost-centre numbers separated by commas. If cost units are
             // filtered, they follow after a "|". For example, "100,200|5".
-            string ret = string.Join(",", solmerex?.Select(x => x.Nummer).Distinct() ?? new long[0])
+            return string.Join(",", solmerex?.Select(x => x.Nummer).Distinct() ?? new long[0])
                 + (ktr != null ? "|" : string.Empty)
                 + string.Join(",", ktr?.Select(x => x.Nummer).Distinct() ?? new long[0]);
-            return ret;
         }
 
         /// <summary>
