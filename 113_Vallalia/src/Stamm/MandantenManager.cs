@@ -589,9 +589,8 @@ MandantenAfA.ExportArtFibu, MandantenAfA.WertVollabgang, MandantenAfA.KontoAHKMi
         {
             using (var org = new VallaliaDbConnection(wmDrive, VallaliaDbTypEnum.Org, true))
             {
-                BindingListView<T> liste = new BindingListView<T>(
+                return new BindingListView<T>(
                     LoadMandanten<T>(org));
-                return liste;
             }
         }
 

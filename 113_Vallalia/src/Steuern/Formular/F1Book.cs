@@ -43,8 +43,7 @@ namespace Vallalia.Steuern.Formular
         public FeldWert GetWert(KoordinatenVTS koordinate)
         {
             string wert = this.vts.GetWert(koordinate);
-            FeldWert fWert = new FeldWert(koordinate, wert);
-            return fWert;
+            return new FeldWert(koordinate, wert);
         }
 
         [CLSCompliant(false)]
