@@ -22,11 +22,10 @@ namespace Vallalia.Security {
         /// overridden, so hash lookups fall back to the default value-type hash.
         /// </summary>
         bool IEquatable<PrivilegeKey>.Equals(PrivilegeKey other) {
-            var result = this.Id == other.Id
+            return this.Id == other.Id
                 && this.Mandant == other.Mandant
                 && this.Bereich == other.Bereich
                 ;
-            return result;
         }
     }
 }
