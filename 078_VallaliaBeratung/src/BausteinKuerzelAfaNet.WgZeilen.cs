@@ -370,7 +370,7 @@ namespace Vallalia.Beratung
             // An asset acquired after endeAktZr gets 0 for costs, add-back and reduced costs. It
             // still gets a row, and its stored planned, deduction, reduction and RGM amounts still
             // count.
-            ahk = ((Wirtschaftsgut)wg).Anschaffungsdatum <= endeAktZr ? GetTatsaechlicheAHK(wg, beginnAktZr, endeAktZr, bisaktuellesWj) : (decimal?)(decimal)0;
+            ahk = ((Wirtschaftsgut)wg).Anschaffungsdatum <= endeAktZr ? GetTatsaechlicheAHK(wg, beginnAktZr, endeAktZr, bisaktuellesWj) : 0;
             var hinzurechnung = ((Wirtschaftsgut)wg).Anschaffungsdatum <= endeAktZr ? GetHinzurechnungOldIab(wg, beginnAktZr, endeAktZr, bisaktuellesWj) : 0;
             var geminderteAhk = ((Wirtschaftsgut)wg).Anschaffungsdatum <= endeAktZr ? GetGeminderteAhkOldIab(wg, beginnAktZr, endeAktZr, bisaktuellesWj) : 0;
 
