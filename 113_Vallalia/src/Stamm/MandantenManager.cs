@@ -1257,11 +1257,11 @@ MandantenAfA.ExportArtFibu, MandantenAfA.WertVollabgang, MandantenAfA.KontoAHKMi
                     drowMandantenBetriebe[3] = (double)MandantenNr;
                     drowMandantenBetriebe[4] = (Int16)Jahr;
                     drowMandantenBetriebe[5] = DBNull.Value;
-                    drowMandantenBetriebe[6] = (Int32)2;
-                    drowMandantenBetriebe[7] = (Int32)0;
-                    drowMandantenBetriebe[8] = (Int32)0;
-                    drowMandantenBetriebe[9] = (Int32)0;
-                    drowMandantenBetriebe[10] = (Int32)0;
+                    drowMandantenBetriebe[6] = 2;
+                    drowMandantenBetriebe[7] = 0;
+                    drowMandantenBetriebe[8] = 0;
+                    drowMandantenBetriebe[9] = 0;
+                    drowMandantenBetriebe[10] = 0;
                     ds.Tables[0].Rows.Add(drowMandantenBetriebe);
                 }
                 else
@@ -1314,11 +1314,11 @@ MandantenAfA.ExportArtFibu, MandantenAfA.WertVollabgang, MandantenAfA.KontoAHKMi
                         drowMandantenBetriebe[3] = (double)MandantenNr;
                         drowMandantenBetriebe[4] = (Int16)Jahr;
                         drowMandantenBetriebe[5] = DBNull.Value;
-                        drowMandantenBetriebe[6] = (Int32)2;
-                        drowMandantenBetriebe[7] = (Int32)0;
-                        drowMandantenBetriebe[8] = (Int32)0;
-                        drowMandantenBetriebe[9] = (Int32)0;
-                        drowMandantenBetriebe[10] = (Int32)0;
+                        drowMandantenBetriebe[6] = 2;
+                        drowMandantenBetriebe[7] = 0;
+                        drowMandantenBetriebe[8] = 0;
+                        drowMandantenBetriebe[9] = 0;
+                        drowMandantenBetriebe[10] = 0;
 
                         ds.Tables[0].Rows.Add(drowMandantenBetriebe);
                     }
@@ -2420,7 +2420,7 @@ VALUES (@Mandantennummer, @EDBNrFibu, @EDMNrFibu, @EDBNrLohn, @EDMNrLohn, @EDBNr
                 foreach (Vallalia.Steuern.Formular.FeldWert formularFeldWert in werte)
                 {
                     // Idx is always 0, so only one value per sheet, row and column is written.
-                    object[] keys = { formularFeldWert.Koordinate.Blatt, formularFeldWert.Koordinate.Zeile, formularFeldWert.Koordinate.Spalte, (Int32)0 };
+                    object[] keys = { formularFeldWert.Koordinate.Blatt, formularFeldWert.Koordinate.Zeile, formularFeldWert.Koordinate.Spalte, 0 };
                     // Empty text and "0" both delete the stored value, so "0" is never saved. Find
                     // returns null when nothing was stored. Delete only marks the row, and
                     // da.Update removes it.
