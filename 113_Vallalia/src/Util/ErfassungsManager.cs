@@ -1971,7 +1971,7 @@ namespace Vallalia.Util
                 // KzHerkunft 99 are left out unless the counter-account is -1.
                 if (nAnzahlBilanzErfassungen > 0)
                 {
-                    if (buchungsArt == 3 || buchungsArt == 5)
+                    if (buchungsArt == (uint)Buchungsarten.Handelsbilanz || buchungsArt == (uint)Buchungsarten.Steuerbilanz)
                     {
                         erfNrBWhere = @" (NOT KzHerkunft=99 OR Gegenkonto=-1) AND";
                     }
@@ -1997,7 +1997,7 @@ namespace Vallalia.Util
 
                     if (nAnzahlBilanzErfassungen > 0)
                     {
-                        if (buchungsArt == 3 || buchungsArt == 5)
+                        if (buchungsArt == (uint)Buchungsarten.Handelsbilanz || buchungsArt == (uint)Buchungsarten.Steuerbilanz)
                         {
                             erfNrBWhere = @" (NOT KzHerkunft=99 OR Gegenkonto=-1) AND";
                         }
@@ -2182,7 +2182,7 @@ namespace Vallalia.Util
                 {
                     // With strictCheckForBuchungsArt, a balance-sheet table is only added when its
                     // own booking type (3, 5 or 4) is the one requested.
-                    if (!strictCheckForBuchungsArt || buchungsArt == 3)
+                    if (!strictCheckForBuchungsArt || buchungsArt == (uint)Buchungsarten.Handelsbilanz)
                     {
                         SQL0 += " UNION ALL SELECT " + erfSQLColumns +
                                               " ,2 AS Typ, 3 as BuchungsArt,1 as Quelle FROM ErfassungenBilanz" + zr;
@@ -2193,7 +2193,7 @@ namespace Vallalia.Util
 
                 if (VallaliaDbUtils.IsTableInDatabase(mandRew, "ErfassungenBilanzST" + zr))
                 {
-                    if (!strictCheckForBuchungsArt || buchungsArt == 5)
+                    if (!strictCheckForBuchungsArt || buchungsArt == (uint)Buchungsarten.Steuerbilanz)
                     {
                         SQL0 += " UNION ALL SELECT " + erfSQLColumns +
                             " ,4 AS Typ, 5 as BuchungsArt,2 as Quelle FROM ErfassungenBilanzST" + zr;
@@ -2205,7 +2205,7 @@ namespace Vallalia.Util
 
                 if (VallaliaDbUtils.IsTableInDatabase(mandRew, "ErfassungenBilanzJVZ" + zr))
                 {
-                    if (!strictCheckForBuchungsArt || buchungsArt == 4)
+                    if (!strictCheckForBuchungsArt || buchungsArt == (uint)Buchungsarten.BilanzJvz)
                     {
                         SQL0 += " UNION ALL SELECT " + erfSQLColumns +
                             " ,3 AS Typ, 4 as BuchungsArt,-1 as Quelle FROM ErfassungenBilanzJVZ" + zr;
