@@ -350,7 +350,7 @@ namespace vallalia.workflow3online.Models
 
         public string CheckUstId(string ustId)
         {
-            return !UstIdChecker.Check(ustId, out string log) ? log : (string)null;
+            return !UstIdChecker.Check(ustId, out string log) ? log : null;
         }
 
         /// <summary>
