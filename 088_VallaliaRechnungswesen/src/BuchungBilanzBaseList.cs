@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace Vallalia.Rechnungswesen
 {
     /// <summary>Eine Liste von Buchungen.</summary>
-    /// <remarks>Aus dem Aufrufer abgeleitet (BuchungBilanzManager.17).</remarks>
+    /// <remarks>Aus dem Aufrufer abgeleitet (BuchungBilanzManager.MultiBuchungVerrechnung).</remarks>
     public class BuchungBilanzBaseList : List<BuchungBilanzBase>
     {
     }

@@ -4,7 +4,7 @@ using System.Threading;
 
 namespace Vallalia.Rechnungswesen
 {
-    /// <remarks>Aus den Aufrufern abgeleitet (BuchungBilanzManager.10, BuchungBilanzManager.UStVASecond).</remarks>
+    /// <remarks>Aus den Aufrufern abgeleitet (BuchungBilanzManager.Kostenstellenwerte, BuchungBilanzManager.UStVASecond).</remarks>
     public partial class BuchungBilanzManager
     {
         /// <summary>

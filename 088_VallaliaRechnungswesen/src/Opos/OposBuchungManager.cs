@@ -11,7 +11,7 @@ namespace Vallalia.Rechnungswesen
     /// Verwaltet die Buchungen der offenen Posten (Tabelle oposbuchung). Eine <see cref="OposBuchungBeleg"/> fasst eine
     /// solche Buchung mit ihrem Zahlungsplan und ihrem Beleg zusammen; Laden und Speichern verteilen sie auf die drei Tabellen.
     /// </summary>
-    /// <remarks>Aus dem Aufrufer abgeleitet (BuchungBilanzManager.6: nur die dort gerufenen Mitglieder).</remarks>
+    /// <remarks>Aus dem Aufrufer abgeleitet (BuchungBilanzManager.SaveOpos: nur die dort gerufenen Mitglieder).</remarks>
     public class OposBuchungManager : ManagerBase<OposBuchung>
     {
         public OposBuchungManager(string laufwerk)
