@@ -1142,7 +1142,7 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
             body.Cells[row, col].Text = text;
             body.Cells[row, col].Style.TextAlignHorz = align;
             body.Cells[row, col].Style.FontBold = bold;
-            // The count record's printout frames single cells (ErfassenKassenbuchForm.3.cs).
+            // The count record's printout frames single cells (ErfassenKassenbuchForm.Zaehlprotokoll.cs).
             if (bordered)
                 body.Cells[row, col].Style.Borders.All = C1.C1Preview.LineDef.Default;
         }
