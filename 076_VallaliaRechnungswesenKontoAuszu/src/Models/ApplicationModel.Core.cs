@@ -29,7 +29,7 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Lib.Models
     /// (IDataModel.LoadKamData / LoadAuszuegeAndOrdneZu), the choice of an assignment, booking
     /// (directly through IDataModel.BookMany when the window runs on its own, else through the
     /// booking mask via KamEvent and Inform), busy state and the IApplicationModel members.
-    /// Written from its callers: ApplicationModel(.2), KamControl, FormsControl, OptionsModel,
+    /// Written from its callers: ApplicationModel(.Dispatching), KamControl, FormsControl, OptionsModel,
     /// EditDbtKrdKndNrPatternManager, CsvImportModel, MainWindow and Factory.
     /// </summary>
     public sealed partial class ApplicationModel
@@ -123,7 +123,7 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Lib.Models
         internal KamControl Control { get; set; }
 
         /// <summary>
-        /// Number of synchronous dispatcher round trips (Sync in ApplicationModel.2).
+        /// Number of synchronous dispatcher round trips (Sync in ApplicationModel.Dispatching).
         /// </summary>
         public int Syncs { get; private set; }
 

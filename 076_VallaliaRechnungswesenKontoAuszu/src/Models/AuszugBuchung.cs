@@ -9,7 +9,7 @@ namespace Vallalia.Rechnungswesen.KontoAuszugManager.Lib.Models
     /// <summary>
     /// One bank transaction of a statement (KamControl's booking grid) with the assignments the
     /// matching found for it; the chosen one gives the counter account and the booking proposal.
-    /// Written from ApplicationModel(.2) and KamControl; the first commit has no such class.
+    /// Written from ApplicationModel(.Dispatching) and KamControl; the first commit has no such class.
     /// </summary>
     public sealed class AuszugBuchung : INotifyPropertyChanged
     {
