@@ -268,8 +268,8 @@ namespace Vallalia.Rechnungswesen
 			if (umbs == null)
 				throw new ArgumentNullException(nameof(umbs));
 
-			List<BuchungMulti> list = new List<BuchungMulti>();
-			List<BuchungMulti> list2 = new List<BuchungMulti>();
+			List<BuchungMulti> saveMultis = new List<BuchungMulti>();
+			List<BuchungMulti> removeMultis = new List<BuchungMulti>();
 
 			Dictionary<(Int64, Int16), Boolean> isActiveUStVASecond = new Dictionary<(Int64, Int16), Boolean>();
 			// Caches the second VAT filing state per client and tax period for this call. An
@@ -331,9 +331,9 @@ namespace Vallalia.Rechnungswesen
 					if (linkedBuchung != null && linkedBuchung.Changed)
 					{
 						if (!linkedBuchung.Geloescht)
-							list.Add(umb.MultiBuchungVerrechnung);
+							saveMultis.Add(umb.MultiBuchungVerrechnung);
 						else if (linkedBuchung.Geloescht && linkedBuchung.Id > 0L)
-							list2.Add(umb.MultiBuchungVerrechnung);
+							removeMultis.Add(umb.MultiBuchungVerrechnung);
 					}
 				}
 
@@ -597,10 +597,10 @@ namespace Vallalia.Rechnungswesen
 					umb.Changed = false;
 
 				// Multi-bookings to save and multi-bookings to remove are both handled.
-				if (list.Count > 0)
-					this.SaveMultiBuchungen(list, cancellationToken);
-				if (list2.Count > 0)
-					this.RemoveMultiBuchungen(list2, true, cancellationToken);
+				if (saveMultis.Count > 0)
+					this.SaveMultiBuchungen(saveMultis, cancellationToken);
+				if (removeMultis.Count > 0)
+					this.RemoveMultiBuchungen(removeMultis, true, cancellationToken);
 
 				ReweMessageController.RegisterMessageBuchungen(this.Pool, ReweMessageType.BuchungenAddedOrChanged, changedUmbs);
 
