@@ -847,9 +847,9 @@ namespace Vallalia.Rechnungswesen.KKE
 				value = (decimal?)data;
 			else if (data is string)
 			{
-				decimal num;
-				if (decimal.TryParse(((string)data).Trim(), out num))
-					value = new decimal?(num);
+				decimal betrag;
+				if (decimal.TryParse(((string)data).Trim(), out betrag))
+					value = new decimal?(betrag);
 			}
 
 			KKEEntwicklungsarten art = GetArt(propertyName);

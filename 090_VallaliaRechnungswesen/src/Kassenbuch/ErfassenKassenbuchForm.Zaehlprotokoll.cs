@@ -165,10 +165,10 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
 			// Page numbers continue from the last stored count page, so each protocol follows the
 			// previous one without a gap. Example: if Kassenbericht is 12, a two-page print
 			// becomes pages 13 and 14.
-			int num = management.ZeitraumDaten.Kassenbericht + 1;
+			int seitenNr = management.ZeitraumDaten.Kassenbericht + 1;
 			foreach (Page page in c1PrintDocument.Pages)
 			{
-				page.PageNo = num++;
+				page.PageNo = seitenNr++;
 			}
 			if (endgueltig)
 			{
@@ -204,7 +204,7 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
 		{
 			// Usable width is the page width minus the left and right margins. It is used to size
 			// the last column.
-			int num = Convert.ToInt16(doc.PageLayout.PageSettings.Width.Value - doc.PageLayout.PageSettings.LeftMargin.Value - doc.PageLayout.PageSettings.RightMargin.Value);
+			int nutzbareBreite = Convert.ToInt16(doc.PageLayout.PageSettings.Width.Value - doc.PageLayout.PageSettings.LeftMargin.Value - doc.PageLayout.PageSettings.RightMargin.Value);
 			// Row 0 is repeated at the top of every page as the table header.
 			body.RowGroups[0, 1].PageHeader = true;
 			body.RowGroups[0, 1].Style.Borders.All = C1.C1Preview.LineDef.Default;
@@ -217,14 +217,14 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
 			management.BodyDocument(body, 0, 2, " ", AlignHorzEnum.Right, bordered: false);
 			body.Cols[3].Width = "20mm";
 			management.BodyDocument(body, 0, 3, "Summe", AlignHorzEnum.Right, bordered: false);
-			double num2 = 0.0;
+			double spaltenBreite = 0.0;
 			for (int i = 0; i < body.Cols.Count; i++)
 			{
-				num2 += body.Cols[i].Width.Value;
+				spaltenBreite += body.Cols[i].Width.Value;
 			}
 			// The remark column takes whatever width is left over. Example: with 170 mm usable and
 			// 130 mm fixed, it gets 40 mm. The sum also counts column 4 if it has a width already.
-			body.Cols[4].Width = (num - num2).ToString() + "mm";
+			body.Cols[4].Width = (nutzbareBreite - spaltenBreite).ToString() + "mm";
 			management.BodyDocument(body, 0, 4, "Bemerkung", AlignHorzEnum.Left, bordered: false);
 		}
 
@@ -232,119 +232,119 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
 		{
 			// Row numbering starts at 2, so row 1 stays blank between the header and the first
 			// denomination.
-			int num = 1;
-			decimal num2 = default(decimal);
-			num++;
-			management.BodyDocument(body, num, 0, "Anzahl Scheine 500 €", AlignHorzEnum.Left, bordered: false);
-			management.BodyDocument(body, num, 1, zaehlprotokoll.Schein500.ToString("0"), AlignHorzEnum.Right, bordered: false);
-			management.BodyDocument(body, num, 2, "Stück =", AlignHorzEnum.Right, bordered: false);
-			management.BodyDocument(body, num, 3, (zaehlprotokoll.Schein500 * 500).ToString("#,###,##0.00"), AlignHorzEnum.Right, bordered: false);
-			num2 += zaehlprotokoll.Schein500 * 500;
-			num++;
-			management.BodyDocument(body, num, 0, "Anzahl Scheine 200 €", AlignHorzEnum.Left, bordered: false);
-			management.BodyDocument(body, num, 1, zaehlprotokoll.Schein200.ToString("0"), AlignHorzEnum.Right, bordered: false);
-			management.BodyDocument(body, num, 2, "Stück =", AlignHorzEnum.Right, bordered: false);
-			management.BodyDocument(body, num, 3, (zaehlprotokoll.Schein200 * 200).ToString("#,###,##0.00"), AlignHorzEnum.Right, bordered: false);
-			num2 += zaehlprotokoll.Schein200 * 200;
-			num++;
-			management.BodyDocument(body, num, 0, "Anzahl Scheine 100 €", AlignHorzEnum.Left, bordered: false);
-			management.BodyDocument(body, num, 1, zaehlprotokoll.Schein100.ToString("0"), AlignHorzEnum.Right, bordered: false);
-			management.BodyDocument(body, num, 2, "Stück =", AlignHorzEnum.Right, bordered: false);
-			management.BodyDocument(body, num, 3, (zaehlprotokoll.Schein100 * 100).ToString("#,###,##0.00"), AlignHorzEnum.Right, bordered: false);
-			num2 += zaehlprotokoll.Schein100 * 100;
-			num++;
-			management.BodyDocument(body, num, 0, "Anzahl Scheine 50 €", AlignHorzEnum.Left, bordered: false);
-			management.BodyDocument(body, num, 1, zaehlprotokoll.Schein50.ToString("0"), AlignHorzEnum.Right, bordered: false);
-			management.BodyDocument(body, num, 2, "Stück =", AlignHorzEnum.Right, bordered: false);
-			management.BodyDocument(body, num, 3, (zaehlprotokoll.Schein50 * 50).ToString("#,###,##0.00"), AlignHorzEnum.Right, bordered: false);
-			num2 += zaehlprotokoll.Schein50 * 50;
-			num++;
-			management.BodyDocument(body, num, 0, "Anzahl Scheine 20 €", AlignHorzEnum.Left, bordered: false);
-			management.BodyDocument(body, num, 1, zaehlprotokoll.Schein20.ToString("0"), AlignHorzEnum.Right, bordered: false);
-			management.BodyDocument(body, num, 2, "Stück =", AlignHorzEnum.Right, bordered: false);
-			management.BodyDocument(body, num, 3, (zaehlprotokoll.Schein20 * 20).ToString("#,###,##0.00"), AlignHorzEnum.Right, bordered: false);
-			num2 += zaehlprotokoll.Schein20 * 20;
-			num++;
-			management.BodyDocument(body, num, 0, "Anzahl Scheine 10 €", AlignHorzEnum.Left, bordered: false);
-			management.BodyDocument(body, num, 1, zaehlprotokoll.Schein10.ToString("0"), AlignHorzEnum.Right, bordered: false);
-			management.BodyDocument(body, num, 2, "Stück =", AlignHorzEnum.Right, bordered: false);
-			management.BodyDocument(body, num, 3, (zaehlprotokoll.Schein10 * 10).ToString("#,###,##0.00"), AlignHorzEnum.Right, bordered: false);
-			num2 += zaehlprotokoll.Schein10 * 10;
-			num++;
-			management.BodyDocument(body, num, 0, "Anzahl Scheine 5 €", AlignHorzEnum.Left, bordered: false);
-			management.BodyDocument(body, num, 1, zaehlprotokoll.Schein5.ToString("0"), AlignHorzEnum.Right, bordered: false);
-			management.BodyDocument(body, num, 2, "Stück =", AlignHorzEnum.Right, bordered: false);
-			management.BodyDocument(body, num, 3, (zaehlprotokoll.Schein5 * 5).ToString("#,###,##0.00"), AlignHorzEnum.Right, bordered: false);
-			num2 += zaehlprotokoll.Schein5 * 5;
-			num++;
-			management.BodyDocument(body, num, 0, "Anzahl Münzen 2 €", AlignHorzEnum.Left, bordered: false);
-			management.BodyDocument(body, num, 1, zaehlprotokoll.Muenze2.ToString("0"), AlignHorzEnum.Right, bordered: false);
-			management.BodyDocument(body, num, 2, "Stück =", AlignHorzEnum.Right, bordered: false);
-			management.BodyDocument(body, num, 3, (zaehlprotokoll.Muenze2 * 2).ToString("#,###,##0.00"), AlignHorzEnum.Right, bordered: false);
-			num2 += (decimal)(zaehlprotokoll.Muenze2 * 2);
-			num++;
-			management.BodyDocument(body, num, 0, "Anzahl Münzen 1 €", AlignHorzEnum.Left, bordered: false);
-			management.BodyDocument(body, num, 1, zaehlprotokoll.Muenze1.ToString("0"), AlignHorzEnum.Right, bordered: false);
-			management.BodyDocument(body, num, 2, "Stück =", AlignHorzEnum.Right, bordered: false);
+			int zeile = 1;
+			decimal summe = default(decimal);
+			zeile++;
+			management.BodyDocument(body, zeile, 0, "Anzahl Scheine 500 €", AlignHorzEnum.Left, bordered: false);
+			management.BodyDocument(body, zeile, 1, zaehlprotokoll.Schein500.ToString("0"), AlignHorzEnum.Right, bordered: false);
+			management.BodyDocument(body, zeile, 2, "Stück =", AlignHorzEnum.Right, bordered: false);
+			management.BodyDocument(body, zeile, 3, (zaehlprotokoll.Schein500 * 500).ToString("#,###,##0.00"), AlignHorzEnum.Right, bordered: false);
+			summe += zaehlprotokoll.Schein500 * 500;
+			zeile++;
+			management.BodyDocument(body, zeile, 0, "Anzahl Scheine 200 €", AlignHorzEnum.Left, bordered: false);
+			management.BodyDocument(body, zeile, 1, zaehlprotokoll.Schein200.ToString("0"), AlignHorzEnum.Right, bordered: false);
+			management.BodyDocument(body, zeile, 2, "Stück =", AlignHorzEnum.Right, bordered: false);
+			management.BodyDocument(body, zeile, 3, (zaehlprotokoll.Schein200 * 200).ToString("#,###,##0.00"), AlignHorzEnum.Right, bordered: false);
+			summe += zaehlprotokoll.Schein200 * 200;
+			zeile++;
+			management.BodyDocument(body, zeile, 0, "Anzahl Scheine 100 €", AlignHorzEnum.Left, bordered: false);
+			management.BodyDocument(body, zeile, 1, zaehlprotokoll.Schein100.ToString("0"), AlignHorzEnum.Right, bordered: false);
+			management.BodyDocument(body, zeile, 2, "Stück =", AlignHorzEnum.Right, bordered: false);
+			management.BodyDocument(body, zeile, 3, (zaehlprotokoll.Schein100 * 100).ToString("#,###,##0.00"), AlignHorzEnum.Right, bordered: false);
+			summe += zaehlprotokoll.Schein100 * 100;
+			zeile++;
+			management.BodyDocument(body, zeile, 0, "Anzahl Scheine 50 €", AlignHorzEnum.Left, bordered: false);
+			management.BodyDocument(body, zeile, 1, zaehlprotokoll.Schein50.ToString("0"), AlignHorzEnum.Right, bordered: false);
+			management.BodyDocument(body, zeile, 2, "Stück =", AlignHorzEnum.Right, bordered: false);
+			management.BodyDocument(body, zeile, 3, (zaehlprotokoll.Schein50 * 50).ToString("#,###,##0.00"), AlignHorzEnum.Right, bordered: false);
+			summe += zaehlprotokoll.Schein50 * 50;
+			zeile++;
+			management.BodyDocument(body, zeile, 0, "Anzahl Scheine 20 €", AlignHorzEnum.Left, bordered: false);
+			management.BodyDocument(body, zeile, 1, zaehlprotokoll.Schein20.ToString("0"), AlignHorzEnum.Right, bordered: false);
+			management.BodyDocument(body, zeile, 2, "Stück =", AlignHorzEnum.Right, bordered: false);
+			management.BodyDocument(body, zeile, 3, (zaehlprotokoll.Schein20 * 20).ToString("#,###,##0.00"), AlignHorzEnum.Right, bordered: false);
+			summe += zaehlprotokoll.Schein20 * 20;
+			zeile++;
+			management.BodyDocument(body, zeile, 0, "Anzahl Scheine 10 €", AlignHorzEnum.Left, bordered: false);
+			management.BodyDocument(body, zeile, 1, zaehlprotokoll.Schein10.ToString("0"), AlignHorzEnum.Right, bordered: false);
+			management.BodyDocument(body, zeile, 2, "Stück =", AlignHorzEnum.Right, bordered: false);
+			management.BodyDocument(body, zeile, 3, (zaehlprotokoll.Schein10 * 10).ToString("#,###,##0.00"), AlignHorzEnum.Right, bordered: false);
+			summe += zaehlprotokoll.Schein10 * 10;
+			zeile++;
+			management.BodyDocument(body, zeile, 0, "Anzahl Scheine 5 €", AlignHorzEnum.Left, bordered: false);
+			management.BodyDocument(body, zeile, 1, zaehlprotokoll.Schein5.ToString("0"), AlignHorzEnum.Right, bordered: false);
+			management.BodyDocument(body, zeile, 2, "Stück =", AlignHorzEnum.Right, bordered: false);
+			management.BodyDocument(body, zeile, 3, (zaehlprotokoll.Schein5 * 5).ToString("#,###,##0.00"), AlignHorzEnum.Right, bordered: false);
+			summe += zaehlprotokoll.Schein5 * 5;
+			zeile++;
+			management.BodyDocument(body, zeile, 0, "Anzahl Münzen 2 €", AlignHorzEnum.Left, bordered: false);
+			management.BodyDocument(body, zeile, 1, zaehlprotokoll.Muenze2.ToString("0"), AlignHorzEnum.Right, bordered: false);
+			management.BodyDocument(body, zeile, 2, "Stück =", AlignHorzEnum.Right, bordered: false);
+			management.BodyDocument(body, zeile, 3, (zaehlprotokoll.Muenze2 * 2).ToString("#,###,##0.00"), AlignHorzEnum.Right, bordered: false);
+			summe += (decimal)(zaehlprotokoll.Muenze2 * 2);
+			zeile++;
+			management.BodyDocument(body, zeile, 0, "Anzahl Münzen 1 €", AlignHorzEnum.Left, bordered: false);
+			management.BodyDocument(body, zeile, 1, zaehlprotokoll.Muenze1.ToString("0"), AlignHorzEnum.Right, bordered: false);
+			management.BodyDocument(body, zeile, 2, "Stück =", AlignHorzEnum.Right, bordered: false);
 			// The 1 € line needs no multiplication, because the count already equals the amount.
-			management.BodyDocument(body, num, 3, zaehlprotokoll.Muenze1.ToString("#,###,##0.00"), AlignHorzEnum.Right, bordered: false);
-			num2 += zaehlprotokoll.Muenze1;
-			num++;
-			management.BodyDocument(body, num, 0, "Anzahl Münzen 0,50 €", AlignHorzEnum.Left, bordered: false);
-			management.BodyDocument(body, num, 1, zaehlprotokoll.Muenze50.ToString("0"), AlignHorzEnum.Right, bordered: false);
-			management.BodyDocument(body, num, 2, "Stück =", AlignHorzEnum.Right, bordered: false);
-			management.BodyDocument(body, num, 3, (zaehlprotokoll.Muenze50 * 0.5).ToString("#,###,##0.00"), AlignHorzEnum.Right, bordered: false);
+			management.BodyDocument(body, zeile, 3, zaehlprotokoll.Muenze1.ToString("#,###,##0.00"), AlignHorzEnum.Right, bordered: false);
+			summe += zaehlprotokoll.Muenze1;
+			zeile++;
+			management.BodyDocument(body, zeile, 0, "Anzahl Münzen 0,50 €", AlignHorzEnum.Left, bordered: false);
+			management.BodyDocument(body, zeile, 1, zaehlprotokoll.Muenze50.ToString("0"), AlignHorzEnum.Right, bordered: false);
+			management.BodyDocument(body, zeile, 2, "Stück =", AlignHorzEnum.Right, bordered: false);
+			management.BodyDocument(body, zeile, 3, (zaehlprotokoll.Muenze50 * 0.5).ToString("#,###,##0.00"), AlignHorzEnum.Right, bordered: false);
 			// Coin values below 1 € are calculated in double and then converted to decimal. The
 			// total may therefore carry binary rounding from these lines.
-			num2 += Convert.ToDecimal(zaehlprotokoll.Muenze50 * 0.5);
-			num++;
-			management.BodyDocument(body, num, 0, "Anzahl Münzen 0,20 €", AlignHorzEnum.Left, bordered: false);
-			management.BodyDocument(body, num, 1, zaehlprotokoll.Muenze20.ToString("0"), AlignHorzEnum.Right, bordered: false);
-			management.BodyDocument(body, num, 2, "Stück =", AlignHorzEnum.Right, bordered: false);
-			management.BodyDocument(body, num, 3, (zaehlprotokoll.Muenze20 * 0.2).ToString("#,###,##0.00"), AlignHorzEnum.Right, bordered: false);
-			num2 += Convert.ToDecimal(zaehlprotokoll.Muenze20 * 0.2);
-			num++;
-			management.BodyDocument(body, num, 0, "Anzahl Münzen 0,10 €", AlignHorzEnum.Left, bordered: false);
-			management.BodyDocument(body, num, 1, zaehlprotokoll.Muenze10.ToString("0"), AlignHorzEnum.Right, bordered: false);
-			management.BodyDocument(body, num, 2, "Stück =", AlignHorzEnum.Right, bordered: false);
-			management.BodyDocument(body, num, 3, (zaehlprotokoll.Muenze10 * 0.1).ToString("#,###,##0.00"), AlignHorzEnum.Right, bordered: false);
-			num2 += Convert.ToDecimal(zaehlprotokoll.Muenze10 * 0.1);
-			num++;
-			management.BodyDocument(body, num, 0, "Anzahl Münzen 0,05 €", AlignHorzEnum.Left, bordered: false);
-			management.BodyDocument(body, num, 1, zaehlprotokoll.Muenze05.ToString("0"), AlignHorzEnum.Right, bordered: false);
-			management.BodyDocument(body, num, 2, "Stück =", AlignHorzEnum.Right, bordered: false);
-			management.BodyDocument(body, num, 3, (zaehlprotokoll.Muenze05 * 0.05).ToString("#,###,##0.00"), AlignHorzEnum.Right, bordered: false);
-			num2 += Convert.ToDecimal(zaehlprotokoll.Muenze05 * 0.05);
-			num++;
-			management.BodyDocument(body, num, 0, "Anzahl Münzen 0,02 €", AlignHorzEnum.Left, bordered: false);
-			management.BodyDocument(body, num, 1, zaehlprotokoll.Muenze02.ToString("0"), AlignHorzEnum.Right, bordered: false);
-			management.BodyDocument(body, num, 2, "Stück =", AlignHorzEnum.Right, bordered: false);
-			management.BodyDocument(body, num, 3, (zaehlprotokoll.Muenze02 * 0.02).ToString("#,###,##0.00"), AlignHorzEnum.Right, bordered: false);
-			num2 += Convert.ToDecimal(zaehlprotokoll.Muenze02 * 0.02);
-			num++;
-			management.BodyDocument(body, num, 0, "Anzahl Münzen 0,01 €", AlignHorzEnum.Left, bordered: false);
-			management.BodyDocument(body, num, 1, zaehlprotokoll.Muenze01.ToString("0"), AlignHorzEnum.Right, bordered: false);
-			management.BodyDocument(body, num, 2, "Stück =", AlignHorzEnum.Right, bordered: false);
-			management.BodyDocument(body, num, 3, (zaehlprotokoll.Muenze01 * 0.01).ToString("#,###,##0.00"), AlignHorzEnum.Right, bordered: false);
-			num2 += Convert.ToDecimal(zaehlprotokoll.Muenze01 * 0.01);
-			num++;
-			management.BodyDocument(body, num, 0, "Summe Zählprotokoll", AlignHorzEnum.Left, bordered: false);
-			management.BodyDocument(body, num, 1, " ", AlignHorzEnum.Right, bordered: false);
-			management.BodyDocument(body, num, 2, " ", AlignHorzEnum.Right, bordered: false);
-			management.BodyDocument(body, num, 3, num2.ToString("#,###,##0.00"), AlignHorzEnum.Right, bordered: false);
-			body.RowGroups[num, 1].Style.Borders.All = C1.C1Preview.LineDef.Default;
+			summe += Convert.ToDecimal(zaehlprotokoll.Muenze50 * 0.5);
+			zeile++;
+			management.BodyDocument(body, zeile, 0, "Anzahl Münzen 0,20 €", AlignHorzEnum.Left, bordered: false);
+			management.BodyDocument(body, zeile, 1, zaehlprotokoll.Muenze20.ToString("0"), AlignHorzEnum.Right, bordered: false);
+			management.BodyDocument(body, zeile, 2, "Stück =", AlignHorzEnum.Right, bordered: false);
+			management.BodyDocument(body, zeile, 3, (zaehlprotokoll.Muenze20 * 0.2).ToString("#,###,##0.00"), AlignHorzEnum.Right, bordered: false);
+			summe += Convert.ToDecimal(zaehlprotokoll.Muenze20 * 0.2);
+			zeile++;
+			management.BodyDocument(body, zeile, 0, "Anzahl Münzen 0,10 €", AlignHorzEnum.Left, bordered: false);
+			management.BodyDocument(body, zeile, 1, zaehlprotokoll.Muenze10.ToString("0"), AlignHorzEnum.Right, bordered: false);
+			management.BodyDocument(body, zeile, 2, "Stück =", AlignHorzEnum.Right, bordered: false);
+			management.BodyDocument(body, zeile, 3, (zaehlprotokoll.Muenze10 * 0.1).ToString("#,###,##0.00"), AlignHorzEnum.Right, bordered: false);
+			summe += Convert.ToDecimal(zaehlprotokoll.Muenze10 * 0.1);
+			zeile++;
+			management.BodyDocument(body, zeile, 0, "Anzahl Münzen 0,05 €", AlignHorzEnum.Left, bordered: false);
+			management.BodyDocument(body, zeile, 1, zaehlprotokoll.Muenze05.ToString("0"), AlignHorzEnum.Right, bordered: false);
+			management.BodyDocument(body, zeile, 2, "Stück =", AlignHorzEnum.Right, bordered: false);
+			management.BodyDocument(body, zeile, 3, (zaehlprotokoll.Muenze05 * 0.05).ToString("#,###,##0.00"), AlignHorzEnum.Right, bordered: false);
+			summe += Convert.ToDecimal(zaehlprotokoll.Muenze05 * 0.05);
+			zeile++;
+			management.BodyDocument(body, zeile, 0, "Anzahl Münzen 0,02 €", AlignHorzEnum.Left, bordered: false);
+			management.BodyDocument(body, zeile, 1, zaehlprotokoll.Muenze02.ToString("0"), AlignHorzEnum.Right, bordered: false);
+			management.BodyDocument(body, zeile, 2, "Stück =", AlignHorzEnum.Right, bordered: false);
+			management.BodyDocument(body, zeile, 3, (zaehlprotokoll.Muenze02 * 0.02).ToString("#,###,##0.00"), AlignHorzEnum.Right, bordered: false);
+			summe += Convert.ToDecimal(zaehlprotokoll.Muenze02 * 0.02);
+			zeile++;
+			management.BodyDocument(body, zeile, 0, "Anzahl Münzen 0,01 €", AlignHorzEnum.Left, bordered: false);
+			management.BodyDocument(body, zeile, 1, zaehlprotokoll.Muenze01.ToString("0"), AlignHorzEnum.Right, bordered: false);
+			management.BodyDocument(body, zeile, 2, "Stück =", AlignHorzEnum.Right, bordered: false);
+			management.BodyDocument(body, zeile, 3, (zaehlprotokoll.Muenze01 * 0.01).ToString("#,###,##0.00"), AlignHorzEnum.Right, bordered: false);
+			summe += Convert.ToDecimal(zaehlprotokoll.Muenze01 * 0.01);
+			zeile++;
+			management.BodyDocument(body, zeile, 0, "Summe Zählprotokoll", AlignHorzEnum.Left, bordered: false);
+			management.BodyDocument(body, zeile, 1, " ", AlignHorzEnum.Right, bordered: false);
+			management.BodyDocument(body, zeile, 2, " ", AlignHorzEnum.Right, bordered: false);
+			management.BodyDocument(body, zeile, 3, summe.ToString("#,###,##0.00"), AlignHorzEnum.Right, bordered: false);
+			body.RowGroups[zeile, 1].Style.Borders.All = C1.C1Preview.LineDef.Default;
 			// When the count field shows an error, that message is printed after three blank rows,
 			// in a border spanning the whole table width.
 			if (!string.IsNullOrEmpty(errorProvider1.GetError(label5)))
 			{
 				for (int i = 0; i < 3; i++)
 				{
-					num++;
-					management.BodyDocument(body, num, 0, " ", AlignHorzEnum.Left, bordered: false);
+					zeile++;
+					management.BodyDocument(body, zeile, 0, " ", AlignHorzEnum.Left, bordered: false);
 				}
-				num++;
-				management.BodyDocument(body, num, 0, errorProvider1.GetError(label5), AlignHorzEnum.Left, bordered: true);
-				body.Cells[num, 0].SpanCols = body.Cols.Count;
+				zeile++;
+				management.BodyDocument(body, zeile, 0, errorProvider1.GetError(label5), AlignHorzEnum.Left, bordered: true);
+				body.Cells[zeile, 0].SpanCols = body.Cols.Count;
 			}
 		}
 
@@ -354,22 +354,22 @@ namespace Vallalia.Rechnungswesen.Kassenbuch
 		/// </summary>
 		private void DruckZaehlprotokollUnterschrift(RenderTable body)
 		{
-			int num = 0;
+			int zeile = 0;
 			body.Cols[0].Width = "30mm";
 			body.Cols[1].Width = "50mm";
-			num++;
-			management.BodyDocument(body, num, 0, " ", AlignHorzEnum.Left, bordered: false);
-			num++;
-			management.BodyDocument(body, num, 0, " ", AlignHorzEnum.Left, bordered: false);
-			num++;
-			management.BodyDocument(body, num, 0, " ", AlignHorzEnum.Left, bordered: false);
-			num++;
-			management.BodyDocument(body, num, 0, " ", AlignHorzEnum.Left, bordered: false);
-			num++;
-			management.BodyDocument(body, num, 0, " ", AlignHorzEnum.Left, bordered: false);
-			body.Cells[num, 0].Style.Borders.Bottom = C1.C1Preview.LineDef.Default;
-			num++;
-			management.BodyDocument(body, num, 0, "(Unterschrift)", AlignHorzEnum.Center, bordered: false);
+			zeile++;
+			management.BodyDocument(body, zeile, 0, " ", AlignHorzEnum.Left, bordered: false);
+			zeile++;
+			management.BodyDocument(body, zeile, 0, " ", AlignHorzEnum.Left, bordered: false);
+			zeile++;
+			management.BodyDocument(body, zeile, 0, " ", AlignHorzEnum.Left, bordered: false);
+			zeile++;
+			management.BodyDocument(body, zeile, 0, " ", AlignHorzEnum.Left, bordered: false);
+			zeile++;
+			management.BodyDocument(body, zeile, 0, " ", AlignHorzEnum.Left, bordered: false);
+			body.Cells[zeile, 0].Style.Borders.Bottom = C1.C1Preview.LineDef.Default;
+			zeile++;
+			management.BodyDocument(body, zeile, 0, "(Unterschrift)", AlignHorzEnum.Center, bordered: false);
 		}
 
 		private void druckButton_Click(object sender, EventArgs e)

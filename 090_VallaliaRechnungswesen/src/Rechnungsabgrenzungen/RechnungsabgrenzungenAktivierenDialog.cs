@@ -836,7 +836,7 @@ namespace Vallalia.Rechnungswesen.Rechnungsabgrenzungen
                         RechnungsabgrenzungBilanz.CheckKontenForRechnungsabgrenzung(rb, out bool aktiv, out bool passiv);
                         // The passive flag gives the "Aktive" text and its absence gives
                         // "Passive", as the shown code has it.
-                        var text2 = passiv ? string.Format("**Aktive Rechnungsabgrenzung {0} erstellt.**", rb.Nummer) : string.Format("**Passive Rechnungsabgrenzung {0} erstellt.**", rb.Nummer);
+                        var buchungstext = passiv ? string.Format("**Aktive Rechnungsabgrenzung {0} erstellt.**", rb.Nummer) : string.Format("**Passive Rechnungsabgrenzung {0} erstellt.**", rb.Nummer);
 
                         var buchung = new ExternBuchungArgs
                         {
@@ -845,7 +845,7 @@ namespace Vallalia.Rechnungswesen.Rechnungsabgrenzungen
                             GKontoId = rb.GKontoId,
                             KontoId = rb.KontoId,
                             SollHaben = rb.SollHaben,
-                            Text = string.IsNullOrEmpty(rb.Zusatztext) ? text2 : rb.Zusatztext + text2,
+                            Text = string.IsNullOrEmpty(rb.Zusatztext) ? buchungstext : rb.Zusatztext + buchungstext,
                             Typ = rb.Typ,
                             TypBetrag = rb.BetragTyp,
                             TextbausteinId = rb.TextbausteinId

@@ -44,11 +44,11 @@ namespace Vallalia.Rechnungswesen.Kostenstellen.Provider
             IList<ISearchResult> fined = Search(searchText, 10);
             if (fined.Count == 1)
                 return fined.Single();
-            int num;
+            int nummer;
             // With several hits, a purely numeric entry picks the result whose Number parses to
             // the same integer, so "7" also matches "007".
-            if (fined.Count > 1 && int.TryParse(searchText, out num))
-                return fined.FirstOrDefault(x => int.TryParse(x.Number, out int counter) && counter == num);
+            if (fined.Count > 1 && int.TryParse(searchText, out nummer))
+                return fined.FirstOrDefault(x => int.TryParse(x.Number, out int counter) && counter == nummer);
             return null;
         }
 

@@ -148,26 +148,26 @@ namespace Vallalia.Rechnungswesen.Maske.Dokumente.ViewModels.Items
         value = default (T);
         return false;
       }
-      object obj1 = property.GetValue((object) this.StammObject, (object[]) null);
-      if (obj1 == null)
+      object propertyValue = property.GetValue((object) this.StammObject, (object[]) null);
+      if (propertyValue == null)
       {
         value = default (T);
         return true;
       }
-      if (obj1 is T)
+      if (propertyValue is T)
       {
-        value = (T) obj1;
+        value = (T) propertyValue;
         return true;
       }
       // A BaseObject property is shown through its ToString only when T is string; any other
       // mismatch yields default(T).
-      if (!(obj1 is BaseObject baseObject) || !(typeof (T) == typeof (string)))
+      if (!(propertyValue is BaseObject baseObject) || !(typeof (T) == typeof (string)))
       {
         value = default (T);
         return false;
       }
-      object obj2 = (object) baseObject.ToString();
-      value = (T) obj2;
+      object text = (object) baseObject.ToString();
+      value = (T) text;
       return true;
     }
 
