@@ -234,16 +234,16 @@ namespace Vallalia.Common.OsTools.Io
                     }
                     // The buffer starts at 256 characters and doubles: 256, 512, and so on. It
                     // stops once the result fits without truncation or the size reaches 65536.
-                    var num1 = 128u;
+                    var bufferSize = 128u;
                     StringBuilder stringBuilder;
-                    uint num2;
+                    uint charsRead;
                     var s = ConvertToString(defaultValue);
                     do
                     {
-                        num1 *= 2U;
-                        stringBuilder = new StringBuilder(Convert.ToInt32(num1));
-                        num2 = NativeMethods.GetPrivateProfileString(section, key, s, stringBuilder, num1, FileName);
-                    } while (num2 + 1U >= num1 && num1 < ushort.MaxValue);
+                        bufferSize *= 2U;
+                        stringBuilder = new StringBuilder(Convert.ToInt32(bufferSize));
+                        charsRead = NativeMethods.GetPrivateProfileString(section, key, s, stringBuilder, bufferSize, FileName);
+                    } while (charsRead + 1U >= bufferSize && bufferSize < ushort.MaxValue);
                     return ConvertFromString(stringBuilder.ToString(), defaultValue, out var val) ? val : defaultValue;
                 }
                 catch (Exception ex)
