@@ -27,8 +27,8 @@ namespace Vallalia.Rechnungswesen.Maske.Dokumente.ViewModels.Items
     internal TransferDokumentItemModel()
     {
       this.errorList = new List<string>();
-      this.Errors = new ReadOnlyCollection<string>((IList<string>) this.errorList);
-      this.AssignItemValueToStammCommand = (ICommand) new DelegateCommand((Action<object>) (x => this.AssignItemValueToStamm()), (Predicate<object>) null);
+      this.Errors = new ReadOnlyCollection<string>(this.errorList);
+      this.AssignItemValueToStammCommand = new DelegateCommand((Action<object>) (x => this.AssignItemValueToStamm()), (Predicate<object>) null);
       this.IsVisible = true;
     }
 
@@ -37,8 +37,8 @@ namespace Vallalia.Rechnungswesen.Maske.Dokumente.ViewModels.Items
       if (assignItemValueToStammCommand == null)
         throw new ArgumentNullException(nameof (assignItemValueToStammCommand));
       this.errorList = new List<string>();
-      this.Errors = new ReadOnlyCollection<string>((IList<string>) this.errorList);
-      this.AssignItemValueToStammCommand = (ICommand) new DelegateCommand(assignItemValueToStammCommand, (Predicate<object>) null);
+      this.Errors = new ReadOnlyCollection<string>(this.errorList);
+      this.AssignItemValueToStammCommand = new DelegateCommand(assignItemValueToStammCommand, (Predicate<object>) null);
       this.IsVisible = true;
     }
 
@@ -143,12 +143,12 @@ namespace Vallalia.Rechnungswesen.Maske.Dokumente.ViewModels.Items
         return false;
       }
       PropertyInfo property = this.StammObject.GetType().GetProperty(this.StammProperty);
-      if (property == (PropertyInfo) null || !property.CanRead)
+      if (property == null || !property.CanRead)
       {
         value = default (T);
         return false;
       }
-      object propertyValue = property.GetValue((object) this.StammObject, (object[]) null);
+      object propertyValue = property.GetValue(this.StammObject, null);
       if (propertyValue == null)
       {
         value = default (T);
@@ -166,7 +166,7 @@ namespace Vallalia.Rechnungswesen.Maske.Dokumente.ViewModels.Items
         value = default (T);
         return false;
       }
-      object text = (object) baseObject.ToString();
+      object text = baseObject.ToString();
       value = (T) text;
       return true;
     }
@@ -180,7 +180,7 @@ namespace Vallalia.Rechnungswesen.Maske.Dokumente.ViewModels.Items
       if (this.StammObject == null)
         return false;
       PropertyInfo property = this.StammObject.GetType().GetProperty(this.StammProperty);
-      if (property == (PropertyInfo) null || !property.CanWrite)
+      if (property == null || !property.CanWrite)
         return false;
       if (property.PropertyType == typeof (T))
       {
@@ -188,7 +188,7 @@ namespace Vallalia.Rechnungswesen.Maske.Dokumente.ViewModels.Items
         if ((object) value == null && (object) default (T) == null || (object) value != null && property.PropertyType == typeof (T))
         {
           if (!onlyCheckPossible)
-            property.SetValue((object) this.StammObject, (object) value, (object[]) null);
+            property.SetValue(this.StammObject, value, null);
           return true;
         }
       }
@@ -317,7 +317,7 @@ namespace Vallalia.Rechnungswesen.Maske.Dokumente.ViewModels.Items
       if (this.errorList.Count <= 0)
         return;
       this.errorList.Clear();
-      this.ErrorsAsText = (string) null;
+      this.ErrorsAsText = null;
       this.OnPropertyChanged("Errors");
       this.OnPropertyChanged("ErrorsAsText");
     }
@@ -342,7 +342,7 @@ namespace Vallalia.Rechnungswesen.Maske.Dokumente.ViewModels.Items
       PropertyChangedEventHandler propertyChanged = this.PropertyChanged;
       if (propertyChanged == null)
         return;
-      propertyChanged((object) this, new PropertyChangedEventArgs(propertyName));
+      propertyChanged(this, new PropertyChangedEventArgs(propertyName));
     }
   }
 }

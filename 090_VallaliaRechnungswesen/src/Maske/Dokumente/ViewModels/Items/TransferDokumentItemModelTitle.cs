@@ -32,7 +32,7 @@ namespace Vallalia.Rechnungswesen.Maske.Dokumente.ViewModels.Items
 
     public override string Wert
     {
-      get => (string) null;
+      get => null;
       set
       {
       }
@@ -40,7 +40,7 @@ namespace Vallalia.Rechnungswesen.Maske.Dokumente.ViewModels.Items
 
     internal override BaseObject StammObject
     {
-      get => (BaseObject) null;
+      get => null;
       set
       {
       }
@@ -48,7 +48,7 @@ namespace Vallalia.Rechnungswesen.Maske.Dokumente.ViewModels.Items
 
     internal override string StammProperty
     {
-      get => (string) null;
+      get => null;
       set
       {
       }
