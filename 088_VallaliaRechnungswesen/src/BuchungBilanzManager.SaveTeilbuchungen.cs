@@ -491,7 +491,7 @@ LIMIT 1";
 			// matched in this pass are removed. This covers rows the caller never loaded but that
 			// share the posting.
 			foreach (BuchungBilanzZusatzBetr zusatz in dbZusaetze.Values)
-			{ // #2667 Müssen wir noch die nicht geladenen Ids mit dem gleichen Typ löschen
+			{ // Müssen wir noch die nicht geladenen Ids mit dem gleichen Typ löschen
 				if (zusatz.Geloescht) continue;
 
 				if (!saveIds.Contains(zusatz.Id))
