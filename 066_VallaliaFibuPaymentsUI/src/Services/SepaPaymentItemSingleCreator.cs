@@ -13,8 +13,7 @@ namespace Vallalia.Fibu.Payments.UI.Services
         /// </summary>
         public IList<SepaPaymentTransactionItem> Generate(IList<PaymentPreviewDataItem> items, bool requireSepaMandat, bool negateAmount)
         {
-            var toReturn = items.Select(x => new SepaPaymentTransactionItem(x, requireSepaMandat, negateAmount)).ToList();
-            return toReturn;
+            return items.Select(x => new SepaPaymentTransactionItem(x, requireSepaMandat, negateAmount)).ToList();
         }
     }
 }

@@ -44,8 +44,7 @@ namespace Vallalia.Fibu.Payments.UI.Views.Starters
             var wnd = new OposBelegWindow()
             { DataContext = new OposBelegViewModel(mandantId) };
 
-            var result = OposStarter.ShowWindowAsDialog(wnd, owner);
-            return result;
+            return OposStarter.ShowWindowAsDialog(wnd, owner);
         }
     }
 }

@@ -16,8 +16,7 @@ namespace Vallalia.Fibu.Payments.UI.Views.Starters
         public static Window GetPaymentPreviewDialog(long mandantId)
         {
             // The caller shows the window and owns its lifetime; no cleanup is done here.
-            var wnd = new OposPaymentPreviewWindow() { DataContext = new OposPaymentPreviewViewModel(mandantId) };
-            return wnd;
+            return new OposPaymentPreviewWindow() { DataContext = new OposPaymentPreviewViewModel(mandantId) };
         }
 
         /// <summary>
@@ -27,8 +26,7 @@ namespace Vallalia.Fibu.Payments.UI.Views.Starters
         /// <returns>New AutoDialog window.</returns>
         public static Window GetPaymentAutoDialog(long mandantId)
         {
-            var wnd = new OposPaymentAutoDialog() { DataContext = new OposPaymentAutoViewModel(mandantId) };
-            return wnd;
+            return new OposPaymentAutoDialog() { DataContext = new OposPaymentAutoViewModel(mandantId) };
         }
 
         /// <summary>
@@ -38,8 +36,7 @@ namespace Vallalia.Fibu.Payments.UI.Views.Starters
         /// <returns>New SepaPaymentsArchiveDialog window.</returns>
         public static Window GetSepaArchiveDialog(long mandantId)
         {
-            var wnd = new SepaPaymentsArchiveDialog() { DataContext = new SepaPaymentsArchiveViewModel(mandantId) };
-            return wnd;
+            return new SepaPaymentsArchiveDialog() { DataContext = new SepaPaymentsArchiveViewModel(mandantId) };
         }
 
         /// <summary>
@@ -49,8 +46,7 @@ namespace Vallalia.Fibu.Payments.UI.Views.Starters
         /// <returns>New OposPaymentDashboard window.</returns>
         public static Window GetPaymentDashboardWindow(long mandantId)
         {
-            var wnd = new PaymentDashboardWindow() { DataContext = new PaymentDashboardViewModel(mandantId) };
-            return wnd;
+            return new PaymentDashboardWindow() { DataContext = new PaymentDashboardViewModel(mandantId) };
         }
     }
 }
