@@ -45,8 +45,7 @@ namespace Vallalia.Common.Ui.Converters
                 return double.MaxValue;
             // Solves ratio = size / (size + range) for size: a ratio of 0.25 and a range of 300
             // give 300 × 0.25 / 0.75 = 100.
-            var maxSize = (extent - viewport) * viewportSize / (1 - viewportSize);
-            return maxSize;
+            return (extent - viewport) * viewportSize / (1 - viewportSize);
         }
 
         object[] IMultiValueConverter.ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture) => null;
