@@ -147,13 +147,13 @@ namespace Vallalia.ComponentModel
 					if (DateTime.TryParseExact(s, formats.ToArray(), null, DateTimeStyles.None, out result))
 						return result;
 				} else if (type == typeof(int)) {
-					int value2;
-					if (int.TryParse(s, NumberStyles.AllowThousands, null, out value2))
-						return value2;
+					int number;
+					if (int.TryParse(s, NumberStyles.AllowThousands, null, out number))
+						return number;
 				} else if (type == typeof(decimal)) {
-					decimal value2;
-					if (decimal.TryParse(s, NumberStyles.Any, CultureInfo.CurrentUICulture, out value2))
-						return value2;
+					decimal number;
+					if (decimal.TryParse(s, NumberStyles.Any, CultureInfo.CurrentUICulture, out number))
+						return number;
 				}
 				// This is the fallback when nothing above matched. It throws an exception if the
 				// text cannot be converted.

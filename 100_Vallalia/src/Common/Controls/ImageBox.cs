@@ -142,18 +142,18 @@ namespace Vallalia.Common.Controls
             {
                 try
                 {
-                    int num = 1;
+                    int pageCount = 1;
                     // Only the page dimension sets the count. An image without one, or a failure
                     // while reading it, counts as one page.
                     foreach (Guid guid in this.image.FrameDimensionsList)
                     {
                         if (guid == FrameDimension.Page.Guid)
-                            num = image.GetFrameCount(FrameDimension.Page);
+                            pageCount = image.GetFrameCount(FrameDimension.Page);
                         else if (guid == FrameDimension.Time.Guid)
                             image.GetFrameCount(FrameDimension.Time);
                     }
 
-                    this.FrameCount = num;
+                    this.FrameCount = pageCount;
                 }
                 catch (Exception)
                 {
@@ -188,10 +188,10 @@ namespace Vallalia.Common.Controls
             private set
             {
                 this.frameCount = value;
-                bool flag = value > 1;
-                this.firstToolStripButton.Enabled = flag;
-                this.lastToolStripButton.Enabled = flag;
-                this.framesToolStripLabel.Enabled = flag;
+                bool hasSeveralPages = value > 1;
+                this.firstToolStripButton.Enabled = hasSeveralPages;
+                this.lastToolStripButton.Enabled = hasSeveralPages;
+                this.framesToolStripLabel.Enabled = hasSeveralPages;
                 if (this.frameCount < 1)
                     this.framesToolStripLabel.Text = string.Empty;
                 else
@@ -371,20 +371,20 @@ namespace Vallalia.Common.Controls
                 return;
             // Delta is divided as an integer, so each 120-unit wheel notch changes the zoom by 2
             // percentage points. Anything less than a full notch changes nothing.
-            float num = e.Delta / 120;
+            float notches = e.Delta / 120;
             // Any wheel zoom switches to Percentage first, so ResizePic keeps the new factor
             // instead of recomputing it.
             this.SetZoomMode(ZoomModes.Percentage, false);
-            this.ZoomFactor = this.zoomFactor + num * 0.02f;
+            this.ZoomFactor = this.zoomFactor + notches * 0.02f;
         }
 
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
             this.CreatePicControl();
-            bool flag = this.AllowPrint && WiaPhotoPrintingWizard.Available;
-            this.printToolStripButton.Visible = flag;
-            this.printToolStripSeparator.Visible = flag;
+            bool canPrint = this.AllowPrint && WiaPhotoPrintingWizard.Available;
+            this.printToolStripButton.Visible = canPrint;
+            this.printToolStripSeparator.Visible = canPrint;
         }
 
         private void CreatePicControl()
@@ -417,7 +417,7 @@ namespace Vallalia.Common.Controls
                 // gives a ratio of 2, so it is drawn 500 units wide before zooming. A ratio of 0
                 // or 1 leaves the width as is. ResizePic uses the same correction, so layout and
                 // painting agree.
-                float num = this.h2rRes != 0.0f && (double)this.h2rRes != 1.0 ? (float)this.image.Width / this.h2rRes : (float)this.image.Width;
+                float width = this.h2rRes != 0.0f && (double)this.h2rRes != 1.0 ? (float)this.image.Width / this.h2rRes : (float)this.image.Width;
                 if (this.frameCount > 1)
                 {
                     // A multi-page image is drawn from a single-page copy of the active frame. The
@@ -430,10 +430,10 @@ namespace Vallalia.Common.Controls
                         this.singlePage = ImageBox.CloneCurrentPage(this.image);
                         this.clonedPage = this.activeFrame;
                     }
-                    g.DrawImage(this.singlePage, 0.0f, 0.0f, num * this.zoomFactor, (float)this.image.Height * this.zoomFactor);
+                    g.DrawImage(this.singlePage, 0.0f, 0.0f, width * this.zoomFactor, (float)this.image.Height * this.zoomFactor);
                 }
                 else
-                    g.DrawImage(this.image, 0.0f, 0.0f, num * this.zoomFactor, (float)this.image.Height * this.zoomFactor);
+                    g.DrawImage(this.image, 0.0f, 0.0f, width * this.zoomFactor, (float)this.image.Height * this.zoomFactor);
             }
             catch (Exception ex)
             {
@@ -449,8 +449,8 @@ namespace Vallalia.Common.Controls
         {
             if (this.image == null)
                 return;
-            float num1 = (float)this.image.Width;
-            float a = (float)this.image.Height;
+            float width = (float)this.image.Width;
+            float height = (float)this.image.Height;
             try
             {
                 this.h2rRes = this.image.HorizontalResolution / this.image.VerticalResolution;
@@ -461,13 +461,13 @@ namespace Vallalia.Common.Controls
                 Trace.TraceError("Error getting horizontal/vertical resolution: {0}", (object)ex.Message);
             }
             if ((double)this.h2rRes != 0.0)
-                num1 /= this.h2rRes;
+                width /= this.h2rRes;
             switch (this.zoomMode)
             {
                 case ImageBox.ZoomModes.FullPage:
                     // The smaller of the two ratios fits the whole page. For a 400 x 300 panel and
                     // an 800 x 400 image, this gives min(0.75, 0.5) = 0.5.
-                    this.SetZoomFactor(Math.Min((float)this.scrollPanel.Height / a, (float)this.scrollPanel.Width / num1), false);
+                    this.SetZoomFactor(Math.Min((float)this.scrollPanel.Height / height, (float)this.scrollPanel.Width / width), false);
                     break;
                 case ImageBox.ZoomModes.OrigSize:
                     this.SetZoomFactor(1f, false);
@@ -475,29 +475,29 @@ namespace Vallalia.Common.Controls
                 case ImageBox.ZoomModes.PageWidth:
                     // The vertical scrollbar width is reserved because a page fitted to the width
                     // will usually be taller than the panel.
-                    this.SetZoomFactor(((float)this.scrollPanel.Width - (float)SystemInformation.VerticalScrollBarWidth) / num1, false);
+                    this.SetZoomFactor(((float)this.scrollPanel.Width - (float)SystemInformation.VerticalScrollBarWidth) / width, false);
                     break;
             }
-            float num2 = num1 * this.zoomFactor;
-            float val1 = a * this.zoomFactor;
+            float scaledWidth = width * this.zoomFactor;
+            float scaledHeight = height * this.zoomFactor;
             Rectangle clientRectangle = this.scrollPanel.ClientRectangle;
             // The image is centred horizontally. When it is taller than the panel, the scrollbar
             // width is subtracted first. For a 400 wide client, a 17 px bar and a 300 wide image,
             // the left offset is (400 - 17 - 300) / 2 = 41.
-            int num3 = !((double)val1 > (double)this.scrollPanel.Height) ? (int)(((double)clientRectangle.Width - (double)num2) / 2.0) : (int)(((double)clientRectangle.Width - (double)SystemInformation.VerticalScrollBarWidth - (double)num2) / 2.0);
-            if (num3 < 0)
-                num3 = 0;
+            int left = !((double)scaledHeight > (double)this.scrollPanel.Height) ? (int)(((double)clientRectangle.Width - (double)scaledWidth) / 2.0) : (int)(((double)clientRectangle.Width - (double)SystemInformation.VerticalScrollBarWidth - (double)scaledWidth) / 2.0);
+            if (left < 0)
+                left = 0;
             // Vertical centring. A negative offset (image taller than the panel) is clamped to 0
             // so the top stays reachable by scrolling.
-            int num4 = (int)((double)clientRectangle.Top + ((double)clientRectangle.Height - (double)val1) / 2.0);
-            if (num4 < 0)
-                num4 = 0;
+            int top = (int)((double)clientRectangle.Top + ((double)clientRectangle.Height - (double)scaledHeight) / 2.0);
+            if (top < 0)
+                top = 0;
             if (this.pictureHolder == null)
                 this.CreatePicControl();
             // Auto-scroll is off while the bounds change, so the panel recomputes its scroll range
             // once, for the final size.
             this.scrollPanel.AutoScroll = false;
-            this.pictureHolder.SetBounds(num3, num4, (int)num2, (int)val1, BoundsSpecified.All);
+            this.pictureHolder.SetBounds(left, top, (int)scaledWidth, (int)scaledHeight, BoundsSpecified.All);
             this.scrollPanel.AutoScroll = true;
             this.pictureHolder.Refresh();
         }
