@@ -634,13 +634,13 @@ namespace DrariRia
 				// The first parse uses the current culture. The exact formats are a fallback for
 				// digit-only input: "010224" becomes 1 Feb 2024, "022024" becomes 1 Feb 2024, and
 				// "2024" becomes 1 Jan 2024.
-				if (DateTime.TryParse(input, out var result3))
+				if (DateTime.TryParse(input, out var datum))
 				{
-					WertDatum = result3;
+					WertDatum = datum;
 				}
-				else if (DateTime.TryParseExact(input, new string[4] { "ddMMyy", "ddMMyyyy", "MMyyyy", "yyyy" }, null, System.Globalization.DateTimeStyles.None, out result3))
+				else if (DateTime.TryParseExact(input, new string[4] { "ddMMyy", "ddMMyyyy", "MMyyyy", "yyyy" }, null, System.Globalization.DateTimeStyles.None, out datum))
 				{
-					WertDatum = result3;
+					WertDatum = datum;
 				}
 				else
 				{
@@ -666,8 +666,8 @@ namespace DrariRia
 				// Artikel values are stored as "bereich;nummer". For example, "3;A-100" gives
 				// Artikelbereichsnummer 3 and Artikelnummer "A-100". Input without exactly one ';'
 				// clears the value to null.
-				string[] array3 = input.Split(new string[1] { ";" }, StringSplitOptions.None);
-				WertText = ((array3.Length == 2) ? input : null);
+				string[] teile = input.Split(new string[1] { ";" }, StringSplitOptions.None);
+				WertText = ((teile.Length == 2) ? input : null);
 				break;
 			}
 			case KundeninfoDatentyp.Leistungstyp:
@@ -675,8 +675,8 @@ namespace DrariRia
 			{
 				// Same "bereich;nummer" shape as Artikel. Both parts are read back as integers,
 				// and a part that is not a number reads as 0.
-				string[] array2 = input.Split(new string[1] { ";" }, StringSplitOptions.None);
-				WertText = ((array2.Length == 2) ? input : null);
+				string[] teile = input.Split(new string[1] { ";" }, StringSplitOptions.None);
+				WertText = ((teile.Length == 2) ? input : null);
 				break;
 			}
 			default:
@@ -890,11 +890,11 @@ namespace DrariRia
 			// example, "A|X|B", where X was removed from the options, becomes "A|B". If nothing
 			// survives, the result is empty.
 			string text = string.Empty;
-			foreach (string text2 in array)
+			foreach (string auswahl in array)
 			{
-				if (KundeninfoWert.ContainsAuswahl(text2))
+				if (KundeninfoWert.ContainsAuswahl(auswahl))
 				{
-					text = text + text2 + "|";
+					text = text + auswahl + "|";
 				}
 			}
 			// Removes the trailing separator added after the last kept entry.

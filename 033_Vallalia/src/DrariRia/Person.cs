@@ -1511,14 +1511,14 @@ namespace DrariRia
             // The order of arten is the priority: every matching duty for the first art is looked
             // at before any for the second art is tried, so for arten (A, B) a valid A wins even
             // if a valid B comes earlier in the collection.
-            foreach (Steuerarten item in arten)
+            foreach (Steuerarten art in arten)
             {
-                foreach (Steuern.Steuerpflicht item2 in multiplePflichten)
+                foreach (Steuern.Steuerpflicht pflicht in multiplePflichten)
                 {
                     // The first match in collection order is returned; further valid duties of the
                     // same art are not looked at.
-                    if (item2.Steuerart == item)
-                        return item2;
+                    if (pflicht.Steuerart == art)
+                        return pflicht;
                 }
             }
 

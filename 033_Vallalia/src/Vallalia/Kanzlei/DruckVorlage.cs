@@ -80,9 +80,9 @@ namespace Vallalia.Kanzlei
 		{
 			get
 			{
-				string str1 = "";
-				string str2 = "000";
-				string str3 = "";
+				string archivZiffer = "";
+				string bereichZiffern = "000";
+				string mandantZiffern = "";
 
 
 				// Any other archive flag leaves the first digit empty, so the key starts with the
@@ -90,24 +90,24 @@ namespace Vallalia.Kanzlei
 				switch (ArchivKennzeichen)
 				{
 					case DmArchivKennzeichen.VALLALIA:
-						str1 = "1";
+						archivZiffer = "1";
 						break;
 					case DmArchivKennzeichen.Kanzlei:
-						str1 = "2";
+						archivZiffer = "2";
 						break;
 					case DmArchivKennzeichen.Mandant:
-						str1 = "3";
+						archivZiffer = "3";
 						break;
 				}
 
-				var num = Convert.ToInt32(Bereich);
-				str2 = num.ToString("000");
+				var bereich = Convert.ToInt32(Bereich);
+				bereichZiffern = bereich.ToString("000");
 				// Ids of 10000 or more take more than four digits, which shifts every digit that
 				// follows.
-				var str4 = Id.ToString("0000");
+				var idZiffern = Id.ToString("0000");
 				if (ArchivKennzeichen == DmArchivKennzeichen.Mandant && MandantLoaded)
-					str3 = Mandant.Nummer.ToString("00000000");
-				return Convert.ToInt64(str1 + str2 + str4 + str3);
+					mandantZiffern = Mandant.Nummer.ToString("00000000");
+				return Convert.ToInt64(archivZiffer + bereichZiffern + idZiffern + mandantZiffern);
 			}
 		}
 

@@ -108,10 +108,10 @@ namespace Vallalia.Kanzlei
 
 				// Rounds to the article's decimal places, 2 if there is no article, before
 				// comparing. For example, 1.235 becomes 1.24.
-				int num = (int) (this.Artikel?.NkStMenge ?? (short) 2);
+				int nachkommastellen = (int) (this.Artikel?.NkStMenge ?? (short) 2);
 
 				if (value.HasValue)
-				    value = new Decimal?(Math.Round(value.Value, num, MidpointRounding.AwayFromZero));
+				    value = new Decimal?(Math.Round(value.Value, nachkommastellen, MidpointRounding.AwayFromZero));
 				// HasValue is compared as well, so null and 0 count as different and clearing a
 				// zero quantity is not skipped.
 				if (base.Menge.GetValueOrDefault() == value.GetValueOrDefault() & base.Menge.HasValue == value.HasValue)
@@ -196,10 +196,10 @@ namespace Vallalia.Kanzlei
 			{
 				// Rounds to the article's price decimal places, 2 if there is no article. This
 				// setter never recalculates; use SetEinzelpreis for that.
-				int num = (int) (this.Artikel?.NkStPreis ?? (short) 2);
+				int nachkommastellen = (int) (this.Artikel?.NkStPreis ?? (short) 2);
 						
 				if (value.HasValue)
-					value = new Decimal?(Math.Round(value.Value, num, MidpointRounding.AwayFromZero));
+					value = new Decimal?(Math.Round(value.Value, nachkommastellen, MidpointRounding.AwayFromZero));
 						
 				if (base.Einzelpreis.GetValueOrDefault() == value.GetValueOrDefault() & base.Einzelpreis.HasValue == value.HasValue)
 					return;
