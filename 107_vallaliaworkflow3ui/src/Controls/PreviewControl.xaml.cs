@@ -716,15 +716,15 @@ namespace vallalia.workflow3.ui.Controls
 			// Unknown formats are logged to help diagnosis. _dobbys keeps each distinct message so
 			// that a format set is logged only once per control. This matters most in DragOver,
 			// which fires over and over while the mouse moves.
-			var list2 = new List<string>();
+			var formats = new List<string>();
 			foreach (var f in e.Data.GetFormats())
 			{
 				if (e.Data.GetDataPresent(f))
-					list2.Add(f);
+					formats.Add(f);
 			}
-			if (list2.Count == 0)
+			if (formats.Count == 0)
 				return;
-			var s = $"Drag'n'Drop Operation nicht erfolgreich. Gedroppte Formate: {list2.Aggregate("", (acc, c) => acc + " '" + c + "' ")}";
+			var s = $"Drag'n'Drop Operation nicht erfolgreich. Gedroppte Formate: {formats.Aggregate("", (acc, c) => acc + " '" + c + "' ")}";
 			if (_dobbys.Contains(s))
 				return;
 			else

@@ -173,9 +173,9 @@ namespace vallalia.workflow3.ui.Models
 			var dialog = newDialog;
 
 			WorkflowModel.IsBusy = true;
-			var nullable = dialog.ShowDialog();
+			var dialogResult = dialog.ShowDialog();
 			// A cancelled or closed dialog, with a null result, counts as no change.
-			if (!nullable.GetValueOrDefault())
+			if (!dialogResult.GetValueOrDefault())
 			{
 				WorkflowModel.IsBusy = false;
 				return;
