@@ -288,7 +288,7 @@ namespace Vallalia.Common
                     // no repaint.
                     if (value != this.Text)
                     {
-                        valueProperty.SetValue(component, (object)value);
+                        valueProperty.SetValue(component, value);
                         // Refresh forces a repaint right away, so the new text can show while long
                         // work keeps the UI thread busy.
                         this.Refresh();
@@ -320,7 +320,7 @@ namespace Vallalia.Common
                 }
                 set
                 {
-                    valueProperty.SetValue(component, (object)value);
+                    valueProperty.SetValue(component, value);
                 }
             }
         }

@@ -118,7 +118,7 @@ namespace Vallalia.Common.Controls
         {
             // An image loaded by LoadFile belongs to this control and is released when replaced.
             Image ownedImage = this.lastFileName != null ? (this.origImage ?? this.image) : (Image)null;
-            this.lastFileName = (string)null;
+            this.lastFileName = null;
             this.CancelSelection();
             // When origImage is set, image is a rotated copy made by this control and is disposed
             // here. An image handed in by the caller is never disposed by this method, so the
@@ -127,13 +127,13 @@ namespace Vallalia.Common.Controls
             {
                 if (this.image != null)
                     this.image.Dispose();
-                this.origImage = (Image)null;
+                this.origImage = null;
             }
             // The cached page copy belongs to the old image.
             if (this.singlePage != null)
             {
                 this.singlePage.Dispose();
-                this.singlePage = (Image)null;
+                this.singlePage = null;
             }
             if (ownedImage != null && ownedImage != image)
                 ownedImage.Dispose();
@@ -221,18 +221,18 @@ namespace Vallalia.Common.Controls
                 return;
             this.nextToolStripButton.Enabled = value < this.frameCount;
             this.prevToolStripButton.Enabled = value > 1;
-            this.framesToolStripLabel.Text = string.Format("{0}/{1}", (object)value, (object)this.frameCount);
+            this.framesToolStripLabel.Text = string.Format("{0}/{1}", value, this.frameCount);
             // Page selection must act on the multi-page source, not on a rotated single-page copy.
             if (this.origImage != null)
             {
                 if (this.singlePage != null)
                 {
                     this.singlePage.Dispose();
-                    this.singlePage = (Image)null;
+                    this.singlePage = null;
                 }
                 this.image.Dispose();
                 this.image = this.origImage;
-                this.origImage = (Image)null;
+                this.origImage = null;
             }
             this.image.SelectActiveFrame(FrameDimension.Page, value - 1);
             this.activeFrame = value;
@@ -318,7 +318,7 @@ namespace Vallalia.Common.Controls
             if ((double)factor > 10.0)
                 factor = 10f;
             this.zoomFactor = factor;
-            this.zoomToolStripLabel.Text = string.Format("{0}%", (object)Math.Round((double)(this.zoomFactor * 100f), 0));
+            this.zoomToolStripLabel.Text = string.Format("{0}%", Math.Round((double)(this.zoomFactor * 100f), 0));
             if (!updateImage)
                 return;
             this.ResizePic();
@@ -437,7 +437,7 @@ namespace Vallalia.Common.Controls
             }
             catch (Exception ex)
             {
-                Trace.TraceError("DrawImage: {0}", (object)ex.Message);
+                Trace.TraceError("DrawImage: {0}", ex.Message);
             }
             if (this.selection.IsEmpty)
                 return;
@@ -458,7 +458,7 @@ namespace Vallalia.Common.Controls
             catch (Exception ex)
             {
                 this.h2rRes = 1f;
-                Trace.TraceError("Error getting horizontal/vertical resolution: {0}", (object)ex.Message);
+                Trace.TraceError("Error getting horizontal/vertical resolution: {0}", ex.Message);
             }
             if ((double)this.h2rRes != 0.0)
                 width /= this.h2rRes;
@@ -533,13 +533,13 @@ namespace Vallalia.Common.Controls
                 if (this.singlePage != null)
                 {
                     this.singlePage.Dispose();
-                    this.singlePage = (Image)null;
+                    this.singlePage = null;
                 }
                 this.ResizePic();
             }
             catch (Exception ex)
             {
-                Trace.TraceError("Fehler beim Drehen des Bildes: {0}", (object)ex.Message);
+                Trace.TraceError("Fehler beim Drehen des Bildes: {0}", ex.Message);
             }
         }
 
@@ -705,7 +705,7 @@ namespace Vallalia.Common.Controls
         {
             if (this.ImageAreaSelected == null)
                 return;
-            this.ImageAreaSelected((object)this, new ImageAreaSelectedEventArgs(selection));
+            this.ImageAreaSelected(this, new ImageAreaSelectedEventArgs(selection));
         }
 
         private void CancelSelection()
@@ -761,17 +761,17 @@ namespace Vallalia.Common.Controls
             {
                 this.image.Dispose();
                 this.image = this.origImage;
-                this.origImage = (Image)null;
+                this.origImage = null;
             }
             if (disposing && this.lastFileName != null && this.image != null)
             {
                 this.image.Dispose();
-                this.image = (Image)null;
+                this.image = null;
             }
             if (disposing && this.singlePage != null)
             {
                 this.singlePage.Dispose();
-                this.singlePage = (Image)null;
+                this.singlePage = null;
             }
             base.Dispose(disposing);
         }
@@ -841,7 +841,7 @@ namespace Vallalia.Common.Controls
             this.zoomFullToolStripButton.ImageTransparentColor = Color.Magenta;
             this.zoomFullToolStripButton.Name = "zoomFullToolStripButton";
             this.zoomFullToolStripButton.Size = new Size(23, 24);
-            this.zoomFullToolStripButton.Tag = (object)"FullPage";
+            this.zoomFullToolStripButton.Tag = "FullPage";
             this.zoomFullToolStripButton.ToolTipText = "Angepasste Größe";
             this.zoomFullToolStripButton.Click += new EventHandler(this.OnZoomToolStripButtonClick);
             this.zoomOrigToolStripButton.CheckOnClick = true;
@@ -850,7 +850,7 @@ namespace Vallalia.Common.Controls
             this.zoomOrigToolStripButton.ImageTransparentColor = Color.Magenta;
             this.zoomOrigToolStripButton.Name = "zoomOrigToolStripButton";
             this.zoomOrigToolStripButton.Size = new Size(23, 24);
-            this.zoomOrigToolStripButton.Tag = (object)"OrigSize";
+            this.zoomOrigToolStripButton.Tag = "OrigSize";
             this.zoomOrigToolStripButton.ToolTipText = "Originalgröße";
             this.zoomOrigToolStripButton.Click += new EventHandler(this.OnZoomToolStripButtonClick);
             this.zoomWidthToolStripButton.CheckOnClick = true;
@@ -859,7 +859,7 @@ namespace Vallalia.Common.Controls
             this.zoomWidthToolStripButton.ImageTransparentColor = Color.Magenta;
             this.zoomWidthToolStripButton.Name = "zoomWidthToolStripButton";
             this.zoomWidthToolStripButton.Size = new Size(23, 24);
-            this.zoomWidthToolStripButton.Tag = (object)"PageWidth";
+            this.zoomWidthToolStripButton.Tag = "PageWidth";
             this.zoomWidthToolStripButton.ToolTipText = "Auf die Breite anpassen";
             this.zoomWidthToolStripButton.Click += new EventHandler(this.OnZoomToolStripButtonClick);
             this.zoomInToolStripButton.DisplayStyle = ToolStripItemDisplayStyle.Image;
