@@ -118,8 +118,7 @@ namespace DrariRia
             {
                 // The proxies only read from the current Daten record and return null or the
                 // default value when no record or content is present.
-                var rv = Daten?.Eigenschaft?.Name1;
-                return rv;
+                return Daten?.Eigenschaft?.Name1;
             }
         }
 
@@ -133,8 +132,7 @@ namespace DrariRia
         {
             get
             {
-                var rv = Daten?.Eigenschaft?.Name2;
-                return rv;
+                return Daten?.Eigenschaft?.Name2;
             }
         }
 
@@ -146,8 +144,7 @@ namespace DrariRia
         {
             get
             {
-                var rv = Daten?.Eigenschaft?.Branche;
-                return rv;
+                return Daten?.Eigenschaft?.Branche;
             }
         }
 
@@ -175,8 +172,7 @@ namespace DrariRia
         {
             get
             {
-                var rv = Daten?.Eigenschaft?.FusionMit;
-                return rv;
+                return Daten?.Eigenschaft?.FusionMit;
             }
         }
 
@@ -195,8 +191,7 @@ namespace DrariRia
         {
             get
             {
-                var rv = Daten?.Eigenschaft?.EinzelunternehmenVorname1;
-                return rv;
+                return Daten?.Eigenschaft?.EinzelunternehmenVorname1;
             }
         }
 
@@ -205,8 +200,7 @@ namespace DrariRia
         {
             get
             {
-                var rv = Daten?.Eigenschaft?.EinzelunternehmenTitel1;
-                return rv;
+                return Daten?.Eigenschaft?.EinzelunternehmenTitel1;
             }
         }
         #endregion
@@ -396,8 +390,7 @@ namespace DrariRia
         public StichtagZuordnung<JurPersDaten> AddDaten()
         {
             // The new record starts as a copy of the current record's content.
-            var rv = AddDaten(this.Daten.Eigenschaft);
-            return rv;
+            return AddDaten(this.Daten.Eigenschaft);
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]

@@ -655,9 +655,7 @@ namespace DrariRia
             {
                 // A loaded OwnerMandant takes precedence over the stored key, so after
                 // SetOwnerMandant or the OwnerMandant setter the id always reflects the object.
-                long val = (OwnerMandant != null) ? OwnerMandant.Id : _ownerMandantId;
-
-                return val;
+                return (OwnerMandant != null) ? OwnerMandant.Id : _ownerMandantId;
             }
             set
             {
@@ -735,9 +733,7 @@ namespace DrariRia
             {
                 // A loaded document takes precedence over the stored key, the same way
                 // OwnerMandantId works.
-                long val = (Vollmachtsdatenbank != null) ? Vollmachtsdatenbank.Id : _vollmachtsdatenbankId;
-
-                return val;
+                return (Vollmachtsdatenbank != null) ? Vollmachtsdatenbank.Id : _vollmachtsdatenbankId;
             }
             set
             {

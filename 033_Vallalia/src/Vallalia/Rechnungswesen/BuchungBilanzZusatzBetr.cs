@@ -343,8 +343,7 @@ namespace Vallalia.Rechnungswesen {
         internal new object MemberwiseClone() {
             // This is a shallow copy. The clone shares Buchung, Konto and Steuerschluessel
             // instances and copies the cached ids, Loaded flags and Changed state as they are.
-            var newObject = (BuchungBilanzZusatzBetr)base.MemberwiseClone();
-            return newObject;
+            return (BuchungBilanzZusatzBetr)base.MemberwiseClone();
         }
     } // End Of Class BuchungBilanzZusatzBetr
 }
