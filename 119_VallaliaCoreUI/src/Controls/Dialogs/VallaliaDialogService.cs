@@ -726,9 +726,7 @@ namespace Vallalia.Core.UI.Controls.Dialogs
 				new WindowInteropHelper(window).Owner = winFormsWindowHandle;
 			}
 			SetCenterOwnerOrWithoutOwnerSetCenterScreen(window);
-			var result = HandleExternalVallaliaDialogShow(vallaliaDialog.DialogId, window, true);
-
-			return result;
+			return HandleExternalVallaliaDialogShow(vallaliaDialog.DialogId, window, true);
 		}
         
         public bool? ShowDialog(IViewModel dialogCaller, object dialog) => ShowDialog(dialogCaller, dialog, dialogCaller.OwnerId);
