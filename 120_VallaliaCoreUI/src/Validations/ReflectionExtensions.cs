@@ -87,8 +87,7 @@ namespace Vallalia.Core.UI.Validations
 
         private static List<Type> GetImplementedImplementedInterfacesWithoutOwnInterface(Type rootType, Type implementedInterface) {
             // Keeps the interfaces of rootType that themselves inherit implementedInterface.
-            var interfaces = rootType.GetInterfaces().Where(mytype => mytype.GetInterfaces().Contains(implementedInterface)).ToList();
-            return interfaces;
+            return rootType.GetInterfaces().Where(mytype => mytype.GetInterfaces().Contains(implementedInterface)).ToList();
         }
 
     }
