@@ -164,13 +164,11 @@ namespace vallalia.workflow3.ui.Models
 				return;
 			}
 
-			var newDialog = new MandantAuswahlDialog(WorkflowModel, WorkflowModel.Mandanten, SelectedMandant)
+			var dialog = new MandantAuswahlDialog(WorkflowModel, WorkflowModel.Mandanten, SelectedMandant)
 			{
 				Owner = System.Windows.Application.Current.MainWindow
 			};
 
-
-			var dialog = newDialog;
 
 			WorkflowModel.IsBusy = true;
 			var dialogResult = dialog.ShowDialog();
@@ -208,12 +206,10 @@ namespace vallalia.workflow3.ui.Models
 			{
 				return;
 			}
-			var newDialog = new RichTextEditWindow("Neuer Kommentar")
+			var dialog = new RichTextEditWindow("Neuer Kommentar")
 			{
 				Owner = System.Windows.Application.Current.MainWindow
 			};
-
-			var dialog = newDialog;
 
 			WorkflowModel.IsBusy = true;
 			bool success = dialog.ShowDialog().GetValueOrDefault();
@@ -240,12 +236,10 @@ namespace vallalia.workflow3.ui.Models
 
 		private bool ChangeLieferant()
 		{
-			var newDialog = new PersKontoAuswahlDialog(WorkflowModel, WorkflowModel.OptionsModel, "Lieferanten Auswahl", DataModel.GetLieferanten(SelectedMandant), Lieferant, true, this)
+			var dialog = new PersKontoAuswahlDialog(WorkflowModel, WorkflowModel.OptionsModel, "Lieferanten Auswahl", DataModel.GetLieferanten(SelectedMandant), Lieferant, true, this)
 			{
 				Owner = System.Windows.Application.Current.MainWindow
 			};
-
-			var dialog = newDialog;
 
 			WorkflowModel.IsBusy = true;
 			bool requiresUpdate = dialog.ShowDialog().GetValueOrDefault();
@@ -260,12 +254,11 @@ namespace vallalia.workflow3.ui.Models
 
 		private bool ChangeKunde()
 		{
-			var newDialog = new PersKontoAuswahlDialog(WorkflowModel, WorkflowModel.OptionsModel, "Kunden Auswahl", DataModel.GetKunden(SelectedMandant), Kunde, false, this)
+			var dialog = new PersKontoAuswahlDialog(WorkflowModel, WorkflowModel.OptionsModel, "Kunden Auswahl", DataModel.GetKunden(SelectedMandant), Kunde, false, this)
 			{
 				Owner = System.Windows.Application.Current.MainWindow
 			};
 
-			var dialog = newDialog;
 			WorkflowModel.IsBusy = true;
 			bool requiresUpdate = dialog.ShowDialog().GetValueOrDefault();
 			WorkflowModel.IsBusy = false;
