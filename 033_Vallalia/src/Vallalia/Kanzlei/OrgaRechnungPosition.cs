@@ -178,7 +178,7 @@ namespace Vallalia.Kanzlei
 			{
 				// The range check is skipped while initializing so stored rows load unchanged.
 				if (false == this.Initializing && value.HasValue && value.Value < 1)
-					throw new ArgumentOutOfRangeException(nameof(value), (object) value, "Anzahl Monate muss mindestens 1 sein.");
+					throw new ArgumentOutOfRangeException(nameof(value), value, "Anzahl Monate muss mindestens 1 sein.");
 				if (base.AnzahlMonate.GetValueOrDefault() == value.GetValueOrDefault() && base.AnzahlMonate.HasValue == value.HasValue)
 					return;
 
@@ -448,7 +448,7 @@ namespace Vallalia.Kanzlei
 						return "Der Gegenstandswert kann nicht negativ sein.";
 					// A minimum of 0 or less means no minimum applies.
 					if (this.Artikel.MinGGW > 0m && this.Einzelpreis.Value < this.Artikel.MinGGW)
-						return $"Für die Gebühr {(object) this.Artikel.Nummer} beträgt der Mindestgegenstandswert {(object) this.Artikel.MinGGW:N0}.";
+						return $"Für die Gebühr {this.Artikel.Nummer} beträgt der Mindestgegenstandswert {this.Artikel.MinGGW:N0}.";
 					break;
 				case nameof(Zehntel):
 					if (this.Artikel?.Art != ArtikelArt.Wert)
@@ -461,10 +461,10 @@ namespace Vallalia.Kanzlei
 					// denominator. Limits of 0 mean no limit applies.
 					Zehntel zehntel2 = new Zehntel(this.Artikel.MinSatz.GetValueOrDefault(), (ushort) this.SatzNenner.Value);
 					if (zehntel2.Value > 0m && zehntel.Value < zehntel2.Value)
-						return $"Für die Gebühr {(object) this.Artikel.Nummer} beträgt der Mindestsatz {(object) zehntel2}.";
+						return $"Für die Gebühr {this.Artikel.Nummer} beträgt der Mindestsatz {zehntel2}.";
 					zehntel2 = new Zehntel(this.Artikel.MaxSatz.GetValueOrDefault(), (ushort) this.SatzNenner.Value);
 					if (zehntel2.Value > 0m && zehntel.Value > zehntel2.Value)
-						return $"Für die Gebühr {(object) this.Artikel.Nummer} beträgt der Höchstsatz {(object) zehntel2}.";
+						return $"Für die Gebühr {this.Artikel.Nummer} beträgt der Höchstsatz {zehntel2}.";
 					break;
 			}
 

@@ -75,10 +75,10 @@ namespace Vallalia.Stamm.Kanzlei
       if (jahr != 0)
       {
         if(jahr < 1900 || jahr > 2100)
-          throw new ArgumentOutOfRangeException("Jahr", (object)jahr, "Jahr muss zwischen 1900 und 2100 liegen");
+          throw new ArgumentOutOfRangeException("Jahr", jahr, "Jahr muss zwischen 1900 und 2100 liegen");
       }
       if(monat < 0 || monat > 12)
-        throw new ArgumentOutOfRangeException("Monat", (object) monat, "Monat muss zwischen 0 und 12 liegen.");
+        throw new ArgumentOutOfRangeException("Monat", monat, "Monat muss zwischen 0 und 12 liegen.");
       if(monat != 0 && jahr == 0)
         throw new ArgumentException("Für ein Zeitraum kann nicht ein Monat ohne Jahr angegeben werden.");
 
@@ -261,7 +261,7 @@ namespace Vallalia.Stamm.Kanzlei
       set
       {
         if (value < 0 || value > 12)
-          throw new ArgumentOutOfRangeException("Monat", (object) value, "Monat muss zwischen 0 und 12 liegen.");
+          throw new ArgumentOutOfRangeException("Monat", value, "Monat muss zwischen 0 und 12 liegen.");
         // A month cannot be set on Empty. Because equality and hash use the month, setting it
         // changes how the value compares.
         if (value > 0 && jahr == 0)
