@@ -19,7 +19,7 @@ namespace Vallalia.Core.Wpf.Converters {
 			if (targetType == typeof(short))
 				return short.TryParse(@string, out short i) ? i : (short)0;
 			if (targetType == typeof(int))
-				return int.TryParse(@string, out int i) ? i : (int)0;
+				return int.TryParse(@string, out int i) ? i : 0;
 			if (targetType == typeof(long))
 				return long.TryParse(@string, out long i) ? i : (long)0;
 
