@@ -98,7 +98,7 @@ namespace Vallalia.Utilities.Local { }
 namespace Vallalia.Windows.Library.C1PreviewPane { }
 namespace Vallalia.Wizards.Lohn { }
 namespace Vallalia.Wizards.Potential2017 { }
-// Imported by the ReportDataManager partials (ReportDataManager.6/.11, BilanzHue, FibuErf) and the report views; declared nowhere.
+// Imported by the ReportDataManager partials (ReportDataManager.AfAIab/.BilanzUeberleitung.Transfer, BilanzHue, FibuErf) and the report views; declared nowhere.
 namespace DatenServices.Mikado.Filterung { }
 namespace DatenServices.Mikado.Filterung.Spalten { }
 namespace General.GemeinsameKomponenten.Types { }

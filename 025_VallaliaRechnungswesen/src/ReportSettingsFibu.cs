@@ -203,7 +203,7 @@ namespace Vallalia.Rechnungswesen
             /// <summary>Kontentyp; <see cref="ReportKontenTypenExtended.Unknown"/>: bei der Auswahl wählen.</summary>
             public ReportKontenTypenExtended Kontentyp { get; set; }
 
-            // Written from the report calculators (ReportDataManager.13, BilanzKto), not in the first commit.
+            // Written from the report calculators (ReportDataManager.FibuKto, BilanzKto), not in the first commit.
             private readonly List<Kontenklassen> kontenklassen = new List<Kontenklassen>();
             public bool Mit0Salden { get; set; }
             public bool HideSaldoNull { get; set; }

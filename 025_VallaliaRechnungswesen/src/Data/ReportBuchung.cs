@@ -6,7 +6,7 @@ namespace Vallalia.Rechnungswesen.Data
     /// <summary>
     /// One printed line of a posting in the journal reports (FibuErf, BilanzUmb): the posting itself, or
     /// one of its extra amounts (tax, discount, transfer parts) on a line of its own. Written from its
-    /// callers (ReportDataManagerFibuErf, ReportDataManager.BilanzUmb.2, ReportDataManager.13), not in the
+    /// callers (ReportDataManagerFibuErf, ReportDataManager.BilanzUmb.Calculate, ReportDataManager.FibuKto), not in the
     /// first commit; ReportDataManager.GetBuchungValue reads a column's value from it.
     /// </summary>
     public sealed class ReportBuchung

@@ -50,14 +50,14 @@ namespace Vallalia.Rechnungswesen.Design
         /// </summary>
         public bool IabAuswertung { get; set; }
 
-        // Written from the report calculators (ReportDataManager.7, ExtendedDataManager.AfaListe), not in the first commit.
+        // Written from the report calculators (ReportDataManager.AfAWgListe.Calculate, ExtendedDataManager.AfaListe), not in the first commit.
 
         /// <summary>Which assets the list shows (all, with or without investment deduction).</summary>
         public ReportAfAWgSources WgSource { get; set; }
 
         /// <summary>
         /// Month columns of the asset list show the month's stock (CheckLoadAfaBuchung's wertFuerMonat) instead of the
-        /// fiscal year's value up to the month. Default false (guess: written from its caller ReportDataManager.7; nothing sets it).
+        /// fiscal year's value up to the month. Default false (guess: written from its caller ReportDataManager.AfAWgListe.Calculate; nothing sets it).
         /// </summary>
         public bool FuerAuswertung { get; set; }
 

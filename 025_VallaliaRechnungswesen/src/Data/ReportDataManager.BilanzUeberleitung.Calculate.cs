@@ -420,7 +420,7 @@ namespace Vallalia.Rechnungswesen.Data
 				return column.Type == Vallalia.Rechnungswesen.Design.ReportColumnType.Saldo || column.Type == Vallalia.Rechnungswesen.Design.ReportColumnType.AbweichungHbSb || column.Type == Vallalia.Rechnungswesen.Design.ReportColumnType.Gewinnkorrektur;
 			}
 
-			// EnumerateVisiblePositions/EnumerateVisibleKonten: see ReportDataManager.11.cs
+			// EnumerateVisiblePositions/EnumerateVisibleKonten: see ReportDataManager.BilanzUeberleitung.Transfer.cs
 
 			private bool IsPositionVisible(GliederungCalculator.Positionwert position)
 			{
