@@ -1,6 +1,6 @@
 namespace Vallalia.Rechnungswesen.View {
   partial class FibuReportControl {
-    // components and Dispose stand in FibuReportControl.cs and FibuReportControl.4.cs.
+    // components and Dispose stand in FibuReportControl.cs and FibuReportControl.EventHandlers.cs.
 
     #region Component Designer generated code
 
