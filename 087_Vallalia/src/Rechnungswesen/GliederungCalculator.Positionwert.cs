@@ -102,7 +102,7 @@ namespace Vallalia.Rechnungswesen
 				{
 					return visible.Value;
 				}
-				bool? flag = default(bool?);
+				bool? visibleByZeitraum = default(bool?);
 				// A null or empty period list both fall back to all periods of the list for the
 				// per-period check. In the value checks below, null instead means no period
 				// filter.
@@ -114,22 +114,22 @@ namespace Vallalia.Rechnungswesen
 				foreach (CalcZeitraum calcZeitraum in list)
 				{
 					CalcZeitraumKey zeitraumKey = WerteListe.GetZeitraumKey(calcZeitraum);
-					bool? flag2;
-					if (isVisibleWhen.TryGetValue(zeitraumKey, out flag2) && flag2.HasValue)
+					bool? zeitraumVisible;
+					if (isVisibleWhen.TryGetValue(zeitraumKey, out zeitraumVisible) && zeitraumVisible.HasValue)
 					{
-						if (flag2.Value)
+						if (zeitraumVisible.Value)
 						{
-							flag = true;
+							visibleByZeitraum = true;
 						}
-						else if (!flag.HasValue)
+						else if (!visibleByZeitraum.HasValue)
 						{
-							flag = false;
+							visibleByZeitraum = false;
 						}
 					}
 				}
-				if (flag.HasValue)
+				if (visibleByZeitraum.HasValue)
 				{
-					return flag.Value;
+					return visibleByZeitraum.Value;
 				}
 				if (visible.HasValue)
 				{
@@ -137,14 +137,14 @@ namespace Vallalia.Rechnungswesen
 				}
 				if (Position.IsSummenzeile || Position.CurrentDaten.FormelErlauben || Position.CurrentDaten.Positionstyp == GliederungPositionstyp.F || Position.CurrentDaten.Positionstyp == GliederungPositionstyp.B || Position.CurrentDaten.Positionstyp == GliederungPositionstyp.C)
 				{
-					List<KontenwertArt> list2 = new List<KontenwertArt>(wertArten ?? new KontenwertArt[0]);
-					List<CalcZeitraum> list3 = new List<CalcZeitraum>(zeitraeume ?? new CalcZeitraum[0]);
+					List<KontenwertArt> wertArtListe = new List<KontenwertArt>(wertArten ?? new KontenwertArt[0]);
+					List<CalcZeitraum> zeitraumListe = new List<CalcZeitraum>(zeitraeume ?? new CalcZeitraum[0]);
 					foreach (CalcZeitraumKey zeitraumKey2 in Werte.Keys)
 					{
 						CalcZeitraum zeitraum = WerteListe.GetZeitraum(zeitraumKey2);
 						// An empty filter list places no restriction. Only a nonzero value in a
 						// valid period makes the position visible.
-						if (zeitraum.IsValid && (list2.Count <= 0 || list2.Contains(zeitraum.WertArt)) && (list3.Count <= 0 || list3.Contains(zeitraum)) && Werte[zeitraumKey2] != 0m)
+						if (zeitraum.IsValid && (wertArtListe.Count <= 0 || wertArtListe.Contains(zeitraum.WertArt)) && (zeitraumListe.Count <= 0 || zeitraumListe.Contains(zeitraum)) && Werte[zeitraumKey2] != 0m)
 						{
 							return true;
 						}
@@ -157,12 +157,12 @@ namespace Vallalia.Rechnungswesen
 					// show it.
 					if (checkPosSumme)
 					{
-						List<KontenwertArt> list4 = new List<KontenwertArt>(wertArten ?? new KontenwertArt[0]);
-						List<CalcZeitraum> list5 = new List<CalcZeitraum>(zeitraeume ?? new CalcZeitraum[0]);
+						List<KontenwertArt> wertArtListe = new List<KontenwertArt>(wertArten ?? new KontenwertArt[0]);
+						List<CalcZeitraum> zeitraumListe = new List<CalcZeitraum>(zeitraeume ?? new CalcZeitraum[0]);
 						foreach (CalcZeitraumKey zeitraumKey3 in Werte.Keys)
 						{
 							CalcZeitraum zeitraum2 = WerteListe.GetZeitraum(zeitraumKey3);
-							if (zeitraum2.IsValid && (list4.Count <= 0 || list4.Contains(zeitraum2.WertArt)) && (list5.Count <= 0 || list5.Contains(zeitraum2)) && Werte[zeitraumKey3] != 0m)
+							if (zeitraum2.IsValid && (wertArtListe.Count <= 0 || wertArtListe.Contains(zeitraum2.WertArt)) && (zeitraumListe.Count <= 0 || zeitraumListe.Contains(zeitraum2)) && Werte[zeitraumKey3] != 0m)
 							{
 								return true;
 							}
@@ -374,21 +374,21 @@ namespace Vallalia.Rechnungswesen
 				ebVortragWerte.Remove(zeitraumKey);
 				// Each sum stays null when no account of that kind exists, so callers can tell "no
 				// such account" from a total of 0.
-				decimal? num = default(decimal?);
-				decimal? num2 = default(decimal?);
+				decimal? statistikSumme = default(decimal?);
+				decimal? ebVortragSumme = default(decimal?);
 				foreach (Positionkontenwert positionkontenwert in Konten)
 				{
 					if (positionkontenwert.IsStatistikKonto)
 					{
-						num = new decimal?(num.GetValueOrDefault() + positionkontenwert.GetWert(zeitraum));
+						statistikSumme = new decimal?(statistikSumme.GetValueOrDefault() + positionkontenwert.GetWert(zeitraum));
 					}
 					else if (positionkontenwert.IsEbVortragKonto)
 					{
-						num2 = new decimal?(num2.GetValueOrDefault() + positionkontenwert.GetWert(zeitraum));
+						ebVortragSumme = new decimal?(ebVortragSumme.GetValueOrDefault() + positionkontenwert.GetWert(zeitraum));
 					}
 				}
-				statistikWerte.Add(zeitraumKey, num);
-				ebVortragWerte.Add(zeitraumKey, num2);
+				statistikWerte.Add(zeitraumKey, statistikSumme);
+				ebVortragWerte.Add(zeitraumKey, ebVortragSumme);
 			}
 
 			public Dictionary<DavonPositionen, decimal> GetDavonPositionen(Rechtsformen rechtsform, CalcZeitraum zr)
@@ -428,34 +428,34 @@ namespace Vallalia.Rechnungswesen
 									// applies to both.
 									if ((davonPositionen.BilRUG != BooleanDefaultable.False || !Position.Gliederung.IsBilRUG) && (davonPositionen.BilRUG != BooleanDefaultable.True || Position.Gliederung.IsBilRUG))
 									{
-										bool flag = false;
-										// An Anzeigebereich value not listed here leaves flag
+										bool imBereich = false;
+										// An Anzeigebereich value not listed here leaves imBereich
 										// false, so the account amount is not collected.
 										switch (davonPositionen.GetAnzeige(rechtsform))
 										{
 										case Anzeigebereiche.AktivUndPassiv:
-											flag = (Position.Bereich == GliederungBereich.Aktiva);
+											imBereich = (Position.Bereich == GliederungBereich.Aktiva);
 											break;
 										case Anzeigebereiche.Dreispaltig:
-											flag = (Position.Bereich == GliederungBereich.Aktiva || Position.Bereich == GliederungBereich.Mittelspalte || Position.Bereich == GliederungBereich.Passiva);
+											imBereich = (Position.Bereich == GliederungBereich.Aktiva || Position.Bereich == GliederungBereich.Mittelspalte || Position.Bereich == GliederungBereich.Passiva);
 											break;
 										case Anzeigebereiche.GundV:
-											flag = (Position.Bereich == GliederungBereich.Aktiva || Position.Bereich == GliederungBereich.Aufwand);
+											imBereich = (Position.Bereich == GliederungBereich.Aktiva || Position.Bereich == GliederungBereich.Aufwand);
 											break;
 										case Anzeigebereiche.Arbeitsbilanz:
-											flag = (Position.Bereich == GliederungBereich.Mittelspalte || Position.Bereich == GliederungBereich.Passiva);
+											imBereich = (Position.Bereich == GliederungBereich.Mittelspalte || Position.Bereich == GliederungBereich.Passiva);
 											break;
 										case Anzeigebereiche.Immer:
-											flag = true;
+											imBereich = true;
 											break;
 										case Anzeigebereiche.Basis:
-											flag = (Position.Bereich == GliederungBereich.Aufwand);
+											imBereich = (Position.Bereich == GliederungBereich.Aufwand);
 											break;
 										case Anzeigebereiche.Auswertungen:
-											flag = (Position.Bereich == GliederungBereich.Aufwand || Position.Bereich == GliederungBereich.Mittelspalte || Position.Bereich == GliederungBereich.Passiva);
+											imBereich = (Position.Bereich == GliederungBereich.Aufwand || Position.Bereich == GliederungBereich.Mittelspalte || Position.Bereich == GliederungBereich.Passiva);
 											break;
 										}
-										if (flag)
+										if (imBereich)
 										{
 											if (!dictionary.ContainsKey(davonPositionen.DavonNr))
 											{
@@ -480,15 +480,15 @@ namespace Vallalia.Rechnungswesen
 				}
 				foreach (Positionwert positionwert in Positionen)
 				{
-					Dictionary<DavonPositionen, decimal> davonPositionen2 = positionwert.GetDavonPositionen(rechtsform, zr, fuerBundesanzeiger);
-					foreach (DavonPositionen davonPositionen3 in davonPositionen2.Keys)
+					Dictionary<DavonPositionen, decimal> kindDavonPositionen = positionwert.GetDavonPositionen(rechtsform, zr, fuerBundesanzeiger);
+					foreach (DavonPositionen kindDavon in kindDavonPositionen.Keys)
 					{
-						if (!dictionary.ContainsKey(davonPositionen3.DavonNr))
+						if (!dictionary.ContainsKey(kindDavon.DavonNr))
 						{
-							dictionary.Add(davonPositionen3.DavonNr, davonPositionen3);
-							result.Add(davonPositionen3, 0m);
+							dictionary.Add(kindDavon.DavonNr, kindDavon);
+							result.Add(kindDavon, 0m);
 						}
-						result[dictionary[davonPositionen3.DavonNr]] += davonPositionen2[davonPositionen3];
+						result[dictionary[kindDavon.DavonNr]] += kindDavonPositionen[kindDavon];
 					}
 				}
 				return result;
@@ -620,45 +620,45 @@ namespace Vallalia.Rechnungswesen
 			private int GetIndexNumerierung(IEnumerable<KontenwertArt> wertArten)
 			{
 				IList<XbrlPositionwert> list = Parent?.Positionen ?? WerteListe.XbrlPositionen;
-				bool? flag = default(bool?);
-				int num = 0;
-				bool flag2 = false;
+				bool? neubeginn = default(bool?);
+				int index = 0;
+				bool abbrechen = false;
 				// If IndexOf returns -1, or this is the first entry, the loop ends at once and the
 				// index is 0.
-				for (int num2 = list.IndexOf(this); num2 >= 0; num2--)
+				for (int i = list.IndexOf(this); i >= 0; i--)
 				{
-					if (num2 <= 0)
+					if (i <= 0)
 					{
 						break;
 					}
-					XbrlPositionwert xbrlPositionwert = list[num2 - 1];
+					XbrlPositionwert xbrlPositionwert = list[i - 1];
 					if (((IPositionwert)xbrlPositionwert).PositionNumerierung == ((IPositionwert)this).PositionNumerierung && xbrlPositionwert.IsVisibleBy(wertArten))
 					{
-						if (!flag.HasValue)
+						if (!neubeginn.HasValue)
 						{
 							// Whether this position restarts numbering is only looked up once a
 							// matching predecessor is found.
-							flag = this.XbrlPosition?.Positionen?.Any((GliederungPosition x) => x.CurrentDaten.NumerierungNeubeginnen) ?? false;
+							neubeginn = this.XbrlPosition?.Positionen?.Any((GliederungPosition x) => x.CurrentDaten.NumerierungNeubeginnen) ?? false;
 						}
-						if (flag.Value)
+						if (neubeginn.Value)
 						{
-							flag2 = true;
+							abbrechen = true;
 						}
 						else
 						{
-							num++;
+							index++;
 							if (xbrlPositionwert.XbrlPosition?.Positionen?.Any((GliederungPosition x) => x.CurrentDaten.NumerierungNeubeginnen) ?? false)
 							{
-								flag2 = true;
+								abbrechen = true;
 							}
 						}
 					}
-					if (flag2)
+					if (abbrechen)
 					{
 						break;
 					}
 				}
-				return num;
+				return index;
 			}
 
 			public override bool NumerierungAnzeigen

@@ -283,11 +283,11 @@ namespace Vallalia.Rechnungswesen
                     // Level of the current row in the same sort mode. Comparing it with the
                     // previous row's level decides whether the new row nests, becomes a sibling or
                     // climbs back up.
-                    int num2 = !useHgbSort ? pos?.Xbrl?.Ebene ?? 0 : gliederungPosition?.Ebene ?? 0;
+                    int ebene = !useHgbSort ? pos?.Xbrl?.Ebene ?? 0 : gliederungPosition?.Ebene ?? 0;
                     // Level of the previous row, taken from the XBRL element or from the layout
                     // position depending on the sort mode. It is 0 for the first row or when the
                     // previous row has no such source.
-                    int num4 = !useHgbSort ? !nullable1.HasValue ? 0 : nullable1.GetValueOrDefault().XbrlPos?.Xbrl?.Ebene ?? 0 : (!nullable1.HasValue ? 0 : nullable1.GetValueOrDefault().Pos?.Ebene ?? 0);
+                    int parentEbene = !useHgbSort ? !nullable1.HasValue ? 0 : nullable1.GetValueOrDefault().XbrlPos?.Xbrl?.Ebene ?? 0 : (!nullable1.HasValue ? 0 : nullable1.GetValueOrDefault().Pos?.Ebene ?? 0);
                     GliederungBereich bereich = !useHgbSort ? pos?.Xbrl?.Bereich ?? 0 : gliederungPosition?.Bereich ?? 0;
                     GliederungBereich parentBereich = !useHgbSort ? !nullable1.HasValue ? 0 : nullable1.GetValueOrDefault().XbrlPos?.Xbrl?.Bereich ?? 0 : !nullable1.HasValue ? 0 : nullable1.GetValueOrDefault().Pos?.Bereich ?? 0;
 
@@ -296,7 +296,7 @@ namespace Vallalia.Rechnungswesen
                     {
                         xbrlPositionwerte.AddPosition(xbrlPositionwert1);
                     }
-                    else if (num4 < num2)
+                    else if (parentEbene < ebene)
                     {
                         // A step into a deeper level still starts a new top-level row when the
                         // section changes and one of the two sections is not a balance sheet or
@@ -307,14 +307,14 @@ namespace Vallalia.Rechnungswesen
                         else
                             nullable1.Value.Parent.AddPosition(xbrlPositionwert1);
                     }
-                    else if (num4 >= num2)
+                    else if (parentEbene >= ebene)
                     {
                         GliederungCalculator.XbrlPositionwert xbrlPositionwert = nullable1.Value.Parent.Parent;
                         // Walks up from the grandparent of the previous row, skipping every
                         // ancestor whose recorded level is the same or deeper, so the new row
                         // lands under the nearest shallower ancestor. If none exists it becomes a
                         // top-level row.
-                        while (xbrlPositionwert != null && dictionary[xbrlPositionwert] >= num2)
+                        while (xbrlPositionwert != null && dictionary[xbrlPositionwert] >= ebene)
                             xbrlPositionwert = xbrlPositionwert.Parent;
                         if (xbrlPositionwert == null)
                             xbrlPositionwerte.AddPosition(xbrlPositionwert1);
@@ -328,7 +328,7 @@ namespace Vallalia.Rechnungswesen
                     // its level. The level lookup above depends on every added row having an entry
                     // here.
                     nullable1 = (xbrlPositionwert1, gliederungPosition, pos);
-                    dictionary.Add(xbrlPositionwert1, num2);
+                    dictionary.Add(xbrlPositionwert1, ebene);
                 }
             }
             return xbrlPositionwerte;
