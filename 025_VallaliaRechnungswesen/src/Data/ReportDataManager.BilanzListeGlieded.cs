@@ -722,21 +722,21 @@ namespace Vallalia.Rechnungswesen.Data
                     cellBez = table.GetCell(row, colBez);
                     cellBez.FontSize = fontSize;
                     cellBez.FontStyle = System.Drawing.FontStyle.Italic;
-                    string text2 = string.Empty;
+                    string betragText = string.Empty;
                     if (anzeigenAktuell)
                     {
                         // In thousands the sum is divided by 1000. Example: 12345.67 shows as
                         // "TEUR 12.35" with N2 and the current culture.
-                        text2 = (TableList.InTEuro ? "TEUR " : "EUR ") + (sumByDavon[davon.DavonNr][0] / (TableList.InTEuro ? 1000M : 1M)).ToString("N2");
+                        betragText = (TableList.InTEuro ? "TEUR " : "EUR ") + (sumByDavon[davon.DavonNr][0] / (TableList.InTEuro ? 1000M : 1M)).ToString("N2");
                     }
 
                     // If only the prior year is shown, the text starts with " / VJ:".
                     if (anzeigenVorjahr)
                     {
-                        text2 += " / VJ: " + (sumByDavon[davon.DavonNr][1] / (TableList.InTEuro ? 1000M : 1M)).ToString("N2");
+                        betragText += " / VJ: " + (sumByDavon[davon.DavonNr][1] / (TableList.InTEuro ? 1000M : 1M)).ToString("N2");
                     }
 
-                    this.SetCellBezeichnung(cellBez, nummerLeer, text2, false, ebene);
+                    this.SetCellBezeichnung(cellBez, nummerLeer, betragText, false, ebene);
                 }
 
                 return rowsAdded;

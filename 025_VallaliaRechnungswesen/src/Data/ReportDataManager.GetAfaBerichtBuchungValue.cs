@@ -58,9 +58,9 @@ namespace Vallalia.Rechnungswesen.Data
                 }
                 else
                 {
-                    decimal num = berichtsBuchung.Buchung.Zugang / (decimal)(inTEuro ? 1000 : 1);
-                    valueDisplay = num.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)num;
+                    decimal betrag = berichtsBuchung.Buchung.Zugang / (decimal)(inTEuro ? 1000 : 1);
+                    valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
+                    valueOriginal = (object)betrag;
                 }
                 return true;
             }
@@ -68,9 +68,9 @@ namespace Vallalia.Rechnungswesen.Data
             // booking itself, so it is computed even for temporary-null bookings.
             if (col == ReportColumnType.AfaFkZinsen)
             {
-                decimal num = berichtsBuchung.GetSummeFkZinsen() / (decimal)(inTEuro ? 1000 : 1);
-                valueDisplay = num.ToString(ReportDataManager.toStringFormatN2);
-                valueOriginal = (object)num;
+                decimal betrag = berichtsBuchung.GetSummeFkZinsen() / (decimal)(inTEuro ? 1000 : 1);
+                valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
+                valueOriginal = (object)betrag;
                 return true;
             }
             if (col == ReportColumnType.Abgang)
@@ -82,9 +82,9 @@ namespace Vallalia.Rechnungswesen.Data
                 }
                 else
                 {
-                    decimal num = berichtsBuchung.Buchung.Abgang / (decimal)(inTEuro ? 1000 : 1);
-                    valueDisplay = num.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)num;
+                    decimal betrag = berichtsBuchung.Buchung.Abgang / (decimal)(inTEuro ? 1000 : 1);
+                    valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
+                    valueOriginal = (object)betrag;
                 }
                 return true;
             }
@@ -100,9 +100,9 @@ namespace Vallalia.Rechnungswesen.Data
                 }
                 else
                 {
-                    decimal num = berichtsBuchung.Buchung.AfaAbgaengeWj / (decimal)(inTEuro ? 1000 : 1);
-                    valueDisplay = num.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)num;
+                    decimal betrag = berichtsBuchung.Buchung.AfaAbgaengeWj / (decimal)(inTEuro ? 1000 : 1);
+                    valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
+                    valueOriginal = (object)betrag;
                 }
                 return true;
             }
@@ -115,9 +115,9 @@ namespace Vallalia.Rechnungswesen.Data
                 }
                 else
                 {
-                    decimal num = berichtsBuchung.Buchung.ZuschreibungenWj / (decimal)(inTEuro ? 1000 : 1);
-                    valueDisplay = num.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)num;
+                    decimal betrag = berichtsBuchung.Buchung.ZuschreibungenWj / (decimal)(inTEuro ? 1000 : 1);
+                    valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
+                    valueOriginal = (object)betrag;
                 }
                 return true;
             }
@@ -133,7 +133,7 @@ namespace Vallalia.Rechnungswesen.Data
                 }
                 else
                 {
-                    decimal num1 = 0.0M;
+                    decimal ahk = 0.0M;
                     BetrachtungBilanz? nullable = berichtsBuchung.Betrachtung;
                     // All conditions must hold before the asset's actual acquisition cost is used:
                     // a source is given and is ZugewiesenAktuellesWJ, a balance view is known, the
@@ -141,37 +141,37 @@ namespace Vallalia.Rechnungswesen.Data
                     // one of them fails, the booking-based sum is used.
                     if (source.HasValue && nullable.HasValue && source.Value == ReportAfAWgSources.ZugewiesenAktuellesWJ && berichtsBuchung.Wirtschaftsgut != null && ((Wirtschaftsgut)berichtsBuchung.Wirtschaftsgut).IAB && berichtsBuchung.Wirtschaftsgut.CheckIsPoolGwg(nullable.Value) && berichtsBuchung.Wirtschaftsgut.HasParent)
                     {
-                        num1 = berichtsBuchung.Wirtschaftsgut.TatsaechlicheAHK;
+                        ahk = berichtsBuchung.Wirtschaftsgut.TatsaechlicheAHK;
                     }
                     else
                     {
                         // The default is the original cost plus additions and transfers, including
                         // the transferred accumulated depreciation. Example: 10,000 + 2,000 + 500
                         // + 0 gives 12,500.
-                        num1 = berichtsBuchung.Buchung.AHKUrspruenglich + berichtsBuchung.Buchung.Zugang + berichtsBuchung.Buchung.Umbuchung + berichtsBuchung.Buchung.AfaKumUmbuchung;
+                        ahk = berichtsBuchung.Buchung.AHKUrspruenglich + berichtsBuchung.Buchung.Zugang + berichtsBuchung.Buchung.Umbuchung + berichtsBuchung.Buchung.AfaKumUmbuchung;
                         nullable = berichtsBuchung.Betrachtung;
                         BetrachtungBilanz betrachtungBilanz = BetrachtungBilanz.Steuerbilanz;
                         // Both acquisition-booking lookups run only when Wirtschaftsgut is
                         // non-null. The tax-balance acquisition booking is read only when the view
                         // is the tax balance. An unset view falls through to the
                         // commercial-balance booking.
-                        bool flag = berichtsBuchung.Wirtschaftsgut != null && (nullable.GetValueOrDefault() == betrachtungBilanz & nullable.HasValue
+                        bool isUebernahme = berichtsBuchung.Wirtschaftsgut != null && (nullable.GetValueOrDefault() == betrachtungBilanz & nullable.HasValue
                             ? berichtsBuchung.Wirtschaftsgut.AnschaffungsbuchungSb.AfaBuchungsart == AfaWgBuchungsart.Uebernahme
                             : berichtsBuchung.Wirtschaftsgut.AnschaffungsbuchungHb.AfaBuchungsart == AfaWgBuchungsart.Uebernahme);
                         // When the asset was acquired in the period containing the report date,
                         // the original cost is left out. Otherwise it would count twice, since in
                         // that year it already appears as an addition. Assets carried over from a
                         // previous program, or booked as a takeover, keep the original cost.
-                        if (berichtsBuchung.Wirtschaftsgut != null && berichtsBuchung.Wirtschaftsgut.Anschaffungszeitraum != null && AfaZeitraum.IsDatuminZeitraum(berichtsBuchung.Wirtschaftsgut.Anschaffungszeitraum, tableList.Stichtag) && !((Wirtschaftsgut)berichtsBuchung.Wirtschaftsgut).AusVorprogramm && !flag)
-                            num1 = berichtsBuchung.Buchung.Zugang + berichtsBuchung.Buchung.Umbuchung + berichtsBuchung.Buchung.AfaKumUmbuchung;
+                        if (berichtsBuchung.Wirtschaftsgut != null && berichtsBuchung.Wirtschaftsgut.Anschaffungszeitraum != null && AfaZeitraum.IsDatuminZeitraum(berichtsBuchung.Wirtschaftsgut.Anschaffungszeitraum, tableList.Stichtag) && !((Wirtschaftsgut)berichtsBuchung.Wirtschaftsgut).AusVorprogramm && !isUebernahme)
+                            ahk = berichtsBuchung.Buchung.Zugang + berichtsBuchung.Buchung.Umbuchung + berichtsBuchung.Buchung.AfaKumUmbuchung;
                     }
                     // inTEuro is applied only after the branch, so both branches are scaled the
                     // same way.
-                    decimal num3 = num1;
+                    decimal betrag = ahk;
                     if (inTEuro)
-                        num3 /= 1000M;
-                    valueDisplay = num3.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)num3;
+                        betrag /= 1000M;
+                    valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
+                    valueOriginal = (object)betrag;
                 }
                 return true;
             }
@@ -184,9 +184,9 @@ namespace Vallalia.Rechnungswesen.Data
                 }
                 else
                 {
-                    decimal num = berichtsBuchung.Buchung.AHKUrspruenglich / (decimal)(inTEuro ? 1000 : 1);
-                    valueDisplay = num.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)num;
+                    decimal betrag = berichtsBuchung.Buchung.AHKUrspruenglich / (decimal)(inTEuro ? 1000 : 1);
+                    valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
+                    valueOriginal = (object)betrag;
                 }
                 return true;
             }
@@ -201,11 +201,11 @@ namespace Vallalia.Rechnungswesen.Data
                 {
                     // Only positive transfers count as inflows here. A transfer of -300 adds 0,
                     // and a transfer of +300 adds 300.
-                    decimal num = berichtsBuchung.Buchung.Zugang + berichtsBuchung.Buchung.ZuschreibungenWj + (berichtsBuchung.Buchung.Umbuchung > 0.0M ? berichtsBuchung.Buchung.Umbuchung : 0.0M);
+                    decimal betrag = berichtsBuchung.Buchung.Zugang + berichtsBuchung.Buchung.ZuschreibungenWj + (berichtsBuchung.Buchung.Umbuchung > 0.0M ? berichtsBuchung.Buchung.Umbuchung : 0.0M);
                     if (inTEuro)
-                        num /= 1000M;
-                    valueDisplay = num.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)num;
+                        betrag /= 1000M;
+                    valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
+                    valueOriginal = (object)betrag;
                 }
                 return true;
             }
@@ -220,11 +220,11 @@ namespace Vallalia.Rechnungswesen.Data
                 {
                     // This has the same positive-only rule as the column above, but without
                     // additions.
-                    decimal num = berichtsBuchung.Buchung.ZuschreibungenWj + (berichtsBuchung.Buchung.Umbuchung > 0.0M ? berichtsBuchung.Buchung.Umbuchung : 0.0M);
+                    decimal betrag = berichtsBuchung.Buchung.ZuschreibungenWj + (berichtsBuchung.Buchung.Umbuchung > 0.0M ? berichtsBuchung.Buchung.Umbuchung : 0.0M);
                     if (inTEuro)
-                        num /= 1000M;
-                    valueDisplay = num.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)num;
+                        betrag /= 1000M;
+                    valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
+                    valueOriginal = (object)betrag;
                 }
                 return true;
             }
@@ -237,9 +237,9 @@ namespace Vallalia.Rechnungswesen.Data
                 }
                 else
                 {
-                    decimal num = berichtsBuchung.Buchung.SummeAHKMinderungen / (decimal)(inTEuro ? 1000 : 1);
-                    valueDisplay = num.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)num;
+                    decimal betrag = berichtsBuchung.Buchung.SummeAHKMinderungen / (decimal)(inTEuro ? 1000 : 1);
+                    valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
+                    valueOriginal = (object)betrag;
                 }
                 return true;
             }
@@ -252,9 +252,9 @@ namespace Vallalia.Rechnungswesen.Data
                 }
                 else
                 {
-                    decimal num = berichtsBuchung.Buchung.AbgangRestbuchwert / (decimal)(inTEuro ? 1000 : 1);
-                    valueDisplay = num.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)num;
+                    decimal betrag = berichtsBuchung.Buchung.AbgangRestbuchwert / (decimal)(inTEuro ? 1000 : 1);
+                    valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
+                    valueOriginal = (object)betrag;
                 }
                 return true;
             }
@@ -267,9 +267,9 @@ namespace Vallalia.Rechnungswesen.Data
                 }
                 else
                 {
-                    decimal num = berichtsBuchung.Buchung.AhkHistAbgang / (decimal)(inTEuro ? 1000 : 1);
-                    valueDisplay = num.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)num;
+                    decimal betrag = berichtsBuchung.Buchung.AhkHistAbgang / (decimal)(inTEuro ? 1000 : 1);
+                    valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
+                    valueOriginal = (object)betrag;
                 }
                 return true;
             }
@@ -284,11 +284,11 @@ namespace Vallalia.Rechnungswesen.Data
                 {
                     // Only negative transfers are added, so they lower the value as outgoing cost.
                     // The transferred accumulated depreciation is added whatever its sign.
-                    decimal num = berichtsBuchung.Buchung.AhkHistAbgang + (berichtsBuchung.Buchung.Umbuchung < 0.0M ? berichtsBuchung.Buchung.Umbuchung : 0.0M) + berichtsBuchung.Buchung.AfaKumUmbuchung;
+                    decimal betrag = berichtsBuchung.Buchung.AhkHistAbgang + (berichtsBuchung.Buchung.Umbuchung < 0.0M ? berichtsBuchung.Buchung.Umbuchung : 0.0M) + berichtsBuchung.Buchung.AfaKumUmbuchung;
                     if (inTEuro)
-                        num /= 1000M;
-                    valueDisplay = num.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)num;
+                        betrag /= 1000M;
+                    valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
+                    valueOriginal = (object)betrag;
                 }
                 return true;
             }
@@ -304,11 +304,11 @@ namespace Vallalia.Rechnungswesen.Data
                     // A negative transfer is turned positive before it is added to the disposed
                     // residual book value. Example: a residual book value of 1,000 and a transfer
                     // of -400 give 1,400.
-                    decimal num = berichtsBuchung.Buchung.AbgangRestbuchwert + Math.Abs(berichtsBuchung.Buchung.Umbuchung < 0.0M ? berichtsBuchung.Buchung.Umbuchung : 0.0M);
+                    decimal betrag = berichtsBuchung.Buchung.AbgangRestbuchwert + Math.Abs(berichtsBuchung.Buchung.Umbuchung < 0.0M ? berichtsBuchung.Buchung.Umbuchung : 0.0M);
                     if (inTEuro)
-                        num /= 1000M;
-                    valueDisplay = num.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)num;
+                        betrag /= 1000M;
+                    valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
+                    valueOriginal = (object)betrag;
                 }
                 return true;
             }
@@ -321,9 +321,9 @@ namespace Vallalia.Rechnungswesen.Data
                 }
                 else
                 {
-                    decimal num = berichtsBuchung.Buchung.LfdAfaAnteilZugaenge / (decimal)(inTEuro ? 1000 : 1);
-                    valueDisplay = num.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)num;
+                    decimal betrag = berichtsBuchung.Buchung.LfdAfaAnteilZugaenge / (decimal)(inTEuro ? 1000 : 1);
+                    valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
+                    valueOriginal = (object)betrag;
                 }
                 return true;
             }
@@ -336,9 +336,9 @@ namespace Vallalia.Rechnungswesen.Data
                 }
                 else
                 {
-                    decimal num = berichtsBuchung.Buchung.AhkEndeWj / (decimal)(inTEuro ? 1000 : 1);
-                    valueDisplay = num.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)num;
+                    decimal betrag = berichtsBuchung.Buchung.AhkEndeWj / (decimal)(inTEuro ? 1000 : 1);
+                    valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
+                    valueOriginal = (object)betrag;
                 }
                 return true;
             }
@@ -351,11 +351,11 @@ namespace Vallalia.Rechnungswesen.Data
                 }
                 else
                 {
-                    decimal num = berichtsBuchung.Buchung.AfaLaufend + berichtsBuchung.Buchung.SAfaLfd + berichtsBuchung.Buchung.AusserPlanAfA + berichtsBuchung.Buchung.AHKAbzugsbetrag;
+                    decimal betrag = berichtsBuchung.Buchung.AfaLaufend + berichtsBuchung.Buchung.SAfaLfd + berichtsBuchung.Buchung.AusserPlanAfA + berichtsBuchung.Buchung.AHKAbzugsbetrag;
                     if (inTEuro)
-                        num /= 1000M;
-                    valueDisplay = num.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)num;
+                        betrag /= 1000M;
+                    valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
+                    valueOriginal = (object)betrag;
                 }
                 return true;
             }
@@ -368,9 +368,9 @@ namespace Vallalia.Rechnungswesen.Data
                 }
                 else
                 {
-                    decimal num = berichtsBuchung.Buchung.AfaKumVorjahr / (decimal)(inTEuro ? 1000 : 1);
-                    valueDisplay = num.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)num;
+                    decimal betrag = berichtsBuchung.Buchung.AfaKumVorjahr / (decimal)(inTEuro ? 1000 : 1);
+                    valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
+                    valueOriginal = (object)betrag;
                 }
                 return true;
             }
@@ -388,11 +388,11 @@ namespace Vallalia.Rechnungswesen.Data
                     // disposals and write-ups is then subtracted, and the transferred accumulated
                     // depreciation is added. Example: 5,000 + 1,000 + 0 + 200 + 0 - 300 - 100 + 0
                     // gives 5,800.
-                    decimal num = berichtsBuchung.Buchung.AfaKumVorjahr + berichtsBuchung.Buchung.AfaLaufend + berichtsBuchung.Buchung.AHKAbzugsbetrag + berichtsBuchung.Buchung.SAfaLfd + berichtsBuchung.Buchung.AusserPlanAfA - berichtsBuchung.Buchung.AfaAbgaengeWj - berichtsBuchung.Buchung.ZuschreibungenWj + berichtsBuchung.Buchung.AfaKumUmbuchung;
+                    decimal betrag = berichtsBuchung.Buchung.AfaKumVorjahr + berichtsBuchung.Buchung.AfaLaufend + berichtsBuchung.Buchung.AHKAbzugsbetrag + berichtsBuchung.Buchung.SAfaLfd + berichtsBuchung.Buchung.AusserPlanAfA - berichtsBuchung.Buchung.AfaAbgaengeWj - berichtsBuchung.Buchung.ZuschreibungenWj + berichtsBuchung.Buchung.AfaKumUmbuchung;
                     if (inTEuro)
-                        num /= 1000M;
-                    valueDisplay = num.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)num;
+                        betrag /= 1000M;
+                    valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
+                    valueOriginal = (object)betrag;
                 }
                 return true;
             }
@@ -407,9 +407,9 @@ namespace Vallalia.Rechnungswesen.Data
                 {
                     // Historical cost at year end is the cost in the acquisition year less
                     // historical cost disposed of.
-                    decimal num = (berichtsBuchung.Buchung.AhkImAnschaffungsjahr - berichtsBuchung.Buchung.AhkHistAbgang) / (decimal)(inTEuro ? 1000 : 1);
-                    valueDisplay = num.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)num;
+                    decimal betrag = (berichtsBuchung.Buchung.AhkImAnschaffungsjahr - berichtsBuchung.Buchung.AhkHistAbgang) / (decimal)(inTEuro ? 1000 : 1);
+                    valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
+                    valueOriginal = (object)betrag;
                 }
                 return true;
             }
@@ -422,9 +422,9 @@ namespace Vallalia.Rechnungswesen.Data
                 }
                 else
                 {
-                    decimal num = berichtsBuchung.Buchung.Umbuchung / (decimal)(inTEuro ? 1000 : 1);
-                    valueDisplay = num.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)num;
+                    decimal betrag = berichtsBuchung.Buchung.Umbuchung / (decimal)(inTEuro ? 1000 : 1);
+                    valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
+                    valueOriginal = (object)betrag;
                 }
                 return true;
             }
@@ -437,9 +437,9 @@ namespace Vallalia.Rechnungswesen.Data
                 }
                 else
                 {
-                    decimal num = berichtsBuchung.Buchung.AfaKumUmbuchung / (decimal)(inTEuro ? 1000 : 1);
-                    valueDisplay = num.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)num;
+                    decimal betrag = berichtsBuchung.Buchung.AfaKumUmbuchung / (decimal)(inTEuro ? 1000 : 1);
+                    valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
+                    valueOriginal = (object)betrag;
                 }
                 return true;
             }
@@ -454,9 +454,9 @@ namespace Vallalia.Rechnungswesen.Data
                 {
                     // This column adds the cost transfer and the transferred accumulated
                     // depreciation, keeping both signs.
-                    decimal num = (berichtsBuchung.Buchung.Umbuchung + berichtsBuchung.Buchung.AfaKumUmbuchung) / (decimal)(inTEuro ? 1000 : 1);
-                    valueDisplay = num.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)num;
+                    decimal betrag = (berichtsBuchung.Buchung.Umbuchung + berichtsBuchung.Buchung.AfaKumUmbuchung) / (decimal)(inTEuro ? 1000 : 1);
+                    valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
+                    valueOriginal = (object)betrag;
                 }
                 return true;
             }
@@ -480,19 +480,19 @@ namespace Vallalia.Rechnungswesen.Data
                 }
                 else
                 {
-                    decimal num = 0.0M;
+                    decimal satz = 0.0M;
                     // The rate is taken from the balance view of the booking itself. Any other
                     // Buchungsart leaves it at 0.
                     if (berichtsBuchung.Buchung.Buchungsart == BetrachtungBilanz.Handelsbilanz)
-                        num = berichtsBuchung.Wirtschaftsgut.AfaArtSatzHb;
+                        satz = berichtsBuchung.Wirtschaftsgut.AfaArtSatzHb;
                     else if (berichtsBuchung.Buchung.Buchungsart == BetrachtungBilanz.Steuerbilanz)
-                        num = berichtsBuchung.Wirtschaftsgut.AfaArtSatzSb;
+                        satz = berichtsBuchung.Wirtschaftsgut.AfaArtSatzSb;
                     // When no regular depreciation was booked, the rate is shown as 0 even if the
                     // asset has one.
                     if (berichtsBuchung.Buchung.AfaLaufend == 0.0M)
-                        num = 0.0M;
-                    valueDisplay = num.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)num;
+                        satz = 0.0M;
+                    valueDisplay = satz.ToString(ReportDataManager.toStringFormatN2);
+                    valueOriginal = (object)satz;
                 }
                 return true;
             }
@@ -505,9 +505,9 @@ namespace Vallalia.Rechnungswesen.Data
                 }
                 else
                 {
-                    decimal num = berichtsBuchung.Buchung.AHKAbzugsbetrag / (decimal)(inTEuro ? 1000 : 1);
-                    valueDisplay = num.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)num;
+                    decimal betrag = berichtsBuchung.Buchung.AHKAbzugsbetrag / (decimal)(inTEuro ? 1000 : 1);
+                    valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
+                    valueOriginal = (object)betrag;
                 }
                 return true;
             }
@@ -520,9 +520,9 @@ namespace Vallalia.Rechnungswesen.Data
                 }
                 else
                 {
-                    decimal num = berichtsBuchung.Buchung.RestbuchwertBeginnWj / (decimal)(inTEuro ? 1000 : 1);
-                    valueDisplay = num.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)num;
+                    decimal betrag = berichtsBuchung.Buchung.RestbuchwertBeginnWj / (decimal)(inTEuro ? 1000 : 1);
+                    valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
+                    valueOriginal = (object)betrag;
                 }
                 return true;
             }
@@ -535,9 +535,9 @@ namespace Vallalia.Rechnungswesen.Data
                 }
                 else
                 {
-                    decimal num = berichtsBuchung.Buchung.AfaLaufend / (decimal)(inTEuro ? 1000 : 1);
-                    valueDisplay = num.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)num;
+                    decimal betrag = berichtsBuchung.Buchung.AfaLaufend / (decimal)(inTEuro ? 1000 : 1);
+                    valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
+                    valueOriginal = (object)betrag;
                 }
                 return true;
             }
@@ -550,9 +550,9 @@ namespace Vallalia.Rechnungswesen.Data
                 }
                 else
                 {
-                    decimal num = berichtsBuchung.Buchung.AfaKum / (decimal)(inTEuro ? 1000 : 1);
-                    valueDisplay = num.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)num;
+                    decimal betrag = berichtsBuchung.Buchung.AfaKum / (decimal)(inTEuro ? 1000 : 1);
+                    valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
+                    valueOriginal = (object)betrag;
                 }
                 return true;
             }
@@ -565,9 +565,9 @@ namespace Vallalia.Rechnungswesen.Data
                 }
                 else
                 {
-                    decimal num = berichtsBuchung.Buchung.BuchwertAktuell / (decimal)(inTEuro ? 1000 : 1);
-                    valueDisplay = num.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)num;
+                    decimal betrag = berichtsBuchung.Buchung.BuchwertAktuell / (decimal)(inTEuro ? 1000 : 1);
+                    valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
+                    valueOriginal = (object)betrag;
                 }
                 return true;
             }
@@ -596,9 +596,9 @@ namespace Vallalia.Rechnungswesen.Data
                 }
                 else
                 {
-                    decimal num = berichtsBuchung.Buchung.SonderafaGesamt / (decimal)(inTEuro ? 1000 : 1);
-                    valueDisplay = num.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)num;
+                    decimal betrag = berichtsBuchung.Buchung.SonderafaGesamt / (decimal)(inTEuro ? 1000 : 1);
+                    valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
+                    valueOriginal = (object)betrag;
                 }
                 return true;
             }
@@ -611,9 +611,9 @@ namespace Vallalia.Rechnungswesen.Data
                 }
                 else
                 {
-                    decimal num = berichtsBuchung.Buchung.SonderafaGebucht / (decimal)(inTEuro ? 1000 : 1);
-                    valueDisplay = num.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)num;
+                    decimal betrag = berichtsBuchung.Buchung.SonderafaGebucht / (decimal)(inTEuro ? 1000 : 1);
+                    valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
+                    valueOriginal = (object)betrag;
                 }
                 return true;
             }
@@ -626,9 +626,9 @@ namespace Vallalia.Rechnungswesen.Data
                 }
                 else
                 {
-                    decimal num = berichtsBuchung.Buchung.SAfaLfd / (decimal)(inTEuro ? 1000 : 1);
-                    valueDisplay = num.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)num;
+                    decimal betrag = berichtsBuchung.Buchung.SAfaLfd / (decimal)(inTEuro ? 1000 : 1);
+                    valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
+                    valueOriginal = (object)betrag;
                 }
                 return true;
             }
@@ -641,9 +641,9 @@ namespace Vallalia.Rechnungswesen.Data
                 }
                 else
                 {
-                    decimal num = berichtsBuchung.Buchung.SAfaKum / (decimal)(inTEuro ? 1000 : 1);
-                    valueDisplay = num.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)num;
+                    decimal betrag = berichtsBuchung.Buchung.SAfaKum / (decimal)(inTEuro ? 1000 : 1);
+                    valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
+                    valueOriginal = (object)betrag;
                 }
                 return true;
             }
@@ -656,9 +656,9 @@ namespace Vallalia.Rechnungswesen.Data
                 }
                 else
                 {
-                    decimal num = berichtsBuchung.Buchung.SonderafaRest / (decimal)(inTEuro ? 1000 : 1);
-                    valueDisplay = num.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)num;
+                    decimal betrag = berichtsBuchung.Buchung.SonderafaRest / (decimal)(inTEuro ? 1000 : 1);
+                    valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
+                    valueOriginal = (object)betrag;
                 }
                 return true;
             }
@@ -691,9 +691,9 @@ namespace Vallalia.Rechnungswesen.Data
                 }
                 else
                 {
-                    decimal num = (berichtsBuchung.Buchung.AfaLaufend + berichtsBuchung.Buchung.SAfaLfd) / (decimal)(inTEuro ? 1000 : 1);
-                    valueDisplay = num.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)num;
+                    decimal betrag = (berichtsBuchung.Buchung.AfaLaufend + berichtsBuchung.Buchung.SAfaLfd) / (decimal)(inTEuro ? 1000 : 1);
+                    valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
+                    valueOriginal = (object)betrag;
                 }
                 return true;
             }
@@ -708,9 +708,9 @@ namespace Vallalia.Rechnungswesen.Data
                 {
                     // This cumulative column pairs accumulated regular depreciation with booked
                     // special depreciation. SAfaKum is not used here.
-                    decimal num = (berichtsBuchung.Buchung.AfaKum + berichtsBuchung.Buchung.SonderafaGebucht) / (decimal)(inTEuro ? 1000 : 1);
-                    valueDisplay = num.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)num;
+                    decimal betrag = (berichtsBuchung.Buchung.AfaKum + berichtsBuchung.Buchung.SonderafaGebucht) / (decimal)(inTEuro ? 1000 : 1);
+                    valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
+                    valueOriginal = (object)betrag;
                 }
                 return true;
             }
@@ -723,9 +723,9 @@ namespace Vallalia.Rechnungswesen.Data
                 }
                 else
                 {
-                    decimal num = (berichtsBuchung.Buchung.Zugang + berichtsBuchung.Buchung.ZuschreibungenWj) / (decimal)(inTEuro ? 1000 : 1);
-                    valueDisplay = num.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)num;
+                    decimal betrag = (berichtsBuchung.Buchung.Zugang + berichtsBuchung.Buchung.ZuschreibungenWj) / (decimal)(inTEuro ? 1000 : 1);
+                    valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
+                    valueOriginal = (object)betrag;
                 }
                 return true;
             }
@@ -738,17 +738,17 @@ namespace Vallalia.Rechnungswesen.Data
                 }
                 else
                 {
-                    decimal num;
+                    decimal betrag;
                     // This applies when the acquisition date falls within the booking's own time
                     // range, both ends inclusive, compared by date only. In that case the cost
                     // appears as additions plus positive transfers. Otherwise the original
                     // historical cost is shown.
                     if (berichtsBuchung.Wirtschaftsgut != null && berichtsBuchung.TimeRange.Beginn.Date <= ((Wirtschaftsgut)berichtsBuchung.Wirtschaftsgut).Anschaffungsdatum.Date && berichtsBuchung.TimeRange.Ende.Date >= ((Wirtschaftsgut)berichtsBuchung.Wirtschaftsgut).Anschaffungsdatum.Date)
-                        num = (berichtsBuchung.Buchung.Zugang + (berichtsBuchung.Buchung.Umbuchung > 0.0M ? berichtsBuchung.Buchung.Umbuchung : 0.0M)) / (decimal)(inTEuro ? 1000 : 1);
+                        betrag = (berichtsBuchung.Buchung.Zugang + (berichtsBuchung.Buchung.Umbuchung > 0.0M ? berichtsBuchung.Buchung.Umbuchung : 0.0M)) / (decimal)(inTEuro ? 1000 : 1);
                     else
-                        num = berichtsBuchung.Buchung.AHKUrspruenglich / (decimal)(inTEuro ? 1000 : 1);
-                    valueDisplay = num.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)num;
+                        betrag = berichtsBuchung.Buchung.AHKUrspruenglich / (decimal)(inTEuro ? 1000 : 1);
+                    valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
+                    valueOriginal = (object)betrag;
                 }
                 return true;
             }
@@ -761,15 +761,15 @@ namespace Vallalia.Rechnungswesen.Data
                 }
                 else
                 {
-                    decimal num;
+                    decimal betrag;
                     // This uses the same in-range test as the column above. Outside the range it
                     // falls back to current cost (AHK) instead of the original cost.
                     if (berichtsBuchung.Wirtschaftsgut != null && berichtsBuchung.TimeRange.Beginn.Date <= ((Wirtschaftsgut)berichtsBuchung.Wirtschaftsgut).Anschaffungsdatum.Date && berichtsBuchung.TimeRange.Ende.Date >= ((Wirtschaftsgut)berichtsBuchung.Wirtschaftsgut).Anschaffungsdatum.Date)
-                        num = (berichtsBuchung.Buchung.Zugang + (berichtsBuchung.Buchung.Umbuchung > 0.0M ? berichtsBuchung.Buchung.Umbuchung : 0.0M)) / (decimal)(inTEuro ? 1000 : 1);
+                        betrag = (berichtsBuchung.Buchung.Zugang + (berichtsBuchung.Buchung.Umbuchung > 0.0M ? berichtsBuchung.Buchung.Umbuchung : 0.0M)) / (decimal)(inTEuro ? 1000 : 1);
                     else
-                        num = berichtsBuchung.Buchung.AHK / (decimal)(inTEuro ? 1000 : 1);
-                    valueDisplay = num.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)num;
+                        betrag = berichtsBuchung.Buchung.AHK / (decimal)(inTEuro ? 1000 : 1);
+                    valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
+                    valueOriginal = (object)betrag;
                 }
                 return true;
             }
@@ -782,9 +782,9 @@ namespace Vallalia.Rechnungswesen.Data
                 }
                 else
                 {
-                    decimal num = berichtsBuchung.Buchung.AusserPlanAfA / (decimal)(inTEuro ? 1000 : 1);
-                    valueDisplay = num.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)num;
+                    decimal betrag = berichtsBuchung.Buchung.AusserPlanAfA / (decimal)(inTEuro ? 1000 : 1);
+                    valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
+                    valueOriginal = (object)betrag;
                 }
                 return true;
             }
@@ -797,9 +797,9 @@ namespace Vallalia.Rechnungswesen.Data
                 }
                 else
                 {
-                    decimal num = (berichtsBuchung.Buchung.AfaKum - berichtsBuchung.Buchung.AfaAbgaengeWj) / (decimal)(inTEuro ? 1000 : 1);
-                    valueDisplay = num.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)num;
+                    decimal betrag = (berichtsBuchung.Buchung.AfaKum - berichtsBuchung.Buchung.AfaAbgaengeWj) / (decimal)(inTEuro ? 1000 : 1);
+                    valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
+                    valueOriginal = (object)betrag;
                 }
                 return true;
             }
@@ -812,9 +812,9 @@ namespace Vallalia.Rechnungswesen.Data
                 }
                 else
                 {
-                    decimal num = (berichtsBuchung.Buchung.SonderafaGebucht + berichtsBuchung.Buchung.AHKAbzugsbetrag) / (decimal)(inTEuro ? 1000 : 1);
-                    valueDisplay = num.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)num;
+                    decimal betrag = (berichtsBuchung.Buchung.SonderafaGebucht + berichtsBuchung.Buchung.AHKAbzugsbetrag) / (decimal)(inTEuro ? 1000 : 1);
+                    valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
+                    valueOriginal = (object)betrag;
                 }
                 return true;
             }
@@ -827,9 +827,9 @@ namespace Vallalia.Rechnungswesen.Data
                 }
                 else
                 {
-                    decimal num = (berichtsBuchung.Buchung.AfaLaufend + berichtsBuchung.Buchung.AusserPlanAfA) / (decimal)(inTEuro ? 1000 : 1);
-                    valueDisplay = num.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)num;
+                    decimal betrag = (berichtsBuchung.Buchung.AfaLaufend + berichtsBuchung.Buchung.AusserPlanAfA) / (decimal)(inTEuro ? 1000 : 1);
+                    valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
+                    valueOriginal = (object)betrag;
                 }
                 return true;
             }
@@ -857,9 +857,9 @@ namespace Vallalia.Rechnungswesen.Data
                 }
                 else
                 {
-                    decimal num = berichtsBuchung.Buchung.EStAnteilBetrag / (decimal)(inTEuro ? 1000 : 1);
-                    valueDisplay = num.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)num;
+                    decimal betrag = berichtsBuchung.Buchung.EStAnteilBetrag / (decimal)(inTEuro ? 1000 : 1);
+                    valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
+                    valueOriginal = (object)betrag;
                 }
                 return true;
             }
@@ -872,9 +872,9 @@ namespace Vallalia.Rechnungswesen.Data
                 }
                 else
                 {
-                    decimal num = berichtsBuchung.Buchung.GewinnVerlust / (decimal)(inTEuro ? 1000 : 1);
-                    valueDisplay = num.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)num;
+                    decimal betrag = berichtsBuchung.Buchung.GewinnVerlust / (decimal)(inTEuro ? 1000 : 1);
+                    valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
+                    valueOriginal = (object)betrag;
                 }
                 return true;
             }
@@ -887,9 +887,9 @@ namespace Vallalia.Rechnungswesen.Data
                 }
                 else
                 {
-                    decimal num = berichtsBuchung.Buchung.AufwandErloes / (decimal)(inTEuro ? 1000 : 1);
-                    valueDisplay = num.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)num;
+                    decimal betrag = berichtsBuchung.Buchung.AufwandErloes / (decimal)(inTEuro ? 1000 : 1);
+                    valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
+                    valueOriginal = (object)betrag;
                 }
                 return true;
             }
@@ -918,9 +918,9 @@ namespace Vallalia.Rechnungswesen.Data
                 }
                 else
                 {
-                    decimal num = (berichtsBuchung.Buchung.AfaLaufend + berichtsBuchung.Buchung.AusserPlanAfA) / (decimal)(inTEuro ? 1000 : 1);
-                    valueDisplay = num.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)num;
+                    decimal betrag = (berichtsBuchung.Buchung.AfaLaufend + berichtsBuchung.Buchung.AusserPlanAfA) / (decimal)(inTEuro ? 1000 : 1);
+                    valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
+                    valueOriginal = (object)betrag;
                 }
                 return true;
             }
@@ -933,9 +933,9 @@ namespace Vallalia.Rechnungswesen.Data
                 }
                 else
                 {
-                    decimal num = (berichtsBuchung.Buchung.SAfaLfd + berichtsBuchung.Buchung.AHKAbzugsbetrag) / (decimal)(inTEuro ? 1000 : 1);
-                    valueDisplay = num.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)num;
+                    decimal betrag = (berichtsBuchung.Buchung.SAfaLfd + berichtsBuchung.Buchung.AHKAbzugsbetrag) / (decimal)(inTEuro ? 1000 : 1);
+                    valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
+                    valueOriginal = (object)betrag;
                 }
                 return true;
             }
@@ -963,9 +963,9 @@ namespace Vallalia.Rechnungswesen.Data
                 }
                 else
                 {
-                    decimal num = berichtsBuchung.Buchung.GeminderteAhkSumme / (decimal)(inTEuro ? 1000 : 1);
-                    valueDisplay = num.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)num;
+                    decimal betrag = berichtsBuchung.Buchung.GeminderteAhkSumme / (decimal)(inTEuro ? 1000 : 1);
+                    valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
+                    valueOriginal = (object)betrag;
                 }
                 return true;
             }
@@ -978,9 +978,9 @@ namespace Vallalia.Rechnungswesen.Data
                 }
                 else
                 {
-                    decimal num = berichtsBuchung.Buchung.GeminderteAhkUebertragWg / (decimal)(inTEuro ? 1000 : 1);
-                    valueDisplay = num.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)num;
+                    decimal betrag = berichtsBuchung.Buchung.GeminderteAhkUebertragWg / (decimal)(inTEuro ? 1000 : 1);
+                    valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
+                    valueOriginal = (object)betrag;
                 }
                 return true;
             }
@@ -993,7 +993,7 @@ namespace Vallalia.Rechnungswesen.Data
                 }
                 else
                 {
-                    decimal num2;
+                    decimal ahk;
                     // This range is the report's fiscal year, not the booking's time range as in
                     // the other historical-cost columns. Both ends are inclusive and compared by
                     // date.
@@ -1002,19 +1002,19 @@ namespace Vallalia.Rechnungswesen.Data
                         // A positive transfer brings its transferred accumulated depreciation
                         // along. A negative or zero transfer adds nothing, not even that
                         // depreciation.
-                        num2 = berichtsBuchung.Buchung.Zugang + (berichtsBuchung.Buchung.Umbuchung > 0.0M ? berichtsBuchung.Buchung.Umbuchung + berichtsBuchung.Buchung.AfaKumUmbuchung : 0.0M);
+                        ahk = berichtsBuchung.Buchung.Zugang + (berichtsBuchung.Buchung.Umbuchung > 0.0M ? berichtsBuchung.Buchung.Umbuchung + berichtsBuchung.Buchung.AfaKumUmbuchung : 0.0M);
                     }
                     else
                     {
                         // In later years the original cost is shown together with this year's
                         // additions.
-                        num2 = berichtsBuchung.Buchung.AHKUrspruenglich + berichtsBuchung.Buchung.Zugang;
+                        ahk = berichtsBuchung.Buchung.AHKUrspruenglich + berichtsBuchung.Buchung.Zugang;
                     }
-                    decimal num3 = num2;
+                    decimal betrag = ahk;
                     if (inTEuro)
-                        num3 /= 1000M;
-                    valueDisplay = num3.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)num3;
+                        betrag /= 1000M;
+                    valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
+                    valueOriginal = (object)betrag;
                 }
                 return true;
             }
@@ -1035,16 +1035,16 @@ namespace Vallalia.Rechnungswesen.Data
             {
                 // The test is whether the fiscal year's end date lies in the asset's acquisition
                 // period.
-                bool flag = AfaZeitraum.IsDatuminZeitraum(berichtsBuchung.Wirtschaftsgut.Anschaffungszeitraum, tableList.Wirtschaftsjahr.Endedatum);
+                bool imAnschaffungszeitraum = AfaZeitraum.IsDatuminZeitraum(berichtsBuchung.Wirtschaftsgut.Anschaffungszeitraum, tableList.Wirtschaftsjahr.Endedatum);
                 // Only positive transferred accumulated depreciation is added. In the acquisition
                 // period, booked special depreciation and cost reductions are not subtracted.
                 // Example: outside that period, 5,000 + 1,000 + 0 - 0 + 0 - 200 - 100 gives 5,700;
                 // inside it, the same figures give 6,000.
-                decimal num = berichtsBuchung.Buchung.AfaKumVorjahr + berichtsBuchung.Buchung.AfaLaufend + (berichtsBuchung.Buchung.AfaKumUmbuchung > 0.0M ? berichtsBuchung.Buchung.AfaKumUmbuchung : 0.0M) - berichtsBuchung.Buchung.ZuschreibungenWj + berichtsBuchung.Buchung.AusserPlanAfA - (flag ? 0.0M : berichtsBuchung.Buchung.SonderafaGebucht) - (flag ? 0.0M : berichtsBuchung.Buchung.SummeAHKMinderungen);
+                decimal betrag = berichtsBuchung.Buchung.AfaKumVorjahr + berichtsBuchung.Buchung.AfaLaufend + (berichtsBuchung.Buchung.AfaKumUmbuchung > 0.0M ? berichtsBuchung.Buchung.AfaKumUmbuchung : 0.0M) - berichtsBuchung.Buchung.ZuschreibungenWj + berichtsBuchung.Buchung.AusserPlanAfA - (imAnschaffungszeitraum ? 0.0M : berichtsBuchung.Buchung.SonderafaGebucht) - (imAnschaffungszeitraum ? 0.0M : berichtsBuchung.Buchung.SummeAHKMinderungen);
                 if (inTEuro)
-                    num /= 1000M;
-                valueDisplay = num.ToString(ReportDataManager.toStringFormatN2);
-                valueOriginal = (object)num;
+                    betrag /= 1000M;
+                valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
+                valueOriginal = (object)betrag;
             }
             return true;
         }

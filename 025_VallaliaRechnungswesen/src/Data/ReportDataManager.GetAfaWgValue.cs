@@ -118,9 +118,9 @@ namespace Vallalia.Rechnungswesen.Data
 
         private static bool SetWgAmount(decimal value, decimal divisor, out string valueDisplay, out object valueOriginal)
         {
-            decimal num = value / divisor;
-            valueDisplay = num.ToString(toStringFormatN2);
-            valueOriginal = num;
+            decimal betrag = value / divisor;
+            valueDisplay = betrag.ToString(toStringFormatN2);
+            valueOriginal = betrag;
             return true;
         }
 
