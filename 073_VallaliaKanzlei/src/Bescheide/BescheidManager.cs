@@ -1110,11 +1110,11 @@ namespace Vallalia.Kanzlei.Bescheide {
                 //zum schluss aus der Mandantendb die Mandanten ohne Bescheide nach
                 foreach (var md in alleMd) {
                     if (!md.Ausgetreten && (mdnList.Count == 0 || mdnList.Contains (md.Nummer))) {
-                        int num = (int) md.Nummer;
+                        int mdNummer = (int) md.Nummer;
                         MandantSteuerFaelle dataMd;
-                        if (!mdDict.TryGetValue (num, out dataMd)) {
+                        if (!mdDict.TryGetValue (mdNummer, out dataMd)) {
                             dataMd = new MandantSteuerFaelle (md);
-                            mdDict.Add (num, dataMd);
+                            mdDict.Add (mdNummer, dataMd);
                         }
                         dataMd.CreatePlanung (steuerfaelle, vonJahr, bisJahr);
                     }
