@@ -54,13 +54,13 @@ namespace Vallalia.Rechnungswesen.Data
                 if (berichtsBuchung.IsTemporaryNull)
                 {
                     valueDisplay = 0.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)0;
+                    valueOriginal = 0;
                 }
                 else
                 {
                     decimal betrag = berichtsBuchung.Buchung.Zugang / (decimal)(inTEuro ? 1000 : 1);
                     valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)betrag;
+                    valueOriginal = betrag;
                 }
                 return true;
             }
@@ -70,7 +70,7 @@ namespace Vallalia.Rechnungswesen.Data
             {
                 decimal betrag = berichtsBuchung.GetSummeFkZinsen() / (decimal)(inTEuro ? 1000 : 1);
                 valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
-                valueOriginal = (object)betrag;
+                valueOriginal = betrag;
                 return true;
             }
             if (col == ReportColumnType.Abgang)
@@ -78,13 +78,13 @@ namespace Vallalia.Rechnungswesen.Data
                 if (berichtsBuchung.IsTemporaryNull)
                 {
                     valueDisplay = 0.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)0;
+                    valueOriginal = 0;
                 }
                 else
                 {
                     decimal betrag = berichtsBuchung.Buchung.Abgang / (decimal)(inTEuro ? 1000 : 1);
                     valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)betrag;
+                    valueOriginal = betrag;
                 }
                 return true;
             }
@@ -96,13 +96,13 @@ namespace Vallalia.Rechnungswesen.Data
                 if (berichtsBuchung.IsTemporaryNull)
                 {
                     valueDisplay = 0.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)0;
+                    valueOriginal = 0;
                 }
                 else
                 {
                     decimal betrag = berichtsBuchung.Buchung.AfaAbgaengeWj / (decimal)(inTEuro ? 1000 : 1);
                     valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)betrag;
+                    valueOriginal = betrag;
                 }
                 return true;
             }
@@ -111,13 +111,13 @@ namespace Vallalia.Rechnungswesen.Data
                 if (berichtsBuchung.IsTemporaryNull)
                 {
                     valueDisplay = 0.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)0;
+                    valueOriginal = 0;
                 }
                 else
                 {
                     decimal betrag = berichtsBuchung.Buchung.ZuschreibungenWj / (decimal)(inTEuro ? 1000 : 1);
                     valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)betrag;
+                    valueOriginal = betrag;
                 }
                 return true;
             }
@@ -129,7 +129,7 @@ namespace Vallalia.Rechnungswesen.Data
                 if (berichtsBuchung.IsTemporaryNull)
                 {
                     valueDisplay = 0.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)0;
+                    valueOriginal = 0;
                 }
                 else
                 {
@@ -171,7 +171,7 @@ namespace Vallalia.Rechnungswesen.Data
                     if (inTEuro)
                         betrag /= 1000M;
                     valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)betrag;
+                    valueOriginal = betrag;
                 }
                 return true;
             }
@@ -180,13 +180,13 @@ namespace Vallalia.Rechnungswesen.Data
                 if (berichtsBuchung.IsTemporaryNull)
                 {
                     valueDisplay = 0.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)0;
+                    valueOriginal = 0;
                 }
                 else
                 {
                     decimal betrag = berichtsBuchung.Buchung.AHKUrspruenglich / (decimal)(inTEuro ? 1000 : 1);
                     valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)betrag;
+                    valueOriginal = betrag;
                 }
                 return true;
             }
@@ -195,7 +195,7 @@ namespace Vallalia.Rechnungswesen.Data
                 if (berichtsBuchung.IsTemporaryNull)
                 {
                     valueDisplay = 0.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)0;
+                    valueOriginal = 0;
                 }
                 else
                 {
@@ -205,7 +205,7 @@ namespace Vallalia.Rechnungswesen.Data
                     if (inTEuro)
                         betrag /= 1000M;
                     valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)betrag;
+                    valueOriginal = betrag;
                 }
                 return true;
             }
@@ -214,7 +214,7 @@ namespace Vallalia.Rechnungswesen.Data
                 if (berichtsBuchung.IsTemporaryNull)
                 {
                     valueDisplay = 0.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)0;
+                    valueOriginal = 0;
                 }
                 else
                 {
@@ -224,7 +224,7 @@ namespace Vallalia.Rechnungswesen.Data
                     if (inTEuro)
                         betrag /= 1000M;
                     valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)betrag;
+                    valueOriginal = betrag;
                 }
                 return true;
             }
@@ -233,13 +233,13 @@ namespace Vallalia.Rechnungswesen.Data
                 if (berichtsBuchung.IsTemporaryNull)
                 {
                     valueDisplay = 0.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)0;
+                    valueOriginal = 0;
                 }
                 else
                 {
                     decimal betrag = berichtsBuchung.Buchung.SummeAHKMinderungen / (decimal)(inTEuro ? 1000 : 1);
                     valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)betrag;
+                    valueOriginal = betrag;
                 }
                 return true;
             }
@@ -248,13 +248,13 @@ namespace Vallalia.Rechnungswesen.Data
                 if (berichtsBuchung.IsTemporaryNull)
                 {
                     valueDisplay = 0.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)0;
+                    valueOriginal = 0;
                 }
                 else
                 {
                     decimal betrag = berichtsBuchung.Buchung.AbgangRestbuchwert / (decimal)(inTEuro ? 1000 : 1);
                     valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)betrag;
+                    valueOriginal = betrag;
                 }
                 return true;
             }
@@ -263,13 +263,13 @@ namespace Vallalia.Rechnungswesen.Data
                 if (berichtsBuchung.IsTemporaryNull)
                 {
                     valueDisplay = 0.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)0;
+                    valueOriginal = 0;
                 }
                 else
                 {
                     decimal betrag = berichtsBuchung.Buchung.AhkHistAbgang / (decimal)(inTEuro ? 1000 : 1);
                     valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)betrag;
+                    valueOriginal = betrag;
                 }
                 return true;
             }
@@ -278,7 +278,7 @@ namespace Vallalia.Rechnungswesen.Data
                 if (berichtsBuchung.IsTemporaryNull)
                 {
                     valueDisplay = 0.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)0;
+                    valueOriginal = 0;
                 }
                 else
                 {
@@ -288,7 +288,7 @@ namespace Vallalia.Rechnungswesen.Data
                     if (inTEuro)
                         betrag /= 1000M;
                     valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)betrag;
+                    valueOriginal = betrag;
                 }
                 return true;
             }
@@ -297,7 +297,7 @@ namespace Vallalia.Rechnungswesen.Data
                 if (berichtsBuchung.IsTemporaryNull)
                 {
                     valueDisplay = 0.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)0;
+                    valueOriginal = 0;
                 }
                 else
                 {
@@ -308,7 +308,7 @@ namespace Vallalia.Rechnungswesen.Data
                     if (inTEuro)
                         betrag /= 1000M;
                     valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)betrag;
+                    valueOriginal = betrag;
                 }
                 return true;
             }
@@ -317,13 +317,13 @@ namespace Vallalia.Rechnungswesen.Data
                 if (berichtsBuchung.IsTemporaryNull)
                 {
                     valueDisplay = 0.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)0;
+                    valueOriginal = 0;
                 }
                 else
                 {
                     decimal betrag = berichtsBuchung.Buchung.LfdAfaAnteilZugaenge / (decimal)(inTEuro ? 1000 : 1);
                     valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)betrag;
+                    valueOriginal = betrag;
                 }
                 return true;
             }
@@ -332,13 +332,13 @@ namespace Vallalia.Rechnungswesen.Data
                 if (berichtsBuchung.IsTemporaryNull)
                 {
                     valueDisplay = 0.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)0;
+                    valueOriginal = 0;
                 }
                 else
                 {
                     decimal betrag = berichtsBuchung.Buchung.AhkEndeWj / (decimal)(inTEuro ? 1000 : 1);
                     valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)betrag;
+                    valueOriginal = betrag;
                 }
                 return true;
             }
@@ -347,7 +347,7 @@ namespace Vallalia.Rechnungswesen.Data
                 if (berichtsBuchung.IsTemporaryNull)
                 {
                     valueDisplay = 0.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)0;
+                    valueOriginal = 0;
                 }
                 else
                 {
@@ -355,7 +355,7 @@ namespace Vallalia.Rechnungswesen.Data
                     if (inTEuro)
                         betrag /= 1000M;
                     valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)betrag;
+                    valueOriginal = betrag;
                 }
                 return true;
             }
@@ -364,13 +364,13 @@ namespace Vallalia.Rechnungswesen.Data
                 if (berichtsBuchung.IsTemporaryNull)
                 {
                     valueDisplay = 0.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)0;
+                    valueOriginal = 0;
                 }
                 else
                 {
                     decimal betrag = berichtsBuchung.Buchung.AfaKumVorjahr / (decimal)(inTEuro ? 1000 : 1);
                     valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)betrag;
+                    valueOriginal = betrag;
                 }
                 return true;
             }
@@ -379,7 +379,7 @@ namespace Vallalia.Rechnungswesen.Data
                 if (berichtsBuchung.IsTemporaryNull)
                 {
                     valueDisplay = 0.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)0;
+                    valueOriginal = 0;
                 }
                 else
                 {
@@ -392,7 +392,7 @@ namespace Vallalia.Rechnungswesen.Data
                     if (inTEuro)
                         betrag /= 1000M;
                     valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)betrag;
+                    valueOriginal = betrag;
                 }
                 return true;
             }
@@ -401,7 +401,7 @@ namespace Vallalia.Rechnungswesen.Data
                 if (berichtsBuchung.IsTemporaryNull)
                 {
                     valueDisplay = 0.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)0;
+                    valueOriginal = 0;
                 }
                 else
                 {
@@ -409,7 +409,7 @@ namespace Vallalia.Rechnungswesen.Data
                     // historical cost disposed of.
                     decimal betrag = (berichtsBuchung.Buchung.AhkImAnschaffungsjahr - berichtsBuchung.Buchung.AhkHistAbgang) / (decimal)(inTEuro ? 1000 : 1);
                     valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)betrag;
+                    valueOriginal = betrag;
                 }
                 return true;
             }
@@ -418,13 +418,13 @@ namespace Vallalia.Rechnungswesen.Data
                 if (berichtsBuchung.IsTemporaryNull)
                 {
                     valueDisplay = 0.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)0;
+                    valueOriginal = 0;
                 }
                 else
                 {
                     decimal betrag = berichtsBuchung.Buchung.Umbuchung / (decimal)(inTEuro ? 1000 : 1);
                     valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)betrag;
+                    valueOriginal = betrag;
                 }
                 return true;
             }
@@ -433,13 +433,13 @@ namespace Vallalia.Rechnungswesen.Data
                 if (berichtsBuchung.IsTemporaryNull)
                 {
                     valueDisplay = 0.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)0;
+                    valueOriginal = 0;
                 }
                 else
                 {
                     decimal betrag = berichtsBuchung.Buchung.AfaKumUmbuchung / (decimal)(inTEuro ? 1000 : 1);
                     valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)betrag;
+                    valueOriginal = betrag;
                 }
                 return true;
             }
@@ -448,7 +448,7 @@ namespace Vallalia.Rechnungswesen.Data
                 if (berichtsBuchung.IsTemporaryNull)
                 {
                     valueDisplay = 0.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)0;
+                    valueOriginal = 0;
                 }
                 else
                 {
@@ -456,7 +456,7 @@ namespace Vallalia.Rechnungswesen.Data
                     // depreciation, keeping both signs.
                     decimal betrag = (berichtsBuchung.Buchung.Umbuchung + berichtsBuchung.Buchung.AfaKumUmbuchung) / (decimal)(inTEuro ? 1000 : 1);
                     valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)betrag;
+                    valueOriginal = betrag;
                 }
                 return true;
             }
@@ -469,14 +469,14 @@ namespace Vallalia.Rechnungswesen.Data
                 // than showing 0.
                 if (berichtsBuchung.Wirtschaftsgut == null || berichtsBuchung.Wirtschaftsgut.IsVerdichtetGwg)
                 {
-                    valueDisplay = (string)null;
-                    valueOriginal = (object)null;
+                    valueDisplay = null;
+                    valueOriginal = null;
                     return false;
                 }
                 if (berichtsBuchung.IsTemporaryNull)
                 {
                     valueDisplay = 0.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)0;
+                    valueOriginal = 0;
                 }
                 else
                 {
@@ -492,7 +492,7 @@ namespace Vallalia.Rechnungswesen.Data
                     if (berichtsBuchung.Buchung.AfaLaufend == 0.0M)
                         satz = 0.0M;
                     valueDisplay = satz.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)satz;
+                    valueOriginal = satz;
                 }
                 return true;
             }
@@ -501,13 +501,13 @@ namespace Vallalia.Rechnungswesen.Data
                 if (berichtsBuchung.IsTemporaryNull)
                 {
                     valueDisplay = 0.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)0;
+                    valueOriginal = 0;
                 }
                 else
                 {
                     decimal betrag = berichtsBuchung.Buchung.AHKAbzugsbetrag / (decimal)(inTEuro ? 1000 : 1);
                     valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)betrag;
+                    valueOriginal = betrag;
                 }
                 return true;
             }
@@ -516,13 +516,13 @@ namespace Vallalia.Rechnungswesen.Data
                 if (berichtsBuchung.IsTemporaryNull)
                 {
                     valueDisplay = 0.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)0;
+                    valueOriginal = 0;
                 }
                 else
                 {
                     decimal betrag = berichtsBuchung.Buchung.RestbuchwertBeginnWj / (decimal)(inTEuro ? 1000 : 1);
                     valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)betrag;
+                    valueOriginal = betrag;
                 }
                 return true;
             }
@@ -531,13 +531,13 @@ namespace Vallalia.Rechnungswesen.Data
                 if (berichtsBuchung.IsTemporaryNull)
                 {
                     valueDisplay = 0.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)0;
+                    valueOriginal = 0;
                 }
                 else
                 {
                     decimal betrag = berichtsBuchung.Buchung.AfaLaufend / (decimal)(inTEuro ? 1000 : 1);
                     valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)betrag;
+                    valueOriginal = betrag;
                 }
                 return true;
             }
@@ -546,13 +546,13 @@ namespace Vallalia.Rechnungswesen.Data
                 if (berichtsBuchung.IsTemporaryNull)
                 {
                     valueDisplay = 0.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)0;
+                    valueOriginal = 0;
                 }
                 else
                 {
                     decimal betrag = berichtsBuchung.Buchung.AfaKum / (decimal)(inTEuro ? 1000 : 1);
                     valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)betrag;
+                    valueOriginal = betrag;
                 }
                 return true;
             }
@@ -561,13 +561,13 @@ namespace Vallalia.Rechnungswesen.Data
                 if (berichtsBuchung.IsTemporaryNull)
                 {
                     valueDisplay = 0.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)0;
+                    valueOriginal = 0;
                 }
                 else
                 {
                     decimal betrag = berichtsBuchung.Buchung.BuchwertAktuell / (decimal)(inTEuro ? 1000 : 1);
                     valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)betrag;
+                    valueOriginal = betrag;
                 }
                 return true;
             }
@@ -578,12 +578,12 @@ namespace Vallalia.Rechnungswesen.Data
                 if (berichtsBuchung.IsTemporaryNull)
                 {
                     valueDisplay = 0.ToString();
-                    valueOriginal = (object)0;
+                    valueOriginal = 0;
                 }
                 else
                 {
                     valueDisplay = berichtsBuchung.Buchung.MonateRestnutzung.ToString();
-                    valueOriginal = (object)berichtsBuchung.Buchung.MonateRestnutzung;
+                    valueOriginal = berichtsBuchung.Buchung.MonateRestnutzung;
                 }
                 return true;
             }
@@ -592,13 +592,13 @@ namespace Vallalia.Rechnungswesen.Data
                 if (berichtsBuchung.IsTemporaryNull)
                 {
                     valueDisplay = 0.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)0;
+                    valueOriginal = 0;
                 }
                 else
                 {
                     decimal betrag = berichtsBuchung.Buchung.SonderafaGesamt / (decimal)(inTEuro ? 1000 : 1);
                     valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)betrag;
+                    valueOriginal = betrag;
                 }
                 return true;
             }
@@ -607,13 +607,13 @@ namespace Vallalia.Rechnungswesen.Data
                 if (berichtsBuchung.IsTemporaryNull)
                 {
                     valueDisplay = 0.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)0;
+                    valueOriginal = 0;
                 }
                 else
                 {
                     decimal betrag = berichtsBuchung.Buchung.SonderafaGebucht / (decimal)(inTEuro ? 1000 : 1);
                     valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)betrag;
+                    valueOriginal = betrag;
                 }
                 return true;
             }
@@ -622,13 +622,13 @@ namespace Vallalia.Rechnungswesen.Data
                 if (berichtsBuchung.IsTemporaryNull)
                 {
                     valueDisplay = 0.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)0;
+                    valueOriginal = 0;
                 }
                 else
                 {
                     decimal betrag = berichtsBuchung.Buchung.SAfaLfd / (decimal)(inTEuro ? 1000 : 1);
                     valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)betrag;
+                    valueOriginal = betrag;
                 }
                 return true;
             }
@@ -637,13 +637,13 @@ namespace Vallalia.Rechnungswesen.Data
                 if (berichtsBuchung.IsTemporaryNull)
                 {
                     valueDisplay = 0.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)0;
+                    valueOriginal = 0;
                 }
                 else
                 {
                     decimal betrag = berichtsBuchung.Buchung.SAfaKum / (decimal)(inTEuro ? 1000 : 1);
                     valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)betrag;
+                    valueOriginal = betrag;
                 }
                 return true;
             }
@@ -652,13 +652,13 @@ namespace Vallalia.Rechnungswesen.Data
                 if (berichtsBuchung.IsTemporaryNull)
                 {
                     valueDisplay = 0.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)0;
+                    valueOriginal = 0;
                 }
                 else
                 {
                     decimal betrag = berichtsBuchung.Buchung.SonderafaRest / (decimal)(inTEuro ? 1000 : 1);
                     valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)betrag;
+                    valueOriginal = betrag;
                 }
                 return true;
             }
@@ -673,12 +673,12 @@ namespace Vallalia.Rechnungswesen.Data
                     // A fixed day-month-year pattern is used, so the text does not depend on the
                     // current culture.
                     valueDisplay = berichtsBuchung.Buchung.SonderafaStichtag.ToString("dd.MM.yyyy");
-                    valueOriginal = (object)berichtsBuchung.Buchung.SonderafaStichtag;
+                    valueOriginal = berichtsBuchung.Buchung.SonderafaStichtag;
                 }
                 else
                 {
                     valueDisplay = string.Empty;
-                    valueOriginal = (object)DateTime.MinValue;
+                    valueOriginal = DateTime.MinValue;
                 }
                 return true;
             }
@@ -687,13 +687,13 @@ namespace Vallalia.Rechnungswesen.Data
                 if (berichtsBuchung.IsTemporaryNull)
                 {
                     valueDisplay = 0.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)0;
+                    valueOriginal = 0;
                 }
                 else
                 {
                     decimal betrag = (berichtsBuchung.Buchung.AfaLaufend + berichtsBuchung.Buchung.SAfaLfd) / (decimal)(inTEuro ? 1000 : 1);
                     valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)betrag;
+                    valueOriginal = betrag;
                 }
                 return true;
             }
@@ -702,7 +702,7 @@ namespace Vallalia.Rechnungswesen.Data
                 if (berichtsBuchung.IsTemporaryNull)
                 {
                     valueDisplay = 0.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)0;
+                    valueOriginal = 0;
                 }
                 else
                 {
@@ -710,7 +710,7 @@ namespace Vallalia.Rechnungswesen.Data
                     // special depreciation. SAfaKum is not used here.
                     decimal betrag = (berichtsBuchung.Buchung.AfaKum + berichtsBuchung.Buchung.SonderafaGebucht) / (decimal)(inTEuro ? 1000 : 1);
                     valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)betrag;
+                    valueOriginal = betrag;
                 }
                 return true;
             }
@@ -719,13 +719,13 @@ namespace Vallalia.Rechnungswesen.Data
                 if (berichtsBuchung.IsTemporaryNull)
                 {
                     valueDisplay = 0.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)0;
+                    valueOriginal = 0;
                 }
                 else
                 {
                     decimal betrag = (berichtsBuchung.Buchung.Zugang + berichtsBuchung.Buchung.ZuschreibungenWj) / (decimal)(inTEuro ? 1000 : 1);
                     valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)betrag;
+                    valueOriginal = betrag;
                 }
                 return true;
             }
@@ -734,7 +734,7 @@ namespace Vallalia.Rechnungswesen.Data
                 if (berichtsBuchung.IsTemporaryNull)
                 {
                     valueDisplay = 0.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)0;
+                    valueOriginal = 0;
                 }
                 else
                 {
@@ -748,7 +748,7 @@ namespace Vallalia.Rechnungswesen.Data
                     else
                         betrag = berichtsBuchung.Buchung.AHKUrspruenglich / (decimal)(inTEuro ? 1000 : 1);
                     valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)betrag;
+                    valueOriginal = betrag;
                 }
                 return true;
             }
@@ -757,7 +757,7 @@ namespace Vallalia.Rechnungswesen.Data
                 if (berichtsBuchung.IsTemporaryNull)
                 {
                     valueDisplay = 0.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)0;
+                    valueOriginal = 0;
                 }
                 else
                 {
@@ -769,7 +769,7 @@ namespace Vallalia.Rechnungswesen.Data
                     else
                         betrag = berichtsBuchung.Buchung.AHK / (decimal)(inTEuro ? 1000 : 1);
                     valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)betrag;
+                    valueOriginal = betrag;
                 }
                 return true;
             }
@@ -778,13 +778,13 @@ namespace Vallalia.Rechnungswesen.Data
                 if (berichtsBuchung.IsTemporaryNull)
                 {
                     valueDisplay = 0.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)0;
+                    valueOriginal = 0;
                 }
                 else
                 {
                     decimal betrag = berichtsBuchung.Buchung.AusserPlanAfA / (decimal)(inTEuro ? 1000 : 1);
                     valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)betrag;
+                    valueOriginal = betrag;
                 }
                 return true;
             }
@@ -793,13 +793,13 @@ namespace Vallalia.Rechnungswesen.Data
                 if (berichtsBuchung.IsTemporaryNull)
                 {
                     valueDisplay = 0.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)0;
+                    valueOriginal = 0;
                 }
                 else
                 {
                     decimal betrag = (berichtsBuchung.Buchung.AfaKum - berichtsBuchung.Buchung.AfaAbgaengeWj) / (decimal)(inTEuro ? 1000 : 1);
                     valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)betrag;
+                    valueOriginal = betrag;
                 }
                 return true;
             }
@@ -808,13 +808,13 @@ namespace Vallalia.Rechnungswesen.Data
                 if (berichtsBuchung.IsTemporaryNull)
                 {
                     valueDisplay = 0.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)0;
+                    valueOriginal = 0;
                 }
                 else
                 {
                     decimal betrag = (berichtsBuchung.Buchung.SonderafaGebucht + berichtsBuchung.Buchung.AHKAbzugsbetrag) / (decimal)(inTEuro ? 1000 : 1);
                     valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)betrag;
+                    valueOriginal = betrag;
                 }
                 return true;
             }
@@ -823,13 +823,13 @@ namespace Vallalia.Rechnungswesen.Data
                 if (berichtsBuchung.IsTemporaryNull)
                 {
                     valueDisplay = 0.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)0;
+                    valueOriginal = 0;
                 }
                 else
                 {
                     decimal betrag = (berichtsBuchung.Buchung.AfaLaufend + berichtsBuchung.Buchung.AusserPlanAfA) / (decimal)(inTEuro ? 1000 : 1);
                     valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)betrag;
+                    valueOriginal = betrag;
                 }
                 return true;
             }
@@ -839,12 +839,12 @@ namespace Vallalia.Rechnungswesen.Data
                 if (berichtsBuchung.IsTemporaryNull)
                 {
                     valueDisplay = 0.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)0;
+                    valueOriginal = 0;
                 }
                 else
                 {
                     valueDisplay = berichtsBuchung.Buchung.EStAnteilProzent.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)berichtsBuchung.Buchung.EStAnteilProzent;
+                    valueOriginal = berichtsBuchung.Buchung.EStAnteilProzent;
                 }
                 return true;
             }
@@ -853,13 +853,13 @@ namespace Vallalia.Rechnungswesen.Data
                 if (berichtsBuchung.IsTemporaryNull)
                 {
                     valueDisplay = 0.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)0;
+                    valueOriginal = 0;
                 }
                 else
                 {
                     decimal betrag = berichtsBuchung.Buchung.EStAnteilBetrag / (decimal)(inTEuro ? 1000 : 1);
                     valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)betrag;
+                    valueOriginal = betrag;
                 }
                 return true;
             }
@@ -868,13 +868,13 @@ namespace Vallalia.Rechnungswesen.Data
                 if (berichtsBuchung.IsTemporaryNull)
                 {
                     valueDisplay = 0.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)0;
+                    valueOriginal = 0;
                 }
                 else
                 {
                     decimal betrag = berichtsBuchung.Buchung.GewinnVerlust / (decimal)(inTEuro ? 1000 : 1);
                     valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)betrag;
+                    valueOriginal = betrag;
                 }
                 return true;
             }
@@ -883,13 +883,13 @@ namespace Vallalia.Rechnungswesen.Data
                 if (berichtsBuchung.IsTemporaryNull)
                 {
                     valueDisplay = 0.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)0;
+                    valueOriginal = 0;
                 }
                 else
                 {
                     decimal betrag = berichtsBuchung.Buchung.AufwandErloes / (decimal)(inTEuro ? 1000 : 1);
                     valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)betrag;
+                    valueOriginal = betrag;
                 }
                 return true;
             }
@@ -914,13 +914,13 @@ namespace Vallalia.Rechnungswesen.Data
                 if (berichtsBuchung.IsTemporaryNull)
                 {
                     valueDisplay = 0.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)0;
+                    valueOriginal = 0;
                 }
                 else
                 {
                     decimal betrag = (berichtsBuchung.Buchung.AfaLaufend + berichtsBuchung.Buchung.AusserPlanAfA) / (decimal)(inTEuro ? 1000 : 1);
                     valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)betrag;
+                    valueOriginal = betrag;
                 }
                 return true;
             }
@@ -929,13 +929,13 @@ namespace Vallalia.Rechnungswesen.Data
                 if (berichtsBuchung.IsTemporaryNull)
                 {
                     valueDisplay = 0.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)0;
+                    valueOriginal = 0;
                 }
                 else
                 {
                     decimal betrag = (berichtsBuchung.Buchung.SAfaLfd + berichtsBuchung.Buchung.AHKAbzugsbetrag) / (decimal)(inTEuro ? 1000 : 1);
                     valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)betrag;
+                    valueOriginal = betrag;
                 }
                 return true;
             }
@@ -950,7 +950,7 @@ namespace Vallalia.Rechnungswesen.Data
                 else
                 {
                     valueDisplay = berichtsBuchung.Buchung.GrundAhkAbzug;
-                    valueOriginal = (object)berichtsBuchung.Buchung.GrundAhkAbzug;
+                    valueOriginal = berichtsBuchung.Buchung.GrundAhkAbzug;
                 }
                 return true;
             }
@@ -959,13 +959,13 @@ namespace Vallalia.Rechnungswesen.Data
                 if (berichtsBuchung.IsTemporaryNull)
                 {
                     valueDisplay = 0.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)0;
+                    valueOriginal = 0;
                 }
                 else
                 {
                     decimal betrag = berichtsBuchung.Buchung.GeminderteAhkSumme / (decimal)(inTEuro ? 1000 : 1);
                     valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)betrag;
+                    valueOriginal = betrag;
                 }
                 return true;
             }
@@ -974,13 +974,13 @@ namespace Vallalia.Rechnungswesen.Data
                 if (berichtsBuchung.IsTemporaryNull)
                 {
                     valueDisplay = 0.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)0;
+                    valueOriginal = 0;
                 }
                 else
                 {
                     decimal betrag = berichtsBuchung.Buchung.GeminderteAhkUebertragWg / (decimal)(inTEuro ? 1000 : 1);
                     valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)betrag;
+                    valueOriginal = betrag;
                 }
                 return true;
             }
@@ -989,7 +989,7 @@ namespace Vallalia.Rechnungswesen.Data
                 if (berichtsBuchung.IsTemporaryNull)
                 {
                     valueDisplay = 0.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)0;
+                    valueOriginal = 0;
                 }
                 else
                 {
@@ -1014,22 +1014,22 @@ namespace Vallalia.Rechnungswesen.Data
                     if (inTEuro)
                         betrag /= 1000M;
                     valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
-                    valueOriginal = (object)betrag;
+                    valueOriginal = betrag;
                 }
                 return true;
             }
             // Any column not matched above is not handled by this method.
             if (col != ReportColumnType.AfaAfaKumListeAktWg)
             {
-                valueDisplay = (string)null;
-                valueOriginal = (object)null;
+                valueDisplay = null;
+                valueOriginal = null;
                 return false;
             }
             // A missing asset gives 0 here instead of false, unlike the rate column.
             if (berichtsBuchung.IsTemporaryNull || berichtsBuchung.Wirtschaftsgut == null)
             {
                 valueDisplay = 0.ToString(ReportDataManager.toStringFormatN2);
-                valueOriginal = (object)0;
+                valueOriginal = 0;
             }
             else
             {
@@ -1044,7 +1044,7 @@ namespace Vallalia.Rechnungswesen.Data
                 if (inTEuro)
                     betrag /= 1000M;
                 valueDisplay = betrag.ToString(ReportDataManager.toStringFormatN2);
-                valueOriginal = (object)betrag;
+                valueOriginal = betrag;
             }
             return true;
         }
