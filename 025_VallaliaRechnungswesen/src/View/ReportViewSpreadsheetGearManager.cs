@@ -254,8 +254,7 @@ namespace Vallalia.Rechnungswesen.View
             // by this sort.
             cells.Sort((x, y) =>
              {
-                 int cr = x.Key.X.CompareTo(y.Key.X);
-                 return cr;
+                 return x.Key.X.CompareTo(y.Key.X);
              });
             foreach (KeyValuePair<Point, ReportTableCell> kvp in cells)
             {
