@@ -224,14 +224,12 @@ namespace Vallalia.Rechnungswesen
             {
                 ids = new List<long>(mandantIds).ToArray();
             }
-            var result = TransportCompressor.UnBox<Dictionary<long, Mandant>>(Client.LoadMandantenDict(ids));
-            return result;
+            return TransportCompressor.UnBox<Dictionary<long, Mandant>>(Client.LoadMandantenDict(ids));
         }
 
         public List<Wirtschaftsjahr> LoadMandantWirtschaftsjahre(long mandantId)
         {
-            var result = TransportCompressor.UnBox<List<Wirtschaftsjahr>>(Client.LoadMandantWirtschaftsjahre(mandantId));
-            return result;
+            return TransportCompressor.UnBox<List<Wirtschaftsjahr>>(Client.LoadMandantWirtschaftsjahre(mandantId));
         }
 
         public bool LoadMandantAndWirtschaftsjahre(long mandantId, out Mandant mandant, out List<Wirtschaftsjahr> wirtschaftsjahre)
@@ -275,8 +273,7 @@ namespace Vallalia.Rechnungswesen
 
         public Dictionary<long, KeyValuePair<long, string>> LoadMandantWirtschaftsgueterNrBez(long mandantId)
         {
-            var result = Client.LoadMandantWirtschaftsgueterNrBez(mandantId).Read<Dictionary<long, KeyValuePair<long, string>>>();
-            return result;
+            return Client.LoadMandantWirtschaftsgueterNrBez(mandantId).Read<Dictionary<long, KeyValuePair<long, string>>>();
         }
 
         public Dictionary<long, PersonenkontoSimple> LoadMandantPersonenkontenSimple(long mandantId, KontenTypen kontotyp, DateTime stichtag)

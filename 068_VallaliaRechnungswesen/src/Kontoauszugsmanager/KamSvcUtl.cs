@@ -107,8 +107,7 @@ namespace Vallalia.Rechnungswesen.Kontoauszugsmanager
                     throw new System.IO.EndOfStreamException();
                 offset += n;
             }
-            T value = TransportCompressor.UnPack<T>(b);
-            return value;
+            return TransportCompressor.UnPack<T>(b);
         }
 
         /// <summary>

@@ -649,8 +649,7 @@ namespace Vallalia.Rechnungswesen.Kontoauszugsmanager
 
         public bool OposAusgleichStarterShowDialog(Window owner, BuchungBilanz buchung)
         {
-            var res = OposAusgleichStarter.ShowAsDialog(owner, buchung, null, default(Rect?)) == true;
-            return res;
+            return OposAusgleichStarter.ShowAsDialog(owner, buchung, null, default(Rect?)) == true;
         }
 
         /// <summary>
