@@ -199,8 +199,7 @@ namespace Vallalia.Kanzlei.Bescheide
 					}
 				}
 			});
-			IComZahlung[] result = final.ToArray();
-			return result;
+			return final.ToArray();
 		}
 
 		#endregion
