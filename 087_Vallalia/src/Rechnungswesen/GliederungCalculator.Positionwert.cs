@@ -669,8 +669,7 @@ namespace Vallalia.Rechnungswesen
 					bool? nullable;
 					if (xbrlPosition == null)
 					{
-						bool? flag = default(bool?);
-						nullable = flag;
+						nullable = default(bool?);
 					}
 					else
 					{
@@ -679,8 +678,7 @@ namespace Vallalia.Rechnungswesen
 						// XbrlPosition the result is false.
 						nullable = ((positionen != null) ? new bool?(positionen.Any((GliederungPosition x) => x.CurrentDaten.NumerierungAnzeigen)) : default(bool?));
 					}
-					bool? flag2 = nullable;
-					return flag2.GetValueOrDefault();
+					return nullable.GetValueOrDefault();
 				}
 			}
 
