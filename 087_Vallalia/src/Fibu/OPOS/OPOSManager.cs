@@ -653,7 +653,7 @@ namespace Vallalia.Fibu.OPOS
         public static bool GetSkontierDatum<T>(T opos, PersKonto konto, out DateTime datum)
             where T : OPOSBeleg
         {
-            // siehe ticket 29173, wir nutzen das original Skontoziel bzw. berechnen aus dem Beleg Datum die Skontofrist zurück
+            // wir nutzen das original Skontoziel bzw. berechnen aus dem Beleg Datum die Skontofrist zurück
             if (opos.SkontoZiel > DateTime.FromOADate(0))
             {
                 datum = opos.SkontoZiel;
@@ -727,7 +727,7 @@ namespace Vallalia.Fibu.OPOS
         {
             DateTime lastSkontoDateOffen = DateTime.MinValue;
 
-            // siehe ticket 29173, wir nutzen das original Skontoziel bzw. berechnen aus dem Beleg Datum die Skontofrist zurück
+            // wir nutzen das original Skontoziel bzw. berechnen aus dem Beleg Datum die Skontofrist zurück
             if (opos.SkontoZiel.Date > DateTime.FromOADate(0))
             {
                 // If the stored SkontoZiel has already passed, the calculation falls through to
