@@ -47,7 +47,7 @@ namespace Vallalia.Rechnungswesen.Data
 
             /// <summary>
             /// Deepest structure level printed; -1: all levels. Nothing in this version restricts it
-            /// (written from the callers in ReportDataManager+ExtendedData+BilanzGlied.cs).
+            /// (written from the callers in ReportDataManager.BilanzGlied.CellBezeichnung.cs).
             /// </summary>
             internal int RestrictionMaxGliederingTiefe { get; set; } = -1;
 

@@ -9,7 +9,7 @@ namespace Vallalia.Rechnungswesen.Data
         /// <summary>
         /// The state that every report calculator (BilanzGlied, FibuOpos, AfAWgListe, ...) shares: the owning
         /// ReportDataManager, the table list it fills and the measurement caches that the methods in
-        /// ReportDataManager+ExtendedDataManager.cs read. Written from its callers (not in the first commit).
+        /// ReportDataManager.ExtendedDataManager.Layout.cs read. Written from its callers (not in the first commit).
         /// </summary>
         public abstract partial class ExtendedDataManager
         {
